@@ -1,0 +1,29 @@
+namespace SelsaRen.Activation
+{
+    /// <summary>
+    /// Values are given explicitly, so reordering members keeps the numbers, but changing a number
+    /// changes what any stored integer means.
+    /// </summary>
+    public enum ActivationState
+    {
+        /// <summary>
+        /// Evaluation
+        /// </summary>
+        Evaluation = 0,
+
+        /// <summary>
+        /// Evaluation is ended because the evaluation period ended
+        /// </summary>
+        EvaluationEnded = 1,
+
+        /// <summary>
+        /// Extended evaluation period
+        /// </summary>
+        ExtendedEvaluation = 2,
+
+        /// <summary>
+        /// Activated
+        /// </summary>
+        Activated = 3
+    }
+}

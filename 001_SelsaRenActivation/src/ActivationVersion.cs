@@ -1,0 +1,24 @@
+namespace SelsaRen.Activation
+{
+    /// <summary>
+    /// Values come from declaration order (0, 1, 2), so inserting or reordering members renumbers
+    /// them; Community is the default value.
+    /// </summary>
+    public enum ActivationVersion
+    {
+        /// <summary>
+        /// Community / Default
+        /// </summary>
+        Community,
+
+        /// <summary>
+        /// Development
+        /// </summary>
+        Development,
+
+        /// <summary>
+        /// Professional version
+        /// </summary>
+        Professional
+    }
+}

@@ -1,0 +1,29 @@
+using SelsaRen.Comply.Gui.Alerting.Models.Base;
+
+namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
+{
+    /// <summary>
+    /// Base for alert editor pages. Each subclass defines IsValid. CommunicationModel starts
+    /// non-null unless a caller assigns null.
+    /// </summary>
+    public abstract class AlertEditorBaseViewModel : BaseValidationViewModel
+    {
+        private BaseCommunicationViewModel m_communicationModel = new BaseCommunicationViewModel();
+
+        public abstract bool IsValid { get; }
+
+        public BaseCommunicationViewModel CommunicationModel
+        {
+            get { return m_communicationModel; }
+            set { m_communicationModel = value; }
+        }
+
+        #region Constructors
+
+        protected AlertEditorBaseViewModel()
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+using SelsaRen.Comply.Gui.Shared.Controls;
+
+namespace SelsaRen.Comply.Gui.Filter
+{
+	/// <summary>
+	/// Non-generic base so XAML can host a control typed to SimpleFilterViewModel.
+	/// </summary>
+	public class BaseSimpleFilterControl : BaseComplyControl<SimpleFilterViewModel>
+	{
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+
+using SelsaRen.Comply.Gui.Classes;
+using SelsaRen.Comply.Reports.Shared.Results;
+
+namespace SelsaRen.Comply.Gui.Reports.Classes
+{
+    /// <summary>
+    /// Arguments send when user clicks Preview or Generate reports button
+    /// </summary>
+    public class PreviewOrGenerateClickedEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Cancel generating
+        /// </summary>
+        public bool Cancel { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using SelsaRen.Comply.Installer.Installation.Enums;
+using SelsaRen.Comply.Installer.Installation.Model;
+
+namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
+{
+    /// <summary>
+    /// Update verb: base options with the install type set to Update.
+    /// </summary>
+    public class UpdateOptions : BaseOptions
+    {
+        public override InstallerOptions GetInstallerOptions()
+        {
+            InstallerOptions installerOptions = base.GetInstallerOptions();
+            installerOptions.InstallType = InstallType.Update;
+            return installerOptions;
+        }
+    }
+}

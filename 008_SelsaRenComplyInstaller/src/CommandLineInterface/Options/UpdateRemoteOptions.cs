@@ -1,0 +1,20 @@
+using SelsaRen.Comply.Installer.Installation.Enums;
+using SelsaRen.Comply.Installer.Installation.Model;
+
+namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
+{
+    /// <summary>
+    /// UpdateRemote verb: base options with the install type set to UpdateRemote.
+    /// </summary>
+    public class UpdateRemoteOptions : BaseOptions
+    {
+        public override InstallerOptions GetInstallerOptions()
+        {
+            InstallerOptions installerOptions = base.GetInstallerOptions();
+
+            installerOptions.InstallType = InstallType.UpdateRemote;
+
+            return installerOptions;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace SelsaRen.Audit.Shared.BeforeAfter
+{
+	[Serializable]
+	public class BeforeAfterUpgradeStatus
+	{
+		public String Errors { get; set; }
+		public Boolean OldTriggerDbUpgradedOk { get; set; }
+	}
+}

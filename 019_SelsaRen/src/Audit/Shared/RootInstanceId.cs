@@ -1,0 +1,14 @@
+namespace SelsaRen.Audit.Shared
+{
+    public class RootInstanceId : InstanceId
+    {
+        #region ctor
+
+        public RootInstanceId()
+            : base()
+        {
+        }
+
+        #endregion
+    }
+}

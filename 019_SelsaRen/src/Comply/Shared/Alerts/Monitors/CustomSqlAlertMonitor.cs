@@ -1,0 +1,300 @@
+using SelsaRen.Comply.Shared.Alerts.Resources;
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
+
+namespace SelsaRen.Comply.Shared.Alerts.Monitors
+{
+    /// <summary>
+    /// Monitors a user-supplied SQL script; fires when the first column of its result is at or
+    /// above TriggerLimit, and has a separate toggled set of report options for the error case.
+    /// </summary>
+    [DataContract]
+    public class CustomSqlAlertMonitor : SystemMonitor, IToggleableMonitor
+    {
+        public CustomSqlAlertMonitor()
+        {
+            // ToggledReportOptions is filled before the two Prepare calls because
+            // PrepareToggledReportOptions reads its UserTitle and UserSummary and would throw on a
+            // null object.
+            AlertType = AlertType.CustomSql;
+            Name = AlertingResources.CustomSqlAlert_DefaultName;
+            ToggledReportOptions = new AlertReportOptions()
+            { EmailTo = string.Empty, NotificationOptions = InformMe.ThroughGui,
+                ThrottleReports = false, ShouldBeAggregated = false,
+                Severity = Severity.Medium, UserTitle = string.Empty, UserSummary = string.Empty };
+
+            // Both Prepare calls run only after AlertType and Name are set, so any defaults they
+            // build see the final values.
+            PrepareReportOptions();
+            PrepareToggledReportOptions();
+        }
+
+        [DataMember]
+        public string CustomSql { get; set; }
+
+        [DataMember]
+        public bool IsTooggled { get; set; }
+
+        [DataMember]
+        public string ScriptErrorMessage { get; set; }
+
+        [DataMember]
+        public long ScriptResult { get; set; }
+
+        [DataMember]
+        public string ScriptResultMessage { get; set; }
+
+        [DataMember]
+        public AlertReportOptions ToggledReportOptions { get; set; }
+
+        [DataMember]
+        public long TriggerLimit { get; set; }
+
+        /// <summary>
+        /// The untoggled body is the normal trigger text with %TriggerLimit%, %ScriptResult% and
+        /// %ScriptResultMessage% placeholders; the toggled body is the error text, which carries no
+        /// placeholders.
+        /// </summary>
+        public override string BuildDefaultReportBody(bool toggled = false)
+        {
+            if (!toggled)
+            {
+                var sb = new StringBuilder();
+                sb.AppendLine(AlertingResources.CustomSqlAlert_DefaultBody_Line1);
+                sb.Append(Environment.NewLine);
+                sb.AppendLine(@"Trigger limit was %TriggerLimit% and the script returned %ScriptResult%");
+                sb.Append(Environment.NewLine);
+                sb.AppendLine(@"Script also returned the following message: '%ScriptResultMessage%'");
+                sb.AppendLine();
+                return sb.ToString();
+            }
+
+            var sb1 = new StringBuilder();
+            sb1.AppendLine(AlertingResources.CustomSqlAlert_DefaultBody_ErrorLine1);
+            sb1.AppendLine(AlertingResources.CustomSqlAlert_DefaultBody_ErrorLine2);
+            sb1.AppendLine();
+            sb1.AppendLine(AlertingResources.CustomSqlAlert_DefaultBody_ErrorLine3);
+            sb1.AppendLine();
+
+            return sb1.ToString();
+        }
+
+        public override string BuildDefaultReportSubject(bool toggled = false)
+        {
+            if (!toggled)
+            {
+                return AlertingResources.CustomSqlAlert_DefaultSubject_Ok;
+            }
+            else
+            {
+                return AlertingResources.CustomSqlAlert_DefaultSubject_NotOk;
+            }
+        }
+
+        /// <summary>
+        /// Reads the current row of the reader; a non-reader argument, such as an exception, never
+        /// triggers the alert.
+        /// </summary>
+        public override bool CheckAlertSpecificCondition(object observedData)
+        {
+            var customSql = observedData as SqlDataReader;
+
+            if (customSql == null)
+            {
+                return false;
+            }
+
+            long scriptResult;
+
+            // The first column is read as a bigint and, if that fails, as an int widened to long;
+            // any other type throws out of the catch.
+            try
+            {
+                scriptResult = customSql.GetFieldValue<long>(0);
+            }
+            catch
+            {
+                scriptResult = customSql.GetFieldValue<int>(0);
+            }
+
+            string scriptResultMessage = string.Empty;
+
+            // The second column is optional; when it is not a string, including a database null,
+            // the message becomes null.
+            if (customSql.FieldCount >= 2)
+            {
+                scriptResultMessage = customSql[1] as string;
+            }
+            
+            // ScriptResult and ScriptResultMessage are stored only when the alert fires, so after
+            // a miss they still hold the previous firing's values. Example: limit 10 and result 10
+            // fires; result 9 does not.
+            if(scriptResult >= TriggerLimit)
+            {
+                ScriptResult = scriptResult;
+                ScriptResultMessage = scriptResultMessage;
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// A reader gives the normal report and an exception gives an error report, both built from
+        /// ReportOptions; any other input gives an empty list.
+        /// </summary>
+        public override List<AlertReport> PrepareReports(object observedData)
+        {
+            var reports = new List<AlertReport>();
+            var customSqlReader = observedData as SqlDataReader;
+
+            if (customSqlReader != null)
+            {
+                reports.Add(new AlertReport()
+                {
+                    AlertId = Id,
+                    AlertName = Name,
+                    InstanceId = InstanceId,
+                    Options = FillOptions(ReportOptions, customSqlReader)
+                });
+            }
+            else
+            {
+                var error = observedData as Exception;
+                if (error != null)
+                {
+                    reports.Add(new AlertReport()
+                    {
+                        AlertId = Id,
+                        AlertName = Name,
+                        InstanceId = InstanceId,
+                        Options = FillOptions(ReportOptions, error)
+                    });
+                }
+            }
+            return reports;
+        }
+
+        /// <summary>
+        /// Only empty title or summary fields are replaced with the toggled defaults, so
+        /// user-entered text is kept.
+        /// </summary>
+        public void PrepareToggledReportOptions()
+        {
+            if (string.IsNullOrEmpty(ToggledReportOptions.UserTitle))
+            {
+                ToggledReportOptions.UserTitle = BuildDefaultReportSubject(true);
+            }
+            if (string.IsNullOrEmpty(ToggledReportOptions.UserSummary))
+            {
+                ToggledReportOptions.UserSummary = BuildDefaultReportBody(true);
+            }
+        }
+
+        public override string ToString()
+        {
+            var sb = new StringBuilder();
+            sb.Append(string.Format("Trigger a {0} severity alert for the following servers:", ReportOptions.Severity.ToString().ToLower()));
+            sb.AppendLine();
+
+            // Each server is listed on its own line, indented by eight spaces.
+            Servers.Select(p =>
+                p.GetFriendlyName()).Foreach(p => sb.AppendLine("".PadRight(8) + p));
+
+            sb.AppendLine(string.Format("When custom SQL script returns result equal to or larger than {0}", TriggerLimit));
+            
+            if (ReportOptions.NotificationOptions.HasFlag(InformMe.ByEmail))
+            {
+                sb.Append(Environment.NewLine);
+                sb.AppendLine(Resources.AlertingResources.Alert_Description_Email);
+                sb.Append("".PadRight(8) + ReportOptions.EmailTo);
+            }
+
+            return sb.ToString();
+        }
+
+        internal override List<AlertingVariable> CreateAlertSpecificVariables()
+        {
+            var variables = new List<AlertingVariable>()
+            {
+                new AlertingVariable(AlertingVariableType.CustomSqlMonitorQuery),
+                new AlertingVariable(AlertingVariableType.CustomSqlMonitorScriptResult),
+                new AlertingVariable(AlertingVariableType.CustomSqlMonitorTriggerLimit),
+                new AlertingVariable(AlertingVariableType.CustomSqlMonitorScriptResultMessage)
+            };
+
+            return variables;
+        }
+
+        /// <summary>
+        /// Values are taken from the properties stored by CheckAlertSpecificCondition, not from the
+        /// reader, so that call has to come first.
+        /// </summary>
+        internal override Dictionary<AlertingVariableType, string> MapAlertSpecificLiveValuesToVariables(object observedData)
+        {
+            var sqlReader = observedData as SqlDataReader;
+
+            if (sqlReader != null)
+            {
+                var values = new Dictionary<AlertingVariableType, string>()
+                {
+                    { AlertingVariableType.CustomSqlMonitorQuery, GetStringValue(CustomSql) },
+                    { AlertingVariableType.CustomSqlMonitorScriptResult, GetStringValue(ScriptResult) },
+                    { AlertingVariableType.CustomSqlMonitorTriggerLimit, GetStringValue(TriggerLimit) },
+                    { AlertingVariableType.CustomSqlMonitorScriptResultMessage, GetStringValue(ScriptResultMessage) }
+                };
+
+                return values;
+            }
+            else
+            {
+                // The sample reader supplies its own result and message, so previews need no real
+                // script run.
+                var fakeSqlReader = observedData as SampleAlertsFactory.FakeSqlDataReader;
+
+                if (fakeSqlReader != null)
+                {
+                    var values = new Dictionary<AlertingVariableType, string>()
+                    {
+                        { AlertingVariableType.CustomSqlMonitorQuery, GetStringValue(CustomSql) },
+                        { AlertingVariableType.CustomSqlMonitorScriptResult, GetStringValue(fakeSqlReader.Result) },
+                        { AlertingVariableType.CustomSqlMonitorTriggerLimit, GetStringValue(TriggerLimit) },
+                        { AlertingVariableType.CustomSqlMonitorScriptResultMessage, GetStringValue(fakeSqlReader.Message) }
+                    };
+
+                    return values;
+                }
+                else
+                {
+                    // On an exception the query and limit are still reported, but the result and
+                    // message are replaced by fixed text.
+                    var exception = observedData as Exception;
+
+                    if (exception != null)
+                    {
+                        var values = new Dictionary<AlertingVariableType, string>()
+                        {
+                            { AlertingVariableType.CustomSqlMonitorQuery, GetStringValue(CustomSql) },
+                            { AlertingVariableType.CustomSqlMonitorScriptResult, "Not available because exception occured" },
+                            { AlertingVariableType.CustomSqlMonitorTriggerLimit, GetStringValue(TriggerLimit) },
+                            { AlertingVariableType.CustomSqlMonitorScriptResultMessage, "Not available because exception occured" }
+                        };
+
+                        return values;
+                    }
+                    else
+                    {
+                        // Unknown input yields an empty map, so no variable gets substituted.
+                        return new Dictionary<AlertingVariableType, string>();
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace SelsaRen.Comply.Shared
+{
+    [Serializable]
+    public enum ObjectFilter
+    {
+        AllObjects,
+        AllExceptSystemObjects,
+        Custom
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace SelsaRen.Comply.Shared
+{
+    [Serializable]
+    public enum ObjectFilterOptions
+    {
+        AllObjects,
+        AllExceptSystemObjects,
+        Include,
+        Exclude
+    }
+}

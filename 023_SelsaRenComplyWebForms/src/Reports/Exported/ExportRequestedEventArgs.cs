@@ -1,0 +1,10 @@
+using System;
+
+namespace SelsaRen.Comply.WebForms.Reports.Exported
+{
+    public class ExportRequestedEventArgs : EventArgs
+    {
+        public string Format { get; set; }
+        public Guid Id { get; set; }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+
+namespace SelsaRen.Common.Activation
+{
+    /// <summary>
+    /// Manages SelsaRen Diff API activation for the Scenario runner application
+    /// </summary>
+    public sealed partial class DiffApiActivationManager : ExeActivationManager
+    {
+        #region Singleton stuff
+        /// <summary>
+        /// Created only on first access through Instance, so no activation work runs before some
+        /// caller asks for it, and it is kept apart from the Diff managers.
+        /// </summary>
+        private static DiffApiActivationManager m_Instance = null;
+        private static Object m_SyncRoot = new Object();
+
+        /// <summary>
+        /// Gets application activation manager
+        /// </summary>
+        public static DiffApiActivationManager Instance
+        {
+            get
+            {
+                // The lock makes sure two threads asking at once still get one shared instance.
+                lock (m_SyncRoot)
+                {
+                    if (m_Instance == null)
+                        m_Instance = new DiffApiActivationManager();
+                    return m_Instance;
+                }
+            }
+        }
+        #endregion
+    }
+
+}

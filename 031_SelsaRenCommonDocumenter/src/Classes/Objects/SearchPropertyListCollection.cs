@@ -1,0 +1,185 @@
+using System.Text;
+using SelsaRen.Common.Documenter.Classes.Options;
+using SelsaRen.Common.Documenter.Controls.Classes;
+using SelsaRen.Common.Scripting;
+using SelsaRen.Common.Documenter.Properties;
+using System;
+using System.Globalization;
+using System.Linq;
+using SelsaRen.Common.Logging;
+
+namespace SelsaRen.Common.Documenter.Classes.Objects
+{
+    /// <summary>
+    /// Search property list collection
+    /// </summary>
+    public class SearchPropertyListCollection: ScriptingBaseCollection<SearchPropertyList>
+    {
+        public SearchPropertyListCollection(DbSnapshots.BaseDocDatabase db): base(db) {}
+
+        /// <summary>
+        /// Gets string that represent documenting display for item
+        /// </summary>
+        public override string DocumentingString => DocCommon.UpdateStrings(strings.DocumentingSequences);
+
+        /// <summary>
+        /// Gets value indicating whether scripting object is group by file group
+        /// </summary>
+        public override bool GroupedByFg => false;
+
+        /// <summary>
+        /// Gets value indicating whether scripting object is group by partition scheme
+        /// </summary>
+        public override bool GroupedByPs => false;
+
+        /// <summary>
+        /// Gets value indicating is schema based (when schema objects is disabled in docoptions)
+        /// </summary>
+        public override bool IsSchemaBased => true;
+
+        /// <summary>
+        /// Gets string that represent reloading display for item
+        /// </summary>
+        public override string ReloadingString => DocCommon.UpdateStrings(strings.ReloadingSequences);
+
+        /// <summary>
+        /// Gets value indicating least sql server version (a sql version that the object is supported from)
+        /// </summary>
+        public override SqlVersion StartCompatibility => SqlVersion.SqlAzureV12;
+
+        /// <summary>
+        /// Gets object type
+        /// </summary>
+        public override ObjectType Type => ObjectType.SearchPropertyList;
+
+        /// <summary>
+        /// Make html for schema collection
+        /// </summary>
+        /// <param name="options">DocOptions</param>
+        /// <param name="files">Documentfiles</param>
+        /// <param name="status">StatusReporting</param>
+        public override void Documenting(DocOptions options, DocFiles files, StatusReporting status, ChmToc toc, ChmIndex index,
+            Glossary glossary)
+        {
+            Logger.Info("Documenting SearchPropertyListCollection started.");
+
+            int c = 0;
+            string html = string.Empty;
+            string link;
+            string extprop;
+            StringBuilder sb = new StringBuilder(Templates.Instance["SearchPropertyLists.htm"]);
+            sb.Replace("<!--IMAGE_DIR_32-->", HtmlHelper.GetImageDir32(options));
+            sb.Replace("<!--IMAGE_DIR-->", HtmlHelper.GetImageDir(options));
+
+            // The count uses the same Analyzable filter as the loop so the progress total matches
+            // the number of NextPartial calls.
+            int maxItems = this.Cast<SearchPropertyList>().Count(item => item.Analyzable);
+            status.InitPartial(maxItems);
+            // Items are written in name order, which fixes the row order on the summary page and
+            // in the table of contents.
+            foreach (SearchPropertyList item in this.Cast<SearchPropertyList>().Where(item => item.Analyzable).OrderBy(s1 => s1.Name))
+            {
+                status.NextPartial(false, SqlDatabaseObject.ObjectName(item.Name, options.DbOptions.OptionalItems.ShowDefaultOwner));
+                // Stopping throws instead of breaking, so a cancelled run writes no summary page
+                // and no TOC root.
+                if (status.StopProcess) throw new UserBrokenProcessException();
+                link = "<TR>\n";
+
+                // The link uses the database-wide ShowDefaultOwner setting while its text uses the
+                // one from options; the two can differ.
+                link += HtmlHelper.TableCell(HtmlHelper.MakeObjectHref(item, Database.CommonOptions.DbOptions.OptionalItems.ShowDefaultOwner, SqlDatabaseObject.ObjectName(item.Name, options.DbOptions.OptionalItems.ShowDefaultOwner)));
+                link += HtmlHelper.TableCell(HtmlHelper.MakeObjectHrefByName(item.Obj.Owner, ObjectType.User, this.Database.Objects, 
+                    this.Database.ObjectCollections[ObjectType.User], SqlDatabaseObject.ObjectName(item.Obj.Owner, options.DbOptions.OptionalItems.ShowDefaultOwner)));
+
+                // Called without the option flag, so the summary shows extended properties even
+                // when the per-type option is off.
+                extprop = item.GetExtPropSqlObject(options.DbOptions.ExtPropName);
+                link += HtmlHelper.TableCell(extprop);
+                
+                // The trailing &nbsp; keeps the cell from collapsing when the formatted date is
+                // empty.
+                link += HtmlHelper.TableCell(DocAppOptions.Instance.FormatDate(item.Obj.CreateDate) + "&nbsp;");
+                link += "</TR>\n";
+                html += link;
+                // Enter and Leave bracket the child page so links recorded while writing it are
+                // tied to that page; an exception in Documenting skips Leave.
+                HtmlFilesRelations.Instance.Enter();
+                item.Documenting(options, files, index, glossary);
+                HtmlFilesRelations.Instance.Leave();
+                // The finished row markup is handed to the TOC as well, so the row built here is
+                // reused there.
+                toc.AddObject(item.Name, item.Url, string.Empty, string.Empty, item.Owner, ObjectType.SearchPropertyList, link);
+                ++c;
+            }
+
+            // The TOC root is created after all children have been added by the loop.
+            toc.MakeRoot("Search property lists", "2011SearchPropertyLists", files.GetDbUrl("SearchPropertyLists.htm"),
+                ObjectType.SearchPropertyList);
+            sb.Replace("<!--ROW_LIST-->", html);
+            sb.Replace("<!--TOTAL_ROWS-->", c.ToString(CultureInfo.CurrentCulture));
+            // c == 0 selects the empty-section variant; when empty sections are not wanted the
+            // block is then disabled as well.
+            HtmlHelper.SelectBlock(sb, "SearchPropertyLists", c == 0);
+            if (!options.ShowEmptySections)
+                HtmlHelper.DisableBlock(sb, "SearchPropertyLists", c == 0);
+
+            TopBottomContent infocontent = new TopBottomContent(Database.DatabaseInfo.ServerName, Database.DatabaseInfo.DatabaseName, SqlObjectUtil.GetObjectTypeString(ObjectType.SearchPropertyList), string.Empty, string.Empty);
+            files.WriteResultFile(files.GetDbPath("SearchPropertyLists.htm"), sb.ToString(), infocontent);
+
+            Logger.Info("Documenting SearchPropertyListCollection finished successfully.");
+        }
+
+        /// <summary>
+        /// Pages the by filegroup.
+        /// </summary>
+        /// <param name="tree">The tree.</param>
+        /// <param name="owner">The owner.</param>
+        /// <param name="options">The options.</param>
+        /// <param name="files">The files.</param>
+        /// <returns></returns>
+        public override string PageByFileGroup(ChmTocNode tree, string owner, DocOptions options, DocFiles files)
+        {
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Pages the by owner.
+        /// </summary>
+        /// <param name="tree">The tree.</param>
+        /// <param name="owner">The owner.</param>
+        /// <param name="options">The options.</param>
+        /// <param name="files">The files.</param>
+        /// <returns></returns>
+        public override string PageByOwner(ChmTocNode tree, string owner, DocOptions options, DocFiles files)
+        {
+            // Builds the per-owner page from the same template as the summary, filling the content
+            // table from the given tree node.
+            StringBuilder sb = new StringBuilder(Templates.Instance["SearchPropertyLists.htm"]);
+            sb.Replace("<!--IMAGE_DIR_32-->", HtmlHelper.GetImageDir32(options));
+            sb.Replace("<!--IMAGE_DIR-->", HtmlHelper.GetImageDir(options));
+            sb.Replace("<!--OWNERNAME-->", Database.UseSchema ? "Schema" : "Owner");
+            Utilities.MakeContentTable(sb, tree, "SEARCHPROPERTYLIST");
+            sb.Replace("<!--HREF_DBOVERVIEW-->", HtmlHelper.MakeOptionalHref("dboverview.htm", "Database overview", options));
+            // The file name is derived from the owner, so each owner gets its own page and the
+            // returned href points to it.
+            string href = Utilities.GetFileName("SearchPropertyLists.htm", owner, "owner");
+            string path = files.GetDbPath(href);
+            TopBottomContent infocontent = new TopBottomContent(Database.DatabaseInfo.ServerName, Database.DatabaseInfo.DatabaseName, string.Empty, string.Empty, string.Empty);
+            files.WriteResultFile(path, sb.ToString(), infocontent);
+            return href;
+        }
+
+        /// <summary>
+        /// Pages the by partition scheme.
+        /// </summary>
+        /// <param name="tree">The tree.</param>
+        /// <param name="owner">The owner.</param>
+        /// <param name="options">The options.</param>
+        /// <param name="files">The files.</param>
+        /// <returns></returns>
+        public override string PageByPartitionScheme(ChmTocNode tree, string owner, DocOptions options, DocFiles files)
+        {
+            return string.Empty;
+        }
+    }
+}

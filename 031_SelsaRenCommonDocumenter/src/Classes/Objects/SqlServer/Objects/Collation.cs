@@ -1,0 +1,62 @@
+using System.Globalization;
+using SelsaRen.Common.Db;
+using SelsaRen.Common.Documenter.Classes.Definitions;
+using SelsaRen.Common.Documenter.Classes.Options;
+using SelsaRen.Common.MsSQL.Db;
+using SelsaRen.Common.ServerLoader;
+
+namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
+{
+    /// <summary>
+    /// Collation class
+    /// </summary>
+    public class Collation : SqlServerObject<SqlServerInstance>
+    {
+        /// <summary>
+        /// Loader object for the collation. Id, and through it PageName, are read from it.
+        /// </summary>
+        private readonly ServerLoader.Collation m_collation;
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="server">ServerEngine object</param>
+        /// <param name="collation">Collation class</param>
+        public Collation(SqlServerInstance server, ServerLoader.Collation collation):base(server, collation.Name, ObjectType.Collation)
+        {
+            m_collation = collation;
+        }
+
+        /// <summary>
+        /// ID of the collation
+        /// </summary>
+        public int Id
+        {
+            // Id is the collation's LocaleID.
+            get { return m_collation.LocaleID; }
+        }
+
+        /// <summary>
+        /// PageName of the object for using in link in pages
+        /// </summary>
+        public override string PageName
+        {
+            // The page name is the locale ID as a number, for example 1033 gives "1033".
+            // Collations that share a locale ID therefore get the same page name.
+            get { return Id.ToString(CultureInfo.CurrentCulture); }
+        }
+
+        /// <summary>
+        /// Documents a Collation object members
+        /// </summary>
+        /// <param name="options"></param>
+        /// <param name="files"></param>
+        /// <param name="index"></param>
+        /// <param name="glossary"></param>
+        public override void Documenting(DocOptions options, DocFiles files, ChmIndex index, Glossary glossary)
+        {
+        }
+    }
+
+
+}

@@ -1,0 +1,205 @@
+using System;
+using System.Text;
+using SelsaRen.Common.Documenter.Classes.Options;
+using SelsaRen.Common.Documenter.Classes.Provider;
+using SelsaRen.Common.Documenter.Controls.Classes;
+using SelsaRen.Common.Documenter.Helpers;
+using SelsaRen.Common.Documenter.Properties;
+using SelsaRen.Common.Documenter.UI.Classes;
+using SelsaRen.Common.MsSQL.Db;
+
+namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
+{
+    /// <summary>
+    /// Represents the collection of job categories in a SQL Server object.
+    /// </summary>
+    internal class JobCategoryCollection : SqlServerLevelBaseCollection<JobCategory>
+    {
+        #region constants
+
+        /// <summary>
+        /// The collection name.
+        /// </summary>
+        public const string CollectionName = "Job categories";
+
+        /// <summary>
+        /// The collection node name.
+        /// </summary>
+        public const string NodeName = "Job categories";
+
+        #endregion // constants
+
+        #region variables
+
+        /// <summary>
+        /// The page name.
+        /// </summary>
+        private string m_pageName;
+
+        #endregion // variables
+
+        #region constructors
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="server">Server object.</param>
+        public JobCategoryCollection(SqlServerInstance server)
+            : base(server)
+        {
+        }
+
+        #endregion // constructors
+
+        #region properties
+
+        /// <summary>
+        /// Gets the key for dictionary.
+        /// </summary>
+        public override string DictKey => Server.ServerInfo.ServerName + "." + NodeName;
+
+        /// <summary>
+        /// Gets an output message that document objects.
+        /// </summary>
+        public override string DocumentingString => DocCommon.UpdateStrings(Documenter.Properties.strings.DocumentingAvailabilityGroups);
+
+        /// <summary>
+        /// Gets the page name.
+        /// </summary>
+        public override string PageName
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(m_pageName))
+                {
+                    m_pageName = Server.GetObjectPageName(DictKey, NodeName);
+                }
+
+                return m_pageName;
+            }
+        }
+
+        /// <summary>
+        /// Gets an output message in connection to reloading objects.
+        /// </summary>
+        public override string ReloadingString => DocCommon.UpdateStrings(Documenter.Properties.strings.ReloadingAvailabilityGroups);
+
+        /// <summary>
+        /// Gets a start compatibility.
+        /// </summary>
+        public override SqlVersion StartCompatibility => SqlVersion.SqlAzureV12;
+
+        /// <summary>
+        /// Gets the type of collection objects.
+        /// </summary>
+        public override ObjectType Type => ObjectType.JobCategory;
+
+        #endregion // properties
+
+        #region methods
+
+        /// <summary>
+        /// Contains all objects form the collection.
+        /// </summary>
+        /// <param name="sr">The sr.</param>
+        /// <returns>
+        ///   <c>true</c> if [contains] [the specified sr]; otherwise, <c>false</c>.
+        /// </returns>
+        public bool Contains(JobCategory sr)
+        {
+            for (int i = 0; i < Count; i++)
+            {
+                if (this[i].Key == sr.Key)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Documenting all job categories inside of the collection.
+        /// </summary>
+        /// <param name="options">Documenting options.</param>
+        /// <param name="files">Documenting files.</param>
+        /// <param name="status">Status collection.</param>
+        /// <param name="toc">Table of content.</param>
+        /// <param name="index">Index in the output help file.</param>
+        /// <param name="glossary">Define glossary.</param>
+        public override void Documenting(DocOptions options, DocFiles files, StatusReporting status, ChmToc toc, ChmIndex index, Glossary glossary)
+        {
+            // do not document files
+        }
+
+		/// <summary>
+		/// Reloads the meta data.
+		/// Gets the database object with all available options from the servers and refill the collection with them.
+		/// </summary>
+		/// <param name="db">The database.</param>
+		/// <param name="objects">The objects.</param>
+		public override void ReloadList(MsSQLConnection db, SelectionCollection objects)
+        {
+            // do not go any further
+        }
+
+        /// <summary>
+        /// Reload an objects metadata.
+        /// </summary>
+        /// <param name="db">Database connection.</param>
+        /// <param name="objects">Used for re-loading selected objects.</param>
+        /// <param name="status">Status collection.</param>
+        public override void ReloadMetadata(MsSQLConnection db, ObjectSelection objects, StatusReporting status)
+        {
+            // do not go any further
+        }
+
+        /// <summary>
+        /// Documenting job categories.
+        /// </summary>
+        /// <param name="files">The files.</param>
+        /// <param name="docOptions">The document options.</param>
+        /// <param name="serverObjectsNode">The server objects node.</param>
+        /// <param name="index">The index.</param>
+        /// <param name="content">The content.</param>
+        /// <param name="tbc">The TBC.</param>
+        internal void Document(DocFiles files, DocOptions docOptions, ChmTocNode serverObjectsNode, ChmIndex index, StringBuilder content, TopBottomContent tbc)
+        {
+            content = new StringBuilder(Templates.Instance["server_job_categories.htm"]);
+
+            content.Replace("<!--IMAGE_DIR-->", HtmlHelper.GetImageDir(docOptions));
+            content.Replace("<!--IMAGE_DIR_32-->", HtmlHelper.GetImageDir32(docOptions));
+
+            // adds toc and index
+            var node = new ChmTocNode(NodeName, string.Empty) { File = Url };
+            index.AddElement(NodeName, node.File);
+            serverObjectsNode.AddChildNode(node);
+
+            StringBuilder sb = new StringBuilder();
+
+            int i = 0;
+            if (Count > 0)
+            {
+                content.Replace("No job categories exist", string.Empty);
+            }
+            // write all documentation fragments for collection
+            foreach (var category in this)
+            {
+                StringBuilder temp = new StringBuilder();
+                temp.Append("<TR>\n");
+                temp.Append(HtmlHelper.TableCell(HtmlHelper.MakeHref(category.Name + ".htm", category.Name)));
+                temp.Append("</TR>\n");
+                sb.Append(temp);
+                category.Document(files, docOptions, node, index, content, tbc);
+                ++i;
+            }
+            HtmlHelper.SelectBlock(content, "JOB_CATEGORIES", (i == 0) ? true : false);
+            content.Replace("<!--JOB_CATEGORIES_LIST-->", sb.ToString());
+            content.Replace("<!--TOTAL_ROWS-->", i.ToString());
+            tbc = new TopBottomContent(Server.ServerInfo.ServerName, Server.ServerInfo.ServerName, Server.GetObjectTypeString(Type), string.Empty, string.Empty);
+            // writes document file
+            files.WriteResultFile(Path, content.ToString(), tbc);
+        }
+        #endregion // methods
+    }
+}

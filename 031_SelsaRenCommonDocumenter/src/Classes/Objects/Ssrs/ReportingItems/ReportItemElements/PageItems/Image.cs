@@ -1,0 +1,9 @@
+namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems.ReportItemElements.PageItems
+{
+    /// <summary>
+    /// Empty placeholder with no members; image items in a container are not collected as children.
+    /// </summary>
+    class Image
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems.ReportItemElements.PageItems
+{
+    /// <summary>
+    /// Empty placeholder with no members; not produced when child items are collected.
+    /// </summary>
+    class Indicator
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems.ReportItemElements.PageItems
+{
+    class Sparkline
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using SelsaRen.Common.Cli;
+using SelsaRen.Common.Documenter.Properties;
+
+namespace SelsaRen.Common.Documenter.Classes.Options
+{
+}

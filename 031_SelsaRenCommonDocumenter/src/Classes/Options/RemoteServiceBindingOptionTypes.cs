@@ -1,0 +1,29 @@
+using System;
+using SelsaRen.Common.Cli;
+using SelsaRen.Common.Documenter.Properties;
+
+namespace SelsaRen.Common.Documenter.Classes.Options
+{
+    /// <summary>
+    /// Sections shown for remote service bindings. Default 7 = 1 | 2 | 4 turns on every section.
+    /// </summary>
+    [Flags]
+    public enum RemoteServiceBindingOptionTypes
+    {
+        [CliAlias(alias: "n")]
+        [CliDescription(resourceKeyName: "NoneValueHelp", typeof(CliStrings))]
+        None = 0,
+        [CliAlias(alias: "expr")]
+        [CliDescription(resourceKeyName: "ExtendedPropertiesHelp", typeof(CliStrings))]
+        ExtendedProperties = 1,
+        [CliAlias(alias: "pe")]
+        [CliDescription(resourceKeyName: "PermissionsHelp", typeof(CliStrings))]
+        Permissions = 2,
+        [CliAlias(alias: "pr")]
+        [CliDescription(resourceKeyName: "PropertiesHelp", typeof(CliStrings))]
+        Properties = 4,
+        [CliAlias(alias: "d")]
+        [CliDescription(resourceKeyName: "DefaultValueHelp", typeof(CliStrings))]
+        Default = 7
+    }
+}

@@ -1,0 +1,18 @@
+using SelsaRen.Common.Cli;
+
+namespace SelsaRen.Common.Documenter.Console
+{
+    /// <summary>
+    /// Landscape comes first, so it is the zero value, ahead of Portrait.
+    /// </summary>
+    internal enum CliPageOrientation
+    {
+        [CliAlias("landscape")]
+        [CliDescription("LandsapeHelp", typeof(Documenter.Properties.CliStrings))]
+        Landscape,
+
+        [CliAlias("portrait")]
+        [CliDescription("PortraitHelp", typeof(Documenter.Properties.CliStrings))]
+        Portrait
+    }
+}

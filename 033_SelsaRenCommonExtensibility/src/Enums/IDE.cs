@@ -1,0 +1,17 @@
+namespace SelsaRen.Common.Extensibility.Enums
+{
+	/// <summary>
+	/// Enumeration of supported products
+	/// </summary>
+	public enum IDE : uint
+    {
+		/// <summary>
+		/// SQL Server Management Studio
+		/// </summary>
+		SSMS = 0,
+		/// <summary>
+		/// Visual Studio
+		/// </summary>
+		VS = 1
+	}	
+}

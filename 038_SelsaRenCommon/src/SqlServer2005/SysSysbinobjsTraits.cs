@@ -1,0 +1,45 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	/// <summary>
+	/// Layout facts for sys.sysbinobjs. Column ids run from 1 to 9 without gaps. The constants are
+	/// listed by name, not by position.
+	/// </summary>
+	public static class SysSysbinobjsTraits
+	{
+		public const int CLASS_COLUMN_ID = 1;
+
+		public const int CREATED_COLUMN_ID = 8;
+
+		public const string FULL_NAME = "[sys].[sysbinobjs]";
+
+		public const int ID = 58;
+
+		public const int ID_COLUMN_ID = 2;
+
+		public const int INTPROP_COLUMN_ID = 7;
+
+		public const bool IS_FAKE_TABLE = true;
+
+		public const bool IS_SYSTEM_TABLE = true;
+
+		public const bool IS_TABLE = true;
+
+		public const bool IS_TABLE_FUNCTION = true;
+
+		public const int MODIFIED_COLUMN_ID = 9;
+
+		public const string NAME = "sysbinobjs";
+
+		public const int NAME_COLUMN_ID = 4;
+
+		public const int NSID_COLUMN_ID = 3;
+
+		public const string SCHEMA = "sys";
+
+		public const int STATUS_COLUMN_ID = 5;
+
+		public const string TYPE = "S";
+
+		public const int TYPE_COLUMN_ID = 6;
+	}
+}

@@ -1,0 +1,48 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	/// <summary>
+	/// Fixed traits of sys.sysrts, held as compile-time constants that callers inline.
+	/// </summary>
+	public static class SysSysrtsTraits
+	{
+		public const int ID = 69;
+		
+		public const string TYPE = "S";
+		
+		public const string SCHEMA = "sys";
+		
+		public const string NAME = "sysrts";
+		
+		/// <summary>
+		/// Bracketed form of SCHEMA and NAME; edit all three together.
+		/// </summary>
+		public const string FULL_NAME = "[sys].[sysrts]";
+		
+		public const bool IS_SYSTEM_TABLE = true;
+		
+		public const bool IS_TABLE = true;
+		
+		public const bool IS_FAKE_TABLE = true;
+		
+		public const bool IS_TABLE_FUNCTION = true;
+		
+		/// <summary>
+		/// Ordinals run 1 to 7 with no gaps.
+		/// </summary>
+		public const int ID_COLUMN_ID = 1;
+		
+		public const int NAME_COLUMN_ID = 2;
+		
+		public const int REMSVC_COLUMN_ID = 3;
+		
+		public const int BRKRINST_COLUMN_ID = 4;
+		
+		public const int ADDR_COLUMN_ID = 5;
+		
+		public const int MIRADDR_COLUMN_ID = 6;
+		
+		public const int LIFETIME_COLUMN_ID = 7;
+		
+	}
+	
+}

@@ -1,0 +1,12 @@
+namespace SelsaRen.QueryExecutionPlan.DataModel
+{
+	/// <summary>
+	/// Column description for the query store grid; FieldName names the property to bind.
+	/// </summary>
+	public class QueryStoreCategory
+	{
+		public bool CanFilter { get; set; }
+		public string Caption { get; set; }
+		public string FieldName { get; set; }
+	}
+}

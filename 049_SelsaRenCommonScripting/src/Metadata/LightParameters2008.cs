@@ -1,0 +1,45 @@
+namespace SelsaRen.Common.Scripting.Metadata
+{
+    using System.Reflection;
+    using System.IO;
+
+    internal class LightParameters2008
+    {
+        internal const string TABLE_NAME = "LightParameters2008";
+        internal const string FILE_NAME = "light_parameters2008.sql";
+        /// <summary>
+        /// Ordinals into the parameter result row; IS_READONLY at 9 is the only addition over the
+        /// 2005 layout.
+        /// </summary>
+        internal const int PARENT_ID = 0;
+        internal const int PARAMETER_ID = 1;
+        internal const int PARAMETER_NAME = 2;
+        internal const int SYSTEM_TYPE_ID = 3;
+        internal const int PARAMETER_PRECISION = 4;
+        internal const int PARAMETER_SCALE = 5;
+        internal const int USER_TYPE_ID = 6;
+        internal const int MAX_LENGTH = 7;
+        internal const int IS_OUTPUT = 8;
+        internal const int IS_READONLY = 9;
+
+        public static string GetQuery()
+        {
+            var reader = new StreamReader(
+                Assembly.GetAssembly(typeof(Scripting)).GetManifestResourceStream(
+                    $"SelsaRen.Common.Scripting.Queries2008.light_parameters2008.sql"));
+
+            var query = reader.ReadToEnd();
+            reader.Close();
+            return query;
+        }
+
+        /// <summary>
+        /// Replaces every occurrence of "parameters", including inside other identifiers or
+        /// aliases, not only the catalog view name.
+        /// </summary>
+        internal static string GetSystemQuery()
+        {
+            return GetQuery().Replace("parameters", "all_parameters");
+        }
+    }
+}

@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using SelsaRen.Common.Scripting;
+using SelsaRen.Common.Scripting.Types;
+
+namespace SelsaRen.Common.ScriptMetadata
+{
+    /// <summary>
+    /// State is held in static fields and reset on each GetScripter call, so concurrent calls share
+    /// and overwrite each other's folders, resolver and error text.
+    /// </summary>
+    public static class PartialScripting
+    {
+        private static string s_scriptFolderPath;
+        private static string s_alternativeScriptFolderPath;
+
+        /// <summary>
+        /// Gets the @scripter instance based on the objects from the folders provided by scrpt paths list
+        /// </summary>
+        /// <param name="scriptPathArray">a list of full paths to the scripts</param>
+        /// <param name="errors">parse errors for all the scripts</param>
+        /// <param name="alternativeScriptFolderPath">an alternative folder to get an object from if it was not found in the main folder</param>
+        /// <param name="resolveFileNameFunc">a function to resolve a file name</param>
+        public static IScripting GetScripter(ReadOnlyCollection<string> scriptPathArray, out string errors, string alternativeScriptFolderPath = null, Func<string, SqlObjClass, string, string, string> resolveFileNameFunc = null)
+        {
+            errors = string.Empty;
+            // Cleared before the early returns so errors from a previous call never leak into this
+            // one's result.
+            s_parseErrors = string.Empty;
+            s_alternativeScriptFolderPath = alternativeScriptFolderPath;
+            ResolveFileNameFunc = resolveFileNameFunc;
+            if (scriptPathArray == null || scriptPathArray.Count == 0)
+            {
+                return null;
+            }
+
+            //get the first file folder to be used for dependent objects
+            s_scriptFolderPath = GetScriptFolderPath(scriptPathArray[0]);
+
+            // A missing folder or a path that cannot be parsed yields null; in the latter case the
+            // message is added to the parse errors but never copied into the out parameter.
+            if (s_scriptFolderPath == null)
+            {
+                return null;
+            }
+
+            MetadataSource source = new MetadataSource(scriptPathArray)
+            {
+                OnParseError = ProcessParseErrors,
+                GetObjectScript = GetObjectScript,
+            };
+
+            Scripting.Scripting scripter = new Scripting.Scripting();
+            scripter.Init(source);
+            // Parse errors arrive through ProcessParseErrors during Reload, so errors must be read
+            // only after it returns.
+            scripter.Reload();
+            errors = s_parseErrors;
+
+            return scripter;
+        }
+
+        /// <summary>
+        /// Gets the path of the parent folder of the folder that contains the script file path provided
+        /// </summary>
+        /// <param name="scriptPath">a full file path</param>
+        private static string GetScriptFolderPath(string scriptPath)
+        {
+            try
+            {
+                // Two levels up: the file's own folder, then its parent, e.g. "C:\s\Tables\t.sql"
+                // gives "C:\s".
+                string folderPath = Path.GetDirectoryName(Path.GetDirectoryName(scriptPath));
+                return !Directory.Exists(folderPath) ? null : folderPath;
+            }
+            catch (Exception ex)
+            {
+                ProcessParseErrors(ex.Message);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Gets a combined parse errors string
+        /// </summary>
+        /// <param name="error">a parse error of a current script</param>
+        private static void ProcessParseErrors(string error)
+        {
+            if (!string.IsNullOrEmpty(error))
+            {
+                // Each error is prefixed with a newline, so a non-empty result always starts with
+                // "\n".
+                s_parseErrors += "\n" + error;
+            }
+        }
+
+        /// <summary>
+        /// Returns a list of types in the case <see cref="SqlObjClass"/> contains combination of flags
+        /// </summary>
+        private static List<SqlObjClass> GetDependentTypes(SqlObjClass objectClass)
+        {
+            // x & (x - 1) is zero only when at most one bit is set, e.g. 4 & 3 = 0 but 6 & 5 = 4;
+            // a zero value also takes this branch.
+            if ((((long)objectClass & ((long)objectClass - 1)) == 0))
+            {
+                return new List<SqlObjClass>() { objectClass };
+            }
+            else
+            {
+                List<SqlObjClass> result = new List<SqlObjClass>();
+                // Enum values that are themselves combinations match too whenever they share a bit
+                // with objectClass, and are returned alongside the single flags.
+                foreach (var item in Enum.GetValues(typeof(SqlObjClass)))
+                {
+                    if ((long)(objectClass & (SqlObjClass)item) != 0)
+                    {
+                        result.Add((SqlObjClass)item);
+                    }
+                }
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// Tries to get an object script from the <see cref="s_scriptFolderPath"/> "s_alternativeScriptFolderPath" fodlers 
+        /// or returns an empty string
+        /// </summary>
+        private static string GetObjectScript(SqlObjClass objectClass, string schema, string name)
+        {
+            //try to find files with the scripts for the dependent types and return the file content in the current one is found
+            List<SqlObjClass> dependentTypes = GetDependentTypes(objectClass);
+            foreach (SqlObjClass type in dependentTypes)
+            {
+                // For each type the main folder is tried before the fallback one, and the first
+                // existing file wins.
+                string filePath = ResolveFileNameFunc == null ?
+                    SqlObjNameHelper.GetObjectFilePath(s_scriptFolderPath, type, schema, name) :
+                    ResolveFileNameFunc(s_scriptFolderPath, type, schema, name);
+                //try to get script from the first folder
+                if (File.Exists(filePath))
+                {
+                    return File.ReadAllText(filePath);
+                }
+
+                //try to get script from the alternnative folder
+                filePath = ResolveFileNameFunc == null ?
+                    SqlObjNameHelper.GetObjectFilePath(s_alternativeScriptFolderPath, type, schema, name) :
+                    ResolveFileNameFunc(s_alternativeScriptFolderPath, type, schema, name);
+                if (File.Exists(filePath))
+                {
+                    return File.ReadAllText(filePath);
+                }
+            }
+
+            // An empty string, not null, signals that no script was found in either folder.
+            return string.Empty;
+        }
+
+        private static string s_parseErrors = string.Empty;
+        private static Func<string, SqlObjClass, string, string, string> ResolveFileNameFunc = null;
+    }
+}

@@ -1,0 +1,68 @@
+using SelsaRen.Common.Shared;
+using SelsaRen.Common.ServerComparer;
+using SelsaRen.Common.ServerLoader;
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Matches defaults by name, optionally ignoring case; the cache dictionary is supplied by the
+    /// caller so repeated lookups against the same target collection can reuse it.
+    /// </summary>
+    public class DefaultCollectionComparer : BaseCollectionComparer<Default, DefaultCollection>
+    {
+        #region Override BaseCollectionComparer
+
+        public override Default GetMappingObj(DefaultCollection target, string name, ComparisonOptions options, Dictionary<string, Default> cache, string schema = null)
+        {
+            // In case-insensitive mode the schema argument is not used, so two defaults with the
+            // same name in different schemas map to whichever is found first.
+            if (options.IgnoreTexCaseInName == true)
+            {
+                var caseInsensitiveName = name.ToLower();
+                // search cache
+                if (cache.ContainsKey(caseInsensitiveName) == true)
+                {
+                    return cache[caseInsensitiveName];
+                }
+
+                // The scan stops at the first match, so the cache holds only the target names seen
+                // so far; a later miss rescans from the start and skips names already cached.
+                foreach (Default targetTable in target)
+                {
+                    string targetName = GetName(targetTable).ToLower();
+
+                    // fill cache
+                    if (cache.ContainsKey(targetName) == false)
+                    {
+                        cache.Add(targetName, targetTable);
+                    }
+
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    {
+                        return targetTable;
+                    }
+                }
+                return null;
+            }
+            // Case-sensitive mode is an exact name and schema lookup against the collection.
+            if (target.Contains(name, schema) == true)
+            {
+                return target[name, schema];
+            }
+            return null;
+        }
+
+        public override string GetName(Default obj)
+        {
+            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.Default>)obj).Name;
+        }
+
+        public override string GetSchema(Default obj)
+        {
+            return obj.Schema;
+        }
+
+        #endregion
+    }
+}

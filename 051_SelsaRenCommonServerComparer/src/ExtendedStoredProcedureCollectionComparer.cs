@@ -1,0 +1,68 @@
+using SelsaRen.Common.Shared;
+using SelsaRen.Common.ServerComparer;
+using SelsaRen.Common.ServerLoader;
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Matches extended stored procedures by name, optionally ignoring case, using a
+    /// caller-supplied cache of lower-cased target names.
+    /// </summary>
+    public class ExtendedStoredProcedureCollectionComparer : BaseCollectionComparer<ExtendedStoredProcedure, ExtendedStoredProcedureCollection>
+    {
+        #region Override BaseCollectionComparer
+
+        public override ExtendedStoredProcedure GetMappingObj(ExtendedStoredProcedureCollection target, string name, ComparisonOptions options, Dictionary<string, ExtendedStoredProcedure> cache, string schema = null)
+        {
+            // With case ignored, schema plays no part in matching, so same-named procedures in
+            // different schemas collapse to the first one cached.
+            if (options.IgnoreTexCaseInName == true)
+            {
+                var caseInsensitiveName = name.ToLower();
+                // search cache
+                if (cache.ContainsKey(caseInsensitiveName) == true)
+                {
+                    return cache[caseInsensitiveName];
+                }
+
+                // The first target with a given lower-cased name wins the cache slot; later
+                // duplicates are never returned from the cache.
+                foreach (ExtendedStoredProcedure targetTable in target)
+                {
+                    string targetName = GetName(targetTable).ToLower();
+
+                    // fill cache
+                    if (cache.ContainsKey(targetName) == false)
+                    {
+                        cache.Add(targetName, targetTable);
+                    }
+
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    {
+                        return targetTable;
+                    }
+                }
+                return null;
+            }
+            // Exact lookup by name and schema when case matters.
+            if (target.Contains(name, schema) == true)
+            {
+                return target[name, schema];
+            }
+            return null;
+        }
+
+        public override string GetName(ExtendedStoredProcedure obj)
+        {
+            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.ExtendedStoredProcedure>)obj).Name;
+        }
+
+        public override string GetSchema(ExtendedStoredProcedure obj)
+        {
+            return obj.Schema;
+        }
+
+        #endregion       
+    }
+}

@@ -1,0 +1,67 @@
+using SelsaRen.Common.Shared;
+using SelsaRen.Common.ServerComparer;
+using SelsaRen.Common.ServerLoader;
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Matches sequences by name, optionally ignoring case, with a caller-supplied cache of
+    /// lower-cased target names.
+    /// </summary>
+    public class SequenceCollectionComparer : BaseCollectionComparer<Sequence, SequenceCollection>
+    {
+        #region Override BaseCollectionComparer
+
+        public override Sequence GetMappingObj(SequenceCollection target, string name, ComparisonOptions options, Dictionary<string, Sequence> cache, string schema = null)
+        {
+            // With case ignored, schema is not considered, so same-named sequences across schemas
+            // map to the first one cached.
+            if (options.IgnoreTexCaseInName == true)
+            {
+                var caseInsensitiveName = name.ToLower();
+                // search cache
+                if (cache.ContainsKey(caseInsensitiveName) == true)
+                {
+                    return cache[caseInsensitiveName];
+                }
+
+                // Stops on the first match; target names after it are cached only by a later
+                // lookup that misses the cache.
+                foreach (Sequence targetTable in target)
+                {
+                    string targetName = GetName(targetTable).ToLower();
+
+                    // fill cache
+                    if (cache.ContainsKey(targetName) == false)
+                    {
+                        cache.Add(targetName, targetTable);
+                    }
+
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    {
+                        return targetTable;
+                    }
+                }
+                return null;
+            }
+            if (target.Contains(name, schema) == true)
+            {
+                return target[name, schema];
+            }
+            return null;
+        }
+
+        public override string GetName(Sequence obj)
+        {
+            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.Sequence>)obj).Name;
+        }
+
+        public override string GetSchema(Sequence obj)
+        {
+            return obj.Schema;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,31 @@
+using SelsaRen.Common.ServerLoader;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Compares two statistic columns by ID and name.
+    /// </summary>
+    public class StatisticColumnComparer : BaseComparer<StatisticColumn>
+    {
+        public override ComparedObject CompareObjects(StatisticColumn master, StatisticColumn target, ComparisonOptions options)
+        {
+            if (master == null && target == null)
+            {
+                // When both sides are null no result is produced.
+                return null;
+            }
+
+            var compObj = base.CompareObjects(master, target, options);
+            compObj.Type = ObjectType.STATISTICCOLUMN;
+
+            // Properties are compared only when the base comparison already reports a difference.
+            if (compObj.Result == ResultType.DIFFERENT)
+            {
+                CompareProps<int>("ID", compObj);
+                CompareString("Name", compObj, options);
+            }
+
+            return compObj;
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using SelsaRen.Common.Shared;
+using SelsaRen.Common.ServerComparer;
+using SelsaRen.Common.ServerLoader;
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Matches synonyms by name, optionally ignoring case, using a caller-supplied cache of
+    /// lower-cased target names.
+    /// </summary>
+    public class SynonymCollectionComparer : BaseCollectionComparer<Synonym, SynonymCollection>
+    {
+        #region Override BaseCollectionComparer
+
+        public override Synonym GetMappingObj(SynonymCollection target, string name, ComparisonOptions options, Dictionary<string, Synonym> cache, string schema = null)
+        {
+            // In case-insensitive mode schema is not used, so same-named synonyms across schemas
+            // resolve to the first one seen.
+            if (options.IgnoreTexCaseInName == true)
+            {
+                var caseInsensitiveName = name.ToLower();
+                // search cache
+                if (cache.ContainsKey(caseInsensitiveName) == true)
+                {
+                    return cache[caseInsensitiveName];
+                }
+
+                // The first synonym per lower-cased name keeps the cache entry; the scan ends at
+                // the first match.
+                foreach (Synonym targetTable in target)
+                {
+                    string targetName = GetName(targetTable).ToLower();
+
+                    // fill cache
+                    if (cache.ContainsKey(targetName) == false)
+                    {
+                        cache.Add(targetName, targetTable);
+                    }
+
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    {
+                        return targetTable;
+                    }
+                }
+                return null;
+            }
+            if (target.Contains(name, schema) == true)
+            {
+                return target[name, schema];
+            }
+            return null;
+        }
+
+        public override string GetName(Synonym obj)
+        {
+            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.Synonym>)obj).Name;
+        }
+
+        public override string GetSchema(Synonym obj)
+        {
+            return obj.Schema;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,67 @@
+using SelsaRen.Common.Shared;
+using SelsaRen.Common.ServerComparer;
+using SelsaRen.Common.ServerLoader;
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Matches tables by name, optionally ignoring case, using a caller-supplied cache of
+    /// lower-cased target names.
+    /// </summary>
+    public class TableCollectionComparer : BaseCollectionComparer<Table, TableCollection>
+    {
+        #region Override BaseCollectionComparer
+
+        public override Table GetMappingObj(TableCollection target, string name, ComparisonOptions options, Dictionary<string, Table> cache, string schema = null)
+        {
+            // With case ignored the schema argument plays no part, so same-named tables in
+            // different schemas map to the first one cached.
+            if (options.IgnoreTexCaseInName == true)
+            {
+                var caseInsensitiveName = name.ToLower();
+                // search cache
+                if (cache.ContainsKey(caseInsensitiveName) == true)
+                {
+                    return cache[caseInsensitiveName];
+                }
+
+                // The scan stops at the first match; a later miss rescans from the start and skips
+                // names already cached.
+                foreach (Table targetTable in target)
+                {
+                    string targetName = GetName(targetTable).ToLower();
+
+                    // fill cache
+                    if (cache.ContainsKey(targetName) == false)
+                    {
+                        cache.Add(targetName, targetTable);
+                    }
+
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    {
+                        return targetTable;
+                    }
+                }
+                return null;
+            }
+            if (target.Contains(name, schema) == true)
+            {
+                return target[name, schema];
+            }
+            return null;
+        }
+
+        public override string GetName(Table obj)
+        {
+            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.Table>)obj).Name;
+        }
+
+        public override string GetSchema(Table obj)
+        {
+            return obj.Schema;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,67 @@
+using SelsaRen.Common.Shared;
+using SelsaRen.Common.ServerComparer;
+using SelsaRen.Common.ServerLoader;
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Matches user-defined functions by name, optionally ignoring case, with a caller-supplied
+    /// cache of lower-cased target names.
+    /// </summary>
+    public class UserDefinedFunctionCollectionComparer : BaseCollectionComparer<UserDefinedFunction, UserDefinedFunctionCollection>
+    {
+        #region Override BaseCollectionComparer
+
+        public override UserDefinedFunction GetMappingObj(UserDefinedFunctionCollection target, string name, ComparisonOptions options, Dictionary<string, UserDefinedFunction> cache, string schema = null)
+        {
+            // With case ignored, schema is not considered, so same-named functions across schemas
+            // map to the first one found.
+            if (options.IgnoreTexCaseInName == true)
+            {
+                var caseInsensitiveName = name.ToLower();
+                // search cache
+                if (cache.ContainsKey(caseInsensitiveName) == true)
+                {
+                    return cache[caseInsensitiveName];
+                }
+
+                // Stops at the first match; only the names scanned before it are cached by this
+                // call.
+                foreach (UserDefinedFunction targetTable in target)
+                {
+                    string targetName = GetName(targetTable).ToLower();
+
+                    // fill cache
+                    if (cache.ContainsKey(targetName) == false)
+                    {
+                        cache.Add(targetName, targetTable);
+                    }
+
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    {
+                        return targetTable;
+                    }
+                }
+                return null;
+            }
+            if (target.Contains(name, schema) == true)
+            {
+                return target[name, schema];
+            }
+            return null;
+        }
+
+        public override string GetName(UserDefinedFunction obj)
+        {
+            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.UserDefinedFunction>)obj).Name;
+        }
+
+        public override string GetSchema(UserDefinedFunction obj)
+        {
+            return obj.Schema;
+        }
+
+        #endregion
+    }
+}

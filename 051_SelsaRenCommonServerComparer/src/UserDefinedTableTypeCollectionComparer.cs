@@ -1,0 +1,67 @@
+using SelsaRen.Common.Shared;
+using SelsaRen.Common.ServerComparer;
+using SelsaRen.Common.ServerLoader;
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Matches user-defined table types by name, optionally ignoring case, with a caller-supplied
+    /// cache of lower-cased target names.
+    /// </summary>
+    public class UserDefinedTableTypeCollectionComparer : BaseCollectionComparer<UserDefinedTableType, UserDefinedTableTypeCollection>
+    {
+        #region Override BaseCollectionComparer
+
+        public override UserDefinedTableType GetMappingObj(UserDefinedTableTypeCollection target, string name, ComparisonOptions options, Dictionary<string, UserDefinedTableType> cache, string schema = null)
+        {
+            // Case-insensitive matching ignores schema, so table types sharing a name across
+            // schemas map to the first one cached.
+            if (options.IgnoreTexCaseInName == true)
+            {
+                var caseInsensitiveName = name.ToLower();
+                // search cache
+                if (cache.ContainsKey(caseInsensitiveName) == true)
+                {
+                    return cache[caseInsensitiveName];
+                }
+
+                // The first table type per lower-cased name keeps the cache slot; the scan ends at
+                // the first match.
+                foreach (UserDefinedTableType targetTable in target)
+                {
+                    string targetName = GetName(targetTable).ToLower();
+
+                    // fill cache
+                    if (cache.ContainsKey(targetName) == false)
+                    {
+                        cache.Add(targetName, targetTable);
+                    }
+
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    {
+                        return targetTable;
+                    }
+                }
+                return null;
+            }
+            if (target.Contains(name, schema) == true)
+            {
+                return target[name, schema];
+            }
+            return null;
+        }
+
+        public override string GetName(UserDefinedTableType obj)
+        {
+            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.UserDefinedTableType>)obj).Name;
+        }
+
+        public override string GetSchema(UserDefinedTableType obj)
+        {
+            return obj.Schema;
+        }
+
+        #endregion
+    }
+}

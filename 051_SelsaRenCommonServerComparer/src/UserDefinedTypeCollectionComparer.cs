@@ -1,0 +1,67 @@
+using SelsaRen.Common.Shared;
+using SelsaRen.Common.ServerComparer;
+using SelsaRen.Common.ServerLoader;
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Matches user-defined types by name, optionally ignoring case, with a caller-supplied cache
+    /// of lower-cased target names.
+    /// </summary>
+    public class UserDefinedTypeCollectionComparer : BaseCollectionComparer<UserDefinedType, UserDefinedTypeCollection>
+    {
+        #region Override BaseCollectionComparer
+
+        public override UserDefinedType GetMappingObj(UserDefinedTypeCollection target, string name, ComparisonOptions options, Dictionary<string, UserDefinedType> cache, string schema = null)
+        {
+            // Schema is ignored in this mode, so same-named types in different schemas resolve to
+            // the first one seen.
+            if (options.IgnoreTexCaseInName == true)
+            {
+                var caseInsensitiveName = name.ToLower();
+                // search cache
+                if (cache.ContainsKey(caseInsensitiveName) == true)
+                {
+                    return cache[caseInsensitiveName];
+                }
+
+                // Returns on the first match; the cache holds only the target names visited so
+                // far.
+                foreach (UserDefinedType targetTable in target)
+                {
+                    string targetName = GetName(targetTable).ToLower();
+
+                    // fill cache
+                    if (cache.ContainsKey(targetName) == false)
+                    {
+                        cache.Add(targetName, targetTable);
+                    }
+
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    {
+                        return targetTable;
+                    }
+                }
+                return null;
+            }
+            if (target.Contains(name, schema) == true)
+            {
+                return target[name, schema];
+            }
+            return null;
+        }
+
+        public override string GetName(UserDefinedType obj)
+        {
+            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.UserDefinedType>)obj).Name;
+        }
+
+        public override string GetSchema(UserDefinedType obj)
+        {
+            return obj.Schema;
+        }
+
+        #endregion       
+    }
+}

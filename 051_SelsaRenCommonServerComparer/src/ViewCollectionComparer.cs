@@ -1,0 +1,67 @@
+using SelsaRen.Common.Shared;
+using SelsaRen.Common.ServerComparer;
+using SelsaRen.Common.ServerLoader;
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Matches views by name, optionally ignoring case, using a caller-supplied cache of
+    /// lower-cased target names.
+    /// </summary>
+    public class ViewCollectionComparer : BaseCollectionComparer<View, ViewCollection>
+    {
+        #region Override BaseCollectionComparer
+
+        public override View GetMappingObj(ViewCollection target, string name, ComparisonOptions options, Dictionary<string, View> cache, string schema = null)
+        {
+            // With case ignored schema is not used, so same-named views across schemas resolve to
+            // the first one cached.
+            if (options.IgnoreTexCaseInName == true)
+            {
+                var caseInsensitiveName = name.ToLower();
+                // search cache
+                if (cache.ContainsKey(caseInsensitiveName) == true)
+                {
+                    return cache[caseInsensitiveName];
+                }
+
+                // The first view per lower-cased name wins the cache entry; the loop returns at
+                // the first match.
+                foreach (View targetTable in target)
+                {
+                    string targetName = GetName(targetTable).ToLower();
+
+                    // fill cache
+                    if (cache.ContainsKey(targetName) == false)
+                    {
+                        cache.Add(targetName, targetTable);
+                    }
+
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    {
+                        return targetTable;
+                    }
+                }
+                return null;
+            }
+            if (target.Contains(name, schema) == true)
+            {
+                return target[name, schema];
+            }
+            return null;
+        }
+
+        public override string GetName(View obj)
+        {
+            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.View>)obj).Name;
+        }
+
+        public override string GetSchema(View obj)
+        {
+            return obj.Schema;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,67 @@
+using SelsaRen.Common.Shared;
+using SelsaRen.Common.ServerComparer;
+using SelsaRen.Common.ServerLoader;
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ServerComparer
+{
+    /// <summary>
+    /// Matches XML schema collections by name, optionally ignoring case, using a caller-supplied
+    /// cache of lower-cased target names.
+    /// </summary>
+    public class XmlSchemaCollectionCollectionComparer : BaseCollectionComparer<XmlSchemaCollection, XmlSchemaCollectionCollection>
+    {
+        #region Override BaseCollectionComparer
+
+        public override XmlSchemaCollection GetMappingObj(XmlSchemaCollectionCollection target, string name, ComparisonOptions options, Dictionary<string, XmlSchemaCollection> cache, string schema = null)
+        {
+            // Case-insensitive matching ignores schema, so same-named collections across schemas
+            // map to the first one cached.
+            if (options.IgnoreTexCaseInName == true)
+            {
+                var caseInsensitiveName = name.ToLower();
+                // search cache
+                if (cache.ContainsKey(caseInsensitiveName) == true)
+                {
+                    return cache[caseInsensitiveName];
+                }
+
+                // Stops at the first match; later duplicates by lower-cased name are never
+                // returned from the cache.
+                foreach (XmlSchemaCollection targetTable in target)
+                {
+                    string targetName = GetName(targetTable).ToLower();
+
+                    // fill cache
+                    if (cache.ContainsKey(targetName) == false)
+                    {
+                        cache.Add(targetName, targetTable);
+                    }
+
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    {
+                        return targetTable;
+                    }
+                }
+                return null;
+            }
+            if (target.Contains(name, schema) == true)
+            {
+                return target[name, schema];
+            }
+            return null;
+        }
+
+        public override string GetName(XmlSchemaCollection obj)
+        {
+            return ((SqlNamedObject<Microsoft.SqlServer.Management.Smo.XmlSchemaCollection>)obj).Name;
+        }
+
+        public override string GetSchema(XmlSchemaCollection obj)
+        {
+            return obj.Schema;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,35 @@
+namespace SelsaRen.Common.SqlServer2019
+{
+    /// <summary>
+    /// Fixed traits of the sys.dm_db_missing_index_group_stats view; its ordinals run from 1 to 14.
+    /// </summary>
+    public static class SysDmDbMissingIndexGroupStatsTraits
+    {
+        public const string FULL_NAME = @"[sys].[dm_db_missing_index_group_stats]";
+        public const int ID = -185662232;
+        public const string SCHEMA = @"sys";
+        public const string NAME = @"dm_db_missing_index_group_stats";
+        public const string TYPE = @"V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// group_handle pairs with index_group_handle in sys.dm_db_missing_index_groups.
+        /// </summary>
+        public const int GROUP_HANDLE_COLUMN_ID = 1;
+        public const int UNIQUE_COMPILES_COLUMN_ID = 2;
+        public const int USER_SEEKS_COLUMN_ID = 3;
+        public const int USER_SCANS_COLUMN_ID = 4;
+        public const int LAST_USER_SEEK_COLUMN_ID = 5;
+        public const int LAST_USER_SCAN_COLUMN_ID = 6;
+        public const int AVG_TOTAL_USER_COST_COLUMN_ID = 7;
+        public const int AVG_USER_IMPACT_COLUMN_ID = 8;
+        public const int SYSTEM_SEEKS_COLUMN_ID = 9;
+        public const int SYSTEM_SCANS_COLUMN_ID = 10;
+        public const int LAST_SYSTEM_SEEK_COLUMN_ID = 11;
+        public const int LAST_SYSTEM_SCAN_COLUMN_ID = 12;
+        public const int AVG_TOTAL_SYSTEM_COST_COLUMN_ID = 13;
+        public const int AVG_SYSTEM_IMPACT_COLUMN_ID = 14;
+    }
+}

@@ -1,0 +1,47 @@
+namespace SelsaRen.Common.SqlServer2019
+{
+//-------------------------------------------------------------------------
+public static class SysDmXtpSystemMemoryConsumersTraits
+{		
+	/// <summary>
+	/// Schema: sys
+	/// Table: dm_xtp_system_memory_consumers
+	/// </summary>
+   	public const string FULL_NAME = "[sys].[dm_xtp_system_memory_consumers]";
+
+	/// <summary>
+	/// Negative, as SQL Server gives built-in objects negative object ids. Tools match on this
+	/// number, so it must equal the server's object_id for this view, or lookups by id will miss
+	/// it.
+	/// </summary>
+	public const int ID = -477795258;
+	public const string SCHEMA = "sys";
+	public const string NAME = "dm_xtp_system_memory_consumers";
+	/// <summary>
+	/// "V" is the sys.objects type code for a view.
+	/// </summary>
+	public const string TYPE = "V";
+	public const bool IS_SYSTEM_TABLE = false;
+	public const bool IS_TABLE = false;
+	public const bool IS_FAKE_TABLE = false;
+	public const bool IS_TABLE_FUNCTION = false;
+
+	/// <summary>
+	/// Column ids are 1-based and follow the view's column order. Reordering or renumbering these
+	/// breaks any reader that addresses columns by position.
+	/// </summary>
+	public const int MEMORY_CONSUMER_ID_COLUMN_ID = 1;
+	public const int MEMORY_CONSUMER_TYPE_COLUMN_ID = 2;
+	public const int MEMORY_CONSUMER_TYPE_DESC_COLUMN_ID = 3;
+	public const int MEMORY_CONSUMER_DESC_COLUMN_ID = 4;
+	public const int LOOKASIDE_ID_COLUMN_ID = 5;
+	public const int ALLOCATED_BYTES_COLUMN_ID = 6;
+	public const int USED_BYTES_COLUMN_ID = 7;
+	public const int ALLOCATION_COUNT_COLUMN_ID = 8;
+	public const int PARTITION_COUNT_COLUMN_ID = 9;
+	public const int SIZECLASS_COUNT_COLUMN_ID = 10;
+	public const int MIN_SIZECLASS_COLUMN_ID = 11;
+	public const int MAX_SIZECLASS_COLUMN_ID = 12;
+	public const int MEMORY_CONSUMER_ADDRESS_COLUMN_ID = 13;
+	}
+}

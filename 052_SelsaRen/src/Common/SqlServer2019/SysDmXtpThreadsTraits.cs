@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2019
+{
+//-------------------------------------------------------------------------
+public static class SysDmXtpThreadsTraits
+{		
+	/// <summary>
+	/// Schema: sys
+	/// Table: dm_xtp_threads
+	/// </summary>
+   	public const string FULL_NAME = "[sys].[dm_xtp_threads]";
+
+	/// <summary>
+	/// Negative built-in object id. Lookups by id depend on it matching the server's value exactly.
+	/// </summary>
+	public const int ID = -575913176;
+	public const string SCHEMA = "sys";
+	public const string NAME = "dm_xtp_threads";
+	public const string TYPE = "V";
+	public const bool IS_SYSTEM_TABLE = false;
+	public const bool IS_TABLE = false;
+	public const bool IS_FAKE_TABLE = false;
+	public const bool IS_TABLE_FUNCTION = false;
+
+	/// <summary>
+	/// 1-based positions in the view's column order. Keep them contiguous and unchanged so
+	/// positional readers stay aligned.
+	/// </summary>
+	public const int THREAD_ADDRESS_COLUMN_ID = 1;
+	public const int THREAD_TYPE_COLUMN_ID = 2;
+	public const int THREAD_TYPE_DESC_COLUMN_ID = 3;
+	public const int RETIRED_ROW_COUNT_COLUMN_ID = 4;
+	public const int RETIRED_TRANSACTION_COUNT_COLUMN_ID = 5;
+	}
+}

@@ -1,0 +1,37 @@
+namespace SelsaRen.Common.SqlServer2019
+{
+//-------------------------------------------------------------------------
+public static class SysEndpointWebmethodsTraits
+{		
+	/// <summary>
+	/// Schema: sys
+	/// Table: endpoint_webmethods
+	/// </summary>
+   	public const string FULL_NAME = "[sys].[endpoint_webmethods]";
+
+	/// <summary>
+	/// Negative built-in object id. Id-based lookups need this exact value.
+	/// </summary>
+	public const int ID = -232;
+	public const string SCHEMA = "sys";
+	public const string NAME = "endpoint_webmethods";
+	public const string TYPE = "V";
+	public const bool IS_SYSTEM_TABLE = false;
+	public const bool IS_TABLE = false;
+	public const bool IS_FAKE_TABLE = false;
+	public const bool IS_TABLE_FUNCTION = false;
+
+	/// <summary>
+	/// 1-based positions. Each code column is followed directly by its *_desc text, for example 5
+	/// then 6 and 7 then 8.
+	/// </summary>
+	public const int ENDPOINT_ID_COLUMN_ID = 1;
+	public const int NAMESPACE_COLUMN_ID = 2;
+	public const int METHOD_ALIAS_COLUMN_ID = 3;
+	public const int OBJECT_NAME_COLUMN_ID = 4;
+	public const int RESULT_SCHEMA_COLUMN_ID = 5;
+	public const int RESULT_SCHEMA_DESC_COLUMN_ID = 6;
+	public const int RESULT_FORMAT_COLUMN_ID = 7;
+	public const int RESULT_FORMAT_DESC_COLUMN_ID = 8;
+	}
+}

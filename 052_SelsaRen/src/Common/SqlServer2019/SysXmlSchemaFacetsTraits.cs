@@ -1,0 +1,28 @@
+namespace SelsaRen.Common.SqlServer2019
+{
+	/// <summary>
+	/// Traits for the facets view, whose rows are keyed by component id plus facet id rather than
+	/// carrying the shared 13-column prefix.
+	/// </summary>
+	public static class SysXmlSchemaFacetsTraits
+	{
+		public const string FULL_NAME = "[sys].[xml_schema_facets]";
+		/// <summary>
+		/// Must differ from the ids of the other XML schema views.
+		/// </summary>
+		public const int ID = -453;
+		public const string SCHEMA = "sys";
+		public const string NAME = "xml_schema_facets";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int XML_COMPONENT_ID_COLUMN_ID = 1;
+		public const int FACET_ID_COLUMN_ID = 2;
+		public const int KIND_COLUMN_ID = 3;
+		public const int KIND_DESC_COLUMN_ID = 4;
+		public const int IS_FIXED_COLUMN_ID = 5;
+		public const int VALUE_COLUMN_ID = 6;
+	}
+}

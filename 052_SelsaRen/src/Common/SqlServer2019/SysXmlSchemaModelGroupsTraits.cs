@@ -1,0 +1,37 @@
+namespace SelsaRen.Common.SqlServer2019
+{
+	/// <summary>
+	/// Traits for the model groups view; its first 13 ordinals match the element, type and wildcard
+	/// views.
+	/// </summary>
+	public static class SysXmlSchemaModelGroupsTraits
+	{
+		public const string FULL_NAME = "[sys].[xml_schema_model_groups]";
+		public const int ID = -455;
+		public const string SCHEMA = "sys";
+		public const string NAME = "xml_schema_model_groups";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int XML_COMPONENT_ID_COLUMN_ID = 1;
+		public const int XML_COLLECTION_ID_COLUMN_ID = 2;
+		public const int XML_NAMESPACE_ID_COLUMN_ID = 3;
+		public const int IS_QUALIFIED_COLUMN_ID = 4;
+		public const int NAME_COLUMN_ID = 5;
+		public const int SYMBOL_SPACE_COLUMN_ID = 6;
+		public const int SYMBOL_SPACE_DESC_COLUMN_ID = 7;
+		public const int KIND_COLUMN_ID = 8;
+		public const int KIND_DESC_COLUMN_ID = 9;
+		public const int DERIVATION_COLUMN_ID = 10;
+		public const int DERIVATION_DESC_COLUMN_ID = 11;
+		public const int BASE_XML_COMPONENT_ID_COLUMN_ID = 12;
+		public const int SCOPING_XML_COMPONENT_ID_COLUMN_ID = 13;
+		/// <summary>
+		/// Columns specific to model groups start after the shared prefix, at 14.
+		/// </summary>
+		public const int COMPOSITOR_COLUMN_ID = 14;
+		public const int COMPOSITOR_DESC_COLUMN_ID = 15;
+	}
+}

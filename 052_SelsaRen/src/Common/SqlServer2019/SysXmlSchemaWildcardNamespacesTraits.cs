@@ -1,0 +1,25 @@
+namespace SelsaRen.Common.SqlServer2019
+{
+	/// <summary>
+	/// Traits for the wildcard namespaces view, which has only a component id and a namespace
+	/// column.
+	/// </summary>
+	public static class SysXmlSchemaWildcardNamespacesTraits
+	{
+		public const string FULL_NAME = "[sys].[xml_schema_wildcard_namespaces]";
+		/// <summary>
+		/// The id is -458 and follows -457 for wildcards, so the two related views keep adjacent
+		/// ids.
+		/// </summary>
+		public const int ID = -458;
+		public const string SCHEMA = "sys";
+		public const string NAME = "xml_schema_wildcard_namespaces";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int XML_COMPONENT_ID_COLUMN_ID = 1;
+		public const int NAMESPACE_COLUMN_ID = 2;
+	}
+}

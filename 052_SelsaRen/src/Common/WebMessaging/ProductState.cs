@@ -1,0 +1,10 @@
+namespace SelsaRen.Common.WebMessaging
+{
+    public enum ProductState
+    {
+        Trial,
+        Expired,
+        Activated,
+        Free
+    }
+}

@@ -1,0 +1,14 @@
+namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration
+{
+    /// <summary>
+    /// Read is bit 56 and Write bit 57; FullControl sets all 64 bits.
+    /// </summary>
+    public enum CentralAdministrationRights : ulong
+    {
+        None = 0,
+        Read = 0x0100000000000000,
+        Write = 0x0200000000000000,
+        ChangePermissions = 0x8000000000000000,
+        FullControl = 0xFFFFFFFFFFFFFFFF
+    }
+}

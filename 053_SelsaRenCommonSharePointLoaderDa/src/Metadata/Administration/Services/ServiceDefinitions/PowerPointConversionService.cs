@@ -1,0 +1,42 @@
+using Microsoft.SharePoint.Administration;
+using System.Collections.Generic;
+using SelsaRen.Common.SharePointLoader.Code.Helper;
+using SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services.ServiceApplications;
+
+namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services.ServiceDefinitions
+{
+    /// <summary>
+    /// Describes the PowerPoint conversion service and its applications.
+    /// </summary>
+    public class PowerPointConversionService : ServiceMetadata
+    {
+        #region Constructors
+
+        public PowerPointConversionService(object spObject) : base(spObject)
+        {
+
+        }
+
+        [Topology]
+        [Ignore]
+        public override List<SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services.ServiceApplications.ServiceApplication> Applications { get; internal set; }
+
+        #endregion
+
+        #region Functions
+
+        /// <summary>
+        /// Base topology skips applications; they are loaded here typed as PowerPoint conversion
+        /// service applications.
+        /// </summary>
+        public override void LoadTopology(object spObject)
+        {
+            base.LoadTopology(spObject, false);
+            Applications = ServiceHelper.InitApplications<SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services.ServiceApplications.PowerPointConversionServiceApplication>(spObject);
+
+        }
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,40 @@
+using SelsaRen.Common.SharePointLoader.Code.Helper;
+using Microsoft.SharePoint.Administration;
+using System.Collections.Generic;
+using SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services.ServiceApplications;
+
+namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services.ServiceDefinitions
+{
+    /// <summary>
+    /// Describes the translation service, an IIS web service with its own application type.
+    /// </summary>
+    public class TranslationService : IisWebService
+    {
+        #region Constructors
+
+        public TranslationService(object spObject) : base(spObject)
+        {
+
+        }
+
+        [Topology]
+        [Ignore]
+        public override List<SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services.ServiceApplications.ServiceApplication> Applications { get; internal set; }
+
+        #endregion
+
+        #region Functions
+
+        /// <summary>
+        /// Calls the IIS web service overload with false so only the typed applications below are
+        /// kept.
+        /// </summary>
+        public override void LoadTopology(object spObject)
+        {
+            LoadTopology(spObject, false);
+            Applications = ServiceHelper.InitApplications<SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services.ServiceApplications.TranslationServiceApplication>(spObject);
+
+        }
+        #endregion
+    }
+}

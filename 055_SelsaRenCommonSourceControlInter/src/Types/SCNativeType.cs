@@ -1,0 +1,38 @@
+namespace SelsaRen.Common.SourceControl.Interfaces.Types
+{
+    /// <summary>
+    /// Native type of the current source control object
+    /// </summary>
+    public enum SCNativeType
+    {
+        /// <summary>
+        /// SVN, Subversion
+        /// </summary>
+        SVN,      
+
+        /// <summary>
+        /// TFS, MS Team Foundation Server
+        /// </summary>
+        TFS,       
+   	
+        /// <summary>
+        /// Git.
+        /// </summary>
+        GIT,
+        
+        /// <summary>
+        /// Mercurial
+        /// </summary>
+        Mercurial,          
+
+        /// <summary>
+        /// Perforce
+        /// </summary>                
+        Perforce,
+
+        /// <summary>
+        /// Plain working folder with no version server behind it.
+        /// </summary>
+        WorkingFolder,
+    }
+}

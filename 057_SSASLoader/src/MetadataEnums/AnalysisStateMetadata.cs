@@ -1,0 +1,9 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum AnalysisStateMetadata
+	{
+		Processed,
+		PartiallyProcessed,
+		Unprocessed
+	}
+}

@@ -1,0 +1,8 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum AnnotationVisibilityMetadata
+	{
+		SchemaRowset,
+		None
+	}
+}

@@ -1,0 +1,10 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum DataAggregationModeMetadata
+	{
+		None,
+		DataAggregatable,
+		CacheAggregatable,
+		DataAndCacheAggregatable
+	}
+}

@@ -1,0 +1,8 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum DataEmbeddingStyleMetadata
+	{
+		NotEmbedded,
+		Embedded
+	}
+}

@@ -1,0 +1,10 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum DirectQueryModeMetadata
+	{
+		InMemory,
+		InMemoryWithDirectQuery,
+		DirectQueryWithInMemory,
+		DirectQuery
+	}
+}

@@ -1,0 +1,9 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum DirectQueryUsageMetadata
+	{
+		InMemoryWithDirectQuery,
+		InMemoryOnly,
+		DirectQueryOnly
+	}
+}

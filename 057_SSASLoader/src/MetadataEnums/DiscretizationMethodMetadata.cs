@@ -1,0 +1,12 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum DiscretizationMethodMetadata
+	{
+		None,
+		Automatic,
+		EqualAreas,
+		Clusters,
+		Thresholds,
+		UserDefined
+	}
+}

@@ -1,0 +1,11 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum HideIfValueMetadata
+	{
+		Never,
+		OnlyChildWithNoName,
+		OnlyChildWithParentName,
+		NoName,
+		ParentName
+	}
+}

@@ -1,0 +1,11 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum InstanceSelectionMetadata
+	{
+		None,
+		DropDown,
+		List,
+		FilteredList,
+		MandatoryFilter
+	}
+}

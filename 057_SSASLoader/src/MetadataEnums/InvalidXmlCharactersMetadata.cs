@@ -1,0 +1,9 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum InvalidXmlCharactersMetadata
+	{
+		Preserve,
+		Remove,
+		Replace
+	}
+}

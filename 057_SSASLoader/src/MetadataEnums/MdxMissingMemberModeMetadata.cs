@@ -1,0 +1,9 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum MdxMissingMemberModeMetadata
+	{
+		Default,
+		Error,
+		Ignore
+	}
+}

@@ -1,0 +1,13 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum MeasureGroupTypeMetadata
+	{
+		Regular,
+		ExchangeRate,
+		Sales,
+		Budget,
+		FinancialReporting,
+		Marketing,
+		Inventory
+	}
+}

@@ -1,0 +1,11 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum NullProcessingMetadata
+	{
+		Preserve,
+		Error,
+		UnknownMember,
+		ZeroOrBlank,
+		Automatic
+	}
+}

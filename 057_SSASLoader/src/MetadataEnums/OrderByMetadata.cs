@@ -1,0 +1,10 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum OrderByMetadata
+	{
+		Key,
+		Name,
+		AttributeKey,
+		AttributeName
+	}
+}

@@ -1,0 +1,11 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum ProcessingStateMetadata
+	{
+		Unprocessed,
+		Processed,
+		InvalidExpression,
+		CalculationError,
+		DependencyError
+	}
+}

@@ -1,0 +1,9 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum ReadWriteModeMetadata
+	{
+		ReadWrite,
+		ReadOnly,
+		ReadOnlyExclusive
+	}
+}

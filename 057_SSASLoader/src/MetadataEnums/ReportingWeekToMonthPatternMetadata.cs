@@ -1,0 +1,9 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum ReportingWeekToMonthPatternMetadata
+	{
+		Weeks445,
+		Weeks454,
+		Weeks544
+	}
+}

@@ -1,0 +1,10 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum RootIfValueMetadata
+	{
+		ParentIsBlankSelfOrMissing,
+		ParentIsBlank,
+		ParentIsSelf,
+		ParentIsMissing
+	}
+}

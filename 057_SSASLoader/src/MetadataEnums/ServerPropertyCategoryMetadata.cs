@@ -1,0 +1,8 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum ServerPropertyCategoryMetadata
+	{
+		Basic,
+		Advanced
+	}
+}

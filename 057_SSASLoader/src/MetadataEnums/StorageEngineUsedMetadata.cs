@@ -1,0 +1,10 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum StorageEngineUsedMetadata
+	{
+		Traditional,
+		InMemory,
+		Mixed,
+		TabularMetadata
+	}
+}

@@ -1,0 +1,10 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum StorageModeMetadata
+	{
+		Molap,
+		Rolap,
+		Holap,
+		InMemory
+	}
+}

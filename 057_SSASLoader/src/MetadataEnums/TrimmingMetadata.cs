@@ -1,0 +1,10 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum TrimmingMetadata
+	{
+		Left,
+		Right,
+		LeftRight,
+		None
+	}
+}

@@ -1,0 +1,10 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum UnknownMemberBehaviorMetadata
+	{
+		Visible,
+		Hidden,
+		None,
+		AutomaticNull
+	}
+}

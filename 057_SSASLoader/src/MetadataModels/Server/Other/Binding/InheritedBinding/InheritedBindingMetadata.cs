@@ -1,0 +1,6 @@
+namespace SSASLoader.MetadataModels.Server.Other.Binding.InheritedBinding
+{
+    public class InheritedBindingMetadata : BindingMetadata
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace SSASLoader.MetadataModels.Server.Other.Binding.MeasureGroupDimensionBinding
+{
+    public class MeasureGroupDimensionBindingMetadata : BindingMetadata
+    {
+        public string CubeDimensionId { get; set; }
+    }
+}

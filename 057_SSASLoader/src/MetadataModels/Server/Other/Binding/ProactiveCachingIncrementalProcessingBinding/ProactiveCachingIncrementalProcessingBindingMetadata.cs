@@ -1,0 +1,9 @@
+using System;
+
+namespace SSASLoader.MetadataModels.Server.Other.Binding.ProactiveCachingIncrementalProcessingBinding
+{
+    public class ProactiveCachingIncrementalProcessingBindingMetadata : BindingMetadata
+    {
+        public TimeSpan RefreshInterval { get; set; }
+    }
+}

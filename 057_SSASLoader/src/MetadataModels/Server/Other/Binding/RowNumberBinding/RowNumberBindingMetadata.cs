@@ -1,0 +1,6 @@
+namespace SSASLoader.MetadataModels.Server.Other.Binding.RowNumberBinding
+{
+    public class RowNumberBindingMetadata : BindingMetadata
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SSASLoader.MetadataModels.Server.Other.Binding.TimeAttributeBinding
+{
+    public class TimeAttributeBindingMetadata : BindingMetadata
+    {
+    }
+}

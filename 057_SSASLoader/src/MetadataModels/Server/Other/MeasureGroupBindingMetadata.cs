@@ -1,0 +1,17 @@
+using System;
+using SSASLoader.MetadataEnums;
+using SSASLoader.MetadataModels.Server.Other.Binding;
+
+namespace SSASLoader.MetadataModels.Server.Other
+{
+    public class MeasureGroupBindingMetadata : BindingMetadata
+    {
+        public string CubeId { get; set; }
+        public string DataSourceId { get; set; }
+        public string Filter { get; set; }
+        public string MeasureGroupId { get; set; }
+        public PersistenceTypeMetadata Persistence { get; set; }
+        public TimeSpan RefreshInterval { get; set; }
+        public RefreshPolicyMetadata RefreshPolicy { get; set; }
+    }
+}

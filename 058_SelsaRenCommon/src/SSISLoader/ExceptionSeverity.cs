@@ -1,0 +1,13 @@
+namespace SelsaRen.Common.SsisLoader
+{
+    public enum ExceptionSeverity
+    {
+        CriticalError,
+
+        Error,
+
+        Warning,
+
+        Information
+    }
+}

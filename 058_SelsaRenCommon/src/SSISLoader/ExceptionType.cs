@@ -1,0 +1,15 @@
+namespace SelsaRen.Common.SsisLoader
+{
+    public enum ExceptionType
+    {
+        GeneralFault,
+
+        InitializationFault,
+
+        InsufficientPrivileges,
+
+        BadDataFormat,
+
+        LoadingFault
+    }
+}

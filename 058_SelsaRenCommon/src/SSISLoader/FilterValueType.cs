@@ -1,0 +1,9 @@
+namespace SelsaRen.Common.SsisLoader
+{
+    public enum FilterValueType
+    {
+        DoNotLoad,
+
+        Load
+    }
+}

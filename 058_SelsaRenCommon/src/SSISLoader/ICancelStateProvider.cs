@@ -1,0 +1,7 @@
+namespace SelsaRen.Common.SsisLoader
+{
+    public interface ICancelStateProvider
+    {
+        bool GetLoadingState();
+    }
+}

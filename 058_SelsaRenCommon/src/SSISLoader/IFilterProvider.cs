@@ -1,0 +1,7 @@
+namespace SelsaRen.Common.SsisLoader
+{
+    public interface IFilterProvider
+    {
+        ElementFilter Filter { get; }
+    }
+}

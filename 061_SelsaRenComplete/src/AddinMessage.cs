@@ -1,0 +1,29 @@
+using SelsaRen.Common.UI;
+
+namespace SelsaRen.Complete
+{
+    /// <summary>
+    /// Every caller gets a message helper titled with the same product name.
+    /// </summary>
+    public class AddinMessage
+    {
+        private static readonly object s_lockObj = new object();
+        private static SelsaRen.Common.UI.AddinMessage s_message;
+
+        public static SelsaRen.Common.UI.AddinMessage Instance
+        {
+            get
+            {
+                
+                // The lock makes concurrent first calls build one shared instance; without it two
+                // threads could each create and return different objects.
+                lock (s_lockObj)
+                {
+                    if (null == s_message)
+                        s_message = new SelsaRen.Common.UI.AddinMessage(AddinInfo.Instance.ProductName);
+                    return s_message;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+namespace SelsaRen.Complete
+{
+    /// <summary>
+    /// Values are explicit; combined kinds such as CreateTable sit beside their parts.
+    /// </summary>
+    internal enum StatementType : int
+    {
+        None = 0,
+        Execute = 1,
+        Create = 2,
+        Table = 3,
+        CreateTable = 4,
+        Procedure = 5,
+        Role = 6,
+        CreateProcedure = 7,
+        Alter = 8,
+        AlterTable = 9,
+        AlterRole = 10,
+        Declare = 11,
+        DeclareTable = 12,
+        Select = 13,
+        SelectTop = 14,
+        Top = 15,
+        CreateSearchPropertyList = 16,
+        /// <summary>
+        /// Other is a catch-all, distinct from None.
+        /// </summary>
+        Other = 17,
+        AlterApplicationRole = 18,
+        Revoke = 19
+    }
+}

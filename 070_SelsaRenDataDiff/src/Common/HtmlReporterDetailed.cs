@@ -1,0 +1,28 @@
+using SelsaRen.Common.Classes;
+using SelsaRen.Common.Logging;
+using SelsaRen.Common.UI;
+using SelsaRen.DataDiff.Engine;
+using SelsaRen.DataDiff.Properties;
+
+using SelsaRen.DataDiff.Engine.Report;
+
+namespace SelsaRen.DataDiff.Common
+{
+	/// <summary>
+	/// Detailed html reporter
+	/// </summary>
+	public class HtmlReporterDetailed : HtmlReporterBase
+	{
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="project">Project</param>
+		/// <param name="dho">Report options</param>
+		/// <param name="pi">IProgressInfo object.</param>
+        public HtmlReporterDetailed(DataDiffProject project, DataHtmlOptions dho, IProgressInfo pi)
+            : base(project, dho, pi)
+        {
+        }
+
+	}
+}

@@ -1,0 +1,326 @@
+using SelsaRen.Common;
+using SelsaRen.Common.DataScriptLoader;
+using SelsaRen.Common.Logging;
+using SelsaRen.Common.Scripting;
+using SelsaRen.DataDiff.Common;
+using SelsaRen.DataDiff.Engine.Data;
+using SelsaRen.DataDiff.Engine.Data.CatalogObjects;
+using SelsaRen.DataDiff.Engine.Data.DataStores;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+namespace SelsaRen.DataDiff.Engine.Results
+{
+    /// <summary>
+    /// Reads one data script file for one side of a comparison and writes its rows, key columns
+    /// first, into a sorted temporary cache named by CacheName.
+    /// </summary>
+    internal class DataFileReader
+    {
+        private CatalogDataObject m_co;
+
+        private string m_file;
+
+        private bool m_isSource;
+
+        private IScripting m_scripter;
+
+        private Dictionary<int, BigValueStorage> m_storages;
+
+        private ITabledObject m_table;
+
+        /// <summary>
+        /// Each instance gets a random file under a per-process temp folder, so several readers in
+        /// one process do not share a cache file.
+        /// </summary>
+        public string CacheName { get; } = Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName());
+
+        public DataFileReader(IScripting scripter, string file, CatalogDataObject co, ITabledObject table)
+        {
+            m_file = file;
+            m_scripter = scripter;
+            m_co = co;
+            m_table = table;
+            // Decides which side's column metadata and names are used throughout. Column1 and
+            // ColumnName1 are used when the table is the source, Column2 and ColumnName2
+            // otherwise.
+            m_isSource = (m_co.Source == m_table);
+        }
+
+        public void Read()
+        {
+            DataScriptReader dataScriptReader = new DataScriptReader(m_scripter, m_file);
+            // Sets shared static state: the date-time format used while parsing, and the log
+            // level. This affects any other parsing running in the process.
+            SQLParserHelpers.SelsaRenDateTimeFormat = m_co.CurrentProject.Options.DataSynchronization.DateTimeFormat;
+            Helpers.Level = Helpers.LogLevel.Warning;
+            dataScriptReader.ParsingErrorDetected += dsc_ParsingErrorDetected;
+            dataScriptReader.InitReader();
+            m_storages = new Dictionary<int, BigValueStorage>();
+            CatalogDataColumn[] compareColumns = m_co.GetCompareColumns(true);
+            // The type array holds key columns first, then compare columns. Row values below are
+            // built in that same order, so the two must stay aligned. For example, 2 key columns
+            // and 3 compare columns give 5 slots.
+            TypeCode[] types = new TypeCode[m_co.Key.ComparisonKeyColumns.Length + compareColumns.Length];
+            int num = 0;
+            CatalogDataColumn[] comparisonKeyColumns = m_co.Key.ComparisonKeyColumns;
+            foreach (CatalogDataColumn catalogDataColumn in comparisonKeyColumns)
+            {
+                // Prefers the serialization map's type code. It falls back to the native-type
+                // mapping in GetMappedType only when the map does not know the column.
+                if (!SerializationMap.GetDataType(m_isSource ? catalogDataColumn.Column1 : catalogDataColumn.Column2, out var _, out var valueTypeCode))
+                {
+                    valueTypeCode = Type.GetTypeCode(GetMappedType(m_isSource ? catalogDataColumn.Column1 : catalogDataColumn.Column2));
+                }
+                types[num++] = valueTypeCode;
+            }
+            CatalogDataColumn[] array = compareColumns;
+            foreach (CatalogDataColumn catalogDataColumn2 in array)
+            {
+                if (!SerializationMap.GetDataType(m_isSource ? catalogDataColumn2.Column1 : catalogDataColumn2.Column2, out var _, out var valueTypeCode2))
+                {
+                    valueTypeCode2 = Type.GetTypeCode(GetMappedType(m_isSource ? catalogDataColumn2.Column1 : catalogDataColumn2.Column2));
+                }
+                types[num++] = valueTypeCode2;
+            }
+            DataSerializerSort dataSerializerSort = new DataSerializerSort(CacheName, m_co.Key.ComparisonKeyColumns, m_co.CurrentProject);
+            dataSerializerSort.Init(types);
+            int num2 = 0;
+            dataSerializerSort.BeginWrite();
+            // Reading stops at the first null record as well as at the end of the file.
+            while (dataScriptReader.Read() && dataScriptReader.CurrentRecord != null)
+            {
+                num2++;
+                string sQLTableName = dataScriptReader.GetSQLTableName();
+                List<int> list = new List<int>();
+                // Ordinals are looked up again for every record. This follows GetSQLTableName,
+                // which is called for each record.
+                comparisonKeyColumns = m_co.Key.ComparisonKeyColumns;
+                foreach (CatalogDataColumn catalogDataColumn3 in comparisonKeyColumns)
+                {
+                    int ordinal = dataScriptReader.GetOrdinal(m_isSource ? catalogDataColumn3.ColumnName1 : catalogDataColumn3.ColumnName2);
+                    // A missing key column is fatal, because rows could not be sorted or matched
+                    // without it.
+                    if (ordinal < 0)
+                    {
+                        throw new ApplicationException($"Cannot find column '{(m_isSource ? catalogDataColumn3.ColumnName1 : catalogDataColumn3.ColumnName2)}' in file '{m_file}'");
+                    }
+                    list.Add(ordinal);
+                }
+                array = compareColumns;
+                foreach (CatalogDataColumn catalogDataColumn4 in array)
+                {
+                    int ordinal2 = dataScriptReader.GetOrdinal(m_isSource ? catalogDataColumn4.ColumnName1 : catalogDataColumn4.ColumnName2);
+                    if (ordinal2 >= 0)
+                    {
+                        list.Add(ordinal2);
+                    }
+                    else
+                    {
+                        // A compare column that is absent from the file keeps its slot with -1, so
+                        // its value is written as null and the positions stay aligned.
+                        list.Add(-1);
+                    }
+                }
+                object[] array2 = new object[list.Count];
+                for (int j = 0; j < list.Count; j++)
+                {
+                    try
+                    {
+                        int num3 = list[j];
+                        if (num3 < 0)
+                        {
+                            array2[j] = null;
+                            continue;
+                        }
+                        string name = dataScriptReader.GetName(num3);
+                        object obj = dataScriptReader.GetValue(num3);
+                        if (dataScriptReader.IsBlob(num3))
+                        {
+                            string dataTypeName = dataScriptReader.GetDataTypeName(num3);
+                            Type fieldType = dataScriptReader.GetFieldType(num3);
+                            // Binary blobs and null blob values are stored as read. Only the other
+                            // large types are wrapped.
+                            if (obj != null && !(dataTypeName == "binary"))
+                            {
+                                if (dataTypeName == "image" || dataTypeName == "varbinary")
+                                {
+                                    BigValueStorage bigValueStorage;
+                                    // One storage file per column ordinal is created on first use
+                                    // and then Reset for each later row. This means a wrapped big
+                                    // value is only backed by its storage until the next row
+                                    // reuses it.
+                                    if (!m_storages.Keys.Contains(num3))
+                                    {
+                                        bigValueStorage = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
+                                        bigValueStorage.Open();
+                                        m_storages.Add(num3, bigValueStorage);
+                                    }
+                                    else
+                                    {
+                                        bigValueStorage = m_storages[num3];
+                                        bigValueStorage.Reset();
+                                    }
+                                    obj = new BigBinaryData(SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage));
+                                }
+                                else if (dataTypeName == "text" || dataTypeName == "ntext" || dataTypeName == "varchar" || dataTypeName == "nvarchar" || dataTypeName == "xml")
+                                {
+                                    BigValueStorage bigValueStorage2;
+                                    if (!m_storages.Keys.Contains(num3))
+                                    {
+                                        bigValueStorage2 = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
+                                        bigValueStorage2.Open();
+                                        m_storages.Add(num3, bigValueStorage2);
+                                    }
+                                    else
+                                    {
+                                        bigValueStorage2 = m_storages[num3];
+                                        bigValueStorage2.Reset();
+                                    }
+                                    obj = new BigString(SqlReaderStringProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage2));
+                                }
+                            }
+                        }
+                        else
+                        {
+                            string dataTypeName2 = dataScriptReader.GetDataTypeName(num3);
+                            if (dataTypeName2.ToLower() == "date")
+                            {
+                                // A date column's value is cast straight to DateTime. Any other
+                                // value type would throw here and be logged, leaving null in this
+                                // slot.
+                                obj = new SqlDate((DateTime)obj);
+                            }
+                            else if (dataTypeName2.ToLower() == "geography" || dataTypeName2.ToLower() == "[geography]" || dataTypeName2.ToLower() == "geometry" || dataTypeName2.ToLower() == "[geometry]")
+                            {
+                                BigValueStorage bigValueStorage3;
+                                if (!m_storages.Keys.Contains(num3))
+                                {
+                                    bigValueStorage3 = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
+                                    bigValueStorage3.Open();
+                                    m_storages.Add(num3, bigValueStorage3);
+                                }
+                                else
+                                {
+                                    bigValueStorage3 = m_storages[num3];
+                                    bigValueStorage3.Reset();
+                                }
+                                // Passes useMaxSize false for spatial and hierarchyid data, unlike
+                                // the blob wrappers. The value's text form is kept alongside its
+                                // binary provider.
+                                SpatialCLRType spatialCLRType = new SpatialCLRType(dataTypeName2.ToLower() == "geography" || dataTypeName2.ToLower() == "[geography]", SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage3, useMaxSize: false), obj.ToString())
+                                {
+                                    Text = obj.ToString()
+                                };
+                                obj = spatialCLRType;
+                            }
+                            else if (dataTypeName2.ToLower() == "hierarchyid" || dataTypeName2.ToLower() == "[hierarchyid]")
+                            {
+                                BigValueStorage bigValueStorage4;
+                                if (!m_storages.Keys.Contains(num3))
+                                {
+                                    bigValueStorage4 = new BigValueStorage(Path.Combine(ProjectCoordinator.TempPath, Process.GetCurrentProcess().Id.ToString(), Path.GetRandomFileName()));
+                                    bigValueStorage4.Open();
+                                    m_storages.Add(num3, bigValueStorage4);
+                                }
+                                else
+                                {
+                                    bigValueStorage4 = m_storages[num3];
+                                    bigValueStorage4.Reset();
+                                }
+                                CLR cLR = new CLR(SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage4, useMaxSize: false), obj.ToString())
+                                {
+                                    Text = obj.ToString()
+                                };
+                                obj = cLR;
+                            }
+                        }
+                        array2[j] = obj;
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Exception(ex);
+                    }
+                }
+                dataSerializerSort.Write(array2);
+            }
+            // Big-value storages are closed before the sort writer finishes. m_storages is then
+            // set to null, so Read cannot be called again on the same instance.
+            foreach (BigValueStorage value in m_storages.Values)
+            {
+                value.Close();
+            }
+            m_storages.Clear();
+            m_storages = null;
+            dataSerializerSort.EndWrite();
+            dataSerializerSort.Close();
+            dataScriptReader.Close();
+            // The row count counts every record read, including those with failed columns. The
+            // flag tells the catalog object whether this table is the master one.
+            m_co.UpdateRowCount(num2, m_co.MasterObject == m_table);
+        }
+
+        private void dsc_ParsingErrorDetected(string error)
+        {
+        }
+
+        /// <summary>
+        /// Maps the column's native SQL type id to a CLR type, for use when the serialization map
+        /// has no entry. Unlisted ids fall back to object.
+        /// </summary>
+        internal static Type GetMappedType(ISqlTabledObjectColumn column)
+        {
+            switch (column.NativeTypeId)
+            {
+                case 127:
+                    return typeof(long);
+                case 173:
+                    return typeof(byte[]);
+                case 104:
+                    return typeof(bool);
+                case 175:
+                case 239:
+                    return typeof(string);
+                case 240:
+                    return typeof(byte[]);
+                case 40:
+                case 42:
+                case 58:
+                case 61:
+                    return typeof(DateTime);
+                case 43:
+                    return typeof(DateTimeOffset);
+                case 62:
+                    return typeof(double);
+                case 36:
+                    return typeof(Guid);
+                case 34:
+                    return typeof(byte[]);
+                case 56:
+                    return typeof(int);
+                case 59:
+                    return typeof(float);
+                case 52:
+                    return typeof(short);
+                case 48:
+                    return typeof(byte);
+                case 60:
+                case 106:
+                case 108:
+                case 122:
+                    return typeof(decimal);
+                case 99:
+                case 231:
+                    return typeof(string);
+                case 165:
+                    return typeof(byte[]);
+                case 41:
+                    return typeof(TimeSpan);
+                default:
+                    return typeof(object);
+            }
+        }
+    }
+}

@@ -1,0 +1,221 @@
+using SelsaRen.Common.Scripting;
+using SelsaRen.DataDiff.Engine.Db;
+using System;
+using System.IO;
+using System.Xml;
+namespace SelsaRen.DataDiff.Engine.SourceControls
+{
+    public class DatabaseSettingsInfo
+    {
+        private string collation = Collations.DefaultCollation;
+
+        private string databaseName = "";
+
+        private string folderPath = "";
+
+        private string serverName = "";
+
+        private ScriptCompatibilityLevel serverVersion = ScriptCompatibilityLevel.SqlServer2019;
+
+        public static readonly string DatabaseSettingsFileName = "DatabaseSettings.xml";
+
+        public string Collation
+        {
+            get
+            {
+                return collation;
+            }
+            set
+            {
+                collation = value;
+            }
+        }
+
+        public string DatabaseName
+        {
+            get
+            {
+                return databaseName;
+            }
+            set
+            {
+                databaseName = value;
+            }
+        }
+
+        public string FilePath
+        {
+            get
+            {
+                return folderPath + "\\" + DatabaseSettingsFileName;
+            }
+        }
+
+        public string ServerName
+        {
+            get
+            {
+                return serverName;
+            }
+            set
+            {
+                serverName = value;
+            }
+        }
+
+        public ScriptCompatibilityLevel ServerVersion
+        {
+            get
+            {
+                return serverVersion;
+            }
+            set
+            {
+                serverVersion = value;
+            }
+        }
+
+        /// <summary>
+        /// Stores the folder before loading so FilePath points at the same file even when the load
+        /// fails. On failure the fields still end up at their defaults, because the static overload
+        /// sets every out value before it checks the file.
+        /// </summary>
+        public bool Load(string folderPath)
+        {
+            this.folderPath = folderPath;
+            return Load(folderPath, out collation, out serverVersion, out serverName, out databaseName);
+        }
+
+        /// <summary>
+        /// Returns false when the file is missing or cannot be parsed. The out values are always
+        /// set first, so callers get defaults for any setting that is absent or unrecognised.
+        /// </summary>
+        internal static bool Load(string folderPath, out string collation, out ScriptCompatibilityLevel serverVersion, out string serverName, out string databaseName)
+        {
+            string text = folderPath + "\\" + DatabaseSettingsFileName;
+            collation = Collations.DefaultCollation;
+            serverVersion = ScriptCompatibilityLevel.SqlServer2019;
+            serverName = "";
+            databaseName = "";
+            if (!File.Exists(text))
+            {
+                return false;
+            }
+            try
+            {
+                XmlDocument xmlDocument = new XmlDocument();
+                xmlDocument.Load(text);
+                // Takes the first child of the document as the settings root. A leading XML
+                // declaration or comment would become that first node, and its children would not
+                // be searched.
+                XmlNode xmlNode = xmlDocument.ChildNodes[0];
+                XmlNodeList childNodes = xmlNode.ChildNodes;
+                foreach (XmlNode xmlNode2 in childNodes)
+                {
+                    XmlElement xmlElement = xmlNode2 as XmlElement;
+                    if (xmlElement != null)
+                    {
+                        // Element names are matched case-insensitively and in any order. A
+                        // repeated element simply overwrites the value read before it.
+                        if (string.Compare(xmlElement.Name, "Collation", StringComparison.OrdinalIgnoreCase) == 0)
+                        {
+                            // An unknown collation is ignored rather than rejected, so the default
+                            // or an earlier value stays in place.
+                            if (Collations.IsKnownCollation(xmlElement.InnerText))
+                            {
+                                collation = xmlElement.InnerText;
+                            }
+                        }
+                        else if (string.Compare(xmlElement.Name, "ServerVersion", StringComparison.OrdinalIgnoreCase) == 0)
+                        {
+                            // Accepts the short tokens such as Sql2008. Any other text leaves the
+                            // version unchanged, and this includes the enum names that Save writes
+                            // with ToString.
+                            if (string.Compare(xmlElement.InnerText, "Sql70", StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                serverVersion = ScriptCompatibilityLevel.SqlServer70;
+                            }
+                            else if (string.Compare(xmlElement.InnerText, "Sql2000", StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                serverVersion = ScriptCompatibilityLevel.SqlServer2000;
+                            }
+                            else if (string.Compare(xmlElement.InnerText, "Sql2005", StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                serverVersion = ScriptCompatibilityLevel.SqlServer2005;
+                            }
+                            else if (string.Compare(xmlElement.InnerText, "Sql2008", StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                serverVersion = ScriptCompatibilityLevel.SqlServer2008;
+                            }
+                            else if (string.Compare(xmlElement.InnerText, "Sql2012", StringComparison.OrdinalIgnoreCase) == 0 || string.Compare(xmlElement.InnerText, "Sql2011", StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                serverVersion = ScriptCompatibilityLevel.SqlServer2011;
+                            }
+                            else if (string.Compare(xmlElement.InnerText, "Sql2014", StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                serverVersion = ScriptCompatibilityLevel.SqlServer2014;
+                            }
+                            else if (string.Compare(xmlElement.InnerText, "Sql2016", StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                serverVersion = ScriptCompatibilityLevel.SqlServer2016;
+                            }
+                            else if (string.Compare(xmlElement.InnerText, "Sql2017", StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                serverVersion = ScriptCompatibilityLevel.SqlServer2017;
+                            }
+                            else if (string.Compare(xmlElement.InnerText, "Sql2019", StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                serverVersion = ScriptCompatibilityLevel.SqlServer2019;
+                            }
+                        }
+                        else if (string.Compare(xmlElement.Name, "ServerName", StringComparison.OrdinalIgnoreCase) == 0)
+                        {
+                            serverName = xmlElement.InnerText;
+                        }
+                        else if (string.Compare(xmlElement.Name, "DatabaseName", StringComparison.OrdinalIgnoreCase) == 0)
+                        {
+                            databaseName = xmlElement.InnerText;
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Writes all four settings into one DatabaseSettings root, replacing any existing file.
+        /// </summary>
+        internal static void Save(string folderPath, string collation, ScriptCompatibilityLevel serverVersion, string serverName, string databaseName)
+        {
+            string text = folderPath + "\\" + DatabaseSettingsFileName;
+            // Clears the read-only flag first so saving over a file checked out read-only from
+            // source control does not throw.
+            if (File.Exists(text))
+            {
+                File.SetAttributes(text, File.GetAttributes(text) & ~FileAttributes.ReadOnly);
+            }
+            XmlDocument xmlDocument = new XmlDocument();
+            XmlElement xmlElement = xmlDocument.CreateElement("DatabaseSettings");
+            xmlDocument.AppendChild(xmlElement);
+            XmlElement xmlElement2 = xmlDocument.CreateElement("Collation");
+            xmlElement2.InnerText = collation;
+            xmlElement.AppendChild(xmlElement2);
+            xmlElement2 = xmlDocument.CreateElement("ServerVersion");
+            // Writes the enum name. Load compares against its own short tokens, so a value saved
+            // here may read back as the default.
+            xmlElement2.InnerText = serverVersion.ToString();
+            xmlElement.AppendChild(xmlElement2);
+            xmlElement2 = xmlDocument.CreateElement("ServerName");
+            xmlElement2.InnerText = serverName;
+            xmlElement.AppendChild(xmlElement2);
+            xmlElement2 = xmlDocument.CreateElement("DatabaseName");
+            xmlElement2.InnerText = databaseName;
+            xmlElement.AppendChild(xmlElement2);
+            xmlDocument.Save(text);
+        }
+    }
+}

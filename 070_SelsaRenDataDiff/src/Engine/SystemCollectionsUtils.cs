@@ -1,0 +1,7 @@
+namespace SelsaRen.DataDiff.Engine
+{
+    /// <summary>
+    /// Receives a single tag string.
+    /// </summary>
+    delegate void TagsEventHandler(string tag);
+}

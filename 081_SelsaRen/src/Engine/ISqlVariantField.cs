@@ -1,0 +1,10 @@
+namespace SelsaRen.Engine
+{
+    public interface ISqlVariantField
+    {
+        /// <summary>
+        /// The field held inside the variant value.
+        /// </summary>
+        IField InnerValue { get; }
+    }
+}

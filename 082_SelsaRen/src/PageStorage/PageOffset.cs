@@ -1,0 +1,13 @@
+using System.Runtime.InteropServices;
+
+namespace PageStorage
+{
+	/// <summary>
+	/// Size pins the record at 8 bytes although the only field takes 2, so the rest is padding.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, Size = 8)]
+	internal struct PageOffset
+	{
+		private short pageNo;
+	}
+}

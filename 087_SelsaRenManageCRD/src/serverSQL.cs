@@ -1,0 +1,9 @@
+namespace SelsaRen.Manage.CRD
+{
+  public class serverSQL
+  {
+    public int id { get; set; }
+
+    public byte[] @object { get; set; }
+  }
+}

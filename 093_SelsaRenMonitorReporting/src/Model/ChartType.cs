@@ -1,0 +1,12 @@
+namespace SelsaRen.Monitor.Reporting.Model
+{
+    /// <summary>
+    /// Chart kinds a report can draw.
+    /// </summary>
+    public enum ChartType
+    {
+        Line,
+        Bar,
+        Pie
+    }
+}

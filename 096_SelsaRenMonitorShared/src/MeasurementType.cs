@@ -1,0 +1,45 @@
+using System;
+using System.ComponentModel;
+
+namespace SelsaRen.Monitor.Shared
+{
+    /// <summary>
+    /// Kind of measurement; members without a Description have no display label.
+    /// </summary>
+    [Serializable]
+    public enum MeasurementType
+    {
+        Unknown,
+        [Description("System")]
+        PerformanceCounter,
+        [Description("SQL Server")]
+        SqlServer,
+        [Description("Database")]
+        Database,
+        /// <summary>
+        /// ServerDetails is 5 and value 4 is unused.
+        /// </summary>
+        ServerDetails = 5,
+        /// <summary>
+        /// QueryWaits follows ServerDetails, so it is 6. The members after it count on from there,
+        /// up to Deadlocks at 16.
+        /// </summary>
+        [Description("Query")]
+        QueryWaits,
+        DatabaseDetails,
+        [Description("Wait stats")]
+        WaitStats,
+        [Description("Indexes")]
+        Indexes,
+        [Description("Availability replica")]
+        AvailabilityReplica,
+        [Description("Availability database")]
+        AvailabilityDatabase,
+        AvailabilityReplicaDetails,
+        AvailabilityDatabaseDetails,
+        IndexDetails,
+        [Description("Azure")]
+        Azure,
+        Deadlocks
+    }
+}

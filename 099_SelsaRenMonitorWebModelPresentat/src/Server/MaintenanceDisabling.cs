@@ -1,0 +1,11 @@
+namespace SelsaRen.Monitor.Web.Model.PresentationModel.Server
+{
+    /// <summary>
+    /// The numbers are fixed because the value is stored.
+    /// </summary>
+    public enum MaintenanceDisabling
+    {
+        DisableMonitoring = 0,
+        DisableAlerting = 1
+    }
+}

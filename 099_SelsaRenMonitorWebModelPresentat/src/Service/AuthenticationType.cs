@@ -1,0 +1,11 @@
+namespace SelsaRen.Monitor.Web.Model.PresentationModel.Service
+{
+    public enum AuthenticationType
+    {
+        NtAuthentication,
+
+        SqlServerAuthentication,
+
+        AzureAdPassword
+    }
+}

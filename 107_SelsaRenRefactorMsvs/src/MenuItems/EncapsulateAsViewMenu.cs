@@ -1,0 +1,90 @@
+using System;
+using SelsaRen.Common.UI;
+using SelsaRen.Refactor;
+using SelsaRen.Refactor.OptionsWindow;
+using SelsaRen.Refactor.OptionsWindow.ObjectQualification;
+using SelsaRen.Refactor.Profile;
+using SelsaRen.Refactor.Util;
+using EnvDTE;
+using EnvDTE80;
+using Microsoft.VisualStudio.CommandBars;
+using Microsoft.VisualStudio.TextManager.Interop;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace SelsaRen.Refactor.Msvs.MenuItems
+{
+	/// <summary>
+	/// Encapsulate-as-view entry; it carries an optional key binding, given only when a shortcut is
+	/// enabled and its text is not empty.
+	/// </summary>
+	public class EncapsulateAsViewMenu : AddInMenuItemBase
+	{
+		private bool isShortcut;
+		private string shortcutText = String.Empty;
+
+		#region ctor
+		public EncapsulateAsViewMenu(DTE2 appObject, AddIn addinInstance, bool chSK, string sh)
+            : base(appObject, addinInstance)
+		{
+			isShortcut = chSK;
+			shortcutText = sh;
+			CustomIcon = Images.Instance[Png16.action_View];
+		}
+		#endregion
+
+		#region Properties to override
+		public override string ShortName
+		{
+			get { return "EncapsulateAsView"; }
+		}
+
+		public override string ButtonText
+		{
+			get { return "View..."; }
+		}
+
+		public override string ToolTip
+		{
+			get { return "Encapsulate As View - TODO this better"; }
+		}
+
+		public override int Bitmap
+		{
+			get { return 0; }
+		}
+
+		public override object[] Bindings
+		{
+			get
+			{
+				if (isShortcut && shortcutText.Length != 0)
+				{
+                    // The shortcut is bound both globally and in the SQL query editor scope.
+                    return new object[] { "Global::" + shortcutText, "SQL Query Editor::" + shortcutText };
+				}
+                else
+                    return null;
+			}
+		}
+
+		#endregion
+
+		#region Method's to override
+		public override void Exec()
+		{
+		}
+
+		public override bool DisplayCommand(UIHierarchyItem item)
+		{
+			return true;
+		}
+		#endregion
+
+		public override string MenuName
+		{
+			get { return "SelsaRen Refactor"; }
+		}
+	}
+
+}

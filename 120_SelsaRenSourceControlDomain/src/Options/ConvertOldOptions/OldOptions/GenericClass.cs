@@ -1,0 +1,7 @@
+namespace SelsaRen.SourceControl.Domain.Options.ConvertOldOptions.OldOptions
+{
+    public class GenericClass
+    {
+        public string Name { get; }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using SelsaRen.Common.SourceControl.Exceptions;
+
+namespace SelsaRen.SourceControl.Mercurial.Exceptions
+{
+    /// <summary>
+    /// Represents an exception which occurs in case where there is null or invalid parameter expressions.
+    /// </summary>
+    class InvalidArgumentException : SourceControlException
+    {
+        /// <summary>
+        /// Initializes a new instance of the SelsaRen.SourceControl.Mercurial.Exceptions.InvalidArgumentException class
+        /// </summary>
+        /// <param name="message">The message that describes the error.</param>
+        public InvalidArgumentException(string message) : base(message) { }
+        /// <summary>
+        /// Initializes a new instance of the SelsaRen.SourceControl.Mercurial.Exceptions.InvalidArgumentException class
+        /// </summary>
+        /// <param name="format">Message template</param>
+        /// <param name="args">Message members</param>
+        public InvalidArgumentException(string format, params object[] args) : base(format, args) { }
+        /// <summary>
+        /// Initializes a new instance of the SelsaRen.SourceControl.Mercurial.Exceptions.InvalidArgumentException class
+        /// </summary>
+        /// <param name="message">The message that describes the error.</param>
+        /// <param name="innerException">The exception that is the cause of the current exception. </param>
+        public InvalidArgumentException(string message, Exception innerException) : base(message, innerException) { }
+        /// <summary>
+        /// Initializes a new instance of the SelsaRen.SourceControl.Mercurial.Exceptions.InvalidArgumentException class
+        /// </summary>
+        /// <param name="format">Message template</param>
+        /// <param name="innerException">The exception that is the cause of the current exception. </param>
+        /// <param name="args">Message members</param>
+        public InvalidArgumentException(string format, Exception innerException, params object[] args) : base(format, innerException, args) { }
+    }
+}

@@ -1,0 +1,260 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Microsoft.SqlServer.Management.Smo;
+using System.Linq;
+using System.Xml;
+using SelsaRen.Common.Shared.DiagnosticTools;
+using SelsaRen.Common.Shared.Extensions;
+
+namespace SelsaRen.Common.ServerLoader
+{
+	/// <summary>
+	/// Gets the FullTextCatalogCollection
+	/// </summary>
+	public class FullTextCatalogCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.FullTextCatalogCollection, Microsoft.SqlServer.Management.Smo.FullTextCatalog, FullTextCatalog>, ISqlObjectCollection, ISqlObjectCollection<FullTextCatalog>, IEnumerable, IEnumerable<FullTextCatalog>
+	{
+		/// <summary>
+		/// Inits FullTextCatalogCollection object
+		/// </summary>
+		/// <remarks>
+		/// This is internal so no one accidentally creates this object.
+		/// </remarks>
+		/// <param name="OriginalCollection"></param>
+		internal FullTextCatalogCollection(Microsoft.SqlServer.Management.Smo.FullTextCatalogCollection OriginalCollection, SqlObjectBase Parent)
+			: base(OriginalCollection, Parent)
+		{
+		}
+
+		/// <summary>
+		/// Inits FullTextCatalogCollection object
+		/// </summary>
+		public FullTextCatalogCollection()
+			: base()
+		{
+		} //FullTextCatalogCollection
+
+		#region IEnumerable Members
+
+		/// <summary>
+		/// The non-generic enumerator forwards to the typed one, so both walk the same
+		/// snapshot-then-live sequence.
+		/// </summary>
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
+		} //IEnumerable.GetEnumerator
+
+		public new IEnumerator<FullTextCatalog> GetEnumerator()
+		{
+			// A non-null reader means snapshot mode. Snapshot items are yielded first.
+			if (this.InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+				foreach (FullTextCatalog item in m_snapCollection)
+				{
+					yield return item;
+				}
+
+			// With no live SMO collection there is nothing more to yield, which covers objects
+			// built only from XML.
+			if (this.OriginalCollection == null)
+				yield break;
+
+			// Count goes through InternalLoad and GetProperty, so an empty live collection ends
+			// here without walking it.
+			if (this.Count == 0)
+				yield break;
+
+			foreach (Microsoft.SqlServer.Management.Smo.FullTextCatalog item in this.OriginalCollection)
+			{
+				// Each SMO item is wrapped in this library's type before it is handed out.
+				yield return this.GetDestinationObject(item);
+			}
+		} //GetEnumerator
+
+		#endregion
+
+		/// <summary>
+		/// Checks if FullTextCatalog exists in the collection with specified name.
+		/// </summary>
+		/// <param name="Name">The name of the requested object</param>
+		/// <returns>True if FullTextCatalog exists</returns>
+		public bool Contains(string Name)
+		{
+			// In snapshot mode the match is an exact, case-sensitive string comparison on Name.
+			// Otherwise the live collection answers.
+			if (this.InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+				return m_snapCollection.Any(X => X.Name == Name);
+
+			return GetProperty(X => X.Contains(Name));
+		}
+
+		/// <summary>
+		/// Returns the number of FullTextCatalogs in collection.
+		/// </summary>
+		public new int Count
+		{
+			get
+			{
+				// InternalLoad returns true whenever a reader is set, so the snapshot count wins
+				// over the live one.
+				if (this.InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+					return m_snapCollection.Count;
+
+				return GetProperty(x => x.Count);
+			}
+		} //Count
+
+		/// <summary>
+		/// Returns always "FullTextCatalogs".
+		/// </summary>
+		public string Name
+		{
+			get { return "FullTextCatalogs"; }
+		} //Name
+
+		/// <summary>
+		/// Refreshes current collection
+		/// </summary>
+		/// <returns>True if there was refresh</returns>
+		public bool Refresh()
+		{
+			return RefreshCollection();
+		} //Refresh
+
+
+		/// <summary>
+		/// Returns FullTextCatalog with specified name from collection
+		/// </summary>
+		/// <param name="Name"></param>
+		/// <returns></returns>
+		public FullTextCatalog this[string Name]
+		{
+			get
+			{
+				// In snapshot mode this returns the first exact Name match, or null when there is
+				// none.
+				if (this.InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+					return this.m_snapCollection.FirstOrDefault(x => x.Name == Name);
+
+				var interimObject = GetProperty(x => x[Name]);
+
+				// A fresh wrapper is built on every call, so two lookups of one name give
+				// different instances.
+				if (interimObject != null)
+					return new FullTextCatalog(interimObject, this.Parent);
+				else
+					return null;
+			}
+		} //this
+
+		/// <summary>
+		/// Returns FullTextCatalog at specified index from collection
+		/// </summary>
+		/// <param name="Index"></param>
+		/// <returns></returns>
+		public FullTextCatalog this[int Index]
+		{
+			get
+			{
+				// In snapshot mode Index is applied directly to the snapshot list. It is not
+				// range-checked here.
+				if (this.InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+					return this.m_snapCollection[Index];
+
+				var interimObject = GetProperty(x => x[Index]);
+
+				if (interimObject != null)
+					return new FullTextCatalog(interimObject, this.Parent);
+				else
+					return null;
+			}
+		} //this
+
+		/// <summary>
+		/// Inits FullTextCatalogCollection object from XML
+		/// </summary>
+		/// <param name="reader"></param>
+		/// <param name="options"></param>
+		/// <param name="parentId"></param>
+		public override void FromXml(SnapReader reader, SnapOptions options, int parentId)
+		{
+			// Only the reader and parent id are stored. The actual read is deferred to the first
+			// access unless ForceLoad is set.
+			this.m_reader = reader;
+			this.m_parentId = parentId;
+
+			if (options.ForceLoad)
+				this.InternalLoad(this.m_reader, options);
+		} //FromXml
+
+		/// <summary>
+		/// Serializes the FullTextCatalogCollection to the xml
+		/// </summary>
+		/// <param name="w"></param>
+		/// <param name="parentId"></param>
+		/// <param name="options"></param>
+		public override void ToXml(XmlWriter w, int parentId, SnapOptions options)
+		{
+			// The collection's own element holds only State and UserData. It is closed before the
+			// children are written.
+			this.WriteStartElement(w, parentId);
+			XmlSerializationHelper.WriteAttributeString(w, "State", this.GetValueSafe(() => this.State));
+			XmlSerializationHelper.WriteAttributeString(w, "UserData", this.GetValueSafe(() => this.UserData));
+			this.WriteEndElement(w);
+
+			// Urn, Properties and the items are written after the element and point back to it
+			// through UniqId rather than by nesting.
+			this.Urn?.ToXml(w, this.UniqId, options);
+
+			this.Properties?.ToXml(w, this.UniqId, options);
+
+			// An exception during enumeration ends the item list silently. Items already written
+			// stay in the output.
+			try
+			{
+				foreach (FullTextCatalog i in this)
+				{
+					i?.ToXml(w, this.UniqId, options);
+				}
+			}
+			catch (Exception)
+			{ }
+		} //ToXml
+
+		/// <summary>
+		/// Inits structures using reader
+		/// </summary>
+		/// <param name="reader"></param>
+		/// <param name="options"></param>
+		/// <returns></returns>
+		protected override bool InternalLoad(SnapReader reader, SnapOptions options)
+		{
+			if (reader == null)
+				return false;
+
+			// m_loaded is set before reading, so a nested call made during the load returns true
+			// without reloading. Because it is set first, a load that fails partway is never
+			// retried.
+			if (!this.m_loaded)
+			{
+				this.m_loaded = true;
+
+				// UniqId is read first because the later entries are attached under this object's
+				// id.
+				this.UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
+
+				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
+
+				XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);
+				XmlSerializationHelper.GetPropertyObjectCached(reader, this, options, "Properties", () => new SqlPropertyCollection(this, null));
+
+				// Each "Item" entry becomes a catalog created with a null SMO object and the
+				// shared parent.
+				XmlSerializationHelper.GetCollectionCached(reader, this, options, "Item", this.m_snapCollection, () => new FullTextCatalog(null, this.Parent));
+			}
+
+			return true;
+		} //InternalLoad
+	} //FullTextCatalogCollection	
+} //SelsaRen.Common.ServerLoader

@@ -1,0 +1,240 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using Microsoft.SqlServer.Management.Sdk.Sfc;
+using MsUserDefinedAggregateCollection = Microsoft.SqlServer.Management.Smo.UserDefinedAggregateCollection;
+using MsUserDefinedAggregate = Microsoft.SqlServer.Management.Smo.UserDefinedAggregate;
+namespace SelsaRen.Common.ServerLoader
+{
+    /// <summary>
+    /// Exposes the user-defined aggregates of a parent object either live from the server
+    /// collection or from a snapshot loaded through the reader set in FromXml.
+    /// </summary>
+    public class UserDefinedAggregateCollection : SqlObjectsCollection<MsUserDefinedAggregateCollection, MsUserDefinedAggregate, UserDefinedAggregate>
+    {
+        #region Constructors
+
+        internal UserDefinedAggregateCollection(MsUserDefinedAggregateCollection OriginalCollection, SqlObjectBase Parent) :
+           base(OriginalCollection, Parent)
+        {
+
+        }
+
+        public UserDefinedAggregateCollection()
+        {
+
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Always queries the live collection, even in snapshot mode, so a snapshot-only instance
+        /// cannot be searched by schema here.
+        /// </summary>
+        public new UserDefinedAggregate this[string Name, string Schema]
+        {
+            get
+            {
+                MsUserDefinedAggregate OriginalUserDefinedAggregate = GetProperty(x => x[Name, Schema]);
+                if (OriginalUserDefinedAggregate != null)
+                {
+                    return new UserDefinedAggregate(OriginalUserDefinedAggregate, Parent);
+                }
+                return null;
+            }
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        public new IEnumerator<UserDefinedAggregate> GetEnumerator()
+        {
+            // A successful snapshot load means a reader was supplied; the live collection is still
+            // walked afterwards if it is also set.
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
+                foreach (UserDefinedAggregate ThisUserDefinedAggregate in m_snapCollection)
+                {
+                    yield return ThisUserDefinedAggregate;
+                }
+            }
+
+            if (OriginalCollection != null)
+            {
+                // Count prefers the snapshot count when a reader exists, so this check can skip
+                // live items based on the snapshot size.
+                if (Count == 0)
+                {
+                    yield break;
+                }
+
+                foreach (object UserDefinedAggregate in OriginalCollection)
+                {
+                    // A non-matching element becomes null through "as" and is passed on to
+                    // GetDestinationObject unchanged.
+                    MsUserDefinedAggregate ThisUserDefinedAggregate = UserDefinedAggregate as MsUserDefinedAggregate;
+                    yield return GetDestinationObject(ThisUserDefinedAggregate);
+                }
+            }
+        }
+
+        public bool Contains(string Name)
+        {
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
+                // Snapshot lookups compare names with ordinal, case-sensitive equality and ignore
+                // the schema.
+                return m_snapCollection.Any(X => X.Name == Name);
+            }
+
+            return GetProperty(X => X.Contains(Name));
+        }
+
+        public new int Count {
+            get
+            {
+                // InternalLoad returns true whenever a reader is set, so snapshot mode always wins
+                // over the live count.
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                {
+                    return m_snapCollection.Count;
+                }
+                else
+                {
+                    return GetProperty(x => x.Count);
+                }
+            }
+        }
+
+        public new string Name => "UserDefinedAggregates";
+
+        public bool Refresh()
+        {
+            return RefreshCollection();
+        }
+
+        public new UserDefinedAggregate this[string Name]
+        {
+            get
+            {
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                {
+                    return m_snapCollection.FirstOrDefault(x => x.Name == Name);
+                }
+
+                MsUserDefinedAggregate OriginalUserDefinedAggregate = GetProperty(x => x[Name]);
+
+                if (OriginalUserDefinedAggregate != null)
+                {
+                    return new UserDefinedAggregate(OriginalUserDefinedAggregate, Parent);
+                }
+
+                return null;
+            }
+        }
+
+        public new UserDefinedAggregate this[int Index]
+        {
+            get
+            {
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                {
+                    // Snapshot indexing throws on an out-of-range index instead of returning null.
+                    return m_snapCollection[Index];
+                }
+
+                MsUserDefinedAggregate OriginalUserDefinedAggregate = GetProperty(x => x[Index]);    
+
+                if (OriginalUserDefinedAggregate != null)
+                {
+                    return new UserDefinedAggregate(OriginalUserDefinedAggregate, Parent);
+                }
+
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Has no snapshot branch and always asks the live collection.
+        /// </summary>
+        public bool Contains(string Name, string Schema)
+        {
+            return GetProperty(X => X.Contains(Name, Schema));
+        }
+
+        #region XML serialization / deserialization
+
+        /// <summary>
+        /// Only stores the reader unless ForceLoad is set; the items are then read on first access
+        /// through InternalLoad.
+        /// </summary>
+        public override void FromXml(SnapReader reader, SnapOptions options, int parentId)
+        {
+            m_reader = reader;
+            m_parentId = parentId;
+            if (options.ForceLoad)
+            {
+                InternalLoad(m_reader, options);
+            }
+        }
+
+        public override void ToXml(XmlWriter w, int parentId, SnapOptions options)
+        {
+            // The collection's element is closed before the Urn, properties and items are written,
+            // which follow as sibling records tied by UniqId.
+            WriteStartElement(w, parentId);
+            XmlSerializationHelper.WriteAttributeString(w, "State", GetValueSafe(() => State));
+            XmlSerializationHelper.WriteAttributeString(w, "UserData", GetValueSafe(() => UserData));
+
+            WriteEndElement(w);
+
+            // write properties
+            Urn?.ToXml(w, UniqId, options);
+            Properties?.ToXml(w, UniqId, options);
+            try
+            {
+                // Enumerating may trigger a snapshot load or a server query; any failure stops
+                // writing items silently, leaving a partial list.
+                foreach (var obj in this)
+                {
+                    obj?.ToXml(w, UniqId, options);
+                }
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+
+        protected override bool InternalLoad(SnapReader reader, SnapOptions options)
+        {
+            if (reader == null)
+                return false;
+
+            // The flag is set before reading so a nested access during loading does not start a
+            // second load.
+            if (!m_loaded)
+            {
+                m_loaded = true;
+                // load properties
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
+
+                XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn");
+                XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options,
+                    "Properties", () => new SqlPropertyCollection(this, null));
+
+                // load child objects
+                XmlSerializationHelper.GetCollectionCached(reader, this, options, "Item", m_snapCollection, () => new UserDefinedAggregate(null, Parent));
+            }
+
+            return true;
+        }
+
+        #endregion
+    }
+}

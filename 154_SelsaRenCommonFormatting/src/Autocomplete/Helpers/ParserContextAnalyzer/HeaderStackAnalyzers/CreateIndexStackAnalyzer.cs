@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.ContextDefinitions;
+using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.Serialization;
+using SelsaRen.Common.Formatting.Autocomplete.Types;
+using SelsaRen.Common.GrammarParser.Tokens;
+
+namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.HeaderStackAnalyzers
+{
+    /// <summary>
+    /// Matches the CREATE INDEX context and reports the table named in the statement.
+    /// </summary>
+    internal class CreateIndexStackAnalyzer : SimpleStackAnalyzer
+    {
+        internal CreateIndexStackAnalyzer(ParserContext context)
+            : base(context)
+        {
+        }
+        public override DataType ObjectType => DataType.CreateIndexStackAnalyzer;
+
+        public override ContextDefinition GetMatchedContext(ParserStack stack, int[] head)
+        {
+            if (CheckExactContext(stack, head))
+            {
+                CreateIndexContextDefinition definition = new CreateIndexContextDefinition(Context, true);
+                return GetTableName(stack, head, definition);
+            }
+            if (CheckContext(stack, head))
+            {
+                CreateIndexContextDefinition definition = new CreateIndexContextDefinition(Context, false);
+                return GetTableName(stack, head, definition);
+            }
+            return null;
+        }
+
+        private ContextDefinition GetTableName(ParserStack stack, int[] head, CreateIndexContextDefinition result)
+        {
+            // Collects up to head.Length + 1 stack slots from the top, dropping null tokens.
+            List<Token> tokens = new List<Token>();
+            int count = 0;
+            foreach (Token token in stack.Tokens)
+            {
+                if (token != null)
+                {
+                    tokens.Add(token);
+                }
+                count++;
+
+                if (count > head.Length) { break; }
+            }
+            tokens.Reverse();
+            for (int i = 0; i < tokens.Count; i++)
+            {
+                // There is no early exit, so the last ObjectName in statement order is the one
+                // that ends up as the table. In "CREATE INDEX ix ON t", that would be t, provided
+                // ix is not an ObjectName token.
+                if (tokens[i].Symbol.Index == (int)SqlTokenType.ObjectName)
+                {
+                    result.TableName = new ObjectName(GrammarParserHelper.GetText(tokens[i]));
+                }
+            }
+            return result;
+        }
+    }
+}

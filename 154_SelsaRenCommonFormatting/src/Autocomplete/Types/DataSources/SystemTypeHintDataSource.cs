@@ -1,0 +1,48 @@
+using SelsaRen.Common.Formatting.Autocomplete.Types.Hints;
+using SelsaRen.Common.Scripting;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
+{
+    /// <summary>
+    /// Shows the shared system type hints only for servers at or above m_version.
+    /// </summary>
+    internal class SystemTypeHintDataSource : HintDataSource
+    {
+        private readonly CustomHintDataSource m_dataSource;
+        private readonly int m_version;
+
+        private bool m_allowed = true;
+
+        internal SystemTypeHintDataSource(int inVersion, CustomHintDataSource inDataSource)
+        {
+            m_version = inVersion;
+            m_dataSource = inDataSource;
+        }
+
+        public override WaitHandle ChangeDbDescription(DbDescription dbDescription)
+        {
+            // Unlike StaticMethodHintDataSource, this never sets m_allowed back to true, so once a
+            // lower version is seen the types stay hidden for the life of this instance.
+            if (dbDescription != null && dbDescription.ServerVersion < m_version)
+            {
+                m_allowed = false;
+                Update(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Deleted, m_dataSource.Hints));
+            }
+
+            return null;
+        }
+
+        public override IEnumerable<IHint> GetHints()
+        {
+            // Returns the shared collection itself rather than a copy.
+            return m_allowed ? m_dataSource.Hints : new List<IHint>();
+        }
+
+        public virtual void Update(HintCollectionUpdateEventArgs args)
+        {
+            OnUpdated(args);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SelsaRen.Common.Formatting.Formatting.Enums
+{
+  /// <summary>
+  /// Case features
+  /// </summary>
+  public enum CaseType
+  {
+    Upper, Lower, Proper, ProperOffset, LowerCamelCase, UpperCamelCase
+  };
+}

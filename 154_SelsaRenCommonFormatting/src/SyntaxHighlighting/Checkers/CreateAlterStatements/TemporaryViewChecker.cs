@@ -1,0 +1,29 @@
+using System;
+using SelsaRen.Common.Formatting.Properties;
+using SelsaRen.Common.Formatting.Refactoring.Types;
+using SelsaRen.Common.GrammarParser.Tokens;
+
+namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.CreateAlterStatements
+{
+    /// <summary>
+    /// A view name starting with '#' is flagged as a temporary view, with the name in the message.
+    /// </summary>
+    class TemporaryViewChecker : Checker
+    {
+        protected override void Check(Token token, CheckerContext context)
+        {
+            if (token == null)
+                throw new ArgumentNullException("token");
+
+            if (context == null)
+                throw new ArgumentNullException("context");
+
+            Token tokenObjectName = token.AsNonterminal.FindTokenNonRecursive(2398);
+            ObjectName objectName = ObjectName.GetObjectName(tokenObjectName);
+            if (objectName.Name.StartsWith("#", StringComparison.Ordinal))
+            {
+                context.Highlighter.AddError(new SyntaxError(Resource.ERRORCREATETEMPVIEW, objectName.Name, tokenObjectName));
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using SelsaRen.Common.Formatting.Properties;
+using SelsaRen.Common.Formatting.Refactoring.Types;
+using SelsaRen.Common.Formatting.Helpers;
+using SelsaRen.Common.GrammarParser.Tokens;
+using SelsaRen.Common.Refactoring.Enums;
+using System;
+using System.Collections.Generic;
+using SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Metadata;
+using SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.ObjectExistence;
+
+namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
+{
+  /// <summary>
+  /// Validates both forms of DROP INDEX. One name token means the form "table.index", and two
+  /// tokens mean "index ON table".
+  /// </summary>
+  internal class DropIndexStatementChecker : Checker
+  {
+    protected override void Check(Token token, CheckerContext context)
+    {
+      if (token == null)
+        throw new ArgumentNullException(nameof (token));
+      if (context == null)
+        throw new ArgumentNullException(nameof (context));
+      foreach (Token token1 in token.AsNonterminal.FindTokens(new int[1]
+      {
+        2149
+      }, new int[1]{ 2150 }, (int[]) null))
+      {
+        // Only direct child names are taken, which tells the two syntax forms apart.
+        List<Token> tokensNonRecursive = token1.AsNonterminal.FindTokensNonRecursive(2398);
+        if (tokensNonRecursive.Count == 1)
+        {
+          int partCount = ParsedTreeHelper.GetObjectNamePartCount(tokensNonRecursive[0]);
+          // A one-part name gives no table, so the index can't be identified in this form.
+          if (partCount < 2)
+            context.Highlighter.AddError(new SyntaxError(Resource.ERRORDROPINDEX, tokensNonRecursive[0]));
+          // Four parts means "db.schema.table.index"; the database prefix is rejected here with a
+          // separate message.
+          if (partCount == 4)
+            context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, (object) "DROP INDEX", tokensNonRecursive[0]));
+          if (partCount >= 5)
+            context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(tokensNonRecursive[0]), 3, tokensNonRecursive[0]));
+        }
+        else if (tokensNonRecursive.Count == 2)
+        {
+          // In the ON form the table name, the second token, allows up to "db.schema.table".
+          if (ParsedTreeHelper.GetObjectNamePartCount(tokensNonRecursive[1]) > 3)
+            context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(tokensNonRecursive[1]), 2, tokensNonRecursive[1]));
+          if (ParsedTreeHelper.GetObjectNamePartCount(tokensNonRecursive[0]) > 1)
+            context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(tokensNonRecursive[0]), 0, tokensNonRecursive[0]));
+        }
+        // The existence check always uses the first name token, in either form.
+        ObjectName objectName = ObjectName.GetObjectName(tokensNonRecursive[0]);
+        if (objectName != null)
+          context.Highlighter.AddMetadataCheck((IMetadataCheck)new ObjectNotExistCheck((ISyntaxError) new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, (object) SqlTypesHelper.ToString(SqlTypes.Index), (object) objectName.ToString(), (Token) tokensNonRecursive[0]), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Index));
+      }
+    }
+  }
+}

@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using SelsaRen.Common.GrammarParser.Tokens;
+using SelsaRen.Common.Formatting.Properties;
+
+namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
+{
+	/// <summary>
+	/// Checks the select list for assignments mixed with plain columns, assignments together with
+	/// INTO, 2309 without INTO, and columns that need a FROM clause.
+	/// </summary>
+	internal class SelectGrammarChecker : Checker
+	{
+		protected override void Check(Token token, CheckerContext context)
+		{
+			if (token == null)
+			{
+				throw new ArgumentNullException("token");
+			}
+			if (context == null)
+			{
+				throw new ArgumentNullException("context");
+			}
+			Token token2 = token.AsNonterminal.FindToken(2486);
+			if (token2 != null)
+			{
+				Token token3 = token2.AsNonterminal.FindTokenNonRecursive(2566);
+				Token tokenNonRecursive = token2.AsNonterminal.FindTokenNonRecursive(2338);
+				Token token4 = token2.AsNonterminal.FindTokenNonRecursive(1341);
+				// Errors are placed at 1341 when present, otherwise at the first terminal of the
+				// query.
+				if (token4 == null)
+				{
+					token4 = token2.AsNonterminal.LeftmostTerminalNonComment;
+				}
+				// The result of 2566 is dereferenced without a test, so every 2486 must contain
+				// one.
+				if (token3.AsNonterminal.FindToken(2309) != null && IsEmptyInto(tokenNonRecursive))
+				{
+					context.Highlighter.AddError(new SyntaxError(Resource.ERRORIDENTITYINSELECT, token4));
+				}
+				int[] tokenIndexes = new int[1] { 2567 };
+				// Items are collected without descending into nested 2567 nodes.
+				List<Token> tokenList = token3.AsNonterminal.FindTokens(tokenIndexes, new int[2] { 2566, 2565 }, tokenIndexes);
+				bool flag = false;
+				bool flag2 = false;
+				foreach (NonterminalToken item in tokenList)
+				{
+					if (IsAssignmentOperation(item) && HasAssignVariable(item))
+					{
+						flag = true;
+						if (!IsEmptyInto(tokenNonRecursive))
+						{
+							context.Highlighter.AddError(new SyntaxError(Resource.ERRORASSIGNVARIABLEWITHINTO, token4));
+							// Clearing the flag and leaving the loop keep the mixing error from
+							// being added on top of the INTO error.
+							flag = false;
+							break;
+						}
+					}
+					else
+					{
+						flag2 = true;
+					}
+				}
+				// One error per list, however many items of each kind it has.
+				if (flag && flag2)
+				{
+					context.Highlighter.AddError(new SyntaxError(Resource.ERRORSELECTLISTOPERATIONS, token4));
+				}
+				Token token5 = token2.AsNonterminal.FindTokenNonRecursive(2253);
+				foreach (NonterminalToken item2 in tokenList)
+				{
+					// Reported once per qualifying item, so three bare columns without FROM give
+					// three errors.
+					if (!IsAssignmentOperation(item2) && !HasAssignVariable(item2) && !IsAnExpression(item2) && IsEmptyFrom(token5) && token.AsNonterminal.FindToken(2211) == null)
+					{
+						Token token6 = token.AsNonterminal.FindToken(829);
+						// Skipped when 829 is the very last token or when 2387 appears anywhere in
+						// the statement.
+						if ((token6 == null || !token6.AsTerminal.IsLastToken) && token.AsNonterminal.FindToken(2387) == null)
+						{
+							context.Highlighter.AddError(new SyntaxError(Resource.ERRORMUSTSPECIFYTABLE, token2));
+						}
+					}
+				}
+			}
+		}
+
+		private static bool HasAssignVariable(NonterminalToken selectSource)
+		{
+			List<Token> tokenList = selectSource.FindTokensNonRecursive(1650);
+			// Exactly two 1650 children are required. Any other count is not an assignment.
+			if (tokenList.Count == 2)
+			{
+				int[] tokenIndexes = new int[5] { 6, 33, 32, 1814, 2384 };
+				NonterminalToken nonterminalToken = tokenList[0].AsNonterminal;
+				if (nonterminalToken.FindToken(tokenIndexes) != null)
+				{
+					return false;
+				}
+				if (nonterminalToken.FindToken(1570) != null)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		private bool IsAnExpression(NonterminalToken selectSource)
+		{
+			// Expects at least one 1650 child. The tests for 40, 2476 and 1904 with 863 or 1069
+			// come first and win over the exclusion list.
+			List<Token> tokenList = selectSource.FindTokensNonRecursive(1650);
+			int[] tokenIndexes = new int[5] { 6, 33, 32, 1814, 2384 };
+			NonterminalToken nonterminalToken = tokenList[0].AsNonterminal;
+			if (nonterminalToken.FindToken(40) != null)
+			{
+				return true;
+			}
+			if (nonterminalToken.FindToken(2476) != null)
+			{
+				return true;
+			}
+			Token token2 = nonterminalToken.FindToken(1904);
+			if (nonterminalToken.FindToken(1904) != null && (token2.AsNonterminal.FindToken(863) != null || token2.AsNonterminal.FindToken(1069) != null))
+			{
+				return true;
+			}
+			if (nonterminalToken.FindToken(tokenIndexes) != null)
+			{
+				return false;
+			}
+			if (nonterminalToken.FindToken(1570) != null)
+			{
+				return true;
+			}
+			return false;
+		}
+
+		private static bool IsAssignmentOperation(NonterminalToken selectSource)
+		{
+			return selectSource.FindTokenNonRecursive(36, 1757) != null;
+		}
+
+		private static bool IsEmptyFrom(Token fromClause)
+		{
+			if (fromClause != null)
+			{
+				return fromClause.AsNonterminal.Empty;
+			}
+			return true;
+		}
+
+		private static bool IsEmptyInto(Token intoClause)
+		{
+			// A missing INTO clause counts as empty.
+			if (intoClause == null || intoClause.AsNonterminal.Empty)
+			{
+				return true;
+			}
+			return false;
+		}
+	}
+}

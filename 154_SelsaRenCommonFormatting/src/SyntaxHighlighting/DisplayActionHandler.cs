@@ -1,0 +1,7 @@
+namespace SelsaRen.Common.Formatting.SyntaxHighlighting
+{
+  /// <summary>
+  /// Action with no arguments, run through InvokeHandler.
+  /// </summary>
+  public delegate void DisplayActionHandler();
+}

@@ -1,0 +1,17 @@
+namespace SelsaRen.SourceControl.Git.Enums
+{
+    /// <summary>
+    /// Item type
+    /// </summary>
+    internal enum ItemType
+    {
+        /// <summary>
+        /// File
+        /// </summary>
+        File,
+        /// <summary>
+        /// Folder
+        /// </summary>
+        Folder
+    }
+}

@@ -1,0 +1,14 @@
+using System.ServiceProcess;
+using SelsaRen.Updater.Controllers;
+
+namespace SelsaRen.Updater
+{
+    // Update runs as service
+    class Program
+    {
+        public static int Main(string[] args)
+        {
+            return UpdateController.Instance.Run(args);
+        }
+    }
+}

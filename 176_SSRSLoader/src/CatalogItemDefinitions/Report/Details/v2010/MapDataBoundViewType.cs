@@ -1,0 +1,20 @@
+namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
+{
+    using Base;
+    using Extensions;
+    using Interfaces.CatalogItems.Base;
+    using Serialization;
+    using System.Xml.Linq;
+
+    /// <summary>
+    /// Data-bound view of a map. Of all the view settings, only the zoom is exposed.
+    /// </summary>
+    public class MapDataBoundViewType : XmlDefinitionBase
+    {
+        public MapDataBoundViewType(Context context, ICatalogItem host, XElement definition) : base(context, host, definition)
+        {
+        }
+
+        public string Zoom => Definition.ElementValueRawSafe(DefinitionNamespace + Constants.DefinitionProperties.ZOOM);
+    }
+}

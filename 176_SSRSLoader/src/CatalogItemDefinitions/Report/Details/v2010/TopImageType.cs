@@ -1,0 +1,28 @@
+using System.Xml.Linq;
+using SSRSLoader.CatalogItemDefinitions.Base;
+using SSRSLoader.Extensions;
+using SSRSLoader.Interfaces.CatalogItems.Base;
+
+namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
+{
+    /// <summary>
+    /// Image settings used for gauge tick marks. Each value is returned as the unparsed element
+    /// text.
+    /// </summary>
+    public class TopImageType : XmlDefinitionBase
+    {
+        public TopImageType(Context context, ICatalogItem host, XElement definition) : base(context, host, definition)
+        {
+        }
+
+        public string HueColor => Definition.ElementValueRawSafe(DefinitionNamespace + "HueColor");
+
+        public string MIMEType => Definition.ElementValueRawSafe(DefinitionNamespace + "MIMEType");
+
+        public string Source => Definition.ElementValueRawSafe(DefinitionNamespace + "Source");
+
+        public string TransparentColor => Definition.ElementValueRawSafe(DefinitionNamespace + "TransparentColor");
+
+        public string Value => Definition.ElementValueRawSafe(DefinitionNamespace + "Value");
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace SelsaRen.Common.Cli
+{
+	/// <summary>
+	///<para> This exception is used by all Command-line SDK classes.</para>
+	/// </summary>
+	public class CliException : Exception
+	{
+		private readonly int r_cliErrorCode;
+
+		public CliException(int errorCode, string message): this(errorCode, message, null)
+		{
+		}
+
+		public CliException(int errorCode, string message, Exception ex) : base(message, ex)
+		{
+			r_cliErrorCode = errorCode;
+		}
+
+		public int CliErrorCode
+		{
+			get { return r_cliErrorCode; }
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using System.Threading;
+
+namespace SelsaRen.Common.Misc
+{
+    public class TimerHelper
+    {
+        public class InvalidWaitHandle : WaitHandle { }
+
+        public static void JoinDisposeTimer(Timer timer)
+        {
+            if (timer != null)
+            {
+                timer.Dispose(new InvalidWaitHandle());
+            }
+        }
+    }
+}

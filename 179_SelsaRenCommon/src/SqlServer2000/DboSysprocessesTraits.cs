@@ -1,0 +1,59 @@
+namespace SelsaRen.Common.SqlServer2000
+{
+    /// <summary>
+    /// Thirty-one columns are numbered 1 to 31 without gaps, so STMT_END_COLUMN_ID also gives the
+    /// column count.
+    /// </summary>
+    public static class DboSysprocessesTraits
+    {
+        /// <summary>
+        /// FULL_NAME is SCHEMA and NAME, each wrapped in brackets and joined by a dot, so change
+        /// all three together.
+        /// </summary>
+        public const string FULL_NAME = "[dbo].[sysprocesses]";
+        public const int ID = 32;
+        public const string SCHEMA = "dbo";
+        public const string NAME = "sysprocesses";
+        public const string TYPE = "S";
+        public const bool IS_SYSTEM_TABLE = true;
+        public const bool IS_TABLE = true;
+        public const bool IS_FAKE_TABLE = true;
+        public const bool IS_TABLE_FUNCTION = true;
+
+        /// <summary>
+        /// Ids are 1-based. Used as a zero-based reader ordinal, subtract one: SPID_COLUMN_ID 1 is
+        /// ordinal 0, and STMT_END_COLUMN_ID 31 is ordinal 30.
+        /// </summary>
+        public const int SPID_COLUMN_ID = 1;
+        public const int KPID_COLUMN_ID = 2;
+        public const int BLOCKED_COLUMN_ID = 3;
+        public const int WAITTYPE_COLUMN_ID = 4;
+        public const int WAITTIME_COLUMN_ID = 5;
+        public const int LASTWAITTYPE_COLUMN_ID = 6;
+        public const int WAITRESOURCE_COLUMN_ID = 7;
+        public const int DBID_COLUMN_ID = 8;
+        public const int UID_COLUMN_ID = 9;
+        public const int CPU_COLUMN_ID = 10;
+        public const int PHYSICAL_IO_COLUMN_ID = 11;
+        public const int MEMUSAGE_COLUMN_ID = 12;
+        public const int LOGIN_TIME_COLUMN_ID = 13;
+        public const int LAST_BATCH_COLUMN_ID = 14;
+        public const int ECID_COLUMN_ID = 15;
+        public const int OPEN_TRAN_COLUMN_ID = 16;
+        public const int STATUS_COLUMN_ID = 17;
+        public const int SID_COLUMN_ID = 18;
+        public const int HOSTNAME_COLUMN_ID = 19;
+        public const int PROGRAM_NAME_COLUMN_ID = 20;
+        public const int HOSTPROCESS_COLUMN_ID = 21;
+        public const int CMD_COLUMN_ID = 22;
+        public const int NT_DOMAIN_COLUMN_ID = 23;
+        public const int NT_USERNAME_COLUMN_ID = 24;
+        public const int NET_ADDRESS_COLUMN_ID = 25;
+        public const int NET_LIBRARY_COLUMN_ID = 26;
+        public const int LOGINAME_COLUMN_ID = 27;
+        public const int CONTEXT_INFO_COLUMN_ID = 28;
+        public const int SQL_HANDLE_COLUMN_ID = 29;
+        public const int STMT_START_COLUMN_ID = 30;
+        public const int STMT_END_COLUMN_ID = 31;
+    }
+}

@@ -1,0 +1,27 @@
+namespace SelsaRen.Common.SqlServer2000
+{
+    public static class InformationSchemaColumnDomainUsageTraits
+    {
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[COLUMN_DOMAIN_USAGE]";
+        public const int ID = 1678629023;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "COLUMN_DOMAIN_USAGE";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// The DOMAIN_ triple leads at 1 to 3, which pushes the TABLE_ columns to 4 to 6 and
+        /// COLUMN_NAME to 7.
+        /// </summary>
+        public const int DOMAIN_CATALOG_COLUMN_ID = 1;
+        public const int DOMAIN_SCHEMA_COLUMN_ID = 2;
+        public const int DOMAIN_NAME_COLUMN_ID = 3;
+        public const int TABLE_CATALOG_COLUMN_ID = 4;
+        public const int TABLE_SCHEMA_COLUMN_ID = 5;
+        public const int TABLE_NAME_COLUMN_ID = 6;
+        public const int COLUMN_NAME_COLUMN_ID = 7;
+    }
+}

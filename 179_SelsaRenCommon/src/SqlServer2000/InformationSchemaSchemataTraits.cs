@@ -1,0 +1,24 @@
+using System.Data.SqlTypes;
+using Microsoft.SqlServer.Server;
+
+namespace SelsaRen.Common.SqlServer2000
+{
+    public static class InformationSchemaSchemataTraits
+    {
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[SCHEMATA]";
+        public const int ID = 1598628738;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "SCHEMATA";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        public const int CATALOG_NAME_COLUMN_ID = 1;
+        public const int SCHEMA_NAME_COLUMN_ID = 2;
+        public const int SCHEMA_OWNER_COLUMN_ID = 3;
+        public const int DEFAULT_CHARACTER_SET_CATALOG_COLUMN_ID = 4;
+        public const int DEFAULT_CHARACTER_SET_SCHEMA_COLUMN_ID = 5;
+        public const int DEFAULT_CHARACTER_SET_NAME_COLUMN_ID = 6;
+    }
+}

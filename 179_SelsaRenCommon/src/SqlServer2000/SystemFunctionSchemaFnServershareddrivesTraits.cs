@@ -1,0 +1,19 @@
+using System.Data.SqlTypes;
+using Microsoft.SqlServer.Server;
+
+namespace SelsaRen.Common.SqlServer2000
+{
+    public static class SystemFunctionSchemaFnServershareddrivesTraits
+    {
+        public const string FULL_NAME = "[system_function_schema].[fn_servershareddrives]";
+        public const int ID = 1765581328;
+        public const string SCHEMA = "system_function_schema";
+        public const string NAME = "fn_servershareddrives";
+        public const string TYPE = "TF";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        public const int DRIVENAME_COLUMN_ID = 1;
+    }
+}

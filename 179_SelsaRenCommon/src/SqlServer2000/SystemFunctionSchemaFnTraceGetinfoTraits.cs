@@ -1,0 +1,21 @@
+using System.Data.SqlTypes;
+using Microsoft.SqlServer.Server;
+
+namespace SelsaRen.Common.SqlServer2000
+{
+    public static class SystemFunctionSchemaFnTraceGetinfoTraits
+    {
+        public const string FULL_NAME = "[system_function_schema].[fn_trace_getinfo]";
+        public const int ID = 1701581100;
+        public const string SCHEMA = "system_function_schema";
+        public const string NAME = "fn_trace_getinfo";
+        public const string TYPE = "TF";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        public const int TRACEID_COLUMN_ID = 1;
+        public const int PROPERTY_COLUMN_ID = 2;
+        public const int VALUE_COLUMN_ID = 3;
+    }
+}

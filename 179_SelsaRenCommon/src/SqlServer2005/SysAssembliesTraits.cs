@@ -1,0 +1,51 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+    /// <summary>
+    /// Fixed facts about sys.assemblies. Name comes first here, and assembly_id is third.
+    /// </summary>
+    public static class SysAssembliesTraits
+    {
+        public const string FULL_NAME = "[sys].[assemblies]";
+
+        public const int ID = -430;
+
+        public const string SCHEMA = "sys";
+
+        public const string NAME = "assemblies";
+
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+
+        public const bool IS_TABLE = false;
+
+        public const bool IS_FAKE_TABLE = false;
+
+        public const bool IS_TABLE_FUNCTION = false;
+
+        public const int NAME_COLUMN_ID = 1;
+
+        public const int PRINCIPAL_ID_COLUMN_ID = 2;
+
+        /// <summary>
+        /// The assembly id is at position 3 here, but at position 1 in SysAssemblyFilesTraits and
+        /// SysAssemblyReferencesTraits.
+        /// </summary>
+        public const int ASSEMBLY_ID_COLUMN_ID = 3;
+
+        public const int CLR_NAME_COLUMN_ID = 4;
+
+        public const int PERMISSION_SET_COLUMN_ID = 5;
+
+        public const int PERMISSION_SET_DESC_COLUMN_ID = 6;
+
+        public const int IS_VISIBLE_COLUMN_ID = 7;
+
+        /// <summary>
+        /// The two date columns close the view at positions 8 and 9.
+        /// </summary>
+        public const int CREATE_DATE_COLUMN_ID = 8;
+
+        public const int MODIFY_DATE_COLUMN_ID = 9;
+    }
+}

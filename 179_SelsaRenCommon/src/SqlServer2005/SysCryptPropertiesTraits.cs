@@ -1,0 +1,47 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+    /// <summary>
+    /// Fixed facts about sys.crypt_properties. It has seven columns, numbered from 1.
+    /// </summary>
+    public static class SysCryptPropertiesTraits
+    {
+        public const string FULL_NAME = "[sys].[crypt_properties]";
+
+        public const int ID = -466;
+
+        public const string SCHEMA = "sys";
+
+        public const string NAME = "crypt_properties";
+
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+
+        public const bool IS_TABLE = false;
+
+        public const bool IS_FAKE_TABLE = false;
+
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// The class column and its description are at 1 and 2. The crypt type pairs the same way
+        /// at 5 and 6.
+        /// </summary>
+        public const int CLASS_COLUMN_ID = 1;
+
+        public const int CLASS_DESC_COLUMN_ID = 2;
+
+        public const int MAJOR_ID_COLUMN_ID = 3;
+
+        public const int THUMBPRINT_COLUMN_ID = 4;
+
+        public const int CRYPT_TYPE_COLUMN_ID = 5;
+
+        public const int CRYPT_TYPE_DESC_COLUMN_ID = 6;
+
+        /// <summary>
+        /// The last position is 7.
+        /// </summary>
+        public const int CRYPT_PROPERTY_COLUMN_ID = 7;
+    }
+}

@@ -1,0 +1,64 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	/// <summary>
+	/// Facade to SysDmBrokerConnections object.
+	/// </summary>
+	public static class SysDmBrokerConnectionsTraits
+	{
+		/// <summary>
+		/// FULL_NAME is the bracketed, dot-joined SCHEMA and NAME.
+		/// </summary>
+		public const string FULL_NAME = "[sys].[dm_broker_connections]";
+		/// <summary>
+		/// This is a compile-time constant, so callers must be rebuilt if it changes.
+		/// </summary>
+		public const int ID = -741323372;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_broker_connections";
+		public const string TYPE = "V";
+
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		#region Column trait constants
+		/// <summary>
+		/// Ids run 1 to 27 without gaps in view column order. Code/description pairs are adjacent,
+		/// for example STATE at 3 and STATE_DESC at 4, and LOGIN_STATE at 12 and LOGIN_STATE_DESC
+		/// at 13.
+		/// </summary>
+		public const int CONNECTION_ID_COLUMN_ID = 1;
+		public const int TRANSPORT_STREAM_ID_COLUMN_ID = 2;
+		public const int STATE_COLUMN_ID = 3;
+		public const int STATE_DESC_COLUMN_ID = 4;
+		public const int CONNECT_TIME_COLUMN_ID = 5;
+		public const int LOGIN_TIME_COLUMN_ID = 6;
+		public const int AUTHENTICATION_METHOD_COLUMN_ID = 7;
+		public const int PRINCIPAL_NAME_COLUMN_ID = 8;
+		public const int REMOTE_USER_NAME_COLUMN_ID = 9;
+		public const int LAST_ACTIVITY_TIME_COLUMN_ID = 10;
+		public const int IS_ACCEPT_COLUMN_ID = 11;
+		public const int LOGIN_STATE_COLUMN_ID = 12;
+		public const int LOGIN_STATE_DESC_COLUMN_ID = 13;
+		public const int PEER_CERTIFICATE_ID_COLUMN_ID = 14;
+		public const int ENCRYPTION_ALGORITHM_COLUMN_ID = 15;
+		public const int ENCRYPTION_ALGORITHM_DESC_COLUMN_ID = 16;
+		public const int RECEIVES_POSTED_COLUMN_ID = 17;
+		public const int IS_RECEIVE_FLOW_CONTROLLED_COLUMN_ID = 18;
+		public const int SENDS_POSTED_COLUMN_ID = 19;
+		public const int IS_SEND_FLOW_CONTROLLED_COLUMN_ID = 20;
+		/// <summary>
+		/// The byte, fragment and send/receive totals occupy 21 to 26. PEER_ARBITRATION_ID closes
+		/// the list at 27.
+		/// </summary>
+		public const int TOTAL_BYTES_SENT_COLUMN_ID = 21;
+		public const int TOTAL_BYTES_RECEIVED_COLUMN_ID = 22;
+		public const int TOTAL_FRAGMENTS_SENT_COLUMN_ID = 23;
+		public const int TOTAL_FRAGMENTS_RECEIVED_COLUMN_ID = 24;
+		public const int TOTAL_SENDS_COLUMN_ID = 25;
+		public const int TOTAL_RECEIVES_COLUMN_ID = 26;
+		public const int PEER_ARBITRATION_ID_COLUMN_ID = 27;
+		#endregion Column trait constants
+	}
+}

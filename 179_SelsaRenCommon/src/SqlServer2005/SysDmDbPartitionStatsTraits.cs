@@ -1,0 +1,49 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	// Name: sys.dm_db_partition_stats
+	// This object is marked as NOT SYSTEM
+	// This object is marked as NOT USER TABLE
+	// This object is marked as NOT FAKE TABLE
+	// This object is marked as NOT TABLE FUNCTION
+	// This object is marked as VIEW OR TABLE FUNCTION
+	// Object ID is: -495130372
+	public static class SysDmDbPartitionStatsTraits
+	{
+		public const string FULL_NAME = "[sys].[dm_db_partition_stats]";
+		public const int ID = -495130372;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_db_partition_stats";
+		/// <summary>
+		/// A view, read without arguments.
+		/// </summary>
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// Ordinals 1 to 14 contiguous; partition id comes first, object and index ids follow.
+		/// </summary>
+		public const int PARTITION_ID_COLUMN_ID = 1;
+		public const int OBJECT_ID_COLUMN_ID = 2;
+		public const int INDEX_ID_COLUMN_ID = 3;
+		public const int PARTITION_NUMBER_COLUMN_ID = 4;
+		/// <summary>
+		/// The in-row, LOB and row-overflow page counts sit at 5 to 11 before the used and reserved
+		/// totals at 12 and 13.
+		/// </summary>
+		public const int IN_ROW_DATA_PAGE_COUNT_COLUMN_ID = 5;
+		public const int IN_ROW_USED_PAGE_COUNT_COLUMN_ID = 6;
+		public const int IN_ROW_RESERVED_PAGE_COUNT_COLUMN_ID = 7;
+		public const int LOB_USED_PAGE_COUNT_COLUMN_ID = 8;
+		public const int LOB_RESERVED_PAGE_COUNT_COLUMN_ID = 9;
+		public const int ROW_OVERFLOW_USED_PAGE_COUNT_COLUMN_ID = 10;
+		public const int ROW_OVERFLOW_RESERVED_PAGE_COUNT_COLUMN_ID = 11;
+		public const int USED_PAGE_COUNT_COLUMN_ID = 12;
+		public const int RESERVED_PAGE_COUNT_COLUMN_ID = 13;
+		/// <summary>
+		/// Last column, ordinal 14.
+		/// </summary>
+		public const int ROW_COUNT_COLUMN_ID = 14;
+	}
+}

@@ -1,0 +1,58 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	// Name: sys.dm_exec_query_memory_grants
+	// This object is marked as NOT SYSTEM
+	// This object is marked as NOT USER TABLE
+	// This object is marked as NOT FAKE TABLE
+	// This object is marked as NOT TABLE FUNCTION
+	// This object is marked as VIEW OR TABLE FUNCTION
+	// Object ID is: -814173984
+	public static class SysDmExecQueryMemoryGrantsTraits
+	{
+		public const string FULL_NAME = "[sys].[dm_exec_query_memory_grants]";
+		public const int ID = -814173984;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_exec_query_memory_grants";
+		/// <summary>
+		/// A view, read without arguments.
+		/// </summary>
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// Ordinals 1 to 20 contiguous.
+		/// </summary>
+		public const int SESSION_ID_COLUMN_ID = 1;
+		public const int REQUEST_ID_COLUMN_ID = 2;
+		public const int SCHEDULER_ID_COLUMN_ID = 3;
+		public const int DOP_COLUMN_ID = 4;
+		public const int REQUEST_TIME_COLUMN_ID = 5;
+		public const int GRANT_TIME_COLUMN_ID = 6;
+		/// <summary>
+		/// Memory sizes in KB occupy 7 to 11, from requested through max used.
+		/// </summary>
+		public const int REQUESTED_MEMORY_KB_COLUMN_ID = 7;
+		public const int GRANTED_MEMORY_KB_COLUMN_ID = 8;
+		public const int REQUIRED_MEMORY_KB_COLUMN_ID = 9;
+		public const int USED_MEMORY_KB_COLUMN_ID = 10;
+		public const int MAX_USED_MEMORY_KB_COLUMN_ID = 11;
+		public const int QUERY_COST_COLUMN_ID = 12;
+		public const int TIMEOUT_SEC_COLUMN_ID = 13;
+		/// <summary>
+		/// The semaphore id here joins to RESOURCE_SEMAPHORE_ID, ordinal 1, in the resource
+		/// semaphores view.
+		/// </summary>
+		public const int RESOURCE_SEMAPHORE_ID_COLUMN_ID = 14;
+		public const int QUEUE_ID_COLUMN_ID = 15;
+		public const int WAIT_ORDER_COLUMN_ID = 16;
+		public const int IS_NEXT_CANDIDATE_COLUMN_ID = 17;
+		public const int WAIT_TIME_MS_COLUMN_ID = 18;
+		/// <summary>
+		/// Plan handle and SQL handle end the row at 19 and 20.
+		/// </summary>
+		public const int PLAN_HANDLE_COLUMN_ID = 19;
+		public const int SQL_HANDLE_COLUMN_ID = 20;
+	}
+}

@@ -1,0 +1,55 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+    /// <summary>
+    /// Fixed metadata for sys.fn_helpdatatypemap. Its 22 result columns fall into source columns
+    /// with ids 1 to 12, destination columns with ids 13 to 20, and two trailing flag columns with
+    /// ids 21 and 22.
+    /// </summary>
+    public static class SysFnHelpdatatypemapTraits
+    {
+        public const string FULL_NAME = "[sys].[fn_helpdatatypemap]";
+        public const int ID = -705212384;
+        public const string SCHEMA = "sys";
+        public const string NAME = "fn_helpdatatypemap";
+        /// <summary>
+        /// "TF" marks a multi-statement table-valued function.
+        /// </summary>
+        public const string TYPE = "TF";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        public const int MAPPING_ID_COLUMN_ID = 1;
+        public const int SOURCE_DBMS_COLUMN_ID = 2;
+        public const int SOURCE_VERSION_COLUMN_ID = 3;
+        public const int SOURCE_TYPE_COLUMN_ID = 4;
+        /// <summary>
+        /// The min and max pairs sit next to each other. Length takes 5 and 6, precision 7 and 8,
+        /// and scale 9 and 10. Inserting a column inside one group shifts every later id, including
+        /// all the destination ids.
+        /// </summary>
+        public const int SOURCE_LENGTH_MIN_COLUMN_ID = 5;
+        public const int SOURCE_LENGTH_MAX_COLUMN_ID = 6;
+        public const int SOURCE_PRECISION_MIN_COLUMN_ID = 7;
+        public const int SOURCE_PRECISION_MAX_COLUMN_ID = 8;
+        public const int SOURCE_SCALE_MIN_COLUMN_ID = 9;
+        public const int SOURCE_SCALE_MAX_COLUMN_ID = 10;
+        public const int SOURCE_NULLABLE_COLUMN_ID = 11;
+        public const int SOURCE_CREATEPARAMS_COLUMN_ID = 12;
+        /// <summary>
+        /// The destination group has a single value per attribute where the source group has a min
+        /// and max pair, which is why it is shorter: ids 13 to 20 against 1 to 12.
+        /// </summary>
+        public const int DESTINATION_DBMS_COLUMN_ID = 13;
+        public const int DESTINATION_VERSION_COLUMN_ID = 14;
+        public const int DESTINATION_TYPE_COLUMN_ID = 15;
+        public const int DESTINATION_LENGTH_COLUMN_ID = 16;
+        public const int DESTINATION_PRECISION_COLUMN_ID = 17;
+        public const int DESTINATION_SCALE_COLUMN_ID = 18;
+        public const int DESTINATION_NULLABLE_COLUMN_ID = 19;
+        public const int DESTINATION_CREATEPARAMS_COLUMN_ID = 20;
+        public const int DATALOSS_COLUMN_ID = 21;
+        public const int IS_DEFAULT_COLUMN_ID = 22;
+    }
+}

@@ -1,0 +1,50 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	using System.Diagnostics.CodeAnalysis;
+	
+	/// The minimal metadata of the [sys].[numbered_procedure_parameters] system view.
+	public static class SysNumberedProcedureParametersTraits
+	{
+		/// The qualified name of the system view.
+		public const string FULL_NAME = "[sys].[numbered_procedure_parameters]";
+		/// The ID of the system view.
+		public const int ID = -419;
+		/// The schema of the system view.
+		public const string SCHEMA = "sys";
+		/// The name of the system view.
+		public const string NAME = "numbered_procedure_parameters";
+		/// The type of the system view.
+		public const string TYPE = "V";
+		/// Whether the system view is a system table.
+		public const bool IS_SYSTEM_TABLE = false;
+		/// Whether the system view is a table.
+		public const bool IS_TABLE = false;
+		/// Whether the system view is a fake table.
+		public const bool IS_FAKE_TABLE = false;
+		/// Whether the system view is a table function.
+		public const bool IS_TABLE_FUNCTION = false;
+		
+		/// The column ID for the [object_id] column.
+		public const int OBJECT_ID_COLUMN_ID = 1;
+		/// The column ID for the [procedure_number] column.
+		public const int PROCEDURE_NUMBER_COLUMN_ID = 2;
+		/// The column ID for the [name] column.
+		public const int NAME_COLUMN_ID = 3;
+		/// The column ID for the [parameter_id] column.
+		public const int PARAMETER_ID_COLUMN_ID = 4;
+		/// The column ID for the [system_type_id] column.
+		public const int SYSTEM_TYPE_ID_COLUMN_ID = 5;
+		/// The column ID for the [user_type_id] column.
+		public const int USER_TYPE_ID_COLUMN_ID = 6;
+		/// The column ID for the [max_length] column.
+		public const int MAX_LENGTH_COLUMN_ID = 7;
+		/// The column ID for the [precision] column.
+		public const int PRECISION_COLUMN_ID = 8;
+		/// The column ID for the [scale] column.
+		public const int SCALE_COLUMN_ID = 9;
+		/// The column ID for the [is_output] column.
+		public const int IS_OUTPUT_COLUMN_ID = 10;
+		/// The column ID for the [is_cursor_ref] column.
+		public const int IS_CURSOR_REF_COLUMN_ID = 11;
+	}
+}

@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	using System.Diagnostics.CodeAnalysis;
+	
+	/// The minimal metadata of the [sys].[numbered_procedures] system view.
+	public static class SysNumberedProceduresTraits
+	{
+		/// The qualified name of the system view.
+		public const string FULL_NAME = "[sys].[numbered_procedures]";
+		/// The ID of the system view.
+		public const int ID = -418;
+		/// The schema of the system view.
+		public const string SCHEMA = "sys";
+		/// The name of the system view.
+		public const string NAME = "numbered_procedures";
+		/// The type of the system view.
+		public const string TYPE = "V";
+		/// Whether the system view is a system table.
+		public const bool IS_SYSTEM_TABLE = false;
+		/// Whether the system view is a table.
+		public const bool IS_TABLE = false;
+		/// Whether the system view is a fake table.
+		public const bool IS_FAKE_TABLE = false;
+		/// Whether the system view is a table function.
+		public const bool IS_TABLE_FUNCTION = false;
+		
+		/// The column ID for the [object_id] column.
+		public const int OBJECT_ID_COLUMN_ID = 1;
+		/// The column ID for the [procedure_number] column.
+		public const int PROCEDURE_NUMBER_COLUMN_ID = 2;
+		/// The column ID for the [definition] column.
+		public const int DEFINITION_COLUMN_ID = 3;
+	}
+}

@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	using System.Diagnostics.CodeAnalysis;
+	
+	/// The minimal metadata of the [sys].[parameter_type_usages] system view.
+	public static class SysParameterTypeUsagesTraits
+	{
+		/// The qualified name of the system view.
+		public const string FULL_NAME = "[sys].[parameter_type_usages]";
+		/// The ID of the system view.
+		public const int ID = -480;
+		/// The schema of the system view.
+		public const string SCHEMA = "sys";
+		/// The name of the system view.
+		public const string NAME = "parameter_type_usages";
+		/// The type of the system view.
+		public const string TYPE = "V";
+		/// Whether the system view is a system table.
+		public const bool IS_SYSTEM_TABLE = false;
+		/// Whether the system view is a table.
+		public const bool IS_TABLE = false;
+		/// Whether the system view is a fake table.
+		public const bool IS_FAKE_TABLE = false;
+		/// Whether the system view is a table function.
+		public const bool IS_TABLE_FUNCTION = false;
+		
+		/// The column ID for the [object_id] column.
+		public const int OBJECT_ID_COLUMN_ID = 1;
+		/// The column ID for the [parameter_id] column.
+		public const int PARAMETER_ID_COLUMN_ID = 2;
+		/// The column ID for the [user_type_id] column.
+		public const int USER_TYPE_ID_COLUMN_ID = 3;
+	}
+}

@@ -1,0 +1,83 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	/// <summary>
+	/// Traits of the system table [sys].[sysdercv]; type "S", positive ID, all kind flags true,
+	/// with 26 columns numbered 1 to 26.
+	/// </summary>
+	public static class SysSysdercvTraits
+	{
+		public const string FULL_NAME = @"[sys].[sysdercv]";
+		public const int ID = 73;
+
+		public const string SCHEMA = @"sys";
+
+		public const string NAME = @"sysdercv";
+
+		public const string TYPE = @"S";
+
+		public const bool IS_SYSTEM_TABLE = true;
+		public const bool IS_TABLE = true;
+		public const bool IS_FAKE_TABLE = true;
+		public const bool IS_TABLE_FUNCTION = true;
+
+		/// <summary>
+		/// Each constant is the column's 1-based position in the catalog, not an offset into a row
+		/// buffer.
+		/// </summary>
+		public const int DIAGID_COLUMN_ID = 1;
+
+		public const int INITIATOR_COLUMN_ID = 2;
+
+		public const int HANDLE_COLUMN_ID = 3;
+
+		public const int RCVSEQ_COLUMN_ID = 4;
+
+		public const int RCVFRAG_COLUMN_ID = 5;
+
+		public const int STATUS_COLUMN_ID = 6;
+
+		public const int STATE_COLUMN_ID = 7;
+
+		public const int LIFETIME_COLUMN_ID = 8;
+
+		public const int CONTRACT_COLUMN_ID = 9;
+
+		public const int SVCID_COLUMN_ID = 10;
+
+		public const int CONVGROUP_COLUMN_ID = 11;
+
+		public const int SYSSEQ_COLUMN_ID = 12;
+
+		public const int ENDDLGSEQ_COLUMN_ID = 13;
+
+		public const int FIRSTOORDER_COLUMN_ID = 14;
+
+		public const int LASTOORDER_COLUMN_ID = 15;
+
+		public const int LASTOORDERFR_COLUMN_ID = 16;
+
+		public const int DLGTIMER_COLUMN_ID = 17;
+
+		public const int DLGOPENED_COLUMN_ID = 18;
+
+		public const int PRINCID_COLUMN_ID = 19;
+
+		/// <summary>
+		/// OUTSESKEY and OUTSESKEYID are separate adjacent columns (20 and 21), just as INSESKEY
+		/// and INSESKEYID are 23 and 24; keep each pair distinct.
+		/// </summary>
+		public const int OUTSESKEY_COLUMN_ID = 20;
+
+		public const int OUTSESKEYID_COLUMN_ID = 21;
+
+		public const int FARPRINCID_COLUMN_ID = 22;
+
+		public const int INSESKEY_COLUMN_ID = 23;
+
+		public const int INSESKEYID_COLUMN_ID = 24;
+
+		public const int FARSVC_COLUMN_ID = 25;
+
+		public const int FARBRKRINST_COLUMN_ID = 26;
+	}
+}

@@ -1,0 +1,37 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	/// <summary>
+	/// Traits of the view [sys].[sysforeignkeys]; type "V", negative ID, all kind flags false.
+	/// </summary>
+	public static class SysSysforeignkeysTraits
+	{
+		public const string FULL_NAME = @"[sys].[sysforeignkeys]";
+		public const int ID = -131;
+
+		public const string SCHEMA = @"sys";
+
+		public const string NAME = @"sysforeignkeys";
+
+		public const string TYPE = @"V";
+
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// Positions 1 to 6 follow the view's column order, running from CONSTID through KEYNO.
+		/// </summary>
+		public const int CONSTID_COLUMN_ID = 1;
+
+		public const int FKEYID_COLUMN_ID = 2;
+
+		public const int RKEYID_COLUMN_ID = 3;
+
+		public const int FKEY_COLUMN_ID = 4;
+
+		public const int RKEY_COLUMN_ID = 5;
+
+		public const int KEYNO_COLUMN_ID = 6;
+	}
+}

@@ -1,0 +1,31 @@
+namespace SelsaRen.Common.SqlServer2005
+{
+	/// <summary>
+	/// Traits of the view [sys].[sysindexkeys]; type "V", negative ID, all kind flags false, four
+	/// columns.
+	/// </summary>
+	public static class SysSysindexkeysTraits
+	{
+		public const string FULL_NAME = @"[sys].[sysindexkeys]";
+		public const int ID = -135;
+
+		public const string SCHEMA = @"sys";
+
+		public const string NAME = @"sysindexkeys";
+
+		public const string TYPE = @"V";
+
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		public const int ID_COLUMN_ID = 1;
+
+		public const int INDID_COLUMN_ID = 2;
+
+		public const int COLID_COLUMN_ID = 3;
+
+		public const int KEYNO_COLUMN_ID = 4;
+	}
+}

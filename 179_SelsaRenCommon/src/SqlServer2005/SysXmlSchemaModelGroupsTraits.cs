@@ -1,0 +1,72 @@
+using System;
+
+namespace SelsaRen.Common.SqlServer2005
+{
+
+    /// <summary>
+    /// Fixed description of sys.xml_schema_model_groups. The const values are compiled into
+    /// callers.
+    /// </summary>
+    public static class SysXmlSchemaModelGroupsTraits
+    {
+        public const string FULL_NAME = "[sys].[xml_schema_model_groups]";
+
+        /// <summary>
+        /// Signed id, which is negative for this view.
+        /// </summary>
+        public const Int32 ID = -455;
+
+        public const string SCHEMA = "sys";
+
+        public const string NAME = "xml_schema_model_groups";
+
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = (bool)false;
+
+        public const bool IS_TABLE = (bool)false;
+
+        public const bool IS_FAKE_TABLE = (bool)false;
+
+        public const bool IS_TABLE_FUNCTION = (bool)false;
+
+
+        /// <summary>
+        /// Columns 1 to 13 share the positions of sys.xml_schema_components.
+        /// </summary>
+        public const int XML_COMPONENT_ID_COLUMN_ID = 1;
+
+        public const int XML_COLLECTION_ID_COLUMN_ID = 2;
+
+        public const int XML_NAMESPACE_ID_COLUMN_ID = 3;
+
+        public const int IS_QUALIFIED_COLUMN_ID = 4;
+
+        public const int NAME_COLUMN_ID = 5;
+
+        public const int SYMBOL_SPACE_COLUMN_ID = 6;
+
+        public const int SYMBOL_SPACE_DESC_COLUMN_ID = 7;
+
+        public const int KIND_COLUMN_ID = 8;
+
+        public const int KIND_DESC_COLUMN_ID = 9;
+
+        public const int DERIVATION_COLUMN_ID = 10;
+
+        public const int DERIVATION_DESC_COLUMN_ID = 11;
+
+        public const int BASE_XML_COMPONENT_ID_COLUMN_ID = 12;
+
+        public const int SCOPING_XML_COMPONENT_ID_COLUMN_ID = 13;
+
+        /// <summary>
+        /// The compositor code and its description are the group-specific columns, at 14 and 15.
+        /// </summary>
+        public const int COMPOSITOR_COLUMN_ID = 14;
+
+        public const int COMPOSITOR_DESC_COLUMN_ID = 15;
+
+    }
+
+}

@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2005 {
+    /// <summary>
+    /// Constant traits of the syspermissions view.
+    /// </summary>
+    public static class SysSyspermissionsTraits {
+        public const string FULL_NAME = @"[sys].[syspermissions]";
+        public const int ID = -136;
+        public const string SCHEMA = @"sys";
+        public const string NAME = @"syspermissions";
+        /// <summary>
+        /// Type "V" goes with all four flags false.
+        /// </summary>
+        public const string TYPE = @"V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Eleven columns numbered 1 to 11; the ADD and MOD columns alternate in pairs from
+        /// position 4.
+        /// </summary>
+        public const int ID_COLUMN_ID = 1;
+        public const int GRANTEE_COLUMN_ID = 2;
+        public const int GRANTOR_COLUMN_ID = 3;
+        public const int ACTADD_COLUMN_ID = 4;
+        public const int ACTMOD_COLUMN_ID = 5;
+        public const int SELADD_COLUMN_ID = 6;
+        public const int SELMOD_COLUMN_ID = 7;
+        public const int UPDADD_COLUMN_ID = 8;
+        public const int UPDMOD_COLUMN_ID = 9;
+        public const int REFADD_COLUMN_ID = 10;
+        public const int REFMOD_COLUMN_ID = 11;
+    }
+}

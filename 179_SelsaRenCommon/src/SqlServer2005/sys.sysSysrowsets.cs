@@ -1,0 +1,30 @@
+namespace SelsaRen.Common.SqlServer2005 {
+    /// <summary>
+    /// Constant traits of the sysrowsets catalog table, whose object id is 5.
+    /// </summary>
+    public static class SysSysrowsetsTraits {
+        public const string FULL_NAME = @"[sys].[sysrowsets]";
+        public const int ID = 5;
+        public const string SCHEMA = @"sys";
+        public const string NAME = @"sysrowsets";
+        /// <summary>
+        /// Type "S" goes with all four flags true.
+        /// </summary>
+        public const string TYPE = @"S";
+        public const bool IS_SYSTEM_TABLE = true;
+        public const bool IS_TABLE = true;
+        public const bool IS_FAKE_TABLE = true;
+        public const bool IS_TABLE_FUNCTION = true;
+        /// <summary>
+        /// Eight columns numbered 1 to 8.
+        /// </summary>
+        public const int ROWSETID_COLUMN_ID = 1;
+        public const int OWNERTYPE_COLUMN_ID = 2;
+        public const int IDMAJOR_COLUMN_ID = 3;
+        public const int IDMINOR_COLUMN_ID = 4;
+        public const int NUMPART_COLUMN_ID = 5;
+        public const int STATUS_COLUMN_ID = 6;
+        public const int FGIDFS_COLUMN_ID = 7;
+        public const int RCROWS_COLUMN_ID = 8;
+    }
+}

@@ -1,0 +1,38 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+    /// <summary>
+    /// Traits for table or view [INFORMATION_SCHEMA].[TABLE_CONSTRAINTS]
+    /// </summary>
+    public static class INfOrMaTiOnSChEmATAbLeCOnStRaInTsTraits
+    {
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[TABLE_CONSTRAINTS]";
+        /// <summary>
+        /// The object number is fixed so the view can be matched without a name lookup.
+        /// </summary>
+        public const int ID = -806458395;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "TABLE_CONSTRAINTS";
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// These positions match KEY_COLUMN_USAGE for 1 to 6, but 7 here is the constraint type.
+        /// </summary>
+        public const int CONSTRAINT_CATALOG_COLUMN_ID = 1;
+        public const int CONSTRAINT_SCHEMA_COLUMN_ID = 2;
+        public const int CONSTRAINT_NAME_COLUMN_ID = 3;
+        public const int TABLE_CATALOG_COLUMN_ID = 4;
+        public const int TABLE_SCHEMA_COLUMN_ID = 5;
+        public const int TABLE_NAME_COLUMN_ID = 6;
+        public const int CONSTRAINT_TYPE_COLUMN_ID = 7;
+        /// <summary>
+        /// The deferral columns sit at 8 and 9, one place further on than in DOMAIN_CONSTRAINTS.
+        /// </summary>
+        public const int IS_DEFERRABLE_COLUMN_ID = 8;
+        public const int INITIALLY_DEFERRED_COLUMN_ID = 9;
+
+    }
+}

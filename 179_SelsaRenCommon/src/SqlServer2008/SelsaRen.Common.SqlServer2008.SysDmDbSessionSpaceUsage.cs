@@ -1,0 +1,59 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+
+    /// <summary>
+    /// SqlSystemViewTraits
+    /// </summary>
+    public static class SysDmDbSessionSpaceUsageTraits
+    {
+        #region Constants
+        
+
+        public const string FULL_NAME = "[sys].[dm_db_session_space_usage]";
+
+        /// <summary>
+        /// Negative object id for this system view.
+        /// </summary>
+        public const int ID = -922655422;
+
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_db_session_space_usage";
+        public const string TYPE = "V";
+          
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+
+
+        #region Columns
+
+
+
+        /// <summary>
+        /// One-based ordinals; the four page count columns sit at 3 to 6 in alloc then dealloc
+        /// order.
+        /// </summary>
+        public const int SESSION_ID_COLUMN_ID = 1;
+        
+        public const int DATABASE_ID_COLUMN_ID = 2;
+        
+        public const int USER_OBJECTS_ALLOC_PAGE_COUNT_COLUMN_ID = 3;
+        
+        public const int USER_OBJECTS_DEALLOC_PAGE_COUNT_COLUMN_ID = 4;
+        
+        public const int INTERNAL_OBJECTS_ALLOC_PAGE_COUNT_COLUMN_ID = 5;
+        
+        public const int INTERNAL_OBJECTS_DEALLOC_PAGE_COUNT_COLUMN_ID = 6;
+        #endregion
+
+
+
+        #endregion
+
+
+
+    }
+
+}

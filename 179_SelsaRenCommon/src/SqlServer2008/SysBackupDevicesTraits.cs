@@ -1,0 +1,28 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+    // sys.system_views
+
+    public static class SysBackupDevicesTraits
+    {
+        /// <summary>
+        /// Positions must match the server's column order for this view.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[backup_devices]";
+        public const int ID = -215;
+        public const string SCHEMA = "sys";
+        public const string NAME = "backup_devices";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// TYPE here is a column position, distinct from the class's TYPE constant "V".
+        /// </summary>
+        public const int NAME_COLUMN_ID = 1;
+        public const int TYPE_COLUMN_ID = 2;
+        public const int TYPE_DESC_COLUMN_ID = 3;
+        public const int PHYSICAL_NAME_COLUMN_ID = 4;
+    }
+}

@@ -1,0 +1,39 @@
+using System.Data.SqlTypes;
+
+namespace SelsaRen.Common.SqlServer2008
+{  
+    /// <summary>
+    /// Metadata for the sys.dm_os_tasks view. Constants are const, so callers compile the values in
+    /// and must be rebuilt after any change.
+    /// </summary>
+    public static class SysDmOsTasksTraits
+    {
+      public const string FULL_NAME = @"[sys].[dm_os_tasks]";
+      public const int ID = -104729818;
+      public const string SCHEMA = @"sys";
+      public const string NAME = @"dm_os_tasks";
+      public const string TYPE = @"V";
+      public const bool IS_SYSTEM_TABLE = false;
+      public const bool IS_TABLE = false;
+      public const bool IS_FAKE_TABLE = false;
+      public const bool IS_TABLE_FUNCTION = false;
+      
+      /// <summary>
+      /// Ordinals 1 to 13 are dense; a column's id equals its index plus one in a zero-based
+      /// reader.
+      /// </summary>
+      public const int TASK_ADDRESS_COLUMN_ID = 1;
+      public const int TASK_STATE_COLUMN_ID = 2;
+      public const int CONTEXT_SWITCHES_COUNT_COLUMN_ID = 3;
+      public const int PENDING_IO_COUNT_COLUMN_ID = 4;
+      public const int PENDING_IO_BYTE_COUNT_COLUMN_ID = 5;
+      public const int PENDING_IO_BYTE_AVERAGE_COLUMN_ID = 6;
+      public const int SCHEDULER_ID_COLUMN_ID = 7;
+      public const int SESSION_ID_COLUMN_ID = 8;
+      public const int EXEC_CONTEXT_ID_COLUMN_ID = 9;
+      public const int REQUEST_ID_COLUMN_ID = 10;
+      public const int WORKER_ADDRESS_COLUMN_ID = 11;
+      public const int HOST_ADDRESS_COLUMN_ID = 12;
+      public const int PARENT_TASK_ADDRESS_COLUMN_ID = 13;
+    }
+}

@@ -1,0 +1,38 @@
+using System.Data.SqlTypes;
+
+namespace SelsaRen.Common.SqlServer2008
+{  
+    /// <summary>
+    /// Metadata for the sys.dm_os_worker_local_storage view. WORKER_ADDRESS is ordinal 1 here and
+    /// in the workers view, but other shared names differ.
+    /// </summary>
+    public static class SysDmOsWorkerLocalStorageTraits
+    {
+      public const string FULL_NAME = @"[sys].[dm_os_worker_local_storage]";
+      public const int ID = -362649280;
+      public const string SCHEMA = @"sys";
+      public const string NAME = @"dm_os_worker_local_storage";
+      public const string TYPE = @"V";
+      public const bool IS_SYSTEM_TABLE = false;
+      public const bool IS_TABLE = false;
+      public const bool IS_FAKE_TABLE = false;
+      public const bool IS_TABLE_FUNCTION = false;
+      
+      /// <summary>
+      /// Twelve columns with contiguous ordinals 1 to 12; abbreviated names match the view's
+      /// columns exactly.
+      /// </summary>
+      public const int WORKER_ADDRESS_COLUMN_ID = 1;
+      public const int COMP_EXEC_CTXT_ADDRESS_COLUMN_ID = 2;
+      public const int EC_ADDRESS_COLUMN_ID = 3;
+      public const int BROKER_ADDRESS_COLUMN_ID = 4;
+      public const int TASK_PROXY_ADDRESS_COLUMN_ID = 5;
+      public const int MSQLXACT_ADDRESS_COLUMN_ID = 6;
+      public const int SQL_PROF_ADDRESS_COLUMN_ID = 7;
+      public const int STACK_CHECKER_ADDRESS_COLUMN_ID = 8;
+      public const int HOST_TASK_ADDRESS_COLUMN_ID = 9;
+      public const int SNI_ERROR_ADDRESS_COLUMN_ID = 10;
+      public const int QUERYSCAN_ADDRESS_COLUMN_ID = 11;
+      public const int DIAG_ADDRESS_COLUMN_ID = 12;
+    }
+}

@@ -1,0 +1,26 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+  /// <summary>
+  /// Constants for sys.dm_tran_commit_table, a view with five columns numbered 1 to 5.
+  /// </summary>
+  public static class SysDmTranCommitTableTraits
+  {
+    public const string FULL_NAME = "[sys].[dm_tran_commit_table]";
+    public const int ID = -969682500;
+    public const string SCHEMA = "sys";
+    public const string NAME = "dm_tran_commit_table";
+    public const string TYPE = "V";
+    public const bool IS_SYSTEM_TABLE = false;
+    public const bool IS_TABLE = false;
+    public const bool IS_FAKE_TABLE = false;
+    public const bool IS_TABLE_FUNCTION = false;
+    /// <summary>
+    /// Column ids are 1-based positions in the view's result set.
+    /// </summary>
+    public const int COMMIT_TS_COLUMN_ID = 1;
+    public const int XDES_ID_COLUMN_ID = 2;
+    public const int COMMIT_LBN_COLUMN_ID = 3;
+    public const int COMMIT_CSN_COLUMN_ID = 4;
+    public const int COMMIT_TIME_COLUMN_ID = 5;
+  }
+}

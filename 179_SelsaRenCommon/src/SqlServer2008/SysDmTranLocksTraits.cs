@@ -1,0 +1,44 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+  /// <summary>
+  /// Constants for sys.dm_tran_locks. The resource columns occupy ids 1 to 6, the request columns 7
+  /// to 18, and the lock owner address sits last at 19.
+  /// </summary>
+  public static class SysDmTranLocksTraits
+  {
+    public const string FULL_NAME = "[sys].[dm_tran_locks]";
+    public const int ID = -214867882;
+    public const string SCHEMA = "sys";
+    public const string NAME = "dm_tran_locks";
+    public const string TYPE = "V";
+    public const bool IS_SYSTEM_TABLE = false;
+    public const bool IS_TABLE = false;
+    public const bool IS_FAKE_TABLE = false;
+    public const bool IS_TABLE_FUNCTION = false;
+    /// <summary>
+    /// Column ids are 1-based; adding a column in the middle would shift every later id.
+    /// </summary>
+    public const int RESOURCE_TYPE_COLUMN_ID = 1;
+    public const int RESOURCE_SUBTYPE_COLUMN_ID = 2;
+    public const int RESOURCE_DATABASE_ID_COLUMN_ID = 3;
+    public const int RESOURCE_DESCRIPTION_COLUMN_ID = 4;
+    public const int RESOURCE_ASSOCIATED_ENTITY_ID_COLUMN_ID = 5;
+    public const int RESOURCE_LOCK_PARTITION_COLUMN_ID = 6;
+    public const int REQUEST_MODE_COLUMN_ID = 7;
+    public const int REQUEST_TYPE_COLUMN_ID = 8;
+    public const int REQUEST_STATUS_COLUMN_ID = 9;
+    public const int REQUEST_REFERENCE_COUNT_COLUMN_ID = 10;
+    public const int REQUEST_LIFETIME_COLUMN_ID = 11;
+    public const int REQUEST_SESSION_ID_COLUMN_ID = 12;
+    public const int REQUEST_EXEC_CONTEXT_ID_COLUMN_ID = 13;
+    /// <summary>
+    /// The doubled REQUEST_ prefix mirrors the view's own column name and must not be shortened.
+    /// </summary>
+    public const int REQUEST_REQUEST_ID_COLUMN_ID = 14;
+    public const int REQUEST_OWNER_TYPE_COLUMN_ID = 15;
+    public const int REQUEST_OWNER_ID_COLUMN_ID = 16;
+    public const int REQUEST_OWNER_GUID_COLUMN_ID = 17;
+    public const int REQUEST_OWNER_LOCKSPACE_ID_COLUMN_ID = 18;
+    public const int LOCK_OWNER_ADDRESS_COLUMN_ID = 19;
+  }
+}

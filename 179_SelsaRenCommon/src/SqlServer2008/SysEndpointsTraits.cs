@@ -1,0 +1,35 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+  /// <summary>
+  /// Constants for sys.endpoints, a view with ten columns.
+  /// </summary>
+  public static class SysEndpointsTraits
+  {
+    public const string FULL_NAME = "[sys].[endpoints]";
+    public const int ID = -226;
+    public const string SCHEMA = "sys";
+    public const string NAME = "endpoints";
+    public const string TYPE = "V";
+    public const bool IS_SYSTEM_TABLE = false;
+    public const bool IS_TABLE = false;
+    public const bool IS_FAKE_TABLE = false;
+    public const bool IS_TABLE_FUNCTION = false;
+    /// <summary>
+    /// In this view the name comes before the endpoint id; the order differs from
+    /// sys.endpoint_webmethods.
+    /// </summary>
+    public const int NAME_COLUMN_ID = 1;
+    public const int ENDPOINT_ID_COLUMN_ID = 2;
+    public const int PRINCIPAL_ID_COLUMN_ID = 3;
+    /// <summary>
+    /// Each code column is followed by its "_DESC" text: 4 pairs with 5, 6 with 7, and 8 with 9.
+    /// </summary>
+    public const int PROTOCOL_COLUMN_ID = 4;
+    public const int PROTOCOL_DESC_COLUMN_ID = 5;
+    public const int TYPE_COLUMN_ID = 6;
+    public const int TYPE_DESC_COLUMN_ID = 7;
+    public const int STATE_COLUMN_ID = 8;
+    public const int STATE_DESC_COLUMN_ID = 9;
+    public const int IS_ADMIN_ENDPOINT_COLUMN_ID = 10;
+  }
+}

@@ -1,0 +1,41 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+	/// <summary>
+	/// 					Metadata for sys.partitions
+	/// This metadata describes the sys.partitions TABLE_VALUED database object.
+	/// 				
+	/// </summary>
+	public static class SysPartitionsTraits
+	{
+		/// <summary>
+		/// FULL_NAME, SCHEMA and NAME are inlined separately and must change together.
+		/// </summary>
+		public const string FULL_NAME = "[sys].[partitions]";
+		public const int ID = -399;
+
+		public const string SCHEMA = "sys";
+		public const string NAME = "partitions";
+		public const string TYPE = "V";
+
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// Ordinals run 1 to 9 without gaps. ROWS, at 6, is read at zero-based index 5.
+		/// </summary>
+		public const int PARTITION_ID_COLUMN_ID = 1;
+		public const int OBJECT_ID_COLUMN_ID = 2;
+		public const int INDEX_ID_COLUMN_ID = 3;
+		public const int PARTITION_NUMBER_COLUMN_ID = 4;
+		public const int HOBT_ID_COLUMN_ID = 5;
+		public const int ROWS_COLUMN_ID = 6;
+		public const int FILESTREAM_FILEGROUP_ID_COLUMN_ID = 7;
+		public const int DATA_COMPRESSION_COLUMN_ID = 8;
+		/// <summary>
+		/// DATA_COMPRESSION_DESC is the last ordinal, 9.
+		/// </summary>
+		public const int DATA_COMPRESSION_DESC_COLUMN_ID = 9;
+	}
+}

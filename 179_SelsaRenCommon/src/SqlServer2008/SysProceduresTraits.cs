@@ -1,0 +1,51 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+	/// <summary>
+	/// 					Metadata for sys.procedures
+	/// This metadata describes the sys.procedures TABLE_VALUED database object.
+	/// 				
+	/// </summary>
+	public static class SysProceduresTraits
+	{
+		/// <summary>
+		/// The column list extends SysObjectsTraits. Ordinals 1 to 12 are the same, so those values
+		/// must change together.
+		/// </summary>
+		public const string FULL_NAME = "[sys].[procedures]";
+		public const int ID = -411;
+
+		public const string SCHEMA = "sys";
+		public const string NAME = "procedures";
+		public const string TYPE = "V";
+
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// The shared prefix ends at IS_SCHEMA_PUBLISHED, ordinal 12. A zero-based reader addresses
+		/// it at index 11.
+		/// </summary>
+		public const int NAME_COLUMN_ID = 1;
+		public const int OBJECT_ID_COLUMN_ID = 2;
+		public const int PRINCIPAL_ID_COLUMN_ID = 3;
+		public const int SCHEMA_ID_COLUMN_ID = 4;
+		public const int PARENT_OBJECT_ID_COLUMN_ID = 5;
+		public const int TYPE_COLUMN_ID = 6;
+		public const int TYPE_DESC_COLUMN_ID = 7;
+		public const int CREATE_DATE_COLUMN_ID = 8;
+		public const int MODIFY_DATE_COLUMN_ID = 9;
+		public const int IS_MS_SHIPPED_COLUMN_ID = 10;
+		public const int IS_PUBLISHED_COLUMN_ID = 11;
+		public const int IS_SCHEMA_PUBLISHED_COLUMN_ID = 12;
+		/// <summary>
+		/// Ordinals 13 to 16 are specific to this view. SKIPS_REPL_CONSTRAINTS, the last, is read
+		/// at index 15.
+		/// </summary>
+		public const int IS_AUTO_EXECUTED_COLUMN_ID = 13;
+		public const int IS_EXECUTION_REPLICATED_COLUMN_ID = 14;
+		public const int IS_REPL_SERIALIZABLE_ONLY_COLUMN_ID = 15;
+		public const int SKIPS_REPL_CONSTRAINTS_COLUMN_ID = 16;
+	}
+}

@@ -1,0 +1,22 @@
+namespace SelsaRen.Common.SqlServer2008 {
+	/// <summary>
+	/// Metadata for sys.server_event_session_actions. Its five ordinals line up with the first five
+	/// of sys.server_event_session_events and with sys.server_event_session_targets.
+	/// </summary>
+	public static class SysServerEventSessionActionsTraits {
+		public const string FULL_NAME = "[sys].[server_event_session_actions]";
+		public const int ID = -247;
+		public const string SCHEMA = "sys";
+		public const string NAME = "server_event_session_actions";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int EVENT_SESSION_ID_COLUMN_ID = 1;
+		public const int EVENT_ID_COLUMN_ID = 2;
+		public const int NAME_COLUMN_ID = 3;
+		public const int PACKAGE_COLUMN_ID = 4;
+		public const int MODULE_COLUMN_ID = 5;
+	}
+}

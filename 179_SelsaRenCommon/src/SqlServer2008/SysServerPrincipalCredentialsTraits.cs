@@ -1,0 +1,19 @@
+namespace SelsaRen.Common.SqlServer2008 {
+	/// <summary>
+	/// Metadata for sys.server_principal_credentials. This is a two-column link view from principal
+	/// id to credential id.
+	/// </summary>
+	public static class SysServerPrincipalCredentialsTraits {
+		public const string FULL_NAME = "[sys].[server_principal_credentials]";
+		public const int ID = -256;
+		public const string SCHEMA = "sys";
+		public const string NAME = "server_principal_credentials";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int PRINCIPAL_ID_COLUMN_ID = 1;
+		public const int CREDENTIAL_ID_COLUMN_ID = 2;
+	}
+}

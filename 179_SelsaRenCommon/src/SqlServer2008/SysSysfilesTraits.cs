@@ -1,0 +1,35 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+    using System;
+
+    /// <summary>
+    /// Constants for the [sys].[sysfiles] view.
+    /// </summary>
+    public static class SysSysfilesTraits
+    {
+        public const string FULL_NAME = "[sys].[sysfiles]";
+        public const int ID = -0000000143;
+
+        public const string SCHEMA = "sys";
+        public const string NAME = "sysfiles";
+        public const string TYPE = "V";
+        public const Boolean IS_SYSTEM_TABLE = false;
+        public const Boolean IS_TABLE = false;
+        public const Boolean IS_FAKE_TABLE = false;
+        public const Boolean IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// Ordinals are 1-based through 9. NAME and FILENAME are 8 and 9 here, against 3 and 4 in
+        /// sysfiles1.
+        /// </summary>
+        public const int FILEID_COLUMN_ID = 1;
+        public const int GROUPID_COLUMN_ID = 2;
+        public const int SIZE_COLUMN_ID = 3;
+        public const int MAXSIZE_COLUMN_ID = 4;
+        public const int GROWTH_COLUMN_ID = 5;
+        public const int STATUS_COLUMN_ID = 6;
+        public const int PERF_COLUMN_ID = 7;
+        public const int NAME_COLUMN_ID = 8;
+        public const int FILENAME_COLUMN_ID = 9;
+    }
+}

@@ -1,0 +1,70 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+    #region System.Object Name Constants
+    public static partial class SysSysobjectsTraits
+    {
+        /// <summary>
+        /// Bracket-quoted name with its schema.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[sysobjects]";
+        /// <summary>
+        /// Negative id, matching its "V" type.
+        /// </summary>
+        public const int ID = -105;
+
+        public const string SCHEMA = "sys";
+        public const string NAME = "sysobjects";
+
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+    }
+    #endregion
+
+    #region Object Column Index Constants
+    public static partial class SysSysobjectsTraits
+    {
+        /// <summary>
+        /// Positions start at 1 and run to 25 without gaps.
+        /// </summary>
+        public const int NAME_COLUMN_ID = 1;
+        /// <summary>
+        /// ID_COLUMN_ID is a column position; the object's own id is the ID constant above.
+        /// </summary>
+        public const int ID_COLUMN_ID = 2;
+        /// <summary>
+        /// XTYPE at 3 and TYPE at 14 are different columns; don't mix them up.
+        /// </summary>
+        public const int XTYPE_COLUMN_ID = 3;
+        public const int UID_COLUMN_ID = 4;
+        public const int INFO_COLUMN_ID = 5;
+        public const int STATUS_COLUMN_ID = 6;
+        public const int BASE_SCHEMA_VER_COLUMN_ID = 7;
+        public const int REPLINFO_COLUMN_ID = 8;
+        public const int PARENT_OBJ_COLUMN_ID = 9;
+        public const int CRDATE_COLUMN_ID = 10;
+        public const int FTCATID_COLUMN_ID = 11;
+        public const int SCHEMA_VER_COLUMN_ID = 12;
+        public const int STATS_SCHEMA_VER_COLUMN_ID = 13;
+        public const int TYPE_COLUMN_ID = 14;
+        public const int USERSTAT_COLUMN_ID = 15;
+        public const int SYSSTAT_COLUMN_ID = 16;
+        public const int INDEXDEL_COLUMN_ID = 17;
+        public const int REFDATE_COLUMN_ID = 18;
+        public const int VERSION_COLUMN_ID = 19;
+        /// <summary>
+        /// The four trigger columns run 20 to 23 in delete, insert, update, select order.
+        /// </summary>
+        public const int DELTRIG_COLUMN_ID = 20;
+        public const int INSTRIG_COLUMN_ID = 21;
+        public const int UPDTRIG_COLUMN_ID = 22;
+        public const int SELTRIG_COLUMN_ID = 23;
+        public const int CATEGORY_COLUMN_ID = 24;
+        public const int CACHE_COLUMN_ID = 25;
+    }
+    #endregion
+
+} // SelsaRen.Common.SqlServer2008

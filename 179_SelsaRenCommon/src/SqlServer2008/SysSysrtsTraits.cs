@@ -1,0 +1,47 @@
+namespace SelsaRen.Common.SqlServer2008
+{
+    /// <summary>
+    /// Names and ids for the sysrts catalog table, with object id 69.
+    /// </summary>
+    public static class SysSysrtsTraits
+    {
+        public const string FULL_NAME = "[sys].[sysrts]";
+
+        public const int ID = 69;
+
+        public const string SCHEMA = "sys";
+
+        public const string NAME = "sysrts";
+
+        public const string TYPE = "S";
+
+        public const bool IS_SYSTEM_TABLE = true;
+
+        public const bool IS_TABLE = true;
+
+        public const bool IS_FAKE_TABLE = true;
+
+        public const bool IS_TABLE_FUNCTION = true;
+
+        /// <summary>
+        /// Ids are 1-based positions. ID_COLUMN_ID is the column named id and should not be
+        /// confused with the class's ID constant.
+        /// </summary>
+        public const int ID_COLUMN_ID = 1;
+
+        public const int NAME_COLUMN_ID = 2;
+
+        public const int REMSVC_COLUMN_ID = 3;
+
+        public const int BRKRINST_COLUMN_ID = 4;
+
+        public const int ADDR_COLUMN_ID = 5;
+
+        public const int MIRADDR_COLUMN_ID = 6;
+
+        /// <summary>
+        /// This is the last column, so the table has 7 columns.
+        /// </summary>
+        public const int LIFETIME_COLUMN_ID = 7;
+    }
+}

@@ -1,0 +1,27 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+    /// <summary>
+    /// Catalog description of the INFORMATION_SCHEMA.CHECK_CONSTRAINTS view. FULL_NAME must stay
+    /// equal to the bracketed SCHEMA and NAME.
+    /// </summary>
+    public static class InformationSchemaCheckConstraintsTraits
+    {
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[CHECK_CONSTRAINTS]";
+        public const int ID = -266402733;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "CHECK_CONSTRAINTS";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// The view has four columns, numbered from 1.
+        /// </summary>
+        public const int CONSTRAINT_CATALOG_COLUMN_ID = 1;
+        public const int CONSTRAINT_SCHEMA_COLUMN_ID = 2;
+        public const int CONSTRAINT_NAME_COLUMN_ID = 3;
+        public const int CHECK_CLAUSE_COLUMN_ID = 4;
+    } //class
+} //namespace

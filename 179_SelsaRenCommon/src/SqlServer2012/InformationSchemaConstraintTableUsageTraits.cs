@@ -1,0 +1,26 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+    /// <summary>
+    /// Catalog description of INFORMATION_SCHEMA.CONSTRAINT_TABLE_USAGE. There is no column name,
+    /// so the constraint columns start at 4, one lower than in CONSTRAINT_COLUMN_USAGE.
+    /// </summary>
+    public static class InformationSchemaConstraintTableUsageTraits
+    {
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[CONSTRAINT_TABLE_USAGE]";
+        public const int ID = -136776973;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "CONSTRAINT_TABLE_USAGE";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        public const int TABLE_CATALOG_COLUMN_ID = 1;
+        public const int TABLE_SCHEMA_COLUMN_ID = 2;
+        public const int TABLE_NAME_COLUMN_ID = 3;
+        public const int CONSTRAINT_CATALOG_COLUMN_ID = 4;
+        public const int CONSTRAINT_SCHEMA_COLUMN_ID = 5;
+        public const int CONSTRAINT_NAME_COLUMN_ID = 6;
+    } //class
+} //namespace

@@ -1,0 +1,38 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+    /// <summary>
+    /// Ordinals for [sys].[dm_cdc_errors], ten columns in view order.
+    /// </summary>
+    public static class SysDmCdcErrorsTraits
+    {
+        public const string FULL_NAME = "[sys].[dm_cdc_errors]";
+        public const int ID = -425657552;
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_cdc_errors";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+
+        public const int SESSION_ID_COLUMN_ID = 1;
+        public const int PHASE_NUMBER_COLUMN_ID = 2;
+        public const int ENTRY_TIME_COLUMN_ID = 3;
+        /// <summary>
+        /// ERROR_NUMBER, ERROR_SEVERITY, ERROR_STATE and ERROR_MESSAGE run contiguously from 4 to
+        /// 7.
+        /// </summary>
+        public const int ERROR_NUMBER_COLUMN_ID = 4;
+        public const int ERROR_SEVERITY_COLUMN_ID = 5;
+        public const int ERROR_STATE_COLUMN_ID = 6;
+        public const int ERROR_MESSAGE_COLUMN_ID = 7;
+        /// <summary>
+        /// START_LSN is 8 here but 7 in SysDmCdcLogScanSessionsTraits; ordinals cannot be shared
+        /// between the two CDC views.
+        /// </summary>
+        public const int START_LSN_COLUMN_ID = 8;
+        public const int BEGIN_LSN_COLUMN_ID = 9;
+        public const int SEQUENCE_VALUE_COLUMN_ID = 10;
+    }
+}

@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+    // Generated from [sys].[dm_io_pending_io_requests]
+    public static class SysDmIoPendingIoRequestsTraits
+    {
+        /// <summary>
+        /// Three address columns at 1, 5 and 6 and the scheduler address at 7 are separated by the
+        /// type and pending fields.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[dm_io_pending_io_requests]";
+        public const int ID = -480947380;
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_io_pending_io_requests";
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        public const int IO_COMPLETION_REQUEST_ADDRESS_COLUMN_ID = 1;
+        public const int IO_TYPE_COLUMN_ID = 2;
+        /// <summary>
+        /// The pending time in ticks is at 3, separate from the IO_PENDING flag at 4.
+        /// </summary>
+        public const int IO_PENDING_MS_TICKS_COLUMN_ID = 3;
+        public const int IO_PENDING_COLUMN_ID = 4;
+        public const int IO_COMPLETION_ROUTINE_ADDRESS_COLUMN_ID = 5;
+        public const int IO_USER_DATA_ADDRESS_COLUMN_ID = 6;
+        public const int SCHEDULER_ADDRESS_COLUMN_ID = 7;
+        public const int IO_HANDLE_COLUMN_ID = 8;
+        public const int IO_OFFSET_COLUMN_ID = 9;
+    }
+}

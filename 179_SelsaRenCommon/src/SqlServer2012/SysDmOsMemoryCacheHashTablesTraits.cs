@@ -1,0 +1,43 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+
+	/// <summary>Static metadata and traits for [sys].[dm_os_memory_cache_hash_tables]</summary>
+	public static class SysDmOsMemoryCacheHashTablesTraits
+	{
+		/// <summary>
+		/// The bracketed form must keep matching SCHEMA and NAME below.
+		/// </summary>
+		public const string FULL_NAME = @"[sys].[dm_os_memory_cache_hash_tables]";
+		public const int ID = -428028999;
+		public const string SCHEMA = @"sys";
+		public const string NAME = @"dm_os_memory_cache_hash_tables";
+		public const string TYPE = @"V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// The first three ordinals match the other memory cache views. The ids are gapless to 14.
+		/// </summary>
+		public const int CACHE_ADDRESS_COLUMN_ID = 1;
+		public const int NAME_COLUMN_ID = 2;
+		public const int TYPE_COLUMN_ID = 3;
+		public const int TABLE_LEVEL_COLUMN_ID = 4;
+		/// <summary>
+		/// The bucket statistics occupy 5 to 10. The hit and miss counts follow at 11 and 12.
+		/// </summary>
+		public const int BUCKETS_COUNT_COLUMN_ID = 5;
+		public const int BUCKETS_IN_USE_COUNT_COLUMN_ID = 6;
+		public const int BUCKETS_MIN_LENGTH_COLUMN_ID = 7;
+		public const int BUCKETS_MAX_LENGTH_COLUMN_ID = 8;
+		public const int BUCKETS_AVG_LENGTH_COLUMN_ID = 9;
+		public const int BUCKETS_MAX_LENGTH_EVER_COLUMN_ID = 10;
+		public const int HITS_COUNT_COLUMN_ID = 11;
+		public const int MISSES_COUNT_COLUMN_ID = 12;
+		/// <summary>
+		/// The average scan lengths for hits and misses are the last two ordinals, 13 and 14.
+		/// </summary>
+		public const int BUCKETS_AVG_SCAN_HIT_LENGTH_COLUMN_ID = 13;
+		public const int BUCKETS_AVG_SCAN_MISS_LENGTH_COLUMN_ID = 14;
+	}
+}

@@ -1,0 +1,27 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+    /// <summary>
+    /// Column positions of dm_os_memory_node_access_stats, numbered from 1. The view has five
+    /// columns, so position 5 is the last.
+    /// </summary>
+    public static class SysDmOsMemoryNodeAccessStatsTraits
+    {
+        public const string FULL_NAME = "[sys].[dm_os_memory_node_access_stats]";
+        public const int ID = -779543734;
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_os_memory_node_access_stats";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Both node columns come first, so a pair of nodes is read from positions 1 and 2.
+        /// </summary>
+        public const int LOCAL_NODE_COLUMN_ID = 1;
+        public const int REMOTE_NODE_COLUMN_ID = 2;
+        public const int PAGE_CLASS_COLUMN_ID = 3;
+        public const int READ_COUNT_COLUMN_ID = 4;
+        public const int WRITE_COUNT_COLUMN_ID = 5;
+    }
+}

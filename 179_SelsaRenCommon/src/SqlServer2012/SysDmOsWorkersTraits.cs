@@ -1,0 +1,73 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+    /// <summary>
+    /// Fixed metadata for sys.dm_os_workers, one constant per column giving its 1-based position in
+    /// the view's result set. All members are const, so their values are compiled into every
+    /// caller; changing one needs the callers rebuilt.
+    /// </summary>
+    public static class SysDmOsWorkersTraits
+    {
+        // Fields
+
+        public const string FULL_NAME = "[sys].[dm_os_workers]";
+        /// <summary>
+        /// SQL Server gives system objects negative object ids, so this value is negative.
+        /// </summary>
+        public const int ID = -151215274;
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_os_workers";
+        /// <summary>
+        /// "V" is the sys.objects type code for a view.
+        /// </summary>
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// Column ids start at 1. A zero-based reader ordinal for this column is 0, so subtract one
+        /// when indexing a row.
+        /// </summary>
+        public const int WORKER_ADDRESS_COLUMN_ID = 1;
+        public const int STATUS_COLUMN_ID = 2;
+        public const int IS_PREEMPTIVE_COLUMN_ID = 3;
+        public const int IS_FIBER_COLUMN_ID = 4;
+        public const int IS_SICK_COLUMN_ID = 5;
+        public const int IS_IN_CC_EXCEPTION_COLUMN_ID = 6;
+        public const int IS_FATAL_EXCEPTION_COLUMN_ID = 7;
+        public const int IS_INSIDE_CATCH_COLUMN_ID = 8;
+        public const int IS_IN_POLLING_IO_COMPLETION_ROUTINE_COLUMN_ID = 9;
+        public const int CONTEXT_SWITCH_COUNT_COLUMN_ID = 10;
+        public const int PENDING_IO_COUNT_COLUMN_ID = 11;
+        public const int PENDING_IO_BYTE_COUNT_COLUMN_ID = 12;
+        public const int PENDING_IO_BYTE_AVERAGE_COLUMN_ID = 13;
+        public const int WAIT_STARTED_MS_TICKS_COLUMN_ID = 14;
+        public const int WAIT_RESUMED_MS_TICKS_COLUMN_ID = 15;
+        public const int TASK_BOUND_MS_TICKS_COLUMN_ID = 16;
+        /// <summary>
+        /// This is the last column, so a row of this view has 37 values.
+        /// </summary>
+        public const int WORKER_CREATED_MS_TICKS_COLUMN_ID = 17;
+        public const int EXCEPTION_NUM_COLUMN_ID = 18;
+        public const int EXCEPTION_SEVERITY_COLUMN_ID = 19;
+        public const int EXCEPTION_ADDRESS_COLUMN_ID = 20;
+        public const int AFFINITY_COLUMN_ID = 21;
+        public const int STATE_COLUMN_ID = 22;
+        public const int START_QUANTUM_COLUMN_ID = 23;
+        public const int END_QUANTUM_COLUMN_ID = 24;
+        public const int LAST_WAIT_TYPE_COLUMN_ID = 25;
+        public const int RETURN_CODE_COLUMN_ID = 26;
+        public const int QUANTUM_USED_COLUMN_ID = 27;
+        public const int MAX_QUANTUM_COLUMN_ID = 28;
+        public const int BOOST_COUNT_COLUMN_ID = 29;
+        public const int TASKS_PROCESSED_COUNT_COLUMN_ID = 30;
+        public const int FIBER_ADDRESS_COLUMN_ID = 31;
+        public const int TASK_ADDRESS_COLUMN_ID = 32;
+        public const int MEMORY_OBJECT_ADDRESS_COLUMN_ID = 33;
+        public const int THREAD_ADDRESS_COLUMN_ID = 34;
+        public const int SIGNAL_WORKER_ADDRESS_COLUMN_ID = 35;
+        public const int SCHEDULER_ADDRESS_COLUMN_ID = 36;
+        public const int PROCESSOR_GROUP_COLUMN_ID = 37;
+    }
+}

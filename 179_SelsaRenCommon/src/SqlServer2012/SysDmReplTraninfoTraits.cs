@@ -1,0 +1,69 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+    /// <summary>
+    /// Fixed metadata for sys.dm_repl_traninfo. Column constants are 1-based positions, numbered
+    /// from 1 to 34 with no gaps.
+    /// </summary>
+    public static class SysDmReplTraninfoTraits
+    {
+        // Fields
+
+        public const string FULL_NAME = "[sys].[dm_repl_traninfo]";
+        /// <summary>
+        /// This is a negative id because the view is a system object.
+        /// </summary>
+        public const int ID = -188220393;
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_repl_traninfo";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// Numbering starts at 1. A zero-based ordinal is this value minus one.
+        /// </summary>
+        public const int FP2P_PUB_EXISTS_COLUMN_ID = 1;
+        public const int DB_VER_COLUMN_ID = 2;
+        public const int COMP_RANGE_ADDRESS_COLUMN_ID = 3;
+        public const int TEXTINFO_ADDRESS_COLUMN_ID = 4;
+        public const int FSINFO_ADDRESS_COLUMN_ID = 5;
+        public const int BEGIN_LSN_COLUMN_ID = 6;
+        public const int COMMIT_LSN_COLUMN_ID = 7;
+        public const int DBID_COLUMN_ID = 8;
+        public const int ROWS_COLUMN_ID = 9;
+        public const int XDESID_COLUMN_ID = 10;
+        public const int ARTCACHE_TABLE_ADDRESS_COLUMN_ID = 11;
+        public const int SERVER_COLUMN_ID = 12;
+        /// <summary>
+        /// Each name column is followed by its byte length column: SERVER at 12 with its length at
+        /// 13, DATABASE at 14 with 15, ORIGINATOR at 16 with 17, and ORIG_DB at 18 with 19.
+        /// </summary>
+        public const int SERVER_LEN_IN_BYTES_COLUMN_ID = 13;
+        public const int DATABASE_COLUMN_ID = 14;
+        public const int DB_LEN_IN_BYTES_COLUMN_ID = 15;
+        public const int ORIGINATOR_COLUMN_ID = 16;
+        public const int ORIGINATOR_LEN_IN_BYTES_COLUMN_ID = 17;
+        public const int ORIG_DB_COLUMN_ID = 18;
+        public const int ORIG_DB_LEN_IN_BYTES_COLUMN_ID = 19;
+        public const int CMDS_IN_TRAN_COLUMN_ID = 20;
+        public const int IS_BOUNDEDUPDATE_SINGLETON_COLUMN_ID = 21;
+        public const int BEGIN_UPDATE_LSN_COLUMN_ID = 22;
+        public const int DELETE_LSN_COLUMN_ID = 23;
+        public const int LAST_END_LSN_COLUMN_ID = 24;
+        public const int FCOMPLETE_COLUMN_ID = 25;
+        public const int FCOMPENSATED_COLUMN_ID = 26;
+        public const int FPROCESSINGTEXT_COLUMN_ID = 27;
+        public const int MAX_CMDS_IN_TRAN_COLUMN_ID = 28;
+        public const int BEGIN_TIME_COLUMN_ID = 29;
+        public const int COMMIT_TIME_COLUMN_ID = 30;
+        public const int SESSION_ID_COLUMN_ID = 31;
+        public const int SESSION_PHASE_COLUMN_ID = 32;
+        public const int IS_KNOWN_CDC_TRAN_COLUMN_ID = 33;
+        /// <summary>
+        /// This is the last column, so a row has 34 values.
+        /// </summary>
+        public const int ERROR_COUNT_COLUMN_ID = 34;
+    }
+}

@@ -1,0 +1,31 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+	/// <summary>
+	/// Constants for sys.endpoint_webmethods; each coded result column is followed by its _DESC
+	/// text column.
+	/// </summary>
+	public static class SysEndpointWebmethodsTraits
+	{
+		public const string FULL_NAME = "[sys].[endpoint_webmethods]";
+		/// <summary>
+		/// Small negative id, like the other catalog views, unlike the large negative ids of the
+		/// dm_ views.
+		/// </summary>
+		public const int ID = -232;
+		public const string SCHEMA = "sys";
+		public const string NAME = "endpoint_webmethods";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE        = false;
+		public const bool IS_FAKE_TABLE   = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int ENDPOINT_ID_COLUMN_ID = 1;
+		public const int NAMESPACE_COLUMN_ID = 2;
+		public const int METHOD_ALIAS_COLUMN_ID = 3;
+		public const int OBJECT_NAME_COLUMN_ID = 4;
+		public const int RESULT_SCHEMA_COLUMN_ID = 5;
+		public const int RESULT_SCHEMA_DESC_COLUMN_ID = 6;
+		public const int RESULT_FORMAT_COLUMN_ID = 7;
+		public const int RESULT_FORMAT_DESC_COLUMN_ID = 8;
+	}
+}

@@ -1,0 +1,35 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+	/// <summary>
+	/// Constants for sys.extended_procedures; columns 1 to 12 follow the common object layout and
+	/// DLL_NAME is the extra column at 13.
+	/// </summary>
+	public static class SysExtendedProceduresTraits
+	{
+		public const string FULL_NAME = "[sys].[extended_procedures]";
+		/// <summary>
+		/// Catalog id in the small negative range used for the sys catalog views here.
+		/// </summary>
+		public const int ID = -388;
+		public const string SCHEMA = "sys";
+		public const string NAME = "extended_procedures";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE        = false;
+		public const bool IS_FAKE_TABLE   = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int NAME_COLUMN_ID = 1;
+		public const int OBJECT_ID_COLUMN_ID = 2;
+		public const int PRINCIPAL_ID_COLUMN_ID = 3;
+		public const int SCHEMA_ID_COLUMN_ID = 4;
+		public const int PARENT_OBJECT_ID_COLUMN_ID = 5;
+		public const int TYPE_COLUMN_ID = 6;
+		public const int TYPE_DESC_COLUMN_ID = 7;
+		public const int CREATE_DATE_COLUMN_ID = 8;
+		public const int MODIFY_DATE_COLUMN_ID = 9;
+		public const int IS_MS_SHIPPED_COLUMN_ID = 10;
+		public const int IS_PUBLISHED_COLUMN_ID = 11;
+		public const int IS_SCHEMA_PUBLISHED_COLUMN_ID = 12;
+		public const int DLL_NAME_COLUMN_ID = 13;
+	}
+}

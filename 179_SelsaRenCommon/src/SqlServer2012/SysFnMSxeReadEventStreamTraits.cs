@@ -1,0 +1,24 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+	/// <summary>
+	/// Catalog constants for [sys].[fn_MSxe_read_event_stream], an inline table-valued function. It
+	/// has two result columns.
+	/// </summary>
+	public static class SysFnMSxeReadEventStreamTraits 
+	{
+		public const string FULL_NAME = "[sys].[fn_MSxe_read_event_stream]";
+		public const int ID = -966223978;
+		public const string SCHEMA = "sys";
+		public const string NAME = "fn_MSxe_read_event_stream";
+		public const string TYPE = "IF";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// TYPE_COLUMN_ID is a result-column ordinal and is unrelated to the TYPE object-kind code.
+		/// </summary>
+		public const int TYPE_COLUMN_ID = 1;
+		public const int DATA_COLUMN_ID = 2;
+	}
+}

@@ -1,0 +1,45 @@
+namespace SelsaRen.Common.SqlServer2012 {
+
+	/// <summary>
+	/// Constants that represent the object info for [sys].[key_constraints] view. 
+	/// </summary>
+	public static class SysKeyConstraintsTraits {
+
+		/// <summary>
+		/// Must stay equal to "[" + SCHEMA + "].[" + NAME + "]".
+		/// </summary>
+		public const string FULL_NAME = "[sys].[key_constraints]";
+		public const int ID = -406;
+
+		public const string SCHEMA = "sys";
+		public const string NAME = "key_constraints";
+		/// <summary>
+		/// "V" is the catalog object type code for a view, matching the four false flags below.
+		/// </summary>
+		public const string TYPE = "V";
+
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// The first twelve positions match those in SysObjectsTraits. Positions 13 and 14 are
+		/// specific to this view.
+		/// </summary>
+		public const int NAME_COLUMN_ID = 1;
+		public const int OBJECT_ID_COLUMN_ID = 2;
+		public const int PRINCIPAL_ID_COLUMN_ID = 3;
+		public const int SCHEMA_ID_COLUMN_ID = 4;
+		public const int PARENT_OBJECT_ID_COLUMN_ID = 5;
+		public const int TYPE_COLUMN_ID = 6;
+		public const int TYPE_DESC_COLUMN_ID = 7;
+		public const int CREATE_DATE_COLUMN_ID = 8;
+		public const int MODIFY_DATE_COLUMN_ID = 9;
+		public const int IS_MS_SHIPPED_COLUMN_ID = 10;
+		public const int IS_PUBLISHED_COLUMN_ID = 11;
+		public const int IS_SCHEMA_PUBLISHED_COLUMN_ID = 12;
+		public const int UNIQUE_INDEX_ID_COLUMN_ID = 13;
+		public const int IS_SYSTEM_NAMED_COLUMN_ID = 14;
+	}
+}

@@ -1,0 +1,40 @@
+namespace SelsaRen.Common.SqlServer2012 {
+
+	/// <summary>
+	/// Constants that represent the object info for [sys].[objects] view. 
+	/// </summary>
+	public static class SysObjectsTraits {
+
+		/// <summary>
+		/// Negative catalog view id. It is inlined at compile time into every user.
+		/// </summary>
+		public const string FULL_NAME = "[sys].[objects]";
+		public const int ID = -385;
+
+		public const string SCHEMA = "sys";
+		public const string NAME = "objects";
+		public const string TYPE = "V";
+
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// These twelve 1-based positions also open the layouts in SysInternalTablesTraits,
+		/// SysKeyConstraintsTraits and SysProceduresTraits. Keep them aligned if any is edited.
+		/// </summary>
+		public const int NAME_COLUMN_ID = 1;
+		public const int OBJECT_ID_COLUMN_ID = 2;
+		public const int PRINCIPAL_ID_COLUMN_ID = 3;
+		public const int SCHEMA_ID_COLUMN_ID = 4;
+		public const int PARENT_OBJECT_ID_COLUMN_ID = 5;
+		public const int TYPE_COLUMN_ID = 6;
+		public const int TYPE_DESC_COLUMN_ID = 7;
+		public const int CREATE_DATE_COLUMN_ID = 8;
+		public const int MODIFY_DATE_COLUMN_ID = 9;
+		public const int IS_MS_SHIPPED_COLUMN_ID = 10;
+		public const int IS_PUBLISHED_COLUMN_ID = 11;
+		public const int IS_SCHEMA_PUBLISHED_COLUMN_ID = 12;
+	}
+}

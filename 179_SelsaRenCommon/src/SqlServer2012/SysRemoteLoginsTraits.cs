@@ -1,0 +1,32 @@
+namespace SelsaRen.Common.SqlServer2012 {
+
+	/// <summary>
+	/// Constants that represent the object info for [sys].[remote_logins] view. 
+	/// </summary>
+	public static class SysRemoteLoginsTraits {
+
+		/// <summary>
+		/// Must equal "[" + SCHEMA + "].[" + NAME + "]".
+		/// </summary>
+		public const string FULL_NAME = "[sys].[remote_logins]";
+		public const int ID = -221;
+
+		public const string SCHEMA = "sys";
+		public const string NAME = "remote_logins";
+		public const string TYPE = "V";
+
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// 1-based positions. The order differs from SysLinkedLoginsTraits: REMOTE_NAME is at 2
+		/// here but at 4 there.
+		/// </summary>
+		public const int SERVER_ID_COLUMN_ID = 1;
+		public const int REMOTE_NAME_COLUMN_ID = 2;
+		public const int LOCAL_PRINCIPAL_ID_COLUMN_ID = 3;
+		public const int MODIFY_DATE_COLUMN_ID = 4;
+	}
+}

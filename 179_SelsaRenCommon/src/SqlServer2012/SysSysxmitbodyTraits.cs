@@ -1,0 +1,28 @@
+using SelsaRen.Common.Logging;
+
+namespace SelsaRen.Common.SqlServer2012
+{
+    /// <summary>
+    /// Fixed description of the internal table sys.sysxmitbody.
+    /// </summary>
+    public static class SysSysxmitbodyTraits
+    {
+        public const string FULL_NAME = "[sys].[sysxmitbody]";
+        public const int ID = 87;
+        public const string SCHEMA = "sys";
+        public const string NAME = "sysxmitbody";
+        public const string TYPE = "S";
+        public const bool IS_SYSTEM_TABLE = true;
+        public const bool IS_TABLE = true;
+        public const bool IS_FAKE_TABLE = true;
+        public const bool IS_TABLE_FUNCTION = true;
+
+        /// <summary>
+        /// Three columns; MSGREF shares its name with position 21 in SysSysxmitqueueTraits but the
+        /// ordinal differs.
+        /// </summary>
+        public const int MSGREF_COLUMN_ID = 1;
+        public const int COUNT_COLUMN_ID = 2;
+        public const int MSGBODY_COLUMN_ID = 3;
+    }
+}

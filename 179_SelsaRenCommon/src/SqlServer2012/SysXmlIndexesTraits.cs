@@ -1,0 +1,50 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+    /// <summary>
+    /// Metadata for sys.xml_indexes; its twenty-four column ordinals run without gaps from 1 to 24.
+    /// </summary>
+    public static class SysXmlIndexesTraits
+    {
+        public const string FULL_NAME = "[sys].[xml_indexes]";
+        public const int ID = -398;
+        public const string SCHEMA = "sys";
+        public const string NAME = "xml_indexes";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        // Columns:
+        public const int OBJECT_ID_COLUMN_ID = 1;
+        public const int NAME_COLUMN_ID = 2;
+        public const int INDEX_ID_COLUMN_ID = 3;
+        public const int TYPE_COLUMN_ID = 4;
+        public const int TYPE_DESC_COLUMN_ID = 5;
+        public const int IS_UNIQUE_COLUMN_ID = 6;
+        public const int DATA_SPACE_ID_COLUMN_ID = 7;
+        public const int IGNORE_DUP_KEY_COLUMN_ID = 8;
+        public const int IS_PRIMARY_KEY_COLUMN_ID = 9;
+        public const int IS_UNIQUE_CONSTRAINT_COLUMN_ID = 10;
+        public const int FILL_FACTOR_COLUMN_ID = 11;
+        public const int IS_PADDED_COLUMN_ID = 12;
+        public const int IS_DISABLED_COLUMN_ID = 13;
+        public const int IS_HYPOTHETICAL_COLUMN_ID = 14;
+        public const int ALLOW_ROW_LOCKS_COLUMN_ID = 15;
+        public const int ALLOW_PAGE_LOCKS_COLUMN_ID = 16;
+        /// <summary>
+        /// Ordinals 17 onward are XML-index columns that follow the general index columns.
+        /// </summary>
+        public const int USING_XML_INDEX_ID_COLUMN_ID = 17;
+        public const int SECONDARY_TYPE_COLUMN_ID = 18;
+        public const int SECONDARY_TYPE_DESC_COLUMN_ID = 19;
+        public const int HAS_FILTER_COLUMN_ID = 20;
+        public const int FILTER_DEFINITION_COLUMN_ID = 21;
+        public const int XML_INDEX_TYPE_COLUMN_ID = 22;
+        public const int XML_INDEX_TYPE_DESCRIPTION_COLUMN_ID = 23;
+        /// <summary>
+        /// Ordinal 24 is the last column.
+        /// </summary>
+        public const int PATH_ID_COLUMN_ID = 24;
+    }
+}

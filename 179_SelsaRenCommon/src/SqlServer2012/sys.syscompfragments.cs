@@ -1,0 +1,32 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+    /// <summary>
+    /// Constants for sys.syscompfragments, object number 82, a system table flagged as table, fake
+    /// table and table function.
+    /// </summary>
+    public static class SysSyscompfragmentsTraits
+    {
+        public const string FULL_NAME = "[sys].[syscompfragments]";
+        public const int ID = 82;
+        public const string SCHEMA = "sys";
+        public const string NAME = "syscompfragments";
+        public const string TYPE = "S";
+        public const bool IS_SYSTEM_TABLE = true;
+        public const bool IS_TABLE = true;
+        public const bool IS_FAKE_TABLE = true;
+        public const bool IS_TABLE_FUNCTION = true;
+        
+        /// <summary>
+        /// Eight columns with ordinals 1 to 8; the FRAGID and FRAGOBJID positions are adjacent and
+        /// easy to confuse.
+        /// </summary>
+        public const int CPRELID_COLUMN_ID = 1;
+        public const int FRAGID_COLUMN_ID = 2;
+        public const int FRAGOBJID_COLUMN_ID = 3;
+        public const int TS_COLUMN_ID = 4;
+        public const int STATUS_COLUMN_ID = 5;
+        public const int DATASIZE_COLUMN_ID = 6;
+        public const int ITEMCNT_COLUMN_ID = 7;
+        public const int ROWCNT_COLUMN_ID = 8;
+    }
+}

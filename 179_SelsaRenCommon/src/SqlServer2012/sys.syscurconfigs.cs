@@ -1,0 +1,28 @@
+namespace SelsaRen.Common.SqlServer2012
+{
+    /// <summary>
+    /// Constants for the view sys.syscurconfigs, object number -197, laid out the same way as
+    /// sysconfigures.
+    /// </summary>
+    public static class SysSyscurconfigsTraits
+    {
+        public const string FULL_NAME = "[sys].[syscurconfigs]";
+        public const int ID = -197;
+        public const string SCHEMA = "sys";
+        public const string NAME = "syscurconfigs";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        
+        /// <summary>
+        /// Four columns in the same order as sysconfigures, so the same position reads the same
+        /// column in both.
+        /// </summary>
+        public const int VALUE_COLUMN_ID = 1;
+        public const int CONFIG_COLUMN_ID = 2;
+        public const int COMMENT_COLUMN_ID = 3;
+        public const int STATUS_COLUMN_ID = 4;
+    }
+}

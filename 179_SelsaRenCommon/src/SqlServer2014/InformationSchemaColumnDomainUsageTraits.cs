@@ -1,0 +1,32 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Constants for the INFORMATION_SCHEMA.COLUMN_DOMAIN_USAGE catalog view. The column IDs are
+    /// 1-based positions in the view's select list, so they must follow the view's column order and
+    /// not alphabetical order.
+    /// </summary>
+    public static class InformationSchemaColumnDomainUsageTraits
+    {    
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[COLUMN_DOMAIN_USAGE]";
+        /// <summary>
+        /// A negative object ID, as for the other built-in catalog views here. Keep it exactly as
+        /// the server reports it, because lookups by ID would otherwise miss this view.
+        /// </summary>
+        public const int ID = -464069102;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "COLUMN_DOMAIN_USAGE";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;  
+        
+        public const int DOMAIN_CATALOG_COLUMN_ID = 1;
+        public const int DOMAIN_SCHEMA_COLUMN_ID = 2;
+        public const int DOMAIN_NAME_COLUMN_ID = 3;
+        public const int TABLE_CATALOG_COLUMN_ID = 4;
+        public const int TABLE_SCHEMA_COLUMN_ID = 5;
+        public const int TABLE_NAME_COLUMN_ID = 6;
+        public const int COLUMN_NAME_COLUMN_ID = 7;
+    }
+}

@@ -1,0 +1,30 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Constants for INFORMATION_SCHEMA.CONSTRAINT_TABLE_USAGE. The IDs are 1-based view ordinals,
+    /// and the view has six columns in all.
+    /// </summary>
+    public static class InformationSchemaConstraintTableUsageTraits
+    {    
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[CONSTRAINT_TABLE_USAGE]";
+        public const int ID = -136776973;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "CONSTRAINT_TABLE_USAGE";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;  
+        
+        public const int TABLE_CATALOG_COLUMN_ID = 1;
+        public const int TABLE_SCHEMA_COLUMN_ID = 2;
+        public const int TABLE_NAME_COLUMN_ID = 3;
+        /// <summary>
+        /// Without a COLUMN_NAME column, the constraint columns shift down by one compared with
+        /// CONSTRAINT_COLUMN_USAGE.
+        /// </summary>
+        public const int CONSTRAINT_CATALOG_COLUMN_ID = 4;
+        public const int CONSTRAINT_SCHEMA_COLUMN_ID = 5;
+        public const int CONSTRAINT_NAME_COLUMN_ID = 6;
+    }
+}

@@ -1,0 +1,65 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Constants for INFORMATION_SCHEMA.PARAMETERS. Column IDs run from 1 to 29 with no gaps and
+    /// must stay in the view's select order for positional reads.
+    /// </summary>
+    public static class InformationSchemaParametersTraits
+    {    
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[PARAMETERS]";
+        public const int ID = -435799990;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "PARAMETERS";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;  
+        
+        public const int SPECIFIC_CATALOG_COLUMN_ID = 1;
+        public const int SPECIFIC_SCHEMA_COLUMN_ID = 2;
+        public const int SPECIFIC_NAME_COLUMN_ID = 3;
+        /// <summary>
+        /// This is the position of the ORDINAL_POSITION column, which holds each parameter's
+        /// ordinal. It should not be confused with the constant's own value, 4.
+        /// </summary>
+        public const int ORDINAL_POSITION_COLUMN_ID = 4;
+        public const int PARAMETER_MODE_COLUMN_ID = 5;
+        /// <summary>
+        /// IS_RESULT and AS_LOCATOR sit between PARAMETER_MODE and PARAMETER_NAME, so
+        /// PARAMETER_NAME is at 8 and not at 6.
+        /// </summary>
+        public const int IS_RESULT_COLUMN_ID = 6;
+        public const int AS_LOCATOR_COLUMN_ID = 7;
+        public const int PARAMETER_NAME_COLUMN_ID = 8;
+        public const int DATA_TYPE_COLUMN_ID = 9;
+        public const int CHARACTER_MAXIMUM_LENGTH_COLUMN_ID = 10;
+        public const int CHARACTER_OCTET_LENGTH_COLUMN_ID = 11;
+        /// <summary>
+        /// As in DOMAINS and ROUTINES, collation precedes character set here, and numeric precision
+        /// follows at 18.
+        /// </summary>
+        public const int COLLATION_CATALOG_COLUMN_ID = 12;
+        public const int COLLATION_SCHEMA_COLUMN_ID = 13;
+        public const int COLLATION_NAME_COLUMN_ID = 14;
+        public const int CHARACTER_SET_CATALOG_COLUMN_ID = 15;
+        public const int CHARACTER_SET_SCHEMA_COLUMN_ID = 16;
+        public const int CHARACTER_SET_NAME_COLUMN_ID = 17;
+        public const int NUMERIC_PRECISION_COLUMN_ID = 18;
+        public const int NUMERIC_PRECISION_RADIX_COLUMN_ID = 19;
+        public const int NUMERIC_SCALE_COLUMN_ID = 20;
+        public const int DATETIME_PRECISION_COLUMN_ID = 21;
+        /// <summary>
+        /// The interval and user-defined type columns (22 to 26) have no counterpart in COLUMNS or
+        /// ROUTINE_COLUMNS.
+        /// </summary>
+        public const int INTERVAL_TYPE_COLUMN_ID = 22;
+        public const int INTERVAL_PRECISION_COLUMN_ID = 23;
+        public const int USER_DEFINED_TYPE_CATALOG_COLUMN_ID = 24;
+        public const int USER_DEFINED_TYPE_SCHEMA_COLUMN_ID = 25;
+        public const int USER_DEFINED_TYPE_NAME_COLUMN_ID = 26;
+        public const int SCOPE_CATALOG_COLUMN_ID = 27;
+        public const int SCOPE_SCHEMA_COLUMN_ID = 28;
+        public const int SCOPE_NAME_COLUMN_ID = 29;
+    }
+}

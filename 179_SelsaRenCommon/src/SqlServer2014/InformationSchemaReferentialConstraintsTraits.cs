@@ -1,0 +1,36 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Constants for INFORMATION_SCHEMA.REFERENTIAL_CONSTRAINTS. Column IDs are 1-based ordinals in
+    /// the view.
+    /// </summary>
+    public static class InformationSchemaReferentialConstraintsTraits
+    {    
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[REFERENTIAL_CONSTRAINTS]";
+        public const int ID = -391819058;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "REFERENTIAL_CONSTRAINTS";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;  
+        
+        public const int CONSTRAINT_CATALOG_COLUMN_ID = 1;
+        public const int CONSTRAINT_SCHEMA_COLUMN_ID = 2;
+        public const int CONSTRAINT_NAME_COLUMN_ID = 3;
+        /// <summary>
+        /// These three columns identify the unique or primary key constraint that the foreign key
+        /// references. They are not the referencing table.
+        /// </summary>
+        public const int UNIQUE_CONSTRAINT_CATALOG_COLUMN_ID = 4;
+        public const int UNIQUE_CONSTRAINT_SCHEMA_COLUMN_ID = 5;
+        public const int UNIQUE_CONSTRAINT_NAME_COLUMN_ID = 6;
+        public const int MATCH_OPTION_COLUMN_ID = 7;
+        /// <summary>
+        /// The update and delete rules are at 8 and 9, the last two columns.
+        /// </summary>
+        public const int UPDATE_RULE_COLUMN_ID = 8;
+        public const int DELETE_RULE_COLUMN_ID = 9;
+    }
+}

@@ -1,0 +1,32 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Constants for INFORMATION_SCHEMA.SCHEMATA. It is the only view here whose first column is
+    /// CATALOG_NAME, and not a *_CATALOG column.
+    /// </summary>
+    public static class InformationSchemaSchemataTraits
+    {    
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[SCHEMATA]";
+        public const int ID = -987659372;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "SCHEMATA";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;  
+        
+        /// <summary>
+        /// Column IDs run from 1 to 6 in the view's order.
+        /// </summary>
+        public const int CATALOG_NAME_COLUMN_ID = 1;
+        public const int SCHEMA_NAME_COLUMN_ID = 2;
+        public const int SCHEMA_OWNER_COLUMN_ID = 3;
+        /// <summary>
+        /// The three DEFAULT_CHARACTER_SET_* columns fill positions 4 to 6.
+        /// </summary>
+        public const int DEFAULT_CHARACTER_SET_CATALOG_COLUMN_ID = 4;
+        public const int DEFAULT_CHARACTER_SET_SCHEMA_COLUMN_ID = 5;
+        public const int DEFAULT_CHARACTER_SET_NAME_COLUMN_ID = 6;
+    }
+}

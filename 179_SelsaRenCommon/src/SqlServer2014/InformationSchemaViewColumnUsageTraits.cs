@@ -1,0 +1,30 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Constants for INFORMATION_SCHEMA.VIEW_COLUMN_USAGE. The view identity comes first, then the
+    /// referenced table and column. IDs are 1-based ordinals.
+    /// </summary>
+    public static class InformationSchemaViewColumnUsageTraits
+    {    
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[VIEW_COLUMN_USAGE]";
+        public const int ID = -729637661;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "VIEW_COLUMN_USAGE";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;  
+        
+        public const int VIEW_CATALOG_COLUMN_ID = 1;
+        public const int VIEW_SCHEMA_COLUMN_ID = 2;
+        public const int VIEW_NAME_COLUMN_ID = 3;
+        /// <summary>
+        /// From here on the columns describe the referenced base object and not the view.
+        /// </summary>
+        public const int TABLE_CATALOG_COLUMN_ID = 4;
+        public const int TABLE_SCHEMA_COLUMN_ID = 5;
+        public const int TABLE_NAME_COLUMN_ID = 6;
+        public const int COLUMN_NAME_COLUMN_ID = 7;
+    }
+}

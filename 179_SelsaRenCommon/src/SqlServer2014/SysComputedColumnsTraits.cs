@@ -1,0 +1,56 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+	/// <summary>
+	/// Constants for sys.computed_columns. The view repeats most sys.columns fields but in a
+	/// different order, so its ordinals are kept separately.
+	/// </summary>
+	public static class SysComputedColumnsTraits
+	{
+		public const string FULL_NAME                = "[sys].[computed_columns]";
+		public const int    ID                       = -395;
+		public const string SCHEMA                   = "sys";
+		public const string NAME                     = "computed_columns";
+		public const string TYPE                     = "V";
+		public const bool   IS_SYSTEM_TABLE          = false;
+		public const bool   IS_TABLE                 = false;
+		public const bool   IS_FAKE_TABLE            = false;
+		public const bool   IS_TABLE_FUNCTION        = false;
+
+		/// <summary>
+		/// The first thirteen ordinals match sys.columns; from IS_FILESTREAM onward each one is one
+		/// lower, because IS_COMPUTED moves to the end.
+		/// </summary>
+		public const int OBJECT_ID_COLUMN_ID                     = 1;
+		public const int NAME_COLUMN_ID                          = 2;
+		public const int COLUMN_ID_COLUMN_ID                     = 3;
+		public const int SYSTEM_TYPE_ID_COLUMN_ID                = 4;
+		public const int USER_TYPE_ID_COLUMN_ID                  = 5;
+		public const int MAX_LENGTH_COLUMN_ID                    = 6;
+		public const int PRECISION_COLUMN_ID                     = 7;
+		public const int SCALE_COLUMN_ID                         = 8;
+		public const int COLLATION_NAME_COLUMN_ID                = 9;
+		public const int IS_NULLABLE_COLUMN_ID                   = 10;
+		public const int IS_ANSI_PADDED_COLUMN_ID                = 11;
+		public const int IS_ROWGUIDCOL_COLUMN_ID                 = 12;
+		public const int IS_IDENTITY_COLUMN_ID                   = 13;
+		public const int IS_FILESTREAM_COLUMN_ID                 = 14;
+		public const int IS_REPLICATED_COLUMN_ID                 = 15;
+		public const int IS_NON_SQL_SUBSCRIBED_COLUMN_ID         = 16;
+		public const int IS_MERGE_PUBLISHED_COLUMN_ID            = 17;
+		public const int IS_DTS_REPLICATED_COLUMN_ID             = 18;
+		public const int IS_XML_DOCUMENT_COLUMN_ID               = 19;
+		public const int XML_COLLECTION_ID_COLUMN_ID             = 20;
+		public const int DEFAULT_OBJECT_ID_COLUMN_ID             = 21;
+		public const int RULE_OBJECT_ID_COLUMN_ID                = 22;
+		/// <summary>
+		/// DEFINITION, USES_DATABASE_COLLATION and IS_PERSISTED are present only in this view and
+		/// take 23 to 25, which pushes IS_COMPUTED to 26.
+		/// </summary>
+		public const int DEFINITION_COLUMN_ID                    = 23;
+		public const int USES_DATABASE_COLLATION_COLUMN_ID       = 24;
+		public const int IS_PERSISTED_COLUMN_ID                  = 25;
+		public const int IS_COMPUTED_COLUMN_ID                   = 26;
+		public const int IS_SPARSE_COLUMN_ID                     = 27;
+		public const int IS_COLUMN_SET_COLUMN_ID                 = 28;
+	}
+}

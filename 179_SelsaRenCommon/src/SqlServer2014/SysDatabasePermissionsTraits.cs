@@ -1,0 +1,37 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+	/// <summary>
+	/// Constants for the sys.database_permissions view.
+	/// </summary>
+	public static class SysDatabasePermissionsTraits
+	{
+		public const string FULL_NAME                = "[sys].[database_permissions]";
+		public const int    ID                       = -429;
+		public const string SCHEMA                   = "sys";
+		public const string NAME                     = "database_permissions";
+		public const string TYPE                     = "V";
+		public const bool   IS_SYSTEM_TABLE          = false;
+		public const bool   IS_TABLE                 = false;
+		public const bool   IS_FAKE_TABLE            = false;
+		public const bool   IS_TABLE_FUNCTION        = false;
+
+		/// <summary>
+		/// CLASS, MAJOR_ID and MINOR_ID (1, 3, 4) identify the secured object; the two principal
+		/// ids follow at 5 and 6.
+		/// </summary>
+		public const int CLASS_COLUMN_ID                         = 1;
+		public const int CLASS_DESC_COLUMN_ID                    = 2;
+		public const int MAJOR_ID_COLUMN_ID                      = 3;
+		public const int MINOR_ID_COLUMN_ID                      = 4;
+		public const int GRANTEE_PRINCIPAL_ID_COLUMN_ID          = 5;
+		public const int GRANTOR_PRINCIPAL_ID_COLUMN_ID          = 6;
+		/// <summary>
+		/// TYPE (7) is a separate column from PERMISSION_NAME (8), and STATE_DESC (10) is the final
+		/// column.
+		/// </summary>
+		public const int TYPE_COLUMN_ID                          = 7;
+		public const int PERMISSION_NAME_COLUMN_ID               = 8;
+		public const int STATE_COLUMN_ID                         = 9;
+		public const int STATE_DESC_COLUMN_ID                    = 10;
+	}
+}

@@ -1,0 +1,47 @@
+namespace SelsaRen.Common.SqlServer2014;
+
+/// <summary>
+/// Identity and 1-based column positions of [sys].[dm_broker_connections], 27 columns in all.
+/// </summary>
+public static class SysDmBrokerConnectionsTraits
+{
+    public const string FULL_NAME = "[sys].[dm_broker_connections]"; public const int ID = -741323372;
+    public const string SCHEMA = "sys";                             public const string NAME = "dm_broker_connections";
+    public const string TYPE = "V";                                 public const bool IS_SYSTEM_TABLE = false;
+    public const bool IS_TABLE = false;                             public const bool IS_FAKE_TABLE = false;
+    /// <summary>
+    /// CONNECTION_ID is column 1. Ordinal readers must subtract one from each id.
+    /// </summary>
+    public const bool IS_TABLE_FUNCTION = false;                    public const int CONNECTION_ID_COLUMN_ID = 1;
+    /// <summary>
+    /// STATE at 3 and STATE_DESC at 4 are adjacent. A code/description pair is read from two
+    /// consecutive positions.
+    /// </summary>
+    public const int TRANSPORT_STREAM_ID_COLUMN_ID = 2;             public const int STATE_COLUMN_ID = 3;
+    public const int STATE_DESC_COLUMN_ID = 4;                      public const int CONNECT_TIME_COLUMN_ID = 5;
+    public const int LOGIN_TIME_COLUMN_ID = 6;                      public const int AUTHENTICATION_METHOD_COLUMN_ID = 7;
+    public const int PRINCIPAL_NAME_COLUMN_ID = 8;                  public const int REMOTE_USER_NAME_COLUMN_ID = 9;
+    public const int LAST_ACTIVITY_TIME_COLUMN_ID = 10;             public const int IS_ACCEPT_COLUMN_ID = 11;
+    /// <summary>
+    /// LOGIN_STATE and LOGIN_STATE_DESC follow the same code-then-description pattern at 12 and 13.
+    /// </summary>
+    public const int LOGIN_STATE_COLUMN_ID = 12;                    public const int LOGIN_STATE_DESC_COLUMN_ID = 13;
+    /// <summary>
+    /// ENCRYPTION_ALGORITHM and its description sit at 15 and 16, again a code followed by its
+    /// text.
+    /// </summary>
+    public const int PEER_CERTIFICATE_ID_COLUMN_ID = 14;            public const int ENCRYPTION_ALGORITHM_COLUMN_ID = 15;
+    public const int ENCRYPTION_ALGORITHM_DESC_COLUMN_ID = 16;      public const int RECEIVES_POSTED_COLUMN_ID = 17;
+    public const int IS_RECEIVE_FLOW_CONTROLLED_COLUMN_ID = 18;     public const int SENDS_POSTED_COLUMN_ID = 19;
+    /// <summary>
+    /// The TOTAL_* counters occupy ids 21 to 26 in a contiguous block.
+    /// </summary>
+    public const int IS_SEND_FLOW_CONTROLLED_COLUMN_ID = 20;        public const int TOTAL_BYTES_SENT_COLUMN_ID = 21;
+    public const int TOTAL_BYTES_RECEIVED_COLUMN_ID = 22;           public const int TOTAL_FRAGMENTS_SENT_COLUMN_ID = 23;
+    public const int TOTAL_FRAGMENTS_RECEIVED_COLUMN_ID = 24;       public const int TOTAL_SENDS_COLUMN_ID = 25;
+    /// <summary>
+    /// PEER_ARBITRATION_ID at 27 is the highest id. A row must expose at least 27 columns for every
+    /// constant here to be valid.
+    /// </summary>
+    public const int TOTAL_RECEIVES_COLUMN_ID = 26;                 public const int PEER_ARBITRATION_ID_COLUMN_ID = 27;
+}

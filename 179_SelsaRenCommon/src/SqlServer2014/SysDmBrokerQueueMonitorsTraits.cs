@@ -1,0 +1,23 @@
+namespace SelsaRen.Common.SqlServer2014;
+
+/// <summary>
+/// Identity and 1-based column positions of [sys].[dm_broker_queue_monitors].
+/// </summary>
+public static class SysDmBrokerQueueMonitorsTraits
+{
+    public const string FULL_NAME = "[sys].[dm_broker_queue_monitors]"; public const int ID = -272834121;
+    public const string SCHEMA = "sys";                             public const string NAME = "dm_broker_queue_monitors";
+    public const string TYPE = "V";                                 public const bool IS_SYSTEM_TABLE = false;
+    public const bool IS_TABLE = false;                             public const bool IS_FAKE_TABLE = false;
+    /// <summary>
+    /// DATABASE_ID is column 1 here, unlike in [sys].[databases] where it is 2. The positions are
+    /// per view and must not be shared.
+    /// </summary>
+    public const bool IS_TABLE_FUNCTION = false;                    public const int DATABASE_ID_COLUMN_ID = 1;
+    public const int QUEUE_ID_COLUMN_ID = 2;                        public const int STATE_COLUMN_ID = 3;
+    public const int LAST_EMPTY_ROWSET_TIME_COLUMN_ID = 4;          public const int LAST_ACTIVATED_TIME_COLUMN_ID = 5;
+    /// <summary>
+    /// TASKS_WAITING at 6 is the final column.
+    /// </summary>
+    public const int TASKS_WAITING_COLUMN_ID = 6;
+}

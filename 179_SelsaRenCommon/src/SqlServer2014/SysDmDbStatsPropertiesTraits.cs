@@ -1,0 +1,31 @@
+using System;
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// An "IF" function with eight columns keyed by object id and stats id.
+    /// </summary>
+    public static class SysDmDbStatsPropertiesTraits
+    {
+        public const String FULL_NAME = "[sys].[dm_db_stats_properties]";
+        public const int ID = -644579219;
+        public const String SCHEMA = "sys";
+        public const String NAME = "dm_db_stats_properties";
+        public const String TYPE = "IF";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        public const int OBJECT_ID_COLUMN_ID = 1;
+        public const int STATS_ID_COLUMN_ID = 2;
+        /// <summary>
+        /// Rows, sampled rows and steps sit at 4 to 6, with the modification counter last at 8.
+        /// </summary>
+        public const int LAST_UPDATED_COLUMN_ID = 3;
+        public const int ROWS_COLUMN_ID = 4;
+        public const int ROWS_SAMPLED_COLUMN_ID = 5;
+        public const int STEPS_COLUMN_ID = 6;
+        public const int UNFILTERED_ROWS_COLUMN_ID = 7;
+        public const int MODIFICATION_COUNTER_COLUMN_ID = 8;
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Ten columns; the five leading ones identify the task before the page counts.
+    /// </summary>
+    public static class SysDmDbTaskSpaceUsageTraits
+    {
+        public const String FULL_NAME = "[sys].[dm_db_task_space_usage]";
+        public const int ID = -1030289985;
+        public const String SCHEMA = "sys";
+        public const String NAME = "dm_db_task_space_usage";
+        public const String TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        public const int TASK_ADDRESS_COLUMN_ID = 1;
+        public const int IS_REMOTE_TASK_COLUMN_ID = 2;
+        public const int SESSION_ID_COLUMN_ID = 3;
+        public const int REQUEST_ID_COLUMN_ID = 4;
+        public const int EXEC_CONTEXT_ID_COLUMN_ID = 5;
+        public const int DATABASE_ID_COLUMN_ID = 6;
+        /// <summary>
+        /// Same alloc and dealloc layout as the session view, shifted to 7 to 10.
+        /// </summary>
+        public const int USER_OBJECTS_ALLOC_PAGE_COUNT_COLUMN_ID = 7;
+        public const int USER_OBJECTS_DEALLOC_PAGE_COUNT_COLUMN_ID = 8;
+        public const int INTERNAL_OBJECTS_ALLOC_PAGE_COUNT_COLUMN_ID = 9;
+        public const int INTERNAL_OBJECTS_DEALLOC_PAGE_COUNT_COLUMN_ID = 10;
+    }
+}

@@ -1,0 +1,110 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// SelsaRen2014 information about [sys].[dm_exec_query_profiles]
+    /// </summary>
+    public static class SysDmExecQueryProfilesTraits
+    {
+        #region Trait values
+
+        public const string FULL_NAME = "[sys].[dm_exec_query_profiles]";
+
+        public const int ID = -994514904;
+
+        public const string SCHEMA = "sys";
+
+        public const string NAME = "dm_exec_query_profiles";
+
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+
+        public const bool IS_TABLE = false;
+
+        public const bool IS_FAKE_TABLE = false;
+
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// The columns are numbered 1 to 34 with no gaps, starting with session and request ids and
+        /// followed by the handles.
+        /// </summary>
+        public const int SESSION_ID_COLUMN_ID = 1;
+
+        public const int REQUEST_ID_COLUMN_ID = 2;
+
+        public const int SQL_HANDLE_COLUMN_ID = 3;
+
+        public const int PLAN_HANDLE_COLUMN_ID = 4;
+
+        public const int PHYSICAL_OPERATOR_NAME_COLUMN_ID = 5;
+
+        public const int NODE_ID_COLUMN_ID = 6;
+
+        public const int THREAD_ID_COLUMN_ID = 7;
+
+        public const int TASK_ADDRESS_COLUMN_ID = 8;
+
+        public const int ROW_COUNT_COLUMN_ID = 9;
+
+        public const int REWIND_COUNT_COLUMN_ID = 10;
+
+        public const int REBIND_COUNT_COLUMN_ID = 11;
+
+        public const int END_OF_SCAN_COUNT_COLUMN_ID = 12;
+
+        /// <summary>
+        /// ESTIMATE_ROW_COUNT (13) sits next to ROW_COUNT (9) but in a separate position, so
+        /// reading one in place of the other gives a different figure.
+        /// </summary>
+        public const int ESTIMATE_ROW_COUNT_COLUMN_ID = 13;
+
+        public const int FIRST_ACTIVE_TIME_COLUMN_ID = 14;
+
+        public const int LAST_ACTIVE_TIME_COLUMN_ID = 15;
+
+        public const int OPEN_TIME_COLUMN_ID = 16;
+
+        public const int FIRST_ROW_TIME_COLUMN_ID = 17;
+
+        public const int LAST_ROW_TIME_COLUMN_ID = 18;
+
+        public const int CLOSE_TIME_COLUMN_ID = 19;
+
+        public const int ELAPSED_TIME_MS_COLUMN_ID = 20;
+
+        public const int CPU_TIME_MS_COLUMN_ID = 21;
+
+        public const int DATABASE_ID_COLUMN_ID = 22;
+
+        public const int OBJECT_ID_COLUMN_ID = 23;
+
+        public const int INDEX_ID_COLUMN_ID = 24;
+
+        public const int SCAN_COUNT_COLUMN_ID = 25;
+
+        /// <summary>
+        /// Positions 26 to 34 hold I/O counters in this fixed order: logical, physical and
+        /// read-ahead reads, then page writes, then the LOB reads, then the segment reads and
+        /// skips.
+        /// </summary>
+        public const int LOGICAL_READ_COUNT_COLUMN_ID = 26;
+
+        public const int PHYSICAL_READ_COUNT_COLUMN_ID = 27;
+
+        public const int READ_AHEAD_COUNT_COLUMN_ID = 28;
+
+        public const int WRITE_PAGE_COUNT_COLUMN_ID = 29;
+
+        public const int LOB_LOGICAL_READ_COUNT_COLUMN_ID = 30;
+
+        public const int LOB_PHYSICAL_READ_COUNT_COLUMN_ID = 31;
+
+        public const int LOB_READ_AHEAD_COUNT_COLUMN_ID = 32;
+
+        public const int SEGMENT_READ_COUNT_COLUMN_ID = 33;
+
+        public const int SEGMENT_SKIP_COUNT_COLUMN_ID = 34;
+        #endregion
+    }
+}

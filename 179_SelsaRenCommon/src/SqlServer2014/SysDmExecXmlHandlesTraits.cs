@@ -1,0 +1,42 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+	/// <summary>
+	/// Fixed layout of [sys].[dm_exec_xml_handles] for this server version. The values are const,
+	/// so they are compiled into calling assemblies, and any change needs those callers rebuilt.
+	/// </summary>
+	public static class SysDmExecXmlHandlesTraits
+	{
+		public const string FULL_NAME = "[sys].[dm_exec_xml_handles]";
+		/// <summary>
+		/// A negative object id, as SQL Server gives its built-in system objects. It is fixed for
+		/// this version only.
+		/// </summary>
+		public const int ID = -803153672;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_exec_xml_handles";
+		/// <summary>
+		/// "IF" is the SQL Server type code for an inline table-valued function.
+		/// </summary>
+		public const string TYPE = "IF";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// Column ids are 1-based. A zero-based reader ordinal is one less, so session_id is at
+		/// ordinal 0.
+		/// </summary>
+		public const int SESSION_ID_COLUMN_ID = 1;
+		public const int DOCUMENT_ID_COLUMN_ID = 2;
+		public const int NAMESPACE_DOCUMENT_ID_COLUMN_ID = 3;
+		public const int SQL_HANDLE_COLUMN_ID = 4;
+		public const int STATEMENT_START_OFFSET_COLUMN_ID = 5;
+		public const int STATEMENT_END_OFFSET_COLUMN_ID = 6;
+		public const int CREATION_TIME_COLUMN_ID = 7;
+		public const int ORIGINAL_DOCUMENT_SIZE_BYTES_COLUMN_ID = 8;
+		public const int ORIGINAL_NAMESPACE_DOCUMENT_SIZE_BYTES_COLUMN_ID = 9;
+		public const int NUM_OPENXML_CALLS_COLUMN_ID = 10;
+		public const int DORMANT_DURATION_MS_COLUMN_ID = 11;
+		public const int ROW_COUNT_COLUMN_ID = 12;
+	}
+}

@@ -1,0 +1,58 @@
+using System.Diagnostics.CodeAnalysis;
+
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// This class is just a place holder for traits for [sys].[dm_tran_locksTraits].
+    /// </summary>
+    [ExcludeFromCodeCoverage]
+    public static class SysDmTranLocksTraits
+    {
+        /// <summary>
+        /// FULL_NAME equals the bracketed SCHEMA and NAME joined by a dot.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[dm_tran_locks]";
+        /// <summary>
+        /// The ID is negative and is a const that is compiled into callers.
+        /// </summary>
+        public const int ID = -214867882;
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_tran_locks";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Column IDs 1 to 19 are 1-based and gapless. The RESOURCE_ columns take 1 to 6 and the
+        /// REQUEST_ columns take 7 to 18.
+        /// </summary>
+        public const int RESOURCE_TYPE_COLUMN_ID = 1;
+        public const int RESOURCE_SUBTYPE_COLUMN_ID = 2;
+        public const int RESOURCE_DATABASE_ID_COLUMN_ID = 3;
+        public const int RESOURCE_DESCRIPTION_COLUMN_ID = 4;
+        public const int RESOURCE_ASSOCIATED_ENTITY_ID_COLUMN_ID = 5;
+        public const int RESOURCE_LOCK_PARTITION_COLUMN_ID = 6;
+        public const int REQUEST_MODE_COLUMN_ID = 7;
+        public const int REQUEST_TYPE_COLUMN_ID = 8;
+        public const int REQUEST_STATUS_COLUMN_ID = 9;
+        public const int REQUEST_REFERENCE_COUNT_COLUMN_ID = 10;
+        public const int REQUEST_LIFETIME_COLUMN_ID = 11;
+        public const int REQUEST_SESSION_ID_COLUMN_ID = 12;
+        public const int REQUEST_EXEC_CONTEXT_ID_COLUMN_ID = 13;
+        /// <summary>
+        /// REQUEST_REQUEST_ID is the real column name with the prefix repeated, and it must stay as
+        /// written.
+        /// </summary>
+        public const int REQUEST_REQUEST_ID_COLUMN_ID = 14;
+        public const int REQUEST_OWNER_TYPE_COLUMN_ID = 15;
+        public const int REQUEST_OWNER_ID_COLUMN_ID = 16;
+        public const int REQUEST_OWNER_GUID_COLUMN_ID = 17;
+        public const int REQUEST_OWNER_LOCKSPACE_ID_COLUMN_ID = 18;
+        /// <summary>
+        /// LOCK_OWNER_ADDRESS is the last column, at position 19, which is zero-based ordinal 18.
+        /// </summary>
+        public const int LOCK_OWNER_ADDRESS_COLUMN_ID = 19;
+    }
+}

@@ -1,0 +1,27 @@
+namespace SelsaRen.Common.SqlServer2014{
+	/// <summary>
+	/// Constants for sys.extended_properties.
+	/// </summary>
+	public static class SysExtendedPropertiesTraits  {
+		public const string FULL_NAME = "[sys].[extended_properties]";
+		public const int ID = -449;
+		public const string SCHEMA = "sys";
+		public const string NAME = "extended_properties";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// Class, major id and minor id take positions 1 to 4, before the name at 5 and the value
+		/// at 6.
+		/// </summary>
+		public const int CLASS_COLUMN_ID = 1;
+		public const int CLASS_DESC_COLUMN_ID = 2;
+		public const int MAJOR_ID_COLUMN_ID = 3;
+		public const int MINOR_ID_COLUMN_ID = 4;
+		public const int NAME_COLUMN_ID = 5;
+		public const int VALUE_COLUMN_ID = 6;
+	}
+}

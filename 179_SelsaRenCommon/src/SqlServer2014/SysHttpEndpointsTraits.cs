@@ -1,0 +1,87 @@
+using SelsaRen.Common.CommonLib;
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Fixed metadata for sys.http_endpoints. The column constants are 1-based, consecutive result
+    /// positions, from 1 to 25.
+    /// </summary>
+    public static class SysHttpEndpointsTraits
+    {
+        public const string FULL_NAME = "[sys].[http_endpoints]";
+        public const int ID = -227;
+        public const string SCHEMA = "sys";
+        public const string NAME = "http_endpoints";
+        public const string TYPE = "V";
+        
+    
+        public const bool IS_SYSTEM_TABLE = false;
+    
+        public const bool IS_TABLE = false;
+    
+        public const bool IS_FAKE_TABLE = false;
+            
+        public const bool IS_TABLE_FUNCTION = false;
+    
+        public const int NAME_COLUMN_ID = 1;
+  
+        public const int ENDPOINT_ID_COLUMN_ID = 2;
+  
+        public const int PRINCIPAL_ID_COLUMN_ID = 3;
+  
+        public const int PROTOCOL_COLUMN_ID = 4;
+  
+        public const int PROTOCOL_DESC_COLUMN_ID = 5;
+  
+        /// <summary>
+        /// This is the position of the endpoint's type column, not the object type code held in
+        /// TYPE.
+        /// </summary>
+        public const int TYPE_COLUMN_ID = 6;
+  
+        public const int TYPE_DESC_COLUMN_ID = 7;
+  
+        public const int STATE_COLUMN_ID = 8;
+  
+        public const int STATE_DESC_COLUMN_ID = 9;
+  
+        public const int IS_ADMIN_ENDPOINT_COLUMN_ID = 10;
+  
+        public const int SITE_COLUMN_ID = 11;
+  
+        public const int URL_PATH_COLUMN_ID = 12;
+  
+        public const int IS_CLEAR_PORT_ENABLED_COLUMN_ID = 13;
+  
+        /// <summary>
+        /// The is-enabled flag for each port comes right before that port's number, both for the
+        /// clear port and for the SSL port.
+        /// </summary>
+        public const int CLEAR_PORT_COLUMN_ID = 14;
+  
+        public const int IS_SSL_PORT_ENABLED_COLUMN_ID = 15;
+  
+        public const int SSL_PORT_COLUMN_ID = 16;
+  
+        public const int IS_ANONYMOUS_ENABLED_COLUMN_ID = 17;
+  
+        public const int IS_BASIC_AUTH_ENABLED_COLUMN_ID = 18;
+  
+        public const int IS_DIGEST_AUTH_ENABLED_COLUMN_ID = 19;
+  
+        public const int IS_KERBEROS_AUTH_ENABLED_COLUMN_ID = 20;
+  
+        public const int IS_NTLM_AUTH_ENABLED_COLUMN_ID = 21;
+  
+        public const int IS_INTEGRATED_AUTH_ENABLED_COLUMN_ID = 22;
+  
+        public const int AUTHORIZATION_REALM_COLUMN_ID = 23;
+  
+        public const int DEFAULT_LOGON_DOMAIN_COLUMN_ID = 24;
+  
+        public const int IS_COMPRESSION_ENABLED_COLUMN_ID = 25;
+  
+   
+		
+    }
+}

@@ -1,0 +1,43 @@
+#pragma warning disable CS1591
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Fixed description of sys.key_constraints; columns 1 to 12 follow the same layout as
+    /// sys.objects, with two extra columns after them.
+    /// </summary>
+    public static class SysKeyConstraintsTraits
+    {
+        public const string FULL_NAME = "[sys].[key_constraints]";
+        public const int ID = -406;
+        public const string SCHEMA = "sys";
+        public const string NAME = "key_constraints";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Positions are 1-based, matching the column ids the server reports.
+        /// </summary>
+        public const int NAME_COLUMN_ID = 1;
+        public const int OBJECT_ID_COLUMN_ID = 2;
+        public const int PRINCIPAL_ID_COLUMN_ID = 3;
+        public const int SCHEMA_ID_COLUMN_ID = 4;
+        public const int PARENT_OBJECT_ID_COLUMN_ID = 5;
+        public const int TYPE_COLUMN_ID = 6;
+        public const int TYPE_DESC_COLUMN_ID = 7;
+        public const int CREATE_DATE_COLUMN_ID = 8;
+        public const int MODIFY_DATE_COLUMN_ID = 9;
+        public const int IS_MS_SHIPPED_COLUMN_ID = 10;
+        public const int IS_PUBLISHED_COLUMN_ID = 11;
+        public const int IS_SCHEMA_PUBLISHED_COLUMN_ID = 12;
+        /// <summary>
+        /// First column beyond the shared sys.objects layout.
+        /// </summary>
+        public const int UNIQUE_INDEX_ID_COLUMN_ID = 13;
+        public const int IS_SYSTEM_NAMED_COLUMN_ID = 14;
+    }
+}
+
+#pragma warning restore CS1591

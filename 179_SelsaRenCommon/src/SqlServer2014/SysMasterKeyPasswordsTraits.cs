@@ -1,0 +1,27 @@
+#pragma warning disable CS1591
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Fixed description of sys.master_key_passwords, a two-column view.
+    /// </summary>
+    public static class SysMasterKeyPasswordsTraits
+    {
+        public const string FULL_NAME = "[sys].[master_key_passwords]";
+        public const int ID = -243;
+        public const string SCHEMA = "sys";
+        public const string NAME = "master_key_passwords";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Positions are 1-based; the credential id comes first.
+        /// </summary>
+        public const int CREDENTIAL_ID_COLUMN_ID = 1;
+        public const int FAMILY_GUID_COLUMN_ID = 2;
+    }
+}
+
+#pragma warning restore CS1591

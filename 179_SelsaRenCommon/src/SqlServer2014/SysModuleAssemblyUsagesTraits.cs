@@ -1,0 +1,27 @@
+#pragma warning disable CS1591
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Fixed description of sys.module_assembly_usages, a two-column link view.
+    /// </summary>
+    public static class SysModuleAssemblyUsagesTraits
+    {
+        public const string FULL_NAME = "[sys].[module_assembly_usages]";
+        public const int ID = -484;
+        public const string SCHEMA = "sys";
+        public const string NAME = "module_assembly_usages";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Positions are 1-based; the object id comes before the assembly id.
+        /// </summary>
+        public const int OBJECT_ID_COLUMN_ID = 1;
+        public const int ASSEMBLY_ID_COLUMN_ID = 2;
+    }
+}
+
+#pragma warning restore CS1591

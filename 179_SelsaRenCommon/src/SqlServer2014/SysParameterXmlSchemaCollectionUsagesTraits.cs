@@ -1,0 +1,29 @@
+#pragma warning disable CS1591
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Fixed description of sys.parameter_xml_schema_collection_usages, a three-column view.
+    /// </summary>
+    public static class SysParameterXmlSchemaCollectionUsagesTraits
+    {
+        public const string FULL_NAME = "[sys].[parameter_xml_schema_collection_usages]";
+        public const int ID = -477;
+        public const string SCHEMA = "sys";
+        public const string NAME = "parameter_xml_schema_collection_usages";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Positions are 1-based; the layout matches parameter_type_usages except for the third
+        /// column.
+        /// </summary>
+        public const int OBJECT_ID_COLUMN_ID = 1;
+        public const int PARAMETER_ID_COLUMN_ID = 2;
+        public const int XML_COLLECTION_ID_COLUMN_ID = 3;
+    }
+}
+
+#pragma warning restore CS1591

@@ -1,0 +1,45 @@
+#pragma warning disable CS1591
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Fixed description of sys.parameters with 16 columns.
+    /// </summary>
+    public static class SysParametersTraits
+    {
+        public const string FULL_NAME = "[sys].[parameters]";
+        public const int ID = -393;
+        public const string SCHEMA = "sys";
+        public const string NAME = "parameters";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Positions are 1-based; NAME is in position 2 here, not 3 as in the numbered-procedure
+        /// variant.
+        /// </summary>
+        public const int OBJECT_ID_COLUMN_ID = 1;
+        public const int NAME_COLUMN_ID = 2;
+        public const int PARAMETER_ID_COLUMN_ID = 3;
+        public const int SYSTEM_TYPE_ID_COLUMN_ID = 4;
+        public const int USER_TYPE_ID_COLUMN_ID = 5;
+        public const int MAX_LENGTH_COLUMN_ID = 6;
+        public const int PRECISION_COLUMN_ID = 7;
+        public const int SCALE_COLUMN_ID = 8;
+        public const int IS_OUTPUT_COLUMN_ID = 9;
+        public const int IS_CURSOR_REF_COLUMN_ID = 10;
+        /// <summary>
+        /// HAS_DEFAULT_VALUE at 11 and DEFAULT_VALUE at 13 are separated by IS_XML_DOCUMENT at 12.
+        /// </summary>
+        public const int HAS_DEFAULT_VALUE_COLUMN_ID = 11;
+        public const int IS_XML_DOCUMENT_COLUMN_ID = 12;
+        public const int DEFAULT_VALUE_COLUMN_ID = 13;
+        public const int XML_COLLECTION_ID_COLUMN_ID = 14;
+        public const int IS_READONLY_COLUMN_ID = 15;
+        public const int IS_NULLABLE_COLUMN_ID = 16;
+    }
+}
+
+#pragma warning restore CS1591

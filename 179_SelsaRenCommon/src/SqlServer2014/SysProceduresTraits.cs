@@ -1,0 +1,45 @@
+#pragma warning disable CS1591
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Fixed description of sys.procedures; columns 1 to 12 match sys.objects and the replication
+    /// flags follow from position 13.
+    /// </summary>
+    public static class SysProceduresTraits
+    {
+        public const string FULL_NAME = "[sys].[procedures]";
+        public const int ID = -411;
+        public const string SCHEMA = "sys";
+        public const string NAME = "procedures";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Positions are 1-based; keep positions 1 to 12 in step with the sys.objects class.
+        /// </summary>
+        public const int NAME_COLUMN_ID = 1;
+        public const int OBJECT_ID_COLUMN_ID = 2;
+        public const int PRINCIPAL_ID_COLUMN_ID = 3;
+        public const int SCHEMA_ID_COLUMN_ID = 4;
+        public const int PARENT_OBJECT_ID_COLUMN_ID = 5;
+        public const int TYPE_COLUMN_ID = 6;
+        public const int TYPE_DESC_COLUMN_ID = 7;
+        public const int CREATE_DATE_COLUMN_ID = 8;
+        public const int MODIFY_DATE_COLUMN_ID = 9;
+        public const int IS_MS_SHIPPED_COLUMN_ID = 10;
+        public const int IS_PUBLISHED_COLUMN_ID = 11;
+        public const int IS_SCHEMA_PUBLISHED_COLUMN_ID = 12;
+        /// <summary>
+        /// First column beyond the shared sys.objects layout.
+        /// </summary>
+        public const int IS_AUTO_EXECUTED_COLUMN_ID = 13;
+        public const int IS_EXECUTION_REPLICATED_COLUMN_ID = 14;
+        public const int IS_REPL_SERIALIZABLE_ONLY_COLUMN_ID = 15;
+        public const int SKIPS_REPL_CONSTRAINTS_COLUMN_ID = 16;
+    }
+}
+
+#pragma warning restore CS1591

@@ -1,0 +1,44 @@
+using System.Diagnostics.CodeAnalysis;
+using SelsaRen.Common.SqlServer2014.Interfaces;
+
+
+
+namespace SelsaRen.Common.SqlServer2014
+{
+    /// <summary>
+    /// Static class representing [sys].[server_event_session_events] view and its traits (columns, etc.).
+    /// </summary>
+    [SuppressMessage("ReSharper", "InconsistentNaming")]
+    public static class SysServerEventSessionEventsTraits
+    {
+        /// <summary>
+        /// Bracketed form of SCHEMA plus NAME, kept in step with both.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[server_event_session_events]";
+
+        public const int ID = -249;
+
+        public const string SCHEMA = "sys";
+        public const string NAME = "server_event_session_events";
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// The first five positions match session actions; PREDICATE and PREDICATE_XML add
+        /// positions 6 and 7.
+        /// </summary>
+        public const int EVENT_SESSION_ID_COLUMN_ID = 1;
+        public const int EVENT_ID_COLUMN_ID = 2;
+        public const int NAME_COLUMN_ID = 3;
+        public const int PACKAGE_COLUMN_ID = 4;
+        public const int MODULE_COLUMN_ID = 5;
+        public const int PREDICATE_COLUMN_ID = 6;
+        public const int PREDICATE_XML_COLUMN_ID = 7;
+    }
+
+}

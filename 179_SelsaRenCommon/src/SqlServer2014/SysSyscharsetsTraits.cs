@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+	/// <summary>
+	/// Fixed description of the view [sys].[syscharsets]. Its identifier is negative and every kind
+	/// flag is false.
+	/// </summary>
+	public static class SysSyscharsetsTraits
+	{
+		public const string FULL_NAME = "[sys].[syscharsets]";
+		public const int ID = -195;
+		public const string SCHEMA = "sys";
+		public const string NAME = "syscharsets";
+		/// <summary>
+		/// "V" goes with all four flags false here, while "S" entries set all four true.
+		/// </summary>
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// Columns run 1 to 8 in this order; reordering shifts every later read.
+		/// </summary>
+		public const int TYPE_COLUMN_ID = 1;
+		public const int ID_COLUMN_ID = 2;
+		public const int CSID_COLUMN_ID = 3;
+		public const int STATUS_COLUMN_ID = 4;
+		public const int NAME_COLUMN_ID = 5;
+		public const int DESCRIPTION_COLUMN_ID = 6;
+		public const int BINARYDEFINITION_COLUMN_ID = 7;
+		public const int DEFINITION_COLUMN_ID = 8;
+	}
+}

@@ -1,0 +1,44 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+	/// <summary>
+	/// Fixed description of [sys].[syscscolsegments]: identifier 62, type "S", all kind flags true,
+	/// and sixteen column positions.
+	/// </summary>
+	public static class SysSyscscolsegmentsTraits
+	{
+		public const string FULL_NAME = "[sys].[syscscolsegments]";
+		public const int ID = 62;
+		public const string SCHEMA = "sys";
+		public const string NAME = "syscscolsegments";
+		public const string TYPE = "S";
+		public const bool IS_SYSTEM_TABLE = true;
+		public const bool IS_TABLE = true;
+		public const bool IS_FAKE_TABLE = true;
+		public const bool IS_TABLE_FUNCTION = true;
+
+		/// <summary>
+		/// COLUMN_ID_COLUMN_ID is the position, 2, of a column itself named column_id; it is not a
+		/// column number taken from another table.
+		/// </summary>
+		public const int HOBT_ID_COLUMN_ID = 1;
+		public const int COLUMN_ID_COLUMN_ID = 2;
+		public const int SEGMENT_ID_COLUMN_ID = 3;
+		public const int VERSION_COLUMN_ID = 4;
+		public const int ENCODING_TYPE_COLUMN_ID = 5;
+		public const int ROW_COUNT_COLUMN_ID = 6;
+		public const int STATUS_COLUMN_ID = 7;
+		public const int BASE_ID_COLUMN_ID = 8;
+		public const int MAGNITUDE_COLUMN_ID = 9;
+		/// <summary>
+		/// The primary and secondary dictionary columns are adjacent at 10 and 11. Positions
+		/// continue unbroken to 16.
+		/// </summary>
+		public const int PRIMARY_DICTIONARY_ID_COLUMN_ID = 10;
+		public const int SECONDARY_DICTIONARY_ID_COLUMN_ID = 11;
+		public const int MIN_DATA_ID_COLUMN_ID = 12;
+		public const int MAX_DATA_ID_COLUMN_ID = 13;
+		public const int NULL_VALUE_COLUMN_ID = 14;
+		public const int ON_DISK_SIZE_COLUMN_ID = 15;
+		public const int DATA_PTR_COLUMN_ID = 16;
+	}
+}

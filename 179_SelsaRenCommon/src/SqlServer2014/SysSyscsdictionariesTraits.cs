@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+	/// <summary>
+	/// Fixed description of [sys].[syscsdictionaries]: identifier 63, type "S", all kind flags
+	/// true, and ten column positions.
+	/// </summary>
+	public static class SysSyscsdictionariesTraits
+	{
+		public const string FULL_NAME = "[sys].[syscsdictionaries]";
+		public const int ID = 63;
+		public const string SCHEMA = "sys";
+		public const string NAME = "syscsdictionaries";
+		public const string TYPE = "S";
+		public const bool IS_SYSTEM_TABLE = true;
+		public const bool IS_TABLE = true;
+		public const bool IS_FAKE_TABLE = true;
+		public const bool IS_TABLE_FUNCTION = true;
+
+		/// <summary>
+		/// HOBT_ID and COLUMN_ID hold positions 1 and 2, as in [sys].[syscscolsegments]. Later
+		/// columns diverge from that table.
+		/// </summary>
+		public const int HOBT_ID_COLUMN_ID = 1;
+		public const int COLUMN_ID_COLUMN_ID = 2;
+		public const int DICTIONARY_ID_COLUMN_ID = 3;
+		public const int VERSION_COLUMN_ID = 4;
+		public const int TYPE_COLUMN_ID = 5;
+		public const int FLAGS_COLUMN_ID = 6;
+		public const int LAST_ID_COLUMN_ID = 7;
+		public const int ENTRY_COUNT_COLUMN_ID = 8;
+		public const int ON_DISK_SIZE_COLUMN_ID = 9;
+		public const int DATA_PTR_COLUMN_ID = 10;
+	}
+}

@@ -1,0 +1,30 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+	/// <summary>
+	/// Fixed description of [sys].[syscsrowgroups]: identifier 35, type "S", all kind flags true,
+	/// and seven column positions.
+	/// </summary>
+	public static class SysSyscsrowgroupsTraits
+	{
+		public const string FULL_NAME = "[sys].[syscsrowgroups]";
+		public const int ID = 35;
+		public const string SCHEMA = "sys";
+		public const string NAME = "syscsrowgroups";
+		public const string TYPE = "S";
+		public const bool IS_SYSTEM_TABLE = true;
+		public const bool IS_TABLE = true;
+		public const bool IS_FAKE_TABLE = true;
+		public const bool IS_TABLE_FUNCTION = true;
+
+		/// <summary>
+		/// Positions run 1 to 7; HOBT_ID at 1 and DS_HOBTID at 4 are different columns.
+		/// </summary>
+		public const int HOBT_ID_COLUMN_ID = 1;
+		public const int SEGMENT_ID_COLUMN_ID = 2;
+		public const int VERSION_COLUMN_ID = 3;
+		public const int DS_HOBTID_COLUMN_ID = 4;
+		public const int ROW_COUNT_COLUMN_ID = 5;
+		public const int STATUS_COLUMN_ID = 6;
+		public const int FLAGS_COLUMN_ID = 7;
+	}
+}

@@ -1,0 +1,26 @@
+namespace SelsaRen.Common.SqlServer2014
+{
+    public static class SysDmOsRingBuffersTraits
+    {
+        /// <summary>
+        /// Bracketed name usable in SQL text as given.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[dm_os_ring_buffers]";
+        public const int ID = -675193454;
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_os_ring_buffers";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// Four one-based positions; RECORD at 4 is ordinal 3 in a zero-based reader.
+        /// </summary>
+        public const int RING_BUFFER_ADDRESS_COLUMN_ID = 1;
+        public const int RING_BUFFER_TYPE_COLUMN_ID = 2;
+        public const int TIMESTAMP_COLUMN_ID = 3;
+        public const int RECORD_COLUMN_ID = 4;
+    }
+}

@@ -1,0 +1,37 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+    /// <summary>
+    /// Ten result columns, numbered 1 to 10 in the function's output order.
+    /// </summary>
+    public static class SysFnColumnStoreRowGroupsTraits
+    {
+        public const string FULL_NAME = "[sys].[fn_column_store_row_groups]";
+        public const int ID = -112789279;
+        public const string SCHEMA = "sys";
+        public const string NAME = "fn_column_store_row_groups";
+        public const string TYPE = "IF";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// The first three ordinals (object, index, partition) together identify the partition that
+        /// a row group belongs to.
+        /// </summary>
+        public const int OBJECT_ID_COLUMN_ID = 1;
+        public const int INDEX_ID_COLUMN_ID = 2;
+        public const int PARTITION_NUMBER_COLUMN_ID = 3;
+        public const int ROW_GROUP_ID_COLUMN_ID = 4;
+        public const int DELTA_STORE_HOBT_ID_COLUMN_ID = 5;
+        /// <summary>
+        /// STATE and STATE_DESCRIPTION sit next to each other as ordinals 6 and 7, the first being
+        /// the code and the second its text.
+        /// </summary>
+        public const int STATE_COLUMN_ID = 6;
+        public const int STATE_DESCRIPTION_COLUMN_ID = 7;
+        public const int TOTAL_ROWS_COLUMN_ID = 8;
+        public const int DELETED_ROWS_COLUMN_ID = 9;
+        public const int SIZE_IN_BYTES_COLUMN_ID = 10;
+    }
+}

@@ -1,0 +1,46 @@
+#pragma warning disable 1591
+
+namespace SelsaRen.Common.SqlServer2016
+{
+	public static partial class SysCertificatesTraits
+	{
+		/// <summary>
+		/// FULL_NAME must stay in step with SCHEMA and NAME below.
+		/// </summary>
+		public const string FULL_NAME = "[sys].[certificates]";
+		public const int ID = -467;
+		public const string SCHEMA = "sys";
+		public const string NAME = "certificates";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// Positions are 1-based and contiguous, 1 to 17.
+		/// </summary>
+		public const int NAME_COLUMN_ID = 1;
+		public const int CERTIFICATE_ID_COLUMN_ID = 2;
+		public const int PRINCIPAL_ID_COLUMN_ID = 3;
+		public const int PVT_KEY_ENCRYPTION_TYPE_COLUMN_ID = 4;
+		public const int PVT_KEY_ENCRYPTION_TYPE_DESC_COLUMN_ID = 5;
+		public const int IS_ACTIVE_FOR_BEGIN_DIALOG_COLUMN_ID = 6;
+		public const int ISSUER_NAME_COLUMN_ID = 7;
+		public const int CERT_SERIAL_NUMBER_COLUMN_ID = 8;
+		public const int SID_COLUMN_ID = 9;
+		public const int STRING_SID_COLUMN_ID = 10;
+		public const int SUBJECT_COLUMN_ID = 11;
+		public const int EXPIRY_DATE_COLUMN_ID = 12;
+		public const int START_DATE_COLUMN_ID = 13;
+		public const int THUMBPRINT_COLUMN_ID = 14;
+		/// <summary>
+		/// Positions 15 to 17 follow straight on from THUMBPRINT at 14, so any column added between
+		/// them would shift all three.
+		/// </summary>
+		public const int ATTESTED_BY_COLUMN_ID = 15;
+		public const int PVT_KEY_LAST_BACKUP_DATE_COLUMN_ID = 16;
+		public const int KEY_LENGTH_COLUMN_ID = 17;
+	} // class SysCertificatesTraits
+} // namespace SelsaRen.Common.SqlServer2016
+
+#pragma warning restore 1591

@@ -1,0 +1,48 @@
+#pragma warning disable 1591
+
+namespace SelsaRen.Common.SqlServer2016
+{
+	public static partial class SysCheckConstraintsTraits
+	{
+		/// <summary>
+		/// Bracketed form of SCHEMA and NAME; the three must agree.
+		/// </summary>
+		public const string FULL_NAME = "[sys].[check_constraints]";
+		public const int ID = -407;
+		public const string SCHEMA = "sys";
+		public const string NAME = "check_constraints";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// Positions 1 to 19 in the view's column order; TYPE_DESC at 7 follows TYPE at 6.
+		/// </summary>
+		public const int NAME_COLUMN_ID = 1;
+		public const int OBJECT_ID_COLUMN_ID = 2;
+		public const int PRINCIPAL_ID_COLUMN_ID = 3;
+		public const int SCHEMA_ID_COLUMN_ID = 4;
+		public const int PARENT_OBJECT_ID_COLUMN_ID = 5;
+		public const int TYPE_COLUMN_ID = 6;
+		public const int TYPE_DESC_COLUMN_ID = 7;
+		public const int CREATE_DATE_COLUMN_ID = 8;
+		public const int MODIFY_DATE_COLUMN_ID = 9;
+		public const int IS_MS_SHIPPED_COLUMN_ID = 10;
+		public const int IS_PUBLISHED_COLUMN_ID = 11;
+		public const int IS_SCHEMA_PUBLISHED_COLUMN_ID = 12;
+		public const int IS_DISABLED_COLUMN_ID = 13;
+		public const int IS_NOT_FOR_REPLICATION_COLUMN_ID = 14;
+		public const int IS_NOT_TRUSTED_COLUMN_ID = 15;
+		/// <summary>
+		/// PARENT_COLUMN_ID_COLUMN_ID is the position of the view column parent_column_id; the
+		/// doubled suffix is the naming rule, not a typo.
+		/// </summary>
+		public const int PARENT_COLUMN_ID_COLUMN_ID = 16;
+		public const int DEFINITION_COLUMN_ID = 17;
+		public const int USES_DATABASE_COLLATION_COLUMN_ID = 18;
+		public const int IS_SYSTEM_NAMED_COLUMN_ID = 19;
+	} // class SysCheckConstraintsTraits
+} // namespace SelsaRen.Common.SqlServer2016
+
+#pragma warning restore 1591

@@ -1,0 +1,23 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+	/// <summary>
+	/// Two columns only; a row pairs a role principal id with a member principal id.
+	/// </summary>
+	public static class SysDatabaseRoleMembersTraits
+	{
+		public const string FULL_NAME = "[sys].[database_role_members]";
+		public const int ID = -428;
+		public const string SCHEMA = "sys";
+		public const string NAME = "database_role_members";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// Role comes before member; swapping these ids would invert every membership that is read.
+		/// </summary>
+		public const int ROLE_PRINCIPAL_ID_COLUMN_ID = 1;
+		public const int MEMBER_PRINCIPAL_ID_COLUMN_ID = 2;
+	}
+}

@@ -1,0 +1,41 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+	/// <summary>
+	/// Default constraints, 15 columns; NAME at 1 precedes OBJECT_ID at 2.
+	/// </summary>
+	public static class SysDefaultConstraintsTraits
+	{
+		public const string FULL_NAME = "[sys].[default_constraints]";
+		public const int ID = -408;
+		public const string SCHEMA = "sys";
+		public const string NAME = "default_constraints";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int NAME_COLUMN_ID = 1;
+		public const int OBJECT_ID_COLUMN_ID = 2;
+		public const int PRINCIPAL_ID_COLUMN_ID = 3;
+		public const int SCHEMA_ID_COLUMN_ID = 4;
+		/// <summary>
+		/// PARENT_OBJECT_ID at 5 and PARENT_COLUMN_ID at 13 together locate the column a default
+		/// applies to.
+		/// </summary>
+		public const int PARENT_OBJECT_ID_COLUMN_ID = 5;
+		public const int TYPE_COLUMN_ID = 6;
+		public const int TYPE_DESC_COLUMN_ID = 7;
+		public const int CREATE_DATE_COLUMN_ID = 8;
+		public const int MODIFY_DATE_COLUMN_ID = 9;
+		public const int IS_MS_SHIPPED_COLUMN_ID = 10;
+		public const int IS_PUBLISHED_COLUMN_ID = 11;
+		public const int IS_SCHEMA_PUBLISHED_COLUMN_ID = 12;
+		/// <summary>
+		/// The doubled suffix is deliberate: the catalog column is named parent_column_id, and
+		/// _COLUMN_ID is appended as for every other entry.
+		/// </summary>
+		public const int PARENT_COLUMN_ID_COLUMN_ID = 13;
+		public const int DEFINITION_COLUMN_ID = 14;
+		public const int IS_SYSTEM_NAMED_COLUMN_ID = 15;
+	}
+}

@@ -1,0 +1,27 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+	/// <summary>
+	/// Fixed metadata for the sys.dm_db_rda_migration_status view. Ordinals 6 to 8 hold the error
+	/// number, severity and state in that order.
+	/// </summary>
+	public static class SysDmDbRdaMigrationStatusTraits
+	{
+		public const string FULL_NAME = "[sys].[dm_db_rda_migration_status]";
+		public const int ID = -595068698;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_db_rda_migration_status";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int TABLE_ID_COLUMN_ID = 1;
+		public const int DATABASE_ID_COLUMN_ID = 2;
+		public const int MIGRATED_ROWS_COLUMN_ID = 3;
+		public const int START_TIME_UTC_COLUMN_ID = 4;
+		public const int END_TIME_UTC_COLUMN_ID = 5;
+		public const int ERROR_NUMBER_COLUMN_ID = 6;
+		public const int ERROR_SEVERITY_COLUMN_ID = 7;
+		public const int ERROR_STATE_COLUMN_ID = 8;
+	}
+}

@@ -1,0 +1,73 @@
+#pragma warning disable 1591
+
+namespace SelsaRen.Common.SqlServer2016
+{
+    public static partial class SysDmExecDescribeFirstResultSetTraits
+    {
+        /// <summary>
+        /// Fixed metadata for the inline table-valued function
+        /// sys.dm_exec_describe_first_result_set. FULL_NAME is the bracket-quoted form of SCHEMA
+        /// and NAME, so a change to either must be made in all three.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[dm_exec_describe_first_result_set]";
+        public const int ID = -442122219;
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_exec_describe_first_result_set";
+        /// <summary>
+        /// "IF" is the server's type code for an inline table-valued function, yet
+        /// IS_TABLE_FUNCTION below is false, so callers cannot use that flag alone to tell
+        /// functions from views.
+        /// </summary>
+        public const string TYPE = "IF";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Column ids are 1-based ordinal positions in the result set and run without gaps from 1
+        /// to 41. Code that reads by position must subtract one for a zero-based reader index.
+        /// </summary>
+        public const int IS_HIDDEN_COLUMN_ID = 1;
+        public const int COLUMN_ORDINAL_COLUMN_ID = 2;
+        public const int NAME_COLUMN_ID = 3;
+        public const int IS_NULLABLE_COLUMN_ID = 4;
+        public const int SYSTEM_TYPE_ID_COLUMN_ID = 5;
+        public const int SYSTEM_TYPE_NAME_COLUMN_ID = 6;
+        public const int MAX_LENGTH_COLUMN_ID = 7;
+        public const int PRECISION_COLUMN_ID = 8;
+        public const int SCALE_COLUMN_ID = 9;
+        public const int COLLATION_NAME_COLUMN_ID = 10;
+        public const int USER_TYPE_ID_COLUMN_ID = 11;
+        public const int USER_TYPE_DATABASE_COLUMN_ID = 12;
+        public const int USER_TYPE_SCHEMA_COLUMN_ID = 13;
+        public const int USER_TYPE_NAME_COLUMN_ID = 14;
+        public const int ASSEMBLY_QUALIFIED_TYPE_NAME_COLUMN_ID = 15;
+        public const int XML_COLLECTION_ID_COLUMN_ID = 16;
+        public const int XML_COLLECTION_DATABASE_COLUMN_ID = 17;
+        public const int XML_COLLECTION_SCHEMA_COLUMN_ID = 18;
+        public const int XML_COLLECTION_NAME_COLUMN_ID = 19;
+        public const int IS_XML_DOCUMENT_COLUMN_ID = 20;
+        public const int IS_CASE_SENSITIVE_COLUMN_ID = 21;
+        public const int IS_FIXED_LENGTH_CLR_TYPE_COLUMN_ID = 22;
+        public const int SOURCE_SERVER_COLUMN_ID = 23;
+        public const int SOURCE_DATABASE_COLUMN_ID = 24;
+        public const int SOURCE_SCHEMA_COLUMN_ID = 25;
+        public const int SOURCE_TABLE_COLUMN_ID = 26;
+        public const int SOURCE_COLUMN_COLUMN_ID = 27;
+        public const int IS_IDENTITY_COLUMN_COLUMN_ID = 28;
+        public const int IS_PART_OF_UNIQUE_KEY_COLUMN_ID = 29;
+        public const int IS_UPDATEABLE_COLUMN_ID = 30;
+        public const int IS_COMPUTED_COLUMN_COLUMN_ID = 31;
+        public const int IS_SPARSE_COLUMN_SET_COLUMN_ID = 32;
+        public const int ORDINAL_IN_ORDER_BY_LIST_COLUMN_ID = 33;
+        public const int ORDER_BY_IS_DESCENDING_COLUMN_ID = 34;
+        public const int ORDER_BY_LIST_LENGTH_COLUMN_ID = 35;
+        public const int ERROR_NUMBER_COLUMN_ID = 36;
+        public const int ERROR_SEVERITY_COLUMN_ID = 37;
+        public const int ERROR_STATE_COLUMN_ID = 38;
+        public const int ERROR_MESSAGE_COLUMN_ID = 39;
+        public const int ERROR_TYPE_COLUMN_ID = 40;
+        public const int ERROR_TYPE_DESC_COLUMN_ID = 41;
+    }
+}
+#pragma warning restore 1591

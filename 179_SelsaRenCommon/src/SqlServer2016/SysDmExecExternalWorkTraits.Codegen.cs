@@ -1,0 +1,40 @@
+#pragma warning disable 1591
+
+namespace SelsaRen.Common.SqlServer2016
+{
+    public static partial class SysDmExecExternalWorkTraits
+    {
+        /// <summary>
+        /// Fixed metadata for the view sys.dm_exec_external_work. The object id is negative, like
+        /// every other built-in object here.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[dm_exec_external_work]";
+        public const int ID = -523840689;
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_exec_external_work";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// The ordinals are contiguous from 1 to 14. STATUS is last at 14 here but at other
+        /// positions in sibling views.
+        /// </summary>
+        public const int EXECUTION_ID_COLUMN_ID = 1;
+        public const int STEP_INDEX_COLUMN_ID = 2;
+        public const int DMS_STEP_INDEX_COLUMN_ID = 3;
+        public const int WORK_ID_COLUMN_ID = 4;
+        public const int COMPUTE_NODE_ID_COLUMN_ID = 5;
+        public const int TYPE_COLUMN_ID = 6;
+        public const int INPUT_NAME_COLUMN_ID = 7;
+        public const int READ_LOCATION_COLUMN_ID = 8;
+        public const int BYTES_PROCESSED_COLUMN_ID = 9;
+        public const int LENGTH_COLUMN_ID = 10;
+        public const int START_TIME_COLUMN_ID = 11;
+        public const int END_TIME_COLUMN_ID = 12;
+        public const int TOTAL_ELAPSED_TIME_COLUMN_ID = 13;
+        public const int STATUS_COLUMN_ID = 14;
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,43 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+  
+    /// <summary>
+    /// Fixed description of the view named in FULL_NAME. The const values are copied into callers
+    /// when they compile.
+    /// </summary>
+    public static class SysDmOsMemoryCacheHashTablesTraits
+    {
+        public const string FULL_NAME = "[sys].[dm_os_memory_cache_hash_tables]";
+		/// <summary>
+		/// Object number as reported by the server, used to match this view by number.
+		/// </summary>
+		public const int ID = -428028999;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_os_memory_cache_hash_tables";
+
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// 1-based contiguous positions, 1 to 14. The cache address, name and type columns lead, in
+		/// the same order as in the other memory cache views.
+		/// </summary>
+		public const int CACHE_ADDRESS_COLUMN_ID = 1;
+		public const int NAME_COLUMN_ID = 2;
+		public const int TYPE_COLUMN_ID = 3;
+		public const int TABLE_LEVEL_COLUMN_ID = 4;
+		public const int BUCKETS_COUNT_COLUMN_ID = 5;
+		public const int BUCKETS_IN_USE_COUNT_COLUMN_ID = 6;
+		public const int BUCKETS_MIN_LENGTH_COLUMN_ID = 7;
+		public const int BUCKETS_MAX_LENGTH_COLUMN_ID = 8;
+		public const int BUCKETS_AVG_LENGTH_COLUMN_ID = 9;
+		public const int BUCKETS_MAX_LENGTH_EVER_COLUMN_ID = 10;
+		public const int HITS_COUNT_COLUMN_ID = 11;
+		public const int MISSES_COUNT_COLUMN_ID = 12;
+		public const int BUCKETS_AVG_SCAN_HIT_LENGTH_COLUMN_ID = 13;
+		public const int BUCKETS_AVG_SCAN_MISS_LENGTH_COLUMN_ID = 14;
+	}
+}

@@ -1,0 +1,36 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+	#region Traits
+
+	/// <summary>
+	/// Column ordinals for sys.dm_tran_version_store. Ten columns, numbered 1 to 10 with no gaps,
+	/// so the highest ordinal equals the column count.
+	/// </summary>
+	public static class SysDmTranVersionStoreTraits
+	{
+		public const string FULL_NAME = "[sys].[dm_tran_version_store]";
+		public const int ID = -42590756;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_tran_version_store";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int TRANSACTION_SEQUENCE_NUM_COLUMN_ID = 1;
+		public const int VERSION_SEQUENCE_NUM_COLUMN_ID = 2;
+		public const int DATABASE_ID_COLUMN_ID = 3;
+		public const int ROWSET_ID_COLUMN_ID = 4;
+		public const int STATUS_COLUMN_ID = 5;
+		public const int MIN_LENGTH_IN_BYTES_COLUMN_ID = 6;
+		public const int RECORD_LENGTH_FIRST_PART_IN_BYTES_COLUMN_ID = 7;
+		/// <summary>
+		/// The record image is split into a first part (8) and a second part (10), and each part
+		/// has its own length column just before it (7 and 9).
+		/// </summary>
+		public const int RECORD_IMAGE_FIRST_PART_COLUMN_ID = 8;
+		public const int RECORD_LENGTH_SECOND_PART_IN_BYTES_COLUMN_ID = 9;
+		public const int RECORD_IMAGE_SECOND_PART_COLUMN_ID = 10;
+	}
+	#endregion
+}

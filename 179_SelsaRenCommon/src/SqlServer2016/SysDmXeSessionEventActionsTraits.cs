@@ -1,0 +1,30 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+	#region Traits
+
+	/// <summary>
+	/// Column ordinals for sys.dm_xe_session_event_actions. EVENT_SESSION_ADDRESS comes first, at
+	/// 1, in each dm_xe_session_* view shown here.
+	/// </summary>
+	public static class SysDmXeSessionEventActionsTraits
+	{
+		public const string FULL_NAME = "[sys].[dm_xe_session_event_actions]";
+		public const int ID = -132597256;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_xe_session_event_actions";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		public const int EVENT_SESSION_ADDRESS_COLUMN_ID = 1;
+		public const int ACTION_NAME_COLUMN_ID = 2;
+		public const int ACTION_PACKAGE_GUID_COLUMN_ID = 3;
+		/// <summary>
+		/// The event name and event guid come after the action name and action guid, at 4 and 5.
+		/// </summary>
+		public const int EVENT_NAME_COLUMN_ID = 4;
+		public const int EVENT_PACKAGE_GUID_COLUMN_ID = 5;
+	}
+	#endregion
+}

@@ -1,0 +1,34 @@
+using SelsaRen.Common.SqlServer2016;
+
+namespace SelsaRen.Common.SqlServer2016
+{
+    /// <summary>
+    /// Constants for sys.fn_servershareddrives, whose result has the single column DRIVENAME at
+    /// position 1.
+    /// </summary>
+    public static class SysFnServershareddrivesTraits
+    {
+#region ENUMS
+
+#endregion
+
+#region CONSTANTS
+        /// <summary>
+        /// FULL_NAME is always "[" + SCHEMA + "].[" + NAME + "]".
+        /// </summary>
+        public const string FULL_NAME = "[sys].[fn_servershareddrives]";
+        public const int ID = -292273640;
+
+        public const string SCHEMA = "sys";
+        public const string NAME = "fn_servershareddrives";
+        public const string TYPE = "TF";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        public const int DRIVENAME_COLUMN_ID = 1;
+#endregion
+    }
+}

@@ -1,0 +1,46 @@
+using SelsaRen.Common.SqlServer2016;
+
+namespace SelsaRen.Common.SqlServer2016
+{
+    /// <summary>
+    /// Constants for sys.fn_sqlagent_jobs, listing the nine result column positions used to read
+    /// job rows.
+    /// </summary>
+    public static class SysFnSqlagentJobsTraits
+    {
+#region ENUMS
+
+#endregion
+
+#region CONSTANTS
+        /// <summary>
+        /// The object type "TF" marks this as a table-valued function, even though
+        /// IS_TABLE_FUNCTION stays false.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[fn_sqlagent_jobs]";
+        public const int ID = -836572785;
+
+        public const string SCHEMA = "sys";
+        public const string NAME = "fn_sqlagent_jobs";
+        public const string TYPE = "TF";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// JOB_ID comes first at position 1, and NAME follows at position 2.
+        /// </summary>
+        public const int JOB_ID_COLUMN_ID = 1;
+        public const int NAME_COLUMN_ID = 2;
+        public const int ENABLED_COLUMN_ID = 3;
+        public const int DESCRIPTION_COLUMN_ID = 4;
+        public const int START_STEP_ID_COLUMN_ID = 5;
+        public const int NOTIFY_LEVEL_EVENTLOG_COLUMN_ID = 6;
+        public const int DELETE_LEVEL_COLUMN_ID = 7;
+        public const int DATE_CREATED_COLUMN_ID = 8;
+        public const int DATE_MODIFIED_COLUMN_ID = 9;
+#endregion
+    }
+}

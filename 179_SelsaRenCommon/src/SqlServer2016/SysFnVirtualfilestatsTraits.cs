@@ -1,0 +1,48 @@
+using SelsaRen.Common.SqlServer2016;
+
+namespace SelsaRen.Common.SqlServer2016
+{
+    /// <summary>
+    /// Constants for sys.fn_virtualfilestats, giving twelve result column positions.
+    /// </summary>
+    public static class SysFnVirtualfilestatsTraits
+    {
+#region ENUMS
+
+#endregion
+
+#region CONSTANTS
+        public const string FULL_NAME = "[sys].[fn_virtualfilestats]";
+        public const int ID = -337551382;
+
+        public const string SCHEMA = "sys";
+        public const string NAME = "fn_virtualfilestats";
+        public const string TYPE = "TF";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// DBID and FILEID at positions 1 and 2 identify the file; the I/O counters follow from
+        /// position 3.
+        /// </summary>
+        public const int DBID_COLUMN_ID = 1;
+        public const int FILEID_COLUMN_ID = 2;
+        public const int TIMESTAMP_COLUMN_ID = 3;
+        public const int NUMBERREADS_COLUMN_ID = 4;
+        public const int BYTESREAD_COLUMN_ID = 5;
+        public const int IOSTALLREADMS_COLUMN_ID = 6;
+        public const int NUMBERWRITES_COLUMN_ID = 7;
+        public const int BYTESWRITTEN_COLUMN_ID = 8;
+        public const int IOSTALLWRITEMS_COLUMN_ID = 9;
+        /// <summary>
+        /// IOSTALLMS at 10 follows the separate read and write stall columns at positions 6 and 9.
+        /// </summary>
+        public const int IOSTALLMS_COLUMN_ID = 10;
+        public const int BYTESONDISK_COLUMN_ID = 11;
+        public const int FILEHANDLE_COLUMN_ID = 12;
+#endregion
+    }
+}

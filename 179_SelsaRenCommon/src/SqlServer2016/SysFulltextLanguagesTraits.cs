@@ -1,0 +1,31 @@
+using SelsaRen.Common.SqlServer2016;
+
+namespace SelsaRen.Common.SqlServer2016
+{
+    /// <summary>
+    /// Constants for the sys.fulltext_languages view, with two columns: lcid and name.
+    /// </summary>
+    public static class SysFulltextLanguagesTraits
+    {
+#region ENUMS
+
+#endregion
+
+#region CONSTANTS
+        public const string FULL_NAME = "[sys].[fulltext_languages]";
+        public const int ID = -242583247;
+
+        public const string SCHEMA = "sys";
+        public const string NAME = "fulltext_languages";
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        public const int LCID_COLUMN_ID = 1;
+        public const int NAME_COLUMN_ID = 2;
+#endregion
+    }
+}

@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+    /// <summary>
+    /// Fixed metadata for the partition_functions catalog view. Like every view here, TYPE is "V"
+    /// and all four table flags are false.
+    /// </summary>
+    public static class SysPartitionFunctionsTraits
+    {
+        public const string FULL_NAME = "[sys].[partition_functions]";
+        public const int ID = -433;
+        public const string SCHEMA = "sys";
+        public const string NAME = "partition_functions";
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// In this view NAME is column 1 and the id column follows it, unlike views that start with
+        /// an id column.
+        /// </summary>
+        public const int NAME_COLUMN_ID = 1;
+        public const int FUNCTION_ID_COLUMN_ID = 2;
+        public const int TYPE_COLUMN_ID = 3;
+        public const int TYPE_DESC_COLUMN_ID = 4;
+        public const int FANOUT_COLUMN_ID = 5;
+        public const int BOUNDARY_VALUE_ON_RIGHT_COLUMN_ID = 6;
+        public const int IS_SYSTEM_COLUMN_ID = 7;
+        public const int CREATE_DATE_COLUMN_ID = 8;
+        public const int MODIFY_DATE_COLUMN_ID = 9;
+    }
+}

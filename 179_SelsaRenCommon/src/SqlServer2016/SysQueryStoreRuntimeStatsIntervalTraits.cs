@@ -1,0 +1,29 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+    /// <summary>
+    /// Fixed metadata for the query_store_runtime_stats_interval catalog view. All members are
+    /// consts, so callers must be rebuilt when a value here changes.
+    /// </summary>
+    public static class SysQueryStoreRuntimeStatsIntervalTraits
+    {
+        public const string FULL_NAME = "[sys].[query_store_runtime_stats_interval]";
+        public const int ID = -541;
+        public const string SCHEMA = "sys";
+        public const string NAME = "query_store_runtime_stats_interval";
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// The view has 4 ordinals. RUNTIME_STATS_INTERVAL_ID is column 1 here and column 3 in
+        /// query_store_runtime_stats.
+        /// </summary>
+        public const int RUNTIME_STATS_INTERVAL_ID_COLUMN_ID = 1;
+        public const int START_TIME_COLUMN_ID = 2;
+        public const int END_TIME_COLUMN_ID = 3;
+        public const int COMMENT_COLUMN_ID = 4;
+    }
+}

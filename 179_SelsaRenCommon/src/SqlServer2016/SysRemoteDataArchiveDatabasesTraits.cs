@@ -1,0 +1,29 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+    /// <summary>
+    /// Fixed metadata for the remote_data_archive_databases catalog view. All members are consts,
+    /// so callers must be rebuilt when a value here changes.
+    /// </summary>
+    public static class SysRemoteDataArchiveDatabasesTraits
+    {
+        public const string FULL_NAME = "[sys].[remote_data_archive_databases]";
+        public const int ID = -567;
+        public const string SCHEMA = "sys";
+        public const string NAME = "remote_data_archive_databases";
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        /// <summary>
+        /// The view has 4 ordinals. REMOTE_DATABASE_ID is column 1 here and column 2 in
+        /// remote_data_archive_tables.
+        /// </summary>
+        public const int REMOTE_DATABASE_ID_COLUMN_ID = 1;
+        public const int REMOTE_DATABASE_NAME_COLUMN_ID = 2;
+        public const int DATA_SOURCE_ID_COLUMN_ID = 3;
+        public const int FEDERATED_SERVICE_ACCOUNT_COLUMN_ID = 4;
+    }
+}

@@ -1,0 +1,30 @@
+#pragma warning disable 1591
+
+namespace SelsaRen.Common.SqlServer2016
+{
+
+	/// <summary>
+	/// Reference data for the server assembly modules view. Object id at 1 links each row to the
+	/// server triggers view.
+	/// </summary>
+	public static class SysServerAssemblyModulesTraits
+	{
+		public const string FULL_NAME = "[sys].[server_assembly_modules]";
+		public const int ID = -239;
+		public const string SCHEMA = "sys";
+		public const string NAME = "server_assembly_modules";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		// Columns
+		public const int OBJECT_ID_COLUMN_ID = 1;
+		public const int ASSEMBLY_ID_COLUMN_ID = 2;
+		public const int ASSEMBLY_CLASS_COLUMN_ID = 3;
+		public const int ASSEMBLY_METHOD_COLUMN_ID = 4;
+		public const int EXECUTE_AS_PRINCIPAL_ID_COLUMN_ID = 5;
+	}
+
+}

@@ -1,0 +1,33 @@
+#pragma warning disable 1591
+
+namespace SelsaRen.Common.SqlServer2016
+{
+
+	/// <summary>
+	/// Reference data for the server trigger events view. The first and last flags at 5 and 6 fall
+	/// between the trigger flag and the event group columns.
+	/// </summary>
+	public static class SysServerTriggerEventsTraits
+	{
+		public const string FULL_NAME = "[sys].[server_trigger_events]";
+		public const int ID = -237;
+		public const string SCHEMA = "sys";
+		public const string NAME = "server_trigger_events";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		// Columns
+		public const int OBJECT_ID_COLUMN_ID = 1;
+		public const int TYPE_COLUMN_ID = 2;
+		public const int TYPE_DESC_COLUMN_ID = 3;
+		public const int IS_TRIGGER_EVENT_COLUMN_ID = 4;
+		public const int IS_FIRST_COLUMN_ID = 5;
+		public const int IS_LAST_COLUMN_ID = 6;
+		public const int EVENT_GROUP_TYPE_COLUMN_ID = 7;
+		public const int EVENT_GROUP_TYPE_DESC_COLUMN_ID = 8;
+	}
+
+}

@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+	/// <summary>
+	/// Describes [sys].[sql_dependencies], a view with nine columns.
+	/// </summary>
+	public static class SysSqlDependenciesTraits
+	{
+		public const string FULL_NAME = @"[sys].[sql_dependencies]";
+		public const int ID = -422;
+		public const string SCHEMA = @"sys";
+		public const string NAME = @"sql_dependencies";
+		public const string TYPE = @"V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// The class is at position 1, ahead of the object id. Its description sits right after it.
+		/// </summary>
+		public const int CLASS_COLUMN_ID = 1;
+		public const int CLASS_DESC_COLUMN_ID = 2;
+		public const int OBJECT_ID_COLUMN_ID = 3;
+		public const int COLUMN_ID_COLUMN_ID = 4;
+		/// <summary>
+		/// The referenced major and minor ids sit together at 5 and 6.
+		/// </summary>
+		public const int REFERENCED_MAJOR_ID_COLUMN_ID = 5;
+		public const int REFERENCED_MINOR_ID_COLUMN_ID = 6;
+		public const int IS_SELECTED_COLUMN_ID = 7;
+		public const int IS_UPDATED_COLUMN_ID = 8;
+		public const int IS_SELECT_ALL_COLUMN_ID = 9;
+	}
+}

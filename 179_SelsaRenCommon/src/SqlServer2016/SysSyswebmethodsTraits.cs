@@ -1,0 +1,27 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+    /// <summary>
+    /// Fixed traits for the syswebmethods system base table, object number 57.
+    /// </summary>
+    public static class SysSyswebmethodsTraits
+    {
+        public const string FULL_NAME    = "[sys].[syswebmethods]";
+        public const int ID              = 57;
+        public const string SCHEMA       = "sys";
+        public const string NAME         = "syswebmethods";
+        public const string TYPE         = "S";
+        public const bool IS_SYSTEM_TABLE = true;
+        public const bool IS_TABLE        = true;
+        public const bool IS_FAKE_TABLE   = true;
+        public const bool IS_TABLE_FUNCTION = true;
+
+        /// <summary>
+        /// Column ordinals are 1-based and contiguous from 1 to 5, in catalog order.
+        /// </summary>
+        public const int ID_COLUMN_ID      = 1;
+        public const int NMSPACE_COLUMN_ID = 2;
+        public const int ALIAS_COLUMN_ID   = 3;
+        public const int OBJNAME_COLUMN_ID = 4;
+        public const int STATUS_COLUMN_ID  = 5;
+    }
+}

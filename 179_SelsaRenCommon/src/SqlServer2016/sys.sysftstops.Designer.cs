@@ -1,0 +1,41 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+	/// <summary>
+	/// Constants for [sys].[sysftstops]
+	/// </summary>
+	public static class SysSysftstopsTraits
+	{
+		/// <summary>
+		/// Database qualified object name
+		/// </summary>
+		public const string FULL_NAME = "[sys].[sysftstops]";
+	
+		/// <summary>
+		/// Used internally by MS SQL server
+		/// </summary>
+		public const int ID = 85;
+	
+		/// <summary>
+		/// Schema name
+		/// </summary>
+		public const string SCHEMA = "sys";
+		
+		/// <summary>
+		/// Object name
+		/// </summary>
+		public const string NAME = "sysftstops";
+		
+		/// <summary>
+		/// Object type code
+		/// </summary>
+		public const string TYPE = "S";
+		public const bool IS_SYSTEM_TABLE = true;
+		public const bool IS_TABLE = true;
+		public const bool IS_FAKE_TABLE = true;
+		public const bool IS_TABLE_FUNCTION = true;
+		public const int STOPLISTID_COLUMN_ID = 1;
+		public const int STOPWORD_COLUMN_ID = 2;
+		public const int LCID_COLUMN_ID = 3;
+		public const int STATUS_COLUMN_ID = 4;
+	}
+}

@@ -1,0 +1,42 @@
+namespace SelsaRen.Common.SqlServer2016
+{
+	/// <summary>
+	/// Constants for [sys].[sysguidrefs]
+	/// </summary>
+	public static class SysSysguidrefsTraits
+	{
+		/// <summary>
+		/// Database qualified object name
+		/// </summary>
+		public const string FULL_NAME = "[sys].[sysguidrefs]";
+	
+		/// <summary>
+		/// Used internally by MS SQL server
+		/// </summary>
+		public const int ID = 78;
+	
+		/// <summary>
+		/// Schema name
+		/// </summary>
+		public const string SCHEMA = "sys";
+		
+		/// <summary>
+		/// Object name
+		/// </summary>
+		public const string NAME = "sysguidrefs";
+		
+		/// <summary>
+		/// Object type code
+		/// </summary>
+		public const string TYPE = "S";
+		public const bool IS_SYSTEM_TABLE = true;
+		public const bool IS_TABLE = true;
+		public const bool IS_FAKE_TABLE = true;
+		public const bool IS_TABLE_FUNCTION = true;
+		public const int CLASS_COLUMN_ID = 1;
+		public const int ID_COLUMN_ID = 2;
+		public const int SUBID_COLUMN_ID = 3;
+		public const int GUID_COLUMN_ID = 4;
+		public const int STATUS_COLUMN_ID = 5;
+	}
+}

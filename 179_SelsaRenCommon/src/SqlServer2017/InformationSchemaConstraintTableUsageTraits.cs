@@ -1,0 +1,28 @@
+/*
+ * This file is generated, do not manually modify.
+ */
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Generated description of INFORMATION_SCHEMA.CONSTRAINT_TABLE_USAGE; it matches the column
+    /// usage view without COLUMN_NAME, so later ordinals are one lower.
+    /// </summary>
+    public static class InformationSchemaConstraintTableUsageTraits
+    {
+        public const string FULL_NAME = "[INFORMATION_SCHEMA].[CONSTRAINT_TABLE_USAGE]";
+        public const int ID = -136776973;
+        public const string SCHEMA = "INFORMATION_SCHEMA";
+        public const string NAME = "CONSTRAINT_TABLE_USAGE";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        public const int TABLE_CATALOG_COLUMN_ID = 1;
+        public const int TABLE_SCHEMA_COLUMN_ID = 2;
+        public const int TABLE_NAME_COLUMN_ID = 3;
+        public const int CONSTRAINT_CATALOG_COLUMN_ID = 4;
+        public const int CONSTRAINT_SCHEMA_COLUMN_ID = 5;
+        public const int CONSTRAINT_NAME_COLUMN_ID = 6;
+    }
+}

@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Traits of the TABLE_CONSTRAINTS view, one row per constraint on a table.
+    /// </summary>
+    public static class InformationSchemaTableConstraintsTraits
+    {
+       public const string FULL_NAME = "[INFORMATION_SCHEMA].[TABLE_CONSTRAINTS]";
+       public const int ID = -806458395;
+
+       public const string SCHEMA = "INFORMATION_SCHEMA";
+       public const string NAME = "TABLE_CONSTRAINTS";
+       public const string TYPE = "V";
+
+       public const bool IS_SYSTEM_TABLE = false;
+       public const bool IS_TABLE = false;
+       public const bool IS_FAKE_TABLE = false;
+       public const bool IS_TABLE_FUNCTION = false;
+
+       /// <summary>
+       /// The constraint name comes first (1 to 3) and the owning table next (4 to 6), so reading
+       /// TABLE_NAME at 3 here would return the constraint name instead.
+       /// </summary>
+       public const int CONSTRAINT_CATALOG_COLUMN_ID = 1;
+       public const int CONSTRAINT_SCHEMA_COLUMN_ID = 2;
+       public const int CONSTRAINT_NAME_COLUMN_ID = 3;
+       public const int TABLE_CATALOG_COLUMN_ID = 4;
+       public const int TABLE_SCHEMA_COLUMN_ID = 5;
+       public const int TABLE_NAME_COLUMN_ID = 6;
+       public const int CONSTRAINT_TYPE_COLUMN_ID = 7;
+       public const int IS_DEFERRABLE_COLUMN_ID = 8;
+       public const int INITIALLY_DEFERRED_COLUMN_ID = 9;
+    }
+}

@@ -1,0 +1,30 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Traits of the VIEWS view, one row per view with its definition text.
+    /// </summary>
+    public static class InformationSchemaViewsTraits
+    {
+       public const string FULL_NAME = "[INFORMATION_SCHEMA].[VIEWS]";
+       public const int ID = -750419857;
+
+       public const string SCHEMA = "INFORMATION_SCHEMA";
+       public const string NAME = "VIEWS";
+       public const string TYPE = "V";
+
+       public const bool IS_SYSTEM_TABLE = false;
+       public const bool IS_TABLE = false;
+       public const bool IS_FAKE_TABLE = false;
+       public const bool IS_TABLE_FUNCTION = false;
+
+       /// <summary>
+       /// The view's own name uses TABLE_* column names, so TABLE_NAME at 3 is the view name.
+       /// </summary>
+       public const int TABLE_CATALOG_COLUMN_ID = 1;
+       public const int TABLE_SCHEMA_COLUMN_ID = 2;
+       public const int TABLE_NAME_COLUMN_ID = 3;
+       public const int VIEW_DEFINITION_COLUMN_ID = 4;
+       public const int CHECK_OPTION_COLUMN_ID = 5;
+       public const int IS_UPDATABLE_COLUMN_ID = 6;
+    }
+}

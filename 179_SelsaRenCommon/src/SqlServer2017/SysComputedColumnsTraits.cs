@@ -1,0 +1,75 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Thirty-nine columns; positions 1 to 13 match the columns view, and the offset then varies,
+    /// so every id must be taken from this class.
+    /// </summary>
+    public static class SysComputedColumnsTraits
+    {
+        public const string FULL_NAME = "[sys].[computed_columns]";
+        public const int ID = -395;
+        public const string SCHEMA = "sys";
+        public const string NAME = "computed_columns";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        public const int OBJECT_ID_COLUMN_ID = 1;
+        public const int NAME_COLUMN_ID = 2;
+        public const int COLUMN_ID_COLUMN_ID = 3;
+        public const int SYSTEM_TYPE_ID_COLUMN_ID = 4;
+        public const int USER_TYPE_ID_COLUMN_ID = 5;
+        public const int MAX_LENGTH_COLUMN_ID = 6;
+        public const int PRECISION_COLUMN_ID = 7;
+        public const int SCALE_COLUMN_ID = 8;
+        public const int COLLATION_NAME_COLUMN_ID = 9;
+        public const int IS_NULLABLE_COLUMN_ID = 10;
+        public const int IS_ANSI_PADDED_COLUMN_ID = 11;
+        public const int IS_ROWGUIDCOL_COLUMN_ID = 12;
+        public const int IS_IDENTITY_COLUMN_ID = 13;
+        /// <summary>
+        /// IS_FILESTREAM is 14 here, one position below its 15 in the columns view, because
+        /// IS_COMPUTED moves later.
+        /// </summary>
+        public const int IS_FILESTREAM_COLUMN_ID = 14;
+        public const int IS_REPLICATED_COLUMN_ID = 15;
+        public const int IS_NON_SQL_SUBSCRIBED_COLUMN_ID = 16;
+        public const int IS_MERGE_PUBLISHED_COLUMN_ID = 17;
+        public const int IS_DTS_REPLICATED_COLUMN_ID = 18;
+        public const int IS_XML_DOCUMENT_COLUMN_ID = 19;
+        public const int XML_COLLECTION_ID_COLUMN_ID = 20;
+        public const int DEFAULT_OBJECT_ID_COLUMN_ID = 21;
+        public const int RULE_OBJECT_ID_COLUMN_ID = 22;
+        /// <summary>
+        /// Definition, collation use and persisted flag at 23 to 25 exist only in this view.
+        /// </summary>
+        public const int DEFINITION_COLUMN_ID = 23;
+        public const int USES_DATABASE_COLLATION_COLUMN_ID = 24;
+        public const int IS_PERSISTED_COLUMN_ID = 25;
+        /// <summary>
+        /// IS_COMPUTED sits at 26, after the definition columns, not at 14 as in the columns view.
+        /// </summary>
+        public const int IS_COMPUTED_COLUMN_ID = 26;
+        /// <summary>
+        /// From here each name is three positions higher than in the columns view; for example the
+        /// graph type description is 39 against 36.
+        /// </summary>
+        public const int IS_SPARSE_COLUMN_ID = 27;
+        public const int IS_COLUMN_SET_COLUMN_ID = 28;
+        public const int GENERATED_ALWAYS_TYPE_COLUMN_ID = 29;
+        public const int GENERATED_ALWAYS_TYPE_DESC_COLUMN_ID = 30;
+        public const int ENCRYPTION_TYPE_COLUMN_ID = 31;
+        public const int ENCRYPTION_TYPE_DESC_COLUMN_ID = 32;
+        public const int ENCRYPTION_ALGORITHM_NAME_COLUMN_ID = 33;
+        public const int COLUMN_ENCRYPTION_KEY_ID_COLUMN_ID = 34;
+        public const int COLUMN_ENCRYPTION_KEY_DATABASE_NAME_COLUMN_ID = 35;
+        public const int IS_HIDDEN_COLUMN_ID = 36;
+        public const int IS_MASKED_COLUMN_ID = 37;
+        public const int GRAPH_TYPE_COLUMN_ID = 38;
+        /// <summary>
+        /// Last column, position 39.
+        /// </summary>
+        public const int GRAPH_TYPE_DESC_COLUMN_ID = 39;
+    }
+}

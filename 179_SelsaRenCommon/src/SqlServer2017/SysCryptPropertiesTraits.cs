@@ -1,0 +1,31 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Column ordinals of [sys].[crypt_properties]. The seven columns are numbered 1 to 7.
+    /// </summary>
+    public static class SysCryptPropertiesTraits
+    {
+        /// <summary>
+        /// This must stay equal to the bracketed SCHEMA and NAME below.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[crypt_properties]";
+        public const int ID = -466;
+        public const string SCHEMA = "sys";
+        public const string NAME = "crypt_properties";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Each code column is followed by its _DESC text column at the next ordinal.
+        /// </summary>
+        public const int CLASS_COLUMN_ID = 1;
+        public const int CLASS_DESC_COLUMN_ID = 2;
+        public const int MAJOR_ID_COLUMN_ID = 3;
+        public const int THUMBPRINT_COLUMN_ID = 4;
+        public const int CRYPT_TYPE_COLUMN_ID = 5;
+        public const int CRYPT_TYPE_DESC_COLUMN_ID = 6;
+        public const int CRYPT_PROPERTY_COLUMN_ID = 7;
+    }
+}

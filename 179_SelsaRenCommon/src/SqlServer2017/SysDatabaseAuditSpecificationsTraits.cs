@@ -1,0 +1,31 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Column ordinals of [sys].[database_audit_specifications]. The six columns are numbered 1 to
+    /// 6.
+    /// </summary>
+    public static class SysDatabaseAuditSpecificationsTraits
+    {
+        /// <summary>
+        /// This must stay equal to the bracketed SCHEMA and NAME below.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[database_audit_specifications]";
+        public const int ID = -501;
+        public const string SCHEMA = "sys";
+        public const string NAME = "database_audit_specifications";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Ordinals are 1-based, not zero-based reader indexes.
+        /// </summary>
+        public const int DATABASE_SPECIFICATION_ID_COLUMN_ID = 1;
+        public const int NAME_COLUMN_ID = 2;
+        public const int CREATE_DATE_COLUMN_ID = 3;
+        public const int MODIFY_DATE_COLUMN_ID = 4;
+        public const int AUDIT_GUID_COLUMN_ID = 5;
+        public const int IS_STATE_ENABLED_COLUMN_ID = 6;
+    }
+}

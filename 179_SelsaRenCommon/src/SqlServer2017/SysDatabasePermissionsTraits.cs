@@ -1,0 +1,34 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Column ordinals of [sys].[database_permissions]. The ten columns are numbered 1 to 10.
+    /// </summary>
+    public static class SysDatabasePermissionsTraits
+    {
+        /// <summary>
+        /// This must stay equal to the bracketed SCHEMA and NAME below.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[database_permissions]";
+        public const int ID = -429;
+        public const string SCHEMA = "sys";
+        public const string NAME = "database_permissions";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Ordinals are 1-based. STATE and STATE_DESC are at 9 and 10.
+        /// </summary>
+        public const int CLASS_COLUMN_ID = 1;
+        public const int CLASS_DESC_COLUMN_ID = 2;
+        public const int MAJOR_ID_COLUMN_ID = 3;
+        public const int MINOR_ID_COLUMN_ID = 4;
+        public const int GRANTEE_PRINCIPAL_ID_COLUMN_ID = 5;
+        public const int GRANTOR_PRINCIPAL_ID_COLUMN_ID = 6;
+        public const int TYPE_COLUMN_ID = 7;
+        public const int PERMISSION_NAME_COLUMN_ID = 8;
+        public const int STATE_COLUMN_ID = 9;
+        public const int STATE_DESC_COLUMN_ID = 10;
+    }
+}

@@ -1,0 +1,42 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Column ordinals of [sys].[database_principals]. The fifteen columns are numbered 1 to 15.
+    /// </summary>
+    public static class SysDatabasePrincipalsTraits
+    {
+        /// <summary>
+        /// This must stay equal to the bracketed SCHEMA and NAME below.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[database_principals]";
+        public const int ID = -426;
+        public const string SCHEMA = "sys";
+        public const string NAME = "database_principals";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// NAME is at 1 and PRINCIPAL_ID is at 2. Ordinals are 1-based.
+        /// </summary>
+        public const int NAME_COLUMN_ID = 1;
+        public const int PRINCIPAL_ID_COLUMN_ID = 2;
+        public const int TYPE_COLUMN_ID = 3;
+        public const int TYPE_DESC_COLUMN_ID = 4;
+        public const int DEFAULT_SCHEMA_NAME_COLUMN_ID = 5;
+        public const int CREATE_DATE_COLUMN_ID = 6;
+        public const int MODIFY_DATE_COLUMN_ID = 7;
+        public const int OWNING_PRINCIPAL_ID_COLUMN_ID = 8;
+        public const int SID_COLUMN_ID = 9;
+        public const int IS_FIXED_ROLE_COLUMN_ID = 10;
+        /// <summary>
+        /// Each code column is followed by its _DESC text at the next ordinal, here at 11 and 12.
+        /// </summary>
+        public const int AUTHENTICATION_TYPE_COLUMN_ID = 11;
+        public const int AUTHENTICATION_TYPE_DESC_COLUMN_ID = 12;
+        public const int DEFAULT_LANGUAGE_NAME_COLUMN_ID = 13;
+        public const int DEFAULT_LANGUAGE_LCID_COLUMN_ID = 14;
+        public const int ALLOW_ENCRYPTED_VALUE_MODIFICATIONS_COLUMN_ID = 15;
+    }
+}

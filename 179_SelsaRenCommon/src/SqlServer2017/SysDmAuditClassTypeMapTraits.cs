@@ -1,0 +1,26 @@
+using SelsaRen.Common.SqlServer2017;
+
+namespace SelsaRen.Common.SqlServer2017
+{
+	/// <summary>
+	/// Fixed description of sys.dm_audit_class_type_map, a view with three columns.
+	/// </summary>
+	public static class SysDmAuditClassTypeMapTraits
+	{
+		public const string FULL_NAME = "[sys].[dm_audit_class_type_map]";
+		public const int ID = -1011912861;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_audit_class_type_map";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// Positions start at 1, and the description column directly follows its code.
+		/// </summary>
+		public const int CLASS_TYPE_COLUMN_ID = 1;
+		public const int CLASS_TYPE_DESC_COLUMN_ID = 2;
+		public const int SECURABLE_CLASS_DESC_COLUMN_ID = 3;
+	}
+}

@@ -1,0 +1,29 @@
+using SelsaRen.Common.SqlServer2017;
+
+namespace SelsaRen.Common.SqlServer2017
+{
+	/// <summary>
+	/// Fixed description of sys.dm_broker_activated_tasks. All its members are compile-time
+	/// constants.
+	/// </summary>
+	public static class SysDmBrokerActivatedTasksTraits
+	{
+		public const string FULL_NAME = "[sys].[dm_broker_activated_tasks]";
+		public const int ID = -273579653;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_broker_activated_tasks";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// Positions are 1-based and contiguous. The view has five columns in all.
+		/// </summary>
+		public const int SPID_COLUMN_ID = 1;
+		public const int DATABASE_ID_COLUMN_ID = 2;
+		public const int QUEUE_ID_COLUMN_ID = 3;
+		public const int PROCEDURE_NAME_COLUMN_ID = 4;
+		public const int EXECUTE_AS_COLUMN_ID = 5;
+	}
+}

@@ -1,0 +1,43 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Traits for the missing index details view. Column 1 is the index handle, which joins to
+    /// column 2 of the missing index groups view.
+    /// </summary>
+    public static class SysDmDbMissingIndexDetailsTraits
+    {
+        public const string FULL_NAME = "[sys].[dm_db_missing_index_details]";
+
+        public const int ID = -836153001;
+
+        public const string SCHEMA = "sys";
+    
+        public const string NAME = @"dm_db_missing_index_details";
+    
+        public const string TYPE = @"V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+
+        public const bool IS_TABLE = false;
+
+        public const bool IS_FAKE_TABLE = false;
+
+        public const bool IS_TABLE_FUNCTION = false;
+
+        public const int INDEX_HANDLE_COLUMN_ID = 1;
+
+        public const int DATABASE_ID_COLUMN_ID = 2;
+
+        public const int OBJECT_ID_COLUMN_ID = 3;
+
+        public const int EQUALITY_COLUMNS_COLUMN_ID = 4;
+
+        public const int INEQUALITY_COLUMNS_COLUMN_ID = 5;
+
+        public const int INCLUDED_COLUMNS_COLUMN_ID = 6;
+
+        public const int STATEMENT_COLUMN_ID = 7;
+
+    } /* SysDmDbMissingIndexDetailsTraits */
+
+} /* SelsaRen.Common.SqlServer2017 */

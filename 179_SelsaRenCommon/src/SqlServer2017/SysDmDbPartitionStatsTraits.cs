@@ -1,0 +1,61 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Traits for the partition stats view. Per-kind page counts at positions 5 to 11 are followed
+    /// by the used and reserved totals at 12 and 13, and the row count at 14.
+    /// </summary>
+    public static class SysDmDbPartitionStatsTraits
+    {
+        public const string FULL_NAME = "[sys].[dm_db_partition_stats]";
+
+        public const int ID = -495130372;
+
+        public const string SCHEMA = "sys";
+    
+        public const string NAME = @"dm_db_partition_stats";
+    
+        public const string TYPE = @"V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+
+        public const bool IS_TABLE = false;
+
+        public const bool IS_FAKE_TABLE = false;
+
+        public const bool IS_TABLE_FUNCTION = false;
+
+        public const int PARTITION_ID_COLUMN_ID = 1;
+
+        public const int OBJECT_ID_COLUMN_ID = 2;
+
+        public const int INDEX_ID_COLUMN_ID = 3;
+
+        public const int PARTITION_NUMBER_COLUMN_ID = 4;
+
+        public const int IN_ROW_DATA_PAGE_COUNT_COLUMN_ID = 5;
+
+        public const int IN_ROW_USED_PAGE_COUNT_COLUMN_ID = 6;
+
+        public const int IN_ROW_RESERVED_PAGE_COUNT_COLUMN_ID = 7;
+
+        public const int LOB_USED_PAGE_COUNT_COLUMN_ID = 8;
+
+        public const int LOB_RESERVED_PAGE_COUNT_COLUMN_ID = 9;
+
+        public const int ROW_OVERFLOW_USED_PAGE_COUNT_COLUMN_ID = 10;
+
+        public const int ROW_OVERFLOW_RESERVED_PAGE_COUNT_COLUMN_ID = 11;
+
+        /// <summary>
+        /// The total used pages is the sum of the in-row, LOB and row-overflow used pages. For
+        /// example, 8 + 2 + 0 gives 10.
+        /// </summary>
+        public const int USED_PAGE_COUNT_COLUMN_ID = 12;
+
+        public const int RESERVED_PAGE_COUNT_COLUMN_ID = 13;
+
+        public const int ROW_COUNT_COLUMN_ID = 14;
+
+    } /* SysDmDbPartitionStatsTraits */
+
+} /* SelsaRen.Common.SqlServer2017 */

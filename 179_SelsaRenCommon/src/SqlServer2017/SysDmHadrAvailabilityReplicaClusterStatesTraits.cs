@@ -1,0 +1,38 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+
+    #region traits
+
+    /// <summary>
+    /// Constants describing the dm_hadr_availability_replica_cluster_states view.
+    /// </summary>
+    public static class SysDmHadrAvailabilityReplicaClusterStatesTraits
+    {
+        public const string FULL_NAME = "[sys].[dm_hadr_availability_replica_cluster_states]";
+        public const int ID = -655454781;
+        public const string SCHEMA = "sys";
+        public const string NAME = "dm_hadr_availability_replica_cluster_states";
+        public const string TYPE = "V";
+
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+
+        #region column IDs
+
+        /// <summary>
+        /// REPLICA_SERVER_NAME has the same name as in the cluster nodes view but sits at position
+        /// 2 here, so ids are not interchangeable across classes.
+        /// </summary>
+        public const int REPLICA_ID_COLUMN_ID = 1;
+        public const int REPLICA_SERVER_NAME_COLUMN_ID = 2;
+        public const int GROUP_ID_COLUMN_ID = 3;
+        public const int JOIN_STATE_COLUMN_ID = 4;
+        public const int JOIN_STATE_DESC_COLUMN_ID = 5;
+
+        #endregion
+    }
+
+    #endregion
+}

@@ -1,0 +1,25 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+	/// <summary>
+	/// Fixed description of the extended events map values view, with four columns.
+	/// </summary>
+	public static class SysDmXeMapValuesTraits
+	{
+		public const string FULL_NAME = "[sys].[dm_xe_map_values]";
+		public const int ID = -917034300;
+		public const string SCHEMA = "sys";
+		public const string NAME = "dm_xe_map_values";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+		/// <summary>
+		/// Ids 1 to 4 follow the server's column order.
+		/// </summary>
+		public const int NAME_COLUMN_ID = 1;
+		public const int OBJECT_PACKAGE_GUID_COLUMN_ID = 2;
+		public const int MAP_KEY_COLUMN_ID = 3;
+		public const int MAP_VALUE_COLUMN_ID = 4;
+	}
+}

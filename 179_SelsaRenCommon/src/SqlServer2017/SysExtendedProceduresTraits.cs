@@ -1,0 +1,45 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+	/// <summary>
+	/// Represents sys.extended_procedures traits
+	/// </summary>
+	public static class SysExtendedProceduresTraits
+	{
+		public const string FULL_NAME = "[sys].[extended_procedures]";
+		/// <summary>
+		/// These are C# constants, so callers compile the values into their own code; changing one
+		/// here means rebuilding every assembly that reads it.
+		/// </summary>
+		public const int ID = -388;
+		public const string SCHEMA = "sys";
+		public const string NAME = "extended_procedures";
+		public const string TYPE = "V";
+
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// NAME comes first here, before OBJECT_ID, unlike sys.events where OBJECT_ID is column 1;
+		/// never assume a shared column sits at the same position in every view.
+		/// </summary>
+		public const int NAME_COLUMN_ID = 1;
+		public const int OBJECT_ID_COLUMN_ID = 2;
+		public const int PRINCIPAL_ID_COLUMN_ID = 3;
+		public const int SCHEMA_ID_COLUMN_ID = 4;
+		public const int PARENT_OBJECT_ID_COLUMN_ID = 5;
+		public const int TYPE_COLUMN_ID = 6;
+		public const int TYPE_DESC_COLUMN_ID = 7;
+		public const int CREATE_DATE_COLUMN_ID = 8;
+		public const int MODIFY_DATE_COLUMN_ID = 9;
+		public const int IS_MS_SHIPPED_COLUMN_ID = 10;
+		public const int IS_PUBLISHED_COLUMN_ID = 11;
+		public const int IS_SCHEMA_PUBLISHED_COLUMN_ID = 12;
+		/// <summary>
+		/// DLL_NAME is the last column at 13; columns 1 to 12 use the same order as the
+		/// sys.external_tables traits.
+		/// </summary>
+		public const int DLL_NAME_COLUMN_ID = 13;
+	}
+}

@@ -1,0 +1,69 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+	#region Columns Traits
+	/// <summary>
+	/// Column positions for [sys].[fn_get_audit_file] on SQL Server 2017. The ids run from 1 to 38
+	/// in result order. As consts, the values are built into callers.
+	/// </summary>
+	public static class SysFnGetAuditFileTraits
+	{
+		public const string FULL_NAME = "[sys].[fn_get_audit_file]";
+		/// <summary>
+		/// The negative object id is normal for a system object.
+		/// </summary>
+		public const int ID = -647968877;
+		public const string SCHEMA = @"sys";
+		public const string NAME = @"fn_get_audit_file";
+		public const string TYPE = @"IF";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		#region Columns IDs
+		/// <summary>
+		/// Ordinals are 1-based: EVENT_TIME at 1 is data reader index 0. AFFECTED_ROWS at 38 is the
+		/// last column and also the column count.
+		/// </summary>
+		public const int EVENT_TIME_COLUMN_ID = 1;
+		public const int SEQUENCE_NUMBER_COLUMN_ID = 2;
+		public const int ACTION_ID_COLUMN_ID = 3;
+		public const int SUCCEEDED_COLUMN_ID = 4;
+		public const int PERMISSION_BITMASK_COLUMN_ID = 5;
+		public const int IS_COLUMN_PERMISSION_COLUMN_ID = 6;
+		public const int SESSION_ID_COLUMN_ID = 7;
+		public const int SERVER_PRINCIPAL_ID_COLUMN_ID = 8;
+		public const int DATABASE_PRINCIPAL_ID_COLUMN_ID = 9;
+		public const int TARGET_SERVER_PRINCIPAL_ID_COLUMN_ID = 10;
+		public const int TARGET_DATABASE_PRINCIPAL_ID_COLUMN_ID = 11;
+		public const int OBJECT_ID_COLUMN_ID = 12;
+		public const int CLASS_TYPE_COLUMN_ID = 13;
+		public const int SESSION_SERVER_PRINCIPAL_NAME_COLUMN_ID = 14;
+		public const int SERVER_PRINCIPAL_NAME_COLUMN_ID = 15;
+		public const int SERVER_PRINCIPAL_SID_COLUMN_ID = 16;
+		public const int DATABASE_PRINCIPAL_NAME_COLUMN_ID = 17;
+		public const int TARGET_SERVER_PRINCIPAL_NAME_COLUMN_ID = 18;
+		public const int TARGET_SERVER_PRINCIPAL_SID_COLUMN_ID = 19;
+		public const int TARGET_DATABASE_PRINCIPAL_NAME_COLUMN_ID = 20;
+		public const int SERVER_INSTANCE_NAME_COLUMN_ID = 21;
+		public const int DATABASE_NAME_COLUMN_ID = 22;
+		public const int SCHEMA_NAME_COLUMN_ID = 23;
+		public const int OBJECT_NAME_COLUMN_ID = 24;
+		public const int STATEMENT_COLUMN_ID = 25;
+		public const int ADDITIONAL_INFORMATION_COLUMN_ID = 26;
+		public const int FILE_NAME_COLUMN_ID = 27;
+		public const int AUDIT_FILE_OFFSET_COLUMN_ID = 28;
+		public const int USER_DEFINED_EVENT_ID_COLUMN_ID = 29;
+		public const int USER_DEFINED_INFORMATION_COLUMN_ID = 30;
+		public const int AUDIT_SCHEMA_VERSION_COLUMN_ID = 31;
+		public const int SEQUENCE_GROUP_ID_COLUMN_ID = 32;
+		public const int TRANSACTION_ID_COLUMN_ID = 33;
+		public const int CLIENT_IP_COLUMN_ID = 34;
+		public const int APPLICATION_NAME_COLUMN_ID = 35;
+		public const int DURATION_MILLISECONDS_COLUMN_ID = 36;
+		public const int RESPONSE_ROWS_COLUMN_ID = 37;
+		public const int AFFECTED_ROWS_COLUMN_ID = 38;
+		#endregion
+	}
+	#endregion
+}

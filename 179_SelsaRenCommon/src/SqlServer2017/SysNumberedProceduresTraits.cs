@@ -1,0 +1,21 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Constants for [sys].[numbered_procedures], three columns with the definition last.
+    /// </summary>
+    public static class SysNumberedProceduresTraits
+    {
+        public const string FULL_NAME = "[sys].[numbered_procedures]";
+        public const int ID = -418;
+        public const string SCHEMA = "sys";
+        public const string NAME = "numbered_procedures";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        public const int OBJECT_ID_COLUMN_ID = 1;
+        public const int PROCEDURE_NUMBER_COLUMN_ID = 2;
+        public const int DEFINITION_COLUMN_ID = 3;
+    }
+}

@@ -1,0 +1,26 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Constants for [sys].[openkeys]. Its identifier is a large negative number, far from the
+    /// small values used by most views here.
+    /// </summary>
+    public static class SysOpenkeysTraits
+    {
+        public const string FULL_NAME = "[sys].[openkeys]";
+        public const int ID = -1047118026;
+        public const string SCHEMA = "sys";
+        public const string NAME = "openkeys";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        public const int DATABASE_ID_COLUMN_ID = 1;
+        public const int DATABASE_NAME_COLUMN_ID = 2;
+        public const int KEY_ID_COLUMN_ID = 3;
+        public const int KEY_NAME_COLUMN_ID = 4;
+        public const int KEY_GUID_COLUMN_ID = 5;
+        public const int OPENED_DATE_COLUMN_ID = 6;
+        public const int STATUS_COLUMN_ID = 7;
+    }
+}

@@ -1,0 +1,22 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Constants for [sys].[parameter_type_usages], three columns keyed by object_id and
+    /// parameter_id.
+    /// </summary>
+    public static class SysParameterTypeUsagesTraits
+    {
+        public const string FULL_NAME = "[sys].[parameter_type_usages]";
+        public const int ID = -480;
+        public const string SCHEMA = "sys";
+        public const string NAME = "parameter_type_usages";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        public const int OBJECT_ID_COLUMN_ID = 1;
+        public const int PARAMETER_ID_COLUMN_ID = 2;
+        public const int USER_TYPE_ID_COLUMN_ID = 3;
+    }
+}

@@ -1,0 +1,29 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Describes the system table [sys].[sysclsobjs], with type "S" and all four flags true.
+    /// </summary>
+    public static class SysSysclsobjsTraits
+    {
+        public const string FULL_NAME = "[sys].[sysclsobjs]";
+        public const int ID = 64;
+        public const string SCHEMA = "sys";
+        public const string NAME = "sysclsobjs";
+        public const string TYPE = "S";
+        public const bool IS_SYSTEM_TABLE = true;
+        public const bool IS_TABLE = true;
+        public const bool IS_FAKE_TABLE = true;
+        public const bool IS_TABLE_FUNCTION = true;
+        /// <summary>
+        /// Eight contiguous column ids starting at 1, with CLASS first and ID second.
+        /// </summary>
+        public const int CLASS_COLUMN_ID = 1;
+        public const int ID_COLUMN_ID = 2;
+        public const int NAME_COLUMN_ID = 3;
+        public const int STATUS_COLUMN_ID = 4;
+        public const int TYPE_COLUMN_ID = 5;
+        public const int INTPROP_COLUMN_ID = 6;
+        public const int CREATED_COLUMN_ID = 7;
+        public const int MODIFIED_COLUMN_ID = 8;
+    }
+}

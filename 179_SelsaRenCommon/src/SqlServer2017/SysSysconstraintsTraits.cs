@@ -1,0 +1,28 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Describes the view [sys].[sysconstraints], with type "V" and all four flags false.
+    /// </summary>
+    public static class SysSysconstraintsTraits
+    {
+        public const string FULL_NAME = "[sys].[sysconstraints]";
+        public const int ID = -132;
+        public const string SCHEMA = "sys";
+        public const string NAME = "sysconstraints";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Seven contiguous column ids from 1; CONSTID comes before ID.
+        /// </summary>
+        public const int CONSTID_COLUMN_ID = 1;
+        public const int ID_COLUMN_ID = 2;
+        public const int COLID_COLUMN_ID = 3;
+        public const int SPARE1_COLUMN_ID = 4;
+        public const int STATUS_COLUMN_ID = 5;
+        public const int ACTIONS_COLUMN_ID = 6;
+        public const int ERROR_COLUMN_ID = 7;
+    }
+}

@@ -1,0 +1,25 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+	/// <summary>
+	/// Constants for [sys].[sysextendedrecoveryforks], a type "S" object, so all four flags are
+	/// true and the ID is positive.
+	/// </summary>
+	public static class SysSysextendedrecoveryforksTraits
+	{
+		public const string FULL_NAME = "[sys].[sysextendedrecoveryforks]";
+		public const int ID = 81;
+		public const string SCHEMA = "sys";
+		public const string NAME = "sysextendedrecoveryforks";
+		public const string TYPE = "S";
+		public const bool IS_SYSTEM_TABLE = true;
+		public const bool IS_TABLE = true;
+		public const bool IS_FAKE_TABLE = true;
+		public const bool IS_TABLE_FUNCTION = true;
+		/// <summary>
+		/// Three 1-based ordinals with no gaps; FORKLSN is last at 3.
+		/// </summary>
+		public const int DBID_COLUMN_ID = 1;
+		public const int FORKID_COLUMN_ID = 2;
+		public const int FORKLSN_COLUMN_ID = 3;
+	}
+}

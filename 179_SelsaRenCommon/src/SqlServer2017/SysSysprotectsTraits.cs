@@ -1,0 +1,27 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Traits of the compatibility view sysprotects, id -137.
+    /// </summary>
+    public static class SysSysprotectsTraits
+    {
+        public const string FULL_NAME = "[sys].[sysprotects]";
+        public const int ID = -137;
+        public const string SCHEMA = "sys";
+        public const string NAME = "sysprotects";
+        public const string TYPE = "V";
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Ids run 1 to 6; COLUMNS at 5 is a column named columns, not a count.
+        /// </summary>
+        public const int ID_COLUMN_ID = 1;
+        public const int UID_COLUMN_ID = 2;
+        public const int ACTION_COLUMN_ID = 3;
+        public const int PROTECTTYPE_COLUMN_ID = 4;
+        public const int COLUMNS_COLUMN_ID = 5;
+        public const int GRANTOR_COLUMN_ID = 6;
+    }
+}

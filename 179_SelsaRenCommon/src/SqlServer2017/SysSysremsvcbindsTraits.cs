@@ -1,0 +1,26 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Traits of the system base table sysremsvcbinds, object id 67.
+    /// </summary>
+    public static class SysSysremsvcbindsTraits
+    {
+        public const string FULL_NAME = "[sys].[sysremsvcbinds]";
+        public const int ID = 67;
+        public const string SCHEMA = "sys";
+        public const string NAME = "sysremsvcbinds";
+        public const string TYPE = "S";
+        public const bool IS_SYSTEM_TABLE = true;
+        public const bool IS_TABLE = true;
+        public const bool IS_FAKE_TABLE = true;
+        public const bool IS_TABLE_FUNCTION = true;
+        /// <summary>
+        /// Ids run 1 to 5; SCID at 3 comes before REMSVC at 4.
+        /// </summary>
+        public const int ID_COLUMN_ID = 1;
+        public const int NAME_COLUMN_ID = 2;
+        public const int SCID_COLUMN_ID = 3;
+        public const int REMSVC_COLUMN_ID = 4;
+        public const int STATUS_COLUMN_ID = 5;
+    }
+}

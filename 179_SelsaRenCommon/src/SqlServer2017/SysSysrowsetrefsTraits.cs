@@ -1,0 +1,27 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// Traits of the system base table sysrowsetrefs, object id 65.
+    /// </summary>
+    public static class SysSysrowsetrefsTraits
+    {
+        public const string FULL_NAME = "[sys].[sysrowsetrefs]";
+        public const int ID = 65;
+        public const string SCHEMA = "sys";
+        public const string NAME = "sysrowsetrefs";
+        public const string TYPE = "S";
+        public const bool IS_SYSTEM_TABLE = true;
+        public const bool IS_TABLE = true;
+        public const bool IS_FAKE_TABLE = true;
+        public const bool IS_TABLE_FUNCTION = true;
+        /// <summary>
+        /// Ids run 1 to 6; object, index and rowset number at 2 to 4 come before ROWSETID at 5.
+        /// </summary>
+        public const int CLASS_COLUMN_ID = 1;
+        public const int OBJID_COLUMN_ID = 2;
+        public const int INDEXID_COLUMN_ID = 3;
+        public const int ROWSETNUM_COLUMN_ID = 4;
+        public const int ROWSETID_COLUMN_ID = 5;
+        public const int STATUS_COLUMN_ID = 6;
+    }
+}

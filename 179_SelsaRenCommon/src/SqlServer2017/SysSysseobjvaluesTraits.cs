@@ -1,0 +1,29 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+	/// <summary>
+	/// Constant traits of sys.sysseobjvalues, a system table whose object id is the small positive
+	/// value 9.
+	/// </summary>
+	public static class SysSysseobjvaluesTraits
+	{
+		public const string FULL_NAME = "[sys].[sysseobjvalues]";
+		public const int ID = 9;
+		public const string SCHEMA = "sys";
+		public const string NAME = "sysseobjvalues";
+		public const string TYPE = "S";
+		public const bool IS_SYSTEM_TABLE = true;
+		public const bool IS_TABLE = true;
+		public const bool IS_FAKE_TABLE = true;
+		public const bool IS_TABLE_FUNCTION = true;
+
+		/// <summary>
+		/// Ordinals run 1 to 6 with no gaps; the first column here is VALCLASS, not ID.
+		/// </summary>
+		public const int VALCLASS_COLUMN_ID = 1;
+		public const int ID_COLUMN_ID = 2;
+		public const int SUBID_COLUMN_ID = 3;
+		public const int VALNUM_COLUMN_ID = 4;
+		public const int VALUE_COLUMN_ID = 5;
+		public const int IMAGEVAL_COLUMN_ID = 6;
+	}
+}

@@ -1,0 +1,32 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+	/// <summary>
+	/// Constant traits of the view sys.system_sql_modules, with id -489 and TYPE "V".
+	/// </summary>
+	public static class SysSystemSqlModulesTraits
+	{
+		public const string FULL_NAME = "[sys].[system_sql_modules]";
+		public const int ID = -489;
+		public const string SCHEMA = "sys";
+		public const string NAME = "system_sql_modules";
+		public const string TYPE = "V";
+		public const bool IS_SYSTEM_TABLE = false;
+		public const bool IS_TABLE = false;
+		public const bool IS_FAKE_TABLE = false;
+		public const bool IS_TABLE_FUNCTION = false;
+
+		/// <summary>
+		/// Ten positions; the module text is at 2, right after OBJECT_ID.
+		/// </summary>
+		public const int OBJECT_ID_COLUMN_ID = 1;
+		public const int DEFINITION_COLUMN_ID = 2;
+		public const int USES_ANSI_NULLS_COLUMN_ID = 3;
+		public const int USES_QUOTED_IDENTIFIER_COLUMN_ID = 4;
+		public const int IS_SCHEMA_BOUND_COLUMN_ID = 5;
+		public const int USES_DATABASE_COLLATION_COLUMN_ID = 6;
+		public const int IS_RECOMPILED_COLUMN_ID = 7;
+		public const int NULL_ON_NULL_INPUT_COLUMN_ID = 8;
+		public const int EXECUTE_AS_PRINCIPAL_ID_COLUMN_ID = 9;
+		public const int USES_NATIVE_COMPILATION_COLUMN_ID = 10;
+	}
+}

@@ -1,0 +1,59 @@
+namespace SelsaRen.Common.SqlServer2017
+{
+    /// <summary>
+    /// 
+    /// Documentation:
+    /// https://learn.microsoft.com/en-us/sql/relational-databases/system-catalog-views/sys-views-transact-sql?view=sql-server-ver16
+    /// 
+    /// Each row in sys.views corresponds to a view object.
+    /// View correspond to the base object type of V.
+    /// </summary>
+    public static class SysViewsTraits
+    {
+        /// <summary>
+        /// Bracketed form of SCHEMA and NAME. It must stay in step with both.
+        /// </summary>
+        public const string FULL_NAME = "[sys].[views]";
+        /// <summary>
+        /// Negative view id, one below the -386 of sys.tables.
+        /// </summary>
+        public const int ID = -387;
+        public const string SCHEMA = "sys";
+        public const string NAME = "views";
+        public const string TYPE = "V";
+        /// <summary>
+        /// A view: all four flags false.
+        /// </summary>
+        public const bool IS_SYSTEM_TABLE = false;
+        public const bool IS_TABLE = false;
+        public const bool IS_FAKE_TABLE = false;
+        public const bool IS_TABLE_FUNCTION = false;
+        /// <summary>
+        /// Positions 1 to 12 are the same as in SysTablesTraits. From position 13 on, the columns
+        /// differ between the two views.
+        /// </summary>
+        public const int NAME_COLUMN_ID = 1;
+        public const int OBJECT_ID_COLUMN_ID = 2;
+        public const int PRINCIPAL_ID_COLUMN_ID = 3;
+        public const int SCHEMA_ID_COLUMN_ID = 4;
+        public const int PARENT_OBJECT_ID_COLUMN_ID = 5;
+        public const int TYPE_COLUMN_ID = 6;
+        public const int TYPE_DESC_COLUMN_ID = 7;
+        public const int CREATE_DATE_COLUMN_ID = 8;
+        public const int MODIFY_DATE_COLUMN_ID = 9;
+        public const int IS_MS_SHIPPED_COLUMN_ID = 10;
+        public const int IS_PUBLISHED_COLUMN_ID = 11;
+        public const int IS_SCHEMA_PUBLISHED_COLUMN_ID = 12;
+        /// <summary>
+        /// is_replicated is at position 13 here but at 18 in SysTablesTraits. A value read by
+        /// position from one view must not be used to read the other.
+        /// </summary>
+        public const int IS_REPLICATED_COLUMN_ID = 13;
+        public const int HAS_REPLICATION_FILTER_COLUMN_ID = 14;
+        public const int HAS_OPAQUE_METADATA_COLUMN_ID = 15;
+        public const int HAS_UNCHECKED_ASSEMBLY_DATA_COLUMN_ID = 16;
+        public const int WITH_CHECK_OPTION_COLUMN_ID = 17;
+        public const int IS_DATE_CORRELATION_VIEW_COLUMN_ID = 18;
+        public const int IS_TRACKED_BY_CDC_COLUMN_ID = 19;
+    }
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using SelsaRen.Common.DependencyExplorer;
+using DependencyExplorer.View.Utils;
+using yWorks.Annotations;
+using yWorks.Controls;
+using yWorks.Geometry;
+using yWorks.Graph;
+using yWorks.Graph.Styles;
+using SelsaRen.Common.DependencyExplorer.Utils;
+using SelsaRen.Common.UI.Classes;
+namespace DependencyExplorer.View.Styles.NodeStyle
+{
+    /// <summary>
+    /// Paints a rounded rhombus node with a centred header of optional schema and title. Title and
+    /// sizes are cached per instance for one node.
+    /// </summary>
+    [Serializable]
+    public class DrawRhombus : IDrawNodeStyleObject
+    {
+        protected StringFormat m_format;
+        private string m_SchemaTitle;
+        private SizeF m_sizeOfSchemaTitle;
+        private SizeF m_sizeOfTitle;
+        protected SelsaRen.Common.DependencyExplorer.NodeStyle m_style;
+        private string m_title;
+
+        public DrawRhombus()
+        {
+            m_format = new StringFormat();
+            m_format.Alignment = StringAlignment.Center;
+            m_format.LineAlignment = StringAlignment.Center;
+        }
+
+        public virtual void Paint([NotNull] INode node, [NotNull] Graphics graphics, [NotNull] IRenderContext renderContext)
+        {
+            var isIncludedSchema = AppSettings.Instance.OptionsSettings.HeaderIncludeSchema;
+            // The style is refreshed on every paint; the names are cached after the first.
+            m_style = (SelsaRen.Common.DependencyExplorer.NodeStyle) node.Style;
+            if (m_title == null)
+            {
+                m_title = UtilNames.GetTitle(m_style.Object);
+                m_SchemaTitle = UtilNames.GetSchemaTitle(m_style.Object);
+                CalculateTextSize(isIncludedSchema, graphics);
+            }
+
+            // Re-measure after the schema option toggles so the centring uses current widths.
+            if (AppSettings.Instance.IsSchemaIncludedChanged)
+                CalculateTextSize(isIncludedSchema, graphics);
+
+            // Dimmed nodes use the dimmed fill and outline and never the selection pen.
+            if (!m_style.Dimmed)
+            {
+                graphics.FillPath(m_style.Colors.BrushBackground, m_style.DrawRoundedRhombus(node));
+
+                if (m_style.Selected)
+                {
+                    var pen = m_style.Colors.PenSelectedNode;
+                    graphics.DrawPath(pen, m_style.DrawRoundedRhombus(node));
+                }
+                else
+                {
+                    graphics.DrawPath(m_style.Colors.PenEdge, m_style.DrawRoundedRhombus(node));
+                }
+            }
+            else
+            {
+                graphics.FillPath(m_style.Colors.DimmedBrushBackground, m_style.DrawRoundedRhombus(node));
+                graphics.DrawPath(m_style.Colors.DimmedPenEdge, m_style.DrawRoundedRhombus(node));
+            }
+
+            var nodeBounds = node.Layout.ToRectD();
+
+            // Non-bold titles move right by 12 scaled units instead of 3.
+            int widthOffset = HighDpi.GetSize(3, 3).Width;
+
+            //if there is a bold font for schema title, need to add some space for proper drawing
+            if (!m_style.Colors.FontTitle.Bold)
+                widthOffset = HighDpi.GetSize(12, 12).Width;
+
+            var titleCenterBox = new RectD(nodeBounds.X + widthOffset, nodeBounds.Y + HighDpi.GetSize(12, 12).Width, nodeBounds.Width, nodeBounds.Height / 2);
+
+            // Title centring gap, e.g. (200 - 80) / 2 = 60.
+            double middleOffset = (titleCenterBox.Width - m_sizeOfTitle.Width) / 2;
+
+            var titleOffset = HighDpi.GetSize(6, 6).Width;
+
+            // A bold schema font reduces the title's left pull from 6 to 1 scaled unit.
+            if (m_style.Colors.FontSchemaTitle.Bold)
+                titleOffset = HighDpi.GetSize(1, 1).Width;
+
+            if (isIncludedSchema)
+            {
+                // Shift left by half the schema width so schema and title are centred as a pair.
+                middleOffset -= m_sizeOfSchemaTitle.Width / 2;
+
+                // draw schema name
+                var titleCenterSchemaBox = new RectD(titleCenterBox.X + middleOffset, titleCenterBox.Y, m_sizeOfSchemaTitle.Width + HighDpi.GetSize(1, 1).Width, titleCenterBox.Height);
+                DrawHeaderCenterString.DrawHeaderString(graphics, m_style, m_SchemaTitle, m_style.Colors.FontSchemaTitle, titleCenterSchemaBox.ToRectangleF());
+
+                // The title starts where the schema text ends.
+                middleOffset += m_sizeOfSchemaTitle.Width;
+            }
+
+            // draw title name
+            var titleCenterTitleBox = new RectD(titleCenterBox.X + middleOffset - titleOffset, titleCenterBox.Y, m_sizeOfTitle.Width + HighDpi.GetSize(1, 1).Width, titleCenterBox.Height);
+            DrawHeaderCenterString.DrawHeaderString(graphics, m_style, m_title, m_style.Colors.FontTitle, titleCenterTitleBox.ToRectangleF());
+        }
+
+        /// <summary>
+        /// Re-measures the title, and the schema too only when it is shown.
+        /// </summary>
+        private void CalculateTextSize(bool isIncludedSchema, Graphics graphics)
+        {
+            if (isIncludedSchema)
+            {
+                m_sizeOfTitle = graphics.MeasureString(m_title, m_style.Colors.FontTitle);
+                m_sizeOfSchemaTitle = graphics.MeasureString(m_SchemaTitle, m_style.Colors.FontSchemaTitle);
+            }
+            else
+            {
+                m_sizeOfTitle = graphics.MeasureString(m_title, m_style.Colors.FontTitle);
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace SelsaRen.Comply.Reports.Common.Enums
+{
+   /// <summary>
+   /// Audit fields a report can be filtered on.
+   /// </summary>
+   public enum ParameterType
+   {
+      StartTime,
+      ServerName,
+      ApplicationName,
+      ClientHostName,
+      LoginName,
+      DatabaseName,
+      Success,
+      ObjectSchemaName,
+      ObjectName,
+      TextData,
+      Operation
+   }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Net.Mail;
+
+namespace SelsaRen.Comply.Shared.Email
+{
+    /// <summary>
+    /// Savable copy of a LinkedResource. The content is copied into memory so the resource can be
+    /// rebuilt without the original stream.
+    /// </summary>
+    [Serializable]
+    class SerializableLinkedResource
+    {
+        string ContentId;
+        Uri ContentLink;
+        Stream ContentStream;
+        SerializableContentType ContentType;
+        System.Net.Mime.TransferEncoding TransferEncoding;
+
+        public SerializableLinkedResource(LinkedResource linkedResource)
+        {
+            ContentId = linkedResource.ContentId;
+            ContentLink = linkedResource.ContentLink;
+            ContentType = new SerializableContentType(linkedResource.ContentType);
+            TransferEncoding = linkedResource.TransferEncoding;
+
+            if (linkedResource.ContentStream != null)
+            {
+                // The buffer is sized from Length, so the source stream must report its length.
+                // Reading starts at the stream's current position.
+                byte[] buffer = new byte[linkedResource.ContentStream.Length];
+                linkedResource.ContentStream.Read(buffer, 0, buffer.Length);
+                ContentStream = new MemoryStream(buffer);
+            }
+        }
+
+        public LinkedResource GetLinkedResource()
+        {
+            return new LinkedResource(ContentStream)
+                {
+                    ContentId = ContentId,
+                    ContentLink = ContentLink,
+                    ContentType = ContentType.GetContentType(),
+                    TransferEncoding = TransferEncoding
+                };
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace System.Linq
+{
+    /// <summary>
+    /// Declared in System.Linq so these helpers are available wherever LINQ is imported.
+    /// </summary>
+    public static class DotNetExtensions
+    {
+        public static IEnumerable<TBase> CastToBase<TBase>(this System.Collections.IEnumerable source)
+        {
+            foreach (var item in source)
+                yield return (TBase)item;
+        }
+
+        public static List<TBase> ToList<TBase>(this System.Collections.IEnumerable source)
+        {
+            // A null source gives null instead of an exception. An element that is not a TBase
+            // throws on the cast.
+            if (source == null)
+                return null;
+
+            return source.CastToBase<TBase>().ToList();
+        }
+
+        public static IEnumerable<T> Foreach<T>(this IEnumerable<T> source, Action<T> func)
+        {
+            // Iterating a copy lets func modify the source without invalidating the enumerator.
+            // The copy is what gets returned.
+            var list = source.ToList(); //create disposable copy of the input list
+
+            foreach (var s in list)
+                func(s);
+            
+            return list;
+        }
+
+        public static HashSet<T> ToHashSet<T>(this IEnumerable<T> source)
+        {
+            return new HashSet<T>(source);
+        }
+    }
+}

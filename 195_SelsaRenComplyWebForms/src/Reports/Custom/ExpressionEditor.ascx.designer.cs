@@ -1,0 +1,10 @@
+namespace SelsaRen.Comply.WebForms.Reports.Custom {
+    
+    
+    public partial class ExpressionEditor {
+        
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl OperationParameterContainer;
+        
+        protected CommonReportParameters OperationParameters;
+    }
+}

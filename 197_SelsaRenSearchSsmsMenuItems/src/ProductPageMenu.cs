@@ -1,0 +1,54 @@
+using EnvDTE;
+using EnvDTE80;
+
+namespace SelsaRen.Search.Ssms.MenuItems
+{
+    /// <summary>
+    /// Menu item for the product page
+    /// </summary>
+    internal class ProductPageMenu : AddInMenuItemBase
+    {
+        /// <summary>
+        /// Short name of the command; the visible caption and tooltip are set apart below.
+        /// </summary>
+        internal const string COMMAND = "ProductPage";
+
+        /// <summary>
+        /// ProductPageMenu constructor
+        /// </summary>
+        /// <param name="appObject">Reference to DTE2 object</param>
+        /// <param name="addinInstance">Add-in instance</param>
+        internal ProductPageMenu(DTE2 appObject, AddIn addinInstance)
+            :base(appObject, addinInstance)
+        {
+
+            // Set the icon
+            CustomIcon = ResourcesHelper.ProductPageIcon;
+        }
+
+        public override string ShortName => COMMAND;
+        public override string ButtonText => "Product page";
+        public override string ToolTip => "Product page";
+        public override int Bitmap => 0;
+        public override object[] Bindings => null;
+        public override string MenuName => "SelsaRen Search";
+
+        /// <summary>
+        /// Placed at the end of the menu rather than in default order, like the other resource
+        /// entries.
+        /// </summary>
+        public override bool ShouldPositionAtEnd => true;
+
+        public override void Exec()
+        {
+        }
+
+        /// <summary>
+        /// Always shown, whatever item is selected.
+        /// </summary>
+        public override bool DisplayCommand(UIHierarchyItem item)
+        {
+            return true;
+        }
+    }
+}
