@@ -58,6 +58,11 @@ namespace SelsaRen.Activation
             set { activationDataWasDeleted = value; }
         }
 
+        public ActivationState State
+        {
+            get { return activationState; }
+        }
+
         public bool IsRunnable
         {
             get { return (activationState != ActivationState.EvaluationEnded); }
