@@ -15,8 +15,6 @@ namespace SelsaRen.Activation
             ProductKey = string.Empty;
             ProductName = string.Empty;
             Signature = string.Empty;
-            TrialExpiryDate = DateTime.MinValue;
-            LicenseSubscriptionExpiryDate = DateTime.MinValue;
         }
 
         public string RegistrationInformation { get; set; }
