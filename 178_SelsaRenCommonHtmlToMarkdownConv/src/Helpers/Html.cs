@@ -28,16 +28,16 @@ namespace SelsaRen.Common.HtmlToMarkdownConverter.Helpers
         private const string IMAGE = "img";
         private const string IMAGE_CLASS = "vmiddle";
         /// <summary>
-        /// Leading backslash lets these be appended to or matched at the end of a full Windows
+        /// Leading directory separator lets these be appended to or matched at the end of a full
         /// path.
         /// </summary>
-        private const string INDEX_FILE = "\\index.htm";
+        private static readonly string INDEX_FILE = System.IO.Path.DirectorySeparatorChar + "index.htm";
         private const string JPEG_EXTENSION = ".jpeg";
         private const string LINK = "a";
         private const string LIST = "ul";
         private const string LIST_ITEM = "li";
         private const string MIDDLE = "middle";
-        private const string NAVIGATION_FILE = "\\apexdoc.htm";
+        private static readonly string NAVIGATION_FILE = System.IO.Path.DirectorySeparatorChar + "apexdoc.htm";
         private const string NESTED_SECTION_CLASS = "inner-colapsible-section";
         private const string NEW_LINE = "\r\n";
         private const string NON_BREAKING_SPACE = "&nbsp;";
