@@ -51,7 +51,7 @@ namespace SelsaRen.Common.Misc
         /** Conf. param. for Theme. */
         private const string knTheme = "Theme";
         /** Parameters' hierarchy root. */
-        private static readonly string knRootKey = ProductInfo.CompanyName;
+        private static readonly string knRootKey = SelsaRen.Rebranding.CompanyInfo.COMPANY_NAME;
         /// <summary>
         /// Every access creates HKCU\Software\&lt;ProductInfo.CompanyName&gt; if it is absent and
         /// returns a new key handle. Even callers that only read therefore write this key into the
@@ -97,8 +97,8 @@ namespace SelsaRen.Common.Misc
         {
             get
             {
-                string productName = ProductInfo.ProductName;
-                int majorVersion = ProductInfo.Version.Major;
+                string productName = ProductInfo.Instance.ProductName;
+                int majorVersion = ProductInfo.Instance.Version.Major;
                 string key;
                 // The version suffix is added only for major version 2008, and never for the
                 // product named here. For example, product "Studio" at 2008.x maps to subkey

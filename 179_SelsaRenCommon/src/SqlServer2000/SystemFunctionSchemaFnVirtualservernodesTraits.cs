@@ -1,9 +1,6 @@
 #pragma warning disable 1591
 using System.Xml.Serialization;
 
-using SelsaRen.Common.Code.Database;
-using SelsaRen.Common.Code.Database.System;
-using SelsaRen.Common.Code.Database.MsSql.SqlServer2000;
 
 namespace SelsaRen.Common.SqlServer2000
 {

@@ -1,8 +1,6 @@
 using System.Xml.Serialization;
 
 using SelsaRen.Common;
-using SelsaRen.Common.Code.Database;
-using SelsaRen.Common.Code.Database.MsSql.SqlServer2005;
 
 namespace SelsaRen.Common.SqlServer2005
 {

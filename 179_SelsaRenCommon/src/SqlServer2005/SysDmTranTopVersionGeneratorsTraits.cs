@@ -1,10 +1,8 @@
 using SelsaRen.Common;
-using SelsaRen.Common.ObjectModel;
 using System.Data.Common;
 using System.Linq.Expressions;
 using System.Security.Permissions;
 using SelsaRen.Common.SqlServer2005;
-using SelsaRen.Common.Database.SQLServer.Metadata;
 
 namespace SelsaRen.Common.SqlServer2005 {
     /// <summary>

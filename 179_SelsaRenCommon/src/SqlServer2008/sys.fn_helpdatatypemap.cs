@@ -1,4 +1,3 @@
-using SelsaRen.Common.SqlServer2008.Interfaces;
 
 namespace SelsaRen.Common.SqlServer2008
 {

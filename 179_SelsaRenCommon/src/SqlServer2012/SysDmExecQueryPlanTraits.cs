@@ -1,5 +1,3 @@
-using SelsaRen.Common.Diagnostics;
-using SelsaRen.Common.Sql;
 using Model = SelsaRen.Common.SqlServer2012;
 namespace SelsaRen.Common.SqlServer2012
 {

@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using SelsaRen.Common.SqlServer2014.Interfaces;
 
 
 

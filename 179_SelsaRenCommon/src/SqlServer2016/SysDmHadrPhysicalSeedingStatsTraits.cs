@@ -1,5 +1,4 @@
 using System.Data.Common;
-using SelsaRen.Common.DatabaseCatalog;
 
 namespace SelsaRen.Common.SqlServer2016
 {

@@ -1,7 +1,5 @@
 namespace SelsaRen.Common.SqlServer2016 {
 
-	using SelsaRen.Common.API;
-	using SelsaRen.Common.Utility;
 
     /// <summary>
     /// Constants for [sys].[fulltext_system_stopwords]. Only two columns are listed, so any

@@ -1,7 +1,5 @@
 namespace SelsaRen.Common.SqlServer2016 {
 
-	using SelsaRen.Common.API;
-	using SelsaRen.Common.Utility;
 
     /// <summary>
     /// Constants for [sys].[function_order_columns]. The ids are 1-based positions 1 to 4, and each

@@ -1,8 +1,6 @@
 // ReSharper disable once CheckNamespace
 namespace SelsaRen.Common.SqlServer2016 {
 
-	using SelsaRen.Common.API;
-	using SelsaRen.Common.Utility;
 
     /// <summary>
     /// Constants for [sys].[masked_columns], with 38 consecutive 1-based positions.

@@ -1,7 +1,5 @@
 namespace SelsaRen.Common.SqlServer2016 {
 
-	using SelsaRen.Common.API;
-	using SelsaRen.Common.Utility;
 
     /// <summary>
     /// Constants for [sys].[memory_optimized_tables_internal_attributes], with 5 consecutive

@@ -1,7 +1,5 @@
 namespace SelsaRen.Common.SqlServer2016 {
 
-	using SelsaRen.Common.API;
-	using SelsaRen.Common.Utility;
 
     /// <summary>
     /// Constants for [sys].[module_assembly_usages]. Only positions 1 and 2 exist.

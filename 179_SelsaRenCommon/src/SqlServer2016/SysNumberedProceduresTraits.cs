@@ -1,7 +1,5 @@
 namespace SelsaRen.Common.SqlServer2016 {
 
-	using SelsaRen.Common.API;
-	using SelsaRen.Common.Utility;
 
     /// <summary>
     /// Constants for [sys].[numbered_procedures]. Positions 1 and 2 match

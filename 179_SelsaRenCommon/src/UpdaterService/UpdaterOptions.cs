@@ -209,7 +209,7 @@ namespace SelsaRen.Common.UpdaterService
 				{
 					try
 					{
-						options.Password = Crypto.Decrypt( encoded );
+						options.Password = Crypto2.Decrypt( encoded );
 					}
 					catch( Exception )
 					{

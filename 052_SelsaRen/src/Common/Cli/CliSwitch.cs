@@ -195,7 +195,7 @@ namespace SelsaRen.Common.Cli
                         // Console.BufferWidth throws when there is no console or output is
                         // redirected. The fallback of 80 columns keeps help output working, and
                         // the error is only logged.
-                        s_consoleWidth = Console.BufferWidth;
+                        s_consoleWidth = System.Console.BufferWidth;
                     }
                     catch (Exception ex)
                     {

@@ -654,6 +654,16 @@ namespace SelsaRen.Common.Cli
 
         #region Nested type: ReturnCode
 
+        public enum StandardReturnCodesEnum
+        {
+            UNEXPECTED_ERROR = ErrorCodes.GeneralError,
+            BAD_SWITCH_FORMAT = ErrorCodes.InvalidSwitch,
+            ILLEGAL_OPTIONS_COMBINATIONS = ErrorCodes.IncompatibleSwitches,
+            FILE_WITH_TYPE_ALREADY_EXIST = ErrorCodes.IoError,
+            USER_CANCELLED_OPERATION = ErrorCodes.OperationCanceled,
+            INSUFFICIENT_PERMISSIONS_TO_OVERWRITE_FILE = ErrorCodes.InsufficientPermissions
+        }
+
         public class ReturnCode
         {
             #region Constructors

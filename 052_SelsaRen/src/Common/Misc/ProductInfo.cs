@@ -112,6 +112,8 @@ namespace SelsaRen.Common.Misc
 
         public bool HasEdition { get; private set; }
 
+        public bool IsDevelopmentMachine => m_isDevelopmentMachine;
+
         public Guid TelemetryId { get; private set; }
 
         /// <summary>

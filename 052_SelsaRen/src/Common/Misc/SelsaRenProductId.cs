@@ -10,6 +10,10 @@ namespace SelsaRen.Common.Misc
         HostService = 2,
         [Description("SelsaRen Analyze")]
         Analyze = 300230789L,
+        [Description("SelsaRen Analyze plug-in")]
+        Analyze_Plugin = 3,
+        [Description("SelsaRen Backup")]
+        Backup = 4,
         [Description("SelsaRen Audit")]
         Audit = 300100680L,
         [Description("SelsaRen Build")]
@@ -58,6 +62,8 @@ namespace SelsaRen.Common.Misc
         Manage = 300220190L,
         [Description("SelsaRen Mask")]
         Mask = 117198975L,
+        [Description("SelsaRen Mask plug-in")]
+        Mask_Plugin = 5,
         [Description("SelsaRen Model")]
         Model = 300072390L,
         [Description("SelsaRen Propagate")]

@@ -10,6 +10,19 @@ namespace SelsaRen.Common.Misc
     {
         private static readonly char[] s_invalidChars = Path.GetInvalidFileNameChars();
 
+        public static bool HasLength(string value)
+        {
+            return value != null && value.Length > 0;
+        }
+
+        public static void WriteFileUnicodeString(string fileName, string str)
+        {
+            using (StreamWriter streamWriter = new StreamWriter(fileName, false, Encoding.Unicode))
+            {
+                streamWriter.Write(str);
+            }
+        }
+
         /// <summary>
         /// The writer is closed before reading the StringWriter so buffered output is flushed into
         /// it.

@@ -1,0 +1,6 @@
+namespace SelsaRen.Common.Licensing
+{
+    public class LicenseInfo
+    {
+    }
+}
