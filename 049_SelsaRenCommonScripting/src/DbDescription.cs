@@ -18,14 +18,14 @@ namespace SelsaRen.Common.Scripting
         /// Version starts at the SQLVersion70 value as a plain int until a loader assigns it;
         /// nothing here checks that later values are SqlCompatibilityMode members.
         /// </summary>
-        private int version = (int)SqlCompatibilityMode.SQLVersion70;
+        private int version = (int)ScriptCompatibilityLevel.Sql70;
         private string collation = string.Empty;
         private string serverName = string.Empty;
         /// <summary>
         /// ServerVersion has the same SQLVersion70 default and is also stored as a raw int, so
         /// unknown server levels pass through unchanged.
         /// </summary>
-        private int serverVersion = (int)SqlCompatibilityMode.SQLVersion70;
+        private int serverVersion = (int)ScriptCompatibilityLevel.Sql70;
         private string serverCaseSensitivity = string.Empty;
         private string owner = string.Empty;
         /// <summary>

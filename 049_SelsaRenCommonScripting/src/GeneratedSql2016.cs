@@ -1,7 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using SelsaRen.Common.Shared.Serialization;
-using SelsaRen.Common.Shared;
 using System.IO;
 
 namespace SelsaRen.Common.Scripting
@@ -565,7 +563,7 @@ namespace SelsaRen.Common.Scripting
             bool scriptUsed = base.ScriptUserOptions(script);
 
             //encrypted value modifications
-            if (allowEncryptedValueModifications && UserTypeCode == SelsaRen.Common.Scripting.UserType.SqlUserWithLogin)
+            if (allowEncryptedValueModifications && UserTypeCode == Sql2005UserType.SqlUser)
             {
                 // scriptUsed is passed in so the writer can place a separator when an earlier
                 // option was already written.

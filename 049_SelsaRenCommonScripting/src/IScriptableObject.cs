@@ -1,6 +1,5 @@
 using System.IO;
 using SelsaRen.Common.Scripting.Metadata;
-using SelsaRen.Common.Scripting.MetadataProvider;
 
 namespace SelsaRen.Common.Scripting 
 {

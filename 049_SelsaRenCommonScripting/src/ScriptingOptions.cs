@@ -1,7 +1,5 @@
 using System;
-using SQLDataTools;
 using SelsaRen.Common;
-using SelsaRen.Common.Exceptions;
 using System.Text;
 using System.Collections.Generic;
 
@@ -10,48 +8,11 @@ namespace SelsaRen.Common.Scripting
     /// <summary>
     /// Controls which objects will be scripted along with the requested objects
     /// </summary>
-    [Serializable]
-    public enum IncludingOwners
-    {
-        /// <summary>
-        /// Use configuration - default mode (ScriptingAddDependentTable, ScriptingDdlAlwaysRecompileProcedures, etc)
-        /// </summary>
-        UseConfiguration = 0,
-        /// <summary>
-        /// Include owning tables - foreign tables affected by required foreign keys
-        /// </summary>
-        WithOwningTables = 1,
-        /// <summary>
-        /// Always recompile owning procedures
-        /// </summary>
-        WithOwningProcedures = 2,
-        /// <summary>
-        /// Do not include any other object types along with the requested objects
-        /// WARNING: This options will produce script that CANNOT be used for syncronization
-        /// </summary>
-        WithNoObjects = 3
-    }
-
-    /// <summary>
-    /// Sets which database objects will be updated while the scripting process is executed
-    /// </summary>
-    [Serializable]
-    public enum ObjectScriptType
-    {
-        /// <summary>
-        /// Scripting process will execute as sync
-        /// </summary>
-        Sync = 0,
-        /// <summary>
-        /// Scripting process will only compare database objects (only views, procedures, functions and triggers)
-        /// </summary>
-        CompareOnly = 1,
-    }
     /// <summary>
     /// Scripting options class
     /// </summary>
     [Serializable]
-    public class ScriptingOptions : IScriptingOptions
+    public partial class ScriptingOptions : IScriptingOptions
     {
         /// <summary>
         /// Private members

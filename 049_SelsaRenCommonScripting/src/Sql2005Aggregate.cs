@@ -61,7 +61,7 @@ namespace SelsaRen.Common.Scripting
 			{
 				// Older targets have no sys.objects, so the base class builds the existence check
 				// there; 'AF' is the catalog type code for a CLR aggregate.
-				if(this.Formater.Options.ScriptCompatibility < SscriptCompatibilityOptions.Sql2005)
+				if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 					return base.ExistsStatement;
 				return string.Format("EXISTS(SELECT * FROM sys.objects WHERE [object_id] = OBJECT_ID(N{0}) AND [type]=N'AF')", this.Formater.SqlQuoted(this.QualifiedName));
 			}
@@ -75,7 +75,7 @@ namespace SelsaRen.Common.Scripting
 
 			// Targets before SQL 2005 cannot host CLR code, so a T-SQL function stub that returns
 			// the default return value is written in its place.
-			if(this.Formater.Options.ScriptCompatibility < SscriptCompatibilityOptions.Sql2005)
+			if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 			{
 				script.Write(this.Formater.ProcessSummary(ScriptActionType.Create, this));
 				this.ScriptCheckBeforeCreate(script);

@@ -173,7 +173,7 @@ namespace SelsaRen.Common.Scripting
 		{
 			// Assemblies exist only from SQL 2005 on, or on Azure-compatible targets; on other
 			// targets nothing is written, and true is still returned so scripting goes on.
-			if(this.Formater.Options.ScriptCompatibility < SscriptCompatibilityOptions.Sql2005 && 
+			if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && 
 				!Scripting.IsAzure12Compatible(this.Formater.Options.ScriptCompatibility))
 			{
 				return true;
@@ -201,7 +201,7 @@ namespace SelsaRen.Common.Scripting
 
 		public override bool ScriptDrop(StreamWriter script)
 		{
-			if(this.Formater.Options.ScriptCompatibility < SscriptCompatibilityOptions.Sql2005)
+			if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 				return true;
 			// The base drop runs first, and if it fails, DROP ASSEMBLY is not written.
 			if(!base.ScriptDrop(script))

@@ -45,7 +45,7 @@ namespace SelsaRen.Common.Scripting
 			
 			// CLR triggers have no equivalent before SQL 2005, so nothing is written, not even a
 			// stub.
-			if(this.Formater.Options.ScriptCompatibility < SscriptCompatibilityOptions.Sql2005)
+			if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 				return true;
 
 			script.Write(this.Formater.ProcessSummary(ScriptActionType.Create, this));

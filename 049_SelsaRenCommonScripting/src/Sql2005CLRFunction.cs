@@ -47,8 +47,8 @@ namespace SelsaRen.Common.Scripting
                 // With both comparisons in the same condition, this branch runs only for a
                 // compatibility value below Sql2005 that is also above Sql2014, which depends on
                 // how those enum values are ordered.
-                if (this.Formater.Options.ScriptCompatibility < SscriptCompatibilityOptions.Sql2005 &&
-                    this.Formater.Options.ScriptCompatibility > SscriptCompatibilityOptions.Sql2014)
+                if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 &&
+                    this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.Sql2014)
                     return base.ExistsStatement;
                 // 'FS' is the catalog type code for a CLR scalar function.
                 return string.Format(
@@ -64,8 +64,8 @@ namespace SelsaRen.Common.Scripting
 				return true;
 
 			//	2000
-			if(this.Formater.Options.ScriptCompatibility < SscriptCompatibilityOptions.Sql2005 && 
-                this.Formater.Options.ScriptCompatibility > SscriptCompatibilityOptions.Sql2014)
+			if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && 
+                this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.Sql2014)
 			{
 				script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
 				ScriptCheckBeforeCreate(script);

@@ -1,5 +1,4 @@
 using System.Text;
-using SelsaRen.Common.Shared;
 using System.Xml.Serialization;
 using System.IO;
 
@@ -49,7 +48,7 @@ public class Sql2005CLRProcedure : Sql2005Procedure, ISql2005AssemblyModule, ISq
 			// Values at or below Forward are grouped with Sql90OrHigher here, so they also get the
 			// sys.objects check with type 'PC'. Only the band strictly between Forward and Sql90
 			// falls back to the base check.
-			if (Formater.Options.ScriptCompatibility >= ScriptCompatibility.Sql90OrHigher || Formater.Options.ScriptCompatibility <= ScriptCompatibility.Forward)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || Formater.Options.ScriptCompatibility <= ScriptCompatibilityLevel.None)
 			{
 				return string.Format("EXISTS(SELECT * FROM sys.objects WHERE [object_id] = OBJECT_ID(N{0}) AND [type]=N'PC')", Formater.SqlQuoted(QualifiedName));
 			}
@@ -64,7 +63,7 @@ public class Sql2005CLRProcedure : Sql2005Procedure, ISql2005AssemblyModule, ISq
 		}
 		// Targets in that band cannot hold a managed procedure, so a comment-only T-SQL body is
 		// emitted to keep the object and its permissions scriptable.
-		if (Formater.Options.ScriptCompatibility < ScriptCompatibility.Sql90OrHigher && Formater.Options.ScriptCompatibility > ScriptCompatibility.Forward)
+		if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
 		{
 			script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
 			ScriptCheckBeforeCreate(script);

@@ -2,7 +2,6 @@ using System.Xml.Serialization;
 using System.IO;
 using System.Text;
 using System.Globalization;
-using SelsaRen.Common.Shared;
 
 namespace SelsaRen.Common.Scripting;
 
@@ -40,7 +39,7 @@ public class Sql2005CLRTableValuedFunction : Sql2005CLRFunction, ISql2005Assembl
 		{
 			// Unlike the procedure and trigger, there is no Forward carve-out here. Any
 			// compatibility below Sql90 gets the base check and the placeholder body.
-			if (Formater.Options.ScriptCompatibility >= ScriptCompatibility.Sql90OrHigher)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
 			{
 				return string.Format("EXISTS(SELECT * FROM sys.objects WHERE [object_id] = OBJECT_ID(N{0}) AND [type]=N'FT')", Formater.SqlQuoted(QualifiedName));
 			}
@@ -53,7 +52,7 @@ public class Sql2005CLRTableValuedFunction : Sql2005CLRFunction, ISql2005Assembl
 		{
 			return true;
 		}
-		if (Formater.Options.ScriptCompatibility < ScriptCompatibility.Sql90OrHigher)
+		if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 		{
 			script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
 			ScriptCheckBeforeCreate(script);

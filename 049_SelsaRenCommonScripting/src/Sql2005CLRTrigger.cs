@@ -1,4 +1,3 @@
-using SelsaRen.Common.Shared;
 using System;
 using System.Text;
 using System.Xml;
@@ -62,7 +61,7 @@ public class Sql2005CLRTrigger : Sql2005Trigger, ISql2005AssemblyModule, ISql200
 	{
 		// Firing order is only scripted for Sql90 or higher, and it is skipped for encrypted
 		// triggers unless the script is only being shown.
-		if (Formater.Options.ScriptCompatibility < ScriptCompatibility.Sql90OrHigher)
+		if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 		{
 			return;
 		}
@@ -122,7 +121,7 @@ public class Sql2005CLRTrigger : Sql2005Trigger, ISql2005AssemblyModule, ISql200
 	{
 		get
 		{
-			if (Formater.Options.ScriptCompatibility >= ScriptCompatibility.Sql90OrHigher || Formater.Options.ScriptCompatibility <= ScriptCompatibility.Forward)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || Formater.Options.ScriptCompatibility <= ScriptCompatibilityLevel.None)
 			{
 				return string.Format("EXISTS(SELECT * FROM sys.objects WHERE [object_id] = OBJECT_ID(N{0}) AND [type]=N'TA')", Formater.SqlQuoted(QualifiedName));
 			}
@@ -137,7 +136,7 @@ public class Sql2005CLRTrigger : Sql2005Trigger, ISql2005AssemblyModule, ISql200
 		}
 		// Between Forward and Sql90, a T-SQL trigger with a Print placeholder stands in for the
 		// managed body. Disabled state and firing order are not scripted on this path.
-		if (Formater.Options.ScriptCompatibility < ScriptCompatibility.Sql90OrHigher && Formater.Options.ScriptCompatibility > ScriptCompatibility.Forward)
+		if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
 		{
 			script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
 			ScriptCheckBeforeCreate(script);

@@ -250,7 +250,7 @@ namespace SelsaRen.Common.Scripting
             // V11.
             if (String.Equals(this.NativeTypeName, "xml", StringComparison.OrdinalIgnoreCase))
             {
-               if(this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityOption.Sql2005 || this.IsScriptForAzure)
+               if(this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || this.IsScriptForAzure)
                {
                   if (!this.Formater.Options.IgnoreXmlSchemaCollection
                      && !string.IsNullOrEmpty(XmlCollectionName) && !this.IsScriptForAzureV11)
@@ -289,7 +289,7 @@ namespace SelsaRen.Common.Scripting
                   || this.ClassOfThisNativeType == ClassOfNativeType.Binary
                   )
                {
-                  if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityOption.Sql2005 || this.IsScriptForAzure)
+                  if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || this.IsScriptForAzure)
                   {
                      typeStatement = String.Format(
                         CultureInfo.InvariantCulture,
@@ -370,7 +370,7 @@ namespace SelsaRen.Common.Scripting
             script.AppendFormat("AS {0}", text);
             // PERSISTED, and NOT NULL after it, are written only for SQL Server 2005, later
             // versions and Azure, and only for persisted columns.
-            if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityOption.Sql2005 || this.IsScriptForAzure)
+            if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || this.IsScriptForAzure)
             {
                if (this.IsPersisted)
                {

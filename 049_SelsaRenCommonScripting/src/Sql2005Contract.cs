@@ -2,7 +2,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Globalization;
 using System.IO;
-using SelsaRen.Common.Shared;
 
 namespace SelsaRen.Common.Scripting;
 
@@ -39,7 +38,7 @@ public class Sql2005Contract : Sql2005ServerScopedObject
 			return true;
 		}
 		// Contracts do not exist before Sql90, so nothing is written and success is reported.
-		if (Formater.Options.ScriptCompatibility < ScriptCompatibility.Sql90OrHigher)
+		if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 		{
 			return true;
 		}
@@ -72,7 +71,7 @@ public class Sql2005Contract : Sql2005ServerScopedObject
 		{
 			return false;
 		}
-		if (Formater.Options.ScriptCompatibility >= ScriptCompatibility.Sql90OrHigher)
+		if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
 		{
 			script.Write(Formater.ProcessSummary(ScriptActionType.Drop, this));
 			ScriptCheckBeforeDrop(script);

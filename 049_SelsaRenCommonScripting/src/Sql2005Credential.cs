@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using System.Globalization;
 using System.IO;
-using SelsaRen.Common.Shared;
 
 namespace SelsaRen.Common.Scripting;
 
@@ -34,7 +33,7 @@ public class Sql2005Credential : Sql2005ServerScopedObject
 	public override string ExistsStatement => string.Format(CultureInfo.InvariantCulture, "EXISTS(SELECT * FROM sys.credentials WHERE [name] = N{0})", Formater.SqlQuoted(Name));
 	public override bool ScriptCreate(StreamWriter script)
 	{
-		if (Formater.Options.ScriptCompatibility < ScriptCompatibility.Sql90OrHigher)
+		if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 		{
 			return true;
 		}
@@ -45,7 +44,7 @@ public class Sql2005Credential : Sql2005ServerScopedObject
 	}
 	public override bool ScriptDrop(StreamWriter script)
 	{
-		if (Formater.Options.ScriptCompatibility < ScriptCompatibility.Sql90OrHigher)
+		if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 		{
 			return true;
 		}

@@ -1,4 +1,3 @@
-using SelsaRen.Common.Shared;
 using System;
 using System.Text;
 using System.Xml;
@@ -153,7 +152,7 @@ public class Sql2005DDLTrigger : SqlTrigger, ISql2005ServerScopedObject, ISql200
 	{
 		// Older targets are skipped only when scripting for SQL Server. Other targets, such as
 		// Azure, still proceed.
-		if (Formater.Options.ScriptCompatibility < ScriptCompatibility.Sql90OrHigher && IsScriptForSQLServer)
+		if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
 		{
 			return true;
 		}
@@ -162,7 +161,7 @@ public class Sql2005DDLTrigger : SqlTrigger, ISql2005ServerScopedObject, ISql200
 			return false;
 		}
 		// Authorization is applied after the base create, because the trigger has to exist first.
-		if (Formater.Options.ScriptCompatibility >= ScriptCompatibility.Sql90OrHigher || IsScriptForAzure)
+		if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
 		{
 			AlterAuthorization(script);
 		}
@@ -175,7 +174,7 @@ public class Sql2005DDLTrigger : SqlTrigger, ISql2005ServerScopedObject, ISql200
 	public override string ExistsStatement => string.Format("EXISTS(SELECT * FROM sys.triggers WHERE [name] = N{0} AND parent_class=0)", Formater.SqlQuoted(Name));
 	public override bool ScriptDrop(StreamWriter script)
 	{
-		if (Formater.Options.ScriptCompatibility < ScriptCompatibility.Sql90OrHigher && IsScriptForSQLServer)
+		if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
 		{
 			return true;
 		}
@@ -209,7 +208,7 @@ public class Sql2005DDLTrigger : SqlTrigger, ISql2005ServerScopedObject, ISql200
 	/// </summary>
 	public override void ScriptTriggerOrder(StreamWriter script, bool enforceNone, SqlTrigger obj)
 	{
-		if (Formater.Options.ScriptCompatibility < ScriptCompatibility.Sql90OrHigher && IsScriptForSQLServer)
+		if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
 		{
 			return;
 		}

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using System;
-using SelsaRen.Common.Shared;
 
 namespace SelsaRen.Common.Scripting;
 

@@ -448,8 +448,8 @@ namespace SelsaRen.Common.Scripting
 			{
 				// sys.objects is used for SQL Server 2005 and later and also for the SqlCE range
 				// at or below SqlCE20; the versions in between use the base statement.
-				if (((int)Formater.Options.ScriptCompatibility >= (int)ScriptCompatibility.Sql90)
-					||((int)Formater.Options.ScriptCompatibility<=(int)ScriptCompatibility.SqlCE20))
+				if (((int)Formater.Options.ScriptCompatibility >= (int)ScriptCompatibilityLevel.Sql2005)
+					||((int)Formater.Options.ScriptCompatibility<=(int)ScriptCompatibilityLevel.None))
 					return string.Format("EXISTS(SELECT * FROM sys.objects WHERE [object_id] = OBJECT_ID(N{0}){1})",this.Formater.SqlQuoted(this.QualifiedName),this.ObjectTypeStatement);
 				else
 					return base.ExistsStatement;

@@ -337,7 +337,7 @@ namespace SelsaRen.Common.Scripting
 			// for system objects.
 			if(this.Formater.Options.ScriptType==ObjectScriptType.Parser)
 				return true;
-			if (this.Formater.Options.ScriptCompatibility<ScriptCompatibility.Sql90)
+			if (this.Formater.Options.ScriptCompatibility<ScriptCompatibilityLevel.Sql2005)
 				return true;
 			if (StopScriptSystemObject)
 				return true;
@@ -376,7 +376,7 @@ namespace SelsaRen.Common.Scripting
 		/// <returns></returns>
 		public override bool ScriptDrop(StreamWriter script)
 		{
-			if (this.Formater.Options.ScriptCompatibility<ScriptCompatibility.Sql90)
+			if (this.Formater.Options.ScriptCompatibility<ScriptCompatibilityLevel.Sql2005)
 				return true;
 			// Base drop steps run first; if they fail, no DROP is written.
 			if (!base.ScriptDrop(script))

@@ -162,7 +162,7 @@ namespace SelsaRen.Common.Scripting
 		{
 			// Only versions between SqlCE20 and Sql90 use the base script; SQL Server 2005 and
 			// later, and the SqlCE range, get the CREATE below.
-			if (this.Formater.Options.ScriptCompatibility<ScriptCompatibility.Sql90 && this.Formater.Options.ScriptCompatibility>ScriptCompatibility.SqlCE20)
+			if (this.Formater.Options.ScriptCompatibility<ScriptCompatibilityLevel.Sql2005 && this.Formater.Options.ScriptCompatibility>ScriptCompatibilityLevel.None)
 				return base.ScriptCreate(script);
 			else
 			{
@@ -221,8 +221,8 @@ namespace SelsaRen.Common.Scripting
 		{
 			get
 			{
-				if (this.Formater.Options.ScriptCompatibility>=ScriptCompatibility.Sql90
-					||this.Formater.Options.ScriptCompatibility<=ScriptCompatibility.SqlCE20)
+				if (this.Formater.Options.ScriptCompatibility>=ScriptCompatibilityLevel.Sql2005
+					||this.Formater.Options.ScriptCompatibility<=ScriptCompatibilityLevel.None)
 					return string.Format(CultureInfo.InvariantCulture,"EXISTS(SELECT * FROM sys.fulltext_catalogs WHERE [name] = N{0})",this.Formater.SqlQuoted(this.Name));
 				else
 					return base.ExistsStatement;
@@ -235,8 +235,8 @@ namespace SelsaRen.Common.Scripting
 		/// <returns></returns>
 		public override bool ScriptDrop(StreamWriter script)
 		{
-			if (this.Formater.Options.ScriptCompatibility>=ScriptCompatibility.Sql90
-				||this.Formater.Options.ScriptCompatibility<=ScriptCompatibility.SqlCE20)
+			if (this.Formater.Options.ScriptCompatibility>=ScriptCompatibilityLevel.Sql2005
+				||this.Formater.Options.ScriptCompatibility<=ScriptCompatibilityLevel.None)
 			{
 				// Extended properties are dropped before the catalog they belong to.
 				DropExProperties(script);

@@ -108,7 +108,7 @@ namespace SelsaRen.Common.Scripting
          {
             // Math.Abs is used because some compatibility values are negative, presumably the
             // Azure ones; for example -90 compares as 90.
-            if (Math.Abs((int)this.Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityOption.Sql2005)
+            if (Math.Abs((int)this.Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.Sql2005)
                return base.ColList;
             return this.Columns.ColList;
          }
@@ -118,7 +118,7 @@ namespace SelsaRen.Common.Scripting
       {
          get
          {
-            if (Math.Abs((int)this.Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityOption.Sql2005)
+            if (Math.Abs((int)this.Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.Sql2005)
                return base.ExistsStatement;
             return string.Format(
                "EXISTS (SELECT * FROM sys.fulltext_indexes WHERE [object_id]=OBJECT_ID(N{0}))",
@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Scripting
          {
             return true;
          }
-         if (Math.Abs((int)this.Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityOption.Sql2005)
+         if (Math.Abs((int)this.Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.Sql2005)
             return base.ScriptCreate(script);
          script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
          this.ScriptCheckBeforeCreate(script);
@@ -185,7 +185,7 @@ namespace SelsaRen.Common.Scripting
       public override bool ScriptDrop(StreamWriter script)
       {
          // Older targets get no drop statement at all.
-         if (Math.Abs((int)this.Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityOption.Sql2005)
+         if (Math.Abs((int)this.Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.Sql2005)
             return true;
          script.Write(Formater.ProcessSummary(ScriptActionType.Drop, this));
          this.ScriptCheckBeforeDrop(script);

@@ -16,7 +16,7 @@ namespace SelsaRen.Common.Scripting
             {
                 // Compatibility levels below SQL Server 2005 fall back to the base definition; the
                 // absolute value is compared, so a negative level is judged by its magnitude.
-                if(System.Math.Abs((int)Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.SQLServer2005)
+                if(System.Math.Abs((int)Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.Sql2005)
                     return base.Definition;
 
                 StringBuilder retval= new StringBuilder();

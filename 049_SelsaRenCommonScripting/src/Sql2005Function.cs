@@ -2,14 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Xml;
-using SelsaRen.Common.Scripting.Columns;
-using SelsaRen.Common.Scripting.Enums.ScriptTools;
-using SelsaRen.Common.Scripting.Extensions;
-using SelsaRen.Common.Scripting.Formaters;
-using SelsaRen.Common.Scripting.Permissions;
-using SelsaRen.Common.Scripting.Sets;
 using SelsaRen.Common.Scripting.Types;
-using SelsaRen.Common.UI.Services;
 
 namespace SelsaRen.Common.Scripting
 {
@@ -437,7 +430,7 @@ namespace SelsaRen.Common.Scripting
                 return false;
             // Versions before Sql90 are skipped unless scripting for Azure, because ALTER
             // AUTHORIZATION is not available there.
-            if (Formater.Options.ScriptCompatibility >= SqlFormaterOptions.FormatCompatibility.Sql90 || IsScriptForAzure)
+            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
                 AlterAuthorization(script);
             return true;
         }

@@ -175,7 +175,7 @@ namespace SelsaRen.Common.Scripting
 
                     // Pre-2005 SQL Server targets, or a missing scheme name, fall back to
                     // [PRIMARY] because partitioning cannot be scripted there.
-                    if ((IsScriptForSQLServer && (int)Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.SQLServer2005) || string.IsNullOrEmpty(FileGroupName))
+                    if ((IsScriptForSQLServer && (int)Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.Sql2005) || string.IsNullOrEmpty(FileGroupName))
                         return "[PRIMARY]";
                     return string.Format(CultureInfo.InvariantCulture, "{0} ({1})", Formater.SquareQuoted(FileGroupName), Formater.SquareQuoted(PartitionColumn));
                 }
@@ -202,7 +202,7 @@ namespace SelsaRen.Common.Scripting
                 return true;
 
             // If the compatibility is less or eqal to sql 2000, use the overriden method
-            if (Math.Abs((int)Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.SQLServer2005)
+            if (Math.Abs((int)Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.Sql2005)
                 return base.ScriptCreate(script);
 
 
@@ -334,7 +334,7 @@ namespace SelsaRen.Common.Scripting
                 return true;
 
             // If the compatibility is less or eqal to sql 2000, use the overriden method
-            if ((int)Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.SQLServer2005 && IsScriptForSQLServer)
+            if ((int)Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
                 return base.ScriptDrop(script);
 
             script.Write(Formater.ProcessSummary(ScriptActionType.Drop, this));

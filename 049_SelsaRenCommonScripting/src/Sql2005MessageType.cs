@@ -1,5 +1,4 @@
 using System;
-using SelsaRen.Common.Scripting.Enums.ScriptTools;
 using SelsaRen.Common.Scripting.Types;
 
 namespace SelsaRen.Common.Scripting
@@ -124,7 +123,7 @@ namespace SelsaRen.Common.Scripting
             // System message types already exist on every server, so nothing is scripted for them.
             if (StopScriptSystemObject)
                 return true;
-            if (Formater.Options.ScriptCompatibility < SqlFormaterOptions.FormatCompatibility.Sql90)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
                 return true;
 
             script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
@@ -161,7 +160,7 @@ namespace SelsaRen.Common.Scripting
             if (IsSystemObject)
                 return true;
 
-            if (Formater.Options.ScriptCompatibility >= SqlFormaterOptions.FormatCompatibility.Sql90)
+            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
             {
                 script.Write(Formater.ProcessSummary(ScriptActionType.Drop, this));
 

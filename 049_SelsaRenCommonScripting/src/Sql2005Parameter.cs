@@ -120,12 +120,12 @@ namespace SelsaRen.Common.Scripting
                 // User types are written without a schema for pre-2005 SQL Server, and
                 // schema-qualified otherwise.
                 if (UserTypeId != NativeTypeId)
-                    typeStatement = Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.SQLServer2005 && IsScriptForSQLServer ? UserTypeNonQualifiedName : UserTypeName;
+                    typeStatement = Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer ? UserTypeNonQualifiedName : UserTypeName;
                 else
                     if (NativeTypeName.ToUpper(CultureInfo.InvariantCulture) == "XML")
                 {
                     // xml does not exist before SQL Server 2005, so ntext is used in its place.
-                    if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.SQLServer2005 || IsScriptForAzure)
+                    if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
                         typeStatement = NativeTypeName;
                     else
                         typeStatement = "ntext";
@@ -138,7 +138,7 @@ namespace SelsaRen.Common.Scripting
                 {
                     if (ClassOfThisNativeType == ClassOfNativeType.String || ClassOfThisNativeType == ClassOfNativeType.Binary)
                     {
-                        if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.SQLServer2005 || IsScriptForAzure)
+                        if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
                         {
                             typeStatement = string.Format(CultureInfo.InvariantCulture, "{0}(max)", NativeTypeName);
                         }

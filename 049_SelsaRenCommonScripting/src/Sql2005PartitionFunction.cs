@@ -1,8 +1,5 @@
 using System.Xml;
-using SelsaRen.Common.Scripting.Columns;
-using SelsaRen.Common.Scripting.Enums.ScriptTools;
 using SelsaRen.Common.Scripting.Types;
-using SelsaRen.Common.UI.Services;
 
 namespace SelsaRen.Common.Scripting
 {
@@ -135,7 +132,7 @@ namespace SelsaRen.Common.Scripting
                     // is written.
                     outStr = MaxLength > 0 ? GetTypeStatement() : SystemTypeName;
 
-                    if (CollationName.Length > 0 && Formater.Options.ScriptCompatibility >= SqlFormaterOptions.FormatCompatibility.Sql80)
+                    if (CollationName.Length > 0 && Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2000)
                     {
                         // The collation is written unless collations are ignored, but
                         // IgnoreOptions forces it back in.
@@ -161,8 +158,8 @@ namespace SelsaRen.Common.Scripting
         {
             // Skips only versions between Azure and Sql90; Azure itself and Sql90 and later are
             // scripted.
-            if (Formater.Options.ScriptCompatibility < SqlFormaterOptions.FormatCompatibility.Sql90 &&
-                Formater.Options.ScriptCompatibility > SqlFormaterOptions.FormatCompatibility.Azure)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 &&
+                Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
                 return true;
 
             script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
@@ -190,8 +187,8 @@ namespace SelsaRen.Common.Scripting
         /// <returns></returns>
         public override bool ScriptDrop(System.IO.StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < SqlFormaterOptions.FormatCompatibility.Sql90 &&
-                Formater.Options.ScriptCompatibility > SqlFormaterOptions.FormatCompatibility.Azure)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 &&
+                Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
                 return true;
 
             if (!base.ScriptDrop(script))

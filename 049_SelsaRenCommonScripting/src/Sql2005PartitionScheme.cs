@@ -1,7 +1,6 @@
 using System.Collections;
 using System.IO;
 using System.Text;
-using SelsaRen.Common.Scripting.Enums.ScriptTools;
 using SelsaRen.Common.Scripting.Types;
 
 namespace SelsaRen.Common.Scripting
@@ -120,8 +119,8 @@ namespace SelsaRen.Common.Scripting
         {
             // Same version gate as for partition functions: only the range between Azure and Sql90
             // is skipped.
-            if (Formater.Options.ScriptCompatibility < SqlFormaterOptions.FormatCompatibility.Sql90 &&
-                Formater.Options.ScriptCompatibility > SqlFormaterOptions.FormatCompatibility.Azure)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 &&
+                Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
                 return true;
 
             script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
@@ -176,8 +175,8 @@ namespace SelsaRen.Common.Scripting
         /// <returns></returns>
         public override bool ScriptDrop(System.IO.StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < SqlFormaterOptions.FormatCompatibility.Sql90 &&
-                Formater.Options.ScriptCompatibility > SqlFormaterOptions.FormatCompatibility.Azure)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 &&
+                Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
                 return true;
 
             // The base drop runs first, and if it fails the DROP statement is not written at all.

@@ -307,7 +307,7 @@ namespace SelsaRen.Common.Scripting
         public override bool IsCompatible(ScriptCompatibilityLevel compatibility)
         {
             // Azure targets accept every permission whatever the compatibility level.
-            if (compatibility >= ScriptCompatibilityLevel.SQLServer2005 || IsScriptForAzure)
+            if (compatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
                 return true;
 
             return Is2000CompatiblePermission;

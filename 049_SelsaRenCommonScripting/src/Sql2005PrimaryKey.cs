@@ -109,7 +109,7 @@ namespace SelsaRen.Common.Scripting
 					{
 						return string.Empty;
 					}
-					else if(this.Formater.Options.ScriptCompatibility < SqlServerCompatibility.Sql90 ||
+					else if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 ||
 					        (string.IsNullOrEmpty(this.FileGroupName)))
 						return "[PRIMARY]";
 					else

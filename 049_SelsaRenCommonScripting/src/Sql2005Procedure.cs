@@ -380,7 +380,7 @@ namespace SelsaRen.Common.Scripting
             {
                 // Servers older than 2005 have no sys.objects, so the base check is used for them;
                 // cloud targets always take the sys.objects form.
-                if (Formater.Options.ScriptCompatibility < SqlScriptCompatibility.SQLServer2005 && IsScriptForSQLServer)
+                if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
                 {
                     return base.ExistsStatement;
                 }
@@ -432,7 +432,7 @@ namespace SelsaRen.Common.Scripting
 
             // ALTER AUTHORIZATION exists from SQL Server 2005 on, so older targets skip it unless
             // the script is for Azure.
-            if (Formater.Options.ScriptCompatibility >= SqlScriptCompatibility.SQLServer2005 || IsScriptForAzure)
+            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
             {
                 AlterAuthorization(script);
             }

@@ -196,7 +196,7 @@ namespace SelsaRen.Common.Scripting
 		{
 			// Older targets have no queues, so nothing is written and true is returned so the
 			// caller goes on.
-			if (Formater.Options.ScriptCompatibility < SqlScriptCompatibility.SQLServer2005)
+			if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 			{
 				return true;
 			}
@@ -263,7 +263,7 @@ namespace SelsaRen.Common.Scripting
 
 		public override bool ScriptDrop(StreamWriter script)
 		{
-			if (Formater.Options.ScriptCompatibility < SqlScriptCompatibility.SQLServer2005)
+			if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 			{
 				return true;
 			}

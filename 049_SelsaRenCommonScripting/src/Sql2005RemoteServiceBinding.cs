@@ -123,7 +123,7 @@ namespace SelsaRen.Common.Scripting
         {
             // Parser scripts leave this object out and report success.
             if (Formater.Options.ScriptType == ObjectScriptType.Parser) return true;
-			if (Formater.Options.ScriptCompatibility < SqlScriptCompatibility.SQLServer2005)
+			if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 			{
 				return true;
 			}
@@ -164,7 +164,7 @@ namespace SelsaRen.Common.Scripting
 
 		public override bool ScriptDrop(StreamWriter script)
 		{
-			if (Formater.Options.ScriptCompatibility < SqlScriptCompatibility.SQLServer2005)
+			if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 			{
 				return true;
 			}

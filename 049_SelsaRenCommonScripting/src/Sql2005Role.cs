@@ -186,7 +186,7 @@ namespace SelsaRen.Common.Scripting
 
             // Pre-2005 SQL Server targets use the base script for plain roles and sp_addapprole
             // for application roles.
-            if (Formater.Options.ScriptCompatibility < SqlScriptCompatibility.SQLServer2005 && IsScriptForSQLServer)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
             {
                 if (ObjectClass != SqlObjClass.AppRole)
                     return base.ScriptCreate(script);
@@ -250,7 +250,7 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                if (Formater.Options.ScriptCompatibility < SqlScriptCompatibility.SQLServer2005 && IsScriptForSQLServer)
+                if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
                 {
                     if (ObjectClass != SqlObjClass.AppRole)
                         return base.ExistsStatement;
@@ -271,7 +271,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public override bool ScriptDrop(StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < SqlScriptCompatibility.SQLServer2005 && IsScriptForSQLServer)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
             {
                 if (ObjectClass != SqlObjClass.AppRole)
                     return base.ScriptDrop(script);

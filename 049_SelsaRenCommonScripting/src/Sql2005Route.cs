@@ -84,7 +84,7 @@ namespace SelsaRen.Common.Scripting
         {
             // Routes do not exist before Sql90, so older targets get no output and still count as
             // success.
-            if (Formater.Options.ScriptCompatibility < EngineType.Sql90)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
 	            return true;
 
             if(StopScriptSystemObject)

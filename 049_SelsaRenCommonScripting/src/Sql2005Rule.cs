@@ -347,8 +347,8 @@ namespace SelsaRen.Common.Scripting
 			{
 				// sys.objects is used for Sql90 and later and for an unknown target. Older targets
 				// use the base check.
-				if (Formater.Options.ScriptCompatibility >= EngineType.Sql90 
-                    || Formater.Options.ScriptCompatibility <= EngineType.Unknow)
+				if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 
+                    || Formater.Options.ScriptCompatibility <= ScriptCompatibilityLevel.None)
 				{
 					return String.Format(CultureInfo.InvariantCulture, 
 						"EXISTS(SELECT * FROM sys.objects WHERE [object_id] = OBJECT_ID(N{0}){1})",

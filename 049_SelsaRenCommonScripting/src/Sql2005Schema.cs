@@ -4,8 +4,6 @@ using System.Globalization;
 using System.Text;
 using System.Xml.Serialization;
 using System.IO;
-using SelsaRen.Common.Scripting.Utils;
-using SelsaRen.Common.UI.Helpers;
 
 namespace SelsaRen.Common.Scripting
 {
@@ -163,7 +161,7 @@ namespace SelsaRen.Common.Scripting
 
 		public override bool ScriptCreate(StreamWriter script)
 		{
-            if (Formater.Options.ScriptCompatibility < EngineType.Sql90 && IsScriptForSQLServer)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
                 return true;
 
 			// System schemas already exist. A sync therefore only re-applies ownership, parser
@@ -211,7 +209,7 @@ namespace SelsaRen.Common.Scripting
 
 		public override bool ScriptDrop(StreamWriter script)
 		{
-			if(Formater.Options.ScriptCompatibility < EngineType.Sql90 && IsScriptForSQLServer)
+			if(Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
 				return true;
 			
 			// The base class can veto the drop. System schemas report success but are never

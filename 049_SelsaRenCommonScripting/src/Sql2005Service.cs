@@ -132,7 +132,7 @@ namespace SelsaRen.Common.Scripting
         {
             // Services do not exist on SQL Server levels below 2005, so nothing is written and the
             // step counts as a success.
-            if (Formater.Options.ScriptCompatibility < ScriptCompatibility.SqlServer2005)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
                 return true;
 
             script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
@@ -164,7 +164,7 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptDrop(StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < ScriptCompatibility.SqlServer2005)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
                 return true;
 
             // For services, the base drop runs first, and a failure there stops this drop.
@@ -305,7 +305,7 @@ namespace SelsaRen.Common.Scripting
         {
             // Only SQL Server targets older than 2005 are skipped. Other platforms still get the
             // synonym.
-            if (Formater.Options.ScriptCompatibility < ScriptCompatibility.SqlServer2005 && IsScriptForSQLServer)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
                 return true;
 
             script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
@@ -327,7 +327,7 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptDrop(StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < ScriptCompatibility.SqlServer2005 && IsScriptForSQLServer)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
                 return true;
             
             if (!base.ScriptDrop(script)) return false;
@@ -787,7 +787,7 @@ namespace SelsaRen.Common.Scripting
                 if (IsScriptForAzureV11)
                     return string.Empty;
 
-                if ((IsScriptForSQLServer && Formater.Options.ScriptCompatibility < ScriptCompatibility.SqlServer2005)
+                if ((IsScriptForSQLServer && Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
                     ||
                     // FileGroupName is set for remote objects and in this case, use the file 
                     // group property - not the partition scheme and column
@@ -827,7 +827,7 @@ namespace SelsaRen.Common.Scripting
             if (!base.ScriptCreate(script)) return false;
             
             // Levels below 2005 get no XML indexes. Azure targets still get the ownership change.
-            if (Formater.Options.ScriptCompatibility >= ScriptCompatibility.SqlServer2005)
+            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
             {
                 ScriptCreateXmlIndexes(script);
                 AlterAuthorization(script);
@@ -845,8 +845,8 @@ namespace SelsaRen.Common.Scripting
             // Every compatibility level meets one of these two comparisons whenever AzureV12 sorts
             // at or above SqlServer2005, which would make the Azure branch below unreachable. The
             // other ScriptCreate overloads test IsScriptForAzure instead.
-            if (Formater.Options.ScriptCompatibility >= ScriptCompatibility.SqlServer2005
-                || Formater.Options.ScriptCompatibility <= ScriptCompatibility.AzureV12)
+            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005
+                || Formater.Options.ScriptCompatibility <= ScriptCompatibilityLevel.SqlAzureV12)
             {
                 ScriptCreateXmlIndexes(script);
                 AlterAuthorization(script);
@@ -864,7 +864,7 @@ namespace SelsaRen.Common.Scripting
             // The XML index and authorization statements are not written to the caller's script
             // here. They are rendered into a temporary stream and appended to constraintsPart, so
             // the caller decides where they land relative to the foreign key and constraint parts.
-            if (Formater.Options.ScriptCompatibility >= ScriptCompatibility.SqlServer2005 || IsScriptForAzure)
+            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
             {
                 MemoryStream tempStrem = new MemoryStream();
                 StreamWriter tempScript = new StreamWriter(tempStrem, Formater.Options.ScriptEncoding);
@@ -893,7 +893,7 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                if (Formater.Options.ScriptCompatibility < ScriptCompatibility.SqlServer2005 && IsScriptForSQLServer)
+                if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
                     return base.ExistsStatement;
 
                 // On SQL Server 2005 and later and on Azure, existence is checked in sys.objects
@@ -921,7 +921,7 @@ namespace SelsaRen.Common.Scripting
 
         protected void ScriptDrop2005Members(StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility >= ScriptCompatibility.SqlServer2005)
+            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
             {
                 ScriptDropXmlIndexes(script);
             }

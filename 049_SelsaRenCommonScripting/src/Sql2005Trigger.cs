@@ -15,7 +15,7 @@ namespace SelsaRen.Common.Scripting
         private bool m_isSchemaBound = false;
 
         /// <summary>Checks if persisted TR is schema bound or not</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public bool IsSchemaBound
         {
             get { return m_isSchemaBound; }
@@ -25,7 +25,7 @@ namespace SelsaRen.Common.Scripting
         private bool m_usesDatabaseCollation = false;
 
         /// <summary>Checks if TR uses database collation</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public bool UsesDataBaseCollation
         {
             get { return m_usesDatabaseCollation; }
@@ -35,7 +35,7 @@ namespace SelsaRen.Common.Scripting
         private bool m_isRecompiled = false;
 
         /// <summary>Checks if TR is persistent TR or it is TR which is be executed every time when it is called</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public bool IsRecompiled
         {
             get { return m_isRecompiled; }
@@ -45,7 +45,7 @@ namespace SelsaRen.Common.Scripting
         private bool m_nullOnNullInput = true;
 
         /// <summary>Checks if TR return null value when added function parameter has NULL value</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public bool NullOnNullInput
         {
             get { return m_nullOnNullInput; }
@@ -55,7 +55,7 @@ namespace SelsaRen.Common.Scripting
         private int m_executeAsPrincipalId = -1;
 
         /// <summary>Checks the state of SQL CLR EXECUTE AS INTO state</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public int ExecuteAsPrincipalId
         {
             get { return m_executeAsPrincipalId; }
@@ -94,7 +94,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>SQL Server 2005 schema identifier of the schema that contains this object</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public int SchemaId
         {
             get { return schemaId; }
@@ -122,7 +122,7 @@ namespace SelsaRen.Common.Scripting
         private int owningPrincipalId = -1;
 
         /// <summary>SQL Server 2005 identifier of the database principal that owns this object</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public int OwningPrincipalId
         {
             get { return owningPrincipalId; }
@@ -173,7 +173,7 @@ namespace SelsaRen.Common.Scripting
 
         private bool isPublished = false;
 
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public bool IsPublished
         {
             get { return isPublished; }
@@ -182,7 +182,7 @@ namespace SelsaRen.Common.Scripting
 
         private bool isSchemaPublished = false;
 
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public bool IsSchemaPublished
         {
             get { return isSchemaPublished; }
@@ -328,7 +328,7 @@ namespace SelsaRen.Common.Scripting
 
         #region ISqlObject
 
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public override string Owner
         {
             // this object comes from 2005 so parsing schema will do same thing as getting qualified name
@@ -352,7 +352,7 @@ namespace SelsaRen.Common.Scripting
                 return true;
 
             // Targets below Sql90 on SQL Server use the base class's legacy statement.
-            if (Formater.Options.ScriptCompatibility < Common.DatabaseEngineEdition.Sql90 && IsScriptForSQLServer)
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
                 return base.ScriptDisabledState(script, enforceEnable);
             // An enabled trigger is scripted only when enforceEnable is set; TriggerState supplies
             // the ENABLE or DISABLE keyword.
@@ -377,7 +377,7 @@ namespace SelsaRen.Common.Scripting
 
             // Ownership is only scripted for Sql90 or later, or for Azure, because ALTER
             // AUTHORIZATION is not used on the legacy path.
-            if ((Formater.Options.ScriptCompatibility >= Common.DatabaseEngineEdition.Sql90) || IsScriptForAzure)
+            if ((Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005) || IsScriptForAzure)
                 AlterAuthorization(script);
 
             return true;
@@ -387,7 +387,7 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                if ((Formater.Options.ScriptCompatibility < Common.DatabaseEngineEdition.Sql90) && IsScriptForSQLServer)
+                if ((Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005) && IsScriptForSQLServer)
                     return base.ExistsStatement;
 
                 // Looks the trigger up in sys.objects by its qualified name; ObjectTypeStatement

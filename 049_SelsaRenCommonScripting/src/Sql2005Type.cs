@@ -62,7 +62,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>
         /// Gets or sets the maximum length of the data type
         /// </summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public int MaxLength
         {
             get { return m_maxLength; }
@@ -72,7 +72,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>
         /// Gets or sets the name of the data type's collation
         /// </summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public string CollationName
         {
             get { return m_collationName; }
@@ -82,7 +82,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>
         /// Gets or sets whether the data type is an assembly data type
         /// </summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public bool IsAssemblyType
         {
             get { return m_isAssemblyType; }
@@ -90,7 +90,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>Class name of the user-defined type assembly</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public string AssemblyClass
         {
             get { return m_assemblyClass; }
@@ -98,7 +98,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>Assembly unique identifier</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public int AssemblyId
         {
             get { return m_assemblyId; }
@@ -106,7 +106,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>Name of type in the assembly</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public string AssemblyName
         {
             get { return m_assemblyName; }
@@ -128,7 +128,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>SQL Server 2005 schema identifier of the schema that contains this object</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public int SchemaId
         {
             get { return schemaId; }
@@ -151,7 +151,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>SQL Server 2005 identifier of the database principal that owns this object</summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public int OwningPrincipalId
         {
             get { return owningPrincipalId; }
@@ -192,14 +192,14 @@ namespace SelsaRen.Common.Scripting
             }
         }
 
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public bool IsPublished
         {
             get { return this.isPublished; }
             set { this.isPublished = value; }
         }
 
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public bool IsSchemaPublished
         {
             get { return this.isSchemaPublished; }
@@ -224,7 +224,7 @@ namespace SelsaRen.Common.Scripting
             {
                 // For Sql90 or later, or Azure, the name is schema qualified; older targets build
                 // the name from Name alone.
-                return (Formater.Options.ScriptCompatibility >= DatabaseEngineEdition.Sql90 || IsScriptForAzure)
+                return (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
                     ? Types.SchemaScoppedObjectHelper.GetQualifiedName(this, formater)
                     : Formater.BuildQualifiedName(Name);
             }
@@ -316,7 +316,7 @@ namespace SelsaRen.Common.Scripting
 
         #region ISqlObject
 
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public override string Owner
         {
             // this object comes from 2005 so parsing schema will do same thing as getting qualified name
@@ -328,7 +328,7 @@ namespace SelsaRen.Common.Scripting
 
         #region ISqlDataType
 
-        [System.Xml.Serialization.XmlSerializableAttribute("PrecLen")]
+        [XmlSerializableAttribute("PrecLen")]
         public override int Precision
         {
             get
@@ -408,7 +408,7 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptCreate(System.IO.StreamWriter script)
         {
-            if ((Formater.Options.ScriptCompatibility < DatabaseEngineEdition.Sql90) && IsScriptForSQLServer)
+            if ((Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005) && IsScriptForSQLServer)
             {
                 // On the legacy path Precision is set from MaxLength just for the base script and
                 // then restored, so the object is left unchanged afterwards.
@@ -491,7 +491,7 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                if ((Formater.Options.ScriptCompatibility < DatabaseEngineEdition.Sql90)
+                if ((Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
                     && IsScriptForSQLServer)
                     return base.ExistsStatement;
                 // When mapped owners are on and one is set, the existence check looks in the
@@ -515,7 +515,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>		
         public override bool ScriptDrop(StreamWriter script)
         {
-            if ((Formater.Options.ScriptCompatibility < DatabaseEngineEdition.Sql90) && IsScriptForSQLServer)
+            if ((Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005) && IsScriptForSQLServer)
                 return base.ScriptDrop(script);
 
             // Permissions, extended properties, the bound default and the bound rule are dropped

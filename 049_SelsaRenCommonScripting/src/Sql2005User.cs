@@ -25,7 +25,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>
         /// Returns the specific type of user object.
         /// </summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public string UserType
         {
             get { return m_userType; }
@@ -55,7 +55,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>
         /// Specifies the first schema that this user will search when resolving object names for Transact-SQL Statements..
         /// </summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public string DefaultSchemaName
         {
             get { return defaultSchemaName; }
@@ -65,7 +65,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>
         /// Specifies the internal ID number of the user's owner.
         /// </summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public int OwningPrincipalId
         {
             get { return owningPrincipalId; }
@@ -76,7 +76,7 @@ namespace SelsaRen.Common.Scripting
         /// Specifies the internal owner of the user. By default, this is the same as the object's ID number. 
         /// However, the ownership of an object or user can be transferred to another owner.
         /// </summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public string OwningPrincipalName
         {
             get { return owningPrincipalName; }
@@ -114,7 +114,7 @@ namespace SelsaRen.Common.Scripting
 
         #region ISqlObject
 
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public override string Owner
         {
             get { return this.OwningPrincipalName; }
@@ -128,7 +128,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>
         /// Returns true if the user object specifies a Microsoft Windows NT user.
         /// </summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public override bool IsWindowsUser
         {
             get { return this.UserTypeCode == Sql2005UserType.WindowsUser; }
@@ -139,7 +139,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>
         /// Returns true if the user object specifies a Microsoft Windows NT group.
         /// </summary>
-        [System.Xml.Serialization.XmlSerializableAttribute()]
+        [XmlSerializableAttribute()]
         public override bool IsWindowsGroup
         {
             get { return this.UserTypeCode == Sql2005UserType.WindowsGroup; }
@@ -152,7 +152,7 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptCreate(System.IO.StreamWriter script)
         {
-            if ((Formater.Options.ScriptCompatibility < DatabaseEngineEdition.Sql90) && IsScriptForSQLServer)
+            if ((Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005) && IsScriptForSQLServer)
                 return base.ScriptCreate(script);
 
             // dbo and sys are never created, but their extended properties and permissions are
@@ -182,7 +182,7 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                if ((Formater.Options.ScriptCompatibility < DatabaseEngineEdition.Sql90) && IsScriptForSQLServer)
+                if ((Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005) && IsScriptForSQLServer)
                     return base.ExistsStatement;
 
                 // The check matches any database principal with this name, roles included, not
@@ -195,7 +195,7 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptDrop(StreamWriter script)
         {
-            if ((Formater.Options.ScriptCompatibility < DatabaseEngineEdition.Sql90) && IsScriptForSQLServer)
+            if ((Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005) && IsScriptForSQLServer)
                 return base.ScriptDrop(script);
 
             // Properties and permissions are dropped even for dbo and sys, whose DROP USER is

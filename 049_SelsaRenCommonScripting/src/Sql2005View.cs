@@ -416,7 +416,7 @@ namespace SelsaRen.Common.Scripting
          // exist; ownership is set last.
          this.ScriptCreateFulltextIndexes(script);
          // ALTER AUTHORIZATION exists only on SQL Server 2005 and later and on Azure.
-         if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityOption.Sql2005 || IsScriptForAzure)
+         if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
          {
             this.AlterAuthorization(script);
          }
@@ -429,7 +429,7 @@ namespace SelsaRen.Common.Scripting
          {
             // Before SQL Server 2005 the base check is used, because sys.objects does not exist on
             // those servers.
-            if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityOption.Sql2005
+            if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005
                && this.IsScriptForSQLServer)
             {
                return base.ExistsStatement;

@@ -138,7 +138,7 @@ namespace SelsaRen.Common.Scripting
 			
 			// Math.Abs makes negative compatibility values, used elsewhere for Azure-style
 			// targets, compare by their magnitude.
-			if(Math.Abs((int)this.Formater.Options.ScriptCompatibility) < (int)SqlServerCompatibility.Sql90)
+			if(Math.Abs((int)this.Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.Sql2005)
 				return true;
 			
 			script.Write(this.Formater.ProcessSummary(ScriptActionType.Create, this));

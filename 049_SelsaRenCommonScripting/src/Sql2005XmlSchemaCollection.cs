@@ -95,8 +95,8 @@ namespace SelsaRen.Common.Scripting
       {
          // Skips scripting for targets older than SQL Server 2005 but above SqlAzure in the enum;
          // the Azure values still get the statement.
-         if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityOption.Sql2005
-            && this.Formater.Options.ScriptCompatibility > ScriptCompatibilityOption.SqlAzure)
+         if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005
+            && this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.SqlAzure)
             return true;
 
          script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
@@ -125,8 +125,8 @@ namespace SelsaRen.Common.Scripting
 
       public override bool ScriptDrop(StreamWriter script)
       {
-         if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityOption.Sql2005
-            && this.Formater.Options.ScriptCompatibility > ScriptCompatibilityOption.SqlAzure)
+         if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005
+            && this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.SqlAzure)
             return true;
          // The base class writes its output before the DROP, and a false result stops the drop.
          if (!base.ScriptDrop(script))

@@ -56,8 +56,8 @@ namespace SelsaRen.Common.Scripting
 		{
 			// Skipped for positive targets below Sql105 and for negative values above minus
 			// Sql120. For example, a target of -Sql120 or lower still scripts.
-			if (this.Formater.Options.ScriptCompatibility < SqlServerCompatibility.Sql105 &&
-				(int)this.Formater.Options.ScriptCompatibility > -(int)SqlServerCompatibility.Sql120)
+			if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2008 &&
+				(int)this.Formater.Options.ScriptCompatibility > -(int)ScriptCompatibilityLevel.Sql2014)
 				return true;
 
 			
@@ -107,8 +107,8 @@ namespace SelsaRen.Common.Scripting
 
 		public override bool ScriptDrop(StreamWriter script)
 		{
-			if (this.Formater.Options.ScriptCompatibility < SqlServerCompatibility.Sql105 &&
-				(int)this.Formater.Options.ScriptCompatibility > -(int)SqlServerCompatibility.Sql120)
+			if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2008 &&
+				(int)this.Formater.Options.ScriptCompatibility > -(int)ScriptCompatibilityLevel.Sql2014)
 				return true;
 
 			if(!base.ScriptDrop(script))

@@ -147,7 +147,7 @@ namespace SelsaRen.Common.Scripting
 		/// <summary>
 		/// The collection is keyed by partition number; see AddPartition.
 		/// </summary>
-		public SubObjectsCollection PhysicalPartitions { [XmlSerializableMember] get { return physicalPartitions; } }
+		[XmlSerializableMember] public SubObjectsCollection PhysicalPartitions { get { return physicalPartitions; } }
 		
 		internal bool FileGroupIsDefault
 		{

@@ -25,8 +25,8 @@ namespace SelsaRen.Common.Scripting
 			// Sql105 and later, and negative values at or below minus Sql120, write the type
 			// directly. nchar and nvarchar lengths are halved because MaxLength counts bytes, so
 			// 40 bytes becomes nvarchar(20).
-			if (this.Formater.Options.ScriptCompatibility >= SqlServerCompatibility.Sql105 ||
-				(int)this.Formater.Options.ScriptCompatibility <= -(int)SqlServerCompatibility.Sql120)
+			if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008 ||
+				(int)this.Formater.Options.ScriptCompatibility <= -(int)ScriptCompatibilityLevel.Sql2014)
 			{
 				if (this.SystemTypeName == "nchar" || this.SystemTypeName=="nvarchar")
 					return this.Formater.BuildTypeStatement(this.SystemTypeName, this.MaxLength / 2, this.TypeScale, true);					

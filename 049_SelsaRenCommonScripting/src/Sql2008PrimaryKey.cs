@@ -34,9 +34,9 @@ namespace SelsaRen.Common.Scripting
 			set { this.filterDefinition = value; }
 		}
 
+		[XmlSerializableMember]
 		public SubObjectsCollection PhysicalPartitions
 		{
-			[XmlSerializableMember]
 			get { return physicalPartitions; }
 		}
 

@@ -146,7 +146,7 @@ namespace SelsaRen.Common.Scripting
         {
             // Compression options are scripted only from 2008 R2 compatibility; earlier targets
             // get an empty string.
-            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityOptions.SQL_Server_2008_R2)
+            if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2)
             {
                 physicalPartitions.Formater = Formater;
 

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using System.Text;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared;
 using System.Globalization;
 
 namespace SelsaRen.Common.Scripting

@@ -65,7 +65,7 @@ namespace SelsaRen.Common.Scripting
             // Below SQLVersion130, and unless the target is Azure12 compatible, nothing is
             // written. The method still returns true, so the object counts as handled rather than
             // failed.
-            if (Formater.Options.ScriptCompatibility < SqlCompatibilityMode.SQLVersion130
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2016
                         && (!Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility)))
             {
                 return true;
@@ -123,7 +123,7 @@ namespace SelsaRen.Common.Scripting
         {
             // Same version gate as ScriptCreate, so a create and drop pair is skipped together for
             // older targets.
-            if (Formater.Options.ScriptCompatibility < SqlCompatibilityMode.SQLVersion130
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2016
                         && (!Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility)))
             {
                 return true;

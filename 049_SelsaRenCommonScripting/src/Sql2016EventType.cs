@@ -1,6 +1,4 @@
 using System.Xml.Serialization;
-using SelsaRen.Common.Shared.Serialization;
-using SelsaRen.Common.Shared;
 
 namespace SelsaRen.Common.Scripting
 {

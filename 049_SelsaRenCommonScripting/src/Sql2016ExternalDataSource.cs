@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Scripting
         {
             // Below SQLVersion130, and unless the target is Azure12 compatible, nothing is written
             // and true is returned.
-            if (Formater.Options.ScriptCompatibility < SqlCompatibilityMode.SQLVersion130
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2016
                         && (!Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility)))
             {
                 return true;
@@ -212,7 +212,7 @@ namespace SelsaRen.Common.Scripting
         {
             // The drop gate starts at SQLVersion110 while ScriptCreate starts at SQLVersion130.
             // For levels in between, a DROP is written but no CREATE.
-            if (Formater.Options.ScriptCompatibility < SqlCompatibilityMode.SQLVersion110
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2012
                         && (!Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility)))
             {
                 return true;

@@ -170,7 +170,7 @@ namespace SelsaRen.Common.Scripting
         {
             // Below SQLVersion130, and unless the target is Azure12 compatible, nothing is written
             // and true is returned.
-            if (Formater.Options.ScriptCompatibility < SqlCompatibilityMode.SQLVersion130
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2016
                         && (!Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility)))
             {
                 return true;
@@ -271,7 +271,7 @@ namespace SelsaRen.Common.Scripting
         public override bool ScriptDrop(StreamWriter script)
         {
             // Same version gate as ScriptCreate for this class.
-            if (Formater.Options.ScriptCompatibility < SqlCompatibilityMode.SQLVersion130
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2016
                         && (!Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility)))
             {
                 return true;

@@ -56,7 +56,7 @@ namespace SelsaRen.Common.Scripting
         {
             // Returns true so callers treat the object as handled when the target level cannot
             // hold it.
-            if (Formater.Options.ScriptCompatibility < SelsaRenVersion.SQL2016 && !Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility))
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2016 && !Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility))
                 return true;
 
             script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
@@ -128,7 +128,7 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptDrop(StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < SelsaRenVersion.SQL2016 && !Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility))
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2016 && !Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility))
                 return true;
 
             // The base drop runs first; when it fails, nothing is written for this pool.

@@ -279,7 +279,7 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptCreate(StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < SelsaRenVersion.SQL2016 && !Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility))
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2016 && !Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility))
                 return true;
 
             script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
@@ -343,7 +343,7 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptDrop(StreamWriter script)
         {
-            if (Formater.Options.ScriptCompatibility < SelsaRenVersion.SQL2016 && !Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility))
+            if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2016 && !Scripting.IsAzure12Compatible(Formater.Options.ScriptCompatibility))
                 return true;
 
             // The base drop runs first; when it fails, nothing is written for this policy.

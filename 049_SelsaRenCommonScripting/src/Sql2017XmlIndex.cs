@@ -98,7 +98,7 @@ namespace SelsaRen.Common.Scripting
                 return true;
 
             // Nothing is written for a SQL Server target below 2005 compatibility.
-            if ((Formater.Options.ScriptCompatibility < SQLVersions.SQLServer2005) && (IsScriptForSQLServer))
+            if ((Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005) && (IsScriptForSQLServer))
                 return true;
             
             script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));

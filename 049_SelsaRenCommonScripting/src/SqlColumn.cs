@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Globalization;
-using SelsaRen.Common.Shared;
 using System.Xml.Serialization;
 
 namespace SelsaRen.Common.Scripting

@@ -115,7 +115,7 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                if (((int)Formater.Options.ScriptCompatibility >= (int)ScriptCompatibility.SqlServer2005)
+                if (((int)Formater.Options.ScriptCompatibility >= (int)ScriptCompatibilityLevel.Sql2005)
                     || IsScriptForAzure)
                 {
                     return string.Format("EXISTS (SELECT * FROM sys.objects WHERE [object_id]=OBJECT_ID(N{0}) AND [parent_object_id]=OBJECT_ID(N{1}))",

@@ -1,7 +1,4 @@
-using SelsaRen.Common.Model;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Serialization;
-using SelsaRen.Common.Serialization.Xml;
 using System;
 using System.Collections;
 using System.Data.SqlTypes;
@@ -271,7 +268,7 @@ namespace SelsaRen.Common.Scripting
 					}
 					#endregion
 				}
-				else if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.SQL2005)
+				else if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
 				{
 					// Level types that are not strings become null here and fall to the default
 					// case.
@@ -740,7 +737,7 @@ namespace SelsaRen.Common.Scripting
 				// For compatibility levels before SQL2005 (above 0), properties on data types go
 				// under TYPE at level 0 and SCHEMA becomes USER; from 2005 on, data types go under
 				// SCHEMA, and USER becomes SCHEMA unless the parent is itself a user or role.
-				if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.SQL2005
+				if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005
 					&& this.Formater.Options.ScriptCompatibility > 0)
 				{
 					//Sp_ compatibility
@@ -781,8 +778,8 @@ namespace SelsaRen.Common.Scripting
 				// Starts from the level 0 type, not the name; the type decides which name is
 				// picked below.
 				string level0NameToReturn = level0Type as String;
-				if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.SQL2005
-					&& this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.UseDatabaseEngine)
+				if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005
+					&& this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
 				{
 					// For a data type on pre-2005 levels, level 0 becomes TYPE, so its name comes
 					// from the level 1 name, which is the type name.
@@ -884,8 +881,8 @@ namespace SelsaRen.Common.Scripting
 			get
 			{
 				object level1TypeToReturn = level1Type;
-				if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.SQL2005
-					&& this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.UseDatabaseEngine)
+				if (this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005
+					&& this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
 				{
 				    // On pre-2005 levels a data type sits at level 0, so level 1 is cleared to
 				    // NULL.
@@ -915,8 +912,8 @@ namespace SelsaRen.Common.Scripting
 			get
 			{
 				object level1NameToReturn = level1Name;
-				if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.SQL2005
-					&& this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.UseDatabaseEngine)
+				if(this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005
+					&& this.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.None)
 				{
 					if(Parent.ObjectClass == SqlObjClass.DataType)
 					{
@@ -1209,8 +1206,8 @@ namespace SelsaRen.Common.Scripting
 			// From 2005 on, or when using the database engine's own level, a property named on an
 			// index is dropped when that name belongs to a table or view statistic, which is not a
 			// true index.
-			if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.SQL2005
-				|| this.Formater.Options.ScriptCompatibility <= ScriptCompatibilityLevel.UseDatabaseEngine)
+			if (this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005
+				|| this.Formater.Options.ScriptCompatibility <= ScriptCompatibilityLevel.None)
 			{
 				if(Level2Name != null && Level2Type as string == "INDEX"
 					&& (Parent.ObjectClass == SqlObjClass.Table || Parent.ObjectClass == SqlObjClass.View))
@@ -1242,7 +1239,7 @@ namespace SelsaRen.Common.Scripting
 					}
 				}
 			}
-			else if(this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.SQL2000)
+			else if(this.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2000)
 			{
 				// On SQL2000 levels, properties on XML indexes are left out because those indexes
 				// cannot be scripted there.

@@ -150,7 +150,7 @@ namespace SelsaRen.Common.Scripting
 		{
 			get
 			{
-				if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.SqlServer2005 && IsScriptForSQLServer)
+				if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
 					return "CASCADE";
 				switch (DeleteActionType)
 				{
@@ -182,7 +182,7 @@ namespace SelsaRen.Common.Scripting
 		{
 			get
 			{
-				if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.SqlServer2005 && IsScriptForSQLServer)
+				if (Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && IsScriptForSQLServer)
 					return "CASCADE";
 				switch (UpdateActionType)
 				{
@@ -281,7 +281,7 @@ namespace SelsaRen.Common.Scripting
 			// ON DELETE/ON UPDATE appear only for cascading keys. From 2005 on (or for Azure)
 			// every action type is written; on 2000 types 2 and 3 are left out because only
 			// CASCADE can be expressed there.
-			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.SqlServer2005 || IsScriptForAzure)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
 			{
 				if (!Formater.Options.IgnoreForeignKeysActions || Formater.Options.IgnoreOptions)
 					if (DeleteCascade)
@@ -289,7 +289,7 @@ namespace SelsaRen.Common.Scripting
 				if (!Formater.Options.IgnoreForeignKeysActions || Formater.Options.IgnoreOptions)
 					if (UpdateCascade)
 						sb.AppendFormat("\r\n{0}\tON UPDATE {1}", tab, UpdateActionText);
-			} else if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.SqlServer2000)
+			} else if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2000)
 			{
 				if (!Formater.Options.IgnoreForeignKeysActions || Formater.Options.IgnoreOptions)
 					if (DeleteCascade && DeleteActionType != 2 && DeleteActionType != 3)

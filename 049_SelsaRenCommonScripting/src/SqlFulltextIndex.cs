@@ -165,7 +165,7 @@ namespace SelsaRen.Common.Scripting
 		{
 			// The absolute value is compared, so a negative compatibility level counts by its
 			// magnitude; below 2005 the drop is skipped.
-			if (System.Math.Abs((int)Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.SqlServer2005)
+			if (System.Math.Abs((int)Formater.Options.ScriptCompatibility) < (int)ScriptCompatibilityLevel.Sql2005)
 				return true;
 			script.Write(Formater.ProcessSummary(ScriptActionType.Drop, this));
 			ScriptCheckBeforeDrop(script);

@@ -336,7 +336,7 @@ namespace SelsaRen.Common.Scripting
                 // SQL 2005 and later, and Azure, are checked through sys.indexes; older targets
                 // fall back to dbo.sysindexes, where the table column is [id] rather than
                 // [object_id].
-                if (Formater.Options.ScriptCompatibility >= SelsaRenServerVersion.SQL2005 || IsScriptForAzure)
+                if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
                 {
                     return string.Format(CultureInfo.InvariantCulture, 
                         "EXISTS (SELECT * FROM sys.indexes WHERE [name]=N{0} AND [object_id]=OBJECT_ID(N{1}))",

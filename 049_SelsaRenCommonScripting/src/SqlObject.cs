@@ -1,4 +1,3 @@
-using SelsaRen.Common.Shared;
 using System;
 using System.Data;
 using System.Globalization;

@@ -1,7 +1,6 @@
 namespace SelsaRen.Common.Scripting
 {
 	using System.Xml;
-    using SelsaRen.Common.Shared;
     using System.Globalization;
 
     public class SqlReferenceColumn : IColumn, IXmlSerializable

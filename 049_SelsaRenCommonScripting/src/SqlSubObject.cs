@@ -16,7 +16,7 @@ namespace SelsaRen.Common.Scripting
         private string name = string.Empty;
         protected string key = string.Empty;
         private ISqlObject parent;
-		private IScriptFormatProvider formater;
+		protected IScriptFormatProvider formater;
 		[XmlSerializableAttribute]
 		private string parentName = null;
 		[XmlSerializableAttribute]
@@ -46,7 +46,7 @@ namespace SelsaRen.Common.Scripting
 		/// </summary>
 		/// <param name="script">Output Stream Writer</param>
 		/// <returns>success of the operation</returns>
-		public abstract bool ScriptCreate(StreamWriter script);
+		public virtual bool ScriptCreate(StreamWriter script) { return true; }
 
 		/// <summary>
 		/// Script Create action
@@ -79,7 +79,7 @@ namespace SelsaRen.Common.Scripting
 		/// </summary>
 		/// <param name="script">Output Stream Writer</param>
 		/// <returns>success of the operation</returns>
-		public abstract bool ScriptAlter(object anotherObject, StreamWriter script);
+		public virtual bool ScriptAlter(object anotherObject, StreamWriter script) { return true; }
 
 		/// <summary>
         /// Script Alter action
@@ -110,7 +110,7 @@ namespace SelsaRen.Common.Scripting
 		/// </summary>
 		/// <param name="script">Output Stream Writer</param>
 		/// <returns>success of the operation</returns>
-		public abstract bool ScriptDrop(StreamWriter script);
+		public virtual bool ScriptDrop(StreamWriter script) { return true; }
 
 		/// <summary>
         /// Script Drop

@@ -295,7 +295,7 @@ namespace SelsaRen.Common.Scripting
 				// For xml columns, a Sql2008Column that is a column set does not count as a blob.
 				// Counting starts at Sql2005 or on Azure.
 				if(column.NativeTypeName == "xml") 
-					if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2005 || IsScriptForAzure)
+					if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
 					{
 						if (column2008==null || (!column2008.IsColumnSet))
 							return true;
@@ -305,7 +305,7 @@ namespace SelsaRen.Common.Scripting
 				    (column.NativeTypeName == "varchar" && column.Length == -1) ||
 				    (column.NativeTypeName == "nvarchar" && column.Length == -1)
 				   )
-					if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2005 || IsScriptForAzure)
+					if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 || IsScriptForAzure)
 					{
 						Sql2005Column column2005 = column as Sql2005Column;
 						if(nonFilestreamOnly)
@@ -320,7 +320,7 @@ namespace SelsaRen.Common.Scripting
 					}
 				// Spatial types count as blobs only from Sql2008_R2 or on Azure.
 				if (column.TypeStatement == "[geometry]" || column.TypeStatement == "[geography]")
-					if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2008_R2 || IsScriptForAzure)
+					if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2 || IsScriptForAzure)
 						return true;
 			}
 			return false;
@@ -383,7 +383,7 @@ namespace SelsaRen.Common.Scripting
 					script.AppendFormat("{0}{1}", Formater.Tab, column.DefinitionInternal(maxNameLength, false));
 				}
 			}
-			if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2016 || IsScriptForAzureV12Compatible)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2016 || IsScriptForAzureV12Compatible)
 			{
 				Sql2016Table table2016 = this as Sql2016Table;
 
@@ -1598,7 +1598,7 @@ namespace SelsaRen.Common.Scripting
 							{
 								if (!string.IsNullOrEmpty(FileGroupName) && !IsScriptForAzure)
 									script.AppendFormat(" ON {0}", FileGroupStatement);
-								if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2008_R2 || IsScriptForAzure)
+								if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2 || IsScriptForAzure)
 								{
 									if(!string.IsNullOrEmpty(FileStreamGroupName))
 										script.AppendFormat(" FILESTREAM_ON {0}", Formater.SquareQuoted(FileStreamGroupName));
@@ -1616,7 +1616,7 @@ namespace SelsaRen.Common.Scripting
 						}
 					}
 				}
-			if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2014 || IsScriptForAzureV12Compatible)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2014 || IsScriptForAzureV12Compatible)
 			{
 				string withOptions = "";
 				if (sql2014Table != null)
@@ -1637,7 +1637,7 @@ namespace SelsaRen.Common.Scripting
 
 			// The external, versioning and remote archive options are merged into one WITH list in
 			// this order. Each helper appends ", " only when something is already there.
-			if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2016 || IsScriptForAzureV12Compatible)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2016 || IsScriptForAzureV12Compatible)
 			{
 				string withOptions = "";
 				withOptions = ScriptExternalTableOptions(table2016, withOptions);
@@ -1650,7 +1650,7 @@ namespace SelsaRen.Common.Scripting
 									  withOptions), new object[0]);
 			}
 
-			if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2017 || IsScriptForAzureV12Compatible)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2017 || IsScriptForAzureV12Compatible)
 			{
 				if (sql2017Table != null) 
 				{
@@ -1834,12 +1834,12 @@ namespace SelsaRen.Common.Scripting
 			Sql2016Table table2016 = this as Sql2016Table;
 			bool isExternal = table2016 != null && table2016.IsExternal;
 			_script.AppendFormat("CREATE {1}TABLE {0}", tableName, 
-				(Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2016 
+				(Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2016 
 				|| IsScriptForAzureV12Compatible) && isExternal ? "EXTERNAL " : "");
 			StringBuilder script = new StringBuilder();
 			script.AppendFormat("{1}{0}", ColumnsList(), formater.Cr);
 			ScriptUniquesForColumnList(script);
-			if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2014 || IsScriptForAzureV12Compatible)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2014 || IsScriptForAzureV12Compatible)
 			{
 				// From Sql2014 on, the primary key clause goes inside the column list. This is why
 				// ScriptCreate then skips ScriptCreatePrimaryKey at the same compatibility levels.
@@ -1857,7 +1857,7 @@ namespace SelsaRen.Common.Scripting
 						script.AppendFormat(",{0}{1}", formater.Cr, primaryKeyClause);
 				}
 			}
-			if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2014 || IsScriptForAzureV12Compatible)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2014 || IsScriptForAzureV12Compatible)
 			{
 				MemoryStream memoryStream = new MemoryStream();
 				StreamWriter statementStream = new StreamWriter(memoryStream);
@@ -1933,7 +1933,7 @@ namespace SelsaRen.Common.Scripting
 			// primary key is already written inside CREATE TABLE by ScriptTableHeader, so only its
 			// extended properties are added; below that level the key is scripted as a separate
 			// statement.
-			if(Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2014 || (int)Formater.Options.ScriptCompatibility <= -(int)SqlProductVersion.Sql2014)
+			if(Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2014 || (int)Formater.Options.ScriptCompatibility <= -(int)ScriptCompatibilityLevel.Sql2014)
 			{
 				if (!Formater.Options.IgnorePrimaryKeys && PrimaryKey != null)
 					PrimaryKey.CreateExProperties(script);
@@ -2010,7 +2010,7 @@ namespace SelsaRen.Common.Scripting
 				{
 					if (prop.ParentSubObject == null || prop.ParentSubObject is SqlColumn || 
 						(prop.ParentSubObject is SqlUnique && 
-						(Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2008_R2 || IsScriptForAzureV12Compatible)
+						(Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2 || IsScriptForAzureV12Compatible)
 						))
 						prop.ScriptCreate(script);
 				}
@@ -2059,7 +2059,7 @@ namespace SelsaRen.Common.Scripting
 			// Same split as in ScriptCreate: from Sql2014 on, or at compatibility values at or
 			// below minus Sql2014, the key is inline and only its extended properties follow;
 			// otherwise the whole key is scripted after the table.
-			if (Formater.Options.ScriptCompatibility >= SqlProductVersion.Sql2014 || (int)Formater.Options.ScriptCompatibility <= -(int)SqlProductVersion.Sql2014)
+			if (Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2014 || (int)Formater.Options.ScriptCompatibility <= -(int)ScriptCompatibilityLevel.Sql2014)
 			{
 				if (!Formater.Options.IgnorePrimaryKeys && PrimaryKey != null)
 					PrimaryKey.CreateExProperties(script);

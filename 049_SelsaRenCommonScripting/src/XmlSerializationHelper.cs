@@ -636,7 +636,7 @@ namespace SelsaRen.Common.Scripting
 
                     }
                     else {
-                        if (reader.Name == "FileGroups" && obj is Sql2005Interfaces.Sql2005PartitionScheme) {
+                        if (reader.Name == "FileGroups" && obj is Sql2005PartitionScheme) {
                             ProcessFileGroupsOfPartitionScheme((Sql2005PartitionScheme)obj, reader);
                         } else {
                             reader.Skip();
@@ -772,11 +772,11 @@ namespace SelsaRen.Common.Scripting
             SqlObject sqlObject = obj as SqlObject;
             // The most specific interface is checked first, because later-version objects may also
             // implement the earlier interfaces.
-            if (obj is Sql2012Interfaces.ISql2012Object) {
-                FulltextIndex = new Sql2012Objects.Sql2012FulltextIndex();
-            } else if (obj is Sql2008Interfaces.ISql2008Object) {
-                FulltextIndex = new Sql2008Objects.Sql2008FulltextIndex();
-            } else if (obj is Sql2005Interfaces.ISql2005Object) {
+            if (obj is ISql2012Object) {
+                FulltextIndex = new Sql2012FulltextIndex();
+            } else if (obj is ISql2008Object) {
+                FulltextIndex = new Sql2008FulltextIndex();
+            } else if (obj is ISql2005Object) {
                 FulltextIndex = new Sql2005FulltextIndex();
             } else if (obj is ISqlObject) {
                 FulltextIndex = new SqlFulltextIndex();

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using SelsaRen.Common.Shared;
 
 namespace SelsaRen.Common.Scripting.Metadata
 {

@@ -8,7 +8,6 @@ using System.Globalization;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Scripting.Properties;
-using SelsaRen.Common.Shared;
 using SqlTypes = System.Data.SqlTypes;
 
 #endregion

@@ -3,8 +3,6 @@ using System.Data.Common;
 using System.IO;
 using System.Xml;
 
-using SelsaRen.Common.Scheduling;
-using SelsaRen.Common.Scripting.Output;
 using SelsaRen.Common.Scripting.Properties;
 
 using ConstantsOptions = SelsaRen.Common.Scripting.Metadata.Constants.Options;
@@ -12,7 +10,6 @@ using ConstantsScript = SelsaRen.Common.Scripting.Metadata.Constants.Script;
 using ConstantsSqlEncoding = SelsaRen.Common.Scripting.Metadata.Constants.SqlEncoding;
 using ConstantsSpecificMetadata = SelsaRen.Common.Scripting.Metadata.Constants.SpecificMetadataFormatsFlags;
 
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Scripting.Metadata;
 

@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Scripting.Properties;
-using SelsaRen.Common.SharedCode;
 
 namespace SelsaRen.Common.Scripting.Metadata
 {

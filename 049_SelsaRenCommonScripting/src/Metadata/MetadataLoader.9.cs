@@ -3,7 +3,6 @@ using System.Collections;
 using System.Data.Common;
 using System.Globalization;
 using System.Reflection;
-using SelsaRen.Common.UI;
 using Logger = SelsaRen.Common.Logging.Logger;
 using SelsaRen.Common.Logging;
 using System.Data.SqlClient;
@@ -831,7 +830,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                             var eventNot = obj1 as Sql2005EventNotification;
                             // Event notifications on a queue are addressed as schema, then queue,
                             // then notification. Those at server scope use the general path below.
-                            if (eventNot != null && eventNot.ParentClass != SqlObjClass.Server)
+                            if (eventNot != null && eventNot.ParentClass != 100)
                             {
                                 var queue = eventNot.Parent as Sql2005Queue;
                                 if (queue != null && queue.Schema != null)

@@ -4,8 +4,6 @@ using System.Data.Common;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using SelsaRen.Common.Scripting.Properties;
-using SelsaRen.Common.Shared;
-using SelsaRen.Common.UI;
 using SelsaRen.Common.Logging;
 using ReferenceCollection=SelsaRen.Common.Scripting.SqlObjectsCollection;
 

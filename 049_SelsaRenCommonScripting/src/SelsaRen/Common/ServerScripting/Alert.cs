@@ -4,7 +4,6 @@ using System.IO;
 using System.Globalization;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Scripting.Metadata;
-using SelsaRen.Common.Scripting.Formaters;
 
 namespace SelsaRen.Common.ServerScripting
 {

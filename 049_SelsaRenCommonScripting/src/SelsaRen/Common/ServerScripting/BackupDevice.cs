@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Scripting.Formaters;
 using SelsaRen.Common.Scripting.Metadata;
 using System.Globalization;
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Scripting.Metadata;
-using SelsaRen.Common.Scripting.Formaters;
 using System.Globalization;
 
 namespace SelsaRen.Common.ServerScripting

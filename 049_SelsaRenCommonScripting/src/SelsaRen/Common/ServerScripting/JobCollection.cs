@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Scripting.Formaters;
 using System.Collections.Specialized;
 
 namespace SelsaRen.Common.ServerScripting

@@ -1,4 +1,3 @@
-using SelsaRen.Common.Scripting.Common;
 using SelsaRen.Common.Scripting;
 using System.Data;
 

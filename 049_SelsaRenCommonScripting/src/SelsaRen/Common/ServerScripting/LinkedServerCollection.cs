@@ -3,9 +3,7 @@ using System.Collections.Specialized;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
-using SelsaRen.Common.Diagnostics;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Scripting.Common;
 
 namespace SelsaRen.Common.ServerScripting
 {

@@ -1,0 +1,14 @@
+namespace SelsaRen.Common.Scripting
+{
+	/// <summary>
+	/// FILESTREAM non-transacted access of a database (sys.database_filestream_options.non_transacted_access).
+	/// </summary>
+	public enum FileStreamNonTransactedAccessLevel
+	{
+		Unspecified = -1,
+		Undefined = Unspecified,
+		Off = 0,
+		ReadOnly = 1,
+		Full = 2
+	}
+}

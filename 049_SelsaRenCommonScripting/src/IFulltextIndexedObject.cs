@@ -1,0 +1,7 @@
+namespace SelsaRen.Common.Scripting
+{
+	public interface IFulltextIndexedObject
+	{
+		SqlFulltextIndex FulltextIndex { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace SelsaRen.Common.Scripting
+{
+	public interface IScalarFunction
+	{
+		SqlParameter ReturnParameter { get; set; }
+	}
+}

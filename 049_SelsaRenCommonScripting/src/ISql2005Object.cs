@@ -1,0 +1,6 @@
+namespace SelsaRen.Common.Scripting
+{
+	public interface ISql2005Object : ISqlObject
+	{
+	}
+}

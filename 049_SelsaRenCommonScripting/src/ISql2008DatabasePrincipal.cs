@@ -1,0 +1,6 @@
+namespace SelsaRen.Common.Scripting
+{
+	public interface ISql2008DatabasePrincipal : ISql2005DatabasePrincipal, ISql2008Object
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace SelsaRen.Common.Scripting
+{
+	public interface ISql2012Object : ISql2008Object
+	{
+	}
+}

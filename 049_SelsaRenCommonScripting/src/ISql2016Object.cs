@@ -1,0 +1,6 @@
+namespace SelsaRen.Common.Scripting
+{
+	public interface ISql2016Object : ISql2014Object
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace SelsaRen.Common.Scripting
+{
+	public interface ISql2016ServerScopedObject : ISql2014ServerScopedObject, ISql2016Object
+	{
+	}
+}

@@ -1,0 +1,114 @@
+namespace SelsaRen.Common.Scripting.Properties
+{
+	/// <summary>
+	/// The strings of this library: messages, progress captions and the summary comments written
+	/// into scripts.
+	/// </summary>
+	internal static class Resources
+	{
+		internal static string ADDINGOBJECTSCOUNTDONTFITCOLUMNSSIZE => "The number of values does not match the number of columns.";
+		internal static string ADD_OBJECT_NOT_SUPPORTED_TYPE => "Adding objects of type {0} is not supported.";
+		internal static string CANCEL => "The operation was cancelled.";
+		internal static string CANTCONNECTTODATABASE => "Cannot connect to the database.";
+		internal static string CANTCONVERTDATETIME => "Cannot convert the value to a date and time.";
+		internal static string CANTMODIFYCOLUMNLIST => "The column list cannot be changed once the table holds rows.";
+		internal static string COLUMNALREADYEXISTS => "A column named '{0}' already exists.";
+		internal static string CRITICALMETADATAERRORCOMPATIBILITY => "The database metadata could not be read. Increase the compatibility level of the database.";
+		internal static string CRITICALMETADATAERRORCOMPATIBILITY1 => "The metadata of database '{0}' could not be read. Increase the compatibility level of the database.";
+		internal static string CRITICALMETADATAERRORPERMISSIONS => "The database metadata could not be read: the user does not have enough permissions.";
+		internal static string CRITICALMETADATAERRORPERMISSIONS1 => "The metadata could not be read: user '{0}' does not have enough permissions in database '{1}'.";
+		internal static string ERROR_LOADING_OBJECTS => "Error while {0}: {1}";
+		internal static string ERROR_UPDATE_OBJECT_LIST_METADATA => "The object list metadata could not be updated (object id {0}).";
+		internal static string INAPPROPRIATEXMLINDEX => "The XML index does not fit its table.";
+		internal static string OBJECTSCRIPTEXCEPTION => "The object could not be scripted: {0}\r\n{1}";
+		internal static string RELOADASSEMBLYMODULES => "Loading assembly modules...";
+		internal static string RELOADCERTIFICATES => "Loading certificates...";
+		internal static string RELOADCHECKCONSTRAINTS => "Loading check constraints...";
+		internal static string RELOADCOLUMNS => "Loading columns...";
+		internal static string RELOADCONSTRAINTSMETADATA => "Loading constraints metadata...";
+		internal static string RELOADCONTRACTS => "Loading contracts...";
+		internal static string RELOADCREDENTIALS => "Loading credentials...";
+		internal static string RELOADDATASPACES => "Loading data spaces...";
+		internal static string RELOADDATATYPES => "Loading data types...";
+		internal static string RELOADDDLTRIGGERS => "Loading DDL triggers...";
+		internal static string RELOADDEFAULTCONSTRAINTS => "Loading default constraints...";
+		internal static string RELOADEVENTNOTIFICATIONS => "Loading event notifications...";
+		internal static string RELOADEXTENDEDPROPERTIES => "Loading extended properties...";
+		internal static string RELOADFILEGROUPS => "Loading file groups...";
+		internal static string RELOADFILES => "Loading files...";
+		internal static string RELOADFOREIGNKEYS => "Loading foreign keys...";
+		internal static string RELOADFULLTEXTCATALOGS => "Loading full-text catalogs...";
+		internal static string RELOADFULLTEXTINDEXES => "Loading full-text indexes...";
+		internal static string RELOADFUNCTIONPARAMETERS => "Loading function parameters...";
+		internal static string RELOADINDEXES => "Loading indexes...";
+		internal static string RELOADINDEXKEYS => "Loading index keys...";
+		internal static string RELOADMESSAGETYPES => "Loading message types...";
+		internal static string RELOADMODULESMETADATA => "Loading modules metadata...";
+		internal static string RELOADOBJECTSLIST => "Loading objects list...";
+		internal static string RELOADORDERCOLUMNS => "Loading order columns...";
+		internal static string RELOADPARTITIONCOLUMNS => "Loading partition columns...";
+		internal static string RELOADPARTITIONFUNCTIONS => "Loading partition functions...";
+		internal static string RELOADPARTITIONSCHEMES => "Loading partition schemes...";
+		internal static string RELOADPARTITIONSMETADATA => "Loading partitions metadata...";
+		internal static string RELOADPERMISSIONS => "Loading permissions...";
+		internal static string RELOADPRINCIPALS => "Loading principals...";
+		internal static string RELOADQUEES => "Loading queues...";
+		internal static string RELOADREFERENCES => "Loading references...";
+		internal static string RELOADREMOTESERVICES => "Loading remote service bindings...";
+		internal static string RELOADROLEMEMBERS => "Loading role members...";
+		internal static string RELOADROUTES => "Loading routes...";
+		internal static string RELOADSEQUENCESMETADATA => "Loading sequences metadata...";
+		internal static string RELOADSERVICES => "Loading services...";
+		internal static string RELOADSTATISTICS => "Loading statistics...";
+		internal static string RELOADSYMMETRICKEY => "Loading symmetric keys...";
+		internal static string RELOADSYNONYMS => "Loading synonyms...";
+		internal static string RELOADTABLESCOLUMNS => "Loading tables columns...";
+		internal static string RELOADTABLESMETADATA => "Loading tables metadata...";
+		internal static string RELOADTRIGGERSMETADATA => "Loading triggers metadata...";
+		internal static string RELOADTYPES => "Loading types...";
+		internal static string RELOADUSERSLIST => "Loading users list...";
+		internal static string RELOADVIEWSSMETADATA => "Loading views metadata...";
+		internal static string RELOADXMLINDEXES => "Loading XML indexes...";
+		internal static string RELOADXMLSCHEMA => "Loading XML schema collections...";
+		internal static string RELOAD_ENCRYPTED_OBJECTS_LIST => "Loading encrypted objects list...";
+		internal static string RELOAD_EXTERNAL_DATA_SOURCES => "Loading external data sources...";
+		internal static string RELOAD_EXTERNAL_FILE_FORMATS => "Loading external file formats...";
+		internal static string RELOAD_MEMORY_OPTIMIZED_TABLES => "Loading memory optimized tables...";
+		internal static string RELOAD_RENAMED_OBJECT_SCRIPT => "The script of renamed object {0} could not be reloaded.";
+		internal static string SUMMARY_ADD_MEMBERS_FOR_OBJECT => "Add members to {0} {1}";
+		internal static string SUMMARY_ADD_OBJECT => "Add {0} {1}";
+		internal static string SUMMARY_ADD_PERMISSIONS => "Add permissions for {0} {1}";
+		internal static string SUMMARY_ADD_ROLE_MEMBERS => "Add role members";
+		internal static string SUMMARY_ADD_SUBOBJECT => "Add {0} {1} on {2}";
+		internal static string SUMMARY_ALTER_AUTHORIZATION_FOR_OBJECT => "Alter authorization on {0} {1}";
+		internal static string SUMMARY_ALTER_AUTHORIZATION_SUBOBJECT => "Alter authorization on {0} {1} on {2}";
+		internal static string SUMMARY_ALTER_OBJECT => "Alter {0} {1}";
+		internal static string SUMMARY_ALTER_SUBOBJECT => "Alter {0} {1} on {2}";
+		internal static string SUMMARY_BIND_OBJECT => "Bind {0} {1}";
+		internal static string SUMMARY_BIND_SUBOBJECT => "Bind {0} {1} on {2}";
+		internal static string SUMMARY_CHANGE_CHECK_STATE_SUBOBJECT => "Change check state of {0} {1} on {2}";
+		internal static string SUMMARY_CHANGE_ROWGUIDCOL_PROPERTY_OBJECT => "Change ROWGUIDCOL property of {0} {1}";
+		internal static string SUMMARY_CHANGE_ROWGUIDCOL_PROPERTY_SUBOBJECT => "Change ROWGUIDCOL property of {0} {1} on {2}";
+		internal static string SUMMARY_CLEAN_MEMBERSHIP_IN_ROLE => "Clean membership in role {0}";
+		internal static string SUMMARY_CREATE_OBJECT => "Create {0} {1}";
+		internal static string SUMMARY_CREATE_SUBOBJECT => "Create {0} {1} on {2}";
+		internal static string SUMMARY_DISABLE_OBJECT => "Disable {0} {1}";
+		internal static string SUMMARY_DISABLE_SUBOBJECT => "Disable {0} {1} on {2}";
+		internal static string SUMMARY_DROP_ALL_PERMISSIONS => "Drop all permissions for {0} {1}";
+		internal static string SUMMARY_DROP_ALL_PERMISSIONS_FOR_OBJECT => "Drop all permissions for the object";
+		internal static string SUMMARY_DROP_MEMBERS_FOR_OBJECT => "Drop members from {0} {1}";
+		internal static string SUMMARY_DROP_OBJECT => "Drop {0} {1}";
+		internal static string SUMMARY_DROP_SUBOBJECT => "Drop {0} {1} on {2}";
+		internal static string SUMMARY_ENABLE_OBJECT => "Enable {0} {1}";
+		internal static string SUMMARY_ENABLE_SUBOBJECT => "Enable {0} {1} on {2}";
+		internal static string SUMMARY_REBUILD_OBJECT => "Rebuild {0} {1}";
+		internal static string SUMMARY_REBUILD_SUBOBJECT => "Rebuild {0} {1} on {2}";
+		internal static string SUMMARY_RELEASE_ALL_SUB_OBJECTS => "Release all {0} objects";
+		internal static string SUMMARY_RENAME_OBJECT => "Rename {0} {1}";
+		internal static string SUMMARY_RENAME_OBJECT_TWICE => "Rename {0} {1} (two steps)";
+		internal static string SUMMARY_RENAME_SUBOBJECT => "Rename {0} {1} on {2}";
+		internal static string SUMMARY_RENAME_SUBOBJECT_TWICE => "Rename {0} {1} on {2} (two steps)";
+		internal static string SUMMARY_UNBIND_OBJECT => "Unbind {0} {1}";
+		internal static string SUMMARY_UNBIND_SUBOBJECT => "Unbind {0} {1} on {2}";
+	}
+}

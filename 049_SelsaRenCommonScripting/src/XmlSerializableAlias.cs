@@ -1,0 +1,1 @@
+global using XmlSerializable = SelsaRen.Common.Scripting.XmlSerializableAttributeAttribute;
