@@ -175,16 +175,13 @@ namespace SelsaRen.Common.Scripting
             return Init(new SqlMetadataSource(connection));
         }
 
+        /// <summary>
+        /// Reading a snapshot file needs the snapshot reader of Scripting, which this build does
+        /// not hold.
+        /// </summary>
         public bool Init(string snapshotFileName)
         {
-            Free();
-            using (FileStream stream = new FileStream(snapshotFileName, FileMode.Open, FileAccess.Read))
-            {
-                System.Xml.XmlDocument document = new System.Xml.XmlDocument();
-                document.Load(stream);
-                AsXml = document;
-            }
-            return true;
+            throw new NotSupportedException("Loading the snapshot file " + snapshotFileName + " is not supported by this build.");
         }
 
         public bool Init(IMetadataSource metadataSource)
@@ -405,7 +402,7 @@ namespace SelsaRen.Common.Scripting
         {
             SqlObjectsFilter filter = new SqlObjectsFilter();
             bool is2005 = compatibility >= ScriptCompatibilityLevel.Sql2005 || IsAzureCompatible(compatibility);
-            LoadOption load = ((ScriptingOptions)formatProvider.Options).Load;
+            LoadOption load = formatProvider.Options.Load;
             if (IsLoaded(load, SqlObjClass.Table))
                 filter.Add("U");
             if (IsLoaded(load, SqlObjClass.View))

@@ -99,8 +99,7 @@ namespace SelsaRen.Common.Scripting.Metadata
         private void PushLoadingOptions()
         {
             LoadOption saved = new LoadOption();
-            ScriptingOptions options = (ScriptingOptions)FormatProvider.Options;
-            options.Load.CopyTo(saved);
+            FormatProvider.Options.Load.CopyTo(saved);
             m_loadingOptions.Push(saved);
         }
 
@@ -108,8 +107,7 @@ namespace SelsaRen.Common.Scripting.Metadata
         {
             if (m_loadingOptions.Count == 0)
                 return;
-            ScriptingOptions options = (ScriptingOptions)FormatProvider.Options;
-            m_loadingOptions.Pop().CopyTo(options.Load);
+            m_loadingOptions.Pop().CopyTo(FormatProvider.Options.Load);
         }
 
         /// <summary>
@@ -117,14 +115,13 @@ namespace SelsaRen.Common.Scripting.Metadata
         /// </summary>
         private void SetLoadingOption(SqlObjClass objectClass)
         {
-            ScriptingOptions options = (ScriptingOptions)FormatProvider.Options;
             LoadOption load = new LoadOption();
-            options.Load.CopyTo(load);
+            FormatProvider.Options.Load.CopyTo(load);
             foreach (SqlObjClass value in Enum.GetValues(typeof(SqlObjClass)))
                 if (load.Contains(value))
                     load[value] = false;
             load[objectClass] = true;
-            load.CopyTo(options.Load);
+            load.CopyTo(FormatProvider.Options.Load);
         }
 
         #endregion
