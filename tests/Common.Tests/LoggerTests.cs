@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using SelsaRen.Common.Logging;
+using Xunit;
+
+namespace Common.Tests
+{
+    public class LoggerTests
+    {
+        [Fact]
+        public void LoggerWritesMessagesAtOrAboveItsLevelToItsFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "LoggerTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Logger.LogFolder = folder;
+                Logger.LogFileName = "tool.log";
+                Logger.Level = LoggingLevel.Warning;
+
+                Logger.Info("not written {0}", 1);
+                Logger.Error("disk {0} is full", "C");
+                Logger.Exception(new InvalidOperationException("broken pipe"));
+
+                string text = File.ReadAllText(Path.Combine(folder, "tool.log"));
+                Assert.Contains("disk C is full", text);
+                Assert.Contains("broken pipe", text);
+                Assert.DoesNotContain("not written", text);
+            }
+            finally
+            {
+                Logger.Level = LoggingLevel.NoLogging;
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
