@@ -118,7 +118,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 				if (newValue.OptionKind == PrincipalOptionKind.CheckExpiration ||
 				    newValue.OptionKind == PrincipalOptionKind.CheckPolicy)
 				{
-					return !ValuesEqual((OnOffPrincipalOption)oldValue, (OnOffPrincipalOption)newValue);
+					return !BaseExpression.ValuesEqual((OnOffPrincipalOption)oldValue, (OnOffPrincipalOption)newValue);
 				}
 				else if (newValue.OptionKind == PrincipalOptionKind.Password)
 				{
@@ -129,7 +129,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			         newValue.OptionKind == PrincipalOptionKind.DefaultSchema ||
 			         newValue.OptionKind == PrincipalOptionKind.Login)
 				{
-					return !ValuesEqual(((IdentifierPrincipalOption)oldValue).Identifier, ((IdentifierPrincipalOption)newValue).Identifier);
+					return !BaseExpression.ValuesEqual(((IdentifierPrincipalOption)oldValue).Identifier, ((IdentifierPrincipalOption)newValue).Identifier);
 
 				}
 				else
@@ -151,10 +151,10 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 				if (value1.Unlock != value2.Unlock)
 					return false;
 				
-				if (!ValuesEqual(sqlGenerator, value1.OldPassword, value2.OldPassword))
+				if (!BaseExpression.ValuesEqual(sqlGenerator, value1.OldPassword, value2.OldPassword))
 					return false;
 				
-				if (!ValuesEqual(sqlGenerator, value1.Password, value2.Password))
+				if (!BaseExpression.ValuesEqual(sqlGenerator, value1.Password, value2.Password))
 					return false;
 	
 				return true;

@@ -437,7 +437,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
             {
                 // Both values have the same kind because they were matched by kind, which is what
                 // makes the casts on each side valid.
-                if (oldValue.OptionKind == DatabaseOptionKind.SwitchOffline)
+                if (oldValue.OptionKind == DatabaseOptionKind.Offline)
                 {
                     return !ValuesEqual(((IdentifierDatabaseOption)oldValue).Value, ((IdentifierDatabaseOption)newValue).Value);
                 }
@@ -454,15 +454,15 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
                 }
 
                 if (
-                    oldValue.OptionKind == DatabaseOptionKind.EncryptionEnabled ||
+                    oldValue.OptionKind == DatabaseOptionKind.Encryption ||
                     oldValue.OptionKind == DatabaseOptionKind.HonorBrokerPriority ||
-                    oldValue.OptionKind == DatabaseOptionKind.ParameterizationForced ||
-                    oldValue.OptionKind == DatabaseOptionKind.TrustworthySetting)
+                    oldValue.OptionKind == DatabaseOptionKind.Parameterization ||
+                    oldValue.OptionKind == DatabaseOptionKind.Trustworthy)
                 {
                     return ((OnOffDatabaseOption)oldValue).OptionState != ((OnOffDatabaseOption)newValue).OptionState;
                 }
 
-                if (oldValue.OptionKind == DatabaseOptionKind.QueryStoreOn)
+                if (oldValue.OptionKind == DatabaseOptionKind.QueryStore)
                 {
                     return !ValuesEqual(m_sqlGenerator, ((LiteralDatabaseOption)oldValue).Value, ((LiteralDatabaseOption)newValue).Value);
                 }

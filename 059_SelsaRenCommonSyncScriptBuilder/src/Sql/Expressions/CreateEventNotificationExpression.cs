@@ -1,5 +1,4 @@
 using SelsaRen.Common.SyncScriptBuilder.Sql.ObjectName;
-using SelsaRen.Common.SyncScriptBuilder.Sql.Script;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 
 namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions

@@ -132,7 +132,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
                     (from v in values
                      where (v.Entry.CryptoMechanismType == searchedValue.Entry.CryptoMechanismType &&
                             (m_createMode ||
-                              ValuesEqual(v.Entry.Identifier, searchedValue.Entry.Identifier, checkCaseSensitivity: false) &&
+                              ValuesEqual(v.Entry.Identifier, searchedValue.Entry.Identifier, ignoreCase: true) &&
                               ValuesEqual(m_sqlGenerator, v.Entry.PasswordOrSignature, searchedValue.Entry.PasswordOrSignature)
                             )
                            )
@@ -141,7 +141,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 
             public bool IsValueChanged(CryptoMechanism oldValue, CryptoMechanism newValue)
             {
-                if (!ValuesEqual(oldValue.Identifier, newValue.Identifier, checkCaseSensitivity: false))
+                if (!ValuesEqual(oldValue.Identifier, newValue.Identifier, ignoreCase: true))
                 {
                     return true;
                 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Common.SyncScriptBuilder.Sql.ObjectName;
-using SelsaRen.Common.SyncScriptBuilder.Sql.Script;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 
 namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions

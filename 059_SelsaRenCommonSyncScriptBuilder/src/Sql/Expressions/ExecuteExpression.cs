@@ -264,10 +264,10 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
             if (tableName == null)
                 return null;
 
-            // Level types are kept as ints and cast back to ObjectType when passed to the
+            // Level types are kept as longs and cast back to ObjectType when passed to the
             // resolver.
-            int level1Type = (int)ObjectType.Table;
-            int level2Type = (int)ObjectType.TableColumn;
+            long level1Type = (long)ObjectType.Table;
+            long level2Type = (long)ObjectType.TableColumn;
 
             if (attributeName == null)
             {
@@ -278,7 +278,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 
                 // A constraint is resolved through the same table-level name as a column, only
                 // with a different object type.
-                level2Type = (int)ObjectType.TableConstraint;
+                level2Type = (long)ObjectType.TableConstraint;
                 attributeName = attribute;
 
             }

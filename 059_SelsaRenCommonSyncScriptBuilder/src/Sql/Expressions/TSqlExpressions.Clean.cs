@@ -94,7 +94,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
             CleanType((TSqlFragment)(statement), false);
             // StopWord and LanguageTerm are cleaned independently, and either may be null.
             CleanType((Literal)(statement.StopWord), true);
-            CleanType((Literal)(statement.LanguageTerm), true);
+            CleanType((IdentifierOrValueExpression)(statement.LanguageTerm), true);
         }
 
         private static void CleanType(CreateCryptographicProviderStatement statement, bool typeTest)

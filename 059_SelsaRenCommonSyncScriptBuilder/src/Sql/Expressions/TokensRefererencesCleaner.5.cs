@@ -383,10 +383,11 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
             if (statement == null)
                 return;
 
-            // OPENROWSET(BULK ...) holds the data file literal and a list of bulk options. The
+            // OPENROWSET(BULK ...) holds the data file literals and a list of bulk options. The
             // options are dispatched one by one because they can be literal or ORDER options.
             TokensRefererencesCleaner.CleanType((TableReferenceWithAliasAndColumns)statement, false);
-            TokensRefererencesCleaner.CleanType(statement.DataFile, true);
+            foreach (var dataFile in statement.DataFiles)
+                TokensRefererencesCleaner.CleanType(dataFile, true);
             TokensRefererencesCleaner.CleanEnumerable((IList<BulkInsertOption>)statement.Options, true);
         }
 

@@ -1573,7 +1573,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Visitors
         //Endpoint statements
         public override void Visit(AuthenticationPayloadOption option)
         {
-            if (option.Kind == PayloadOptionKind.Authentication && option.Certificate != null)
+            if (option.Kind == PayloadOptionKinds.Authentication && option.Certificate != null)
                 TryAddExternalDependency(GetDatabaseDependency(ObjectType.Certificate, option.Certificate.Value));
         }
 
