@@ -24,7 +24,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
         /// second parameter is always value
         /// the rest of parameters are containiung alternate names and attributes like column, constraint,...
         /// </summary>
-        private static readonly string[] m_variableNameByIndex = { "@name", "value", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name" };
+        private static readonly string[] m_variableNameByIndex = { "@name", "@value", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name" };
 
         /// <summary>
         /// The add extended property
@@ -44,7 +44,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
         /// <summary>
         /// The name of extended property parameter by index
         /// </summary>
-        private const string PARAM_VALUE = "value";
+        private const string PARAM_VALUE = "@value";
 
         private readonly ExecuteStatement m_statement;
 
