@@ -99,5 +99,105 @@ namespace SyncScriptBuilder.Tests
 
             Assert.Equal(new[] { "SELECT 1;", "SELECT 2;" }, parts);
         }
+
+        [Fact]
+        public void Parse_CyclicOrRepeatedCreates_ThrowParseException()
+        {
+            var cycle = Assert.Throws<ParseException>(() => Sync(
+                Src("CREATE VIEW dbo.A AS SELECT X FROM dbo.B"),
+                Src("CREATE VIEW dbo.B AS SELECT X FROM dbo.A")));
+            Assert.Equal("Cyclic dependency found on [View].Db.dbo.A", cycle.Message);
+
+            var twice = Assert.Throws<ParseException>(() => Sync(
+                Src("CREATE TABLE dbo.T (Id int NOT NULL)"),
+                Src("CREATE TABLE dbo.T (Id int NOT NULL)")));
+            Assert.Equal("Script can contain only one create statement for same object : [TableColumn].Db.dbo.T.Id", twice.Message);
+        }
+
+        [Fact]
+        public void Build_NonTransactionalStatementsRunOutsideTheTransaction()
+        {
+            var batches = Sync(
+                Src("CREATE FULLTEXT INDEX ON dbo.T(Name) KEY INDEX PK_T ON ftc"),
+                Src("CREATE TABLE dbo.T (Id int NOT NULL CONSTRAINT PK_T PRIMARY KEY, Name nvarchar(50))"),
+                Src("CREATE FULLTEXT CATALOG ftc"));
+
+            Assert.Equal(new[]
+            {
+                "CREATE FULLTEXT CATALOG ftc",
+                BEGIN,
+                "CREATE TABLE dbo.T (Id int NOT NULL CONSTRAINT PK_T PRIMARY KEY, Name nvarchar(50))", GUARD,
+                END,
+                "CREATE FULLTEXT INDEX ON dbo.T(Name) KEY INDEX PK_T ON ftc"
+            }, batches);
+        }
+
+        [Fact]
+        public void Build_WithoutTransaction_UnqualifiedNamesResolveToDefaultSchemaOrDbo()
+        {
+            var batches = Sync(false, "s1",
+                Src("CREATE PROCEDURE P AS SELECT Id FROM V"),
+                Src("CREATE VIEW V AS SELECT Id FROM T"),
+                Src("CREATE TABLE dbo.T (Id int NOT NULL)"),
+                Src("CREATE SCHEMA s1"));
+
+            Assert.Equal(new[]
+            {
+                "CREATE SCHEMA s1",
+                "CREATE TABLE dbo.T (Id int NOT NULL)",
+                "CREATE VIEW V AS SELECT Id FROM T",
+                "CREATE PROCEDURE P AS SELECT Id FROM V"
+            }, batches);
+        }
+
+        [Fact]
+        public void Build_SingleScriptMarkedConvertToAlter_GivesAlter()
+        {
+            var batches = Sync(false, "dbo", new ScriptSource("CREATE VIEW dbo.V AS SELECT 1 AS A", true));
+
+            Assert.Equal(new[] { "ALTER VIEW dbo.V" + Environment.NewLine + "AS" + Environment.NewLine + "SELECT 1 AS A" }, batches);
+        }
+
+        [Fact]
+        public void Build_ChangedOptions_AlterOnlyWhatChanged()
+        {
+            var nl = Environment.NewLine;
+            var batches = Sync(
+                new ScriptSource("CREATE DATABASE D WITH TRUSTWORTHY ON", "CREATE DATABASE D WITH TRUSTWORTHY OFF"),
+                new ScriptSource("ALTER LOGIN L WITH CHECK_POLICY = ON, DEFAULT_DATABASE = master", "ALTER LOGIN L WITH CHECK_POLICY = OFF, DEFAULT_DATABASE = master"));
+
+            Assert.Contains("ALTER DATABASE D" + nl + "    SET TRUSTWORTHY OFF", batches);
+            Assert.Contains("ALTER LOGIN L WITH CHECK_POLICY = OFF", batches);
+        }
+
+        [Fact]
+        public void Build_SymmetricKeyEncryption_ComparesCertificateNamesIgnoringCase()
+        {
+            const string key = "CREATE SYMMETRIC KEY K WITH ALGORITHM = AES_256 ENCRYPTION BY CERTIFICATE ";
+
+            Assert.Empty(Sync(new ScriptSource(key + "Cert1", key + "CERT1")));
+            Assert.Equal(new[]
+            {
+                BEGIN,
+                "ALTER SYMMETRIC KEY K ADD ENCRYPTION BY CERTIFICATE Cert2", GUARD,
+                "ALTER SYMMETRIC KEY K DROP ENCRYPTION BY CERTIFICATE Cert1",
+                END
+            }, Sync(new ScriptSource(key + "Cert1", key + "Cert2")));
+        }
+
+        [Fact]
+        public void Build_ExtendedProperty_FollowsItsTable_UpdatesChangedValue_DropsWithoutValue()
+        {
+            const string prop = "EXEC sp_addextendedproperty @name = N'D', @value = N'{0}', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'T'";
+
+            var created = Sync(false, "dbo", Src(string.Format(prop, "x")), Src("CREATE TABLE dbo.T (Id int NOT NULL)"));
+            Assert.Equal(new[] { "CREATE TABLE dbo.T (Id int NOT NULL)", string.Format(prop, "x") }, created);
+
+            var updated = Sync(false, "dbo", new ScriptSource(string.Format(prop, "x"), string.Format(prop, "y")));
+            Assert.Equal(new[] { "EXECUTE sp_updateextendedproperty @name = N'D', @value = N'y', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'T'" }, updated);
+
+            var dropped = Sync(false, "dbo", new ScriptSource(string.Format(prop, "x"), ""));
+            Assert.Equal(new[] { "EXECUTE sp_dropextendedproperty @name = N'D', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'T'" }, dropped);
+        }
     }
 }
