@@ -199,5 +199,19 @@ namespace SyncScriptBuilder.Tests
             var dropped = Sync(false, "dbo", new ScriptSource(string.Format(prop, "x"), ""));
             Assert.Equal(new[] { "EXECUTE sp_dropextendedproperty @name = N'D', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'T'" }, dropped);
         }
+
+        [Fact]
+        public void Parse_GrantOnQualifiedName_IsNotTakenForTheDboObjectOfThatName()
+        {
+            var batches = Sync(false, "dbo",
+                Src("CREATE SCHEMA s2 CREATE TABLE X (Id int NOT NULL) GRANT SELECT ON s1.T TO u"),
+                Src("CREATE VIEW dbo.T AS SELECT Id FROM s2.X"));
+
+            Assert.Equal(new[]
+            {
+                "CREATE SCHEMA s2 CREATE TABLE X (Id int NOT NULL) GRANT SELECT ON s1.T TO u",
+                "CREATE VIEW dbo.T AS SELECT Id FROM s2.X"
+            }, batches);
+        }
     }
 }

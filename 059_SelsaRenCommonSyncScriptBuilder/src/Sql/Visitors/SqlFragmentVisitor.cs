@@ -1996,7 +1996,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Visitors
             string databaseName = ResolveDatabaseName();
 
             var result = new SchemaLevelName(statementType, objectType, databaseName, owner, name.Value, null);
-            result.IsSchemaSpecifiedExplicitly = (schemaSpecifiedExplicitly == false ? true : false);
+            result.IsSchemaSpecifiedExplicitly = schemaSpecifiedExplicitly;
 
             return result;
         }
