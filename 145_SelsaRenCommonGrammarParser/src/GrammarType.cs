@@ -7,5 +7,7 @@ namespace SelsaRen.Common.GrammarParser
     {
         MS_SQL = 0,
         Expression,
+        MsSql = MS_SQL,
+        ExpressionGrammar = Expression,
     }
 }

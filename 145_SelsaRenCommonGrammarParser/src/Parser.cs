@@ -1136,7 +1136,7 @@ namespace SelsaRen.Common.GrammarParser
                 Symbol symbol = readSymbols.Peek();
                 LRStateAction action = stack.Peek().State[symbol.Index];
                 // For Azure, a symbol that has no Azure action is never allowed.
-                if (m_compatibilityLevel == ParserCompatibilityLevel.SqlAzure && action.AzureAction == LRAzureAction.None)
+                if (m_compatibilityLevel == ParserCompatibilityLevel.SqlAzure && action.AzureAction == LRAction.None)
                 {
                     return false;
                 }
@@ -3513,7 +3513,7 @@ namespace SelsaRen.Common.GrammarParser
                 default:
                     // In Azure mode, a symbol with no Azure action gives an error with its own
                     // message.
-                    if (m_compatibilityLevel == ParserCompatibilityLevel.SqlAzure && action.AzureAction == LRAzureAction.None)
+                    if (m_compatibilityLevel == ParserCompatibilityLevel.SqlAzure && action.AzureAction == LRAction.None)
                     {
                         InitializeExpectedTokens();
                         AddError(ParserState.SyntaxError,

@@ -614,7 +614,7 @@ namespace SelsaRen.Common.GrammarParser.Helpers
                     }
                 }
 
-                if (symbol.SymbolType == SymbolType.NonTerminal)
+                if (symbol.SymbolType == SymbolType.Nonterminal)
                 {
                     // In the minus-one mode every action is cleared, not just the one for this
                     // symbol. This makes the state accept nothing for the chosen flavour.
