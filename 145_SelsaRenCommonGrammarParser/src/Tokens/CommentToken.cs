@@ -24,6 +24,17 @@ namespace SelsaRen.Common.GrammarParser.Tokens
     #region properties
 
     /// <summary>
+    /// True for a block comment (/* ... */)
+    /// </summary>
+    public bool IsBlock
+    {
+      get
+      {
+        return Symbol.SymbolType == SymbolType.CommentBlock;
+      }
+    }
+
+    /// <summary>
     /// True for a line comment (-- ...), false for a block comment (/* ... */)
     /// </summary>
     public bool IsSingleline
