@@ -83,7 +83,7 @@ namespace SelsaRen.Updater.Core.Classes
             switch (ProductId)
             {
                 //SS&CA
-                case SelsaRenProductId.SqlAudit:
+                case SelsaRenProductId.Audit:
                     ApplicationExe = "SelsaRen.Audit.UI.exe";
                     break;
                 case SelsaRenProductId.Complete:
@@ -98,7 +98,7 @@ namespace SelsaRen.Updater.Core.Classes
                 case SelsaRenProductId.Job:
                     ApplicationExe = "SelsaRen.Job.UI.exe";
                     break;
-                case SelsaRenProductId.Monitor:
+                case SelsaRenProductId.Manage:
                     ApplicationExe = "SelsaRen.Manage.UI.exe";
                     break;
                 case SelsaRenProductId.Search:
@@ -112,15 +112,12 @@ namespace SelsaRen.Updater.Core.Classes
                     break;
 
                 //standalone
-                case SelsaRenProductId.DashboardForMSSQL:
-                    ApplicationExe = "SelsaRen.Dashboard.Service.exe";
-                    break;
-                case SelsaRenProductId.SelsaRenMySQLSearch:
+                case SelsaRenProductId.SearchForMySQL:
                     ApplicationExe = "SelsaRen.MySQLSearch.dll";
                     break;
 
                 //updater
-                case SelsaRenProductId.AutoupdateAgent:
+                case SelsaRenProductId.Updater:
                     ApplicationExe = "SelsaRen.Updater.exe";
                     break;
                 default:

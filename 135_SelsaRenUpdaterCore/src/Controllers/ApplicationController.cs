@@ -76,7 +76,7 @@ namespace SelsaRen.Updater.Core.Controllers
             {
                 var path = RegistryReader.GetRegValueAnyHiveAndBase(app.RegistryPath, "InstallLocation");
 
-                if (!string.IsNullOrWhiteSpace(path) && (app.ProductId != SelsaRenProductId.AutoupdateAgent || !fromUI))
+                if (!string.IsNullOrWhiteSpace(path) && (app.ProductId != SelsaRenProductId.Updater || !fromUI))
                 {
                     InstalledApplication installedApp = new InstalledApplication(app, path, true, true);
 
@@ -137,7 +137,7 @@ namespace SelsaRen.Updater.Core.Controllers
         private bool ReadUserOptions(InstalledApplication appOptions)
         {
             //Activation manager is for fast ring only, we don't need to check if we are on StableRing
-            if (appOptions.Application.ProductId == SelsaRenProductId.AutoupdateAgent)
+            if (appOptions.Application.ProductId == SelsaRenProductId.Updater)
             {
                 appOptions.AutoUpdateEnabled = true;
                 appOptions.FastRingEnabled = true;
