@@ -10,6 +10,7 @@ using System.Timers;
 using SelsaRen.Updater.Core.Classes;
 using SelsaRen.Updater.Core.Controllers;
 using Timer = System.Timers.Timer;
+using ProductIdentifier = SelsaRen.Common.Misc.SelsaRenProductId;
 
 namespace SelsaRen.Updater.Controllers
 {
