@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SelsaRen.Updater.Web.Update" %>
