@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Microsoft.Win32;
+using SelsaRen.Common.Misc;
+using SelsaRen.Updater.Core.Classes;
+using SelsaRen.Updater.Core.Controllers;
+using Xunit;
+
+namespace Updater.Tests
+{
+    public class UpdaterCoreTests
+    {
+        private const string UPDATE_LIST =
+            "<?xml version=\"1.0\"?><UpdateInfo><Key>selsarenupdater</Key>" +
+            "<Release><DownloadURL>http://updates.example/SelsaRenUpdater.exe</DownloadURL><ProductName>SelsaRen Updater</ProductName>" +
+            "<PublishDate>2020-01-01T00:00:00</PublishDate><Version>9.1.2.3</Version></Release></UpdateInfo>";
+
+        // The update check goes to the fixed update address through a proxy, which is this loopback listener answering with the update list.
+        [Fact]
+        public void GetAvailableUpdates_ReadsTheServedUpdateListForAnInstalledProduct()
+        {
+            string registry = Path.Combine(Path.GetTempPath(), "updater-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+            string installDir = Path.GetDirectoryName(typeof(SelsaRen.Updater.Controllers.UpdateController).Assembly.Location);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\SelsaRen Updater_is1"))
+                key.SetValue("InstallLocation", installDir);
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            IWebProxy oldProxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            try
+            {
+                Task<string> served = Task.Run(() => ServeOnce(listener, UPDATE_LIST));
+
+                var updates = ApplicationController.Instance.GetAvailableUpdates();
+
+                AvailableVersion update = Assert.Single(updates);
+                Assert.Equal(SelsaRenProductId.Updater, update.InstalledApplication.Application.ProductId);
+                Assert.Equal(installDir, update.InstalledApplication.InstallationPath);
+                Assert.Equal(new Version(9, 1, 2, 3), update.UpdateInfo.Release.SystemVersion);
+                Assert.Null(update.UpdateInfo.Patch);
+                string requestLine = served.Result;
+                Assert.StartsWith("GET http://updates.example/Updater/Update.aspx?ProductName=selsarenupdater&Version=", requestLine);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = oldProxy;
+                listener.Stop();
+                Directory.Delete(registry, true);
+            }
+        }
+
+        private static string ServeOnce(TcpListener listener, string body)
+        {
+            using (TcpClient client = listener.AcceptTcpClient())
+            using (NetworkStream stream = client.GetStream())
+            {
+                var reader = new StreamReader(stream, Encoding.ASCII);
+                string requestLine = reader.ReadLine();
+                while (!string.IsNullOrEmpty(reader.ReadLine()))
+                {
+                }
+                byte[] content = Encoding.UTF8.GetBytes(body);
+                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/xml\r\nConnection: close\r\nContent-Length: " + content.Length + "\r\n\r\n");
+                stream.Write(head, 0, head.Length);
+                stream.Write(content, 0, content.Length);
+                return requestLine;
+            }
+        }
+    }
+}
