@@ -20,7 +20,7 @@ namespace SelsaRen.InnoSetup
         {
             // Product info must be initialized first because the logger paths and the start
             // message read from it.
-            ProductInfo.Instance.Initialize(SelsaRenProductId.Install, Version.Parse(version));
+            ProductInfo.Instance.Initialize(SelsaRenProductId.Installer, Version.Parse(version));
             InitLogger();
 
             LogHostInfo();
