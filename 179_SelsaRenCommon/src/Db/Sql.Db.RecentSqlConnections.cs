@@ -276,7 +276,7 @@ namespace SelsaRen.Common.Db
                     {
                         // If decryption fails, the password stays empty and the connection still
                         // loads.
-                        connection.Password = Misc.Crypto.Decrypt(csb.Password);
+                        connection.Password = Misc.Crypto2.Decrypt(csb.Password);
                     }
                     catch (Exception)
                     {
@@ -324,7 +324,7 @@ namespace SelsaRen.Common.Db
                     {
                         try
                         {
-                            csb.Password = Misc.Crypto.Encrypt(connection.Password);
+                            csb.Password = Misc.Crypto2.Encrypt(connection.Password);
                         }
                         catch (Exception)
                         {

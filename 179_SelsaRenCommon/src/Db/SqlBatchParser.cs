@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
-using SelsaRen.Common.Db.Database;
 
 namespace SelsaRen.Common.Db
 {
@@ -395,7 +394,7 @@ namespace SelsaRen.Common.Db
             }
         }
     }
-    class SqlBatchParsingException : Exception
+    public class SqlBatchParsingException : Exception
     {
         private int m_lineNumber;
 

@@ -364,6 +364,11 @@ namespace SelsaRen.Common.Misc
                 return OpenKey(knRecentConnections);
             }
 
+            public static RegistryKey GetConnectionsKey()
+            {
+                return GetKey(knRecentConnections);
+            }
+
             public static RegistryKey GetServersKey()
             {
                 return GetKey(knServers);

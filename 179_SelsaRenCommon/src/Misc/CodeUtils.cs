@@ -118,7 +118,7 @@ namespace SelsaRen.Common.Misc
 						// emitted for files.
 						sw.Write(VBScriptHeader(connection, false));
 						sw.Write(RETURN_NEXT_LINE);
-						foreach (Db.Database.SqlStatement sql in Db.Database.SplitScriptByGo(sr.ReadToEnd()))
+						foreach (Db.SqlStatement sql in Db.Database.SplitScriptByGo(sr.ReadToEnd()))
 						{
 							if (string.IsNullOrEmpty(sql.Statement))
 								continue;

@@ -26,7 +26,7 @@ namespace SelsaRen.Common.Settings
 				string dirPath = Environment.GetFolderPath( Environment.SpecialFolder.LocalApplicationData );
 
 				// Appends company's name
-				dirPath = Path.Combine( dirPath, ProductInfo.CompanyName );
+				dirPath = Path.Combine( dirPath, SelsaRen.Rebranding.CompanyInfo.COMPANY_NAME );
 
 				// Appends the name of the shared directory
 				dirPath = Path.Combine( dirPath, "Common" );
@@ -93,8 +93,8 @@ namespace SelsaRen.Common.Settings
 				// Only major version 2008 appends the number, and one named product is excluded.
 				// For example, a name "Tools" at major 2008 gives "Tools 2008", while at major
 				// 2009 it gives just "Tools".
-				string name = ProductInfo.ProductName;
-				int version = ProductInfo.Version.Major;
+				string name = ProductInfo.Instance.ProductName;
+				int version = ProductInfo.Instance.Version.Major;
 
 				string result;
 				if( ( version == 2008 ) && ( "SelsaRen Enforce" != name ) )
@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Settings
 			{
 				try
 				{
-					servers.RestoreEx( DisplayedServersFile );
+					servers.LoadFromFile( DisplayedServersFile );
 				}
 				catch( Exception )
 				{
@@ -192,7 +192,7 @@ namespace SelsaRen.Common.Settings
 			{
 				throw new ArgumentNullException();
 			}
-			servers.StoreEx( SharedSettings.DisplayedServersFile );
+			servers.SaveToFile( SharedSettings.DisplayedServersFile );
 		}
 
 		#endregion

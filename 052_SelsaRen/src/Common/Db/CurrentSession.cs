@@ -6,6 +6,7 @@ using System.IO;
 using System.Security.Principal;
 using System.Data.SqlClient;
 using SelsaRen.Common.Logging;
+using SelsaRen.Common.MsSQL.Db;
 
 namespace SelsaRen.Common.Db
 {
@@ -132,7 +133,7 @@ namespace SelsaRen.Common.Db
                     // encrypted form; otherwise it is not saved at all.
                     if (StoreEncryptedPassword)
                     {
-                        rootElem.SetAttribute("Password", Crypto.Encrypt(Password));
+                        rootElem.SetAttribute("Password", Crypto2.Encrypt(Password));
                     }
                 }
 
@@ -194,7 +195,7 @@ namespace SelsaRen.Common.Db
                 // Without a saved password, the Password already in memory is kept.
                 if (rootElem.HasAttribute("Password"))
                 {
-                    Password = Crypto.Decrypt(rootElem.GetAttribute("Password"));
+                    Password = Crypto2.Decrypt(rootElem.GetAttribute("Password"));
                 }
             }
         }

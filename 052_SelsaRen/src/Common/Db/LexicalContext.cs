@@ -19,6 +19,8 @@ namespace SelsaRen.Common.Db
         Brackets,
         EndOfDocument,
         EndOfStatement,
-        EndOfDelimiterStatement
+        EndOfDelimiterStatement,
+        Batch = GoCommand,
+        EndOfFile = EndOfDocument
     }
 }
