@@ -22,6 +22,11 @@ namespace SelsaRen.Common.Logging
         NoLogging = int.MaxValue,
 
         /// <summary>
+        /// The name older callers use for NoLogging
+        /// </summary>
+        None = NoLogging,
+
+        /// <summary>
         /// This level means, that all messages will be logged
         /// </summary>
         All = 0, //All messages are logged
@@ -40,6 +45,11 @@ namespace SelsaRen.Common.Logging
         /// Highter level than Debug
         /// </summary>
         Information = 3, //Normal flow information
+
+        /// <summary>
+        /// The name older callers use for Information
+        /// </summary>
+        Info = Information,
 
         /// <summary>
         /// Highter level than Info
