@@ -3,7 +3,7 @@ namespace SelsaRen.Common.Db
     /// <summary>
     /// Settings of one stored connection; each server kind builds its own connection string.
     /// </summary>
-    public abstract class BaseConnectionInfo
+    public abstract class BaseConnectionInfo : IBaseDatabaseInfo
     {
         private const uint DEFAULT_COMMAND_TIMEOUT = 7200;
         private const uint DEFAULT_TIMEOUT = 15;
@@ -17,6 +17,8 @@ namespace SelsaRen.Common.Db
         public bool Encrypt { get; set; }
 
         public uint ExecutionTimeout { get; set; } = DEFAULT_COMMAND_TIMEOUT;
+
+        int IBaseDatabaseInfo.ExecutionTimeout { get => (int)ExecutionTimeout; set => ExecutionTimeout = (uint)value; }
 
         public string Login { get; set; } = string.Empty;
 
