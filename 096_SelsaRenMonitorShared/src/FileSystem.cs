@@ -340,7 +340,7 @@ namespace SelsaRen.Monitor.Shared
 
 			if ( ServiceOptions.Instance.TestModeEnabled )
 			{
-				Logger.Level = LoggingLevel.Info;
+				Logger.Level = LoggingLevel.Information;
 			}
 		}
 

@@ -57,8 +57,8 @@ namespace SelsaRen.Monitor.Shared
             m_aboutInfo = null;
         }
 
-        public bool IsRunnable => m_manager.State != ActivationState.Disabled;
-        private bool IsActivated => m_manager.State == ActivationState.RuntimeAllowed;
+        public bool IsRunnable => m_manager.State != ActivationState.EvaluationEnded;
+        private bool IsActivated => m_manager.State == ActivationState.Activated;
 
         /// <summary>
         /// A non-null argument counts one more server of that kind on top of the current ones. A
@@ -253,7 +253,7 @@ namespace SelsaRen.Monitor.Shared
 
             switch (m_manager.State)
             {
-                case ActivationState.TrialAllowed:
+                case ActivationState.Evaluation:
                     state = SelsaRen.Monitor.Shared.Properties.GuiStrings.Evaluation;
                     // Appends "s" only when more than one day remains.
                     stateInfo = string.Format(SelsaRen.Monitor.Shared.Properties.GuiStrings.ExpiresIn,
@@ -262,14 +262,14 @@ namespace SelsaRen.Monitor.Shared
                             ? "s"
                             : "");
                     break;
-                case ActivationState.RuntimeAllowed:
+                case ActivationState.Activated:
                     state = SelsaRen.Monitor.Shared.Properties.GuiStrings.ProductActivated;
                     stateInfo = string.Format(SelsaRen.Monitor.Shared.Properties.GuiStrings.LicensedTo,
-                        m_manager.RegistrationInformation);
+                        m_manager.GetActivationInfo().RegistrationInformation);
                     info1 = ResolveAdditionalInfo(false);
                     info2 = ResolveAdditionalInfo(true);
                     break;
-                case ActivationState.Disabled:
+                case ActivationState.EvaluationEnded:
                     state = SelsaRen.Monitor.Shared.Properties.GuiStrings.ActivationRequired;
                     stateInfo = SelsaRen.Monitor.Shared.Properties.GuiStrings.TrialPeriodExpired;
                     break;

@@ -1,4 +1,3 @@
-using SelsaRen.Common.Framework.Converters;
 
 namespace SelsaRen.Monitor.Shared
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using SelsaRen.Monitor.Shared.Classes.Alert;
 
 namespace SelsaRen.Monitor.Shared.Classes
 {

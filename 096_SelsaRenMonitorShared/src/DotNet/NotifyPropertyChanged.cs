@@ -9,7 +9,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
-using SelsaRen.Common.Shared;
 
 namespace SelsaRen.Monitor.Shared.DotNet
 {

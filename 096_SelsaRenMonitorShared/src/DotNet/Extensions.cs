@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+using Newtonsoft.Json;
+using SelsaRen.Monitor.Shared.Classes;
+
+namespace SelsaRen.Monitor.Shared.DotNet
+{
+    /// <summary>
+    /// Extension methods shared by the monitor parts.
+    /// </summary>
+    public static class Extensions
+    {
+        public static MemberInfo GetMemberInfo(Expression expression)
+        {
+            if (expression is LambdaExpression lambda)
+            {
+                expression = lambda.Body;
+            }
+
+            if (expression is UnaryExpression unary)
+            {
+                expression = unary.Operand;
+            }
+
+            if (expression is MemberExpression member)
+            {
+                return member.Member;
+            }
+
+            throw new ArgumentException("Invalid expression, a member access is expected");
+        }
+
+        public static bool IsNullOrEmpty(this string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> value)
+        {
+            return value == null || !value.Any();
+        }
+
+        public static string ToJson<T>(this T value)
+        {
+            return JsonConvert.SerializeObject(value);
+        }
+
+        public static T FromJson<T>(this string json)
+        {
+            return string.IsNullOrEmpty(json) ? default(T) : JsonConvert.DeserializeObject<T>(json);
+        }
+
+        public static double? RoundValue(this double? value, int digits)
+        {
+            return value.HasValue ? Math.Round(value.Value, digits) : (double?)null;
+        }
+
+        public static string EncryptPassword(this string password)
+        {
+            var encrypted = AesPasswordEncryption.EncryptStringToBytes(password);
+            return encrypted == null ? password : Convert.ToBase64String(encrypted);
+        }
+
+        public static string DecryptPassword(this string password)
+        {
+            if (string.IsNullOrEmpty(password))
+            {
+                return password;
+            }
+
+            return AesPasswordEncryption.DecryptStringFromBytes(Convert.FromBase64String(password));
+        }
+    }
+}
