@@ -107,7 +107,7 @@ namespace SelsaRen.Monitor.Core.Measurements
                     // nothing.
                     if (indexSource.UsedSpace.HasValue && !(indexSource.UsedSpace <= m_indexSettings.MinimumIndexSize))
                     {
-                        var result = new SimpleResult() { Id = Guid.NewGuid(), Config = indexConfig, MeasuredAt = time, Value = q.Value };
+                        ResultBase result = new SimpleResult() { Id = Guid.NewGuid(), Config = indexConfig, MeasuredAt = time, Value = q.Value };
                         // CalculateResult runs on this single measurement, so cumulative or
                         // changed state is shared across all indexes it reports.
                         result = CalculateResult(result);

@@ -1,5 +1,6 @@
 using SelsaRen.Monitor.Core.Sources;
 using SelsaRen.Monitor.Shared;
+using SelsaRen.Monitor.Shared.CRD.Types;
 using System;
 
 namespace SelsaRen.Monitor.Core.Measurements

@@ -18,7 +18,7 @@ namespace SelsaRen.Monitor.Core.Sql
         /// <summary>
         /// Operator that combines both classes
         /// </summary>
-        public static dynamic Combine(dynamic item1, dynamic item2)
+        public static dynamic Combine(this object item1, dynamic item2)
         {
             IDictionary<string, object> dynObj = new ExpandoObject() as IDictionary<string, object>;
 

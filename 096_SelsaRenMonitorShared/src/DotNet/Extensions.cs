@@ -53,6 +53,33 @@ namespace SelsaRen.Monitor.Shared.DotNet
             return string.IsNullOrEmpty(json) ? default(T) : JsonConvert.DeserializeObject<T>(json);
         }
 
+        public static IEnumerable<T> Foreach<T>(this IEnumerable<T> source, Action<T> func)
+        {
+            var list = source.ToList();
+
+            foreach (var item in list)
+            {
+                func(item);
+            }
+
+            return list;
+        }
+
+        public static bool IsZero(this byte[] array)
+        {
+            return array == null || array.All(b => b == 0);
+        }
+
+        public static bool IsEqual(this byte[] array, byte[] other)
+        {
+            if (array == null || other == null)
+            {
+                return array == other;
+            }
+
+            return array.SequenceEqual(other);
+        }
+
         public static double? RoundValue(this double? value, int digits)
         {
             return value.HasValue ? Math.Round(value.Value, digits) : (double?)null;
