@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using SelsaRen.Monitor.Shared;
+using SelsaRen.Monitor.Shared.CRD.Types;
+using SelsaRen.Monitor.Shared.Scheduler;
+using Xunit;
+
+namespace Monitor.Tests
+{
+    public class SharedRulesTests
+    {
+        // Cloud servers up to the licence number are free; only the excess counts as regular licences.
+        [Fact]
+        public void CloudServersBeyondTheLicenceNumberUseRegularLicences()
+        {
+            var counter = new LicenseCounter(5) { Regular = 3 };
+            for (int i = 0; i < 7; i++)
+                counter.AddLicense(false);
+
+            Assert.Equal(5, counter.UsedLicenses);
+            Assert.Equal(5, counter.UsedAzureLicenses);
+            Assert.Equal(6, counter.AddLicense(true).UsedLicenses);
+        }
+
+        [Fact]
+        public void MeasurementGuidsMapToTheirFamilyAndBack()
+        {
+            Assert.Equal(MeasurementType.PerformanceCounter, MonitorMeasurements.GetMonitorType(MeasurementGuid.PcProcessorPercentageProcessorTime));
+            Assert.Equal(MeasurementType.SqlServer, MonitorMeasurements.GetMonitorType(MeasurementGuid.SqlBatchRequestsPerSec));
+            Assert.Equal(MeasurementType.Database, MonitorMeasurements.GetMonitorType(MeasurementGuid.DbLogSize));
+            Assert.Equal(MeasurementType.Indexes, MonitorMeasurements.GetMonitorType(MeasurementGuid.AvgFragmentationInPercent));
+            Assert.Equal(MeasurementType.Unknown, MonitorMeasurements.GetMonitorType(Guid.Empty));
+
+            foreach (var guid in new[] { MeasurementGuid.PcSystemProcessorQueueLength, MeasurementGuid.PcProcessorPercentageProcessorTime, MeasurementGuid.PcNetworkInterfaceBytesTotalPerSec })
+                Assert.Equal(guid, MonitorMeasurements.GetGuid(MonitorMeasurements.GetPcMeasurementType(guid)));
+
+            Assert.Equal(MeasurementGroup.Disk, MonitorMeasurements.GetMeasurementGroup(MeasurementGuid.PcLogicalDiskPercentageFreeSpace));
+        }
+
+        // The weekly maintenance schedule compares these names with DateTime.DayOfWeek.
+        [Fact]
+        public void WeekDayFlagsGiveTheDayNamesOfTheSchedule()
+        {
+            var days = MonitorMaintenancePeriod.PopulateDaysOfWeekList(DaysOfWeek.Monday | DaysOfWeek.Friday);
+
+            Assert.Equal(new List<string> { DayOfWeek.Monday.ToString(), DayOfWeek.Friday.ToString() }, days);
+            Assert.Empty(MonitorMaintenancePeriod.PopulateDaysOfWeekList(DaysOfWeek.None));
+        }
+
+        [Fact]
+        public void DelayedAlertMailWaitsTheGivenMinutesAfterTheLastOne()
+        {
+            var last = DateTimeOffset.Now.AddMinutes(-5);
+            var action = new MonitorAlertAction { EmailFrequencyType = EmailFrequencyType.NumberOfMinutes, NumberOfMinutes = 15, LastEmailScheduledTime = last };
+
+            Assert.Equal(last.AddMinutes(15), action.NextSendEmailTime);
+
+            action.LastEmailScheduledTime = DateTimeOffset.Now.AddMinutes(-30);
+            Assert.True(action.NextSendEmailTime > DateTimeOffset.Now.AddMinutes(-1));
+
+            action.EmailFrequencyType = EmailFrequencyType.Ignore;
+            Assert.Equal(DateTimeOffset.MinValue, action.NextSendEmailTime);
+        }
+    }
+}
