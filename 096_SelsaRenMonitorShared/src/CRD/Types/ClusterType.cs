@@ -12,6 +12,20 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         AlwaysOn = 1,
         Failover = 2,
         FailoverNode = 3,
-        Combined = 4
+        Combined = 4,
+        CrdInCluster = 5,
+        AvailabilityGroupNode = 6,
+        None = NoCluster,
+        NotClustered = NoCluster,
+        Stand_alone = NoCluster,
+        Standalone = NoCluster,
+        Default = NoCluster,
+        AvailabilityGroup = AlwaysOn,
+        FailoverCluster = Failover,
+        Clustered = Failover,
+        WSFC = Failover,
+        FailoverClusterNode = FailoverNode,
+        ClusterNode = FailoverNode,
+        AlwaysOnFailover = Combined
     }
 }
