@@ -37,13 +37,15 @@ namespace Monitor.Tests
             Assert.Equal(MeasurementGroup.Disk, MonitorMeasurements.GetMeasurementGroup(MeasurementGuid.PcLogicalDiskPercentageFreeSpace));
         }
 
-        // The weekly maintenance schedule compares these names with DateTime.DayOfWeek.
+        // The weekly maintenance schedule compares these names with DateTime.DayOfWeek and starts from the first,
+        // counting Monday as day 1 and Sunday as day 7.
         [Fact]
-        public void WeekDayFlagsGiveTheDayNamesOfTheSchedule()
+        public void WeekDayFlagsGiveTheDayNamesOfTheScheduleMondayFirst()
         {
-            var days = MonitorMaintenancePeriod.PopulateDaysOfWeekList(DaysOfWeek.Monday | DaysOfWeek.Friday);
+            var days = MonitorMaintenancePeriod.PopulateDaysOfWeekList(DaysOfWeek.Sunday | DaysOfWeek.Monday | DaysOfWeek.Friday);
 
-            Assert.Equal(new List<string> { DayOfWeek.Monday.ToString(), DayOfWeek.Friday.ToString() }, days);
+            Assert.Equal(new List<string> { DayOfWeek.Monday.ToString(), DayOfWeek.Friday.ToString(), DayOfWeek.Sunday.ToString() }, days);
+            Assert.Equal(1, MonitorMaintenancePeriod.StringDayOfWeekToInt(days[0]));
             Assert.Empty(MonitorMaintenancePeriod.PopulateDaysOfWeekList(DaysOfWeek.None));
         }
 

@@ -3,19 +3,19 @@ using System;
 namespace SelsaRen.Monitor.Shared.CRD.Types
 {
     /// <summary>
-    /// Week days as bit flags; the names match System.DayOfWeek.
+    /// Week days as bit flags, Monday first; the names match System.DayOfWeek.
     /// </summary>
     [Serializable]
     [Flags]
     public enum DaysOfWeek
     {
         None = 0,
-        Sunday = 1,
-        Monday = 2,
-        Tuesday = 4,
-        Wednesday = 8,
-        Thursday = 16,
-        Friday = 32,
-        Saturday = 64
+        Monday = 1,
+        Tuesday = 2,
+        Wednesday = 4,
+        Thursday = 8,
+        Friday = 16,
+        Saturday = 32,
+        Sunday = 64
     }
 }
