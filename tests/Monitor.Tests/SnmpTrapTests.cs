@@ -57,5 +57,30 @@ namespace Monitor.Tests
                 listener.StopListening();
             }
         }
+
+        // A test trap carries no variables: it arrives without variables and without trap information.
+        [Fact]
+        public void TrapWithoutVariablesArrivesWithoutTrapInfo()
+        {
+            int port = FreeUdpPort();
+            var listener = new SNMPListener();
+            TrappedEventArgs received = null;
+            var arrived = new ManualResetEventSlim();
+            listener.m_Trapped += (sender, e) => { received = e; arrived.Set(); };
+            listener.Listen(new IPEndPoint(IPAddress.Loopback, port));
+            try
+            {
+                SNMPMessenger.Trap("127.0.0.1", port);
+
+                Assert.True(arrived.Wait(5000), "no trap arrived");
+                Assert.Equal(ProtocolVersion.V1, received.Version);
+                Assert.Null(received.TrapVariables);
+                Assert.Null(received.GetTrapInfo());
+            }
+            finally
+            {
+                listener.StopListening();
+            }
+        }
     }
 }
