@@ -39,7 +39,7 @@ namespace SelsaRen.Common.ServerLoader
                 {
                     return XmlSerializationHelper.GetPropertyCached<AlertType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AlertType", true);
                 }
-                return GetProperty(x => x.AlertType) ;
+                return (AlertType)GetProperty(x => x.AlertType) ;
             }
         }
         /// <summary>

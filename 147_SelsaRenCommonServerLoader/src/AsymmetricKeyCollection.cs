@@ -59,7 +59,7 @@ namespace SelsaRen.Common.ServerLoader
             if (Count == 0) yield break;
 
             // The cast to SmoCollectionBase selects the non-generic enumerator over the SMO keys.
-            foreach (Microsoft.SqlServer.Management.Smo.AsymmetricKey Item in (Microsoft.SqlServer.Management.Smo.SmoCollectionBase)OriginalCollection)
+            foreach (Microsoft.SqlServer.Management.Smo.AsymmetricKey Item in (Microsoft.SqlServer.Management.Smo.ISmoCollection)OriginalCollection)
             {
                 yield return GetDestinationObject(Item);
             }

@@ -1,3 +1,4 @@
+using Microsoft.SqlServer.Management.Smo;
 namespace SelsaRen.Common.ServerLoader
 {
     /// <summary>
@@ -60,7 +61,7 @@ namespace SelsaRen.Common.ServerLoader
                 // The snapshot branch reads the short-named AuditDestinationType while this
                 // fallback names the SMO enum in full. Both must be the same type for the getter
                 // to compile.
-                return this.GetProperty<Microsoft.SqlServer.Management.Smo.AuditDestinationType>(x => x.DestinationType);
+                return (AuditDestinationType)this.GetProperty<Microsoft.SqlServer.Management.Smo.AuditDestinationType>(x => x.DestinationType);
             }
         }
 
@@ -168,7 +169,7 @@ namespace SelsaRen.Common.ServerLoader
                     return
                         XmlSerializationHelper.GetPropertyCached<AuditFileSizeUnit>(
                         this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "MaximumFileSizeUnit", true);
-                return this.GetProperty<Microsoft.SqlServer.Management.Smo.AuditFileSizeUnit>(x => x.MaximumFileSizeUnit);
+                return (AuditFileSizeUnit)this.GetProperty<Microsoft.SqlServer.Management.Smo.AuditFileSizeUnit>(x => x.MaximumFileSizeUnit);
             }
         }
 

@@ -26,7 +26,7 @@ namespace SelsaRen.Common.ServerLoader
                 }
             }
             if (OriginalCollection != null) {
-                foreach (Microsoft.SqlServer.Management.Smo.Audit X in OriginalCollection as Microsoft.SqlServer.Management.Smo.SmoCollectionBase) {
+                foreach (Microsoft.SqlServer.Management.Smo.Audit X in OriginalCollection as Microsoft.SqlServer.Management.Smo.ISmoCollection) {
                     yield return GetDestinationObject(X as Microsoft.SqlServer.Management.Smo.Audit);
                 }
             }

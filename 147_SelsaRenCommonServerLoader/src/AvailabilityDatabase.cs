@@ -129,7 +129,7 @@ namespace SelsaRen.Common.ServerLoader
 				{
 					return XmlSerializationHelper.GetPropertyCached<AvailabilityDatabaseSynchronizationState>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "SynchronizationState", true);
 				}
-				return this.GetProperty<AvailabilityDatabaseSynchronizationState>(x => x.SynchronizationState);
+				return this.GetProperty<AvailabilityDatabaseSynchronizationState>(x => (AvailabilityDatabaseSynchronizationState)x.SynchronizationState);
             }
         }
 

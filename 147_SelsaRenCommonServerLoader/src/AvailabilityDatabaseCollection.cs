@@ -10,7 +10,7 @@ namespace SelsaRen.Common.ServerLoader
     /// SnapReader or live SMO objects.
     /// </summary>
     public class AvailabilityDatabaseCollection :
-        SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.AvailabilityDatabaseCollection, Microsoft.SqlServer.Management.Smo.AvailabilityDatabase, AvailabilityDatabase>
+        SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.AvailabilityDatabaseCollection, Microsoft.SqlServer.Management.Smo.AvailabilityDatabase, AvailabilityDatabase>, ISqlObjectCollection, ISqlObjectCollection<AvailabilityDatabase>
     {
         internal AvailabilityDatabaseCollection(Microsoft.SqlServer.Management.Smo.AvailabilityDatabaseCollection OriginalCollection, SqlObjectBase Parent)
             : base(OriginalCollection, Parent)

@@ -46,7 +46,7 @@ namespace SelsaRen.Common.ServerLoader
 					// touched.
 					return XmlSerializationHelper.GetPropertyCached<AvailabilityGroupAutomatedBackupPreference>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AutomatedBackupPreference", true);
 				}
-				return this.GetProperty<AvailabilityGroupAutomatedBackupPreference>(x => x.AutomatedBackupPreference);
+				return this.GetProperty<AvailabilityGroupAutomatedBackupPreference>(x => (AvailabilityGroupAutomatedBackupPreference)x.AutomatedBackupPreference);
             }
         }
 
@@ -131,7 +131,7 @@ namespace SelsaRen.Common.ServerLoader
 				{
 					return XmlSerializationHelper.GetPropertyCached<AvailabilityGroupFailureConditionLevel>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "FailureConditionLevel", true);
 				}
-				return this.GetProperty<AvailabilityGroupFailureConditionLevel>(x => x.FailureConditionLevel);
+				return this.GetProperty<AvailabilityGroupFailureConditionLevel>(x => (AvailabilityGroupFailureConditionLevel)x.FailureConditionLevel);
             }
         }
 
@@ -179,7 +179,7 @@ namespace SelsaRen.Common.ServerLoader
 				{
 					return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaRole>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "LocalReplicaRole", true);
 				}
-				return this.GetProperty<AvailabilityReplicaRole>(x => x.LocalReplicaRole);
+				return this.GetProperty<AvailabilityReplicaRole>(x => (AvailabilityReplicaRole)x.LocalReplicaRole);
             }
         }
 

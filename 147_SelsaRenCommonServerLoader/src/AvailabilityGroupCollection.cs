@@ -9,7 +9,7 @@ namespace SelsaRen.Common.ServerLoader
     /// Wraps the SMO availability group collection; unlike its siblings, live groups are read once
     /// and cached in m_AllGroups.
     /// </summary>
-    public class AvailabilityGroupCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.AvailabilityGroupCollection, Microsoft.SqlServer.Management.Smo.AvailabilityGroup, AvailabilityGroup>
+    public class AvailabilityGroupCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.AvailabilityGroupCollection, Microsoft.SqlServer.Management.Smo.AvailabilityGroup, AvailabilityGroup>, ISqlObjectCollection, ISqlObjectCollection<AvailabilityGroup>
     {
         internal AvailabilityGroupCollection(Microsoft.SqlServer.Management.Smo.AvailabilityGroupCollection OriginalCollection, SqlObjectBase Parent)
             : base(OriginalCollection, Parent)

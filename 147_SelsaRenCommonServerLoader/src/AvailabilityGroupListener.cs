@@ -22,28 +22,28 @@ namespace SelsaRen.Common.ServerLoader
         /// builds a new wrapper around the SMO collection, so two reads never return the same
         /// instance.
         /// </summary>
-        public SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPAddressCollection AvailabilityGroupListenerIPAddresses { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyObjectCached<SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPAddressCollection>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "AvailabilityGroupListenerIPAddresses"); } else { return new SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPAddressCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerIPAddressCollection>(x => x.AvailabilityGroupListenerIPAddresses),this); } } }
-        public string ClusterIPConfiguration { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "ClusterIPConfiguration"); } else { return this.GetProperty<string>(x => x.ClusterIPConfiguration); } } }
-        public bool IsConformant { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "IsConformant"); } else { return this.GetProperty<bool>(x => x.IsConformant); } } }
-        public int PortNumber { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "PortNumber"); } else { return this.GetProperty<int>(x => x.PortNumber); } } }
-        public string UniqueId { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "UniqueId"); } else { return this.GetProperty<string>(x => x.UniqueId); } } }
+        public SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPAddressCollection AvailabilityGroupListenerIPAddresses { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyObjectCached<SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPAddressCollection>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AvailabilityGroupListenerIPAddresses"); } else { return new SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPAddressCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerIPAddressCollection>(x => x.AvailabilityGroupListenerIPAddresses),this); } } }
+        public string ClusterIPConfiguration { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ClusterIPConfiguration"); } else { return this.GetProperty<string>(x => x.ClusterIPConfiguration); } } }
+        public bool IsConformant { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsConformant"); } else { return this.GetProperty<bool>(x => x.IsConformant); } } }
+        public int PortNumber { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "PortNumber"); } else { return this.GetProperty<int>(x => x.PortNumber); } } }
+        public string UniqueId { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "UniqueId"); } else { return this.GetProperty<string>(x => x.UniqueId); } } }
         /// <summary>
         /// Name is overridden so that a snapshot instance returns the stored name rather than
         /// asking a live object it does not have.
         /// </summary>
-        public override string Name { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "Name"); } else { return this.GetProperty<string>(x => x.Name); } } }
+        public override string Name { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name"); } else { return this.GetProperty<string>(x => x.Name); } } }
         public StringCollection Script() { return GenerateScript(); }
         public StringCollection Script(ScriptGeneratorOptions Options) { return GenerateScript(Options); }
                 	/// <summary>
                 	/// Only stores the reader and parent id, so loading stays lazy until a property
                 	/// is read. ForceLoad pulls every value in at once.
                 	/// </summary>
-                	public override void FromXml(SelsaRen.Common.SnapReader reader, SelsaRen.Common.SnapOptions options, int parentId) { m_reader = reader; m_parentId = parentId; if (options.ForceLoad) { InternalLoad(m_reader, options); } }
+                	public override void FromXml(SnapReader reader, SnapOptions options, int parentId) { m_reader = reader; m_parentId = parentId; if (options.ForceLoad) { InternalLoad(m_reader, options); } }
 	/// <summary>
 	/// The attribute names written here must match the names InternalLoad and the getters read
 	/// back, or the values come back empty from a snapshot.
 	/// </summary>
-	public override void ToXml(System.Xml.XmlWriter w, int parentId, SelsaRen.Common.SnapOptions options)
+	public override void ToXml(System.Xml.XmlWriter w, int parentId, SnapOptions options)
 	{
 		// GetValueSafe wraps each getter, so one property that fails to read does not abort the
 		// whole element.
@@ -52,7 +52,7 @@ namespace SelsaRen.Common.ServerLoader
 		XmlSerializationHelper.WriteAttributeString(w, "PortNumber", this.GetValueSafe<int>(() => PortNumber));
 		XmlSerializationHelper.WriteAttributeString(w, "UniqueId", this.GetValueSafe<string>(() => UniqueId));
 		XmlSerializationHelper.WriteAttributeString(w, "Name", this.GetValueSafe<string>(() => Name));
-		XmlSerializationHelper.WriteAttributeString(w, "State", this.GetValueSafe<SelsaRen.Common.SQLState>(() => State));
+		XmlSerializationHelper.WriteAttributeString(w, "State", this.GetValueSafe<SQLState>(() => State));
 		XmlSerializationHelper.WriteAttributeString(w, "UserData", this.GetValueSafe<object>(() => UserData));
 		WriteEndElement(w);
  // Child content is written after the end element and keyed by UniqId, so it is tied to this
@@ -63,7 +63,7 @@ namespace SelsaRen.Common.ServerLoader
 	/// <summary>
 	/// Returns false only when there is no reader, which sends the getters to the live SMO object.
 	/// </summary>
-	protected override bool InternalLoad(SelsaRen.Common.SnapReader reader, SelsaRen.Common.SnapOptions options) {
+	protected override bool InternalLoad(SnapReader reader, SnapOptions options) {
 		if (reader==null) return false; 
 		if(!m_loaded) 
 		{
@@ -72,19 +72,19 @@ namespace SelsaRen.Common.ServerLoader
 			m_loaded=true; 
 		// UniqId is read first because the child collections written in ToXml are keyed by it.
 		UniqId=XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ClusterIPConfiguration");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsConformant");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "PortNumber");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "UniqueId");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.SQLState>(reader, this, options, "State");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData");
+			XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ClusterIPConfiguration");
+			XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsConformant");
+			XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "PortNumber");
+			XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "UniqueId");
+			XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name");
+			XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State");
+			XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData");
 
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyObjectCached<SelsaRen.Common.Urn>(reader, this, options, "Urn");
+			XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn");
 			// The factory gives an empty collection with this listener as parent when the snapshot
 			// has no address list, so the getter does not return null for it.
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyObjectCached<SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPAddressCollection>(reader, this, options, "AvailabilityGroupListenerIPAddresses", () => { return new SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPAddressCollection(null,this); });
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyObjectCached<SelsaRen.Common.ServerLoader.SqlPropertyCollection>(reader, this, options, "Properties", () => { return new SelsaRen.Common.ServerLoader.SqlPropertyCollection(this, null); });
+			XmlSerializationHelper.GetPropertyObjectCached<SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPAddressCollection>(reader, this, options, "AvailabilityGroupListenerIPAddresses", () => { return new SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPAddressCollection(null,this); });
+			XmlSerializationHelper.GetPropertyObjectCached<SelsaRen.Common.ServerLoader.SqlPropertyCollection>(reader, this, options, "Properties", () => { return new SelsaRen.Common.ServerLoader.SqlPropertyCollection(this, null); });
 		}
 		return true;
 	}

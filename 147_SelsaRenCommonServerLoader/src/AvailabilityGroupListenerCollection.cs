@@ -10,7 +10,7 @@ namespace SelsaRen.Common.ServerLoader
     /// reader is set and from live SMO objects otherwise.
     /// </summary>
     public class AvailabilityGroupListenerCollection :
-        SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerCollection, Microsoft.SqlServer.Management.Smo.AvailabilityGroupListener, AvailabilityGroupListener>
+        SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerCollection, Microsoft.SqlServer.Management.Smo.AvailabilityGroupListener, AvailabilityGroupListener>, ISqlObjectCollection, ISqlObjectCollection<AvailabilityGroupListener>
     {
         internal AvailabilityGroupListenerCollection(Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerCollection OriginalCollection, SqlObjectBase Parent)
             : base(OriginalCollection, Parent)

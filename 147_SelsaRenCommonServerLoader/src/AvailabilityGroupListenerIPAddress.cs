@@ -17,38 +17,38 @@ namespace SelsaRen.Common.ServerLoader
         /// parameterless one is for snapshot loading through FromXml.
         /// </summary>
         internal AvailabilityGroupListenerIPAddress(Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerIPAddress OriginalObject,SqlObjectBase Parent) : base(OriginalObject, Parent) { } public AvailabilityGroupListenerIPAddress() { }
-        public string IPAddress { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "IPAddress"); } else { return this.GetProperty<string>(x => x.IPAddress); } } }
+        public string IPAddress { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IPAddress"); } else { return this.GetProperty<string>(x => x.IPAddress); } } }
         /// <summary>
         /// The snapshot branch returns this library's AvailabilityGroupListenerIPState, while the
         /// live branch reads the SMO enum of the same name. The two enums must stay convertible, or
         /// live reads of this property will break.
         /// </summary>
-        public SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPState IPAddressState { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPState>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "IPAddressState"); } else { return this.GetProperty<Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerIPState>(x => x.IPAddressState); } } }
-        public string IPAddressStateDescription { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "IPAddressStateDescription"); } else { return this.GetProperty<string>(x => x.IPAddressStateDescription); } } }
-        public bool IsDHCP { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "IsDHCP"); } else { return this.GetProperty<bool>(x => x.IsDHCP); } } }
-        public bool IsIPv6 { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "IsIPv6"); } else { return this.GetProperty<bool>(x => x.IsIPv6); } } }
-        public string SubnetIP { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "SubnetIP"); } else { return this.GetProperty<string>(x => x.SubnetIP); } } }
-        public string SubnetIPv4Mask { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "SubnetIPv4Mask"); } else { return this.GetProperty<string>(x => x.SubnetIPv4Mask); } } }
-        public string SubnetMask { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "SubnetMask"); } else { return this.GetProperty<string>(x => x.SubnetMask); } } }
-        public int SubnetPrefixLength { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "SubnetPrefixLength"); } else { return this.GetProperty<int>(x => x.SubnetPrefixLength); } } }
+        public SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPState IPAddressState { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPState>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IPAddressState"); } else { return (AvailabilityGroupListenerIPState)this.GetProperty<Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerIPState>(x => x.IPAddressState); } } }
+        public string IPAddressStateDescription { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IPAddressStateDescription"); } else { return this.GetProperty<string>(x => x.IPAddressStateDescription); } } }
+        public bool IsDHCP { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsDHCP"); } else { return this.GetProperty<bool>(x => x.IsDHCP); } } }
+        public bool IsIPv6 { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsIPv6"); } else { return this.GetProperty<bool>(x => x.IsIPv6); } } }
+        public string SubnetIP { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "SubnetIP"); } else { return this.GetProperty<string>(x => x.SubnetIP); } } }
+        public string SubnetIPv4Mask { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "SubnetIPv4Mask"); } else { return this.GetProperty<string>(x => x.SubnetIPv4Mask); } } }
+        public string SubnetMask { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "SubnetMask"); } else { return this.GetProperty<string>(x => x.SubnetMask); } } }
+        public int SubnetPrefixLength { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "SubnetPrefixLength"); } else { return this.GetProperty<int>(x => x.SubnetPrefixLength); } } }
         /// <summary>
         /// In live mode this returns the fixed type name instead of reading from SMO. As a result,
         /// every live address of a listener has the same Name, and a saved snapshot stores that
         /// constant.
         /// </summary>
-        public override string Name { get { if (InternalLoad(m_reader, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SelsaRen.Common.SnapOptions.OptionsTemplateLazyLoad, "Name"); } else { return "AvailabilityGroupListenerIPAddress"; } } }
+        public override string Name { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) {  return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name"); } else { return "AvailabilityGroupListenerIPAddress"; } } }
         public StringCollection Script() { return GenerateScript(); }
         public StringCollection Script(ScriptGeneratorOptions Options) { return GenerateScript(Options); }
                 	/// <summary>
                 	/// Only stores the reader and parent id, so loading stays lazy until a property
                 	/// is read. ForceLoad reads every value right away.
                 	/// </summary>
-                	public override void FromXml(SelsaRen.Common.SnapReader reader, SelsaRen.Common.SnapOptions options, int parentId) { m_reader = reader; m_parentId = parentId; if (options.ForceLoad) { InternalLoad(m_reader, options); } }
+                	public override void FromXml(SnapReader reader, SnapOptions options, int parentId) { m_reader = reader; m_parentId = parentId; if (options.ForceLoad) { InternalLoad(m_reader, options); } }
 	/// <summary>
 	/// Each attribute name must equal the key that InternalLoad and the getters use. Renaming one
 	/// side alone makes that value come back empty after a round trip through a snapshot.
 	/// </summary>
-	public override void ToXml(System.Xml.XmlWriter w, int parentId, SelsaRen.Common.SnapOptions options)
+	public override void ToXml(System.Xml.XmlWriter w, int parentId, SnapOptions options)
 	{
 		// GetValueSafe protects each attribute, so one property that fails to read does not stop
 		// the rest of the element.
@@ -62,7 +62,7 @@ namespace SelsaRen.Common.ServerLoader
 		XmlSerializationHelper.WriteAttributeString(w, "SubnetMask", this.GetValueSafe<string>(() => SubnetMask));
 		XmlSerializationHelper.WriteAttributeString(w, "SubnetPrefixLength", this.GetValueSafe<int>(() => SubnetPrefixLength));
 		XmlSerializationHelper.WriteAttributeString(w, "Name", this.GetValueSafe<string>(() => Name));
-		XmlSerializationHelper.WriteAttributeString(w, "State", this.GetValueSafe<SelsaRen.Common.SQLState>(() => State));
+		XmlSerializationHelper.WriteAttributeString(w, "State", this.GetValueSafe<SQLState>(() => State));
 		XmlSerializationHelper.WriteAttributeString(w, "UserData", this.GetValueSafe<object>(() => UserData));
 		WriteEndElement(w);
  // Script, Urn and extended properties are written after the end element and keyed by UniqId. This
@@ -72,7 +72,7 @@ namespace SelsaRen.Common.ServerLoader
 	/// <summary>
 	/// With no reader this returns false, and the getters fall back to the live SMO address.
 	/// </summary>
-	protected override bool InternalLoad(SelsaRen.Common.SnapReader reader, SelsaRen.Common.SnapOptions options) {
+	protected override bool InternalLoad(SnapReader reader, SnapOptions options) {
 		if (reader==null) return false; 
 		if(!m_loaded) 
 		{
@@ -82,23 +82,23 @@ namespace SelsaRen.Common.ServerLoader
 		// UniqId is read before the other values because the separately written child content is
 		// matched on it.
 		UniqId=XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "IPAddress");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPState>(reader, this, options, "IPAddressState");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "IPAddressStateDescription");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsDHCP");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsIPv6");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "SubnetIP");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "SubnetIPv4Mask");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "SubnetMask");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "SubnetPrefixLength");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.SQLState>(reader, this, options, "State");
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData");
+			XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "IPAddress");
+			XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.AvailabilityGroupListenerIPState>(reader, this, options, "IPAddressState");
+			XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "IPAddressStateDescription");
+			XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsDHCP");
+			XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsIPv6");
+			XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "SubnetIP");
+			XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "SubnetIPv4Mask");
+			XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "SubnetMask");
+			XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "SubnetPrefixLength");
+			XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name");
+			XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State");
+			XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData");
 
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyObjectCached<SelsaRen.Common.Urn>(reader, this, options, "Urn");
+			XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn");
 			// When the snapshot holds no properties, the factory gives an empty collection owned
 			// by this address, so Properties is never left null.
-			SelsaRen.Common.XmlSerializationHelper.GetPropertyObjectCached<SelsaRen.Common.ServerLoader.SqlPropertyCollection>(reader, this, options, "Properties", () => { return new SelsaRen.Common.ServerLoader.SqlPropertyCollection(this, null); });
+			XmlSerializationHelper.GetPropertyObjectCached<SelsaRen.Common.ServerLoader.SqlPropertyCollection>(reader, this, options, "Properties", () => { return new SelsaRen.Common.ServerLoader.SqlPropertyCollection(this, null); });
 		}
 		return true;
 	}

@@ -37,7 +37,7 @@ namespace SelsaRen.Common.ServerLoader
             if (OriginalCollection != null) {
                 if (this.Count == 0)
                     yield break;
-                foreach (Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerIPAddress X in OriginalCollection as Microsoft.SqlServer.Management.Smo.SmoCollectionBase) {
+                foreach (Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerIPAddress X in OriginalCollection as Microsoft.SqlServer.Management.Smo.ISmoCollection) {
                     yield return GetDestinationObject(X as Microsoft.SqlServer.Management.Smo.AvailabilityGroupListenerIPAddress);
                 }
             }
@@ -59,6 +59,8 @@ namespace SelsaRen.Common.ServerLoader
         }
         public string Name { get { return "AvailabilityGroupListenerIPAddresses"; } }
         public bool Refresh() { return RefreshCollection(); }
+        public bool Contains(string Name) { return this.Any(x => x.Name == Name); }
+        public AvailabilityGroupListenerIPAddress this[string Name] { get { return this.FirstOrDefault(x => x.Name == Name); } }
         /// <summary>
         /// In snapshot mode an out-of-range index throws from the list. In live mode a null SMO
         /// item gives null, not a wrapper.

@@ -30,7 +30,7 @@ namespace SelsaRen.Common.ServerLoader {
                 return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaAvailabilityMode>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AvailabilityMode", true);
             }
             return this.GetProperty<AvailabilityReplicaAvailabilityMode>(((x) => {
-                return x.AvailabilityMode;
+                return (AvailabilityReplicaAvailabilityMode)x.AvailabilityMode;
             }));
           }
       }
@@ -50,7 +50,7 @@ namespace SelsaRen.Common.ServerLoader {
                 return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaConnectionModeInPrimaryRole>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ConnectionModeInPrimaryRole", true);
             }
             return this.GetProperty<AvailabilityReplicaConnectionModeInPrimaryRole>(((x) => {
-                return x.ConnectionModeInPrimaryRole;
+                return (AvailabilityReplicaConnectionModeInPrimaryRole)x.ConnectionModeInPrimaryRole;
             }));
           }
       }
@@ -60,7 +60,7 @@ namespace SelsaRen.Common.ServerLoader {
                 return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaConnectionModeInSecondaryRole>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ConnectionModeInSecondaryRole", true);
             }
             return this.GetProperty<AvailabilityReplicaConnectionModeInSecondaryRole>(((x) => {
-                return x.ConnectionModeInSecondaryRole;
+                return (AvailabilityReplicaConnectionModeInSecondaryRole)x.ConnectionModeInSecondaryRole;
             }));
           }
       }
@@ -70,7 +70,7 @@ namespace SelsaRen.Common.ServerLoader {
                 return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaConnectionState>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ConnectionState", true);
             }
             return this.GetProperty<AvailabilityReplicaConnectionState>(((x) => {
-                return x.ConnectionState;
+                return (AvailabilityReplicaConnectionState)x.ConnectionState;
             }));
           }
       }
@@ -110,7 +110,7 @@ namespace SelsaRen.Common.ServerLoader {
                 return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaFailoverMode>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "FailoverMode", true);
             }
             return this.GetProperty<AvailabilityReplicaFailoverMode>(((x) => {
-                return x.FailoverMode;
+                return (AvailabilityReplicaFailoverMode)x.FailoverMode;
             }));
           }
       }
@@ -120,7 +120,7 @@ namespace SelsaRen.Common.ServerLoader {
                 return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaJoinState>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "JoinState", true);
             }
             return this.GetProperty<AvailabilityReplicaJoinState>(((x) => {
-                return x.JoinState;
+                return (AvailabilityReplicaJoinState)x.JoinState;
             }));
           }
       }
@@ -170,7 +170,7 @@ namespace SelsaRen.Common.ServerLoader {
                 return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaOperationalState>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "OperationalState", true);
             }
             return this.GetProperty<AvailabilityReplicaOperationalState>(((x) => {
-                return x.OperationalState;
+                return (AvailabilityReplicaOperationalState)x.OperationalState;
             }));
           }
       }
@@ -224,7 +224,7 @@ namespace SelsaRen.Common.ServerLoader {
                 return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaRole>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Role", true);
             }
             return this.GetProperty<AvailabilityReplicaRole>(((x) => {
-                return x.Role;
+                return (AvailabilityReplicaRole)x.Role;
             }));
           }
       }
@@ -234,7 +234,7 @@ namespace SelsaRen.Common.ServerLoader {
                 return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaRollupRecoveryState>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "RollupRecoveryState", true);
             }
             return this.GetProperty<AvailabilityReplicaRollupRecoveryState>(((x) => {
-                return x.RollupRecoveryState;
+                return (AvailabilityReplicaRollupRecoveryState)x.RollupRecoveryState;
             }));
           }
       }
@@ -244,7 +244,7 @@ namespace SelsaRen.Common.ServerLoader {
                 return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaRollupSynchronizationState>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "RollupSynchronizationState", true);
             }
             return this.GetProperty<AvailabilityReplicaRollupSynchronizationState>(((x) => {
-                return x.RollupSynchronizationState;
+                return (AvailabilityReplicaRollupSynchronizationState)x.RollupSynchronizationState;
             }));
           }
       }

@@ -26,7 +26,7 @@ namespace SelsaRen.Common.ServerLoader
                     return
                         XmlSerializationHelper.GetPropertyCached<BackupDeviceType>(
                         this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "BackupDeviceType", true);
-                return this.GetProperty<Microsoft.SqlServer.Management.Smo.BackupDeviceType>(x => x.BackupDeviceType);
+                return (BackupDeviceType)this.GetProperty<Microsoft.SqlServer.Management.Smo.BackupDeviceType>(x => x.BackupDeviceType);
             }
         }
 

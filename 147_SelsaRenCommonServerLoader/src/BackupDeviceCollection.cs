@@ -61,7 +61,7 @@ namespace SelsaRen.Common.ServerLoader
 
             // The cast to SmoCollectionBase selects the non-generic enumerator, which hands out
             // SMO objects that are then wrapped one by one.
-            foreach (Microsoft.SqlServer.Management.Smo.BackupDevice Item in (Microsoft.SqlServer.Management.Smo.SmoCollectionBase)OriginalCollection)
+            foreach (Microsoft.SqlServer.Management.Smo.BackupDevice Item in (Microsoft.SqlServer.Management.Smo.ISmoCollection)OriginalCollection)
             {
                 yield return GetDestinationObject(Item);
             }

@@ -35,7 +35,7 @@ public class Collation : SqlObjectBase, ISqlObject
 				m_PropertiesValues.Add("LocaleID", new SqlProperty(new SqlPropertyValuesHolder("LocaleID", Name), this));
 				m_PropertiesValues.Add("ComparisonStyle", new SqlProperty(new SqlPropertyValuesHolder("ComparisonStyle", Name), this));
 			}
-			return new SqlPropertyCollection(this, m_PropertiesValues);
+			return new SqlPropertyCollection(m_PropertiesValues, this);
 		}
 	}
 	public SQLState State

@@ -947,7 +947,7 @@ namespace SelsaRen.Common.ServerLoader
 					}
 					// The collection shares m_PropertiesValues rather than copying it, so every
 					// returned collection sees the same entries.
-					return new SqlPropertyCollection(this.Parent, m_PropertiesValues);
+					return new SqlPropertyCollection(m_PropertiesValues, this.Parent);
 				}
 			}
 		}
@@ -1224,7 +1224,7 @@ namespace SelsaRen.Common.ServerLoader
 					options, "Urn", null);
 				XmlSerializationHelper.GetPropertyCached<Object>(
 					reader, this, options, "UserData", true);
-				XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.SQLState>(
+				XmlSerializationHelper.GetPropertyCached<SQLState>(
 					reader, this, options, "State", true);
 				XmlSerializationHelper.GetPropertyCached<string>(
 					reader, this, options, "Name", true);

@@ -48,7 +48,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (Count == 0) yield break;
 
                 // Reached only when Count is nonzero; each live file is wrapped as it is yielded.
-                foreach (Microsoft.SqlServer.Management.Smo.DataFile Item in (Microsoft.SqlServer.Management.Smo.SmoCollectionBase)OriginalCollection)
+                foreach (Microsoft.SqlServer.Management.Smo.DataFile Item in (Microsoft.SqlServer.Management.Smo.ISmoCollection)OriginalCollection)
                     yield return GetDestinationObject(Item);
             }
         }

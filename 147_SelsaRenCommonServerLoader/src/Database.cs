@@ -1,3 +1,4 @@
+using Microsoft.SqlServer.Management.Smo;
 namespace SelsaRen.Common.ServerLoader
 {
     /// <summary>
@@ -213,7 +214,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<AvailabilityDatabaseSynchronizationState>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AvailabilityDatabaseSynchronizationState", true);
                 else
-                    return GetProperty<Microsoft.SqlServer.Management.Smo.AvailabilityDatabaseSynchronizationState>(x => x.AvailabilityDatabaseSynchronizationState);
+                    return (AvailabilityDatabaseSynchronizationState)GetProperty<Microsoft.SqlServer.Management.Smo.AvailabilityDatabaseSynchronizationState>(x => x.AvailabilityDatabaseSynchronizationState);
             }
         }
 

@@ -43,7 +43,7 @@ namespace SelsaRen.Common.ServerLoader
                     yield return Item;
 
             if (OriginalCollection != null)
-                foreach (Microsoft.SqlServer.Management.Smo.Database Item in (Microsoft.SqlServer.Management.Smo.SmoCollectionBase)OriginalCollection)
+                foreach (Microsoft.SqlServer.Management.Smo.Database Item in (Microsoft.SqlServer.Management.Smo.ISmoCollection)OriginalCollection)
                     yield return GetDestinationObject(Item);
         }
 

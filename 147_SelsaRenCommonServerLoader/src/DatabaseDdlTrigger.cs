@@ -1,3 +1,4 @@
+using Microsoft.SqlServer.Management.Smo;
 using System;
 using System.Xml;
 using System.Reflection;

@@ -52,7 +52,7 @@ if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.EndpointAuthenticationOrder>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "EndpointAuthenticationOrder", true);
 // The live value uses the server library's enum, which must convert to this library's enum of the
 // same name.
-return this.GetProperty<Microsoft.SqlServer.Management.Smo.EndpointAuthenticationOrder>(x => x.EndpointAuthenticationOrder);
+return (EndpointAuthenticationOrder)this.GetProperty<Microsoft.SqlServer.Management.Smo.EndpointAuthenticationOrder>(x => x.EndpointAuthenticationOrder);
 }
 }
 
@@ -65,7 +65,7 @@ get
 {
 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.EndpointEncryption>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "EndpointEncryption", true);
-return this.GetProperty<Microsoft.SqlServer.Management.Smo.EndpointEncryption>(x => x.EndpointEncryption);
+return (EndpointEncryption)this.GetProperty<Microsoft.SqlServer.Management.Smo.EndpointEncryption>(x => x.EndpointEncryption);
 }
 }
 
@@ -78,7 +78,7 @@ get
 {
 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.EndpointEncryptionAlgorithm>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "EndpointEncryptionAlgorithm", true);
-return this.GetProperty<Microsoft.SqlServer.Management.Smo.EndpointEncryptionAlgorithm>(x => x.EndpointEncryptionAlgorithm);
+return (EndpointEncryptionAlgorithm)this.GetProperty<Microsoft.SqlServer.Management.Smo.EndpointEncryptionAlgorithm>(x => x.EndpointEncryptionAlgorithm);
 }
 }
 
@@ -104,7 +104,7 @@ get
 {
 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.ServerMirroringRole>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ServerMirroringRole", true);
-return this.GetProperty<Microsoft.SqlServer.Management.Smo.ServerMirroringRole>(x => x.ServerMirroringRole);
+return (ServerMirroringRole)this.GetProperty<Microsoft.SqlServer.Management.Smo.ServerMirroringRole>(x => x.ServerMirroringRole);
 }
 }
 

@@ -379,7 +379,7 @@ namespace SelsaRen.Common.ServerLoader
                 {
                     return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaAvailabilityMode>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ReplicaAvailabilityMode");
                 }
-                else return GetProperty<AvailabilityReplicaAvailabilityMode>(x => x.ReplicaAvailabilityMode);
+                else return GetProperty<AvailabilityReplicaAvailabilityMode>(x => (AvailabilityReplicaAvailabilityMode)x.ReplicaAvailabilityMode);
             }
         }
 
@@ -390,7 +390,7 @@ namespace SelsaRen.Common.ServerLoader
                 {
                     return XmlSerializationHelper.GetPropertyCached<AvailabilityReplicaRole>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ReplicaRole");
                 }
-                else return GetProperty<AvailabilityReplicaRole>(x => x.ReplicaRole);
+                else return GetProperty<AvailabilityReplicaRole>(x => (AvailabilityReplicaRole)x.ReplicaRole);
             }
         }
 
@@ -423,7 +423,7 @@ namespace SelsaRen.Common.ServerLoader
                 {
                     return XmlSerializationHelper.GetPropertyCached<AvailabilityDatabaseSynchronizationState>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "SynchronizationState");
                 }
-                else return GetProperty<AvailabilityDatabaseSynchronizationState>(X => X.SynchronizationState);
+                else return GetProperty<AvailabilityDatabaseSynchronizationState>(X => (AvailabilityDatabaseSynchronizationState)X.SynchronizationState);
             }
         }
 

@@ -41,7 +41,7 @@ namespace SelsaRen.Common.ServerLoader
                 }
             }
             if (OriginalCollection != null) {
-                foreach (Microsoft.SqlServer.Management.Smo.DatabaseReplicaState X in OriginalCollection as Microsoft.SqlServer.Management.Smo.SmoCollectionBase) {
+                foreach (Microsoft.SqlServer.Management.Smo.DatabaseReplicaState X in OriginalCollection as Microsoft.SqlServer.Management.Smo.ISmoCollection) {
                     yield return GetDestinationObject(X as Microsoft.SqlServer.Management.Smo.DatabaseReplicaState);
                 }
             }
@@ -62,6 +62,8 @@ namespace SelsaRen.Common.ServerLoader
         }
         public string Name { get { return "DatabaseReplicaStates"; } }
         public bool Refresh() { return RefreshCollection(); }
+        public bool Contains(string Name) { return this.Any(x => x.Name == Name); }
+        public DatabaseReplicaState this[string Name] { get { return this.FirstOrDefault(x => x.Name == Name); } }
         /// <summary>
         /// In snapshot mode out-of-range indexes throw, and in live mode a null SMO item returns
         /// null.

@@ -165,8 +165,8 @@ namespace SelsaRen.Common.ServerLoader
                 UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
 
                 // State and UserData keep their current values when the snapshot has none.
-                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", dont_reset_if_no_value: true);
-                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", dont_reset_if_no_value: true);
+                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
                 XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn");
                 XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", () => new SqlPropertyCollection(this));
                 // Reads every "Item" entry into m_snapCollection, creating each trigger with no

@@ -39,7 +39,7 @@ namespace SelsaRen.Common.ServerLoader
                 // Once a reader is set, the snapshot value always wins over the SMO object.
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Lcid", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Lcid", true);
                 }
                 // An instance with neither a reader nor an SMO object reports 0 and a null name
                 // instead of throwing.
@@ -58,7 +58,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", true);
                 }
                 if (m_OriginalObject == null)
                 {
@@ -175,9 +175,9 @@ namespace SelsaRen.Common.ServerLoader
             if (m_loaded == false)
             {
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", loadChildObject: false);
-                XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "Lcid", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", loadChildObject: true);
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
+                XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "Lcid", true);
+                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", true);
             }
             return true;
         }

@@ -47,7 +47,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (Count == 0) yield break;
 
                 // Live filegroups are wrapped one by one as they are yielded.
-                foreach (Microsoft.SqlServer.Management.Smo.FileGroup Item in (Microsoft.SqlServer.Management.Smo.SmoCollectionBase)OriginalCollection)
+                foreach (Microsoft.SqlServer.Management.Smo.FileGroup Item in (Microsoft.SqlServer.Management.Smo.ISmoCollection)OriginalCollection)
                     yield return GetDestinationObject(Item);
             }
         }

@@ -38,7 +38,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<DateTime>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "CreateDate", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<DateTime>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "CreateDate", true);
                 }
                 return GetProperty(x => x.CreateDate);
             }
@@ -51,7 +51,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<DateTime>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "DateLastModified", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<DateTime>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "DateLastModified", true);
                 }
                 return GetProperty(x => x.DateLastModified);
             }
@@ -64,7 +64,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<ForeignKeyAction>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "DeleteAction", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<ForeignKeyAction>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "DeleteAction", true);
                 }
                 // The SMO value is cast to this library's ForeignKeyAction, so the two enums must
                 // keep matching underlying values.
@@ -92,7 +92,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ID", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ID", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.ID);
             }
@@ -105,7 +105,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsChecked", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsChecked", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.IsChecked);
             }
@@ -118,7 +118,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsEnabled", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsEnabled", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.IsEnabled);
             }
@@ -131,7 +131,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsFileTableDefined", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsFileTableDefined", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.IsFileTableDefined);
             }
@@ -144,7 +144,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsMemoryOptimized", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsMemoryOptimized", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.IsMemoryOptimized);
             }
@@ -157,7 +157,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsSystemNamed", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsSystemNamed", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.IsSystemNamed);
             }
@@ -170,7 +170,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "NotForReplication", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "NotForReplication", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.NotForReplication);
             }
@@ -183,7 +183,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ReferencedKey", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ReferencedKey", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.ReferencedKey);
             }
@@ -196,7 +196,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ReferencedTable", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ReferencedTable", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.ReferencedTable);
             }
@@ -209,7 +209,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ReferencedTableSchema", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ReferencedTableSchema", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.ReferencedTableSchema);
             }
@@ -222,7 +222,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ScriptReferencedTable", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ScriptReferencedTable", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.ScriptReferencedTable);
             }
@@ -235,7 +235,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ScriptReferencedTableSchema", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ScriptReferencedTableSchema", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.ScriptReferencedTableSchema);
             }
@@ -248,7 +248,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<ForeignKeyAction>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "UpdateAction", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<ForeignKeyAction>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "UpdateAction", true);
                 }
                 return (ForeignKeyAction)GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKey x) => x.UpdateAction);
             }
@@ -261,7 +261,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", true);
                 }
                 return GetProperty(x => x.Name);
             }
@@ -364,26 +364,26 @@ namespace SelsaRen.Common.ServerLoader
                 m_loaded = true;
                 // UniqId is read with loadChildObject false, so only this element's own attribute
                 // is used. The other children written by ToXml are tied to this object by this id.
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", loadChildObject: false);
-                XmlSerializationHelper.GetPropertyCached<DateTime>(reader, this, options, "CreateDate", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<DateTime>(reader, this, options, "DateLastModified", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<ForeignKeyAction>(reader, this, options, "DeleteAction", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsChecked", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsEnabled", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsFileTableDefined", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsMemoryOptimized", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "NotForReplication", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ReferencedKey", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ReferencedTable", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ReferencedTableSchema", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<ForeignKeyAction>(reader, this, options, "UpdateAction", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsSystemNamed", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ScriptReferencedTable", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ScriptReferencedTableSchema", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", loadChildObject: true);
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
+                XmlSerializationHelper.GetPropertyCached<DateTime>(reader, this, options, "CreateDate", true);
+                XmlSerializationHelper.GetPropertyCached<DateTime>(reader, this, options, "DateLastModified", true);
+                XmlSerializationHelper.GetPropertyCached<ForeignKeyAction>(reader, this, options, "DeleteAction", true);
+                XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", true);
+                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsChecked", true);
+                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsEnabled", true);
+                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsFileTableDefined", true);
+                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsMemoryOptimized", true);
+                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "NotForReplication", true);
+                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ReferencedKey", true);
+                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ReferencedTable", true);
+                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ReferencedTableSchema", true);
+                XmlSerializationHelper.GetPropertyCached<ForeignKeyAction>(reader, this, options, "UpdateAction", true);
+                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", true);
+                XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsSystemNamed", true);
+                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ScriptReferencedTable", true);
+                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ScriptReferencedTableSchema", true);
+                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
                 // The Urn has no factory. When the snapshot has no Urn, it stays absent, and ToXml
                 // then skips writing it.
                 XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ID", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ID", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKeyColumn x) => x.ID);
             }
@@ -32,7 +32,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ReferencedColumn", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ReferencedColumn", true);
                 }
                 return GetProperty((Microsoft.SqlServer.Management.Smo.ForeignKeyColumn x) => x.ReferencedColumn);
             }
@@ -45,7 +45,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 {
-                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", loadChildObject: true);
+                    return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", true);
                 }
                 return GetProperty(x => x.Name);
             }
@@ -111,12 +111,12 @@ namespace SelsaRen.Common.ServerLoader
                 // Set before reading so that nested property access during the load does not start
                 // the load again.
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", loadChildObject: false);
-                XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ReferencedColumn", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", loadChildObject: true);
-                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", loadChildObject: true);
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
+                XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", true);
+                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "ReferencedColumn", true);
+                XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", true);
+                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
                 // No factory is given, so a snapshot without a Urn leaves it null and ToXml then
                 // skips it.
                 XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);

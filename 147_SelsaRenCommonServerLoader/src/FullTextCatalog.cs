@@ -178,7 +178,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				    return XmlSerializationHelper.GetPropertyCached<CatalogPopulationStatus>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "PopulationStatus", true);
                 else
-				    return GetProperty(x => x.PopulationStatus);
+				    return (CatalogPopulationStatus)GetProperty(x => x.PopulationStatus);
 			}
         }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 
 using Microsoft.SqlServer.Management.Smo;
+using SnapObject = SelsaRen.Common.ServerLoader.IXmlSerializable;
 
 namespace SelsaRen.Common.ServerLoader
 {
@@ -137,7 +138,7 @@ namespace SelsaRen.Common.ServerLoader
 
     public SpatialGeoLevelSize Level4Grid => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<SpatialGeoLevelSize>(this.m_reader, (SnapObject) this, SnapOptions.OptionsTemplateLazyLoad, nameof (Level4Grid), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.SpatialGeoLevelSize>) (x => x.Level4Grid));
 
-    public AbortAfterWait LowPriorityAbortAfterWait => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<AbortAfterWait>(this.m_reader, (SnapObject) this, SnapOptions.OptionsTemplateLazyLoad, nameof (LowPriorityAbortAfterWait), true) : this.GetProperty<Microsoft.SqlServer.Management.Smo.AbortAfterWait>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.AbortAfterWait>) (x => x.LowPriorityAbortAfterWait));
+    public AbortAfterWait LowPriorityAbortAfterWait => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<AbortAfterWait>(this.m_reader, (SnapObject) this, SnapOptions.OptionsTemplateLazyLoad, nameof (LowPriorityAbortAfterWait), true) : (AbortAfterWait)this.GetProperty<Microsoft.SqlServer.Management.Smo.AbortAfterWait>((Func<Microsoft.SqlServer.Management.Smo.Index, Microsoft.SqlServer.Management.Smo.AbortAfterWait>) (x => x.LowPriorityAbortAfterWait));
 
     public int LowPriorityMaxDuration => this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad) ? XmlSerializationHelper.GetPropertyCached<int>(this.m_reader, (SnapObject) this, SnapOptions.OptionsTemplateLazyLoad, nameof (LowPriorityMaxDuration), true) : this.GetProperty<int>((Func<Microsoft.SqlServer.Management.Smo.Index, int>) (x => x.LowPriorityMaxDuration));
 
@@ -292,7 +293,7 @@ namespace SelsaRen.Common.ServerLoader
       // The script is written under the AxScript name with this object's UniqId, so it reloads
       // only when that id matches.
       if (options.IncludeScript)
-        XmlSerializationHelper.ToXmlStringCollection(w, this.Script(), "AxScript", new int?(this.UniqId));
+        XmlSerializationHelper.ToXmlStringCollection(w, this.Script(), "AxScript", this.UniqId);
       this.Urn?.ToXml(w, this.UniqId, options);
       // Each child collection type can be switched off by its own flag. ExtendedProperties, Urn
       // and Properties have no flag and are always written when present.

@@ -26,7 +26,7 @@ namespace SelsaRen.Common.ServerLoader
 				// cached XML and the server is never queried.
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsDefaultUri", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsDefaultUri", true);
 				}
 				return GetProperty<bool>((Microsoft.SqlServer.Management.Smo.IndexedXmlPathNamespace x) => x.IsDefaultUri);
 			}
@@ -38,7 +38,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Uri", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Uri", true);
 				}
 				return GetProperty<string>((Microsoft.SqlServer.Management.Smo.IndexedXmlPathNamespace x) => x.Uri);
 			}
@@ -50,7 +50,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", true);
 				}
 				return GetProperty<string>((Microsoft.SqlServer.Management.Smo.IndexedXmlPathNamespace x) => x.Name);
 			}
@@ -109,11 +109,11 @@ namespace SelsaRen.Common.ServerLoader
 				// UniqId is read first because later cached reads and child lookups are tied to
 				// it.
 				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
-				XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsDefaultUri", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Uri", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", isSmoProperty: true);
+				XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsDefaultUri", true);
+				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Uri", true);
+				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", true);
+				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
 				XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);
 				XmlSerializationHelper.GetPropertyObjectCached(reader, this, options, "Properties", () => new SqlPropertyCollection(this));
 			}

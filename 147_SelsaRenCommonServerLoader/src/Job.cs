@@ -328,7 +328,7 @@ namespace SelsaRen.Common.ServerLoader
 				}
 				// On a live server, each access wraps the SMO collection in a new
 				// JobScheduleCollection, so two reads return different wrapper instances.
-				return new JobScheduleCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.Agent.JobScheduleCollection>(x=>x.JobSchedules), this);
+				return new JobScheduleCollection(this.GetProperty<Microsoft.SqlServer.Management.Smo.ISmoCollection>(x=>x.JobSchedules), this);
 			}
 		}
 		
@@ -395,7 +395,7 @@ namespace SelsaRen.Common.ServerLoader
 				{
 					return XmlSerializationHelper.GetPropertyCached<CompletionResult>(this.m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "LastRunOutcome", true);
 				}
-				return this.GetProperty<CompletionResult>(x=>x.LastRunOutcome);
+				return this.GetProperty<CompletionResult>(x=>(CompletionResult)x.LastRunOutcome);
 			}
 		}
 		

@@ -12,9 +12,9 @@ namespace SelsaRen.Common.ServerLoader
     /// Wraps the SMO job schedule collection, or a snapshot loaded from XML; a set reader always
     /// takes precedence over the live collection.
     /// </summary>
-    public class JobScheduleCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.Agent.JobScheduleCollection, Microsoft.SqlServer.Management.Smo.Agent.JobSchedule, JobSchedule>, ISqlObjectCollection, ISqlObjectCollection<JobSchedule>, IEnumerable<JobSchedule>
+    public class JobScheduleCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.ISmoCollection, Microsoft.SqlServer.Management.Smo.Agent.JobSchedule, JobSchedule>, ISqlObjectCollection, ISqlObjectCollection<JobSchedule>, IEnumerable<JobSchedule>
     {
-        internal JobScheduleCollection(Microsoft.SqlServer.Management.Smo.Agent.JobScheduleCollection OriginalCollection, SqlObjectBase Parent)
+        internal JobScheduleCollection(Microsoft.SqlServer.Management.Smo.ISmoCollection OriginalCollection, SqlObjectBase Parent)
             : base(OriginalCollection, Parent)
         {
 
@@ -55,7 +55,7 @@ namespace SelsaRen.Common.ServerLoader
                 return m_snapCollection.Any(X => X.Name == Name);
 
             else
-                return GetProperty(X => X.Contains(Name));
+                return GetProperty(X => X.Cast<Microsoft.SqlServer.Management.Smo.Agent.JobSchedule>().Any(s => s.Name == Name));
         }
 
         public int Count
@@ -90,7 +90,7 @@ namespace SelsaRen.Common.ServerLoader
                     return m_snapCollection.FirstOrDefault(x => x.Name == Name);
 
                 // Every live lookup creates a new JobSchedule wrapper around the SMO object.
-                Microsoft.SqlServer.Management.Smo.Agent.JobSchedule obj = GetProperty(x => x[Name]);
+                Microsoft.SqlServer.Management.Smo.Agent.JobSchedule obj = GetProperty(x => x.Cast<Microsoft.SqlServer.Management.Smo.Agent.JobSchedule>().FirstOrDefault(s => s.Name == Name));
 
                 if (obj != null)
                     return new JobSchedule(obj, Parent);
@@ -106,7 +106,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return m_snapCollection[Index];
 
-                Microsoft.SqlServer.Management.Smo.Agent.JobSchedule obj = GetProperty(x => x[Index]);
+                Microsoft.SqlServer.Management.Smo.Agent.JobSchedule obj = GetProperty(x => x.Cast<Microsoft.SqlServer.Management.Smo.Agent.JobSchedule>().ElementAtOrDefault(Index));
 
                 if (obj != null)
                     return new JobSchedule(obj, Parent);

@@ -26,8 +26,8 @@ namespace SelsaRen.Common.ServerLoader
 		/// no reader attached, each access goes to the SMO object.
 		/// </summary>
 		public string AgentDomainGroup => !InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad) ? this.GetProperty(x => x.AgentDomainGroup) : XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AgentDomainGroup");
-		public AgentLogLevels AgentLogLevel => !InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad) ? this.GetProperty(x => x.AgentLogLevel) : XmlSerializationHelper.GetPropertyCached<AgentLogLevels>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AgentLogLevel");
-		public AgentMailType AgentMailType => !InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad) ? this.GetProperty(x => x.AgentMailType) : XmlSerializationHelper.GetPropertyCached<AgentMailType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AgentMailType");
+		public AgentLogLevels AgentLogLevel => !InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad) ? (AgentLogLevels)this.GetProperty(x => x.AgentLogLevel) : XmlSerializationHelper.GetPropertyCached<AgentLogLevels>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AgentLogLevel");
+		public AgentMailType AgentMailType => !InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad) ? (AgentMailType)this.GetProperty(x => x.AgentMailType) : XmlSerializationHelper.GetPropertyCached<AgentMailType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AgentMailType");
 		public int AgentShutdownWaitTime => !InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad) ? this.GetProperty(x => x.AgentShutdownWaitTime) : XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AgentShutdownWaitTime");
 		/// <summary>
 		/// In live mode each access builds a new wrapper collection around the SMO collection.

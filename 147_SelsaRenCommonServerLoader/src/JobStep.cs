@@ -86,7 +86,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.JobStepFlags>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "JobStepFlags", true);
 
-                return GetProperty(x => x.JobStepFlags);
+                return (JobStepFlags)GetProperty(x => x.JobStepFlags);
             }
         }
 
@@ -119,7 +119,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.CompletionResult>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "LastRunOutcome", true);
 
-                return GetProperty(x => x.LastRunOutcome);
+                return (CompletionResult)GetProperty(x => x.LastRunOutcome);
             }
         }
 
@@ -152,7 +152,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.StepCompletionAction>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "OnFailAction", true);
 
-                return GetProperty(x => x.OnFailAction);
+                return (StepCompletionAction)GetProperty(x => x.OnFailAction);
             }
         }
 
@@ -174,7 +174,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.StepCompletionAction>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "OnSuccessAction", true);
 
-                return GetProperty(x => x.OnSuccessAction);
+                return (StepCompletionAction)GetProperty(x => x.OnSuccessAction);
             }
         }
 
@@ -196,7 +196,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.OSRunPriority>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "OSRunPriority", true);
 
-                return GetProperty(x => x.OSRunPriority);
+                return (OSRunPriority)GetProperty(x => x.OSRunPriority);
             }
         }
 
@@ -262,7 +262,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.AgentSubSystem>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "SubSystem", true);
 
-                return GetProperty(x => x.SubSystem);
+                return (AgentSubSystem)GetProperty(x => x.SubSystem);
             }
         }
 

@@ -158,8 +158,8 @@ namespace SelsaRen.Common.ServerLoader
                 m_loaded = true;
                 UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
 
-                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", dont_reset_if_no_value: true);
-                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", dont_reset_if_no_value: true);
+                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
                 XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn");
                 XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", () => new SqlPropertyCollection(this));
                 // Item entries are created with a null live object, so they depend only on

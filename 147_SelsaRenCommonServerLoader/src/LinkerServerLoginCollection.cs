@@ -163,8 +163,8 @@ namespace SelsaRen.Common.ServerLoader
                 UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
 
                 // State and UserData stay unchanged when the snapshot gives no value.
-                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", dont_reset_if_no_value: true);
-                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", dont_reset_if_no_value: true);
+                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
                 XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn");
                 XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", () => new SqlPropertyCollection(this));
                 XmlSerializationHelper.GetCollectionCached<LinkedServerLogin>(reader, this, options, "Item", m_snapCollection, () => new LinkedServerLogin(null, Parent));

@@ -900,13 +900,13 @@ namespace SelsaRen.Common.ServerLoader
                 XmlSerializationHelper.GetPropertyObjectCached<JobServer>(reader, this, options, "JobServer", () => new JobServer(null, this));
                 XmlSerializationHelper.GetPropertyObjectCached<AuditCollection>(reader, this, options, "Audits", () => new AuditCollection(null, this));
                 XmlSerializationHelper.GetPropertyObjectCached<ServerAuditSpecificationCollection>(reader, this, options, "ServerAuditSpecifications", () => new ServerAuditSpecificationCollection(null, this));
-                XmlSerializationHelper.GetPropertyObjectCached<CredentialCollection>(reader, this, options, "Credentials", () => new CredentialCollection(null, this));
+                XmlSerializationHelper.GetPropertyObjectCached<CredentialCollection>(reader, this, options, "Credentials", () => new CredentialCollection((Microsoft.SqlServer.Management.Smo.CredentialCollection)null, this));
                 XmlSerializationHelper.GetPropertyObjectCached<CryptographicProviderCollection>(reader, this, options, "CryptographicProviders", () => new CryptographicProviderCollection(null, this));
-                XmlSerializationHelper.GetPropertyObjectCached<LanguageCollection>(reader, this, options, "Languages", () => new LanguageCollection(null, this));
+                XmlSerializationHelper.GetPropertyObjectCached<LanguageCollection>(reader, this, options, "Languages", () => new LanguageCollection((Microsoft.SqlServer.Management.Smo.LanguageCollection)null, this));
                 XmlSerializationHelper.GetPropertyObjectCached<SqlMail>(reader, this, options, "Mail", () => new SqlMail(null, this));
                 XmlSerializationHelper.GetPropertyObjectCached<FullTextService>(reader, this, options, "FullTextService", () => new FullTextService(null, this));
-                XmlSerializationHelper.GetPropertyObjectCached<LoginCollection>(reader, this, options, "Logins", () => new LoginCollection(null, this));
-                XmlSerializationHelper.GetPropertyObjectCached<ServerRoleCollection>(reader, this, options, "Roles", () => new ServerRoleCollection(null, this));
+                XmlSerializationHelper.GetPropertyObjectCached<LoginCollection>(reader, this, options, "Logins", () => new LoginCollection((Microsoft.SqlServer.Management.Smo.LoginCollection)null, this));
+                XmlSerializationHelper.GetPropertyObjectCached<ServerRoleCollection>(reader, this, options, "Roles", () => new ServerRoleCollection((Microsoft.SqlServer.Management.Smo.ServerRoleCollection)null, this));
                 XmlSerializationHelper.GetPropertyObjectCached<DdlTriggerCollection>(reader, this, options, "Triggers", () => new DdlTriggerCollection(null, this));
                 XmlSerializationHelper.GetPropertyObjectCached<SystemMessageCollection>(reader, this, options, "SystemMessages", () => new SystemMessageCollection(null, this));
                 XmlSerializationHelper.GetPropertyObjectCached<UserDefinedMessageCollection>(reader, this, options, "UserDefinedMessages", () => new UserDefinedMessageCollection(null, this));

@@ -91,7 +91,7 @@ return XmlSerializationHelper.GetPropertyCached<SelsaRen.Common.ServerLoader.Fil
 // The live value is the server library's enum while the property returns this library's
 // FileGrowthType, so the result relies on a conversion between the two enums. The snapshot branch
 // already yields the local enum.
-return this.GetProperty<Microsoft.SqlServer.Management.Smo.FileGrowthType>(x => x.GrowthType);
+return (FileGrowthType)this.GetProperty<Microsoft.SqlServer.Management.Smo.FileGrowthType>(x => x.GrowthType);
 }
 }
 

@@ -339,10 +339,10 @@ namespace SelsaRen.Common.ServerLoader
                 Urn.ToXml(w, UniqId, options);
             // Name lists are keyed by parentId, while the child objects below are keyed by UniqId.
             // InternalLoad reads the lists back using m_parentId.
-            XmlSerializationHelper.StoreNamesOnly(w, Roles, "Roles", parentId);
+            XmlSerializationHelper.StoreNamesOnly<ServerRole, Microsoft.SqlServer.Management.Smo.ServerRole>(w, Roles, "Roles", parentId);
             // Credentials is evaluated up to three times in this method. In live mode each
             // evaluation queries the server again.
-            XmlSerializationHelper.StoreNamesOnly(w, Credentials, "Credentials", parentId);
+            XmlSerializationHelper.StoreNamesOnly<Credential, Microsoft.SqlServer.Management.Smo.Credential>(w, Credentials, "Credentials", parentId);
 
             // Full credential objects are written under this login as well as the names. The lazy
             // getter, however, resolves credentials only through the parent Loader's collection.

@@ -234,8 +234,8 @@ namespace SelsaRen.Common.ServerLoader
             {
                 m_loaded = true;
                 this.UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
-                XmlSerializationHelper.GetPropertyCached(reader, this, options, "State", true);
-                XmlSerializationHelper.GetPropertyCached(reader, this, options, "UserData", true);
+                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+                XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
 
                 // Deserialize Urn
                 XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);

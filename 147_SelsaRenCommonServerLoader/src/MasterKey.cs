@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using Microsoft.SqlServer.Management.Smo;
-using static SelsaRen.Common.ServerLoader.General;
 
 namespace SelsaRen.Common.ServerLoader
 {

@@ -24,7 +24,7 @@ namespace SelsaRen.Common.ServerLoader
 				// even if the live object would give a different value.
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Descending", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Descending", true);
 				}
 				return GetProperty<bool>((Microsoft.SqlServer.Management.Smo.OrderColumn x) => x.Descending);
 			}
@@ -36,7 +36,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ID", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ID", true);
 				}
 				return GetProperty<int>((Microsoft.SqlServer.Management.Smo.OrderColumn x) => x.ID);
 			}
@@ -48,7 +48,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", true);
 				}
 				return GetProperty<string>((Microsoft.SqlServer.Management.Smo.OrderColumn x) => x.Name);
 			}
@@ -105,11 +105,11 @@ namespace SelsaRen.Common.ServerLoader
 				// UniqId is assigned before the other values so children written and read under it
 				// line up with this object.
 				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
-				XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "Descending", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", isSmoProperty: true);
+				XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "Descending", true);
+				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", true);
+				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", true);
+				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
 				XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);
 				XmlSerializationHelper.GetPropertyObjectCached(reader, this, options, "Properties", () => new SqlPropertyCollection(this));
 			}

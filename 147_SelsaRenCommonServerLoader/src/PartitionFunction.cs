@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.Xml;
 using Microsoft.SqlServer.Management.Smo;
-using static SelsaRen.Common.ServerLoader.General;
 
 namespace SelsaRen.Common.ServerLoader
 {

@@ -1,6 +1,5 @@
 using System.Xml;
 using Microsoft.SqlServer.Management.Smo;
-using static SelsaRen.Common.ServerLoader.General;
 
 namespace SelsaRen.Common.ServerLoader
 {

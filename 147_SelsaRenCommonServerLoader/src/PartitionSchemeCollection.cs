@@ -10,7 +10,7 @@ namespace SelsaRen.Common.ServerLoader
     /// <summary>
     /// Collection of PartitionScheme
     /// </summary>
-    public class PartitionSchemeCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.PartitionSchemeCollection, Microsoft.SqlServer.Management.Smo.PartitionScheme, PartitionScheme>
+    public class PartitionSchemeCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.PartitionSchemeCollection, Microsoft.SqlServer.Management.Smo.PartitionScheme, PartitionScheme>, ISqlObjectCollection, ISqlObjectCollection<PartitionScheme>
     {
         /// <summary>
         /// Wraps a live server collection; Parent is handed to every PartitionScheme wrapper built
@@ -58,7 +58,7 @@ namespace SelsaRen.Common.ServerLoader
 
                 foreach (object i 
                     in
-                        (Microsoft.SqlServer.Management.Smo.SmoCollectionBase)OriginalCollection
+                        (Microsoft.SqlServer.Management.Smo.ISmoCollection)OriginalCollection
                     )
                 {
                     // Each live item is converted to its wrapper type as it is yielded.
@@ -78,7 +78,7 @@ namespace SelsaRen.Common.ServerLoader
         {
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 return m_snapCollection.Any(X => X.Name == Name);
-            return GetProperty(X => ((Microsoft.SqlServer.Management.Smo.SimpleObjectCollectionBase)X).Contains(Name));
+            return GetProperty(X => X.Contains(Name));
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return m_snapCollection.Count;
 
-                return GetProperty(x => ((Microsoft.SqlServer.Management.Smo.SmoCollectionBase)x).Count);
+                return GetProperty(x => ((Microsoft.SqlServer.Management.Smo.ISmoCollection)x).Count);
             }
         }
 

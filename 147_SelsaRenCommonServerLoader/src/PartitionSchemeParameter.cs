@@ -25,7 +25,7 @@ namespace SelsaRen.Common.ServerLoader
 				// touching the server.
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ID", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ID", true);
 				}
 				return GetProperty<int>((Microsoft.SqlServer.Management.Smo.PartitionSchemeParameter x) => x.ID);
 			}
@@ -37,7 +37,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", true);
 				}
 				return GetProperty<string>((Microsoft.SqlServer.Management.Smo.PartitionSchemeParameter x) => x.Name);
 			}
@@ -91,10 +91,10 @@ namespace SelsaRen.Common.ServerLoader
 				// Set before reading so nested property access during the load does not repeat it.
 				m_loaded = true;
 				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
-				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", isSmoProperty: true);
+				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", true);
+				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", true);
+				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
 				XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);
 				XmlSerializationHelper.GetPropertyObjectCached(reader, this, options, "Properties", () => new SqlPropertyCollection(this));
 			}

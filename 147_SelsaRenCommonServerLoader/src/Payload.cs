@@ -101,7 +101,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 m_loaded = true;
                 UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
-                XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.SQLState>(
+                XmlSerializationHelper.GetPropertyCached<SQLState>(
                     reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<System.Object>(
                     reader, this, options, "UserData", true);

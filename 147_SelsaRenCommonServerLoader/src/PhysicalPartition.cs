@@ -1,3 +1,4 @@
+using Microsoft.SqlServer.Management.Smo;
 using System.Xml;
 
 namespace SelsaRen.Common.ServerLoader
@@ -27,7 +28,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<DataCompressionType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "DataCompression", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<DataCompressionType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "DataCompression", true);
 				}
 				return (DataCompressionType)GetProperty<Microsoft.SqlServer.Management.Smo.DataCompressionType>((Microsoft.SqlServer.Management.Smo.PhysicalPartition x) => x.DataCompression);
 			}
@@ -39,7 +40,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "FileGroupName", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "FileGroupName", true);
 				}
 				return GetProperty<string>((Microsoft.SqlServer.Management.Smo.PhysicalPartition x) => x.FileGroupName);
 			}
@@ -51,7 +52,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "PartitionNumber", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "PartitionNumber", true);
 				}
 				return GetProperty<int>((Microsoft.SqlServer.Management.Smo.PhysicalPartition x) => x.PartitionNumber);
 			}
@@ -67,7 +68,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<RangeType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "RangeType", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<RangeType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "RangeType", true);
 				}
 				return (RangeType)GetProperty<Microsoft.SqlServer.Management.Smo.RangeType>((Microsoft.SqlServer.Management.Smo.PhysicalPartition x) => x.RangeType);
 			}
@@ -83,7 +84,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<object>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "RightBoundaryValue", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<object>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "RightBoundaryValue", true);
 				}
 				return GetProperty((Microsoft.SqlServer.Management.Smo.PhysicalPartition x) => x.RightBoundaryValue);
 			}
@@ -99,7 +100,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<double>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "RowCount", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<double>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "RowCount", true);
 				}
 				return GetProperty((Microsoft.SqlServer.Management.Smo.PhysicalPartition x) => x.RowCount);
 			}
@@ -155,14 +156,14 @@ namespace SelsaRen.Common.ServerLoader
 				m_loaded = true;
 				// UniqId comes first because Urn and Properties are stored against it.
 				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
-				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "FileGroupName", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "PartitionNumber", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<double>(reader, this, options, "RowCount", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "RightBoundaryValue", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<RangeType>(reader, this, options, "RangeType", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<DataCompressionType>(reader, this, options, "DataCompression", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", isSmoProperty: true);
+				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "FileGroupName", true);
+				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "PartitionNumber", true);
+				XmlSerializationHelper.GetPropertyCached<double>(reader, this, options, "RowCount", true);
+				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "RightBoundaryValue", true);
+				XmlSerializationHelper.GetPropertyCached<RangeType>(reader, this, options, "RangeType", true);
+				XmlSerializationHelper.GetPropertyCached<DataCompressionType>(reader, this, options, "DataCompression", true);
+				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
 				XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);
 				XmlSerializationHelper.GetPropertyObjectCached(reader, this, options, "Properties", () => new SqlPropertyCollection(this));
 			}

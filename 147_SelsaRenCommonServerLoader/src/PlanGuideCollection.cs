@@ -10,7 +10,7 @@ namespace SelsaRen.Common.ServerLoader
     /// <summary>
     /// Collection of PlanGuide
     /// </summary>
-    public class PlanGuideCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.PlanGuideCollection, Microsoft.SqlServer.Management.Smo.PlanGuide, PlanGuide>
+    public class PlanGuideCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.PlanGuideCollection, Microsoft.SqlServer.Management.Smo.PlanGuide, PlanGuide>, ISqlObjectCollection, ISqlObjectCollection<PlanGuide>
     {
         /// <summary>
         /// Live constructor. Parent is passed on to every PlanGuide wrapper this collection
@@ -58,7 +58,7 @@ namespace SelsaRen.Common.ServerLoader
 
                 foreach (object i 
                     in
-                        (Microsoft.SqlServer.Management.Smo.SmoCollectionBase)OriginalCollection
+                        (Microsoft.SqlServer.Management.Smo.ISmoCollection)OriginalCollection
                     )
                 {
                     yield return GetDestinationObject(i as Microsoft.SqlServer.Management.Smo.PlanGuide);
@@ -76,7 +76,7 @@ namespace SelsaRen.Common.ServerLoader
         {
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 return m_snapCollection.Any(X => X.Name == Name);
-            return GetProperty(X => ((Microsoft.SqlServer.Management.Smo.SimpleObjectCollectionBase)X).Contains(Name));
+            return GetProperty(X => X.Contains(Name));
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return m_snapCollection.Count;
 
-                return GetProperty(x => ((Microsoft.SqlServer.Management.Smo.SmoCollectionBase)x).Count);
+                return GetProperty(x => ((Microsoft.SqlServer.Management.Smo.ISmoCollection)x).Count);
             }
         }
 

@@ -1,7 +1,6 @@
 using System.Xml;
 using SqlPropertyCollection = SelsaRen.Common.ServerLoader.SqlPropertyCollection;
 using Microsoft.SqlServer.Management.Smo.Agent;
-using SnapMode = SelsaRen.Common.ServerLoader.SnapMode;
 using SnapReader = SelsaRen.Common.ServerLoader.SnapReader;
 using SnapOptions = SelsaRen.Common.ServerLoader.SnapOptions;
 using SqlScriptableObject = SelsaRen.Common.ServerLoader.SqlScriptableObject<Microsoft.SqlServer.Management.Smo.Agent.ProxyAccount>;

@@ -10,7 +10,7 @@ namespace SelsaRen.Common.ServerLoader
     /// <summary>
     /// Collection of Rule
     /// </summary>
-    public class RuleCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.RuleCollection, Microsoft.SqlServer.Management.Smo.Rule, Rule>
+    public class RuleCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.RuleCollection, Microsoft.SqlServer.Management.Smo.Rule, Rule>, ISqlObjectCollection, ISqlObjectCollection<Rule>
     {
         /// <summary>
         /// Wraps a live server rule collection, with Parent attached to each Rule produced.
@@ -74,7 +74,7 @@ namespace SelsaRen.Common.ServerLoader
 
                 foreach (object i 
                     in
-                        (Microsoft.SqlServer.Management.Smo.SmoCollectionBase)OriginalCollection
+                        (Microsoft.SqlServer.Management.Smo.ISmoCollection)OriginalCollection
                     )
                 {
                     yield return GetDestinationObject(i as Microsoft.SqlServer.Management.Smo.Rule);
@@ -93,7 +93,7 @@ namespace SelsaRen.Common.ServerLoader
         {
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 return m_snapCollection.Any(X => X.Name == Name);
-            return GetProperty(X => ((Microsoft.SqlServer.Management.Smo.SchemaCollectionBase)X).Contains(Name));
+            return GetProperty(X => X.Contains(Name));
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return m_snapCollection.Count;
 
-                return GetProperty(x => ((Microsoft.SqlServer.Management.Smo.SmoCollectionBase)x).Count);
+                return GetProperty(x => ((Microsoft.SqlServer.Management.Smo.ISmoCollection)x).Count);
             }
         }
 
@@ -226,7 +226,7 @@ namespace SelsaRen.Common.ServerLoader
         /// </summary>
         public bool Contains(string Name, string Schema)
         {
-            return GetProperty(X => ((Microsoft.SqlServer.Management.Smo.SchemaCollectionBase)X).Contains(Name, Schema));
+            return GetProperty(X => X.Contains(Name, Schema));
         }
 
         /// <summary>

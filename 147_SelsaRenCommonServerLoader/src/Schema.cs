@@ -38,7 +38,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ID", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ID", true);
 				}
 				return GetProperty((Microsoft.SqlServer.Management.Smo.Schema x) => x.ID);
 			}
@@ -50,7 +50,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsSystemObject", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<bool>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "IsSystemObject", true);
 				}
 				return GetProperty((Microsoft.SqlServer.Management.Smo.Schema x) => x.IsSystemObject);
 			}
@@ -62,7 +62,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Owner", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Owner", true);
 				}
 				return GetProperty((Microsoft.SqlServer.Management.Smo.Schema x) => x.Owner);
 			}
@@ -74,7 +74,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", isSmoProperty: true);
+					return XmlSerializationHelper.GetPropertyCached<string>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "Name", true);
 				}
 				return GetProperty((Microsoft.SqlServer.Management.Smo.Schema x) => x.Name);
 			}
@@ -153,12 +153,12 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				m_loaded = true;
 				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
-				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsSystemObject", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Owner", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", isSmoProperty: true);
-				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", isSmoProperty: true);
+				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", true);
+				XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsSystemObject", true);
+				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Owner", true);
+				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", true);
+				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
+				XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
 				XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);
 				// The factory passes null as the SMO source, so this collection holds only what
 				// the snapshot supplies.

@@ -10,7 +10,7 @@ namespace SelsaRen.Common.ServerLoader
     /// <summary>
     /// Collection of Schema
     /// </summary>
-    public class SchemaCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.SchemaCollection, Microsoft.SqlServer.Management.Smo.Schema, Schema>
+    public class SchemaCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.SchemaCollection, Microsoft.SqlServer.Management.Smo.Schema, Schema>, ISqlObjectCollection, ISqlObjectCollection<Schema>
     {
         /// <summary>
         /// Live constructor. Each Schema wrapper receives Parent.
@@ -56,7 +56,7 @@ namespace SelsaRen.Common.ServerLoader
 
                 foreach (object i 
                     in
-                        (Microsoft.SqlServer.Management.Smo.SmoCollectionBase)OriginalCollection
+                        (Microsoft.SqlServer.Management.Smo.ISmoCollection)OriginalCollection
                     )
                 {
                     yield return GetDestinationObject(i as Microsoft.SqlServer.Management.Smo.Schema);
@@ -74,7 +74,7 @@ namespace SelsaRen.Common.ServerLoader
         {
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                 return m_snapCollection.Any(X => X.Name == Name);
-            return GetProperty(X => ((Microsoft.SqlServer.Management.Smo.SimpleObjectCollectionBase)X).Contains(Name));
+            return GetProperty(X => X.Contains(Name));
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return m_snapCollection.Count;
 
-                return GetProperty(x => ((Microsoft.SqlServer.Management.Smo.SmoCollectionBase)x).Count);
+                return GetProperty(x => ((Microsoft.SqlServer.Management.Smo.ISmoCollection)x).Count);
             }
         }
 

@@ -249,10 +249,10 @@ namespace SelsaRen.Common.ServerLoader
                 // UniqId must be restored before the items, because they are written under this
                 // id.
                 this.UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
-                XmlSerializationHelper.GetPropertyCached<global::Microsoft.SqlServer.Management.Smo.SQLState>(reader, this, options, "State", true);
+                XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
 
-                XmlSerializationHelper.GetPropertyObjectCached<global::Microsoft.SqlServer.Management.Sdk.Sfc.Urn>(reader, this, options, "Urn", null);
+                XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn", null);
 
                 XmlSerializationHelper.GetPropertyObjectCached<SqlPropertyCollection>(reader, this, options, "Properties", () => new SqlPropertyCollection(this, null));
 

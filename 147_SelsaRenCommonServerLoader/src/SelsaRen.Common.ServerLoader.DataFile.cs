@@ -113,7 +113,7 @@ namespace SelsaRen.Common.ServerLoader
                     return XmlSerializationHelper.GetPropertyCached<FileGrowthType>( m_reader, this,
                         SnapOptions.OptionsTemplateLazyLoad, "GrowthType", true );
                 else
-                    return GetProperty( ormt => ormt.GrowthType );
+                    return (FileGrowthType)GetProperty( ormt => ormt.GrowthType );
             }
         }
         /// <summary>

@@ -262,9 +262,9 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
 				{
-					return XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.AsymmetricKeyEncryptionAlgorithm>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "KeyEncryptionAlgorithm", true);
+					return (AsymmetricKeyEncryptionAlgorithm)XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.AsymmetricKeyEncryptionAlgorithm>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "KeyEncryptionAlgorithm", true);
 				}
-				return GetProperty(x => x.KeyEncryptionAlgorithm);
+				return (AsymmetricKeyEncryptionAlgorithm)GetProperty(x => x.KeyEncryptionAlgorithm);
 			}
 		}
 

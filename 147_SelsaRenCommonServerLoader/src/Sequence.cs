@@ -6,7 +6,6 @@ using Microsoft.SqlServer.Management.Smo;
 using System.Xml;
 using System.Xml.Serialization;
 using Dapper;
-using SelsaRen.Common.Smo;
 using System.Data.SqlClient;
 using SelsaRen.Common.Extensions;
 using SelsaRen.Common.ServerLoader.SequenceUtil;

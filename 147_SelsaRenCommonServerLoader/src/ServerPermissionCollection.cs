@@ -15,7 +15,7 @@ namespace SelsaRen.Common.ServerLoader
     /// Server-level permissions of one server role. They come either from a snapshot (once FromXml
     /// has supplied a reader) or from a live query against the connection of the top-level Loader.
     /// </summary>
-    public class ServerPermissionCollection : ISqlObjectCollection<ServerPermission>
+    public class ServerPermissionCollection : ISqlObjectCollection<ServerPermission>, IXmlSerializable
     {
         protected List<ServerPermission> m_snapCollection = new List<ServerPermission>();
         private List<ServerPermission> m_AllPermissions;

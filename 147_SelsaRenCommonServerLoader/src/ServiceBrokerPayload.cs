@@ -49,7 +49,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<EndpointAuthenticationOrder>(m_reader, this, 
                         SnapOptions.OptionsTemplateLazyLoad, "EndpointAuthenticationOrder", true);
-                return GetProperty(x => x.EndpointAuthenticationOrder);
+                return (EndpointAuthenticationOrder)GetProperty(x => x.EndpointAuthenticationOrder);
             }
         }
         
@@ -58,7 +58,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<EndpointEncryption>(m_reader, this, 
                         SnapOptions.OptionsTemplateLazyLoad, "EndpointEncryption", true);
-                return GetProperty(x => x.EndpointEncryption);
+                return (EndpointEncryption)GetProperty(x => x.EndpointEncryption);
             }
         }
         
@@ -67,7 +67,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<EndpointEncryptionAlgorithm>(m_reader, this, 
                         SnapOptions.OptionsTemplateLazyLoad, "EndpointEncryptionAlgorithm", true);
-                return GetProperty(x => x.EndpointEncryptionAlgorithm);
+                return (EndpointEncryptionAlgorithm)GetProperty(x => x.EndpointEncryptionAlgorithm);
             }
         }
         
@@ -160,7 +160,7 @@ namespace SelsaRen.Common.ServerLoader
                     reader, this, options, "IsMessageForwardingEnabled", true);
                 XmlSerializationHelper.GetPropertyCached<Int32>(
                     reader, this, options, "MessageForwardingSize", true);
-                XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.SQLState>(
+                XmlSerializationHelper.GetPropertyCached<SQLState>(
                     reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<System.Object>(
                     reader, this, options, "UserData", true);

@@ -33,7 +33,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<ActivationExecutionContext>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "ActivationExecutionContext");
                 else
-                    return GetProperty<Microsoft.SqlServer.Management.Smo.ActivationExecutionContext>(x => x.ActivationExecutionContext);
+                    return (ActivationExecutionContext)GetProperty<Microsoft.SqlServer.Management.Smo.ActivationExecutionContext>(x => x.ActivationExecutionContext);
             }
         }
 

@@ -41,7 +41,7 @@ namespace SelsaRen.Common.ServerLoader
 				}
 				else
 				{
-					return GetProperty(x => x.AuditLevel);
+					return (AuditLevel)GetProperty(x => x.AuditLevel);
 				}
 			}
 		}

@@ -141,7 +141,7 @@ namespace SelsaRen.Common.ServerLoader
                     reader, this, options, "Name", true);
                 XmlSerializationHelper.GetPropertyCached<System.String>(
                     reader, this, options, "SqlMethod", true);
-                XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.SQLState>(
+                XmlSerializationHelper.GetPropertyCached<SQLState>(
                     reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<System.Object>(
                     reader, this, options, "UserData", true);

@@ -32,7 +32,7 @@ namespace SelsaRen.Common.ServerLoader
           return XmlSerializationHelper.GetPropertyCached<AssemblySecurityLevel>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AssemblySecurityLevel", true);
         }
 
-        return GetProperty(x => x.AssemblySecurityLevel);
+        return (AssemblySecurityLevel)GetProperty(x => x.AssemblySecurityLevel);
       }
     }
 

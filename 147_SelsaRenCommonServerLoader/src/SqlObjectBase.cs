@@ -69,7 +69,7 @@ namespace SelsaRen.Common.ServerLoader
                 }
                 if (OriginalObject != null && OriginalObject is SmoObjectBase)
                 {
-                    return ((SmoObjectBase)OriginalObject).State;
+                    return (SQLState)((SmoObjectBase)OriginalObject).State;
                 }
                 else
                     return SQLState.Existing;

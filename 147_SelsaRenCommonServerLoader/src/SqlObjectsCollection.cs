@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerLoader
     /// <typeparam name="TSource">Colleciton elements source type</typeparam>
     /// <typeparam name="TDesctination">Collection elements destination type</typeparam>
     public abstract class SqlObjectsCollection<TCollectionSource, TSource, TDesctination> : SqlObjectBase
-        where TCollectionSource : SmoCollectionBase 
+        where TCollectionSource : ISmoCollection
         where TSource : SqlSmoObject 
         where TDesctination : SqlObject<TSource>, new()
     {

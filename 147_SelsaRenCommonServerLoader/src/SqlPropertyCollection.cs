@@ -22,9 +22,13 @@ namespace SelsaRen.Common.ServerLoader
         /// <summary>
         /// Custom-value form; the dictionary is kept as given, not copied.
         /// </summary>
-        internal SqlPropertyCollection(SqlObjectBase Parent, Dictionary<string, SqlProperty> CustomValues) : base(Parent, null)
+        internal SqlPropertyCollection(Dictionary<string, SqlProperty> CustomValues, SqlObjectBase Parent) : base(Parent, null)
         {
             m_CustomValues = CustomValues;
+        }
+
+        internal SqlPropertyCollection(SqlObjectBase Parent) : this(Parent, (Microsoft.SqlServer.Management.Smo.SqlPropertyCollection)null)
+        {
         }
 
         public SqlPropertyCollection() : base(null, null)
@@ -172,7 +176,7 @@ namespace SelsaRen.Common.ServerLoader
                 // passes a null SMO collection, so without snapshot data the nested one is empty.
                 reader.GetPropertyObjectCached(this, options, nameof(Properties), () => new SqlPropertyCollection(this, (Microsoft.SqlServer.Management.Smo.SqlPropertyCollection)null));
 
-                reader.GetCollectionCached(this, options, "Item", m_snapCollection, () => new SqlProperty(null, (Parent)));
+                reader.GetCollectionCached(this, options, "Item", m_snapCollection, () => new SqlProperty((Microsoft.SqlServer.Management.Smo.Property)null, (Parent)));
             }
 
             return true;

@@ -11,7 +11,7 @@ namespace SelsaRen.Common.ServerLoader
     /// Exposes the statistic columns of a parent object either live from the server collection or
     /// from a snapshot loaded through the reader set in FromXml.
     /// </summary>
-    public class StatisticColumnCollection: SqlObjectsCollection<MsStatisticColumnCollection, MsStatisticColumn, StatisticColumn>
+    public class StatisticColumnCollection: SqlObjectsCollection<MsStatisticColumnCollection, MsStatisticColumn, StatisticColumn>, ISqlObjectCollection, ISqlObjectCollection<StatisticColumn>
     {
         #region Constructors
 

@@ -9,7 +9,7 @@ namespace SelsaRen.Common.ServerLoader
     /// <summary>
     /// Collection of stored procedures
     /// </summary>
-    public class StoredProcedureCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.StoredProcedureCollection, Microsoft.SqlServer.Management.Smo.StoredProcedure, StoredProcedure>
+    public class StoredProcedureCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.StoredProcedureCollection, Microsoft.SqlServer.Management.Smo.StoredProcedure, StoredProcedure>, ISqlObjectCollection, ISqlObjectCollection<StoredProcedure>
     {
         /// <summary>
         /// Holds only non-system procedures; it is set only when ExecludeSystemObjects is true, and

@@ -11,7 +11,7 @@ namespace SelsaRen.Common.ServerLoader
     /// Exposes the synonyms of a parent object either live from the server collection or from a
     /// snapshot loaded through the reader set in FromXml.
     /// </summary>
-    public class SynonymCollection : SqlObjectsCollection<MsSynonymCollection, MsSynonym, Synonym>
+    public class SynonymCollection : SqlObjectsCollection<MsSynonymCollection, MsSynonym, Synonym>, ISqlObjectCollection, ISqlObjectCollection<Synonym>
     {
         #region Constructors
 

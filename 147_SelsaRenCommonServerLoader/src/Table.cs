@@ -170,7 +170,7 @@ namespace SelsaRen.Common.ServerLoader
 
         public LockEscalationType LockEscalation { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) return XmlSerializationHelper.GetPropertyCached<LockEscalationType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "LockEscalation", true); return GetProperty<Microsoft.SqlServer.Management.Smo.LockEscalationType>(x => x.LockEscalation); } }
 
-        public AbortAfterWait LowPriorityAbortAfterWait { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) return XmlSerializationHelper.GetPropertyCached<AbortAfterWait>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "LowPriorityAbortAfterWait", true); return GetProperty<Microsoft.SqlServer.Management.Smo.AbortAfterWait>(x => x.LowPriorityAbortAfterWait); } }
+        public AbortAfterWait LowPriorityAbortAfterWait { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) return XmlSerializationHelper.GetPropertyCached<AbortAfterWait>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "LowPriorityAbortAfterWait", true); return (AbortAfterWait)GetProperty<Microsoft.SqlServer.Management.Smo.AbortAfterWait>(x => x.LowPriorityAbortAfterWait); } }
 
         public int LowPriorityMaxDuration { get { if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) return XmlSerializationHelper.GetPropertyCached<int>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "LowPriorityMaxDuration", true); return GetProperty<int>(x => x.LowPriorityMaxDuration); } }
 

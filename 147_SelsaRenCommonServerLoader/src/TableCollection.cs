@@ -7,7 +7,7 @@ namespace SelsaRen.Common.ServerLoader
     /// <summary>
     /// Collection of Tables
     /// </summary>
-    public class TableCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.TableCollection, Microsoft.SqlServer.Management.Smo.Table, Table>
+    public class TableCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.TableCollection, Microsoft.SqlServer.Management.Smo.Table, Table>, ISqlObjectCollection, ISqlObjectCollection<Table>
     {
         internal TableCollection(Microsoft.SqlServer.Management.Smo.TableCollection OriginalCollection, SqlObjectBase Parent)
             :base(OriginalCollection, Parent)

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using SqlPropertyCollection = SelsaRen.Common.ServerLoader.SqlPropertyCollection;
 using Microsoft.SqlServer.Management.Smo.Agent;
-using SnapMode = SelsaRen.Common.ServerLoader.SnapMode;
 using SnapReader = SelsaRen.Common.ServerLoader.SnapReader;
 using SnapOptions = SelsaRen.Common.ServerLoader.SnapOptions;
 using SqlNamedObject = SelsaRen.Common.ServerLoader.SqlNamedObject<Microsoft.SqlServer.Management.Smo.Agent.TargetServer>;

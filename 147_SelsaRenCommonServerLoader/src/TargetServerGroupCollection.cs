@@ -9,7 +9,7 @@ namespace SelsaRen.Common.ServerLoader
     /// Wraps the SMO target server group collection: reads go to the XML snapshot once a reader is
     /// set, otherwise to the live SMO collection through GetProperty.
     /// </summary>
-    public class TargetServerGroupCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.Agent.TargetServerGroupCollection, Microsoft.SqlServer.Management.Smo.Agent.TargetServerGroup, TargetServerGroup>
+    public class TargetServerGroupCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.Agent.TargetServerGroupCollection, Microsoft.SqlServer.Management.Smo.Agent.TargetServerGroup, TargetServerGroup>, ISqlObjectCollection, ISqlObjectCollection<TargetServerGroup>
     {
         internal TargetServerGroupCollection(Microsoft.SqlServer.Management.Smo.Agent.TargetServerGroupCollection OriginalCollection, SqlObjectBase Parent)
             : base(OriginalCollection, Parent)

@@ -1,3 +1,4 @@
+using Microsoft.SqlServer.Management.Smo;
 using System;
 using SelsaRen.Common;
 using Smo = Microsoft.SqlServer.Management.Smo;
@@ -107,7 +108,7 @@ namespace SelsaRen.Common.ServerLoader
             { 
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                      return XmlSerializationHelper.GetPropertyCached<ActivationOrder>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "DeleteOrder", true);
-                return GetProperty(x => x.DeleteOrder); 
+                return (ActivationOrder)GetProperty(x => x.DeleteOrder); 
             } 
         } 
         
@@ -172,7 +173,7 @@ namespace SelsaRen.Common.ServerLoader
             { 
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                      return XmlSerializationHelper.GetPropertyCached<ActivationOrder>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "InsertOrder", true);
-                return GetProperty(x => x.InsertOrder); 
+                return (ActivationOrder)GetProperty(x => x.InsertOrder); 
             } 
         } 
         
@@ -312,7 +313,7 @@ namespace SelsaRen.Common.ServerLoader
             { 
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                      return XmlSerializationHelper.GetPropertyCached<ActivationOrder>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "UpdateOrder", true);
-                return GetProperty(x => x.UpdateOrder); 
+                return (ActivationOrder)GetProperty(x => x.UpdateOrder); 
             } 
         } 
         

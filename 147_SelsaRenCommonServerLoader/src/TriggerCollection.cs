@@ -7,7 +7,7 @@ namespace SelsaRen.Common.ServerLoader
     /// <summary>
     /// Collection of Triggers
     /// </summary>
-    public class TriggerCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.TriggerCollection, Microsoft.SqlServer.Management.Smo.Trigger, Trigger>
+    public class TriggerCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.TriggerCollection, Microsoft.SqlServer.Management.Smo.Trigger, Trigger>, ISqlObjectCollection, ISqlObjectCollection<Trigger>
     {
         internal TriggerCollection(Microsoft.SqlServer.Management.Smo.TriggerCollection OriginalCollection, SqlObjectBase Parent)
             :base(OriginalCollection, Parent)

@@ -1,3 +1,4 @@
+using Microsoft.SqlServer.Management.Smo;
 using System.Collections.Specialized;
 using System.Xml.Serialization;
 using SMO = Microsoft.SqlServer.Management.Smo;
@@ -34,7 +35,7 @@ namespace SelsaRen.Common.ServerLoader
             {
                 if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
                     return XmlSerializationHelper.GetPropertyCached<AuthenticationType>(m_reader, this, SnapOptions.OptionsTemplateLazyLoad, "AuthenticationType", true);
-                return GetProperty<SMO.AuthenticationType>(x => x.AuthenticationType);
+                return (AuthenticationType)GetProperty<SMO.AuthenticationType>(x => x.AuthenticationType);
             }
         }
         public string Certificate

@@ -11,7 +11,7 @@ namespace SelsaRen.Common.ServerLoader
     /// Exposes the user-defined aggregates of a parent object either live from the server
     /// collection or from a snapshot loaded through the reader set in FromXml.
     /// </summary>
-    public class UserDefinedAggregateCollection : SqlObjectsCollection<MsUserDefinedAggregateCollection, MsUserDefinedAggregate, UserDefinedAggregate>
+    public class UserDefinedAggregateCollection : SqlObjectsCollection<MsUserDefinedAggregateCollection, MsUserDefinedAggregate, UserDefinedAggregate>, ISqlObjectCollection, ISqlObjectCollection<UserDefinedAggregate>
     {
         #region Constructors
 

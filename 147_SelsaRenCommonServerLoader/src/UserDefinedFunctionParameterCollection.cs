@@ -45,7 +45,7 @@ namespace SelsaRen.Common.ServerLoader
             // Live items are wrapped one by one through GetDestinationObject while enumerating, so
             // the enumeration reflects the server collection at that moment.
             if (OriginalCollection != null)
-                foreach (Microsoft.SqlServer.Management.Smo.UserDefinedFunctionParameter Item in (Microsoft.SqlServer.Management.Smo.SmoCollectionBase)OriginalCollection)
+                foreach (Microsoft.SqlServer.Management.Smo.UserDefinedFunctionParameter Item in (Microsoft.SqlServer.Management.Smo.ISmoCollection)OriginalCollection)
                     yield return GetDestinationObject(Item);
         }
 

@@ -11,7 +11,7 @@ namespace SelsaRen.Common.ServerLoader
     /// Exposes the user-defined types of a parent object either live from the server collection or
     /// from a snapshot loaded through the reader set in FromXml.
     /// </summary>
-    public class UserDefinedTypeCollection : SqlObjectsCollection<MsUserDefinedTypeCollection, MsUserDefinedType, UserDefinedType>
+    public class UserDefinedTypeCollection : SqlObjectsCollection<MsUserDefinedTypeCollection, MsUserDefinedType, UserDefinedType>, ISqlObjectCollection, ISqlObjectCollection<UserDefinedType>
     {
         #region Constructors
 
