@@ -79,9 +79,11 @@ namespace SelsaRen.Common.ServerLoader
 	    public long GetReaderPos(StreamReader textReader)
         {
             var bindingFlags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetField | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly;
-            var charPos = (int)textReader.GetType().InvokeMember("charPos", bindingFlags, null, textReader, null);
-            var charLen = (int)textReader.GetType().InvokeMember("charLen", bindingFlags, null, textReader, null);
-            return ((Stream)textReader.GetType().InvokeMember("stream", bindingFlags, null, textReader, null)).Position - charLen + charPos;
+            // .NET Framework names the fields charPos, charLen and stream; Mono names them with a leading underscore.
+            Func<string, object> field = name => (textReader.GetType().GetField(name, bindingFlags) ?? textReader.GetType().GetField("_" + name, bindingFlags)).GetValue(textReader);
+            var charPos = (int)field("charPos");
+            var charLen = (int)field("charLen");
+            return ((Stream)field("stream")).Position - charLen + charPos;
         }
         private string getElementData(NodeKey key, long pos)
 	    {
