@@ -211,7 +211,7 @@ namespace SelsaRen.Common.ServerLoader {
                 // so it is looked up through the parent id stored by FromXml. ToXml writes it
                 // under this object's own UniqId, so the two keys must refer to the same element
                 // for a round trip to find it.
-                return XmlSerializationHelper.FromXmlStringCollection(this.m_reader, this, this.m_parentId, "ReadonlyRoutingList");
+                return XmlSerializationHelper.FromXmlStringCollection(this.m_reader, this, this.UniqId, "ReadonlyRoutingList");
             }
             return this.GetProperty<StringCollection>(((x) => {
                 return x.ReadonlyRoutingList;

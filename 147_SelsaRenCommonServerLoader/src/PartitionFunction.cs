@@ -81,7 +81,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				// Range values are kept as separate child records under the parent id rather than
 				// as one attribute, so they bypass the property cache.
-				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) return (object[])XmlSerializationHelper.FromXmlObjects(m_reader, this, m_parentId, "RangeValues");
+				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) return (object[])XmlSerializationHelper.FromXmlObjects(m_reader, this, UniqId, "RangeValues");
 				return GetProperty<object[]>(x=>(object[])x.RangeValues);
 			}
 		}

@@ -49,7 +49,7 @@ namespace SelsaRen.Common.ServerLoader
                 {
                     // File groups are read straight from the snapshot under this object's parent
                     // id, which FromXml must have set, rather than from the property cache.
-                    return XmlSerializationHelper.FromXmlStringCollection(m_reader, this, m_parentId, "FileGroups");
+                    return XmlSerializationHelper.FromXmlStringCollection(m_reader, this, UniqId, "FileGroups");
                 }
                 return GetProperty((x) => x.FileGroups);
             }

@@ -31,6 +31,15 @@ namespace SelsaRen.Common.ServerLoader
 
 	    public XmlElement GetElement(string name, int parentId, IXmlSerializable obj)
 	    {
+		    return GetElement(name, parentId, obj.XmlItemIndex);
+	    }
+
+	    /// <summary>
+	    /// The element of the given 1-based index among those with this name and parent; index 0
+	    /// gives the only one, or all of them under a synthetic root.
+	    /// </summary>
+	    public XmlElement GetElement(string name, int parentId, int itemIndex)
+	    {
 		    var key = new NodeKey(name, parentId);
 		    if (!m_snap.ContainsKey(key))
 			    return null;
@@ -39,7 +48,7 @@ namespace SelsaRen.Common.ServerLoader
 		    // Keys are prefixed with this reader's hash code so two readers of the same file keep
 		    // separate entries. XmlItemIndex is part of the key because index 0 and index n return
 		    // different elements.
-		    var dataKey = $"{GetHashCode()}={name}_{parentId}_{obj.XmlItemIndex}";
+		    var dataKey = $"{GetHashCode()}={name}_{parentId}_{itemIndex}";
 		    if (cache.Contains(dataKey))
 				    return cache.Get(dataKey) as XmlElement;
 
@@ -48,7 +57,7 @@ namespace SelsaRen.Common.ServerLoader
 			    return null;
 		    // Index 0 with several matches means "all of them": each line is wrapped under a
 		    // synthetic <root> element. Callers detect this case by the name "root".
-		    if (offsets.Count > 1 && obj.XmlItemIndex == 0)
+		    if (offsets.Count > 1 && itemIndex == 0)
 		    {
 			    var roots = new StringBuilder();
                 roots.AppendLine("<root>");
@@ -62,7 +71,7 @@ namespace SelsaRen.Common.ServerLoader
 			}
 
 			// XmlItemIndex is 1-based; 0 (one match only) and 1 both select offsets[0].
-			var i = Math.Max(0, obj.XmlItemIndex - 1);
+			var i = Math.Max(0, itemIndex - 1);
 		    var data = getElementData(key, offsets[i]);
 			var doc = new XmlDocument();
 		    doc.LoadXml(data);

@@ -35,7 +35,7 @@ namespace SelsaRen.Common.ServerLoader
         {
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
             {
-                return XmlSerializationHelper.FromXmlStringCollection(m_reader, this, m_parentId, "AxScript");
+                return XmlSerializationHelper.FromXmlStringCollection(m_reader, this, UniqId, "AxScript");
             }
             if (OriginalObject == null)
             {

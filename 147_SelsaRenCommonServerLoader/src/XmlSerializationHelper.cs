@@ -593,7 +593,7 @@ namespace SelsaRen.Common.ServerLoader
 			var collectionEleName = "StringCollection" + itemName;
 			var resultCollection = new StringCollection();
 
-			var collection = reader.GetElement(collectionEleName, parentId, obj);
+			var collection = reader.GetElement(collectionEleName, parentId, 0);
 			if (collection == null)
 			{
 				return resultCollection;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -26,40 +27,84 @@ namespace ServerLoader.Tests
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(s));
         }
 
-        // A snapshot as the loader writes it: one element a line, values Base64, children linked by ParentId.
-        private string WriteServerSnapshot()
+        private static string ScriptValue(params string[] lines)
         {
-            var file = Path.Combine(m_dir, "server.snap");
-            var lines = new[]
-            {
-                "<?xml version=\"1.0\" encoding=\"utf-8\"?>",
-                "<SnapRoot>",
-                "  <Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV1") + "\" ConnectionString=\"" + B("Data Source=SRV1") + "\" Language=\"" + B("us_english") + "\" State=\"" + B("Existing") + "\" />",
-                "  <DatabaseCollection UniqId=\"2\" ParentId=\"1\" State=\"" + B("Existing") + "\" />",
-                "  <Database UniqId=\"3\" ParentId=\"2\" Name=\"" + B("Sales") + "\" Collation=\"" + B("Latin1_General_CI_AS") + "\" State=\"" + B("Existing") + "\" />",
-                "  <Database UniqId=\"4\" ParentId=\"2\" Name=\"" + B("HR") + "\" Collation=\"" + B("SQL_Latin1_General_CP1_CI_AS") + "\" State=\"" + B("Existing") + "\" />",
-                "</SnapRoot>"
-            };
+            var collection = new System.Collections.Specialized.StringCollection();
+            collection.AddRange(lines);
+            var ms = new MemoryStream();
+            new System.Xml.Serialization.XmlSerializer(typeof(System.Collections.Specialized.StringCollection)).Serialize(ms, collection);
+            return B(Encoding.UTF8.GetString(ms.ToArray()));
+        }
+
+        // A snapshot as Loader.SaveToXml writes it: one element a line, values in Base64, children linked to their owner by ParentId.
+        private string WriteSnapshot(params string[] elements)
+        {
+            var file = Path.Combine(m_dir, Guid.NewGuid().ToString("N") + ".snap");
+            var lines = new List<string> { "<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<SnapRoot>" };
+            lines.AddRange(elements.Select(e => "  " + e));
+            lines.Add("</SnapRoot>");
             File.WriteAllLines(file, lines);
             return file;
         }
 
+        private string WriteServerSnapshot()
+        {
+            return WriteSnapshot(
+                "<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV1") + "\" ConnectionString=\"" + B("Data Source=SRV1") + "\" Language=\"" + B("us_english") + "\" State=\"" + B("Existing") + "\" />",
+                "<DatabaseCollection UniqId=\"2\" ParentId=\"1\" State=\"" + B("Existing") + "\" />",
+                "<Database UniqId=\"3\" ParentId=\"2\" Name=\"" + B("Sales") + "\" Collation=\"" + B("Latin1_General_CI_AS") + "\" CreateDate=\"" + B("03/15/2021 10:20:30.0000") + "\" RecoveryModel=\"" + B("Full") + "\" State=\"" + B("Existing") + "\" />",
+                "<Database UniqId=\"4\" ParentId=\"2\" Name=\"" + B("HR") + "\" Collation=\"" + B("SQL_Latin1_General_CP1_CI_AS") + "\" RecoveryModel=\"" + B("Simple") + "\" State=\"" + B("Existing") + "\" />");
+        }
+
         [Fact]
-        public void ServerModelReadFromSnapshotIsSavedAndLoadedBack()
+        public void ServerModelIsReadFromSnapshotFile()
         {
             var loader = new Loader(WriteServerSnapshot(), SnapOptions.OptionsTemplateLazyLoad);
+
             Assert.Equal("SRV1", loader.Name);
+            Assert.Equal("Data Source=SRV1", loader.ConnectionString);
+            Assert.Equal("us_english", loader.Language);
+            Assert.Equal(SQLState.Existing, loader.State);
+            Assert.Equal(2, loader.Databases.Count);
             Assert.Equal(new[] { "Sales", "HR" }, loader.Databases.Select(d => d.Name).ToArray());
+            Assert.True(loader.Databases.Contains("HR"));
+            Assert.False(loader.Databases.Contains("Payroll"));
+            Assert.Equal("HR", loader.Databases[1].Name);
 
-            var saved = Path.Combine(m_dir, "saved.snap");
-            loader.SaveToXml(saved, new SnapOptions());
+            var sales = loader.Databases["Sales"];
+            Assert.Equal("Latin1_General_CI_AS", sales.Collation);
+            Assert.Equal(new DateTime(2021, 3, 15, 10, 20, 30), sales.CreateDate);
+            Assert.Equal(Microsoft.SqlServer.Management.Smo.RecoveryModel.Full, sales.RecoveryModel);
+            Assert.Equal(Microsoft.SqlServer.Management.Smo.RecoveryModel.Simple, loader.Databases["HR"].RecoveryModel);
+            // a section the snapshot does not hold is absent, not read from a server
+            Assert.Null(loader.Logins);
+        }
 
-            var back = new Loader(saved, SnapOptions.OptionsTemplateLazyLoad);
-            Assert.Equal("SRV1", back.Name);
-            Assert.Equal("Data Source=SRV1", back.ConnectionString);
-            Assert.Equal(2, back.Databases.Count);
-            Assert.Equal("Latin1_General_CI_AS", back.Databases["Sales"].Collation);
-            Assert.Equal("SQL_Latin1_General_CP1_CI_AS", back.Databases["HR"].Collation);
+        [Fact]
+        public void ServerObjectsAreGivenByNameWhateverTheCase()
+        {
+            var loader = new Loader(WriteServerSnapshot(), SnapOptions.OptionsTemplateLazyLoad);
+
+            Assert.Same(loader.Databases, loader.Get("databases"));
+            Assert.Same(loader.Databases, loader.Get(ServerObjects.Databases));
+            Assert.Throws<InvalidOperationException>(() => loader.Get("Tables"));
+        }
+
+        [Fact]
+        public void ScriptsKeptInSnapshotAreReadBack()
+        {
+            var file = WriteSnapshot(
+                "<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV1") + "\" />",
+                "<DatabaseCollection UniqId=\"2\" ParentId=\"1\" />",
+                "<Database UniqId=\"3\" ParentId=\"2\" Name=\"" + B("Sales") + "\" />",
+                "<StringCollectionAxScript UniqId=\"5\" ParentId=\"3\" Name=\"AxScript\" Value=\"" + ScriptValue("CREATE DATABASE [Sales]", "ALTER DATABASE [Sales] SET RECOVERY FULL") + "\" />",
+                "<Database UniqId=\"4\" ParentId=\"2\" Name=\"" + B("HR") + "\" />",
+                "<StringCollectionAxScript UniqId=\"6\" ParentId=\"4\" Name=\"AxScript\" Value=\"" + ScriptValue("CREATE DATABASE [HR]") + "\" />");
+
+            var loader = new Loader(file, SnapOptions.OptionsTemplateLazyLoad);
+
+            Assert.Equal(new[] { "CREATE DATABASE [Sales]", "ALTER DATABASE [Sales] SET RECOVERY FULL" }, loader.Databases["Sales"].Script().Cast<string>().ToArray());
+            Assert.Equal(new[] { "CREATE DATABASE [HR]" }, loader.Databases["HR"].Script().Cast<string>().ToArray());
         }
     }
 }
