@@ -53,6 +53,11 @@ namespace ServerLoader.Tests
                 "<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV1") + "\" ConnectionString=\"" + B("Data Source=SRV1") + "\" Language=\"" + B("us_english") + "\" State=\"" + B("Existing") + "\" />",
                 "<DatabaseCollection UniqId=\"2\" ParentId=\"1\" State=\"" + B("Existing") + "\" />",
                 "<Database UniqId=\"3\" ParentId=\"2\" Name=\"" + B("Sales") + "\" Collation=\"" + B("Latin1_General_CI_AS") + "\" CreateDate=\"" + B("03/15/2021 10:20:30.0000") + "\" RecoveryModel=\"" + B("Full") + "\" State=\"" + B("Existing") + "\" />",
+                "<TableCollection UniqId=\"5\" ParentId=\"3\" />",
+                "<Table UniqId=\"6\" ParentId=\"5\" Name=\"" + B("Orders") + "\" Schema=\"" + B("dbo") + "\" />",
+                "<ColumnCollection UniqId=\"7\" ParentId=\"6\" />",
+                "<Column UniqId=\"8\" ParentId=\"7\" Name=\"" + B("OrderId") + "\" Nullable=\"" + B("False") + "\" Identity=\"" + B("True") + "\" />",
+                "<Column UniqId=\"9\" ParentId=\"7\" Name=\"" + B("Note") + "\" Nullable=\"" + B("True") + "\" />",
                 "<Database UniqId=\"4\" ParentId=\"2\" Name=\"" + B("HR") + "\" Collation=\"" + B("SQL_Latin1_General_CP1_CI_AS") + "\" RecoveryModel=\"" + B("Simple") + "\" State=\"" + B("Existing") + "\" />");
         }
 
@@ -76,6 +81,13 @@ namespace ServerLoader.Tests
             Assert.Equal(new DateTime(2021, 3, 15, 10, 20, 30), sales.CreateDate);
             Assert.Equal(Microsoft.SqlServer.Management.Smo.RecoveryModel.Full, sales.RecoveryModel);
             Assert.Equal(Microsoft.SqlServer.Management.Smo.RecoveryModel.Simple, loader.Databases["HR"].RecoveryModel);
+            var orders = sales.Tables["Orders"];
+            Assert.Equal("dbo", orders.Schema);
+            Assert.Equal(new[] { "OrderId", "Note" }, orders.Columns.Select(c => c.Name).ToArray());
+            Assert.True(orders.Columns["OrderId"].Identity);
+            Assert.False(orders.Columns["OrderId"].Nullable);
+            Assert.True(orders.Columns["Note"].Nullable);
+            Assert.Null(loader.Databases["HR"].Tables);
             // a section the snapshot does not hold is absent, not read from a server
             Assert.Null(loader.Logins);
         }
