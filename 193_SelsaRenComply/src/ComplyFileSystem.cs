@@ -145,7 +145,7 @@ namespace SelsaRen.Comply
 
 		public static string GetVersionSpecificBinFolder()
 		{
-			string version = SelsaRen.Common.Misc.ProductInfo.Version.ToString();
+			string version = SelsaRen.Common.Misc.ProductInfo.Instance.Version.ToString();
 			return Constants.GetVersionSpecificBinPath(version);
 		}
 

@@ -1,5 +1,4 @@
 using SelsaRen.Comply.Shared.Communication;
-using SelsaRen.Comply.Shared.Diagnostics;
 using SelsaRen.Comply.Shared.Helpers;
 using System;
 using System.IO;

@@ -166,7 +166,7 @@ namespace SelsaRen.Comply
 				DataSource = this.AccessName,
 				IntegratedSecurity = true,
 			    InitialCatalog = databaseName == null ? "master" : databaseName,
-                ApplicationName = ProductInfo.ProductName,
+                ApplicationName = ProductInfo.Instance.ProductName,
 			};
 
 			return connectionStringBuilder.ToString();

@@ -366,6 +366,31 @@ namespace SelsaRen.Comply
 			}
 		}
 		
+		public static SelsaRen.Comply.Shared.SystemStatus.SqlServerInfoResult GetSqlServerInfo(string connectionString)
+		{
+			var result = new SelsaRen.Comply.Shared.SystemStatus.SqlServerInfoResult(connectionString);
+			using (SqlConnection connection = new SqlConnection(connectionString))
+			{
+				try
+				{
+					connection.Open();
+					result.VersionString = new SqlCommand("SELECT @@VERSION", connection).ExecuteScalar().ToString();
+					result.IsClustered = new SqlCommand("SELECT SERVERPROPERTY('IsClustered')", connection).ExecuteScalar().ToString() == "1";
+					if (result.IsClustered)
+					{
+						result.ClusterName = new SqlCommand("SELECT SERVERPROPERTY('MachineName')", connection).ExecuteScalar().ToString();
+					}
+					result.IsConnectable = true;
+				}
+				catch (Exception ex)
+				{
+					result.IsConnectable = false;
+					result.ExceptionMessage = ex.Message;
+				}
+			}
+			return result;
+		}
+
         public static string GetDatabaseSize(string databaseName, string connectionString)
 		{
 			try

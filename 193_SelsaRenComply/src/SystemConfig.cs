@@ -125,7 +125,7 @@ namespace SelsaRen.Comply
 			          		CentralHostName = centralHostName,
 			          		CentralPort = centralPort,
 							Folder = folder,
-			          		Version = ProductInfo.Version.ToString()
+			          		Version = ProductInfo.Instance.Version.ToString()
 			          	};
 			sys.Save();
 		}

@@ -99,13 +99,13 @@ namespace SelsaRen.Comply
                 case LogMessageTypes.Debug:
                     // Debug and Trace are written through Info with a tag, so they appear only
                     // when the level is at or below them.
-                    if (SelsaRen.Common.Logging.Logger.Level <= LogLevel.Debug)
+                    if (SelsaRen.Common.Logging.Logger.Level <= LoggingLevel.Debug)
                     {
                         SelsaRen.Common.Logging.Logger.Info("[DEB] "+formattedMessage);
                     }
                     break;
                 case LogMessageTypes.Trace:
-                    if (SelsaRen.Common.Logging.Logger.Level <= LogLevel.Trace)
+                    if (SelsaRen.Common.Logging.Logger.Level <= LoggingLevel.Trace)
                     {
                         SelsaRen.Common.Logging.Logger.Info("[TRC] "+formattedMessage);
                     }

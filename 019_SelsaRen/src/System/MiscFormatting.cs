@@ -9,6 +9,14 @@ namespace System
     public static class MiscFormatting
     {
         /// <summary>
+        /// Formats the string with the arguments (string.Format).
+        /// </summary>
+        public static string With(this string format, params object[] args)
+        {
+            return string.Format(format, args);
+        }
+
+        /// <summary>
         /// Puts a space between words by checking for boundary condition between lower - upper and upper - upper - lower.
         /// </summary>
         /// <param name="s">Word without spaces, e.g. SomeClass</param>

@@ -217,7 +217,7 @@ namespace SelsaRen.Comply.Shared
                 else
                 {
                     /*update our result expression*/
-                    propertyResultExpression = (condition.LogicalOperator == ConditionLogicalOperator.AND)
+                    propertyResultExpression = (condition.LogicalOperator == LogicalOperator.And)
                         ? Expression.And(propertyResultExpression, conditionMatchingExpression)
                         : Expression.Or(propertyResultExpression, conditionMatchingExpression);
                 }

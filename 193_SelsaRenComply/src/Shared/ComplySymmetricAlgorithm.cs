@@ -1,4 +1,3 @@
-using SelsaRen.Comply.Shared.Diagnostics;
 using SelsaRen.Comply.Shared.Helpers;
 using System;
 using System.IO;

@@ -1,7 +1,6 @@
 using SelsaRen.Common.Logging;
 using SelsaRen.Comply.Shared.Communication;
 using SelsaRen.Comply.Shared.Helpers;
-using SelsaRen.Comply.Shared.Instance;
 using SelsaRen.Comply.Shared.Messages;
 using System;
 using System.Collections.Concurrent;
@@ -110,7 +109,7 @@ namespace SelsaRen.Comply.Shared
             {
                 if (m_clientCallbacks.TryGetValue(id, out client))
                 {
-                    if (client.State != CommunicationState.Opened)
+                    if (((ICommunicationObject)client).State != CommunicationState.Opened)
                     {
                         m_clientCallbacks.Remove(id);
                     }
@@ -159,7 +158,7 @@ namespace SelsaRen.Comply.Shared
                 {
                     foreach (var client in m_clientCallbacks.Values)
                     {
-                        client.Close();
+                        ((ICommunicationObject)client).Close();
                     }
 
                     m_selfHost.Close();

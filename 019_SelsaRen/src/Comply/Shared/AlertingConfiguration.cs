@@ -109,7 +109,7 @@ namespace SelsaRen.Comply.Shared
                 // The blackout is copied only while the tolerance still looks unset (0 seconds),
                 // so a configured tolerance is never overwritten. The cast truncates, so 90.7
                 // seconds becomes 90.
-                if (connectivityConfig != null && connectivityConfig.TolerancePeriod == 0 && connectivityConfig.ToleranceUnit == TimeUnits.Seconds && connectivityConfig.MaximumNetworkBlackout.TotalSeconds != 0)
+                if (connectivityConfig != null && connectivityConfig.TolerancePeriod == 0 && connectivityConfig.ToleranceUnit == TimeUnit.Second && connectivityConfig.MaximumNetworkBlackout.TotalSeconds != 0)
                 {
                     connectivityConfig.TolerancePeriod = (int)connectivityConfig.MaximumNetworkBlackout.TotalSeconds;
                 }

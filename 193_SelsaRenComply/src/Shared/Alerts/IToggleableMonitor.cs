@@ -1,4 +1,3 @@
-using SelsaRen.Common.Shared.Recurrency;
 
 namespace SelsaRen.Comply.Shared.Alerts
 {

@@ -68,7 +68,7 @@ namespace SelsaRen.Comply.Shared.Helpers
 				{
 					// Each value is converted to the property's exact type, because
 					// Expression.Equal and the comparisons demand matching operand types.
-					ConstantExpression constant = Expression.Constant(ChangeType(valueToCompare, Intro<AuditEvent>.Property(cond.PropertyName).PropertyType), Intro<AuditEvent>.Property(cond.PropertyName).PropertyType);
+					ConstantExpression constant = Expression.Constant(ChangeType(valueToCompare, _<AuditEvent>.Property(cond.PropertyName).PropertyType), _<AuditEvent>.Property(cond.PropertyName).PropertyType);
 					Expression singleValueClause = null;
 					switch (cond.MatchingOperation)
 					{
@@ -82,7 +82,7 @@ namespace SelsaRen.Comply.Shared.Helpers
 						{
 							// The null check comes first so that AndAlso short-circuits before
 							// string.Contains is called on a null member.
-							BinaryExpression isMemberNotNull = Expression.NotEqual(memberExpression, Expression.Constant(null, Intro<AuditEvent>.Property(cond.PropertyName).PropertyType));
+							BinaryExpression isMemberNotNull = Expression.NotEqual(memberExpression, Expression.Constant(null, _<AuditEvent>.Property(cond.PropertyName).PropertyType));
 							// Contains and NotContains only work for string properties, since the
 							// call is bound to string.Contains(string).
 							MethodInfo method = typeof(string).GetMethod("Contains", new[] {typeof(string)});
@@ -91,7 +91,7 @@ namespace SelsaRen.Comply.Shared.Helpers
 						}
 						case MatchingOperation.NotContains:
 						{
-							BinaryExpression isMemberNotNull = Expression.NotEqual(memberExpression, Expression.Constant(null, Intro<AuditEvent>.Property(cond.PropertyName).PropertyType));
+							BinaryExpression isMemberNotNull = Expression.NotEqual(memberExpression, Expression.Constant(null, _<AuditEvent>.Property(cond.PropertyName).PropertyType));
 							MethodInfo method = typeof(string).GetMethod("Contains", new[] {typeof(string)});
 							UnaryExpression notContains = Expression.Not(Expression.Call(memberExpression, method, constant));
 

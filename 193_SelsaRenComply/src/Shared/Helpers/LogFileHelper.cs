@@ -1,7 +1,5 @@
-using SelsaRen.Common.Compress.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using SelsaRen.Common.Logging;
-using SelsaRen.Comply.Shared.Instance;
-using SelsaRen.Comply.Shared.Messages.Logging;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -35,7 +35,7 @@ namespace SelsaRen.Comply.Shared.Helpers
         /// <param name="assembly">Assembly</param>
         public static void InitializeProductInfo(Assembly assembly)
         {
-            ProductInfo.SetApplicationAssembly(assembly);
+            ProductInfo.Instance.Initialize(SelsaRenProductId.Audit, assembly.GetName().Version);
         }
     }
 }

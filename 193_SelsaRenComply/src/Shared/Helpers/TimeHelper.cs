@@ -3,7 +3,7 @@ using SelsaRen.Comply.Shared.Alerts;
 
 namespace SelsaRen.Comply.Shared.Helpers
 {
-	public class TimeHelper
+	public static class TimeHelper
 	{
 		public static DateTimeOffset AddTime(DateTimeOffset startDate, int ammountToAdd, TimeUnit unitWeAreAdding)
 		{
@@ -29,6 +29,22 @@ namespace SelsaRen.Comply.Shared.Helpers
 				default:
 					throw new ArgumentException("Provided TimeUnit is not supported.");
 			}
+		}
+
+		public static DateTimeOffset AddTimeUnits(this DateTimeOffset startDate, int ammountToAdd, TimeUnit unitWeAreAdding)
+		{
+			return AddTime(startDate, ammountToAdd, unitWeAreAdding);
+		}
+
+		public static TimeSpan TimeSpanFromTimeUnits(this int ammount, TimeUnit unit)
+		{
+			var now = DateTimeOffset.Now;
+			return AddTime(now, ammount, unit) - now;
+		}
+
+		public static TimeSpan TimeSpanFromTimeUnits(this long ammount, TimeUnit unit)
+		{
+			return TimeSpanFromTimeUnits((int)ammount, unit);
 		}
 	}
 }

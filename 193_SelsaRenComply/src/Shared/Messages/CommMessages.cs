@@ -24,7 +24,7 @@ namespace SelsaRen.Comply.Shared.Messages
     [KnownType(typeof (CommAddServerMessage))]
     [KnownType(typeof (CommUpdateConfigurationMessage))]
     [KnownType(typeof (CommCheckActivation))]
-    [KnownType(typeof (SystemStatus))]
+    [KnownType(typeof (Status.SystemStatus))]
     [KnownType(typeof (CommInstanceConfigurationRequest))]
     [KnownType(typeof (CommStartIntegrityCheckMessage))]
     [KnownType(typeof (CommStartArchiving))]
@@ -255,7 +255,7 @@ namespace SelsaRen.Comply.Shared.Messages
         /// <summary>
         /// SQLComply service status
         /// </summary>
-        public SystemStatus SystemStatus { get; set; }
+        public Status.SystemStatus SystemStatus { get; set; }
 
         public CommGetStatusDataMessage()
         {

@@ -13,7 +13,7 @@ namespace SelsaRen.Comply.Shared.Packages
     /// One captured database audit event. Pack and Unpack give its compact archive form, CopyTo
     /// copies it to another instance, and LookupIds holds ids cached while storing it.
     /// </summary>
-    public sealed class AuditEvent
+    public class AuditEvent
     {
         private Guid m_id;
         private string m_serverName;
@@ -164,7 +164,7 @@ namespace SelsaRen.Comply.Shared.Packages
             set { m_objectSchemaName = value; }
         }
 
-        public string ObjectName
+        public virtual string ObjectName
         {
             get { return m_objectName; }
             set { m_objectName = value; }
@@ -183,7 +183,7 @@ namespace SelsaRen.Comply.Shared.Packages
         }
 
         public List<SqlObjectName> AccessListTyped { get; set; }
-        public SqlObjectType ObjectType { get; set; }
+        public virtual SqlObjectType ObjectType { get; set; }
 
         /// <summary>
         /// Returns access list as XML for use in SelsaRen Audit

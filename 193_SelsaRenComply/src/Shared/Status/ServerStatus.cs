@@ -1,5 +1,4 @@
 using SelsaRen.Comply.Shared.Communication;
-using SelsaRen.Remote;
 
 namespace SelsaRen.Comply.Shared.Status
 {

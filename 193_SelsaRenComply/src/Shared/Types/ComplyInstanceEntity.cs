@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-using SelsaRen.Comply.Shared.Configurations;
 using SelsaRen.Comply.Shared.Security;
 
 namespace SelsaRen.Comply.Shared.Types

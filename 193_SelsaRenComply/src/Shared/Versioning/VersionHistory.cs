@@ -47,7 +47,7 @@ namespace SelsaRen.Comply.Shared.Versioning
 					// releaseNumber = 1 after the highest known number.
 					s_current = new VersionInfo
 					            	{
-					            		Version = ProductInfo.Version.ToString(),
+					            		Version = ProductInfo.Instance.Version.ToString(),
 					            		MajorReleaseNumber = Versions.Max(v => v.MajorReleaseNumber) + 1,
 					            		ReleaseNumber = Versions.Max(v => v.ReleaseNumber) + 1
 					            	};

@@ -36,10 +36,5 @@ namespace System.Linq
             
             return list;
         }
-
-        public static HashSet<T> ToHashSet<T>(this IEnumerable<T> source)
-        {
-            return new HashSet<T>(source);
-        }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using SelsaRen.Comply.Shared.Helpers;
-using SelsaRen.Logging;
 
 namespace SelsaRen.Comply.Shared.Alerts
 {

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 using SelsaRen.Comply.Shared.Alerts.Monitors;
-using SelsaRen.Comply.Shared.EnterpriseConnectivity;
 using SelsaRen.Comply.Shared.Event;
-using SelsaRen.Comply.Shared.Interfaces;
 using SelsaRen.Comply.Shared.Packages;
 
 namespace SelsaRen.Comply.Shared.Alerts
@@ -292,14 +290,14 @@ namespace SelsaRen.Comply.Shared.Alerts
 
 		private static HashSet<OperationType> GetOperations(this AlertType type)
 		{
-			return Mappings.OperationTypePerCategory[OperationCategory.DML];
+			return Mappings.OperationTypePerCategory[OperationCategory.Dml];
 		}
 
 		/// <summary>
 		/// Each level indents 4 more spaces: with startPad 1, level 0 lines get 4 spaces and their
 		/// values 8. Returns an empty string for no conditions, which ends the recursion.
 		/// </summary>
-		public static string BuildConditionsDescription(IEnumerable<Condition> conditions, int level = 0, int startPad = 0)
+		public static string BuildConditionsDescription(this IEnumerable<Condition> conditions, int level = 0, int startPad = 0)
 		{
 			var sb = new StringBuilder();
 			var padVal = (level + startPad) * 4;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Comply.Shared.Alerts.Monitors;
-using SelsaRen.Comply.Shared.Interfaces;
 using SelsaRen.Comply.Shared.Packages;
-using SelsaRen.Comply.Shared.Services;
 using SelsaRen.Comply.Shared.Settings;
 
 namespace SelsaRen.Comply.Shared.Alerts

@@ -166,7 +166,7 @@ namespace SelsaRen.Comply.Shared.Alerts
 
         {
             // The comparison is by property name only, taken from the lambda expression.
-            return AuditEventProperty.Name == Utilities.@_<Packages.AuditEvent>.Property(auditEventProperty).Name;
+            return AuditEventProperty.Name == @_<Packages.AuditEvent>.Property(auditEventProperty).Name;
         }
 
         public bool IsEqualTo(Condition other)

@@ -350,11 +350,11 @@ namespace SelsaRen.Comply.Shared.Alerts
             Dictionary<AlertingVariableType, string> variables = new Dictionary<AlertingVariableType, string>
             {
                 { AlertingVariableType.ConnectivityMonitorLostConnectionInstances, 
-                    string.Join("; ", LostConnectionInstances.ToArray()) 
+                    string.Join<InstanceId>("; ", LostConnectionInstances.ToArray()) 
                 },
                 {
                     AlertingVariableType.ConnectivityMonitorReconnectedInstances,
-                    string.Join("; ", ReconnectedInstances.ToArray())
+                    string.Join<InstanceId>("; ", ReconnectedInstances.ToArray())
                 },
                 {
                     AlertingVariableType.ConnectivityMonitorTolerancePeriod,

@@ -1,6 +1,5 @@
 using System;
 using SelsaRen.Comply.Shared;
-using SelsaRen.Comply.Shared.Resources.Localization;
 
 namespace SelsaRen.Comply.Shared.BeforeAfter
 {

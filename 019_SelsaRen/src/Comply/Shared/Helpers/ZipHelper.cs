@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using SelsaRen.Common.Compress.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace SelsaRen.Comply.Shared.Helpers
 {

@@ -81,12 +81,12 @@ namespace SelsaRen.Comply.Shared.Types.Entities
         /// </summary>
         public SystemSettings UnpackSystemSettings()
         {
-            return Serialization.CryptoDeserialize<SystemSettings>(Data);
+            return Helpers.Serialization.CryptoDeserialize<SystemSettings>(Data);
         }
 
         public void PackSystemSettings(SystemSettings systemSettings)
         {
-            Data = Serialization.CryptoSerialize(systemSettings);
+            Data = Helpers.Serialization.CryptoSerialize(systemSettings);
         }
     }
 }

@@ -1,0 +1,56 @@
+namespace SelsaRen.Comply.Shared.SystemStatus.StatusTypes
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Status reported for each per-server auditing service.
+    /// </summary>
+    [DataContract]
+    public class AuditingApplicationStatus : Status
+    {
+        #region Constructors
+
+        public AuditingApplicationStatus()
+        {
+        }
+
+        #endregion Constructors
+
+        #region Properties
+
+        [DataMember]
+        public bool IsActivated { get; set; }
+
+        [DataMember]
+        public bool IsBAConfigured { get; set; }
+
+        [DataMember]
+        public bool IsBeforeAfterValidated { get; set; }
+
+        [DataMember]
+        public bool IsConfigurationStopped { get; set; }
+
+        [DataMember]
+        public bool IsTraceCollectionRunning { get; set; }
+
+        /// <summary>
+        /// Fixed per type so consumers can tell status kinds apart without checking the runtime
+        /// type.
+        /// </summary>
+        [DataMember]
+        public override StatusType Type => StatusType.AuditingApplication;
+
+        [DataMember]
+        public string Version { get; set; }
+
+        #endregion Properties
+
+        #region Methods
+
+        public override void Refresh()
+        {
+        }
+
+        #endregion Methods
+    }
+}
