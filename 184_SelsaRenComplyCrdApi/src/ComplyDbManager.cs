@@ -1,9 +1,4 @@
-using SelsaRen.Comply.Core.Common;
-using SelsaRen.Comply.Crd.Api.BulkCopy;
-using SelsaRen.Comply.Crd.Api.Constants;
 using SelsaRen.Comply.Crd.Api.FluentApi;
-using SelsaRen.Comply.Crd.Api.FluentApi.Filtering;
-using SelsaRen.Comply.Crd.Api.FluentApi.Services;
 using SelsaRen.Comply.Shared.Types;
 using SelsaRen.Comply.Shared.Types.Entities;
 using SelsaRen.Common;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Types;
 using SelsaRen.Comply.Shared.Types.Entities;
 using System.Data.SqlClient;

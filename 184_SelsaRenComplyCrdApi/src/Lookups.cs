@@ -1,12 +1,9 @@
-using SelsaRen.Comply.Shared.Serialization.Values;
 using SelsaRen.Comply.Crd.Api;
 using SelsaRen.Comply.Crd.Api.FluentApi;
-using SelsaRen.Comply.Crd.Api.FluentApi.Interfaces.SingleSets;
 using SelsaRen.Comply.Shared.Types;
 using SelsaRen.Comply.Shared.Types.Entities;
 using System;
 using System.Linq.Expressions;
-using SelsaRen.Comply.Shared.Utility;
 
 namespace SelsaRen.Comply.Crd.Api
 {

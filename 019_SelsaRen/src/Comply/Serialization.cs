@@ -7,6 +7,16 @@ namespace SelsaRen.Comply
 {
 	public static class Serialization
 	{
+		public static byte[] CryptoSerialize(object value)
+		{
+			return Shared.Helpers.Serialization.CryptoSerialize(value);
+		}
+
+		public static T CryptoDeserialize<T>(byte[] value) where T : class
+		{
+			return Shared.Helpers.Serialization.CryptoDeserialize<T>(value);
+		}
+
 		public static string ToXmlString(this object instance)
 		{
 			using (StringWriter sw = new StringWriter())

@@ -124,6 +124,15 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi
         }
 
         /// <summary>
+        /// Names the table as the table map writes it; defaultOrderBy is the order the tables are
+        /// handled in (DependencyLevel). Renaming and the row guid column belong to the schema scripts.
+        /// </summary>
+        public ComplyTable<T> Set(string tableName, bool notRenameable, int defaultOrderBy, bool includeRowGuidColumn = false)
+        {
+            return Set(tableName, dependencyLevel: defaultOrderBy);
+        }
+
+        /// <summary>
         /// Returns an identifier built from the table name.
         /// </summary>
         internal string ConstName

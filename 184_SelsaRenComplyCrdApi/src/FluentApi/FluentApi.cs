@@ -1,12 +1,10 @@
 using SelsaRen.Comply.Crd.Api.Mappings;
-using SelsaRen.Comply.Shared.Identifier.Types;
 using SelsaRen.Comply.Shared.Types;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
-using SelsaRen.Comply.Shared.Encryption;
 
 namespace SelsaRen.Comply.Crd.Api.FluentApi
 {
@@ -94,6 +92,15 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi
                 IsNullable = isNullable.Value;
 
             return this;
+        }
+
+        /// <summary>
+        /// Maps the column as the table map writes it: notNull belongs to the schema scripts,
+        /// canBeNull marks the parameter nullable.
+        /// </summary>
+        public ComplyColumn Set(string columnName, SqlDbType dataType, int? size = null, bool notNull = false, bool canBeNull = false)
+        {
+            return Set(columnName, dataType, size, isNullable: canBeNull);
         }
     }
 

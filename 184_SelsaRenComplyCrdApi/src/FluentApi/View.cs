@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using SelsaRen.Comply.Shared.Types;
-using SelsaRen.Comply.Shared.Types.Helpers;
 
 
 namespace SelsaRen.Comply.Crd.Api.FluentApi

@@ -1,5 +1,4 @@
 using SelsaRen.Comply.Crd.Api.FluentApi;
-using SelsaRen.Comply.Shared.Identifier.Types;
 using System;
 using System.Data;
 

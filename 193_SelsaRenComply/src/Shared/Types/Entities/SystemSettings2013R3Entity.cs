@@ -81,12 +81,12 @@ namespace SelsaRen.Comply.Shared.Types.Entities
         /// </summary>
         public SystemSettings UnpackSystemSettings()
         {
-            return Helpers.Serialization.CryptoDeserialize<SystemSettings>(Data);
+            return Serialization.CryptoDeserialize<SystemSettings>(Data);
         }
 
         public void PackSystemSettings(SystemSettings systemSettings)
         {
-            Data = Helpers.Serialization.CryptoSerialize(systemSettings);
+            Data = Serialization.CryptoSerialize(systemSettings);
         }
     }
 }
