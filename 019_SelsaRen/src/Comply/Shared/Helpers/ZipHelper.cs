@@ -232,7 +232,7 @@ namespace SelsaRen.Comply.Shared.Helpers
                     {
                         // Replace strips the folder prefix. It would also remove any later
                         // occurrence of the folder text inside the path.
-                        var relativeFilePath = file.FullName.Replace(dir.FullName, string.Empty).TrimStart('\\');
+                        var relativeFilePath = file.FullName.Replace(dir.FullName, string.Empty).TrimStart(Path.DirectorySeparatorChar);
                         ZipEntry entry = new ZipEntry(relativeFilePath);
                         zos.PutNextEntry(entry);
 

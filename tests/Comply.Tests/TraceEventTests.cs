@@ -1,0 +1,36 @@
+using SelsaRen.Comply.Shared;
+using SelsaRen.Comply.Shared.Event;
+using Xunit;
+
+namespace Comply.Tests
+{
+    public class TraceEventTests
+    {
+        [Fact]
+        public void EventSubClass_OfATraceRow_IsNamedFromTheTable()
+        {
+            // Audit Login (trace event 14): sub class 2 is a pooled connection.
+            Assert.Equal("Pooled", Friendly.GetFriendlyEventSubClass((TraceEventId)14, 2));
+            // Audit Backup/Restore Event (115): sub class 3 is a log backup.
+            Assert.Equal("BackupLog", Friendly.GetFriendlyEventSubClass(TraceEventId.AuditBackupRestoreEvent, 3));
+        }
+
+        [Fact]
+        public void EventSubClass_UnknownOrMissing_FallsBackToTheNumber()
+        {
+            Assert.Equal("7", Friendly.GetFriendlyEventSubClass(TraceEventId.AuditLogin, 7));
+            Assert.Equal("4", Friendly.GetFriendlyEventSubClass(TraceEventId.SqlBatchCompleted, 4));
+            Assert.Equal(string.Empty, Friendly.GetFriendlyEventSubClass(TraceEventId.AuditLogin, null));
+        }
+
+        [Fact]
+        public void BeforeAfterValue_EncodedThenDecoded_IsTheSameText()
+        {
+            const string value = "O'Brien, 42 – ü";
+            var encoded = EncoderDecoder.Encode(value);
+
+            Assert.NotEqual(value, encoded);
+            Assert.Equal(value, EncoderDecoder.Decode(encoded));
+        }
+    }
+}
