@@ -28,7 +28,7 @@ namespace Scripting.Tests
             foreach (string column in columns)
             {
                 string[] parts = column.Split(':');
-                table.Columns.Add(parts[0], parts[1] == "int" ? typeof(int) : parts[1] == "bool" ? typeof(bool) : typeof(string));
+                table.Columns.Add(parts[0], parts[1] == "int" ? typeof(int) : parts[1] == "bool" ? typeof(bool) : parts[1] == "byte" ? typeof(byte) : parts[1] == "short" ? typeof(short) : typeof(string));
             }
             m_rowsets[name] = table;
             return table;
