@@ -13,7 +13,7 @@ namespace SelsaRen.Common.Scripting
     /// Load options
     /// </summary>
     [Serializable]
-    public class LoadOption : ISerializable, IXmlSerializable, IDeserializationCallback, IEquatable<LoadOption>
+    public class LoadOption : ISerializable, System.Xml.Serialization.IXmlSerializable, IDeserializationCallback, IEquatable<LoadOption>
     {
         /// <summary>
         /// Every serialized and XML form holds only the classes that are checked, never the

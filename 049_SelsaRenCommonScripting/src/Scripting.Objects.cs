@@ -430,7 +430,7 @@ namespace SelsaRen.Common.Scripting
 
         private static bool IsLoaded(LoadOption load, SqlObjClass objectClass)
         {
-            return load != null && load.Contains(objectClass) && load[objectClass];
+            return load != null && load[objectClass];
         }
 
         internal SqlObjectsFilter GetObjectsFilter()

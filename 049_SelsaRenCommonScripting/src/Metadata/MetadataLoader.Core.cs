@@ -117,9 +117,7 @@ namespace SelsaRen.Common.Scripting.Metadata
         {
             LoadOption load = new LoadOption();
             FormatProvider.Options.Load.CopyTo(load);
-            foreach (SqlObjClass value in Enum.GetValues(typeof(SqlObjClass)))
-                if (load.Contains(value))
-                    load[value] = false;
+            load.UncheckAll();
             load[objectClass] = true;
             load.CopyTo(FormatProvider.Options.Load);
         }
