@@ -1205,13 +1205,13 @@ namespace SelsaRen.Common.DataScriptLoader
                                     // scripting model holds bare names.
                                     if (string.IsNullOrWhiteSpace(m_SchemaName) == false)
                                     {
-                                        sqlObject = m_Scripter.GetObject(SelsaRen.Common.Scripting.SqlObjClass.SqlUserTable,
+                                        sqlObject = m_Scripter.GetObject(SelsaRen.Common.Scripting.SqlObjClass.Table,
                                             m_SchemaName.Trim().TrimStart('[').TrimEnd(']').Trim(),
                                             m_TableName.Trim().TrimStart('[').TrimEnd(']').Trim());
                                     }
                                     else
                                     {
-                                        sqlObject = m_Scripter.GetObject(SelsaRen.Common.Scripting.SqlObjClass.SqlUserTable,
+                                        sqlObject = m_Scripter.GetObject(SelsaRen.Common.Scripting.SqlObjClass.Table, null,
                                             m_TableName.Trim().TrimStart('[').TrimEnd(']').Trim());
                                     }
                                     if (sqlObject != null)

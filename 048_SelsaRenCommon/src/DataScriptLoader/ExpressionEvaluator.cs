@@ -337,166 +337,166 @@ namespace SelsaRen.Common.DataScriptLoader
       // Ready is both the start state and an accepted state, so an expression that returns here
       // after a comma or closing apostrophe counts as complete.
       StateMachineElement waitForExpression
-          = new StateMachineElement(1, "Ready", D.SQLState.READY, isAccepted: true, isStart: true);
+          = new StateMachineElement(1, "Ready", D.SQLState.READY, isInitialState: true, isAcceptState: true);
 
       /* KEYWORD Start */
       // Null
       StateMachineElement beginNull
-          = new StateMachineElement(10, "NULL", D.SQLState.BEGIN_NULL, isAccepted: false, isStart: true, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(10, "NULL", D.SQLState.BEGIN_NULL, isInitialState: false, isAcceptState: true, userData: D.Marker.BeginRecording);
 
       // Begin TRUE constant
       StateMachineElement beginTrue
-          = new StateMachineElement(11, "BeginTRUEConstant", D.SQLState.TRUE, isAccepted: false, isStart: true, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(11, "BeginTRUEConstant", D.SQLState.TRUE, isInitialState: false, isAcceptState: true, userData: D.Marker.BeginRecording);
 
       // Begin FALSE constant
       StateMachineElement beginFalse
-          = new StateMachineElement(12, "BeginFALSEConstant", D.SQLState.FALSE, isAccepted: false, isStart: true, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(12, "BeginFALSEConstant", D.SQLState.FALSE, isInitialState: false, isAcceptState: true, userData: D.Marker.BeginRecording);
 
       // Binary Constant
       StateMachineElement beginBinaryConstant
-          = new StateMachineElement(20, "BeginBinaryConstant", D.SQLState.BINARY_CONSTANT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(20, "BeginBinaryConstant", D.SQLState.BINARY_CONSTANT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Money Constant
       StateMachineElement beginMoneyConstant
-          = new StateMachineElement(30, "BeginMoneyConstant", D.SQLState.MONEY_CONSTANT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(30, "BeginMoneyConstant", D.SQLState.MONEY_CONSTANT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // String Constant
       StateMachineElement beginStringConst
-          = new StateMachineElement(40, "BeginStringConst", D.SQLState.STRING_CONSTANT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(40, "BeginStringConst", D.SQLState.STRING_CONSTANT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Unicode String Constant
       StateMachineElement beginUnicodeStringConst
-          = new StateMachineElement(50, "BeginUnicodeStringConst", D.SQLState.UNICODE_STRING_CONSTANT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(50, "BeginUnicodeStringConst", D.SQLState.UNICODE_STRING_CONSTANT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Number Constant (Base 10)
       StateMachineElement beginNumberConstant
-          = new StateMachineElement(60, "BeginNumberConstant", D.SQLState.NUMBER_CONSTANT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(60, "BeginNumberConstant", D.SQLState.NUMBER_CONSTANT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // SQL Server CLR geography Methods
 
       // Begin Geography StGeomFromText statement
       StateMachineElement beginGeoStGeomFromText
-          = new StateMachineElement(61, "BeginGeographyGeomFromText", D.SQLState.GEOGRAPHY_STATEMENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(61, "BeginGeographyGeomFromText", D.SQLState.GEOGRAPHY_STATEMENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Open Geography content
       StateMachineElement beginGeoContent
-          = new StateMachineElement(62, "OpenGeographyContent", D.SQLState.BEGIN_GEOGRAPHY_CONTENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(62, "OpenGeographyContent", D.SQLState.BEGIN_GEOGRAPHY_CONTENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Geography content
       StateMachineElement geoContent
-          = new StateMachineElement(63, "GeographyContent", D.SQLState.GEOGRAPHY_CONTENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(63, "GeographyContent", D.SQLState.GEOGRAPHY_CONTENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Begin Geography StPointFromText statement
       StateMachineElement beginGeoPointFromText
-          = new StateMachineElement(64, "BeginGeographyPointFromText", D.SQLState.GEOGRAPHY_STATEMENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(64, "BeginGeographyPointFromText", D.SQLState.GEOGRAPHY_STATEMENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Close Geography content
       StateMachineElement endGeoContent
-          = new StateMachineElement(65, "EndGeographyContent", D.SQLState.END_GEOGRAPHY_CONTENT, isAccepted: false, isStart: false, userData: D.Marker.EndRecording);
+          = new StateMachineElement(65, "EndGeographyContent", D.SQLState.END_GEOGRAPHY_CONTENT, isInitialState: false, isAcceptState: false, userData: D.Marker.EndRecording);
 
       // SQL Server CLR geometry Methods
 
       // Begin Geometry StGeomFromText statement
       StateMachineElement beginGeomStGeomFromText
-          = new StateMachineElement(66, "BeginGeometryGeomFromText", D.SQLState.GEOMETRY_STATEMENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(66, "BeginGeometryGeomFromText", D.SQLState.GEOMETRY_STATEMENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Open Geometry content
       StateMachineElement beginGeomContent
-          = new StateMachineElement(67, "OpenGeometryContent", D.SQLState.BEGIN_GEOMETRY_CONTENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(67, "OpenGeometryContent", D.SQLState.BEGIN_GEOMETRY_CONTENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Geometry content
       StateMachineElement geomContent
-          = new StateMachineElement(68, "GeometryContent", D.SQLState.GEOMETRY_CONTENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(68, "GeometryContent", D.SQLState.GEOMETRY_CONTENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Begin Geometry StPointFromText statement
       StateMachineElement beginGeomPointFromText
-          = new StateMachineElement(69, "BeginGeometryPointFromText", D.SQLState.GEOMETRY_STATEMENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(69, "BeginGeometryPointFromText", D.SQLState.GEOMETRY_STATEMENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Close Geometry content
       StateMachineElement endGeomContent
-          = new StateMachineElement(70, "EndGeographyContent", D.SQLState.END_GEOMETRY_CONTENT, isAccepted: false, isStart: false, userData: D.Marker.EndRecording);
+          = new StateMachineElement(70, "EndGeographyContent", D.SQLState.END_GEOMETRY_CONTENT, isInitialState: false, isAcceptState: false, userData: D.Marker.EndRecording);
 
 
       // CLR SQL Server Hierarchyid methods
 
       // Begin HierarchyId::Parse statement
       StateMachineElement beginHierarchyId_Parse
-          = new StateMachineElement(80, "BeginHierarchyId_Parse", D.SQLState.HIERARCHYID_STATEMENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(80, "BeginHierarchyId_Parse", D.SQLState.HIERARCHYID_STATEMENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Opening HierarchyId string
       StateMachineElement beginHierarchyId
-          = new StateMachineElement(81, "OpenHierarchyIdContent", D.SQLState.BEGIN_HIERARCHYID_CONTENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(81, "OpenHierarchyIdContent", D.SQLState.BEGIN_HIERARCHYID_CONTENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // HierarchyId string
       StateMachineElement hierarchyIdContent
-          = new StateMachineElement(82, "HierarchyIdContent", D.SQLState.HIERARCHYID_CONTENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(82, "HierarchyIdContent", D.SQLState.HIERARCHYID_CONTENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // Closing HierarchyId string
       StateMachineElement endHierarchyId
-          = new StateMachineElement(83, "EndHierarchyIdContent", D.SQLState.END_HIERARCHYID_CONTENT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(83, "EndHierarchyIdContent", D.SQLState.END_HIERARCHYID_CONTENT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // CAST (SQL Server Function)
       StateMachineElement HandleCAST
-          = new StateMachineElement(90, "CAST", D.SQLState.BEGIN_CAST, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(90, "CAST", D.SQLState.BEGIN_CAST, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       StateMachineElement CAST_Expression
-          = new StateMachineElement(91, "CAST Expression", D.SQLState.CAST_EXPRESSION, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(91, "CAST Expression", D.SQLState.CAST_EXPRESSION, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       StateMachineElement CAST_DataType
-          = new StateMachineElement(92, "DataType", D.SQLState.CAST_DATA_TYPE, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(92, "DataType", D.SQLState.CAST_DATA_TYPE, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       StateMachineElement CAST_DataType_Length_Begin
-          = new StateMachineElement(93, "Begin DataType Length", D.SQLState.BEGIN_LENGTH_MODIFIER, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(93, "Begin DataType Length", D.SQLState.BEGIN_LENGTH_MODIFIER, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       StateMachineElement CAST_DataType_Length_End
-          = new StateMachineElement(94, "End DataType Length", D.SQLState.END_LENGTH_MODIFIER, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(94, "End DataType Length", D.SQLState.END_LENGTH_MODIFIER, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       StateMachineElement CAST_DataType_XML_Begin
-          = new StateMachineElement(95, "Begin CAST XML Schema", D.SQLState.BEGIN_CAST_XML_SCHEMA, isAccepted: false, isStart: false, userData: D.Marker.EndRecording);
+          = new StateMachineElement(95, "Begin CAST XML Schema", D.SQLState.BEGIN_CAST_XML_SCHEMA, isInitialState: false, isAcceptState: false, userData: D.Marker.EndRecording);
 
 
       // This element is a start state, so it is not counted as an accepted state at the end of the
       // loop.
       StateMachineElement EndCAST
-          = new StateMachineElement(94, "End CAST", D.SQLState.END_CAST, isAccepted: false, isStart: true, userData: D.Marker.EndRecording);
+          = new StateMachineElement(94, "End CAST", D.SQLState.END_CAST, isInitialState: false, isAcceptState: true, userData: D.Marker.EndRecording);
 
 
       // CONVERT (SQL Server Function)
       StateMachineElement HandleCONVERT
-          = new StateMachineElement(100, "CONVERT", D.SQLState.BEGIN_CONVERT, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(100, "CONVERT", D.SQLState.BEGIN_CONVERT, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       StateMachineElement CONVERT_DataType
-          = new StateMachineElement(101, "Begin CONVERT DataType", D.SQLState.CONVERT_DATATYPE, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(101, "Begin CONVERT DataType", D.SQLState.CONVERT_DATATYPE, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       StateMachineElement CONVERT_DataType_Length_Begin
-          = new StateMachineElement(102, "Begin CONVERT length", D.SQLState.BEGIN_CONVERT_LENGTH, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(102, "Begin CONVERT length", D.SQLState.BEGIN_CONVERT_LENGTH, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       StateMachineElement CONVERT_DataType_Length_End
-          = new StateMachineElement(103, "End CONVERT length", D.SQLState.END_CONVERT_LENGTH, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(103, "End CONVERT length", D.SQLState.END_CONVERT_LENGTH, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       StateMachineElement CONVERT_Expression
-          = new StateMachineElement(104, "CONVERT Expression", D.SQLState.CONVERT_EXPRESSION, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(104, "CONVERT Expression", D.SQLState.CONVERT_EXPRESSION, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       StateMachineElement CONVERT_Style
-          = new StateMachineElement(105, "Begin CONVERT Style", D.SQLState.CONVERT_STYLE, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(105, "Begin CONVERT Style", D.SQLState.CONVERT_STYLE, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
       // This element is a start state, like EndCAST.
       StateMachineElement EndCONVERT
-          = new StateMachineElement(106, "End CONVERT", D.SQLState.END_CONVERT, isAccepted: false, isStart: true, userData: D.Marker.EndRecording);
+          = new StateMachineElement(106, "End CONVERT", D.SQLState.END_CONVERT, isInitialState: false, isAcceptState: true, userData: D.Marker.EndRecording);
 
 
       StateMachineElement DataType_XML_Schema_Begin
-          = new StateMachineElement(107, "Begin XML Schema", D.SQLState.BEGIN_CONVERT_XML_SCHEMA, isAccepted: false, isStart: false, userData: D.Marker.EndRecording);
+          = new StateMachineElement(107, "Begin XML Schema", D.SQLState.BEGIN_CONVERT_XML_SCHEMA, isInitialState: false, isAcceptState: false, userData: D.Marker.EndRecording);
 
       StateMachineElement DataType_XML_Schema_End
-          = new StateMachineElement(108, "Begin XML Schema", D.SQLState.END_XML_SCHEMA, isAccepted: false, isStart: false, userData: D.Marker.EndRecording);
+          = new StateMachineElement(108, "Begin XML Schema", D.SQLState.END_XML_SCHEMA, isInitialState: false, isAcceptState: false, userData: D.Marker.EndRecording);
 
 
       // Nested expression
       StateMachineElement beginNested
-          = new StateMachineElement(200, "NestedExpression", D.SQLState.BEGIN_NESTED_EXPRESSION, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+          = new StateMachineElement(200, "NestedExpression", D.SQLState.BEGIN_NESTED_EXPRESSION, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
 
-      StateMachineElement nextExpression = new StateMachineElement(201, "NextExpression", D.SQLState.NEXT_EXPRESSION, isAccepted: false, isStart: false, userData: D.Marker.BeginRecording);
+      StateMachineElement nextExpression = new StateMachineElement(201, "NextExpression", D.SQLState.NEXT_EXPRESSION, isInitialState: false, isAcceptState: false, userData: D.Marker.BeginRecording);
       /* KEYWORD End */
 
 

@@ -12,7 +12,7 @@ namespace SelsaRen.Common.ScriptData.Parser
         /// Order of this list is link order, which decides first-match priority in StateMachine.
         /// </summary>
         private List<StateMachineTransition> Transitions = new List<StateMachineTransition>();
-        public StateMachineElement(int id, string name, object value, bool isInitialState, bool isAcceptState, object userData = null)
+        public StateMachineElement(int id, string name, object value, bool isInitialState = false, bool isAcceptState = false, object userData = null)
         {
             ID = id;
             Name = name;
