@@ -342,6 +342,7 @@ namespace SelsaRen.Common.DataScriptLoader
         {
             DEBUG,
             INFO,
+            Warning,
             ERROR
         }
     }
