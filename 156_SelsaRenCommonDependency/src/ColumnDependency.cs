@@ -97,7 +97,7 @@ namespace SelsaRen.Common.Dependency
               {
                 // $ROWGUID and $IDENTITY count as special only when the server is not SQL2000; on
                 // SQL2000 they stay plain names.
-                if (dbInfo.ServerVersion != ServerType.SQL2000)
+                if (dbInfo.ServerVersion != ServerVersions.Sql2000)
                 {
                   type = ColumnDependencyType.RowGuidCol;
                   return;
@@ -107,7 +107,7 @@ namespace SelsaRen.Common.Dependency
             }
             else
             {
-              if (dbInfo.ServerVersion != ServerType.SQL2000)
+              if (dbInfo.ServerVersion != ServerVersions.Sql2000)
               {
                 type = ColumnDependencyType.IdentityCol;
                 return;

@@ -542,7 +542,7 @@ namespace SelsaRen.Common.Dependency
                 // parsing: parent, service, owning principal and remote principal.
                 switch (sqlObject.ObjectClass)
                 {
-                    case SqlObjClass.Sql2005EventNotification:
+                    case SqlObjClass.EventNotification:
                     {
                         var parser = CreateParsedObject(sqlObject);
                         var evtNote = (Sql2005EventNotification)sqlObject;
@@ -554,7 +554,7 @@ namespace SelsaRen.Common.Dependency
                         if (string.IsNullOrEmpty(evtNote.ServiceName) == false)
                         {
                             // A service name that the finder cannot resolve adds no dependency.
-                            var service = GetObject(SqlObjClass.Sql2005Service, evtNote.ServiceName);
+                            var service = GetObject(SqlObjClass.Service, evtNote.ServiceName);
                             if (service != null)
                             {
                                 parser.Dependencies.Add(CreateDependency(service));
@@ -564,7 +564,7 @@ namespace SelsaRen.Common.Dependency
                         m_tempParsedObjectList.Add(parser);
                     }
                     break;
-                    case SqlObjClass.Sql2005Certificate:
+                    case SqlObjClass.Certificate:
                     {
                         var parser = CreateParsedObject(sqlObject);
                         var cert = (Sql2005Certificate)sqlObject;
@@ -576,7 +576,7 @@ namespace SelsaRen.Common.Dependency
                         m_tempParsedObjectList.Add(parser);
                     }
                     break;
-                    case SqlObjClass.Sql2005AsymmetricKey:
+                    case SqlObjClass.AsymmetricKey:
                     {
                         var parser = CreateParsedObject(sqlObject);
                         var key = (Sql2005AsymmetricKey)sqlObject;
@@ -588,7 +588,7 @@ namespace SelsaRen.Common.Dependency
                         m_tempParsedObjectList.Add(parser);
                     }
                     break;
-                    case SqlObjClass.Sql2005SymmetricKey:
+                    case SqlObjClass.SymmetricKey:
                     {
                         var parser = CreateParsedObject(sqlObject);
                         var key = (Sql2005SymmetricKey)sqlObject;
@@ -600,7 +600,7 @@ namespace SelsaRen.Common.Dependency
                         m_tempParsedObjectList.Add(parser);
                     }
                     break;
-                    case SqlObjClass.Sql2005RemoteServiceBinding:
+                    case SqlObjClass.RemoteServiceBinding:
                     {
                         var binding = (Sql2005RemoteServiceBinding)sqlObject;
                         var tempObj = CreateParsedObject(binding);

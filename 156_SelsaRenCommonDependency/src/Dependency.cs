@@ -36,7 +36,7 @@ namespace SelsaRen.Common.Dependency
         /// <summary>
         /// A supplied metadata object counts as loaded, so no lookup runs for it until DropCache.
         /// </summary>
-        internal Dependency(ObjectRef objRef, DependencyType dependencyType, ItemClass itemClass, ISqlObject sqlObject)
+        internal Dependency(ObjectRef objRef, DependencyType dependencyType, ItemClass itemClass, ISqlObject sqlObject = null)
         {
             base.CopyFrom(objRef);
             this.m_dependencyType = dependencyType;
@@ -277,9 +277,9 @@ namespace SelsaRen.Common.Dependency
                 if (info != null)
                 {
                     SqlObjClass objectType = TypeConvertHelper.ItemClass2SqlObjClass(this.m_objectType);
-                    if (objectType != SqlObjClass.ObjClassNone)
+                    if (objectType != SqlObjClass.All)
                     {
-                        objectType |= SqlObjClass.Internal_ObjClassSchema;
+                        objectType |= SqlObjClass.Schema;
                     }
                     ISqlObject sqlObj = null;
                     // The schema-qualified lookup is tried only for types that take a schema.
@@ -425,7 +425,7 @@ namespace SelsaRen.Common.Dependency
                 }
                 if (info != null)
                 {
-                    SqlObjClass objectType = SqlObjClass.UserTableViewInlineFunction;
+                    SqlObjClass objectType = SqlObjClass.Table | SqlObjClass.View | SqlObjClass.Function;
                     foundObject = info.GetObject(objectType, objRef.SchemaName, objRef.ObjectName);
                     if (foundObject == null)
                     {

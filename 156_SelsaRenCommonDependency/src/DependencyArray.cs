@@ -35,12 +35,12 @@ namespace SelsaRen.Common.Dependency
             }
         }
 
-        public IEnumerator GetEnumerator()
+        IEnumerator IEnumerable.GetEnumerator()
         {
-            return ((IEnumerable<Dependency>)this).GetEnumerator();
+            return GetEnumerator();
         }
 
-        IEnumerator<Dependency> IEnumerable<Dependency>.GetEnumerator()
+        public IEnumerator<Dependency> GetEnumerator()
         {
             return this.data.GetEnumerator();
         }

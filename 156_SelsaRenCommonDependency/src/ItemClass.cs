@@ -200,5 +200,10 @@ namespace SelsaRen.Common.Dependency
 		/// External file format
 		/// </summary>
 		ExternalFileFormat = 0x40000000000L,
+
+		/// <summary>
+		/// Server-level system object
+		/// </summary>
+		System = 0x80000000000L,
 	}
 }

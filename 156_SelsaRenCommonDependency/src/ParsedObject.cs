@@ -1,7 +1,4 @@
 using SelsaRen.Common.GrammarParser;
-using SelsaRen.Common.GrammarParser.Parse;
-using SelsaRen.Common.GrammarParser.Tree;
-using SelsaRen.Common.GrammarParser.Tree.Elements;
 using SelsaRen.Common.Scripting;
 using System.Collections.Generic;
 

@@ -48,12 +48,12 @@ namespace SelsaRen.Common.Dependency
 
         #region Implemented methods
 
-        public IEnumerator GetEnumerator()
+        IEnumerator IEnumerable.GetEnumerator()
         {
-            return ((IEnumerable<ParsedObject>)this).GetEnumerator();
+            return GetEnumerator();
         }
 
-        IEnumerator<ParsedObject> IEnumerable<ParsedObject>.GetEnumerator()
+        public IEnumerator<ParsedObject> GetEnumerator()
         {
             return data.Keys.GetEnumerator();
         }

@@ -8,6 +8,7 @@ namespace SelsaRen.Common.Dependency {
 	internal enum ParsedObjectUseType {
 		none,
 		create,
-		alter
+		alter,
+		field
 	}
 }

@@ -10,6 +10,7 @@ using SelsaRen.Common.GrammarParser.Exceptions;
 using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Scripting;
+using StringHelper = SelsaRen.Common.Dependency.Helpers.StringHelper;
 using ParserError = SelsaRen.Common.GrammarParser.ParserError;
 using Token = SelsaRen.Common.GrammarParser.Tokens.Token;
 

@@ -131,17 +131,6 @@ namespace SelsaRen.Common.Dependency.Helpers
         }
 
         /// <summary>
-        /// find all available objects in database whose id is matching with specified id
-        /// </summary>
-        /// <returns>all available db objects which matching with specified id</returns>
-        private ItemClass[] FindParsedObject(string id, ItemClass types)
-        {
-            // All matching object types are returned, so the caller has to handle zero or several
-            // results.
-            return dbInfo.DetermineType(id, types);
-        }
-
-        /// <summary>
         /// Reads the alias text. The first string literal or identifier under root is used, and a
         /// string literal is unquoted first. If neither is found, the whole text of root is
         /// returned.
@@ -171,18 +160,6 @@ namespace SelsaRen.Common.Dependency.Helpers
             }
         }
 
-        private static int GetCreatePosition(NonterminalToken root)
-        {
-            // The lookup is not recursive, so only a CREATE keyword that is a direct child of root
-            // counts.
-            Token create = root.FindTokenNonRecursive((int)SQLSymbolName.CREATE);
-            if (create != null)
-            {
-                return create.Location.Position;
-            }
-            // -1 means the statement has no direct CREATE token.
-            return -1;
-        }
         /// <summary>
         /// Builds an internal select object for a derived-table alias at the current select level.
         /// The column list is read only when it is not actually a table hint list.
@@ -306,32 +283,6 @@ namespace SelsaRen.Common.Dependency.Helpers
             }
 
             return parameter;
-        }
-
-        /// <summary>
-        /// Gets the type of the parsed object use.
-        /// </summary>
-        /// <param name="symbolName">Name of the symbol.</param>
-        /// <param name="createStatement">The create statement.</param>
-        /// <param name="alterStatement">The alter statement.</param>
-        private static ParsedObjectUseType GetParsedObjectUseType(int symbolName, int createStatement, int alterStatement)
-        {
-            ParsedObjectUseType type;
-
-            if (symbolName == createStatement)
-            {
-                type = ParsedObjectUseType.create;
-            }
-            else if (symbolName == alterStatement)
-            {
-                type = ParsedObjectUseType.alter;
-            }
-            else
-            {
-                // Any symbol other than the create or alter statement is an error.
-                throw new Exception(Resources.CANNOTDETERMINETYPE);
-            }
-            return type;
         }
 
         /// <summary>
@@ -486,66 +437,6 @@ namespace SelsaRen.Common.Dependency.Helpers
             return result;
         }
 
-        private static bool IsFunction(NonterminalToken qualifiedFunction)
-        {
-            Token p = ParsedTreeHelper.FindToken(qualifiedFunction, (int)SQLSymbolName.TABLE_HINT_LIST);
-            // A qualified call counts as a function unless its parenthesised list holds a table
-            // hint such as INDEX, so something like t WITH (NOLOCK) is not treated as a function
-            // call.
-            return p == null || !(IsTableHintList(p));
-        }
-
-        private static bool IsSubQuery(NonterminalToken allExpression)
-        {
-            var idArray = new List<int>();
-            idArray.Add((int)SQLSymbolName.ALL_EXPRESSION);
-            idArray.Add((int)SQLSymbolName.NOT_SEARCH_EXPRESSION);
-            idArray.Add((int)SQLSymbolName.SUBSCRIPTED_EXPRESSION);
-            idArray.Add((int)SQLSymbolName.BRACKETED_EXPRESSION);
-            foreach (int sym in idArray)
-            {
-                // The expression must be a chain of single-child nodes in exactly this order: ALL,
-                // NOT_SEARCH, SUBSCRIPTED, BRACKETED. Any branching or a different node returns
-                // false.
-                if (allExpression != null && allExpression.Symbol.Index == sym && allExpression.Tokens.Length == 1)
-                {
-                    allExpression = allExpression.Tokens[0] as NonterminalToken;
-                }
-                else
-                {
-                    return false;
-                }
-            }
-
-            if (allExpression != null && allExpression.Symbol.Index == (int) SQLSymbolName.QUERY_EXPRESSION)
-            {
-                return true;
-            }
-            return false;
-        }
-
-        private static bool IsTableHintList(Token root)
-        {
-            var idArray = new List<int>();
-            idArray.Add((int)SQLSymbolName.COLUMN_NAME_LIST);
-            var tableHints = ParsedTreeHelper.FindTokens((NonterminalToken)root, (int)SQLSymbolName.COLUMN_NAME, idArray, null);
-
-            if (tableHints.Count > 0)
-            {
-                foreach (NonterminalToken hint in tableHints)
-                {
-                    // A single INDEX, CHANGETABLE or known hint name is enough to treat the whole
-                    // list as table hints. The check reads the first child, so every item must
-                    // have at least one child token.
-                    if (hint.Tokens[0].Symbol.Index == (int) SQLSymbolName.INDEX ||
-                        hint.Tokens[0].Symbol.Index == (int) SQLSymbolName.CHANGETABLE ||
-                        BuildInFunctionsList.IsTableHint(hint.Text))
-                        return true;
-                }
-            }
-            return false;
-        }
-
         private static NonterminalToken ParseSimpleQuery(string sql)
         {
             NonterminalToken result = null;
@@ -558,13 +449,6 @@ namespace SelsaRen.Common.Dependency.Helpers
             {
             }
             return result;
-        }
-
-        private void SetDefaultSchema(string schemaName)
-        {
-            // Schemas form a stack, so the most recent default schema takes effect until it is
-            // popped elsewhere.
-            defaultSchemas.Push(schemaName);
         }
 
         #endregion Methods

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SelsaRen.Common.Dependency.Enums;
 using SelsaRen.Common.Dependency.Internal;
 using SelsaRen.Common.GrammarParser.Tokens;
 

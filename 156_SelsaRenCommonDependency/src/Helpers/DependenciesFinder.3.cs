@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Collections;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Dependency.Internal;
-using SelsaRen.Common.Dependency.Internal.DependencyNameParsers;
-using SelsaRen.Common.Dependency.Internal.DependencyQueue;
-using SelsaRen.Common.GrammarParser.ParserErrors;
 using SelsaRen.Common.Scripting;
 using Microsoft.Data.SqlClient;
-using SelsaRen.Common.GrammarParser.SqlServer;
 
 namespace SelsaRen.Common.Dependency.Helpers
 {

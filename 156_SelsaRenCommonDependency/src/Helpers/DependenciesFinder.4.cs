@@ -2,7 +2,6 @@ using SelsaRen.Common.Dependency.Internal;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
 
-using ServerParser;
 
 using System;
 using System.Collections.Generic;
@@ -26,16 +25,16 @@ namespace SelsaRen.Common.Dependency.Helpers
             {
                 // The start position is read before the parsed object is built, so the saved
                 // statement position covers the whole CREATE text rather than just the name token.
-                int pos = this.GetCreatePosition(root);
+                int pos = GetCreatePosition(root);
                 ParsedObject result = this.CreateParsedObjectWithTehComment(
                     tokenObjectId, ItemClass.UserFunc,
-                    this.GetParsedObjectUseType(
+                    GetParsedObjectUseType(
                         root.Symbol.Index,
                         1957,
                         1695
                     )
                 );
-                ScriptTools.SavePositionStatement(root, pos, result.ScripterSqlObject);
+                ServerParser.ScriptTools.SavePositionStatement(root, pos, result.ScripterSqlObject);
 
                 Token fun_param = ParsedTreeHelper.FindToken(root, 2269, true);
                 if (fun_param != null)
@@ -170,7 +169,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                             if (tocken_sortlist == null) { tocken_sortlist = ParsedTreeHelper.FindToken(root, 2402, false); }
                             if (tocken_sortlist != null)
                             {
-                                List<Dependency> returns = this.FindAllObjectName((NonterminalToken)tocken_sortlist);
+                                DependencyArray returns = this.FindAllObjectName((NonterminalToken)tocken_sortlist);
                                 foreach (Dependency dep in returns)
                                 {
                                     table_column.Columns.Add(this.dbInfo.CreateColumnDependency((ObjectRef)dep));
@@ -190,7 +189,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                     Token where_cond = ParsedTreeHelper.FindToken(filter_token, 1655, false);
                     if (where_cond != null)
                     {
-                        List<ObjectRef> columns = FindDependencyInSearchCondition((NonterminalToken)where_cond);
+                        DependencyArray columns = FindDependencyInSearchCondition((NonterminalToken)where_cond);
                         foreach (ObjectRef val in columns)
                         {
                             table_column.Columns.Add(this.dbInfo.CreateColumnDependency(val));
@@ -248,7 +247,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                         // read from it.
                         if (credential_option_nonterminal.Tokens[0].Symbol.Name == "CREDENTIAL")
                         {
-                            string credential_name = this.GetStringOrObjectNameForLogin(credential_option_nonterminal);
+                            string credential_name = GetStringOrObjectNameForLogin(credential_option_nonterminal);
                             if (credential_name != null)
                             {
                                 Dependency dep_credential = this.CreateDependency(credential_name, DependencyType.createStatement, ItemClass.Credential);
@@ -260,7 +259,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                 NonterminalToken token_sid_cer_key = ParsedTreeHelper.FindToken(root, 2359, false) as NonterminalToken;
                 if (token_sid_cer_key != null && token_sid_cer_key.Tokens.Length > 0)
                 {
-                    string val = this.GetStringOrObjectNameForLogin(token_sid_cer_key);
+                    string val = GetStringOrObjectNameForLogin(token_sid_cer_key);
                     // The keyword that opens the clause decides whether the name refers to a
                     // certificate or to an asymmetric key. Any other clause is ignored.
                     switch (token_sid_cer_key.Tokens[0].Symbol.Name)
@@ -293,16 +292,16 @@ namespace SelsaRen.Common.Dependency.Helpers
             // nothing is created.
             if (tokenTriggerNames.Count == 1)
             {
-                int pos = this.GetCreatePosition(root);
+                int pos = GetCreatePosition(root);
                 ParsedObject result = this.CreateParsedObjectWithTehComment(
                     tokenTriggerNames[0], ItemClass.DDLTrigger,
-                    this.GetParsedObjectUseType(
+                    GetParsedObjectUseType(
                         root.Symbol.Index,
                         1963,
                         1699
                     )
                 );
-                ScriptTools.SavePositionStatement(root, pos, result.ScripterSqlObject);
+                ServerParser.ScriptTools.SavePositionStatement(root, pos, result.ScripterSqlObject);
                 // The trigger's schema is the default while its body is walked, and it is dropped
                 // again right after the walk at line 270.
                 this.SetDefaultSchema(result.InternalSchemaName);
@@ -318,7 +317,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                 // The local variable refers to the same list as result.Dependencies, so removing
                 // special operators through it changes the stored object.
                 DependencyArray deps_internal = result.Dependencies;
-                this.DeleteSpecialOperators(ref deps_internal);
+                DeleteSpecialOperators(ref deps_internal);
             }
 
             return deps;
@@ -335,7 +334,7 @@ namespace SelsaRen.Common.Dependency.Helpers
             {
                 ParsedObject result = this.CreateParsedObjectWithTehComment(
                     id_list[0], ItemClass.MessageTypeObject,
-                    this.GetParsedObjectUseType(
+                    GetParsedObjectUseType(
                         root.Symbol.Index,
                         1965,
                         1701
@@ -391,7 +390,7 @@ namespace SelsaRen.Common.Dependency.Helpers
             {
                 ParsedObject result = this.CreateParsedObjectWithTehComment(
                     tokenObjectId, ItemClass.PartitionFunction,
-                    this.GetParsedObjectUseType(
+                    GetParsedObjectUseType(
                         root.Symbol.Index,
                         1972,
                         1702
@@ -432,7 +431,7 @@ namespace SelsaRen.Common.Dependency.Helpers
             {
                 ParsedObject result = this.CreateParsedObjectWithTehComment(
                     tokenObjectIds[0], ItemClass.PartitionScheme,
-                    this.GetParsedObjectUseType(
+                    GetParsedObjectUseType(
                         root.Symbol.Index,
                         1973,
                         1703
@@ -458,16 +457,16 @@ namespace SelsaRen.Common.Dependency.Helpers
             Token tokenObjectId = ParsedTreeHelper.FindToken(root, 2398, true);
             if (tokenObjectId != null)
             {
-                int pos = this.GetCreatePosition(root);
+                int pos = GetCreatePosition(root);
                 result = this.CreateParsedObjectWithTehComment(
                     tokenObjectId, ItemClass.StoredProc,
-                    this.GetParsedObjectUseType(
+                    GetParsedObjectUseType(
                         root.Symbol.Index,
                         1974,
                         1704
                     )
                 );
-                ScriptTools.SavePositionStatement(root, pos, result.ScripterSqlObject);
+                ServerParser.ScriptTools.SavePositionStatement(root, pos, result.ScripterSqlObject);
             }
             else
             {
@@ -512,7 +511,7 @@ namespace SelsaRen.Common.Dependency.Helpers
             {
                 ParsedObject result = this.CreateParsedObjectWithTehComment(
                     tokenObjectId, ItemClass.Queue,
-                    this.GetParsedObjectUseType(
+                    GetParsedObjectUseType(
                         root.Symbol.Index,
                         1975,
                         1707
@@ -537,7 +536,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                     {
                         // The name is read out of the string literal. An empty result means there
                         // was nothing usable to read, and no dependency is added.
-                        string procNameString2 = this.GetNameFromString(procNameString.Text, true);
+                        string procNameString2 = GetNameFromString(procNameString.Text, true);
                         if (procNameString2 != String.Empty)
                         {
                             result.Dependencies.Add(this.CreateDependency(procNameString2, DependencyType.queueObject, ItemClass.User));
@@ -570,7 +569,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                     // The last identifier is recorded as a user. Every identifier between the
                     // first and the last keeps the item class mapped from a security object.
                     if (i == id_list.Count - 1) { ic = ItemClass.User; }
-                    else { ic = this.TypeConvertHelper.DependencyType2ItemClass(DependencyType.securityObject); }
+                    else { ic = TypeConvertHelper.DependencyType2ItemClass(DependencyType.securityObject); }
                     result.Dependencies.Add(this.CreateDependency(id_list[i].Text, DependencyType.securityObject, ic));
                 }
                 Token remote_serv_binding = ParsedTreeHelper.FindToken(root, 40, false);
@@ -578,7 +577,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                 {
                     // The service is given as a string literal, so its name is read from the text.
                     // An empty name is skipped.
-                    string serv2 = this.GetNameFromString(remote_serv_binding.Text, true);
+                    string serv2 = GetNameFromString(remote_serv_binding.Text, true);
                     if (serv2 != String.Empty)
                     {
                         result.Dependencies.Add(this.CreateDependency(serv2, DependencyType.remServiceBindObject, ItemClass.Service));
@@ -619,7 +618,7 @@ namespace SelsaRen.Common.Dependency.Helpers
             {
                 ParsedObject result = this.CreateParsedObjectWithTehComment(
                     id_list[0], ItemClass.Route,
-                    this.GetParsedObjectUseType(
+                    GetParsedObjectUseType(
                         root.Symbol.Index,
                         1981,
                         1714
@@ -642,7 +641,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                         Token service_name = ParsedTreeHelper.FindToken(clause, 40, false);
                         if (service_name != null)
                         {
-                            string serviceName2 = this.GetNameFromString(service_name.Text, true);
+                            string serviceName2 = GetNameFromString(service_name.Text, true);
                             if (serviceName2 != String.Empty)
                             {
                                 Dependency depService = this.CreateDependency(serviceName2, DependencyType.createStatement, ItemClass.Service);
@@ -679,8 +678,8 @@ namespace SelsaRen.Common.Dependency.Helpers
                 );
                 // Unlike the function path, the position here is read after the rule object is
                 // created.
-                int pos = this.GetCreatePosition(root);
-                ScriptTools.SavePositionStatement(root, pos, result.ScripterSqlObject);
+                int pos = GetCreatePosition(root);
+                ServerParser.ScriptTools.SavePositionStatement(root, pos, result.ScripterSqlObject);
                 Token search_cond = ParsedTreeHelper.FindToken(root, 1655, false);
                 if (search_cond != null)
                 {
@@ -884,7 +883,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                 Token searchCondToken = ParsedTreeHelper.FindToken(root, 1655, false);
                 if (searchCondToken != null)
                 {
-                    List<ObjectRef> searchConds = FindDependencyInSearchCondition((NonterminalToken)searchCondToken);
+                    DependencyArray searchConds = FindDependencyInSearchCondition((NonterminalToken)searchCondToken);
                     foreach (ObjectRef searchCond in searchConds)
                     {
                         res.Columns.Add(this.dbInfo.CreateColumnDependency(searchCond));

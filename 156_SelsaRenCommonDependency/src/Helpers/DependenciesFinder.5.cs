@@ -1,25 +1,11 @@
-using SelsaRen.Common.Dependency.Interfaces;
-using SelsaRen.Common.Dependency.MultiDatabase;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
-using SelsaRen.Common.Scripting.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Scripting.Users;
-using SelsaRen.Common.Scripting.Schemas;
-using SelsaRen.Common.Scripting.Databases;
-using SelsaRen.Common.Scripting.Tables;
-using SelsaRen.Common.Scripting.Views;
 using SelsaRen.Common.Scripting.Types;
-using SelsaRen.Common.Scripting.XmlSchemaCollections;
 using SelsaRen.Common.Dependency.Internal;
-using SelsaRen.Common.Dependency.Helpers.TSqlSystem;
-using SelsaRen.Common.Scripting.Enums;
-using SelsaRen.Common.Scripting.Helpers;
-using SelsaRen.Common.Scripting.VersionUpdater;
-using SelsaRen.Common.Scripting.Helpers.Parsed;
 
 namespace SelsaRen.Common.Dependency.Helpers
 {

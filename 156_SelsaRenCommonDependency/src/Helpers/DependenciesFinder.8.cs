@@ -6,9 +6,6 @@ using System.Linq;
 using SelsaRen.Common.Dependency.Internal;
 using SelsaRen.Common.Dependency.Types;
 using SelsaRen.Common.GrammarParser.Tokens;
-using SelsaRen.Common.Scripting.Abstracts;
-using SelsaRen.Common.Tokens.TypedTokens;
-using SelsaRen.Common.Types;
 
 namespace SelsaRen.Common.Dependency.Helpers
 {

@@ -4,68 +4,12 @@ using System.Globalization;
 using SelsaRen.Common.Dependency.Internal;
 using SelsaRen.Common.Dependency.Types;
 using SelsaRen.Common.GrammarParser;
-using SelsaRen.Common.GrammarParser.Scopus;
 using SelsaRen.Common.GrammarParser.Tokens;
 
 namespace SelsaRen.Common.Dependency.Helpers
 {
 	internal partial class DependenciesFinder
     {
-        private readonly Internal.DataSourceCollector dataSourceCollector;
-        private readonly DatabaseInfo dbInfo;
-        private readonly Stack<String> defaultSchemas = new Stack<String>();
-        private readonly bool skipScanningDropNonessentialClasses;
-        private readonly bool tableAsChildOfTrigger;
-        private readonly TechnicalCommentsList technicalComments;
-        private readonly Stack<InternalDependency> internalDeps = new Stack<InternalDependency>();
-        private int currentScriptIndex;
-        private int inProcedure;
-        private long selectLevel;
-        private string schemaOfCreateSchemaStatement = String.Empty;
-
-        internal Int32 ObjectOrderNumber { get; set; } = 1;
-
-        internal DependenciesFinder(DatabaseInfo databaseInfo, Boolean tableAsChildOfTrigger,
-            Boolean skipScanningDropNonessentialClasses)
-        {
-            dbInfo = databaseInfo;
-            this.tableAsChildOfTrigger = tableAsChildOfTrigger;
-            this.skipScanningDropNonessentialClasses = skipScanningDropNonessentialClasses;
-
-            technicalComments = new TechnicalCommentsList(dbInfo);
-            dataSourceCollector = new Internal.DataSourceCollector(dbInfo);
-            Initialize();
-        }
-
-        internal Int32 CurrentScriptIndex
-        {
-            get => currentScriptIndex;
-            set => currentScriptIndex = value;
-        }
-
-        /// <summary>
-        /// The innermost pushed schema wins. When nothing has been pushed, the database default is
-        /// used.
-        /// </summary>
-        private String DefaultSchema
-        {
-            get
-            {
-                if (defaultSchemas.Count > 0)
-                    return defaultSchemas.Peek();
-                return dbInfo.DefaultSchema;
-            }
-        }
-
-        internal TechnicalCommentsList TechnicalComments => technicalComments;
-
-        internal void FindDependency(NonterminalToken root)
-        {
-            foreach (var suroperator in ParsedTreeHelper.FindTokens(root, (int) SelsaRen_EnumTok.suroperator,
-                new List<int> {(Int32) SelsaRen_EnumTok.reindex, (Int32) SelsaRen_EnumTok.update_stat}))
-                FindDependencyInOperator((NonterminalToken) suroperator);
-        }
-
         /// <summary>
         /// Returns the text only when the expression is exactly one string literal. Any other
         /// terminal, or a literal that is not the first token, gives an empty string. An expression
@@ -89,206 +33,6 @@ namespace SelsaRen.Common.Dependency.Helpers
             }
 
             return result;
-        }
-
-        /// <summary>
-        /// Resets all per-run state, including the shared DatabaseInfo. A finder reused for another
-        /// batch has to call this first, or procedure depth and schema state would carry over.
-        /// </summary>
-        internal void Initialize()
-        {
-            inProcedure = 0;
-            defaultSchemas.Clear();
-            technicalComments.ClearComments();
-            dataSourceCollector.Clear();
-            dbInfo.Clear();
-        }
-
-        private Dependency CreateDependency(string id, DependencyType dependencyType)
-        {
-            return dbInfo.CreateDependencyWithSchemaDetect(id, dependencyType, DefaultSchema);
-        }
-
-        private Dependency CreateDependency(string id, DependencyType dependencyType, ItemClass objType)
-        {
-            return dbInfo.CreateDependencyWithSchemaDetect(id, dependencyType, objType, DefaultSchema);
-        }
-
-        private Dependency CreateDependencyWithOutParse(string id, DependencyType dependencyType)
-        {
-            var obj = dbInfo.CreateObjectRefWithDefault(string.Empty);
-            obj.ObjectName = id;
-            return DatabaseInfo.CreateDependency(obj, dependencyType);
-        }
-
-        /// <summary>
-        /// Builds a parsed object and applies the temporary, schema and ordering rules in a fixed
-        /// order.
-        /// </summary>
-        private ParsedObject CreateParsedObject(string id, ItemClass itemClass, ParsedObjectUseType poUseType)
-        {
-            var obj = dbInfo.CreateObjectRefWithDefault(id);
-            return CreateParsedObject(obj, itemClass, poUseType);
-        }
-
-        private ParsedObject CreateParsedObject(ObjectRef obj, ItemClass itemClass, ParsedObjectUseType poUseType)
-        {
-            var result = new ParsedObject(obj, itemClass, null)
-            {
-                ParsedObjectUses = poUseType
-            };
-            if (BuildInFunctionsList.IsTempName(result))
-                result.TemporaryObjectType = TemporaryType.Temporary;
-
-            // Any object created, altered or used inside a procedure body is marked temporary, so
-            // it is never added to the persistent list below.
-            if (inProcedure > 0 && poUseType != ParsedObjectUseType.none)
-                result.TemporaryObjectType = TemporaryType.Temporary;
-
-            // A created object with no schema written in the script takes the schema of an
-            // enclosing CREATE SCHEMA statement first, then the current default schema. Referenced
-            // objects are resolved by lookup instead.
-            if (poUseType == ParsedObjectUseType.create)
-            {
-                if (!result.IsParsedSchemaName)
-                {
-                    if (!string.IsNullOrEmpty(schemaOfCreateSchemaStatement))
-                        result.SchemaName = schemaOfCreateSchemaStatement;
-                    else
-                        result.SchemaName = DefaultSchema;
-                }
-            }
-            else
-            {
-                dbInfo.DetectSchema(result, DefaultSchema);
-            }
-
-            // The global temporary check only runs for objects that are not already temporary. The
-            // object is added to the list before its type is changed to GlobalTemporary.
-            if (result.TemporaryObjectType != TemporaryType.Temporary)
-            {
-                dbInfo.TempParsedObjectList.Add(result);
-                if (BuildInFunctionsList.IsGlobalTempName(result))
-                    result.TemporaryObjectType = TemporaryType.GlobalTemporary;
-            }
-
-            // Only creations use up an order number. For example, three CREATE statements in a row
-            // get 1, 2 and 3, while ALTER and plain uses leave the counter unchanged.
-            if (poUseType == ParsedObjectUseType.create)
-            {
-                result.SetScriptIndex(currentScriptIndex);
-                result.SetObjectOrderNumber(ObjectOrderNumber);
-                ObjectOrderNumber++;
-            }
-
-            return result;
-        }
-
-        /// <summary>
-        /// Outside procedures, technical comments may replace the name of a created or altered
-        /// object. That replacement happens only when ProcessNameFor returns an object. Otherwise,
-        /// and always inside a procedure, the raw token text is used.
-        /// </summary>
-        private ParsedObject CreateParsedObjectWithTehComment(Token token, ItemClass itemClass,
-            ParsedObjectUseType poUseType)
-        {
-            var name = token.Text;
-            var loc = ParsedTreeHelper.GetLocation(token);
-            if (inProcedure == 0)
-            {
-                var obj = dbInfo.CreateObjectRefWithDefault(name);
-                ObjectRef newobj = null;
-                switch (poUseType)
-                {
-                    case ParsedObjectUseType.create:
-                        newobj = technicalComments.ProcessNameForCreate(obj, loc);
-                        break;
-                    case ParsedObjectUseType.alter:
-                        newobj = technicalComments.ProcessNameForAlter(obj);
-                        break;
-                }
-
-                if (newobj != null)
-                    return CreateParsedObject(newobj, itemClass, poUseType);
-            }
-
-            return CreateParsedObject(name, itemClass, poUseType);
-        }
-
-        /// <summary>
-        /// Removes column dependencies whose single name matches one of the aliases. The index only
-        /// advances when nothing was removed, so the element that slides into slot i after a
-        /// removal is checked too.
-        /// </summary>
-        private static void DeleteAliases(ref DependencyArray destination, IEnumerable<string> aliases)
-        {
-            for (var i = 0; i < destination.Count;)
-            {
-                var dep = destination[i];
-                if (dep.IsColumnDependency())
-                {
-                    var found = false;
-                    foreach (var alias in aliases)
-                        if (dep.EqualsBySingleName(alias))
-                        {
-                            found = true;
-                            break;
-                        }
-
-                    if (found)
-                    {
-                        destination.Remove(dep);
-                        continue;
-                    }
-                }
-
-                i++;
-            }
-        }
-
-        /// <summary>
-        /// Strips the trigger pseudo-tables inserted, deleted and updated from the list. Their
-        /// columns are moved onto ownerDep when it is given, so columns read through the
-        /// pseudo-tables count against the owning table.
-        /// </summary>
-        private static void DeleteSpecialOperators(ref Dependency ownerDep, ref DependencyArray dependencies)
-        {
-            var specialOperator = new[] {"inserted", "deleted", "updated"};
-            for (var i = 0; i < dependencies.Count; i++)
-            {
-                var dep = dependencies[i];
-                foreach (var s in specialOperator)
-                    if (dep.EqualsBySingleName(s))
-                    {
-                        if (ownerDep != null)
-                            ownerDep.Columns.AddRange(dep.Columns);
-                        // The index steps back after RemoveAt so the element shifted into this
-                        // slot is not skipped.
-                        dependencies.RemoveAt(i);
-                        i--;
-                        break;
-                    }
-            }
-        }
-
-        /// <summary>
-        /// Same stripping as the overload above, but it only covers inserted and deleted and keeps
-        /// no columns.
-        /// </summary>
-        private static void DeleteSpecialOperators(ref DependencyArray dependencies)
-        {
-            var specialOperator = new[] {"inserted", "deleted"};
-            for (var i = 0; i < dependencies.Count; i++)
-            {
-                var dep = dependencies[i];
-                foreach (var s in specialOperator)
-                    if (dep.EqualsBySingleName(s))
-                    {
-                        dependencies.RemoveAt(i);
-                        i--;
-                        break;
-                    }
-            }
         }
 
         /// <summary>
@@ -433,15 +177,6 @@ namespace SelsaRen.Common.Dependency.Helpers
             return ItemClass.None;
         }
 
-        /// <summary>
-        /// Pop throws on an empty stack, so every call has to follow a matching push of a default
-        /// schema.
-        /// </summary>
-        private void DropDefaultSchema()
-        {
-            defaultSchemas.Pop();
-        }
-
         private DependencyArray FincDependencyInColumnListWithModificator(NonterminalToken token)
         {
             var retVal = new DependencyArray();
@@ -467,31 +202,6 @@ namespace SelsaRen.Common.Dependency.Helpers
         {
             return FindAllObjectByTokenSymbolName(root, new List<Int32> {(Int32) SelsaRen_EnumTok.identifier},
                 DependencyType.select);
-        }
-
-        /// <summary>
-        /// The first item whose reference equals the alias is stamped with the current select level
-        /// and registered as a data source. Alias names only match items that are already at the
-        /// same level, so aliases from outer or inner queries are ignored.
-        /// </summary>
-        private Dependency FindByAlias(IEnumerable<Dependency> dependencies, ObjectRef alias, long currLevel)
-        {
-            foreach (var item in dependencies)
-            {
-                if (((ObjectRef) item).Equals(alias))
-                {
-                    item.Level = currLevel;
-                    dataSourceCollector.AddDataSource(item);
-                    return item;
-                }
-
-                if (item.Level == currLevel)
-                    foreach (var itemalias in item.Aliases)
-                        if (alias.EqualsBySingleName(itemalias))
-                            return item;
-            }
-
-            return null;
         }
 
         /// <summary>

@@ -1,8 +1,7 @@
 namespace SelsaRen.Common.Dependency.Helpers
 {
-    using Dependency.Internal;
+    using SelsaRen.Common.Dependency.Internal;
     using GrammarParser;
-    using GrammarParser.Tokenizer;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
@@ -31,7 +30,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                 parser.ReductionAction = ReductionActionHandler;
                 // Nothing is reduced here unless InitializeActions has filled the action tables
                 // before this call; with empty tables no handler matches and no nodes are pushed.
-                parser.Run(script, DataSource.Default);
+                parser.Run(script, Tokenizer.DataSource.String);
             }
             catch (GrammarParser.Exceptions.ParserException)
             {
@@ -75,7 +74,7 @@ namespace SelsaRen.Common.Dependency.Helpers
         internal static void ReductionActionHandler(ParserState action, Location location, Rule rule)
         {
             // Only completed reductions build nodes; every other parser state is ignored.
-            if (action != ParserState.TokenReduced && action != ParserState.RuleReduced)
+            if (action != ParserState.ReductionEliminated && action != ParserState.Reduction)
             {
                 return;
             }
@@ -425,8 +424,8 @@ namespace SelsaRen.Common.Dependency.Helpers
             // apart from literals.
             s_reduceActions.Add(RuleIds.ConstantNull, e => s_stack.Push(new ConstantNode("NULL", ExpressionConstantType.Null)));
 
-            s_reduceActions.Add(RuleIds.sql_type__object_name, e => s_stack.Push(SqlTypeNode.CreateSqlTypeNodeWithPrecision(s_stack.Pop().Value)));
-            s_reduceActions.Add(RuleIds.sql_type__CURSOR, e => s_stack.Push(SqlTypeNode.CreateSqlTypeNodeWithPrecision("CURSOR")));
+            s_reduceActions.Add(RuleIds.sql_type__object_name, e => s_stack.Push(SqlTypeNode.CreateSqlTypeNodeWithPrecision(s_stack.Pop().Value, null)));
+            s_reduceActions.Add(RuleIds.sql_type__CURSOR, e => s_stack.Push(SqlTypeNode.CreateSqlTypeNodeWithPrecision("CURSOR", null)));
 
             s_reduceActions.Add(RuleIds.sql_type__object_name__sql_type_precision_scale, e =>
             {

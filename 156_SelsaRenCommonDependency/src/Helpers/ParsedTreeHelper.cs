@@ -53,6 +53,16 @@ namespace SelsaRen.Common.Dependency.Helpers
             return includeSubItems ? root.FindTokens(values) : root.FindTokens(values, null, values);
         }
 
+        internal static List<Token> FindTokens(NonterminalToken root, int name, List<int> notEnter)
+        {
+            return root.FindTokens(name, notEnter);
+        }
+
+        internal static List<Token> FindTokens(NonterminalToken root, List<int> names, List<int> notEnter)
+        {
+            return root.FindTokens(names, notEnter);
+        }
+
         internal static List<Token> FindTokens(NonterminalToken root, int name, List<int> enter, List<int> notEnter)
         {
             return root.FindTokens(new int[] { name }, enter != null ? enter.ToArray() : null, notEnter != null ? notEnter.ToArray() : null);

@@ -12,7 +12,7 @@ namespace SelsaRen.Common.Dependency.Helpers
         {
             if (scripter != null)
             {
-                scripter.FormatProvider.Options.ScriptType = ObjectScriptType.Create;
+                scripter.FormatProvider.Options.ScriptType = ObjectScriptType.Parser;
                 scripter.FormatProvider.Options.AddOwnerCommentForParser = true;
                 scripter.FormatProvider.Options.UseMultilineOwnerCommentForParser = true;
                 scripter.FormatProvider.Options.ScriptAssemblyFiles = false;

@@ -74,7 +74,7 @@ namespace SelsaRen.Common.Dependency.Helpers {
 				iTypes |= ItemClass.Table | ItemClass.View;
 			}
 			
-			//For SqlObjClass.UserDataType
+			//For SqlObjClass.DataType
 			if ((types & DependencyType.userDatatype) > 0) 
 			{
 				iTypes |= ItemClass.UserType;
@@ -123,7 +123,7 @@ namespace SelsaRen.Common.Dependency.Helpers {
 				iTypes |= ItemClass.Schema;
 			}
 
-			//For SqlObjClass.ApplicationRole
+			//For SqlObjClass.AppRole
 			if ((types & DependencyType.applicationRoleObject) > 0) 
 			{
 				iTypes |= ItemClass.ApplicationRole;
@@ -135,7 +135,7 @@ namespace SelsaRen.Common.Dependency.Helpers {
 				iTypes |= ItemClass.Aggregate;
 			}
 			
-			//SqlObjClass.MessageTypeObject
+			//SqlObjClass.MessageType
 			if ((types & DependencyType.messageTypeObject) > 0) 
 			{
 				iTypes |= ItemClass.MessageTypeObject;
@@ -199,7 +199,7 @@ namespace SelsaRen.Common.Dependency.Helpers {
 		/// </summary>
 		public static SqlObjClass ItemClass2SqlObjClass(ItemClass types)
 		{
-			// SqlObjClass.None is not used here, so an input with no matching bit returns 0.
+			// SqlObjClass.All is not used here, so an input with no matching bit returns 0.
 			SqlObjClass sqlTypes = 0;
 
 			if ((types & ItemClass.Table) > 0) 
@@ -214,7 +214,7 @@ namespace SelsaRen.Common.Dependency.Helpers {
 			
 			if ((types & ItemClass.StoredProc) > 0) 
 			{
-				sqlTypes |= SqlObjClass.StoredProcedure;
+				sqlTypes |= SqlObjClass.Procedure;
 			}
 
 			if ((types & ItemClass.UserFunc) > 0) 
@@ -239,7 +239,7 @@ namespace SelsaRen.Common.Dependency.Helpers {
 			
 			if ((types & ItemClass.UserType) > 0) 
 			{
-				sqlTypes |= SqlObjClass.UserDataType;
+				sqlTypes |= SqlObjClass.DataType;
 			}
 			
 			if ((types & ItemClass.DDLTrigger) > 0) 
@@ -267,12 +267,12 @@ namespace SelsaRen.Common.Dependency.Helpers {
 			if ((types & ItemClass.CustomType) > 0) 
 			{
 				// CustomType folds into UserDataType, like UserType.
-				sqlTypes |= SqlObjClass.UserDataType;
+				sqlTypes |= SqlObjClass.DataType;
 			}
 
 			if ((types & ItemClass.ApplicationRole) > 0) 
 			{
-				sqlTypes |= SqlObjClass.ApplicationRole;
+				sqlTypes |= SqlObjClass.AppRole;
 			}
 
 			if ((types & ItemClass.Certificate) > 0) 
@@ -292,7 +292,7 @@ namespace SelsaRen.Common.Dependency.Helpers {
 			
 			if ((types & ItemClass.MessageTypeObject) > 0) 
 			{
-				sqlTypes |= SqlObjClass.MessageTypeObject;
+				sqlTypes |= SqlObjClass.MessageType;
 			}
 			
 			if ((types & ItemClass.Route) > 0) 
@@ -362,7 +362,7 @@ namespace SelsaRen.Common.Dependency.Helpers {
 
 			if ((types & ItemClass.RemServiceBinding) > 0)
 			{
-				sqlTypes |= SqlObjClass.RemServiceBinding;
+				sqlTypes |= SqlObjClass.RemoteServiceBinding;
 			}
 
 			if ((types & ItemClass.FulltextStopList) > 0)
@@ -399,7 +399,7 @@ namespace SelsaRen.Common.Dependency.Helpers {
 					return ItemClass.Role;
 				case SqlObjClass.Rule: 
 					return ItemClass.Rule;
-				case SqlObjClass.StoredProcedure: 
+				case SqlObjClass.Procedure: 
 					return ItemClass.StoredProc;
 				case SqlObjClass.Table: 
 					return ItemClass.Table;
@@ -409,11 +409,11 @@ namespace SelsaRen.Common.Dependency.Helpers {
 					return ItemClass.User;
 				case SqlObjClass.Function: 
 					return ItemClass.UserFunc;
-				case SqlObjClass.UserDataType: 
+				case SqlObjClass.DataType: 
 					return ItemClass.UserType;
 				case SqlObjClass.View:
 					return ItemClass.View;
-				case SqlObjClass.ApplicationRole: 
+				case SqlObjClass.AppRole: 
 					return ItemClass.ApplicationRole;
 				case SqlObjClass.Certificate:
 					return ItemClass.Certificate;
@@ -439,17 +439,17 @@ namespace SelsaRen.Common.Dependency.Helpers {
 					return ItemClass.Route;
 				case SqlObjClass.Queue: 
 					return ItemClass.Queue;
-				case SqlObjClass.MessageTypeObject: 
+				case SqlObjClass.MessageType: 
 					return ItemClass.MessageTypeObject;
 				case SqlObjClass.Contract: 
 					return ItemClass.Contract;
 				case SqlObjClass.Assembly: 
 					return ItemClass.Assembly;
-				case SqlObjClass.None: 
+				case SqlObjClass.All: 
 					return ItemClass.None;
 				case SqlObjClass.EventNotification: 
 					return ItemClass.EventNotification;
-				case SqlObjClass.RemServiceBinding: 
+				case SqlObjClass.RemoteServiceBinding: 
 					return ItemClass.RemServiceBinding;
 				case SqlObjClass.SymmetricKey: 
 					return ItemClass.SymmetricKey;

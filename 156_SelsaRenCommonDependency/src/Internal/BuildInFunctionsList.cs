@@ -1031,7 +1031,7 @@ namespace SelsaRen.Common.Dependency.Internal
         {
             if (dep.IsParsedSchemaName) // sys.* not need to be double checked
                 return false;
-            if (dep is ParsedObject && (dep as ParsedObject).ParsedObjectUses != ParsedObjectUses.None)
+            if (dep is ParsedObject && (dep as ParsedObject).ParsedObjectUses != ParsedObjectUseType.none)
                 return false;
             return SysObjNotNeedSchema(dep.ObjectType);
         }

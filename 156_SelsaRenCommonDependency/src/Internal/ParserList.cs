@@ -2,7 +2,6 @@ using SelsaRen.Common.Dependency.Helpers;
 using SelsaRen.Common.Dependency.Properties;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Exceptions;
-using SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Scripting;
 using System;
@@ -64,11 +63,8 @@ namespace SelsaRen.Common.Dependency.Internal
                 {
                     throw new InvalidOperationException(Resources.LOADING_EXPRESSION_GRAMMAR_FAILED);
                 }
-                parserExpression.Mode = Parser.TokenMode.None;
-                parserExpression.States = Parser.OptionStates.ReportErrors
-                                          | Parser.OptionStates.AnalyzeNonterminalTokens
-                                          |
-                                          Parser.OptionStates.ReportUnrecognizedNonterminal;
+                parserExpression.Mode = Parser.TokenMode.TokensOnly;
+                parserExpression.States = Parser.OptionStates.None;
                 SymbolIds.Initialize(grammarExpression);
                 RuleIds.Initialize(grammarExpression);
                 ExpressionTreeHelper.InitializeActions();
@@ -142,14 +138,13 @@ namespace SelsaRen.Common.Dependency.Internal
                 // The statement and token handlers read dependenciesFinder, so it must be set
                 // before Run.
                 dependenciesFinder = inDependenciesFinder;
-                parser.Mode = Parser.TokenMode.None;
-                // Only comment reporting is enabled. Pushed tokens reach the technical comments
-                // through the token handler.
-                parser.States = Parser.OptionStates.ReportComments;
+                parser.Mode = Parser.TokenMode.TokensAndComments;
+                // Comments reach the technical comments through the token handler.
+                parser.States = Parser.OptionStates.SplitByStatement;
                 parser.TokenAction = TokenActionHandler;
                 parser.StatementAction = StatementActionHandler;
                 parser.ProgressInfoAction = OnProgressInfoActionHandler;
-                parser.Run(sql, Tokenizer.DataSource.Buffer);
+                parser.Run(sql, Tokenizer.DataSource.String);
                 return parser;
             }
             catch (ParserException)
@@ -166,10 +161,10 @@ namespace SelsaRen.Common.Dependency.Internal
         internal NonterminalToken Parse(string sql, out IList<ParserError> errors)
         {
             var parser = GetParser();
-            parser.Mode = Parser.TokenMode.JustParse;
+            parser.Mode = Parser.TokenMode.TokensOnly;
             parser.TokenAction = null;
             parser.States = Parser.OptionStates.None;
-            parser.Run(sql, Tokenizer.DataSource.Buffer);
+            parser.Run(sql, Tokenizer.DataSource.String);
             // Errors are copied, so later runs of the shared parser do not change the returned
             // list.
             errors = new List<ParserError>(parser.Errors);
@@ -196,7 +191,7 @@ namespace SelsaRen.Common.Dependency.Internal
             GetParser();
             using (var tokenizer = new Tokenizer(grammarMsSql))
             {
-                tokenizer.Initialize(s, Tokenizer.DataSource.Buffer);
+                tokenizer.Initialize(s, Tokenizer.DataSource.String);
                 Symbol symbol;
                 do
                 {
@@ -264,9 +259,8 @@ namespace SelsaRen.Common.Dependency.Internal
 
         private void TokenActionHandler(ParserState action, Location location, Symbol tokenSymbol, string tokenText)
         {
-            // Only tokens being pushed are forwarded, and only when technical comments are being
-            // collected.
-            if(dependenciesFinder.TechnicalComments != null && action == ParserState.PushingToken)
+            // Only comments are forwarded, and only when technical comments are being collected.
+            if(dependenciesFinder.TechnicalComments != null && (action == ParserState.CommentLineRead || action == ParserState.CommentBlockRead))
                 dependenciesFinder.TechnicalComments.AddComments(tokenText, location);
         }
     }

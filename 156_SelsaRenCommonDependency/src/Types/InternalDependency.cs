@@ -9,7 +9,7 @@ namespace SelsaRen.Common.Dependency.Types
     /// </summary>
     internal class InternalDependency : Dependency
     {
-        public InternalDependency(ObjectRef objRef, DependencyType dependencyType, ItemClass itemClass, ISqlObject sqlObject)
+        public InternalDependency(ObjectRef objRef, DependencyType dependencyType, ItemClass itemClass, ISqlObject sqlObject = null)
             : base(objRef, dependencyType, itemClass, sqlObject)
         {
             this.Columns.OnAddColumn = AddColumnDelegate;
