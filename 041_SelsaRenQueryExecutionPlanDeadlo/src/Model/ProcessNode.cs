@@ -1,0 +1,23 @@
+namespace SelsaRen.QueryExecutionPlan.Deadlocks.Model
+{
+    public partial class Process
+    {
+        public bool CanCollapse => false;
+
+        public bool CanExpand => false;
+
+        public bool ColorScaleEnabled { get; set; }
+
+        public bool IsExpanded { get; set; }
+
+        public bool IsShaded { get; set; }
+
+        public void CollapseSubNodes()
+        {
+        }
+
+        public void ExpandSubNodes()
+        {
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System.IO;
+using System.Linq;
+using SelsaRen.QueryExecutionPlan.Deadlocks;
+using Xunit;
+
+namespace Plan.Tests
+{
+    public class DeadlockTests
+    {
+        const string Graph = @"<deadlock victim=""process2"">
+ <process-list>
+  <process id=""process1"" taskpriority=""0"" logused=""300"" waitresource=""KEY: 5:72057594043564032 (a0c936a3c965)"" waittime=""4000"" ownerId=""1001"" lasttranstarted=""2024-03-01T10:00:00.123"" XDES=""0x1"" lockMode=""U"" status=""suspended"" spid=""53"" sbid=""0"" ecid=""0"" priority=""0"" lastbatchstarted=""2024-03-01T10:00:00.100"" lastbatchcompleted=""2024-03-01T09:59:59.000"" clientapp=""AppA"" hostname=""HOST1"" loginname=""sa"" isolationlevel=""read committed (2)"" currentdb=""5"">
+   <executionStack><frame procname=""adhoc"" line=""2"">  UPDATE dbo.T2 SET b = 1  </frame></executionStack>
+   <inputbuf>UPDATE dbo.T2 SET b = 1</inputbuf>
+  </process>
+  <process id=""process2"" taskpriority=""0"" logused=""200"" waitresource=""PAGE: 5:1:312"" waittime=""3000"" ownerId=""1002"" lasttranstarted=""2024-03-01T10:00:01"" XDES=""0x2"" lockMode=""X"" status=""suspended"" spid=""54"" sbid=""0"" ecid=""0"" priority=""0"" lastbatchstarted=""2024-03-01T10:00:01"" lastbatchcompleted=""2024-03-01T10:00:00"" clientapp=""AppB"" hostname=""HOST2"" loginname=""sa"" isolationlevel=""read committed (2)"" currentdb=""5"">
+   <executionStack><frame procname=""adhoc"" line=""1"">UPDATE dbo.T1 SET a = 1</frame></executionStack>
+   <inputbuf>UPDATE dbo.T1 SET a = 1</inputbuf>
+  </process>
+ </process-list>
+ <resource-list>
+  <keylock hobtid=""72057594043564032"" dbid=""5"" objectname=""db.dbo.T2"" indexname=""PK_T2"" id=""lock1"" mode=""X"" associatedObjectId=""72057594043564032"">
+   <owner-list><owner id=""process2"" mode=""X""/></owner-list>
+   <waiter-list><waiter id=""process1"" mode=""U"" requestType=""wait""/></waiter-list>
+  </keylock>
+  <pagelock fileid=""1"" pageid=""312"" dbid=""5"" objectname=""db.dbo.T1"" id=""lock2"" mode=""IX"" associatedObjectId=""72057594043629568"">
+   <owner-list><owner id=""process1"" mode=""IX""/></owner-list>
+   <waiter-list><waiter id=""process2"" mode=""X"" requestType=""wait""/></waiter-list>
+  </pagelock>
+ </resource-list>
+</deadlock>";
+
+        [Fact]
+        public void Parse_reads_victim_locks_owners_and_waiters()
+        {
+            var victims = DeadlocksParser.Parse(new StringReader("<deadlock-list>" + Graph + "</deadlock-list>"));
+
+            var victim = Assert.Single(victims);
+            Assert.Equal(54, victim.Spid);
+            Assert.Equal("UPDATE dbo.T1 SET a = 1 ", victim.TextData);
+            Assert.Equal(2, victim.Keylocks.Count);
+
+            var key = victim.Keylocks[0];
+            Assert.Equal(LockType.KeyLock, key.LockType);
+            Assert.Equal("db.dbo.T2.PK_T2", key.Name);
+            Assert.Equal(54, key.Owners.Single().spid);
+            Assert.Equal("Owner mode: X", key.Owners.Single().ModeWithOrder);
+            Assert.Equal("Request mode: U", key.Waiters.Single().ModeWithOrder);
+
+            var page = victim.Keylocks[1];
+            Assert.Equal(LockType.PageLock, page.LockType);
+            Assert.True(page.IsRidLock);
+            Assert.Equal(4, victim.Processes.Count);
+            Assert.Equal(4, victim.ProcessesByKeylock.Count);
+            // the lock name carries the wait resource of the process found waiting on it
+            Assert.Equal(key.KeyLockName + "[KEY: 5:72057594043564032 (a0c936a3c965)]", victim.ProcessesByKeylock[0].Keylock);
+        }
+
+        [Fact]
+        public void Each_deadlock_in_a_file_gives_its_own_record()
+        {
+            var victims = DeadlocksParser.Parse(new StringReader("<deadlock-list>" + Graph + Graph.Replace("victim=\"process2\"", "") + "</deadlock-list>"));
+
+            Assert.Equal(2, victims.Count);
+            // with no victim attribute and no victim-list the first process stands as the victim
+            Assert.Equal(53, victims[1].Spid);
+        }
+
+        [Fact]
+        public void Input_without_a_deadlock_is_refused()
+        {
+            Assert.ThrowsAny<System.Exception>(() => DeadlocksParser.Parse(new StringReader("<deadlock-list/>")));
+        }
+    }
+}
