@@ -1,0 +1,574 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Xml.Serialization;
+
+namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
+{
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class RelOpType
+	{
+		[XmlArrayItem("ColumnReference", IsNullable = false)]
+		public ColumnReferenceType[] OutputList { get; set; }
+
+		public WarningsType Warnings { get; set; }
+
+		[XmlArrayItem("RunTimeCountersPerThread", IsNullable = false)]
+		public RunTimeInformationTypeRunTimeCountersPerThread[] RunTimeInformation { get; set; }
+
+		[XmlElement("AdaptiveJoin", typeof(RelOpBaseType))]
+		[XmlElement("Assert", typeof(RelOpBaseType))]
+		[XmlElement("BatchHashTableBuild", typeof(RelOpBaseType))]
+		[XmlElement("Bitmap", typeof(RelOpBaseType))]
+		[XmlElement("Collapse", typeof(RelOpBaseType))]
+		[XmlElement("ComputeScalar", typeof(RelOpBaseType))]
+		[XmlElement("Concat", typeof(RelOpBaseType))]
+		[XmlElement("ConstantScan", typeof(RelOpBaseType))]
+		[XmlElement("CreateIndex", typeof(RelOpBaseType))]
+		[XmlElement("DeletedScan", typeof(RelOpBaseType))]
+		[XmlElement("Extension", typeof(RelOpBaseType))]
+		[XmlElement("Filter", typeof(RelOpBaseType))]
+		[XmlElement("ForeignKeyReferencesCheck", typeof(RelOpBaseType))]
+		[XmlElement("Generic", typeof(RelOpBaseType))]
+		[XmlElement("Hash", typeof(HashType))]
+		[XmlElement("IndexScan", typeof(IndexScanType))]
+		[XmlElement("InsertedScan", typeof(RelOpBaseType))]
+		[XmlElement("LogRowScan", typeof(RelOpBaseType))]
+		[XmlElement("Merge", typeof(MergeType))]
+		[XmlElement("MergeInterval", typeof(RelOpBaseType))]
+		[XmlElement("NestedLoops", typeof(NestedLoopsType))]
+		[XmlElement("OnlineIndex", typeof(RelOpBaseType))]
+		[XmlElement("Parallelism", typeof(ParallelismType))]
+		[XmlElement("ParameterTableScan", typeof(RelOpBaseType))]
+		[XmlElement("PrintDataflow", typeof(RelOpBaseType))]
+		[XmlElement("Put", typeof(RelOpBaseType))]
+		[XmlElement("RemoteFetch", typeof(RelOpBaseType))]
+		[XmlElement("RemoteModify", typeof(RelOpBaseType))]
+		[XmlElement("RemoteQuery", typeof(RelOpBaseType))]
+		[XmlElement("RemoteRange", typeof(RelOpBaseType))]
+		[XmlElement("RemoteScan", typeof(RelOpBaseType))]
+		[XmlElement("RowCountSpool", typeof(RelOpBaseType))]
+		[XmlElement("ScalarInsert", typeof(RelOpBaseType))]
+		[XmlElement("Segment", typeof(RelOpBaseType))]
+		[XmlElement("Sequence", typeof(RelOpBaseType))]
+		[XmlElement("SequenceProject", typeof(RelOpBaseType))]
+		[XmlElement("SimpleUpdate", typeof(RelOpBaseType))]
+		[XmlElement("Sort", typeof(SortType))]
+		[XmlElement("Split", typeof(RelOpBaseType))]
+		[XmlElement("Spool", typeof(RelOpBaseType))]
+		[XmlElement("StreamAggregate", typeof(StreamAggregateType))]
+		[XmlElement("Switch", typeof(RelOpBaseType))]
+		[XmlElement("TableScan", typeof(RelOpBaseType))]
+		[XmlElement("TableValuedFunction", typeof(RelOpBaseType))]
+		[XmlElement("Top", typeof(RelOpBaseType))]
+		[XmlElement("TopSort", typeof(SortType))]
+		[XmlElement("Update", typeof(UpdateType))]
+		[XmlElement("UDX", typeof(RelOpBaseType))]
+		[XmlElement("WindowAggregate", typeof(RelOpBaseType))]
+		[XmlElement("WindowSpool", typeof(RelOpBaseType))]
+		[XmlChoiceIdentifier("ItemElementName")]
+		public RelOpBaseType Item { get; set; }
+
+		[XmlIgnore]
+		public ItemChoiceType ItemElementName { get; set; }
+
+		[XmlAttribute]
+		public double AvgRowSize { get; set; }
+
+		[XmlAttribute]
+		public double EstimateCPU { get; set; }
+
+		[XmlAttribute]
+		public double EstimateIO { get; set; }
+
+		[XmlAttribute]
+		public double EstimateRebinds { get; set; }
+
+		[XmlAttribute]
+		public double EstimateRewinds { get; set; }
+
+		[XmlAttribute]
+		public ExecutionModeType EstimatedExecutionMode { get; set; }
+
+		[XmlIgnore]
+		public bool EstimatedExecutionModeSpecified { get; set; }
+
+		[XmlAttribute]
+		public double EstimateRows { get; set; }
+
+		[XmlAttribute]
+		public double EstimatedRowsRead { get; set; }
+
+		[XmlIgnore]
+		public bool EstimatedRowsReadSpecified { get; set; }
+
+		[XmlAttribute]
+		public LogicalOpType LogicalOp { get; set; }
+
+		[XmlAttribute]
+		public int NodeId { get; set; }
+
+		[XmlAttribute]
+		public bool Parallel { get; set; }
+
+		[XmlAttribute]
+		public bool Partitioned { get; set; }
+
+		[XmlAttribute]
+		public PhysicalOpType PhysicalOp { get; set; }
+
+		[XmlAttribute]
+		public double EstimatedTotalSubtreeCost { get; set; }
+
+		[XmlAttribute]
+		public double TableCardinality { get; set; }
+
+		[XmlIgnore]
+		public bool TableCardinalitySpecified { get; set; }
+
+		/// <summary>
+		/// Estimated bytes that flow out of the operator: estimated rows times the average row size.
+		/// </summary>
+		[XmlIgnore]
+		public double EstimateDataSize => EstimateRows * AvgRowSize;
+
+		/// <summary>
+		/// Rows the operator returned over all threads; null in an estimated plan.
+		/// </summary>
+		[XmlIgnore]
+		public ulong? ActualRows => RunTimeInformation == null ? (ulong?)null : RunTimeInformation.Aggregate(0UL, (sum, t) => sum + t.ActualRows);
+
+		/// <summary>
+		/// The operators that feed this one, in document order.
+		/// </summary>
+		[XmlIgnore]
+		public IEnumerable<RelOpType> Children => Item?.RelOp ?? Enumerable.Empty<RelOpType>();
+
+		/// <summary>
+		/// This operator and all operators below it, depth first.
+		/// </summary>
+		public IEnumerable<RelOpType> GetRelOps()
+		{
+			yield return this;
+			foreach (var child in Children)
+			{
+				if (child == null)
+					continue;
+				foreach (var relOp in child.GetRelOps())
+					yield return relOp;
+			}
+		}
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[XmlType(IncludeInSchema = false, Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public enum ItemChoiceType
+	{
+		AdaptiveJoin, Assert, BatchHashTableBuild, Bitmap, Collapse, ComputeScalar, Concat, ConstantScan, CreateIndex,
+		DeletedScan, Extension, Filter, ForeignKeyReferencesCheck, Generic, Hash, IndexScan, InsertedScan, LogRowScan,
+		Merge, MergeInterval, NestedLoops, OnlineIndex, Parallelism, ParameterTableScan, PrintDataflow, Put,
+		RemoteFetch, RemoteModify, RemoteQuery, RemoteRange, RemoteScan, RowCountSpool, ScalarInsert, Segment,
+		Sequence, SequenceProject, SimpleUpdate, Sort, Split, Spool, StreamAggregate, Switch, TableScan,
+		TableValuedFunction, Top, TopSort, Update, UDX, WindowAggregate, WindowSpool,
+	}
+
+	/// <summary>
+	/// The operator-specific part of a RelOp; every operator kind keeps the operators that feed it.
+	/// </summary>
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	[XmlInclude(typeof(HashType))]
+	[XmlInclude(typeof(IndexScanType))]
+	[XmlInclude(typeof(MergeType))]
+	[XmlInclude(typeof(NestedLoopsType))]
+	[XmlInclude(typeof(ParallelismType))]
+	[XmlInclude(typeof(SortType))]
+	[XmlInclude(typeof(StreamAggregateType))]
+	[XmlInclude(typeof(UpdateType))]
+	public class RelOpBaseType
+	{
+		[XmlArrayItem("DefinedValue", IsNullable = false)]
+		public DefinedValuesListTypeDefinedValue[] DefinedValues { get; set; }
+
+		[XmlElement("RelOp")]
+		public RelOpType[] RelOp { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(AnonymousType = true, Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class DefinedValuesListTypeDefinedValue
+	{
+		[XmlElement("ColumnReference", typeof(ColumnReferenceType))]
+		public object Item { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class HashType : RelOpBaseType
+	{
+		[XmlArrayItem("ColumnReference", IsNullable = false)]
+		public ColumnReferenceType[] HashKeysBuild { get; set; }
+
+		[XmlArrayItem("ColumnReference", IsNullable = false)]
+		public ColumnReferenceType[] HashKeysProbe { get; set; }
+
+		[XmlAttribute]
+		public bool BitmapCreator { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class IndexScanType : RelOpBaseType
+	{
+		[XmlElement("Object")]
+		public ObjectType[] Object { get; set; }
+
+		[XmlAttribute]
+		public bool Lookup { get; set; }
+
+		[XmlAttribute]
+		public bool Ordered { get; set; }
+
+		[XmlAttribute]
+		public string ScanDirection { get; set; }
+
+		[XmlAttribute]
+		public bool ForcedIndex { get; set; }
+
+		[XmlAttribute]
+		public bool ForceSeek { get; set; }
+
+		[XmlAttribute]
+		public bool ForceScan { get; set; }
+
+		[XmlAttribute]
+		public bool NoExpandHint { get; set; }
+
+		[XmlAttribute]
+		public string Storage { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class MergeType : RelOpBaseType
+	{
+		[XmlAttribute]
+		public bool ManyToMany { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class NestedLoopsType : RelOpBaseType
+	{
+		[XmlArrayItem("ColumnReference", IsNullable = false)]
+		public ColumnReferenceType[] OuterReferences { get; set; }
+
+		[XmlAttribute]
+		public bool Optimized { get; set; }
+
+		[XmlAttribute]
+		public bool WithOrderedPrefetch { get; set; }
+
+		[XmlAttribute]
+		public bool WithUnorderedPrefetch { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class ParallelismType : RelOpBaseType
+	{
+		[XmlArrayItem("ColumnReference", IsNullable = false)]
+		public ColumnReferenceType[] PartitionColumns { get; set; }
+
+		[XmlAttribute]
+		public PartitionType PartitioningType { get; set; }
+
+		[XmlIgnore]
+		public bool PartitioningTypeSpecified { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class SortType : RelOpBaseType
+	{
+		[XmlArrayItem("OrderByColumn", IsNullable = false)]
+		public OrderByTypeOrderByColumn[] OrderBy { get; set; }
+
+		[XmlAttribute]
+		public bool Distinct { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(AnonymousType = true, Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class OrderByTypeOrderByColumn
+	{
+		public ColumnReferenceType ColumnReference { get; set; }
+
+		[XmlAttribute]
+		public bool Ascending { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class StreamAggregateType : RelOpBaseType
+	{
+		[XmlArrayItem("ColumnReference", IsNullable = false)]
+		public ColumnReferenceType[] GroupBy { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class UpdateType : RelOpBaseType
+	{
+		[XmlElement("Object")]
+		public ObjectType[] Object { get; set; }
+
+		[XmlAttribute]
+		public bool WithOrderedPrefetch { get; set; }
+
+		[XmlAttribute]
+		public bool WithUnorderedPrefetch { get; set; }
+
+		[XmlAttribute]
+		public bool DMLRequestSort { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class ObjectType
+	{
+		[XmlAttribute]
+		public string Server { get; set; }
+
+		[XmlAttribute]
+		public string Database { get; set; }
+
+		[XmlAttribute]
+		public string Schema { get; set; }
+
+		[XmlAttribute]
+		public string Table { get; set; }
+
+		[XmlAttribute]
+		public string Index { get; set; }
+
+		[XmlAttribute]
+		public string Alias { get; set; }
+
+		[XmlAttribute]
+		public string IndexKind { get; set; }
+
+		[XmlAttribute]
+		public string Storage { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class ColumnReferenceType
+	{
+		[XmlAttribute]
+		public string Server { get; set; }
+
+		[XmlAttribute]
+		public string Database { get; set; }
+
+		[XmlAttribute]
+		public string Schema { get; set; }
+
+		[XmlAttribute]
+		public string Table { get; set; }
+
+		[XmlAttribute]
+		public string Alias { get; set; }
+
+		[XmlAttribute]
+		public string Column { get; set; }
+
+		[XmlAttribute]
+		public bool ComputedColumn { get; set; }
+
+		[XmlAttribute]
+		public string ParameterDataType { get; set; }
+
+		[XmlAttribute]
+		public string ParameterCompiledValue { get; set; }
+
+		[XmlAttribute]
+		public string ParameterRuntimeValue { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(AnonymousType = true, Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class RunTimeInformationTypeRunTimeCountersPerThread
+	{
+		[XmlAttribute]
+		public int Thread { get; set; }
+
+		[XmlAttribute]
+		public ulong ActualRows { get; set; }
+
+		[XmlAttribute]
+		public ulong ActualRowsRead { get; set; }
+
+		[XmlAttribute]
+		public ulong ActualEndOfScans { get; set; }
+
+		[XmlAttribute]
+		public ulong ActualExecutions { get; set; }
+
+		[XmlAttribute]
+		public ulong ActualElapsedms { get; set; }
+
+		[XmlAttribute]
+		public ulong ActualCPUms { get; set; }
+
+		[XmlAttribute]
+		public ulong ActualScans { get; set; }
+
+		[XmlAttribute]
+		public ulong ActualLogicalReads { get; set; }
+
+		[XmlAttribute]
+		public ulong ActualPhysicalReads { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class WarningsType
+	{
+		[XmlElement("ColumnsWithNoStatistics", typeof(ColumnReferenceListType))]
+		[XmlElement("MemoryGrantWarning", typeof(MemoryGrantWarningInfo))]
+		[XmlElement("PlanAffectingConvert", typeof(AffectingConvertWarningType))]
+		[XmlElement("SpillToTempDb", typeof(SpillToTempDbType))]
+		[XmlElement("Wait", typeof(WaitWarningType))]
+		public object[] Items { get; set; }
+
+		[XmlAttribute]
+		public bool NoJoinPredicate { get; set; }
+
+		[XmlIgnore]
+		public bool NoJoinPredicateSpecified { get; set; }
+
+		[XmlAttribute]
+		public bool SpatialGuess { get; set; }
+
+		[XmlIgnore]
+		public bool SpatialGuessSpecified { get; set; }
+
+		[XmlAttribute]
+		public bool UnmatchedIndexes { get; set; }
+
+		[XmlIgnore]
+		public bool UnmatchedIndexesSpecified { get; set; }
+
+		[XmlAttribute]
+		public bool FullUpdateForOnlineIndexBuild { get; set; }
+
+		[XmlIgnore]
+		public bool FullUpdateForOnlineIndexBuildSpecified { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class ColumnReferenceListType
+	{
+		[XmlElement("ColumnReference")]
+		public ColumnReferenceType[] ColumnReference { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class MemoryGrantWarningInfo
+	{
+		[XmlAttribute]
+		public string GrantWarningKind { get; set; }
+
+		[XmlAttribute]
+		public ulong RequestedMemory { get; set; }
+
+		[XmlAttribute]
+		public ulong GrantedMemory { get; set; }
+
+		[XmlAttribute]
+		public ulong MaxUsedMemory { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class AffectingConvertWarningType
+	{
+		[XmlAttribute]
+		public string ConvertIssue { get; set; }
+
+		[XmlAttribute]
+		public string Expression { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class SpillToTempDbType
+	{
+		[XmlAttribute]
+		public ulong SpillLevel { get; set; }
+
+		[XmlAttribute]
+		public ulong SpilledThreadCount { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class WaitWarningType
+	{
+		[XmlAttribute]
+		public string WaitType { get; set; }
+
+		[XmlAttribute]
+		public ulong WaitTime { get; set; }
+	}
+}
