@@ -1,0 +1,11 @@
+using GalaSoft.MvvmLight;
+
+namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Utils
+{
+    /// <summary>
+    /// Base of the bindable model objects.
+    /// </summary>
+    public abstract class AbstractModelBase : ObservableObject
+    {
+    }
+}
