@@ -1,0 +1,9 @@
+namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.ViewModel
+{
+    /// <summary>
+    /// Base of the plan model's bindable objects.
+    /// </summary>
+    public class ViewModelBase : GalaSoft.MvvmLight.ViewModelBase
+    {
+    }
+}
