@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 using SelsaRen.Common.Logging;
+using SelsaRen.Common.UpdaterService;
 using System.Reflection;
 using System.Windows;
 

@@ -7,5 +7,9 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Utils
     /// </summary>
     public abstract class AbstractModelBase : ObservableObject
     {
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
     }
 }

@@ -1,9 +1,11 @@
+using SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Utils;
+
 namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.ViewModel
 {
     /// <summary>
     /// Base of the plan model's bindable objects.
     /// </summary>
-    public class ViewModelBase : GalaSoft.MvvmLight.ViewModelBase
+    public class ViewModelBase : AbstractModelBase
     {
     }
 }
