@@ -1,7 +1,5 @@
 using System;
-using SQLDataTools;
 using SelsaRen.Common;
-using SelsaRen.Common.Exceptions;
 using System.Text;
 using System.Collections.Generic;
 
@@ -10,48 +8,11 @@ namespace SelsaRen.Common.Scripting
     /// <summary>
     /// Controls which objects will be scripted along with the requested objects
     /// </summary>
-    [Serializable]
-    public enum IncludingOwners
-    {
-        /// <summary>
-        /// Use configuration - default mode (ScriptingAddDependentTable, ScriptingDdlAlwaysRecompileProcedures, etc)
-        /// </summary>
-        UseConfiguration = 0,
-        /// <summary>
-        /// Include owning tables - foreign tables affected by required foreign keys
-        /// </summary>
-        WithOwningTables = 1,
-        /// <summary>
-        /// Always recompile owning procedures
-        /// </summary>
-        WithOwningProcedures = 2,
-        /// <summary>
-        /// Do not include any other object types along with the requested objects
-        /// WARNING: This options will produce script that CANNOT be used for syncronization
-        /// </summary>
-        WithNoObjects = 3
-    }
-
-    /// <summary>
-    /// Sets which database objects will be updated while the scripting process is executed
-    /// </summary>
-    [Serializable]
-    public enum ObjectScriptType
-    {
-        /// <summary>
-        /// Scripting process will execute as sync
-        /// </summary>
-        Sync = 0,
-        /// <summary>
-        /// Scripting process will only compare database objects (only views, procedures, functions and triggers)
-        /// </summary>
-        CompareOnly = 1,
-    }
     /// <summary>
     /// Scripting options class
     /// </summary>
     [Serializable]
-    public class ScriptingOptions : IScriptingOptions
+    public partial class ScriptingOptions : IScriptingOptions
     {
         /// <summary>
         /// Private members
@@ -1846,115 +1807,4 @@ namespace SelsaRen.Common.Scripting
         }
     }
 
-    /// <summary>
-    /// Database load option values
-    /// </summary>
-    [Serializable]
-    public class LoadOption
-    {
-        /// <summary>
-        /// Private members
-        /// </summary>
-        private Dictionary<SqlObjClass, bool> dictionary = new Dictionary<SqlObjClass, bool>();
-
-        /// <summary>
-        /// Get or set specified SQL object type load value
-        /// </summary>
-        /// <param name="objectClass">SQL object class</param>
-        /// <returns>True if object type should be loaded, otherwise false</returns>
-        public bool this[SqlObjClass objectClass]
-        {
-            get
-            {
-                // Reading a class that was never added throws KeyNotFoundException rather than
-                // returning false, so every class read through a Load* property must be present in
-                // the dictionary first.
-                return dictionary[objectClass];
-            }
-            set
-            {
-                // The indexer setter adds a missing class instead of throwing, so a Load* setter
-                // also works on a fresh or replaced LoadOption.
-                dictionary[objectClass] = value;
-            }
-        }
-
-        /// <summary>
-        /// Add SQL object type 
-        /// </summary>
-        /// <param name="objectClass">SQL object class</param>
-        /// <param name="loadValue">Loading value for SQL object class</param>
-        public void Add(SqlObjClass objectClass, bool loadValue)
-        {
-            // Add uses the indexer rather than Dictionary.Add, so adding a class that is already
-            // present overwrites its value instead of throwing. LoadAllObjects and the constructor
-            // both rely on this.
-            this.dictionary[objectClass] = loadValue;
-        }
-        /// <summary>
-        /// Add SQL object type 
-        /// </summary>
-        /// <param name="objectClass">SQL object class</param>
-        public void Add(SqlObjClass objectClass)
-        {
-            this.Add(objectClass, true);
-        }
-        /// <summary>
-        /// Checks if load options collection contains SQL object class
-        /// </summary>
-        /// <param name="objectClass">SQL object class to check for</param>
-        /// <returns>True if found, otherwise false</returns>
-        public bool Contains(SqlObjClass objectClass)
-        {
-            return this.dictionary.ContainsKey(objectClass);
-        }
-        /// <summary>
-        /// Compares load option collection with another option collection
-        /// </summary>
-        /// <param name="option">Load option collection to compare with</param>
-        /// <returns>True if equals, otherwise false</returns>
-        public bool Equals(LoadOption option)
-        {
-            if (option == null)
-                return false;
-
-            // With equal counts and every key of this instance found in the other with the same
-            // value, both hold exactly the same key set. A class missing on one side and a class
-            // set to false on the other still count as different.
-            if (this.dictionary.Count != option.dictionary.Count)
-                return false;
-            foreach (KeyValuePair<SqlObjClass, bool> pair in this.dictionary)
-            {
-                bool value;
-                if (!option.dictionary.TryGetValue(pair.Key, out value) || value != pair.Value)
-                    return false;
-            }
-            return true;
-        }
-        /// <summary>
-        /// Copies all load options to another destination load option collection
-        /// </summary>
-        /// <param name="clone">Destination load option collection</param>
-        public void CopyTo(LoadOption clone)
-        {
-            // A null dictionary on the source is replaced by an empty one before enumerating, so
-            // copying from it clears the target instead of failing.
-            if (this.dictionary == null)
-                this.dictionary = new Dictionary<SqlObjClass, bool>();
-
-            // The source dictionary may already have been created at this point even if the call
-            // then throws for a null target.
-            if (clone == null)
-                throw new ArgumentNullException("clone");
-            // The target is cleared before copying, so the result is an exact copy of the source
-            // and not a union with what the target held before.
-            if (clone.dictionary == null)
-                clone.dictionary = new Dictionary<SqlObjClass, bool>();
-            else
-                clone.dictionary.Clear();
-
-            foreach (KeyValuePair<SqlObjClass, bool> pair in this.dictionary)
-                clone.Add(pair.Key, pair.Value);
-        }
-    }
 }
