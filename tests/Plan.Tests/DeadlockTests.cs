@@ -67,6 +67,37 @@ namespace Plan.Tests
         }
 
         [Fact]
+        public void Lock_names_and_node_properties_follow_the_lock_kind()
+        {
+            var graph = Graph.Replace(@"<waiter id=""process1"" mode=""U"" requestType=""wait""/>", @"<waiter id=""process9"" mode=""U"" requestType=""wait""/>")
+                .Replace(@" </resource-list>", @"  <exchangeEvent id=""Pipe1"" WaitType=""e_waitPipeGetRow"" nodeId=""2"">
+   <owner-list><owner id=""process1""/></owner-list>
+   <waiter-list><waiter id=""process2""/></waiter-list>
+  </exchangeEvent>
+  <objectlock lockPartition=""0"" objid=""5"" subresource=""FULL"" dbid=""5"" objectname=""db.dbo.T3"" id=""lock3"" mode=""X"" associatedObjectId=""5"">
+   <owner-list><owner id=""process2"" mode=""X""/></owner-list>
+   <waiter-list><waiter id=""process1"" mode=""IX"" requestType=""wait""/></waiter-list>
+  </objectlock>
+ </resource-list>");
+            var victim = DeadlocksParser.Parse(new StringReader(graph)).Single();
+
+            // the waiter is no known process: the lock is tied to the process whose wait resource names its object
+            var key = victim.Keylocks[0];
+            Assert.Empty(key.Waiters);
+            Assert.Equal(key.KeyLockName + "[KEY: 5:72057594043564032 (a0c936a3c965)]", victim.ProcessesByKeylock[0].Keylock);
+
+            var exchange = victim.Keylocks[2];
+            Assert.Equal(LockType.ExchangeEvent, exchange.LockType);
+            Assert.Equal(exchange.KeyLockName, victim.ProcessesByKeylock.First(p => p.Keylock.StartsWith(exchange.KeyLockName)).Keylock);
+            Assert.False(exchange.NodePropertiesVisible);
+
+            var objectLock = victim.Keylocks[3];
+            Assert.Equal(LockType.ObjectLock, objectLock.LockType);
+            Assert.False(objectLock.NodePropertiesVisible);
+            Assert.True(key.NodePropertiesVisible);
+        }
+
+        [Fact]
         public void Input_without_a_deadlock_is_refused()
         {
             Assert.ThrowsAny<System.Exception>(() => DeadlocksParser.Parse(new StringReader("<deadlock-list/>")));
