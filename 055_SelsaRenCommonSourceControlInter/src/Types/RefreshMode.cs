@@ -24,6 +24,21 @@ namespace SelsaRen.Common.SourceControl.Interfaces.Types
         /// Performs no refresh and caches selected dir on open.
         /// CheckOut also leads to Invalidate.
         /// </summary>
-        NonRefreshMode
+        NonRefreshMode,
+
+        /// <summary>
+        /// Drops every cache after an operation, so it loads again (same as InvalidateRefreshMode).
+        /// </summary>
+        ClearAll = InvalidateRefreshMode,
+
+        /// <summary>
+        /// Updates the cached lock state in place; lock info of parents with unknown children is reset.
+        /// </summary>
+        ClearExcept,
+
+        /// <summary>
+        /// Updates the cached lock state in place and keeps the cached versions.
+        /// </summary>
+        ClearAtFolderAndComputeVersionExcept
     }
 }

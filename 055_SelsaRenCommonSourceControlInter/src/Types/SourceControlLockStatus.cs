@@ -16,6 +16,10 @@ namespace SelsaRen.Common.SourceControl.Interfaces.Types {
         /// <summary>
         /// Both locked and busy
         /// </summary>
-        NotFree = Locked | Busy
+        NotFree = Locked | Busy,
+
+        Empty = Free,
+        LockedByMe = Locked,
+        LockedBySomeone = Busy
     }
 }
