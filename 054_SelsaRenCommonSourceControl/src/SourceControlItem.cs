@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using NotImplementedException = System.NotImplementedException;
 using System.Text;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.SourceControl.Classes;

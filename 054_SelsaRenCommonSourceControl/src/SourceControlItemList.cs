@@ -72,6 +72,13 @@ namespace SelsaRen.Common.SourceControl
         }
 
         /// <summary>
+        /// Fills the list with the items of the folder; each implementor overrides it.
+        /// </summary>
+        protected virtual void Load(bool recursive)
+        {
+        }
+
+        /// <summary>
         /// Source control folder.
         /// </summary>
         public ISourceControlFolder Folder

@@ -49,7 +49,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
                         case CommitChangeType.Add:
                             CopyPath(commit.Key, targetPath, true);
                             break;
-                        case CommitChangeType.Edit:
+                        case CommitChangeType.Modify:
                             CopyPath(commit.Key, targetPath, true);
                             break;
                         case CommitChangeType.Delete:
@@ -117,7 +117,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
                         // happened and only the staging fails.
                         m_pathsForCommit.Add(targetPath, changeType);
                         break;
-                    case CommitChangeType.Edit:
+                    case CommitChangeType.Modify:
                         File.Copy(sourcePath, targetPath, true);
                         m_pathsForCommit.Add(targetPath, changeType);
                         break;
@@ -133,6 +133,14 @@ namespace SelsaRen.SourceControl.WorkingFolder
             }
 
             return response;
+        }
+
+        /// <summary>
+        /// Drops the staged changes; files already copied stay as they are.
+        /// </summary>
+        public void RevertChanges(bool offline = true)
+        {
+            m_pathsForCommit.Clear();
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
         
         public ISourceControlResponse CheckOut(bool setLock, string comment, bool overwrite)
         {
-            Logger.Trace(string.Format(Properties.Resources.WFLOGGERCHECKOUTCALL, RepositoryPath));
+            Logger.Trace(string.Format(Properties.Resources.WFLOGGERCHECKOUTCALL, RepositoryPath, comment, setLock));
             SourceControlResponse response = new SourceControlResponse();
 
             try
@@ -46,7 +46,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 
         public ISourceControlResponse Get(bool overwrite)
         {
-            Logger.Trace(string.Format(Properties.Resources.WFLOGGERGETCALL, RepositoryPath));
+            Logger.Trace(string.Format(Properties.Resources.WFLOGGERGETCALL, RepositoryPath, string.Empty, overwrite));
             // A get is a check-out without a lock and without a comment.
             return CheckOut(false, null, overwrite);
         }
@@ -81,7 +81,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 
         public ISourceControlResponse CheckIn(bool keepLock, string comment)
         {
-            Logger.Trace(string.Format(Properties.Resources.WFLOGGERCHECKINCALL, RepositoryPath));
+            Logger.Trace(string.Format(Properties.Resources.WFLOGGERCHECKINCALL, RepositoryPath, false, comment));
             SourceControlResponse response = new SourceControlResponse();
 
             try
@@ -109,6 +109,20 @@ namespace SelsaRen.SourceControl.WorkingFolder
             // caught, and the response is always empty.
             IOHelper.CopyFile(LocalPath, targetPath, overwrite);
             return new SourceControlResponse();
+        }
+
+        public ISourceControlResponse GetByLabel(string labelName, string localPath, bool overwrite)
+        {
+            CheckLabelsSupport();
+            return new SourceControlResponse();
+        }
+
+        /// <summary>
+        /// A plain folder keeps only its current version.
+        /// </summary>
+        public ISourceControlResponse GetByVersion(ISourceControlVersion version, string localPath, bool overwrite)
+        {
+            return GetLatestVersion(localPath, overwrite);
         }
 
         public ISourceControlResponse Delete(string comment)

@@ -117,7 +117,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 
 		public ISourceControlResponse CheckOut(bool setLock, bool recursive, string comment, bool overwrite, int timeout = 10)
 		{
-			Logger.Trace(Properties.Resources.WFLOGGERCHECKOUTCALL, RepositoryPath);
+			Logger.Trace(Properties.Resources.WFLOGGERCHECKOUTCALL, RepositoryPath, comment, setLock);
 			var response = new SourceControlResponse();
 
 			try
@@ -142,7 +142,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 
 		public ISourceControlResponse Get(bool recursive, bool overwrite)
 		{
-			Logger.Trace(string.Format(Properties.Resources.WFLOGGERGETCALL, RepositoryPath));
+			Logger.Trace(string.Format(Properties.Resources.WFLOGGERGETCALL, RepositoryPath, string.Empty, overwrite));
 			// A get is a check-out without a lock; overwrite is passed on but CheckOut never reads
 			// it.
 			return CheckOut(false, recursive, null, overwrite);
@@ -156,7 +156,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 			try
 			{
 				ValidUndoCheckOutFolder(recursive, null);
-				if (action == SourceControlUndoCheckoutAction.DeleteCheckedOutFiles)
+				if (action == SourceControlUndoCheckoutAction.Delete)
 				{
 					if (Directory.Exists(LocalPath))
 					{
@@ -179,14 +179,14 @@ namespace SelsaRen.SourceControl.WorkingFolder
 
 		public ISourceControlResponse CheckIn(bool keepLock, bool recursive, string comment)
 		{
-			Logger.Trace(string.Format(Properties.Resources.WFLOGGERCHECKINCALL, RepositoryPath));
+			Logger.Trace(string.Format(Properties.Resources.WFLOGGERCHECKINCALL, RepositoryPath, true, comment));
 			var response = new SourceControlResponse();
 
 			try
 			{
 				// Only validates; no files move on check-in because the working copy is never
 				// copied back.
-				ValidCheckInFolder(recursive, false);
+				ValidCheckInFolder(recursive, false, false);
 			}
 			catch (Exception ex)
 			{
@@ -206,9 +206,52 @@ namespace SelsaRen.SourceControl.WorkingFolder
 			return CheckOut(false, true, string.Empty, true);
 		}
 
+		public ISourceControlResponse GetByLabel(string labelName, string localPath, bool recursive, bool overwrite)
+		{
+			CheckLabelsSupport();
+			return new SourceControlResponse();
+		}
+
+		/// <summary>
+		/// A plain folder keeps only its current version.
+		/// </summary>
+		public ISourceControlResponse GetByVersion(ISourceControlVersion version, string localPath, bool recursive, bool overwrite)
+		{
+			return GetLatestVersion(localPath, recursive, overwrite);
+		}
+
+		public Dictionary<string, CommitChangeType> GetListOfChangesForVersion(long version, string tempPath)
+		{
+			return new Dictionary<string, CommitChangeType>();
+		}
+
+		public IEnumerable<Tuple<long, DateTime, string>> GetListOfVersionForDeletedFile(long versionNumber, string tempPath, string name)
+		{
+			return new List<Tuple<long, DateTime, string>>();
+		}
+
+		/// <summary>
+		/// Copies the current copy of the item from the repository folder to the temporary folder.
+		/// </summary>
+		public void GetSelectedItemForRevision(long versionNumber, string itemName, string temporaryFolderPath)
+		{
+			CopyPath(Path.Combine(Item, itemName), temporaryFolderPath);
+		}
+
+		public string GetRootRepoPath
+		{
+			get { return "$/" + Implementor.Activebranch; }
+		}
+
+		public ISourceControlResponse ClearLabels()
+		{
+			CheckLabelsSupport();
+			return new SourceControlResponse();
+		}
+
 		public ISourceControlResponse AddFolder(string localPath, string comment)
 		{
-			Logger.Trace(string.Format(Properties.Resources.WFLOGGERADDFOLDERCALL, RepositoryPath));
+			Logger.Trace(string.Format(Properties.Resources.WFLOGGERADDFOLDERCALL, localPath, RepositoryPath, comment));
 			var response = new SourceControlResponse();
 			try
 			{
@@ -251,7 +294,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 		{
 			List<string> paths;
 			// Invalid paths are reported in this response and removed from paths before the add.
-			ISourceControlResponse response = SourceControlHelper.CheckAddingFiles(filesPaths, LocalPath, out paths);
+			ISourceControlResponse response = SourceControlHelper.CheckAddingFiles(filesPaths, LocalPath, out paths, false);
 			response.Join(InnerAddFiles(paths, comment));
 			return response;
 		}
@@ -267,7 +310,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 			}
 			catch (Exception ex)
 			{
-				response.AddError(Properties.Resources.WFDELETEFAILED, ExceptionHelper.GetExceptionInfo(ex));
+				response.AddError(Properties.Resources.WFDELETEFAILED, RepositoryPath, ExceptionHelper.GetExceptionInfo(ex));
 			}
 			return response;
 		}
@@ -299,7 +342,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 			}
 			catch (Exception ex)
 			{
-				response.AddError(Properties.Resources.WFCLEANFAILED, ExceptionHelper.GetExceptionInfo(ex));
+				response.AddError(Properties.Resources.WFCLEANFAILED, RepositoryPath, ExceptionHelper.GetExceptionInfo(ex));
 			}
 			finally
 			{
@@ -324,7 +367,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 
 		public ISourceControlResponse AddProject(string newFolderName, string comment, string projectId)
 		{
-			Logger.Trace(string.Format(Properties.Resources.WFLOGGERADDFOLDERCALL, RepositoryPath));
+			Logger.Trace(string.Format(Properties.Resources.WFLOGGERADDFOLDERCALL, newFolderName, RepositoryPath, comment));
 			var response = new SourceControlResponse();
 
 			if (!response.IsError)
@@ -337,13 +380,13 @@ namespace SelsaRen.SourceControl.WorkingFolder
 
 		public void SetLocalPath(string localPath, bool recursive)
 		{
-			var normalizedPath = PathHelper.Normalize(localPath, PathNormalizeType.ENVIRONMENT | PathNormalizeType.NETWORK | PathNormalizeType.FS);
+			var normalizedPath = PathHelper.Normalize(localPath, PathNormalizeType.LocalDelimiter);
 			m_localPath = normalizedPath;
 		}
 
 		private ISourceControlResponse InnerAddFiles(IEnumerable<string> localPaths, string comment)
 		{
-			Logger.Trace(string.Format(Properties.Resources.WFLOGGERADDFILESCALL, RepositoryPath));
+			Logger.Trace(string.Format(Properties.Resources.WFLOGGERADDFILESCALL, string.Join(", ", localPaths), RepositoryPath, comment, false));
 			var response = new SourceControlResponse();
 			var updatedFoldersInfos = new List<UpdatedFolderInfo>();
 			try
@@ -429,7 +472,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 		{
 			foreach (ISourceControlItem item in folder.Items)
 			{
-				string itemLocalPath = PathHelper.Combine(localPath, item.Name);
+				string itemLocalPath = PathHelper.Combine(localPath, item.Name, PathNormalizeType.LocalDelimiter);
 				if (item is WorkingFolderControlFolder && recursive)
 				{
 					// Subfolders are searched rather than reported; only files and non-recursive
@@ -629,12 +672,12 @@ namespace SelsaRen.SourceControl.WorkingFolder
 				Refresh(true);
 			}
 
-			SourceControlLockStatus result = SourceControlLockStatus.None;
+			SourceControlLockStatus result = SourceControlLockStatus.Free;
 			// Combines child states with OR and stops once the result is exactly Partial.
 			foreach (WorkingFolderControlItem item in Items)
 			{
 				result |= item.GetLockStatus(needRefresh);
-				if (result == SourceControlLockStatus.Partial)
+				if (result == SourceControlLockStatus.NotFree)
 				{
 					break;
 				}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.SourceControl.Exceptions;
 using SelsaRen.Common.SourceControl.Interfaces;
@@ -56,6 +57,16 @@ namespace SelsaRen.SourceControl.WorkingFolder
 		}
 
 		public override string Activebranch { get; set; }
+
+		public override string Version
+		{
+			get { return typeof(WorkingFolderControlImplementor).Assembly.GetName().Version.ToString(); }
+		}
+
+		public override List<string> BranchesList
+		{
+			get { return new List<string>(); }
+		}
 		#endregion
 
 		#region Abstract methods
@@ -86,6 +97,17 @@ namespace SelsaRen.SourceControl.WorkingFolder
 		protected override ISourceControlChangeSet CreateChangeset()
 		{
 			return new WorkingFolderControlChangeSet(this);
+		}
+
+		protected override ISourceControlBranch CreateBranch()
+		{
+			// A plain folder has no branches.
+			return null;
+		}
+
+		protected override ISourceControlMerge CreateMerge()
+		{
+			return null;
 		}
 
 		public override void Logout()

@@ -23,7 +23,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 
 		public override SCNativeType SourceControlType
 		{
-			get { return SCNativeType.LocalFolder; }
+			get { return SCNativeType.WorkingFolder; }
 		}
 
     }

@@ -95,7 +95,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 			{
 				relative = relative.Substring(1);
 			}
-			return PathHelper.Combine(WorkingFolderImplementor.LocalPath, relative, PathNormalizeType.Full);
+			return PathHelper.Combine(WorkingFolderImplementor.LocalPath, relative, PathNormalizeType.LocalDelimiter);
 		}
 
 		public override ISourceControlResponse AddLabel(string labelName, ISourceControlVersion version, string comment)

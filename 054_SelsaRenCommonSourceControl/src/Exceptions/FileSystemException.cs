@@ -1,6 +1,5 @@
 #region
 
-using SelsaRen.Common.SourceControl.Service;
 using System;
 
 #endregion

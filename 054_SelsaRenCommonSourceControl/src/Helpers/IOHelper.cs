@@ -1,10 +1,10 @@
 using SelsaRen.Common.Logging;
-using SelsaRen.Common.Logging.LogTypes;
 using SelsaRen.Common.SourceControl.Exceptions;
 using SelsaRen.Common.SourceControl.Helpers.Types;
 using SelsaRen.Common.SourceControl.Properties;
 using System;
 using System.IO;
+using NotSupportedException = System.NotSupportedException;
 
 namespace SelsaRen.Common.SourceControl.Helpers
 {

@@ -130,6 +130,14 @@ namespace SelsaRen.Common.SourceControl.Helpers
         /// <param name="type">type of normalization</param>
         /// <param name="paths">path segments</param>
         /// <returns>normalized combined path</returns>
+        /// <summary>
+        /// Joins two local paths with the local delimiter.
+        /// </summary>
+        public static string Combine(string path1, string path2)
+        {
+            return Combine(path1, path2, PathNormalizeType.LocalDelimiter);
+        }
+
         public static string Combine(PathNormalizeType type, params string[] paths)
         {
             // '\0' marks "no delimiter flag set", which throws below.
@@ -181,6 +189,14 @@ namespace SelsaRen.Common.SourceControl.Helpers
         /// <param name="path">specified path</param>
         /// <param name="type">normalize operation delimiter type</param>
         /// <returns>normalized path</returns>
+        /// <summary>
+        /// Gives the path local delimiters.
+        /// </summary>
+        public static string Normalize(string path)
+        {
+            return Normalize(path, PathNormalizeType.LocalDelimiter);
+        }
+
         public static string Normalize(string path, PathNormalizeType type)
         {
             // Null throws, while an empty string passes through and comes back empty.

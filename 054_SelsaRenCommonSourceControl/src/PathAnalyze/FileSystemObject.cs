@@ -3,7 +3,6 @@ using System.IO;
 using SelsaRen.Common.SourceControl.Helpers;
 using SelsaRen.Common.SourceControl.Helpers.Types;
 using SelsaRen.Common.SourceControl.Interfaces;
-using SelsaRen.Common.SourceControl.Messages;
 
 namespace SelsaRen.Common.SourceControl.PathAnalyze
 {

@@ -7,8 +7,6 @@ using SelsaRen.Common.SourceControl.Exceptions;
 using SelsaRen.Common.SourceControl.Helpers;
 using SelsaRen.Common.SourceControl.Helpers.Types;
 using SelsaRen.Common.SourceControl.Interfaces;
-using SelsaRen.Common.SourceControl.Messages;
-using SelsaRen.Common.SourceControl.Messages.MessagesHandlerDialogTypes;
 
 namespace SelsaRen.Common.SourceControl.PathAnalyze
 {
