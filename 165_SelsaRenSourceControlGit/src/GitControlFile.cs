@@ -60,7 +60,7 @@ namespace SelsaRen.SourceControl.Git
 		/// <returns>Always the not locked status</returns>
 		public override SourceControlLockStatus GetLockStatus(bool needRefresh)
 		{
-			return SourceControlLockStatus.NotLocked;
+			return SourceControlLockStatus.Free;
 		}
 
 		/// <summary>
@@ -315,10 +315,10 @@ namespace SelsaRen.SourceControl.Git
 				case SourceControlUndoCheckoutAction.Revert:
 					localRevertresponse = Revert();
 					break;
-				case SourceControlUndoCheckoutAction.Keep:
+				case SourceControlUndoCheckoutAction.Leave:
 					localRevertresponse.AddSuccess(Properties.Resources.OPERATION_COMPLETED);
 					break;
-				case SourceControlUndoCheckoutAction.Discard:
+				case SourceControlUndoCheckoutAction.Delete:
 					localRevertresponse = Revert();
 					break;
 				default:
@@ -586,8 +586,8 @@ namespace SelsaRen.SourceControl.Git
                 PathHelper.Combine(
                     tempRepository,
                     GitPathHelper.ToGitFriendlyPathString(LocalPath, GitImplementor.LocalPath),
-                    PathNormalizeType.AddLeadingSeparator),
-                PathHelper.Combine(localPath, Name, PathNormalizeType.AddLeadingSeparator),
+                    PathNormalizeType.LocalDelimiter),
+                PathHelper.Combine(localPath, Name, PathNormalizeType.LocalDelimiter),
                 overwrite);
         }
 

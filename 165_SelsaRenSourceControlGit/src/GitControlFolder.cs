@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using SelsaRen.SourceControl.Git.Entities;
 using SelsaRen.SourceControl.Git.Enums;
 using SelsaRen.SourceControl.Git.Exceptions;
-using SelsaRen.SourceControl.Git.Extensions;
 using SelsaRen.SourceControl.Git.Utils;
 using NGit;
 using NGit.Api;
@@ -27,6 +26,9 @@ using File = System.IO.File;
 using SelsaRen.SourceControl.Git.Properties;
 using Path = System.IO.Path;
 using SelsaRen.Common.Logging;
+using AuthenticationException = SelsaRen.SourceControl.Git.Exceptions.AuthenticationException;
+using OperationException = SelsaRen.SourceControl.Git.Exceptions.OperationException;
+using NotImplementedException = System.NotImplementedException;
 
 namespace SelsaRen.SourceControl.Git
 {
@@ -98,7 +100,7 @@ namespace SelsaRen.SourceControl.Git
         /// <returns>Lock status of the item</returns>
         public override SourceControlLockStatus GetLockStatus(bool needRefresh)
         {
-            return SourceControlLockStatus.Unsupported;
+            return SourceControlLockStatus.Free;
         }
 
         /// <summary>
@@ -371,14 +373,14 @@ namespace SelsaRen.SourceControl.Git
             // reports success.
             switch (action)
             {
-                case SourceControlUndoCheckoutAction.UndoCheckOutChanges:
-                    response = Revert(recursive);
+                case SourceControlUndoCheckoutAction.Revert:
+                    response = (SourceControlResponse)Revert(recursive);
                     break;
-                case SourceControlUndoCheckoutAction.LeaveCheckedOut:
+                case SourceControlUndoCheckoutAction.Leave:
                     response.AddSuccess(Resources.OPERATION_COMPLETED);
                     break;
-                case SourceControlUndoCheckoutAction.UndoCheckOutNoChanges:
-                    response = Revert(recursive);
+                case SourceControlUndoCheckoutAction.Delete:
+                    response = (SourceControlResponse)Revert(recursive);
                     break;
                 default:
                     response.AddError(Resources.UNDO_CHECKOUT_INVALID_ACTION_TYPE);
@@ -646,7 +648,7 @@ namespace SelsaRen.SourceControl.Git
                                         break;
 
                                     case DiffEntry.ChangeType.MODIFY:
-                                        type = CommitChangeType.Edit;
+                                        type = CommitChangeType.Modify;
                                         itemName = entry.GetNewPath();
                                         break;
 

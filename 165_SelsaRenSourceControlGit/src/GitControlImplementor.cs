@@ -116,7 +116,7 @@ namespace SelsaRen.SourceControl.Git
         this.m_pswd = connectionParameters.GetValue("password");
         this.m_localPath = localRepositoryPath;
         this.m_activebranch = connectionParameters.GetValue("branch");
-        this.m_url = PathHelper.Normalize(connectionParameters.GetValue("url"), PathNormalizeType.Url);
+        this.m_url = PathHelper.Normalize(connectionParameters.GetValue("url"), PathNormalizeType.RemoteDelimiter);
         this.m_repository = connectionParameters.GetValue("repository");
         if (this.m_url.Substring(this.m_url.Length - 1, 1).Equals("/"))
           this.m_url = this.m_url.Remove(this.m_url.Length - 1);
@@ -127,7 +127,7 @@ namespace SelsaRen.SourceControl.Git
         if (ssh)
         {
           if (!string.IsNullOrEmpty(this.m_repository))
-            this.m_url = PathHelper.Combine(this.m_url, this.m_repository, PathNormalizeType.Url);
+            this.m_url = PathHelper.Combine(this.m_url, this.m_repository, PathNormalizeType.RemoteDelimiter);
           this.m_sessionMode = GitControlImplementor.ConnectionMode.SSH;
           try
           {
@@ -169,7 +169,7 @@ namespace SelsaRen.SourceControl.Git
             }
           }
           if (!string.IsNullOrEmpty(this.m_repository))
-            this.m_url = PathHelper.Combine(this.m_url, this.m_repository, PathNormalizeType.Url);
+            this.m_url = PathHelper.Combine(this.m_url, this.m_repository, PathNormalizeType.RemoteDelimiter);
           SshSessionFactory.SetInstance(new GitSessionFactoryCustomCredentials(this.m_login, this.m_pswd));
         }
         else if (this.IsLocalDirectory())
@@ -618,7 +618,7 @@ namespace SelsaRen.SourceControl.Git
     private void CompareRemoteWithUrl()
     {
       string remoteUrl = this.m_client.GetRepository().GetConfig().GetString(Utils.Constants.CONFIG_REMOTE_PARAM_NAME, Utils.Constants.CONFIG_REMOTE_PARAM_DEFAULT_VALUE, Utils.Constants.CONFIG_URL_PARAM_NAME);
-      remoteUrl = PathHelper.Normalize(remoteUrl, PathNormalizeType.Url);
+      remoteUrl = PathHelper.Normalize(remoteUrl, PathNormalizeType.RemoteDelimiter);
       if (string.IsNullOrEmpty(remoteUrl))
         return;
       if (remoteUrl.StartsWith(LOCAL_CONNECTION_PROTOCOL) && this.m_url.StartsWith(LOCAL_CONNECTION_PROTOCOL))
@@ -662,7 +662,7 @@ namespace SelsaRen.SourceControl.Git
       while (this.m_url.StartsWith("/"))
         this.m_url = this.m_url.Remove(0, 1);
       if (!string.IsNullOrEmpty(this.m_repository))
-        this.m_url = PathHelper.Combine(this.m_url, this.m_repository, PathNormalizeType.Url);
+        this.m_url = PathHelper.Combine(this.m_url, this.m_repository, PathNormalizeType.RemoteDelimiter);
       return true;
     }
 

@@ -27,7 +27,7 @@ namespace SelsaRen.SourceControl.Git
 
 		public override SCNativeType SourceControlType
 		{
-			get { return SCNativeType.Git; }
+			get { return SCNativeType.GIT; }
 		}
 	}
 }

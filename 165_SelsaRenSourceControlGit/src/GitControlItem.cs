@@ -1,11 +1,9 @@
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.SourceControl;
-using SelsaRen.Common.SourceControl.Attributes;
 using SelsaRen.Common.SourceControl.Exceptions;
 using SelsaRen.Common.SourceControl.Helpers.Types;
 using SelsaRen.Common.SourceControl.Interfaces;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
-using SelsaRen.Common.SourceControl.Types;
 using SelsaRen.SourceControl.Git.Entities;
 using SelsaRen.SourceControl.Git.Enums;
 using SelsaRen.SourceControl.Git.Exceptions;
@@ -25,11 +23,13 @@ using System.Linq;
 using System.Text;
 using System.Timers;
 
-using LoggerHelper = SelsaRen.Common.SourceControl.Helpers.SourceControlLoggerHelper;
 using ExceptionHelper = SelsaRen.Common.SourceControl.Helpers.ExceptionHelper;
 using PathHelper = SelsaRen.Common.SourceControl.Helpers.PathHelper;
 using SourceControlHelper = SelsaRen.Common.SourceControl.Helpers.SourceControlHelper;
 using IOHelper = SelsaRen.Common.SourceControl.Helpers.IOHelper;
+using InvalidArgumentException = SelsaRen.SourceControl.Git.Exceptions.InvalidArgumentException;
+using OperationException = SelsaRen.SourceControl.Git.Exceptions.OperationException;
+using VersionException = SelsaRen.SourceControl.Git.Exceptions.VersionException;
 
 namespace SelsaRen.SourceControl.Git
 {
@@ -243,7 +243,7 @@ namespace SelsaRen.SourceControl.Git
         protected override void LoadLockInfo()
         {
             m_lockComment = string.Empty;
-            m_lockStatus = SourceControlLockStatus.Unlocked;
+            m_lockStatus = SourceControlLockStatus.Free;
             m_lockedBy = string.Empty;
             m_isLockInfoLoaded = true;
         }
@@ -532,7 +532,7 @@ namespace SelsaRen.SourceControl.Git
                 return response;
             }
 
-            var itemLocalPath = PathHelper.Combine(destinationPath, Name, PathNormalizeType.RemoveTrailingBackslash);
+            var itemLocalPath = PathHelper.Combine(destinationPath, Name, PathNormalizeType.LocalDelimiter);
 
             if (IOHelper.IsExistFileSystemObject(itemLocalPath) && !overwrite)
             {
