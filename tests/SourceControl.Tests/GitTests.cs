@@ -1,0 +1,125 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using SelsaRen.Common.SourceControl.Interfaces;
+using SelsaRen.SourceControl.Git;
+using Xunit;
+
+namespace SourceControl.Tests
+{
+    public sealed class GitTests : IDisposable
+    {
+        private readonly string m_root = Path.Combine(Path.GetTempPath(), "scgit-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_remote;
+        private readonly string m_local;
+        private readonly ISourceControlImplementor m_implementor;
+
+        public GitTests()
+        {
+            m_remote = Path.Combine(m_root, "remote.git");
+            m_local = Path.Combine(m_root, "local");
+            Directory.CreateDirectory(m_root);
+            RunGit(m_root, "init", "--bare", "--initial-branch=master", m_remote);
+            // The driver drops the slashes after file:, so the remote is named relative to the current folder.
+            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
+            var remoteUrl = Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(m_remote)).ToString());
+            m_implementor = new GitControlImplementorDescriptor().ImplementorInstance();
+            m_implementor.Login("login=tester;password=;branch=master;repository=;url=file:" + remoteUrl, m_local, false);
+        }
+
+        public void Dispose()
+        {
+            m_implementor.Logout();
+            foreach (var file in Directory.GetFiles(m_root, "*", SearchOption.AllDirectories))
+            {
+                File.SetAttributes(file, FileAttributes.Normal);
+            }
+            Directory.Delete(m_root, true);
+        }
+
+        private static string RunGit(string folder, params string[] args)
+        {
+            var info = new ProcessStartInfo("git", string.Join(" ", args.Select(a => "\"" + a + "\"")))
+            {
+                WorkingDirectory = folder,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false
+            };
+            info.EnvironmentVariables["GIT_AUTHOR_NAME"] = info.EnvironmentVariables["GIT_COMMITTER_NAME"] = "other";
+            info.EnvironmentVariables["GIT_AUTHOR_EMAIL"] = info.EnvironmentVariables["GIT_COMMITTER_EMAIL"] = "other@example.org";
+            using (var process = Process.Start(info))
+            {
+                var output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                Assert.True(process.ExitCode == 0, output);
+                return output;
+            }
+        }
+
+        private ISourceControlResponse AddAndCheckIn(string name, string text, string comment)
+        {
+            var source = Path.Combine(m_root, "new", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(source));
+            File.WriteAllText(source, text);
+            var added = m_implementor.Root.AddFiles(new[] { source }, comment);
+            Assert.False(added.IsError, added.ToString());
+            return m_implementor.Root.CheckIn(false, true, comment);
+        }
+
+        [Fact]
+        public void CheckInCommitsTheAddedFileAndPushesItWithItsHistory()
+        {
+            var response = AddAndCheckIn("Table1.sql", "CREATE TABLE t1 (a int)", "add t1");
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.Equal("CREATE TABLE t1 (a int)", RunGit(m_root, "--git-dir=" + m_remote, "show", "master:Table1.sql"));
+            m_implementor.Root.Refresh(true);
+            Assert.Equal("add t1", m_implementor.Root.Versions.First().Comment.Trim());
+        }
+
+        [Fact]
+        public void CheckOutBringsInWhatOthersPushed()
+        {
+            var other = Path.Combine(m_root, "other");
+            RunGit(m_root, "clone", m_remote, other);
+            File.WriteAllText(Path.Combine(other, "View1.sql"), "CREATE VIEW v1 AS SELECT 1 AS a");
+            RunGit(other, "add", "View1.sql");
+            RunGit(other, "commit", "-m", "add v1");
+            RunGit(other, "push", "origin", "master");
+
+            var response = m_implementor.Root.CheckOut(false, true, string.Empty, true);
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.True(File.Exists(Path.Combine(m_local, "View1.sql")));
+        }
+
+        [Fact]
+        public void AddLabelTagsTheVersionOnTheRemote()
+        {
+            Assert.False(AddAndCheckIn("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            m_implementor.Root.Refresh(true);
+
+            var response = m_implementor.Root.AddLabel("release-1", m_implementor.Root.Versions.First(), "first release");
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.Contains("release-1", RunGit(m_root, "--git-dir=" + m_remote, "tag"));
+            m_implementor.Root.Refresh(true);
+            Assert.Contains(m_implementor.Root.Labels.Cast<ISourceControlLabel>(), label => label.Name == "release-1");
+        }
+
+        [Fact]
+        public void GetLatestVersionWritesTheCommittedFilesToAnotherFolder()
+        {
+            Assert.False(AddAndCheckIn("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            var export = Path.Combine(m_root, "export");
+            Directory.CreateDirectory(export);
+
+            var response = m_implementor.Root.GetLatestVersion(export, true, true);
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.Equal("CREATE TABLE t1 (a int)", File.ReadAllText(Directory.GetFiles(export, "Table1.sql", SearchOption.AllDirectories).Single()));
+        }
+    }
+}
