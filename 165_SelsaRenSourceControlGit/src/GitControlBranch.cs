@@ -109,7 +109,7 @@ namespace SelsaRen.SourceControl.Git
             catch (Exception ex)
             {
                 Logger.Exception(ex);
-                response.AddError(Resources.CREATE_BRANCH_FAILED, ex.Message);
+                response.AddError(Resources.CREATE_BRANCH_FAILED, ex.Message, ExceptionHelper.GetExceptionInfo(ex));
             }
 
             return response; 

@@ -1714,7 +1714,7 @@ namespace SelsaRen.SourceControl.Git
                     var destinationFilePath = PathHelper.Combine(GetLocalPath(), Path.GetFileName(filePath));
                     if (!IOHelper.CopyFile(filePath, destinationFilePath, false))
                     {
-                        resultResponse.AddError(Resources.COPY_FILE_ERROR, filePath, destinationFilePath);
+                        resultResponse.AddError(Resources.COPY_FILE_ERROR, filePath, destinationFilePath, string.Empty, string.Empty);
                         continue;
                     }
                     var pattern = PathToPattern(destinationFilePath);

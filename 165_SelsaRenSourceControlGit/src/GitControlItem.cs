@@ -229,7 +229,7 @@ namespace SelsaRen.SourceControl.Git
             catch (InvalidTagNameException ex)
             {
                 Logger.Exception(ex);
-                response.AddError(string.Format(Resources.ADDLABEL_NOTVALID, labelName));
+                response.AddError(string.Format(Resources.ADDLABEL_NOTVALID, labelName, ex.Message));
                 return response;
             }
 
@@ -371,7 +371,7 @@ namespace SelsaRen.SourceControl.Git
                     }
                     catch (Exception ex)
                     {
-                        response.AddError(Resources.GET_BY_VERSION_FAILED_WITH_EXCEPTION,
+                        response.AddError(Resources.GET_BY_VERSION_FAILED_WITH_EXCEPTION, versionName,
                             ExceptionHelper.GetExceptionInfo(ex));
                         return response;
                     }
@@ -385,7 +385,7 @@ namespace SelsaRen.SourceControl.Git
             catch (Exception ex)
             {
                 Logger.Exception(ex);
-                response.AddError(Resources.GET_BY_VERSION_FAILED_WITH_EXCEPTION, ExceptionHelper.GetExceptionInfo(ex));
+                response.AddError(Resources.GET_BY_VERSION_FAILED_WITH_EXCEPTION, versionName, ExceptionHelper.GetExceptionInfo(ex));
             }
 
             try
