@@ -221,7 +221,7 @@ namespace SelsaRen.SourceControl.Subversion
                     input = input.TrimStart("$".ToCharArray());
                 }
 
-                input = PathHelper.Normalize(input, PathNormalizeType.UnixDirectorySeparator | PathNormalizeType.ConsolidateSeparator);
+                input = PathHelper.Normalize(input, PathNormalizeType.RemoteDelimiter);
 
                 // Ensures the result can be appended straight to the repository URL, e.g.
                 // "$/dev/x" becomes "/dev/x".
@@ -273,9 +273,9 @@ namespace SelsaRen.SourceControl.Subversion
             // Each entry becomes "$\" plus the path with leading separators trimmed, e.g.
             // "branches/v1" gives "$\branches\v1".
             return directories.Select(p =>
-                PathHelper.Combine(PathNormalizeType.BackSlashSeparator, 
+                PathHelper.Combine(PathNormalizeType.LocalDelimiter, 
                 "$", 
-                PathHelper.Normalize(p, PathNormalizeType.UnixDirectorySeparator | PathNormalizeType.TrimLeadingSeparators))).ToList();
+                PathHelper.Normalize(p, PathNormalizeType.RemoteDelimiter | PathNormalizeType.LeftTrim))).ToList();
         }
 
         /// <summary>

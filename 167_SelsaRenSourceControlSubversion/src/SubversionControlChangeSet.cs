@@ -140,14 +140,14 @@ namespace SelsaRen.SourceControl.Subversion
                         }
                         break;
                     }
-                    case CommitChangeType.Update:
+                    case CommitChangeType.Modify:
                     {
                         // Update only records the path; the file contents are expected to be
                         // changed elsewhere.
                         m_pathsForRevert.Add(targetPath, changeType);
                         break;
                     }
-                    case CommitChangeType.Remove:
+                    case CommitChangeType.Delete:
                     {
                         m_pathsForRevert.Add(targetPath, changeType);
                         m_subversionImplementator.SvnClient.Delete(targetPath);
@@ -212,13 +212,13 @@ namespace SelsaRen.SourceControl.Subversion
 
                         break;
                     }
-                    case CommitChangeType.Update:
+                    case CommitChangeType.Modify:
                     {
                         m_pathsForRevert.Add(targetPath, changeType);
                         File.Copy(sourcePath, targetPath, true);
                         break;
                     }
-                    case CommitChangeType.Remove:
+                    case CommitChangeType.Delete:
                     {
                         m_pathsForRevert.Add(targetPath, changeType);
                         m_subversionImplementator.SvnClient.Delete(targetPath);

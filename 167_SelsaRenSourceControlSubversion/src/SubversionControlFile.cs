@@ -126,7 +126,7 @@ namespace SelsaRen.SourceControl.Subversion
                 }
 
                 // The local file is deleted only for this action and only if it exists.
-                if (action == SourceControlUndoCheckoutAction.RenameUndeletedFile && File.Exists(LocalPath))
+                if (action == SourceControlUndoCheckoutAction.Delete && File.Exists(LocalPath))
                 {
                     File.Delete(LocalPath);
                 }
@@ -158,7 +158,7 @@ namespace SelsaRen.SourceControl.Subversion
             {
                 // Nothing is committed when the file is already checked in, yet the response still
                 // holds no error.
-                if (ValidCheckInFile() != SourceControlLockStatus.CheckedIn)
+                if (ValidCheckInFile() != SourceControlLockStatus.Free)
                 {
                     SvnCommitArgs parameters = new SvnCommitArgs
                     {

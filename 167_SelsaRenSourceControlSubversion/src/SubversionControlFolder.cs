@@ -300,23 +300,23 @@ namespace SelsaRen.SourceControl.Subversion
                         {
                             // Actions outside the four mapped below (for example a change type the
                             // switch does not list) fall back to add.
-                            var charngeType = CommitChangeType.add;
+                            var charngeType = CommitChangeType.Add;
 
                             switch (changeItem.Action)
                             {
                                 case SvnChangeAction.Add:
-                                    charngeType = CommitChangeType.add;
+                                    charngeType = CommitChangeType.Add;
                                     break;
                                 case SvnChangeAction.Modify:
-                                    charngeType = CommitChangeType.modify;
+                                    charngeType = CommitChangeType.Modify;
                                     break;
                                 // A Subversion replace is reported as a rename; the old and new
                                 // paths are not paired here.
                                 case SvnChangeAction.Replace:
-                                    charngeType = CommitChangeType.rename;
+                                    charngeType = CommitChangeType.Rename;
                                     break;
                                 case SvnChangeAction.Delete:
-                                    charngeType = CommitChangeType.delete;
+                                    charngeType = CommitChangeType.Delete;
                                     break;
                             }
 
@@ -327,7 +327,7 @@ namespace SelsaRen.SourceControl.Subversion
                             var formattedPath = FormatItemPath(changeItem.Path);
                             // Keys are lower-cased and use backslashes so callers can match them
                             // against local paths without regard to case or separator.
-                            result.Add(PathHelper.Normalize(formattedPath, PathNormalizeType.BackSlashAppend | PathNormalizeType.ToAllLower), charngeType);
+                            result.Add(PathHelper.Normalize(formattedPath, PathNormalizeType.LocalDelimiter | PathNormalizeType.LowerCase), charngeType);
                         }
                     }
                     break;
@@ -385,7 +385,7 @@ namespace SelsaRen.SourceControl.Subversion
                     foreach (var changeItem in evArgs.ChangedPaths)
                     {
                         path = FormatItemPath(changeItem.Path);
-                        if (PathHelper.Equal(itemName, path, PathNormalizeType.ToAllLower))
+                        if (PathHelper.Equal(itemName, path, PathNormalizeType.LowerCase))
                         {
                             // A deleted file no longer exists at the deleting revision, so its
                             // content is read from the revision just before it, for example
@@ -426,7 +426,7 @@ namespace SelsaRen.SourceControl.Subversion
                         else
                         {
                             var pathUri = new Uri(FullRepositoryPath);
-                            url = new Uri(PathHelper.Combine(pathUri.AbsoluteUri, serverRelative.OriginalString, PathNormalizeType.BackSlashAppend));
+                            url = new Uri(PathHelper.Combine(pathUri.AbsoluteUri, serverRelative.OriginalString, PathNormalizeType.RemoteDelimiter));
                         }
                     }
 
@@ -434,8 +434,8 @@ namespace SelsaRen.SourceControl.Subversion
                     // The local copy keeps the shortened path, lower-cased, below the temporary
                     // folder so several revisions can be collected in one tree.
                     var temporaryPath = isStaticData
-                        ? $@"{temporaryFolderPath}\Tables\{PathHelper.Normalize(path, PathNormalizeType.ToAllLower)}"
-                        : $@"{temporaryFolderPath}\{PathHelper.Normalize(path, PathNormalizeType.ToAllLower)}";
+                        ? $@"{temporaryFolderPath}\Tables\{PathHelper.Normalize(path, PathNormalizeType.LowerCase)}"
+                        : $@"{temporaryFolderPath}\{PathHelper.Normalize(path, PathNormalizeType.LowerCase)}";
                     PathHelper.CreateFolderForPath(temporaryPath);
                     // FileMode.CreateNew throws if the file exists, so an older copy is deleted
                     // first.
@@ -457,7 +457,7 @@ namespace SelsaRen.SourceControl.Subversion
                         {
                             var zipPath = FormatItemPath(zip.Path);
                             var liveUriTarget = new SvnUriTarget(new Uri(FullRepositoryPath + "Tables/" + zipPath), targetRevision);
-                            var temporaryZipPath = $@"{temporaryFolderPath}\Tables\{PathHelper.Normalize(zipPath, PathNormalizeType.ToAllLower)}";
+                            var temporaryZipPath = $@"{temporaryFolderPath}\Tables\{PathHelper.Normalize(zipPath, PathNormalizeType.LowerCase)}";
                             PathHelper.CreateFolderForPath(temporaryZipPath);
                             if (File.Exists(temporaryZipPath))
                             {
@@ -638,7 +638,7 @@ namespace SelsaRen.SourceControl.Subversion
             {
                 var args = new SvnCreateDirectoryArgs();
                 args.LogMessage = "Creating directory " + name;
-                SubversionImplementor.SvnClient.RemoteCreateDirectory(new Uri(PathHelper.Combine(FullRepositoryPath, name, PathNormalizeType.BackSlashAppend)), args);
+                SubversionImplementor.SvnClient.RemoteCreateDirectory(new Uri(PathHelper.Combine(FullRepositoryPath, name, PathNormalizeType.RemoteDelimiter)), args);
             }
             catch (Exception e)
             {
@@ -648,14 +648,31 @@ namespace SelsaRen.SourceControl.Subversion
             return cr;
         }
 
+        /// <summary>
+        /// Deletes the folder from the repository
+        /// </summary>
+        public ISourceControlResponse DeleteProject()
+        {
+            var cr = new SourceControlResponse();
+            try
+            {
+                SubversionImplementor.SvnClient.RemoteDelete(new Uri(FullRepositoryPath), new SvnDeleteArgs { LogMessage = "Deleting directory " + Name });
+            }
+            catch (Exception e)
+            {
+                cr.AddError(Resources.SVNDELETEFAILED, ExceptionHelper.GetExceptionInfo(e));
+            }
+            return cr;
+        }
+
         public void SetLocalPath(string localPath, bool recursive)
         {
             // The stored path is upper-cased and has no trailing backslash, which the Contains
             // checks in InnerAddFiles and CopyPath compare against as is.
             var normalizedLocalPath = PathHelper.Normalize(localPath
-                , PathNormalizeType.BackSlashAppend
-                | PathNormalizeType.WithoutResultBackSlashAppend
-                | PathNormalizeType.ToUpper);
+                , PathNormalizeType.LocalDelimiter
+                | PathNormalizeType.RightTrim
+                | PathNormalizeType.UpperCase);
 
             m_localPath = normalizedLocalPath;
         }
@@ -722,11 +739,11 @@ namespace SelsaRen.SourceControl.Subversion
 
             // Child statuses are OR-ed together as flags; once the result is DoubleLock the
             // remaining children cannot change it, so the loop stops.
-            SourceControlLockStatus status = SourceControlLockStatus.Unknown;
+            SourceControlLockStatus status = SourceControlLockStatus.Free;
             foreach (var item in Items)
             {
                 status |= item.GetLockStatus(needRefresh);
-                if (status == SourceControlLockStatus.DoubleLock)
+                if (status == SourceControlLockStatus.NotFree)
                 {
                     break;
                 }

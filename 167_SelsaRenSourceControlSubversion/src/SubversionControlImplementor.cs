@@ -187,7 +187,7 @@ namespace SelsaRen.SourceControl.Subversion
             }
             catch (Exception ex)
             {
-                Logger.Error(Resources.CREATE_ROOT_FAILED_WITH_ERROR, ex.Message);
+                Logger.Error(Resources.CREATE_ROOT_FAILED_WITH_ERROR, m_url, ex.Message);
 
                 // Matched by message text against a resource string, so a change to the library's
                 // wording or locale would route the failure to the generic branch below.
@@ -216,7 +216,7 @@ namespace SelsaRen.SourceControl.Subversion
         {
             // The root folder is the URL joined with the repository path; with an empty repository
             // it is the bare URL.
-            var uri = new Uri(PathHelper.Combine(m_url, m_repository, PathNormalizeType.NormalizeRemotePath));
+            var uri = new Uri(PathHelper.Combine(m_url, m_repository, PathNormalizeType.RemoteDelimiter));
             SubversionItemInfo svnItemInfo = 
                 new SubversionItemInfo(uri, uri, SvnNodeKind.Directory);
 
@@ -385,6 +385,18 @@ namespace SelsaRen.SourceControl.Subversion
             {
                 return m_repository;
             }
+            set
+            {
+                m_repository = value;
+            }
+        }
+
+        /// <summary>
+        /// Branches of the repository
+        /// </summary>
+        public override System.Collections.Generic.List<string> BranchesList
+        {
+            get { return Branch.BranchesList; }
         }
 
         /// <summary>

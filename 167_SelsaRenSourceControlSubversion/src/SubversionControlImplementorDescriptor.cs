@@ -50,7 +50,7 @@ namespace SelsaRen.SourceControl.Subversion
             get
             {
                 // Reports Subversion as a native source control type.
-                return SelsaRen.Common.SourceControl.Interfaces.Types.SCNativeType.Native;
+                return SelsaRen.Common.SourceControl.Interfaces.Types.SCNativeType.SVN;
             }
         }
         #endregion

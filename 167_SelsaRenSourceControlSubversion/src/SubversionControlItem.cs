@@ -132,7 +132,7 @@ namespace SelsaRen.SourceControl.Subversion
             if (m_isLockInfoLoaded)
                 return;
 
-            m_lockStatus = SourceControlLockStatus.NoLock;
+            m_lockStatus = SourceControlLockStatus.Free;
             m_lockedBy = string.Empty;
             m_lockComment = string.Empty;
             m_isLockInfoLoaded = true;
@@ -166,7 +166,7 @@ namespace SelsaRen.SourceControl.Subversion
                 string tempPath = RepositoryPath.Replace('/', PathHelper.LocalDelimiter).Replace("$", string.Empty);
                 if (!string.IsNullOrEmpty(tempPath.Trim()))
                     tempPath = tempPath.Substring(1);
-                return PathHelper.Combine(SubversionImplementor.LocalPath, tempPath, PathNormalizeType.Trailing);
+                return PathHelper.Combine(SubversionImplementor.LocalPath, tempPath, PathNormalizeType.LocalDelimiter);
             }
         }
         #endregion
@@ -228,8 +228,8 @@ namespace SelsaRen.SourceControl.Subversion
             try
             {
                 string localPath = GetLocalPath();
-                string newRepositoryPath = PathHelper.Combine(ParentFolder.FullRepositoryPath, newName, PathNormalizeType.SeparatorToUnix);
-                newRepositoryPath = PathHelper.Normalize(newRepositoryPath, PathNormalizeType.UnixRoot);
+                string newRepositoryPath = PathHelper.Combine(ParentFolder.FullRepositoryPath, newName, PathNormalizeType.RemoteDelimiter);
+                newRepositoryPath = PathHelper.Normalize(newRepositoryPath, PathNormalizeType.RemoteDelimiter);
                 
                 ValidRename(newName, newRepositoryPath, true);
                 string newLocalPath = string.IsNullOrEmpty(localPath)
@@ -238,13 +238,13 @@ namespace SelsaRen.SourceControl.Subversion
                                               PathHelper.Combine(
                                                   System.IO.Path.GetDirectoryName(localPath),
                                                   newName,
-                                                  PathNormalizeType.Trailing),
-                                              PathNormalizeType.Root);
+                                                  PathNormalizeType.LocalDelimiter),
+                                              PathNormalizeType.LocalDelimiter);
 
 
                 // The new URL keeps the current parent part of the target name, everything before
                 // the last '/', and swaps in the new name.
-                string path = PathHelper.Combine(m_item.TargetName.Substring(0, m_item.TargetName.LastIndexOf('/')), newName, PathNormalizeType.SeparatorToUnix);
+                string path = PathHelper.Combine(m_item.TargetName.Substring(0, m_item.TargetName.LastIndexOf('/')), newName, PathNormalizeType.RemoteDelimiter);
                 SvnMoveArgs svnMoveArgs = new SvnMoveArgs { CreateParents = true, LogMessage = comment };
                 // The move is done on the server first; the local file or folder is renamed only
                 // after it succeeds.
@@ -377,6 +377,36 @@ namespace SelsaRen.SourceControl.Subversion
         ///<param name="labelName">New label name</param>
         ///<param name="version">New label version</param>
         ///<param name="comment">New label comment</param>
+        /// <summary>
+        /// Removes every label property from the item in the repository
+        /// </summary>
+        public ISourceControlResponse ClearLabels()
+        {
+            var cr = new SourceControlResponse();
+            try
+            {
+                Collection<SvnPropertyListEventArgs> propertyList;
+                if (SubversionImplementor.SvnClient.GetPropertyList(Item, out propertyList))
+                    foreach (SvnPropertyListEventArgs info in propertyList)
+                    {
+                        foreach (SvnPropertyValue property in info.Properties)
+                        {
+                            if (property.Key.StartsWith(LABEL_PROPERTY_PREFIX))
+                                SubversionImplementor.SvnClient.RemoteDeleteProperty(new Uri(info.Path), property.Key);
+                        }
+                    }
+            }
+            catch (Exception e)
+            {
+                cr.AddError(Resources.SVNDELETEFAILED, ExceptionHelper.GetExceptionInfo(e));
+            }
+            finally
+            {
+                m_labels = null;
+            }
+            return cr;
+        }
+
         internal void InternalAddLabel(string labelName, ISourceControlVersion version, string comment)
         {
             long lastChangedRevision = 0;
@@ -406,7 +436,7 @@ namespace SelsaRen.SourceControl.Subversion
             }
 
             // Labels are stored as copies under a "tags" folder inside the item's own local path.
-            string tempLocalDirectory = PathHelper.Combine(PathNormalizeType.Trailing, this.GetLocalPath(), TAGS_DIRECTORY, labelName);
+            string tempLocalDirectory = PathHelper.Combine(PathNormalizeType.LocalDelimiter, this.GetLocalPath(), TAGS_DIRECTORY, labelName);
 
             // An existing tag folder means the label name is already used; the property set just
             // before is not undone.
@@ -719,20 +749,20 @@ namespace SelsaRen.SourceControl.Subversion
                                 // plus 2 written by InternalAddLabel; a non-numeric suffix throws
                                 // here.
                                 var revision = long.Parse(propertyKey.Substring(LABEL_PROPERTY_PREFIX.Length));
-                                var repositoryPath = info.Uri.ToString();
+                                var repositoryPath = info.Path;
                                 string labelPath;
                                 if (item is ISourceControlFile)
                                 {
-                                    var index = info.Uri.ToString().IndexOf(m_item.FileName, StringComparison.Ordinal);
+                                    var index = info.Path.IndexOf(m_item.FileName, StringComparison.Ordinal);
                                     // For a file the file name and the '/' before it are cut out,
                                     // leaving the folder URI that owns the tags folder.
-                                    repositoryPath = info.Uri.ToString().Remove(index - 1, m_item.FileName.Length + 1);
-                                    labelPath = PathHelper.Combine(PathNormalizeType.SeparatorToUnix, repositoryPath,
+                                    repositoryPath = info.Path.Remove(index - 1, m_item.FileName.Length + 1);
+                                    labelPath = PathHelper.Combine(PathNormalizeType.RemoteDelimiter, repositoryPath,
                                                                    TAGS_DIRECTORY, labelName, m_item.FileName);
                                 }
                                 else
                                 {
-                                    labelPath = PathHelper.Combine(PathNormalizeType.SeparatorToUnix, repositoryPath,
+                                    labelPath = PathHelper.Combine(PathNormalizeType.RemoteDelimiter, repositoryPath,
                                                                    TAGS_DIRECTORY, labelName);
                                 }
                                 try

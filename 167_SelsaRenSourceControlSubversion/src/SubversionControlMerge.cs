@@ -177,7 +177,7 @@ namespace SelsaRen.SourceControl.Subversion
             // Strips the target root prefix to get a relative path; this assumes MergedFile always
             // starts with TargetRoot.LocalPath.
             string relativePath = fileFullPath.Remove(0, TargetRoot.LocalPath.Length);
-            relativePath = PathHelper.Normalize(relativePath, PathNormalizeType.Windows);
+            relativePath = PathHelper.Normalize(relativePath, PathNormalizeType.LocalDelimiter);
 
             ConflictFiles.Add(relativePath);
         }
@@ -237,10 +237,10 @@ namespace SelsaRen.SourceControl.Subversion
                     case ResolveMergeConflictAction.KeepTarget:
                         value = SvnAccept.Mine;
                         break;
-                    case ResolveMergeConflictAction.KeepTargetMerged:
+                    case ResolveMergeConflictAction.TakeSource:
                         value = SvnAccept.Theirs;
                         break;
-                    case ResolveMergeConflictAction.UseUserFile:
+                    case ResolveMergeConflictAction.Alternative:
                         value = SvnAccept.Merged;
                         // The user's file overwrites the conflicted working file before Resolve
                         // marks it as merged; solutionPath must be set for this action.
@@ -262,7 +262,7 @@ namespace SelsaRen.SourceControl.Subversion
         {
             // Entity paths are normalised to forward slashes and rooted at "$/" so they match the
             // folder's Find path format.
-            return folder.Find("$/" + PathHelper.Normalize(entity, PathNormalizeType.Slash));
+            return folder.Find("$/" + PathHelper.Normalize(entity, PathNormalizeType.RemoteDelimiter));
         }
 
         public override ISourceControlFolder SourceRoot
