@@ -121,5 +121,21 @@ namespace SourceControl.Tests
             Assert.False(response.IsError, response.ToString());
             Assert.Equal("CREATE TABLE t1 (a int)", File.ReadAllText(Directory.GetFiles(export, "Table1.sql", SearchOption.AllDirectories).Single()));
         }
+
+        [Fact]
+        public void LoginRefusesARemoteThatIsNotABareRepository()
+        {
+            var plain = Path.Combine(m_root, "plain");
+            Directory.CreateDirectory(plain);
+            RunGit(plain, "init");
+            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
+            var plainUrl = Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(plain)).ToString());
+            var implementor = new GitControlImplementorDescriptor().ImplementorInstance();
+
+            var error = Assert.ThrowsAny<Exception>(() =>
+                implementor.Login("login=tester;password=;branch=master;repository=;url=file:" + plainUrl, Path.Combine(m_root, "local2"), false));
+
+            Assert.Contains("not a bare repository", error.Message);
+        }
     }
 }

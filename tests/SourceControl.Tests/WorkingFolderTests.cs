@@ -54,5 +54,13 @@ namespace SourceControl.Tests
             Assert.False(response.IsError, response.ToString());
             Assert.Equal("CREATE TABLE t1 (a int, b int)", File.ReadAllText(Path.Combine(m_repository, "Table1.sql")));
         }
+
+        [Fact]
+        public void LoginWithoutARepositoryFolderIsRefused()
+        {
+            var implementor = new WorkingFolderControlImplementorDescriptor().ImplementorInstance();
+
+            Assert.Throws<SelsaRen.Common.SourceControl.Exceptions.AuthenticationException>(() => implementor.Login("url=x", m_local, false));
+        }
     }
 }
