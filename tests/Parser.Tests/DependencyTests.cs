@@ -22,13 +22,7 @@ namespace Parser.Tests
             var db = new DatabaseInfo("srv", "db1", "dbo", false);
             var finder = new DependenciesFinder(db, false, false);
 
-            NonterminalToken statement = Nonterminal(2271, Nonterminal(2478,
-                Nonterminal(2001,
-                    Terminal(1, "CREATE", 0), Terminal(2, "SYNONYM", 7),
-                    Nonterminal(2398, Terminal(829, "sales", 15), Terminal(3, ".", 20, ""), Terminal(829, "Orders2", 21, "")),
-                    Terminal(4, "FOR", 29),
-                    Nonterminal(2398, Terminal(829, "sales", 33), Terminal(3, ".", 38, ""), Terminal(829, "Orders", 39, "")))));
-            TokenHelper.Bind(statement, null, null);
+            NonterminalToken statement = CreateSynonym("sales", "Orders2", "Orders", line: 0);
 
             finder.FindDependency(statement);
 
@@ -41,9 +35,36 @@ namespace Parser.Tests
             Assert.Equal("Orders", target.ObjectName);
         }
 
-        static TerminalToken Terminal(int index, string text, int position, string precedingGarbage = " ")
+        [Fact]
+        public void FindDependency_OwnerCommentBeforeTheCreate_GivesTheObjectItsRealName()
         {
-            return new TerminalToken(new Symbol(index, text, SymbolType.Terminal), text, new Location(position, 0, position), new GarbageContainer(position == 0 ? "" : precedingGarbage));
+            var db = new DatabaseInfo("srv", "db1", "dbo", false);
+            var finder = new DependenciesFinder(db, false, false);
+            // The scripter writes the owner comment above each CREATE; the parser hands block comments to the finder.
+            finder.TechnicalComments.AddComments("/*@@objectName:[sales].[Orders Archive]*/", new Location(0, 0, 0));
+
+            finder.FindDependency(CreateSynonym("sales", "Orders2", "Orders", line: 1));
+
+            ParsedObject synonym = db.TempParsedObjectList.Cast<ParsedObject>().Single();
+            Assert.Equal("sales", synonym.SchemaName);
+            Assert.Equal("Orders Archive", synonym.ObjectName);
+        }
+
+        static NonterminalToken CreateSynonym(string schema, string name, string target, int line)
+        {
+            NonterminalToken statement = Nonterminal(2271, Nonterminal(2478,
+                Nonterminal(2001,
+                    Terminal(1, "CREATE", 0, "", line), Terminal(2, "SYNONYM", 7, " ", line),
+                    Nonterminal(2398, Terminal(829, schema, 15, " ", line), Terminal(3, ".", 20, "", line), Terminal(829, name, 21, "", line)),
+                    Terminal(4, "FOR", 29, " ", line),
+                    Nonterminal(2398, Terminal(829, schema, 33, " ", line), Terminal(3, ".", 38, "", line), Terminal(829, target, 39, "", line)))));
+            TokenHelper.Bind(statement, null, null);
+            return statement;
+        }
+
+        static TerminalToken Terminal(int index, string text, int position, string precedingGarbage = " ", int line = 0)
+        {
+            return new TerminalToken(new Symbol(index, text, SymbolType.Terminal), text, new Location(position, line, position), new GarbageContainer(position == 0 ? "" : precedingGarbage));
         }
 
         static NonterminalToken Nonterminal(int index, params Token[] children)
