@@ -22,7 +22,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.APPLICATIONROLE;
             // Property checks run only when the base comparison found both sides present and equal
             // so far.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", result);
                 CompareProps<DateTime>("DateLastModified", result);

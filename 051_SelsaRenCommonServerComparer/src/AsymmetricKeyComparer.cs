@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.ASYMMETRICKEY;
             // Only a pair the base comparison judged Same gets its properties checked.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("ID", result);
                 CompareProps<AsymmetricKeyEncryptionAlgorithm>("KeyEncryptionAlgorithm", result);

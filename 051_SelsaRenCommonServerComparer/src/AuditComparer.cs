@@ -22,7 +22,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Property-level checks run only when the base comparison found the audit on both
             // sides as Same, so a one-sided audit never reaches the property reads below.
-            if (res.Result == ComparisonResult.Same)
+            if (res.Result == ComparisonResult.Equal)
             {
                 CompareString("ServerAuditSpecificationName", res, options);
 

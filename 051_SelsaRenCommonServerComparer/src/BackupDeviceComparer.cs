@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject res = base.CompareObjects(master, target, options);
             res.Type = ObjectType.BACKUPDEVICE;            
 
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 CompareProps<SelsaRen.Common.ServerLoader.BackupDeviceType>("BackupDeviceType", res);
                 CompareString("Name", res, options);

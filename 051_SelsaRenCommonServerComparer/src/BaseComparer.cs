@@ -113,6 +113,20 @@ namespace SelsaRen.Common.ServerComparer
             }
         }
 
+        public static void CompareProps(string name, ComparedObject res)
+        {
+            object owner = res.MasterObject ?? res.TargetObject;
+            Type propertyType = owner.GetType().GetProperty(name).PropertyType;
+            foreach (System.Reflection.MethodInfo mi in typeof(BaseComparer<T>).GetMethods())
+            {
+                if (mi.Name == nameof(CompareProps) && mi.IsGenericMethodDefinition)
+                {
+                    mi.MakeGenericMethod(propertyType).Invoke(null, new object[] { name, res });
+                    return;
+                }
+            }
+        }
+
         /// <summary>
         /// Compares properties of type PropertyType
         /// </summary>

@@ -22,7 +22,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Properties are checked only when the base comparison already found the pair
             // different.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareString("ContractName", compObj, options);
                 CompareProps<int>("ID", compObj);

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.CERTIFICATE;
             // Property comparison applies only when the base comparison left the pair as Same.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<Boolean>("ActiveForServiceBrokerDialog", result);
                 CompareProps<DateTime>("ExpirationDate", result);

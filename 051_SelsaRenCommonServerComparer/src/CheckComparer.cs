@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.CHECK;
             // Properties are compared only for pairs the base comparison found Same.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", result);
                 CompareProps<DateTime>("DateLastModified", result);

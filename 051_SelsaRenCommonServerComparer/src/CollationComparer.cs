@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             res.Type = ObjectType.COLLATION;
             
             // Field comparisons happen only for an Identical base result.
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 CompareString("Name", res, options);
                 CompareString("Description", res, options);

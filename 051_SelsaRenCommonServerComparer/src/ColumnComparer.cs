@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.COLUMN;
             // Nested comparisons below dereference master and target, so they run only inside this
             // Same branch, where the base comparison has already handled a missing side.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<Boolean>("AnsiPaddingStatus", result);
                 CompareString("Collation", result, options);

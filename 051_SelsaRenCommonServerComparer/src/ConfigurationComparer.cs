@@ -26,7 +26,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Every option writes its differences into the same res, so a change in any one option
             // shows up under this one server entry.
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 // One comparer instance is reused for every option. It is passed res each time and
                 // keeps no per-option state of its own in the shown code.

@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject res = base.CompareObjects(master, target, options);
             res.Type = ObjectType.CREDENTIAL;
             
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 // The dates and ID are compared, so credentials that were created separately but
                 // are otherwise equal can still be reported as different.

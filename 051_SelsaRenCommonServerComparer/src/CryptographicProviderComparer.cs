@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject res = base.CompareObjects(master, target, options);
             res.Type = ObjectType.CRYPTOGRAPHICPROVIDER;
             
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 // Asymmetric and symmetric key capabilities are compared as separate bool flags.
                 CompareProps<bool>("AsymmetricKeyExportable", res);

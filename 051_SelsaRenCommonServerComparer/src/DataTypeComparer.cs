@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.DATATYPE;
             // Type properties are compared only when the base comparison found the pair Same.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareString("Name", result, options);
                 CompareProps<SqlDataType>("SqlDataType", result);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.DATABASEAUDITSPECIFICATION;
             // Properties are compared only when the base comparison reports Same.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareString("AuditName", result, options);
                 CompareProps<DateTime>("CreateDate", result);

@@ -30,7 +30,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.DATABASEDDLTRIGGER;
             // Only pairs the base comparison found Same get property checks.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<Boolean>("AnsiNullsStatus", result);
                 CompareString("AssemblyName", result, options);

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.DATABASEENCRYPTIONKEY;
             // Properties are compared only when the base comparison left the pair as Same.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", result);
                 CompareProps<DatabaseEncryptionAlgorithm>("EncryptionAlgorithm", result);

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.DATABASEMIRRORINGPAYLOAD;
             // Property checks run only when the base comparison reported the pair as equal.
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 CompareString("Certificate", result, options);

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.DATABASEOPTIONS;
             // Options are compared only when the base comparison found the pair Same.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<Boolean>("DatabaseOwnershipChaining", result);
                 CompareProps<Boolean>("AnsiNullDefault", result);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.DATABASEROLE;
             // Properties are checked only for pairs reported Same by the base comparison.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", result);
                 CompareProps<DateTime>("DateLastModified", result);

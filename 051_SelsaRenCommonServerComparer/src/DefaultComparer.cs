@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.DEFAULT;
             // Properties are compared only for pairs the base comparison reports Same.
-            if (result.Result == ComparingResult.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", result);
                 CompareProps<Int32>("ID", result);

@@ -22,7 +22,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Properties and children are compared only when the base comparison found both sides
             // equal, so a missing side skips every dereference of master and target below.
-            if (result.Result == DiffResultType.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", result);
                 CompareProps<DateTime>("DateLastModified", result);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Runs only when the base comparison reports Same, which keeps the property reads off
             // a null side.
-            if (result.Result == DiffResultType.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("Lcid", result);
                 CompareString("Name", result, options);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.ENDPOINT;
             // Nested comparisons and property checks run only for pairs the base comparison marked
             // equal.
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 // Protocol and payload results are added to the shared result list as separate

@@ -17,7 +17,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target,options);
             result.Type = ObjectType.EXTENDEDPROPERTY;
 
-            if (result.Result == DiffResultType.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 // Value is compared as object, so the equality rules of CompareProps for boxed
                 // values decide the match.

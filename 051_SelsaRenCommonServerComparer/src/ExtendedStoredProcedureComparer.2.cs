@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Property checks run only when the base comparison returned EQUALS, so a pair that is
             // missing on one side stops at the base result.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", comparedObject);
                 CompareProps<DateTime>("DateLastModified", comparedObject);

@@ -25,7 +25,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target,options);
             result.Type = ObjectType.EXTENDEDSTOREDPROCEDURE;
 
-            if (result.Result == DiffResultType.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", result);
                 CompareProps<DateTime>("DateLastModified", result);

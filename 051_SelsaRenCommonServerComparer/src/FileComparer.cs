@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
 			// Space and access values are compared directly, so they differ between servers
 			// whenever their usage differs.
-			if (comparedObject.Result == Result.EQUALS) {
+			if (comparedObject.Result == ComparisonResult.Equal) {
 				CompareProps<DateTime> ("DateCreated", comparedObject);
 				CompareProps<DateTime> ("DateLastModified", comparedObject);
 				CompareProps<DateTime> ("FileAccessedDate", comparedObject);

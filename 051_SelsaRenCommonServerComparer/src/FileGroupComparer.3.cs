@@ -14,7 +14,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.FILEGROUP;
             // Properties and data files are only examined when the base comparison found the pair
             // equal; otherwise the base result stands as is.
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 CompareProps<FileGroupType>("FileGroupType", result);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
 			// It sets the same FILEGROUP type as the Filegroup comparer, so the results of both
 			// carry the same tag.
-			if (comparedObject.Result == Result.EQUALS) {
+			if (comparedObject.Result == ComparisonResult.Equal) {
 				CompareProps<long> ("BytesReadFromDisk", comparedObject);
 				CompareProps<long> ("BytesWrittenToDisk", comparedObject);
 				CompareProps<int> ("ID", comparedObject);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             // option for that type covers both.
             comparedObject.Type = ObjectType.FILEGROUP;
 
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<long>("BytesReadFromDisk", comparedObject);
                 CompareProps<long>("BytesWrittenToDisk", comparedObject);

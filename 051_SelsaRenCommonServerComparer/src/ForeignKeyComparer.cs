@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Child collections are read from both master and target, which is only reached when
             // the base result is Same.
-            if (result.Result == DiffResultType.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", result);
                 CompareProps<DateTime>("DateLastModified", result);

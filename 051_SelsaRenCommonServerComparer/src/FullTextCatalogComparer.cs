@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target,options);
             result.Type = ObjectType.FULLTEXTCATALOG;
 
-            if (result.Result == DiffResultType.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 // Sizes, item counts and population times are live state, so two catalogs with the
                 // same definition can still differ here.

@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target,options);
             result.Type = ObjectType.FULLTEXTINDEXCOLUMN;
 
-            if (result.Result == DiffResultType.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareString("Language", result, options);
                 CompareProps<int>("StatisticalSemantics", result);

@@ -17,7 +17,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target,options);
             result.Type = ObjectType.FULLTEXTINDEX;
 
-            if (result.Result == DiffResultType.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareString("CatalogName", result, options);
                 CompareProps<ChangeTracking>("ChangeTracking", result);

@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.FULLTEXTSERVICE;
             // Languages and properties are compared only when the base comparison found the pair
             // equal.
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 // One flag controls both the regular and the semantic language info lists.

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
 			// Population state and counts are compared as well, so a catalog that is still being
 			// populated can show as different.
-			if (comparedObject.Result == Result.EQUALS) {
+			if (comparedObject.Result == ComparisonResult.Equal) {
 				CompareProps<bool> ("IsAccentSensitivityEnabled", comparedObject);
 				CompareProps<bool> ("IsDefault", comparedObject);
 				CompareProps<DateTime> ("PopulationCompleted", comparedObject);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 			ComparedObject comparedObject = base.CompareObjects (master, target, options);
 			comparedObject.Type = ObjectType.FULLTEXTINDEX;
 
-			if (comparedObject.Result == Result.EQUALS) {
+			if (comparedObject.Result == ComparisonResult.Equal) {
 				CompareProps<bool> ("ChangeTracking", comparedObject);
 				CompareString ("FulltextCatalogName", comparedObject, options);
 				// The index columns are compared as a string collection, not as separate child

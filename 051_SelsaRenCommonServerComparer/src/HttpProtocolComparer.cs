@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.HTTPPROTOCOL;
             // Only pairs the base comparison marked equal get their port, authentication and site
             // settings compared.
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 CompareString("AuthenticationRealm", result, options);

@@ -28,7 +28,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Everything below reads master and target directly and relies on the base result
             // being Same, which only happens when both sides exist.
-            if (result.Result == DiffResultType.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 // The bounding box and grid levels apply to spatial indexes; for other index types
                 // both sides still get compared.

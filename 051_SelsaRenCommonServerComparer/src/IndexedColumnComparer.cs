@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target,options);
             result.Type = ObjectType.INDEXEDCOLUMN;
 
-            if (result.Result == DiffResultType.Same)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<bool>("Descending", result);
                 CompareProps<int>("ID", result);

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Only an EQUALS pair from the base comparison is inspected further, because property
             // checks need both sides present.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("ID", comparedObject);
                 CompareProps<bool>("IsNode", comparedObject);

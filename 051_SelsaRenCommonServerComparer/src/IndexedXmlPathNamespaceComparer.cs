@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             comparedObject.Type = ObjectType.INDEXEDXMLPATHNAMESPACE;
 
             // Property checks run only when the base comparison returned EQUALS.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<bool>("IsDefaultUri", comparedObject);
                 CompareString("Uri", comparedObject, options);

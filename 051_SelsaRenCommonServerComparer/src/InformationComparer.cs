@@ -16,7 +16,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.SERVER;
             // The detailed comparison runs only when the base comparison reported the pair as
             // equal.
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 // Many of these values are both a string and a typed form, such as the version

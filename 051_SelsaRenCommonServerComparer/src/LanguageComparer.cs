@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject res = base.CompareObjects(master, target, options);
             res.Type = ObjectType.LANGUAGE;
             
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 CompareString("Alias", res, options);
                 CompareString("DateFormat", res, options);

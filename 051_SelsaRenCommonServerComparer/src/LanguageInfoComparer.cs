@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             res.Type = ObjectType.LANGUAGEINFO;
             
             // Fields are compared only once the base result is Identical.
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("Lcid", res);
                 CompareString("Name", res, options);

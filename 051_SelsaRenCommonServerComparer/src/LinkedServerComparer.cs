@@ -22,7 +22,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Only an Identical base result leads to field and login comparison, so logins of a
             // linked server that exists on just one side are never compared.
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 CompareString("Catalog", res, options);
                 CompareProps<bool>("CollationCompatible", res);

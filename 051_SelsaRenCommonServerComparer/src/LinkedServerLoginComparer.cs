@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject res = base.CompareObjects(master, target, options);
             res.Type = ObjectType.LINKEDSERVERLOGIN;
 
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 // DateLastModified counts too, so a login recreated with the same settings still
                 // shows as different.

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // The counters and free space values are compared like any other property, so two
             // servers with different activity will show differences.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<long>("BytesReadFromDisk", comparedObject);
                 CompareProps<long>("BytesWrittenToDisk", comparedObject);

@@ -33,7 +33,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Property checks run only once the base comparison has flagged the pair as different.
             // Otherwise they are skipped.
-            if (obj.Result == ComparisonResult.Difference)
+            if (obj.Result == ComparisonResult.Different)
             {
                 CompareSqlObjectLinksCollection<ServerRole, ServerRoleCollection>(nameof(Login.Roles), obj, options);
 

@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.MAILSERVER;
 
-            if (obj.Result == ComparisonResult.Difference)
+            if (obj.Result == ComparisonResult.Different)
             {
                 CompareProps(nameof(MailServer.EnableSsl), obj);
                 CompareProps(nameof(MailServer.Port), obj);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // The dates are compared as DateTime values, so keys created at different times always
             // differ.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", comparedObject);
                 CompareProps<DateTime>("DateLastModified", comparedObject);

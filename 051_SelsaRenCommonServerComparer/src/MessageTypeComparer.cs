@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             compObj.Type = ObjectType.MESSAGETYPE;
 
             // Property checks are skipped unless the base comparison reported a difference.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareProps<int>("ID", compObj);
                 CompareProps<bool>("IsSystemObject", compObj);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Properties are compared only when the base comparison already marked the pair
             // different.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareProps<MessageSource>("MessageSource", compObj);
                 CompareString("Name", compObj, options);

@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             obj.Type = ObjectType.OLEDBPROVIDERSETTINGS;
 
             // Each flag is checked separately, and only when the base result is Difference.
-            if (obj.Result == ComparisonResult.Difference)
+            if (obj.Result == ComparisonResult.Different)
             {
                 CompareProps(nameof(OleDbProviderSettings.AllowInProcess), obj);
                 CompareString(nameof(OleDbProviderSettings.Description), obj, options);

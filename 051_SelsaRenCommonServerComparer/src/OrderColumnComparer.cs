@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             comparedObject.Type = ObjectType.ORDERCOLUMN;
 
             // Property checks run only when the base comparison returned EQUALS.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<bool>("Descending", comparedObject);
                 CompareProps<int>("ID", comparedObject);

@@ -22,7 +22,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // The child collections are read from both sides only inside this branch, where the
             // base comparison returned EQUALS.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", comparedObject);
                 CompareProps<int>("ID", comparedObject);

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             comparedObject.Type = ObjectType.PARTITIONFUNCTIONPARAMETER;
 
             // Property checks run only when the base comparison returned EQUALS.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareString("Collation", comparedObject, options);
                 CompareProps<int>("ID", comparedObject);

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             comparedObject.Type = ObjectType.PARTITIONSCHEME;
 
             // The partition function is compared by name as a string, not as a nested object.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("ID", comparedObject);
                 CompareString("NextUsedFileGroup", comparedObject, options);

@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             comparedObject.Type = ObjectType.PARTITIONSCHEMEPARAMETER;
 
             // Property checks run only when the base comparison returned EQUALS.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("ID", comparedObject);
                 CompareString("Name", comparedObject, options);

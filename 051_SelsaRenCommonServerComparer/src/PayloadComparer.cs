@@ -15,7 +15,7 @@ namespace SelsaRen.Common.ServerComparer
             if (master == null && target == null) return null;
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.PAYLOAD;
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 // Each sub-payload is compared on its own and added to the shared result list, and

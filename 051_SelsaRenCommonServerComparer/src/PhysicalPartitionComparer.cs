@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // The boundary value is compared as a plain object, since its type depends on the
             // partition column.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareString("FileGroupName", comparedObject, options);
                 CompareProps<int>("PartitionNumber", comparedObject);

@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             comparedObject.Type = ObjectType.PLANGUIDE;
 
             // Property checks run only when the base comparison returned EQUALS.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareString("Hints", comparedObject, options);
                 CompareProps<int>("ID", comparedObject);

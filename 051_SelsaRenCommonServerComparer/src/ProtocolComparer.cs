@@ -15,7 +15,7 @@ namespace SelsaRen.Common.ServerComparer
             if (master == null && target == null) return null;
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.PROTOCOL;
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
             {
                 if (!options.IgnoreObjectType[ObjectType.HTTPPROTOCOL])
                     options.Resultset.Add(ComparerFactory.GetObjectComparer(typeof(HttpProtocol)).CompareObjects(master.Http, target.Http, options));

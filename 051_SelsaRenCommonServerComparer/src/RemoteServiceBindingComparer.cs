@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Property and child checks run only when the base comparison already reports a
             // difference.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareString("CertificateUser", compObj, options);
                 CompareProps<int>("ID", compObj);

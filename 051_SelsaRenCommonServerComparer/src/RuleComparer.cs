@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // The text body and header are compared with the string options, so any text settings
             // in the options apply to them too.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", comparedObject);
                 CompareProps<DateTime>("DateLastModified", comparedObject);

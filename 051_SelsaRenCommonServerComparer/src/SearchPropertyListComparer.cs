@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject comparedObject = base.CompareObjects(master, target, options);
             comparedObject.Type = ObjectType.SEARCHPROPERTYLIST;
 
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("DateCreated", comparedObject);
                 CompareProps<DateTime>("DateLastModified", comparedObject);

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
             comparedObject.Type = ObjectType.SEQUENCE;
 
             // Property checks run only when the base comparison returned EQUALS.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("CacheSize", comparedObject);
                 CompareProps<DateTime>("CreateDate", comparedObject);

@@ -30,7 +30,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // The CLR fields (AssemblyName, ClassName, MethodName) and the text fields are all
             // compared.
-            if (obj.Result == ComparisonResult.Difference)
+            if (obj.Result == ComparisonResult.Different)
             {
                 CompareProps(nameof(ServerDdlTrigger.AnsiNullsStatus), obj);
                 CompareString(nameof(ServerDdlTrigger.AssemblyName), obj, options);

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.SERVERROLE;
 
-            if (obj.Result == ComparisonResult.Difference)
+            if (obj.Result == ComparisonResult.Different)
             {
                 CompareSqlObjectLinksCollection<Login, LoginCollection>(nameof(ServerRole.Members), obj, options);
 

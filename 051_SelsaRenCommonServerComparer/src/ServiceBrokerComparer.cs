@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Each broker collection is read from both sides only inside this branch, where the
             // base comparison returned EQUALS.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 // Each child kind is checked on its own, so ignoring one type leaves the other
                 // collections compared.

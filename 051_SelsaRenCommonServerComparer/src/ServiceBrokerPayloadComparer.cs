@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.SERVICEBROKERPAYLOAD;
             // Properties are compared only when the base comparison found the pair equal.
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 CompareString("Certificate", result, options);

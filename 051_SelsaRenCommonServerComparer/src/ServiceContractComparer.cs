@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             compObj.Type = ObjectType.SERVICECONTRACT;
 
             // Nothing below runs unless the base comparison already reports a difference.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareProps<int>("ID", compObj);
                 CompareProps<bool>("IsSystemObject", compObj);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // The name is compared only when the base comparison already marked the pair
             // different.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareString("Name", compObj, options);
             }

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             compObj.Type = ObjectType.SERVICEQUEUE;
 
             // Property checks run only when the base comparison reports a difference.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareProps<ActivationExecutionContext>("ActivationExecutionContext", compObj);
                 // Creation and modification dates are included, so the same queue created at

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             compObj.Type = ObjectType.SERVICEROUTE;
 
             // Property checks run only when the base comparison reports a difference.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareString("Address", compObj, options);
                 CompareString("BrokerInstance", compObj, options);

@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject res = base.CompareObjects(master, target, options);
             res.Type = ObjectType.SERVER;
 
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 // Provider settings results go straight into options.Resultset as separate
                 // entries, not into res. They are skipped when that object type is ignored, and

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Properties are compared only when the base comparison already reports a difference.
             // This comparer has no child collections.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareString("Name", compObj, options);
                 CompareProps<SqlDataType>("SqlDataType", compObj);

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.SOAPPAYLOAD;
             // Nested methods and properties are compared only for pairs the base comparison marked
             // equal.
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 // Methods are matched as a collection, and their results go into the shared list

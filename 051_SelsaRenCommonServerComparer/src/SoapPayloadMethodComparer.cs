@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.SOAPPAYLOADMETHOD;
             // Only pairs marked equal by the base comparison get their login, schema and format
             // settings compared.
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 CompareProps<bool>("IsSystemObject", result);

@@ -30,7 +30,7 @@ namespace SelsaRen.Common.ServerComparer
             compObj.Type = ObjectType.SQLASSEMBLY;
 
             // Property and child checks run only when the base comparison reports a difference.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareProps<AssemblySecurityLevel>("AssemblySecurityLevel", compObj);
                 CompareProps<System.DateTime>("CreateDate", compObj);

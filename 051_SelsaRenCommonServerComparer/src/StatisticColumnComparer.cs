@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             compObj.Type = ObjectType.STATISTICCOLUMN;
 
             // Properties are compared only when the base comparison already reports a difference.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareProps<int>("ID", compObj);
                 CompareString("Name", compObj, options);

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             compObj.Type = ObjectType.STATISTIC;
 
             // Property checks run only when the base comparison reports a difference.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareString("FileGroup", compObj, options);
                 CompareString("FilterDefinition", compObj, options);

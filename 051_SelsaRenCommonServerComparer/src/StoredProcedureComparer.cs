@@ -30,7 +30,7 @@ namespace SelsaRen.Common.ServerComparer
             compObj.Type = ObjectType.STOREDPROCEDURE;
 
             // Property and child checks run only when the base comparison reports a difference.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareProps<bool>("AnsiNullsStatus", compObj);
                 // AssemblyName, ClassName and MethodName are compared for every procedure, not

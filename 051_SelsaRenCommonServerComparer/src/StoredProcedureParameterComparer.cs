@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             compObj.Type = ObjectType.STOREDPROCEDUREPARAMETER;
 
             // Property and child checks run only when the base comparison reports a difference.
-            if (compObj.Result == ResultType.DIFFERENT)
+            if (compObj.Result == ComparisonResult.Different)
             {
                 CompareString("Name", compObj, options);
                 CompareProps<int>("ID", compObj);

@@ -17,7 +17,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject obj = base.CompareObjects(master, target, options);
             obj.Type = ObjectType.SYSTEMMESSAGE;
 
-            if (obj.Result == ComparisonResult.Difference)
+            if (obj.Result == ComparisonResult.Different)
             {
                 CompareProps(nameof(SystemMessage.IsLogged), obj);
                 CompareProps(nameof(SystemMessage.LanguageID), obj);

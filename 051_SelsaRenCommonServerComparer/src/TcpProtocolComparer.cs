@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             }
             ComparedObject result = base.CompareObjects(master, target, options);
             result.Type = ObjectType.TCPPROTOCOL;
-            if (result.Result == ResultTypes.Equal)
+            if (result.Result == ComparisonResult.Equal)
 
             {
                 CompareProps<bool>("IsDynamicPort", result);

@@ -22,7 +22,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Property checks run only while the base comparison still reports Identical. Any
             // other base result is returned as it stands, without property detail.
-            if (result.Result == CompareResult.Identical)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<bool>("AllowIdentity", result);
                 CompareString("Collation", result, options);

@@ -30,7 +30,7 @@ namespace SelsaRen.Common.ServerComparer
             comparedObject.Type = ObjectType.USERDEFINEDDATATYPE;
 
             // Property checks run only when the base comparison returned EQUALS.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<DateTime>("CreateDate", comparedObject);
                 CompareProps<DateTime>("DateLastModified", comparedObject);

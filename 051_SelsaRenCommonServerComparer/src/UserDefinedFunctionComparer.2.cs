@@ -24,7 +24,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Every property and nested check below requires the base comparison to be Identical.
             // Otherwise the base result is returned alone.
-            if (result.Result == CompareResult.Identical)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<bool>("AnsiNullsStatus", result);
                 CompareString("AssemblyName", result, options);

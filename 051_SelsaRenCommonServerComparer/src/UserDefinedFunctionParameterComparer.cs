@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.USERDEFINEDFUNCTIONPARAMETER;
 
             // Detail checks run only when the base comparison is Identical.
-            if (result.Result == CompareResult.Identical)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareString("DefaultValue", result, options);
                 CompareProps<int>("ID", result);

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Properties are checked only while the base comparison reports Identical. Nested
             // collections are compared only on that path.
-            if (result.Result == CompareResult.Identical)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareString("Collation", result, options);
                 // Creation and modification dates are part of the comparison, so types recreated

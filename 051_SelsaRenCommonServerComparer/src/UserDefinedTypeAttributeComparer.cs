@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             comparedObject.Type = ObjectType.USERDEFINEDTYPEATTRIBUTE;
 
             // Property checks run only when the base comparison returned EQUALS.
-            if (comparedObject.Result == Result.EQUALS)
+            if (comparedObject.Result == ComparisonResult.Equal)
             {
                 
                 CompareString("CollationName", comparedObject, options);

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.ServerComparer
 
             // Property checks need an Identical base result. Any other outcome returns the base
             // result unchanged.
-            if (result.Result == CompareResult.Identical)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareString("AssemblyName", result, options);
                 // The binary type identifier is a byte array, so it goes through CompareBytes

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.ServerComparer
             comparedObject.Type = ObjectType.USERDEFINEDTYPE;
 
             // Property checks run only when the base comparison returned EQUALS.
-            if(comparedObject.Result == Result.EQUALS)
+            if(comparedObject.Result == ComparisonResult.Equal)
             {
                 CompareProps<int>("ID", comparedObject);
                 CompareProps<bool>("IsFixedLength", comparedObject);

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject res = base.CompareObjects(master, target, options);
             res.Type = ObjectType.SERVER;
 
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 // Each flag is compared by its property name as a string, so renaming a property
                 // on the loader type means updating the name here too.

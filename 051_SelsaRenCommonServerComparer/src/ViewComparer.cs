@@ -23,7 +23,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.VIEW;
 
             // All property and nested checks are gated on an Identical base result.
-            if (result.Result == CompareResult.Identical)
+            if (result.Result == ComparisonResult.Equal)
             {
                 CompareProps<bool>("AnsiNullsStatus", result);
                 // Creation and modification dates are compared, so otherwise equal views created

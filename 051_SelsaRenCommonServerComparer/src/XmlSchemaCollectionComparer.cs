@@ -19,7 +19,7 @@ namespace SelsaRen.Common.ServerComparer
             result.Type = ObjectType.XMLSCHEMACOLLECTION;
 
             // Detail checks run only for an Identical base result.
-            if (result.Result == CompareResult.Identical)
+            if (result.Result == ComparisonResult.Equal)
             {
                 // Creation and modification dates take part, so collections created at different
                 // times can differ even with the same text.
