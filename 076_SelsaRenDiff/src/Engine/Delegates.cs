@@ -4,10 +4,6 @@ using SelsaRen.Diff.Engine.Db;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
 
 namespace SelsaRen.Diff.Engine {
-	public delegate void DelegateOnConsoleWriteLine(string msg);
-
-	public delegate string DelegateOnGetQualifiedName(string owner, string name);
-	
 	namespace Db.CatalogObjects {
 		internal delegate void DelegateOnCollectionCheckCancel();
 		internal delegate bool DelegateCanCompareObject(IMatchedObject objectToBeCompared);
