@@ -121,7 +121,7 @@ namespace SelsaRen.Diff.Engine.Db {
         string DatasourceDisplayName { get; }
         string DatasourceFileFriendlyName { get; }
         DiffDataSourceType DiffSourceType { get; set; }
-        uint ExecutionTimeout { get; set; }
+        int ExecutionTimeout { get; set; }
         string ServerName { get; set; }
         string SnapshotFilename { get; }
         bool TrustedConnection { get; set; }

@@ -1757,6 +1757,16 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             return true;
         }
 
+        public override bool Synchronize(StreamWriter before, StreamWriter after)
+        {
+            string beforeScript;
+            string afterScript;
+            bool result = Synchronize(out beforeScript, out afterScript);
+            before.Write(beforeScript);
+            after.Write(afterScript);
+            return result;
+        }
+
         /// <summary>
         /// Building synchronization script by flags
         /// </summary>

@@ -189,6 +189,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         /// <summary>
         /// Represents a master (source) DDL as string
         /// </summary>
+        public abstract bool Synchronize(StreamWriter before, StreamWriter after);
+
         public abstract string MasterDdl { get; }
 
         /// <summary>
