@@ -7,11 +7,9 @@ using SelsaRen.Diff.Engine.Db;
 using System.Xml;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
 using System.Globalization;
-using SelsaRen.Diff.Engine.Db.CatalogObjects.Structure.OwnersTypes;
 using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Db.SqlSmo;
 
 namespace SelsaRen.Diff.Common
 {

@@ -6,7 +6,6 @@ using SelsaRen.Diff.Engine;
 using SelsaRen.Common.Scripting;
 using System.Globalization;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Enums;
 
 namespace SelsaRen.Diff.Common
 {

@@ -10,7 +10,6 @@ using SelsaRen.Diff.Engine;
 using File = System.IO.File;
 using System.IO;
 using SelsaRen.Diff.Properties;
-using SelsaRen.Common.Misc.Extensions;
 
 namespace SelsaRen.Diff.Common
 {

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Net;
 using System.Text;
 
-using SelsaRen.Diff.Engine.Persistence;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Engine.Db.Ddl;
 using SelsaRen.Diff.Engine;
 using SelsaRen.Diff.Engine.Db;
 using SelsaRen.Diff.Engine.Core.Scripting;

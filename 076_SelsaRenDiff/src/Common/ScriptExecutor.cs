@@ -3,7 +3,6 @@ using SelsaRen.Diff.Engine;
 using SelsaRen.Common.Db;
 using SelsaRen.Diff.Engine.Options;
 using System.ComponentModel;
-using SelsaRen.Common.Log;
 using SelsaRen.Diff.Engine.Helper;
 
 namespace SelsaRen.Diff.Common

@@ -5,11 +5,8 @@ using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Diff.Properties;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.WorkWith;
-using SelsaRen.Common.Security.SecurityBrowser;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.Db;
-using SelsaRen.Diff.Common.Source_Control;
 
 namespace SelsaRen.Diff.Engine.Db
 {

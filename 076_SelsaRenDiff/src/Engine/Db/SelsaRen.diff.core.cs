@@ -8,13 +8,11 @@ using SelsaRen.Common.Compress.GZip;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Common;
-using SelsaRen.Diff.Common.Extensions;
 using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Diff.Properties;
 using Microsoft.Data.SqlClient;
 using SelsaRen.Diff.Engine.Db;
 using SelsaRen.Common.Dependency;
-using SelsaRen.Common.Dependency.Helper;
 
 namespace SelsaRen.Diff.Engine.Db
 {

@@ -1,7 +1,6 @@
 using SelsaRen.Common.Misc;
 using SelsaRen.Diff.Common;
 using SelsaRen.Diff.Common.Collections;
-using SelsaRen.Diff.Common.Extensions;
 using SelsaRen.Diff.MsSQL.Server;
 using System.Security.Cryptography;
 using Microsoft.Data.SqlClient;

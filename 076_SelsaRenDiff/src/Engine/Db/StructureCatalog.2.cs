@@ -10,7 +10,6 @@ using SelsaRen.Common.Dependency;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Logging;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Engine.Db.Scripters;
 using SelsaRen.Common;
 using SelsaRen.Diff.Engine.Helper;
 using Resources = SelsaRen.Diff.Properties.strings;

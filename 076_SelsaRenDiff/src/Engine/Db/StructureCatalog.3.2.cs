@@ -1,11 +1,8 @@
 using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Common;
-using SelsaRen.Diff.Engine.DBConnection.Base;
-using SelsaRen.Diff.Engine.DDLParser;
 using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Engine.SourceControl;
 using SelsaRen.Diff.Properties;
 using System;
 using System.Collections;

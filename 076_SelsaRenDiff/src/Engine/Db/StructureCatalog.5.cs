@@ -7,14 +7,8 @@ using System.Xml;
 
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Helper;
-using SelsaRen.Diff.Comparer;
-using SelsaRen.Diff.Object;
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Diff.Db;
-using SelsaRen.Diff.Source;
-using SelsaRen.Common.CommonLib.Output;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Source.SourceControl;
 using SelsaRen.Diff.Properties;
 using SelsaRen.Common.Logging;
 

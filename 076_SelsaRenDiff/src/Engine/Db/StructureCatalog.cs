@@ -3,18 +3,11 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Collections;
 using System.Windows.Forms;
-using SelsaRen.Common.Enums;
-using SelsaRen.Common.Helpers;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Diff.Commands;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Engine.Diff;
 using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Diff.Properties;
-using SelsaRen.Diff.Options;
 using SelsaRen.Diff;
-using SelsaRen.Common.BaseUI;
-using SelsaRen.Logging;
 using System.Linq;
 
 namespace SelsaRen.Diff.Engine.Db

@@ -2,9 +2,7 @@ using System.Xml;
 using System.Text;
 using SelsaRen.Common.CommonLib;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Engine.Db.Connection;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Engine.Db.SourceControl;
 using SelsaRen.Common.Scripting;
 
 

@@ -2,11 +2,7 @@ using System;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Comments;
 using SelsaRen.Diff.Engine.Options;
-using SelsaRen.Diff.Engine.Scripting;
-using SelsaRen.Diff.Engine.Help;
 using SelsaRen.Diff.Properties;
-using SelsaRen.Common.Dependency.ServerParser;
-using SelsaRen.Common.Shared.Enums;
 using System.IO;
 using System.Text;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using SelsaRen.Common.Dependency;
-using SelsaRen.Common.Dependency.ScriptTools;
-using SelsaRen.Common.Dependency.ServerParser;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.Scripting;

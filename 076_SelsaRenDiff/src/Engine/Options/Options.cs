@@ -6,7 +6,6 @@ using System.Xml;
 using SelsaRen.Common;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared;
 using SelsaRen.Diff.Common;
 using SelsaRen.Diff.Engine.Helper;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using SelsaRen.Common.Logging;
-using SelsaRen.Diff.Data;
 using System;
 using System.Reflection;
 

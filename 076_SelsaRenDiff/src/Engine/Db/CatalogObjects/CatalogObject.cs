@@ -6,11 +6,8 @@ using System.Collections.Generic;
 
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Dependency;
-using SelsaRen.Common.Dependency.ServerParser;
 
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Diff.Common.Constants;
-using SelsaRen.Diff.Engine.Sync.Script.Action;
 using SelsaRen.Diff.Properties;
 
 using SelsaRen.Diff.Engine.Helper;

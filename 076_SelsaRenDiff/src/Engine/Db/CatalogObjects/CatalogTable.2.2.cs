@@ -8,11 +8,6 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Diff.Engine.Comments;
 using System.Linq;
-using SelsaRen.Diff.Controller;
-using SelsaRen.Diff.Cfg;
-using SelsaRen.Common.Shared.Dependency;
-using SelsaRen.Diff.Engine.Managers;
-using SelsaRen.Diff.Engine.ApexScripting;
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {

@@ -3,15 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using SelsaRen.Diff.Engine.Comments;
 using SelsaRen.Diff.Engine.Helper;
-using SelsaRen.Diff.Objects.Catalog;
-using SelsaRen.Logging;
-using SelsaRen.Diff.ObjectModel;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Diff.Engine.Actions;
-using SelsaRen.Diff.Objects;
 using SelsaRen.Diff.Properties;
-using SelsaRen.Diff.Resources;
-using SelsaRen.Diff.Compare;
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {

@@ -4,7 +4,6 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Comments;
 using SelsaRen.Diff.Engine.Db;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Engine.Errors;
 using SelsaRen.Diff.Engine.Helper;
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects

@@ -11,7 +11,6 @@ using SelsaRen.Common.Dependency;
 using SelsaRen.Diff.Engine.Comments;
 using SelsaRen.Diff.Properties;
 using SelsaRen.Diff.Engine.Helper;
-using SelsaRen.Diff.Engine.Builders;
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {

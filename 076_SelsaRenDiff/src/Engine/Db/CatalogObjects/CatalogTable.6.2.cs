@@ -3,14 +3,8 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Diff.Engine.Actions.CreateAction;
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Diff.Engine.Db.Comparison;
-using SelsaRen.Diff.Engine.Db.Provider;
 using SelsaRen.Diff.Engine.Helper;
-using SelsaRen.Diff.Engine.IO.File;
-using SelsaRen.Diff.Engine.IO.Stream;
-using SelsaRen.Diff.Engine.Model;
 using Sql2008Table = SelsaRen.Common.Scripting.Sql2008Table;
 using Sql2016Table = SelsaRen.Common.Scripting.Sql2016Table;
 

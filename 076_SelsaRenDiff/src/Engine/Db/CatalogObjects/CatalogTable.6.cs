@@ -5,8 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using SelsaRen.Common.Common.Exceptions;
-using SelsaRen.Common.Common.Helpers;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Comments;
 using SelsaRen.Diff.Engine.Helper;

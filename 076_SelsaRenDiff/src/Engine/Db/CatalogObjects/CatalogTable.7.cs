@@ -3,10 +3,8 @@ using System.Linq;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Common;
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Diff.Engine.Db.Comparison;
 using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Diff.Engine.Options;
-using SelsaRen.Diff.Parsing;
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {

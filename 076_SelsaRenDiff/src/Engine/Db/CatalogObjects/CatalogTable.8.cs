@@ -5,14 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Common.Scripting;
 using Dependency = SelsaRen.Common.Dependency;
-using SelsaRen.Diff.Engine.Engine2;
 using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Common.Logging;
-using SelsaRen.Diff.Engine.Db.Structure;
-using SelsaRen.Diff.Engine.Project;
-using SelsaRen.Diff.Engine.Project.CompatibleObjects;
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Diff.Engine.Engine2.Utils;
 
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects

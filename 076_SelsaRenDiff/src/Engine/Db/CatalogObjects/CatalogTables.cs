@@ -1,17 +1,8 @@
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Diff.Component.Project;
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Diff.Engine.DB;
-using SelsaRen.Diff.Engine.DB.Scripts;
-using SelsaRen.Diff.Engine.DB.Sql;
-using SelsaRen.Diff.Engine.Dependences;
-using SelsaRen.Diff.Engine.Exceptions;
-using SelsaRen.Diff.Engine.Extension;
 using SelsaRen.Diff.Engine.Helper;
-using SelsaRen.Diff.Engine.Sales;
-using SelsaRen.Shared;
 using Microsoft.SqlServer.Management.Smo;
 using System;
 using System.Collections;

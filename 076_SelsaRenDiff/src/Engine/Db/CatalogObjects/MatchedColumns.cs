@@ -1,9 +1,6 @@
 using System;
-using SelsaRen.Diff.Engine.Db.Helpers;
 using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Diff.Core;
-using SelsaRen.Diff.Core.Db.CatalogObjects;
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {

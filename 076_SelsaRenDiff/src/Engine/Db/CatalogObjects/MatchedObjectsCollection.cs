@@ -6,14 +6,9 @@ using System.Text;
 using System.Globalization;
 using System.IO;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Engine.Db.Helpers.TransactSql;
 using SelsaRen.Diff.Properties;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Diff.Core;
-using SelsaRen.Diff.Core.Db.CatalogObjects;
 using SelsaRen.Diff.Common;
-using SelsaRen.LogicalTransactSqlParser;
-using SelsaRen.Diff.Core.Db.Helpers;
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {

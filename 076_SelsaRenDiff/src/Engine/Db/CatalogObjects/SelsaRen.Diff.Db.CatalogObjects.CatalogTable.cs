@@ -6,12 +6,9 @@ using System.IO;
 using SelsaRen.Diff.Engine.Comments;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Scripting.ObjectEditor;
 
-using SelsaRen.Diff.Engine.Db.Filters;
 using System.Collections.Generic;
 using SelsaRen.Diff.Engine;
-using SelsaRen.Diff.Events;
 using SelsaRen.Diff.Properties;
 using IndexEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.IndexEditor;
 using ForeignKeyEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.ForeignKeyEditor;
@@ -21,7 +18,6 @@ using SpatialIndexEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.
 using TableEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.TableEditor;
 using UniqueKeyEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.UniqueKeyEditor;
 using ColumnEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.ColumnEditor;
-using SelsaRen.Diff.Engine.Db.Tools;
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {
