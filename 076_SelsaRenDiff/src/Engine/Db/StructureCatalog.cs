@@ -127,7 +127,6 @@ namespace SelsaRen.Diff.Engine.Db
 
 		private Hashtable checkedObjectList;
 		private string syncMessage = strings.Synchronizing2;
-        private delegate void DelegateAddModificationScript(string message, bool incremental);
         private DelegateAddModificationScript addModificationScript;
 
         // this one is used when adding modification script at start of every object
