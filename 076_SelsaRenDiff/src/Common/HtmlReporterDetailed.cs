@@ -6,8 +6,6 @@ using System.Text;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Engine;
 using SelsaRen.Diff.Engine.Db;
-using SelsaRen.Diff.Engine.Core.Scripting;
-using SelsaRen.Diff.Engine.Core;
 using SelsaRen.Common.UI.Forms;
 
 namespace SelsaRen.Diff.Common

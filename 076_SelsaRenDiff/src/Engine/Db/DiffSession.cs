@@ -21,7 +21,7 @@ namespace SelsaRen.Diff.Engine.Db
         /// Default compatibility level
         /// </summary>
         public const ScriptCompatibilityLevel DefaultCompatibilityLevel =
-                ScriptCompatibilityLevel.sql120;
+                ScriptCompatibilityLevel.Sql2014;
 
         /// <summary>
         /// Backing field for DiffSourceType. The setter also keeps the base SourceType in step, so

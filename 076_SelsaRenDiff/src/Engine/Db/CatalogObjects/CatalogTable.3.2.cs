@@ -7,16 +7,11 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
     using System.Collections;
     using System.Collections.Generic;
     using SelsaRen.Diff.Properties;
-    using SelsaRen.Diff.Engine.Configs;
     using SelsaRen.Diff.Engine.Helper;
-    using SelsaRen.Common.Shared.MsSQL;
     using SelsaRen.Diff.Engine.Comments;
-    using SelsaRen.Diff.Engine.Filters;
     using SelsaRen.Common.Dependency;
     using SelsaRen.Common.Scripting;
-    using SelsaRen.Diff.Engine.ArgumentTypes;
     using SelsaRen.Common.Dependency.Parser;
-    using SelsaRen.Diff.Engine.Core.CommonObjects;
 
     public sealed partial class CatalogTable : CatalogObject
     {

@@ -1,11 +1,9 @@
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {
 	using SelsaRen.Common.Scripting;
-	using SelsaRen.Common.Scripting.Filter;
 	using Engine;
 	using Engine.Db;
 	using Helper;
-	using Helper.Xml;
 	using Microsoft.Data.SqlClient;
 	using Newtonsoft.Json;
 	using System;

@@ -6,7 +6,6 @@ using System.IO;
 using System.Text;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Diff.Engine.Db.Snapshot;
 using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Diff.Engine.Comments;
 using DiffCode = SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode;

@@ -1,10 +1,8 @@
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {
 	using SelsaRen.Common.Scripting;
-	using SelsaRen.Common.Scripting.Filter;
 	using Engine;
 	using Engine.Comments;
-	using Helper.Xml;
 	using System;
 	using System.Globalization;
 	using System.IO;

@@ -10,14 +10,6 @@ using SelsaRen.Common.Scripting;
 using System.Collections.Generic;
 using SelsaRen.Diff.Engine;
 using SelsaRen.Diff.Properties;
-using IndexEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.IndexEditor;
-using ForeignKeyEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.ForeignKeyEditor;
-using FullTextIndexEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.FullTextIndexEditor;
-using PrimaryKeyEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.PrimaryKeyEditor;
-using SpatialIndexEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.SpatialIndexEditor;
-using TableEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.TableEditor;
-using UniqueKeyEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.UniqueKeyEditor;
-using ColumnEditor = SelsaRen.Common.Scripting.PropertyEditors.SecondPass.ColumnEditor;
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {

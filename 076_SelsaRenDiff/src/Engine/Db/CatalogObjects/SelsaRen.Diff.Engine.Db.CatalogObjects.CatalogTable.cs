@@ -9,8 +9,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
     using System.Linq;
     using System.Text;
     using SelsaRen.Common.Scripting;
-    using SelsaRen.Diff.Engine.Db.Scripting;
-    using SelsaRen.Diff.Engine.Xml;
     using SelsaRen.Diff.Engine.Comments;
     using SelsaRen.Diff.Engine.Db;
     using SelsaRen.Diff.Engine.Helper;

@@ -3,7 +3,6 @@ using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Diff.Common;
 using SelsaRen.Diff.Engine.Comments;
 using SelsaRen.Common.Scripting;
-using MatrixConfiguration = SelsaRen.Common.Scripting.MatrixConfiguration;
 
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 {
