@@ -4,8 +4,9 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Datasources;
+using SelsaRen.Diff.Engine.Db;
 
-namespace SelsaRen.Diff.Engine.Db
+namespace SelsaRen.Diff.Engine
 {
     /// <summary>
     /// One side of a comparison: where its metadata comes from (a live database or a snapshot)
