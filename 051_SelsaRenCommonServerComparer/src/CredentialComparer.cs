@@ -27,7 +27,7 @@ namespace SelsaRen.Common.ServerComparer
                 CompareProps<int>("ID", res);
                 // Only Identity is compared here, no secret value.
                 CompareString("Identity", res, options);
-                CompareProps<SelsaRen.Common.ServerLoader.MappedClassType>("MappedClassType", res);
+                CompareProps<MappedClassType>("MappedClassType", res);
                 CompareString("ProviderName", res, options);
                 CompareString("Name", res, options);
             }

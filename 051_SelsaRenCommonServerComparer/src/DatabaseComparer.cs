@@ -146,7 +146,6 @@ namespace SelsaRen.Common.ServerComparer
         CompareString("UserName", comparedObject, options);
         CompareProps<int>("Version", comparedObject);
         CompareProps<bool>("IsDbManager", comparedObject);
-        CompareProps<bool>("IsFederationMember", comparedObject);
         CompareProps<bool>("IsLoginManager", comparedObject);
         CompareProps<bool>("DatabaseOwnershipChaining", comparedObject);
         // Each child comparison below is guarded by its own IgnoreObjectType entry. Every

@@ -31,10 +31,10 @@ namespace SelsaRen.Common.ServerComparer
                 CompareString("BackupDirectory", res, options);
                 CompareString("DefaultFile", res, options);
                 CompareString("DefaultLog", res, options);
-                CompareProps<SelsaRen.Common.ServerLoader.ServerLoginMode>("LoginMode", res);
+                CompareProps<ServerLoginMode>("LoginMode", res);
                 CompareString("MailProfile", res, options);
                 CompareProps<int>("NumberOfLogFiles", res);
-                CompareProps<SelsaRen.Common.ServerLoader.PerfMonMode>("PerfMonMode", res);
+                CompareProps<PerfMonMode>("PerfMonMode", res);
                 CompareString("Name", res, options);
                 CompareProps<int>("TapeLoadWaitTime", res);
             }

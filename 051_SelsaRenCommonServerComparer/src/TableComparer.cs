@@ -94,10 +94,7 @@ namespace SelsaRen.Common.ServerComparer
                 CompareProps<TableTemporalType>("TemporalType", result);
                 CompareString("TextFileGroup", result, options);
                 CompareProps<bool>("TrackColumnsUpdatedEnabled", result);
-                CompareString("DistributionName", result, options);
                 CompareProps<ExternalTableDistributionType>("ExternalTableDistribution", result);
-                CompareProps<int>("FederationColumnID", result);
-                CompareString("FederationColumnName", result, options);
                 CompareString("RemoteObjectName", result, options);
                 CompareString("RemoteSchemaName", result, options);
                 CompareString("ShardingColumnName", result, options);

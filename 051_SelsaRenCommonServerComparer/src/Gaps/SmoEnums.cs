@@ -74,3 +74,6 @@ global using FileGroupType = Microsoft.SqlServer.Management.Smo.FileGroupType;
 global using UserDefinedTypeFormat = Microsoft.SqlServer.Management.Smo.UserDefinedTypeFormat;
 global using MessageTypeValidation = Microsoft.SqlServer.Management.Smo.Broker.MessageTypeValidation;
 global using MessageSource = Microsoft.SqlServer.Management.Smo.Broker.MessageSource;
+global using MappedClassType = Microsoft.SqlServer.Management.Smo.MappedClassType;
+global using ServerLoginMode = Microsoft.SqlServer.Management.Smo.ServerLoginMode;
+global using PerfMonMode = Microsoft.SqlServer.Management.Smo.PerfMonMode;
