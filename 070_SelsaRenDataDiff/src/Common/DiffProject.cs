@@ -1,10 +1,6 @@
 using System;
 using System.Text;
-using AdxEnterpriseImpl.LogonInfoCollection;
-using AdxEnterpriseImpl.NamedItemsFilter;
 using SelsaRen.Common.Db;
-using SelsaRen.Common.MsSQL.Connectivity.Model;
-using SelsaRen.Common.MsSQL.MgtPtr.SQLDiff.Interfaces;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Shared;
 using SelsaRen.Common.UI;
@@ -12,7 +8,6 @@ using SelsaRen.DataDiff.Engine;
 using SelsaRen.DataDiff.Engine.Backup;
 using SelsaRen.DataDiff.Engine.Metadata;
 using SelsaRen.DataDiff.Engine.Model;
-using SelsaRen.DataDiff.Common.Interfaces;
 using SelsaRen.DataDiff.Properties;
 using System.Globalization;
 using System.IO;

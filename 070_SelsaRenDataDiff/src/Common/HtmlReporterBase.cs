@@ -1,16 +1,13 @@
 using SelsaRen.Common.Db;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Misc;
-using SelsaRen.Common.Output;
 using SelsaRen.Common.UI;
 using SelsaRen.DataDiff.Engine;
 using SelsaRen.DataDiff.Engine.Data;
 using SelsaRen.DataDiff.Engine.Data.CatalogObjects;
 using SelsaRen.DataDiff.Engine.Data.DataStores;
-using SelsaRen.DataDiff.Engine.Masters.Data;
 using SelsaRen.DataDiff.Engine.Metadata;
 using SelsaRen.DataDiff.Engine.Model;
-using SelsaRen.DataDiff.Engine.Report;
 using SelsaRen.DataDiff.Properties;
 using System;
 using System.Collections;

@@ -1,10 +1,8 @@
-using SelsaRen.Common.Classes;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.UI;
 using SelsaRen.DataDiff.Engine;
 using SelsaRen.DataDiff.Properties;
 
-using SelsaRen.DataDiff.Engine.Report;
 
 namespace SelsaRen.DataDiff.Common
 {

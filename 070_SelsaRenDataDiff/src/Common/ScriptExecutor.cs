@@ -224,7 +224,7 @@ namespace SelsaRen.DataDiff.Common
 		{
             // Messages from an earlier run are cleared, so the list reflects only this execution.
             ServerMessages.Clear();
-            ServerMessages.Add(new SqlServerMessage(ControlStrings.RunningScriptDotted, 0, 0, 0));
+            ServerMessages.Add(new SelsaRen.Common.MsSQL.Db.SqlServerMessage(ControlStrings.RunningScriptDotted, 0, 0, 0));
 
 			// The progress scale is 100 units per enabled script. For example, pre + main + post
 			// gives 300, and the main script alone gives 100.
@@ -298,7 +298,7 @@ namespace SelsaRen.DataDiff.Common
 				UpdateProgress(m_progressMessage, CurrentPercent);
 				CurrentStep = ScriptOrder.Script;
 
-				ServerMessages.Add(new SqlServerMessage(string.Format(Environment.NewLine + ControlStrings.ExecutingScript, "synchronization"), 0, 0, 0));
+				ServerMessages.Add(new SelsaRen.Common.MsSQL.Db.SqlServerMessage(string.Format(Environment.NewLine + ControlStrings.ExecutingScript, "synchronization"), 0, 0, 0));
 
 				if (IsConsoleMode)
 					WriteVerbose("\tExecuting the synchronization script");
@@ -377,7 +377,7 @@ namespace SelsaRen.DataDiff.Common
 
         private bool ExecutePostprocessingScript(MsSQLConnection db)
 		{
-			ServerMessages.Add(new SqlServerMessage(string.Format(ControlStrings.ExecutingScript, "post-processing"), 0, 0, 0));
+			ServerMessages.Add(new SelsaRen.Common.MsSQL.Db.SqlServerMessage(string.Format(ControlStrings.ExecutingScript, "post-processing"), 0, 0, 0));
 			WriteVerbose("\t" + string.Format(ControlStrings.ExecutingScript, "post-processing"));
 
 			// Switches back to the configured database, because the earlier scripts may have
@@ -399,7 +399,7 @@ namespace SelsaRen.DataDiff.Common
 
 		private bool ExecutePreprocessingScript(BaseConnection db)
 		{
-			ServerMessages.Add(new SqlServerMessage(string.Format(ControlStrings.ExecutingScript, "pre-processing"), 0, 0, 0));
+			ServerMessages.Add(new SelsaRen.Common.MsSQL.Db.SqlServerMessage(string.Format(ControlStrings.ExecutingScript, "pre-processing"), 0, 0, 0));
 			WriteVerbose("\t" + string.Format(ControlStrings.ExecutingScript, "pre-processing"));
 
 			if (r_project.Options.PreProcessingScript.ProcessingScriptType == ProcessingType.Internal)

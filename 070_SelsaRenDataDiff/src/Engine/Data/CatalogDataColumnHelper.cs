@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Text;
 using SelsaRen.Common.Scripting;
 using SelsaRen.DataDiff.Engine.Data.CatalogObjects;
-using SelsaRen.DataDiff.Engine.Dependency.Base;
 using Microsoft.SqlServer.Types;
 
 namespace SelsaRen.DataDiff.Engine.Data

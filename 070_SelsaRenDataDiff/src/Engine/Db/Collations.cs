@@ -1,4 +1,3 @@
-using SelsaRen.Common.MsSQL.Objects;
 using System;
 using System.Collections.Generic;
 

@@ -6,7 +6,6 @@ namespace SelsaRen.DataDiff.Engine.Model
     using SelsaRen.Common.MsSQL;
     using SelsaRen.Common.Scripting;
     using SelsaRen.Common.UI;
-    using SelsaRen.DataDiff.Engine.ScriptData;
 
     /// <summary>
     /// Returns whether the given matched object can be compared.

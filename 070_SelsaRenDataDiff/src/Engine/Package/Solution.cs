@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Resources;
 using System.Reflection;
-using SelsaRen.Logging;
 using SelsaRen.DataDiff.Common;
 using SelsaRen.Common.Db;
 

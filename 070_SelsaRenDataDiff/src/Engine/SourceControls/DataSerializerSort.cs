@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlTypes;
 using System.Collections;
 using System.IO;
-using SelsaRen.Common.Dependency.CatalogObjects;
 using SelsaRen.DataDiff.Engine.Data;
 using SelsaRen.DataDiff.Engine.Data.CatalogObjects;
 

@@ -3,11 +3,8 @@ using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.ScriptMetadata;
-using SelsaRen.DataDiff.Engine.Base;
 using SelsaRen.DataDiff.Engine.Db;
 using SelsaRen.DataDiff.Engine.Metadata;
-using SelsaRen.DataDiff.Engine.PreProcess;
-using SelsaRen.DataDiff.Engine.Project;
 using SelsaRen.DataDiff.Engine.ScriptFolder;
 
 namespace SelsaRen.DataDiff.Engine.SourceControls

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using SelsaRen.DataDiff.Engine.Base;
 using SelsaRen.DataDiff.Engine.Db;
 using SelsaRen.DataDiff.Engine.Metadata;
-using SelsaRen.DataDiff.Engine.Project;
 using Microsoft.Win32;
 
 namespace SelsaRen.DataDiff.Engine.SourceControls

@@ -8,7 +8,6 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Common.UI;
 using SelsaRen.DataDiff.Common;
 using SelsaRen.DataDiff.Engine.Data.CatalogObjects;
-using SelsaRen.DataDiff.Engine.Data.DataProviders;
 
 namespace SelsaRen.DataDiff.Engine.Data.DataStores
 {

@@ -5,7 +5,6 @@ using System.Text;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.ScriptMetadata;
 using SelsaRen.Common.Scripting;
-using SelsaRen.DataDiff.Engine.Data.DataProviders;
 
 namespace SelsaRen.DataDiff.Engine.Data.DataStores
 {
