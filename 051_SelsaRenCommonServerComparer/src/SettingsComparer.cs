@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject res = base.CompareObjects(master, target, options);
             res.Type = ObjectType.SERVER;
 
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 // Provider settings results go straight into options.Resultset as separate
                 // entries, not into res. They are skipped when that object type is ignored, and
@@ -31,10 +31,10 @@ namespace SelsaRen.Common.ServerComparer
                 CompareString("BackupDirectory", res, options);
                 CompareString("DefaultFile", res, options);
                 CompareString("DefaultLog", res, options);
-                CompareProps<SelsaRen.Common.ServerLoader.ServerLoginMode>("LoginMode", res);
+                CompareProps<ServerLoginMode>("LoginMode", res);
                 CompareString("MailProfile", res, options);
                 CompareProps<int>("NumberOfLogFiles", res);
-                CompareProps<SelsaRen.Common.ServerLoader.PerfMonMode>("PerfMonMode", res);
+                CompareProps<PerfMonMode>("PerfMonMode", res);
                 CompareString("Name", res, options);
                 CompareProps<int>("TapeLoadWaitTime", res);
             }
