@@ -13,7 +13,7 @@ namespace SelsaRen.Common.ServerLoader
     /// Wraps a live SMO application role collection, or a snapshot read from XML. Once a reader is
     /// set, all members answer from the snapshot only.
     /// </summary>
-    public class ApplicationRoleCollection : SqlObjectsCollection< Microsoft.SqlServer.Management.Smo.ApplicationRoleCollection,Microsoft.SqlServer.Management.Smo.ApplicationRole,ApplicationRole >, ISqlObjectCollection
+    public class ApplicationRoleCollection : SqlObjectsCollection< Microsoft.SqlServer.Management.Smo.ApplicationRoleCollection,Microsoft.SqlServer.Management.Smo.ApplicationRole,ApplicationRole >, ISqlObjectCollection, ISqlObjectCollection<ApplicationRole>, System.Collections.Generic.IEnumerable<ApplicationRole>
 	{
         #region .ctor
 

@@ -13,7 +13,7 @@ namespace SelsaRen.Common.ServerLoader
     /// Wraps a live SMO asymmetric key collection, or an XML snapshot of one. Once a reader is set,
     /// all members answer from the snapshot only.
     /// </summary>
-    public class AsymmetricKeyCollection : SqlObjectsCollection< Microsoft.SqlServer.Management.Smo.AsymmetricKeyCollection,Microsoft.SqlServer.Management.Smo.AsymmetricKey,AsymmetricKey >, ISqlObjectCollection
+    public class AsymmetricKeyCollection : SqlObjectsCollection< Microsoft.SqlServer.Management.Smo.AsymmetricKeyCollection,Microsoft.SqlServer.Management.Smo.AsymmetricKey,AsymmetricKey >, ISqlObjectCollection, ISqlObjectCollection<AsymmetricKey>, System.Collections.Generic.IEnumerable<AsymmetricKey>
 	{
         #region .ctor
 

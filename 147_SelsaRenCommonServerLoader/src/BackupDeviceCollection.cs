@@ -14,7 +14,7 @@ namespace SelsaRen.Common.ServerLoader
     /// lookups. Once a snapshot reader is set, every member answers from the snapshot and never
     /// touches the live collection.
     /// </summary>
-    public class BackupDeviceCollection : SqlObjectsCollection< Microsoft.SqlServer.Management.Smo.BackupDeviceCollection,Microsoft.SqlServer.Management.Smo.BackupDevice,BackupDevice >, ISqlObjectCollection
+    public class BackupDeviceCollection : SqlObjectsCollection< Microsoft.SqlServer.Management.Smo.BackupDeviceCollection,Microsoft.SqlServer.Management.Smo.BackupDevice,BackupDevice >, ISqlObjectCollection, ISqlObjectCollection<BackupDevice>, System.Collections.Generic.IEnumerable<BackupDevice>
 	{
         #region .ctor
 

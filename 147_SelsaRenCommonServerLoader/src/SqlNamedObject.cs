@@ -6,7 +6,7 @@ namespace SelsaRen.Common.ServerLoader
     /// Name is empty here. Derived types override it, and snapshot lookups by name compare against
     /// it.
     /// </summary>
-    public abstract class SqlNamedObject<T> : SqlObject<T> where T: SqlSmoObject
+    public abstract class SqlNamedObject<T> : SqlObject<T>, ISqlObject where T: SqlSmoObject
     {
         internal SqlNamedObject(T OriginalObject, SqlObjectBase Parent)
             : base(OriginalObject, Parent)
