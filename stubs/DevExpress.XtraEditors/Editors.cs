@@ -1,0 +1,346 @@
+// Stand-in for the DevExpress XtraEditors controls: each one is the WinForms control that does the same work.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>Something that hands one look to several editors (a layout control does).</summary>
+    public interface IStyleController { }
+
+    public class SimpleButton : Button
+    {
+        public SimpleButton() { Appearance = new AppearanceObject(this); }
+        public AppearanceObject Appearance { get; }
+        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public new Image Image { get { return base.Image; } set { base.Image = value; ImageOptions.Image = value; } }
+        public ImageLocation ImageLocation { get; set; }
+        public DefaultBoolean ShowFocusRectangle { get; set; }
+        public BorderStyles ButtonStyle { get; set; }
+        public string ToolTip { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public IStyleController StyleController { get; set; }
+        public bool AllowFocus { get { return GetStyle(ControlStyles.Selectable); } set { SetStyle(ControlStyles.Selectable, value); } }
+        public bool AutoWidthInLayoutControl { get; set; }
+        public bool AllowHtmlDraw { get; set; }
+    }
+
+    public class LabelControl : Label
+    {
+        private LabelAutoSizeMode m_autoSizeMode = LabelAutoSizeMode.Default;
+        private string m_text = string.Empty;
+
+        public LabelControl()
+        {
+            Appearance = new AppearanceObject(this);
+            Appearance.Changed += (s, e) => { base.Image = Appearance.Image; base.ImageAlign = Appearance.ImageAlign; ApplyTextOptions(); };
+            AutoSize = true;
+        }
+
+        public AppearanceObject Appearance { get; }
+        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public bool AllowHtmlString { get; set; }
+        public ImageAlignToText ImageAlignToText { get; set; }
+        public int IndentBetweenImageAndText { get; set; }
+        public bool LineVisible { get; set; }
+        public IStyleController StyleController { get; set; }
+        public bool ShowLineShadow { get; set; }
+
+        public LabelAutoSizeMode AutoSizeMode
+        {
+            get { return m_autoSizeMode; }
+            set
+            {
+                m_autoSizeMode = value;
+                AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal;
+                if (value == LabelAutoSizeMode.Vertical)
+                    MaximumSize = new Size(Width, 0);
+            }
+        }
+
+        /// <summary>The text as set; what is shown drops the HTML-like tags when AllowHtmlString is on.</summary>
+        public override string Text
+        {
+            get { return m_text; }
+            set
+            {
+                m_text = value ?? string.Empty;
+                base.Text = AllowHtmlString || this is HyperlinkLabelControl ? StripTags(m_text) : m_text;
+            }
+        }
+
+        internal static string StripTags(string text)
+        {
+            return Regex.Replace(text ?? string.Empty, "<[^>]*>", string.Empty);
+        }
+
+        private void ApplyTextOptions()
+        {
+            if (Appearance.TextOptions.WordWrap == WordWrap.Wrap && AutoSize && Parent != null)
+                MaximumSize = new Size(Math.Max(Parent.ClientSize.Width - Left, 50), 0);
+        }
+    }
+
+    /// <summary>A label whose &lt;href=link&gt;text&lt;/href&gt; parts raise HyperlinkClick when the label is clicked.</summary>
+    public class HyperlinkLabelControl : LabelControl
+    {
+        public HyperlinkLabelControl()
+        {
+            Cursor = Cursors.Hand;
+            ForeColor = Color.RoyalBlue;
+        }
+
+        public event HyperlinkClickEventHandler HyperlinkClick;
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            Match link = Regex.Match(Text ?? string.Empty, "<href(?:=([^>]*))?>(.*?)</href>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            if (!link.Success)
+                return;
+            string target = link.Groups[1].Success ? link.Groups[1].Value.Trim('"', '\'') : link.Groups[2].Value;
+            HyperlinkClick?.Invoke(this, new HyperlinkClickEventArgs { Link = target, Text = link.Groups[2].Value, MouseArgs = e });
+        }
+    }
+
+    public class TextEdit : TextBox
+    {
+        private RepositoryItemTextEdit m_properties;
+
+        public TextEdit() : this(new RepositoryItemTextEdit()) { }
+
+        protected TextEdit(RepositoryItemTextEdit properties)
+        {
+            m_properties = properties;
+            m_properties.Changed = ApplyProperties;
+        }
+
+        public RepositoryItemTextEdit Properties { get { return m_properties; } }
+        public AppearanceObject Appearance { get { return m_properties.Appearance; } }
+        public IStyleController StyleController { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public event EventHandler EditValueChanged;
+        public event ChangingEventHandler EditValueChanging;
+
+        public virtual object EditValue
+        {
+            get { return Text; }
+            set { Text = value?.ToString() ?? string.Empty; }
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+            m_properties.RaiseEditValueChanged(this);
+        }
+
+        protected virtual void ApplyProperties()
+        {
+            ReadOnly = m_properties.ReadOnly;
+            MaxLength = m_properties.MaxLength > 0 ? m_properties.MaxLength : 32767;
+            PasswordChar = m_properties.PasswordChar;
+        }
+    }
+
+    public class MemoEdit : TextEdit
+    {
+        public MemoEdit() : base(new RepositoryItemMemoEdit())
+        {
+            Multiline = true;
+            ScrollBars = ScrollBars.Vertical;
+        }
+
+        public new RepositoryItemMemoEdit Properties { get { return (RepositoryItemMemoEdit)base.Properties; } }
+    }
+
+    /// <summary>A text box with its buttons docked at the right edge.</summary>
+    public class ButtonEdit : TextEdit
+    {
+        public ButtonEdit() : this(new RepositoryItemButtonEdit()) { }
+
+        protected ButtonEdit(RepositoryItemButtonEdit properties) : base(properties)
+        {
+            properties.Buttons.CollectionChanged += (s, e) => CreateButtons();
+        }
+
+        public new RepositoryItemButtonEdit Properties { get { return (RepositoryItemButtonEdit)base.Properties; } }
+        public event ButtonPressedEventHandler ButtonClick { add { Properties.ButtonClick += value; } remove { Properties.ButtonClick -= value; } }
+        public event ButtonPressedEventHandler ButtonPressed { add { Properties.ButtonPressed += value; } remove { Properties.ButtonPressed -= value; } }
+
+        public void PerformClick(EditorButton button)
+        {
+            Properties.RaiseButtonClick(this, button);
+        }
+
+        private void CreateButtons()
+        {
+            foreach (Control c in Controls.OfType<Button>().ToArray())
+                Controls.Remove(c);
+            foreach (EditorButton editorButton in Properties.Buttons.Where(b => b.Visible))
+            {
+                EditorButton current = editorButton;
+                var button = new Button
+                {
+                    Dock = current.IsLeft ? DockStyle.Left : DockStyle.Right,
+                    Width = current.Width > 0 ? current.Width : 22,
+                    Text = current.Caption ?? (current.Kind == ButtonPredefines.Ellipsis ? "..." : string.Empty),
+                    Image = current.Image ?? current.ImageOptions.Image,
+                    Enabled = current.Enabled,
+                    Cursor = Cursors.Default,
+                    TabStop = false
+                };
+                button.Click += (s, e) => PerformClick(current);
+                Controls.Add(button);
+            }
+        }
+    }
+
+    public class ComboBoxEdit : ComboBox
+    {
+        public ComboBoxEdit()
+        {
+            Properties.Items.ItemsChanged = () => { Items.Clear(); Items.AddRange(Properties.Items.ToArray()); };
+            SelectedIndexChanged += (s, e) => EditValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public RepositoryItemComboBox Properties { get; } = new RepositoryItemComboBox();
+        public IStyleController StyleController { get; set; }
+        public event EventHandler EditValueChanged;
+
+        public object EditValue
+        {
+            get { return SelectedItem ?? (object)Text; }
+            set { SelectedItem = value; if (SelectedItem == null) Text = value?.ToString(); }
+        }
+    }
+
+    public class SpinEdit : NumericUpDown
+    {
+        public SpinEdit() { Maximum = decimal.MaxValue; Minimum = decimal.MinValue; }
+
+        public RepositoryItemSpinEdit Properties { get; } = new RepositoryItemSpinEdit();
+        public IStyleController StyleController { get; set; }
+        public event EventHandler EditValueChanged { add { ValueChanged += value; } remove { ValueChanged -= value; } }
+
+        public object EditValue
+        {
+            get { return Value; }
+            set { Value = Convert.ToDecimal(value ?? 0m); }
+        }
+
+        protected override void OnCreateControl()
+        {
+            if (Properties.MaxValue > Properties.MinValue)
+            {
+                Minimum = Properties.MinValue;
+                Maximum = Properties.MaxValue;
+            }
+            Increment = Properties.Increment;
+            DecimalPlaces = Properties.IsFloatValue ? DecimalPlaces : 0;
+            base.OnCreateControl();
+        }
+    }
+
+    public class DateEdit : DateTimePicker
+    {
+        public RepositoryItemDateEdit Properties { get; } = new RepositoryItemDateEdit();
+        public IStyleController StyleController { get; set; }
+        public event EventHandler EditValueChanged { add { ValueChanged += value; } remove { ValueChanged -= value; } }
+        public DateTime DateTime { get { return Value; } set { Value = value; } }
+        public object EditValue { get { return Value; } set { Value = value == null ? DateTime.Now : Convert.ToDateTime(value); } }
+    }
+
+    public class CheckEdit : CheckBox
+    {
+        private bool m_settingGroup;
+
+        public CheckEdit()
+        {
+            Properties.Changed = () => Text = Properties.Caption;
+            Appearance = new AppearanceObject(this);
+            AutoSize = true;
+        }
+
+        public RepositoryItemCheckEdit Properties { get; } = new RepositoryItemCheckEdit();
+        public AppearanceObject Appearance { get; }
+        public IStyleController StyleController { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public string ToolTip { get; set; }
+        public event EventHandler EditValueChanged;
+
+        public object EditValue
+        {
+            get { return Checked; }
+            set { Checked = value is bool && (bool)value; }
+        }
+
+        /// <summary>Radio-style check edits with one RadioGroupIndex in one parent clear each other.</summary>
+        protected override void OnCheckedChanged(EventArgs e)
+        {
+            if (Checked && !m_settingGroup && Properties.CheckStyle == CheckStyles.Radio && Properties.RadioGroupIndex >= 0 && Parent != null)
+            {
+                foreach (CheckEdit other in Parent.Controls.OfType<CheckEdit>())
+                {
+                    if (other != this && other.Checked && other.Properties.RadioGroupIndex == Properties.RadioGroupIndex)
+                    {
+                        other.m_settingGroup = true;
+                        other.Checked = false;
+                        other.m_settingGroup = false;
+                    }
+                }
+            }
+            base.OnCheckedChanged(e);
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            if (Properties.CheckStyle == CheckStyles.Radio && Checked)
+                return;
+            base.OnClick(e);
+        }
+    }
+
+    public class PictureEdit : PictureBox
+    {
+        public RepositoryItemPictureEdit Properties { get; } = new RepositoryItemPictureEdit();
+        public IStyleController StyleController { get; set; }
+        public object EditValue { get { return Image; } set { Image = value as Image; } }
+        public SuperToolTip SuperTip { get; set; }
+    }
+
+    public class ProgressBarControl : ProgressBar
+    {
+        public RepositoryItemProgressBar Properties { get; } = new RepositoryItemProgressBar();
+        public IStyleController StyleController { get; set; }
+        public bool ShowToolTips { get; set; }
+
+        public int Position
+        {
+            get { return Value; }
+            set { Sync(); Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
+        }
+
+        public object EditValue { get { return Position; } set { Position = Convert.ToInt32(value ?? 0); } }
+
+        public new void PerformStep()
+        {
+            Sync();
+            Position = Position + Properties.Step;
+        }
+
+        private void Sync()
+        {
+            Minimum = Properties.Minimum;
+            Maximum = Properties.Maximum;
+            Step = Properties.Step;
+        }
+    }
+}

@@ -1,0 +1,187 @@
+// Stand-in for DevExpress.XtraEditors.Repository and .Controls: editor settings objects that hand their values to the WinForms control they belong to.
+using System;
+using System.Collections.ObjectModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum ButtonPredefines { Ellipsis, Glyph, Close, Delete, OK, Plus, Minus, Redo, Undo, Down, Up, Left, Right, Search, Clear, Combo, DropDown }
+    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum CheckStyles { Standard, Radio, UserDefined, Style1, Style2 }
+    public enum CameraMenuItemVisibility { Auto, Always, Never }
+    public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
+    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
+
+    public class EditorButton
+    {
+        public EditorButton() { }
+        public EditorButton(ButtonPredefines kind) { Kind = kind; }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation, Image image)
+        {
+            Kind = kind; Caption = caption; Width = width; Enabled = enabled; Visible = visible; IsLeft = isLeft; Image = image;
+        }
+        public ButtonPredefines Kind { get; set; }
+        public string Caption { get; set; }
+        public int Width { get; set; } = -1;
+        public bool Enabled { get; set; } = true;
+        public bool Visible { get; set; } = true;
+        public bool IsLeft { get; set; }
+        public Image Image { get; set; }
+        public object Tag { get; set; }
+        public string ToolTip { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public ImageOptions ImageOptions { get; } = new ImageOptions();
+    }
+
+    public class EditorButtonCollection : Collection<EditorButton>
+    {
+        public event EventHandler CollectionChanged;
+        public void AddRange(EditorButton[] buttons) { foreach (var b in buttons) Add(b); }
+        protected override void InsertItem(int index, EditorButton item) { base.InsertItem(index, item); CollectionChanged?.Invoke(this, EventArgs.Empty); }
+        protected override void ClearItems() { base.ClearItems(); CollectionChanged?.Invoke(this, EventArgs.Empty); }
+    }
+
+    public class ButtonPressedEventArgs : EventArgs
+    {
+        public ButtonPressedEventArgs(EditorButton button) { Button = button; }
+        public EditorButton Button { get; }
+    }
+    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
+
+    public class ChangingEventArgs : System.ComponentModel.CancelEventArgs
+    {
+        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
+        public object OldValue { get; }
+        public object NewValue { get; set; }
+    }
+    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
+}
+
+namespace DevExpress.XtraEditors
+{
+    public enum ImageLocation { Default, TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight }
+    public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
+    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
+
+    public class ImageOptions
+    {
+        public Image Image { get; set; }
+        public ImageLocation Location { get; set; }
+        public ImageAlignToText ImageToTextAlignment { get; set; }
+        public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
+    }
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public class RepositoryItem
+    {
+        internal Action Changed;
+        private bool m_readOnly;
+
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public BorderStyles BorderStyle { get; set; }
+        public bool ReadOnly { get { return m_readOnly; } set { m_readOnly = value; Changed?.Invoke(); } }
+        public bool AllowFocused { get; set; } = true;
+        public bool AutoHeight { get; set; } = true;
+        public string NullText { get; set; }
+        public object Tag { get; set; }
+        public string Name { get; set; }
+        public event EventHandler EditValueChanged;
+        public void BeginInit() { }
+        public void EndInit() { }
+        internal void RaiseEditValueChanged(object sender) { EditValueChanged?.Invoke(sender, EventArgs.Empty); }
+    }
+
+    public class RepositoryItemTextEdit : RepositoryItem
+    {
+        private int m_maxLength;
+        private char m_passwordChar;
+        public string NullValuePrompt { get; set; }
+        public bool NullValuePromptShowForEmptyValue { get; set; }
+        public int MaxLength { get { return m_maxLength; } set { m_maxLength = value; Changed?.Invoke(); } }
+        public char PasswordChar { get { return m_passwordChar; } set { m_passwordChar = value; Changed?.Invoke(); } }
+        public bool UseSystemPasswordChar { get; set; }
+        public CharacterCasing CharacterCasing { get; set; }
+        public TextEditStyles TextEditStyle { get; set; }
+    }
+
+    public class RepositoryItemButtonEdit : RepositoryItemTextEdit
+    {
+        public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
+        public event ButtonPressedEventHandler ButtonClick;
+        public event ButtonPressedEventHandler ButtonPressed;
+        internal void RaiseButtonClick(object sender, EditorButton button)
+        {
+            var args = new ButtonPressedEventArgs(button);
+            ButtonPressed?.Invoke(sender, args);
+            ButtonClick?.Invoke(sender, args);
+        }
+    }
+
+    public class RepositoryItemMemoEdit : RepositoryItemTextEdit
+    {
+        public bool AcceptsTab { get; set; }
+        public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical;
+        public bool WordWrap { get; set; } = true;
+    }
+
+    public class RepositoryItemCheckEdit : RepositoryItem
+    {
+        private string m_caption = string.Empty;
+        public string Caption { get { return m_caption; } set { m_caption = value; Changed?.Invoke(); } }
+        public CheckStyles CheckStyle { get; set; }
+        public int RadioGroupIndex { get; set; } = -1;
+        public bool AutoWidth { get; set; }
+        public HorzAlignment GlyphAlignment { get; set; }
+        public bool AllowGrayed { get; set; }
+    }
+
+    public class RepositoryItemComboBox : RepositoryItemButtonEdit
+    {
+        public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
+    }
+
+    public class ComboBoxItemCollection : Collection<object>
+    {
+        internal Action ItemsChanged;
+        public void AddRange(object[] items) { foreach (var i in items) Add(i); }
+        protected override void InsertItem(int index, object item) { base.InsertItem(index, item); ItemsChanged?.Invoke(); }
+        protected override void RemoveItem(int index) { base.RemoveItem(index); ItemsChanged?.Invoke(); }
+        protected override void ClearItems() { base.ClearItems(); ItemsChanged?.Invoke(); }
+    }
+
+    public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
+    {
+        public decimal MinValue { get; set; }
+        public decimal MaxValue { get; set; } = 100;
+        public decimal Increment { get; set; } = 1;
+        public bool IsFloatValue { get; set; } = true;
+    }
+
+    public class RepositoryItemDateEdit : RepositoryItemButtonEdit
+    {
+        public DateTime MinValue { get; set; } = DateTimePicker.MinimumDateTime;
+        public DateTime MaxValue { get; set; } = DateTimePicker.MaximumDateTime;
+    }
+
+    public class RepositoryItemPictureEdit : RepositoryItem
+    {
+        public bool ShowMenu { get; set; } = true;
+        public CameraMenuItemVisibility ShowCameraMenuItem { get; set; }
+        public PictureSizeMode SizeMode { get; set; }
+        public bool ShowZoomSubMenu { get; set; }
+    }
+
+    public class RepositoryItemProgressBar : RepositoryItem
+    {
+        public int Minimum { get; set; }
+        public int Maximum { get; set; } = 100;
+        public int Step { get; set; } = 10;
+        public bool ShowTitle { get; set; }
+        public bool PercentView { get; set; } = true;
+    }
+}
