@@ -12,6 +12,7 @@ namespace DevExpress.Utils
     public enum WordWrap { Default, Wrap, NoWrap }
     public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
     public enum FormatType { None, Numeric, DateTime, Custom }
+    public enum Locations { Default, Top, Bottom, Left, Right }
 
     public class AppearanceOptions
     {
@@ -52,6 +53,7 @@ namespace DevExpress.Utils
 
         public Color BackColor { get { return m_backColor; } set { m_backColor = value; if (m_owner != null && !value.IsEmpty && (value.A == 255 || m_owner is Label)) m_owner.BackColor = value; OnChanged(); } }
         public Color ForeColor { get { return m_foreColor; } set { m_foreColor = value; if (m_owner != null && !value.IsEmpty) m_owner.ForeColor = value; OnChanged(); } }
+        public Color BackColor2 { get; set; }
         public Color BorderColor { get { return m_borderColor; } set { m_borderColor = value; OnChanged(); } }
         public Font Font { get { return m_font ?? m_owner?.Font ?? Control.DefaultFont; } set { m_font = value; if (m_owner != null && value != null) m_owner.Font = value; OnChanged(); } }
         public int FontSizeDelta { get { return m_fontSizeDelta; } set { m_fontSizeDelta = value; ApplyFont(); } }

@@ -52,6 +52,18 @@ namespace DevExpress.XtraEditors
         public IStyleController StyleController { get; set; }
         public bool ShowLineShadow { get; set; }
 
+        /// <summary>Raised when the label is clicked and its text holds a &lt;href=link&gt;text&lt;/href&gt; part.</summary>
+        public event HyperlinkClickEventHandler HyperlinkClick;
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            Match link = Regex.Match(Text ?? string.Empty, "<href(?:=([^>]*))?>(.*?)</href>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            if (!link.Success)
+                return;
+            string target = link.Groups[1].Success ? link.Groups[1].Value.Trim('"', '\'') : link.Groups[2].Value;
+            HyperlinkClick?.Invoke(this, new HyperlinkClickEventArgs { Link = target, Text = link.Groups[2].Value, MouseArgs = e });
+        }
         public LabelAutoSizeMode AutoSizeMode
         {
             get { return m_autoSizeMode; }
@@ -96,17 +108,6 @@ namespace DevExpress.XtraEditors
             ForeColor = Color.RoyalBlue;
         }
 
-        public event HyperlinkClickEventHandler HyperlinkClick;
-
-        protected override void OnMouseClick(MouseEventArgs e)
-        {
-            base.OnMouseClick(e);
-            Match link = Regex.Match(Text ?? string.Empty, "<href(?:=([^>]*))?>(.*?)</href>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-            if (!link.Success)
-                return;
-            string target = link.Groups[1].Success ? link.Groups[1].Value.Trim('"', '\'') : link.Groups[2].Value;
-            HyperlinkClick?.Invoke(this, new HyperlinkClickEventArgs { Link = target, Text = link.Groups[2].Value, MouseArgs = e });
-        }
     }
 
     public class TextEdit : TextBox
@@ -259,6 +260,7 @@ namespace DevExpress.XtraEditors
 
     public class CheckEdit : CheckBox
     {
+        public bool AutoSizeInLayoutControl { get; set; }
         private bool m_settingGroup;
 
         public CheckEdit()
@@ -310,6 +312,7 @@ namespace DevExpress.XtraEditors
 
     public class PictureEdit : PictureBox
     {
+        public ToolTipController ToolTipController { get; set; }
         public RepositoryItemPictureEdit Properties { get; } = new RepositoryItemPictureEdit();
         public IStyleController StyleController { get; set; }
         public object EditValue { get { return Image; } set { Image = value as Image; } }
@@ -321,6 +324,7 @@ namespace DevExpress.XtraEditors
         public RepositoryItemProgressBar Properties { get; } = new RepositoryItemProgressBar();
         public IStyleController StyleController { get; set; }
         public bool ShowToolTips { get; set; }
+        public bool ShowProgressInTaskBar { get; set; }
 
         public int Position
         {

@@ -1,4 +1,4 @@
-namespace SelsaRen.Common.Properties {
+namespace SelsaRen.Common.UI.Properties {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -9,7 +9,7 @@ namespace SelsaRen.Common.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class GuiStrings {
+    internal partial class GuiStrings {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -1,4 +1,4 @@
-namespace SelsaRen.Common.Properties {
+namespace SelsaRen.Common.UI.Properties {
     using System;
     
     

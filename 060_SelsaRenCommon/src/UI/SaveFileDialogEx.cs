@@ -178,7 +178,7 @@ namespace SelsaRen.Common.UI
 			ofn.lpstrDefExt = defExt;
 			// The delegate lives only in ofn, an instance field, which keeps it from collection
 			// while the native dialog can still call it.
-			ofn.lpfnHook = new WinDialog.OFNHookProcOldStyle(this.OfnHook);
+			ofn.lpfnHook = new WinDialog.OFNHookProcOldStyle(OfnHook);
 			// OFN_NOCHANGEDIR leaves the process working directory as it was after the dialog
 			// closes.
 			ofn.Flags =	OFN_EXPLORER | OFN_ENABLEHOOK | OFN_ENABLESIZING | OFN_OVERWRITEPROMPT | OFN_CREATEPROMPT | OFN_EXTENSIONDIFFERENT | OFN_SHOWHELP | OFN_NOCHANGEDIR;

@@ -42,7 +42,7 @@ namespace SelsaRen.Common.Misc
                 // output.
                 if (IsGUIMode)
                 {
-                    MetroMessage.Warning(NoPrinters, System.Windows.Forms.MessageBoxButtons.OK);
+                    MetroMessage.Warning(null, NoPrinters, System.Windows.Forms.MessageBoxButtons.OK);
                     return installed;
                 }
                 else

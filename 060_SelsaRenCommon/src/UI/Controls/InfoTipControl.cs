@@ -2,8 +2,6 @@ using System.Windows.Forms;
 using SelsaRen.Common.UI.Controls;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Drawing;
-using SelsaRen.Common.UI.Assemblies;
 using SelsaRen.Common.UI.Classes;
 using SelsaRen.Common.UI.Properties;
 using DevExpress.Skins;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using SelsaRen.Common.Misc;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.ViewInfo;
 using SelsaRen.Common.Logging;
 
 namespace SelsaRen.Common.UI.Forms
@@ -119,8 +118,8 @@ namespace SelsaRen.Common.UI.Forms
             // IntPtr.Zero.
             DestroyIcon(hIcon);
             
-            // The logger's return value is what the caller receives.
-            return Logger.UiMessage(text, result);
+            Logger.UiMessage(text, result.ToString());
+            return result;
         }
 
         public DialogResult Warning(IWin32Window owner, string text, MessageBoxButtons buttons = MessageBoxButtons.OK)

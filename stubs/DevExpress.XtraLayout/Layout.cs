@@ -1,0 +1,286 @@
+// Stand-in for DevExpress.XtraLayout: a Panel that places each item's control at the item's designed bounds (stretched to the panel's width), with a caption label where the item shows text.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+using DevExpress.XtraLayout.Utils;
+using Padding = DevExpress.XtraLayout.Utils.Padding;
+
+namespace DevExpress.XtraLayout.Utils
+{
+    public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
+    public enum LayoutMode { Regular, Flow, Table }
+
+    public struct Padding
+    {
+        public Padding(int all) : this(all, all, all, all) { }
+        public Padding(int left, int right, int top, int bottom) { Left = left; Right = right; Top = top; Bottom = bottom; }
+        public int Left { get; set; }
+        public int Right { get; set; }
+        public int Top { get; set; }
+        public int Bottom { get; set; }
+        public int All { get { return Left; } set { Left = Right = Top = Bottom = value; } }
+        public static Padding Empty { get { return new Padding(0); } }
+    }
+}
+
+namespace DevExpress.XtraLayout
+{
+    public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
+
+    public class OptionsView { public bool UseParentAutoScaleFactor { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } }
+    public class OptionsCustomizationForm { public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } }
+    public class OptionsTableLayoutItem { public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; }
+
+    public class ColumnDefinition
+    {
+        public ColumnDefinition() { }
+        public ColumnDefinition(double width, SizeType sizeType) { Width = width; SizeType = sizeType; }
+        public double Width { get; set; }
+        public SizeType SizeType { get; set; }
+    }
+
+    public class RowDefinition
+    {
+        public RowDefinition() { }
+        public RowDefinition(double height, SizeType sizeType) { Height = height; SizeType = sizeType; }
+        public double Height { get; set; }
+        public SizeType SizeType { get; set; }
+    }
+
+    public class ColumnDefinitions : Collection<ColumnDefinition> { public void AddRange(ColumnDefinition[] items) { foreach (var i in items) Add(i); } }
+    public class RowDefinitions : Collection<RowDefinition> { public void AddRange(RowDefinition[] items) { foreach (var i in items) Add(i); } }
+
+    public class OptionsTableLayoutGroup
+    {
+        public ColumnDefinitions ColumnDefinitions { get; } = new ColumnDefinitions();
+        public RowDefinitions RowDefinitions { get; } = new RowDefinitions();
+    }
+
+    public abstract class BaseLayoutItem : Component, ISupportInitialize
+    {
+        private LayoutVisibility m_visibility;
+        private string m_text = string.Empty;
+
+        internal LayoutControlGroup ParentGroup;
+
+        public string Name { get; set; }
+        public string Text { get { return m_text; } set { m_text = value ?? string.Empty; Owner?.PerformLayout(); } }
+        public string CustomizationFormText { get; set; }
+        public bool TextVisible { get; set; } = true;
+        public Size TextSize { get; set; }
+        public Locations TextLocation { get; set; }
+        public Point Location { get; set; }
+        public Size Size { get; set; }
+        public Size MinSize { get; set; }
+        public Size MaxSize { get; set; }
+        public SizeConstraintsType SizeConstraintsType { get; set; }
+        public Padding Padding { get; set; } = new Padding(2);
+        public Padding Spacing { get; set; }
+        public bool AllowHotTrack { get; set; }
+        public Image Image { get; set; }
+        public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
+        public OptionsTableLayoutItem OptionsTableLayoutItem { get; } = new OptionsTableLayoutItem();
+        public bool Enabled { get; set; } = true;
+        public SuperToolTip OptionsToolTip { get; set; }
+        public int Width { get { return Size.Width; } set { Size = new Size(value, Size.Height); } }
+        public int Height { get { return Size.Height; } set { Size = new Size(Size.Width, value); } }
+
+        public LayoutVisibility Visibility
+        {
+            get { return m_visibility; }
+            set { m_visibility = value; ApplyVisibility(); Owner?.PerformLayout(); }
+        }
+
+        public bool IsHidden { get { return m_visibility == LayoutVisibility.Never || (ParentGroup != null && ParentGroup.IsHidden); } }
+
+        internal virtual LayoutControl Owner { get { return ParentGroup?.Owner; } }
+
+        internal virtual void ApplyVisibility() { }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class LayoutControlItem : BaseLayoutItem
+    {
+        private Control m_control;
+
+        public Control Control
+        {
+            get { return m_control; }
+            set { m_control = value; ApplyVisibility(); }
+        }
+
+        public ContentAlignment ControlAlignment { get; set; }
+        public bool TrimClientAreaToControl { get; set; }
+        public bool FillControlToClientArea { get; set; } = true;
+
+        internal Label CaptionLabel;
+
+        internal override void ApplyVisibility()
+        {
+            if (m_control != null)
+                m_control.Visible = !IsHidden;
+            if (CaptionLabel != null)
+                CaptionLabel.Visible = !IsHidden;
+        }
+    }
+
+    public class EmptySpaceItem : BaseLayoutItem
+    {
+        public EmptySpaceItem() { TextVisible = false; }
+    }
+
+    public class SimpleLabelItem : BaseLayoutItem
+    {
+        internal Label CaptionLabel;
+        internal override void ApplyVisibility()
+        {
+            if (CaptionLabel != null)
+                CaptionLabel.Visible = !IsHidden;
+        }
+    }
+
+    public class SimpleSeparator : BaseLayoutItem { }
+
+    public class LayoutItemCollection : Collection<BaseLayoutItem>
+    {
+        private readonly LayoutControlGroup m_group;
+        internal LayoutItemCollection(LayoutControlGroup group) { m_group = group; }
+        public void AddRange(BaseLayoutItem[] items) { foreach (var item in items) Add(item); }
+        protected override void InsertItem(int index, BaseLayoutItem item)
+        {
+            item.ParentGroup = m_group;
+            base.InsertItem(index, item);
+            item.ApplyVisibility();
+        }
+    }
+
+    public class LayoutControlGroup : BaseLayoutItem
+    {
+        internal LayoutControl RootOwner;
+
+        public LayoutControlGroup() { Items = new LayoutItemCollection(this); }
+
+        public LayoutItemCollection Items { get; }
+        public bool GroupBordersVisible { get; set; } = true;
+        public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
+        public LayoutMode LayoutMode { get; set; }
+        public OptionsTableLayoutGroup OptionsTableLayoutGroup { get; } = new OptionsTableLayoutGroup();
+        public bool ExpandButtonVisible { get; set; }
+        public bool AllowDrawBackground { get; set; } = true;
+        public bool Expanded { get; set; } = true;
+
+        internal override LayoutControl Owner { get { return RootOwner ?? base.Owner; } }
+
+        public LayoutControlItem AddItem(string text, Control control)
+        {
+            var item = new LayoutControlItem { Text = text, Control = control };
+            Items.Add(item);
+            return item;
+        }
+
+        internal override void ApplyVisibility()
+        {
+            foreach (BaseLayoutItem item in Items)
+                item.ApplyVisibility();
+        }
+    }
+
+    public class TabbedControlGroup : LayoutControlGroup { }
+
+    public class LayoutControl : Panel, ISupportInitialize, IStyleController
+    {
+        private LayoutControlGroup m_root;
+
+        public LayoutControlGroup Root
+        {
+            get { return m_root; }
+            set
+            {
+                m_root = value;
+                if (value != null)
+                    value.RootOwner = this;
+                PerformLayout();
+            }
+        }
+
+        public bool AllowCustomization { get; set; }
+        public OptionsView OptionsView { get; } = new OptionsView();
+        public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
+        public LayoutControlGroup LayoutControlGroup { get { return Root; } }
+
+        public void BeginInit() { }
+        public void EndInit() { PerformLayout(); }
+        public void BeginUpdate() { SuspendLayout(); }
+        public void EndUpdate() { ResumeLayout(true); }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            if (m_root == null || m_root.Size.Width <= 0)
+                return;
+            double scale = ClientSize.Width > 0 ? (double)ClientSize.Width / m_root.Size.Width : 1.0;
+            Place(m_root, Point.Empty, scale);
+        }
+
+        private void Place(LayoutControlGroup group, Point origin, double scale)
+        {
+            foreach (BaseLayoutItem item in group.Items)
+            {
+                var at = new Point(origin.X + item.Location.X, origin.Y + item.Location.Y);
+                int left = (int)Math.Round(at.X * scale);
+                int width = Math.Max(0, (int)Math.Round((at.X + item.Size.Width) * scale) - left);
+                var bounds = new Rectangle(left + item.Padding.Left, at.Y + item.Padding.Top,
+                    Math.Max(0, width - item.Padding.Left - item.Padding.Right), Math.Max(0, item.Size.Height - item.Padding.Top - item.Padding.Bottom));
+
+                var subGroup = item as LayoutControlGroup;
+                if (subGroup != null)
+                {
+                    Place(subGroup, at, scale);
+                    continue;
+                }
+
+                var label = item as SimpleLabelItem;
+                if (label != null)
+                {
+                    if (label.CaptionLabel == null)
+                        Controls.Add(label.CaptionLabel = new Label { AutoSize = false });
+                    label.CaptionLabel.Text = LabelControl_Strip(label.Text);
+                    label.CaptionLabel.Bounds = bounds;
+                    label.CaptionLabel.Visible = !label.IsHidden;
+                    continue;
+                }
+
+                var controlItem = item as LayoutControlItem;
+                if (controlItem == null || controlItem.Control == null)
+                    continue;
+                if (controlItem.TextVisible && !string.IsNullOrEmpty(controlItem.Text))
+                {
+                    int textWidth = controlItem.TextSize.Width > 0 ? controlItem.TextSize.Width : TextRenderer.MeasureText(controlItem.Text, Font).Width;
+                    if (controlItem.CaptionLabel == null)
+                        Controls.Add(controlItem.CaptionLabel = new Label { AutoSize = false, TextAlign = ContentAlignment.MiddleLeft });
+                    controlItem.CaptionLabel.Text = LabelControl_Strip(controlItem.Text);
+                    controlItem.CaptionLabel.Bounds = new Rectangle(bounds.Left, bounds.Top, textWidth, Math.Min(bounds.Height, controlItem.Control.Height));
+                    controlItem.CaptionLabel.Visible = !controlItem.IsHidden;
+                    bounds = new Rectangle(bounds.Left + textWidth + 5, bounds.Top, Math.Max(0, bounds.Width - textWidth - 5), bounds.Height);
+                }
+                if (controlItem.Control.Parent != this)
+                    Controls.Add(controlItem.Control);
+                controlItem.Control.Bounds = bounds;
+                controlItem.Control.Visible = !controlItem.IsHidden;
+            }
+        }
+
+        private static string LabelControl_Strip(string text)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(text ?? string.Empty, "<[^>]*>", string.Empty);
+        }
+    }
+}
