@@ -36,11 +36,14 @@ namespace DevExpress.XtraBars.Navigation
         }
     }
 
-    public class NavigationFrame : Panel
+    public class NavigationFrame : Panel, System.ComponentModel.ISupportInitialize
     {
         private NavigationPageBase m_selectedPage;
 
         public NavigationFrame() { Pages = new NavigationPageCollection(this); }
+
+        public void BeginInit() { }
+        public void EndInit() { }
 
         public NavigationPageCollection Pages { get; }
         public DefaultBoolean AllowTransitionAnimation { get; set; }

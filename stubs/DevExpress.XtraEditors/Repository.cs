@@ -77,7 +77,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItem
+    public class RepositoryItem : System.ComponentModel.ISupportInitialize
     {
         internal Action Changed;
         private bool m_readOnly;

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using SelsaRen.Common.UI;
+using SelsaRen.Common.UI.Controls;
+using SelsaRen.Common.UI.Forms;
+using Xunit;
+
+namespace CommonUI.Tests
+{
+    public class ProgressFormTests
+    {
+        private class Job : IProgressInfo
+        {
+            private readonly bool m_succeeds;
+            public Job(bool succeeds) { m_succeeds = succeeds; }
+            public List<string> StepsDone { get; } = new List<string>();
+            public IProgressUpdate ProgressUpdate { get; set; }
+            public List<string> InitializeSteps() { return new List<string> { "Reading", "Writing" }; }
+
+            public bool StartWork()
+            {
+                ProgressUpdate.StartStep(10);
+                for (int i = 0; i < 10; i++)
+                    ProgressUpdate.SetProgress(i + 1);
+                StepsDone.Add("Reading");
+                ProgressUpdate.StartStep();
+                StepsDone.Add("Writing");
+                return m_succeeds;
+            }
+
+            public void CancelWork() { }
+        }
+
+        [Fact]
+        public void ShowProgress_RunsTheJobStepByStep_AndClosesWithItsOutcome()
+        {
+            var done = new Job(true);
+            bool? finished = null;
+            DialogResult ok = ProgressForm.ShowProgress(null, done, true, success => finished = success);
+            Assert.Equal(DialogResult.OK, ok);
+            Assert.Equal(new[] { "Reading", "Writing" }, done.StepsDone);
+            Assert.True(finished);
+
+            DialogResult failed = ProgressForm.ShowProgress(null, new Job(false));
+            Assert.Equal(DialogResult.Cancel, failed);
+        }
+    }
+}
