@@ -77,7 +77,7 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>The text as set; what is shown drops the HTML-like tags when AllowHtmlString is on.</summary>
-        public override string Text
+        public new string Text
         {
             get { return m_text; }
             set
