@@ -348,3 +348,11 @@ namespace DevExpress.XtraEditors
         }
     }
 }
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>A scroll bar of an editor; only its Enabled state is read.</summary>
+    public class ScrollBarBase : System.Windows.Forms.Control
+    {
+    }
+}

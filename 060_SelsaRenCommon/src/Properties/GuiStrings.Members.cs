@@ -100,5 +100,122 @@ namespace SelsaRen.Common.UI.Properties {
                 return ResourceManager.GetString("TelemetryTooltip", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Save as.
+        /// </summary>
+        internal static string SaveAs {
+            get {
+                return ResourceManager.GetString("SaveAs", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The {0} name cannot contain any of the following characters: \ / : * ? " &lt; &gt; |.
+        /// </summary>
+        internal static string IllegalCharacters {
+            get {
+                return ResourceManager.GetString("IllegalCharacters", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Force.
+        /// </summary>
+        internal static string ForceInfoTip {
+            get {
+                return ResourceManager.GetString("ForceInfoTip", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Adds the /force switch: the command line runs without asking for confirmation..
+        /// </summary>
+        internal static string ForceInfoTipDescription {
+            get {
+                return ResourceManager.GetString("ForceInfoTipDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Verbose.
+        /// </summary>
+        internal static string VerboseInfoTip {
+            get {
+                return ResourceManager.GetString("VerboseInfoTip", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Adds the /verbose switch: the command line writes detailed progress to the console..
+        /// </summary>
+        internal static string VerboseInfoTipDescription {
+            get {
+                return ResourceManager.GetString("VerboseInfoTipDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Redirect console output.
+        /// </summary>
+        internal static string OutputInfoTip {
+            get {
+                return ResourceManager.GetString("OutputInfoTip", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Adds the /out_to switch: the console output is written to the given file..
+        /// </summary>
+        internal static string OutputInfoTipDescription {
+            get {
+                return ResourceManager.GetString("OutputInfoTipDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Disable echo.
+        /// </summary>
+        internal static string DisableEchoInfoTip {
+            get {
+                return ResourceManager.GetString("DisableEchoInfoTip", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Starts the script with echo off, so the commands themselves are not printed..
+        /// </summary>
+        internal static string DisableEchoInfoTipDescription {
+            get {
+                return ResourceManager.GetString("DisableEchoInfoTipDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Print return code.
+        /// </summary>
+        internal static string ReturnAppErrorCode {
+            get {
+                return ResourceManager.GetString("ReturnAppErrorCode", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Prints the return code of the command line after it ends..
+        /// </summary>
+        internal static string ReturnAppErrorCodeDescription {
+            get {
+                return ResourceManager.GetString("ReturnAppErrorCodeDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The script has been saved to:.
+        /// </summary>
+        internal static string BatchScriptSaved {
+            get {
+                return ResourceManager.GetString("BatchScriptSaved", resourceCulture);
+            }
+        }
     }
 }

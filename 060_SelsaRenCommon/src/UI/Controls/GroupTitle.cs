@@ -8,7 +8,7 @@ namespace SelsaRen.Common.UI.Controls
     /// Heading of a group of options: an optional image, the title in bold and a line under it.
     /// TopSpacing and BottomSpacing add a gap above and below.
     /// </summary>
-    public class GroupTitle : UserControl
+    public class GroupTitle : DevExpress.XtraEditors.XtraUserControl
     {
         private const int Spacing = 8;
 
