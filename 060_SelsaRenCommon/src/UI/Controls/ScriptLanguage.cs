@@ -1,7 +1,4 @@
 using System.Windows.Forms;
-using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.Nodes;
-using ScintillaNET;
 
 namespace SelsaRen.Common.UI.Controls
 {
