@@ -24,7 +24,7 @@ namespace SelsaRen.Common.UI.Forms
         {
             // The window title is always ProductInfo.ProductName in the overloads without an
             // owner.
-            return MessageBox.Show(text, ProductInfo.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            return MessageBox.Show(text, ProductInfo.Instance.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace SelsaRen.Common.UI.Forms
         /// <returns>The DialogResult value</returns>
         static public DialogResult ShowWarning(string text)
         {
-            return MessageBox.Show(text, ProductInfo.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            return MessageBox.Show(text, ProductInfo.Instance.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace SelsaRen.Common.UI.Forms
         /// <returns>The DialogResult value</returns>
         static public DialogResult ShowQuestion(string text)
         {
-            return MessageBox.Show(text, ProductInfo.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            return MessageBox.Show(text, ProductInfo.Instance.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace SelsaRen.Common.UI.Forms
             {
                 msg = text;
             }
-            return MessageBox.Show(msg, ProductInfo.ProductName, buttons, icon);
+            return MessageBox.Show(msg, ProductInfo.Instance.ProductName, buttons, icon);
         }
 
 
@@ -256,7 +256,7 @@ namespace SelsaRen.Common.UI.Forms
         static public DialogResult ShowQuestion(IWin32Window owner, string text)
         {
             // The title is always ProductName. No caption can be given with an owner here.
-            return MessageBox.Show(owner, text, ProductInfo.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+            return MessageBox.Show(owner, text, ProductInfo.Instance.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace SelsaRen.Common.UI.Forms
         /// <returns>The DialogResult value</returns>
         static public DialogResult ShowQuestion(IWin32Window owner, string text, MessageBoxButtons buttons)
         {
-            return MessageBox.Show(owner, text, ProductInfo.ProductName, buttons, MessageBoxIcon.Question);
+            return MessageBox.Show(owner, text, ProductInfo.Instance.ProductName, buttons, MessageBoxIcon.Question);
         }
 
         /// <summary>
@@ -281,7 +281,7 @@ namespace SelsaRen.Common.UI.Forms
         /// <returns>The DialogResult value</returns>
         static public DialogResult ShowQuestion(string text, MessageBoxButtons buttons)
         {
-            return MessageBox.Show(text, ProductInfo.ProductName, buttons, MessageBoxIcon.Question);
+            return MessageBox.Show(text, ProductInfo.Instance.ProductName, buttons, MessageBoxIcon.Question);
         }
 
         /// <summary>
@@ -302,9 +302,9 @@ namespace SelsaRen.Common.UI.Forms
             // The hook must be installed before MessageBox.Show, because the dialog is created and
             // activated inside that call.
             if (UACShield)
-                AddShieldToButton(text, ProductInfo.ProductName);
+                AddShieldToButton(text, ProductInfo.Instance.ProductName);
 
-            DialogResult dr = MessageBox.Show(text, ProductInfo.ProductName, buttons, MessageBoxIcon.Question);
+            DialogResult dr = MessageBox.Show(text, ProductInfo.Instance.ProductName, buttons, MessageBoxIcon.Question);
 
              // This runs whether or not the hook procedure has already removed itself, so the
              // thread hook never outlives this call.
@@ -329,11 +329,11 @@ namespace SelsaRen.Common.UI.Forms
             bool UACShield = ((checkUACNeeded && UAC.UACShieldNeeded()) || !checkUACNeeded);
 
             if (UACShield)
-                AddShieldToButton(text, ProductInfo.ProductName);
+                AddShieldToButton(text, ProductInfo.Instance.ProductName);
 
             // The text and ProductName title must match what AddShieldToButton stored, or the hook
             // leaves the dialog untouched.
-            DialogResult dr = MessageBox.Show(owner, text,ProductInfo.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+            DialogResult dr = MessageBox.Show(owner, text,ProductInfo.Instance.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
             
             if (UACShield)
                 DeActivateButtonShield();
