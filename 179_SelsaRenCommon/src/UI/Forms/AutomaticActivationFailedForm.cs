@@ -29,7 +29,7 @@ namespace SelsaRen.Common.UI.Forms
 		{
 			using(AutomaticActivationFailedForm form = new AutomaticActivationFailedForm())
 			{
-				form.Text = ProductInfo.ProductName;
+				form.Text = ProductInfo.Instance.ProductName;
 				form.Icon = owner.Icon;
 
 				return form.ShowDialog(owner);
