@@ -5,8 +5,6 @@ using System.Drawing;
 
 namespace DevExpress.LookAndFeel
 {
-    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
-
     public class UserLookAndFeel
     {
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
@@ -16,7 +14,6 @@ namespace DevExpress.LookAndFeel
         public UserLookAndFeel ActiveLookAndFeel { get { return this; } }
         public string SkinName { get { return m_skinName; } set { SetSkinStyle(value); } }
         public string ActiveSkinName { get { return m_skinName; } }
-        public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
         public bool UseDefaultLookAndFeel { get; set; } = true;
         public bool UseWindowsXPTheme { get; set; }
 
@@ -84,16 +81,4 @@ namespace DevExpress.Skins
         public static Skin GetSkin(UserLookAndFeel lookAndFeel) { return new Skin((lookAndFeel ?? UserLookAndFeel.Default).ActiveSkinName); }
     }
 
-    public static class RibbonSkins
-    {
-        public const string SkinStatusBarBackground = "StatusBarBackground";
-        public const string SkinStatusBarFormBackground = "StatusBarFormBackground";
-        public static Skin GetSkin(UserLookAndFeel lookAndFeel) { return new Skin((lookAndFeel ?? UserLookAndFeel.Default).ActiveSkinName); }
-    }
-
-    public static class SkinManager
-    {
-        public static void EnableFormSkins() { }
-        public static void EnableMdiFormSkins() { }
-    }
 }

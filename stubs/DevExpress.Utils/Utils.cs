@@ -89,7 +89,6 @@ namespace DevExpress.Utils
 
     public class ToolTipItem : BaseToolTipItem { }
     public class ToolTipTitleItem : BaseToolTipItem { }
-    public class ToolTipSeparatorItem : BaseToolTipItem { }
 
     /// <summary>A tooltip made of items; shown as their joined text.</summary>
     public class SuperToolTip
@@ -109,7 +108,6 @@ namespace DevExpress.Utils
             Add(item);
             return item;
         }
-        public void AddSeparator() { Add(new ToolTipSeparatorItem()); }
     }
 
     /// <summary>Tooltip component over the WinForms ToolTip.</summary>
@@ -150,23 +148,4 @@ namespace DevExpress.Utils
 namespace DevExpress.Utils.Drawing
 {
     public enum ObjectState { Normal, Hot, Pressed, Disabled, Selected }
-}
-
-namespace DevExpress.Utils.Menu
-{
-    /// <summary>A context menu item: a WinForms ToolStripMenuItem.</summary>
-    public class DXMenuItem : ToolStripMenuItem
-    {
-        public DXMenuItem() { }
-        public DXMenuItem(string caption) : base(caption) { }
-        public DXMenuItem(string caption, EventHandler click) : base(caption, null, click) { }
-        public DXMenuItem(string caption, EventHandler click, Image image) : base(caption, image, click) { }
-
-        public string Caption { get { return Text; } set { Text = value; } }
-        public bool BeginGroup { get; set; }
-    }
-
-    public class DXPopupMenu : ContextMenuStrip
-    {
-    }
 }

@@ -150,17 +150,6 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class MemoEdit : TextEdit
-    {
-        public MemoEdit() : base(new RepositoryItemMemoEdit())
-        {
-            Multiline = true;
-            ScrollBars = ScrollBars.Vertical;
-        }
-
-        public new RepositoryItemMemoEdit Properties { get { return (RepositoryItemMemoEdit)base.Properties; } }
-    }
-
     /// <summary>A text box with its buttons docked at the right edge.</summary>
     public class ButtonEdit : TextEdit
     {
@@ -201,61 +190,6 @@ namespace DevExpress.XtraEditors
                 Controls.Add(button);
             }
         }
-    }
-
-    public class ComboBoxEdit : ComboBox
-    {
-        public ComboBoxEdit()
-        {
-            Properties.Items.ItemsChanged = () => { Items.Clear(); Items.AddRange(Properties.Items.ToArray()); };
-            SelectedIndexChanged += (s, e) => EditValueChanged?.Invoke(this, EventArgs.Empty);
-        }
-
-        public RepositoryItemComboBox Properties { get; } = new RepositoryItemComboBox();
-        public IStyleController StyleController { get; set; }
-        public event EventHandler EditValueChanged;
-
-        public object EditValue
-        {
-            get { return SelectedItem ?? (object)Text; }
-            set { SelectedItem = value; if (SelectedItem == null) Text = value?.ToString(); }
-        }
-    }
-
-    public class SpinEdit : NumericUpDown
-    {
-        public SpinEdit() { Maximum = decimal.MaxValue; Minimum = decimal.MinValue; }
-
-        public RepositoryItemSpinEdit Properties { get; } = new RepositoryItemSpinEdit();
-        public IStyleController StyleController { get; set; }
-        public event EventHandler EditValueChanged { add { ValueChanged += value; } remove { ValueChanged -= value; } }
-
-        public object EditValue
-        {
-            get { return Value; }
-            set { Value = Convert.ToDecimal(value ?? 0m); }
-        }
-
-        protected override void OnCreateControl()
-        {
-            if (Properties.MaxValue > Properties.MinValue)
-            {
-                Minimum = Properties.MinValue;
-                Maximum = Properties.MaxValue;
-            }
-            Increment = Properties.Increment;
-            DecimalPlaces = Properties.IsFloatValue ? DecimalPlaces : 0;
-            base.OnCreateControl();
-        }
-    }
-
-    public class DateEdit : DateTimePicker
-    {
-        public RepositoryItemDateEdit Properties { get; } = new RepositoryItemDateEdit();
-        public IStyleController StyleController { get; set; }
-        public event EventHandler EditValueChanged { add { ValueChanged += value; } remove { ValueChanged -= value; } }
-        public DateTime DateTime { get { return Value; } set { Value = value; } }
-        public object EditValue { get { return Value; } set { Value = value == null ? DateTime.Now : Convert.ToDateTime(value); } }
     }
 
     public class CheckEdit : CheckBox

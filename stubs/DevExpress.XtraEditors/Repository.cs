@@ -13,7 +13,6 @@ namespace DevExpress.XtraEditors.Controls
     public enum CheckStyles { Standard, Radio, UserDefined, Style1, Style2 }
     public enum CameraMenuItemVisibility { Auto, Always, Never }
     public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
-    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
     public class EditorButton
     {
@@ -106,7 +105,6 @@ namespace DevExpress.XtraEditors.Repository
         public char PasswordChar { get { return m_passwordChar; } set { m_passwordChar = value; Changed?.Invoke(); } }
         public bool UseSystemPasswordChar { get; set; }
         public CharacterCasing CharacterCasing { get; set; }
-        public TextEditStyles TextEditStyle { get; set; }
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
@@ -122,13 +120,6 @@ namespace DevExpress.XtraEditors.Repository
         }
     }
 
-    public class RepositoryItemMemoEdit : RepositoryItemTextEdit
-    {
-        public bool AcceptsTab { get; set; }
-        public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical;
-        public bool WordWrap { get; set; } = true;
-    }
-
     public class RepositoryItemCheckEdit : RepositoryItem
     {
         private string m_caption = string.Empty;
@@ -138,34 +129,6 @@ namespace DevExpress.XtraEditors.Repository
         public bool AutoWidth { get; set; }
         public HorzAlignment GlyphAlignment { get; set; }
         public bool AllowGrayed { get; set; }
-    }
-
-    public class RepositoryItemComboBox : RepositoryItemButtonEdit
-    {
-        public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
-    }
-
-    public class ComboBoxItemCollection : Collection<object>
-    {
-        internal Action ItemsChanged;
-        public void AddRange(object[] items) { foreach (var i in items) Add(i); }
-        protected override void InsertItem(int index, object item) { base.InsertItem(index, item); ItemsChanged?.Invoke(); }
-        protected override void RemoveItem(int index) { base.RemoveItem(index); ItemsChanged?.Invoke(); }
-        protected override void ClearItems() { base.ClearItems(); ItemsChanged?.Invoke(); }
-    }
-
-    public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
-    {
-        public decimal MinValue { get; set; }
-        public decimal MaxValue { get; set; } = 100;
-        public decimal Increment { get; set; } = 1;
-        public bool IsFloatValue { get; set; } = true;
-    }
-
-    public class RepositoryItemDateEdit : RepositoryItemButtonEdit
-    {
-        public DateTime MinValue { get; set; } = DateTimePicker.MinimumDateTime;
-        public DateTime MaxValue { get; set; } = DateTimePicker.MaximumDateTime;
     }
 
     public class RepositoryItemPictureEdit : RepositoryItem

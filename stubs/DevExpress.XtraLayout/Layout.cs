@@ -147,8 +147,6 @@ namespace DevExpress.XtraLayout
         }
     }
 
-    public class SimpleSeparator : BaseLayoutItem { }
-
     public class LayoutItemCollection : Collection<BaseLayoutItem>
     {
         private readonly LayoutControlGroup m_group;
@@ -192,8 +190,6 @@ namespace DevExpress.XtraLayout
                 item.ApplyVisibility();
         }
     }
-
-    public class TabbedControlGroup : LayoutControlGroup { }
 
     public class LayoutControl : Panel, ISupportInitialize, IStyleController
     {
