@@ -5,6 +5,15 @@ using System.Drawing;
 
 namespace DevExpress.LookAndFeel
 {
+    public enum LookAndFeelStyle
+    {
+        Flat,
+        UltraFlat,
+        Style3D,
+        Office2003,
+        Skin
+    }
+
     public class UserLookAndFeel
     {
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
@@ -16,6 +25,7 @@ namespace DevExpress.LookAndFeel
         public string ActiveSkinName { get { return m_skinName; } }
         public bool UseDefaultLookAndFeel { get; set; } = true;
         public bool UseWindowsXPTheme { get; set; }
+        public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
 
         public event EventHandler StyleChanged;
 

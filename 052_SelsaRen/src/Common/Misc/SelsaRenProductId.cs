@@ -90,6 +90,32 @@ namespace SelsaRen.Common.Misc
         TriggerViewer = 300100678L,
         [Description("SelsaRen Unit Test")]
         UnitTest = 300300900,
+        [Description("SelsaRen Clean")]
+        Clean = 6,
+        [Description("SelsaRen Search Table")]
+        SearchTable = 7,
+        [Description("SelsaRen Data Generator")]
+        DataGenerator = 8,
+        [Description("SelsaRen Cleanup")]
+        Cleanup = 9,
+        [Description("SelsaRen Plan")]
+        Plan = 10,
+        [Description("SelsaRen Snapshot Manager")]
+        SnapshotManager = 11,
+        [Description("SelsaRen Complete Compare")]
+        CompleteCompare = 12,
+        [Description("SelsaRen Diff 2020")]
+        Diff2020 = 13,
+        [Description("SelsaRen Data Diff 2020")]
+        DataDiff2020 = 14,
+        [Description("SelsaRen Source")]
+        Source = 15,
+        [Description("SelsaRen DevOps toolkit")]
+        CICDtoolkit = 16,
+        [Description("SelsaRen Doc 2020")]
+        Doc2020 = 17,
+        [Description("SelsaRen Build Explorer")]
+        BuildExplorer = 18,
         [Description("SelsaRen Updater")]
         Updater = 300661007L
     }
