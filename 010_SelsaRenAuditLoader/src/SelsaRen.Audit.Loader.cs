@@ -1,4 +1,4 @@
-namespace SelsaRen.Audit.Loader
+namespace SelsaRen.Comply.Loader
 {
     [System.Serializable]
     [System.Reflection.Obfuscation(Exclude = true, ApplyToMembers = true)]
@@ -13,7 +13,7 @@ namespace SelsaRen.Audit.Loader
         {
             SelsaRen.Common.Logging.Logger.LogFolder = SelsaRen.Comply.Constants.DefaultFolder;
             SelsaRen.Common.Logging.Logger.LogFileName = "SelsaRen.Audit.Service.log";
-            SelsaRen.Common.Logging.Logger.Level = SelsaRen.Common.Logging.LoggingLevel.ThresholdError;
+            SelsaRen.Common.Logging.Logger.Level = SelsaRen.Common.Logging.LoggingLevel.Error;
         }
         public void Start()
         {

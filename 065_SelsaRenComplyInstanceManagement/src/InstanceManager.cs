@@ -82,7 +82,7 @@ namespace SelsaRen.Comply.InstanceManagement
                 return new ReplyMessage<CommComplyRemoveMessage>()
                 {
                     Error = "IM: Error removing instance. ".FormatAuto(ex),
-                    FinishState = ProcessingFinishState.Canceled,
+                    FinishState = ProcessingFinishState.Exception,
                     StackTrace = ex.StackTrace
                 };
             }
@@ -126,9 +126,9 @@ namespace SelsaRen.Comply.InstanceManagement
                 Config.Save();
 
 
-                var config = ConfigurationBuilder.BuildDefaultConfiguration(instanceData, true);
+                var config = Configuration.CreateDefaultConfiguration(instanceData.Instance);
 
-                ConfigurationManager.SaveConfiguration(instanceData.Instance, config);
+                Configuration.SaveConfiguration(instanceData.Instance, config);
 
                 var instanceRunner = new Thread(() => StartInstance(instanceData));
                 instanceRunner.Start();
@@ -166,8 +166,8 @@ namespace SelsaRen.Comply.InstanceManagement
 
         private void StartCommunication()
         {
-            var clientId = new CommunicationId(Environment.MachineName, PeerTypes.InstanceManager);
-            var serverId = new CommunicationId(Config.CentralHostName, Config.CentralPort);
+            var clientId = new InstanceManagerCommunicationId(Environment.MachineName);
+            var serverId = new CentralCommunicationId(Config.CentralHostName, Config.CentralPort);
 
             m_communication = new ClientCommunicationManager(clientId, serverId);
             m_communication.MessageReceived += m_communication_MessageReceived;
