@@ -1,34 +1,41 @@
+using SelsaRen.Comply;
 using SelsaRen.Comply.Shared.Alerts;
-using SelsaRen.Comply.Shared.SystemStatus.StatusTypes;
 using Xunit;
 
 namespace Comply.Tests
 {
     public class AlertRuleTests
     {
-        private static DiskStatus Disk(long freeBytes)
+        private static DiskSpaceMonitor Monitor()
         {
-            return new DiskStatus("/tmp") { AvailableFreeSpace = freeBytes };
+            return new DiskSpaceMonitor(500, DiskSpaceUnit.Megabyte)
+            {
+                InstanceId = new InstanceId(new InstanceName("SQLHOST", "AUDITED")),
+                AvailableSpace = 100,
+                DriveLetter = "D:"
+            };
         }
 
         [Fact]
-        public void DiskSpaceAlert_FiresBelowTheMinimumOnly()
+        public void DiskSpaceReport_FillsTheMonitorsValuesIntoTheTemplate()
         {
-            var monitor = new DiskSpaceMonitor(500, DiskSpaceUnit.Megabyte);
+            var report = new DiskSpaceReport(Monitor());
 
-            Assert.True(monitor.CheckAlertSpecificCondition(Disk(100L * 1024 * 1024)));
-            Assert.Equal(100, monitor.AvailableSpace);
-            Assert.False(monitor.CheckAlertSpecificCondition(Disk(500L * 1024 * 1024)));
-            Assert.False(monitor.CheckAlertSpecificCondition("not a disk status"));
+            Assert.Contains("limit is 500 megabyte(s) and detected available space is 100 megabyte(s)", report.Options.UserSummary);
+            Assert.Contains("drive 'D:'", report.Options.UserSummary);
+            Assert.Contains(@"'SQLHOST\AUDITED'", report.Options.UserTitle);
+            Assert.DoesNotContain("$", report.Options.UserSummary + report.Options.UserTitle);
         }
 
         [Fact]
-        public void DiskSpaceAlert_WhenToggled_FiresOnceSpaceIsBack()
+        public void DiskSpaceReport_WhenToggled_TakesTheSpaceIsBackText()
         {
-            var monitor = new DiskSpaceMonitor(500, DiskSpaceUnit.Megabyte) { IsTooggled = true };
+            var monitor = Monitor();
 
-            Assert.False(monitor.CheckAlertSpecificCondition(Disk(100L * 1024 * 1024)));
-            Assert.True(monitor.CheckAlertSpecificCondition(Disk(2L * 1024 * 1024 * 1024)));
+            var report = new DiskSpaceReport(monitor, toggled: true);
+
+            Assert.StartsWith("Free space is again available", report.Options.UserSummary);
+            Assert.Contains("$DiskAvailableSpace$", monitor.ToggledReportOptions.UserSummary);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SelsaRen.Common.Extensions;
 using SelsaRen.Comply.Shared.Alerts;
 using SelsaRen.Comply.Shared.Event;
 using SelsaRen.Comply.Shared.Packages;
@@ -196,13 +195,13 @@ namespace SelsaRen.Comply.Shared.Alerts
 				case AlertType.DataDml:
                     return Mappings.OperationTypePerCategory[OperationCategory.Dml];
 				case AlertType.DataError:
-                    return Mappings.OperationTypePerCategory[OperationCategory.Errors];
+                    return Mappings.OperationTypePerCategory[OperationCategory.Error];
 				case AlertType.DataExecute:
                     return Mappings.OperationTypePerCategory[OperationCategory.Execute];
 				case AlertType.DataQuery:
                     return Mappings.OperationTypePerCategory[OperationCategory.Query];
 				case AlertType.DataBackupRestore:
-                    return Mappings.OperationTypePerCategory[OperationCategory.Server];
+                    return Mappings.OperationTypePerCategory[OperationCategory.BackupRestore];
 				case AlertType.DataSecurity:
                     return Mappings.OperationTypePerCategory[OperationCategory.Security];
 				default:

@@ -40,6 +40,8 @@ namespace SelsaRen.Comply.Shared.Alerts
 		SystemDataTampering,
 		[EnumMember]
 		SystemConnectivityCentral,
+		[EnumMember]
+		Data,
 	}
 
 	/// <summary>

@@ -244,6 +244,10 @@ namespace SelsaRen.Comply.Shared.Alerts
         {
             get; set;
         }
+        public bool IndividualUser
+        {
+            get; set;
+        }
 
         public IEnumerable<MatchingOperation> MatchingOperations
         {
@@ -264,12 +268,13 @@ namespace SelsaRen.Comply.Shared.Alerts
         #endregion
 
         #region Constructor
-        public GuiCondition(Expression<Func<AuditEvent, object>> prop, System.Collections.IEnumerable values = null, bool important = false, bool favorite = false)
+        public GuiCondition(Expression<Func<AuditEvent, object>> prop, System.Collections.IEnumerable values = null, bool important = false, bool favorite = false, bool individualUser = false)
         {
+            IndividualUser = individualUser;
             PropertyName = _<AuditEvent>.Property(prop).Name;
             // values defaults to null, and ToList on null throws, so callers must pass a
             // collection.
-            Values = values.ToList();
+            Values = values.ToList<object>();
             Important = important;
             Favorite = favorite;
         }

@@ -45,6 +45,12 @@ namespace SelsaRen.Comply.Shared.Alerts
 
         [DataMember]
         public HashSet<InstanceId> ProblematicInstances { get; set; }
+
+        [DataMember]
+        public long TolerancePeriod { get; set; }
+
+        [DataMember]
+        public TimeUnit ToleranceUnit { get; set; }
         #endregion
 
         #region inherited
@@ -83,7 +89,7 @@ namespace SelsaRen.Comply.Shared.Alerts
         internal override void AddAlertSpecificFieldsToMap(ref Dictionary<string, string> input)
         {
             // Uses each InstanceId's ToString. An empty set gives an empty string.
-            input.Add("$ProblematicInstances$", string.Join("; ", ProblematicInstances.ToArray()));
+            input.Add("$ProblematicInstances$", string.Join<InstanceId>("; ", ProblematicInstances));
             // Example: a 90-second blackout becomes "90".
             input.Add("$MaximumNetworkBlackout$", GetStringValue(MaximumNetworkBlackout.TotalSeconds));
         }        

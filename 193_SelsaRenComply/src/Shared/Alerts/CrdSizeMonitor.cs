@@ -50,7 +50,7 @@ namespace SelsaRen.Comply.Shared.Alerts
                 ThrottleReports = true,
                 ShouldBeAggregated = false,
                 Summary = string.Empty,
-                Severity = Types.Entities.Severity.Medium,
+                Severity = Severity.Medium,
                 UserTitle = string.Empty,
                 UserSummary = string.Empty,
             };

@@ -53,7 +53,8 @@ namespace SelsaRen.Comply.Shared.Event
         Info,
         TraceMissing,
         UnableToConnectToInstance,
-        UnableToCreateTrace
+        UnableToCreateTrace,
+        Information
     }
 
     /// <summary>
