@@ -301,7 +301,7 @@ namespace SelsaRen.Comply.Crd.Api
         /// </summary>
         /// <param name="excludeNode">Node that will be excluded from the count.</param>
         /// <returns>Returns number of instances from CRD with node exception.</returns>
-        public int GetAuditingInstancesLicenseCount(InstanceId excludeNode)
+        public int GetAuditingInstancesLicenseCount(InstanceId excludeNode = null)
         {
             IEnumerable<ComplyInstanceEntity> auditingInstances = ComplyInstances.Where( c => c.IsCentralInstance == false);
 
@@ -312,7 +312,7 @@ namespace SelsaRen.Comply.Crd.Api
 
             // Excluding a cluster node removes its whole cluster from the count, not just that
             // node.
-            if (excludeNode.Name.IsCluster)
+            if (excludeNode != null && excludeNode.Name.IsCluster)
                 clusterInstances = clusterInstances.Where(s => !excludeNode.Name.ClusterName.Equals(s.ClusterName, StringComparison.CurrentCultureIgnoreCase));
 
             // A cluster counts once however many nodes it has; for example, three nodes of cluster

@@ -56,7 +56,7 @@ namespace SelsaRen.Comply.Processor.Central
                {
                    AlertsLogger.Debug("The new info about CRD size arrived. Checking against the alerts.");
 
-                   var crdAlert = CachedSystemAlerts.FirstOrDefault(alert => alert.AlertType == AlertType.CrdSize) as CrdSizeMonitor;
+                   var crdAlert = CachedSystemAlerts.FirstOrDefault(alert => alert.AlertType == AlertType.SystemCrdFileSize) as CrdSizeMonitor;
                    if (crdAlert != null)
                    {
                        // The size is converted to the monitor's unit before being compared with
@@ -257,7 +257,7 @@ namespace SelsaRen.Comply.Processor.Central
                 {
                     AlertsLogger.Debug("Received info that tempering was detected on CRD. Checking if alert should be triggered.");
 
-                    var alert = this.CachedSystemAlerts.FirstOrDefault(alertMonitor => alertMonitor.AlertType == AlertType.CrdTampering) as CrdTamperingMonitor;
+                    var alert = this.CachedSystemAlerts.FirstOrDefault(alertMonitor => alertMonitor.AlertType == AlertType.SystemDataTampering) as CrdTamperingMonitor;
                     {
                         if (alert != null)
                         {
@@ -324,7 +324,7 @@ namespace SelsaRen.Comply.Processor.Central
             AlertsLogger.Debug("Queuing reports to be sent by e-mail.");
 
             var reportList = this.TriggeredAlertReports
-                .Where(r => r.Options.NotificationOptions.HasFlag(InformMe.ByMail))
+                .Where(r => r.Options.NotificationOptions.HasFlag(InformMe.ByEmail))
                 .ToList();
 
             if (reportList.Any())
@@ -333,7 +333,7 @@ namespace SelsaRen.Comply.Processor.Central
 
                 foreach (var report in reportList)
                 {
-                    report.Options.NotificationOptions &= ~InformMe.ByMail;
+                    report.Options.NotificationOptions &= ~InformMe.ByEmail;
                 }
             }
         }
@@ -348,7 +348,7 @@ namespace SelsaRen.Comply.Processor.Central
         {
             AlertsLogger.Debug("Sending reports to GUI.");
 
-            var reportList = this.TriggeredAlertReports.Where(r => r.Options.NotificationOptions.HasFlag(InformMe.InApp))
+            var reportList = this.TriggeredAlertReports.Where(r => r.Options.NotificationOptions.HasFlag(InformMe.ThroughGui))
                 .ToList();
 
             if (!reportList.Any())
@@ -372,12 +372,12 @@ namespace SelsaRen.Comply.Processor.Central
                         Alerts = toSend,
                         PartialList = true,
                     },
-                    to: guiManager);
+                    id: guiManager);
             }
 
             foreach (var report in reportList)
             {
-                report.Options.NotificationOptions &= ~InformMe.InApp;
+                report.Options.NotificationOptions &= ~InformMe.ThroughGui;
             }
         }
     }

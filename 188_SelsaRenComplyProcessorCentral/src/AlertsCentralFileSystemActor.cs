@@ -127,7 +127,7 @@ namespace SelsaRen.Comply.Processor.Central
         private void CollectLogsFromCentral()
         {
             var logDirPath = new DirectoryInfo(ComplyFileSystem.DefaultFolder);
-            var file = ZipHelper.ZipLogFiles(logDirPath); // memory stream
+            var file = ZipHelper.ZipLogFiles(new[] { logDirPath }); // memory stream
 
             LogsArrived(ManagerActor.Data.Instance, file.ToArray());
         }

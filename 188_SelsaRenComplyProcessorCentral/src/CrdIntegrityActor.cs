@@ -35,7 +35,7 @@ namespace SelsaRen.Comply.Processor.Central
         {
             return Invoke(() =>
             {
-                ManagerActor.WriteEvent(AuditEventType.CrdIntegrityCheckStart);
+                ManagerActor.WriteEvent(AuditEventType.IntegrityCheckStarted);
                 return StartIntegrityCheck();
             });
         }
@@ -45,7 +45,7 @@ namespace SelsaRen.Comply.Processor.Central
             return Invoke(() =>
             {
                 StopIntegrityCheck();
-                ManagerActor.WriteEvent(AuditEventType.CrdIntegrityCheckStop);
+                ManagerActor.WriteEvent(AuditEventType.IntegrityCheckCancel);
             });
         }
 
@@ -70,7 +70,7 @@ namespace SelsaRen.Comply.Processor.Central
                     if (m_progressDispatcher.Done)
                     {
                         string message = m_totalTamperedEntites > 0 ? string.Format(DETECTED_TAMPERED_ENTITES_TEXT, m_totalTamperedEntites) : NO_TAMPERED_ENTITES_TEXT;
-                        ManagerActor.WriteEvent(AuditEventType.CrdIntegrityCheckEnd, message);
+                        ManagerActor.WriteEvent(AuditEventType.IntegrityCheckFinished, message);
                     }
                     m_tamperedEnteties.Clear();
                     return Tuple.Create(readList, processedCount, done);

@@ -395,7 +395,7 @@ namespace SelsaRen.Comply.Processor.Central
                 {
                     LogHelper.Log("Could not find the instance {0} in database.", message.InstanceId);
                     ManagerActor.WriteEvent(
-                            AuditEventType.SystemError,
+                            AuditEventType.Error,
                             "Configuration update failed: Could not find the instance {0} in database.".FormatAuto(message.InstanceId));
                     return new ReplyMessage<CommUpdateConfigurationMessage>();
                 }
@@ -408,7 +408,7 @@ namespace SelsaRen.Comply.Processor.Central
                 manager.Save();
                 
                 ManagerActor.WriteEvent(
-                                        AuditEventType.SuccessfulConfigurationEdit,
+                                        AuditEventType.ConfigurationUpdatedByUserSuccess,
                                         "Configuration successfully updated by user {0}".FormatAuto(
                                             message.Username));
 
@@ -435,7 +435,7 @@ namespace SelsaRen.Comply.Processor.Central
             catch (Exception ex)
             {
                 ManagerActor.WriteEvent(
-                    AuditEventType.SystemError,
+                    AuditEventType.Error,
                     "Configuration update failed:".FormatAuto(ex));
             }
 

@@ -142,4 +142,14 @@ namespace SelsaRen.Comply.Shared.Email
             EnableSSL = true;
         }
     }
+
+    [Serializable]
+    [DataContract]
+    public class SmtpSettingsLocalhost : SmtpSettings
+    {
+        public SmtpSettingsLocalhost()
+        {
+            Host = "localhost";
+        }
+    }
 }

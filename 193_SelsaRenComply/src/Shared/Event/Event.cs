@@ -54,7 +54,8 @@ namespace SelsaRen.Comply.Shared.Event
         TraceMissing,
         UnableToConnectToInstance,
         UnableToCreateTrace,
-        Information
+        Information,
+        LoadPackageFailed
     }
 
     /// <summary>

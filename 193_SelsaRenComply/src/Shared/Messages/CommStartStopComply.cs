@@ -11,10 +11,10 @@ namespace SelsaRen.Comply.Shared.Messages
 		{
 		}
 
-		public CommStartStopComply(InstanceId currentComplyInstance, bool stop)
+		public CommStartStopComply(InstanceId instance, bool forceStop)
 		{
-			CurrentComplyInstance = currentComplyInstance;
-			Stop = stop;
+			CurrentComplyInstance = instance;
+			Stop = forceStop;
 		}
 
 		public InstanceId CurrentComplyInstance { get; set; }

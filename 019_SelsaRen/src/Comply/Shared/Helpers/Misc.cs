@@ -105,7 +105,7 @@ namespace SelsaRen.Comply.Shared.Helpers
 			throw new Exception(MiscFormatting.With("Can't split \"{0}\" to server and instance name.", fullInstanceName));
 		}
 
-		public static string ExtractServerName(string fullInstanceName)
+		public static string ExtractServerName(this string fullInstanceName)
 		{
 			var parts = fullInstanceName.Split('\\');
 			return parts[0];
