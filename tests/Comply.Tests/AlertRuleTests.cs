@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using SelsaRen.Comply;
+using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
 using Xunit;
 
@@ -28,14 +31,18 @@ namespace Comply.Tests
         }
 
         [Fact]
-        public void DiskSpaceReport_WhenToggled_TakesTheSpaceIsBackText()
+        public void AlertingConfiguration_OnLoad_UpgradesOldDataAlertTypesAndTheBlackoutToATolerance()
         {
-            var monitor = Monitor();
+            var dml = new AuditEventMonitor { AlertType = AlertType.DataDml };
+            var network = new ConnectivityMonitorCentral(TimeSpan.FromSeconds(90.7));
+            var tuned = new ConnectivityMonitorCentral(TimeSpan.FromSeconds(90)) { TolerancePeriod = 5 };
+            var serialized = new AlertingConfiguration { Alerts = new List<AlertsMonitor> { dml, network, tuned } }.SerializedAlerts;
 
-            var report = new DiskSpaceReport(monitor, toggled: true);
+            var loaded = new AlertingConfiguration { SerializedAlerts = serialized }.Alerts;
 
-            Assert.StartsWith("Free space is again available", report.Options.UserSummary);
-            Assert.Contains("$DiskAvailableSpace$", monitor.ToggledReportOptions.UserSummary);
+            Assert.Equal(AlertType.Data, loaded[0].AlertType);
+            Assert.Equal(90, ((ConnectivityMonitorCentral)loaded[1]).TolerancePeriod);
+            Assert.Equal(5, ((ConnectivityMonitorCentral)loaded[2]).TolerancePeriod);
         }
     }
 }
