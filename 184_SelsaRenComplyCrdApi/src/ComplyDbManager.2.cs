@@ -327,6 +327,43 @@ namespace SelsaRen.Comply.Crd.Api
 			systemEvents.Column(p => p.RowTime).Set("RowTime", dataType: SqlDbType.DateTimeOffset, notNull: false);
 			systemEvents.Column(p => p.RowHash).Set("RowHash", dataType: SqlDbType.VarBinary, size: 32, notNull: false);
 			systemEvents.Column(p => p.RowVersion).Set("RowVersion", dataType: SqlDbType.Timestamp, notNull: false);
+
+			var columnNames = Table(m => m.ColumnNames)
+							.Set("SelsaRen.ColumnName", notRenameable: false, defaultOrderBy: tableOrder++);
+			columnNames.Column(p => p.Id).Set("Id", dataType: SqlDbType.Int, notNull: true);
+			columnNames.Column(p => p.ColumnName).Set("ColumnName", dataType: SqlDbType.NVarChar, size: 200, notNull: true);
+			columnNames.Column(p => p.RowTime).Set("RowTime", dataType: SqlDbType.DateTimeOffset, notNull: false);
+			columnNames.Column(p => p.RowHash).Set("RowHash", dataType: SqlDbType.VarBinary, size: 32, notNull: false);
+			columnNames.Column(p => p.RowVersion).Set("RowVersion", dataType: SqlDbType.Timestamp, notNull: false);
+
+			var beforeAfterEvents = Table(m => m.BeforeAfterEvents)
+							.Set("SelsaRen.BeforeAfterEvent", notRenameable: false, defaultOrderBy: tableOrder++);
+			beforeAfterEvents.Column(p => p.Id).Set("Id", dataType: SqlDbType.UniqueIdentifier, notNull: true);
+			beforeAfterEvents.Column(p => p.ServerNameId).Set("ServerNameId", dataType: SqlDbType.Int, notNull: false);
+			beforeAfterEvents.Column(p => p.StartTime).Set("StartTime", dataType: SqlDbType.DateTimeOffset, notNull: false);
+			beforeAfterEvents.Column(p => p.ApplicationNameId).Set("ApplicationNameId", dataType: SqlDbType.Int, notNull: false);
+			beforeAfterEvents.Column(p => p.ClientHostNameId).Set("ClientHostNameId", dataType: SqlDbType.Int, notNull: false);
+			beforeAfterEvents.Column(p => p.LoginNameId).Set("LoginNameId", dataType: SqlDbType.Int, notNull: false);
+			beforeAfterEvents.Column(p => p.DatabaseNameId).Set("DatabaseNameId", dataType: SqlDbType.Int, notNull: false);
+			beforeAfterEvents.Column(p => p.SchemaNameId).Set("SchemaNameId", dataType: SqlDbType.Int, notNull: false);
+			beforeAfterEvents.Column(p => p.ObjectNameId).Set("ObjectNameId", dataType: SqlDbType.Int, notNull: false);
+			beforeAfterEvents.Column(p => p.TransactionId).Set("TransactionId", dataType: SqlDbType.BigInt, notNull: false);
+			beforeAfterEvents.Column(p => p.Operation).Set("Operation", dataType: SqlDbType.Int, notNull: true);
+			beforeAfterEvents.Column(p => p.RowTime).Set("RowTime", dataType: SqlDbType.DateTimeOffset, notNull: false);
+			beforeAfterEvents.Column(p => p.RowHash).Set("RowHash", dataType: SqlDbType.VarBinary, size: 32, notNull: false);
+			beforeAfterEvents.Column(p => p.RowVersion).Set("RowVersion", dataType: SqlDbType.Timestamp, notNull: false);
+
+			var beforeAfterChanges = Table(m => m.BeforeAfterChanges)
+							.Set("SelsaRen.BeforeAfterChange", notRenameable: false, defaultOrderBy: tableOrder++);
+			beforeAfterChanges.Column(p => p.Id).Set("Id", dataType: SqlDbType.UniqueIdentifier, notNull: true);
+			beforeAfterChanges.Column(p => p.BeforeAfterEventId).Set("BeforeAfterEventId", dataType: SqlDbType.UniqueIdentifier, notNull: true);
+			beforeAfterChanges.Column(p => p.RowId).Set("RowId", dataType: SqlDbType.Int, notNull: true);
+			beforeAfterChanges.Column(p => p.ColumnNameId).Set("ColumnNameId", dataType: SqlDbType.Int, notNull: true);
+			beforeAfterChanges.Column(p => p.BeforeValue).Set("BeforeValue", dataType: SqlDbType.NVarChar, size: -1, notNull: false);
+			beforeAfterChanges.Column(p => p.AfterValue).Set("AfterValue", dataType: SqlDbType.NVarChar, size: -1, notNull: false);
+			beforeAfterChanges.Column(p => p.RowTime).Set("RowTime", dataType: SqlDbType.DateTimeOffset, notNull: false);
+			beforeAfterChanges.Column(p => p.RowHash).Set("RowHash", dataType: SqlDbType.VarBinary, size: 32, notNull: false);
+			beforeAfterChanges.Column(p => p.RowVersion).Set("RowVersion", dataType: SqlDbType.Timestamp, notNull: false);
 		}
 	}
 }

@@ -26,6 +26,9 @@ namespace SelsaRen.Comply.Crd.Api
 		public EntitySet<EventEntity> Events { get; set; }
 		public EntitySet<LoginNameEntity> LoginNames { get; set; }
 		public EntitySet<ObjectNameEntity> ObjectNames { get; set; }
+		public EntitySet<ColumnNameEntity> ColumnNames { get; set; }
+		public EntitySet<BeforeAfterEventEntity> BeforeAfterEvents { get; set; }
+		public EntitySet<BeforeAfterChangeEntity> BeforeAfterChanges { get; set; }
 		public EntitySet<PackageEntity> Packages { get; set; }
 		public EntitySet<SchemaNameEntity> SchemaNames { get; set; }
 		public EntitySet<ServerNameEntity> ServerNames { get; set; }

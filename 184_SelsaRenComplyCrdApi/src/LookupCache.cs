@@ -42,7 +42,10 @@ namespace SelsaRen.Comply.Crd.Api
             m_entitySetName = Meta.GetName(expression);
             m_cache = new Dictionary<TValue, TId>();
             ValuePropertyName = valuePropertyName;
+            ChangedOn = DateTime.Now;
         }
+
+        public DateTime ChangedOn { get; private set; }
 
         public void Clear()
         {
@@ -113,6 +116,7 @@ namespace SelsaRen.Comply.Crd.Api
 
             es.Add(item);
             m_manager.Save(es);
+            ChangedOn = DateTime.Now;
 
             // Add throws if the value is already cached; the insert path only runs after a cache
             // miss.

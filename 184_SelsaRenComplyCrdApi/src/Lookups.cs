@@ -3,6 +3,7 @@ using SelsaRen.Comply.Crd.Api.FluentApi;
 using SelsaRen.Comply.Shared.Types;
 using SelsaRen.Comply.Shared.Types.Entities;
 using System;
+using System.Linq;
 using System.Linq.Expressions;
 
 namespace SelsaRen.Comply.Crd.Api
@@ -55,6 +56,7 @@ namespace SelsaRen.Comply.Crd.Api
                 m_instance.SchemaName.SetManager(manager);
                 m_instance.ServerName.SetManager(manager);
                 m_instance.UserName.SetManager(manager);
+                m_instance.ColumnName.SetManager(manager);
             }
         }
 
@@ -71,6 +73,7 @@ namespace SelsaRen.Comply.Crd.Api
             SchemaName.Clear();
             ServerName.Clear();
             UserName.Clear();
+            ColumnName.Clear();
         }
 
         public LookupCache<ApplicationNameEntity, string, int> ApplicationName { get; private set; }
@@ -81,6 +84,7 @@ namespace SelsaRen.Comply.Crd.Api
         public LookupCache<SchemaNameEntity, string, int> SchemaName { get; private set; }
         public LookupCache<ServerNameEntity, string, int> ServerName { get; private set; }
         public LookupCache<UserNameEntity, string, int> UserName { get; private set; }
+        public LookupCache<ColumnNameEntity, string, int> ColumnName { get; private set; }
 
         protected ComplyDbManager Manager { get; private set; }
 
@@ -88,7 +92,7 @@ namespace SelsaRen.Comply.Crd.Api
         /// Each cache gets the entity set to query and the name property used as its key, with int
         /// IDs as values.
         /// </summary>
-        private Lookups(ComplyDbManager manager)
+        public Lookups(ComplyDbManager manager)
         {
             Manager = manager;
 
@@ -100,6 +104,13 @@ namespace SelsaRen.Comply.Crd.Api
             SchemaName = new LookupCache<SchemaNameEntity, string, int>(Manager, p => p.SchemaNames, p => p.SchemaName);
             ServerName = new LookupCache<ServerNameEntity, string, int>(Manager, p => p.ServerNames, p => p.ServerName);
             UserName = new LookupCache<UserNameEntity, string, int>(Manager, p => p.UserNames, p => p.UserName);
+            ColumnName = new LookupCache<ColumnNameEntity, string, int>(Manager, p => p.ColumnNames, p => p.ColumnName);
+        }
+
+        public DateTime GetLookupsLastChangedDate()
+        {
+            return new[] { ApplicationName.ChangedOn, ClientHostName.ChangedOn, DatabaseName.ChangedOn, LoginName.ChangedOn, ObjectName.ChangedOn, SchemaName.ChangedOn, ServerName.ChangedOn, UserName.ChangedOn, ColumnName.ChangedOn }
+                .Max();
         }
     }
 

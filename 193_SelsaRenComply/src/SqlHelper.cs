@@ -438,6 +438,11 @@ namespace SelsaRen.Comply
 			return connection;
 		}
 
+		public static int GetInt(string connectionString, string query)
+		{
+			return GetData(connectionString, query, reader => reader.GetInt32(0)).FirstOrDefault();
+		}
+
 		/// <summary>
 		/// Gets <see cref="bool"/> value indicating whether <see cref="SqlConnection.Open()"/> call succeeded.
 		/// Connection string that needs to be tested.

@@ -422,6 +422,7 @@ namespace SelsaRen.Comply.Shared.Packages
             public int? DatabaseNameId { get; set; }
             public int? SchemaNameId { get; set; }
             public int? ObjectNameId { get; set; }
+            public int? ColumnNameId { get; set; }
             public long? TextDataId { get; set; }
             public Guid Id { get; set; }
             public List<Tuple<int?, int?>> AccessListIds { get; set; }

@@ -340,7 +340,7 @@ namespace SelsaRen.Comply.Processor.Central
 
 		static bool IsPackageInserted(ComplyDbManager manager, Package package)
 		{
-			manager.Packages.AppendFilter(p => p.Id, EntitySetFilterConstants.Equals, package.Id);
+			manager.Packages.AppendFilter(p => p.Id, EntitySetFilterConstants.Equal, package.Id);
 
 			var inserted = manager.Packages.FirstOrDefault();
 			// The filter is cleared so it does not stay on the shared Packages set for later
@@ -480,7 +480,7 @@ namespace SelsaRen.Comply.Processor.Central
 				Error = auditEvent.Error
 			};
 
-			e.RowHash = ComplyDataIntegrity.CalculateProprietaryVarHash(e);
+			e.RowHash = ComplyDataIntegrity.CalculateProprietaryVarHash(e, null);
 			return e;
 		}
 

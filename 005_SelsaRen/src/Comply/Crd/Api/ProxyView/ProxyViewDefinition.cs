@@ -3,7 +3,6 @@ namespace SelsaRen.Comply.Crd.Api.ProxyView
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using SelsaRen.Comply.Shared.ProxyView;
 
     /// <summary>
     /// Proxy view definition for event data sources

@@ -2,8 +2,6 @@ namespace SelsaRen.Comply.Crd.Api.ProxyView
 {
     using System.Collections.Generic;
     using System.Linq;
-    using SelsaRen.Comply.Shared.ProxyView;
-    using SelsaRen.Comply.Shared.Types.Enums;
 
     /// <summary>
     /// Proxy view object generator

@@ -1,9 +1,8 @@
 namespace SelsaRen.Comply.Crd.Api.ProxyView
 {
+    using System;
     using SelsaRen.Comply.Shared;
-    using SelsaRen.Comply.Shared.ProxyView;
     using SelsaRen.Comply.Shared.Types;
-    using SelsaRen.Comply.Shared.Types.Enums;
 
     /// <summary>
     /// Instructions on how to locate source objects
