@@ -14,13 +14,14 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
     /// ValidateBaseViewModel checks them against the environment, and GetInstallerOptions turns
     /// them into installer settings.
     /// </summary>
+    [CommandLine.Verb("Install", HelpText = "Install components.")]
     public class InstallOptions : BaseOptions
     {
         /// <summary>
         /// Each entry may carry a path prefix; only the text after the last backslash is matched
         /// against the ProductComponents names.
         /// </summary>
-        [OptionList(HelpText = "List of components in form \"comp1:comp2:comp3\" etc.")]
+        [Option(Separator = ':', HelpText = "List of components in form \"comp1:comp2:comp3\" etc.")]
         public List<string> Components { get; set; }
 
         [Option(HelpText = "Service path (without filename).")]

@@ -7,6 +7,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
     /// <summary>
     /// Verb options for installing an auditing instance on another machine.
     /// </summary>
+    [CommandLine.Verb("InstallRemote", HelpText = "Install remote auditing instances.")]
     public class InstallRemoteOptions : BaseOptions
     {
         [Option(HelpText = "Remote machine name.")]

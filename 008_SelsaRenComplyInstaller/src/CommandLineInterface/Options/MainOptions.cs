@@ -4,6 +4,7 @@ using SelsaRen.Comply.Shared;
 using CommandLine;
 using CommandLine.Text;
 using System;
+using System.Linq;
 
 namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
 {
@@ -14,22 +15,16 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
     {
         private string m_verb;
 
-        [VerbOption("Install", HelpText = "Install components.")]
         public InstallOptions InstallVerb { get; set; }
 
-        [VerbOption("Uninstall", HelpText = "Uninstall components.")]
         public UninstallOptions UninstallVerb { get; set; }
 
-        [VerbOption("Upgrade", HelpText = "Upgrade components.")]
         public UpgradeOptions UpgradeVerb { get; set; }
 
-        [VerbOption("Update", HelpText = "Update components.")]
         public UpdateOptions UpdateVerb { get; set; }
 
-        [VerbOption("UpdateRemote", HelpText = "Update components on remote (non-central) machine.")]
         public UpdateRemoteOptions UpdateRemoteVerb { get; set; }
 
-        [VerbOption("InstallRemote", HelpText = "Install remote auditing instances.")]
         public InstallRemoteOptions InstallRemoteVerb { get; set; }
 
         public MainOptions()
@@ -44,10 +39,9 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
             UpdateRemoteVerb = new UpdateRemoteOptions();
         }
 
-        [HelpVerbOption]
         public string GetUsage(string verb)
         {
-            return HelpText.AutoBuild(this, verb);
+            return HelpText.RenderUsageText(new Parser().ParseArguments(new[] { verb, "--help" }, typeof(MainOptions).GetProperties().Select(p => p.PropertyType).Where(t => typeof(BaseOptions).IsAssignableFrom(t)).ToArray()));
         }
 
         public void SetVerb(string verb)
@@ -98,13 +92,15 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
             });
 
             // On failure the caller's delegate runs and the returned options have no verb set.
-            cmdParser.ParseArgumentsStrict(args, options,
-              (verb, subOptions) =>
+            cmdParser.ParseArguments(args, typeof(MainOptions).GetProperties().Select(p => p.PropertyType).Where(t => typeof(BaseOptions).IsAssignableFrom(t)).ToArray())
+              .WithParsed(subOptions =>
               {
                   // if parsing succeeds the verb name and correct instance
                   // will be passed to onVerbCommand delegate (string,object)
-                  options.SetVerb(verb);
-              }, failedDelegate);
+                  typeof(MainOptions).GetProperties().First(p => p.PropertyType == subOptions.GetType()).SetValue(options, subOptions);
+                  options.SetVerb(((VerbAttribute)Attribute.GetCustomAttribute(subOptions.GetType(), typeof(VerbAttribute))).Name);
+              })
+              .WithNotParsed(errors => failedDelegate());
 
             return options;
         }

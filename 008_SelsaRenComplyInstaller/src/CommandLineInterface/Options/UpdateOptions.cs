@@ -6,6 +6,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
     /// <summary>
     /// Update verb: base options with the install type set to Update.
     /// </summary>
+    [CommandLine.Verb("Update", HelpText = "Update components.")]
     public class UpdateOptions : BaseOptions
     {
         public override InstallerOptions GetInstallerOptions()

@@ -8,12 +8,8 @@ using SelsaRen.Comply.Shared.Communication;
 using System.Linq;
 using System.IO;
 using SelsaRen.Comply.Crd.Api;
-using SelsaRen.Comply.Shared.BusinessLayer;
-using SelsaRen.Comply.Shared.Communication.EventArgs;
-using SelsaRen.Comply.Shared.Dao;
 using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Comply.Shared;
-using SelsaRen.Comply.Shared.Diagnostics;
 using SelsaRen.Comply.Shared.Helpers.Sql;
 using SelsaRen.Comply.Shared.Helpers;
 

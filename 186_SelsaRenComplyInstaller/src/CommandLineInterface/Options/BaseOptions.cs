@@ -54,6 +54,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
         }
     }
 
+    [CommandLine.Verb("Uninstall", HelpText = "Uninstall components.")]
     public class UninstallOptions : BaseOptions
     {
         /// <summary>

@@ -5,6 +5,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
     /// <summary>
     /// Install options that run the installer in upgrade mode.
     /// </summary>
+    [CommandLine.Verb("Upgrade", HelpText = "Upgrade components.")]
     public class UpgradeOptions : InstallOptions
     {
 
