@@ -5,6 +5,7 @@ using Xunit;
 
 namespace ComplyApps.Tests
 {
+	[Collection("service registry")]
 	public class ProcessorConsoleTests
 	{
 		private static int RunConsole(params string[] args)

@@ -78,5 +78,32 @@ namespace ComplyApps.Tests
 
 			Assert.Contains("Loader assembly doesn't exists", ex.Message);
 		}
+			[Fact]
+		public void InstanceManagerStartsRestartsAndStopsTheProcessorConsoleOfEachInstance()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "complyapps-" + Guid.NewGuid().ToString("N"));
+			var config = new SystemConfig { CentralHostName = "localhost", CentralPort = 1, Folder = folder, Version = "test" };
+			config.Instances = new System.Collections.Generic.List<InstanceData> { new InstanceData(Environment.MachineName, true, folder) };
+			config.Save();
+			string log = Path.Combine(Constants.DefaultFolder, "SelsaRen.Comply.InstanceManagement.log");
+			long before = File.Exists(log) ? new FileInfo(log).Length : 0;
+
+			var app = new SelsaRen.Comply.InstanceManagement.MainApplication();
+			app.Start();
+			// the console stops with -1 here (no repository, no key material): the manager starts it again
+			System.Threading.Thread.Sleep(8000);
+			app.Stop();
+
+			string written;
+			using (var stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+			{
+				stream.Seek(before, SeekOrigin.Begin);
+				written = new StreamReader(stream).ReadToEnd();
+			}
+			Assert.True(System.Text.RegularExpressions.Regex.Matches(written, "Starting Comply.Processor:").Count >= 2, written);
+			Assert.Contains("Comply.Processor error: exit code", written);
+			Assert.Contains("Stopping SelsaRen Comply Instance", written);
+			Assert.False(File.Exists(ComplyFileSystem.GetWatchedStopFile(config.Instances[0].Instance)));
+		}
 	}
 }
