@@ -22,7 +22,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
         /// against the ProductComponents names.
         /// </summary>
         [Option(Separator = ':', HelpText = "List of components in form \"comp1:comp2:comp3\" etc.")]
-        public List<string> Components { get; set; }
+        public IEnumerable<string> Components { get; set; }
 
         [Option(HelpText = "Service path (without filename).")]
         public string ServicePath { get; set; }
@@ -112,7 +112,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
             // Errors are rebuilt on every call, so a previous run's messages never carry over.
             ValidationErrors = new List<string>();
 
-            if (Components == null || Components.Count == 0)
+            if (Components == null || Components.Count() == 0)
             {
                 ValidationErrors.Add("At least one component must be specified with --Components option.");
                 // Return early because the Is*Selected properties below would fail on a null or
