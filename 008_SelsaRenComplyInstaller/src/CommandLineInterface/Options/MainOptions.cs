@@ -41,7 +41,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
 
         public string GetUsage(string verb)
         {
-            return HelpText.RenderUsageText(new Parser().ParseArguments(new[] { verb, "--help" }, typeof(MainOptions).GetProperties().Select(p => p.PropertyType).Where(t => typeof(BaseOptions).IsAssignableFrom(t)).ToArray()));
+            return HelpText.AutoBuild(new Parser().ParseArguments(new[] { verb, "--help" }, typeof(MainOptions).GetProperties().Select(p => p.PropertyType).Where(t => typeof(BaseOptions).IsAssignableFrom(t)).ToArray()));
         }
 
         public void SetVerb(string verb)
