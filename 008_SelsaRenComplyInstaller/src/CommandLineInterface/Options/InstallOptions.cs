@@ -14,14 +14,15 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
     /// ValidateBaseViewModel checks them against the environment, and GetInstallerOptions turns
     /// them into installer settings.
     /// </summary>
+    [CommandLine.Verb("Install", HelpText = "Install components.")]
     public class InstallOptions : BaseOptions
     {
         /// <summary>
         /// Each entry may carry a path prefix; only the text after the last backslash is matched
         /// against the ProductComponents names.
         /// </summary>
-        [OptionList(HelpText = "List of components in form \"comp1:comp2:comp3\" etc.")]
-        public List<string> Components { get; set; }
+        [Option(Separator = ':', HelpText = "List of components in form \"comp1:comp2:comp3\" etc.")]
+        public IEnumerable<string> Components { get; set; }
 
         [Option(HelpText = "Service path (without filename).")]
         public string ServicePath { get; set; }
@@ -111,7 +112,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
             // Errors are rebuilt on every call, so a previous run's messages never carry over.
             ValidationErrors = new List<string>();
 
-            if (Components == null || Components.Count == 0)
+            if (Components == null || Components.Count() == 0)
             {
                 ValidationErrors.Add("At least one component must be specified with --Components option.");
                 // Return early because the Is*Selected properties below would fail on a null or

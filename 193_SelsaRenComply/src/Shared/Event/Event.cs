@@ -53,7 +53,9 @@ namespace SelsaRen.Comply.Shared.Event
         Info,
         TraceMissing,
         UnableToConnectToInstance,
-        UnableToCreateTrace
+        UnableToCreateTrace,
+        Information,
+        LoadPackageFailed
     }
 
     /// <summary>
