@@ -8,6 +8,9 @@ namespace SelsaRen.Monitor.Shared
         System,
         SQLServer,
         Database,
-        Cluster
+        Cluster,
+        Instance,
+        Resource,
+        SQLStatistics
     }
 }

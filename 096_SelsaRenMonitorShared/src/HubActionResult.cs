@@ -19,6 +19,10 @@ namespace SelsaRen.Monitor.Shared
 			this.m_actionResultObject = result;
 		}
 
+		public HubActionResult(HubActionResultCode code, string Message) : this(code, (object)Message)
+		{
+		}
+
 		public HubActionResult(HubActionResultCode code)
 		{
 			this.m_actionResultCode = code;

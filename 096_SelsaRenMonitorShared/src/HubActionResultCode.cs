@@ -10,6 +10,22 @@ namespace SelsaRen.Monitor.Shared
         Error,
         UnknownError,
         Warning,
-        Info
+        Info,
+        Ok = OK,
+        Success = OK,
+        Successfull = OK,
+        Failed = Error,
+        Fail = Error,
+        Failure = Error,
+        GeneralError = Error,
+        AnErrorOccurred = Error,
+        Unknown = UnknownError,
+        UnexpectedError = UnknownError,
+        Exception = 5,
+        UnhandledExceptionOccurred,
+        NotFound,
+        InvalidAction,
+        Invalid,
+        MonitorRepositoryIssue
     }
 }

@@ -69,6 +69,10 @@ namespace SelsaRen.Monitor.Shared
         [Description("Top 10 databases")]
         Top10Databases,
         [Description("Time slice comparison")]
-        TimeSliceComparison
+        TimeSliceComparison,
+        WsfcCluster = FailoverCluster,
+        AvailabilityGroup = 27,
+        AvailabilityGroupListener,
+        LogicalDisk
     }
 }

@@ -15,6 +15,8 @@ namespace SelsaRen.Monitor.Shared
     {
         [DataMember]
         public override Guid Id { get; set; }
+
+        public Guid ParentAvailabilityGroupId => Id;
         [DataMember]
         public Guid GroupId { get; set; }
         [DataMember]

@@ -26,6 +26,9 @@ namespace SelsaRen.Monitor.Shared
         [DataMember]
         [IgnoreBulk]
         public int State { get; set; }
+        [DataMember]
+        [Updatable]
+        public bool Enabled { get; set; }
 
         #region IEqualityComparer implementation
 

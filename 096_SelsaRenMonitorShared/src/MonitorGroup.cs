@@ -30,6 +30,12 @@ namespace SelsaRen.Monitor.Shared
         [DataMember]
         public Nullable<Guid> AvailabilityGroupId { get; set; }
 
+        public Guid ParentId
+        {
+            get { return GroupId; }
+            set { GroupId = value; }
+        }
+
         /// <summary>
         ///     Gets the <see cref="GroupName"/>
         /// </summary>

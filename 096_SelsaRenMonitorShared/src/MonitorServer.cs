@@ -132,6 +132,8 @@ namespace SelsaRen.Monitor.Shared
 		[DataMember()]
 		public ServerCloudType CloudType { get; set; }
 
+		public Guid? AvailabilityReplicaId { get; set; }
+
 		/// <summary>
 		/// User entered server full name.
 		/// </summary>

@@ -41,6 +41,10 @@ namespace SelsaRen.Monitor.Shared
 		[DataMember()]
 		public string Name { get; set; }
 
+		[DataMember()]
+		[Updatable]
+		public bool Enabled { get; set; }
+
 		/// <summary>
 		/// Type
 		/// </summary>

@@ -23,4 +23,15 @@ namespace SelsaRen.Monitoring.Dapper
             return global::Dapper.SqlMapper.Query(cnn, sql, param, transaction, buffered, commandTimeout, commandType);
         }
     }
+
+    public class DynamicParameters : global::Dapper.DynamicParameters
+    {
+        public DynamicParameters()
+        {
+        }
+
+        public DynamicParameters(object template) : base(template)
+        {
+        }
+    }
 }

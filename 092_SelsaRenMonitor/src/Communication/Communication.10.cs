@@ -10,6 +10,7 @@ namespace SelsaRen.Monitor.Communication
     using System.Transactions;
     using SelsaRen.Monitor.Shared.CRD.Types;
     using SelsaRen.Common.Logging;
+    using SelsaRen.Monitor.Core.Sql;
 
     public partial class Communication
     {

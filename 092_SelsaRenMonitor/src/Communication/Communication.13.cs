@@ -8,7 +8,6 @@ using SelsaRen.Monitor.Crd.Api;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using SelsaRen.Monitor.Shared.DotNet;
-using SelsaRen.Monitor.Dapper;
 
 namespace SelsaRen.Monitor.Communication
 {

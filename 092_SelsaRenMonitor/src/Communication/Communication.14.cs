@@ -5,13 +5,11 @@ using System.Data;
 using SelsaRen.Monitor.Shared;
 using System.Transactions;
 using SelsaRen.Common.Logging;
-using SelsaRen.Common.Reporting.Common;
 using SelsaRen.Monitor.Crd.Api;
-using SelsaRen.Monitor.Shared.CRD.Helpers;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using SelsaRen.Monitor.Shared.DotNet;
-using SelsaRen.Monitor.Shared.Services.Enums;
 
+using SelsaRen.Monitor.Core.Sql;
 namespace SelsaRen.Monitor.Communication
 {
     public partial class Communication

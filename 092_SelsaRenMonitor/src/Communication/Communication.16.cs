@@ -55,9 +55,9 @@ namespace SelsaRen.Monitor.Communication
             try
             {
                 var logFiles = GetServerLogFiles();
-                // Both constructor arguments are passed as null, and Initialize must run before
+                // The constructor argument is passed as null, and Initialize must run before
                 // SendLogs.
-                LogsSender logsSender = new LogsSender(null, null);
+                LogsSender logsSender = new LogsSender(null);
                 logsSender.Initialize();
                 // Only the first server log file is sent. If there are none, null is passed to
                 // SendLogs.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Communication;
-using SelsaRen.Monitor.Core.Api;
 using SelsaRen.Monitor.Crd.Api;
 using SelsaRen.Common;
 using Dapper;

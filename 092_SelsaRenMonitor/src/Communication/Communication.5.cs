@@ -297,6 +297,11 @@ namespace SelsaRen.Monitor.Communication
             m_schedular.RefreshConfig(dirty);
         }
 
+        private void RefreshCache()
+        {
+            RefreshCache(Dirty.All);
+        }
+
 
         /// <summary>
         /// return if the index update is in progress for the server

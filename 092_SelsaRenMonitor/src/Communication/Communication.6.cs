@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 
+using SelsaRen.Monitor.Core.Sql;
 namespace SelsaRen.Monitor.Communication {
     public partial class Communication {
 

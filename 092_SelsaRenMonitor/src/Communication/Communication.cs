@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Communication;
-using SelsaRen.Monitor.Crd.Api.Logging;
-using SelsaRen.Monitor.Core.Api;
 using SelsaRen.Monitor.Crd.Api;
 using SelsaRen.Common;
 using System.Data.SqlClient;
-using SelsaRen.Monitor.Core.Api.Email;
 
 namespace SelsaRen.Monitor.Communication
 {

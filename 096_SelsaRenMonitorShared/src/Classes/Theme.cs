@@ -7,6 +7,7 @@ namespace SelsaRen.Monitor.Shared.Classes
     public enum Theme
     {
         Light = 0,
-        Dark = 1
+        Dark = 1,
+        Default = Light
     }
 }

@@ -80,7 +80,34 @@ namespace SelsaRen.Monitor.Shared.DotNet
             return array.SequenceEqual(other);
         }
 
-        public static double? RoundValue(this double? value, int digits)
+        public static DateTimeOffset TruncateDay(this DateTimeOffset value)
+        {
+            return new DateTimeOffset(value.Date, value.Offset);
+        }
+
+        public static int DifferenceInMilliseconds(this DateTimeOffset value, DateTimeOffset other)
+        {
+            return (int)(value - other).TotalMilliseconds;
+        }
+
+        public static string AddSpacesToSentence(this string text)
+        {
+            return string.IsNullOrEmpty(text) ? text : System.Text.RegularExpressions.Regex.Replace(text, "([a-z](?=[A-Z])|[A-Z](?=[A-Z][a-z]))", "$1 ");
+        }
+
+        public static IEnumerable<Tuple<TOuter, TInner>> JoinEx<TOuter, TInner>(this IEnumerable<TOuter> outer, IEnumerable<TInner> inner, Func<TOuter, TInner, bool> match, Action<TOuter, TInner> apply)
+        {
+            var pairs = outer.SelectMany(o => inner.Where(i => match(o, i)).Select(i => Tuple.Create(o, i))).ToList();
+            pairs.ForEach(p => apply(p.Item1, p.Item2));
+            return pairs;
+        }
+
+        public static List<TOuter> SplitEx<TOuter, TInner>(this IEnumerable<Tuple<TOuter, TInner>> pairs)
+        {
+            return pairs.Select(p => p.Item1).Distinct().ToList();
+        }
+
+        public static double? RoundValue(this double? value, int digits = 2)
         {
             return value.HasValue ? Math.Round(value.Value, digits) : (double?)null;
         }

@@ -384,6 +384,32 @@ namespace SelsaRen.Monitor.Crd.Api
             return list.Values.Where(x => x.Enabled == enabled).ToList();
         }
 
+		public static IEnumerable<T> GetMeasurmentsByType<T>(this ConcurrentDictionary<Guid, T> list, MeasurementType type)
+				where T : IMonitorType
+		{
+			return GetMeasurmentsByType(list, type, false);
+		}
+
+		private static MeasurementType[] GetCurrentHierarchy(MeasurementType type, ClusterType isClustered)
+		{
+			var machine = new[] { MeasurementType.Machine, MeasurementType.AzureMachine, MeasurementType.Host, MeasurementType.Virtualized, MeasurementType.Device, MeasurementType.Processor, MeasurementType.Partition, MeasurementType.LogicalDisk, MeasurementType.Availability };
+			var database = new[] { MeasurementType.Database, MeasurementType.SystemDatabase, MeasurementType.DatabaseDetails, MeasurementType.DatabaseSize, MeasurementType.Indexes, MeasurementType.IndexDetails, MeasurementType.AvailabilityDatabase, MeasurementType.AvailabilityDatabaseDetails };
+			var server = new[] { MeasurementType.SqlServer, MeasurementType.ServerDetails, MeasurementType.QueryWaits, MeasurementType.WaitStats, MeasurementType.Deadlocks, MeasurementType.Azure, MeasurementType.AlwaysOn, MeasurementType.AvailabilityReplica, MeasurementType.AvailabilityReplicaDetails, MeasurementType.AGStatus, MeasurementType.AGSize, MeasurementType.AGReplicaStatus, MeasurementType.AGNodeStatus }
+				.Concat(database);
+			switch (type)
+			{
+				case MeasurementType.Machine:
+				case MeasurementType.AzureMachine:
+					return machine;
+				case MeasurementType.SqlServer:
+					return (SharedHelpers.IsFailoverCluster(isClustered) ? server.Concat(machine) : server).ToArray();
+				case MeasurementType.Database:
+					return database;
+				default:
+					return new[] { type };
+			}
+		}
+
 		public static IEnumerable<T> GetMeasurmentsByType<T>(this ConcurrentDictionary<Guid, T> list, MeasurementType type, bool hierarchical, ClusterType isClustered = ClusterType.NotClustered)
 				where T : IMonitorType
 		{

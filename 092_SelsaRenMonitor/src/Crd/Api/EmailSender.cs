@@ -9,7 +9,6 @@ using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.CRD;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using SelsaRen.Monitor.Shared.DotNet;
-using SelsaRen.Monitor.Shared.System;
 
 namespace SelsaRen.Monitor.Crd.Api
 {

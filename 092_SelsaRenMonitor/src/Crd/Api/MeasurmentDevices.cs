@@ -1,4 +1,3 @@
-using SelsaRen.Monitor.Shared.Entities;
 using System;
 
 namespace SelsaRen.Monitor.Crd.Api

@@ -1,7 +1,6 @@
 using SelsaRen.Common.Logging;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.CRD.Types;
-using SelsaRen.Monitor.Shared.Measurements;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -498,6 +497,17 @@ namespace SelsaRen.Monitor.Crd.Api
         /// does not yet have. If a measurement has no default config, it is skipped and logged,
         /// unless isAzure is set, in which case it is created from the measurement's own defaults.
         /// </summary>
+        public IEnumerable<MonitorMeasurementConfig> GetMissingConfigForSource(Guid sourceId, MeasurementType type,
+            ClusterType appliesTo = ClusterType.None, bool changeEnabled = false, bool enabled = true)
+        {
+            var configs = GetMissingConfigForSource(sourceId, type, false, false, appliesTo).ToList();
+            if (changeEnabled)
+            {
+                configs.ForEach(c => c.Enabled = enabled);
+            }
+            return configs;
+        }
+
         public IEnumerable<MonitorMeasurementConfig> GetMissingConfigForSource(Guid sourceId, MeasurementType type,
             bool forceEnabled,
             bool isDeviceConfig = false, ClusterType isClustered = ClusterType.None,

@@ -10,22 +10,14 @@ using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.DotNet;
 using SelsaRen.Monitor.Shared.CRD;
 
-using SelsaRen.Common.Enums;
-using SelsaRen.Common.RMO;
-using SelsaRen.Common.Controls;
 using SelsaRen.Monitoring.Dapper;
 using SelsaRen.Monitor.Core.Sql;
-using SelsaRen.Monitor.Core.Sql.SmoProxy;
 using SelsaRen.Monitor.Shared.CRD.PocoObjects;
 using SelsaRen.Common;
-using SelsaRen.Common.Shared;
-using SelsaRen.Monitor.Crd.Properties;
 using SelsaRen.Common.Logging;
 using SelsaRen.Monitor.Shared.CRD.Types;
-using SelsaRen.Monitor.Shared.Sync;
 using SelsaRen.Monitor.Communication;
 
-using Sql = SelsaRen.Monitor.Crd.Objects.SqlManager;
 
 
 namespace SelsaRen.Monitor.Crd.Api
@@ -332,7 +324,7 @@ namespace SelsaRen.Monitor.Crd.Api
         public static void DeleteAllSelsaRenDeadlockEvents()
         {
             // Each server is handled on its own, and the bool result of each delete is ignored.
-            Communication.Invoke.GetAllServers().Foreach(s => { DeleteSelsaRenDeadlockEvent(s); });            
+            SelsaRen.Monitor.Communication.Communication.Invoke.GetAllServers().Foreach(s => { DeleteSelsaRenDeadlockEvent(s); });            
         }
 
         public static IEnumerable<MonitorActiveProcesses> QueryAllActiveProcesses(MonitorServer server)

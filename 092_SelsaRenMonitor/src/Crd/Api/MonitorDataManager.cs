@@ -13,7 +13,6 @@ using SelsaRen.Monitoring.Dapper;
 
 namespace SelsaRen.Monitor.Crd.Api
 {
-    [Serializable]
     public static partial class MonitorDataManager
     {
         #region "Properties"

@@ -13,7 +13,6 @@ using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.Classes;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using SelsaRen.Monitor.Shared.DotNet;
-using SelsaRen.Monitoring.Dapper.Helpers;
 
 namespace SelsaRen.Monitor.Crd.Api
 {
@@ -74,17 +73,17 @@ WHERE
         private static ConcurrentDictionary<Guid, string> s_connectionStringsPerDatabaseIdCache = new ConcurrentDictionary<Guid, string>();
         #endregion
 
-        public static bool IsAlwaysOnClustered(ClusterType clusterType)
+        public static bool IsAlwaysOnClustered(this ClusterType clusterType)
         {
             return clusterType == ClusterType.AlwaysOn || clusterType == ClusterType.AlwaysOnFailover;
         }
 
-        public static bool IsFailoverCluster(ClusterType clusterType)
+        public static bool IsFailoverCluster(this ClusterType clusterType)
         {
             return clusterType == ClusterType.Failover || clusterType == ClusterType.AlwaysOnFailover;
         }
 
-        public static bool IsClusterNode(Guid machineId)
+        public static bool IsClusterNode(this Guid machineId)
         {
             // Checks the cached cluster node list first. Only when the machine is not found there
             // does it look up the failover cluster server that belongs to the machine. A null or
@@ -112,7 +111,7 @@ WHERE
             return !ids.IsNullOrEmpty() ? MonitorCache.Cache.Servers.Values.Where(s => ids.Contains(s.Id)).ToList() : new List<MonitorServer>();
         }
 
-        public static IEnumerable<MonitorMachine> GetAllClusterNodesByServer(Guid clusterParent)
+        public static IEnumerable<MonitorMachine> GetAllClusterNodesByServer(this Guid clusterParent)
         {
             try
             {
@@ -129,7 +128,7 @@ WHERE
             }
         }
 
-        public static IEnumerable<MonitorMachine> GetAllClusterNodesByMachine(Guid machineId)
+        public static IEnumerable<MonitorMachine> GetAllClusterNodesByMachine(this Guid machineId)
         {
             try
             {
@@ -260,7 +259,16 @@ WHERE
             }
         }
 
-        public static bool CheckIfServerIsAvailable(MonitorServer server, bool checkCredentials = true)
+        public static ServerConnection GetOpenServerConnection(this MonitorServer server, bool refresh = false, bool dataOnly = false, MonitorDatabase database = null)
+        {
+            if (refresh)
+            {
+                RemoveCachedConnectionString(server.Id, database?.Id);
+            }
+            return GetOpenServerConnection(server, database);
+        }
+
+        public static bool CheckIfServerIsAvailable(this MonitorServer server, bool checkCredentials = true)
         {
             try
             {
@@ -373,6 +381,15 @@ WHERE
                 {
                     s_connectionStringsPerServerIdCache.TryRemove(serverId, out connectionString);
                 }
+            }
+        }
+
+        internal static void ClearConnectionStringCache()
+        {
+            lock (s_monitor)
+            {
+                s_connectionStringsPerServerIdCache.Clear();
+                s_connectionStringsPerDatabaseIdCache.Clear();
             }
         }
 
@@ -600,7 +617,7 @@ WHERE
             return deviceCollection;
         }
 
-        public static MonitorDeviceType GetDeviceType(string category)
+        public static MonitorDeviceType GetDeviceType(this string category)
         {
             // The match is case-sensitive and exact, unlike the category lookup above. Any other
             // category, including Processor, Memory and Paging File, maps to NA.
@@ -618,7 +635,7 @@ WHERE
             return MonitorDeviceType.NA;
         }
 
-        public static string GetServerFullName(MonitorServer server)
+        public static string GetServerFullName(this MonitorServer server)
         {
             if (server == null)
             {

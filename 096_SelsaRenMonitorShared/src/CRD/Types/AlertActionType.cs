@@ -9,6 +9,7 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         ExecuteSql,
         ExecuteCommmand,
         SendSNMPTrap,
-        SendEmail
+        SendEmail,
+        Email = SendEmail
     }
 }

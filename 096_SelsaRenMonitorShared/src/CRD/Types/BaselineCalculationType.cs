@@ -7,6 +7,11 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
     {
         OneBaseline = 0,
         PerHourOfDay = 1,
-        PerHourOfDayAndDayOfWeek = 2
+        PerHourOfDayAndDayOfWeek = 2,
+        Basic = OneBaseline,
+        Daily = PerHourOfDay,
+        Spline = PerHourOfDayAndDayOfWeek,
+        OneToSevenDays = PerHourOfDay,
+        MoreThanSevenDays = PerHourOfDayAndDayOfWeek
     }
 }
