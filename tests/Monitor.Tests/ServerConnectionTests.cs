@@ -1,0 +1,37 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using SelsaRen.Monitor.Crd.Api;
+using SelsaRen.Monitor.Shared;
+using SelsaRen.Monitor.Shared.CRD.Types;
+using SelsaRen.Monitor.Shared.DotNet;
+using Xunit;
+
+namespace Monitor.Tests
+{
+    public class ServerConnectionTests
+    {
+        [Fact]
+        public void UnreachableServerGivesNoConnectionAndAnErrorMessage()
+        {
+            // A closed loopback port: the open fails at once.
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            var port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+
+            var server = new MonitorServer
+            {
+                Id = Guid.NewGuid(),
+                UserEnteredServerFullName = "localhost," + port,
+                AuthenticationType = ServerAuthenticationType.SqlAuth,
+                Username = "monitor",
+                Password = "secret".EncryptPassword(),
+                ConnectionTimeout = 2
+            };
+
+            Assert.Null(SharedHelpers.GetOpenServerConnection(server, null, true));
+            Assert.Contains("master database", SharedHelpers.ErrorMessage);
+        }
+    }
+}
