@@ -4,7 +4,6 @@ using SelsaRen.Monitor.Reporting.Model;
 using SelsaRen.Monitor.Reporting.Model.HtmlModels.Base;
 using SelsaRen.Monitor.Reporting.Model.ReportParams;
 using SelsaRen.Monitor.Reporting.Model.XmlNodes;
-using SelsaRen.Monitor.Reporting.Types.DataModel;
 using SelsaRen.Monitor.Reporting.Types.XmlTypes;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.DotNet;

@@ -8,6 +8,8 @@ namespace SelsaRen.Monitor.Shared.Classes
     {
         Light = 0,
         Dark = 1,
-        Default = Light
+        Default = Light,
+        Classic = Light,
+        LightBox = Dark
     }
 }

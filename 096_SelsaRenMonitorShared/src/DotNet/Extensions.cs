@@ -80,6 +80,26 @@ namespace SelsaRen.Monitor.Shared.DotNet
             return array.SequenceEqual(other);
         }
 
+        public static string Truncate(this string text, int length)
+        {
+            return text == null || text.Length <= length ? text : text.Substring(0, length);
+        }
+
+        public static bool Odd(this int value)
+        {
+            return value % 2 != 0;
+        }
+
+        public static T JsonClone<T>(this T source)
+        {
+            return source == null ? default(T) : JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(source));
+        }
+
+        public static string[] Split(this string text, string separator)
+        {
+            return text.Split(new[] { separator }, StringSplitOptions.None);
+        }
+
         public static DateTimeOffset TruncateDay(this DateTimeOffset value)
         {
             return new DateTimeOffset(value.Date, value.Offset);

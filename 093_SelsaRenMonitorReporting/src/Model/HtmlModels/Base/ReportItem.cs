@@ -1,4 +1,4 @@
-using SelsaRen.Monitor.Reporting.InputOutput.ReportGenerator;
+using static SelsaRen.Monitor.Reporting.InputOutput.ReportGenerator;
 using SelsaRen.Monitor.Reporting.Model.ReportParams;
 using SelsaRen.Monitor.Reporting.Model.XmlNodes;
 using SelsaRen.Monitor.Shared;

@@ -1,5 +1,5 @@
 using SelsaRen.Monitor.Reporting.Helper;
-using SelsaRen.Monitor.Reporting.InputOutput.ReportGenerator;
+using static SelsaRen.Monitor.Reporting.InputOutput.ReportGenerator;
 using SelsaRen.Monitor.Reporting.Model.HtmlModels.Base;
 using SelsaRen.Monitor.Reporting.Model.ReportParams;
 using SelsaRen.Monitor.Reporting.Model.XmlNodes;
