@@ -193,7 +193,7 @@ namespace gudusoft.gsqlparser
             for (int l = 0; l < lines.Length; l++)
             {
                 if (l > 0) html.Append("<br/>\r\n");
-                html.Append(WebUtility.HtmlEncode(lines[l]).Replace(" ", "&nbsp;"));
+                html.Append(WebUtility.HtmlEncode(lines[l]));
             }
             html.Append("</span>");
         }

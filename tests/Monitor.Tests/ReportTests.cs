@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using SelsaRen.Monitor.Reporting.InputOutput;
+using SelsaRen.Monitor.Reporting.Model.ReportParams;
+using Xunit;
+
+namespace Monitor.Tests
+{
+    [Collection("Report generator")]
+    public class ReportTests
+    {
+        private static List<object[]> s_rows;
+        private static string s_lastQuery;
+
+        public ReportTests()
+        {
+            ReportGenerator.Init(
+                (query, parameters, addHeader) => { s_lastQuery = query; return s_rows; },
+                (query, parameters, addRowNumber) => new List<Dictionary<string, object>>(),
+                (server, measurementId) => null,
+                name => Guid.Empty,
+                id => string.Empty);
+        }
+
+        [Fact]
+        public void ReportFromGivenDataHasItsTitleTextAndTable()
+        {
+            s_rows = new List<object[]>
+            {
+                new object[] { "Query", "T-SQL", "Waits" },
+                new object[] { "q1", "SELECT name FROM sys.databases -- all", 42 }
+            };
+            var xml = "<Report Name=\"Waits\">" +
+                      "<Var Name=\"Caption\" Type=\"StringExpression\">Top waits</Var>" +
+                      "<Title Type=\"Big\">{Caption} of the day</Title>" +
+                      "<Text>Showing the top queries</Text>" +
+                      "<Table Id=\"1\" Name=\"Queries\">[FORCE]SELECT TOP 10 * FROM SelsaRen.MonitorQueryWaits</Table>" +
+                      "</Report>";
+
+            var html = ReportGenerator.GenerateReport(xml, new ReportParameters(), true);
+
+            Assert.Contains("report-title-big'>Top waits of the day<", html);
+            Assert.Contains("Queries", html);
+            Assert.Contains("q1", html);
+            Assert.Contains("SelsaRen.MonitorQueryWaits", s_lastQuery);
+            // the T-SQL column is highlighted: keywords get their own coloured span
+            Assert.Contains(">SELECT </span>", html);
+            Assert.Contains(">-- all</span>", html);
+        }
+
+        [Fact]
+        public void TableWithoutRowsShowsNoData()
+        {
+            s_rows = new List<object[]> { new object[] { "Query", "Waits" } };
+            var xml = "<Report Name=\"Waits\"><Table Id=\"1\" Name=\"Queries\">[FORCE]SELECT 1</Table></Report>";
+
+            var html = ReportGenerator.GenerateReport(xml, new ReportParameters(), true);
+
+            Assert.DoesNotContain("generateHTML", html);
+        }
+
+        [Fact]
+        public void BrokenDefinitionIsRefused()
+        {
+            var ex = Assert.Throws<ApplicationException>(() => ReportGenerator.GenerateReport("<Report><Nope/></Report>", new ReportParameters(), true));
+            Assert.Equal("XML error in report definition", ex.Message);
+        }
+    }
+}
