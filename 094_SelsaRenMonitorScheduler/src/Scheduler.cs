@@ -53,7 +53,7 @@ namespace SelsaRen.Monitor.Scheduler
 
 			// Casting -1 to Dirty sets every bit, which marks all cache parts for reload on the
 			// first pass.
-			RefreshConfig((Dirty)(-1));
+			RefreshConfig(unchecked((Dirty)(-1)));
 
 			Task.Factory.StartNew(MainLoop, m_mainLoopCancel.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
 			Task.Factory.StartNew(SchedulerLoop, m_schedulerLoop.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default);

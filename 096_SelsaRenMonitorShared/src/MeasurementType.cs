@@ -73,6 +73,12 @@ namespace SelsaRen.Monitor.Shared
         AGSize,
         AGReplicaStatus,
         AGNodeStatus,
-        AGStatus
+        AGStatus,
+        Sql = SqlServer,
+        Windows = PerformanceCounter,
+        HADRReplicaHealth = AvailabilityReplica,
+        HADRDatabaseHealth = AvailabilityDatabase,
+        DlmObjectCount = 50,
+        QueryResourceConsumption
     }
 }

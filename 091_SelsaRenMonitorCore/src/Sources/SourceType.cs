@@ -37,5 +37,7 @@ namespace SelsaRen.Monitor.Core.Sources
         /// The source represents an availability database from an availability replication.
         /// </summary>
         AvailabilityDatabase,
+        WindowsMachine = Machine,
+        WMI = Device,
     }
 }

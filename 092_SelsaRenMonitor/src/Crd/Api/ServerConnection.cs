@@ -28,6 +28,11 @@ namespace SelsaRen.Monitor.Crd.Api
         public void Open() => m_conn.Open();
         public void Dispose() => m_conn.Dispose();
 
+        public int Execute(string sql, object param = null, IDbTransaction transaction = null)
+        {
+            return global::Dapper.SqlMapper.Execute(this, sql, param, transaction);
+        }
+
         public IEnumerable<T> Query<T>(string sql, object param = null, IDbTransaction transaction = null)
         {
             return global::Dapper.SqlMapper.Query<T>(this, sql, param, transaction);

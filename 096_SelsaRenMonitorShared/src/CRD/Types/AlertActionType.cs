@@ -10,6 +10,9 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         ExecuteCommmand,
         SendSNMPTrap,
         SendEmail,
-        Email = SendEmail
+        Email = SendEmail,
+        SqlCommand = ExecuteSql,
+        ExternalProcess = ExecuteCommmand,
+        SNMPTrap = SendSNMPTrap
     }
 }
