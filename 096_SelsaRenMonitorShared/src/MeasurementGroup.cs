@@ -73,6 +73,7 @@ namespace SelsaRen.Monitor.Shared
         WsfcCluster = FailoverCluster,
         AvailabilityGroup = 27,
         AvailabilityGroupListener,
-        LogicalDisk
+        LogicalDisk,
+        MissingIndexes
     }
 }

@@ -1,4 +1,4 @@
-namespace SelsaRen.Monitor.Shared
+namespace SelsaRen.Monitor.Shared.Classes
 {
     /// <summary>
     /// Kind of a machine device (disk, volume, network interface).

@@ -51,6 +51,15 @@ namespace SelsaRen.Monitor.Shared.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to N/A.
+        /// </summary>
+        public static string NA {
+            get {
+                return ResourceManager.GetString("NA", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Copyright © SelsaRen.
         /// </summary>
         public static string Copyright {

@@ -1,6 +1,5 @@
 using SelsaRen.Monitor.Web.Model.PresentationModel.Values;
 using System.Collections.Generic;
-using static SelsaRen.Monitor.Shared.Properties.Constants;
 
 namespace SelsaRen.Monitor.Web.Model.PresentationModel.Alerts
 {

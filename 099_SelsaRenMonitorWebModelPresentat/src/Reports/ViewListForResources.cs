@@ -1,4 +1,3 @@
-using SelsaRen.Monitor.Web.Model.PresentationModel.Filters;
 using System;
 using System.Collections.Generic;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Values;

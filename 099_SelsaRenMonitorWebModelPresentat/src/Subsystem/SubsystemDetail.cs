@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Charts;
 using SelsaRen.Monitor.Shared.Classes;
+using MetricValueConverter = SelsaRen.Monitor.Shared.Classes.MetricValueConverter;
 
 namespace SelsaRen.Monitor.Web.Model.PresentationModel.Subsystem
 {

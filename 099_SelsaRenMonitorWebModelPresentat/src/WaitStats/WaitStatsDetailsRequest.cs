@@ -1,4 +1,3 @@
-using SelsaRen.Monitor.Shared.CQE;
 using System;
 
 namespace SelsaRen.Monitor.Web.Model.PresentationModel.WaitStats

@@ -19,7 +19,8 @@ namespace SelsaRen.Monitor.Reporting.Types.XmlTypes
         Bar = 2,
         Pie = 4,
         Scatter = 8,
-        Drawing = 16
+        Drawing = 16,
+        Area = 32
     };
 
     /// <summary>
@@ -41,7 +42,13 @@ namespace SelsaRen.Monitor.Reporting.Types.XmlTypes
         [Description("AlertsTable")]
         AlertsTable = 16,
         [Description("ComparisonTable")]
-        ComparisonTable = 32
+        ComparisonTable = 32,
+        [Description("RowHeader")]
+        Default = RowHeader,
+        [Description("Key")]
+        Key = 64,
+        [Description("MissingIndex")]
+        MissingIndex = 128
     }
 
     /// <summary>
@@ -59,7 +66,10 @@ namespace SelsaRen.Monitor.Reporting.Types.XmlTypes
     public enum TitleType {
         Big,
         Medium,
-        Small
+        Small,
+        CustomInstance,
+        CustomDatabase,
+        Subtitle
     }
     
     public enum VarType {

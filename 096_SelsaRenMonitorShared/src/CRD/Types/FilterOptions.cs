@@ -4,19 +4,20 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
     /// What a report is filtered on.
     /// </summary>
     [System.Serializable]
+    [System.Flags]
     public enum FilterOptions
     {
-        Servers = 0,
+        Servers = 1,
         Server = Servers,
-        Groups = 1,
-        Databases = 2,
+        Groups = 2,
+        Databases = 4,
         Database = Databases,
-        Machine = 3,
-        System = 4,
-        UserDefinedInstance = 5,
-        UserDefinedDatabase = 6,
-        PersistentCpuMemory = 7,
-        PersistentDiskNetwork = 8,
-        PersistentIO = 9
+        Machine = 8,
+        System = 16,
+        UserDefinedInstance = 32,
+        UserDefinedDatabase = 64,
+        PersistentCpuMemory = 128,
+        PersistentDiskNetwork = 256,
+        PersistentIO = 512
     }
 }

@@ -1,6 +1,5 @@
 using SelsaRen.Monitor.Shared.CRD.Types;
 using SelsaRen.Monitor.Shared.Classes;
-using SelsaRen.Monitor.Web.Model.PresentationModel.Filters;
 using SelsaRen.Monitor.Web.Model.Util;
 using System.Collections.Generic;
 using System.Xml.Serialization;
