@@ -8,8 +8,8 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Monitor.Crd.Api;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using SelsaRen.Monitor.Shared.DotNet;
-
 using SelsaRen.Monitor.Core.Sql;
+
 namespace SelsaRen.Monitor.Communication
 {
     public partial class Communication

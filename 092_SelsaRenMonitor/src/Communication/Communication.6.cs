@@ -8,8 +8,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-
 using SelsaRen.Monitor.Core.Sql;
+
 namespace SelsaRen.Monitor.Communication {
     public partial class Communication {
 
