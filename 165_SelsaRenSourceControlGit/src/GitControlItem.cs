@@ -1,11 +1,9 @@
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.SourceControl;
-using SelsaRen.Common.SourceControl.Attributes;
 using SelsaRen.Common.SourceControl.Exceptions;
 using SelsaRen.Common.SourceControl.Helpers.Types;
 using SelsaRen.Common.SourceControl.Interfaces;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
-using SelsaRen.Common.SourceControl.Types;
 using SelsaRen.SourceControl.Git.Entities;
 using SelsaRen.SourceControl.Git.Enums;
 using SelsaRen.SourceControl.Git.Exceptions;
@@ -25,11 +23,13 @@ using System.Linq;
 using System.Text;
 using System.Timers;
 
-using LoggerHelper = SelsaRen.Common.SourceControl.Helpers.SourceControlLoggerHelper;
 using ExceptionHelper = SelsaRen.Common.SourceControl.Helpers.ExceptionHelper;
 using PathHelper = SelsaRen.Common.SourceControl.Helpers.PathHelper;
 using SourceControlHelper = SelsaRen.Common.SourceControl.Helpers.SourceControlHelper;
 using IOHelper = SelsaRen.Common.SourceControl.Helpers.IOHelper;
+using InvalidArgumentException = SelsaRen.SourceControl.Git.Exceptions.InvalidArgumentException;
+using OperationException = SelsaRen.SourceControl.Git.Exceptions.OperationException;
+using VersionException = SelsaRen.SourceControl.Git.Exceptions.VersionException;
 
 namespace SelsaRen.SourceControl.Git
 {
@@ -229,7 +229,7 @@ namespace SelsaRen.SourceControl.Git
             catch (InvalidTagNameException ex)
             {
                 Logger.Exception(ex);
-                response.AddError(string.Format(Resources.ADDLABEL_NOTVALID, labelName));
+                response.AddError(string.Format(Resources.ADDLABEL_NOTVALID, labelName, ex.Message));
                 return response;
             }
 
@@ -243,7 +243,7 @@ namespace SelsaRen.SourceControl.Git
         protected override void LoadLockInfo()
         {
             m_lockComment = string.Empty;
-            m_lockStatus = SourceControlLockStatus.Unlocked;
+            m_lockStatus = SourceControlLockStatus.Free;
             m_lockedBy = string.Empty;
             m_isLockInfoLoaded = true;
         }
@@ -371,7 +371,7 @@ namespace SelsaRen.SourceControl.Git
                     }
                     catch (Exception ex)
                     {
-                        response.AddError(Resources.GET_BY_VERSION_FAILED_WITH_EXCEPTION,
+                        response.AddError(Resources.GET_BY_VERSION_FAILED_WITH_EXCEPTION, versionName,
                             ExceptionHelper.GetExceptionInfo(ex));
                         return response;
                     }
@@ -385,7 +385,7 @@ namespace SelsaRen.SourceControl.Git
             catch (Exception ex)
             {
                 Logger.Exception(ex);
-                response.AddError(Resources.GET_BY_VERSION_FAILED_WITH_EXCEPTION, ExceptionHelper.GetExceptionInfo(ex));
+                response.AddError(Resources.GET_BY_VERSION_FAILED_WITH_EXCEPTION, versionName, ExceptionHelper.GetExceptionInfo(ex));
             }
 
             try
@@ -532,7 +532,7 @@ namespace SelsaRen.SourceControl.Git
                 return response;
             }
 
-            var itemLocalPath = PathHelper.Combine(destinationPath, Name, PathNormalizeType.RemoveTrailingBackslash);
+            var itemLocalPath = PathHelper.Combine(destinationPath, Name, PathNormalizeType.LocalDelimiter);
 
             if (IOHelper.IsExistFileSystemObject(itemLocalPath) && !overwrite)
             {
