@@ -26,6 +26,12 @@ namespace SelsaRen.Monitor.Shared
         NotFound,
         InvalidAction,
         Invalid,
-        MonitorRepositoryIssue
+        MonitorRepositoryIssue,
+        ClusterDetected = 11,
+        Error2,
+        FailedToConnect,
+        Forced,
+        NotEnoughDataForBaselines,
+        SelectionError
     }
 }

@@ -74,6 +74,18 @@ namespace SelsaRen.Monitor.Shared
         AvailabilityGroup = 27,
         AvailabilityGroupListener,
         LogicalDisk,
-        MissingIndexes
+        MissingIndexes,
+        LogicalDrive = LogicalDisk,
+        Agent = 32,
+        Cpu,
+        CustomCategory,
+        Device,
+        DiskFile,
+        Instance,
+        Metrics,
+        NetworkInterface,
+        OperatingSystem,
+        Pagefile,
+        Performance
     }
 }

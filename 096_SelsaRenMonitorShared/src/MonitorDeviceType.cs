@@ -18,6 +18,7 @@ namespace SelsaRen.Monitor.Shared.Classes
         Volume = 3,
         NetworkInterface = 4,
         Network = NetworkInterface,
-        NetworkDevice = NetworkInterface
+        NetworkDevice = NetworkInterface,
+        APackageCard = NetworkInterface
     }
 }

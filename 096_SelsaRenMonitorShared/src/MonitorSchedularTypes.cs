@@ -6,6 +6,7 @@ namespace SelsaRen.Monitor.Shared
     [System.Serializable]
     public enum MonitorSchedularTypes
     {
-        Reports = 1
+        Reports = 1,
+        Report = Reports
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace SelsaRen.Monitor.Web.Model.PresentationModel
 {
     /// <summary>
@@ -9,5 +11,6 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel
         public string ErrorText { get; set; }
         public bool IsMessageComplete { get; set; }
         public int StatusCode { get; set; }
+        public List<KeyValuePair<string, string>> StatusParams { get; } = new List<KeyValuePair<string, string>>();
     }
 }

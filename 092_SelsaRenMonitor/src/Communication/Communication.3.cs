@@ -378,6 +378,11 @@ namespace SelsaRen.Monitor.Communication
         /// <summary>
         /// Gets MonitorQueryWaits values from server
         /// </summary>
+        public IEnumerable<MonitorQueryWaits> GetQueryWaits(MonitorServer server, DateTimeOffset from, DateTimeOffset to, int option)
+        {
+            return GetQueryWaits(server, from, to, option, false);
+        }
+
         public IEnumerable<MonitorQueryWaits> GetQueryWaits(MonitorServer server, DateTimeOffset from, DateTimeOffset to, int option, bool cumulative)
         {
             try

@@ -100,6 +100,41 @@ namespace SelsaRen.Monitor.Shared.DotNet
             return text.Split(new[] { separator }, StringSplitOptions.None);
         }
 
+        public static DateTimeOffset TruncateMilliseconds(this DateTimeOffset value)
+        {
+            return value.AddTicks(-(value.Ticks % TimeSpan.TicksPerSecond));
+        }
+
+        public static DateTimeOffset MinDateValue(this DateTimeOffset value)
+        {
+            return new DateTimeOffset(value.Date, value.Offset);
+        }
+
+        public static DateTimeOffset MaxDateValue(this DateTimeOffset value)
+        {
+            return new DateTimeOffset(value.Date, value.Offset).AddDays(1).AddTicks(-1);
+        }
+
+        /// <summary>
+        /// A byte count in the largest unit that keeps it at 1 or more, e.g. 1536 gives "1.5 KB".
+        /// </summary>
+        public static string ConvertBytesForDisplay(this object bytes)
+        {
+            double value;
+            if (bytes == null || !double.TryParse(Convert.ToString(bytes, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+            {
+                return Convert.ToString(bytes);
+            }
+            string[] units = { "B", "KB", "MB", "GB", "TB" };
+            int unit = 0;
+            while (Math.Abs(value) >= 1024 && unit < units.Length - 1)
+            {
+                value /= 1024;
+                unit++;
+            }
+            return Math.Round(value, 2).ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + units[unit];
+        }
+
         public static DateTimeOffset TruncateDay(this DateTimeOffset value)
         {
             return new DateTimeOffset(value.Date, value.Offset);

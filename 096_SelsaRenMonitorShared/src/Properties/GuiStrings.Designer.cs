@@ -60,6 +60,357 @@ namespace SelsaRen.Monitor.Shared.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Availability group detected.
+        /// </summary>
+        public static string AGNotification {
+            get {
+                return ResourceManager.GetString("AGNotification", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to At least 7 days of data is required for calculating the baselines.
+        /// </summary>
+        public static string AtLeast7DaysOfDataIsRequiredForCalculatingTheBaselines {
+            get {
+                return ResourceManager.GetString("AtLeast7DaysOfDataIsRequiredForCalculatingTheBaselines", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection to the server {0} could not be established.
+        /// </summary>
+        public static string ConnectionCouldNotBeEstablished {
+            get {
+                return ResourceManager.GetString("ConnectionCouldNotBeEstablished", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Day.
+        /// </summary>
+        public static string Day {
+            get {
+                return ResourceManager.GetString("Day", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Disables server alerts.
+        /// </summary>
+        public static string DisablesServerAlerts {
+            get {
+                return ResourceManager.GetString("DisablesServerAlerts", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Disables server monitoring.
+        /// </summary>
+        public static string DisablesServerMonitoring {
+            get {
+                return ResourceManager.GetString("DisablesServerMonitoring", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enable index monitoring in the server settings.
+        /// </summary>
+        public static string EnableIndexMonitoring {
+            get {
+                return ResourceManager.GetString("EnableIndexMonitoring", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A comment is required to resolve alerts.
+        /// </summary>
+        public static string ErrorForceCommentsIsOn {
+            get {
+                return ResourceManager.GetString("ErrorForceCommentsIsOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failover cluster instance detected. Review nodes for monitoring.
+        /// </summary>
+        public static string FailoverClusterInstanceDetectedReviewNodesForMonitoring {
+            get {
+                return ResourceManager.GetString("FailoverClusterInstanceDetectedReviewNodesForMonitoring", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failover cluster detected.
+        /// </summary>
+        public static string FailoverNotification {
+            get {
+                return ResourceManager.GetString("FailoverNotification", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to IP address is not valid.
+        /// </summary>
+        public static string IPAdressNotValid {
+            get {
+                return ResourceManager.GetString("IPAdressNotValid", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Index monitoring is disabled.
+        /// </summary>
+        public static string IndexMonitoringIsDisabled {
+            get {
+                return ResourceManager.GetString("IndexMonitoringIsDisabled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} is not a valid email address.
+        /// </summary>
+        public static string IsNotAValidEmailAddress {
+            get {
+                return ResourceManager.GetString("IsNotAValidEmailAddress", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your licence supports {0} servers.
+        /// </summary>
+        public static string LicenceSupport {
+            get {
+                return ResourceManager.GetString("LicenceSupport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Month on.
+        /// </summary>
+        public static string MonthOn {
+            get {
+                return ResourceManager.GetString("MonthOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name is required.
+        /// </summary>
+        public static string NameIsRequired {
+            get {
+                return ResourceManager.GetString("NameIsRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No alerts selected.
+        /// </summary>
+        public static string NoAlertsSelected {
+            get {
+                return ResourceManager.GetString("NoAlertsSelected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No available indexes.
+        /// </summary>
+        public static string NoAvailableIndexes {
+            get {
+                return ResourceManager.GetString("NoAvailableIndexes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No available indexes of the minimum size {0}.
+        /// </summary>
+        public static string NoAvailableIndexesWithSpecifiedSize {
+            get {
+                return ResourceManager.GetString("NoAvailableIndexesWithSpecifiedSize", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No server is selected.
+        /// </summary>
+        public static string NoServerIsSelected {
+            get {
+                return ResourceManager.GetString("NoServerIsSelected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Occurs every {0} {1} at {2} and ends at {3}. Schedule will be used {4}.
+        /// </summary>
+        public static string OccursEvery01At2AndEndsAt3ScheduleWillBeUsed4 {
+            get {
+                return ResourceManager.GetString("OccursEvery01At2AndEndsAt3ScheduleWillBeUsed4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Occurs on {0} at {1} and finishes on {2} at {3}.
+        /// </summary>
+        public static string OccursOn0At1AndFinishesOn2At3 {
+            get {
+                return ResourceManager.GetString("OccursOn0At1AndFinishesOn2At3", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Primary.
+        /// </summary>
+        public static string Primary {
+            get {
+                return ResourceManager.GetString("Primary", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The repository database is not available.
+        /// </summary>
+        public static string RepositoryDown {
+            get {
+                return ResourceManager.GetString("RepositoryDown", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Resolving.
+        /// </summary>
+        public static string Resolving {
+            get {
+                return ResourceManager.GetString("Resolving", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Secondary.
+        /// </summary>
+        public static string Secondary {
+            get {
+                return ResourceManager.GetString("Secondary", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Server name is required.
+        /// </summary>
+        public static string ServerNameIsRequired {
+            get {
+                return ResourceManager.GetString("ServerNameIsRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Set a different minimum index size.
+        /// </summary>
+        public static string SetDifferentMinimumIndexSize {
+            get {
+                return ResourceManager.GetString("SetDifferentMinimumIndexSize", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SQL Server authentication requires a user name and a password.
+        /// </summary>
+        public static string SqlServerAuthTypeUserAndPassError {
+            get {
+                return ResourceManager.GetString("SqlServerAuthTypeUserAndPassError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The ending date and time must be after the starting date and time.
+        /// </summary>
+        public static string StartingAndEndingDateTimeError {
+            get {
+                return ResourceManager.GetString("StartingAndEndingDateTimeError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to starting on {0}.
+        /// </summary>
+        public static string StartingOn0 {
+            get {
+                return ResourceManager.GetString("StartingOn0", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A test message was sent to {0}.{1}.
+        /// </summary>
+        public static string TestMessageWasSent {
+            get {
+                return ResourceManager.GetString("TestMessageWasSent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The changes made are not saved.
+        /// </summary>
+        public static string TheChangesMadeAreNotSaved {
+            get {
+                return ResourceManager.GetString("TheChangesMadeAreNotSaved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Top 10 queries.
+        /// </summary>
+        public static string Top10Queries {
+            get {
+                return ResourceManager.GetString("Top10Queries", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Top 10 wait types.
+        /// </summary>
+        public static string Top10WaitTypes {
+            get {
+                return ResourceManager.GetString("Top10WaitTypes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The trial has expired. Please activate the product.
+        /// </summary>
+        public static string TrialHasExpiredPlease {
+            get {
+                return ResourceManager.GetString("TrialHasExpiredPlease", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Validation failed for email profile {0}:
+        /// </summary>
+        public static string ValidationFailedForEmailProfile {
+            get {
+                return ResourceManager.GetString("ValidationFailedForEmailProfile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select at least one day of the week.
+        /// </summary>
+        public static string WeekDayNotSelectedError {
+            get {
+                return ResourceManager.GetString("WeekDayNotSelectedError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Week on.
+        /// </summary>
+        public static string WeekOn {
+            get {
+                return ResourceManager.GetString("WeekOn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Copyright © SelsaRen.
         /// </summary>
         public static string Copyright {

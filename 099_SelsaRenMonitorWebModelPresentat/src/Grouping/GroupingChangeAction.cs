@@ -13,6 +13,10 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Grouping
 
         Move,
 
-        Delete
+        Delete,
+        Added = Add,
+        RenameGroup = Rename,
+        MovedGroupItem = Move,
+        DeletedWithChildrenGroups = 5
     }
 }

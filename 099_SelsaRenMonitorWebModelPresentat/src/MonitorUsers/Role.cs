@@ -7,6 +7,8 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.MonitorUsers
     {
         Administrator = 0,
         Reader = 1,
-        PowerUser = 2
+        PowerUser = 2,
+        Admin = Administrator,
+        Power = PowerUser
     }
 }

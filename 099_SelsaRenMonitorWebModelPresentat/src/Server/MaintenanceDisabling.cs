@@ -6,6 +6,8 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Server
     public enum MaintenanceDisabling
     {
         DisableMonitoring = 0,
-        DisableAlerting = 1
+        DisableAlerting = 1,
+        MonitoringDisabling = DisableMonitoring,
+        AlertingDisabling = DisableAlerting
     }
 }

@@ -6,6 +6,8 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Server
     public enum MonthlyType
     {
         OnMonthDay,
-        OnWeekDay
+        OnWeekDay,
+        Absolute = OnMonthDay,
+        Relative = OnWeekDay
     }
 }

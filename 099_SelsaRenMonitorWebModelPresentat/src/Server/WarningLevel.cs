@@ -13,6 +13,12 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Server
 
         Ok,
 
-        None
+        None,
+        RedHigh = High,
+        YellowMedium = Medium,
+        GreenLow = Low,
+        Normal = Ok,
+        Green = Ok,
+        Info = 5
     }
 }

@@ -15,6 +15,13 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.ServerGroup
 
         OffMedium = 4,
 
-        OffLow = 5
+        OffLow = 5,
+        None = 6,
+        Green,
+        AlertHealthy,
+        AlertHigh,
+        AlertMedium,
+        AlertLow,
+        Failed
     }
 }

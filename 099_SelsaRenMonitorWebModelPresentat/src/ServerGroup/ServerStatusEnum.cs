@@ -21,5 +21,8 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.ServerGroup
 
         [Description("Monitoring disabled")]
         MonitoringDisabled = 4,
+        Available = Online,
+        Disabled = MonitoringDisabled,
+        NoCommunication = 5
     }
 }

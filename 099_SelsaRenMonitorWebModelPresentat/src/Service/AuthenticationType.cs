@@ -6,6 +6,8 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Service
 
         SqlServerAuthentication,
 
-        AzureAdPassword
+        AzureAdPassword,
+        SQLServerAuthentication = SqlServerAuthentication,
+        SqlServerAccount = SqlServerAuthentication
     }
 }

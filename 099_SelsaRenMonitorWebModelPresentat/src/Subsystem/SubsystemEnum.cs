@@ -25,5 +25,19 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Subsystem
 
         [Description("Indexes")]
         Indexes = 9,
+        Databases = Database,
+        ServerOverview = 10,
+        QueryActivity,
+        ClusterManagement,
+        Clustering,
+        DatabaseMail,
+        DatabaseUsage,
+        Instrumentation,
+        Processes,
+        Resources,
+        SqlServerStatus,
+        Volumes,
+        Windows,
+        WmiPerfCounters
     }
 }

@@ -1,4 +1,5 @@
 using SelsaRen.Monitor.Crd.Api;
+using SelsaRen.Monitor.Core.Sql;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using SelsaRen.Monitor.Shared.DotNet;
@@ -51,7 +52,7 @@ namespace SelsaRen.BusinessLayer.Helpers
         /// <summary>
         /// UI style gives "0x0A1B" style text; otherwise the dashed BitConverter form "0A-1B".
         /// </summary>
-        public static string SQLHandleToString(byte[] handle, bool uistyle = true)
+        public static string SQLHandleToString(this byte[] handle, bool uistyle = true)
         {
             var result = BitConverter.ToString(handle);
             return !uistyle ? result : "0x" + result.Replace("-", "");
@@ -64,7 +65,7 @@ namespace SelsaRen.BusinessLayer.Helpers
             return string.Format("Q#{0}", Math.Abs(handle.GetHashCode()));
         }
 
-        public static string CalculateHashCode(byte[] handle)
+        public static string CalculateHashCode(this byte[] handle)
         {
             return CalculateHashCode(SQLHandleToString(handle));
         }

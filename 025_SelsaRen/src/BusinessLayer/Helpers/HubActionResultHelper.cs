@@ -26,7 +26,7 @@ namespace SelsaRen.BusinessLayer.Helpers
             }
         }
 
-        public static HubActionResult ErrorAction(string message)
+        public static HubActionResult ErrorAction(this string message)
         {
             return new HubActionResult(HubActionResultCode.Error, message);
         }

@@ -1,5 +1,4 @@
 using SelsaRen.Monitor.Web.Model.PresentationModel.Metrics;
-using SelsaRen.Monitor.Shared.Web.Resources;
 using System;
 using System.Collections.Generic;
 using SelsaRen.Monitor.Shared;

@@ -1,6 +1,5 @@
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Web.Model.PresentationModel.MonitorUsers;
-using SelsaRen.Monitor.Shared.Web.Resources;
 using System;
 
 namespace SelsaRen.BusinessLayer.IManagers

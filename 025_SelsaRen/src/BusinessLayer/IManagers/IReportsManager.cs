@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using SelsaRen.Monitor.Shared;
-using SelsaRen.Monitor.Shared.Web.Resources;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Reports;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Reports.CustomReportModels;
+using CustomReportModel = SelsaRen.Monitor.Web.Model.PresentationModel.Reports.CustomReportModels.CustomReportModel;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Sidebar;
 
 namespace SelsaRen.BusinessLayer.IManagers

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using SelsaRen.Monitor.Shared;
-using SelsaRen.Monitor.Shared.Web.Resources;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Charts;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Machines;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Metrics;

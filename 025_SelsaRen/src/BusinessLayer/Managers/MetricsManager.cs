@@ -1249,7 +1249,7 @@ namespace SelsaRen.BusinessLayer.Managers
 
             return new MetricsTypeModel
             {
-                MeasurementType = monitorMeasurement.Type,
+                MeasurementType = (SelsaRen.Monitor.Web.Model.PresentationModel.Subsystem.SubsystemEnum)monitorMeasurement.Type,
                 HasMultipleInstances = monitorMeasurement.HasMultipleInstances
             };
         }
@@ -1420,7 +1420,7 @@ namespace SelsaRen.BusinessLayer.Managers
 
                 model.MeasurementId = monitorMeasurement.Id;
                 model.Name = MeasurementHelpers.GetMeasurementName(monitorMeasurement);
-                model.MeasurementType = monitorMeasurement.Type;
+                model.MeasurementType = (SelsaRen.Monitor.Web.Model.PresentationModel.Subsystem.SubsystemEnum)monitorMeasurement.Type;
 
                 // FromDate and ToDate are read with .Value, so a config without dates ends in the
                 // catch and returns null.

@@ -34,7 +34,7 @@ namespace SelsaRen.BusinessLayer.Managers
                     {
                         Id = monitorUser.Id,
                         Username = monitorUser.Username,
-                        Role = monitorUser.Role,
+                        Role = (Role)monitorUser.Role,
                         UserPermissions = monitorUser.Permissions<List<Guid>>()
                     });
                 }
@@ -75,10 +75,10 @@ namespace SelsaRen.BusinessLayer.Managers
                     Id = monitorUser.Id,
                     Username = monitorUser.Username.ToLower(),
                     OldPassword = (isEdit) ? monitorUser.Password : null,
-                    Role = monitorUser.Role,
+                    Role = (Role)monitorUser.Role,
                     ParentUser = monitorUser.ParentUser,
                     Password = (isEdit) ? monitorUser.Password : null,
-                    ThemeId = userOptions.Theme,
+                    ThemeId = (SelsaRen.Monitor.Web.Model.PresentationModel.MonitorUsers.Theme)userOptions.Theme,
                     DisabledServersShown = userOptions.DisabledServersShown,
                     OfflineServersShown = userOptions.OfflineServersShown,
                     MediumAlertsShown = userOptions.MediumAlertsShown,
@@ -121,7 +121,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 {
                     ParentUser = userViewModel.ParentUser,
                     Password = userViewModel.Password.EncryptPassword(),
-                    Role = userViewModel.Role,
+                    Role = (UserRole)userViewModel.Role,
                     Username = userViewModel.Username.ToLower()
                 };
 
@@ -192,7 +192,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 }
 
                 monitorUser.Id = userViewModel.Id;
-                monitorUser.Role = userViewModel.Role;
+                monitorUser.Role = (UserRole)userViewModel.Role;
                 monitorUser.Username = userViewModel.Username.ToLower();
                 monitorUser.Password = password;
                 monitorUser.ParentUser = userToEdit.ParentUser;
@@ -242,9 +242,9 @@ namespace SelsaRen.BusinessLayer.Managers
                 {
                     Id = monitorUser.Id,
                     Username = monitorUser.Username.ToLower(),
-                    Role = monitorUser.Role,
+                    Role = (Role)monitorUser.Role,
                     ParentUser = monitorUser.ParentUser,
-                    ThemeId = userOptions.Theme,
+                    ThemeId = (SelsaRen.Monitor.Web.Model.PresentationModel.MonitorUsers.Theme)userOptions.Theme,
                     DisabledServersShown = userOptions.DisabledServersShown,
                     OfflineServersShown = userOptions.OfflineServersShown,
                     MediumAlertsShown = userOptions.MediumAlertsShown,

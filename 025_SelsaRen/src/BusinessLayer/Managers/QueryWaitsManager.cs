@@ -1,6 +1,5 @@
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.DotNet;
-using SelsaRen.Monitor.Shared.Query;
 using SelsaRen.BusinessLayer.Consts;
 using SelsaRen.BusinessLayer.Extensions;
 using SelsaRen.BusinessLayer.Helpers;

@@ -5,38 +5,17 @@ using System.Linq;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.Classes;
 using SelsaRen.Monitor.Shared.CRD.Types;
-using SelsaRen.Monitor.Shared.Info;
-using SelsaRen.Monitor.Shared.Managers;
 using SelsaRen.Monitor.Shared.Properties;
-using SelsaRen.Monitor.Shared.Utils;
 using SelsaRen.BusinessLayer.Helpers;
 using SelsaRen.BusinessLayer.IManagers;
 using SelsaRen.Monitor.Communication;
 using SelsaRen.Monitor.Reporting;
-using SelsaRen.Monitor.Web.Model.ApiModel;
-using SelsaRen.Monitor.Web.Model.ApiModel.AlertPerformance;
-using SelsaRen.Monitor.Web.Model.ApiModel.Common;
-using SelsaRen.Monitor.Web.Model.ApiModel.Databases;
-using SelsaRen.Monitor.Web.Model.ApiModel.GroupServers.AvailabilityGroup;
-using SelsaRen.Monitor.Web.Model.ApiModel.SqlAgent;
-using SelsaRen.Monitor.Web.Model.ApiModel.Techs;
-using SelsaRen.Monitor.Web.Model.Help;
 using SelsaRen.Monitor.Web.Model.PresentationModel;
-using SelsaRen.Monitor.Web.Model.PresentationModel.Alert;
-using SelsaRen.Monitor.Web.Model.PresentationModel.DbScripterCreateOptions;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Reports;
-using SelsaRen.Monitor.Web.Model.PresentationModel.ServerBackup;
 using SelsaRen.Monitor.Web.Model.PresentationModel.ServerGroup;
-using SelsaRen.Monitor.Web.Model.PresentationModel.ServerGroup.Databases;
-using SelsaRen.Monitor.Web.Model.PresentationModel.ServerGroup.Query;
-using SelsaRen.Monitor.Web.Model.PresentationModel.ServerGroup.System;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Values;
-using SelsaRen.Monitor.Web.Model.PresentationModel.Waits;
 using SelsaRen.Common;
 using SelsaRen.Common.Logging;
-using SelsaRen.Common.Shared.Classes;
-using SelsaRen.Common.Utility;
-using Query = SelsaRen.Monitor.Web.Model.PresentationModel.ServerGroup.Query;
 namespace SelsaRen.BusinessLayer.Managers
 {
     public partial class ServersManager : IServersManager

@@ -132,7 +132,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 var result = new SubsystemDetail
                 {
                     Id = measurement.Id,
-                    Name = measurement.GetMeasurementName(),
+                    Name = MeasurementHelpers.GetMeasurementName(measurement),
                     ValueConverter =
                         ChartHelpers.GetMetricValueConverter(measurement.Id, configs.First().SourceId),
                     ConfigIds = configs.Select(i => i.Id).ToList(),

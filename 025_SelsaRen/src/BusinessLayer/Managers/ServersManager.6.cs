@@ -1,5 +1,4 @@
 using SelsaRen.Common.Logging;
-using SelsaRen.Monitor.Communication.Exceptions;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using SelsaRen.Monitor.Shared.DotNet;
@@ -288,7 +287,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 ExecutionTimeout = model.ExecutionTimeout,
                 Encrypted = model.EncryptedConnection,
                 MachineName = machineName,
-                AuthenticationType = model.AuthenticationType,
+                AuthenticationType = (ServerAuthenticationType)model.AuthenticationType,
                 IsClustered = model.ClusterType,
                 DefaultDatabase = model.DefaultDatabase,
                 CloudType = model.CloudType

@@ -1,6 +1,7 @@
 using SelsaRen.BusinessLayer.Extensions;
 using SelsaRen.BusinessLayer.IManagers;
 using SelsaRen.Monitor.Communication;
+using Communication = SelsaRen.Monitor.Communication;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Charts;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Server;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Subsystem;
@@ -140,7 +141,7 @@ namespace SelsaRen.BusinessLayer.Managers
             {
                 Id = node.Id,
                 GroupId = groupId,
-                AuthenticationType = model.AuthenticationType,
+                AuthenticationType = (ServerAuthenticationType)model.AuthenticationType,
                 Username = node.UserName,
                 Password = node.Password.EncryptPassword(),
                 IsClustered = node.ClusterType,

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.CRD.Types;
 
@@ -24,6 +26,15 @@ namespace SelsaRen.Monitor.Crd.Api
         {
             var parts = (server.Username ?? string.Empty).Split('\\');
             return parts.Length > 1 ? parts[0] : server.MachineName;
+        }
+
+        /// <summary>
+        /// The machines a server runs on: the cluster nodes of a failover cluster, else its own machine.
+        /// </summary>
+        public static List<Guid> ParentMachines(this MonitorServer server)
+        {
+            var nodes = SharedHelpers.IsFailoverCluster(server.IsClustered) ? SharedHelpers.GetAllClusterNodesByServer(server.Id)?.ToList() : null;
+            return nodes != null && nodes.Count > 0 ? nodes.Select(n => n.Id).ToList() : new List<Guid> { server.ParentId };
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         Email = SendEmail,
         SqlCommand = ExecuteSql,
         ExternalProcess = ExecuteCommmand,
-        SNMPTrap = SendSNMPTrap
+        SNMPTrap = SendSNMPTrap,
+        SNMP = SendSNMPTrap
     }
 }

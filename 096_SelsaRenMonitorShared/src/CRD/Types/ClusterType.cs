@@ -26,6 +26,9 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         WSFC = Failover,
         FailoverClusterNode = FailoverNode,
         ClusterNode = FailoverNode,
-        AlwaysOnFailover = Combined
+        AlwaysOnFailover = Combined,
+        ClusteredServer = Failover,
+        Base = NoCluster,
+        AlwaysOnAvGroupListener = 7
     }
 }

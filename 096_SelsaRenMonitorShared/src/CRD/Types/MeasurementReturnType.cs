@@ -10,6 +10,7 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         Big_Integer = 1,
         Tinyint = 2,
         String = 3,
-        Datetime_offset = 4
+        Datetime_offset = 4,
+        Simple = 5
     }
 }

@@ -8,6 +8,8 @@ using SelsaRen.Monitor.Shared.CRD.Types;
 
 namespace SelsaRen.Monitor.Wpf.ViewModels.Dashboard.AlwaysOnData
 {
+    using Communication = SelsaRen.Monitor.Communication.Communication;
+
     /// <summary>
     /// All data is loaded once in the constructor. A later refresh needs a new instance.
     /// </summary>

@@ -3,13 +3,14 @@ using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.Classes;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using SelsaRen.Monitor.Shared.DotNet;
-using SelsaRen.Monitor.Wpf.ViewModels.Dashboard.ServerData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace SelsaRen.Monitor.Wpf.ViewModels.Dashboard.AlwaysOnData
 {
+    using Communication = SelsaRen.Monitor.Communication.Communication;
+
     /// <summary>
     /// Base class for AlwaysOn Dashboard View display.
     /// Contains all relevant clusters, nodes and availability groups data.
