@@ -6,6 +6,7 @@ using System.Web.Http;
 using SelsaRen.BusinessLayer.IManagers;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Reports;
 using SelsaRen.Monitor.Web.Model.PresentationModel.Reports.CustomReportModels;
+using CustomReportModel = SelsaRen.Monitor.Web.Model.PresentationModel.Reports.CustomReportModels.CustomReportModel;
 using SelsaRen.Monitor.Shared;
 
 namespace SelsaRen.Api.api

@@ -19,7 +19,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Web.Http;
-using SelsaRen.Common.Shared.MonitorAuthorizationAttributes;
 
 namespace SelsaRen.Api.api
 {
