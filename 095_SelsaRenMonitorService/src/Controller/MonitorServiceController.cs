@@ -9,6 +9,7 @@ using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.Classes;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using SelsaRen.Monitor.Shared.DotNet;
+using Extensions = SelsaRen.Monitor.Shared.DotNet.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Configuration.Install;
@@ -25,6 +26,8 @@ using static SelsaRen.Monitor.Service.Controller.MonitorServiceController;
 
 namespace SelsaRen.Monitor.Service.Controller
 {
+    using Communication = SelsaRen.Monitor.Communication.Communication;
+
     class MonitorServiceController
     {
         #region Variables

@@ -16,6 +16,8 @@ using SelsaRenWeb = SelsaRen.Api.WebServer;
 
 namespace SelsaRen.Monitor.Service.NtService
 {
+    using Communication = SelsaRen.Monitor.Communication.Communication;
+
     /// <summary>
     /// Windows service host. Start wires up shared singletons, the scheduler and the web server;
     /// stop halts the scheduler.

@@ -100,6 +100,14 @@ namespace SelsaRen.Monitor.Shared.DotNet
             return text.Split(new[] { separator }, StringSplitOptions.None);
         }
 
+        /// <summary>
+        /// The value times 100, rounded: 15.4 gives 1540, so versions compare at two decimals.
+        /// </summary>
+        public static int ConvertToIntTwoDecimalsPrecision(this double value)
+        {
+            return (int)Math.Round(value * 100);
+        }
+
         public static DateTimeOffset TruncateMilliseconds(this DateTimeOffset value)
         {
             return value.AddTicks(-(value.Ticks % TimeSpan.TicksPerSecond));
