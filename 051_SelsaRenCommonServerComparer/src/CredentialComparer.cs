@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ServerComparer
             ComparedObject res = base.CompareObjects(master, target, options);
             res.Type = ObjectType.CREDENTIAL;
             
-            if (res.Result == SelsaRen.Common.Shared.ComparisonResult.Identical)
+            if (res.Result == ComparisonResult.Equal)
             {
                 // The dates and ID are compared, so credentials that were created separately but
                 // are otherwise equal can still be reported as different.
@@ -27,7 +27,7 @@ namespace SelsaRen.Common.ServerComparer
                 CompareProps<int>("ID", res);
                 // Only Identity is compared here, no secret value.
                 CompareString("Identity", res, options);
-                CompareProps<SelsaRen.Common.ServerLoader.MappedClassType>("MappedClassType", res);
+                CompareProps<MappedClassType>("MappedClassType", res);
                 CompareString("ProviderName", res, options);
                 CompareString("Name", res, options);
             }
