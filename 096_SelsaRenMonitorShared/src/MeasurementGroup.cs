@@ -69,6 +69,23 @@ namespace SelsaRen.Monitor.Shared
         [Description("Top 10 databases")]
         Top10Databases,
         [Description("Time slice comparison")]
-        TimeSliceComparison
+        TimeSliceComparison,
+        WsfcCluster = FailoverCluster,
+        AvailabilityGroup = 27,
+        AvailabilityGroupListener,
+        LogicalDisk,
+        MissingIndexes,
+        LogicalDrive = LogicalDisk,
+        Agent = 32,
+        Cpu,
+        CustomCategory,
+        Device,
+        DiskFile,
+        Instance,
+        Metrics,
+        NetworkInterface,
+        OperatingSystem,
+        Pagefile,
+        Performance
     }
 }

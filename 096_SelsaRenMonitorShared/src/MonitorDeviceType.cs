@@ -1,4 +1,4 @@
-namespace SelsaRen.Monitor.Shared
+namespace SelsaRen.Monitor.Shared.Classes
 {
     /// <summary>
     /// Kind of a machine device (disk, volume, network interface).
@@ -18,6 +18,7 @@ namespace SelsaRen.Monitor.Shared
         Volume = 3,
         NetworkInterface = 4,
         Network = NetworkInterface,
-        NetworkDevice = NetworkInterface
+        NetworkDevice = NetworkInterface,
+        APackageCard = NetworkInterface
     }
 }

@@ -9,6 +9,11 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         ExecuteSql,
         ExecuteCommmand,
         SendSNMPTrap,
-        SendEmail
+        SendEmail,
+        Email = SendEmail,
+        SqlCommand = ExecuteSql,
+        ExternalProcess = ExecuteCommmand,
+        SNMPTrap = SendSNMPTrap,
+        SNMP = SendSNMPTrap
     }
 }
