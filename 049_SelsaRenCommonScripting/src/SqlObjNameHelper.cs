@@ -20,5 +20,15 @@ namespace SelsaRen.Common.Scripting
 				name = name.Replace(c, '_');
 			return Path.Combine(Path.Combine(destinationPath, obj.ObjectClassName), name + ".sql");
 		}
+
+		public static string GetObjectFilePath(string destinationPath, SqlObjClass type, string schema, string name)
+		{
+			string fileName = Scripting.ObjectTypeHasSchema(type) && !string.IsNullOrEmpty(schema)
+				? schema + "." + name
+				: name;
+			foreach (char c in Path.GetInvalidFileNameChars())
+				fileName = fileName.Replace(c, '_');
+			return Path.Combine(Path.Combine(destinationPath, type.ToString()), fileName + ".sql");
+		}
 	}
 }

@@ -10,6 +10,8 @@ using SelsaRen.Common.ScriptMetadata.Internal.Enums;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects.Interfaces;
 using SelsaRen.Common.ScriptMetadata.Internal.Search;
+using Rule = SelsaRen.Common.ScriptMetadata.Internal.Objects.Rule;
+using SqlObject = SelsaRen.Common.ScriptMetadata.Internal.Objects.SqlObject;
 
 namespace SelsaRen.Common.ScriptMetadata.Internal
 {
@@ -2241,6 +2243,11 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             }
         }
         
+        internal void SaveError(string format, params object[] args)
+        {
+            SaveError(string.Format(System.Globalization.CultureInfo.CurrentCulture, format, args));
+        }
+
         /// <summary>
         /// Errors go only to the OnParseError callback. When none is set they are dropped.
         /// </summary>

@@ -45,7 +45,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
 
             // Only the MsSQL2008 grammar and parser are kept; those built for any other type are
             // discarded.
-            if (type == GrammarType.MsSQL2008)
+            if (type == GrammarType.MsSql)
             {
                 grammarMsSQL = innerGrammar;
                 parserMsSQL = innerParser;
@@ -78,7 +78,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             // Built on first use, and again after UnloadGrammar.
             if (parserMsSQL == null)
             {
-                InnerLoadGrammar(GrammarType.MsSQL2008);
+                InnerLoadGrammar(GrammarType.MsSql);
             }
 
             return parserMsSQL;
@@ -95,8 +95,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             Parser innerParser = GetParser();
             // The parser is shared, so every setting is reset on each call; otherwise a handler or
             // mode from an earlier caller would carry over.
-            innerParser.Mode = Parser.TokenMode.Full;
-            innerParser.States = Parser.OptionStates.Pass;
+            innerParser.Mode = Parser.TokenMode.TokensAndCommentsAndGarbages;
+            innerParser.States = Parser.OptionStates.None;
             innerParser.TokenAction = null;
             innerParser.StatementAction = statementActionHandler;
 
@@ -122,7 +122,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             if (parserForFullProcess == null)
             {
                 parserForFullProcess = new SelsaRen.Common.GrammarParser.Parser(new Tokenizer(grammarMsSQL));
-                parserForFullProcess.Mode = Parser.TokenMode.Full;
+                parserForFullProcess.Mode = Parser.TokenMode.TokensAndCommentsAndGarbages;
             }
 
             parserForFullProcess.Run(sql, Tokenizer.DataSource.String);

@@ -2,7 +2,6 @@
 
 using SelsaRen.Common.GrammarParser.Exceptions;
 using SelsaRen.Common.GrammarParser.Tokens;
-using SelsaRen.Common.GrammarParser.Tokenizers.SQLServerSQL;
 using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 using System;

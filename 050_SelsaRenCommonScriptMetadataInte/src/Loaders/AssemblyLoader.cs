@@ -96,7 +96,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 ignoreAddAlterDrop.Add(SymbolTable.NonterminalIndex.ADD_ALTER_DROP_OPERATOR);
                 // Operators nested inside an ALTER ... DROP clause are not searched, so DROP lists
                 // are handled only by the DROP branch below.
-                List<NonterminalToken> tokens = ParsedTreeHelper.FindTokens(root, SymbolTable.NonterminalIndex.ADD_ALTER_OPERATOR, ignoreAddAlterDrop, null);
+                List<NonterminalToken> tokens = ParsedTreeHelper.FindTokens(root, SymbolTable.NonterminalIndex.ADD_ALTER_OPERATOR, ignoreAddAlterDrop, null).ConvertAll(t => t.AsNonterminal);
                 
                 foreach (NonterminalToken token in tokens)
                 {

@@ -3,7 +3,6 @@ using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;
-using SelsaRen.Common.ScriptMetadata.Internal.Helpers;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 
 namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders

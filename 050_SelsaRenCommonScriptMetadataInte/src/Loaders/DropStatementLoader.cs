@@ -3,7 +3,6 @@ using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects.Interfaces;
-using SelsaRen.Common.ScriptMetadata.Internal.Signatures;
 using SelsaRen.Common.GrammarParser.Tokens;
 
 namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using SelsaRen.Common.GrammarParser.Tokens;
-using SelsaRen.Common.Scripting.Enums;
 using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;

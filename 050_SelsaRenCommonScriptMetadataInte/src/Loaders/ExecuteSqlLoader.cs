@@ -73,7 +73,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
         /// </summary>
         internal static void ProcessExecSql(string sql, MetadataSource source)
         {
-            ParserError[] errors = ParserList.Instance.ParseFull(sql, out var tree);
+            var errors = ParserList.Instance.ParseFull(sql, out var tree);
             foreach (var error in errors)
             {
                 source.DataObjectsStore.SaveError($"Parsing errors: {error}");
@@ -90,7 +90,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 null))
             {
                 // Split remaining EXEC sqlString -> ReloadOperation
-                source.ReloadOperator(token);
+                source.ReloadOperator(token.AsNonterminal);
             }
         }
     }

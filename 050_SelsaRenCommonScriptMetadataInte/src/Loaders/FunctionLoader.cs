@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SelsaRen.Common.GrammarParser.Static;
-using SelsaRen.Common.GrammarParser.Terminals;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;

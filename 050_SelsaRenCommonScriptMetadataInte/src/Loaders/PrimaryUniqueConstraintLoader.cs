@@ -107,7 +107,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             // Holds the column's nullability from before PRIMARY KEY forced it to false, so it can
             // be put back below. It stays false unless a PRIMARY KEY token is seen with a column
             // present.
-            bool? columnNullable = false;
+            object columnNullable = false;
             IndexConstraint index = new IndexConstraint(this.Source.DataObjectsStore);
             index.ParentTableId = TableId;
             // The index id is fixed before the body is parsed, because every IndexColumn created
@@ -154,7 +154,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             // calls on the same loader.
             if (this.hasExplicitColumnsList && Column != null)
             {
-                Column.IsNullable = columnNullable.Value;
+                Column.IsNullable = columnNullable;
             }
             return index;
         }

@@ -374,7 +374,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                                                                  new[]
                                                                      {
                                                                          (int)SqlConstants.TSQL_CREATE_USER_OPTION_ID
-                                                                     }, null);
+                                                                     }, null).ConvertAll(t => t.AsNonterminal).ToArray();
             foreach (NonterminalToken option in options)
             {
                 switch (option.FirstTokenNonComment.Symbol.Index)

@@ -3,7 +3,6 @@ using SelsaRen.Common.ScriptMetadata.Internal.Enums;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 using System;
 using System.Collections.Generic;
-using SelsaRen.Common.GrammarParser.Definition;
 using SelsaRen.Common.GrammarParser.Tokens;
 
 namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders

@@ -1,4 +1,3 @@
-using SelsaRen.Common.GrammarParser.Definition;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;

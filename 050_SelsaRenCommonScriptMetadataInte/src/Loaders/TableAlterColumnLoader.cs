@@ -4,7 +4,6 @@ using SelsaRen.Common.ScriptMetadata.Internal.Enums;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
-using SelsaRen.Common.GrammarParser.Definition;
 
 namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 {

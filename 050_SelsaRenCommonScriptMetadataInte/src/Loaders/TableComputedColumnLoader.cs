@@ -1,5 +1,4 @@
 using SelsaRen.Common.GrammarParser.Tokens;
-using SelsaRen.Common.GrammarParser.Definition;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 using System;
 

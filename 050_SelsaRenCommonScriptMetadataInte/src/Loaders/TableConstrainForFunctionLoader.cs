@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;
-using SelsaRen.Common.GrammarParser.Definition;
 using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 

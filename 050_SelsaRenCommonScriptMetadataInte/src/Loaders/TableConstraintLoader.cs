@@ -1,4 +1,3 @@
-using SelsaRen.Common.GrammarParser.Definition;
 using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
@@ -170,7 +169,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                     case (short)SqlGrammarMap.ObjectIdentifier:
                         // A CONSTRAINT name found at top level overrides the name kept from the
                         // context.
-                        this.constraintName = GrammarParser.Tokens.ObjectName.GetObjectName(token).Name;
+                        this.constraintName = ObjectName.GetObjectName(token).Name;
                         continue;
 
                     case (short)SqlGrammarMap.ColumnDefinition:

@@ -2,7 +2,6 @@ using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;
-using SelsaRen.Common.ScriptMetadata.Internal.InputData;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects.Interfaces;
 using System;

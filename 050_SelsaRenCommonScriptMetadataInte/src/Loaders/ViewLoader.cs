@@ -58,7 +58,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 switch (root.Tokens[i].Symbol.Index)
                 {
                     case GrammarModifiedConstants.opt_view_attribute:
-                        NonterminalToken attributeListToken = root.Tokens[i].AsNonterminal.FindTokenNonRecursive(GrammarModifiedConstants.view_attribute_list);
+                        NonterminalToken attributeListToken = root.Tokens[i].AsNonterminal.FindTokenNonRecursive(GrammarModifiedConstants.view_attribute_list)?.AsNonterminal;
                         if (attributeListToken != null)
                             ParseAttributeList(root.Tokens[i].AsNonterminal, view);
                         break;

@@ -91,7 +91,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 				{
 					DataObjectsStore.SaveError(string.Format("ALTER AUTHORIZATION statement ignored for {0} ‘{1}’. Principal ‘{2}’ not found.", entityObject.ObjectClass, m_entityName, m_principalName));
 				}
-				AddDependentObject(dependentObjects, SqlObjClass.Sql2008Role, string.Empty, m_principalName.Name);
+				AddDependentObject(dependentObjects, SqlObjClass.Role, string.Empty, m_principalName.Name);
 				return false;
 			}
 

@@ -101,7 +101,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 			{
 				DataObjectsStore.SaveError($"{ObjectClass} {this} ignored. Schema {schemaName} not found.");
 			}
-			AddDependentObject(dependentObjects, SqlObjClass.Sql2008Schema, schemaName);
+			AddDependentObject(dependentObjects, SqlObjClass.Schema, schemaName);
 			return 0;
 		}
 
@@ -129,7 +129,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 			{
 				DataObjectsStore.SaveError($"{ObjectClass} {this} ignored. Schema {tableName} not found.");
 			}
-			AddDependentObject(dependentObjects, SqlObjClass.Sql2008Table, tableName);
+			AddDependentObject(dependentObjects, SqlObjClass.Table, tableName);
 			return 0;
 		}
 	}

@@ -138,7 +138,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 					DataObjectsStore.SaveError(
 						$"Procedure sp_cdc_enable_table was ignored for table {m_sourceSchema}.{m_sourceName} with message 'Not found source table.'.");
 				}
-				AddDependentObject(dependentObjects, Scripting.SqlObjClass.Sql2008Table, m_sourceSchema, m_sourceName);
+				AddDependentObject(dependentObjects, Scripting.SqlObjClass.Table, m_sourceSchema, m_sourceName);
 				return false;
 			}
 

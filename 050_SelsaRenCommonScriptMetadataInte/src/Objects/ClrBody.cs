@@ -68,7 +68,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 				{
 					DataObjectsStore.SaveError(string.Format("{0} {1} ignored. Assembly [{2}] not found.", ObjectClass, ToString(), m_assemblyName));
 				}
-				AddDependentObject(dependentObjects, Scripting.SqlObjClass.Sql2008Assembly, m_assemblyName);
+				AddDependentObject(dependentObjects, Scripting.SqlObjClass.Assembly, m_assemblyName);
 			}
 			if (string.IsNullOrEmpty(m_executeAsPrincipalName))
 			{

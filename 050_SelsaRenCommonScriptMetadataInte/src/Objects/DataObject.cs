@@ -346,7 +346,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
                                 name));
                         }
 
-                        AddDependentObject(dependentObjects, SelsaRen.Common.Scripting.SqlObjClass.Type,
+                        AddDependentObject(dependentObjects, SelsaRen.Common.Scripting.SqlObjClass.DataType,
                             schemaName, name);
 
                         ret = false;
@@ -407,7 +407,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
                 if (partition == null)
                 {
                     AddDependentObject(dependentObjects,
-                                       SelsaRen.Common.Scripting.SqlObjClass.DataSpace,
+                                       SelsaRen.Common.Scripting.SqlObjClass.FileGroup | SelsaRen.Common.Scripting.SqlObjClass.PartitionScheme,
                                        ((IDataSpaceObject)this).DataSpaceName);
                 }
             }

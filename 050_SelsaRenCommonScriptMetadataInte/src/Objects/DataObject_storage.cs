@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using SelsaRen.Common.ScriptMetadata.Internal.Constants;
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;
-using SelsaRen.Common.ScriptMetadata.Internal.Interfaces;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects.Interfaces;
 
 namespace SelsaRen.Common.ScriptMetadata.Internal.Objects

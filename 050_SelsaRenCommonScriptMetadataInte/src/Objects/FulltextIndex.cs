@@ -4,6 +4,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 	using SelsaRen.Common.ScriptMetadata.Internal;
 	using SelsaRen.Common.ScriptMetadata.Internal.Enums;
 	using SelsaRen.Common.ScriptMetadata.Internal.Objects.Interfaces;
+	using ObjectName = SelsaRen.Common.ScriptMetadata.Internal.ObjectName;
 	using System;
 	using System.Collections.Generic;
 
@@ -244,7 +245,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 					{
 						this.DataObjectsStore.SaveError($"{this.ObjectClass} {this} ignored. Required object {SqlTypes.FulltextCatalog} [{this.m_fullTextCatalogName}] not found.");
 					}
-					AddDependentObject(dependentObjects, SqlObjClass.FullTextCatalog, this.m_fullTextCatalogName);
+					AddDependentObject(dependentObjects, SqlObjClass.FulltextCatalog, this.m_fullTextCatalogName);
 					isValid = false;
 				}
 			}
@@ -271,7 +272,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 					{
 						this.DataObjectsStore.SaveError($"{this.ObjectClass} {this} ignored. Required object {SqlTypes.FulltextStopList} [{this.m_stopListName}] not found.");
 					}
-					AddDependentObject(dependentObjects, SqlObjClass.FullTextStopList, this.m_stopListName);
+					AddDependentObject(dependentObjects, SqlObjClass.FulltextStopList, this.m_stopListName);
 					isValid = false;
 				}
 			}

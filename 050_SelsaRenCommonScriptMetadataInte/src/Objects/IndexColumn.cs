@@ -3,6 +3,7 @@ using System.Linq;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects.Interfaces;
+using IColumn = SelsaRen.Common.ScriptMetadata.Internal.Objects.Interfaces.IColumn;
 
 namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 {

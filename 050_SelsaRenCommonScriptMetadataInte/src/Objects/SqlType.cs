@@ -389,7 +389,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
                         // always recorded.
                         this.DataObjectsStore.SaveError(Resources.IgnoreAlterObject, SqlTypes.Assembly, assemblyName);
                     }
-                    AddDependentObject(dependentObjects, SqlObjClass.sqlAssemblyClass, assemblyName);
+                    AddDependentObject(dependentObjects, SqlObjClass.Assembly, assemblyName);
                     // Returning here skips base.ResolveLinks, so the base class links are not
                     // resolved for this type.
                     return false;

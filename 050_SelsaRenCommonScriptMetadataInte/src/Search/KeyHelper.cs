@@ -1,7 +1,6 @@
 using SelsaRen.Common.ScriptMetadata.Internal.Enums;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects.Interfaces;
-using SelsaRen.Common.ScriptMetadata.Internal.Objects.Meta;
 
 namespace SelsaRen.Common.ScriptMetadata.Internal.Search
 {

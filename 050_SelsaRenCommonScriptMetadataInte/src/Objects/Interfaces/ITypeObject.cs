@@ -1,5 +1,4 @@
 using SelsaRen.Common.ScriptMetadata.Internal.Loaders;
-using SelsaRen.Common.ScriptMetadata.Internal.Objects.Scalar;
 
 namespace SelsaRen.Common.ScriptMetadata.Internal.Objects.Interfaces
 {

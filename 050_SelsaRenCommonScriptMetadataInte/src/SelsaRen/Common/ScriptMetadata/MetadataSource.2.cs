@@ -16,6 +16,8 @@ using SelsaRen.Common.ScriptMetadata.Internal.Loaders;
 using SelsaRen.Common.ScriptMetadata.Internal.Objects;
 using SelsaRen.Common.ScriptMetadata.Internal.Search;
 using SelsaRen.Common.ScriptMetadata.Properties;
+using ObjectName = SelsaRen.Common.ScriptMetadata.Internal.ObjectName;
+using SqlObject = SelsaRen.Common.Scripting.SqlObject;
 #pragma warning disable 618
 
 namespace SelsaRen.Common.ScriptMetadata
@@ -2191,7 +2193,7 @@ namespace SelsaRen.Common.ScriptMetadata
 				SqlObjClass classType = sqlObject.ObjectClass;
 				// DML and DDL triggers share one dictionary, so their ids must not collide,
 				// because Add throws on a repeated id.
-				if (classType == SqlObjClass.TriggerDml || classType == SqlObjClass.TriggerDdl)
+				if (classType == SqlObjClass.Trigger || classType == SqlObjClass.DDLTrigger)
 				{
 					classType = SqlObjClass.Trigger;
 				}

@@ -16,16 +16,16 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 	/// Static helpers that walk parsed script trees by symbol index. Comment tokens are skipped
 	/// wherever the neighbour and child lookups below say so.
 	/// </summary>
-	internal class ParsedTreeHelper
+	internal static class ParsedTreeHelper
 	{
-		internal static Token FindToken(NonterminalToken root, int symbolId) {
+		internal static Token FindToken(this NonterminalToken root, int symbolId) {
 			return FindToken(root, symbolId, true);
 		}
 
 		/// <summary>
 		/// Finds token by symbol id. If not found - returns null
 		/// </summary>
-		internal static Token FindToken(NonterminalToken root, int symbolId, bool recursive) {
+		internal static Token FindToken(this NonterminalToken root, int symbolId, bool recursive) {
 			// Depth-first and left to right. A child that matches is returned before its own
 			// subtree is searched, so the first match in document order wins.
 			for (int i = 0; i < root.Tokens.Length; i++) {
@@ -49,13 +49,13 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			return null;
 		}
 
-		internal static List<Token> FindTokens(NonterminalToken root, int symbolId) {
+		internal static List<Token> FindTokens(this NonterminalToken root, int symbolId) {
 			var symbols = new List<int>();
 			symbols.Add(symbolId);
 			return FindTokens(root, symbols);
 		}
 
-		internal static List<Token> FindTokens(NonterminalToken root, IList<int> symbolIds) {
+		internal static List<Token> FindTokens(this NonterminalToken root, IList<int> symbolIds) {
 			var resultTokens = new List<Token>();
 			for (int i = 0; i < root.Tokens.Length; i++) {
 				var token = root.Tokens[i];
@@ -67,7 +67,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			return resultTokens;
 		}
 
-		internal static List<Token> FindTokens(NonterminalToken root, int symbolId, bool includeSubItems) {
+		internal static List<Token> FindTokens(this NonterminalToken root, int symbolId, bool includeSubItems) {
 			return FindTokens(root, new int[] { symbolId }, includeSubItems);
 		}
 
@@ -76,7 +76,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 		/// searched only when includeSubItems is true, while a nonterminal that does not match is
 		/// always searched and passes the flag on.
 		/// </summary>
-		internal static List<Token> FindTokens(NonterminalToken root, IList<int> symbolIds, bool includeSubItems) {
+		internal static List<Token> FindTokens(this NonterminalToken root, IList<int> symbolIds, bool includeSubItems) {
 			var resultTokens = new List<Token>();
 			if (symbolIds.Contains(root.Symbol.Index)) {
 				resultTokens.Add(root);
@@ -101,14 +101,14 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			
 			return resultTokens;
 		}
-		internal static List<Token> FindTokens(NonterminalToken root, int symbolId, IList<int> enter, IList<int> notEnter) {
+		internal static List<Token> FindTokens(this NonterminalToken root, int symbolId, IList<int> enter, IList<int> notEnter = null) {
 			var symbols = new List<int>();
 			symbols.Add(symbolId);
 			return FindTokens(root, symbols, enter, notEnter);
 		}
 
-		internal static List<Token> FindTokens(NonterminalToken root, IList<int> symbolIds, IList<int> enter,
-			IList<int> notEnter) {
+		internal static List<Token> FindTokens(this NonterminalToken root, IList<int> symbolIds, IList<int> enter,
+			IList<int> notEnter = null) {
 			var result = new List<Token>();
 			FindTokens(root, symbolIds, enter, notEnter, result);
 			return result;
@@ -174,7 +174,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			} while (true);
 		}
 
-		internal static List<TerminalToken> FindAllTerminals(NonterminalToken root, IList<int> enter, IList<int> notEnter) {
+		internal static List<TerminalToken> FindAllTerminals(this NonterminalToken root, IList<int> enter = null, IList<int> notEnter = null) {
 			var terminals = new List<TerminalToken>();
 			FindAllTerminals(root, ref terminals, enter, notEnter);
 			return terminals;
@@ -209,7 +209,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			}
 		}
 
-		internal static Token GetFirstChildSkipComments(NonterminalToken parentToken) {
+		internal static Token GetFirstChildSkipComments(this NonterminalToken parentToken) {
 			if (null != parentToken) {
 				for (int i = 0; i < parentToken.Tokens.Length; ++i) {
 					if (!parentToken.Tokens[i].IsComment) {
@@ -220,7 +220,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			return null;
 		}
 
-		internal static Token GetLastChildSkipComments(NonterminalToken parentToken) {
+		internal static Token GetLastChildSkipComments(this NonterminalToken parentToken) {
 			if (null != parentToken) {
 				for (int i = parentToken.Tokens.Length - 1; i >= 0; --i) {
 					// Unlike the first-child search, comments are detected here by the
@@ -233,7 +233,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			return null;
 		}
 
-		internal static string GetTextWithoutComment(Token token) {
+		internal static string GetTextWithoutComment(this Token token) {
 			if (null == token) {
 				return String.Empty;
 			}
@@ -289,7 +289,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			}
 		}
 
-		internal static Token GetNextToken(Token token) {
+		internal static Token GetNextToken(this Token token) {
 			return GetNextToken(token, 1);
 		}
 
@@ -298,7 +298,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 		/// sibling after the token, or null when the chain runs out first. A count of zero or less
 		/// never reaches zero, so the walk runs to the end and returns null.
 		/// </summary>
-		internal static Token GetNextToken(Token token, int count) {
+		internal static Token GetNextToken(this Token token, int count) {
 			Token nextToken = token.Next;
 			while (true) {
 				if (null == nextToken) {
@@ -316,14 +316,14 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			}
 		}
 
-		internal static Token GetPreviousToken(Token token) {
+		internal static Token GetPreviousToken(this Token token) {
 			return GetPreviousToken(token, 1);
 		}
 
 		/// <summary>
 		/// Mirror of GetNextToken, walking backwards through Previous.
 		/// </summary>
-		internal static Token GetPreviousToken(Token token, int count) {
+		internal static Token GetPreviousToken(this Token token, int count) {
 			Token prevToken = token.Previous;
 			while (true) {
 				if (null == prevToken) {
@@ -356,7 +356,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 		public static string GetTextForBodyObject(Token token) {
 			return token.TextWithGarbage.Trim(new char[] { ' ', '\r', '\n', '\t' });
 		}
-		public static bool GetValueFromOnOff(NonterminalToken token) {
+		public static bool GetValueFromOnOff(this NonterminalToken token) {
 			// True only when the first child that is not a comment has symbol index 1090.
 			return ((Token)GetFirstChildSkipComments(token)).Symbol.Index == 1090;
 		}
@@ -365,7 +365,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 		/// </summary>
 		/// <param name="root">The root.</param>
 		/// <param name="isDescDefault">The descending flag used when no order is given.</param>
-		public static List<KeyValuePair<ObjectName, bool>> GetColumns(NonterminalToken root, bool isDescDefault) {			
+		public static List<KeyValuePair<ObjectName, bool>> GetColumns(this NonterminalToken root, bool isDescDefault = false) {			
 			// Walks only into nonterminals with these boundary symbols and gathers column entries.
 			// A 1875 entry reads an explicit order, where 157 clears the descending flag and 567
 			// sets it. Other entries take the default.
@@ -536,6 +536,15 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 				}
 			}
 			return condition;
+		}
+
+		/// <summary>
+		/// Lets foreach walk the child tokens of a nonterminal.
+		/// </summary>
+		internal static IEnumerator<T> GetEnumerator<T>(this SimpleArray<T> array) {
+			for (int i = 0; i < array.Length; i++) {
+				yield return array[i];
+			}
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 		/// A leading N or n is removed even when no quote follows it. When the closing quote is
 		/// missing, only the opening quote is removed and doubled quotes stay doubled.
 		/// </summary>
-		internal static string ExtractQuoteString(string quotedString) {
+		internal static string ExtractQuoteString(this string quotedString) {
 			// skip N, n
 			if (quotedString.StartsWith("N") || quotedString.StartsWith("n")) {
 				quotedString = quotedString.Remove(0, 1);
@@ -49,7 +49,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			return quotedString;
 		}
 
-		internal static string QuoteString(string s, QuoteType quoteType) {
+		internal static string QuoteString(this string s, QuoteType quoteType) {
 			// An empty string is returned without quotes. The closing delimiter inside the text is
 			// doubled, so a]b becomes [a]]b].
 			if (s != String.Empty) {
@@ -65,7 +65,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 			return s;
 		}
 
-		internal static string UnquoteObjectName(string name) {
+		internal static string UnquoteObjectName(this string name) {
 			var result = name;
 			ObjectName.UnQuoteString(ref result);
 			return result;

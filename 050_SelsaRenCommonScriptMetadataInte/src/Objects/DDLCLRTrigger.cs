@@ -1,0 +1,34 @@
+using SelsaRen.Common.ScriptMetadata.Internal.Enums;
+
+namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
+{
+	/// <summary>
+	/// CLR DDL trigger on the database, written as one row of the ddlTriggers list besides its body rows.
+	/// </summary>
+	internal class DDLCLRTrigger : ClrBody
+	{
+		public DDLCLRTrigger(DataObjectsStore dataObjectsStore)
+			: base(dataObjectsStore, SqlTypes.DdlTrigger)
+		{
+			object_type = "TA";
+		}
+
+		public bool IsDisabled { get; set; }
+
+		internal override bool SaveData(object[] values, SaveDataEnum saveDataEnum)
+		{
+			if (saveDataEnum != SaveDataEnum.ddlTriggers)
+				return base.SaveData(values, saveDataEnum);
+
+			values[0] = Id;
+			values[1] = Name;
+			values[2] = IsDisabled;
+			values[3] = object_type;
+			values[4] = string.Empty;
+			values[5] = IsAnsiNulls;
+			values[6] = IsQuotedIdentifiers;
+			values[7] = IsSystemObject;
+			return true;
+		}
+	}
+}
