@@ -1,0 +1,76 @@
+using System.Linq;
+using SelsaRen.Common.ScriptMetadata;
+using SelsaRen.Common.Scripting;
+using SelsaRen.Common.Scripting.Metadata;
+using SelsaRen.Common.ScriptMetadata.Internal;
+using SelsaRen.Common.ScriptMetadata.Internal.Enums;
+using SelsaRen.Common.ScriptMetadata.Internal.Objects;
+using Xunit;
+
+namespace Parser.Tests
+{
+    /// <summary>
+    /// The grammar tables are missing, so no script is parsed here (MetadataSource.TryConnect builds its
+    /// store only after loading the grammar): the objects that the loaders would add from CREATE
+    /// statements are added to a data-object store directly.
+    /// </summary>
+    public class ScriptMetadataTests
+    {
+        [Fact]
+        public void ObjectsReader_ResolvedTable_GivesItsRowWithTheSchemaId()
+        {
+            var store = new DataObjectsStore(new MetadataSource(""));
+            var schema = new Schema(store) { Id = 5, Name = "sales" };
+            store.AddDataObject(schema);
+            var table = new Table(store) { Id = 101, Name = "Orders", SchemaName = "sales" };
+            store.AddDataObject(table);
+
+            store.ResolvedLink();
+
+            // MetadataSource.Objects reads the store it built from the scripts in this way.
+            var reader = new DataObjectReader(new Objects2008().Columns, store.Objects, SaveDataEnum.objects);
+            object[] row = null;
+            while (reader.Read())
+            {
+                if ((int)reader[0] == 101)
+                {
+                    row = new object[reader.FieldCount];
+                    for (int i = 0; i < row.Length; i++)
+                        row[i] = reader[i];
+                }
+            }
+            Assert.NotNull(row);
+            Assert.Equal("Orders", row[1]);
+            Assert.Equal(5, row[2]);
+            Assert.Equal("sales", row[3]);
+            Assert.Equal("U", row[4]);
+        }
+
+        [Fact]
+        public void FindObject_FindsTheAddedTableByTypeSchemaAndName_AndNotUnderAnotherSchema()
+        {
+            var store = new DataObjectsStore(new MetadataSource(""));
+            var table = new Table(store) { Id = 101, Name = "Orders", SchemaName = "sales" };
+            store.AddDataObject(table);
+
+            Assert.Same(table, store.FindObject(SqlTypes.Table, "sales", "Orders"));
+            Assert.Null(store.FindObject(SqlTypes.Table, "hr", "Orders"));
+            Assert.Null(store.FindObject(SqlTypes.View, "sales", "Orders"));
+        }
+
+        [Fact]
+        public void DependentObjects_TableWhoseSchemaIsMissing_NamesTheSchema_AndResolvingDropsTheTable()
+        {
+            var store = new DataObjectsStore(new MetadataSource(""));
+            var table = new Table(store) { Id = 101, Name = "Orders", SchemaName = "archive" };
+            store.AddDataObject(table);
+
+            DependentObject missing = table.GetDependentObjects().Single();
+            Assert.Equal(SqlObjClass.Schema, missing.ObjClass);
+            Assert.Equal("archive", missing.Name);
+
+            store.ResolvedLink();
+            Assert.Null(store.FindObject(SqlTypes.Table, "archive", "Orders"));
+        }
+    }
+}
