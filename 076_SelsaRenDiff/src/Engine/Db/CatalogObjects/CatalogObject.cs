@@ -6,11 +6,8 @@ using System.Collections.Generic;
 
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Dependency;
-using SelsaRen.Common.Dependency.ServerParser;
 
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Diff.Common.Constants;
-using SelsaRen.Diff.Engine.Sync.Script.Action;
 using SelsaRen.Diff.Properties;
 
 using SelsaRen.Diff.Engine.Helper;
@@ -1755,6 +1752,16 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             script.Write(scriptContent);
             script.Flush();
             return true;
+        }
+
+        public override bool Synchronize(StreamWriter before, StreamWriter after)
+        {
+            string beforeScript;
+            string afterScript;
+            bool result = Synchronize(out beforeScript, out afterScript);
+            before.Write(beforeScript);
+            after.Write(afterScript);
+            return result;
         }
 
         /// <summary>
