@@ -142,7 +142,7 @@ namespace SelsaRen.SourceControl.Mercurial
                 if (input.StartsWith("$"))
                     input = input.TrimStart("$".ToCharArray());
 
-                input = PathHelper.Normalize(input, PathNormalizeType.Slash | PathNormalizeType.Trim);
+                input = PathHelper.Normalize(input, PathNormalizeType.RemoteDelimiter | PathNormalizeType.AllTrim);
                 output = input;
             }
             catch (Exception)

@@ -184,7 +184,7 @@ namespace SelsaRen.SourceControl.Mercurial
                         // so a file created in between is replaced.
                         File.Copy(sourcePath, targetPath, true);
                         break;
-                    case CommitChangeType.Edit:
+                    case CommitChangeType.Modify:
                         if (!File.Exists(targetPath))
                         {
                             throw new Exception(string.Format("Cannot modify file {0}, it doesn't exist.", targetPath));

@@ -122,9 +122,9 @@ namespace SelsaRen.SourceControl.Mercurial
                     // removes it.
                     RevertLocalChanges(repo, string.Format(@"""{0}""", LocalPath));
                     break;
-                case SourceControlUndoCheckoutAction.Nothing:
+                case SourceControlUndoCheckoutAction.Leave:
                     return sourceControlResponse;
-                case SourceControlUndoCheckoutAction.Get:
+                case SourceControlUndoCheckoutAction.Revert:
                     RevertLocalChanges(repo, string.Format(@"""{0}""", LocalPath));
                     break;
                 default:
@@ -276,8 +276,8 @@ namespace SelsaRen.SourceControl.Mercurial
             string sourceFilePath = this.LocalPath.Replace(MercurialImplementor.LocalPath, "").Substring(1);
 
             return IOHelper.CopyFile(
-                PathHelper.Combine(tempStorageFolder, sourceFilePath, PathNormalizeType.Backslash),
-                PathHelper.Combine(localPath, Name, PathNormalizeType.Backslash)
+                PathHelper.Combine(tempStorageFolder, sourceFilePath, PathNormalizeType.LocalDelimiter),
+                PathHelper.Combine(localPath, Name, PathNormalizeType.LocalDelimiter)
                 , true);
         }
 

@@ -202,15 +202,15 @@ namespace SelsaRen.SourceControl.Mercurial
             // "*.*" pattern, which covers only files directly inside it.
             switch (action)
             {
-                case SourceControlUndoCheckoutAction.RevertLocalFile:
+                case SourceControlUndoCheckoutAction.Revert:
                     RevertLocalChanges(repo, path);
                     break;
                 // Nothing is reverted. Returning lets the caller refresh the item with the local
                 // file kept.
-                case SourceControlUndoCheckoutAction.KeepLocalFile:
+                case SourceControlUndoCheckoutAction.Leave:
                     //Returning to trigger the refresh for the item
                     return response;
-                case SourceControlUndoCheckoutAction.KeepLocalFileAndCheckOut:
+                case SourceControlUndoCheckoutAction.Delete:
                     RevertLocalChanges(repo, path);
                     break;
                 default:
@@ -389,13 +389,13 @@ namespace SelsaRen.SourceControl.Mercurial
                                 localMergeNodeItemType = CommitChangeType.Modify;
                                 break;
                             default:
-                                localMergeNodeItemType = CommitChangeType.Unknown;
+                                localMergeNodeItemType = CommitChangeType.Modify;
                                 break;
                         }
 
                         // Keys are normalized paths. A duplicate key makes Add throw, which is
                         // caught, so the entries gathered so far are returned.
-                        versions.Add(PathHelper.Normalize(mergeChange.Path, PathNormalizeType.FWD), localMergeNodeItemType);
+                        versions.Add(PathHelper.Normalize(mergeChange.Path, PathNormalizeType.LocalDelimiter), localMergeNodeItemType);
                     }
                 }
             }
@@ -564,7 +564,7 @@ namespace SelsaRen.SourceControl.Mercurial
 
         public ISourceControlItem Find(string path)
         {
-            path = PathHelper.Normalize(path, PathNormalizeType.FWD_SLASH);
+            path = PathHelper.Normalize(path, PathNormalizeType.RemoteDelimiter);
 
             if (path.Equals("/") || string.IsNullOrEmpty(path))
             {
@@ -678,9 +678,9 @@ namespace SelsaRen.SourceControl.Mercurial
                         // itemName is compared with the action path after normalization, so the
                         // archive runs only for the action that matches this item exactly. The
                         // break after archiving means at most one export happens.
-                        if (string.Equals(itemName, PathHelper.Normalize(action.Path, PathNormalizeType.FWD)))
+                        if (string.Equals(itemName, PathHelper.Normalize(action.Path, PathNormalizeType.LocalDelimiter)))
                         {
-                            PathHelper.CreateFolderForPath(temporaryFolderPath + "\\" + PathHelper.Normalize(action.Path, PathNormalizeType.FWD));
+                            PathHelper.CreateFolderForPath(temporaryFolderPath + "\\" + PathHelper.Normalize(action.Path, PathNormalizeType.LocalDelimiter));
                             string hash;
                             // A deleted file no longer exists at the revision that deleted it, so
                             // the archive is taken from the item's preceding changeset. For
@@ -762,16 +762,16 @@ namespace SelsaRen.SourceControl.Mercurial
             bool result = true;
             if (recursive)
             {
-                result = IOHelper.CopyDirectory(PathHelper.Combine(tempStorageFolder, sourcDirectory, PathNormalizeType.FWD), localPath, true);
+                result = IOHelper.CopyDirectory(PathHelper.Combine(tempStorageFolder, sourcDirectory, PathNormalizeType.LocalDelimiter), localPath, true);
             }
             else
             {
                 // A non-recursive copy takes only the top-level files into a folder of the same
                 // name. It stops at the first failed copy and reports false.
-                IOHelper.CreateDirectory(PathHelper.Combine(localPath, folderName, PathNormalizeType.FWD));
-                foreach (var file in Directory.GetFiles(PathHelper.Combine(tempStorageFolder, sourcDirectory, PathNormalizeType.FWD)))
+                IOHelper.CreateDirectory(PathHelper.Combine(localPath, folderName, PathNormalizeType.LocalDelimiter));
+                foreach (var file in Directory.GetFiles(PathHelper.Combine(tempStorageFolder, sourcDirectory, PathNormalizeType.LocalDelimiter)))
                 {
-                    result = IOHelper.CopyFile(file, PathHelper.Combine(PathNormalizeType.FWD, localPath, folderName, Path.GetFileName(file)), overwrite);
+                    result = IOHelper.CopyFile(file, PathHelper.Combine(PathNormalizeType.LocalDelimiter, localPath, folderName, Path.GetFileName(file)), overwrite);
                     if (!result)
                     {
                         break;
@@ -831,7 +831,7 @@ namespace SelsaRen.SourceControl.Mercurial
             {
                 try
                 {
-                    string destFile = PathHelper.Combine(LocalPath, Path.GetFileName(path), PathNormalizeType.FWD);
+                    string destFile = PathHelper.Combine(LocalPath, Path.GetFileName(path), PathNormalizeType.LocalDelimiter);
                     // The destination is recorded before any check, so a later failure also purges
                     // files already copied in this batch. A path that already sits in this folder
                     // is still recorded, so it gets added without being copied.

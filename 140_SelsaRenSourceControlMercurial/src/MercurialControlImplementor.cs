@@ -19,7 +19,6 @@ using SelsaRen.SourceControl.Mercurial.Properties;
     using System.Text.RegularExpressions;
     using System.Collections.Generic;
     using System.Security.Permissions;
-    using Common.SourceControl.Entities;
     using global::Mercurial;
     using Entities;
 
@@ -356,7 +355,7 @@ using SelsaRen.SourceControl.Mercurial.Properties;
         {
             m_login = connectionParameters.GetValue("login");
             m_pswd = connectionParameters.GetValue("password");
-            m_url = PathHelper.Normalize(connectionParameters.GetValue("url"), PathNormalizeType.EXCLUDE_SEPARATORS_AT_EDGES);
+            m_url = PathHelper.Normalize(connectionParameters.GetValue("url"), PathNormalizeType.RemoteDelimiter | PathNormalizeType.AllTrim);
             try
             {
                 // A missing "branch" entry is expected to throw here. It falls back to the default
@@ -375,7 +374,7 @@ using SelsaRen.SourceControl.Mercurial.Properties;
                 m_url = m_url.Remove(m_url.Length - 1);
             }
 
-            m_url = PathHelper.Combine(m_url, connectionParameters.GetValue("repository"), PathNormalizeType.EXCLUDE_SEPARATORS_AT_EDGES);
+            m_url = PathHelper.Combine(m_url, connectionParameters.GetValue("repository"), PathNormalizeType.RemoteDelimiter | PathNormalizeType.AllTrim);
             m_privateKey = connectionParameters.GetValue("keypairpath");
 
             try

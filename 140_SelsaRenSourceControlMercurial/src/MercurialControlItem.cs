@@ -195,7 +195,7 @@ namespace SelsaRen.SourceControl.Mercurial
         #region LockItem / UnlockItem / GetLatestVersion
         public override SourceControlLockStatus GetLockStatus(bool needRefresh)
         {
-            return SourceControlLockStatus.Unlocked;
+            return SourceControlLockStatus.Free;
         }
 
         public ISourceControlResponse MarkResolved()
@@ -262,7 +262,7 @@ namespace SelsaRen.SourceControl.Mercurial
         protected override void LoadLockInfo()
         {
             m_lockComment = string.Empty;
-            m_lockStatus = SourceControlLockStatus.Unlocked;
+            m_lockStatus = SourceControlLockStatus.Free;
             m_lockedBy = string.Empty;
             m_isLockInfoLoaded = true;
         }
@@ -1118,7 +1118,7 @@ namespace SelsaRen.SourceControl.Mercurial
             // order.
             if (this is MercurialControlFolder)
             {
-                relativePath = PathHelper.Normalize($"{LocalPath.Replace($"{MercurialImplementor.LocalPath}\\", string.Empty)}\\", PathNormalizeType.LocalPathDNLMercurialRepository);
+                relativePath = PathHelper.Normalize($"{LocalPath.Replace($"{MercurialImplementor.LocalPath}\\", string.Empty)}\\", PathNormalizeType.RemoteDelimiter);
                 foreach (MercurialControlVersion version in versions)
                 {
                     if (version.AffectedFiles.Any(f => f.StartsWith(relativePath)))
@@ -1128,7 +1128,7 @@ namespace SelsaRen.SourceControl.Mercurial
                 }
             }
 
-            relativePath = PathHelper.Normalize(LocalPath.Replace($"{MercurialImplementor.LocalPath}\\", string.Empty), PathNormalizeType.LocalPathDNLMercurialRepository);
+            relativePath = PathHelper.Normalize(LocalPath.Replace($"{MercurialImplementor.LocalPath}\\", string.Empty), PathNormalizeType.RemoteDelimiter);
             foreach (MercurialControlVersion version in versions)
             {
                 if (version.AffectedFiles.Contains(relativePath))

@@ -218,20 +218,20 @@ namespace SelsaRen.SourceControl.Mercurial
 
                 switch (action)
                 {
-                    case ResolveMergeConflictAction.ResolveUsingSource:
+                    case ResolveMergeConflictAction.TakeSource:
                         // Throws NullReferenceException, reported as an error, when the entity is
                         // not found in the source tree.
                         File.Copy((Find(SourceRoot, entity) as MercurialControlFile).LocalPath, fileTarget.LocalPath, true);
                         break;
 
-                    case ResolveMergeConflictAction.ResolveUsingSolution:
+                    case ResolveMergeConflictAction.Alternative:
                         command.WithAction(ResolveAction.MarkResolved);
                         // solutionPath must be given for this action; a null path makes File.Copy
                         // throw.
                         File.Copy(solutionPath, fileTarget.LocalPath, true);
                         break;
 
-                    case ResolveMergeConflictAction.ResolveUsingTarget:
+                    case ResolveMergeConflictAction.KeepTarget:
                         break;
                 }
 

@@ -29,7 +29,7 @@ namespace SelsaRen.SourceControl.Mercurial.Entities
             // Path and change kind both come from the one status record, so they always describe
             // the same item.
             m_path = status.Path;
-            m_changeType = status.State;
+            m_changeType = (ActionType)status.State;
             // The diff text is stored exactly as passed in; null or empty input is kept and
             // returned unchanged by Diff.
             m_diffText = fileDiff;

@@ -72,7 +72,7 @@ namespace SelsaRen.SourceControl.Mercurial.Utils
         /// <returns>bool</returns>
         public static bool ValidateRemote(string remotePath,string localPath)
         {
-            remotePath = PathHelper.Normalize(remotePath, Common.SourceControl.Helpers.Types.PathNormalizeType.Windows);
+            remotePath = PathHelper.Normalize(remotePath, Common.SourceControl.Helpers.Types.PathNormalizeType.LocalDelimiter);
 
             if (string.IsNullOrEmpty(remotePath)) return false;
 
