@@ -963,7 +963,7 @@ namespace SelsaRen.SourceControl.Mercurial
         {
             bool isRoot = SourceControlHelper.IsRoot(this);
 
-            Logger.Info(isRoot ? Resources.REFRESH_ROOT : Resources.REFRESH_ITEM, LocalPath);
+            Logger.Info(isRoot ? Resources.REFRESH_ROOT : Resources.REFRESH_ITEM, LocalPath, string.Empty);
 
             if (isRoot)
             {

@@ -34,6 +34,7 @@ namespace Mercurial
 
 		internal static void Execute(string workingDirectory, IMercurialCommand command)
 		{
+			command.Before();
 			var arguments = new StringBuilder(command.Command);
 			foreach (string argument in command.Arguments)
 				arguments.Append(' ').Append(argument);
@@ -54,7 +55,6 @@ namespace Mercurial
 			startInfo.EnvironmentVariables["HGPLAIN"] = "1";
 			startInfo.EnvironmentVariables["HGENCODING"] = "utf-8";
 
-			command.Before();
 			string output, error;
 			int exitCode;
 			using (var process = Process.Start(startInfo))

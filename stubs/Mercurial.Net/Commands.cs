@@ -265,8 +265,6 @@ namespace Mercurial
 		public HeadsCommand() : base("heads")
 		{
 		}
-
-		protected override bool IsSuccess(int exitCode) => exitCode <= 1;
 	}
 
 	public abstract class RemoteChangesetsCommandBase<T> : ChangesetsCommandBase<T> where T : RemoteChangesetsCommandBase<T>
