@@ -126,7 +126,7 @@ namespace SelsaRen.SourceControl.Perforce
                 path = path.Remove(0, 1);
             if (path.StartsWith("/"))
                 path = path.Remove(0, 1);
-            path = PathHelper.Normalize(path, PathNormalizeType.NormalizeSlash);
+            path = PathHelper.Normalize(path, PathNormalizeType.RemoteDelimiter);
             return path.Split('/').First();
         }
 
@@ -161,7 +161,7 @@ namespace SelsaRen.SourceControl.Perforce
             {
                 if (input.StartsWith("$"))
                     input = input.TrimStart("$".ToCharArray());
-                input = PathHelper.Normalize(input, PathNormalizeType.NormalizeSlash | PathNormalizeType.RemoveDuplicates);
+                input = PathHelper.Normalize(input, PathNormalizeType.RemoteDelimiter | PathNormalizeType.DoubleRemoteDelimiter);
                 if (!input.StartsWith("//"))
                     input = "//" + input;
                 if (!input.EndsWith("/..."))
@@ -188,14 +188,14 @@ namespace SelsaRen.SourceControl.Perforce
             {
                 // Only the "/..." part of the map is dropped, so "Scripts/..." becomes "Scripts".
                 var path = depot.Map.Replace("/...", "");
-                result.Add(PathHelper.Combine(PathNormalizeType.NormalizeSlash, "$", path));
+                result.Add(PathHelper.Combine(PathNormalizeType.RemoteDelimiter, "$", path));
                 var depotPath = "//" + path + "/*";
                 var branchesName = m_implementor.ServerRepository.GetDepotDirs(options, new string[] { depotPath });
                 foreach (var branch in branchesName)
                 {
                     var normalized = PathHelper.Normalize(branch, 
-                        PathNormalizeType.TrimStartSlash | PathNormalizeType.TrimEndSlash);
-                    result.Add(PathHelper.Combine(PathNormalizeType.NormalizeSlash, "$", normalized));
+                        PathNormalizeType.AllTrim);
+                    result.Add(PathHelper.Combine(PathNormalizeType.RemoteDelimiter, "$", normalized));
                 }
             }
             return result;

@@ -100,7 +100,7 @@ namespace SelsaRen.SourceControl.Perforce
             {
                 // This overload acts only on Remove; any other change type returns success and
                 // touches nothing.
-                if (changeType == CommitChangeType.Remove)
+                if (changeType == CommitChangeType.Delete)
                 {
                     if (!File.Exists(targetFilePath))
                         throw new Exception(String.Format("Cannot remove file {0}, it doesn't exist.", targetFilePath));
@@ -139,7 +139,7 @@ namespace SelsaRen.SourceControl.Perforce
                         // add here.
                         File.Copy(sourceFilePath, targetFilePath, true);
                         break;
-                    case CommitChangeType.Update:
+                    case CommitChangeType.Modify:
                         if (!File.Exists(sourceFilePath))
                             throw new Exception(String.Format("Cannot modify file {0}, source file {1} doesn't exist.", targetFilePath, sourceFilePath));
                         if (!File.Exists(targetFilePath))
@@ -147,7 +147,7 @@ namespace SelsaRen.SourceControl.Perforce
                         File.SetAttributes(targetFilePath, FileAttributes.Normal);
                         File.Copy(sourceFilePath, targetFilePath, true);
                         break;
-                    case CommitChangeType.Remove:
+                    case CommitChangeType.Delete:
                         if (!File.Exists(targetFilePath))
                             throw new Exception(String.Format("Cannot remove file {0}, it doesn't exist.", targetFilePath));
                         File.SetAttributes(targetFilePath, FileAttributes.Normal);

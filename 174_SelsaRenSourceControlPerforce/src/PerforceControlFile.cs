@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.SourceControl.Interfaces;

@@ -10,6 +10,7 @@ using Perforce.P4;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Text;
 using static SelsaRen.Common.SourceControl.Helpers.IOHelper;
@@ -103,13 +104,13 @@ namespace SelsaRen.SourceControl.Perforce
                 switch (file.Action)
                 {
                     case FileAction.Add:
-                        operation = CommitChangeType.Added;
+                        operation = CommitChangeType.Add;
                         break;
                     case FileAction.Edit:
-                        operation = CommitChangeType.Modified;
+                        operation = CommitChangeType.Modify;
                         break;
                     case FileAction.Delete:
-                        operation = CommitChangeType.Deleted;
+                        operation = CommitChangeType.Delete;
                         break;
                 }
                 string filePath = file.DepotPath.Path;
@@ -122,7 +123,7 @@ namespace SelsaRen.SourceControl.Perforce
                 filePath = filePath.Substring(3);
 
                 // Dictionary.Add throws if two depot paths normalize to the same key.
-                result.Add(PathHelper.Normalize(filePath, PathNormalizeType.WindowsStyle), operation);
+                result.Add(PathHelper.Normalize(filePath, PathNormalizeType.LocalDelimiter), operation);
             }
 
             return result;
@@ -229,7 +230,7 @@ namespace SelsaRen.SourceControl.Perforce
 
         public ISourceControlItem Find(string path)
         {
-            path = PathHelper.Normalize(path, PathNormalizeType.UnixStyle);
+            path = PathHelper.Normalize(path, PathNormalizeType.RemoteDelimiter);
 
             // Normalize runs before this null/empty check, so Normalize decides what happens on a
             // null path.
@@ -419,7 +420,7 @@ namespace SelsaRen.SourceControl.Perforce
                 return SourceControlLockStatus.LockedByMe;
             }
 
-            return SourceControlLockStatus.NotLocked;
+            return SourceControlLockStatus.Free;
         }
 
         public override void Invalidate()
@@ -666,7 +667,7 @@ namespace SelsaRen.SourceControl.Perforce
                 new DirectoryInfo(PerforceImplementor.LocalPath).Name : Name;
 
             string newPath = PathHelper.Combine(destinationPath, folderName,
-                PathNormalizeType.WindowsStyle);
+                PathNormalizeType.LocalDelimiter);
 
             if (recursive)
             {
@@ -676,12 +677,12 @@ namespace SelsaRen.SourceControl.Perforce
             {
                 IOHelper.CreateDirectory(
                     PathHelper.Combine(destinationPath, folderName,
-                    PathNormalizeType.WindowsStyle));
+                    PathNormalizeType.LocalDelimiter));
 
                 foreach (string file in Directory.GetFiles(sourcePath))
                 {
                     result = CopyFile(file, PathHelper.Combine(
-                        PathNormalizeType.WindowsStyle,
+                        PathNormalizeType.LocalDelimiter,
                             destinationPath, folderName, Path.GetFileName(file)), overwrite);
 
                     if (!result)
@@ -817,7 +818,7 @@ namespace SelsaRen.SourceControl.Perforce
                     // "$" instead of throwing.
                     var impelemntor = Implementor as PerforceControlImplementor;
                     result = PathHelper.Combine("$", impelemntor.DepotName,
-                        PathNormalizeType.UnixStyle);
+                        PathNormalizeType.RemoteDelimiter);
                 }
                 catch
                 {

@@ -400,18 +400,18 @@ namespace SelsaRen.SourceControl.Perforce
             // Unknown actions do nothing and return an empty, successful response.
             switch (action)
             {
-                case SourceControlUndoCheckoutAction.KeepRemoteAndLocal:
+                case SourceControlUndoCheckoutAction.Leave:
                     // KeepRemoteAndLocal only releases the lock; the files stay open and local
                     // edits are kept.
                     PerforceImplementor.Workspace.UnlockFiles(files, null);
                     break;
-                case SourceControlUndoCheckoutAction.DeleteRemoteAndKeepLocal:
+                case SourceControlUndoCheckoutAction.Delete:
                     // This submits a delete of the item in the depot, so it fails on an empty
                     // name, on unresolved conflicts, or for the root when recursive, just like
                     // Delete.
                     response.Join(Delete(string.Format("Remove {0} folder.", Name), recursive));
                     break;
-                case SourceControlUndoCheckoutAction.KeepRemoteAndRevertLocal:
+                case SourceControlUndoCheckoutAction.Revert:
                     // The lock is released before the revert; RevertFiles then discards the local
                     // edits and restores the depot revision.
                     PerforceImplementor.Workspace.UnlockFiles(files, null);
@@ -469,7 +469,7 @@ namespace SelsaRen.SourceControl.Perforce
             {
                 // The defaults are set before the server query, so missing metadata leaves the
                 // file reported as unlocked and loaded, not as unknown.
-                m_lockStatus = SourceControlLockStatus.Unlocked;
+                m_lockStatus = SourceControlLockStatus.Free;
                 m_lockedBy = string.Empty;
                 m_lockComment = string.Empty;
                 m_isLockInfoLoaded = true;
@@ -504,7 +504,7 @@ namespace SelsaRen.SourceControl.Perforce
                 {
                     // Open by another client with no lock counts as CheckedOut, and m_lockedBy
                     // stays empty.
-                    m_lockStatus = SourceControlLockStatus.CheckedOut;
+                    m_lockStatus = SourceControlLockStatus.Busy;
                 }
             }
         }

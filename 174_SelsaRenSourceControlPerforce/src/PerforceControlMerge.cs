@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using Perforce.P4;
 using SelsaRen.Common.Logging;
@@ -261,7 +262,7 @@ namespace SelsaRen.SourceControl.Perforce
                     input = input.TrimStart("$".ToCharArray());
                 }
 
-                input = PathHelper.Normalize(input, PathNormalizeType.ReplaceBackslashes | PathNormalizeType.RemoveFilename);
+                input = PathHelper.Normalize(input, PathNormalizeType.RemoteDelimiter);
 
 				if (!input.StartsWith("//"))
 				{
@@ -347,7 +348,7 @@ namespace SelsaRen.SourceControl.Perforce
         /// </summary>
         private bool IsStream(string input)
         {
-            var localPath = PathHelper.Normalize(input, PathNormalizeType.ReplaceBackslashes | PathNormalizeType.RemoveFilename);
+            var localPath = PathHelper.Normalize(input, PathNormalizeType.RemoteDelimiter);
             var split = localPath.Split('/');
             var count = split.Count();
             if (count > 2)
@@ -437,16 +438,16 @@ namespace SelsaRen.SourceControl.Perforce
                 ResolveCmdOptions options = null;
                 switch (action)
                 {
-                    case ResolveMergeConflictAction.AcceptSource:
+                    case ResolveMergeConflictAction.TakeSource:
                         options = new ResolveCmdOptions(ResolveFilesCmdFlags.AcceptTheirs, m_mergeChangeList.Id);
                         break;
-                    case ResolveMergeConflictAction.AcceptTarget:
+                    case ResolveMergeConflictAction.KeepTarget:
                         options = new ResolveCmdOptions(ResolveFilesCmdFlags.AcceptYours, m_mergeChangeList.Id);
                         break;
                     // For a user-merged copy the file is opened for edit and overwritten with
                     // solutionPath, then AcceptTheirs is used to mark it resolved. solutionPath
                     // must be set for this action.
-                    case ResolveMergeConflictAction.Resolved:
+                    case ResolveMergeConflictAction.Alternative:
                         options = new ResolveCmdOptions(ResolveFilesCmdFlags.AcceptTheirs, m_mergeChangeList.Id);
                         var editOptions = new ReopenCmdOptions(m_mergeChangeList.Id, null);
                         implemenetor.Workspace.EditFiles(editOptions, fSpec);

@@ -60,7 +60,7 @@ namespace SelsaRen.SourceControl.Perforce.Utils
             // An existing item at the destination is only an error when overwrite is false; with
             // overwrite set the response stays free of errors.
             if (IOHelper.IsExistFileSystemObject(PathHelper.Combine(destinationPath, itemName,
-                PathNormalizeType.RemoveLastSlash)) && !overwrite)
+                PathNormalizeType.LocalDelimiter | PathNormalizeType.RightTrim)) && !overwrite)
             {
                 result.AddError(Resources.VALIDATE_DESTINATION_WHEN_ITEM_ALREADY_EXISTS_FAILED);
                 return result;
@@ -77,7 +77,7 @@ namespace SelsaRen.SourceControl.Perforce.Utils
         /// <returns>True if both paths point to the same location, otherwise false</returns>
         public static bool ValidateRemote(string remotePath, string localPath)
         {
-            remotePath = PathHelper.Normalize(remotePath, PathNormalizeType.ReplaceBackwardBySlash);
+            remotePath = PathHelper.Normalize(remotePath, PathNormalizeType.RemoteDelimiter);
 
             if (string.IsNullOrEmpty(remotePath))
             {

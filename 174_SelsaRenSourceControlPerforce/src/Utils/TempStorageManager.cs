@@ -59,7 +59,7 @@ namespace SelsaRen.SourceControl.Perforce.Utils
             // combination, so the same workspace is reused across calls and DeleteTempStorage can
             // rebuild the same name.
             string repository = REPOSITORY_PREFIX + Sha1Util.Sha1HashStringForUtf8String(localPath + host + "\\" + depot);
-            string repositoryPath = PathHelper.Combine(m_tempStoragePath, repository, PathNormalizeType.RemoveLastSlash);
+            string repositoryPath = PathHelper.Combine(m_tempStoragePath, repository, PathNormalizeType.LocalDelimiter | PathNormalizeType.RightTrim);
 
             if (!Directory.Exists(repositoryPath))
             {
@@ -77,7 +77,7 @@ namespace SelsaRen.SourceControl.Perforce.Utils
                 localPath += "\\";
             }
 
-            var destinationPath = PathHelper.Combine(repositoryPath, itemPath.Replace(localPath, string.Empty), PathNormalizeType.RemoveLastSlash);
+            var destinationPath = PathHelper.Combine(repositoryPath, itemPath.Replace(localPath, string.Empty), PathNormalizeType.LocalDelimiter | PathNormalizeType.RightTrim);
             var fileSpec = new global::Perforce.P4.FileSpec(new global::Perforce.P4.LocalPath(destinationPath), version);
             // Force makes the sync rewrite the file even if the client already holds that
             // revision; 0 means no limit on the number of files.
@@ -95,7 +95,7 @@ namespace SelsaRen.SourceControl.Perforce.Utils
         public void DeleteTempStorage(string localPath, string host, string depot, string login, string password, string itemPath, global::Perforce.P4.VersionSpec version)
         {
             string repository = REPOSITORY_PREFIX + Sha1Util.Sha1HashStringForUtf8String(localPath + host + "\\" + depot);
-            string repositoryPath = PathHelper.Combine(m_tempStoragePath, repository, PathNormalizeType.RemoveLastSlash);
+            string repositoryPath = PathHelper.Combine(m_tempStoragePath, repository, PathNormalizeType.LocalDelimiter | PathNormalizeType.RightTrim);
 
             var loginResult = LoginHandler.LoginToServer(host, repository, login, password, depot, repositoryPath);
 
