@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using SelsaRen.SourceControl.TFS.Internals;
 
 namespace SelsaRen.SourceControl.TFS
 {
@@ -139,7 +140,7 @@ namespace SelsaRen.SourceControl.TFS
                 }
 
                 // This block is added to support checkin in 2005 also
-                if (this.Implementor.TFSServerVersion == TfsVersion.Tfs2005)
+                if (this.Implementor.TFSServerVersion == TfsVersion.Tfs2008)
                 {
                     // This path sends neither work items nor a policy override.
                     var checkinArgs = new WorkspaceCheckInParameters(pendingChanges, comment);
@@ -176,7 +177,7 @@ namespace SelsaRen.SourceControl.TFS
                         m_changesForAdd.Add(targetFilePath);
                         response.AddSuccess(Resources.FILES_ADDED_SUCCESSFULLY);
                         break;
-                    case CommitChangeType.Edit:
+                    case CommitChangeType.Modify:
                         var wfAdd = Implementor.Workspace.GetWorkingFolderForLocalItem(targetFilePath);
                         Implementor.Workspace.PendEdit(wfAdd.ServerItem);
                         response.AddSuccess(Resources.FILES_MODIFIED_SUCCESSFULLY);
@@ -224,7 +225,7 @@ namespace SelsaRen.SourceControl.TFS
                         m_changesForAdd.Add(targetFilePath);
                         response.AddSuccess(Resources.FILES_ADDED_SUCCESSFULLY);
                         break;
-                    case CommitChangeType.Edit:
+                    case CommitChangeType.Modify:
                         // Checkout from source control. Put this file to edit state.
                         CheckExistanceAndRemoveReadOnlyAttribute(targetFilePath);
                         File.Copy(sourceFilePath, targetFilePath);

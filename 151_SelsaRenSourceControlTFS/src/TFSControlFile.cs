@@ -208,10 +208,10 @@ namespace SelsaRen.SourceControl.TFS
                     }
                     // The second argument keeps the local file only for KeepLocalFile; for the
                     // other actions the workspace may restore the server copy.
-                    TFSImplementor.Workspace.Undo(new string[] { FullRepositoryPath }, action == SourceControlUndoCheckoutAction.KeepLocalFile);
+                    TFSImplementor.Workspace.Undo(new string[] { FullRepositoryPath }, action == SourceControlUndoCheckoutAction.Leave);
                     // For MakeLocalFileReadOnly the local file is removed after the undo instead
                     // of being kept.
-                    if (action == SourceControlUndoCheckoutAction.MakeLocalFileReadOnly && File.Exists(LocalPath))
+                    if (action == SourceControlUndoCheckoutAction.Delete && File.Exists(LocalPath))
                     {
                         IOHelper.DeleteFile(LocalPath);
                     }
@@ -309,7 +309,7 @@ namespace SelsaRen.SourceControl.TFS
                     {
                         // The result of this nested undo is not joined into the check-in response;
                         // it also uses and clears TFSImplementor.Response.
-                        UndoCheckOut(SourceControlUndoCheckoutAction.ReplaceLocalFile);
+                        UndoCheckOut(SourceControlUndoCheckoutAction.Revert);
                     }
                 }
                 catch (SelsaRen.Common.SourceControl.Interfaces.Exceptions.ActivationException)
@@ -387,7 +387,7 @@ namespace SelsaRen.SourceControl.TFS
                     TFSImplementor.Response = new SourceControlResponse();
                     // The target is localPath joined with the file name using backslashes, for
                     // example "C:\out" and "a.sql" give "C:\out\a.sql".
-                    response.Join(Get(fullRepositoryPath, RecursionType.None, changesetVersionSpec, SelsaRen.Common.SourceControl.Helpers.PathHelper.Combine(localPath, Name, PathNormalizeType.BackwardSlashes), overwrite));
+                    response.Join(Get(fullRepositoryPath, RecursionType.None, changesetVersionSpec, SelsaRen.Common.SourceControl.Helpers.PathHelper.Combine(localPath, Name, PathNormalizeType.LocalDelimiter), overwrite));
                 }
                 catch (SelsaRen.Common.SourceControl.Interfaces.Exceptions.ActivationException)
                 {
@@ -454,7 +454,7 @@ namespace SelsaRen.SourceControl.TFS
                         }
                     }
                    
-                    response.Join(Get(fullRepositoryPath, RecursionType.None, changesetVersionSpec, SelsaRen.Common.SourceControl.Helpers.PathHelper.Combine(localPath, Name, PathNormalizeType.BackwardSlashes), overwrite));
+                    response.Join(Get(fullRepositoryPath, RecursionType.None, changesetVersionSpec, SelsaRen.Common.SourceControl.Helpers.PathHelper.Combine(localPath, Name, PathNormalizeType.LocalDelimiter), overwrite));
                 }
                 catch (SelsaRen.Common.SourceControl.Interfaces.Exceptions.ActivationException)
                 {
@@ -535,7 +535,7 @@ namespace SelsaRen.SourceControl.TFS
                     string filename = Path.GetFileName(LocalPath);
                     // The copy overwrites an existing target file, whatever the overwrite argument
                     // says.
-                    File.Copy(LocalPath ,SelsaRen.Common.SourceControl.Helpers.PathHelper.Combine(PathNormalizeType.BackwardSlashes, pathToCopy, filename), true);
+                    File.Copy(LocalPath ,SelsaRen.Common.SourceControl.Helpers.PathHelper.Combine(PathNormalizeType.LocalDelimiter, pathToCopy, filename), true);
 
                     response.AddSuccess(Properties.Resources.FILE_DOWNLOADED_SUCCESSFULLY);
                 }

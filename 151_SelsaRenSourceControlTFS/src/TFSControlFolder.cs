@@ -16,6 +16,7 @@ using SelsaRen.Common.SourceControl.Exceptions;
 using SelsaRen.Common.SourceControl.Helpers;
 using SelsaRen.Common.SourceControl.Interfaces;
 using SelsaRen.Common.SourceControl.Interfaces.Actions;
+using SelsaRen.Common.SourceControl.Interfaces.Types;
 using SelsaRen.Common.SourceControl.PathAnalyze;
 using SelsaRen.SourceControl.TFS.Internals;
 using SelsaRen.SourceControl.TFS.TeamProject;
@@ -29,6 +30,8 @@ using Microsoft.VisualStudio.Services.Common;
 using Microsoft.VisualStudio.Services.Operations;
 using Microsoft.VisualStudio.Services.WebApi;
 using ItemType = Microsoft.TeamFoundation.VersionControl.Client.ItemType;
+using SelsaRen.Common.SourceControl.Helpers.Types;
+using SelsaRen.Common.SourceControl.Interfaces.Exceptions;
 
 // ReSharper disable once CheckNamespace
 namespace SelsaRen.SourceControl.TFS
@@ -380,15 +383,15 @@ namespace SelsaRen.SourceControl.TFS
 						}
 						// To keep local content, an edit is pended before the undo and the undo is
 						// told to keep local files, which leaves the working copies in place.
-						if (action == SourceControlUndoCheckoutAction.PreserveLocalCopy)
+						if (action == SourceControlUndoCheckoutAction.Leave)
 						{
 							TFSImplementor.Workspace.PendEdit(undoedItems, TFSControlParametersInterpretator.GetRecursionType(recursive));
 						}
-						TFSImplementor.Workspace.Undo(undoedItems, TFSControlParametersInterpretator.GetRecursionType(recursive), action == SourceControlUndoCheckoutAction.PreserveLocalCopy);
+						TFSImplementor.Workspace.Undo(undoedItems, TFSControlParametersInterpretator.GetRecursionType(recursive), action == SourceControlUndoCheckoutAction.Leave);
 					}
 
 					// As for standard 'Undo' command...
-					if (action == SourceControlUndoCheckoutAction.DeleteLocalCopy)
+					if (action == SourceControlUndoCheckoutAction.Delete)
 					{
 						IOHelper.DeleteDirectory(LocalPath, recursive);
 					}
@@ -693,6 +696,11 @@ namespace SelsaRen.SourceControl.TFS
 			}
 		}
 
+		public ISourceControlResponse ClearLabels()
+		{
+			return UnlabelItem();
+		}
+
 		public Dictionary<string, CommitChangeType> GetListOfChangesForVersion(long version, string tempPath)
 		{
 			Dictionary<string, CommitChangeType> result = new Dictionary<string, CommitChangeType>();
@@ -703,15 +711,15 @@ namespace SelsaRen.SourceControl.TFS
 				// combined flags such as Edit with Rename, fall back to Added.
 				if (change.Item.ItemType != ItemType.Folder)
 				{
-					var changeType = CommitChangeType.Added;
+					var changeType = CommitChangeType.Add;
 					if (change.ChangeType == ChangeType.Add)
-						changeType = CommitChangeType.Added;
+						changeType = CommitChangeType.Add;
 					else if (change.ChangeType == ChangeType.Edit)
-						changeType = CommitChangeType.Modified;
+						changeType = CommitChangeType.Modify;
 					else if (change.ChangeType == ChangeType.Delete)
-						changeType = CommitChangeType.Deleted;
+						changeType = CommitChangeType.Delete;
 					else if (change.ChangeType == ChangeType.Rename)
-						changeType = CommitChangeType.Renamed;
+						changeType = CommitChangeType.Rename;
 
 					// The prefix match is case-sensitive, unlike the PathHelper comparisons used
 					// elsewhere. Adding a duplicate normalized key throws.
@@ -719,7 +727,7 @@ namespace SelsaRen.SourceControl.TFS
 					{
 						string path = FormatItemPath(change.Item.ServerItem);
 						
-						result.Add(PathHelper.Normalize(path, PathNormalizeType.Simple), changeType);
+						result.Add(PathHelper.Normalize(path, PathNormalizeType.LocalDelimiter), changeType);
 					}
 				}
 			}
@@ -763,7 +771,7 @@ namespace SelsaRen.SourceControl.TFS
 			{
 				string path = FormatItemPath(change.Item.ServerItem);
 				
-				if (string.Equals(itemName, PathHelper.Normalize(path, PathNormalizeType.Simple)))
+				if (string.Equals(itemName, PathHelper.Normalize(path, PathNormalizeType.LocalDelimiter)))
 				{
 					if (isTableStaticDataRequested)
 					{
@@ -827,8 +835,8 @@ namespace SelsaRen.SourceControl.TFS
 					ValidAddFolder(localPath);
 					
 					// After folder copy, rename and rollback existing one.
-					newLocalPath = PathHelper.Combine(LocalPath, Path.GetFileName(localPath), PathNormalizeType.NoTail | PathNormalizeType.FileSystem);
-					string remoteItem = PathHelper.Combine(FullRepositoryPath, Path.GetFileName(localPath), PathNormalizeType.Slashes);
+					newLocalPath = PathHelper.Combine(LocalPath, Path.GetFileName(localPath), PathNormalizeType.LocalDelimiter | PathNormalizeType.RightTrim);
+					string remoteItem = PathHelper.Combine(FullRepositoryPath, Path.GetFileName(localPath), PathNormalizeType.RemoteDelimiter);
 					// This server check is case-insensitive.
 					if (TFSImplementor.VersionControl.ServerItemExists(remoteItem, ItemType.Any)) // checks ignorance of case
 					{
@@ -837,7 +845,7 @@ namespace SelsaRen.SourceControl.TFS
 					// An existing local folder with the target name is moved aside under a random
 					// suffix before the copy. The finally block copies it back over and deletes
 					// the moved-aside copy.
-					if (!PathHelper.Compare(newLocalPath, localPath, false, CompareType.FileSystem))
+					if (!PathHelper.Compare(newLocalPath, localPath, false, CompareType.Equal))
 					{
 						if (IOHelper.IsExistFileSystemObject(newLocalPath))
 						{
@@ -1401,7 +1409,7 @@ namespace SelsaRen.SourceControl.TFS
 			{
 				CheckObsoleteStatus();
 				
-				string value = PathHelper.Normalize(localPath, PathNormalizeType.FileSystem | PathNormalizeType.NoTail | PathNormalizeType.NoBackslashes);
+				string value = PathHelper.Normalize(localPath, PathNormalizeType.LocalDelimiter | PathNormalizeType.RightTrim);
 				Logger.Trace(string.Format(Properties.Resources.LOGGERLOCALPATHPROPERTY, LocalPath, value));
 				TFSImplementor.LocalPathHelper.SetLocalPath(this.Item, value, recursive);
 			}
@@ -1455,6 +1463,7 @@ namespace SelsaRen.SourceControl.TFS
 				LoadItems();
 				return m_items;
 			}
+			set { SetItems((SourceControlItemList)value); }
 		}
 		public bool LoadItemsRecursive
 		{
@@ -1559,7 +1568,7 @@ namespace SelsaRen.SourceControl.TFS
 
 			foreach (var item in itemsToAdd)
 			{
-				string serverItemPath = PathHelper.Combine(FullRepositoryPath, System.IO.Path.GetFileName(item.LocalPath), PathNormalizeType.Slashes);
+				string serverItemPath = PathHelper.Combine(FullRepositoryPath, System.IO.Path.GetFileName(item.LocalPath), PathNormalizeType.RemoteDelimiter);
 				TFSControlItem newItem;
 				// Anything that is not an existing file, including a path that is missing on disk,
 				// becomes a folder item.
@@ -1680,18 +1689,18 @@ namespace SelsaRen.SourceControl.TFS
 					
 					// Once one file lies outside LocalPath, the flag stays true for every later
 					// file, so they are all flattened to their bare names from then on.
-					needShortLocalPath |= !PathHelper.StartWith(localPath, LocalPath, PathNormalizeType.NoTail | PathNormalizeType.FileSystem);
+					needShortLocalPath |= !PathHelper.StartWith(localPath, LocalPath, PathNormalizeType.LocalDelimiter | PathNormalizeType.RightTrim);
 					string fileItemName = needShortLocalPath ? Path.GetFileName(localPath) : localPath.Replace(LocalPath, string.Empty);
-					string newLocalPath = PathHelper.Combine(LocalPath, fileItemName, PathNormalizeType.NoTail | PathNormalizeType.FileSystem);
+					string newLocalPath = PathHelper.Combine(LocalPath, fileItemName, PathNormalizeType.LocalDelimiter | PathNormalizeType.RightTrim);
 
-					string remoteItem = PathHelper.Combine(FullRepositoryPath, fileItemName, PathNormalizeType.NoTail | PathNormalizeType.Slashes);
+					string remoteItem = PathHelper.Combine(FullRepositoryPath, fileItemName, PathNormalizeType.RemoteDelimiter | PathNormalizeType.RightTrim);
 					if (TFSImplementor.VersionControl.ServerItemExists(remoteItem, ItemType.Any))
 					{
 						throw new OperationException(Properties.Resources.OBJECTEXISTS, remoteItem);
 					}
 					
 					// if filter is configured
-					if (needShortLocalPath && !PathHelper.Compare(newLocalPath, localPath, false, CompareType.FileSystem))
+					if (needShortLocalPath && !PathHelper.Compare(newLocalPath, localPath, false, CompareType.Equal))
 					{
 						// Files placed under this folder's local path are deleted after the add,
 						// because their original paths are returned through filesToDelete. A
@@ -1766,7 +1775,7 @@ namespace SelsaRen.SourceControl.TFS
 		}
 		private StringList GetRemoteItems(string url, bool recursive, bool includeRoot, VersionSpec version)
 		{
-			StringList result = includeRoot ? new StringList(url) : new StringList();
+			StringList result = includeRoot ? new StringList { url } : new StringList();
 
 			if (version is ChangesetVersionSpec)
 			{
@@ -1859,7 +1868,7 @@ namespace SelsaRen.SourceControl.TFS
 		private ISourceControlResponse GetLatest(string fullRepositoryPath, RecursionType recursionType, VersionSpec versionSpec)
 		{
 			TFSControlResponse response = new TFSControlResponse();
-			var getRequest = new GetRequest(new ItemSpec(fullRepositoryPath, recursionType), LatestVersionSpec.Instance);
+			var getRequest = new GetRequest(new ItemSpec(fullRepositoryPath, recursionType), VersionSpec.Latest);
 			// A preview get runs first so that nothing is written when the workspace is already
 			// current. Failures in the real get are only warnings.
 			var status = TFSImplementor.Workspace.Get(getRequest, GetOptions.Preview);

@@ -69,13 +69,13 @@ namespace SelsaRen.SourceControl.TFS
             {
                 m_rootUrl =
                     PathHelper.Normalize(connectionParameters.GetValue("url"),
-                                  PathNormalizeType.EnsureWindowsStyleDelimiters);
+                                  PathNormalizeType.LocalDelimiter);
                 m_login =
                     PathHelper.Normalize(connectionParameters.GetValue("login"),
-                                         PathNormalizeType.EnsureWindowsStyleDelimiters);
+                                         PathNormalizeType.LocalDelimiter);
                 m_password =
                     PathHelper.Normalize(connectionParameters.GetValue("password"),
-                                         PathNormalizeType.EnsureWindowsStyleDelimiters);
+                                         PathNormalizeType.LocalDelimiter);
                 m_collection = connectionParameters.GetValue("branch");
                 m_collectionUrl = m_rootUrl + "/" + m_collection;
                 m_projectPath = connectionParameters.GetValue("project");
@@ -800,7 +800,7 @@ namespace SelsaRen.SourceControl.TFS
 
             m_versionControl = (VersionControlServer)m_server.GetService(typeof(VersionControlServer));
 
-            m_tfsServerVersion = m_isVso ? TfsVersion.TFS2018 : TfsTeamProjectCollectionEx.GetVersion(m_server);
+            m_tfsServerVersion = m_isVso ? TfsVersion.Vso : TfsTeamProjectCollectionEx.GetVersion(m_server);
 
             m_versionControl.NonFatalError += NonFatalError;
 

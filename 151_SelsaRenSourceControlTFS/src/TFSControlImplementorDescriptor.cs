@@ -18,6 +18,6 @@ namespace SelsaRen.SourceControl.TFS
         }
         public override string UniqueName => UNIQUE_NAME;
 
-        public override SCNativeType SourceControlType => SCNativeType.TeamFoundationServer;
+        public override SCNativeType SourceControlType => SCNativeType.TFS;
     }
 }

@@ -22,6 +22,7 @@ using Microsoft.TeamFoundation.VersionControl.Client;
 using Microsoft.TeamFoundation.VersionControl.Common;
 using Microsoft.TeamFoundation.Client;
 using Microsoft.TeamFoundation.Framework.Client;
+using SelsaRen.SourceControl.TFS.Internals;
 
 namespace SelsaRen.SourceControl.TFS
 {
@@ -91,7 +92,7 @@ namespace SelsaRen.SourceControl.TFS
                 // A loaded item already knows its server path. Otherwise the path is rebuilt from
                 // the parent's server path plus this item's name, for example "$/Proj/Db" +
                 // "Tables" gives "$/Proj/Db/Tables".
-                string serverPath = (IsItemLoaded) ? m_item.ServerItem : PathHelper.Combine(((TFSControlItem)Parent).FullRepositoryPath, Name, PathNormalizeType.UnixStyle);
+                string serverPath = (IsItemLoaded) ? m_item.ServerItem : PathHelper.Combine(((TFSControlItem)Parent).FullRepositoryPath, Name, PathNormalizeType.RemoteDelimiter);
                 try
                 {
                     m_item = TFSImplementor.VersionControl.GetItem(serverPath);
@@ -253,8 +254,8 @@ namespace SelsaRen.SourceControl.TFS
                 try
                 {
                     string oldLocalPath = GetLocalPath();
-                    string newServerPath = PathHelper.Combine(((TFSControlItem)Parent).FullRepositoryPath, newName, PathNormalizeType.UnixStyle);
-                    string newLocalPath = PathHelper.Normalize(PathHelper.Combine(Path.GetDirectoryName(oldLocalPath), newName, PathNormalizeType.WindowsStyle), PathNormalizeType.NoTrailingSeparator);
+                    string newServerPath = PathHelper.Combine(((TFSControlItem)Parent).FullRepositoryPath, newName, PathNormalizeType.RemoteDelimiter);
+                    string newLocalPath = PathHelper.Normalize(PathHelper.Combine(Path.GetDirectoryName(oldLocalPath), newName, PathNormalizeType.LocalDelimiter), PathNormalizeType.RightTrim);
 
                     ValidRename(newName, newServerPath, false);
 
@@ -501,7 +502,7 @@ namespace SelsaRen.SourceControl.TFS
                 return;
             }
 
-            m_lockStatus = SourceControlLockStatus.None;
+            m_lockStatus = SourceControlLockStatus.Free;
             m_lockedBy = String.Empty;
             m_lockComment = String.Empty;
 
@@ -537,7 +538,7 @@ namespace SelsaRen.SourceControl.TFS
 
                         if (StringHelper.CompareIgnoreCase(pendingSet.OwnerName, Implementor.LoginName))
                         {
-                            m_lockStatus |= SourceControlLockStatus.Own;
+                            m_lockStatus |= SourceControlLockStatus.LockedByMe;
                             // After the first lock in a pending set, the rest of that set's
                             // changes are skipped. The owner is already recorded, and every change
                             // in one set shares the same owner.
@@ -545,7 +546,7 @@ namespace SelsaRen.SourceControl.TFS
                         }
                         else
                         {
-                            m_lockStatus |= SourceControlLockStatus.Someone;
+                            m_lockStatus |= SourceControlLockStatus.LockedBySomeone;
                             break;
                         }
                     }
@@ -609,7 +610,7 @@ namespace SelsaRen.SourceControl.TFS
         /// <param name="newName">New item name</param>
         protected override void UpdateItemAfterRename(string newName)
         {
-            string newServerPath = PathHelper.Combine(((TFSControlItem)Parent).FullRepositoryPath, newName, PathNormalizeType.UnixStyle);
+            string newServerPath = PathHelper.Combine(((TFSControlItem)Parent).FullRepositoryPath, newName, PathNormalizeType.RemoteDelimiter);
             try
             {
                 m_item = TFSImplementor.VersionControl.GetItem(newServerPath);
@@ -652,7 +653,7 @@ namespace SelsaRen.SourceControl.TFS
         {
             // In IgnoreHistoryInCache mode the item is re-read from the server instead of patching
             // the cache. Locks are cleared up to the root only when the operation succeeded.
-            if (Implementor.RefreshMode == RefreshMode.IgnoreHistoryInCache)
+            if (Implementor.RefreshMode == RefreshMode.InvalidateRefreshMode)
             {
                 Refresh(false);
                 if (isSuccessResult)
@@ -674,7 +675,7 @@ namespace SelsaRen.SourceControl.TFS
         /// <param name="isSuccessResult">Status of operation</param>
         protected override void RefreshAfterCheckOutFile(bool setLock, string comment, bool isSuccessResult)
         {
-            if (Implementor.RefreshMode == RefreshMode.IgnoreHistoryInCache)
+            if (Implementor.RefreshMode == RefreshMode.InvalidateRefreshMode)
             {
                 Refresh(false);
                 if (isSuccessResult)
@@ -696,7 +697,7 @@ namespace SelsaRen.SourceControl.TFS
         /// <param name="isSuccessResult">Status of operation</param>
         protected override void RefreshAfterCheckInFolder(bool keepLock, bool recursive, bool isSuccessResult)
         {
-            if (Implementor.RefreshMode == RefreshMode.IgnoreHistoryInCache)
+            if (Implementor.RefreshMode == RefreshMode.InvalidateRefreshMode)
             {
                 // After a check-in the repository itself changed, so the cache is invalidated
                 // rather than just refreshed.
@@ -731,7 +732,7 @@ namespace SelsaRen.SourceControl.TFS
 
                 // The root is detected by comparing its server path with "$/<workspace name>" and
                 // is shown as "$" instead of its last path segment.
-                if (Item.ServerItem == PathHelper.Combine("$", TFSImplementor.Workspace.Name, PathNormalizeType.UnixStyle)) // VersionControlPath.ServerItemPrefix
+                if (Item.ServerItem == PathHelper.Combine("$", TFSImplementor.Workspace.Name, PathNormalizeType.RemoteDelimiter)) // VersionControlPath.ServerItemPrefix
                 {
                     return "$";
                 }
@@ -1038,7 +1039,7 @@ namespace SelsaRen.SourceControl.TFS
 
                     // On a TFS 2008 server, the check-in goes through WorkspaceCheckInParameters
                     // without check-in policies. Other servers use the plain CheckIn overload.
-                    if (TFSImplementor.TFSServerVersion == TFSServerVersion.TFS2008)
+                    if (TFSImplementor.TFSServerVersion == TfsVersion.Tfs2008)
                     {
                         // because on TFS 2008 server we crash SelsaRen if we try add commit policies!
                         WorkspaceCheckInParameters checkinParameters = new WorkspaceCheckInParameters(changes, comment);
@@ -1128,7 +1129,7 @@ namespace SelsaRen.SourceControl.TFS
                     // The local path for each item is made by swapping the root server prefix for
                     // the local root. For example, root "$/P/Db" and local "C:\t" map
                     // "$/P/Db/T/a.sql" to "C:\t\T\a.sql".
-                    string itemLocalPath = PathHelper.Normalize(item.Replace(rootItem, localpath), PathNormalizeType.WindowsStyle);
+                    string itemLocalPath = PathHelper.Normalize(item.Replace(rootItem, localpath), PathNormalizeType.LocalDelimiter);
 
                     response.Join(Get(item, recursion, version, itemLocalPath, overwrite));
                 }

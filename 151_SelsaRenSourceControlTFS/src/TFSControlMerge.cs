@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using SelsaRen.Common.SourceControl.Exceptions;
 using SelsaRen.SourceControl.TFS.Properties;
+using SelsaRen.SourceControl.TFS.Internals;
 
 namespace SelsaRen.SourceControl.TFS
 {
@@ -123,7 +124,7 @@ namespace SelsaRen.SourceControl.TFS
                 {
                     // Only the 2017 server path uses the parameters overload; all other versions
                     // use the obsolete call, with its warning suppressed.
-                    if (tfsImplementor.TFSServerVersion == TFSVersion.TFS_Server2017)
+                    if (tfsImplementor.TFSServerVersion == TfsVersion.Tfs2017)
                     {
                         WorkspaceCheckInParameters parameters = new WorkspaceCheckInParameters(changes, comment);
                         tfsImplementor.Workspace.CheckIn(parameters);
@@ -175,7 +176,7 @@ namespace SelsaRen.SourceControl.TFS
                 PendingChange[] changes = tfsImplementor.Workspace.GetPendingChanges();
                 if (changes.Length > 0)
                 {
-                    if (tfsImplementor.TFSServerVersion == TFSVersion.TFS_Server2017)
+                    if (tfsImplementor.TFSServerVersion == TfsVersion.Tfs2017)
                     {
                         WorkspaceCheckInParameters parameters = new WorkspaceCheckInParameters(changes, message);
                         tfsImplementor.Workspace.CheckIn(parameters);
@@ -250,13 +251,13 @@ namespace SelsaRen.SourceControl.TFS
             {
                 switch (action)
                 {
-                    case ResolveMergeConflictAction.KeepSource:
+                    case ResolveMergeConflictAction.TakeSource:
                         conflict.Resolution = Resolution.AcceptTheirs;
                         break;
                     case ResolveMergeConflictAction.KeepTarget:
                         conflict.Resolution = Resolution.AcceptYours;
                         break;
-                    case ResolveMergeConflictAction.CustomResolution:
+                    case ResolveMergeConflictAction.Alternative:
                         conflict.Resolution = Resolution.AcceptMerge;
                         // For a custom result, the merged local file is copied to solutionPath,
                         // overwriting any existing file there.

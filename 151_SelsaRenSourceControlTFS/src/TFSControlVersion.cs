@@ -105,7 +105,7 @@ namespace SelsaRen.SourceControl.TFS
                         // A change counts when its server path ends with the item name, ignoring
                         // case; a single change always counts. Matches are joined as, for example,
                         // "Edit, Rename".
-                        if (change.Item.ServerItem.EndWithIgnoreCase(name) || changes.Length == 1)
+                        if (StringHelper.EndWithIgnoreCase(change.Item.ServerItem, name) || changes.Length == 1)
                         {
                             if (sb.Length > 0)
                             {

@@ -130,7 +130,7 @@ namespace SelsaRen.SourceControl.TFS.Internals
             do
             {
                 var folderName = Path.GetRandomFileName();
-                folderPath = PathHelper.Combine(PathNormalizeType.HasFile, systemTemporaryFolder, folderName);
+                folderPath = PathHelper.Combine(PathNormalizeType.LocalDelimiter, systemTemporaryFolder, folderName);
             } while (Directory.Exists(folderPath));
 
             return folderPath;

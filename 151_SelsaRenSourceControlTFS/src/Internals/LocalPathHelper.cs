@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using SelsaRen.Common.SourceControl.Helpers;
+using SelsaRen.Common.SourceControl.Helpers.Types;
 using Microsoft.TeamFoundation.VersionControl.Client;
 
 namespace SelsaRen.SourceControl.TFS.Internals
@@ -119,7 +120,7 @@ namespace SelsaRen.SourceControl.TFS.Internals
                                         new MappingFolder(
                                             cur.ServerItem,
                                             PathHelper.Combine(
-                                                oldPath, Path.GetFileName(cur.ServerItem), PathNormalizeType.AllUnix)));
+                                                oldPath, Path.GetFileName(cur.ServerItem), PathNormalizeType.RemoteDelimiter)));
                                 }
                             }
                         }
