@@ -175,18 +175,15 @@ namespace SelsaRen.Common.SC
         {
             switch (objectClass)
             {
-                case SqlObjClass.SqlStoredProc:
-                case SqlObjClass.SqlView:
-                case SqlObjClass.SqlUdf:
-                case SqlObjClass.SqlTrigger:
-                case SqlObjClass.SqlRule:
-                case SqlObjClass.SqlDefault:
-                case SqlObjClass.SqlCheck:
-                case SqlObjClass.SqlDefaultOrCheck:
-                case SqlObjClass.SqlTable:
-                case SqlObjClass.SqlSystemView:
-                case SqlObjClass.SqlPartitionFunction:
-                case SqlObjClass.SqlSequence:
+                case SqlObjClass.Procedure:
+                case SqlObjClass.View:
+                case SqlObjClass.Function:
+                case SqlObjClass.Trigger:
+                case SqlObjClass.Rule:
+                case SqlObjClass.Default:
+                case SqlObjClass.Table:
+                case SqlObjClass.PartitionFunction:
+                case SqlObjClass.Sequence:
                     return true;
                 default:
                     return false;
@@ -219,7 +216,7 @@ namespace SelsaRen.Common.SC
                                         ".sql"
                                     };
 
-            if (objectType != SqlObjClass.SqlNone)
+            if (objectType != SqlObjClass.All)
             {
                 DbTypeToFileNameMapItem item = this[objectType];
 

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using SelsaRen.Common.SourceControl.Interfaces;
-using SelsaRen.SourceControl.Mercurial;
+using SelsaRen.Common.SourceControl.Interfaces.Types;
 using Xunit;
 
 namespace SourceControl.Tests
@@ -21,7 +21,7 @@ namespace SourceControl.Tests
             m_local = Path.Combine(m_root, "local");
             Directory.CreateDirectory(m_root);
             RunHg(m_root, "init", m_remote);
-            m_implementor = new MercurialControlImplementorDescriptor().ImplementorInstance();
+            m_implementor = Drivers.Implementor(SCNativeType.Mercurial);
             m_implementor.Login("login=tester;password=;branch=default;repository=;keypairpath=;url=" + m_remote, m_local, false);
         }
 

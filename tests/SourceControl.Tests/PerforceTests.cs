@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using SelsaRen.Common.SourceControl.Interfaces;
-using SelsaRen.SourceControl.Perforce;
+using SelsaRen.Common.SourceControl.Interfaces.Types;
 using Xunit;
 
 namespace SourceControl.Tests
@@ -12,7 +12,7 @@ namespace SourceControl.Tests
         public void LoginReportsTheServerThatCannotBeReached()
         {
             var local = Path.Combine(Path.GetTempPath(), "scp4-" + Guid.NewGuid().ToString("N"));
-            ISourceControlImplementor implementor = new PerforceControlImplementorDescriptor().ImplementorInstance();
+            ISourceControlImplementor implementor = Drivers.Implementor(SCNativeType.Perforce);
 
             var error = Assert.ThrowsAny<Exception>(() =>
                 implementor.Login("login=tester;password=secret;host=perforce.invalid:1666;depot=depot;workspace=ws;url=perforce.invalid:1666;repository=depot", local, true));

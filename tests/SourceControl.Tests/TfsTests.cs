@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using SelsaRen.Common.SourceControl.Exceptions;
 using SelsaRen.Common.SourceControl.Interfaces;
-using SelsaRen.SourceControl.TFS;
+using SelsaRen.Common.SourceControl.Interfaces.Types;
 using Xunit;
 
 namespace SourceControl.Tests
@@ -13,7 +13,7 @@ namespace SourceControl.Tests
         public void LoginReportsTheCollectionThatCannotBeReached()
         {
             var local = Path.Combine(Path.GetTempPath(), "sctfs-" + Guid.NewGuid().ToString("N"));
-            ISourceControlImplementor implementor = new TFSControlImplementorDescriptor().ImplementorInstance();
+            ISourceControlImplementor implementor = Drivers.Implementor(SCNativeType.TFS);
 
             // the collection and the server cannot be reached: the sign-in is refused, not passed
             Assert.ThrowsAny<AuthenticationException>(() =>
