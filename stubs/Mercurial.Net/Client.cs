@@ -62,7 +62,8 @@ namespace Mercurial
 				process.StandardInput.Close();
 				var errorTask = process.StandardError.ReadToEndAsync();
 				var outputTask = process.StandardOutput.ReadToEndAsync();
-				if (!process.WaitForExit(command.Timeout * 1000))
+				// a timeout of zero or less sets no limit
+				if (command.Timeout > 0 && !process.WaitForExit(command.Timeout * 1000))
 				{
 					try { process.Kill(); } catch (InvalidOperationException) { }
 					throw new MercurialException("The hg " + command.Command + " command timed out after " + command.Timeout + " seconds");

@@ -69,5 +69,48 @@ namespace SourceControl.Tests
             m_implementor.Root.Refresh(true);
             Assert.Equal("add t1", m_implementor.Root.Versions.First().Comment.Trim());
         }
+
+        [Fact]
+        public void CheckOutBringsInWhatOthersPushed()
+        {
+            var other = Path.Combine(m_root, "other");
+            RunHg(m_root, "clone", m_remote, other);
+            File.WriteAllText(Path.Combine(other, "View1.sql"), "CREATE VIEW v1 AS SELECT 1 AS a");
+            RunHg(other, "add", "View1.sql");
+            RunHg(other, "commit", "-m", "add v1");
+            RunHg(other, "push");
+
+            var response = m_implementor.Root.CheckOut(false, true, string.Empty, true);
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.True(File.Exists(Path.Combine(m_local, "View1.sql")));
+        }
+
+        [Fact]
+        public void AddLabelTagsTheVersionOnTheRemote()
+        {
+            Assert.False(Add("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            m_implementor.Root.Refresh(true);
+
+            var response = m_implementor.Root.AddLabel("release-1", m_implementor.Root.Versions.First(), "first release");
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.Contains("release-1", RunHg(m_remote, "tags"));
+            m_implementor.Root.Refresh(true);
+            Assert.Contains(m_implementor.Root.Labels.Cast<ISourceControlLabel>(), label => label.Name == "release-1");
+        }
+
+        [Fact]
+        public void GetLatestVersionWritesTheCommittedFilesToAnotherFolder()
+        {
+            Assert.False(Add("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            var export = Path.Combine(m_root, "export");
+            Directory.CreateDirectory(export);
+
+            var response = m_implementor.Root.GetLatestVersion(export, true, true);
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.Equal("CREATE TABLE t1 (a int)", File.ReadAllText(Directory.GetFiles(export, "Table1.sql", SearchOption.AllDirectories).Single()));
+        }
     }
 }
