@@ -112,5 +112,18 @@ namespace SourceControl.Tests
             Assert.False(response.IsError, response.ToString());
             Assert.Equal("CREATE TABLE t1 (a int)", File.ReadAllText(Directory.GetFiles(export, "Table1.sql", SearchOption.AllDirectories).Single()));
         }
+
+        [Fact]
+        public void LoginRefusesAWorkingFolderClonedFromAnotherRemote()
+        {
+            var otherRemote = Path.Combine(m_root, "other-remote");
+            RunHg(m_root, "init", otherRemote);
+            var implementor = Drivers.Implementor(SCNativeType.Mercurial);
+
+            implementor.Login("login=tester;password=;branch=default;repository=;keypairpath=;url=" + m_remote, m_local, true);
+            var error = Assert.ThrowsAny<Exception>(() =>
+                Drivers.Implementor(SCNativeType.Mercurial).Login("login=tester;password=;branch=default;repository=;keypairpath=;url=" + otherRemote, m_local, true));
+            Assert.Contains("correct remote path", error.Message);
+        }
     }
 }
