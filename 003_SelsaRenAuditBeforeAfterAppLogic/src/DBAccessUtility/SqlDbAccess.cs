@@ -4,7 +4,7 @@ using System.Data;
 
 namespace SelsaRen.Audit.BeforeAfter.AppLogic.DBAccessUtility
 {
-    public class SqlDbAccess : IDisposable
+    public class SqlDbAccess : IDBAccess
     {
         SqlConnection m_TargetDBConnection = null;
         SqlTransaction m_Transaction = null;

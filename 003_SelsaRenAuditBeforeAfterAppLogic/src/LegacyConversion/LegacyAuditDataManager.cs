@@ -74,8 +74,7 @@ WHERE name like 'tr\__\_AUDIT%' ESCAPE '\'";
         /// <param name="database">Case sensitive database name</param>
         public LegacyAuditDataManager(string connectionString, string database)
         {
-            var dbFactory = new SqlDBAccessFactory();
-            _dataAccess = dbFactory.CreateConnection(connectionString, database);
+            _dataAccess = SqlDBAccessFactory.CreateConnection(connectionString, database);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-namespace SelsaRen.Audit.BeforeAfter.AppLogic.Resources {
+namespace SelsaRen.Audit.BeforeAfter.AppLogic.Properties {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -26,7 +26,7 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic.Resources {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("SelsaRen.Audit.BeforeAfter.AppLogic.Resources.Messages", typeof(Messages).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("SelsaRen.Audit.BeforeAfter.AppLogic.Properties.Messages", typeof(Messages).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
