@@ -109,7 +109,7 @@ namespace SelsaRen.SourceControl.Git
             catch (Exception ex)
             {
                 Logger.Exception(ex);
-                response.AddError(Resources.CREATE_BRANCH_FAILED, ex.Message);
+                response.AddError(Resources.CREATE_BRANCH_FAILED, ex.Message, ExceptionHelper.GetExceptionInfo(ex));
             }
 
             return response; 
@@ -131,7 +131,7 @@ namespace SelsaRen.SourceControl.Git
                     input = input.TrimStart("$".ToCharArray());
                 }
 
-                output = PathHelper.Normalize(input, PathNormalizeType.ForwardSlash | PathNormalizeType.NormalizeWindows);
+                output = PathHelper.Normalize(input, PathNormalizeType.RemoteDelimiter);
 
             }
             catch (Exception)
