@@ -15,6 +15,16 @@ namespace SelsaRen.Common.Misc
             return value != null && value.Length > 0;
         }
 
+        public static bool IsValidFilename(string name, bool isFolder)
+        {
+            if (string.IsNullOrWhiteSpace(name))
+            {
+                return false;
+            }
+            char[] invalid = isFolder ? Path.GetInvalidPathChars() : Path.GetInvalidFileNameChars();
+            return name.IndexOfAny(invalid) < 0;
+        }
+
         public static void WriteFileUnicodeString(string fileName, string str)
         {
             using (StreamWriter streamWriter = new StreamWriter(fileName, false, Encoding.Unicode))
