@@ -16,7 +16,7 @@ using System.Diagnostics;
 
 namespace SelsaRen.Ssc.Communication
 {
-    public class SscController : ControllerBase<SscServerClient, ISscServer>
+    public class SscController : ControllerBase<SscServerClient, SscServerService.ISscServer>
     {
         private const string COMMON_ACTIVATION_DLL = "SelsaRen.Activation.dll";
         private const string COMMON_NETFRAMEWORK_DLL = "SelsaRen.Common.NetFramework.dll";
