@@ -379,6 +379,11 @@ namespace SelsaRen.Common.Misc
                     m_telemetrySubIdRelease = new Guid("00000000-0000-0000-0000-000000000000");
                     m_telemetrySubIdDevelopment = new Guid("00000000-0000-0000-0000-000000000000");
                     break;
+                case SelsaRenProductId.QuestIDInnoSetup:
+                    TelemetryId = new Guid("00000000-0000-0000-0000-000000000000");
+                    m_telemetrySubIdRelease = new Guid("00000000-0000-0000-0000-000000000000");
+                    m_telemetrySubIdDevelopment = new Guid("00000000-0000-0000-0000-000000000000");
+                    break;
                 case SelsaRenProductId.Updater:
                     TelemetryId = new Guid("00000000-0000-0000-0000-000000000000");
                     m_telemetrySubIdRelease = new Guid("00000000-0000-0000-0000-000000000000");

@@ -116,6 +116,8 @@ namespace SelsaRen.Common.Misc
         Doc2020 = 17,
         [Description("SelsaRen Build Explorer")]
         BuildExplorer = 18,
+        [Description("SelsaRen QuestID Setup")]
+        QuestIDInnoSetup = 19,
         [Description("SelsaRen Updater")]
         Updater = 300661007L
     }
