@@ -10,7 +10,6 @@ using SelsaRen.Common.Helpers.CrossGridHelper;
 using SelsaRen.Common.MsSQL;
 using System;
 using System.Collections.Generic;
-using MsSQLError = SelsaRen.Common.MsSQL.SqlError;
 using SelsaRen.Common.Formatting.Autocomplete.Info;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer;
 using SelsaRen.Common.Formatting.Autocomplete.Completion;

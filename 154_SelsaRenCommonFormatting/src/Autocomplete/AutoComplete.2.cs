@@ -22,12 +22,12 @@ using System.Collections.Generic;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.ContextDefinitions;
-using SelsaRen.Common.Formatting.Autocomplete.Helpers.Scripting;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.TreeCreator;
 using SelsaRen.Common.Formatting.Autocomplete.Types.Snippet;
 using SelsaRen.Common.Formatting.Autocomplete.Types.Filter;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ConnectionManaging;
 using SelsaRen.Common.Undocumented;
+using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
 
 namespace SelsaRen.Common.Formatting.Autocomplete
 {

@@ -20,6 +20,7 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Shared;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Autocomplete
 {

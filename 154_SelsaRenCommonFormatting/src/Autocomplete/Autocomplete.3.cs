@@ -1,10 +1,8 @@
 using SelsaRen.Common.Formatting.Autocomplete.Enums;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.GeneratedParser;
-using SelsaRen.Common.Formatting.Autocomplete.Helpers.GrammarParser;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.Metadata;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ObjectService;
-using SelsaRen.Common.Formatting.Autocomplete.Helpers.Scripting;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement;
 using SelsaRen.Common.Formatting.Autocomplete.Types;
 using SelsaRen.Common.Formatting.Autocomplete.Types.Hints;
@@ -24,6 +22,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml;
+using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
 
 namespace SelsaRen.Common.Formatting.Autocomplete
 {

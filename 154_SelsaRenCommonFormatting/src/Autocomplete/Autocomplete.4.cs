@@ -26,13 +26,13 @@ using SelsaRen.Common.Formatting.Properties;
 using SelsaRen.Common.Formatting.SyntaxHighlighting;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Garbages;
-using SelsaRen.Common.GrammarParser.Parser.Exceptions;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.Scripting;
 using Parser = SelsaRen.Common.GrammarParser.Parser;
 using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
 using SelsaRen.Common.Shared;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 #pragma warning disable 1591
 

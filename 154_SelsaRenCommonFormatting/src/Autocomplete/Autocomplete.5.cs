@@ -15,6 +15,7 @@ using SelsaRen.Common.Formatting.SyntaxHighlighting;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Shared;
+using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
 
 namespace SelsaRen.Common.Formatting.Autocomplete
 {
@@ -96,7 +97,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 		/// Offers only keywords valid at the caret, using the parser context built from the current
 		/// statement and the one before it.
 		/// </summary>
-		private void GenerateOnlyKeywords(HintCollection result, string text, Location baseLocation, SplitByStatement.SplitByGoResult splitByGoResult, object tabKey)
+		private void GenerateOnlyKeywords(HintCollection result, string text, Location baseLocation, Helpers.SplitByStatement.SplitByGoResult splitByGoResult, object tabKey)
 		{
 			// Terminals of the current GO block must be parsed before the statements around the
 			// caret can be located.
@@ -104,8 +105,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
 			SplitByStatement.Statement statement = null;
 			SplitByStatement.Statement previousStatement = null;
-			SplitByStatement.SplitByStatementResult previousSplitByStatementResult = new SplitByStatement.SplitByStatementResult();
-			SplitByStatement.SplitByStatementResult statementSplitByStatementResult = new SplitByStatement.SplitByStatementResult();
+			SplitByStatement.SplitByStatementResult previousSplitByStatementResult = new Helpers.SplitByStatement.SplitByStatementResult();
+			SplitByStatement.SplitByStatementResult statementSplitByStatementResult = new Helpers.SplitByStatement.SplitByStatementResult();
 			GetPreviousAndCurrentStatement(baseLocation, splitByGoResult, ref statement, ref previousStatement, previousSplitByStatementResult, statementSplitByStatementResult);
 
 			List<string> statements = new List<string>();
@@ -152,7 +153,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 		/// Builds hints for a name typed inside a string literal: objects, columns, variables,
 		/// functions, snippets and types.
 		/// </summary>
-		private void GenerateAutoHintsForStringName(HintCollection result, object tabKey, SplitByStatement.SplitByGoResult splitByGoResult,
+		private void GenerateAutoHintsForStringName(HintCollection result, object tabKey, Helpers.SplitByStatement.SplitByGoResult splitByGoResult,
 		                                            ObjectName objectNameFromString, ObjectName linkedServerName = null)
 		{
 			ParseTerminals(splitByGoResult.CurrentGoBlockAllTerminals, splitByGoResult);

@@ -19,6 +19,7 @@ using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Formatting.Helpers;
 using SelsaRen.Common.Formatting.Autocomplete.Types.DataSources;
 using SelsaRen.Common.Scripting;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 
 namespace SelsaRen.Common.Formatting.Autocomplete

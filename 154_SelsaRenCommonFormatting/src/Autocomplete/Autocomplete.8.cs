@@ -13,26 +13,6 @@ namespace SelsaRen.Common.Formatting.Autocomplete
     /// </summary>
     public sealed partial class Autocomplete : IDisposable
     {
-        #region Fields
-
-        #region Private fields
-
-        /// <summary>
-        /// Each hint source is cached once per keyword CaseType and shared by all instances, since
-        /// the dictionaries are static.
-        /// </summary>
-        private static readonly Dictionary<CaseType, CustomHintDataSource> s_writeKeywordHint = new Dictionary<CaseType, CustomHintDataSource>();
-        private static readonly Dictionary<CaseType, CustomHintDataSource> s_hintsLimited = new Dictionary<CaseType, CustomHintDataSource>();
-        private static readonly Dictionary<CaseType, CustomHintDataSource> s_hintsLimited2005 = new Dictionary<CaseType, CustomHintDataSource>();
-        private static readonly Dictionary<CaseType, CustomHintDataSource> s_hints2000 = new Dictionary<CaseType, CustomHintDataSource>();
-        private static readonly Dictionary<CaseType, CustomHintDataSource> s_hints2005 = new Dictionary<CaseType, CustomHintDataSource>();
-        private static readonly Dictionary<CaseType, CustomHintDataSource> s_hints2008 = new Dictionary<CaseType, CustomHintDataSource>();
-        private static readonly Dictionary<CaseType, CustomHintDataSource> s_hints2012 = new Dictionary<CaseType, CustomHintDataSource>();
-
-        #endregion // Private fields
-
-        #endregion // Fields
-
         #region Nested types
 
         /// <summary>

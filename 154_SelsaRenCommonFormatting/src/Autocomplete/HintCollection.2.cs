@@ -17,6 +17,8 @@ using SelsaRen.Common.Formatting.Metadata;
 using SelsaRen.Common.Formatting.SyntaxHighlighting;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.Scripting;
+using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 #endregion
 
@@ -274,7 +276,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
         /// <summary>
         /// Active parser context.
         /// </summary>
-        private ParserContextAnalyzer.ParserContext m_activeContext;
+        private Helpers.ParserContextAnalyzer.ParserContext m_activeContext;
         
         #endregion
 
@@ -484,7 +486,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
         /// <summary>
         /// Gets or sets the active parser context.
         /// </summary>
-        public ParserContextAnalyzer.ParserContext ActiveContext
+        public Helpers.ParserContextAnalyzer.ParserContext ActiveContext
         {
             get
             {

@@ -4,6 +4,7 @@ namespace SelsaRen.Common.Formatting.Helpers
   using SelsaRen.Common.Formatting.Autocomplete.Types;
   using SelsaRen.Common.Formatting.SyntaxHighlighting;
   using SelsaRen.Common.Scripting;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
   /// <summary>
   /// Supplies database descriptions, scripting objects, variables and object metadata to

@@ -12,7 +12,7 @@ namespace SelsaRen.Common.Formatting.Helpers
     /// </summary>
     internal static class ResourceHelper
     {
-        internal static void CreateResourceFile(string fileName, ParserContextAnalyzer.ParserContextHelper.HeadersHash serializable, int hashCode)
+        internal static void CreateResourceFile(string fileName, Autocomplete.Helpers.ParserContextAnalyzer.ParserContextHelper.HeadersHash serializable, int hashCode)
         {
             // Ownership passes to the GZipStream once it is built; clearing fileStream stops the
             // finally from closing it a second time.
@@ -70,7 +70,7 @@ namespace SelsaRen.Common.Formatting.Helpers
         /// <summary>
         /// A hashCode of 0 skips the check and accepts any stored hash.
         /// </summary>
-        private static ParserContextAnalyzer.ParserContextHelper.HeadersHash GetResourceAsSerializable(Stream compressedStream, int hashCode)
+        private static Autocomplete.Helpers.ParserContextAnalyzer.ParserContextHelper.HeadersHash GetResourceAsSerializable(Stream compressedStream, int hashCode)
         {
             using (GZipStream zipStream = new GZipStream(compressedStream, CompressionMode.Decompress))
             {
@@ -84,7 +84,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                 }
                 else
                 {
-                    ParserContextAnalyzer.ParserContextHelper.HeadersHash headersHash = new ParserContextAnalyzer.ParserContextHelper.HeadersHash();
+                    Autocomplete.Helpers.ParserContextAnalyzer.ParserContextHelper.HeadersHash headersHash = new Autocomplete.Helpers.ParserContextAnalyzer.ParserContextHelper.HeadersHash();
                     headersHash.LoadFromStream(zipStream);
                     return headersHash;
                 }

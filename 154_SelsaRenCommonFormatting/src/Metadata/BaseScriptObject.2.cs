@@ -4,6 +4,7 @@ using SelsaRen.Common.Formatting.Autocomplete.Types;
 using SelsaRen.Common.Formatting.Helpers;
 using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.Scripting;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Metadata
 {

@@ -8,6 +8,7 @@ namespace SelsaRen.Common.Formatting.Metadata
 	using SelsaRen.Common.Formatting.Refactoring.Types;
 	using RefactoringHelpers = SelsaRen.Common.Formatting.Refactoring.Helpers;
 	using SqlTypes = SelsaRen.Common.Refactoring.Enums.SqlTypes;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 	/// <summary>
 	/// Metadata helper combined from multiple metadata helpers

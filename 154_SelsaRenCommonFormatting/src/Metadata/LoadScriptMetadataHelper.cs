@@ -14,6 +14,7 @@ namespace SelsaRen.Common.Formatting.Metadata
 	using FormattingResource = SelsaRen.Common.Formatting.Properties.AutocompleteResource;
 	using System.Linq;
 	using SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 	/// <summary>
 	/// Fills an IScriptObject from the parse tree of a CREATE statement: columns, parameters,

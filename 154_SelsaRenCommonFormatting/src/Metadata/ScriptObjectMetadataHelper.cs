@@ -7,6 +7,7 @@ using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using System;
 using System.Collections.Generic;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Metadata
 {

@@ -15,9 +15,10 @@ using SelsaRen.Common.Formatting.SyntaxHighlighting.Enum;
 using SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Helpers;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Enums;
+using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 {
     /// <summary>

@@ -21,6 +21,7 @@ using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Enums;
+using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
 
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 {

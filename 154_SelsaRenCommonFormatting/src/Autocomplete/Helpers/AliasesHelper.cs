@@ -4,6 +4,7 @@ using System.Linq;
 using SelsaRen.Common.Formatting.Autocomplete.Types;
 using SelsaRen.Common.Formatting.Autocomplete.Types.Hints;
 using SelsaRen.Common.Scripting;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 {

@@ -374,7 +374,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         /// the first statement-starting keyword of a single statement, or when there is nothing to
         /// analyze.
         /// </summary>
-        internal static bool NeedHintsForExecuteModuleName(List<SplitByStatement.Statement> statementsForAnalyze, Formatting.SyntaxHighlighting.Location currentLocation)
+        internal static bool NeedHintsForExecuteModuleName(List<SplitByStatement.Statement> statementsForAnalyze, SyntaxHighlighting.Location currentLocation)
         {
             // More than one statement means the context is ambiguous, so no hints are given.
             if (statementsForAnalyze.Count > 1)
@@ -391,7 +391,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                 {
                     // The caret lies before this token, and no earlier token opened a new
                     // statement, so the caret is still in the module-name position.
-                    if (currentLocation.CompareTo(new Formatting.SyntaxHighlighting.Location(t.Location)) < 0)
+                    if (currentLocation.CompareTo(new SyntaxHighlighting.Location(t.Location)) < 0)
                         return true;
                     // A statement-starting keyword before the caret means the caret is already
                     // inside a later statement.
@@ -1420,7 +1420,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         /// added only when showMethods is set. The column-checking processor is told where the
         /// current name starts and what text it holds, so it can act on that span.
         /// </summary>
-        internal static void ProcessOrderByExpression(HintCollection result, string serverName, string currentDatabase, string defaultSchema, ObjectName name, Formatting.SyntaxHighlighting.Location currentObjectNameBeginLocation, string currentObjectNameText, bool showMethods = false)
+        internal static void ProcessOrderByExpression(HintCollection result, string serverName, string currentDatabase, string defaultSchema, ObjectName name, SyntaxHighlighting.Location currentObjectNameBeginLocation, string currentObjectNameText, bool showMethods = false)
         {
             InitializeDefaultSubHintTypes(result);
             List<BitSet> types = new List<BitSet>
@@ -1454,7 +1454,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         /// The extra level appended after the list is built becomes the innermost level. The
         /// sub-object alignment therefore targets that added level, not the one passed before it.
         /// </summary>
-        internal static void ProcessOutputDmlSelectList(HintCollection result, ObjectName name, string serverName, string currentDatabase, string defaultSchema, Formatting.SyntaxHighlighting.Location currentObjectNameBeginLocation, string currentObjectNameText)
+        internal static void ProcessOutputDmlSelectList(HintCollection result, ObjectName name, string serverName, string currentDatabase, string defaultSchema, SyntaxHighlighting.Location currentObjectNameBeginLocation, string currentObjectNameText)
         {
             InitializeDefaultSubHintTypes(result);
             List<BitSet> types = new List<BitSet>
@@ -1496,7 +1496,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
             result.Filter.Add(new FilterCondition(name, new[] { HintType.TableVariable }));
         }
 
-        internal static void ProcessOverOrderByExpression(HintCollection result, string serverName, string currentDatabase, string defaultSchema, ObjectName name, Formatting.SyntaxHighlighting.Location currentObjectNameBeginLocation, string currentObjectNameText)
+        internal static void ProcessOverOrderByExpression(HintCollection result, string serverName, string currentDatabase, string defaultSchema, ObjectName name, SyntaxHighlighting.Location currentObjectNameBeginLocation, string currentObjectNameText)
         {
             result.AddLoadedSubHintType(new[]{HintType.Schema, HintType.Table, HintType.View,
                     						  HintType.ScalarFunction, HintType.Column});
@@ -1523,7 +1523,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
             result.AddHintProcessor(processor);
         }
 
-        internal static void ProcessOverPartitionByExpression(HintCollection result, string serverName, string currentDatabase, string defaultSchema, ObjectName name, Formatting.SyntaxHighlighting.Location currentObjectNameBeginLocation, string currentObjectNameText)
+        internal static void ProcessOverPartitionByExpression(HintCollection result, string serverName, string currentDatabase, string defaultSchema, ObjectName name, SyntaxHighlighting.Location currentObjectNameBeginLocation, string currentObjectNameText)
         {
             result.AddLoadedSubHintType(new[]
                                             {

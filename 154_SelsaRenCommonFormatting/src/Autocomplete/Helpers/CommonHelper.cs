@@ -6,6 +6,7 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Refactoring.Structs.Names;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.Formatting.Autocomplete.Types;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 {

@@ -7,6 +7,7 @@ using SelsaRen.Common.GrammarParser.Tokens;
 using System;
 using System.Globalization;
 using System.Linq;
+using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 {

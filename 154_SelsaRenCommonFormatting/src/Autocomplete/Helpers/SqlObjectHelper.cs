@@ -13,6 +13,7 @@ using System.Linq;
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 {
     using Scripting = SelsaRen.Common.Scripting.Scripting;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
     /// <summary>
     /// Lookups and naming helpers shared by code completion; all members are static and keep no

@@ -9,7 +9,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types
 	/// <summary>
 	/// Provides loading metadata for autocomplete processes
 	/// </summary>
-	internal class AutoCompleteMetadataProvider : Formatting.Helpers.IMetadataProvider
+	internal class AutoCompleteMetadataProvider : SelsaRen.Common.Formatting.Helpers.IMetadataProvider
 	{
 		/// <summary>
 		/// Autocomplete object

@@ -16,6 +16,7 @@ using Location = SelsaRen.Common.Refactoring.Types.Location;
 using System.Globalization;
 using System.IO;
 using Resource = SelsaRen.Common.Formatting.Properties.Resource;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 {

@@ -12,6 +12,7 @@ using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using System.Collections;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 {

@@ -14,6 +14,7 @@ using SelsaRen.Common.Refactoring.Helpers;
 using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Formatting.Helpers;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 {

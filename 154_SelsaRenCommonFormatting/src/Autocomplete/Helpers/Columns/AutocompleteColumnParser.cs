@@ -4,7 +4,6 @@ using System.Globalization;
 using SelsaRen.Common.Formatting.Helpers;
 using SelsaRen.Common.Formatting.Refactoring.Enums;
 using SelsaRen.Common.Formatting.Refactoring.Helpers;
-using SelsaRen.Common.Formatting.Refactoring.Parser;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Enums;

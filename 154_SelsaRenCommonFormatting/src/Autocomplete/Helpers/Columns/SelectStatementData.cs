@@ -14,6 +14,7 @@ using SelsaRen.Common.Scripting;
 using ColumnItem = SelsaRen.Common.Formatting.Refactoring.Types.ColumnItem;
 using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 using SqlTypes = SelsaRen.Common.Refactoring.Enums.SqlTypes;
+using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
 {

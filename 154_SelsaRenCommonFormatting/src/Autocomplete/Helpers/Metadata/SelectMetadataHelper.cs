@@ -2,6 +2,7 @@ using SelsaRen.Common.Formatting.Refactoring.Helpers;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.Scripting;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Metadata
 {

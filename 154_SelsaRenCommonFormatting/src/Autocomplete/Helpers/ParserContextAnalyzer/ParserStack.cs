@@ -1,4 +1,4 @@
-using SelsaRen.Common.Formatting.Helpers.GrammarLoader;
+using static SelsaRen.Common.Formatting.Helpers.GrammarLoader;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System;

@@ -3,7 +3,7 @@ using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.Metadata;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer;
-using SelsaRen.Common.Formatting.Autocomplete.Helpers.DatabaseConnectionManager;
+using static SelsaRen.Common.Formatting.Autocomplete.Helpers.DatabaseConnectionManager;
 using SelsaRen.Common.Formatting.Autocomplete.Types.Hints;
 using SelsaRen.Common.Formatting.Helpers;
 using SelsaRen.Common.Formatting.Refactoring.Helpers;

@@ -9,6 +9,7 @@ using System.Globalization;
 using SelsaRen.Common.Formatting.WhiteSpaces;
 using SelsaRen.Common.Formatting.Refactoring.Helpers;
 using SelsaRen.Common.Shared.Enums;
+using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using SelsaRen.Common.Formatting.Autocomplete.Types.DataSources;
 using SelsaRen.Common.Formatting.Autocomplete.Types.Hints;
-using SelsaRen.Common.Formatting.Metadata.BaseScriptObject;
+using static SelsaRen.Common.Formatting.Metadata.BaseScriptObject;
 using SelsaRen.Common.Formatting.Properties;
 using SelsaRen.Common.Formatting.SyntaxHighlighting;
 

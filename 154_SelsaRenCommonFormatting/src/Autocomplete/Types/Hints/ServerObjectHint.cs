@@ -9,7 +9,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
   /// </summary>
   class ServerObjectHint : BaseHint
   {
-    public ServerObjectHint(Autocomplete.Types.HintType type, ISqlObject linkedServer, HintDataSource hintDataSource, IHint parent)
+    public ServerObjectHint(Types.HintType type, ISqlObject linkedServer, HintDataSource hintDataSource, IHint parent)
       : base(type, hintDataSource, parent)
     {
       Object = linkedServer;

@@ -3,7 +3,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Case
 	using System.Collections.Generic;
 	using SelsaRen.Common.GrammarParser.Tokens;
 	using SelsaRen.Common.Formatting.Formatting.Enums;
-	using SelsaRen.Common.GrammarParser.Tokens.TerminalToken;
+	using static SelsaRen.Common.GrammarParser.Tokens.TerminalToken;
 
 	/// <summary>
 	///     Represents a SqlFormatterCaseVariable class.

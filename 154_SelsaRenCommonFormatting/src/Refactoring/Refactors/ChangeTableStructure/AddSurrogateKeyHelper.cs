@@ -7,7 +7,7 @@ using System.Globalization;
 using System.Text;
 
 using SelsaRen.Diff;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.Formatting.Refactoring.Helpers;
 using SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure;
 using SelsaRen.Common.Formatting.Refactoring.Types;
@@ -21,6 +21,7 @@ using SelsaRen.Common.Formatting.Formatting;
 using SelsaRen.Common.Formatting.Refactoring.Refactors;
 
 using SelsaRen.Common.Formatting.Properties;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 #endregion
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure

@@ -6,7 +6,7 @@ using SelsaRen.Common.Formatting.Refactoring.Refactors.ObjectFound;
 using SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.MsSql;
 using SelsaRen.Common.Refactoring.Enums;
@@ -22,6 +22,7 @@ using System.IO;
 using System.Xml;
 using Refactoring.Helpers;
 using UDScriptDependencyInfo = Refactoring.Helpers.UpdateDataScriptStorage.UDScriptDependencyInfo;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {

@@ -9,7 +9,7 @@ using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.Formatting.Properties;
 using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.GrammarParser.Tokens;

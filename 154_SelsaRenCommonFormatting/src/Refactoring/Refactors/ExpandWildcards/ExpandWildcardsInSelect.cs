@@ -10,6 +10,7 @@ using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Helpers;
 using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement;
+using DataSource = SelsaRen.Common.Refactoring.Helpers.DataSource;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ExpandWildcards
 {

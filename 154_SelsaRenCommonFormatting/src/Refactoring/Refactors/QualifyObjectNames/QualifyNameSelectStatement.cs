@@ -9,6 +9,7 @@ using SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Helpers;
 using SelsaRen.Common.Refactoring.Refactors;
+using DataSource = SelsaRen.Common.Refactoring.Helpers.DataSource;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.QualifyObjectNames
 {

@@ -9,7 +9,7 @@ using SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject;
 using SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;

@@ -5,6 +5,7 @@ using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.Formatting.Refactoring.Helpers;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 {

@@ -3,6 +3,7 @@ using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Refactoring.Types;
 using System.Collections.Generic;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 {

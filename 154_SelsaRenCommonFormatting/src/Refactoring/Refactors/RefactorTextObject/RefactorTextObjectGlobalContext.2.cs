@@ -1,6 +1,7 @@
 using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Formatting.Refactoring.Types;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 {

@@ -16,6 +16,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using CoreProjectUpdateTableDataDelegate = SelsaRen.Diff.Engine.CoreProject.UpdateTableDataDelegate;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
+using Warning = SelsaRen.Common.Refactoring.Types.Warning;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 {

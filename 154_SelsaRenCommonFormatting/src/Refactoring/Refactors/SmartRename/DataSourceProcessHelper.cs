@@ -10,6 +10,7 @@ using SelsaRen.Common.Scripting;
 using System.Collections.Generic;
 using DataSource = SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement.DataSource;
 using SelectAST = SelsaRen.Common.Formatting.Refactoring.Refactors.ObjectFound.SelectObjectRefactor;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
 {

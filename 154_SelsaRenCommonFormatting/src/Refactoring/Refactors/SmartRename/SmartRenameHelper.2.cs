@@ -16,6 +16,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
     using SelsaRen.Common.Formatting.Helpers;
     using SelsaRen.Common.Formatting.Refactoring.Helpers;
     using SelsaRen.Common.Refactoring.Enums;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 
     /// <summary>
     /// Main parser of dependent objects, when you use Smart rename

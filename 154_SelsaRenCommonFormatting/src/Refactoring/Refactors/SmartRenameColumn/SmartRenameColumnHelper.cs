@@ -11,11 +11,12 @@ using SelsaRen.Common.Formatting.Refactoring.Tokens;
 using SelsaRen.Common.Formatting.Refactoring.Tokens.Expressions;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Refactoring.Types.Results;
 using SelsaRen.Common.Scripting;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 {

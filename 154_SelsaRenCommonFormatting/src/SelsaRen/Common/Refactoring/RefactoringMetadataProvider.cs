@@ -5,6 +5,7 @@ using SelsaRen.Common.Formatting.SyntaxHighlighting;
 using SelsaRen.Common.Scripting;
 using System;
 using System.Collections.Generic;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 namespace SelsaRen.Common.Refactoring
 {

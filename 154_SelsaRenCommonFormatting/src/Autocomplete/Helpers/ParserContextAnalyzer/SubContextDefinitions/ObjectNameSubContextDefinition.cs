@@ -1,4 +1,3 @@
-using SelsaRen.Common.Formatting.Autocomplete.Refactoring;
 using SelsaRen.Common.Formatting.Autocomplete.Types;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using System.Diagnostics.CodeAnalysis;

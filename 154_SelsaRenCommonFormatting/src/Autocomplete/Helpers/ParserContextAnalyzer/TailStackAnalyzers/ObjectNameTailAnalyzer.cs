@@ -1,7 +1,7 @@
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.Serialization;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.SubContextDefinitions;
 using SelsaRen.Common.Formatting.Extensions;
-using SelsaRen.Common.Formatting.Helpers.GrammarLoader;
+using static SelsaRen.Common.Formatting.Helpers.GrammarLoader;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System;

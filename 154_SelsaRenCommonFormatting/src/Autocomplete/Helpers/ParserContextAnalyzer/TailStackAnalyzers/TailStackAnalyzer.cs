@@ -1,6 +1,6 @@
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.Serialization;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.SubContextDefinitions;
-using SelsaRen.Common.Formatting.Helpers.GrammarLoader;
+using static SelsaRen.Common.Formatting.Helpers.GrammarLoader;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.IO;

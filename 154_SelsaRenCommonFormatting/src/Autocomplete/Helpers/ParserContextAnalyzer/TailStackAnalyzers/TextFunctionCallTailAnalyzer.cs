@@ -1,6 +1,6 @@
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.Serialization;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.SubContextDefinitions;
-using SelsaRen.Common.Formatting.Helpers.GrammarLoader;
+using static SelsaRen.Common.Formatting.Helpers.GrammarLoader;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System;

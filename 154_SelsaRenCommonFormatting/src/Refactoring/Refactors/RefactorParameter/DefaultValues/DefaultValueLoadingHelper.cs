@@ -10,6 +10,7 @@ using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Scripting;
 using Resource = SelsaRen.Common.Formatting.Properties.Resource;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.DefaultValues
 {
