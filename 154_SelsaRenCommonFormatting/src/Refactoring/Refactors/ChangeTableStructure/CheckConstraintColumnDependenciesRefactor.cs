@@ -4,7 +4,6 @@ using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Scripting;
-using TT = SelsaRen.Common.GrammarParser.Tokens.TerminalType;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
