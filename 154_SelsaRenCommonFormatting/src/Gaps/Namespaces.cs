@@ -111,7 +111,6 @@ namespace SelsaRen.Diff { }
 namespace SelsaRen.Diff.Engine { }
 namespace SelsaRen.Diff.Engine.CollectionAdapters { }
 namespace SelsaRen.Diff.Engine.Comments { }
-namespace SelsaRen.Diff.Engine.CoreProject { }
 namespace SelsaRen.Diff.Engine.Db { }
 namespace SelsaRen.Diff.Engine.Db.CatalogObjects { }
 namespace SelsaRen.Diff.Engine.Db.Databases { }

@@ -8,17 +8,20 @@ using SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Diff.Engine.CoreProject;
+using static SelsaRen.Diff.Engine.CoreProject;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Xml;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
+using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {

@@ -15,6 +15,7 @@ using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System.Linq;
 using System.Globalization;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 using System.Text;
 using System.Xml;
 

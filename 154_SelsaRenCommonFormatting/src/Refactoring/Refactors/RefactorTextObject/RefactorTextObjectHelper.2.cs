@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using SelsaRen.Diff.Engine.CoreProject;
+using static SelsaRen.Diff.Engine.CoreProject;
 using SelsaRen.Common.Formatting.Formatting;
 using SelsaRen.Common.Formatting.Helpers;
 using SelsaRen.Common.Formatting.Refactoring.Helpers;
