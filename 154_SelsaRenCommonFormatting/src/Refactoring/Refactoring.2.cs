@@ -52,6 +52,8 @@ using Location = SelsaRen.Common.Refactoring.Types.Location;
 
 namespace SelsaRen.Common.Formatting.Refactoring
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     using Scripting = SelsaRen.Common.Scripting.Scripting;
 
     /// <summary>

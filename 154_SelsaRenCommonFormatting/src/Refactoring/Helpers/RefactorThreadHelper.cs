@@ -9,6 +9,8 @@ using SelsaRen.Common.Scripting;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     using Formatting;
     using Refactors.RefactorTextObject;
     using Refactors;

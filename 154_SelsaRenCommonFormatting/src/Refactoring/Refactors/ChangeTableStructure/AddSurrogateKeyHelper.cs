@@ -26,6 +26,8 @@ using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     #region Class AddSurrogateKeyHelper
     internal class AddSurrogateKeyHelper : ChangeTableStructureHelper
     {

@@ -25,6 +25,8 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
 	internal class ChangeTableStructureHelper : RefactorTextObjectHelper
 	{
 		protected readonly UpdateDataScriptStorage updateDataScriptStorage;

@@ -7,6 +7,8 @@ using SelsaRen.Common.Scripting;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Collects the columns referenced in a table's element list, except those under computed column definitions
     /// </summary>

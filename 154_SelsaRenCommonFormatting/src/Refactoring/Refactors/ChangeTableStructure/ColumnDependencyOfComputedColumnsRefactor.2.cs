@@ -9,6 +9,8 @@ using SelsaRen.Common.Scripting;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Computed column formatter with column dependency
     /// </summary>

@@ -19,6 +19,8 @@ using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     internal class CreateAssociativeTableHelper : ChangeTableStructureHelper
     {
         private readonly List<SqlColumn> m_refColumns;

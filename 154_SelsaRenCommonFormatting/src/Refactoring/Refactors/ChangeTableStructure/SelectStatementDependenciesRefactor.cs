@@ -8,6 +8,8 @@ using System.Collections.Generic;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
 	internal class SelectStatementDependenciesRefactor : Refactor
 	{
 		DmlTriggerColumnDependenciesContext m_context;

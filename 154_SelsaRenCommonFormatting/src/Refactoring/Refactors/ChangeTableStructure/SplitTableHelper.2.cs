@@ -27,6 +27,8 @@ using Message=SelsaRen.Common.Formatting.Properties.SplitTableMessages;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
 	/// <summary>
 	/// Helper for split table refactoring
 	/// </summary>

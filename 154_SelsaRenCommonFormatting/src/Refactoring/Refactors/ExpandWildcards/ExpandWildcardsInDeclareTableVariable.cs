@@ -11,6 +11,8 @@ using System.Collections.Generic;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ExpandWildcards
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     class ExpandWildcardsInDeclareTableVariable : Refactor
     {
         public ExpandWildcardsInDeclareTableVariable(FormattingLogger logger) : base(logger)

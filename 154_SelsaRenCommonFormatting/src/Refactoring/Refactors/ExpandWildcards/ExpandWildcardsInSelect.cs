@@ -14,6 +14,8 @@ using DataSource = SelsaRen.Common.Refactoring.Helpers.DataSource;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ExpandWildcards
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     class ExpandWildcardsInSelect : Refactor
     {
         public ExpandWildcardsInSelect(FormattingLogger logger)

@@ -9,6 +9,8 @@ using System.Collections.Generic;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ExpandWildcards
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     class ExpandWildcardsInTrigger : Refactor
     {
         public ExpandWildcardsInTrigger(FormattingLogger logger) : base(logger)

@@ -2,6 +2,8 @@ using SelsaRen.Common.Formatting.Formatting;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     internal class DetectGoBlockRefactor : Refactor
     {
         public DetectGoBlockRefactor(FormattingLogger logger) : base(logger)

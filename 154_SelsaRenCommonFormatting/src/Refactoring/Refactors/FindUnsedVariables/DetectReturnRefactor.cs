@@ -5,6 +5,8 @@ using SelsaRen.Common.Refactoring.Refactors.FindUnsedVariables;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Detect RETURN statements
     /// </summary>

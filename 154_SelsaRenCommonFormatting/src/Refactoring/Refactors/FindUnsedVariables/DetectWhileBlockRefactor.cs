@@ -6,6 +6,8 @@ using SelsaRen.Common.Refactoring.Refactors.FindUnsedVariables;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Detect the begin and end of while blocks
     /// </summary>

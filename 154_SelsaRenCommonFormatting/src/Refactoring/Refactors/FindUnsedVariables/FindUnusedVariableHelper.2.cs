@@ -11,6 +11,8 @@ using SelsaRen.Common.Refactoring.Refactors.FindUnsedVariables;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Helper functions for FindUnusedVariableInQuery
     /// </summary>

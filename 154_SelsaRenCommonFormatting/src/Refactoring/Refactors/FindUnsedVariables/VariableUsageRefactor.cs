@@ -15,6 +15,8 @@ using SelsaRen.Common.Refactoring.Refactors.FindUnsedVariables;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     internal class VariableUsageRefactor : Refactor
     {
         public VariableUsageRefactor(FormattingLogger logger)

@@ -5,6 +5,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ObjectFound
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Reports the object named in ALTER AUTHORIZATION when it is one of the listed object kinds.
     /// </summary>

@@ -13,6 +13,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ObjectFound
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     internal class CreateUpdateStatisticsObjectFound : AbstractObjectFound
     {
         public CreateUpdateStatisticsObjectFound(FormattingLogger logger) : base(logger)

@@ -7,6 +7,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.QualifyObjectNames
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     internal class QualifyNameAddSignature : Refactor
     {
         private const int OBJECT_NAME = 2398;

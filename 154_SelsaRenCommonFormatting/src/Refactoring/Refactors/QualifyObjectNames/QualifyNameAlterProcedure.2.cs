@@ -1,5 +1,7 @@
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.QualifyObjectNames
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     using Common.GrammarParser.Tokens;
     using Common.Refactoring.Enums;
     using Common.Refactoring.Refactors;

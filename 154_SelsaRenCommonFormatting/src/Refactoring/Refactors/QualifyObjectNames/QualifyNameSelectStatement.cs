@@ -13,6 +13,8 @@ using DataSource = SelsaRen.Common.Refactoring.Helpers.DataSource;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.QualifyObjectNames
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Qualifies column references in a SELECT-like statement, prefixing each unqualified column
     /// with its data source name and expanding already prefixed columns.

@@ -7,6 +7,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.QualifyObjectNames
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Qualifies the name of a table being created and the XML schema collections used by its
     /// column types.

@@ -9,6 +9,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.QualifyObjectNames
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Qualifies a single table source as a table or view, or the object inside CHANGETABLE.
     /// </summary>

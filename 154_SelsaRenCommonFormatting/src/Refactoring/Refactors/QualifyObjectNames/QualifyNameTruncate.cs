@@ -7,6 +7,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.QualifyObjectNames
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Qualifies every direct ID child of a TRUNCATE statement as a table.
     /// </summary>

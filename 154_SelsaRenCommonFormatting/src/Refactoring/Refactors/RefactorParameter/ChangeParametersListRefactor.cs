@@ -9,6 +9,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Visits EXECUTE statements and function calls, records the called object, and rewrites its
     /// argument list when the object is one being refactored.

@@ -9,6 +9,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Process parameters in computed columns.
     /// </summary>

@@ -17,6 +17,8 @@ using Parameter = SelsaRen.Common.Refactoring.Types.Parameter;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 {
+	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
 
 	internal class RefactorParameterHelper : RefactorTextObjectHelper
 	{

@@ -5,6 +5,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     internal class RenameParameterUsagesInParentBody : Refactor
     {
         public RenameParameterUsagesInParentBody(FormattingLogger logger) : base(logger)

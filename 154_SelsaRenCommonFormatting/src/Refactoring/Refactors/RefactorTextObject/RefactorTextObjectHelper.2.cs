@@ -21,6 +21,8 @@ using Warning = SelsaRen.Common.Refactoring.Types.Warning;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Parses the SQL text of stored objects, runs refactoring rules over each parse tree and
     /// tracks renamed objects and their synonyms. Owns one parser, disposed in Dispose, and a

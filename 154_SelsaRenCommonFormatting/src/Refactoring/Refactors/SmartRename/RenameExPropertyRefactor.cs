@@ -10,6 +10,8 @@ using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Reads an sp_addextendedproperty or sp_dropextendedproperty call and passes its level type
     /// and name arguments to the callback, which decides whether the statement changed.

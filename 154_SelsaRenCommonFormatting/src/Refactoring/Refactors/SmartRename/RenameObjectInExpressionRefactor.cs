@@ -9,6 +9,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Finds object names inside expressions and search conditions and records the enclosing block
     /// as modified, so the new name can be written there.

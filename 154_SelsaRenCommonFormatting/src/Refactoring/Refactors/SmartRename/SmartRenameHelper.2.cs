@@ -1,5 +1,7 @@
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     using System;
     using System.Collections.Generic;
     using System.Globalization;

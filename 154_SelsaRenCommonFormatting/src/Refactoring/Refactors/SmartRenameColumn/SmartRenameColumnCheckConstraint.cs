@@ -8,6 +8,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     internal class SmartRenameColumnCheckConstraint : Refactor
     {
         private SmartRenameGlobalContext m_smartRenameGlobalRefactorContext;

@@ -20,6 +20,8 @@ using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// This helper is used to rename the given column in all of the database object found in one database
     /// </summary>

@@ -8,6 +8,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Renames the old column where it appears in the filter definition of a statistics statement.
     /// </summary>

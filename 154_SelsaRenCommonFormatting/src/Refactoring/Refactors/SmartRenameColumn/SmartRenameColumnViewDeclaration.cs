@@ -14,6 +14,8 @@ using System.Globalization;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 {
+	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
 	/// <summary>
 	/// Renames the old column in a view definition, together with the aliases that name it and the
 	/// wildcards that expand to it.

@@ -14,6 +14,8 @@ using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.DefaultValues
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Parses an object's bodies and collects parameter default values. It owns the parser and
     /// releases it in Dispose.

@@ -5,6 +5,8 @@ using SelsaRen.Common.Refactoring.Refactors;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.DefaultValues
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     internal class DefaultValueLoadingRefactor : Refactor
     {
         private const int COMMA = 1222;
