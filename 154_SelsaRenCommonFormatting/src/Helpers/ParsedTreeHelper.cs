@@ -399,7 +399,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return firstToken.Location;
         }
 
-        internal static Location GetEndLocation(Token token, bool ignoreFollowingGarbage = false)
+        internal static Location GetEndLocation(this Token token, bool ignoreFollowingGarbage = false)
         {
             TerminalToken last = (token as TerminalToken) ?? (token as NonterminalToken).RightmostTerminal;
             if (last != null)
@@ -454,7 +454,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return result.ToString();
         }
 
-        internal static int GetObjectNamePartCount(Token objectNameToken)
+        internal static int GetObjectNamePartCount(this Token objectNameToken)
         {
             // Dots plus one. For example, db.dbo.T has 2 dots and gives 3 parts.
             return objectNameToken.AsNonterminal.FindTokens((int)SymbolIndex.separator_dot).Count + 1;

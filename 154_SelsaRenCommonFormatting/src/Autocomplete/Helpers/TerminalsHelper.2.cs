@@ -113,7 +113,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         /// with a letter and is not in the non-identifier set. An empty symbol name would throw on
         /// Name[0].
         /// </summary>
-        internal static bool IsIdentifierToken(Token terminalToken)
+        internal static bool IsIdentifierToken(this Token terminalToken)
         {
             return terminalToken.Symbol.Index == ID_CUSTOM_ID
                     || terminalToken.Symbol.Index == AT_ID

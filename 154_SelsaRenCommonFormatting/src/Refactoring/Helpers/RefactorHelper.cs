@@ -360,7 +360,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 			return false;
 		}
 
-		internal static bool IsInternalFunction(string name)
+		internal static bool IsInternalFunction(this string name)
 		{
 			lock (s_namesLock)
 			{
@@ -373,7 +373,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 			return s_names?.BinarySearch(name, StringComparer.OrdinalIgnoreCase) >= 0;
 		}
 
-		internal static bool IsKeyword(string name)
+		internal static bool IsKeyword(this string name)
 		{
 			lock (s_symbolsLock)
 			{

@@ -83,7 +83,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
             return CaseInsensitiveStringComparer.Compare(s1, s2);
         }
 
-        internal static bool CaseInsensitiveEqualsString(string s1, string s2)
+        internal static bool CaseInsensitiveEqualsString(this string s1, string s2)
         {
             return CaseInsensitiveStringComparer.Equals(s1, s2);
         }
@@ -91,7 +91,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
         /// Plain identifiers that are not keywords are returned unchanged; everything else is
         /// bracketed, e.g. "order" becomes "[order]" and "a b" becomes "[a b]".
         /// </summary>
-        internal static string EscapeStringIfNeed(string s)
+        internal static string EscapeStringIfNeed(this string s)
         {
             return IsIdentifier(s) && !RefactorHelper.IsKeyword(s)
                 ? s
@@ -103,7 +103,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
         /// quotes, e.g. N'it''s' becomes it's. Doubled quotes are only collapsed when the closing
         /// quote is present.
         /// </summary>
-        internal static string ExtractQuoteString(string s)
+        internal static string ExtractQuoteString(this string s)
         {
             if (s.StartsWith("N", StringComparison.Ordinal) ||
                 s.StartsWith("n", StringComparison.Ordinal))
@@ -197,7 +197,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
         /// doubled quotes inside as escapes, or a bare name built from SQL letters. "identity" is
         /// always rejected.
         /// </summary>
-        internal static bool IsIdentifier(string text)
+        internal static bool IsIdentifier(this string text)
         {
             if (String.Compare("identity", text, StringComparison.OrdinalIgnoreCase) == 0)
                 return false;
@@ -311,7 +311,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
         /// name starting with a non-ASCII letter or a digit needs quoting. An empty name needs
         /// none.
         /// </summary>
-        internal static bool NeedQuoteSqlName(string name)
+        internal static bool NeedQuoteSqlName(this string name)
         {
             int i = 0;
             if (name.Length > 0)
@@ -375,7 +375,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
             char[] whiteSpaces = { ' ', '\n', '\t' };
             return s.Trim(whiteSpaces);
         }
-        internal static string UnquoteObjectName(string name)
+        internal static string UnquoteObjectName(this string name)
         {
             string tmp = name;
             ObjectName.UnqouteString(ref tmp);

@@ -26,6 +26,13 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Base
         internal FormattingOptions options;
 
         /// <summary>
+        /// The logger and the settings under the names that the formatters read them by.
+        /// </summary>
+        protected FormattingLogger m_logger => logger;
+
+        protected FormattingOptions m_options => options;
+
+        /// <summary>
         /// Initializes a new instance of the Formatter class.
         /// </summary>
         /// <param name="options">Format settings</param>

@@ -88,7 +88,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
             }
         }
 
-        public static bool IsKeyword(Token token)
+        public static bool IsKeyword(this Token token)
         {
             if (token.Symbol.Index == 1514)
             {
@@ -377,7 +377,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
             token.GarbageClearExceptLineBreak();
         }
 
-        internal static int CountIgnoreComments(SimpleArray<Token> tokens)
+        internal static int CountIgnoreComments(this SimpleArray<Token> tokens)
         {
             int count = 0;
             for (int i = 0; i < tokens.Length; ++i)
@@ -392,13 +392,13 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
         }
 
         /// <summary>
-        /// With ignoreComments, index counts only non-comment tokens. A comment at a counted
+        /// With isTokenNotComment, index counts only non-comment tokens. A comment at a counted
         /// position can still be returned when it comes before the next real token. null means the
         /// index is past the end.
         /// </summary>
-        internal static Token GetTokenByIndex(SimpleArray<Token> tokens, int index, bool ignoreComments)
+        internal static Token GetTokenByIndex(this SimpleArray<Token> tokens, int index, bool isTokenNotComment)
         {
-            if (!ignoreComments)
+            if (!isTokenNotComment)
             {
                 return tokens[index];
             }
@@ -541,7 +541,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
         /// tabs are lost. The ShiftTokenOnNewLineSaveGarbage variant appends the newline and keeps
         /// them.
         /// </summary>
-        internal static void ShiftTokenOnNewLine(Token token)
+        internal static void ShiftTokenOnNewLine(this Token token)
         {
             if (!IsTokenOnNewLine(token, true))
             {
@@ -572,7 +572,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
             }
         }
 
-        internal static void ShiftListElementByComma(NonterminalToken listToken)
+        internal static void ShiftListElementByComma(this NonterminalToken listToken)
         {
             for (int i = 0; i < listToken.Tokens.Length; i++)
             {
@@ -591,7 +591,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
         /// MultiIndentTag, so every formatter that tagged a token still applies. A null tag clears
         /// the tag object.
         /// </summary>
-        internal static void SetIndentTag(Token token, IndentTagBase tag)
+        internal static void SetIndentTag(this Token token, IndentTagBase tag)
         {
             if (token == null)
             {
@@ -1038,7 +1038,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
         /// A CRLF pair counts as one line break, and a lone CR or a lone LF counts as one each.
         /// "\r\n\n" gives 2.
         /// </summary>
-        internal static int GetLineBreakCount(GarbageContainer garbage)
+        internal static int GetLineBreakCount(this GarbageContainer garbage)
         {
             int count = 0;
             String text = garbage.Text;
@@ -1389,7 +1389,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
             return FindTokenParentFromSortedSource(token, s_statements, new BitSet(new int[] { }));
         }
 
-        internal static Token GetParentStatement(Token token)
+        internal static Token GetParentStatement(this Token token)
         {
             return FindParent(token, s_parentStatementsIds);
         }
