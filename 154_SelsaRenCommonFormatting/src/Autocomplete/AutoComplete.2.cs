@@ -28,6 +28,7 @@ using SelsaRen.Common.Formatting.Autocomplete.Types.Filter;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ConnectionManaging;
 using SelsaRen.Common.Undocumented;
 using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Autocomplete
 {

@@ -23,6 +23,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml;
 using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Autocomplete
 {

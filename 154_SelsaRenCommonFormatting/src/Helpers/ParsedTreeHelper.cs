@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper;
 
 namespace SelsaRen.Common.Formatting.Helpers
 {

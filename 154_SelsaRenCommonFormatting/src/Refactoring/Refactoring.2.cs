@@ -49,6 +49,9 @@ using SelsaRen.Common.Formatting.Refactoring.Types;
 using Warning = SelsaRen.Common.Refactoring.Types.Warning;
 using Summary = SelsaRen.Common.Refactoring.Types.Summary;
 using Location = SelsaRen.Common.Refactoring.Types.Location;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
+using SqlDataType = SelsaRen.Common.Formatting.Refactoring.Types.SqlDataType;
+using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper;
 
 namespace SelsaRen.Common.Formatting.Refactoring
 {

@@ -22,6 +22,8 @@ using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Enums;
 using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
+using ScriptObject = SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject;
+using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper;
 
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 {

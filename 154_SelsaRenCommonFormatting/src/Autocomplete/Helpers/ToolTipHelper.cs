@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 {

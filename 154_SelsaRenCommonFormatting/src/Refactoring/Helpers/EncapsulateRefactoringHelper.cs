@@ -17,6 +17,7 @@ using System.Globalization;
 using System.IO;
 using Resource = SelsaRen.Common.Formatting.Properties.Resource;
 using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 {

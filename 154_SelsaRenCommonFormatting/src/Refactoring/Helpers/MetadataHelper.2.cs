@@ -13,6 +13,7 @@ using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using System.Collections;
 using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
+using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 {

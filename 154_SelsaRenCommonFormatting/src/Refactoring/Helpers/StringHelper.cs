@@ -8,6 +8,7 @@ using System.Text;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 {

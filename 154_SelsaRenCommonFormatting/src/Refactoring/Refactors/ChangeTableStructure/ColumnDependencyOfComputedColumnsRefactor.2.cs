@@ -6,6 +6,7 @@ using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser.Tables;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Scripting;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {

@@ -16,6 +16,7 @@ using SelsaRen.Common.GrammarParser.Tokens;
 using System.Linq;
 using System.Globalization;
 using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {

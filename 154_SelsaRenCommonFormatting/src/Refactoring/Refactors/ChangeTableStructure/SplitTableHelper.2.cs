@@ -24,6 +24,8 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Comments;
 
 using Message=SelsaRen.Common.Formatting.Properties.SplitTableMessages;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
+using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {

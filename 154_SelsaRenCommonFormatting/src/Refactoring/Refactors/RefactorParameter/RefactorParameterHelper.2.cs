@@ -14,6 +14,7 @@ using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using Parameter = SelsaRen.Common.Refactoring.Types.Parameter;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 {

@@ -11,6 +11,7 @@ using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System;
 using System.Globalization;
+using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 {
