@@ -74,7 +74,7 @@ namespace SelsaRen.Common.Formatting.Formatting
             }
             catch (Exception ex)
             {
-                FormattingLogger.Instance.Exception(ex);
+                SelsaRen.Common.Formatting.FormattingLogger.Instance.Exception(ex);
             }
         }
 
@@ -107,7 +107,7 @@ namespace SelsaRen.Common.Formatting.Formatting
 
             if (!this.TryGetValue(listType, out output))
             {
-                FormattingLogger.Instance.Error("Options for parenthesis type \"{0}\" not found", listType.ToString());
+                SelsaRen.Common.Formatting.FormattingLogger.Instance.Error("Options for parenthesis type \"{0}\" not found", listType.ToString());
             }
 
             return output;

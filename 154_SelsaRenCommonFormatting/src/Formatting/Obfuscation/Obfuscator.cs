@@ -211,7 +211,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Obfuscation
 
         private static void Log(string input)
         {
-            FormattingLogger.Instance.Info(input);
+            SelsaRen.Common.Formatting.FormattingLogger.Instance.Info(input);
         }
 
         /// <summary>

@@ -17,8 +17,6 @@ using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 {
-	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
-
 	/// <summary>
 	/// Metadata helper
 	/// </summary>

@@ -140,7 +140,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Case
             }
             catch (System.Exception ex)
             {
-                FormattingLogger.Instance.Exception(ex);
+                SelsaRen.Common.Formatting.FormattingLogger.Instance.Exception(ex);
             }
         }
 

@@ -87,7 +87,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
             }
             catch (Exception ex)
             {
-                FormattingLogger.Instance.Exception(ex);
+                SelsaRen.Common.Formatting.FormattingLogger.Instance.Exception(ex);
             }
         }
 
@@ -109,7 +109,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
             ParenthesisTypeOptions option = new ParenthesisTypeOptions(parenthesisType);
             if (!this.TryGetValue(parenthesisType, out option))
             {
-                FormattingLogger.Instance.Error("Options for parenthesis type \"{0}\" not found", parenthesisType.ToString());
+                SelsaRen.Common.Formatting.FormattingLogger.Instance.Error("Options for parenthesis type \"{0}\" not found", parenthesisType.ToString());
             }
             return option;
         }

@@ -49,7 +49,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Queries
             }
             catch (Exception e)
             {
-                FormattingLogger.Instance.Error("Error in object cloning for token: {0} - ex: {1}",
+                SelsaRen.Common.Formatting.FormattingLogger.Instance.Error("Error in object cloning for token: {0} - ex: {1}",
                     token.TextWithGarbage, e.Message);
             }
             if (formattedToken == null)
