@@ -25,6 +25,7 @@ using SelsaRen.Common.Formatting.SyntaxHighlighting;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Formatting
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using SelsaRen.Common.GrammarParser.Tokens;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 {

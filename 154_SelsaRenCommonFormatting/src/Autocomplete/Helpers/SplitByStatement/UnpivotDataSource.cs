@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using SelsaRen.Common.GrammarParser.Symbols;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Formatting.SyntaxHighlighting;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 {

@@ -3,6 +3,7 @@ using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Symbols;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Formatting.SyntaxHighlighting;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 {

@@ -7,6 +7,7 @@ using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System.IO;
 using System.Text;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Formatting.Formatters.Comments
 {

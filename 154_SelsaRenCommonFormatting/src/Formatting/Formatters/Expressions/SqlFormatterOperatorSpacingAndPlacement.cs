@@ -7,6 +7,7 @@ using SelsaRen.Common.Formatting.Formatting.Formatters.Indents;
 using SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Formatting.Formatters.Expressions
 {

@@ -22,6 +22,7 @@ using System.Xml;
 using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 using Summary = SelsaRen.Diff.Engine.Comments.Summary;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {

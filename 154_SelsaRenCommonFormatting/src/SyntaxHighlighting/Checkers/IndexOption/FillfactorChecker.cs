@@ -2,6 +2,7 @@ using System;
 using SelsaRen.Common.Formatting.Properties;
 using SelsaRen.Common.GrammarParser.Symbols;
 using SelsaRen.Common.GrammarParser.Tokens;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.IndexOption
 {

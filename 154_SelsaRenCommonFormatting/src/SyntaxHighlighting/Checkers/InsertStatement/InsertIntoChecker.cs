@@ -11,6 +11,7 @@ using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Symbols;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Enums;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.InsertStatement
 {

@@ -4,6 +4,7 @@ using SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Metadata;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Symbols;
 using SelsaRen.Common.GrammarParser.Tokens;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.InsertStatement
 {

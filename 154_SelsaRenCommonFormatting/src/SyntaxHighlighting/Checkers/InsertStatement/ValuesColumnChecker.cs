@@ -3,6 +3,7 @@ using SelsaRen.Common.Formatting.Properties;
 using SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Metadata;
 using SelsaRen.Common.GrammarParser.Symbols;
 using SelsaRen.Common.GrammarParser.Tokens;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.InsertStatement
 {

@@ -4,6 +4,7 @@ using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Symbols;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Labels
 {
