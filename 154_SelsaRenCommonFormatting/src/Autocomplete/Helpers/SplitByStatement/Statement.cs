@@ -16,20 +16,20 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 
         private readonly SplitByGoResult m_splitByGoResult;
 
-        private readonly bool m_initializeChilds;
+        private readonly bool m_isStatement;
 
         private bool m_childsInitialized;
 
-        internal Statement(SplitByGoResult splitByGoResult, Location beginLocation, string sqlTemplate, bool initializeChilds)
+        internal Statement(SplitByGoResult splitByGoResult, Location beginLocation, string sqlTemplate, bool isStatement)
         {
             m_splitByGoResult = splitByGoResult;
             BeginLocation = beginLocation;
             SqlTemplate = sqlTemplate;
-            m_initializeChilds = initializeChilds;
+            m_isStatement = isStatement;
         }
 
         internal Statement(SplitByGoResult splitByGoResult, Location beginLocation, string sqlTemplate)
-            : this(splitByGoResult, beginLocation, sqlTemplate, true)
+            : this(splitByGoResult, beginLocation, sqlTemplate, false)
         {
         }
 
@@ -38,8 +38,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
         {
         }
 
-        internal Statement(SplitByGoResult splitByGoResult, GrammarParser.Location beginLocation, string sqlTemplate, bool initializeChilds)
-            : this(splitByGoResult, new Location(beginLocation), sqlTemplate, initializeChilds)
+        internal Statement(SplitByGoResult splitByGoResult, GrammarParser.Location beginLocation, string sqlTemplate, bool isStatement)
+            : this(splitByGoResult, new Location(beginLocation), sqlTemplate, isStatement)
         {
         }
 
@@ -58,11 +58,16 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
         {
         }
 
+        internal Statement(SplitByGoResult splitByGoResult, bool isStatement)
+            : this(splitByGoResult, new Location(splitByGoResult.ActualLocation), "{0}", isStatement)
+        {
+        }
+
         /// <summary>
         /// Takes the place of a plain statement: same block, location, template and terminals
         /// </summary>
-        internal Statement(Statement statement, bool initializeChilds)
-            : this(statement.SplitByGoResult, statement.BeginLocation, statement.SqlTemplate, initializeChilds)
+        internal Statement(Statement statement, bool isStatement)
+            : this(statement.SplitByGoResult, statement.BeginLocation, statement.SqlTemplate, isStatement)
         {
             IsErrorStatement = statement.IsErrorStatement;
             m_terminals.AddRange(statement.Terminals);
@@ -78,7 +83,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 
         public bool IsErrorStatement { get; set; }
 
-        public virtual bool IsStatement => true;
+        public virtual bool IsStatement => m_isStatement;
 
         public virtual IEnumerable<Statement> GetChilds()
         {
@@ -87,7 +92,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 
         public void InitializeChilds()
         {
-            if (m_initializeChilds && !m_childsInitialized)
+            if (!m_childsInitialized)
             {
                 m_childsInitialized = true;
                 InternalInitializeChilds();

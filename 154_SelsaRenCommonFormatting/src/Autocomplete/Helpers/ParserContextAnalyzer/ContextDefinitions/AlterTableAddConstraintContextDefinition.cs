@@ -12,8 +12,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
             : base(contextType)
         {
         }
-        internal AlterTableAddConstraintContextDefinition(ParserContext contextType, bool exactMatch)
-            : base(contextType, exactMatch)
+        internal AlterTableAddConstraintContextDefinition(ParserContext contextType, bool exactContext)
+            : base(contextType, exactContext)
         {
         }
     }

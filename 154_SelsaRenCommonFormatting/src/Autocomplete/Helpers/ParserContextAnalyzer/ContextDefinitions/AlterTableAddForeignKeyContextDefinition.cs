@@ -12,8 +12,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
             : base(contextType)
         {
         }
-        internal AlterTableAddForeignKeyContextDefinition(ParserContext contextType, bool exactMatch)
-            : base(contextType, exactMatch)
+        internal AlterTableAddForeignKeyContextDefinition(ParserContext contextType, bool exactContext)
+            : base(contextType, exactContext)
         {
         }
     }

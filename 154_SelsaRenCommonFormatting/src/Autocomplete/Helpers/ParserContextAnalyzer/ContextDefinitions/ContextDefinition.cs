@@ -10,10 +10,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
         {
             this.ContextType = contextType;
         }
-        internal ContextDefinition(ParserContext contextType, bool exactMatch)
+        internal ContextDefinition(ParserContext contextType, bool exactContext)
         {
             this.ContextType = contextType;
-            this.ExactMatch = exactMatch;
+            this.ExactMatch = exactContext;
         }
 
         public ParserContext ContextType { get; }

@@ -12,8 +12,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
             : base(contextType)
         {
         }
-        internal CreateIndexContextDefinition(ParserContext contextType, bool exactMatch)
-            : base(contextType, exactMatch)
+        internal CreateIndexContextDefinition(ParserContext contextType, bool exactContext)
+            : base(contextType, exactContext)
         {
         }
 

@@ -11,8 +11,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
             : base(contextType)
         {
         }
-        internal CreateXmlIndexUsingContextDefinition(ParserContext contextType, bool exactMatch)
-            : base(contextType, exactMatch)
+        internal CreateXmlIndexUsingContextDefinition(ParserContext contextType, bool exactContext)
+            : base(contextType, exactContext)
         {
         }
 

@@ -15,8 +15,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
         {
 
         }
-        internal DataSourcesContextDefinition(ParserContext parserContext, bool exactMatch)
-            : base(parserContext, exactMatch)
+        internal DataSourcesContextDefinition(ParserContext parserContext, bool exactContext)
+            : base(parserContext, exactContext)
         {
 
         }

@@ -11,8 +11,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
         {
         }
 
-        internal FindDestinationObjectContextDefinition(ParserContext contextType, bool exactMatch)
-            : base(contextType, exactMatch)
+        internal FindDestinationObjectContextDefinition(ParserContext contextType, bool exactContext)
+            : base(contextType, exactContext)
         {
         }
     }

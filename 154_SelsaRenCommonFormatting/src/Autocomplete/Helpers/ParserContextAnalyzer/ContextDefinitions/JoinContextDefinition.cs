@@ -13,8 +13,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
         {
             this.CrossJoin = crossJoin;
         }
-        internal JoinContextDefinition(ParserContext contextType, bool crossJoin, bool exactMatch)
-            : base(contextType, exactMatch)
+        internal JoinContextDefinition(ParserContext contextType, bool crossJoin, bool exactContext)
+            : base(contextType, exactContext)
         {
             this.CrossJoin = crossJoin;
         }

@@ -10,8 +10,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
         {
         }
 
-        internal MergeWhenMatchContextDefinition(ParserContext contextType, bool exactMatch)
-            : base(contextType, exactMatch)
+        internal MergeWhenMatchContextDefinition(ParserContext contextType, bool exactContext)
+            : base(contextType, exactContext)
         {
             // Only this constructor creates the dictionary, so after the single-argument
             // constructor TableNames stays null until it is assigned.

@@ -84,7 +84,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
         /// <summary>
         /// Initializes a new instance of the <see cref="ContextGroupDefinition"/> class.
         /// </summary>
-        internal ContextGroupDefinition(IEnumerable<TemplateDefinition> data, HeadType headType, TailType tailType)
+        internal ContextGroupDefinition(IEnumerable<TemplateDefinition> data, HeadType headType, TailType tailType = TailType.WithoutHead)
         {
             m_data = new List<TemplateDefinition>(data);
             m_headType = headType;
