@@ -738,7 +738,7 @@ namespace SelsaRen.Common.Formatting.Formatting
 					// them statements while parsing is still going on.
 					InitializeFormattingThreads();
 				}
-				m_parser.Run( text, Tokenizer.DataSource.Text );
+				m_parser.Run( text, Tokenizer.DataSource.String );
 
 				// The combiner holds back statements until it sees a terminator, so Finish flushes
 				// the last one before results are read.
@@ -999,7 +999,7 @@ namespace SelsaRen.Common.Formatting.Formatting
 		public static NonterminalToken ParseSql( string input )
 		{
 			var parser = new Parser( new Tokenizer( new Grammar( GrammarType.MSSQL, false ) ) ) { Mode = Parser.TokenMode.AST };
-			parser.Run( input, Tokenizer.DataSource.Text );
+			parser.Run( input, Tokenizer.DataSource.String );
 			return parser.RootToken;
 		}
 
@@ -1049,7 +1049,7 @@ namespace SelsaRen.Common.Formatting.Formatting
 			TimerHelper timerHelper = formattingRules.TimerHelper;
 			timerHelper.Start();
 			formattingRules.Log( "Start parsing of input ..." );
-			formattingRules.Parser.Run( input, Tokenizer.DataSource.Text );
+			formattingRules.Parser.Run( input, Tokenizer.DataSource.String );
 			if( formattingRules.Parser.Errors.Count == 0 )
 			{
 				if( inputLength < MAX_TEXT_LENGTH_TO_SAVE_TREE )

@@ -129,7 +129,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 			CurrentTerminal = null;
 
 			m_tokenizer = new Tokenizer(GrammarLoader.Grammar);
-			m_tokenizer.Initialize(m_text, Tokenizer.DataSource.StringReader);
+			m_tokenizer.Initialize(m_text, Tokenizer.DataSource.String);
 		}
 
 		private static List<TerminalToken> ResolveLexicalError(string text, Location location)
@@ -169,7 +169,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
 						using (var tokenizer = new Tokenizer(GrammarLoader.Grammar))
 						{
-							tokenizer.Initialize(text, Tokenizer.DataSource.StringReader);
+							tokenizer.Initialize(text, Tokenizer.DataSource.String);
 							var errorLocation = new SelsaRen.Common.Formatting.SyntaxHighlighting.Location(location);
 							char last = '\0';
 							// Advances the error start past the error text, giving the origin for

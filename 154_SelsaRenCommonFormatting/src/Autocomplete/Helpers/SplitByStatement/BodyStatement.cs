@@ -51,7 +51,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                 // Substatement and error-skipping options let a body holding a broken statement
                 // still produce statements for the rest.
                 theParser.States = Parser.OptionStates.Substatement | Parser.OptionStates.STopFromErrors | Parser.OptionStates.SkipOnError;
-                theParser.Run(src, Tokenizer.DataSource.Sql);
+                theParser.Run(src, Tokenizer.DataSource.String);
             }
 
             // The parser callback gives only start locations; this call fills each statement with

@@ -144,7 +144,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.Def
             // All objects bodies definition must be valid
             foreach (SqlBody body in obj.Bodies)
             {
-                m_parser.Run(body.Body, Tokenizer.DataSource.Database);
+                m_parser.Run(body.Body, Tokenizer.DataSource.String);
                 if (m_parser.RootToken == null)
                 {
                     ProcessError(Resource.ERROROBJECTBODYCANNOTBEPARSED, obj.Name, m_parser.Errors);
