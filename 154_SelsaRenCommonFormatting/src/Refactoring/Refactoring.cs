@@ -3658,7 +3658,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
 
                 // The parser drives the whole run. Statement callbacks or worker tasks fire from
                 // inside this call.
-                m_parser.Run(text, Tokenizer.DataSource.String);
+                m_parser.Run(text, Tokenizer.DataSource.Text);
 
                 if (inUseMultiCpu)
                 {

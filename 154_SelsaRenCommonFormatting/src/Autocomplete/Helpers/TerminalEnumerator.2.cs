@@ -120,7 +120,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                         text = text.Remove(0, lineBreak);
                         using (var tokenizer = new Tokenizer(GrammarLoader.Grammar))
                         {
-                            tokenizer.Initialize(text, Tokenizer.DataSource.String);
+                            tokenizer.Initialize(text, Tokenizer.DataSource.Text);
                             var baseLocation = new SelsaRen.Common.Formatting.SyntaxHighlighting.Location(location);
                             char firstCharOnLine = '\0';
                             // The base for the re-tokenized tail is the start location moved past
@@ -184,7 +184,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         {
             CurrentTerminal = null;
             m_tokenizer = new Tokenizer(GrammarLoader.Grammar);
-            m_tokenizer.Initialize(m_text, Tokenizer.DataSource.String);
+            m_tokenizer.Initialize(m_text, Tokenizer.DataSource.Text);
         }
     }
 }

@@ -27,17 +27,6 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers
 		protected abstract void Check(Token token, T context);
 
 		/// <summary>
-		/// Throws ArgumentNullException for a missing argument of Check.
-		/// </summary>
-		protected static void ThrowIfArgumentNull(object argument, string name)
-		{
-			if (argument == null)
-			{
-				throw new System.ArgumentNullException(name);
-			}
-		}
-
-		/// <summary>
 		/// Runs the check.
 		/// </summary>
 		/// <param name="token">The token.</param>

@@ -13,6 +13,14 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers
 
         protected abstract void Check(Token token, T context);
 
+        protected static void ThrowIfArgumentNull(object argument, string name)
+        {
+            if (argument == null)
+            {
+                throw new System.ArgumentNullException(name);
+            }
+        }
+
         #endregion
 
         public override string ToString()
