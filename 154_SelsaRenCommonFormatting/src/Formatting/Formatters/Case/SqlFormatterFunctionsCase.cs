@@ -1,3 +1,4 @@
+using SelsaRen.Common.Formatting.Formatting.Formatters.Helpers;
 using SelsaRen.Common.Formatting.Formatting.Enums;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System.Collections.Generic;

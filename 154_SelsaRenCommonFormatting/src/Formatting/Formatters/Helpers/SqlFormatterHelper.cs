@@ -16,6 +16,69 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
 {
     internal static class SqlFormatterHelper
     {
+        /// <summary>
+        /// One blank, the garbage put between tokens
+        /// </summary>
+        internal const string SpaceString = " ";
+
+        /// <summary>
+        /// Adds the terminals of the symbol under the token, in text order
+        /// </summary>
+        internal static void GetTerminalTokensByType(this Token token, int symbolIndex, ICollection<Token> result)
+        {
+            if (token.IsTerminal)
+            {
+                if (token.Symbol.Index == symbolIndex)
+                {
+                    result.Add(token);
+                }
+
+                return;
+            }
+
+            foreach (Token child in token.AsNonterminal.Tokens)
+            {
+                child.GetTerminalTokensByType(symbolIndex, result);
+            }
+        }
+
+        /// <summary>
+        /// Adds the terminals under each nonterminal of the symbol under the token, in text order
+        /// </summary>
+        internal static void GetTerminalTokensByTypeNested(this Token token, int symbolIndex, ICollection<Token> result)
+        {
+            if (token.IsTerminal)
+            {
+                return;
+            }
+
+            foreach (Token child in token.AsNonterminal.Tokens)
+            {
+                if (!child.IsTerminal && child.Symbol.Index == symbolIndex)
+                {
+                    AddTerminals(child, result);
+                }
+                else
+                {
+                    child.GetTerminalTokensByTypeNested(symbolIndex, result);
+                }
+            }
+        }
+
+        private static void AddTerminals(Token token, ICollection<Token> result)
+        {
+            if (token.IsTerminal)
+            {
+                result.Add(token);
+                return;
+            }
+
+            foreach (Token child in token.AsNonterminal.Tokens)
+            {
+                AddTerminals(child, result);
+            }
+        }
+
         private static readonly int[] s_logicalOperations =
             new int[] { 1655, 1746, };
         private static readonly int[] s_logicalOperators =
