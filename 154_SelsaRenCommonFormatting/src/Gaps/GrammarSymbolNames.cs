@@ -1461,4 +1461,19 @@ namespace SelsaRen.Common
     {
         public const int EUsing = 101185;
     }
+    internal static class SqlParserObjectsIds
+    {
+        public const int beginEndBlock = 130001;
+        public const int createFunctionStatement = 130002;
+        public const int externalNameMethod = 130003;
+        public const int function = 130004;
+        public const int functionReturnTypes = 130005;
+        public const int lrrRuleCreateOrAlterFunctionStatement2 = 130006;
+        public const int openDate = 130007;
+        public const int scalarFunctionBody = 130008;
+        public const int scalarFunctionReturn = 130009;
+        public const int selectStatement = 130010;
+        public const int tabularFunctionReturn = 130011;
+        public const int variable = 130012;
+    }
 }
