@@ -5,11 +5,8 @@ using SelsaRen.Diff.Engine.Helper;
 using SelsaRen.Diff.Properties;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.WorkWith;
-using SelsaRen.Common.Security.SecurityBrowser;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.Db;
-using SelsaRen.Diff.Common.Source_Control;
 
 namespace SelsaRen.Diff.Engine.Db
 {
@@ -24,7 +21,7 @@ namespace SelsaRen.Diff.Engine.Db
         /// Default compatibility level
         /// </summary>
         public const ScriptCompatibilityLevel DefaultCompatibilityLevel =
-                ScriptCompatibilityLevel.sql120;
+                ScriptCompatibilityLevel.Sql2014;
 
         /// <summary>
         /// Backing field for DiffSourceType. The setter also keeps the base SourceType in step, so
