@@ -288,8 +288,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
 			AddStatementsText(text, textLocation, previousStatementResult, list);
 
-			ParserContextAnalyzer.ParserStack stack;
-			ParserContextAnalyzer.ParserContextDefinition parserContextDefinition;
+			Helpers.ParserContextAnalyzer.ParserStack stack;
+			Helpers.ParserContextAnalyzer.ParserContextDefinition parserContextDefinition;
 			IList<TerminalToken> allTerminalTokens;
 
 			GetParserContextDefinition(list, out stack, out parserContextDefinition, out allTerminalTokens);

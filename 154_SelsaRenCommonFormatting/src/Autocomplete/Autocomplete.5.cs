@@ -103,15 +103,15 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 			// caret can be located.
 			ParseTerminals(splitByGoResult.CurrentGoBlockAllTerminals, splitByGoResult);
 
-			SplitByStatement.Statement statement = null;
-			SplitByStatement.Statement previousStatement = null;
-			SplitByStatement.SplitByStatementResult previousSplitByStatementResult = new Helpers.SplitByStatement.SplitByStatementResult();
-			SplitByStatement.SplitByStatementResult statementSplitByStatementResult = new Helpers.SplitByStatement.SplitByStatementResult();
+			Helpers.SplitByStatement.Statement statement = null;
+			Helpers.SplitByStatement.Statement previousStatement = null;
+			Helpers.SplitByStatement.SplitByStatementResult previousSplitByStatementResult = new Helpers.SplitByStatement.SplitByStatementResult();
+			Helpers.SplitByStatement.SplitByStatementResult statementSplitByStatementResult = new Helpers.SplitByStatement.SplitByStatementResult();
 			GetPreviousAndCurrentStatement(baseLocation, splitByGoResult, ref statement, ref previousStatement, previousSplitByStatementResult, statementSplitByStatementResult);
 
 			List<string> statements = new List<string>();
-			List<SplitByStatement.Statement> selectStatements = new List<SplitByStatement.Statement>();
-			List<SplitByStatement.Statement> declareStatements = new List<SplitByStatement.Statement>();
+			List<Helpers.SplitByStatement.Statement> selectStatements = new List<Helpers.SplitByStatement.Statement>();
+			List<Helpers.SplitByStatement.Statement> declareStatements = new List<Helpers.SplitByStatement.Statement>();
             
 			AnalyzeStatements(new AnalyzeStatementsParameters(splitByGoResult, statementSplitByStatementResult, 
 			                                                  statements, selectStatements, declareStatements));			
@@ -123,8 +123,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 			if (previousStatement != null)
 				AddStatementsText(text, baseLocation, previousSplitByStatementResult, statements);
 
-			ParserContextAnalyzer.ParserStack parserContextStack;
-			ParserContextAnalyzer.ParserContextDefinition parserContextDefinition;
+			Helpers.ParserContextAnalyzer.ParserStack parserContextStack;
+			Helpers.ParserContextAnalyzer.ParserContextDefinition parserContextDefinition;
 			IList<TerminalToken> onlyContextTerminals;
 			GetParserContextDefinition(statements,
 			                           out parserContextStack, out parserContextDefinition, out onlyContextTerminals);
@@ -182,7 +182,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
 				// The column picker is given no statements to process, so column and alias hints
 				// come only from the name typed in the string.
-				var columnPickerHelperData = new Helpers.Columns.ColumnPickerHelperData(hintDataSource, ParserContextAnalyzer.ParserContext.None,
+				var columnPickerHelperData = new Helpers.Columns.ColumnPickerHelperData(hintDataSource, Helpers.ParserContextAnalyzer.ParserContext.None,
 				                                                                              new Location(result.HintLocation), tabKey);
 				var columnPicker = new Helpers.Columns.ColumnPickerHelper(this, columnPickerHelperData,true);
 				columnPicker.GenerateColumnPickerHints(new List<Helpers.Columns.DataSourceProcessingStatement>(), objectNameFromString, null);

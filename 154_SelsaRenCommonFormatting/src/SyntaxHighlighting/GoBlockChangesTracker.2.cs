@@ -466,13 +466,13 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
         internal static ScriptObjectMetadataHelper GetTableVariableMetadata(List<Variable> variables, MetadataHelper databaseMetadata)
         {
             var metadata = new ScriptObjectMetadataHelper();
-            List<Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject> objects = new List<Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject>();
+            List<SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject> objects = new List<SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject>();
             foreach (Variable variable in variables)
             {
                 var tableVariable = variable as TableVariable;
                 if (tableVariable != null)
                 {
-                    var scriptObject = new Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject(null, metadata);
+                    var scriptObject = new SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject(null, metadata);
                     scriptObject.Name = tableVariable.Name;
                     // Columns come from the declaration itself, so they are not reloaded from the
                     // database.
@@ -492,7 +492,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                 var type = databaseMetadata.FindObject(new ObjectName(variable.Type), SqlTypes.DataType);
                 if ((null != type) && (type.Columns.Count > 0))
                 {
-                    var scriptObject = new Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject(null, metadata);
+                    var scriptObject = new SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject(null, metadata);
                     scriptObject.Name = variable.Name;
                     scriptObject.NeedReloadColumns = false;
                     scriptObject.ObjectType = SqlTypes.TableVariable;

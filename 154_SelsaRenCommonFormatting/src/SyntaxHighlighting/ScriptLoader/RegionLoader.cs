@@ -16,8 +16,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptLoader
             if (context == null)
                 throw new ArgumentNullException("context");
 
-            context.Highlighter.AddScriptRegion(new Location(Formatting.Helpers.ParsedTreeHelper.GetBeginLocation(token)),
-                                                new Location(Formatting.Helpers.ParsedTreeHelper.GetEndLocation(token, false)));
+            context.Highlighter.AddScriptRegion(new Location(SelsaRen.Common.Formatting.Helpers.ParsedTreeHelper.GetBeginLocation(token)),
+                                                new Location(SelsaRen.Common.Formatting.Helpers.ParsedTreeHelper.GetEndLocation(token, false)));
         }
 
     }

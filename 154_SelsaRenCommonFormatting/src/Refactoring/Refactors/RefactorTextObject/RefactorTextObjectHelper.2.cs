@@ -248,17 +248,17 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
         {
             var refactors = new RefactorEntryList();
 
-            ObjectFoundRefactor schemaBindRefactor = new SchemaBindingDetectRefactor(m_logger);
+            AbstractObjectFound schemaBindRefactor = new SchemaBindingDetectRefactor(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.TableSpec, schemaBindRefactor));
             refactors.Add(new RefactorEntry((int)ProductionIndex.ViewOptions, schemaBindRefactor));
 
-            ObjectFoundRefactor readWriteUpdateTextObjectFound = new ReadWriteUpdateTextObjectFound(m_logger);
+            AbstractObjectFound readWriteUpdateTextObjectFound = new ReadWriteUpdateTextObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.SelectStatement, readWriteUpdateTextObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.Update, readWriteUpdateTextObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.Delete, readWriteUpdateTextObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.ExecuteCall, new ExecuteObjectFound(m_logger)));
 
-            ObjectFoundRefactor alterRefactor = new AlterObjectFound(m_logger);
+            AbstractObjectFound alterRefactor = new AlterObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.AlterProcedure, alterRefactor));
             refactors.Add(new RefactorEntry((int)ProductionIndex.AlterFunction, alterRefactor));
             refactors.Add(new RefactorEntry((int)ProductionIndex.AlterTrigger, alterRefactor));
@@ -266,19 +266,19 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 
             refactors.Add(new RefactorEntry((int)ProductionIndex.DropObjects, new DropObjectFound(m_logger)));
 
-            ObjectFoundRefactor dmlTriggerObjectFound = new DmlTriggerObjectFound(m_logger);
+            AbstractObjectFound dmlTriggerObjectFound = new DmlTriggerObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.TriggerDMLClause, dmlTriggerObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.CreateTrigger, dmlTriggerObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.ObjectType, dmlTriggerObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.NotforReplication, dmlTriggerObjectFound));
 
-            ObjectFoundRefactor createUpdateStatisticsObjectFound = new CreateUpdateStatisticsObjectFound(m_logger);
+            AbstractObjectFound createUpdateStatisticsObjectFound = new CreateUpdateStatisticsObjectFound(m_logger);
             refactors.Add(new RefactorEntry(1999, createUpdateStatisticsObjectFound));
             refactors.Add(new RefactorEntry(2714, createUpdateStatisticsObjectFound));
 
             refactors.Add(new RefactorEntry((int)ProductionIndex.SetObject, new SetObjectFound(m_logger)));
             
-            ObjectFoundRefactor searchConditionObjectFound = new SearchConditionObjectFound(m_logger);
+            AbstractObjectFound searchConditionObjectFound = new SearchConditionObjectFound(m_logger);
             refactors.Add(new RefactorEntry(2310, searchConditionObjectFound));
             refactors.Add(new RefactorEntry(2731, searchConditionObjectFound));
             refactors.Add(new RefactorEntry(1907, searchConditionObjectFound));
@@ -288,7 +288,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
             refactors.Add(new RefactorEntry((int)ProductionIndex.AlterQueueStatement, searchConditionObjectFound));
             refactors.Add(new RefactorEntry(2304, searchConditionObjectFound));
 
-            ObjectFoundRefactor createAlterIndexObjectFound = new CreateAlterIndexObjectFound(m_logger);
+            AbstractObjectFound createAlterIndexObjectFound = new CreateAlterIndexObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.CreateIndex, createAlterIndexObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.AlterOrCreateXmlIndex, createAlterIndexObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.CreateVectorIndex, createAlterIndexObjectFound));
@@ -298,7 +298,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
             refactors.Add(new RefactorEntry((int)ProductionIndex.TruncateTable, new TruncateObjectFound(m_logger)));
             refactors.Add(new RefactorEntry((int)ProductionIndex.BulkInsert, new BulkInsertStatement(m_logger)));
 
-            ObjectFoundRefactor grantDenyRevokeObjectFound = new GrantDenyRevokeObjectFound(m_logger);
+            AbstractObjectFound grantDenyRevokeObjectFound = new GrantDenyRevokeObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.ObjectPermissionRightList, grantDenyRevokeObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.ObjectColumnPermissionRightList, grantDenyRevokeObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.ObjectPermissionColumnList, grantDenyRevokeObjectFound));
@@ -309,7 +309,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 
             refactors.Add(new RefactorEntry((int)ProductionIndex.FulltextIndexOptions, new FulltextIndexObjectFound(m_logger)));
 
-            ObjectFoundRefactor tableReferencesObjectFound = new TableReferencesObjectFound(m_logger);
+            AbstractObjectFound tableReferencesObjectFound = new TableReferencesObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.FromClause, tableReferencesObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.DmlWhenClause, tableReferencesObjectFound));
 

@@ -24,11 +24,11 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Trigger
                 // see http://msdn.microsoft.com/en-us/library/ms189799.aspx
                 if (!string.IsNullOrEmpty(name.DatabaseName))
                 {
-                    context.Highlighter.AddError(new SyntaxError(Formatting.Properties.Resource.ERRORDEFINITIONDBNAME, "CREATE/ALTER TRIGGER", triggerNameToken));
+                    context.Highlighter.AddError(new SyntaxError(SelsaRen.Common.Formatting.Properties.Resource.ERRORDEFINITIONDBNAME, "CREATE/ALTER TRIGGER", triggerNameToken));
                 }
                 if (!string.IsNullOrEmpty(name.SchemaName))
                 {
-                    context.Highlighter.AddError(new SyntaxError(Formatting.Properties.Resource.ERRORSCHEMADDLLOGONTRIGGER, triggerNameToken));
+                    context.Highlighter.AddError(new SyntaxError(SelsaRen.Common.Formatting.Properties.Resource.ERRORSCHEMADDLLOGONTRIGGER, triggerNameToken));
                 }
             }
         }

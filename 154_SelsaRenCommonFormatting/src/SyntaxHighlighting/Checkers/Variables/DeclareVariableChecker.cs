@@ -77,7 +77,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Variables
                 // reported as a duplicate.
                 if (!context.AddVariable(token.Text, isIdentity, identityColumnName))
                 {
-                    context.Highlighter.AddError(new SyntaxError(Formatting.Properties.Resource.ERRORVARIABLEALREADYDECLARED, token.Text, token));
+                    context.Highlighter.AddError(new SyntaxError(SelsaRen.Common.Formatting.Properties.Resource.ERRORVARIABLEALREADYDECLARED, token.Text, token));
                 }
             }
             else
@@ -95,7 +95,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Variables
 
                 if (var == null)
                 {
-                    errorTemplate = tableVariableSearch ? Formatting.Properties.Resource.ERRORMUSTDECLARETABLEVARIABLE : Formatting.Properties.Resource.ERRORMUSTDECLARESCALARVARIABLE;
+                    errorTemplate = tableVariableSearch ? SelsaRen.Common.Formatting.Properties.Resource.ERRORMUSTDECLARETABLEVARIABLE : SelsaRen.Common.Formatting.Properties.Resource.ERRORMUSTDECLARESCALARVARIABLE;
                     context.Highlighter.AddError(new SyntaxError(errorTemplate, token.Text, token));
                     return;
                 }
@@ -105,7 +105,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Variables
                 if (tableVariableSearch && !var.IsTableVariable)
                 {
                     VariableCheck check = new VariableCheck(var,
-                        new SyntaxError(Formatting.Properties.Resource.ERRORMUSTDECLARETABLEVARIABLE, token.Text, token),
+                        new SyntaxError(SelsaRen.Common.Formatting.Properties.Resource.ERRORMUSTDECLARETABLEVARIABLE, token.Text, token),
                         context.Highlighter.ChangesTracker.BaseLocation);
 
                     context.Highlighter.AddMetadataCheck(check);

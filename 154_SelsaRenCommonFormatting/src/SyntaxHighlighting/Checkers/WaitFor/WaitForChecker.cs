@@ -181,7 +181,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.WaitFor
                 string timeValue = ObjectName.GetObjectName(wordToken).Name.Replace("'", string.Empty);
                 if (!IsValidTimeSyntax(timeValue, timeFormats))
                 {
-                    context.Highlighter.AddError(new SyntaxError(String.Format(CultureInfo.InvariantCulture, Formatting.Properties.Resource.ERRORWAITFORTIMESYNTAX, timeValue), wordToken));
+                    context.Highlighter.AddError(new SyntaxError(String.Format(CultureInfo.InvariantCulture, SelsaRen.Common.Formatting.Properties.Resource.ERRORWAITFORTIMESYNTAX, timeValue), wordToken));
                 }
             }
 

@@ -38,7 +38,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.While
             {
                 // The keyword is upper-cased with invariant culture so the message reads the same
                 // in every locale.
-                context.Highlighter.AddError(new SyntaxError(Formatting.Properties.Resource.ERRORCONTINUEBREAKSTATEMENTINNOTWHILE, token.Text.ToUpper(CultureInfo.InvariantCulture), token));
+                context.Highlighter.AddError(new SyntaxError(SelsaRen.Common.Formatting.Properties.Resource.ERRORCONTINUEBREAKSTATEMENTINNOTWHILE, token.Text.ToUpper(CultureInfo.InvariantCulture), token));
             }
         }
 
