@@ -843,7 +843,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
         internal virtual void RunParser(string text)
         {
-            m_parser.Run(text, DataSource.Script);
+            m_parser.Run(text, DataSource.String);
         }
 
         /// <summary>

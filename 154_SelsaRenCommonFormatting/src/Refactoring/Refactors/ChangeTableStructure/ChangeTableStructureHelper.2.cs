@@ -476,7 +476,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 		private ChangeTableStructureContext GetColumnDependenciesContextFromScript(string script)
 		{
 			// The shared Parser is re-run, so its RootToken is replaced by this script's tree.
-			Parser.Run(script, DataSource.Database);
+			Parser.Run(script, DataSource.String);
 			if (Parser.RootToken == null)
 			{
 				return null;

@@ -371,7 +371,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             string sourceName = StringHelper.EscapeStringIfNeed(localTable.Name);
             string getDataScript = String.Format(CultureInfo.InvariantCulture, "SELECT * FROM ( SELECT {0} FROM {1} AS {2} INNER JOIN {3} AS {4} ON ( {5} ) ) AS {6} ",
                                                  selectColumns, localTable.QualifiedName, "source", mainTable.QualifiedName, "main_source", joinColumns, sourceName);
-            Parser.Run(getDataScript, DataSource.SqlText);
+            Parser.Run(getDataScript, DataSource.String);
             if (Parser.Errors.Count > 0)
             {
                 foreach (ParserError error in Parser.Errors)
