@@ -14,6 +14,7 @@ using SelsaRen.Common.Refactoring.Helpers;
 using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Formatting.Helpers;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 {
@@ -359,7 +360,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 			return false;
 		}
 
-		internal static bool IsInternalFunction(string name)
+		internal static bool IsInternalFunction(this string name)
 		{
 			lock (s_namesLock)
 			{
@@ -372,7 +373,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 			return s_names?.BinarySearch(name, StringComparer.OrdinalIgnoreCase) >= 0;
 		}
 
-		internal static bool IsKeyword(string name)
+		internal static bool IsKeyword(this string name)
 		{
 			lock (s_symbolsLock)
 			{

@@ -8,20 +8,26 @@ using SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Diff.Engine.CoreProject;
+using static SelsaRen.Diff.Engine.CoreProject;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Xml;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
+using Summary = SelsaRen.Diff.Engine.Comments.Summary;
+using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
 	internal class ChangeTableStructureHelper : RefactorTextObjectHelper
 	{
 		protected readonly UpdateDataScriptStorage updateDataScriptStorage;
@@ -470,7 +476,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 		private ChangeTableStructureContext GetColumnDependenciesContextFromScript(string script)
 		{
 			// The shared Parser is re-run, so its RootToken is replaced by this script's tree.
-			Parser.Run(script, DataSource.Database);
+			Parser.Run(script, DataSource.String);
 			if (Parser.RootToken == null)
 			{
 				return null;

@@ -4,10 +4,12 @@ using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Scripting;
-using TT = SelsaRen.Common.GrammarParser.Tokens.TerminalType;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Collects the columns referenced in a table's element list, except those under computed column definitions
     /// </summary>

@@ -10,9 +10,12 @@ using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Helpers;
 using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement;
+using DataSource = SelsaRen.Common.Refactoring.Helpers.DataSource;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ExpandWildcards
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     class ExpandWildcardsInSelect : Refactor
     {
         public ExpandWildcardsInSelect(FormattingLogger logger)

@@ -9,9 +9,12 @@ using SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Helpers;
 using SelsaRen.Common.Refactoring.Refactors;
+using DataSource = SelsaRen.Common.Refactoring.Helpers.DataSource;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.QualifyObjectNames
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Qualifies column references in a SELECT-like statement, prefixing each unqualified column
     /// with its data source name and expanding already prefixed columns.

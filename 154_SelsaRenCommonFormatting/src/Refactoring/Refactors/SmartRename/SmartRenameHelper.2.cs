@@ -1,5 +1,7 @@
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     using System;
     using System.Collections.Generic;
     using System.Globalization;
@@ -16,6 +18,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
     using SelsaRen.Common.Formatting.Helpers;
     using SelsaRen.Common.Formatting.Refactoring.Helpers;
     using SelsaRen.Common.Refactoring.Enums;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 
     /// <summary>
     /// Main parser of dependent objects, when you use Smart rename
