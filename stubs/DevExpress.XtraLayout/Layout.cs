@@ -98,6 +98,7 @@ namespace DevExpress.XtraLayout
         }
 
         public bool IsHidden { get { return m_visibility == LayoutVisibility.Never || (ParentGroup != null && ParentGroup.IsHidden); } }
+        public bool Visible { get { return !IsHidden; } }
 
         internal virtual LayoutControl Owner { get { return ParentGroup?.Owner; } }
 

@@ -1,6 +1,7 @@
 using SelsaRen.Common.Db;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Settings;
+using SelsaRen.Common.Misc;
 using System;
 using System.IO;
 using System.Xml;

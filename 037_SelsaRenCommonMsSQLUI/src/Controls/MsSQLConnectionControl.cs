@@ -374,7 +374,7 @@ namespace SelsaRen.Common.MsSQL.UI.Controls
 			m_initializing = true;
 
 			InitializeComponent();
-			this.EnableTextEditContextMenuTheme();
+			Theming.EnableTextEditContextMenuTheme(this);
 			SetIcons();
 
 			UpdateAuthenticationMethod();

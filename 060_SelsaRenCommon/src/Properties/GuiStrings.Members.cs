@@ -217,5 +217,32 @@ namespace SelsaRen.Common.UI.Properties {
                 return ResourceManager.GetString("BatchScriptSaved", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Active Directory - Password.
+        /// </summary>
+        internal static string ActiveDirectory_PasswordAuthentication {
+            get {
+                return ResourceManager.GetString("ActiveDirectory_PasswordAuthentication", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Active Directory - Integrated.
+        /// </summary>
+        internal static string ActiveDirectory_IntegratedAuthentication {
+            get {
+                return ResourceManager.GetString("ActiveDirectory_IntegratedAuthentication", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Active Directory - Universal with MFA support.
+        /// </summary>
+        internal static string ActiveDirectory_InteractiveAuthentication {
+            get {
+                return ResourceManager.GetString("ActiveDirectory_InteractiveAuthentication", resourceCulture);
+            }
+        }
     }
 }

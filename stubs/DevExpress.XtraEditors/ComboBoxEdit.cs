@@ -1,0 +1,205 @@
+// Stand-in for the DevExpress combo box editors: a WinForms ComboBox whose drop-down list is mirrored by a list box that reports item clicks.
+using System;
+using System.Collections.ObjectModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Win;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Popup;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.ViewInfo;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
+
+    /// <summary>A drop-down entry: the description is shown, the value is kept, the image is drawn by index.</summary>
+    public class ImageComboBoxItem
+    {
+        public ImageComboBoxItem() { }
+        public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
+        public string Description { get; set; }
+        public object Value { get; set; }
+        public int ImageIndex { get; set; } = -1;
+        public override string ToString() { return Description ?? Value?.ToString() ?? string.Empty; }
+    }
+
+    /// <summary>The items of a combo editor; every change is handed to the ComboBox that shows them.</summary>
+    public class ComboBoxItemCollection : Collection<object>
+    {
+        private readonly ComboBox m_owner;
+
+        internal ComboBoxItemCollection(ComboBox owner) { m_owner = owner; }
+
+        public new int Add(object item) { base.Add(item); return Count - 1; }
+        public void AddRange(object[] items) { foreach (object item in items) Add(item); }
+
+        protected override void InsertItem(int index, object item) { base.InsertItem(index, item); m_owner.Items.Insert(index, item); }
+        protected override void RemoveItem(int index) { base.RemoveItem(index); m_owner.Items.RemoveAt(index); }
+        protected override void SetItem(int index, object item) { base.SetItem(index, item); m_owner.Items[index] = item; }
+        protected override void ClearItems() { base.ClearItems(); m_owner.Items.Clear(); }
+    }
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public class RepositoryItemComboBox : RepositoryItemButtonEdit
+    {
+        private TextEditStyles m_textEditStyle;
+
+        internal RepositoryItemComboBox(ComboBox owner) { Items = new ComboBoxItemCollection(owner); }
+
+        public ComboBoxItemCollection Items { get; }
+        public TextEditStyles TextEditStyle { get { return m_textEditStyle; } set { m_textEditStyle = value; Changed?.Invoke(); } }
+    }
+
+    public class RepositoryItemImageComboBox : RepositoryItemComboBox
+    {
+        internal RepositoryItemImageComboBox(ComboBox owner) : base(owner) { }
+
+        public ImageCollection SmallImages { get; set; }
+    }
+}
+
+namespace DevExpress.XtraEditors.ViewInfo
+{
+    /// <summary>Maps a point of a list box to the item shown there.</summary>
+    public class BaseListBoxViewInfo
+    {
+        private readonly ListBox m_listBox;
+
+        internal BaseListBoxViewInfo(ListBox listBox) { m_listBox = listBox; }
+
+        public class ItemInfo
+        {
+            internal ItemInfo(int index, object item) { Index = index; Item = item; }
+            public int Index { get; }
+            public object Item { get; }
+        }
+
+        public ItemInfo GetItemInfoByPoint(Point pt)
+        {
+            int index = m_listBox.TopIndex + pt.Y / Math.Max(1, m_listBox.ItemHeight);
+            return index >= 0 && index < m_listBox.Items.Count ? new ItemInfo(index, m_listBox.Items[index]) : null;
+        }
+    }
+}
+
+namespace DevExpress.XtraEditors.Popup
+{
+    /// <summary>The list of a drop-down; the combo editor raises its MouseClick on the item the user picks.</summary>
+    public class PopupListBox : ListBox
+    {
+        public object GetViewInfo() { return new BaseListBoxViewInfo(this); }
+
+        internal void ClickItem(int index)
+        {
+            OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, 1, index * Math.Max(1, ItemHeight) + 1, 0));
+        }
+    }
+
+    public class PopupListBoxForm : Control
+    {
+        public PopupListBoxForm() { ListBox = new PopupListBox(); }
+        public PopupListBox ListBox { get; }
+    }
+}
+
+namespace DevExpress.XtraEditors
+{
+    public class ListBoxDrawItemEventArgs : EventArgs
+    {
+        public ListBoxDrawItemEventArgs(object item, int index, AppearanceObject appearance) { Item = item; Index = index; Appearance = appearance; }
+        public object Item { get; }
+        public int Index { get; }
+        public AppearanceObject Appearance { get; }
+    }
+    public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
+
+    public class ComboBoxEdit : ComboBox, IPopupControl
+    {
+        private readonly PopupListBoxForm m_popupWindow = new PopupListBoxForm();
+        private bool m_droppingDown;
+
+        public ComboBoxEdit() { Properties = CreateProperties(); Properties.Changed = ApplyProperties; }
+
+        protected virtual RepositoryItemComboBox CreateProperties() { return new RepositoryItemComboBox(this); }
+
+        public RepositoryItemComboBox Properties { get; }
+        public IStyleController StyleController { get; set; }
+        public Control PopupWindow => m_popupWindow;
+        public event EventHandler Popup;
+        public event ButtonPressedEventHandler ButtonClick { add { Properties.ButtonClick += value; } remove { Properties.ButtonClick -= value; } }
+
+        public void ShowPopup()
+        {
+            if (!m_droppingDown)
+                DroppedDown = true;
+        }
+
+        /// <summary>Opening the list is a press of the combo button, then the popup shows the items.</summary>
+        protected override void OnDropDown(EventArgs e)
+        {
+            m_droppingDown = true;
+            try
+            {
+                base.OnDropDown(e);
+                EditorButton button = Properties.Buttons.FirstOrDefault(b => b.Kind == ButtonPredefines.Combo);
+                if (button != null)
+                    Properties.RaiseButtonClick(this, button);
+                m_popupWindow.ListBox.Items.Clear();
+                m_popupWindow.ListBox.Items.AddRange(Items.Cast<object>().ToArray());
+                Popup?.Invoke(this, EventArgs.Empty);
+            }
+            finally
+            {
+                m_droppingDown = false;
+            }
+        }
+
+        protected override void OnSelectionChangeCommitted(EventArgs e)
+        {
+            base.OnSelectionChangeCommitted(e);
+            if (SelectedIndex >= 0 && SelectedIndex < m_popupWindow.ListBox.Items.Count)
+                m_popupWindow.ListBox.ClickItem(SelectedIndex);
+        }
+
+        private void ApplyProperties()
+        {
+            DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+        }
+    }
+
+    /// <summary>A combo editor that draws each item's image and lets the owner change the font an item is drawn with.</summary>
+    public class ImageComboBoxEdit : ComboBoxEdit
+    {
+        public ImageComboBoxEdit() { DrawMode = DrawMode.OwnerDrawFixed; }
+
+        protected override RepositoryItemComboBox CreateProperties() { return new RepositoryItemImageComboBox(this); }
+
+        public new RepositoryItemImageComboBox Properties => (RepositoryItemImageComboBox)base.Properties;
+        public new event ListBoxDrawItemEventHandler DrawItem;
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            if (e.Index < 0 || e.Index >= Items.Count)
+                return;
+            object item = Items[e.Index];
+            var appearance = new AppearanceObject { Font = e.Font, ForeColor = e.ForeColor };
+            DrawItem?.Invoke(this, new ListBoxDrawItemEventArgs(item, e.Index, appearance));
+            int x = e.Bounds.X;
+            var imageItem = item as ImageComboBoxItem;
+            ImageCollection images = Properties.SmallImages;
+            if (imageItem != null && images != null && imageItem.ImageIndex >= 0 && imageItem.ImageIndex < images.Images.Count)
+            {
+                e.Graphics.DrawImage(images.Images[imageItem.ImageIndex], x, e.Bounds.Y, Math.Min(images.ImageSize.Width, e.Bounds.Height), Math.Min(images.ImageSize.Height, e.Bounds.Height));
+                x += images.ImageSize.Width + 2;
+            }
+            TextRenderer.DrawText(e.Graphics, GetItemText(item), appearance.Font, new Point(x, e.Bounds.Y), appearance.ForeColor);
+            e.DrawFocusRectangle();
+        }
+    }
+}
