@@ -1,6 +1,6 @@
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.MergeDiff.Commands.Shortcuts;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using SelsaRen.Common.MergeDiff.Utils;
 using System;
 using System.Runtime.CompilerServices;
@@ -280,7 +280,7 @@ namespace SelsaRen.Common.MergeDiff.Configuration
 
         public void initLogging()
         {
-            Logger.Level = LoggingLevel.Onlyexceptions;
+            Logger.Level = LoggingLevel.Error;
             Logger.LogFileName = "SelsaRen.Common.MergeDiff.txt";
             Logger.LogFolder = "SelsaRen.Common.MergeDiff.Log";
         }

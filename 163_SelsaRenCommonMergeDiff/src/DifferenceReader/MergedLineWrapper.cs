@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 
 namespace SelsaRen.Common.MergeDiff.DifferenceReader
 {

@@ -1,4 +1,3 @@
-using DevExpress.Utils.Commands;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using SelsaRen.Common.MergeDiff.Configuration;
-using DevExpress.XtraBars;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;

@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+
+namespace SelsaRen.Common.MergeDiff.UI
+{
+    /// <summary>
+    /// Base of the viewer's controls: keys pressed in a control run the shortcut commands bound to its type.
+    /// </summary>
+    public class UserControlBase : UserControl
+    {
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (Configuration.Configuration.INSTANCE.Shortcuts.ExecuteCommand(keyData, this))
+            {
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+    }
+}
