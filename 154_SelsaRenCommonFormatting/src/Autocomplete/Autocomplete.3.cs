@@ -1,10 +1,8 @@
 using SelsaRen.Common.Formatting.Autocomplete.Enums;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.GeneratedParser;
-using SelsaRen.Common.Formatting.Autocomplete.Helpers.GrammarParser;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.Metadata;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ObjectService;
-using SelsaRen.Common.Formatting.Autocomplete.Helpers.Scripting;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement;
 using SelsaRen.Common.Formatting.Autocomplete.Types;
 using SelsaRen.Common.Formatting.Autocomplete.Types.Hints;
@@ -24,6 +22,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml;
+using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
+using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Autocomplete
 {
@@ -288,8 +288,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
 			AddStatementsText(text, textLocation, previousStatementResult, list);
 
-			ParserContextAnalyzer.ParserStack stack;
-			ParserContextAnalyzer.ParserContextDefinition parserContextDefinition;
+			Helpers.ParserContextAnalyzer.ParserStack stack;
+			Helpers.ParserContextAnalyzer.ParserContextDefinition parserContextDefinition;
 			IList<TerminalToken> allTerminalTokens;
 
 			GetParserContextDefinition(list, out stack, out parserContextDefinition, out allTerminalTokens);

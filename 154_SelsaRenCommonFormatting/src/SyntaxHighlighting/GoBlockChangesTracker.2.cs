@@ -15,9 +15,10 @@ using SelsaRen.Common.Formatting.SyntaxHighlighting.Enum;
 using SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Helpers;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Enums;
+using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 {
     /// <summary>
@@ -465,13 +466,13 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
         internal static ScriptObjectMetadataHelper GetTableVariableMetadata(List<Variable> variables, MetadataHelper databaseMetadata)
         {
             var metadata = new ScriptObjectMetadataHelper();
-            List<Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject> objects = new List<Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject>();
+            List<SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject> objects = new List<SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject>();
             foreach (Variable variable in variables)
             {
                 var tableVariable = variable as TableVariable;
                 if (tableVariable != null)
                 {
-                    var scriptObject = new Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject(null, metadata);
+                    var scriptObject = new SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject(null, metadata);
                     scriptObject.Name = tableVariable.Name;
                     // Columns come from the declaration itself, so they are not reloaded from the
                     // database.
@@ -491,7 +492,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                 var type = databaseMetadata.FindObject(new ObjectName(variable.Type), SqlTypes.DataType);
                 if ((null != type) && (type.Columns.Count > 0))
                 {
-                    var scriptObject = new Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject(null, metadata);
+                    var scriptObject = new SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject(null, metadata);
                     scriptObject.Name = variable.Name;
                     scriptObject.NeedReloadColumns = false;
                     scriptObject.ObjectType = SqlTypes.TableVariable;
@@ -842,7 +843,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
         internal virtual void RunParser(string text)
         {
-            m_parser.Run(text, DataSource.Script);
+            m_parser.Run(text, DataSource.String);
         }
 
         /// <summary>

@@ -9,15 +9,19 @@ using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Comments;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.Formatting.Properties;
 using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System.Linq;
 using System.Globalization;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     internal class CreateAssociativeTableHelper : ChangeTableStructureHelper
     {
         private readonly List<SqlColumn> m_refColumns;
@@ -367,7 +371,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             string sourceName = StringHelper.EscapeStringIfNeed(localTable.Name);
             string getDataScript = String.Format(CultureInfo.InvariantCulture, "SELECT * FROM ( SELECT {0} FROM {1} AS {2} INNER JOIN {3} AS {4} ON ( {5} ) ) AS {6} ",
                                                  selectColumns, localTable.QualifiedName, "source", mainTable.QualifiedName, "main_source", joinColumns, sourceName);
-            Parser.Run(getDataScript, DataSource.SqlText);
+            Parser.Run(getDataScript, DataSource.String);
             if (Parser.Errors.Count > 0)
             {
                 foreach (ParserError error in Parser.Errors)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 using System.Text;
 using System.Xml;
 
@@ -13,7 +14,7 @@ using SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Helpers;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.Refactoring.Helpers;
@@ -23,9 +24,13 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Comments;
 
 using Message=SelsaRen.Common.Formatting.Properties.SplitTableMessages;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
+using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
+	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
 	/// <summary>
 	/// Helper for split table refactoring
 	/// </summary>

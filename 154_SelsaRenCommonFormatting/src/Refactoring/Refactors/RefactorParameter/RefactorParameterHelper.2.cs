@@ -9,14 +9,17 @@ using SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject;
 using SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using Parameter = SelsaRen.Common.Refactoring.Types.Parameter;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 {
+	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
 
 	internal class RefactorParameterHelper : RefactorTextObjectHelper
 	{

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using SelsaRen.Diff.Engine.CoreProject;
+using static SelsaRen.Diff.Engine.CoreProject;
 using SelsaRen.Common.Formatting.Formatting;
 using SelsaRen.Common.Formatting.Helpers;
 using SelsaRen.Common.Formatting.Refactoring.Helpers;
@@ -16,9 +16,13 @@ using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using CoreProjectUpdateTableDataDelegate = SelsaRen.Diff.Engine.CoreProject.UpdateTableDataDelegate;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
+using Warning = SelsaRen.Common.Refactoring.Types.Warning;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Parses the SQL text of stored objects, runs refactoring rules over each parse tree and
     /// tracks renamed objects and their synonyms. Owns one parser, disposed in Dispose, and a
@@ -244,17 +248,17 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
         {
             var refactors = new RefactorEntryList();
 
-            ObjectFoundRefactor schemaBindRefactor = new SchemaBindingDetectRefactor(m_logger);
+            AbstractObjectFound schemaBindRefactor = new SchemaBindingDetectRefactor(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.TableSpec, schemaBindRefactor));
             refactors.Add(new RefactorEntry((int)ProductionIndex.ViewOptions, schemaBindRefactor));
 
-            ObjectFoundRefactor readWriteUpdateTextObjectFound = new ReadWriteUpdateTextObjectFound(m_logger);
+            AbstractObjectFound readWriteUpdateTextObjectFound = new ReadWriteUpdateTextObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.SelectStatement, readWriteUpdateTextObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.Update, readWriteUpdateTextObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.Delete, readWriteUpdateTextObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.ExecuteCall, new ExecuteObjectFound(m_logger)));
 
-            ObjectFoundRefactor alterRefactor = new AlterObjectFound(m_logger);
+            AbstractObjectFound alterRefactor = new AlterObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.AlterProcedure, alterRefactor));
             refactors.Add(new RefactorEntry((int)ProductionIndex.AlterFunction, alterRefactor));
             refactors.Add(new RefactorEntry((int)ProductionIndex.AlterTrigger, alterRefactor));
@@ -262,19 +266,19 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 
             refactors.Add(new RefactorEntry((int)ProductionIndex.DropObjects, new DropObjectFound(m_logger)));
 
-            ObjectFoundRefactor dmlTriggerObjectFound = new DmlTriggerObjectFound(m_logger);
+            AbstractObjectFound dmlTriggerObjectFound = new DmlTriggerObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.TriggerDMLClause, dmlTriggerObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.CreateTrigger, dmlTriggerObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.ObjectType, dmlTriggerObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.NotforReplication, dmlTriggerObjectFound));
 
-            ObjectFoundRefactor createUpdateStatisticsObjectFound = new CreateUpdateStatisticsObjectFound(m_logger);
+            AbstractObjectFound createUpdateStatisticsObjectFound = new CreateUpdateStatisticsObjectFound(m_logger);
             refactors.Add(new RefactorEntry(1999, createUpdateStatisticsObjectFound));
             refactors.Add(new RefactorEntry(2714, createUpdateStatisticsObjectFound));
 
             refactors.Add(new RefactorEntry((int)ProductionIndex.SetObject, new SetObjectFound(m_logger)));
             
-            ObjectFoundRefactor searchConditionObjectFound = new SearchConditionObjectFound(m_logger);
+            AbstractObjectFound searchConditionObjectFound = new SearchConditionObjectFound(m_logger);
             refactors.Add(new RefactorEntry(2310, searchConditionObjectFound));
             refactors.Add(new RefactorEntry(2731, searchConditionObjectFound));
             refactors.Add(new RefactorEntry(1907, searchConditionObjectFound));
@@ -284,7 +288,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
             refactors.Add(new RefactorEntry((int)ProductionIndex.AlterQueueStatement, searchConditionObjectFound));
             refactors.Add(new RefactorEntry(2304, searchConditionObjectFound));
 
-            ObjectFoundRefactor createAlterIndexObjectFound = new CreateAlterIndexObjectFound(m_logger);
+            AbstractObjectFound createAlterIndexObjectFound = new CreateAlterIndexObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.CreateIndex, createAlterIndexObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.AlterOrCreateXmlIndex, createAlterIndexObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.CreateVectorIndex, createAlterIndexObjectFound));
@@ -294,7 +298,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
             refactors.Add(new RefactorEntry((int)ProductionIndex.TruncateTable, new TruncateObjectFound(m_logger)));
             refactors.Add(new RefactorEntry((int)ProductionIndex.BulkInsert, new BulkInsertStatement(m_logger)));
 
-            ObjectFoundRefactor grantDenyRevokeObjectFound = new GrantDenyRevokeObjectFound(m_logger);
+            AbstractObjectFound grantDenyRevokeObjectFound = new GrantDenyRevokeObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.ObjectPermissionRightList, grantDenyRevokeObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.ObjectColumnPermissionRightList, grantDenyRevokeObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.ObjectPermissionColumnList, grantDenyRevokeObjectFound));
@@ -305,7 +309,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 
             refactors.Add(new RefactorEntry((int)ProductionIndex.FulltextIndexOptions, new FulltextIndexObjectFound(m_logger)));
 
-            ObjectFoundRefactor tableReferencesObjectFound = new TableReferencesObjectFound(m_logger);
+            AbstractObjectFound tableReferencesObjectFound = new TableReferencesObjectFound(m_logger);
             refactors.Add(new RefactorEntry((int)ProductionIndex.FromClause, tableReferencesObjectFound));
             refactors.Add(new RefactorEntry((int)ProductionIndex.DmlWhenClause, tableReferencesObjectFound));
 

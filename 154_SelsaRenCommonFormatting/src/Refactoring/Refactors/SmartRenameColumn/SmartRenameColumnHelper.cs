@@ -11,14 +11,17 @@ using SelsaRen.Common.Formatting.Refactoring.Tokens;
 using SelsaRen.Common.Formatting.Refactoring.Tokens.Expressions;
 using SelsaRen.Common.Formatting.Refactoring.Types;
 using SelsaRen.Common.GrammarParser;
-using SelsaRen.Common.GrammarParser.Tokenizer;
+using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Refactoring.Types.Results;
 using SelsaRen.Common.Scripting;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// This helper is used to rename the given column in all of the database object found in one database
     /// </summary>

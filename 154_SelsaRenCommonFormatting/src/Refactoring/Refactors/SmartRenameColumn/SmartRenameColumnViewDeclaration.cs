@@ -11,9 +11,12 @@ using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System;
 using System.Globalization;
+using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 {
+	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
 	/// <summary>
 	/// Renames the old column in a view definition, together with the aliases that name it and the
 	/// wildcards that expand to it.

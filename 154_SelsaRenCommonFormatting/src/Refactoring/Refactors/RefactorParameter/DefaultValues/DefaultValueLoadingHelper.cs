@@ -10,9 +10,12 @@ using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Scripting;
 using Resource = SelsaRen.Common.Formatting.Properties.Resource;
+using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.DefaultValues
 {
+    using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
     /// <summary>
     /// Parses an object's bodies and collects parameter default values. It owns the parser and
     /// releases it in Dispose.
@@ -141,7 +144,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.Def
             // All objects bodies definition must be valid
             foreach (SqlBody body in obj.Bodies)
             {
-                m_parser.Run(body.Body, Tokenizer.DataSource.Database);
+                m_parser.Run(body.Body, Tokenizer.DataSource.String);
                 if (m_parser.RootToken == null)
                 {
                     ProcessError(Resource.ERROROBJECTBODYCANNOTBEPARSED, obj.Name, m_parser.Errors);
