@@ -1,0 +1,20 @@
+namespace SelsaRen.Defrag.Shared.Data
+{
+	/// <summary>
+	/// Repository entity: an agent log entry shown to the user.
+	/// </summary>
+	public class ServiceLogEntry : IEntityBase
+	{
+		public int Id { get; set; }
+
+		public string Policy { get; set; }
+
+		public string Description { get; set; }
+
+		public ServiceLogEntryLevel Level { get; set; }
+
+		public string Message { get; set; }
+
+		public bool Seen { get; set; }
+	}
+}

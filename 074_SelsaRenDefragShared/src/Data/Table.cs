@@ -1,0 +1,12 @@
+namespace SelsaRen.Defrag.Shared.Data
+{
+	/// <summary>
+	/// Repository entity: a table of a monitored database.
+	/// </summary>
+	public class Table : IEntityBase
+	{
+		public int Id { get; set; }
+
+		public string Name { get; set; }
+	}
+}
