@@ -55,9 +55,9 @@ namespace SelsaRen.Trigger.Core
 			SqlConnection cn = DataLayer.ConnectionHelper.GetSafeConnection();
 			// With a separate repository, the server database name is replaced in the connection
 			// string. Replace affects every occurrence of that text.
-			if(Utility.TriggerInfo.Audit.RepositoryName != "")
+			if(TriggerInfo.Audit.RepositoryName != "")
 			{
-				cn = new SqlConnection(SQLServer.Server.ConnectionString.Replace(SQLServer.Server.Database.Name, Utility.TriggerInfo.Audit.RepositoryName));
+				cn = new SqlConnection(SQLServer.Server.ConnectionString.Replace(SQLServer.Server.Database.Name, TriggerInfo.Audit.RepositoryName));
 				cn.Open();
 			}
 
@@ -154,9 +154,9 @@ namespace SelsaRen.Trigger.Core
 			DataLayer.ClearErrors();
 			errors = string.Empty;
 			SqlConnection cn = DataLayer.ConnectionHelper.GetSafeConnection();
-			if(Utility.TriggerInfo.Audit.RepositoryName != "")
+			if(TriggerInfo.Audit.RepositoryName != "")
 			{
-				cn = new SqlConnection(SQLServer.Server.ConnectionString.Replace(SQLServer.Server.Database.Name, Utility.TriggerInfo.Audit.RepositoryName));
+				cn = new SqlConnection(SQLServer.Server.ConnectionString.Replace(SQLServer.Server.Database.Name, TriggerInfo.Audit.RepositoryName));
 				cn.Open();
 			}
 
@@ -245,9 +245,9 @@ namespace SelsaRen.Trigger.Core
 			DataLayer.ClearErrors();
 			errors = string.Empty;
 			SqlConnection cn = DataLayer.ConnectionHelper.GetSafeConnection();
-			if(Utility.TriggerInfo.Audit.RepositoryName != "")
+			if(TriggerInfo.Audit.RepositoryName != "")
 			{
-				cn = new SqlConnection(SQLServer.Server.ConnectionString.Replace(SQLServer.Server.Database.Name, Utility.TriggerInfo.Audit.RepositoryName));
+				cn = new SqlConnection(SQLServer.Server.ConnectionString.Replace(SQLServer.Server.Database.Name, TriggerInfo.Audit.RepositoryName));
 				cn.Open();
 			}
 

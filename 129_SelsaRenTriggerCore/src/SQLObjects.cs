@@ -408,8 +408,7 @@ namespace SelsaRen.Trigger.Core
         public static int GetDbVersion(string dbName)
         {
             int dbVersion = 0;
-            SelsaRen.Common.Db.Database database = new SelsaRen.Common.Db.Database();
-            database.DatabaseInfo = SQLServer.Server.ConnectionInfo;
+            SelsaRen.Common.Db.Database database = new SelsaRen.Common.Db.Database(SQLServer.Server.ConnectionInfo);
             // This assigns the database name on the server's shared ConnectionInfo object.
             database.DatabaseInfo.DatabaseName = dbName;
 
@@ -453,8 +452,7 @@ namespace SelsaRen.Trigger.Core
         {
             try
             {
-                SelsaRen.Common.Db.Database database = new SelsaRen.Common.Db.Database();
-                database.DatabaseInfo = info;
+                SelsaRen.Common.Db.Database database = new SelsaRen.Common.Db.Database(info);
                 database.Connect();
                 bool is_dbo = database.IsDbo;
                 database.CloseConnection();

@@ -96,7 +96,7 @@ namespace SelsaRen.Trigger.Core
             switch (lastRunOutcome)
             {
                 case JobRunStatus.Failed: return "Failed";
-                case JobRunStatus.Succeed: return "Succeeded";
+                case JobRunStatus.Succeeded: return "Succeeded";
                 case JobRunStatus.Canceled: return "Cancelled";
                 case JobRunStatus.InProgress: return "InProgress";
                 default: return "Unknown";
@@ -155,7 +155,7 @@ namespace SelsaRen.Trigger.Core
             switch (lastRunOutcome)
             {
                 case JobRunStatus.Failed: return "Failed";
-                case JobRunStatus.Succeed: return "Succeeded";
+                case JobRunStatus.Succeeded: return "Succeeded";
                 case JobRunStatus.Canceled: return "Cancelled";
                 case JobRunStatus.InProgress: return "In Progress";
                 default: return "Unknown";

@@ -4,7 +4,6 @@ using SelsaRen.Common.Scripting;
 using System.Data.SqlClient;
 using SelsaRen.Common;
 using System.Data;
-using SelsaRen.Trigger.Core.Engine.StructureSynchronizing;
 using SelsaRen.Trigger.Core.Properties;
 using Boolean = System.Boolean;
 using Exception = System.Exception;
@@ -184,7 +183,7 @@ namespace SelsaRen.Trigger.Core
         /// <value>True if the server is SQL server 2000.</value>
         public Boolean IsSql2000
         {
-            get { return scripting.IsSQL2K; }
+            get { return m_connection.ServerVersion.StartsWith("08."); }
         }
 
         /// <summary>
@@ -193,7 +192,7 @@ namespace SelsaRen.Trigger.Core
         /// <value>True if the server is SQL server 2005.</value>
         public Boolean IsSql2005
         {
-            get { return scripting.IsSQL2005; }
+            get { return m_connection.ServerVersion.StartsWith("09."); }
         }
 
         /// <summary>
@@ -202,7 +201,7 @@ namespace SelsaRen.Trigger.Core
         /// <value>True if the server is SQL server 7.0.</value>
         public Boolean IsSql7
         {
-            get { return scripting.IsSQL70; }
+            get { return m_connection.ServerVersion.StartsWith("07."); }
         }
 
         public Boolean IsSqlAzure
@@ -420,9 +419,9 @@ namespace SelsaRen.Trigger.Core
                     // From server version 130 on, "12.0" in the display name is rewritten to
                     // "13.0" for the server display name only.
                     serverDisplayName = currentDatabase.ServerVersion >= 130
-                        ? currentDatabase.DisplayName.Replace("12.0", "13.0")
-                        : currentDatabase.DisplayName;
-                    databaseDisplayName = currentDatabase.DisplayName;
+                        ? currentDatabase.ServerVersionName.Replace("12.0", "13.0")
+                        : currentDatabase.ServerVersionName;
+                    databaseDisplayName = currentDatabase.ServerVersionName;
                 }
                 catch
                 {

@@ -7,11 +7,10 @@ using System.Xml;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Logging;
 using System.Linq;
-using SQLServer;
+using static SelsaRen.Trigger.Core.SQLServer;
 
 namespace SelsaRen.Trigger.Core
 {
@@ -63,7 +62,7 @@ namespace SelsaRen.Trigger.Core
 					m_activeTable = this[0];
 				}
 
-			    m_activeTable.SetIsActiveTable();
+			    m_activeTable.SetIsActiveTable(true);
 
 				return m_activeTable;
 			}
@@ -76,7 +75,7 @@ namespace SelsaRen.Trigger.Core
 				}
 
 				m_activeTable = value;
-                m_activeTable.SetIsActiveTable();
+                m_activeTable.SetIsActiveTable(true);
 			}
 		}
 
@@ -216,7 +215,7 @@ namespace SelsaRen.Trigger.Core
                     }
                     switch (CoreOptions.DeltaInfoPoint)
                     {
-                        case CoreOptions.RefPoint.StackPointer:
+                        case CoreOptions.RefPoint.Start:
                         {
                             foreach (DeltaStructureLog.Record record in log)
                             {

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using SelsaRen.Common.Shared;
 
 namespace SelsaRen.Trigger.Core
 {

@@ -9,6 +9,7 @@ using SelsaRen.Common.Editor;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.UI;
+using SelsaRen.Diff.Common;
 using SelsaRen.Common.UI.Controls;
 using SelsaRen.Common.UI.Forms;
 
@@ -1284,7 +1285,7 @@ namespace SelsaRen.Trigger.Core
         public void SetDefaults()
         {
             Theme = Theming.GetDefaultTheme();
-            CurrentEditorType = EditorType.SSMS_2008_R2;
+            CurrentEditorType = EditorType.Ssms2008;
             OtherEditorString = AxEditors.DefaultOtherEditorString;
             OtherEditorArguments = AxEditors.DefaultOtherEditorArgsString;
             m_maximumRecentFiles = 7;

@@ -13,6 +13,7 @@ using System.Text.RegularExpressions;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.UI;
+using SelsaRen.Diff.Common;
 using SelsaRen.Common.Logging;
 
 using SelsaRen.Trigger.Utility;
@@ -473,7 +474,7 @@ namespace SelsaRen.Trigger.Core
                     cols.AddRange(table.Columns);
 
                 List<Field> all;
-                FieldsSelection.ApplyOptions(cols, out all);
+                FieldsSelection.ApplyOptions(cols, out all, null);
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SelsaRen.Trigger.UtilityLib;
-using SQLServer;
+using static SelsaRen.Trigger.Core.SQLServer;
 using SelsaRen.Trigger.Core;
 using System.Data.SqlClient;
 using System.Data;

@@ -1,0 +1,6 @@
+namespace SelsaRen.Trigger.Core
+{
+    public enum ArhitectureInstallType
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace SelsaRen.Trigger.Core
+{
+    public enum HostApplication
+    {
+        Standalone
+    }
+}

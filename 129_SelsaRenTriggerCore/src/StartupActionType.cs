@@ -1,0 +1,9 @@
+namespace SelsaRen.Trigger.Core
+{
+    public enum StartupActionType
+    {
+        None,
+        ShowProjectManagementDialog,
+        ShowLastOpened
+    }
+}

@@ -1,0 +1,4 @@
+namespace SelsaRen.Trigger.Core
+{
+    public delegate void TemplateChangedEventHandler();
+}
