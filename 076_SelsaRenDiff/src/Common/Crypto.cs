@@ -45,9 +45,6 @@ namespace SelsaRen.Diff.Common
             // Places where the encrypted text is going to be stored
             TripleDES des = TripleDES.Create();
 
-            //Set the padding mode so the flush does not corret for too much data
-            des.Padding = PaddingMode.None;
-
             if (string.IsNullOrEmpty(keySeed))
                 keySeed = "KEY_SEED_PLACEHOLDER";
 
