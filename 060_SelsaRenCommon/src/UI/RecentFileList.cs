@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using System.Reflection;
 
 namespace SelsaRen.Common.UI
 {
@@ -10,8 +9,7 @@ namespace SelsaRen.Common.UI
     {
         public void Add(string filePath)
         {
-            // RecentFile's constructor is internal to SelsaRen.Common.UI.
-            Add((RecentFile)System.Activator.CreateInstance(typeof(RecentFile), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { filePath }, null));
+            Add(new RecentFile(filePath));
         }
     }
 }
