@@ -503,7 +503,7 @@ namespace SelsaRen.Diff.Common
                 IMatchedObjectsCollection c = (IMatchedObjectsCollection)cat.CollectionsByObjectClass[type];
 
                 // Loaded = true: the object type collection is not empty 
-                if (c.Loaded || type == SqlObjClass.AssemblyFile)
+                if (c.Loaded || type == SqlObjClass.Assembly)
                 {
                     SetProfileAsXml(type, c.CheckedAsXml);
                 }

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Globalization;
 using System.Text;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.UI.Forms;
+using SelsaRen.Common.Dependency;
 using SelsaRen.Diff.Engine.Db;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Engine;

@@ -6,7 +6,7 @@ using System.Text;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Engine;
 using SelsaRen.Diff.Engine.Db;
-using SelsaRen.Common.UI.Forms;
+using SelsaRen.Common.Dependency;
 
 namespace SelsaRen.Diff.Common
 {

@@ -1,4 +1,4 @@
-using SelsaRen.Common.UI.Forms;
+using SelsaRen.Common.Dependency;
 
 namespace SelsaRen.Diff.Common
 {

@@ -37,7 +37,7 @@ namespace SelsaRen.Diff.Engine
         /// Class that represents data and methods that
         /// operates on currently selected project
         /// </summary>
-        public class CoreProject : IDisposable
+        public partial class CoreProject : IDisposable
     {
         /// <summary>
         /// A delegate for triggering methods on CoreProject.OnStageStart.
@@ -593,30 +593,30 @@ namespace SelsaRen.Diff.Engine
 			switch (version)
 			{
 				case SQL_AZURE12_COMPATIBILITY:
-					return ScriptCompatibilityLevel.SelsaRen_AZURE12;
+					return ScriptCompatibilityLevel.SqlAzureV12;
 				case SQL_AZURE11_COMPATIBILITY:
-					return ScriptCompatibilityLevel.SelsaRen_AZURE11;
+					return ScriptCompatibilityLevel.SqlAzure;
 				case 70:
-					return ScriptCompatibilityLevel.SQL7;
+					return ScriptCompatibilityLevel.Sql70;
 				case 80:
-					return ScriptCompatibilityLevel.SQL2000;
+					return ScriptCompatibilityLevel.Sql2000;
 				case 90:
-					return ScriptCompatibilityLevel.SQL2005;
+					return ScriptCompatibilityLevel.Sql2005;
 				case 100:
 				case 105:
-					return ScriptCompatibilityLevel.SQL2008;
+					return ScriptCompatibilityLevel.Sql2008R2;
 				case 110:
-					return ScriptCompatibilityLevel.SQL2012;
+					return ScriptCompatibilityLevel.Sql2012;
 				case 120:
-					return ScriptCompatibilityLevel.SQL2014;
+					return ScriptCompatibilityLevel.Sql2014;
 				case 130:
-					return ScriptCompatibilityLevel.SQL2016;
+					return ScriptCompatibilityLevel.Sql2016;
 				case 140:
-					return ScriptCompatibilityLevel.SQL2017;
+					return ScriptCompatibilityLevel.Sql2017;
 				case 150:
-					return ScriptCompatibilityLevel.SQL2019;
+					return ScriptCompatibilityLevel.Sql2019;
 				default:
-					return ScriptCompatibilityLevel.SQL2000;
+					return ScriptCompatibilityLevel.Sql2000;
 			}
 		}
 
@@ -631,27 +631,27 @@ namespace SelsaRen.Diff.Engine
                 // example, 160 maps to SQL2019. Below 90 it switches to DbVersion to choose
                 // between SQL2000 and SQL7.
                 if (DestinationDatabase.ServerVersion == SQL_AZURE11_COMPATIBILITY)
-                    return ScriptCompatibilityLevel.SelsaRen_AZURE11;
+                    return ScriptCompatibilityLevel.SqlAzure;
                 else if (DestinationDatabase.ServerVersion == SQL_AZURE12_COMPATIBILITY)
-                    return ScriptCompatibilityLevel.SelsaRen_AZURE12;
+                    return ScriptCompatibilityLevel.SqlAzureV12;
                 else if (DestinationDatabase.ServerVersion >= 150)
-                    return ScriptCompatibilityLevel.SQL2019;
+                    return ScriptCompatibilityLevel.Sql2019;
                 else if (DestinationDatabase.ServerVersion >= 140)
-                    return ScriptCompatibilityLevel.SQL2017;
+                    return ScriptCompatibilityLevel.Sql2017;
 				else if (DestinationDatabase.ServerVersion >= 130)
-					return ScriptCompatibilityLevel.SQL2016;
+					return ScriptCompatibilityLevel.Sql2016;
 				else if (DestinationDatabase.ServerVersion >= 120)
-					return ScriptCompatibilityLevel.SQL2014;
+					return ScriptCompatibilityLevel.Sql2014;
 				else if (DestinationDatabase.ServerVersion >= 110)
-					return ScriptCompatibilityLevel.SQL2012;
+					return ScriptCompatibilityLevel.Sql2012;
 				else if (DestinationDatabase.ServerVersion >= 100)
-					return ScriptCompatibilityLevel.SQL2008;
+					return ScriptCompatibilityLevel.Sql2008R2;
 				else if (DestinationDatabase.ServerVersion >= 90)
-					return ScriptCompatibilityLevel.SQL2005;
+					return ScriptCompatibilityLevel.Sql2005;
 				else if (DestinationDatabase.DbVersion >= 80)
-					return ScriptCompatibilityLevel.SQL2000;
+					return ScriptCompatibilityLevel.Sql2000;
 				else
-					return ScriptCompatibilityLevel.SQL7;
+					return ScriptCompatibilityLevel.Sql70;
 			}
 		}
 

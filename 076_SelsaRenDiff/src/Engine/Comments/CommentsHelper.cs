@@ -165,9 +165,9 @@ namespace SelsaRen.Diff.Engine.Comments
         {
             switch (ObjClass)
             {
-                case SqlObjClass.UserTable:
+                case SqlObjClass.Table:
                     return "table";
-                case SqlObjClass.Sproc:
+                case SqlObjClass.Procedure:
                     return "procedure";
                 case SqlObjClass.View:
                     return "view";
@@ -183,9 +183,9 @@ namespace SelsaRen.Diff.Engine.Comments
                     return "rule";
                 case SqlObjClass.Default:
                     return "default";
-                case SqlObjClass.Appsrole:
+                case SqlObjClass.AppRole:
                     return "application role";
-                case SqlObjClass.UserDefinedDataType:
+                case SqlObjClass.DataType:
                     return "data type";
                 default:
                     // Classes without a name here throw rather than produce an unnamed comment.

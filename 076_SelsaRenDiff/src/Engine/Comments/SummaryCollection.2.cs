@@ -290,7 +290,7 @@ namespace SelsaRen.Diff.Engine.Comments
 
                 switch (topObject.ObjectClass)
                 {
-                    case SqlObjClass.Defaults:
+                    case SqlObjClass.Default:
                         order = 1;
                         break;
                     case SqlObjClass.DupFilter:
@@ -300,7 +300,7 @@ namespace SelsaRen.Diff.Engine.Comments
                     case SqlObjClass.Role:
                         order = 3;
                         break;
-                    case SqlObjClass.Key:
+                    case SqlObjClass.AsymmetricKey:
                         order = 4;
                         break;
                     case SqlObjClass.Rule:
@@ -327,22 +327,22 @@ namespace SelsaRen.Diff.Engine.Comments
                     case SqlObjClass.Synonym:
                         order = 12;
                         break;
-                    case SqlObjClass.BindingRule:
+                    case SqlObjClass.Rule:
                         order = 13;
                         break;
                     case SqlObjClass.XmlSchemaCollection:
                         order = 14;
                         break;
-                    case SqlObjClass.Msg:
+                    case SqlObjClass.MessageType:
                         order = 15;
                         break;
-                    case SqlObjClass.TBFulltextCatalog:
+                    case SqlObjClass.FulltextCatalog:
                         order = 33;
                         break;
-                    case SqlObjClass.TBFulltextFile:
+                    case SqlObjClass.FulltextCatalog:
                         order = 33;
                         break;
-                    case SqlObjClass.TBFulltextStoplist:
+                    case SqlObjClass.FulltextStopList:
                         order = 34;
                         break;
                     case SqlObjClass.CanNotWrite:

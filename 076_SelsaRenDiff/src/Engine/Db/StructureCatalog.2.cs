@@ -67,7 +67,7 @@ namespace SelsaRen.Diff.Engine.Db
 		{
 			get
 			{
-				return SqlObjClass.None;
+				return SqlObjClass.Unknown;
 			}
 			set
 			{
@@ -130,15 +130,15 @@ namespace SelsaRen.Diff.Engine.Db
 		/// </summary>
 		internal bool ReloadScripter(Scripting s)
 		{
-			bool load2005Tables = s.FormatProvider.Options.Load[SqlObjClass.Table2005];
-			s.FormatProvider.Options.Load[SqlObjClass.Table2005] = false;
+			bool load2005Tables = s.FormatProvider.Options.Load[SqlObjClass.Table];
+			s.FormatProvider.Options.Load[SqlObjClass.Table] = false;
 			try
 			{
 				return s.Reload();
 			}
 			finally
 			{
-				s.FormatProvider.Options.Load[SqlObjClass.Table2005] = load2005Tables;
+				s.FormatProvider.Options.Load[SqlObjClass.Table] = load2005Tables;
 			}
 		}
 
@@ -949,7 +949,7 @@ namespace SelsaRen.Diff.Engine.Db
             {
                 if (parent.ObjectClass != SqlObjClass.Function) return false;
             }
-            if (obj.ObjectClass == SqlObjClass.Table && parent.ObjectClass == SqlObjClass.UserDefinedType && currentProject.Options.IgnoreUserDefinedDataTypes)
+            if (obj.ObjectClass == SqlObjClass.Table && parent.ObjectClass == SqlObjClass.DataType && currentProject.Options.IgnoreUserDefinedDataTypes)
             {
                 return false;
             }
@@ -973,7 +973,7 @@ namespace SelsaRen.Diff.Engine.Db
         {
             CatalogObject objDep = null;
             SqlObjClass depType = DatabaseMetadataCatalog.ItemClassToSqlObjClass(dep.ObjectType);
-            if (depType != SqlObjClass.None)
+            if (depType != SqlObjClass.Unknown)
             {
                 if (!string.IsNullOrEmpty(dep.ObjectName))
                 {
@@ -987,7 +987,7 @@ namespace SelsaRen.Diff.Engine.Db
                 //for Synonyms, Dependency will return ItemClass.Unknown
                 foreach (ItemClass i in System.Enum.GetValues(typeof (ItemClass)))
                 {
-                    if (depType == SqlObjClass.None) continue;
+                    if (depType == SqlObjClass.Unknown) continue;
                     if (!string.IsNullOrEmpty(dep.ObjectName))
                     {
                         string key = MatchedObjectsCollection.BuildCollectionKey(depType, dep.SchemaName,
@@ -1007,7 +1007,7 @@ namespace SelsaRen.Diff.Engine.Db
                     }
                 }
             }
-            if (objDep != null && objParent.ObjectClass == SqlObjClass.Table && objDep.ObjectClass == SqlObjClass.UserDefinedType && currentProject.Options.IgnoreUserDefinedDataTypes)
+            if (objDep != null && objParent.ObjectClass == SqlObjClass.Table && objDep.ObjectClass == SqlObjClass.DataType && currentProject.Options.IgnoreUserDefinedDataTypes)
             {
                 return false;
             }
@@ -1029,7 +1029,7 @@ namespace SelsaRen.Diff.Engine.Db
         public static bool AllowSync(CatalogObject obj)
 		{
 			return !obj.IsSystemObject ||
-				obj.ObjectClass == SqlObjClass.Event ||
+				obj.ObjectClass == SqlObjClass.EventNotification ||
 				obj.ObjectClass == SqlObjClass.Trigger;
 		}
 

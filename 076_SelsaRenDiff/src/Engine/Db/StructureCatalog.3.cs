@@ -140,7 +140,7 @@ namespace SelsaRen.Diff.Engine.Db
                 sqlTable = catalogTable.InDestination ? catalogTable.TableDestination : null;      
                 switch (dep.Obj.ObjectClass)
                 {
-                    case SqlObjClass.SqloClassFunction:
+                    case SqlObjClass.Function:
                         {
                             // TASK501
                             // create script action for every computed column so it can be recreated using new function definition
@@ -239,7 +239,7 @@ namespace SelsaRen.Diff.Engine.Db
                             }
                         }
                         break;
-                    case SqlObjClass.SqloClassRule:
+                    case SqlObjClass.Rule:
                         {
                             // TASK501
                             // create script action for every rule bound to a column
@@ -260,7 +260,7 @@ namespace SelsaRen.Diff.Engine.Db
                             }
                         }
                         break;
-                    case SqlObjClass.SqloClassDefault:
+                    case SqlObjClass.Default:
                         {
                             // TASK501
                             // create script action for every default bound to a column
@@ -279,7 +279,7 @@ namespace SelsaRen.Diff.Engine.Db
                             }
                         }
                         break;
-                    case SqlObjClass.SqloClassDataType:
+                    case SqlObjClass.DataType:
                         {
                             // TASK501
                             // add script action for every column of this data type, 
@@ -320,7 +320,7 @@ namespace SelsaRen.Diff.Engine.Db
                             }
                         }
                         break;
-                    case SqlObjClass.SqloClassUdt:
+                    case SqlObjClass.DataType:
                         // The unbind is recorded on the changed object itself. It targets the
                         // parent's destination definition and only applies when the parent exists
                         // on both sides.
@@ -335,12 +335,12 @@ namespace SelsaRen.Diff.Engine.Db
             // TASK501
             // if parent is a schema bound function or view and the referenced object is changed,
             // schemabinding of the parent has to be removed
-            if (dep.Parent.ObjectClass == SqlObjClass.SqloClassFunction ||
-                dep.Parent.ObjectClass == SqlObjClass.SqloClassView)
+            if (dep.Parent.ObjectClass == SqlObjClass.Function ||
+                dep.Parent.ObjectClass == SqlObjClass.View)
             {
-                if (dep.Obj.ObjectClass == SqlObjClass.SqloClassTable ||
-                    dep.Obj.ObjectClass == SqlObjClass.SqloClassFunction ||
-                    dep.Obj.ObjectClass == SqlObjClass.SqloClassView)
+                if (dep.Obj.ObjectClass == SqlObjClass.Table ||
+                    dep.Obj.ObjectClass == SqlObjClass.Function ||
+                    dep.Obj.ObjectClass == SqlObjClass.View)
                 {
                     if (dep.Parent.InDestination && dep.Obj.InDestination)
                     {
@@ -371,7 +371,7 @@ namespace SelsaRen.Diff.Engine.Db
             // TASK501
             // if parent is functions and corresponding object is user data type -
             // function with parameters or returning type referencing user data type should be dropped and recreated
-            if (dep.Parent.ObjectClass == SqlObjClass.SqloClassFunction &&
+            if (dep.Parent.ObjectClass == SqlObjClass.Function &&
                 dep.Parent.InDestination)
             {
                 SqlFunction function = dep.Parent.SqlObjectDestination as SqlFunction;
@@ -379,7 +379,7 @@ namespace SelsaRen.Diff.Engine.Db
                 {
                     switch (dep.Obj.ObjectClass)
                     {
-                        case SqlObjClass.SqloClassDataType:
+                        case SqlObjClass.DataType:
                             SqlDataType sourceUdt = dep.Obj.InDestination ? dep.Obj.SqlObjectDestination as SqlDataType : null;
                             if (sourceUdt != null)
                             {
@@ -415,7 +415,7 @@ namespace SelsaRen.Diff.Engine.Db
             // TASK501
             // if parent is procedures and corresponding object is user data type -
             // procedure with parameters referencing user data type should be dropped and recreated
-            if (dep.Parent.ObjectClass == SqlObjClass.SqloClassProcedure &&
+            if (dep.Parent.ObjectClass == SqlObjClass.Procedure &&
                 dep.Parent.InDestination)
             {
                 SqlProcedure proc = dep.Parent.SqlObjectDestination as SqlProcedure;
@@ -423,7 +423,7 @@ namespace SelsaRen.Diff.Engine.Db
                 {
                     switch (dep.Obj.ObjectClass)
                     {
-                        case SqlObjClass.SqloClassDataType:
+                        case SqlObjClass.DataType:
                             SqlDataType sourceUdt = dep.Obj.InDestination ? dep.Obj.SqlObjectDestination as SqlDataType : null;
                             if (sourceUdt != null)
                             {
@@ -454,13 +454,13 @@ namespace SelsaRen.Diff.Engine.Db
             // TASK501
             // if parent is user data type and dependent is rule or default
             // than script action for the rule / default bound to the data type
-            if (dep.Parent.ObjectClass == SqlObjClass.SqloClassDataType &&
+            if (dep.Parent.ObjectClass == SqlObjClass.DataType &&
                 dep.Parent.InDestination)
             {
                 SqlDataType udt = dep.Parent.SqlObjectDestination as SqlDataType;
                 switch (dep.Obj.ObjectClass)
                 {
-                    case SqlObjClass.SqloClassDefault:
+                    case SqlObjClass.Default:
                         SqlDefault global = dep.Obj.InDestination ? dep.Obj.SqlObjectDestination as SqlDefault : null;
                         if (udt != null &&
                             global != null)
@@ -476,7 +476,7 @@ namespace SelsaRen.Diff.Engine.Db
                             }
                         }
                         break;
-                    case SqlObjClass.SqloClassRule:
+                    case SqlObjClass.Rule:
                         SqlRule rule = dep.Obj.InDestination ? dep.Obj.SqlObjectDestination as SqlRule : null;
                         if (udt != null &&
                             rule != null)
@@ -496,8 +496,8 @@ namespace SelsaRen.Diff.Engine.Db
             }
 
             // Objects other than tables that reference the dependent object must be dropped and recreated
-            if (dep.Obj.ObjectClass == SqlObjClass.SqloClassUdt &&
-                dep.Parent.ObjectClass != SqlObjClass.SqloClassTable)
+            if (dep.Obj.ObjectClass == SqlObjClass.DataType &&
+                dep.Parent.ObjectClass != SqlObjClass.Table)
             {
                 dep.Parent.DependentActions.AddScriptAction(
                     new ScriptAction(dep.Parent, dep.Parent.SqlObjectDestination, null, ScriptActionType.Drop, false));
@@ -529,13 +529,13 @@ namespace SelsaRen.Diff.Engine.Db
                         bool foundScriptForParentDep = false; 
                         switch (dep.Obj.ObjectClass)
                         {
-                            case SqlObjClass.SqloClassRule:
+                            case SqlObjClass.Rule:
                                 // A rule or default is handled only for a table or data type
                                 // parent that is not already in the script and is not already
                                 // forced to drop. The include-dependent-objects option must also
                                 // be on.
-                                if ((dep.Parent.ObjectClass == SqlObjClass.SqloClassTable ||
-                                     dep.Parent.ObjectClass == SqlObjClass.SqloClassDataType) &&
+                                if ((dep.Parent.ObjectClass == SqlObjClass.Table ||
+                                     dep.Parent.ObjectClass == SqlObjClass.DataType) &&
                                     (!dep.Parent.IncludeInSyncScript && IncludeDependentObjects) &&
                                     !dep.Parent.EnforceDrop)
                                 {
@@ -543,9 +543,9 @@ namespace SelsaRen.Diff.Engine.Db
                                 }
                                 break;
 
-                            case SqlObjClass.SqloClassDefault:
-                                if ((dep.Parent.ObjectClass == SqlObjClass.SqloClassTable ||
-                                     dep.Parent.ObjectClass == SqlObjClass.SqloClassDataType) &&
+                            case SqlObjClass.Default:
+                                if ((dep.Parent.ObjectClass == SqlObjClass.Table ||
+                                     dep.Parent.ObjectClass == SqlObjClass.DataType) &&
                                     (!dep.Parent.IncludeInSyncScript && IncludeDependentObjects) &&
                                     !dep.Parent.EnforceDrop)
                                 {
@@ -553,9 +553,9 @@ namespace SelsaRen.Diff.Engine.Db
                                 }
                                 break;
 
-                            case SqlObjClass.SqloClassFunction:
-                            case SqlObjClass.SqloClassView:
-                                if (dep.Parent.ObjectClass == SqlObjClass.SqloClassTable)
+                            case SqlObjClass.Function:
+                            case SqlObjClass.View:
+                                if (dep.Parent.ObjectClass == SqlObjClass.Table)
                                 {
                                     // && binds tighter than ||, so "Equal && DiffNames" is
                                     // evaluated as one alternative before the remaining
@@ -572,8 +572,8 @@ namespace SelsaRen.Diff.Engine.Db
                                         GetAppropriateScriptActionForParentDep(dep); // task 501
                                     }
                                 }
-                                else if ((dep.Parent.ObjectClass == SqlObjClass.SqloClassView ||
-                                          dep.Parent.ObjectClass == SqlObjClass.SqloClassFunction) &&
+                                else if ((dep.Parent.ObjectClass == SqlObjClass.View ||
+                                          dep.Parent.ObjectClass == SqlObjClass.Function) &&
                                          dep.Parent.InDestination &&
                                          dep.Obj.InDestination)
                                 {
@@ -585,19 +585,19 @@ namespace SelsaRen.Diff.Engine.Db
                                 }
                                 break;
 
-                            case SqlObjClass.SqloClassDataType:
-                                if ((dep.Parent.ObjectClass == SqlObjClass.SqloClassTable || 
-                                     dep.Parent.ObjectClass == SqlObjClass.SqloClassFunction ||
-                                     dep.Parent.ObjectClass == SqlObjClass.SqloClassProcedure)
+                            case SqlObjClass.DataType:
+                                if ((dep.Parent.ObjectClass == SqlObjClass.Table || 
+                                     dep.Parent.ObjectClass == SqlObjClass.Function ||
+                                     dep.Parent.ObjectClass == SqlObjClass.Procedure)
                                     && !dep.Parent.EnforceDrop)
                                 {
                                     foundScriptForParentDep = GetAppropriateScriptActionForParentDep(dep); // task 501
                                 }
                                 break;
 
-                            case SqlObjClass.SqloClassTable:
-                                if ((dep.Parent.ObjectClass == SqlObjClass.SqloClassView ||
-                                     dep.Parent.ObjectClass == SqlObjClass.SqloClassFunction) &&
+                            case SqlObjClass.Table:
+                                if ((dep.Parent.ObjectClass == SqlObjClass.View ||
+                                     dep.Parent.ObjectClass == SqlObjClass.Function) &&
                                     dep.Parent.InDestination &&
                                     dep.Obj.InDestination)
                                 {
@@ -609,7 +609,7 @@ namespace SelsaRen.Diff.Engine.Db
                                 }
                                 break;
 
-                            case SqlObjClass.SqloClassUdt:
+                            case SqlObjClass.DataType:
                                 foundScriptForParentDep = GetAppropriateScriptActionForParentDep(dep);
                                 break;
                         }
@@ -637,7 +637,7 @@ namespace SelsaRen.Diff.Engine.Db
                             // Assembly changes that do not affect dependent objects
                             if(dep.Obj.InBoth &&
                                 dep.Obj.Different &&
-                               dep.Obj.ObjectClass == SqlObjClass.SqloClassAssembly &&
+                               dep.Obj.ObjectClass == SqlObjClass.Assembly &&
                                !dep.Obj.Diff.Get(DiffCode.CLRName) &&
                                !dep.Obj.Diff.Get(DiffCode.ManifestFile) &&
                                !dep.Obj.Diff.Get(DiffCode.Files)  &&
@@ -650,8 +650,8 @@ namespace SelsaRen.Diff.Engine.Db
                             // A service that depends on a queue is always recreated, even when
                             // dependent objects are not included. It is queued for another round
                             // only if it also passes the checks below.
-                            if (parent.ObjectClass == SqlObjClass.SqloClassService &&
-                                dep.Obj.ObjectClass == SqlObjClass.SqloClassQueue)
+                            if (parent.ObjectClass == SqlObjClass.Service &&
+                                dep.Obj.ObjectClass == SqlObjClass.Queue)
                             {
                                 parent.DependentActions.List.Clear();
                                 parent.EnforceDrop = true;
@@ -661,10 +661,10 @@ namespace SelsaRen.Diff.Engine.Db
                             // A contract that exists only in the destination, or whose message
                             // types or owner changed, forces the service to be recreated.
                             if(parent.InBoth &&
-                               parent.ObjectClass == SqlObjClass.SqloClassService &&
+                               parent.ObjectClass == SqlObjClass.Service &&
                                (dep.Obj.InDestinationOnly || (dep.Obj.InBoth && (dep.Obj.Diff.Get(DiffCode.MessageTypes)  || dep.Obj.Diff.Get(DiffCode.Owner)))) )
                             {
-                                if(dep.Obj.ObjectClass == SqlObjClass.SqloClassContract)
+                                if(dep.Obj.ObjectClass == SqlObjClass.Contract)
                                 {
                                 parent.DependentActions.List.Clear();
                                 parent.EnforceDrop = true;
@@ -675,11 +675,11 @@ namespace SelsaRen.Diff.Engine.Db
                             // Routes that exist only in the destination are left out of the
                             // handling below.
                             if(!parent.InDestinationOnly ||
-                                parent.ObjectClass != SqlObjClass.SqloClassRoute)             
+                                parent.ObjectClass != SqlObjClass.Route)             
                             {
 
                                 // only the full text index of the table is different
-                                if(dep.Obj.ObjectClass == SqlObjClass.SqloClassTable &&
+                                if(dep.Obj.ObjectClass == SqlObjClass.Table &&
                                     dep.Obj.Diff.Get().Length == 1 &&
                                     dep.Obj.Diff.Get()[0] == DiffCode.FulltextIndex)
                                 {
@@ -696,8 +696,8 @@ namespace SelsaRen.Diff.Engine.Db
 
                                         // A trigger that depends on a table stays selected but is
                                         // neither forced to recreate nor queued.
-                                        if (dep.Obj.ObjectClass == SqlObjClass.SqloClassTable &&
-                                            parent.ObjectClass == SqlObjClass.SqloClassTrigger)
+                                        if (dep.Obj.ObjectClass == SqlObjClass.Table &&
+                                            parent.ObjectClass == SqlObjClass.Trigger)
                                         {
                                             continue;
                                         }
@@ -705,8 +705,8 @@ namespace SelsaRen.Diff.Engine.Db
                                         // A trigger present on both sides whose view exists only
                                         // in the destination must be recreated.
                                         if (parent.InBoth &&
-                                            parent.ObjectClass == SqlObjClass.SqloClassTrigger &&
-                                            dep.Obj.ObjectClass == SqlObjClass.SqloClassView &&
+                                            parent.ObjectClass == SqlObjClass.Trigger &&
+                                            dep.Obj.ObjectClass == SqlObjClass.View &&
                                             dep.Obj.InDestinationOnly)
                                         {        
                                             parent.DependentActions.List.Clear();
@@ -722,12 +722,12 @@ namespace SelsaRen.Diff.Engine.Db
                                             // This is grouped as (table on table, differing only
                                             // in columns) or (message type differing only in
                                             // validation). Either one skips this parent.
-                                            if (dep.Obj.ObjectClass == SqlObjClass.SqloClassTable &&
-                                                parent.ObjectClass == SqlObjClass.SqloClassTable &&
+                                            if (dep.Obj.ObjectClass == SqlObjClass.Table &&
+                                                parent.ObjectClass == SqlObjClass.Table &&
                                                 dep.Obj.Diff.Get().Length == 1 &&
                                                 dep.Obj.Diff.Get()[0] == DiffCode.Columns
                                                 ||
-                                                dep.Obj.ObjectClass == SqlObjClass.SqloClassMessageType &&
+                                                dep.Obj.ObjectClass == SqlObjClass.MessageType &&
                                                 dep.Obj.Diff.Get().Length == 1 &&
                                                 dep.Obj.Diff.Get()[0] == DiffCode.Validation)
                                             {
@@ -737,10 +737,10 @@ namespace SelsaRen.Diff.Engine.Db
                                             // A full-text index on a catalog, or a table depending
                                             // on another table, is not recreated here.
                                             if ((parent.ObjectClass != SqlObjClass.SqloClassFullTextIndex ||
-                                                 dep.Obj.ObjectClass != SqlObjClass.SqloClassCatalog) &&
+                                                 dep.Obj.ObjectClass != SqlObjClass.FulltextCatalog) &&
                                                 (!parent.InBoth ||
-                                                 parent.ObjectClass != SqlObjClass.SqloClassTable ||
-                                                 dep.Obj.ObjectClass != SqlObjClass.SqloClassTable))
+                                                 parent.ObjectClass != SqlObjClass.Table ||
+                                                 dep.Obj.ObjectClass != SqlObjClass.Table))
                                             {
                                                 parent.DependentActions.List.Clear();
                                                 parent.EnforceDrop = true;
@@ -759,23 +759,23 @@ namespace SelsaRen.Diff.Engine.Db
                                         // trigger depending on an equal table whose two names
                                         // differ by ordinal comparison.
                                         if(parent.InBoth &&
-                                            parent.ObjectClass == SqlObjClass.SqloClassTable &&
-                                            dep.Obj.ObjectClass == SqlObjClass.SqloClassTable
+                                            parent.ObjectClass == SqlObjClass.Table &&
+                                            dep.Obj.ObjectClass == SqlObjClass.Table
                                             ||
                                             parent.InBoth &&
-                                            parent.ObjectClass == SqlObjClass.SqloClassTable &&
-                                            (dep.Obj.ObjectClass == SqlObjClass.SqloClassFunction ||
-                                             dep.Obj.ObjectClass == SqlObjClass.SqloClassProcedure ||
-                                             dep.Obj.ObjectClass == SqlObjClass.SqloClassView  ) && 
+                                            parent.ObjectClass == SqlObjClass.Table &&
+                                            (dep.Obj.ObjectClass == SqlObjClass.Function ||
+                                             dep.Obj.ObjectClass == SqlObjClass.Procedure ||
+                                             dep.Obj.ObjectClass == SqlObjClass.View  ) && 
                                             !dep.Obj.EnforceDrop
                                             ||
                                             CurrentProject.Options.CheckDifferencesInNameOwner &&
                                             parent.InBoth &&
-                                            (parent.ObjectClass == SqlObjClass.SqloClassProcedure ||
-                                             parent.ObjectClass == SqlObjClass.SqloClassFunction ||
-                                             parent.ObjectClass == SqlObjClass.SqloClassView ||
-                                             parent.ObjectClass == SqlObjClass.SqloClassTrigger) &&
-                                            dep.Obj.ObjectClass == SqlObjClass.SqloClassTable &&
+                                            (parent.ObjectClass == SqlObjClass.Procedure ||
+                                             parent.ObjectClass == SqlObjClass.Function ||
+                                             parent.ObjectClass == SqlObjClass.View ||
+                                             parent.ObjectClass == SqlObjClass.Trigger) &&
+                                            dep.Obj.ObjectClass == SqlObjClass.Table &&
                                             dep.Obj.Equal &&
                                             string.Compare(dep.Obj.SqlObject1.Name, dep.Obj.SqlObject2.Name, StringComparison.Ordinal) != 0)
                                         {
@@ -786,10 +786,10 @@ namespace SelsaRen.Diff.Engine.Db
                                         // from the forced recreate. Clearing the list drops any
                                         // finer actions in favour of a full drop and create.
                                         if (parent.ObjectClass != SqlObjClass.SqloClassFullTextIndex ||
-                                            dep.Obj.ObjectClass != SqlObjClass.SqloClassCatalog)
+                                            dep.Obj.ObjectClass != SqlObjClass.FulltextCatalog)
                                         {
-                                            if (parent.ObjectClass != SqlObjClass.SqloClassTable ||
-                                                dep.Obj.ObjectClass != SqlObjClass.SqloClassUdt)
+                                            if (parent.ObjectClass != SqlObjClass.Table ||
+                                                dep.Obj.ObjectClass != SqlObjClass.DataType)
                                             {
                                                 parent.DependentActions.List.Clear();
                                                 parent.EnforceDrop = true;

@@ -45,7 +45,7 @@ namespace SelsaRen.Diff.Engine.Db
 		private CatalogObject GetCatalogObject(SqlObjClass objClass, string owner, string name)
 		{
 			CatalogObject obj = null;
-			if (objClass != SqlObjClass.SqlNone)
+			if (objClass != SqlObjClass.Unknown)
 			{
 				string key = MatchedObjectsCollection.BuildCollectionKey(objClass,
 				  this.CurrentProject.DestinationDatabase.IsSchemaScoped(objClass) ? owner : string.Empty, name);
@@ -77,7 +77,7 @@ namespace SelsaRen.Diff.Engine.Db
 			CatalogObject obj = null;
 			SqlObjClass objClass = DatabaseMetadataCatalog.ItemClassToSqlObjClass(dep.ObjectType);
 
-			if (objClass != SqlObjClass.SqlNone)
+			if (objClass != SqlObjClass.Unknown)
 			{
 				string key = MatchedObjectsCollection.BuildCollectionKey(objClass,
 				  this.CurrentProject.DestinationDatabase.IsSchemaScoped(objClass) ? dep.SchemaName : string.Empty,
@@ -111,11 +111,11 @@ namespace SelsaRen.Diff.Engine.Db
 			{
 				foreach (string name in role.Members.Keys)
 				{
-					string key = MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.SqlRole, string.Empty, name);
+					string key = MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.Role, string.Empty, name);
 					CatalogObject obj = Objects[key] as CatalogObject;
 					if (obj == null)
 					{
-						key = MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.SqlUser, string.Empty, name);
+						key = MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.User, string.Empty, name);
 						obj = Objects[key] as CatalogObject;
 					}
 					if (obj != null)
@@ -166,8 +166,8 @@ namespace SelsaRen.Diff.Engine.Db
 					if (!this.HandleNewDependencies(dependency.Obj,
 							dependency.Parent,
 							listForTest) &&
-						dependency.Obj.ObjectClass == SqlObjClass.SqlTable &&
-						dependency.Parent.ObjectClass == SqlObjClass.SqlTable)
+						dependency.Obj.ObjectClass == SqlObjClass.Table &&
+						dependency.Parent.ObjectClass == SqlObjClass.Table)
 					{
 						HandleNewDependencies(dependency.Parent,
 							dependency.Obj,

@@ -237,7 +237,7 @@ namespace SelsaRen.Diff.Engine.Db
                 // the list.
                 int count = currentProject.Summaries.Summaries.Count;
 
-                SynchronizeCollection(this[SqlObjClass.FullTextCatalog], dropDynamic, createDynamic);
+                SynchronizeCollection(this[SqlObjClass.FulltextCatalog], dropDynamic, createDynamic);
 
                 count = currentProject.Summaries.Summaries.Count - count;
 
@@ -258,13 +258,13 @@ namespace SelsaRen.Diff.Engine.Db
                 // created, or a warning is raised when the target level is below SQL Server 2008
                 // R2. An owner change starts with a drop here; the matching create comes near the
                 // end.
-                foreach (CatalogObject obj in this[SqlObjClass.FullTextStoplist])
+                foreach (CatalogObject obj in this[SqlObjClass.FulltextStopList])
                 {
                     if (obj.IncludeInSyncScript)
                     {
                         if (obj.InSourceOnly)
                         {
-                            if (this.CurrentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.Sql2008R2)
+                            if (this.CurrentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.Sql2008)
                             {
                                 this.CurrentProject.Warnings.Add(Engine.Comments.WarningType.FulltextStoplistIsNotSupported, obj.SqlObjectSource.QualifiedName, obj.SqlObjectSource);
                             }
@@ -385,7 +385,7 @@ namespace SelsaRen.Diff.Engine.Db
                                 && ((theTableInDestination).FulltextIndex != null)
                                 && (theTableInDestination).FulltextIndex.FulltextCatalog != null)
                             {
-                                CatalogObject fulltextCatalogDestination = this.GetCatalogObject(SqlObjClass.FullTextCatalog, String.Empty, theTableInDestination.FulltextIndex.FulltextCatalog.Name);
+                                CatalogObject fulltextCatalogDestination = this.GetCatalogObject(SqlObjClass.FulltextCatalog, String.Empty, theTableInDestination.FulltextIndex.FulltextCatalog.Name);
                                 if (fulltextCatalogDestination != null
                                     && fulltextCatalogDestination.IncludeInSyncScript)
                                 {
@@ -455,9 +455,9 @@ namespace SelsaRen.Diff.Engine.Db
                             if ((view != null) 
                                 && view.FulltextIndex != null)
                             {
-                                CatalogObject fulltextCatalogDestination = this.GetCatalogObject(SqlObjClass.FullTextCatalog, String.Empty, view.FulltextIndex.FulltextCatalogName);
+                                CatalogObject fulltextCatalogDestination = this.GetCatalogObject(SqlObjClass.FulltextCatalog, String.Empty, view.FulltextIndex.FulltextCatalogName);
                                 if (fulltextCatalogDestination != null
-                                    && fulltextCatalogDestination.ObjectClass == SqlObjClass.FullTextCatalog
+                                    && fulltextCatalogDestination.ObjectClass == SqlObjClass.FulltextCatalog
                                     && fulltextCatalogDestination.IncludeInSyncScript)
                                 {
                                     createFulltextCatalog = true;
@@ -551,7 +551,7 @@ namespace SelsaRen.Diff.Engine.Db
                 // and the create after it.
                 count = currentProject.Summaries.Summaries.Count;
 
-                foreach (CatalogObject obj in this[SqlObjClass.FullTextStoplist])
+                foreach (CatalogObject obj in this[SqlObjClass.FulltextStopList])
                 {
                     this.CurrentProject.CheckCancel();
                     if (obj.IncludeInSyncScript)
@@ -621,7 +621,7 @@ namespace SelsaRen.Diff.Engine.Db
                 // transaction instead, between the disable and enable scripts.
                 if (! currentProject.Options.StructureSynchronization.DisableDdlTriggers)
                 {
-                    this.SynchronizeCollection(this[SqlObjClass.DdlTrigger], dropDynamic, createDynamic);
+                    this.SynchronizeCollection(this[SqlObjClass.DDLTrigger], dropDynamic, createDynamic);
                 }
 
                 GenerateWarningsForCredentials2008();
@@ -631,14 +631,14 @@ namespace SelsaRen.Diff.Engine.Db
                 this.SynchronizeCollection(this[SqlObjClass.Rule], dropDynamic, createDynamic);
 
                 this.SynchronizeCollection(this[SqlObjClass.Default], dropDynamic, createDynamic);
-                this.SynchronizeCollection(this[SqlObjClass.xProc], dropDynamic, createDynamic);
+                this.SynchronizeCollection(this[SqlObjClass.Procedure], dropDynamic, createDynamic);
 
                 // Written directly to the stream, before procedures and the other objects that are
                 // buffered in the ordered lists.
                 CreateSchemasFor80Db(sw);
 
                 //StoredProcedures
-                this.SynchronizeCollection(this[SqlObjClass.StoredProcedure], dropDynamic, createDynamic);
+                this.SynchronizeCollection(this[SqlObjClass.Procedure], dropDynamic, createDynamic);
                 this.SynchronizeCollection(this[SqlObjClass.Function], dropDynamic, createDynamic);
 
                 //Partition functions
@@ -649,7 +649,7 @@ namespace SelsaRen.Diff.Engine.Db
 
                 this.SynchronizeCollection(this[SqlObjClass.User], dropDynamic, createDynamic);
                 this.SynchronizeCollection(this[SqlObjClass.Role], dropDynamic, createDynamic);
-                this.SynchronizeCollection(this[SqlObjClass.ApplicationRole], dropDynamic, createDynamic);
+                this.SynchronizeCollection(this[SqlObjClass.AppRole], dropDynamic, createDynamic);
 
                 this.SynchronizeCollection(this[SqlObjClass.Assembly], dropDynamic, createDynamic);
 
@@ -664,9 +664,9 @@ namespace SelsaRen.Diff.Engine.Db
                 this.ProcessUnbindingObjects(dropDynamic, createDynamic, topOrder);
 
                 this.SynchronizeCollection(this[SqlObjClass.Schema], dropDynamic, createDynamic);
-                this.SynchronizeCollection(this[SqlObjClass.Group], dropDynamic, createDynamic);
+                this.SynchronizeCollection(this[SqlObjClass.FileGroup], dropDynamic, createDynamic);
 
-                SynchronizeTypes(this[SqlObjClass.Type], dropDynamic, createDynamic);
+                SynchronizeTypes(this[SqlObjClass.DataType], dropDynamic, createDynamic);
 
                 // Order of the calls matters only for how summaries are numbered. The script text
                 // itself is ordered by the DropOrder and CreateOrder keys in the two lists.
@@ -783,7 +783,7 @@ namespace SelsaRen.Diff.Engine.Db
                     }
 
                     SynchronizeCollection(this[SqlObjClass.Trigger], dropDynamic, createDynamic);
-                    this.SynchronizeCollection(this[SqlObjClass.ServiceBroker], dropDynamic, createDynamic);
+                    this.SynchronizeCollection(this[SqlObjClass.Service], dropDynamic, createDynamic);
 
                     // The increment is guarded so the value cannot overflow past Int64.MaxValue.
                     if (maxCreateOrder < Int64.MaxValue)
@@ -967,7 +967,7 @@ namespace SelsaRen.Diff.Engine.Db
                     {
                         if (summary.ActionType == ScriptActionType.Alter)
                         {
-                            if (summary.TopObject == null || (summary.TopObject).ObjectClass != SqlObjClass.FullTextStoplist)
+                            if (summary.TopObject == null || (summary.TopObject).ObjectClass != SqlObjClass.FulltextStopList)
                             {
                                 if (minTop < 0)
                                 {
@@ -997,13 +997,13 @@ namespace SelsaRen.Diff.Engine.Db
 
                     if (currentProject.Options.StructureSynchronization.DisableDdlTriggers)
                     {
-                        this.SynchronizeCollection(this[SqlObjClass.DdlTrigger], sw);
+                        this.SynchronizeCollection(this[SqlObjClass.DDLTrigger], sw);
 
                         // DDL trigger summaries are placed after the highest foreign key or
                         // extended property order.
                         foreach (Summary summary in currentProject.Summaries)
                         {
-                            if (summary.TopObject != null && summary.TopObject.ObjectClass == SqlObjClass.DdlTrigger)
+                            if (summary.TopObject != null && summary.TopObject.ObjectClass == SqlObjClass.DDLTrigger)
                             {
                                 if (summary.TopOrder > 0)
                                 {
@@ -1105,7 +1105,7 @@ namespace SelsaRen.Diff.Engine.Db
                     // destination are dropped, and owner changes are recreated after the drop
                     // written before the transaction. Each new summary takes the next order after
                     // maxTop.
-                    foreach (CatalogObject obj in this[SqlObjClass.FullTextStoplist])
+                    foreach (CatalogObject obj in this[SqlObjClass.FulltextStopList])
                     {
                         if (obj.IncludeInSyncScript)
                         {

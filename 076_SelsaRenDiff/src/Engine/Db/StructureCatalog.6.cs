@@ -56,7 +56,7 @@ namespace SelsaRen.Diff.Engine.Db
                 // Only procedures that were compared and are going into the sync script are
                 // checked. The side that holds the object supplies both the object and its
                 // dependencies.
-                if (obj.ObjectClass == SqlObjClass.OBJ_PROC && obj.Compared && AllowSync(obj) && obj.IncludeInSyncScript)
+                if (obj.ObjectClass == SqlObjClass.Procedure && obj.Compared && AllowSync(obj) && obj.IncludeInSyncScript)
                 {
                     SqlObject srcObject = obj.InSource ? obj.SqlObjectSource : obj.SqlObjectDestination;
                     DependencyArray dependencies = obj.InSource ? CurrentProject.SourceDatabase.GetObjectDependencies(srcObject) : CurrentProject.DestinationDatabase.GetObjectDependencies(srcObject);
@@ -383,10 +383,10 @@ namespace SelsaRen.Diff.Engine.Db
         {
             // SQLAzure is tested on its own because being below SQLServer2005 alone does not pick
             // it out.
-            if (currentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.SQLServer2005 || currentProject.SynchronizeCompatibilityLevel == ScriptCompatibilityLevel.SQLAzure)
+            if (currentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.Sql2005 || currentProject.SynchronizeCompatibilityLevel == ScriptCompatibilityLevel.SqlAzure)
             {
                 //Warnings if CLR type are not supported in 2000 or Azure
-                IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.OBJ_USERTYPE);
+                IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.DataType);
                 foreach (CatalogObject obj in tdict)
                 {
                     if (obj.IncludeInSyncScript && obj.InSource)
@@ -395,7 +395,7 @@ namespace SelsaRen.Diff.Engine.Db
                         if (type != null && type.IsAssemblyType)
                         {
                             //not supported in Azure
-                            if (currentProject.SynchronizeCompatibilityLevel == ScriptCompatibilityLevel.SQLAzure)
+                            if (currentProject.SynchronizeCompatibilityLevel == ScriptCompatibilityLevel.SqlAzure)
                             {
                                 currentProject.Warnings.Add(WarningType.CannotSyncClrToAzure,
                                         SqlHelper.BuildQualifiedName(type.Owner, type.Name),
@@ -414,7 +414,7 @@ namespace SelsaRen.Diff.Engine.Db
             else
             {
                 //2005 and 2008, with no limitation on CLR line AND 2005, with no limitation on CLR line
-                IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.OBJ_USERTYPE);
+                IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.DataType);
                 List<Sql2005Type> typesInSource = new List<Sql2005Type>();
                 List<Sql2005Type> typesInDestination = new List<Sql2005Type>();
                 foreach (CatalogObject obj in tdict)
@@ -460,10 +460,10 @@ namespace SelsaRen.Diff.Engine.Db
         /// </summary>
         private void GenerateWarningsForCredentials2008()
         {
-            if (currentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.SQLServer2008)
+            if (currentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.Sql2008R2)
             {
                 //Warnings: credential is not supported in 2005
-                IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.OBJ_CREDENTIAL);
+                IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.Credential);
                 foreach (CatalogObject obj in tdict)
                 {
                     if (obj.IncludeInSyncScript && obj.InSource)
@@ -489,10 +489,10 @@ namespace SelsaRen.Diff.Engine.Db
         {
             // Azure is excluded, so table types are not flagged for SQLAzure even though it
             // compares below SQLServer2008.
-            if (currentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.SQLServer2008 && currentProject.SynchronizeCompatibilityLevel != ScriptCompatibilityLevel.SQLAzure)
+            if (currentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.Sql2008R2 && currentProject.SynchronizeCompatibilityLevel != ScriptCompatibilityLevel.SqlAzure)
             {
                 //comparing to earlied than 10 we should produce warnings for 2008 types
-                IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.OBJ_USERTYPE);
+                IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.DataType);
                 foreach (CatalogObject obj in tdict)
                 {
                     if (obj.IncludeInSyncScript && obj.InSource)
@@ -514,10 +514,10 @@ namespace SelsaRen.Diff.Engine.Db
         /// </summary>
         private void GenerateWarnings2008()
         {
-            if (currentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.SQLServer2008)
+            if (currentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.Sql2008R2)
             {
                 // Warnings: Microsoft.SqlServer.Types is not supported in 2005 or Azure/v12
-                IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.OBJ_ASSEMBLY);
+                IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.Assembly);
                 foreach (CatalogObject obj in tdict)
                 {
                     if (obj.IncludeInSyncScript && obj.InSource)
@@ -552,7 +552,7 @@ namespace SelsaRen.Diff.Engine.Db
             // The destination runs below SQL Server 2005 and is neither Azure nor Azure V12, yet
             // the script is requested at 2005 level or above, so types are scripted one by one
             // here rather than through SynchronizeCollection.
-            if (currentProject.DestinationDatabase.DbVersion < (int)ScriptCompatibilityLevel.SQLServer2005 && currentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SQLAzure && currentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SQLAzureV12 && currentProject.Options.ScriptCompatibility >= ScriptCompatibilityLevel.SQLServer2005)
+            if (currentProject.DestinationDatabase.DbVersion < (int)ScriptCompatibilityLevel.Sql2005 && currentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzure && currentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzureV12 && currentProject.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
             {
                 //types have to be synchronized to a different server type (e.g. to SQL Server 2000) so different approach is needed
                 if (dict != null && dict.Count > 0)
@@ -606,7 +606,7 @@ namespace SelsaRen.Diff.Engine.Db
                             {
                                 Sql2005Type objTmp = obj.SqlObjectSource as Sql2005Type;
                                 if (objTmp != null && objTmp.IsAssemblyType)
-                                    currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQLServer2005;
+                                    currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2005;
                             }
                         }
                     }
@@ -631,39 +631,39 @@ namespace SelsaRen.Diff.Engine.Db
         {
             // Azure levels are settled by CompatibilityHelper and never reach the pre-2005 list
             // below.
-            if (compatibility == ScriptCompatibilityLevel.SQLAzure)
+            if (compatibility == ScriptCompatibilityLevel.SqlAzure)
             {
                 return CompatibilityHelper.IsTypeAzureCompatible(objClass);
             }
-            else if (compatibility == ScriptCompatibilityLevel.SQLAzureV12)
+            else if (compatibility == ScriptCompatibilityLevel.SqlAzureV12)
             {
                 return CompatibilityHelper.IsTypeAzureV12Compatible(objClass);
             }
-            else if (compatibility < ScriptCompatibilityLevel.SQLServer2005)
+            else if (compatibility < ScriptCompatibilityLevel.Sql2005)
             {
                 // Below SQLServer2005 these classes are reported as incompatible; every other
                 // class, and every level from 2005 up, returns true.
-                if (   objClass == SqlObjClass.OBJ_ASSEMBLY
-                    || objClass == SqlObjClass.OBJ_ASYMKEY
-                    || objClass == SqlObjClass.OBJ_SYMKEY
-                    || objClass == SqlObjClass.OBJ_CREDENTIAL
-                    || objClass == SqlObjClass.OBJ_CERT
-                    || objClass == SqlObjClass.OBJ_SYMMETRIC
-                    || objClass == SqlObjClass.OBJ_EVENTNOTIFICATIONS
-                    || objClass == SqlObjClass.OBJ_SERVERROUTEDEVENTNOTIFICATIONS
-                    || objClass == SqlObjClass.OBJ_TABTRIGGER
-                    || objClass == SqlObjClass.OBJ_DBTRIGGER
-                    || objClass == SqlObjClass.OBJ_TABLETRIGGER
-                    || objClass == SqlObjClass.OBJ_SERVERTRIGGER
-                    || objClass == SqlObjClass.OBJ_CERTIFICATEPRIVATEKEY
-                    || objClass == SqlObjClass.OBJ_ASYMKEYPUBLICKEY
-                    || objClass == SqlObjClass.OBJ_ASYMMETRICPRIVATEKEY
-                    || objClass == SqlObjClass.OBJ_SYMMETRICPRIVATEKEY
-                    || objClass == SqlObjClass.OBJ_PRIVATEKEY
-                    || objClass == SqlObjClass.OBJ_USERMAPPEDTOASYMMETRICKEY
-                    || objClass == SqlObjClass.OBJ_USERMAPPEDTOCERTIFICATE
-                    || objClass == SqlObjClass.OBJ_USERMAPPEDTOSYMMETRICKEY
-                    || objClass == SqlObjClass.OBJ_USERMAPPEDTOWINDOWSGROUP
+                if (   objClass == SqlObjClass.Assembly
+                    || objClass == SqlObjClass.AsymmetricKey
+                    || objClass == SqlObjClass.SymmetricKey
+                    || objClass == SqlObjClass.Credential
+                    || objClass == SqlObjClass.Certificate
+                    || objClass == SqlObjClass.SymmetricKey
+                    || objClass == SqlObjClass.EventNotification
+                    || objClass == SqlObjClass.EventNotification
+                    || objClass == SqlObjClass.Trigger
+                    || objClass == SqlObjClass.DDLTrigger
+                    || objClass == SqlObjClass.Trigger
+                    || objClass == SqlObjClass.DDLTrigger
+                    || objClass == SqlObjClass.Certificate
+                    || objClass == SqlObjClass.AsymmetricKey
+                    || objClass == SqlObjClass.AsymmetricKey
+                    || objClass == SqlObjClass.SymmetricKey
+                    || objClass == SqlObjClass.AsymmetricKey
+                    || objClass == SqlObjClass.User
+                    || objClass == SqlObjClass.User
+                    || objClass == SqlObjClass.User
+                    || objClass == SqlObjClass.User
                 )
                 {
                     return false;

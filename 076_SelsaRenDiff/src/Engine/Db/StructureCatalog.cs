@@ -43,7 +43,7 @@ namespace SelsaRen.Diff.Engine.Db
 					StructureCollection coll	= new StructureCollection(
 						SqlHelper.SqlObjClassFullNameMultiple(sqlObjClass));
 					coll.ObjectClass = sqlObjClass;
-					if (sqlObjClass == SqlObjClass.Stoplist)
+					if (sqlObjClass == SqlObjClass.FulltextStopList)
 						coll.Caption = "Fulltext stoplists";
                     else if (sqlObjClass == SqlObjClass.DatabaseProperty)
                         coll.Caption = "Database extended properties";
@@ -67,16 +67,16 @@ namespace SelsaRen.Diff.Engine.Db
 		{
 			switch (objClass)
 			{
-				case SqlObjClass.Role2005:
+				case SqlObjClass.Role:
 				case SqlObjClass.Login:
 				case SqlObjClass.ServerRole:
 				case SqlObjClass.Credential:
 				case SqlObjClass.Endpoint:
-				case SqlObjClass.ServerTrigger:
+				case SqlObjClass.DDLTrigger:
 				case SqlObjClass.ServerAudit:
 				case SqlObjClass.ServerAuditSpecification:
 				case SqlObjClass.LinkedServer:
-				case SqlObjClass.ServerEventNotification:
+				case SqlObjClass.EventNotification:
 				case SqlObjClass.DatabaseProperty:
 				case SqlObjClass.DatabaseOption:
 					return false;
@@ -251,12 +251,12 @@ namespace SelsaRen.Diff.Engine.Db
 					// Roles are reloaded as a full list with loading narrowed to Role and
 					// Role2005. The saved Load options are restored as XML afterwards so other
 					// classes keep their selection.
-					if (objectClass == SqlObjClass.Role || objectClass == SqlObjClass.Role2005)
+					if (objectClass == SqlObjClass.Role || objectClass == SqlObjClass.Role)
 					{
 						string opts = currentProject.Options.Load.AsXml;
 						currentProject.Options.Load.UncheckAll();
 						currentProject.Options.Load[SqlObjClass.Role] = true;
-						currentProject.Options.Load[SqlObjClass.Role2005] = true;
+						currentProject.Options.Load[SqlObjClass.Role] = true;
 						result = currentProject.Database1.Catalog.ReloadObjectsList();	
 						currentProject.Options.Load.AsXml = opts;
 					}
@@ -275,12 +275,12 @@ namespace SelsaRen.Diff.Engine.Db
 						currentProject.UpdateProgress(string.Format(CultureInfo.CurrentCulture, strings.Reloading, 
                             currentProject.Database2.DatabaseInfo.DatasourceDisplayName));
 						currentProject.Database2.InitCatalog();
-						if (objectClass == SqlObjClass.Role || objectClass == SqlObjClass.Role2005)
+						if (objectClass == SqlObjClass.Role || objectClass == SqlObjClass.Role)
 						{
 							string opts = currentProject.Options.Load.AsXml;
 							currentProject.Options.Load.UncheckAll();
 							currentProject.Options.Load[SqlObjClass.Role] = true;
-							currentProject.Options.Load[SqlObjClass.Role2005] = true;
+							currentProject.Options.Load[SqlObjClass.Role] = true;
 							result = currentProject.Database2.Catalog.ReloadObjectsList();	
 							currentProject.Options.Load.AsXml = opts;
 						}
@@ -320,28 +320,28 @@ namespace SelsaRen.Diff.Engine.Db
 			switch (currentProject.DestinationDatabase.Catalog.Description.Version)
 			{
 				case 70:
-					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQL70;
+					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql70;
 					break;
 				case 80:
-					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQL80;
+					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2000;
 					break;
 				case 90:
-					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQL90;
+					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2005;
 					break;
 				case 100: case 105: // SQL Server 2008R2 also is 105 compatibility
-					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQL105;
+					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2008;
 					break;
 				case 110:
-					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQL110;
+					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2012;
 					break;
                 case 120:
-                    currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQL120;
+                    currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2014;
                     break;
                 case 130:
-                    currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQL130;
+                    currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2016;
                     break;
 				default:
-					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQL70;
+					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql70;
 					break;
 			}
 		}
@@ -397,14 +397,14 @@ namespace SelsaRen.Diff.Engine.Db
             // Prefix length is 4 below SQL90 and 12 from SQL90. The name must be exactly prefix
             // plus 32 characters. Example: an "ins_" name is 36 long and an "MSmerge_ins_" name is
             // 44.
-            int offset = version < ScriptCompatibilityLevel.SQL90 ? 4 : 12;
+            int offset = version < ScriptCompatibilityLevel.Sql2005 ? 4 : 12;
             int guidLen = 32; // guid has 32 xdigits
             string trigName;
 
             if (name.Length != (offset + guidLen))
                 return false;
 
-            if (version < ScriptCompatibilityLevel.SQL90)
+            if (version < ScriptCompatibilityLevel.Sql2005)
             {
                 trigName = name.Substring(0, offset);
                 // String != is an ordinal, case-sensitive comparison, unlike the DDL trigger names
@@ -485,7 +485,7 @@ namespace SelsaRen.Diff.Engine.Db
             }
 
             // Change-data-capture names are only treated as system objects at SQL105 and above.
-            if (lvl >= ScriptCompatibilityLevel.SQL105)
+            if (lvl >= ScriptCompatibilityLevel.Sql2008)
             {
                 if (obj.Name.StartsWith("fn_cdc_get_", StringComparison.OrdinalIgnoreCase)
                     || obj.Name.StartsWith("tr_MScdc_ddl_event", StringComparison.OrdinalIgnoreCase))
@@ -501,7 +501,7 @@ namespace SelsaRen.Diff.Engine.Db
             {
                 // This assembly is kept only when system objects are loaded and the side is at
                 // least SQL105.
-                if ((false == currentProject.Options.LoadSystemObjects) || lvl < ScriptCompatibilityLevel.SQL105)
+                if ((false == currentProject.Options.LoadSystemObjects) || lvl < ScriptCompatibilityLevel.Sql2008)
                     return true;
             }
 			return false;
@@ -544,16 +544,16 @@ namespace SelsaRen.Diff.Engine.Db
             // level is per side and drives the name checks in IgnoreObjectFromMatch. Type
             // compatibility uses the project's matching level instead.
             ScriptCompatibilityLevel cl1 = currentProject.Database1.Catalog.Description.ServerVersion >= 100 ?
-                ScriptCompatibilityLevel.SQL105 :
+                ScriptCompatibilityLevel.Sql2008 :
                 (currentProject.Database1.Catalog.Description.ServerVersion >= 90 ?
-                    ScriptCompatibilityLevel.SQL90 :
-                    ScriptCompatibilityLevel.SQL80);
+                    ScriptCompatibilityLevel.Sql2005 :
+                    ScriptCompatibilityLevel.Sql2000);
 
             ScriptCompatibilityLevel cl2 = currentProject.Database2.Catalog.Description.ServerVersion >= 100 ?
-                ScriptCompatibilityLevel.SQL105 :
+                ScriptCompatibilityLevel.Sql2008 :
                 (currentProject.Database2.Catalog.Description.ServerVersion >= 90 ?
-                    ScriptCompatibilityLevel.SQL90 :
-                    ScriptCompatibilityLevel.SQL80);
+                    ScriptCompatibilityLevel.Sql2005 :
+                    ScriptCompatibilityLevel.Sql2000);
 
 			try 
 			{
@@ -698,8 +698,8 @@ namespace SelsaRen.Diff.Engine.Db
 			// For these kinds, matching ignores the MatchingObjOwners option. The same owner is
 			// tried first, then any object with the same name. Data types take this path only when
 			// either server is below version 90.
-			if (   objMaster.ObjectClass == SqlObjClass.ApplicationRole
-                || objMaster.ObjectClass == SqlObjClass.Stoplist
+			if (   objMaster.ObjectClass == SqlObjClass.AppRole
+                || objMaster.ObjectClass == SqlObjClass.FulltextStopList
                 || (objMaster is ISql2005ServerScopedObject)
                 || (objMaster is ISql2005DatabasePrincipal)
                 || (objMaster is Sql2005Schema)

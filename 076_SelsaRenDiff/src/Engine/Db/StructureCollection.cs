@@ -36,7 +36,7 @@ namespace SelsaRen.Diff.Engine.Db
                 // With no current project, the available diff codes fall back to the SQL Server
                 // 2005 compatibility level.
                 return DiffItem.SqlObjClassToDiffItem(ObjectClass,
-                    CurrentProject == null ? ScriptCompatibilityLevel.SQLServer2005 : CurrentProject.ComparisonCompatibilityLevel);
+                    CurrentProject == null ? ScriptCompatibilityLevel.Sql2005 : CurrentProject.ComparisonCompatibilityLevel);
             }
         }
 
@@ -110,7 +110,7 @@ namespace SelsaRen.Diff.Engine.Db
                 diffsFilterDoc.LoadXml(value);
 
                 // Get compatibility for sql object
-                ScriptCompatibilityLevel compatibilityLevel = (diffsFilterDoc.DocumentElement.HasAttribute("Compatibility") ? (ScriptCompatibilityLevel)int.Parse(diffsFilterDoc.DocumentElement.GetAttribute("Compatibility")) : ScriptCompatibilityLevel.SQLServer2005);
+                ScriptCompatibilityLevel compatibilityLevel = (diffsFilterDoc.DocumentElement.HasAttribute("Compatibility") ? (ScriptCompatibilityLevel)int.Parse(diffsFilterDoc.DocumentElement.GetAttribute("Compatibility")) : ScriptCompatibilityLevel.Sql2005);
 
                 // Start with every bit on, then clear the codes valid for this class at the saved
                 // level; codes outside that set stay on, and of the valid ones only those listed

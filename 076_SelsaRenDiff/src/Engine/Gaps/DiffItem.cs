@@ -80,10 +80,10 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case SqlObjClass.Rule:
                     codes = new DiffCode[] { DiffCode.Body, DiffCode.ExtendedProperties, DiffCode.Permissions };
                     break;
-                case SqlObjClass.Type:
+                case SqlObjClass.DataType:
                     codes = new DiffCode[] { DiffCode.Assembly, DiffCode.AssemblyClass, DiffCode.BaseType, DiffCode.BoundDefault, DiffCode.BoundRule, DiffCode.CheckConstraints, DiffCode.Columns, DiffCode.ExtendedProperties, DiffCode.Identities, DiffCode.MemoryOptimizedTable, DiffCode.Nullable, DiffCode.Owner, DiffCode.Permissions, DiffCode.PrimaryKey, DiffCode.Scale, DiffCode.Size, DiffCode.Unique };
                     break;
-                case SqlObjClass.PerProcedure:
+                case SqlObjClass.Procedure:
                     codes = new DiffCode[] { DiffCode.ANSI, DiffCode.Assembly, DiffCode.AssemblyClass, DiffCode.AssemblyMethod, DiffCode.Body, DiffCode.ExtendedProperties, DiffCode.Owner, DiffCode.Parameters, DiffCode.Permissions };
                     break;
                 case SqlObjClass.Table:
@@ -101,7 +101,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case SqlObjClass.User:
                     codes = new DiffCode[] { DiffCode.DefaultSchema, DiffCode.ExtendedProperties, DiffCode.Permissions, DiffCode.UserLogin };
                     break;
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                 case SqlObjClass.Role:
                     codes = new DiffCode[] { DiffCode.DefaultSchema, DiffCode.ExtendedProperties, DiffCode.Members, DiffCode.Owner, DiffCode.Permissions };
                     break;
@@ -111,16 +111,16 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case SqlObjClass.Credential:
                     codes = new DiffCode[] { DiffCode.ExtendedProperties, DiffCode.Identity, DiffCode.Permissions, DiffCode.ProviderName };
                     break;
-                case SqlObjClass.XmlNsp:
+                case SqlObjClass.XmlSchemaCollection:
                     codes = new DiffCode[] { DiffCode.Definition, DiffCode.ExtendedProperties, DiffCode.Owner, DiffCode.Permissions };
                     break;
-                case SqlObjClass.FullTextCat:
+                case SqlObjClass.FulltextCatalog:
                     codes = new DiffCode[] { DiffCode.AccentSensitivity, DiffCode.DataSpace, DiffCode.Default, DiffCode.ExtendedProperties, DiffCode.Owner, DiffCode.Path, DiffCode.Permissions };
                     break;
                 case SqlObjClass.Synonym:
                     codes = new DiffCode[] { DiffCode.BaseObject, DiffCode.ExtendedProperties, DiffCode.Owner, DiffCode.Permissions };
                     break;
-                case SqlObjClass.DatabaseDdlTrigger:
+                case SqlObjClass.DDLTrigger:
                     codes = new DiffCode[] { DiffCode.ANSI, DiffCode.Assembly, DiffCode.AssemblyClass, DiffCode.AssemblyMethod, DiffCode.Body, DiffCode.Disabled, DiffCode.EventTypes, DiffCode.ExtendedProperties, DiffCode.Order, DiffCode.Owner, DiffCode.Permissions };
                     break;
                 case SqlObjClass.PartitionFunction:
@@ -129,7 +129,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case SqlObjClass.PartitionScheme:
                     codes = new DiffCode[] { DiffCode.ExtendedProperties, DiffCode.FileGroups, DiffCode.PartitionFunction, DiffCode.Permissions };
                     break;
-                case SqlObjClass.BrokerService:
+                case SqlObjClass.Service:
                     codes = new DiffCode[] { DiffCode.Contracts, DiffCode.ExtendedProperties, DiffCode.Owner, DiffCode.Permissions, DiffCode.Queue };
                     break;
                 case SqlObjClass.Route:
@@ -153,7 +153,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case SqlObjClass.RemoteServiceBinding:
                     codes = new DiffCode[] { DiffCode.Anonymous, DiffCode.ExtendedProperties, DiffCode.Owner, DiffCode.Permissions, DiffCode.RemotePrincipal, DiffCode.RemoteService };
                     break;
-                case SqlObjClass.FullTextStoplist:
+                case SqlObjClass.FulltextStopList:
                     codes = new DiffCode[] { DiffCode.ExtendedProperties, DiffCode.Owner, DiffCode.Permissions, DiffCode.StopWord };
                     break;
                 case SqlObjClass.Sequence:

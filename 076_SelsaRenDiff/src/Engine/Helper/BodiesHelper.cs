@@ -33,12 +33,12 @@ namespace SelsaRen.Diff.Engine.Helper
             if (serverVersion < 100)
             {
                 if (serverVersion == 90)
-                    return ScriptCompatibilityLevel.sql90;
+                    return ScriptCompatibilityLevel.Sql2005;
 
-                return ScriptCompatibilityLevel.sql80;
+                return ScriptCompatibilityLevel.Sql2000;
             }
 
-            return ScriptCompatibilityLevel.sql105;
+            return ScriptCompatibilityLevel.Sql2008;
         }
 
         internal static string CutComments(string body, ScriptCompatibilityLevel compatibility)
@@ -58,7 +58,7 @@ namespace SelsaRen.Diff.Engine.Helper
                         if ((i + 1 < cur.Length) && (cur[i + 1] == '*'))
                         {
                             int trimChars = 0;
-                            int lastComment = compatibility < ScriptCompatibilityLevel.sql90 ? GetLastComment(ref cur, i + 2) : GetLastComment2005(ref cur, i + 2, out trimChars);
+                            int lastComment = compatibility < ScriptCompatibilityLevel.Sql2005 ? GetLastComment(ref cur, i + 2) : GetLastComment2005(ref cur, i + 2, out trimChars);
                             if (lastComment > 0)
                             {
                                 i = lastComment;

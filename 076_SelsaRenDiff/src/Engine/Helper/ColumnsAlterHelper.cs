@@ -18,7 +18,7 @@ namespace SelsaRen.Diff.Engine.Helper
         {
             // Scripts older than SQL Server 2005 query syscolumns by [id]. Azure is sent to
             // sys.columns even where its enum value sorts below Sql2005.
-            if ((TableDestination.Formater.Options.ScriptCompatibility < SqlServerCompatibility.Sql2005) && (TableDestination.Formater.Options.ScriptCompatibility != SqlServerCompatibility.Azure))
+            if ((TableDestination.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005) && (TableDestination.Formater.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure))
             {
                 return String.Format(
                     CultureInfo.InvariantCulture,
@@ -241,7 +241,7 @@ namespace SelsaRen.Diff.Engine.Helper
                         // COLLATE is only emitted for SQL Server 2000 or later targets, and only
                         // when a collation is known.
                         if ((ColumnSource.Collation.Length > 0)
-                            && (ColumnSource.Formater.Options.ScriptCompatibility >= SqlServerCompatibility.Sql2000))
+                            && (ColumnSource.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2000))
                         {
                             s.AppendFormat(
                                 CultureInfo.InvariantCulture,
@@ -253,7 +253,7 @@ namespace SelsaRen.Diff.Engine.Helper
                     }
                 }
 
-                if (!hasNextSegment && TableDestination.Formater.Options.ScriptCompatibility >= SqlServerCompatibility.Sql2008_R2)
+                if (!hasNextSegment && TableDestination.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008)
                 {
                     Sql2008Column cc = ColumnSource as Sql2008Column;
                     if (cc != null)
@@ -285,7 +285,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
                 // ROWGUIDCOL and NOT FOR REPLICATION are left out for Azure targets.
                 if (ColumnSource.IsRowGuidCol
-                    && ColumnSource.Formater.Options.ScriptCompatibility != SqlServerCompatibility.Azure)
+                    && ColumnSource.Formater.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure)
                 {
                     s.Append("\r\n\tROWGUIDCOL");
                 }
@@ -299,7 +299,7 @@ namespace SelsaRen.Diff.Engine.Helper
                         ColumnSource.IdentIncr
                     );
 
-                    if (ColumnSource.IsIdentityNotForReplication && ColumnSource.Formater.Options.ScriptCompatibility != SqlServerCompatibility.Azure)
+                    if (ColumnSource.IsIdentityNotForReplication && ColumnSource.Formater.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure)
                     {
                         s.Append(" NOT FOR REPLICATION");
                     }
@@ -556,7 +556,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
 		    // Only SPARSE is restated on ALTER COLUMN. The column-set and FILESTREAM options are
 		    // written only on ADD.
-		    if (TableDestination.Formater.Options.ScriptCompatibility >= SqlServerCompatibility.Sql2008_R2)
+		    if (TableDestination.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008)
 		    {
 			    Sql2008Column cc = ColumnSource as Sql2008Column;
 			    if (cc != null && cc.IsSparse)

@@ -254,8 +254,8 @@ namespace SelsaRen.Diff.Engine.Helper
 
                 // The second clause is needed when Sql2020Plus does not rank at or above
                 // Sql2005Plus in the enum. The 2005 checks must still run for it.
-                if ((fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005Plus) ||
-                    (fp.Options.ScriptCompatibility == ScriptCompatibilityLevel.Sql2020Plus))
+                if ((fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005) ||
+                    (fp.Options.ScriptCompatibility == ScriptCompatibilityLevel.SqlAzure))
                 {
                     var col05 = col as Sql2005Column;
                     var dif05 = dif as Sql2005Column;
@@ -277,7 +277,7 @@ namespace SelsaRen.Diff.Engine.Helper
             {
                 if (col.IsNullable != dif.IsNullable)
                     return false;
-                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.Sql2020Plus && col.IsRowGuidCol != dif.IsRowGuidCol)
+                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure && col.IsRowGuidCol != dif.IsRowGuidCol)
                     return false;
 
                 if (fp.Options.IgnoreUserDefinedDataTypes || (!col.HasUserType && !dif.HasUserType))
@@ -320,8 +320,8 @@ namespace SelsaRen.Diff.Engine.Helper
                     // In the case of user defined types, compare them
                     if (fp.CompareStrings(col.UserTypeName, dif.UserTypeName, fp.Options.IgnoreCaseInNames) != 0)
                     {
-                        ISqlObject t1 = co.CurrentProject.Database1.Catalog.GetObject(SqlObjClass.UserType, col.UserTypeId);
-                        ISqlObject t2 = co.CurrentProject.Database2.Catalog.GetObject(SqlObjClass.UserType, dif.UserTypeId);
+                        ISqlObject t1 = co.CurrentProject.Database1.Catalog.GetObject(SqlObjClass.DataType, col.UserTypeId);
+                        ISqlObject t2 = co.CurrentProject.Database2.Catalog.GetObject(SqlObjClass.DataType, dif.UserTypeId);
 
                         if (t1 != null && t2 != null)
                         {
@@ -340,8 +340,8 @@ namespace SelsaRen.Diff.Engine.Helper
                 }
 
                 // Compare 2005 column properties if possible
-                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005Plus ||
-                    (fp.Options.ScriptCompatibility == ScriptCompatibilityLevel.Sql2020Plus))
+                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 ||
+                    (fp.Options.ScriptCompatibility == ScriptCompatibilityLevel.SqlAzure))
                 {
                     var col05 = col as Sql2005Column;
                     var dif05 = dif as Sql2005Column;
@@ -370,7 +370,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 }
 
                 // Compare 2008 column properties if possible
-                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008Plus)
+                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2)
                 {
                     var col08 = col as Sql2008Column;
                     var dif08 = dif as Sql2008Column;
@@ -388,7 +388,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 }
 
                 // Compare Masked Columns if possible.
-                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2016Plus)
+                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2016)
                 {
                     var col16 = col as Sql2016Column;
                     var dif16 = dif as Sql2016Column;
@@ -461,7 +461,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 if (SqlHelper.TypeHasScale(col.NativeTypeName) && col.Scale != dif.Scale)
                     return false;
                 
-                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005Plus)
+                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
                 {
                     var col05 = col as Sql2005Column;
                     var dif05 = dif as Sql2005Column;
@@ -482,7 +482,7 @@ namespace SelsaRen.Diff.Engine.Helper
                     }
 
                     // Compare 2008 column properties if possible
-                    if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008Plus)
+                    if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2)
                     {
                         var col08 = obj1 as Sql2008Column;
                         var dif08 = obj2 as Sql2008Column;
@@ -505,7 +505,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 if (fp.CompareStrings(col.UserTypeName, dif.UserTypeName, fp.Options.IgnoreCaseInNames) != 0)
                     return false;
 
-                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008Plus)
+                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2)
                 {
                     // Compare 2008 column properties if possible
                     var col08 = obj1 as Sql2008Column;
@@ -1009,7 +1009,7 @@ namespace SelsaRen.Diff.Engine.Helper
             // Those ones when can investigate SQL 2008
             var ind08_1 = ind1 as Sql2008Index;
             var ind08_2 = ind2 as Sql2008Index;
-            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008Plus && (ind08_1 != null) && (ind08_2 != null))
+            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2 && (ind08_1 != null) && (ind08_2 != null))
             {
                 // Compare for spatial indexes
                 if (ind08_1.IsSpatialIndex != ind08_2.IsSpatialIndex)
@@ -1066,7 +1066,7 @@ namespace SelsaRen.Diff.Engine.Helper
                     }
 
                     // Compare 2012 properties
-                    if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2012Plus &&
+                    if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2012 &&
                         ind12 != null && ind22 != null)
                     {
                         if (ind12.UsedAutoGrid != ind22.UsedAutoGrid)
@@ -1101,19 +1101,19 @@ namespace SelsaRen.Diff.Engine.Helper
             {
                 // For the Sql2020Plus level, file group, fill factor and pad index are skipped.
                 // The same level exemption appears for columns, keys and uniques.
-                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.Sql2020Plus &&
+                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure &&
                     !fp.CaseOptedEqualNames(ind1.FileGroupStatement, ind2.FileGroupStatement))
                     return false;
             }
             if (!fp.Options.IgnoreFillfactor)
             {
-                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.Sql2020Plus &&
+                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure &&
                     ind1.FillFactor != ind2.FillFactor)
                     return false;
             }
             if (!fp.Options.IgnoreSecondaryAttributes)
             {
-                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.Sql2020Plus &&
+                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure &&
                     ind1.IsPadIndex != ind2.IsPadIndex)
                     return false;
                 if (ind1.IgnoreDupKeys != ind2.IgnoreDupKeys)
@@ -1126,7 +1126,7 @@ namespace SelsaRen.Diff.Engine.Helper
             var ind2_05 = ind2 as Sql2005Index;
 
             // Those ones when can investigate SQL 2005
-            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005Plus && (ind1_05 != null) && (ind2_05 != null))
+            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 && (ind1_05 != null) && (ind2_05 != null))
             {
                 // Compare 2005 properties
                 if (!IsColumnsNamesCollectionsEqual(ind1_05.IncludedColumns, ind2_05.IncludedColumns))
@@ -1394,7 +1394,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
             if (!fp.Options.IgnoreFileGroups)
             {
-                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.Sql2020Plus &&
+                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure &&
                     fp.CaseOptedEqualNames(pk1.FileGroupStatement, pk2.FileGroupStatement) == false)
                     return false;
             }
@@ -1405,7 +1405,7 @@ namespace SelsaRen.Diff.Engine.Helper
             //Check 2005 properties if any
             var pk1_05 = pk1 as Sql2005PrimaryKey;
             var pk2_05 = pk2 as Sql2005PrimaryKey;
-            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005Plus && (pk1_05 != null) && (pk2_05 != null) && !fp.Options.IgnoreIndexLock)
+            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 && (pk1_05 != null) && (pk2_05 != null) && !fp.Options.IgnoreIndexLock)
             {
                 if (pk1_05.AllowRowLocks != pk2_05.AllowRowLocks)
                     return false;
@@ -1416,7 +1416,7 @@ namespace SelsaRen.Diff.Engine.Helper
             //Check 2008 properties if any
             var pk1_08 = pk1 as Sql2008PrimaryKey;
             var pk2_08 = pk2 as Sql2008PrimaryKey;
-            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008Plus && (pk1_08 != null) && (pk2_08 != null))
+            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2 && (pk1_08 != null) && (pk2_08 != null))
             {
                 if (!IsDataCompressionOptionEqual(pk1_08.PhysicalPartitions, pk2_08.PhysicalPartitions, pk2_08.Formater))
                     return false;
@@ -1426,7 +1426,7 @@ namespace SelsaRen.Diff.Engine.Helper
             var pk1_2014 = pk1 as Sql2014PrimaryKey;
             var pk2_2014 = pk2 as Sql2014PrimaryKey;
 
-            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2014Plus && pk1_2014 != null && pk2_2014 != null)
+            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2014 && pk1_2014 != null && pk2_2014 != null)
             {
                 // Compare 2014 properties
                 if (pk1_2014.IsHashIndex != pk2_2014.IsHashIndex)
@@ -1499,7 +1499,7 @@ namespace SelsaRen.Diff.Engine.Helper
             var pk1_2014 = pk1 as Sql2014PrimaryKey;
             var pk2_2014 = pk2 as Sql2014PrimaryKey;
 
-            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2014Plus && pk1_2014 != null && pk2_2014 != null)
+            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2014 && pk1_2014 != null && pk2_2014 != null)
             {
                 // Compare 2014 properties
                 if (pk1_2014.IsHashIndex != pk2_2014.IsHashIndex)
@@ -1566,7 +1566,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
             if (!fp.Options.IgnoreFileGroups)
             {
-                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.Sql2020Plus &&
+                if (fp.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure &&
                     !fp.CaseOptedEqualNames(un1.FileGroupStatement, un2.FileGroupStatement))
                     return false;
             }
@@ -1730,7 +1730,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
             if (!fp.Options.IgnoreForeignKeysActions)
             {
-                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005Plus)
+                if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
                 {
                     if (fk1.DeleteCascade != fk2.DeleteCascade)
                         return false;
@@ -1827,7 +1827,7 @@ namespace SelsaRen.Diff.Engine.Helper
                         return false;
                     if (fk1.UpdateCascade != fk2.UpdateCascade)
                         return false;
-                    if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005Plus)
+                    if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
                     {
                         if (fk1.DeleteActionType != fk2.DeleteActionType)
                             return false;
@@ -1892,7 +1892,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 return false;
 
             //Check for 2005 only
-            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005Plus)
+            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
             {
                 var fiChange1 = fi1 as Sql2005FulltextIndex;
                 var fiChange2 = fi2 as Sql2005FulltextIndex;
@@ -1901,7 +1901,7 @@ namespace SelsaRen.Diff.Engine.Helper
             }
 
             //Check for 2012 only
-            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2012Plus)
+            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2012)
             {
                 var fiChange1 = fi1 as Sql2012FulltextIndex;
                 var fiChange2 = fi2 as Sql2012FulltextIndex;
@@ -1958,8 +1958,8 @@ namespace SelsaRen.Diff.Engine.Helper
                 {
                     if (fp.CompareStrings(parm1.UserTypeName, parm2.UserTypeName, fp.Options.IgnoreCaseInNames) != 0)
                     {
-                        ISqlObject t1 = co.CurrentProject.Database1.Catalog.GetObject(SqlObjClass.UserType, parm1.UserTypeId);
-                        ISqlObject t2 = co.CurrentProject.Database2.Catalog.GetObject(SqlObjClass.UserType, parm2.UserTypeId);
+                        ISqlObject t1 = co.CurrentProject.Database1.Catalog.GetObject(SqlObjClass.DataType, parm1.UserTypeId);
+                        ISqlObject t2 = co.CurrentProject.Database2.Catalog.GetObject(SqlObjClass.DataType, parm2.UserTypeId);
 
                         if (t1 != null && t2 != null)
                         {
@@ -2030,7 +2030,7 @@ namespace SelsaRen.Diff.Engine.Helper
             var p2005_1 = parm1 as Sql2005Parameter;
             var p2005_2 = parm2 as Sql2005Parameter;
 
-            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005Plus && (p2005_1 != null) && (p2005_2 != null))
+            if (fp.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005 && (p2005_1 != null) && (p2005_2 != null))
             {
                 if (p2005_1.IsXmlDocument != p2005_2.IsXmlDocument)
                     return false;
@@ -2726,7 +2726,7 @@ namespace SelsaRen.Diff.Engine.Helper
         /// <returns></returns>
         internal static bool IgnoreExtendedPermissions(SqlObjClass objClass, ScriptCompatibilityLevel compLevel)
         {
-            if (compLevel < ScriptCompatibilityLevel.Sql2005Plus && objClass == SqlObjClass.UserType)
+            if (compLevel < ScriptCompatibilityLevel.Sql2005 && objClass == SqlObjClass.DataType)
                 return true;
             return false;
         }
@@ -2905,7 +2905,7 @@ namespace SelsaRen.Diff.Engine.Helper
             var fpo = (int)fp.Options.ScriptCompatibility;
             var t1_08 = obj1 as Sql2008Table;
             var t2_08 = obj2 as Sql2008Table;
-            if (fpo >= (int)ScriptCompatibilityLevel.Sql2008Plus && (t1_08 != null) && (t2_08 != null))
+            if (fpo >= (int)ScriptCompatibilityLevel.Sql2008R2 && (t1_08 != null) && (t2_08 != null))
             {
                 if ((t1_08.FileStreamGroup != null && t2_08.FileStreamGroup == null) ||
                     (t1_08.FileStreamGroup == null && t2_08.FileStreamGroup != null))
@@ -3132,7 +3132,7 @@ namespace SelsaRen.Diff.Engine.Helper
             var t1 = obj1 as Sql2008Table;
             var t2 = obj2 as Sql2008Table;
 
-            if (fpo >= (int)ScriptCompatibilityLevel.Sql2008Plus && (t1 != null) && (t2 != null))
+            if (fpo >= (int)ScriptCompatibilityLevel.Sql2008R2 && (t1 != null) && (t2 != null))
             {
                 if (t1.PhysicalPartitions == null && t2.PhysicalPartitions == null)
                     return true;
@@ -3174,7 +3174,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 return true;
 
             //Compare tables
-            if (obj1.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008Plus)
+            if (obj1.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2)
             {
                 if (obj1.ChangeTrackingEnabled != obj2.ChangeTrackingEnabled)
                     return false;
@@ -3199,7 +3199,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 return true;
 
             //Compare tables
-            if (obj1.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2008Plus)
+            if (obj1.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2008R2)
                 return true;
 
             // Lock escalation is compared by ordinal, so case matters.

@@ -19,7 +19,7 @@ namespace SelsaRen.Diff.Engine.Helper
         public static bool IsEventTypeCompatible(Sql2005EventType eventType, ScriptCompatibilityLevel scriptCompatibilityLevel)
         {
             //Before SQL Server 2012
-            if (scriptCompatibilityLevel < ScriptCompatibilityLevel.SQLServer2012)
+            if (scriptCompatibilityLevel < ScriptCompatibilityLevel.Sql2012)
             {
                 // Matching is by exact, case-sensitive ordinal name, so an event name in any other
                 // casing is treated as supported.
@@ -37,7 +37,7 @@ namespace SelsaRen.Diff.Engine.Helper
             }
 
             //Before SQL Server 2014
-            if (scriptCompatibilityLevel < ScriptCompatibilityLevel.SQLServer2014)
+            if (scriptCompatibilityLevel < ScriptCompatibilityLevel.Sql2014)
             {
                 // Audit events are filtered only below 2014; at 2012 they are rejected while the
                 // sequence and search property list events pass.
@@ -63,13 +63,13 @@ namespace SelsaRen.Diff.Engine.Helper
         {
             // Azure v11 accepts only these ten classes; every other class, user-defined types and
             // sequences included, returns false.
-            return objClass == SqlObjClass.scTable || 
-                   objClass == SqlObjClass.scFunction || 
-                   objClass == SqlObjClass.scStoredProcedure || 
-                   objClass == SqlObjClass.scView || 
-                   objClass == SqlObjClass.scFunctionTableValued ||
-                   objClass == SqlObjClass.scFunctionInlineTableValued ||
-                   objClass == SqlObjClass.scTrigger || 
+            return objClass == SqlObjClass.Table || 
+                   objClass == SqlObjClass.Function || 
+                   objClass == SqlObjClass.Procedure || 
+                   objClass == SqlObjClass.View || 
+                   objClass == SqlObjClass.Function ||
+                   objClass == SqlObjClass.Function ||
+                   objClass == SqlObjClass.Trigger || 
                    objClass == SqlObjClass.scPrimaryKey || 
                    objClass == SqlObjClass.scForeignKey || 
                    objClass == SqlObjClass.scUniqueKey;
@@ -84,21 +84,21 @@ namespace SelsaRen.Diff.Engine.Helper
         {
             // This is the v11 set plus user-defined data and table types, sequences and XML schema
             // collections; scFunction is listed twice with no effect.
-            return objClass == SqlObjClass.scTable ||
-                   objClass == SqlObjClass.scFunction ||
-                   objClass == SqlObjClass.scStoredProcedure ||
-                   objClass == SqlObjClass.scView ||
-                   objClass == SqlObjClass.scFunctionTableValued ||
-                   objClass == SqlObjClass.scFunctionInlineTableValued ||
-                   objClass == SqlObjClass.scFunction ||
-                   objClass == SqlObjClass.scTrigger ||
+            return objClass == SqlObjClass.Table ||
+                   objClass == SqlObjClass.Function ||
+                   objClass == SqlObjClass.Procedure ||
+                   objClass == SqlObjClass.View ||
+                   objClass == SqlObjClass.Function ||
+                   objClass == SqlObjClass.Function ||
+                   objClass == SqlObjClass.Function ||
+                   objClass == SqlObjClass.Trigger ||
                    objClass == SqlObjClass.scPrimaryKey ||
                    objClass == SqlObjClass.scForeignKey ||
                    objClass == SqlObjClass.scUniqueKey ||
-                   objClass == SqlObjClass.scUserDefinedDataType ||
-                   objClass == SqlObjClass.scUserDefinedTableType ||
-                   objClass == SqlObjClass.scSequence ||
-                   objClass == SqlObjClass.scXMLSchemaCollection;
+                   objClass == SqlObjClass.DataType ||
+                   objClass == SqlObjClass.DataType ||
+                   objClass == SqlObjClass.Sequence ||
+                   objClass == SqlObjClass.XmlSchemaCollection;
         }
     }
 }

@@ -83,11 +83,11 @@ namespace SelsaRen.Diff.Engine.Helper
       // Each level adds its class array on top of every lower one, so the list grows cumulatively
       // from the 2000 set.
       List<SqlObjClass> res = new List<SqlObjClass>(SQL2000Classes);
-      if (level >= ScriptCompatibilityLevel.SQLServer2005)  res.AddRange(SQL2005Classes);
+      if (level >= ScriptCompatibilityLevel.Sql2005)  res.AddRange(SQL2005Classes);
       // The 2008 classes are gated on 2008 R2, not plain 2008.
-      if (level >= ScriptCompatibilityLevel.SQLServer2008R2)  res.AddRange(SQL2008Classes);
-      if (level >= ScriptCompatibilityLevel.SQLServer2012)  res.AddRange(SQL2012Classes);
-      if (level >= ScriptCompatibilityLevel.SQLServer2016)  res.AddRange(SQL2016Classes);
+      if (level >= ScriptCompatibilityLevel.Sql2008)  res.AddRange(SQL2008Classes);
+      if (level >= ScriptCompatibilityLevel.Sql2012)  res.AddRange(SQL2012Classes);
+      if (level >= ScriptCompatibilityLevel.Sql2016)  res.AddRange(SQL2016Classes);
       return res;
     }
 

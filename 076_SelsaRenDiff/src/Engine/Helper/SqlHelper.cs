@@ -151,79 +151,79 @@ namespace SelsaRen.Diff.Engine.Helper
             switch (className)
             {
                 case "Function":
-                    return SqlObjClass.SQL_OBJ_FUNCTION;
+                    return SqlObjClass.Function;
                 case "View":
-                    return SqlObjClass.SQL_OBJ_VIEW;
+                    return SqlObjClass.View;
                 case "Table":
-                    return SqlObjClass.SQL_OBJ_TABLE;
+                    return SqlObjClass.Table;
                 case "DataType":
-                    return SqlObjClass.SQL_OBJ_TYPE;
+                    return SqlObjClass.DataType;
                 case "Procedure":
-                    return SqlObjClass.SQL_OBJ_PROCEDURE;
+                    return SqlObjClass.Procedure;
                 case "Role":
-                    return SqlObjClass.SQL_OBJ_DBROLE;
+                    return SqlObjClass.Role;
                 case "Default":
-                    return SqlObjClass.SQL_OBJ_DBODEFAULT;
+                    return SqlObjClass.Default;
                 case "Rule":
-                    return SqlObjClass.SQL_OBJ_DBORULE;
+                    return SqlObjClass.Rule;
                 case "Trigger":
-                    return SqlObjClass.SQL_OBJ_DML_TRIGGER;
+                    return SqlObjClass.Trigger;
                 case "AppRole":
-                    return SqlObjClass.SQL_OBJ_APPROLE;
+                    return SqlObjClass.AppRole;
                 case "User":
-                    return SqlObjClass.SQL_OBJ_USER;
+                    return SqlObjClass.User;
                 case "Schema":
-                    return SqlObjClass.SQL_OBJ_SCHEMA;
+                    return SqlObjClass.Schema;
                 case "XmlSchemaCollection":
-                    return SqlObjClass.SQL_OBJ_XMLSCHEMACOLLECTION;
+                    return SqlObjClass.XmlSchemaCollection;
                 case "FulltextCatalog":
-                    return SqlObjClass.SQL_OBJ_FULLTEXTCATALOG;
+                    return SqlObjClass.FulltextCatalog;
                 case "Synonym":
-                    return SqlObjClass.SQL_OBJ_SYNONYM;
+                    return SqlObjClass.Synonym;
                 case "Credential":
-                    return SqlObjClass.SQL_OBJ_CREDENTIAL;
+                    return SqlObjClass.Credential;
                 case "DDLTrigger":
-                    return SqlObjClass.SQL_OBJ_DDL_TRIGGER;
+                    return SqlObjClass.DDLTrigger;
                 case "PartitionFunction":
-                    return SqlObjClass.SQL_OBJ_PARTITIONFUNCTION;
+                    return SqlObjClass.PartitionFunction;
                 case "PartitionScheme":
-                    return SqlObjClass.SQL_OBJ_PARTITIONSCHEME;
+                    return SqlObjClass.PartitionScheme;
                 case "Service":
-                    return SqlObjClass.SQL_OBJ_SERVICE;
+                    return SqlObjClass.Service;
                 case "Route":
-                    return SqlObjClass.SQL_OBJ_ROUTE;
+                    return SqlObjClass.Route;
                 case "Queue":
-                    return SqlObjClass.SQL_OBJ_SERVICEQUEUE;
+                    return SqlObjClass.Queue;
                 case "MessageType":
-                    return SqlObjClass.SQL_OBJ_MESSAGETYPE;
+                    return SqlObjClass.MessageType;
                 case "Contract":
-                    return SqlObjClass.SQL_OBJ_CONTRACT;
+                    return SqlObjClass.Contract;
                 case "Assembly":
-                    return SqlObjClass.SQL_OBJ_ASSEMBLY;
+                    return SqlObjClass.Assembly;
                 case "Certificate":
-                    return SqlObjClass.SQL_OBJ_CERTIFICATE;
+                    return SqlObjClass.Certificate;
                 case "EventNotification":
-                    return SqlObjClass.SQL_OBJ_EVENTNOTIFICATION;
+                    return SqlObjClass.EventNotification;
                 case "RemoteServiceBinding":
-                    return SqlObjClass.SQL_OBJ_REMOTESERVICEBINDING;
+                    return SqlObjClass.RemoteServiceBinding;
                 case "FulltextStoplist":
-                    return SqlObjClass.SQL_OBJ_FULLTEXTSTOPLIST;
+                    return SqlObjClass.FulltextStopList;
                 case "Sequence":
-                    return SqlObjClass.SQL_OBJ_SEQUENCE;
+                    return SqlObjClass.Sequence;
                 case "SearchPropertyList":
-                    return SqlObjClass.SQL_OBJ_SEARCHPROPLIST;
+                    return SqlObjClass.SearchPropertyList;
                 case "DatabaseExtendedProperties":
                     return SqlObjClass.SQL_OBJ_EXTPROPS;
                 case "ExternalDataSource":
-                    return SqlObjClass.SQL_OBJ_EXTERNALDATASOURCE;
+                    return SqlObjClass.ExternalDataSource;
                 case "ExternalFileFormat":
-                    return SqlObjClass.SQL_OBJ_EXTERNALFILEFORMAT;
+                    return SqlObjClass.ExternalFileFormat;
                 case "SecurityPolicy":
-                    return SqlObjClass.SQL_OBJ_SECURITYPOLICY;
+                    return SqlObjClass.SecurityPolicy;
                 case "DatabaseScopedCredential":
-                    return SqlObjClass.SQL_OBJ_DBSCOPEDCREDENTIAL;
+                    return SqlObjClass.DatabaseScopedCredential;
                 case "ExternalResourcePool":
-                    return SqlObjClass.SQL_OBJ_EXTERNALRESOURCEPOOL;
+                    return SqlObjClass.ExternalResourcePool;
                 default:
                     return default(SqlObjClass);
             }
@@ -236,77 +236,77 @@ namespace SelsaRen.Diff.Engine.Helper
         {
             switch (objClass)
             {
-                case SqlObjClass.SQL_OBJ_DBODEFAULT:
+                case SqlObjClass.Default:
                     return "Default";
-                case SqlObjClass.SQL_OBJ_DBORULE:
+                case SqlObjClass.Rule:
                     return "Rule";
-                case SqlObjClass.SQL_OBJ_DBROLE:
+                case SqlObjClass.Role:
                     return "Role";
-                case SqlObjClass.SQL_OBJ_TABLE:
+                case SqlObjClass.Table:
                     return "Table";
-                case SqlObjClass.SQL_OBJ_FUNCTION:
+                case SqlObjClass.Function:
                     return "Function";
-                case SqlObjClass.SQL_OBJ_PROCEDURE:
+                case SqlObjClass.Procedure:
                     return "Procedure";
-                case SqlObjClass.SQL_OBJ_VIEW:
+                case SqlObjClass.View:
                     return "View";
-                case SqlObjClass.SQL_OBJ_DML_TRIGGER:
+                case SqlObjClass.Trigger:
                     return "Trigger";
-                case SqlObjClass.SQL_OBJ_USER:
+                case SqlObjClass.User:
                     return "User";
-                case SqlObjClass.SQL_OBJ_TYPE:
+                case SqlObjClass.DataType:
                     return "Data type";
-                case SqlObjClass.SQL_OBJ_ASSEMBLY:
+                case SqlObjClass.Assembly:
                     return "Assembly";
-                case SqlObjClass.SQL_OBJ_FULLTEXTCATALOG:
+                case SqlObjClass.FulltextCatalog:
                     return "Fulltext catalog";
-                case SqlObjClass.SQL_OBJ_APPROLE:
+                case SqlObjClass.AppRole:
                     return "Application role";
-                case SqlObjClass.SQL_OBJ_CONTRACT:
+                case SqlObjClass.Contract:
                     return "Contract";
-                case SqlObjClass.SQL_OBJ_CREDENTIAL:
+                case SqlObjClass.Credential:
                     return "Credential";
-                case SqlObjClass.SQL_OBJ_DDL_TRIGGER:
+                case SqlObjClass.DDLTrigger:
                     return "DDL trigger";
-                case SqlObjClass.SQL_OBJ_EVENTNOTIFICATION:
+                case SqlObjClass.EventNotification:
                     return "Event notification";
-                case SqlObjClass.SQL_OBJ_FULLTEXTSTOPLIST:
+                case SqlObjClass.FulltextStopList:
                     return "Fulltext stoplist";
-                case SqlObjClass.SQL_OBJ_MESSAGETYPE:
+                case SqlObjClass.MessageType:
                     return "Message type";
-                case SqlObjClass.SQL_OBJ_PARTITIONFUNCTION:
+                case SqlObjClass.PartitionFunction:
                     return "Partition function";
-                case SqlObjClass.SQL_OBJ_PARTITIONSCHEME:
+                case SqlObjClass.PartitionScheme:
                     return "Partition scheme";
-                case SqlObjClass.SQL_OBJ_SERVICEQUEUE:
+                case SqlObjClass.Queue:
                     return "Queue";
-                case SqlObjClass.SQL_OBJ_REMOTESERVICEBINDING:
+                case SqlObjClass.RemoteServiceBinding:
                     return "Remote service binding";
-                case SqlObjClass.SQL_OBJ_ROUTE:
+                case SqlObjClass.Route:
                     return "Route";
-                case SqlObjClass.SQL_OBJ_SCHEMA:
+                case SqlObjClass.Schema:
                     return "Schema";
-                case SqlObjClass.SQL_OBJ_SEARCHPROPLIST:
+                case SqlObjClass.SearchPropertyList:
                     return "Search property list";
-                case SqlObjClass.SQL_OBJ_SEQUENCE:
+                case SqlObjClass.Sequence:
                     return "Sequence";
-                case SqlObjClass.SQL_OBJ_SERVICE:
+                case SqlObjClass.Service:
                     return "Service";
-                case SqlObjClass.SQL_OBJ_SYNONYM:
+                case SqlObjClass.Synonym:
                     return "Synonym";
-                case SqlObjClass.SQL_OBJ_XMLSCHEMACOLLECTION:
+                case SqlObjClass.XmlSchemaCollection:
                     return "XML schema collection";
                 case SqlObjClass.SQL_OBJ_EXTPROPS:
                     return "Database extended properties";
-                case SqlObjClass.SQL_OBJ_EXTERNALDATASOURCE:
+                case SqlObjClass.ExternalDataSource:
                     return "External data source";
-                case SqlObjClass.SQL_OBJ_EXTERNALFILEFORMAT:
+                case SqlObjClass.ExternalFileFormat:
                     return "External file format";
-                case SqlObjClass.SQL_OBJ_DBSCOPEDCREDENTIAL:
+                case SqlObjClass.DatabaseScopedCredential:
                     return "Database scoped credential";
-                case SqlObjClass.SQL_OBJ_SECURITYPOLICY:
+                case SqlObjClass.SecurityPolicy:
                     return "Security policy";
-                case SqlObjClass.SQL_OBJ_EXTERNALRESOURCEPOOL:
+                case SqlObjClass.ExternalResourcePool:
                     return "External resource pool";
                 default:
                     return objClass.ToString();
@@ -319,7 +319,7 @@ namespace SelsaRen.Diff.Engine.Helper
         /// </summary>
         public static string SqlObjClassFullNameMultiple(SqlObjClass objClass)
         {
-            if (objClass == SqlObjClass.SQL_OBJ_ASSEMBLY)
+            if (objClass == SqlObjClass.Assembly)
             {
                 return "Assemblies";
             }
@@ -339,41 +339,41 @@ namespace SelsaRen.Diff.Engine.Helper
         {
             switch (objClass)
             {
-                case SqlObjClass.SQL_OBJ_DBODEFAULT:
+                case SqlObjClass.Default:
                     return "Default";
-                case SqlObjClass.SQL_OBJ_DBORULE:
+                case SqlObjClass.Rule:
                     return "Rule";
-                case SqlObjClass.SQL_OBJ_DBROLE:
+                case SqlObjClass.Role:
                     return "Role";
-                case SqlObjClass.SQL_OBJ_TABLE:
+                case SqlObjClass.Table:
                     return "Table";
-                case SqlObjClass.SQL_OBJ_FUNCTION:
+                case SqlObjClass.Function:
                     return "Function";
-                case SqlObjClass.SQL_OBJ_PROCEDURE:
+                case SqlObjClass.Procedure:
                     return "Procedure";
-                case SqlObjClass.SQL_OBJ_VIEW:
+                case SqlObjClass.View:
                     return "View";
-                case SqlObjClass.SQL_OBJ_DML_TRIGGER:
+                case SqlObjClass.Trigger:
                     return "Trigger";
-                case SqlObjClass.SQL_OBJ_USER:
+                case SqlObjClass.User:
                     return "User";
-                case SqlObjClass.SQL_OBJ_TYPE:
+                case SqlObjClass.DataType:
                     return "DataType";
-                case SqlObjClass.SQL_OBJ_APPROLE:
+                case SqlObjClass.AppRole:
                     return "AppRole";
-                case SqlObjClass.SQL_OBJ_FULLTEXTSTOPLIST:
+                case SqlObjClass.FulltextStopList:
                     return "FulltextStoplist";
                 case SqlObjClass.SQL_OBJ_EXTPROPS:
                     return "DatabaseExtendedProperties";
-                case SqlObjClass.SQL_OBJ_EXTERNALDATASOURCE:
+                case SqlObjClass.ExternalDataSource:
                     return "ExternalDataSource";
-                case SqlObjClass.SQL_OBJ_EXTERNALFILEFORMAT:
+                case SqlObjClass.ExternalFileFormat:
                     return "ExternalFileFormat";
-                case SqlObjClass.SQL_OBJ_DBSCOPEDCREDENTIAL:
+                case SqlObjClass.DatabaseScopedCredential:
                     return "DatabaseScopedCredential";
-                case SqlObjClass.SQL_OBJ_SECURITYPOLICY:
+                case SqlObjClass.SecurityPolicy:
                     return "SecurityPolicy";
-                case SqlObjClass.SQL_OBJ_EXTERNALRESOURCEPOOL:
+                case SqlObjClass.ExternalResourcePool:
                     return "ExternalResourcePool";
             }
             return objClass.ToString();
@@ -514,21 +514,21 @@ namespace SelsaRen.Diff.Engine.Helper
         {
             switch (sqlClass)
             {
-                case SqlObjClass.SQL_OBJ_DBROLE:
-                case SqlObjClass.SQL_OBJ_USER:
-                case SqlObjClass.SQL_OBJ_SCHEMA:
-                case SqlObjClass.SQL_OBJ_FULLTEXTCATALOG:
-                case SqlObjClass.SQL_OBJ_DDL_TRIGGER:
-                case SqlObjClass.SQL_OBJ_PARTITIONFUNCTION:
-                case SqlObjClass.SQL_OBJ_PARTITIONSCHEME:
-                case SqlObjClass.SQL_OBJ_SERVICE:
-                case SqlObjClass.SQL_OBJ_ROUTE:
-                case SqlObjClass.SQL_OBJ_MESSAGETYPE:
-                case SqlObjClass.SQL_OBJ_CONTRACT:
-                case SqlObjClass.SQL_OBJ_EVENTNOTIFICATION:
-                case SqlObjClass.SQL_OBJ_REMOTESERVICEBINDING:
-                case SqlObjClass.SQL_OBJ_FULLTEXTSTOPLIST:
-                case SqlObjClass.SQL_OBJ_DBSCOPEDCREDENTIAL:
+                case SqlObjClass.Role:
+                case SqlObjClass.User:
+                case SqlObjClass.Schema:
+                case SqlObjClass.FulltextCatalog:
+                case SqlObjClass.DDLTrigger:
+                case SqlObjClass.PartitionFunction:
+                case SqlObjClass.PartitionScheme:
+                case SqlObjClass.Service:
+                case SqlObjClass.Route:
+                case SqlObjClass.MessageType:
+                case SqlObjClass.Contract:
+                case SqlObjClass.EventNotification:
+                case SqlObjClass.RemoteServiceBinding:
+                case SqlObjClass.FulltextStopList:
+                case SqlObjClass.DatabaseScopedCredential:
                     return false;
                 default:
                     return true;

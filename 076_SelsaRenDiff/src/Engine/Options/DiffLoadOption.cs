@@ -106,7 +106,7 @@ namespace SelsaRen.Diff.Engine.Options
             foreach (SqlObjClass objClass in Enum.GetValues(typeof(SqlObjClass)))
             {
                 // None is never stored as an option.
-                if (objClass == SqlObjClass.None)
+                if (objClass == SqlObjClass.Unknown)
                 {
                     continue;
                 }
@@ -134,7 +134,7 @@ namespace SelsaRen.Diff.Engine.Options
             // takes its value from it.
             foreach (SqlObjClass objClass in Enum.GetValues(typeof(SqlObjClass)))
             {
-                if (objClass == SqlObjClass.None)
+                if (objClass == SqlObjClass.Unknown)
                 {
                     continue;
                 }
@@ -155,7 +155,7 @@ namespace SelsaRen.Diff.Engine.Options
 
             foreach (SqlObjClass objClass in Enum.GetValues(typeof(SqlObjClass)))
             {
-                if (objClass == SqlObjClass.None)
+                if (objClass == SqlObjClass.Unknown)
                 {
                     continue;
                 }
@@ -179,7 +179,7 @@ namespace SelsaRen.Diff.Engine.Options
         {
             foreach (SqlObjClass objClass in Enum.GetValues(typeof(SqlObjClass)))
             {
-                if (objClass == SqlObjClass.None)
+                if (objClass == SqlObjClass.Unknown)
                 {
                     continue;
                 }

@@ -50,9 +50,9 @@ namespace SelsaRen.Diff.Engine.Options
         //Scripting Object Options
         public bool EnforceSyncingSubobjectsNames { get; set; } = true;
         public bool LoadCLRObjects { get; set; } = true;
-        public ScriptCompatibilityLevel RequiredScriptCompatibility { get; set; } = ScriptCompatibilityLevel.SQL2000;
+        public ScriptCompatibilityLevel RequiredScriptCompatibility { get; set; } = ScriptCompatibilityLevel.Sql2000;
         public bool ScriptAssemblyFiles { get; set; } = true;
-        public ScriptCompatibilityLevel ScriptCompatibility { get; set; } = ScriptCompatibilityLevel.SQL2000;
+        public ScriptCompatibilityLevel ScriptCompatibility { get; set; } = ScriptCompatibilityLevel.Sql2000;
         public Encoding ScriptEncoding { get; set; } = Encoding.Unicode;
         public ObjectScriptType ScriptType { get; set; } = ObjectScriptType.CombineAll;
 
@@ -133,12 +133,12 @@ namespace SelsaRen.Diff.Engine.Options
             Load.Add(SqlObjClass.Default);
             Load.Add(SqlObjClass.Rule);
             Load.Add(SqlObjClass.Function);
-            Load.Add(SqlObjClass.StoredProcedure);
+            Load.Add(SqlObjClass.Procedure);
             Load.Add(SqlObjClass.Trigger);
             Load.Add(SqlObjClass.View);
             Load.Add(SqlObjClass.Table);
             Load.Add(SqlObjClass.AppRole);
-            Load.Add(SqlObjClass.Type);
+            Load.Add(SqlObjClass.DataType);
             Load.Add(SqlObjClass.Custom);
             Load.Add(SqlObjClass.Login);
             Load.Add(SqlObjClass.Database);
@@ -147,13 +147,13 @@ namespace SelsaRen.Diff.Engine.Options
             Load.Add(SqlObjClass.Job);
             Load.Add(SqlObjClass.LinkedServer);
             Load.Add(SqlObjClass.BackupDevice);
-            Load.Add(SqlObjClass.LogFile);
-            Load.Add(SqlObjClass.CLRAssembly);
-            Load.Add(SqlObjClass.CLRFunction);
-            Load.Add(SqlObjClass.CLRStoredProcedure);
-            Load.Add(SqlObjClass.CLRUserDefinedFunction);
-            Load.Add(SqlObjClass.CLRUserDefinedType);
-            Load.Add(SqlObjClass.CLRAggFunction);
+            Load.Add(SqlObjClass.FileGroup);
+            Load.Add(SqlObjClass.Assembly);
+            Load.Add(SqlObjClass.Function);
+            Load.Add(SqlObjClass.Procedure);
+            Load.Add(SqlObjClass.Function);
+            Load.Add(SqlObjClass.DataType);
+            Load.Add(SqlObjClass.Function);
             Load.Add(SqlObjClass.Synonym);
             Load.Add(SqlObjClass.XmlSchemaCollection);
             Load.Add(SqlObjClass.SearchPropertyList);
@@ -799,7 +799,7 @@ namespace SelsaRen.Diff.Engine.Options
 
         public bool LoadOperators { get => false; set { } }
 
-        public bool LoadProcedures { get => Load[SqlObjClass.StoredProcedure]; set => Load[SqlObjClass.StoredProcedure] = value; }
+        public bool LoadProcedures { get => Load[SqlObjClass.Procedure]; set => Load[SqlObjClass.Procedure] = value; }
 
         public bool LoadRoles { get => Load[SqlObjClass.Role]; set => Load[SqlObjClass.Role] = value; }
 

@@ -142,7 +142,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 sqlobj1 is Sql2005Schema ||
                 sqlobj2 is Sql2005Schema)
             {
-                if (objectClass != SqlObjClass.CLASS_SYMMETRIC_KEY)
+                if (objectClass != SqlObjClass.SymmetricKey)
                 {
                     complexOwner = "";
                 }
@@ -190,7 +190,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             }
 
             // Stoplists are shown without an owner or schema, whatever the steps above produced.
-            if (objectClass == SqlObjClass.CLASS_STOPLIST)
+            if (objectClass == SqlObjClass.FulltextStopList)
             {
                 complexOwner = "";
                 Schema = "";
@@ -415,27 +415,27 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 DiffItem di;
                 if (CurrentProject == null)
                 {
-                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.SQL2005);
+                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.Sql2005);
                 }
                 else if (CurrentProject.IsSql2016Compatible)
                 {
-                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.SQL2016);
+                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.Sql2016);
                 }
                 else if (CurrentProject.IsSql2014Compatible)
                 {
-                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.SQL2014);
+                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.Sql2014);
                 }
                 else if (CurrentProject.IsSql2012Compatible)
                 {
-                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.SQL2012);
+                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.Sql2012);
                 }
                 else if (CurrentProject.IsSql2008Compatible)
                 {
-                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.SQL2008);
+                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.Sql2008R2);
                 }
                 else if (CurrentProject.IsSql2005Compatible)
                 {
-                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.SQL2005);
+                    di = DiffItem.SqlObjClassToDiffItem(ObjectClass, ScriptCompatibilityLevel.Sql2005);
                 }
                 else
                 {
@@ -649,7 +649,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // Only procedures can need recreation, and only when native compilation differs
                 // between source and destination. A side that is not a Sql2014Procedure counts as
                 // not native.
-                if (ObjectClass == SqlObjClass.CLASS_PROCEDURE)
+                if (ObjectClass == SqlObjClass.Procedure)
                 {
                     //first let's check native compileation
                     var sourceProcedure = SqlObjectSource as Sql2014Procedure;
@@ -701,7 +701,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 else
                     aObj = SqlObject2;
 
-                return aObj.ObjectClass == SqlObjClass.CLASS_STOPLIST ? "Fulltext Stoplist" : aObj.ObjectClassName;
+                return aObj.ObjectClass == SqlObjClass.FulltextStopList ? "Fulltext Stoplist" : aObj.ObjectClassName;
             }
         }
 
@@ -732,69 +732,69 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 {
                     case SqlObjClass.CLASS_DATABASE:
                         return 0;
-                    case SqlObjClass.CLASS_TABLE:
+                    case SqlObjClass.Table:
                         return 1;
-                    case SqlObjClass.CLASS_VIEW:
+                    case SqlObjClass.View:
                         return 2;
-                    case SqlObjClass.CLASS_PROCEDURE:
+                    case SqlObjClass.Procedure:
                         return 3;
-                    case SqlObjClass.CLASS_FUNCTION:
+                    case SqlObjClass.Function:
                         return 4;
-                    case SqlObjClass.CLASS_TYPE:
+                    case SqlObjClass.DataType:
                         return 5;
-                    case SqlObjClass.CLASS_RULE:
+                    case SqlObjClass.Rule:
                         return 6;
-                    case SqlObjClass.CLASS_DEFAULT:
+                    case SqlObjClass.Default:
                         return 7;
-                    case SqlObjClass.CLASS_USER:
+                    case SqlObjClass.User:
                         return 8;
-                    case SqlObjClass.CLASS_ROLE:
+                    case SqlObjClass.Role:
                         return 9;
-                    case SqlObjClass.CLASS_TRIGGER:
+                    case SqlObjClass.Trigger:
                         return 10;
-                    case SqlObjClass.CLASS_MESSAGE_TYPE:
+                    case SqlObjClass.MessageType:
                         return 11;
-                    case SqlObjClass.CLASS_KEY:
+                    case SqlObjClass.AsymmetricKey:
                         return 12;
-                    case SqlObjClass.CLASS_QUEUE:
+                    case SqlObjClass.Queue:
                         return 13;
-                    case SqlObjClass.CLASS_CERTIFICATE:
+                    case SqlObjClass.Certificate:
                         return 14;
                     case SqlObjClass.CLASS_SCHEDULE:
                         return 15;
-                    case SqlObjClass.CLASS_ASSEMBLY:
+                    case SqlObjClass.Assembly:
                         return 16;
-                    case SqlObjClass.CLASS_SYMMETRIC_KEY:
+                    case SqlObjClass.SymmetricKey:
                         return 17;
-                    case SqlObjClass.CLASS_BINDING:
+                    case SqlObjClass.RemoteServiceBinding:
                         return 18;
-                    case SqlObjClass.CLASS_STOPLIST:
+                    case SqlObjClass.FulltextStopList:
                         return 19;
-                    case SqlObjClass.CLASS_CONTRACT:
+                    case SqlObjClass.Contract:
                         return 20;
-                    case SqlObjClass.CLASS_PARTITION_FUNCTION:
+                    case SqlObjClass.PartitionFunction:
                         return 21;
-                    case SqlObjClass.CLASS_PARTITION_SCHEME:
+                    case SqlObjClass.PartitionScheme:
                         return 22;
-                    case SqlObjClass.CLASS_FULLTEXT_CATALOG:
+                    case SqlObjClass.FulltextCatalog:
                         return 23;
-                    case SqlObjClass.CLASS_SYNONYM:
+                    case SqlObjClass.Synonym:
                         return 24;
-                    case SqlObjClass.CLASS_ROUTE:
+                    case SqlObjClass.Route:
                         return 25;
-                    case SqlObjClass.CLASS_SCHEMA:
+                    case SqlObjClass.Schema:
                         return 26;
-                    case SqlObjClass.CLASS_SERVICE:
+                    case SqlObjClass.Service:
                         return 27;
                     case SqlObjClass.CLASS_FULLTEXT_INDEX:
                         return 28;
-                    case SqlObjClass.CLASS_XMLSCHEMACOLLECTION:
+                    case SqlObjClass.XmlSchemaCollection:
                         return 29;
                     case SqlObjClass.CLASS_CONFIGURATION:
                         return 30;
                     case SqlObjClass.CLASS_SERVER:
                         return 31;
-                    case SqlObjClass.CLASS_SERVER_PRINCIPAL:
+                    case SqlObjClass.Login:
                         return 32;
                     default:
                         return 99;
@@ -881,75 +881,75 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 uint a = 0;
                 switch (ObjectClass)
                 {
-                    case SqlObjClass.CLASS_ASSEMBLY:
+                    case SqlObjClass.Assembly:
                         a = 1;
                         break;
-                    case SqlObjClass.CLASS_USER:
+                    case SqlObjClass.User:
                         a = 2;
                         break;
-                    case SqlObjClass.CLASS_ROLE:
+                    case SqlObjClass.Role:
                         a = 3;
                         break;
-                    case SqlObjClass.CLASS_APPLICATION_ROLE:
+                    case SqlObjClass.AppRole:
                         a = 3;
                         break;
-                    case SqlObjClass.CLASS_CERTIFICATE:
+                    case SqlObjClass.Certificate:
                         a = 4;
                         break;
-                    case SqlObjClass.CLASS_PARTITION_FUNCTION:
+                    case SqlObjClass.PartitionFunction:
                         a = 5;
                         break;
-                    case SqlObjClass.CLASS_PARTITION_SCHEME:
+                    case SqlObjClass.PartitionScheme:
                         a = 6;
                         break;
-                    case SqlObjClass.CLASS_KEY:
+                    case SqlObjClass.AsymmetricKey:
                         a = 7;
                         break;
                     //SCHEMA
-                    case SqlObjClass.CLASS_SCHEMA:
+                    case SqlObjClass.Schema:
                         a = 8;
                         break;
                     //XML SCHEMA COLLECTION
-                    case SqlObjClass.CLASS_XMLSCHEMACOLLECTION:
+                    case SqlObjClass.XmlSchemaCollection:
                         a = 9;
                         break;
                     //SERVICE BROKER
-                    case SqlObjClass.CLASS_MESSAGE_TYPE:
+                    case SqlObjClass.MessageType:
                         a = 10;
                         break;
-                    case SqlObjClass.CLASS_CONTRACT:
+                    case SqlObjClass.Contract:
                         a = 11;
                         break;
-                    case SqlObjClass.CLASS_QUEUE:
+                    case SqlObjClass.Queue:
                         a = 13;
                         break;
-                    case SqlObjClass.CLASS_SERVICE:
+                    case SqlObjClass.Service:
                         a = 14;
                         break;
-                    case SqlObjClass.CLASS_ROUTE:
+                    case SqlObjClass.Route:
                         a = 15;
                         break;
-                    case SqlObjClass.CLASS_DEFAULT:
+                    case SqlObjClass.Default:
                         a = 33;
                         break;
-                    case SqlObjClass.CLASS_RULE:
+                    case SqlObjClass.Rule:
                         a = 33;
                         break;
                     //TYPE
-                    case SqlObjClass.CLASS_TYPE:
+                    case SqlObjClass.DataType:
                         a = 34;
                         break;
-                    case SqlObjClass.CLASS_TRIGGER:
+                    case SqlObjClass.Trigger:
                         a = 210000000;
                         break;
-                    case SqlObjClass.CLASS_PROCEDURE:
+                    case SqlObjClass.Procedure:
                         a = 200000010;
                         break;
                     //FULLTEXT_CATALOG
-                    case SqlObjClass.CLASS_FULLTEXT_CATALOG:
+                    case SqlObjClass.FulltextCatalog:
                         a = 205000000;
                         break;
-                    case SqlObjClass.CLASS_VIEW:
+                    case SqlObjClass.View:
                         a = 190000010;
                         break;
                     //FULLTEXT_INDEX
@@ -1097,8 +1097,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // Versions 90 and above, and Azure, have separate schema objects. Dropping a
                 // schema produces a warning before the drop is scripted.
                 if (CurrentProject.DestinationDatabase.DbVersion >= 90 ||
-                    CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-                    CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW)
+                    CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+                    CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     if (SqlObjectDestination is Sql2005Schema aSchema)
                     {
@@ -1116,8 +1116,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 // Assembly-based modules are skipped entirely on Azure. The early return also
                 // skips the alter step below.
-                if (CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-                    CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW)
+                if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+                    CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     if (SqlObjectSource is ISql2005AssemblyModule)
                     {
@@ -1134,15 +1134,15 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // is added in its place.
                 bool trimUserSid = false;
 
-                if (SqlObjectSource.ObjectClass == SqlObjClass.CLASS_USER)
+                if (SqlObjectSource.ObjectClass == SqlObjClass.User)
                 {
                     var asSqlUser = SqlObjectSource as Sql2005User;
 
                     if (asSqlUser != null &&
                         (asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER ||
                          asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER_NO_LOGIN) &&
-                        (CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-                         CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW))
+                        (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+                         CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12))
                     {
                         CurrentProject.Warnings.Add(WarningType.UserWithCertificateIsNotSupportedInAzure,
                             SqlObjectSource.QualifiedName, SqlObjectSource);
@@ -1162,8 +1162,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     //check where the user has a login but is Windows user or group
                     if ((aUser.IsWindowsGroup || aUser.IsWindowsUser) && !string.IsNullOrEmpty(aUser.Login))
                     {
-                        if (CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DB &&
-                           CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DW)
+                        if (CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzure &&
+                           CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzureV12)
                         {
                             // Doubling single quotes keeps the login name valid inside the string
                             // literal. A Windows login is created only when it does not already
@@ -1187,15 +1187,15 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     //or Windows User
                     if ((aUser.IsWindowsGroup || aUser.IsWindowsUser) &&
                         string.IsNullOrEmpty(aUser.Login) &&
-                        aUser.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.SQL2012)
+                        aUser.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2012)
                     {
-                        aUser.Formater.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQL2008;
+                        aUser.Formater.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2008R2;
                     }
                 }
 
-                if (SqlObjectSource.ObjectClass == SqlObjClass.CLASS_APPLICATION_ROLE &&
-                   CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DB &&
-                   CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DW)
+                if (SqlObjectSource.ObjectClass == SqlObjClass.AppRole &&
+                   CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzure &&
+                   CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     CurrentProject.Warnings.Add(WarningType.AppRoleWithDefaultPassword,
                                                     SqlObjectSource.QualifiedName, SqlObjectSource);
@@ -1216,8 +1216,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (Different && !EnforceDrop && !EnforceCreate)
             {
                 if (CurrentProject.DestinationDatabase.DbVersion < 90 &&
-                    CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DB &&
-                    CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DW)
+                    CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzure &&
+                    CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     if (SqlObjectSource is ISql2005AssemblyModule)
                     {
@@ -1225,8 +1225,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     }
                 }
 
-                if (CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-                    CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW)
+                if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+                    CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     if (SqlObjectSource is ISql2005AssemblyModule)
                     {
@@ -1234,7 +1234,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     }
                 }
 
-                if (SqlObjectSource.ObjectClass == SqlObjClass.CLASS_USER)
+                if (SqlObjectSource.ObjectClass == SqlObjClass.User)
                 {
                     DiffCode[] oldFlags = Diff.Get();
                     // If Diff holds exactly one flag and that flag is the default code, the object
@@ -1246,8 +1246,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         if (asSqlUser != null &&
                             (asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER ||
                              asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER_NO_LOGIN) &&
-                            (CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-                             CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW))
+                            (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+                             CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12))
                         {
                             CurrentProject.Warnings.Add(WarningType.UserWithCertificateIsNotSupportedInAzure,
                                 SqlObjectSource.QualifiedName, SqlObjectSource);
@@ -1260,9 +1260,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     }
                 }
 
-                if (SqlObjectSource.ObjectClass == SqlObjClass.CLASS_APPLICATION_ROLE &&
-                   CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DB &&
-                   CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DW)
+                if (SqlObjectSource.ObjectClass == SqlObjClass.AppRole &&
+                   CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzure &&
+                   CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     CurrentProject.Warnings.Add(WarningType.AppRoleWithDefaultPassword,
                                                     SqlObjectSource.QualifiedName, SqlObjectSource);
@@ -1347,7 +1347,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 {
                     // On Azure a warning is added in place of the create. The compatibility level
                     // is compared as an integer with the Azure version constant.
-                    if ((int)obj.CurrentProject.SynchronizeCompatibilityLevel == SqlVersion.VERSION_AZURE_DB)
+                    if ((int)obj.CurrentProject.SynchronizeCompatibilityLevel == (int)ScriptCompatibilityLevel.SqlAzure)
                     {
                         obj.CurrentProject.Warnings.Add(WarningType.CannotSyncFulltextIndexToAzure,
                                                        sourceView.FulltextIndex.Name, sourceView.QualifiedName, sourceView);
@@ -1477,69 +1477,69 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case 0:
                     return SqlObjClass.CLASS_DATABASE;
                 case 1:
-                    return SqlObjClass.CLASS_TABLE;
+                    return SqlObjClass.Table;
                 case 2:
-                    return SqlObjClass.CLASS_VIEW;
+                    return SqlObjClass.View;
                 case 3:
-                    return SqlObjClass.CLASS_PROCEDURE;
+                    return SqlObjClass.Procedure;
                 case 4:
-                    return SqlObjClass.CLASS_FUNCTION;
+                    return SqlObjClass.Function;
                 case 5:
-                    return SqlObjClass.CLASS_TYPE;
+                    return SqlObjClass.DataType;
                 case 6:
-                    return SqlObjClass.CLASS_RULE;
+                    return SqlObjClass.Rule;
                 case 7:
-                    return SqlObjClass.CLASS_DEFAULT;
+                    return SqlObjClass.Default;
                 case 8:
-                    return SqlObjClass.CLASS_USER;
+                    return SqlObjClass.User;
                 case 9:
-                    return SqlObjClass.CLASS_ROLE;
+                    return SqlObjClass.Role;
                 case 10:
-                    return SqlObjClass.CLASS_TRIGGER;
+                    return SqlObjClass.Trigger;
                 case 11:
-                    return SqlObjClass.CLASS_MESSAGE_TYPE;
+                    return SqlObjClass.MessageType;
                 case 12:
-                    return SqlObjClass.CLASS_KEY;
+                    return SqlObjClass.AsymmetricKey;
                 case 13:
-                    return SqlObjClass.CLASS_QUEUE;
+                    return SqlObjClass.Queue;
                 case 14:
-                    return SqlObjClass.CLASS_CERTIFICATE;
+                    return SqlObjClass.Certificate;
                 case 15:
                     return SqlObjClass.CLASS_SCHEDULE;
                 case 16:
-                    return SqlObjClass.CLASS_ASSEMBLY;
+                    return SqlObjClass.Assembly;
                 case 17:
-                    return SqlObjClass.CLASS_SYMMETRIC_KEY;
+                    return SqlObjClass.SymmetricKey;
                 case 18:
-                    return SqlObjClass.CLASS_BINDING;
+                    return SqlObjClass.RemoteServiceBinding;
                 case 19:
-                    return SqlObjClass.CLASS_STOPLIST;
+                    return SqlObjClass.FulltextStopList;
                 case 20:
-                    return SqlObjClass.CLASS_CONTRACT;
+                    return SqlObjClass.Contract;
                 case 21:
-                    return SqlObjClass.CLASS_PARTITION_FUNCTION;
+                    return SqlObjClass.PartitionFunction;
                 case 22:
-                    return SqlObjClass.CLASS_PARTITION_SCHEME;
+                    return SqlObjClass.PartitionScheme;
                 case 23:
-                    return SqlObjClass.CLASS_FULLTEXT_CATALOG;
+                    return SqlObjClass.FulltextCatalog;
                 case 24:
-                    return SqlObjClass.CLASS_SYNONYM;
+                    return SqlObjClass.Synonym;
                 case 25:
-                    return SqlObjClass.CLASS_ROUTE;
+                    return SqlObjClass.Route;
                 case 26:
-                    return SqlObjClass.CLASS_SCHEMA;
+                    return SqlObjClass.Schema;
                 case 27:
-                    return SqlObjClass.CLASS_SERVICE;
+                    return SqlObjClass.Service;
                 case 28:
                     return SqlObjClass.CLASS_FULLTEXT_INDEX;
                 case 29:
-                    return SqlObjClass.CLASS_XMLSCHEMACOLLECTION;
+                    return SqlObjClass.XmlSchemaCollection;
                 case 30:
                     return SqlObjClass.CLASS_CONFIGURATION;
                 case 31:
                     return SqlObjClass.CLASS_SERVER;
                 case 32:
-                    return SqlObjClass.CLASS_SERVER_PRINCIPAL;
+                    return SqlObjClass.Login;
             }
             return 0;
         }
@@ -1622,7 +1622,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // caller had IgnoreComments set and is scripting a create.
                 if (obj.Formater.Options.IgnoreComments && obj.Formater.Options.ScriptType == ObjectScriptType.Create)
                 {
-                    script = BodiesHelper.CutComments(script, BodiesHelper.CommentsCompatibilityLevel(obj.Db != null ? obj.Db.ServerVersion : SqlVersion.VERSION_2005));
+                    script = BodiesHelper.CutComments(script, BodiesHelper.CommentsCompatibilityLevel(obj.Db != null ? obj.Db.ServerVersion : (int)ScriptCompatibilityLevel.Sql2005));
                 }
                 try
                 {
@@ -1637,7 +1637,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             bool oldIgnoreFileGroups = obj.Formater.Options.IgnoreFileGroups;
             // Full-text catalogs always script their filegroup. The caller's IgnoreFileGroups
             // setting is restored after the create.
-            if (obj.ObjectClass == SqlObjClass.CLASS_FULLTEXT_CATALOG)
+            if (obj.ObjectClass == SqlObjClass.FulltextCatalog)
             {
                 // enforce DEFAULT FILEGROUP scripting
                 obj.Formater.Options.IgnoreFileGroups = false;
@@ -1674,7 +1674,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 SqlTrigger triggerObj = obj as SqlTrigger;
                 // Triggers also rewrite references to their parent table's name, using the
                 // parent's owner and name.
-                if (obj.ObjectClass == SqlObjClass.CLASS_TRIGGER && triggerObj != null)
+                if (obj.ObjectClass == SqlObjClass.Trigger && triggerObj != null)
                 {
                     try
                     {
@@ -1711,7 +1711,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 return true;
             }
             bool oldIgnoreFileGroups = obj.Formater.Options.IgnoreFileGroups;
-            if (obj.ObjectClass == SqlObjClass.CLASS_FULLTEXT_CATALOG)
+            if (obj.ObjectClass == SqlObjClass.FulltextCatalog)
             {
                 // enforce DEFAULT FILEGROUP scripting
                 obj.Formater.Options.IgnoreFileGroups = false;
@@ -1941,7 +1941,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                             // Unbinding an XML schema collection means detaching it from every
                             // destination column typed by it. The drop can then succeed, and the
                             // typing is restored afterwards.
-                            if (objectClass == SqlObjClass.CLASS_XMLSCHEMACOLLECTION)
+                            if (objectClass == SqlObjClass.XmlSchemaCollection)
                             {
                                 needAdditionalProcessing = true;
                                 if (InBoth)
@@ -2088,8 +2088,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (InDestinationOnly || (InDestination && (EnforceDrop || NeedRecreate)))
             {
                 if (CurrentProject.DestinationDatabase.DbVersion >= 90 ||
-                    CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-                    CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW)
+                    CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+                    CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     Sql2005Schema aSchema = SqlObjectDestination as Sql2005Schema;
                     if (aSchema != null)
@@ -2141,8 +2141,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (InSourceOnly || (InSource && (EnforceCreate || NeedRecreate)))
             {
                 SqlCommentedObject isEncriptedObj = SqlObjectSource as SqlCommentedObject;
-                if (CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-                    CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW)
+                if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+                    CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     if (SqlObjectSource is ISql2005AssemblyModule)
                     {
@@ -2151,15 +2151,15 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     }
                 }
                 bool trimUserSid = false;
-                if (SqlObjectSource.ObjectClass == SqlObjClass.CLASS_USER)
+                if (SqlObjectSource.ObjectClass == SqlObjClass.User)
                 {
                     var asSqlUser = SqlObjectSource as Sql2005User;
 
                     if (asSqlUser != null &&
                         (asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER ||
                          asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER_NO_LOGIN) &&
-                        (CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-                         CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW))
+                        (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+                         CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12))
                     {
                         CurrentProject.Warnings.Add(WarningType.UserWithCertificateIsNotSupportedInAzure,
                                        SqlObjectSource.QualifiedName, SqlObjectSource);
@@ -2172,9 +2172,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     }
                 }
 
-                if (SqlObjectSource.ObjectClass == SqlObjClass.CLASS_APPLICATION_ROLE &&
-                   CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DB &&
-                    CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DW)
+                if (SqlObjectSource.ObjectClass == SqlObjClass.AppRole &&
+                   CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzure &&
+                    CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     CurrentProject.Warnings.Add(WarningType.AppRoleWithDefaultPassword,
                                                     SqlObjectSource.QualifiedName, SqlObjectSource);
@@ -2212,8 +2212,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (Different && !EnforceDrop && !EnforceCreate && !NeedRecreate)
             {
                 CurrentProject.Options.UseMappedOwners = true;
-                if (CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-                    CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW)
+                if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+                    CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     if (SqlObjectSource is ISql2005AssemblyModule)
                     {
@@ -2268,15 +2268,15 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     }
                 }
 
-                if (SqlObjectSource.ObjectClass == SqlObjClass.CLASS_USER)
+                if (SqlObjectSource.ObjectClass == SqlObjClass.User)
                 {
                     var asSqlUser = SqlObjectSource as Sql2005User;
 
                     if (asSqlUser != null &&
                         (asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER ||
                          asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER_NO_LOGIN) &&
-                        (CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-                         CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW))
+                        (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+                         CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12))
                     {
                         CurrentProject.Warnings.Add(WarningType.UserWithCertificateIsNotSupportedInAzure,
                             SqlObjectSource.QualifiedName, SqlObjectSource);
@@ -2288,9 +2288,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     }
                 }
 
-                if (SqlObjectSource.ObjectClass == SqlObjClass.CLASS_APPLICATION_ROLE &&
-                   CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DB &&
-                   CurrentProject.DestinationDatabase.DbVersion != SqlVersion.VERSION_AZURE_DW)
+                if (SqlObjectSource.ObjectClass == SqlObjClass.AppRole &&
+                   CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzure &&
+                   CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzureV12)
                 {
                     CurrentProject.Warnings.Add(WarningType.AppRoleWithDefaultPassword,
                                                     SqlObjectSource.QualifiedName, SqlObjectSource);
@@ -2310,7 +2310,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         CurrentProject.Options.UseMappedOwners = false;
                         return true;
                     }
-                    else if (SqlObjectSource.ObjectClass == SqlObjClass.CLASS_FULLTEXT_CATALOG)
+                    else if (SqlObjectSource.ObjectClass == SqlObjClass.FulltextCatalog)
                     {
                         AlterAuthorization(SqlObjectSource, SqlObjectDestination, out string str);
                         after += str;
@@ -2349,10 +2349,10 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     SqlObjectDestination.Name = destinationName;
                     // From SQL2005 on, a table is also reattached to its original schema object,
                     // so its schema reference matches the restored owner.
-                    if ((int)CurrentProject.SynchronizeCompatibilityLevel > SqlVersion.VERSION_2000)
+                    if ((int)CurrentProject.SynchronizeCompatibilityLevel > (int)ScriptCompatibilityLevel.Sql2000)
                     {
                         var sch = CurrentProject.DestinationDatabase.Catalog
-                                    .GetObject(SqlObjClass.CLASS_SCHEMA, destinationOwner,
+                                    .GetObject(SqlObjClass.Schema, destinationOwner,
                                     CurrentProject.Options.IgnoreCaseInNames) as Sql2005Schema;
                         var sqlTable = SqlObjectDestination as Sql2005Table;
                         if (sch != null && sqlTable != null)
@@ -2437,8 +2437,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             }
             else if (action.ScriptObject != null && action.SqlScriptObject != null)
             {
-                if (action.SqlScriptObject.ObjectClass == SqlObjClass.CLASS_VIEW ||
-                    action.SqlScriptObject.ObjectClass == SqlObjClass.CLASS_FUNCTION)
+                if (action.SqlScriptObject.ObjectClass == SqlObjClass.View ||
+                    action.SqlScriptObject.ObjectClass == SqlObjClass.Function)
                 {
                     SqlCommentedObject aSO = action.SqlScriptObject as SqlCommentedObject;
                     if (aSO != null)
@@ -2707,8 +2707,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
         internal void GenerateWarningsForExtendedPropertiesAzure()
         {
-            if (CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DB ||
-               CurrentProject.DestinationDatabase.DbVersion == SqlVersion.VERSION_AZURE_DW)
+            if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
+               CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
             {
                 // The Azure warning is raised only when there are properties to sync and extended
                 // properties are not ignored.
@@ -2729,7 +2729,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             // The base class exposes only view indexes. Other classes return null, and matching
             // then stops early.
-            if (obj.ObjectClass == SqlObjClass.CLASS_VIEW && name == "Index")
+            if (obj.ObjectClass == SqlObjClass.View && name == "Index")
             {
                 SqlView sqlv = obj as SqlView;
                 if (sqlv != null)
@@ -2924,7 +2924,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             string alterSchemaScript = string.Empty;
             if (obj1 != null && obj2 != null && obj1.ObjectClass == obj2.ObjectClass)
             {
-                if ((int)CurrentProject.SynchronizeCompatibilityLevel > SqlVersion.VERSION_2000)
+                if ((int)CurrentProject.SynchronizeCompatibilityLevel > (int)ScriptCompatibilityLevel.Sql2000)
                 {
                     if (string.Compare(obj1.Owner, obj2.Owner, StringComparison.Ordinal) != 0)
                     {
@@ -3069,7 +3069,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 CurrentProject.Options.CheckForExistence = false;
                 CurrentProject.Options.IgnoreOptions = false;
                 CurrentProject.Options.AddWithEncryption = false;
-                if (obj.ObjectClass == SqlObjClass.CLASS_FULLTEXT_CATALOG)
+                if (obj.ObjectClass == SqlObjClass.FulltextCatalog)
                 {
                     // enforce DEFAULT FILEGROUP scripting
                     CurrentProject.Options.IgnoreFileGroups = false;

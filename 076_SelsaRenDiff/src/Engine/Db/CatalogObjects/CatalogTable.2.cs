@@ -24,7 +24,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     // The catalog key is built from the trigger's owner and name. A trigger that
                     // is missing from the catalog, or is not a CatalogObject, gives null and is
                     // skipped.
-                    CatalogObject dbTriggerObject =  CurrentProject.Catalog.Objects[MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.SqlTrigger, sqlTrigger.Owner, sqlTrigger.Name)] as CatalogObject;
+                    CatalogObject dbTriggerObject =  CurrentProject.Catalog.Objects[MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.Trigger, sqlTrigger.Owner, sqlTrigger.Name)] as CatalogObject;
 
                     if (dbTriggerObject != null && dbTriggerObject.Compared && dbTriggerObject.InBoth && dbTriggerObject.Different)
                     {
@@ -45,7 +45,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 foreach (SqlTrigger sqlTrigger in TableDestination.Triggers)
                 {
-                    CatalogObject dbTriggerObject =  CurrentProject.Catalog.Objects[MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.SqlTrigger, sqlTrigger.Owner, sqlTrigger.Name)] as CatalogObject;
+                    CatalogObject dbTriggerObject =  CurrentProject.Catalog.Objects[MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.Trigger, sqlTrigger.Owner, sqlTrigger.Name)] as CatalogObject;
 
                     if (dbTriggerObject != null && dbTriggerObject.Compared && dbTriggerObject.InBoth && dbTriggerObject.Different)
                     {
@@ -151,7 +151,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (table2008 == null)
                 return;
 
-            if (table2008.Formater.Options.ScriptCompatibility < ServerVersionNumbers.SqlServer2008 && table2008.Formater.Options.ScriptCompatibility != ServerVersionNumbers.EnterpriseDatabaseVersion)
+            if (table2008.Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.Sql2008R2 && table2008.Formater.Options.ScriptCompatibility != ServerVersionNumbers.EnterpriseDatabaseVersion)
             {
                 //Warning generated for data compression
                 if (!CurrentProject.Options.IgnoreFileGroups)
@@ -269,7 +269,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // A warning is raised only when the source table is memory-optimized and the script
             // targets a level below SQL Server 2014.
-            if (table2014 != null && table2014.IsMemoryOptimized && table2014.Formater.Options.ScriptCompatibility < ServerVersionNumbers.SqlServer2014)
+            if (table2014 != null && table2014.IsMemoryOptimized && table2014.Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.Sql2014)
             {
                 CurrentProject.Warnings.Add(WarningType.MemoryOptimizedTableIsNotSupported, table2014.QualifiedName, table2014);
             }
@@ -295,7 +295,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (!isSourceFileTable && !isDestinationFileTable)
                 return;
 
-            if (TableSource.Formater.Options.ScriptCompatibility < ServerVersionNumbers.SqlServer2012)
+            if (TableSource.Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.Sql2012)
             {
                 if (isSourceFileTable && !isDestinationFileTable)
                     CurrentProject.Warnings.Add(WarningType.FileTableIsNotSupportedIn2008, TableSource.QualifiedName,
@@ -330,7 +330,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             // These warnings apply only when the destination database is one of the two Azure
             // database versions. The checks are based on the destination's DbVersion, not on
             // script compatibility.
-            if (CurrentProject.DestinationDatabase.DbVersion == ServerVersionNumbers.Azure12DatabaseVersion || CurrentProject.DestinationDatabase.DbVersion == ServerVersionNumbers.Azure12DatabaseVersion_v12)
+            if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
             {
                 if (InSource)
                 {
@@ -400,7 +400,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (tableSource == null)
                 return;
 
-            if (tableSource.Formater.Options.ScriptCompatibility > ServerVersionNumbers.SqlServer2000)
+            if (tableSource.Formater.Options.ScriptCompatibility > (int)ScriptCompatibilityLevel.Sql2000)
             {
                 foreach (SqlStatistics statistics in tableSource.Statistics)
                 {
@@ -412,7 +412,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     }
                 }
             }
-            if (tableSource.Formater.Options.ScriptCompatibility < ServerVersionNumbers.SqlServer2005 && tableSource.Formater.Options.ScriptCompatibility != ServerVersionNumbers.Azure12DatabaseVersion && (tableSource.Formater.Options.ScriptCompatibility != ServerVersionNumbers.Azure12DatabaseVersion_v12) )
+            if (tableSource.Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.Sql2005 && tableSource.Formater.Options.ScriptCompatibility != (int)ScriptCompatibilityLevel.SqlAzure && (tableSource.Formater.Options.ScriptCompatibility != (int)ScriptCompatibilityLevel.SqlAzureV12) )
 
             {
                 if (Different)
@@ -510,8 +510,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             string script = string.Empty;
 
-            if (obj1 != null && obj2 != null && obj1.ObjectClass == SqlObjClass.SqlTable &&
-                obj2.ObjectClass == SqlObjClass.SqlTable && String.Compare(obj1.Name, obj2.Name, StringComparison.Ordinal) != 0)
+            if (obj1 != null && obj2 != null && obj1.ObjectClass == SqlObjClass.Table &&
+                obj2.ObjectClass == SqlObjClass.Table && String.Compare(obj1.Name, obj2.Name, StringComparison.Ordinal) != 0)
             {
                 // The new name is passed unbracketed because sp_rename takes it literally, while
                 // the old name is square-quoted so that it parses as an object reference. Example:
@@ -546,11 +546,11 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             var srcTable = obj1 as Sql2005Table;
             var dstTable = obj2 as Sql2005Table;
 
-            if (obj1 != null && obj2 != null && obj1.ObjectClass == SqlObjClass.SqlTable && obj2.ObjectClass == SqlObjClass.SqlTable)
+            if (obj1 != null && obj2 != null && obj1.ObjectClass == SqlObjClass.Table && obj2.ObjectClass == SqlObjClass.Table)
             {
                 // A summary entry is recorded only on the ALTER SCHEMA path. The
                 // sp_changeobjectowner path adds no summary.
-                if (CurrentProject.SynchronizeCompatibilityLevel > ServerVersionNumbers.SqlServer2000 && srcTable != null && dstTable != null)
+                if (CurrentProject.SynchronizeCompatibilityLevel > (int)ScriptCompatibilityLevel.Sql2000 && srcTable != null && dstTable != null)
                 {
                     if (String.Compare(srcTable.SchemaName, dstTable.SchemaName, StringComparison.Ordinal) != 0)
                     {

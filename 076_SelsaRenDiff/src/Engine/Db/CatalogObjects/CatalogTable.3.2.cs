@@ -11,7 +11,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
     using SelsaRen.Diff.Engine.Comments;
     using SelsaRen.Common.Dependency;
     using SelsaRen.Common.Scripting;
-    using SelsaRen.Common.Dependency.Parser;
 
     public sealed partial class CatalogTable : CatalogObject
     {

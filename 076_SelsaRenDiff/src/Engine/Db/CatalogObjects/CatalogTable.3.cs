@@ -285,8 +285,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                       if (!temp)
                       {
                         subObject.Formater.Options.IgnoreUserDefinedDataTypes = false;
-                        CatalogObject coTypeIn = GetCatalogObjectByName(((SqlColumn)subObject).UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.Type), true);
-                        CatalogObject coTypeEx = GetCatalogObjectByName(((SqlColumn)subObject).UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.Type), false);
+                        CatalogObject coTypeIn = GetCatalogObjectByName(((SqlColumn)subObject).UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.DataType), true);
+                        CatalogObject coTypeEx = GetCatalogObjectByName(((SqlColumn)subObject).UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.DataType), false);
                         //We need script addtional alters in Source for sync, or additional alter in Destination for rollback
                         //In other cases, we dont need additional alters because usertype is equale or not in sync script                        
                         if ((coTypeIn != null && coTypeIn.IncludeInSyncScript == true) | (coTypeEx != null && coTypeEx.IncludeInSyncScript == false))

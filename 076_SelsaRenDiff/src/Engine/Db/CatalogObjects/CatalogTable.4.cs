@@ -266,7 +266,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // No primary key drop is written at the Azure script level, and callers get false, the
             // same result as when nothing was dropped.
-            if (TableSource.Formater.Options.ScriptCompatibility == ScriptCompatibilityLevel.Azure)
+            if (TableSource.Formater.Options.ScriptCompatibility == ScriptCompatibilityLevel.SqlAzure)
                 return false;
 
             SqlTable dstTable = TableDestination;
@@ -399,8 +399,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     // Full-text indexes are never scripted for either Azure level. A warning is
                     // recorded in their place, so the change script leaves them out without
                     // failing.
-                    if (CurrentProject.SynchronizeCompatibilityLevel == ScriptCompatibilityLevel.Azure
-                        || CurrentProject.SynchronizeCompatibilityLevel == ScriptCompatibilityLevel.AzureV12)
+                    if (CurrentProject.SynchronizeCompatibilityLevel == ScriptCompatibilityLevel.SqlAzure
+                        || CurrentProject.SynchronizeCompatibilityLevel == ScriptCompatibilityLevel.SqlAzureV12)
                     {
                         CurrentProject.Warnings.Add(WarningType.CannotSyncFulltextIndexToAzure,
                             src.FulltextIndex.Name, src.QualifiedName, src);
@@ -423,8 +423,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                             {
                                 src.FulltextIndex.Formater.Options.ScriptCompatibility =
                                     (this.CurrentProject.DestinationDatabase.DbVersion == 90)
-                                    ? ScriptCompatibilityLevel.Sql90
-                                    : ScriptCompatibilityLevel.Sql80;
+                                    ? ScriptCompatibilityLevel.Sql2005
+                                    : ScriptCompatibilityLevel.Sql2000;
                             }
 
                             src.FulltextIndex.ScriptCreate(spAfter);

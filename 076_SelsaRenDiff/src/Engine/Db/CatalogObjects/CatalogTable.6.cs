@@ -218,7 +218,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     // The cast assumes a Sql2005Table whenever compatibility is Sql90 or higher.
                     // XML indexes are dropped first because they depend on the primary key that is
                     // dropped below.
-                    if (CurrentProject.Options.ScriptCompatibility >= SqlCompatibilityType.Sql90)
+                    if (CurrentProject.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
                         (TableDestination as Sql2005Table).ScriptDropXmlIndexes(scriptBefore);
 
                     // A memory-optimized table keeps its constraints and indexes, since those are
@@ -242,7 +242,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         // On Azure the primary key is kept and renamed rather than dropped,
                         // presumably so the renamed table still has a clustered index.
                         if (TableSource.Formater.Options.ScriptCompatibility !=
-                            SqlCompatibilityType.SqlAzure)
+                            ScriptCompatibilityLevel.SqlAzure)
                             TableDestination.ScriptDropPrimaryKey(scriptBefore);
                     }
 
@@ -253,7 +253,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                             // Below Sql90 there is no sys.objects, so the existence check uses
                             // dbo.sysobjects. Only the catalog view differs between the two
                             // branches.
-                            if (CurrentProject.SynchronizeCompatibilityLevel < SqlCompatibilityType.Sql90)
+                            if (CurrentProject.SynchronizeCompatibilityLevel < ScriptCompatibilityLevel.Sql2005)
                             {
                                 scriptAfter.Write(string.Format(CultureInfo.InvariantCulture,
                                     "IF (EXISTS(SELECT * FROM dbo.sysobjects WHERE [id] = OBJECT_ID(N{0}) AND [type]='U')){1}", SqlHelper.SqlQuoted(tableDestinationQualifiedName), Environment.NewLine));
@@ -268,7 +268,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         if (TableDestination.FileStreamGroupId != 0)
                             ScriptRenameUniques(scriptAfter, tempTableName);
                         if (TableSource.Formater.Options.ScriptCompatibility ==
-                            SqlCompatibilityType.SqlAzure)
+                            ScriptCompatibilityLevel.SqlAzure)
                             ScriptRenamePrimaryKey(scriptAfter, tempTableName);
 
                         // sp_rename takes the qualified old name but only the bare new name. The
@@ -319,7 +319,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 bool oldIgnoreUniques = TableSource.Formater.Options.IgnoreUniques;
                 // Before Sql90, unique constraints are kept out of the CREATE and added later
                 // through ScriptCreateAdditional. From Sql90 on they stay inline.
-                if (TableSource.Formater.Options.ScriptCompatibility < SqlCompatibilityType.Sql90)
+                if (TableSource.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
                     TableSource.Formater.Options.IgnoreUniques = true;
                 bool oldIgnoreChecks = TableSource.Formater.Options.IgnoreChecks;
                 TableSource.Formater.Options.IgnoreChecks = true;
@@ -547,9 +547,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 // From Sql120 on, the primary key is left in the CREATE itself, so it is not added
                 // a second time here.
-                if (t.Formater.Options.ScriptCompatibility < SqlCompatibilityType.Sql120)
+                if (t.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2014)
                     t.ScriptCreatePrimaryKey(script);
-                if (t.Formater.Options.ScriptCompatibility < SqlCompatibilityType.Sql90)
+                if (t.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005)
                     t.ScriptCreateUniques(script);
                 t.ScriptCreateIndexes(script);
 
@@ -685,7 +685,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             // LOCK_ESCALATION is scripted only from Sql105 on, when it differs and the source has
             // a value. An empty value means no setting.
             if(sourceSql2008Table != null &&
-                sourceSql2008Table.Formater.Options.ScriptCompatibility >= SqlCompatibilityType.Sql105
+                sourceSql2008Table.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008
                 && Diff.Get(DiffCode.LockEscalation) && !String.IsNullOrEmpty(sourceSql2008Table.LockEscalation))
             {
                 scriptAfter.Write("ALTER TABLE {0} SET (LOCK_ESCALATION = {1})", sourceSql2008Table.QualifiedName,sourceSql2008Table.LockEscalation);

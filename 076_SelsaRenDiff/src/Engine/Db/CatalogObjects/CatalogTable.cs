@@ -116,7 +116,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         public bool IsDestinationTableExternal
         {
             // External tables are only recognised at comparison compatibility Sql130 or higher.
-            get { return (int)CurrentProject.ComparisonCompatibilityLevel >= (int)CompatibilityLevel.Sql130 && DestinationObject is Sql2016Table && ((Sql2016Table)DestinationObject).IsExternal; }
+            get { return (int)CurrentProject.ComparisonCompatibilityLevel >= (int)ScriptCompatibilityLevel.Sql2016 && DestinationObject is Sql2016Table && ((Sql2016Table)DestinationObject).IsExternal; }
         }
 
         #endregion
@@ -399,7 +399,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             get
             {
-                if ((int)CurrentProject.SynchronizeCompatibilityLevel < (int)CompatibilityLevel.Sql90)
+                if ((int)CurrentProject.SynchronizeCompatibilityLevel < (int)ScriptCompatibilityLevel.Sql2005)
                     return false;
 
                 foreach (MatchedColumns mC in MatchedColumns.Values)
@@ -422,7 +422,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             get
             {
-                if ((int)CurrentProject.SynchronizeCompatibilityLevel < (int)CompatibilityLevel.Sql105)
+                if ((int)CurrentProject.SynchronizeCompatibilityLevel < (int)ScriptCompatibilityLevel.Sql2008)
                     return false;
 
                 foreach (MatchedColumns mC in MatchedColumns.Values)
@@ -460,7 +460,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             get
             {
-                if ((int)CurrentProject.SynchronizeCompatibilityLevel < (int)CompatibilityLevel.Sql105)
+                if ((int)CurrentProject.SynchronizeCompatibilityLevel < (int)ScriptCompatibilityLevel.Sql2008)
                     return false;
 
                 foreach (MatchedColumns mC in MatchedColumns.Values)
@@ -655,7 +655,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 Sql2008Table obj1FS = obj1 as Sql2008Table;
                 Sql2008Table obj2FS = obj2 as Sql2008Table;
 
-                if ((int)formatter.Options.ScriptCompatibility >= (int)CompatibilityLevel.Sql105)
+                if ((int)formatter.Options.ScriptCompatibility >= (int)ScriptCompatibilityLevel.Sql2008)
                 {
                     if (obj1FS != null && obj2FS != null)
                     {
@@ -751,7 +751,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 if (destination2014Table != null && destination2014Table.IsMemoryOptimized)
                     return true;
 
-                if (TableSource.Formater.Options.ScriptCompatibility >= CompatibilityLevel.Sql130)
+                if (TableSource.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2016)
                 {
                     Sql2016Table source2016Table = Table1 as Sql2016Table;
                     Sql2016Table destination2016Table = Table2 as Sql2016Table;

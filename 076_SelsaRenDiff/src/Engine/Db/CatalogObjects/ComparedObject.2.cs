@@ -444,17 +444,17 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             switch (ObjectClass)
             {
                 case SqlObjClass.Table:
-                case SqlObjClass.UserDefinedDataType:
-                case SqlObjClass.Type:
-                case SqlObjClass.StoredProcedure:
+                case SqlObjClass.DataType:
+                case SqlObjClass.DataType:
+                case SqlObjClass.Procedure:
                 case SqlObjClass.View:
                 case SqlObjClass.Function:
                 case SqlObjClass.Schema:
                 case SqlObjClass.Trigger:
                 case SqlObjClass.Constraint:
 				case SqlObjClass.Sequence:
-				case SqlObjClass.ExternalTable:
-			case SqlObjClass.ExternalResource:
+				case SqlObjClass.Table:
+			case SqlObjClass.ExternalResourcePool:
 			{
 				    return true;
 			    }

@@ -24,9 +24,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     return DetectDifferencesDefault;
                 case SqlObjClass.Rule:
                     return DetectDifferencesRule;
-                case SqlObjClass.Type:
+                case SqlObjClass.DataType:
                     return DetectDifferencesDataType;
-                case SqlObjClass.PerProcedure:
+                case SqlObjClass.Procedure:
                     return DetectDifferencesProcedure;
                 case SqlObjClass.Table:
                     return DetectDifferencesTable;
@@ -38,26 +38,26 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     return DetectDifferencesView;
                 case SqlObjClass.User:
                     return DetectDifferencesUser;
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                 case SqlObjClass.Role:
                     return DetectDifferencesRole;
                 case SqlObjClass.Schema:
                     return DetectDifferencesSchema;
                 case SqlObjClass.Credential:
                     return DetectDifferencesCredential;
-                case SqlObjClass.XmlNsp:
+                case SqlObjClass.XmlSchemaCollection:
                     return DetectDifferencesXmlSchemaCollection;
-                case SqlObjClass.FullTextCat:
+                case SqlObjClass.FulltextCatalog:
                     return DetectDifferencesFulltextCatalog;
                 case SqlObjClass.Synonym:
                     return DetectDifferencesSynonym;
-                case SqlObjClass.DatabaseDdlTrigger:
+                case SqlObjClass.DDLTrigger:
                     return DetectDifferencesDDLTrigger;
                 case SqlObjClass.PartitionFunction:
                     return DetectDifferencesPartitionFunction;
                 case SqlObjClass.PartitionScheme:
                     return DetectDifferencesPartitionScheme;
-                case SqlObjClass.BrokerService:
+                case SqlObjClass.Service:
                     return DetectDifferencesService;
                 case SqlObjClass.Route:
                     return DetectDifferencesRoute;
@@ -73,7 +73,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     return DetectDifferencesEventNotification;
                 case SqlObjClass.RemoteServiceBinding:
                     return DetectDifferencesRemoteServiceBinding;
-                case SqlObjClass.FullTextStoplist:
+                case SqlObjClass.FulltextStopList:
                     return DetectDifferencesFulltextStoplist;
                 case SqlObjClass.Sequence:
                     return DetectDifferencesSequence;
@@ -149,7 +149,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel < SelsaRenServerVersion.Sql2005)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel < ScriptCompatibilityLevel.Sql2005)
             {
                 SqlDefault sourceObj = obj.SqlObject1 as SqlDefault;
                 SqlDefault targetObj = obj.SqlObject2 as SqlDefault;
@@ -180,7 +180,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel < SelsaRenServerVersion.Sql2005)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel < ScriptCompatibilityLevel.Sql2005)
             {
                 SqlRule sourceObj = obj.SqlObject1 as SqlRule;
                 SqlRule targetObj = obj.SqlObject2 as SqlRule;
@@ -212,7 +212,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             DiffItem diffItem = DetectDifferencesObject(obj);
 
             // Discovery level always takes the 2005 branch, even though it sorts below Sql2005.
-            if (obj.CurrentProject.ComparisonCompatibilityLevel < SelsaRenServerVersion.Sql2005 && obj.CurrentProject.ComparisonCompatibilityLevel != SelsaRenServerVersion.Discovery)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel < ScriptCompatibilityLevel.Sql2005 && obj.CurrentProject.ComparisonCompatibilityLevel != ScriptCompatibilityLevel.None)
             {
                 SqlDataType sourceObj = obj.SqlObject1 as SqlDataType;
                 SqlDataType targetObj = obj.SqlObject2 as SqlDataType;
@@ -251,7 +251,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     diffItem.Set(DiffCode.Scale, (sourceObj.Scale != targetObj.Scale));
                     diffItem.Set(DiffCode.Size, (sourceObj.Precision != targetObj.Precision));
                     // Bound objects and assembly details are not compared at Discovery level.
-                    if (obj.CurrentProject.ComparisonCompatibilityLevel != SelsaRenServerVersion.Discovery)
+                    if (obj.CurrentProject.ComparisonCompatibilityLevel != ScriptCompatibilityLevel.None)
                     {
                         diffItem.Set(DiffCode.BoundDefault, !ComparisonHelper.IsBoundDefaultsEqual(sourceObj.BoundDefault, targetObj.BoundDefault, obj));
                         diffItem.Set(DiffCode.BoundRule, !ComparisonHelper.IsBoundRulesEqual(sourceObj.BoundRule, targetObj.BoundRule, obj));
@@ -267,8 +267,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         diffItem.Set(DiffCode.Size, (sourceObj.MaxLength != targetObj.MaxLength));
 
                     //Table types (user defined)
-                    if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2008
-                        || obj.CurrentProject.ComparisonCompatibilityLevel == SelsaRenServerVersion.Discovery)
+                    if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2008R2
+                        || obj.CurrentProject.ComparisonCompatibilityLevel == ScriptCompatibilityLevel.None)
                     {
                         Sql2008Type sourceTable = obj.SqlObject1 as Sql2008Type;
                         Sql2008Type targetTable = obj.SqlObject2 as Sql2008Type;
@@ -294,7 +294,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                 sourceTable.Formater.Options.IgnoreConstraintNames = true;
                                 sourceTable.Formater.Options.IgnoreFileGroups = true;
 
-                                if (obj.CurrentProject.ComparisonCompatibilityLevel != SelsaRenServerVersion.Discovery)
+                                if (obj.CurrentProject.ComparisonCompatibilityLevel != ScriptCompatibilityLevel.None)
                                 {
                                     diffItem.Set(DiffCode.ExtendedProperties, !ComparisonHelper.IsExPropertiesEqual(sourceTable, targetTable, obj));
                                     diffItem.Set(DiffCode.Columns, !ComparisonHelper.IsEqualColumns((sourceTable as Sql2008Type).TableTypeObject, (targetTable as Sql2008Type).TableTypeObject, obj));
@@ -350,8 +350,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel < SelsaRenServerVersion.Sql2005
-                && obj.CurrentProject.ComparisonCompatibilityLevel != SelsaRenServerVersion.Discovery)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel < ScriptCompatibilityLevel.Sql2005
+                && obj.CurrentProject.ComparisonCompatibilityLevel != ScriptCompatibilityLevel.None)
             {
                 SqlProcedure sourceObj = obj.SqlObject1 as SqlProcedure;
                 SqlProcedure targetObj = obj.SqlObject2 as SqlProcedure;
@@ -405,7 +405,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // Discovery level compares file tables with a reduced property set and all other
             // tables with the 2005 set, without bound objects, filegroups or XML indexes.
-            if (obj.CurrentProject.ComparisonCompatibilityLevel == SelsaRenServerVersion.Discovery)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel == ScriptCompatibilityLevel.None)
             {
                 Sql2012Table sourceTable = obj.SqlObject1 as Sql2012Table;
                 Sql2012Table targetTable = obj.SqlObject2 as Sql2012Table;
@@ -437,7 +437,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     }
                 }
             }
-            else if (obj.CurrentProject.ComparisonCompatibilityLevel < SelsaRenServerVersion.Sql2005)
+            else if (obj.CurrentProject.ComparisonCompatibilityLevel < ScriptCompatibilityLevel.Sql2005)
             {
                 SqlTable sourceObj = obj.SqlObject1 as SqlTable;
                 SqlTable targetObj = obj.SqlObject2 as SqlTable;
@@ -463,7 +463,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             else
             {
                 //Sql2012 specific - Filetable
-                if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2012)
+                if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2012)
                 {
                     Sql2012Table sourceTable = obj.SqlObject1 as Sql2012Table;
                     Sql2012Table targetTable = obj.SqlObject2 as Sql2012Table;
@@ -508,7 +508,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     diffItem.Set(DiffCode.FulltextIndex, !ComparisonHelper.IsFulltextIndexesEqual(sourceObj2005, targetObj2005));
                     diffItem.Set(DiffCode.Owner, !ComparisonHelper.IsOwningPrincipalsEqual(sourceObj2005, targetObj2005));
 
-                    if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2008)
+                    if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2008R2)
                     {
                         Sql2008Table sourceObj = obj.SqlObject1 as Sql2008Table;
                         Sql2008Table targetObj = obj.SqlObject2 as Sql2008Table;
@@ -528,7 +528,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                             diffItem.Set(DiffCode.DataSpace, !ComparisonHelper.Is2008PhysicalPartitionsEqual(sourceObj, targetObj, obj));
                         }
 
-                        if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2014)
+                        if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2014)
                         {
                             //Memory-optimized tables
                             Sql2014Table sourceObj2014 = obj.SqlObject1 as Sql2014Table;
@@ -548,7 +548,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                             }
 
                             //Sql2016 External(PolyBase) tables
-                            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2016)
+                            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2016)
                             {
                                 Sql2016Table sourceObj2016 = obj.SqlObject1 as Sql2016Table;
                                 Sql2016Table targetObj2016 = obj.SqlObject2 as Sql2016Table;
@@ -599,8 +599,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel < SelsaRenServerVersion.Sql2005
-                && obj.CurrentProject.ComparisonCompatibilityLevel != SelsaRenServerVersion.Discovery)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel < ScriptCompatibilityLevel.Sql2005
+                && obj.CurrentProject.ComparisonCompatibilityLevel != ScriptCompatibilityLevel.None)
             {
                 SqlTrigger sourceObj = obj.SqlObject1 as SqlTrigger;
                 SqlTrigger targetObj = obj.SqlObject2 as SqlTrigger;
@@ -627,7 +627,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     diffItem.Set(DiffCode.Owner, !ComparisonHelper.IsOwningPrincipalsEqual(sourceObj, targetObj));
                 }
 
-                if (obj.CurrentProject.ComparisonCompatibilityLevel != SelsaRenServerVersion.Discovery)
+                if (obj.CurrentProject.ComparisonCompatibilityLevel != ScriptCompatibilityLevel.None)
                 {
                     Sql2005CLRTrigger clrSourceObj = obj.SqlObject1 as Sql2005CLRTrigger;
                     Sql2005CLRTrigger clrTargetObj = obj.SqlObject2 as Sql2005CLRTrigger;
@@ -655,8 +655,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel < SelsaRenServerVersion.Sql2005
-                && obj.CurrentProject.ComparisonCompatibilityLevel != SelsaRenServerVersion.Discovery)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel < ScriptCompatibilityLevel.Sql2005
+                && obj.CurrentProject.ComparisonCompatibilityLevel != ScriptCompatibilityLevel.None)
             {
                 SqlFunction sourceObj = obj.SqlObject1 as SqlFunction;
                 SqlFunction targetObj = obj.SqlObject2 as SqlFunction;
@@ -744,7 +744,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         && sourceObj.Formater.CaseOptedEqualNames(sourceObj.OwningPrincipal.Name, targetObj.OwningPrincipal.Name) == false);
                     // Order columns are compared from Sql2008 onward, or when the project is
                     // marked 2008 compatible.
-                    if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2008
+                    if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2008R2
                     || obj.CurrentProject.IsSql2008Compatible)
                     {
                         diffItem.Set(DiffCode.ColumnOrder, !IsColumnOrderEqual(obj.SqlObject1 as Sql2008CLRTableValuedFunction, obj.SqlObject2 as Sql2008CLRTableValuedFunction));
@@ -797,8 +797,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel < SelsaRenServerVersion.Sql2005
-                && obj.CurrentProject.ComparisonCompatibilityLevel != SelsaRenServerVersion.Discovery)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel < ScriptCompatibilityLevel.Sql2005
+                && obj.CurrentProject.ComparisonCompatibilityLevel != ScriptCompatibilityLevel.None)
             {
                 SqlView sourceObj = obj.SqlObject1 as SqlView;
                 SqlView targetObj = obj.SqlObject2 as SqlView;
@@ -837,8 +837,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if ((obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005)
-                || obj.CurrentProject.ComparisonCompatibilityLevel == SelsaRenServerVersion.Discovery)
+            if ((obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005)
+                || obj.CurrentProject.ComparisonCompatibilityLevel == ScriptCompatibilityLevel.None)
             {
                 Sql2005User sourceUser = obj.SqlObject1 as Sql2005User;
                 Sql2005User targetUser = obj.SqlObject2 as Sql2005User;
@@ -878,8 +878,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel < SelsaRenServerVersion.Sql2005
-                && obj.CurrentProject.ComparisonCompatibilityLevel != SelsaRenServerVersion.Discovery)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel < ScriptCompatibilityLevel.Sql2005
+                && obj.CurrentProject.ComparisonCompatibilityLevel != ScriptCompatibilityLevel.None)
             {
                 SqlRole sourceRole = obj.SqlObject1 as SqlRole;
                 SqlRole targetRole = obj.SqlObject2 as SqlRole;
@@ -920,9 +920,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible
-                || obj.CurrentProject.ComparisonCompatibilityLevel == SelsaRenServerVersion.Discovery)
+                || obj.CurrentProject.ComparisonCompatibilityLevel == ScriptCompatibilityLevel.None)
             {
                 Sql2005Schema sourceObj = obj.SqlObject1 as Sql2005Schema;
                 Sql2005Schema targetObj = obj.SqlObject2 as Sql2005Schema;
@@ -943,7 +943,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005XmlSchemaCollection sourceObj = obj.SqlObject1 as Sql2005XmlSchemaCollection;
@@ -966,7 +966,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005FulltextCatalog sourceObj = obj.SqlObject1 as Sql2005FulltextCatalog;
@@ -1019,9 +1019,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible
-                || obj.CurrentProject.ComparisonCompatibilityLevel == SelsaRenServerVersion.Discovery)
+                || obj.CurrentProject.ComparisonCompatibilityLevel == ScriptCompatibilityLevel.None)
             {
                 Sql2005Synonym sourceObj = obj.SqlObject1 as Sql2005Synonym;
                 Sql2005Synonym targetObj = obj.SqlObject2 as Sql2005Synonym;
@@ -1043,9 +1043,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2016
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2016
                 || obj.CurrentProject.IsSql2016Compatible
-                || obj.CurrentProject.ComparisonCompatibilityLevel <= SelsaRenServerVersion.Discovery)
+                || obj.CurrentProject.ComparisonCompatibilityLevel <= ScriptCompatibilityLevel.None)
             {
                 Sql2016ExternalDataSource sourceObj = obj.SqlObject1 as Sql2016ExternalDataSource;
                 Sql2016ExternalDataSource targetObj= obj.SqlObject2 as Sql2016ExternalDataSource;
@@ -1074,9 +1074,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2016
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2016
                 || obj.CurrentProject.IsSql2016Compatible
-                || obj.CurrentProject.ComparisonCompatibilityLevel <= SelsaRenServerVersion.Discovery)
+                || obj.CurrentProject.ComparisonCompatibilityLevel <= ScriptCompatibilityLevel.None)
             {
                 Sql2016ExternalFileFormat sourceObj = obj.SqlObject1 as Sql2016ExternalFileFormat;
                 Sql2016ExternalFileFormat targetObj = obj.SqlObject2 as Sql2016ExternalFileFormat;
@@ -1105,9 +1105,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible
-                || obj.CurrentProject.ComparisonCompatibilityLevel == SelsaRenServerVersion.Discovery)
+                || obj.CurrentProject.ComparisonCompatibilityLevel == ScriptCompatibilityLevel.None)
             {
                 Sql2005DDLTrigger sourceObj = obj.SqlObject1 as Sql2005DDLTrigger;
                 Sql2005DDLTrigger targetObj = obj.SqlObject2 as Sql2005DDLTrigger;
@@ -1156,7 +1156,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005PartitionFunction sourceObj = obj.SqlObject1 as Sql2005PartitionFunction;
@@ -1180,7 +1180,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005PartitionScheme sourceObj = obj.SqlObject1 as Sql2005PartitionScheme;
@@ -1215,7 +1215,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005Service sourceObj = obj.SqlObject1 as Sql2005Service;
@@ -1255,7 +1255,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005Route sourceObj = obj.SqlObject1 as Sql2005Route;
@@ -1282,7 +1282,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005Queue sourceObj = obj.SqlObject1 as Sql2005Queue;
@@ -1316,7 +1316,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                 // Poison message handling is compared only at Sql2012 or above and only when both
                 // queues are 2012 objects.
-                if (sourceObj2012 != null && targetObj2012 != null && obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2012)
+                if (sourceObj2012 != null && targetObj2012 != null && obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2012)
                 {
                     diffItem.Set(DiffCode.PoisonMessageHandling, sourceObj2012.IsPoisonMessageHandlingEnabled != targetObj2012.IsPoisonMessageHandlingEnabled);
                 }
@@ -1332,7 +1332,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005MessageType sourceObj = obj.SqlObject1 as Sql2005MessageType;
@@ -1361,7 +1361,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005Contract sourceObj = obj.SqlObject1 as Sql2005Contract;
@@ -1384,7 +1384,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005Assembly sourceObj = obj.SqlObject1 as Sql2005Assembly;
@@ -1419,7 +1419,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005EventNotification sourceObj = obj.SqlObject1 as Sql2005EventNotification;
@@ -1450,7 +1450,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 Sql2005RemoteServiceBinding sourceObj = obj.SqlObject1 as Sql2005RemoteServiceBinding;
@@ -1490,7 +1490,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2012)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2012)
             {
                 Sql2012SearchPropertyList sourceObj = obj.SqlObject1 as Sql2012SearchPropertyList;
                 Sql2012SearchPropertyList targetObj = obj.SqlObject2 as Sql2012SearchPropertyList;
@@ -1534,7 +1534,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2008)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2008R2)
             {
                 Sql2008FullTextStopList sourceObj = obj.SqlObject1 as Sql2008FullTextStopList;
                 Sql2008FullTextStopList targetObj = obj.SqlObject2 as Sql2008FullTextStopList;
@@ -1557,7 +1557,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             DiffItem diffItem = DetectDifferencesObject(obj);
 
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2012)
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2012)
             {
                 Sql2012Sequence sourceObj = obj.SqlObject1 as Sql2012Sequence;
                 Sql2012Sequence targetObj = obj.SqlObject2 as Sql2012Sequence;
@@ -1603,7 +1603,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // Credentials at the 2008 level also compare the provider name. At the 2005 level only
             // the identity is compared.
-            if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2008
+            if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2008R2
                 || obj.CurrentProject.IsSql2008Compatible)
             {
                 DiffItem diffItem = DetectDifferencesObject(obj);
@@ -1619,7 +1619,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                 return diffItem;
             }
-            else if (obj.CurrentProject.ComparisonCompatibilityLevel >= SelsaRenServerVersion.Sql2005
+            else if (obj.CurrentProject.ComparisonCompatibilityLevel >= ScriptCompatibilityLevel.Sql2005
                 || obj.CurrentProject.IsSql2005Compatible)
             {
                 DiffItem diffItem = DetectDifferencesObject(obj);

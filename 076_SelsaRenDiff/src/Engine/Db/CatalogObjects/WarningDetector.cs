@@ -26,7 +26,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
          {
             case SqlObjClass.Table: DetectWarningsTable(obj as CatalogTable, obj.CurrentProject); break;
             case SqlObjClass.Procedure: return DetectWarningsProcedure(obj, obj.CurrentProject);
-            case SqlObjClass.Type: DetectWarningsDataType(obj, obj.CurrentProject); break;
+            case SqlObjClass.DataType: DetectWarningsDataType(obj, obj.CurrentProject); break;
             case SqlObjClass.Trigger: DetectWarningsTrigger(obj, obj.CurrentProject); break;
             case SqlObjClass.Synonym: DetectWarningsSynonym(obj, obj.CurrentProject); break;
          }
@@ -38,13 +38,13 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
       {
          // Azure is excluded from the pre-2005 check because it has its own CLR warning below.
-         if (CurrentProject.DestinationDatabase.DbVersion < DBVersion.MsSQL2005 &&
-            CurrentProject.DestinationDatabase.DbVersion != DBVersion.MsSQLAzure &&
-            CurrentProject.DestinationDatabase.DbVersion != DBVersion.MsSQLAzureV12 &&
+         if (CurrentProject.DestinationDatabase.DbVersion < (int)ScriptCompatibilityLevel.Sql2005 &&
+            CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzure &&
+            CurrentProject.DestinationDatabase.DbVersion != (int)ScriptCompatibilityLevel.SqlAzureV12 &&
             obj.InSource && obj.SqlObjectSource is ISql2005AssemblyModule)
             CurrentProject.Warnings.Add(WarningType.CannotSyncClrTo2000, obj.SqlObjectSource.Name, obj.SqlObjectSource);
 
-         if (CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzure || CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzureV12)
+         if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
          {
             if (obj.InSource)
             {
@@ -59,10 +59,10 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                // Azure and Azure V12 use different compatibility lists, so at most one object-type
                // warning is added.
-               if (CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzure && !CompatibilityHelper.IsTypeAzureCompatible(obj.SqlObjectSource.ObjectClass))
+               if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure && !CompatibilityHelper.IsTypeAzureCompatible(obj.SqlObjectSource.ObjectClass))
                   CurrentProject.Warnings.Add(WarningType.CannotSyncObjectToAzure, SqlHelper.SqlObjClassFullName(obj.SqlObjectSource.ObjectClass).ToLower(),
                      obj.SqlObjectSource.QualifiedName, obj.SqlObjectSource);
-               else if (CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzureV12 && !CompatibilityHelper.IsTypeAzureV12Compatible(obj.SqlObjectSource.ObjectClass))
+               else if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12 && !CompatibilityHelper.IsTypeAzureV12Compatible(obj.SqlObjectSource.ObjectClass))
                   CurrentProject.Warnings.Add(WarningType.CannotSyncObjectToAzure, SqlHelper.SqlObjClassFullName(obj.SqlObjectSource.ObjectClass).ToLower(),
                      obj.SqlObjectSource.QualifiedName, obj.SqlObjectSource);
 
@@ -78,7 +78,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
       internal static void DetectWarningsDataType(CatalogObject obj, CoreProject CurrentProject)
       {
-         if (CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzure || CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzureV12)
+         if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
          {
             if (obj.InSource)
             {
@@ -97,7 +97,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
       internal static bool DetectWarningsProcedure(CatalogObject obj, CoreProject CurrentProject)
       {
-         if (CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzure || CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzureV12)
+         if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
          {
             if (obj.InSource)
             {
@@ -110,7 +110,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
          // Returning false tells the caller this procedure cannot be deployed at all, so the
          // comparison checks below are skipped.
-         if (CurrentProject.DestinationDatabase.DbVersion < DBVersion.MsSQL2014 && obj.InSource)
+         if (CurrentProject.DestinationDatabase.DbVersion < (int)ScriptCompatibilityLevel.Sql2014 && obj.InSource)
          {
             if (obj.SqlObjectSource is Sql2014Procedure proc && proc.UsesNativeCompilation)
             {
@@ -139,7 +139,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
       internal static void DetectWarningsTrigger(CatalogObject obj, CoreProject CurrentProject)
       {
-         if (CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzure || CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzureV12)
+         if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
          {
             if (obj.InSource)
             {
@@ -153,7 +153,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
       internal static void DetectWarningsSynonym(CatalogObject obj, CoreProject CurrentProject)
       {
-         if (CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzure || CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzureV12)
+         if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
          {
             if (obj.InSource)
             {
@@ -169,7 +169,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
       private static void DetectWarningsTable(CatalogTable table, CoreProject CurrentProject)
       {
-         if (CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzure || CurrentProject.DestinationDatabase.DbVersion == DBVersion.MsSQLAzureV12)
+         if (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
          {
             if (table.InSource)
             {
@@ -202,7 +202,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
       {
          var project = table.CurrentProject;
 
-         if (project.DestinationDatabase.DbVersion == DBVersion.MsSQLAzure || project.DestinationDatabase.DbVersion == DBVersion.MsSQLAzureV12)
+         if (project.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure || project.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12)
          {
             if (srcIndex.FillFactor > 0)
                project.Warnings.Add(WarningType.FillFactorForIndexIsNotSupportedInAzure, srcIndex.QualifiedName, table.SqlObjectSource);
