@@ -146,7 +146,7 @@ namespace SelsaRen.Diff.Engine.Comments
         {
             // Only specific-procedure sub-objects are recorded and scripted; other script types
             // are silently ignored.
-            if (ObjectScriptType.SpecificProcedureSubObject == ScriptType)
+            if (ObjectScriptType.Parser == ScriptType)
             {
                 ProcessSummary(currentProject, ref script, text);
             }

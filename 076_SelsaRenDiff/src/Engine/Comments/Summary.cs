@@ -148,22 +148,22 @@ namespace SelsaRen.Diff.Engine.Comments
                 {
                     switch (ActionType)
                     {
-                        case ScriptActionType.AddObjPermission:
+                        case ScriptActionType.AddPermissions:
                             category = string.Format(CultureInfo.InvariantCulture, SelsaRen.Diff.Properties.GuiStrings.SummaryAddPermissionsFor, !string.IsNullOrEmpty(SubClassName) ? SubClassName : (!string.IsNullOrEmpty(TopClassName) ? TopClassName : ""));
                             break;
-                        case ScriptActionType.DropObjPermission:
+                        case ScriptActionType.DropPermissions:
                             category = string.Format(CultureInfo.InvariantCulture, SelsaRen.Diff.Properties.GuiStrings.SummaryDropPermissionsFor, !string.IsNullOrEmpty(SubClassName) ? SubClassName : (!string.IsNullOrEmpty(TopClassName) ? TopClassName : ""));
                             break;
-                        case ScriptActionType.AddRoleMember:
+                        case ScriptActionType.AddRoleMembers:
                             category = SelsaRen.Diff.Properties.GuiStrings.SummaryAddRoleMembers;
                             break;
-                        case ScriptActionType.DropRoleMember:
+                        case ScriptActionType.DropRoleMembers:
                             category = SelsaRen.Diff.Properties.GuiStrings.SummaryDropRoleMembers;
                             break;
                         case ScriptActionType.AlterAuthorization:
                             category = SelsaRen.Diff.Properties.GuiStrings.SummaryAlterAuthorization;
                             break;
-                        case ScriptActionType.ChangeCheck:
+                        case ScriptActionType.ChangeDisabledState:
                             category = SelsaRen.Diff.Properties.GuiStrings.SummaryChangeCHECKState;
                             break;
                         default:

@@ -55,13 +55,13 @@ namespace SelsaRen.Diff.Engine.Comments
 
             sum.UpdateSubOrder();
 
-            if (action == ScriptActionType.AlterTableToBuffer ||
-                action == ScriptActionType.RecreateTable ||
-                action == ScriptActionType.DropTableToBuffer ||
-                action == ScriptActionType.RebuildTable ||
-                action == ScriptActionType.AlterTableToTemp ||
-                action == ScriptActionType.AlterTableToOriginal ||
-                action == ScriptActionType.RenameTable)
+            if (action == ScriptActionType.Alter ||
+                action == ScriptActionType.Rebuild ||
+                action == ScriptActionType.Drop ||
+                action == ScriptActionType.Rebuild ||
+                action == ScriptActionType.Alter ||
+                action == ScriptActionType.Alter ||
+                action == ScriptActionType.Rename)
             {
                 // These table actions follow the sign of the top order, so their sub order stays
                 // on the same side of zero as the parent object.
@@ -188,7 +188,7 @@ namespace SelsaRen.Diff.Engine.Comments
             {
                 // The sign picks a create or drop order, so a negative sign sends the entry into
                 // the negated, last-to-first range.
-                summary.TopOrder = GetObjectOrder(sign > 0 ? ScriptActionType.CreateTable : ScriptActionType.DropTable, summary.TopObject);
+                summary.TopOrder = GetObjectOrder(sign > 0 ? ScriptActionType.Create : ScriptActionType.Drop, summary.TopObject);
             }
 
             if (summary.SubObject != null)
@@ -227,10 +227,10 @@ namespace SelsaRen.Diff.Engine.Comments
 
         public static int GetSign(ScriptActionType action)
         {
-            if (action == ScriptActionType.DropTable ||
-                action == ScriptActionType.DropColumn ||
-                action == ScriptActionType.RebuildTable ||
-                action == ScriptActionType.AlterTableToBuffer)
+            if (action == ScriptActionType.Drop ||
+                action == ScriptActionType.Drop ||
+                action == ScriptActionType.Rebuild ||
+                action == ScriptActionType.Alter)
             {
                 return -1;
             }
@@ -293,10 +293,9 @@ namespace SelsaRen.Diff.Engine.Comments
                     case SqlObjClass.Default:
                         order = 1;
                         break;
-                    case SqlObjClass.DupFilter:
+                    case SqlObjClass.Unknown:
                         order = 2;
                         break;
-                    case SqlObjClass.Permission:
                     case SqlObjClass.Role:
                         order = 3;
                         break;
@@ -327,9 +326,6 @@ namespace SelsaRen.Diff.Engine.Comments
                     case SqlObjClass.Synonym:
                         order = 12;
                         break;
-                    case SqlObjClass.Rule:
-                        order = 13;
-                        break;
                     case SqlObjClass.XmlSchemaCollection:
                         order = 14;
                         break;
@@ -339,23 +335,8 @@ namespace SelsaRen.Diff.Engine.Comments
                     case SqlObjClass.FulltextCatalog:
                         order = 33;
                         break;
-                    case SqlObjClass.FulltextCatalog:
-                        order = 33;
-                        break;
                     case SqlObjClass.FulltextStopList:
                         order = 34;
-                        break;
-                    case SqlObjClass.CanNotWrite:
-                        order = 210000000;
-                        break;
-                    case SqlObjClass.FirstUncertain:
-                        order = 200000010;
-                        break;
-                    case SqlObjClass.LastUncertain:
-                        order = 190000010;
-                        break;
-                    case SqlObjClass.CubeField:
-                        order = 300000010;
                         break;
                     default:
                         order = 40;
@@ -369,10 +350,10 @@ namespace SelsaRen.Diff.Engine.Comments
             }
 
             // dropping and altering going from last to first
-            if (action == ScriptActionType.DropTable ||
-                action == ScriptActionType.DropColumn ||
-                action == ScriptActionType.RebuildTable ||
-                action == ScriptActionType.AlterTableToBuffer)
+            if (action == ScriptActionType.Drop ||
+                action == ScriptActionType.Drop ||
+                action == ScriptActionType.Rebuild ||
+                action == ScriptActionType.Alter)
             {
                 // The sign is flipped after the class rank is applied, so an explicit Order is
                 // negated as well; negative values sort before all positive ones.

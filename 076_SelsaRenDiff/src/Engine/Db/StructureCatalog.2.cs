@@ -151,7 +151,7 @@ namespace SelsaRen.Diff.Engine.Db
 			bool forceRefresh = (bool)objForceRefresh;
 			try
 			{
-				if (currentProject.Database1.ConnectionMode == ConnectionMode.LiveConnection)
+				if (currentProject.Database1.ConnectionMode == ConnectionMode.SQLConnection)
 				{
 					currentProject.Database1.InitCatalog();
 					this.sourceReloadResult = ReloadScripter(currentProject.Database1.Catalog);
@@ -176,7 +176,7 @@ namespace SelsaRen.Diff.Engine.Db
 			bool forceRefresh = (bool)objForceRefresh;
 			try
 			{
-				if (currentProject.Database2.ConnectionMode == ConnectionMode.LiveConnection)
+				if (currentProject.Database2.ConnectionMode == ConnectionMode.SQLConnection)
 				{
 					currentProject.Database2.InitCatalog();
 					this.destinationReloadResult = ReloadScripter(currentProject.Database2.Catalog);
@@ -278,7 +278,7 @@ namespace SelsaRen.Diff.Engine.Db
 					}
 					else
 					{
-						if (currentProject.Database1.ConnectionMode == ConnectionMode.LiveConnection)
+						if (currentProject.Database1.ConnectionMode == ConnectionMode.SQLConnection)
 						{
 						    if (CoreProject.IsGuiMode)
                             {
@@ -339,7 +339,7 @@ namespace SelsaRen.Diff.Engine.Db
 							}
 						}
 
-						if (currentProject.Database2.ConnectionMode == ConnectionMode.LiveConnection)
+						if (currentProject.Database2.ConnectionMode == ConnectionMode.SQLConnection)
 						{
                             if (CoreProject.IsGuiMode)
                             {
@@ -649,17 +649,17 @@ namespace SelsaRen.Diff.Engine.Db
                                 {
                                     currentProject.UpdateTotalProgress(String.Format(
                                         Resources.Comparing,
-                                        obj.ObjectClass == SqlObjClass.Server ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
+                                        obj.ObjectClass == SqlObjClass.Unknown ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
                                     currentProject.UpdateProgress(String.Format(
                                         Resources.Comparing,
-                                        obj.ObjectClass == SqlObjClass.Server ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
+                                        obj.ObjectClass == SqlObjClass.Unknown ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
                                 }
                                 else if (IsRecompare == false)
                                 {
                                     currentProject.UpdateTotalProgress(String.Format(
-                                        "\t\t{0}", obj.ObjectClass == SqlObjClass.Server ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
+                                        "\t\t{0}", obj.ObjectClass == SqlObjClass.Unknown ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
                                     currentProject.UpdateProgress(String.Format(
-                                        "\t\t{0}", obj.ObjectClass == SqlObjClass.Server ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
+                                        "\t\t{0}", obj.ObjectClass == SqlObjClass.Unknown ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
                                 }
                                 obj.Compare();
                                 

@@ -320,15 +320,6 @@ namespace SelsaRen.Diff.Engine.Db
                             }
                         }
                         break;
-                    case SqlObjClass.DataType:
-                        // The unbind is recorded on the changed object itself. It targets the
-                        // parent's destination definition and only applies when the parent exists
-                        // on both sides.
-                        if (dep.Obj.Different && dep.Parent.InBoth)
-                        {
-                            dep.Obj.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectDestination, null, ScriptActionType.Unbind, false));
-                        }
-                        break;
                 }
             }
 
@@ -609,9 +600,6 @@ namespace SelsaRen.Diff.Engine.Db
                                 }
                                 break;
 
-                            case SqlObjClass.DataType:
-                                foundScriptForParentDep = GetAppropriateScriptActionForParentDep(dep);
-                                break;
                         }
 
                         // This is the generic handling for dependencies that no specific script

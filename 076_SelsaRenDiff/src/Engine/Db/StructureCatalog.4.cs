@@ -140,7 +140,7 @@ namespace SelsaRen.Diff.Engine.Db
                 {
                     orderedList.Add(maxOrder++, action);
                 }
-                else if (action.ActionType == ScriptActionType.ToInternal)
+                else if (action.ActionType == ScriptActionType.Alter)
                 {
                     orderedList.Add(action.ScriptObject.CreateOrder, action);
                 }
@@ -152,7 +152,7 @@ namespace SelsaRen.Diff.Engine.Db
                 // Orders count down from the top: with beforeTransactionMaxOrder 100 and three
                 // actions, they get 103, 102 and 101.
                 long order = beforeTransactionMaxOrder + orderedList.Count - i;
-                if (action.ActionType == ScriptActionType.ToInternal)
+                if (action.ActionType == ScriptActionType.Alter)
                 {
                     string before = string.Empty;
                     string after = string.Empty;

@@ -626,7 +626,7 @@ namespace SelsaRen.Diff.Engine.Db
 
                 GenerateWarningsForCredentials2008();
 
-                this.SynchronizeCollection(this[SqlObjClass.ExtendedEvents], dropDynamic, createDynamic);
+                this.SynchronizeCollection(this[SqlObjClass.Unknown], dropDynamic, createDynamic);
 
                 this.SynchronizeCollection(this[SqlObjClass.Rule], dropDynamic, createDynamic);
 

@@ -38,14 +38,14 @@ namespace SelsaRen.Diff.Engine.Db
 				currentProject.Database1.Catalog.CollectionsByObjectClass.Keys)
 			{ 
 				if (NeedLoadObjectClass(sqlObjClass)
-                    || sqlObjClass == SqlObjClass.DatabaseProperty)
+                    || sqlObjClass == SqlObjClass.Unknown)
 				{
 					StructureCollection coll	= new StructureCollection(
 						SqlHelper.SqlObjClassFullNameMultiple(sqlObjClass));
 					coll.ObjectClass = sqlObjClass;
 					if (sqlObjClass == SqlObjClass.FulltextStopList)
 						coll.Caption = "Fulltext stoplists";
-                    else if (sqlObjClass == SqlObjClass.DatabaseProperty)
+                    else if (sqlObjClass == SqlObjClass.Unknown)
                         coll.Caption = "Database extended properties";
                     coll.CurrentProject	= currentProject;
 					coll.CanCompareObject += new DelegateCanCompareObject(CanCompare);
@@ -67,18 +67,10 @@ namespace SelsaRen.Diff.Engine.Db
 		{
 			switch (objClass)
 			{
-				case SqlObjClass.Role:
 				case SqlObjClass.Login:
 				case SqlObjClass.ServerRole:
 				case SqlObjClass.Credential:
-				case SqlObjClass.Endpoint:
-				case SqlObjClass.DDLTrigger:
-				case SqlObjClass.ServerAudit:
-				case SqlObjClass.ServerAuditSpecification:
 				case SqlObjClass.LinkedServer:
-				case SqlObjClass.EventNotification:
-				case SqlObjClass.DatabaseProperty:
-				case SqlObjClass.DatabaseOption:
 					return false;
 				default:
 					return true;
@@ -513,7 +505,7 @@ namespace SelsaRen.Diff.Engine.Db
             int cnt = 0;
 
             // options 
-            if (objectType == SqlObjClass.DatabaseProperty)
+            if (objectType == SqlObjClass.Unknown)
             {
                 Clear(objectType);
                 if (false == currentProject.Options.IgnoreDatabaseProperties)
@@ -524,7 +516,7 @@ namespace SelsaRen.Diff.Engine.Db
                         src.Formater = currentProject.Database1.Catalog.FormatProvider;
                         SqlDatabaseProperties dst = new SqlDatabaseProperties(currentProject.Database2.Catalog.ExProperties);
                         dst.Formater = currentProject.Database2.Catalog.FormatProvider;
-                        CreateCatalogObjectInstance(SqlObjClass.DatabaseProperty, src, dst);
+                        CreateCatalogObjectInstance(SqlObjClass.Unknown, src, dst);
                     }
                 }
                 return true;

@@ -162,7 +162,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case SqlObjClass.SearchPropertyList:
                     codes = new DiffCode[] { DiffCode.ExtendedProperties, DiffCode.Owner, DiffCode.Permissions, DiffCode.SearchPropertyList };
                     break;
-                case SqlObjClass.Database:
+                case SqlObjClass.Unknown:
                     codes = new DiffCode[] { DiffCode.ExtendedProperties };
                     break;
                 case SqlObjClass.ExternalDataSource:

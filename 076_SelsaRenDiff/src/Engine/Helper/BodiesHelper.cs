@@ -336,22 +336,22 @@ namespace SelsaRen.Diff.Engine.Helper
         internal static ObjectNameHandlingParameters GetObjectNameHandlingParamsForSync(ISqlObject obj, ObjectNameHandlingParameters defaultParam)
         {
             int res = 0;
-            if (obj.Formater.Options.ManageOwners && obj.Formater.Options.ScriptType == ObjectScriptType.Synchronization)
+            if (obj.Formater.Options.ManageOwners && obj.Formater.Options.ScriptType == ObjectScriptType.Sync)
             {
                 switch (obj.Formater.Options.IncludingOwnersType)
                 {
-                    case IncludingOwners.Always: res = 1; break;
-                    case IncludingOwners.ObjectsExceptObjectOwnedCurrentUser:
+                    case SelsaRen.Common.Scripting.IncludingOwners.Include: res = 1; break;
+                    case SelsaRen.Common.Scripting.IncludingOwners.ExcludeIfDifferentFromConnected:
                         if (obj.Owner != obj.Formater.CurrentUser)
                             res = 1;
                         break;
-                    case IncludingOwners.ObjectsExceptObjectOwnedDefaultUser:
+                    case SelsaRen.Common.Scripting.IncludingOwners.ExcludeIfDifferentFromDbo:
                         // "dbo" stands in for the default user here; objects it owns stay
                         // unqualified.
                         if (obj.Owner != "dbo")
                             res = 1;
                         break;
-                    case IncludingOwners.Never: res = 2; break;
+                    case SelsaRen.Common.Scripting.IncludingOwners.ExcludeAlways: res = 2; break;
                 }
             }
             switch (res)
@@ -359,18 +359,18 @@ namespace SelsaRen.Diff.Engine.Helper
                 case 1:
                     return new ObjectNameHandlingParameters
                     {
-                        Including = IncludingType.Schema_ObjectName,
-                        Delimiter = QuoteType.BraketsIfNeeded,
-                        Rule = DelimitingRule.Full,
+                        Including = IncludingType.Include,
+                        Delimiter = QuoteType.SquareBracket,
+                        Rule = DelimitingRule.DelimitBoth,
                         ObjectOwnerSchema = !string.IsNullOrEmpty(obj.MappedOwner) ? obj.MappedOwner : obj.Owner,
                         ObjectName = obj.Name
                     };
                 case 2:
                     return new ObjectNameHandlingParameters
                     {
-                        Including = IncludingType.ObjectName,
-                        Delimiter = QuoteType.BraketsIfNeeded,
-                        Rule = DelimitingRule.Full,
+                        Including = IncludingType.Include,
+                        Delimiter = QuoteType.SquareBracket,
+                        Rule = DelimitingRule.DelimitBoth,
                         ObjectOwnerSchema = !string.IsNullOrEmpty(obj.MappedOwner) ? obj.MappedOwner : obj.Owner,
                         ObjectName = obj.Name
                     };
@@ -384,8 +384,8 @@ namespace SelsaRen.Diff.Engine.Helper
             ObjectNameHandlingParameters par = new ObjectNameHandlingParameters
             {
                 Including = IncludingType.None,
-                Delimiter = QuoteType.BraketsIfNeeded,
-                Rule = DelimitingRule.Full,
+                Delimiter = QuoteType.SquareBracket,
+                Rule = DelimitingRule.DelimitBoth,
                 ObjectOwnerSchema = obj.Parent.Owner,
                 ObjectName = obj.Parent.Name
             };
@@ -394,7 +394,7 @@ namespace SelsaRen.Diff.Engine.Helper
             // caller forces it. The sync-specific rules below can still override this.
             if ((!string.IsNullOrEmpty(obj.Parent.MappedOwner) && obj.Parent.Owner != obj.Parent.MappedOwner) || forceIncludingSchema)
             {
-                par.Including = IncludingType.ObjectName;
+                par.Including = IncludingType.Include;
                 par.ObjectOwnerSchema = obj.Parent.MappedOwner;
             }
 
@@ -407,9 +407,9 @@ namespace SelsaRen.Diff.Engine.Helper
             string body = ManageOwners(obj, forceIncludingSchema); ;
             // Comments are kept for encrypted bodies on 2005+ servers, and nothing is normalized
             // when IgnoreOptions is set or when the script is not for comparison.
-            if (IgnoreComments(obj) && (!obj.Formater.Options.IgnoreOptions) && (ScriptType == ObjectScriptType.Comparison))
+            if (IgnoreComments(obj) && (!obj.Formater.Options.IgnoreOptions) && (ScriptType == ObjectScriptType.Parser))
                 body = CutComments(body, CommentsCompatibilityLevel(ServerVersion(obj)));
-            if (obj.Formater.Options.IgnoreSpace && (!obj.Formater.Options.IgnoreOptions) && (ScriptType == ObjectScriptType.Comparison))
+            if (obj.Formater.Options.IgnoreSpace && (!obj.Formater.Options.IgnoreOptions) && (ScriptType == ObjectScriptType.Parser))
                 ReduceBlanks(obj.Formater, ref body);
             return TrimLastCr(body);
         }
@@ -455,7 +455,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 if (objectWithBodies == null)
                 {
                     obj.ScriptCreate(out body);
-                    body = ScriptTools.HandleObjectNames(body, reformatNamesParameters, addWithEncryption);
+                    body = ServerParser.ScriptTools.HandleObjectNames(body, reformatNamesParameters, addWithEncryption);
                 }
                 else
                 {
@@ -475,17 +475,17 @@ namespace SelsaRen.Diff.Engine.Helper
                         {//for DML Trigger we need to add parent to object name                            
                             // A DML trigger body names its parent table, so that name is passed in
                             // to be rewritten too.
-                            ObjectNameHandlingParameters parForDml = new ObjectNameHandlingParameters { Including = IncludingType.ObjectName };
+                            ObjectNameHandlingParameters parForDml = new ObjectNameHandlingParameters { Including = IncludingType.Include };
                             if (triggerBody.Parent != null)
                             {
                                 parForDml.ObjectName = ((ISqlObject)triggerBody.Parent).Name;
                                 parForDml.ObjectOwnerSchema = ((ISqlObject)triggerBody.Parent).Owner;
                             }
-                            body = ScriptTools.HandleObjectNames(body, reformatNamesParameters, parForDml, addWithEncryption, true);
+                            body = ServerParser.ScriptTools.HandleObjectNames(body, reformatNamesParameters, parForDml, addWithEncryption, true);
                         }
                         else
                         {//ordinary
-                            body = ScriptTools.HandleObjectNames(body, reformatNamesParameters, addWithEncryption);
+                            body = ServerParser.ScriptTools.HandleObjectNames(body, reformatNamesParameters, addWithEncryption);
                         }
                     }
                 }
@@ -507,7 +507,7 @@ namespace SelsaRen.Diff.Engine.Helper
             try
             {
                 // If name handling throws, the unmodified body is returned.
-                body = ScriptTools.HandleObjectNames(obj.Body, reformatNamesParameters, addWithEncryption);
+                body = ServerParser.ScriptTools.HandleObjectNames(obj.Body, reformatNamesParameters, addWithEncryption);
             }
             catch
             {

@@ -44,7 +44,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
             // No existence guard is written for Drop scripts or when CheckForExistence is off. The
             // empty string keeps the statement unconditional.
-            if (sfp.Options.ScriptType != ObjectScriptType.Drop && sfp.Options.CheckForExistence)
+            if (sfp.Options.ScriptType != ObjectScriptType.Sync && sfp.Options.CheckForExistence)
             {
                 return String.Format(
                     CultureInfo.InvariantCulture,
@@ -63,7 +63,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
             // The guard requires that both the table and the column exist, since an ALTER COLUMN
             // on either missing object would fail.
-            if (sfp.Options.ScriptType != ObjectScriptType.Drop && sfp.Options.CheckForExistence)
+            if (sfp.Options.ScriptType != ObjectScriptType.Sync && sfp.Options.CheckForExistence)
             {
                 return String.Format(
                     CultureInfo.InvariantCulture,
@@ -80,7 +80,7 @@ namespace SelsaRen.Diff.Engine.Helper
         {
             IScriptFormatProvider sfp = TableDestination.Formater;
 
-            if (sfp.Options.ScriptType != ObjectScriptType.Drop && sfp.Options.CheckForExistence)
+            if (sfp.Options.ScriptType != ObjectScriptType.Sync && sfp.Options.CheckForExistence)
             {
 
                 // The rename only runs if the old (destination) name exists and the new (source)
@@ -321,7 +321,7 @@ namespace SelsaRen.Diff.Engine.Helper
             StringBuilder sb = new StringBuilder("");
             if (ColumnDestination.IsRowGuidCol)
             {
-                sb.Append(ColumnSource.Formater.ProcessSummary(ScriptActionType.DropRowguid, ColumnSource));
+                sb.Append(ColumnSource.Formater.ProcessSummary(ScriptActionType.ChangeRowGuid, ColumnSource));
 
                 sb.Append(CheckBeforeAlterStatement(TableDestination, ColumnSource));
 
@@ -347,7 +347,7 @@ namespace SelsaRen.Diff.Engine.Helper
             StringBuilder sb = new StringBuilder("");
             if (ColumnSource.IsRowGuidCol)
             {
-                sb.Append(ColumnSource.Formater.ProcessSummary(ScriptActionType.DropRowguid, ColumnSource));
+                sb.Append(ColumnSource.Formater.ProcessSummary(ScriptActionType.ChangeRowGuid, ColumnSource));
 
                 sb.Append(CheckBeforeAlterStatement(TableDestination, ColumnSource));
 

@@ -145,7 +145,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 foreach (IColumn col0 in col2)
                 {
                     // The names are compared using the first column's case option.
-                    if (string.Compare(col.Name, col0.Name, col.Formater.Options.IgnoreCaseInNames) == 0)
+                    if (string.Compare(col.Name, col0.Name, ((SqlSubObject)col).Formater.Options.IgnoreCaseInNames) == 0)
                     {
                         found = true;
                         break;
@@ -222,7 +222,7 @@ namespace SelsaRen.Diff.Engine.Helper
         /// <returns></returns>
         internal static bool IsColumnsEqual(IColumn obj1, IColumn obj2, CatalogObject co)
         {
-            IScriptFormatProvider fp = obj1.Formater;
+            IScriptFormatProvider fp = ((SqlSubObject)obj1).Formater;
 
             if (!fp.CaseOptedEqualNames(obj1.Name, obj2.Name))
                 return false;
@@ -421,7 +421,7 @@ namespace SelsaRen.Diff.Engine.Helper
         /// <returns></returns>
         internal static bool IsTypeDefsEqual(IColumn obj1, IColumn obj2)
         {
-            IScriptFormatProvider fp = obj1.Formater;
+            IScriptFormatProvider fp = ((SqlSubObject)obj1).Formater;
 
             var col = obj1 as SqlColumn;
             var dif = obj2 as SqlColumn;
@@ -1937,7 +1937,7 @@ namespace SelsaRen.Diff.Engine.Helper
             if (parm1.ColumnId != parm2.ColumnId)
                 return false;
 
-            var fp = obj1.Formater;
+            var fp = ((SqlSubObject)obj1).Formater;
 
             //Compare names
             if (fp.CompareStrings(parm1.Name, parm2.Name, fp.Options.IgnoreCaseInNames) != 0)
@@ -2267,9 +2267,9 @@ namespace SelsaRen.Diff.Engine.Helper
             // the 2005 rule, so both sides render the same way before the body text is compared.
             ObjectNameHandlingParameters p = new ObjectNameHandlingParameters
             {
-                Including = IncludingType.OwnerAndName,
+                Including = IncludingType.Include,
                 Delimiter = QuoteType.None,
-                Rule = DelimitingRule.DelimitWhen2005
+                Rule = DelimitingRule.DelimitBoth
             };
 
             // An empty or null mapped owner falls back to the real owner.
@@ -2416,7 +2416,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 return false;
 
             // The actual ordering of the event types will be handled by the concatenated list of the string at table level
-            var fp = obj1.Formater;
+            var fp = ((SqlSubObject)obj1).Formater;
             if (fp.CompareStrings(col.Name, dif.Name, fp.Options.IgnoreCaseInNames) != 0)
                 return false;
 
@@ -2575,7 +2575,7 @@ namespace SelsaRen.Diff.Engine.Helper
             if ((mts1 == null && mts2 != null) || (mts1 != null && mts2 == null))
                 return false;
 
-            var fp = obj1.Formater;
+            var fp = ((SqlSubObject)obj1).Formater;
 
             return fp.CompareStrings(mts1.Name, mts2.Name, fp.Options.IgnoreCaseInNames) == 0;
         }
@@ -2598,7 +2598,7 @@ namespace SelsaRen.Diff.Engine.Helper
             if ((mtc1 == null && mtc2 != null) || (mtc1 != null && mtc2 == null))
                 return false;
 
-            var fp = obj1.Formater;
+            var fp = ((SqlSubObject)obj1).Formater;
 
             //Compare properties
             if (fp.CompareStrings(mtc1.Name, mtc2.Name, fp.Options.IgnoreCaseInNames) != 0)

@@ -213,7 +213,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 case "SearchPropertyList":
                     return SqlObjClass.SearchPropertyList;
                 case "DatabaseExtendedProperties":
-                    return SqlObjClass.SQL_OBJ_EXTPROPS;
+                    return SqlObjClass.Unknown;
                 case "ExternalDataSource":
                     return SqlObjClass.ExternalDataSource;
                 case "ExternalFileFormat":
@@ -296,7 +296,7 @@ namespace SelsaRen.Diff.Engine.Helper
                     return "Synonym";
                 case SqlObjClass.XmlSchemaCollection:
                     return "XML schema collection";
-                case SqlObjClass.SQL_OBJ_EXTPROPS:
+                case SqlObjClass.Unknown:
                     return "Database extended properties";
                 case SqlObjClass.ExternalDataSource:
                     return "External data source";
@@ -323,7 +323,7 @@ namespace SelsaRen.Diff.Engine.Helper
             {
                 return "Assemblies";
             }
-            if (objClass == SqlObjClass.SQL_OBJ_EXTPROPS) 
+            if (objClass == SqlObjClass.Unknown) 
             {
                 return SqlObjClassFullName(objClass);
             }
@@ -363,7 +363,7 @@ namespace SelsaRen.Diff.Engine.Helper
                     return "AppRole";
                 case SqlObjClass.FulltextStopList:
                     return "FulltextStoplist";
-                case SqlObjClass.SQL_OBJ_EXTPROPS:
+                case SqlObjClass.Unknown:
                     return "DatabaseExtendedProperties";
                 case SqlObjClass.ExternalDataSource:
                     return "ExternalDataSource";

@@ -54,7 +54,7 @@ namespace SelsaRen.Diff.Engine.Options
         public bool ScriptAssemblyFiles { get; set; } = true;
         public ScriptCompatibilityLevel ScriptCompatibility { get; set; } = ScriptCompatibilityLevel.Sql2000;
         public Encoding ScriptEncoding { get; set; } = Encoding.Unicode;
-        public ObjectScriptType ScriptType { get; set; } = ObjectScriptType.CombineAll;
+        public ObjectScriptType ScriptType { get; set; } = ObjectScriptType.Sync;
 
         /// <summary>
         /// Keeps the value from the SelsaRen.Common.Options#UseFn and make
@@ -139,9 +139,9 @@ namespace SelsaRen.Diff.Engine.Options
             Load.Add(SqlObjClass.Table);
             Load.Add(SqlObjClass.AppRole);
             Load.Add(SqlObjClass.DataType);
-            Load.Add(SqlObjClass.Custom);
+            Load.Add(SqlObjClass.Unknown);
             Load.Add(SqlObjClass.Login);
-            Load.Add(SqlObjClass.Database);
+            Load.Add(SqlObjClass.Unknown);
             Load.Add(SqlObjClass.Alert);
             Load.Add(SqlObjClass.Operator);
             Load.Add(SqlObjClass.Job);
@@ -369,7 +369,7 @@ namespace SelsaRen.Diff.Engine.Options
                 // Trigger scripts always suppress these messages, whatever the stored value is.
                 // The setter still stores the value, and that value comes back into effect once
                 // ScriptType changes.
-                if (ScriptType == ObjectScriptType.Trigger)
+                if (ScriptType == ObjectScriptType.Sync)
                     return true;
 
                 // The option is looked up by name at runtime. Renaming it in its group makes this
@@ -763,8 +763,8 @@ namespace SelsaRen.Diff.Engine.Options
         /// </summary>
         public SelsaRen.Common.Scripting.IncludingOwners IncludingOwnersType
         {
-            get => StructureSynchronizationOwners.OwnersIncludingType;
-            set => StructureSynchronizationOwners.OwnersIncludingType = value;
+            get => (SelsaRen.Common.Scripting.IncludingOwners)StructureSynchronizationOwners.OwnersIncludingType;
+            set => StructureSynchronizationOwners.OwnersIncludingType = (IncludingOwners)value;
         }
 
         public string Legal { get => legal; set => legal = value; }
@@ -835,7 +835,7 @@ namespace SelsaRen.Diff.Engine.Options
             {
                 // Trigger script type forces comments off, as it does for the other Suppress*
                 // options.
-                if (ScriptType == ObjectScriptType.Trigger)
+                if (ScriptType == ObjectScriptType.Sync)
                     return true;
 
                 return GetOptionAsBoolean("SuppressComments");
@@ -847,7 +847,7 @@ namespace SelsaRen.Diff.Engine.Options
         {
             get
             {
-                if (ScriptType == ObjectScriptType.Trigger)
+                if (ScriptType == ObjectScriptType.Sync)
                     return true;
 
                 return GetOptionAsBoolean("SuppressPrintStatements");
@@ -861,7 +861,7 @@ namespace SelsaRen.Diff.Engine.Options
             {
                 // The header is always suppressed for Trigger scripts, regardless of the stored
                 // SuppressScriptHeader value.
-                if (ScriptType == ObjectScriptType.Trigger)
+                if (ScriptType == ObjectScriptType.Sync)
                     return true;
 
                 return GetOptionAsBoolean("SuppressScriptHeader");

@@ -14,8 +14,8 @@ namespace SelsaRen.Diff.Engine.Options
         {
             // Enum values are stored as integers, so reordering or renumbering FilteringOwners or
             // MatchingOwners changes the meaning of settings that are already saved.
-            CompareObjectsOwnedByOption =CreateIntegerOption("CompareObjectsOwnedBy", (int)FilteringOwners.ExcludeSystemOwners);
-            MatchingObjOwnersOption = CreateIntegerOption("MatchingObjOwners", (int)MatchingOwners.RequireMatching);
+            CompareObjectsOwnedByOption =CreateIntegerOption("CompareObjectsOwnedBy", (int)FilteringOwners.AllOwners);
+            MatchingObjOwnersOption = CreateIntegerOption("MatchingObjOwners", (int)MatchingOwners.EqualOwners);
         }
 
          #region Public properties

@@ -13,7 +13,7 @@ namespace SelsaRen.Diff.Engine.Options
             ManageOwnersOption = CreateBooleanOption("ManageOwners", false);
             // Stored as an integer and cast back to IncludingOwners, so changing the enum's
             // numeric values changes the meaning of saved settings.
-            OwnersIncludingTypeOption = CreateIntegerOption("OwnersIncludingType", (int)IncludingOwners.Exclude);
+            OwnersIncludingTypeOption = CreateIntegerOption("OwnersIncludingType", (int)IncludingOwners.ExcludeAlways);
         }
 
         #region Public properties

@@ -730,7 +730,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // reverse mapping.
                 switch (ObjectClass)
                 {
-                    case SqlObjClass.CLASS_DATABASE:
+                    case SqlObjClass.Unknown:
                         return 0;
                     case SqlObjClass.Table:
                         return 1;
@@ -760,8 +760,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         return 13;
                     case SqlObjClass.Certificate:
                         return 14;
-                    case SqlObjClass.CLASS_SCHEDULE:
-                        return 15;
                     case SqlObjClass.Assembly:
                         return 16;
                     case SqlObjClass.SymmetricKey:
@@ -790,10 +788,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         return 28;
                     case SqlObjClass.XmlSchemaCollection:
                         return 29;
-                    case SqlObjClass.CLASS_CONFIGURATION:
-                        return 30;
-                    case SqlObjClass.CLASS_SERVER:
-                        return 31;
                     case SqlObjClass.Login:
                         return 32;
                     default:
@@ -1139,8 +1133,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     var asSqlUser = SqlObjectSource as Sql2005User;
 
                     if (asSqlUser != null &&
-                        (asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER ||
-                         asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER_NO_LOGIN) &&
+                        (asSqlUser.UserTypeCode == Sql2005UserType.CertificateMappedUser ||
+                         asSqlUser.UserTypeCode == Sql2005UserType.CertificateMappedUser) &&
                         (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
                          CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12))
                     {
@@ -1244,8 +1238,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         var asSqlUser = SqlObjectSource as Sql2005User;
 
                         if (asSqlUser != null &&
-                            (asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER ||
-                             asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER_NO_LOGIN) &&
+                            (asSqlUser.UserTypeCode == Sql2005UserType.CertificateMappedUser ||
+                             asSqlUser.UserTypeCode == Sql2005UserType.CertificateMappedUser) &&
                             (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
                              CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12))
                         {
@@ -1475,7 +1469,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             switch (order)
             {
                 case 0:
-                    return SqlObjClass.CLASS_DATABASE;
+                    return SqlObjClass.Unknown;
                 case 1:
                     return SqlObjClass.Table;
                 case 2:
@@ -1505,7 +1499,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case 14:
                     return SqlObjClass.Certificate;
                 case 15:
-                    return SqlObjClass.CLASS_SCHEDULE;
+                    return SqlObjClass.Unknown;
                 case 16:
                     return SqlObjClass.Assembly;
                 case 17:
@@ -1535,9 +1529,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case 29:
                     return SqlObjClass.XmlSchemaCollection;
                 case 30:
-                    return SqlObjClass.CLASS_CONFIGURATION;
+                    return SqlObjClass.Unknown;
                 case 31:
-                    return SqlObjClass.CLASS_SERVER;
+                    return SqlObjClass.Unknown;
                 case 32:
                     return SqlObjClass.Login;
             }
@@ -1558,9 +1552,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 ObjectNameHandlingParameters parametrs = new ObjectNameHandlingParameters();
                 // Names are handled with brackets added around object references, using the
                 // object's own owner and name as the basis.
-                parametrs.Including = IncludingType.CreateStatementsNames;
-                parametrs.Delimiter = QuoteType.BracketDelimiter;
-                parametrs.Rule = DelimitingRule.AddDelimitersForObjectReferences;
+                parametrs.Including = IncludingType.Include;
+                parametrs.Delimiter = QuoteType.SquareBracket;
+                parametrs.Rule = DelimitingRule.DelimitBoth;
                 parametrs.ObjectOwnerSchema = obj.Owner;
                 parametrs.ObjectName = obj.Name;
 
@@ -1587,7 +1581,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                             {
                                 // A failure to rewrite names leaves that body's text unchanged.
                                 // The exception is swallowed on purpose.
-                                body.Body = ScriptTools.HandleObjectNames(body.Body, parametrsForAllObjects, obj.Formater.Options.AddWithEncryption);
+                                body.Body = ServerParser.ScriptTools.HandleObjectNames(body.Body, parametrsForAllObjects, obj.Formater.Options.AddWithEncryption);
                             }
                             catch (Exception)
                             {
@@ -1620,13 +1614,13 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 }
                 // This reads the option after it was restored, so comments are cut only when the
                 // caller had IgnoreComments set and is scripting a create.
-                if (obj.Formater.Options.IgnoreComments && obj.Formater.Options.ScriptType == ObjectScriptType.Create)
+                if (obj.Formater.Options.IgnoreComments && obj.Formater.Options.ScriptType == ObjectScriptType.Sync)
                 {
                     script = BodiesHelper.CutComments(script, BodiesHelper.CommentsCompatibilityLevel(obj.Db != null ? obj.Db.ServerVersion : (int)ScriptCompatibilityLevel.Sql2005));
                 }
                 try
                 {
-                    script = ScriptTools.HandleObjectNames(script, parametrsForAllObjects, obj.Formater.Options.AddWithEncryption);
+                    script = ServerParser.ScriptTools.HandleObjectNames(script, parametrsForAllObjects, obj.Formater.Options.AddWithEncryption);
                 }
                 catch (Exception)
                 {
@@ -1660,9 +1654,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 string scriptContent = string.Empty;
                 ObjectNameHandlingParameters parametrs = new ObjectNameHandlingParameters();
-                parametrs.Including = IncludingType.CreateStatementsNames;
-                parametrs.Delimiter = QuoteType.BracketDelimiter;
-                parametrs.Rule = DelimitingRule.AddDelimitersForObjectReferences;
+                parametrs.Including = IncludingType.Include;
+                parametrs.Delimiter = QuoteType.SquareBracket;
+                parametrs.Rule = DelimitingRule.DelimitBoth;
                 parametrs.ObjectOwnerSchema = obj.Owner;
                 parametrs.ObjectName = obj.Name;
                 obj.ScriptCreate(out scriptContent);
@@ -1679,12 +1673,12 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     try
                     {
                         ObjectNameHandlingParameters parametrsForTriggerParent = new ObjectNameHandlingParameters();
-                        parametrsForTriggerParent.Including = IncludingType.ReferencesNames;
-                        parametrsForTriggerParent.Delimiter = QuoteType.BracketDelimiter;
-                        parametrsForTriggerParent.Rule = DelimitingRule.AddDelimitersForObjectReferences;
+                        parametrsForTriggerParent.Including = IncludingType.Include;
+                        parametrsForTriggerParent.Delimiter = QuoteType.SquareBracket;
+                        parametrsForTriggerParent.Rule = DelimitingRule.DelimitBoth;
                         parametrsForTriggerParent.ObjectOwnerSchema = triggerObj.Parent.Owner;
                         parametrsForTriggerParent.ObjectName = triggerObj.Parent.Name;
-                        scriptContent = ScriptTools.HandleObjectNames(scriptContent, parametrsForAllObjects, parametrsForTriggerParent,
+                        scriptContent = ServerParser.ScriptTools.HandleObjectNames(scriptContent, parametrsForAllObjects, parametrsForTriggerParent,
                                                                                       obj.Formater.Options.AddWithEncryption, true);
                     }
                     catch (Exception)
@@ -1696,7 +1690,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 {
                     try
                     {
-                        scriptContent = ScriptTools.HandleObjectNames(scriptContent, parametrsForAllObjects, obj.Formater.Options.AddWithEncryption);
+                        scriptContent = ServerParser.ScriptTools.HandleObjectNames(scriptContent, parametrsForAllObjects, obj.Formater.Options.AddWithEncryption);
                     }
                     catch (Exception)
                     {
@@ -1733,14 +1727,14 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             string scriptContent = string.Empty;
             ObjectNameHandlingParameters parametrs = new ObjectNameHandlingParameters();
-            parametrs.Including = IncludingType.CreateStatementsNames;
-            parametrs.Delimiter = QuoteType.BracketDelimiter;
-            parametrs.Rule = DelimitingRule.AddDelimitersForObjectReferences;
+            parametrs.Including = IncludingType.Include;
+            parametrs.Delimiter = QuoteType.SquareBracket;
+            parametrs.Rule = DelimitingRule.DelimitBoth;
             parametrs.ObjectOwnerSchema = parent.Owner;
             parametrs.ObjectName = obj.Name;
             try
             {
-                scriptContent = ScriptTools.HandleObjectNames(obj.Body,
+                scriptContent = ServerParser.ScriptTools.HandleObjectNames(obj.Body,
                     BodiesHelper.GetObjectNameHandlingParamsForSync(obj.Parent, parametrs), obj.Formater.Options.AddWithEncryption);
             }
             catch (Exception)
@@ -1868,7 +1862,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             }
 
             if (CurrentProject.Options.StructureSynchronizationOwners.ManageOwners
-                && CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != IncludingType.MissingObjects)
+                && CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != IncludingOwners.Include)
             {
                 SqlObject aObj = null;
                 if (InDestinationOnly)
@@ -1900,7 +1894,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 {
                     switch (action.ActionType)
                     {
-                        case ScriptActionType.DropStatement:
+                        case ScriptActionType.Drop:
                             // Columns are dropped through the table's drop helper with existence
                             // checks forced on. The column's own setting is restored afterwards.
                             if (action.SubObject is SqlColumn)
@@ -1937,7 +1931,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                 }
                             }
                             break;
-                        case ScriptActionType.UnbindStatement:
+                        case ScriptActionType.Unbind:
                             // Unbinding an XML schema collection means detaching it from every
                             // destination column typed by it. The drop can then succeed, and the
                             // typing is restored afterwards.
@@ -2056,7 +2050,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                 UnbindSchemaBindingObject(action, ref before, ref after, ref needAdditionalProcessing);
                             }
                             break;
-                        case ScriptActionType.CreateStatement:
+                        case ScriptActionType.Create:
                             // The dependent object is created with existence checks forced on, so
                             // running the script again does not fail on objects that already
                             // exist.
@@ -2156,8 +2150,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     var asSqlUser = SqlObjectSource as Sql2005User;
 
                     if (asSqlUser != null &&
-                        (asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER ||
-                         asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER_NO_LOGIN) &&
+                        (asSqlUser.UserTypeCode == Sql2005UserType.CertificateMappedUser ||
+                         asSqlUser.UserTypeCode == Sql2005UserType.CertificateMappedUser) &&
                         (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
                          CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12))
                     {
@@ -2273,8 +2267,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     var asSqlUser = SqlObjectSource as Sql2005User;
 
                     if (asSqlUser != null &&
-                        (asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER ||
-                         asSqlUser.UserTypeCode == Sql2005UserType.CERT_MAPPED_USER_NO_LOGIN) &&
+                        (asSqlUser.UserTypeCode == Sql2005UserType.CertificateMappedUser ||
+                         asSqlUser.UserTypeCode == Sql2005UserType.CertificateMappedUser) &&
                         (CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzure ||
                          CurrentProject.DestinationDatabase.DbVersion == (int)ScriptCompatibilityLevel.SqlAzureV12))
                     {
@@ -2627,7 +2621,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                                                             SqlObjectSource.QualifiedName, perm.UserName,
                                                                             perm.PermissionTypeText
                                                                         }),
-                                                      ScriptActionType.AddPermission, SqlObjectSource);
+                                                      ScriptActionType.AddPermissions, SqlObjectSource);
                             CurrentProject.Summaries.Add(sum);
                             sum.UpdateSubOrder();
                             objPerm.ScriptCreate(script);
@@ -2687,7 +2681,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                                                             SqlObjectDestination.QualifiedName,
                                                                             perm.UserName, perm.PermissionTypeText
                                                                         }),
-                                                      ScriptActionType.DropPermission, SqlObjectDestination);
+                                                      ScriptActionType.DropPermissions, SqlObjectDestination);
                             CurrentProject.Summaries.Add(sum);
                             sum.UpdateSubOrder();
                             objPerm.ScriptDrop(script);
@@ -2939,7 +2933,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                                             new object[] { obj2.QualifiedName, obj1.Owner, obj1.ObjectClassName.ToLower(CultureInfo.InvariantCulture) }),
                                                             GuiStrings.SummaryAlterSchema, SqlObjectSource);
                         summaryA.SubOrder = int.MinValue;
-                        CurrentProject.Summaries.Add(summaryA, (int)ScriptActionType.ChangeOwner);
+                        CurrentProject.Summaries.Add(summaryA, (int)ScriptActionType.AlterAuthorization);
                     }
                 }
                 else
@@ -2956,7 +2950,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                                             new object[] { obj2.QualifiedName, obj1.Owner, obj1.ObjectClassName.ToLower() }),
                                                             GuiStrings.SummaryChangeOwner, SqlObjectSource);
                         summaryA.SubOrder = int.MinValue;
-                        CurrentProject.Summaries.Add(summaryA, (int)ScriptActionType.ChangeOwner);
+                        CurrentProject.Summaries.Add(summaryA, (int)ScriptActionType.AlterAuthorization);
                     }
                 }
             }
@@ -2984,7 +2978,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                                 obj1.ObjectClassName.ToLower(CultureInfo.InvariantCulture)
                                             }), GuiStrings.SummaryRename, (SqlObject) SourceObject);
                     summaryA.SubOrder = int.MinValue+1;
-                    CurrentProject.Summaries.Add(summaryA, (int)ScriptActionType.RenameObject);
+                    CurrentProject.Summaries.Add(summaryA, (int)ScriptActionType.Rename);
                 }
             }
             return renameScript;
@@ -3004,7 +2998,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             bool oldOptions4 = CurrentProject.Options.AddWithEncryption;
             try
             {
-                obj.Formater.Options.ScriptType = ObjectScriptType.Create;
+                obj.Formater.Options.ScriptType = ObjectScriptType.Sync;
                 obj.Formater.Options.DontScriptFulltextIndexesInsideTable = false;
                 obj.Formater.Options.ScriptCompatibility = requiredLevel;
                 CurrentProject.Options.CheckForExistence = false;
@@ -3032,7 +3026,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             bool oldOptions4 = CurrentProject.Options.AddWithEncryption;
             try
             {
-                obj.Formater.Options.ScriptType = ObjectScriptType.Create;
+                obj.Formater.Options.ScriptType = ObjectScriptType.Sync;
                 obj.Formater.Options.DontScriptFulltextIndexesInsideTable = false;
                 obj.Formater.Options.ScriptCompatibility = requiredLevel;
                 CurrentProject.Options.CheckForExistence = false;
@@ -3063,7 +3057,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             bool oldOptions5 = CurrentProject.Options.IgnoreFileGroups;
             try
             {
-                obj.Formater.Options.ScriptType = ObjectScriptType.Create;
+                obj.Formater.Options.ScriptType = ObjectScriptType.Sync;
                 obj.Formater.Options.DontScriptFulltextIndexesInsideTable = false;
                 obj.Formater.Options.ScriptCompatibility = requiredLevel;
                 CurrentProject.Options.CheckForExistence = false;

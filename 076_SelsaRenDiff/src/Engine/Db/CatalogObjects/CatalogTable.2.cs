@@ -151,7 +151,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (table2008 == null)
                 return;
 
-            if (table2008.Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.Sql2008R2 && table2008.Formater.Options.ScriptCompatibility != ServerVersionNumbers.EnterpriseDatabaseVersion)
+            if (table2008.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2008R2 && table2008.Formater.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure)
             {
                 //Warning generated for data compression
                 if (!CurrentProject.Options.IgnoreFileGroups)
@@ -269,7 +269,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // A warning is raised only when the source table is memory-optimized and the script
             // targets a level below SQL Server 2014.
-            if (table2014 != null && table2014.IsMemoryOptimized && table2014.Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.Sql2014)
+            if (table2014 != null && table2014.IsMemoryOptimized && table2014.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2014)
             {
                 CurrentProject.Warnings.Add(WarningType.MemoryOptimizedTableIsNotSupported, table2014.QualifiedName, table2014);
             }
@@ -295,7 +295,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (!isSourceFileTable && !isDestinationFileTable)
                 return;
 
-            if (TableSource.Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.Sql2012)
+            if (TableSource.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2012)
             {
                 if (isSourceFileTable && !isDestinationFileTable)
                     CurrentProject.Warnings.Add(WarningType.FileTableIsNotSupportedIn2008, TableSource.QualifiedName,
@@ -400,7 +400,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (tableSource == null)
                 return;
 
-            if (tableSource.Formater.Options.ScriptCompatibility > (int)ScriptCompatibilityLevel.Sql2000)
+            if (tableSource.Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.Sql2000)
             {
                 foreach (SqlStatistics statistics in tableSource.Statistics)
                 {
@@ -412,7 +412,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     }
                 }
             }
-            if (tableSource.Formater.Options.ScriptCompatibility < (int)ScriptCompatibilityLevel.Sql2005 && tableSource.Formater.Options.ScriptCompatibility != (int)ScriptCompatibilityLevel.SqlAzure && (tableSource.Formater.Options.ScriptCompatibility != (int)ScriptCompatibilityLevel.SqlAzureV12) )
+            if (tableSource.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 && tableSource.Formater.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzure && (tableSource.Formater.Options.ScriptCompatibility != ScriptCompatibilityLevel.SqlAzureV12) )
 
             {
                 if (Different)
@@ -550,7 +550,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 // A summary entry is recorded only on the ALTER SCHEMA path. The
                 // sp_changeobjectowner path adds no summary.
-                if (CurrentProject.SynchronizeCompatibilityLevel > (int)ScriptCompatibilityLevel.Sql2000 && srcTable != null && dstTable != null)
+                if (CurrentProject.SynchronizeCompatibilityLevel > ScriptCompatibilityLevel.Sql2000 && srcTable != null && dstTable != null)
                 {
                     if (String.Compare(srcTable.SchemaName, dstTable.SchemaName, StringComparison.Ordinal) != 0)
                     {

@@ -28,7 +28,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             CurrentProject.Summaries.Add(
                 string.Format(CultureInfo.InvariantCulture, GuiStrings.SummaryEnableChangeTrackingFor,
                     tDest2008.QualifiedName),
-                ScriptActionType.CREATE, tDest2008);
+                ScriptActionType.Create, tDest2008);
         }
         private void EnableHistory(StreamWriter script, Sql2016Table tSource2016, SqlTable tDest)
         {
@@ -91,7 +91,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 CurrentProject.Summaries.Add(
                     string.Format(CultureInfo.InvariantCulture, GuiStrings.SummarySetSystemVersioningFor,
                         tSource2016.QualifiedName),
-                    ScriptActionType.CREATE, tSource2016);
+                    ScriptActionType.Create, tSource2016);
             }
         }
 

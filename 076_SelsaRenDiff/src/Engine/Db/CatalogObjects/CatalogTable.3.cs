@@ -119,7 +119,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
           {
             switch (subActionUnbound.ActionType)
             {
-              case ScriptActionType.SchemaBinded:
+              case ScriptActionType.Unbind:
                 {
                   SqlBoundObject sqlBoundObject = subActionUnbound.SubObject as SqlBoundObject;
                   if (sqlBoundObject != null)
@@ -144,7 +144,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                   }
                 }
                 break;
-              case ScriptActionType.Insert:
+              case ScriptActionType.Add:
                 if (subActionUnbound.SubObject != null) //Alter script
                 {
                   //Not reload object, data are still in fk object
@@ -169,7 +169,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                   dependenciesAfter += script;
                 }
                 break;
-              case ScriptActionType.Remove:
+              case ScriptActionType.Drop:
                 if (subActionUnbound.SubObject != null)
                 {
                   string script = "";
@@ -181,7 +181,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     //Issue with drop and alter the same column
                     bool isColumnForAlter = false;
 
-                    if (subActionUnbound.ActionType == ScriptActionType.Remove)
+                    if (subActionUnbound.ActionType == ScriptActionType.Drop)
                     {
                       // catalogTable comes from an as-cast and is not null-checked. This path
                       // assumes the ScriptObject of a Remove action with a column sub-object is
@@ -216,7 +216,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                   dependenciesBefore += script;
                 }
                 break;
-              case ScriptActionType.Update:
+              case ScriptActionType.Alter:
                 if (subActionUnbound.SubObject != null && InDestinationOnly == false)
                 {
                   string scriptAlterBefore = "";
@@ -795,7 +795,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
     foreach (MatchedColumns mc in MatchedColumns.Values)
     {
       // A column that has only been renamed, or has no change at all, does not count as changed.
-      if (!mc.TypeOfChanging.CheckBit(TypeOfChange.None) && !mc.TypeOfChanging.CheckBit(TypeOfChange.Rename))
+      if (!mc.TypeOfChanging.HasFlag(TypeOfChange.None) && !mc.TypeOfChanging.HasFlag(TypeOfChange.Rename))
       {
         if (mc.InSource && mc.ColumnSource != null && mc.ColumnSource.Name == columnName)
         {

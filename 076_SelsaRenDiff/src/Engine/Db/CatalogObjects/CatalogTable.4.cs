@@ -167,7 +167,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // If reference is for dropped pk or pk is dropped
                 if ((srcTable == null || srcTable.PrimaryKey == null) || (DiffPrimaryKeys || checkIndexedConstraint(dstTable.PrimaryKey)))
                 {
-                    before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.Remove, false);
+                    before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.Drop, false);
                 }
 
                 // If PKey exist in both database or pk isn't different
@@ -200,7 +200,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         // so its reference is dropped and never recreated.
                         if (obj.InDestinationOnly || refernceWillDrop)
                         {
-                            before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.Remove, false);
+                            before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.Drop, false);
                         }
                         // Because refernceWillCreate is always false here, only the first half of
                         // this condition can pass.
@@ -226,7 +226,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                         if (obj.InDestinationOnly || refernceWillDrop)
                         {
-                            before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.Remove, false);
+                            before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.Drop, false);
                         }
 
                         if (obj.InSource && refernceWillDrop)
@@ -482,57 +482,57 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffPrimaryKeys => Diff.Get(DiffCode.PrimaryKey);
+        public bool DiffPrimaryKeys => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.PrimaryKey);
 
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffFulltextIndexes => Diff.Get(DiffCode.FulltextIndex);
+        public bool DiffFulltextIndexes => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.FulltextIndex);
 
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffXmlIndexes => Diff.Get(DiffCode.XMLIndexes);
+        public bool DiffXmlIndexes => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.XMLIndexes);
 
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffStatistics => Diff.Get(DiffCode.Statistics);
+        public bool DiffStatistics => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.Statistics);
 
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffUniques => Diff.Get(DiffCode.Unique);
+        public bool DiffUniques => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.Unique);
 
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffForeignKeys => Diff.Get(DiffCode.ForeignKeys);
+        public bool DiffForeignKeys => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.ForeignKeys);
 
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffChecks => Diff.Get(DiffCode.CheckConstraints);
+        public bool DiffChecks => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.CheckConstraints);
 
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffDefaults => Diff.Get(DiffCode.DefaultConstraints);
+        public bool DiffDefaults => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.DefaultConstraints);
 
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffIndexes => Diff.Get(DiffCode.Indexes);
+        public bool DiffIndexes => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.Indexes);
 
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffBoundDefaults => Diff.Get(DiffCode.BoundDefaults);
+        public bool DiffBoundDefaults => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.BoundDefaults);
 
         /// <summary>
         /// Check difference code
         /// </summary>
-        public bool DiffBoundRules => Diff.Get(DiffCode.BoundRules);
+        public bool DiffBoundRules => Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.BoundRules);
 
         /// <summary>
         /// Test if extended property should be copied, test if referenced column/index/constraint (by property) is modified

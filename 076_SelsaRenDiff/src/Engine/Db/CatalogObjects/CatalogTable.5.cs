@@ -206,7 +206,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             foreach (SqlCheckConstraint check in TableDestination.Checks)
             {
-                dropFK.AddScriptAction(this, TableDestination, check, ScriptActionType.DropStatement, false);
+                dropFK.AddScriptAction(this, TableDestination, check, ScriptActionType.Drop, false);
             }
         }
         #endregion
@@ -225,7 +225,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             foreach (SqlForeignKey fk in TableDestination.ForeignKeys)
             {
-                dropFK.AddScriptAction(this, TableDestination, fk, ScriptActionType.DropStatement, false);
+                dropFK.AddScriptAction(this, TableDestination, fk, ScriptActionType.Drop, false);
             }
         }
 
@@ -249,7 +249,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 if (reftb != null && reftb != this && reftb.Compared)
                 {
                     if (reftb.IncludeInSyncScript || !reftb.Equal || reftb.EnforceDrop)
-                        dropFK.AddScriptAction(this, TableDestination, fk, ScriptActionType.DropStatement, false);
+                        dropFK.AddScriptAction(this, TableDestination, fk, ScriptActionType.Drop, false);
                 }
             }
         }
@@ -269,7 +269,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             foreach (SqlForeignKey fk in TableSource.ForeignKeys)
             {
-                createFK.AddScriptAction(this, TableSource, fk, ScriptActionType.CreateStatement, true);
+                createFK.AddScriptAction(this, TableSource, fk, ScriptActionType.Create, true);
             }
         }
         #endregion
@@ -302,7 +302,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                 if (!found)
                 {
-                    createFK.AddScriptAction(this, TableSource, chk, ScriptActionType.CreateStatement, true);
+                    createFK.AddScriptAction(this, TableSource, chk, ScriptActionType.Create, true);
                 }
             }
         }
@@ -322,7 +322,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             foreach (SqlExProperty exProperty in TableDestination.ExProperties)
             {
-                dropFK.AddScriptAction(this, TableDestination, exProperty, ScriptActionType.DropStatement, false);
+                dropFK.AddScriptAction(this, TableDestination, exProperty, ScriptActionType.Drop, false);
             }
         }
 
@@ -339,7 +339,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             foreach (SqlExProperty exProperty in TableSource.ExProperties)
             {
-                createFK.AddScriptAction(this, TableSource, exProperty, ScriptActionType.CreateStatement, true);
+                createFK.AddScriptAction(this, TableSource, exProperty, ScriptActionType.Create, true);
             }
         }
         #endregion
@@ -358,7 +358,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             foreach (SqlReference reference in TableDestination.References)
             {
-                dropFK.AddScriptAction(this, TableDestination, reference, ScriptActionType.DropStatement, false);
+                dropFK.AddScriptAction(this, TableDestination, reference, ScriptActionType.Drop, false);
             }
         }
 
@@ -384,7 +384,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     if (referenceTable.IncludeInSyncScript || (!referenceTable.IncludeInSyncScript && !referenceTable.InSourceOnly))
                     {
                         createFK.RemoveActionsByObject(reference);
-                        createFK.AddScriptAction(this, TableSource, reference, ScriptActionType.CreateStatement, false);
+                        createFK.AddScriptAction(this, TableSource, reference, ScriptActionType.Create, false);
 
                         // The reference Id is used to look up the matching foreign key on the
                         // referencing table, so that key's extended properties are re-created with
@@ -400,7 +400,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                 {
                                     foreach (SqlExProperty exProperty in fk.ExProperties)
                                     {
-                                        createFK.AddScriptAction(this, table, exProperty, ScriptActionType.CreateStatement, false);
+                                        createFK.AddScriptAction(this, table, exProperty, ScriptActionType.Create, false);
                                     }
                                 }
                             }

@@ -144,7 +144,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     // the statement only runs when the object exists.
                     if (NeedRecreateFilestreamColumns)
                     {
-                        scriptBefore.Write(TableDestination.Formater.ProcessSummary(ScriptActionType.FullObjectDrop, TableDestination));
+                        scriptBefore.Write(TableDestination.Formater.ProcessSummary(ScriptActionType.Drop, TableDestination));
                         TableDestination.ScriptCheckBeforeDrop(scriptBefore);
                         scriptBefore.Write("DROP {0} {1}",
                                            TableDestination.ObjectClassName.ToUpper(),
@@ -686,7 +686,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             // a value. An empty value means no setting.
             if(sourceSql2008Table != null &&
                 sourceSql2008Table.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008
-                && Diff.Get(DiffCode.LockEscalation) && !String.IsNullOrEmpty(sourceSql2008Table.LockEscalation))
+                && Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.LockEscalation) && !String.IsNullOrEmpty(sourceSql2008Table.LockEscalation))
             {
                 scriptAfter.Write("ALTER TABLE {0} SET (LOCK_ESCALATION = {1})", sourceSql2008Table.QualifiedName,sourceSql2008Table.LockEscalation);
                 scriptAfter.Write(sourceSql2008Table.Formater.Delimiter);

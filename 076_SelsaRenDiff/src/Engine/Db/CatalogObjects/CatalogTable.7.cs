@@ -112,7 +112,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // Negative orders are set only when that last summary is an action on this very
                 // source column. Values that are already zero or negative are left unchanged.
                 if (summary != null &&
-                    summary.ActionType == ScriptActionType.Action &&
+                    summary.ActionType == ScriptActionType.Alter &&
                     summary.SubObject == match.ColumnSource)
                 {
                     if (summary.TopOrder > 0)
@@ -162,7 +162,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // Rowguid re-creation is skipped when the target level is SQL Server 2008. The rowguid
             // removal in the before-script still runs at that level.
-            if (CurrentProject.SynchronizeCompatibilityLevel != DatabaseCompatibilityLevel.SQLServer2008)
+            if (CurrentProject.SynchronizeCompatibilityLevel != ScriptCompatibilityLevel.Sql2008R2)
             {
                 foreach (MatchedColumns match in alterList4)
                 {
@@ -367,7 +367,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             if (InBoth)
             {
-                if (Diff.Get(DiffCode.Columns))
+                if (Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.Columns))
                 {
                     int count = 0;
 
@@ -378,7 +378,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     // The column difference is cleared only when every match is similar and column
                     // order is to be ignored. An empty match list counts as all similar.
                     if (count == MatchedColumns.Count && CurrentProject.Options.IgnoreColumnOrders)
-                        Diff.Set(DiffCode.Columns, false);
+                        Diff.Set(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.Columns, false);
                 }
 
                 different = Diff.HasDifferences;

@@ -769,7 +769,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             get
             {
-                return Diff.Get(DiffCode.DataSpace);
+                return Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.DataSpace);
             }
         }
 
@@ -777,7 +777,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             get
             {
-                return Diff.Get(DiffCode.MemoryOptimizedTable);
+                return Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.MemoryOptimizedTable);
             }
         }
 
@@ -785,7 +785,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             get
             {
-                return Diff.Get(DiffCode.ExternalTable);
+                return Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.ExternalTable);
             }
         }
 
@@ -867,7 +867,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         {
             get
             {
-                return Diff.Get(DiffCode.Identities);
+                return Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.Identities);
             }
         }
         #endregion

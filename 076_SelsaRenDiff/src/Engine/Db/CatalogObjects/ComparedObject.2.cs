@@ -398,7 +398,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 				long objectClassBits = (long) ObjectClass;
 		        // Extended properties get a readable label, and every other class uses its enum
 		        // name.
-		        if( objectClassBits == (long)SqlObjClass.ExtendedProperty )
+		        if( objectClassBits == (long)SqlObjClass.Unknown )
 		        {
 			        objectTypeString = "Database extended properties";
 				}
@@ -445,7 +445,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 case SqlObjClass.Table:
                 case SqlObjClass.DataType:
-                case SqlObjClass.DataType:
                 case SqlObjClass.Procedure:
                 case SqlObjClass.View:
                 case SqlObjClass.Function:
@@ -453,7 +452,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case SqlObjClass.Trigger:
                 case SqlObjClass.Constraint:
 				case SqlObjClass.Sequence:
-				case SqlObjClass.Table:
 			case SqlObjClass.ExternalResourcePool:
 			{
 				    return true;

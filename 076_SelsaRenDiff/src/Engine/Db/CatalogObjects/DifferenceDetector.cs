@@ -79,7 +79,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     return DetectDifferencesSequence;
                 case SqlObjClass.SearchPropertyList:
                     return DetectDifferencesSearchPropertyList;
-                case SqlObjClass.Database:
+                case SqlObjClass.Unknown:
                     return DetectDifferencesDatabaseProperties;
                 case SqlObjClass.ExternalDataSource:
                     return DetectDifferencesExternalDataSource;

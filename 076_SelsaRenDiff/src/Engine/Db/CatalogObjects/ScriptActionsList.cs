@@ -61,7 +61,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     // Disabling is written as summary, then the check-before-drop text, then the
                     // disable statement, in that order. A non-constraint sub-object yields an
                     // empty script but still returns true.
-                    case ScriptActionType.DisableCheckConstraint:
+                    case ScriptActionType.ChangeDisabledState:
                         var constraint = SubObject as SqlConstraint;
                         if (constraint != null)
                         {
@@ -121,7 +121,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                 }
                                 return SubObject.ScriptDrop(scriptStream);
                             }
-                        case ScriptActionType.DisableCheckConstraint:
+                        case ScriptActionType.ChangeDisabledState:
                             var constraint = SubObject as SqlConstraint;
                             if (constraint != null)
                             {
@@ -269,7 +269,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 if (existingAction.SubObject != null)
                 {
-                    if ((existingAction.SubObject is SqlReference || existingAction.SubObject is SqlForeignKey) && existingAction.ActionType == ScriptActionType.DisableCheckConstraint &&
+                    if ((existingAction.SubObject is SqlReference || existingAction.SubObject is SqlForeignKey) && existingAction.ActionType == ScriptActionType.ChangeDisabledState &&
                     action.ActionType == ScriptActionType.Create)
                     {
                         // Create after disable: the disable entry is dropped and false is
@@ -281,7 +281,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 if (existingAction.SubObject != null)
                 {
                     if ((existingAction.SubObject is SqlReference || existingAction.SubObject is SqlForeignKey) && existingAction.ActionType == ScriptActionType.Create &&
-                    action.ActionType == ScriptActionType.DisableCheckConstraint)
+                    action.ActionType == ScriptActionType.ChangeDisabledState)
                     {
                         // Disable after create: the create is kept and the disable is silently
                         // discarded.

@@ -45,19 +45,19 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             }
             else
             {
-                if (Diff.Get(DiffCode.FileTableNameSpace))
+                if (Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.FileTableNameSpace))
                 {
                     scriptAfter.Write("ALTER TABLE {0} {1} FILETABLE_NAMESPACE", SourceFileTable.QualifiedName, (SourceFileTable.IsFiletableEnabled == true ? "ENABLE" : "DISABLE"));
                     scriptAfter.Write(SourceFileTable.Formater.Delimiter);
                 }
 
-                if (Diff.Get(DiffCode.FileTableDirectory))
+                if (Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.FileTableDirectory))
                 {
                     scriptAfter.Write("ALTER TABLE {0} SET (FILETABLE_DIRECTORY = '{1}')", SourceFileTable.QualifiedName, SourceFileTable.FiletableDirectory);
                     scriptAfter.Write(SourceFileTable.Formater.Delimiter);
                 }
 
-                if (Diff.Get(DiffCode.FileTableCollation))
+                if (Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.FileTableCollation))
                 {
                     scriptAfter.Write("ALTER TABLE {0} SET (FILETABLE_COLLATE_FILENAME = '{1}')", SourceFileTable.QualifiedName, SourceFileTable.FiletableCollation);
                     scriptAfter.Write(SourceFileTable.Formater.Delimiter);
@@ -166,9 +166,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                 // Lock escalation, partition compression and change tracking are scripted only at
                 // Sql100 compatibility or higher.
-                if (tabSrc != null && tabSrc.Formater.Options.ScriptCompatibility >= ScriptCompatibility.Sql100)
+                if (tabSrc != null && tabSrc.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2)
                 {
-                    if (Diff.Get(DiffCode.LockEscalation) && !string.IsNullOrEmpty(tabSrc.LockEscalation))
+                    if (Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.LockEscalation) && !string.IsNullOrEmpty(tabSrc.LockEscalation))
                     {
                         scriptAfter.Write("ALTER TABLE {0} SET (LOCK_ESCALATION = {1})", tabSrc.QualifiedName, tabSrc.LockEscalation);
                         scriptAfter.Write(tabSrc.Formater.Delimiter);
@@ -193,9 +193,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                 Sql2008Table tabDest = TableDestination as Sql2008Table;
 
-                if (tabDest != null && tabSrc != null && tabSrc.Formater.Options.ScriptCompatibility >= ScriptCompatibility.Sql100)
+                if (tabDest != null && tabSrc != null && tabSrc.Formater.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2008R2)
                 {
-                    if (Diff.Get(DiffCode.ChangeTracking) && !CurrentProject.Options.IgnoreChangeTracking)
+                    if (Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.ChangeTracking) && !CurrentProject.Options.IgnoreChangeTracking)
                     {
                         if (!tabSrc.ChangeTrackingEnabled)
                         {
@@ -610,7 +610,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         // the member is kept.
                         if (DiffsOnlyInDisabledState(objMatched))
                         {
-                            after.AddScriptAction(this, s.Parent as SqlObject, s, ScriptActionType.EnableDisable, true);
+                            after.AddScriptAction(this, s.Parent as SqlObject, s, ScriptActionType.ChangeDisabledState, true);
                             continue;
                         }
 

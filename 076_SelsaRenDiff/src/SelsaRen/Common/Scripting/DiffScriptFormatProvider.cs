@@ -83,36 +83,36 @@ namespace SelsaRen.Common.Scripting
 			TopObjectsComments.Add(ScriptActionType.Alter, ScriptActionDescription.Alter);
 			TopObjectsComments.Add(ScriptActionType.Drop, ScriptActionDescription.Drop);
 			TopObjectsComments.Add(ScriptActionType.Add, ScriptActionDescription.Add);
-			TopObjectsComments.Add(ScriptActionType.BindRule, ScriptActionDescription.Bind);
-			TopObjectsComments.Add(ScriptActionType.UnbindRule, ScriptActionDescription.Unbind);
+			TopObjectsComments.Add(ScriptActionType.Bind, ScriptActionDescription.Bind);
+			TopObjectsComments.Add(ScriptActionType.Unbind, ScriptActionDescription.Unbind);
 			TopObjectsComments.Add(ScriptActionType.Rebuild, ScriptActionDescription.Rebuild);
 			TopObjectsComments.Add(ScriptActionType.Enable, ScriptActionDescription.Enable);
 			TopObjectsComments.Add(ScriptActionType.Disable, ScriptActionDescription.Disable);
 			TopObjectsComments.Add(ScriptActionType.Rename, ScriptActionDescription.Rename);
-			TopObjectsComments.Add(ScriptActionType.RenameObjectTwice, ScriptActionDescription.RenameTwice);
-			TopObjectsComments.Add(ScriptActionType.ChangeRowGUIDCol, ScriptActionDescription.ChangeRowGuid);
-			TopObjectsComments.Add(ScriptActionType.AlterAuthorizationFor, ScriptActionDescription.AlterAuthorization);
+			TopObjectsComments.Add(ScriptActionType.RenameTwice, ScriptActionDescription.RenameTwice);
+			TopObjectsComments.Add(ScriptActionType.ChangeRowGuid, ScriptActionDescription.ChangeRowGuid);
+			TopObjectsComments.Add(ScriptActionType.AlterAuthorization, ScriptActionDescription.AlterAuthorization);
 			// The role-member actions appear only in the whole-object table. Looking them up for a
 			// part of an object returns null, and formatting with a null format throws.
-			TopObjectsComments.Add(ScriptActionType.DropMembersFor, ScriptActionDescription.DropRoleMembers);
-			TopObjectsComments.Add(ScriptActionType.SyncMembersFor, ScriptActionDescription.SyncRoleMembers);
+			TopObjectsComments.Add(ScriptActionType.DropRoleMembers, ScriptActionDescription.DropRoleMembers);
+			TopObjectsComments.Add(ScriptActionType.SyncRoleMembers, ScriptActionDescription.SyncRoleMembers);
 			// Subscription sync reuses the role-member sync text, so both actions produce the same
 			// summary wording.
-			TopObjectsComments.Add(ScriptActionType.SyncSubscription, ScriptActionDescription.SyncRoleMembers);
+			TopObjectsComments.Add(ScriptActionType.SyncRoleMembers, ScriptActionDescription.SyncRoleMembers);
 			
 			SubObjectsComments.Add(ScriptActionType.Create, ScriptActionDescriptionForSubObjects.Create);
 			SubObjectsComments.Add(ScriptActionType.Alter, ScriptActionDescriptionForSubObjects.Alter);
 			SubObjectsComments.Add(ScriptActionType.Drop, ScriptActionDescriptionForSubObjects.Drop);
 			SubObjectsComments.Add(ScriptActionType.Add, ScriptActionDescriptionForSubObjects.Add);
-			SubObjectsComments.Add(ScriptActionType.BindRule, ScriptActionDescriptionForSubObjects.Bind);
-			SubObjectsComments.Add(ScriptActionType.UnbindRule, ScriptActionDescriptionForSubObjects.Unbind);
+			SubObjectsComments.Add(ScriptActionType.Bind, ScriptActionDescriptionForSubObjects.Bind);
+			SubObjectsComments.Add(ScriptActionType.Unbind, ScriptActionDescriptionForSubObjects.Unbind);
 			SubObjectsComments.Add(ScriptActionType.Rebuild, ScriptActionDescriptionForSubObjects.Rebuild);
 			SubObjectsComments.Add(ScriptActionType.Enable, ScriptActionDescriptionForSubObjects.Enable);
 			SubObjectsComments.Add(ScriptActionType.Disable, ScriptActionDescriptionForSubObjects.Disable);
 			SubObjectsComments.Add(ScriptActionType.Rename, ScriptActionDescriptionForSubObjects.Rename);
-			SubObjectsComments.Add(ScriptActionType.RenameObjectTwice, ScriptActionDescriptionForSubObjects.RenameTwice);
-			SubObjectsComments.Add(ScriptActionType.ChangeRowGUIDCol, ScriptActionDescriptionForSubObjects.ChangeRowGuid);
-			SubObjectsComments.Add(ScriptActionType.AlterAuthorizationFor, ScriptActionDescriptionForSubObjects.AlterAuthorization);
+			SubObjectsComments.Add(ScriptActionType.RenameTwice, ScriptActionDescriptionForSubObjects.RenameTwice);
+			SubObjectsComments.Add(ScriptActionType.ChangeRowGuid, ScriptActionDescriptionForSubObjects.ChangeRowGuid);
+			SubObjectsComments.Add(ScriptActionType.AlterAuthorization, ScriptActionDescriptionForSubObjects.AlterAuthorization);
 			// ChangeDisabledState exists only for parts of objects. Asking for it on a whole
 			// object yields a null format and the call throws.
 			SubObjectsComments.Add(ScriptActionType.ChangeDisabledState, ScriptActionDescriptionForSubObjects.ChangeDisabledState);

@@ -12,7 +12,7 @@ namespace SelsaRen.Common.Scripting
     {
         public SqlDatabaseProperties(IObjectsCollection exProperties)
         {
-            objectClass = SqlObjClass.ExtendedPropertyDatabase;
+            objectClass = SqlObjClass.Unknown;
             Name = "Database extended properties ";
 
             foreach (SqlExProperty sqlExProp in exProperties)
