@@ -95,7 +95,7 @@ namespace SelsaRen.Common.Scripting
         public event OnInitProgress OnInitProgress;
         public event OnIncrementProgress OnIncrementProgress;
 
-        internal Dictionary<SqlObjClass, ObjectsCollection> CollectionsByObjectClass
+        public Dictionary<SqlObjClass, ObjectsCollection> CollectionsByObjectClass
         {
             get
             {

@@ -129,7 +129,7 @@ namespace SelsaRen.Diff.Common
             sw.Close();
             // The XML declaration is stripped so the result can be embedded inside another XML
             // document.
-            return StrUtils.GetHeadlessXml(sb.ToString());
+            return SelsaRen.Diff.Engine.Helper.XmlHelper.GetHeadlessXml(sb.ToString());
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace SelsaRen.Diff.Engine
                     // This replaces the fallback path, so after the try block the folder is either
                     // the product folder plus "SelsaRenDiff" or the product folder alone if the
                     // combine or create step failed.
-                    strTempPath = (ProductInfo.Instance as IProductInfo).ApplicationAppDataFolder;
+                    strTempPath = ProductInfo.Instance.ApplicationAppDataFolder;
                     strTempPath = Path.Combine(strTempPath, "SelsaRenDiff");
                                    
                     //if not exist - create the directory

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
+using SelsaRen.Common.Dependency;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Engine.Datasources;
 using SelsaRen.Diff.Engine.Db;
@@ -26,7 +29,7 @@ namespace SelsaRen.Diff.Engine
             Catalog = new Scripting();
         }
 
-        public DiffSession DatabaseInfo { get; private set; }
+        public DiffSession DatabaseInfo { get; set; }
 
         public Scripting Catalog { get; set; }
 
@@ -136,6 +139,131 @@ namespace SelsaRen.Diff.Engine
         public void Dispose()
         {
             Free();
+        }
+
+        /// <summary>
+        /// The dependency parser of this side, once ParseAndOrderDatabase has run; null before.
+        /// </summary>
+        public ServerParser Parser { get; private set; }
+
+        /// <summary>
+        /// Parses the bodies of the loaded objects so that their dependencies can be looked up.
+        /// </summary>
+        public void ParseAndOrderDatabase()
+        {
+            ServerParser parser = new ServerParser();
+            var databases = parser.ConnectToDatabases(new IScripting[] { Catalog });
+            parser.ParseDatabase(databases[0].DatabaseName);
+            Parser = parser;
+        }
+
+        /// <summary>
+        /// Reloads this side from its source and parses it again.
+        /// </summary>
+        public void ReloadAndParseScriptFolder(bool refresh, bool doRetrievingFromSC, StringBuilder errors)
+        {
+            ReloadDatasource(refresh);
+            if (Parser != null)
+                ParseAndOrderDatabase();
+        }
+
+        /// <summary>
+        /// The objects the object refers to, as the parser found them; null when it was not parsed.
+        /// </summary>
+        public DependencyArray GetObjectDependencies(SqlObject obj)
+        {
+            if (Parser == null || obj == null)
+                return null;
+            foreach (ParsedObject parsed in Parser.GetAllParsedObjects())
+            {
+                if (ReferenceEquals(parsed.ScripterSqlObject, obj))
+                    return parsed.Dependencies;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Whether objects of the class belong to a schema (owner) on this side's server version.
+        /// </summary>
+        public bool IsSchemaScoped(SqlObjClass objClass)
+        {
+            switch (objClass)
+            {
+                case SqlObjClass.Table:
+                case SqlObjClass.View:
+                case SqlObjClass.Procedure:
+                case SqlObjClass.Function:
+                case SqlObjClass.Trigger:
+                case SqlObjClass.Rule:
+                case SqlObjClass.Default:
+                case SqlObjClass.DataType:
+                case SqlObjClass.Synonym:
+                case SqlObjClass.XmlSchemaCollection:
+                case SqlObjClass.Queue:
+                case SqlObjClass.Sequence:
+                case SqlObjClass.SecurityPolicy:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// The object class of the model that a parsed dependency's class stands for; Unknown when none does.
+        /// </summary>
+        public static SqlObjClass ItemClassToSqlObjClass(ItemClass itemClass)
+        {
+            switch (itemClass)
+            {
+                case ItemClass.Table: return SqlObjClass.Table;
+                case ItemClass.View: return SqlObjClass.View;
+                case ItemClass.StoredProc: return SqlObjClass.Procedure;
+                case ItemClass.UserFunc:
+                case ItemClass.Aggregate: return SqlObjClass.Function;
+                case ItemClass.Trigger: return SqlObjClass.Trigger;
+                case ItemClass.Rule: return SqlObjClass.Rule;
+                case ItemClass.Default: return SqlObjClass.Default;
+                case ItemClass.DDLTrigger: return SqlObjClass.DDLTrigger;
+                case ItemClass.UserType: return SqlObjClass.DataType;
+                case ItemClass.Queue: return SqlObjClass.Queue;
+                case ItemClass.Assembly: return SqlObjClass.Assembly;
+                case ItemClass.ApplicationRole: return SqlObjClass.AppRole;
+                case ItemClass.Certificate: return SqlObjClass.Certificate;
+                case ItemClass.Schema: return SqlObjClass.Schema;
+                case ItemClass.Contract: return SqlObjClass.Contract;
+                case ItemClass.MessageTypeObject: return SqlObjClass.MessageType;
+                case ItemClass.XmlSchemaCollection: return SqlObjClass.XmlSchemaCollection;
+                case ItemClass.RemServiceBinding: return SqlObjClass.RemoteServiceBinding;
+                case ItemClass.Route: return SqlObjClass.Route;
+                case ItemClass.Service: return SqlObjClass.Service;
+                case ItemClass.Synonym: return SqlObjClass.Synonym;
+                case ItemClass.PartitionFunction: return SqlObjClass.PartitionFunction;
+                case ItemClass.PartitionScheme: return SqlObjClass.PartitionScheme;
+                case ItemClass.EventNotification: return SqlObjClass.EventNotification;
+                case ItemClass.FulltextCatalog: return SqlObjClass.FulltextCatalog;
+                case ItemClass.Role: return SqlObjClass.Role;
+                case ItemClass.User: return SqlObjClass.User;
+                case ItemClass.AsymmetricKey: return SqlObjClass.AsymmetricKey;
+                case ItemClass.Credential: return SqlObjClass.Credential;
+                case ItemClass.SymmetricKey: return SqlObjClass.SymmetricKey;
+                case ItemClass.FulltextStopList: return SqlObjClass.FulltextStopList;
+                case ItemClass.SearchPropertyList: return SqlObjClass.SearchPropertyList;
+                case ItemClass.Sequence: return SqlObjClass.Sequence;
+                case ItemClass.ExternalDataSource: return SqlObjClass.ExternalDataSource;
+                case ItemClass.ExternalFileFormat: return SqlObjClass.ExternalFileFormat;
+                default: return SqlObjClass.Unknown;
+            }
+        }
+
+        /// <summary>
+        /// The names of the users of this side's loaded catalog.
+        /// </summary>
+        public string[] GetUsersList()
+        {
+            List<string> users = new List<string>();
+            foreach (ISqlObject user in Catalog.Users)
+                users.Add(user.Name);
+            return users.ToArray();
         }
 
         /// <summary>

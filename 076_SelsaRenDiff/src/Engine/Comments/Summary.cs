@@ -28,7 +28,7 @@ namespace SelsaRen.Diff.Engine.Comments
         /// Only this constructor fills category up front, so its Category is never recomputed from
         /// ActionType, which keeps its default.
         /// </summary>
-        public Summary(string caption, string category, SqlObject topObject, SqlSubObject subObject)
+        public Summary(string caption, string category, SqlObject topObject, SqlSubObject subObject = null)
         {
             Caption = caption;
             if (topObject != null)

@@ -320,9 +320,6 @@ namespace SelsaRen.Diff.Engine.Comments
                     case SqlObjClass.Trigger:
                         order = 10;
                         break;
-                    case SqlObjClass.Index:
-                        order = 11;
-                        break;
                     case SqlObjClass.Synonym:
                         order = 12;
                         break;

@@ -116,7 +116,7 @@ namespace SelsaRen.Diff.Engine.Db {
         void SetLoaded(bool value);
     }
 
-    public interface IDiffDatabaseInfo {
+    public interface IDiffDatabaseInfo : SelsaRen.Common.Db.IDatabaseInfo {
         string DatabaseName { get; set; }
         string DatasourceDisplayName { get; }
         string DatasourceFileFriendlyName { get; }

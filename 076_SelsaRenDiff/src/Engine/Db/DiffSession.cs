@@ -7,6 +7,7 @@ using SelsaRen.Common.Misc;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.Db;
+using SelsaRen.Diff.Common;
 
 namespace SelsaRen.Diff.Engine.Db
 {

@@ -212,10 +212,10 @@ namespace SelsaRen.Diff.Engine.Db
 		/// </summary>
 		private static FileStream CreateFileStream()
 		{
-			string fileName = Path.Combine(SelsaRen.Common.Misc.Core.TemporaryPath, Path.GetRandomFileName());
-			if(!Directory.Exists(SelsaRen.Common.Misc.Core.TemporaryPath))
+			string fileName = Path.Combine(SelsaRen.Diff.Engine.Core.TemporaryPath, Path.GetRandomFileName());
+			if(!Directory.Exists(SelsaRen.Diff.Engine.Core.TemporaryPath))
 			{
-				Directory.CreateDirectory(SelsaRen.Common.Misc.Core.TemporaryPath);
+				Directory.CreateDirectory(SelsaRen.Diff.Engine.Core.TemporaryPath);
 			}
 			return new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.Read, BUFFER_SIZE, FileOptions.DeleteOnClose);
 		}

@@ -106,7 +106,7 @@ namespace SelsaRen.Diff.Engine.Db
 					// storage and assembly classes. Parsing both databases runs only when more
 					// than one remaining object needs ordering, or when dependents or owner
 					// management are requested.
-					if (@object.IncludeInSyncScript && (@object.ObjectClass != SqlObjClass.User || !CurrentProject.Options.IgnoreInvalidObjects) && @object.ObjectClass != SqlObjClass.FullTextIndex && @object.ObjectClass != SqlObjClass.PartitionScheme && @object.ObjectClass != SqlObjClass.PartitionFunction && @object.ObjectClass != SqlObjClass.Service && @object.ObjectClass != SqlObjClass.Assembly && @object.ObjectClass != SqlObjClass.Assembly)
+					if (@object.IncludeInSyncScript && (@object.ObjectClass != SqlObjClass.User || !CurrentProject.Options.IgnoreInvalidObjects) && @object.ObjectClass != SqlObjClass.Unknown && @object.ObjectClass != SqlObjClass.PartitionScheme && @object.ObjectClass != SqlObjClass.PartitionFunction && @object.ObjectClass != SqlObjClass.Service && @object.ObjectClass != SqlObjClass.Assembly && @object.ObjectClass != SqlObjClass.Assembly)
 					{
 						num++;
 					}

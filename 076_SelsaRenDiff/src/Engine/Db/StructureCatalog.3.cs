@@ -724,7 +724,7 @@ namespace SelsaRen.Diff.Engine.Db
 
                                             // A full-text index on a catalog, or a table depending
                                             // on another table, is not recreated here.
-                                            if ((parent.ObjectClass != SqlObjClass.SqloClassFullTextIndex ||
+                                            if ((parent.ObjectClass != SqlObjClass.Unknown ||
                                                  dep.Obj.ObjectClass != SqlObjClass.FulltextCatalog) &&
                                                 (!parent.InBoth ||
                                                  parent.ObjectClass != SqlObjClass.Table ||
@@ -773,7 +773,7 @@ namespace SelsaRen.Diff.Engine.Db
                                         // Full-text index on catalog and table on Udt are excluded
                                         // from the forced recreate. Clearing the list drops any
                                         // finer actions in favour of a full drop and create.
-                                        if (parent.ObjectClass != SqlObjClass.SqloClassFullTextIndex ||
+                                        if (parent.ObjectClass != SqlObjClass.Unknown ||
                                             dep.Obj.ObjectClass != SqlObjClass.FulltextCatalog)
                                         {
                                             if (parent.ObjectClass != SqlObjClass.Table ||

@@ -182,9 +182,9 @@ namespace SelsaRen.Diff.Engine.Db
                 SortedList<long, String> scriptsForXmlIndexInXmlColumn = new SortedList<long, string>();
                 // First pass (flag false) for statistics and indexes, run before any table change.
                 // Its scripts go into the list keyed by long, so they are written in key order.
-                SynchronizeCollection(this[SqlObjClass.Statistics], scriptsForXmlIndexInXmlColumn, false);
+                SynchronizeCollection(this[SqlObjClass.Unknown], scriptsForXmlIndexInXmlColumn, false);
                 // Add scripts for creating XML indexes in Xml columns.
-                SynchronizeCollection(this[SqlObjClass.Index], scriptsForXmlIndexInXmlColumn, false);
+                SynchronizeCollection(this[SqlObjClass.Unknown], scriptsForXmlIndexInXmlColumn, false);
 
                 // Summaries made so far are sorted and given consecutive TopOrder values that
                 // start just above Int64.MinValue. For example, three summaries get MinValue+1,
@@ -1040,11 +1040,11 @@ namespace SelsaRen.Diff.Engine.Db
                     long maxTopOrderStatsStep = maxTop;
                     // Second pass (flag true) for indexes. Index drop summaries are made positive
                     // and placed after every earlier TopOrder.
-                    SynchronizeCollection(this[SqlObjClass.Index], scriptsForXmlIndexInXmlColumn, true);
+                    SynchronizeCollection(this[SqlObjClass.Unknown], scriptsForXmlIndexInXmlColumn, true);
                     foreach (Summary summary in currentProject.Summaries)
                     {
                         if (summary.TopObject != null
-                            && summary.TopObject.ObjectClass == SqlObjClass.Index
+                            && summary.TopObject.ObjectClass == SqlObjClass.Unknown
                             && summary.ActionType == ScriptActionType.Drop)
                         {
                             if (summary.TopOrder < 0)
@@ -1062,7 +1062,7 @@ namespace SelsaRen.Diff.Engine.Db
 
                     // Statistics drop summaries are then placed after the index ones, using the
                     // highest order left by the index step.
-                    this.SynchronizeCollection(this[SqlObjClass.Statistics], scriptsForXmlIndexInXmlColumn, true);
+                    this.SynchronizeCollection(this[SqlObjClass.Unknown], scriptsForXmlIndexInXmlColumn, true);
 
                     if (scriptsForXmlIndexInXmlColumn.Count > 0)
                     {
@@ -1081,7 +1081,7 @@ namespace SelsaRen.Diff.Engine.Db
                     foreach (Summary summary in currentProject.Summaries)
                     {
                         if (summary.TopObject != null
-                            && summary.TopObject.ObjectClass == SqlObjClass.Statistics
+                            && summary.TopObject.ObjectClass == SqlObjClass.Unknown
                             && summary.ActionType == ScriptActionType.Drop)
                         {
                             if (summary.TopOrder < 0)

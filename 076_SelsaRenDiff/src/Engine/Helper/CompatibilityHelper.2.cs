@@ -70,9 +70,9 @@ namespace SelsaRen.Diff.Engine.Helper
                    objClass == SqlObjClass.Function ||
                    objClass == SqlObjClass.Function ||
                    objClass == SqlObjClass.Trigger || 
-                   objClass == SqlObjClass.scPrimaryKey || 
-                   objClass == SqlObjClass.scForeignKey || 
-                   objClass == SqlObjClass.scUniqueKey;
+                   objClass == SqlObjClass.Unknown || 
+                   objClass == SqlObjClass.Unknown || 
+                   objClass == SqlObjClass.Unknown;
         }
 
         /// <summary>
@@ -92,9 +92,9 @@ namespace SelsaRen.Diff.Engine.Helper
                    objClass == SqlObjClass.Function ||
                    objClass == SqlObjClass.Function ||
                    objClass == SqlObjClass.Trigger ||
-                   objClass == SqlObjClass.scPrimaryKey ||
-                   objClass == SqlObjClass.scForeignKey ||
-                   objClass == SqlObjClass.scUniqueKey ||
+                   objClass == SqlObjClass.Unknown ||
+                   objClass == SqlObjClass.Unknown ||
+                   objClass == SqlObjClass.Unknown ||
                    objClass == SqlObjClass.DataType ||
                    objClass == SqlObjClass.DataType ||
                    objClass == SqlObjClass.Sequence ||

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace SelsaRen.Diff.Engine.Helper
 {
-  public class XmlHelper
+  public static class XmlHelper
   {
 
     /// <summary>
@@ -133,7 +133,7 @@ namespace SelsaRen.Diff.Engine.Helper
       }
     }
 
-    public static string GetHeadlessXml(string xmlString)
+    public static string GetHeadlessXml(this string xmlString)
     {
       // A null resolver stops external entities and DTDs from being fetched.
       XmlDocument doc=new XmlDocument { XmlResolver = null };
@@ -182,7 +182,7 @@ namespace SelsaRen.Diff.Engine.Helper
       return returnVal;
     }
 
-    public static string RenameElements(string xml, string[][] names)
+    public static string RenameElements(this string xml, string[][] names)
     {
       XmlDocument doc=new XmlDocument { XmlResolver = null };
       doc.LoadXml(xml);

@@ -784,8 +784,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         return 26;
                     case SqlObjClass.Service:
                         return 27;
-                    case SqlObjClass.CLASS_FULLTEXT_INDEX:
-                        return 28;
                     case SqlObjClass.XmlSchemaCollection:
                         return 29;
                     case SqlObjClass.Login:
@@ -947,7 +945,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         a = 190000010;
                         break;
                     //FULLTEXT_INDEX
-                    case SqlObjClass.CLASS_FULLTEXT_INDEX:
+                    case SqlObjClass.Unknown:
                         a = 300000010;
                         break;
                     default:
@@ -1525,7 +1523,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case 27:
                     return SqlObjClass.Service;
                 case 28:
-                    return SqlObjClass.CLASS_FULLTEXT_INDEX;
+                    return SqlObjClass.Unknown;
                 case 29:
                     return SqlObjClass.XmlSchemaCollection;
                 case 30:

@@ -528,7 +528,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 															obj1.Name), GuiStrings.SummaryRename, TableSource, null);
 
                 summary.UpdateSubOrder();
-                CurrentProject.Summaries.Add(summary, ObjectType.Table);
+                CurrentProject.Summaries.Add(summary, (int)SqlObjClass.Table);
             }
 
             return script;
@@ -564,7 +564,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                              GuiStrings.SummaryAlterSchema, TableSource, null);
 
                         summary.UpdateSubOrder();
-                        CurrentProject.Summaries.Add(summary, ObjectType.Table);
+                        CurrentProject.Summaries.Add(summary, (int)SqlObjClass.Table);
                     }
                 }
                 else if (String.Compare(obj1.Owner, obj2.Owner, StringComparison.Ordinal) != 0)

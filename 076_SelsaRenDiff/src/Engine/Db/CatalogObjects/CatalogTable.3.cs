@@ -80,7 +80,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
       }
 
       //Warning files for structure synch for owners
-      if (CurrentProject.Options.StructureSynchronizationOwners.ManageOwners && CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != OwnersIncludingType.AllOwnersFromSourceAndDestinationDatabase)
+      if (CurrentProject.Options.StructureSynchronizationOwners.ManageOwners && CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != IncludingOwners.Include)
       {
         SelsaRen.Common.Scripting.SqlObject obj = null;
         if (InDestinationOnly)
@@ -787,7 +787,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
   bool DiffColumns
   {
-    get { return Diff.Get(DiffCode.Columns); }
+    get { return Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.Columns); }
   }
 
   bool IsColumnForChange(string columnName)

@@ -74,7 +74,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             TableDestination.DropExProperties(beforeScript);
             // Compatibility level 90 and up is taken to mean the destination is a Sql2005Table.
             // XML indexes are scripted out only in that case.
-            if (CurrentProject.Options.ScriptCompatibility >= 90)
+            if (CurrentProject.Options.ScriptCompatibility >= ScriptCompatibilityLevel.Sql2005)
             {
                 (TableDestination as Sql2005Table).ScriptDropXmlIndexes(beforeScript);
             }
@@ -245,7 +245,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // A foreign key is dropped only if it points at a different table that is part of
                 // the comparison and will change or be scripted. Keys to unchanged or uncompared
                 // tables stay in place.
-                CatalogTable reftb = GetObjectBySqlObject(fk.RefTable, false) as CatalogTable;
+                CatalogTable reftb = GetObjectBySqlObject((SqlObject)fk.RefTable, false) as CatalogTable;
                 if (reftb != null && reftb != this && reftb.Compared)
                 {
                     if (reftb.IncludeInSyncScript || !reftb.Equal || reftb.EnforceDrop)
@@ -375,7 +375,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             foreach (SqlReference reference in TableSource.References)
             {
-                CatalogObject referenceTable = GetObjectBySqlObject(reference.FKTable, true);
+                CatalogObject referenceTable = GetObjectBySqlObject((SqlObject)reference.FKTable, true);
                 if (referenceTable != null)
                 {
                     // This condition amounts to: the referencing table is included in sync, or it

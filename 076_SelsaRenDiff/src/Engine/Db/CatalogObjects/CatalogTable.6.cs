@@ -180,10 +180,10 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         bool oldIgnoreForeignKeys = TableDestination.Formater.Options.IgnoreForeignKeys;
                         TableDestination.Formater.Options.IgnoreForeignKeys = true;
 
-                        bool oldIgnoreChecks = TableDestination.Formater.Options.IgnoreChecks;
+                        bool oldIgnoreChecksOnDrop = TableDestination.Formater.Options.IgnoreChecks;
                         TableDestination.Formater.Options.IgnoreChecks = true;
 
-                        bool oldIgnoreDefaults = TableDestination.Formater.Options.IgnoreDefaults;
+                        bool oldIgnoreDefaultsOnDrop = TableDestination.Formater.Options.IgnoreDefaults;
                         TableDestination.Formater.Options.IgnoreDefaults = true;
 
                         try
@@ -193,8 +193,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         finally
                         {
                             TableDestination.Formater.Options.IgnoreForeignKeys = oldIgnoreForeignKeys;
-                            TableDestination.Formater.Options.IgnoreChecks = oldIgnoreChecks;
-                            TableDestination.Formater.Options.IgnoreDefaults = oldIgnoreDefaults;
+                            TableDestination.Formater.Options.IgnoreChecks = oldIgnoreChecksOnDrop;
+                            TableDestination.Formater.Options.IgnoreDefaults = oldIgnoreDefaultsOnDrop;
                         }
                     }
                 }

@@ -398,7 +398,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 				long objectClassBits = (long) ObjectClass;
 		        // Extended properties get a readable label, and every other class uses its enum
 		        // name.
-		        if( objectClassBits == (long)SqlObjClass.Unknown )
+		        if( objectClassBits == unchecked((long)SqlObjClass.Unknown) )
 		        {
 			        objectTypeString = "Database extended properties";
 				}
@@ -450,7 +450,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 case SqlObjClass.Function:
                 case SqlObjClass.Schema:
                 case SqlObjClass.Trigger:
-                case SqlObjClass.Constraint:
+                case SqlObjClass.Unknown:
 				case SqlObjClass.Sequence:
 			case SqlObjClass.ExternalResourcePool:
 			{
