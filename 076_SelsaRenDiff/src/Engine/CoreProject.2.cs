@@ -869,7 +869,7 @@ namespace SelsaRen.Diff.Engine
 		/// </summary>
 		/// <param name="stage">The type of the new stage started.</param>
 		/// <param name="countItems">If not equal to -1, an integer count of items in the stage.</param>
-		public void StageStart(ProgressStage stage, long countItems)
+		public void StageStart(ProgressStage stage, long countItems = UNDEFINED_PROGRESS)
 		{
 			// Progress callbacks are raised on the calling thread, with countItems set to
 			// UNDEFINED_PROGRESS (-1) when the count is unknown.

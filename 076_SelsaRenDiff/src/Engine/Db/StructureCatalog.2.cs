@@ -400,8 +400,8 @@ namespace SelsaRen.Diff.Engine.Db
 				}
 				else
 				{
-					this.ClearMatched(currentProject.Database1.Catalog.Objects);
-					this.ClearMatched(currentProject.Database2.Catalog.Objects);
+					ClearMatched(currentProject.Database1.Catalog.Objects);
+					ClearMatched(currentProject.Database2.Catalog.Objects);
 				}
 
 				// The sysdiagrams table is marked as a system object on version 90 and later, so
@@ -810,7 +810,7 @@ namespace SelsaRen.Diff.Engine.Db
 			//remove from objects 
 			foreach (ComparedObject obj in objColl)
 			{
-				Objects.Remove(obj.CollectionKey);
+				comparedObjects.Remove(obj.CollectionKey);
 			}
 			//clear collection
 			objColl.Clear();

@@ -138,7 +138,7 @@ namespace SelsaRen.Diff.Engine.Db
 		  ArrayList listForTest)
 		{
 			if (obj != null
-				&& this.AllowSync(obj)
+				&& AllowSync(obj)
 				&& obj.Compared
 				&& !obj.IncludeInSyncScript)
 			{

@@ -701,7 +701,7 @@ namespace SelsaRen.Diff.Engine.Db
                             }
 
                             if ((theTable.IncludeInSyncScript)
-                            && (this.AllowSync(theTable)))
+                            && (AllowSync(theTable)))
                             {
                                 currentProject.UpdateTotalProgress();
 

@@ -91,7 +91,7 @@ namespace SelsaRen.Diff.Engine.Db
                                 else
                                 {
                                     message += "\r\nInvalid object is recognized. Use /ignore_general:iio switch in order to ignore invalid objects";
-                                    throw new CliException((int)CliPhaseOrder.AcquiringStructuralDifferences, message);
+                                    throw new CliException(ErrorCodes.ExecutionError, message);
                                 }
                             }
                         }

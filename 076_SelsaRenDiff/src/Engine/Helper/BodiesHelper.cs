@@ -471,7 +471,7 @@ namespace SelsaRen.Diff.Engine.Helper
                         sw.Close();
                         
                         SqlTrigger triggerBody = obj as SqlTrigger;
-                        if (obj.ObjectClass == SqlObjectClass.SQL_OBJECT_DML_TRIGGER && triggerBody != null)
+                        if (obj.ObjectClass == SqlObjClass.Trigger && triggerBody != null)
                         {//for DML Trigger we need to add parent to object name                            
                             // A DML trigger body names its parent table, so that name is passed in
                             // to be rewritten too.

@@ -9,7 +9,7 @@ using SelsaRen.Diff.Common;
 
 namespace SelsaRen.Diff.Engine.Helper
 {
-    public static class SqlHelper
+    public static partial class SqlHelper
     {
         /// <summary>
         /// The key has the form "type.owner.name", and an empty or null owner becomes the literal

@@ -182,7 +182,7 @@ namespace SelsaRen.Diff.Engine.Helper
       return returnVal;
     }
 
-    public static string RenameElements(this string xml, string[][] names)
+    public static string RenameElements(this string xml, params string[][] names)
     {
       XmlDocument doc=new XmlDocument { XmlResolver = null };
       doc.LoadXml(xml);

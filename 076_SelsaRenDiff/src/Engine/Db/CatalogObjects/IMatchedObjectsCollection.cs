@@ -40,5 +40,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
         bool SetCheck(bool check);
         bool SetCheck(string owner, string name, bool check);
         bool SetCheckForSynchronize(bool check);
+        void UpdateSelection(string checkedAsXml, bool ignoreNewObjects);
     }
 }
