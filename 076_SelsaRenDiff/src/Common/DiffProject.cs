@@ -580,7 +580,7 @@ namespace SelsaRen.Diff.Common
                 IMatchedObjectsCollection c = (IMatchedObjectsCollection)cat.CollectionsByObjectClass[type];
                 // Types without a stored node get an empty string and so lose any previous check
                 // state.
-                c.CheckedAsXml = GetCheckedAsXml(type);
+                c.UpdateSelection(GetCheckedAsXml(type), false);
             }
         }
 
@@ -909,6 +909,7 @@ namespace SelsaRen.Diff.Common
         }
 
         private CoreProject projectSource;
+        private string warning = string.Empty;
         private string projectFolder;
 
         public void SetProjectSource(CoreProject project)
@@ -974,7 +975,9 @@ namespace SelsaRen.Diff.Common
             // updated either way.
             if (!String.IsNullOrEmpty(profilePath))
             {
-                string outerXml = StrUtils.GetFormattedXml(Profile);
+                XmlDocument profileDocument = new XmlDocument();
+                profileDocument.LoadXml(Profile.OuterXml);
+                string outerXml = StrUtils.GetFormattedXml(profileDocument);
                 StrUtils.WriteFileUnicodeString(profilePath, outerXml);
             }
         }

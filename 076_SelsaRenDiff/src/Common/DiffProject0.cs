@@ -14,6 +14,7 @@ namespace SelsaRen.Diff.Common
 {
     class DiffProject0: Project
     {
+        private string warning = string.Empty;
         #region consts
         static internal string ProjectFilterStruct =
             string.Format(System.Globalization.CultureInfo.CurrentCulture, strings.ProjectFilterStruct, DiffProject1.ExtStruct);
@@ -192,7 +193,7 @@ namespace SelsaRen.Diff.Common
                     string checkedAsXml = GetCheckedAsXml(objClass);
                     if (checkedAsXml != string.Empty)
                     {
-                        collection.CheckedAsXml = checkedAsXml;
+                        collection.UpdateSelection(checkedAsXml, false);
                     }
                 }
             }

@@ -6,6 +6,8 @@ using SelsaRen.Diff.Engine;
 using SelsaRen.Common.Scripting;
 using System.Globalization;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
+using SelsaRen.Diff.Engine.Db;
+using SelsaRen.Common.Db;
 
 namespace SelsaRen.Diff.Common
 {
@@ -14,6 +16,7 @@ namespace SelsaRen.Diff.Common
         #region consts
         public delegate string GenerateProjectName(CoreProject coreProject);
         public event GenerateProjectName OnGenerateProjectName;
+        private string warning = string.Empty;
 
         public const string ExtStruct = "axds";
         static private string ProjectFilterStruct = string.Format(System.Globalization.CultureInfo.CurrentCulture, Properties.strings.ProjectFilterStruct, ExtStruct);
@@ -216,7 +219,7 @@ namespace SelsaRen.Diff.Common
             foreach (SqlObjClass objClass in catalog.CollectionsByObjectClass.Keys)
             {
                 IMatchedObjectsCollection collection = (IMatchedObjectsCollection)catalog.CollectionsByObjectClass[objClass];
-                collection.CheckedAsXml = GetCheckedAsXml(objClass);
+                collection.UpdateSelection(GetCheckedAsXml(objClass), false);
             }
         }
 
@@ -377,7 +380,11 @@ namespace SelsaRen.Diff.Common
             FillProjectDocument(project);
 
             if (!string.IsNullOrEmpty(profilePath))
-                StrUtils.WriteFileUnicodeString(profilePath, StrUtils.GetFormattedXml(CheckedProfile)); 
+            {
+                XmlDocument profileDocument = new XmlDocument();
+                profileDocument.LoadXml(CheckedProfile.OuterXml);
+                StrUtils.WriteFileUnicodeString(profilePath, StrUtils.GetFormattedXml(profileDocument));
+            }
         }
 
         public void LoadProfile(string profilePath, CoreProject project)

@@ -7,7 +7,7 @@ namespace SelsaRen.Common.Misc
     /// Base for file-backed project documents. Subclasses supply the extension, the dialog filter
     /// and the actual reading and writing.
     /// </summary>
-    public abstract class ProjectBase
+    public abstract partial class ProjectBase
     {
         public delegate void FileActionEvent(string filename);
         #region public members
