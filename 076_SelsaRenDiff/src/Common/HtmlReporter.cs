@@ -100,7 +100,7 @@ namespace SelsaRen.Diff.Common
                 for(int i = 0; i < sqlClasses.GetLength(0); i++)
                 {
                     var cls = sqlClasses[i, j];
-                    if(cls != SqlObjClass.oNone)
+                    if(cls != SqlObjClass.Unknown)
                         WriteCollection(cls);
                 }
         }
