@@ -28,11 +28,13 @@ namespace SelsaRen.Diff.Engine.Helper
 
         private static bool IsTextual(CatalogObject obj)
         {
-            return obj.SqlObjectSource is SqlCommentedObject || obj.SqlObjectDestination is SqlCommentedObject;
+            return obj.SqlObjectCore1 is SqlCommentedObject || obj.SqlObjectCore2 is SqlCommentedObject;
         }
 
         private static bool AlterBody(CatalogObject obj, StreamWriter scriptBefore, StreamWriter scriptAfter)
         {
+            if (!obj.InBoth)
+                return false;
             SqlCommentedObject source = obj.SqlObjectSource as SqlCommentedObject;
             SqlCommentedObject destination = obj.SqlObjectDestination as SqlCommentedObject;
             if (source == null || destination == null || source.Body == null)

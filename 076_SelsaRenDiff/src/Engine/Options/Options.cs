@@ -138,10 +138,7 @@ namespace SelsaRen.Diff.Engine.Options
             Load.Add(SqlObjClass.View);
             Load.Add(SqlObjClass.Table);
             Load.Add(SqlObjClass.AppRole);
-            Load.Add(SqlObjClass.DataType);
-            Load.Add(SqlObjClass.Unknown);
             Load.Add(SqlObjClass.Login);
-            Load.Add(SqlObjClass.Unknown);
             Load.Add(SqlObjClass.Alert);
             Load.Add(SqlObjClass.Operator);
             Load.Add(SqlObjClass.Job);
@@ -149,11 +146,6 @@ namespace SelsaRen.Diff.Engine.Options
             Load.Add(SqlObjClass.BackupDevice);
             Load.Add(SqlObjClass.FileGroup);
             Load.Add(SqlObjClass.Assembly);
-            Load.Add(SqlObjClass.Function);
-            Load.Add(SqlObjClass.Procedure);
-            Load.Add(SqlObjClass.Function);
-            Load.Add(SqlObjClass.DataType);
-            Load.Add(SqlObjClass.Function);
             Load.Add(SqlObjClass.Synonym);
             Load.Add(SqlObjClass.XmlSchemaCollection);
             Load.Add(SqlObjClass.SearchPropertyList);
