@@ -1,7 +1,11 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
 using SelsaRen.Common.Scripting;
+using SelsaRen.Diff.Common;
 using SelsaRen.Diff.Engine;
+using SelsaRen.Diff.Engine.Comments;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
 using Xunit;
 
@@ -61,6 +65,49 @@ namespace Diff.Tests
             Assert.True(orders.Different);
             Assert.True(result.Single(o => o.Name == "Customers").InSourceOnly);
             Assert.True(result.Single(o => o.Name == "Archive").InDestinationOnly);
+        }
+
+        [Fact]
+        public void SyncScriptCoversTheCheckedObjects()
+        {
+            var database = Model(Table(1, "Customers", Column(1, "Id", "int", false)), Table(2, "Orders", Column(1, "Id", "int", false)));
+            var repository = Model(Table(11, "Orders", Column(1, "Id", "int", false)));
+            var keys = new ReadOnlyCollection<string>(new[] { MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.Table, "dbo", "Customers") });
+
+            SummaryCollection summaries;
+            WarningCollection warnings;
+            var options = new SelsaRen.Diff.Engine.Options.Options { ReloadObjectsToScripter = false, IncludeDependentObjects = false, ManageOwners = false };
+            string script = CoreProject.GenerateSyncScript(database, repository, keys, options, out summaries, out warnings);
+
+            // The script turns the database into the repository: the table only the database holds is dropped.
+            Assert.Contains("DROP TABLE [dbo].[Customers]", script);
+            Assert.DoesNotContain("[Orders]", script);
+        }
+
+        [Fact]
+        public void HtmlReportListsTheComparedObjects()
+        {
+            var source = Model(Table(1, "Orders", Column(1, "Id", "int", false)), Table(2, "Customers", Column(1, "Id", "int", false)));
+            var destination = Model(Table(11, "Orders", Column(1, "Id", "bigint", false)));
+            string file = Path.Combine(Path.GetTempPath(), "diffreport_" + System.Guid.NewGuid().ToString("N") + ".html");
+            try
+            {
+                using (CoreProject project = CoreProject.NewProject())
+                {
+                    CoreProject.Compare(project, source, destination);
+                    var options = new StructureHtmlOptions { ComparisonSummary = true, ComparisonResultsByObject = true, Different = true, SourceOnly = true };
+                    new HtmlReporter(options, null).Write(project, file);
+                }
+
+                string html = File.ReadAllText(file);
+                Assert.Contains("Comparison summary", html);
+                Assert.Contains(">Orders<", html);
+                Assert.Contains(">Customers<", html);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }

@@ -286,8 +286,8 @@ namespace SelsaRen.Diff.Common
                 WriteLine(string.Format(CultureInfo.InvariantCulture, "<a name=\"script{0}\"></a><h4>{1}</h4>", index, HtmlEncode(obj.Name)));
                 WriteLine("<table class=\"script\" cellspacing=0>");
                 WriteLine(trb);
-                WriteLine(td("<pre>" + HtmlEncode(Ddl(obj.SqlObjectSource)) + "</pre>"));
-                WriteLine(td("<pre>" + HtmlEncode(Ddl(obj.SqlObjectDestination)) + "</pre>"));
+                WriteLine(td("<pre>" + HtmlEncode(Ddl(obj.InSource ? obj.SqlObjectSource : null)) + "</pre>"));
+                WriteLine(td("<pre>" + HtmlEncode(Ddl(obj.InDestination ? obj.SqlObjectDestination : null)) + "</pre>"));
                 WriteLine(tre);
                 WriteLine("</table>");
             }

@@ -464,6 +464,8 @@ namespace SelsaRen.Diff.Engine.Db
             {
                 //Warnings: credential is not supported in 2005
                 IMatchedObjectsCollection tdict = CollectionByType(SqlObjClass.Credential);
+                // Credentials are not compared (no collection), as NeedLoadObjectClass decides.
+                if (tdict != null)
                 foreach (CatalogObject obj in tdict)
                 {
                     if (obj.IncludeInSyncScript && obj.InSource)
