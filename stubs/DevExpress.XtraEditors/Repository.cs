@@ -137,6 +137,7 @@ namespace DevExpress.XtraEditors.Repository
         public CameraMenuItemVisibility ShowCameraMenuItem { get; set; }
         public PictureSizeMode SizeMode { get; set; }
         public bool ShowZoomSubMenu { get; set; }
+        public System.Windows.Forms.ContextMenuStrip ContextMenuStrip { get; set; }
     }
 
     public class RepositoryItemProgressBar : RepositoryItem

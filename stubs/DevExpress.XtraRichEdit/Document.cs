@@ -81,6 +81,9 @@ namespace DevExpress.XtraRichEdit.API.Native
         }
 
         public DocumentRange Range { get { return new DocumentRange(0, m_box.TextLength); } }
+
+        /// <summary>The one paragraph style of the plain text box: its colour is the box's text colour.</summary>
+        public IEnumerable<ParagraphStyle> ParagraphStyles { get { yield return new ParagraphStyle(m_box); } }
         public int Length { get { return m_box.TextLength; } }
         public DocumentRange Selection { get { return new DocumentRange(m_box.SelectionStart, m_box.SelectionLength); } }
         public CharacterProperties DefaultCharacterProperties { get; }

@@ -54,6 +54,7 @@ namespace DevExpress.XtraRichEdit
         public BehaviorOptions Behavior { get; } = new BehaviorOptions();
         public DocumentCapabilitiesOptions DocumentCapabilities { get; } = new DocumentCapabilitiesOptions();
         public RulerOptions HorizontalRuler { get; } = new RulerOptions();
+        public RulerOptions VerticalRuler { get; } = new RulerOptions();
         public ScrollbarOptions HorizontalScrollbar { get; }
         public ScrollbarOptions VerticalScrollbar { get; }
         public SearchOptions Search { get; } = new SearchOptions();
@@ -74,6 +75,7 @@ namespace DevExpress.XtraRichEdit
     {
         internal RichEditViews(RichTextBox box) { SimpleView = new SimpleView(box); }
         public SimpleView SimpleView { get; }
+        public DraftView DraftView { get; } = new DraftView();
     }
 
     public class RichEditControl : RichTextBox
@@ -92,6 +94,21 @@ namespace DevExpress.XtraRichEdit
 
         public Document Document { get; }
         public RichEditControlOptions Options { get; }
+
+        private string m_htmlText = string.Empty;
+
+        /// <summary>The document as HTML: the markup is kept and its text (tags removed, entities decoded) is shown.</summary>
+        public string HtmlText
+        {
+            get { return m_htmlText; }
+            set
+            {
+                m_htmlText = value ?? string.Empty;
+                string text = System.Text.RegularExpressions.Regex.Replace(m_htmlText, @"<br\s*/?>|</p>|</div>", "\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                text = System.Text.RegularExpressions.Regex.Replace(text, "<[^>]*>", string.Empty);
+                Text = System.Net.WebUtility.HtmlDecode(text);
+            }
+        }
         public RichEditViews Views { get; }
         public RichEditAppearance Appearance { get; } = new RichEditAppearance();
         public RichEditViewType ActiveViewType { get; set; }

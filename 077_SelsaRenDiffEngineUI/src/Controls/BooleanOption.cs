@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using SelsaRen.DiffEngine.UI.Forms;
-using static SelsaRen.DiffEngine.UI.DiffUserControl;
+using static SelsaRen.DiffEngine.UI.Controls.DiffUserControl;
 
 namespace SelsaRen.DiffEngine.UI.Controls
 {

@@ -5,8 +5,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using SelsaRen.Diff.Engine;
 using SelsaRen.Diff.Engine.Options;
-using SelsaRen.Diff.Engine.Options.DataContract;
-using SF = SelsaRen.Diff.Engine.Structure.Foundation;
 
 namespace SelsaRen.DiffEngine.UI.Controls
 {

@@ -47,24 +47,24 @@ namespace SelsaRen.DiffEngine.UI.Controls
                 return;
 
             chkManageOwners.Checked = m_sso.ManageOwners;
-            // IncludingOwners.None is the stored value for "Include owners", so any other value
+            // IncludingOwners.Include is the stored value for "Include owners", so any other value
             // selects the Exclude radio.
-            rbtExclude.Checked = m_sso.OwnersIncludingType != IncludingOwners.None;
+            rbtExclude.Checked = m_sso.OwnersIncludingType != IncludingOwners.Include;
             rbtInclude.Checked = !rbtExclude.Checked;
 
             switch (m_sso.OwnersIncludingType)
             {
-                case IncludingOwners.ExcludeOwnersIfDifferentFromDbo:
+                case IncludingOwners.ExcludeIfDifferentFromDbo:
                     rbtExcludeIfDifferentFromDbo.Checked = true;
                     break;
 
-                case IncludingOwners.ExcludeOwnersIfDifferentFromConnected:
+                case IncludingOwners.ExcludeIfDifferentFromConnected:
                     rbtExcludeIfDifferentFromConnected.Checked = true;
                     break;
 
                 // When owners are included, the exclusion sub-choice still shows Always, so
                 // switching to Exclude starts from a valid option.
-                case IncludingOwners.None:
+                case IncludingOwners.Include:
                 default:
                     rbtExcludeAlways.Checked = true;
                     break;
@@ -85,15 +85,15 @@ namespace SelsaRen.DiffEngine.UI.Controls
             m_sso.ManageOwners = chkManageOwners.Checked;
             // None stays when Include is checked. Load reads None back as Include, so a save then
             // load keeps the same radio.
-            IncludingOwners io = IncludingOwners.None;
+            IncludingOwners io = IncludingOwners.Include;
             if (!rbtInclude.Checked)
             {
                 if (rbtExcludeAlways.Checked)
-                    io = IncludingOwners.ExcludeOwnersAlways;
+                    io = IncludingOwners.ExcludeAlways;
                 else if (rbtExcludeIfDifferentFromConnected.Checked)
-                    io = IncludingOwners.ExcludeOwnersIfDifferentFromConnected;
+                    io = IncludingOwners.ExcludeIfDifferentFromConnected;
                 else if (rbtExcludeIfDifferentFromDbo.Checked)
-                    io = IncludingOwners.ExcludeOwnersIfDifferentFromDbo;
+                    io = IncludingOwners.ExcludeIfDifferentFromDbo;
             }
             m_sso.OwnersIncludingType = io;
         }

@@ -153,6 +153,6 @@ namespace SelsaRen.DiffEngine.UI.Forms
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         private System.Windows.Forms.Button btnClose;
         private System.Windows.Forms.Panel pnlBackground;
-        private RichEditControl webBrowser;
+        private DevExpress.XtraRichEdit.RichEditControl webBrowser;
     }
 }

@@ -1,0 +1,30 @@
+// Stand-in for the DevExpress container controls the diff engine's option panels use: a group box, a scrollable panel and a spin editor, on their WinForms counterparts.
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>A captioned group of controls, on GroupBox.</summary>
+    public class GroupControl : GroupBox
+    {
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        /// <summary>NoBorder draws the group without its frame (as a plain panel would).</summary>
+        public BorderStyles BorderStyle { get; set; }
+    }
+
+    /// <summary>A panel that scrolls its content, on Panel with automatic scrolling.</summary>
+    public class XtraScrollableControl : Panel
+    {
+        public XtraScrollableControl()
+        {
+            AutoScroll = true;
+        }
+    }
+
+    /// <summary>A numeric editor with up/down buttons, on NumericUpDown.</summary>
+    public class SpinEdit : NumericUpDown
+    {
+    }
+}
