@@ -6,8 +6,11 @@ using DevExpress.XtraEditors.Controls;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A captioned group of controls, on GroupBox.</summary>
-    public class GroupControl : GroupBox
+    public class GroupControl : GroupBox, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
         /// <summary>NoBorder draws the group without its frame (as a plain panel would).</summary>

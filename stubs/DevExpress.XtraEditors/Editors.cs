@@ -39,7 +39,7 @@ namespace DevExpress.XtraEditors
         public LabelControl()
         {
             Appearance = new AppearanceObject(this);
-            Appearance.Changed += (s, e) => { base.Image = Appearance.Image; base.ImageAlign = Appearance.ImageAlign; ApplyTextOptions(); };
+            Appearance.Changed += (s, e) => { base.Image = Appearance.Image; if (Appearance.ImageAlign != 0) base.ImageAlign = Appearance.ImageAlign; ApplyTextOptions(); };
             AutoSize = true;
         }
 
