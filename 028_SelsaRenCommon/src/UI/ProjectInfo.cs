@@ -1,6 +1,6 @@
 using System.Drawing;
 using System.IO;
-using AxProjectActions;
+using static CommonOldDependencies.AxProjectActions;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Settings;
 
@@ -87,7 +87,7 @@ namespace SelsaRen.Common.UI
                 // InvalidCastException.
                 onlyForReadPA = factoryPA.GetProjectAccessor(filePath);
                 onlyForReadPA.Comments = value;
-                ((ProjectBase)onlyForReadPA).Save();
+                ((ProjectBase)onlyForReadPA).Save(filePath);
             }
         }
 
