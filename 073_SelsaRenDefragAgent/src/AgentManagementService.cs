@@ -11,7 +11,6 @@ using SelsaRen.Defrag.Agent.TSQL;
 using SelsaRen.Defrag.Shared.Data;
 using SelsaRen.Defrag.Shared.Data.Exceptions;
 using SelsaRen.Defrag.Shared.Data.Extensions;
-using SelsaRen.Defrag.Shared.Diagnostics;
 
 namespace SelsaRen.Defrag.Agent
 {
@@ -95,7 +94,7 @@ namespace SelsaRen.Defrag.Agent
 					}
 				}
 				var indexIds = await db.Indices
-					.Where(x => x.IndexStatus != ObjectStatus.Inactive)
+					.Where(x => x.IndexStatus != IndexStatus.None)
 					.Select(p => p.Id)
 					.ToArrayAsync(cancellationToken);
 

@@ -6,7 +6,6 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Defrag.Agent.Properties;
 using SelsaRen.Defrag.Agent.TSQL;
 using SelsaRen.Defrag.Shared.Data;
-using SelsaRen.Defrag.Shared.Diagnostics;
 using SelsaRen.Defrag.Shared.Exceptions;
 
 namespace SelsaRen.Defrag.Agent

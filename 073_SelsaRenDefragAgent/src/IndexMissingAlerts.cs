@@ -4,7 +4,6 @@ using System.Data.Entity.Core;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
-using SelsaRen.Common.Shared.Extensions;
 using SelsaRen.Defrag.Agent.TSQL;
 using SelsaRen.Defrag.Shared;
 using SelsaRen.Defrag.Shared.Data;

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.Entity;
+using Database = SelsaRen.Defrag.Shared.Data.Database;
 using System.Data.Entity.Core;
 using System.Linq;
 using System.Net.Mail;

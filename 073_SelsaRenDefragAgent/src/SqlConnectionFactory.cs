@@ -7,6 +7,7 @@ using SelsaRen.Defrag.Shared.Exceptions;
 using SelsaRen.Common.Logging;
 using SelsaRen.Defrag.Agent.Properties;
 using SelsaRen.Common.Db;
+using Database = SelsaRen.Defrag.Shared.Data.Database;
 
 namespace SelsaRen.Defrag.Agent
 {

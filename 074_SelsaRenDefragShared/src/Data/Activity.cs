@@ -25,7 +25,10 @@ namespace SelsaRen.Defrag.Shared.Data
 		/// <summary>
 		/// Indicates that the operation has started by running some of the policies.
 		/// </summary>
-		Policy
+		Policy,
+		Scheduler = Policy,
+		Automation = Policy,
+		System = Manual
 	}
 
 	/// <summary>
@@ -44,7 +47,14 @@ namespace SelsaRen.Defrag.Shared.Data
 		IndexDeleteDuplicate,
 		Policy,
 		IndexRebuildWithFillFactor,
-		IndexRebuildOnlineWithFillFactor
+		IndexRebuildOnlineWithFillFactor,
+		Reorganize = IndexReorganize,
+		Rebuild = IndexRebuild,
+		RebuildOffline = IndexRebuild,
+		RebuildOnline = IndexRebuildOnline,
+		OnlineIndexRebuild = IndexRebuildOnline,
+		OnlineIndexRebuildWithFillFactor = IndexRebuildOnlineWithFillFactor,
+		Other = Policy
 	}
 
 	/// <summary>
@@ -63,6 +73,13 @@ namespace SelsaRen.Defrag.Shared.Data
 		Working,
 		Warning,
 		Expired,
-		Paused
+		Paused,
+		Successful = Success,
+		Failed = Failure,
+		Cancelled = Cancel,
+		Inactive = Pending,
+		Active = Working,
+		InProgress = Working,
+		CompletedWithWarnings = Warning
 	}
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace SelsaRen.Defrag.Shared.Data
 {
 	/// <summary>
@@ -6,5 +8,15 @@ namespace SelsaRen.Defrag.Shared.Data
 	public class IndexStatisticsEntry : IEntityBase
 	{
 		public int Id { get; set; }
+
+		public int IndexId { get; set; }
+
+		public DateTimeOffset DateTime { get; set; }
+
+		public double Fragmentation { get; set; }
+
+		public double IndexSize { get; set; }
+
+		public int Pages { get; set; }
 	}
 }

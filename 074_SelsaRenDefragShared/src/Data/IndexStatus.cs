@@ -12,6 +12,14 @@ namespace SelsaRen.Defrag.Shared.Data
 		RebuildingOnline,
 		DeleteDuplicate,
 		IndexRebuildWithFillFactor,
-		IndexRebuildOnlineWithFillFactor
+		IndexRebuildOnlineWithFillFactor,
+		None = Ready,
+		Reorganize = Reorganizing,
+		Reorganized = Reorganizing,
+		Offline = Rebuilding,
+		Online = RebuildingOnline,
+		Deleting = DeleteDuplicate,
+		RebuildingWithFillFactor = IndexRebuildWithFillFactor,
+		RebuildingWithFillFactorOnline = IndexRebuildOnlineWithFillFactor
 	}
 }

@@ -11,7 +11,9 @@ namespace SelsaRen.Defrag.Shared.Data
 		XML,
 		Spatial,
 		ClusteredColumnstoreIndex,
-		NonclusteredColumnstoreIndex
+		NonclusteredColumnstoreIndex,
+		fulltext,
+		spatial = Spatial
 	}
 
 	/// <summary>
@@ -22,5 +24,6 @@ namespace SelsaRen.Defrag.Shared.Data
 		Fragmentation,
 		IndexSize,
 		Pages,
+		Size = IndexSize
 	}
 }

@@ -6,5 +6,17 @@ namespace SelsaRen.Defrag.Shared.Data
 	public class PolicyNotification : IEntityBase
 	{
 		public int Id { get; set; }
+
+		public int PolicyId { get; set; }
+
+		/// <summary>
+		/// The run result that sends this notification.
+		/// </summary>
+		public PolicyRunResult Result { get; set; }
+
+		/// <summary>
+		/// Recipients, separated by ';'.
+		/// </summary>
+		public string To { get; set; }
 	}
 }

@@ -11,6 +11,7 @@ namespace SelsaRen.Defrag.Shared.Data
 		Warning,
 		Delay,
 		Expired,
-		Started
+		Started,
+		Skipped = Expired
 	}
 }

@@ -10,6 +10,9 @@ namespace SelsaRen.Defrag.Shared.Data
 		/// </summary>
 		Idle,
 		WaitingForResources,
-		Running
+		Running,
+		NotActive = Idle,
+		Finished = Idle,
+		Delayed = WaitingForResources
 	}
 }

@@ -7,6 +7,9 @@ namespace SelsaRen.Defrag.Shared.Data
 	{
 		Limited,
 		Sampled,
-		Detailed
+		Detailed,
+		LIMITED = Limited,
+		SAMPLED = Sampled,
+		DETAILED = Detailed
 	}
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace SelsaRen.Defrag.Shared.Data
 {
 	/// <summary>
@@ -6,5 +8,15 @@ namespace SelsaRen.Defrag.Shared.Data
 	public class ServerStatisticsEntry : IEntityBase
 	{
 		public int Id { get; set; }
+
+		public int ServerId { get; set; }
+
+		public DateTimeOffset DateTime { get; set; }
+
+		public int ProcessorLoad { get; set; }
+
+		public int MemoryUsage { get; set; }
+
+		public int HardDiskUsage { get; set; }
 	}
 }

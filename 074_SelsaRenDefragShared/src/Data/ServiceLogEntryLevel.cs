@@ -10,6 +10,11 @@ namespace SelsaRen.Defrag.Shared.Data
 		Error,
 		Fatal,
 		Cancel,
-		Expired
+		Expired,
+		Alert = Info,
+		Warnings = Warning,
+		Failure = Error,
+		Cancelled = Cancel,
+		Skipped = Expired
 	}
 }

@@ -8,5 +8,13 @@ namespace SelsaRen.Defrag.Shared.Data
 		public int Id { get; set; }
 
 		public string Name { get; set; }
+
+		public string SchemaName { get; set; }
+
+		public int SqlId { get; set; }
+
+		public int DatabaseId { get; set; }
+
+		public virtual Database Database { get; set; }
 	}
 }

@@ -9,6 +9,9 @@ namespace SelsaRen.Defrag.Shared.Services
 		None,
 		Repository,
 		RepositoryAssociation = 3,
-		RepositoryCompatibility = 5
+		RepositoryCompatibility = 5,
+		ConnectionError = Repository,
+		RepositoryAssociatedWithAnotherAgent = RepositoryAssociation,
+		InvalidRepository = RepositoryCompatibility
 	}
 }
