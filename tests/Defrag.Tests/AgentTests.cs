@@ -78,6 +78,29 @@ namespace Defrag.Tests
 		}
 	}
 
+	public class AgentManagementTests
+	{
+		private sealed class Repository : ICentralRepositorySettings
+		{
+			public string ConnectionString { get; set; } = "Data Source=127.0.0.1,1;Initial Catalog=DefragRepository;User ID=sa;Password=x;Connect Timeout=2";
+		}
+
+		[Fact]
+		public async Task ConsoleRequestsForUnknownPoliciesAndUnreachableServersFail()
+		{
+			using (var service = new AgentManagementService(new DataContextFactory(new Repository())))
+			{
+				// A policy the agent has not scheduled can be neither run nor cancelled.
+				var run = await Assert.ThrowsAsync<DefragAgentException>(() => service.RunPolicyAsync(42));
+				Assert.IsType<ItemNotFoundException>(run.InnerException);
+				var cancel = await Assert.ThrowsAsync<DefragAgentException>(() => service.CancelPolicyExecution(42));
+				Assert.IsType<ItemNotFoundException>(cancel.InnerException);
+
+				await Assert.ThrowsAsync<AgentConnectionException>(() => service.CheckConnectionAsync(new Repository().ConnectionString));
+			}
+		}
+	}
+
 	public class AgentConfigurationTests
 	{
 		[Fact]
