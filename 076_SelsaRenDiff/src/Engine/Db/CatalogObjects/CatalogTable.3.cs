@@ -80,7 +80,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
       }
 
       //Warning files for structure synch for owners
-      if (CurrentProject.Options.StructureSynchronizationOwners.ManageOwners && CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != OwnersIncludingType.AllOwnersFromSourceAndDestinationDatabase)
+      if (CurrentProject.Options.StructureSynchronizationOwners.ManageOwners && CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != IncludingOwners.Include)
       {
         SelsaRen.Common.Scripting.SqlObject obj = null;
         if (InDestinationOnly)
@@ -119,7 +119,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
           {
             switch (subActionUnbound.ActionType)
             {
-              case ScriptActionType.SchemaBinded:
+              case ScriptActionType.Unbind:
                 {
                   SqlBoundObject sqlBoundObject = subActionUnbound.SubObject as SqlBoundObject;
                   if (sqlBoundObject != null)
@@ -144,7 +144,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                   }
                 }
                 break;
-              case ScriptActionType.Insert:
+              case ScriptActionType.Add:
                 if (subActionUnbound.SubObject != null) //Alter script
                 {
                   //Not reload object, data are still in fk object
@@ -169,7 +169,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                   dependenciesAfter += script;
                 }
                 break;
-              case ScriptActionType.Remove:
+              case ScriptActionType.Drop:
                 if (subActionUnbound.SubObject != null)
                 {
                   string script = "";
@@ -181,7 +181,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     //Issue with drop and alter the same column
                     bool isColumnForAlter = false;
 
-                    if (subActionUnbound.ActionType == ScriptActionType.Remove)
+                    if (subActionUnbound.ActionType == ScriptActionType.Drop)
                     {
                       // catalogTable comes from an as-cast and is not null-checked. This path
                       // assumes the ScriptObject of a Remove action with a column sub-object is
@@ -216,7 +216,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                   dependenciesBefore += script;
                 }
                 break;
-              case ScriptActionType.Update:
+              case ScriptActionType.Alter:
                 if (subActionUnbound.SubObject != null && InDestinationOnly == false)
                 {
                   string scriptAlterBefore = "";
@@ -285,8 +285,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                       if (!temp)
                       {
                         subObject.Formater.Options.IgnoreUserDefinedDataTypes = false;
-                        CatalogObject coTypeIn = GetCatalogObjectByName(((SqlColumn)subObject).UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.Type), true);
-                        CatalogObject coTypeEx = GetCatalogObjectByName(((SqlColumn)subObject).UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.Type), false);
+                        CatalogObject coTypeIn = GetCatalogObjectByName(((SqlColumn)subObject).UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.DataType), true);
+                        CatalogObject coTypeEx = GetCatalogObjectByName(((SqlColumn)subObject).UserTypeName, CurrentProject.Structure.CollectionByType(SqlObjClass.DataType), false);
                         //We need script addtional alters in Source for sync, or additional alter in Destination for rollback
                         //In other cases, we dont need additional alters because usertype is equale or not in sync script                        
                         if ((coTypeIn != null && coTypeIn.IncludeInSyncScript == true) | (coTypeEx != null && coTypeEx.IncludeInSyncScript == false))
@@ -787,7 +787,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
   bool DiffColumns
   {
-    get { return Diff.Get(DiffCode.Columns); }
+    get { return Diff.Get(global::SelsaRen.Diff.Engine.Db.CatalogObjects.DiffCode.Columns); }
   }
 
   bool IsColumnForChange(string columnName)
@@ -795,7 +795,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
     foreach (MatchedColumns mc in MatchedColumns.Values)
     {
       // A column that has only been renamed, or has no change at all, does not count as changed.
-      if (!mc.TypeOfChanging.CheckBit(TypeOfChange.None) && !mc.TypeOfChanging.CheckBit(TypeOfChange.Rename))
+      if (!mc.TypeOfChanging.HasFlag(TypeOfChange.None) && !mc.TypeOfChanging.HasFlag(TypeOfChange.Rename))
       {
         if (mc.InSource && mc.ColumnSource != null && mc.ColumnSource.Name == columnName)
         {
