@@ -44,7 +44,7 @@ namespace SelsaRen.Enforce.SqlServer
             get { return smoDataFile.Growth; }
         }
 
-        public FileGrowthType GrowthType
+        public Microsoft.SqlServer.Management.Smo.FileGrowthType GrowthType
         {
             get { return smoDataFile.GrowthType; }
         }

@@ -7,8 +7,9 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Enforce.SqlMetaData;
 using SelsaRen.Enforce.SqlServer.Broker;
 using Microsoft.Data.SqlClient;
-using CompatibilityLevel = SelsaRen.Enforce.SqlMetaData.CompatibilityLevel;
-using ReplicationOptions = SelsaRen.Enforce.SqlMetaData.ReplicationOptions;
+using CompatibilityLevel = Microsoft.SqlServer.Management.Smo.CompatibilityLevel;
+using ReplicationOptions = Microsoft.SqlServer.Management.Smo.ReplicationOptions;
+using IScriptable = SelsaRen.Enforce.SqlMetaData.IScriptable;
 
 namespace SelsaRen.Enforce.SqlServer
 {

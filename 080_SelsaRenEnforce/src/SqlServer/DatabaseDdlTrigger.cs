@@ -4,6 +4,8 @@ using SelsaRen.Enforce.SqlMetaData;
 using Microsoft.SqlServer.Management.Smo;
 
 using System;
+using IScriptable = SelsaRen.Enforce.SqlMetaData.IScriptable;
+using ImplementationType = SelsaRen.Enforce.SqlMetaData.ImplementationType;
 
 namespace SelsaRen.Enforce.SqlServer
 {

@@ -225,7 +225,7 @@ namespace SelsaRen.Enforce.SqlServer
         /// <summary>
         /// Determines checksum protection between the SQL Server database engine and the disk storage system.
         /// </summary>
-        public SelsaRen.Enforce.SqlMetaData.PageVerify PageVerify
+        public Microsoft.SqlServer.Management.Smo.PageVerify PageVerify
         {
             get { return smoOptions.PageVerify; }
         }
@@ -254,7 +254,7 @@ namespace SelsaRen.Enforce.SqlServer
         /// <summary>
         /// Controls the recovery model for the database.
         /// </summary>
-        public SelsaRen.Enforce.SqlMetaData.RecoveryModel RecoveryModel
+        public Microsoft.SqlServer.Management.Smo.RecoveryModel RecoveryModel
         {
             get { return smoOptions.RecoveryModel; }
         }
@@ -270,14 +270,14 @@ namespace SelsaRen.Enforce.SqlServer
         /// <summary>
         /// Corresponds to T-SQL fragment SNAPSHOT_ISOLATION
         /// </summary>
-        public SelsaRen.Enforce.SqlMetaData.SnapshotIsolationState SnapshotIsolationState
+        public Microsoft.SqlServer.Management.Smo.SnapshotIsolationState SnapshotIsolationState
         {
             get
             {
                 // Pre-2005 servers report Disabled instead of reading SMO. Rules comparing against
                 // Disabled will treat those servers as having snapshot isolation off.
                 if (!Parent.Parent.IsSql2005OrGreater)
-                    return SelsaRen.Enforce.SqlMetaData.SnapshotIsolationState.Disabled;
+                    return Microsoft.SqlServer.Management.Smo.SnapshotIsolationState.Disabled;
                 return smoOptions.SnapshotIsolationState;
             }
         }

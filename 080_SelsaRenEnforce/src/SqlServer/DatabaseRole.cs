@@ -4,13 +4,8 @@ using System.Data.Common;
 using Microsoft.SqlServer.Management.Common;
 
 using SelsaRen.Common.Scripting;
-using SelsaRen.Enforce.Storage;
-using DataObjectCollectionBase = SelsaRen.Enforce.SqlMetaData.DataObjectCollectionBase;
 using RuledObjectBase = SelsaRen.Enforce.SqlMetaData.RuledObjectBase;
 using SqlObjectTypeScope = SelsaRen.Enforce.SqlMetaData.SqlObjectTypeScope;
-using DependencyOrphanRules = SelsaRen.Enforce.SqlMetaData.DependencyOrphanRules;
-using ScriptingOptions = SelsaRen.Enforce.SqlMetaData.ScriptingOptions;
-using NullScriptingOptions = SelsaRen.Enforce.SqlMetaData.NullScriptingOptions;
 
 namespace SelsaRen.Enforce.SqlServer
 {

@@ -1,5 +1,6 @@
 using Scripter = SelsaRen.Common.Scripting.Sql2005Default;
 using Microsoft.SqlServer.Management.Smo;
+using SelsaRen.Enforce.SqlMetaData;
 
 namespace SelsaRen.Enforce.SqlServer
 {

@@ -1,6 +1,7 @@
 using SelsaRen.Common.Scripting;
 using SelsaRen.Enforce.SqlMetaData;
 using Microsoft.SqlServer.Management.Smo;
+using IScriptable = SelsaRen.Enforce.SqlMetaData.IScriptable;
 
 namespace SelsaRen.Enforce.SqlServer
 {

@@ -1,5 +1,6 @@
 using SelsaRen.Enforce.SqlMetaData;
 using Microsoft.SqlServer.Management.Smo;
+using IScriptable = SelsaRen.Enforce.SqlMetaData.IScriptable;
 
 namespace SelsaRen.Enforce.SqlServer
 {

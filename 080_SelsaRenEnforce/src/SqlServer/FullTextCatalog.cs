@@ -4,6 +4,7 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Enforce.SqlMetaData;
 
 using SMO = Microsoft.SqlServer.Management.Smo;
+using CatalogPopulationStatus = Microsoft.SqlServer.Management.Smo.CatalogPopulationStatus;
 
 namespace SelsaRen.Enforce.SqlServer
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.SqlServer.Management.Smo;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Enforce.SqlMetaData;
-using SelsaRen.Enforce.SqlMetaData.Exceptions;
 
 namespace SelsaRen.Enforce.SqlServer
 {

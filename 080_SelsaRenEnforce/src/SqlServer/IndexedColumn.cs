@@ -1,5 +1,4 @@
 using System;
-using SelsaRen.Enforce.SqlMetaData.Exceptions;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Enforce.SqlMetaData;
 

@@ -26,7 +26,7 @@ namespace SelsaRen.Enforce.SqlServer
 				return SmoLogFile.Growth;
 			}
 		}
-		public FileGrowthType GrowthType
+		public Microsoft.SqlServer.Management.Smo.FileGrowthType GrowthType
 		{
 			get
 			{

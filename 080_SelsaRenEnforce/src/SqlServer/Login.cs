@@ -122,7 +122,7 @@ namespace SelsaRen.Enforce.SqlServer
 				return SmoLogin.LanguageAlias;
 			}
 		}
-		public SqlMetaData.LoginType LoginType
+		public Microsoft.SqlServer.Management.Smo.LoginType LoginType
 		{
 			get
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using ObjectPermission = Microsoft.SqlServer.Management.Smo.ObjectPermission;
 
 namespace SelsaRen.Enforce.SqlServer
 {

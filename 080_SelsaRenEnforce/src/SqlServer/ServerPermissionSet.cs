@@ -1,4 +1,5 @@
 using System;
+using ServerPermission = Microsoft.SqlServer.Management.Smo.ServerPermission;
 
 namespace SelsaRen.Enforce.SqlServer;
 

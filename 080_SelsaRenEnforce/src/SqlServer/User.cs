@@ -151,7 +151,7 @@ namespace SelsaRen.Enforce.SqlServer
 
 
 
-        public LoginType LoginType 
+        public Microsoft.SqlServer.Management.Smo.LoginType LoginType 
         {
             get
             {

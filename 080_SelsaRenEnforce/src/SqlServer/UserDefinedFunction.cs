@@ -1,7 +1,5 @@
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Scripting.PermissionScripting.Permissions;
 using System;
-using SelsaRen.Common.Scripting.Enums;
 using SelsaRen.Enforce.SqlMetaData;
 
 namespace SelsaRen.Enforce.SqlServer

@@ -7,6 +7,7 @@ using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Enforce.SqlMetaData;
+using IScriptable = SelsaRen.Enforce.SqlMetaData.IScriptable;
 namespace SelsaRen.Enforce.SqlServer
 {
 	public sealed class Parameter : DatabaseSubObject

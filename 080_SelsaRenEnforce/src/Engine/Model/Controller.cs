@@ -1,5 +1,4 @@
 using SelsaRen.Common.MsSQL.Db;
-using SelsaRen.Enforce.SqlMaps;
 using SelsaRen.Enforce.SqlMetaData;
 using SelsaRen.Enforce.SqlScript;
 using SelsaRen.Enforce.SqlServer;

@@ -4,6 +4,7 @@ using SelsaRen.Enforce.SqlMetaData;
 using SelsaRen.Enforce.SqlScript;
 using SelsaRen.Enforce.SqlServer;
 using SelsaRen.Enforce.SqlServer.Broker;
+using SelsaRen.Enforce.Source;
 
 namespace SelsaRen.Enforce.Engine.Model
 {

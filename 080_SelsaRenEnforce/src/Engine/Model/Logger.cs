@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.IO.Compression;
 using System.Xml.Serialization;
-using SelsaRen.Enforce.Core;
 using SelsaRen.Enforce.SqlMetaData;
 
 namespace SelsaRen.Enforce.Engine.Model

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
-using SelsaRen.Enforce.Core;
 
 namespace SelsaRen.Enforce.Engine.Model
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
-using SelsaRen.Enforce.Core;
 
 namespace SelsaRen.Enforce.Engine.Model
 {

@@ -1,4 +1,3 @@
-using SelsaRen.Enforce.Core;
 using SelsaRen.Enforce.ScriptingHost;
 using System;
 using System.Collections;

@@ -8,6 +8,7 @@ using System.Xml;
 using SelsaRen.Enforce.SqlMetaData;
 using SelsaRen.Enforce.SqlScript;
 using SelsaRen.Enforce.SqlServer;
+using SelsaRen.Enforce.Source;
 
 namespace SelsaRen.Enforce.Engine.Model
 {
