@@ -6,6 +6,7 @@ namespace SelsaRen.Enforce.Source
 	public interface IResultsetItemProvider
 	{
 		string Notes { get; set; }
+		string FixSQL { get; set; }
 		object Context { get; set; }
 		int ContextIndex { get; set; }
 	}

@@ -16,6 +16,24 @@ namespace SelsaRen.Enforce.SqlMetaData
 		Model = 8
 	}
 
+	/// <summary>Database compatibility levels, numbered as the server numbers them.</summary>
+	public enum CompatibilityLevel
+	{
+		Level60 = 60,
+		Level65 = 65,
+		Level70 = 70,
+		Level80 = 80,
+		Level90 = 90,
+		Level100 = 100,
+		Level105 = 105,
+		Level110 = 110,
+		Level120 = 120,
+		Level130 = 130,
+		Level140 = 140,
+		Level150 = 150,
+		Level160 = 160
+	}
+
 	/// <summary>Server login auditing.</summary>
 	public enum ServerAuditLevel
 	{

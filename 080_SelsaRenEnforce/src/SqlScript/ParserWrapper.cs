@@ -154,14 +154,14 @@ namespace SelsaRen.Enforce.SqlScript
 		private XmlDocument ParseToXml(string script) {
 			using (var tokenizer = new Tokenizer(new Grammar(GrammarType.MsSql, true))) {
 				using (var parser = new Parser(tokenizer)) {
-					parser.Mode = Parser.TokenMode.Structure;
+					parser.Mode = Parser.TokenMode.TokensAndComments;
 					// Whitespace tokens are dropped, while comments still arrive through
 					// TokenAction and are placed into batches later.
-					parser.States = Parser.OptionStates.Errors | Parser.OptionStates.NoWhitespaces;
+					parser.States = Parser.OptionStates.BuildErrorStatement | Parser.OptionStates.SplitByStatement;
 					parser.StatementAction += StatementActionHandler;
 					parser.ErrorAction += ErrorActionHandler;
 					parser.TokenAction += TokenActionHandler;
-					parser.Run(script, Tokenizer.DataSource.Text);
+					parser.Run(script, Tokenizer.DataSource.String);
 				}
 			}
 			// The passes run in this order: batch lengths must exist before comments can be
@@ -399,7 +399,7 @@ namespace SelsaRen.Enforce.SqlScript
 		private void TokenActionHandler(ParserState action, Location location, Symbol tokenSymbol, string tokenText) {
 
 			if (tokenSymbol != null &&
-				(tokenSymbol.SymbolType == SymbolType.MultiLineComment || tokenSymbol.SymbolType == SymbolType.SingleLineComment)
+				(tokenSymbol.SymbolType == SymbolType.CommentBlock || tokenSymbol.SymbolType == SymbolType.CommentLine)
 				&& !string.IsNullOrWhiteSpace(tokenText)
 				)
  {
@@ -410,7 +410,7 @@ namespace SelsaRen.Enforce.SqlScript
 					el.SetAttribute("char_pos", (location.Column + 1).ToString());
 					el.SetAttribute("length", tokenText.Length.ToString());
 				}
-				el.SetAttribute("kind", (tokenSymbol.SymbolType == SymbolType.SingleLineComment ? "line" : "block"));
+				el.SetAttribute("kind", (tokenSymbol.SymbolType == SymbolType.CommentLine ? "line" : "block"));
 				el.SetAttribute("text", tokenText);
 				comments.Add(el);
 			}

@@ -173,7 +173,7 @@ namespace SelsaRen.Enforce.SqlScript
                     {
                         // Any parameter at all moves the mode out of NotDefined; with no
                         // parameters it stays NotDefined.
-                        if (ProcedureCallMode == ProcedureCallMode.NotDefined)
+                        if (ProcedureCallMode == ProcedureCallMode.NoParameters)
                             ProcedureCallMode = ProcedureCallMode.NamelessParameters;
 
                         string param_expr_text = param_stick.Text();

@@ -39,7 +39,7 @@ namespace SelsaRen.Enforce.SqlScript {
             string predicate = FindPredicate();
 
             if (predicate != null &&
-                SubQueryKind != SubQueryKind.Undefined &&   //Данная сущность может использоваться и в FROM, и в SELECT, и в GROUPBY без связанных столбцов
+                SubQueryKind != SubQueryKind.Delivered &&   //Данная сущность может использоваться и в FROM, и в SELECT, и в GROUPBY без связанных столбцов
                 SubQueryKind != SubQueryKind.Exists)
                 res.Add(predicate.Substring(0, predicate.IndexOf(' ', 1)));
 

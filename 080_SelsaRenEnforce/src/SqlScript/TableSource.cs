@@ -22,7 +22,7 @@ namespace SelsaRen.Enforce.SqlScript
         /// <summary>
         /// The alias, or an empty string when the table has none.
         /// </summary>
-        public string Alias => alias ?? (Stick == null ? string.Empty : Stick.Text(".//table_alias").Unbracket().Unquoted());
+        public string TableAlias => alias ?? (Stick == null ? string.Empty : Stick.Text(".//table_alias").Unbracket().Unquoted());
 
         /// <summary>
         /// The table's name as written, without its alias.

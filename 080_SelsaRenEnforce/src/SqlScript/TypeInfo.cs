@@ -1,4 +1,5 @@
 using System.Xml;
+using SelsaRen.Enforce.SqlMetaData;
 
 namespace SelsaRen.Enforce.SqlScript
 {

@@ -14,7 +14,7 @@ namespace SelsaRen.Enforce.SqlServer
 
             // Only roles whose class is Application are wrapped; other database roles are skipped.
             foreach (Sql2005Role r in db.Scripter.Roles)
-                if (r.ObjectClass == RoleType.Application)
+                if (r.ObjectClass == SqlObjClass.AppRole)
                     this.Add(new ApplicationRole(r, db));
         }
 

@@ -34,7 +34,7 @@ namespace SelsaRen.Enforce.SqlServer
             NumericPrecision = smoDT.NumericPrecision;
             NumericScale = smoDT.NumericScale;
             Schema = smoDT.Schema;
-            SqlDataType = smoDT.SqlDataType;
+            SqlDataType = (SqlDataType)smoDT.SqlDataType;
             //XmlDocumentConstraint
             switch (smoDT.XmlDocumentConstraint)
             {

@@ -7,7 +7,7 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Enforce.SqlMetaData;
 using SelsaRen.Enforce.SqlServer.Broker;
 using Microsoft.Data.SqlClient;
-using CompatibilityLevel = Microsoft.SqlServer.Management.Smo.CompatibilityLevel;
+using CompatibilityLevel = SelsaRen.Enforce.SqlMetaData.CompatibilityLevel;
 using ReplicationOptions = Microsoft.SqlServer.Management.Smo.ReplicationOptions;
 using IScriptable = SelsaRen.Enforce.SqlMetaData.IScriptable;
 
@@ -163,7 +163,7 @@ namespace SelsaRen.Enforce.SqlServer
         /// <summary>Gets the compatibility level of the SQL Server database</summary>
         public CompatibilityLevel CompatibilityLevel
         {
-            get { return SmoDatabase.CompatibilityLevel; }
+            get { return (CompatibilityLevel)(int)SmoDatabase.CompatibilityLevel; }
         }
 
         /// <summary>Gets a time where database is created</summary>
@@ -739,35 +739,35 @@ ORDER BY
                         case CompatibilityLevel.Level65:
                         case CompatibilityLevel.Level70:
                             m_scripter.FormatProvider.Options.ScriptCompatibility =
-                              ScriptCompatibilityLevel.SQLServer7;
+                              ScriptCompatibilityLevel.Sql70;
                             break;
                         case CompatibilityLevel.Level80:
                             m_scripter.FormatProvider.Options.ScriptCompatibility =
-                              ScriptCompatibilityLevel.SQLServer2000;
+                              ScriptCompatibilityLevel.Sql2000;
                             break;
                         case CompatibilityLevel.Level90:
                             m_scripter.FormatProvider.Options.ScriptCompatibility =
-                              ScriptCompatibilityLevel.SQLServer2005;
+                              ScriptCompatibilityLevel.Sql2005;
                             break;
                         case CompatibilityLevel.Level100:
                             m_scripter.FormatProvider.Options.ScriptCompatibility =
-                              ScriptCompatibilityLevel.SQLServer2008R2;
+                              ScriptCompatibilityLevel.Sql2008R2;
                             break;
                         case CompatibilityLevel.Level105:
                             m_scripter.FormatProvider.Options.ScriptCompatibility =
-                              ScriptCompatibilityLevel.SQLServer2008;
+                              ScriptCompatibilityLevel.Sql2008;
                             break;
                         case CompatibilityLevel.Level110:
                             m_scripter.FormatProvider.Options.ScriptCompatibility=
-                              ScriptCompatibilityLevel.SQLServer2012;
+                              ScriptCompatibilityLevel.Sql2012;
                             break;
                         case CompatibilityLevel.Level120:
                             m_scripter.FormatProvider.Options.ScriptCompatibility=
-                                ScriptCompatibilityLevel.SQLServer2014;
+                                ScriptCompatibilityLevel.Sql2014;
                             break;
                         default:
                             m_scripter.FormatProvider.Options.ScriptCompatibility =
-                              ScriptCompatibilityLevel.SQLServer2016;
+                              ScriptCompatibilityLevel.Sql2016;
                             break;
                     }
 
@@ -782,17 +782,13 @@ ORDER BY
                     m_scripter.FormatProvider.Options.ScriptAssemblyFiles = true;
 
                     m_scripter.FormatProvider.Options.Load[SqlObjClass.Assembly] = true;
-                    m_scripter.FormatProvider.Options.Load[SqlObjClass.Script] = true;
                     m_scripter.FormatProvider.Options.Load[SqlObjClass.Trigger] = true;
-                    // Constraints are the only object class turned off here; assemblies, scripts
-                    // and triggers are loaded explicitly.
-                    m_scripter.FormatProvider.Options.Load[SqlObjClass.Constraint] = false;
                     // If Init or Reload throws, m_scripter is cleared before rethrowing, so the
                     // next access builds and loads a fresh scripter instead of reusing a
                     // half-initialised one.
                     try
                     {
-                        m_scripter.Init(conn);
+                        m_scripter.Init(new System.Data.SqlClient.SqlConnection(conn.ConnectionString));
                         m_scripter.Reload();
                     }
                     catch
@@ -844,7 +840,7 @@ ORDER BY
         /// <summary>Gets current status of the SQL database</summary>
         public DatabaseStatus Status
         {
-            get { return SmoDatabase.Status; }
+            get { return (DatabaseStatus)SmoDatabase.Status; }
         }
 
         /// <summary>Gets stored procedures</summary>

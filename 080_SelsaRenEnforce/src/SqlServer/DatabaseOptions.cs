@@ -303,7 +303,7 @@ namespace SelsaRen.Enforce.SqlServer
         /// </summary>
         public DatabaseUserAccess UserAccess
         {
-            get { return smoOptions.UserAccess; }
+            get { return (DatabaseUserAccess)smoOptions.UserAccess; }
         }
     }
 }

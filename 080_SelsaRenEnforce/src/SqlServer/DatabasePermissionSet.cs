@@ -1,6 +1,5 @@
 using System;
 using sSmo = Microsoft.SqlServer.Management.Smo;
-using DatabasePermission = Microsoft.SqlServer.Management.Smo.DatabasePermission;
 namespace SelsaRen.Enforce.SqlServer
 {
     public sealed class DatabasePermissionSet : PermissionSetBase

@@ -29,7 +29,7 @@ namespace SelsaRen.Enforce.SqlServer
             // empty for callers that fill it themselves.
             if (populateFromDatabase)
             foreach (Sql2005Role role in aDatabase.Scripter.Roles)
-                if (role.ObjectClass == SqlObjClass.SQL_USERROLE)
+                if (role.ObjectClass == SqlObjClass.Role)
                     this.Add(new DatabaseRole(role, aDatabase));
         }
         //-------------------------------------------------------------------

@@ -18,12 +18,12 @@ namespace SelsaRen.Enforce.SqlServer
 
 		public EndpointState EndpointState
 		{
-			get { return smoEndpoint.EndpointState; }
+			get { return (EndpointState)smoEndpoint.EndpointState; }
 		}
 
 		public EndpointType EndpointType
 		{
-			get { return smoEndpoint.EndpointType; }
+			get { return (EndpointType)smoEndpoint.EndpointType; }
 		}
 
 		public int ID
@@ -53,7 +53,7 @@ namespace SelsaRen.Enforce.SqlServer
 
 		public ProtocolType ProtocolType
 		{
-			get { return smoEndpoint.ProtocolType; }
+			get { return (ProtocolType)smoEndpoint.ProtocolType; }
 		}
 
 		/// <summary>

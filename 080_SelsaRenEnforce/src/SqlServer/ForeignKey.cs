@@ -87,7 +87,7 @@ namespace SelsaRen.Enforce.SqlServer
         /// </summary>
         public ForeignKeyAction DeleteAction
         {
-            get { return SmoForeignKey.DeleteAction; }
+            get { return (ForeignKeyAction)SmoForeignKey.DeleteAction; }
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace SelsaRen.Enforce.SqlServer
         /// </summary>
         public ForeignKeyAction UpdateAction
         {
-            get { return SmoForeignKey.UpdateAction; }
+            get { return (ForeignKeyAction)SmoForeignKey.UpdateAction; }
         }
 
         #region IScriptable Members

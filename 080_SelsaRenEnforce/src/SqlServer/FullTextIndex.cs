@@ -65,7 +65,7 @@ namespace SelsaRen.Enforce.SqlServer
                         return ChangeTracking.Off;
                 }
 
-                return SmoIndex.ChangeTracking;
+                return (ChangeTracking)SmoIndex.ChangeTracking;
             }
         }
 
@@ -174,7 +174,7 @@ namespace SelsaRen.Enforce.SqlServer
         public IndexPopulationStatus PopulationStatus
         {
             // Has no version guard, unlike the counters, so it always queries SMO.
-            get { return SmoIndex.PopulationStatus; }
+            get { return (IndexPopulationStatus)SmoIndex.PopulationStatus; }
         }
 
         /// <summary>
@@ -232,7 +232,7 @@ namespace SelsaRen.Enforce.SqlServer
             {
                 if (!Parent.Parent.Parent.IsSql2008OrGreater) return StopListOption.Off;
 
-                return SmoIndex.StopListOption;
+                return (StopListOption)SmoIndex.StopListOption;
             }
         }
 

@@ -179,7 +179,7 @@ namespace SelsaRen.Enforce.SqlServer
 		{
 			get
 			{
-				return SmoIndex.IndexKeyType;
+				return (IndexKeyType)SmoIndex.IndexKeyType;
 			}
 		}
 		public bool IsClustered
@@ -264,28 +264,28 @@ namespace SelsaRen.Enforce.SqlServer
 			get
 			{
 				// Servers older than 2008 report SpatialGeoLevelSize.None for every grid level.
-				return Parent.Parent.Parent.IsSql2008OrGreater ? SmoIndex.Level1Grid : SpatialGeoLevelSize.None;
+				return Parent.Parent.Parent.IsSql2008OrGreater ? (SpatialGeoLevelSize)SmoIndex.Level1Grid : SpatialGeoLevelSize.None;
 			}
 		}
 		public SpatialGeoLevelSize Level2Grid
 		{
 			get
 			{
-				return Parent.Parent.Parent.IsSql2008OrGreater ? SmoIndex.Level2Grid : SpatialGeoLevelSize.None;
+				return Parent.Parent.Parent.IsSql2008OrGreater ? (SpatialGeoLevelSize)SmoIndex.Level2Grid : SpatialGeoLevelSize.None;
 			}
 		}
 		public SpatialGeoLevelSize Level3Grid
 		{
 			get
 			{
-				return Parent.Parent.Parent.IsSql2008OrGreater ? SmoIndex.Level3Grid : SpatialGeoLevelSize.None;
+				return Parent.Parent.Parent.IsSql2008OrGreater ? (SpatialGeoLevelSize)SmoIndex.Level3Grid : SpatialGeoLevelSize.None;
 			}
 		}
 		public SpatialGeoLevelSize Level4Grid
 		{
 			get
 			{
-				return Parent.Parent.Parent.IsSql2008OrGreater ? SmoIndex.Level4Grid : SpatialGeoLevelSize.None;
+				return Parent.Parent.Parent.IsSql2008OrGreater ? (SpatialGeoLevelSize)SmoIndex.Level4Grid : SpatialGeoLevelSize.None;
 			}
 		}
 		public int MaximumDegreeOfParallelism
@@ -365,7 +365,7 @@ namespace SelsaRen.Enforce.SqlServer
 		{
 			get
 			{
-				return Parent.Parent.Parent.IsSql2005OrGreater ? SmoIndex.SecondaryXmlIndexType : SecondaryXmlIndexType.None;
+				return Parent.Parent.Parent.IsSql2005OrGreater ? (SecondaryXmlIndexType)SmoIndex.SecondaryXmlIndexType : SecondaryXmlIndexType.None;
 			}
 		}
 		internal Microsoft.SqlServer.Management.Smo.Index SmoIndex
@@ -411,7 +411,7 @@ namespace SelsaRen.Enforce.SqlServer
 		{
 			get
 			{
-				return Parent.Parent.Parent.IsSql2008OrGreater ? SmoIndex.SpatialIndexType : SpatialIndexType.None;
+				return Parent.Parent.Parent.IsSql2008OrGreater ? (SpatialIndexType)SmoIndex.SpatialIndexType : SpatialIndexType.None;
 			}
 		}
 

@@ -186,7 +186,7 @@ namespace SelsaRen.Enforce.SqlServer
 			get
 			{
 				// The SMO value is returned as the SqlMetaData access type in the same way.
-				return SmoLogin.WindowsLoginAccessType;
+				return (SqlMetaData.WindowsLoginAccessType)SmoLogin.WindowsLoginAccessType;
 			}
 		}
 		/// <summary>

@@ -19,7 +19,7 @@ namespace SelsaRen.Enforce.SqlServer
 		/// permissions overlap the filter, so a filter that overlaps nothing gives an empty array.
 		/// A null infos array throws NullReferenceException.
 		/// </summary>
-		internal static ObjectPermissionInfo[] CreateFromSmo(Microsoft.SqlServer.Management.Smo.ObjectPermissionInfo[] infos, ObjectPermissionSet filter)
+		internal static ObjectPermissionInfo[] CreateFromSmo(Microsoft.SqlServer.Management.Smo.ObjectPermissionInfo[] infos, ObjectPermissionSet filter = null)
 		{
 			ObjectPermissionInfo[] ret;
 

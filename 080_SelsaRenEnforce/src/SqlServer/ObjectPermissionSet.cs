@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using ObjectPermission = Microsoft.SqlServer.Management.Smo.ObjectPermission;
 
 namespace SelsaRen.Enforce.SqlServer
 {

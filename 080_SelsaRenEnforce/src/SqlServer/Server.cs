@@ -190,7 +190,7 @@ namespace SelsaRen.Enforce.SqlServer
 
         public AssemblySecurityLevel AssemblySecurityLevel
         {
-            get { return this.SmoSqlAssembly.AssemblySecurityLevel; }
+            get { return (AssemblySecurityLevel)this.SmoSqlAssembly.AssemblySecurityLevel; }
         }
 
         public DateTime CreateDate
@@ -766,7 +766,7 @@ namespace SelsaRen.Enforce.SqlServer
                 // SMO object.
                 if (!this.Parent.Parent.IsSql2005OrGreater)
                     return ExecutionContext.Caller;
-                return this.SmoStoredProcedure.ExecutionContext;
+                return (ExecutionContext)this.SmoStoredProcedure.ExecutionContext;
             }
         }
 

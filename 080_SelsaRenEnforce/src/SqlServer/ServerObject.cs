@@ -76,6 +76,11 @@ namespace SelsaRen.Enforce.SqlServer
 
         public override SqlObjectTypeScope SqlObjectType => SqlObjectTypeScope.Server;
 
+        /// <summary>
+        /// The login the connection runs as.
+        /// </summary>
+        public string TrueLogin => SmoServer.ConnectionContext.TrueLogin;
+
         public ServerDdlTriggerCollection Triggers => triggers ?? (triggers = new ServerDdlTriggerCollection(this));
 
         public override string ToString()

@@ -1,5 +1,4 @@
 using System;
-using ServerPermission = Microsoft.SqlServer.Management.Smo.ServerPermission;
 
 namespace SelsaRen.Enforce.SqlServer;
 

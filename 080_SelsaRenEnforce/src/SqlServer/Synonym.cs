@@ -79,7 +79,7 @@ namespace SelsaRen.Enforce.SqlServer
         {
             get
             {
-                return SmoSynonym.BaseType;
+                return (SynonymBaseType)SmoSynonym.BaseType;
             }
         }
 

@@ -317,7 +317,7 @@ namespace SelsaRen.Enforce.SqlServer
                     // from the server.
                     return LockEscalationType.Disable;
                 }
-                return SmoTable.LockEscalation;
+                return (LockEscalationType)SmoTable.LockEscalation;
             }
         }
         public int MaximumDegreeOfParallelism

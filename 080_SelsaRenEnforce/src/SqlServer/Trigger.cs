@@ -115,7 +115,7 @@ namespace SelsaRen.Enforce.SqlServer
         {
             get
             {
-                return SmoTrigger.DeleteOrder;
+                return (SqlMetaData.TriggerExecOrder)SmoTrigger.DeleteOrder;
             }
         }
 
@@ -129,7 +129,7 @@ namespace SelsaRen.Enforce.SqlServer
                     // Caller is returned as a fixed default for servers that predate EXECUTE AS.
                     return ExecutionContext.Caller;
                 }
-                return SmoTrigger.ExecutionContext;
+                return (ExecutionContext)SmoTrigger.ExecutionContext;
             }
         }
 
@@ -171,7 +171,7 @@ namespace SelsaRen.Enforce.SqlServer
         {
             get
             {
-                return SmoTrigger.ImplementationType;
+                return (SqlMetaData.ImplementationType)SmoTrigger.ImplementationType;
             }
         }
 
@@ -184,7 +184,7 @@ namespace SelsaRen.Enforce.SqlServer
         {
             get
             {
-                return SmoTrigger.InsertOrder;
+                return (SqlMetaData.TriggerExecOrder)SmoTrigger.InsertOrder;
             }
         }
 
@@ -301,7 +301,7 @@ namespace SelsaRen.Enforce.SqlServer
         {
             get
             {
-                return SmoTrigger.UpdateOrder;
+                return (SqlMetaData.TriggerExecOrder)SmoTrigger.UpdateOrder;
             }
         }
 

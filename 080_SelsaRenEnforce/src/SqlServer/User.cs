@@ -204,7 +204,7 @@ namespace SelsaRen.Enforce.SqlServer
         {
             get
             {
-                return SmoUser.UserType;
+                return (SqlMetaData.UserType)SmoUser.UserType;
             }
         }
 

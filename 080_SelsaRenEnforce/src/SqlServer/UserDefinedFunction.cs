@@ -123,7 +123,7 @@ namespace SelsaRen.Enforce.SqlServer
                         }
                         else
                         {
-                            dataType = new DataType(ScripterFunction.ReturnParameter, Database);
+                            dataType = new DataType((Sql2005Parameter)ScripterFunction.ReturnParameter, Database);
                         }
                     }
                 }
@@ -138,7 +138,7 @@ namespace SelsaRen.Enforce.SqlServer
                             }
                             else
                             {
-                                dataType = new DataType(ScripterFunction.ReturnParameter, Database);
+                                dataType = new DataType((Sql2005Parameter)ScripterFunction.ReturnParameter, Database);
                             }
                         }
                     }

@@ -383,11 +383,11 @@ namespace SelsaRen.Enforce.SqlServer
 
 		public string Grantee => smoPermission.Grantee;
 
-		public PrincipalType GranteeType => smoPermission.GranteeType;
+		public PrincipalType GranteeType => (PrincipalType)smoPermission.GranteeType;
 
 		public string Grantor => smoPermission.Grantor;
 
-		public PrincipalType GrantorType => smoPermission.GrantorType;
+		public PrincipalType GrantorType => (PrincipalType)smoPermission.GrantorType;
 
 		public int ObjectID => smoPermission.ObjectID;
 
@@ -395,7 +395,7 @@ namespace SelsaRen.Enforce.SqlServer
 
 		public string ObjectSchema => smoPermission.ObjectSchema;
 
-		public PermissionState PermissionState => smoPermission.PermissionState;
+		public PermissionState PermissionState => (PermissionState)smoPermission.PermissionState;
 
 		internal PermissionInfo(Microsoft.SqlServer.Management.Smo.PermissionInfo pi)
 		{

@@ -15,6 +15,7 @@ using System.Net;
 using System.Security.Principal;
 using System.Text;
 using System.Threading;
+using Rule = SelsaRen.Enforce.SqlServer.Rule;
 
 namespace SelsaRen.Enforce.Engine.Model
 {
@@ -664,7 +665,7 @@ namespace SelsaRen.Enforce.Engine.Model
 		{
 			// An unknown resultset ID throws KeyNotFoundException.
 			Resultset aResultSet = resultsets[aResultsetID];
-			XmlCustomDocument exportXML = aResultSet.ExportToXML(items, exportFlags);
+			System.Xml.XmlDocument exportXML = aResultSet.ExportToXML(items, exportFlags);
 			exportXML.Save(aFileName);
 		}
 

@@ -70,22 +70,28 @@ namespace SelsaRen.Enforce.Engine.Model
 			set { ExtendedProperties["FailThreshold"] = value.ToString(); }
 		}
 
-		public uint VersionMajor
+		public ushort VersionMajor
 		{
-			get { return uint.Parse(GetProperty("VersionMajor", "0")); }
+			get { return ushort.Parse(GetProperty("VersionMajor", "0")); }
 			set { ExtendedProperties["VersionMajor"] = value.ToString(); }
 		}
 
-		public uint VersionMinor
+		public ushort VersionMinor
 		{
-			get { return uint.Parse(GetProperty("VersionMinor", "0")); }
+			get { return ushort.Parse(GetProperty("VersionMinor", "0")); }
 			set { ExtendedProperties["VersionMinor"] = value.ToString(); }
 		}
 
-		public uint VersionRevision
+		public ushort VersionRevision
 		{
-			get { return uint.Parse(GetProperty("VersionRevision", "0")); }
+			get { return ushort.Parse(GetProperty("VersionRevision", "0")); }
 			set { ExtendedProperties["VersionRevision"] = value.ToString(); }
+		}
+
+		public bool VersionAutoInc
+		{
+			get { return bool.Parse(GetProperty("VersionAutoInc", "true")); }
+			set { ExtendedProperties["VersionAutoInc"] = value.ToString(); }
 		}
 
 		/// <summary>
@@ -100,6 +106,21 @@ namespace SelsaRen.Enforce.Engine.Model
 		{
 			object value = ExtendedProperties[name];
 			return value == null ? defaultValue : value.ToString();
+		}
+
+		/// <summary>
+		/// The rules of the row's dataset whose column holds the given id.
+		/// </summary>
+		static RuleRow[] RulesWith(DataRow row, string column, int id)
+		{
+			DsRulebase ds = (DsRulebase)row.Table.DataSet;
+			System.Collections.Generic.List<RuleRow> result = new System.Collections.Generic.List<RuleRow>();
+			foreach (RuleRow rule in ds.Rule.Rows)
+			{
+				if (rule.RowState != DataRowState.Deleted && !rule.IsNull(column) && (int)rule[column] == id)
+					result.Add(rule);
+			}
+			return result.ToArray();
 		}
 
 		static DataColumn AutoId(string name)
@@ -145,6 +166,11 @@ namespace SelsaRen.Enforce.Engine.Model
 				Columns.Add("rule_IsArguments", typeof(string));
 				Columns.Add("rule_ArgDescription", typeof(string));
 				PrimaryKey = new[] { id };
+			}
+
+			public int Count
+			{
+				get { return Rows.Count; }
 			}
 
 			public RuleRow this[int index]
@@ -247,6 +273,11 @@ namespace SelsaRen.Enforce.Engine.Model
 				PrimaryKey = new[] { id };
 			}
 
+			public int Count
+			{
+				get { return Rows.Count; }
+			}
+
 			public CategoryRow this[int index]
 			{
 				get { return (CategoryRow)Rows[index]; }
@@ -290,6 +321,11 @@ namespace SelsaRen.Enforce.Engine.Model
 			public int category_id { get { return (int)this["category_id"]; } set { this["category_id"] = value; } }
 			public string category_name { get { return IsNull("category_name") ? string.Empty : (string)this["category_name"]; } set { this["category_name"] = value; } }
 			public string category_desc { get { return IsNull("category_desc") ? string.Empty : (string)this["category_desc"]; } set { this["category_desc"] = value; } }
+
+			public RuleRow[] GetRuleRows()
+			{
+				return RulesWith(this, "rule_category", category_id);
+			}
 		}
 
 		#endregion
@@ -310,6 +346,11 @@ namespace SelsaRen.Enforce.Engine.Model
 				Columns.Add("severity_stop_enabled", typeof(bool));
 				Columns.Add("severity_stop_count", typeof(int));
 				PrimaryKey = new[] { id };
+			}
+
+			public int Count
+			{
+				get { return Rows.Count; }
 			}
 
 			public SeverityRow this[int index]
@@ -359,6 +400,11 @@ namespace SelsaRen.Enforce.Engine.Model
 			public int severity_impact { get { return IsNull("severity_impact") ? 0 : (int)this["severity_impact"]; } set { this["severity_impact"] = value; } }
 			public bool severity_stop_enabled { get { return !IsNull("severity_stop_enabled") && (bool)this["severity_stop_enabled"]; } set { this["severity_stop_enabled"] = value; } }
 			public int severity_stop_count { get { return IsNull("severity_stop_count") ? 0 : (int)this["severity_stop_count"]; } set { this["severity_stop_count"] = value; } }
+
+			public RuleRow[] GetRuleRows()
+			{
+				return RulesWith(this, "rule_severity", severity_id);
+			}
 		}
 
 		#endregion
@@ -376,6 +422,11 @@ namespace SelsaRen.Enforce.Engine.Model
 				Columns.Add(id);
 				Columns.Add("objtype_name", typeof(string));
 				PrimaryKey = new[] { id };
+			}
+
+			public int Count
+			{
+				get { return Rows.Count; }
 			}
 
 			public ObjectTypeRow this[int index]
@@ -420,6 +471,11 @@ namespace SelsaRen.Enforce.Engine.Model
 
 			public int objtype_id { get { return (int)this["objtype_id"]; } set { this["objtype_id"] = value; } }
 			public string objtype_name { get { return IsNull("objtype_name") ? string.Empty : (string)this["objtype_name"]; } set { this["objtype_name"] = value; } }
+
+			public RuleRow[] GetRuleRows()
+			{
+				return RulesWith(this, "rule_objtype", objtype_id);
+			}
 		}
 
 		#endregion

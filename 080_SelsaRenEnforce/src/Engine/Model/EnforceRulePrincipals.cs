@@ -225,7 +225,7 @@ namespace SelsaRen.Enforce.Engine.Model
 				}
 
 				ApplicationException appException = new ApplicationException(message, exception);
-				Logger.Exception(appException);
+				Common.Logging.Logger.Exception(appException);
 				throw appException;
 			}
 		}

@@ -69,7 +69,7 @@ namespace SelsaRen.Enforce.Engine.Model
         {
             get
             {
-                return this.operationType != LoggerOperationType.Disabled;
+                return this.operationType != LoggerOperationType.DoNotLog;
             }
         }
 
@@ -117,7 +117,7 @@ namespace SelsaRen.Enforce.Engine.Model
 
             switch (this.operationType)
             {
-                case LoggerOperationType.Disabled:
+                case LoggerOperationType.DoNotLog:
                     {
                         break;
                     }

@@ -713,7 +713,7 @@ namespace SelsaRen.Enforce.Engine.Model
                 }
                 catch (Exception ex)
                 {
-                    Logger.Exception(ex);
+                    Common.Logging.Logger.Exception(ex);
                     // Any parse error is logged and rethrown as an EnforceException, leaving the
                     // lists partly filled.
                     throw new EnforceException("Ignore rules file error: " + ex.Message);

@@ -324,7 +324,7 @@ namespace SelsaRen.Enforce.Engine.Model
 		{
 			get
 			{
-				if (Controller.Instance.Application == EnforceApplication.Instance)
+				if (Controller.Instance.Application == Controller.EngineApplication.SelsaRenEnforce)
 				{
 					if (owner == null)
 					{

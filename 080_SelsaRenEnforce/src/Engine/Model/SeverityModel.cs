@@ -21,7 +21,7 @@ namespace SelsaRen.Enforce.Engine.Model
 
 		public bool StopViolationsCountEnabled { get; set; }
 
-		public int StopViolationsCount { get; set; }
+		public uint StopViolationsCount { get; set; }
 
 		/// <summary>
 		/// The controller's rules that point at this very severity, gathered on first read.
@@ -59,7 +59,7 @@ namespace SelsaRen.Enforce.Engine.Model
 			this.ImageIndex = severityRow.severity_image;
 			this.Impact = (uint)severityRow.severity_impact;
 			this.StopViolationsCountEnabled = severityRow.severity_stop_enabled;
-			this.StopViolationsCount = severityRow.severity_stop_count;
+			this.StopViolationsCount = (uint)severityRow.severity_stop_count;
 		}
 
 		internal override void Save(DataSet ds)
@@ -75,7 +75,7 @@ namespace SelsaRen.Enforce.Engine.Model
 			row.severity_image = this.ImageIndex;
 			row.severity_impact = (int)this.Impact;
 			row.severity_stop_enabled = this.StopViolationsCountEnabled;
-			row.severity_stop_count = this.StopViolationsCount;
+			row.severity_stop_count = (int)this.StopViolationsCount;
 			if (row.RowState == DataRowState.Detached)
 			{
 				dsRulebase.Severity.AddSeverityRow(row);

@@ -32,7 +32,7 @@ namespace SelsaRen.Enforce.SqlServer.Broker
 		/// <summary>
 		/// Gets the activation context of the service queue
 		/// </summary>
-		public ActivationExecutionContext ActivationExecutionContext => SmoQueue.ActivationExecutionContext;
+		public ActivationExecutionContext ActivationExecutionContext => (ActivationExecutionContext)SmoQueue.ActivationExecutionContext;
 
 		/// <summary>
 		/// Gets the create date of the service queue
