@@ -6,8 +6,9 @@ namespace SelsaRen.Enforce.Engine.Model
 {
 	/// <summary>
 	/// The rule base as a typed DataSet: rules, categories, severities and object types, with the
-	/// author and version values kept in the dataset's extended properties. Ids are
-	/// auto-incremented, so a row added without an id gets the next free one.
+	/// author, threshold and version values in the one row of its Info table, so that they are
+	/// written and read with the rest of the XML. Ids are auto-incremented, so a row added without
+	/// an id gets the next free one.
 	/// </summary>
 	[Serializable]
 	public class DsRulebase : DataSet
@@ -19,6 +20,12 @@ namespace SelsaRen.Enforce.Engine.Model
 			Tables.Add(new CategoryDataTable());
 			Tables.Add(new SeverityDataTable());
 			Tables.Add(new ObjectTypeDataTable());
+			DataTable info = new DataTable("Info");
+			foreach (string name in new[] { "AuthorName", "AuthorCompany", "AuthorLegal", "FailThreshold", "VersionMajor", "VersionMinor", "VersionRevision", "VersionAutoInc" })
+			{
+				info.Columns.Add(name, typeof(string));
+			}
+			Tables.Add(info);
 		}
 
 		protected DsRulebase(SerializationInfo info, StreamingContext context)
@@ -49,49 +56,49 @@ namespace SelsaRen.Enforce.Engine.Model
 		public string AuthorName
 		{
 			get { return GetProperty("AuthorName", string.Empty); }
-			set { ExtendedProperties["AuthorName"] = value; }
+			set { SetProperty("AuthorName", value); }
 		}
 
 		public string AuthorCompany
 		{
 			get { return GetProperty("AuthorCompany", string.Empty); }
-			set { ExtendedProperties["AuthorCompany"] = value; }
+			set { SetProperty("AuthorCompany", value); }
 		}
 
 		public string AuthorLegal
 		{
 			get { return GetProperty("AuthorLegal", string.Empty); }
-			set { ExtendedProperties["AuthorLegal"] = value; }
+			set { SetProperty("AuthorLegal", value); }
 		}
 
 		public uint FailThreshold
 		{
 			get { return uint.Parse(GetProperty("FailThreshold", "0")); }
-			set { ExtendedProperties["FailThreshold"] = value.ToString(); }
+			set { SetProperty("FailThreshold", value.ToString()); }
 		}
 
 		public ushort VersionMajor
 		{
 			get { return ushort.Parse(GetProperty("VersionMajor", "0")); }
-			set { ExtendedProperties["VersionMajor"] = value.ToString(); }
+			set { SetProperty("VersionMajor", value.ToString()); }
 		}
 
 		public ushort VersionMinor
 		{
 			get { return ushort.Parse(GetProperty("VersionMinor", "0")); }
-			set { ExtendedProperties["VersionMinor"] = value.ToString(); }
+			set { SetProperty("VersionMinor", value.ToString()); }
 		}
 
 		public ushort VersionRevision
 		{
 			get { return ushort.Parse(GetProperty("VersionRevision", "0")); }
-			set { ExtendedProperties["VersionRevision"] = value.ToString(); }
+			set { SetProperty("VersionRevision", value.ToString()); }
 		}
 
 		public bool VersionAutoInc
 		{
 			get { return bool.Parse(GetProperty("VersionAutoInc", "true")); }
-			set { ExtendedProperties["VersionAutoInc"] = value.ToString(); }
+			set { SetProperty("VersionAutoInc", value.ToString()); }
 		}
 
 		/// <summary>
@@ -104,8 +111,18 @@ namespace SelsaRen.Enforce.Engine.Model
 
 		string GetProperty(string name, string defaultValue)
 		{
-			object value = ExtendedProperties[name];
-			return value == null ? defaultValue : value.ToString();
+			DataTable info = Tables["Info"];
+			if (info.Rows.Count == 0 || info.Rows[0].IsNull(name))
+				return defaultValue;
+			return (string)info.Rows[0][name];
+		}
+
+		void SetProperty(string name, string value)
+		{
+			DataTable info = Tables["Info"];
+			if (info.Rows.Count == 0)
+				info.Rows.Add(info.NewRow());
+			info.Rows[0][name] = value;
 		}
 
 		/// <summary>

@@ -1,0 +1,56 @@
+using System;
+using System.CodeDom.Compiler;
+using System.IO;
+using System.Linq;
+using SelsaRen.Common.Misc;
+using SelsaRen.Enforce.Engine.Model;
+using SelsaRen.Enforce.ScriptingHost;
+using SelsaRen.Enforce.SqlMetaData;
+using Xunit;
+
+namespace Manage.Tests
+{
+	public class EnforceTests
+	{
+		[Fact]
+		public void RuleBaseSavedAsProjectLoadsBackAndItsConditionCompiles()
+		{
+			ProductInfo.Instance.Initialize(SelsaRenProductId.Manage, new Version(1, 0, 0, 0));
+			Controller c = Controller.Instance;
+			c.Application = Controller.EngineApplication.SelsaRenManage;
+			c.StartNewProject();
+			SeverityModel high = c.Update((SeverityModel)null, "High", 0, "Fix first", 10);
+			Category naming = c.Update((Category)null, "Naming", "Object names");
+			SqlObjectType databaseType = c.ObjectTypes.GetByID((int)SqlObjectTypeScope.Database);
+			EnforceRulePrincipal rule = c.Rules.NewItem;
+			c.Update(rule, "No sp_ prefix", databaseType, naming, high, 5, true, "desc", "advice",
+				"if (ActiveObject.Name.StartsWith(\"sp_\")) RaiseViolation(\"prefix\");", ConditionLanguage.CSharp,
+				false, false, true, true, true, true, true, true, true, true, string.Empty);
+
+			string file = Path.Combine(Path.GetTempPath(), "enforce-" + Guid.NewGuid().ToString("N") + "." + c.Project.CurrentExt);
+			try
+			{
+				c.Project.Save(file);
+				c.StartNewProject();
+				Assert.Empty(c.Rules);
+
+				Assert.True(c.LoadProject(file));
+				EnforceRulePrincipal loaded = c.Rules.Cast<EnforceRulePrincipal>().Single();
+				Assert.Equal("No sp_ prefix", loaded.Name);
+				Assert.Equal("High", loaded.SeverityValue.Name);
+				Assert.Equal(10u, loaded.SeverityValue.Impact);
+				Assert.Equal("Naming", loaded.Category.Name);
+				Assert.Equal(SqlObjectTypeScope.Database, loaded.ObjectTypeValue);
+
+				CompilerErrorCollection errors;
+				Assert.True(c.CanCompile(loaded, loaded.Condition, ConditionLanguage.CSharp, SqlObjectTypeScope.Database, out errors));
+				Assert.False(c.CanCompile(loaded, "ActiveObject.NoSuchMember();", ConditionLanguage.CSharp, SqlObjectTypeScope.Database, out errors));
+				Assert.NotEmpty(errors);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+	}
+}
