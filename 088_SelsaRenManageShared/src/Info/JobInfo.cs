@@ -203,7 +203,7 @@ namespace SelsaRen.Manage.Shared.Info
             if (healthCommand != null)
             {
                 Controller controller = Controller.Instance;
-                controller.Application = Controller.EngineApplication.ManagementStudio;
+                controller.Application = Controller.EngineApplication.SelsaRenManage;
                 var rulesFile = RunRulesUtils.Instance.GetAllHealthCheckRulesFilePath();
                 controller.LoadProject(rulesFile);
                 var allRules = controller.Rules.ToList();

@@ -152,7 +152,7 @@ namespace SelsaRen.Manage.Shared.Info.Commands
                 CommandTargetInfo = "Health check";
                 dc.Initialize();
                 // The application must be set before the project is loaded.
-                dc.Application = Controller.EngineApplication.ServerHealthcheck;
+                dc.Application = Controller.EngineApplication.SelsaRenManage;
                 //Load project
                 string rulePath = RunRulesUtils.Instance.GetAllHealthCheckRulesFilePath();
                 dc.LoadProject(rulePath);
@@ -240,7 +240,7 @@ namespace SelsaRen.Manage.Shared.Info.Commands
             }
             catch (Exception ex)
             {
-                Logger.Exception(ex);
+                Common.Logging.Logger.Exception(ex);
                 Message = ex.Message;
                 return JobResultEnum.Fail;
             }

@@ -21,7 +21,7 @@ namespace SelsaRen.Manage.Shared.Telemetry.Helpers.Base
         /// <summary>
         /// Every helper sends through the one shared Telemetry instance.
         /// </summary>
-        public Telemetry Telemetry => Telemetry.Instance;
+        public Common.ReactiveTelemetry.Telemetry Telemetry => Common.ReactiveTelemetry.Telemetry.Instance;
 
         /// <summary>
         /// Does nothing by default; subclasses override it to send data.
