@@ -52,5 +52,26 @@ namespace Manage.Tests
 				File.Delete(file);
 			}
 		}
+
+		[Fact]
+		public void RuleBaseEditsRejectDuplicateNamesAndOverlongRuleNames()
+		{
+			ProductInfo.Instance.Initialize(SelsaRenProductId.Manage, new Version(1, 0, 0, 0));
+			Controller c = Controller.Instance;
+			c.Application = Controller.EngineApplication.SelsaRenManage;
+			c.StartNewProject();
+			SeverityModel high = c.Update((SeverityModel)null, "High", 0, "Fix first", 10);
+			Category naming = c.Update((Category)null, "Naming", "Object names");
+
+			EnforceException duplicate = Assert.Throws<EnforceException>(() => c.Update((SeverityModel)null, "High", 1, "again", 5));
+			Assert.Equal(RunResultScope.Model, duplicate.Scope);
+			Assert.Throws<EnforceException>(() => c.Update((Category)null, "Naming", "again"));
+			Assert.Single(c.Severities);
+
+			SqlObjectType serverType = c.ObjectTypes.GetByID((int)SqlObjectTypeScope.Server);
+			Assert.Throws<EnforceException>(() => c.Update(c.Rules.NewItem, new string('x', 65), serverType, naming, high, 1, true,
+				"", "", "PassCriteria();", ConditionLanguage.CSharp, false, false, false, false, false, false, false, false, false, false, string.Empty));
+			Assert.Empty(c.Rules);
+		}
 	}
 }
