@@ -423,9 +423,25 @@ namespace SelsaRen.Common.GrammarParser.Tokens
     /// As FindToken(symbolIds), entering only nonterminals in enterIds (all when null) and none
     /// in notEnterIds
     /// </summary>
-    public Token FindToken(int[] symbolIds, int[] enterIds, int[] notEnterIds)
+    public Token FindToken(int[] symbolIds, int[] enterIds, params int[] notEnterIds)
     {
       return FirstOrNull(TokenHelper.FindTokens(this, symbolIds, true, enterIds, notEnterIds, false, true));
+    }
+
+    /// <summary>
+    /// As FindToken(symbolIds, enterIds, notEnterIds) for one symbol
+    /// </summary>
+    public Token FindToken(int symbolId, int[] notEnterIds, int[] enterIds)
+    {
+      return FindToken(new[] { symbolId }, enterIds, notEnterIds);
+    }
+
+    /// <summary>
+    /// As FindToken(symbolIds), entering no nonterminal in notEnterIds
+    /// </summary>
+    public Token FindToken(int[] symbolIds, int[] notEnterIds)
+    {
+      return FindToken(symbolIds, null, notEnterIds);
     }
 
     /// <summary>
@@ -448,9 +464,25 @@ namespace SelsaRen.Common.GrammarParser.Tokens
     /// As FindTokens(symbolIds), entering only nonterminals in enterIds (all when null) and none
     /// in notEnterIds
     /// </summary>
-    public List<Token> FindTokens(int[] symbolIds, int[] enterIds, int[] notEnterIds)
+    public List<Token> FindTokens(int[] symbolIds, int[] enterIds, params int[] notEnterIds)
     {
       return TokenHelper.FindTokens(this, symbolIds, true, enterIds, notEnterIds, false, false);
+    }
+
+    /// <summary>
+    /// As FindTokens(symbolIds, enterIds, notEnterIds) for one symbol
+    /// </summary>
+    public List<Token> FindTokens(int symbolId, int[] notEnterIds, int[] enterIds)
+    {
+      return FindTokens(new[] { symbolId }, enterIds, notEnterIds);
+    }
+
+    /// <summary>
+    /// As FindTokens(symbolIds), entering no nonterminal in notEnterIds
+    /// </summary>
+    public List<Token> FindTokens(int[] symbolIds, int[] notEnterIds)
+    {
+      return FindTokens(symbolIds, null, notEnterIds);
     }
 
     /// <summary>

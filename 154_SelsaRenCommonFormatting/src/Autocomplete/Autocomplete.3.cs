@@ -657,7 +657,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 			SplitByGoResult splitByGoResult =
 				SplitByStatementHelper.GetTerminalTokensForGoBlock(text, location, textLocation);
 
-			ObjectName currentObjectName = this.GetCurrentObjectName(
+			ObjectName currentObjectName = GetCurrentObjectName(
 					splitByGoResult.CurrentGoBlockTerminals, location);
 			if (currentObjectName != null)
 			{

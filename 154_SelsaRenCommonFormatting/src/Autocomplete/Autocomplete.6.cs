@@ -26,6 +26,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 {
     public sealed partial class Autocomplete : IDisposable
     {
+        private void AddKeywordWithSquareBracketsOrQuotes(HintCollection result, params string[] keywords)
+        {
+            AddKeywordWithSquareBracketsOrQuotes(result, (IEnumerable<string>)keywords);
+        }
+
         private void AddKeywordWithSquareBracketsOrQuotes(HintCollection result, IEnumerable<string> keywords)
         {
             CustomHintDataSource hintDataSource = new CustomHintDataSource();

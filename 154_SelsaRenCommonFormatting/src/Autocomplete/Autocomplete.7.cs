@@ -456,7 +456,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
         #region Private Methods
 
         private void AddColumnHintDataSources(HintCollection result, BaseAutoCompleteTab tab, ObjectName tableName,
-            bool addAsterisk)
+            bool addAsterisk = false)
         {
             if (result == null || tableName == null)
             {

@@ -997,7 +997,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
         /// <summary>
         /// Set parser text.
         /// </summary>
-        internal void SetPartialNameText(string name, char followingCharacter)
+        internal void SetPartialNameText(string name, char followingCharacter = '\0')
         {
             PartialName = name;
             PartialNameFollowingChar = followingCharacter;

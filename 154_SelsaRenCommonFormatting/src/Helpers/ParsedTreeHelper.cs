@@ -32,7 +32,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return CreateAliasToken(alias, false);
         }
 
-        public static void InsertToken(Token oldToken, Token newToken, bool insertAfter)
+        public static void InsertToken(Token oldToken, Token newToken, bool insertAfter = false)
         {
             // oldToken must have a parent.
             oldToken.Parent.InsertToken(oldToken, newToken, insertAfter);
@@ -333,6 +333,11 @@ namespace SelsaRen.Common.Formatting.Helpers
             return result;
         }
 
+
+        internal static List<Token> FindTokens(NonterminalToken root, int symbolId, IList<int> enter)
+        {
+            return FindTokens(root, new List<int> { symbolId }, enter, null);
+        }
 
         internal static List<Token> FindTokens(NonterminalToken root, int symbolId, IList<int> enter, IList<int> notEnter)
         {

@@ -7,6 +7,7 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Formatting.SyntaxHighlighting;
 using SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects;
 using SelsaRen.Common.Formatting.Helpers;
+using ScriptObject = SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject;
 
 namespace SelsaRen.Common.Formatting.Refactoring
 {

@@ -19,6 +19,7 @@ using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Enums;
 using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 {
     /// <summary>

@@ -24,6 +24,7 @@ using SelsaRen.Common.Refactoring.Enums;
 using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
 using ScriptObject = SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject;
 using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 {

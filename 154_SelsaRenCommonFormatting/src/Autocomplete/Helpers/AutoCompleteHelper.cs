@@ -661,7 +661,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         /// the sub-object. The second is a shorter three-level chain starting at an object level.
         /// Both use the same typed name, so each pass aligns it independently.
         /// </summary>
-        internal static void ProcessCondition(HintCollection result, string serverName, string currentDatabase, string defaultSchema, ObjectName name, bool includeCursor)
+        internal static void ProcessCondition(HintCollection result, string serverName, string currentDatabase, string defaultSchema, ObjectName name, bool includeCursor = false)
         {
             foreach (var type in new[]{
                                           HintType.Schema,
@@ -1223,7 +1223,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         /// Like ProcessCondition, but without the linked-server level. It also adds system
         /// aggregates, which a HAVING clause can use.
         /// </summary>
-        internal static void ProcessHavingCondition(HintCollection result, string serverName, string currentDatabase, string defaultSchema, ObjectName name, bool includeCursor)
+        internal static void ProcessHavingCondition(HintCollection result, string serverName, string currentDatabase, string defaultSchema, ObjectName name, bool includeCursor = false)
         {
             var types = new List<BitSet>
                             {

@@ -216,7 +216,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 				// not a schema.
 				if (objectName != null && objectName.HasOnlySchemaName &&
 					objectName.SchemaName.StartsWith("@", System.StringComparison.Ordinal) &&
-					objectName.QuoteSchema == QuoteType.None)
+					objectName.QuoteSchema == StringHelper.QuoteType.None)
 				{
 					objectName.IsVariable = true;
 				}

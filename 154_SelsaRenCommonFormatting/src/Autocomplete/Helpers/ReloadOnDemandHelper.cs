@@ -15,11 +15,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 		{
 			var subObjectClasses = new[]
 			{
-				SqlSubObjectClass.Columns,
-				SqlSubObjectClass.Indexes,
-				SqlSubObjectClass.XmlIndexes,
-				SqlSubObjectClass.Parameters,
-				SqlSubObjectClass.ForeignKeys,
+				SqlSubObjectClass.Column,
+				SqlSubObjectClass.Index,
+				SqlSubObjectClass.XmlIndex,
+				SqlSubObjectClass.Parameter,
+				SqlSubObjectClass.ForeignKey,
 				SqlSubObjectClass.Statistics
 			};
 
@@ -34,7 +34,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
 		internal static void LoadColumns(Scripting scripting)
 		{
-			ReloadSubObjects(scripting, SqlSubObjectClass.Columns);
+			ReloadSubObjects(scripting, SqlSubObjectClass.Column);
 		}
 
 		/// <summary>
@@ -53,7 +53,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
 		internal static void LoadIndexes(Scripting scripting)
 		{
-			ReloadSubObjects(scripting, SqlSubObjectClass.Indexes);
+			ReloadSubObjects(scripting, SqlSubObjectClass.Index);
 		}
 
 		/// <summary>
@@ -99,7 +99,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
 		internal static void LoadParameters(Scripting scripting)
 		{
-			ReloadSubObjects(scripting, SqlSubObjectClass.Parameters);
+			ReloadSubObjects(scripting, SqlSubObjectClass.Parameter);
 		}
 
 		internal static void LoadStatistics(Scripting scripting)
@@ -109,7 +109,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
 		internal static void LoadXmlIndexes(Scripting scripting)
 		{
-			ReloadSubObjects(scripting, SqlSubObjectClass.XmlIndexes);
+			ReloadSubObjects(scripting, SqlSubObjectClass.XmlIndex);
 		}
 
 		internal static bool NeedLoadObjectScript(ISqlObject sqlObject, Scripting scripting)
@@ -120,7 +120,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
 		internal static void ReloadForeignKeys(Scripting scripting)
 		{
-			ReloadSubObjects(scripting, SqlSubObjectClass.ForeignKeys);
+			ReloadSubObjects(scripting, SqlSubObjectClass.ForeignKey);
 		}
 
 		private static void ReloadSubObjects(Scripting scripting, SqlSubObjectClass subObjectClass)

@@ -329,7 +329,7 @@ using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
                 case SqlObjClass.Synonym:
                     return HintType.Synonym;
                 case SqlObjClass.Trigger:
-                case SqlObjClass.DdlTrigger:
+                case SqlObjClass.DDLTrigger:
                     return HintType.Trigger;
                 case SqlObjClass.AsymmetricKey:
                     return HintType.AsymmetricKey;
@@ -339,13 +339,13 @@ using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
                     return HintType.Queue;
                 case SqlObjClass.EventNotification:
                     return HintType.EventNotification;
-                case SqlObjClass.Filegroup:
+                case SqlObjClass.FileGroup:
                     return HintType.Filegroup;
                 case SqlObjClass.PartitionScheme:
                     return HintType.PartitionScheme;
                 case SqlObjClass.Assembly:
                     return HintType.Assembly;
-                case SqlObjClass.FulltextStoplist:
+                case SqlObjClass.FulltextStopList:
                     return HintType.FulltextStoplist;
                 case SqlObjClass.User:
                     return HintType.User;
@@ -357,7 +357,7 @@ using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
                     return HintType.FulltextCatalog;
                 case SqlObjClass.XmlSchemaCollection:
                     return HintType.XmlSchemaCollection;
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                     return HintType.ApplicationRole;
                 case SqlObjClass.Role:
                     return HintType.Role;

@@ -207,7 +207,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types
 		/// <summary>
 		/// Gets the aliases
 		/// </summary>
-		public Dictionary<GlobalAliasKey, string> GetAliases(string server, string database, string connString)
+		public Dictionary<GlobalAliasKey, string> GetAliases(string server, string database, string connString = null)
 		{
 			Dictionary<GlobalAliasKey, string> returnAliases = new Dictionary<GlobalAliasKey, string>();
 

@@ -76,7 +76,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types
     /// <summary>
     /// Returns child hints.
     /// </summary>
-    IEnumerable<IHint> GetChilds(HintCollection hintCollection);
+    IEnumerable<IHint> GetChilds(HintCollection hintCollection = null);
 
     /// <summary>
     /// Returns priority value to sorting hints in hint collection.

@@ -239,7 +239,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Types
                     return SqlTypes.Synonym;
                 case SqlObjClass.Credential:
                     return SqlTypes.Credential;
-                case SqlObjClass.DdlTrigger:
+                case SqlObjClass.DDLTrigger:
                     return SqlTypes.DdlTrigger;
                 case SqlObjClass.PartitionFunction:
                     return SqlTypes.PartitionFunction;
@@ -257,7 +257,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Types
                     return SqlTypes.Contract;
                 case SqlObjClass.Assembly:
                     return SqlTypes.Assembly;
-                case SqlObjClass.Filegroup:
+                case SqlObjClass.FileGroup:
                     return SqlTypes.Filegroup;
                 case SqlObjClass.Certificate:
                     return SqlTypes.Certificate;
@@ -269,7 +269,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Types
                     return SqlTypes.SymmetricKey;
                 case SqlObjClass.AsymmetricKey:
                     return SqlTypes.AsymmetricKey;
-                case SqlObjClass.FulltextStoplist:
+                case SqlObjClass.FulltextStopList:
                     return SqlTypes.FulltextStoplist;
                 case SqlObjClass.Sequence:
                     return SqlTypes.Sequence;

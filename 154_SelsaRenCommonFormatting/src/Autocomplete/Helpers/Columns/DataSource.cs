@@ -383,12 +383,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
             set { m_data[index] = value; }
         }
 
-        public System.Collections.IEnumerator GetEnumerator()
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
             return ((IEnumerable<DataSource>) this).GetEnumerator();
         }
 
-        IEnumerator<DataSource> IEnumerable<DataSource>.GetEnumerator()
+        public IEnumerator<DataSource> GetEnumerator()
         {
             return m_data.GetEnumerator();
         }

@@ -18,7 +18,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
 
         internal FindColumnsHelper(SelectMetadataHelper metadata)
         {
-            m_columnParser = new AutocompleteColumnParser(metadata);
+            m_columnParser = new AutocompleteColumnParser(metadata, new DataSource[0]);
             m_columnParser.ProcessColumnEvent = ProcessColumn;
         }
 

@@ -133,7 +133,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
                     break;
                 case (int) IndexForSymbols.TABLESOURCEWITHACTIVECTE:
                     NonterminalToken selectStatementToken =
-                        root.FindToken(Indexer.PREDICATE_SELECTSTATEMENT, Indexer.PREDICATE_CTESTATEMENT,
+                        root.FindToken(Indexer.PREDICATE_SELECTSTATEMENT, new[] { Indexer.PREDICATE_CTESTATEMENT },
                             (int[]) null) as NonterminalToken;
 
                     if (selectStatementToken != null)
@@ -306,7 +306,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
 
         private static void GenerateSelectDataForWithStatement(NonterminalToken root, SelectStatementData result)
         {
-            var cteDecls = root.FindTokens(Indexer.PREDICATE_CTEDECL, Indexer.PREDICATE_CTEELEM,
+            var cteDecls = root.FindTokens(Indexer.PREDICATE_CTEDECL, new[] { Indexer.PREDICATE_CTEELEM },
                 (int[]) null);
 
             foreach (NonterminalToken cteDecl in cteDecls)

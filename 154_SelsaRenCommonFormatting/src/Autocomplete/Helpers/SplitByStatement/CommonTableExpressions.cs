@@ -58,7 +58,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
         {
             // Each comma-separated piece becomes one common table expression; an empty piece, such
             // as one left by a trailing comma, yields no child.
-            List<List<TerminalToken>> terminalsChildsCollection = TerminalsHelper.SplitByComma(Terminals);
+            List<List<TerminalToken>> terminalsChildsCollection = TerminalsHelper.SplitByComma1(Terminals);
 
             foreach (List<TerminalToken> terminalsChildCollection in terminalsChildsCollection)
             {

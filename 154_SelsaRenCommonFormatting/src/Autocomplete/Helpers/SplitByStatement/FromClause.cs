@@ -68,7 +68,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
         {
             // Tokens up to FROM are removed, then each comma-separated part becomes one complex
             // data source; empty parts are skipped.
-            List<List<TerminalToken>> terminalsChildsCollection = TerminalsHelper.SplitByComma(TerminalsHelper.RemoveTerminalsBefore(Terminals, (int)SelsaRenMssqlTSqlConstants.Symbols.From));
+            List<List<TerminalToken>> terminalsChildsCollection = TerminalsHelper.SplitByComma1(TerminalsHelper.RemoveTerminalsBefore(Terminals, (int)SelsaRenMssqlTSqlConstants.Symbols.From));
 
             foreach (List<TerminalToken> terminalsChildCollection in terminalsChildsCollection)
             {

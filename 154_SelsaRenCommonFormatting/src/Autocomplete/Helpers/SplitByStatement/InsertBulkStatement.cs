@@ -64,8 +64,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
             // Strips everything up to INSERT and then up to BULK, so only the destination and
             // column list remain to be split.
             var terminals = TerminalsHelper.RemoveTerminalsBefore(
-                collection: TerminalsHelper.RemoveTerminalsBefore(Terminals, Keywords.INSERT),
-                searchedTerminal: Keywords.BULK);
+                TerminalsHelper.RemoveTerminalsBefore(Terminals, Keywords.INSERT),
+                Keywords.BULK);
 
             int currentClauseIndex = DESTINATION;
 

@@ -51,7 +51,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
         protected override void InternalInitializeChilds()
         {
             // This stripped list is not used; the loop below walks the full Terminals.
-            var terminals = TerminalsHelper.RemoveRoundBrackets(
+            TerminalsHelper.RemoveRoundBrackets(
                 TerminalsHelper.RemoveTerminalsBefore(
                     Terminals, Keywords.PIVOT));
 

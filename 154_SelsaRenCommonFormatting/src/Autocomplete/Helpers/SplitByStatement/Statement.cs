@@ -158,6 +158,14 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
         }
 
         /// <summary>
+        /// Text of the terminals that begin before the end location, without the template
+        /// </summary>
+        public string GenerateScript(Location endLocation)
+        {
+            return GenerateText(endLocation);
+        }
+
+        /// <summary>
         /// The template filled with the text of the terminals that begin before the end location
         /// </summary>
         public string GenerateSqlString(Location endLocation)

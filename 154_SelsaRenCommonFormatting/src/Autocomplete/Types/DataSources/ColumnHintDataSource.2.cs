@@ -33,7 +33,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         #endregion
         #region Ctor
 
-        internal ColumnHintDataSource(Autocomplete autoComplete, ObjectName tableName, bool addAsterisk)
+        internal ColumnHintDataSource(Autocomplete autoComplete, ObjectName tableName, bool addAsterisk = false)
         {
             m_autoComplete = autoComplete;
             m_tableName = tableName;

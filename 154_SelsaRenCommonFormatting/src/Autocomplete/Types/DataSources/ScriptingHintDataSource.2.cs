@@ -395,11 +395,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         private IHint GenerateHint(IScripting newScripting, SqlObject obj, bool isSchema)
         {
             SqlObjClass objType = obj.ObjectClass;
-            if (isSchema && objType == SqlObjClass.SQL_USER)
+            if (isSchema && objType == SqlObjClass.User)
             {
                 return new OwnerHint(newScripting, obj as SqlUser, this, null);
             }
-            if (objType == SqlObjClass.SQL_SCHEMA)
+            if (objType == SqlObjClass.Schema)
             {
                 return new SchemaHint(newScripting, obj as Sql2005Schema, this, null);
             }
@@ -408,7 +408,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
             {
                 return new DatabaseObjectHint(obj, dbDescription, this, null);
             }
-            if (objType == SqlObjClass.SQL_SYNONYM)
+            if (objType == SqlObjClass.Synonym)
             {
                 return new SynonymHint(obj as Sql2005Synonym, dbDescription, this, null);
             }

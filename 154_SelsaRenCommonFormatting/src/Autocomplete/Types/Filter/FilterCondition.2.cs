@@ -40,6 +40,16 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Filter
         /// Initializes a new instance of the FilterCondition class
         /// </summary>
         /// <param name="objectName">Table name</param>
+        /// <param name="inTypes">Types</param>
+        public FilterCondition(ObjectName objectName, params HintType[] inTypes)
+            : this(objectName, (IEnumerable<HintType>)inTypes)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the FilterCondition class
+        /// </summary>
+        /// <param name="objectName">Table name</param>
         /// <param name="types">List of types</param>
         public FilterCondition(ObjectName objectName, BitSet types)
         {

@@ -43,7 +43,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
             m_parentName = parentName;
             m_dbDescription = dbDescription;
         }
-        internal ColumnAliasHint(HintType hintType, HintDataSource dataSource, IHint parent, string name, string description, ObjectName parentName, DbDescription dbDescription, Scripting.SqlColumn sqlColumn, Scripting.Scripting scripting)
+        internal ColumnAliasHint(HintType hintType, HintDataSource dataSource, IHint parent, string name, string description, ObjectName parentName, DbDescription dbDescription, Scripting.SqlColumn sqlColumn = null, Scripting.Scripting scripting = null)
             : base(hintType, dataSource, parent)
         {
             m_name = Unquote(name);

@@ -5,6 +5,7 @@ using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using SelsaRen.Common.Formatting.Autocomplete.Types.DataSources;
 using SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor;
 using SelsaRen.Common.Scripting;
+using ParserContextAnalyzer = SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
 {

@@ -233,7 +233,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
         internal override bool FilterChildColumns(bool isParentChecked, string partialName, string unquotedName)
         {
             // Objects that cannot own columns pass the parent's state through unchanged.
-            if (!IsColumnedHint(HintType))
+            if (!ObjectHint.IsColumnedHint(HintType))
                 return isParentChecked;
 
             return m_columnHintsFilter.Filter(isParentChecked, partialName, unquotedName);

@@ -12,7 +12,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
 		private readonly DbDescription dbDescription;
 		private readonly SqlStatistics statistic;
 
-		public StatisticHint(DbDescription dbDescription, SqlStatistics statistic, HintDataSource dataSource, IHint parent)
+		public StatisticHint(DbDescription dbDescription, SqlStatistics statistic, HintDataSource dataSource, IHint parent = null)
 			: base(HintType.Statistics, dataSource, parent)
 		{
 			this.dbDescription = dbDescription;

@@ -96,8 +96,8 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.General
                     continue;
 
                 var symbol = isFunction
-                    ? new Symbol(FUNCTION_STATEMENT_SYMBOL_INDEX, FUNCTION_STATEMENT_SYMBOL_NAME)
-                    : new Symbol(QUERY_SYMBOL_INDEX, QUERY_SYMBOL_NAME);
+                    ? new Symbol(FUNCTION_STATEMENT_SYMBOL_INDEX, FUNCTION_STATEMENT_SYMBOL_NAME, SymbolType.Nonterminal)
+                    : new Symbol(QUERY_SYMBOL_INDEX, QUERY_SYMBOL_NAME, SymbolType.Nonterminal);
 
                 switch (statementNonterminal.FirstTokenNonComment.Symbol.Index)
                 {
@@ -148,7 +148,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.General
 
                 // The rebuilt list's comments are kept by copying them into its children, so
                 // replacing the node loses no comment text.
-                var semicolonList = new NonterminalToken(new Symbol(SEMICOLON_LIST_SYMBOL_INDEX, SEMICOLON_LIST_SYMBOL_NAME), children, false);
+                var semicolonList = new NonterminalToken(new Symbol(SEMICOLON_LIST_SYMBOL_INDEX, SEMICOLON_LIST_SYMBOL_NAME, SymbolType.Nonterminal), children, false);
                 ParsedTreeHelper.ReplaceToken(token, semicolonList);
                 var semicolon = token.Parent.FindToken(SEMICOLON_LIST_SYMBOL_INDEX);
             }
@@ -198,7 +198,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.General
             var semicolonToken = new TerminalToken(new Symbol(SEMICOLON_SYMBOL_INDEX, SEMICOLON_SYMBOL_NAME, SymbolType.Terminal), SEMICOLON_SYMBOL_NAME, new Location(), new GarbageContainer());
             SimpleArray<Token> token = new SimpleArray<Token>();
             token.Add(semicolonToken);
-            return new NonterminalToken(new Symbol(SEMICOLON_LIST_SYMBOL_INDEX, SEMICOLON_LIST_SYMBOL_NAME), token);
+            return new NonterminalToken(new Symbol(SEMICOLON_LIST_SYMBOL_INDEX, SEMICOLON_LIST_SYMBOL_NAME, SymbolType.Nonterminal), token);
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
         private readonly Token m_targetToken;
 
         internal NewLineAtSamePositionParenthesisIndentTag(Token targetToken, FormattingOptions options,
-            bool checkNewLinesBetween, IndentApplyType applyType, bool saveGarbage) :
+            bool checkNewLinesBetween, IndentApplyType applyType, bool saveGarbage = false) :
             base(targetToken, targetToken, 0, options, applyType, saveGarbage)
         {
             m_targetToken = targetToken;

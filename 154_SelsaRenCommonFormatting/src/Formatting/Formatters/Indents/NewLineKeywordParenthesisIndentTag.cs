@@ -27,7 +27,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
         private readonly Token m_targetToken;
 
         public NewLineKeywordParenthesisIndentTag(Token targetToken, int incrementedPosition,
-            bool checkNewLinesBetween, IndentApplyType applyType, bool saveGarbage) : base(
+            bool checkNewLinesBetween, IndentApplyType applyType, bool saveGarbage = false) : base(
             incrementedPosition, applyType)
         {
             m_targetToken = targetToken;

@@ -22,7 +22,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
 
         internal NewLineRelativeParenthesisIndentTag(
             Token targetToken,
-            Token commonToken, int incrementedPosition, bool checkNewLinesBetween, FormattingOptions options, IndentApplyType applyType, bool saveGarbage) :
+            Token commonToken, int incrementedPosition, bool checkNewLinesBetween, FormattingOptions options, IndentApplyType applyType, bool saveGarbage = false) :
             base(commonToken, incrementedPosition, options, applyType)
         {
             m_checkNewLinesBetween = checkNewLinesBetween;

@@ -30,6 +30,8 @@ using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
 	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+using Location = SelsaRen.Common.GrammarParser.Location;
+using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 
 	/// <summary>
 	/// Helper for split table refactoring

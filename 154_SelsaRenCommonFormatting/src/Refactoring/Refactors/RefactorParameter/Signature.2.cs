@@ -10,6 +10,7 @@ using SelsaRen.Common.GrammarParser.Tokens;
 using Resources = SelsaRen.Common.Formatting.Properties.Resource;
 using System.Globalization;
 using SelsaRen.Common.Scripting;
+using Location = SelsaRen.Common.GrammarParser.Location;
 
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 {

@@ -690,7 +690,7 @@ using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
         {
             ObjectName foundName = ObjectName.GetObjectName(nameToken);
             // A quoted star is kept as a literal name rather than treated as all columns.
-            bool isAll = foundName.Name == "*" && foundName.QuoteName != QuoteName.None;
+            bool isAll = foundName.Name == "*" && foundName.QuoteName != StringHelper.QuoteType.None;
             string defSchema = string.IsNullOrEmpty(defaultSchema) ? context.ProcessedObjectName.SchemaName : defaultSchema;
 
             SmartRenameContext smartContext = context as SmartRenameContext;

@@ -236,7 +236,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.CreateAlterStat
                 // not fail only because the list was never loaded.
                 if (context.MetadataHelper.Scripting.Schemas.Count == 0)
                 {
-                    context.MetadataHelper.Scripting.ReloadObjectsList(SqlObjClass.UserSchema);
+                    context.MetadataHelper.Scripting.ReloadObjectsList(SqlObjClass.Schema);
                 }
 
                 //sql 2005 and above

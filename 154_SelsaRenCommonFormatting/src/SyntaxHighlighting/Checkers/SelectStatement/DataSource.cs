@@ -481,7 +481,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 
         #region IEnumerable<DataSource> Members
 
-        System.Collections.Generic.IEnumerator<DataSource> System.Collections.Generic.IEnumerable<DataSource>.GetEnumerator()
+        public System.Collections.Generic.IEnumerator<DataSource> GetEnumerator()
         {
             return m_data.GetEnumerator();
         }
@@ -490,7 +490,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 
         #region IEnumerable Members
 
-        public System.Collections.IEnumerator GetEnumerator()
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
             return ((System.Collections.Generic.IEnumerable<DataSource>)this).GetEnumerator();
         }

@@ -397,7 +397,7 @@ namespace SelsaRen.Common.Refactoring.Helpers
 
         #region IEnumerable<DataSource> implementation
 
-        IEnumerator<DataSource> IEnumerable<DataSource>.GetEnumerator()
+        public IEnumerator<DataSource> GetEnumerator()
         {
             return m_data.GetEnumerator();
         }
@@ -406,7 +406,7 @@ namespace SelsaRen.Common.Refactoring.Helpers
 
         #region IEnumerable implementation
 
-        public System.Collections.IEnumerator GetEnumerator()
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
             return ((IEnumerable<DataSource>)this).GetEnumerator();
         }
