@@ -427,9 +427,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
         private void ParseStatement(BaseTerminalEnumerator terminalEnumerator)
         {
-            m_parser.States = SelsaRen.Common.GrammarParser.Parser.OptionStates.RELATION_JOIN_PROCESSING | SelsaRen.Common.GrammarParser.Parser.OptionStates.COMPLETE_NTOKENS;
+            m_parser.States = SelsaRen.Common.GrammarParser.Parser.OptionStates.SplitByStatement;
             m_parser.StatementAction = AnalyzeStatement;
-            m_parser.Mode = SelsaRen.Common.GrammarParser.Parser.TokenMode.STATEMENT;
+            m_parser.Mode = SelsaRen.Common.GrammarParser.Parser.TokenMode.TokensOnly;
             // Makes the parser begin with the current token (SELECT, WITH or CREATE) instead of
             // the one after it.
             terminalEnumerator.GetSameTerminalOnNextRead = true;

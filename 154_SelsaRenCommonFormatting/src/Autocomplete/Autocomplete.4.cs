@@ -319,8 +319,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                         parser.StatementAction += splitByGoResult.StatementActionHandler;
                     }
 
-                    parser.States = Parser.OptionStates.LEVEL_4 | Parser.OptionStates.LEVEL_3 |
-                        Parser.OptionStates.LEVEL_1 | Parser.OptionStates.SYMBOLTABLE;
+                    parser.States = Parser.OptionStates.SplitByStatement | Parser.OptionStates.BuildErrorStatement;
 
                     parser.Run(AddMatchingEnds(terminalTokens));
 

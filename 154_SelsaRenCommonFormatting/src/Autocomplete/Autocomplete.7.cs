@@ -507,25 +507,25 @@ namespace SelsaRen.Common.Formatting.Autocomplete
             // is rewritten and used as serverName. Any other value leaves serverName empty.
             switch (linkedServerName.Inputed)
             {
-                case ObjectNamePart.ObjectName:
+                case 0:
                     linkedServerName.Name = linkedServerName.Name.Replace(@".\", Environment.GetEnvironmentVariable("COMPUTERNAME") + "\\");
                     linkedServerName.Name = linkedServerName.Name.Replace("(LOCAL)", Environment.GetEnvironmentVariable("COMPUTERNAME"));
                     serverName = linkedServerName.Name;
                     break;
 
-                case ObjectNamePart.SchemaName:
+                case 1:
                     linkedServerName.SchemaName = linkedServerName.SchemaName.Replace(@".\", Environment.GetEnvironmentVariable("COMPUTERNAME") + "\\");
                     linkedServerName.SchemaName = linkedServerName.SchemaName.Replace("(LOCAL)", Environment.GetEnvironmentVariable("COMPUTERNAME"));
                     serverName = linkedServerName.SchemaName;
                     break;
 
-                case ObjectNamePart.DatabaseName:
+                case 2:
                     linkedServerName.DatabaseName = linkedServerName.DatabaseName.Replace(@".\", Environment.GetEnvironmentVariable("COMPUTERNAME") + "\\");
                     linkedServerName.DatabaseName = linkedServerName.DatabaseName.Replace("(LOCAL)", Environment.GetEnvironmentVariable("COMPUTERNAME"));
                     serverName = linkedServerName.DatabaseName;
                     break;
 
-                case ObjectNamePart.ServerName:
+                case 3:
                     linkedServerName.ServerName = linkedServerName.ServerName.Replace(@".\", Environment.GetEnvironmentVariable("COMPUTERNAME") + "\\");
                     linkedServerName.ServerName = linkedServerName.ServerName.Replace("(LOCAL)", Environment.GetEnvironmentVariable("COMPUTERNAME"));
                     serverName = linkedServerName.ServerName;

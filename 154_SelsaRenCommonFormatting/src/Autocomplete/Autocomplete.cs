@@ -3,7 +3,7 @@ using SelsaRen.Common.Formatting.Alerts;
 using SelsaRen.Common.Formatting.Autocomplete.Exceptions;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer;
-using SelsaRen.Common.Formatting.Autocomplete.Properties;
+using SelsaRen.Common.Formatting.Properties;
 using SelsaRen.Common.Formatting.Autocomplete.Types;
 using SelsaRen.Common.Formatting.Autocomplete.Types.DataSources;
 using SelsaRen.Common.Formatting.Autocomplete.Types.Hints;

@@ -158,8 +158,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                 // decides it. ExecuteScalar's result is cast straight to int; any other result
                 // type throws here.
                 GrammarParserHelper.ComLevel = (int)command.ExecuteScalar() == AZURE_VERSION
-                    ? ParserCompatibilityLevel.Azure
-                    : ParserCompatibilityLevel.SqlServer2014;
+                    ? ParserCompatibilityLevel.SqlAzure
+                    : ParserCompatibilityLevel.Sql2014;
             }
         }
 

@@ -539,7 +539,7 @@ namespace SelsaRen.Common.Formatting.CRUD
 				this.m_scripter.FormatProvider.Options.Load.UncheckAll();
 				this.m_scripter.FormatProvider.Options.LoadTables = true;
 
-				SqlConnection connection = new SqlConnection(connectionString);
+				var connection = new System.Data.SqlClient.SqlConnection(connectionString);
 				this.m_scripter.Init(connection);
 				this.m_scripter.Reload();
 			}

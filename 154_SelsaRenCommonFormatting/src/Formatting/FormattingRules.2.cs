@@ -564,10 +564,10 @@ namespace SelsaRen.Common.Formatting.Formatting
 			}
 			if( m_options.CaseModifySystemFunctionCase )
 			{
-				var sqlFormatterCaseSystemKeyword = new SqlFormatterCaseSystemFunction( m_options.CaseSystemFunctionCase, m_options.CaseSystemFunctionProperOffset, TerminalToken.Type.FunctionKeyword , m_options, m_logger );
+				var sqlFormatterCaseSystemKeyword = new SqlFormatterCaseSystemFunction( m_options.CaseSystemFunctionCase, m_options.CaseSystemFunctionProperOffset, TerminalToken.Type.Keyword , m_options, m_logger );
 				m_formattersUpDownProcess4.Add( new FormatterEntry( 2476, sqlFormatterCaseSystemKeyword, m_grammar ) );
 				m_formattersUpDownProcess4.Add( new FormatterEntry( 1825, sqlFormatterCaseSystemKeyword, m_grammar ) );
-				sqlFormatterCaseSystemKeyword = new SqlFormatterCaseSystemFunction( m_options.CaseSystemFunctionCase, m_options.CaseSystemFunctionProperOffset, TerminalToken.Type.FunctionName, m_options, m_logger );
+				sqlFormatterCaseSystemKeyword = new SqlFormatterCaseSystemFunction( m_options.CaseSystemFunctionCase, m_options.CaseSystemFunctionProperOffset, TerminalToken.Type.Identifier, m_options, m_logger );
 				m_formattersUpDownProcess4.Add( new FormatterEntry( 2556, sqlFormatterCaseSystemKeyword, m_grammar ) );
 				m_formattersUpDownProcess4.Add( new FormatterEntry( 1831, sqlFormatterCaseSystemKeyword, m_grammar ) );
 				m_formattersUpDownProcess4.Add( new FormatterEntry( 1916, sqlFormatterCaseSystemKeyword, m_grammar ) );
@@ -841,8 +841,8 @@ namespace SelsaRen.Common.Formatting.Formatting
 			InitializeParser();
 
 			m_processMode = inProcessMode;
-			m_parser.Mode = Parser.TokenMode.AST;
-			m_parser.States = Parser.OptionStates.Default;
+			m_parser.Mode = Parser.TokenMode.TokensAndCommentsAndGarbages;
+			m_parser.States = Parser.OptionStates.None;
 			m_parser.MaxErrorNumber = m_maxParsingError;
 			m_parser.TokenAction = null;
 			m_parser.ReductionAction = null;
@@ -852,7 +852,7 @@ namespace SelsaRen.Common.Formatting.Formatting
 			{
 				// Statement modes need garbage tokens and terminators in the tree, so whitespace
 				// and semicolons between statements appear in each statement's text.
-				m_parser.States |= Parser.OptionStates.UseGarbage | Parser.OptionStates.UseStatementTerminator;
+				m_parser.States |= Parser.OptionStates.SplitByStatement;
 				m_statementCombiner = new SemicolonsStatementCombiner(m_parser);
 				// In background-format mode, the thread helper takes statements from the combiner,
 				// so the handler is hooked only for the synchronous statement modes.
@@ -865,7 +865,7 @@ namespace SelsaRen.Common.Formatting.Formatting
 			// so both modes stop after each statement.
 			if( ( m_processMode & ParserProcessMode.ParseInBackground ) > 0 )
 			{
-				m_parser.States |= Parser.OptionStates.StopParsingAfterStatement;
+				m_parser.States |= Parser.OptionStates.ParseInBackground;
 			}
 			if( m_progressInfo != null )
 			{
@@ -998,7 +998,7 @@ namespace SelsaRen.Common.Formatting.Formatting
 		/// </summary>
 		public static NonterminalToken ParseSql( string input )
 		{
-			var parser = new Parser( new Tokenizer( new Grammar( GrammarType.MSSQL, false ) ) ) { Mode = Parser.TokenMode.AST };
+			var parser = new Parser( new Tokenizer( new Grammar( GrammarType.MsSql, false ) ) ) { Mode = Parser.TokenMode.TokensAndCommentsAndGarbages };
 			parser.Run( input, Tokenizer.DataSource.String );
 			return parser.RootToken;
 		}
@@ -1020,7 +1020,7 @@ namespace SelsaRen.Common.Formatting.Formatting
 				return;
 			}
 			int inputLength = input.Length;
-			formattingRules.Parser.Mode = Parser.TokenMode.AST;
+			formattingRules.Parser.Mode = Parser.TokenMode.TokensAndCommentsAndGarbages;
 			formattingRules.Parser.States = states;
 			formattingRules.Parser.MaxErrorNumber = maxParsingError;
 			formattingRules.Parser.TokenAction = null;

@@ -33,7 +33,6 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.StoredProcedures { }
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.TreeCreator { }
 namespace SelsaRen.Common.Formatting.Autocomplete.Host { }
 namespace SelsaRen.Common.Formatting.Autocomplete.Info { }
-namespace SelsaRen.Common.Formatting.Autocomplete.Properties { }
 namespace SelsaRen.Common.Formatting.Autocomplete.Providers { }
 namespace SelsaRen.Common.Formatting.Autocomplete.Schema { }
 namespace SelsaRen.Common.Formatting.Autocomplete.SqlContexts.Context { }
@@ -120,3 +119,4 @@ namespace SelsaRen.Diff.Interfaces { }
 namespace SelsaRen.Diff.Object.ScriptsNested { }
 namespace SelsaRen.Diff.Script { }
 namespace SelsaRen.Common.Scripting.DataSources { }
+namespace SelsaRen.Common.Scripting.Utility { }

@@ -150,13 +150,12 @@ namespace SelsaRen.Common.Formatting.Helpers
             {
                 return new MsSQLConnectionInfo(
                     serverName: m_serverName,
-                    databaseName: m_databaseName,
-                    trustedConnection: string.IsNullOrEmpty(this.Password),
-                    login: m_login,
+                    dbName: m_databaseName,
+                    trusted: string.IsNullOrEmpty(this.Password),
+                    userName: m_login,
                     password: m_password,
-                    auth: m_authntication,
-                    useProviderMfa: false,
-                    isClone: true).ConnectionString;
+                    authenticationMethod: m_authntication,
+                    useAzureInteractiveProvider: false).ConnectionString;
             }
         }
 
@@ -175,23 +174,21 @@ namespace SelsaRen.Common.Formatting.Helpers
                     if (string.IsNullOrEmpty(Login))
                         m_currentSession = new MsSQLConnectionInfo(
                             serverName: ServerName,
-                            databaseName: DatabaseName,
-                            trustedConnection: true,
-                            login: string.Empty,
+                            dbName: DatabaseName,
+                            trusted: true,
+                            userName: string.Empty,
                             password: string.Empty,
-                            auth: SqlAuthenticationMethod.NotSpecified,
-                            useProviderMfa: false,
-                            isClone: true);
+                            authenticationMethod: SqlAuthenticationMethod.NotSpecified,
+                            useAzureInteractiveProvider: false);
                     else
                         m_currentSession = new MsSQLConnectionInfo(
                             serverName: ServerName,
-                            databaseName: DatabaseName,
-                            trustedConnection: false,
-                            login: Login,
+                            dbName: DatabaseName,
+                            trusted: false,
+                            userName: Login,
                             password: Password,
-                            auth: m_authntication,
-                            useProviderMfa: false,
-                            isClone: true);
+                            authenticationMethod: m_authntication,
+                            useAzureInteractiveProvider: false);
                 }
 
                 return m_currentSession;
@@ -368,24 +365,22 @@ namespace SelsaRen.Common.Formatting.Helpers
             if (String.IsNullOrEmpty(login))
                 m_currentSession = new MsSQLConnectionInfo(
                     serverName: ServerName,
-                    databaseName: DatabaseName,
-                    trustedConnection: true,
-                    login: string.Empty,
+                    dbName: DatabaseName,
+                    trusted: true,
+                    userName: string.Empty,
                     password: string.Empty,
-                    auth: SqlAuthenticationMethod.NotSpecified,
-                    useProviderMfa: false,
-                    isClone: true);
+                    authenticationMethod: SqlAuthenticationMethod.NotSpecified,
+                    useAzureInteractiveProvider: false);
             else
             {
                 m_currentSession = new MsSQLConnectionInfo(
                     serverName: ServerName,
-                    databaseName: DatabaseName,
-                    trustedConnection: false,
-                    login: Login,
+                    dbName: DatabaseName,
+                    trusted: false,
+                    userName: Login,
                     password: Password,
-                    auth: authentication,
-                    useProviderMfa: useProviderMfa,
-                    isClone: true);
+                    authenticationMethod: authentication,
+                    useAzureInteractiveProvider: useProviderMfa);
 
                 // The non-short-circuit & is harmless here because both operands are plain bools.
                 if (authentication == SqlAuthenticationMethod.ActiveDirectoryInteractive & useProviderMfa)

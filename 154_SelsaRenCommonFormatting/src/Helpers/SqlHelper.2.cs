@@ -259,7 +259,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             {
                 conn.Connect();
 
-                return conn.GetDatabasesList();
+                return conn.GetDatabasesList(true);
             }
             catch (Exception ex)
             {

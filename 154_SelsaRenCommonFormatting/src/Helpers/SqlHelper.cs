@@ -9,6 +9,7 @@ using SelsaRen.Common.Formatting.SyntaxHighlighting;
 using SelsaRen.Common.GrammarParser;
 using Microsoft.Data.SqlClient;
 using ScriptingObjects = SelsaRen.Common.Scripting;
+using Location = SelsaRen.Common.Formatting.SyntaxHighlighting.Location;
 
 namespace SelsaRen.Common.Formatting.Helpers
 {
@@ -40,7 +41,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             IScripting scripting = new Scripting.Scripting();
             // Unchecking all load options first means only the database list is loaded, not every
             // object in each database.
-            scripting.Init(connection);
+            scripting.Init(new System.Data.SqlClient.SqlConnection(connection.ConnectionString));
             scripting.FormatProvider.Options.Load.UncheckAll();
 
             // load databases only

@@ -2460,8 +2460,8 @@ namespace SelsaRen.Common.Formatting.Refactoring
             Grammar grammar = GrammarLoader.Grammar;
             m_parser = new Parser(new Tokenizer(grammar), ProgressInfo)
                      {
-                         Mode = Parser.TokenMode.Full,
-                         States = Parser.OptionStates.LALR | Parser.OptionStates.TrimReductions | Parser.OptionStates.ReportStatements,
+                         Mode = Parser.TokenMode.TokensAndCommentsAndGarbages,
+                         States = Parser.OptionStates.TrimReductions | Parser.OptionStates.SplitByStatement,
                          TokenAction = null,
                          ReductionAction = null,
                          ErrorAction = null,

@@ -1342,11 +1342,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
             // every line and column.
             m_parser.DisableTrimForToken(SqlTokenIndex.Whitespace);
             m_parser.DisableEliminatedRecursionForToken(SqlTokenIndex.Whitespace);
-            m_parser.Mode = Parser.TokenMode.Normal;
-            m_parser.States = Parser.OptionStates.Statement;
-
-            m_parser.States |= Parser.OptionStates.Log;
-            m_parser.States |= Parser.OptionStates.LineInformationOnWhiteSpace;
+            m_parser.Mode = Parser.TokenMode.TokensAndCommentsAndGarbages;
+            m_parser.States = Parser.OptionStates.SplitByStatement;
 
             //Set action handlers
 

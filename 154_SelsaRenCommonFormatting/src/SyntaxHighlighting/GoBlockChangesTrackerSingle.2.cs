@@ -755,10 +755,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
             m_parser.DisableTrimForToken((int) SymbolIndex.RULE_EXPR_UNIT);
             m_parser.DisableEliminatedRecursionForToken((int) SymbolIndex.RULE_EXPR_UNIT);
-            m_parser.Mode = Parser.TokenMode.AllSignificantTokens;
-            m_parser.States = Parser.OptionStates.CATCH_EXCEPTION_ON_RUN;
-            m_parser.States |= Parser.OptionStates.ADD_INTO_NONTERMINALTOKEN;
-            m_parser.States |= Parser.OptionStates.ONLY_SIGMENT_TOP_LEVEL_STATEMENTS;
+            m_parser.Mode = Parser.TokenMode.TokensOnly;
+            m_parser.States = Parser.OptionStates.SplitByStatement;
             m_parser.TokenAction = null;
             m_parser.ReductionAction = null;
             m_parser.StatementAction = null;

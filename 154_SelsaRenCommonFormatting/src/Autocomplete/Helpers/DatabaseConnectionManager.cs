@@ -930,7 +930,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                 if (scripting == null)
                 {
                     scripting = new Scripting();
-                    SqlConnection connection = new SqlConnection(connectionString);
+                    var connection = new System.Data.SqlClient.SqlConnection(connectionString);
                     scripting.Init(connection);
 
                     // Only the databases description is wanted here, so every object class is
@@ -980,7 +980,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
                 FormattingLogger.Instance.Info("Load database metadata for {0} started", secureConnString);
                 Scripting scripting = new Scripting();
-                SqlConnection connection = new SqlConnection(item.Key);
+                var connection = new System.Data.SqlClient.SqlConnection(item.Key);
                 scripting.OnInitProgress += ScriptingOnOnInitProgress;
                 scripting.Init(connection);
                 // The description is loaded before the options are set below. The compatibility
@@ -1092,7 +1092,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                 {
                     FormattingLogger.Instance.Info("Load server metadata for {0} started", secureConnString);
                     scripting = new Scripting();
-                    SqlConnection connection = new SqlConnection(item.Key);
+                    var connection = new System.Data.SqlClient.SqlConnection(item.Key);
                     scripting.Init(connection);
 
                     scripting.FormatProvider.Options.LoadSystemObjects = false;

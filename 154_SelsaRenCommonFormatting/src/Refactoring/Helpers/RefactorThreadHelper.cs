@@ -119,8 +119,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
         {
             Parser parser = new Parser(new Tokenizer(GrammarLoader.Grammar), progressInfo)
             {
-                Mode = Parser.TokenMode.Comments,
-                States = Parser.OptionStates.Normalize | Parser.OptionStates.Capitalize,
+                Mode = Parser.TokenMode.TokensAndComments,
+                States = Parser.OptionStates.None,
                 // Make sure that we don't override custom handlers.
                 TokenAction = null,
                 ReductionAction = null,

@@ -50,7 +50,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                 theParser.StatementAction += StatementActionHandler;
                 // Substatement and error-skipping options let a body holding a broken statement
                 // still produce statements for the rest.
-                theParser.States = Parser.OptionStates.Substatement | Parser.OptionStates.STopFromErrors | Parser.OptionStates.SkipOnError;
+                theParser.States = Parser.OptionStates.SplitByStatement | Parser.OptionStates.BuildErrorStatement;
                 theParser.Run(src, Tokenizer.DataSource.String);
             }
 

@@ -52,7 +52,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
         public override WaitHandle ChangeDbDescription(DbDescription dbDescription)
         {
-            Scripting scripting = SqlObjectHelper.GetScripting(m_tableName, dbDescription, m_autoComplete);
+            Scripting.Scripting scripting = SqlObjectHelper.GetScripting(m_tableName, dbDescription, m_autoComplete);
             if (null != scripting)
             {
                 MetadataHelper metadataHelper = new MetadataHelper(scripting);
@@ -79,7 +79,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         {
             if (null != scripting)
             {
-                MetadataHelper metadataHelper = new MetadataHelper(scripting as Scripting);
+                MetadataHelper metadataHelper = new MetadataHelper(scripting as Scripting.Scripting);
                 ObjectItem objectItem =
                     metadataHelper.FindObject(m_tableName.ConvertToRefactoringObjectName(), SqlTypes.ObjectWithColumns);
 

@@ -42,7 +42,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
         /// Parent
         /// </param>
         public GlobalAliasHint(string alias, SqlObject @object,
-            DbDescription dbDescription, HintDataSource hintDataSource, IHint parent = null)
+            DbDescription dbDescription, HintDataSource hintDataSource, IHint parent)
             : base(HintType.GlobalAlias, @object, dbDescription, hintDataSource, parent)
         {
             this.alias = alias;

@@ -17,7 +17,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
 		/// <param name="dbDescription">The database description.</param>
 		/// <param name="hintDataSource">The hint data source.</param>
 		/// <param name="parent">The parent hint.</param>
-		public GlobalAliasHint(string alias, SqlObject @object, DbDescription dbDescription, HintDataSource hintDataSource, IHint parent)
+		public GlobalAliasHint(string alias, SqlObject @object, DbDescription dbDescription, HintDataSource hintDataSource, IHint parent = null)
 			: base(HintType.GlobalAlias, @object, dbDescription, hintDataSource, parent)
 		{
 			Alias = alias;

@@ -25,7 +25,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
 		/// <param name="index">Index</param>
 		/// <param name="dataSource">Data source</param>
 		/// <param name="parent">Parent</param>
-		public IndexHint(DbDescription dbDescription, SqlIndex index, HintDataSource dataSource, IHint parent = null)
+		public IndexHint(DbDescription dbDescription, SqlIndex index, HintDataSource dataSource, IHint parent)
 			: base(HintType.Index, dataSource, parent)
 		{
 			// dbDescription can be null; the Check methods in CheckOnObjectName receive it as it

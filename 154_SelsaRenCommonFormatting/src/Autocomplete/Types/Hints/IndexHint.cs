@@ -17,7 +17,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
 		/// <param name="index">The index object.</param>
 		/// <param name="dataSource">The data source.</param>
 		/// <param name="parent">The parent hint.</param>
-		public IndexHint(DbDescription dbDescription, SqlIndex index, HintDataSource dataSource, IHint parent)
+		public IndexHint(DbDescription dbDescription, SqlIndex index, HintDataSource dataSource, IHint parent = null)
 			: base(HintType.Index, dataSource, parent)
 		{
 			this.dbDescription = dbDescription;

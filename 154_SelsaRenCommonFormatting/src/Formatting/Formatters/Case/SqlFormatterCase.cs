@@ -75,10 +75,10 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Case
                     case Type.Keyword:
                         newCamelCaseName = SysObjectNamesHelper.GetKeywordCamelCaseName(tokenText);
                         break;
-                    case Type.GlobalVariable:
+                    case Type.Variable:
                         newCamelCaseName = SysObjectNamesHelper.GetGlobalVariableCamelCaseName(tokenText);
                         break;
-                    case Type.TypeName:
+                    case Type.Type:
                     {
                         newCamelCaseName = SysObjectNamesHelper.GetTypeCamelCaseName(tokenText);
 
@@ -102,11 +102,11 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Case
                 {
                     // For "@@name" only the character after "@@" is lowered; e.g. "@@RowCount"
                     // becomes "@@rowCount".
-                    if (tokenType == Type.GlobalVariable && newCamelCaseName.StartsWith("@@"))
+                    if (tokenType == Type.Variable && newCamelCaseName.StartsWith("@@"))
                     {
                         newCamelCaseName = newCamelCaseName.Substring(0, 2) + newCamelCaseName[2].ToString().ToLower() + (newCamelCaseName.Length >= 4 ? newCamelCaseName.Substring(3) : "");
                     }
-                    else if (tokenType == Type.GlobalVariable && newCamelCaseName.StartsWith("@"))
+                    else if (tokenType == Type.Variable && newCamelCaseName.StartsWith("@"))
                     {
                         newCamelCaseName = newCamelCaseName[0].ToString() + newCamelCaseName[1].ToString().ToLower() + (newCamelCaseName.Length >= 3 ? newCamelCaseName.Substring(2) : "");
                     }
@@ -121,7 +121,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Case
                 {
                     // UpperCamelCase keeps the looked-up spelling and only uppercases the
                     // character after a single "@"; "@@" names are left as is.
-                    if (tokenType == Type.GlobalVariable && newCamelCaseName.Length >= 2 && newCamelCaseName.StartsWith("@"))
+                    if (tokenType == Type.Variable && newCamelCaseName.Length >= 2 && newCamelCaseName.StartsWith("@"))
                     {
                         // this is to ignore @@
                         if (!newCamelCaseName[1].Equals('@'))

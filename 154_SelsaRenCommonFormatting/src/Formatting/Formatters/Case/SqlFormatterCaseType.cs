@@ -23,7 +23,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Case
             int properCaseOffset,
             FormattingOptions options,
             FormattingLogger logger)
-            : base(caseAction, properCaseOffset, Type.TypeName, options, logger)
+            : base(caseAction, properCaseOffset, Type.Type, options, logger)
         {
         }
 

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Case
 		/// <param name="options">Formatting options</param>
 		/// <param name="logger">Formatting logger</param>
 		public SqlFormatterTypesCase(CaseType caseAction, int properCaseOffset, FormattingOptions options, FormattingLogger logger)
-			: base(caseAction, properCaseOffset, TerminalToken.Type.Datatype, options, logger)
+			: base(caseAction, properCaseOffset, TerminalToken.Type.Type, options, logger)
 		{
 		}
 

@@ -71,9 +71,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
             // run, so a tree must be fully processed before the next parse.
             m_parser = new Parser(new Tokenizer(GrammarLoader.Grammar), progressInfo)
             {
-                Mode = Parser.TokenMode.Collapsed,
-                States =
-                    Parser.OptionStates.AllowEmptyTokens | Parser.OptionStates.SuppressLooseEnds,
+                Mode = Parser.TokenMode.TokensOnly,
+                States = Parser.OptionStates.None,
                 TokenAction = null,
                 ReductionAction = null,
                 ErrorAction = null,

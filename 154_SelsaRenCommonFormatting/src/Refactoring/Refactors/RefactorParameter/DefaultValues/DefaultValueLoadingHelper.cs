@@ -91,9 +91,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.Def
         private void InitializeParser(IProgressInfo progressInfo)
         {
             m_parser = new Parser(new Tokenizer(GrammarLoader.Grammar), progressInfo);
-            m_parser.Mode = Parser.TokenMode.LimitedSystemTypes;
-            m_parser.States = Parser.OptionStates.DisableTrimmedBuiltinFunctions
-                              | Parser.OptionStates.OnlyBuiltinFunctionsAreReserved;
+            m_parser.Mode = Parser.TokenMode.TokensOnly;
+            m_parser.States = Parser.OptionStates.None;
             // With every callback cleared, the parser only builds the token tree.
             m_parser.TokenAction = null;
             m_parser.ReductionAction = null;
