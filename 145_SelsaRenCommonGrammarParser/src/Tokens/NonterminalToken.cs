@@ -445,6 +445,14 @@ namespace SelsaRen.Common.GrammarParser.Tokens
     }
 
     /// <summary>
+    /// First token of the subtree, in depth-first order, whose symbol is in the set; null if none
+    /// </summary>
+    public Token FindToken(BitSet symbolIds)
+    {
+      return FirstOrNull(TokenHelper.FindTokens(this, symbolIds, true, null, null, true));
+    }
+
+    /// <summary>
     /// First child with one of the symbols; null if none
     /// </summary>
     public Token FindTokenNonRecursive(params int[] symbolIds)
@@ -483,6 +491,23 @@ namespace SelsaRen.Common.GrammarParser.Tokens
     public List<Token> FindTokens(int[] symbolIds, int[] notEnterIds)
     {
       return FindTokens(symbolIds, null, notEnterIds);
+    }
+
+    /// <summary>
+    /// All tokens of the subtree whose symbol is in the set, in depth-first order
+    /// </summary>
+    public List<Token> FindTokens(BitSet symbolIds)
+    {
+      return TokenHelper.FindTokens(this, symbolIds, true, null, null, false);
+    }
+
+    /// <summary>
+    /// As FindTokens(symbolIds), entering only nonterminals in enterIds (all when null) and none
+    /// in notEnterIds
+    /// </summary>
+    public List<Token> FindTokens(BitSet symbolIds, BitSet enterIds, BitSet notEnterIds)
+    {
+      return TokenHelper.FindTokens(this, symbolIds, true, enterIds, notEnterIds, false);
     }
 
     /// <summary>

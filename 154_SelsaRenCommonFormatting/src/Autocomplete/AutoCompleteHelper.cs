@@ -718,7 +718,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                                 // trailing character is cut on each try until a parse succeeds.
                                 // The first retry uses count 0, so the full text is parsed a
                                 // second time before any cut.
-                                if (fromClause != null && fromClause.DataSources1.Count > 0)
+                                if (fromClause != null && fromClause.DataSources.Count > 0)
                                 {
                                     //find object names and aliases in from clause
                                     string fromClauseText = selectStatement.FromClause.GenerateSqlString(selectStatement.FromClause.GetEndLocation());
@@ -733,7 +733,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                                     Token source = newParsedRoot.AsNonterminal.FindToken(2675);
 
                                     List<Token> tableNames = new List<Token>();
-                                    foreach (var complexDataSource in fromClause.DataSources1)
+                                    foreach (var complexDataSource in fromClause.DataSources)
                                     {
                                         foreach (var dataSource in complexDataSource.DataSources)
                                         {

@@ -102,6 +102,18 @@ namespace SelsaRen.Common.Formatting.Formatting
 		}
 
 		/// <summary>
+		/// Trace the token text before and after indenting in debug mode.
+		/// </summary>
+		/// <param name="oldText">Text before</param>
+		/// <param name="newText">Text after</param>
+		[Conditional("TRACE")]
+		internal void LogTokenIndentMessage(string oldText, string newText)
+		{
+			TraceTokenText("indent source", oldText);
+			TraceTokenText("indent result", newText);
+		}
+
+		/// <summary>
 		/// Trace method start in debug mode.
 		/// </summary>
 		/// <param name="methodName">Method name</param>

@@ -25,7 +25,6 @@ using SelsaRen.Common.Formatting.SyntaxHighlighting;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
-using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Formatting
 {
@@ -264,16 +263,16 @@ namespace SelsaRen.Common.Formatting.Formatting
 			if( m_options.GeneralChangeSeveralEmptyLinesIntoOneEmptyLineEx )
 			{
 				SqlFormatterChangeSeveralEmptyLineToOne sqlFormatter = new SqlFormatterChangeSeveralEmptyLineToOne( m_options, m_logger );
-				m_formattersUpDownProcess4.Add( SymbolType.BlockCommentText, sqlFormatter );
-				m_formattersUpDownProcess4.Add( SymbolType.LineCommentText, sqlFormatter );
-				m_formattersUpDownProcess4.Add( SymbolType.Junk, sqlFormatter );
+				m_formattersUpDownProcess4.Add( SymbolType.CommentBlock, sqlFormatter );
+				m_formattersUpDownProcess4.Add( SymbolType.CommentLine, sqlFormatter );
+				m_formattersUpDownProcess4.Add( SymbolType.WhiteSpace, sqlFormatter );
 			}
 			if( m_options.GeneralRemoveEmptyLinesEx )
 			{
 				SqlFormatterRemoveEmptyLines sqlFormatter = new SqlFormatterRemoveEmptyLines( m_options, m_logger );
-				m_formattersUpDownProcess4.Add( SymbolType.BlockCommentText, sqlFormatter );
-				m_formattersUpDownProcess4.Add( SymbolType.LineCommentText, sqlFormatter );
-				m_formattersUpDownProcess4.Add( SymbolType.Junk, sqlFormatter );
+				m_formattersUpDownProcess4.Add( SymbolType.CommentBlock, sqlFormatter );
+				m_formattersUpDownProcess4.Add( SymbolType.CommentLine, sqlFormatter );
+				m_formattersUpDownProcess4.Add( SymbolType.WhiteSpace, sqlFormatter );
 			}
 		}
 

@@ -80,5 +80,8 @@ namespace SelsaRen.Common.Formatting.Sql
         public const int User = 95059;
         public const int View = 95060;
         public const int Xml = 95061;
+        public const int MINUS = 95062;
+        public const int intersect_ = 95063;
+        public const int union_ = 95064;
     }
 }

@@ -227,7 +227,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return FindParent(child, new int[] { symbolIndex });
         }
 
-        internal static Token FindParent(Token child, int[] symbolIndex)
+        internal static Token FindParent(Token child, params int[] symbolIndex)
         {
             // Returns the nearest ancestor whose symbol is in the list, or null. The child itself
             // is never tested.

@@ -253,7 +253,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             {
                 var historyTable = sqlObject as Sql2016Table;
 
-                if (historyTable.TemporalType == (int)TemporalType.History)
+                if (historyTable.TemporalType == (int)TableTemporalType.HistoryTable)
                 {
                     Sql2016Table systemVersioningtable = null;
                     
@@ -265,7 +265,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                         {
                             var table = t as Sql2016Table;
 
-                            if(table.TemporalType == (int)TemporalType.SystemVersioned && table.HistoryTable == historyTable)
+                            if(table.TemporalType == (int)TableTemporalType.SystemVersionedTemporal && table.HistoryTable == historyTable)
                             {
                                 systemVersioningtable = table;
                                 break;
@@ -324,7 +324,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             {
                 Sql2016Table systemVersioningtable = sqlObject.Parent as Sql2016Table;
 
-                if (systemVersioningtable != null && systemVersioningtable.TemporalType == (int)TemporalType.History)
+                if (systemVersioningtable != null && systemVersioningtable.TemporalType == (int)TableTemporalType.HistoryTable)
                 {
                     Sql2016Table table = null;
 
@@ -334,7 +334,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                         {
                             var systemTable = t as Sql2016Table;
 
-                            if (systemTable.TemporalType == (int)TemporalType.SystemVersioned && systemTable.HistoryTable == systemVersioningtable)
+                            if (systemTable.TemporalType == (int)TableTemporalType.SystemVersionedTemporal && systemTable.HistoryTable == systemVersioningtable)
                             {
                                 table = systemTable;
                                 break;

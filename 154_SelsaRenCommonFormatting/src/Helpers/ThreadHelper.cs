@@ -8,6 +8,8 @@ using SelsaRen.Common.Formatting.Formatting;
 
 namespace SelsaRen.Common.Formatting.Helpers 
 {
+	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+
 	internal class StatementTask
 	{
 		private readonly int index;

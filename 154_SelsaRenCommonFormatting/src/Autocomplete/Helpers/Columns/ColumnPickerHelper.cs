@@ -289,7 +289,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
 			}
 		}
 
-		private void AnalyzeDataSources(IEnumerable<DataSource> dataSources)
+		private void AnalyzeDataSources(IEnumerable<SplitByStatement.DataSource> dataSources)
 		{
 			foreach (var dataSource in dataSources)
 			{
@@ -726,7 +726,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
 				return;
 			}
 
-			AnalyzeComplexDataSources(fromClause.DataSources1);
+			AnalyzeComplexDataSources(fromClause.DataSources);
 		}
 
 		private void ProcessMergeIntoClause(IntoClause intoClause, ParserStack parserStack)

@@ -173,7 +173,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
                 return;
             }
 
-            SourceColumn column = new SourceColumn(columnName);
+            SourceColumn column = new SourceColumn(columnName, null);
             AddColumn(column);
         }
 
@@ -184,7 +184,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
                 return;
             }
 
-            SourceColumn column = new SourceColumn(sourceColumn);
+            SourceColumn column = new SourceColumn(sourceColumn, null);
             AddColumn(column);
         }
 

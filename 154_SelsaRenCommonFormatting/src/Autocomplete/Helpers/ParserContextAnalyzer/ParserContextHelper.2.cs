@@ -44,7 +44,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 				// apply where a data source is expected.
 				AddTemplate(ctx, new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new DataSourcesStackAnalyzer(fromDataSource));
 				AddTemplate(ctx, new RowsetFunctionsContextExtender(), new DataSourcesStackAnalyzer(fromDataSource));
-				AddTemplatesForCompoundObjectName(ctx, "a", columnLevel: 4, null, new SimpleStackAnalyzer(ParserContext.OnlyKeywords));
+				AddTemplatesForCompoundObjectName(ctx, "a", namePartCount: 4, null, new SimpleStackAnalyzer(ParserContext.OnlyKeywords));
 				GenerateTableHintsTemplates(ctx);
 				// Both the first and a later item of the UNPIVOT IN list map to UnPivotColumn.
 				AddTemplate(Invariant($@"{ctx} t UNPIVOT (a for b IN ("), new ObjectNameContextExtender(KeywordsType.Template), new SimpleStackAnalyzer(ParserContext.UnPivotColumn));
@@ -63,8 +63,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 				{
 					// The stack analyzer is created with useOnCondition set to true for these
 					// forms and false for the chained joins below.
-					AddTemplate(Invariant($"{ctx} a {joinType} "), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, useOnCondition: true));
-					AddTemplate(Invariant($"{ctx} a {joinType} "), new RowsetFunctionsContextExtender(), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, useOnCondition: true));
+					AddTemplate(Invariant($"{ctx} a {joinType} "), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: true));
+					AddTemplate(Invariant($"{ctx} a {joinType} "), new RowsetFunctionsContextExtender(), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: true));
 					// The empty entry stands for a bare JOIN. It leaves a double space in the
 					// fragment, as in "x a CROSS JOIN b  JOIN ".
 					string[] array2 = new string[8]
@@ -93,11 +93,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 						};
 						foreach (string keyword in array3)
 						{
-							AddTemplate(Invariant($"{ctx} a {joinType} b {joinKeyword} {keyword} "), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, useOnCondition: false));
-							AddTemplate(Invariant($"{ctx} a {joinType} b {joinKeyword} {keyword} "), new RowsetFunctionsContextExtender(), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, useOnCondition: false));
+							AddTemplate(Invariant($"{ctx} a {joinType} b {joinKeyword} {keyword} "), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: false));
+							AddTemplate(Invariant($"{ctx} a {joinType} b {joinKeyword} {keyword} "), new RowsetFunctionsContextExtender(), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: false));
 							// A trailing "c." puts the cursor after a qualifier, so a multi-part
 							// object name after a join is covered too.
-							AddTemplate(Invariant($"{ctx} a {joinType} b {joinKeyword} {keyword} c."), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, useOnCondition: false));
+							AddTemplate(Invariant($"{ctx} a {joinType} b {joinKeyword} {keyword} c."), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: false));
 						}
 					}
 					// Table hints are also generated directly after the cross join or apply
@@ -129,9 +129,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 					};
 					foreach (string keyword2 in array5)
 					{
-						AddTemplate(Invariant($@"{ctx} a {joinKeyword2} {keyword2} "), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, useOnCondition: false));
-						AddTemplate(Invariant($@"{ctx} a {joinKeyword2} {keyword2} "), new RowsetFunctionsContextExtender(), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, useOnCondition: false));
-						AddTemplate(Invariant($@"{ctx} a {joinKeyword2} {keyword2} b."), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, useOnCondition: false));
+						AddTemplate(Invariant($@"{ctx} a {joinKeyword2} {keyword2} "), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: false));
+						AddTemplate(Invariant($@"{ctx} a {joinKeyword2} {keyword2} "), new RowsetFunctionsContextExtender(), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: false));
+						AddTemplate(Invariant($@"{ctx} a {joinKeyword2} {keyword2} b."), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: false));
 						GenerateTableHintsTemplates(Invariant($@"{ctx} a {joinKeyword2} {keyword2} "));
 					}
 				}

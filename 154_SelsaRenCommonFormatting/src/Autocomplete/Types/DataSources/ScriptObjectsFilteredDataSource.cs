@@ -68,7 +68,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
             List<IHint> addList = new List<IHint>();
             List<IHint> modifiedlist = new List<IHint>();
 
-            IList<IHint> hints = e.GetHints();
+            IList<IHint> hints = e.Hints;
             if (hints != null && hints.Count > 0)
             {
                 switch (e.UpdateType)

@@ -168,6 +168,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Filter
             return hintTypes.Count > 0 ? new FilterCondition(null, hintTypes) : null;
         }
 
+        internal bool IsFilteredTypes(params HintType[] hintTypes)
+        {
+            return IsFilteredTypes((IEnumerable<HintType>)hintTypes);
+        }
+
         /// <summary>
         /// True when a true condition covers any of the types and no false condition covers any of
         /// them.

@@ -48,7 +48,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 		{
 			// Only data sources that can follow FROM are handled here; every other hint type is
 			// left for other processors.
-			if (hint.HintType != HintType.Table && hint.HintType != HintType.Collation 
+			if (hint.HintType != HintType.Table && hint.HintType != HintType.View 
 			    && hint.HintType != HintType.TableValuedFunction && hint.HintType != HintType.TableVariable 
 			    && hint.HintType != HintType.Join && hint.HintType != HintType.LocalAlias && hint.HintType != HintType.GlobalAlias)
 			{

@@ -43,7 +43,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
             // twice.
             objectName.Unqoute();
             QuoteObjectName(objectName, objectHint.IsAllowedQuoteName);
-            ObjectNameHelper.RemoveDefaultParts(objectName, HintCollection, checkOnRemoveLocalServerName: true);
+            ObjectNameHelper.RemoveDefaultParts(objectName, HintCollection);
             string tableName = objectName.GetText();
             string insertText;
 

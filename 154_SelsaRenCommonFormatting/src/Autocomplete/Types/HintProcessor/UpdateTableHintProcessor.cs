@@ -152,7 +152,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
                             CommonHelper.IsCaseInsensitiveDb(HintCollection.CurrentDbDescription));
                         onjectName.Unqoute();
                         QuoteObjectName(onjectName, baseHint.IsAllowedQuoteName);
-                        ObjectNameHelper.RemoveDefaultParts(onjectName, HintCollection, checkOnRemoveLocalServerName: true);
+                        ObjectNameHelper.RemoveDefaultParts(onjectName, HintCollection);
                         string tableName = onjectName.GetText();
                         var owner = HintCollection.Autocomplete.Options.InsertColumnOwnerName ? tableName + "." : string.Empty;
                         var insertText = string.Format(CultureInfo.InvariantCulture, "{0}\r\n{2}{1}", GenerateObjectName(baseHint),
@@ -171,7 +171,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
             objectName = objectHint.GetFullName(objectName, CommonHelper.IsCaseInsensitiveDb(HintCollection.CurrentDbDescription));
             objectName.Unqoute();
             QuoteObjectName(objectName, objectHint.IsAllowedQuoteName);
-            ObjectNameHelper.RemoveDefaultParts(objectName, HintCollection, checkOnRemoveLocalServerName: true);
+            ObjectNameHelper.RemoveDefaultParts(objectName, HintCollection);
             string tableName2 = objectName.GetText();
             string prefix = GenerateObjectName(hint as BaseHint);
             string insertText2;

@@ -99,7 +99,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
         {
             m_isManuallyAdded = isManuallyAdded;
         }
-        internal BaseHint(HintType hintType, HintDataSource dataSource, IHint parent)
+        internal BaseHint(HintType hintType, HintDataSource dataSource, IHint parent = null)
         {
             m_hintType = hintType;
             m_parent = parent;

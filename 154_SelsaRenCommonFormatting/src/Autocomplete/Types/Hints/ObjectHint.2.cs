@@ -17,7 +17,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
 		private DbDescription m_dbDescription;
 		private string m_extendedPropertyDescription;
 
-		public ObjectHint(SqlObject sqlObject, DbDescription dbDescription, HintDataSource hintDataSource, IHint parent) :
+		public ObjectHint(SqlObject sqlObject, DbDescription dbDescription, HintDataSource hintDataSource, IHint parent = null) :
 			this(SqlObjectHelper.GetHintType(sqlObject), sqlObject, dbDescription, hintDataSource, parent)
 		{
 		}

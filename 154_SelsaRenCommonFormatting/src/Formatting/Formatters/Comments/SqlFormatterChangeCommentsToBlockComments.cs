@@ -7,7 +7,6 @@ using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Garbages;
 using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
-using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Formatting.Formatters.Comments
 {
@@ -94,7 +93,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Comments
                     // generate new block comment
                     blockCommentToken = new CommentToken(
                         new Symbol(BlockCommentSymbolIndex, "internal_Comment_Start",
-                            SymbolType.BlockComment),
+                            SymbolType.CommentBlock),
                         blockCommentString,
                         new Location(),
                         comment.PrecedingGarbage);

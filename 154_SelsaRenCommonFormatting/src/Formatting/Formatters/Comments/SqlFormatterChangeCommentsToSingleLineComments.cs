@@ -7,7 +7,6 @@ using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
 using System.IO;
 using System.Text;
-using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Formatting.Formatters.Comments
 {
@@ -79,7 +78,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Comments
                                 // create single line comment
                                 newComment = new CommentToken(
                                     new Symbol(LineCommentSymbolIndex, "internal_Comment_Line",
-                                        SymbolType.LineComment),
+                                        SymbolType.CommentLine),
                                     newCommentText.ToString(),
                                     new Location(),
                                     new GarbageContainer(garbageText.ToString()));

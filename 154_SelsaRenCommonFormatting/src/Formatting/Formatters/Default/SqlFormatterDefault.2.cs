@@ -311,7 +311,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Default
 				case SelectClausesSymbol:
 					{
 						//Format statement not in select statement
-						Token[] selectClause = token.AsNonterminal.Tokens;
+						var selectClause = token.AsNonterminal.Tokens;
 						// Each SELECT clause is processed with its own copy of the flag, so one
 						// clause turning it off does not affect the next.
 						for (int clauseIndex = 0; clauseIndex < selectClause.Length; clauseIndex++)

@@ -7,7 +7,6 @@ using SelsaRen.Common.Formatting.Formatting.Formatters.Indents;
 using SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis;
 using SelsaRen.Common.GrammarParser;
 using SelsaRen.Common.GrammarParser.Tokens;
-using SymbolType = SelsaRen.Common.Formatting.GrammarSymbols.SymbolType;
 
 namespace SelsaRen.Common.Formatting.Formatting.Formatters.Expressions
 {
@@ -88,8 +87,8 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Expressions
 					// The preceding space is set only when the operator is not moved to a new
 					// line, does not follow a comment, and does not start the line.
 					if (!isConvert || !m_options.SqlTypesFormatting ||
-					    m_options.SqlTypeAlign != SqlTypePositionType.Left)
-						if (token.Previous.Symbol.SymbolType != SymbolType.Comment && !firstTerminalNonComment.IsFirstInString)
+					    m_options.SqlTypeAlign != SqlTypesAlign.Left)
+						if (token.Previous.Symbol.SymbolType != SymbolType.CommentLine && token.Previous.Symbol.SymbolType != SymbolType.CommentBlock && !firstTerminalNonComment.IsFirstInString)
 							firstTerminalNonComment.PrecedingGarbage.Initialize(" ");
 				}
 
@@ -235,7 +234,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Expressions
 		private bool IsNewLineBeforeOperator(bool isFormatEnabled)
 		{
 			return isFormatEnabled && m_placeSubsequentOperandsOnNewLine &&
-				m_subsequentOperandsPositionType != ArithmeticSubsequentOperandsPositionType.PlaceOperandBeforeOperator;
+				m_subsequentOperandsPositionType != ArithmeticSubsequentOperandsPositionType.PlaceOperatorAfterOperand;
 		}
 	}
 }

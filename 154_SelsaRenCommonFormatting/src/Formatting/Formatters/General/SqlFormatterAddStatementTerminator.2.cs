@@ -106,7 +106,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.General
                     // leave a blank gap or join lines.
                     case SEMICOLON_SYMBOL_INDEX:
                         statementNonterminal.FirstTokenNonComment.PrecedingGarbage.ClearExceptLineBreak();
-                        ParsedTreeHelper.RemoveToken(statementNonterminal.FirstTokenNonComment, decrementNeighbors: true);
+                        ParsedTreeHelper.RemoveToken(statementNonterminal.FirstTokenNonComment, keepPrecedingGarbage: true);
                         continue;
                     // BEGIN...END and TRY blocks get no terminator of their own here.
                     case BEGIN_BLOCK_SYMBOL_INDEX:
@@ -186,7 +186,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.General
             // and the ELSE branch end with a semicolon.
             Token endOfIf = token.AsNonterminal.LastTokenNonComment;
             if (endOfIf != null && endOfIf.Symbol.Index != SEMICOLON_LIST_SYMBOL_INDEX && !endOfIf.Text.EndsWith(SEMICOLON_SYMBOL_NAME))
-                ParsedTreeHelper.InsertToken(endOfIf, CreateSemicolonListToken(), isAfter: true);
+                ParsedTreeHelper.InsertToken(endOfIf, CreateSemicolonListToken(), insertAfter: true);
         }
 
         /// <summary>

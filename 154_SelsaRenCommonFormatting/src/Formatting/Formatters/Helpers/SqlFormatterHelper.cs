@@ -36,8 +36,9 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
                 return;
             }
 
-            foreach (Token child in token.AsNonterminal.Tokens)
+            for (int i = 0; i < token.AsNonterminal.Tokens.Length; i++)
             {
+                Token child = token.AsNonterminal.Tokens[i];
                 child.GetTerminalTokensByType(symbolIndex, result);
             }
         }
@@ -52,8 +53,9 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
                 return;
             }
 
-            foreach (Token child in token.AsNonterminal.Tokens)
+            for (int i = 0; i < token.AsNonterminal.Tokens.Length; i++)
             {
+                Token child = token.AsNonterminal.Tokens[i];
                 if (!child.IsTerminal && child.Symbol.Index == symbolIndex)
                 {
                     AddTerminals(child, result);
@@ -73,8 +75,9 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
                 return;
             }
 
-            foreach (Token child in token.AsNonterminal.Tokens)
+            for (int i = 0; i < token.AsNonterminal.Tokens.Length; i++)
             {
+                Token child = token.AsNonterminal.Tokens[i];
                 AddTerminals(child, result);
             }
         }
@@ -116,7 +119,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
 
         #region Public methods
 
-        public static Token FindParent(Token child, int[] symbolIndex)
+        public static Token FindParent(Token child, params int[] symbolIndex)
         {
             return FindParent(child, symbolIndex, false);
         }

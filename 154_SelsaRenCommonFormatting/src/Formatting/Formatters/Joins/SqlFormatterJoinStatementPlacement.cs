@@ -45,7 +45,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Joins
             IndentTagBase indentTag;
             switch (m_options.JoinsJoinStatementsIndentType)
             {
-                case JoinStatementsIndentType.Automatic:
+                case JoinStatementsIndentType.AlignWithPreviousKeyword:
                 {
                     // Automatic indent is the keyword length plus one space, for example 6 for
                     // WHERE.

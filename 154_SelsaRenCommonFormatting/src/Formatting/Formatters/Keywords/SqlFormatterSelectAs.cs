@@ -1,3 +1,4 @@
+using System.Linq;
 using SelsaRen.Common.GrammarParser.Garbages;
 using SelsaRen.Common.GrammarParser.Helpers;
 using SelsaRen.Common.GrammarParser.Tokens;
@@ -44,7 +45,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Keywords
 
         private static void ProcessFromClause(Token fromClause)
         {
-            Token[] dest = fromClause.AsNonterminal.FindTokens(Enums.NonTerminalId.select_expression_or_variable_name);
+            Token[] dest = fromClause.AsNonterminal.FindTokens(Enums.NonTerminalId.select_expression_or_variable_name).ToArray();
 
             for (int i = 0; i < dest.Length; i++)
             {
@@ -97,7 +98,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Keywords
 
         private static void ProcessSelectList(Token selectList)
         {
-            Token[] tokenSelectCommaList = selectList.AsNonterminal.FindTokensNonRecursive(Enums.NonTerminalId.select_comma_list);
+            Token[] tokenSelectCommaList = selectList.AsNonterminal.FindTokensNonRecursive(Enums.NonTerminalId.select_comma_list).ToArray();
 
             for (int i = 0; i < tokenSelectCommaList.Length; i++)
             {

@@ -84,7 +84,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Queries
                      null);
                  // Every EXISTS atom in the expression is indented against the same outer SELECT
                  // and FROM, without descending into nested ones.
-                 IEnumerable<NonterminalToken> selects = token.AsNonterminal.FindTokens(
+                 var selects = token.AsNonterminal.FindTokens(
                      new Int32[]
                          {
                              1891

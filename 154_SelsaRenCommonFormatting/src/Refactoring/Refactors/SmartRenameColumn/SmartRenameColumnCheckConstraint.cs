@@ -33,7 +33,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
             }
 
             // find column objects
-            NonterminalToken[] columnsNonterminal = whereClauseNonterminal.FindTokens(new[] {(int) SqlTokens.COLUMN_NAME}, null,
+            var columnsNonterminal = whereClauseNonterminal.FindTokens(new[] {(int) SqlTokens.COLUMN_NAME}, null,
                                                                                       new[] {(int) SqlTokens.COLUMN_NAME});
             foreach (NonterminalToken column in columnsNonterminal)
             {
