@@ -486,6 +486,14 @@ namespace SelsaRen.Common.GrammarParser.Tokens
     }
 
     /// <summary>
+    /// As FindTokens(symbolIds, enterIds, notEnterIds) for one symbol and one symbol not entered
+    /// </summary>
+    public List<Token> FindTokens(int symbolId, int[] enterIds, int notEnterId)
+    {
+      return FindTokens(new[] { symbolId }, enterIds, new[] { notEnterId });
+    }
+
+    /// <summary>
     /// As FindTokens(symbolIds), entering no nonterminal in notEnterIds
     /// </summary>
     public List<Token> FindTokens(int[] symbolIds, int[] notEnterIds)

@@ -222,35 +222,35 @@ namespace SelsaRen.Common
             public const int PLAIN_NAME = 100174;
         }
     }
-    internal static class GrammarRuleIndex
+    internal enum GrammarRuleIndex
     {
-        public const int column_def = 100175;
-        public const int column_def_table = 100176;
-        public const int column_def_tbl = 100177;
-        public const int column_def_tbl_item = 100178;
-        public const int column_deriv_def = 100179;
-        public const int data_type = 100180;
-        public const int data_type_opt = 100181;
-        public const int filetable_with = 100182;
-        public const int id_list = 100183;
-        public const int id_simple = 100184;
-        public const int opt_column_name_list = 100185;
-        public const int opt_identity = 100186;
-        public const int opt_proc_param = 100187;
-        public const int opt_proc_param_list = 100188;
-        public const int opt_routine_param_list_1p = 100189;
-        public const int path_name_string = 100190;
-        public const int proc_param = 100191;
-        public const int query_expression = 100192;
-        public const int query_specification = 100193;
-        public const int routine_param = 100194;
-        public const int scalar_function = 100195;
-        public const int scalar_function_return = 100196;
-        public const int simple_id = 100197;
-        public const int simple_table = 100198;
-        public const int table_value_constructor = 100199;
-        public const int type_def = 100200;
-        public const int values_body = 100201;
+        column_def = 100175,
+        column_def_table = 100176,
+        column_def_tbl = 100177,
+        column_def_tbl_item = 100178,
+        column_deriv_def = 100179,
+        data_type = 100180,
+        data_type_opt = 100181,
+        filetable_with = 100182,
+        id_list = 100183,
+        id_simple = 100184,
+        opt_column_name_list = 100185,
+        opt_identity = 100186,
+        opt_proc_param = 100187,
+        opt_proc_param_list = 100188,
+        opt_routine_param_list_1p = 100189,
+        path_name_string = 100190,
+        proc_param = 100191,
+        query_expression = 100192,
+        query_specification = 100193,
+        routine_param = 100194,
+        scalar_function = 100195,
+        scalar_function_return = 100196,
+        simple_id = 100197,
+        simple_table = 100198,
+        table_value_constructor = 100199,
+        type_def = 100200,
+        values_body = 100201,
     }
     internal static class IndexForSymbols
     {

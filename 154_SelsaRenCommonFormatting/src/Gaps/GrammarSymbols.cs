@@ -26,6 +26,9 @@ namespace SelsaRen.Common.GrammarParser.SqlGrammarSymbols
         public const int reserved_keyword_rowset_functions = 95019;
         public const int reserved_keyword_system_functions = 95020;
         public const int reserved_oec_function = 95021;
+        public const int MINUS = 95062;
+        public const int intersect_ = 95063;
+        public const int union_ = 95064;
     }
 }
 
@@ -80,8 +83,5 @@ namespace SelsaRen.Common.Formatting.Sql
         public const int User = 95059;
         public const int View = 95060;
         public const int Xml = 95061;
-        public const int MINUS = 95062;
-        public const int intersect_ = 95063;
-        public const int union_ = 95064;
     }
 }

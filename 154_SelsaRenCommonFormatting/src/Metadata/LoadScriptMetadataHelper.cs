@@ -52,7 +52,7 @@ using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 				if (returnTypeNode != null)
 				{
 					//Set scalar type
-					scriptObject.SetFunctionType(SqlObjClassEx.SCALAR);
+					scriptObject.SetFunctionType(SqlObjClassEx.ScalarFunction);
 
 					// The second array stops the search from descending into data type nodes, so
 					// columns nested inside type definitions are not picked up.
@@ -83,7 +83,7 @@ using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 				else
 				{
 					//Set function type
-					scriptObject.SetFunctionType(SqlObjClassEx.FUNCTION);
+					scriptObject.SetFunctionType(SqlObjClassEx.TableValuedFunction);
 				}
 			}
 

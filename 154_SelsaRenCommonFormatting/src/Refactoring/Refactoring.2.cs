@@ -1912,7 +1912,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
             SqlObject schemaOrUser = null;
 
             // check schema
-            if ((int)m_metadataHelper.ServerVersion == (int)ServerVersion.Unknow && !m_metadataHelper.Scripting.FormatProvider.Options.AlwaysCreate2005Objects)
+            if ((int)m_metadataHelper.ServerVersion == (int)ServerVersion.Unknown && !m_metadataHelper.Scripting.FormatProvider.Options.AlwaysCreate2005Objects)
             {
                 foreach (SqlUser iterator in m_metadataHelper.Scripting.Users)
                 {

@@ -812,7 +812,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                         // A canceled parse (StopThreadProcess or IsStopRequired) puts the blocks
                         // back to Modified so they are parsed again. A finished parse moves them
                         // to Unprocessed, and a null script leaves them Modified.
-                        state = m_parser.IsCanceled ? GoBlockState.Modified : GoBlockState.Unprocessed;
+                        state = m_parser.IsCanceled ? GoBlockState.Modified : GoBlockState.Processed;
                     }
 
                     //Now set modified values.

@@ -1057,7 +1057,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
                         // A cancelled parse leaves the block Modified so a later pass retries it.
                         // Only a completed run frees it.
-                        goBlockState = (m_parser.IsCanceled) ? GoBlockState.Modified : GoBlockState.Free;
+                        goBlockState = (m_parser.IsCanceled) ? GoBlockState.Modified : GoBlockState.Processed;
                     }
 
                     lock (GoBlockCollector)

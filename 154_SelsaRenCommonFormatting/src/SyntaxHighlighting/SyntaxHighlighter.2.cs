@@ -75,7 +75,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
         private static readonly SyntaxErrorComparer s_errorComparer = new SyntaxErrorComparer();
 		private readonly MetadataHelper m_metadataHelper;
-        private readonly FormattingLogger m_logger = new FormattingLogger();
+        private readonly Formatting.FormattingLogger m_logger = new Formatting.FormattingLogger();
 
 		/// <summary>
 		/// Information about a processing selected
@@ -1882,7 +1882,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 				lock(m_metadataChecks)
 				{
 					triple = m_metadataChecks.GetAction();
-					if(triple.Key == OperationTypes.Null)
+					if(triple.Key == OperationTypes.None)
 					{
 						m_existMetadataChecks.Reset();
 
@@ -1910,7 +1910,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 							// While a go block before the item has not finished processing, the
 							// USE database for the item is not yet known. The item is put back and
 							// retried after 500 ms.
-							useDatabaseNeed = ChangesTracker.GoBlockCollector.GetBlocksStatusBefore(triple.Value.BaseLocation) != GoBlockBefore.Nothing;
+							useDatabaseNeed = ChangesTracker.GoBlockCollector.GetBlocksStatusBefore(triple.Value.BaseLocation) == GoBlockState.Modified;
 						}
 					}
 

@@ -191,13 +191,13 @@ using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
                 {
                     case SqlObjClassEx.Aggregate:
                         return HintType.Aggregate;
-                    case SqlObjClassEx.InlineTableValuedFunction:
+                    case SqlObjClassEx.InlineFunction:
                         return HintType.TableValuedFunction;
                     case SqlObjClassEx.ScalarFunction:
-                    case SqlObjClassEx.ClrScalarFunction:
+                    case SqlObjClassEx.CLRFunction:
                         return HintType.ScalarFunction;
                     case SqlObjClassEx.TableValuedFunction:
-                    case SqlObjClassEx.ClrTableValuedFunction:
+                    case SqlObjClassEx.CLRTableValuedFunction:
                         return HintType.TableValuedFunction;
                     default:
                         return HintType.None;

@@ -15,6 +15,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Enums
     Sql2017,
     Sql2019,
     Azure11,
-    Azure12
+    Azure12,
+    Unknown
   }
 }

@@ -880,33 +880,33 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 				else
 				{
 					//Set the server version by the script name
-					if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Level70 ||
-						this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Level80)
+					if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Sql70 ||
+						this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Sql2000)
 					{
 						this.m_serverVersion = ServerVersion.Sql2000;
 						return;
 					}
-					else if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Level90)
+					else if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Sql2005)
 					{
 						this.m_serverVersion = ServerVersion.Sql2005;
 						return;
 					}
-					else if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Level105)
+					else if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Sql2008)
 					{
 						this.m_serverVersion = ServerVersion.Sql2008;
 						return;
 					}
-					else if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Level110)
+					else if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Sql2012)
 					{
 						this.m_serverVersion = ServerVersion.Sql2012;
 						return;
 					}
-					else if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Level120)
+					else if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Sql2014)
 					{
 						this.m_serverVersion = ServerVersion.Sql2014;
 						return;
 					}
-					else if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.Level110Azure)
+					else if (this.Scripting.FormatProvider.Options.ScriptCompatibility == ScriptCompatibilityLevel.SqlAzure)
 					{
 						this.m_serverVersion = ServerVersion.Azure11;
 						return;

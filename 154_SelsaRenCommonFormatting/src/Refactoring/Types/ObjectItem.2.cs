@@ -199,7 +199,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Types
         {
             switch (obj.ObjectClass)
             {
-                case SqlObjClass.FunctionObject:
+                case SqlObjClass.Function:
                     // Function objects whose extended class code equals AggregateFunctionCode are
                     // reported as aggregates.
                     if (obj.ObjectClassCodeEx == AggregateFunctionCode)

@@ -256,7 +256,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
             {
                 int hash = 0;
 
-                foreach (FileStream fileStream in Assembly.GetAssembly(typeof(TokenIds)).GetFiles())
+                foreach (FileStream fileStream in Assembly.GetAssembly(typeof(Grammar)).GetFiles())
                 {
                     // XOR makes the combined hash independent of file order, but two identical
                     // files cancel each other out and leave the hash unchanged.

@@ -844,7 +844,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
         /// When onlyComment is set and real content comes before the token on its line, the result
         /// is 0.
         /// </summary>
-        internal static int GetIndentOfString(TerminalToken token, bool onlyComment, int[] skipTerminals)
+        internal static int GetIndentOfString(TerminalToken token, bool onlyComment, params int[] skipTerminals)
         {
             TerminalToken terminal = onlyComment ?
                 GetFirstTerminalInStringByComments(token, skipTerminals) :

@@ -375,7 +375,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             column.ColumnId = columnId;
             column.Name = columnName;
 
-            ObjectItem intType = MetadataHelper.FindObject(new ObjectName("int"), Enums.SqlTypes.DataType);
+            ObjectItem intType = MetadataHelper.FindObject(new ObjectName("int"), SelsaRen.Common.Refactoring.Enums.SqlTypes.DataType);
             ISqlObject scriptIntType = null;
             if (intType != null)
             {
@@ -567,7 +567,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
                 "main_source", m_escapeSurrogateColumnName, escapeMainTableName);
 
             // parsing
-            Parser.Run(selectScript);
+            Parser.Run(selectScript, Tokenizer.DataSource.String);
 
             if (Parser.Errors.Count > 0)
             {

@@ -366,7 +366,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 				int cnt = 0;
 				foreach (ScriptItem item in items)
 				{
-					Summary summary = new Summary(item.Summary.Caption, ScriptActionType.None, obj);
+					Summary summary = new Summary(item.Summary.Caption, ScriptActionType.Alter, obj);
 					summary.UpdateSubOrder();
 					summmaries[cnt] = summary;
 					cnt++;

@@ -312,7 +312,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             string getDataScript = String.Format(CultureInfo.InvariantCulture, "{0} {1} JOIN {2} {3} ON ( {4} )",
                     m_foreignKeyTable.QualifiedName, "foreignkey_table", m_refTable.QualifiedName, "primary_table", onParams);
             SelsaRen.Diff.Engine.Comments.Summary notify = new SelsaRen.Diff.Engine.Comments.Summary(String.Format(CultureInfo.InvariantCulture, Resource.SUMMARY_SET_DATA_FOR_COLUMNS, insertedColumnNames, m_newTable.Name),
-                ScriptActionType.Modify, m_newTable);
+                ScriptActionType.Alter, m_newTable);
 
             return new ScriptItem(string.Format(CultureInfo.InvariantCulture, "INSERT INTO {0} ( {1} ) SELECT {2} FROM {3}", m_newTable.QualifiedName, insertedColumnNames, selectColumns, getDataScript), notify);
         }

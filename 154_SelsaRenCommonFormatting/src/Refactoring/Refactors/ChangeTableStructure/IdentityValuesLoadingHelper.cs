@@ -72,7 +72,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 				   newTableName, sb, Environment.NewLine, sourceTable.QualifiedName);
 
 			Summary summary = new Summary(string.Format(CultureInfo.InvariantCulture, Resource.SUMMARY_COPY_DATA_INTO_TEMP_TABLE, newTableName),
-				ScriptActionType.Fix, sourceTable);
+				ScriptActionType.Alter, sourceTable);
 
 			return new ScriptItem(script, summary);
 		}
@@ -101,7 +101,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 			
 			string script = string.Format(CultureInfo.InvariantCulture, "CREATE TABLE {0}{1}({1}{2}{1})", newTableName, Environment.NewLine, builder);
 			Summary summary = new Summary(string.Format(CultureInfo.InvariantCulture, Resource.SUMMARY_ADD_TEMP_TABLE, newTableName), 
-				ScriptActionType.Fix, sourceTable);
+				ScriptActionType.Alter, sourceTable);
 			return new ScriptItem(script, summary);
 		}
 
@@ -117,7 +117,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 		{
 			string script = string.Format(CultureInfo.InvariantCulture, "DROP TABLE {0}", tableName);
 			Summary summary = new Summary(string.Format(CultureInfo.InvariantCulture, Resource.SUMMARY_DROP_TEMP_TABLE, tableName), 
-				ScriptActionType.Delete, mainTable);
+				ScriptActionType.Drop, mainTable);
 			return new ScriptItem(script, summary);
 		}
 

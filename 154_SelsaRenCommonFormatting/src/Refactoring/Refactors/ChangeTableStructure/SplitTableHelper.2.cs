@@ -608,7 +608,7 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 			// After SQL Server 2000 DISTINCT is always used, since GetComparableValue casts
 			// large-object types to comparable MAX types; on 2000 any non-computed column of such
 			// a type rules DISTINCT out.
-			if (MetadataHelper.ServerVersion > ServerVersion.SqlServer2000)
+			if (MetadataHelper.ServerVersion > SelsaRen.Common.Formatting.Refactoring.Enums.ServerVersion.Sql2000)
 			{
 				return true;
 			}
@@ -1234,7 +1234,7 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 					joinQuery);
 
 			// On a parse error every message is reported and no data source is registered.
-			Parser.Run(script);
+			Parser.Run(script, Tokenizer.DataSource.String);
 			if (Parser.Errors.Count > 0)
 			{
 				foreach (var error in Parser.Errors)
@@ -1300,7 +1300,7 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 		{
 			string script;
 			table.ScriptCreate(out script);
-			Parser.Run(script);
+			Parser.Run(script, Tokenizer.DataSource.String);
 			if (Parser.RootToken == null)
 			{
 				return new Dictionary<string, List<string>>();
@@ -1323,7 +1323,7 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 		{
 			string script;
 			triger.ScriptCreate(out script);
-			Parser.Run(script);
+			Parser.Run(script, Tokenizer.DataSource.String);
 			if (Parser.RootToken == null)
 			{
 				return new List<string>();
@@ -1355,7 +1355,7 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 		{
 			string script;
 			obj.ScriptCreate(out script);
-			Parser.Run(script);
+			Parser.Run(script, Tokenizer.DataSource.String);
 			if (Parser.RootToken == null)
 			{
 				return new List<string>();

@@ -37,7 +37,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 			// ChangeSignatureForScripting checks for this, but ChangeSignatureInExtendedProperties
 			// does not.
 			m_parent = GetSynchronizeSqlObject(obj) as SqlCommentedObject;
-			OrderHelper.AddParent(ObjectName.GetObjectName(m_parent), m_parent, true);
+			OrderHelper.AddParent(ObjectName.GetObjectName(m_parent), m_parent, true, null);
 
 			m_signature = signature;
 		}

@@ -469,7 +469,7 @@ using static SelsaRen.Common.Formatting.Refactoring.Refactoring;
                 {
                     // On SQL Server 2000 schemas are users, so the target must be an existing user
                     // unless 2005 objects are forced.
-                    if (MetadataHelper.ServerVersion == SqlTypes.Sql2000 && !MetadataHelper.Scripting.FormatProvider.Options.AlwaysCreate2005Objects)
+                    if (MetadataHelper.ServerVersion == SelsaRen.Common.Formatting.Refactoring.Enums.ServerVersion.Sql2000 && !MetadataHelper.Scripting.FormatProvider.Options.AlwaysCreate2005Objects)
                     {
                         foreach (SqlUser user in MetadataHelper.Scripting.Users)
                         {

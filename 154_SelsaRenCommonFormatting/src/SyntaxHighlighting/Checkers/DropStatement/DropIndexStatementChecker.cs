@@ -53,7 +53,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
         // The existence check always uses the first name token, in either form.
         ObjectName objectName = ObjectName.GetObjectName(tokensNonRecursive[0]);
         if (objectName != null)
-          context.Highlighter.AddMetadataCheck((IMetadataCheck)new ObjectNotExistCheck((ISyntaxError) new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, (object) SqlTypesHelper.ToString(SqlTypes.Index), (object) objectName.ToString(), (Token) tokensNonRecursive[0]), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Index));
+          context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, (object) SqlTypesHelper.ToString(SqlTypes.Index), (object) objectName.ToString(), (Token) tokensNonRecursive[0]), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Index));
       }
     }
   }

@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
       if (token2 == null)
         return;
       ObjectName objectName = ObjectName.GetObjectName(token2);
-      context.Highlighter.AddMetadataCheck((IMetadataCheck) new ObjectNotExistCheck((ISyntaxError) new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, (object) SqlTypesHelper.ToString(SqlTypes.Object), (object) objectName.ToString(), token2), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Object));
+      context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, (object) SqlTypesHelper.ToString(SqlTypes.Object), (object) objectName.ToString(), token2), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Object));
     }
 
     /// <summary>

@@ -25,7 +25,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.InsertStatement
 
 			// The check runs only for Azure SQL Database, and only when a variable appears inside
 			// the EXECUTE part of the INSERT.
-			if (context.MetadataHelper.ServerVersion == SelsaRenServerVersions.AzureDb)
+			if (context.MetadataHelper.ServerVersion == SelsaRen.Common.Formatting.Refactoring.Enums.ServerVersion.Azure11 || context.MetadataHelper.ServerVersion == SelsaRen.Common.Formatting.Refactoring.Enums.ServerVersion.Azure12)
 			{
 				var execToken = token.AsNonterminal.FindTokenNonRecursive(SymbolType.ExecuteStatementSelect);
 				if (execToken == null || execToken.AsNonterminal.FindToken((int)SymbolType.Variable) == null)

@@ -394,7 +394,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
             // Set before the lookup, so a null result is cached as well.
             m_fillObjRef = true;
             SqlTypes filter = IsTableVariable(this) ?
-                SqlTypes.TableVariable : SqlTypes.DataObjects;
+                SqlTypes.TableVariable : SqlTypes.ObjectWithColumns;
             ObjectItem objRef = m_source.FindObject(this, filter);
             // A named database that the metadata does not know discards any match, so a three-part
             // name is not resolved against some other database.

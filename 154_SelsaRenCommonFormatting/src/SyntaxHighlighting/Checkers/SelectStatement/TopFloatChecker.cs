@@ -29,7 +29,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 
             // Any PERCENT keyword under this TOP clause allows fractional values, so nothing is
             // reported then.
-            Nonterminal nonterminal = token.AsNonterminal;
+            NonterminalToken nonterminal = token.AsNonterminal;
             if (nonterminal.FindTokenNonRecursive(1143) != null)
             {
                 return;

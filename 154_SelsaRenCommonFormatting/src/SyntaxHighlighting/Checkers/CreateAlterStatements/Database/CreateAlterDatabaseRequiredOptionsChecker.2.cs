@@ -89,7 +89,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.CreateAlterStat
 		private static void CheckNameOption(Token token, CheckerContext context)
 		{
 			// Only servers at SQL2005 or later require NAME, so older targets get no NAME error.
-			if (context.MetadataHelper.ServerVersion >= SQLServerVersion.SQL2005)
+			if (context.MetadataHelper.ServerVersion >= SelsaRen.Common.Formatting.Refactoring.Enums.ServerVersion.Sql2005)
 			{
 				Token name = token.AsNonterminal.FindTokenNonRecursive(NtermLogicalDeviceNameString);
 				if (name == null)

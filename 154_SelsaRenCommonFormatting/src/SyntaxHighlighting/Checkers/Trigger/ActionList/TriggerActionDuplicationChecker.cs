@@ -30,7 +30,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Trigger.ActionL
 				throw new ArgumentNullException("context");
 
 			// Without a known server version the duplication check is skipped entirely.
-			if (context.MetadataHelper.ServerVersion == SqlVersion.Unknown)
+			if (context.MetadataHelper.ServerVersion == SelsaRen.Common.Formatting.Refactoring.Enums.ServerVersion.Unknown)
 				return;
 
 			List<Token> triggerActions;
