@@ -826,7 +826,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
 				// Table columns are reloaded before the tables are walked, so the Columns
 				// collections read below reflect the current subobject list.
-				scripting.ReloadSubObjectsList(SqlSubObjectClass.Table);
+				scripting.ReloadSubObjectsList(SqlSubObjectClass.Column);
 
 				foreach (SqlTable table in scripting.Tables)
 				{
@@ -841,7 +841,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
 				// Procedure parameters get the same reload before the procedures are walked; the
 				// cast to SqlCommentedObject is what exposes Parameters here.
-				scripting.ReloadSubObjectsList(SqlSubObjectClass.StoredProcedure);
+				scripting.ReloadSubObjectsList(SqlSubObjectClass.Parameter);
 
 				foreach (SqlProcedure proc in scripting.Procedures)
 				{

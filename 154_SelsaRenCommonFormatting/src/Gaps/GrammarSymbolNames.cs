@@ -1064,6 +1064,8 @@ namespace SelsaRen.Common
         public const int ALTER_TABLE_CONSTRAINT_DEFINITION_EXPRESSION = 100829;
         public const int CHECK_WHERE = 100830;
         public const int COLUMN_NAME = 100831;
+        public const int CREATE_VIEW = 130015;
+        public const int EXPRIN_SUBQUERY = 130016;
     }
     internal static class SymbolIndex
     {
@@ -1176,6 +1178,8 @@ namespace SelsaRen.Common
             public const int VariableDef = 100933;
             public const int VariableDefW = 100934;
             public const int Viewattribute = 100935;
+            public const int Query = 130013;
+            public const int StatementList = 130014;
         }
         internal static class TerminalConstants
         {

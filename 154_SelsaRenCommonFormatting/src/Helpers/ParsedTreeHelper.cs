@@ -148,6 +148,11 @@ namespace SelsaRen.Common.Formatting.Helpers
             statementToken.Parent.Bind(preToken, nextToken);
         }
 
+        internal static bool CheckParent(Token columnToken, params int[] validTokenSymbol)
+        {
+            return CheckParent(columnToken, (IEnumerable<int>)validTokenSymbol);
+        }
+
         internal static bool CheckParent(Token columnToken, IEnumerable<int> validTokenSymbol)
         {
             // The ancestors must match the given symbols one by one, from the direct parent
@@ -438,7 +443,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return null;
         }
 
-        internal static string GetLongObjectName(Token objectName)
+        internal static string GetLongObjectName(this Token objectName)
         {
             StringBuilder result = new StringBuilder();
             // Comments are dropped, identifiers are unquoted and other terminals such as dots are
@@ -589,7 +594,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return typeName.ToString();
         }
 
-        internal static bool IsTopColumn(Token columnToken)
+        internal static bool IsTopColumn(this Token columnToken)
         {
             // The list is checked from the innermost ancestor outward, matching the wrapper order
             // used in CreateColumnWithAlias.
@@ -721,7 +726,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return new ObjectName(GetTextWithoutComment(nameToken, typeIndex));
         }
 
-        internal static void ReplaceStarOnListColumns(Token starToken, List<ObjectName> columns, List<string> aliases)
+        internal static void ReplaceStarOnListColumns(this Token starToken, List<ObjectName> columns, List<string> aliases = null)
         {
             // From here on starToken is the select_body ancestor of the star, not the star itself.
             // A star outside any select_body leaves the tree unchanged.

@@ -311,6 +311,17 @@ namespace SelsaRen.Common.Formatting.Properties
 		}
 
 		/// <summary>
+		///   Looks up a localized string similar to Trigger {0} on {1} uses column {2}, which a computed column moved to the new table depends on..
+		/// </summary>
+		internal static string WARNING_TRIGGER_REQUIRES_COLUMN_FOR_COMPUTED
+		{
+			get
+			{
+				return ResourceManager.GetString("WARNING_TRIGGER_REQUIRES_COLUMN_FOR_COMPUTED", resourceCulture);
+			}
+		}
+
+		/// <summary>
 		///   Looks up a localized string similar to Refactoring table columns will drop triggers based on src tables..
 		/// </summary>
 		internal static string WARNING_TRIGGER_WILL_BE_DROPPED

@@ -316,7 +316,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 
 			// A lone string literal selected for a function is rejected by name.
 			if (leftBoundToken == rightBoundToken && leftBoundToken.Symbol.Index == (int)SymbolTable.TerminalConstants
-				.SingleQuotedString && isFunction)
+				.QuotedString && isFunction)
 			{
 				AddError(string.Format(CultureInfo.InvariantCulture, Resource.CANNOTENCAPSULATESTATEMENT,
 					leftBoundToken.Text));

@@ -339,7 +339,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 			return s_dsAbbreviation?.BinarySearch(name, StringComparer.OrdinalIgnoreCase) >= 0;
 		}
 
-		internal static bool IsInternalFunction(ObjectName name)
+		internal static bool IsInternalFunction(this ObjectName name)
 		{
 			// A null or nameless name is treated as internal so callers do not try to resolve it.
 			if (name == null || String.IsNullOrEmpty(name.Name))

@@ -40,7 +40,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Types
             m_schemaName = schemaName;
             m_tableName = tableName;
             m_foreignKeyType = (foreignKeyOnPrimary ?
-                ForeignKeyType.FOREIGN_KEY_ON_PRIMARY : ForeignKeyType.FOREIGN_KEY_ON_SECONDARY);
+                ForeignKeyType.OnPrimaryTable : ForeignKeyType.OnSecondaryTable);
             JoinType = joinType;
         }
 

@@ -404,7 +404,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
                 return new SchemaHint(newScripting, obj as Sql2005Schema, this, null);
             }
             DbDescription dbDescription = newScripting.Description;
-            if (objType == SqlObjClass.SQL_DATABASE || objType == SqlObjClass.SQL_SERVER_NAME)
+            if (objType == SqlObjClass.LinkedServer)
             {
                 return new DatabaseObjectHint(obj, dbDescription, this, null);
             }

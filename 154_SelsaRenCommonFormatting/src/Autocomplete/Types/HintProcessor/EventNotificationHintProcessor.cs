@@ -32,7 +32,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
                 {
                     textForInsert.Append(ConvertStringToKeywordCase(" ON "));
 
-                    if (eventNotification.ParentClass == Class.Database)
+                    if (eventNotification.ParentClass == 0)
                     {
                         textForInsert.Append(ConvertStringToKeywordCase("DATABASE"));
                     }

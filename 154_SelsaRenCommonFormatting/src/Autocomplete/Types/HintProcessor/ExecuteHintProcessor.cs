@@ -7,6 +7,7 @@ using SelsaRen.Common.Formatting.Properties;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using SelsaRen.Common.Formatting.SyntaxHighlighting;
 using SelsaRen.Common.Scripting;
+using BaseColumn = SelsaRen.Common.Formatting.Metadata.BaseScriptObject.BaseColumn;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 {

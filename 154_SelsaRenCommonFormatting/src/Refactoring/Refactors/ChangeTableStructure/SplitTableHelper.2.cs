@@ -639,7 +639,7 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 
 		private string GetComparableValue(string nativeTypeName, string columnName)
 		{
-			if (MetadataHelper.ServerVersion < ServerVersion.SqlServer2005)
+			if (MetadataHelper.ServerVersion < SelsaRen.Common.Formatting.Refactoring.Enums.ServerVersion.Sql2005)
 			{
 				return columnName;
 			}
@@ -839,6 +839,19 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 			}
 			FixSubObjectNameInExtendedProperties(newFK);
 			return newFK;
+		}
+
+		private void CloneIndexedConstraint(SqlIndexedConstraint indexedConstraint, SqlIndexedConstraint res, Boolean copy)
+		{
+			// A copy stays beside the original on the primary table, so it takes the secondary table
+			// name as the other cloned constraints do; a moved one keeps its name.
+			if (copy)
+			{
+				res.Name = string.Format(
+					CultureInfo.InvariantCulture, @"{0}_{1}", indexedConstraint.Name, m_secondaryTable.Name);
+			}
+			res.RebuildKey();
+			FixSubObjectNameInExtendedProperties(res);
 		}
 
 		private SqlIndex CloneIndex(SqlIndex index, Boolean copy)
@@ -1860,8 +1873,8 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 		{
 			foreach (var item in m_secondaryTableInfo.Columns)
 			{
-				var newComputedColumn = item.Column as SqlComputedColumn;
-				if (newComputedColumn != null)
+				var newComputedColumn = item.Column as SqlColumn;
+				if (newComputedColumn != null && newComputedColumn.IsComputed)
 				{
 					var dependencyColumn = GetColumnDependecyOfComputedColumn(newComputedColumn.Parent as SqlTable);
 					foreach (SqlTrigger trigger in m_newPrimaryTable.Triggers)

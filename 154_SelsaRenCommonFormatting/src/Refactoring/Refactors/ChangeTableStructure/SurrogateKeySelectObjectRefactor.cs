@@ -33,7 +33,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             }
 
             // SELECTs that define a view or form a subquery expression are skipped as well.
-            if (((Token)token.Parent).Symbol.Index == (int)Tokens.CREATE_VIEW || ((Token)token.Parent).Symbol.Index == (int)Tokens.EXPRIN_SUBQUERY)
+            if (((Token)token.Parent).Symbol.Index == (int)SqlTokens.CREATE_VIEW || ((Token)token.Parent).Symbol.Index == (int)SqlTokens.EXPRIN_SUBQUERY)
             {
                 return;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 
 using SelsaRen.Common.Formatting.Refactoring.Helpers;
@@ -100,6 +101,14 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
         #endregion
 
         #region default implementcations
+
+        /// <summary>
+        /// The collections whose object names share one name space with the generated names
+        /// </summary>
+        private IEnumerable<IObjectsCollection> GetObjectsWithUniqueNames(Scripting.Scripting scripting)
+        {
+            yield return scripting.Objects;
+        }
 
         private bool DefaultIsObjectNameUnique(string name)
         {

@@ -90,7 +90,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ExpandWildcards
 
                 // A joined source expands to all of its child sources in order; otherwise the
                 // source itself is used.
-                List<ObjectName> listColumns = GetColumns(ds.Childs ?? new DataSource[] { ds });
+                List<ObjectName> listColumns = GetColumns((IEnumerable<DataSource>)ds.Childs ?? new DataSource[] { ds });
                 if (listColumns != null)
                 {
                     columnToken.ReplaceStarOnListColumns(listColumns);

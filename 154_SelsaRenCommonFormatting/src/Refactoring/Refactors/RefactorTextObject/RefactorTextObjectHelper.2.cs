@@ -90,7 +90,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 
             m_refactorMessages = new List<Warning>();
 
-            m_addToDoInText = (outputOption & RefactorOutputOptions.ToDoMessagesInSQL) > 0;
+            m_addToDoInText = (outputOption & RefactorOutputOptions.ToDoInText) > 0;
 
             m_orderHelper = new OrderHelper(metadata);
             // Registered first, so dependency recording always runs before any handler added later

@@ -85,7 +85,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
             m_unquotedNewColumnName = unquotedNewColumnName;
             // Must run before InitialColumnOptions and before building the parent name, because
             // both read m_parent, which this call assigns through the out parameter.
-            m_column = GetSynchronizeColumn(column, out m_parent);
+            m_column = GetSynchronizeColumn(column as ISqlSubObject, out m_parent);
             InitialColumnOptions();
 
             m_parentName = ObjectName.GetObjectName(m_parent);
@@ -762,7 +762,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
             // Permissions record columns in a bitmap indexed by column id.
             if (permission?.ColumnsBitMap != null && permission.CheckBit(sqlColumn.ColumnId))
             {
-                sqlColumn.Name = newName;
+                ((SqlSubObject)sqlColumn).Name = newName;
             }
         }
 
