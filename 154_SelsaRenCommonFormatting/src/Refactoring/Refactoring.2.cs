@@ -1452,9 +1452,9 @@ namespace SelsaRen.Common.Formatting.Refactoring
                     bool isClr = obj is Sql2005CLRProcedure;
                     switch (newParam.DataType)
                     {
-                        case Parameter.ParameterDataType.Char:
-                        case Parameter.ParameterDataType.Varchar:
-                        case Parameter.ParameterDataType.Nchar:
+                        case Parameter.ParameterDataType.Text:
+                        case Parameter.ParameterDataType.NText:
+                        case Parameter.ParameterDataType.Image:
                             if (isClr)
                                 break;
                             m_warnings.Add(new Warning(string.Format(CultureInfo.InvariantCulture, Resource.WARNING_OUTPUT_IGNORED_FOR_PARAMETER, newParam.Name), Warning.MessageSeverity.High));
@@ -2530,7 +2530,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
                 }
 
                 //Run
-                m_parser.Run(text);
+                m_parser.Run(text, Tokenizer.DataSource.String);
 
                 //Wait background tasks if need
                 if (inUseMultiCpu)
@@ -2787,7 +2787,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
         {
             // If the warnings-as-comment flag is not set in the output options, no header comment
             // is produced at all.
-            if ((m_outputOptions & RefactorOutputOptions.IncludeWaringsAsSqlComment) <= 0)
+            if ((m_outputOptions & RefactorOutputOptions.IncludeSummaryInScript) <= 0)
             {
                 return string.Empty;
             }
@@ -2946,8 +2946,8 @@ namespace SelsaRen.Common.Formatting.Refactoring
             // back at the end.
             sourceScripting.FormatProvider.Options = structureProject.Options;
             destScripting.FormatProvider.Options = structureProject.Options;
-            sourceScripting.FormatProvider.Options.ScriptType = ObjectScriptType.Create;
-            destScripting.FormatProvider.Options.ScriptType = ObjectScriptType.Create;
+            sourceScripting.FormatProvider.Options.ScriptType = ObjectScriptType.Sync;
+            destScripting.FormatProvider.Options.ScriptType = ObjectScriptType.Sync;
 
             foreach (SqlObjClass item in Enum.GetValues(typeof(SqlObjClass)))
             {

@@ -997,15 +997,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                 scripting.FormatProvider.Options.LoadLinkedServers = m_autoComplete.Options.ShowLinkedServersHints;
                 // These extra object classes and the decryption settings apply only to servers
                 // other than the SqlServer80TO2005 level.
-                if (scripting.FormatProvider.Options.ScriptCompatibility != SqlCompatibilityLevel.SqlServer80TO2005)
+                if (scripting.FormatProvider.Options.ScriptCompatibility != ScriptCompatibilityLevel.Sql2000)
                 {
                     scripting.FormatProvider.Options.LightLoadingWithoutScript = true;
-                    scripting.FormatProvider.Options.Load[SqlObjClass.EXTENDEDPROCEDURES] = true;
-                    scripting.FormatProvider.Options.Load[SqlObjClass.TRIGGERS] = true;
-                    scripting.FormatProvider.Options.Load[SqlObjClass.SCALAR] = true;
-                    scripting.FormatProvider.Options.Load[SqlObjClass.CONSTRAINTS] = true;
-                    scripting.FormatProvider.Options.Load[SqlObjClass.USERDEFDATATYPES] = true;
-                    scripting.FormatProvider.Options.Load[SqlObjClass.USERDEFTABLETYPES] = true;
+                    scripting.FormatProvider.Options.Load[SqlObjClass.Trigger] = true;
+                    scripting.FormatProvider.Options.Load[SqlObjClass.DataType] = true;
 
                     scripting.UseDecry = m_autoComplete.Options.DecryptEncryptedObjects;
                     scripting.UseDecry2005 = m_autoComplete.Options.DecryptEncryptedObjects;
@@ -1099,18 +1095,6 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                     scripting.FormatProvider.Options.Load.UncheckAll();
 
                     scripting.FormatProvider.Options.LightLoadingWithoutScript = true;
-                    // Statistics and endpoints are loaded only when the level is not
-                    // SqlServer80TO2005.
-                    if (scripting.FormatProvider.Options.ScriptCompatibility == SqlCompatibilityLevel.SqlServer80TO2005)
-                    {
-                        scripting.FormatProvider.Options.Load[SqlObjClass.STATISTICS] = false;
-                        scripting.FormatProvider.Options.Load[SqlObjClass.ENDPOINTS] = false;
-                    }
-                    else
-                    {
-                        scripting.FormatProvider.Options.Load[SqlObjClass.STATISTICS] = true;
-                        scripting.FormatProvider.Options.Load[SqlObjClass.ENDPOINTS] = true;
-                    }
 
                     scripting.ReloadObjectsList();
                 }
