@@ -11,7 +11,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
     using SelsaRen.Diff.Engine.Comments;
     using SelsaRen.Common.Dependency;
     using SelsaRen.Common.Scripting;
-    using SelsaRen.Common.Dependency.Parser;
 
     public sealed partial class CatalogTable : CatalogObject
     {
@@ -29,7 +28,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             CurrentProject.Summaries.Add(
                 string.Format(CultureInfo.InvariantCulture, GuiStrings.SummaryEnableChangeTrackingFor,
                     tDest2008.QualifiedName),
-                ScriptActionType.CREATE, tDest2008);
+                ScriptActionType.Create, tDest2008);
         }
         private void EnableHistory(StreamWriter script, Sql2016Table tSource2016, SqlTable tDest)
         {
@@ -92,7 +91,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 CurrentProject.Summaries.Add(
                     string.Format(CultureInfo.InvariantCulture, GuiStrings.SummarySetSystemVersioningFor,
                         tSource2016.QualifiedName),
-                    ScriptActionType.CREATE, tSource2016);
+                    ScriptActionType.Create, tSource2016);
             }
         }
 
