@@ -3015,17 +3015,17 @@ namespace SelsaRen.Common.Formatting.Refactoring
                             SqlTable tablePair = tempObjOne as SqlTable;
                             foreach (string currKey in removedKeys)
                             {
-                                structureProject.Catalog.Objects.Remove(currKey);
+                                (structureProject.Catalog.Objects as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
                                 if (tablePair != null)
-                                    sc.Tables.Remove(currKey);
+                                    (sc.Tables as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
                                 if (tempObjOne is SqlView)
-                                    sc.Views.Remove(currKey);
+                                    (sc.Views as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
                                 if (tempObjOne is SqlProcedure)
-                                    sc.Procedures.Remove(currKey);
+                                    (sc.Procedures as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
                                 if (tempObjOne is SqlFunction)
-                                    sc.Functions.Remove(currKey);
+                                    (sc.Functions as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
                                 if (tempObjOne is SqlTrigger)
-                                    sc.Triggers.Remove(currKey);
+                                    (sc.Triggers as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
 
                             }
 
@@ -3097,7 +3097,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
 
             // then make synchronization
             structureProject.Options.IncludeDependentObjects = true;
-            structureProject.ComparisonDirection = ComparisonDirection.RightToLeft;
+            structureProject.ComparisonDirection = ComparisonDirection.FromTargetToMaster;
 
             ICollection<ISqlObject> modifiedObjects = helper.ModifiedObjects;
 
@@ -3213,7 +3213,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
             CoreProject.IsConsoleMode = true;
             structureProject.Options.Backup = false;
             structureProject.Options.ReloadObjectsToScripter = false;
-            structureProject.Options.CompareObjectsOwnedBy = FilteringOwners.SpecifiedUsers;
+            structureProject.Options.CompareObjectsOwnedBy = FilteringOwners.SelectedOwners;
             structureProject.Options.SuppressScriptHeader = true;
             structureProject.Options.IgnoreReformattingObjectNames = true;
             structureProject.Options.AddOwnerCommentForParser = false;
@@ -3473,7 +3473,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
             structureProject.Options.UseDropCreateInsteadOfAlter = true;
             structureProject.Options.IgnorePermissions = false;
             structureProject.Options.ReloadObjectsToScripter = false;
-            structureProject.Options.CompareObjectsOwnedBy = FilteringOwners.SpecifiedUsers;
+            structureProject.Options.CompareObjectsOwnedBy = FilteringOwners.SelectedOwners;
             structureProject.Options.SuppressScriptHeader = true;
             structureProject.Options.IgnoreReformattingObjectNames = true;
             structureProject.Options.AddOwnerCommentForParser = false;
@@ -3528,7 +3528,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
             structureProject.Database2.Catalog = scripter2;
 
             // true means left to right, from scripter1 to scripter2. false means right to left.
-            structureProject.ComparisonDirection = direction ? ComparisonDirection.LeftToRight : ComparisonDirection.RightToLeft;
+            structureProject.ComparisonDirection = direction ? ComparisonDirection.FromMasterToTarget : ComparisonDirection.FromTargetToMaster;
             return structureProject;
         }
 
