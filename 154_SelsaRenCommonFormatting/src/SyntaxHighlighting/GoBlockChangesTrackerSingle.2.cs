@@ -24,6 +24,7 @@ using SelsaRen.Common.Refactoring.Enums;
 using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
 using ScriptObject = SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects.ScriptObject;
 using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 {
@@ -754,10 +755,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
             m_parser.DisableTrimForToken((int) SymbolIndex.RULE_EXPR_UNIT);
             m_parser.DisableEliminatedRecursionForToken((int) SymbolIndex.RULE_EXPR_UNIT);
-            m_parser.Mode = Parser.TokenMode.AllSignificantTokens;
-            m_parser.States = Parser.OptionStates.CATCH_EXCEPTION_ON_RUN;
-            m_parser.States |= Parser.OptionStates.ADD_INTO_NONTERMINALTOKEN;
-            m_parser.States |= Parser.OptionStates.ONLY_SIGMENT_TOP_LEVEL_STATEMENTS;
+            m_parser.Mode = Parser.TokenMode.TokensOnly;
+            m_parser.States = Parser.OptionStates.SplitByStatement;
             m_parser.TokenAction = null;
             m_parser.ReductionAction = null;
             m_parser.StatementAction = null;
@@ -1058,7 +1057,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
                         // A cancelled parse leaves the block Modified so a later pass retries it.
                         // Only a completed run frees it.
-                        goBlockState = (m_parser.IsCanceled) ? GoBlockState.Modified : GoBlockState.Free;
+                        goBlockState = (m_parser.IsCanceled) ? GoBlockState.Modified : GoBlockState.Processed;
                     }
 
                     lock (GoBlockCollector)
