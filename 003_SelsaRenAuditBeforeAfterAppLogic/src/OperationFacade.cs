@@ -13,7 +13,7 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic
     /// Static entry points. Each call opens its own repository on the store database and disposes
     /// it before returning.
     /// </summary>
-    public class OperationFacade
+    public partial class OperationFacade
     {
         public static List<InstallationError> ApplyDownloadedConfig(List<AuditConfig> downloadedConfig, string connectionString, string saveFailedScriptsTo)
         {

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using SelsaRen.Comply.Processor.Core;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
-using SelsaRen.Comply.Shared.Interfaces;
 using SelsaRen.Comply.Shared.Messages;
 
 using System;

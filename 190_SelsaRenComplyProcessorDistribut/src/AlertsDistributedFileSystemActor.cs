@@ -37,7 +37,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                 }
                 
                 // The log files in the default folder are zipped into memory.
-                var ms = ZipHelper.ZipLogFiles(di);
+                var ms = ZipHelper.ZipLogFiles(new[] { di });
   
                 // The whole archive is sent in one message, with a 30000 ms timeout and the result
                 // ignored.

@@ -109,7 +109,7 @@ SELECT @rc;
             // operation, together with any other filter, still puts nearly all operations back in.
             foreach (var filter in operationFilters)
             {
-                if (filter.MatchingOperation == MatchingOperation.Contain)
+                if (filter.MatchingOperation == MatchingOperation.Contains)
                 {
                     includedFromFilter.AddRange(filter.Values.Cast<OperationType>());
                 }
@@ -468,7 +468,7 @@ SELECT @rc;
             if (auditEvent.Operation == OperationType.FileReadEnd || auditEvent.Operation == OperationType.FileReadStart)
             {
                 // remove component events
-                if (auditEvent.ApplicationName != null && auditEvent.ApplicationName.StartsWith(ProductInfo.ProductName, StringComparison.CurrentCultureIgnoreCase))
+                if (auditEvent.ApplicationName != null && auditEvent.ApplicationName.StartsWith(ProductInfo.Instance.ProductName, StringComparison.CurrentCultureIgnoreCase))
                 {
                     return false;
                 }

@@ -92,6 +92,17 @@ namespace SelsaRen.Comply
 		}
 
 		/// <summary>
+		/// True for the default instance, which has no instance name of its own.
+		/// </summary>
+		public bool IsDefaultInstance
+		{
+			get
+			{
+				return StringHelper.IsNullOrWhiteSpace(this.SqlInstanceName) || string.Equals(this.SqlInstanceName, "MSSQLSERVER", StringComparison.OrdinalIgnoreCase);
+			}
+		}
+
+		/// <summary>
 		/// Clustered instances are reached through the cluster name rather than the host-based
 		/// name.
 		/// </summary>

@@ -134,6 +134,37 @@ namespace SelsaRen.Comply
 		}
 
 		/// <summary>
+		/// Executes a query on an open connection and returns the first column of its first row.
+		/// </summary>
+		public static object ExecuteScalar(SqlConnection connection, string query, int commandTimeOut = COMMAND_TIMEOUT)
+		{
+			using (var command = connection.CreateCommand())
+			{
+				command.CommandText = query;
+				command.CommandTimeout = commandTimeOut;
+				return command.ExecuteScalar();
+			}
+		}
+
+		/// <summary>
+		/// Reads the rows of a query on an open connection, with a command timeout in seconds.
+		/// </summary>
+		public static IEnumerable<T> GetData<T>(SqlConnection connection, string query, Func<SqlDataReader, T> mapping, int commandTimeOut)
+		{
+			using (var command = new SqlCommand(query, connection))
+			{
+				command.CommandTimeout = commandTimeOut;
+				using (SqlDataReader dataReader = command.ExecuteReader())
+				{
+					while (dataReader.Read())
+					{
+						yield return mapping(dataReader);
+					}
+				}
+			}
+		}
+
+		/// <summary>
 		/// All queries share one transaction, so any failure rolls back every earlier query before
 		/// the exception is logged and rethrown.
 		/// </summary>

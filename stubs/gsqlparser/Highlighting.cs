@@ -72,7 +72,7 @@ namespace gudusoft.gsqlparser
         public string Text { get; set; }
     }
 
-    public class TGSqlParser
+    public partial class TGSqlParser
     {
         private static readonly HashSet<string> s_keywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {

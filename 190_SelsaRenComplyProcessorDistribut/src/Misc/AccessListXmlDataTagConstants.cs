@@ -1,4 +1,3 @@
-using SelsaRen.Comply.Shared.Misc;
 
 namespace SelsaRen.Comply.Processor.Distributed.Misc
 {

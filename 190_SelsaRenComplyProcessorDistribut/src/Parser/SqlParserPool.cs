@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Concurrent;
-using SelsaRen.Comply.Processor.Common;
 
 namespace SelsaRen.Comply.Processor.Distributed.Parser
 {

@@ -1,5 +1,4 @@
 using System;
-using SelsaRen.Comply.Processor.Common;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Event;
 

@@ -1,5 +1,4 @@
 using System.Globalization;
-using SelsaRen.Comply.Processor.Common;
 
 namespace SelsaRen.Comply.Processor.Distributed.Trace
 {

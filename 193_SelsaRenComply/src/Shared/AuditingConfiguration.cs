@@ -18,6 +18,12 @@ namespace SelsaRen.Comply.Shared
             this.FilterConditions = new List<Condition>();
         }
 
+        public AuditingConfiguration(AuditingConfiguration other)
+        {
+            this.FilterConditions = new List<Condition>(other.FilterConditions.Select(p => new Condition(p)));
+            this.ExcludeSystemObjects = other.ExcludeSystemObjects;
+        }
+
         /// <summary>
         /// Order matters: the same conditions in a different order compare as not equal.
         /// </summary>

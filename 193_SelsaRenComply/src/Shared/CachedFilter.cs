@@ -105,10 +105,17 @@ namespace SelsaRen.Comply.Shared
         /// </summary>
         /// <param name="conditions">conditions of the filter</param>
         public CachedFilter(IEnumerable<Condition> conditions)
+            : this(conditions, true)
+        {
+        }
+
+        /// <param name="conditions">conditions of the filter</param>
+        /// <param name="treatEmptyConditionsAsBlocker">With no usable conditions: true rejects every event, false lets every event pass.</param>
+        public CachedFilter(IEnumerable<Condition> conditions, bool treatEmptyConditionsAsBlocker)
         {
             this.Conditions = conditions;
 
-            this.Build();
+            this.Build(treatEmptyConditionsAsBlocker);
         }
 
         /// <summary>
@@ -125,7 +132,7 @@ namespace SelsaRen.Comply.Shared
         /// <summary>
         /// Build filter function
         /// </summary>
-        private void Build()
+        private void Build(bool treatEmptyConditionsAsBlocker)
         {
             var auditEventParameter = Expression.Parameter(typeof(AuditEvent), "auditEvent");
             var listParameterExpression = Expression.Parameter(typeof(CustomDictionary<string, object>), "generalList");
@@ -153,8 +160,8 @@ namespace SelsaRen.Comply.Shared
             else
             {
                 // With no usable conditions, for example all have empty Values, every event is
-                // rejected.
-                this.m_resultFunction = (a, b) => false;
+                // rejected, or every event passes when treatEmptyConditionsAsBlocker is false.
+                this.m_resultFunction = (a, b) => !treatEmptyConditionsAsBlocker;
             }
         }
 

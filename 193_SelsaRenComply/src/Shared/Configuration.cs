@@ -26,6 +26,17 @@ namespace SelsaRen.Comply.Shared
 
         public AuditingConfiguration AuditingConfiguration { get; set; }
 
+        public BeforeAfterConfiguration BeforeAfterConfiguration { get; set; }
+
+        /// <summary>
+        /// The auditing configuration in force; this generation keeps a single one.
+        /// </summary>
+        [XmlIgnore]
+        public AuditingConfiguration ActiveAuditingConfiguration
+        {
+            get { return AuditingConfiguration; }
+        }
+
         public bool IsStopped { get; set; }
 
         public bool IsActivated { get; set; }
@@ -108,6 +119,18 @@ namespace SelsaRen.Comply.Shared
             File.WriteAllBytes(filePath, CryptoSerializeConfiguration(config));
             // Hidden is set only after the write, since writing would fail on a hidden file.
             File.SetAttributes(filePath, FileAttributes.Hidden);
+        }
+
+        /// <summary>
+        /// The active filter conditions, one a line; null when there are none.
+        /// </summary>
+        public string GetAuditingFilterString()
+        {
+            if (ActiveAuditingConfiguration == null || ActiveAuditingConfiguration.FilterConditions.Count == 0)
+            {
+                return null;
+            }
+            return string.Join(Environment.NewLine, ActiveAuditingConfiguration.FilterConditions).Trim();
         }
     }
 }

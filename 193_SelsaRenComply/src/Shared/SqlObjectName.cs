@@ -100,7 +100,7 @@ namespace SelsaRen.Comply.Shared
         /// <summary>
         /// Object type
         /// </summary>
-        public SqlObjectType ObjectType
+        public virtual SqlObjectType ObjectType
         {
             get { return m_objectType; }
             set

@@ -16,7 +16,7 @@ namespace SelsaRen.Comply.Shared
 	{
 		/// <summary>
 		/// Members are listed by name, not by number, so every value is explicit. Used values run
-		/// from 0 to 174, so a new member takes 175 or higher. Two members sharing a number would
+		/// from 0 to 191, so a new member takes 192 or higher. Two members sharing a number would
 		/// become aliases.
 		/// </summary>
 		ErrorAttention = 59,
@@ -210,6 +210,23 @@ namespace SelsaRen.Comply.Shared
 		CreateServerTrigger = 172,
 		AlterServerTrigger = 173,
 		DropServerTrigger = 174,
+		Other = 175,
+		Undetermined = 176,
+		Permissions = 177,
+		RaiseError = 178,
+		BeginTransaction = 179,
+		EndTransaction = 180,
+		SaveTransaction = 181,
+		Use = 182,
+		SetOption = 183,
+		Reconfigure = 184,
+		Checkpoint = 185,
+		RestoreMasterKey = 186,
+		CreateBrokerPriority = 187,
+		AlterBrokerPriority = 188,
+		DropBrokerPriority = 189,
+		FileReadStart = 190,
+		FileReadEnd = 191,
 	}
 
 	/// <summary>

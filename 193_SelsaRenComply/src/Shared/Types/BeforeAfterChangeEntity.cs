@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.Shared.Security;
 
 namespace SelsaRen.Comply.Shared.Types
@@ -25,6 +26,17 @@ namespace SelsaRen.Comply.Shared.Types
         public const string TABLE_NAME = "SelsaRen.BeforeAfterChange";
 
         public override string TableName { get { return TABLE_NAME; } }
+
+        /// <summary>
+        /// The value as text, encrypted and written in hexadecimal; null stays null.
+        /// </summary>
+        public static string EncryptValue(object value)
+        {
+            if (value != null)
+                return HexConverter.ByteArrayToString(CryptoHelper.Crypt(value.ToString()));
+
+            return null;
+        }
 
         public override List<ComplyValue> GetProperties()
         {

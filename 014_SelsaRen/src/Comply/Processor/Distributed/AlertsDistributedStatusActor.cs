@@ -104,7 +104,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                 // configuration.
                 if (ManagerActor.Configuration != null && ManagerActor.Configuration.IsStopped)
                 {
-                    var problem = new StatusProblem(ProblemId.StoppedProblem)
+                    var problem = new StatusProblem(ProblemId.ConfigurationIsStopped)
                         {
                             ProblemDescription = "Configuration is stopped"
                         };
@@ -112,7 +112,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                 }
                 else
                 {
-                    InstanceStatus.RemoveProblem(ProblemId.StoppedProblem);
+                    InstanceStatus.RemoveProblem(ProblemId.ConfigurationIsStopped);
                 }
                 // Returns the live object, not a copy, so later changes made through this actor
                 // show through to the caller.

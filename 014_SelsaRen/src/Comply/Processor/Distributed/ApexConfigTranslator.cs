@@ -54,18 +54,18 @@ namespace SelsaRen.Comply.Processor.Distributed
                         {
                             // Reset each pass, so no value carries over from the previous
                             // operation.
-                            translated_changetype = TableChangeType.INSERT;
+                            translated_changetype = TableChangeType.Insert;
 
                             switch (operation)
                             {
                                 case OperationType.Insert:
-                                    translated_changetype = TableChangeType.INSERT;
+                                    translated_changetype = TableChangeType.Insert;
                                     break;
                                 case OperationType.Update:
-                                    translated_changetype = TableChangeType.UPDATE;
+                                    translated_changetype = TableChangeType.Update;
                                     break;
                                 case OperationType.Delete:
-                                    translated_changetype = TableChangeType.DELETE;
+                                    translated_changetype = TableChangeType.Delete;
                                     break;
                                 // continue here skips to the next operation, so unsupported
                                 // operations add an error and no entry.

@@ -15,6 +15,8 @@ using SelsaRen.Comply.Shared.BeforeAfter;
 using SelsaRen.Comply.Shared.Event;
 using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Comply.Shared.Types.Entities;
+using SelsaRen.Comply.Shared.Types;
+using SelsaRen.Comply.Processor.Distributed.Misc;
 
 namespace SelsaRen.Comply.Processor.Distributed
 {
@@ -388,7 +390,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                                 ReplyMessage<CommBeforeAfterPackageMessage> result =
                                     ManagerActor.CommunicationManager.SendMessage(new CommBeforeAfterPackageMessage(events.ToArray()), 30000);
 
-                                LogHelper.Debug(MiscFormatting.With("Sent change package containing {0} events to server. Response: {1}", events.Count, 
+                                LogHelper.Debug(MiscFormatting.FormatWith("Sent change package containing {0} events to server. Response: {1}", events.Count, 
                                     result.Success ? "Success" : "Failure"));
 
                                 // Only free rows in DB if server Accepts
@@ -407,7 +409,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                                 }
 
                                 // Check, send logs
-                                ManagerActor.AlertsDistributedActor.CheckDataAlerts(localCopyToPassToAlertsManager, true);
+                                ManagerActor.AlertsDistributedActor.CheckDataAlerts(localCopyToPassToAlertsManager);
                             }
                             else
                             {
@@ -565,7 +567,7 @@ namespace SelsaRen.Comply.Processor.Distributed
 
         public bool AreThereLegacyDatabases()
         {
-            List<string> databases = SqlServerObjectHelper.GetDatabases(ManagerActor.AuditingConnectionString);
+            List<string> databases = SqlServerObjectHelper.GetDatabasesListFromServer(ManagerActor.AuditingConnectionString);
             bool result = databases.Any(p => OperationFacade.LegacyAuditInstalled(ManagerActor.AuditingConnectionString, p));
             return result;
         }
@@ -576,7 +578,7 @@ namespace SelsaRen.Comply.Processor.Distributed
             // removed at the end.
             bool deleteDataOnUpload = false;
             bool deleteLegacyTriggers = true;
-            List<string> databases = SqlServerObjectHelper.GetDatabases(ManagerActor.AuditingConnectionString);
+            List<string> databases = SqlServerObjectHelper.GetDatabasesListFromServer(ManagerActor.AuditingConnectionString);
             foreach (string dbName in databases)
             { 
                 if (OperationFacade.LegacyAuditInstalled(ManagerActor.AuditingConnectionString, dbName))
@@ -632,7 +634,7 @@ namespace SelsaRen.Comply.Processor.Distributed
 
                     // Send all of the logs to the central server
                     ReplyMessage<CommBeforeAfterPackageMessage> response = ManagerActor.CommunicationManager.SendMessage(new CommBeforeAfterPackageMessage(events.ToArray()), 30000);
-                    LogHelper.Debug(MiscFormatting.With("Sent change package containing {0} events to server. Response: {1}", events.Count,
+                    LogHelper.Debug(MiscFormatting.FormatWith("Sent change package containing {0} events to server. Response: {1}", events.Count,
                                 response.Success ? "Success" : "Failure"));
 
                     if (response.Success)

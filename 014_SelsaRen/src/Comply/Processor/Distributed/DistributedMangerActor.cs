@@ -1,9 +1,9 @@
 using SelsaRen.Comply;
 using SelsaRen.Comply.Processor.Core;
-using SelsaRen.Comply.Processor.Distributed.AlertsDistributed;
 using SelsaRen.Comply.Processor.Distributed.Trace;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Communication;
+using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.Shared.Messages;
 using System;
 using System.Data.SqlClient;
@@ -90,7 +90,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                 // instance name are not picked up; it always targets tempdb.
                 if (m_auditingConnectionString == null)
                 {
-                    m_auditingConnectionString = Data.Instance.Name.AsConnectionString("tempdb", null);
+                    m_auditingConnectionString = Data.Instance.Name.AsConnectionString("tempdb");
                 }
                 return m_auditingConnectionString;
             }

@@ -2,6 +2,7 @@ using SelsaRen.Audit.BeforeAfter.AppLogic.LegacyConversion;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Event;
 using SelsaRen.Comply.Shared.Types.Entities;
+using SelsaRen.Comply.Shared.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -118,7 +118,7 @@ namespace SelsaRen.Comply.Processor.Distributed
 
                         if (checkTraces.Count == 0)
                         {
-                            ManagerActor.WriteEvent(AuditEventType.ManagerActorConfigurationEvent, "Expected SelsaRen Audit trace is missing. Recreating the trace.", null, true);
+                            ManagerActor.WriteEvent(AuditEventType.TraceMissing, "Expected SelsaRen Audit trace is missing. Recreating the trace.", null, true);
                             // The translator is dropped rather than closed, since its traces no
                             // longer exist.
                             ActiveTranslator = null;
@@ -130,7 +130,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                 {
                     // Any failure in the check, not only connection errors, is reported under this
                     // message and retried on the next callback.
-                    ManagerActor.WriteEvent(AuditEventType.ManagerActorErrorEvent, "Couldn't connect to server. Details {0}".With(ex.Message), null, true);
+                    ManagerActor.WriteEvent(AuditEventType.UnableToConnectToInstance, "Couldn't connect to server. Details {0}".With(ex.Message), null, true);
                 }
             });
         }
@@ -205,7 +205,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                 }
                 catch (TraceException ex)
                 {
-                    ManagerActor.WriteEvent(AuditEventType.TraceManagerActorErrorEvent, "Unable to create the trace due to following error: {0}".With(ex.Message), null, true);
+                    ManagerActor.WriteEvent(AuditEventType.UnableToCreateTrace, "Unable to create the trace due to following error: {0}".With(ex.Message), null, true);
                 }
             });
 

@@ -46,7 +46,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Managers
             }
 
             Version = SqlHelper.ServerVersion(ConnectionString);
-            if (Version == SqlVersion.Undefined)
+            if (Version == SqlVersion.Unknown)
             {
                 throw new TraceException("Failed to parse SQL Server version while configuring the trace query.");
             }

@@ -34,7 +34,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Managers
             using (var con = SqlHelper.OpenConnection(TargetSqlServerConnection))
             {
                 var result = (int)SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceStopScript(TraceId), 120);
-                if (result != 0) throw new TraceException(MiscFormatting.With("Trace stop error: {0}", result));
+                if (result != 0) throw new TraceException(MiscFormatting.FormatWith("Trace stop error: {0}", result));
 
                 RemoveTrace();
             }
@@ -64,7 +64,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Managers
                 var result = SqlHelper
                     .GetData(con, TraceProperties.GenerateTraceCreateScript(newFileName, false), r => new { Result = r.GetInt32(0), TraceId = r.GetInt32(1) }, 30)
                     .First();
-                if (result.Result != 0) throw new TraceException(MiscFormatting.With("Create trace failed {0}", result.Result));
+                if (result.Result != 0) throw new TraceException(MiscFormatting.FormatWith("Create trace failed {0}", result.Result));
 
                 // TraceId is stored before configuration, so a failure in the later steps leaves
                 // it pointing at the created trace and a later RemoveTrace can still reach it.
@@ -76,7 +76,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Managers
                 {
                     // Filter text is built only for the log line; the actual filter goes through
                     // SetupTraceFilterOnColumns.
-                    var filterScriptList = FilterParameters.Select(p => MiscFormatting.With("{0} {1} {2} {3}", p.LogicalOperation, p.ColumnId, p.ComparisonOperation, p.Value)).ToList();
+                    var filterScriptList = FilterParameters.Select(p => MiscFormatting.FormatWith("{0} {1} {2} {3}", p.LogicalOperation, p.ColumnId, p.ComparisonOperation, p.Value)).ToList();
                     LogHelper.Log("Explicit filter on trace {0} is set. Filter conditions: {1}", TraceId, string.Join(" ", filterScriptList));
                     TraceProperties.SetupTraceFilterOnColumns(con, TraceId, FilterParameters);
                 }
@@ -86,7 +86,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Managers
                 }
 
                 var startResult = (int)SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceStartScript(TraceId), 120);
-                if (startResult != 0) throw new TraceException(MiscFormatting.With("Trace start error: {0}", startResult));
+                if (startResult != 0) throw new TraceException(MiscFormatting.FormatWith("Trace start error: {0}", startResult));
             }
         }
 
@@ -121,7 +121,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Managers
             using (var con = SqlHelper.OpenConnection(connectionString))
             {
                 var result = (int)SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceStopScript(traceId), 120);
-                if (result != 0) throw new TraceException(MiscFormatting.With("Trace stop error: {0}", result));
+                if (result != 0) throw new TraceException(MiscFormatting.FormatWith("Trace stop error: {0}", result));
 
                 SqlHelper.ExecuteScalar(con, TraceProperties.GenerateTraceCloseScript(traceId), 120);
             }

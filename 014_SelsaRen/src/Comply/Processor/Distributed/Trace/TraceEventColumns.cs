@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SelsaRen.Comply.Shared.Event;
-using SelsaRen.Comply.Shared.Logic;
 using SelsaRen.Comply.Shared;
 using System.Data.SqlClient;
 

@@ -19,10 +19,19 @@ namespace SelsaRen.Comply.Shared.SystemStatus.StatusTypes
         #region Properties
 
         [DataMember]
+        public string AuditingFilterString { get; set; }
+
+        [DataMember]
+        public bool CanBeforeAfterDbBeDeleted { get; set; }
+
+        [DataMember]
         public bool IsActivated { get; set; }
 
         [DataMember]
         public bool IsBAConfigured { get; set; }
+
+        [DataMember]
+        public bool IsBeforeAfterDatabasePresent { get; set; }
 
         [DataMember]
         public bool IsBeforeAfterValidated { get; set; }
