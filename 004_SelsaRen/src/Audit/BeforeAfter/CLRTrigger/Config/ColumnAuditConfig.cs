@@ -1,0 +1,12 @@
+using SelsaRen.Audit.BeforeAfter.CLRTrigger.Data;
+
+namespace SelsaRen.Audit.BeforeAfter.CLRTrigger.Config
+{
+    /// <summary>
+    /// The audit setting of one column of a table.
+    /// </summary>
+    public class ColumnAuditConfig
+    {
+        public TableChangeType ChangeType { get; set; }
+    }
+}
