@@ -49,5 +49,34 @@ namespace Comply.Processor.Distributed.Tests
 
             Assert.Throws<ApplicationException>(() => new BeforeAfterEventTranslator().Translate(log, "SRV1"));
         }
+            [Fact]
+        public void BeforeAfterConfiguration_BecomesOneTriggerSettingPerColumnAndChange()
+        {
+            var config = new BeforeAfterConfiguration
+            {
+                BeforeAfterDatabases = new[]
+                {
+                    new BeforeAfterDatabase
+                    {
+                        Name = "Staff",
+                        Tables = new[]
+                        {
+                            new BeforeAfterTable
+                            {
+                                Schema = "hr", Name = "Salaries",
+                                ColumnDefinitions = new[] { new BeforeAfterColumnDefinition { Column = "Amount", Operations = new[] { OperationType.Insert, OperationType.Update } } }
+                            }
+                        }
+                    }
+                }
+            };
+            var translator = new ApexConfigTranslator(config);
+
+            var settings = translator.TranslateConfig();
+
+            Assert.Equal(new[] { "Staff.hr.Salaries.Amount:Insert", "Staff.hr.Salaries.Amount:Update" },
+                settings.Select(c => c.DBName + "." + c.Schema + "." + c.TableName + "." + c.ColumnName + ":" + c.ChangeType).ToArray());
+            Assert.Empty(translator.ConversionErrors);
+        }
     }
 }

@@ -74,7 +74,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                                     continue;                               
                             }
 
-                            // ChangeType is stored as the enum name, e.g. "UPDATE".
+                            // ChangeType is stored as the enum name, e.g. "Update".
                             return_config.Add(new AuditConfig()
                             {
                                 DBName = db.Name,
