@@ -1,5 +1,6 @@
 using SelsaRen.Enforce.SqlMetaData;
 using Microsoft.SqlServer.Management.Smo;
+using IScriptable = SelsaRen.Enforce.SqlMetaData.IScriptable;
 
 namespace SelsaRen.Enforce.SqlServer
 {
@@ -17,12 +18,12 @@ namespace SelsaRen.Enforce.SqlServer
 
 		public EndpointState EndpointState
 		{
-			get { return smoEndpoint.EndpointState; }
+			get { return (EndpointState)smoEndpoint.EndpointState; }
 		}
 
 		public EndpointType EndpointType
 		{
-			get { return smoEndpoint.EndpointType; }
+			get { return (EndpointType)smoEndpoint.EndpointType; }
 		}
 
 		public int ID
@@ -52,7 +53,7 @@ namespace SelsaRen.Enforce.SqlServer
 
 		public ProtocolType ProtocolType
 		{
-			get { return smoEndpoint.ProtocolType; }
+			get { return (ProtocolType)smoEndpoint.ProtocolType; }
 		}
 
 		/// <summary>
