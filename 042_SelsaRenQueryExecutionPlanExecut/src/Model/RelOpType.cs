@@ -144,6 +144,18 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 		public ulong? ActualRows => RunTimeInformation == null ? (ulong?)null : RunTimeInformation.Aggregate(0UL, (sum, t) => sum + t.ActualRows);
 
 		/// <summary>
+		/// Cost of this operator alone: its subtree cost less the subtree costs of its inputs.
+		/// </summary>
+		[XmlIgnore]
+		public double EstimatedOpCost => Math.Max(0, EstimatedTotalSubtreeCost - Children.Where(c => c != null).Sum(c => c.EstimatedTotalSubtreeCost));
+
+		/// <summary>
+		/// Bytes the operator returned: actual rows times the average row size; 0 in an estimated plan.
+		/// </summary>
+		[XmlIgnore]
+		public double ActualDataSize => (ActualRows ?? 0) * AvgRowSize;
+
+		/// <summary>
 		/// The operators that feed this one, in document order.
 		/// </summary>
 		[XmlIgnore]

@@ -2,11 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using SelsaRen.Plan.Interop.Diagram;
-using SelsaRen.Deadlocks;
-using SelsaRen.ExecutionPlanModel.Model.Diagram;
+using SelsaRen.QueryExecutionPlan.Deadlocks;
+using SelsaRen.QueryExecutionPlan.Deadlocks.Interop.Diagram;
 
-namespace SelsaRen.ExecutionPlanModel.Join
+namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Join
 {
 	public class JoinCondition
 	{
@@ -113,6 +112,10 @@ namespace SelsaRen.ExecutionPlanModel.Join
         public NodeViewModel NodeViewModel { get; set; }
 
         public bool IsExpanded { get => false; set { } }
+
+        public bool IsVisible { get => true; set { } }
+
+        public bool IsShaded { get => false; set { } }
 
 		/// <summary>
 		/// A null alias formats as empty, giving "Orders as ".
