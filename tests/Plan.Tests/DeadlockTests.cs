@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using SelsaRen.QueryExecutionPlan.Deadlocks;
+using SelsaRen.QueryExecutionPlan.ExecutionPlanModel;
 using Xunit;
 
 namespace Plan.Tests
@@ -54,6 +55,27 @@ namespace Plan.Tests
             Assert.Equal(4, victim.ProcessesByKeylock.Count);
             // the lock name carries the wait resource of the process found waiting on it
             Assert.Equal(key.KeyLockName + "[KEY: 5:72057594043564032 (a0c936a3c965)]", victim.ProcessesByKeylock[0].Keylock);
+        }
+
+        [Fact]
+        public void Diagram_has_a_node_per_process_and_lock_with_owner_and_waiter_arrows()
+        {
+            var victim = DeadlocksParser.Parse(new StringReader(Graph)).Single();
+            var diagram = DeadlockDiagramViewModelManager.CreateDeadlockDiagramViewModel(victim);
+
+            Assert.Equal(new[] { "#54: AppB@HOST2", "#53: AppA@HOST1", "db.dbo.T2.PK_T2" }, diagram.Nodes.Take(3).Select(n => n.Name));
+            Assert.Equal(4, diagram.Nodes.Count);
+            Assert.Equal(2, diagram.Nodes.Count(n => n.IsKeylock));
+            Assert.Equal(4, diagram.Connections.Count);
+
+            var keyNode = diagram.Nodes[2];
+            var owner = diagram.Connections.Cast<DeadlockConnectionViewModel>().Single(c => c.SourceConnector.ParentNode == keyNode);
+            Assert.Equal("Owner mode: X", owner.Name);
+            Assert.Equal("#54: AppB@HOST2", owner.DestConnector.ParentNode.Name);
+            var waiter = diagram.Connections.Cast<DeadlockConnectionViewModel>().Single(c => c.DestConnector.ParentNode == keyNode);
+            Assert.Equal("Request mode: U", waiter.Name);
+            Assert.Equal("#53: AppA@HOST1", waiter.SourceConnector.ParentNode.Name);
+            Assert.Equal(2, keyNode.AttachedConnections.Count);
         }
 
         [Fact]
