@@ -70,5 +70,25 @@ namespace Plan.Tests
             Assert.True(new NodeViewModel("a", a[2]).TheSameAs(new NodeViewModel("b", b[2])));
             Assert.False(new NodeViewModel("a", a[1]).TheSameAs(new NodeViewModel("b", b[2])));
         }
+        [Fact]
+        public void Plan_diagram_joins_each_operator_to_the_item_it_feeds_with_row_weighted_arrows()
+        {
+            var diagram = ExecutionPlanViewModelManager.CreateExecutionPlanViewModel(Build(ExecutionPlanMode.Actual), new ExecutionPlanOptions());
+
+            Assert.Equal(new[] { "SELECT", "Nested Loops", "Clustered Index Scan", "Clustered Index Seek" }, diagram.Nodes.Select(n => n.Name));
+            Assert.Empty(diagram.Nodes[0].OutputConnectors);
+            Assert.Equal(2, diagram.Nodes[1].InputConnectors.Count);
+            Assert.Equal(3, diagram.Connections.Count);
+
+            var seekArrow = diagram.Nodes[1].InputConnectors[1].AttachedConnections.Single();
+            Assert.Same(diagram.Nodes[3], seekArrow.SourceConnector.ParentNode);
+            Assert.Equal(3, diagram.Nodes[1].AttachedConnections.Count);
+
+            // arrows in the order scan (10 rows estimated), seek (1 estimated), top operator (7 actual)
+            var thickness = diagram.Connections.Select(c => c.Thickness).ToList();
+            Assert.Equal(EexPlanConnectionViewModel.MaxThickness, thickness[0], 6);
+            Assert.True(thickness[2] > thickness[1]);
+            Assert.True(thickness[1] > EexPlanConnectionViewModel.MinThickness);
+        }
     }
 }
