@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.IO.Compression;
 using System.Xml.Serialization;
-using SelsaRen.Enforce.Core;
 using SelsaRen.Enforce.SqlMetaData;
 
 namespace SelsaRen.Enforce.Engine.Model
@@ -70,7 +69,7 @@ namespace SelsaRen.Enforce.Engine.Model
         {
             get
             {
-                return this.operationType != LoggerOperationType.Disabled;
+                return this.operationType != LoggerOperationType.DoNotLog;
             }
         }
 
@@ -118,7 +117,7 @@ namespace SelsaRen.Enforce.Engine.Model
 
             switch (this.operationType)
             {
-                case LoggerOperationType.Disabled:
+                case LoggerOperationType.DoNotLog:
                     {
                         break;
                     }
