@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using SelsaRen.QueryExecutionPlan.Deadlocks;
 using SelsaRen.QueryExecutionPlan.ExecutionPlanModel;
+using SelsaRen.QueryExecutionPlan.ViewModel.Layout;
 using Xunit;
 
 namespace Plan.Tests
@@ -76,6 +77,21 @@ namespace Plan.Tests
             Assert.Equal("Request mode: U", waiter.Name);
             Assert.Equal("#53: AppA@HOST1", waiter.SourceConnector.ParentNode.Name);
             Assert.Equal(2, keyNode.AttachedConnections.Count);
+        }
+
+        [Fact]
+        public void Small_diagram_is_laid_out_as_a_ring_from_the_victim_along_waits_and_owners()
+        {
+            var victim = DeadlocksParser.Parse(new StringReader(Graph)).Single();
+            var diagram = DeadlockDiagramViewModelManager.CreateDeadlockDiagramViewModel(victim);
+
+            DeadlockDiagramLayoutProvider.LayoutNodes(diagram.Nodes);
+
+            Assert.Equal(new[] { "0", "1", "2", "3" }, diagram.Nodes.Select(n => n.NodeDiagramId));
+            // victim (spid 54) -> the page lock it waits for -> that lock's owner (spid 53) -> the key lock spid 53 waits for
+            Assert.Equal(new[] { 50.0, 915, 550, 550 }, diagram.Nodes.Select(n => n.X));
+            Assert.Equal(new[] { 100.0, 100, 230, 40 }, diagram.Nodes.Select(n => n.Y));
+            Assert.Equal(diagram.Nodes.Select(n => n.X), diagram.Nodes.Select(n => n.TempX));
         }
 
         [Fact]
