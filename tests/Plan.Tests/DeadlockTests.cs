@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
 using SelsaRen.QueryExecutionPlan.Deadlocks;
+using SelsaRen.QueryExecutionPlan.ExecutionPlanModel;
+using SelsaRen.QueryExecutionPlan.ViewModel.Layout;
 using Xunit;
 
 namespace Plan.Tests
@@ -54,6 +56,42 @@ namespace Plan.Tests
             Assert.Equal(4, victim.ProcessesByKeylock.Count);
             // the lock name carries the wait resource of the process found waiting on it
             Assert.Equal(key.KeyLockName + "[KEY: 5:72057594043564032 (a0c936a3c965)]", victim.ProcessesByKeylock[0].Keylock);
+        }
+
+        [Fact]
+        public void Diagram_has_a_node_per_process_and_lock_with_owner_and_waiter_arrows()
+        {
+            var victim = DeadlocksParser.Parse(new StringReader(Graph)).Single();
+            var diagram = DeadlockDiagramViewModelManager.CreateDeadlockDiagramViewModel(victim);
+
+            Assert.Equal(new[] { "#54: AppB@HOST2", "#53: AppA@HOST1", "db.dbo.T2.PK_T2" }, diagram.Nodes.Take(3).Select(n => n.Name));
+            Assert.Equal(4, diagram.Nodes.Count);
+            Assert.Equal(2, diagram.Nodes.Count(n => n.IsKeylock));
+            Assert.Equal(4, diagram.Connections.Count);
+
+            var keyNode = diagram.Nodes[2];
+            var owner = diagram.Connections.Cast<DeadlockConnectionViewModel>().Single(c => c.SourceConnector.ParentNode == keyNode);
+            Assert.Equal("Owner mode: X", owner.Name);
+            Assert.Equal("#54: AppB@HOST2", owner.DestConnector.ParentNode.Name);
+            var waiter = diagram.Connections.Cast<DeadlockConnectionViewModel>().Single(c => c.DestConnector.ParentNode == keyNode);
+            Assert.Equal("Request mode: U", waiter.Name);
+            Assert.Equal("#53: AppA@HOST1", waiter.SourceConnector.ParentNode.Name);
+            Assert.Equal(2, keyNode.AttachedConnections.Count);
+        }
+
+        [Fact]
+        public void Small_diagram_is_laid_out_as_a_ring_from_the_victim_along_waits_and_owners()
+        {
+            var victim = DeadlocksParser.Parse(new StringReader(Graph)).Single();
+            var diagram = DeadlockDiagramViewModelManager.CreateDeadlockDiagramViewModel(victim);
+
+            DeadlockDiagramLayoutProvider.LayoutNodes(diagram.Nodes);
+
+            Assert.Equal(new[] { "0", "1", "2", "3" }, diagram.Nodes.Select(n => n.NodeDiagramId));
+            // victim (spid 54) -> the page lock it waits for -> that lock's owner (spid 53) -> the key lock spid 53 waits for
+            Assert.Equal(new[] { 50.0, 915, 550, 550 }, diagram.Nodes.Select(n => n.X));
+            Assert.Equal(new[] { 100.0, 100, 230, 40 }, diagram.Nodes.Select(n => n.Y));
+            Assert.Equal(diagram.Nodes.Select(n => n.X), diagram.Nodes.Select(n => n.TempX));
         }
 
         [Fact]
