@@ -48,6 +48,15 @@ namespace DevExpress.Skins
         public string Name { get; }
         public SkinColor Color { get; } = new SkinColor();
         public SkinElement(string name) { Name = name; }
+        public SkinPaddingEdges ContentMargins { get; } = new SkinPaddingEdges();
+    }
+
+    public class SkinPaddingEdges
+    {
+        public int Top { get; set; }
+        public int Bottom { get; set; }
+        public int Left { get; set; }
+        public int Right { get; set; }
     }
 
     public class SkinColor
@@ -89,6 +98,23 @@ namespace DevExpress.Skins
         public const string SkinForm = "Form";
         public const string SkinTextBorder = "TextBorder";
         public static Skin GetSkin(UserLookAndFeel lookAndFeel) { return new Skin((lookAndFeel ?? UserLookAndFeel.Default).ActiveSkinName); }
+    }
+
+    public static class RibbonSkins
+    {
+        public const string SkinStatusBarBackground = "StatusBarBackground";
+        public const string SkinStatusBarFormBackground = "StatusBarFormBackground";
+        private static readonly Dictionary<string, Skin> s_skins = new Dictionary<string, Skin>();
+
+        /// <summary>One ribbon skin per skin name, so changes to its elements last.</summary>
+        public static Skin GetSkin(UserLookAndFeel lookAndFeel)
+        {
+            string name = (lookAndFeel ?? UserLookAndFeel.Default).ActiveSkinName ?? string.Empty;
+            Skin skin;
+            if (!s_skins.TryGetValue(name, out skin))
+                s_skins[name] = skin = new Skin(name);
+            return skin;
+        }
     }
 
 }

@@ -135,8 +135,13 @@ namespace DevExpress.XtraEditors
             set { Text = value?.ToString() ?? string.Empty; }
         }
 
+        private string m_lastText = string.Empty;
+
         protected override void OnTextChanged(EventArgs e)
         {
+            // The text box has already taken the text: the change is reported as it lands.
+            EditValueChanging?.Invoke(this, new ChangingEventArgs(m_lastText, Text));
+            m_lastText = Text;
             base.OnTextChanged(e);
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             m_properties.RaiseEditValueChanged(this);

@@ -93,6 +93,27 @@ namespace DevExpress.XtraEditors.Repository
         public void BeginInit() { }
         public void EndInit() { }
         internal void RaiseEditValueChanged(object sender) { EditValueChanged?.Invoke(sender, EventArgs.Empty); }
+        public event KeyEventHandler KeyDown;
+        public event KeyPressEventHandler KeyPress;
+        public event ChangingEventHandler EditValueChanging;
+        public event EventHandler Enter;
+        public event EventHandler Click;
+
+        /// <summary>Raises this item's editor events from an editor built for it in a bar (the editor is the sender).</summary>
+        public void Attach(TextEdit editor)
+        {
+            editor.KeyDown += (s, e) => KeyDown?.Invoke(s, e);
+            editor.KeyPress += (s, e) => KeyPress?.Invoke(s, e);
+            editor.EditValueChanging += (s, e) => EditValueChanging?.Invoke(s, e);
+            editor.Enter += (s, e) => Enter?.Invoke(s, e);
+            editor.Click += (s, e) => Click?.Invoke(s, e);
+        }
+    }
+
+    public class FormatInfo
+    {
+        public string FormatString { get; set; }
+        public FormatType FormatType { get; set; }
     }
 
     public class RepositoryItemTextEdit : RepositoryItem
@@ -105,6 +126,8 @@ namespace DevExpress.XtraEditors.Repository
         public char PasswordChar { get { return m_passwordChar; } set { m_passwordChar = value; Changed?.Invoke(); } }
         public bool UseSystemPasswordChar { get; set; }
         public CharacterCasing CharacterCasing { get; set; }
+        public FormatInfo DisplayFormat { get; } = new FormatInfo();
+        public FormatInfo EditFormat { get; } = new FormatInfo();
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit

@@ -46,11 +46,51 @@ namespace DevExpress.XtraRichEdit.API.Native
     public class CharacterProperties
     {
         private readonly RichTextBox m_box;
+        private readonly DocumentRange m_range;
+        private Color? m_rangeForeColor;
         internal CharacterProperties(RichTextBox box) { m_box = box; }
-        public Color? ForeColor { get { return m_box.ForeColor; } set { if (value.HasValue) m_box.ForeColor = value.Value; } }
+        /// <summary>Properties of a range's characters: a fore colour set here is applied by EndUpdateCharacters.</summary>
+        internal CharacterProperties(RichTextBox box, DocumentRange range) { m_box = box; m_range = range; }
+        internal DocumentRange Range { get { return m_range; } }
+        public Color? ForeColor
+        {
+            get { return m_range == null ? m_box.ForeColor : m_rangeForeColor; }
+            set { if (m_range != null) m_rangeForeColor = value; else if (value.HasValue) m_box.ForeColor = value.Value; }
+        }
         public Color? BackColor { get { return m_box.BackColor; } set { if (value.HasValue) m_box.BackColor = value.Value; } }
         public string FontName { get { return m_box.Font.Name; } set { m_box.Font = new Font(value, m_box.Font.Size, m_box.Font.Style); } }
         public float? FontSize { get { return m_box.Font.Size; } set { if (value.HasValue) m_box.Font = new Font(m_box.Font.FontFamily, value.Value, m_box.Font.Style); } }
+    }
+
+    public class Paragraph
+    {
+        internal Paragraph(DocumentRange range) { Range = range; }
+        public DocumentRange Range { get; }
+    }
+
+    /// <summary>The lines of the text box as paragraphs, each with its character range.</summary>
+    public class ParagraphCollection
+    {
+        private readonly RichTextBox m_box;
+        internal ParagraphCollection(RichTextBox box) { m_box = box; }
+
+        /// <summary>One paragraph more than there are line breaks: an empty text has one.</summary>
+        public int Count { get { return m_box.Text.Count(c => c == '\n') + 1; } }
+
+        public Paragraph this[int index]
+        {
+            get
+            {
+                string text = m_box.Text;
+                int start = 0;
+                for (int i = 0; i < index; i++)
+                    start = text.IndexOf('\n', start) + 1;
+                int end = text.IndexOf('\n', start);
+                if (end < 0)
+                    end = text.Length;
+                return new Paragraph(new DocumentRange(start, end - start));
+            }
+        }
     }
 
     public class ParagraphProperties
@@ -86,7 +126,35 @@ namespace DevExpress.XtraRichEdit.API.Native
         public CharacterProperties DefaultCharacterProperties { get; }
         public ParagraphProperties DefaultParagraphProperties { get; } = new ParagraphProperties();
         public IList<Section> Sections { get { return m_sections; } }
-        public ICollection<string> Paragraphs { get { return m_box.Lines; } }
+        public ParagraphCollection Paragraphs { get { return new ParagraphCollection(m_box); } }
+
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
+
+        public void AppendText(string text)
+        {
+            m_box.AppendText(text);
+        }
+
+        public void Delete(DocumentRange range)
+        {
+            m_box.Select(range.Start.ToInt(), range.Length);
+            m_box.SelectedText = string.Empty;
+        }
+
+        public CharacterProperties BeginUpdateCharacters(DocumentRange range)
+        {
+            return new CharacterProperties(m_box, range);
+        }
+
+        public void EndUpdateCharacters(CharacterProperties properties)
+        {
+            int start = m_box.SelectionStart, length = m_box.SelectionLength;
+            m_box.Select(properties.Range.Start.ToInt(), properties.Range.Length);
+            if (properties.ForeColor.HasValue)
+                m_box.SelectionColor = properties.ForeColor.Value;
+            m_box.Select(start, length);
+        }
 
         public DocumentPosition CaretPosition
         {

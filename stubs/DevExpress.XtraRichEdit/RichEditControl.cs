@@ -57,7 +57,14 @@ namespace DevExpress.XtraRichEdit
         public ScrollbarOptions HorizontalScrollbar { get; }
         public ScrollbarOptions VerticalScrollbar { get; }
         public SearchOptions Search { get; } = new SearchOptions();
+        public SpellCheckerOptions SpellChecker { get; } = new SpellCheckerOptions();
+        public TableOptions TableOptions { get; } = new TableOptions();
+        public RulerOptions VerticalRuler { get; } = new RulerOptions();
     }
+
+    public enum RichEditTableGridLinesVisibility { Auto, Visible, Hidden }
+    public class SpellCheckerOptions { public bool AutoDetectDocumentCulture { get; set; } }
+    public class TableOptions { public RichEditTableGridLinesVisibility GridLines { get; set; } }
 
     public class RichEditAppearance { public AppearanceObject Text { get; } = new AppearanceObject(); }
 
@@ -68,6 +75,7 @@ namespace DevExpress.XtraRichEdit
         private readonly RichTextBox m_box;
         internal SimpleView(RichTextBox box) { m_box = box; }
         public bool WordWrap { get { return m_box.WordWrap; } set { m_box.WordWrap = value; } }
+        public Padding Padding { get { return m_box.Margin; } set { m_box.Margin = value; } }
     }
 
     public class RichEditViews
@@ -75,6 +83,14 @@ namespace DevExpress.XtraRichEdit
         internal RichEditViews(RichTextBox box) { SimpleView = new SimpleView(box); }
         public SimpleView SimpleView { get; }
     }
+
+    public class PopupMenuShowingEventArgs : EventArgs
+    {
+        public PopupMenuShowingEventArgs(DevExpress.Utils.Menu.DXPopupMenu menu) { Menu = menu; }
+        public DevExpress.Utils.Menu.DXPopupMenu Menu { get; }
+    }
+
+    public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 
     public class RichEditControl : RichTextBox
     {
@@ -102,6 +118,20 @@ namespace DevExpress.XtraRichEdit
         public float DpiX { get { using (Graphics g = CreateGraphics()) return g.DpiX; } }
 
         public event EventHandler ContentChanged;
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public object MenuManager { get; set; }
+
+        /// <summary>A right click asks the handlers for the items of the popup menu, then shows it.</summary>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (e.Button != MouseButtons.Right || PopupMenuShowing == null)
+                return;
+            var args = new PopupMenuShowingEventArgs(new DevExpress.Utils.Menu.DXPopupMenu());
+            PopupMenuShowing(this, args);
+            if (args.Menu.Items.Count > 0)
+                args.Menu.Show(this, e.Location);
+        }
 
         /// <summary>The scroll bar that a caller reads by reflection: enabled while the text is taller than the control.</summary>
         internal ScrollBarBase VerticalScrollBar

@@ -244,5 +244,51 @@ namespace SelsaRen.Common.UI.Properties {
                 return ResourceManager.GetString("ActiveDirectory_InteractiveAuthentication", resourceCulture);
             }
         }
+    
+
+        /// <summary>
+        ///   Looks up a localized string similar to Enter the text to look for.
+        /// </summary>
+        internal static string TextBoxEmpty {
+            get {
+                return ResourceManager.GetString("TextBoxEmpty", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The text was not found.
+        /// </summary>
+        internal static string TextNotFound {
+            get {
+                return ResourceManager.GetString("TextNotFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The search reached its starting point.
+        /// </summary>
+        internal static string StartingPointReached {
+            get {
+                return ResourceManager.GetString("StartingPointReached", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} occurrence(s) replaced.
+        /// </summary>
+        internal static string ReplacedCount {
+            get {
+                return ResourceManager.GetString("ReplacedCount", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The file has been changed. Do you want to save the changes?.
+        /// </summary>
+        internal static string FileChangedSave {
+            get {
+                return ResourceManager.GetString("FileChangedSave", resourceCulture);
+            }
+        }
     }
 }

@@ -48,5 +48,13 @@ namespace SelsaRen.Common.UI.Classes
         {
             return (int)Math.Round(size * Scale);
         }
+    
+        /// <summary>
+        /// Scales the size a dock panel was designed with (at 96 DPI) to the screen.
+        /// </summary>
+        public static void UpdateHighDpi(this DevExpress.XtraBars.Docking.DockPanel panel)
+        {
+            panel.OriginalSize = GetSize(panel.OriginalSize.Width, panel.OriginalSize.Height);
+        }
     }
 }

@@ -1,0 +1,53 @@
+// Stand-in for DevExpress.Utils.Menu: a menu item (caption, click handler, image, shortcut) and the popup menu that shows such items.
+using System;
+using System.Collections.ObjectModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.Menu
+{
+    public class DXMenuItem
+    {
+        public DXMenuItem(string caption, EventHandler click, Image image)
+        {
+            Caption = caption;
+            Image = image;
+            Click += click;
+        }
+
+        public string Caption { get; set; }
+        public Image Image { get; set; }
+        public bool Enabled { get; set; } = true;
+        public bool BeginGroup { get; set; }
+        public Shortcut Shortcut { get; set; }
+        public event EventHandler Click;
+
+        public void PerformClick()
+        {
+            if (Enabled)
+                Click?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public class DXMenuItemCollection : Collection<DXMenuItem> { }
+
+    public class DXPopupMenu
+    {
+        public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
+
+        /// <summary>Shows the items as a context menu strip at a point of the control.</summary>
+        public void Show(Control control, Point location)
+        {
+            var strip = new ContextMenuStrip();
+            foreach (DXMenuItem item in Items)
+            {
+                if (item.BeginGroup && strip.Items.Count > 0)
+                    strip.Items.Add(new ToolStripSeparator());
+                DXMenuItem current = item;
+                var menuItem = new ToolStripMenuItem(item.Caption, item.Image, (s, e) => current.PerformClick()) { Enabled = item.Enabled, ShortcutKeys = (Keys)item.Shortcut };
+                strip.Items.Add(menuItem);
+            }
+            strip.Show(control, location);
+        }
+    }
+}

@@ -1,0 +1,261 @@
+// Stand-in for the DevExpress XtraBars bar items and popup menu: each item shows as a ToolStrip item in every place it is linked.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraBars
+{
+    public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
+    public enum BarButtonStyle { Default, Check, DropDown, CheckDropDown }
+    public enum MenuDrawMode { Default, LargeImagesText, SmallImagesText, LargeImagesTextDescription }
+
+    public class BarShortcut
+    {
+        public BarShortcut(Keys key) { Key = key; }
+        public Keys Key { get; }
+    }
+
+    public class ItemClickEventArgs : EventArgs
+    {
+        public ItemClickEventArgs(BarItem item) { Item = item; }
+        public BarItem Item { get; }
+    }
+
+    public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
+
+    public class BarItemLink
+    {
+        internal BarItemLink(BarItem item) { Item = item; }
+        public BarItem Item { get; }
+    }
+
+    public class BarItemLinkCollection : IEnumerable<BarItemLink>
+    {
+        private readonly List<BarItemLink> m_links = new List<BarItemLink>();
+        internal event Action<BarItemLink> Added;
+
+        public BarItemLink Add(BarItem item)
+        {
+            var link = new BarItemLink(item);
+            m_links.Add(link);
+            Added?.Invoke(link);
+            return link;
+        }
+
+        public int Count { get { return m_links.Count; } }
+        public IEnumerator<BarItemLink> GetEnumerator() { return m_links.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>A command: its caption, image, state and click event reach each ToolStrip item made for it.</summary>
+    public class BarItem : Component
+    {
+        private readonly List<ToolStripItem> m_shown = new List<ToolStripItem>();
+        private string m_caption = string.Empty;
+        private bool m_enabled = true;
+        private BarItemVisibility m_visibility = BarItemVisibility.Always;
+        private Image m_glyph;
+        private int m_width;
+
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public BarShortcut ItemShortcut { get; set; }
+        public event ItemClickEventHandler ItemClick;
+
+        public string Caption { get { return m_caption; } set { m_caption = value ?? string.Empty; Apply(); } }
+        public bool Enabled { get { return m_enabled; } set { m_enabled = value; Apply(); } }
+        public BarItemVisibility Visibility { get { return m_visibility; } set { m_visibility = value; Apply(); } }
+        public Image Glyph { get { return m_glyph; } set { m_glyph = value; Apply(); } }
+        public int Width { get { return m_width; } set { m_width = value; Apply(); } }
+
+        public void PerformClick() { OnClick(); }
+
+        protected virtual void OnClick()
+        {
+            if (m_enabled)
+                ItemClick?.Invoke(this, new ItemClickEventArgs(this));
+        }
+
+        internal ToolStripItem CreateStripItem()
+        {
+            ToolStripItem item = CreateStripItemCore();
+            item.Name = Name;
+            m_shown.Add(item);
+            Apply();
+            return item;
+        }
+
+        internal IEnumerable<ToolStripItem> Shown { get { return m_shown; } }
+
+        protected virtual ToolStripItem CreateStripItemCore()
+        {
+            var button = new ToolStripButton();
+            button.Click += (s, e) => OnClick();
+            return button;
+        }
+
+        protected virtual void Apply()
+        {
+            foreach (ToolStripItem item in m_shown)
+            {
+                item.Text = m_caption;
+                item.Image = m_glyph;
+                item.Enabled = m_enabled;
+                item.Visible = m_visibility != BarItemVisibility.Never && m_visibility != BarItemVisibility.OnlyInCustomizing;
+                if (m_width > 0)
+                    item.AutoSize = false;
+                if (m_width > 0)
+                    item.Width = m_width;
+                ApplyTo(item);
+            }
+        }
+
+        protected virtual void ApplyTo(ToolStripItem item) { }
+    }
+
+    public class BarButtonItem : BarItem
+    {
+        private bool m_down;
+
+        public BarButtonStyle ButtonStyle { get; set; }
+        public PopupControl DropDownControl { get; set; }
+        public Ribbon.RibbonItemStyles RibbonStyle { get; set; }
+        public bool Down { get { return m_down; } set { m_down = value; Apply(); } }
+
+        protected override void OnClick()
+        {
+            if (Enabled && (ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown))
+                Down = !Down;
+            base.OnClick();
+        }
+
+        protected override ToolStripItem CreateStripItemCore()
+        {
+            if (ButtonStyle != BarButtonStyle.DropDown || DropDownControl == null)
+                return base.CreateStripItemCore();
+            var split = new ToolStripSplitButton();
+            split.ButtonClick += (s, e) => OnClick();
+            split.DropDownOpening += (s, e) =>
+            {
+                split.DropDownItems.Clear();
+                foreach (BarItemLink link in DropDownControl.ItemLinks)
+                    split.DropDownItems.Add(link.Item.CreateStripItem());
+            };
+            split.DropDownItems.Add(new ToolStripMenuItem());
+            return split;
+        }
+
+        protected override void ApplyTo(ToolStripItem item)
+        {
+            var button = item as ToolStripButton;
+            if (button != null)
+                button.Checked = m_down;
+        }
+    }
+
+    public class BarStaticItem : BarItem
+    {
+        protected override ToolStripItem CreateStripItemCore() { return new ToolStripStatusLabel(); }
+    }
+
+    /// <summary>An editor in a bar: a caption label and a TextEdit built from the repository item, whose events it raises.</summary>
+    public class BarEditItem : BarItem
+    {
+        private object m_editValue;
+        private readonly List<TextEdit> m_editors = new List<TextEdit>();
+
+        public RepositoryItem Edit { get; set; }
+        public HorzAlignment CaptionAlignment { get; set; }
+        public Font Font { get; set; } = Control.DefaultFont;
+
+        public object EditValue
+        {
+            get { return m_editValue; }
+            set
+            {
+                m_editValue = value;
+                foreach (TextEdit editor in m_editors)
+                    editor.EditValue = value;
+            }
+        }
+
+        protected override ToolStripItem CreateStripItemCore()
+        {
+            var editor = new TextEdit { Width = 50, Text = m_editValue?.ToString() ?? string.Empty };
+            m_editors.Add(editor);
+            var edit = Edit as RepositoryItemTextEdit;
+            if (edit != null)
+                edit.Attach(editor);
+            editor.TextChanged += (s, e) => m_editValue = editor.Text;
+            return new EditHost(editor);
+        }
+
+        protected override void ApplyTo(ToolStripItem item)
+        {
+            var host = item as EditHost;
+            if (host != null)
+                host.Caption.Text = Caption;
+        }
+
+        private class EditHost : ToolStripControlHost
+        {
+            public EditHost(TextEdit editor) : base(new FlowLayoutPanel { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, WrapContents = false, Margin = Padding.Empty })
+            {
+                Caption = new Label { AutoSize = true, Anchor = AnchorStyles.Left };
+                var panel = (FlowLayoutPanel)Control;
+                panel.Controls.Add(editor);
+                panel.Controls.Add(Caption);
+            }
+
+            public Label Caption { get; }
+
+            public override string Text
+            {
+                get { return Caption?.Text; }
+                set { if (Caption != null) Caption.Text = value; }
+            }
+        }
+    }
+
+    public class PopupControl : Component
+    {
+        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
+    }
+
+    public class PopupMenu : PopupControl, ISupportInitialize
+    {
+        public PopupMenu() { }
+        public PopupMenu(IContainer container) { container?.Add(this); }
+        public string Name { get; set; }
+        public MenuDrawMode MenuDrawMode { get; set; }
+        public Ribbon.RibbonControl Ribbon { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class BarAndDockingController : Component, ISupportInitialize
+    {
+        public BarAndDockingController() { }
+        public BarAndDockingController(IContainer container) { container?.Add(this); }
+        public BarManagerProperties PropertiesBar { get; } = new BarManagerProperties();
+        public DockingProperties PropertiesDocking { get; } = new DockingProperties();
+        public void BeginInit() { }
+        public void EndInit() { }
+
+        public class BarManagerProperties { public bool ScaleIcons { get; set; } }
+        public class DockingProperties { public Docking2010.Views.DockingViewStyle ViewStyle { get; set; } }
+    }
+}
+
+namespace DevExpress.XtraBars.Docking2010.Views
+{
+    public enum DockingViewStyle { Default, Classic, Light }
+}
