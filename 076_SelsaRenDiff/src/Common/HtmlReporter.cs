@@ -3,7 +3,7 @@ using System.Collections;
 using System.Globalization;
 using System.Text;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.UI.Forms;
+using SelsaRen.Common.Dependency;
 using SelsaRen.Diff.Engine.Db;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Engine;
@@ -100,7 +100,7 @@ namespace SelsaRen.Diff.Common
                 for(int i = 0; i < sqlClasses.GetLength(0); i++)
                 {
                     var cls = sqlClasses[i, j];
-                    if(cls != SqlObjClass.oNone)
+                    if(cls != SqlObjClass.Unknown)
                         WriteCollection(cls);
                 }
         }

@@ -151,7 +151,7 @@ namespace SelsaRen.Enforce.SqlServer
 
 
 
-        public LoginType LoginType 
+        public Microsoft.SqlServer.Management.Smo.LoginType LoginType 
         {
             get
             {
@@ -204,7 +204,7 @@ namespace SelsaRen.Enforce.SqlServer
         {
             get
             {
-                return SmoUser.UserType;
+                return (SqlMetaData.UserType)SmoUser.UserType;
             }
         }
 

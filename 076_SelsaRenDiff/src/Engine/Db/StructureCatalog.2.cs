@@ -67,7 +67,7 @@ namespace SelsaRen.Diff.Engine.Db
 		{
 			get
 			{
-				return SqlObjClass.None;
+				return SqlObjClass.Unknown;
 			}
 			set
 			{
@@ -130,15 +130,15 @@ namespace SelsaRen.Diff.Engine.Db
 		/// </summary>
 		internal bool ReloadScripter(Scripting s)
 		{
-			bool load2005Tables = s.FormatProvider.Options.Load[SqlObjClass.Table2005];
-			s.FormatProvider.Options.Load[SqlObjClass.Table2005] = false;
+			bool load2005Tables = s.FormatProvider.Options.Load[SqlObjClass.Table];
+			s.FormatProvider.Options.Load[SqlObjClass.Table] = false;
 			try
 			{
 				return s.Reload();
 			}
 			finally
 			{
-				s.FormatProvider.Options.Load[SqlObjClass.Table2005] = load2005Tables;
+				s.FormatProvider.Options.Load[SqlObjClass.Table] = load2005Tables;
 			}
 		}
 
@@ -151,7 +151,7 @@ namespace SelsaRen.Diff.Engine.Db
 			bool forceRefresh = (bool)objForceRefresh;
 			try
 			{
-				if (currentProject.Database1.ConnectionMode == ConnectionMode.LiveConnection)
+				if (currentProject.Database1.ConnectionMode == ConnectionMode.SQLConnection)
 				{
 					currentProject.Database1.InitCatalog();
 					this.sourceReloadResult = ReloadScripter(currentProject.Database1.Catalog);
@@ -176,7 +176,7 @@ namespace SelsaRen.Diff.Engine.Db
 			bool forceRefresh = (bool)objForceRefresh;
 			try
 			{
-				if (currentProject.Database2.ConnectionMode == ConnectionMode.LiveConnection)
+				if (currentProject.Database2.ConnectionMode == ConnectionMode.SQLConnection)
 				{
 					currentProject.Database2.InitCatalog();
 					this.destinationReloadResult = ReloadScripter(currentProject.Database2.Catalog);
@@ -278,7 +278,7 @@ namespace SelsaRen.Diff.Engine.Db
 					}
 					else
 					{
-						if (currentProject.Database1.ConnectionMode == ConnectionMode.LiveConnection)
+						if (currentProject.Database1.ConnectionMode == ConnectionMode.SQLConnection)
 						{
 						    if (CoreProject.IsGuiMode)
                             {
@@ -339,7 +339,7 @@ namespace SelsaRen.Diff.Engine.Db
 							}
 						}
 
-						if (currentProject.Database2.ConnectionMode == ConnectionMode.LiveConnection)
+						if (currentProject.Database2.ConnectionMode == ConnectionMode.SQLConnection)
 						{
                             if (CoreProject.IsGuiMode)
                             {
@@ -400,8 +400,8 @@ namespace SelsaRen.Diff.Engine.Db
 				}
 				else
 				{
-					this.ClearMatched(currentProject.Database1.Catalog.Objects);
-					this.ClearMatched(currentProject.Database2.Catalog.Objects);
+					ClearMatched(currentProject.Database1.Catalog.Objects);
+					ClearMatched(currentProject.Database2.Catalog.Objects);
 				}
 
 				// The sysdiagrams table is marked as a system object on version 90 and later, so
@@ -649,17 +649,17 @@ namespace SelsaRen.Diff.Engine.Db
                                 {
                                     currentProject.UpdateTotalProgress(String.Format(
                                         Resources.Comparing,
-                                        obj.ObjectClass == SqlObjClass.Server ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
+                                        obj.ObjectClass == SqlObjClass.Unknown ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
                                     currentProject.UpdateProgress(String.Format(
                                         Resources.Comparing,
-                                        obj.ObjectClass == SqlObjClass.Server ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
+                                        obj.ObjectClass == SqlObjClass.Unknown ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
                                 }
                                 else if (IsRecompare == false)
                                 {
                                     currentProject.UpdateTotalProgress(String.Format(
-                                        "\t\t{0}", obj.ObjectClass == SqlObjClass.Server ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
+                                        "\t\t{0}", obj.ObjectClass == SqlObjClass.Unknown ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
                                     currentProject.UpdateProgress(String.Format(
-                                        "\t\t{0}", obj.ObjectClass == SqlObjClass.Server ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
+                                        "\t\t{0}", obj.ObjectClass == SqlObjClass.Unknown ? currentProject.GetQualifiedName(String.Empty, obj.Name) : currentProject.GetQualifiedName(obj.Owner, obj.Name)));
                                 }
                                 obj.Compare();
                                 
@@ -810,7 +810,7 @@ namespace SelsaRen.Diff.Engine.Db
 			//remove from objects 
 			foreach (ComparedObject obj in objColl)
 			{
-				Objects.Remove(obj.CollectionKey);
+				comparedObjects.Remove(obj.CollectionKey);
 			}
 			//clear collection
 			objColl.Clear();
@@ -949,7 +949,7 @@ namespace SelsaRen.Diff.Engine.Db
             {
                 if (parent.ObjectClass != SqlObjClass.Function) return false;
             }
-            if (obj.ObjectClass == SqlObjClass.Table && parent.ObjectClass == SqlObjClass.UserDefinedType && currentProject.Options.IgnoreUserDefinedDataTypes)
+            if (obj.ObjectClass == SqlObjClass.Table && parent.ObjectClass == SqlObjClass.DataType && currentProject.Options.IgnoreUserDefinedDataTypes)
             {
                 return false;
             }
@@ -973,7 +973,7 @@ namespace SelsaRen.Diff.Engine.Db
         {
             CatalogObject objDep = null;
             SqlObjClass depType = DatabaseMetadataCatalog.ItemClassToSqlObjClass(dep.ObjectType);
-            if (depType != SqlObjClass.None)
+            if (depType != SqlObjClass.Unknown)
             {
                 if (!string.IsNullOrEmpty(dep.ObjectName))
                 {
@@ -987,7 +987,7 @@ namespace SelsaRen.Diff.Engine.Db
                 //for Synonyms, Dependency will return ItemClass.Unknown
                 foreach (ItemClass i in System.Enum.GetValues(typeof (ItemClass)))
                 {
-                    if (depType == SqlObjClass.None) continue;
+                    if (depType == SqlObjClass.Unknown) continue;
                     if (!string.IsNullOrEmpty(dep.ObjectName))
                     {
                         string key = MatchedObjectsCollection.BuildCollectionKey(depType, dep.SchemaName,
@@ -1007,7 +1007,7 @@ namespace SelsaRen.Diff.Engine.Db
                     }
                 }
             }
-            if (objDep != null && objParent.ObjectClass == SqlObjClass.Table && objDep.ObjectClass == SqlObjClass.UserDefinedType && currentProject.Options.IgnoreUserDefinedDataTypes)
+            if (objDep != null && objParent.ObjectClass == SqlObjClass.Table && objDep.ObjectClass == SqlObjClass.DataType && currentProject.Options.IgnoreUserDefinedDataTypes)
             {
                 return false;
             }
@@ -1029,7 +1029,7 @@ namespace SelsaRen.Diff.Engine.Db
         public static bool AllowSync(CatalogObject obj)
 		{
 			return !obj.IsSystemObject ||
-				obj.ObjectClass == SqlObjClass.Event ||
+				obj.ObjectClass == SqlObjClass.EventNotification ||
 				obj.ObjectClass == SqlObjClass.Trigger;
 		}
 
