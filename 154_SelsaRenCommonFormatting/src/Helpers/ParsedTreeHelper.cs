@@ -32,7 +32,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return CreateAliasToken(alias, false);
         }
 
-        public static void InsertToken(Token oldToken, Token newToken, bool insertAfter)
+        public static void InsertToken(Token oldToken, Token newToken, bool insertAfter = false)
         {
             // oldToken must have a parent.
             oldToken.Parent.InsertToken(oldToken, newToken, insertAfter);
@@ -148,6 +148,11 @@ namespace SelsaRen.Common.Formatting.Helpers
             statementToken.Parent.Bind(preToken, nextToken);
         }
 
+        internal static bool CheckParent(Token columnToken, params int[] validTokenSymbol)
+        {
+            return CheckParent(columnToken, (IEnumerable<int>)validTokenSymbol);
+        }
+
         internal static bool CheckParent(Token columnToken, IEnumerable<int> validTokenSymbol)
         {
             // The ancestors must match the given symbols one by one, from the direct parent
@@ -227,7 +232,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return FindParent(child, new int[] { symbolIndex });
         }
 
-        internal static Token FindParent(Token child, int[] symbolIndex)
+        internal static Token FindParent(Token child, params int[] symbolIndex)
         {
             // Returns the nearest ancestor whose symbol is in the list, or null. The child itself
             // is never tested.
@@ -334,6 +339,11 @@ namespace SelsaRen.Common.Formatting.Helpers
         }
 
 
+        internal static List<Token> FindTokens(NonterminalToken root, int symbolId, IList<int> enter)
+        {
+            return FindTokens(root, new List<int> { symbolId }, enter, null);
+        }
+
         internal static List<Token> FindTokens(NonterminalToken root, int symbolId, IList<int> enter, IList<int> notEnter)
         {
             return FindTokens(root, new List<int> { symbolId }, enter, notEnter);
@@ -433,7 +443,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return null;
         }
 
-        internal static string GetLongObjectName(Token objectName)
+        internal static string GetLongObjectName(this Token objectName)
         {
             StringBuilder result = new StringBuilder();
             // Comments are dropped, identifiers are unquoted and other terminals such as dots are
@@ -584,7 +594,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return typeName.ToString();
         }
 
-        internal static bool IsTopColumn(Token columnToken)
+        internal static bool IsTopColumn(this Token columnToken)
         {
             // The list is checked from the innermost ancestor outward, matching the wrapper order
             // used in CreateColumnWithAlias.
@@ -716,7 +726,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             return new ObjectName(GetTextWithoutComment(nameToken, typeIndex));
         }
 
-        internal static void ReplaceStarOnListColumns(Token starToken, List<ObjectName> columns, List<string> aliases)
+        internal static void ReplaceStarOnListColumns(this Token starToken, List<ObjectName> columns, List<string> aliases = null)
         {
             // From here on starToken is the select_body ancestor of the star, not the star itself.
             // A star outside any select_body leaves the tree unchanged.
