@@ -128,7 +128,7 @@ namespace SelsaRen.Common.SsisLoader
             // is a key of the enclosing collection; keys are never dropped because items must stay
             // identifiable when compared.
             return (Engine.Filter == null
-                    || GetFilterValue(Engine.Filter, elementTypeName, propertyName) != FilterValueType.Exclude
+                    || GetFilterValue(Engine.Filter, elementTypeName, propertyName) != FilterValueType.DoNotLoad
                     || collectionKeys != null && StringsContainValue(collectionKeys, propertyName));
         }
 

@@ -25,7 +25,7 @@ namespace SelsaRen.Common.SsisLoader
 		private string packagePassword;
 
 		public ExceptionSeverity LogSeverity { get; set; } = ExceptionSeverity.Warning;
-		public Logger ExceptionLogger { get; set; }
+		public Logging.Logger ExceptionLogger { get; set; }
 
 		public delegate void ExceptionRaised(string msg);
 		public event ExceptionRaised OnExceptionRaised;

@@ -99,7 +99,7 @@ namespace SelsaRen.Common.SsisLoader
             {
                 // The package type name comes from the library manager for this version, so the
                 // same property name can be filtered differently for each SSIS version.
-                if (filter == null || ObjectElementLoader.GetFilterValue(filter, SsisLibraryManager.GetInstance(Version).PackageType.Name, propname) != FilterBehaviorCode.Skip)
+                if (filter == null || ObjectElementLoader.GetFilterValue(filter, SsisLibraryManager.GetInstance(Version).PackageType.Name, propname) != FilterValueType.DoNotLoad)
                 {
                     Properties[propname] = property;
                 }

@@ -42,7 +42,7 @@ namespace SelsaRen.Common.SsisLoader
         /// <param name="version">SQL Server version</param>
         public SsisElementLoadingEngine(SsisVersion version)
         {
-            if (version == SsisVersion.Undefined)
+            if (version == SsisVersion.Incorrect)
             {
                 string message = string.Format(CultureInfo.InvariantCulture, Resources.SSISLIBRARYINITIALIZEERROR,
                     version, @"SSISElementLoadingEngine initialization");

@@ -36,7 +36,7 @@ namespace SelsaRen.Common.SsisLoader
         {
             // Undefined is rejected here as well as in GetInstance, so a direct construction
             // cannot build tables for no version.
-            if (version == SsisVersion.Undefined)
+            if (version == SsisVersion.Incorrect)
             {
                 var exceptionMessage = string.Format(CultureInfo.InvariantCulture,
                     SSISLoader.Properties.Resources.SSISLIBRARYINITIALIZEERROR, version,

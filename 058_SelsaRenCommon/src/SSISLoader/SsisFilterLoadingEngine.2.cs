@@ -31,7 +31,7 @@ namespace SelsaRen.Common.SsisLoader
 		{
 			// Unknown cannot select a library, so construction fails at once instead of producing
 			// an engine with no package type.
-			if (version == SsisVersion.Unknown)
+			if (version == SsisVersion.Incorrect)
 			{
 				throw new SsisPackageComparisonEngineException(ExceptionType.InitializationFault, ExceptionSeverity.Error, string.Format(Properties.Resources.SSISLIBRARYINITIALIZEERROR, version, "SsisFilterLoadingEngine initialization"));
 			}

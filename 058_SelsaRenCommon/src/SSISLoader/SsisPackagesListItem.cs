@@ -117,7 +117,7 @@ namespace SelsaRen.Common.SsisLoader
         {
             // With no package or no known version there is no library type to call, so no source
             // is produced.
-            if (Package == null || version == SsisVersion.None)
+            if (Package == null || version == SsisVersion.Incorrect)
             {
                 return null;
             }

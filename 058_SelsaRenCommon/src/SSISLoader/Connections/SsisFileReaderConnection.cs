@@ -348,7 +348,7 @@ namespace SelsaRen.Common.SsisLoader.Connections
         /// Load additional information from .dtsx file that can not be loaded with LibaryMethod.LoadPackage
         /// </summary>
         /// <param name="item">PackagesListItem to load additional data for</param>
-        private static void LoadAdditionalProperties(PackagesListItem item)
+        internal static void LoadAdditionalProperties(PackagesListItem item)
         {
             string resultPath = item.PackagePath;
             if (item.StorageType == StorageType.SsisDbCatalog)
