@@ -10,7 +10,7 @@ namespace SSASLoader.Extensions
 		/// <summary>
 		/// Returns null when no public instance property has this name, despite the method name.
 		/// </summary>
-		public static object GetPrivateMember(object obj, string memberName)
+		public static object GetPrivateMember(this object obj, string memberName)
 		{
 			var prop = obj.GetType().GetProperty(memberName);
 			return prop != null ? prop.GetValue(obj) : null;

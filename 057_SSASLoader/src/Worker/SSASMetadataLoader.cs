@@ -338,95 +338,98 @@ namespace SSASLoader.Worker
             // again before each full server mapping. No Mapper.Map call in this class may run
             // before these registrations, because the custom converters and member options exist
             // only after them.
-            Mapper.CreateMap<Server, ServerMetadata>();
+            Mapper.Reset();
+            Mapper.Initialize(cfg =>
+            {
+            cfg.CreateMap<Server, ServerMetadata>();
             // Language holds a numeric culture identifier, and CultureInfo.GetCultureInfo turns it
             // into a CultureInfo. An identifier unknown to the runtime throws there. The same
             // conversion is repeated for cubes, translations, dimensions, mining structures and
             // mining models.
-            Mapper.CreateMap<Database, DatabaseMetadata>()
+            cfg.CreateMap<Database, DatabaseMetadata>()
                 .ForMember(x => x.Language, opt => opt.MapFrom(x => CultureInfo.GetCultureInfo(x.Language)));
-            Mapper.CreateMap<Cube, CubeMetadata>()
+            cfg.CreateMap<Cube, CubeMetadata>()
                 .ForMember(x => x.Language, opt => opt.MapFrom(x => CultureInfo.GetCultureInfo(x.Language)));
-            Mapper.CreateMap<Annotation, AnnotationMetadata>();
-            Mapper.CreateMap<CubePermission, CubePermissionMetadata>();
-            Mapper.CreateMap<DataSourceView, DataSourceViewMetadata>();
+            cfg.CreateMap<Annotation, AnnotationMetadata>();
+            cfg.CreateMap<CubePermission, CubePermissionMetadata>();
+            cfg.CreateMap<DataSourceView, DataSourceViewMetadata>();
             // Script mapping goes through MapMdxScriptMetadata instead of member-by-member
             // mapping, so its failures are caught and logged rather than aborting the whole server
             // map.
-            Mapper.CreateMap<MdxScript, MdxScriptMetadata>()
-                .ConvertUsing(MapMdxScriptMetadata);
-            Mapper.CreateMap<Perspective, PerspectiveMetadata>();
-            Mapper.CreateMap<PerspectiveCalculation, PerspectiveCalculationMetadata>();
-            Mapper.CreateMap<PerspectiveDimension, PerspectiveDimensionMetadata>();
-            Mapper.CreateMap<PerspectiveAttribute, PerspectiveAttributeMetadata>(); 
+            cfg.CreateMap<MdxScript, MdxScriptMetadata>()
+                .ConvertUsing((src, dest) => MapMdxScriptMetadata(src));
+            cfg.CreateMap<Perspective, PerspectiveMetadata>();
+            cfg.CreateMap<PerspectiveCalculation, PerspectiveCalculationMetadata>();
+            cfg.CreateMap<PerspectiveDimension, PerspectiveDimensionMetadata>();
+            cfg.CreateMap<PerspectiveAttribute, PerspectiveAttributeMetadata>(); 
 
             // A second map for the same pair registered after the first one. This one projects
             // Schema from the schema's Tables rather than from the whole schema.
-            Mapper.CreateMap<DataSourceView, DataSourceViewMetadata>()
+            cfg.CreateMap<DataSourceView, DataSourceViewMetadata>()
                 .ForMember(x => x.Schema, opt => opt.MapFrom(x=>x.Schema.Tables));
 
-            Mapper.CreateMap<DataSourceViewBinding, DataSourceViewBindingMetadata>();
-            Mapper.CreateMap<Microsoft.AnalysisServices.Action, ActionMetadata>();
-            Mapper.CreateMap<Translation, TranslationMetadata>()
+            cfg.CreateMap<DataSourceViewBinding, DataSourceViewBindingMetadata>();
+            cfg.CreateMap<Microsoft.AnalysisServices.Action, ActionMetadata>();
+            cfg.CreateMap<Translation, TranslationMetadata>()
                 .ForMember(x => x.Language, opt => opt.MapFrom(x => CultureInfo.GetCultureInfo(x.Language)));
-            Mapper.CreateMap<Kpi, KpiMetadata>();
-            Mapper.CreateMap<Command, CommandMetadata>();
-            Mapper.CreateMap<CubeDimension, CubeDimensionMetadata>();
-            Mapper.CreateMap<CubeAttribute, CubeAttributeMetadata>();
-            Mapper.CreateMap<CubeHierarchy, CubeHierarchyMetadata>();
-            Mapper.CreateMap<MeasureGroup, MeasureGroupMetadata>();
-            Mapper.CreateMap<RegularMeasureGroupDimension, RegularMeasureGroupDimensionMetadata>();
-            Mapper.CreateMap<MeasureGroupAttribute, MeasureGroupAttributeMetadata>();
-            Mapper.CreateMap<Measure, MeasureMetadata>();
-            Mapper.CreateMap<Partition, PartitionMetadata>();
-            Mapper.CreateMap<DatabasePermission, DatabasePermissionMetadata>();
+            cfg.CreateMap<Kpi, KpiMetadata>();
+            cfg.CreateMap<Command, CommandMetadata>();
+            cfg.CreateMap<CubeDimension, CubeDimensionMetadata>();
+            cfg.CreateMap<CubeAttribute, CubeAttributeMetadata>();
+            cfg.CreateMap<CubeHierarchy, CubeHierarchyMetadata>();
+            cfg.CreateMap<MeasureGroup, MeasureGroupMetadata>();
+            cfg.CreateMap<RegularMeasureGroupDimension, RegularMeasureGroupDimensionMetadata>();
+            cfg.CreateMap<MeasureGroupAttribute, MeasureGroupAttributeMetadata>();
+            cfg.CreateMap<Measure, MeasureMetadata>();
+            cfg.CreateMap<Partition, PartitionMetadata>();
+            cfg.CreateMap<DatabasePermission, DatabasePermissionMetadata>();
             // A role's Parent is either a Database or a Server. Only the matching member is filled
             // and the other stays null, so consumers can tell database roles from server roles.
-            Mapper.CreateMap<Role, ServerRoleMetadata>()
+            cfg.CreateMap<Role, ServerRoleMetadata>()
                 .ForMember(x => x.ParentDatabase, opt => opt.MapFrom(x => x.Parent is Database ? x.Parent : null))
                 .ForMember(x => x.ParentServer, opt => opt.MapFrom(x => x.Parent is Server ? x.Parent : null));
-            Mapper.CreateMap<RoleMember, RoleMemberMetadata>();
-            Mapper.CreateMap<DataSource, DataSourceMetadata>();
-            Mapper.CreateMap<ImpersonationInfo, ImpersonationInfoMetadata>();
-            Mapper.CreateMap<Dimension, DimensionMetadata>()
+            cfg.CreateMap<RoleMember, RoleMemberMetadata>();
+            cfg.CreateMap<DataSource, DataSourceMetadata>();
+            cfg.CreateMap<ImpersonationInfo, ImpersonationInfoMetadata>();
+            cfg.CreateMap<Dimension, DimensionMetadata>()
                 .ForMember(x => x.Language, opt => opt.MapFrom(x => CultureInfo.GetCultureInfo(x.Language)));
-            Mapper.CreateMap<DimensionAttribute, DimensionAttributeMetadata>();
+            cfg.CreateMap<DimensionAttribute, DimensionAttributeMetadata>();
             // TableName and ColumnName are filled from the column binding's TableID and ColumnID,
             // not from display names.
-            Mapper.CreateMap<DataItem, DataItemMetadata>()
+            cfg.CreateMap<DataItem, DataItemMetadata>()
                 .ForMember(x => x.TableName, opt => opt.MapFrom(x => GetDataItemTableId(x)))
                 .ForMember(x => x.ColumnName, opt => opt.MapFrom(x => GetDataItemColumnId(x)));
-            Mapper.CreateMap<ServerProperty, ServerPropertyMetadata>();
-            Mapper.CreateMap<Trace, TraceMetadata>();
-            Mapper.CreateMap<TraceEvent, TraceEventMetadata>();
-            Mapper.CreateMap<ErrorConfiguration, ErrorConfigurationMetadata>();
-            Mapper.CreateMap<FoldingParameters, FoldingParametersMetadata>();
-            Mapper.CreateMap<MeasureGroupBinding, MeasureGroupBindingMetadata>();
-            Mapper.CreateMap<Hierarchy, HierarchyMetadata>();
-            Mapper.CreateMap<ProactiveCaching, ProactiveCachingMetadata>();
+            cfg.CreateMap<ServerProperty, ServerPropertyMetadata>();
+            cfg.CreateMap<Trace, TraceMetadata>();
+            cfg.CreateMap<TraceEvent, TraceEventMetadata>();
+            cfg.CreateMap<ErrorConfiguration, ErrorConfigurationMetadata>();
+            cfg.CreateMap<FoldingParameters, FoldingParametersMetadata>();
+            cfg.CreateMap<MeasureGroupBinding, MeasureGroupBindingMetadata>();
+            cfg.CreateMap<Hierarchy, HierarchyMetadata>();
+            cfg.CreateMap<ProactiveCaching, ProactiveCachingMetadata>();
             // Perspective actions use MappingFunction for the same reason: a failure in one action
             // yields a partly filled object instead of an exception.
-            Mapper.CreateMap<PerspectiveAction, PerspectiveActionMetadata>()
-                .ConvertUsing(MappingFunction);
-            Mapper.CreateMap<PerspectiveHierarchy, PerspectiveHierarchyMetadata>();
-            Mapper.CreateMap<PerspectiveKpi, PerspectiveKpiMetadata>();
-            Mapper.CreateMap<PerspectiveMeasureGroup, PerspectiveMeasureGroupMetadata>();
-            Mapper.CreateMap<PerspectiveMeasure, PerspectiveMeasureMetadata>();
-            Mapper.CreateMap<MiningStructure, MiningStructureMetadata>()
+            cfg.CreateMap<PerspectiveAction, PerspectiveActionMetadata>()
+                .ConvertUsing((src, dest) => MappingFunction(src));
+            cfg.CreateMap<PerspectiveHierarchy, PerspectiveHierarchyMetadata>();
+            cfg.CreateMap<PerspectiveKpi, PerspectiveKpiMetadata>();
+            cfg.CreateMap<PerspectiveMeasureGroup, PerspectiveMeasureGroupMetadata>();
+            cfg.CreateMap<PerspectiveMeasure, PerspectiveMeasureMetadata>();
+            cfg.CreateMap<MiningStructure, MiningStructureMetadata>()
                 .ForMember(x => x.Language, opt => opt.MapFrom(x => CultureInfo.GetCultureInfo(x.Language)));
-            Mapper.CreateMap<TableMiningStructureColumn, TableMiningStructureColumnMetadata>();
-            Mapper.CreateMap<ScalarMiningStructureColumn, ScalarMiningStructureColumnMetadata>();
-            Mapper.CreateMap<MiningModel, MiningModelMetadata>()
+            cfg.CreateMap<TableMiningStructureColumn, TableMiningStructureColumnMetadata>();
+            cfg.CreateMap<ScalarMiningStructureColumn, ScalarMiningStructureColumnMetadata>();
+            cfg.CreateMap<MiningModel, MiningModelMetadata>()
                 .ForMember(x => x.Language, opt => opt.MapFrom(x => CultureInfo.GetCultureInfo(x.Language)));
-            Mapper.CreateMap<MiningModelColumn, MiningModelColumnMetadata>();
-            Mapper.CreateMap<Level, LevelMetadata>();
-            Mapper.CreateMap<AttributeRelationship, AttributeRelationshipMetadata>();
-            Mapper.CreateMap<CalculationProperty, CalculationPropertyMetadata>();
+            cfg.CreateMap<MiningModelColumn, MiningModelColumnMetadata>();
+            cfg.CreateMap<Level, LevelMetadata>();
+            cfg.CreateMap<AttributeRelationship, AttributeRelationshipMetadata>();
+            cfg.CreateMap<CalculationProperty, CalculationPropertyMetadata>();
             // The Include list makes Binding mapping polymorphic: the runtime subtype of each
             // binding selects its own derived map. Every type listed here also needs its own
             // CreateMap below. Removing either half leaves that binding subtype without its
             // specific map.
-            Mapper.CreateMap<Microsoft.AnalysisServices.Binding, BindingMetadata>()
+            cfg.CreateMap<Microsoft.AnalysisServices.Binding, BindingMetadata>()
                 .Include<DimensionBinding, DimensionBindingMetadata>()
                 .Include<InheritedBinding, InheritedBindingMetadata>()
                 .Include<DsvTableBinding, DsvTableBindingMetadata>()
@@ -456,30 +459,35 @@ namespace SSASLoader.Worker
 
             // These derived maps pair with the Include calls above. Keep both lists in step when
             // adding or removing a binding type.
-            Mapper.CreateMap<DimensionBinding, DimensionBindingMetadata>();
-            Mapper.CreateMap<InheritedBinding, InheritedBindingMetadata>();
-            Mapper.CreateMap<DsvTableBinding, DsvTableBindingMetadata>();
-            Mapper.CreateMap<TableBinding, TableBindingMetadata>();
-            Mapper.CreateMap<QueryBinding, QueryBindingMetadata>();
-            Mapper.CreateMap<CubeAttributeBinding, CubeAttributeBindingMetadata>();
-            Mapper.CreateMap<ProactiveCachingInheritedBinding, ProactiveCachingInheritedBindingMetadata>();
-            Mapper.CreateMap<ProactiveCachingTablesBinding, ProactiveCachingTablesBindingMetadata>();
-            Mapper.CreateMap<ProactiveCachingQueryBinding, ProactiveCachingQueryBindingMetadata>();
-            Mapper.CreateMap<ProactiveCachingIncrementalProcessingBinding, ProactiveCachingIncrementalProcessingBindingMetadata>();
-            Mapper.CreateMap<ColumnBinding, ColumnBindingMetadata>();
-            Mapper.CreateMap<RowBinding, RowBindingMetadata>();
-            Mapper.CreateMap<RowNumberBinding, RowNumberBindingMetadata>();
-            Mapper.CreateMap<ExpressionBinding, ExpressionBindingMetadata>();
-            Mapper.CreateMap<DataSourceViewBinding, DataSourceViewBindingMetadata>();
-            Mapper.CreateMap<MeasureBinding, MeasureBindingMetadata>();
-            Mapper.CreateMap<CalculatedMeasureBinding, CalculatedMeasureBindingMetadata>();
-            Mapper.CreateMap<AttributeBinding, AttributeBindingMetadata>();
-            Mapper.CreateMap<UserDefinedGroupBinding, UserDefinedGroupBindingMetadata>();
-            Mapper.CreateMap<CubeDimensionBinding, CubeDimensionBindingMetadata>();
-            Mapper.CreateMap<MeasureGroupBinding, MeasureGroupBindingMetadata>();
-            Mapper.CreateMap<MeasureGroupDimensionBinding, MeasureGroupDimensionBindingMetadata>();
-            Mapper.CreateMap<TimeBinding, TimeBindingMetadata>();
-            Mapper.CreateMap<TimeAttributeBinding, TimeAttributeBindingMetadata>();
+            cfg.CreateMap<DimensionBinding, DimensionBindingMetadata>();
+            cfg.CreateMap<InheritedBinding, InheritedBindingMetadata>();
+            cfg.CreateMap<DsvTableBinding, DsvTableBindingMetadata>();
+            cfg.CreateMap<TableBinding, TableBindingMetadata>();
+            cfg.CreateMap<QueryBinding, QueryBindingMetadata>();
+            cfg.CreateMap<CubeAttributeBinding, CubeAttributeBindingMetadata>();
+            cfg.CreateMap<ProactiveCachingInheritedBinding, ProactiveCachingInheritedBindingMetadata>();
+            cfg.CreateMap<ProactiveCachingTablesBinding, ProactiveCachingTablesBindingMetadata>();
+            cfg.CreateMap<ProactiveCachingQueryBinding, ProactiveCachingQueryBindingMetadata>();
+            cfg.CreateMap<ProactiveCachingIncrementalProcessingBinding, ProactiveCachingIncrementalProcessingBindingMetadata>();
+            cfg.CreateMap<ColumnBinding, ColumnBindingMetadata>();
+            cfg.CreateMap<RowBinding, RowBindingMetadata>();
+            cfg.CreateMap<RowNumberBinding, RowNumberBindingMetadata>();
+            cfg.CreateMap<ExpressionBinding, ExpressionBindingMetadata>();
+            cfg.CreateMap<DataSourceViewBinding, DataSourceViewBindingMetadata>();
+            cfg.CreateMap<MeasureBinding, MeasureBindingMetadata>();
+            cfg.CreateMap<CalculatedMeasureBinding, CalculatedMeasureBindingMetadata>();
+            cfg.CreateMap<AttributeBinding, AttributeBindingMetadata>();
+            cfg.CreateMap<UserDefinedGroupBinding, UserDefinedGroupBindingMetadata>();
+            cfg.CreateMap<CubeDimensionBinding, CubeDimensionBindingMetadata>();
+            cfg.CreateMap<MeasureGroupBinding, MeasureGroupBindingMetadata>();
+            cfg.CreateMap<MeasureGroupDimensionBinding, MeasureGroupDimensionBindingMetadata>();
+            cfg.CreateMap<TimeBinding, TimeBindingMetadata>();
+            cfg.CreateMap<TimeAttributeBinding, TimeAttributeBindingMetadata>();
+
+            cfg.CreateMap<Microsoft.AnalysisServices.Tabular.Annotation, AnnotationMetadata>()
+                .ForMember(dst => dst.Value, x => x.Ignore())
+                .ForMember(dst => dst.ValueString, x => x.MapFrom(src => src.Value));
+            });
 
             return Mapper.Map<Server, ServerMetadata>(server);
         }

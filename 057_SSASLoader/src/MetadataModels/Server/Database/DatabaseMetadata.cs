@@ -246,9 +246,6 @@ namespace SSASLoader.MetadataModels.Server.Database
                     }
                     else
                     {
-                        // The map is registered on each first load of this property, just before
-                        // use, so mapping roles never depends on a configuration made elsewhere.
-                        Mapper.CreateMap<Microsoft.AnalysisServices.Role, ServerRoleMetadata>();
                         m_roles = Mapper.Map<List<ServerRoleMetadata>>(amoDatabase.Roles);
                     }
                 }
@@ -374,12 +371,6 @@ namespace SSASLoader.MetadataModels.Server.Database
                     ImpersonationMode = impersonationMode
                 };
 
-                // Re-registered for every data source in the loop. The raw Value is ignored and
-                // the tabular value lands in ValueString.
-                Mapper.CreateMap<Microsoft.AnalysisServices.Tabular.Annotation, AnnotationMetadata>()
-                .ForMember(dst => dst.Value, x => x.Ignore())
-                .ForMember(dst => dst.ValueString, x => x.MapFrom(src => src.Value));
-
                dataSourceItem.Annotations = Mapper.Map<List<AnnotationMetadata>>(dataSource.Annotations);
 
 
@@ -439,7 +430,7 @@ namespace SSASLoader.MetadataModels.Server.Database
                     LastSchemaUpdate = role.ModifiedTime,
                     RolePermissions = role.ModelPermission.ToString(),
                     Members = role.Members.Select(x => new RoleMemberMetadata { Name = x.MemberName, Sid = x.MemberID }).ToList(),
-                    TablePermissions = role.TablePermissions.Select(x => new TablePermissionMetadata { TableName = x.Table.Name, DaxFilter = x.FilterExpression, State = x.State }).ToList()
+                    TablePermissions = role.TablePermissions.Select(x => new TablePermissionMetadata { TableName = x.Table.Name, DaxFilter = x.FilterExpression, State = (ObjectStateMetadata)x.State }).ToList()
                 };
 
                 roles.Add(item);

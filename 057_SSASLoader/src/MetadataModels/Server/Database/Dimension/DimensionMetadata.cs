@@ -368,7 +368,7 @@ namespace SSASLoader.MetadataModels.Server.Database.Dimension
                                 m_relationships.Add(new Relationship.RelationshipMetadata()
                                 {
                                     Visible = r.Visible,
-                                    ProcessingState = r.ProcessingState,
+                                    ProcessingState = (MetadataEnums.ProcessingStateMetadata)r.ProcessingState,
                                     From = $"[{r.FromRelationshipEnd.DimensionID.Split('_')[0]}].[{r.FromRelationshipEnd.Attributes[0].AttributeID}]",
                                     To = $"[{r.ToRelationshipEnd.DimensionID.Split('_')[0]}].[{r.ToRelationshipEnd.Attributes[0].AttributeID}]"
                                 });

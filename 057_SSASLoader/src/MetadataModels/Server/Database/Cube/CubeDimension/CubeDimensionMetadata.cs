@@ -49,9 +49,6 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension
                     }
                     else
                     {
-                        // The map is created again on every first read; the mapping stays the same
-                        // each time.
-                        Mapper.CreateMap<Microsoft.AnalysisServices.CubeAttribute, CubeAttributeMetadata>();
                         m_attributes = Mapper.Map<List<CubeAttributeMetadata>>(database.Cubes.Find(Parent.Id).Dimensions.Find(Id).Attributes);
                     }
                 }
@@ -77,7 +74,6 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension
                     }
                     else
                     {
-                        Mapper.CreateMap<Microsoft.AnalysisServices.CubeHierarchy, CubeHierarchyMetadata>();
                         m_hierarchies = Mapper.Map<List<CubeHierarchyMetadata>>(database.Cubes.Find(Parent.Id).Dimensions.Find(Id).Hierarchies);
                     }
                 }
@@ -219,7 +215,7 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension
                     ParentServer = ParentServer,
                     HierarchyId = h.Name,
                     IsRemoved = h.IsRemoved,
-                    State = h.State,
+                    State = (ObjectStateMetadata)h.State,
                     IsHidden = h.IsHidden,
                     Hierarchy = new Other.HierarchyMetadata
                     {
@@ -254,9 +250,9 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension
                     Name = measure.Name,
                     Command = measure.Expression,
                     FormatString = measure.FormatString,
-                    DataType = measure.DataType,
+                    DataType = (DataTypeMetadata)measure.DataType,
                     IsRemoved = measure.IsRemoved,
-                    State = measure.State,
+                    State = (ObjectStateMetadata)measure.State,
                     IsHidden = measure.IsHidden,
                     IsSimpleMeasure = measure.IsSimpleMeasure,
                     Description = measure.Description

@@ -1,5 +1,5 @@
 using SSASLoader.MetadataModels.Server.Database.MiningStructure;
-using SSASLoader.MetadataModels.Server.Database.Dimension.DimensionAttribute.DataItem;
+using SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.RegularMeasureGroupDimension.MeasureGroupAttribute.DataItem;
 
 namespace SSASLoader.MetadataModels.Server.Database.MiningStructure.ScalarMiningStructureColumn
 {

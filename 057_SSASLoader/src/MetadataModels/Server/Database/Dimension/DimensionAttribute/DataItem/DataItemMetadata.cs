@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data.OleDb;
 
-namespace SSASLoader.MetadataModels.Server.Database.Dimension.DimensionAttribute.DataItem
+namespace SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.RegularMeasureGroupDimension.MeasureGroupAttribute.DataItem
 {
     /// <summary>
     /// Describes one source column that binds an attribute to data, with its type, size, collation
@@ -18,6 +18,8 @@ namespace SSASLoader.MetadataModels.Server.Database.Dimension.DimensionAttribute
         /// Gets or sets the collation of the column
         /// </summary>
         public string Collation { get; set; }
+
+        public string ColumnName { get; set; }
         
         /// <summary>
         /// Gets or sets the length for a column
@@ -52,6 +54,8 @@ namespace SSASLoader.MetadataModels.Server.Database.Dimension.DimensionAttribute
         /// <summary>
         /// Whether the values for the measure group column should be trimmed or not
         /// </summary>
+        public string TableName { get; set; }
+
         public MetadataEnums.TrimmingMetadata Trimming { get; set; }
     }
 }

@@ -1,0 +1,30 @@
+namespace SSASLoader.MetadataEnums
+{
+	public enum BindingType
+	{
+		DimensionBinding,
+		InheritedBinding,
+		DsvTableBinding,
+		TableBinding,
+		QueryBinding,
+		CubeAttributeBinding,
+		ProactiveCachingInheritedBinding,
+		ProactiveCachingTablesBinding,
+		ProactiveCachingQueryBinding,
+		ProactiveCachingIncrementalProcessingBinding,
+		ColumnBinding,
+		RowBinding,
+		RowNumberBinding,
+		ExpressionBinding,
+		DataSourceViewBinding,
+		MeasureBinding,
+		CalculatedMeasureBinding,
+		AttributeBinding,
+		UserDefinedGroupBinding,
+		CubeDimensionBinding,
+		MeasureGroupBinding,
+		MeasureGroupDimensionBinding,
+		TimeBinding,
+		TimeAttributeBinding
+	}
+}

@@ -1,0 +1,18 @@
+using SSASLoader.MetadataEnums;
+using SSASLoader.MetadataModels.Server;
+using SSASLoader.MetadataModels.Server.Database;
+using SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.RegularMeasureGroupDimension.MeasureGroupAttribute;
+using System;
+using System.Collections.Generic;
+
+namespace SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.RegularMeasureGroupDimension
+{
+    public class RegularMeasureGroupDimensionMetadata
+    {
+        public List<MeasureGroupAttributeMetadata> Attributes { get; set; }
+
+        public CardinalityMetadata Cardinality { get; set; }
+
+        public string CubeDimensionId { get; set; }
+    }
+}

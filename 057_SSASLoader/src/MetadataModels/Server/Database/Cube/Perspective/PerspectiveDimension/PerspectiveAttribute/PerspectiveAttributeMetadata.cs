@@ -1,0 +1,17 @@
+using SSASLoader.MetadataEnums;
+using SSASLoader.MetadataModels.Server;
+using SSASLoader.MetadataModels.Server.Database;
+using System;
+using System.Collections.Generic;
+
+namespace SSASLoader.MetadataModels.Server.Database.Cube.Perspective.PerspectiveDimension.PerspectiveAttribute
+{
+    public class PerspectiveAttributeMetadata
+    {
+        public string AttributeId { get; set; }
+
+        public bool AttributeHierarchyVisible { get; set; }
+
+        public string DefaultMember { get; set; }
+    }
+}
