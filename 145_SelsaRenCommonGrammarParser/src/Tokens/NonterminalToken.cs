@@ -423,9 +423,33 @@ namespace SelsaRen.Common.GrammarParser.Tokens
     /// As FindToken(symbolIds), entering only nonterminals in enterIds (all when null) and none
     /// in notEnterIds
     /// </summary>
-    public Token FindToken(int[] symbolIds, int[] enterIds, int[] notEnterIds)
+    public Token FindToken(int[] symbolIds, int[] enterIds, params int[] notEnterIds)
     {
       return FirstOrNull(TokenHelper.FindTokens(this, symbolIds, true, enterIds, notEnterIds, false, true));
+    }
+
+    /// <summary>
+    /// As FindToken(symbolIds, enterIds, notEnterIds) for one symbol
+    /// </summary>
+    public Token FindToken(int symbolId, int[] notEnterIds, int[] enterIds)
+    {
+      return FindToken(new[] { symbolId }, enterIds, notEnterIds);
+    }
+
+    /// <summary>
+    /// As FindToken(symbolIds), entering no nonterminal in notEnterIds
+    /// </summary>
+    public Token FindToken(int[] symbolIds, int[] notEnterIds)
+    {
+      return FindToken(symbolIds, null, notEnterIds);
+    }
+
+    /// <summary>
+    /// First token of the subtree, in depth-first order, whose symbol is in the set; null if none
+    /// </summary>
+    public Token FindToken(BitSet symbolIds)
+    {
+      return FirstOrNull(TokenHelper.FindTokens(this, symbolIds, true, null, null, true));
     }
 
     /// <summary>
@@ -448,9 +472,50 @@ namespace SelsaRen.Common.GrammarParser.Tokens
     /// As FindTokens(symbolIds), entering only nonterminals in enterIds (all when null) and none
     /// in notEnterIds
     /// </summary>
-    public List<Token> FindTokens(int[] symbolIds, int[] enterIds, int[] notEnterIds)
+    public List<Token> FindTokens(int[] symbolIds, int[] enterIds, params int[] notEnterIds)
     {
       return TokenHelper.FindTokens(this, symbolIds, true, enterIds, notEnterIds, false, false);
+    }
+
+    /// <summary>
+    /// As FindTokens(symbolIds, enterIds, notEnterIds) for one symbol
+    /// </summary>
+    public List<Token> FindTokens(int symbolId, int[] notEnterIds, int[] enterIds)
+    {
+      return FindTokens(new[] { symbolId }, enterIds, notEnterIds);
+    }
+
+    /// <summary>
+    /// As FindTokens(symbolIds, enterIds, notEnterIds) for one symbol and one symbol not entered
+    /// </summary>
+    public List<Token> FindTokens(int symbolId, int[] enterIds, int notEnterId)
+    {
+      return FindTokens(new[] { symbolId }, enterIds, new[] { notEnterId });
+    }
+
+    /// <summary>
+    /// As FindTokens(symbolIds), entering no nonterminal in notEnterIds
+    /// </summary>
+    public List<Token> FindTokens(int[] symbolIds, int[] notEnterIds)
+    {
+      return FindTokens(symbolIds, null, notEnterIds);
+    }
+
+    /// <summary>
+    /// All tokens of the subtree whose symbol is in the set, in depth-first order
+    /// </summary>
+    public List<Token> FindTokens(BitSet symbolIds)
+    {
+      return TokenHelper.FindTokens(this, symbolIds, true, null, null, false);
+    }
+
+    /// <summary>
+    /// As FindTokens(symbolIds), entering only nonterminals in enterIds (all when null) and none
+    /// in notEnterIds
+    /// </summary>
+    public List<Token> FindTokens(BitSet symbolIds, BitSet enterIds, BitSet notEnterIds)
+    {
+      return TokenHelper.FindTokens(this, symbolIds, true, enterIds, notEnterIds, false);
     }
 
     /// <summary>

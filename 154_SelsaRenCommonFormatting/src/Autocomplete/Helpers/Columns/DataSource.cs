@@ -173,7 +173,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
                 return;
             }
 
-            SourceColumn column = new SourceColumn(columnName);
+            SourceColumn column = new SourceColumn(columnName, null);
             AddColumn(column);
         }
 
@@ -184,7 +184,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
                 return;
             }
 
-            SourceColumn column = new SourceColumn(sourceColumn);
+            SourceColumn column = new SourceColumn(sourceColumn, null);
             AddColumn(column);
         }
 
@@ -383,12 +383,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
             set { m_data[index] = value; }
         }
 
-        public System.Collections.IEnumerator GetEnumerator()
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
             return ((IEnumerable<DataSource>) this).GetEnumerator();
         }
 
-        IEnumerator<DataSource> IEnumerable<DataSource>.GetEnumerator()
+        public IEnumerator<DataSource> GetEnumerator()
         {
             return m_data.GetEnumerator();
         }
