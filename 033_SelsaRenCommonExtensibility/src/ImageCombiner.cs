@@ -1,4 +1,5 @@
 using System.Drawing;
+using SelsaRen.Common.Util;
 
 namespace SelsaRen.Common.Extensibility
 {

@@ -603,7 +603,7 @@ namespace SelsaRen.Common.Extensibility
         /// <param name="serviceProvider">Service provider</param>
         /// <param name="wrapper">Wrapper object</param>
         /// <param name="parent">Parent menu item</param>
-        internal void CreateContextMenuItems(DTE dte, ILocalServiceProvider serviceProvider, Wrapper wrapper, Item parent)
+        internal void CreateContextMenuItems(DTE dte, ILocalServiceProvider serviceProvider, Wrapper wrapper, Item parent = null)
         {
             // In VS, context items are built like regular menu items. For SSMS, only the wrapper,
             // DTE and parent are stored for later use.
@@ -628,7 +628,7 @@ namespace SelsaRen.Common.Extensibility
         /// <param name="wrapper">Wrapper instance.</param>
         /// <param name="parent">Parent item <see cref="Item" />.</param>
         internal void CreateMenuItems(
-            DTE dte, ILocalServiceProvider serviceProvider, Wrapper wrapper, Item parent, CommandBarControls nodeOwner = null)
+            DTE dte, ILocalServiceProvider serviceProvider, Wrapper wrapper, Item parent = null, CommandBarControls nodeOwner = null)
         {
             m_wrapper = wrapper;
             m_dte = dte;
@@ -689,6 +689,71 @@ namespace SelsaRen.Common.Extensibility
             if (Command != null)
             {
                 Command.Delete();
+            }
+        }
+
+        /// <summary>
+        ///     Adds the button of a dynamic subitem to its parent's menu.
+        /// </summary>
+        internal void CreateCommandDynamic()
+        {
+            if (IsSeparator || ParentItem == null || ParentItem.m_controlParent == null)
+            {
+                return;
+            }
+
+            try
+            {
+                m_commandBarButton = (CommandBarButton)ParentItem.m_controlParent.Add(
+                    MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+                m_commandBarButton.Caption = Text;
+                m_commandBarButton.Visible = Visible;
+                m_commandBarButton.Enabled = Enabled;
+                m_commandBarButton.ShortcutText = Shortcut ?? "";
+                if (Icon != null)
+                {
+                    ItemImageHelper.SetControlPicture(m_wrapper, m_commandBarButton, Icon);
+                }
+
+                if (m_wrapper.IDE == IDE.SSMS && m_wrapper.Version <= 2012)
+                {
+                    m_buttonMenuItemHandler = (CommandBarEvents)m_dte.Events.get_CommandBarEvents(m_commandBarButton);
+                    m_buttonMenuItemHandler.Click += ButtonMenuItemHandlerClick;
+                }
+                else
+                {
+                    m_commandBarButton.Click += ButtonClick;
+                }
+            }
+            catch (Exception e)
+            {
+                ExtensibilityLogger.Instance.Exception(e);
+            }
+        }
+
+        /// <summary>
+        ///     Removes the button of a dynamic subitem from its parent's menu.
+        /// </summary>
+        internal void DeleteDynamicCommand()
+        {
+            try
+            {
+                if (m_buttonMenuItemHandler != null)
+                {
+                    m_buttonMenuItemHandler.Click -= ButtonMenuItemHandlerClick;
+                    m_buttonMenuItemHandler = null;
+                }
+
+                if (m_commandBarButton != null)
+                {
+                    m_commandBarButton.Click -= ButtonClick;
+                    m_commandBarButton.Delete();
+                    m_commandBarButton = null;
+                }
+            }
+            catch (Exception e)
+            {
+                ExtensibilityLogger.Instance.Exception(e);
             }
         }
 

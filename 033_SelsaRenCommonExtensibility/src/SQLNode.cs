@@ -320,7 +320,7 @@ namespace SelsaRen.Common.Extensibility
                     object parent = ReflectionHelper.GetProperty(m_serviceProvider, "Parent");
                     if (parent != null)
                     {
-                        string queryHint = ReflectionHelper.GetProperty(parent, null, "QueryHint") as string;
+                        string queryHint = ReflectionHelper.GetProperty(parent, "QueryHint") as string;
                         return queryHint != null && queryHint.Contains("[@IsSystemObject");
                     }
                 }
@@ -377,7 +377,7 @@ namespace SelsaRen.Common.Extensibility
                 var refreshableItem = ReflectionHelper.InvokeWithResult(m_ssmsDataNode, "GetService", itemType);
                 if (refreshableItem != null)
                 {
-                    ReflectionHelper.Invoke(refreshableItem, "AutoRefresh");
+                    ReflectionHelper.InvokeWithResult(refreshableItem, "AutoRefresh");
                 }
             }
         }

@@ -235,7 +235,7 @@ namespace SelsaRen.Common.Extensibility
 				{
 					return IntPtr.Zero;
 				}
-				return new IntPtr(Dte.MainWindow.HWnd);
+				return Dte.MainWindow.HWnd;
 			}
 		}
 
@@ -390,7 +390,7 @@ namespace SelsaRen.Common.Extensibility
 				else
 				{
                     var connectioninfo = Utils.Utils.GetUIConnectionInfoFromCurrentSession(AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(assembly => assembly.GetName().Name.Contains("Microsoft.SqlServer.RegSvrEnum")).GetType("Microsoft.SqlServer.Management.Smo.RegSvrEnum.UIConnectionInfo"), session);
-                    ReflectionHelper.Invoke(scriptFactory, "CreateNewBlankScript", new object[] { ScriptType.Sql, connectioninfo, null }, executeOutput: false);
+                    ReflectionHelper.Invoke(scriptFactory, "CreateNewBlankScript", new object[] { ScriptType.Sql, connectioninfo, null }, enumConvertion: false);
                 }                
 
                 // The script factory opens the new script as the active document. Its content goes
@@ -718,7 +718,7 @@ namespace SelsaRen.Common.Extensibility
 		#region Private methods
         private void AvailableDatabasesComboBoxChange(CommandBarComboBox ctrl)
         {
-            string dbName = ctrl[ctrl.ListIndex];
+            string dbName = ctrl.get_List(ctrl.ListIndex);
 
             if (ActiveQueryWindow != null)
             {

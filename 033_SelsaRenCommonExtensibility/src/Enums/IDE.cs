@@ -12,6 +12,10 @@ namespace SelsaRen.Common.Extensibility.Enums
 		/// <summary>
 		/// Visual Studio
 		/// </summary>
-		VS = 1
+		VS = 1,
+		/// <summary>
+		/// SQL Server Management Studio 14.0
+		/// </summary>
+		SSMS140 = 2
 	}	
 }

@@ -930,7 +930,7 @@ namespace SelsaRen.Common.Extensibility.Helpers
                 string fieldName = "MenuItem";
                 // A public field, so callers set the menu item on the instance by reflection after
                 // creating it.
-                System.Reflection.Emit.FieldBuilder menuItemField = type.DefineField(fieldName, typeof(SelsaRen.Common.Extensibility.Menu.Item), System.Reflection.FieldAttributes.Public);
+                System.Reflection.Emit.FieldBuilder menuItemField = type.DefineField(fieldName, typeof(SelsaRen.Common.Extensibility.Item), System.Reflection.FieldAttributes.Public);
                 System.Reflection.Emit.FieldBuilder tmpField = type.DefineField("tmp", typeof(System.Windows.Forms.ToolStripItem[]), System.Reflection.FieldAttributes.Public);
 
                 type.AddInterfaceImplementation(iWinformsMenuHandler);
@@ -943,7 +943,7 @@ namespace SelsaRen.Common.Extensibility.Helpers
                      typeof(System.Windows.Forms.ToolStripItem[]), new Type[] { }); // for ToolsStripItem[] GetMenuItems(); override
 
                 var ilGen = funcMethod.GetILGenerator();
-                var getMenuItemsMethod = typeof(SelsaRen.Common.Extensibility.Menu.Item).GetProperty("MenuItemContext").GetGetMethod();
+                var getMenuItemsMethod = typeof(SelsaRen.Common.Extensibility.Item).GetProperty("MenuItemContext").GetGetMethod();
                 // IL for: return this.MenuItem.MenuItemContext. A null MenuItem throws when the
                 // method is called.
                 ilGen.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);

@@ -206,7 +206,7 @@ namespace SelsaRen.Common.Extensibility.Helpers
                 return;
 
             // Define a property reference that provides FontsAndColors in the TextEditor type.
-            Properties properties = dte.get_Properties("FontsAndColors", "TextEditor");
+            EnvDTE.Properties properties = dte.get_Properties("FontsAndColors", "TextEditor");
 
             // Get FontsAndColorsItems object from Properties & define a selected text for the query window from the given collection.
             ColorableItems colorableItemSelected = (properties.Item("FontsAndColorsItems").Object as FontsAndColorsItems).Item("Selected Text");
@@ -260,7 +260,7 @@ namespace SelsaRen.Common.Extensibility.Helpers
         internal static void SetSelectionColor(uint color, DTE dte)
         {
             // Define a property reference that provides FontsAndColors in the TextEditor type.
-            Properties properties = dte.get_Properties("FontsAndColors", "TextEditor");
+            EnvDTE.Properties properties = dte.get_Properties("FontsAndColors", "TextEditor");
 
             // Get FontsAndColorsItems object from Properties & define a selected text for the query window from the given collection.
             ColorableItems colorableItemSelected = (properties.Item("FontsAndColorsItems").Object as FontsAndColorsItems).Item("Selected Text");
@@ -277,7 +277,7 @@ namespace SelsaRen.Common.Extensibility.Helpers
         internal static uint GetSelectionColor(DTE dte)
         {
             // Define a property reference that provides FontsAndColors in the TextEditor type.
-            Properties properties = dte.get_Properties("FontsAndColors", "TextEditor");
+            EnvDTE.Properties properties = dte.get_Properties("FontsAndColors", "TextEditor");
 
             // Get FontsAndColorsItems object from Properties & define a selected text for the query window from the given collection.
             ColorableItems colorableItemSelected = (properties.Item("FontsAndColorsItems").Object as FontsAndColorsItems).Item("Selected Text");

@@ -8,7 +8,7 @@ namespace SelsaRen.Common.Extensibility.Utils
     /// Thin wrappers over reflection for calling into IDE types by name. Most members log and
     /// swallow failures, returning null or doing nothing; the instance Invoke rethrows.
     /// </summary>
-    internal class ReflectionHelper
+    internal static class ReflectionHelper
     {
         /// <summary>
         /// Returns the single property whose index parameters match the runtime types of indexes
@@ -88,7 +88,7 @@ namespace SelsaRen.Common.Extensibility.Utils
         /// Lookup order is non-public instance, public instance, then public static. Returns null
         /// both when no field is found and when its value is null.
         /// </summary>
-        public static object GetField(object obj, string name)
+        public static object GetField(this object obj, string name)
         {
             object fieldObj = null;
             try
@@ -165,7 +165,7 @@ namespace SelsaRen.Common.Extensibility.Utils
         /// Same search order as the Type overload, but the value is read from obj, so instance
         /// properties work.
         /// </summary>
-        public static object GetProperty(object obj, string name, object[] indexes = null, Type[] types = null)
+        public static object GetProperty(this object obj, string name, object[] indexes = null, Type[] types = null)
         {
             PropertyInfo pi = null;
             object propertyObj = null;
@@ -295,7 +295,7 @@ namespace SelsaRen.Common.Extensibility.Utils
         /// Always looks for a method taking at least one argument. A null param0 throws on GetType,
         /// which is caught and null returned.
         /// </summary>
-        public static object InvokeWithResult(object obj, string methodName, object param0)
+        public static object InvokeWithResult(this object obj, string methodName, object param0)
         {
             try
             {
@@ -330,7 +330,7 @@ namespace SelsaRen.Common.Extensibility.Utils
         /// <summary>
         /// Passes null arguments, which reflection accepts for a parameterless method.
         /// </summary>
-        public static object InvokeWithResult(object obj, string methodName)
+        public static object InvokeWithResult(this object obj, string methodName)
         {
             try
             {
@@ -374,7 +374,7 @@ namespace SelsaRen.Common.Extensibility.Utils
         /// <summary>
         /// Always returns null; the return value carries nothing.
         /// </summary>
-        public static object SetProperty(object obj, string name, object value, object[] indexes = null)
+        public static object SetProperty(this object obj, string name, object value, object[] indexes = null)
         {
             PropertyInfo pi = null;
             object propertyObj = null;

@@ -1,4 +1,3 @@
-using ThemeMgr = SelsaRen.Common.MsSQL.Utils.ThemeManager;
 using System.Collections.Generic;
 using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.Extensibility.Enums;

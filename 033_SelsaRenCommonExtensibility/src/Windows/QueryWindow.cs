@@ -152,7 +152,7 @@ namespace SelsaRen.Common.Extensibility.Windows
             m_wrapper = wrapper;
             m_dte = dte;
             m_window = win;
-            m_handle = new IntPtr(m_window.HWnd);
+            m_handle = m_window.HWnd;
             m_serviceProvider = package;
             m_ssmsScriptEditorControl = sqlScriptEditorControl;
             m_activeView = null;
@@ -318,12 +318,12 @@ namespace SelsaRen.Common.Extensibility.Windows
         /// <summary>
         /// Gets the editor client area bounds in absolute screen coordinates.
         /// </summary>
-        public virtual Rectangle ClientAreaBoundsAbsolute => GetWindowBounds(m_handle, isAbsolute: true);
+        public virtual Rectangle ClientAreaBoundsAbsolute => GetWindowBounds(m_handle, absolute: true);
 
         /// <summary>
         /// Gets the editor client area bounds in relative to parent's (DTE) client area coordinates.
         /// </summary>
-        public virtual Rectangle ClientAreaBoundsRelative => GetWindowBounds(m_handle, isAbsolute: false);
+        public virtual Rectangle ClientAreaBoundsRelative => GetWindowBounds(m_handle, absolute: false);
 
         /// <summary>
         /// Gets or sets a reference to Editor Window related to the QueryWindow object
@@ -427,7 +427,7 @@ namespace SelsaRen.Common.Extensibility.Windows
         /// <summary>
         /// Gets all results in script editor (including).
         /// </summary>
-        public System.Data.DataSet Results => QueryResultsWindowHelper.getResult(returnOnlySelectedResult: false, this);
+        public System.Data.DataSet Results => QueryResultsWindowHelper.getResult(isSelected: false, this);
 
         /// <summary>
         /// Gets the m_vs script editor control.
@@ -437,7 +437,7 @@ namespace SelsaRen.Common.Extensibility.Windows
         /// <summary>
         /// Gets the results that are selected in results window.
         /// </summary>
-        public System.Data.DataSet SelectedResults => QueryResultsWindowHelper.getResult(returnOnlySelectedResult: true, this);
+        public System.Data.DataSet SelectedResults => QueryResultsWindowHelper.getResult(isSelected: true, this);
 
         /// <summary>
         /// Gets or sets the selected text on the current query window.
