@@ -52,7 +52,11 @@ namespace SelsaRen.Common.Extensibility
 			}
 
 			m_initFinished = true;
-			WrapperMenuItemHelper.GenerateMenuItems(this, m_initFinished);
+			// Visual Studio 2010 gets its menus once its main window shows (WaitForMainWindow).
+			if (!(IDE == IDE.VS && Version == 10))
+			{
+				WrapperMenuItemHelper.GenerateMenuItems(this, m_initFinished);
+			}
 			WrapperMenuItemHelper.WaitForMainWindow(this, m_needRaiseMainWindowShow, m_initFinished);
 		}
 
