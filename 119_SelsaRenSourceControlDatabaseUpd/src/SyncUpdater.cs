@@ -31,7 +31,7 @@ namespace SelsaRen.SourceControl.DatabaseUpdater
         public SyncUpdater(string database)
         {
             m_generator = new ScriptGenerator();
-            m_parseOptions = new ParseOptions(database, "dbo", SqlServerVersion.SQL2012);
+            m_parseOptions = new ParseOptions(database, "dbo", SqlServerVersion.Sql2012);
             m_sourcesCollection = new SourcesCollection();
             m_buildOptions = new BuildOptions();
         }
