@@ -122,7 +122,7 @@ namespace SelsaRen.Enforce.SqlServer
 				return SmoLogin.LanguageAlias;
 			}
 		}
-		public SqlMetaData.LoginType LoginType
+		public Microsoft.SqlServer.Management.Smo.LoginType LoginType
 		{
 			get
 			{
@@ -186,7 +186,7 @@ namespace SelsaRen.Enforce.SqlServer
 			get
 			{
 				// The SMO value is returned as the SqlMetaData access type in the same way.
-				return SmoLogin.WindowsLoginAccessType;
+				return (SqlMetaData.WindowsLoginAccessType)SmoLogin.WindowsLoginAccessType;
 			}
 		}
 		/// <summary>

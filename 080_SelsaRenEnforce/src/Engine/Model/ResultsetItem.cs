@@ -8,6 +8,7 @@ using System.Xml;
 using SelsaRen.Enforce.SqlMetaData;
 using SelsaRen.Enforce.SqlScript;
 using SelsaRen.Enforce.SqlServer;
+using SelsaRen.Enforce.Source;
 
 namespace SelsaRen.Enforce.Engine.Model
 {
@@ -323,7 +324,7 @@ namespace SelsaRen.Enforce.Engine.Model
 		{
 			get
 			{
-				if (Controller.Instance.Application == EnforceApplication.Instance)
+				if (Controller.Instance.Application == Controller.EngineApplication.SelsaRenEnforce)
 				{
 					if (owner == null)
 					{

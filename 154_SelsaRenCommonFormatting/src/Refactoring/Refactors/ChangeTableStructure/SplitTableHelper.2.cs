@@ -30,6 +30,8 @@ using StringHelper = SelsaRen.Common.Formatting.Refactoring.Helpers.StringHelper
 namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 {
 	using FormattingLogger = SelsaRen.Common.Formatting.Formatting.FormattingLogger;
+using Location = SelsaRen.Common.GrammarParser.Location;
+using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 
 	/// <summary>
 	/// Helper for split table refactoring
@@ -606,7 +608,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 			// After SQL Server 2000 DISTINCT is always used, since GetComparableValue casts
 			// large-object types to comparable MAX types; on 2000 any non-computed column of such
 			// a type rules DISTINCT out.
-			if (MetadataHelper.ServerVersion > ServerVersion.SqlServer2000)
+			if (MetadataHelper.ServerVersion > SelsaRen.Common.Formatting.Refactoring.Enums.ServerVersion.Sql2000)
 			{
 				return true;
 			}
@@ -637,7 +639,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 
 		private string GetComparableValue(string nativeTypeName, string columnName)
 		{
-			if (MetadataHelper.ServerVersion < ServerVersion.SqlServer2005)
+			if (MetadataHelper.ServerVersion < SelsaRen.Common.Formatting.Refactoring.Enums.ServerVersion.Sql2005)
 			{
 				return columnName;
 			}
@@ -837,6 +839,19 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 			}
 			FixSubObjectNameInExtendedProperties(newFK);
 			return newFK;
+		}
+
+		private void CloneIndexedConstraint(SqlIndexedConstraint indexedConstraint, SqlIndexedConstraint res, Boolean copy)
+		{
+			// A copy stays beside the original on the primary table, so it takes the secondary table
+			// name as the other cloned constraints do; a moved one keeps its name.
+			if (copy)
+			{
+				res.Name = string.Format(
+					CultureInfo.InvariantCulture, @"{0}_{1}", indexedConstraint.Name, m_secondaryTable.Name);
+			}
+			res.RebuildKey();
+			FixSubObjectNameInExtendedProperties(res);
 		}
 
 		private SqlIndex CloneIndex(SqlIndex index, Boolean copy)
@@ -1232,7 +1247,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 					joinQuery);
 
 			// On a parse error every message is reported and no data source is registered.
-			Parser.Run(script);
+			Parser.Run(script, Tokenizer.DataSource.String);
 			if (Parser.Errors.Count > 0)
 			{
 				foreach (var error in Parser.Errors)
@@ -1298,7 +1313,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 		{
 			string script;
 			table.ScriptCreate(out script);
-			Parser.Run(script);
+			Parser.Run(script, Tokenizer.DataSource.String);
 			if (Parser.RootToken == null)
 			{
 				return new Dictionary<string, List<string>>();
@@ -1321,7 +1336,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 		{
 			string script;
 			triger.ScriptCreate(out script);
-			Parser.Run(script);
+			Parser.Run(script, Tokenizer.DataSource.String);
 			if (Parser.RootToken == null)
 			{
 				return new List<string>();
@@ -1353,7 +1368,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 		{
 			string script;
 			obj.ScriptCreate(out script);
-			Parser.Run(script);
+			Parser.Run(script, Tokenizer.DataSource.String);
 			if (Parser.RootToken == null)
 			{
 				return new List<string>();
@@ -1858,8 +1873,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 		{
 			foreach (var item in m_secondaryTableInfo.Columns)
 			{
-				var newComputedColumn = item.Column as SqlComputedColumn;
-				if (newComputedColumn != null)
+				var newComputedColumn = item.Column as SqlColumn;
+				if (newComputedColumn != null && newComputedColumn.IsComputed)
 				{
 					var dependencyColumn = GetColumnDependecyOfComputedColumn(newComputedColumn.Parent as SqlTable);
 					foreach (SqlTrigger trigger in m_newPrimaryTable.Triggers)

@@ -71,9 +71,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
             // run, so a tree must be fully processed before the next parse.
             m_parser = new Parser(new Tokenizer(GrammarLoader.Grammar), progressInfo)
             {
-                Mode = Parser.TokenMode.Collapsed,
-                States =
-                    Parser.OptionStates.AllowEmptyTokens | Parser.OptionStates.SuppressLooseEnds,
+                Mode = Parser.TokenMode.TokensOnly,
+                States = Parser.OptionStates.None,
                 TokenAction = null,
                 ReductionAction = null,
                 ErrorAction = null,
@@ -91,7 +90,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 
             m_refactorMessages = new List<Warning>();
 
-            m_addToDoInText = (outputOption & RefactorOutputOptions.ToDoMessagesInSQL) > 0;
+            m_addToDoInText = (outputOption & RefactorOutputOptions.ToDoInText) > 0;
 
             m_orderHelper = new OrderHelper(metadata);
             // Registered first, so dependency recording always runs before any handler added later

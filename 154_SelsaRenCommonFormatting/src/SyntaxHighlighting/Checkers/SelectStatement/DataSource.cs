@@ -394,7 +394,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
             // Set before the lookup, so a null result is cached as well.
             m_fillObjRef = true;
             SqlTypes filter = IsTableVariable(this) ?
-                SqlTypes.TableVariable : SqlTypes.DataObjects;
+                SqlTypes.TableVariable : SqlTypes.ObjectWithColumns;
             ObjectItem objRef = m_source.FindObject(this, filter);
             // A named database that the metadata does not know discards any match, so a three-part
             // name is not resolved against some other database.
@@ -481,7 +481,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 
         #region IEnumerable<DataSource> Members
 
-        System.Collections.Generic.IEnumerator<DataSource> System.Collections.Generic.IEnumerable<DataSource>.GetEnumerator()
+        public System.Collections.Generic.IEnumerator<DataSource> GetEnumerator()
         {
             return m_data.GetEnumerator();
         }
@@ -490,7 +490,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 
         #region IEnumerable Members
 
-        public System.Collections.IEnumerator GetEnumerator()
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
             return ((System.Collections.Generic.IEnumerable<DataSource>)this).GetEnumerator();
         }
