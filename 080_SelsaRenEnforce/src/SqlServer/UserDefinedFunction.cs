@@ -1,7 +1,5 @@
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Scripting.PermissionScripting.Permissions;
 using System;
-using SelsaRen.Common.Scripting.Enums;
 using SelsaRen.Enforce.SqlMetaData;
 
 namespace SelsaRen.Enforce.SqlServer
@@ -125,7 +123,7 @@ namespace SelsaRen.Enforce.SqlServer
                         }
                         else
                         {
-                            dataType = new DataType(ScripterFunction.ReturnParameter, Database);
+                            dataType = new DataType((Sql2005Parameter)ScripterFunction.ReturnParameter, Database);
                         }
                     }
                 }
@@ -140,7 +138,7 @@ namespace SelsaRen.Enforce.SqlServer
                             }
                             else
                             {
-                                dataType = new DataType(ScripterFunction.ReturnParameter, Database);
+                                dataType = new DataType((Sql2005Parameter)ScripterFunction.ReturnParameter, Database);
                             }
                         }
                     }

@@ -1452,9 +1452,9 @@ namespace SelsaRen.Common.Formatting.Refactoring
                     bool isClr = obj is Sql2005CLRProcedure;
                     switch (newParam.DataType)
                     {
-                        case Parameter.ParameterDataType.Char:
-                        case Parameter.ParameterDataType.Varchar:
-                        case Parameter.ParameterDataType.Nchar:
+                        case Parameter.ParameterDataType.Text:
+                        case Parameter.ParameterDataType.NText:
+                        case Parameter.ParameterDataType.Image:
                             if (isClr)
                                 break;
                             m_warnings.Add(new Warning(string.Format(CultureInfo.InvariantCulture, Resource.WARNING_OUTPUT_IGNORED_FOR_PARAMETER, newParam.Name), Warning.MessageSeverity.High));
@@ -1912,7 +1912,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
             SqlObject schemaOrUser = null;
 
             // check schema
-            if ((int)m_metadataHelper.ServerVersion == (int)ServerVersion.Unknow && !m_metadataHelper.Scripting.FormatProvider.Options.AlwaysCreate2005Objects)
+            if ((int)m_metadataHelper.ServerVersion == (int)ServerVersion.Unknown && !m_metadataHelper.Scripting.FormatProvider.Options.AlwaysCreate2005Objects)
             {
                 foreach (SqlUser iterator in m_metadataHelper.Scripting.Users)
                 {
@@ -2460,8 +2460,8 @@ namespace SelsaRen.Common.Formatting.Refactoring
             Grammar grammar = GrammarLoader.Grammar;
             m_parser = new Parser(new Tokenizer(grammar), ProgressInfo)
                      {
-                         Mode = Parser.TokenMode.Full,
-                         States = Parser.OptionStates.LALR | Parser.OptionStates.TrimReductions | Parser.OptionStates.ReportStatements,
+                         Mode = Parser.TokenMode.TokensAndCommentsAndGarbages,
+                         States = Parser.OptionStates.TrimReductions | Parser.OptionStates.SplitByStatement,
                          TokenAction = null,
                          ReductionAction = null,
                          ErrorAction = null,
@@ -2530,7 +2530,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
                 }
 
                 //Run
-                m_parser.Run(text);
+                m_parser.Run(text, Tokenizer.DataSource.String);
 
                 //Wait background tasks if need
                 if (inUseMultiCpu)
@@ -2787,7 +2787,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
         {
             // If the warnings-as-comment flag is not set in the output options, no header comment
             // is produced at all.
-            if ((m_outputOptions & RefactorOutputOptions.IncludeWaringsAsSqlComment) <= 0)
+            if ((m_outputOptions & RefactorOutputOptions.IncludeSummaryInScript) <= 0)
             {
                 return string.Empty;
             }
@@ -2946,8 +2946,8 @@ namespace SelsaRen.Common.Formatting.Refactoring
             // back at the end.
             sourceScripting.FormatProvider.Options = structureProject.Options;
             destScripting.FormatProvider.Options = structureProject.Options;
-            sourceScripting.FormatProvider.Options.ScriptType = ObjectScriptType.Create;
-            destScripting.FormatProvider.Options.ScriptType = ObjectScriptType.Create;
+            sourceScripting.FormatProvider.Options.ScriptType = ObjectScriptType.Sync;
+            destScripting.FormatProvider.Options.ScriptType = ObjectScriptType.Sync;
 
             foreach (SqlObjClass item in Enum.GetValues(typeof(SqlObjClass)))
             {
@@ -3015,17 +3015,17 @@ namespace SelsaRen.Common.Formatting.Refactoring
                             SqlTable tablePair = tempObjOne as SqlTable;
                             foreach (string currKey in removedKeys)
                             {
-                                structureProject.Catalog.Objects.Remove(currKey);
+                                (structureProject.Catalog.Objects as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
                                 if (tablePair != null)
-                                    sc.Tables.Remove(currKey);
+                                    (sc.Tables as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
                                 if (tempObjOne is SqlView)
-                                    sc.Views.Remove(currKey);
+                                    (sc.Views as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
                                 if (tempObjOne is SqlProcedure)
-                                    sc.Procedures.Remove(currKey);
+                                    (sc.Procedures as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
                                 if (tempObjOne is SqlFunction)
-                                    sc.Functions.Remove(currKey);
+                                    (sc.Functions as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
                                 if (tempObjOne is SqlTrigger)
-                                    sc.Triggers.Remove(currKey);
+                                    (sc.Triggers as SelsaRen.Diff.Engine.Db.CatalogObjects.MatchedObjectsCollection)?.Remove(currKey);
 
                             }
 
@@ -3097,7 +3097,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
 
             // then make synchronization
             structureProject.Options.IncludeDependentObjects = true;
-            structureProject.ComparisonDirection = ComparisonDirection.RightToLeft;
+            structureProject.ComparisonDirection = ComparisonDirection.FromTargetToMaster;
 
             ICollection<ISqlObject> modifiedObjects = helper.ModifiedObjects;
 
@@ -3213,7 +3213,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
             CoreProject.IsConsoleMode = true;
             structureProject.Options.Backup = false;
             structureProject.Options.ReloadObjectsToScripter = false;
-            structureProject.Options.CompareObjectsOwnedBy = FilteringOwners.SpecifiedUsers;
+            structureProject.Options.CompareObjectsOwnedBy = FilteringOwners.SelectedOwners;
             structureProject.Options.SuppressScriptHeader = true;
             structureProject.Options.IgnoreReformattingObjectNames = true;
             structureProject.Options.AddOwnerCommentForParser = false;
@@ -3473,7 +3473,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
             structureProject.Options.UseDropCreateInsteadOfAlter = true;
             structureProject.Options.IgnorePermissions = false;
             structureProject.Options.ReloadObjectsToScripter = false;
-            structureProject.Options.CompareObjectsOwnedBy = FilteringOwners.SpecifiedUsers;
+            structureProject.Options.CompareObjectsOwnedBy = FilteringOwners.SelectedOwners;
             structureProject.Options.SuppressScriptHeader = true;
             structureProject.Options.IgnoreReformattingObjectNames = true;
             structureProject.Options.AddOwnerCommentForParser = false;
@@ -3528,7 +3528,7 @@ namespace SelsaRen.Common.Formatting.Refactoring
             structureProject.Database2.Catalog = scripter2;
 
             // true means left to right, from scripter1 to scripter2. false means right to left.
-            structureProject.ComparisonDirection = direction ? ComparisonDirection.LeftToRight : ComparisonDirection.RightToLeft;
+            structureProject.ComparisonDirection = direction ? ComparisonDirection.FromMasterToTarget : ComparisonDirection.FromTargetToMaster;
             return structureProject;
         }
 

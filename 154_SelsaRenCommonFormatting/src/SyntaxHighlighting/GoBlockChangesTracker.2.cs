@@ -19,6 +19,7 @@ using static SelsaRen.Common.GrammarParser.Tokenizer;
 using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Refactoring.Enums;
 using Variable = SelsaRen.Common.Formatting.Autocomplete.Types.Variable;
+using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
 namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 {
     /// <summary>
@@ -811,7 +812,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                         // A canceled parse (StopThreadProcess or IsStopRequired) puts the blocks
                         // back to Modified so they are parsed again. A finished parse moves them
                         // to Unprocessed, and a null script leaves them Modified.
-                        state = m_parser.IsCanceled ? GoBlockState.Modified : GoBlockState.Unprocessed;
+                        state = m_parser.IsCanceled ? GoBlockState.Modified : GoBlockState.Processed;
                     }
 
                     //Now set modified values.
@@ -1341,11 +1342,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
             // every line and column.
             m_parser.DisableTrimForToken(SqlTokenIndex.Whitespace);
             m_parser.DisableEliminatedRecursionForToken(SqlTokenIndex.Whitespace);
-            m_parser.Mode = Parser.TokenMode.Normal;
-            m_parser.States = Parser.OptionStates.Statement;
-
-            m_parser.States |= Parser.OptionStates.Log;
-            m_parser.States |= Parser.OptionStates.LineInformationOnWhiteSpace;
+            m_parser.Mode = Parser.TokenMode.TokensAndCommentsAndGarbages;
+            m_parser.States = Parser.OptionStates.SplitByStatement;
 
             //Set action handlers
 
