@@ -54,7 +54,6 @@ namespace DevExpress.XtraRichEdit
         public BehaviorOptions Behavior { get; } = new BehaviorOptions();
         public DocumentCapabilitiesOptions DocumentCapabilities { get; } = new DocumentCapabilitiesOptions();
         public RulerOptions HorizontalRuler { get; } = new RulerOptions();
-        public RulerOptions VerticalRuler { get; } = new RulerOptions();
         public ScrollbarOptions HorizontalScrollbar { get; }
         public ScrollbarOptions VerticalScrollbar { get; }
         public SearchOptions Search { get; } = new SearchOptions();
