@@ -40,7 +40,10 @@ namespace Diff.Tests
         {
             var table = new Sql2005Table { Name = name, SchemaName = "dbo", Id = id };
             foreach (Sql2005Column column in columns)
+            {
+                column.Parent = table;
                 table.AddColumn(column);
+            }
             return table;
         }
 
@@ -82,6 +85,23 @@ namespace Diff.Tests
             // The script turns the database into the repository: the table only the database holds is dropped.
             Assert.Contains("DROP TABLE [dbo].[Customers]", script);
             Assert.DoesNotContain("[Orders]", script);
+        }
+
+        [Fact]
+        public void ChangedColumnTypeIsAlteredInPlace()
+        {
+            var database = Model(Table(1, "Orders", Column(1, "Id", "int", false), Column(2, "Code", "int", true)));
+            var repository = Model(Table(11, "Orders", Column(1, "Id", "int", false), Column(2, "Code", "bigint", true)));
+            var keys = new ReadOnlyCollection<string>(new[] { MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.Table, "dbo", "Orders") });
+            var options = new SelsaRen.Diff.Engine.Options.Options { ReloadObjectsToScripter = false, IncludeDependentObjects = false, ManageOwners = false };
+
+            SummaryCollection summaries;
+            WarningCollection warnings;
+            string script = CoreProject.GenerateSyncScript(database, repository, keys, options, out summaries, out warnings);
+
+            Assert.Contains("ALTER TABLE [dbo].[Orders]", script);
+            Assert.Contains("ALTER COLUMN [Code] bigint NULL", script);
+            Assert.DoesNotContain("DROP TABLE", script);
         }
 
         [Fact]
