@@ -112,7 +112,7 @@ namespace SelsaRen.Audit
             if (s_complyConfiguration == null)
             {
                 s_complyConfiguration = instance.GetInternalFolder(CONFIG_FOLDER);
-                Shared.Helpers.FileSystemTester.TryCreateDirectory(s_complyConfiguration);
+                FileSystemTester.TryCreateDirectory(s_complyConfiguration);
                 s_complyConfiguration = Path.Combine(s_complyConfiguration, COMPLY_AUDIT_CONFIGURATION);
             }
             return s_complyConfiguration;

@@ -63,14 +63,14 @@ namespace SelsaRen.Audit.Shared
                     var innerResult = BuildExpression(auditEventParameter, listParameterExpression, condition.NextConditions, generalList);
                     if (innerResult != null)
                     {
-                        if (condition.NextConditions.First().LogicalOperator == LogicalOperator.AND)
+                        if (condition.NextConditions.First().LogicalOperator == LogicalOperator.And)
                             compareExpression = Expression.AndAlso(compareExpression, innerResult);
                         else compareExpression = Expression.Or(compareExpression, innerResult);
                     }
                 }
                 if (resultExpression == null)
                     resultExpression = compareExpression;
-                else if (condition.LogicalOperator == LogicalOperator.AND)
+                else if (condition.LogicalOperator == LogicalOperator.And)
                     resultExpression = Expression.And(resultExpression, compareExpression);
                 else resultExpression = Expression.Or(resultExpression, compareExpression);
             }

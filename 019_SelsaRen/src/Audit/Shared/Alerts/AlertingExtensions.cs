@@ -14,7 +14,7 @@ namespace SelsaRen.Audit.Shared.Alerts
         /// Renders a condition tree as indented text. The result is an empty string when there are
         /// no conditions. A null sequence throws from ToList.
         /// </summary>
-        public static string BuildConditionsDescription(IEnumerable<Condition> conditions, int level = 0, int startPad = 0)
+        public static string BuildConditionsDescription(this IEnumerable<Condition> conditions, int level = 0, int startPad = 0)
         {
             StringBuilder sb = new StringBuilder();
             // With level 0 and startPad 0, the condition line pads to 0 and values pad to 2. "

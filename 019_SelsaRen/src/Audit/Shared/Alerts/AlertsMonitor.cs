@@ -8,7 +8,6 @@ using SelsaRen.Audit.Shared.Alerts.Monitors;
 using SelsaRen.Audit.Shared.Helpers;
 using SelsaRen.Audit.Shared.Packages;
 using SelsaRen.Audit.Shared.Properties;
-using SelsaRen.Common.Services.Utils.InstanceIdentification;
 
 namespace SelsaRen.Audit.Shared.Alerts
 {

@@ -14,7 +14,6 @@ using System.Text;
 
 #region using
 
-using SelsaRen.Audit.Shared.HelperTypes;
 using SelsaRen.Audit.Shared.Packages;
 using SelsaRen.Audit.Shared.Properties;
 

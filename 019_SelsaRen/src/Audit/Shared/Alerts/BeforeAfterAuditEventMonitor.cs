@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using SelsaRen.Audit.Shared.Alerts.Monitors;
-using SelsaRen.Audit.Shared.Data;
 using SelsaRen.Audit.Shared.Event;
 
 namespace SelsaRen.Audit.Shared.Alerts

@@ -293,8 +293,8 @@ namespace SelsaRen.Audit.Shared.Alerts
         {
             return new Dictionary<AlertingVariableType, string>()
             {
-                {AlertingVariableType.ConnectivityMonitorLostConnectionInstances, String.Join("; ", LostConnectionInstances.ToArray())},
-                {AlertingVariableType.ConnectivityMonitorReconnectedInstances, String.Join("; ", ReconnectedInstances.ToArray())},
+                {AlertingVariableType.ConnectivityMonitorLostConnectionInstances, String.Join("; ", LostConnectionInstances.ToArray<object>())},
+                {AlertingVariableType.ConnectivityMonitorReconnectedInstances, String.Join("; ", ReconnectedInstances.ToArray<object>())},
                 {AlertingVariableType.ConnectivityMonitorTolerancePeriod, String.Format("{0} {1}", GetStringValue(TolerancePeriod), GetStringValue(EnumHelper.GetDescriptionFromEnum(ToleranceUnit)))},                
             };
         }

@@ -15,7 +15,6 @@ using System.Text;
 #region using
 
 using SelsaRen.Audit.Shared.Helpers;
-using SelsaRen.Audit.Shared.HelperTypes;
 using SelsaRen.Audit.Shared.Properties;
 using SelsaRen.Audit.Shared.SystemStatus.StatusTypes;
 using SelsaRen.Common.Logging;

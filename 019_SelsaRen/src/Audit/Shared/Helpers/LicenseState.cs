@@ -8,6 +8,7 @@ namespace SelsaRen.Audit.Shared.Helpers
     {
         Expired,
         ActivatedButLicenseNumberExceeded,
-        Activated
+        Activated,
+        NotActivated
     }
 }

@@ -69,7 +69,7 @@ namespace SelsaRen.Audit.Shared.Messages
     [KnownType(typeof(ObjectFilter))]
     [KnownType(typeof(SqlObjectName))]
     [KnownType(typeof(List<SqlObjectName>))]
-    [KnownType(typeof(SystemStatus))]
+    [KnownType(typeof(Status.SystemStatus))]
     [KnownType(typeof(RootInstanceId))]
     [KnownType(typeof(DataSource))]
     [KnownType(typeof(StartExportReportRequest))]

@@ -1,6 +1,5 @@
 using SelsaRen.Audit.Shared.Types;
 using SelsaRen.Audit.Shared.Types.Entities;
-using SelsaRen.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;

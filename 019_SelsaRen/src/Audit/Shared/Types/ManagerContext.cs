@@ -1,4 +1,3 @@
-using SelsaRen.Audit.Shared.Interfaces;
 using System;
 using System.ServiceModel;
 

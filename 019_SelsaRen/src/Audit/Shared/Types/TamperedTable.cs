@@ -1,5 +1,4 @@
 using SelsaRen.Audit.Shared.Security;
-using SelsaRen.Audit.Shared.Types.Trial;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;

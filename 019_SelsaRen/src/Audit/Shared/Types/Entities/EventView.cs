@@ -186,7 +186,7 @@ namespace SelsaRen.Audit.Shared.Types.Entities
         /// </value>
         public bool IsBeforeAfterDetailsVisible
         {
-            get {  return EventSource == (int)EventSources.DataChanges; }
+            get {  return EventSource == (int)EventSources.BeforeAfter; }
         }
 
         /// <summary>
