@@ -15,11 +15,11 @@ namespace SelsaRen.Audit.Reports.Shared
         public static Dictionary<MatchingOperation, string> FilterOperatorToSqlExpressionMapping = new Dictionary<MatchingOperation, string>
         {
             {MatchingOperation.Contains, "{0} LIKE '%' + {1} + '%'"},
-            {MatchingOperation.DoesnotContain, "{0} LIKE '%' + {1} + '%'"},
-            {MatchingOperation.Is, "{0} = {1}"},
+            {MatchingOperation.NotContains, "{0} LIKE '%' + {1} + '%'"},
+            {MatchingOperation.Equals, "{0} = {1}"},
             {MatchingOperation.GreaterThan, "{0} > {1}"},
             {MatchingOperation.LessThan, "{0} < {1}"},
-            {MatchingOperation.IsNot, "{0} = {1}"}
+            {MatchingOperation.NotEquals, "{0} = {1}"}
         };
 
 
@@ -28,11 +28,11 @@ namespace SelsaRen.Audit.Reports.Shared
         public static Dictionary<MatchingOperation, string> UserFriendlyFilterOperatorFormats = new Dictionary<MatchingOperation, string>
         {
             {MatchingOperation.Contains, "{0} contains {1}"},
-            {MatchingOperation.DoesnotContain, "{0} doesn't contain {1}"},
-            {MatchingOperation.Is, "{0} is {1}"},
+            {MatchingOperation.NotContains, "{0} doesn't contain {1}"},
+            {MatchingOperation.Equals, "{0} is {1}"},
             {MatchingOperation.GreaterThan, "{0} is greater than {1}"},
             {MatchingOperation.LessThan, "{0} is less than {1}"},
-            {MatchingOperation.IsNot, "{0} isn't {1}"}
+            {MatchingOperation.NotEquals, "{0} isn't {1}"}
         };
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace SelsaRen.Audit.Reports.Shared
                     string format = "";
                     if (!isUserFriendly)
                     {
-                        if (condition.MatchingOperation == MatchingOperation.Is)
+                        if (condition.MatchingOperation == MatchingOperation.Equals)
                         {
                             formatWithMultipleValues = "{0} IN ({1})";
                         }
@@ -136,7 +136,7 @@ namespace SelsaRen.Audit.Reports.Shared
                         {
                             // Values are OR-joined first, so IsNot across values A and B means the
                             // row matches neither.
-                            if (condition.MatchingOperation == MatchingOperation.DoesnotContain || condition.MatchingOperation == MatchingOperation.IsNot)
+                            if (condition.MatchingOperation == MatchingOperation.NotContains || condition.MatchingOperation == MatchingOperation.NotEquals)
                             {
                                 ret += string.Format("(NOT ({0}))", string.Join(" OR ", expressions));
                             }
@@ -289,7 +289,7 @@ namespace SelsaRen.Audit.Reports.Shared
                         Column.Columns[ColumnType.AccessedObjectsList].SourceExpressionAsString, v);
 
                 }
-                bool isNegative = condition.MatchingOperation == MatchingOperation.DoesnotContain || condition.MatchingOperation == MatchingOperation.IsNot;
+                bool isNegative = condition.MatchingOperation == MatchingOperation.NotContains || condition.MatchingOperation == MatchingOperation.NotEquals;
 
                 if (!string.IsNullOrWhiteSpace(value))
                     logicalOp = string.Format(" {0} ", isNegative ? " AND " : " OR ");

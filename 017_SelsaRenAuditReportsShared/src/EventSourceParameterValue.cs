@@ -1,0 +1,19 @@
+using System;
+using SelsaRen.Audit.Shared.Event;
+
+namespace SelsaRen.Audit.Reports.Shared
+{
+    /// <summary>
+    /// The event source values of the report filter.
+    /// </summary>
+    public class EventSourceParameterValue
+    {
+        /// <summary>
+        /// The event source named by the text (its name, in any case).
+        /// </summary>
+        public static EventSources EnumFromText(string text)
+        {
+            return (EventSources)Enum.Parse(typeof(EventSources), text, true);
+        }
+    }
+}
