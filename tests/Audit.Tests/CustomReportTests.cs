@@ -47,9 +47,9 @@ namespace Audit.Tests
             }
 
             string csv = Encoding.UTF8.GetString(stream.ToArray()).TrimStart('\uFEFF');
-            Assert.Equal("Login name,Text data\r\nsa,\"SELECT 1, \"\"x\"\"\"\r\n", csv.Replace("\r\n", "\n").Replace("\n", "\r\n"));
+            Assert.Equal("Login name,Text data\nsa,\"SELECT 1, \"\"x\"\"\"\n", csv.Replace("\r\n", "\n"));
         }
-    
+
         // A saved custom report definition read back from its stored (encrypted) form.
         [Fact]
         public void SavedDefinitionReadsBack()
