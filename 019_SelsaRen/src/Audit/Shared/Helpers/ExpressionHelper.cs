@@ -28,27 +28,6 @@ namespace SelsaRen.Audit.Shared.Helpers
 		}
 
 		/// <summary>
-		/// Converts condition to string.
-		/// </summary>
-		/// <returns>String representation of the condition, e.g. AuditEvent.Host == "value" || AuditEvent.Login == "value"</returns>
-		public static string ExpressionToString(Expression<Func<AuditEvent, bool>> exp)
-		{
-			if (exp == null)
-			{
-				return String.Empty;
-			}
-
-			// Expression.ToString prints the parameter name and the node names AndAlso and OrElse;
-			// they are rewritten so the text reads as C#, e.g. auditEvent.Host becomes
-			// AuditEvent.Host.
-			string bodyContent = exp.Body.ToString();
-			string parameterName = exp.Parameters[0].Name;
-			string parameterType = exp.Parameters[0].Type.Name;
-
-			return bodyContent.Replace(parameterName + ".", parameterType + ".").Replace("AndAlso", "&&").Replace("OrElse", "||");
-		}
-
-		/// <summary>
 		/// Folds conditions left to right, each joined to the running result by its own
 		/// LogicalOperator, so the first condition's operator is never used at this level.
 		/// </summary>
