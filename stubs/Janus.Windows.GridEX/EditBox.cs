@@ -19,5 +19,13 @@ namespace Janus.Windows.GridEX.EditControls
 			get { return Janus.Windows.GridEX.TextAlignment.Near; }
 			set { TextAlign = HorizontalAlignment.Left; }
 		}
+
+		public ControlStyle ControlStyle { get; } = new ControlStyle();
+
+		public System.Drawing.Color DisabledBackColor { get; set; }
+
+		public System.Drawing.Color DisabledForeColor { get; set; }
+
+		public System.Drawing.Color FlatBorderColor { get; set; }
 	}
 }

@@ -1,0 +1,9 @@
+namespace SelsaRen.Common.Formatting.UI.Controls.Interfaces
+{
+    /// <summary>
+    /// An option control with a label on its right
+    /// </summary>
+    public interface IAxLabelRight
+    {
+    }
+}

@@ -1,0 +1,65 @@
+// Stand-in for the Janus GridEX edit controls (not served on NuGet): the number box is a WinForms NumericUpDown over whole numbers; the appearance settings the option panels set.
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.GridEX
+{
+	public enum ButtonAppearance
+	{
+		Regular,
+		Flat,
+		FlatBorderless
+	}
+
+	public enum VisualStyle
+	{
+		Standard,
+		Office2003,
+		Office2007,
+		Office2010
+	}
+
+	public enum Office2007ColorScheme
+	{
+		Default,
+		Blue,
+		Black,
+		Silver,
+		Custom
+	}
+}
+
+namespace Janus.Windows.GridEX.EditControls
+{
+	public class ControlStyle
+	{
+		public Janus.Windows.GridEX.ButtonAppearance ButtonAppearance { get; set; }
+	}
+
+	public class IntegerUpDown : NumericUpDown
+	{
+		public new int Value
+		{
+			get { return (int)base.Value; }
+			set { base.Value = value; }
+		}
+
+		public new int Minimum
+		{
+			get { return (int)base.Minimum; }
+			set { base.Minimum = value; }
+		}
+
+		public new int Maximum
+		{
+			get { return (int)base.Maximum; }
+			set { base.Maximum = value; }
+		}
+
+		public Janus.Windows.GridEX.Office2007ColorScheme Office2007ColorScheme { get; set; }
+
+		public Color Office2007CustomColor { get; set; }
+
+		public Janus.Windows.GridEX.VisualStyle VisualStyle { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Janus UI check box (not served on NuGet): a WinForms CheckBox.
+using System.Windows.Forms;
+
+namespace Janus.Windows.EditControls
+{
+	public class UICheckBox : CheckBox
+	{
+	}
+}

@@ -1,0 +1,184 @@
+// Stand-in for the Janus UI combo box (not served on NuGet): a WinForms ComboBox whose items carry a text and a value.
+using System;
+using System.Collections.ObjectModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.EditControls
+{
+	public class UIComboBoxItem
+	{
+		public UIComboBoxItem()
+		{
+		}
+
+		public UIComboBoxItem(string text, object value)
+		{
+			Text = text;
+			Value = value;
+		}
+
+		public string Text { get; set; }
+
+		public object Value { get; set; }
+
+		public override string ToString()
+		{
+			return Text ?? string.Empty;
+		}
+	}
+
+	public class UIComboBoxItemCollection : Collection<UIComboBoxItem>
+	{
+		private readonly ComboBox.ObjectCollection m_shown;
+
+		internal UIComboBoxItemCollection(ComboBox.ObjectCollection shown)
+		{
+			m_shown = shown;
+		}
+
+		public void Add(string text, object value)
+		{
+			Add(new UIComboBoxItem(text, value));
+		}
+
+		public void AddRange(UIComboBoxItem[] items)
+		{
+			foreach (UIComboBoxItem item in items)
+			{
+				Add(item);
+			}
+		}
+
+		protected override void InsertItem(int index, UIComboBoxItem item)
+		{
+			base.InsertItem(index, item);
+			m_shown.Insert(index, item);
+		}
+
+		protected override void SetItem(int index, UIComboBoxItem item)
+		{
+			base.SetItem(index, item);
+			m_shown[index] = item;
+		}
+
+		protected override void RemoveItem(int index)
+		{
+			base.RemoveItem(index);
+			m_shown.RemoveAt(index);
+		}
+
+		protected override void ClearItems()
+		{
+			base.ClearItems();
+			m_shown.Clear();
+		}
+	}
+
+	public class FormatStyle
+	{
+		public Color BackColor { get; set; }
+
+		public Color ForeColor { get; set; }
+	}
+
+	public class StateStyles
+	{
+		public FormatStyle FormatStyle { get; } = new FormatStyle();
+
+		public FormatStyle DisabledFormatStyle { get; } = new FormatStyle();
+
+		public FormatStyle PressedFormatStyle { get; } = new FormatStyle();
+
+		public FormatStyle SelectedFormatStyle { get; } = new FormatStyle();
+	}
+
+	public class ControlAppearance
+	{
+		public ButtonAppearance ButtonAppearance { get; set; }
+
+		public Color ControlColor { get; set; }
+
+		public Color ControlTextColor { get; set; }
+
+		public Color HoverBaseColor { get; set; }
+
+		public Color ScrollBarColor { get; set; }
+
+		public Color WindowColor { get; set; }
+
+		public Color WindowTextColor { get; set; }
+	}
+
+	public class UIComboBox : ComboBox
+	{
+		private ComboStyle m_comboStyle = ComboStyle.Combo;
+
+		public UIComboBox()
+		{
+			Items = new UIComboBoxItemCollection(base.Items);
+		}
+
+		public new UIComboBoxItemCollection Items { get; }
+
+		public new UIComboBoxItem SelectedItem
+		{
+			get { return base.SelectedItem as UIComboBoxItem; }
+			set { base.SelectedItem = value; }
+		}
+
+		/// <summary>
+		/// The value of the selected item; setting it selects the first item with that value
+		/// </summary>
+		public new object SelectedValue
+		{
+			get { return SelectedItem?.Value; }
+			set
+			{
+				for (int i = 0; i < Items.Count; i++)
+				{
+					if (Equals(Items[i].Value, value))
+					{
+						SelectedIndex = i;
+						return;
+					}
+				}
+				SelectedIndex = -1;
+			}
+		}
+
+		public ComboStyle ComboStyle
+		{
+			get { return m_comboStyle; }
+			set
+			{
+				m_comboStyle = value;
+				DropDownStyle = value == ComboStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
+			}
+		}
+
+		public Janus.Windows.UI.BorderStyle BorderStyle { get; set; }
+
+		public ControlAppearance ControlAppearance { get; } = new ControlAppearance();
+
+		public Font DropListFont { get; set; }
+
+		public Color FlatBorderColor { get; set; }
+
+		public FormatStyle SelectedItemFormatStyle { get; } = new FormatStyle();
+
+		public StateStyles StateStyles { get; } = new StateStyles();
+
+		public bool UseCompatibleTextRendering { get; set; }
+
+		public bool UseThemes { get; set; }
+
+		public Janus.Windows.UI.VisualStyle VisualStyle { get; set; }
+
+		protected override void OnSelectedIndexChanged(EventArgs e)
+		{
+			base.OnSelectedIndexChanged(e);
+			OnSelectedValueChanged(e);
+		}
+	}
+}
