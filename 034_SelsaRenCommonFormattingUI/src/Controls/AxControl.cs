@@ -130,7 +130,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             }
             catch (Exception ex)
             {
-                Logger.Instance.Exception(ex);
+                FormattingLogger.Instance.Exception(ex);
                 throw;
             }
         }
@@ -198,7 +198,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             }
             catch (Exception ex)
             {
-                Logger.Instance.Exception(ex);
+                FormattingLogger.Instance.Exception(ex);
                 throw;
             }
         }
@@ -281,7 +281,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             }
             catch (Exception ex)
             {
-                Logger.Instance.Exception(ex);
+                FormattingLogger.Instance.Exception(ex);
                 throw;
             }
         }

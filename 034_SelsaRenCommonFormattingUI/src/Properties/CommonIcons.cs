@@ -1,0 +1,20 @@
+// The image resources the option controls show; the images are missing, so each is a blank placeholder of its size.
+using System.Drawing;
+
+namespace SelsaRen.Common.Formatting.UI.Properties
+{
+    internal class CommonIcons
+    {
+        internal static Bitmap Folder_Open_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Folder_Open_24 => new Bitmap(24, 24);
+
+        internal static Bitmap Folder_Open_32 => new Bitmap(32, 32);
+
+        internal static Bitmap Folder_Open_48 => new Bitmap(48, 48);
+
+        internal static Bitmap Folder_Open_64 => new Bitmap(64, 64);
+
+        internal static Bitmap Tip_16 => new Bitmap(16, 16);
+    }
+}
