@@ -15,6 +15,11 @@ namespace SelsaRen.Common.Metro
         }
 
         /// <summary>
+        /// The help topic of the form.
+        /// </summary>
+        public string HelpTopicLink { get; set; }
+
+        /// <summary>
         /// Shows the product help when the help button of the form is pressed; a form with its
         /// own topic overrides this.
         /// </summary>

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
-using SelsaRen.Common.Helpers;
 using SelsaRen.Common.Metro;
 using SelsaRen.Common.Misc;
 using SelsaRen.Comply.Shared.Helpers;

@@ -125,6 +125,11 @@ namespace SelsaRen.Common.Misc
         public Version Version { get; private set; }
 
         /// <summary>
+        /// Path of the local help file; null when the product has none, and online help is shown.
+        /// </summary>
+        public static string HelpFile { get; set; }
+
+        /// <summary>
         /// Order matters: ProductId must be set before ProductName and InitFromProductId read it,
         /// and an unknown id throws from InitFromProductId after ProductId and ProductName are
         /// already assigned.
