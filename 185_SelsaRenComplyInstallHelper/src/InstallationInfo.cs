@@ -250,7 +250,7 @@ namespace SelsaRen.Comply.Install.Helper
 
         private static string GetVersionSpecificBinFolder(string versionSubFolder)
         {
-            return Path.Combine(Path.Combine(SelsaRen.Comply.Shared.Helpers.Constants.CommonAppDataPath, "Bin"), versionSubFolder);
+            return Path.Combine(Path.Combine(SelsaRen.Comply.Constants.CommonAppDataPath, "Bin"), versionSubFolder);
         }
 
         private static InstalledVersionStatus GetVersionStatus(string existingVersion, string newVersion)

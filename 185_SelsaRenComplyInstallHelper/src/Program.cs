@@ -10,6 +10,9 @@ namespace SelsaRen.Comply.Install.Helper
         /// </summary>
         static int Main(string[] args)
         {
+            if (args.Length > 0 && Args.ArgumentIs(args[0], "StopService"))
+                return InstallUtil.StopService();
+
             return InstallationInfo.GetInstallationStatus();
         }
     }

@@ -14,6 +14,7 @@ namespace SelsaRen.Comply.Installer.Console
 				// Console echo is off in the helper because the WriteLine extensions print
 				// messages to the console themselves.
 				LogHelper.LogToConsole = false;
+				ProductUrl.InitializeProductInfo(typeof(Program).Assembly);
 				Common.Logging.Logger.LogFolder = Constants.LocalAppDataPath_New;
 				Common.Logging.Logger.LogFileName = "SelsaRen.Audit.Upgrader.log";
 				Common.Logging.Logger.Level = Common.Logging.LoggingLevel.Debug;

@@ -55,7 +55,7 @@ namespace SelsaRen.Comply.Installer.Console
 			var crdVersionStatus = Comply.Shared.Versioning.VersionInfo.GetVersionStatusComparedToCurrent(crdVersion);
 			// Only the Upgradeable status proceeds; any other status stops before any data is
 			// touched.
-			if (crdVersionStatus != Comply.Shared.Versioning.VersionStatus.Upgradeable)
+			if (crdVersionStatus != Comply.Shared.Versioning.VersionStatus.OlderUpgradeable)
 			{
 				"Aborting. CRD is not upgradeable. CRD version status:".WriteLine(crdVersionStatus);
 				return -1;

@@ -265,7 +265,7 @@ namespace SelsaRen.Common.UI
                     m_imageList16.Images.Add(GetBitmap(16));
                 else
                     if (!LoadImageByIndex(resource, ref m_imageList16))
-                        using (Bitmap image = new Bitmap(Resources.GetCommonEmbeddedResource(resource)))
+                        using (Bitmap image = Resources.GetCommonEmbeddedResource(resource) == null ? GetBitmap(16) : new Bitmap(Resources.GetCommonEmbeddedResource(resource)))
 
                             m_imageList16.Images.Add(image);
             }
@@ -285,7 +285,7 @@ namespace SelsaRen.Common.UI
                 // number in ImageList32.
                 if (!String.IsNullOrEmpty(resource))
                     if (!LoadImageByIndex(resource, ref m_imageList32))
-                        using (Bitmap image = new Bitmap(Resources.GetCommonEmbeddedResource(resource)))
+                        using (Bitmap image = Resources.GetCommonEmbeddedResource(resource) == null ? GetBitmap(32) : new Bitmap(Resources.GetCommonEmbeddedResource(resource)))
             
                             m_imageList32.Images.Add(image);
             }

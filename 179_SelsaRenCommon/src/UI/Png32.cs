@@ -298,5 +298,13 @@ namespace SelsaRen.Common.UI
 
 		SELECT_OBJECTS = 203,
 		SELECT_OUTPUT_TYPE = 204,
+
+		Administrator_144 = 246,
+		Folder_90 = 247,
+		Key_65 = 248,
+		Logo_Apex_357x506 = 249,
+		Memo_51 = 250,
+		ReportIcon_40 = 251,
+		WindowsServerFolder_149 = 252,
 	};
 }

@@ -77,7 +77,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface
                     // Handles silent Install, InstallRemote and UpdateRemote. Any other command is
                     // logged as unhandled.
                     ProcessNonUICommands(options);
-                    return DefaultExitCodeSuccess;
+                    return Environment.ExitCode;
                 }
             }
             catch (Exception ex)
@@ -161,6 +161,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface
                 // Fixes the culture so that logs and formatted text look the same on every machine
                 // locale.
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                ProductUrl.InitializeProductInfo(typeof(ProductInstallerConsole).Assembly);
                 ConfigureLogging(args);
                 LogHelper.Log("Starting installation wizard.");
                 Application.EnableVisualStyles();
@@ -170,7 +171,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface
                 Application.ThreadException += (sender, e) =>
                 {
                     LogHelper.Log(e.Exception, "Unhandled error in installer:");
-                    ErrorHandlingSupport.DisplayException(e.Exception, true, String.Empty, ProductUrl.GetHelpLink("Forum"), String.Empty);
+                    ErrorHandlingSupport.HandleCrash(null, e.Exception, true);
                 };
             }
             catch (Exception ex)

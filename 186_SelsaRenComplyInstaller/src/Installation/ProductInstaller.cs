@@ -4,7 +4,6 @@ using System.Linq;
 using SelsaRen.Comply.Installer.Installation.Upgrade;
 using SelsaRen.Comply.Crd.Api;
 using SelsaRen.Comply.Shared.Types;
-using SelsaRen.Comply.Installer.Installation.Upgrade.Tools;
 using System.Reflection;
 using System.Data.SqlClient;
 using System.IO;
@@ -19,10 +18,8 @@ using Microsoft.Web.Administration;
 using SelsaRen.Comply.Shared.Service.Legacy_R1;
 using SelsaRen.Comply.Installer.Installation.Model;
 using SelsaRen.Comply.Shared;
-using SelsaRen.Comply.Crd.Api.API.CRD.Upgrade;
 using SelsaRen.Comply.Installer.Installation.Enums;
 using SelsaRen.Common.Logging;
-using SelsaRen.Comply.Crd.Api.Models;
 using SelsaRen.Comply.Installer.Installation.WebConsole;
 using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.Shared.Versioning;
@@ -188,7 +185,7 @@ namespace SelsaRen.Comply.Installer.Installation
 
                 if (options.ShouldAddFirewallException)
                 {
-                    FirewallUtility.AddFirewallExceptions(options.CentralInstancePort);                   
+                    FirewallUtility.AddFirewallExceptions();                   
                 }
 
                 ProgressIncrementSubStep();
@@ -264,7 +261,7 @@ namespace SelsaRen.Comply.Installer.Installation
             EnsureDefaultComplyDataFolderAccess(options.DataFolder);
             SystemConfig.EnsureServiceKeyExists();
             ServiceUpgradeFromR1.GetSystemConfigFromTempFile().Save();
-            FirewallUtility.AddFirewallExceptions(options.CentralInstancePort);
+            FirewallUtility.AddFirewallExceptions();
             InstallService(options.Credentials, ServiceInstaller.GetServiceExeLocation(options.ServicePath));
 
             UpgradeToV2.CleanUp();
@@ -379,7 +376,7 @@ namespace SelsaRen.Comply.Installer.Installation
         {
             try
             {
-                using (var connection = SqlHelper.GetDefaultConnectionMaster(instanceName))
+                using (var connection = new SqlConnection(instanceName.AsConnectionString()))
                 {
                     connection.Open();
                     using (var cmd = new SqlCommand(setupScript.Replace("@@LoginName", credentials.FullCredentialsName), connection))

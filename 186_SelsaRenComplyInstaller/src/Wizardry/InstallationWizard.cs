@@ -14,6 +14,7 @@ using SelsaRen.Comply.Installer.Wizardry.Resources;
 using SelsaRen.Comply.Installer.Wizardry.Screens;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Helpers;
+using SelsaRen.Comply.Gui.Wizard;
 
 namespace SelsaRen.Comply.Installer.Wizardry
 {
@@ -85,7 +86,7 @@ namespace SelsaRen.Comply.Installer.Wizardry
             }
 
             // Uninstall is tested as a flag here. GetWizardList compares it by equality instead.
-            if (EnumHelper.HasFlag(options.InstallType, InstallType.Uninstall))
+            if (options.InstallType.HasFlag(InstallType.Uninstall))
             {
                 return InstallerStrings.FormTitle_Uninstall;
             }

@@ -285,9 +285,9 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
             // Flags are ORed so that one run can install several components; NoInstall acts as the
             // empty value.
             options.InstallType =
-                (IsCentralSelected ? InstallType.Central : InstallType.NoInstall) |
-                (IsWebConsoleSelected ? InstallType.WebConsole : InstallType.NoInstall) |
-                (IsAuditingSelected ? InstallType.ComplyDb : InstallType.NoInstall);
+                (IsCentralSelected ? InstallType.InstallCentral : 0) |
+                (IsWebConsoleSelected ? InstallType.InstallWebConsole : 0) |
+                (IsAuditingSelected ? InstallType.InstallAuditing : 0);
 
             options.ServicePath = ServicePath;
 
@@ -320,7 +320,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
 
                 if (IsAuditingSelected)
                 {
-                    options.CentralInstanceAddress = CentralInstanceAddress;
+                    options.CentralComplyInstanceAddress = CentralInstanceAddress;
                     options.CentralInstancePort = CentralInstancePort;
 
                     UpdateServiceCredentials(options);

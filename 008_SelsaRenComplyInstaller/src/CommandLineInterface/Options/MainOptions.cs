@@ -116,9 +116,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Options
                 if (installerOptions.IsUpgrade)
                 {
                     installerOptions.PreviousVersionBinPath =
-                        InstallationInfo.IsPre2015Installed()
-                            ? Constants.GetVersionSpecificBinPath_Ex(installerOptions.InstalledVersion)
-                            : Constants.GetVersionSpecificBinPath(installerOptions.InstalledVersion);
+                        Constants.GetVersionSpecificBinPath(installerOptions.InstalledVersion);
                 }
 
                 // Interactive runs skip view-model validation because the wizard collects the

@@ -65,7 +65,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model
             // there. When both flags are present, only the first check runs.
             if (InstallerOptions.InstallType.HasFlag(InstallType.InstallCentral) || InstallerOptions.InstallType.HasFlag(InstallType.InstallAuditing))
             {
-                if (!Utils.CheckConnectionAndSqlUserIsSysAdmin(new InstanceName(InstallerOptions.Session.ServerName, false, null)))
+                if (!Utils.CheckConnectionAndSqlUserIsSysAdmin(new InstanceName(InstallerOptions.Session.ServerName, false, null).GetCurrentSession()))
                 {
                     return string.Format(InstallerStrings.CredentialsInsuficiantRightsForSqlServer,
                         InstallerOptions.Session.ServerName);
@@ -140,12 +140,12 @@ namespace SelsaRen.Comply.Installer.Installation.Model
 
         internal string ValidateCaAddress()
         {
-            if (InstallerOptions.CentralInstanceAddress.IsNullOrWhiteSpace())
+            if (InstallerOptions.CentralComplyInstanceAddress.IsNullOrWhiteSpace())
             {
                 return InstallerStrings.CentralInstanceAddressCannotBeBlank;
             }
             var comm = new ClientCommunicationManager(new InstanceManagerCommunicationId(Environment.MachineName),
-                new CentralCommunicationId(InstallerOptions.CentralInstanceAddress, InstallerOptions.CentralInstancePort));
+                new CentralCommunicationId(InstallerOptions.CentralComplyInstanceAddress, InstallerOptions.CentralInstancePort));
             
             string result = null;
             try
@@ -193,7 +193,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model
         private bool IsSuccess<T>(ReplyMessage<T> reply) where T : CommMessageBase
         {
             return (reply != null) && string.IsNullOrWhiteSpace(reply.Error) && reply.Success &&
-                   reply.FinishState == ProcessingFinishState.Completed;
+                   reply.FinishState == ProcessingFinishState.Normal;
         }
 
         internal string ValidateCredentials()
@@ -201,7 +201,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model
             var creds = InstallerOptions.Credentials;
             // LocalSystem needs no username or password, so the method returns null at once for
             // it.
-            if (InstallerOptions.Credentials.AccountType != AccountCategory.LocalSystem)
+            if (InstallerOptions.Credentials.AccountType != DomainCredentials.AccountTypes.AccountNetworkService)
             {
                 if (creds.Username.IsNullOrWhiteSpace() || creds.Password.IsNullOrWhiteSpace())
                 {
@@ -335,7 +335,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model
                 var version = SqlHelper.ServerVersion(InstallerOptions.Session.ConnectionString);
                 // Versions below Sql10 are refused for central installs. The message shows the
                 // enum name with its "Sql" prefix removed, so Sql9 appears as "9".
-                if (version < SqlVersion.Sql10)
+                if (version < SqlVersion.Sql2008)
                 {
                     return string.Format(InstallerStrings.CantInstallCentral_OldSqlServer, version.ToString().Replace("Sql", null));
                 }

@@ -14,7 +14,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model {
       this.Warnings = new List<string>();
       this.Session = new CurrentSession();
       this.Credentials = DomainCredentials.GetCurrentUserCredentials();
-      this.Web = WebCredentials.GetCurrentUserCredentialsWeb();
+      this.Web = WebCredentials.GetCurrentUserCredentials();
       this.DataFolder = ComplyFileSystem.DefaultFolder;
       this.ServicePath = string.Empty;
       this.CentralInstancePort = 64561;
@@ -25,7 +25,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model {
 
     public DomainCredentials Credentials { get; set; }
 
-    public string CentralInstanceAddress { get; set; }
+    public string CentralComplyInstanceAddress { get; set; }
 
     public WebCredentials Web { get; set; }
 
@@ -79,7 +79,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model {
     public string InstalledVersion {
       get {
         if (m_installedVersion == null) {
-          m_installedVersion = VersionInfo.GetInstalledProductVersion();
+          m_installedVersion = InstallationInfo.GetInstalledVersionInfo()?.Version;
         }
         return m_installedVersion;
       }
@@ -88,7 +88,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model {
     public string ArchivedDbName { get; set; }
 
     internal bool IsPreCluster() {
-      return InstalledVersion != null && VersionInfo.Version1SmallerThanVersion2(InstalledVersion, VersionInfo.FirstVersionWithClusterSupport.ToString());
+      return InstalledVersion != null && VersionInfo.GetVersionString(InstalledVersion).CompareTo(VersionInfo.GetVersionString("2014.4.1198.0")) < 0;
     }  
 
     public string PreviousVersionBinPath { get; set; }
@@ -111,7 +111,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model {
     }
 
     internal bool IsPre201502Installed() {
-      return InstalledVersion != null && VersionInfo.Version1SmallerThanVersion2(InstalledVersion, VersionInfo.Version201502.ToString());
+      return InstalledVersion != null && VersionInfo.GetVersionString(InstalledVersion).CompareTo(VersionInfo.GetVersionString("2015.2.1222.0")) < 0;
     }
   }
 }

@@ -67,6 +67,12 @@ namespace SelsaRen.Comply.Installer.Wizardry.Resources {
             }
         }
         
+        internal static string ChooseSQLServerCentral {
+            get {
+                return ResourceManager.GetString("ChooseSQLServerCentral", resourceCulture);
+            }
+        }
+        
         internal static string ActiveComplyInstances {
             get {
                 return ResourceManager.GetString("ActiveComplyInstances", resourceCulture);
@@ -190,6 +196,12 @@ namespace SelsaRen.Comply.Installer.Wizardry.Resources {
         internal static string CaPort {
             get {
                 return ResourceManager.GetString("CaPort", resourceCulture);
+            }
+        }
+        
+        internal static string CaPortNote {
+            get {
+                return ResourceManager.GetString("CaPortNote", resourceCulture);
             }
         }
         

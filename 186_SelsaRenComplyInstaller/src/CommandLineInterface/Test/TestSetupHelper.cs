@@ -63,7 +63,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Test
         {
             try
             {
-                LogHelper.Log("Copying bin files to version specific directory for version:", ProductInfo.Version);
+                LogHelper.Log("Copying bin files to version specific directory for version:", ProductInfo.Instance.Version);
                 LogHelper.Log("Stopping service");
                 ServiceInstaller.StopServiceAndWaitForExit(0);
                 ServiceInstaller.StopProcessorConsoles();
@@ -150,7 +150,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Test
         // to look at it later to verify correct results.
         internal static void PreserveLogFile()
         {
-            string logContents = File.ReadAllText(LogHelper.LogFilePath);
+            string logContents = File.ReadAllText(Path.Combine(Common.Logging.Logger.LogFolder, Common.Logging.Logger.LogFileName));
             var destFolder = @"c:\temp\InstallerLogs";
             if( !Directory.Exists(destFolder))
             {
@@ -158,7 +158,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Test
             }
             // Appends rather than overwrites, so repeated runs build up in one file named after
             // the current log file.
-            File.AppendAllText(Path.Combine( destFolder, Path.GetFileName(LogHelper.LogFilePath)), logContents);
+            File.AppendAllText(Path.Combine( destFolder, Path.GetFileName(Path.Combine(Common.Logging.Logger.LogFolder, Common.Logging.Logger.LogFileName))), logContents);
         }
 
         // Need to do unistall after a failed install since setup just leaves the install directory

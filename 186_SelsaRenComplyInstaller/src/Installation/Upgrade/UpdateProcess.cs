@@ -8,7 +8,6 @@ using SelsaRen.Comply.Shared.Service;
 using SelsaRen.Comply.Shared.Helpers;
 using System.Runtime.InteropServices;
 using System.Reflection;
-using SelsaRen.Common.ExceptionReporter;
 
 namespace SelsaRen.Comply.Installer.Installation.Upgrade
 {

@@ -1,15 +1,7 @@
 using System.Text.RegularExpressions;
 using SelsaRen.Comply.Installer.Installation.Model;
-using SelsaRen.Comply.Installer.Properties;
 using SelsaRen.Comply.Installer.Wizardry.Resources;
-using SelsaRen.Comply.Shared.Core.Common;
-using SelsaRen.Comply.Shared.Core.Data.Extensions;
-using SelsaRen.Comply.Shared.Core.Data;
-using SelsaRen.Comply.Shared.Core.Helpers;
-using SelsaRen.Comply.Shared.Core.Model;
 using SelsaRen.Comply.Shared.Helpers;
-using SelsaRen.Comply.Shared.Core.Extensions;
-using SelsaRen.Event;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -63,7 +55,7 @@ namespace SelsaRen.Comply.Installer.Installation.Upgrade
             var instancesWithNonsysadminSqlUser = new List<InstanceName>();
             foreach (var instanceData in instances)
             {
-                var isUserSysAdmin = Utils.CheckConnectionAndSqlUserIsSysAdmin(instanceData.Instance.Name);
+                var isUserSysAdmin = Utils.CheckConnectionAndSqlUserIsSysAdmin(instanceData.Instance.Name.GetCurrentSession());
                 if (!isUserSysAdmin)
                 {
                     instancesWithNonsysadminSqlUser.Add(instanceData.Instance.Name);

@@ -507,7 +507,7 @@ namespace SelsaRen.Comply.Installer.Installation.WebConsole
 		                LogHelper.Log("External info detected. Loading...");
 				ExternalInfo info = ExternalInfo.Load();
 				// Only the Web flag is cleared; other install types stay set.
-				info.InstallType &= ~InstallType.Web;
+				info.InstallType &= ~Enums.InstallType.InstallWebConsole;
 				LogHelper.Log("Updated external info: removed Web Reports from install type."); 
 				
 				// Rewrites the shortcut with the stored port before the URL update below reads it.

@@ -1,12 +1,13 @@
 using System.ComponentModel;
 using System.Windows.Forms;
+using SelsaRen.Comply.Gui.Wizard;
 
 namespace SelsaRen.Comply.Installer.Wizardry.Base
 {
     /// <summary>
     /// Base for one wizard page; T is the step type shared with the hosting WizardForm&lt;T&gt;.
     /// </summary>
-    public class BaseWizardControl<T> : UserControl
+    public class BaseWizardControl<T> : UserControl, IBaseWizardControl<T>
     {
         public BaseWizardControl()
         {
@@ -52,6 +53,12 @@ namespace SelsaRen.Comply.Installer.Wizardry.Base
         {
             WizardForm<T>.FocusFirstControl(this);
         }
+
+        void IBaseWizardControl<T>.LoadData() { LoadData(); }
+
+        void IBaseWizardControl<T>.SaveData() { SaveData(); }
+
+        void IBaseWizardControl<T>.CustomFocus() { CustomFocus(); }
 
         #endregion
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
 using SelsaRen.Comply.Installer.Installation.Model;
-using SelsaRen.Comply.Installer.Wizardry.Shared;
 using SelsaRen.Comply.Installer.Wizardry.Base;
 using SelsaRen.Comply.Installer.Wizardry.Resources;
 
@@ -104,14 +103,14 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
         /// </summary>
         protected override void ControlInitialize()
         {
-            DataBindingTools.AddBinding(this.txtCaAddress, p => p.Text, this.Model.InstallerOptions, p => p.CentralComplyInstanceAddress);
+            Gui.Utils.AddBinding(this.txtCaAddress, p => p.Text, this.Model.InstallerOptions, p => p.CentralComplyInstanceAddress);
             
             // The field is seeded from the model before the binding is added, so the box first
             // shows the stored port. Without it the setter would run on a null string.
             PortAsString = this.Model.InstallerOptions.CentralInstancePort.ToString();
             // The port box is bound to this control's string property rather than to the int in
             // the model. The setter then decides which values reach the model.
-            DataBindingTools.AddBinding(this.txtCaPort, p => p.Text, this, p => p.PortAsString);
+            Gui.Utils.AddBinding(this.txtCaPort, p => p.Text, this, p => p.PortAsString);
         }
 
         /// <summary>

@@ -4,7 +4,6 @@ using Janus.Windows.GridEX.EditControls;
 using SelsaRen.Comply.Installer.Installation.Enums;
 using SelsaRen.Comply.Installer.Installation.Model;
 using SelsaRen.Comply.Installer.Wizardry.Base;
-using SelsaRen.Comply.Installer.Wizardry.Shared;
 using SelsaRen.Comply.Installer.Wizardry.Resources;
 using SelsaRen.Comply.Shared.Helpers;
 
@@ -72,16 +71,16 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
             ApplyUILanguage();
 
             //SelsaRen user
-            DataBindingTools.AddBinding(edtUser, p => p.Text, Model.InstallerOptions.Credentials, p => p.Username);
+            Gui.Utils.AddBinding(edtUser, p => p.Text, Model.InstallerOptions.Credentials, p => p.Username);
 
             //Domain name
-            DataBindingTools.AddBinding(edtDomain, p => p.Text, Model.InstallerOptions.Credentials, p => p.Domain);
+            Gui.Utils.AddBinding(edtDomain, p => p.Text, Model.InstallerOptions.Credentials, p => p.Domain);
 
             //password
-            DataBindingTools.AddBinding(edtPassword, p => p.Text, Model.InstallerOptions.Credentials, p => p.Password);
+            Gui.Utils.AddBinding(edtPassword, p => p.Text, Model.InstallerOptions.Credentials, p => p.Password);
 
             //create sql login
-            DataBindingTools.AddBinding(chkCreateCredentials, p => p.Checked, Model.InstallerOptions.Credentials, p => p.CreateSqlLogin);
+            Gui.Utils.AddBinding(chkCreateCredentials, p => p.Checked, Model.InstallerOptions.Credentials, p => p.CreateSqlLogin);
 
             // The automatic updates warning is shown only for auditing installs, and it is set
             // once here rather than in LoadData.

@@ -34,12 +34,12 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
 			this.cbLogonType.DataSource = Model.LoginAuthentication;
 			// Items are Tuple<bool, string>. Item1 is the value bound to
 			// Session.TrustedConnection, and Item2 is the shown text.
-			this.cbLogonType.ValueMember = cbLogonType.ValueMember = Meta.GetName<Shared.Tuple<bool, string>>(p => p.Item1);
-			this.cbLogonType.DisplayMember = Meta.GetName<Shared.Tuple<bool, string>>(p => p.Item2);
-			DataBindingTools.AddBinding(cbLogonType, x => x.SelectedValue, Model.InstallerOptions.Session, p => p.TrustedConnection);
-			DataBindingTools.AddBinding(edtServer, p => p.Text, Model.InstallerOptions.Session, p => p.ServerName);
-			DataBindingTools.AddBinding(edtUser, p => p.Text, Model.InstallerOptions.Session, p => p.Login);
-			DataBindingTools.AddBinding(edtPassword, p => p.Text, Model.InstallerOptions.Session, p => p.Password);
+			this.cbLogonType.ValueMember = cbLogonType.ValueMember = Meta.GetName<Tuple<bool, string>>(p => p.Item1);
+			this.cbLogonType.DisplayMember = Meta.GetName<Tuple<bool, string>>(p => p.Item2);
+			Gui.Utils.AddBinding(cbLogonType, x => x.SelectedValue, Model.InstallerOptions.Session, p => p.TrustedConnection);
+			Gui.Utils.AddBinding(edtServer, p => p.Text, Model.InstallerOptions.Session, p => p.ServerName);
+			Gui.Utils.AddBinding(edtUser, p => p.Text, Model.InstallerOptions.Session, p => p.Login);
+			Gui.Utils.AddBinding(edtPassword, p => p.Text, Model.InstallerOptions.Session, p => p.Password);
 
             // Refresh the enabled state of the user and password fields
             cbLogonType_SelectedValueChanged(null, null);
@@ -49,7 +49,7 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
 		{
             // Item1 true means trusted connection, so user and password are disabled. SelectedItem
             // must be non-null, so DataSource has to be set before this runs.
-            bool enabled = !(cbLogonType.SelectedItem as Shared.Tuple<bool, string>).Item1;
+            bool enabled = !(cbLogonType.SelectedItem as Tuple<bool, string>).Item1;
             edtUser.Enabled = enabled;
             edtPassword.Enabled = enabled;
 		}

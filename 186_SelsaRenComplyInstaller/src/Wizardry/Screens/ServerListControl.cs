@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using SelsaRen.Comply.Installer.Wizardry.Base;
 using SelsaRen.Comply.Installer.Installation;
-using SelsaRen.Comply.Installer.Wizardry.Forms;
-using SelsaRen.Comply.Installer.Installation.SystemManagement;
 using SelsaRen.Comply.Installer.Installation.Enums;
 using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.Installer.Wizardry.Resources;
@@ -311,15 +309,15 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
         {
             // Auditing is tested first, so an install type with both the Auditing and Central
             // flags loads instances with false. A type with neither flag throws.
-            if (EnumHelper.HasFlag(Model.InstallerOptions.InstallType, InstallType.InstallAuditing))
+            if (Model.InstallerOptions.InstallType.HasFlag(InstallType.InstallAuditing))
             {
                 Model.LoadAvailableInstances(false);
             }
-            else if (EnumHelper.HasFlag(Model.InstallerOptions.InstallType, InstallType.InstallCentral))
+            else if (Model.InstallerOptions.InstallType.HasFlag(InstallType.InstallCentral))
             {
                 Model.LoadAvailableInstances(true);
             }
-            else if (EnumHelper.HasFlag(Model.InstallerOptions.InstallType, InstallType.InstallAuditing))
+            else if (Model.InstallerOptions.InstallType.HasFlag(InstallType.InstallAuditing))
             {
                 Model.LoadInstalledInstances(false);
             }
@@ -375,15 +373,15 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
             // DisplayMember and ValueMember.
             cboSqlServerInstance.DataSource = Model.Servers;
 
-            DataBindingTools.AddBinding<CheckBox, InstallerOptions>(chkAuditCentral, p => p.Checked, Model.InstallerOptions, p => p.AuditCentralComplyInstance);
+            Gui.Utils.AddBinding<CheckBox, InstallerOptions>(chkAuditCentral, p => p.Checked, Model.InstallerOptions, p => p.AuditCentralComplyInstance);
 
             // This is assigned before binding so the text box starts from the model port. It goes
             // through the setter, so a stored port outside 1024–65535 is shown but not written
             // back.
             PortAsString = Model.InstallerOptions.CentralInstancePort.ToString();
-            DataBindingTools.AddBinding<TextBox, ServerListControl>(txtCentralInstancePort, p => p.Text, this, p => p.PortAsString);
+            Gui.Utils.AddBinding<TextBox, ServerListControl>(txtCentralInstancePort, p => p.Text, this, p => p.PortAsString);
 
-            DataBindingTools.AddBinding<CheckBox, InstallerOptions>(chkAddFirewallException, p => p.Checked, Model.InstallerOptions, p => p.ShouldAddFirewallException);
+            Gui.Utils.AddBinding<CheckBox, InstallerOptions>(chkAddFirewallException, p => p.Checked, Model.InstallerOptions, p => p.ShouldAddFirewallException);
         }
 
         private void lnkAddCustom_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -7,12 +7,9 @@ using SelsaRen.Comply.Installer.Wizardry.Base;
 using SelsaRen.Comply.Installer.Installation;
 using Janus.Windows.GridEX.EditControls;
 using SelsaRen.Comply.Installer.Wizardry.Resources;
-using SelsaRen.Comply.Installer.Wizardry.Controls;
 using System.Management;
-using SelsaRen.Comply.Installer.Installation.SystemManagement;
 using SelsaRen.Comply.Installer.Installation.Enums;
 using SelsaRen.Comply.Installer.Installation.Model;
-using SelsaRen.Comply.Installer.Wizardry.Forms;
 using SelsaRen.Common.UI.Forms;
 
 namespace SelsaRen.Comply.Installer.Wizardry.Screens
@@ -244,9 +241,9 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
         {
             // The three boxes edit Model.InstallerOptions.Web directly. A blank domain is kept as
             // entered, as the label tells users who are not under a domain.
-            DataBindingTools.AddBinding<EditBox, WebCredentials>(edtUser, p => p.Text, Model.InstallerOptions.Web, p => p.Username);
-            DataBindingTools.AddBinding<EditBox, WebCredentials>(edtDomain, p => p.Text, Model.InstallerOptions.Web, p => p.Domain);
-            DataBindingTools.AddBinding<EditBox, WebCredentials>(edtPassword, p => p.Text, Model.InstallerOptions.Web, p => p.Password);
+            Gui.Utils.AddBinding<EditBox, WebCredentials>(edtUser, p => p.Text, Model.InstallerOptions.Web, p => p.Username);
+            Gui.Utils.AddBinding<EditBox, WebCredentials>(edtDomain, p => p.Text, Model.InstallerOptions.Web, p => p.Domain);
+            Gui.Utils.AddBinding<EditBox, WebCredentials>(edtPassword, p => p.Text, Model.InstallerOptions.Web, p => p.Password);
         }
 
         /// <summary>

@@ -5,11 +5,9 @@ using System.Reflection;
 using SelsaRen.Comply.Crd.Api;
 using SelsaRen.Comply.Reports;
 using SelsaRen.Comply.Shared;
-using SelsaRen.Comply.Shared.Dto.CRD;
 using SelsaRen.Comply.Shared.Types;
 using SelsaRen.Comply.Shared.Types.Entities;
-using SelsaRen.Comply.Shared.Types.Managers;
-using SelsaRen.Comply.Shared.Utility;
+using SelsaRen.Comply.Shared.Helpers;
 
 namespace SelsaRen.Comply.WebForms.Reports.Options
 {
@@ -59,7 +57,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 			{
 				var manager = SqlSettings.GetNewDbManager();
 				// The default source is matched by exact name "Current CRD".
-				manager.DataSources.AppendFilter(ds => ds.Name, EntitySetFilterConstants.Equals, "Current CRD");
+				manager.DataSources.AppendFilter(ds => ds.Name, EntitySetFilterConstants.Equal, "Current CRD");
 
 				var dataSource = manager.DataSources.FirstOrDefault();
 				// Throws when no such row exists; the catch below logs it and the method returns
@@ -83,7 +81,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 			// Reset clears filters left on this shared manager before the per-user filter is
 			// added.
 			manager.UserOptions.Reset();
-            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equals, Utils.GetCurrentUsername());
+            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Utils.GetCurrentUsername());
 			var user_options_db = manager.UserOptions.FirstOrDefault();
 
 
@@ -106,7 +104,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 		{
             manager = manager ?? SqlSettings.GetNewDbManager();
 			manager.UserOptions.Reset();
-            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equals, Utils.GetCurrentUsername());
+            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Utils.GetCurrentUsername());
 			var user_options_db = manager.UserOptions.FirstOrDefault();
 
 			if (user_options_db == null)
@@ -187,7 +185,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 		{
             manager = manager ?? SqlSettings.GetNewDbManager();
 			manager.UserOptions.Reset();
-            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equals, Utils.GetCurrentUsername());
+            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Utils.GetCurrentUsername());
 			var user_options_db = manager.UserOptions.FirstOrDefault();
 
 			if (user_options_db == null)
