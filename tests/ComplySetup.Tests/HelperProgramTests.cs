@@ -1,0 +1,57 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Reflection;
+using SelsaRen.Comply.UpdaterPostProcessor;
+using Xunit;
+
+namespace ComplySetup.Tests
+{
+	public class HelperProgramTests
+	{
+		private static int RunProgram(string exeName, params string[] args)
+		{
+			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exeName);
+			return (int)Assembly.LoadFrom(exe).EntryPoint.Invoke(null, new object[] { args });
+		}
+
+		[Fact]
+		public void UpgraderRefusesAMissingRepositoryName()
+		{
+			Assert.Equal(-1, RunProgram("SelsaRen.Audit.Upgrader.exe"));
+		}
+
+		[Fact]
+		public void InstallHelperReportsNothingInstalledOnACleanMachine()
+		{
+			Assert.Equal(0, RunProgram("SelsaRen.Comply.Install.Helper.exe"));
+		}
+
+		[Fact]
+		public void PostProcessorRunsTheInstallerConsoleOfTheUpdateFolder()
+		{
+			string localAppData = Path.Combine(Path.GetTempPath(), "ComplySetupTests" + Guid.NewGuid().ToString("N"));
+			string previous = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", localAppData);
+			try
+			{
+				using (var postProcessor = new PostProcessor())
+				{
+					Assert.Throws<Win32Exception>(() => postProcessor.Run());
+
+					string installerFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+						@"SelsaRen\SelsaRenComply\UpdateFiles\Installer");
+					Directory.CreateDirectory(installerFolder);
+					File.Copy("/bin/true", Path.Combine(installerFolder, "SelsaRen.Comply.Installer.Console.exe"));
+
+					postProcessor.Run();
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("XDG_DATA_HOME", previous);
+				Directory.Delete(localAppData, true);
+			}
+		}
+	}
+}
