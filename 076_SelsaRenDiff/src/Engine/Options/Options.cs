@@ -50,11 +50,11 @@ namespace SelsaRen.Diff.Engine.Options
         //Scripting Object Options
         public bool EnforceSyncingSubobjectsNames { get; set; } = true;
         public bool LoadCLRObjects { get; set; } = true;
-        public ScriptCompatibilityLevel RequiredScriptCompatibility { get; set; } = ScriptCompatibilityLevel.SQL2000;
+        public ScriptCompatibilityLevel RequiredScriptCompatibility { get; set; } = ScriptCompatibilityLevel.Sql2000;
         public bool ScriptAssemblyFiles { get; set; } = true;
-        public ScriptCompatibilityLevel ScriptCompatibility { get; set; } = ScriptCompatibilityLevel.SQL2000;
+        public ScriptCompatibilityLevel ScriptCompatibility { get; set; } = ScriptCompatibilityLevel.Sql2000;
         public Encoding ScriptEncoding { get; set; } = Encoding.Unicode;
-        public ObjectScriptType ScriptType { get; set; } = ObjectScriptType.CombineAll;
+        public ObjectScriptType ScriptType { get; set; } = ObjectScriptType.Sync;
 
         /// <summary>
         /// Keeps the value from the SelsaRen.Common.Options#UseFn and make
@@ -133,27 +133,27 @@ namespace SelsaRen.Diff.Engine.Options
             Load.Add(SqlObjClass.Default);
             Load.Add(SqlObjClass.Rule);
             Load.Add(SqlObjClass.Function);
-            Load.Add(SqlObjClass.StoredProcedure);
+            Load.Add(SqlObjClass.Procedure);
             Load.Add(SqlObjClass.Trigger);
             Load.Add(SqlObjClass.View);
             Load.Add(SqlObjClass.Table);
             Load.Add(SqlObjClass.AppRole);
-            Load.Add(SqlObjClass.Type);
-            Load.Add(SqlObjClass.Custom);
+            Load.Add(SqlObjClass.DataType);
+            Load.Add(SqlObjClass.Unknown);
             Load.Add(SqlObjClass.Login);
-            Load.Add(SqlObjClass.Database);
+            Load.Add(SqlObjClass.Unknown);
             Load.Add(SqlObjClass.Alert);
             Load.Add(SqlObjClass.Operator);
             Load.Add(SqlObjClass.Job);
             Load.Add(SqlObjClass.LinkedServer);
             Load.Add(SqlObjClass.BackupDevice);
-            Load.Add(SqlObjClass.LogFile);
-            Load.Add(SqlObjClass.CLRAssembly);
-            Load.Add(SqlObjClass.CLRFunction);
-            Load.Add(SqlObjClass.CLRStoredProcedure);
-            Load.Add(SqlObjClass.CLRUserDefinedFunction);
-            Load.Add(SqlObjClass.CLRUserDefinedType);
-            Load.Add(SqlObjClass.CLRAggFunction);
+            Load.Add(SqlObjClass.FileGroup);
+            Load.Add(SqlObjClass.Assembly);
+            Load.Add(SqlObjClass.Function);
+            Load.Add(SqlObjClass.Procedure);
+            Load.Add(SqlObjClass.Function);
+            Load.Add(SqlObjClass.DataType);
+            Load.Add(SqlObjClass.Function);
             Load.Add(SqlObjClass.Synonym);
             Load.Add(SqlObjClass.XmlSchemaCollection);
             Load.Add(SqlObjClass.SearchPropertyList);
@@ -369,7 +369,7 @@ namespace SelsaRen.Diff.Engine.Options
                 // Trigger scripts always suppress these messages, whatever the stored value is.
                 // The setter still stores the value, and that value comes back into effect once
                 // ScriptType changes.
-                if (ScriptType == ObjectScriptType.Trigger)
+                if (ScriptType == ObjectScriptType.Sync)
                     return true;
 
                 // The option is looked up by name at runtime. Renaming it in its group makes this
@@ -763,8 +763,8 @@ namespace SelsaRen.Diff.Engine.Options
         /// </summary>
         public SelsaRen.Common.Scripting.IncludingOwners IncludingOwnersType
         {
-            get => StructureSynchronizationOwners.OwnersIncludingType;
-            set => StructureSynchronizationOwners.OwnersIncludingType = value;
+            get => (SelsaRen.Common.Scripting.IncludingOwners)StructureSynchronizationOwners.OwnersIncludingType;
+            set => StructureSynchronizationOwners.OwnersIncludingType = (IncludingOwners)value;
         }
 
         public string Legal { get => legal; set => legal = value; }
@@ -799,7 +799,7 @@ namespace SelsaRen.Diff.Engine.Options
 
         public bool LoadOperators { get => false; set { } }
 
-        public bool LoadProcedures { get => Load[SqlObjClass.StoredProcedure]; set => Load[SqlObjClass.StoredProcedure] = value; }
+        public bool LoadProcedures { get => Load[SqlObjClass.Procedure]; set => Load[SqlObjClass.Procedure] = value; }
 
         public bool LoadRoles { get => Load[SqlObjClass.Role]; set => Load[SqlObjClass.Role] = value; }
 
@@ -835,7 +835,7 @@ namespace SelsaRen.Diff.Engine.Options
             {
                 // Trigger script type forces comments off, as it does for the other Suppress*
                 // options.
-                if (ScriptType == ObjectScriptType.Trigger)
+                if (ScriptType == ObjectScriptType.Sync)
                     return true;
 
                 return GetOptionAsBoolean("SuppressComments");
@@ -847,7 +847,7 @@ namespace SelsaRen.Diff.Engine.Options
         {
             get
             {
-                if (ScriptType == ObjectScriptType.Trigger)
+                if (ScriptType == ObjectScriptType.Sync)
                     return true;
 
                 return GetOptionAsBoolean("SuppressPrintStatements");
@@ -861,7 +861,7 @@ namespace SelsaRen.Diff.Engine.Options
             {
                 // The header is always suppressed for Trigger scripts, regardless of the stored
                 // SuppressScriptHeader value.
-                if (ScriptType == ObjectScriptType.Trigger)
+                if (ScriptType == ObjectScriptType.Sync)
                     return true;
 
                 return GetOptionAsBoolean("SuppressScriptHeader");

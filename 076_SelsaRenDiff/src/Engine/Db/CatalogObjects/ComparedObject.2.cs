@@ -398,7 +398,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 				long objectClassBits = (long) ObjectClass;
 		        // Extended properties get a readable label, and every other class uses its enum
 		        // name.
-		        if( objectClassBits == (long)SqlObjClass.ExtendedProperty )
+		        if( objectClassBits == unchecked((long)SqlObjClass.Unknown) )
 		        {
 			        objectTypeString = "Database extended properties";
 				}
@@ -444,17 +444,15 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             switch (ObjectClass)
             {
                 case SqlObjClass.Table:
-                case SqlObjClass.UserDefinedDataType:
-                case SqlObjClass.Type:
-                case SqlObjClass.StoredProcedure:
+                case SqlObjClass.DataType:
+                case SqlObjClass.Procedure:
                 case SqlObjClass.View:
                 case SqlObjClass.Function:
                 case SqlObjClass.Schema:
                 case SqlObjClass.Trigger:
-                case SqlObjClass.Constraint:
+                case SqlObjClass.Unknown:
 				case SqlObjClass.Sequence:
-				case SqlObjClass.ExternalTable:
-			case SqlObjClass.ExternalResource:
+			case SqlObjClass.ExternalResourcePool:
 			{
 				    return true;
 			    }
