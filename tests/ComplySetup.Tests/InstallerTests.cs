@@ -1,5 +1,7 @@
 using System;
 using System.Globalization;
+using System.IO;
+using System.Reflection;
 using System.Threading;
 using SelsaRen.Comply.Installer.CommandLineInterface;
 using SelsaRen.Comply.Installer.CommandLineInterface.Options;
@@ -64,7 +66,10 @@ namespace ComplySetup.Tests
 			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
 			try
 			{
-				Assert.Equal(ProductInstallerConsole.DefaultExitCodeFail, ProductInstallerConsole.Main(new[] { "Install", "--IsSilent" }));
+				string console = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelsaRen.Comply.Installer.Console.exe");
+				object exitCode = Assembly.LoadFrom(console).EntryPoint.Invoke(null, new object[] { new[] { "Install", "--IsSilent" } });
+
+				Assert.Equal(ProductInstallerConsole.DefaultExitCodeFail, exitCode);
 			}
 			finally
 			{
