@@ -170,14 +170,6 @@ namespace SelsaRen.Comply
 			return SqlInstanceName;
 		}
 
-        /// <summary>
-        /// A Windows-authenticated session on the instance, like AsConnectionString.
-        /// </summary>
-        public Common.Db.CurrentSession GetCurrentSession()
-        {
-            return new Common.Db.CurrentSession(AccessName, "master", true, null, null);
-        }
-
         public string AsConnectionString(string databaseName = null) 
 		{
 			var connectionStringBuilder = new SqlConnectionStringBuilder

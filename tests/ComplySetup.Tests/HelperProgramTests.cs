@@ -22,6 +22,14 @@ namespace ComplySetup.Tests
 		}
 
 		[Fact]
+		public void DistributedConsoleRefusesMissingOrBadArgumentsWithMinusOne()
+		{
+			string exe = "SelsaRen.Comply.Processor.Distributed.Console.exe";
+			Assert.Equal(-1, RunProgram(exe, "HOST", "folder", "central"));
+			Assert.Equal(-1, RunProgram(exe, "HOST", "folder", "central", "0"));
+		}
+
+		[Fact]
 		public void InstallHelperReportsNothingInstalledOnACleanMachine()
 		{
 			Assert.Equal(0, RunProgram("SelsaRen.Comply.Install.Helper.exe"));

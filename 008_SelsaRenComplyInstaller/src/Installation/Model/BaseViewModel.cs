@@ -65,7 +65,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model
             // there. When both flags are present, only the first check runs.
             if (InstallerOptions.InstallType.HasFlag(InstallType.InstallCentral) || InstallerOptions.InstallType.HasFlag(InstallType.InstallAuditing))
             {
-                if (!Utils.CheckConnectionAndSqlUserIsSysAdmin(new InstanceName(InstallerOptions.Session.ServerName, false, null).GetCurrentSession()))
+                if (!Utils.CheckConnectionAndSqlUserIsSysAdmin(new InstanceName(InstallerOptions.Session.ServerName, false, null)))
                 {
                     return string.Format(InstallerStrings.CredentialsInsuficiantRightsForSqlServer,
                         InstallerOptions.Session.ServerName);

@@ -55,7 +55,7 @@ namespace SelsaRen.Comply.Installer.Installation.Upgrade
             var instancesWithNonsysadminSqlUser = new List<InstanceName>();
             foreach (var instanceData in instances)
             {
-                var isUserSysAdmin = Utils.CheckConnectionAndSqlUserIsSysAdmin(instanceData.Instance.Name.GetCurrentSession());
+                var isUserSysAdmin = Utils.CheckConnectionAndSqlUserIsSysAdmin(instanceData.Instance.Name);
                 if (!isUserSysAdmin)
                 {
                     instancesWithNonsysadminSqlUser.Add(instanceData.Instance.Name);

@@ -159,7 +159,7 @@ namespace SelsaRen.Comply.Installer.Installation.Upgrade
             var notSysadmins = new List<InstanceName>();
             foreach (var instance in instances)
             {
-                var isSysAdmin = Utils.CheckConnectionAndSqlUserIsSysAdmin(instance.GetCurrentSession());
+                var isSysAdmin = Utils.CheckConnectionAndSqlUserIsSysAdmin(instance);
                 if (!isSysAdmin)
                 {
                     notSysadmins.Add(instance);

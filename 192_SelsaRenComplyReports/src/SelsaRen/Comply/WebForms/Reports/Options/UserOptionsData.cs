@@ -81,7 +81,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 			// Reset clears filters left on this shared manager before the per-user filter is
 			// added.
 			manager.UserOptions.Reset();
-            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Utils.GetCurrentUsername());
+            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Shared.Helpers.Utils.GetCurrentUsername());
 			var user_options_db = manager.UserOptions.FirstOrDefault();
 
 
@@ -90,7 +90,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 			if(user_options_db == null) {
 				user_options_db = new UserOptionsEntity();
                 user_options_db.Id = System.Guid.NewGuid();
-                user_options_db.UserName = Utils.GetCurrentUsername();
+                user_options_db.UserName = Shared.Helpers.Utils.GetCurrentUsername();
 				manager.UserOptions.Add(user_options_db);
 			}
 
@@ -104,7 +104,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 		{
             manager = manager ?? SqlSettings.GetNewDbManager();
 			manager.UserOptions.Reset();
-            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Utils.GetCurrentUsername());
+            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Shared.Helpers.Utils.GetCurrentUsername());
 			var user_options_db = manager.UserOptions.FirstOrDefault();
 
 			if (user_options_db == null)
@@ -185,7 +185,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 		{
             manager = manager ?? SqlSettings.GetNewDbManager();
 			manager.UserOptions.Reset();
-            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Utils.GetCurrentUsername());
+            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Shared.Helpers.Utils.GetCurrentUsername());
 			var user_options_db = manager.UserOptions.FirstOrDefault();
 
 			if (user_options_db == null)
