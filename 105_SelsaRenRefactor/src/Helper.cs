@@ -17,7 +17,7 @@ using SelsaRen.Common.Refactoring.Errors;
 using SelsaRen.Common.Refactoring.Types;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.UI;
-using SelsaRen.Refactor.Forms.Refactor.SafeRenameFormDX;
+using SelsaRen.Refactor.Forms.Refactor;
 using SelsaRen.Refactor.Properties;
 
 namespace SelsaRen.Refactor

@@ -1,6 +1,7 @@
 using System;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Misc;
+using Logging = SelsaRen.Common.Logging.Logging;
 
 namespace SelsaRen.Refactor
 {
