@@ -9,6 +9,14 @@ namespace SelsaRen.Common.UI
 {
     public static class ErrorHandlingSupport
     {
+        public static bool AllowTerminateApplication { get; set; } = true;
+
+        public static void DisplayException(Exception exception, bool showReport, string options, string forumLink, string extraInfo)
+        {
+            Logger.Info("{0}{1}{2}", extraInfo, Environment.NewLine, options);
+            HandleCrash(null, exception, AllowTerminateApplication);
+        }
+
         /// <summary>
         /// Each step is wrapped so a logging or packing failure cannot stop the rest; by default
         /// the process is then killed without running finally blocks or shutdown code.
