@@ -8,6 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using SelsaRen.Common.Logging;
+using SelsaRen.Defrag.Shared.Services;
 using SelsaRen.Discover.UI;
 using SelsaRen.Discover.UI.Classes;
 using SelsaRen.Discover.UI.Helpers;

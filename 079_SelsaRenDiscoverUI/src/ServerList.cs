@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Xml.Serialization;
 using SelsaRen.Common.Logging;
+using SelsaRen.Defrag.Shared.Services;
 using SelsaRen.Discover.UI;
 using SelsaRen.Discover.UI.Classes;
 using SelsaRen.Discover.UI.Helpers;

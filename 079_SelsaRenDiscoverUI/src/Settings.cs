@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Xml.Serialization;
 using SelsaRen.Common.Logging;
+using SelsaRen.Defrag.Shared.Services;
 using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Common.UI;
 using SelsaRen.Discover.UI;

@@ -74,7 +74,7 @@ namespace SelsaRen.Discover.UI.Classes
         {
             get
             {
-                if (Type == InstanceType.SQLServer)
+                if (Type == InstanceType.SqlServer)
                     return VName;
                 return "";
             }
