@@ -154,6 +154,10 @@ namespace SelsaRen.Common.Cli
 
         protected virtual void OnWriteReturnCodes(){}
 
+        protected virtual string AppOptionsAsString => string.Empty;
+
+        protected virtual string ProductSupportForum => string.Empty;
+
         /// <summary>
         /// Prints the header.
         /// </summary>
