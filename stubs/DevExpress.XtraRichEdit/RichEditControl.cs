@@ -82,6 +82,7 @@ namespace DevExpress.XtraRichEdit
     {
         internal RichEditViews(RichTextBox box) { SimpleView = new SimpleView(box); }
         public SimpleView SimpleView { get; }
+        public DraftView DraftView { get; } = new DraftView();
     }
 
     public class PopupMenuShowingEventArgs : EventArgs
@@ -108,6 +109,21 @@ namespace DevExpress.XtraRichEdit
 
         public Document Document { get; }
         public RichEditControlOptions Options { get; }
+
+        private string m_htmlText = string.Empty;
+
+        /// <summary>The document as HTML: the markup is kept and its text (tags removed, entities decoded) is shown.</summary>
+        public string HtmlText
+        {
+            get { return m_htmlText; }
+            set
+            {
+                m_htmlText = value ?? string.Empty;
+                string text = System.Text.RegularExpressions.Regex.Replace(m_htmlText, @"<br\s*/?>|</p>|</div>", "\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                text = System.Text.RegularExpressions.Regex.Replace(text, "<[^>]*>", string.Empty);
+                Text = System.Net.WebUtility.HtmlDecode(text);
+            }
+        }
         public RichEditViews Views { get; }
         public RichEditAppearance Appearance { get; } = new RichEditAppearance();
         public RichEditViewType ActiveViewType { get; set; }
