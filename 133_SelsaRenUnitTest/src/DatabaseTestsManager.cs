@@ -7,7 +7,6 @@ using SelsaRen.UnitTest.Interfaces;
 using SelsaRen.UnitTest.Interfaces.Providers;
 using SelsaRen.UnitTest.Objects;
 using SelsaRen.UnitTest.Properties;
-using SelsaRen.UnitTest.Utility.ProjectUtils;
 using SelsaRen.UnitTest.Utility.UnitTestsOutput;
 using SelsaRen.UnitTest.Utility;
 using System;
@@ -155,7 +154,7 @@ GO";
             test.State = State.Waiting;
             listener.HandleStateChanged(test);
 
-            return new ExecResult(test.Run(m_testsDataProvider, listener));
+            return new ExecResult(test.Run(m_testsDataProvider, listener), null);
         }
 
         public string GetTestClassContent(TestClassObject testClass, out string error)

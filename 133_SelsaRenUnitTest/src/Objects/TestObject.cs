@@ -69,8 +69,8 @@ namespace SelsaRen.UnitTest.Objects
                 TestClass.Name, 
                 Name);
             State = result.Success 
-                ? State.Successfull 
-                : State.Failed;
+                ? State.Success
+                : State.Failure;
             listener.HandleStateChanged(this);
             
             var message = (result.Success) 

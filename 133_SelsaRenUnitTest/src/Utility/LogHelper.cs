@@ -102,7 +102,7 @@ namespace SelsaRen.UnitTest.Utility
                 Logger.LogFolder = GetLogFolder();
                 Logger.LogFileName = LogFilename;
                 Logger.MaxLogSize = 5242880; //5MB
-                Logger.Level = LoggingLevel.INFORMATION;
+                Logger.Level = LoggingLevel.Information;
             }
         }
     }

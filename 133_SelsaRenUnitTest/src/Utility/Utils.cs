@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Data.SqlClient;
+using SelsaRen.UnitTest.Data.Common;
 using SelsaRen.UnitTest.Data.Result;
 using SelsaRen.UnitTest.Properties;
 
@@ -35,7 +36,7 @@ namespace SelsaRen.UnitTest.Utility
             }
         }
 
-        internal static SqlResult ConvertToSqlResult(SqlException ex)
+        internal static SqlResult ConvertToSqlResult(this SqlException ex)
         {
             // -2 is the client timeout number; -1, 2 and 53 are connection failures and map to
             // NotAvailable.

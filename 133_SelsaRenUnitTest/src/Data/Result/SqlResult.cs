@@ -7,6 +7,14 @@ namespace SelsaRen.UnitTest.Data.Result
     /// </summary>
     public class SqlResult : SqlResult<string>
     {
+        public enum ErrorCodes
+        {
+            UnknownError = 1,
+            TestListIsEmpty = 201,
+            TestMustBelongToSameDatabase = 202,
+            UnableToMergeXmlOutput = 203
+        }
+
         /// <summary>
         /// Initialize a new instance of the <see cref="T:SqlResult" /> class with given data.
         /// </summary>

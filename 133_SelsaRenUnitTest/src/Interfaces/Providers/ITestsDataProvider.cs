@@ -43,7 +43,7 @@ namespace SelsaRen.UnitTest.Interfaces.Providers
         /// <summary>
         /// The fail flag is passed into the new test's creation.
         /// </summary>
-        bool CreateTest(string connectionString, string databaseName, string className, string testName, out string error, bool fail);
+        bool CreateTest(string connectionString, string databaseName, string className, string testName, out string error, bool fail = false);
         bool RenameClass(string connectionString, string databaseName, string oldName, string newName, out string error);
         bool RenameTest(string connectionString, string databaseName, string className, string oldName, string newName, out string error);
         /// <summary>
