@@ -698,11 +698,11 @@ namespace SelsaRen.UnitTest.Data.Providers
                 }
                 else if (template.EndsWith("\nEND\r\n", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    index = template.Length - "\nEND".Length;
+                    index = template.Length - "\nEND\r\n".Length;
                 }
                 else if (template.EndsWith("\nEND\n", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    index = template.Length - "\nEND".Length;
+                    index = template.Length - "\nEND\n".Length;
                     lineEnd = false;
                 }
                 else
@@ -714,7 +714,7 @@ namespace SelsaRen.UnitTest.Data.Providers
 
                 string statement = "EXEC tSQLt.Fail 'Test failed';";
 
-                template = template.Insert(index - 1, string.Format("{0}{1}", statement, lineEnd ? "\r\n" : "\n"));
+                template = template.Insert(index + 1, string.Format("{0}{1}", statement, lineEnd ? "\r\n" : "\n"));
             }
 
             string query = string.Format(template, testClassName, testName);

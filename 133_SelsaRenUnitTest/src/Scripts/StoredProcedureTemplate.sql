@@ -1,0 +1,10 @@
+CREATE PROCEDURE [{0}].[{1}]
+AS
+BEGIN
+    --Assemble
+
+    --Act
+
+    --Assert
+
+END
