@@ -330,7 +330,7 @@ namespace SelsaRen.UnitTest.Utility.UnitTestsOutput
         /// </summary>
         public static bool AppendToXml(xDocument xmlDoc, TestObject test, ExecResultState state, string message)
         {
-            var xmlTestSuites = xmlDoc.Element(NODE_TESTSUITES);
+            var xmlTestSuites = xmlDoc.Root.Element(NODE_TESTSUITES) ?? xmlDoc.Element(NODE_TESTSUITES);
             if (xmlTestSuites == null)
             {
                 LogHelper.LogWarning("One of root nodes not found for AppendToXml");
