@@ -584,10 +584,122 @@ namespace SelsaRen.Common.Scripting
             }
         }
 
+        /// <summary>
+        /// The loaded model as XML: the database description (its version and server attributes
+        /// read by the snapshot header scan), then one element per object
+        /// collection holding each object in its own XML form, wrapped in an Object element that
+        /// names its type. Setting it clears the model and rebuilds it from such a document.
+        /// </summary>
         public XmlDocument AsXml
         {
-            get { return null; }
-            set { }
+            get
+            {
+                XmlDocument document = new XmlDocument();
+                using (XmlWriter writer = document.CreateNavigator().AppendChild())
+                {
+                    writer.WriteStartElement("Scripting");
+                    writer.WriteStartElement("database");
+                    writer.WriteAttributeString("dbname", Description.Name);
+                    writer.WriteAttributeString("dbversion", Description.Version.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    writer.WriteAttributeString("serverversion", Description.ServerVersion.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    writer.WriteAttributeString("servername", Description.ServerName);
+                    foreach (System.Reflection.PropertyInfo property in GetDescriptionXmlProperties())
+                    {
+                        object value = property.GetValue(Description, null);
+                        if (value != null)
+                            writer.WriteElementString(property.Name, Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
+                    }
+                    writer.WriteEndElement();
+                    foreach (KeyValuePair<string, ObjectsCollection> pair in GetXmlCollections())
+                    {
+                        if (pair.Value.Count == 0)
+                            continue;
+                        writer.WriteStartElement(pair.Key);
+                        foreach (object item in pair.Value)
+                        {
+                            SqlObject obj = item as SqlObject;
+                            if (obj == null)
+                                continue;
+                            writer.WriteStartElement("Object");
+                            writer.WriteAttributeString("type", obj.GetType().FullName);
+                            obj.ToXml(writer);
+                            writer.WriteEndElement();
+                        }
+                        writer.WriteEndElement();
+                    }
+                    writer.WriteEndElement();
+                }
+                return document;
+            }
+            set
+            {
+                if (value == null || value.DocumentElement == null || value.DocumentElement.Name != "Scripting")
+                    throw new FormatException("The document is not a scripting snapshot.");
+                Free();
+                XmlElement description = value.DocumentElement["database"];
+                if (description != null)
+                {
+                    foreach (System.Reflection.PropertyInfo property in GetDescriptionXmlProperties())
+                    {
+                        XmlNode node = description[property.Name];
+                        if (node == null)
+                            continue;
+                        Type type = property.PropertyType;
+                        property.SetValue(Description, type.IsEnum
+                            ? Enum.Parse(type, node.InnerText)
+                            : Convert.ChangeType(node.InnerText, type, System.Globalization.CultureInfo.InvariantCulture), null);
+                    }
+                }
+                XmlSerializationHelper.SetActiveScripting(this);
+                Dictionary<string, ObjectsCollection> collections = GetXmlCollections();
+                foreach (XmlNode collectionNode in value.DocumentElement.ChildNodes)
+                {
+                    ObjectsCollection collection;
+                    if (collectionNode.NodeType != XmlNodeType.Element || !collections.TryGetValue(collectionNode.Name, out collection))
+                        continue;
+                    foreach (XmlNode objectNode in collectionNode.ChildNodes)
+                    {
+                        XmlElement element = objectNode as XmlElement;
+                        if (element == null || element.FirstChild == null)
+                            continue;
+                        Type type = typeof(SqlObject).Assembly.GetType(element.GetAttribute("type"));
+                        if (type == null || !typeof(SqlObject).IsAssignableFrom(type))
+                            throw new FormatException("Unknown object type " + element.GetAttribute("type"));
+                        SqlObject obj = (SqlObject)Activator.CreateInstance(type, true);
+                        obj.Formater = FormatProvider;
+                        using (XmlReader reader = new XmlNodeReader(element.FirstChild))
+                        {
+                            reader.MoveToContent();
+                            obj.FromXml(reader);
+                        }
+                        if (collection is SqlObjectsCollection)
+                            ((SqlObjectsCollection)collection).Add(obj);
+                        else
+                            collection.Add(obj.Id, obj);
+                        topObjects[obj.Id] = obj;
+                        objects[obj.Key] = obj;
+                    }
+                }
+            }
+        }
+
+        private static System.Reflection.PropertyInfo[] GetDescriptionXmlProperties()
+        {
+            return Array.FindAll(typeof(DbDescription).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance),
+                p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 &&
+                     (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string)));
+        }
+
+        private Dictionary<string, ObjectsCollection> GetXmlCollections()
+        {
+            Dictionary<string, ObjectsCollection> result = new Dictionary<string, ObjectsCollection>();
+            foreach (KeyValuePair<SqlObjClass, ObjectsCollection> pair in CollectionsByObjectClass)
+                if (!result.ContainsValue(pair.Value))
+                    result.Add(pair.Key.ToString(), pair.Value);
+            foreach (SqlObjectsCollection collection in new SqlObjectsCollection[] { tableTypeObjects, exProperties, permissions, securityPolicies,
+                externalResourcePools, databaseScopedCredentials, alerts, jobs, jobHistories, serverRoles, operators, backupDevices, linkedServers, logins })
+                result.Add(collection.Caption.Replace(" ", string.Empty), collection);
+            return result;
         }
 
         public IObjectsCollection Tables => tables;
