@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using SelsaRen.Complete.Forms;
 using SelsaRen.Complete.Helpers;
 using SelsaRen.Common.UI.Forms;
 
@@ -157,7 +156,7 @@ namespace SelsaRen.Complete.AutoReplacement
 
         public static DialogResult ShowReplacementDialog(IWin32Window parent, string replace)
         {
-            Replacement replacementDialog = new Replacement(replace);
+            AssignAutoReplacements replacementDialog = new AssignAutoReplacements(replace);
             return replacementDialog.ShowDialog(parent);
         }
 
