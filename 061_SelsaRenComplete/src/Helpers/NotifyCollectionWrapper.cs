@@ -9,7 +9,7 @@ using SelsaRen.Common.Formatting.CodeStructureView;
 
 namespace SelsaRen.Complete.Helpers
 {
-    internal class NotifyCollectionWrapper : INotifyCollection
+    internal class NotifyCollectionWrapper : INotifyCollection, IWeakEventListener
     {
         #region Events
         public event NotifyCollectionChangedEventHandler CollectionChanged
