@@ -310,13 +310,13 @@ namespace SelsaRen.SourceControl.SC.Interfaces
                     // Convert modification type into appropriate string
                     switch (pair.Value)
                     {
-                        case CommitChangeType.ADD:
+                        case CommitChangeType.Add:
                             sModificationType = "Add";
                             break;
-                        case CommitChangeType.EDIT:
+                        case CommitChangeType.Modify:
                             sModificationType = "Modify";
                             break;
-                        case CommitChangeType.DELETE:
+                        case CommitChangeType.Delete:
                             sModificationType = "Delete";
                             break;
                         default:

@@ -1,5 +1,6 @@
 using System;
 using SelsaRen.SourceControl.SC.Interfaces;
+using SelsaRen.SourceControl.SC.Utility;
 
 namespace SelsaRen.SourceControl.SC.Interfaces
 {

@@ -1,0 +1,17 @@
+// Missing from the first commit: the exception the gen-A layer throws for a failed repository response, written from its callers.
+using System;
+using SelsaRen.Common.SourceControl.Interfaces;
+
+namespace SelsaRen.SourceControl.SC.Interfaces
+{
+    public class SourceControlOperationFailedException : Exception
+    {
+        public SourceControlOperationFailedException(ISourceControlResponse response)
+            : base(string.IsNullOrEmpty(response.ErrorDisplayMessage) ? response.ErrorMessage : response.ErrorDisplayMessage)
+        {
+            Response = response;
+        }
+
+        public ISourceControlResponse Response { get; private set; }
+    }
+}

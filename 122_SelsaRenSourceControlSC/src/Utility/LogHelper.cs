@@ -1,0 +1,25 @@
+// Missing from the first commit: the gen-A logging helper, written from its callers over the core library's Logger.
+using System;
+using SelsaRen.Common.Logging;
+
+namespace SelsaRen.SourceControl.SC.Utility
+{
+    public static class LogHelper
+    {
+        public static void LogInformation(string message)
+        {
+            Logger.Info("{0}", message);
+        }
+
+        public static void LogWarning(string message)
+        {
+            Logger.Warning("{0}", message);
+        }
+
+        public static void LogException(string message, Exception exception)
+        {
+            Logger.Error("{0}", message);
+            Logger.Exception(exception);
+        }
+    }
+}
