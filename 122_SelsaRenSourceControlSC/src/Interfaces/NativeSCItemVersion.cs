@@ -1,6 +1,5 @@
 using System;
 using SelsaRen.SourceControl.SC.Interfaces;
-using SelsaRen.SourceControl.SC.Utility;
 
 namespace SelsaRen.SourceControl.SC.Interfaces
 {

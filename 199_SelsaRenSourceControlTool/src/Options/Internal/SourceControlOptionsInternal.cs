@@ -1,7 +1,6 @@
 using SelsaRen.Common.Controls;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.SC;
-using SelsaRen.SourceControlTool.Enums;
 using SelsaRen.SourceControlTool.Options.Design;
 using SelsaRen.SourceControlTool.Options.Wrapper;
 using System.Xml.Serialization;

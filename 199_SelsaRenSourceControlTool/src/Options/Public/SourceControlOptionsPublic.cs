@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 using SelsaRen.SourceControlTool.Annotations;
-using SelsaRen.SourceControlTool.Master;
 using SelsaRen.SourceControlTool.Options.Design;
 
 namespace SelsaRen.SourceControlTool.Options.Public

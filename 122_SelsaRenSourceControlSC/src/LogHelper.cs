@@ -2,10 +2,18 @@
 using System;
 using SelsaRen.Common.Logging;
 
-namespace SelsaRen.SourceControl.SC.Utility
+namespace SelsaRen.SourceControl.SC
 {
     public static class LogHelper
     {
+        /// <summary>
+        /// The folder that holds the add-in's settings and its log files.
+        /// </summary>
+        public static string GetSettingsFolder()
+        {
+            return Logger.LogFolder;
+        }
+
         public static void LogInformation(string message)
         {
             Logger.Info("{0}", message);

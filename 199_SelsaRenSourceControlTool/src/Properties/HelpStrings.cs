@@ -1,0 +1,40 @@
+// Missing from the first commit: the help-link resource class with the members the code reads (its values are lost; the resource is embedded empty).
+namespace SelsaRen.SourceControlTool.Properties
+{
+    internal static class HelpStrings
+    {
+        private static global::System.Resources.ResourceManager s_resourceManager;
+
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (s_resourceManager == null)
+                {
+                    s_resourceManager = new global::System.Resources.ResourceManager("SelsaRen.SourceControlTool.Properties.HelpStrings", typeof(HelpStrings).Assembly);
+                }
+                return s_resourceManager;
+            }
+        }
+
+        internal static string CONTACT_US_URL
+        {
+            get { return ResourceManager.GetString("CONTACT_US_URL"); }
+        }
+
+        internal static string HELP_ONLINE_LOCATION
+        {
+            get { return ResourceManager.GetString("HELP_ONLINE_LOCATION"); }
+        }
+
+        internal static string HELP_SUPPORT_CENTER
+        {
+            get { return ResourceManager.GetString("HELP_SUPPORT_CENTER"); }
+        }
+
+        internal static string PRODUCT_PAGE_URL
+        {
+            get { return ResourceManager.GetString("PRODUCT_PAGE_URL"); }
+        }
+    }
+}
