@@ -174,7 +174,7 @@ namespace SelsaRen.Common.UpdaterService
 			{
 				string directory = Path.Combine(
 					CommonSettings.UpdaterSettingsDirectory,
-                    ((IProductInfo)ProductInfo.Instance).ProductName.Replace(" ", string.Empty)
+                    ProductInfo.Instance.ProductName.Replace(" ", string.Empty)
 					);
 
 				if (!directory.EndsWith("\\"))

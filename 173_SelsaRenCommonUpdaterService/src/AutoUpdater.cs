@@ -18,7 +18,7 @@ namespace SelsaRen.Common.UpdaterService
 		    AutoUpdateWizard.CheckForUpdatesAtStart();
 	    }
 
-	    public static void CheckForUpdatesForAddinsAtStart(IWin32Window parent, Icon icon, IProductInfo productInfo)
+	    public static void CheckForUpdatesForAddinsAtStart(IWin32Window parent, Icon icon, Misc.IProductInfo productInfo)
 	    {
 		    AutoUpdateWizard.CheckForUpdatesForAddinsAtStart(parent, icon, productInfo);
 		}

@@ -70,7 +70,7 @@ namespace SelsaRen.Common.UpdaterService
                 {
                     string appData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
 
-                    m_baseFolder = Path.Combine(appData, IProductInfo.CompanyName);
+                    m_baseFolder = Path.Combine(appData, Misc.IProductInfo.CompanyName);
                 }
 
                 return m_baseFolder;

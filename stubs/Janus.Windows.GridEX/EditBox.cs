@@ -22,6 +22,8 @@ namespace Janus.Windows.GridEX.EditControls
 
 		public ControlStyle ControlStyle { get; } = new ControlStyle();
 
+		public bool ButtonEnabled { get; set; }
+
 		public System.Drawing.Color DisabledBackColor { get; set; }
 
 		public System.Drawing.Color DisabledForeColor { get; set; }

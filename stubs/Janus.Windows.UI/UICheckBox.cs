@@ -5,5 +5,8 @@ namespace Janus.Windows.EditControls
 {
 	public class UICheckBox : CheckBox
 	{
+		public bool ShowFocusRectangle { get; set; }
+		public bool UseThemes { get; set; }
+		public Janus.Windows.UI.VisualStyle VisualStyle { get; set; }
 	}
 }

@@ -1,6 +1,5 @@
 #region Apex using statements
 
-using SelsaRen.Common.Data;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Settings;
@@ -76,7 +75,7 @@ namespace SelsaRen.Common.UpdaterService.UI
                 #endregion
             }
         }
-        private AutoUpdateWizard(IProductInfo productInfo)
+        private AutoUpdateWizard(Misc.IProductInfo productInfo)
             : this(false)
         {
             m_displayName = productInfo.ProductName;
@@ -200,7 +199,7 @@ namespace SelsaRen.Common.UpdaterService.UI
             }
         }
 
-        public static void CheckForUpdatesForAddinsAtStart(IWin32Window parent, Icon icon, IProductInfo productInfo)
+        public static void CheckForUpdatesForAddinsAtStart(IWin32Window parent, Icon icon, Misc.IProductInfo productInfo)
         {
             using (var mutex = new MutexLock(MutexName))
             {
@@ -225,7 +224,7 @@ namespace SelsaRen.Common.UpdaterService.UI
             }
         }
 
-        public static void CheckUpdatesForAddin(IWin32Window parent, Icon icon, IProductInfo productInfo)
+        public static void CheckUpdatesForAddin(IWin32Window parent, Icon icon, Misc.IProductInfo productInfo)
         {
             using (MutexLock mutex = new MutexLock(MutexName))
             {

@@ -34,7 +34,7 @@ namespace SelsaRen.Common.UpdaterService.UI
             }
             catch (SystemException ex)
             {
-                Common.UI.Forms.MetroMessage.Exception(ex);
+                Common.UI.Forms.MetroMessage.Exception(null, ex);
             }
         }
 

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using SelsaRen.Common.Metro;
 using Janus.Windows.UI;
-using Janus.Windows.UI.Dock;
 
 namespace SelsaRen.Common.UpdaterService.UI
 {

@@ -60,7 +60,7 @@ namespace SelsaRen.Common.UpdaterService.UI
                 if(chkUseDefault.Checked==false && string.IsNullOrEmpty(proxy) == false && txtUserId.Text.Trim().Length == 0)
                 {
                     txtUserId.Focus();
-                    MetroMessage.Warning("Please specify 'Local Id'.",
+                    MetroMessage.Warning(this, "Please specify 'Local Id'.",
                         System.Windows.Forms.MessageBoxButtons.OK);
                     // Setting Cancel keeps the dialog open so the user can fill in the field;
                     // nothing is copied into the options on this path.

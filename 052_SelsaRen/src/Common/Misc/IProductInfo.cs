@@ -16,6 +16,16 @@ namespace SelsaRen.Common.Misc
 
         public abstract Version Version { get; }
 
+        public static string CompanyName
+        {
+            get { return "SelsaRen"; }
+        }
+
+        public virtual string UpdateManifestLocation
+        {
+            get { return null; }
+        }
+
         /// <summary>
         /// Returns full path to the application data folder + current SelsaRen product folder
         /// </summary>

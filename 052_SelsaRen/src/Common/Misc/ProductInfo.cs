@@ -124,6 +124,11 @@ namespace SelsaRen.Common.Misc
 
         public Version Version { get; private set; }
 
+        public string UpdateManifestLocation
+        {
+            get { return System.Configuration.ConfigurationManager.AppSettings["HttpManifestLocation"]; }
+        }
+
         /// <summary>
         /// Path of the local help file; null when the product has none, and online help is shown.
         /// </summary>

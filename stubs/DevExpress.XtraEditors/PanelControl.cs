@@ -1,0 +1,13 @@
+// Stand-in for the DevExpress XtraEditors panel: a plain WinForms Panel with the DevExpress border setting.
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public class PanelControl : Panel, ISupportInitialize
+    {
+        public new Controls.BorderStyles BorderStyle { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+}
