@@ -1,0 +1,2 @@
+// Namespaces that the files import and that hold nothing they use here.
+namespace SelsaRen.Common.Shared.Helpers { }
