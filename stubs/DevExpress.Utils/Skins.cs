@@ -14,7 +14,7 @@ namespace DevExpress.LookAndFeel
         Skin
     }
 
-    public class UserLookAndFeel
+    public class UserLookAndFeel : DevExpress.Skins.ISkinProvider
     {
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
 

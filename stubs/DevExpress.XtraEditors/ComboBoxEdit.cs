@@ -118,7 +118,7 @@ namespace DevExpress.XtraEditors
     }
     public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
 
-    public class ComboBoxEdit : ComboBox, IPopupControl
+    public class ComboBoxEdit : ComboBox, IPopupControl, BaseEdit
     {
         private readonly PopupListBoxForm m_popupWindow = new PopupListBoxForm();
         private bool m_droppingDown;

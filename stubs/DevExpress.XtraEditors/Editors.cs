@@ -110,7 +110,7 @@ namespace DevExpress.XtraEditors
 
     }
 
-    public class TextEdit : TextBox
+    public class TextEdit : TextBox, BaseEdit
     {
         private RepositoryItemTextEdit m_properties;
 
@@ -197,7 +197,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class CheckEdit : CheckBox
+    public class CheckEdit : CheckBox, BaseEdit
     {
         public bool AutoSizeInLayoutControl { get; set; }
         private bool m_settingGroup;

@@ -14,6 +14,16 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; }
         public UserLookAndFeel LookAndFeel { get; } = UserLookAndFeel.Default;
         public bool AllowFormSkin { get; set; }
+        public FormIconOptions IconOptions => new FormIconOptions(this);
+        protected virtual DevExpress.Skins.XtraForm.FormPainter CreateFormBorderPainter() { return new DevExpress.Skins.XtraForm.FormPainter(this, LookAndFeel); }
+    }
+
+    /// <summary>The form's icon, set through the form's own Icon.</summary>
+    public class FormIconOptions
+    {
+        private readonly Form m_form;
+        public FormIconOptions(Form form) { m_form = form; }
+        public Icon Icon { get { return m_form.Icon; } set { m_form.Icon = value; } }
     }
 
     public class XtraUserControl : UserControl

@@ -1,0 +1,22 @@
+// Stand-in for the DevExpress XtraBars bar manager and its dock controls: the manager keeps its form and dock controls; a dock control is an empty docked panel.
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars
+{
+    public class BarManager : Component, ISupportInitialize
+    {
+        public BarManager() { }
+        public BarManager(IContainer container) { container?.Add(this); }
+        public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
+        public Control Form { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class BarDockControl : Control
+    {
+        public BarManager Manager { get; set; }
+    }
+}
