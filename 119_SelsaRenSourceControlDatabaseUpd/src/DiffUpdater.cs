@@ -27,9 +27,9 @@ namespace SelsaRen.SourceControl.DatabaseUpdater
         public DiffUpdater(IScripting localScripting)
         {
             m_localScripting = localScripting;
-            // Every object the local scripting side emits is scripted as an alter only; this is
+            // Every object the local scripting side emits is scripted as a sync script; this is
             // set once here and the diff options assigned later replace the options object.
-            m_localScripting.FormatProvider.Options.ScriptType = ObjectScriptType.AlterOnly;
+            m_localScripting.FormatProvider.Options.ScriptType = ObjectScriptType.Sync;
             CoreProject.IsConsoleMode = true;
         }
 
@@ -85,7 +85,7 @@ namespace SelsaRen.SourceControl.DatabaseUpdater
             diffProject.Options.ScriptHeader.UseLegalHeader = comparisonOptions.UseLegalHeader;
             diffProject.Options.ScriptHeader.AuthorHeader = comparisonOptions.Author;
             diffProject.Options.ScriptHeader.LegalHeader = comparisonOptions.Legal;
-            diffProject.Options.CompareObjectsOwnedBy = FilteringOwners.OwnerExplicit;
+            diffProject.Options.CompareObjectsOwnedBy = SelsaRen.Diff.Engine.FilteringOwners.AllOwners;
             diffProject.Options.ReloadObjectsToScripter = false;
             diffProject.Options.IgnoreEnabledState = false;
             diffProject.Options.IgnoreReformattingObjectNames = true;
@@ -111,7 +111,7 @@ namespace SelsaRen.SourceControl.DatabaseUpdater
             ((IMatchedObjectsCollection)diffProject.Catalog).Compare();
             // The direction is set after Reload and Compare, so it affects only synchronization,
             // not the matching.
-            diffProject.ComparisonDirection = direction ? ComparisonDirection.LeftToRight : ComparisonDirection.RightToLeft;
+            diffProject.ComparisonDirection = direction ? ComparisonDirection.FromMasterToTarget : ComparisonDirection.FromTargetToMaster;
 
             foreach (CatalogObject obj in diffProject.Catalog.Objects)
             {
@@ -179,8 +179,8 @@ namespace SelsaRen.SourceControl.DatabaseUpdater
                 .FindIndex(t =>
                 {
                     // we pass roles today to get Public but we need it to be database_principies otherwise we don't catch permissions
-                    var objClass = (long)t.Item1 == (long)SqlObjClass.Role || t.Item1 == SqlObjClass.DatabasePrincipal ?
-                        (long)SqlObjClass.DatabasePrincipal : (long)t.Item1;
+                    var objClass = (long)t.Item1 == (long)SqlObjClass.Role || t.Item1 == SqlObjClass.Role ?
+                        (long)SqlObjClass.Role : (long)t.Item1;
                     
                     var owner = t.Item2;
                     // in case role and user have the same name, we need to split them so a check for the respective database_principal can pass
