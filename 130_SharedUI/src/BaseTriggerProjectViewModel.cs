@@ -1,4 +1,5 @@
 using SelsaRen.Trigger.Core;
+using SelsaRen.Common.Documenter.Classes;
 
 namespace SharedUI
 {
