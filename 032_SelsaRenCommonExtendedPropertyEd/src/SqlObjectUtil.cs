@@ -154,41 +154,41 @@ namespace SelsaRen.Common.ExtendedPropertyEditor
         {
             switch (type)
             {
-                case SqlObjClass.SQL_OBJ_TRIGGER: return ObjectType.Trigger;
-                case SqlObjClass.SQL_OBJ_PROC: return ObjectType.Procedure;
-                case SqlObjClass.SQL_OBJ_TYPE: return ObjectType.Datatype;
-                case SqlObjClass.SQL_OBJ_FUNCTION: return ObjectType.Function;
-                case SqlObjClass.SQL_OBJ_RULE: return ObjectType.Rule;
-                case SqlObjClass.SQL_OBJ_ROLE: return ObjectType.Role;
-                case SqlObjClass.SQL_OBJ_APPROLE: return ObjectType.Role;
+                case SqlObjClass.Trigger: return ObjectType.Trigger;
+                case SqlObjClass.Procedure: return ObjectType.Procedure;
+                case SqlObjClass.DataType: return ObjectType.Datatype;
+                case SqlObjClass.Function: return ObjectType.Function;
+                case SqlObjClass.Rule: return ObjectType.Rule;
+                case SqlObjClass.Role: return ObjectType.Role;
+                case SqlObjClass.AppRole: return ObjectType.Role;
 
-                case SqlObjClass.SQL_OBJ_USERTABLEVIEW: return ObjectType.View;
+                case SqlObjClass.View: return ObjectType.View;
 
-                case SqlObjClass.SQL_OBJ_USERTABLE: return ObjectType.Table;
+                case SqlObjClass.Table: return ObjectType.Table;
 
-                case SqlObjClass.SQL_OBJ_USER: return ObjectType.User;
-                case SqlObjClass.SQL_OBJ_DEFAULT: return ObjectType.Default;
-                case SqlObjClass.SQL_OBJ_ASSEMBLY: return ObjectType.Assembly;
-                case SqlObjClass.SQL_OBJ_SYNONYM: return ObjectType.Synonym;
-                case SqlObjClass.SQL_OBJ_PARTITIONFUNCTION: return ObjectType.PartitionFunction;
-                case SqlObjClass.SQL_OBJ_PARTITIONSCHEME: return ObjectType.PartitionScheme;
-                case SqlObjClass.SQL_OBJ_FULLTEXTCATALOG: return ObjectType.FullTextCatalog;
-                case SqlObjClass.SQL_OBJ_XML_SCHEMA_COLLECTION: return ObjectType.XMLSchemaCollection;
-                case SqlObjClass.SQL_OBJ_SCHEMA: return ObjectType.Schema;
-                case SqlObjClass.SQL_OBJ_DDLTRIGGER: return ObjectType.DDLTrigger;
-                case SqlObjClass.SQL_OBJ_MESSAGETYPE: return ObjectType.MessageType;
-                case SqlObjClass.SQL_OBJ_CONTRACT: return ObjectType.Contract;
-                case SqlObjClass.SQL_OBJ_QUEUE: return ObjectType.Queue;
-                case SqlObjClass.SQL_OBJ_SERVICE: return ObjectType.Service;
-                case SqlObjClass.SQL_OBJ_ROUTE: return ObjectType.Route;
-                case SqlObjClass.SQL_OBJ_EVENTNOTIFICATION: return ObjectType.EventNotification;
-                case SqlObjClass.SQL_OBJ_REMOTESERVICEBINDING: return ObjectType.RemoteServiceBinding;
+                case SqlObjClass.User: return ObjectType.User;
+                case SqlObjClass.Default: return ObjectType.Default;
+                case SqlObjClass.Assembly: return ObjectType.Assembly;
+                case SqlObjClass.Synonym: return ObjectType.Synonym;
+                case SqlObjClass.PartitionFunction: return ObjectType.PartitionFunction;
+                case SqlObjClass.PartitionScheme: return ObjectType.PartitionScheme;
+                case SqlObjClass.FulltextCatalog: return ObjectType.FullTextCatalog;
+                case SqlObjClass.XmlSchemaCollection: return ObjectType.XMLSchemaCollection;
+                case SqlObjClass.Schema: return ObjectType.Schema;
+                case SqlObjClass.DDLTrigger: return ObjectType.DDLTrigger;
+                case SqlObjClass.MessageType: return ObjectType.MessageType;
+                case SqlObjClass.Contract: return ObjectType.Contract;
+                case SqlObjClass.Queue: return ObjectType.Queue;
+                case SqlObjClass.Service: return ObjectType.Service;
+                case SqlObjClass.Route: return ObjectType.Route;
+                case SqlObjClass.EventNotification: return ObjectType.EventNotification;
+                case SqlObjClass.RemoteServiceBinding: return ObjectType.RemoteServiceBinding;
 
-                case SqlObjClass.SQL_OBJ_CERTIFICATE: return ObjectType.Certificate;
-                case SqlObjClass.SQL_OBJ_ASYMMETRICKEY: return ObjectType.AsymmetricKey;
-                case SqlObjClass.SQL_OBJ_SYMMETRICKEY: return ObjectType.SymmetricKey;
-                case SqlObjClass.SQL_OBJ_SEQUENCE: return ObjectType.Sequence;
-                case SqlObjClass.SQL_OBJ_UNKNOWN: return ObjectType.Unknown;
+                case SqlObjClass.Certificate: return ObjectType.Certificate;
+                case SqlObjClass.AsymmetricKey: return ObjectType.AsymmetricKey;
+                case SqlObjClass.SymmetricKey: return ObjectType.SymmetricKey;
+                case SqlObjClass.Sequence: return ObjectType.Sequence;
+                case SqlObjClass.Unknown: return ObjectType.Unknown;
                 // Scripting classes without a case here, for example server-level ones, throw;
                 // GetOwner relies on this map and throws for them too.
                 default:
@@ -442,35 +442,35 @@ namespace SelsaRen.Common.ExtendedPropertyEditor
         {
             switch (type)
             {
-                case ObjectType.Trigger: return SqlObjClass.SQL_OBJ_TRIGGER;
-                case ObjectType.Procedure: return SqlObjClass.SQL_OBJ_PROC;
-                case ObjectType.Datatype: return SqlObjClass.SQL_OBJ_TYPE;
-                case ObjectType.Function: return SqlObjClass.SQL_OBJ_FUNCTION;
-                case ObjectType.Rule: return SqlObjClass.SQL_OBJ_RULE;
-                case ObjectType.Role: return SqlObjClass.SQL_OBJ_ROLE;
-                case ObjectType.View: return SqlObjClass.SQL_OBJ_USERTABLEVIEW;
-                case ObjectType.Table: return SqlObjClass.SQL_OBJ_USERTABLE;
-                case ObjectType.User: return SqlObjClass.SQL_OBJ_USER;
-                case ObjectType.Default: return SqlObjClass.SQL_OBJ_DEFAULT;
-                case ObjectType.Assembly: return SqlObjClass.SQL_OBJ_ASSEMBLY;
-                case ObjectType.Synonym: return SqlObjClass.SQL_OBJ_SYNONYM;
-                case ObjectType.PartitionFunction: return SqlObjClass.SQL_OBJ_PARTITIONFUNCTION;
-                case ObjectType.PartitionScheme: return SqlObjClass.SQL_OBJ_PARTITIONSCHEME;
-                case ObjectType.FullTextCatalog: return SqlObjClass.SQL_OBJ_FULLTEXTCATALOG;
-                case ObjectType.XMLSchemaCollection: return SqlObjClass.SQL_OBJ_XML_SCHEMA_COLLECTION;
-                case ObjectType.Schema: return SqlObjClass.SQL_OBJ_SCHEMA;
-                case ObjectType.DDLTrigger: return SqlObjClass.SQL_OBJ_DDLTRIGGER;
-                case ObjectType.MessageType: return SqlObjClass.SQL_OBJ_MESSAGETYPE;
-                case ObjectType.Contract: return SqlObjClass.SQL_OBJ_CONTRACT;
-                case ObjectType.Queue: return SqlObjClass.SQL_OBJ_QUEUE;
-                case ObjectType.Service: return SqlObjClass.SQL_OBJ_SERVICE;
-                case ObjectType.Route: return SqlObjClass.SQL_OBJ_ROUTE;
-                case ObjectType.EventNotification: return SqlObjClass.SQL_OBJ_EVENTNOTIFICATION;
-                case ObjectType.RemoteServiceBinding: return SqlObjClass.SQL_OBJ_REMOTESERVICEBINDING;
-                case ObjectType.Certificate: return SqlObjClass.SQL_OBJ_CERTIFICATE;
-                case ObjectType.AsymmetricKey: return SqlObjClass.SQL_OBJ_ASYMMETRICKEY;
-                case ObjectType.SymmetricKey: return SqlObjClass.SQL_OBJ_SYMMETRICKEY;
-                case ObjectType.Sequence: return SqlObjClass.SQL_OBJ_SEQUENCE;
+                case ObjectType.Trigger: return SqlObjClass.Trigger;
+                case ObjectType.Procedure: return SqlObjClass.Procedure;
+                case ObjectType.Datatype: return SqlObjClass.DataType;
+                case ObjectType.Function: return SqlObjClass.Function;
+                case ObjectType.Rule: return SqlObjClass.Rule;
+                case ObjectType.Role: return SqlObjClass.Role;
+                case ObjectType.View: return SqlObjClass.View;
+                case ObjectType.Table: return SqlObjClass.Table;
+                case ObjectType.User: return SqlObjClass.User;
+                case ObjectType.Default: return SqlObjClass.Default;
+                case ObjectType.Assembly: return SqlObjClass.Assembly;
+                case ObjectType.Synonym: return SqlObjClass.Synonym;
+                case ObjectType.PartitionFunction: return SqlObjClass.PartitionFunction;
+                case ObjectType.PartitionScheme: return SqlObjClass.PartitionScheme;
+                case ObjectType.FullTextCatalog: return SqlObjClass.FulltextCatalog;
+                case ObjectType.XMLSchemaCollection: return SqlObjClass.XmlSchemaCollection;
+                case ObjectType.Schema: return SqlObjClass.Schema;
+                case ObjectType.DDLTrigger: return SqlObjClass.DDLTrigger;
+                case ObjectType.MessageType: return SqlObjClass.MessageType;
+                case ObjectType.Contract: return SqlObjClass.Contract;
+                case ObjectType.Queue: return SqlObjClass.Queue;
+                case ObjectType.Service: return SqlObjClass.Service;
+                case ObjectType.Route: return SqlObjClass.Route;
+                case ObjectType.EventNotification: return SqlObjClass.EventNotification;
+                case ObjectType.RemoteServiceBinding: return SqlObjClass.RemoteServiceBinding;
+                case ObjectType.Certificate: return SqlObjClass.Certificate;
+                case ObjectType.AsymmetricKey: return SqlObjClass.AsymmetricKey;
+                case ObjectType.SymmetricKey: return SqlObjClass.SymmetricKey;
+                case ObjectType.Sequence: return SqlObjClass.Sequence;
                 default:
                     throw new Exception("Object type '" + type.ToString() + "' is unknown");
             }
