@@ -11,7 +11,7 @@ namespace SelsaRen.Comply.Reports
 	/// Keeps the editable fields and a SqlConnectionStringBuilder in step, so ConnectionString
 	/// always reflects the latest edit and any edit clears the last test result.
 	/// </summary>
-	public class SqlConnectionParameters : PropertyChanged.NotifyPropertyChanged<SqlConnectionParameters>
+	public class SqlConnectionParameters : NotifyPropertyChanged<SqlConnectionParameters>
 	{
 		private string m_server;
 		private string m_database;

@@ -7,9 +7,9 @@ using System.Xml.Serialization;
 using SelsaRen.Comply.Crd.Api;
 using SelsaRen.Comply.Crd.Api.FluentApi;
 using SelsaRen.Comply.Shared;
-using SelsaRen.Comply.Shared.Dto.CRD;
 using SelsaRen.Comply.Shared.Types;
 using SelsaRen.Comply.Shared.Types.Entities;
+using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.WebForms.Reports.Options;
 
 namespace SelsaRen.Comply.Reports
@@ -121,7 +121,7 @@ namespace SelsaRen.Comply.Reports
 		private DataSourceViewModel GetDataSourceViewModelFromId(Guid dataSourceId)
 		{
 			var manager = SqlSettings.GetNewDbManager();
-			manager.DataSources.AppendFilter(ds => ds.Id, EntitySetFilterConstants.Equals, dataSourceId);
+			manager.DataSources.AppendFilter(ds => ds.Id, EntitySetFilterConstants.Equal, dataSourceId);
 			var dataSource = manager.DataSources.FirstOrDefault();
 
 			if (dataSource != null)
@@ -133,7 +133,7 @@ namespace SelsaRen.Comply.Reports
 		private DataSource GetDataSourceFromId(Guid dataSourceId)
 		{
 			var manager = SqlSettings.GetNewDbManager();
-			manager.DataSources.AppendFilter(ds => ds.Id, EntitySetFilterConstants.Equals, dataSourceId);
+			manager.DataSources.AppendFilter(ds => ds.Id, EntitySetFilterConstants.Equal, dataSourceId);
 			var dataSource = manager.DataSources.FirstOrDefault();
 
 			if (dataSource != null)
@@ -145,7 +145,7 @@ namespace SelsaRen.Comply.Reports
 		private DataSourceViewModel GetDataSourceFromName(string dataSourceName)
 		{
 			var manager = SqlSettings.GetNewDbManager();
-			manager.DataSources.AppendFilter(ds => ds.Name, EntitySetFilterConstants.Equals, dataSourceName);
+			manager.DataSources.AppendFilter(ds => ds.Name, EntitySetFilterConstants.Equal, dataSourceName);
 			var dataSource = manager.DataSources.FirstOrDefault();
 
 			if (dataSource != null)
@@ -174,7 +174,7 @@ namespace SelsaRen.Comply.Reports
 		public void DeleteSelectedDataSource()
 		{
 			var manager = SqlSettings.GetNewDbManager();
-			manager.DataSources.AppendFilter(ds => ds.Id, EntitySetFilterConstants.Equals, ActiveDataSourceId);
+			manager.DataSources.AppendFilter(ds => ds.Id, EntitySetFilterConstants.Equal, ActiveDataSourceId);
 			var ds = manager.DataSources.FirstOrDefault();
 			manager.DataSources.Remove(ds);
 			manager.Save();

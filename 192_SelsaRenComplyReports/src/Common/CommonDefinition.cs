@@ -8,9 +8,6 @@ using System.Reflection;
 using SelsaRen.Comply.Reports.Common.Enums;
 using SelsaRen.Comply.Reports.Common.Resources;
 using SelsaRen.Comply.Reports.Custom.Filtering;
-using SelsaRen.Comply.Reports.Extensions;
-using SelsaRen.Comply.Reports.Linq;
-using SelsaRen.Comply.Reports.Properties;
 using SelsaRen.Comply.Reports.Shared;
 using SelsaRen.Comply.Reports.Shared.Columns;
 using SelsaRen.Comply.Reports.Shared.Filtering;
@@ -130,7 +127,7 @@ namespace SelsaRen.Comply.Reports.Common
 
             // The range is local time, from today's midnight to the last tick of the day. For
             // example, it runs from 00:00:00.0000000 to 23:59:59.9999999 on the same date.
-            if (p == ParameterType.DateRange) return new Period { StartDate = DateTime.Now.Date, EndDate = DateTime.Now.Date.AddDays(1).AddTicks(-1) };
+            if (p == ParameterType.StartTime) return new Period { StartDate = DateTime.Now.Date, EndDate = DateTime.Now.Date.AddDays(1).AddTicks(-1) };
 
             // Parameter types other than Operation and DateRange start with no value.
             return null;
@@ -322,10 +319,10 @@ namespace SelsaRen.Comply.Reports.Common
                                     Parameter.List.Select(p => p.ParameterType).Except(new [] { ParameterType.TextData }),
                                     null, false, null,
                                     new HashSet<OperationType>(
-                                        Mappings.OperationTypePerCategory[OperationCategory.DCL].Union(
+                                        Mappings.OperationTypePerCategory[OperationCategory.Security].Union(
                                             new HashSet<OperationType> { OperationType.AlterAuthorization })),
                                     new HashSet<OperationType>(
-                                        Mappings.OperationTypePerCategory[OperationCategory.DCL].Union(
+                                        Mappings.OperationTypePerCategory[OperationCategory.Security].Union(
                                             new HashSet<OperationType> { OperationType.AlterAuthorization })))
                             }
                     },
@@ -336,28 +333,28 @@ namespace SelsaRen.Comply.Reports.Common
                                 {
                                     new CommonDefinition(Category.ChangeAndActivityAuditing, ReportType.DMLHistory,
                                                          Parameter.List.Select(p => p.ParameterType).Except(new [] { ParameterType.TextData }), null, false, null,
-                                                         Mappings.OperationTypePerCategory[OperationCategory.DML],
-                                                         Mappings.OperationTypePerCategory[OperationCategory.DML]),
+                                                         Mappings.OperationTypePerCategory[OperationCategory.Dml],
+                                                         Mappings.OperationTypePerCategory[OperationCategory.Dml]),
                                     new CommonDefinition(Category.ChangeAndActivityAuditing, ReportType.DDLHistory,
                                                          Parameter.List.Select(p => p.ParameterType).Except(new [] { ParameterType.TextData }), null, false, null,
-                                                         Mappings.OperationTypePerCategory[OperationCategory.DDL],
-                                                         Mappings.OperationTypePerCategory[OperationCategory.DDL]),
+                                                         Mappings.OperationTypePerCategory[OperationCategory.Ddl],
+                                                         Mappings.OperationTypePerCategory[OperationCategory.Ddl]),
                                     new CommonDefinition(Category.ChangeAndActivityAuditing, ReportType.AccessHistory,
                                                          Parameter.List.Select(p => p.ParameterType).Except(new [] { ParameterType.TextData }), null, false, null,
                                                          new
                                                              HashSet
                                                              <OperationType>(
                                                              Mappings.OperationTypePerCategory[
-                                                                 OperationCategory.SELECT].Union(
+                                                                 OperationCategory.Query].Union(
                                                                      Mappings.OperationTypePerCategory[
-                                                                         OperationCategory.EXECUTE])),
+                                                                         OperationCategory.Execute])),
                                                          new
                                                              HashSet
                                                              <OperationType>(
                                                              Mappings.OperationTypePerCategory[
-                                                                 OperationCategory.SELECT].Union(
+                                                                 OperationCategory.Query].Union(
                                                                      Mappings.OperationTypePerCategory[
-                                                                         OperationCategory.EXECUTE])))
+                                                                         OperationCategory.Execute])))
                                 }
                         },
                     new ReportGroup
@@ -370,12 +367,12 @@ namespace SelsaRen.Comply.Reports.Common
                                     Parameter.List.Select(p => p.ParameterType).Except(new[] { ParameterType.TextData }),
                                     AllOutputColumns.Except(new [] { ColumnType.AccessedObjectsList }),
                                     false, null,
-                                    Mappings.OperationTypePerCategory[OperationCategory.EXPORT], Mappings.OperationTypePerCategory[OperationCategory.EXPORT]),
+                                    Mappings.OperationTypePerCategory[OperationCategory.Query], Mappings.OperationTypePerCategory[OperationCategory.Query]),
                                     new CommonDefinition(
                                         Category.Security, ReportType.SuccessfulSqlLogins,
                                         new []
                                             {
-                                                ParameterType.DateRange, ParameterType.ServerName,ParameterType.LoginName, ParameterType.Operation,
+                                                ParameterType.StartTime, ParameterType.ServerName,ParameterType.LoginName, ParameterType.Operation,
                                             },
                                         new []
                                             {
@@ -384,29 +381,29 @@ namespace SelsaRen.Comply.Reports.Common
                                         false, null,
                                         new HashSet<OperationType>(new[]
                                             {
-                                                OperationType.LoginChanged,
-                                                OperationType.LogoutSuccessful,
-                                                OperationType.LoginSuccessful
+                                                OperationType.AlterLogin,
+                                                OperationType.AuditLogout,
+                                                OperationType.AuditLogin
                                             }), new HashSet<OperationType>(new[]
                                             {
-                                                OperationType.LoginChanged,
-                                                OperationType.LogoutSuccessful,
-                                                OperationType.LoginSuccessful
+                                                OperationType.AlterLogin,
+                                                OperationType.AuditLogout,
+                                                OperationType.AuditLogin
                                             })),
                                     new CommonDefinition(
                                         Category.Security, ReportType.SuccessfulSelectsExecutesAndAccess,
                                         new []
                                             {
-                                                ParameterType.DateRange, ParameterType.ServerName, ParameterType.DatabaseName, ParameterType.ObjectSchemaName, ParameterType.ObjectName, ParameterType.Operation
+                                                ParameterType.StartTime, ParameterType.ServerName, ParameterType.DatabaseName, ParameterType.ObjectSchemaName, ParameterType.ObjectName, ParameterType.Operation
                                             },
                                         null,
                                         false, null,
                                         new HashSet<OperationType>(new[]
                                             {
-                                                OperationType.Execute, OperationType.ExecutePreparedStatement, OperationType.ExecutionOfStoredProcedure, OperationType.StatementPreparation ,OperationType.Select, OperationType.SelectInto
+                                                OperationType.Exec, OperationType.Exec, OperationType.Exec, OperationType.Exec ,OperationType.Select, OperationType.SelectInto
                                             }), new HashSet<OperationType>(new[]
                                             {
-                                                OperationType.Execute, OperationType.ExecutePreparedStatement, OperationType.ExecutionOfStoredProcedure, OperationType.StatementPreparation ,OperationType.Select, OperationType.SelectInto
+                                                OperationType.Exec, OperationType.Exec, OperationType.Exec, OperationType.Exec ,OperationType.Select, OperationType.SelectInto
                                             })),
                                     new CommonDefinition(
                                         Category.Security, ReportType.ViewSensitiveData,
@@ -415,10 +412,10 @@ namespace SelsaRen.Comply.Reports.Common
                                         false, null,
                                         new HashSet<OperationType>
                                             {
-                                                OperationType.LogoutSuccessful
+                                                OperationType.AuditLogout
                                             }, new HashSet<OperationType>
                                             {
-                                                 OperationType.LogoutSuccessful
+                                                 OperationType.AuditLogout
                                             })
                                 }
                         },
@@ -427,9 +424,9 @@ namespace SelsaRen.Comply.Reports.Common
                             Category = Category.AuditingOverview,
                             Reports = new List<CommonDefinition>
                                 {
-                                    new CommonDefinition(Category.AuditingOverview, ReportType.AuditSettingsHistory, new [] { ParameterType.DateRange },
+                                    new CommonDefinition(Category.AuditingOverview, ReportType.AuditSettingsHistory, new [] { ParameterType.StartTime },
                                          new [] {ColumnType.StartTime, ColumnType.EventType, ColumnType.TextData}, true, Filters.GetFilterAuditConfigurationChanges().WrapAsNode()),
-                                    new CommonDefinition(Category.AuditingOverview, ReportType.AuditIntegrityChecks, new [] { ParameterType.DateRange },
+                                    new CommonDefinition(Category.AuditingOverview, ReportType.AuditIntegrityChecks, new [] { ParameterType.StartTime },
                                         new [] {ColumnType.StartTime, ColumnType.EventType, ColumnType.TextData}, true, Filters.GetFilterIntegrityChecks().WrapAsNode())
                                 }
                         }

@@ -5,14 +5,12 @@ using System.Linq;
 using System.Data.SqlClient;
 
 using SelsaRen.Comply.Crd.Api;
-using SelsaRen.Comply.Crd.Api.Statistics.Util;
 using SelsaRen.Comply.Reports.Common.Enums;
 using SelsaRen.Comply.Reports.Custom.Filtering;
 using SelsaRen.Comply.Reports.Shared;
 using SelsaRen.Comply.Reports.Shared.Columns;
 using SelsaRen.Comply.Reports.Shared.Filtering;
 
-using SelsaRen.Comply.Reports.Shared.Objects;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Types;
 using Microsoft.Reporting.WebForms;
@@ -251,7 +249,7 @@ namespace SelsaRen.Comply.Reports.Common
 
                     // bool.Parse accepts only "true" or "false" in any casing; other text throws.
                     SetFilter(parameter.ParameterType, bool.Parse(parameter.Value.ToString()));
-                    Manager.EventsView.AppendFilter(parameter.ParameterInfo.Column.SourceExpression, EntitySetFilterConstants.Equals, parameter.Value);
+                    Manager.EventsView.AppendFilter(parameter.ParameterInfo.Column.SourceExpression, EntitySetFilterConstants.Equal, parameter.Value);
                     return;
 
                 case ParameterType.StartTime:
@@ -264,7 +262,7 @@ namespace SelsaRen.Comply.Reports.Common
                     if (dates.ContainsKey("StartDate"))
                         Manager.EventsView.AppendFilter(parameter.ParameterInfo.Column.SourceExpression, EntitySetFilterConstants.GreaterThanOrEqual, dates["StartDate"]);
                     if (dates.ContainsKey("EndDate"))
-                        Manager.EventsView.AppendFilter(parameter.ParameterInfo.Column.SourceExpression, EntitySetFilterConstants.LesserThanOrEqual, dates["EndDate"]);
+                        Manager.EventsView.AppendFilter(parameter.ParameterInfo.Column.SourceExpression, EntitySetFilterConstants.LessThanOrEqual, dates["EndDate"]);
                     return;
 
                 case ParameterType.TextData:
@@ -281,11 +279,11 @@ namespace SelsaRen.Comply.Reports.Common
             }
 
             // Only text columns reach a generic filter; empty text adds no filter.
-            if ((parameter.ParameterInfo.Column.ValueType == ColumnValueType.Text) &&
+            if ((parameter.ParameterInfo.Column.ValueType == Custom.Filtering.Expressions.ValueTypes.String) &&
                 (!string.IsNullOrEmpty((string)parameter.Value)))
             {
                 SetFilter(parameter.ParameterType, parameter.Value);
-                EntitySetFilterConstants constant = EntitySetFilterConstants.Equals;
+                EntitySetFilterConstants constant = EntitySetFilterConstants.Equal;
                 // A value with '%' is matched with LIKE as a wildcard pattern, any other value by
                 // equality.
                 if (parameter.Value.ToString().Contains("%"))

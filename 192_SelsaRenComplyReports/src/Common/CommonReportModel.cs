@@ -11,8 +11,6 @@ namespace SelsaRen.Comply.Reports.Common
     using SelsaRen.Comply.Shared.Types.Entities;
     using System.Collections.Generic;
     using System.Linq;
-    using SelsaRen.Comply.Isl.SqlHelperCore;
-    using SelsaRen.Comply.Reports.Common.Report;
     using SelsaRen.Comply.Shared;
     using SelsaRen.Comply.Reports.Common.Enums;
     using System.Data.SqlClient;

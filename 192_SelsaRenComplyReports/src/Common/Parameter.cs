@@ -46,7 +46,7 @@ namespace SelsaRen.Comply.Reports.Common
         {
             get
             {
-                return Columns.Column.Columns[ColumnType];
+                return Shared.Columns.Column.Columns[ColumnType];
             }
         }
 

@@ -5,7 +5,6 @@ namespace SelsaRen.Comply.Reports.Common
     using System.Linq;
     using System.Collections.Generic;
     using SelsaRen.Comply.Crd.Api;
-    using SelsaRen.Comply.Isl.SqlHelperCore;
     using SelsaRen.Comply.Reports.Common.Enums;
     using SelsaRen.Comply.Reports.Shared;
     using SelsaRen.Comply.Reports.Shared.Columns;

@@ -3,7 +3,6 @@ namespace SelsaRen.Comply.Reports.Common
     using System;
     using System.Data.SqlClient;
     using SelsaRen.Comply.Crd.Api;
-    using SelsaRen.Comply.Isl.SqlHelperCore;
     using SelsaRen.Comply.Reports.Common.Enums;
     using SelsaRen.Comply.Reports.Shared;
     using SelsaRen.Comply.Reports.Shared.Columns;

@@ -4,7 +4,6 @@ namespace SelsaRen.Comply.Reports.Common
     using System.Security.AccessControl;
     using System.Security.Principal;
     using System.Xml.Serialization;
-    using SelsaRen.Comply.Isl.Encryption;
     using SelsaRen.Comply.Shared;
     using SelsaRen.Comply.Shared.Types;
 

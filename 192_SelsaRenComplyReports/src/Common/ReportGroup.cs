@@ -6,7 +6,6 @@ namespace SelsaRen.Comply.Reports.Common
     using System.Security.AccessControl;
     using System.Security.Principal;
     using System.Xml.Serialization;
-    using SelsaRen.Comply.Isl.Encryption;
     using SelsaRen.Comply.Shared;
     using SelsaRen.Comply.Shared.Types;
     using SelsaRen.Comply.Crd.Api;
@@ -14,8 +13,6 @@ namespace SelsaRen.Comply.Reports.Common
     using SelsaRen.Comply.Reports.Common.Resources;
     using SelsaRen.Comply.Reports.Shared;
     using SelsaRen.Comply.Reports.Shared.Columns;
-    using SelsaRen.Comply.Shared.Options;
-    using SelsaRen.Comply.Shared.Options.Enums;
     using SelsaRen.Comply.Shared.Types.Entities;
 
     /// <summary>

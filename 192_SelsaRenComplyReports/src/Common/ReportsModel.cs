@@ -5,9 +5,6 @@ namespace SelsaRen.Comply.Reports.Common
     using System.Linq.Expressions;
     using System.Data.SqlClient;
     using SelsaRen.Comply.Crd.Api.FluentApi;
-    using SelsaRen.Comply.Isl.Encryption;
-    using SelsaRen.Comply.Isl.SqlHelperCore;
-    using SelsaRen.Comply.Reports.Common.Report;
     using SelsaRen.Comply.Reports.Exporting;
     using SelsaRen.Comply.Reports.Shared;
     using SelsaRen.Comply.Reports.Shared.Columns;

@@ -39,23 +39,23 @@ namespace SelsaRen.Comply.Reports.Common
         public static Dictionary<OperationCategory, List<SqlOperation>> List = new Dictionary<OperationCategory, List<SqlOperation>>
         {   
             {
-                OperationCategory.DataDefinitionLanguage, new List<SqlOperation>
+                OperationCategory.Ddl, new List<SqlOperation>
                 {
                     new SqlOperation { Name = "CREATE", SqlStatementType = Mappings.OperationTypePerSubCategory[OperationSubCategory.Create]},
                     new SqlOperation { Name = "DROP", SqlStatementType = Mappings.OperationTypePerSubCategory[OperationSubCategory.Drop]},
                     new SqlOperation { Name = "ALTER", SqlStatementType = Mappings.OperationTypePerSubCategory[OperationSubCategory.Alter]},
-                    new SqlOperation { Name = "TRUNCATE", SqlStatementType = new[] { OperationType.Truncate } } 
+                    new SqlOperation { Name = "TRUNCATE", SqlStatementType = new[] { OperationType.TruncateTable } } 
                 }
             },
             {
-                OperationCategory.DataManipulationLanguage, new List<SqlOperation>
+                OperationCategory.Dml, new List<SqlOperation>
                 {
                     new SqlOperation { Name = "SELECT", SqlStatementType = new[] { OperationType.Select } },                    
                     new SqlOperation { Name = "INSERT", SqlStatementType = new[]
                             {
                                 OperationType.Insert,
-                                OperationType.Bulk,
-                                OperationType.Import
+                                OperationType.BulkInsert,
+                                OperationType.BulkInsert
                             }},
                     new SqlOperation { Name = "UPDATE", SqlStatementType = new[] { OperationType.Update } },
                     new SqlOperation { Name = "DELETE", SqlStatementType = new[] { OperationType.Delete } },
@@ -63,21 +63,21 @@ namespace SelsaRen.Comply.Reports.Common
                 }
             },
             {
-                OperationCategory.DataControlLanguage, new List<SqlOperation>
+                OperationCategory.Security, new List<SqlOperation>
                 {
-                   new SqlOperation { Name = "GRANT", SqlStatementType = new[] { OperationType.Grant, OperationType.GrantWithGrant } },
-                   new SqlOperation { Name = "DENY", SqlStatementType = new[] { OperationType.Deny, OperationType.DenyWithCascade } },
-                   new SqlOperation { Name = "REVOKE", SqlStatementType = new[] { OperationType.Revoke, OperationType.RevokeWithCascade } }
+                   new SqlOperation { Name = "GRANT", SqlStatementType = new[] { OperationType.GrantDatabasePermissions, OperationType.GrantServerPermissions } },
+                   new SqlOperation { Name = "DENY", SqlStatementType = new[] { OperationType.DenyDatabasePermissions, OperationType.DenyServerPermissions } },
+                   new SqlOperation { Name = "REVOKE", SqlStatementType = new[] { OperationType.RevokeDatabasePermissions, OperationType.RevokeServerPermissions } }
                 }
             },
             {
-                OperationCategory.Other, new List<SqlOperation>
+                OperationCategory.None, new List<SqlOperation>
                 {
                     new SqlOperation { Name = "UNKNOWN", SqlStatementType = new[] { OperationType.Unknown } }
                 }
             },
             {
-                OperationCategory.Backup, new List<SqlOperation>
+                OperationCategory.BackupRestore, new List<SqlOperation>
                 {
                     new SqlOperation { Name = "BACKUP", SqlStatementType = new[] { OperationType.Backup } },
                     new SqlOperation { Name = "RESTORE", SqlStatementType = new[] { OperationType.Restore } }
@@ -98,7 +98,7 @@ namespace SelsaRen.Comply.Reports.Common
             // OTHER goes after UNKNOWN in the Other category, and its type set never overlaps any
             // earlier entry, so lookups by type stay unambiguous. If all types are mapped, OTHER
             // holds an empty set and matches nothing.
-            List[OperationCategory.Other].Add(new SqlOperation { Name = "OTHER", SqlStatementType = otherTypes });
+            List[OperationCategory.None].Add(new SqlOperation { Name = "OTHER", SqlStatementType = otherTypes });
         }
 
         #region Methods

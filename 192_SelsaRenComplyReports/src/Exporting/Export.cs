@@ -108,7 +108,7 @@ namespace SelsaRen.Comply.Reports.Exporting
 		public static List<ExportedReport> GetExportedReportsForUser(string username)
 		{
 			var manager = new ComplyDbManager(ConnectionString);
-			manager.ExportedReports.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equals, username);
+			manager.ExportedReports.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equal, username);
 
 			// Pending items come first, each group newest first. Union removes duplicates by the
 			// item's equality, and ordering after Union is not guaranteed to hold.
@@ -121,12 +121,12 @@ namespace SelsaRen.Comply.Reports.Exporting
 		public static List<ExportedReport> GetExportedReportsForUser(string username, bool isCustom, int reportType)
 		{
 			var manager = new ComplyDbManager(ConnectionString);
-			manager.ExportedReports.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equals, username);
-			manager.ExportedReports.AppendFilter(er => er.IsCustom, EntitySetFilterConstants.Equals, isCustom);
+			manager.ExportedReports.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equal, username);
+			manager.ExportedReports.AppendFilter(er => er.IsCustom, EntitySetFilterConstants.Equal, isCustom);
 			// Report type only narrows standard reports; for custom ones it is ignored.
 			if (!isCustom)
 			{
-				manager.ExportedReports.AppendFilter(er => er.ReportType, EntitySetFilterConstants.Equals, reportType);
+				manager.ExportedReports.AppendFilter(er => er.ReportType, EntitySetFilterConstants.Equal, reportType);
 			}
 			var result = manager.ExportedReports.Select(f => GetExportedReportItem(f)).OrderByDescending(f => f.RequestedOn);
 			return result.ToList();

@@ -85,7 +85,7 @@ namespace SelsaRen.Comply.Reports.Exporting {
             // The manager's entity set keeps its filters, so it is cleared before the user filter
             // is added.
             Manager.ExportedReports.Clear();
-            Manager.ExportedReports.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equals, CurrentUser);
+            Manager.ExportedReports.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equal, CurrentUser);
             var reports = Manager.ExportedReports.OrderByDescending(f => f.RequestedDate);
 
             foreach (var report in reports) {
@@ -180,12 +180,12 @@ namespace SelsaRen.Comply.Reports.Exporting {
 		public void SaveToDatabase(Guid id, byte[] bytes) {
 			try {
 				Manager.ExportedReports.Clear();
-				Manager.ExportedReports.AppendFilter(p => p.Id, EntitySetFilterConstants.Equals, id);
+				Manager.ExportedReports.AppendFilter(p => p.Id, EntitySetFilterConstants.Equal, id);
 				
 				var saved = Manager.ExportedReports.FirstOrDefault();
 				saved.ExportedDate = DateTime.Now;
 				saved.DocumentData = bytes;
-				saved.ExportingStatusId = (int)ExportingStatusConstants.Completed;
+				saved.ExportingStatusId = (int)ExportingStatus.Done;
 
 				Manager.Save();
 			} catch(Exception e) {
@@ -244,7 +244,7 @@ namespace SelsaRen.Comply.Reports.Exporting {
 		/// </summary>
 		public void RemoveAll(string username) {
 			var contextdb = SqlSettings.GetNewEntityModelContextForCurrentDataSource();
-			var username2 = Utils.GetCurrentUsername();
+			var username2 = Comply.Shared.Helpers.Utils.GetCurrentUsername();
 
 			var exportedReportsVarsGroups = contextdb.ExportedReport_Var.Include("ExportedReport_Const").Where(r => r.UserName.Equals(username2, StringComparison.InvariantCultureIgnoreCase)).GroupBy(r => r.ExportedReport_Const);
 			foreach (var exportedReportsVarsGroup in exportedReportsVarsGroups) {
@@ -275,7 +275,7 @@ namespace SelsaRen.Comply.Reports.Exporting {
 
 	    public ExportedReportEntity GetExportedReport(Guid id) {
 			Manager.ExportedReports.Clear();
-			Manager.ExportedReports.AppendFilter(er => er.Id, EntitySetFilterConstants.Equals, id);
+			Manager.ExportedReports.AppendFilter(er => er.Id, EntitySetFilterConstants.Equal, id);
 
 			// Throws rather than returning null, so callers always get an export row.
 			var exportedReport = Manager.ExportedReports.FirstOrDefault();
@@ -290,7 +290,7 @@ namespace SelsaRen.Comply.Reports.Exporting {
 		/// </summary>
 		public static string OpenExportedReport(ExportedReportEntity report) {
 			// Check that the report has finished exporting
-			if(report.ExportingStatusId == (int)ExportingStatusConstants.Completed) {
+			if(report.ExportingStatusId == (int)ExportingStatus.Done) {
 				if(report.DocumentData != null && !String.IsNullOrWhiteSpace(report.DocumentFilename)) {
 					var path = Path.Combine(GetTempFolderForExportedReports(), report.DocumentFilename);
 
@@ -319,7 +319,7 @@ namespace SelsaRen.Comply.Reports.Exporting {
 		/// </summary>
 		public static ObservableCollection<ExportedReportEntity> GetExportedReportsForUser(string username, ExportModel model) {
 			var manager = SqlSettings.GetNewDbManagerForCurrentDataSource();
-			manager.ExportedReports.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equals, username);
+			manager.ExportedReports.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equal, username);
 			var reports = manager.ExportedReports.OrderByDescending(f => f.RequestedDate);
 
 			return new ObservableCollection<ExportedReportEntity>(reports);
@@ -331,10 +331,10 @@ namespace SelsaRen.Comply.Reports.Exporting {
 		/// </summary>
 		public static List<ExportedReportEntity> GetExportedReportsForUser(string username, bool isCustom, int reportType, ExportModel model) {
 			var manager = SqlSettings.GetNewDbManagerForCurrentDataSource();
-			manager.ExportedReports.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equals, username);
-			manager.ExportedReports.AppendFilter(er => er.IsCustom, EntitySetFilterConstants.Equals, isCustom);
+			manager.ExportedReports.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equal, username);
+			manager.ExportedReports.AppendFilter(er => er.IsCustom, EntitySetFilterConstants.Equal, isCustom);
 			if (!isCustom) {
-				manager.ExportedReports.AppendFilter(er => er.ReportType, EntitySetFilterConstants.Equals, reportType);
+				manager.ExportedReports.AppendFilter(er => er.ReportType, EntitySetFilterConstants.Equal, reportType);
 			}
 			var reports = manager.ExportedReports.OrderByDescending(f => f.RequestedDate);
 

@@ -67,7 +67,7 @@ namespace SelsaRen.Comply.Reports.Exporting
         {
             // The identity is built from the current user, so this only ever reaches that user's
             // own exports.
-            var identity = ExportedReportIdentity.FromUsernameAndFilename(Utils.GetCurrentUsername(), uniqueInternalKey);
+            var identity = ExportedReportIdentity.FromUsernameAndFilename(Comply.Shared.Helpers.Utils.GetCurrentUsername(), uniqueInternalKey);
 
             if (ExportThreads.ContainsKey(identity))
             {
@@ -78,11 +78,11 @@ namespace SelsaRen.Comply.Reports.Exporting
         public static void DeleteInCrd(string uniqueInternalKey)
         {
 
-            var username = Utils.GetCurrentUsername();
+            var username = Comply.Shared.Helpers.Utils.GetCurrentUsername();
             var context = SqlSettings.GetNewEntityModelContext();
             // Matches file name and user name ignoring case; when nothing matches, nothing is
             // deleted.
-            var exportedReport = context.ExportedReports.Where(r => r.DocumentFilename.Equals(uniqueInternalKey, StringComparison.InvariantCultureIgnoreCase) && r.UserName.Equals(username, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
+            var exportedReport = context.ExportedReport_Var.Where(r => r.DocumentFilename.Equals(uniqueInternalKey, StringComparison.InvariantCultureIgnoreCase) && r.UserName.Equals(username, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
 
             if (exportedReport != null)
             {
@@ -98,7 +98,7 @@ namespace SelsaRen.Comply.Reports.Exporting
         {
             var context = SqlSettings.GetNewEntityModelContext();
 
-            var exportedReports = context.ExportedReports.Where(r => r.UserName.Equals(Utils.GetCurrentUsername(), StringComparison.InvariantCultureIgnoreCase));
+            var exportedReports = context.ExportedReport_Var.Where(r => r.UserName.Equals(Comply.Shared.Helpers.Utils.GetCurrentUsername(), StringComparison.InvariantCultureIgnoreCase));
 
             foreach (var report in exportedReports)
             {
@@ -109,7 +109,7 @@ namespace SelsaRen.Comply.Reports.Exporting
 
             // Only threads still alive are returned, so entries for finished exports stay in the
             // dictionary.
-            var identities = GetPending(Utils.GetCurrentUsername());
+            var identities = GetPending(Comply.Shared.Helpers.Utils.GetCurrentUsername());
 
             foreach (var exportingIdentity in identities)
             {

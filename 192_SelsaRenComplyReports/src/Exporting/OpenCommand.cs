@@ -51,7 +51,7 @@ namespace SelsaRen.Comply.Reports.Exporting {
 
 		public bool CanExecute(object parameter) {
 			// A null parameter counts as executable.
-			return (parameter == null || ((ExportedReportEntity)parameter).ExportingStatusId != (int)(ExportingStatusConstants.Pending));
+			return (parameter == null || ((ExportedReportEntity)parameter).ExportingStatusId != (int)(ExportingStatus.Pending));
 		}
 
 		public event EventHandler CanExecuteChanged;

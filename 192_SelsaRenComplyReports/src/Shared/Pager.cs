@@ -1,5 +1,4 @@
 using System;
-using SelsaRen.Comply.Shared.Attributes;
 
 namespace SelsaRen.Comply.Reports.Shared
 {

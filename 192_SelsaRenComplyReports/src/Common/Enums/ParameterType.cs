@@ -15,6 +15,7 @@ namespace SelsaRen.Comply.Reports.Common.Enums
       ObjectSchemaName,
       ObjectName,
       TextData,
-      Operation
+      Operation,
+      ExtendedProperty
    }
 }

@@ -16,6 +16,10 @@ namespace SelsaRen.Comply.Reports.Common.Enums
       LogonActivityHistory,
       UnauthorizedAccess,
       AuditSettingsHistory,
-      AuditIntegrityChecks
+      AuditIntegrityChecks,
+      LogExport,
+      SuccessfulSqlLogins,
+      SuccessfulSelectsExecutesAndAccess,
+      ViewSensitiveData
    }
 }

@@ -331,7 +331,7 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering
 
                         Parameters.Add(sqlParameter);
 
-                        return expression.ToParameterizedSqlExpression(node.Filter.Column.Name, sqlParameter.ParameterName);
+                        return expression.ToParameterizedSqlExpression(node.Filter.Column.Name, sqlParameter.ParameterName, null);
                     }
                     
                 case ValueTypes.String:

@@ -47,7 +47,7 @@ namespace SelsaRen.Comply.Reports.Shared.Columns
                 {
                     Type = ColumnType.StartTime,
                     SourceExpression = e => e.StartTime,
-                    ReportColumnExpression = e => e.StartTimeAsDateTime,
+                    ReportColumnExpression = e => e.StartTime,
                     ValueType = ValueTypes.DateTime,
                     Width = 1
                 },

@@ -68,34 +68,34 @@ namespace SelsaRen.Comply.Reports.Shared.Filtering
 
         internal static Filter GetFilterWhereOperationIsSelectOrExecute()
         {
-            return GetFilter(ColumnType.Operation, GetFilterExpression(OperatorTypes.Equal, OperationType.SelectFromDatabase), GetFilterExpression(OperatorTypes.Equal, OperationType.ExecuteProcedureInDatabase));
+            return GetFilter(ColumnType.Operation, GetFilterExpression(OperatorTypes.Equal, OperationType.Select), GetFilterExpression(OperatorTypes.Equal, OperationType.Exec));
         }
 
         internal static Filter GetFilterWhereOperationIsDmlOrDdl()
         {
             // Union removes expressions that are the same instance; equal values from the two
             // categories are only merged if FilterExpression treats them as equal.
-            return GetFilter(ColumnType.Operation, GetFilterOperationInCategory(OperationCategory.DDL).Expressions.Union(GetFilterOperationInCategory(OperationCategory.DML).Expressions).ToArray());
+            return GetFilter(ColumnType.Operation, GetFilterOperationInCategory(OperationCategory.Ddl).Expressions.Union(GetFilterOperationInCategory(OperationCategory.Dml).Expressions).ToArray());
         }
 
         internal static Filter GetFilterAuditConfigurationChanges()
         {
-            return GetFilter(ColumnType.EventType, GetFilterExpression(OperatorTypes.Equal, SqlEvents.AddServer), GetFilterExpression(OperatorTypes.Equal, SqlEvents.DeleteServer));
+            return GetFilter(ColumnType.EventType, GetFilterExpression(OperatorTypes.Equal, AuditEventType.ConfigurationUpdatedByUserSuccess), GetFilterExpression(OperatorTypes.Equal, AuditEventType.ConfigurationUpdatedByUserFailure));
         }
 
         internal static Filter GetFilterIntegrityChecks()
         {
             // The three DBCC check events are matched by integer value on the event type column.
-            return GetFilterValueIn(ColumnType.EventType, new AuditEventType[] { SqlEvents.DbccCheckDatabase, SqlEvents.DbccCheckFileGroup, SqlEvents.DbccCheckTable });
+            return GetFilterValueIn(ColumnType.EventType, new AuditEventType[] { AuditEventType.IntegrityCheckStarted, AuditEventType.IntegrityCheckFinished, AuditEventType.IntegrityCheckCancel });
         }
 
         internal static Node GetFilterLoginHistory()
         {
             return GetFilterValueIn(ColumnType.Operation, new OperationType[] 
             {
-                OperationType.FailedLoginOrLogout,
-                OperationType.ServerConnect,
-                OperationType.SwitchedUser
+                OperationType.AuditLoginFailed,
+                OperationType.AuditLogin,
+                OperationType.AuditLogout
             }).WrapAsNode();
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using SelsaRen.Comply.Shared.Utility;
 
 namespace SelsaRen.Comply.Reports.Util.Rdl
 {

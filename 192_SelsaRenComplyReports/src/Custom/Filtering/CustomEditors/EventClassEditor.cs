@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using SelsaRen.Comply.Reports.UI.Common;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Event;
 

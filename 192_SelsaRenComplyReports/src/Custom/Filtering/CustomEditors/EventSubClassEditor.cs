@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using SelsaRen.Comply.Reports.UI.Common;
-using SelsaRen.Comply.Reports.UI.Common.Filtering;
 using SelsaRen.Comply.Shared.Event;
 
 namespace SelsaRen.Comply.Reports.Custom.Filtering.CustomEditors

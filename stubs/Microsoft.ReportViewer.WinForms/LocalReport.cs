@@ -1,0 +1,361 @@
+// Stand-in for the ReportViewer local report (WinForms and WebForms builds): no RDLC layout engine; Render writes the title, the parameters and the data sources given as plain CSV, HTML or text tables.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Xml;
+
+#if WEBFORMS
+namespace Microsoft.Reporting.WebForms
+#else
+namespace Microsoft.Reporting.WinForms
+#endif
+{
+	public enum ProcessingMode
+	{
+		Local,
+		Remote
+	}
+
+	public enum PageCountMode
+	{
+		Estimate,
+		Actual
+	}
+
+	public sealed class Warning
+	{
+		public string Message { get; private set; }
+
+		internal Warning(string message)
+		{
+			Message = message;
+		}
+	}
+
+	public class ReportParameter
+	{
+		public ReportParameter(string name, string value)
+		{
+			Name = name;
+			Values = new StringCollection();
+			Values.Add(value);
+		}
+
+		public string Name { get; set; }
+
+		public StringCollection Values { get; private set; }
+	}
+
+	public class ReportDataSource
+	{
+		public ReportDataSource(string name, object dataSourceValue)
+		{
+			Name = name;
+			Value = dataSourceValue;
+		}
+
+		public string Name { get; set; }
+
+		public object Value { get; set; }
+	}
+
+	public sealed class ReportDataSourceCollection : Collection<ReportDataSource>
+	{
+	}
+
+	public class SubreportProcessingEventArgs : EventArgs
+	{
+		internal SubreportProcessingEventArgs(string reportPath)
+		{
+			ReportPath = reportPath;
+			DataSources = new ReportDataSourceCollection();
+		}
+
+		public string ReportPath { get; private set; }
+
+		public ReportDataSourceCollection DataSources { get; private set; }
+	}
+
+	public delegate void SubreportProcessingEventHandler(object sender, SubreportProcessingEventArgs e);
+
+	public abstract class Report
+	{
+		const string RdlNamespace = "http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition";
+
+		readonly List<ReportParameter> m_parameters = new List<ReportParameter>();
+		readonly Dictionary<string, XmlDocument> m_subreports = new Dictionary<string, XmlDocument>(StringComparer.OrdinalIgnoreCase);
+		XmlDocument m_definition;
+
+		public string DisplayName { get; set; }
+
+		public void LoadReportDefinition(TextReader reportDefinition)
+		{
+			m_definition = ReadDefinition(reportDefinition);
+		}
+
+		public void LoadSubreportDefinition(string reportName, TextReader report)
+		{
+			m_subreports[reportName] = ReadDefinition(report);
+		}
+
+		public void SetParameters(IEnumerable<ReportParameter> parameters)
+		{
+			foreach (var parameter in parameters)
+			{
+				m_parameters.RemoveAll(p => p.Name == parameter.Name);
+				m_parameters.Add(parameter);
+			}
+		}
+
+		internal void ClearDefinition()
+		{
+			m_parameters.Clear();
+			m_subreports.Clear();
+			m_definition = null;
+		}
+
+		/// <summary>The data sources the report shows: its own, then those each subreport it names asks for.</summary>
+		internal abstract IEnumerable<ReportDataSource> GetDataSources(IEnumerable<string> subreportNames);
+
+		public byte[] Render(string format, string deviceInfo, PageCountMode pageCountMode, out string mimeType, out string encoding,
+			out string fileNameExtension, out string[] streams, out Warning[] warnings)
+		{
+			if (m_definition == null)
+			{
+				throw new InvalidOperationException("The report definition has not been specified");
+			}
+			string kind = (format ?? String.Empty).ToUpperInvariant();
+			var sources = GetDataSources(SubreportNames()).Select(s => new KeyValuePair<string, DataTable>(s.Name, ToTable(s))).ToList();
+			string text;
+			if (kind == "CSV" || kind.StartsWith("EXCEL"))
+			{
+				text = RenderCsv(sources);
+				mimeType = "text/csv";
+				fileNameExtension = "csv";
+			}
+			else if (kind.StartsWith("HTML") || kind == "MHTML" || kind.StartsWith("WORD"))
+			{
+				text = RenderHtml(sources);
+				mimeType = "text/html";
+				fileNameExtension = "html";
+			}
+			else
+			{
+				text = RenderText(sources);
+				mimeType = "text/plain";
+				fileNameExtension = "txt";
+			}
+			encoding = "utf-8";
+			streams = new string[0];
+			warnings = new Warning[0];
+			return new UTF8Encoding(false).GetBytes(text);
+		}
+
+		internal string RenderText()
+		{
+			if (m_definition == null)
+			{
+				return String.Empty;
+			}
+			return RenderText(GetDataSources(SubreportNames()).Select(s => new KeyValuePair<string, DataTable>(s.Name, ToTable(s))).ToList());
+		}
+
+		static XmlDocument ReadDefinition(TextReader reader)
+		{
+			var document = new XmlDocument();
+			document.Load(reader);
+			return document;
+		}
+
+		IEnumerable<string> SubreportNames()
+		{
+			return m_definition.GetElementsByTagName("ReportName", RdlNamespace).Cast<XmlNode>().Select(n => n.InnerText.Trim()).ToList();
+		}
+
+		/// <summary>The fields a data set of the definitions declares (name and data field), or null where none.</summary>
+		List<KeyValuePair<string, string>> DeclaredFields(string dataSetName)
+		{
+			foreach (var document in new[] { m_definition }.Concat(m_subreports.Values))
+			{
+				foreach (XmlElement dataSet in document.GetElementsByTagName("DataSet", RdlNamespace))
+				{
+					if (dataSet.GetAttribute("Name") != dataSetName)
+					{
+						continue;
+					}
+					var fields = dataSet.GetElementsByTagName("Field", RdlNamespace).Cast<XmlElement>()
+						.Select(f => new KeyValuePair<string, string>(f.GetAttribute("Name"), DataField(f))).ToList();
+					if (fields.Count > 0)
+					{
+						return fields;
+					}
+				}
+			}
+			return null;
+		}
+
+		static string DataField(XmlElement field)
+		{
+			var dataField = field.GetElementsByTagName("DataField", RdlNamespace).Cast<XmlNode>().FirstOrDefault();
+			return dataField != null ? dataField.InnerText.Trim() : field.GetAttribute("Name");
+		}
+
+		DataTable ToTable(ReportDataSource source)
+		{
+			var table = new DataTable(source.Name);
+			var declared = DeclaredFields(source.Name);
+			var items = source.Value as IEnumerable;
+			if (items == null)
+			{
+				return table;
+			}
+			var rows = items.Cast<object>().ToList();
+			if (rows.Count == 0 && declared == null)
+			{
+				return table;
+			}
+			var type = rows.Count > 0 ? rows[0].GetType() : typeof(object);
+			var properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+				.Where(p => p.CanRead && p.GetIndexParameters().Length == 0).ToList();
+			var columns = declared ?? properties.Select(p => new KeyValuePair<string, string>(p.Name, p.Name)).ToList();
+			foreach (var column in columns)
+			{
+				table.Columns.Add(column.Key);
+			}
+			foreach (var row in rows)
+			{
+				table.Rows.Add(columns.Select(c =>
+				{
+					var property = properties.FirstOrDefault(p => p.Name == c.Value);
+					return (object)(property == null ? String.Empty : Format(property.GetValue(row, null)));
+				}).ToArray());
+			}
+			return table;
+		}
+
+		static string Format(object value)
+		{
+			if (value == null || value is DBNull)
+			{
+				return String.Empty;
+			}
+			if (value is DateTime)
+			{
+				return ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+			}
+			return Convert.ToString(value, CultureInfo.InvariantCulture);
+		}
+
+		string RenderCsv(List<KeyValuePair<string, DataTable>> sources)
+		{
+			var text = new StringBuilder();
+			foreach (var source in sources)
+			{
+				if (text.Length > 0)
+				{
+					text.AppendLine();
+				}
+				text.AppendLine(String.Join(",", source.Value.Columns.Cast<DataColumn>().Select(c => CsvField(c.ColumnName)).ToArray()));
+				foreach (DataRow row in source.Value.Rows)
+				{
+					text.AppendLine(String.Join(",", row.ItemArray.Select(v => CsvField((string)v)).ToArray()));
+				}
+			}
+			return text.ToString();
+		}
+
+		static string CsvField(string value)
+		{
+			if (value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+			{
+				return value;
+			}
+			return "\"" + value.Replace("\"", "\"\"") + "\"";
+		}
+
+		string RenderHtml(List<KeyValuePair<string, DataTable>> sources)
+		{
+			var text = new StringBuilder();
+			text.AppendLine("<html><head><meta charset=\"utf-8\"><title>" + WebUtility.HtmlEncode(DisplayName) + "</title></head><body>");
+			text.AppendLine("<h1>" + WebUtility.HtmlEncode(DisplayName) + "</h1>");
+			foreach (var parameter in m_parameters)
+			{
+				text.AppendLine("<p>" + WebUtility.HtmlEncode(parameter.Name) + ": " + WebUtility.HtmlEncode(String.Join(", ", parameter.Values.Cast<string>().ToArray())) + "</p>");
+			}
+			foreach (var source in sources)
+			{
+				text.AppendLine("<table border=\"1\"><caption>" + WebUtility.HtmlEncode(source.Key) + "</caption>");
+				text.AppendLine("<tr>" + String.Concat(source.Value.Columns.Cast<DataColumn>().Select(c => "<th>" + WebUtility.HtmlEncode(c.ColumnName) + "</th>").ToArray()) + "</tr>");
+				foreach (DataRow row in source.Value.Rows)
+				{
+					text.AppendLine("<tr>" + String.Concat(row.ItemArray.Select(v => "<td>" + WebUtility.HtmlEncode((string)v) + "</td>").ToArray()) + "</tr>");
+				}
+				text.AppendLine("</table>");
+			}
+			text.AppendLine("</body></html>");
+			return text.ToString();
+		}
+
+		string RenderText(List<KeyValuePair<string, DataTable>> sources)
+		{
+			var text = new StringBuilder();
+			text.AppendLine(DisplayName);
+			foreach (var parameter in m_parameters)
+			{
+				text.AppendLine(parameter.Name + ": " + String.Join(", ", parameter.Values.Cast<string>().ToArray()));
+			}
+			foreach (var source in sources)
+			{
+				text.AppendLine();
+				text.AppendLine(source.Key);
+				text.AppendLine(String.Join("\t", source.Value.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray()));
+				foreach (DataRow row in source.Value.Rows)
+				{
+					text.AppendLine(String.Join("\t", row.ItemArray.Cast<string>().ToArray()));
+				}
+			}
+			return text.ToString();
+		}
+	}
+
+	public sealed class LocalReport : Report
+	{
+		public LocalReport()
+		{
+			DataSources = new ReportDataSourceCollection();
+		}
+
+		public ReportDataSourceCollection DataSources { get; private set; }
+
+		public event SubreportProcessingEventHandler SubreportProcessing;
+
+		/// <summary>Rendering runs in the caller's domain here: nothing to release.</summary>
+		public void ReleaseSandboxAppDomain()
+		{
+		}
+
+		internal override IEnumerable<ReportDataSource> GetDataSources(IEnumerable<string> subreportNames)
+		{
+			var sources = DataSources.ToList();
+			foreach (var name in subreportNames)
+			{
+				var e = new SubreportProcessingEventArgs(name);
+				if (SubreportProcessing != null)
+				{
+					SubreportProcessing(this, e);
+				}
+				sources.AddRange(e.DataSources.Where(s => !sources.Any(t => t.Name == s.Name)));
+			}
+			return sources;
+		}
+	}
+}
