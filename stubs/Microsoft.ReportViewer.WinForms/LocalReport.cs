@@ -11,6 +11,7 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 
 #if WEBFORMS
@@ -203,6 +204,13 @@ namespace Microsoft.Reporting.WinForms
 			return null;
 		}
 
+		IEnumerable<string> ReferencedFields()
+		{
+			return new[] { m_definition }.Concat(m_subreports.Values)
+				.SelectMany(d => Regex.Matches(d.OuterXml, @"Fields!(\w+)\.Value").Cast<Match>().Select(m => m.Groups[1].Value))
+				.Distinct().ToList();
+		}
+
 		static string DataField(XmlElement field)
 		{
 			var dataField = field.GetElementsByTagName("DataField", RdlNamespace).Cast<XmlNode>().FirstOrDefault();
@@ -227,6 +235,12 @@ namespace Microsoft.Reporting.WinForms
 			var properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
 				.Where(p => p.CanRead && p.GetIndexParameters().Length == 0).ToList();
 			var columns = declared ?? properties.Select(p => new KeyValuePair<string, string>(p.Name, p.Name)).ToList();
+			// The report shows the fields its text boxes name (=Fields!Name.Value), in the order they first appear.
+			var shown = ReferencedFields().Where(f => columns.Any(c => c.Key == f)).Select(f => columns.First(c => c.Key == f)).ToList();
+			if (shown.Count > 0)
+			{
+				columns = shown;
+			}
 			foreach (var column in columns)
 			{
 				table.Columns.Add(column.Key);

@@ -1,0 +1,64 @@
+using System;
+using System.Linq;
+using System.Text;
+using Microsoft.Reporting.WinForms;
+using SelsaRen.Comply.Reports.Custom;
+using SelsaRen.Comply.Reports.Custom.Filtering;
+using SelsaRen.Comply.Reports.Shared;
+using SelsaRen.Comply.Reports.Util.Rdl;
+using SelsaRen.Comply.Shared.Types.Entities;
+using Xunit;
+
+namespace ComplyReports.Tests
+{
+	public class ReportJobTests
+	{
+		const string FilterJson = "{\"Operator\":\"AND\",\"Children\":[" +
+			"{\"ColumnType\":\"LoginName\",\"IsInverted\":false,\"ExpressionList\":[{\"Operator\":\"Equal\",\"Value\":\"sa\"}]}," +
+			"{\"ColumnType\":\"DatabaseName\",\"IsInverted\":true,\"ExpressionList\":[{\"Operator\":\"Like\",\"Value\":\"tempdb%\"}]}]}";
+
+		[Fact]
+		public void CustomReportFilterBecomesTheEventQueryConditionWithItsValuesAsParameters()
+		{
+			var definition = new JsonSerializer().Deserialize(FilterJson, "[[\"StartTime\",\"LoginName\"]]");
+
+			var generator = new SqlExpressionGenerator(definition.Filter, true, false);
+
+			Assert.Equal("LoginName  IN (@LoginName_0) AND (NOT (DatabaseName LIKE @DatabaseName_1))", generator.Expression.Trim());
+			Assert.Equal(new object[] { "sa", "tempdb%" }, generator.Parameters.Select(p => p.Value).ToArray());
+		}
+
+		// The content template's tablix skeleton, as the report templates (missing here) hold it
+		const string ContentTemplate =
+			"<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition\"><Body><ReportItems>" +
+			"<Tablix Name=\"Content\"><TablixBody><TablixColumns /><TablixRows /></TablixBody>" +
+			"<TablixColumnHierarchy><TablixMembers /></TablixColumnHierarchy><TablixRowHierarchy><TablixMembers /></TablixRowHierarchy>" +
+			"<DataSetName>EventSource</DataSetName></Tablix></ReportItems></Body><Page /></Report>";
+
+		[Fact]
+		public void CustomReportLayoutExportsTheEventsInItsGroupAndDisplayColumns()
+		{
+			var definition = new JsonSerializer().Deserialize(FilterJson, "[[\"ServerName\"],[\"LoginName\",\"ObjectName\",\"Success\"]]");
+			var template = new RdlDocument();
+			template.LoadXml(ContentTemplate);
+			var processor = new TemplateProcessor(template, definition, true) { GetColumnWidth = c => c.Column.Width };
+			processor.Process();
+
+			var report = new LocalReport();
+			report.LoadReportDefinition(template.GetStringReader());
+			report.DataSources.Add(new ReportDataSource("EventSource", new[]
+			{
+				new EventView { ServerName = "SQL1", LoginName = "sa", ObjectName = "Orders", Success = true, TextData = "select 1" },
+				new EventView { ServerName = "SQL2", LoginName = "app, reader", ObjectName = "Items", Success = false },
+			}));
+			string mimeType, encoding, extension;
+			string[] streams;
+			Warning[] warnings;
+			var text = Encoding.UTF8.GetString(report.Render("CSV", "", PageCountMode.Actual, out mimeType, out encoding, out extension, out streams, out warnings));
+
+			Assert.Equal("text/csv", mimeType);
+			Assert.Equal(new[] { "ServerName,LoginName,ObjectName,SuccessText", "SQL1,sa,Orders,Success", "SQL2,\"app, reader\",Items,Failure" },
+				text.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+		}
+	}
+}
