@@ -28,6 +28,25 @@ namespace ComplyReports.Tests
 			Assert.Equal(new object[] { "sa", "tempdb%" }, generator.Parameters.Select(p => p.Value).ToArray());
 		}
 
+		[Fact]
+		public void DateConditionsOfACustomReportBecomeDateTimeOffsetParameters()
+		{
+			var definition = new JsonSerializer().Deserialize(
+				"{\"ColumnType\":\"StartTime\",\"IsInverted\":false,\"ExpressionList\":[{\"Operator\":\"GreaterThan\",\"Value\":\"2024-03-05 10:30\"}," +
+				"{\"Operator\":\"Between\",\"Value\":\"2024-03-01 00:00%2024-03-02 00:00\"}]}",
+				"[[\"StartTime\"]]");
+
+			var generator = new SqlExpressionGenerator(definition.Filter, false, true);
+
+			Assert.Equal("(StartTime > @StartTime_0 OR StartTime BETWEEN @StartTime_1 AND @StartTime_2)", generator.Expression.Trim());
+			Assert.Equal(new object[]
+				{
+					new DateTimeOffset(2024, 3, 5, 10, 30, 0, TimeSpan.Zero),
+					new DateTimeOffset(2024, 3, 1, 0, 0, 0, TimeSpan.Zero),
+					new DateTimeOffset(2024, 3, 2, 0, 0, 0, TimeSpan.Zero)
+				}, generator.Parameters.Select(p => p.Value).ToArray());
+		}
+
 		// The content template's tablix skeleton, as the report templates (missing here) hold it
 		const string ContentTemplate =
 			"<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition\"><Body><ReportItems>" +
