@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using System.Text;
 using Microsoft.Reporting.WinForms;
+using SelsaRen.Comply.Reports.Common.Enums;
 using SelsaRen.Comply.Reports.Custom;
+using SelsaRen.Comply.Reports.Exporting;
 using SelsaRen.Comply.Reports.Custom.Filtering;
 using SelsaRen.Comply.Reports.Shared;
 using SelsaRen.Comply.Reports.Util.Rdl;
@@ -78,6 +80,18 @@ namespace ComplyReports.Tests
 			Assert.Equal("text/csv", mimeType);
 			Assert.Equal(new[] { "ServerName,LoginName,ObjectName,SuccessText", "SQL1,sa,Orders,Success", "SQL2,\"app, reader\",Items,Failure" },
 				text.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+		}
+
+		[Fact]
+		public void AnExportIsFoundAgainFromTheFileNameItIsStoredUnder()
+		{
+			var standard = new ExportedReportIdentity { Username = @"CORP\jsmith", Format = "Excel", RequestedOn = new DateTime(2024, 1, 5, 13, 7, 9), ReportType = ReportType.DDLHistory };
+			var custom = new ExportedReportIdentity { Username = @"CORP\jsmith", Format = "PDF", RequestedOn = new DateTime(2024, 1, 5, 13, 7, 9), IsCustom = true };
+
+			Assert.Equal("DDLHistory_2024-01-05 13-07-09.xls", standard.ToFilename());
+			Assert.Equal(standard, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", standard.ToFilename()));
+			Assert.Equal(custom, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", custom.ToFilename()));
+			Assert.NotEqual(standard, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", custom.ToFilename()));
 		}
 	}
 }
