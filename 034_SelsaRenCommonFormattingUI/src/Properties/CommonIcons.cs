@@ -16,5 +16,10 @@ namespace SelsaRen.Common.Formatting.UI.Properties
         internal static Bitmap Folder_Open_64 => new Bitmap(64, 64);
 
         internal static Bitmap Tip_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Maximize_16 => new Bitmap(16, 16);
+
+        /// <summary>The SQL language definition of the script editors; the resource is missing, so it is empty.</summary>
+        internal static string SQLEditor => string.Empty;
     }
 }

@@ -1,0 +1,134 @@
+// Stand-in for the Actipro SyntaxEditor control (not served on NuGet): a multi-line WinForms TextBox that shows and edits its Document's text.
+using System.Windows.Forms;
+
+namespace ActiproSoftware.SyntaxEditor
+{
+	public class SyntaxEditor : TextBox
+	{
+		private Document m_document;
+		private bool m_defaultContextMenuEnabled = true;
+		private ScrollBarType m_scrollBarType = ScrollBarType.Both;
+
+		public SyntaxEditor()
+		{
+			Multiline = true;
+			AcceptsReturn = true;
+			AcceptsTab = true;
+			WordWrap = false;
+			ScrollBars = ScrollBars.Both;
+			SelectedView = new EditorView(this);
+			Caret = new Caret(this);
+			Document = new Document();
+		}
+
+		public Document Document
+		{
+			get { return m_document; }
+			set
+			{
+				if (m_document != null)
+					m_document.Detach();
+				m_document = value ?? new Document();
+				m_document.Attach(this);
+			}
+		}
+
+		public EditorView SelectedView { get; private set; }
+
+		public Caret Caret { get; private set; }
+
+		public bool DefaultContextMenuEnabled
+		{
+			get { return m_defaultContextMenuEnabled; }
+			set
+			{
+				m_defaultContextMenuEnabled = value;
+				ContextMenu = value ? null : new ContextMenu();
+			}
+		}
+
+		public ScrollBarType ScrollBarType
+		{
+			get { return m_scrollBarType; }
+			set
+			{
+				m_scrollBarType = value;
+				ScrollBars = (ScrollBars)(int)value;
+			}
+		}
+
+		public bool DragDropTextReselectEnabled { get; set; }
+
+		public bool IndicatorMarginVisible { get; set; }
+
+		public int IndicatorMarginWidth { get; set; }
+
+		public bool LineNumberMarginVisible { get; set; }
+
+		public int LineNumberMarginWidth { get; set; }
+
+		public VisualStudio2005SyntaxEditorRenderer Renderer { get; set; }
+
+		public SyntaxEditorSplitType SplitType { get; set; }
+	}
+
+	public enum ScrollBarType
+	{
+		None = 0,
+		Horizontal = 1,
+		Vertical = 2,
+		Both = 3
+	}
+
+	public enum SyntaxEditorSplitType
+	{
+		None,
+		DualHorizontal,
+		DualVertical,
+		FourWay
+	}
+
+	public class EditorView
+	{
+		private readonly SyntaxEditor m_editor;
+
+		internal EditorView(SyntaxEditor editor)
+		{
+			m_editor = editor;
+		}
+
+		public string SelectedText
+		{
+			get { return m_editor.SelectedText; }
+		}
+	}
+
+	public class Caret
+	{
+		private readonly SyntaxEditor m_editor;
+
+		internal Caret(SyntaxEditor editor)
+		{
+			m_editor = editor;
+		}
+
+		public DocumentPosition DisplayDocumentPosition
+		{
+			get
+			{
+				int line = m_editor.GetLineFromCharIndex(m_editor.SelectionStart);
+				return new DocumentPosition(line);
+			}
+		}
+	}
+
+	public struct DocumentPosition
+	{
+		public DocumentPosition(int line)
+		{
+			Line = line;
+		}
+
+		public int Line { get; private set; }
+	}
+}
