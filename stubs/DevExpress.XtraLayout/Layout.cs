@@ -15,6 +15,7 @@ namespace DevExpress.XtraLayout.Utils
 {
     public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
     public enum LayoutMode { Regular, Flow, Table }
+    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
 
     public struct Padding
     {
@@ -75,6 +76,8 @@ namespace DevExpress.XtraLayout
         public bool TextVisible { get; set; } = true;
         public Size TextSize { get; set; }
         public Locations TextLocation { get; set; }
+        public TextAlignModeItem TextAlignMode { get; set; }
+        public int TextToControlDistance { get; set; }
         public Point Location { get; set; }
         public Size Size { get; set; }
         public Size MinSize { get; set; }

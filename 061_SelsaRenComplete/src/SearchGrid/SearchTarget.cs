@@ -5,7 +5,7 @@ namespace SelsaRen.Complete.SearchGrid
     /// </summary>
     public enum SearchTarget : int
     {
-        Grid = 0,
+        CurrentGrid = 0,
         GridSelection = 1,
         AllGrids = 2
     }
