@@ -171,6 +171,7 @@ namespace DevExpress.XtraLayout
         public LayoutControlGroup() { Items = new LayoutItemCollection(this); }
 
         public LayoutItemCollection Items { get; }
+        public bool AllowCustomizeChildren { get; set; } = true;
         public bool GroupBordersVisible { get; set; } = true;
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public LayoutMode LayoutMode { get; set; }
