@@ -116,8 +116,9 @@ namespace ActiproSoftware.SyntaxEditor
 		{
 			get
 			{
-				int line = m_editor.GetLineFromCharIndex(m_editor.SelectionStart);
-				return new DocumentPosition(line);
+				// counted in the text: Mono's GetLineFromCharIndex starts at 1, .NET's at 0
+				string before = m_editor.Text.Substring(0, m_editor.SelectionStart);
+				return new DocumentPosition(new DocumentLineCollection(before).Count - 1);
 			}
 		}
 	}
