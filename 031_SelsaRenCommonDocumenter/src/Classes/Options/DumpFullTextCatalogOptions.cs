@@ -11,7 +11,7 @@ namespace SelsaRen.Common.Documenter.Classes.Options
 
     /// <summary>Fulltext catalog dump options</summary>
     [Serializable, XmlRoot("FullTextCatalogOptions")] 
-    public class DumpFullTextCatalogOptions : SelsaRen.Common.PropertyChangedBase, SelsaRen.Common.IBaseOperations
+    public class DumpFullTextCatalogOptions : PropertyChangedBase, IBaseOperations
     {
         /// <summary>Get or set fulltext catalog extended properties flag</summary>
         [XmlIgnore]

@@ -11,7 +11,7 @@ namespace SelsaRen.Common.Documenter.Classes.Options
 
     /// <summary>Fulltext search stoplist dump options</summary>
     [Serializable, XmlRoot("FullTextStoplistOptions")] 
-    public class DumpFullTextStoplistOptions : SelsaRen.Common.PropertyChangedBase, SelsaRen.Common.IBaseOperations
+    public class DumpFullTextStoplistOptions : PropertyChangedBase, IBaseOperations
     {
         /// <summary>Get or set fulltext search stoplist extended properties flag</summary>
         [XmlIgnore]

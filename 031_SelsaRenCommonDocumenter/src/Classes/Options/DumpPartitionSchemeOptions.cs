@@ -11,7 +11,7 @@ namespace SelsaRen.Common.Documenter.Classes.Options
 
     /// <summary>Partition scheme dump options</summary>
     [Serializable, XmlRoot("PartitionSchemeOptions")] 
-    public class DumpPartitionSchemeOptions : SelsaRen.Common.PropertyChangedBase, SelsaRen.Common.IBaseOperations
+    public class DumpPartitionSchemeOptions : PropertyChangedBase, IBaseOperations
     {
         /// <summary>Get or set partition scheme extended properties flag</summary>
         [XmlIgnore]

@@ -11,7 +11,7 @@ namespace SelsaRen.Common.Documenter.Classes.Options
 
     /// <summary>Schema dump options</summary>
     [Serializable, XmlRoot("SchemaOptions")] 
-    public class DumpSchemaOptions : SelsaRen.Common.PropertyChangedBase, SelsaRen.Common.IBaseOperations
+    public class DumpSchemaOptions : PropertyChangedBase, IBaseOperations
     {
         /// <summary>Get or set schema extended properties flag</summary>
         [XmlIgnore]

@@ -16,9 +16,9 @@ namespace SelsaRen.Common.Cli
         private readonly Type r_type;
         #endregion Fields
         #region Constructors
-        public CliDescriptionAttribute(string name, Type type)
+        public CliDescriptionAttribute(string resourceKeyName, Type type)
         {
-            r_name = name;
+            r_name = resourceKeyName;
             r_type = type;
         }
         #endregion Constructors
