@@ -11,24 +11,11 @@ namespace Comply.Processor.Distributed.Tests
 {
     public class TraceEventFilteringTests
     {
-        static TraceEventFilteringTests()
-        {
-            // The operation map is data the processor loads before it reads traces; here a statement
-            // start is mapped to Update and Delete, and the SQL text tells which one it was.
-            Mappings.OperationMapList = new List<OperationMap>
-            {
-                new OperationMap(OperationType.Update, new OperationCategory[0], default(OperationSubCategory), false,
-                    new[] { new TraceEventGroup { TraceEventClass = TraceEventId.SqlStmtStarting, TraceEventSubclass = 0, TraceObjects = new List<SqlObjectType> { SqlObjectType.None } } }, true),
-                new OperationMap(OperationType.Delete, new OperationCategory[0], default(OperationSubCategory), false,
-                    new[] { new TraceEventGroup { TraceEventClass = TraceEventId.SqlStmtStarting, TraceEventSubclass = 0, TraceObjects = new List<SqlObjectType> { SqlObjectType.None } } }, true),
-            };
-        }
-
         private static List<TraceEvent> Transaction(long id, string login, string sql, int commitSubClass)
         {
             return new List<TraceEvent>
             {
-                new TraceEvent { EventClass = TraceEventId.SqlStmtStarting, TransactionId = id, LoginName = login, DatabaseName = "[Sales]", ParentName = "dbo", ObjectName = "[Orders]", TextData = sql, ServerName = "SRV1" },
+                new TraceEvent { EventClass = TraceEventId.ObjectAccessed, EventSubClass = 1, TransactionId = id, LoginName = login, DatabaseName = "[Sales]", ParentName = "dbo", ObjectName = "[Orders]", TextData = sql, ServerName = "SRV1" },
                 new TraceEvent { EventClass = TraceEventId.SqlStmtCompleted, TransactionId = id, LoginName = login },
                 new TraceEvent { EventClass = TraceEventId.SqlTransaction, EventSubClass = commitSubClass, TransactionId = id, LoginName = login },
             };
@@ -66,6 +53,36 @@ namespace Comply.Processor.Distributed.Tests
             var audited = Assert.Single(events);
             Assert.Equal(OperationType.Delete, audited.Operation);
             Assert.False(audited.Success);
+        }
+
+        [Fact]
+        public void ObjectCreatedRow_IsStoredAsTheOperationOfItsObjectType()
+        {
+            var rows = new List<TraceEvent>
+            {
+                new TraceEvent { EventClass = TraceEventId.ObjectCreated, EventSubClass = 1, ObjectType = Mappings.GetObjectType(8277), TransactionId = 8, LoginName = "sa", ObjectName = "Orders" },
+                new TraceEvent { EventClass = TraceEventId.ObjectCreated, EventSubClass = 1, ObjectType = Mappings.GetObjectType(8278), TransactionId = 9, LoginName = "sa", ObjectName = "OrderView" },
+                new TraceEvent { EventClass = TraceEventId.ObjectDeleted, EventSubClass = 1, ObjectType = Mappings.GetObjectType(19539), TransactionId = 10, LoginName = "sa", ObjectName = "app" },
+            };
+
+            var events = DistributedCore.FilterEvents(rows, new CachedFilter(new List<Condition>(), false)).ToList();
+
+            Assert.Equal(new[] { OperationType.CreateTable, OperationType.CreateView, OperationType.DropLogin }, events.Select(e => e.Operation).ToArray());
+            Assert.Equal(SqlObjectType.Table, events[0].ObjectType);
+        }
+
+        [Fact]
+        public void TraceOfTheDefaultConfiguration_CollectsTheEventsOfEveryOperation()
+        {
+            var operations = DistributedCore.GetOperations(new List<Condition>()).ToList();
+
+            var eventIds = TraceProperties.GetTraceEvents(operations).ToList();
+
+            Assert.Contains(OperationType.CreateTable, operations);
+            Assert.Contains(TraceEventId.ObjectCreated, eventIds);
+            Assert.Contains(TraceEventId.ObjectAccessed, eventIds);
+            Assert.Contains(TraceEventId.SqlTransaction, eventIds);
+            Assert.Contains(TraceEventId.AuditLogin, eventIds);
         }
     }
 }

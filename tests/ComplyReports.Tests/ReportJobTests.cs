@@ -2,12 +2,14 @@ using System;
 using System.Linq;
 using System.Text;
 using Microsoft.Reporting.WinForms;
+using SelsaRen.Comply.Reports.Common;
 using SelsaRen.Comply.Reports.Common.Enums;
 using SelsaRen.Comply.Reports.Custom;
 using SelsaRen.Comply.Reports.Exporting;
 using SelsaRen.Comply.Reports.Custom.Filtering;
 using SelsaRen.Comply.Reports.Shared;
 using SelsaRen.Comply.Reports.Util.Rdl;
+using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Types.Entities;
 using Xunit;
 
@@ -92,6 +94,19 @@ namespace ComplyReports.Tests
 			Assert.Equal(standard, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", standard.ToFilename()));
 			Assert.Equal(custom, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", custom.ToFilename()));
 			Assert.NotEqual(standard, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", custom.ToFilename()));
+		}
+
+		[Fact]
+		public void CommonDdlHistoryReportFiltersOnTheDdlOperations()
+		{
+			var ddlHistory = CommonDefinition.Reports.Single(r => r.Report == ReportType.DDLHistory);
+
+			var operation = ddlHistory.Parameters.Single(p => p.ParameterType == ParameterType.Operation);
+
+			Assert.Contains(OperationType.CreateTable, operation.SelectedOperations);
+			Assert.Contains(OperationType.DropProcedure, operation.SelectedOperations);
+			Assert.DoesNotContain(OperationType.Insert, operation.SelectedOperations);
+			Assert.DoesNotContain(OperationType.CreateLogin, operation.SelectedOperations);
 		}
 	}
 }

@@ -2,8 +2,10 @@ namespace SelsaRen.Comply.Shared.Event
 {
     /// <summary>
     /// SQL Trace event classes (the trace_event_id of sys.trace_events). Several names stand for
-    /// the same event class. ExistsFlag marks an event id that could not be mapped; OpenObject and
-    /// TransactionSqlXmlErrorEvent are not trace event classes of the server.
+    /// the same event class. ExistsFlag marks an event id that could not be mapped;
+    /// TransactionSqlXmlErrorEvent is not a trace event class of the server. OpenObject is the
+    /// user-configurable event 6 (88), the class the processor gives the completed statement of a
+    /// CLOSE MASTER KEY or CLOSE SYMMETRIC KEY.
     /// </summary>
     public enum TraceEventId
     {
@@ -207,6 +209,6 @@ namespace SelsaRen.Comply.Shared.Event
         AuditFullText = 235,
         FullTextErrorsEvent = 235,
         TransactionSqlXmlErrorEvent = 1000,
-        OpenObject = 1001
+        OpenObject = 88
     }
 }
