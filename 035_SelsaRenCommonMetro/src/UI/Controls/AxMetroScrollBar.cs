@@ -48,6 +48,33 @@ namespace SelsaRen.Common.Metro.UI.Controls
 
         public int SmallChange { get; set; } = 1;
 
+        /// <summary>
+        /// Vertical by default; a horizontal bar runs its arrows and thumb from left to right.
+        /// </summary>
+        public ScrollOrientation Orientation { get; set; } = ScrollOrientation.VerticalScroll;
+
+        private bool Horizontal
+        {
+            get { return Orientation == ScrollOrientation.HorizontalScroll; }
+        }
+
+        private int Length
+        {
+            get { return Horizontal ? Width : Height; }
+        }
+
+        private int Along(Point p)
+        {
+            return Horizontal ? p.X : p.Y;
+        }
+
+        private Rectangle Oriented(int start, int length, int inset)
+        {
+            return Horizontal
+                ? new Rectangle(start, inset, length, Math.Max(1, Height - 2 * inset))
+                : new Rectangle(inset, start, Math.Max(1, Width - 2 * inset), length);
+        }
+
         public int Value
         {
             get { return m_value; }
@@ -66,13 +93,13 @@ namespace SelsaRen.Common.Metro.UI.Controls
             Invalidate();
             if (raiseScroll && oldValue != newValue)
             {
-                Scroll?.Invoke(this, new ScrollEventArgs(ScrollEventType.ThumbPosition, oldValue, newValue, ScrollOrientation.VerticalScroll));
+                Scroll?.Invoke(this, new ScrollEventArgs(ScrollEventType.ThumbPosition, oldValue, newValue, Orientation));
             }
         }
 
         private Rectangle TrackBounds
         {
-            get { return new Rectangle(0, ArrowHeight, Width, Math.Max(0, Height - 2 * ArrowHeight)); }
+            get { return Oriented(ArrowHeight, Math.Max(0, Length - 2 * ArrowHeight), 0); }
         }
 
         private Rectangle ThumbBounds
@@ -81,23 +108,25 @@ namespace SelsaRen.Common.Metro.UI.Controls
             {
                 Rectangle track = TrackBounds;
                 int range = Math.Max(1, m_maximum - m_minimum + 1);
-                int thumbHeight = Math.Max(10, Math.Min(track.Height, track.Height * m_largeChange / range));
+                int trackStart = Horizontal ? track.Left : track.Top;
+                int trackLength = Horizontal ? track.Width : track.Height;
+                int thumbHeight = Math.Max(10, Math.Min(trackLength, trackLength * m_largeChange / range));
                 int movable = Math.Max(1, m_maximum - m_minimum - m_largeChange + 1);
-                int top = track.Top + (track.Height - thumbHeight) * (m_value - m_minimum) / movable;
-                return new Rectangle(track.Left + 2, Math.Min(top, track.Bottom - thumbHeight), Math.Max(1, track.Width - 4), thumbHeight);
+                int top = trackStart + (trackLength - thumbHeight) * (m_value - m_minimum) / movable;
+                return Oriented(Math.Min(top, trackStart + trackLength - thumbHeight), thumbHeight, 2);
             }
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            var up = new Rectangle(0, 0, Width, ArrowHeight);
-            var down = new Rectangle(0, Height - ArrowHeight, Width, ArrowHeight);
+            var up = Oriented(0, ArrowHeight, 0);
+            var down = Oriented(Length - ArrowHeight, ArrowHeight, 0);
             ScrollBarArrowButtonState arrowState = Enabled ? ScrollBarArrowButtonState.Normal : ScrollBarArrowButtonState.Disabled;
-            ScrollBarExRenderer.DrawBackground(e.Graphics, ClientRectangle, ScrollOrientation.VerticalScroll);
-            ScrollBarExRenderer.DrawTrack(e.Graphics, TrackBounds, ScrollBarState.Normal, ScrollOrientation.VerticalScroll);
-            ScrollBarExRenderer.DrawArrowButton(e.Graphics, up, arrowState, true, ScrollOrientation.VerticalScroll);
-            ScrollBarExRenderer.DrawArrowButton(e.Graphics, down, arrowState, false, ScrollOrientation.VerticalScroll);
-            ScrollBarExRenderer.DrawThumb(e.Graphics, ThumbBounds, Enabled ? m_thumbState : ScrollBarState.Disabled, ScrollOrientation.VerticalScroll);
+            ScrollBarExRenderer.DrawBackground(e.Graphics, ClientRectangle, Orientation);
+            ScrollBarExRenderer.DrawTrack(e.Graphics, TrackBounds, ScrollBarState.Normal, Orientation);
+            ScrollBarExRenderer.DrawArrowButton(e.Graphics, up, arrowState, true, Orientation);
+            ScrollBarExRenderer.DrawArrowButton(e.Graphics, down, arrowState, false, Orientation);
+            ScrollBarExRenderer.DrawThumb(e.Graphics, ThumbBounds, Enabled ? m_thumbState : ScrollBarState.Disabled, Orientation);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -109,24 +138,26 @@ namespace SelsaRen.Common.Metro.UI.Controls
             }
 
             Rectangle thumb = ThumbBounds;
-            if (e.Y < ArrowHeight)
+            int along = Along(e.Location);
+            int thumbStart = Horizontal ? thumb.Left : thumb.Top;
+            if (along < ArrowHeight)
             {
                 SetValue(m_value - SmallChange, true);
             }
-            else if (e.Y >= Height - ArrowHeight)
+            else if (along >= Length - ArrowHeight)
             {
                 SetValue(m_value + SmallChange, true);
             }
             else if (thumb.Contains(e.Location))
             {
                 m_dragging = true;
-                m_dragOffset = e.Y - thumb.Top;
+                m_dragOffset = along - thumbStart;
                 m_thumbState = ScrollBarState.Pressed;
                 Invalidate();
             }
             else
             {
-                SetValue(e.Y < thumb.Top ? m_value - m_largeChange : m_value + m_largeChange, true);
+                SetValue(along < thumbStart ? m_value - m_largeChange : m_value + m_largeChange, true);
             }
         }
 
@@ -145,9 +176,9 @@ namespace SelsaRen.Common.Metro.UI.Controls
             }
 
             Rectangle track = TrackBounds;
-            int free = Math.Max(1, track.Height - ThumbBounds.Height);
+            int free = Math.Max(1, Horizontal ? track.Width - ThumbBounds.Width : track.Height - ThumbBounds.Height);
             int movable = Math.Max(1, m_maximum - m_minimum - m_largeChange + 1);
-            SetValue(m_minimum + (e.Y - m_dragOffset - track.Top) * movable / free, true);
+            SetValue(m_minimum + (Along(e.Location) - m_dragOffset - (Horizontal ? track.Left : track.Top)) * movable / free, true);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)

@@ -90,6 +90,26 @@ namespace SelsaRen.Common.UI.Forms
             return Message(owner, text, buttons, MessageBoxIcon.Warning);
         }
 
+        public static DialogResult Exception(Exception ex)
+        {
+            return Exception(null, ex);
+        }
+
+        public static DialogResult Info(string text)
+        {
+            return Info(null, text);
+        }
+
+        public static DialogResult Question(string text, MessageBoxButtons buttons = MessageBoxButtons.YesNoCancel)
+        {
+            return Question(null, text, buttons);
+        }
+
+        public static DialogResult Warning(string text, MessageBoxButtons buttons = MessageBoxButtons.OK)
+        {
+            return Warning(null, text, buttons);
+        }
+
         /// <summary>
         /// Any failure loading an icon yields null, so the box is shown without a custom icon
         /// rather than throwing.

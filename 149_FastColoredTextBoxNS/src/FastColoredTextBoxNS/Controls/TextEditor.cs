@@ -11,6 +11,7 @@ using System.IO;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.Metro;
+using SelsaRen.Common.Metro.UI.Controls;
 
 namespace FastColoredTextBoxNS.Controls
 {
@@ -550,7 +551,7 @@ namespace FastColoredTextBoxNS.Controls
 
 			// In Normal mode regex metacharacters are escaped, and whole-word matching adds \b on
 			// both sides. For example, a.b becomes \ba\.b\b.
-			if ((int)findOptions.SearchType == (int)FindReplaceSearchTypeEnum.Normal)
+			if ((int)findOptions.SearchType == (int)FindReplaceSearchType.Normal)
 				regexPattern = Regex.Escape(regexPattern);
 
 			if (findOptions.MatchWholeWord)
@@ -633,7 +634,7 @@ namespace FastColoredTextBoxNS.Controls
                 RegexOptions options = findOptions.MatchCase ? RegexOptions.None : RegexOptions.IgnoreCase;
                 string regexPattern = findOptions.FindText;
 
-                if ((int)findOptions.SearchType == (int)FindReplaceSearchTypeEnum.Normal)
+                if ((int)findOptions.SearchType == (int)FindReplaceSearchType.Normal)
                     regexPattern = Regex.Escape(regexPattern);
 
                 if (findOptions.MatchWholeWord)

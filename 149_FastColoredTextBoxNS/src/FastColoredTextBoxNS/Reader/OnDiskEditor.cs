@@ -26,6 +26,9 @@ namespace FastColoredTextBoxNS.Reader
         /// </summary>
         public const long WINDOW_SIZE_IN_BYTES = WINDOW_SIZE_IN_KB * 1024;
         private const double GARBAGE_COLLECTOR_INTERVAL = 10000;    //ms
+        // StreamReader's buffer fields are charPos/charLen in .NET Framework and _charPos/_charLen in Mono.
+        private static readonly string s_charPosField = typeof(StreamReader).GetField("charPos", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) != null ? "charPos" : "_charPos";
+        private static readonly string s_charLenField = typeof(StreamReader).GetField("charLen", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) != null ? "charLen" : "_charLen";
         #endregion Constants
 
         #region Events
@@ -547,11 +550,11 @@ namespace FastColoredTextBoxNS.Reader
                         // through reflection to back the position up by the unread part of its
                         // buffer. It depends on those field names existing in the runtime's
                         // StreamReader, and InvokeMember throws if they are absent.
-                        int charPos = (int)sr.GetType().InvokeMember("charPos",
+                        int charPos = (int)sr.GetType().InvokeMember(s_charPosField,
                 System.Reflection.BindingFlags.DeclaredOnly |
                 System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic |
                 System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetField, null, sr, null);
-                        int charLen = (int)sr.GetType().InvokeMember("charLen",
+                        int charLen = (int)sr.GetType().InvokeMember(s_charLenField,
                System.Reflection.BindingFlags.DeclaredOnly |
                System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic |
                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetField, null, sr, null); ;
@@ -604,11 +607,11 @@ namespace FastColoredTextBoxNS.Reader
                 // the last split already consumed the end of file.
                 if (!isStopped)
                 {
-                    int charPosition = (int)sr.GetType().InvokeMember("charPos",
+                    int charPosition = (int)sr.GetType().InvokeMember(s_charPosField,
                         System.Reflection.BindingFlags.DeclaredOnly |
                         System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic |
                         System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetField, null, sr, null);
-                    int charLength = (int)sr.GetType().InvokeMember("charLen",
+                    int charLength = (int)sr.GetType().InvokeMember(s_charLenField,
                         System.Reflection.BindingFlags.DeclaredOnly |
                         System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic |
                         System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetField, null, sr, null); ;
@@ -670,11 +673,11 @@ namespace FastColoredTextBoxNS.Reader
                     if (isSplit)
                     {
                         bool fl = i == -1;
-                        int charPos = (int)sr.GetType().InvokeMember("charPos",
+                        int charPos = (int)sr.GetType().InvokeMember(s_charPosField,
                 System.Reflection.BindingFlags.DeclaredOnly |
                 System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic |
                 System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetField, null, sr, null);
-                        int charLen = (int)sr.GetType().InvokeMember("charLen",
+                        int charLen = (int)sr.GetType().InvokeMember(s_charLenField,
                System.Reflection.BindingFlags.DeclaredOnly |
                System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic |
                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetField, null, sr, null);;
@@ -716,11 +719,11 @@ namespace FastColoredTextBoxNS.Reader
 
                 if (!isStopped)
                 {
-                    int charPosition = (int)sr.GetType().InvokeMember("charPos",
+                    int charPosition = (int)sr.GetType().InvokeMember(s_charPosField,
                         System.Reflection.BindingFlags.DeclaredOnly |
                         System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic |
                         System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetField, null, sr, null);
-                    int charLength = (int)sr.GetType().InvokeMember("charLen",
+                    int charLength = (int)sr.GetType().InvokeMember(s_charLenField,
                         System.Reflection.BindingFlags.DeclaredOnly |
                         System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic |
                         System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetField, null, sr, null);
