@@ -41,16 +41,6 @@ namespace FastColoredTextBoxNS.Controls
 		{
 			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
 				| ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
-			Font = new Font(FontFamily.GenericMonospace, 9.75f);
-			BackColor = Color.White;
-			Cursor = Cursors.IBeam;
-			AutoScroll = true;
-			LineNumberStartValue = 1;
-			AllowInsertRemoveLines = true;
-			Zoom = 100;
-			Language = Language.Custom;
-			SyntaxHighlighter = new SyntaxHighlighter(this);
-
 			m_selection = new Range(this);
 			m_source = new TextSource(this);
 			m_source.InsertLine(0, new Line());
@@ -72,6 +62,15 @@ namespace FastColoredTextBoxNS.Controls
 			};
 
 			RecalcMetrics();
+			Font = new Font(FontFamily.GenericMonospace, 9.75f);
+			BackColor = Color.White;
+			Cursor = Cursors.IBeam;
+			AutoScroll = true;
+			LineNumberStartValue = 1;
+			AllowInsertRemoveLines = true;
+			Zoom = 100;
+			Language = Language.Custom;
+			SyntaxHighlighter = new SyntaxHighlighter(this);
 		}
 
 		#region Properties

@@ -45,8 +45,7 @@ namespace FastColoredTextBoxNS.Reader
         }
 
         /// <summary>
-        /// Moves to the next non-empty window once the current one is read. The last window's
-        /// block is padded past the end of the file with zero bytes, which are dropped.
+        /// Moves to the next non-empty window once the current one is read.
         /// </summary>
         private bool Fill()
         {
@@ -60,7 +59,7 @@ namespace FastColoredTextBoxNS.Reader
                 FileWindow window = m_windows[m_nextWindow++];
                 using (StreamReader sr = new StreamReader(window.GetDataStream(false), m_encoding))
                 {
-                    m_current = sr.ReadToEnd().TrimEnd('\0');
+                    m_current = sr.ReadToEnd();
                 }
                 m_position = 0;
             }

@@ -618,7 +618,7 @@ namespace FastColoredTextBoxNS.Reader
 
                     position = sr.BaseStream.Position - charLength + charPosition;
 
-                    win.Size = position - win.StartPosition + 2;
+                    win.Size = position - win.StartPosition;
                     win.LinesCount = nLines;
                     win.LineNumberStartValue = lineNumber;
                     lineNumber += win.LinesCount;
@@ -1061,7 +1061,7 @@ namespace FastColoredTextBoxNS.Reader
             // inactive last window is written here.
             if (m_activeWindow == lastWindow) return;
 
-            lastWindow.UpdateBytes(m_fastTextEdit, true);
+            lastWindow.UpdateBytes(m_fastTextEdit, false);
 
         }
 

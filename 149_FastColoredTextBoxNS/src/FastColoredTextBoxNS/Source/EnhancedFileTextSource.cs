@@ -38,8 +38,7 @@ namespace FastColoredTextBoxNS.Source
         }
 
         /// <summary>
-        /// Loads the lines from a block of the file. A block read past the end of the file is
-        /// padded with zero bytes, which are dropped.
+        /// Loads the lines from a block of the file.
         /// </summary>
         public void OpenStream(Stream stream, Encoding encoding)
         {
@@ -49,7 +48,6 @@ namespace FastColoredTextBoxNS.Source
                 text = sr.ReadToEnd();
             }
 
-            text = text.TrimEnd('\0');
             m_newLine = text.Contains("\r\n") ? "\r\n" : "\n";
 
             ClearLines();
