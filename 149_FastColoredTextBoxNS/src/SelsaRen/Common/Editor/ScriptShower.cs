@@ -706,7 +706,7 @@ namespace SelsaRen.Common.Editor
             var scriptExecutor = new RunScript.ScriptRunner(mr_database);
             // The script is streamed from the editor rather than passed as a string. The total
             // line count goes along with it.
-            Stream script = sqlEditor.GetDocumentStream();
+            TextReader script = sqlEditor.GetDocumentStream();
             using (var p = new SQLScriptResults(scriptExecutor, script, sqlEditor.DiskEditor.TotalLinesCount))
             {
                 p.ShowDialog();
@@ -741,7 +741,7 @@ namespace SelsaRen.Common.Editor
                     // close. Any exception, including a failed connect, is shown to the user.
                     mr_database.Connect();
                     string result = mr_database.CompileScript(sql);
-                    SQLServerMessage[] messages = mr_database.SQLServerMessages;
+                    BaseServerMessage[] messages = mr_database.SQLServerMessages.ToArray();
                     mr_database.CloseConnection();
 
                     //Display result

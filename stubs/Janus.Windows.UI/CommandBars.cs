@@ -1,0 +1,17 @@
+// Stand-in for the Janus command bars' UICommand (not served on NuGet): a named command.
+using System.ComponentModel;
+
+namespace Janus.Windows.UI.CommandBars
+{
+	public class UICommand : Component
+	{
+		public UICommand(string key)
+		{
+			Key = key;
+		}
+
+		public string Key { get; set; }
+
+		public string Name { get; set; }
+	}
+}
