@@ -153,16 +153,6 @@ namespace FastColoredTextBoxNS.Commands
 			m_ts = ts;
 		}
 
-		public bool UndoEnabled
-		{
-			get { return m_undo.Count > 0; }
-		}
-
-		public bool RedoEnabled
-		{
-			get { return m_redo.Count > 0; }
-		}
-
 		public void ExecuteCommand(UndoableCommand cmd)
 		{
 			// Edits of a column selection run line by line as one undo step.

@@ -405,12 +405,12 @@ namespace FastColoredTextBoxNS.Controls
 			NeedRecalc(false);
 		}
 
-		public Point PlaceToPoint(Place place)
+		private Point PlaceToPoint(Place place)
 		{
 			return new Point(LeftIndent + (int)(place.iChar * m_charWidth) + AutoScrollPosition.X, place.iLine * m_lineHeight + AutoScrollPosition.Y);
 		}
 
-		public Place PointToPlace(Point point)
+		private Place PointToPlace(Point point)
 		{
 			int line = (point.Y - AutoScrollPosition.Y) / m_lineHeight;
 			int ch = (int)Math.Round((point.X - AutoScrollPosition.X - LeftIndent) / m_charWidth);
