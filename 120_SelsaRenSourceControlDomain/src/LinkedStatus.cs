@@ -16,6 +16,15 @@ namespace SelsaRen.SourceControl.Domain
         EditedDedicated = 8,
         Edited = 16,
         Locked = 32,
-        CheckOut = 64
+        CheckOut = 64,
+        New = 128,
+        Excluded = 256,
+        CheckedOut = CheckOut,
+        Lock = Locked,
+        EditedShared = Edited,
+        EditedByOther = OtherUser,
+        LinkedStaticData = StaticLinked,
+        StaticData = StaticLinked,
+        UnLinked = NotLinked
     }
 }
