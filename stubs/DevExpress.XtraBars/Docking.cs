@@ -20,6 +20,11 @@ namespace DevExpress.XtraBars.Docking
         public List<string> TopZIndexControls { get; } = new List<string>();
         public BarAndDockingController Controller { get; set; }
         public ContainerControl Form { get; set; }
+        public List<DockPanel> RootPanels { get; } = new List<DockPanel>();
+        public DockingOptions DockingOptions { get; } = new DockingOptions();
+        public List<DockPanel> Panels { get { return RootPanels.Concat(HiddenPanels).Distinct().ToList(); } }
+        public event SizingEventHandler Sizing;
+        public void ForceInitialize() { }
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -59,6 +64,21 @@ namespace DevExpress.XtraBars.Docking
         public DockPanel()
         {
             Controls.Add(m_title);
+            CustomHeaderButtons = new CustomHeaderButtonCollection(this);
+        }
+
+        public CustomHeaderButtonCollection CustomHeaderButtons { get; }
+        public event Docking2010.ButtonEventHandler CustomButtonClick;
+        public bool AllowBorderColorBlending { get; set; }
+        public DevExpress.Utils.DefaultBoolean DockVertical { get; set; }
+        public Size FloatSize { get; set; }
+        public Point FloatLocation { get; set; }
+
+        internal void AddHeaderButton(Docking2010.IButton button)
+        {
+            var header = new Button { Text = button.Caption, Dock = DockStyle.Right, AutoSize = true, FlatStyle = FlatStyle.Flat };
+            header.Click += (s, e) => CustomButtonClick?.Invoke(this, new Docking2010.ButtonEventArgs(button));
+            m_title.Controls.Add(header);
         }
 
         public Guid ID { get; set; }
@@ -112,6 +132,8 @@ namespace DevExpress.XtraBars.Docking
                 m_visibility = value;
                 if (value != DockVisibility.Visible)
                     Hide();
+                else if (!Visible)
+                    Show();
             }
         }
 

@@ -49,10 +49,13 @@ namespace DevExpress.XtraEditors.Repository
     {
         private TextEditStyles m_textEditStyle;
 
-        internal RepositoryItemComboBox(ComboBox owner) { Items = new ComboBoxItemCollection(owner); }
+        private readonly ComboBox m_owner;
+
+        internal RepositoryItemComboBox(ComboBox owner) { m_owner = owner; Items = new ComboBoxItemCollection(owner); }
 
         public ComboBoxItemCollection Items { get; }
         public TextEditStyles TextEditStyle { get { return m_textEditStyle; } set { m_textEditStyle = value; Changed?.Invoke(); } }
+        public int DropDownRows { get { return m_owner.MaxDropDownItems; } set { m_owner.MaxDropDownItems = Math.Max(1, value); } }
     }
 
     public class RepositoryItemImageComboBox : RepositoryItemComboBox
@@ -131,6 +134,8 @@ namespace DevExpress.XtraEditors
         public IStyleController StyleController { get; set; }
         public Control PopupWindow => m_popupWindow;
         public event EventHandler Popup;
+        /// <summary>Raised before the selected item changes; a cancelled change puts the previous item back.</summary>
+        public event ChangingEventHandler EditValueChanging;
         public event ButtonPressedEventHandler ButtonClick { add { Properties.ButtonClick += value; } remove { Properties.ButtonClick -= value; } }
 
         public void ShowPopup()
@@ -164,6 +169,30 @@ namespace DevExpress.XtraEditors
             base.OnSelectionChangeCommitted(e);
             if (SelectedIndex >= 0 && SelectedIndex < m_popupWindow.ListBox.Items.Count)
                 m_popupWindow.ListBox.ClickItem(SelectedIndex);
+        }
+
+        private int m_lastIndex = -1;
+        private bool m_reverting;
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            if (m_reverting)
+                return;
+            if (EditValueChanging != null)
+            {
+                object oldValue = m_lastIndex >= 0 && m_lastIndex < Items.Count ? Items[m_lastIndex] : null;
+                var args = new ChangingEventArgs(oldValue, SelectedItem);
+                EditValueChanging(this, args);
+                if (args.Cancel)
+                {
+                    m_reverting = true;
+                    SelectedIndex = m_lastIndex;
+                    m_reverting = false;
+                    return;
+                }
+            }
+            m_lastIndex = SelectedIndex;
+            base.OnSelectedIndexChanged(e);
         }
 
         private void ApplyProperties()

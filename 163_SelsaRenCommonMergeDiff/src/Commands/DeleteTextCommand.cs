@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using SelsaRen.Common.MergeDiff.DifferenceReader;
 using SelsaRen.Common.MergeDiff.UI;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using ScintillaNET;
 
 namespace SelsaRen.Common.MergeDiff.Commands

@@ -1,4 +1,4 @@
-using SelsaRen.Common.MergeDiff.UI.Classes.Elements;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Elements;
 using System;
 using System.Diagnostics;
 

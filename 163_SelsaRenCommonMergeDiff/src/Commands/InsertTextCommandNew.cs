@@ -4,7 +4,7 @@ using System;
 using SelsaRen.Common.MergeDiff.DifferenceReader;
 using SelsaRen.Common.MergeDiff.UI;
 using SelsaRen.Common.MergeDiff.UI.Classes;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using ScintillaNET;
 
 namespace SelsaRen.Common.MergeDiff.Commands

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using SelsaRen.Common.MergeDiff.UI.Classes.Elements;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Elements;
 
 namespace SelsaRen.Common.MergeDiff.Commands
 {
@@ -32,25 +32,25 @@ namespace SelsaRen.Common.MergeDiff.Commands
         protected override bool canExecute(object parameter)
         {
             //New text from clipboard
-            m_NewText = Clipboard.GetText();
+            m_newText = Clipboard.GetText();
 
             // An empty clipboard means nothing is pasted.
-            if (String.IsNullOrEmpty(m_NewText))
+            if (String.IsNullOrEmpty(m_newText))
                 return false;
             
             //Start text position is the caret location
-            m_StartPos = MergedTextViewerUI.ScintillaCtrl.Caret.Position;
+            m_startPos = MergedTextViewerUI.ScintillaCtrl.Caret.Position;
 
             // Pasting at or after the final line break would put text after it, so the start moves
             // before it.
-            if (m_StartPos > MergedTextViewerUI.ScintillaCtrl.TextLength - System.Environment.NewLine.Length)
+            if (m_startPos > MergedTextViewerUI.ScintillaCtrl.TextLength - System.Environment.NewLine.Length)
             {
                 // The start moves before the final line break.
-                m_StartPos -= System.Environment.NewLine.Length;
+                m_startPos -= System.Environment.NewLine.Length;
                 // A line break is added in front of the pasted text so it still begins on its own
                 // line. Example: TextLength 10 with the caret at 10 gives start 8 and the text
                 // "\r\n" plus the clipboard text.
-                m_NewText = System.Environment.NewLine + m_NewText;
+                m_newText = System.Environment.NewLine + m_newText;
             }
 
             return true;

@@ -3,7 +3,7 @@ using System.Linq;
 using SelsaRen.Common.MergeDiff.DifferenceReader;
 using SelsaRen.Common.MergeDiff.UI;
 using SelsaRen.Common.MergeDiff.UI.Classes;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 
 namespace SelsaRen.Common.MergeDiff.Commands
 {

@@ -1,7 +1,7 @@
 using SelsaRen.Common.MergeDiff.Configuration;
 using SelsaRen.Common.MergeDiff.DifferenceReader;
-using SelsaRen.Common.MergeDiff.UI.Classes.Elements;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Elements;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using SelsaRen.Common.MergeDiff.Utils;
 using SelsaRen.Common.MergeDiff.UI;
 using System.Collections.Generic;

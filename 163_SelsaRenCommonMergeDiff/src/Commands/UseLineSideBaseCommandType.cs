@@ -1,7 +1,7 @@
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.MergeDiff.DifferenceReader;
-using SelsaRen.Common.MergeDiff.UI.Classes.Elements;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Elements;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

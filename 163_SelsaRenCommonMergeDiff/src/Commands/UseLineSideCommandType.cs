@@ -1,5 +1,5 @@
 using SelsaRen.Common.MergeDiff.UI.Classes;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 
 namespace SelsaRen.Common.MergeDiff.Commands
 {

@@ -1,4 +1,4 @@
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 
 namespace SelsaRen.Common.MergeDiff.Commands
 {

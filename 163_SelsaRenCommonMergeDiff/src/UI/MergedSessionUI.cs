@@ -14,7 +14,7 @@ using SelsaRen.Common.MergeDiff.Configuration;
 using SelsaRen.Common.MergeDiff.DifferenceReader;
 using SelsaRen.Common.MergeDiff.Reports;
 using SelsaRen.Common.MergeDiff.UI.Classes;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using SelsaRen.Common.MergeDiff.Utils;
 using DevExpress.XtraBars.Docking;
 using SelsaRen.Common.UI;

@@ -1,7 +1,7 @@
 #region Using directives
 
 using SelsaRen.Common.MergeDiff.DifferenceReader;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using SelsaRen.Common.MergeDiff.Utils;
 using SelsaRen.Common.UI;
 using ScintillaNET;

@@ -1,35 +1,22 @@
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 
 namespace SelsaRen.Common.MergeDiff.Utils
 {
     /// <summary>
-    /// A list that reports its changes, with the range operations of List.
+    /// The viewer's list of lines and merge blocks: a List that its callers also hand on as List.
     /// </summary>
-    public class ObservableList<T> : ObservableCollection<T>
+    public class ObservableList<T> : List<T>
     {
-        public void AddRange(IEnumerable<T> items)
+        public ObservableList()
         {
-            foreach (var item in items)
-            {
-                Add(item);
-            }
         }
 
-        public void InsertRange(int index, IEnumerable<T> items)
+        public ObservableList(int capacity) : base(capacity)
         {
-            foreach (var item in items)
-            {
-                Insert(index++, item);
-            }
         }
 
-        public void RemoveRange(int index, int count)
+        public ObservableList(IEnumerable<T> items) : base(items)
         {
-            for (var i = 0; i < count; i++)
-            {
-                RemoveAt(index);
-            }
         }
     }
 }

@@ -37,6 +37,34 @@ namespace SelsaRen.Common.MergeDiff.Utils
             }
         }
 
+        public static T LoadFromFileContractSerializer<T>(string path, out string errorMessage)
+        {
+            errorMessage = null;
+            try
+            {
+                var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
+                using (var stream = File.OpenRead(path))
+                {
+                    return (T)serializer.ReadObject(stream);
+                }
+            }
+            catch (Exception exception)
+            {
+                errorMessage = exception.Message;
+                return default(T);
+            }
+        }
+
+        public static void SaveContractSerializer<T>(string path, T value)
+        {
+            OnSaving?.Invoke(value, EventArgs.Empty);
+            var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
+            using (var stream = File.Create(path))
+            {
+                serializer.WriteObject(stream, value);
+            }
+        }
+
         public static void Save<T>(string path, T value)
         {
             OnSaving?.Invoke(value, EventArgs.Empty);

@@ -101,7 +101,34 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
             /// <summary>
             /// Line is modified by user
             /// </summary>
-            ModifiedByUser = 0x100
+            ModifiedByUser = 0x100,
+
+            /// <summary>
+            /// The viewer's names for the same bits: no difference, the side a line shows on
+            /// (source is left, destination is right), an ignored difference and the kind of change.
+            /// A changed block and large block changes take the next two bits.
+            /// </summary>
+            None = Equal,
+
+            LeftPanel = 0x1,
+
+            SourceLines = LeftPanel,
+
+            RightPanel = 0x2,
+
+            DestinationLines = RightPanel,
+
+            Ignore = UnimportantDiff,
+
+            Insert = Added,
+
+            Delete = Deleted,
+
+            Update = Modified,
+
+            ChangedBlock = 0x200,
+
+            LargeBlockChanges = 0x400
         }
 
         /// <summary>
@@ -113,6 +140,11 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
             /// Integrated merge tool will be used
             /// </summary>
             Integrated = 0,
+
+            /// <summary>
+            /// No external tool: the built-in merge view.
+            /// </summary>
+            None = Integrated,
 
             /// <summary>
             /// BeyondCompare merge tool will be used

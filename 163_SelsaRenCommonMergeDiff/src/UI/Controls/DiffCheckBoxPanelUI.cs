@@ -1,6 +1,6 @@
 using SelsaRen.Common.MergeDiff.DifferenceReader;
 using SelsaRen.Common.MergeDiff.UI.Classes;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using DevExpress.XtraEditors;
 using ScintillaNET;
 using System;
