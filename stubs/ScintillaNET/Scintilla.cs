@@ -41,7 +41,8 @@ namespace ScintillaNET
         }
 
         public int Count { get { return m_styles.Length; } }
-        public Style this[int index] { get { return m_styles[index]; } }
+        /// <summary>An index past either end gives the nearest style.</summary>
+        public Style this[int index] { get { return m_styles[Math.Max(0, Math.Min(index, Count - 1))]; } }
     }
 
     /// <summary>A line marker; a Background marker colours the whole line with its BackColor.</summary>

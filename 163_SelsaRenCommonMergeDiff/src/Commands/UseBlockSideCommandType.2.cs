@@ -1,5 +1,5 @@
 using SelsaRen.Common.MergeDiff.DifferenceReader;
-using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using SelsaRen.Common.MergeDiff.Utils;
 
 namespace SelsaRen.Common.MergeDiff.Commands

@@ -50,6 +50,11 @@ namespace SelsaRen.Common.MergeDiff.UI
         /// </summary>
         public const int INDICATOR_CHANGED_TEXT = 0;
 
+        /// <summary>
+        /// Line end of the editor's text.
+        /// </summary>
+        public const string EOL = "\r\n";
+
         public delegate void VerticalScrollChangedHandler(int value);
 
         private readonly List<TextViewerUI> m_boundTextViewers = new List<TextViewerUI>();
@@ -270,13 +275,16 @@ namespace SelsaRen.Common.MergeDiff.UI
             var differences = (line.Differences ?? new List<IDifference>()).Where(d => !(d is NullDifference)).ToList();
             if (differences.Count == 0)
                 return DiffLevels.None;
-            if (differences.Any(d => d.DiffType == DifferenceType.MODIFIED))
+            // A difference over the whole line is a line deleted from the left or added on the right; a part of it
+            // is a change.
+            int textLength = line.Text?.Length ?? 0;
+            bool wholeLine = differences.All(d => d.DiffType != DifferenceType.MODIFIED) &&
+                             differences.Sum(d => d.Length) >= textLength;
+            if (!wholeLine)
                 return DiffLevels.Update | panel;
             if (differences.Any(d => d.DiffType == DifferenceType.DELETED))
-                return (PanelSide == PanelSides.Left ? DiffLevels.Update : DiffLevels.Delete) | panel;
-            if (differences.Any(d => d.DiffType == DifferenceType.ADDED))
-                return (PanelSide == PanelSides.Right ? DiffLevels.Update : DiffLevels.Insert) | panel;
-            return DiffLevels.Update | panel;
+                return DiffLevels.Delete | panel;
+            return DiffLevels.Insert | panel;
         }
 
         private void ShowInputLines()
@@ -284,7 +292,8 @@ namespace SelsaRen.Common.MergeDiff.UI
             Scintilla scintilla = ScintillaCtrl;
             int firstVisibleLine = scintilla.FirstVisibleLine;
 
-            scintilla.Text = string.Join(Environment.NewLine, InputLines.Select(l => l == null || l.IsNullLine ? string.Empty : l.Text)) + Environment.NewLine;
+            // Lines end in CR LF, as the editor's line end mode is; the HTML export counts two characters per line end.
+            scintilla.Text = string.Join(EOL, InputLines.Select(l => l == null || l.IsNullLine ? string.Empty : l.Text)) + EOL;
 
             SyntaxHighlighter.Highlight(scintilla, PanelSide == PanelSides.Left ? SyntaxHighlighter.LeftLanguage : SyntaxHighlighter.RightLanguage);
 

@@ -35,7 +35,7 @@ namespace SelsaRen.Common.MergeDiff.Commands.Shortcuts
                     try
                     {
                         // Search for the class CommandsGenerator
-                        IEnumerable<Type> commandsGenerators = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+                        IEnumerable<Type> commandsGenerators = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => LoadableTypes(a))
                                                        .Where(t => typeof(CommandsGeneratorBase).IsAssignableFrom(t) &&
                                                                                                     t != typeof(CommandsGeneratorBase));
                         if (commandsGenerators.Count() == 0) { throw new Exception("Cannot find an Commands Generator. Consider implementing the CommandsGeneratorBase class"); }
@@ -59,6 +59,22 @@ namespace SelsaRen.Common.MergeDiff.Commands.Shortcuts
         ///<summary>
         /// Find in all commands the related one with Id. 
         ///</summary>
+        /// <summary>
+        /// The types of the assembly that load here; an assembly with a type whose base the runtime lacks still
+        /// gives its other types.
+        /// </summary>
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException exception)
+            {
+                return exception.Types.Where(t => t != null);
+            }
+        }
+
         public static DelegateCommand FromId(string id)
         {
             if (Generator == null) { return null; }

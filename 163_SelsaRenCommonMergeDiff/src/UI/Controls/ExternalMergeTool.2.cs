@@ -1,6 +1,6 @@
 using SelsaRen.Common.MergeDiff.Configuration;
 using SelsaRen.Common.MergeDiff.Properties;
-using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using SelsaRen.Common.MergeDiff.Utils;
 using SelsaRen.Common.UI.Forms;
 using DevExpress.XtraEditors;
