@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace ScintillaNET
@@ -181,6 +182,7 @@ namespace ScintillaNET
     {
         private readonly Dictionary<int, uint> m_lineMarkers = new Dictionary<int, uint>();
         private readonly List<byte> m_styleBytes = new List<byte>();
+        private readonly List<int[]> m_indicatorRanges = new List<int[]>();
         private string m_text = string.Empty;
         private List<int> m_lineStarts = new List<int> { 0 };
         private int m_stylingPosition;
@@ -229,6 +231,7 @@ namespace ScintillaNET
                 m_styleBytes.Clear();
                 m_styleBytes.AddRange(new byte[m_text.Length]);
                 m_lineMarkers.Clear();
+                m_indicatorRanges.Clear();
                 bool readOnly = ReadOnly;
                 m_updating = true;
                 ReadOnly = false;
@@ -402,23 +405,21 @@ namespace ScintillaNET
             for (int i = start; i < start + length && i < m_styleBytes.Count; i++)
                 m_styleBytes[i] = (byte)style;
             m_stylingPosition += length;
-            Paint(start, length, Styles[style].ForeColor, null);
+            Paint(start, length, Styles[style].ForeColor);
         }
 
         /// <summary>Fills the range with the current indicator's colour.</summary>
         public void IndicatorFillRange(int position, int length)
         {
-            Paint(position, length, null, Indicators[IndicatorCurrent].ForeColor);
+            m_indicatorRanges.Add(new[] { IndicatorCurrent, position, length });
+            Invalidate();
         }
 
-        /// <summary>Clears the indicator from the range; the line markers show again.</summary>
+        /// <summary>Clears the current indicator from the range.</summary>
         public void IndicatorClearRange(int position, int length)
         {
-            int first = LineFromPosition(Math.Max(0, position));
-            int last = LineFromPosition(Math.Max(0, Math.Min(m_text.Length, position + length)));
-            Paint(position, length, null, BackColor);
-            for (int line = first; line <= last; line++)
-                PaintLineMarkers(line);
+            m_indicatorRanges.RemoveAll(r => r[0] == IndicatorCurrent && r[1] >= position && r[1] + r[2] <= position + length);
+            Invalidate();
         }
 
         internal void AddMarker(int line, int marker)
@@ -456,19 +457,10 @@ namespace ScintillaNET
 
         private void PaintLineMarkers(int line)
         {
-            if (line < 0 || line >= Lines.Count)
-                return;
-            Color back = BackColor;
-            uint mask = GetMarkers(line);
-            for (int m = 0; m < Markers.Count; m++)
-            {
-                if ((mask & (1u << m)) != 0 && Markers[m].Symbol == MarkerSymbol.Background && !Markers[m].BackColor.IsEmpty)
-                    back = Markers[m].BackColor;
-            }
-            Paint(LineStart(line), Math.Max(1, LineStart(line + 1) - LineStart(line)), null, back);
+            Invalidate();
         }
 
-        private void Paint(int position, int length, Color? fore, Color? back)
+        private void Paint(int position, int length, Color fore)
         {
             if (length <= 0 || position < 0 || position >= m_text.Length)
                 return;
@@ -481,24 +473,81 @@ namespace ScintillaNET
             m_updating = true;
             ReadOnly = false;
             Select(from, to - from);
-            if (fore.HasValue && !fore.Value.IsEmpty)
-                SelectionColor = fore.Value;
-            if (back.HasValue && !back.Value.IsEmpty)
-                SelectionBackColor = Blend(back.Value);
+            if (!fore.IsEmpty)
+                SelectionColor = fore;
             Select(keepStart, keepLength);
             ReadOnly = readOnly;
             m_updating = false;
         }
 
-        private Color Blend(Color color)
+        /// <summary>
+        /// The shown text loses its colours when the window is made: the styles are painted again.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
         {
-            if (color.A == 255)
-                return color;
-            Color under = BackColor;
-            return Color.FromArgb((color.R * color.A + under.R * (255 - color.A)) / 255,
-                (color.G * color.A + under.G * (255 - color.A)) / 255,
-                (color.B * color.A + under.B * (255 - color.A)) / 255);
+            base.OnHandleCreated(e);
+            for (int start = 0; start < m_styleBytes.Count;)
+            {
+                int end = start;
+                while (end < m_styleBytes.Count && m_styleBytes[end] == m_styleBytes[start])
+                    end++;
+                if (m_styleBytes[start] != 0)
+                    Paint(start, end - start, Styles[m_styleBytes[start]].ForeColor);
+                start = end;
+            }
         }
+
+        /// <summary>
+        /// After the text is drawn, lines with a background marker are dotted in its colour and indicator ranges are
+        /// underlined in the indicator's colour.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            base.WndProc(ref m);
+            if (m.Msg != WM_PAINT || !IsHandleCreated || m_text.Length == 0)
+                return;
+
+            using (Graphics g = CreateGraphics())
+            {
+                foreach (KeyValuePair<int, uint> lineMarkers in m_lineMarkers)
+                {
+                    Color back = Color.Empty;
+                    for (int marker = 0; marker < Markers.Count; marker++)
+                    {
+                        if ((lineMarkers.Value & (1u << marker)) != 0 && Markers[marker].Symbol == MarkerSymbol.Background && !Markers[marker].BackColor.IsEmpty)
+                            back = Markers[marker].BackColor;
+                    }
+                    if (back.IsEmpty || lineMarkers.Key >= Lines.Count)
+                        continue;
+                    int y = GetPositionFromCharIndex(ToShown(LineStart(lineMarkers.Key))).Y;
+                    if (y < -LineHeight || y > ClientSize.Height)
+                        continue;
+                    // A dotted fill: painting it again over a part that was not drawn anew leaves the same pixels.
+                    using (var brush = new HatchBrush(HatchStyle.Percent25, Color.FromArgb(255, back), Color.Transparent))
+                        g.FillRectangle(brush, 0, y, ClientSize.Width, LineHeight);
+                }
+
+                foreach (int[] range in m_indicatorRanges)
+                {
+                    using (var brush = new SolidBrush(Color.FromArgb(255, Indicators[range[0]].ForeColor)))
+                    {
+                        int end = Math.Min(m_text.Length, range[1] + range[2]);
+                        for (int start = range[1]; start < end;)
+                        {
+                            int lineEnd = Math.Min(end, LineStart(LineFromPosition(start) + 1));
+                            Point from = GetPositionFromCharIndex(ToShown(start));
+                            Point to = GetPositionFromCharIndex(ToShown(lineEnd));
+                            int width = to.Y == from.Y ? to.X - from.X : ClientSize.Width - from.X;
+                            if (from.Y >= -LineHeight && from.Y <= ClientSize.Height && width > 0)
+                                g.FillRectangle(brush, from.X, from.Y + LineHeight - 2, width, 2);
+                            start = lineEnd > start ? lineEnd : end;
+                        }
+                    }
+                }
+            }
+        }
+
+        private const int WM_PAINT = 0x000F;
 
         protected override void OnSelectionChanged(EventArgs e)
         {

@@ -104,21 +104,20 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
             ModifiedByUser = 0x100,
 
             /// <summary>
-            /// The viewer's names for the same bits: no difference, the side a line shows on
-            /// (source is left, destination is right), an ignored difference and the kind of change.
-            /// A changed block and large block changes take the next two bits.
+            /// The viewer's names for the same bits: no difference, the side a line shows on, the kind of change,
+            /// and the lines it is coloured as: the unimportant difference bit marks source lines and the
+            /// important difference bit, which every difference of the compare view carries, destination lines.
+            /// An ignored difference, a changed block and large block changes take the next three bits.
             /// </summary>
             None = Equal,
 
             LeftPanel = 0x1,
 
-            SourceLines = LeftPanel,
-
             RightPanel = 0x2,
 
-            DestinationLines = RightPanel,
+            SourceLines = UnimportantDiff,
 
-            Ignore = UnimportantDiff,
+            DestinationLines = ImportantDiff,
 
             Insert = Added,
 
@@ -126,9 +125,11 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
 
             Update = Modified,
 
-            ChangedBlock = 0x200,
+            Ignore = 0x200,
 
-            LargeBlockChanges = 0x400
+            ChangedBlock = 0x400,
+
+            LargeBlockChanges = 0x800
         }
 
         /// <summary>
