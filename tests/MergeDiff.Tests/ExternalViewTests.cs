@@ -9,6 +9,7 @@ using Xunit;
 
 namespace MergeDiff.Tests
 {
+    [Collection("Viewer")]
     public class ExternalViewTests
     {
         private static IEnumerable<Control> All(Control parent)

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace MergeDiff.Tests
 {
+    [Collection("Viewer")]
     public class ViewerTests
     {
         private static readonly string NL = Environment.NewLine;
