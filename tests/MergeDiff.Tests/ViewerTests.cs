@@ -117,5 +117,37 @@ namespace MergeDiff.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void TakeAllLeftDifferences_MergedTextTakesTheLeftLines()
+        {
+            using (var form = new Form { Width = 900, Height = 600 })
+            {
+                var session = new MergedSessionUI { Dock = DockStyle.Fill };
+                form.Controls.Add(session);
+                form.Show();
+
+                session.CompareStrings(
+                    string.Join(NL, "select a", "from t", "where x = 1"),
+                    string.Join(NL, "select a", "from t", "where x = 2", "order by a"));
+                ShowAndWait(form, () => session.TextDifferenceUI.RightTextViewer.InputLines.Count >= 4);
+
+                // showing the merge panel merges the two sides: by default the merged text is the right side
+                SelsaRen.Common.MergeDiff.Configuration.Configuration.INSTANCE.IsMergePanelVisible = true;
+                try
+                {
+                    Assert.Equal(string.Join(NL, "select a", "from t", "where x = 2", "order by a") + NL, session.GetMergeScript());
+
+                    session.TakeAllLeftDifferences();
+                    Application.DoEvents();
+
+                    Assert.Equal(string.Join(NL, "select a", "from t", "where x = 1") + NL, session.GetMergeScript());
+                }
+                finally
+                {
+                    SelsaRen.Common.MergeDiff.Configuration.Configuration.INSTANCE.IsMergePanelVisible = false;
+                }
+            }
+        }
     }
 }

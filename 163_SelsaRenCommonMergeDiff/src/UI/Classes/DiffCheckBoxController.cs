@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Common.MergeDiff.Commands;
 using SelsaRen.Common.MergeDiff.UI.Controls;
@@ -23,7 +24,7 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
 
         public static void TakeNoneDifferences()
         {
-            foreach (int line in Elements.MergedTextUI.MergeBlocks.Select(b => b.Lines[0].Index).ToList())
+            foreach (int line in DifferenceLines())
             {
                 TakeDifference(new UseEmptyBlockSideCommandType(Elements.MergedTextUI.MergeBlocks), line);
             }
@@ -31,7 +32,7 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
 
         public static void TakeAllLeftDifferences()
         {
-            foreach (int line in Elements.MergedTextUI.MergeBlocks.Select(b => b.Lines[0].Index).ToList())
+            foreach (int line in DifferenceLines())
             {
                 TakeDifference(new UseLeftBlockSideCommandType(Elements.MergedTextUI.MergeBlocks), line);
             }
@@ -39,7 +40,7 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
 
         public static void TakeAllRightDifferences()
         {
-            foreach (int line in Elements.MergedTextUI.MergeBlocks.Select(b => b.Lines[0].Index).ToList())
+            foreach (int line in DifferenceLines())
             {
                 TakeDifference(new UseRightBlockSideCommandType(Elements.MergedTextUI.MergeBlocks), line);
             }
@@ -69,6 +70,19 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
                 viewer.CheckBoxPanel.OnCheckBoxCheckedChanged -= CheckBoxPanel_OnCheckBoxCheckedChanged;
                 viewer.CheckBoxPanel.OnCheckBoxCheckedChanged += CheckBoxPanel_OnCheckBoxCheckedChanged;
             }
+        }
+
+        /// <summary>
+        /// The first line of each merge block when whole blocks are taken, else every line of the blocks.
+        /// </summary>
+        private static List<int> DifferenceLines()
+        {
+            if (Configuration.Configuration.INSTANCE.UseBlocks)
+            {
+                return Elements.MergedTextUI.MergeBlocks.Select(b => b.Lines[0].Index).ToList();
+            }
+
+            return Elements.MergedTextUI.MergeBlocks.SelectMany(b => b.Lines).Select(l => l.Index).ToList();
         }
 
         private static int CurrentLine
