@@ -1432,6 +1432,10 @@ namespace SelsaRen.Common.MergeDiff.UI
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                ConfigInstance.PropertyChanged -= Configuration_PropertyChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
