@@ -1,0 +1,112 @@
+using System;
+using System.Linq;
+using System.Text;
+using Microsoft.Reporting.WinForms;
+using SelsaRen.Comply.Reports.Common;
+using SelsaRen.Comply.Reports.Common.Enums;
+using SelsaRen.Comply.Reports.Custom;
+using SelsaRen.Comply.Reports.Exporting;
+using SelsaRen.Comply.Reports.Custom.Filtering;
+using SelsaRen.Comply.Reports.Shared;
+using SelsaRen.Comply.Reports.Util.Rdl;
+using SelsaRen.Comply.Shared;
+using SelsaRen.Comply.Shared.Types.Entities;
+using Xunit;
+
+namespace ComplyReports.Tests
+{
+	public class ReportJobTests
+	{
+		const string FilterJson = "{\"Operator\":\"AND\",\"Children\":[" +
+			"{\"ColumnType\":\"LoginName\",\"IsInverted\":false,\"ExpressionList\":[{\"Operator\":\"Equal\",\"Value\":\"sa\"}]}," +
+			"{\"ColumnType\":\"DatabaseName\",\"IsInverted\":true,\"ExpressionList\":[{\"Operator\":\"Like\",\"Value\":\"tempdb%\"}]}]}";
+
+		[Fact]
+		public void CustomReportFilterBecomesTheEventQueryConditionWithItsValuesAsParameters()
+		{
+			var definition = new JsonSerializer().Deserialize(FilterJson, "[[\"StartTime\",\"LoginName\"]]");
+
+			var generator = new SqlExpressionGenerator(definition.Filter, true, false);
+
+			Assert.Equal("LoginName  IN (@LoginName_0) AND (NOT (DatabaseName LIKE @DatabaseName_1))", generator.Expression.Trim());
+			Assert.Equal(new object[] { "sa", "tempdb%" }, generator.Parameters.Select(p => p.Value).ToArray());
+		}
+
+		[Fact]
+		public void DateConditionsOfACustomReportBecomeDateTimeOffsetParameters()
+		{
+			var definition = new JsonSerializer().Deserialize(
+				"{\"ColumnType\":\"StartTime\",\"IsInverted\":false,\"ExpressionList\":[{\"Operator\":\"GreaterThan\",\"Value\":\"2024-03-05 10:30\"}," +
+				"{\"Operator\":\"Between\",\"Value\":\"2024-03-01 00:00%2024-03-02 00:00\"}]}",
+				"[[\"StartTime\"]]");
+
+			var generator = new SqlExpressionGenerator(definition.Filter, false, true);
+
+			Assert.Equal("(StartTime > @StartTime_0 OR StartTime BETWEEN @StartTime_1 AND @StartTime_2)", generator.Expression.Trim());
+			Assert.Equal(new object[]
+				{
+					new DateTimeOffset(2024, 3, 5, 10, 30, 0, TimeSpan.Zero),
+					new DateTimeOffset(2024, 3, 1, 0, 0, 0, TimeSpan.Zero),
+					new DateTimeOffset(2024, 3, 2, 0, 0, 0, TimeSpan.Zero)
+				}, generator.Parameters.Select(p => p.Value).ToArray());
+		}
+
+		// The content template's tablix skeleton, as the report templates (missing here) hold it
+		const string ContentTemplate =
+			"<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition\"><Body><ReportItems>" +
+			"<Tablix Name=\"Content\"><TablixBody><TablixColumns /><TablixRows /></TablixBody>" +
+			"<TablixColumnHierarchy><TablixMembers /></TablixColumnHierarchy><TablixRowHierarchy><TablixMembers /></TablixRowHierarchy>" +
+			"<DataSetName>EventSource</DataSetName></Tablix></ReportItems></Body><Page /></Report>";
+
+		[Fact]
+		public void CustomReportLayoutExportsTheEventsInItsGroupAndDisplayColumns()
+		{
+			var definition = new JsonSerializer().Deserialize(FilterJson, "[[\"ServerName\"],[\"LoginName\",\"ObjectName\",\"Success\"]]");
+			var template = new RdlDocument();
+			template.LoadXml(ContentTemplate);
+			var processor = new TemplateProcessor(template, definition, true) { GetColumnWidth = c => c.Column.Width };
+			processor.Process();
+
+			var report = new LocalReport();
+			report.LoadReportDefinition(template.GetStringReader());
+			report.DataSources.Add(new ReportDataSource("EventSource", new[]
+			{
+				new EventView { ServerName = "SQL1", LoginName = "sa", ObjectName = "Orders", Success = true, TextData = "select 1" },
+				new EventView { ServerName = "SQL2", LoginName = "app, reader", ObjectName = "Items", Success = false },
+			}));
+			string mimeType, encoding, extension;
+			string[] streams;
+			Warning[] warnings;
+			var text = Encoding.UTF8.GetString(report.Render("CSV", "", PageCountMode.Actual, out mimeType, out encoding, out extension, out streams, out warnings));
+
+			Assert.Equal("text/csv", mimeType);
+			Assert.Equal(new[] { "ServerName,LoginName,ObjectName,SuccessText", "SQL1,sa,Orders,Success", "SQL2,\"app, reader\",Items,Failure" },
+				text.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+		}
+
+		[Fact]
+		public void AnExportIsFoundAgainFromTheFileNameItIsStoredUnder()
+		{
+			var standard = new ExportedReportIdentity { Username = @"CORP\jsmith", Format = "Excel", RequestedOn = new DateTime(2024, 1, 5, 13, 7, 9), ReportType = ReportType.DDLHistory };
+			var custom = new ExportedReportIdentity { Username = @"CORP\jsmith", Format = "PDF", RequestedOn = new DateTime(2024, 1, 5, 13, 7, 9), IsCustom = true };
+
+			Assert.Equal("DDLHistory_2024-01-05 13-07-09.xls", standard.ToFilename());
+			Assert.Equal(standard, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", standard.ToFilename()));
+			Assert.Equal(custom, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", custom.ToFilename()));
+			Assert.NotEqual(standard, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", custom.ToFilename()));
+		}
+
+		[Fact]
+		public void CommonDdlHistoryReportFiltersOnTheDdlOperations()
+		{
+			var ddlHistory = CommonDefinition.Reports.Single(r => r.Report == ReportType.DDLHistory);
+
+			var operation = ddlHistory.Parameters.Single(p => p.ParameterType == ParameterType.Operation);
+
+			Assert.Contains(OperationType.CreateTable, operation.SelectedOperations);
+			Assert.Contains(OperationType.DropProcedure, operation.SelectedOperations);
+			Assert.DoesNotContain(OperationType.Insert, operation.SelectedOperations);
+			Assert.DoesNotContain(OperationType.CreateLogin, operation.SelectedOperations);
+		}
+	}
+}
