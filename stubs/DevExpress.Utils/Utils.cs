@@ -91,7 +91,7 @@ namespace DevExpress.Utils
     public class ToolTipTitleItem : BaseToolTipItem { }
 
     /// <summary>A tooltip made of items; shown as their joined text.</summary>
-    public class SuperToolTip
+    public partial class SuperToolTip
     {
         public ToolTipItemCollection Items { get; } = new ToolTipItemCollection();
         public override string ToString()
@@ -100,7 +100,7 @@ namespace DevExpress.Utils
         }
     }
 
-    public class ToolTipItemCollection : System.Collections.ObjectModel.Collection<BaseToolTipItem>
+    public partial class ToolTipItemCollection : System.Collections.ObjectModel.Collection<BaseToolTipItem>
     {
         public ToolTipItem Add(string text)
         {
@@ -111,7 +111,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>Tooltip component over the WinForms ToolTip.</summary>
-    public class ToolTipController : Component
+    public partial class ToolTipController : Component
     {
         private readonly ToolTip m_toolTip = new ToolTip();
 

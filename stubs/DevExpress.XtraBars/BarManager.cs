@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraBars
 {
-    public class BarManager : Component, ISupportInitialize
+    public partial class BarManager : Component, ISupportInitialize
     {
         public BarManager() { }
         public BarManager(IContainer container) { container?.Add(this); }

@@ -68,6 +68,7 @@ namespace DevExpress.XtraBars
         public string Name { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public BarShortcut ItemShortcut { get; set; }
+        public BarItemLinkAlignment Alignment { get; set; }
         public event ItemClickEventHandler ItemClick;
 
         public string Caption { get { return m_caption; } set { m_caption = value ?? string.Empty; Apply(); } }

@@ -11,7 +11,7 @@ namespace DevExpress.XtraBars.Docking
     public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
     public enum DockVisibility { Visible, Hidden, AutoHide }
 
-    public class DockManager : Component, ISupportInitialize
+    public partial class DockManager : Component, ISupportInitialize
     {
         public DockManager() { }
         public DockManager(IContainer container) { container?.Add(this); }
@@ -49,7 +49,7 @@ namespace DevExpress.XtraBars.Docking
     }
 
     /// <summary>A titled panel; a tabbed panel shows its active child panel.</summary>
-    public class DockPanel : Panel
+    public partial class DockPanel : Panel
     {
         private readonly Label m_title = new Label { Dock = DockStyle.Top, Height = 20, TextAlign = ContentAlignment.MiddleLeft, Font = new Font(Control.DefaultFont, FontStyle.Bold) };
         private DockVisibility m_visibility = DockVisibility.Visible;
@@ -109,9 +109,14 @@ namespace DevExpress.XtraBars.Docking
             get { return m_visibility; }
             set
             {
+                var changed = m_visibility != value;
                 m_visibility = value;
                 if (value != DockVisibility.Visible)
                     Hide();
+                else
+                    Show();
+                if (changed)
+                    VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs(this, value));
             }
         }
 

@@ -55,6 +55,8 @@ namespace SelsaRen.Audit.UI.Shared.Classes
 
 		public bool PinServers { get; set; } = true;
 
+		public bool DontShowRenewal { get; set; }
+
 
 		public void CopyTo(ApplicationOptions options)
 		{

@@ -5,7 +5,7 @@ using SelsaRen.Audit.Reports.Shared;
 using SelsaRen.Audit.UI.Shared.Classes;
 using SelsaRen.Audit.UI.Shared.Classes.ViewModel;
 using SelsaRen.Audit.UI.Shared.Controls.Configure;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
 using SelsaRen.Audit.UI.Shared.Controls.Reports.ReportEditControl;
 using SelsaRen.Audit.UI.Shared.Forms.AdvancedFilter;
 using SelsaRen.Audit.UI.Shared.Properties;

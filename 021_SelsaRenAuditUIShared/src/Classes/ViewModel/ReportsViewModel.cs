@@ -15,7 +15,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
     using SelsaRen.Audit.UI.Shared.CommonClasses;
     using SelsaRen.Audit.UI.Shared.Communication;
     using SelsaRen.Audit.UI.Shared.Controls.Configure;
-    using SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
+    using static SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
     using SelsaRen.Audit.UI.Shared.Controls.Options;
     using SelsaRen.Audit.UI.Shared.Controls.Reports;
     using SelsaRen.Audit.UI.Shared.Properties;
@@ -724,7 +724,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                 var ie = new SummaryItemWrapper(ReportsString.InternalOperations, m_imageIndexInternalOperations, ReportsString.InternalOperations);
                 foreach (var iE in internalEvents)
                 {
-                    ie.AddChild(new SummaryItemWrapper(EnumHelper.GetDescriptionFromEnumValue(iE), m_imageIndexInternalOperations, iE.ToString()));
+                    ie.AddChild(new SummaryItemWrapper(EnumHelper.GetDescriptionFromEnum(iE), m_imageIndexInternalOperations, iE.ToString()));
                 }
                 filter.AddChild(ie);
             }

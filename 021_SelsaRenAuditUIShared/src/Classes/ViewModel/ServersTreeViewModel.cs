@@ -1,5 +1,5 @@
 using SelsaRen.Audit.UI.Shared.Controls.Configure;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.BeforeAfter;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.BeforeAfter;
 using SelsaRen.Audit.UI.Shared.Properties;
 using SelsaRen.Audit.Shared;
 using SelsaRen.Audit.Shared.Messages;

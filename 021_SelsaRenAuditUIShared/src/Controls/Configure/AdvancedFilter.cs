@@ -2339,7 +2339,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 
                 foreach (var v in values)
                 {
-                    list.Add(EnumHelper.GetDescriptionFromEnumValue((AuditEventType)v));
+                    list.Add(EnumHelper.GetDescriptionFromEnum((AuditEventType)v));
                 }
 
                 return String.Join(", ", list);
@@ -2351,7 +2351,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 
                 foreach (var v in values)
                 {
-                    list.Add(EnumHelper.GetDescriptionFromEnumValue((SqlObjectType)v));
+                    list.Add(EnumHelper.GetDescriptionFromEnum((SqlObjectType)v));
                 }
 
                 return String.Join(", ", list);

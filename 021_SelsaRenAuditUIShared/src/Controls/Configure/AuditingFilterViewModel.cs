@@ -13,8 +13,8 @@ using SelsaRen.Common.UI.Forms;
 using SelsaRen.Audit.UI.Shared.Classes;
 using SelsaRen.Audit.UI.Shared.Classes.ViewModel;
 using SelsaRen.Audit.UI.Shared.Classes.Windows;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
 using SelsaRen.Audit.UI.Shared.Properties;
 
 namespace SelsaRen.Audit.UI.Shared.Controls.Configure

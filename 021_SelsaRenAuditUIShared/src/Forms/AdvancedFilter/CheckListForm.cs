@@ -4,8 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 using SelsaRen.Audit.UI.Shared.Classes.ViewModel;
 using SelsaRen.Audit.UI.Shared.Controls.Configure;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.CheckList;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.CheckList;
 
 
 namespace SelsaRen.Audit.UI.Shared.Forms.AdvancedFilter

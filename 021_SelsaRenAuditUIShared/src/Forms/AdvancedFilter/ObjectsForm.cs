@@ -7,7 +7,7 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Audit.UI.Shared.Classes.ViewModel;
 using SelsaRen.Audit.UI.Shared.Controls.Configure;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
 using static SelsaRen.Audit.UI.Shared.Controls.Configure.CheckList;
 using static SelsaRen.Audit.UI.Shared.Controls.Configure.Objects;
 using SelsaRen.Audit.UI.Shared.Controls.ServersTree;

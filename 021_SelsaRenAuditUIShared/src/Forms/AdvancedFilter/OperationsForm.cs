@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using SelsaRen.Audit.Shared;
 using SelsaRen.Audit.UI.Shared.Controls.Configure;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
 using SelsaRen.Audit.UI.Shared.Properties;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;

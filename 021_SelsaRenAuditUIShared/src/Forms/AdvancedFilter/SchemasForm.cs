@@ -1,7 +1,7 @@
 using SelsaRen.Audit.UI.Shared.Classes.ViewModel;
 using SelsaRen.Audit.UI.Shared.Controls.Configure;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.CheckList;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.CheckList;
 using SelsaRen.Audit.UI.Shared.Controls.ServersTree;
 using SelsaRen.Audit.UI.Shared.Properties;
 using SelsaRen.Common.Logging;

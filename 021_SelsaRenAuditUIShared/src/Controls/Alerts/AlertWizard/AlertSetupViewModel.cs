@@ -6,7 +6,7 @@ using SelsaRen.Audit.Shared;
 using SelsaRen.Audit.Shared.Alerts;
 using SelsaRen.Audit.Shared.Alerts.Monitors;
 using SelsaRen.Audit.UI.Shared.Classes;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
 using SelsaRen.Audit.UI.Shared.Properties;
 using System;
 using System.Drawing;
@@ -17,7 +17,7 @@ using Variable = SelsaRen.Common.UI.Controls.Variable;
 using System.Text;
 using SelsaRen.Audit.Shared.Helpers;
 using SelsaRen.Audit.Shared.Email;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.AdvancedFilter;
 
 namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
 {

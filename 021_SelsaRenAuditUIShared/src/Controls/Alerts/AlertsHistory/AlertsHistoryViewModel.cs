@@ -8,7 +8,7 @@ using SelsaRen.Audit.Shared.Messages;
 using SelsaRen.Audit.Shared.Types.Entities;
 using SelsaRen.Audit.UI.Shared.Classes;
 using SelsaRen.Audit.UI.Shared.Classes.ViewModel;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
 using SelsaRen.Audit.UI.Shared.Properties;
 
 namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsHistory

@@ -9,7 +9,7 @@ using SelsaRen.Audit.Shared;
 using SelsaRen.Audit.Shared.Alerts;
 using SelsaRen.Audit.Shared.Alerts.Monitors;
 using SelsaRen.Audit.UI.Shared.Classes;
-using SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
+using static SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
 using SelsaRen.Audit.UI.Shared.Properties;
 using SelsaRen.Common.Logging;
 

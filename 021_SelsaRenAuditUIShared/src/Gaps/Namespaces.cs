@@ -1,0 +1,7 @@
+// Namespaces that files of this part import but take no type from; declared so that their using directives resolve.
+namespace SelsaRen.Audit.UI.Shared.Helpers { }
+namespace SelsaRen.Audit.UI.Shared.Extensions { }
+namespace SelsaRen.Audit.UI.Shared.Classes.Windows { }
+namespace SelsaRen.Audit.Reports.Shared.GUI { }
+namespace SelsaRen.Audit.Shared.Config.V6 { }
+namespace SelsaRen.Audit.Shared.Utils { }

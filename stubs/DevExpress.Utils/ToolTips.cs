@@ -1,0 +1,70 @@
+// Stand-in for DevExpress.Utils tooltip hints (not served by NuGet): a hint shown at the pointer, and the object-info request a controller makes for a hovered control
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+    public partial class SuperToolTip
+    {
+        public bool FixedTooltipWidth { get; set; }
+    }
+
+    public partial class ToolTipItemCollection
+    {
+        public ToolTipTitleItem AddTitle(string text)
+        {
+            var item = new ToolTipTitleItem { Text = text };
+            Add(item);
+            return item;
+        }
+    }
+
+    public class ToolTipControlInfo
+    {
+        public ToolTipControlInfo() { }
+        public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
+        public object Object { get; set; }
+        public string Text { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+    }
+
+    public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
+    {
+        public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point position) { SelectedControl = control; ControlMousePosition = position; }
+        public Control SelectedControl { get; }
+        public Point ControlMousePosition { get; }
+        public ToolTipControlInfo Info { get; set; }
+    }
+    public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
+
+    public partial class ToolTipController
+    {
+        private Control m_hintControl;
+
+        public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+
+        /// <summary>Asks the handlers what the control shows at the point, and shows that as the control's tooltip.</summary>
+        public void ShowHintFor(Control control, Point position)
+        {
+            var e = new ToolTipControllerGetActiveObjectInfoEventArgs(control, position);
+            GetActiveObjectInfo?.Invoke(this, e);
+            m_hintControl = control;
+            m_toolTip.SetToolTip(control, e.Info == null ? null : e.Info.SuperTip?.ToString() ?? e.Info.Text);
+        }
+
+        public void ShowHint(string text)
+        {
+            var control = m_hintControl ?? Form.ActiveForm;
+            if (control != null && !string.IsNullOrEmpty(text))
+                m_toolTip.Show(text, control, control.PointToClient(Cursor.Position));
+        }
+
+        public void HideHint()
+        {
+            var control = m_hintControl ?? Form.ActiveForm;
+            if (control != null)
+                m_toolTip.Hide(control);
+        }
+    }
+}

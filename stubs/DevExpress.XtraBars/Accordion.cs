@@ -1,0 +1,101 @@
+// Stand-in for the DevExpress accordion navigation control (XtraBars, not served by NuGet): a list of elements, each a flat button that selects it
+using System;
+using System.Collections.ObjectModel;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars.Navigation
+{
+    public enum ElementStyle { Group, Item }
+    public enum ScrollBarMode { Default, Auto, Hidden, Touch }
+    public enum HeaderElementType { Text, Image, HeaderControl, ContextButtons }
+    public enum HeaderElementAlignment { Left, Right }
+
+    public class HeaderElementInfo
+    {
+        public HeaderElementInfo(HeaderElementType type) { Type = type; }
+        public HeaderElementInfo(HeaderElementType type, HeaderElementAlignment alignment) : this(type) { Alignment = alignment; }
+        public HeaderElementType Type { get; }
+        public HeaderElementAlignment Alignment { get; }
+    }
+
+    public class HeaderElementInfoCollection : Collection<HeaderElementInfo>
+    {
+        public void AddRange(HeaderElementInfo[] items) { foreach (var i in items) Add(i); }
+    }
+
+    public class AccordionControlElement : System.ComponentModel.Component
+    {
+        public string Name { get; set; }
+        public string Text { get; set; }
+        public ElementStyle Style { get; set; }
+        public HeaderElementInfoCollection HeaderTemplate { get; } = new HeaderElementInfoCollection();
+        public bool Expanded { get; set; }
+        public object Tag { get; set; }
+        public AccordionControlElementCollection Elements { get; } = new AccordionControlElementCollection();
+    }
+
+    public class AccordionControlElementCollection : Collection<AccordionControlElement>
+    {
+        internal event Action Changed;
+        public void AddRange(AccordionControlElement[] elements) { foreach (var e in elements) Add(e); Changed?.Invoke(); }
+    }
+
+    public class SelectedElementChangedEventArgs : EventArgs
+    {
+        public SelectedElementChangedEventArgs(AccordionControlElement element) { Element = element; }
+        public AccordionControlElement Element { get; }
+    }
+    public delegate void SelectedElementChangedEventHandler(object sender, SelectedElementChangedEventArgs e);
+
+    public class AccordionControl : FlowLayoutPanel, System.ComponentModel.ISupportInitialize
+    {
+        private AccordionControlElement m_selected;
+
+        public AccordionControl()
+        {
+            FlowDirection = FlowDirection.TopDown;
+            WrapContents = false;
+            AutoScroll = true;
+            Elements.Changed += Build;
+        }
+
+        public AccordionControlElementCollection Elements { get; } = new AccordionControlElementCollection();
+        public bool AllowItemSelection { get; set; }
+        public bool ShowGroupExpandButtons { get; set; } = true;
+        public ScrollBarMode ScrollBarMode { get; set; }
+        public event SelectedElementChangedEventHandler SelectedElementChanged;
+
+        public AccordionControlElement SelectedElement
+        {
+            get => m_selected;
+            set
+            {
+                if (ReferenceEquals(value, m_selected))
+                    return;
+                m_selected = value;
+                SelectedElementChanged?.Invoke(this, new SelectedElementChangedEventArgs(value));
+            }
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+
+        private void Build()
+        {
+            Controls.Clear();
+            foreach (var element in Elements)
+                Add(element, 0);
+        }
+
+        private void Add(AccordionControlElement element, int level)
+        {
+            var button = new Button { Text = element.Text, FlatStyle = FlatStyle.Flat, AutoSize = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft, Margin = new Padding(level * 12, 1, 1, 1) };
+            button.FlatAppearance.BorderSize = 0;
+            if (element.Style == ElementStyle.Item)
+                button.Click += (s, e) => SelectedElement = element;
+            Controls.Add(button);
+            foreach (var child in element.Elements)
+                Add(child, level + 1);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+// Stand-in for the DevExpress splash screen manager and wait form (XtraEditors, not served by NuGet): shows one wait form of the given type over its parent form
+using System;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraWaitForm
+{
+    public class WaitForm : DevExpress.XtraEditors.XtraForm
+    {
+        public virtual void SetCaption(string caption) { }
+        public virtual void SetDescription(string description) { }
+        public virtual void ProcessCommand(Enum cmd, object arg) { }
+    }
+}
+
+namespace DevExpress.XtraSplashScreen
+{
+    public class SplashScreenManager : System.ComponentModel.Component
+    {
+        private readonly Form m_parent;
+        private readonly Type m_formType;
+        private DevExpress.XtraWaitForm.WaitForm m_form;
+
+        public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut, int closingDelay)
+        {
+            m_parent = parentForm;
+            m_formType = splashFormType;
+        }
+
+        public bool IsSplashFormVisible => m_form != null && m_form.Visible;
+
+        public void ShowWaitForm()
+        {
+            if (IsSplashFormVisible)
+                return;
+            m_form = (DevExpress.XtraWaitForm.WaitForm)Activator.CreateInstance(m_formType);
+            m_form.StartPosition = m_parent == null ? FormStartPosition.CenterScreen : FormStartPosition.CenterParent;
+            m_form.ShowInTaskbar = false;
+            if (m_parent != null && m_parent.IsHandleCreated)
+                m_form.Show(m_parent);
+            else
+                m_form.Show();
+            m_form.Refresh();
+        }
+
+        public void CloseWaitForm()
+        {
+            m_form?.Close();
+            m_form = null;
+        }
+
+        public void SetWaitFormCaption(string caption) { m_form?.SetCaption(caption); m_form?.Refresh(); }
+        public void SetWaitFormDescription(string description) { m_form?.SetDescription(description); m_form?.Refresh(); }
+    }
+}

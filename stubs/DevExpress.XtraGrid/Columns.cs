@@ -1,0 +1,169 @@
+// Stand-in for the DevExpress grid columns (XtraGrid, not served by NuGet): a column names the field of the records it shows
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using DevExpress.Data;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.XtraGrid
+{
+    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+    public enum ColumnGroupInterval { Default, Value, Date, DateMonth, DateYear, DateRange, Alphabetical, DisplayText }
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+    public enum AutoFilterCondition { Default, Like, Equals, Contains, BeginsWith }
+
+    public class OptionsColumn
+    {
+        public bool AllowEdit { get; set; } = true;
+        public bool AllowMove { get; set; } = true;
+        public bool AllowSize { get; set; } = true;
+        public bool AllowFocus { get; set; } = true;
+        public bool AllowSort { get; set; } = true;
+        public bool AllowGroup { get; set; } = true;
+        public bool AllowMerge { get; set; } = true;
+        public bool AllowShowHide { get; set; } = true;
+        public bool AllowIncrementalSearch { get; set; } = true;
+        public bool FixedWidth { get; set; }
+        public bool ReadOnly { get; set; }
+        public bool ShowCaption { get; set; } = true;
+        public bool ShowInCustomizationForm { get; set; } = true;
+    }
+
+    public class OptionsColumnFilter
+    {
+        public bool AllowFilter { get; set; } = true;
+        public bool AllowAutoFilter { get; set; } = true;
+        public bool AllowFilterModeChanging { get; set; } = true;
+        public AutoFilterCondition AutoFilterCondition { get; set; }
+    }
+
+    public class GridColumn : Component
+    {
+        private bool m_visible;
+        private int m_visibleIndex = -1;
+
+        public string Name { get; set; }
+        public string Caption { get; set; }
+        public string FieldName { get; set; }
+        public int Width { get; set; } = 75;
+        public int MinWidth { get; set; } = 20;
+        public int MaxWidth { get; set; }
+        public int GroupIndex { get; set; } = -1;
+        public string ToolTip { get; set; }
+        public RepositoryItem ColumnEdit { get; set; }
+        public UnboundColumnType UnboundType { get; set; }
+        public ColumnSortMode SortMode { get; set; }
+        public ColumnSortOrder SortOrder { get; set; }
+        public ColumnGroupInterval GroupInterval { get; set; }
+        public System.Drawing.StringAlignment ImageAlignment { get; set; }
+        public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+        public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
+        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
+        public DevExpress.XtraEditors.Repository.FormatInfo DisplayFormat { get; } = new DevExpress.XtraEditors.Repository.FormatInfo();
+        public ColumnView View { get; internal set; }
+        public int AbsoluteIndex => View?.Columns.IndexOf(this) ?? -1;
+        public string GetCaption() => Caption ?? FieldName;
+
+        public bool Visible
+        {
+            get => m_visible;
+            set
+            {
+                m_visible = value;
+                if (value && m_visibleIndex < 0)
+                    m_visibleIndex = View?.Columns.Count(c => c.Visible) ?? 0;
+                if (!value)
+                    m_visibleIndex = -1;
+                View?.Bind();
+            }
+        }
+
+        public int VisibleIndex
+        {
+            get => m_visibleIndex;
+            set
+            {
+                m_visibleIndex = value;
+                m_visible = value >= 0;
+                View?.Bind();
+            }
+        }
+    }
+
+    public class GridColumnCollection : Collection<GridColumn>
+    {
+        private readonly ColumnView m_view;
+
+        public GridColumnCollection(ColumnView view)
+        {
+            m_view = view;
+        }
+
+        public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
+
+        public GridColumn ColumnByFieldName(string fieldName) => this[fieldName];
+
+        public void AddRange(GridColumn[] columns)
+        {
+            foreach (var column in columns)
+                Add(column);
+        }
+
+        public GridColumn AddField(string fieldName)
+        {
+            var column = new GridColumn { FieldName = fieldName, Caption = fieldName };
+            Add(column);
+            return column;
+        }
+
+        public GridColumn AddVisible(string fieldName, string caption = null)
+        {
+            var column = new GridColumn { FieldName = fieldName, Caption = caption ?? fieldName };
+            Add(column);
+            column.Visible = true;
+            return column;
+        }
+
+        protected override void InsertItem(int index, GridColumn item)
+        {
+            item.View = m_view;
+            base.InsertItem(index, item);
+            m_view.Bind();
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            m_view.Bind();
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            m_view.Bind();
+        }
+    }
+
+    public class GridColumnSortInfo
+    {
+        public GridColumnSortInfo(GridColumn column, ColumnSortOrder sortOrder)
+        {
+            Column = column;
+            SortOrder = sortOrder;
+        }
+        public GridColumn Column { get; }
+        public ColumnSortOrder SortOrder { get; }
+    }
+
+    public class GridColumnSortInfoCollection : Collection<GridColumnSortInfo>
+    {
+        public void AddRange(GridColumnSortInfo[] infos) { foreach (var i in infos) Add(i); }
+    }
+}

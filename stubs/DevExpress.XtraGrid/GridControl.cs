@@ -1,0 +1,92 @@
+// Stand-in for the DevExpress grid control (XtraGrid, not served by NuGet): a DataGridView that shows its main view's columns over its data source
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.XtraGrid
+{
+    public class GridLevelNode
+    {
+        public string RelationName { get; set; }
+        public BaseView LevelTemplate { get; set; }
+        public GridLevelNodeCollection Nodes { get; } = new GridLevelNodeCollection();
+    }
+
+    public class GridLevelNodeCollection : Collection<GridLevelNode>
+    {
+        public void AddRange(GridLevelNode[] nodes) { foreach (var n in nodes) Add(n); }
+    }
+
+    public class GridLevelTree
+    {
+        public GridLevelNodeCollection Nodes { get; } = new GridLevelNodeCollection();
+    }
+
+    public class ViewRepositoryCollection : Collection<BaseView>
+    {
+        public void AddRange(BaseView[] views) { foreach (var v in views) Add(v); }
+    }
+
+    public class GridControl : DataGridView, ISupportInitialize
+    {
+        private BaseView m_mainView;
+        private object m_dataSource;
+
+        public GridControl()
+        {
+            AutoGenerateColumns = false;
+            AllowUserToAddRows = false;
+            AllowUserToDeleteRows = false;
+            AllowUserToResizeRows = false;
+            RowHeadersVisible = false;
+            SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            BackgroundColor = System.Drawing.SystemColors.Window;
+        }
+
+        public ViewRepositoryCollection ViewCollection { get; } = new ViewRepositoryCollection();
+        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
+        public GridLevelTree LevelTree { get; } = new GridLevelTree();
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        public bool UseEmbeddedNavigator { get; set; }
+
+        public BaseView MainView
+        {
+            get => m_mainView;
+            set
+            {
+                m_mainView = value;
+                if (value != null && value.GridControl != this)
+                    value.GridControl = this;
+            }
+        }
+
+        public BaseView FocusedView => m_mainView;
+
+        public new object DataSource
+        {
+            get => m_dataSource;
+            set
+            {
+                m_dataSource = value;
+                (m_mainView as ColumnView)?.Bind();
+                (m_mainView as ColumnView)?.RaiseDataSourceChanged();
+            }
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { (m_mainView as ColumnView)?.Bind(); }
+        public void ForceInitialize() { (m_mainView as ColumnView)?.Bind(); }
+        public void RefreshDataSource() { (m_mainView as ColumnView)?.Bind(); }
+        public void BeginUpdate() { SuspendLayout(); }
+        public void EndUpdate() { ResumeLayout(); }
+
+        protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
+        {
+            e.ThrowException = false;
+        }
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for the DevExpress grid view information (XtraGrid, not served by NuGet): hit testing and sizes read from the DataGridView
+using System.Drawing;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
+{
+    public enum GridHitTest { None, RowCell, Row, Column, ColumnEdge, EmptyRow }
+
+    public class GridHitInfo
+    {
+        public int RowHandle { get; set; } = int.MinValue;
+        public GridColumn Column { get; set; }
+        public GridHitTest HitTest { get; set; }
+        public Point HitPoint { get; set; }
+        public bool InRow => RowHandle >= 0;
+        public bool InRowCell => RowHandle >= 0 && Column != null;
+        public bool InColumn => HitTest == GridHitTest.Column;
+        public bool InDataRow => InRow;
+        public bool IsValid => true;
+    }
+
+    public class GridViewInfo
+    {
+        private readonly GridView m_view;
+
+        public GridViewInfo(GridView view)
+        {
+            m_view = view;
+        }
+
+        public int CalcRealViewHeight(Rectangle viewRect, bool calcMaxHeight) => m_view.CalcRealViewHeight(viewRect);
+
+        public int CalcColumnBestWidth(GridColumn column) => m_view.CalcColumnBestWidth(column);
+    }
+}

@@ -1,0 +1,551 @@
+// Stand-in for the DevExpress grid views (XtraGrid, not served by NuGet): a view lays its columns over the grid control's rows; row handles are row indices
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public enum ScrollVisibility { Never, Always, Auto }
+    public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
+    public enum ShowFilterPanelMode { Default, ShowAlways, Never }
+    public enum GridAnimationType { Default, AnimateAllContent, AnimateFocusedItem, NeverAnimate }
+
+    public abstract class BaseView : Component, ISupportInitialize
+    {
+        private GridControl m_gridControl;
+
+        public string Name { get; set; }
+        public string ViewCaption { get; set; }
+        public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
+
+        public GridControl GridControl
+        {
+            get => m_gridControl;
+            set
+            {
+                m_gridControl = value;
+                if (value == null)
+                    return;
+                if (value.MainView == null)
+                    value.MainView = this;
+                Attach(value);
+            }
+        }
+
+        public event KeyEventHandler KeyDown;
+        public event KeyEventHandler KeyUp;
+        public event MouseEventHandler MouseDown;
+        public event EventHandler DoubleClick;
+        public event EventHandler Layout;
+
+        public void BeginInit() { }
+        public void EndInit() { }
+        public virtual void RefreshData() { }
+        public void Focus() => m_gridControl?.Focus();
+        public void LayoutChanged() => m_gridControl?.Invalidate();
+
+        protected virtual void Attach(GridControl grid)
+        {
+            grid.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
+            grid.KeyUp += (s, e) => KeyUp?.Invoke(this, e);
+            grid.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
+            grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
+            grid.Layout += (s, e) => Layout?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public abstract class ColumnView : BaseView
+    {
+        private bool m_binding;
+        private int m_lastFocused = GridControl_InvalidRowHandle;
+        private string m_findText;
+        internal const int GridControl_InvalidRowHandle = -2147483648;
+
+        protected ColumnView()
+        {
+            Columns = new GridColumnCollection(this);
+        }
+
+        public GridColumnCollection Columns { get; }
+        public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
+        public GridFormatRuleCollection FormatRules { get; } = new GridFormatRuleCollection();
+        public OptionsFind OptionsFind { get; } = new OptionsFind();
+        public OptionsBehavior OptionsBehavior { get; } = new OptionsBehavior();
+        public GridViewAppearances Appearance { get; } = new GridViewAppearances();
+        public object DataSource => GridControl?.DataSource;
+        public bool IsFindPanelVisible { get; private set; }
+        public GridColumn FocusedColumn { get; set; }
+
+        public event CustomColumnDataEventHandler CustomUnboundColumnData;
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
+        public event SelectionChangedEventHandler SelectionChanged;
+        public event EventHandler DataSourceChanged;
+        public event EventHandler ColumnFilterChanged;
+        public event FilterControlEventHandler FilterEditorCreated;
+        public event RowCellCustomDrawEventHandler CustomDrawCell;
+        public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+
+        protected DataGridView Grid => GridControl;
+
+        public int RowCount => Grid == null ? 0 : Grid.Rows.Cast<DataGridViewRow>().Count(r => r.Visible);
+        public int DataRowCount => Grid?.Rows.Count ?? 0;
+        public int SelectedRowsCount => Grid?.SelectedRows.Count ?? 0;
+
+        public int FocusedRowHandle
+        {
+            get => Grid?.CurrentCell?.RowIndex ?? GridControl_InvalidRowHandle;
+            set
+            {
+                if (Grid == null)
+                    return;
+                if (value < 0 || value >= Grid.Rows.Count)
+                {
+                    Grid.CurrentCell = null;
+                    return;
+                }
+                var cell = Grid.Rows[value].Cells.Cast<DataGridViewCell>().FirstOrDefault(c => c.Visible);
+                if (cell != null)
+                    Grid.CurrentCell = cell;
+            }
+        }
+
+        public object GetRow(int rowHandle) =>
+            Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count ? Grid.Rows[rowHandle].DataBoundItem : null;
+
+        public object GetFocusedRow() => GetRow(FocusedRowHandle);
+
+        public int[] GetSelectedRows() =>
+            Grid == null ? new int[0] : Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i).ToArray();
+
+        public void SelectRow(int rowHandle)
+        {
+            if (Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count)
+                Grid.Rows[rowHandle].Selected = true;
+        }
+
+        public void UnselectRow(int rowHandle)
+        {
+            if (Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count)
+                Grid.Rows[rowHandle].Selected = false;
+        }
+
+        public void SelectAll() => Grid?.SelectAll();
+        public void ClearSelection() => Grid?.ClearSelection();
+        public bool IsGroupRow(int rowHandle) => false;
+        public bool IsFirstRow => FocusedRowHandle == 0;
+        public bool IsLastRow => FocusedRowHandle == DataRowCount - 1;
+        public void RefreshDataSource() => Bind();
+        public override void RefreshData() => Bind();
+        public void PostEditor() => Grid?.EndEdit();
+        public void CloseEditor() => Grid?.EndEdit();
+        public void BestFitColumns() => Grid?.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.DisplayedCells);
+        public void ShowFindPanel() => IsFindPanelVisible = true;
+
+        public void HideFindPanel()
+        {
+            IsFindPanelVisible = false;
+            ApplyFindFilter(null);
+        }
+
+        /// <summary>Hides the rows none of whose shown cells holds the text.</summary>
+        public void ApplyFindFilter(string text)
+        {
+            m_findText = string.IsNullOrEmpty(text) ? null : text;
+            if (Grid == null)
+                return;
+            Grid.CurrentCell = null;
+            foreach (DataGridViewRow row in Grid.Rows)
+                row.Visible = m_findText == null || row.Cells.Cast<DataGridViewCell>()
+                    .Any(c => c.Visible && Convert.ToString(c.FormattedValue).IndexOf(m_findText, StringComparison.CurrentCultureIgnoreCase) >= 0);
+        }
+
+        public int LocateByValue(string fieldName, object value)
+        {
+            for (var i = 0; i < DataRowCount; i++)
+                if (Equals(GetRowCellValue(i, fieldName), value))
+                    return i;
+            return GridControl_InvalidRowHandle;
+        }
+
+        public object GetRowCellValue(int rowHandle, GridColumn column)
+        {
+            var record = GetRow(rowHandle);
+            if (record == null || column == null)
+                return null;
+            if (column.UnboundType != UnboundColumnType.Bound || string.IsNullOrEmpty(column.FieldName))
+            {
+                var e = new CustomColumnDataEventArgs(column, rowHandle, record, null, true);
+                CustomUnboundColumnData?.Invoke(this, e);
+                return e.Value;
+            }
+            return ReadField(record, column.FieldName);
+        }
+
+        public object GetRowCellValue(int rowHandle, string fieldName) =>
+            GetRowCellValue(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName });
+
+        public string GetRowCellDisplayText(int rowHandle, GridColumn column) => Convert.ToString(GetRowCellValue(rowHandle, column));
+
+        public string GetFocusedDisplayText() => Convert.ToString(Grid?.CurrentCell?.FormattedValue);
+
+        public void SetRowCellValue(int rowHandle, GridColumn column, object value)
+        {
+            var record = GetRow(rowHandle);
+            var property = record?.GetType().GetProperty(column?.FieldName ?? string.Empty);
+            if (property != null && property.CanWrite)
+            {
+                property.SetValue(record, value);
+                Grid.InvalidateRow(rowHandle);
+            }
+        }
+
+        public void CopyToClipboard()
+        {
+            if (Grid == null || Grid.SelectedRows.Count == 0)
+                return;
+            var lines = GetSelectedRows().Select(i => string.Join("\t", VisibleColumns().Select(c => Convert.ToString(GetRowCellValue(i, c)))));
+            Clipboard.SetText(string.Join(Environment.NewLine, lines));
+        }
+
+        internal IEnumerable<GridColumn> VisibleColumns() =>
+            Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex);
+
+        internal void RaiseDataSourceChanged() => DataSourceChanged?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>Lays this view's visible columns over the grid and binds it to the data source.</summary>
+        internal void Bind()
+        {
+            var grid = Grid;
+            if (grid == null || m_binding || !ReferenceEquals(GridControl.MainView, this))
+                return;
+            m_binding = true;
+            try
+            {
+                ((DataGridView)grid).DataSource = null;
+                grid.Columns.Clear();
+                foreach (var column in VisibleColumns())
+                {
+                    DataGridViewColumn gridColumn;
+                    if (column.ColumnEdit is RepositoryItemCheckEdit)
+                        gridColumn = new DataGridViewCheckBoxColumn();
+                    else if (column.ColumnEdit is RepositoryItemPictureEdit || column.UnboundType == UnboundColumnType.Object)
+                        gridColumn = new DataGridViewImageColumn { ImageLayout = DataGridViewImageCellLayout.Normal };
+                    else
+                        gridColumn = new DataGridViewTextBoxColumn();
+                    gridColumn.Name = column.Name ?? column.FieldName;
+                    gridColumn.HeaderText = column.Caption ?? column.FieldName;
+                    gridColumn.Width = Math.Max(column.Width, 5);
+                    gridColumn.Tag = column;
+                    gridColumn.ReadOnly = !column.OptionsColumn.AllowEdit || column.OptionsColumn.ReadOnly || !OptionsBehaviorEditable();
+                    if (column.UnboundType == UnboundColumnType.Bound && !string.IsNullOrEmpty(column.FieldName))
+                        gridColumn.DataPropertyName = column.FieldName;
+                    grid.Columns.Add(gridColumn);
+                }
+                ApplyViewOptions(grid);
+                var source = GridControl.DataSource;
+                if (source is IEnumerable && !(source is IList) && !(source is IListSource) && !(source is IBindingList))
+                    source = ((IEnumerable)source).Cast<object>().ToList();
+                ((DataGridView)grid).DataSource = source;
+                if (m_findText != null)
+                    ApplyFindFilter(m_findText);
+            }
+            finally
+            {
+                m_binding = false;
+            }
+        }
+
+        protected virtual bool OptionsBehaviorEditable() => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly;
+
+        protected virtual void ApplyViewOptions(DataGridView grid) { }
+
+        protected override void Attach(GridControl grid)
+        {
+            base.Attach(grid);
+            grid.CellFormatting += (s, e) =>
+            {
+                if (m_binding || e.RowIndex < 0 || e.ColumnIndex < 0 || !ReferenceEquals(GridControl.MainView, this))
+                    return;
+                var column = grid.Columns[e.ColumnIndex].Tag as GridColumn;
+                if (column == null)
+                    return;
+                if (column.UnboundType != UnboundColumnType.Bound || string.IsNullOrEmpty(column.FieldName))
+                {
+                    e.Value = GetRowCellValue(e.RowIndex, column);
+                    e.FormattingApplied = !(grid.Columns[e.ColumnIndex] is DataGridViewImageColumn) || e.Value is Image;
+                    if (grid.Columns[e.ColumnIndex] is DataGridViewImageColumn && !(e.Value is Image))
+                        e.Value = null;
+                }
+                foreach (var rule in FormatRules)
+                {
+                    if (rule.Enabled && rule.Column != null && rule.Rule is DevExpress.XtraEditors.FormatConditionRuleValue value
+                        && (rule.ApplyToRow || ReferenceEquals(rule.ColumnApplyTo ?? rule.Column, column))
+                        && !value.Appearance.BackColor.IsEmpty && value.Matches(GetRowCellValue(e.RowIndex, rule.Column)))
+                        e.CellStyle.BackColor = value.Appearance.BackColor;
+                }
+                if (CustomColumnDisplayText != null && !(grid.Columns[e.ColumnIndex] is DataGridViewImageColumn))
+                {
+                    var args = new CustomColumnDisplayTextEventArgs(column, e.RowIndex, e.Value, Convert.ToString(e.Value));
+                    CustomColumnDisplayText(this, args);
+                    e.Value = args.DisplayText;
+                    e.FormattingApplied = true;
+                }
+            };
+            grid.CellValueChanged += (s, e) =>
+            {
+                if (!m_binding && e.RowIndex >= 0 && e.ColumnIndex >= 0 && grid.Columns[e.ColumnIndex].Tag is GridColumn column
+                    && column.UnboundType != UnboundColumnType.Bound)
+                {
+                    var args = new CustomColumnDataEventArgs(column, e.RowIndex, GetRow(e.RowIndex), grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value, false);
+                    CustomUnboundColumnData?.Invoke(this, args);
+                }
+            };
+            grid.CurrentCellDirtyStateChanged += (s, e) =>
+            {
+                if (grid.CurrentCell is DataGridViewCheckBoxCell)
+                    grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+            };
+            grid.CellPainting += (s, e) =>
+            {
+                if (CustomDrawCell == null || m_binding || e.RowIndex < 0 || e.ColumnIndex < 0)
+                    return;
+                var args = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, e.RowIndex, grid.Columns[e.ColumnIndex].Tag as GridColumn, e.Value, Convert.ToString(e.FormattedValue));
+                CustomDrawCell(this, args);
+                e.Handled = args.Handled;
+            };
+            grid.SelectionChanged += (s, e) =>
+            {
+                if (m_binding)
+                    return;
+                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(CollectionChangeAction.Refresh, FocusedRowHandle));
+            };
+            grid.CurrentCellChanged += (s, e) =>
+            {
+                var handle = FocusedRowHandle;
+                if (handle == m_lastFocused)
+                    return;
+                var previous = m_lastFocused;
+                m_lastFocused = handle;
+                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, handle));
+            };
+            Bind();
+        }
+
+        private static object ReadField(object record, string fieldName)
+        {
+            if (record is System.Data.DataRowView row)
+                return row.Row.Table.Columns.Contains(fieldName) ? row[fieldName] : null;
+            return record.GetType().GetProperty(fieldName)?.GetValue(record);
+        }
+    }
+
+    public class OptionsFind
+    {
+        public bool AlwaysVisible { get; set; }
+        public DevExpress.XtraEditors.FindMode FindMode { get; set; }
+        public bool ShowCloseButton { get; set; } = true;
+        public bool ShowFindButton { get; set; } = true;
+        public bool ShowClearButton { get; set; } = true;
+        public bool HighlightFindResults { get; set; } = true;
+        public int FindDelay { get; set; } = 1000;
+    }
+
+    public class OptionsBehavior
+    {
+        public bool Editable { get; set; } = true;
+        public bool ReadOnly { get; set; }
+        public DefaultBoolean AllowAddRows { get; set; }
+        public DefaultBoolean AllowDeleteRows { get; set; }
+        public bool AllowFixedGroups { get; set; }
+        public bool AutoExpandAllGroups { get; set; }
+        public bool ImmediateUpdateRowPosition { get; set; } = true;
+    }
+
+    public class GridViewAppearances
+    {
+        public AppearanceObject Row { get; } = new AppearanceObject();
+        public AppearanceObject FocusedRow { get; } = new AppearanceObject();
+        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
+        public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
+        public AppearanceObject Empty { get; } = new AppearanceObject();
+        public AppearanceObject GroupRow { get; } = new AppearanceObject();
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    using DevExpress.XtraGrid.Views.Base;
+
+    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+    public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
+
+    public class GridOptionsView
+    {
+        public bool ShowIndicator { get; set; } = true;
+        public bool ShowGroupPanel { get; set; } = true;
+        public bool ShowColumnHeaders { get; set; } = true;
+        public DefaultBoolean ShowVerticalLines { get; set; }
+        public DefaultBoolean ShowHorizontalLines { get; set; }
+        public ShowButtonModeEnum ShowButtonMode { get; set; }
+        public bool RowAutoHeight { get; set; }
+        public bool ColumnAutoWidth { get; set; } = true;
+        public bool ShowPreviewRowLines { get; set; }
+        public bool ShowGroupedColumns { get; set; }
+        public bool ShowGroupExpandCollapseButtons { get; set; } = true;
+        public bool ShowDetailButtons { get; set; } = true;
+        public bool ShowChildrenInGroupPanel { get; set; }
+        public bool ShowBands { get; set; } = true;
+        public bool ShowAutoFilterRow { get; set; }
+        public int BestFitMaxRowCount { get; set; } = -1;
+        public GridAnimationType AnimationType { get; set; }
+        public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+    }
+
+    public class GridOptionsSelection
+    {
+        public bool EnableAppearanceFocusedCell { get; set; } = true;
+        public bool EnableAppearanceFocusedRow { get; set; } = true;
+        public bool EnableAppearanceHideSelection { get; set; } = true;
+        public bool MultiSelect { get; set; }
+        public GridMultiSelectMode MultiSelectMode { get; set; }
+        public bool UseIndicatorForSelection { get; set; } = true;
+        public int CheckBoxSelectorColumnWidth { get; set; }
+        public DefaultBoolean ShowCheckBoxSelectorInColumnHeader { get; set; }
+    }
+
+    public class GridOptionsMenu
+    {
+        public bool EnableColumnMenu { get; set; } = true;
+        public bool EnableFooterMenu { get; set; } = true;
+        public bool EnableGroupPanelMenu { get; set; } = true;
+    }
+
+    public class GridOptionsCustomization
+    {
+        public bool AllowQuickHideColumns { get; set; } = true;
+        public bool AllowColumnResizing { get; set; } = true;
+        public bool AllowColumnMoving { get; set; } = true;
+        public bool AllowFilter { get; set; } = true;
+        public bool AllowSort { get; set; } = true;
+        public bool AllowGroup { get; set; } = true;
+    }
+
+    public class GridOptionsDetail
+    {
+        public bool EnableMasterViewMode { get; set; } = true;
+    }
+
+    public class GridOptionsEditForm
+    {
+        public bool Visible { get; set; }
+    }
+
+    public class GridView : ColumnView
+    {
+        public GridView() { }
+        public GridView(GridControl grid) { GridControl = grid; }
+
+        public GridOptionsView OptionsView { get; } = new GridOptionsView();
+        public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
+        public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+        public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
+        public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
+        public GridOptionsEditForm OptionsEditForm { get; } = new GridOptionsEditForm();
+        public DrawFocusRectStyle FocusRectStyle { get; set; }
+        public int RowHeight { get; set; } = -1;
+        public int LevelIndent { get; set; }
+        public int GroupCount => 0;
+        public string GroupFormat { get; set; }
+        public object Images { get; set; }
+        public ScrollVisibility HorzScrollVisibility { get; set; }
+        public ScrollVisibility VertScrollVisibility { get; set; }
+
+        public int TopRowIndex
+        {
+            get => Grid?.FirstDisplayedScrollingRowIndex ?? 0;
+            set
+            {
+                if (Grid != null && value >= 0 && value < Grid.Rows.Count)
+                    Grid.FirstDisplayedScrollingRowIndex = value;
+            }
+        }
+
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public event RowClickEventHandler RowClick;
+        public event RowHeightEventHandler CalcRowHeight;
+        public event CustomRowCellEditEventHandler CustomRowCellEdit;
+        public event RowObjectCustomDrawEventHandler CustomDrawGroupRow;
+        public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
+
+        public void ExpandAllGroups() { }
+        public void CollapseAllGroups() { }
+
+        public GridHitInfo CalcHitInfo(Point point)
+        {
+            var info = new GridHitInfo { HitPoint = point };
+            if (Grid == null)
+                return info;
+            var hit = Grid.HitTest(point.X, point.Y);
+            info.RowHandle = hit.RowIndex >= 0 ? hit.RowIndex : ColumnView.GridControl_InvalidRowHandle;
+            info.Column = hit.ColumnIndex >= 0 ? Grid.Columns[hit.ColumnIndex].Tag as GridColumn : null;
+            info.HitTest = hit.Type == DataGridViewHitTestType.Cell ? GridHitTest.RowCell
+                : hit.Type == DataGridViewHitTestType.ColumnHeader ? GridHitTest.Column : GridHitTest.None;
+            return info;
+        }
+
+        public int CalcRealViewHeight(Rectangle viewRect) =>
+            Grid == null ? viewRect.Height : Grid.ColumnHeadersHeight + Grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Sum(r => r.Height) + 2;
+
+        public int CalcColumnBestWidth(GridColumn column)
+        {
+            var index = Grid?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Tag == column)?.Index ?? -1;
+            return index < 0 ? column.Width : Grid.Columns[index].GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true);
+        }
+
+        public GridViewInfo GetViewInfo() => new GridViewInfo(this);
+
+        protected override bool OptionsBehaviorEditable() => base.OptionsBehaviorEditable();
+
+        protected override void ApplyViewOptions(DataGridView grid)
+        {
+            grid.RowHeadersVisible = false;
+            grid.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
+            grid.MultiSelect = OptionsSelection.MultiSelect;
+            grid.ReadOnly = !OptionsBehaviorEditable();
+            grid.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            grid.CellBorderStyle = OptionsView.ShowHorizontalLines == DefaultBoolean.False ? DataGridViewCellBorderStyle.None : DataGridViewCellBorderStyle.Single;
+            if (RowHeight > 0)
+                grid.RowTemplate.Height = RowHeight;
+        }
+
+        protected override void Attach(GridControl grid)
+        {
+            base.Attach(grid);
+            grid.CellMouseClick += (s, e) =>
+            {
+                if (e.RowIndex >= 0)
+                    RowClick?.Invoke(this, new RowClickEventArgs(e, e.RowIndex));
+            };
+            grid.MouseUp += (s, e) =>
+            {
+                if (e.Button != MouseButtons.Right || PopupMenuShowing == null)
+                    return;
+                var hit = CalcHitInfo(e.Location);
+                var args = new PopupMenuShowingEventArgs(hit, new DevExpress.Utils.Menu.DXPopupMenu(), e.Location);
+                PopupMenuShowing(this, args);
+                if (args.Allow && args.Menu != null && args.Menu.Items.Count > 0)
+                    args.Menu.Show(grid, e.Location);
+            };
+        }
+    }
+}

@@ -1,0 +1,149 @@
+// Stand-in for the DevExpress TreeList nodes (XtraTreeList, not served by NuGet): tree-view nodes that carry their data record
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraTreeList.Columns;
+
+namespace DevExpress.XtraTreeList.Nodes
+{
+	public class TreeListNode : TreeNode
+	{
+		private CheckState m_checkState;
+
+		public TreeListNode() { }
+
+		public TreeListNode(object record)
+		{
+			Tag = record;
+		}
+
+		internal TreeList TreeListOwner { get; set; }
+
+		public TreeList TreeList => TreeView as TreeList ?? TreeListOwner;
+		public new TreeListNodes Nodes => new TreeListNodes(TreeList, base.Nodes);
+		public TreeListNode ParentNode => Parent as TreeListNode;
+		public bool HasChildren => base.Nodes.Count > 0;
+		public int Id => Index;
+		public TreeListNode FirstNode => base.FirstNode as TreeListNode;
+		public TreeListNode NextNode => base.NextNode as TreeListNode;
+		public TreeListNode PrevNode => base.PrevNode as TreeListNode;
+
+		public bool Expanded
+		{
+			get => IsExpanded;
+			set
+			{
+				if (value)
+					Expand();
+				else
+					Collapse();
+			}
+		}
+
+		public bool Selected
+		{
+			get => TreeList?.SelectedNode == this;
+			set
+			{
+				if (value && TreeList != null)
+					TreeList.SelectedNode = this;
+			}
+		}
+
+		public CheckState CheckState
+		{
+			get => Checked ? CheckState.Checked : m_checkState == CheckState.Indeterminate ? CheckState.Indeterminate : CheckState.Unchecked;
+			set
+			{
+				m_checkState = value;
+				Checked = value == CheckState.Checked;
+			}
+		}
+
+		public object GetValue(TreeListColumn column) => TreeList?.GetCellValue(this, column);
+
+		public object GetValue(string fieldName) => TreeList?.GetCellValue(this, TreeList.Columns[fieldName], fieldName);
+
+		public object GetValue(int columnIndex) => TreeList == null ? null : GetValue(TreeList.Columns[columnIndex]);
+
+		public string GetDisplayText(TreeListColumn column) => TreeList?.GetDisplayText(this, column);
+
+		public string GetDisplayText(string fieldName) => GetDisplayText(TreeList?.Columns[fieldName]);
+
+		public void SetValue(TreeListColumn column, object value) => TreeList?.SetCellValue(this, column, value);
+
+		public void SetValue(string fieldName, object value) => SetValue(TreeList?.Columns[fieldName], value);
+
+		public void ExpandAll() => base.ExpandAll();
+
+		internal void AddChild(TreeListNode child) => base.Nodes.Add(child);
+	}
+
+	public class TreeListNodes : IEnumerable<TreeListNode>
+	{
+		private readonly TreeNodeCollection m_nodes;
+
+		public TreeListNodes(TreeList treeList, TreeNodeCollection nodes)
+		{
+			TreeList = treeList;
+			m_nodes = nodes;
+		}
+
+		public TreeList TreeList { get; }
+		public int Count => m_nodes.Count;
+		public TreeListNode this[int index] => m_nodes[index] as TreeListNode;
+		public TreeListNode FirstNode => Count > 0 ? this[0] : null;
+		public TreeListNode LastNode => Count > 0 ? this[Count - 1] : null;
+
+		public int IndexOf(TreeListNode node) => m_nodes.IndexOf(node);
+
+		public void Clear() => m_nodes.Clear();
+
+		public void Remove(TreeListNode node) => m_nodes.Remove(node);
+
+		public IEnumerator<TreeListNode> GetEnumerator() => m_nodes.OfType<TreeListNode>().GetEnumerator();
+
+		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+	}
+}
+
+namespace DevExpress.XtraTreeList.Nodes.Operations
+{
+	public abstract class TreeListOperation
+	{
+		public abstract void Execute(TreeListNode node);
+		public virtual bool NeedsVisitChildren(TreeListNode node) => true;
+	}
+
+	public class TreeListNodesIterator
+	{
+		private readonly TreeList m_treeList;
+
+		public TreeListNodesIterator(TreeList treeList)
+		{
+			m_treeList = treeList;
+		}
+
+		public void DoOperation(TreeListOperation operation) => Visit(m_treeList.Nodes, operation);
+
+		public void DoOperation(Action<TreeListNode> operation)
+		{
+			foreach (var node in m_treeList.AllNodes().ToList())
+				operation(node);
+		}
+
+		public void DoLocalOperation(TreeListOperation operation, TreeListNodes nodes) => Visit(nodes, operation);
+
+		private static void Visit(TreeListNodes nodes, TreeListOperation operation)
+		{
+			foreach (var node in nodes.ToList())
+			{
+				operation.Execute(node);
+				if (operation.NeedsVisitChildren(node))
+					Visit(node.Nodes, operation);
+			}
+		}
+	}
+}

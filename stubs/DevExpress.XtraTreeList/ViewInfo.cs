@@ -1,0 +1,100 @@
+// Stand-in for the DevExpress TreeList view information (XtraTreeList, not served by NuGet): hit testing, rows and scrolling read from the tree view
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
+
+namespace DevExpress.XtraTreeList
+{
+	public enum HitInfoType { None, Cell, StateImage, SelectImage, Button, Column, Empty }
+
+	public class TreeListHitInfo
+	{
+		public TreeListNode Node { get; set; }
+		public TreeListColumn Column { get; set; }
+		public HitInfoType HitInfoType { get; set; }
+		public bool InRow => Node != null;
+		public bool InRowCell => Node != null && Column != null;
+	}
+
+	public class TreeListMultiSelection : IEnumerable<TreeListNode>
+	{
+		private readonly TreeList m_treeList;
+
+		public TreeListMultiSelection(TreeList treeList)
+		{
+			m_treeList = treeList;
+		}
+
+		public int Count => m_treeList.FocusedNode == null ? 0 : 1;
+
+		public void Clear() => m_treeList.SelectedNode = null;
+
+		public IEnumerator<TreeListNode> GetEnumerator()
+		{
+			if (m_treeList.FocusedNode != null)
+				yield return m_treeList.FocusedNode;
+		}
+
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+	}
+}
+
+namespace DevExpress.XtraTreeList.ViewInfo
+{
+	public class RowInfo
+	{
+		public TreeListNode Node { get; set; }
+		public Rectangle Bounds { get; set; }
+	}
+
+	public class TreeListViewInfo
+	{
+		private readonly TreeList m_treeList;
+
+		public TreeListViewInfo(TreeList treeList)
+		{
+			m_treeList = treeList;
+		}
+
+		/// <summary>The rows the tree view shows now, with their bounds.</summary>
+		public List<RowInfo> RowsInfo
+		{
+			get
+			{
+				var rows = new List<RowInfo>();
+				for (TreeNode node = m_treeList.TopNode; node != null && node.Bounds.Top < m_treeList.ClientSize.Height; node = node.NextVisibleNode)
+					if (node is TreeListNode listNode)
+						rows.Add(new RowInfo { Node = listNode, Bounds = new Rectangle(0, node.Bounds.Top, m_treeList.ClientSize.Width, node.Bounds.Height) });
+				return rows;
+			}
+		}
+	}
+}
+
+namespace DevExpress.XtraTreeList.Scrolling
+{
+	public class ScrollInfo
+	{
+		private readonly TreeList m_treeList;
+
+		public ScrollInfo(TreeList treeList)
+		{
+			m_treeList = treeList;
+		}
+
+		/// <summary>True when the tree holds more visible rows than fit its height.</summary>
+		public bool VScrollVisible
+		{
+			get
+			{
+				var rows = 0;
+				for (TreeNode node = m_treeList.Nodes.Count > 0 ? m_treeList.Nodes[0] : null; node != null; node = node.NextVisibleNode)
+					rows++;
+				return rows * m_treeList.ItemHeight > m_treeList.ClientSize.Height;
+			}
+		}
+	}
+}
