@@ -160,6 +160,7 @@ namespace DevExpress.XtraEditors.Repository
         public CameraMenuItemVisibility ShowCameraMenuItem { get; set; }
         public PictureSizeMode SizeMode { get; set; }
         public bool ShowZoomSubMenu { get; set; }
+        public double ZoomAccelerationFactor { get; set; } = 1D;
         public System.Windows.Forms.ContextMenuStrip ContextMenuStrip { get; set; }
     }
 
