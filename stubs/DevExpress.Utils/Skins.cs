@@ -66,7 +66,7 @@ namespace DevExpress.Skins
         public Color SolidImageCenterColor { get; set; } = SystemColors.Control;
     }
 
-    public class Skin
+    public partial class Skin
     {
         private readonly Dictionary<string, SkinElement> m_elements = new Dictionary<string, SkinElement>();
 

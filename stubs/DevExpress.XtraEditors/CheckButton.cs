@@ -9,10 +9,7 @@ namespace DevExpress.XtraEditors
         private bool m_checked;
 
         public event EventHandler CheckedChanged;
-        public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
-        public AppearanceObject AppearancePressed { get; } = new AppearanceObject();
         public bool AllowFocus { get; set; } = true;
-        public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
         public int GroupIndex { get; set; } = -1;
 
         public bool Checked

@@ -27,7 +27,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A numeric editor with up/down buttons, on NumericUpDown.</summary>
-    public class SpinEdit : NumericUpDown
+    public partial class SpinEdit : NumericUpDown
     {
     }
 }

@@ -18,6 +18,10 @@ namespace DevExpress.XtraEditors
     {
         public SimpleButton() { Appearance = new AppearanceObject(this); }
         public AppearanceObject Appearance { get; }
+        public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
+        public AppearanceObject AppearancePressed { get; } = new AppearanceObject();
+        public BorderStyles BorderStyle { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public ImageOptions ImageOptions { get; } = new ImageOptions();
         public new Image Image { get { return base.Image; } set { base.Image = value; ImageOptions.Image = value; } }
         public ImageLocation ImageLocation { get; set; }

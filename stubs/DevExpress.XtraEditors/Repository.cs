@@ -22,6 +22,11 @@ namespace DevExpress.XtraEditors.Controls
         {
             Kind = kind; Caption = caption; Width = width; Enabled = enabled; Visible = visible; IsLeft = isLeft; Image = image;
         }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation, Image image, KeyShortcut shortcut, AppearanceObject appearance, string toolTip, object tag, SuperToolTip superTip, bool enableImageTransparency)
+            : this(kind, caption, width, enabled, visible, isLeft, imageLocation, image)
+        {
+            ToolTip = toolTip; Tag = tag; SuperTip = superTip;
+        }
         public ButtonPredefines Kind { get; set; }
         public string Caption { get; set; }
         public int Width { get; set; } = -1;
@@ -128,6 +133,7 @@ namespace DevExpress.XtraEditors.Repository
         public CharacterCasing CharacterCasing { get; set; }
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public FormatInfo EditFormat { get; } = new FormatInfo();
+        public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; } = new DevExpress.XtraEditors.Mask.MaskProperties();
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit

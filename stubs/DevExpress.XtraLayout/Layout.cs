@@ -68,6 +68,7 @@ namespace DevExpress.XtraLayout
         private string m_text = string.Empty;
 
         internal LayoutControlGroup ParentGroup;
+        public bool ShowInCustomizationForm { get; set; } = true;
 
         public string Name { get; set; }
         public string Text { get { return m_text; } set { m_text = value ?? string.Empty; Owner?.PerformLayout(); } }

@@ -5,3 +5,4 @@ namespace SelsaRen.Audit.UI.Shared.Classes.Windows { }
 namespace SelsaRen.Audit.Reports.Shared.GUI { }
 namespace SelsaRen.Audit.Shared.Config.V6 { }
 namespace SelsaRen.Audit.Shared.Utils { }
+namespace SelsaRen.Audit.Crd.Api { }
