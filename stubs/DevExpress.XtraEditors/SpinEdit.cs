@@ -23,8 +23,8 @@ namespace DevExpress.XtraEditors
     {
         public SpinEdit()
         {
-            Maximum = decimal.MaxValue;
-            Minimum = decimal.MinValue;
+            Maximum = int.MaxValue;
+            Minimum = int.MinValue;
             Properties.Changed = () =>
             {
                 DecimalPlaces = Properties.IsFloatValue ? 2 : 0;
