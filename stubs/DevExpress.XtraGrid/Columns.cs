@@ -71,6 +71,17 @@ namespace DevExpress.XtraGrid.Columns
         public int AbsoluteIndex => View?.Columns.IndexOf(this) ?? -1;
         public string GetCaption() => Caption ?? FieldName;
 
+        /// <summary>Widens the column to its longest shown text.</summary>
+        public void BestFit()
+        {
+            if (View is DevExpress.XtraGrid.Views.Grid.GridView grid)
+                Width = System.Math.Max(MinWidth, grid.CalcColumnBestWidth(this));
+        }
+
+        public void Group() => GroupIndex = 0;
+
+        public void UnGroup() => GroupIndex = -1;
+
         public bool Visible
         {
             get => m_visible;

@@ -51,6 +51,15 @@ namespace DevExpress.XtraTreeList.Columns
 		public TreeList TreeList { get; internal set; }
 		public int AbsoluteIndex => TreeList?.Columns.IndexOf(this) ?? -1;
 
+		/// <summary>Widens the column to its longest shown text.</summary>
+		public void BestFit()
+		{
+			if (TreeList == null)
+				return;
+			var widest = TreeList.AllNodes().Select(n => System.Windows.Forms.TextRenderer.MeasureText(TreeList.GetDisplayText(n, this) ?? string.Empty, TreeList.Font).Width).DefaultIfEmpty(0).Max();
+			Width = Math.Max(MinWidth, widest + TreeList.Indent);
+		}
+
 		public bool Visible
 		{
 			get => m_visible;

@@ -20,7 +20,7 @@ namespace DevExpress.XtraTreeList
 		public bool ShowPreview { get; set; }
 		public bool ShowIndentAsRowStyle { get; set; }
 		public bool AutoWidth { get; set; } = true;
-		public TreeListBandsMode ShowBandsMode { get; set; }
+		public DevExpress.Utils.DefaultBoolean ShowBandsMode { get; set; }
 		public DrawFocusRectStyle FocusRectStyle { get; set; }
 		public bool ShowRoot { get => m_treeList.ShowRootLines; set => m_treeList.ShowRootLines = value; }
 		public bool ShowButtons { get => m_treeList.ShowPlusMinus; set => m_treeList.ShowPlusMinus = value; }
@@ -37,6 +37,7 @@ namespace DevExpress.XtraTreeList
 		public bool EnableFiltering { get; set; }
 		public bool AllowIndeterminateCheckState { get; set; }
 		public bool AllowRecursiveNodeChecking { get; set; }
+		public bool ShowToolTips { get; set; } = true;
 	}
 
 	public class TreeListOptionsSelection
@@ -67,6 +68,7 @@ namespace DevExpress.XtraTreeList
 		public bool ShowFindButton { get; set; } = true;
 		public bool ShowCloseButton { get; set; } = true;
 		public bool ShowClearButton { get; set; } = true;
+		public int FindDelay { get; set; } = 1000;
 	}
 
 	public class TreeListOptionsCustomization
@@ -74,6 +76,24 @@ namespace DevExpress.XtraTreeList
 		public bool AllowColumnMoving { get; set; } = true;
 		public bool AllowColumnResizing { get; set; } = true;
 		public bool AllowSort { get; set; } = true;
+		public bool AllowQuickHideColumns { get; set; } = true;
+		public bool AllowBandMoving { get; set; } = true;
+		public bool AllowBandResizing { get; set; } = true;
+		public bool ShowBandsInCustomizationForm { get; set; } = true;
+	}
+
+	public class TreeListOptionsFilter
+	{
+		public bool AllowFilterEditor { get; set; } = true;
+		public FilterMode FilterMode { get; set; }
+	}
+
+	public enum FilterMode { Default, Standard, Extended, Smart, ParentBranch, EntireBranch }
+
+	public class TreeListOptionsClipboard
+	{
+		public DevExpress.Utils.DefaultBoolean AllowCopy { get; set; }
+		public DevExpress.Utils.DefaultBoolean CopyColumnHeaders { get; set; }
 	}
 
 	public class TreeListAppearanceCollection

@@ -20,7 +20,6 @@ namespace DevExpress.XtraTreeList
 	public enum FindMode { Default, Always, FindClick }
 	public enum ScrollVisibility { Never, Always, Auto }
 	public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
-	public enum TreeListBandsMode { Default, Auto, Always, Never }
 
 	public class TreeList : TreeView, ISupportInitialize
 	{
@@ -80,6 +79,13 @@ namespace DevExpress.XtraTreeList
 		public TreeListColumn FocusedColumn { get; set; }
 		public bool FindPanelVisible { get; set; }
 		public TreeListViewInfo ViewInfo => new TreeListViewInfo(this);
+		public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
+		public TreeListOptionsClipboard OptionsClipboard { get; } = new TreeListOptionsClipboard();
+		public ShowButtonModeEnum ShowButtonMode { get; set; }
+		public string DataMember { get; set; }
+		public bool BestFitVisibleOnly { get; set; }
+		public bool ActiveFilterEnabled { get; set; } = true;
+		public int AllNodesCount => AllNodes().Count();
 
 		public int RowHeight
 		{
@@ -138,6 +144,7 @@ namespace DevExpress.XtraTreeList
 		public event CancelEventHandler ShowingEditor;
 		public event CellValueChangedEventHandler CellValueChanged;
 		public event EventHandler TopVisibleNodeIndexChanged;
+		public event EventHandler LayoutUpdated;
 
 		public void BeginInit() { }
 		public void EndInit() { }
@@ -148,6 +155,18 @@ namespace DevExpress.XtraTreeList
 		public void ShowEditor() { }
 		public void ForceInitialize() { }
 		public void BestFitColumns() { }
+
+		public void ShowFindPanel() => FindPanelVisible = true;
+
+		public void HideFindPanel() => FindPanelVisible = false;
+
+		/// <summary>Focuses the first node whose text holds the find text.</summary>
+		public void ApplyFindFilter(string text)
+		{
+			var found = string.IsNullOrEmpty(text) ? null : AllNodes().FirstOrDefault(n => n.Text.IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0);
+			if (found != null)
+				FocusedNode = found;
+		}
 
 		public object GetDataRecordByNode(TreeListNode node) => node?.Tag;
 
@@ -393,6 +412,12 @@ namespace DevExpress.XtraTreeList
 			RaiseFocusedNodeChanged();
 		}
 
+		protected override void OnLayout(LayoutEventArgs levent)
+		{
+			base.OnLayout(levent);
+			LayoutUpdated?.Invoke(this, EventArgs.Empty);
+		}
+
 		protected override void OnAfterExpand(TreeViewEventArgs e)
 		{
 			base.OnAfterExpand(e);
@@ -409,7 +434,6 @@ namespace DevExpress.XtraTreeList
 		{
 			base.OnAfterCheck(e);
 			var node = e.Node as TreeListNode;
-			var column = Columns.FirstOrDefault(c => c.FieldName == "Checked");
 			if (node != null && e.Action != TreeViewAction.Unknown)
 				RaiseAfterCheckNode(node);
 		}

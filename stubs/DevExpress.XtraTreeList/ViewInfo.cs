@@ -44,10 +44,22 @@ namespace DevExpress.XtraTreeList
 
 namespace DevExpress.XtraTreeList.ViewInfo
 {
+	public class CellInfo
+	{
+		public TreeListColumn Column { get; set; }
+		public Rectangle Bounds { get; set; }
+	}
+
 	public class RowInfo
 	{
 		public TreeListNode Node { get; set; }
 		public Rectangle Bounds { get; set; }
+		public List<object> Cells { get; } = new List<object>();
+	}
+
+	public class RowInfoCollection : List<RowInfo>
+	{
+		public RowInfo this[TreeListNode node] => this.FirstOrDefault(r => ReferenceEquals(r.Node, node));
 	}
 
 	public class TreeListViewInfo
@@ -59,15 +71,26 @@ namespace DevExpress.XtraTreeList.ViewInfo
 			m_treeList = treeList;
 		}
 
-		/// <summary>The rows the tree view shows now, with their bounds.</summary>
-		public List<RowInfo> RowsInfo
+		/// <summary>The rows the tree view shows now, with their bounds; each row's cells split it by the visible columns' widths.</summary>
+		public RowInfoCollection RowsInfo
 		{
 			get
 			{
-				var rows = new List<RowInfo>();
+				var rows = new RowInfoCollection();
+				var columns = m_treeList.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
 				for (TreeNode node = m_treeList.TopNode; node != null && node.Bounds.Top < m_treeList.ClientSize.Height; node = node.NextVisibleNode)
-					if (node is TreeListNode listNode)
-						rows.Add(new RowInfo { Node = listNode, Bounds = new Rectangle(0, node.Bounds.Top, m_treeList.ClientSize.Width, node.Bounds.Height) });
+				{
+					if (!(node is TreeListNode listNode))
+						continue;
+					var row = new RowInfo { Node = listNode, Bounds = new Rectangle(0, node.Bounds.Top, m_treeList.ClientSize.Width, node.Bounds.Height) };
+					var left = node.Bounds.Left;
+					foreach (var column in columns)
+					{
+						row.Cells.Add(new CellInfo { Column = column, Bounds = new Rectangle(left, row.Bounds.Top, column.Width, row.Bounds.Height) });
+						left += column.Width;
+					}
+					rows.Add(row);
+				}
 				return rows;
 			}
 		}
