@@ -1,4 +1,4 @@
-// Stand-in for the DevExpress RadioGroup editor (XtraEditors, not served by NuGet): a flow panel of radio buttons whose value is the checked item's value
+// Stand-in for the DevExpress radio group editor: a panel of WinForms radio buttons, one per item, with the index of the checked one.
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -7,41 +7,6 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
-namespace DevExpress.XtraEditors.Controls
-{
-    public class RadioGroupItem
-    {
-        public RadioGroupItem() { }
-        public RadioGroupItem(object value, string description) : this(value, description, true, null) { }
-        public RadioGroupItem(object value, string description, bool enabled, object tag)
-        {
-            Value = value; Description = description; Enabled = enabled; Tag = tag;
-        }
-        public object Value { get; set; }
-        public string Description { get; set; }
-        public bool Enabled { get; set; } = true;
-        public object Tag { get; set; }
-    }
-
-    public class RadioGroupItemCollection : Collection<RadioGroupItem>
-    {
-        internal event Action Changed;
-        public void AddRange(RadioGroupItem[] items) { foreach (var i in items) Add(i); Changed?.Invoke(); }
-        protected override void ClearItems() { base.ClearItems(); Changed?.Invoke(); }
-    }
-}
-
-namespace DevExpress.XtraEditors.Repository
-{
-    public class RepositoryItemRadioGroup : RepositoryItem
-    {
-        public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection();
-        public RadioGroupItemsLayout ItemsLayout { get; set; }
-        public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
-        public int Columns { get; set; }
-    }
-}
-
 namespace DevExpress.XtraEditors
 {
     public enum RadioGroupItemsLayout { Default, Column, Flow }
@@ -49,12 +14,10 @@ namespace DevExpress.XtraEditors
     public class RadioGroup : FlowLayoutPanel, BaseEdit
     {
         private int m_selectedIndex = -1;
-        private bool m_building;
 
         public RadioGroup()
         {
-            Properties.Items.Changed += Build;
-            WrapContents = false;
+            Properties.Items.Changed = Rebuild;
         }
 
         public RepositoryItemRadioGroup Properties { get; } = new RepositoryItemRadioGroup();
@@ -65,51 +28,91 @@ namespace DevExpress.XtraEditors
 
         public int SelectedIndex
         {
-            get => m_selectedIndex;
+            get { return m_selectedIndex; }
             set
             {
-                if (value == m_selectedIndex)
+                if (m_selectedIndex == value)
                     return;
                 m_selectedIndex = value;
-                var buttons = Controls.OfType<RadioButton>().ToList();
-                m_building = true;
-                for (var i = 0; i < buttons.Count; i++)
-                    buttons[i].Checked = i == value;
-                m_building = false;
+                for (int i = 0; i < Controls.Count; i++)
+                    ((RadioButton)Controls[i]).Checked = i == value;
                 SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
                 EditValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
+        /// <summary>The checked item's value; setting a value checks the item that holds it.</summary>
         public object EditValue
         {
-            get => m_selectedIndex >= 0 && m_selectedIndex < Properties.Items.Count ? Properties.Items[m_selectedIndex].Value : null;
-            set
-            {
-                var index = Properties.Items.ToList().FindIndex(i => Equals(i.Value, value));
-                SelectedIndex = index;
-            }
+            get { return m_selectedIndex >= 0 && m_selectedIndex < Properties.Items.Count ? Properties.Items[m_selectedIndex].Value : null; }
+            set { SelectedIndex = Properties.Items.ToList().FindIndex(i => Equals(i.Value, value)); }
         }
 
-        private void Build()
+        private void Rebuild()
         {
-            var value = EditValue;
-            m_building = true;
+            object value = EditValue;
             Controls.Clear();
-            for (var i = 0; i < Properties.Items.Count; i++)
+            foreach (RadioGroupItem item in Properties.Items)
             {
-                var index = i;
-                var button = new RadioButton { Text = Properties.Items[i].Description, Enabled = Properties.Items[i].Enabled, AutoSize = true };
+                var button = new RadioButton { Text = item.Description, AutoSize = true, Enabled = item.Enabled };
                 button.CheckedChanged += (s, e) =>
                 {
-                    if (!m_building && button.Checked)
-                        SelectedIndex = index;
+                    if (((RadioButton)s).Checked)
+                        SelectedIndex = Controls.IndexOf((Control)s);
                 };
                 Controls.Add(button);
             }
-            m_building = false;
             if (value != null)
+            {
+                m_selectedIndex = -1;
                 EditValue = value;
+            }
         }
+    }
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public class RadioGroupItem
+    {
+        public RadioGroupItem(object value, string description)
+        {
+            Value = value;
+            Description = description;
+        }
+
+        public RadioGroupItem(object value, string description, bool enabled, object tag) : this(value, description)
+        {
+            Enabled = enabled;
+            Tag = tag;
+        }
+
+        public object Value { get; set; }
+        public string Description { get; set; }
+        public bool Enabled { get; set; } = true;
+        public object Tag { get; set; }
+    }
+
+    public class RadioGroupItemCollection : Collection<RadioGroupItem>
+    {
+        internal Action Changed;
+
+        public void AddRange(RadioGroupItem[] items)
+        {
+            foreach (var item in items)
+                Items.Add(item);
+            Changed?.Invoke();
+        }
+    }
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public class RepositoryItemRadioGroup : RepositoryItem
+    {
+        public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection();
+        public HorzAlignment GlyphAlignment { get; set; }
+        public RadioGroupItemsLayout ItemsLayout { get; set; }
+        public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
     }
 }
