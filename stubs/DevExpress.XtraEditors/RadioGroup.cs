@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress radio group editor: a panel of WinForms radio buttons, one per item, with the index of the checked one.
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -10,7 +11,7 @@ namespace DevExpress.XtraEditors
 {
     public enum RadioGroupItemsLayout { Default, Column, Flow }
 
-    public class RadioGroup : FlowLayoutPanel
+    public class RadioGroup : FlowLayoutPanel, BaseEdit
     {
         private int m_selectedIndex = -1;
 
@@ -23,6 +24,7 @@ namespace DevExpress.XtraEditors
         public IStyleController StyleController { get; set; }
         public bool AutoSizeInLayoutControl { get; set; }
         public event EventHandler SelectedIndexChanged;
+        public event EventHandler EditValueChanged;
 
         public int SelectedIndex
         {
@@ -35,21 +37,35 @@ namespace DevExpress.XtraEditors
                 for (int i = 0; i < Controls.Count; i++)
                     ((RadioButton)Controls[i]).Checked = i == value;
                 SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
+                EditValueChanged?.Invoke(this, EventArgs.Empty);
             }
+        }
+
+        /// <summary>The checked item's value; setting a value checks the item that holds it.</summary>
+        public object EditValue
+        {
+            get { return m_selectedIndex >= 0 && m_selectedIndex < Properties.Items.Count ? Properties.Items[m_selectedIndex].Value : null; }
+            set { SelectedIndex = Properties.Items.ToList().FindIndex(i => Equals(i.Value, value)); }
         }
 
         private void Rebuild()
         {
+            object value = EditValue;
             Controls.Clear();
             foreach (RadioGroupItem item in Properties.Items)
             {
-                var button = new RadioButton { Text = item.Description, AutoSize = true };
+                var button = new RadioButton { Text = item.Description, AutoSize = true, Enabled = item.Enabled };
                 button.CheckedChanged += (s, e) =>
                 {
                     if (((RadioButton)s).Checked)
                         SelectedIndex = Controls.IndexOf((Control)s);
                 };
                 Controls.Add(button);
+            }
+            if (value != null)
+            {
+                m_selectedIndex = -1;
+                EditValue = value;
             }
         }
     }
@@ -65,8 +81,16 @@ namespace DevExpress.XtraEditors.Controls
             Description = description;
         }
 
+        public RadioGroupItem(object value, string description, bool enabled, object tag) : this(value, description)
+        {
+            Enabled = enabled;
+            Tag = tag;
+        }
+
         public object Value { get; set; }
         public string Description { get; set; }
+        public bool Enabled { get; set; } = true;
+        public object Tag { get; set; }
     }
 
     public class RadioGroupItemCollection : Collection<RadioGroupItem>
@@ -89,5 +113,6 @@ namespace DevExpress.XtraEditors.Repository
         public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection();
         public HorzAlignment GlyphAlignment { get; set; }
         public RadioGroupItemsLayout ItemsLayout { get; set; }
+        public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
     }
 }
