@@ -6,13 +6,13 @@ using System.IO;
 namespace SelsaRen.Comply.Shared
 {
     [Serializable]
-    public class Configuration
+    public partial class Configuration
     {
         /// <summary>
         /// Lets a Configuration be created without an instance id. AlertingConfiguration is then
         /// built with null.
         /// </summary>
-        public Configuration() : this(null)
+        public Configuration() : this((InstanceId)null)
         {            
         }
 

@@ -26,6 +26,8 @@ namespace SelsaRen.Comply.Shared
 		public const string TEMP_DB_NAME = "tempdb";
 
 		public const string SERVER_NAME_DEFAULT = "(local)";
+
+		public static readonly SqlOperationCategory[] AUDITED_SQL_OPERATION_CATEGORIES = { SqlOperationCategory.Dml, SqlOperationCategory.Execute, SqlOperationCategory.Ddl, SqlOperationCategory.SecurityAuditing, SqlOperationCategory.BackupRestore };
 	}
 
 	[Serializable]
