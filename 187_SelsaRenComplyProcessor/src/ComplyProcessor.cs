@@ -7,11 +7,9 @@ using SelsaRen.Comply.Processor.Helpers;
 using SelsaRen.Comply.Processor.Messages;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Communication;
-using SelsaRen.Comply.Shared.Files;
 using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Comply.Shared.Versioning;
-using SelsaRen.Common.Logging.General;
 
 namespace SelsaRen.Comply.Processor
 {

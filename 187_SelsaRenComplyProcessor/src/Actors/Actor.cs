@@ -305,7 +305,7 @@ namespace SelsaRen.Comply.Processor.Actors
                             return;
 
                         SendReplyMessage(
-                            ProcessingFinishState.Timeout,
+                            ProcessingFinishState.TimeOut,
                             processingRequest.message, null, null
                         );
 
@@ -625,7 +625,7 @@ namespace SelsaRen.Comply.Processor.Actors
                 if (!processingRequest.processingFinished)
                 {
                     SendReplyMessage(
-                        ProcessingFinishState.ProcessedSuccessfully,
+                        ProcessingFinishState.Normal,
                         processingRequest.message, null, null
                     );
                 }
@@ -641,7 +641,7 @@ namespace SelsaRen.Comply.Processor.Actors
                     );
 
                     SendReplyMessage(
-                        ProcessingFinishState.ProcessingFailed,
+                        ProcessingFinishState.Exception,
                         message, null, null
                     );
                 }
@@ -657,7 +657,7 @@ namespace SelsaRen.Comply.Processor.Actors
                     );
 
                     SendReplyMessage(
-                        ProcessingFinishState.UnknownError, message,
+                        ProcessingFinishState.Exception, message,
                         null, exception
                     );
                 }

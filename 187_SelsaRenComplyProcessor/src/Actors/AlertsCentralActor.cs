@@ -12,12 +12,9 @@ using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Comply.Shared.Settings;
 using SelsaRen.Shared.Engine;
 using SelsaRen.Common.Logging;
-using SelsaRen.Crd.DataIntegrity;
 using System.Security.Cryptography;
-using SelsaRen.Common.ZipLib;
 using SelsaRen.Comply.Shared.Types.Entities;
 using SelsaRen.Comply.Crd.Api;
-using SelsaRen.Comply.Shared.BUS;
 using SelsaRen.Comply.Shared.Types;
 
 namespace SelsaRen.Comply.Processor.Actors

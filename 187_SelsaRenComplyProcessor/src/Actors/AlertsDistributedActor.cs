@@ -7,7 +7,6 @@ using SelsaRen.Comply.Processor.Messages;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
 using SelsaRen.Comply.Shared.Messages;
-using SelsaRen.Comply.Shared.Types.Entities.Activity.Operations;
 using SelsaRen.Common.Logging;
 using SelsaRen.Shared.Engine;
 using gudusoft.gsqlparser;

@@ -7,9 +7,6 @@ using SelsaRen.Comply.Processor.Messages;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Event;
 using SelsaRen.Comply.Shared.Types.Entities;
-using SelsaRen.Comply.Shared.Types.Entities.Serialized;
-using SelsaRen.Comply.Shared.Types.Entities.Serialized.Comm;
-using SelsaRen.Comply.Shared.Types.Entities.SignatureEntries;
 using SelsaRen.Common.Logging;
 
 #endregion // Namespaces
@@ -86,12 +83,12 @@ namespace SelsaRen.Comply.Processor.Actors
             if (visited.Start)
             {
                 this.StartIntegrityCheck(visited);
-                this.WriteEvent(AuditEventType.CrdIntegrityCheckStarted);
+                this.WriteEvent(AuditEventType.IntegrityCheckStarted);
             }
             else
             {
                 this.StopIntegrityCheck();
-                this.WriteEvent(AuditEventType.CrdIntegrityCheckEnded);
+                this.WriteEvent(AuditEventType.IntegrityCheckCancel);
             }
         }
 
@@ -123,7 +120,7 @@ namespace SelsaRen.Comply.Processor.Actors
                     string allTampered = (m_totalTamperedEntites > 0) ? string.Format(DETECTED_TAMPERED_ENTITES_TEXT, this.m_totalTamperedEntites) : NO_TAMPERED_ENTITES_TEXT;
                     // The check counts as successful only when no tampered entities were found
                     // over the whole run.
-                    this.WriteEvent(AuditEventType.CrdIntegrityCheckFinished, info: allTampered, success: this.m_totalTamperedEntites == 0);
+                    this.WriteEvent(AuditEventType.IntegrityCheckFinished, info: allTampered, success: this.m_totalTamperedEntites == 0);
                 }
 
                 this.m_tamperedEnteties.Clear();

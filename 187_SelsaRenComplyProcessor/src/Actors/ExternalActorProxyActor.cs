@@ -334,7 +334,7 @@ namespace SelsaRen.Comply.Processor.Actors
             StartStopArchivingMessage message = new StartStopArchivingMessage(start: true, batchSize: batchSize, archive: true,
                                                                               onFinish: x =>
                                                                                   {
-                                                                                      if (x.FinishState == ProcessingFinishState.Success)
+                                                                                      if (x.FinishState == ProcessingFinishState.Normal)
                                                                                       {
                                                                                           // need to clear cache lookups for crd to enable archiving clears of xml languages
                                                                                           if (Lookups.Instance != null)
@@ -347,7 +347,7 @@ namespace SelsaRen.Comply.Processor.Actors
                                                                                           // go thru all instances and remove archived data for all of them
                                                                                           SendMessage(new StartStopArchivingMessage(start: false, batchSize: -1, archive: false, onFinish: null));
 
-                                                                                          reply.FinishState = ProcessingFinishState.Success;
+                                                                                          reply.FinishState = ProcessingFinishState.Normal;
                                                                                           LogHelper.Log("Archiving finished successfully");
                                                                                       }
                                                                                       else
@@ -526,7 +526,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
                 if (differenceFound)
                 {
-                    this.WriteEvent(AuditEventFactory.Create(AuditEventType.ConfigurationPush, rawData: "Configuration successfully updated by user"
+                    this.WriteEvent(AuditEventFactory.Create(AuditEventType.ConfigurationUpdatedByUserSuccess, rawData: "Configuration successfully updated by user"
                             + Environment.NewLine
                             + "Changes:"
                             + Environment.NewLine + configDifference
@@ -556,7 +556,7 @@ namespace SelsaRen.Comply.Processor.Actors
             {
                 // A failed save sends nothing to any instance and is recorded as an integrity
                 // failure event.
-                this.WriteEvent(AuditEventType.DataIntegrityAppFail,
+                this.WriteEvent(AuditEventType.ConfigurationUpdatedByUserFailure,
                     rawData: string.Format("Configuration update fail :{0}", exception));
 
                 return ReplyMessage<CommConfigurationChangedMessage>.Failure(exception);

@@ -1,6 +1,5 @@
 using System.IO;
 using SelsaRen.Comply.Processor.Messages;
-using SelsaRen.Common.Compress.Zip;
 
 namespace SelsaRen.Comply.Processor.Actors
 {

@@ -53,7 +53,7 @@ namespace SelsaRen.Comply.Processor.Actors
                         Path.Combine(CurrentConfiguration.QuarantinedFilesPath, Path.GetFileName(fileName)));
                 }
 
-                WriteEvent(AuditEventType.CollectorQuarantineFile,
+                WriteEvent(AuditEventType.FileQuarantined,
                        customData: new object[]
                     {
                         "FileName", fileName,
@@ -63,7 +63,7 @@ namespace SelsaRen.Comply.Processor.Actors
             }
             catch (Exception ex)
             {
-                WriteEvent(AuditEventType.CollectorQuarantineFileError,
+                WriteEvent(AuditEventType.FileQuarantiningFailed,
                        textData: ex.ToString(),
                        customData: new object[]
                     {

@@ -501,7 +501,7 @@ namespace SelsaRen.Comply.Processor.Actors
 			// Handle everything
 			switch (replyMessage.FinishState)
 			{
-				case ProcessingFinishState.Success:
+				case ProcessingFinishState.Normal:
 					// Nothing to do in this case.
 					break;
 				
@@ -510,14 +510,14 @@ namespace SelsaRen.Comply.Processor.Actors
 					WriteErrorEvent(Resources.ACTOR_HEARTBEAT_UNSUPPORTED_ERROR, replyMessage.Source);
 					break;
 				
-				case ProcessingFinishState.ErrorHandled:
+				case ProcessingFinishState.Exception:
 					// Error was handled, but I will log something.
 					WriteErrorEvent(Resources.ACTOR_HEARTBEAT_ERROR, replyMessage.Source, replyMessage.Exception);
 					break;
 				
 				// Only a timeout kills an actor's thread. Unsupported and handled-error replies
 				// are just logged.
-				case ProcessingFinishState.TimeoutError:
+				case ProcessingFinishState.TimeOut:
 					// This is the REAL PROBLEM - actor might be down or unresponsive. 
 					// Log a message, shutdown problematic actor
 					WriteErrorEvent(Resources.ACTOR_HEARTBEAT_TIMED_OUT, replyMessage.Source);
@@ -648,7 +648,7 @@ namespace SelsaRen.Comply.Processor.Actors
 				
 				string message = "Minimum free space has been increased and disk filling actors are being enabled.";
 
-				WriteEvent(AuditEventType.ActorManagerActorEnableDiskFillingActors, Parent.FullInstanceName.FullName, message: message);
+				WriteEvent(AuditEventType.DiskFillingActorsEnabled, Parent.FullInstanceName.FullName, message: message);
 				LogHelper.Warn(message);
 			}
 		}
@@ -668,7 +668,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
 				string message = "Minimum free space threshold has been reached. " + instanceRole;
 
-				WriteEvent(AuditEventType.ActorManagerActorDisableDiskFillingActors, Parent.FullInstanceName.FullName, message: message);
+				WriteEvent(AuditEventType.DiskFillingActorsDisabled, Parent.FullInstanceName.FullName, message: message);
 				WriteErrorEvent(message);
 				LogHelper.Error(message);
 			}

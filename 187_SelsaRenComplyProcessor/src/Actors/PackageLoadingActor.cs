@@ -427,20 +427,20 @@ namespace SelsaRen.Comply.Processor.Actors
 
         private void WritePackageLoadingSuccessfulEvent(string packageFileName, int eventCount)
 	    {
-            WriteEvent(AuditEventType.PackageLoadingSuccessfulEvent, null, null, null, null, null, null, null, null, null, null, null, null,
+            WriteEvent(AuditEventType.PackageLoadingSuccessful, null, null, null, null, null, null, null, null, null, null, null, null,
                 null, null, null, null, null, null, null, null, null, null, null, null, "FileName", packageFileName, "Count",
                 eventCount);
 	    }
 
         private void WritePackageLoadingStartedEvent(string packageFileName)
 	    {
-            WriteEvent(AuditEventType.PackageLoadingStartedEvent, null, null, null, null, null, null, null, null, null, null, null, null,
+            WriteEvent(AuditEventType.PackageLoadingStarted, null, null, null, null, null, null, null, null, null, null, null, null,
                 null, null, null, null, null, null, null, null, null, null, null, null, "FileName", packageFileName);
 	    }
 
         private void WritePackageLoadingFinishedEvent(string packageFileName)
 	    {
-            WriteEvent(AuditEventType.PackageLoadingFinishedEvent, null, null, null, null, null, null, null, null, null, null, null, null,
+            WriteEvent(AuditEventType.PackageLoadingFinished, null, null, null, null, null, null, null, null, null, null, null, null,
                 null, null, null, null, null, null, null, null, null, null, null, null, "FileName", packageFileName);
 	    }
 

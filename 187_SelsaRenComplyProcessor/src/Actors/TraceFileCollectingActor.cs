@@ -119,7 +119,7 @@ namespace SelsaRen.Comply.Processor.Actors
         {
             VerifyIsActorThread();
 
-            WriteEvent(AuditEventType.TriggeredTraceCollectStarted, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, "FileName", visited.TraceFileName);
+            WriteEvent(AuditEventType.TraceFileCollectionStarted, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, "FileName", visited.TraceFileName);
 
             CollectTraceFile(visited.TraceFileName);
         }
@@ -219,18 +219,18 @@ namespace SelsaRen.Comply.Processor.Actors
                     {
                         // A file that holds only EventClass 88 events, or none that pass the
                         // filter, is treated as collected and deleted without packing.
-                        FinishCollecting(ProcessingFinishState.Successful, fileName);
+                        FinishCollecting(ProcessingFinishState.Normal, fileName);
                     }
                 }
             }
             catch (Exception exception)
             {
                 WriteErrorEvent(Resources.TRACE_COLLECTION_ERROR, fileName, exception);
-                FinishCollecting(ProcessingFinishState.Failed, fileName);
+                FinishCollecting(ProcessingFinishState.Exception, fileName);
             }
             finally
             {
-                WriteEvent(AuditEventType.TriggeredTraceCollectFinished, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, "FileName", fileName);
+                WriteEvent(AuditEventType.TraceFileCollectionFinished, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, "FileName", fileName);
             }
         }
 
@@ -350,7 +350,7 @@ namespace SelsaRen.Comply.Processor.Actors
         /// </summary>
         private AuditEvent CreateAuditEvent(SqlDataReader r)
         {
-            var ae = new AuditEvent(AuditEventType.TriggeredTraceCollected)
+            var ae = new AuditEvent(AuditEventType.TraceEvent)
             {
                 ServerName = r.GetValue(3) as string ?? Parent.FullInstanceName.FullName,
                 EventClass = r.GetValue(1) as int?,
@@ -442,7 +442,7 @@ namespace SelsaRen.Comply.Processor.Actors
             // leave it blocking a slot.
             m_outstandingCollectionRequests.Remove(traceFileName);
 
-            if (result != ProcessingFinishState.Successful)
+            if (result != ProcessingFinishState.Normal)
                 QuarantineFile(traceFileName);
             else
             {

@@ -28,7 +28,7 @@ namespace SelsaRen.Comply.Processor.Actors
         {
             VerifyIsActorThread();
 
-            WriteEvent(AuditEventType.PackingTraceFileStarted, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, "FileName", visited.TraceFileName);
+            WriteEvent(AuditEventType.TraceFilePackingStarted, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, "FileName", visited.TraceFileName);
 
             try
             {
@@ -40,7 +40,7 @@ namespace SelsaRen.Comply.Processor.Actors
                 throw;
             }
 
-            WriteEvent(AuditEventType.PackingTraceFileFinished, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, "FileName", visited.TraceFileName);
+            WriteEvent(AuditEventType.TraceFilePackingFinished, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, "FileName", visited.TraceFileName);
 
             // Get the package name and renew package before sending
             var packageFileName = CurrentPackage.FileName;

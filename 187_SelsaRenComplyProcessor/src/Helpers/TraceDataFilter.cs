@@ -179,13 +179,13 @@ namespace SelsaRen.Comply.Processor.Helpers
         {
             if (parseObjectNamesTask == null)
             {
-                auditEvent.OperationCategory = SqlOperationCategory.Undefined;
+                auditEvent.OperationCategory = SqlOperationCategory.None;
                 auditEvent.Operation = 10001;
                 return;
             }
             if (parseObjectNamesTask.Result.ErrorParsing)
             {
-                auditEvent.OperationCategory = SqlOperationCategory.Undefined;
+                auditEvent.OperationCategory = SqlOperationCategory.None;
                 auditEvent.Operation = 10000;
                 return;
             }
@@ -237,9 +237,9 @@ namespace SelsaRen.Comply.Processor.Helpers
 
                 foreach (var configurationPair in databaseConfigurations)
                 {
-                    // A database whose option is None is stored with a null filter. Its events
+                    // A database whose option is Exclude is stored with a null filter. Its events
                     // then find no filter and fail, instead of falling back to the default filter.
-                    m_databaseFilters[configurationPair.Key] = configurationPair.Value.DatabaseFilterOption != FilterOption.None
+                    m_databaseFilters[configurationPair.Key] = configurationPair.Value.DatabaseFilterOption != FilterOption.Exclude
                         ? new PreparedFilter(this, configurationPair.Value)
                         : null;
                 }
@@ -356,7 +356,7 @@ namespace SelsaRen.Comply.Processor.Helpers
 
                 // check for permission & security changes
                 if (m_securityAuditingOn
-                    && parseObjectNamesTask.Result.Category == SqlOperationCategory.Security)
+                    && parseObjectNamesTask.Result.Category == SqlOperationCategory.SecurityAuditing)
                 {
                     return true;
                 }
@@ -490,7 +490,7 @@ namespace SelsaRen.Comply.Processor.Helpers
                 m_queryAuditingOn = categories.Contains(SqlOperationCategory.Query);
                 m_executeAuditingOn = categories.Contains(SqlOperationCategory.Execute);
                 m_ddlAuditingOn = categories.Contains(SqlOperationCategory.Ddl);
-                m_securityAuditingOn = categories.Contains(SqlOperationCategory.Security);
+                m_securityAuditingOn = categories.Contains(SqlOperationCategory.SecurityAuditing);
                 m_backupRestoreAuditingOn = categories.Contains(SqlOperationCategory.BackupRestore);
             }
             #endregion

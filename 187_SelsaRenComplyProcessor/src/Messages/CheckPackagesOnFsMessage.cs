@@ -13,7 +13,7 @@ namespace SelsaRen.Comply.Processor.Messages
 
         public override void Accept(Actor visitor)
         {
-            VisitorPatternHelper.AcceptVisitor(this, visitor);
+            VisitorPatternHelper.AcceptVisitor<Message, CheckPackagesOnFsMessage>(this, visitor);
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SelsaRen.Comply.Processor.Messages
 
         public override void Accept(Actor visitor)
         {
-            VisitorPatternHelper.AcceptVisitor(this, visitor);
+            VisitorPatternHelper.AcceptVisitor<Message, CollectPackagesForLoadingMessage>(this, visitor);
         }
 
         internal override Message CreateRedirectedMessage(ActorType redirectedDestinationType)

@@ -18,7 +18,7 @@ namespace SelsaRen.Comply.Processor.Messages
 
         public override void Accept(Actor visitor)
         {
-            VisitorPatternHelper.AcceptVisitor(this, visitor);
+            VisitorPatternHelper.AcceptVisitor<Message, LoadPackageIntoCrdMessage>(this, visitor);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace SelsaRen.Comply.Processor.Messages
 
         public override void Accept(Actor visitor)
         {
-            VisitorPatternHelper.AcceptVisitor(this, visitor);
+            VisitorPatternHelper.AcceptVisitor<Message, PackTraceFileDataMessage>(this, visitor);
         }
 
         /// <summary>

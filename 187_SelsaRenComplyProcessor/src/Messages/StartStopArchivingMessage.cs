@@ -19,7 +19,7 @@ namespace SelsaRen.Comply.Processor.Messages
 
         public override void Accept(Actor visitor)
         {
-            VisitorPatternHelper.AcceptVisitor(this, visitor);
+            VisitorPatternHelper.AcceptVisitor<Message, StartStopArchivingMessage>(this, visitor);
         }
 
         /// <summary>

@@ -1,0 +1,3 @@
+global using Engine = SelsaRen.Shared.Engine;
+global using SelsaRen.Comply.Processor.Distributed.Trace;
+global using SelsaRen.Comply.Shared.SqlParsingEngine;
