@@ -91,6 +91,14 @@ namespace SelsaRen.Comply.Crd.Api
 			loginNames.Column(p => p.RowHash).Set("RowHash", dataType: SqlDbType.VarBinary, size: 32, notNull: false);
 			loginNames.Column(p => p.RowVersion).Set("RowVersion", dataType: SqlDbType.Timestamp, notNull: false);
 
+			var loginSids = Table(m => m.LoginSids)
+							.Set("SelsaRen.LoginSid", notRenameable: false, defaultOrderBy: tableOrder++);
+			loginSids.Column(p => p.Id).Set("Id", dataType: SqlDbType.Int, notNull: true);
+			loginSids.Column(p => p.LoginSid).Set("LoginSid", dataType: SqlDbType.VarBinary, size: 85, notNull: false);
+			loginSids.Column(p => p.RowTime).Set("RowTime", dataType: SqlDbType.DateTimeOffset, notNull: false);
+			loginSids.Column(p => p.RowHash).Set("RowHash", dataType: SqlDbType.VarBinary, size: 32, notNull: false);
+			loginSids.Column(p => p.RowVersion).Set("RowVersion", dataType: SqlDbType.Timestamp, notNull: false);
+
 			var objectNames = Table(m => m.ObjectNames)
 							.Set("SelsaRen.ObjectName", notRenameable: false, defaultOrderBy: tableOrder++);
 			objectNames.Column(p => p.Id).Set("Id", dataType: SqlDbType.Int, notNull: true);

@@ -25,6 +25,7 @@ namespace SelsaRen.Comply.Crd.Api
 		/// </summary>
 		public EntitySet<EventEntity> Events { get; set; }
 		public EntitySet<LoginNameEntity> LoginNames { get; set; }
+		public EntitySet<LoginSidEntity> LoginSids { get; set; }
 		public EntitySet<ObjectNameEntity> ObjectNames { get; set; }
 		public EntitySet<ColumnNameEntity> ColumnNames { get; set; }
 		public EntitySet<BeforeAfterEventEntity> BeforeAfterEvents { get; set; }

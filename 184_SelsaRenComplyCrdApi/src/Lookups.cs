@@ -52,6 +52,7 @@ namespace SelsaRen.Comply.Crd.Api
                 m_instance.ClientHostName.SetManager(manager);
                 m_instance.DatabaseName.SetManager(manager);
                 m_instance.LoginName.SetManager(manager);
+                m_instance.LoginSid.SetManager(manager);
                 m_instance.ObjectName.SetManager(manager);
                 m_instance.SchemaName.SetManager(manager);
                 m_instance.ServerName.SetManager(manager);
@@ -69,6 +70,7 @@ namespace SelsaRen.Comply.Crd.Api
             ClientHostName.Clear();
             DatabaseName.Clear();
             LoginName.Clear();
+            LoginSid.Clear();
             ObjectName.Clear();
             SchemaName.Clear();
             ServerName.Clear();
@@ -80,6 +82,7 @@ namespace SelsaRen.Comply.Crd.Api
         public LookupCache<ClientHostNameEntity, string, int> ClientHostName { get; private set; }
         public LookupCache<DatabaseNameEntity, string, int> DatabaseName { get; private set; }
         public LookupCache<LoginNameEntity, string, int> LoginName { get; private set; }
+        public LookupCacheWithByteArrayKey<LoginSidEntity, int> LoginSid { get; private set; }
         public LookupCache<ObjectNameEntity, string, int> ObjectName { get; private set; }
         public LookupCache<SchemaNameEntity, string, int> SchemaName { get; private set; }
         public LookupCache<ServerNameEntity, string, int> ServerName { get; private set; }
@@ -100,6 +103,7 @@ namespace SelsaRen.Comply.Crd.Api
             ClientHostName = new LookupCache<ClientHostNameEntity, string, int>(Manager, p => p.ClientHostNames, p => p.ClientHostName);
             DatabaseName = new LookupCache<DatabaseNameEntity, string, int>(Manager, p => p.DatabaseNames, p => p.DatabaseName);
             LoginName = new LookupCache<LoginNameEntity, string, int>(Manager, p => p.LoginNames, p => p.LoginName);
+            LoginSid = new LookupCacheWithByteArrayKey<LoginSidEntity, int>(Manager, p => p.LoginSids, p => p.LoginSid);
             ObjectName = new LookupCache<ObjectNameEntity, string, int>(Manager, p => p.ObjectNames, p => p.ObjectName);
             SchemaName = new LookupCache<SchemaNameEntity, string, int>(Manager, p => p.SchemaNames, p => p.SchemaName);
             ServerName = new LookupCache<ServerNameEntity, string, int>(Manager, p => p.ServerNames, p => p.ServerName);

@@ -25,6 +25,8 @@ namespace SelsaRen.Comply.Processor
 
         private ManagerActor m_managerActor;
 
+        private volatile bool m_stopRequested;
+
         #endregion
 
         #region [ Constructors ]
@@ -140,6 +142,10 @@ namespace SelsaRen.Comply.Processor
             // Blocks until one connection can be opened; the manager actor and communication are
             // never started against an unavailable server.
             WaitForSqlServerInstance();
+            if (m_stopRequested)
+            {
+                return;
+            }
 
             m_managerActor = new ManagerActor(this, GetConfiguration());
             m_managerActor.StartProcessing();
@@ -194,7 +200,7 @@ namespace SelsaRen.Comply.Processor
                                                    DataSource = FullInstanceName.FullName,
                                                    InitialCatalog = "SelsaRenCrd",
                                                    IntegratedSecurity = true,
-                                                   ApplicationName = SelsaRen.Common.Misc.ProductInfo.ProductName
+                                                   ApplicationName = SelsaRen.Common.Misc.SelsaRenProductIdExtensions.ProductName(SelsaRen.Common.Misc.SelsaRenProductId.Audit)
                                                }.ToString();
             }
             else
@@ -203,9 +209,9 @@ namespace SelsaRen.Comply.Processor
                 connectionString = config.TraceAuditingConnectionString;
             }
 
-            // Retries forever every 3 seconds; any exception, not only connection failures, is
+            // Retries every 3 seconds until a stop is requested; any exception, not only connection failures, is
             // logged as a warning and retried.
-            for (; ; )
+            while (!m_stopRequested)
             {
                 try
                 {
@@ -233,6 +239,11 @@ namespace SelsaRen.Comply.Processor
         /// </summary>
         public void Stop()
         {
+            m_stopRequested = true;
+            if (m_managerActor == null)
+            {
+                return;
+            }
             m_managerActor.BroadcastMessageToAvailableActors(MessageType.StopActor);
             Thread.Sleep(3000);
             m_managerActor.StopProcessing();
@@ -264,7 +275,7 @@ namespace SelsaRen.Comply.Processor
         /// </summary>
         private Configuration GetConfiguration()
         {
-            var result = ConfigurationManager.LoadConfiguration(ComplyInstanceData);
+            var result = Configuration.LoadConfiguration(ComplyInstanceData);
 
             if (result == null)
             {
@@ -309,7 +320,7 @@ namespace SelsaRen.Comply.Processor
         {
             LogHelper.Log("Initializing communication");
 
-            var centralInstanceId = new CommunicationId(m_centralInstanceHostName, m_centralInstancePort);
+            var centralInstanceId = new CentralCommunicationId(m_centralInstanceHostName, m_centralInstancePort);
 
             LogHelper.Log("Central instance is located at: {0}:{1}", m_centralInstanceHostName, m_centralInstancePort);
 
@@ -367,7 +378,7 @@ namespace SelsaRen.Comply.Processor
             LogHelper.Log("Client connected: {0} ({1})", msg.Id, msg.ProductVersion);
 
             // Client with an older version has connected, we need to notify it that the update is needed
-            if (msg.Id.Type == PeerTypes.Comply &&
+            if (msg.Id is AuditingCommunicationId &&
                 VersionInfo.GetVersionStatusComparedToCurrent(msg.ProductVersion.ToString()) == VersionStatus.Newer)
             {
                 LogHelper.Log("Older version detected, initiating update.");

@@ -10,7 +10,7 @@ namespace ComplyApps.Tests
 	{
 		private static int RunConsole(params string[] args)
 		{
-			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelsaRen.Comply.Processor.Console.exe");
+			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelsaRen.Comply.Processor.Central.Console.exe");
 			return (int)Assembly.LoadFrom(exe).EntryPoint.Invoke(null, new object[] { args });
 		}
 

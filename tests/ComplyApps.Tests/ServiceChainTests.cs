@@ -79,7 +79,7 @@ namespace ComplyApps.Tests
 			Assert.Contains("Loader assembly doesn't exists", ex.Message);
 		}
 			[Fact]
-		public void InstanceManagerStartsRestartsAndStopsTheProcessorConsoleOfEachInstance()
+		public void InstanceManagerStartsTheProcessorConsoleOfEachInstanceAndStopsItThroughTheStopFile()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "complyapps-" + Guid.NewGuid().ToString("N"));
 			var config = new SystemConfig { CentralHostName = "localhost", CentralPort = 1, Folder = folder, Version = "test" };
@@ -90,7 +90,7 @@ namespace ComplyApps.Tests
 
 			var app = new SelsaRen.Comply.InstanceManagement.MainApplication();
 			app.Start();
-			// the console stops with -1 here (no repository, no key material): the manager starts it again
+			// the console waits here for its SQL Server; the manager stops it through the stop file and it ends with 0
 			System.Threading.Thread.Sleep(8000);
 			app.Stop();
 
@@ -100,8 +100,8 @@ namespace ComplyApps.Tests
 				stream.Seek(before, SeekOrigin.Begin);
 				written = new StreamReader(stream).ReadToEnd();
 			}
-			Assert.True(System.Text.RegularExpressions.Regex.Matches(written, "Starting Comply.Processor:").Count >= 2, written);
-			Assert.Contains("Comply.Processor error: exit code", written);
+			Assert.Contains("Starting Comply.Processor:", written);
+			Assert.DoesNotContain("Comply.Processor error: exit code", written);
 			Assert.Contains("Stopping SelsaRen Comply Instance", written);
 			Assert.False(File.Exists(ComplyFileSystem.GetWatchedStopFile(config.Instances[0].Instance)));
 		}

@@ -90,6 +90,8 @@ namespace SelsaRen.Comply.Processor.Actors
         /// <summary>
         /// Indicates that current actor is PackageSendingActor.
         /// </summary>
-        PackageSendingActor
+        PackageSendingActor,
+
+        None
     }
 }

@@ -77,7 +77,7 @@ namespace SelsaRen.Comply.Processor.Actors
             // Remove all alert reports which should not be left.
             foreach (var alertReport in TriggeredAlertReports.ToList())
             {
-                if (alertReport.Options.NotificationOptions == InformMe.None)
+                if (alertReport.Options.NotificationOptions == InformMe.Not)
                 {
                     TriggeredAlertReports.Remove(alertReport);
                 }
@@ -87,7 +87,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
             // The e-mail flag is cleared after enqueueing, so a report is mailed at most once even
             // though it stays in the list.
-            List<AlertReport> emailReports = incomingAlertReports.Where(r => r.Options.NotificationOptions.HasFlag(InformMe.EmailNotification)).ToList();
+            List<AlertReport> emailReports = incomingAlertReports.Where(r => r.Options.NotificationOptions.HasFlag(InformMe.ByEmail)).ToList();
 
             if (emailReports.Count > 0)
             {
@@ -97,11 +97,11 @@ namespace SelsaRen.Comply.Processor.Actors
                 {
                     // Clearing the flag is what lets the cleanup loop drop the report later once
                     // no other flag remains.
-                    email.Options.NotificationOptions &= ~InformMe.EmailNotification;
+                    email.Options.NotificationOptions &= ~InformMe.ByEmail;
                 }
             }
 
-            List<AlertReport> gmReports = incomingAlertReports.Where(r => r.Options.NotificationOptions.HasFlag(InformMe.ExpandGmNotification)).ToList();
+            List<AlertReport> gmReports = incomingAlertReports.Where(r => r.Options.NotificationOptions.HasFlag(InformMe.ThroughGui)).ToList();
 
             if (gmReports.Count > 0)
             {
@@ -119,14 +119,14 @@ namespace SelsaRen.Comply.Processor.Actors
                                 Alerts = gmReportsEntities,
                                 PartialList = true
                             },
-                            communicationId: gmId,
-                            msTimeout: 30000
+                            id: gmId,
+                            timeout: 30000
                         );
                 }
 
                 foreach (var gmReport in gmReports)
                 {
-                    gmReport.Options.NotificationOptions &= ~InformMe.ExpandGmNotification;
+                    gmReport.Options.NotificationOptions &= ~InformMe.ThroughGui;
                 }
             }
 
@@ -221,7 +221,7 @@ namespace SelsaRen.Comply.Processor.Actors
             VerifyIsActorThread();
 
             // If no tampering monitor is configured, a detected tampering is ignored.
-            CrdTamperingMonitor alert = CachedSystemAlerts.FirstOrDefault(alertic => alertic.AlertType == AlertType.CrdTampering) as CrdTamperingMonitor;
+            CrdTamperingMonitor alert = CachedSystemAlerts.FirstOrDefault(alertic => alertic.AlertType == AlertType.SystemDataTampering) as CrdTamperingMonitor;
 
             if (alert != null)
             {
@@ -293,7 +293,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
             long bytes = visited.SizeInBytes;
 
-            CrdSizeMonitor alert = CachedSystemAlerts.FirstOrDefault(a => a.AlertType == AlertType.CrdSize) as CrdSizeMonitor;
+            CrdSizeMonitor alert = CachedSystemAlerts.FirstOrDefault(a => a.AlertType == AlertType.SystemCrdFileSize) as CrdSizeMonitor;
 
             if (alert != null)
             {

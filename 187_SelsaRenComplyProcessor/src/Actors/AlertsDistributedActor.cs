@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using StatementType = SelsaRen.Comply.Shared.Alerts.StatementType;
 using System.Linq;
 using SelsaRen.Comply.Crd.Api;
 using SelsaRen.Comply.Processor.Messages;
@@ -225,7 +226,7 @@ namespace SelsaRen.Comply.Processor.Actors
                     // When the acqusiton is resumed, preset new algorithm will be used,
                     // because service will loose actual HDD statistics.
                     bool WasDormant = CurrentConfiguration.IsStopped;
-                    var DiskSpace = Alerts.FirstOrDefault(a => a.AlertType == AlertType.DiskSpace) as DiskSpaceMonitor;
+                    var DiskSpace = Alerts.FirstOrDefault(a => a.AlertType == AlertType.SystemAuditingDiskSpace) as DiskSpaceMonitor;
                     if (DiskSpace != null)
                     {
                         if (WasDormant && IsAcqRunning)

@@ -120,7 +120,7 @@ namespace SelsaRen.Comply.Processor.Actors
                     string allTampered = (m_totalTamperedEntites > 0) ? string.Format(DETECTED_TAMPERED_ENTITES_TEXT, this.m_totalTamperedEntites) : NO_TAMPERED_ENTITES_TEXT;
                     // The check counts as successful only when no tampered entities were found
                     // over the whole run.
-                    this.WriteEvent(AuditEventType.IntegrityCheckFinished, info: allTampered, success: this.m_totalTamperedEntites == 0);
+                    this.WriteEvent(AuditEventType.IntegrityCheckFinished, textData: allTampered, success: this.m_totalTamperedEntites == 0);
                 }
 
                 this.m_tamperedEnteties.Clear();

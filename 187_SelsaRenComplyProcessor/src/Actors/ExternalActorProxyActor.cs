@@ -136,11 +136,11 @@ namespace SelsaRen.Comply.Processor.Actors
 
             // next: load the package
             this.SendMessage(new CollectPackagesForLoadingMessage(
-                                 from: ActorType.ExternalActorProxyActor, 
-                                 to: ActorType.PackageLoadingActor, 
-                                 numberOfItems: -1,
-                                 startTimer: false,
-                                 additionalPackageIds: null));
+                                 source: ActorType.ExternalActorProxyActor, 
+                                 destination: ActorType.PackageLoadingActor, 
+                                 timeout: -1,
+                                 waitForReply: false,
+                                 continuation: null));
 
             // reply
             return new ReplyMessage<CommPackageAvailableMessage>();
@@ -210,7 +210,7 @@ namespace SelsaRen.Comply.Processor.Actors
             // just forward to server
             return this.Parent.Central.SendMessage(
                                   visited,
-                                  new CommunicationId(visited.ServerName, PeerTypes.ServerItself),
+                                  new InstanceManagerCommunicationId(visited.ServerName),
                                   30000);
         }
 
@@ -272,7 +272,7 @@ namespace SelsaRen.Comply.Processor.Actors
                                                                        UserSummary = s.GetString(7),
                                                                        AlertId = s.GetGuid(8),
                                                                        EventId = s.GetGuid(9)
-                                                                   });
+                                                                   }).ToList();
 
             visited.Alerts = alertReportEntities.ToList();
 
@@ -298,7 +298,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
             // If no non-central instance matches the name, instance is null here and the lambda
             // throws. ProcessInternal turns that into a failure reply.
-            ConfigurationEntity config = manager.Configurations.FirstOrDefault(s => s.Id == instance.ConfigurationID);
+            ComplyInstanceEntity config = instance;
             var builder = new ConfigurationBuilder(Configuration.CryptoDeserializeConfiguration(config.Data));
 
             builder.IsStopped = visited.Stop;
@@ -331,8 +331,8 @@ namespace SelsaRen.Comply.Processor.Actors
 
             LogHelper.Log("Starting Archiving");
             // start archiving, and when done  call delete archived data on central database
-            StartStopArchivingMessage message = new StartStopArchivingMessage(start: true, batchSize: batchSize, archive: true,
-                                                                              onFinish: x =>
+            StartStopArchivingMessage message = new StartStopArchivingMessage(start: true, timeout: -1, waitForReply: true,
+                                                                              continuation: x =>
                                                                                   {
                                                                                       if (x.FinishState == ProcessingFinishState.Normal)
                                                                                       {
@@ -345,7 +345,7 @@ namespace SelsaRen.Comply.Processor.Actors
                                                                                           CrdArchive.ArchiveDatabase(CrdConnectionString, false);
 
                                                                                           // go thru all instances and remove archived data for all of them
-                                                                                          SendMessage(new StartStopArchivingMessage(start: false, batchSize: -1, archive: false, onFinish: null));
+                                                                                          SendMessage(new StartStopArchivingMessage(start: false, timeout: -1, waitForReply: false, continuation: null));
 
                                                                                           reply.FinishState = ProcessingFinishState.Normal;
                                                                                           LogHelper.Log("Archiving finished successfully");
@@ -416,7 +416,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
             IEnumerable<InstanceId> ids = manager.GetAuditingInstances()
                 .Where(i => i.ServerName.ExtractServerName().Equals(visited.Id.ServerName, StringComparison.InvariantCultureIgnoreCase))
-                .Select(i => new InstanceId(i.ServerName, false));
+                .Select(i => i.AsInstanceId());
 
             visited.Instances = ids.ToList();
 
@@ -454,10 +454,10 @@ namespace SelsaRen.Comply.Processor.Actors
                 }
 
                 ComplyInstanceEntity thisComplyInstance = manager.ComplyInstances.FirstOrDefault(s =>
-                                                new InstanceId(s.ServerName, s.IsCentralInstance) ==
+                                                s.AsInstanceId() ==
                                                 configInfo.SessionInfo);
 
-                ConfigurationEntity config = manager.Configurations.FirstOrDefault(s => s.Id == thisComplyInstance.ConfigurationID);
+                ComplyInstanceEntity config = thisComplyInstance;
 
                 var currentConfigBuilder = new ConfigurationBuilder(Configuration.CryptoDeserializeConfiguration(config.Data));
                 var newConfigBuilder = new ConfigurationBuilder(configInfo.Config);
@@ -488,7 +488,7 @@ namespace SelsaRen.Comply.Processor.Actors
                     .Where(p => p.Servers.Any(s => s == configInfo.SessionInfo))
                     .Foreach(p =>
                                  {
-                                     p.Servers = new List<InstanceId>()
+                                     p.Servers = new HashSet<InstanceId>()
                                                      {
                                                          configInfo.SessionInfo
                                                      };
@@ -526,7 +526,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
                 if (differenceFound)
                 {
-                    this.WriteEvent(AuditEventFactory.Create(AuditEventType.ConfigurationUpdatedByUserSuccess, rawData: "Configuration successfully updated by user"
+                    this.WriteEvent(AuditEventFactory.Create(AuditEventType.ConfigurationUpdatedByUserSuccess, textData: "Configuration successfully updated by user"
                             + Environment.NewLine
                             + "Changes:"
                             + Environment.NewLine + configDifference
@@ -557,7 +557,7 @@ namespace SelsaRen.Comply.Processor.Actors
                 // A failed save sends nothing to any instance and is recorded as an integrity
                 // failure event.
                 this.WriteEvent(AuditEventType.ConfigurationUpdatedByUserFailure,
-                    rawData: string.Format("Configuration update fail :{0}", exception));
+                    textData: string.Format("Configuration update fail :{0}", exception));
 
                 return ReplyMessage<CommConfigurationChangedMessage>.Failure(exception);
             }
@@ -570,7 +570,7 @@ namespace SelsaRen.Comply.Processor.Actors
         private void SendConfigurationToRemoteServer(ConfigurationInfo info)
         {
             var configRequest = this.Parent.Central.SendMessage(new CommInstanceConfigurationPush(info),
-                                                                new CommunicationId(info.SessionInfo.Name),
+                                                                new AuditingCommunicationId(info.SessionInfo.Name),
                                                                 30000);
 
             if (configRequest.Success)
@@ -626,12 +626,12 @@ namespace SelsaRen.Comply.Processor.Actors
                 ComplyDbManager manager = this.CreateDbManager(null);
 
                 ComplyInstanceEntity thisComplyInstance = manager.ComplyInstances.FirstOrDefault(s =>
-                                                                                                  new InstanceId(s.ServerName, s.IsCentralInstance) ==
+                                                                                                  s.AsInstanceId() ==
                                                                                                   message.ConfigInfo.
                                                                                                       SessionInfo);
 
-                ConfigurationEntity config =
-                    manager.Configurations.FirstOrDefault(s => s.Id == thisComplyInstance.ConfigurationID);
+                ComplyInstanceEntity config =
+                    thisComplyInstance;
 
                 var configTosend = Configuration.CryptoDeserializeConfiguration(config.Data);
 
@@ -681,7 +681,7 @@ namespace SelsaRen.Comply.Processor.Actors
         public ReplyMessage<CommStartIntegrityCheckMessage> Process(CommStartIntegrityCheckMessage visited)
         {
             var reply = new ReplyMessage<CommStartIntegrityCheckMessage>(new CommStartIntegrityCheckMessage());
-            var message = new StartStopDataIntegrityMessage(start: true, archive: true, onFinish: x =>
+            var message = new StartStopDataIntegrityMessage(start: true, waitForReply: true, continuation: x =>
                 {
                     reply.FinishState = x.FinishState;
                     reply.SetError(x.Exception);
@@ -705,8 +705,8 @@ namespace SelsaRen.Comply.Processor.Actors
         {
             var reply = new ReplyMessage<CommStopIntegrityCheckMessage>(new CommStopIntegrityCheckMessage());
 
-            var message = new StartStopDataIntegrityMessage(start: false, archive: true,
-                                                            onFinish: x =>
+            var message = new StartStopDataIntegrityMessage(start: false, waitForReply: true,
+                                                            continuation: x =>
                                                                 {
                                                                     reply.FinishState = x.FinishState;
                                                                     reply.SetError(x.Exception);
@@ -727,8 +727,8 @@ namespace SelsaRen.Comply.Processor.Actors
             var reply = new ReplyMessage<CommIntegrityProgressMessage>(new CommIntegrityProgressMessage());
 
             var message = new ProcessDataIntegrityDataMessage(
-                                                            returnProcessed: true, 
-                                                            onFinish: x =>
+                                                            waitForReply: true, 
+                                                            continuation: x =>
                                                                           {
                                                                               reply.FinishState = x.FinishState;
                                                                               reply.SetError(x.Exception);
@@ -784,7 +784,7 @@ namespace SelsaRen.Comply.Processor.Actors
             // configuration, so the result has one entry per instance.
             foreach (var instance in instances)
             {
-                InstanceId session = new InstanceId(instance);
+                InstanceId session = instance.AsInstanceId();
                 var task = System.Threading.Tasks.Task.Factory.StartNew(
                                                 () =>
                                                 {
@@ -876,7 +876,7 @@ namespace SelsaRen.Comply.Processor.Actors
             if (this.InstanceData.Instance.IsCentral)
             {
                 var activeInstanceIds = this.CreateDbManager(null).GetAuditingInstances()
-                    .Select(ins => new InstanceId(ins)).ToList();
+                    .Select(ins => ins.AsInstanceId()).ToList();
 
                 this.SendMessage(new LogsInitiateCollectingMessage(activeInstanceIds));
                 // The remote requests go one at a time, each waiting up to 30 s, so this call can
@@ -925,7 +925,7 @@ namespace SelsaRen.Comply.Processor.Actors
         {
             Parent.Dispatcher.BroadcastMessage(
                 new UpdateConfigurationMessage(ActorType.ExternalActorProxyActor, ActorType.ManagerActor,
-                                               visited.Config), MessagePriority.Highest);
+                                               visited.Configuration), MessagePriority.Highest);
 
             return new ReplyMessage<CommUpdateConfigurationMessage>();
         }
@@ -948,7 +948,7 @@ namespace SelsaRen.Comply.Processor.Actors
         /// <returns>Reply message</returns>
         public ReplyMessage<CommRequestVersion> Process(CommRequestVersion visited)
         {
-            return new ReplyMessage<CommRequestVersion>(new CommRequestVersion(ComplyVersion.Default));
+            return new ReplyMessage<CommRequestVersion>(new CommRequestVersion(ComplyVersion.CurrentVersion));
         }
 
         private void CommManager_MessageReceived(object sender, SendMessageEventArgs e)
@@ -960,8 +960,8 @@ namespace SelsaRen.Comply.Processor.Actors
             {
                 // The onFinish callback is empty because ProcessInternal writes the reply into
                 // e.ResponseMessage itself.
-                this.SendMessage(new ExternalMessageProcessMessage(e, waitForResponse: true,
-                                                                   onFinish: x =>
+                this.SendMessage(new ExternalMessageProcessMessage(e, waitForReply: true,
+                                                                   continuation: x =>
                                                                    {
                                                                    }), MessagePriority.Highest);
             }
@@ -981,7 +981,7 @@ namespace SelsaRen.Comply.Processor.Actors
             {
                 // Dispatches on the runtime message type to the matching Process overload. Any
                 // exception becomes a failure reply, so the caller always gets a response.
-                e.ResponseMessage = this.Process(e.Message);
+                e.ResponseMessage = this.Process((dynamic)e.Message);
             }
             catch (Exception ex)
             {
@@ -1032,7 +1032,7 @@ namespace SelsaRen.Comply.Processor.Actors
         {
             try
             {
-                ConfigurationManager.SaveConfiguration(Parent.ComplyInstanceData.Instance, message.NewConfiguration);
+                Configuration.SaveConfiguration(Parent.ComplyInstanceData.Instance, message.NewConfiguration);
             }
             catch (Exception ex)
             {
@@ -1040,7 +1040,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
                 // If the configuration cannot be saved, the stored file is deleted so that a
                 // partially written configuration is not loaded later.
-                if (!ConfigurationManager.DeleteConfiguration(Parent.ComplyInstanceData.Instance))
+                if (!Configuration.DeleteConfiguration(Parent.ComplyInstanceData.Instance))
                 {
                     WriteErrorEvent("Failed to delete configuration file");
                 }
@@ -1112,8 +1112,8 @@ namespace SelsaRen.Comply.Processor.Actors
                 foreach (
                     ComplyInstanceEntity instance in manager.ComplyInstances)
                     {
-                        ConfigurationEntity config =
-                            manager.Configurations.FirstOrDefault(s => s.Id == instance.ConfigurationID);
+                        ComplyInstanceEntity config =
+                            instance;
 
                         Configuration newConfiguration = null;
                         if (config != null)

@@ -1,5 +1,6 @@
 using System.IO;
 using SelsaRen.Comply.Processor.Messages;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace SelsaRen.Comply.Processor.Actors
 {

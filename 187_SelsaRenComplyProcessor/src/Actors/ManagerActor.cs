@@ -648,7 +648,7 @@ namespace SelsaRen.Comply.Processor.Actors
 				
 				string message = "Minimum free space has been increased and disk filling actors are being enabled.";
 
-				WriteEvent(AuditEventType.DiskFillingActorsEnabled, Parent.FullInstanceName.FullName, message: message);
+				WriteEvent(AuditEventType.DiskFillingActorsEnabled, Parent.FullInstanceName.FullName, textData: message);
 				LogHelper.Warn(message);
 			}
 		}
@@ -668,7 +668,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
 				string message = "Minimum free space threshold has been reached. " + instanceRole;
 
-				WriteEvent(AuditEventType.DiskFillingActorsDisabled, Parent.FullInstanceName.FullName, message: message);
+				WriteEvent(AuditEventType.DiskFillingActorsDisabled, Parent.FullInstanceName.FullName, textData: message);
 				WriteErrorEvent(message);
 				LogHelper.Error(message);
 			}

@@ -230,7 +230,7 @@ namespace SelsaRen.Comply.Processor.Actors
             Guid packageId = default(Guid);
             // The file name without extension must be a GUID; it becomes the package id used for
             // duplicate detection. Such files are left in place, not quarantined.
-            if (!Utility.TryParseGuid(Path.GetFileNameWithoutExtension(packageFileName), ref packageId))
+            if (!Guid.TryParse(Path.GetFileNameWithoutExtension(packageFileName), out packageId))
             {
                 WriteErrorEvent(Resources.PACKAGE_INVALID_NAME_FORMAT, packageFileName);
                 return;
@@ -446,7 +446,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
         private bool IsPackageInserted(ComplyDbManager manager, Guid packageId)
         {
-            manager.Packages.AppendFilter(p => p.Id, EntitySetFilterConstants.EqualTo, packageId);
+            manager.Packages.AppendFilter(p => p.Id, EntitySetFilterConstants.Equal, packageId);
             var packageEntity = manager.Packages.FirstOrDefault();
             // Clears the filter and loaded rows so the shared set can be reused for the insert
             // that follows.

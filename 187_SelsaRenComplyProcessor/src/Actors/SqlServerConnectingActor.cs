@@ -43,7 +43,7 @@ namespace SelsaRen.Comply.Processor.Actors
                         DataSource = Parent.FullInstanceName.FullName,
                         InitialCatalog = "SelsaRenCrd",
                         IntegratedSecurity = true,
-                        ApplicationName = ProductInfo.ProductName
+                        ApplicationName = SelsaRenProductId.Audit.ProductName()
                     };
 
                     return csb.ToString();
@@ -78,7 +78,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
         private SqlConnection OpenConfiguredConnection()
         {
-            string appWithVersion = ProductInfo.ProductName + VersionHistory.Current.GetVersionString();
+            string appWithVersion = SelsaRenProductId.Audit.ProductName() + VersionHistory.Current.GetVersionString();
             SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(ConfiguredConnectionString);
             csb.ApplicationName = appWithVersion;
             // A connect timeout of 0 makes Open wait without limit for the server.

@@ -355,7 +355,7 @@ SELECT @rc;
 		/// </summary>
 		private void ConfigureTrace(SqlConnection connection, int traceId)
 		{
-            var serverCategories = CurrentConfiguration.ServerAuditedCategories;
+            System.Collections.Generic.IEnumerable<SqlOperationCategory> serverCategories = CurrentConfiguration.ServerAuditedCategories;
 		    
             var databasesConfigurations = CurrentConfiguration.DatabasesConfigurations;
             if (databasesConfigurations != null)
@@ -427,31 +427,31 @@ SELECT @rc;
 			// to Unknown and is reported.
 			if (versionOfServer.StartsWith("07.0"))
 			{
-				return SqlVersion.Sql70;
+				return SqlVersion.Sql7;
 			}
 			else if (versionOfServer.StartsWith("08.0"))
 			{
-				return SqlVersion.Sql80;
+				return SqlVersion.Sql2000;
 			}
 			else if (versionOfServer.StartsWith("09.0"))
 			{
-				return SqlVersion.Sql90;
+				return SqlVersion.Sql2005;
 			}
 			else if (versionOfServer.StartsWith("10.0"))
 			{
-				return SqlVersion.Sql100;
+				return SqlVersion.Sql2008;
 			}
 			else if (versionOfServer.StartsWith("10.5"))
 			{
-				return SqlVersion.Sql105;
+				return SqlVersion.Sql2008R2;
 			}
 			else if (versionOfServer.StartsWith("11.0"))
 			{
-				return SqlVersion.Sql110;
+				return SqlVersion.Sql2012;
 			}
 			else if (versionOfServer.StartsWith("12.0"))
 			{
-				return SqlVersion.Sql120;
+				return SqlVersion.Sql2014;
 			}
 			else
 			{

@@ -399,17 +399,10 @@ namespace SelsaRen.Comply.Processor.Actors
         {
             using (var connection = OpenConnection())
             {
-                // NOTE: the property TraceFileNameBase returns the file
-                // that the trace is currently using for auditing itself
-                // (with a timestamp appended and the file extension changed
-                // to '.trc')
-
+                var activeTraceFileNames = TraceGetInfoQuery.GetCurrentTraces(connection).Select(t => t.fileName).ToList();
                 var traceFileNames =
-                    SqlHelper.GetScalarColumnsOfStruct<string>(
-                        connection, TraceGetInfoQuery.GenerateQuery(),
-                        tuple => tuple.Item1
-                    )
-                    .Where(f => 0 != string.Compare(f, TraceHandler.TraceFileBaseName, true));
+                    Directory.GetFiles(CurrentConfiguration.ActiveTraceFilePath, "*.trc")
+                    .Where(f => !activeTraceFileNames.Contains(f, StringComparer.OrdinalIgnoreCase));
 
                 var excludedNames = new List<string>(
                         m_outstandingCollectionRequests.Keys

@@ -273,7 +273,7 @@ namespace SelsaRen.Comply.Processor.Helpers
             // An unparseable (empty) database name, or one not in the configuration, uses the
             // default filter. The AuditAllNewDatabasesDetected setting is not consulted on this
             // path.
-            return auditedDatabase.IsEmpty || !m_databaseFilters.TryGetValue(auditedDatabase, out result)
+            return string.IsNullOrEmpty(auditedDatabase.Name) || !m_databaseFilters.TryGetValue(auditedDatabase, out result)
                 ? m_defaultDatabaseFilter
                 : result;
         }
@@ -430,7 +430,7 @@ namespace SelsaRen.Comply.Processor.Helpers
                 // With no name, or with no include/exclude entries, the global
                 // AuditAllNewObjectsDetected setting decides.
                 if (objectName == null
-                    || objectName.IsEmpty
+                    || string.IsNullOrEmpty(objectName.Name)
                     || m_objectNameFilters == null || m_objectNameFilters.Count == 0)
                 {
                     return m_parent.m_configuration.AuditAllNewObjectsDetected;

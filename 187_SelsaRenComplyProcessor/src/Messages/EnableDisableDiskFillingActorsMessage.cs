@@ -21,6 +21,14 @@ namespace SelsaRen.Comply.Processor.Messages
             this.IsDiskFillingEnabled = isEnabled;
         }
 
+        internal EnableDisableDiskFillingActorsMessage(bool isEnabled) :
+                                       base(MessageType.EnableDisableDiskFillingActors,
+                                       ActorType.StatisticsActor,
+                                       ActorType.ManagerActor)
+        {
+            this.IsDiskFillingEnabled = isEnabled;
+        }
+
         public override void Accept(Actors.Actor visitor)
         {
             Engine.VisitorPatternHelper.AcceptVisitor<Message, EnableDisableDiskFillingActorsMessage>(this, visitor);

@@ -244,7 +244,7 @@ namespace SelsaRen.Comply.Processor.Packages
                         // Rewound so the hash covers the packed bytes from the start.
                         ms.Position = 0;
 
-                        this.m_lastHash = this.m_hasher.CalculateHash(ms);
+                        this.m_lastHash = this.m_hasher.CalculateHash(ms.ToArray());
 
                         // Each record is the hash of the event followed by the event bytes.
                         this.m_streamWriter.WriteVariableBytes(this.m_lastHash);

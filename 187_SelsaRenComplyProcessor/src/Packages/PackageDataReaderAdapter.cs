@@ -350,7 +350,7 @@ namespace SelsaRen.Comply.Processor.Packages
             // This must run after the entity is fully built, so that the hash sees the final field
             // values. It must also run before the values are copied out, since RowHash is itself a
             // column.
-            e.RowHash = ComplyDataIntegrity.CalculateProprietaryVarHash(e);
+            e.RowHash = ComplyDataIntegrity.CalculateProprietaryVarHash(e, null);
             m_calculatedHashes.Add(e.RowHash);
 
             // The raw XML is kept, keyed by the new row Id, only for rows that got a formatted

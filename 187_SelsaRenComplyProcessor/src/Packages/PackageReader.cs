@@ -13,7 +13,7 @@ namespace SelsaRen.Comply.Processor.Packages
 {
     /// <summary>
     /// Reads one package file: a header, then hash-checked event records, then a count-and-hash
-    /// footer after the ActorRegistration event. The file stays open exclusively from construction
+    /// footer after the PackageClosed event. The file stays open exclusively from construction
     /// until Dispose.
     /// </summary>
     internal sealed class PackageReader : ActorObject, IEnumerable<AuditEvent>, IDisposable
@@ -131,7 +131,7 @@ namespace SelsaRen.Comply.Processor.Packages
                 long versionAsLong = m_streamReader.ReadInt64();
                 // Only values of ComplyVersion are accepted, and AuditEvent.Unpack reads every
                 // record by this version.
-                bool versionIsSupported = Utility.GetEnumValues<ComplyVersion>().Where(version => (long)version == versionAsLong).Any();
+                bool versionIsSupported = Enum.GetValues(typeof(ComplyVersion)).Cast<ComplyVersion>().Where(version => (long)version == versionAsLong).Any();
                 if (!versionIsSupported)
                 {
                     throw new ComplyProcessorException(Resources.PACKAGE_HEADER_VERSION_NOT_SUPPORTED_ERROR, versionAsLong, m_fileName);
@@ -205,11 +205,11 @@ namespace SelsaRen.Comply.Processor.Packages
                     yield return current;
 
                     // just check if everything is ok
-                    if (current.Type == Shared.Event.AuditEventType.ActorRegistration)
+                    if (current.Type == Shared.Event.AuditEventType.PackageClosed)
                     {
-                        // The footer follows right after ActorRegistration and is checked only
+                        // The footer follows right after PackageClosed and is checked only
                         // when the caller asks for the next item. For example, if the third record
-                        // is the registration, the footer count must be 3.
+                        // is the closing event, the footer count must be 3.
                         try
                         {
                             ReadFooter(counterPosition, sectionIdBytes);

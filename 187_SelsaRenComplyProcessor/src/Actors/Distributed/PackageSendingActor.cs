@@ -99,8 +99,7 @@ namespace SelsaRen.Comply.Processor.Actors.Distributed
                         // resent.
                         string deleteOrRenameFileName = FileSystemTester.AddFileNameSufix(visited.PackageFileName, "delete");
                         if (
-                            !FileSystemTester.TryDeleteOrRenameFile(visited.PackageFileName,
-                                                                    deleteOrRenameFileName))
+                            !FileSystemTester.TryDeleteOrRenameFile(visited.PackageFileName))
                         {
                             LogHelper.Log("Failed to delete or rename file - {0}", visited.PackageFileName);
                         }

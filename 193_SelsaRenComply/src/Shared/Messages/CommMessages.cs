@@ -413,6 +413,11 @@ namespace SelsaRen.Comply.Shared.Messages
         /// </summary>
         public List<InstanceName> AuditingInstances { get; set; }
 
+        /// <summary>
+        /// The machines that host an instance manager
+        /// </summary>
+        public List<string> Servers { get; set; }
+
         public CommGetListOfInstanceManagers()
         {
         }

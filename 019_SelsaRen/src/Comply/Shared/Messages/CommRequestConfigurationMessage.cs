@@ -45,5 +45,10 @@ namespace SelsaRen.Comply.Shared.Messages
 		/// Travels with the configurations so the receiver gets the settings in the same message.
 		/// </summary>
 		public SystemSettings SystemSettings { get; set; }
+
+		/// <summary>
+		/// Number of events stored in the CRD
+		/// </summary>
+		public long NumberOfEvents { get; set; }
 	}
 }

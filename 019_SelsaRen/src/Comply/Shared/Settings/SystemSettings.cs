@@ -21,5 +21,13 @@ namespace SelsaRen.Comply.Shared.Settings
         public SelsaRen.Comply.Shared.Email.SmtpSettings SmtpSettings { get; set; }
         public string WebConsoleUrl { get; set; }
         public AuditingConfiguration AdvancedFilterConfiguration { get; set; }
+        public AlertingConfiguration AlertingConfiguration { get; set; }
+        /// <summary>
+        /// The SMTP settings the alert mails go out with.
+        /// </summary>
+        public System.Collections.Generic.IEnumerable<SelsaRen.Comply.Shared.Email.SmtpSettings> AlertingSmtpSettings
+        {
+            get { return SmtpSettings == null ? new SelsaRen.Comply.Shared.Email.SmtpSettings[0] : new[] { SmtpSettings }; }
+        }
     }
 }
