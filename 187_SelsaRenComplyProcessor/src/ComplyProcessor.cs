@@ -7,11 +7,9 @@ using SelsaRen.Comply.Processor.Helpers;
 using SelsaRen.Comply.Processor.Messages;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Communication;
-using SelsaRen.Comply.Shared.Files;
 using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Comply.Shared.Versioning;
-using SelsaRen.Common.Logging.General;
 
 namespace SelsaRen.Comply.Processor
 {
@@ -26,6 +24,8 @@ namespace SelsaRen.Comply.Processor
         #region [ Private Members ]
 
         private ManagerActor m_managerActor;
+
+        private volatile bool m_stopRequested;
 
         #endregion
 
@@ -142,6 +142,10 @@ namespace SelsaRen.Comply.Processor
             // Blocks until one connection can be opened; the manager actor and communication are
             // never started against an unavailable server.
             WaitForSqlServerInstance();
+            if (m_stopRequested)
+            {
+                return;
+            }
 
             m_managerActor = new ManagerActor(this, GetConfiguration());
             m_managerActor.StartProcessing();
@@ -196,7 +200,7 @@ namespace SelsaRen.Comply.Processor
                                                    DataSource = FullInstanceName.FullName,
                                                    InitialCatalog = "SelsaRenCrd",
                                                    IntegratedSecurity = true,
-                                                   ApplicationName = SelsaRen.Common.Misc.ProductInfo.ProductName
+                                                   ApplicationName = SelsaRen.Common.Misc.SelsaRenProductIdExtensions.ProductName(SelsaRen.Common.Misc.SelsaRenProductId.Audit)
                                                }.ToString();
             }
             else
@@ -205,9 +209,9 @@ namespace SelsaRen.Comply.Processor
                 connectionString = config.TraceAuditingConnectionString;
             }
 
-            // Retries forever every 3 seconds; any exception, not only connection failures, is
+            // Retries every 3 seconds until a stop is requested; any exception, not only connection failures, is
             // logged as a warning and retried.
-            for (; ; )
+            while (!m_stopRequested)
             {
                 try
                 {
@@ -235,6 +239,11 @@ namespace SelsaRen.Comply.Processor
         /// </summary>
         public void Stop()
         {
+            m_stopRequested = true;
+            if (m_managerActor == null)
+            {
+                return;
+            }
             m_managerActor.BroadcastMessageToAvailableActors(MessageType.StopActor);
             Thread.Sleep(3000);
             m_managerActor.StopProcessing();
@@ -266,7 +275,7 @@ namespace SelsaRen.Comply.Processor
         /// </summary>
         private Configuration GetConfiguration()
         {
-            var result = ConfigurationManager.LoadConfiguration(ComplyInstanceData);
+            var result = Configuration.LoadConfiguration(ComplyInstanceData);
 
             if (result == null)
             {
@@ -311,7 +320,7 @@ namespace SelsaRen.Comply.Processor
         {
             LogHelper.Log("Initializing communication");
 
-            var centralInstanceId = new CommunicationId(m_centralInstanceHostName, m_centralInstancePort);
+            var centralInstanceId = new CentralCommunicationId(m_centralInstanceHostName, m_centralInstancePort);
 
             LogHelper.Log("Central instance is located at: {0}:{1}", m_centralInstanceHostName, m_centralInstancePort);
 
@@ -369,7 +378,7 @@ namespace SelsaRen.Comply.Processor
             LogHelper.Log("Client connected: {0} ({1})", msg.Id, msg.ProductVersion);
 
             // Client with an older version has connected, we need to notify it that the update is needed
-            if (msg.Id.Type == PeerTypes.Comply &&
+            if (msg.Id is AuditingCommunicationId &&
                 VersionInfo.GetVersionStatusComparedToCurrent(msg.ProductVersion.ToString()) == VersionStatus.Newer)
             {
                 LogHelper.Log("Older version detected, initiating update.");

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using StatementType = SelsaRen.Comply.Shared.Alerts.StatementType;
 using System.Linq;
 using SelsaRen.Comply.Crd.Api;
 using SelsaRen.Comply.Processor.Messages;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
 using SelsaRen.Comply.Shared.Messages;
-using SelsaRen.Comply.Shared.Types.Entities.Activity.Operations;
 using SelsaRen.Common.Logging;
 using SelsaRen.Shared.Engine;
 using gudusoft.gsqlparser;
@@ -226,7 +226,7 @@ namespace SelsaRen.Comply.Processor.Actors
                     // When the acqusiton is resumed, preset new algorithm will be used,
                     // because service will loose actual HDD statistics.
                     bool WasDormant = CurrentConfiguration.IsStopped;
-                    var DiskSpace = Alerts.FirstOrDefault(a => a.AlertType == AlertType.DiskSpace) as DiskSpaceMonitor;
+                    var DiskSpace = Alerts.FirstOrDefault(a => a.AlertType == AlertType.SystemAuditingDiskSpace) as DiskSpaceMonitor;
                     if (DiskSpace != null)
                     {
                         if (WasDormant && IsAcqRunning)
