@@ -280,8 +280,8 @@ namespace SelsaRen.Comply.Installer.Installation.Upgrade
                 foreach (ConfigurationEntity configEntity in ((dynamic)crd).Configurations)
                 {
                     var configuration = Serialization.CryptoDeserialize<Configuration>(configEntity.Data);
-                    dynamic builder = Activator.CreateInstance(typeof(Configuration).Assembly.GetType("SelsaRen.Comply.Shared.ConfigurationBuilder", true), configuration);
-                    UpdateR1PathsInConfiguration(builder, ((dynamic)configuration).IsCentralComply);
+                    var builder = new ConfigurationBuilder(configuration);
+                    UpdateR1PathsInConfiguration(builder, configuration.IsCentralComply);
                     configEntity.Data = Serialization.CryptoSerialize(builder.BuildConfiguration());
                 }
                 crd.Save();
@@ -298,7 +298,7 @@ namespace SelsaRen.Comply.Installer.Installation.Upgrade
         /// </summary>
         /// <param name="builder"></param>
         /// <param name="isCentral"></param>
-        private static void UpdateR1PathsInConfiguration(dynamic builder, bool isCentral)
+        private static void UpdateR1PathsInConfiguration(ConfigurationBuilder builder, bool isCentral)
         {
             builder.ActiveTraceFilePath = UpdateR1Path(builder.ActiveTraceFilePath, isCentral);
             builder.PackagesPath = UpdateR1Path(builder.PackagesPath, isCentral);
