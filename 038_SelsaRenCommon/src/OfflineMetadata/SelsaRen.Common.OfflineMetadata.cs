@@ -9,25 +9,12 @@ using System.Xml.Linq;
 using SelsaRen.Common.OfflineMetadata.Evaluators;
 using SelsaRen.Common.OfflineMetadata.Expressions;
 using SelsaRen.Common.OfflineMetadata.Helpers;
-using SelsaRen.Common.OfflineMetadata.Interfaces;
 using SelsaRen.Common.OfflineMetadata.Internal;
 using SelsaRen.Common.OfflineMetadata.Internal.Enums;
-using SelsaRen.Common.OfflineMetadata.Internal.VersionSpecifics;
-using SelsaRen.Common.OfflineMetadata.Mappes;
 using SelsaRen.Common.OfflineMetadata.Predicates;
-using SelsaRen.Common.OfflineMetadata.Structs;
-using SelsaRen.Common.Scripting.Constants;
-using SelsaRen.Common.Scripting.Expressions;
-using SelsaRen.Common.Scripting.Functions;
-using SelsaRen.Common.Scripting.Internal;
-using SelsaRen.Common.Scripting.Internal.Editor;
-using SelsaRen.Common.Scripting.Resources;
-using SelsaRen.Common.Scripting.Scalars;
 using SelsaRen.Common.Scripting.Types;
 using SelsaRen.Engine;
 using Microsoft.SqlServer.Server;
-using static SelsaRen.Common.OfflineMetadata.OfflineDataMapper;
-using DataType = SelsaRen.Common.OfflineMetadata.Internal.Enums.DataType;
 using ColumnType = SelsaRen.Common.Scripting.Types.ColumnType;
 
 namespace SelsaRen.Common.OfflineMetadata {
@@ -45,18 +32,18 @@ namespace SelsaRen.Common.OfflineMetadata {
 			OfflineDataTable tableResult = new OfflineDataTable();
 
 			tableResult.Name = "sys.certificates";
-			tableResult.Columns.Add(new SimpleDataColumn("certificate_id", ColumnType.Int));
-			tableResult.Columns.Add(new SimpleDataColumn("name", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("pvt_key_encryption_type", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("pvt_key_encryption_type_desc", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("is_active_for_begin_dialog", ColumnType.Boolean));
-			tableResult.Columns.Add(new SimpleDataColumn("issuer_name", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("cert_serial_number", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("sid", ColumnType.Blob));
-			tableResult.Columns.Add(new SimpleDataColumn("subject", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("expiry_date", ColumnType.DateTime));
-			tableResult.Columns.Add(new SimpleDataColumn("start_date", ColumnType.DateTime));
-			tableResult.Columns.Add(new SimpleDataColumn("thumbprint", ColumnType.Blob));
+			tableResult.Columns.Add(new SimpleDataColumn("certificate_id", ColumnType.IntColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("pvt_key_encryption_type", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("pvt_key_encryption_type_desc", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("is_active_for_begin_dialog", ColumnType.BoolColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("issuer_name", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("cert_serial_number", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("sid", ColumnType.BytesColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("subject", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("expiry_date", ColumnType.DateTimeColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("start_date", ColumnType.DateTimeColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("thumbprint", ColumnType.BytesColumn));
 
 			ITable table = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[syscerts]");
 
@@ -165,17 +152,17 @@ namespace SelsaRen.Common.OfflineMetadata {
 		private OfflineDataTable LoadSysAsymmetricKeys2005() {
 			OfflineDataTable tableResult = new OfflineDataTable();
 			tableResult.Name = "sys.asymmetric_keys";
-			tableResult.Columns.Add(new SimpleDataColumn("asymmetric_key_id", ColumnType.Int));
-			tableResult.Columns.Add(new SimpleDataColumn("name", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("pvt_key_encryption_type", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("pvt_key_encryption_type_desc", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("thumbprint", ColumnType.Blob));
-			tableResult.Columns.Add(new SimpleDataColumn("algorithm", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("algorithm_desc", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("key_length", ColumnType.Int));
-			tableResult.Columns.Add(new SimpleDataColumn("sid", ColumnType.Blob));
-			tableResult.Columns.Add(new SimpleDataColumn("string_sid", ColumnType.VarCharLarge));
-			tableResult.Columns.Add(new SimpleDataColumn("public_key", ColumnType.Blob));
+			tableResult.Columns.Add(new SimpleDataColumn("asymmetric_key_id", ColumnType.IntColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("pvt_key_encryption_type", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("pvt_key_encryption_type_desc", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("thumbprint", ColumnType.BytesColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("algorithm", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("algorithm_desc", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("key_length", ColumnType.IntColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("sid", ColumnType.BytesColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("string_sid", ColumnType.StringColumn));
+			tableResult.Columns.Add(new SimpleDataColumn("public_key", ColumnType.BytesColumn));
 
 			ITable table = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysasymkeys]");
 
@@ -304,7 +291,7 @@ namespace SelsaRen.Common.OfflineMetadata {
 				// Otherwise it is the constant "CRYPTOGRAPHIC PROVIDER".
 				columnsForProviderType.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Right, new SimpleCaseUnaryExpression(
                     new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("value"), new ConstExpression(DBNull.Value)), 
-                        new ConstExpression(DBNull.Value), new ConstExpression("CRYPTOGRAPHIC PROVIDER"))), "provider_type", ColumnType.VarCharLarge));
+                        new ConstExpression(DBNull.Value), new ConstExpression("CRYPTOGRAPHIC PROVIDER"))), "provider_type", ColumnType.StringColumn));
 
 				JoinConfigurator providerTypeConfigurator =
 					new JoinConfigurator(JoinType.Left, "asymmetric_key_id", "object_id", "a", "vpt", columnsForProviderType);

@@ -1,11 +1,9 @@
-using SelsaRen.Common.OfflineMetadata.Differencers;
 using SelsaRen.Common.OfflineMetadata.Evaluators;
 using SelsaRen.Common.OfflineMetadata.Expressions;
 using SelsaRen.Common.OfflineMetadata.Helpers;
 using SelsaRen.Common.OfflineMetadata.Internal;
 using SelsaRen.Common.OfflineMetadata.Internal.Enums;
 using SelsaRen.Common.OfflineMetadata.Predicates;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.Scripting.Types;
 using SelsaRen.Engine;
 using System;
@@ -20,7 +18,7 @@ namespace SelsaRen.Common.OfflineMetadata
 	/// Rebuilds catalog views from the raw system tables of an offline source. Tables are read
 	/// through m_dataSource and filtered or joined with evaluators.
 	/// </summary>
-	public class SysViews<TDataSource> where TDataSource : IOfflineDataSource
+	public partial class SysViews<TDataSource> where TDataSource : IOfflineDataSource
 	{
 		#region Constants
 
@@ -153,41 +151,41 @@ namespace SelsaRen.Common.OfflineMetadata
 
 				if (join != null)
 				{
-					ret.Columns.Add(new SimpleDataColumn("name", ColumnType.String));
-					ret.Columns.Add(new SimpleDataColumn("object_id", ColumnType.Int));
-					ret.Columns.Add(new SimpleDataColumn("principal_id", ColumnType.Int));
-					ret.Columns.Add(new SimpleDataColumn("schema_id", ColumnType.Int));
-					ret.Columns.Add(new SimpleDataColumn("parent_object_id", ColumnType.Int));
-					ret.Columns.Add(new SimpleDataColumn("type", ColumnType.String));
-					ret.Columns.Add(new SimpleDataColumn("create_date", ColumnType.DateTime));
-					ret.Columns.Add(new SimpleDataColumn("modify_date", ColumnType.DateTime));
-					ret.Columns.Add(new SimpleDataColumn("is_published", ColumnType.Bool));
-					ret.Columns.Add(new SimpleDataColumn("is_schema_published", ColumnType.Bool));
-					ret.Columns.Add(new SimpleDataColumn("is_system_object", ColumnType.Int));
-					ret.Columns.Add(new SimpleDataColumn("is_ansi_nulls_on", ColumnType.Int));
-					ret.Columns.Add(new SimpleDataColumn("is_quoted_identifiers_on", ColumnType.Int));
-					ret.Columns.Add(new SimpleDataColumn("is_trigger_disabled", ColumnType.Int));
-					ret.Columns.Add(new SimpleDataColumn("status", ColumnType.Int));
-					ret.Columns.Add(new SimpleDataColumn("intprop", ColumnType.Int));
+					ret.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+					ret.Columns.Add(new SimpleDataColumn("object_id", ColumnType.IntColumn));
+					ret.Columns.Add(new SimpleDataColumn("principal_id", ColumnType.IntColumn));
+					ret.Columns.Add(new SimpleDataColumn("schema_id", ColumnType.IntColumn));
+					ret.Columns.Add(new SimpleDataColumn("parent_object_id", ColumnType.IntColumn));
+					ret.Columns.Add(new SimpleDataColumn("type", ColumnType.StringColumn));
+					ret.Columns.Add(new SimpleDataColumn("create_date", ColumnType.DateTimeColumn));
+					ret.Columns.Add(new SimpleDataColumn("modify_date", ColumnType.DateTimeColumn));
+					ret.Columns.Add(new SimpleDataColumn("is_published", ColumnType.BoolColumn));
+					ret.Columns.Add(new SimpleDataColumn("is_schema_published", ColumnType.BoolColumn));
+					ret.Columns.Add(new SimpleDataColumn("is_system_object", ColumnType.IntColumn));
+					ret.Columns.Add(new SimpleDataColumn("is_ansi_nulls_on", ColumnType.IntColumn));
+					ret.Columns.Add(new SimpleDataColumn("is_quoted_identifiers_on", ColumnType.IntColumn));
+					ret.Columns.Add(new SimpleDataColumn("is_trigger_disabled", ColumnType.IntColumn));
+					ret.Columns.Add(new SimpleDataColumn("status", ColumnType.IntColumn));
+					ret.Columns.Add(new SimpleDataColumn("intprop", ColumnType.IntColumn));
 
 					if (m_dataSource.Version >= TdsVersion.TDS11)
 					{
-						ret.Columns.Add(new SimpleDataColumn("status2", ColumnType.Int));
+						ret.Columns.Add(new SimpleDataColumn("status2", ColumnType.IntColumn));
 					}
 					if (m_dataSource.Version >= TdsVersion.TDS11)
 					{
-						ret.Columns.Add(new SimpleDataColumn("temporal_type", ColumnType.TinyInt));
-						ret.Columns.Add(new SimpleDataColumn("temporal_type_desc", ColumnType.String));
-						ret.Columns.Add(new SimpleDataColumn("history_table_id", ColumnType.Int));
-						ret.Columns.Add(new SimpleDataColumn("migration_direction", ColumnType.TinyInt));
-						ret.Columns.Add(new SimpleDataColumn("filter_predicate", ColumnType.String));
-						ret.Columns.Add(new SimpleDataColumn("is_migration_paused", ColumnType.Bool));
-						ret.Columns.Add(new SimpleDataColumn("is_remote_data_archive_enabled", ColumnType.Bool));
+						ret.Columns.Add(new SimpleDataColumn("temporal_type", ColumnType.ByteColumn));
+						ret.Columns.Add(new SimpleDataColumn("temporal_type_desc", ColumnType.StringColumn));
+						ret.Columns.Add(new SimpleDataColumn("history_table_id", ColumnType.IntColumn));
+						ret.Columns.Add(new SimpleDataColumn("migration_direction", ColumnType.ByteColumn));
+						ret.Columns.Add(new SimpleDataColumn("filter_predicate", ColumnType.StringColumn));
+						ret.Columns.Add(new SimpleDataColumn("is_migration_paused", ColumnType.BoolColumn));
+						ret.Columns.Add(new SimpleDataColumn("is_remote_data_archive_enabled", ColumnType.BoolColumn));
 					}
 					if (m_dataSource.Version >= TdsVersion.TDS140)
 					{
-						ret.Columns.Add(new SimpleDataColumn("is_node", ColumnType.Bool));
-						ret.Columns.Add(new SimpleDataColumn("is_edge", ColumnType.Bool));
+						ret.Columns.Add(new SimpleDataColumn("is_node", ColumnType.BoolColumn));
+						ret.Columns.Add(new SimpleDataColumn("is_edge", ColumnType.BoolColumn));
 					}
 
 					foreach (SimpleDataRow row in join.Rows)
@@ -195,18 +193,18 @@ namespace SelsaRen.Common.OfflineMetadata
 						SimpleDataRow newRow = ret.NewRow();
 
 						string type = row["type"] as string;
-						int status = (int)OfflineDataReaderHelper.GetValue(row["status"], ColumnType.Int);
+						int status = (int)OfflineDataReaderHelper.GetValue(row["status"], ColumnType.IntColumn);
 
 						newRow["name"] = row["name"] as string;
-						int id = (int)OfflineDataReaderHelper.GetValue(row["id"], ColumnType.Int);
+						int id = (int)OfflineDataReaderHelper.GetValue(row["id"], ColumnType.IntColumn);
 						newRow["object_id"] = id;
 						// Taken from the class 97 ref, and null when the object has none.
 						newRow["principal_id"] = row["principal_id"];
-						newRow["schema_id"] = (int)OfflineDataReaderHelper.GetValue(row["nsid"], ColumnType.Int);
-						newRow["parent_object_id"] = (int)OfflineDataReaderHelper.GetValue(row["pid"], ColumnType.Int);
+						newRow["schema_id"] = (int)OfflineDataReaderHelper.GetValue(row["nsid"], ColumnType.IntColumn);
+						newRow["parent_object_id"] = (int)OfflineDataReaderHelper.GetValue(row["pid"], ColumnType.IntColumn);
 						newRow["type"] = type;
-						newRow["create_date"] = (DateTime)OfflineDataReaderHelper.GetValue(row["created"], ColumnType.DateTime);
-						newRow["modify_date"] = (DateTime)OfflineDataReaderHelper.GetValue(row["modified"], ColumnType.DateTime);
+						newRow["create_date"] = (DateTime)OfflineDataReaderHelper.GetValue(row["created"], ColumnType.DateTimeColumn);
+						newRow["modify_date"] = (DateTime)OfflineDataReaderHelper.GetValue(row["modified"], ColumnType.DateTimeColumn);
 
 						newRow["is_published"] = false;
 						newRow["is_schema_published"] = false;
@@ -342,7 +340,7 @@ namespace SelsaRen.Common.OfflineMetadata
 						// Columns are read by position: 6 is the object type and 7 the status. A
 						// null type would make the SqlString read throw.
 						string objectType = ((SqlString)row[6].GetValue()).Value;
-						int status = (int)OfflineDataReaderHelper.GetValue(row[7].GetValue(), ColumnType.Int);
+						int status = (int)OfflineDataReaderHelper.GetValue(row[7].GetValue(), ColumnType.IntColumn);
 
 						// Only types listed in objectTypes are kept, and TA and TR rows with
 						// status 0 are skipped as well.
@@ -421,9 +419,9 @@ namespace SelsaRen.Common.OfflineMetadata
 		{
 			OfflineDataTable ret = new OfflineDataTable();
 
-			ret.Columns.Add(new SimpleDataColumn("qid", ColumnType.Int));
-			ret.Columns.Add(new SimpleDataColumn("nid", ColumnType.Int));
-			ret.Columns.Add(new SimpleDataColumn("name", ColumnType.String));
+			ret.Columns.Add(new SimpleDataColumn("qid", ColumnType.IntColumn));
+			ret.Columns.Add(new SimpleDataColumn("nid", ColumnType.IntColumn));
+			ret.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
 
 			ITable table =
 				OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysqnames]");
@@ -551,14 +549,14 @@ namespace SelsaRen.Common.OfflineMetadata
 			registeredPrivs["VWDS"] = "VIEW DATABASE STATE";
 
 			OfflineDataTable ret = new OfflineDataTable();
-			ret.Columns.Add(new SimpleDataColumn("class", ColumnType.TinyInt));
-			ret.Columns.Add(new SimpleDataColumn("id", ColumnType.Int));
-			ret.Columns.Add(new SimpleDataColumn("subid", ColumnType.Int));
-			ret.Columns.Add(new SimpleDataColumn("grantee", ColumnType.Int));
-			ret.Columns.Add(new SimpleDataColumn("grantor", ColumnType.Int));
-			ret.Columns.Add(new SimpleDataColumn("type", ColumnType.String));
-			ret.Columns.Add(new SimpleDataColumn("state", ColumnType.String));
-			ret.Columns.Add(new SimpleDataColumn("permission_name", ColumnType.String));
+			ret.Columns.Add(new SimpleDataColumn("class", ColumnType.ByteColumn));
+			ret.Columns.Add(new SimpleDataColumn("id", ColumnType.IntColumn));
+			ret.Columns.Add(new SimpleDataColumn("subid", ColumnType.IntColumn));
+			ret.Columns.Add(new SimpleDataColumn("grantee", ColumnType.IntColumn));
+			ret.Columns.Add(new SimpleDataColumn("grantor", ColumnType.IntColumn));
+			ret.Columns.Add(new SimpleDataColumn("type", ColumnType.StringColumn));
+			ret.Columns.Add(new SimpleDataColumn("state", ColumnType.StringColumn));
+			ret.Columns.Add(new SimpleDataColumn("permission_name", ColumnType.StringColumn));
 
 			ITable table = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysprivs]");
 			if (table != null)

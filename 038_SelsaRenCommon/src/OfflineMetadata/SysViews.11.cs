@@ -81,10 +81,10 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector(@".t1.modify_date", @"modify_date"),
                 new ColumnSelector(
                     new ConvertExpression(
-                        ColumnType.Bit,
+                        ColumnType.BoolColumn,
                         new ColumnExpression(@".t1.is_system_object")),
                     @"is_ms_shipped",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(@".t1.is_published", @"is_published"),
                 new ColumnSelector(@".t1.is_schema_published", @"is_schema_published"),
                 new ColumnSelector(
@@ -93,7 +93,7 @@ namespace SelsaRen.Common.OfflineMetadata
                             @".t2.lobds"),
                         0),
                     @"lob_data_space_id",
-                    ColumnType.Int),
+                    ColumnType.IntColumn),
                 new ColumnSelector(@".indepid", @"filestream_data_space_id"),
                 new ColumnSelector(
                     new BitwiseBinaryExpression(
@@ -101,52 +101,52 @@ namespace SelsaRen.Common.OfflineMetadata
                         new ColumnExpression(
                             @".t1.status"),
                         new ConstExpression(256),
-                        ColumnType.Bit),
+                        ColumnType.BoolColumn),
                     @"lock_on_bulk_load",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new ConvertExpression(
-                        ColumnType.Bit,
+                        ColumnType.BoolColumn,
                         new ColumnExpression(
                             @".t1.is_ansi_nulls_on")),
                     @"uses_ansi_nulls",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new BitwiseBinaryExpression(
                         BitwiseBinaryOperation.And,
                         new ColumnExpression(
                             @".t1.status"),
                         new ConstExpression(4096),
-                        ColumnType.Bit),
+                        ColumnType.BoolColumn),
                     @"is_replicated",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new BitwiseBinaryExpression(
                         BitwiseBinaryOperation.And,
                         new ColumnExpression(
                             @".t1.status"),
                         new ConstExpression(8192),
-                        ColumnType.Bit),
+                        ColumnType.BoolColumn),
                     @"has_replication_filter",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new BitwiseBinaryExpression(
                         BitwiseBinaryOperation.And,
                         new ColumnExpression(
                             @".t1.status"),
                         new ConstExpression(16384),
-                        ColumnType.Bit),
+                        ColumnType.BoolColumn),
                     @"is_merge_published",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new BitwiseBinaryExpression(
                         BitwiseBinaryOperation.And,
                         new ColumnExpression(
                             @".t1.status"),
                         new ConstExpression(32768),
-                        ColumnType.Bit),
+                        ColumnType.BoolColumn),
                     @"is_sync_tran_subscribed",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(@".t2.intprop", @"text_in_row_limit"),
                 new ColumnSelector(
                     new BitwiseBinaryExpression(
@@ -154,18 +154,18 @@ namespace SelsaRen.Common.OfflineMetadata
                         new ColumnExpression(
                             @".t1.status"),
                         new ConstExpression(33554432),
-                        ColumnType.Bit),
+                        ColumnType.BoolColumn),
                     @"large_value_types_out_of_row",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new BitwiseBinaryExpression(
                         BitwiseBinaryOperation.And,
                         new ColumnExpression(
                             @".t1.status"),
                         new ConstExpression(16777216),
-                        ColumnType.Bit),
+                        ColumnType.BoolColumn),
                     @"is_tracked_by_cdc",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new CaseExpression(
                         new BitwiseBinaryExpression(
@@ -173,7 +173,7 @@ namespace SelsaRen.Common.OfflineMetadata
                             new ColumnExpression(
                                 @".t1.status"),
                             new ConstExpression(805306368),
-                            ColumnType.BigInt),
+                            ColumnType.LongColumn),
                         new WhenThenPair(
                             new ConstExpression(536870912),
                             new ConstExpression("AUTO")),
@@ -197,9 +197,9 @@ namespace SelsaRen.Common.OfflineMetadata
                         BitwiseBinaryOperation.And,
                         new ColumnExpression(@".t1.status2"),
                         new ConstExpression(2),
-                        ColumnType.Bit),
+                        ColumnType.BoolColumn),
                     @"is_filetable",
-                    ColumnType.Bit));
+                    ColumnType.BoolColumn));
             }
 
             if (m_dataSource.Version >= OfflineDataSourceVersion.Version120)
@@ -209,9 +209,9 @@ namespace SelsaRen.Common.OfflineMetadata
                         BitwiseBinaryOperation.And,
                         new ColumnExpression(@".t1.status2"),
                         new ConstExpression(8),
-                        ColumnType.Bit),
+                        ColumnType.BoolColumn),
                     @"is_memory_optimized",
-                    ColumnType.Bit));
+                    ColumnType.BoolColumn));
 
                 // The mask keeps one bit, so the result is always 64 or 0 and always matches one
                 // of the two pairs.
@@ -221,7 +221,7 @@ namespace SelsaRen.Common.OfflineMetadata
                             BitwiseBinaryOperation.And,
                             new ColumnExpression(@".t1.status2"),
                             new ConstExpression(64),
-                            ColumnType.BigInt),
+                            ColumnType.LongColumn),
                         new WhenThenPair(
                             new ConstExpression(64),
                             new ConstExpression("SCHEMA_ONLY")),
@@ -247,9 +247,9 @@ namespace SelsaRen.Common.OfflineMetadata
                         BitwiseBinaryOperation.And,
                         new ColumnExpression(@".t1.status2"),
                         new ConstExpression(128),
-                        ColumnType.Bit),
+                        ColumnType.BoolColumn),
                     @"is_external",
-                    ColumnType.Bit));
+                    ColumnType.BoolColumn));
                 columnSelectors.Add(new ColumnSelector(@".t1.is_migration_paused", @"is_migration_paused"));
             }
 

@@ -82,7 +82,7 @@ namespace SelsaRen.Common.OfflineMetadata
       css.Add(new ColumnSelector("id", "object_id"));
       // Converting the masked status to bit turns any nonzero result into 1, so null_on_null_input
       // is 1 exactly when bit 2097152 is set.
-      css.Add(new ColumnSelector(new ConvertExpression(ColumnType.Bit, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(2097152), ColumnType.Bit)), "null_on_null_input", ColumnType.Bit));
+      css.Add(new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(2097152), ColumnType.BoolColumn)), "null_on_null_input", ColumnType.BoolColumn));
 
       SelectEvaluator schemaObjsNamed = new SelectEvaluator(schemaObjs, css);
 
@@ -128,20 +128,20 @@ namespace SelsaRen.Common.OfflineMetadata
       css.Add(new ColumnSelector("pclass", "parent_class"));
       // Only pclass 0 maps to DATABASE. Every other pclass left after the filter maps to
       // OBJECT_OR_COLUMN.
-      css.Add(new ColumnSelector(new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("pclass"), new ConstExpression(0)), new ConstExpression("DATABASE"), new ConstExpression("OBJECT_OR_COLUMN")), "parent_class_desc", ColumnType.NVarChar));
+      css.Add(new ColumnSelector(new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("pclass"), new ConstExpression(0)), new ConstExpression("DATABASE"), new ConstExpression("OBJECT_OR_COLUMN")), "parent_class_desc", ColumnType.StringColumn));
       css.Add(new ColumnSelector("pid", "parent_id"));
       css.Add(new ColumnSelector("type"));
       // With type limited to TA and TR, TA gives CLR_TRIGGER and everything else is TR, giving
       // SQL_TRIGGER.
-      css.Add(new ColumnSelector(new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("type"), new ConstExpression("TA")), new ConstExpression("CLR_TRIGGER"), new ConstExpression("SQL_TRIGGER")), "type_desc", ColumnType.NVarChar));
+      css.Add(new ColumnSelector(new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("type"), new ConstExpression("TA")), new ConstExpression("CLR_TRIGGER"), new ConstExpression("SQL_TRIGGER")), "type_desc", ColumnType.StringColumn));
       css.Add(new ColumnSelector("created", "create_date"));
       css.Add(new ColumnSelector("modified", "modify_date"));
       // Each flag masks one status bit. For example, status 768 yields is_disabled 1 and
       // is_not_for_replication 1, with the other two flags 0.
-      css.Add(new ColumnSelector(new ConvertExpression(ColumnType.Bit, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.Bit)), "is_ms_shipped", ColumnType.Bit));
-      css.Add(new ColumnSelector(new ConvertExpression(ColumnType.Bit, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(256), ColumnType.Bit)), "is_disabled", ColumnType.Bit));
-      css.Add(new ColumnSelector(new ConvertExpression(ColumnType.Bit, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(512), ColumnType.Bit)), "is_not_for_replication", ColumnType.Bit));
-      css.Add(new ColumnSelector(new ConvertExpression(ColumnType.Bit, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1024), ColumnType.Bit)), "is_instead_of_trigger", ColumnType.Bit));
+      css.Add(new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.BoolColumn)), "is_ms_shipped", ColumnType.BoolColumn));
+      css.Add(new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(256), ColumnType.BoolColumn)), "is_disabled", ColumnType.BoolColumn));
+      css.Add(new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(512), ColumnType.BoolColumn)), "is_not_for_replication", ColumnType.BoolColumn));
+      css.Add(new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1024), ColumnType.BoolColumn)), "is_instead_of_trigger", ColumnType.BoolColumn));
 
       List<Predicate> predicates = new List<Predicate>();
       //where s.pclass<>100
@@ -164,8 +164,8 @@ namespace SelsaRen.Common.OfflineMetadata
     private Internal.OfflineDataTable LoadSysTriggerEvents2005()
     {
       Internal.OfflineDataTable types = new Internal.OfflineDataTable();
-      types.Columns.Add(new SimpleDataColumn("type", ColumnType.Int));
-      types.Columns.Add(new SimpleDataColumn("type_desc", ColumnType.NVarChar));
+      types.Columns.Add(new SimpleDataColumn("type", ColumnType.IntColumn));
+      types.Columns.Add(new SimpleDataColumn("type_desc", ColumnType.StringColumn));
 
       // If the resource is missing the stream is null and the types table stays empty, so the
       // inner join below then returns no rows at all.
@@ -206,8 +206,8 @@ namespace SelsaRen.Common.OfflineMetadata
       columnsToSelect2.Add(new ColumnSelector("t.type_desc", "type_desc"));
       // The value column is read from the left (e) side. For example, value 3 gives is_first 1 and
       // is_last 1, and value 2 gives only is_last.
-      columnsToSelect2.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.Bit, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("value"), new ConstExpression(1), ColumnType.Bit))), "is_first", ColumnType.Bit));
-      columnsToSelect2.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.Bit, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("value"), new ConstExpression(2), ColumnType.Bit))), "is_last", ColumnType.Bit));
+      columnsToSelect2.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.BoolColumn, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("value"), new ConstExpression(1), ColumnType.BoolColumn))), "is_first", ColumnType.BoolColumn));
+      columnsToSelect2.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.BoolColumn, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("value"), new ConstExpression(2), ColumnType.BoolColumn))), "is_last", ColumnType.BoolColumn));
 
       // Inner join drops any event whose subobject_id has no entry in the description resource.
       JoinConfigurator jc2 = new JoinConfigurator(JoinType.Inner, "subobject_id", "type", "e", "t", columnsToSelect2);

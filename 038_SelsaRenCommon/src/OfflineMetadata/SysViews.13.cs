@@ -25,7 +25,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			// The mask keeps two status bits, which give four values mapped to 0..3 below. For
 			// example, a status with bit 16384 set and bit 32768 clear gives delete action 1.
 			Expression expr = new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
-				new ColumnExpression("status"), new ConstExpression(49152), ColumnType.Int);
+				new ColumnExpression("status"), new ConstExpression(49152), ColumnType.IntColumn);
 
 			List<WhenThenPair> cases = new List<WhenThenPair>();
 			cases.Add(new WhenThenPair(new ConstExpression(0), new ConstExpression(0)));
@@ -38,7 +38,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			// Update actions use a different two-bit field from delete actions. Status bits 4096
 			// and 8192 together give 12288, which maps to 3.
 			Expression expr2 = new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
-				new ColumnExpression("status"), new ConstExpression(12288), ColumnType.Int);
+				new ColumnExpression("status"), new ConstExpression(12288), ColumnType.IntColumn);
 
 			List<WhenThenPair> cases2 = new List<WhenThenPair>();
 			cases2.Add(new WhenThenPair(new ConstExpression(0), new ConstExpression(0)));
@@ -59,12 +59,12 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns.Add(new ColumnSelector("f.indepid", "referenced_object_id"));
 			columns.Add(new ColumnSelector("f.indepsubid", "key_index_id"));
 			// A bitwise result typed as Bool is true whenever the masked bit is set in status.
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(512), ColumnType.Bool)), "is_not_for_replication", ColumnType.Bool));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1024), ColumnType.Bool)), "is_not_trusted", ColumnType.Bool));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.Byte, (Expression)deleteRefActionExpr)), "delete_referential_action", ColumnType.Byte));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.Byte, (Expression)updateRefActionExpr)), "update_referential_action", ColumnType.Byte));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(256), ColumnType.Bool)), "is_disabled", ColumnType.Bool));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(4), ColumnType.Bool)), "is_system_named", ColumnType.Bool));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(512), ColumnType.BoolColumn)), "is_not_for_replication", ColumnType.BoolColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1024), ColumnType.BoolColumn)), "is_not_trusted", ColumnType.BoolColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.ByteColumn, (Expression)deleteRefActionExpr)), "delete_referential_action", ColumnType.ByteColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.ByteColumn, (Expression)updateRefActionExpr)), "update_referential_action", ColumnType.ByteColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(256), ColumnType.BoolColumn)), "is_disabled", ColumnType.BoolColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(4), ColumnType.BoolColumn)), "is_system_named", ColumnType.BoolColumn));
 
 			// The left join keeps every foreign key object, even one with no reference row. In
 			// that case referenced_object_id and key_index_id come out null.
@@ -106,8 +106,8 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns.Add(new ColumnSelector("o.id", "fulltext_catalog_id"));
 			columns.Add(new ColumnSelector("o.name", "name"));
 			columns.Add(new ColumnSelector("v.value", "path"));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.Bool)), "is_default", ColumnType.Bool));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(2), ColumnType.Bool)), "is_accent_sensitivity_on", ColumnType.Bool));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.BoolColumn)), "is_default", ColumnType.BoolColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(2), ColumnType.BoolColumn)), "is_accent_sensitivity_on", ColumnType.BoolColumn));
 			// The left join keeps catalogs with no stored value, and their path is null.
 			JoinEvaluator joinEval0 = new JoinEvaluator(whereEval, this.ReadSysObjValuesStringDefinition2005(41), new JoinConfigurator(JoinType.Left, "id", "object_id", "o", "v", columns));
 
@@ -135,14 +135,14 @@ namespace SelsaRen.Common.OfflineMetadata
 		{
 			// The low two status bits select the change tracking state. The value 2 yields a null
 			// state instead of a letter.
-			Expression idxStatValExpr = new CaseExpression(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(3), ColumnType.Int), new WhenThenPair[] { new WhenThenPair(new ConstExpression(0), new ConstExpression("O")), new WhenThenPair(new ConstExpression(1), new ConstExpression("M")), new WhenThenPair(new ConstExpression(2), new ConstExpression(DBNull.Value)), new WhenThenPair(new ConstExpression(3), new ConstExpression("A")) });
+			Expression idxStatValExpr = new CaseExpression(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(3), ColumnType.IntColumn), new WhenThenPair[] { new WhenThenPair(new ConstExpression(0), new ConstExpression("O")), new WhenThenPair(new ConstExpression(1), new ConstExpression("M")), new WhenThenPair(new ConstExpression(2), new ConstExpression(DBNull.Value)), new WhenThenPair(new ConstExpression(3), new ConstExpression("A")) });
 
 			List<ColumnSelector> columns = new List<ColumnSelector>();
 			columns.Add(new ColumnSelector("fti.id", "object_id"));
 			columns.Add(new ColumnSelector("fti.indid", "unique_index_id"));
 			columns.Add(new ColumnSelector("ftc.indepid", "fulltext_catalog_id"));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(8), ColumnType.Bool)), "is_enabled", ColumnType.Bool));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, idxStatValExpr), "change_tracking_state", ColumnType.String));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(8), ColumnType.BoolColumn)), "is_enabled", ColumnType.BoolColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, idxStatValExpr), "change_tracking_state", ColumnType.StringColumn));
 			columns.Add(new ColumnSelector("fti.crtype", "crawl_type"));
 
 			JoinEvaluator joinEval = new JoinEvaluator(LoadTable(m_dataSource, "[sys].[sysftinds]"), ReadSysSingleObjRefsTable(39, -1, 0), new JoinConfigurator(JoinType.Left, "id", "depid", "fti", "ftc", columns));
@@ -156,14 +156,14 @@ namespace SelsaRen.Common.OfflineMetadata
 		/// </summary>
 		private Evaluator LoadSysFulltextIndexes2008()
 		{
-			Expression idxStatValExpr = new CaseExpression(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(3), ColumnType.Int), new WhenThenPair[] { new WhenThenPair(new ConstExpression(0), new ConstExpression("O")), new WhenThenPair(new ConstExpression(1), new ConstExpression("M")), new WhenThenPair(new ConstExpression(2), new ConstExpression(DBNull.Value)), new WhenThenPair(new ConstExpression(3), new ConstExpression("A")) });
+			Expression idxStatValExpr = new CaseExpression(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(3), ColumnType.IntColumn), new WhenThenPair[] { new WhenThenPair(new ConstExpression(0), new ConstExpression("O")), new WhenThenPair(new ConstExpression(1), new ConstExpression("M")), new WhenThenPair(new ConstExpression(2), new ConstExpression(DBNull.Value)), new WhenThenPair(new ConstExpression(3), new ConstExpression("A")) });
 
 			List<ColumnSelector> columns = new List<ColumnSelector>();
 			columns.Add(new ColumnSelector("fti.id", "object_id"));
 			columns.Add(new ColumnSelector("fti.indid", "unique_index_id"));
 			columns.Add(new ColumnSelector("ftc.indepid", "fulltext_catalog_id"));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(8), ColumnType.Bool)), "is_enabled", ColumnType.Bool));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, idxStatValExpr), "change_tracking_state", ColumnType.String));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(8), ColumnType.BoolColumn)), "is_enabled", ColumnType.BoolColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, idxStatValExpr), "change_tracking_state", ColumnType.StringColumn));
 			columns.Add(new ColumnSelector("fti.crtype", "crawl_type"));
 			columns.Add(new ColumnSelector("fti.fgid", "data_space_id"));
 
@@ -179,7 +179,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns = new List<ColumnSelector>();
 			columns.Add(new ColumnSelector("fti.*"));
 			// The stoplist expression is evaluated against the right-hand, stoplist, row.
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Right, stoplistExpr), "stoplist_id", ColumnType.Int));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Right, stoplistExpr), "stoplist_id", ColumnType.IntColumn));
 
 			JoinEvaluator joinEval1 = new JoinEvaluator(joinEval0, ReadSysSingleObjRefsTable(41, -1, 0), new JoinConfigurator(JoinType.Left, "object_id", "depid", "fti", "fts", columns));
 
@@ -189,8 +189,8 @@ namespace SelsaRen.Common.OfflineMetadata
 		private OfflineDataTable LoadFulltextLanguages2008_2012()
 		{
 			OfflineDataTable table = new OfflineDataTable();
-			table.Columns.Add(new SimpleDataColumn("language_id", ColumnType.Int));
-			table.Columns.Add(new SimpleDataColumn("name", ColumnType.String));
+			table.Columns.Add(new SimpleDataColumn("language_id", ColumnType.IntColumn));
+			table.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
 
 			// Sources at Sql110 or later read the 2012 list, and all older ones read the 2008
 			// list.

@@ -23,9 +23,9 @@ namespace SelsaRen.Common.OfflineMetadata
             OfflineDataTable fulltextStopwordsTable = new OfflineDataTable();
             fulltextStopwordsTable.Name = "sys.fulltext_stopwords";
 
-            fulltextStopwordsTable.Columns.Add(new SimpleDataColumn("stoplist_id", ColumnType.Int));
-            fulltextStopwordsTable.Columns.Add(new SimpleDataColumn("stopword", ColumnType.SystemName));
-            fulltextStopwordsTable.Columns.Add(new SimpleDataColumn("language_id", ColumnType.Int));
+            fulltextStopwordsTable.Columns.Add(new SimpleDataColumn("stoplist_id", ColumnType.IntColumn));
+            fulltextStopwordsTable.Columns.Add(new SimpleDataColumn("stopword", ColumnType.StringColumn));
+            fulltextStopwordsTable.Columns.Add(new SimpleDataColumn("language_id", ColumnType.IntColumn));
 
             ITable ftStopTable = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysftstops]");
             // With no sysftstops table the empty stopword table is still joined, which yields an
@@ -77,9 +77,9 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector("object_id"),
                 new ColumnSelector("subobject_id", "column_id"),
                 new ColumnSelector(
-                    new ConvertExpression(ColumnType.Int,
+                    new ConvertExpression(ColumnType.IntColumn,
                         new ColumnExpression(nameof(SysFulltextIndexColumns2005.value))),
-                    nameof(SysFulltextIndexColumns2008_2012.type_column_id), ColumnType.Int),
+                    nameof(SysFulltextIndexColumns2008_2012.type_column_id), ColumnType.IntColumn),
                 new ColumnSelector(nameof(SysFulltextIndexColumns2005.value_number), nameof(SysFulltextIndexColumns2005.language_id))
             };
 
@@ -100,11 +100,11 @@ namespace SelsaRen.Common.OfflineMetadata
                     new NullIfExpression(
                         new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                             new ColumnExpression(nameof(SysFulltextIndexColumns2008_2012.value)),
-                            new ConstExpression(4294967295L), ColumnType.Int), -1),
-                    nameof(SysFulltextIndexColumns2008_2012.type_column_id), ColumnType.Int),
+                            new ConstExpression(4294967295L), ColumnType.IntColumn), -1),
+                    nameof(SysFulltextIndexColumns2008_2012.type_column_id), ColumnType.IntColumn),
                 new ColumnSelector(nameof(SysFulltextIndexColumns2008_2012.value_number), nameof(SysFulltextIndexColumns2008_2012.language_id)),
                 BitwiseBinaryExpression.CreateSimpleBitwiseExpression(nameof(SysFulltextIndexColumns2008_2012.value), 4294967296L,
-                    nameof(SysFulltextIndexColumns2008_2012.statistical_semantics), ColumnType.Int)
+                    nameof(SysFulltextIndexColumns2008_2012.statistical_semantics), ColumnType.IntColumn)
             };
 
             Expression returnRecords = ReadSysObjValuesStringDefinition2005(42);
@@ -119,11 +119,11 @@ namespace SelsaRen.Common.OfflineMetadata
             SimpleCaseUnaryExpression caseExpr = new SimpleCaseUnaryExpression(
                 new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("tinyprop"),
                     new ConstExpression(0)), new ConstExpression(DBNull.Value),
-                new ConvertExpression(ColumnType.Real, new ColumnExpression("tinyprop")));
+                new ConvertExpression(ColumnType.FloatColumn, new ColumnExpression("tinyprop")));
 
             // secondary_type is exposed as a SystemName, so tinyprop goes through Real before the
             // text conversion.
-            Expression isSecondaryExpr = new ConvertExpression(ColumnType.SystemName, caseExpr);
+            Expression isSecondaryExpr = new ConvertExpression(ColumnType.StringColumn, caseExpr);
 
             Predicate secondaryXMLIndexPredicate =
                 new ComparisonPredicate(ComparisonOperator.GreaterOrEquals, new ColumnExpression("indid"),
@@ -152,65 +152,65 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector("i.type", "type"),
                 new ColumnSelector(
                     new JoinExpression(JoinDataSource.Left, isSecondaryExpr),
-                    "secondary_type", ColumnType.SystemName),
+                    "secondary_type", ColumnType.StringColumn),
                 new ColumnSelector("ui.indepsubid", "using_xml_index_id"),
                 new ColumnSelector("i.fillfact", "fill_factor"),
                 new ColumnSelector(
                     new JoinExpression(JoinDataSource.Left,
                         new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                             new ColumnExpression("status"),
-                            new ConstExpression(16), ColumnType.Bit)),
-                    "is_padded", ColumnType.Bit),
+                            new ConstExpression(16), ColumnType.BoolColumn)),
+                    "is_padded", ColumnType.BoolColumn),
                 new ColumnSelector(
                     new JoinExpression(JoinDataSource.Left,
                         new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                             new ColumnExpression("status"),
-                            new ConstExpression(4), ColumnType.Bit)),
-                    "ignore_dup_key", ColumnType.Bit),
+                            new ConstExpression(4), ColumnType.BoolColumn)),
+                    "ignore_dup_key", ColumnType.BoolColumn),
                 new ColumnSelector(
                     new JoinExpression(JoinDataSource.Left,
                         new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                             new ColumnExpression("status"),
-                            new ConstExpression(128), ColumnType.Bit)),
-                    "is_disabled", ColumnType.Bit),
+                            new ConstExpression(128), ColumnType.BoolColumn)),
+                    "is_disabled", ColumnType.BoolColumn),
                 new ColumnSelector(
                     new JoinExpression(JoinDataSource.Left,
-                        new ConvertExpression(ColumnType.Bit, new ArithmeticBinaryExpression(ArithmeticBinaryOperation.Subtraction,
+                        new ConvertExpression(ColumnType.BoolColumn, new ArithmeticBinaryExpression(ArithmeticBinaryOperation.Subtraction,
                             new ConstExpression(1),
                             new ArithmeticBinaryExpression(ArithmeticBinaryOperation.Division,
                                 new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                                     new ColumnExpression("status"),
-                                    new ConstExpression(512), ColumnType.Int),
+                                    new ConstExpression(512), ColumnType.IntColumn),
                                 new ConstExpression(512))))), "allow_row_locks",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new JoinExpression(JoinDataSource.Left,
-                        new ConvertExpression(ColumnType.Bit, new ArithmeticBinaryExpression(ArithmeticBinaryOperation.Subtraction,
+                        new ConvertExpression(ColumnType.BoolColumn, new ArithmeticBinaryExpression(ArithmeticBinaryOperation.Subtraction,
                             new ConstExpression(1),
                             new ArithmeticBinaryExpression(ArithmeticBinaryOperation.Division,
                                 new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                                     new ColumnExpression("status"),
-                                    new ConstExpression(1024), ColumnType.Int),
+                                    new ConstExpression(1024), ColumnType.IntColumn),
                                 new ConstExpression(1024))))), "allow_page_locks",
-                    ColumnType.Bit),
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new JoinExpression(JoinDataSource.Left,
                         new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                             new ColumnExpression("status"),
-                            new ConstExpression(256), ColumnType.Bit)), "is_hypothetical",
-                    ColumnType.Bit),
+                            new ConstExpression(256), ColumnType.BoolColumn)), "is_hypothetical",
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new JoinExpression(JoinDataSource.Left,
                         new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                             new ColumnExpression("status"),
-                            new ConstExpression(64), ColumnType.Bit)), "is_unique_constraint",
-                    ColumnType.Bit),
+                            new ConstExpression(64), ColumnType.BoolColumn)), "is_unique_constraint",
+                    ColumnType.BoolColumn),
                 new ColumnSelector(
                     new JoinExpression(JoinDataSource.Left,
                         new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                             new ColumnExpression("status"),
-                            new ConstExpression(32), ColumnType.Bit)),
-                    "is_primary_key", ColumnType.Bit),
+                            new ConstExpression(32), ColumnType.BoolColumn)),
+                    "is_primary_key", ColumnType.BoolColumn),
                 new ColumnSelector("i.tinyprop", "tinyprop")
             };
 
@@ -242,9 +242,9 @@ namespace SelsaRen.Common.OfflineMetadata
             {
                 new ColumnSelector("object_id"),
                 new ColumnSelector(
-                    new ConvertExpression(ColumnType.SmallInt,
+                    new ConvertExpression(ColumnType.ShortColumn,
                         new ColumnExpression(nameof(SysNumberedProcedures2005.subobject_id))),
-                    nameof(SysNumberedProcedures2005.procedure_number), ColumnType.SmallInt),
+                    nameof(SysNumberedProcedures2005.procedure_number), ColumnType.ShortColumn),
                 new ColumnSelector(nameof(SysNumberedProcedures2005.definition))
             };
 
@@ -263,7 +263,7 @@ namespace SelsaRen.Common.OfflineMetadata
             {
                 new ColumnSelector("id", nameof(SysParameters2012.object_id)),
                 new ColumnSelector("colid", nameof(SysParameters2012.parameter_id)),
-                IsNullExpression.CreateColumnSelector("name", string.Empty, ColumnType.SystemName),
+                IsNullExpression.CreateColumnSelector("name", string.Empty, ColumnType.StringColumn),
                 new ColumnSelector("xtype", nameof(SysParameters2012.system_type_id)),
                 new ColumnSelector("prec", nameof(SysParameters2012.precision)),
                 new ColumnSelector("scale"),
@@ -272,12 +272,12 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector(
                     new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                         new ColumnExpression("status"),
-                        new ConstExpression(2048), ColumnType.Bit), isXmlDocumentName, ColumnType.Bit),
+                        new ConstExpression(2048), ColumnType.BoolColumn), isXmlDocumentName, ColumnType.BoolColumn),
                 new ColumnSelector("xmlns", "xml_collection_id"),
                 new ColumnSelector(
                     new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                         new ColumnExpression("status"),
-                        new ConstExpression(512), ColumnType.Bit), "is_output", ColumnType.Bit)
+                        new ConstExpression(512), ColumnType.BoolColumn), "is_output", ColumnType.BoolColumn)
             };
 
             // is_readonly exists only from Sql100 on. Array.Resize appends it after is_output, so
@@ -288,7 +288,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     new ColumnSelector(
                         new BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                             new ColumnExpression("status"),
-                            new ConstExpression(4194304), ColumnType.Bit), "is_readonly", ColumnType.Bit);
+                            new ConstExpression(4194304), ColumnType.BoolColumn), "is_readonly", ColumnType.BoolColumn);
 
                 Array.Resize(ref columnSelectors, columnSelectors.Length + 1);
                 columnSelectors[columnSelectors.Length - 1] = readOnlySelector;
@@ -308,11 +308,11 @@ namespace SelsaRen.Common.OfflineMetadata
             OfflineDataTable serverPrincipalsTable = new OfflineDataTable();
 
             serverPrincipalsTable.Columns.Add(
-                new SimpleDataColumn("principal_id", ColumnType.Int));
+                new SimpleDataColumn("principal_id", ColumnType.IntColumn));
             serverPrincipalsTable.Columns.Add(
-                new SimpleDataColumn("name", ColumnType.SystemName));
+                new SimpleDataColumn("name", ColumnType.StringColumn));
             serverPrincipalsTable.Columns.Add(
-                new SimpleDataColumn("sid", ColumnType.VarBinary));
+                new SimpleDataColumn("sid", ColumnType.BytesColumn));
 
             // If sysxlgns is absent, the result is an empty table that still has its three
             // columns.

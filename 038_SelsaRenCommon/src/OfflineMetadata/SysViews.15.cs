@@ -99,19 +99,19 @@ namespace SelsaRen.Common.OfflineMetadata
             if (tableSchObj != null)
             {
                 var dataTable = new OfflineDataTable();
-                dataTable.Columns.Add(new SimpleDataColumn("id", ColumnType.Int));
-                dataTable.Columns.Add(new SimpleDataColumn("uses_ansi_nulls", ColumnType.Bool));
-                dataTable.Columns.Add(new SimpleDataColumn("uses_quoted_identifier", ColumnType.Bool));
-                dataTable.Columns.Add(new SimpleDataColumn("is_schema_bound", ColumnType.Bool));
-                dataTable.Columns.Add(new SimpleDataColumn("uses_database_collation", ColumnType.Bool));
-                dataTable.Columns.Add(new SimpleDataColumn("is_recompiled", ColumnType.Bool));
-                dataTable.Columns.Add(new SimpleDataColumn("null_on_null_input", ColumnType.Bool));
-                dataTable.Columns.Add(new SimpleDataColumn("encrypted", ColumnType.Bool));
-                dataTable.Columns.Add(new SimpleDataColumn("type", ColumnType.String));
+                dataTable.Columns.Add(new SimpleDataColumn("id", ColumnType.IntColumn));
+                dataTable.Columns.Add(new SimpleDataColumn("uses_ansi_nulls", ColumnType.BoolColumn));
+                dataTable.Columns.Add(new SimpleDataColumn("uses_quoted_identifier", ColumnType.BoolColumn));
+                dataTable.Columns.Add(new SimpleDataColumn("is_schema_bound", ColumnType.BoolColumn));
+                dataTable.Columns.Add(new SimpleDataColumn("uses_database_collation", ColumnType.BoolColumn));
+                dataTable.Columns.Add(new SimpleDataColumn("is_recompiled", ColumnType.BoolColumn));
+                dataTable.Columns.Add(new SimpleDataColumn("null_on_null_input", ColumnType.BoolColumn));
+                dataTable.Columns.Add(new SimpleDataColumn("encrypted", ColumnType.BoolColumn));
+                dataTable.Columns.Add(new SimpleDataColumn("type", ColumnType.StringColumn));
 
                 if (m_dataSource.Version >= SqlServerVersion.Sql2014)
                 {
-                    dataTable.Columns.Add(new SimpleDataColumn("uses_native_compilation", ColumnType.Bool));
+                    dataTable.Columns.Add(new SimpleDataColumn("uses_native_compilation", ColumnType.BoolColumn));
                 }
 
                 using (var schObjDataReader = m_dataSource.GetTableReader(tableSchObj))
@@ -246,7 +246,7 @@ namespace SelsaRen.Common.OfflineMetadata
                         new SimpleCaseUnaryExpression(
                             new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("major_id"),
                                 new ConstExpression(DBNull.Value)), new ConstExpression(0), new ConstExpression(1))),
-                    "ext_system_prop", ColumnType.Int));
+                    "ext_system_prop", ColumnType.IntColumn));
 
             var joinEvaluatorSys = new JoinEvaluator(whereExpressionSys, whereExpressionExtendedProps,
                 new JoinConfigurator(JoinType.Left, "object_id", "major_id", "objects", "extprops", columns));
@@ -291,7 +291,7 @@ namespace SelsaRen.Common.OfflineMetadata
                                     new ColumnExpression("ext_system_prop"),
                                     new ColumnExpression("is_system_object")),
                                 new ConstExpression(1), new ColumnExpression("is_system_object")),
-                            new ColumnExpression("is_system_object"))), "is_system_object", ColumnType.Int));
+                            new ColumnExpression("is_system_object"))), "is_system_object", ColumnType.IntColumn));
             }
             else
             {

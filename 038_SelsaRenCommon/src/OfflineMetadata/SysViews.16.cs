@@ -86,7 +86,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 // Turns one bit of status into a BIT column. The rest of the status value is
                 // dropped here, so only object_id and the flag reach the outer join.
                 depQuery = new SelectEvaluator(depQuery, new ColumnSelector("object_id"),
-                                               BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 134217728, "is_track_columns_updated_on", ColumnType.BIT));
+                                               BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 134217728, "is_track_columns_updated_on", ColumnType.BoolColumn));
 
                 // Left join, so tables with no matching dependency row are kept. Their object_id_c
                 // and is_track_columns_updated_on are null, and those nulls drive
@@ -140,17 +140,17 @@ namespace SelsaRen.Common.OfflineMetadata
             resultSet.Add(new ColumnSelector("lob_data_space_id"));
             // Null seed, from a table without an identity column, becomes 0.0, so callers never
             // see null here. The same applies to identity_increment on the next line.
-            resultSet.Add(IsNullExpression.CreateColumnSelector("identity_seed", 0.0M, ColumnType.NUMERIC));
-            resultSet.Add(IsNullExpression.CreateColumnSelector("identity_increment", 0.0M, ColumnType.NUMERIC));
+            resultSet.Add(IsNullExpression.CreateColumnSelector("identity_seed", 0.0M, ColumnType.DecimalColumn));
+            resultSet.Add(IsNullExpression.CreateColumnSelector("identity_increment", 0.0M, ColumnType.DecimalColumn));
             // Null filestream_data_space_id becomes 0.
-            resultSet.Add(IsNullExpression.CreateColumnSelector("filestream_data_space_id", 0, ColumnType.INT));
+            resultSet.Add(IsNullExpression.CreateColumnSelector("filestream_data_space_id", 0, ColumnType.IntColumn));
             resultSet.Add(new ColumnSelector("lock_on_bulk_load"));
             resultSet.Add(new ColumnSelector("is_replicated"));
             resultSet.Add(new ColumnSelector("has_replication_filter"));
             resultSet.Add(new ColumnSelector("is_merge_published"));
             resultSet.Add(new ColumnSelector("is_sync_tran_subscribed"));
             resultSet.Add(new ColumnSelector("text_in_row_limit"));
-            resultSet.Add(new ColumnSelector(new ConstExpression(0), "is_ansi_padding_on", ColumnType.INT));
+            resultSet.Add(new ColumnSelector(new ConstExpression(0), "is_ansi_padding_on", ColumnType.IntColumn));
             resultSet.Add(new ColumnSelector("large_value_types_out_of_row"));
             resultSet.Add(new ColumnSelector("table_rows"));
 
@@ -162,26 +162,26 @@ namespace SelsaRen.Common.OfflineMetadata
                 // join above running under the same version gate.
                 resultSet.Add(new ColumnSelector(new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals,
                                                                                                        new ColumnExpression("object_id_c"), new ConstExpression(DBNull.Value)), new ConstExpression(false),
-                                                                               new ConstExpression(true)), "change_tracking_enabled", ColumnType.BIT));
+                                                                               new ConstExpression(true)), "change_tracking_enabled", ColumnType.BoolColumn));
                 // A null flag, meaning no dependency row, becomes false, so the column is never
                 // null.
                 resultSet.Add(new ColumnSelector(
-                                  new IsNullExpression(new ColumnExpression("is_track_columns_updated_on"), false), "track_columns_updated_enabled", ColumnType.BIT));
+                                  new IsNullExpression(new ColumnExpression("is_track_columns_updated_on"), false), "track_columns_updated_enabled", ColumnType.BoolColumn));
                 resultSet.Add(new ColumnSelector("is_tracked_by_cdc"));
             }
 
             // These columns are constants, the same for every row, and are never read from stored
             // data.
-            resultSet.Add(new ColumnSelector(new ConstExpression(string.Empty), "data_space_name", ColumnType.SYSNAME));
+            resultSet.Add(new ColumnSelector(new ConstExpression(string.Empty), "data_space_name", ColumnType.StringColumn));
 
             if (m_dataSource.Version >= ServerVersion.Version2008)
             {
-                resultSet.Add(new ColumnSelector(new ConstExpression(false), "data_space_is_default", ColumnType.BIT));
+                resultSet.Add(new ColumnSelector(new ConstExpression(false), "data_space_is_default", ColumnType.BoolColumn));
             }
 
-            resultSet.Add(new ColumnSelector(new ConstExpression(false), "has_partition_scheme", ColumnType.BIT));
-            resultSet.Add(new ColumnSelector(new ConstExpression(string.Empty), "file_group_image_name", ColumnType.SYSNAME));
-            resultSet.Add(new ColumnSelector(new ConstExpression(string.Empty), "filesteam_data_space_name", ColumnType.SYSNAME));
+            resultSet.Add(new ColumnSelector(new ConstExpression(false), "has_partition_scheme", ColumnType.BoolColumn));
+            resultSet.Add(new ColumnSelector(new ConstExpression(string.Empty), "file_group_image_name", ColumnType.StringColumn));
+            resultSet.Add(new ColumnSelector(new ConstExpression(string.Empty), "filesteam_data_space_name", ColumnType.StringColumn));
 
             if (m_dataSource.Version >= ServerVersion.Version2012)
             {
@@ -189,7 +189,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 // FileTable join matched it.
                 resultSet.Add(new ColumnSelector(new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals,
                                                                                                        new ColumnExpression("filetable_object_id"),
-                                                                                                       new ConstExpression(DBNull.Value)), new ConstExpression(false), new ConstExpression(true)), "is_filetable", ColumnType.BIT));
+                                                                                                       new ConstExpression(DBNull.Value)), new ConstExpression(false), new ConstExpression(true)), "is_filetable", ColumnType.BoolColumn));
                 resultSet.Add(new ColumnSelector("filetable_directory"));
                 resultSet.Add(new ColumnSelector("filetable_collation"));
                 resultSet.Add(new ColumnSelector("filetable_is_enabled"));

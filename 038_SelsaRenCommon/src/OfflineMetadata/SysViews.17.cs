@@ -120,7 +120,7 @@ namespace SelsaRen.Common.OfflineMetadata
 						new ConstExpression(0))
 					),
 					"is_clustered",
-					ColumnType.Int
+					ColumnType.IntColumn
 				)
 			);
 			columns.Add(new ColumnSelector("indexes.is_unique_constraint", "is_unique_constraint"));
@@ -129,7 +129,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			{
 				columns.Add(new ColumnSelector(
 					new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)),
-					"data_space_name", ColumnType.StringUnicode));
+					"data_space_name", ColumnType.StringColumn));
 			}
 
 			// This is an inner join on (object_id, index_id) = (object_id, stats_id), so an index
@@ -174,47 +174,47 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(0d),
 								"bounding_box_xmin",
-								ColumnType.Real));
+								ColumnType.FloatColumn));
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(0d),
 								"bounding_box_ymin",
-								ColumnType.Real));
+								ColumnType.FloatColumn));
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(0d),
 								"bounding_box_xmax",
-								ColumnType.Real));
+								ColumnType.FloatColumn));
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(0d),
 								"bounding_box_ymax",
-								ColumnType.Real));
+								ColumnType.FloatColumn));
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(string.Empty),
 								"level1_grid",
-								ColumnType.StringUnicode));
+								ColumnType.StringColumn));
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(string.Empty),
 								"level2_grid",
-								ColumnType.StringUnicode));
+								ColumnType.StringColumn));
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(string.Empty),
 								"level3_grid",
-								ColumnType.StringUnicode));
+								ColumnType.StringColumn));
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(string.Empty),
 								"level4_grid",
-								ColumnType.StringUnicode));
+								ColumnType.StringColumn));
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(0),
 								"cells_per_object",
-								ColumnType.Int));
+								ColumnType.IntColumn));
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(false),
 								"is_spatial_index",
-								ColumnType.Boolean));
+								ColumnType.BoolColumn));
 			columns1.Add(new ColumnSelector(
 								new ConstExpression(string.Empty),
 								"spatial_index_type",
-								ColumnType.StringUnicode
+								ColumnType.StringColumn
 								));
 
 			var se = new SelectEvaluator(
@@ -225,21 +225,21 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns2.Add(new ColumnSelector("i.*"));
 			// The filter comes from SysIndexes and becomes an empty string when filter_definition
 			// is null.
-			columns2.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "filter_definition", "filter", string.Empty, ColumnType.StringUnicode));
+			columns2.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "filter_definition", "filter", string.Empty, ColumnType.StringColumn));
 			columns2.Add(new ColumnSelector(
 				new JoinExpression(
 				JoinDataSource.Left,
 				new ConstExpression(string.Empty)
 				),
 				"data_space_name",
-				ColumnType.StringUnicode
+				ColumnType.StringColumn
 				));
 			columns2.Add(new ColumnSelector(
 				new JoinExpression(
 				JoinDataSource.Left,
 				new ConstExpression(false)),
 				"data_space_is_default",
-				ColumnType.Boolean
+				ColumnType.BoolColumn
 				));
 
 			// This joins back to SysIndexes on the original keys only to fetch filter_definition.
@@ -309,7 +309,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns.Add(new ColumnSelector("indexes.ignore_dup_key", "ignore_dup_key"));
 			// The statistics join below is a left join, so a missing stats row yields no_recompute
 			// = false instead of losing the index.
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "no_recompute", false, ColumnType.Boolean));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "no_recompute", false, ColumnType.BoolColumn));
 			columns.Add(new ColumnSelector("indexes.allow_row_locks", "allow_row_locks"));
 			columns.Add(new ColumnSelector("indexes.allow_page_locks", "allow_page_locks"));
 			columns.Add(new ColumnSelector("indexes.data_space_id", "data_space_id"));
@@ -329,14 +329,14 @@ namespace SelsaRen.Common.OfflineMetadata
 						new ConstExpression(0))
 					),
 					"is_clustered",
-					ColumnType.Int
+					ColumnType.IntColumn
 				)
 			);
 			columns.Add(new ColumnSelector("indexes.is_unique_constraint", "is_unique_constraint"));
 
 			columns.Add(new ColumnSelector("indexes.spatial_index_type_desc", "spatial_index_type_desc"));
 			// The filter is taken from the spatial index side, and null becomes an empty string.
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left,"filter_definition", "filter", string.Empty, ColumnType.StringUnicode));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left,"filter_definition", "filter", string.Empty, ColumnType.StringColumn));
 
 
 			// This is a left join, unlike the inner statistics join in LoadIndexes2005.
@@ -359,14 +359,14 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns.Add(new ColumnSelector("si.*"));
 			// A null bounding box edge becomes 0 and a null grid description becomes an empty
 			// string. cells_per_object has no such fallback.
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "bounding_box_xmin", 0d, ColumnType.Real));
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "bounding_box_ymin", 0d, ColumnType.Real));
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "bounding_box_xmax", 0d, ColumnType.Real));
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "bounding_box_ymax", 0d, ColumnType.Real));
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "level_1_grid_desc", "level1_grid", string.Empty, ColumnType.StringUnicode));
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "level_2_grid_desc", "level2_grid", string.Empty, ColumnType.StringUnicode));
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "level_3_grid_desc", "level3_grid", string.Empty, ColumnType.StringUnicode));
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "level_4_grid_desc", "level4_grid", string.Empty, ColumnType.StringUnicode));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "bounding_box_xmin", 0d, ColumnType.FloatColumn));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "bounding_box_ymin", 0d, ColumnType.FloatColumn));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "bounding_box_xmax", 0d, ColumnType.FloatColumn));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "bounding_box_ymax", 0d, ColumnType.FloatColumn));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "level_1_grid_desc", "level1_grid", string.Empty, ColumnType.StringColumn));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "level_2_grid_desc", "level2_grid", string.Empty, ColumnType.StringColumn));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "level_3_grid_desc", "level3_grid", string.Empty, ColumnType.StringColumn));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "level_4_grid_desc", "level4_grid", string.Empty, ColumnType.StringColumn));
 			columns.Add(new ColumnSelector("sit.cells_per_object", "cells_per_object"));
 			columns.Add(
 					new ColumnSelector(
@@ -374,7 +374,7 @@ namespace SelsaRen.Common.OfflineMetadata
 							JoinDataSource.Left,
 							new ConstExpression(true)),
 							"is_spatial_index",
-							ColumnType.Boolean)
+							ColumnType.BoolColumn)
 			);
 			columns.Add(new ColumnSelector("si.spatial_index_type_desc", "spatial_index_type"));
 			// This is an inner join, so a spatial index without a tessellation row does not appear
@@ -429,12 +429,12 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns.Add(new ColumnSelector(
 				new ConstExpression(string.Empty),
 				"data_space_name",
-				ColumnType.StringUnicode
+				ColumnType.StringColumn
 				));
 			columns.Add(new ColumnSelector(
 				new ConstExpression(false),
 				"data_space_is_default",
-				ColumnType.Boolean
+				ColumnType.BoolColumn
 				));
 			var se = new SelectEvaluator(jce2, columns);
 			#endregion

@@ -36,7 +36,7 @@ namespace SelsaRen.Common.OfflineMetadata
             columns.Add(new ColumnSelector("i.*"));
             // Left join keyed on (parent_table_id, index_id). Indexes with no hash-index row keep
             // every column and get bucket_count 0 instead of null.
-            columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "bucket_count", 0, ColumnType.Integer));
+            columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "bucket_count", 0, ColumnType.IntColumn));
 
             indexes2014 = new JoinEvaluator(indexes2014, syshashIndexes2014, new JoinConfigurator(JoinType.Left, new string[] { "parent_table_id", "index_id" }, new string[] { "object_id", "index_id" }, "i", "hi", columns));
             // Sorted again so the output keeps the parent_table_id, index_id order of
@@ -77,7 +77,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             List<ColumnSelector> columns = new List<ColumnSelector>();
             // data_space_id is converted so file_group_id is typed Short.
-            columns.Add(new ColumnSelector(new ConvertExpression(ColumnType.Short, new ColumnExpression("data_space_id")), "file_group_id", ColumnType.Short));
+            columns.Add(new ColumnSelector(new ConvertExpression(ColumnType.ShortColumn, new ColumnExpression("data_space_id")), "file_group_id", ColumnType.ShortColumn));
             columns.Add(new ColumnSelector("name", "file_group_name"));
 
             return new SelectEvaluator(sysFileGroups2005, columns).GetResult();
@@ -92,9 +92,9 @@ namespace SelsaRen.Common.OfflineMetadata
             columns.Add(new ColumnSelector("t1.function_id", "function_id"));
             columns.Add(new ColumnSelector("t2.depsubid", "destination_id"));
             columns.Add(new ColumnSelector("t2.indepid", "id_of_filegroup"));
-            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "function_name", ColumnType.String));
-            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "name_of_filegroup", ColumnType.String));
-            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "function_fanout", ColumnType.Integer));
+            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "function_name", ColumnType.StringColumn));
+            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "name_of_filegroup", ColumnType.StringColumn));
+            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "function_fanout", ColumnType.IntColumn));
 
             // Inner join: a partition scheme with no object reference row does not appear. There
             // is one row per reference, and the sort below lists each scheme's destinations in
@@ -120,7 +120,7 @@ namespace SelsaRen.Common.OfflineMetadata
             columns.Add(new ColumnSelector("t1.*"));
             // Left join on data_space_id. A data space with no filegroup row is kept with
             // is_readonly false. The source column is_read_only is renamed is_readonly.
-            columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "is_read_only", "is_readonly", false, ColumnType.Boolean));
+            columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "is_read_only", "is_readonly", false, ColumnType.BoolColumn));
             Evaluator joinQuery =
                 new JoinEvaluator(selectSysDtSp,
                     SysFilegroups,
@@ -149,8 +149,8 @@ namespace SelsaRen.Common.OfflineMetadata
             columns.Add(new ColumnSelector("t1.schema_id", "schema_id"));
             // Null principal_id becomes -1 and a missing definition becomes an empty string, so
             // neither column holds null before the name lookups below.
-            columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "principal_id", -1, ColumnType.Integer));
-            columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "definition", string.Empty, ColumnType.String));
+            columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "principal_id", -1, ColumnType.IntColumn));
+            columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "definition", string.Empty, ColumnType.StringColumn));
             columns.Add(new ColumnSelector("t1.create_date", "create_date"));
             initQueryCols = new JoinEvaluator(initQueryCols,
                 xmlHelper.GetXmlSchemaCollectionDefinition(),
@@ -174,12 +174,12 @@ namespace SelsaRen.Common.OfflineMetadata
                 new JoinExpression(
                     JoinDataSource.Left,
                     new IsNullExpression(new ColumnExpression("principal_id"), 0)),
-                "principal_id", ColumnType.Integer));
+                "principal_id", ColumnType.IntColumn));
             columns.Add(new ColumnSelector(
                 new JoinExpression(
                     JoinDataSource.Right,
                     new IsNullExpression(new ColumnExpression("name"), string.Empty)),
-                "principal_name", ColumnType.String));
+                "principal_name", ColumnType.StringColumn));
 
             // Inner join: a schema whose principal_id has no row in SysDatabasePrincipals is left
             // out of the result.
@@ -213,11 +213,11 @@ namespace SelsaRen.Common.OfflineMetadata
         private OfflineDataTable LoadSysExtendedProperties()
         {
             OfflineDataTable tbl = new OfflineDataTable();
-            tbl.Columns.Add(new SimpleDataColumn("class", ColumnType.Byte));
-            tbl.Columns.Add(new SimpleDataColumn("major_id", ColumnType.Integer));
-            tbl.Columns.Add(new SimpleDataColumn("minor_id", ColumnType.Integer));
-            tbl.Columns.Add(new SimpleDataColumn("name", ColumnType.String));
-            tbl.Columns.Add(new SimpleDataColumn("value", ColumnType.String));
+            tbl.Columns.Add(new SimpleDataColumn("class", ColumnType.ByteColumn));
+            tbl.Columns.Add(new SimpleDataColumn("major_id", ColumnType.IntColumn));
+            tbl.Columns.Add(new SimpleDataColumn("minor_id", ColumnType.IntColumn));
+            tbl.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            tbl.Columns.Add(new SimpleDataColumn("value", ColumnType.StringColumn));
 
             // The table and its five columns are built before the lookup, so a source without
             // [sys].[sysxprops] still returns the same columns with no rows.

@@ -8,7 +8,6 @@ using SelsaRen.Common.OfflineMetadata.Helpers;
 using SelsaRen.Common.OfflineMetadata.Internal;
 using SelsaRen.Common.OfflineMetadata.Internal.Enums;
 using SelsaRen.Common.OfflineMetadata.Predicates;
-using SelsaRen.Common.Scripting.Internal.Parser.Misc;
 using SelsaRen.Common.Scripting.Types;
 using SelsaRen.Engine;
 using ColumnType = SelsaRen.Common.Scripting.Types.ColumnType;
@@ -75,7 +74,7 @@ namespace SelsaRen.Common.OfflineMetadata
             var caseExpression = new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("encrypted"), new ConstExpression(true)), new ConstExpression(1),
                 new ConstExpression(0));
 
-            cs.Add(new ColumnSelector(caseExpression, "is_encrypted", ColumnType.Bit));
+            cs.Add(new ColumnSelector(caseExpression, "is_encrypted", ColumnType.BoolColumn));
             cs.Add(new ColumnSelector("definition", "definition"));
             cs.Add(new ColumnSelector("uses_ansi_nulls", "uses_ansi_nulls"));
             cs.Add(new ColumnSelector("uses_quoted_identifier", "uses_quoted_identifier"));
@@ -84,7 +83,7 @@ namespace SelsaRen.Common.OfflineMetadata
             cs.Add(new ColumnSelector("is_recompiled", "is_recompiled"));
             cs.Add(new ColumnSelector("null_on_null_input", "null_on_null_input"));
             // A null execute-as principal becomes -1, so the column is never null.
-            cs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("execute_as_principal_id"), -1), "execute_as_principal_id", ColumnType.Int32));
+            cs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("execute_as_principal_id"), -1), "execute_as_principal_id", ColumnType.IntColumn));
 
             // Before SQL 2014 RTM the result has no uses_native_compilation column at all.
             if (m_dataSource.Version >= DatabaseVersion.Sql2014RTM)
@@ -121,30 +120,30 @@ namespace SelsaRen.Common.OfflineMetadata
             cs.Add(new ColumnSelector("t1.is_system_object", "is_system_object"));
             cs.Add(new ColumnSelector("t1.is_published", "is_published"));
             cs.Add(new ColumnSelector("t1.is_schema_published", "is_schema_published"));
-            cs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.Int32, new ColumnExpression("intprop"))), "max_readers",
-                ColumnType.Int32));
+            cs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.IntColumn, new ColumnExpression("intprop"))), "max_readers",
+                ColumnType.IntColumn));
             cs.Add(new ColumnSelector("t1.activation_procedure", "activation_procedure"));
             cs.Add(new ColumnSelector("t2.indepid", "execute_as_principal_id"));
 
             // Each flag tests one bit of status: status 768 (256 + 512) gives activation and
             // receive enabled, enqueue and retention disabled.
             cs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(256),
-                ColumnType.Boolean)), "is_activation_enabled", ColumnType.Bit));
+                ColumnType.BoolColumn)), "is_activation_enabled", ColumnType.BoolColumn));
 
             cs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(512),
-                ColumnType.Boolean)), "is_receive_enabled", ColumnType.Bit));
+                ColumnType.BoolColumn)), "is_receive_enabled", ColumnType.BoolColumn));
 
             cs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1024),
-                ColumnType.Boolean)), "is_enqueue_enabled", ColumnType.Bit));
+                ColumnType.BoolColumn)), "is_enqueue_enabled", ColumnType.BoolColumn));
 
             cs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(2048),
-                ColumnType.Boolean)), "is_retention_enabled", ColumnType.Bit));
+                ColumnType.BoolColumn)), "is_retention_enabled", ColumnType.BoolColumn));
 
             // The poison message bit is read only from SQL 2012 on; older results lack the column.
             if (m_dataSource.Version >= DatabaseVersion.Sql2012)
             {
-                cs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(67108864), ColumnType.Boolean)),
-                    "is_poison_message_handling_enabled", ColumnType.Bit));
+                cs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(67108864), ColumnType.BoolColumn)),
+                    "is_poison_message_handling_enabled", ColumnType.BoolColumn));
             }
 
             var oi = ReadSysSingleObjRefsTable(22, -1, 0);
@@ -166,13 +165,13 @@ namespace SelsaRen.Common.OfflineMetadata
             var r = new OfflineDataTable();
 
             r.Name = "sys.partitions";
-            r.Columns.Add(new SimpleDataColumn("name", ColumnType.NVarChar));
-            r.Columns.Add(new SimpleDataColumn("route_id", ColumnType.Int32));
-            r.Columns.Add(new SimpleDataColumn("remote_service_name", ColumnType.NVarChar));
-            r.Columns.Add(new SimpleDataColumn("broker_instance", ColumnType.NVarChar));
-            r.Columns.Add(new SimpleDataColumn("lifetime", ColumnType.DateTime));
-            r.Columns.Add(new SimpleDataColumn("address", ColumnType.NVarChar));
-            r.Columns.Add(new SimpleDataColumn("mirror_address", ColumnType.NVarChar));
+            r.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            r.Columns.Add(new SimpleDataColumn("route_id", ColumnType.IntColumn));
+            r.Columns.Add(new SimpleDataColumn("remote_service_name", ColumnType.StringColumn));
+            r.Columns.Add(new SimpleDataColumn("broker_instance", ColumnType.StringColumn));
+            r.Columns.Add(new SimpleDataColumn("lifetime", ColumnType.DateTimeColumn));
+            r.Columns.Add(new SimpleDataColumn("address", ColumnType.StringColumn));
+            r.Columns.Add(new SimpleDataColumn("mirror_address", ColumnType.StringColumn));
 
             var t = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysrts]");
 
@@ -252,12 +251,12 @@ namespace SelsaRen.Common.OfflineMetadata
 
             selectors.Add(new ColumnSelector("route_id"));
             selectors.Add(new ColumnSelector("name", "route_name"));
-            selectors.Add(IsNullExpression.CreateColumnSelector("principal_id", -1, ColumnType.Int32));
-            selectors.Add(IsNullExpression.CreateColumnSelector("remote_service_name", "", ColumnType.NVarChar));
-            selectors.Add(IsNullExpression.CreateColumnSelector("broker_instance", "", ColumnType.NVarChar));
+            selectors.Add(IsNullExpression.CreateColumnSelector("principal_id", -1, ColumnType.IntColumn));
+            selectors.Add(IsNullExpression.CreateColumnSelector("remote_service_name", "", ColumnType.StringColumn));
+            selectors.Add(IsNullExpression.CreateColumnSelector("broker_instance", "", ColumnType.StringColumn));
             selectors.Add(new ColumnSelector("lifetime"));
-            selectors.Add(IsNullExpression.CreateColumnSelector("address", "", ColumnType.NVarChar));
-            selectors.Add(IsNullExpression.CreateColumnSelector("mirror_address", "", ColumnType.NVarChar));
+            selectors.Add(IsNullExpression.CreateColumnSelector("address", "", ColumnType.StringColumn));
+            selectors.Add(IsNullExpression.CreateColumnSelector("mirror_address", "", ColumnType.StringColumn));
 
             Evaluator t0 = new SelectEvaluator(SysRoutes2005, selectors);
 
@@ -286,12 +285,12 @@ namespace SelsaRen.Common.OfflineMetadata
             cs0.Add(new ColumnSelector("t1.schema_id", "schema_id"));
 
             // Missing principal ids become -1 and a missing activation procedure becomes "".
-            cs0.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "principal_id", -1, ColumnType.Int32));
+            cs0.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "principal_id", -1, ColumnType.IntColumn));
             cs0.Add(new ColumnSelector("t1.max_readers", "max_readers"));
 
-            cs0.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "activation_procedure", "", ColumnType.NVarChar));
+            cs0.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "activation_procedure", "", ColumnType.StringColumn));
 
-            cs0.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "execute_as_principal_id", -1, ColumnType.Int32));
+            cs0.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "execute_as_principal_id", -1, ColumnType.IntColumn));
             cs0.Add(new ColumnSelector("t1.is_activation_enabled", "is_activation_enabled"));
             cs0.Add(new ColumnSelector("t1.is_receive_enabled", "is_receive_enabled"));
             cs0.Add(new ColumnSelector("t1.is_enqueue_enabled", "is_enqueue_enabled"));
@@ -300,7 +299,7 @@ namespace SelsaRen.Common.OfflineMetadata
             cs0.Add(new ColumnSelector("t1.create_date", "create_date"));
             cs0.Add(new ColumnSelector("t2.data_space_id", "data_space_id"));
 
-            cs0.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.Bit, new ColumnExpression("is_system_object"))), "is_system_object", ColumnType.Bit));
+            cs0.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.BoolColumn, new ColumnExpression("is_system_object"))), "is_system_object", ColumnType.BoolColumn));
 
             if (m_dataSource.Version >= DatabaseVersion.Sql2012)
             {

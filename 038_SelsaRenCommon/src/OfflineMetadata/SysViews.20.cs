@@ -189,7 +189,7 @@ namespace SelsaRen.Common.OfflineMetadata
                         "provider_type",
                         "provider_name",
                         string.Empty,
-                        ColumnType.NVarchar
+                        ColumnType.StringColumn
                     )
                 );
 
@@ -242,16 +242,16 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector("name", "notification_name"),
                 new ColumnSelector("parent_class"),
                 new ColumnSelector("parent_id"),
-                new ColumnSelector(new IsNullExpression(new ColumnExpression("service_name"), String.Empty), "service_name", ColumnType.NVarchar),
-                new ColumnSelector(new IsNullExpression(new ColumnExpression("broker_instance"), string.Empty), "broker_instance", ColumnType.NVarchar),
-                new ColumnSelector(new IsNullExpression(new ColumnExpression("principal_id"), 0), "principal_id", ColumnType.Int),
+                new ColumnSelector(new IsNullExpression(new ColumnExpression("service_name"), String.Empty), "service_name", ColumnType.StringColumn),
+                new ColumnSelector(new IsNullExpression(new ColumnExpression("broker_instance"), string.Empty), "broker_instance", ColumnType.StringColumn),
+                new ColumnSelector(new IsNullExpression(new ColumnExpression("principal_id"), 0), "principal_id", ColumnType.IntColumn),
                 new ColumnSelector("create_date"),
                 new ColumnSelector(
                     new SimpleCaseUnaryExpression(
                         new ComparisonPredicate(Internal.Enums.ComparisonOperator.Equals, new ColumnExpression("creator_sid"), new ConstExpression(DBNull.Value)),
                         new ConstExpression(0),
                         new ConstExpression(1)
-                    ), "is_fan_in", ColumnType.Int
+                    ), "is_fan_in", ColumnType.IntColumn
                 )
             };
 
@@ -280,7 +280,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector(".object_id", "event_notification_id"),
                 new ColumnSelector(".type", "event_type"),
                 //Select [.type_name] not null
-                new ColumnSelector(new JoinExpression(JoinDataSource.Right, new IsNullExpression(new ColumnExpression("type_name"), string.Empty)), "event_type_name", ColumnType.NVarchar)
+                new ColumnSelector(new JoinExpression(JoinDataSource.Right, new IsNullExpression(new ColumnExpression("type_name"), string.Empty)), "event_type_name", ColumnType.StringColumn)
             };
 
             // Left join on type keeps every non-trigger event even when
@@ -303,10 +303,10 @@ namespace SelsaRen.Common.OfflineMetadata
             var cSelectors = new[] {
                 new ColumnSelector("name", "remote_service_binding_name"),
                 new ColumnSelector("remote_service_binding_id"),
-                new ColumnSelector(new IsNullExpression(new ColumnExpression("principal_id"), -1), "principal_id", ColumnType.Int),
+                new ColumnSelector(new IsNullExpression(new ColumnExpression("principal_id"), -1), "principal_id", ColumnType.IntColumn),
                 new ColumnSelector("remote_service_name"),
                 new ColumnSelector("service_contract_id"),
-                new ColumnSelector(new IsNullExpression(new ColumnExpression("remote_principal_id"), -1), "remote_principal_id", ColumnType.Int),
+                new ColumnSelector(new IsNullExpression(new ColumnExpression("remote_principal_id"), -1), "remote_principal_id", ColumnType.IntColumn),
                 new ColumnSelector("is_anonymous_on")
             };
 
@@ -332,7 +332,7 @@ namespace SelsaRen.Common.OfflineMetadata
             var cSelectors = new[] {
                 new ColumnSelector("service_id"),
                 new ColumnSelector("service_contract_id", "contract_id"),
-                new ColumnSelector(new ConstExpression(string.Empty), "contract_name", ColumnType.NVarchar)
+                new ColumnSelector(new ConstExpression(string.Empty), "contract_name", ColumnType.StringColumn)
             };
 
             return new SelectEvaluator(SysServiceContractUsages2005, cSelectors).GetResult();
@@ -363,7 +363,7 @@ namespace SelsaRen.Common.OfflineMetadata
             {
                 new ColumnSelector("object_id", "synonym_id"),
                 new ColumnSelector("name", "synonym_name"),
-                new ColumnSelector(new IsNullExpression(new ColumnExpression("principal_id"), -1), "principal_id", ColumnType.Int),
+                new ColumnSelector(new IsNullExpression(new ColumnExpression("principal_id"), -1), "principal_id", ColumnType.IntColumn),
                 new ColumnSelector("schema_id"),
                 new ColumnSelector("base_object_name"),
                 new ColumnSelector("create_date")

@@ -23,7 +23,7 @@ namespace SelsaRen.Common.OfflineMetadata
         new ColumnSelector("t1.action", "permission_type"),
         new ColumnSelector("t1.protecttype", "permission_state"),
         IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "columns", "object_columns", new byte[1],
-          ColumnType.VarBinary)
+          ColumnType.BytesColumn)
       };
 
       // The Left join keeps a permission row even when its uid has no principal. In that case
@@ -87,37 +87,37 @@ namespace SelsaRen.Common.OfflineMetadata
             new SimpleCaseUnaryExpression(
               new ComparisonPredicate(ComparisonOperator.NotEquals,
                 new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"),
-                  new ConstExpression(1), ColumnType.Int32), new ConstExpression(0)),
+                  new ConstExpression(1), ColumnType.IntColumn), new ConstExpression(0)),
               new ConstExpression(1), new ConstExpression(0))), "ignore_duplicate_key",
-          ColumnType.Int32),
+          ColumnType.IntColumn),
         new ColumnSelector(new JoinExpression(JoinDataSource.Left,
             new SimpleCaseUnaryExpression(
               new ComparisonPredicate(ComparisonOperator.NotEquals,
                 new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"),
-                  new ConstExpression(16777216), ColumnType.Int32), new ConstExpression(0)),
-              new ConstExpression(1), new ConstExpression(0))), "no_recompute", ColumnType.Int32),
+                  new ConstExpression(16777216), ColumnType.IntColumn), new ConstExpression(0)),
+              new ConstExpression(1), new ConstExpression(0))), "no_recompute", ColumnType.IntColumn),
         new ColumnSelector("t1.groupid", "file_group_id"),
         new ColumnSelector(new JoinExpression(JoinDataSource.Left,
             new SimpleCaseUnaryExpression(
               new ComparisonPredicate(ComparisonOperator.NotEquals,
                 new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"),
-                  new ConstExpression(0x800), ColumnType.Int32), new ConstExpression(0)),
+                  new ConstExpression(0x800), ColumnType.IntColumn), new ConstExpression(0)),
               new ConstExpression(1), new ConstExpression(0))), "is_pk",
-          ColumnType.Int32),
+          ColumnType.IntColumn),
         new ColumnSelector(new JoinExpression(JoinDataSource.Left,
             new SimpleCaseUnaryExpression(
               new ComparisonPredicate(ComparisonOperator.NotEquals,
                 new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"),
-                  new ConstExpression(0x1000), ColumnType.Int32), new ConstExpression(0)),
+                  new ConstExpression(0x1000), ColumnType.IntColumn), new ConstExpression(0)),
               new ConstExpression(1), new ConstExpression(0))), "is_uk",
-          ColumnType.Int32),
+          ColumnType.IntColumn),
         new ColumnSelector(new JoinExpression(JoinDataSource.Left,
             new SimpleCaseUnaryExpression(
               new ComparisonPredicate(ComparisonOperator.Equals,
                 new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"),
-                  new ConstExpression(0x1800), ColumnType.Int32), new ConstExpression(0)),
+                  new ConstExpression(0x1800), ColumnType.IntColumn), new ConstExpression(0)),
               new ConstExpression(1), new ConstExpression(0))), "is_index",
-          ColumnType.Int32),
+          ColumnType.IntColumn),
         new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "file_group_name", ColumnType.String1)
       };
 
@@ -155,8 +155,8 @@ namespace SelsaRen.Common.OfflineMetadata
         new ColumnSelector("t1.xtype", "system_type_id"),
         new ColumnSelector("t1.xusertype", "user_type_id"),
         IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "prec", "parameter_precision", (short) 0,
-          ColumnType.Int16),
-        IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "scale", "parameter_scale", 0, ColumnType.Int32),
+          ColumnType.ShortColumn),
+        IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "scale", "parameter_scale", 0, ColumnType.IntColumn),
         new ColumnSelector("t1.is_outparam", "is_output"),
         new ColumnSelector("t1.length", "max_length"),
         new ColumnSelector("t1.number", "number"),

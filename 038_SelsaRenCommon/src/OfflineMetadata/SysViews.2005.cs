@@ -25,8 +25,8 @@ namespace SelsaRen.Common.OfflineMetadata
         private OfflineDataTable LoadSysTriggerEvents2008_2012_2014()
         {
             OfflineDataTable sysTriggerEvents = new OfflineDataTable();
-            sysTriggerEvents.Columns.Add(new SimpleDataColumn("type", ColumnType.Int));
-            sysTriggerEvents.Columns.Add(new SimpleDataColumn("type_desc", ColumnType.NVarChar));
+            sysTriggerEvents.Columns.Add(new SimpleDataColumn("type", ColumnType.IntColumn));
+            sysTriggerEvents.Columns.Add(new SimpleDataColumn("type_desc", ColumnType.StringColumn));
 
             string inputStreamName = "SelsaRen.Common.OfflineMetadata.SystemObjects.TriggerEventDescriptions2008";
 
@@ -122,14 +122,14 @@ namespace SelsaRen.Common.OfflineMetadata
             // is_first is bit 0 and is_last is bit 1 of value. For example, value 3 sets both, and
             // value 2 sets only is_last.
             tableSelector.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left
-                , new ConvertExpression(ColumnType.Bit, (new BitwiseBinaryExpression(BitwiseBinaryOperation.And
-                , new ColumnExpression("value"), new ConstExpression(1), ColumnType.Bit))))
-                , "is_first", ColumnType.Bit));
+                , new ConvertExpression(ColumnType.BoolColumn, (new BitwiseBinaryExpression(BitwiseBinaryOperation.And
+                , new ColumnExpression("value"), new ConstExpression(1), ColumnType.BoolColumn))))
+                , "is_first", ColumnType.BoolColumn));
 
             tableSelector.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left
-                , new ConvertExpression(ColumnType.Bit, (new BitwiseBinaryExpression(BitwiseBinaryOperation.And
-                , new ColumnExpression("value"), new ConstExpression(1 << 1), ColumnType.Bit))))
-                , "is_last", ColumnType.Bit));
+                , new ConvertExpression(ColumnType.BoolColumn, (new BitwiseBinaryExpression(BitwiseBinaryOperation.And
+                , new ColumnExpression("value"), new ConstExpression(1 << 1), ColumnType.BoolColumn))))
+                , "is_last", ColumnType.BoolColumn));
 
             #region make join of variables and events descriptions
             // Inner join on type drops any event type that has no description line, so an unlisted
@@ -181,7 +181,7 @@ namespace SelsaRen.Common.OfflineMetadata
             selectors.Add(new ColumnSelector("r.remsvc", "remote_service_name"));
             selectors.Add(new ColumnSelector("r.scid", "service_contract_id"));
             // is_anonymous_on is bit 0 of the binding's status.
-            selectors.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.Bit, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.Bit))), "is_anonymous_on", ColumnType.Bit));
+            selectors.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.BoolColumn, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.BoolColumn))), "is_anonymous_on", ColumnType.BoolColumn));
             JoinConfigurator methodJunc = new JoinConfigurator(JoinType.Left, "id", "depid", "r", "p", selectors);
             // Left join keeps bindings without a matching reference row, so principal_id may be
             // null.
@@ -211,11 +211,11 @@ namespace SelsaRen.Common.OfflineMetadata
             columns.Add(new ColumnSelector("o.intprop", "parent_column_id"));
             columns.Add(new ColumnSelector("d.definition", "definition"));
             //sys.sysobjects
-            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(256), ColumnType.Bit)), "is_disabled", ColumnType.Bit));
-            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(512), ColumnType.Bit)), "is_not_for_replication", ColumnType.Bit));
-            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1024), ColumnType.Bit)), "is_not_trusted", ColumnType.Bit));
-            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(4), ColumnType.Bit)), "is_system_named", ColumnType.Bit));
-            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1048576), ColumnType.Bit)), "uses_database_collation", ColumnType.Bit));
+            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(256), ColumnType.BoolColumn)), "is_disabled", ColumnType.BoolColumn));
+            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(512), ColumnType.BoolColumn)), "is_not_for_replication", ColumnType.BoolColumn));
+            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1024), ColumnType.BoolColumn)), "is_not_trusted", ColumnType.BoolColumn));
+            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(4), ColumnType.BoolColumn)), "is_system_named", ColumnType.BoolColumn));
+            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1048576), ColumnType.BoolColumn)), "uses_database_collation", ColumnType.BoolColumn));
 
             // Inner join: a check constraint with no definition row in sysobjvalues is left out.
             return new JoinEvaluator(tempFilter, ReadSysObjValuesStringDefinition2005(null), new JoinConfigurator(JoinType.Inner, "object_id", "object_id", "o", "d", columns)).GetResult();
@@ -234,7 +234,7 @@ namespace SelsaRen.Common.OfflineMetadata
             columns.Add(new ColumnSelector("o.intprop", "parent_column_id"));
             columns.Add(new ColumnSelector("d.definition", "definition"));
 
-            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(4), ColumnType.Bit)), "is_system_named", ColumnType.Bit));
+            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(4), ColumnType.BoolColumn)), "is_system_named", ColumnType.BoolColumn));
 
             // Inner join: a default with no definition row is left out.
             return new JoinEvaluator(tempFilter, ReadSysObjValuesStringDefinition2005(null), new JoinConfigurator(JoinType.Inner, "object_id", "object_id", "o", "d", columns)).GetResult();
@@ -246,8 +246,8 @@ namespace SelsaRen.Common.OfflineMetadata
             columns[1] = new ColumnSelector("indepid", "message_type_id");
             // Bit 0 and bit 1 are independent, so a message type can be marked as sent by both
             // initiator and target.
-            columns[2] = new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.Bit), "is_sent_by_initiator", ColumnType.Bit);
-            columns[3] = new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(2), ColumnType.Bit), "is_sent_by_target", ColumnType.Bit);
+            columns[2] = new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.BoolColumn), "is_sent_by_initiator", ColumnType.BoolColumn);
+            columns[3] = new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(2), ColumnType.BoolColumn), "is_sent_by_target", ColumnType.BoolColumn);
 
             return new SelectEvaluator(ReadSysMultiObjRefs2005(20), columns).GetResult();
         }

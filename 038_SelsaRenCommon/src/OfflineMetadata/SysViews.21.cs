@@ -141,11 +141,11 @@ namespace SelsaRen.Common.OfflineMetadata
             // Null becomes defaults so these columns are never null. A missing sid becomes a
             // 4-byte zeroed array, a missing owner id becomes 0, and missing names become empty
             // strings.
-            usedColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("sid"), new byte[4]), "sid", ColumnType.Binary));
-            usedColumns.Add(IsNullExpression.CreateColumnSelector("login_name", string.Empty, ColumnType.NVarchar128));
-            usedColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("owning_principal_id"), 0), "owning_principal_id", ColumnType.Int));
-            usedColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("owning_principal_name"), string.Empty), "owning_principal_name", ColumnType.NVarchar128));
-            usedColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("default_schema_name"), string.Empty), "default_schema_name", ColumnType.NVarchar128));
+            usedColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("sid"), new byte[4]), "sid", ColumnType.BytesColumn));
+            usedColumns.Add(IsNullExpression.CreateColumnSelector("login_name", string.Empty, ColumnType.StringColumn));
+            usedColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("owning_principal_id"), 0), "owning_principal_id", ColumnType.IntColumn));
+            usedColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("owning_principal_name"), string.Empty), "owning_principal_name", ColumnType.StringColumn));
+            usedColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("default_schema_name"), string.Empty), "default_schema_name", ColumnType.StringColumn));
             usedColumns.Add(new ColumnSelector("create_date"));
             // These columns are only requested on 2012+ and 2014+ sources. Adding one here without
             // the same change in the second list breaks the union.
@@ -184,26 +184,26 @@ namespace SelsaRen.Common.OfflineMetadata
             usedColumns.Add(new ColumnSelector(
                 new JoinExpression(JoinDataSource.Left, new IsNullExpression(new ColumnExpression("sid"), new byte[4])),
                 "sid",
-                ColumnType.Binary));
+                ColumnType.BytesColumn));
             // For certificate and key users, login_name is the name of the certificate or key
             // matched on sid (the right side), not a server login. It becomes empty when nothing
             // matches.
             usedColumns.Add(new ColumnSelector(
                 new JoinExpression(JoinDataSource.Right, new IsNullExpression(new ColumnExpression("name"), string.Empty)),
                 "login_name",
-                ColumnType.NVarchar128));
+                ColumnType.StringColumn));
             usedColumns.Add(new ColumnSelector(
                 new JoinExpression(JoinDataSource.Left, new IsNullExpression(new ColumnExpression("owning_principal_id"), 0)),
                 "owning_principal_id",
-                ColumnType.Int));
+                ColumnType.IntColumn));
             usedColumns.Add(new ColumnSelector(
                 new JoinExpression(JoinDataSource.Left, new IsNullExpression(new ColumnExpression("owning_principal_name"), string.Empty)),
                 "owning_principal_name",
-                ColumnType.NVarchar128));
+                ColumnType.StringColumn));
             usedColumns.Add(new ColumnSelector(
                 new JoinExpression(JoinDataSource.Left, new IsNullExpression(new ColumnExpression("default_schema_name"), string.Empty)),
                 "default_schema_name",
-                ColumnType.NVarchar128));
+                ColumnType.StringColumn));
             usedColumns.Add(new ColumnSelector("p.create_date", "create_date"));
             // Must mirror the version checks on the first column list. Otherwise the branches
             // differ in width on 2012+ sources.
@@ -259,14 +259,14 @@ namespace SelsaRen.Common.OfflineMetadata
             usedColumns.Add(new ColumnSelector(
                 new JoinExpression(JoinDataSource.Left, new IsNullExpression(new ColumnExpression("assembly_method"), string.Empty)),
                 "assembly_method",
-                ColumnType.NVarchar128));
+                ColumnType.StringColumn));
             usedColumns.Add(new ColumnSelector("am.null_on_null_input", "null_on_null_input"));
             // A null execute_as_principal_id becomes -1 here, unlike owning_principal_id, which
             // defaults to 0. AddPrincipalName2005 sees this substituted value, not the null.
             usedColumns.Add(new ColumnSelector(
                 new JoinExpression(JoinDataSource.Left, new IsNullExpression(new ColumnExpression("execute_as_principal_id"), -1)),
                 "execute_as_principal_id",
-                ColumnType.Int));
+                ColumnType.IntColumn));
             // Left join, so a module whose assembly row is absent still appears, with a null
             // assembly_name.
             usedColumns.Add(new ColumnSelector("a.name", "assembly_name"));

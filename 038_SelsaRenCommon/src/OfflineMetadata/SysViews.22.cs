@@ -9,7 +9,6 @@ using SelsaRen.Common.OfflineMetadata.Helpers;
 using SelsaRen.Common.OfflineMetadata.Internal;
 using SelsaRen.Common.OfflineMetadata.Internal.Enums;
 using SelsaRen.Common.OfflineMetadata.Predicates;
-using SelsaRen.Common.Scripting.Helpers;
 using SelsaRen.Common.Scripting.Types;
 using SelsaRen.Engine;
 
@@ -23,24 +22,24 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns.Add(new ColumnSelector("t.object_id", "trigger_id"));
 			columns.Add(new ColumnSelector("t.parent_id", "parent_id"));
 			columns.Add(new ColumnSelector("t.parent_class", "parent_class"));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.Int, new ColumnExpression("is_disabled"))), "is_disabled", ColumnType.Int));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.IntColumn, new ColumnExpression("is_disabled"))), "is_disabled", ColumnType.IntColumn));
 			columns.Add(new ColumnSelector("t.is_instead_of_trigger", "is_instead_of_trigger"));
 			columns.Add(new ColumnSelector("e.event_type", "type"));
 			columns.Add(new ColumnSelector("e.is_first", "is_first"));
 			columns.Add(new ColumnSelector("e.is_last", "is_last"));
 			// These placeholder columns start at 0 (or "DATABASE") so every trigger row has them.
 			// The loop below only ever raises them to 1 or overwrites the name.
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression("DATABASE")), "parent_qualified_name", ColumnType.VarChar));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_insert_trigger", ColumnType.Int));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_update_trigger", ColumnType.Int));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_delete_trigger", ColumnType.Int));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_first_insert", ColumnType.Int));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_first_update", ColumnType.Int));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_first_delete", ColumnType.Int));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_last_insert", ColumnType.Int));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_last_update", ColumnType.Int));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_last_delete", ColumnType.Int));
-			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_not_for_replication", ColumnType.Int));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression("DATABASE")), "parent_qualified_name", ColumnType.StringColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_insert_trigger", ColumnType.IntColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_update_trigger", ColumnType.IntColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_delete_trigger", ColumnType.IntColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_first_insert", ColumnType.IntColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_first_update", ColumnType.IntColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_first_delete", ColumnType.IntColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_last_insert", ColumnType.IntColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_last_update", ColumnType.IntColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_last_delete", ColumnType.IntColumn));
+			columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_not_for_replication", ColumnType.IntColumn));
 			// The left join keeps a trigger even when it has no event rows, and yields one row per
 			// event otherwise.
 			JoinEvaluator Triggers = new JoinEvaluator(SysTriggers2005, TriggerEvents, new JoinConfigurator(JoinType.Left, "object_id", "trigger_id", "t", "e", columns));
@@ -150,9 +149,9 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns.Add(new ColumnSelector("name", "message_type_name"));
 			// A null principal_id becomes -1 and a null xml_collection_id becomes 0, so the
 			// lookups below always get a non-null key.
-			columns.Add(IsNullExpression.CreateColumnSelector("principal_id", -1, ColumnType.Int));
+			columns.Add(IsNullExpression.CreateColumnSelector("principal_id", -1, ColumnType.IntColumn));
 			columns.Add(new ColumnSelector("validation"));
-			columns.Add(IsNullExpression.CreateColumnSelector("xml_collection_id", 0, ColumnType.Int));
+			columns.Add(IsNullExpression.CreateColumnSelector("xml_collection_id", 0, ColumnType.IntColumn));
 
 			Evaluator messageTypes = new SelectEvaluator(SysMessageTypes2005, columns);
 			messageTypes = AddPrincipalName2005(messageTypes, "principal_id", "principal_name");
@@ -175,7 +174,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns.Add(new ColumnSelector("intprop", "fanout"));
 			// Only bit 0 of status is kept. For example, status 3 gives boundary_value_on_right =
 			// 1 and status 2 gives 0.
-			columns.Add(new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.Bit), "boundary_value_on_right", ColumnType.Bit));
+			columns.Add(new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.BoolColumn), "boundary_value_on_right", ColumnType.BoolColumn));
 			columns.Add(new ColumnSelector("created", "create_date"));
 			columns.Add(new ColumnSelector("modified", "modify_date"));
 			SelectEvaluator select = new SelectEvaluator(waitFor, columns);
@@ -185,13 +184,13 @@ namespace SelsaRen.Common.OfflineMetadata
 		{
 			OfflineDataTable dataTable = new OfflineDataTable();
 			dataTable.Name = "sys.partition_parameters";
-			dataTable.Columns.Add(new SimpleDataColumn("function_id", ColumnType.Int));
-			dataTable.Columns.Add(new SimpleDataColumn("parameter_id", ColumnType.Int));
-			dataTable.Columns.Add(new SimpleDataColumn("system_type_id", ColumnType.TinyInt));
-			dataTable.Columns.Add(new SimpleDataColumn("max_length", ColumnType.SmallInt));
-			dataTable.Columns.Add(new SimpleDataColumn("precision", ColumnType.TinyInt));
-			dataTable.Columns.Add(new SimpleDataColumn("scale", ColumnType.TinyInt));
-			dataTable.Columns.Add(new SimpleDataColumn("collation_name", ColumnType.VarChar));
+			dataTable.Columns.Add(new SimpleDataColumn("function_id", ColumnType.IntColumn));
+			dataTable.Columns.Add(new SimpleDataColumn("parameter_id", ColumnType.IntColumn));
+			dataTable.Columns.Add(new SimpleDataColumn("system_type_id", ColumnType.ByteColumn));
+			dataTable.Columns.Add(new SimpleDataColumn("max_length", ColumnType.ShortColumn));
+			dataTable.Columns.Add(new SimpleDataColumn("precision", ColumnType.ByteColumn));
+			dataTable.Columns.Add(new SimpleDataColumn("scale", ColumnType.ByteColumn));
+			dataTable.Columns.Add(new SimpleDataColumn("collation_name", ColumnType.StringColumn));
 
             // When the source has no systypedsubobjs table, the method returns the empty table
             // with its columns defined.
@@ -279,7 +278,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns.Add(new ColumnSelector("t2.scale", "scale"));
 			// The inner join drops functions that have no parameter rows. A null collation_name
 			// becomes an empty string.
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "collation_name", string.Empty, ColumnType.VarChar));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "collation_name", string.Empty, ColumnType.StringColumn));
 			columns.Add(new ColumnSelector("t1.create_date", "create_date"));
 			JoinEvaluator partitionFunctionsAndParameters = new JoinEvaluator(SysPartitionFunctions2005, SysPartitionParameters2005, new JoinConfigurator(JoinType.Inner, "function_id", "function_id", "t1", "t2", columns));
 
@@ -292,7 +291,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			columns.Add(new ColumnSelector("t1.boundary_value_on_right", "boundary_value_on_right"));
 			columns.Add(new ColumnSelector("t1.parameter_id", "parameter_id"));
 			columns.Add(new ColumnSelector("t1.system_type_id", "system_type_id"));
-			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "system_type_name", string.Empty, ColumnType.VarChar));
+			columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "system_type_name", string.Empty, ColumnType.StringColumn));
 			columns.Add(new ColumnSelector("t1.max_length", "max_length"));
 			columns.Add(new ColumnSelector("t1.precision", "precision"));
 			columns.Add(new ColumnSelector("t1.scale", "scale"));

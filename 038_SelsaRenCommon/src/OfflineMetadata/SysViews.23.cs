@@ -6,7 +6,6 @@ using SelsaRen.Common.OfflineMetadata.Expressions;
 using SelsaRen.Common.OfflineMetadata.Predicates;
 using SelsaRen.Common.OfflineMetadata.Evaluators;
 using SelsaRen.Engine;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.Scripting.Types;
 
 namespace SelsaRen.Common.OfflineMetadata
@@ -349,9 +348,9 @@ namespace SelsaRen.Common.OfflineMetadata
 				new ColumnSelector(new IsNullExpression(
 											new ColumnExpression("data_space_id"),
 											new ArithmeticBinaryExpression(ArithmeticBinaryOperation.Subtraction, new ConstExpression(1),
-												new ArithmeticBinaryExpression(ArithmeticBinaryOperation.Division, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(256), ColumnType.CONST_SQL_INT), new ConstExpression(256)))),
+												new ArithmeticBinaryExpression(ArithmeticBinaryOperation.Division, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(256), ColumnType.IntColumn), new ConstExpression(256)))),
 					 "data_space_id",
-					 ColumnType.CONST_SQL_INT));
+					 ColumnType.IntColumn));
 
 			selectors.Add(new ColumnSelector("ignore_dup_key"));
 			selectors.Add(new ColumnSelector("is_primary_key"));
@@ -384,7 +383,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			selectors.Add(new ColumnSelector("i.is_unique", "is_unique"));
 
 			//e.g. for xml index: convert(int,case when ds.indepid IS NULL then 1 else ds.indepid end)
-			selectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "indepid", "data_space_id", 1, ColumnType.CONST_SQL_INT));
+			selectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "indepid", "data_space_id", 1, ColumnType.IntColumn));
 
 			selectors.Add(new ColumnSelector("i.ignore_dup_key", "ignore_dup_key"));
 			selectors.Add(new ColumnSelector("i.is_primary_key", "is_primary_key"));

@@ -24,29 +24,29 @@ namespace SelsaRen.Common.OfflineMetadata
             OfflineDataTable dt = new OfflineDataTable();
             dt.Columns.AddRange(new[]
             {
-                new SimpleDataColumn("name",ColumnType.NVarchar),
-                new SimpleDataColumn("object_id",ColumnType.Int),
-                new SimpleDataColumn("principal_id",ColumnType.Int),
-                new SimpleDataColumn("schema_id",ColumnType.Int),
-                new SimpleDataColumn("parent_object_id",ColumnType.Int),
-                new SimpleDataColumn("type",ColumnType.NVarchar),
-                new SimpleDataColumn("create_date",ColumnType.DateTime),
-                new SimpleDataColumn("modify_date",ColumnType.DateTime),
-                new SimpleDataColumn("is_published",ColumnType.Bit),
-                new SimpleDataColumn("is_schema_published",ColumnType.Bit),
-                new SimpleDataColumn("start_value",ColumnType.SqlVariant),
-                new SimpleDataColumn("increment",ColumnType.SqlVariant),
-                new SimpleDataColumn("minimum_value",ColumnType.SqlVariant),
-                new SimpleDataColumn("maximum_value",ColumnType.SqlVariant),
-                new SimpleDataColumn("is_cycling",ColumnType.Bit),
-                new SimpleDataColumn("is_cached",ColumnType.Bit),
-                new SimpleDataColumn("cache_size",ColumnType.Int),
-                new SimpleDataColumn("system_type_id",ColumnType.TinyInt),
-                new SimpleDataColumn("user_type_id",ColumnType.Int),
-                new SimpleDataColumn("precision",ColumnType.TinyInt),
-                new SimpleDataColumn("scale",ColumnType.TinyInt),
-                new SimpleDataColumn("current_value",ColumnType.SqlVariant),
-                new SimpleDataColumn("is_exhausted",ColumnType.Bit)
+                new SimpleDataColumn("name",ColumnType.StringColumn),
+                new SimpleDataColumn("object_id",ColumnType.IntColumn),
+                new SimpleDataColumn("principal_id",ColumnType.IntColumn),
+                new SimpleDataColumn("schema_id",ColumnType.IntColumn),
+                new SimpleDataColumn("parent_object_id",ColumnType.IntColumn),
+                new SimpleDataColumn("type",ColumnType.StringColumn),
+                new SimpleDataColumn("create_date",ColumnType.DateTimeColumn),
+                new SimpleDataColumn("modify_date",ColumnType.DateTimeColumn),
+                new SimpleDataColumn("is_published",ColumnType.BoolColumn),
+                new SimpleDataColumn("is_schema_published",ColumnType.BoolColumn),
+                new SimpleDataColumn("start_value",ColumnType.VariantColumn),
+                new SimpleDataColumn("increment",ColumnType.VariantColumn),
+                new SimpleDataColumn("minimum_value",ColumnType.VariantColumn),
+                new SimpleDataColumn("maximum_value",ColumnType.VariantColumn),
+                new SimpleDataColumn("is_cycling",ColumnType.BoolColumn),
+                new SimpleDataColumn("is_cached",ColumnType.BoolColumn),
+                new SimpleDataColumn("cache_size",ColumnType.IntColumn),
+                new SimpleDataColumn("system_type_id",ColumnType.ByteColumn),
+                new SimpleDataColumn("user_type_id",ColumnType.IntColumn),
+                new SimpleDataColumn("precision",ColumnType.ByteColumn),
+                new SimpleDataColumn("scale",ColumnType.ByteColumn),
+                new SimpleDataColumn("current_value",ColumnType.VariantColumn),
+                new SimpleDataColumn("is_exhausted",ColumnType.BoolColumn)
             });
 
             // Only objects of type "SO" are read, so the view holds nothing else.
@@ -379,24 +379,24 @@ namespace SelsaRen.Common.OfflineMetadata
             List<ColumnSelector> finalColumns = new List<ColumnSelector>();
             finalColumns.Add(new ColumnSelector("object_id"));
             // The settings are held as sql_variant and are emitted as text in the final view.
-            finalColumns.Add(new ColumnSelector(new ConvertExpression(ColumnType.NVarchar, new ColumnExpression("start_value")), "start_value", ColumnType.NVarchar));
-            finalColumns.Add(new ColumnSelector(new ConvertExpression(ColumnType.NVarchar, new ColumnExpression("increment")), "increment", ColumnType.NVarchar));
-            finalColumns.Add(new ColumnSelector(new ConvertExpression(ColumnType.NVarchar, new ColumnExpression("minimum_value")), "minimum_value", ColumnType.NVarchar));
-            finalColumns.Add(new ColumnSelector(new ConvertExpression(ColumnType.NVarchar, new ColumnExpression("maximum_value")), "maximum_value", ColumnType.NVarchar));
+            finalColumns.Add(new ColumnSelector(new ConvertExpression(ColumnType.StringColumn, new ColumnExpression("start_value")), "start_value", ColumnType.StringColumn));
+            finalColumns.Add(new ColumnSelector(new ConvertExpression(ColumnType.StringColumn, new ColumnExpression("increment")), "increment", ColumnType.StringColumn));
+            finalColumns.Add(new ColumnSelector(new ConvertExpression(ColumnType.StringColumn, new ColumnExpression("minimum_value")), "minimum_value", ColumnType.StringColumn));
+            finalColumns.Add(new ColumnSelector(new ConvertExpression(ColumnType.StringColumn, new ColumnExpression("maximum_value")), "maximum_value", ColumnType.StringColumn));
             finalColumns.Add(new ColumnSelector("is_cycling"));
             finalColumns.Add(new ColumnSelector("is_cached"));
             // Undoes the NULL stored for a zero cache size, so the final view shows 0.
-            finalColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("cache_size"), 0), "cache_size", ColumnType.Int));
+            finalColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("cache_size"), 0), "cache_size", ColumnType.IntColumn));
             finalColumns.Add(new ColumnSelector("system_type_id"));
             finalColumns.Add(new ColumnSelector("user_type_id"));
             finalColumns.Add(new ColumnSelector("precision"));
             finalColumns.Add(new ColumnSelector("scale"));
-            finalColumns.Add(new ColumnSelector(new ConvertExpression(ColumnType.NVarchar, new ColumnExpression("current_value")), "current_value", ColumnType.NVarchar));
+            finalColumns.Add(new ColumnSelector(new ConvertExpression(ColumnType.StringColumn, new ColumnExpression("current_value")), "current_value", ColumnType.StringColumn));
             finalColumns.Add(new ColumnSelector("is_exhausted"));
             // A type or schema that did not match gives an empty string here instead of NULL.
-            finalColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("system_type_name"), ""), "native_type_name", ColumnType.NVarchar));
-            finalColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("user_type_schema_name"), ""), "user_type_schema_name", ColumnType.NVarchar));
-            finalColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("user_type_name"), ""), "user_type_name", ColumnType.NVarchar));
+            finalColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("system_type_name"), ""), "native_type_name", ColumnType.StringColumn));
+            finalColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("user_type_schema_name"), ""), "user_type_schema_name", ColumnType.StringColumn));
+            finalColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("user_type_name"), ""), "user_type_name", ColumnType.StringColumn));
 
             SelectEvaluator resultEvaluator = new SelectEvaluator(evaluator2Left, finalColumns);
             return resultEvaluator.GetResult();

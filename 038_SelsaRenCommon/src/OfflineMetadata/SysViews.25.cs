@@ -64,7 +64,7 @@ namespace SelsaRen.Common.OfflineMetadata
 					JoinDataSource.Right,
 					"indepid", "lob_data_space_id",
 					0,
-					ColumnType.Int));
+					ColumnType.IntColumn));
 			column_selectors.Add(new ColumnSelector("o.filestream_data_space_id", "filestream_data_space_id"));
 			column_selectors.Add(new ColumnSelector("o.lock_on_bulk_load", "lock_on_bulk_load"));
 			column_selectors.Add(new ColumnSelector("o.uses_ansi_nulls", "uses_ansi_nulls"));
@@ -186,8 +186,8 @@ namespace SelsaRen.Common.OfflineMetadata
 					join2,
 					new ColumnSelector("object_id"),
 					new ColumnSelector(
-						new DelegateExpression(GetFileTableIsEnabled, ColumnType.Bit), "is_enabled",
-						ColumnType.Bit),
+						new DelegateExpression(GetFileTableIsEnabled, ColumnType.BoolColumn), "is_enabled",
+						ColumnType.BoolColumn),
 					new ColumnSelector(
 						new DelegateExpression(GetFileTableDirectoryName, ColumnType.Image), "directory_name",
 						ColumnType.Image),

@@ -25,21 +25,21 @@ namespace SelsaRen.Common.OfflineMetadata
         private OfflineDataTable LoadSysIndexes2000()
         {
             OfflineDataTable dataTable = new OfflineDataTable();
-            dataTable.Columns.Add(new SimpleDataColumn("id", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("status", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("indid", ColumnType.Int16));
-            dataTable.Columns.Add(new SimpleDataColumn("rowcnt", ColumnType.Int64));
-            dataTable.Columns.Add(new SimpleDataColumn("OrigFillFactor", ColumnType.UInt8));
-            dataTable.Columns.Add(new SimpleDataColumn("name", ColumnType.String128));
-            dataTable.Columns.Add(new SimpleDataColumn("groupid", ColumnType.Int16));
+            dataTable.Columns.Add(new SimpleDataColumn("id", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("status", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("indid", ColumnType.ShortColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("rowcnt", ColumnType.LongColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("OrigFillFactor", ColumnType.ByteColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("groupid", ColumnType.ShortColumn));
             // need to add more calculated columns,
             // since it is needed to save this mapping cause it is slow
-            dataTable.Columns.Add(new SimpleDataColumn("is_unique", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_clustered", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_padded", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_hypothetical", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_statistics", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_auto_statistics", ColumnType.Int32));
+            dataTable.Columns.Add(new SimpleDataColumn("is_unique", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_clustered", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_padded", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_hypothetical", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_statistics", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_auto_statistics", ColumnType.IntColumn));
 
             ITable table = OfflineDataReaderHelper.GetTable(m_dataSource, "[dbo].[sysindexes]");
 
@@ -123,39 +123,39 @@ namespace SelsaRen.Common.OfflineMetadata
         private OfflineDataTable LoadSysColumns2000()
         {
             OfflineDataTable dataTable = new OfflineDataTable();
-            dataTable.Columns.Add(new SimpleDataColumn("name", ColumnType.String128));
-            dataTable.Columns.Add(new SimpleDataColumn("id", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("xtype", ColumnType.UInt8));
-            dataTable.Columns.Add(new SimpleDataColumn("typestat", ColumnType.UInt8));
-            dataTable.Columns.Add(new SimpleDataColumn("xusertype", ColumnType.Int16));
-            dataTable.Columns.Add(new SimpleDataColumn("length", ColumnType.Int16));
-            dataTable.Columns.Add(new SimpleDataColumn("xprec", ColumnType.UInt8));
-            dataTable.Columns.Add(new SimpleDataColumn("xscale", ColumnType.UInt8));
-            dataTable.Columns.Add(new SimpleDataColumn("colid", ColumnType.Int16));
-            dataTable.Columns.Add(new SimpleDataColumn("xoffset", ColumnType.Int16));
-            dataTable.Columns.Add(new SimpleDataColumn("bitpos", ColumnType.UInt8));
-            dataTable.Columns.Add(new SimpleDataColumn("reserved", ColumnType.UInt8));
-            dataTable.Columns.Add(new SimpleDataColumn("colstat", ColumnType.Int16));
-            dataTable.Columns.Add(new SimpleDataColumn("cdefault", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("domain", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("number", ColumnType.Int16));
-            dataTable.Columns.Add(new SimpleDataColumn("colorder", ColumnType.Int16));
-            dataTable.Columns.Add(new SimpleDataColumn("offset", ColumnType.Int16));
-            dataTable.Columns.Add(new SimpleDataColumn("language", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("collation_name", ColumnType.String128));
+            dataTable.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("id", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("xtype", ColumnType.ByteColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("typestat", ColumnType.ByteColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("xusertype", ColumnType.ShortColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("length", ColumnType.ShortColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("xprec", ColumnType.ByteColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("xscale", ColumnType.ByteColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("colid", ColumnType.ShortColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("xoffset", ColumnType.ShortColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("bitpos", ColumnType.ByteColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("reserved", ColumnType.ByteColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("colstat", ColumnType.ShortColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("cdefault", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("domain", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("number", ColumnType.ShortColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("colorder", ColumnType.ShortColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("offset", ColumnType.ShortColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("language", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("collation_name", ColumnType.StringColumn));
             // calculated properties
-            dataTable.Columns.Add(new SimpleDataColumn("status", ColumnType.UInt8));
-            dataTable.Columns.Add(new SimpleDataColumn("prec", ColumnType.Int16));
-            dataTable.Columns.Add(new SimpleDataColumn("scale", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_computed", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_outparam", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_nullable", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_identity", ColumnType.UInt8));
-            dataTable.Columns.Add(new SimpleDataColumn("is_identity_not_for_replication", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_rowguid_column", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("is_ansi_padding_on", ColumnType.Int32));
-            dataTable.Columns.Add(new SimpleDataColumn("identity_seed", ColumnType.Decimal));
-            dataTable.Columns.Add(new SimpleDataColumn("identity_increment", ColumnType.Decimal));
+            dataTable.Columns.Add(new SimpleDataColumn("status", ColumnType.ByteColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("prec", ColumnType.ShortColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("scale", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_computed", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_outparam", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_nullable", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_identity", ColumnType.ByteColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_identity_not_for_replication", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_rowguid_column", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("is_ansi_padding_on", ColumnType.IntColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("identity_seed", ColumnType.DecimalColumn));
+            dataTable.Columns.Add(new SimpleDataColumn("identity_increment", ColumnType.DecimalColumn));
 
             ITable table = OfflineDataReaderHelper.GetTable(m_dataSource, "[dbo].[syscolumns]");
 
@@ -390,7 +390,7 @@ namespace SelsaRen.Common.OfflineMetadata
             List<ColumnSelector> columnSelectors = new List<ColumnSelector> {new ColumnSelector("t1.*")};
             // The login name comes from the right side of the join and falls back to an empty
             // string when no login matches the sid.
-            columnSelectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "login_name", string.Empty, ColumnType.String128));
+            columnSelectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "login_name", string.Empty, ColumnType.StringColumn));
             JoinEvaluator joinEval = new JoinEvaluator(where, SysXLogins2000,
                 new JoinConfigurator(JoinType.Left, "sid", "sid", "t1", "t2", columnSelectors));
 
@@ -399,7 +399,7 @@ namespace SelsaRen.Common.OfflineMetadata
                                       new ColumnSelector("t1.uid", "id_of_user"),
                                       new ColumnSelector("t1.name", "name_of_user"),
                                       new ColumnSelector("t1.login_name", "login_name"),
-                                      IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "owner_of_user", "dbo", ColumnType.String128),
+                                      IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "owner_of_user", "dbo", ColumnType.StringColumn),
                                       new ColumnSelector("t1.issqluser", "is_sql_server_user"),
                                       new ColumnSelector("t1.issqlrole", "is_sql_server_role"),
                                       new ColumnSelector("t1.isapprole", "is_sql_server_application_role"),
@@ -431,11 +431,11 @@ namespace SelsaRen.Common.OfflineMetadata
             // owner_id falls back to -1 when uid is null after conversion to Int32.
             columnSelectors.Add(
                 new ColumnSelector(new JoinExpression(JoinDataSource.Left,
-                                                      new IsNullExpression(new ConvertExpression(ColumnType.Int32, new ColumnExpression("uid")), -1)), "owner_id",
-                                   ColumnType.Int32));
+                                                      new IsNullExpression(new ConvertExpression(ColumnType.IntColumn, new ColumnExpression("uid")), -1)), "owner_id",
+                                   ColumnType.IntColumn));
             // An owner with no matching principal is reported as dbo.
             columnSelectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "owner_name", "dbo",
-                                                                          ColumnType.String128));
+                                                                          ColumnType.StringColumn));
             columnSelectors.Add(new ColumnSelector("t1.type", "object_type"));
             // An object is a system object when its name is dtproperties or its status is
             // negative, meaning the top bit is set in the Int32.
@@ -450,7 +450,7 @@ namespace SelsaRen.Common.OfflineMetadata
                                                                                                                   new ConstExpression(0))),
                                                                 new ConstExpression(1), new ConstExpression(0))),
                     "is_system_object",
-                    ColumnType.Int32));
+                    ColumnType.IntColumn));
             // Left join on uid, so objects with no matching principal are still returned.
             return new JoinEvaluator(where, SysDatabasePrincipals,
                 new JoinConfigurator(JoinType.Left, "uid", "uid", "t1", "t2", columnSelectors)).GetResult();

@@ -38,13 +38,13 @@ namespace SelsaRen.Common.OfflineMetadata
                 // finds no row.
                 columnSelectors.Add(new ColumnSelector(new JoinExpression(
                     JoinDataSource.Left, new IsNullExpression(
-                        new ConvertExpression(ColumnType.Int, 
+                        new ConvertExpression(ColumnType.IntColumn, 
                             new ColumnExpression(@"uid")), -1)), 
-                            @"owner_id", ColumnType.Int));
+                            @"owner_id", ColumnType.IntColumn));
                 // If no principal matches, the owner name falls back to dbo.
                 columnSelectors.Add(SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression
                     .CreateJoinColumnSelector(JoinDataSource.Right, @"name", @"owner_name",
-                        @"dbo", ColumnType.SysName));
+                        @"dbo", ColumnType.StringColumn));
                 columnSelectors.Add(new ColumnSelector(@"t1.type", @"object_type"));
             }
 
@@ -66,10 +66,10 @@ namespace SelsaRen.Common.OfflineMetadata
                             new ConstExpression(@"TR"), 
                             new ConstExpression(@"V ")
                         }),
-                        BitwiseBinaryExpression.GetSimpleBitwiseExpression(ColumnType.Int, 
+                        BitwiseBinaryExpression.GetSimpleBitwiseExpression(ColumnType.IntColumn, 
                         @"status", 536870912),
                         new ConstExpression(0))), 
-                    @"is_ansi_nulls_on", ColumnType.Int));
+                    @"is_ansi_nulls_on", ColumnType.IntColumn));
 
                 // QUOTED_IDENTIFIER uses bit 0x40000000 and also covers check constraints and
                 // defaults. That is why this list is longer than the ANSI_NULLS list.
@@ -88,10 +88,10 @@ namespace SelsaRen.Common.OfflineMetadata
                         new ConstExpression(@"C "),
                         new ConstExpression(@"D ")
                     }),
-                    BitwiseBinaryExpression.GetSimpleBitwiseExpression(ColumnType.Int, 
+                    BitwiseBinaryExpression.GetSimpleBitwiseExpression(ColumnType.IntColumn, 
                     @"status", 1073741824), 
                     new ConstExpression(0))), 
-                    @"is_quoted_identifiers_on", ColumnType.Int));
+                    @"is_quoted_identifiers_on", ColumnType.IntColumn));
 
                 columnSelectors.Add(new ColumnSelector(@"t1.crdate", @"object_create_date"));
             }
@@ -112,7 +112,7 @@ namespace SelsaRen.Common.OfflineMetadata
                         new ConstExpression(0))), 
                         new ConstExpression(1), 
                         new ConstExpression(0))), 
-                        @"is_system_object", ColumnType.Int));
+                        @"is_system_object", ColumnType.IntColumn));
             }
             if (!listObject)
             {
@@ -130,10 +130,10 @@ namespace SelsaRen.Common.OfflineMetadata
                         new ComparisonPredicate(ComparisonOperator.Equals, 
                         new BitwiseBinaryExpression(
                         BitwiseBinaryOperation.And, new ColumnExpression(@"status"), 
-                        new ConstExpression(2048), ColumnType.Bit), 
+                        new ConstExpression(2048), ColumnType.BoolColumn), 
                         new ConstExpression(true))),
                         new ConstExpression(1), new ConstExpression(0))),
-                        @"is_trigger_disabled", ColumnType.Int));
+                        @"is_trigger_disabled", ColumnType.IntColumn));
             }
 
             // This is a left join to principals on uid, so objects with no matching principal are
@@ -249,17 +249,17 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector(@"name", @"name_of_type"),
                 new ColumnSelector(@"is_user_defined"),
                 new ColumnSelector(@"xtype", @"native_type_id"),
-                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"owner_name", "", ColumnType.SysName),
-                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"native_type_name", "", ColumnType.SysName),
-                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"prec", @"type_precision", (short)0, ColumnType.SmallInt),
-                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"scale", @"type_scale", (byte)0, ColumnType.TinyInt),
+                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"owner_name", "", ColumnType.StringColumn),
+                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"native_type_name", "", ColumnType.StringColumn),
+                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"prec", @"type_precision", (short)0, ColumnType.ShortColumn),
+                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"scale", @"type_scale", (byte)0, ColumnType.ByteColumn),
                 new ColumnSelector(@"allownulls", @"is_nullable"),
                 new ColumnSelector(@"tdefault", @"bound_default_id"),
                 new ColumnSelector(@"domain", @"bound_rule_id"),
-                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"bound_default_name", "", ColumnType.SysName),
-                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"bound_default_owner_name", "", ColumnType.SysName),
-                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"bound_rule_name", "", ColumnType.SysName),
-                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"bound_rule_owner_name", "", ColumnType.SysName),
+                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"bound_default_name", "", ColumnType.StringColumn),
+                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"bound_default_owner_name", "", ColumnType.StringColumn),
+                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"bound_rule_name", "", ColumnType.StringColumn),
+                SelsaRen.Common.OfflineMetadata.Expressions.IsNullExpression.CreateColumnSelector(@"bound_rule_owner_name", "", ColumnType.StringColumn),
             };
 
             evaluator = new SelectEvaluator(evaluator, selectColumns);
@@ -283,9 +283,9 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector(@"name", @"subobject_name"),
                 new ColumnSelector(@"xtype", @"subobject_type"),
                 new ColumnSelector(@"parent_obj", @"parent._id"),
-                new ColumnSelector(new ConstExpression(string.Empty), @"parent_name", ColumnType.SysName),
-                new ColumnSelector(new ConstExpression(0), @"is_parent_table", ColumnType.Int),
-                new ColumnSelector(new ConstExpression(@"dbo"), @"parent_owner_name", ColumnType.SysName)
+                new ColumnSelector(new ConstExpression(string.Empty), @"parent_name", ColumnType.StringColumn),
+                new ColumnSelector(new ConstExpression(0), @"is_parent_table", ColumnType.IntColumn),
+                new ColumnSelector(new ConstExpression(@"dbo"), @"parent_owner_name", ColumnType.StringColumn)
             };
 
             initialData = new SelectEvaluator(initialData, selectFieldsFor20001Evaluator);
@@ -304,21 +304,21 @@ namespace SelsaRen.Common.OfflineMetadata
                 Name = "systypes",
                 Columns =
                 {
-                    new SimpleDataColumn("name", ColumnType.SysName),//0
-                    new SimpleDataColumn("xtype", ColumnType.TinyInt),//1
-                    new SimpleDataColumn("status", ColumnType.TinyInt),//2
-                    new SimpleDataColumn("xusertype", ColumnType.SmallInt),//3
-                    new SimpleDataColumn("length", ColumnType.SmallInt),//4
-                    new SimpleDataColumn("xprec", ColumnType.TinyInt),//5
-                    new SimpleDataColumn("xscale", ColumnType.TinyInt),//6
-                    new SimpleDataColumn("tdefault", ColumnType.Int),//7
-                    new SimpleDataColumn("domain", ColumnType.Int),//8
-                    new SimpleDataColumn("uid", ColumnType.SmallInt), //9
-                    new SimpleDataColumn("allownulls", ColumnType.Bit),//10
-                    new SimpleDataColumn("is_user_defined", ColumnType.Int),//11
-                    new SimpleDataColumn("prec", ColumnType.SmallInt), //12
-                    new SimpleDataColumn("scale", ColumnType.TinyInt) ,//13
-                    new SimpleDataColumn("collation_name", ColumnType.SysName)//14
+                    new SimpleDataColumn("name", ColumnType.StringColumn),//0
+                    new SimpleDataColumn("xtype", ColumnType.ByteColumn),//1
+                    new SimpleDataColumn("status", ColumnType.ByteColumn),//2
+                    new SimpleDataColumn("xusertype", ColumnType.ShortColumn),//3
+                    new SimpleDataColumn("length", ColumnType.ShortColumn),//4
+                    new SimpleDataColumn("xprec", ColumnType.ByteColumn),//5
+                    new SimpleDataColumn("xscale", ColumnType.ByteColumn),//6
+                    new SimpleDataColumn("tdefault", ColumnType.IntColumn),//7
+                    new SimpleDataColumn("domain", ColumnType.IntColumn),//8
+                    new SimpleDataColumn("uid", ColumnType.ShortColumn), //9
+                    new SimpleDataColumn("allownulls", ColumnType.BoolColumn),//10
+                    new SimpleDataColumn("is_user_defined", ColumnType.IntColumn),//11
+                    new SimpleDataColumn("prec", ColumnType.ShortColumn), //12
+                    new SimpleDataColumn("scale", ColumnType.ByteColumn) ,//13
+                    new SimpleDataColumn("collation_name", ColumnType.StringColumn)//14
                 }
             };
 

@@ -28,20 +28,20 @@ namespace SelsaRen.Common.OfflineMetadata
 
             #region Columns schema
 
-            table.Columns.Add(new SimpleDataColumn("name", ColumnType.NSysName));
-            table.Columns.Add(new SimpleDataColumn("id", ColumnType.NInt));
-            table.Columns.Add(new SimpleDataColumn("xtype", ColumnType.NSysName));
-            table.Columns.Add(new SimpleDataColumn("uid", ColumnType.NSmallInt));
-            table.Columns.Add(new SimpleDataColumn("info", ColumnType.NSmallInt));
-            table.Columns.Add(new SimpleDataColumn("status", ColumnType.NInt));
-            table.Columns.Add(new SimpleDataColumn("base_schema_ver", ColumnType.NInt));
-            table.Columns.Add(new SimpleDataColumn("replinfo", ColumnType.NInt));
-            table.Columns.Add(new SimpleDataColumn("parent_obj", ColumnType.NInt));
+            table.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            table.Columns.Add(new SimpleDataColumn("id", ColumnType.IntColumn));
+            table.Columns.Add(new SimpleDataColumn("xtype", ColumnType.StringColumn));
+            table.Columns.Add(new SimpleDataColumn("uid", ColumnType.ShortColumn));
+            table.Columns.Add(new SimpleDataColumn("info", ColumnType.ShortColumn));
+            table.Columns.Add(new SimpleDataColumn("status", ColumnType.IntColumn));
+            table.Columns.Add(new SimpleDataColumn("base_schema_ver", ColumnType.IntColumn));
+            table.Columns.Add(new SimpleDataColumn("replinfo", ColumnType.IntColumn));
+            table.Columns.Add(new SimpleDataColumn("parent_obj", ColumnType.IntColumn));
             table.Columns.Add(new SimpleDataColumn("crdate", ColumnType.NDateTime));
-            table.Columns.Add(new SimpleDataColumn("ftcatid", ColumnType.NSmallInt));
+            table.Columns.Add(new SimpleDataColumn("ftcatid", ColumnType.ShortColumn));
             // "type" has no source column and is derived from xtype when that field is read. This
             // keeps a two-letter code for every row.
-            table.Columns.Add(new SimpleDataColumn("type", ColumnType.NSysName));
+            table.Columns.Add(new SimpleDataColumn("type", ColumnType.StringColumn));
 
             #endregion
 
@@ -209,7 +209,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             List<ColumnSelector> selectors = new List<ColumnSelector>();
             selectors.Add(new ColumnSelector(@"t1.*"));
-            selectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, @"name", @"user_type_name", string.Empty, ColumnType.NSysName));
+            selectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, @"name", @"user_type_name", string.Empty, ColumnType.StringColumn));
 
             // Both type lookups are left joins, so a column with no matching systypes row is kept.
             // Its type name then becomes an empty string.
@@ -220,7 +220,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             selectors = new List<ColumnSelector>();
             selectors.Add(new ColumnSelector(@"t1.*"));
-            selectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, @"name", @"native_type_name", string.Empty, ColumnType.NSysName));
+            selectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, @"name", @"native_type_name", string.Empty, ColumnType.StringColumn));
 
             // The first join matched xusertype to get the declared (possibly user-defined) type
             // name. This one matches xtype to get the native base type behind it.
@@ -284,30 +284,30 @@ namespace SelsaRen.Common.OfflineMetadata
             selectors.Add(new ColumnSelector(@"colorder", @"column_order"));
             selectors.Add(new ColumnSelector(@"name", @"column_name"));
             selectors.Add(new ColumnSelector(@"xusertype", @"type_id"));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"user_type_name", string.Empty, ColumnType.NSysName));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"user_type_name", string.Empty, ColumnType.StringColumn));
             // has_uddt is 0 when xtype equals xusertype, meaning the declared type is native, and
             // 1 otherwise. For example, a column with xtype 167 and xusertype 257 gives 1.
-            selectors.Add(new ColumnSelector(new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression(@"xtype"), new ColumnExpression(@"xusertype")), new ConstExpression(0), new ConstExpression(1)), @"has_uddt", ColumnType.NInt));
+            selectors.Add(new ColumnSelector(new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression(@"xtype"), new ColumnExpression(@"xusertype")), new ConstExpression(0), new ConstExpression(1)), @"has_uddt", ColumnType.IntColumn));
             selectors.Add(new ColumnSelector(@"xtype", @"native_type_id"));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"native_type_name", string.Empty, ColumnType.NSysName));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"collation_name", @"column_collation", string.Empty, ColumnType.NSysName));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"native_type_name", string.Empty, ColumnType.StringColumn));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"collation_name", @"column_collation", string.Empty, ColumnType.StringColumn));
             // Nulls are replaced with typed defaults so the output never carries nulls in these
             // columns. Precision becomes a short 0 and scale an int 0, each matching its declared
             // column type.
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"prec", @"column_precision", (short)0, ColumnType.NSmallInt));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"scale", @"column_scale", 0, ColumnType.NInt));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"prec", @"column_precision", (short)0, ColumnType.ShortColumn));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"scale", @"column_scale", 0, ColumnType.IntColumn));
             selectors.Add(new ColumnSelector(@"length", @"column_length"));
             selectors.Add(new ColumnSelector(@"is_nullable"));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"text", @"computed_text_part", string.Empty, ColumnType.NSysName));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"text", @"computed_text_part", string.Empty, ColumnType.StringColumn));
             selectors.Add(new ColumnSelector(@"is_identity"));
             selectors.Add(new ColumnSelector(@"is_identity_not_for_replication"));
             selectors.Add(new ColumnSelector(@"is_rowguid_column"));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"cdefault", @"bound_default_id", 0, ColumnType.NInt));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"domain", @"bound_rule_id", 0, ColumnType.NInt));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"bound_default_name", string.Empty, ColumnType.NSysName));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"bound_default_owner_name", string.Empty, ColumnType.NSysName));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"bound_rule_name", string.Empty, ColumnType.NSysName));
-            selectors.Add(IsNullExpression.CreateColumnSelector(@"bound_rule_owner_name", string.Empty, ColumnType.NSysName));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"cdefault", @"bound_default_id", 0, ColumnType.IntColumn));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"domain", @"bound_rule_id", 0, ColumnType.IntColumn));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"bound_default_name", string.Empty, ColumnType.StringColumn));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"bound_default_owner_name", string.Empty, ColumnType.StringColumn));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"bound_rule_name", string.Empty, ColumnType.StringColumn));
+            selectors.Add(IsNullExpression.CreateColumnSelector(@"bound_rule_owner_name", string.Empty, ColumnType.StringColumn));
             selectors.Add(new ColumnSelector(@"is_ansi_padding_on"));
 
             Evaluator evalResult = new SelectEvaluator(evalJoinWithModules, selectors);
@@ -344,7 +344,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			{
 			    new ColumnSelector(@"ftcatid", @"fulltext_catalog_id"),
 				new ColumnSelector(@"name", @"fulltext_catalog_name"),
-                IsNullExpression.CreateColumnSelector(@"path", @"fulltext_catalog_path", string.Empty, ColumnType.NSysName),
+                IsNullExpression.CreateColumnSelector(@"path", @"fulltext_catalog_path", string.Empty, ColumnType.StringColumn),
                 new ColumnSelector(@"status", @"fulltext_catalog_status")
 			};
 

@@ -37,11 +37,11 @@ namespace SelsaRen.Common.OfflineMetadata
             var joinEvaluatorPredicates = new List<ColumnSelector>();
             joinEvaluatorPredicates.Add(new ColumnSelector("t1.id", "view_id"));
             joinEvaluatorPredicates.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Right,
-                new IsNullExpression(new ConvertExpression(ColumnType.Int,new ColumnExpression("rowcnt")), 0)), "view_rows", ColumnType.Int));
-            joinEvaluatorPredicates.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "groupid", "file_group_id", 0, ColumnType.Int));
+                new IsNullExpression(new ConvertExpression(ColumnType.IntColumn,new ColumnExpression("rowcnt")), 0)), "view_rows", ColumnType.IntColumn));
+            joinEvaluatorPredicates.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "groupid", "file_group_id", 0, ColumnType.IntColumn));
             // file_group_name is always an empty string; only the group id is recovered from
             // sysindexes.
-            joinEvaluatorPredicates.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "file_group_name", ColumnType.NVarChar));
+            joinEvaluatorPredicates.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "file_group_name", ColumnType.StringColumn));
             return new JoinEvaluator(sysObjectsEvaluator, sysIndexesEvaluator, new JoinConfigurator(JoinType.Inner, "id", "id", "t1", "t2", joinEvaluatorPredicates)).GetResult();        
         
         }
@@ -58,19 +58,19 @@ namespace SelsaRen.Common.OfflineMetadata
             var selectPredicates = new List<ColumnSelector>();
             selectPredicates.Add(new ColumnSelector("id","trigger_id"));
             selectPredicates.Add(new ColumnSelector("parent_obj", "parent_id"));
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 1024, "is_insert_trigger", ColumnType.Int));
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 512, "is_update_trigger", ColumnType.Int));
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 256, "is_delete_trigger", ColumnType.Int));
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 2048, "is_disabled", ColumnType.Int));
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 8192, "is_instead_of_trigger", ColumnType.Int));
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x4000, "is_first_delete", ColumnType.Int));
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x40000, "is_first_insert", ColumnType.Int));
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x10000, "is_first_update", ColumnType.Int));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 1024, "is_insert_trigger", ColumnType.IntColumn));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 512, "is_update_trigger", ColumnType.IntColumn));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 256, "is_delete_trigger", ColumnType.IntColumn));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 2048, "is_disabled", ColumnType.IntColumn));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 8192, "is_instead_of_trigger", ColumnType.IntColumn));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x4000, "is_first_delete", ColumnType.IntColumn));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x40000, "is_first_insert", ColumnType.IntColumn));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x10000, "is_first_update", ColumnType.IntColumn));
             // Bits 0x4000 through 0x80000 of status become the first/last firing-order flags, one
             // per action; each flag is its own mask, so several can be set on one trigger row.
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x8000, "is_last_delete", ColumnType.Int));
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x80000, "is_last_insert", ColumnType.Int));
-            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x20000, "is_last_update", ColumnType.Int));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x8000, "is_last_delete", ColumnType.IntColumn));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x80000, "is_last_insert", ColumnType.IntColumn));
+            selectPredicates.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpression("status", 0x20000, "is_last_update", ColumnType.IntColumn));
 
             return new SelectEvaluator(sysObjectsEvaluator, selectPredicates).GetResult();
 
@@ -87,7 +87,7 @@ namespace SelsaRen.Common.OfflineMetadata
             sysObjectsPredicates.Add(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("is_statistics"), new ConstExpression(0)));
             // Bit 0x02000000 of status is tested as a BigInt. An index qualifies only when that
             // bit is set and it is not a statistics entry.
-            sysObjectsPredicates.Add(new ComparisonPredicate(ComparisonOperator.Greater, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(0x02000000), ColumnType.BigInt), new ConstExpression(0)));
+            sysObjectsPredicates.Add(new ComparisonPredicate(ComparisonOperator.Greater, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(0x02000000), ColumnType.LongColumn), new ConstExpression(0)));
             Evaluator sysObjectsEvaluator = new WhereEvaluator(SysIndexes, new LogicalBinaryOperator(LogicalOperation.And, sysObjectsPredicates));
 
             var joinColumns = new List<ColumnSelector>();
@@ -95,7 +95,7 @@ namespace SelsaRen.Common.OfflineMetadata
             joinColumns.Add(new ColumnSelector("t2.indid", "unique_index_id"));
             joinColumns.Add(new ColumnSelector("t1.ftcatid", "fulltext_catalog_id"));
             joinColumns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)),
-                "fulltext_catalog_name", ColumnType.NVarChar));
+                "fulltext_catalog_name", ColumnType.StringColumn));
 
             sysObjectsEvaluator = new JoinEvaluator(SysObjects, sysObjectsEvaluator,
                 new JoinConfigurator(JoinType.Inner, "id", "id", "t1", "t2", joinColumns));
@@ -116,18 +116,18 @@ namespace SelsaRen.Common.OfflineMetadata
             syscObjectsPredicates.Add(new InPredicate(new ColumnExpression("xtype"), new Expression[] { new ConstExpression("C "), new ConstExpression("F "), new ConstExpression("PK"), new ConstExpression("UK"), new ConstExpression("D ") }));
             // Rows whose status has bit 64 set are dropped, so only rows with status & 64 == 0
             // count as constraints here.
-            syscObjectsPredicates.Add(new ComparisonPredicate(ComparisonOperator.Equals, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(64), ColumnType.Int), new ConstExpression(0)));
+            syscObjectsPredicates.Add(new ComparisonPredicate(ComparisonOperator.Equals, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(64), ColumnType.IntColumn), new ConstExpression(0)));
             Evaluator sysObjectsEvaluator = new WhereEvaluator(SysObjects, new LogicalBinaryOperator(LogicalOperation.And, syscObjectsPredicates));
 
             var selectPredicates = new List<ColumnSelector>();
             selectPredicates.Add(new ColumnSelector("id", "constid"));
             selectPredicates.Add(new ColumnSelector("parent_obj", "id"));
             selectPredicates.Add(new ColumnSelector("info", "colid"));
-            selectPredicates.Add(new ColumnSelector(new ConstExpression((byte)0), "spare1", ColumnType.TinyInt));
+            selectPredicates.Add(new ColumnSelector(new ConstExpression((byte)0), "spare1", ColumnType.ByteColumn));
             // Every constraint row gets the same actions value of 0x1000 and an error of 0;
             // neither is read from sysobjects.
-            selectPredicates.Add(new ColumnSelector(new ConstExpression(0x1000), "actions", ColumnType.Int));
-            selectPredicates.Add(new ColumnSelector(new ConstExpression(0), "error", ColumnType.Int));
+            selectPredicates.Add(new ColumnSelector(new ConstExpression(0x1000), "actions", ColumnType.IntColumn));
+            selectPredicates.Add(new ColumnSelector(new ConstExpression(0), "error", ColumnType.IntColumn));
 
             return new SelectEvaluator(sysObjectsEvaluator, selectPredicates).GetResult();
         }
@@ -150,11 +150,11 @@ namespace SelsaRen.Common.OfflineMetadata
             joinColumns.Add(new ColumnSelector("t1.parent_obj", "parent_table_id"));
             // A null info becomes 0 as a smallint, so a table-level check reports parent_column_id
             // 0.
-            joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "info", "parent_column_id", (short)0, ColumnType.SmallInt));
+            joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "info", "parent_column_id", (short)0, ColumnType.ShortColumn));
             joinColumns.Add(new ColumnSelector("t2.text","definition"));
-            joinColumns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Left, "status", 256, "is_disabled", ColumnType.Int));
-            joinColumns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Left, "status", 1024, "is_not_for_replication", ColumnType.Int));
-            joinColumns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Left, "status", 2048, "is_not_trusted", ColumnType.Int));
+            joinColumns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Left, "status", 256, "is_disabled", ColumnType.IntColumn));
+            joinColumns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Left, "status", 1024, "is_not_for_replication", ColumnType.IntColumn));
+            joinColumns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Left, "status", 2048, "is_not_trusted", ColumnType.IntColumn));
 
             return new JoinEvaluator(sysObjectsEvaluator, joinEvaluator, new JoinConfigurator(JoinType.Inner, "id", "id", "t1", "t2",
                 joinColumns)).GetResult();
@@ -173,7 +173,7 @@ namespace SelsaRen.Common.OfflineMetadata
             joinColumns.Add(new ColumnSelector("t1.id", "default_constraint_id"));
             joinColumns.Add(new ColumnSelector("t1.name", "default_constraint_name"));
             joinColumns.Add(new ColumnSelector("t1.parent_obj", "parent_table_id"));
-            joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "colid", "parent_column_id", (short)0, ColumnType.SmallInt));
+            joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "colid", "parent_column_id", (short)0, ColumnType.ShortColumn));
 
             // The left join on sysobjects id = syscolumns.cdefault keeps a default even when no
             // column references it, and its parent_column_id then falls back to 0. If two columns

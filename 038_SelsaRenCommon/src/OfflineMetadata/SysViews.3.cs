@@ -476,21 +476,21 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             var t = new OfflineDataTable();
 
-            t.Columns.Add(new SimpleDataColumn("file_id", ColumnType.Int));
-            t.Columns.Add(new SimpleDataColumn("type", ColumnType.TinyInt));
-            t.Columns.Add(new SimpleDataColumn("data_space_id", ColumnType.Int));
+            t.Columns.Add(new SimpleDataColumn("file_id", ColumnType.IntColumn));
+            t.Columns.Add(new SimpleDataColumn("type", ColumnType.ByteColumn));
+            t.Columns.Add(new SimpleDataColumn("data_space_id", ColumnType.IntColumn));
             t.Columns.Add(new SimpleDataColumn("name", ColumnType.Char));
             t.Columns.Add(new SimpleDataColumn("physical_name", ColumnType.Char));
-            t.Columns.Add(new SimpleDataColumn("state", ColumnType.TinyInt));
-            t.Columns.Add(new SimpleDataColumn("size", ColumnType.Int));
-            t.Columns.Add(new SimpleDataColumn("max_size", ColumnType.Int));
-            t.Columns.Add(new SimpleDataColumn("growth", ColumnType.Int));
+            t.Columns.Add(new SimpleDataColumn("state", ColumnType.ByteColumn));
+            t.Columns.Add(new SimpleDataColumn("size", ColumnType.IntColumn));
+            t.Columns.Add(new SimpleDataColumn("max_size", ColumnType.IntColumn));
+            t.Columns.Add(new SimpleDataColumn("growth", ColumnType.IntColumn));
 
-            t.Columns.Add(new SimpleDataColumn("is_media_read_only", ColumnType.Bit));
-            t.Columns.Add(new SimpleDataColumn("is_read_only", ColumnType.Bit));
-            t.Columns.Add(new SimpleDataColumn("is_sparse", ColumnType.Bit));
-            t.Columns.Add(new SimpleDataColumn("is_percent_growth", ColumnType.Bit));
-            t.Columns.Add(new SimpleDataColumn("is_name_reserved", ColumnType.Bit));
+            t.Columns.Add(new SimpleDataColumn("is_media_read_only", ColumnType.BoolColumn));
+            t.Columns.Add(new SimpleDataColumn("is_read_only", ColumnType.BoolColumn));
+            t.Columns.Add(new SimpleDataColumn("is_sparse", ColumnType.BoolColumn));
+            t.Columns.Add(new SimpleDataColumn("is_percent_growth", ColumnType.BoolColumn));
+            t.Columns.Add(new SimpleDataColumn("is_name_reserved", ColumnType.BoolColumn));
 
             // The result of GetTable is checked for null before any reader is opened.
             var ti = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysdbfiles]");

@@ -10,7 +10,6 @@ using SelsaRen.Common.OfflineMetadata.Helpers;
 using SelsaRen.Common.OfflineMetadata.Internal;
 using SelsaRen.Common.OfflineMetadata.Internal.Enums;
 using SelsaRen.Common.OfflineMetadata.Predicates;
-using SelsaRen.Common.Scripting.Extensions;
 using SelsaRen.Common.Scripting.Types;
 using Evaluator = SelsaRen.Common.OfflineMetadata.Evaluators.Evaluator;
 
@@ -28,45 +27,45 @@ namespace SelsaRen.Common.OfflineMetadata
         private OfflineDataTable LoadSysReferences2000()
         {
             OfflineDataTable sysreferences = new OfflineDataTable();
-            sysreferences.Columns.Add(new SimpleDataColumn("constid", ColumnType.Int));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkeyid", ColumnType.Int));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkeyid", ColumnType.Int));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkeyindid", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("keycnt", ColumnType.Int));
-            sysreferences.Columns.Add(new SimpleDataColumn("forkeys", ColumnType.VarBinary));
-            sysreferences.Columns.Add(new SimpleDataColumn("refkeys", ColumnType.VarBinary));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey1", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey2", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey3", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey4", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey5", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey6", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey7", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey8", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey9", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey10", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey11", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey12", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey13", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey14", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey15", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("fkey16", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey1", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey2", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey3", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey4", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey5", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey6", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey7", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey8", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey9", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey10", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey11", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey12", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey13", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey14", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey15", ColumnType.SmallInt));
-            sysreferences.Columns.Add(new SimpleDataColumn("rkey16", ColumnType.SmallInt));
+            sysreferences.Columns.Add(new SimpleDataColumn("constid", ColumnType.IntColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkeyid", ColumnType.IntColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkeyid", ColumnType.IntColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkeyindid", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("keycnt", ColumnType.IntColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("forkeys", ColumnType.BytesColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("refkeys", ColumnType.BytesColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey1", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey2", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey3", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey4", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey5", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey6", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey7", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey8", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey9", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey10", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey11", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey12", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey13", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey14", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey15", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("fkey16", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey1", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey2", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey3", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey4", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey5", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey6", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey7", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey8", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey9", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey10", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey11", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey12", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey13", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey14", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey15", ColumnType.ShortColumn));
+            sysreferences.Columns.Add(new SimpleDataColumn("rkey16", ColumnType.ShortColumn));
 
             var dataTable = m_dataSource.GetTable("[dbo].[sysreferences]");
             // When the source has no sysreferences table, an empty table with the full schema is
@@ -174,11 +173,11 @@ namespace SelsaRen.Common.OfflineMetadata
             columns.Add(new ColumnSelector("t1.rkeyindid", "referenced_key_id"));
             // Each flag column is the status word masked with a single bit, taken from the
             // right-hand (sysobjects) source.
-            columns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x00400, "is_not_for_replication", ColumnType.Int));
-            columns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x00800, "is_not_trusted", ColumnType.Int));
-            columns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x01000, "is_delete_cascade", ColumnType.Int));
-            columns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x02000, "is_update_cascade", ColumnType.Int));
-            columns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x000100, "is_disabled ", ColumnType.Int));
+            columns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x00400, "is_not_for_replication", ColumnType.IntColumn));
+            columns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x00800, "is_not_trusted", ColumnType.IntColumn));
+            columns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x01000, "is_delete_cascade", ColumnType.IntColumn));
+            columns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x02000, "is_update_cascade", ColumnType.IntColumn));
+            columns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x000100, "is_disabled ", ColumnType.IntColumn));
             // Sixteen referencing and sixteen referenced column ids are always emitted. Unused
             // slots carry the 0 placed there when the blobs were unpacked.
             for (var i = 1; i <= 16; i++)
@@ -204,18 +203,18 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             var objMan = new WhereEvaluator(SysColumns,
                 new ComparisonPredicate(ComparisonOperator.NotEquals,
-                    new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("colstat"), new ConstExpression(16), ColumnType.Int),
+                    new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("colstat"), new ConstExpression(16), ColumnType.IntColumn),
                     new ConstExpression(0)));
             var blobMan = new WhereEvaluator(SysColumns,
                 new ComparisonPredicate(ComparisonOperator.NotEquals,
-                    new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("colstat"), new ConstExpression(64), ColumnType.Int),
+                    new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("colstat"), new ConstExpression(64), ColumnType.IntColumn),
                     new ConstExpression(0)));
             var columns = new List<ColumnSelector>();
             columns.Add(new ColumnSelector("t1.id", "object_id"));
             columns.Add(new ColumnSelector("t1.colid", "column_id"));
             // When no row with bit 64 set exists for the object, type_column_id becomes -1 rather
             // than null.
-            columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "colid", "type_column_id", (short)-1, ColumnType.SmallInt));
+            columns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "colid", "type_column_id", (short)-1, ColumnType.ShortColumn));
             columns.Add(new ColumnSelector("t1.language", "language_id"));
             // The join is on object id only, so an object with several bit-64 columns produces one
             // output row for each pairing.
@@ -293,10 +292,10 @@ namespace SelsaRen.Common.OfflineMetadata
                 new List<Predicate>
                 {
                     new ComparisonPredicate(ComparisonOperator.Equals,
-                        new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(0x800000), ColumnType.Int),
+                        new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(0x800000), ColumnType.IntColumn),
                         new ConstExpression(0)),
                     new ComparisonPredicate(ComparisonOperator.NotEquals,
-                        new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(0x40), ColumnType.Int),
+                        new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(0x40), ColumnType.IntColumn),
                         new ConstExpression(0))
                 }));
 
@@ -307,7 +306,7 @@ namespace SelsaRen.Common.OfflineMetadata
             objDef.Add(new ColumnSelector("t2.name", "stat_name"));
             // no_recompute is the index status masked with bit 0x1000000. It is nonzero when the
             // bit is set, not a 0/1 value.
-            objDef.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x1000000, "no_recompute", ColumnType.Int));
+            objDef.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Right, "status", 0x1000000, "no_recompute", ColumnType.IntColumn));
 
             var joinPlan = new JoinEvaluator(SysObjects, indexPlan, new JoinConfigurator(JoinType.Inner, "id", "id", "t1", "t2", objDef));
 

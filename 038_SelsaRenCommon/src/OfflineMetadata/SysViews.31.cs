@@ -246,7 +246,7 @@ namespace SelsaRen.Common.OfflineMetadata
             // The parent name falls back to an empty NVarChar string when the left join finds no
             // matching parent.
             listColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name",
-                columnName, string.Empty, ColumnType.NVarChar));
+                columnName, string.Empty, ColumnType.StringColumn));
             // The parent's schema_id is carried under a temporary name so the second join can find
             // the schema; it is left out of the final projection.
             listColumns.Add(new ColumnSelector("t2.schema_id", "internal_schema_id"));
@@ -275,7 +275,7 @@ namespace SelsaRen.Common.OfflineMetadata
             if (firstSchemaName)
             {
                 listColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name",
-                    columnSchemaName, string.Empty, ColumnType.NVarChar));
+                    columnSchemaName, string.Empty, ColumnType.StringColumn));
                 listColumns.Add(new ColumnSelector(string.Format(CultureInfo.InvariantCulture, "t1.{0}",
                     columnName), columnName));
             }
@@ -284,7 +284,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 listColumns.Add(new ColumnSelector(string.Format(CultureInfo.InvariantCulture, "t1.{0}",
                     columnName), columnName));
                 listColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name",
-                    columnSchemaName, string.Empty, ColumnType.NVarChar));
+                    columnSchemaName, string.Empty, ColumnType.StringColumn));
             }
 
             // Second left join maps internal_schema_id to the schema name; when it does not match,

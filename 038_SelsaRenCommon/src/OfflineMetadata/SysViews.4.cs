@@ -22,20 +22,20 @@ namespace SelsaRen.Common.OfflineMetadata
             // Builds the column layout first, so an empty table with the full schema is still
             // returned when the source has no [sys].[sysprufiles] table.
             OfflineDataTable result = new OfflineDataTable();
-            result.Columns.Add(new SimpleDataColumn("file_id", ColumnType.Integer));
-            result.Columns.Add(new SimpleDataColumn("type", ColumnType.TinyInt));
-            result.Columns.Add(new SimpleDataColumn("data_space_id", ColumnType.Integer));
-            result.Columns.Add(new SimpleDataColumn("name", ColumnType.SysName));
-            result.Columns.Add(new SimpleDataColumn("physical_name", ColumnType.SysName));
-            result.Columns.Add(new SimpleDataColumn("state", ColumnType.TinyInt));
-            result.Columns.Add(new SimpleDataColumn("size", ColumnType.Integer));
-            result.Columns.Add(new SimpleDataColumn("max_size", ColumnType.Integer));
-            result.Columns.Add(new SimpleDataColumn("growth", ColumnType.Integer));
-            result.Columns.Add(new SimpleDataColumn("is_media_read_only", ColumnType.Bit));
-            result.Columns.Add(new SimpleDataColumn("is_read_only", ColumnType.Bit));
-            result.Columns.Add(new SimpleDataColumn("is_sparse", ColumnType.Bit));
-            result.Columns.Add(new SimpleDataColumn("is_percent_growth", ColumnType.Bit));
-            result.Columns.Add(new SimpleDataColumn("is_name_reserved", ColumnType.Bit));
+            result.Columns.Add(new SimpleDataColumn("file_id", ColumnType.IntColumn));
+            result.Columns.Add(new SimpleDataColumn("type", ColumnType.ByteColumn));
+            result.Columns.Add(new SimpleDataColumn("data_space_id", ColumnType.IntColumn));
+            result.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            result.Columns.Add(new SimpleDataColumn("physical_name", ColumnType.StringColumn));
+            result.Columns.Add(new SimpleDataColumn("state", ColumnType.ByteColumn));
+            result.Columns.Add(new SimpleDataColumn("size", ColumnType.IntColumn));
+            result.Columns.Add(new SimpleDataColumn("max_size", ColumnType.IntColumn));
+            result.Columns.Add(new SimpleDataColumn("growth", ColumnType.IntColumn));
+            result.Columns.Add(new SimpleDataColumn("is_media_read_only", ColumnType.BoolColumn));
+            result.Columns.Add(new SimpleDataColumn("is_read_only", ColumnType.BoolColumn));
+            result.Columns.Add(new SimpleDataColumn("is_sparse", ColumnType.BoolColumn));
+            result.Columns.Add(new SimpleDataColumn("is_percent_growth", ColumnType.BoolColumn));
+            result.Columns.Add(new SimpleDataColumn("is_name_reserved", ColumnType.BoolColumn));
 
             var table = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysprufiles]");
             if (table != null)
@@ -161,8 +161,8 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector("id", "data_space_id"),
                 new ColumnSelector("type"),
                 new ColumnSelector(
-                    new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.Bit),
-                    "is_default", ColumnType.Bit)
+                    new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.BoolColumn),
+                    "is_default", ColumnType.BoolColumn)
             };
 
             var selectEvaluator = new SelectEvaluator(evaluator, columns);
@@ -212,11 +212,11 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector("id", "data_space_id"),
                 new ColumnSelector("type"),
                 new ColumnSelector(
-                    new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.Bit),
-                    "is_default", ColumnType.Bit),
+                    new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.BoolColumn),
+                    "is_default", ColumnType.BoolColumn),
                 new ColumnSelector(
-                    new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(2), ColumnType.Bit),
-                    "is_read_only", ColumnType.Bit)
+                    new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(2), ColumnType.BoolColumn),
+                    "is_read_only", ColumnType.BoolColumn)
             };
 
             var selectEvaluator = new SelectEvaluator(evaluator, columns);
@@ -236,7 +236,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector("data_space_id", "data_space_id"),
                 new ColumnSelector("type", "type"),
                 new ColumnSelector("is_default", "is_default"),
-                new ColumnSelector(new ConstExpression(false), "is_read_only", ColumnType.Bit),
+                new ColumnSelector(new ConstExpression(false), "is_read_only", ColumnType.BoolColumn),
             };
             var compoundEvaluator = 
                 new UnionEvaluator(new SelectEvaluator(SysPartitionSchemas2005, columns), SysFilegroups);
@@ -254,11 +254,11 @@ namespace SelsaRen.Common.OfflineMetadata
         OfflineDataTable LoadSysXmlSchemaCollections2005()
         {
             var result = new OfflineDataTable() {Name = "sys.xml_schema_collections"};
-            result.Columns.Add(new SimpleDataColumn("xml_collection_id", ColumnType.Integer));
-            result.Columns.Add(new SimpleDataColumn("schema_id", ColumnType.Integer));
-            result.Columns.Add(new SimpleDataColumn("name", ColumnType.SysName));
-            result.Columns.Add(new SimpleDataColumn("create_date", ColumnType.DateTime));
-            result.Columns.Add(new SimpleDataColumn("modify_date", ColumnType.DateTime));
+            result.Columns.Add(new SimpleDataColumn("xml_collection_id", ColumnType.IntColumn));
+            result.Columns.Add(new SimpleDataColumn("schema_id", ColumnType.IntColumn));
+            result.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            result.Columns.Add(new SimpleDataColumn("create_date", ColumnType.DateTimeColumn));
+            result.Columns.Add(new SimpleDataColumn("modify_date", ColumnType.DateTimeColumn));
 
             var table = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysnsobjs]");
 

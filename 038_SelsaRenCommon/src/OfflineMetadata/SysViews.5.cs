@@ -6,9 +6,6 @@ using SelsaRen.Common.OfflineMetadata.Internal;
 using SelsaRen.Common.OfflineMetadata.Internal.Enums;
 using SelsaRen.Common.OfflineMetadata.Predicates;
 using SelsaRen.Common.Scripting.Types;
-using SelsaRen.Common.OfflineMetadata.Evaluators.WindowFunctions;
-using SelsaRen.Common.OfflineMetadata.Internal.EqualityComparers;
-using SelsaRen.Engine.Reports.ObjectRefs;
 
 namespace SelsaRen.Common.OfflineMetadata
 {
@@ -60,7 +57,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 columns.Add(new ColumnSelector("is_table_type"));
                 // This explicit list replaces the row shape, so any column a later join or the
                 // final select reads must be listed here, or it disappears on SQL2008 and later.
-                columns.Add(new ColumnSelector(expr, "native_type_name", ColumnType.VarChar));
+                columns.Add(new ColumnSelector(expr, "native_type_name", ColumnType.StringColumn));
 
                 generator = new SelectEvaluator(generator, columns);
 
@@ -182,23 +179,23 @@ namespace SelsaRen.Common.OfflineMetadata
                                                 new ColumnSelector("is_nullable"), 
                                                 new ColumnSelector("system_type_id", "native_type_id"),
 
-                                      new ColumnSelector(new IsNullExpression(new ColumnExpression("native_type_name"), string.Empty), "native_type_name", ColumnType.VarChar),
+                                      new ColumnSelector(new IsNullExpression(new ColumnExpression("native_type_name"), string.Empty), "native_type_name", ColumnType.StringColumn),
                                                 new ColumnSelector("default_object_id", "bound_default_id"),
                                                 new ColumnSelector(new IsNullExpression(new ColumnExpression("bound_default_name"), string.Empty), 
-                                                    "bound_default_name",  ColumnType.VarChar),
-                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("bound_default_owner_name"),string.Empty), "bound_default_owner_name",  ColumnType.VarChar),
+                                                    "bound_default_name",  ColumnType.StringColumn),
+                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("bound_default_owner_name"),string.Empty), "bound_default_owner_name",  ColumnType.StringColumn),
                                                 new ColumnSelector("rule_object_id", "bound_rule_id"), 
                                                 new ColumnSelector(new IsNullExpression(new ColumnExpression("bound_rule_name"), string.Empty), 
-                                                    "bound_rule_name",  ColumnType.VarChar),
-                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("bound_rule_owner_name"),string.Empty), "bound_rule_owner_name",  ColumnType.VarChar),
+                                                    "bound_rule_name",  ColumnType.StringColumn),
+                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("bound_rule_owner_name"),string.Empty), "bound_rule_owner_name",  ColumnType.StringColumn),
                                                 new ColumnSelector("max_length"), 
-                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("collation_name"), string.Empty), "collation_name", ColumnType.VarChar),
+                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("collation_name"), string.Empty), "collation_name", ColumnType.StringColumn),
                                                 new ColumnSelector("is_assembly_type"),
-                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("assembly_class"),string.Empty), "assembly_class", ColumnType.VarChar),
-                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("assembly_id"), 0), "assembly_id", ColumnType.Integer),
-                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("schema_id"), 0), "schema_id", ColumnType.Integer),
-                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("principal_id"), -1), "principal_id", ColumnType.Integer),
-                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("assembly_name"), string.Empty), "assembly_name", ColumnType.VarChar)
+                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("assembly_class"),string.Empty), "assembly_class", ColumnType.StringColumn),
+                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("assembly_id"), 0), "assembly_id", ColumnType.IntColumn),
+                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("schema_id"), 0), "schema_id", ColumnType.IntColumn),
+                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("principal_id"), -1), "principal_id", ColumnType.IntColumn),
+                                                new ColumnSelector(new IsNullExpression(new ColumnExpression("assembly_name"), string.Empty), "assembly_name", ColumnType.StringColumn)
                                             });
 
             // Select depending on version
@@ -207,7 +204,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 resultColumns.Add(new ColumnSelector("is_table_type"));
                 // Appended after the base columns, so on SQL2008 and later these two columns come
                 // after assembly_name. Types that are not table types report -1.
-                resultColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("type_table_object_id"), -1), "type_table_object_id", ColumnType.Integer));
+                resultColumns.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("type_table_object_id"), -1), "type_table_object_id", ColumnType.IntColumn));
             }
 
             // Nulls are replaced per column: strings become empty, assembly_id and schema_id
@@ -228,7 +225,7 @@ namespace SelsaRen.Common.OfflineMetadata
                                      {
                                          new ColumnSelector("*"),
                                          new ColumnSelector(new ConstExpression(false), "is_memory_optimized",
-                                                            ColumnType.Boolean)
+                                                            ColumnType.BoolColumn)
                                      });
             }
 
@@ -282,13 +279,13 @@ namespace SelsaRen.Common.OfflineMetadata
             columns.Add(new ColumnSelector("principal.sid", "sid"));
             // Evaluated on the principal row. For example, ids 16384 through 16399 give true, and
             // 16400 gives false.
-            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new SimpleCaseUnaryExpression(new LogicalBinaryOperator(LogicalOperation.And, new ComparisonPredicate(ComparisonOperator.GreaterOrEquals, new ColumnExpression("id"), new ConstExpression(16384)), new ComparisonPredicate(ComparisonOperator.Less, new ColumnExpression("id"), new ConstExpression(16400))), new ConstExpression(true), new ConstExpression(false))), "is_fixed_role", ColumnType.Boolean));
+            columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new SimpleCaseUnaryExpression(new LogicalBinaryOperator(LogicalOperation.And, new ComparisonPredicate(ComparisonOperator.GreaterOrEquals, new ColumnExpression("id"), new ConstExpression(16384)), new ComparisonPredicate(ComparisonOperator.Less, new ColumnExpression("id"), new ConstExpression(16400))), new ConstExpression(true), new ConstExpression(false))), "is_fixed_role", ColumnType.BoolColumn));
     
             
             // authentication_type and default_language_name exist only from SQL2012 on.
             if(m_dataSource.Version >= SqlServerVersion.SQL2012)
             {
-                columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new DelegateExpression(GetAuthenticationTypeOfUser2012, ColumnType.Integer)), "authentication_type", ColumnType.Integer));
+                columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new DelegateExpression(GetAuthenticationTypeOfUser2012, ColumnType.IntColumn)), "authentication_type", ColumnType.IntColumn));
                 columns.Add(new ColumnSelector("principal.deflanguage", "default_language_name"));
                 
             }
@@ -296,7 +293,7 @@ namespace SelsaRen.Common.OfflineMetadata
             if(m_dataSource.Version >= SqlServerVersion.SQL2014)
             {
                 // This is an exact equality test on status, so a status of 33 gives false.
-                columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("status"), new ConstExpression(32)), new ConstExpression(true), new ConstExpression(false))), "allow_encrypted_value_modifications", ColumnType.Boolean));
+                columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("status"), new ConstExpression(32)), new ConstExpression(true), new ConstExpression(false))), "allow_encrypted_value_modifications", ColumnType.BoolColumn));
             }
 
             // The aliases "principal" and "singleRef" must match the prefixes used in the column

@@ -27,35 +27,35 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             OfflineDataTable sysColumnsResult = new OfflineDataTable();
             sysColumnsResult.Name = "sys.columns";
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("object_id", ColumnType.UInt));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("name", ColumnType.NVarChar));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("column_id", ColumnType.UInt));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("system_type_id", ColumnType.Byte));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("user_type_id", ColumnType.UInt));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("object_id", ColumnType.IntColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("column_id", ColumnType.IntColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("system_type_id", ColumnType.ByteColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("user_type_id", ColumnType.IntColumn));
             sysColumnsResult.Columns.Add(new SimpleDataColumn("max_length", ColumnType.UShort));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("precision", ColumnType.Byte));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("scale", ColumnType.Byte));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("collation_name", ColumnType.NVarChar));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_nullable", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_ansi_padded", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_rowguidcol", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_identity", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_computed", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_filestream", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_replicated", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_non_sql_subscribed", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_merge_published", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_dts_replicated", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_xml_document", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("xml_collection_id", ColumnType.UInt));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("default_object_id", ColumnType.UInt));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("rule_object_id", ColumnType.UInt));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("status", ColumnType.UInt));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("identity_seed", ColumnType.Decimal));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("identity_increment", ColumnType.Decimal));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_masked", ColumnType.Bit));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("generated_always_type", ColumnType.Byte));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("generated_always_type_desc", ColumnType.NVarChar));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("precision", ColumnType.ByteColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("scale", ColumnType.ByteColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("collation_name", ColumnType.StringColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_nullable", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_ansi_padded", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_rowguidcol", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_identity", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_computed", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_filestream", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_replicated", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_non_sql_subscribed", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_merge_published", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_dts_replicated", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_xml_document", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("xml_collection_id", ColumnType.IntColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("default_object_id", ColumnType.IntColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("rule_object_id", ColumnType.IntColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("status", ColumnType.IntColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("identity_seed", ColumnType.DecimalColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("identity_increment", ColumnType.DecimalColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("is_masked", ColumnType.BoolColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("generated_always_type", ColumnType.ByteColumn));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("generated_always_type_desc", ColumnType.StringColumn));
             
             ITable dataTable = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[syscolpars]");
             // When syscolpars cannot be found, the result is an empty table with the full column
@@ -293,9 +293,9 @@ namespace SelsaRen.Common.OfflineMetadata
 
             OfflineDataTable maskedColumnsResult = new OfflineDataTable();
             maskedColumnsResult.Name = "sys.masked_columns";
-            maskedColumnsResult.Columns.Add(new SimpleDataColumn("object_id", ColumnType.UInt));
-            maskedColumnsResult.Columns.Add(new SimpleDataColumn("column_id", ColumnType.UInt));
-            maskedColumnsResult.Columns.Add(new SimpleDataColumn("masking_function", ColumnType.NVarChar));
+            maskedColumnsResult.Columns.Add(new SimpleDataColumn("object_id", ColumnType.IntColumn));
+            maskedColumnsResult.Columns.Add(new SimpleDataColumn("column_id", ColumnType.IntColumn));
+            maskedColumnsResult.Columns.Add(new SimpleDataColumn("masking_function", ColumnType.StringColumn));
 
             foreach (KeyValuePair<string, string[]> kvp in dynamicDataMaskingInfo)
             {
@@ -430,9 +430,9 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             OfflineDataTable sysIdentityColumnsResult = new OfflineDataTable();
             sysIdentityColumnsResult.Name = "sys.identity_columns2008";
-            sysIdentityColumnsResult.Columns.Add(new SimpleDataColumn("object_id", ColumnType.UInt));
-            sysIdentityColumnsResult.Columns.Add(new SimpleDataColumn("identity_seed", ColumnType.Decimal));
-            sysIdentityColumnsResult.Columns.Add(new SimpleDataColumn("identity_increment", ColumnType.Decimal));
+            sysIdentityColumnsResult.Columns.Add(new SimpleDataColumn("object_id", ColumnType.IntColumn));
+            sysIdentityColumnsResult.Columns.Add(new SimpleDataColumn("identity_seed", ColumnType.DecimalColumn));
+            sysIdentityColumnsResult.Columns.Add(new SimpleDataColumn("identity_increment", ColumnType.DecimalColumn));
 
             ITable dataTable = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[syscolpars]");
 
@@ -559,8 +559,8 @@ namespace SelsaRen.Common.OfflineMetadata
                     new ColumnSelector("default_object_id"),
                     new ColumnSelector("rule_object_id"),
                     new ColumnSelector("definition"),
-                    new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(0x80), ColumnType.Bit), "uses_database_collation", ColumnType.Bit),
-                    new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(0x40), ColumnType.Bit), "is_persisted", ColumnType.Bit),
+                    new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(0x80), ColumnType.BoolColumn), "uses_database_collation", ColumnType.BoolColumn),
+                    new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(0x40), ColumnType.BoolColumn), "is_persisted", ColumnType.BoolColumn),
                     new ColumnSelector("status"),
                     new ColumnSelector("identity_seed"),
                     new ColumnSelector("identity_increment")

@@ -133,7 +133,7 @@ namespace SelsaRen.Common.OfflineMetadata
             if (isLoadComputed)
             {
                 // A null definition becomes an empty string, so computed_definition is never null.
-                selectExpressionDefinition = new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("definition"), string.Empty), "computed_definition", ColumnType.VarChar);
+                selectExpressionDefinition = new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("definition"), string.Empty), "computed_definition", ColumnType.StringColumn);
                 selectExpressionUsers = new ColumnSelector("uses_database_collation");
                 selectExpressionPersisted = new ColumnSelector("is_persisted");
             }
@@ -141,11 +141,11 @@ namespace SelsaRen.Common.OfflineMetadata
             {
                 // (do not use definition from sys.columns - available only for some types of columns: computed, check or default constraint)
 
-                selectExpressionDefinition = new ColumnSelector(new Expressions.ConstExpression("") as Expressions.Expression, "computed_definition", ColumnType.VarChar);
+                selectExpressionDefinition = new ColumnSelector(new Expressions.ConstExpression("") as Expressions.Expression, "computed_definition", ColumnType.StringColumn);
                 // A zero converted to Bit gives a typed false. Computed and non-computed results
                 // then agree on the field's type.
-                selectExpressionUsers = new ColumnSelector(new ConvertExpression(ColumnType.Bit, new Expressions.ConstExpression(0)) as Expressions.Expression, "uses_database_collation", ColumnType.Bit);
-                selectExpressionPersisted = new ColumnSelector(new ConvertExpression(ColumnType.Bit, new Expressions.ConstExpression(0)) as Expressions.Expression, "is_persisted", ColumnType.Bit);
+                selectExpressionUsers = new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new Expressions.ConstExpression(0)) as Expressions.Expression, "uses_database_collation", ColumnType.BoolColumn);
+                selectExpressionPersisted = new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new Expressions.ConstExpression(0)) as Expressions.Expression, "is_persisted", ColumnType.BoolColumn);
             }
 
             List<ColumnSelector> columnSelectorsTemp = new List<ColumnSelector>();
@@ -155,16 +155,16 @@ namespace SelsaRen.Common.OfflineMetadata
             columnSelectorsTemp.Add(new ColumnSelector("user_type_id"));
             // The type names come from the inner join with Types, and a null name becomes an empty
             // string.
-            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("name_of_type"), string.Empty), "user_type_name", ColumnType.VarChar));
+            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("name_of_type"), string.Empty), "user_type_name", ColumnType.StringColumn));
             columnSelectorsTemp.Add(new ColumnSelector("system_type_id", "native_type_id"));
-            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("native_type_name"), string.Empty), "native_type_name", ColumnType.VarChar));
-            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("collation_name"), string.Empty), "collation_name", ColumnType.VarChar));
+            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("native_type_name"), string.Empty), "native_type_name", ColumnType.StringColumn));
+            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("collation_name"), string.Empty), "collation_name", ColumnType.StringColumn));
             columnSelectorsTemp.Add(new ColumnSelector("precision", "column_precision"));
             columnSelectorsTemp.Add(new ColumnSelector("scale", "column_scale"));
             columnSelectorsTemp.Add(new ColumnSelector("is_nullable", "is_nullable"));
             columnSelectorsTemp.Add(new ColumnSelector("is_identity", "is_identity"));
-            columnSelectorsTemp.Add(new ColumnSelector(new ConvertExpression(ColumnType.Int, new Expressions.ColumnExpression("is_identity")), "is_identity_column", ColumnType.Int));
-            columnSelectorsTemp.Add(new ColumnSelector(new ConvertExpression(ColumnType.Int, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new Expressions.ColumnExpression("status"), new Expressions.ConstExpression(65536), ColumnType.Bit)), "is_identity_not_for_replication", ColumnType.Int));
+            columnSelectorsTemp.Add(new ColumnSelector(new ConvertExpression(ColumnType.IntColumn, new Expressions.ColumnExpression("is_identity")), "is_identity_column", ColumnType.IntColumn));
+            columnSelectorsTemp.Add(new ColumnSelector(new ConvertExpression(ColumnType.IntColumn, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new Expressions.ColumnExpression("status"), new Expressions.ConstExpression(65536), ColumnType.BoolColumn)), "is_identity_not_for_replication", ColumnType.IntColumn));
    
             // Identity seed and increment are only added for Sql2008 and later sources. Older
             // sources return no identity_seed or identity_increment fields at all, so readers must
@@ -189,11 +189,11 @@ namespace SelsaRen.Common.OfflineMetadata
             }
 
             columnSelectorsTemp.Add(new ColumnSelector("default_object_id", "bound_default_id"));
-            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("default_name"), string.Empty), "bound_default_name", ColumnType.VarChar));
-            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("default_schema_name"), string.Empty), "bound_default_owner_name", ColumnType.VarChar));
+            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("default_name"), string.Empty), "bound_default_name", ColumnType.StringColumn));
+            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("default_schema_name"), string.Empty), "bound_default_owner_name", ColumnType.StringColumn));
             columnSelectorsTemp.Add(new ColumnSelector("rule_object_id", "bound_rule_id"));
-            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("rule_name"), string.Empty), "bound_rule_name", ColumnType.VarChar));
-            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("rule_schema_name"), string.Empty), "bound_rule_owner_name", ColumnType.VarChar));
+            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("rule_name"), string.Empty), "bound_rule_name", ColumnType.StringColumn));
+            columnSelectorsTemp.Add(new ColumnSelector(new IsNullExpression(new Expressions.ColumnExpression("rule_schema_name"), string.Empty), "bound_rule_owner_name", ColumnType.StringColumn));
             columnSelectorsTemp.Add(new ColumnSelector("max_length", "max_length"));
             columnSelectorsTemp.Add(new ColumnSelector("is_rowguidcol", "is_rowguidcol"));
             columnSelectorsTemp.Add(new ColumnSelector("is_filestream", "is_filestream"));
@@ -207,7 +207,7 @@ namespace SelsaRen.Common.OfflineMetadata
             columnSelectorsTemp.Add(selectExpressionUsers);
             columnSelectorsTemp.Add(selectExpressionPersisted);
             // A null is_ansi_padded is read as 0 before the conversion to Int.
-            columnSelectorsTemp.Add(new ColumnSelector(new ConvertExpression(ColumnType.Int, new IsNullExpression(new Expressions.ColumnExpression("is_ansi_padded"), 0)), "is_ansi_padding_on", ColumnType.Int));
+            columnSelectorsTemp.Add(new ColumnSelector(new ConvertExpression(ColumnType.IntColumn, new IsNullExpression(new Expressions.ColumnExpression("is_ansi_padded"), 0)), "is_ansi_padding_on", ColumnType.IntColumn));
 
             // is_sparse and is_column_set are also present only for Sql2008 and later. Computed
             // columns get a constant false instead of being read from status.
@@ -216,21 +216,21 @@ namespace SelsaRen.Common.OfflineMetadata
                 if (isLoadComputed == false)
                 {
                     // Each of these two fields tests a single status bit under the named alias.
-                    columnSelectorsTemp.Add(new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new Expressions.ColumnExpression("status"), new Expressions.ConstExpression(16777216), ColumnType.Bit), "is_sparse", ColumnType.Bit));
-                    columnSelectorsTemp.Add(new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new Expressions.ColumnExpression("status"), new Expressions.ConstExpression(33554432), ColumnType.Bit), "is_column_set", ColumnType.Bit));
+                    columnSelectorsTemp.Add(new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new Expressions.ColumnExpression("status"), new Expressions.ConstExpression(16777216), ColumnType.BoolColumn), "is_sparse", ColumnType.BoolColumn));
+                    columnSelectorsTemp.Add(new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new Expressions.ColumnExpression("status"), new Expressions.ConstExpression(33554432), ColumnType.BoolColumn), "is_column_set", ColumnType.BoolColumn));
                 }
                 else
                 {
-                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression(false), "is_sparse", ColumnType.Bit));
-                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression(false), "is_column_set", ColumnType.Bit));
+                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression(false), "is_sparse", ColumnType.BoolColumn));
+                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression(false), "is_column_set", ColumnType.BoolColumn));
                 }
             }
 
             // These three names are always empty at this point. Nothing in this method looks them
             // up.
-            columnSelectorsTemp.Add(new ColumnSelector(new ConstExpression(string.Empty), "user_type_schema_name", ColumnType.VarChar));
-            columnSelectorsTemp.Add(new ColumnSelector(new ConstExpression(string.Empty), "xml_collection_schema_name", ColumnType.VarChar));
-            columnSelectorsTemp.Add(new ColumnSelector(new ConstExpression(string.Empty), "xml_collection_name", ColumnType.VarChar));
+            columnSelectorsTemp.Add(new ColumnSelector(new ConstExpression(string.Empty), "user_type_schema_name", ColumnType.StringColumn));
+            columnSelectorsTemp.Add(new ColumnSelector(new ConstExpression(string.Empty), "xml_collection_schema_name", ColumnType.StringColumn));
+            columnSelectorsTemp.Add(new ColumnSelector(new ConstExpression(string.Empty), "xml_collection_name", ColumnType.StringColumn));
 
             // The masking and generated-always fields are present only for Sql2016 and later. The
             // computed mode fills them with false, empty string and zero of matching types.
@@ -247,10 +247,10 @@ namespace SelsaRen.Common.OfflineMetadata
                 }
                 else
                 {
-                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression(false), "is_masked", ColumnType.Bit));
-                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression(string.Empty), "masking_function", ColumnType.VarChar));
-                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression((byte)0), "generated_always_type", ColumnType.TinyInt));
-                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression(string.Empty), "generated_always_type_desc", ColumnType.VarChar));
+                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression(false), "is_masked", ColumnType.BoolColumn));
+                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression(string.Empty), "masking_function", ColumnType.StringColumn));
+                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression((byte)0), "generated_always_type", ColumnType.ByteColumn));
+                    columnSelectorsTemp.Add(new ColumnSelector(new Expressions.ConstExpression(string.Empty), "generated_always_type_desc", ColumnType.StringColumn));
                 }
             }
 

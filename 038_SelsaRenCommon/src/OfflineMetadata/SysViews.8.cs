@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using SelsaRen.Common.OfflineMetadata.Evaluators;
-using SelsaRen.Common.OfflineMetadata.Exceptions;
-using SelsaRen.Common.OfflineMetadata.Extensions;
 using SelsaRen.Common.OfflineMetadata.Helpers;
 using SelsaRen.Common.OfflineMetadata.Internal;
 using SelsaRen.Common.OfflineMetadata.Internal.Enums;
@@ -13,7 +11,6 @@ using SelsaRen.Common.Scripting.Types;
 using SelsaRen.Engine;
 using ComparisonOperator = SelsaRen.Common.OfflineMetadata.Internal.Enums.ComparisonOperator;
 using ComparisonPredicate = SelsaRen.Common.OfflineMetadata.Predicates.ComparisonPredicate;
-using QueryExecutionContext = SelsaRen.Common.OfflineMetadata.Evaluators.QueryExecutionContext;
 using SimpleCaseUnaryExpression = SelsaRen.Common.OfflineMetadata.Expressions.SimpleCaseUnaryExpression;
 
 namespace SelsaRen.Common.OfflineMetadata
@@ -29,27 +26,27 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             var table = new OfflineDataTable();
             table.Name = "sys.indexes";
-            table.Columns.Add(new SimpleDataColumn("object_id", ColumnType.Int));
-            table.Columns.Add(new SimpleDataColumn("name", ColumnType.NVarChar));
-            table.Columns.Add(new SimpleDataColumn("index_id", ColumnType.Int));
-            table.Columns.Add(new SimpleDataColumn("type", ColumnType.TinyInt));
-            table.Columns.Add(new SimpleDataColumn("is_unique", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("data_space_id", ColumnType.Int));
-            table.Columns.Add(new SimpleDataColumn("ignore_dup_key", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("is_primary_key", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("is_unique_constraint", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("fill_factor", ColumnType.TinyInt));
-            table.Columns.Add(new SimpleDataColumn("is_padded", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("is_disabled", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("is_hypothetical", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("allow_row_locks", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("allow_page_locks", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("status", ColumnType.Int));
+            table.Columns.Add(new SimpleDataColumn("object_id", ColumnType.IntColumn));
+            table.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            table.Columns.Add(new SimpleDataColumn("index_id", ColumnType.IntColumn));
+            table.Columns.Add(new SimpleDataColumn("type", ColumnType.ByteColumn));
+            table.Columns.Add(new SimpleDataColumn("is_unique", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("data_space_id", ColumnType.IntColumn));
+            table.Columns.Add(new SimpleDataColumn("ignore_dup_key", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("is_primary_key", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("is_unique_constraint", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("fill_factor", ColumnType.ByteColumn));
+            table.Columns.Add(new SimpleDataColumn("is_padded", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("is_disabled", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("is_hypothetical", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("allow_row_locks", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("allow_page_locks", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("status", ColumnType.IntColumn));
 
             // The intprop column exists only when requested. Column 5 below is written only under
             // the same flag, so that write always has a target.
             if (keepIntProp)
-                table.Columns.Add(new SimpleDataColumn("intprop", ColumnType.Int));
+                table.Columns.Add(new SimpleDataColumn("intprop", ColumnType.IntColumn));
 
             var sysIdxStats = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysidxstats]");
             if (sysIdxStats != null)
@@ -170,10 +167,10 @@ namespace SelsaRen.Common.OfflineMetadata
                     new ComparisonPredicate(ComparisonOperator.NotEquals,
                         new Expressions.BitwiseBinaryExpression(BitwiseBinaryOperation.And,
                             new Expressions.ColumnExpression("status"),
-                             new Expressions.ConstExpression(131072), ColumnType.Int),
+                             new Expressions.ConstExpression(131072), ColumnType.IntColumn),
                         new Expressions.ConstExpression(0)),
                     new Expressions.ColumnExpression("filter_definition"),
-                    new Expressions.ConstExpression(DBNull.Value)), "filter_definition", ColumnType.NVarChar));
+                    new Expressions.ConstExpression(DBNull.Value)), "filter_definition", ColumnType.StringColumn));
 
             // status is needed above for the filter check. It is only exposed when the caller asks
             // for it.
@@ -212,22 +209,22 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             var table = new OfflineDataTable();
             table.Name = "sys.spatial_indexes";
-            table.Columns.Add(new SimpleDataColumn("object_id", ColumnType.Int));
-            table.Columns.Add(new SimpleDataColumn("name", ColumnType.NVarChar));
-            table.Columns.Add(new SimpleDataColumn("index_id", ColumnType.Int));
-            table.Columns.Add(new SimpleDataColumn("type", ColumnType.TinyInt));
-            table.Columns.Add(new SimpleDataColumn("is_unique", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("data_space_id", ColumnType.Int));
-            table.Columns.Add(new SimpleDataColumn("ignore_dup_key", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("is_primary_key", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("is_unique_constraint", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("fill_factor", ColumnType.TinyInt));
-            table.Columns.Add(new SimpleDataColumn("is_padded", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("is_disabled", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("is_hypothetical", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("allow_row_locks", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("allow_page_locks", ColumnType.Bit));
-            table.Columns.Add(new SimpleDataColumn("spatial_index_type_desc", ColumnType.NVarChar));
+            table.Columns.Add(new SimpleDataColumn("object_id", ColumnType.IntColumn));
+            table.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            table.Columns.Add(new SimpleDataColumn("index_id", ColumnType.IntColumn));
+            table.Columns.Add(new SimpleDataColumn("type", ColumnType.ByteColumn));
+            table.Columns.Add(new SimpleDataColumn("is_unique", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("data_space_id", ColumnType.IntColumn));
+            table.Columns.Add(new SimpleDataColumn("ignore_dup_key", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("is_primary_key", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("is_unique_constraint", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("fill_factor", ColumnType.ByteColumn));
+            table.Columns.Add(new SimpleDataColumn("is_padded", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("is_disabled", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("is_hypothetical", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("allow_row_locks", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("allow_page_locks", ColumnType.BoolColumn));
+            table.Columns.Add(new SimpleDataColumn("spatial_index_type_desc", ColumnType.StringColumn));
 
             var sysIdxStats = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysidxstats]");
             if (sysIdxStats != null)
@@ -382,17 +379,17 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             var resultTable = new OfflineDataTable();
             resultTable.Name = "sys.spatial_index_tessellations";
-            resultTable.Columns.Add(new SimpleDataColumn("object_id", ColumnType.Int));
-            resultTable.Columns.Add(new SimpleDataColumn("index_id", ColumnType.Int));
-            resultTable.Columns.Add(new SimpleDataColumn("bounding_box_xmin", ColumnType.Float));
-            resultTable.Columns.Add(new SimpleDataColumn("bounding_box_ymin", ColumnType.Float));
-            resultTable.Columns.Add(new SimpleDataColumn("bounding_box_xmax", ColumnType.Float));
-            resultTable.Columns.Add(new SimpleDataColumn("bounding_box_ymax", ColumnType.Float));
-            resultTable.Columns.Add(new SimpleDataColumn("level_1_grid_desc", ColumnType.NVarChar));
-            resultTable.Columns.Add(new SimpleDataColumn("level_2_grid_desc", ColumnType.NVarChar));
-            resultTable.Columns.Add(new SimpleDataColumn("level_3_grid_desc", ColumnType.NVarChar));
-            resultTable.Columns.Add(new SimpleDataColumn("level_4_grid_desc", ColumnType.NVarChar));
-            resultTable.Columns.Add(new SimpleDataColumn("cells_per_object", ColumnType.Int));
+            resultTable.Columns.Add(new SimpleDataColumn("object_id", ColumnType.IntColumn));
+            resultTable.Columns.Add(new SimpleDataColumn("index_id", ColumnType.IntColumn));
+            resultTable.Columns.Add(new SimpleDataColumn("bounding_box_xmin", ColumnType.FloatColumn));
+            resultTable.Columns.Add(new SimpleDataColumn("bounding_box_ymin", ColumnType.FloatColumn));
+            resultTable.Columns.Add(new SimpleDataColumn("bounding_box_xmax", ColumnType.FloatColumn));
+            resultTable.Columns.Add(new SimpleDataColumn("bounding_box_ymax", ColumnType.FloatColumn));
+            resultTable.Columns.Add(new SimpleDataColumn("level_1_grid_desc", ColumnType.StringColumn));
+            resultTable.Columns.Add(new SimpleDataColumn("level_2_grid_desc", ColumnType.StringColumn));
+            resultTable.Columns.Add(new SimpleDataColumn("level_3_grid_desc", ColumnType.StringColumn));
+            resultTable.Columns.Add(new SimpleDataColumn("level_4_grid_desc", ColumnType.StringColumn));
+            resultTable.Columns.Add(new SimpleDataColumn("cells_per_object", ColumnType.IntColumn));
 
             object[] tessellationDescriptions = new object[11];
 

@@ -60,14 +60,14 @@ namespace SelsaRen.Common.OfflineMetadata
                 Name = "sys.index_columns",
                 Columns = 
                 {
-                    new SimpleDataColumn("object_id", ColumnType.Int),
-                    new SimpleDataColumn("index_id", ColumnType.Int),
-                    new SimpleDataColumn("index_column_id", ColumnType.Int),
-                    new SimpleDataColumn("column_id", ColumnType.Int),
-                    new SimpleDataColumn("key_ordinal", ColumnType.SmallInt),
-                    new SimpleDataColumn("partition_ordinal", ColumnType.SmallInt),
-                    new SimpleDataColumn("is_descending_key", ColumnType.Bit),
-                    new SimpleDataColumn("is_included_column", ColumnType.Bit)
+                    new SimpleDataColumn("object_id", ColumnType.IntColumn),
+                    new SimpleDataColumn("index_id", ColumnType.IntColumn),
+                    new SimpleDataColumn("index_column_id", ColumnType.IntColumn),
+                    new SimpleDataColumn("column_id", ColumnType.IntColumn),
+                    new SimpleDataColumn("key_ordinal", ColumnType.ShortColumn),
+                    new SimpleDataColumn("partition_ordinal", ColumnType.ShortColumn),
+                    new SimpleDataColumn("is_descending_key", ColumnType.BoolColumn),
+                    new SimpleDataColumn("is_included_column", ColumnType.BoolColumn)
                 }
             };
             ITable table = OfflineDataReaderHelper.GetTable(m_dataSource, "[sys].[sysiscols]");
@@ -142,13 +142,13 @@ namespace SelsaRen.Common.OfflineMetadata
             {
                 Name = "cdc.change_tables"
             };
-            offlineDataTable.Columns.Add(new SimpleDataColumn("object_id", ColumnType.Int));
-            offlineDataTable.Columns.Add(new SimpleDataColumn("source_object_id", ColumnType.Int));
-            offlineDataTable.Columns.Add(new SimpleDataColumn("capture_instance", ColumnType.NVarChar));
-            offlineDataTable.Columns.Add(new SimpleDataColumn("supports_net_changes", ColumnType.Bit));
-            offlineDataTable.Columns.Add(new SimpleDataColumn("role_name", ColumnType.NVarChar));
-            offlineDataTable.Columns.Add(new SimpleDataColumn("index_name", ColumnType.NVarChar));
-            offlineDataTable.Columns.Add(new SimpleDataColumn("filegroup_name", ColumnType.NVarChar));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("object_id", ColumnType.IntColumn));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("source_object_id", ColumnType.IntColumn));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("capture_instance", ColumnType.StringColumn));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("supports_net_changes", ColumnType.BoolColumn));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("role_name", ColumnType.StringColumn));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("index_name", ColumnType.StringColumn));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("filegroup_name", ColumnType.StringColumn));
             ITable table = OfflineDataReaderHelper.GetTable(m_dataSource, "[cdc].[change_tables]");
             if (table != null)
             {
@@ -207,10 +207,10 @@ namespace SelsaRen.Common.OfflineMetadata
             {
                 Name = "cdc.change_tables"
             };
-            offlineDataTable.Columns.Add(new SimpleDataColumn("object_id", ColumnType.Int));
-            offlineDataTable.Columns.Add(new SimpleDataColumn("column_id", ColumnType.Int));
-            offlineDataTable.Columns.Add(new SimpleDataColumn("column_name", ColumnType.NVarChar));
-            offlineDataTable.Columns.Add(new SimpleDataColumn("column_ordinal", ColumnType.Int));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("object_id", ColumnType.IntColumn));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("column_id", ColumnType.IntColumn));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("column_name", ColumnType.StringColumn));
+            offlineDataTable.Columns.Add(new SimpleDataColumn("column_ordinal", ColumnType.IntColumn));
             ITable table = OfflineDataReaderHelper.GetTable(m_dataSource, "[cdc].[captured_columns]");
             if (table != null)
             {

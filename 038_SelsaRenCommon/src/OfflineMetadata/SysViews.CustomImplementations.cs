@@ -52,7 +52,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // Only sysiscols rows with status bit 1 set are loaded. The inner join then drops
             // statistics that have no such row.
-            OfflineDataTable sysiscolsTable = LoadTable(this.m_dataSource, "[sys].[sysiscols]", new ComparisonPredicate(ComparisonOperator.NotEquals, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.Integer), new ConstExpression(0)));
+            OfflineDataTable sysiscolsTable = LoadTable(this.m_dataSource, "[sys].[sysiscols]", new ComparisonPredicate(ComparisonOperator.NotEquals, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(1), ColumnType.IntColumn), new ConstExpression(0)));
             evaluator = new JoinEvaluator(evaluator, sysiscolsTable, new JoinConfigurator(JoinType.Inner, new string[] { "id_of_object", "statistics_id" }, new string[] { "idmajor", "idminor" }, "t1", "t2",
                 new ColumnSelector[] {
                     new ColumnSelector("t1.*"),
@@ -76,7 +76,7 @@ namespace SelsaRen.Common.OfflineMetadata
             {
                 // filter_definition goes through an IsNull expression with an empty NVarchar
                 // fallback instead of being copied straight from t1.
-                selectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "filter_definition", "filter", string.Empty, ColumnType.NVarchar));
+                selectors.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "filter_definition", "filter", string.Empty, ColumnType.StringColumn));
             }
 
             if (SQL2014 == true)
@@ -104,17 +104,17 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             OfflineDataTable rv = new OfflineDataTable();
             rv.Name = "sys.stats";
-            rv.Columns.Add(new SimpleDataColumn("object_id", ColumnType.Int));
-            rv.Columns.Add(new SimpleDataColumn("name", ColumnType.NVarchar));
-            rv.Columns.Add(new SimpleDataColumn("stats_id", ColumnType.Int));
-            rv.Columns.Add(new SimpleDataColumn("auto_created", ColumnType.Bit));
-            rv.Columns.Add(new SimpleDataColumn("user_created", ColumnType.Bit));
-            rv.Columns.Add(new SimpleDataColumn("no_recompute", ColumnType.Bit));
+            rv.Columns.Add(new SimpleDataColumn("object_id", ColumnType.IntColumn));
+            rv.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            rv.Columns.Add(new SimpleDataColumn("stats_id", ColumnType.IntColumn));
+            rv.Columns.Add(new SimpleDataColumn("auto_created", ColumnType.BoolColumn));
+            rv.Columns.Add(new SimpleDataColumn("user_created", ColumnType.BoolColumn));
+            rv.Columns.Add(new SimpleDataColumn("no_recompute", ColumnType.BoolColumn));
             // When includeIsIncremental is true, both this column and the case 4 assignment are
             // added. The flag must cover both places.
             if (includeIsIncremental == true)
             {
-                rv.Columns.Add(new SimpleDataColumn("is_incremental", ColumnType.Bit));
+                rv.Columns.Add(new SimpleDataColumn("is_incremental", ColumnType.BoolColumn));
             }
 
             ITable table = OfflineDataReaderHelper.GetTable(this.m_dataSource, "[sys].[sysidxstats]");
@@ -301,13 +301,13 @@ namespace SelsaRen.Common.OfflineMetadata
         private OfflineDataTable LoadSysFunctionOrderColumns2008()
         {
             // Only sysiscols rows with status bit 64 set are kept.
-            Evaluator evaluator = new WhereEvaluator(LoadTable(this.m_dataSource, "[sys].[sysiscols]"), new ComparisonPredicate(ComparisonOperator.NotEquals, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(64), ColumnType.Integer), new ConstExpression(0)));
+            Evaluator evaluator = new WhereEvaluator(LoadTable(this.m_dataSource, "[sys].[sysiscols]"), new ComparisonPredicate(ComparisonOperator.NotEquals, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(64), ColumnType.IntColumn), new ConstExpression(0)));
             List<ColumnSelector> columns = new List<ColumnSelector>();
             columns.Add(new ColumnSelector("idmajor", "object_id"));
             columns.Add(new ColumnSelector("subid", "order_column_id"));
             columns.Add(new ColumnSelector("intprop", "column_id"));
             // Status bit 4 becomes the Bit column is_descending.
-            columns.Add(new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(4), ColumnType.Bit), "is_descending", ColumnType.Bit));
+            columns.Add(new ColumnSelector(new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(4), ColumnType.BoolColumn), "is_descending", ColumnType.BoolColumn));
             return new SelectEvaluator(evaluator, columns).GetResult();
         }
 
@@ -338,7 +338,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // Any cmprlevel with no matching pair falls back to NONE. On versions before SQL 2012
             // that includes 3, so a value of 3 there reads as NONE.
-            columns.Add(new ColumnSelector(new CaseExpression(new ColumnExpression("cmprlevel"), caseExpressionPair, new ConstExpression("NONE")), "data_compression_desc", ColumnType.NVarchar));
+            columns.Add(new ColumnSelector(new CaseExpression(new ColumnExpression("cmprlevel"), caseExpressionPair, new ConstExpression("NONE")), "data_compression_desc", ColumnType.StringColumn));
 
             return new SelectEvaluator(LoadTable(m_dataSource, "[sys].[sysrowsets]"), columns).GetResult();
         }

@@ -10,7 +10,6 @@ using SelsaRen.Common.OfflineMetadata.Internal;
 using SelsaRen.Common.OfflineMetadata.Internal.Enums;
 using SelsaRen.Common.OfflineMetadata.Predicates;
 using SelsaRen.Common.Scripting.Types;
-using SelsaRen.Database;
 using SelsaRen.Engine;
 using ColumnType = SelsaRen.Common.Scripting.Types.ColumnType;
 using DataColumn = SelsaRen.Common.Scripting.Types.SimpleDataColumn;
@@ -50,7 +49,7 @@ namespace SelsaRen.Common.OfflineMetadata
 				new ColumnSelector(
 					new JoinExpression(JoinDataSource.Left,
 						new CaseExpression(new ColumnExpression("type"), subexp, new ConstExpression(string.Empty))), 
-					"algorithm_desc", ColumnType.String),
+					"algorithm_desc", ColumnType.StringColumn),
 				new ColumnSelector("s.created", "create_date"),
 				new ColumnSelector("s.modified", "modify_date"),
 			};
@@ -72,7 +71,7 @@ namespace SelsaRen.Common.OfflineMetadata
 				new[]
 				{
 					new ColumnSelector("s.*"),
-					new ColumnSelector(new JoinExpression(JoinDataSource.Right, new ConvertExpression(ColumnType.Guid, new ColumnExpression("guid"))), "key_guid", ColumnType.Guid),
+					new ColumnSelector(new JoinExpression(JoinDataSource.Right, new ConvertExpression(ColumnType.GuidColumn, new ColumnExpression("guid"))), "key_guid", ColumnType.GuidColumn),
 				});
 
 			var sjsoe = new JoinEvaluator(jsoe, wee, configurator);
@@ -99,7 +98,7 @@ namespace SelsaRen.Common.OfflineMetadata
 							new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("value"), new ConstExpression(DBNull.Value)), 
 							new ConstExpression(DBNull.Value),
 							new ConstExpression("CRYPTOGRAPHIC PROVIDER"))),
-						"provider_type", ColumnType.String)
+						"provider_type", ColumnType.StringColumn)
 				};
 
 				return new JoinEvaluator(
@@ -132,7 +131,7 @@ namespace SelsaRen.Common.OfflineMetadata
 				new ColumnSelector("o.name", "name"),
 				new ColumnSelector("o.pclass", "parent_class"),
 				new ColumnSelector(new JoinExpression(JoinDataSource.Left, 
-					new CaseExpression(new ColumnExpression("pclass"), subexp, new ConstExpression(string.Empty))), "parent_class_desc", ColumnType.String),
+					new CaseExpression(new ColumnExpression("pclass"), subexp, new ConstExpression(string.Empty))), "parent_class_desc", ColumnType.StringColumn),
 				new ColumnSelector("o.pid", "parent_id"),
 				new ColumnSelector("o.created", "create_date"),
 				new ColumnSelector("o.modified", "modify_date"),
@@ -190,11 +189,11 @@ namespace SelsaRen.Common.OfflineMetadata
 				new ColumnSelector("object_id"),
 				new ColumnSelector("subobject_id", "type"),
 				new ColumnSelector(new ConvertExpression(
-					ColumnType.Bit,
+					ColumnType.BoolColumn,
 					new ArithmeticBinaryExpression(
 						ArithmeticBinaryOperation.Subtraction, 
 						new ConstExpression(0x47), 
-						new ColumnExpression("class"))), "is_trigger_event", ColumnType.Bit)
+						new ColumnExpression("class"))), "is_trigger_event", ColumnType.BoolColumn)
 			};
 
 			return new SelectEvaluator(evaluator, selectors).GetResult();
@@ -270,9 +269,9 @@ namespace SelsaRen.Common.OfflineMetadata
 
 			// Column order must match the argument order of the Rows.Add calls below.
 			var end = new OfflineDataTable();
-			end.Columns.Add(new DataColumn("object_id", ColumnType.Int));
-			end.Columns.Add(new DataColumn("type", ColumnType.Int));
-			end.Columns.Add(new DataColumn("is_trigger_event", ColumnType.Bit));
+			end.Columns.Add(new DataColumn("object_id", ColumnType.IntColumn));
+			end.Columns.Add(new DataColumn("type", ColumnType.IntColumn));
+			end.Columns.Add(new DataColumn("is_trigger_event", ColumnType.BoolColumn));
 
 			var evList = new List<int>();
 
@@ -317,8 +316,8 @@ namespace SelsaRen.Common.OfflineMetadata
 			var assembly = Assembly.GetAssembly(typeof (SysViews<TDataSource>));
 			var output = new DataTable();
 
-			output.Columns.Add(new DataColumn("type", ColumnType.Int));
-			output.Columns.Add(new DataColumn("type_name", ColumnType.String));
+			output.Columns.Add(new DataColumn("type", ColumnType.IntColumn));
+			output.Columns.Add(new DataColumn("type_name", ColumnType.StringColumn));
 
 			var stream = assembly.GetManifestResourceStream(resource);
 			// A missing resource gives an empty table that still has both columns, so callers can

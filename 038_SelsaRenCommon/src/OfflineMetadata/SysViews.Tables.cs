@@ -38,7 +38,7 @@ namespace SelsaRen.Common.OfflineMetadata
             columns.Add(new ColumnSelector("subobject_id"));
             // Stored namespaces carry no default flag, so every row reports false.
             columns.Add(new ColumnSelector(new ConstExpression(false), "is_default_uri",
-                ColumnType.BIT));
+                ColumnType.BoolColumn));
             columns.Add(new ColumnSelector("definition"));
             columns.Add(new ColumnSelector("value"));
 
@@ -497,22 +497,22 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             OfflineDataTable dt = new OfflineDataTable();
             dt.Name = "sysusers";
-            dt.Columns.Add(new SimpleDataColumn("uid", ColumnType.SMALLINT));
-            dt.Columns.Add(new SimpleDataColumn("status", ColumnType.SMALLINT));
-            dt.Columns.Add(new SimpleDataColumn("name", ColumnType.SYSNAME));
-            dt.Columns.Add(new SimpleDataColumn("sid", ColumnType.VARBINARY));
-            dt.Columns.Add(new SimpleDataColumn("createdate", ColumnType.DATETIME));
-            dt.Columns.Add(new SimpleDataColumn("updatedate", ColumnType.DATETIME));
-            dt.Columns.Add(new SimpleDataColumn("altuid", ColumnType.SMALLINT));
-            dt.Columns.Add(new SimpleDataColumn("hasdbaccess", ColumnType.INT));
-            dt.Columns.Add(new SimpleDataColumn("islogin", ColumnType.INT));
-            dt.Columns.Add(new SimpleDataColumn("isntname", ColumnType.INT));
-            dt.Columns.Add(new SimpleDataColumn("isntgroup", ColumnType.INT));
-            dt.Columns.Add(new SimpleDataColumn("isntuser", ColumnType.INT));
-            dt.Columns.Add(new SimpleDataColumn("issqluser", ColumnType.INT));
-            dt.Columns.Add(new SimpleDataColumn("isaliased", ColumnType.INT));
-            dt.Columns.Add(new SimpleDataColumn("issqlrole", ColumnType.INT));
-            dt.Columns.Add(new SimpleDataColumn("isapprole", ColumnType.INT));
+            dt.Columns.Add(new SimpleDataColumn("uid", ColumnType.ShortColumn));
+            dt.Columns.Add(new SimpleDataColumn("status", ColumnType.ShortColumn));
+            dt.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            dt.Columns.Add(new SimpleDataColumn("sid", ColumnType.BytesColumn));
+            dt.Columns.Add(new SimpleDataColumn("createdate", ColumnType.DateTimeColumn));
+            dt.Columns.Add(new SimpleDataColumn("updatedate", ColumnType.DateTimeColumn));
+            dt.Columns.Add(new SimpleDataColumn("altuid", ColumnType.ShortColumn));
+            dt.Columns.Add(new SimpleDataColumn("hasdbaccess", ColumnType.IntColumn));
+            dt.Columns.Add(new SimpleDataColumn("islogin", ColumnType.IntColumn));
+            dt.Columns.Add(new SimpleDataColumn("isntname", ColumnType.IntColumn));
+            dt.Columns.Add(new SimpleDataColumn("isntgroup", ColumnType.IntColumn));
+            dt.Columns.Add(new SimpleDataColumn("isntuser", ColumnType.IntColumn));
+            dt.Columns.Add(new SimpleDataColumn("issqluser", ColumnType.IntColumn));
+            dt.Columns.Add(new SimpleDataColumn("isaliased", ColumnType.IntColumn));
+            dt.Columns.Add(new SimpleDataColumn("issqlrole", ColumnType.IntColumn));
+            dt.Columns.Add(new SimpleDataColumn("isapprole", ColumnType.IntColumn));
             var src = OfflineDataReaderHelper.GetTable(m_dataSource,
                                                              "[dbo].[sysusers]");
             if (src != null)
@@ -596,13 +596,13 @@ namespace SelsaRen.Common.OfflineMetadata
             OfflineDataTable dt = new OfflineDataTable();
 
             // map columns
-            dt.Columns.Add(new SimpleDataColumn("id", ColumnType.INT));
-            dt.Columns.Add(new SimpleDataColumn("number", ColumnType.SMALLINT));
-            dt.Columns.Add(new SimpleDataColumn("colid", ColumnType.SMALLINT));
-            dt.Columns.Add(new SimpleDataColumn("status", ColumnType.SMALLINT));
-            dt.Columns.Add(new SimpleDataColumn("ctext", ColumnType.VARBINARY));
-            dt.Columns.Add(new SimpleDataColumn("encrypted", ColumnType.BIT));
-            dt.Columns.Add(new SimpleDataColumn("compressed", ColumnType.BIT));
+            dt.Columns.Add(new SimpleDataColumn("id", ColumnType.IntColumn));
+            dt.Columns.Add(new SimpleDataColumn("number", ColumnType.ShortColumn));
+            dt.Columns.Add(new SimpleDataColumn("colid", ColumnType.ShortColumn));
+            dt.Columns.Add(new SimpleDataColumn("status", ColumnType.ShortColumn));
+            dt.Columns.Add(new SimpleDataColumn("ctext", ColumnType.BytesColumn));
+            dt.Columns.Add(new SimpleDataColumn("encrypted", ColumnType.BoolColumn));
+            dt.Columns.Add(new SimpleDataColumn("compressed", ColumnType.BoolColumn));
             dt.Columns.Add(new SimpleDataColumn("text", ColumnType.NVARCHAR));
             var src = OfflineDataReaderHelper.GetTable(m_dataSource, "[dbo].[syscomments]");
             if (src != null)
@@ -720,15 +720,15 @@ namespace SelsaRen.Common.OfflineMetadata
                     else
                     {
                         sysxlogins2000 = new OfflineDataTable();
-                        sysxlogins2000.Columns.Add(new SimpleDataColumn("srvid", ColumnType.SMALLINT));
-                        sysxlogins2000.Columns.Add(new SimpleDataColumn("sid", ColumnType.VARBINARY));
-                        sysxlogins2000.Columns.Add(new SimpleDataColumn("xstatus", ColumnType.SMALLINT));
-                        sysxlogins2000.Columns.Add(new SimpleDataColumn("xdate1", ColumnType.DATETIME));
-                        sysxlogins2000.Columns.Add(new SimpleDataColumn("xdate2", ColumnType.DATETIME));
-                        sysxlogins2000.Columns.Add(new SimpleDataColumn("name", ColumnType.SYSNAME));
-                        sysxlogins2000.Columns.Add(new SimpleDataColumn("password", ColumnType.VARBINARY));
-                        sysxlogins2000.Columns.Add(new SimpleDataColumn("dbid", ColumnType.SMALLINT));
-                        sysxlogins2000.Columns.Add(new SimpleDataColumn("language", ColumnType.SYSNAME));
+                        sysxlogins2000.Columns.Add(new SimpleDataColumn("srvid", ColumnType.ShortColumn));
+                        sysxlogins2000.Columns.Add(new SimpleDataColumn("sid", ColumnType.BytesColumn));
+                        sysxlogins2000.Columns.Add(new SimpleDataColumn("xstatus", ColumnType.ShortColumn));
+                        sysxlogins2000.Columns.Add(new SimpleDataColumn("xdate1", ColumnType.DateTimeColumn));
+                        sysxlogins2000.Columns.Add(new SimpleDataColumn("xdate2", ColumnType.DateTimeColumn));
+                        sysxlogins2000.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+                        sysxlogins2000.Columns.Add(new SimpleDataColumn("password", ColumnType.BytesColumn));
+                        sysxlogins2000.Columns.Add(new SimpleDataColumn("dbid", ColumnType.ShortColumn));
+                        sysxlogins2000.Columns.Add(new SimpleDataColumn("language", ColumnType.StringColumn));
                     }
                 }
 

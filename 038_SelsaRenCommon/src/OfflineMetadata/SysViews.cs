@@ -148,7 +148,7 @@ namespace SelsaRen.Common.OfflineMetadata
                         "status",
                         134217728,
                         "is_track_columns_updated_on",
-                        ColumnType.Bit));
+                        ColumnType.BoolColumn));
 
                 // Left join keeps tables that are not change tracked. For those, object_id_c and
                 // is_track_columns_updated_on stay null, and the selectors further down turn that
@@ -237,18 +237,18 @@ namespace SelsaRen.Common.OfflineMetadata
                 IsNullExpression.CreateColumnSelector(
                     "identity_seed",
                     decimal.Zero,
-                    ColumnType.Decimal));
+                    ColumnType.DecimalColumn));
             columnSelectors.Add(
                 IsNullExpression.CreateColumnSelector(
                     "identity_increment",
                     decimal.Zero,
-                    ColumnType.Decimal));
+                    ColumnType.DecimalColumn));
             // Null filestream_data_space_id is reported as 0.
             columnSelectors.Add(
                 IsNullExpression.CreateColumnSelector(
                     "filestream_data_space_id",
                     0,
-                    ColumnType.Int));
+                    ColumnType.IntColumn));
             columnSelectors.Add(new ColumnSelector("lock_on_bulk_load"));
             columnSelectors.Add(new ColumnSelector("is_replicated"));
             columnSelectors.Add(new ColumnSelector("has_replication_filter"));
@@ -261,7 +261,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector(
                     new ConstExpression(0),
                     "is_ansi_padding_on",
-                    ColumnType.Int));
+                    ColumnType.IntColumn));
             columnSelectors.Add(new ColumnSelector("large_value_types_out_of_row"));
             columnSelectors.Add(new ColumnSelector("table_rows"));
 
@@ -283,7 +283,7 @@ namespace SelsaRen.Common.OfflineMetadata
                             new ConstExpression(false),
                             new ConstExpression(true)),
                         "change_tracking_enabled",
-                        ColumnType.Bit));
+                        ColumnType.BoolColumn));
                 // Untracked tables have a null is_track_columns_updated_on from the left join,
                 // which is reported as false.
                 columnSelectors.Add(
@@ -292,14 +292,14 @@ namespace SelsaRen.Common.OfflineMetadata
                             new ColumnExpression("is_track_columns_updated_on"),
                             false),
                         "track_columns_updated_enabled",
-                        ColumnType.Bit));
+                        ColumnType.BoolColumn));
                 columnSelectors.Add(
                     new ColumnSelector(
                         "is_tracked_by_cdc"));
             }
 
             // data_space_name is always an empty string here.
-            columnSelectors.Add(new ColumnSelector(new ConstExpression(string.Empty), "data_space_name", ColumnType.NVarChar));
+            columnSelectors.Add(new ColumnSelector(new ConstExpression(string.Empty), "data_space_name", ColumnType.StringColumn));
 
             // data_space_is_default is emitted only for SQL Server 2008 and later. This shifts the
             // positions of the columns that follow it.
@@ -309,7 +309,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     new ColumnSelector(
                         new ConstExpression(false),
                         "data_space_is_default",
-                        ColumnType.Bit));
+                        ColumnType.BoolColumn));
             }
 
             // has_partition_scheme is the constant false, even for tables whose row count spans
@@ -318,10 +318,10 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector(
                     new ConstExpression(false),
                     "has_partition_scheme",
-                    ColumnType.Bit));
+                    ColumnType.BoolColumn));
             // Both file-group name columns are always empty strings.
-            columnSelectors.Add(new ColumnSelector(new ConstExpression(string.Empty), "file_group_image_name", ColumnType.NVarChar));
-            columnSelectors.Add(new ColumnSelector(new ConstExpression(string.Empty), "filesteam_data_space_name", ColumnType.NVarChar));
+            columnSelectors.Add(new ColumnSelector(new ConstExpression(string.Empty), "file_group_image_name", ColumnType.StringColumn));
+            columnSelectors.Add(new ColumnSelector(new ConstExpression(string.Empty), "filesteam_data_space_name", ColumnType.StringColumn));
 
             if (m_dataSource.Version >= Engine.OfflineDataSourceVersion.SQLServer2012)
             {
@@ -337,7 +337,7 @@ namespace SelsaRen.Common.OfflineMetadata
                             new ConstExpression(false),
                             new ConstExpression(true)),
                         "is_filetable",
-                        ColumnType.Bit));
+                        ColumnType.BoolColumn));
                 columnSelectors.Add(new ColumnSelector("filetable_directory"));
                 columnSelectors.Add(new ColumnSelector("filetable_collation"));
                 columnSelectors.Add(new ColumnSelector("filetable_is_enabled"));

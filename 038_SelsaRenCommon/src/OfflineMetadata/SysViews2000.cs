@@ -50,12 +50,12 @@ namespace SelsaRen.Common.OfflineMetadata
 			var joinColumns = new List<ColumnSelector>();
 			joinColumns.Add(new ColumnSelector("t1.id", "table_id"));
 			// 0x20000000 is 536870912, the status bit tested in the query above.
-			joinColumns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Left, "status", 0x20000000, "is_ansi_nulls_on", ColumnType.Int32));
-			joinColumns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_ansi_padding_on", ColumnType.Int32));
+			joinColumns.Add(BitwiseBinaryExpression.CreateSimpleBitwiseExpressionForJoin(JoinDataSource.Left, "status", 0x20000000, "is_ansi_nulls_on", ColumnType.IntColumn));
+			joinColumns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(0)), "is_ansi_padding_on", ColumnType.IntColumn));
 			// A NULL rowcnt becomes 0 after conversion to Int32.
-			joinColumns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Right, (new IsNullExpression(new ConvertExpression(ColumnType.Int32, new ColumnExpression("rowcnt")), 0))), "table_rows", ColumnType.Int32));
+			joinColumns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Right, (new IsNullExpression(new ConvertExpression(ColumnType.IntColumn, new ColumnExpression("rowcnt")), 0))), "table_rows", ColumnType.IntColumn));
 			// A NULL groupid becomes the Int16 0 so the column is never null.
-			joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "groupid", "file_group_id", (short)0, ColumnType.Int16));
+			joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "groupid", "file_group_id", (short)0, ColumnType.ShortColumn));
 
 			// This inner join drops any user table that has no sysindexes row with indid 0 or 1.
 			Evaluator resultTable = new JoinEvaluator(table1, table3, new JoinConfigurator(JoinType.Inner, "id", "id", "t1", "t3", joinColumns));
@@ -77,7 +77,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			joinColumns.Add(new ColumnSelector("t1.table_id", "table_id"));
 			joinColumns.Add(new ColumnSelector("t1.table_rows", "table_rows"));
 			joinColumns.Add(new ColumnSelector("t1.file_group_id", "file_group_id"));
-			joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "groupid", "text_image_file_group_id", (short)0, ColumnType.Int16));
+			joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "groupid", "text_image_file_group_id", (short)0, ColumnType.ShortColumn));
 			joinColumns.Add(new ColumnSelector("t1.is_ansi_nulls_on", "is_ansi_nulls_on"));
 			joinColumns.Add(new ColumnSelector("t1.is_ansi_padding_on", "is_ansi_padding_on"));
 
@@ -97,8 +97,8 @@ namespace SelsaRen.Common.OfflineMetadata
 
 			joinColumns = new List<ColumnSelector>();
 			joinColumns.Add(new ColumnSelector("t1.*"));
-			joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "identity_seed", Decimal.Zero, ColumnType.Decimal));
-			joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "identity_increment", Decimal.Zero, ColumnType.Decimal));
+			joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "identity_seed", Decimal.Zero, ColumnType.DecimalColumn));
+			joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "identity_increment", Decimal.Zero, ColumnType.DecimalColumn));
 
 			// This left join keeps tables with no identity column. Their seed and increment become
 			// 0.
@@ -109,8 +109,8 @@ namespace SelsaRen.Common.OfflineMetadata
 			//	CONVERT(sysname, '') AS [file_group_name],
 			//	CONVERT(sysname, '') AS [text_image_file_group_name]
 			//FROM #4 AS t1			
-			joinColumns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "file_group_name", ColumnType.String));
-			joinColumns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "text_image_file_group_name", ColumnType.String));
+			joinColumns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "file_group_name", ColumnType.StringColumn));
+			joinColumns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "text_image_file_group_name", ColumnType.StringColumn));
 
 			return resultTable.GetResult();
 		}
@@ -138,7 +138,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
 			OfflineDataTable result = new OfflineDataTable();
 			// This is a single unnamed Int32 column that holds one row with the total.
-			result.Columns.Add(new SimpleDataColumn("", ColumnType.Int32));
+			result.Columns.Add(new SimpleDataColumn("", ColumnType.IntColumn));
 
 			int count = 0;
 
@@ -267,12 +267,12 @@ namespace SelsaRen.Common.OfflineMetadata
 			//OR (action = 224 AND (XDBTYPE = 0x20))         --Update columnless
 
 			var result = new OfflineDataTable();
-			result.Columns.Add(new SimpleDataColumn("id", ColumnType.Int32));
-			result.Columns.Add(new SimpleDataColumn("uid", ColumnType.Int16));
-			result.Columns.Add(new SimpleDataColumn("action", ColumnType.Byte));
-			result.Columns.Add(new SimpleDataColumn("protecttype", ColumnType.Byte));
-			result.Columns.Add(new SimpleDataColumn("columns", ColumnType.Binary));
-			result.Columns.Add(new SimpleDataColumn("grantor", ColumnType.Int16));
+			result.Columns.Add(new SimpleDataColumn("id", ColumnType.IntColumn));
+			result.Columns.Add(new SimpleDataColumn("uid", ColumnType.ShortColumn));
+			result.Columns.Add(new SimpleDataColumn("action", ColumnType.ByteColumn));
+			result.Columns.Add(new SimpleDataColumn("protecttype", ColumnType.ByteColumn));
+			result.Columns.Add(new SimpleDataColumn("columns", ColumnType.BytesColumn));
+			result.Columns.Add(new SimpleDataColumn("grantor", ColumnType.ShortColumn));
 
 			// If the table is absent, the method still returns the typed, empty schema built
 			// above.
@@ -461,8 +461,8 @@ namespace SelsaRen.Common.OfflineMetadata
 			//	) as r
 
 			var result = new OfflineDataTable();
-			result.Columns.Add(new SimpleDataColumn("memberuid", ColumnType.Int16));
-			result.Columns.Add(new SimpleDataColumn("groupuid", ColumnType.Int16));
+			result.Columns.Add(new SimpleDataColumn("memberuid", ColumnType.ShortColumn));
+			result.Columns.Add(new SimpleDataColumn("groupuid", ColumnType.ShortColumn));
 
 			ITable sysusers = OfflineDataReaderHelper.GetTable(m_dataSource, "[dbo].[sysusers]");
 			if (sysusers != null)
@@ -561,11 +561,11 @@ namespace SelsaRen.Common.OfflineMetadata
 			//) subtable			
 
 			var result = new OfflineDataTable();
-			result.Columns.Add(new SimpleDataColumn("id", ColumnType.Int32));
-			result.Columns.Add(new SimpleDataColumn("indid", ColumnType.Int16));
-			result.Columns.Add(new SimpleDataColumn("colid", ColumnType.Int16));
-			result.Columns.Add(new SimpleDataColumn("keyno", ColumnType.Int16));
-			result.Columns.Add(new SimpleDataColumn("is_descending", ColumnType.Int32));
+			result.Columns.Add(new SimpleDataColumn("id", ColumnType.IntColumn));
+			result.Columns.Add(new SimpleDataColumn("indid", ColumnType.ShortColumn));
+			result.Columns.Add(new SimpleDataColumn("colid", ColumnType.ShortColumn));
+			result.Columns.Add(new SimpleDataColumn("keyno", ColumnType.ShortColumn));
+			result.Columns.Add(new SimpleDataColumn("is_descending", ColumnType.IntColumn));
 
 			ITable sysindexes = OfflineDataReaderHelper.GetTable(m_dataSource, "[dbo].[sysindexes]");
 			if (sysindexes != null)
@@ -633,7 +633,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			//LEFT OUTER JOIN sysobjects AS t2 ON t1.$4 = CONVERT($5, t2.id)
 			var joinColumns = new List<ColumnSelector>();
 			joinColumns.Add(new ColumnSelector("t1.*"));
-			joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, additionColumnName, addedColumnName, string.Empty, ColumnType.String));
+			joinColumns.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, additionColumnName, addedColumnName, string.Empty, ColumnType.StringColumn));
 
 			JoinConfigurator join = new JoinConfigurator(JoinType.Left, sourceColumnId, additionColumnId, "t1", "t2", joinColumns);
 			return new JoinEvaluator(source, addition, join);

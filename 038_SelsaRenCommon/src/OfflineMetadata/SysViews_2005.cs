@@ -23,13 +23,13 @@ namespace SelsaRen.Common.OfflineMetadata
                 new Evaluators.ColumnSelector("name"),
                 new Evaluators.ColumnSelector("id", "assembly_id"),
                 new Evaluators.ColumnSelector(
-                    new Expressions.ConvertExpression(Scripting.Types.ColumnType.Int,
+                    new Expressions.ConvertExpression(Scripting.Types.ColumnType.IntColumn,
                         new Expressions.ColumnExpression("intprop")), "permission_set",
-                    Scripting.Types.ColumnType.Int),
+                    Scripting.Types.ColumnType.IntColumn),
                 new Evaluators.ColumnSelector(new Expressions.BitwiseBinaryExpression(
                         Internal.Enums.BitwiseBinaryOperation.And, new Expressions.ColumnExpression("status"),
-                        new Expressions.ConstExpression(1), Scripting.Types.ColumnType.Bit), "is_visible",
-                    Scripting.Types.ColumnType.Bit),
+                        new Expressions.ConstExpression(1), Scripting.Types.ColumnType.BoolColumn), "is_visible",
+                    Scripting.Types.ColumnType.BoolColumn),
                 new Evaluators.ColumnSelector("created", "create_date"),
                 new Evaluators.ColumnSelector("modified", "modify_date")
             });
@@ -80,7 +80,7 @@ namespace SelsaRen.Common.OfflineMetadata
                             new Expressions.ConstExpression(false),
                             new Expressions.ConstExpression(true))),
                     "is_user_defined",
-                    Scripting.Types.ColumnType.Bit));
+                    Scripting.Types.ColumnType.BoolColumn));
             }
 
             // Both left joins must run before this one, because it matches the indepid they

@@ -111,5 +111,155 @@ namespace SelsaRen.Common.Scripting.Types
 					return formater.BuildTypeStatement(typeName, precision, scale);
 			}
 		}
+
+		public static short GetShortValue(ColumnType type, object value) => Convert<short>(value);
+		public static long GetLongValue(ColumnType type, object value) => Convert<long>(value);
+
+		/// <summary>
+		/// The column type of a stored value; null and DBNull give NULL.
+		/// </summary>
+		public static ColumnType GetColumnTypeByValue(object value)
+		{
+			if (value == null || value is DBNull)
+				return ColumnType.NULL;
+			return GetColumnType(value.GetType());
+		}
+
+		private static int GetNumericRank(ColumnType type)
+		{
+			switch (type)
+			{
+				case ColumnType.BoolColumn: return 1;
+				case ColumnType.ByteColumn: return 2;
+				case ColumnType.ShortColumn: return 3;
+				case ColumnType.IntColumn: return 4;
+				case ColumnType.LongColumn: return 5;
+				case ColumnType.DecimalColumn: return 6;
+				case ColumnType.FloatColumn: return 7;
+				case ColumnType.DoubleColumn: return 8;
+				default: return 0;
+			}
+		}
+
+		/// <summary>
+		/// The type both values are compared or computed in: the wider of two numeric types, string
+		/// for two text types, otherwise variant.
+		/// </summary>
+		public static ColumnType GetCommonType(ColumnType type1, ColumnType type2)
+		{
+			if (type1 == type2 || type2 == ColumnType.NULL)
+				return type1;
+			if (type1 == ColumnType.NULL)
+				return type2;
+			int rank1 = GetNumericRank(type1), rank2 = GetNumericRank(type2);
+			if (rank1 > 0 && rank2 > 0)
+				return rank1 > rank2 ? type1 : type2;
+			if ((type1 == ColumnType.StringColumn || type1 == ColumnType.CharColumn) && (type2 == ColumnType.StringColumn || type2 == ColumnType.CharColumn))
+				return ColumnType.StringColumn;
+			return ColumnType.VariantColumn;
+		}
+
+		public static bool AllowConvert(ColumnType sourceType, ColumnType destinationType)
+		{
+			if (sourceType == destinationType || sourceType == ColumnType.NULL || destinationType == ColumnType.VariantColumn || destinationType == ColumnType.StringColumn)
+				return true;
+			return GetNumericRank(sourceType) > 0 && GetNumericRank(destinationType) > 0;
+		}
+
+		/// <summary>
+		/// The value as the destination type; null, DBNull and variant destinations pass unchanged.
+		/// </summary>
+		public static object ConvertValue(object value, ColumnType sourceType, ColumnType destinationType)
+		{
+			if (value == null || value is DBNull || sourceType == destinationType || destinationType == ColumnType.VariantColumn || destinationType == ColumnType.NULL)
+				return value;
+			switch (destinationType)
+			{
+				case ColumnType.BoolColumn: return GetBoolValue(sourceType, value);
+				case ColumnType.ByteColumn: return GetByteValue(sourceType, value);
+				case ColumnType.ShortColumn: return GetInt16Value(sourceType, value);
+				case ColumnType.IntColumn: return GetIntValue(sourceType, value);
+				case ColumnType.LongColumn: return GetInt64Value(sourceType, value);
+				case ColumnType.DecimalColumn: return GetDecimalValue(sourceType, value);
+				case ColumnType.FloatColumn: return GetFloatValue(sourceType, value);
+				case ColumnType.DoubleColumn: return GetDoubleValue(sourceType, value);
+				case ColumnType.StringColumn: return GetStringValue(sourceType, value);
+				case ColumnType.CharColumn: return GetCharValue(sourceType, value);
+				case ColumnType.DateTimeColumn: return GetDateTimeValue(sourceType, value);
+				case ColumnType.BytesColumn: return GetBytesValue(sourceType, value);
+				case ColumnType.GuidColumn: return GetGuidValue(sourceType, value);
+				default: return value;
+			}
+		}
+
+		public static int CompareByteArray(byte[] array1, byte[] array2)
+		{
+			if (array1 == null || array2 == null)
+				return array1 == null ? (array2 == null ? 0 : -1) : 1;
+			for (int i = 0; i < array1.Length && i < array2.Length; i++)
+			{
+				if (array1[i] != array2[i])
+					return array1[i].CompareTo(array2[i]);
+			}
+			return array1.Length.CompareTo(array2.Length);
+		}
+
+		/// <summary>
+		/// Compares two values in the given type; null and DBNull sort first.
+		/// </summary>
+		public static int CompareValues(ColumnType type, object value1, object value2)
+		{
+			return CompareValues(type, value1, value2, null);
+		}
+
+		private static int CompareValues(ColumnType type, object value1, object value2, StringComparer stringComparer)
+		{
+			bool isNull1 = value1 == null || value1 is DBNull, isNull2 = value2 == null || value2 is DBNull;
+			if (isNull1 || isNull2)
+				return isNull1 ? (isNull2 ? 0 : -1) : 1;
+			if (type == ColumnType.VariantColumn || type == ColumnType.NULL)
+				type = GetCommonType(GetColumnTypeByValue(value1), GetColumnTypeByValue(value2));
+			if (type == ColumnType.VariantColumn)
+				return string.CompareOrdinal(System.Convert.ToString(value1, CultureInfo.InvariantCulture), System.Convert.ToString(value2, CultureInfo.InvariantCulture));
+			value1 = ConvertValue(value1, GetColumnTypeByValue(value1), type);
+			value2 = ConvertValue(value2, GetColumnTypeByValue(value2), type);
+			if (type == ColumnType.StringColumn)
+				return (stringComparer ?? StringComparer.Ordinal).Compare((string)value1, (string)value2);
+			if (type == ColumnType.BytesColumn)
+				return CompareByteArray((byte[])value1, (byte[])value2);
+			return ((IComparable)value1).CompareTo(value2);
+		}
+
+		public static bool EqualsValues(ColumnType commonType, ColumnType type1, object value1, ColumnType type2, object value2)
+		{
+			return CompareValues(commonType, ConvertValue(value1, type1, commonType), ConvertValue(value2, type2, commonType)) == 0;
+		}
+
+		public static System.Collections.IComparer GetComparer(ColumnType commonType, ColumnType type1, ColumnType type2)
+		{
+			return new TypedValueComparer(commonType, null);
+		}
+
+		public static System.Collections.IComparer GetStringComparer(ColumnType type1, ColumnType type2, StringComparer stringComparer)
+		{
+			return new TypedValueComparer(GetCommonType(type1, type2), stringComparer);
+		}
+
+		private sealed class TypedValueComparer : System.Collections.IComparer
+		{
+			private readonly ColumnType m_type;
+			private readonly StringComparer m_stringComparer;
+
+			internal TypedValueComparer(ColumnType type, StringComparer stringComparer)
+			{
+				m_type = type;
+				m_stringComparer = stringComparer;
+			}
+
+			public int Compare(object x, object y)
+			{
+				return CompareValues(m_type, x, y, m_stringComparer);
+			}
+		}
 	}
 }

@@ -26,7 +26,7 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 		/// <summary>
 		/// type of column used as argument
 		/// </summary>
-		private ColumnType m_columnType = ColumnType.Int;
+		private ColumnType m_columnType = ColumnType.IntColumn;
 
 		/// <summary>
 		/// index of column columnType
@@ -92,7 +92,7 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 					m_columnIndex = row.Owner.Columns.GetColumnIndexByName(m_columnName);
 					m_columnType = row.Owner.Columns[m_columnIndex].Type;
 
-					if (m_columnType == ColumnType.Variant)
+					if (m_columnType == ColumnType.VariantColumn)
 					{
 						m_isVariant = true;
 					}
@@ -144,7 +144,7 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 					}
 
 					// specific cases
-					if (minSumType == ColumnType.Float)
+					if (minSumType == ColumnType.FloatColumn)
 					{
 						minValue = double.MaxValue;
 					}

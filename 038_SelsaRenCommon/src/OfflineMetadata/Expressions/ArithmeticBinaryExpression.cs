@@ -71,7 +71,7 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
                     break;
             }
 
-            return TypeHelper.ConvertValue(result, ColumnType.Double, commonType);
+            return TypeHelper.ConvertValue(result, ColumnType.DoubleColumn, commonType);
         }
 
         /// <summary>

@@ -46,27 +46,27 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
             ColumnType operandType = TypeHelper.GetColumnTypeByValue(operandValue);
             switch (operandType)
             {
-                case ColumnType.Int16:
+                case ColumnType.ShortColumn:
                     short shortValue = TypeHelper.GetShortValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -shortValue;
                     return Math.Abs(shortValue);
-                case ColumnType.Int32:
+                case ColumnType.IntColumn:
                     short intValue = TypeHelper.GetShortValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -intValue;
                     return Math.Abs(intValue);
-                case ColumnType.Int64:
+                case ColumnType.LongColumn:
                     short longValue = TypeHelper.GetShortValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -longValue;
                     return Math.Abs(longValue);
-                case ColumnType.Decimal:
+                case ColumnType.DecimalColumn:
                     short decimalValue = TypeHelper.GetShortValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -decimalValue;
                     return Math.Abs(decimalValue);
-                case ColumnType.Float:
+                case ColumnType.FloatColumn:
                     short singleValue = TypeHelper.GetShortValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -singleValue;
                     return Math.Abs(singleValue);
-                case ColumnType.Double:
+                case ColumnType.DoubleColumn:
                     short doubleValue = TypeHelper.GetShortValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -doubleValue;
                     return Math.Abs(doubleValue);

@@ -71,23 +71,23 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
             // type. Any other type throws.
             switch (destinationColumnType)
             {
-                case ColumnType.Byte:
+                case ColumnType.ByteColumn:
                     one = (byte)1;
                     zero = (byte)0;
                     break;
-                case ColumnType.Int16:
+                case ColumnType.ShortColumn:
                     one = (short)1;
                     zero = (short)0;
                     break;
-                case ColumnType.Int32:
+                case ColumnType.IntColumn:
                     one = (int)1;
                     zero = (int)0;
                     break;
-                case ColumnType.Int64:
+                case ColumnType.LongColumn:
                     one = (long)1;
                     zero = (long)0;
                     break;
-                case ColumnType.Bool:
+                case ColumnType.BoolColumn:
                     one = true;
                     zero = false;
                     break;
@@ -110,7 +110,7 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
                                 BitwiseBinaryOperation.And,
                                 new ColumnExpression(columnName),
                                 new ConstExpression(key),
-                                ColumnType.Int64), new ConstExpression(key)),
+                                ColumnType.LongColumn), new ConstExpression(key)),
                         new ConstExpression(one),
                         new ConstExpression(zero));
 
@@ -146,10 +146,10 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
 
             // Bool results skip the conversion and are true only when the result is strictly
             // positive.
-            if (m_returnedType == ColumnType.Bool)
+            if (m_returnedType == ColumnType.BoolColumn)
                 return result > 0;
 
-            return TypeHelper.ConvertValue(result, ColumnType.Int64, m_returnedType);
+            return TypeHelper.ConvertValue(result, ColumnType.LongColumn, m_returnedType);
         }
 
         public override ColumnType GetExpressionType(SimpleDataRow sourceRow)

@@ -47,18 +47,18 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
 
             ColumnType sourceOperandType = TypeHelper.GetColumnTypeByValue(operand);
 
-            if (m_convertType == ColumnType.Bool)
+            if (m_convertType == ColumnType.BoolColumn)
             {
                 /**
                  * If convert is bool conv we do not have to
                  * convert it anything.
                  **/
-                if (sourceOperandType == ColumnType.Bool)
+                if (sourceOperandType == ColumnType.BoolColumn)
                     return operand;
 
                 // Values convertible to Int64 become bool. For values of 1 or less, the result is
                 // true only for 1.
-                if (TypeHelper.AllowConvert(sourceOperandType, ColumnType.Int64))
+                if (TypeHelper.AllowConvert(sourceOperandType, ColumnType.LongColumn))
                 {
                     long val = TypeHelper.GetLongValue(sourceOperandType, operand);
                     if (val <= 1)
@@ -68,16 +68,16 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
                     return ((val & 1) == 1);
                 }
             }
-            else if (sourceOperandType == ColumnType.Bool)
+            else if (sourceOperandType == ColumnType.BoolColumn)
             {
-                if (m_convertType == ColumnType.Bool)
+                if (m_convertType == ColumnType.BoolColumn)
                     return operand;
 
                 // Bool becomes 1 or 0 as Int64, then is converted to the target type.
-                if (TypeHelper.AllowConvert(m_convertType, ColumnType.Int64))
+                if (TypeHelper.AllowConvert(m_convertType, ColumnType.LongColumn))
                 {
                     return
-                        TypeHelper.ConvertValue(TypeHelper.GetBoolValue(sourceOperandType, operand) ? 1L : 0L, ColumnType.Int64,
+                        TypeHelper.ConvertValue(TypeHelper.GetBoolValue(sourceOperandType, operand) ? 1L : 0L, ColumnType.LongColumn,
                                                 m_convertType);
                 }
             }

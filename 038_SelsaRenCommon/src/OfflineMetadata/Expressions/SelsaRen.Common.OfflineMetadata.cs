@@ -60,7 +60,7 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
             }
 
             //convert to common type
-            return TypeHelper.ConvertValue(result, ColumnType.Float8, returnColumnType);
+            return TypeHelper.ConvertValue(result, ColumnType.DoubleColumn, returnColumnType);
         }
 
         /// <summary>
@@ -111,19 +111,19 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
             // whatever that helper returns, negated or passed through Math.Abs.
             switch (columnType)
             {
-                case ColumnType.Int: return (m_operation == ArithmeticUnaryOperation.Negative)
+                case ColumnType.IntColumn: return (m_operation == ArithmeticUnaryOperation.Negative)
                                                 ? (object)-TypeHelper.GetShortValue(columnType, value)
                                                 : Math.Abs(TypeHelper.GetShortValue(columnType, value));
 
-                case ColumnType.Long: return (m_operation == ArithmeticUnaryOperation.Negative)
+                case ColumnType.LongColumn: return (m_operation == ArithmeticUnaryOperation.Negative)
                                                 ? (object)-TypeHelper.GetShortValue(columnType, value)
                                                 : Math.Abs(TypeHelper.GetShortValue(columnType, value));
 
-                case ColumnType.Short: return (m_operation == ArithmeticUnaryOperation.Negative)
+                case ColumnType.ShortColumn: return (m_operation == ArithmeticUnaryOperation.Negative)
                                                 ? (object)-TypeHelper.GetShortValue(columnType, value)
                                                 : Math.Abs(TypeHelper.GetShortValue(columnType, value));
 
-                case ColumnType.UInt: return (m_operation == ArithmeticUnaryOperation.Negative)
+                case ColumnType.IntColumn: return (m_operation == ArithmeticUnaryOperation.Negative)
                                                 ? (object)-TypeHelper.GetShortValue(columnType, value)
                                                 : Math.Abs(TypeHelper.GetShortValue(columnType, value));
 
@@ -131,7 +131,7 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
                                                 ? (object)-TypeHelper.GetShortValue(columnType, value)
                                                 : Math.Abs(TypeHelper.GetShortValue(columnType, value));
 
-                case ColumnType.Float8: return (m_operation == ArithmeticUnaryOperation.Negative)
+                case ColumnType.DoubleColumn: return (m_operation == ArithmeticUnaryOperation.Negative)
                                                 ? (object)-TypeHelper.GetShortValue(columnType, value)
                                                 : Math.Abs(TypeHelper.GetShortValue(columnType, value));
 
@@ -223,13 +223,13 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
             }
 
             //if result should be boolean
-            if( m_returnedType == ColumnType.Bool )
+            if( m_returnedType == ColumnType.BoolColumn )
             {
                 return (result > 0) ? (object)true : (object)false;
             }
 
             //convert to common type
-            return TypeHelper.ConvertValue(result, ColumnType.Long, m_returnedType);
+            return TypeHelper.ConvertValue(result, ColumnType.LongColumn, m_returnedType);
         }
 
         public override ColumnType GetExpressionType(SimpleDataRow sourceRow)
@@ -272,23 +272,23 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
             // values match the declared column type. Types not listed here throw.
             switch (destinationColumnType)
             {
-                case ColumnType.Byte:
+                case ColumnType.ByteColumn:
                     trueValue = (byte)1;
                     falseValue = (byte)0;
                     break;
-                case ColumnType.Short:
+                case ColumnType.ShortColumn:
                     trueValue = (short)1;
                     falseValue = (short)0;
                     break;
-                case ColumnType.Int:
+                case ColumnType.IntColumn:
                     trueValue = 1;
                     falseValue = 0;
                     break;
-                case ColumnType.Long:
+                case ColumnType.LongColumn:
                     trueValue = (long)1;
                     falseValue = (long)0;
                     break;
-                case ColumnType.Bool:
+                case ColumnType.BoolColumn:
                     trueValue = true;
                     falseValue = false;
                     break;
@@ -298,7 +298,7 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
 
             return new SimpleCaseUnaryExpression(
                     new ComparisonPredicate(ComparisonOperator.Equals, 
-                        new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression(columnName), new ConstExpression(key), ColumnType.Long), 
+                        new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression(columnName), new ConstExpression(key), ColumnType.LongColumn), 
                         new ConstExpression(key)
                         ), 
                     new ConstExpression(trueValue),
@@ -511,13 +511,13 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
             ColumnType destColumnType = m_convertType;
 
             //CONVERT(Bit,?) or CONVERT(?,Bit)
-            if( destColumnType == ColumnType.Bool )
+            if( destColumnType == ColumnType.BoolColumn )
             {
-                if( srcColumnType == ColumnType.Bool )
+                if( srcColumnType == ColumnType.BoolColumn )
                 {
                     return sourceValue;
                 }
-                if( TypeHelper.AllowConvert(srcColumnType, ColumnType.Long) ) 
+                if( TypeHelper.AllowConvert(srcColumnType, ColumnType.LongColumn) ) 
                 {
                     long value = TypeHelper.GetLongValue(srcColumnType, sourceValue);
                     // 1 maps to true; 0 and negative values map to false.
@@ -529,18 +529,18 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
                     //odd values are true, even false value
                     return (value & 1) == 1;
                 }
-            } else if( srcColumnType == ColumnType.Bool )
+            } else if( srcColumnType == ColumnType.BoolColumn )
             {
-                if (destColumnType == ColumnType.Bool)
+                if (destColumnType == ColumnType.BoolColumn)
                 {
                     return sourceValue;
                 }
                 // A Bool source becomes 1 or 0 as a long, and is then converted to the numeric
                 // target type.
-                if (TypeHelper.AllowConvert(destColumnType, ColumnType.Long))
+                if (TypeHelper.AllowConvert(destColumnType, ColumnType.LongColumn))
                 {
                     long value = TypeHelper.GetBoolValue(srcColumnType, sourceValue) ? 1 : 0;
-                    return TypeHelper.ConvertValue(value, ColumnType.Long, destColumnType);
+                    return TypeHelper.ConvertValue(value, ColumnType.LongColumn, destColumnType);
                 }
             } else
             {
@@ -918,7 +918,7 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
         public string AggregateColumnName { get; private set; } = string.Empty; 
 
         private int m_columnIndex = -1;
-        private ColumnType m_columnType = ColumnType.Int;
+        private ColumnType m_columnType = ColumnType.IntColumn;
         private bool m_isVariant = false;
 
         /// <summary>
@@ -937,7 +937,7 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
                     m_columnIndex = sourceRow.Owner.Columns.GetColumnIndexByName(ColumnName);
                     m_columnType = sourceRow.Owner.Columns[m_columnIndex].Type;
                     
-                    if (m_columnType == ColumnType.Variant)
+                    if (m_columnType == ColumnType.VariantColumn)
                     {
                         m_isVariant = true;
                     }
@@ -987,7 +987,7 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
                             break;
                         }
                     }
-                    if (valueType == ColumnType.Float8)
+                    if (valueType == ColumnType.DoubleColumn)
                     {
                         min = System.Double.MaxValue;
                     }

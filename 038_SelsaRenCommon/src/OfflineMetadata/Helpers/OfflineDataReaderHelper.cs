@@ -61,51 +61,51 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
             switch (columnType)
             {
                 case DatabaseFieldType.Int:
-                    type = ColumnType.Int;
+                    type = ColumnType.IntColumn;
                     break;
                 case DatabaseFieldType.BigInt:
-                    type = ColumnType.Long;
+                    type = ColumnType.LongColumn;
                     break;
                 case DatabaseFieldType.SmallInt:
-                    type = ColumnType.Short;
+                    type = ColumnType.ShortColumn;
                     break;
                 case DatabaseFieldType.TinyInt:
-                    type = ColumnType.Byte;
+                    type = ColumnType.ByteColumn;
                     break;
 
                 case DatabaseFieldType.Binary:
                 case DatabaseFieldType.VarBinary:
                 case DatabaseFieldType.Image:
-                    type = ColumnType.Binary;
+                    type = ColumnType.BytesColumn;
                     break;
 
                 case DatabaseFieldType.UniqueIdentifier:
-                    type = ColumnType.Guid;
+                    type = ColumnType.GuidColumn;
                     break;
 
                 case DatabaseFieldType.Char:
                 case DatabaseFieldType.NChar:
                 case DatabaseFieldType.VarChar:
-                case DatabaseFieldType.NVarchar:
+                case DatabaseFieldType.NVarChar:
                 case DatabaseFieldType.SysName:
-                    type = ColumnType.String;
+                    type = ColumnType.StringColumn;
                     break;
 
                 case DatabaseFieldType.SqlVariant:
-                    type = ColumnType.Object;
+                    type = ColumnType.VariantColumn;
                     break;
 
                 case DatabaseFieldType.DateTime:
-                    type = ColumnType.DateTime;
+                    type = ColumnType.DateTimeColumn;
                     break;
                 case DatabaseFieldType.Bit:
-                    type = ColumnType.Bool;
+                    type = ColumnType.BoolColumn;
                     break;
                 case DatabaseFieldType.Decimal:
-                    type = ColumnType.Decimal;
+                    type = ColumnType.DecimalColumn;
                     break;
                 case DatabaseFieldType.Float:
-                    type = ColumnType.Double;
+                    type = ColumnType.DoubleColumn;
                     break;
                 default:
                     throw new ArgumentException(string.Format("Couldn't load data from column type [{0}]", columnType));

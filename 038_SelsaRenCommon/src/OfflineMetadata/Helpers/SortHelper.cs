@@ -59,7 +59,7 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
 
             protected override int InternalCompare(SimpleDataRow x, SimpleDataRow y)
             {
-                if (m_columnType == Scripting.Types.ColumnType.String)
+                if (m_columnType == Scripting.Types.ColumnType.StringColumn)
                 {
                     if (x[m_columnIndex] == System.DBNull.Value && y[m_columnIndex] == System.DBNull.Value)
                     {

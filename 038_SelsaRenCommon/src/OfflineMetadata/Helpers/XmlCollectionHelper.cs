@@ -309,8 +309,8 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
         {
             OfflineDataTable result = new OfflineDataTable();
 
-            result.Columns.Add(new SimpleDataColumn("xml_collection_id", ColumnType.Int));
-            result.Columns.Add(new SimpleDataColumn("definition", ColumnType.String));
+            result.Columns.Add(new SimpleDataColumn("xml_collection_id", ColumnType.IntColumn));
+            result.Columns.Add(new SimpleDataColumn("definition", ColumnType.StringColumn));
 
             // A collection id of 0 is never emitted, so the first row always starts a new
             // collection. Only the first index of each collection is passed on, and
