@@ -22,7 +22,6 @@ namespace SelsaRen.Common.OfflineMetadata
 	{
 		#region Constants
 
-		private readonly TDataSource m_dataSource;
 
 		// All currently supported values for the OType of objects.
 		private static readonly string[] objectTypes = new string[]
@@ -47,28 +46,6 @@ namespace SelsaRen.Common.OfflineMetadata
 		};
 		#endregion
 
-		#region Properties
-
-		/// <summary>
-		/// Must provide the class, indepsubid, depsubid, indepid and depid columns used by the
-		/// filters and joins.
-		/// </summary>
-		internal OfflineDataTable SysSingleObjRefs2005
-		{
-			get;
-		}
-
-		internal OfflineDataTable SysClsObjs
-		{
-			get;
-		}
-
-		public OfflineDataTable Types
-		{
-			get;
-		}
-
-		#endregion
 
 		#region SysViewMethods
 		/// <summary>

@@ -1,8 +1,6 @@
 using SelsaRen.Common.OfflineMetadata.Internal;
 using SelsaRen.Engine;
-using OfflineDataColumn = SelsaRen.Common.OfflineMetadata.Internal.OfflineDataColumn;
 using OfflineDataTable = SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable;
-using OfflineDataRow = SelsaRen.Common.OfflineMetadata.Internal.OfflineDataRow;
 using SelsaRen.Common.Scripting.Metadata;
 
 namespace SelsaRen.Common.OfflineMetadata

@@ -144,12 +144,6 @@ namespace SelsaRen.Common.OfflineMetadata
 
         #endregion //Sequence info
 
-        /// <summary>
-        /// objectType column values that can contain definition
-        /// </summary>
-        private static readonly string[] objectTypes = new string[] { "AF", "C ", "D ", "F ", "FN", "FS", "FT",
-            "IF", "IT", "P ", "PC", "PG", "PK", "R ", "RF", "S ", "SN", "SO", "SP", "SQ", "TA", "TF", "TR", "TT",
-            "U ", "UQ", "V ", "X " };
 
         /// <summary>
         /// Type values in sys.sql_modules table
