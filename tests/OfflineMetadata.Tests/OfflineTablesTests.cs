@@ -115,5 +115,16 @@ namespace OfflineMetadata.Tests
 
 			Assert.Equal(new object[] { "CustomerId" }, wide.GetResult().Rows.Cast<SimpleDataRow>().Select(r => r["name"]));
 		}
+
+		[Fact]
+		public void ColumnExpression_OnAnUnknownColumn_FailsWithTheColumnNotFoundMessage()
+		{
+			var where = new WhereEvaluator(Load("sys.sysschobjs"), new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("xtype"), new ConstExpression("U")));
+
+			Exception error = Record.Exception(() => where.GetResult());
+
+			Assert.IsType<ArgumentException>(error);
+			Assert.Contains("Column not found", error.Message);
+		}
 	}
 }
