@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using SelsaRen.Activation.Classes;
 using SelsaRen.Activation.Helpers;
 
@@ -22,6 +25,7 @@ namespace SelsaRen.Activation
         private string mServerName = null;
         private bool activationDataWasDeleted = false;
         private bool _LicenseTampered = false;
+        private static readonly Dictionary<string, ActivationManager> s_instances = new Dictionary<string, ActivationManager>();
         #endregion
 
         #region ctor
@@ -38,6 +42,83 @@ namespace SelsaRen.Activation
         public ActivationManager(SelsaRenProducts activationProduct, bool disableRefresh) : this(activationProduct, disableRefresh, null){}
 
         public ActivationManager(SelsaRenProducts activationProduct) : this(activationProduct, false, null){}
+
+        #endregion
+
+        #region factory
+
+        /// <summary>
+        /// The manager of the calling program's product, for the local machine.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static ActivationManager Instance()
+        {
+            return Instance(FindProduct(Assembly.GetCallingAssembly()), null);
+        }
+
+        /// <summary>
+        /// The manager of the calling program's product, for the given server (null: the local machine).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static ActivationManager Instance(string serverName)
+        {
+            return Instance(FindProduct(Assembly.GetCallingAssembly()), serverName);
+        }
+
+        /// <summary>
+        /// One manager per product and server, made on first use and refreshed from the licence and trial files then.
+        /// </summary>
+        public static ActivationManager Instance(SelsaRenProducts product, string serverName)
+        {
+            var key = product + "|" + serverName;
+
+            lock (s_instances)
+            {
+                ActivationManager manager;
+                if (!s_instances.TryGetValue(key, out manager))
+                {
+                    manager = new ActivationManager(product, false, serverName);
+                    s_instances.Add(key, manager);
+                }
+                return manager;
+            }
+        }
+
+        /// <summary>
+        /// The product whose name the calling assembly's (or else the program's) name starts with, the newest build
+        /// where several match: "SelsaRen.SourceControl.Presentation" is "SelsaRen Source Control".
+        /// </summary>
+        private static SelsaRenProducts FindProduct(Assembly caller)
+        {
+            foreach (var assembly in new[] { caller, Assembly.GetEntryAssembly() })
+            {
+                if (assembly == null)
+                    continue;
+
+                var name = assembly.GetName().Name.Replace(".", string.Empty);
+                SelsaRenProducts? found = null;
+                var foundLength = 0;
+
+                foreach (SelsaRenProducts product in Enum.GetValues(typeof(SelsaRenProducts)))
+                {
+                    var productName = product.ProductName().Replace(" ", string.Empty);
+                    if (!name.StartsWith(productName, StringComparison.OrdinalIgnoreCase))
+                        continue;
+
+                    if (productName.Length > foundLength ||
+                        (productName.Length == foundLength && product.MajorBuildVersion() > found.Value.MajorBuildVersion()))
+                    {
+                        found = product;
+                        foundLength = productName.Length;
+                    }
+                }
+
+                if (found.HasValue)
+                    return found.Value;
+            }
+
+            throw new InvalidOperationException(string.Format("No licensed product is named by {0}.", caller.GetName().Name));
+        }
 
         #endregion
 

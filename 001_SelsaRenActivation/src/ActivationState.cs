@@ -24,6 +24,11 @@ namespace SelsaRen.Activation
         /// <summary>
         /// Activated
         /// </summary>
-        Activated = 3
+        Activated = 3,
+
+        /// <summary>
+        /// The name callers use for an ended evaluation
+        /// </summary>
+        Expired = EvaluationEnded
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Text;
 using System.Xml.Serialization;
 using SelsaRen.Activation;
@@ -18,7 +19,8 @@ namespace Activation.Tests
         {
             SelsaRenProducts.Recover2014, SelsaRenProducts.Doc2014, SelsaRenProducts.Clean2014,
             SelsaRenProducts.Build2014, SelsaRenProducts.Script2014, SelsaRenProducts.Restore2014,
-            SelsaRenProducts.Profile2014, SelsaRenProducts.Audit2014
+            SelsaRenProducts.Profile2014, SelsaRenProducts.Audit2014, SelsaRenProducts.SourceControl2014,
+            SelsaRenProducts.Log2014
         };
 
         public ActivationManagerTests()
@@ -222,6 +224,59 @@ namespace Activation.Tests
             Assert.Equal(2014, product.MajorBuildVersion());
             Assert.Equal("SelsaRen Recover", product.ProductName());
             Assert.Equal("SelsaRenRecover2014SRV_INST.license", product.GetLicenceFileName("SRV/INST"));
+        }
+            // Calls ActivationManager.Instance(null) from an assembly of the given name, as a product's own code does.
+        private static ActivationManager InstanceCalledFrom(string assemblyName)
+        {
+            var assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName(assemblyName), AssemblyBuilderAccess.Run);
+            var type = assembly.DefineDynamicModule(assemblyName).DefineType("Caller", TypeAttributes.Public);
+            var method = type.DefineMethod("Get", MethodAttributes.Public | MethodAttributes.Static, typeof(ActivationManager), Type.EmptyTypes);
+            var il = method.GetILGenerator();
+            il.Emit(OpCodes.Ldnull);
+            il.Emit(OpCodes.Call, typeof(ActivationManager).GetMethod("Instance", new[] { typeof(string) }));
+            il.Emit(OpCodes.Ret);
+            try
+            {
+                return (ActivationManager)type.CreateType().GetMethod("Get").Invoke(null, null);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        [Fact]
+        public void Instance_ReturnsTheCallingProductsManager()
+        {
+            var manager = InstanceCalledFrom("SelsaRen.SourceControl.Presentation");
+
+            Assert.Equal(SelsaRenProducts.SourceControl2014.ProductId(), manager.ProductId);
+            Assert.Same(manager, ActivationManager.Instance(SelsaRenProducts.SourceControl2014, null));
+            Assert.Equal(ActivationState.Evaluation, manager.State);
+
+            // "SelsaRen Log API" is the longer name that the caller's name starts with.
+            Assert.Equal(SelsaRenProducts.LogAPI2014.ProductId(), InstanceCalledFrom("SelsaRen.LogAPI.Reader").ProductId);
+
+            // A program no product is named after gets no manager, and so no trial either.
+            Assert.Throws<InvalidOperationException>(() => InstanceCalledFrom("SelsaRen.Unknown"));
+            Assert.Throws<InvalidOperationException>(() => ActivationManager.Instance());
+        }
+
+        [Fact]
+        public void Instance_StateFollowsTrialAndLicenceChecks()
+        {
+            StoreTrial(SelsaRenProducts.Log2014, 20, DateTime.Now.AddDays(-1));
+
+            var manager = ActivationManager.Instance(SelsaRenProducts.Log2014, null);
+
+            Assert.Equal(ActivationState.Expired, manager.State);
+            Assert.False(manager.IsRunnable);
+
+            // A licence that does not verify leaves it expired.
+            manager.WriteActivationInformation(ActivationData(Response(manager.HardwareId, Convert.ToBase64String(new byte[256]))));
+
+            Assert.Equal(ActivationState.Expired, manager.State);
+            Assert.Equal(0, manager.NumberOfLicenses);
         }
     }
 }
