@@ -17,11 +17,17 @@ namespace SelsaRen.Activation
         }
 
         /// <summary>
+        /// Whether the last automatic activation failed for want of the activation server.
+        /// </summary>
+        public static bool WebErrorOccured { get; private set; }
+
+        /// <summary>
         /// Online activation needs the activation server, which is not reached from here: it is refused.
         /// </summary>
         public static bool Automatically(ActivationManager manager, string productKey)
         {
             m_Reason = "The activation server could not be reached. Use manual activation.";
+            WebErrorOccured = true;
             Logging.Warning("Automatic activation of {0} refused: no activation server", manager.ProductName);
             return false;
         }
@@ -31,6 +37,8 @@ namespace SelsaRen.Activation
         /// </summary>
         public static bool Manually(ActivationManager manager, string productKey, string activationCode)
         {
+            WebErrorOccured = false;
+
             try
             {
                 manager.WriteActivationInformation(activationCode);
@@ -44,6 +52,16 @@ namespace SelsaRen.Activation
             bool result = manager.State == ActivationState.Activated && string.Equals(manager.ProductKey, productKey, StringComparison.OrdinalIgnoreCase);
             m_Reason = result ? "OK" : string.Format("Invalid activation code [{0}]", activationCode);
             return result;
+        }
+
+        /// <summary>
+        /// Releasing a licence needs the activation server, which is not reached from here: it is refused.
+        /// </summary>
+        public static bool Deactivate(ActivationManager manager)
+        {
+            m_Reason = "The activation server could not be reached.";
+            Logging.Warning("Deactivation of {0} refused: no activation server", manager.ProductName);
+            return false;
         }
 
         /// <summary>

@@ -204,7 +204,33 @@ namespace SelsaRen.Activation
             get { return current.ProductName; }
         }
 
-        internal bool LicenseTampered
+        public string FullServerName
+        {
+            get { return mServerName; }
+        }
+
+        public string RegistrationInformation
+        {
+            get { return current.RegistrationInformation; }
+        }
+
+        /// <summary>
+        /// Only a verified licence names an edition.
+        /// </summary>
+        public bool HasEdition
+        {
+            get { return mIsLicenseValid; }
+        }
+
+        /// <summary>
+        /// The licences here are bound to one hardware id; none floats between machines.
+        /// </summary>
+        public bool IsFloatingLicense
+        {
+            get { return false; }
+        }
+
+        public bool LicenseTampered
         {
             get { return _LicenseTampered; }
             private set { _LicenseTampered = value; }

@@ -29,6 +29,20 @@ namespace SelsaRen.Activation
         /// <summary>
         /// The name callers use for an ended evaluation
         /// </summary>
-        Expired = EvaluationEnded
+        Expired = EvaluationEnded,
+
+        /// <summary>
+        /// The names the licence screens use for the same states
+        /// </summary>
+        Active = Activated,
+        Enabled = Activated,
+        TrialPeriod = Evaluation,
+        TrialExpired = EvaluationEnded,
+
+        /// <summary>
+        /// States of preview builds and of floating licences being acquired; no licence or trial here gives them
+        /// </summary>
+        Preview = 4,
+        AcquiringLicense = 5
     }
 }

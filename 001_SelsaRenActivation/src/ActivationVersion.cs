@@ -19,6 +19,11 @@ namespace SelsaRen.Activation
         /// <summary>
         /// Professional version
         /// </summary>
-        Professional
+        Professional,
+
+        /// <summary>
+        /// Standard version
+        /// </summary>
+        Standard
     }
 }

@@ -228,7 +228,7 @@ namespace SelsaRen.Common.UI.Forms
 		{
 			try
 			{
-				Activate.Automatically(m_manager, m_manager.ProductKey);
+				SelsaRen.Activation.Activate.Automatically(m_manager, m_manager.ProductKey);
 			}
 			catch (ActivationErrorException exception)
 			{
@@ -237,7 +237,7 @@ namespace SelsaRen.Common.UI.Forms
 				return;
 			}
 
-			if (Activate.WebErrorOccured)
+			if (SelsaRen.Activation.Activate.WebErrorOccured)
 			{
 				System.Windows.Forms.DialogResult result = MetroMessage.Question(this, GuiStrings.NetworkErrorActivateManually, System.Windows.Forms.MessageBoxButtons.YesNo);
 				if (result == System.Windows.Forms.DialogResult.Yes)

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using SelsaRen.Activation;
 using SelsaRen.Common.UI.Classes;
-using SelsaRen.Common.UI.Helpers.Holders;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
@@ -116,7 +115,7 @@ namespace SelsaRen.Common.UI.Forms
 			{
 				// True closes the dialog with OK. False falls through to the web-error check
 				// below. An activation error shows its own dialog and offers no manual fallback.
-				if (Activate.Automatically(m_activationManager, activationKey))
+				if (SelsaRen.Activation.Activate.Automatically(m_activationManager, activationKey))
 				{
 					DialogResult = DialogResult.OK;
 					Close();
@@ -133,7 +132,7 @@ namespace SelsaRen.Common.UI.Forms
 			}
 
 			//False returned which can mean that some particular types of web errors occured.
-			if (Activate.WebErrorOccured)
+			if (SelsaRen.Activation.Activate.WebErrorOccured)
 			{
 				//Connection failure
 				var offer = MetroMessage.Question(this, st.NetworkErrorActivateManually, MessageBoxButtons.YesNo);
@@ -146,7 +145,7 @@ namespace SelsaRen.Common.UI.Forms
 			else
 			{
 				//Connection established but activation key invalid
-				MetroMessage.Warning(this, Activate.LastActivationReason, MessageBoxButtons.OK);
+				MetroMessage.Warning(this, SelsaRen.Activation.Activate.LastActivationReason, MessageBoxButtons.OK);
 			}
 		}
 
@@ -219,7 +218,7 @@ namespace SelsaRen.Common.UI.Forms
 			{
 				if (ActivationKeyValid(GetActivationKey()))
 				{
-					m_manualActivationLink = Activate.GenerateManualActivationUrl(m_activationManager, GetActivationKey());
+					m_manualActivationLink = SelsaRen.Activation.Activate.GenerateManualActivationUrl(m_activationManager, GetActivationKey());
 
 					edtGeneratedLink.Text = "<href=" + m_manualActivationLink + ">" + m_manualActivationLink + "</href>";
 					btnCopyUrl.Visible = true;
@@ -295,7 +294,7 @@ namespace SelsaRen.Common.UI.Forms
 		{
 			// This link is built from the current key whether or not it is valid.
 			WebUtils.OpenBrowser(
-				Activate.GenerateManualActivationUrl(m_activationManager, GetActivationKey()));
+				SelsaRen.Activation.Activate.GenerateManualActivationUrl(m_activationManager, GetActivationKey()));
 		}
 
 		private void ManualActivation(string activationKey)
@@ -312,7 +311,7 @@ namespace SelsaRen.Common.UI.Forms
 
 				var resultingCode = edtResultingCode.Text.Trim();
 
-				if (Activate.Manually(m_activationManager, activationKey, resultingCode))
+				if (SelsaRen.Activation.Activate.Manually(m_activationManager, activationKey, resultingCode))
 				{
 					DialogResult = DialogResult.OK;
 					Close();
