@@ -24,6 +24,7 @@ namespace DevExpress.XtraEditors
         private readonly Form m_form;
         public FormIconOptions(Form form) { m_form = form; }
         public Icon Icon { get { return m_form.Icon; } set { m_form.Icon = value; } }
+        public bool ShowIcon { get { return m_form.ShowIcon; } set { m_form.ShowIcon = value; } }
     }
 
     public class XtraUserControl : UserControl

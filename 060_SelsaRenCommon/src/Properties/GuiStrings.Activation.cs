@@ -157,5 +157,41 @@ namespace SelsaRen.Common.UI.Properties {
                 return ResourceManager.GetString("TrialExpiredActivate", resourceCulture);
             }
         }
+
+        internal static string UpdateCheckFailed {
+            get {
+                return ResourceManager.GetString("UpdateCheckFailed", resourceCulture);
+            }
+        }
+
+        internal static string UpdaterWebErrorMessage {
+            get {
+                return ResourceManager.GetString("UpdaterWebErrorMessage", resourceCulture);
+            }
+        }
+
+        internal static string ContactRenewEarly {
+            get {
+                return ResourceManager.GetString("ContactRenewEarly", resourceCulture);
+            }
+        }
+
+        internal static string ContactRenewExpired {
+            get {
+                return ResourceManager.GetString("ContactRenewExpired", resourceCulture);
+            }
+        }
+
+        internal static string ContactRenewLate {
+            get {
+                return ResourceManager.GetString("ContactRenewLate", resourceCulture);
+            }
+        }
+
+        internal static string UpdaterXmlParsingError {
+            get {
+                return ResourceManager.GetString("UpdaterXmlParsingError", resourceCulture);
+            }
+        }
     }
 }
