@@ -37,6 +37,7 @@ namespace SelsaRen.Activation
         Active = Activated,
         Enabled = Activated,
         TrialPeriod = Evaluation,
+        Evaluated = Evaluation,
         TrialExpired = EvaluationEnded,
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace Activation.Tests
 {
     // The licence and trial files live in the product's fixed per-machine folder; each test uses its own product
     // and removes that folder before and after.
+    [Collection("licence files")]
     public class ActivationManagerTests : IDisposable
     {
         private static readonly SelsaRenProducts[] Products =
@@ -20,7 +21,8 @@ namespace Activation.Tests
             SelsaRenProducts.Recover2014, SelsaRenProducts.Doc2014, SelsaRenProducts.Clean2014,
             SelsaRenProducts.Build2014, SelsaRenProducts.Script2014, SelsaRenProducts.Restore2014,
             SelsaRenProducts.Profile2014, SelsaRenProducts.Audit2014, SelsaRenProducts.SourceControl2014,
-            SelsaRenProducts.Log2014
+            SelsaRenProducts.Log2014, SelsaRenProducts.DataDiff2014, SelsaRenProducts.Monitor2014,
+            SelsaRenProducts.DiffAPI2014
         };
 
         public ActivationManagerTests()
