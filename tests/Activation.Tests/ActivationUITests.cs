@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using DevExpress.XtraEditors;
 using SelsaRen.Activation;
 using SelsaRen.Activation.Classes;
+using SelsaRen.Common.Misc;
 using SelsaRen.Common.UI.Classes;
 using Xunit;
 
@@ -17,7 +18,7 @@ namespace Activation.Tests
     [Collection("licence files")]
     public class ActivationUITests : IDisposable
     {
-        private static readonly SelsaRenProducts[] Products = { SelsaRenProducts.DataDiff2014, SelsaRenProducts.Monitor2014, SelsaRenProducts.DiffAPI2014 };
+        private static readonly SelsaRenProducts[] Products = { SelsaRenProducts.DataDiff2014, SelsaRenProducts.Monitor2014, SelsaRenProducts.DiffAPI2014, SelsaRenProducts.Build2014 };
 
         public ActivationUITests()
         {
@@ -115,6 +116,28 @@ namespace Activation.Tests
             Assert.Contains("productid=" + SelsaRenProducts.DataDiff2014.ProductId() + "&", link);
             Assert.Contains("&majorbuild=%32%30%31%34", link);
             Assert.Equal(ActivationState.Evaluation, manager.State);
+        }
+
+        [Fact]
+        public void ShowAbout_ShowsTheTrialDaysLeft_AndOffersActivation()
+        {
+            // As the program does at its start.
+            ProductInfo.Instance.Initialize(SelsaRenProductId.Build, new Version(14, 0, 0));
+            var manager = ActivationManager.Instance(SelsaRenProducts.Build2014, null);
+            string licensedTo = null;
+            bool activateShown = false;
+            var timer = Drive(DialogResult.OK, form =>
+            {
+                licensedTo = Find(form, "lblLicensedTo").Text;
+                activateShown = Find(form, "btnActivate").Visible;
+                form.Close();
+            }, text => { });
+
+            ActivationUI.ShowAbout(null, manager);
+            timer.Stop();
+
+            Assert.Equal("expires in 14 days", licensedTo);
+            Assert.True(activateShown);
         }
 
         [Fact]
