@@ -24,6 +24,26 @@ namespace SelsaRen.Activation
         /// <summary>
         /// Activated
         /// </summary>
-        Activated = 3
+        Activated = 3,
+
+        /// <summary>
+        /// The name callers use for an ended evaluation
+        /// </summary>
+        Expired = EvaluationEnded,
+
+        /// <summary>
+        /// The names the licence screens use for the same states
+        /// </summary>
+        Active = Activated,
+        Enabled = Activated,
+        TrialPeriod = Evaluation,
+        Evaluated = Evaluation,
+        TrialExpired = EvaluationEnded,
+
+        /// <summary>
+        /// States of preview builds and of floating licences being acquired; no licence or trial here gives them
+        /// </summary>
+        Preview = 4,
+        AcquiringLicense = 5
     }
 }

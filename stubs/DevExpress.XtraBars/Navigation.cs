@@ -81,7 +81,7 @@ namespace DevExpress.XtraBars.Navigation
         }
 
         public NavigationPageCollection Pages { get; }
-        public bool AllowTransitionAnimation { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowTransitionAnimation { get; set; }
         public TransitionAnimation TransitionType { get; set; }
         public TransitionAnimationProperties TransitionAnimationProperties { get; } = new TransitionAnimationProperties();
         public string Caption { get; set; }

@@ -20,6 +20,11 @@ namespace DevExpress.XtraSplashScreen
         private readonly Type m_formType;
         private DevExpress.XtraWaitForm.WaitForm m_form;
 
+        public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut)
+            : this(parentForm, splashFormType, useFadeIn, useFadeOut, 0)
+        {
+        }
+
         public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut, int closingDelay)
         {
             m_parent = parentForm;
