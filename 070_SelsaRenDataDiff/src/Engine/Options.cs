@@ -6,6 +6,7 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.DataDiff.Common;
 using SelsaRen.DataDiff.Engine.Model;
 using SelsaRen.DataDiff.Engine.ScriptFolder;
+using SelsaRen.Diff.Engine.Options;
 
 namespace SelsaRen.DataDiff.Engine
 {
@@ -370,7 +371,7 @@ namespace SelsaRen.DataDiff.Engine
             public ProcessingScript PreProcessingScript { get; } = new ProcessingScript("PreProcessingScript");
 
         // Active sql server compatibility
-        public ScriptCompatibilityLevel ScriptCompatibility { get; set; } = ScriptCompatibilityLevel.SQLServer2000;
+        public ScriptCompatibilityLevel ScriptCompatibility { get; set; } = ScriptCompatibilityLevel.Sql2000;
 
         // Script type
         public ObjectScriptType ScriptType { get; set; } = ObjectScriptType.BulkScripts;

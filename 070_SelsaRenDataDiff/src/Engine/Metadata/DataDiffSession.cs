@@ -10,7 +10,7 @@ namespace SelsaRen.DataDiff.Engine.Metadata
         /// <summary>
         ///  Default generated scripts compatibility level
         /// </summary>
-        public const SelsaRen.Common.Scripting.ScriptCompatibilityLevel DefaultCompatibilityLevel = Common.Scripting.ScriptCompatibilityLevel.SQLServer2019;
+        public const SelsaRen.Common.Scripting.ScriptCompatibilityLevel DefaultCompatibilityLevel = SelsaRen.Common.Scripting.ScriptCompatibilityLevel.Sql2019;
 
         /// <summary>
         /// Creates a instance of <see cref="DataDiffSession"/>

@@ -560,5 +560,10 @@ namespace SelsaRen.DataDiff.Engine.Model
         {
             get;
         }
+
+        public virtual bool Synchronize(System.IO.StreamWriter before, System.IO.StreamWriter after)
+        {
+            return true;
+        }
 	}
 }

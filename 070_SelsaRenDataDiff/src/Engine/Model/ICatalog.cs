@@ -10,6 +10,8 @@ namespace SelsaRen.DataDiff.Engine.Model
     using SelsaRen.Common.UI;
     using System.Windows.Forms;
     using SelsaRen.Common.Dependency;
+    using IProgressInfo = SelsaRen.Common.UI.IProgressInfo;
+    using OwnerMapping = SelsaRen.Diff.Engine.OwnerMapping;
 
     /// <summary>
     /// Catalog of matched objects. The indexer and CollectionByType both return the collection for
