@@ -256,7 +256,7 @@ namespace SelsaRen.DataDiff.Common
                     return ScriptCompatibilityLevel.Sql2005;
                 if (DestinationDatabase.DBVersion >= (int)MetadataVersions.Sql2000)
                     return ScriptCompatibilityLevel.Sql2000;
-                return ScriptCompatibilityLevel.Sql7;
+                return ScriptCompatibilityLevel.Sql70;
             }
         }
         public ScriptCompatibilityLevel MinCompatibilityLevel
@@ -271,7 +271,7 @@ namespace SelsaRen.DataDiff.Common
                 switch (v1 < v2 ? v1 : v2)
                 {
                     case (int)MetadataVersions.Sql7:
-                        return ScriptCompatibilityLevel.Sql7;
+                        return ScriptCompatibilityLevel.Sql70;
                     case (int)MetadataVersions.Sql2000:
                         return ScriptCompatibilityLevel.Sql2000;
                     case (int)MetadataVersions.Sql2005:
@@ -293,7 +293,7 @@ namespace SelsaRen.DataDiff.Common
                 switch (v1 > v2 ? v1 : v2)
                 {
                     case (int)MetadataVersions.Sql7:
-                        return ScriptCompatibilityLevel.Sql7;
+                        return ScriptCompatibilityLevel.Sql70;
                     case (int)MetadataVersions.Sql2000:
                         return ScriptCompatibilityLevel.Sql2000;
                     case (int)MetadataVersions.Sql2005:
@@ -1048,11 +1048,11 @@ namespace SelsaRen.DataDiff.Common
                     type = item.SourceObject.ObjectClass;
                     // Database-class objects get no file name from the map, so GetFilesPath
                     // returns an empty string for them and the caller tries the next suffix.
-                    if (type == SqlObjClass.Database)
+                    if (type == SqlObjClass.Unknown)
                         break;
 
                     // UDFs share the map entry of ordinary functions.
-                    if (type == SqlObjClass.UDF)
+                    if (type == SqlObjClass.Function)
                         type = SqlObjClass.Function;
                     // An object type without a map entry gets an empty file name.
                     cfg = map[type];

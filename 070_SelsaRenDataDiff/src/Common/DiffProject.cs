@@ -796,8 +796,8 @@ namespace SelsaRen.DataDiff.Common
 
                     // Only tables and views whose loading flag is on are stored; stored selections
                     // of other types stay as they were.
-                    if ((tp.Equals(SqlObjClass.cSQLTable) && project.Options.DataLoadingObjects.LoadDataTables) ||
-                        (tp.Equals(SqlObjClass.cSQLView) && project.Options.DataLoadingObjects.LoadDataViews))
+                    if ((tp.Equals(SqlObjClass.Table) && project.Options.DataLoadingObjects.LoadDataTables) ||
+                        (tp.Equals(SqlObjClass.View) && project.Options.DataLoadingObjects.LoadDataViews))
                     {
                         SetProfileAsXml(tp, mos.CheckedAsXml);
                     }
@@ -881,8 +881,8 @@ namespace SelsaRen.DataDiff.Common
                 IMatchedObjectsCollection mos = (IMatchedObjectsCollection)catalog.CollectionsByObjectClass[tp];
 
                 // Only tables and views are written, and only when their loading flag is on.
-                if (tp.Equals(SqlObjClass.cSQLTable) && project.Options.DataLoadingObjects.LoadDataTables || 
-                    tp.Equals(SqlObjClass.cSQLView) && project.Options.DataLoadingObjects.LoadDataViews)
+                if (tp.Equals(SqlObjClass.Table) && project.Options.DataLoadingObjects.LoadDataTables || 
+                    tp.Equals(SqlObjClass.View) && project.Options.DataLoadingObjects.LoadDataViews)
                 {
                     // One line per selected collection, giving a fragment of sibling elements that
                     // SetObjectSelection can read back.

@@ -201,7 +201,7 @@ namespace SelsaRen.DataDiff.Common
                 IMatchedObjectsCollection moc = (IMatchedObjectsCollection) catalog.CollectionsByObjectClass[objClass];
                 // Only tables and views are written, and each only when its loading option is on;
                 // other classes keep what the profile already holds.
-                if ( objClass.Equals(SqlObjClass.DataTable) && CP.Options.DataLoadingObjects.LoadDataTables ||
+                if ( objClass.Equals(SqlObjClass.Table) && CP.Options.DataLoadingObjects.LoadDataTables ||
                      objClass.Equals(SqlObjClass.View) && CP.Options.DataLoadingObjects.LoadDataViews)
                 {
                     SetCheckedAsXml(objClass, moc.CheckedAsXml);

@@ -145,7 +145,7 @@ namespace SelsaRen.DataDiff.Engine
             // None is skipped, so it never becomes a stored option.
             foreach (SelsaRen.Common.Scripting.SqlObjClass objectClass in System.Enum.GetValues(typeof(SelsaRen.Common.Scripting.SqlObjClass)))
             {
-                if (objectClass != SelsaRen.Common.Scripting.SqlObjClass.None)
+                if (objectClass != SelsaRen.Common.Scripting.SqlObjClass.All)
                 {
                     this[objectClass] = true;
                 }
@@ -169,7 +169,7 @@ namespace SelsaRen.DataDiff.Engine
             }
             foreach (SelsaRen.Common.Scripting.SqlObjClass objectClass in System.Enum.GetValues(typeof(SelsaRen.Common.Scripting.SqlObjClass)))
             {
-                if (objectClass != SelsaRen.Common.Scripting.SqlObjClass.None)
+                if (objectClass != SelsaRen.Common.Scripting.SqlObjClass.All)
                 {
                     this[objectClass] = destination[objectClass];
                 }
@@ -187,7 +187,7 @@ namespace SelsaRen.DataDiff.Engine
             destination.Clear();
             foreach (SelsaRen.Common.Scripting.SqlObjClass objectClass in System.Enum.GetValues(typeof(SelsaRen.Common.Scripting.SqlObjClass)))
             {
-                if (objectClass != SelsaRen.Common.Scripting.SqlObjClass.None)
+                if (objectClass != SelsaRen.Common.Scripting.SqlObjClass.All)
                 {
                     destination.Add(objectClass, this[objectClass]);
                 }
@@ -200,7 +200,7 @@ namespace SelsaRen.DataDiff.Engine
         {
             foreach (SelsaRen.Common.Scripting.SqlObjClass objectClass in System.Enum.GetValues(typeof(SelsaRen.Common.Scripting.SqlObjClass)))
             {
-                if (objectClass != SelsaRen.Common.Scripting.SqlObjClass.None)
+                if (objectClass != SelsaRen.Common.Scripting.SqlObjClass.All)
                 {
                     this[objectClass] = false;
                 }

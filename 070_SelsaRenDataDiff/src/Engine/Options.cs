@@ -6,7 +6,6 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.DataDiff.Common;
 using SelsaRen.DataDiff.Engine.Model;
 using SelsaRen.DataDiff.Engine.ScriptFolder;
-using SelsaRen.Diff.Engine.Options;
 
 namespace SelsaRen.DataDiff.Engine
 {
@@ -50,35 +49,29 @@ namespace SelsaRen.DataDiff.Engine
             // Load
             m_load = new DiffLoadOption();
                 // Object kinds added with one argument; the kinds below pass false explicitly.
-                Load.Add(SqlObjClass.Schemas);
-                Load.Add(SqlObjClass.StoredProcedures);
-                Load.Add(SqlObjClass.UserTypes);
-                Load.Add(SqlObjClass.ScalarFunction);
-                Load.Add(SqlObjClass.TableValueFunction);
-                Load.Add(SqlObjClass.DatabaseTriggers);
-                Load.Add(SqlObjClass.TriggerSet1);
-                Load.Add(SqlObjClass.Xmlschemata);
-                Load.Add(SqlObjClass.Views);
-                Load.Add(SqlObjClass.Tables);
+                Load.Add(SqlObjClass.Schema);
+                Load.Add(SqlObjClass.Procedure);
+                Load.Add(SqlObjClass.DataType);
+                Load.Add(SqlObjClass.Function);
+                Load.Add(SqlObjClass.DDLTrigger);
+                Load.Add(SqlObjClass.Trigger);
+                Load.Add(SqlObjClass.XmlSchemaCollection);
+                Load.Add(SqlObjClass.View);
+                Load.Add(SqlObjClass.Table);
                 Load.Add(SqlObjClass.Synonym);
 
-                Load.Add(SqlObjClass.ExtendedProperties, false);
-                Load.Add(SqlObjClass.FullText, false);
-                Load.Add(SqlObjClass.Security, false);
-                Load.Add(SqlObjClass.Permissions, false);
-                Load.Add(SqlObjClass.FileGroups, false);
-                Load.Add(SqlObjClass.Assemblies);
-                Load.Add(SqlObjClass.Endpoints, false);
-                Load.Add(SqlObjClass.Users, false);
-                Load.Add(SqlObjClass.Logins, false);
-                Load.Add(SqlObjClass.ServerTriggers, false);
-                Load.Add(SqlObjClass.SchedulingObjects, false);
-                Load.Add(SqlObjClass.Roles, false);
-                Load.Add(SqlObjClass.Certificates, false);
-                Load.Add(SqlObjClass.Queues, false);
-                Load.Add(SqlObjClass.PartitionFunctions, false);
-                Load.Add(SqlObjClass.Sequences, false);
-                Load.Add(SqlObjClass.StatisticsRawDataDetailReport, false);
+                Load.Add(SqlObjClass.Unknown, false);
+                Load.Add(SqlObjClass.FulltextCatalog, false);
+                Load.Add(SqlObjClass.FileGroup, false);
+                Load.Add(SqlObjClass.Assembly);
+                Load.Add(SqlObjClass.User, false);
+                Load.Add(SqlObjClass.Login, false);
+                Load.Add(SqlObjClass.Job, false);
+                Load.Add(SqlObjClass.Role, false);
+                Load.Add(SqlObjClass.Certificate, false);
+                Load.Add(SqlObjClass.Queue, false);
+                Load.Add(SqlObjClass.PartitionFunction, false);
+                Load.Add(SqlObjClass.Sequence, false);
 
             // Options
                 ScriptDatabaseSetStatements = true;
@@ -200,11 +193,11 @@ namespace SelsaRen.DataDiff.Engine
             get
             {
                 // Reads the same flag that Load.Add set for Tables in the constructor.
-                return Load[SqlObjClass.Tables];
+                return Load[SqlObjClass.Table];
             }
             set
             {
-                Load[SqlObjClass.Tables] = value;
+                Load[SqlObjClass.Table] = value;
             }
         }
 
@@ -212,11 +205,11 @@ namespace SelsaRen.DataDiff.Engine
         {
             get
             {
-                return Load[SqlObjClass.Views];
+                return Load[SqlObjClass.View];
             }
             set
             {
-                Load[SqlObjClass.Views] = value;
+                Load[SqlObjClass.View] = value;
             }
         }
 
@@ -267,7 +260,7 @@ namespace SelsaRen.DataDiff.Engine
             {
                 // When ScriptType is Scripts this reads true whatever is stored; the setter still
                 // updates the stored value, which takes effect again under any other script type.
-                return ScriptType == ObjectScriptType.Scripts
+                return ScriptType == ObjectScriptType.Show
                     ? true
                     : GetOptionAsBoolean("SuppressComments");
             }
@@ -282,7 +275,7 @@ namespace SelsaRen.DataDiff.Engine
             get
             {
                 // Same rule as SuppressComments: Scripts output always reads true here.
-                return ScriptType == ObjectScriptType.Scripts
+                return ScriptType == ObjectScriptType.Show
                     ? true
                     : GetOptionAsBoolean("SuppressMessagesForEqual");
             }
@@ -297,7 +290,7 @@ namespace SelsaRen.DataDiff.Engine
             get
             {
                 // Same rule as SuppressComments: Scripts output always reads true here.
-                return ScriptType == ObjectScriptType.Scripts
+                return ScriptType == ObjectScriptType.Show
                     ? true
                     : GetOptionAsBoolean("SuppressPrintStatements");
             }
@@ -312,7 +305,7 @@ namespace SelsaRen.DataDiff.Engine
             get
             {
                 // Same rule as SuppressComments: Scripts output always reads true here.
-                return ScriptType == ObjectScriptType.Scripts
+                return ScriptType == ObjectScriptType.Show
                     ? true
                     : GetOptionAsBoolean("SuppressScriptHeader");
             }
@@ -374,7 +367,7 @@ namespace SelsaRen.DataDiff.Engine
         public ScriptCompatibilityLevel ScriptCompatibility { get; set; } = ScriptCompatibilityLevel.Sql2000;
 
         // Script type
-        public ObjectScriptType ScriptType { get; set; } = ObjectScriptType.BulkScripts;
+        public ObjectScriptType ScriptType { get; set; } = ObjectScriptType.Sync;
 
         // Structure sync
         public OptionsStructureSynchronizationBackup StructureSynchronizationBackup { get; } = new OptionsStructureSynchronizationBackup();

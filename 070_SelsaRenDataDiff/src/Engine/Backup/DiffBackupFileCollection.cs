@@ -103,7 +103,7 @@ namespace SelsaRen.DataDiff.Engine.Backup
             if (selectedBi != null)
             {
                 lst.Add(selectedBi.Backup);
-                if (selectedBi.Backup.Type == BackupType.Differential)
+                if (selectedBi.Backup.Type == BackupType.DifferentialDatabase)
                 {
                     IBackup b = selectedBi.GetCorrespondingBackup();
                     if (b != null)
@@ -128,7 +128,7 @@ namespace SelsaRen.DataDiff.Engine.Backup
             if (selectedBi != null)
             {
                 lst.Add(selectedBi.Backup);
-                if (selectedBi.Backup.Type == BackupType.Differential)
+                if (selectedBi.Backup.Type == BackupType.DifferentialDatabase)
                 {
                     IBackup b = selectedBi.GetCorrespondingBackup();
                     if (b != null)

@@ -92,9 +92,9 @@ namespace SelsaRen.DataDiff.Engine.Backup
                 }
                 switch (Backup.Type)
                 {
-                    case SelsaRen.Engine.BackupType.FullSqlBackupSet:
+                    case SelsaRen.Engine.BackupType.Database:
                         return BackupsetStatus.Valid;
-                    case SelsaRen.Engine.BackupType.Differential:
+                    case SelsaRen.Engine.BackupType.DifferentialDatabase:
                         // A differential set without a full backup in the collection gets a
                         // warning, because it cannot be restored by itself.
                         if (GetCorrespondingBackup() == null)
@@ -125,9 +125,9 @@ namespace SelsaRen.DataDiff.Engine.Backup
                 {
                     case SelsaRen.Engine.BackupType.TransactionLog:
                         return "TransactionLog backup set cannot be selected";
-                    case SelsaRen.Engine.BackupType.FullSqlBackupSet:
+                    case SelsaRen.Engine.BackupType.Database:
                         return string.Empty;
-                    case SelsaRen.Engine.BackupType.Differential:
+                    case SelsaRen.Engine.BackupType.DifferentialDatabase:
                         if (GetCorrespondingBackup() == null)
                         {
                             return strings.BackupsetCannotBeUsed;
@@ -150,7 +150,7 @@ namespace SelsaRen.DataDiff.Engine.Backup
         /// </summary>
         public IBackup GetCorrespondingBackup()
         {
-            if (Backup != null && SelsaRen.Engine.BackupType.Differential == Backup.Type)
+            if (Backup != null && SelsaRen.Engine.BackupType.DifferentialDatabase == Backup.Type)
             {
                 // Searches the whole collection when the set has an owner; otherwise it looks only
                 // at sets from the same backup source.
@@ -162,7 +162,7 @@ namespace SelsaRen.DataDiff.Engine.Backup
                         {
                             if (!ReferenceEquals(bi, this) &&
                                 bi.Backup != null &&
-                                SelsaRen.Engine.BackupType.FullSqlBackupSet == bi.Backup.Type &&
+                                SelsaRen.Engine.BackupType.Database == bi.Backup.Type &&
                                 bi.Backup.ServerName == Backup.ServerName &&
                                 bi.Backup.DatabaseName == Backup.DatabaseName)
                             {
@@ -176,7 +176,7 @@ namespace SelsaRen.DataDiff.Engine.Backup
                     foreach (IBackup b in Backup.Source)
                     {
                         if (!ReferenceEquals(b, Backup) &&
-                            SelsaRen.Engine.BackupType.FullSqlBackupSet == b.Type &&
+                            SelsaRen.Engine.BackupType.Database == b.Type &&
                             b.ServerName == Backup.ServerName &&
                             b.DatabaseName == Backup.DatabaseName)
                         {

@@ -70,6 +70,27 @@ namespace SelsaRen.DataDiff.Engine.Data
             return 0;
         }
 
+        /// <summary>
+        /// Orders this value against a byte array: byte by byte, then the shorter first.
+        /// </summary>
+        public int Compare(byte[] array)
+        {
+            if (array == null)
+            {
+                return 1;
+            }
+            int length = Math.Min(ItemCount, array.Length);
+            for (int i = 0; i < length; i++)
+            {
+                int result = provider[i].CompareTo(array[i]);
+                if (result != 0)
+                {
+                    return result;
+                }
+            }
+            return ItemCount.CompareTo(array.Length);
+        }
+
         int IBigValueFormatter.Length
         {
             get { return ItemCount; }

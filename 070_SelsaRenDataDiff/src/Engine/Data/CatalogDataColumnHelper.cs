@@ -141,7 +141,7 @@ namespace SelsaRen.DataDiff.Engine.Data
                 ISqlTabledObjectColumn destinationColumn = catalog.DestinationColumn as ISqlTabledObjectColumn;
 				// Generated-always, computed and timestamp columns cannot be written, so they are
 				// never synchronized, whatever the type compatibility.
-				if (!(((destinationColumn as Sql2016Column) is Sql2016Column column && column.GeneratedAlwaysType != GeneratedAlwaysColumn.None)
+				if (!(((destinationColumn as Sql2016Column) is Sql2016Column column && column.GeneratedAlwaysType != TemporalColumnGeneratedAlwaysType.NotApplicable)
 					|| destinationColumn.IsComputed || destinationColumn.IsTimestamp))
 				{
 					if (!project.Master2Target)

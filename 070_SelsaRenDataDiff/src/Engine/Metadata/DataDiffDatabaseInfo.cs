@@ -26,7 +26,7 @@ namespace SelsaRen.DataDiff.Engine.Metadata
         /// <summary>
         /// Gets or sets compatibility level
         /// </summary>
-        public SelsaRen.Common.Scripting.ScriptCompatibilityLevel CompatibilityLevel { get; set; } = Common.Scripting.ScriptCompatibilityLevel.Sql2019;
+        public SelsaRen.Common.Scripting.ScriptCompatibilityLevel CompatibilityLevel { get; set; } = SelsaRen.Common.Scripting.ScriptCompatibilityLevel.Sql2019;
 
         /// <summary>
         /// Creates a instance of <see cref="DataDiffDatabaseInfo"/>

@@ -210,7 +210,9 @@ namespace SelsaRen.DataDiff.Engine.Metadata
         /// </summary>
         public int GetCodePage(ISqlTabledObjectColumn column)
         {
-            if (string.IsNullOrEmpty(column.Collation) || connection == null)
+            if (string.IsNullOrEmpty(column.Collation))
+                return -1;
+            if (connection == null)
                 return Collations.GetCodePage(column.Collation);
             using (SqlCommand cmd = new SqlCommand("SELECT COLLATIONPROPERTY(@collation, 'CodePage')", connection))
             {

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.XPath;
+using RegExFinder = SelsaRen.Diff.Common.RegExFinder;
 
 namespace SelsaRen.DataDiff.Engine.Model
 {
@@ -725,7 +726,7 @@ namespace SelsaRen.DataDiff.Engine.Model
 			bool result = false;
 			// The fast keyed lookup is used only when the class is known; otherwise all objects
 			// are scanned and an empty owner matches any owner.
-			if (this.ObjectClass != SqlObjClass.Undefined && this.Contains(owner, name))
+			if (this.ObjectClass != SqlObjClass.All && this.Contains(owner, name))
 			{
 				IMatchedObject obj = this[BuildCollectionKey(this.ObjectClass, owner, name)];
 				if (obj != null)

@@ -6,6 +6,7 @@ using SelsaRen.DataDiff.Common;
 using SelsaRen.DataDiff.Engine.Data;
 using SelsaRen.DataDiff.Engine.Data.CatalogObjects;
 using SelsaRen.DataDiff.Engine.Data.DataStores;
+using SelsaRen.DataDiff.Engine.SourceControls;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -163,7 +164,7 @@ namespace SelsaRen.DataDiff.Engine.Results
                                         bigValueStorage = m_storages[num3];
                                         bigValueStorage.Reset();
                                     }
-                                    obj = new BigBinaryData(SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage));
+                                    obj = new BigBinaryData(SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage, false));
                                 }
                                 else if (dataTypeName == "text" || dataTypeName == "ntext" || dataTypeName == "varchar" || dataTypeName == "nvarchar" || dataTypeName == "xml")
                                 {
@@ -210,7 +211,7 @@ namespace SelsaRen.DataDiff.Engine.Results
                                 // Passes useMaxSize false for spatial and hierarchyid data, unlike
                                 // the blob wrappers. The value's text form is kept alongside its
                                 // binary provider.
-                                SpatialCLRType spatialCLRType = new SpatialCLRType(dataTypeName2.ToLower() == "geography" || dataTypeName2.ToLower() == "[geography]", SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage3, useMaxSize: false), obj.ToString())
+                                SpatialCLRType spatialCLRType = new SpatialCLRType(dataTypeName2.ToLower() == "geography" || dataTypeName2.ToLower() == "[geography]", SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage3, false), obj.ToString())
                                 {
                                     Text = obj.ToString()
                                 };
@@ -230,7 +231,7 @@ namespace SelsaRen.DataDiff.Engine.Results
                                     bigValueStorage4 = m_storages[num3];
                                     bigValueStorage4.Reset();
                                 }
-                                CLR cLR = new CLR(SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage4, useMaxSize: false), obj.ToString())
+                                CLR cLR = new CLR(SqlReaderBinaryProvider.CreateBigDataProvider(num3, dataScriptReader, bigValueStorage4, false), obj.ToString())
                                 {
                                     Text = obj.ToString()
                                 };

@@ -156,7 +156,7 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
             // duplicates may appear when the type is None.
             var extensions = new List<string> { ".sql" }; 
 
-            if (SqlObjClass.None != objectType)
+            if (SqlObjClass.All != objectType)
             {
                var item = this[objectType];
                 if (item != null)
@@ -208,18 +208,18 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
 
         public static bool IsSchemaScoped(SqlObjClass objectClass)
         {
-            return (objectClass == SqlObjClass.Aggregate ||
+            return (objectClass == SqlObjClass.Function ||
                     objectClass == SqlObjClass.Assembly ||
                     objectClass == SqlObjClass.Function ||
                     objectClass == SqlObjClass.Procedure ||
                     objectClass == SqlObjClass.Rule ||
                     objectClass == SqlObjClass.Synonym ||
                     objectClass == SqlObjClass.Table ||
-                    objectClass == SqlObjClass.Type ||
+                    objectClass == SqlObjClass.DataType ||
                     objectClass == SqlObjClass.View ||
-                    objectClass == SqlObjClass.TableFunction ||
+                    objectClass == SqlObjClass.Function ||
                     objectClass == SqlObjClass.PartitionFunction ||
-                    objectClass == SqlObjClass.ExtendedProperty);
+                    objectClass == SqlObjClass.Unknown);
         }
 
         public void Reset()

@@ -882,12 +882,12 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
                         // reset to false below. Keep any scripting that needs the flag between the
                         // two checks, so the formatter's shared options are left as they were
                         // found.
-                        if (action.SourceObject.ObjectClass == (int)SqlObjectClass.Constraints)
+                        if (action.SourceObject.ObjectClass == SqlObjClass.Unknown)
                         {
                             action.SourceObject.Formater.Options.AddOwnerCommentForParser = true;
                         }
 
-                        if (action.SourceObject.ObjectClass == (int)SqlObjectClass.Constraints)
+                        if (action.SourceObject.ObjectClass == SqlObjClass.Unknown)
                         {
                             action.SourceObject.Formater.Options.AddOwnerCommentForParser = false;
                         }

@@ -219,14 +219,14 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                                 continue;
                             case 1006:
                                 var countBytes = reader.ReadInt32();
-                                var providerB = new BinaryReaderBinaryProvider(countBytes, reader, true);
+                                var providerB = new BinaryReaderBinaryProvider(countBytes, reader, true, 0);
                                 var bigBinaryData = new BigBinaryData(providerB);
                                 values.Add(bigBinaryData);
                                 continue;
                             case 1004:
                             {
                                 var countBytes1 = reader.ReadInt32();
-                                var providerB1 = new BinaryReaderBinaryProvider(countBytes1, reader, true);
+                                var providerB1 = new BinaryReaderBinaryProvider(countBytes1, reader, true, 0);
                                 var hasAssemblyName = reader.ReadBoolean();
                                 if (hasAssemblyName)
                                     values.Add(new CLR(providerB1, reader.ReadString()));
@@ -239,7 +239,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                                 var isGeography = reader.ReadBoolean();
                                 var uniqueId = reader.ReadInt32();
                                 var countBytes1 = reader.ReadInt32();
-                                var providerB1 = new BinaryReaderBinaryProvider(countBytes1, reader, true);
+                                var providerB1 = new BinaryReaderBinaryProvider(countBytes1, reader, true, 0);
                                 var hasAssemblyName = reader.ReadBoolean();
                                 if (hasAssemblyName)
                                     values.Add(new SpatialCLRType(isGeography, uniqueId, providerB1, reader.ReadString()));

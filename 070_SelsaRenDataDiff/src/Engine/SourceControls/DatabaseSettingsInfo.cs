@@ -15,7 +15,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
 
         private string serverName = "";
 
-        private ScriptCompatibilityLevel serverVersion = ScriptCompatibilityLevel.SqlServer2019;
+        private ScriptCompatibilityLevel serverVersion = ScriptCompatibilityLevel.Sql2019;
 
         public static readonly string DatabaseSettingsFileName = "DatabaseSettings.xml";
 
@@ -94,7 +94,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         {
             string text = folderPath + "\\" + DatabaseSettingsFileName;
             collation = Collations.DefaultCollation;
-            serverVersion = ScriptCompatibilityLevel.SqlServer2019;
+            serverVersion = ScriptCompatibilityLevel.Sql2019;
             serverName = "";
             databaseName = "";
             if (!File.Exists(text))
@@ -133,39 +133,39 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                             // with ToString.
                             if (string.Compare(xmlElement.InnerText, "Sql70", StringComparison.OrdinalIgnoreCase) == 0)
                             {
-                                serverVersion = ScriptCompatibilityLevel.SqlServer70;
+                                serverVersion = ScriptCompatibilityLevel.Sql70;
                             }
                             else if (string.Compare(xmlElement.InnerText, "Sql2000", StringComparison.OrdinalIgnoreCase) == 0)
                             {
-                                serverVersion = ScriptCompatibilityLevel.SqlServer2000;
+                                serverVersion = ScriptCompatibilityLevel.Sql2000;
                             }
                             else if (string.Compare(xmlElement.InnerText, "Sql2005", StringComparison.OrdinalIgnoreCase) == 0)
                             {
-                                serverVersion = ScriptCompatibilityLevel.SqlServer2005;
+                                serverVersion = ScriptCompatibilityLevel.Sql2005;
                             }
                             else if (string.Compare(xmlElement.InnerText, "Sql2008", StringComparison.OrdinalIgnoreCase) == 0)
                             {
-                                serverVersion = ScriptCompatibilityLevel.SqlServer2008;
+                                serverVersion = ScriptCompatibilityLevel.Sql2008;
                             }
                             else if (string.Compare(xmlElement.InnerText, "Sql2012", StringComparison.OrdinalIgnoreCase) == 0 || string.Compare(xmlElement.InnerText, "Sql2011", StringComparison.OrdinalIgnoreCase) == 0)
                             {
-                                serverVersion = ScriptCompatibilityLevel.SqlServer2011;
+                                serverVersion = ScriptCompatibilityLevel.Sql2012;
                             }
                             else if (string.Compare(xmlElement.InnerText, "Sql2014", StringComparison.OrdinalIgnoreCase) == 0)
                             {
-                                serverVersion = ScriptCompatibilityLevel.SqlServer2014;
+                                serverVersion = ScriptCompatibilityLevel.Sql2014;
                             }
                             else if (string.Compare(xmlElement.InnerText, "Sql2016", StringComparison.OrdinalIgnoreCase) == 0)
                             {
-                                serverVersion = ScriptCompatibilityLevel.SqlServer2016;
+                                serverVersion = ScriptCompatibilityLevel.Sql2016;
                             }
                             else if (string.Compare(xmlElement.InnerText, "Sql2017", StringComparison.OrdinalIgnoreCase) == 0)
                             {
-                                serverVersion = ScriptCompatibilityLevel.SqlServer2017;
+                                serverVersion = ScriptCompatibilityLevel.Sql2017;
                             }
                             else if (string.Compare(xmlElement.InnerText, "Sql2019", StringComparison.OrdinalIgnoreCase) == 0)
                             {
-                                serverVersion = ScriptCompatibilityLevel.SqlServer2019;
+                                serverVersion = ScriptCompatibilityLevel.Sql2019;
                             }
                         }
                         else if (string.Compare(xmlElement.Name, "ServerName", StringComparison.OrdinalIgnoreCase) == 0)

@@ -12,6 +12,7 @@ using SelsaRen.DataDiff.Engine.Db;
 using SelsaRen.DataDiff.Engine.Metadata;
 using SelsaRen.DataDiff.Engine.ScriptFolder;
 using SelsaRen.DataDiff.Properties;
+using InvalidOperationException = System.InvalidOperationException;
 
 namespace SelsaRen.DataDiff.Engine.SourceControls
 {
@@ -193,33 +194,33 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
             result.IsCaseSensitive = Collations.IsCaseSensitive(datasource.DefaultCollation);
             switch (datasource.CompatibilityLevel)
             {
-                case ScriptCompatibilityLevel.SQL2000:
-                    result.ServerVersion = ServerVersions.SQL2000;
+                case ScriptCompatibilityLevel.Sql2000:
+                    result.ServerVersion = ServerVersions.Sql2000;
                     break;
-                case ScriptCompatibilityLevel.SQL2005:
-                    result.ServerVersion = ServerVersions.SQL2005;
+                case ScriptCompatibilityLevel.Sql2005:
+                    result.ServerVersion = ServerVersions.Sql2005;
                     break;
-                case ScriptCompatibilityLevel.SQL2008:
-                    result.ServerVersion = ServerVersions.SQL2008;
+                case ScriptCompatibilityLevel.Sql2008:
+                    result.ServerVersion = ServerVersions.Sql2008;
                     break;
-                case ScriptCompatibilityLevel.SQL2011:
-                    result.ServerVersion = ServerVersions.SQL2011;
+                case ScriptCompatibilityLevel.Sql2012:
+                    result.ServerVersion = ServerVersions.Sql2012;
                     break;
-                case ScriptCompatibilityLevel.SQL2014:
-                    result.ServerVersion = ServerVersions.SQL2014;
+                case ScriptCompatibilityLevel.Sql2014:
+                    result.ServerVersion = ServerVersions.Sql2014;
                     break;
-                case ScriptCompatibilityLevel.SQL2016:
-                    result.ServerVersion = ServerVersions.SQL2016;
+                case ScriptCompatibilityLevel.Sql2016:
+                    result.ServerVersion = ServerVersions.Sql2016;
                     break;
-                case ScriptCompatibilityLevel.SQL2017:
-                    result.ServerVersion = ServerVersions.SQL2017;
+                case ScriptCompatibilityLevel.Sql2017:
+                    result.ServerVersion = ServerVersions.Sql2017;
                     break;
-                case ScriptCompatibilityLevel.SQL2019:
-                    result.ServerVersion = ServerVersions.SQL2019;
+                case ScriptCompatibilityLevel.Sql2019:
+                    result.ServerVersion = ServerVersions.Sql2019;
                     break;
                 // Any level not listed falls back to SQL2000.
                 default:
-                    result.ServerVersion = ServerVersions.SQL2000;
+                    result.ServerVersion = ServerVersions.Sql2000;
                     break;
             }
             return result;
@@ -266,7 +267,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
             FilesToParse = GetFilesInternal(
                 SqlObjClass.Table |
                 SqlObjClass.View |
-                SqlObjClass.StoredProcedure |
+                SqlObjClass.Procedure |
                 SqlObjClass.User |
                 SqlObjClass.Schema |
                 SqlObjClass.Function |

@@ -12,6 +12,8 @@ using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.Scripting;
 using SelsaRen.DataDiff.Engine.Data.CatalogObjects;
 using SelsaRen.DataDiff.Engine.ScriptFolder;
+using SelsaRen.DataDiff.Engine.Results;
+using SqlParameter = System.Data.SqlClient.SqlParameter;
 using Microsoft.SqlServer.Types;
 
 namespace SelsaRen.DataDiff.Engine.SourceControls
@@ -165,7 +167,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         /// </summary>
         internal static SqlColumn GetColumnByName(ITabledObject obj, string col)
         {
-            foreach (var c in obj.Columns)
+            foreach (SqlColumn c in obj.Columns)
             {
                 if (String.Equals(c.Name, col))
                     return c;

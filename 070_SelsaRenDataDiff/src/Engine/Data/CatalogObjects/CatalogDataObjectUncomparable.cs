@@ -32,7 +32,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
             }
             else
             {
-                this.ObjectClass = SqlObjClass.TableType;
+                this.ObjectClass = SqlObjClass.Table;
             }
 
             // An explicit reason from the caller wins; otherwise the reason comes from which sides
