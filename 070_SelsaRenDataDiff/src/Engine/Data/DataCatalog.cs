@@ -394,13 +394,25 @@ namespace SelsaRen.DataDiff.Engine.Data
                 StreamWriter before = new StreamWriter(new MemoryStream(), encoding);
                 StageStart(ProgressStage.Synchronizing, Compared.Count);
                 after.Write(SqlHelper.TSQLScriptHeaderTop(project));
+                after.Write(SqlHelper.TSQLScriptHeaderBottom(project, isRollback));
+                string destinationName = project.DestinationDatabase.DatabaseInfo.DatabaseName;
+                if (project.Options.ScriptUse && !string.IsNullOrEmpty(destinationName))
+                {
+                    after.Write("USE " + SqlHelper.SquareQuoted(destinationName) + SqlHelper.CR + SqlHelper.Go);
+                }
+                string backup;
+                string restore;
+                project.BackupScript(out backup, out restore);
+                after.Write(backup);
+                after.Write(SqlHelper.ERRHNDL_HEADER);
                 foreach (IMatchedObject obj in Compared)
                 {
                     project.CheckCancel();
                     obj.Synchronize(before, after);
                     UpdateProgress(obj.Name);
                 }
-                after.Write(SqlHelper.TSQLScriptHeaderBottom(project, isRollback));
+                after.Write(SqlHelper.ERRHNDL_FOOTER);
+                after.Write(restore);
                 after.Flush();
                 return true;
             }

@@ -1,3 +1,4 @@
+using SelsaRen.DataDiff.Engine.Data;
 using SelsaRen.DataDiff.Engine.Data.CatalogObjects;
 using SelsaRen.DataDiff.Engine.Data.DataStores;
 
@@ -187,6 +188,8 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         public long GetBytes(int i, long fieldOffset, byte[] buffer, int bufferOffset, int length)
         {
             object o = GetValue(i);
+            if (o is BigBinaryData bigBinary)
+                o = bigBinary.GetValue();
             if (o.GetType() == typeof(byte[]))
             {
                 var ba = o as byte[];
@@ -216,6 +219,10 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         public long GetChars(int i, long fieldOffset, char[] buffer, int bufferOffset, int length)
         {
             object o = GetValue(i);
+            if (o is BigString big)
+                o = big.GetValueWithoutQuotes();
+            if (o is string str)
+                o = str.ToCharArray();
             if (o.GetType() == typeof(char[]))
             {
                 var ch = o as char[];

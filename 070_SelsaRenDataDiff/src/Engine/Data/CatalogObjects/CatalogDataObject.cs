@@ -215,7 +215,8 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
         }
 
         /// <summary>
-        /// Tables take their unique keys from both sides as key candidates; views override this.
+        /// Tables take their unique primary keys, unique constraints and unique indexes from both
+        /// sides as key candidates; views override this.
         /// </summary>
         internal virtual void FillCompatibleKeys()
         {
@@ -224,9 +225,9 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
             IIndexedObject destinationObj = TargetObject as IIndexedObject;
             if (sourceObj != null && destinationObj != null)
             {
-                foreach (ISqlIndexedConstraint index in sourceObj.Indexes)
+                foreach (ISqlIndexedConstraint index in sourceObj.IndexedById)
                 {
-                    foreach (ISqlIndexedConstraint index2 in destinationObj.Indexes)
+                    foreach (ISqlIndexedConstraint index2 in destinationObj.IndexedById)
                     {
                         if (index.IsUnique && index2.IsUnique && Key.KeysCompatible(index, index2))
                         {
@@ -437,6 +438,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
             var sync = CurrentProject.Options.DataSynchronization;
 
             ScriptHeader(after, false);
+            Store.BeginRead();
 
             bool deleteDestinationOnly = master2Target ? sync.SynchronizeTargetOnlyRecords : sync.SynchronizeMasterOnlyRecords;
             if (deleteDestinationOnly)
@@ -497,7 +499,9 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
                 });
             }
 
+            Store.EndRead();
             ScriptFooter(after, false);
+            after.Write(Delimiter);
             return true;
         }
 

@@ -27,9 +27,11 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
             string table = SqlHelper.BuildQualifiedName(OwnerSource, NameSource);
             if (withDelete)
                 sw.Write("DELETE FROM " + table + "\r\n");
+            Store.BeginRead();
             WriteInserts(sw, table, columns, Store.SourceOnlyRowsStore, 0);
             WriteInserts(sw, table, columns, Store.EqualRowsStore, 0);
             WriteInserts(sw, table, columns, Store.DifferentRowsStore, CurrentProject.Master2Target ? 0 : columns.Length);
+            Store.EndRead();
         }
 
         private void WriteInserts(StreamWriter sw, string table, CatalogDataColumn[] columns, DataStores.DataStoreTable store, int offset)
