@@ -409,12 +409,12 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
 
         protected void ScriptHeaderForSubObjects(StreamWriter stream, ISqlObject obj, CommentedSubObject subObject)
         {
-            stream.Write(string.Format("-- Drop {0} indexes of {1}\r\n", subObject == CommentedSubObject.Index ? "the" : string.Empty, obj.QualifiedName));
+            stream.Write(CommentsHelper.GetComment(CurrentProject.Options, "Drop " + subObject.ToString().ToLowerInvariant() + "es of " + obj.QualifiedName));
         }
 
         protected void ScriptFooterForSubObjects(StreamWriter stream, ISqlObject obj, CommentedSubObject subObject)
         {
-            stream.Write(string.Format("-- Recreate {0} indexes of {1}\r\n", subObject == CommentedSubObject.Index ? "the" : string.Empty, obj.QualifiedName));
+            stream.Write(CommentsHelper.GetComment(CurrentProject.Options, "Recreate " + subObject.ToString().ToLowerInvariant() + "es of " + obj.QualifiedName));
         }
 
         /// <summary>
