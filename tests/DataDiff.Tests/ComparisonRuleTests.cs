@@ -8,6 +8,7 @@ namespace DataDiff.Tests
     /// The rules that pair rows by key, tell changed, missing and extra rows apart, treat NULLs and
     /// turn the result into statements for the chosen direction.
     /// </summary>
+    [Collection("DataScripts")]
     public class ComparisonRuleTests
     {
         private static string Rows(string columns, params string[] values)
@@ -100,6 +101,21 @@ namespace DataDiff.Tests
             CatalogDataObject table = Compare(lenient);
             Assert.Equal(0, table.DifferentRowCount);
             Assert.Equal(1, table.EqualRowCount);
+        }
+
+        [Fact]
+        public void ATableWithoutADataScriptHasNoRows()
+        {
+            DataDiffProject project = DataScriptSource.NewProject(
+                Rows("[Id], [Name]", "1, N'one'", "2, N'two'"),
+                Rows("[Id], [Name]", "1, N'one'"));
+            System.IO.File.Delete(System.IO.Path.Combine(project.Database2.DatabaseInfo.LocalScriptPath, "Tables", "StaticData", "dbo.T [Data].sql"));
+
+            CatalogDataObject table = Compare(project);
+
+            Assert.Equal(2, table.MasterOnlyRowCount);
+            Assert.Equal(0, table.EqualRowCount);
+            Assert.Equal(0, table.TargetRowCount);
         }
 
         [Fact]

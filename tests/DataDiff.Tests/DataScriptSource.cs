@@ -4,9 +4,19 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.DataDiff.Common;
 using SelsaRen.DataDiff.Engine;
 using SelsaRen.DataDiff.Engine.Metadata;
+using Xunit;
 
 namespace DataDiff.Tests
 {
+    /// <summary>
+    /// The data script reader and the row stores keep process-wide state, so the tests that read
+    /// data scripts run one at a time.
+    /// </summary>
+    [CollectionDefinition("DataScripts")]
+    public class DataScriptsCollection
+    {
+    }
+
     /// <summary>
     /// One side of a comparison as a script folder: the table model is built here (parsing the
     /// folder's CREATE scripts needs the grammar tables, which are missing) and the rows stand in

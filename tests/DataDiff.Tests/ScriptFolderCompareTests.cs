@@ -4,6 +4,7 @@ using Xunit;
 
 namespace DataDiff.Tests
 {
+    [Collection("DataScripts")]
     public class ScriptFolderCompareTests
     {
         [Fact]
