@@ -104,6 +104,25 @@ namespace DataDiff.Tests
         }
 
         [Fact]
+        public void ChecksSavedInTheProfileKeepAnUncheckedTableOutOfTheComparison()
+        {
+            string master = Rows("[Id], [Name]", "1, N'one'");
+            string target = Rows("[Id], [Name]", "1, N'ONE'");
+            DataDiffProject saved = DataScriptSource.NewProject(master, target);
+            Assert.True(saved.Data.FillCatalog());
+            saved.Data.Tables[0].CheckedForComparison = false;
+            string profile = saved.Data.Tables.CheckedAsXml;
+
+            DataDiffProject loaded = DataScriptSource.NewProject(master, target);
+            Assert.True(loaded.Data.FillCatalog());
+            loaded.Data.ApplyChecks(profile);
+            Assert.True(loaded.Compare());
+
+            Assert.False(loaded.Data.Tables[0].CheckedForComparison);
+            Assert.False(loaded.Data.Tables[0].Compared);
+        }
+
+        [Fact]
         public void ATableWithoutADataScriptHasNoRows()
         {
             DataDiffProject project = DataScriptSource.NewProject(

@@ -249,7 +249,8 @@ namespace SelsaRen.DataDiff.Engine.Data
         }
 
         /// <summary>
-        /// Mappings as the project file keeps them: one object element per custom pair.
+        /// Mappings as the profile keeps them: the pairs of an ObjectsSelection section whose
+        /// master and target names differ.
         /// </summary>
         public void ApplyMappings(string xml)
         {
@@ -258,18 +259,36 @@ namespace SelsaRen.DataDiff.Engine.Data
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
             doc.LoadXml(xml);
-            foreach (XmlElement e in doc.DocumentElement.SelectNodes("object"))
+            foreach (XmlElement section in doc.SelectNodes("./ObjectsSelection"))
             {
-                string error;
-                MapObjects((SqlObjClass)Enum.Parse(typeof(SqlObjClass), e.GetAttribute("Class")),
-                    e.GetAttribute("Owner1"), e.GetAttribute("Name1"), e.GetAttribute("Owner2"), e.GetAttribute("Name2"), out error);
+                ulong type;
+                if (!ulong.TryParse(section.GetAttribute("Type"), out type))
+                    continue;
+                foreach (XmlElement e in section.SelectNodes("object"))
+                {
+                    if (!e.HasAttribute("Name1") || !e.HasAttribute("Name2"))
+                        continue;
+                    string owner1 = e.GetAttribute("Owner1");
+                    string name1 = e.GetAttribute("Name1");
+                    string owner2 = e.GetAttribute("Owner2");
+                    string name2 = e.GetAttribute("Name2");
+                    if (owner1 == owner2 && name1 == name2)
+                        continue;
+                    string error;
+                    MapObjects((SqlObjClass)type, owner1, name1, owner2, name2, out error);
+                }
             }
         }
 
+        /// <summary>
+        /// Checks as the profile keeps them; each collection takes the section of its class.
+        /// </summary>
         public void ApplyChecks(string xml)
         {
-            if (!string.IsNullOrEmpty(xml))
-                CheckedAsXml = xml;
+            if (string.IsNullOrEmpty(xml))
+                return;
+            foreach (IMatchedObjectsCollection collection in collectionsByObjectClass.Values)
+                collection.CheckedAsXml = xml;
         }
 
         public void Clear(bool clearMapping)

@@ -139,6 +139,25 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
         protected override bool DifferInternal =>
             Store.DifferentRowsStore.RowCount > 0 || Store.MasterOnlyRowsStore.RowCount > 0 || Store.TargetOnlyRowsStore.RowCount > 0;
 
+        /// <summary>
+        /// The pair and its checks as the profile keeps them, with the chosen comparison key.
+        /// </summary>
+        public override string CheckedAsXml
+        {
+            get
+            {
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                    "<object Owner1=\"{0}\" Name1=\"{1}\" Owner2=\"{2}\" Name2=\"{3}\" Compare=\"{4}\" Sync=\"{5}\">\r\n{6}\r\n\t\t</object>",
+                    XmlHelper.XmlEncode(Owner1), XmlHelper.XmlEncode(Name1), XmlHelper.XmlEncode(Owner2), XmlHelper.XmlEncode(Name2),
+                    CheckedForComparison ? "1" : "0", CheckedForSynchronize ? "1" : "0", Key.CheckedAsXml);
+            }
+        }
+
+        public override void XmlSpecificsProcessor(System.Xml.XmlElement element)
+        {
+            Key.CheckedAsXml = element.OuterXml;
+        }
+
         #endregion
 
         #region Columns and keys
