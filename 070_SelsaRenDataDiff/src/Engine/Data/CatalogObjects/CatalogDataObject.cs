@@ -311,10 +311,17 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
             Store.Reset();
             Store.BeginWrite();
             Store.BeginInsert(new IDataReader[] { masterReader, targetReader }, new ITabledObject[] { MasterObject, TargetObject });
+            // text columns are decoded with the code page of their collation on each side
+            Dictionary<int, Encoding> masterEncodings = new Dictionary<int, Encoding>();
+            Dictionary<int, Encoding> targetEncodings = new Dictionary<int, Encoding>();
             for (int i = 0; i < all.Length; i++)
             {
-                all[i].MasterDataReader.Initialize(masterReader, all[i].MasterColumn, masterReader.GetOrdinal(all[i].MasterColumn.Name), Store.MasterRow, null);
-                all[i].TargetDataReader.Initialize(targetReader, all[i].TargetColumn, targetReader.GetOrdinal(all[i].TargetColumn.Name), Store.TargetRow, null);
+                if (all[i].MasterColumn.NativeTypeId == 35 && !string.IsNullOrEmpty(all[i].MasterColumn.Collation))
+                    masterEncodings[all[i].MasterColumn.ColumnId] = all[i].CodePage1 > 0 ? Encoding.GetEncoding(all[i].CodePage1) : Encoding.Default;
+                if (all[i].TargetColumn.NativeTypeId == 35 && !string.IsNullOrEmpty(all[i].TargetColumn.Collation))
+                    targetEncodings[all[i].TargetColumn.ColumnId] = all[i].CodePage2 > 0 ? Encoding.GetEncoding(all[i].CodePage2) : Encoding.Default;
+                all[i].MasterDataReader.Initialize(masterReader, all[i].MasterColumn, masterReader.GetOrdinal(all[i].MasterColumn.Name), Store.MasterRow, masterEncodings);
+                all[i].TargetDataReader.Initialize(targetReader, all[i].TargetColumn, targetReader.GetOrdinal(all[i].TargetColumn.Name), Store.TargetRow, targetEncodings);
             }
 
             try
