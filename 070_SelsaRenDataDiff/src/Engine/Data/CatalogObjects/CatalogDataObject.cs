@@ -316,10 +316,10 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
             Dictionary<int, Encoding> targetEncodings = new Dictionary<int, Encoding>();
             for (int i = 0; i < all.Length; i++)
             {
-                if (all[i].MasterColumn.NativeTypeId == 35 && !string.IsNullOrEmpty(all[i].MasterColumn.Collation))
-                    masterEncodings[all[i].MasterColumn.ColumnId] = all[i].CodePage1 > 0 ? Encoding.GetEncoding(all[i].CodePage1) : Encoding.Default;
-                if (all[i].TargetColumn.NativeTypeId == 35 && !string.IsNullOrEmpty(all[i].TargetColumn.Collation))
-                    targetEncodings[all[i].TargetColumn.ColumnId] = all[i].CodePage2 > 0 ? Encoding.GetEncoding(all[i].CodePage2) : Encoding.Default;
+                if (all[i].MasterColumn.NativeTypeId == 35)
+                    masterEncodings[all[i].MasterColumn.ColumnId] = !string.IsNullOrEmpty(all[i].MasterColumn.Collation) && all[i].CodePage1 > 0 ? Encoding.GetEncoding(all[i].CodePage1) : Encoding.Default;
+                if (all[i].TargetColumn.NativeTypeId == 35)
+                    targetEncodings[all[i].TargetColumn.ColumnId] = !string.IsNullOrEmpty(all[i].TargetColumn.Collation) && all[i].CodePage2 > 0 ? Encoding.GetEncoding(all[i].CodePage2) : Encoding.Default;
                 all[i].MasterDataReader.Initialize(masterReader, all[i].MasterColumn, masterReader.GetOrdinal(all[i].MasterColumn.Name), Store.MasterRow, masterEncodings);
                 all[i].TargetDataReader.Initialize(targetReader, all[i].TargetColumn, targetReader.GetOrdinal(all[i].TargetColumn.Name), Store.TargetRow, targetEncodings);
             }
