@@ -3,3 +3,5 @@ namespace SelsaRen.Common.Documenter.Enums { }
 namespace SelsaRen.Common.Documenter.Forms { }
 namespace SelsaRen.Common.SSASLoader { }
 namespace SelsaRen.Common.TableauAPI.UI { }
+namespace Aspose.Words { }
+namespace SelsaRen.Common.Documenter.BaseUI { }

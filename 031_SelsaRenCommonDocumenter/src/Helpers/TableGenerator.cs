@@ -37,7 +37,7 @@ namespace SelsaRen.Common.Documenter.Helpers
             generator.SetStyle(StyleTypes.TableCaption);
             // The two widths are null entries, so the generator decides the column widths.
             generator.StartTable(new WidthDescription[2], null);
-            generator.InsertCell(Properties.Resources.NAME_COLUMN_CAPTION);
+            generator.InsertCell(Resources.NAME_COLUMN_CAPTION);
             generator.InsertCell("Value");
             generator.EndRow();
 
