@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.IO;
+using SelsaRen.Common.Documenter.Helpers;
+using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
+using SelsaRen.Common.Documenter.Internal.Options;
+using Xunit;
+
+namespace Documenter.Tests
+{
+	public class HtmlOutputTests
+	{
+		class Item
+		{
+			public string Name;
+		}
+
+		class NameColumn : TableColumnGenerator<object, Item>
+		{
+			public NameColumn() : base("Name", null)
+			{
+			}
+
+			public override void InsertDataInCell(DocumentGenerator generator, object context, Item obj)
+			{
+				generator.Write(obj.Name);
+			}
+		}
+
+		static TableDescription<object, Item> Description()
+		{
+			var description = new TableDescription<object, Item>
+			{
+				Header = "Tables",
+				ObjectNameForCounter = "tables",
+				OnEmptyList = "No tables",
+				CheckObject = item => !item.Name.StartsWith("sys"),
+			};
+			description.Columns.Add(new TableColumnIncrementGenerator<object, Item>("#"));
+			description.Columns.Add(new NameColumn());
+			return description;
+		}
+
+		[Fact]
+		public void ObjectListIsWrittenAsAnHtmlTableWithItsHeaderAndTotal()
+		{
+			var generator = new DocumentGenerator(new DocOptions());
+			var items = new List<Item> { new Item { Name = "Orders" }, new Item { Name = "sysdiagrams" }, new Item { Name = "A<B" } };
+
+			var shown = TableGenerator<object, Item>.GenerateTable(generator, null, items, Description());
+
+			string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".html");
+			generator.Save(file);
+			string html = File.ReadAllText(file);
+			File.Delete(file);
+			Assert.Equal(2, shown.Count);
+			Assert.Contains("<h2 class=\"SecondaryHeader\">Tables</h2>", html);
+			Assert.Contains("<tr><th class=\"TableCaption\">#</th><th class=\"TableCaption\">Name</th></tr>", html);
+			Assert.Contains("<tr><td class=\"Table\">1</td><td class=\"Table\">Orders</td></tr>", html);
+			Assert.Contains("<tr><td class=\"Table\">2</td><td class=\"Table\">A&lt;B</td></tr>", html);
+			Assert.DoesNotContain("sysdiagrams", html);
+			Assert.Contains(">Total: 2 tables</p>", html);
+		}
+
+		[Fact]
+		public void EmptyListIsLeftOutUnlessEmptySectionsAreShown()
+		{
+			var generator = new DocumentGenerator(new DocOptions());
+			TableGenerator<object, Item>.GenerateTable(generator, null, new List<Item>(), Description());
+			Assert.DoesNotContain("Tables", generator.ToHtml());
+
+			var options = new DocOptions { ShowEmptySections = true };
+			generator = new DocumentGenerator(options);
+			TableGenerator<object, Item>.GenerateTable(generator, null, new List<Item> { new Item { Name = "sysdiagrams" } }, Description());
+			string html = generator.ToHtml();
+			Assert.Contains("<h2 class=\"SecondaryHeader\">Tables</h2>", html);
+			Assert.Contains(">No tables</p>", html);
+			Assert.DoesNotContain("<table", html);
+		}
+	}
+}
