@@ -45,6 +45,25 @@ namespace ActiproSoftware.SyntaxEditor
 				LanguageDefinition = reader.ReadToEnd();
 		}
 
+		public string GetTextAsHtml(HtmlExportType exportType, LineTerminator lineTerminator, string title)
+		{
+			string terminator = lineTerminator == LineTerminator.Html ? "<br/>\r\n" : lineTerminator == LineTerminator.Newline ? "\n" : "\r\n";
+			string[] lines = Text.Split(new[] { "\r\n", "\n", "\r" }, System.StringSplitOptions.None);
+			var html = new System.Text.StringBuilder();
+			for (int i = 0; i < lines.Length; i++)
+			{
+				if (i > 0)
+					html.Append(terminator);
+				html.Append(System.Net.WebUtility.HtmlEncode(lines[i]).Replace("\t", "    ").Replace("  ", "&nbsp; "));
+			}
+			return html.ToString();
+		}
+
+		public void SaveFileAsHtml(string path, HtmlExportType exportType, LineTerminator lineTerminator, string title)
+		{
+			File.WriteAllText(path, "<html><head><title>" + System.Net.WebUtility.HtmlEncode(title ?? string.Empty) + "</title></head><body>" + GetTextAsHtml(exportType, lineTerminator, title) + "</body></html>");
+		}
+
 		internal void Attach(SyntaxEditor editor)
 		{
 			m_editor = editor;
