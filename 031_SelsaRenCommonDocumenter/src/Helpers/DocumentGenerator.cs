@@ -149,6 +149,16 @@ namespace SelsaRen.Common.Documenter.Helpers
             AppendText(string.Format(CultureInfo.InvariantCulture, "<a class=\"{0}\" href=\"{1}\">{2}</a>", StyleTypes.Hyperlink, Encode(link), Encode(text)));
         }
 
+        /// <summary>
+        /// Writes the picture of the type (a file of the page's Images folder, named after the type); None writes nothing.
+        /// </summary>
+        internal void InsertImage(ImageType imageType)
+        {
+            if (imageType == ImageType.None)
+                return;
+            m_paragraph.AppendFormat(CultureInfo.InvariantCulture, "<img src=\"Images/{0}.gif\" alt=\"{0}\"/>", imageType);
+        }
+
         internal void StartBookmark(string name)
         {
             m_bookmarks.Push(name);
