@@ -76,5 +76,19 @@ namespace Documenter.Tests
 			Assert.Contains(">No tables</p>", html);
 			Assert.DoesNotContain("<table", html);
 		}
+
+		[Fact]
+		public void ObjectPropertiesAreWrittenAsANameValueTable()
+		{
+			var generator = new DocumentGenerator(new DocOptions());
+			var description = new TableDescription<object, Item>();
+			description.Columns.Add(new NameColumn());
+
+			TableGenerator<object, Item>.GeneratePropertyTable(generator, null, new Item { Name = "Orders" }, description);
+
+			string html = generator.ToHtml();
+			Assert.Contains("<tr><th class=\"TableCaption\">Name</th><th class=\"TableCaption\">Value</th></tr>", html);
+			Assert.Contains("<tr><td class=\"PropertyTable\">Name</td><td class=\"PropertyTable\">Orders</td></tr>", html);
+		}
 	}
 }
