@@ -11,7 +11,7 @@ namespace DevExpress.XtraBars.Docking
     public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
     public enum DockVisibility { Visible, Hidden, AutoHide }
 
-    public class DockManager : Component, ISupportInitialize
+    public partial class DockManager : Component, ISupportInitialize
     {
         public DockManager() { }
         public DockManager(IContainer container) { container?.Add(this); }
@@ -20,6 +20,11 @@ namespace DevExpress.XtraBars.Docking
         public List<string> TopZIndexControls { get; } = new List<string>();
         public BarAndDockingController Controller { get; set; }
         public ContainerControl Form { get; set; }
+        public List<DockPanel> RootPanels { get; } = new List<DockPanel>();
+        public DockingOptions DockingOptions { get; } = new DockingOptions();
+        public List<DockPanel> Panels { get { return RootPanels.Concat(HiddenPanels).Distinct().ToList(); } }
+        public event SizingEventHandler Sizing;
+        public void ForceInitialize() { }
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -49,7 +54,7 @@ namespace DevExpress.XtraBars.Docking
     }
 
     /// <summary>A titled panel; a tabbed panel shows its active child panel.</summary>
-    public class DockPanel : Panel
+    public partial class DockPanel : Panel
     {
         private readonly Label m_title = new Label { Dock = DockStyle.Top, Height = 20, TextAlign = ContentAlignment.MiddleLeft, Font = new Font(Control.DefaultFont, FontStyle.Bold) };
         private DockVisibility m_visibility = DockVisibility.Visible;
@@ -59,6 +64,21 @@ namespace DevExpress.XtraBars.Docking
         public DockPanel()
         {
             Controls.Add(m_title);
+            CustomHeaderButtons = new CustomHeaderButtonCollection(this);
+        }
+
+        public CustomHeaderButtonCollection CustomHeaderButtons { get; }
+        public event Docking2010.ButtonEventHandler CustomButtonClick;
+        public bool AllowBorderColorBlending { get; set; }
+        public DevExpress.Utils.DefaultBoolean DockVertical { get; set; }
+        public Size FloatSize { get; set; }
+        public Point FloatLocation { get; set; }
+
+        internal void AddHeaderButton(Docking2010.IButton button)
+        {
+            var header = new Button { Text = button.Caption, Dock = DockStyle.Right, AutoSize = true, FlatStyle = FlatStyle.Flat };
+            header.Click += (s, e) => CustomButtonClick?.Invoke(this, new Docking2010.ButtonEventArgs(button));
+            m_title.Controls.Add(header);
         }
 
         public Guid ID { get; set; }
@@ -109,9 +129,14 @@ namespace DevExpress.XtraBars.Docking
             get { return m_visibility; }
             set
             {
+                var changed = m_visibility != value;
                 m_visibility = value;
                 if (value != DockVisibility.Visible)
                     Hide();
+                else
+                    Show();
+                if (changed)
+                    VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs(this, value));
             }
         }
 

@@ -14,7 +14,7 @@ using SelsaRen.Common.MergeDiff.Configuration;
 using SelsaRen.Common.MergeDiff.DifferenceReader;
 using SelsaRen.Common.MergeDiff.Reports;
 using SelsaRen.Common.MergeDiff.UI.Classes;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using SelsaRen.Common.MergeDiff.Utils;
 using DevExpress.XtraBars.Docking;
 using SelsaRen.Common.UI;
@@ -1432,6 +1432,10 @@ namespace SelsaRen.Common.MergeDiff.UI
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                ConfigInstance.PropertyChanged -= Configuration_PropertyChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();

@@ -230,7 +230,7 @@ namespace SelsaRen.Comply.Processor.Actors
             Guid packageId = default(Guid);
             // The file name without extension must be a GUID; it becomes the package id used for
             // duplicate detection. Such files are left in place, not quarantined.
-            if (!Utility.TryParseGuid(Path.GetFileNameWithoutExtension(packageFileName), ref packageId))
+            if (!Guid.TryParse(Path.GetFileNameWithoutExtension(packageFileName), out packageId))
             {
                 WriteErrorEvent(Resources.PACKAGE_INVALID_NAME_FORMAT, packageFileName);
                 return;
@@ -427,26 +427,26 @@ namespace SelsaRen.Comply.Processor.Actors
 
         private void WritePackageLoadingSuccessfulEvent(string packageFileName, int eventCount)
 	    {
-            WriteEvent(AuditEventType.PackageLoadingSuccessfulEvent, null, null, null, null, null, null, null, null, null, null, null, null,
+            WriteEvent(AuditEventType.PackageLoadingSuccessful, null, null, null, null, null, null, null, null, null, null, null, null,
                 null, null, null, null, null, null, null, null, null, null, null, null, "FileName", packageFileName, "Count",
                 eventCount);
 	    }
 
         private void WritePackageLoadingStartedEvent(string packageFileName)
 	    {
-            WriteEvent(AuditEventType.PackageLoadingStartedEvent, null, null, null, null, null, null, null, null, null, null, null, null,
+            WriteEvent(AuditEventType.PackageLoadingStarted, null, null, null, null, null, null, null, null, null, null, null, null,
                 null, null, null, null, null, null, null, null, null, null, null, null, "FileName", packageFileName);
 	    }
 
         private void WritePackageLoadingFinishedEvent(string packageFileName)
 	    {
-            WriteEvent(AuditEventType.PackageLoadingFinishedEvent, null, null, null, null, null, null, null, null, null, null, null, null,
+            WriteEvent(AuditEventType.PackageLoadingFinished, null, null, null, null, null, null, null, null, null, null, null, null,
                 null, null, null, null, null, null, null, null, null, null, null, null, "FileName", packageFileName);
 	    }
 
         private bool IsPackageInserted(ComplyDbManager manager, Guid packageId)
         {
-            manager.Packages.AppendFilter(p => p.Id, EntitySetFilterConstants.EqualTo, packageId);
+            manager.Packages.AppendFilter(p => p.Id, EntitySetFilterConstants.Equal, packageId);
             var packageEntity = manager.Packages.FirstOrDefault();
             // Clears the filter and loaded rows so the shared set can be reused for the insert
             // that follows.

@@ -101,7 +101,35 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
             /// <summary>
             /// Line is modified by user
             /// </summary>
-            ModifiedByUser = 0x100
+            ModifiedByUser = 0x100,
+
+            /// <summary>
+            /// The viewer's names for the same bits: no difference, the side a line shows on, the kind of change,
+            /// and the lines it is coloured as: the unimportant difference bit marks source lines and the
+            /// important difference bit, which every difference of the compare view carries, destination lines.
+            /// An ignored difference, a changed block and large block changes take the next three bits.
+            /// </summary>
+            None = Equal,
+
+            LeftPanel = 0x1,
+
+            RightPanel = 0x2,
+
+            SourceLines = UnimportantDiff,
+
+            DestinationLines = ImportantDiff,
+
+            Insert = Added,
+
+            Delete = Deleted,
+
+            Update = Modified,
+
+            Ignore = 0x200,
+
+            ChangedBlock = 0x400,
+
+            LargeBlockChanges = 0x800
         }
 
         /// <summary>
@@ -113,6 +141,11 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
             /// Integrated merge tool will be used
             /// </summary>
             Integrated = 0,
+
+            /// <summary>
+            /// No external tool: the built-in merge view.
+            /// </summary>
+            None = Integrated,
 
             /// <summary>
             /// BeyondCompare merge tool will be used
