@@ -284,5 +284,7 @@ namespace SelsaRen.Comply.Shared.Communication
                 m_subscribed(this, new EventArgs<ReplyMessage<CommMessageBase>>(reply));
             }
         }
+    
+        public static ClientCommunicationManager StaticCommunicationManager { get; set; }
     }
 }
