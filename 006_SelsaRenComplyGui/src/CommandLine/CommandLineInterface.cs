@@ -96,7 +96,7 @@ namespace SelsaRen.Comply.Gui.CommandLine
         {
             // Points the user at the console (.com) build of the same executable, for example
             // SelsaRen.Audit.Gui.com.
-            return MiscFormatting.With("\nRun {0} /help for more information.", "SelsaRen.Audit.Gui.exe".Replace(".exe", ".com"));
+            return MiscFormatting.FormatWith("\nRun {0} /help for more information.", "SelsaRen.Audit.Gui.exe".Replace(".exe", ".com"));
         }
 
         /// <summary>
@@ -260,7 +260,7 @@ namespace SelsaRen.Comply.Gui.CommandLine
                 }
 
                 // Any finish state other than Success is printed, even when Success is true.
-                if (reply.FinishState != ProcessingFinishState.Success)
+                if (reply.FinishState != ProcessingFinishState.Normal)
                 {
                     WriteLine(MiscFormatting.FormatAuto(CliStrings.State, reply.FinishState));
                 }
@@ -295,7 +295,7 @@ namespace SelsaRen.Comply.Gui.CommandLine
             return reply != null &&
                    String.IsNullOrWhiteSpace(reply.Error) &&
                    reply.Success &&
-                   reply.FinishState == ProcessingFinishState.Success;
+                   reply.FinishState == ProcessingFinishState.Normal;
         }
 
         public void ThrowCliException(int errorCode, string format, params object[] arguments)

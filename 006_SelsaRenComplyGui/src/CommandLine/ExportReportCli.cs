@@ -83,7 +83,7 @@ namespace SelsaRen.Comply.Gui.CommandLine
                 {
                     WriteVerboseLine(MiscFormatting.FormatAuto("\t{0}:{1}",
                                     parameter.ParameterInfo.Name,
-                                    parameter.ParameterInfo.ParameterType == ParameterType.OperationType ?
+                                    parameter.ParameterInfo.ParameterType == ParameterType.Operation ?
                                     string.Join(",", ((IEnumerable<OperationType>)parameter.Value)
                                     .Select(o => Mappings.OperationTypeFriendlyName[o]))
                                     : parameter.Value));
@@ -150,7 +150,7 @@ namespace SelsaRen.Comply.Gui.CommandLine
         {
             // For example "SelsaRen Audit Report <time>.pdf" in the current directory, where the
             // time part comes from RequestedDate.
-            return Path.Combine(Environment.CurrentDirectory, MiscFormatting.With("SelsaRen Audit Report {0}.{1}",
+            return Path.Combine(Environment.CurrentDirectory, MiscFormatting.FormatWith("SelsaRen Audit Report {0}.{1}",
                 StartExportReportRequest.GetTimeForFileName(request.RequestedDate),
                 request.Extension));
         }

@@ -148,6 +148,18 @@ namespace SelsaRen.Common.Cli
             }
         }
 
+        /// <summary>
+        /// Prints the parsed switches in verbose mode
+        /// </summary>
+        protected void OutputVerboseInfo(CliSwitchCollection switches)
+        {
+            if (Verbose &&
+                !m_isSilentMode)
+            {
+                switches.ShowParsedSwitches(Misc.Console.Out, OnWriteReturnCodes);
+            }
+        }
+
         protected abstract CliSwitchCollection CreateSwitches();
 
         protected virtual void OnPrintHeader(){}

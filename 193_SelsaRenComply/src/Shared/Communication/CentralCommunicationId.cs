@@ -21,6 +21,12 @@ namespace SelsaRen.Comply.Shared.Communication
             this.Port = port;
             this.Id = "Central";
         }
+
+        public static CentralCommunicationId GetFromConfig()
+        {
+            var cfg = SystemConfig.Read();
+            return new CentralCommunicationId(cfg.CentralHostName, cfg.CentralPort);
+        }
         public int Port { get; private set; }
     }
 }

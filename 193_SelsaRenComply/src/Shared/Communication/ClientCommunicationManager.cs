@@ -286,5 +286,13 @@ namespace SelsaRen.Comply.Shared.Communication
         }
     
         public static ClientCommunicationManager StaticCommunicationManager { get; set; }
+
+        /// <summary>
+        /// Creates a communication manager for a locally registered process, connected to the configured central
+        /// </summary>
+        public static ClientCommunicationManager CreateFromConfig(CommunicationId communicationId)
+        {
+            return new ClientCommunicationManager(communicationId, CentralCommunicationId.GetFromConfig());
+        }
     }
 }

@@ -22,7 +22,7 @@ namespace SelsaRen.Comply.Shared.Helpers
         /// </summary>
         /// <param name="secretString">The secret string.</param>
         /// <returns></returns>
-        public static byte[] Crypt(string secretString)
+        public static byte[] Crypt(this string secretString)
         {
             // Null and empty both return an empty array without calling the algorithm, so
             // Decrypt(byte[]) maps that back to an empty string.
@@ -65,7 +65,7 @@ namespace SelsaRen.Comply.Shared.Helpers
         /// </summary>
         /// <param name="secretBuffer">The secret buffer.</param>
         /// <returns></returns>
-        public static string Decrypt(byte[] secretBuffer)
+        public static string Decrypt(this byte[] secretBuffer)
         {
             // A null buffer throws NullReferenceException here; only an empty buffer is
             // short-circuited.

@@ -1,0 +1,10 @@
+namespace SelsaRen.Audit.Shared.Ui
+{
+	/// <summary>
+	/// Help topics of the console (its .resx is missing; each topic is its own key)
+	/// </summary>
+	public static class HelpLinks
+	{
+		public const string SupportForumLink = "SupportForumLink";
+	}
+}
