@@ -1,6 +1,6 @@
 using System.IO;
 using SelsaRen.Comply.Processor.Messages;
-using SelsaRen.Common.Compress.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace SelsaRen.Comply.Processor.Actors
 {
