@@ -115,7 +115,7 @@ public static class AddinWrapper
 
             // Connects through the node's current session; the connection is closed below once the
             // dialog or the warning is done.
-            var database = new Database(node.Session.CurrentSession) { MvoCheck = true };
+            var database = new Database(ToCurrentSession(node.Session.CurrentSession)) { MvoCheck = true };
             database.Connect();
 
             // Azure SQL reporting server version 110 gets a warning and the editor is not opened.
@@ -265,7 +265,7 @@ public static class AddinWrapper
                                     : new[] { StringUtility.Format("{0}.{1}.{2}.{3}", node.Server, node.Database, schemaName, node.ObjectName) };
             }
 
-            InvokeVisualDependencies(node.Session.CurrentSession, selectedItems, mainWindow.Handle);
+            InvokeVisualDependencies(ToCurrentSession(node.Session.CurrentSession), selectedItems, mainWindow.Handle);
         }
         catch (Exception ex)
         {
@@ -281,6 +281,11 @@ public static class AddinWrapper
     #endregion
         
     #region Private methods
+
+    private static CurrentSession ToCurrentSession(SelsaRen.Common.MsSQL.Db.MsSQLConnectionInfo info)
+    {
+        return new CurrentSession(info.ServerName, info.DatabaseName, info.TrustedConnection, info.Login, info.Password);
+    }
 
     internal static void OpenBrowser(string linkToOpen)
     {
