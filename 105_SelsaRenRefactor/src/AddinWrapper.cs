@@ -24,6 +24,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using Warning = SelsaRen.Common.Refactoring.Types.Warning;
+using Location = SelsaRen.Common.Refactoring.Types.Location;
 
 namespace SelsaRen.Refactor
 {
@@ -242,7 +244,7 @@ namespace SelsaRen.Refactor
                     // unsupported MFA and not as a missing object, since objects cannot be loaded
                     // over that connection.
                     if (node.Session.Authentication ==
-                        System.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
+                        Microsoft.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
                     {
                         SelsaRen.Common.UI.Forms.MetroMessage
                         .Info(owner, GuiStrings.GUI_NOT_SUPPORTED_MFA);
@@ -379,7 +381,7 @@ namespace SelsaRen.Refactor
                 if (selectedObject == null)
                 {
                     if (node.Session.Authentication ==
-                        System.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
+                        Microsoft.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
                     {
                         SelsaRen.Common.UI.Forms.MetroMessage
                         .Info(owner, GuiStrings.GUI_NOT_SUPPORTED_MFA);
@@ -778,7 +780,7 @@ namespace SelsaRen.Refactor
                 if (selectedObject == null)
                 {
                     if (node.Session.Authentication ==
-                        System.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
+                        Microsoft.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
                     {
                         SelsaRen.Common.UI.Forms.MetroMessage
                         .Info(owner, GuiStrings.GUI_NOT_SUPPORTED_MFA);
@@ -941,7 +943,7 @@ namespace SelsaRen.Refactor
                 if (sqlObject == null && sqlColumn == null && sqlParameter == null)
                 {
                     if (node.Session.Authentication ==
-                        System.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
+                        Microsoft.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
                     {
                         SelsaRen.Common.UI.Forms.MetroMessage
                         .Info(owner, GuiStrings.GUI_NOT_SUPPORTED_MFA);
@@ -1095,7 +1097,7 @@ MessageBoxButtons.OK);
                 if (selectedObject == null)
                 {
                     if (node.Session.Authentication ==
-                        System.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
+                        Microsoft.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
                     {
                         SelsaRen.Common.UI.Forms.MetroMessage
                         .Info(owner, GuiStrings.GUI_NOT_SUPPORTED_MFA);
