@@ -44,6 +44,11 @@ namespace SelsaRen.Activation
         /// States of preview builds and of floating licences being acquired; no licence or trial here gives them
         /// </summary>
         Preview = 4,
-        AcquiringLicense = 5
+        AcquiringLicense = 5,
+
+        /// <summary>
+        /// State that Manage's discovery reads to lift its server limit; no licence or trial here gives it
+        /// </summary>
+        NoLicenceNeededForConnectionsLessThanMax = 6
     }
 }

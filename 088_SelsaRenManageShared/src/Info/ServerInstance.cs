@@ -170,7 +170,7 @@ namespace SelsaRen.Manage.Shared.Info
             Pooling = true;   
             // A trusted connection maps to Windows authentication, anything else to SQL Server
             // authentication.
-            Authentication = serviceInstance.IsTrustedConnection ? AuthenticationType.WindowsAuthentication : AuthenticationType.SqlServerAuthentication;
+            Authentication = serviceInstance.IsTrustedConnection ? AuthenticationType.Windows : AuthenticationType.CustomCredential;
             Id = serviceInstance.Id;
             ParentId = serviceInstance.ParentId;
         }

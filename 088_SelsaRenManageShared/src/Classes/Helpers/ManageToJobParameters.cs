@@ -1,4 +1,3 @@
-using CrdProvider;
 using System.Collections.Generic;
 
 namespace SelsaRen.Manage.Shared.Classes.Helpers

@@ -1,4 +1,3 @@
-using CrdProvider;
 using System;
 using System.IO;
 using System.Xml.Serialization;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using SelsaRen.Manage.Shared.Enums;
 
@@ -11,13 +12,14 @@ namespace SelsaRen.Manage.Shared.Info.Commands
     /// contract serializer.
     /// </summary>
     [DataContract]
-    [KnownType(typeof(DiscoveryCommand))]
-    [KnownType(typeof(HealthCommand))]
-    [KnownType(typeof(ComparisonCommand))]
-    [KnownType(typeof(ExecuteTSQLCommand))]
-    [KnownType(typeof(SnapshotCommand))]
+    [KnownType(nameof(GetKnownTypes))]
     public abstract class CommandInfo
     {
+        private static IEnumerable<Type> GetKnownTypes()
+        {
+            return typeof(CommandInfo).Assembly.GetTypes().Where(t => !t.IsAbstract && typeof(CommandInfo).IsAssignableFrom(t));
+        }
+
         public abstract string Action { get; }
 
         public abstract string CommandTargetInfo { get; set; }
