@@ -6,6 +6,7 @@ namespace SelsaRen.Common.Documenter
     public enum PageSize
     {
         A3,
-        A4
+        A4,
+        Letter
     }
 }

@@ -13,9 +13,11 @@ using SelsaRen.Enforce.ScriptingHost;
 using SelsaRen.Manage.Shared.Properties;
 using SelsaRen.Manage.Shared.ViewModels.QuickOptionsViewModels;
 using SelsaRen.Manage.Shared.ViewModels.SettingsViewModels;
+using Resources = SelsaRen.Manage.Shared.Properties.Resources;
 
 namespace SelsaRen.Manage.Shared
 {
+    using System;
     /// <summary>
     /// Holds the user's settings and persists them as one XML file through XmlSerializer, so every
     /// public read/write property becomes part of the file format; renaming or removing one drops
@@ -418,7 +420,7 @@ namespace SelsaRen.Manage.Shared
             DocumentationOutput.cmbCustomText = CustomTextPosition.Top;
             DocumentationOutput.PageOrientation = PageOrientation.Portrait;
             DocumentationOutput.PageSize = PageSize.A4;
-            DocumentationOutput.cmbFileFormat = OutputFormatEnum.DOCX;
+            DocumentationOutput.cmbFileFormat = OutputFormatEnum.Docx;
             DocumentationOutput.btnEditFolder = Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SelsaRen", "SelsaRen Manage");
             DocumentationOutput.txtTextFooter = "Sample footer text";

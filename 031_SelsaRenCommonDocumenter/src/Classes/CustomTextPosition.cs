@@ -16,6 +16,7 @@ namespace SelsaRen.Common.Documenter.Classes
         /// <summary>
         /// Represents both Header and Footer position
         /// </summary>
-        HeaderAndFooter
+        HeaderAndFooter,
+        Top
     }
 }

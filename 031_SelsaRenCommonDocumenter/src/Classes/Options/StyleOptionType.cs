@@ -29,5 +29,7 @@ namespace SelsaRen.Common.Documenter.Classes.Options
         CustomStyle,
 
         #endregion
+
+        Classic,
     }
 }
