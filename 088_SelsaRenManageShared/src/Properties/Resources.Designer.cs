@@ -403,5 +403,536 @@ namespace SelsaRen.Manage.Shared.Properties {
                 return ResourceManager.GetString("WMI", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to All fields must be filled in..
+        /// </summary>
+        public static string AllFieldsMustBeFilled {
+            get {
+                return ResourceManager.GetString("AllFieldsMustBeFilled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The central repository configuration cannot be saved..
+        /// </summary>
+        public static string CannotSaveCRDConfiguration {
+            get {
+                return ResourceManager.GetString("CannotSaveCRDConfiguration", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot connect to the server..
+        /// </summary>
+        public static string CantConnectToServer {
+            get {
+                return ResourceManager.GetString("CantConnectToServer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Checking sysadmin rights....
+        /// </summary>
+        public static string CheckingIsSysadmin {
+            get {
+                return ResourceManager.GetString("CheckingIsSysadmin", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Clone rule.
+        /// </summary>
+        public static string CloneRule {
+            get {
+                return ResourceManager.GetString("CloneRule", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connect to SQL Server.
+        /// </summary>
+        public static string ConnectToSqlServer {
+            get {
+                return ResourceManager.GetString("ConnectToSqlServer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connecting to the central repository database....
+        /// </summary>
+        public static string ConnectingCentralRepositoryDatabase {
+            get {
+                return ResourceManager.GetString("ConnectingCentralRepositoryDatabase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The central repository database could not be created..
+        /// </summary>
+        public static string CouldntCreateCentralRepositoryDatabase {
+            get {
+                return ResourceManager.GetString("CouldntCreateCentralRepositoryDatabase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Creating the central repository database....
+        /// </summary>
+        public static string CreatingCentralRepositoryDatabase {
+            get {
+                return ResourceManager.GetString("CreatingCentralRepositoryDatabase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DAT files (*.dat)|*.dat.
+        /// </summary>
+        public static string DATFiles {
+            get {
+                return ResourceManager.GetString("DATFiles", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ignore.
+        /// </summary>
+        public static string DashboardIgnore {
+            get {
+                return ResourceManager.GetString("DashboardIgnore", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unignore.
+        /// </summary>
+        public static string DashboardUnIgnore {
+            get {
+                return ResourceManager.GetString("DashboardUnIgnore", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to View all properties.
+        /// </summary>
+        public static string DashboardViewAllProperties {
+            get {
+                return ResourceManager.GetString("DashboardViewAllProperties", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to View details.
+        /// </summary>
+        public static string DashboardViewDetails {
+            get {
+                return ResourceManager.GetString("DashboardViewDetails", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The database {0} already exists. Do you want to use it?.
+        /// </summary>
+        public static string DatabaseAlreadyExistsDoYouWantToUseIt {
+            get {
+                return ResourceManager.GetString("DatabaseAlreadyExistsDoYouWantToUseIt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete the selected servers?.
+        /// </summary>
+        public static string DeleteSelectedServers {
+            get {
+                return ResourceManager.GetString("DeleteSelectedServers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select a documentation style..
+        /// </summary>
+        public static string DocumentationStyleValidationError {
+            get {
+                return ResourceManager.GetString("DocumentationStyleValidationError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Compiled HTML help (*.chm).
+        /// </summary>
+        public static string Documentation_Chm_ExtensionDescription {
+            get {
+                return ResourceManager.GetString("Documentation_Chm_ExtensionDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Word 97-2003 document (*.doc).
+        /// </summary>
+        public static string Documentation_Do_ExtensionDescription {
+            get {
+                return ResourceManager.GetString("Documentation_Do_ExtensionDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Word document (*.docx).
+        /// </summary>
+        public static string Documentation_Docx_ExtensionDescription {
+            get {
+                return ResourceManager.GetString("Documentation_Docx_ExtensionDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to HTML (*.html).
+        /// </summary>
+        public static string Documentation_Html_ExtensionDescription {
+            get {
+                return ResourceManager.GetString("Documentation_Html_ExtensionDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PDF document (*.pdf).
+        /// </summary>
+        public static string Documentation_Pdf_ExtensionDescription {
+            get {
+                return ResourceManager.GetString("Documentation_Pdf_ExtensionDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit connection.
+        /// </summary>
+        public static string EditConnection {
+            get {
+                return ResourceManager.GetString("EditConnection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit central repository.
+        /// </summary>
+        public static string EditCrd {
+            get {
+                return ResourceManager.GetString("EditCrd", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit rule {0}.
+        /// </summary>
+        public static string EditRule {
+            get {
+                return ResourceManager.GetString("EditRule", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The folder name cannot be empty..
+        /// </summary>
+        public static string FolderCantBeEmpty {
+            get {
+                return ResourceManager.GetString("FolderCantBeEmpty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The impact value is not valid..
+        /// </summary>
+        public static string HealthValidationImpactValue {
+            get {
+                return ResourceManager.GetString("HealthValidationImpactValue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The violation value is not valid..
+        /// </summary>
+        public static string HealthValidationViolationValue {
+            get {
+                return ResourceManager.GetString("HealthValidationViolationValue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The impact score is not valid..
+        /// </summary>
+        public static string HealthValitationImpactScore {
+            get {
+                return ResourceManager.GetString("HealthValitationImpactScore", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Install central repository.
+        /// </summary>
+        public static string InstalCrd {
+            get {
+                return ResourceManager.GetString("InstalCrd", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connection to SQL Server is not valid..
+        /// </summary>
+        public static string InvalidConnectionToSqlServer {
+            get {
+                return ResourceManager.GetString("InvalidConnectionToSqlServer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The masking tool is not installed. Do you want to download it?.
+        /// </summary>
+        public static string MaskNotInstalled {
+            get {
+                return ResourceManager.GetString("MaskNotInstalled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to More than one row is selected. Select one row..
+        /// </summary>
+        public static string MultipleRowsSelected {
+            get {
+                return ResourceManager.GetString("MultipleRowsSelected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No SQL Server is selected..
+        /// </summary>
+        public static string NoSQLServer {
+            get {
+                return ResourceManager.GetString("NoSQLServer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No rows are selected..
+        /// </summary>
+        public static string NoSelectedRows {
+            get {
+                return ResourceManager.GetString("NoSelectedRows", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select a row first..
+        /// </summary>
+        public static string NotSelectedRow {
+            get {
+                return ResourceManager.GetString("NotSelectedRow", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open folder.
+        /// </summary>
+        public static string OpenFolder {
+            get {
+                return ResourceManager.GetString("OpenFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quick documentation has started..
+        /// </summary>
+        public static string PerformQuickDocumentation {
+            get {
+                return ResourceManager.GetString("PerformQuickDocumentation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Performing quick comparison....
+        /// </summary>
+        public static string PerformingQuickCompare {
+            get {
+                return ResourceManager.GetString("PerformingQuickCompare", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Performing quick health check....
+        /// </summary>
+        public static string PerformingQuickHealthCheck {
+            get {
+                return ResourceManager.GetString("PerformingQuickHealthCheck", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Performing quick health check....
+        /// </summary>
+        public static string PerformingQuickHealthcheck {
+            get {
+                return ResourceManager.GetString("PerformingQuickHealthcheck", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Performing quick scan....
+        /// </summary>
+        public static string PerformingQuickScan {
+            get {
+                return ResourceManager.GetString("PerformingQuickScan", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Performing quick snapshot....
+        /// </summary>
+        public static string PerformingQuickSnapshot {
+            get {
+                return ResourceManager.GetString("PerformingQuickSnapshot", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please wait.
+        /// </summary>
+        public static string PleaseWait {
+            get {
+                return ResourceManager.GetString("PleaseWait", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to There was a problem saving the rule..
+        /// </summary>
+        public static string ProblemSavingRule {
+            get {
+                return ResourceManager.GetString("ProblemSavingRule", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quick documentation.
+        /// </summary>
+        public static string QuickDoc {
+            get {
+                return ResourceManager.GetString("QuickDoc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quick health check.
+        /// </summary>
+        public static string QuickHealthCheck {
+            get {
+                return ResourceManager.GetString("QuickHealthCheck", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A rule named {0} already exists..
+        /// </summary>
+        public static string RuleExists {
+            get {
+                return ResourceManager.GetString("RuleExists", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sample footer text.
+        /// </summary>
+        public static string SampleFooterText {
+            get {
+                return ResourceManager.GetString("SampleFooterText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sample header text.
+        /// </summary>
+        public static string SampleHeaderText {
+            get {
+                return ResourceManager.GetString("SampleHeaderText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saving the central repository database configuration....
+        /// </summary>
+        public static string SavingCentralRepositoryDatabaseConfiguration {
+            get {
+                return ResourceManager.GetString("SavingCentralRepositoryDatabaseConfiguration", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select a folder.
+        /// </summary>
+        public static string SelectDirectoryTemp {
+            get {
+                return ResourceManager.GetString("SelectDirectoryTemp", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select folder for .
+        /// </summary>
+        public static string SelectFolderFor {
+            get {
+                return ResourceManager.GetString("SelectFolderFor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select a server in the server explorer..
+        /// </summary>
+        public static string SelectServerFromExplirer {
+            get {
+                return ResourceManager.GetString("SelectServerFromExplirer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select a server or a snapshot..
+        /// </summary>
+        public static string SelectServerOrSnapshot {
+            get {
+                return ResourceManager.GetString("SelectServerOrSnapshot", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The server is already added..
+        /// </summary>
+        public static string ServerAlreadyAdded {
+            get {
+                return ResourceManager.GetString("ServerAlreadyAdded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The server is being processed....
+        /// </summary>
+        public static string ServerBeingProcessed {
+            get {
+                return ResourceManager.GetString("ServerBeingProcessed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sysadmin credentials are required..
+        /// </summary>
+        public static string SysadminCredentialsRequired {
+            get {
+                return ResourceManager.GetString("SysadminCredentialsRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Verify that the agent service is running..
+        /// </summary>
+        public static string VerifyAgentRunning {
+            get {
+                return ResourceManager.GetString("VerifyAgentRunning", resourceCulture);
+            }
+        }
     }
 }
