@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Registrator;
 using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.XtraGrid
@@ -35,6 +36,7 @@ namespace DevExpress.XtraGrid
     {
         private BaseView m_mainView;
         private object m_dataSource;
+        private InfoCollection m_availableViews;
 
         public GridControl()
         {
@@ -66,12 +68,41 @@ namespace DevExpress.XtraGrid
 
         public BaseView FocusedView => m_mainView;
 
+        public InfoCollection AvailableViews
+        {
+            get
+            {
+                if (m_availableViews == null)
+                {
+                    m_availableViews = new InfoCollection();
+                    RegisterAvailableViewsCore(m_availableViews);
+                }
+                return m_availableViews;
+            }
+        }
+
+        protected virtual void RegisterAvailableViewsCore(InfoCollection collection)
+        {
+            collection.Add(new GridInfoRegistrator());
+        }
+
+        protected virtual BaseView CreateDefaultView() => CreateView("GridView");
+
+        public BaseView CreateView(string name) => AvailableViews[name]?.CreateView(this);
+
+        private void EnsureMainView()
+        {
+            if (m_mainView == null)
+                MainView = CreateDefaultView();
+        }
+
         public new object DataSource
         {
             get => m_dataSource;
             set
             {
                 m_dataSource = value;
+                EnsureMainView();
                 (m_mainView as ColumnView)?.Bind();
                 (m_mainView as ColumnView)?.RaiseDataSourceChanged();
             }
@@ -79,7 +110,7 @@ namespace DevExpress.XtraGrid
 
         public void BeginInit() { }
         public void EndInit() { (m_mainView as ColumnView)?.Bind(); }
-        public void ForceInitialize() { (m_mainView as ColumnView)?.Bind(); }
+        public void ForceInitialize() { EnsureMainView(); (m_mainView as ColumnView)?.Bind(); }
         public void RefreshDataSource() { (m_mainView as ColumnView)?.Bind(); }
         public void BeginUpdate() { SuspendLayout(); }
         public void EndUpdate() { ResumeLayout(); }

@@ -19,11 +19,11 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public bool IsValid => true;
     }
 
-    public class GridViewInfo
+    public class GridViewInfo : DevExpress.XtraGrid.Views.Base.ViewInfo.BaseViewInfo
     {
         private readonly GridView m_view;
 
-        public GridViewInfo(GridView view)
+        public GridViewInfo(GridView view) : base(view)
         {
             m_view = view;
         }

@@ -389,7 +389,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
     public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
 
-    public class GridOptionsView
+    public class GridOptionsView : DevExpress.Utils.Controls.BaseOptions
     {
         public bool ShowIndicator { get; set; } = true;
         public bool ShowGroupPanel { get; set; } = true;
@@ -409,6 +409,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int BestFitMaxRowCount { get; set; } = -1;
         public GridAnimationType AnimationType { get; set; }
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+
+        public override void Assign(DevExpress.Utils.Controls.BaseOptions options)
+        {
+            base.Assign(options);
+            if (!(options is GridOptionsView source))
+                return;
+            foreach (var property in typeof(GridOptionsView).GetProperties())
+                if (property.CanWrite)
+                    property.SetValue(this, property.GetValue(source));
+        }
     }
 
     public class GridOptionsSelection
@@ -452,10 +462,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridView : ColumnView
     {
+        private GridOptionsView m_optionsView;
+
         public GridView() { }
         public GridView(GridControl grid) { GridControl = grid; }
 
-        public GridOptionsView OptionsView { get; } = new GridOptionsView();
+        public GridOptionsView OptionsView => m_optionsView ?? (m_optionsView = CreateOptionsView());
+        protected virtual GridOptionsView CreateOptionsView() => new GridOptionsView();
         public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
         public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
         public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
