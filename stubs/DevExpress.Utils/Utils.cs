@@ -85,6 +85,7 @@ namespace DevExpress.Utils
     {
         public string Text { get; set; }
         public Image Image { get; set; }
+        public Font Font { get; set; }
     }
 
     public class ToolTipItem : BaseToolTipItem { }

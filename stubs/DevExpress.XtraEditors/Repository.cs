@@ -165,6 +165,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowMenu { get; set; } = true;
         public CameraMenuItemVisibility ShowCameraMenuItem { get; set; }
         public PictureSizeMode SizeMode { get; set; }
+        public System.Drawing.ContentAlignment PictureAlignment { get; set; } = System.Drawing.ContentAlignment.MiddleCenter;
         public bool ShowZoomSubMenu { get; set; }
         public double ZoomAccelerationFactor { get; set; } = 1D;
         public System.Windows.Forms.ContextMenuStrip ContextMenuStrip { get; set; }
