@@ -11,6 +11,8 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata
 
         Passport,
 
-        Windows
+        Windows,
+
+        Classic
 	}
 }

@@ -76,7 +76,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Site
         /// Link back to the owning web; Ignore keeps it out of the generated output.
         /// </summary>
         [ExcludeFromCodeCoverage, Ignore]
-        internal Web.WebMetadata Web { get; set; }
+        internal WebMetadata Web { get; set; }
 
         #endregion
 

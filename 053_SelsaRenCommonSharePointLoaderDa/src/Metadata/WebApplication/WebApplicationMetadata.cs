@@ -6,7 +6,6 @@ using System.Reflection;
 using SelsaRen.Common.Code.Extension;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.SharePointLoader.Code.Helper;
-using SelsaRen.Common.SharePointLoader.Connection;
 using SelsaRen.Common.SharePointLoader.Data.Metadata.Administration;
 using SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Apps;
 using SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Database;

@@ -116,7 +116,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.ContentD
         //
         // Returns:
         //     Microsoft.SharePoint.Deployment.DeploymentProgressReport
-        [Metadata.Ignore]
+        [Data.Ignore]
         internal object LastReport { get; set; }
 
         //
@@ -205,7 +205,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.ContentD
         //
         // Returns:
         //     Microsoft.SharePoint.Administration.ContentDeploymentJobCollection
-        [Metadata.Ignore]
+        [Data.Ignore]
         internal Object ParentCollection { get; set; }
 
         //
@@ -214,7 +214,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.ContentD
         //
         // Returns:
         //     Microsoft.SharePoint.Administration.ContentDeploymentPath
-        [Metadata.Ignore]
+        [Data.Ignore]
         internal ContentDeploymentPath Path { get; set; }
 
         //
@@ -224,7 +224,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.ContentD
         //
         // Returns:
         //     Microsoft.SharePoint.Administration.ContentDeploymentReportCollection
-        [Metadata.Ignore]
+        [Data.Ignore]
         internal Object Reports { get; set; }
 
         //

@@ -157,7 +157,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.ContentD
         //
         // Returns:
         //     Microsoft.SharePoint.Administration.ContentDeploymentPathCollection
-        [Metadata.Ignore]
+        [Data.Ignore]
         internal object ParentCollection { get; set; }
 
         //
@@ -175,7 +175,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.ContentD
         //
         // Returns:
         //     ContentDeploymentJob
-        [Metadata.Ignore]
+        [Data.Ignore]
         public object QuickDeployJob { get; set; }
 
         //

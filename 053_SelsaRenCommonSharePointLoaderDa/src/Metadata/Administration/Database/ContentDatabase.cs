@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Microsoft.SharePoint.Administration;
 
-using SelsaRen.Common.SharePointLoader.Code.Data;
 using SelsaRen.Common.SharePointLoader.Code.Helper;
 using SelsaRen.Common.SharePointLoader.Data.Database;
 using SelsaRen.Common.SharePointLoader.Data.Metadata.Services.Instances;
@@ -32,7 +31,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Database
         // Returns:
         //     Microsoft.SharePoint.Administration.ContentDatabaseCorruptionChecker
         [ExcludeFromCodeCoverage]
-        [Metadata.Ignore]
+        [Data.Ignore]
         internal object CorruptionChecker
         {
             // Only kept in memory: it is internal and marked Ignore, so it is never written out.
@@ -106,7 +105,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Database
         // Returns:
         //     System.Boolean
         [ExcludeFromCodeCoverage]
-        [Metadata.Ignore]
+        [Data.Ignore]
         internal bool NeedsUpgradeIncludeChildren
         {
             // Only kept in memory, like CorruptionChecker, and never written out.
@@ -147,7 +146,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Database
         // Returns:
         //     Microsoft.SharePoint.Administration.SPServer
         [Topology]
-        [Metadata.Ignore]
+        [Data.Ignore]
         public ServerMetadata Server { get; internal set; }
 
         //
@@ -183,7 +182,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Database
         // Returns:
         //     Microsoft.SharePoint.Administration.SPWebApplication
         [Topology]
-        [Metadata.Ignore]
+        [Data.Ignore]
         public WebApplicationMetadata WebApplication { get; internal set; }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Microsoft.SharePoint.Administration;
 
-using SelsaRen.Common.SharePointLoader.Code.Data;
 
 namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Database
 {

@@ -5,7 +5,6 @@ using Microsoft.SharePoint;
 using Microsoft.SharePoint.Administration;
 
 using SelsaRen.Common.Logging;
-using SelsaRen.Common.SharePointLoader.Code.Data;
 using SelsaRen.Common.SharePointLoader.Code.Helper;
 using SelsaRen.Common.SharePointLoader.Data.Database;
 using SelsaRen.Common.SharePointLoader.Data.Metadata.Services.Instances;
@@ -243,7 +242,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Database
         // Returns:
         //     Microsoft.SharePoint.Administration.SPServer
         [Topology]
-        [Metadata.Ignore]
+        [Data.Ignore]
         public ServerMetadata Server { get; internal set; }
 
         //

@@ -93,7 +93,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Features
         //
         // Returns:
         //     Microsoft.SharePoint.Administration.SPFeatureProperty
-        [Metadata.Ignore]
+        [Data.Ignore]
         public List<FeaturePropertyMetadata> Properties { get; internal set; }
 
         //
@@ -129,7 +129,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Features
         //
         // Returns:
         //     System.String
-        [Metadata.Ignore]
+        [Data.Ignore]
         public string Title { get; internal set; }
 
         //
@@ -138,7 +138,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Features
         //
         // Returns:
         //     System.Version
-        [Metadata.Ignore]
+        [Data.Ignore]
         public System.Version Version { get; internal set; }
 
         /// <summary>

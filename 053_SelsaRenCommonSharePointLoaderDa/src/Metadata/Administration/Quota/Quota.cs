@@ -1,6 +1,5 @@
 using Microsoft.SharePoint.Administration;
 
-using SelsaRen.Common.SharePointLoader.Code.Data;
 
 namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Quota
 {

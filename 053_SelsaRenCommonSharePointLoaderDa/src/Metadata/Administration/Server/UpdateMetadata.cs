@@ -1,6 +1,5 @@
 using Microsoft.SharePoint.Administration;
 
-using SelsaRen.Common.SharePointLoader.Code.Data;
 using SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Features;
 
 namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Server
@@ -38,7 +37,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Server
         //
         // Returns:
         //     System.String
-        [Metadata.Ignore]
+        [Data.Ignore]
         public string HotFixLink
         {
             // Computed on each read and marked Ignore, so it is never stored alongside the other
