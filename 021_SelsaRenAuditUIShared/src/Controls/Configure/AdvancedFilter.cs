@@ -2064,14 +2064,14 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                     operationTree = OperationsTree.OperationDatasource.GetOperationsTree(Mappings.DatabaseOperationTypes);
                 }
 
-                string DDL = Mappings.OperationCategoryFriendlyName[OperationCategory.DataDefinitionLanguage];
+                string DDL = Mappings.OperationCategoryFriendlyName[OperationCategory.Ddl];
                 string ALTER = Mappings.OperationSubCategoryFriendlyName[OperationSubCategory.Alter];
                 string CREATE = Mappings.OperationSubCategoryFriendlyName[OperationSubCategory.Create];
                 string DROP = Mappings.OperationSubCategoryFriendlyName[OperationSubCategory.Drop];
                 string SECURITY = Mappings.OperationCategoryFriendlyName[OperationCategory.Security];
                 string EXECUTE = Mappings.OperationCategoryFriendlyName[OperationCategory.Execute];
                 string BACKUP_RESTORE = Mappings.OperationCategoryFriendlyName[OperationCategory.BackupRestore];
-                string DML = Mappings.OperationCategoryFriendlyName[OperationCategory.DataManipulationLanguage];
+                string DML = Mappings.OperationCategoryFriendlyName[OperationCategory.Dml];
                 string QUERY = Mappings.OperationCategoryFriendlyName[OperationCategory.Query];
                 string WARNING = Mappings.OperationCategoryFriendlyName[OperationCategory.Warning];
                 string ERROR = Mappings.OperationCategoryFriendlyName[OperationCategory.Error];
@@ -2642,13 +2642,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                     case MatchingOperation.Contains:
                         return GuiStrings.AdvContains;
 
-                    case MatchingOperation.Is:
+                    case MatchingOperation.Equals:
                         return GuiStrings.AdvIs;
 
                     case MatchingOperation.NotContains:
                         return GuiStrings.AdvDoesNotContain;
 
-                    case MatchingOperation.NotIs:
+                    case MatchingOperation.NotEquals:
                         return GuiStrings.AdvIsNot;
 
                     case MatchingOperation.GreaterThan:
@@ -2748,14 +2748,14 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 
                 if (matchingOperation == GuiStrings.AdvDoesNotContain) return MatchingOperation.NotContains;
 
-                if (matchingOperation == GuiStrings.AdvIsNot) return MatchingOperation.NotIs;
+                if (matchingOperation == GuiStrings.AdvIsNot) return MatchingOperation.NotEquals;
 
                 if (matchingOperation == GuiStrings.AdvGreaterThan) return MatchingOperation.GreaterThan;
 
                 if (matchingOperation == GuiStrings.AdvLessThan) return MatchingOperation.LessThan;
 
                 // Is is the fallback for unknown or null text.
-                return MatchingOperation.Is;
+                return MatchingOperation.Equals;
             }
 
             /// <summary>

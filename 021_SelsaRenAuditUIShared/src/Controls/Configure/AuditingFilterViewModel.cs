@@ -89,7 +89,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
         /// </summary>
         private AuditingConfiguration m_tempFilterConfiguration;
 
-        private AuditType m_auditType = AuditType.Basic;
+        private AuditType m_auditType = AuditType.Simple;
 
         #endregion
 
@@ -164,13 +164,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 
         /// <summary>
         /// Walks the operations tree and keeps only the selected operations. A node whose Operation
-        /// is OperationType.Null is a category. It is kept only if at least one descendant is
+        /// is OperationType.None is a category. It is kept only if at least one descendant is
         /// selected. Item IDs are backslash paths, for example "Server\Op\Category\Caption".
         /// </summary>
         public static Summary.SummaryItemWrapper ConvertAndFilterOperation(
             List<OperationType> selectedOperations, OperationsTree.OperationWrapper operation, string parentId)
         {
-            if (operation.Operation == OperationType.Null)
+            if (operation.Operation == OperationType.None)
             {
                 // category -> categorize operation templates
                 var summaryOperation = new Summary.SummaryItemWrapper(operation.Caption,
@@ -641,7 +641,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 
             // Equal means the listed applications are included, and any other operation means they
             // are excluded. An empty value list is treated as All regardless of the operation.
-            if (applicationCondition.MatchingOperation == MatchingOperation.Equal)
+            if (applicationCondition.MatchingOperation == MatchingOperation.Equals)
             {
                 selectionType = CheckList.SelectionType.Include;
             }
@@ -678,7 +678,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                 }
 
                 // Objects
-                var dbObjectFilter = (databaseCondition.Tag != null) ? (ObjectFilter)databaseCondition.Tag : ObjectFilter.All;
+                var dbObjectFilter = (databaseCondition.Tag != null) ? (ObjectFilter)databaseCondition.Tag : ObjectFilter.AllObjects;
 
                 // This reads the second child positionally, as written by SaveSimpleFilter. It is
                 // null when the objects selection was All.
@@ -686,8 +686,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 
                 switch (dbObjectFilter)
                 {
-                    case ObjectFilter.CustomSelection:
-                        if (objectsCondition.MatchingOperation == MatchingOperation.Equal)
+                    case ObjectFilter.Custom:
+                        if (objectsCondition.MatchingOperation == MatchingOperation.Equals)
                         {
                             database.Objects.Selection = ObjectsCondition.Include;
                         }
@@ -696,10 +696,10 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                             database.Objects.Selection = ObjectsCondition.Exclude;
                         }
                         break;
-                    case ObjectFilter.All:
+                    case ObjectFilter.AllObjects:
                         database.Objects.Selection = ObjectsCondition.All;
                         break;
-                    case ObjectFilter.ExcludeSystem:
+                    case ObjectFilter.AllExceptSystemObjects:
                         database.Objects.Selection = ObjectsCondition.ExcludeSystem;
                         break;
                     default:
@@ -734,7 +734,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 
             // The same mapping as for applications: Equal includes, anything else excludes, and an
             // empty list means All.
-            if (loginCondition.MatchingOperation == MatchingOperation.Equal)
+            if (loginCondition.MatchingOperation == MatchingOperation.Equals)
             {
                 selectionType = CheckList.SelectionType.Include;
             }
@@ -770,7 +770,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                     PropertyName = APPLICATION_NAME,
                     MatchingOperation =
                         (Applications.Selection == CheckList.SelectionType.Include) ?
-                        MatchingOperation.Equal : MatchingOperation.NotEqual,
+                        MatchingOperation.Equals : MatchingOperation.NotEquals,
                     Tag = FieldType.ApplicationName.ToString(),
                     Values = Applications.SelectedItems.Cast<object>().ToList()
                 };
@@ -786,7 +786,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                     PropertyName = LOGIN_NAME,
                     MatchingOperation =
                         (Logins.Selection == CheckList.SelectionType.Include) ?
-                        MatchingOperation.Equal : MatchingOperation.NotEqual,
+                        MatchingOperation.Equals : MatchingOperation.NotEquals,
                     Tag = FieldType.LoginName.ToString(),
                     Values = Logins.SelectedItems.Cast<object>().ToList()
                 };
@@ -804,7 +804,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                         PropertyName = OPERATION_NAME,
                         Values = ServerOperations.Cast<object>().ToList(),
                         Tag = FieldType.ServerOperation.ToString(),
-                        MatchingOperation = MatchingOperation.Equal
+                        MatchingOperation = MatchingOperation.Equals
                     });
             }
 
@@ -822,17 +822,17 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                     // inside that branch.
                     databaseCondition.LogicalOperator = LogicalOperator.Or;
                     databaseCondition.PropertyName = DATABASE_NAME;
-                    databaseCondition.MatchingOperation = MatchingOperation.Equal;
+                    databaseCondition.MatchingOperation = MatchingOperation.Equals;
                     databaseCondition.Values = new List<object> { database.DatabaseName };
 
-                    ObjectFilter newFilter = ObjectFilter.All;
+                    ObjectFilter newFilter = ObjectFilter.AllObjects;
                     if (database.Objects.Selection == ObjectsCondition.ExcludeSystem)
                     {
-                        newFilter = ObjectFilter.ExcludeSystem;
+                        newFilter = ObjectFilter.AllExceptSystemObjects;
                     }
                     if (database.Objects.Selection == ObjectsCondition.Exclude || database.Objects.Selection == ObjectsCondition.Include)
                     {
-                        newFilter = ObjectFilter.CustomSelection;
+                        newFilter = ObjectFilter.Custom;
                     }
 
                     // The Tag of a database condition holds an ObjectFilter enum value, not a
@@ -847,7 +847,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                     var operationTypeCondition = new Condition();
                     operationTypeCondition.LogicalOperator = LogicalOperator.And;
                     operationTypeCondition.PropertyName = OPERATION_NAME;
-                    operationTypeCondition.MatchingOperation = MatchingOperation.Equal;
+                    operationTypeCondition.MatchingOperation = MatchingOperation.Equals;
                     operationTypeCondition.Tag = FieldType.DatabaseOperation.ToString();
                     operationTypeCondition.Values = database.Operations.Cast<object>().ToList();
 
@@ -860,7 +860,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                     {
                         databaseObjectsCondition.PropertyName = FULL_NAME;
                         databaseObjectsCondition.MatchingOperation =
-                            (database.Objects.Selection == ObjectsCondition.Include) ? MatchingOperation.Equal : MatchingOperation.NotEqual;
+                            (database.Objects.Selection == ObjectsCondition.Include) ? MatchingOperation.Equals : MatchingOperation.NotEquals;
 
                         databaseObjectsCondition.Values = database.Objects.SelectedItems.Select(s => s.FullName).Cast<object>().ToList();
                         // The selected SqlObjectName list is kept in Tag alongside the FullName
@@ -872,7 +872,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                     else if (database.Objects.Selection == ObjectsCondition.ExcludeSystem)
                     {
                         databaseObjectsCondition.PropertyName = SCHEMA_NAME;
-                        databaseObjectsCondition.MatchingOperation = MatchingOperation.NotEqual;
+                        databaseObjectsCondition.MatchingOperation = MatchingOperation.NotEquals;
                         databaseObjectsCondition.Values = new List<object>() { "sys" };
                         databaseCondition.NextConditions.Add(databaseObjectsCondition);
                     }
@@ -1390,9 +1390,9 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 
                         dbConditionToCreate.LogicalOperator = LogicalOperator.Or;
                         dbConditionToCreate.PropertyName = DATABASE_NAME;
-                        dbConditionToCreate.MatchingOperation = MatchingOperation.Equal;
+                        dbConditionToCreate.MatchingOperation = MatchingOperation.Equals;
                         dbConditionToCreate.Values = new List<object>() { dbItem.Text };
-                        dbConditionToCreate.Tag = ObjectFilter.All;
+                        dbConditionToCreate.Tag = ObjectFilter.AllObjects;
                         dbConditionToCreate.NextConditions = new List<Condition>();
 
                         if (dbOperationCondition != null)
@@ -1400,7 +1400,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                             Condition dbOperationToCreate = new Condition();
                             dbOperationToCreate.LogicalOperator = LogicalOperator.And;
                             dbOperationToCreate.PropertyName = OPERATION_NAME;
-                            dbOperationToCreate.MatchingOperation = MatchingOperation.Equal;
+                            dbOperationToCreate.MatchingOperation = MatchingOperation.Equals;
                             dbOperationToCreate.Values = dbOperationCondition.Values;
                             dbConditionToCreate.NextConditions.Add(dbOperationToCreate);
                         }
@@ -1456,7 +1456,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
             {
                 ImportFilterFromAdvancedWrapper(advancedWrapper);
             }
-            else if (AuditType == AuditType.Basic)
+            else if (AuditType == AuditType.Simple)
             {
                 ImportFilterFromSimpleWrapper(serverWrapper, dbWrapper, selectedItems, mergeWithExisting);
             }

@@ -837,9 +837,9 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                         tableWrapper.Children.Add(new BeforeAfterItemWrapper()
                         {
                             Text = column.Column,
-                            Insert = column.Operations.Contains(OperationType.INSERT),
-                            Update = column.Operations.Contains(OperationType.UPDATE),
-                            Delete = column.Operations.Contains(OperationType.DELETE)
+                            Insert = column.Operations.Contains(OperationType.Insert),
+                            Update = column.Operations.Contains(OperationType.Update),
+                            Delete = column.Operations.Contains(OperationType.Delete)
                         });
                     }
                     // The aggregate state is written back to the table. For true or false this
@@ -946,9 +946,9 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                             // Column rows must hold non-null flags here, because .Value throws on
                             // null. Columns that have no operations are still saved, with an empty
                             // Operations array.
-                            if (DataSource[i].Children[z].Insert.Value) operations.Add(OperationType.INSERT);
-                            if (DataSource[i].Children[z].Update.Value) operations.Add(OperationType.UPDATE);
-                            if (DataSource[i].Children[z].Delete.Value) operations.Add(OperationType.DELETE);
+                            if (DataSource[i].Children[z].Insert.Value) operations.Add(OperationType.Insert);
+                            if (DataSource[i].Children[z].Update.Value) operations.Add(OperationType.Update);
+                            if (DataSource[i].Children[z].Delete.Value) operations.Add(OperationType.Delete);
                             tables[i].ColumnDefinitions[z].Operations = operations.ToArray();
                         }
                     }

@@ -54,7 +54,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
         {
             // Internal audits always map to Advanced, whatever the tree item type, so this check
             // must come before the database/server split.
-            if (auditType == AuditType.Internal)
+            if (auditType == AuditType.Advanced)
             {
                 return FilterType.Advanced;
             }
@@ -73,10 +73,10 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
             // recovers the database or server distinction only from the tree item type.
             if (filterType == FilterType.SimpleDatabase || filterType == FilterType.SimpleServer)
             {
-                return AuditType.Filter;
+                return AuditType.Simple;
             }
             // Advanced, and any value outside the declared members, maps to Internal.
-            return AuditType.Internal;
+            return AuditType.Advanced;
         }
 
         /// <summary>

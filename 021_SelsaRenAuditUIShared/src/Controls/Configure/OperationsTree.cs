@@ -132,7 +132,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                         operations.Intersect(Mappings.OperationTypePerCategory[operationCategory]).ToList();
 
                     List<OperationType> operationsForCategory = operationsForCategoryInOfInterest; 
-                    if (operationCategory == OperationCategory.DML)
+                    if (operationCategory == OperationCategory.Dml)
                     {
                         operationsForCategory = remainingTypes.Intersect(operationsForCategoryInOfInterest).ToList();
                         List<OperationType> insertUpdateDelete = insertUpdateDeleteTypes.Intersect(operationsForCategoryInOfInterest).ToList();
