@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress image collection: a list of images of one size that editors draw by index.
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 
@@ -12,19 +13,36 @@ namespace DevExpress.Utils
 
     public class ImageCollection : Component, ISupportInitialize
     {
-        private readonly List<Image> m_images = new List<Image>();
+        private readonly ImageCollectionImages m_images = new ImageCollectionImages();
 
         public ImageCollection() { }
         public ImageCollection(IContainer container) { container?.Add(this); }
 
         public Size ImageSize { get; set; } = new Size(16, 16);
         public ImageCollectionStreamer ImageStream { get; set; }
-        public IList<Image> Images => m_images;
+        public ImageCollectionImages Images => m_images;
 
         public void AddImage(Image image) { m_images.Add(image); }
         public void Clear() { m_images.Clear(); }
         public void BeginInit() { }
         public void EndInit() { }
+    }
+}
+
+namespace DevExpress.Utils
+{
+    /// <summary>The images of a collection, each with the key it was added under (empty when added without one).</summary>
+    public class ImageCollectionImages : List<Image>
+    {
+        private readonly Dictionary<Image, string> m_keys = new Dictionary<Image, string>();
+
+        public List<string> Keys => this.Select(i => m_keys.TryGetValue(i, out string key) ? key : string.Empty).ToList();
+
+        public void Add(Image image, string key)
+        {
+            Add(image);
+            m_keys[image] = key;
+        }
     }
 }
 

@@ -9,7 +9,7 @@ namespace SelsaRen.Audit
     {
         #region XML
 
-        public static T FromFile<T>(string path) where T : class
+        public static T FromFile<T>(this string path) where T : class
         {
             XmlSerializer serializer = new XmlSerializer(typeof(T));
             if (File.Exists(path))

@@ -144,35 +144,35 @@ namespace SelsaRen.Audit.UI.Shared.Classes
 
             // Functions
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Object_Function_Small,
-                SqlObjectType.ClrScalarFunction,
-                SqlObjectType.ClrTableValuedFunction,
-                SqlObjectType.InlineTableValuedSqlFunction,
-                SqlObjectType.ScalarSqlFunction,
-                SqlObjectType.SqlFunction,
-                SqlObjectType.TableValuedSqlFunction,
-                SqlObjectType.SqlStoredFunction,
-                SqlObjectType.DataAppFunction);
+                SqlObjectType.CLRScalarFunction,
+                SqlObjectType.CLRTableValuedFunction,
+                SqlObjectType.InlineTableValuedFunction,
+                SqlObjectType.ScalarFunction,
+                SqlObjectType.InlineScalarFunction,
+                SqlObjectType.TableValuedFunction,
+                SqlObjectType.ScalarFunction,
+                SqlObjectType.CLRAggregateFunction);
 
             // Procedures
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Object_Procedure_Small,
-                SqlObjectType.ClrStoredProcedure,
+                SqlObjectType.CLRStoredProcedure,
                 SqlObjectType.ExtendedStoredProcedure,
-                SqlObjectType.SqlStoredProcedure,
+                SqlObjectType.ReplicationFilterProcedure,
                 SqlObjectType.StoredProcedure);
 
             // Triggers
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Object_Trigger_Small,
-                SqlObjectType.ClrTrigger,
-                SqlObjectType.SqlDmlTrigger,
-                SqlObjectType.SqlDatabaseDdlTrigger,
-                SqlObjectType.SqlTrigger
+                SqlObjectType.CLRTrigger,
+                SqlObjectType.Trigger,
+                SqlObjectType.TriggerDatabase,
+                SqlObjectType.TriggerServer
                 );
 
             // Tables
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Object_Table_Small,
                 SqlObjectType.InternalTable,
                 SqlObjectType.SystemTable,
-                SqlObjectType.UserTable
+                SqlObjectType.Table
                 );
 
             // Views
@@ -186,7 +186,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes
 
             // Check constraint
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Check_Constraint_Small,
-                SqlObjectType.Check,
+                SqlObjectType.CheckConstraint,
                 SqlObjectType.CheckConstraint);
 
             // Default constraint
@@ -196,7 +196,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes
 
             // FK constraint
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Object_FK_Small,
-                SqlObjectType.ForeignKey);
+                SqlObjectType.ForeignKeyConstraint);
 
             // The order of these calls sets the image indices, so insert new images after the
             // existing ones to keep the indices stable.
@@ -204,7 +204,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes
                   SqlObjectType.Index);
 
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.PK_Small,
-                  SqlObjectType.PrimaryKey);
+                  SqlObjectType.PrimaryKeyConstraint);
 
 
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Object_Rule_Small,
@@ -216,7 +216,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes
 
             // Data/Table type
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Datatype_Small,
-                SqlObjectType.UserDefinedTableType);
+                SqlObjectType.Type);
 
             // Schema
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Schema_Small,
@@ -224,15 +224,15 @@ namespace SelsaRen.Audit.UI.Shared.Classes
 
             // User
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Object_User,
-                SqlObjectType.SqlCertificateUser,
-                SqlObjectType.SqlDatabaseRole,
-                SqlObjectType.SqlKeyUser,
-                SqlObjectType.SqlUser,
-                SqlObjectType.WindowsUser);
+                SqlObjectType.User,
+                SqlObjectType.Role,
+                SqlObjectType.User,
+                SqlObjectType.User,
+                SqlObjectType.User);
 
             // Windows
             AddImage(SelsaRen.Audit.UI.Shared.Properties.ImageResources.Window,
-                SqlObjectType.DataFile);
+                SqlObjectType.Database);
         }
         #endregion Methods
     }

@@ -256,7 +256,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
             /// </summary>
             public OperationWrapper(string caption)
             {
-                Operation = OperationType.UndefinedFlag;
+                Operation = OperationType.None;
                 Caption = caption;
             }
         }
