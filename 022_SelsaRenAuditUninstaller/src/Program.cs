@@ -46,7 +46,7 @@ namespace SelsaRen.Audit.Uninstaller
                 // whole loop shares one try block.
                 foreach (var server in ServersTreeViewModel.Instance.AuditedInstances)
                     foreach (var db in server.Children)
-                        if (db.Type == ServerItemType.AuditedDatabase && db.BeforeAfterViewModel != null)
+                        if (db.Type == ServerItemType.Database && db.BeforeAfterViewModel != null)
                             ServersTreeViewModel.UnBeforeAfterDatabase(server, db);
                 SelsaRen.Common.Logging.Logger.Info("Uninstalling before-after success");
             }

@@ -75,6 +75,8 @@ namespace DevExpress.XtraBars
         public bool Enabled { get { return m_enabled; } set { m_enabled = value; Apply(); } }
         public BarItemVisibility Visibility { get { return m_visibility; } set { m_visibility = value; Apply(); } }
         public Image Glyph { get { return m_glyph; } set { m_glyph = value; Apply(); } }
+        public BarItemImageOptions ImageOptions => new BarItemImageOptions(this);
+        public BarItemPaintStyle PaintStyle { get; set; }
         public int Width { get { return m_width; } set { m_width = value; Apply(); } }
 
         public void PerformClick() { OnClick(); }
@@ -122,6 +124,14 @@ namespace DevExpress.XtraBars
         protected virtual void ApplyTo(ToolStripItem item) { }
     }
 
+    /// <summary>The image of a bar item (its glyph).</summary>
+    public class BarItemImageOptions
+    {
+        private readonly BarItem m_item;
+        public BarItemImageOptions(BarItem item) { m_item = item; }
+        public Image Image { get { return m_item.Glyph; } set { m_item.Glyph = value; } }
+    }
+
     public class BarButtonItem : BarItem
     {
         private bool m_down;
@@ -129,7 +139,8 @@ namespace DevExpress.XtraBars
         public BarButtonStyle ButtonStyle { get; set; }
         public PopupControl DropDownControl { get; set; }
         public Ribbon.RibbonItemStyles RibbonStyle { get; set; }
-        public bool Down { get { return m_down; } set { m_down = value; Apply(); } }
+        public bool Down { get { return m_down; } set { bool changed = m_down != value; m_down = value; Apply(); if (changed) DownChanged?.Invoke(this, new ItemClickEventArgs(this)); } }
+        public event ItemClickEventHandler DownChanged;
 
         protected override void OnClick()
         {

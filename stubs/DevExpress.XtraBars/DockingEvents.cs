@@ -8,6 +8,7 @@ namespace DevExpress.XtraBars.Docking
     {
         public event DockPanelCancelEventHandler StartDocking;
         public event DockPanelCancelEventHandler ClosingPanel;
+        public object MenuManager { get; set; }
     }
 
     public partial class DockPanel
@@ -24,6 +25,12 @@ namespace DevExpress.XtraBars.Docking
         public bool AllowFloating { get; set; } = true;
         public bool AllowDockFill { get; set; } = true;
         public bool FloatOnDblClick { get; set; } = true;
+        public bool AllowDockAsTabbedDocument { get; set; } = true;
+        public bool AllowDockLeft { get; set; } = true;
+        public bool AllowDockRight { get; set; } = true;
+        public bool AllowDockTop { get; set; } = true;
+        public bool AllowDockBottom { get; set; } = true;
+        public Helpers.ResizeDirection ResizeDirection { get; set; }
     }
 
     public class DockPanelCancelEventArgs : CancelEventArgs

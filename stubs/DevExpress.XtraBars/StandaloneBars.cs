@@ -189,9 +189,8 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class StandaloneBarDockControl : Panel
+    public class StandaloneBarDockControl : BarDockControl
     {
-        public BarManager Manager { get; set; }
         public bool IsVertical { get; set; }
         public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
     }

@@ -52,6 +52,10 @@ namespace DevExpress.XtraEditors.Repository
         private readonly ComboBox m_owner;
 
         internal RepositoryItemComboBox(ComboBox owner) { m_owner = owner; Items = new ComboBoxItemCollection(owner); }
+        /// <summary>An item for the cells of a grid or tree: it keeps its items in a combo box of its own.</summary>
+        public RepositoryItemComboBox() : this(new ComboBox()) { }
+
+        public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
 
         public ComboBoxItemCollection Items { get; }
         public TextEditStyles TextEditStyle { get { return m_textEditStyle; } set { m_textEditStyle = value; Changed?.Invoke(); } }
@@ -68,6 +72,12 @@ namespace DevExpress.XtraEditors.Repository
 
 namespace DevExpress.XtraEditors.ViewInfo
 {
+    /// <summary>How a text editor is drawn in a cell: the image shown before its text.</summary>
+    public class TextEditViewInfo
+    {
+        public System.Drawing.Image ContextImage { get; set; }
+    }
+
     /// <summary>Maps a point of a list box to the item shown there.</summary>
     public class BaseListBoxViewInfo
     {

@@ -116,6 +116,7 @@ namespace DevExpress.XtraEditors
 
     public class TextEdit : TextBox, BaseEdit
     {
+        public object MenuManager { get; set; }
         private RepositoryItemTextEdit m_properties;
 
         public TextEdit() : this(new RepositoryItemTextEdit()) { }
@@ -203,6 +204,7 @@ namespace DevExpress.XtraEditors
 
     public class CheckEdit : CheckBox, BaseEdit
     {
+        public object MenuManager { get; set; }
         public bool AutoSizeInLayoutControl { get; set; }
         private bool m_settingGroup;
 
@@ -243,6 +245,7 @@ namespace DevExpress.XtraEditors
             }
             base.OnCheckedChanged(e);
             EditValueChanged?.Invoke(this, EventArgs.Empty);
+            Properties.RaiseCheckedChanged(this);
         }
 
         protected override void OnClick(EventArgs e)

@@ -27,6 +27,11 @@ namespace DevExpress.XtraEditors.Controls
         {
             ToolTip = toolTip; Tag = tag; SuperTip = superTip;
         }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation, Image image, string shortcutText, KeyShortcut shortcut, AppearanceObject appearance, AppearanceObject appearanceHovered, AppearanceObject appearancePressed, AppearanceObject appearanceDisabled, string toolTip, object tag, SuperToolTip superTip, bool enableImageTransparency)
+            : this(kind, caption, width, enabled, visible, isLeft, imageLocation, image)
+        {
+            ToolTip = toolTip; Tag = tag; SuperTip = superTip;
+        }
         public ButtonPredefines Kind { get; set; }
         public string Caption { get; set; }
         public int Width { get; set; } = -1;
@@ -87,6 +92,9 @@ namespace DevExpress.XtraEditors.Repository
         private bool m_readOnly;
 
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
         public BorderStyles BorderStyle { get; set; }
         public bool ReadOnly { get { return m_readOnly; } set { m_readOnly = value; Changed?.Invoke(); } }
         public bool AllowFocused { get; set; } = true;
@@ -134,11 +142,14 @@ namespace DevExpress.XtraEditors.Repository
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public FormatInfo EditFormat { get; } = new FormatInfo();
         public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; } = new DevExpress.XtraEditors.Mask.MaskProperties();
+        public Image ContextImage { get; set; }
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
+        public BorderStyles ButtonsStyle { get; set; }
+        public TextEditStyles TextEditStyle { get; set; }
         public event ButtonPressedEventHandler ButtonClick;
         public event ButtonPressedEventHandler ButtonPressed;
         internal void RaiseButtonClick(object sender, EditorButton button)
@@ -158,6 +169,8 @@ namespace DevExpress.XtraEditors.Repository
         public bool AutoWidth { get; set; }
         public HorzAlignment GlyphAlignment { get; set; }
         public bool AllowGrayed { get; set; }
+        public event EventHandler CheckedChanged;
+        internal void RaiseCheckedChanged(object sender) { CheckedChanged?.Invoke(sender, EventArgs.Empty); }
     }
 
     public class RepositoryItemPictureEdit : RepositoryItem
@@ -168,6 +181,9 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowZoomSubMenu { get; set; }
         public double ZoomAccelerationFactor { get; set; } = 1D;
         public System.Windows.Forms.ContextMenuStrip ContextMenuStrip { get; set; }
+        public Image InitialImage { get; set; }
+        public event MouseEventHandler MouseDown;
+        internal void RaiseMouseDown(object sender, MouseEventArgs e) { MouseDown?.Invoke(sender, e); }
     }
 
     public class RepositoryItemProgressBar : RepositoryItem

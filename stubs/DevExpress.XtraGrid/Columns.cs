@@ -24,9 +24,9 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowMove { get; set; } = true;
         public bool AllowSize { get; set; } = true;
         public bool AllowFocus { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
-        public bool AllowGroup { get; set; } = true;
-        public bool AllowMerge { get; set; } = true;
+        public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
+        public DefaultBoolean AllowGroup { get; set; } = DefaultBoolean.Default;
+        public DefaultBoolean AllowMerge { get; set; } = DefaultBoolean.Default;
         public bool AllowShowHide { get; set; } = true;
         public bool AllowIncrementalSearch { get; set; } = true;
         public bool FixedWidth { get; set; }

@@ -66,6 +66,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumn Column { get; }
         public object CellValue { get; }
         public string DisplayText { get; set; }
+        public object Cell { get; set; }
     }
     public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
 

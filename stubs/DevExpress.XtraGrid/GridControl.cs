@@ -84,6 +84,12 @@ namespace DevExpress.XtraGrid
         public void BeginUpdate() { SuspendLayout(); }
         public void EndUpdate() { ResumeLayout(); }
 
+        /// <summary>Handlers get DevExpress mouse arguments; the grid's own handling of the press is not held back when one marks it handled.</summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e as DevExpress.Utils.DXMouseEventArgs ?? new DevExpress.Utils.DXMouseEventArgs(e));
+        }
+
         protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
         {
             e.ThrowException = false;

@@ -6,6 +6,12 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
     public enum GridHitTest { None, RowCell, Row, Column, ColumnEdge, EmptyRow }
 
+    /// <summary>A cell being drawn, with the view info of its text editor.</summary>
+    public class GridCellInfo
+    {
+        public DevExpress.XtraEditors.ViewInfo.TextEditViewInfo ViewInfo { get; } = new DevExpress.XtraEditors.ViewInfo.TextEditViewInfo();
+    }
+
     public class GridHitInfo
     {
         public int RowHandle { get; set; } = int.MinValue;

@@ -320,8 +320,17 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (CustomDrawCell == null || m_binding || e.RowIndex < 0 || e.ColumnIndex < 0)
                     return;
                 var args = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, e.RowIndex, grid.Columns[e.ColumnIndex].Tag as GridColumn, e.Value, Convert.ToString(e.FormattedValue));
+                var cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo();
+                args.Cell = cell;
                 CustomDrawCell(this, args);
                 e.Handled = args.Handled;
+                var image = cell.ViewInfo.ContextImage;
+                if (!args.Handled && image != null)
+                {
+                    e.Paint(e.CellBounds, DataGridViewPaintParts.All);
+                    e.Graphics.DrawImage(image, e.CellBounds.X + 2, e.CellBounds.Y + (e.CellBounds.Height - image.Height) / 2);
+                    e.Handled = true;
+                }
             };
             grid.SelectionChanged += (s, e) =>
             {

@@ -114,6 +114,7 @@ namespace DevExpress.XtraLayout
 
     public class LayoutControlItem : BaseLayoutItem
     {
+        public System.Drawing.ContentAlignment ImageAlignment { get; set; }
         private Control m_control;
 
         public Control Control

@@ -30,6 +30,8 @@ namespace DevExpress.XtraTreeList
 
 		public int Count => m_treeList.FocusedNode == null ? 0 : 1;
 
+		public TreeListNode this[int index] => this.ElementAt(index);
+
 		public void Clear() => m_treeList.SelectedNode = null;
 
 		public IEnumerator<TreeListNode> GetEnumerator()

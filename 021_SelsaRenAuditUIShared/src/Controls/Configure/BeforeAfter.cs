@@ -18,6 +18,7 @@ using SelsaRen.Audit.UI.Shared.Properties;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Forms;
+using PleaseWait = SelsaRen.Audit.UI.Shared.Classes.PleaseWait;
 
 namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 {

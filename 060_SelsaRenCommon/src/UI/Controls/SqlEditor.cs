@@ -394,5 +394,12 @@ namespace SelsaRen.Common.UI.Controls
             menu.Items.Add("Select all", null, (s, e) => SelectAll());
             return menu;
         }
+
+        /// <summary>The script as an HTML page with the given title, in the editor's font.</summary>
+        public string TextToHtml(string title)
+        {
+            return "<html><head><title>" + System.Net.WebUtility.HtmlEncode(title) + "</title><style>pre { font-family: Consolas; font-size: 10pt; }</style></head><body><pre>"
+                + System.Net.WebUtility.HtmlEncode(Text) + "</pre></body></html>";
+        }
     }
 }

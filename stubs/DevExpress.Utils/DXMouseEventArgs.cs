@@ -1,0 +1,11 @@
+// Stand-in for the DevExpress mouse event arguments: a WinForms mouse event a handler can mark as handled.
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+    public class DXMouseEventArgs : MouseEventArgs
+    {
+        public DXMouseEventArgs(MouseEventArgs e) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { }
+        public bool Handled { get; set; }
+    }
+}
