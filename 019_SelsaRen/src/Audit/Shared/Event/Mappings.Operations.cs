@@ -19,8 +19,8 @@ namespace SelsaRen.Audit.Shared.Event
 		public static Dictionary<OperationSubCategory, HashSet<OperationType>> OperationTypePerSubCategory;
 		public static Dictionary<OperationType, OperationSubCategory> SubCategoryPerOperationType;
 
-		// The Audit operation, category and sub category enums hold the same names as the Comply ones,
-		// so the tables are taken over from the Comply operation map by name.
+		// The Audit operation, category and sub category enums hold the names of the Comply ones, so the
+		// tables are taken over from the Comply operation map by name.
 		static Mappings()
 		{
 			AllOperationTypes = ToAudit(ComplyMappings.AllOperationTypes);
@@ -63,9 +63,18 @@ namespace SelsaRen.Audit.Shared.Event
 				.ToDictionary(s => s, s => s.ToString());
 		}
 
+		// Comply operations the Audit enum does not name are left out.
 		private static HashSet<OperationType> ToAudit<T>(IEnumerable<T> operations) where T : struct
 		{
-			return new HashSet<OperationType>(operations.Select(o => ByName<OperationType>(o)));
+			var audit = new HashSet<OperationType>();
+			foreach (var operation in operations)
+			{
+				if (Enum.TryParse(operation.ToString(), out OperationType auditOperation))
+				{
+					audit.Add(auditOperation);
+				}
+			}
+			return audit;
 		}
 
 		private static T ByName<T>(object value) where T : struct
