@@ -1,0 +1,40 @@
+using System.ServiceModel;
+using SelsaRen.Manage.AgentUpdater.AgentUpdaterServiceReference;
+using SelsaRen.Manage.Communications.UIServiceReference;
+
+namespace SelsaRen.Manage.Communications
+{
+    /// <summary>
+    /// Creates the clients of the services the console, the agent and the agent updater host on net.tcp.
+    /// GetAgentClient waits for IAgent (AgentServiceReference/Reference.cs), which is not in the build yet.
+    /// </summary>
+    public static class ServiceUtils
+    {
+        private const int UIPort = 8287;
+        private const int AgentUpdaterPort = 8288;
+
+        public static UIClient GetUIClient(string machineAddress)
+        {
+            return new UIClient(GetTcpBinding(), GetAddress(machineAddress, UIPort, "UI"));
+        }
+
+        public static AgentUpdaterClient GetAgentUpdaterClient(string machineAddress)
+        {
+            return new AgentUpdaterClient(GetTcpBinding(), GetAddress(machineAddress, AgentUpdaterPort, "AgentUpdater"));
+        }
+
+        private static NetTcpBinding GetTcpBinding()
+        {
+            // files (agent updates, log files) travel in one message
+            NetTcpBinding binding = new NetTcpBinding();
+            binding.MaxReceivedMessageSize = int.MaxValue;
+            binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+            return binding;
+        }
+
+        private static EndpointAddress GetAddress(string machineAddress, int port, string service)
+        {
+            return new EndpointAddress(string.Format("net.tcp://{0}:{1}/{2}", machineAddress, port, service));
+        }
+    }
+}
