@@ -85,7 +85,7 @@ namespace SSRSLoader.CatalogItems
         /// </summary>
         public override void SaveToFolder(string folderPath)
         {
-            string thisFolderPath = Path.Combine(folderPath, Name);
+            string thisFolderPath = System.IO.Path.Combine(folderPath, Name);
 
             // CreateDirectory does nothing if the directory already exists, so repeated saves do
             // not fail.

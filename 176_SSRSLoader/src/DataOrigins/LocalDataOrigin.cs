@@ -5,6 +5,7 @@ using SSRSLoader.Interfaces.CatalogItemDetails.Common;
 using SSRSLoader.Interfaces.CatalogItemDetails.DataSource;
 using SSRSLoader.Interfaces.CatalogItems;
 using SSRSLoader.Interfaces.CatalogItems.Base;
+using IDefinition = SSRSLoader.Interfaces.CatalogItemDetails.DataSource.IDefinition;
 using System;
 using System.Collections.Generic;
 using System.IO;

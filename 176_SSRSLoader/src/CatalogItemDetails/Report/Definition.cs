@@ -8,6 +8,7 @@ using SSRSLoader.Interfaces;
 using SSRSLoader.Interfaces.CatalogItemDefinitions.Common;
 using SSRSLoader.Interfaces.CatalogItemDefinitions.Report;
 using SSRSLoader.Interfaces.CatalogItems;
+using IDataSource = SSRSLoader.Interfaces.CatalogItemDefinitions.Report.IDataSource;
 
 namespace SSRSLoader.CatalogItemDetails.Report
 {

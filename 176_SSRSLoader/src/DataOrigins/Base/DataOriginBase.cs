@@ -7,6 +7,7 @@ using SSRSLoader.Interfaces.CatalogItemDetails.Common;
 using SSRSLoader.Interfaces.CatalogItemDetails.DataSource;
 using SSRSLoader.Interfaces.CatalogItems;
 using SSRSLoader.Interfaces.CatalogItems.Base;
+using IDefinition = SSRSLoader.Interfaces.CatalogItemDetails.DataSource.IDefinition;
 
 namespace SSRSLoader.DataOrigins.Base
 {

@@ -13,7 +13,9 @@ using SSRSLoader.Interfaces.CatalogItemDetails.Common;
 using SSRSLoader.Interfaces.CatalogItemDetails.DataSource;
 using SSRSLoader.Interfaces.CatalogItems;
 using SSRSLoader.Interfaces.CatalogItems.Base;
+using IDefinition = SSRSLoader.Interfaces.CatalogItemDetails.DataSource.IDefinition;
 using SSRSLoader.SoapSvc2005;
+using Property = SSRSLoader.SoapSvc2005.Property;
 
 namespace SSRSLoader.DataOrigins.Soap
 {
@@ -92,7 +94,7 @@ namespace SSRSLoader.DataOrigins.Soap
         {
             // Properties are requested for every item type.
             IEnumerable<Property> properties = ReadPropertyKernels(catalogItem);
-            return properties.Select(i => new Property(i));
+            return properties.Select(i => new CatalogItemDetails.Common.Property(i));
         }
 
         /// <inheritdoc />

@@ -6,11 +6,9 @@ using SSRSLoader.CatalogItemDefinitions.Report.Base;
 using SSRSLoader.CatalogItemDefinitions.Report.Details.v2005;
 using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
 using SSRSLoader.Extensions;
-using SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Details.v2005;
 using SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items;
 using SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.Base;
 using SSRSLoader.Interfaces.CatalogItems.Base;
-using SSRSLoader.Interfaces.Reports;
 
 namespace SSRSLoader.CatalogItemDefinitions.Report.Items
 {

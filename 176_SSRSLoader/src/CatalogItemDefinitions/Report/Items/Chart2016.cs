@@ -8,6 +8,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
     using Interfaces.CatalogItems.Base;
     using Interfaces.CatalogItemDefinitions.Report.Items;
     using Items.Base;
+    using IItem = Interfaces.CatalogItemDefinitions.Report.Items.Base.IItem;
 
     /// <summary>
     /// Chart item for 2016-schema report definitions, read from the 2016 detail types; part names

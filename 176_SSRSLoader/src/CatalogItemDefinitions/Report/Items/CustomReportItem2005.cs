@@ -7,6 +7,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
     using Interfaces.CatalogItems.Base;
     using Interfaces.CatalogItemDefinitions.Report.Items;
     using Items.Base;
+    using IItem = Interfaces.CatalogItemDefinitions.Report.Items.Base.IItem;
 
     /// <summary>
     /// Custom report item for 2005-schema definitions; only CustomData is modelled, and only on

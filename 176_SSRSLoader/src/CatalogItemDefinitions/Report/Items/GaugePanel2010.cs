@@ -7,7 +7,6 @@ using SSRSLoader.Extensions;
 using SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items;
 using SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.Base;
 using SSRSLoader.Interfaces.CatalogItems.Base;
-using SSRSLoader.Internals;
 
 namespace SSRSLoader.CatalogItemDefinitions.Report.Items
 {

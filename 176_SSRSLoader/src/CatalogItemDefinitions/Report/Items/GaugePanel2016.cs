@@ -9,7 +9,6 @@ using SSRSLoader.Extensions;
 using SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items;
 using SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items.Base;
 using SSRSLoader.Interfaces.CatalogItems.Base;
-using SSRSLoader.Interfaces.CatalogItems.Report;
 
 namespace SSRSLoader.CatalogItemDefinitions.Report.Items
 {

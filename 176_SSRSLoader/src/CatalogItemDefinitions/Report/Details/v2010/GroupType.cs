@@ -23,7 +23,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         /// Only the Lazy wrappers are set up here, so constructing a group never touches its child
         /// elements; their order carries no meaning.
         /// </summary>
-        public GroupType(Context context, Interfaces.ICatalogItem host, XElement definition) : base(context, host, definition)
+        public GroupType(Context context, Interfaces.CatalogItems.Base.ICatalogItem host, XElement definition) : base(context, host, definition)
         {
             m_pageBreak = new Lazy<PageBreakType>(GetPageBreak);
             m_variables = new Lazy<VariablesType>(GetVariables);

@@ -15,7 +15,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         private readonly Lazy<IndicatorImageType> m_indicatorImage;
         private readonly Lazy<GaugeInputValueType> m_startValue;
 
-        public IndicatorStateType(Context context, Interfaces.ICatalogItem host, XElement definition) : base(context, host, definition)
+        public IndicatorStateType(Context context, Interfaces.CatalogItems.Base.ICatalogItem host, XElement definition) : base(context, host, definition)
         {
             // Start and end come from distinct elements but share GaugeInputValueType, so they can
             // be told apart only by the property used.

@@ -21,7 +21,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         /// Every child wrapper is deferred, so an instance costs nothing more than holding the
         /// element until a child property is read.
         /// </summary>
-        public LinearGaugeType(Context context, Interfaces.ICatalogItem host, XElement definition) : base(context, host, definition)
+        public LinearGaugeType(Context context, Interfaces.CatalogItems.Base.ICatalogItem host, XElement definition) : base(context, host, definition)
         {
             m_actionInfo = new Lazy<ActionInfoType>(GetActionInfo);
             m_backFrame = new Lazy<BackFrameType>(GetBackFrame);

@@ -21,7 +21,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         /// Five independent Lazy fields; none of them depends on another, so their setup order can
         /// change freely.
         /// </summary>
-        public LinearPointerType(Context context, Interfaces.ICatalogItem host, XElement definition) : base(context, host, definition)
+        public LinearPointerType(Context context, Interfaces.CatalogItems.Base.ICatalogItem host, XElement definition) : base(context, host, definition)
         {
             m_style = new Lazy<StyleType>(GetStyle);
             m_actionInfo = new Lazy<ActionInfoType>(GetActionInfo);

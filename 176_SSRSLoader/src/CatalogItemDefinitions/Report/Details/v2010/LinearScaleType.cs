@@ -25,7 +25,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         /// Twelve deferred children, so a scale whose ranges, labels or pointers are never read
         /// does not materialise them. All wrappers are independent; reordering is harmless.
         /// </summary>
-        public LinearScaleType(Context context, Interfaces.ICatalogItem host, XElement definition) : base(context, host, definition)
+        public LinearScaleType(Context context, Interfaces.CatalogItems.Base.ICatalogItem host, XElement definition) : base(context, host, definition)
         {
             m_style = new Lazy<StyleType>(GetStyle);
             m_actionInfo = new Lazy<ActionInfoType>(GetActionInfo);

@@ -11,7 +11,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
     /// </summary>
     public class MapBindingFieldPairType : CatalogItemDefinitions.Base.XmlDefinitionBase
     {
-        public MapBindingFieldPairType(Context context, Interfaces.ICatalogItem host, XElement definition) : base(context, host, definition)
+        public MapBindingFieldPairType(Context context, Interfaces.CatalogItems.Base.ICatalogItem host, XElement definition) : base(context, host, definition)
         {
         }
 

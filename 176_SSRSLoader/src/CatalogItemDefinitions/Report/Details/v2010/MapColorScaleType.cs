@@ -1,6 +1,6 @@
 namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
 {
-    using Base;
+    using CatalogItemDefinitions.Base;
     using Extensions;
     using Interfaces.CatalogItems.Base;
     using System;

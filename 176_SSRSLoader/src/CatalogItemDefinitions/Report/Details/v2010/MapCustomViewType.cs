@@ -1,9 +1,8 @@
 namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
 {
-    using Base;
+    using CatalogItemDefinitions.Base;
     using Extensions;
     using Interfaces.CatalogItems.Base;
-    using Serialization;
     using System.Xml.Linq;
 
     /// <summary>

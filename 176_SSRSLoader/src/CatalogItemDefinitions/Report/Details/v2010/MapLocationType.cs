@@ -2,7 +2,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
 {
     #region Using
 
-    using Base;
+    using CatalogItemDefinitions.Base;
     using Extensions;
     using Interfaces.CatalogItems.Base;
     using System.Xml.Linq;

@@ -1,5 +1,4 @@
 using SSRSLoader.CatalogItemDefinitions.Base;
-using SSRSLoader.CatalogItemDefinitions.Report.Details.v2016.Common;
 using SSRSLoader.Extensions;
 using SSRSLoader.Interfaces.CatalogItems.Base;
 using System;

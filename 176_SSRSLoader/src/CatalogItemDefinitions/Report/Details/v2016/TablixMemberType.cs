@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using SSRSLoader.CatalogItemDefinitions.Base;
 using SSRSLoader.Extensions;
 using SSRSLoader.Interfaces.CatalogItems.Base;
-using SSRSLoader.CatalogItemDefinitions.Report.Details.v2016.Common;
 
 namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 {

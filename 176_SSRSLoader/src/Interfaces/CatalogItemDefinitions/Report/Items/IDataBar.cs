@@ -1,0 +1,6 @@
+namespace SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items
+{
+    public interface IDataBar : Base.IItem
+    {
+    }
+}
