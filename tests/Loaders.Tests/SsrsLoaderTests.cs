@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using SSRSLoader;
+using SSRSLoader.Agents;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader.CatalogItemDetails.Report;
+using SSRSLoader.Exceptions;
+using SSRSLoader.Factories;
+using SSRSLoader.Interfaces;
+using SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Items;
+using SSRSLoader.Interfaces.CatalogItems;
+using Xunit;
+
+namespace Loaders.Tests
+{
+    public class SsrsLoaderTests : IDisposable
+    {
+        private const string Rdl2010 =
+            "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
+            "<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2010/01/reportdefinition\">" +
+            "<Author>Ann</Author><Description>Orders by customer</Description><AutoRefresh>0</AutoRefresh>" +
+            "<DataSources><DataSource Name=\"Main\"><DataSourceReference>Main</DataSourceReference></DataSource></DataSources>" +
+            "<DataSets><DataSet Name=\"Orders\"><Query><DataSourceName>Main</DataSourceName>" +
+            "<QueryParameters><QueryParameter Name=\"@Year\"><Value>=Parameters!Year.Value</Value></QueryParameter></QueryParameters>" +
+            "<CommandText>SELECT OrderId, Customer FROM dbo.Orders WHERE Year = @Year</CommandText></Query>" +
+            "<Fields><Field Name=\"OrderId\"><DataField>OrderId</DataField></Field><Field Name=\"Customer\"><DataField>Customer</DataField></Field></Fields>" +
+            "</DataSet></DataSets>" +
+            "<ReportSections><ReportSection><Body><ReportItems>" +
+            "<Textbox Name=\"Title\"><Paragraphs><Paragraph><TextRuns><TextRun><Value>Orders</Value></TextRun></TextRuns></Paragraph></Paragraphs>" +
+            "<Top>0in</Top><Left>0in</Left><Height>0.5in</Height><Width>3in</Width></Textbox>" +
+            "<Rectangle Name=\"Frame\"><ReportItems><Textbox Name=\"Note\"><Paragraphs><Paragraph><TextRuns><TextRun><Value>Note</Value></TextRun></TextRuns></Paragraph></Paragraphs></Textbox></ReportItems></Rectangle>" +
+            "</ReportItems><Height>2in</Height></Body><Width>6.5in</Width><Page><PageHeight>11in</PageHeight></Page></ReportSection></ReportSections>" +
+            "<ReportParameters><ReportParameter Name=\"Year\"><DataType>Integer</DataType><Prompt>Year</Prompt></ReportParameter></ReportParameters>" +
+            "</Report>";
+
+        private const string Rds =
+            "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
+            "<RptDataSource xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" Name=\"Main\">" +
+            "<ConnectionProperties><Extension>SQL</Extension><ConnectString>Data Source=localhost;Initial Catalog=Sales</ConnectString>" +
+            "<IntegratedSecurity>true</IntegratedSecurity></ConnectionProperties><DataSourceID>5b1f4c1e-0000-0000-0000-000000000001</DataSourceID></RptDataSource>";
+
+        private readonly string m_root;
+
+        public SsrsLoaderTests()
+        {
+            m_root = Path.Combine(Path.GetTempPath(), "ssrs-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(m_root, "Sales"));
+            File.WriteAllText(Path.Combine(m_root, "Sales", "Orders.rdl"), Rdl2010);
+            File.WriteAllText(Path.Combine(m_root, "Sales", "Main.rds"), Rds);
+            File.WriteAllText(Path.Combine(m_root, "Sales", "readme.txt"), "not a report");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_root, true);
+        }
+
+        [Fact]
+        public void ReportDefinitionsInAFolderAreReadIntoTheCatalog()
+        {
+            IAgent agent = AgentFactory.Construct(new AgentConfiguration { Uri = m_root });
+
+            var items = agent.AllCatalogItems.ToList();
+            Assert.Equal("Sales", items[0].Name);
+            Assert.Equal(new[] { "Main", "Orders" }, items.Skip(1).Select(i => i.Name).OrderBy(n => n).ToArray());
+
+            var folder = Assert.IsAssignableFrom<IFolder>(agent.RootCatalogItems.Single());
+            Assert.Equal(new[] { "Main", "Orders" }, folder.Children.Select(i => i.Name).OrderBy(n => n).ToArray());
+
+            var report = Assert.IsAssignableFrom<IReport>(items.Single(i => i.Name == "Orders"));
+            Assert.Same(folder, report.Parent);
+            var definition = report.Definition;
+            Assert.Equal("Ann", definition.Author);
+            Assert.Equal("Main", definition.DataSources.Single().ReferencedDataSource);
+            var dataSet = definition.DataSets.Single();
+            Assert.Equal("Orders", dataSet.Name);
+            Assert.Contains("FROM dbo.Orders", dataSet.Query.CommandText);
+            Assert.Equal(new[] { "OrderId", "Customer" }, dataSet.Fields.Select(f => f.Name).ToArray());
+            Assert.Equal("Year", definition.Parameters.Single().Name);
+            Assert.Equal(new[] { "Title", "Frame" }, definition.PageBody.Items.Select(i => i.Name).ToArray());
+            Assert.IsAssignableFrom<ITextbox>(definition.PageBody.Items.First());
+            Assert.IsAssignableFrom<IRectangle>(definition.PageBody.Items.Last());
+
+            var dataSource = Assert.IsAssignableFrom<IDataSource>(items.Single(i => i.Name == "Main"));
+            Assert.Equal("SQL", dataSource.Definition.DataSourceType);
+            Assert.Contains("Initial Catalog=Sales", dataSource.Definition.ConnectionString);
+            Assert.True(dataSource.Definition.IsWindowsCredentials);
+        }
+            private static string Report(string ns, string body)
+        {
+            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/" + ns + "/reportdefinition\">" + body + "</Report>";
+        }
+
+        private const string Textbox = "<Textbox Name=\"{0}\"><Value>x</Value></Textbox>";
+
+        [Fact]
+        public void EachSchemaVersionIsReadWithItsOwnDefinitionAndAnUnknownOneIsRejected()
+        {
+            string folder = Path.Combine(m_root, "Versions");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "Old.rdl"), Report("2005/01",
+                "<Body><ReportItems>" + string.Format(Textbox, "OldBox") + "</ReportItems><Height>1in</Height></Body><Width>5in</Width>"));
+            File.WriteAllText(Path.Combine(folder, "New.rdl"), Report("2016/01",
+                "<ReportSections><ReportSection><Body><ReportItems>" +
+                "<Textbox Name=\"NewBox\"><Paragraphs><Paragraph><TextRuns><TextRun><Value>x</Value></TextRun></TextRuns></Paragraph></Paragraphs></Textbox>" +
+                "</ReportItems><Height>1in</Height></Body><Width>5in</Width><Page /></ReportSection></ReportSections>"));
+            File.WriteAllText(Path.Combine(folder, "Odd.rdl"), Report("2099/01", "<Body />"));
+
+            var reports = AgentFactory.Construct(new AgentConfiguration { Uri = folder }).AllCatalogItems.OfType<IReport>().ToDictionary(r => r.Name);
+
+            Assert.IsType<Definition2005>(reports["Old"].Definition);
+            Assert.IsType<Textbox2005>(reports["Old"].Definition.PageBody.Items.Single());
+            Assert.Equal("5in", reports["Old"].Definition.Width);
+            Assert.IsType<Definition2016>(reports["New"].Definition);
+            Assert.Equal("NewBox", reports["New"].Definition.PageBody.Items.Single().Name);
+            Assert.Equal("5in", reports["New"].Definition.Width);
+            Assert.Throws<UnexpectedReportDefinitionException>(() => reports["Odd"].Definition);
+        }
+
+        [Fact]
+        public void TheConfigurationChoosesTheAgent()
+        {
+            Assert.IsType<LocalAgent>(AgentFactory.Construct(new AgentConfiguration { Uri = m_root }));
+            Assert.IsType<SoapAgent>(AgentFactory.Construct(new AgentConfiguration { Uri = "http://reports.test/ReportServer/ReportService2010.asmx" }));
+            Assert.IsType<SoapSpAgent>(AgentFactory.Construct(new AgentConfiguration { Uri = "http://portal.test/_vti_bin/ReportServer/ReportService2010.asmx" }));
+            Assert.Throws<UnexpectedAgentConfigurationException>(() => AgentFactory.Construct(new AgentConfiguration { Uri = Path.Combine(m_root, "missing") }));
+            Assert.Throws<UnexpectedAgentConfigurationException>(() => AgentFactory.Construct(new AgentConfiguration()));
+        }
+    }
+}
