@@ -8,6 +8,10 @@ namespace SSRSLoader.Enums
         WindowsNegotiate = 1,
         WindowsNTLM,
         WindowsKerberos,
-        WindowsBasic
+        WindowsBasic,
+        Windows,
+        Negotiate,
+        LoggedInUser,
+        DefaultCredential
     }
 }
