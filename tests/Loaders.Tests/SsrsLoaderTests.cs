@@ -40,6 +40,12 @@ namespace Loaders.Tests
             "<ConnectionProperties><Extension>SQL</Extension><ConnectString>Data Source=localhost;Initial Catalog=Sales</ConnectString>" +
             "<IntegratedSecurity>true</IntegratedSecurity></ConnectionProperties><DataSourceID>5b1f4c1e-0000-0000-0000-000000000001</DataSourceID></RptDataSource>";
 
+        private const string Rsd =
+            "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
+            "<SharedDataSet xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2010/01/shareddatasetdefinition\">" +
+            "<DataSet Name=\"\"><Query><DataSourceReference>Main</DataSourceReference><CommandText>SELECT Name FROM dbo.Customers</CommandText></Query>" +
+            "<Fields><Field Name=\"Name\"><DataField>Name</DataField></Field></Fields></DataSet></SharedDataSet>";
+
         private readonly string m_root;
 
         public SsrsLoaderTests()
@@ -48,6 +54,7 @@ namespace Loaders.Tests
             Directory.CreateDirectory(Path.Combine(m_root, "Sales"));
             File.WriteAllText(Path.Combine(m_root, "Sales", "Orders.rdl"), Rdl2010);
             File.WriteAllText(Path.Combine(m_root, "Sales", "Main.rds"), Rds);
+            File.WriteAllText(Path.Combine(m_root, "Sales", "Customers.rsd"), Rsd);
             File.WriteAllText(Path.Combine(m_root, "Sales", "readme.txt"), "not a report");
         }
 
@@ -63,10 +70,10 @@ namespace Loaders.Tests
 
             var items = agent.AllCatalogItems.ToList();
             Assert.Equal("Sales", items[0].Name);
-            Assert.Equal(new[] { "Main", "Orders" }, items.Skip(1).Select(i => i.Name).OrderBy(n => n).ToArray());
+            Assert.Equal(new[] { "Customers", "Main", "Orders" }, items.Skip(1).Select(i => i.Name).OrderBy(n => n).ToArray());
 
             var folder = Assert.IsAssignableFrom<IFolder>(agent.RootCatalogItems.Single());
-            Assert.Equal(new[] { "Main", "Orders" }, folder.Children.Select(i => i.Name).OrderBy(n => n).ToArray());
+            Assert.Equal(new[] { "Customers", "Main", "Orders" }, folder.Children.Select(i => i.Name).OrderBy(n => n).ToArray());
 
             var report = Assert.IsAssignableFrom<IReport>(items.Single(i => i.Name == "Orders"));
             Assert.Same(folder, report.Parent);
@@ -86,6 +93,10 @@ namespace Loaders.Tests
             Assert.Equal("SQL", dataSource.Definition.DataSourceType);
             Assert.Contains("Initial Catalog=Sales", dataSource.Definition.ConnectionString);
             Assert.True(dataSource.Definition.IsWindowsCredentials);
+
+            var sharedDataSet = Assert.IsAssignableFrom<ISharedDataSet>(items.Single(i => i.Name == "Customers"));
+            Assert.Equal("SELECT Name FROM dbo.Customers", sharedDataSet.Definition.DataSet.Query.CommandText);
+            Assert.Equal("Name", sharedDataSet.Definition.DataSet.Fields.Single().Name);
         }
             private static string Report(string ns, string body)
         {
