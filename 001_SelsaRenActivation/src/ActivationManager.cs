@@ -244,7 +244,9 @@ namespace SelsaRen.Activation
         {
             LicenceManager util = new LicenceManager(mActivationProduct, mServerName);
 
-            return util.ReadActivationInfo();
+            var info = util.ReadActivationInfo();
+            activationDataWasDeleted = util.TrialRecordWasDeleted;
+            return info;
         }
 
         public void Refresh()

@@ -22,7 +22,7 @@ namespace Activation.Tests
             SelsaRenProducts.Build2014, SelsaRenProducts.Script2014, SelsaRenProducts.Restore2014,
             SelsaRenProducts.Profile2014, SelsaRenProducts.Audit2014, SelsaRenProducts.SourceControl2014,
             SelsaRenProducts.Log2014, SelsaRenProducts.DataDiff2014, SelsaRenProducts.Monitor2014,
-            SelsaRenProducts.DiffAPI2014
+            SelsaRenProducts.DiffAPI2014, SelsaRenProducts.AuditViewer2014
         };
 
         public ActivationManagerTests()
@@ -129,6 +129,23 @@ namespace Activation.Tests
             Assert.Equal(ActivationState.EvaluationEnded, expired.State);
             Assert.False(expired.IsRunnable);
             Assert.Equal(0, expired.TrialDaysLeft);
+        }
+
+        [Fact]
+        public void DeletedTrialRecord_OfEndedTrial_StaysEnded()
+        {
+            var product = SelsaRenProducts.AuditViewer2014;
+            Assert.False(new ActivationManager(product).ActivationDataWasDeleted);
+            StoreTrial(product, 20, DateTime.Now.AddDays(-1));
+            Assert.False(new ActivationManager(product).IsRunnable);
+
+            File.Delete(TrialPath(product));
+            var manager = new ActivationManager(product);
+
+            Assert.True(manager.ActivationDataWasDeleted);
+            Assert.Equal(ActivationState.EvaluationEnded, manager.State);
+            Assert.False(File.Exists(TrialPath(product)));
+            Assert.False(new ActivationManager(product).IsRunnable);
         }
 
         [Fact]

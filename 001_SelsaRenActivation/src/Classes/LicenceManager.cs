@@ -34,6 +34,15 @@ namespace SelsaRen.Activation.Classes
 
         #endregion
 
+        #region properties
+
+        /// <summary>
+        /// Set by the last read when the trial record is gone although a trial was started for this licence file.
+        /// </summary>
+        public bool TrialRecordWasDeleted { get; private set; }
+
+        #endregion
+
         #region public methods
 
         public static string GetApplicationFolder(SelsaRenProducts activationProduct)
@@ -96,10 +105,12 @@ namespace SelsaRen.Activation.Classes
         private ActivationInfo ReadTrialInfo(string hardwareId)
         {
             var path = GetTrialFilePath();
+            var startedPath = Path.ChangeExtension(path, ".started");
+            TrialRecordWasDeleted = !File.Exists(path) && File.Exists(startedPath);
             var trial = File.Exists(path) ? new TrialInfo(FileHelper.ReadFile(path)) : new TrialInfo();
             var expiryDate = trial.TrialExpiryDate ?? DateTime.MinValue;
 
-            if (trial.Tampered || trial.LastRun > DateTime.Now)
+            if (TrialRecordWasDeleted || trial.Tampered || trial.LastRun > DateTime.Now)
             {
                 Logging.Warning("Trial information of {0} is not valid", mActivationProduct.ProductName());
                 expiryDate = DateTime.MinValue;
@@ -110,7 +121,10 @@ namespace SelsaRen.Activation.Classes
                 var data = trial.EncrypAndSerializeData();
 
                 if (data != null)
+                {
                     FileHelper.WriteFile(path, data, true);
+                    FileHelper.WriteFile(startedPath, new byte[] { 0x01 }, true);
+                }
             }
 
             return new ActivationInfo
