@@ -94,7 +94,6 @@ namespace Activation.Tests
         [Fact]
         public void ShowActivation_ManualLinkCarriesProductAndHardware_AndClosingLeavesTheTrial()
         {
-            // The refusal messages (MetroMessage) call user32 DestroyIcon, which Mono lacks: the job is followed up to them.
             var manager = ActivationManager.Instance(SelsaRenProducts.DataDiff2014, null);
             string hardwareId = null, link = null, shortKeyLink = null;
             var timer = Drive(DialogResult.OK, form =>

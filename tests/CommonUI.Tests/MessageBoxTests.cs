@@ -1,6 +1,8 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using SelsaRen.Common.Misc;
 using SelsaRen.Common.UI.Forms;
 using Xunit;
 
@@ -8,6 +10,28 @@ namespace CommonUI.Tests
 {
     public class MessageBoxTests
     {
+        private sealed class Product : IProductInfo
+        {
+            public override string AdditionalInformation => string.Empty;
+            public override string ProductName => "Test product";
+            public override Version Version => new Version(1, 0);
+        }
+
+        private static void Press(DialogResult button)
+        {
+            UiDriver.WhenFormOpens<XtraMessageBox.MessageBoxForm>(box => box.Buttons.Single(b => b.DialogResult == button).PerformClick());
+        }
+
+        [Fact]
+        public void PlainBoxWithAnIcon_ReturnsTheButtonPressed()
+        {
+            Press(DialogResult.No);
+            Assert.Equal(DialogResult.No, MetroMessage.Question(null, "Save the changes?"));
+
+            Press(DialogResult.Retry);
+            Assert.Equal(DialogResult.Retry, new MetroMessageBase(new Product()).Warning(null, "Could not connect.", MessageBoxButtons.RetryCancel));
+        }
+
         [Fact]
         public void TextWithALink_IsShownInTheHyperlinkBox_WithTheButtonsAsked()
         {

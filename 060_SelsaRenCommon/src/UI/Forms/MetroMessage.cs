@@ -79,7 +79,8 @@ namespace SelsaRen.Common.UI.Forms
             text = text.EndsWith(".") ? text.Remove(text.Length - 1) : text;
             DialogResult result = XtraMessageBox.Show(owner, text, caption, dialogResults, devexpressIcon, 0, icon);
             // Frees the handle made by GetHicon; with no image hIcon stays zero.
-            DestroyIcon(hIcon);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                DestroyIcon(hIcon);
             // Logs the possibly trimmed text with the chosen button's name.
             Logger.UiMessage(text, result.ToString());
             return result;

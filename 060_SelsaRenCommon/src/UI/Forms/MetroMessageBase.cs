@@ -116,7 +116,8 @@ namespace SelsaRen.Common.UI.Forms
 
             // Runs after the modal dialog returns; when no themed image exists hIcon stays
             // IntPtr.Zero.
-            DestroyIcon(hIcon);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                DestroyIcon(hIcon);
             
             Logger.UiMessage(text, result.ToString());
             return result;
