@@ -12,11 +12,13 @@ namespace Common.Tests
         {
             public readonly CliStringSwitch Name = new CliStringSwitch("n", "name", "object name");
             public readonly CliIntegerSwitch Count = new CliIntegerSwitch("c", "count", "how many");
+            public readonly CliBooleanSwitch IpScan = new CliBooleanSwitch("ipse", "ipscnen", "scan the IP range (true/1 or false/0)", false);
 
             public ToolSwitches()
             {
                 Add(Name);
                 Add(Count);
+                Add(IpScan);
             }
         }
 
@@ -92,9 +94,67 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void SilentAndVerboseTogetherAreIllegal()
+        public void SilentAndVerboseTogetherAreIllegal_AndTheMessageNamesThem()
         {
-            Assert.Equal(ErrorCodes.IncompatibleSwitches, Run(new Tool(), new StringWriter(), "/v", "/slt"));
+            var output = new StringWriter();
+            Assert.Equal(ErrorCodes.IncompatibleSwitches, Run(new Tool(), output, "/v", "/slt"));
+            Assert.Contains("verbose and silent", output.ToString());
+        }
+
+        [Fact]
+        public void ExistingOutputFile_IsRefusedAndTheForceSwitchNamed()
+        {
+            var file = Path.GetTempFileName();
+            try
+            {
+                var output = new StringWriter();
+                Assert.Equal(ErrorCodes.IoError, Run(new Tool(), output, "/out:" + file, "/n:Orders"));
+                Assert.Contains("/f switch", output.ToString());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void HelpTestAndReturnCodes_PrintToARedirectedOutput()
+        {
+            // The test host's standard output is a pipe, as when a tool's help is piped or saved.
+            var help = new StringWriter();
+            Assert.Equal(0, Run(new Tool(), help, "/?"));
+            Assert.Contains("/ipse:arg [ /ipscnen ]", help.ToString());
+            Assert.Contains("/t:arg [ /test ]              : Checks the switches given", help.ToString());
+            Assert.Contains(" 1 - General error", help.ToString());
+
+            var tool = new Tool();
+            var test = new StringWriter();
+            Assert.Equal(0, Run(tool, test, "/t", "/n:Orders"));
+            Assert.False(tool.Ran);
+            Assert.Contains("Orders", test.ToString());
+
+            var codes = new StringWriter();
+            Assert.Equal(0, Run(new Tool(), codes, "/rc", "/n:Orders"));
+            Assert.Contains(" 2 - A command-line switch is not recognized", codes.ToString());
+        }
+
+        [Fact]
+        public void BooleanSwitch_TakesTrueOrFalseAsAValue()
+        {
+            var on = new Tool();
+            Assert.Equal(0, Run(on, new StringWriter(), "/ipse:true"));
+            Assert.True((bool)on.Switches.IpScan.Value);
+
+            var off = new Tool();
+            Assert.Equal(0, Run(off, new StringWriter(), "/ipscnen:0"));
+            Assert.False((bool)off.Switches.IpScan.Value);
+            Assert.True(off.Switches.IpScan.IsApplied);
+
+            var bare = new Tool();
+            Assert.Equal(0, Run(bare, new StringWriter(), "/ipse"));
+            Assert.True((bool)bare.Switches.IpScan.Value);
+
+            Assert.Equal(ErrorCodes.InvalidSwitch, Run(new Tool(), new StringWriter(), "/ipse:maybe"));
         }
     }
 }

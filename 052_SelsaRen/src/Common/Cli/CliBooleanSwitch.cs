@@ -5,7 +5,7 @@ using SelsaRen.Common.Properties;
 namespace SelsaRen.Common.Cli
 {
     /// <summary>
-    /// Command-line switch that is on when it is given and off otherwise.
+    /// Command-line switch that is on when it is given and off otherwise; a value (true/1 or false/0) may be given.
     /// </summary>
     public class CliBooleanSwitch : CliSwitch
     {
@@ -27,7 +27,9 @@ namespace SelsaRen.Common.Cli
         {
         }
 
-        public override bool HasArguments => false;
+        public override bool HasArguments => true;
+
+        public override bool AllowEmptyValues => true;
 
         public override object Value => m_booleanValue;
 
@@ -39,8 +41,8 @@ namespace SelsaRen.Common.Cli
                 return;
             }
 
-            bool value;
-            if (!bool.TryParse(text, out value))
+            bool value = text == "1";
+            if (!value && text != "0" && !bool.TryParse(text, out value))
             {
                 string message = string.Format(CliStrings.IcorrectSwitchFormatFmt, ShortName, FullName);
                 throw new CliException(ErrorCodes.InvalidSwitch, message);

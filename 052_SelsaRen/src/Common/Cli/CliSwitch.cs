@@ -193,9 +193,11 @@ namespace SelsaRen.Common.Cli
                     try
                     {
                         // Console.BufferWidth throws when there is no console or output is
-                        // redirected. The fallback of 80 columns keeps help output working, and
-                        // the error is only logged.
+                        // redirected (Mono answers 0 instead). The fallback of 80 columns keeps
+                        // help output working, and the error is only logged.
                         s_consoleWidth = System.Console.BufferWidth;
+                        if (s_consoleWidth == 0)
+                            s_consoleWidth = DEFAULT_CONSOLE_WIDTH;
                     }
                     catch (Exception ex)
                     {

@@ -275,7 +275,7 @@ namespace SelsaRen.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to File &quot;{0}&quot; already exists. If you would like to overwrite it, re-run the program with -y switch..
+        ///   Looks up a localized string similar to File &quot;{0}&quot; already exists. If you would like to overwrite it, re-run the program with the /f switch..
         /// </summary>
         internal static string FileAlreadyExistsFmt {
             get {
@@ -302,7 +302,7 @@ namespace SelsaRen.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0}.
+        ///   Looks up a localized string similar to General error.
         /// </summary>
         internal static string GeneralErrorReturnCode {
             get {
@@ -401,7 +401,7 @@ namespace SelsaRen.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Command-line switch  is not recognized..
+        ///   Looks up a localized string similar to A command-line switch is not recognized or has a bad format.
         /// </summary>
         internal static string InvalidSwitchReturnCode {
             get {
@@ -555,7 +555,7 @@ namespace SelsaRen.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The output file will be generated in console..
+        ///   Looks up a localized string similar to Reads the switches from the given XML file: one element per switch, named after the switch and holding its value. No other switch can be given with it..
         /// </summary>
         internal static string SwitchArgFileConsole {
             get {
@@ -609,7 +609,7 @@ namespace SelsaRen.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Following switches cannot be used together..
+        ///   Looks up a localized string similar to Switches {0} and {1} cannot be used together..
         /// </summary>
         internal static string SwitchesCannotBeUsedTogether {
             get {
@@ -707,7 +707,7 @@ namespace SelsaRen.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to After execution, displays a message saying that profiling successfully finished..
+        ///   Looks up a localized string similar to Suppresses the console output; command-line errors are still shown..
         /// </summary>
         internal static string SwitchSilentMode {
             get {
@@ -725,7 +725,7 @@ namespace SelsaRen.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Displays the complete list of new line break types. This switch is a mandatory switch for every command-line switch..
+        ///   Looks up a localized string similar to Checks the switches given and lists their parsed values, without running the operation..
         /// </summary>
         internal static string SwitchTest {
             get {
