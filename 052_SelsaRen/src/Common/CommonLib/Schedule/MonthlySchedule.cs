@@ -22,8 +22,8 @@ namespace SelsaRen.Common.CommonLib.Schedule
         public MonthlySchedule(int onMonthDay, int everyCountMonths, DailyOccurance dailyOccurance, Duration duration)
             : base(dailyOccurance, duration)
         {
-            // The day is checked only against 1 to 31. Building the date throws in months that are
-            // shorter, e.g. day 31 in April.
+            // The day is checked only against 1 to 31; in shorter months the schedule occurs on the
+            // month's last day, e.g. day 31 in April is 30 April.
             if (onMonthDay < 1 || onMonthDay > 31)
                 throw new ArgumentOutOfRangeException("OnDay parameter value must be between 1 and 31.");
 
@@ -152,14 +152,14 @@ namespace SelsaRen.Common.CommonLib.Schedule
             }
 
             //advance to the correct day
-            date = new DateTime(date.Year, date.Month, OnMonthDay);
+            date = new DateTime(date.Year, date.Month, Math.Min(OnMonthDay, DateTime.DaysInMonth(date.Year, date.Month)));
 
             // A day already past this month moves one step of EveryCountMonths forward.
             if (date.Date < DateTime.Now.Date)
             {
                 //advance to the next occurance on a month date
                 date = date.AddMonths(EveryCountMonths);
-                date = new DateTime(date.Year, date.Month, OnMonthDay);
+                date = new DateTime(date.Year, date.Month, Math.Min(OnMonthDay, DateTime.DaysInMonth(date.Year, date.Month)));
             }
 
             TimeSpan time;
@@ -167,7 +167,7 @@ namespace SelsaRen.Common.CommonLib.Schedule
             while (DailyOccurance.GetTimeIntervalForDate(date, out time))
             {
                 date = date.AddMonths(EveryCountMonths);
-                date = new DateTime(date.Year, date.Month, OnMonthDay);
+                date = new DateTime(date.Year, date.Month, Math.Min(OnMonthDay, DateTime.DaysInMonth(date.Year, date.Month)));
             }
 
             //advance to the time of the next occurance

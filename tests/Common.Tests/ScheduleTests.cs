@@ -1,0 +1,21 @@
+using System;
+using SelsaRen.Common.CommonLib.Schedule;
+using Xunit;
+
+namespace Common.Tests
+{
+    public class ScheduleTests
+    {
+        [Fact]
+        public void MonthlyOnThe31st_FallsOnTheLastDayOfA30DayMonth()
+        {
+            // Next year's April (30 days), so the date lies ahead whatever today is.
+            var april = new DateTime(DateTime.Now.Year + 1, 4, 1);
+            var schedule = new MonthlySchedule(31, 1, new DailyOccurance(new Time(9, 0, 0)), new Duration(april));
+
+            var next = DateTime.Now + schedule.GetNextInterval();
+
+            Assert.InRange(next, new DateTime(april.Year, 4, 30, 8, 59, 55), new DateTime(april.Year, 4, 30, 9, 0, 5));
+        }
+    }
+}
