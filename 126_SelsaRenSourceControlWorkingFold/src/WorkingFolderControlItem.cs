@@ -183,7 +183,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
 					// The root item is always named "$", whatever path it was created with.
 					return "$";
 				}
-				return m_item;
+				return Path.GetFileName(m_item);
 			}
 		}
 

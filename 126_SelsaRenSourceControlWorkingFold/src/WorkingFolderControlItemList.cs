@@ -41,23 +41,23 @@ namespace SelsaRen.SourceControl.WorkingFolder
 			}
 
 			// Subfolders are always walked, whatever value recursive has.
-			DirSearch(((WorkingFolderControlItem)Folder).Item);
+			DirSearch(((WorkingFolderControlItem)Folder).Item, WorkingControlFolder);
 		}
 
-		private void DirSearch(string path)
+		private void DirSearch(string path, WorkingFolderControlFolder parent)
 		{
 			try
 			{
 				foreach (string directory in Directory.GetDirectories(path))
 				{
-					// Path.GetDirectoryName gives the parent of the subfolder rather than its own
-					// name, and every item is added under the same list folder.
-					Add(new WorkingFolderControlFolder(Path.GetDirectoryName(directory), WorkingControlFolder.Implementor, WorkingControlFolder));
+					// Every item is added under the same list folder, each with the subfolder it sits in as parent.
+					var folder = new WorkingFolderControlFolder(directory, WorkingControlFolder.Implementor, parent);
+					Add(folder);
 					foreach (string file in Directory.GetFiles(directory))
 					{
-						Add(new WorkingFolderControlFile(Path.GetFileName(file), WorkingControlFolder.Implementor, WorkingControlFolder));
+						Add(new WorkingFolderControlFile(Path.GetFileName(file), WorkingControlFolder.Implementor, folder));
 					}
-					DirSearch(directory);
+					DirSearch(directory, folder);
 				}
 			}
 			catch (Exception exc)

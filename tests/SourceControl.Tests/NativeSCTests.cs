@@ -50,7 +50,23 @@ namespace SourceControl.Tests
             Assert.False(response.IsError, response.ToString());
 
             Assert.Equal("CREATE TABLE t1 (a int, b int)", File.ReadAllText(Path.Combine(m_repository, "Tables", "Table1.sql")));
-            Assert.Equal("Table1.sql", m_system.GetItem("$/Table1.sql").Name);
+        }
+
+        [Fact]
+        public void AnObjectCommittedIntoASubfolderIsFoundThere()
+        {
+            Assert.True(m_system.GetLatestFromSourceControl(true, null));
+            var localFile = Path.Combine(m_local, "Tables", "dbo.Customer.sql");
+            File.WriteAllText(localFile, "CREATE TABLE dbo.Customer (id int)");
+            Assert.False(m_system.AddChangeForCommitting(localFile, CommitChangeType.Add, null).IsError);
+            Assert.False(m_system.CommitChanges(m_local, "add customer").IsError);
+
+            var item = m_system.GetItem("$/Tables/dbo.Customer.sql");
+
+            Assert.NotNull(item);
+            Assert.Equal("Tables", item.Parent.Name);
+            Assert.Equal("CREATE TABLE dbo.Customer (id int)", item.GetLatestScript());
+            Assert.Null(m_system.GetItem("$/dbo.Customer.sql"));
         }
 
         [Fact]
