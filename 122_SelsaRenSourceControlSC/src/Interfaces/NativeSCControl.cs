@@ -29,7 +29,8 @@ namespace SelsaRen.SourceControl.SC.Interfaces
                     throw new ArgumentException(StringUtility.Format("Unknown source control type \"{0}\".", sourceControlType), "sourceControlType");
                 driver = workingFolder;
             }
-            SCSystem = driver;
+            // each link logs in on its own implementor: the registry's driver caches one per system
+            SCSystem = new SourceControlDriver(driver.Descriptor);
             Name = sourceControlType;
             NativeLock = new Mutex();
             IsRemoteAvailable = true;
