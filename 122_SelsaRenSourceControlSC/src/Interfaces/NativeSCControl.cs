@@ -108,12 +108,15 @@ namespace SelsaRen.SourceControl.SC.Interfaces
         }
 
         /// <summary>
-        /// Looks the path up under the root; with invalidate the root is re-read first.
+        /// Looks the path up under the root; with invalidate the root is re-read first. "$", "" and "/" name the root itself.
         /// </summary>
         public ISourceControlItem GetNativeItem(ISourceControlFolder root, string repositoryPath, bool invalidate)
         {
             if (invalidate)
                 root.Invalidate();
+            string path = (repositoryPath ?? string.Empty).TrimEnd('/');
+            if (path.Length == 0 || path == root.RepositoryPath)
+                return root;
             return root.Find(repositoryPath);
         }
 
@@ -220,10 +223,11 @@ namespace SelsaRen.SourceControl.SC.Interfaces
             if (response.IsError)
                 throw new SourceControlOperationFailedException(response);
 
+            // read from the source branch's root: a NativeSCItem would re-read its item from this link's root
             var item = new NativeSCItem(SCSystem, this, merge.SourceRoot);
             var result = new List<ISCVersion>();
-            foreach (ISCVersion version in item.Versions)
-                result.Add(version);
+            foreach (ISourceControlVersion version in merge.SourceRoot.Versions)
+                result.Insert(0, new NativeSCItemVersion(item, version.Action, version.Comment, version.Date, string.Empty, string.Empty, version.UserName, version.VersionNumber));
             return result;
         }
 
