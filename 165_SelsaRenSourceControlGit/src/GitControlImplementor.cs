@@ -175,26 +175,26 @@ namespace SelsaRen.SourceControl.Git
         else if (this.IsLocalDirectory())
         {
           if (!Directory.Exists(this.m_url))
-            throw new InvalidArgumentException(Resources.DIRECTORY_DOES_NOT_EXIST + this.m_url);
+            throw new InvalidArgumentException(Resources.DIRECTORY_DOES_NOT_EXIST, new object[] { this.m_url });
           try
           {
             this.m_client = NGit.Api.Git.Open(new FilePath(this.m_url));
             // A local source is accepted only when it is a bare repository, which means core.bare
             // must be true. A non-bare folder is rejected even if it is a valid Git directory.
             if (!this.m_client.GetRepository().GetConfig().GetBoolean("core", null, "bare", false))
-              throw new InvalidArgumentException(Resources.NOT_BARE_REPOSITORY + this.m_url);
+              throw new InvalidArgumentException(Resources.NOT_BARE_REPOSITORY, new object[] { this.m_url });
           }
           catch (RepositoryNotFoundException ex)
           {
             Logger.Exception(ex);
-            throw new InvalidArgumentException(Resources.NOT_GIT_DIRECTORY + this.m_url);
+            throw new InvalidArgumentException(Resources.NOT_GIT_DIRECTORY, new object[] { this.m_url });
           }
           this.m_sessionMode = GitControlImplementor.ConnectionMode.LOCAL;
           SshSessionFactory.SetInstance(new GitSessionFactoryCustomCredentials(this.m_login, this.m_pswd));
         }
         else
         {
-          throw new InvalidArgumentException(Resources.URL_INVALID + this.m_url);
+          throw new InvalidArgumentException(Resources.URL_INVALID, new object[] { this.m_url });
         }
       }
       catch (Exception ex)
@@ -331,7 +331,7 @@ namespace SelsaRen.SourceControl.Git
         // Inner-exception message text separates a malformed URL from an access failure. These
         // substrings must match the transport's wording.
         if (ex.InnerException != null && (ex.InnerException.Message.Contains("Invalid URL") || ex.InnerException.Message.Contains("URI not supported") || ex.InnerException.Message.Contains("is not a valid repository name")))
-          throw new InvalidArgumentException(Resources.URL_INVALID + url);
+          throw new InvalidArgumentException(Resources.URL_INVALID, new object[] { url });
         throw new AuthenticationException(Resources.AUTH_ACCESS_DENIED);
       }
       catch (UnsupportedCredentialItem ex)

@@ -135,7 +135,7 @@ namespace SourceControl.Tests
             var error = Assert.ThrowsAny<Exception>(() =>
                 implementor.Login("login=tester;password=;branch=master;repository=;url=file:" + plainUrl, Path.Combine(m_root, "local2"), false));
 
-            Assert.Contains("not a bare repository", error.Message);
+            Assert.Matches(@"^Repository '[^']*/plain' is not a bare repository\.$", error.Message);
         }
     }
 }
