@@ -131,7 +131,7 @@ namespace SelsaRen.SourceControl.Git
                     input = input.TrimStart("$".ToCharArray());
                 }
 
-                output = PathHelper.Normalize(input, PathNormalizeType.RemoteDelimiter);
+                output = PathHelper.Normalize(input, PathNormalizeType.RemoteDelimiter | PathNormalizeType.AllTrim);
 
             }
             catch (Exception)
