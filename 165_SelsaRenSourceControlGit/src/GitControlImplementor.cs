@@ -504,7 +504,7 @@ namespace SelsaRen.SourceControl.Git
             }
           }
           this.m_client.Pull().Call();
-          foreach (Ref localRef in this.m_client.BranchList().Call())
+          foreach (Ref localRef in this.m_client.BranchList().SetListMode(ListBranchCommand.ListMode.REMOTE).Call())
           {
             string name = localRef.GetName();
             int index = name.LastIndexOf("origin/", StringComparison.Ordinal);
