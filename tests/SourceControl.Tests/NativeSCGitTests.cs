@@ -94,5 +94,29 @@ namespace SourceControl.Tests
             Assert.Contains(root.Versions.Cast<ISCVersion>(), v => v.Comment.Trim() == "add t1");
             Assert.Contains(root.Labels.Cast<ISCVersion>(), l => l.Label == "release-1");
         }
+
+        [Fact]
+        public void ABranchCreatedFromTheLatestVersionIsListedAndMergedBack()
+        {
+            Commit(m_link, m_local, "Table1.sql", "CREATE TABLE t1 (a int)", "add t1");
+
+            var created = m_link.CreateBranch("$/feature", null, true);
+
+            Assert.False(created.IsError, created.ToString());
+            Assert.Contains("refs/heads/feature\n", RunGit(m_root, "--git-dir=" + m_remote, "for-each-ref", "--format=%(refname)"));
+            Assert.Contains("feature", m_link.GetBranches);
+            Assert.Contains(m_link.GetBranchVersion("$/feature"), v => v.Comment.Trim() == "add t1");
+
+            // a second link works on the new branch; in file: mode the driver leaves the clone on master until a check-out
+            var featureLocal = Path.Combine(m_root, "feature");
+            var feature = Open("feature", featureLocal);
+            Assert.False(feature.SCSystem.Implementor.Root.CheckOut(false, true, string.Empty, true).IsError);
+            Commit(feature, featureLocal, "View1.sql", "CREATE VIEW v1 AS SELECT 1 AS a", "add v1 on feature");
+
+            var merged = m_link.BranchMerge("$/feature", "$/master", null, true, new List<string>(), out _, out _, out var error);
+
+            Assert.True(merged == SourceControlMergeResult.Successsuccessfully, error);
+            Assert.Equal("CREATE VIEW v1 AS SELECT 1 AS a", RunGit(m_root, "--git-dir=" + m_remote, "show", "master:View1.sql"));
+        }
     }
 }

@@ -196,13 +196,13 @@ namespace SelsaRen.SourceControl.SC.Interfaces
 
         public ISourceControlResponse CreateBranch(string target, ISCVersion version, bool commitRemotely = false)
         {
-            return SCSystem.Implementor.Branch.CreateBranch(target, version == null ? 0 : version.VersionNumber, null, commitRemotely);
+            return SCSystem.Implementor.Branch.CreateBranch(target, version == null ? -1 : version.VersionNumber, null, commitRemotely);
         }
 
         public SourceControlMergeResult BranchMerge(string source, string target, ISCVersion version, bool commitRemotely, List<string> conflictFiles, out string sourceFolder, out string targetFolder, out string errorMessage)
         {
             ISourceControlMerge merge = SCSystem.Implementor.Merge;
-            ISourceControlResponse response = merge.Merge(source, target, version == null ? 0 : version.VersionNumber, null, commitRemotely);
+            ISourceControlResponse response = merge.Merge(source, target, version == null ? -1 : version.VersionNumber, null, commitRemotely);
             sourceFolder = merge.SourceRoot == null ? null : merge.SourceRoot.LocalPath;
             targetFolder = merge.TargetRoot == null ? null : merge.TargetRoot.LocalPath;
             errorMessage = null;
