@@ -68,7 +68,7 @@ namespace SelsaRen.Common.Scripting
 	public enum SqlObjClass : ulong
 	{
 		All = 0x000000000000,
-		Unknown = 0x8000000000000000,
+		Unknown = 0x2000000000000000L,
 		Function = 0x000000000001,
 		View = 0x000000000004L,
 		Table = 0x000000000008L,

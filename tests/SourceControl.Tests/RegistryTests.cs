@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;
@@ -21,7 +22,28 @@ namespace SourceControl.Tests
             Assert.True(SourceControlDriverCollection.Instance.TryGetValue(SourceControlDriverCollection.GetWorkingFolderDriver().Descriptor.UniqueName, out var workingFolder));
         }
 
-        // building a map pluralizes folder names through System.Data.Entity.Design, which Mono does not ship
+        [Fact]
+        public void AMapExportedToAFileIsImportedBack()
+        {
+            var file = Path.GetTempFileName();
+            try
+            {
+                var map = new DbTypeToFileNameMap();
+                map[SqlObjClass.Table].Folder = "Tabellen";
+                map.ExportToFile(file);
+
+                var imported = new DbTypeToFileNameMap();
+                imported.ImportFromFile(file);
+
+                Assert.Equal("Tabellen", imported[SqlObjClass.Table].Folder);
+                Assert.Equal(map[SqlObjClass.View].Folder, imported[SqlObjClass.View].Folder);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void OnlySchemaScopedObjectsAreFiledUnderTheirSchema()
         {
