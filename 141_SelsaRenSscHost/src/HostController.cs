@@ -105,7 +105,7 @@ namespace SelsaRen.Ssc.Host
             bool verboseLogging;
             Boolean.TryParse(args[4], out verboseLogging);
 
-            var config = new ApplicationConfiguration(processId, module, basePath, "", "", "", "", verboseLogging);
+            var config = new ApplicationConfiguration(processId, basePath, module, "", "", "", "");
             ApplicationManager.Instance.AddOrUpdateConfigurationExternally(config);
             return (int)ExitCodes.OK;
          }
