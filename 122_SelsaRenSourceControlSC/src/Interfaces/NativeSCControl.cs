@@ -29,7 +29,8 @@ namespace SelsaRen.SourceControl.SC.Interfaces
                     throw new ArgumentException(StringUtility.Format("Unknown source control type \"{0}\".", sourceControlType), "sourceControlType");
                 driver = workingFolder;
             }
-            SCSystem = driver;
+            // each link logs in on its own implementor: the registry's driver caches one per system
+            SCSystem = new SourceControlDriver(driver.Descriptor);
             Name = sourceControlType;
             NativeLock = new Mutex();
             IsRemoteAvailable = true;
@@ -107,12 +108,15 @@ namespace SelsaRen.SourceControl.SC.Interfaces
         }
 
         /// <summary>
-        /// Looks the path up under the root; with invalidate the root is re-read first.
+        /// Looks the path up under the root; with invalidate the root is re-read first. "$", "" and "/" name the root itself.
         /// </summary>
         public ISourceControlItem GetNativeItem(ISourceControlFolder root, string repositoryPath, bool invalidate)
         {
             if (invalidate)
                 root.Invalidate();
+            string path = (repositoryPath ?? string.Empty).TrimEnd('/');
+            if (path.Length == 0 || path == root.RepositoryPath)
+                return root;
             return root.Find(repositoryPath);
         }
 
@@ -192,13 +196,13 @@ namespace SelsaRen.SourceControl.SC.Interfaces
 
         public ISourceControlResponse CreateBranch(string target, ISCVersion version, bool commitRemotely = false)
         {
-            return SCSystem.Implementor.Branch.CreateBranch(target, version == null ? 0 : version.VersionNumber, null, commitRemotely);
+            return SCSystem.Implementor.Branch.CreateBranch(target, version == null ? -1 : version.VersionNumber, null, commitRemotely);
         }
 
         public SourceControlMergeResult BranchMerge(string source, string target, ISCVersion version, bool commitRemotely, List<string> conflictFiles, out string sourceFolder, out string targetFolder, out string errorMessage)
         {
             ISourceControlMerge merge = SCSystem.Implementor.Merge;
-            ISourceControlResponse response = merge.Merge(source, target, version == null ? 0 : version.VersionNumber, null, commitRemotely);
+            ISourceControlResponse response = merge.Merge(source, target, version == null ? -1 : version.VersionNumber, null, commitRemotely);
             sourceFolder = merge.SourceRoot == null ? null : merge.SourceRoot.LocalPath;
             targetFolder = merge.TargetRoot == null ? null : merge.TargetRoot.LocalPath;
             errorMessage = null;
@@ -219,10 +223,11 @@ namespace SelsaRen.SourceControl.SC.Interfaces
             if (response.IsError)
                 throw new SourceControlOperationFailedException(response);
 
+            // read from the source branch's root: a NativeSCItem would re-read its item from this link's root
             var item = new NativeSCItem(SCSystem, this, merge.SourceRoot);
             var result = new List<ISCVersion>();
-            foreach (ISCVersion version in item.Versions)
-                result.Add(version);
+            foreach (ISourceControlVersion version in merge.SourceRoot.Versions)
+                result.Insert(0, new NativeSCItemVersion(item, version.Action, version.Comment, version.Date, string.Empty, string.Empty, version.UserName, version.VersionNumber));
             return result;
         }
 
