@@ -59,6 +59,24 @@ namespace Monitor.Tests
             Assert.DoesNotContain("generateHTML", html);
         }
 
+        // A template's <For> loop runs its body once per selected item; the loop variable stays inside the loop.
+        [Fact]
+        public void ForNodeRepeatsItsBodyPerSelectedDatabase()
+        {
+            var parameters = new ReportParameters();
+            parameters.SelectedDatabases.Add(new SelectedInstance { Name = "Sales" });
+            parameters.SelectedDatabases.Add(new SelectedInstance { Name = "Stock" });
+            var xml = "<Report Name=\"Databases\">" +
+                      "<For Var=\"db\" In=\"{SelectedDatabases}\"><Title Type=\"Small\">Database {db.Name}</Title></For>" +
+                      "</Report>";
+
+            var html = ReportGenerator.GenerateReport(xml, parameters, true);
+
+            Assert.Contains(">Database Sales<", html);
+            Assert.Contains(">Database Stock<", html);
+            Assert.False(parameters.Parameters.ContainsKey("db"));
+        }
+
         [Fact]
         public void BrokenDefinitionIsRefused()
         {

@@ -240,7 +240,7 @@ namespace SelsaRen.Monitor.Reporting.InputOutput
             {
                 // Each pass gets a copy of the parameters, so the loop variable and any vars set
                 // inside the body do not leak into later passes or past the loop.
-                var newReportParams = reportParams.JsonClone();
+                var newReportParams = reportParams.Clone();
                 newReportParams.Parameters[forVar] = item;
                 foreach (var child in forNode.Children)
                 {

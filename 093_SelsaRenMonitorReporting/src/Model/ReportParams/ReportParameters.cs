@@ -298,6 +298,16 @@ namespace SelsaRen.Monitor.Reporting.Model.ReportParams
         }
 
         /// <summary>
+        /// A copy with its own parameter dictionary holding the same entries; the selections are shared.
+        /// </summary>
+        public ReportParameters Clone()
+        {
+            var clone = (ReportParameters)MemberwiseClone();
+            clone.Parameters = new Dictionary<string, object>(Parameters);
+            return clone;
+        }
+
+        /// <summary>
         /// The type must be an enum whose values unbox to int; any other type throws at the cast.
         /// The name is registered before the values are filled, so the same type twice throws on
         /// Add.
