@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using SelsaRen.Monitor.Core.Sql;
 using SelsaRen.Monitor.Crd.Api;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.CRD.Types;
@@ -32,6 +33,18 @@ namespace Monitor.Tests
 
             Assert.Null(SharedHelpers.GetOpenServerConnection(server, null, true));
             Assert.Contains("master database", SharedHelpers.ErrorMessage);
+        }
+
+        // --dropDatabase asks this first and answers ConnectionFailed when it is false.
+        [Fact]
+        public void ConnectionTestFailsForAnUnreachableServer()
+        {
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            var port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+
+            Assert.False(SqlServerConnection.TestConnection(new SqlConnectionParams("localhost," + port, string.Empty, string.Empty, ServerAuthenticationType.Windows)));
         }
     }
 }

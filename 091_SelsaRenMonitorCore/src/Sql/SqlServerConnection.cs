@@ -54,15 +54,12 @@ namespace SelsaRen.Monitor.Core.Sql
             m_conn.Open();
         }
 
-        /// <summary>
-        /// Uses the swallowing constructor, so a failed open still comes back as true here.
-        /// </summary>
         public static bool TestConnection(SqlConnectionParams sqlParams)
         {
             try
             {
                 using (SqlServerConnection conn = new SqlServerConnection(sqlParams))
-                    return true;
+                    return conn.m_conn.State == ConnectionState.Open;
             }
             catch(Exception)
             {
