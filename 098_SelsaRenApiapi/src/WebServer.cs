@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
+using System.Security.Principal;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web.Http;
 using System.Web.Http.Dependencies;
 using SelsaRen.BusinessLayer.IManagers;
+using SelsaRen.BusinessLayer.Managers;
 using SelsaRen.Common.Logging;
 using SelsaRen.Monitor.Shared;
 
@@ -22,14 +25,47 @@ namespace SelsaRen.Api
         private static HttpListener s_listener;
         private static HttpMessageInvoker s_invoker;
 
-        public static string BaseAddress => $"http://{ExternalInfo.Instance.WebHost}:{ExternalInfo.Instance.WebPort}/";
+        /// <summary>
+        /// The saved web settings: http on the web host and each saved host name ("machinename" is this machine's name,
+        /// "ip" its IPv4 addresses), https on the site name (the web host when none is saved).
+        /// </summary>
+        public static string[] BaseAddresses
+        {
+            get
+            {
+                var info = ExternalInfo.Instance;
+                var addresses = new List<string>();
+                if (info.UseHttpServer)
+                {
+                    addresses.AddRange(new[] { info.WebHost }.Concat(info.HttpHostNames ?? new List<string>()).SelectMany(HostNames).Select(host => $"http://{host}:{info.WebPort}/"));
+                }
+                if (info.UseHttpsServer)
+                {
+                    addresses.Add($"https://{(string.IsNullOrEmpty(info.HttpsSiteName) ? info.WebHost : info.HttpsSiteName)}:{info.WebHttpsPort}/");
+                }
+                return addresses.Distinct(StringComparer.OrdinalIgnoreCase).ToArray();
+            }
+        }
+
+        private static IEnumerable<string> HostNames(string name)
+        {
+            switch (name)
+            {
+                case "machinename":
+                    return new[] { Environment.MachineName };
+                case "ip":
+                    return Dns.GetHostAddresses(Environment.MachineName).Where(a => a.AddressFamily == AddressFamily.InterNetwork).Select(a => a.ToString());
+                default:
+                    return new[] { name };
+            }
+        }
 
         public static void StartWebServer()
         {
-            StartWebServer(BaseAddress);
+            StartWebServer(BaseAddresses);
         }
 
-        public static void StartWebServer(string baseAddress)
+        public static void StartWebServer(params string[] baseAddresses)
         {
             var config = new HttpConfiguration();
             config.MapHttpAttributeRoutes();
@@ -38,13 +74,14 @@ namespace SelsaRen.Api
             s_invoker = new HttpMessageInvoker(new HttpServer(config));
 
             s_listener = new HttpListener();
-            s_listener.Prefixes.Add(baseAddress);
-            // Windows sign-in where the platform has it; elsewhere requests stay anonymous and [Authorize] refuses them.
-            s_listener.AuthenticationSchemes = Environment.OSVersion.Platform == PlatformID.Win32NT
-                ? AuthenticationSchemes.IntegratedWindowsAuthentication
-                : AuthenticationSchemes.Anonymous;
+            foreach (var baseAddress in baseAddresses)
+            {
+                s_listener.Prefixes.Add(baseAddress);
+            }
+            // The API's users sign in with the name and password the repository holds for them.
+            s_listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
             s_listener.Start();
-            Logger.Info("Web server listening on {0}", baseAddress);
+            Logger.Info("Web server listening on {0}", string.Join(", ", baseAddresses));
             Task.Run(() => Listen(s_listener));
         }
 
@@ -88,11 +125,8 @@ namespace SelsaRen.Api
                 {
                     request.Headers.TryAddWithoutValidation(name, context.Request.Headers.GetValues(name));
                 }
-                if (context.User != null)
-                {
-                    request.GetRequestContext().Principal = context.User;
-                    Thread.CurrentPrincipal = context.User;
-                }
+                // Set on every request: a pool thread keeps the principal of the request it served before.
+                Thread.CurrentPrincipal = SignIn(context.User?.Identity as HttpListenerBasicIdentity);
 
                 using (var response = await s_invoker.SendAsync(request, CancellationToken.None))
                 {
@@ -122,6 +156,17 @@ namespace SelsaRen.Api
             {
                 context.Response.Close();
             }
+        }
+
+        /// <summary>
+        /// The user the business layer's user manager finds for the credentials, in the role it holds; anonymous when none.
+        /// </summary>
+        private static IPrincipal SignIn(HttpListenerBasicIdentity credentials)
+        {
+            var user = credentials == null ? null : new MonitorUserManager().LogIn(credentials.Name, credentials.Password);
+            return user == null
+                ? new GenericPrincipal(new GenericIdentity(string.Empty), null)
+                : new GenericPrincipal(new GenericIdentity(user.Username, "Basic"), new[] { user.Role.ToString() });
         }
 
         /// <summary>

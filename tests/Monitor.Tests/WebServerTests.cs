@@ -1,42 +1,102 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
 using SelsaRen.Api;
+using SelsaRen.Monitor.Crd.Api;
+using SelsaRen.Monitor.Shared;
+using SelsaRen.Monitor.Shared.CRD.Types;
+using SelsaRen.Monitor.Shared.DotNet;
 using Xunit;
 
 namespace Monitor.Tests
 {
     public class WebServerTests : IDisposable
     {
-        private readonly string m_baseAddress;
+        private readonly int m_port;
+        private readonly int m_savedPort;
+        private readonly List<string> m_savedHosts;
+        private readonly ConcurrentDictionary<Dirty, object> m_cacheCollections;
 
+        // The host started as the service starts it, from the saved web settings (port and host names as --saveExternalInfo
+        // writes them), with a reader among the users the cache would have read from the repository.
         public WebServerTests()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            m_port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            m_baseAddress = "http://localhost:" + port + "/";
-            WebServer.StartWebServer(m_baseAddress);
+
+            var reader = new MonitorUser { Id = Guid.NewGuid(), Username = "reader", Password = "secret".EncryptPassword(), ParentUser = "admin", Role = UserRole.LimitedUser };
+            reader.HashCode = reader.UserHashCode();
+            var users = new ConcurrentDictionary<Guid, MonitorUser>();
+            users[reader.Id] = reader;
+            m_cacheCollections = (ConcurrentDictionary<Dirty, object>)typeof(MonitorCache).GetField("m_cacheCollections", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MonitorCache.Cache);
+            m_cacheCollections[Dirty.User] = users;
+
+            var info = ExternalInfo.Instance;
+            m_savedPort = info.WebPort;
+            m_savedHosts = info.HttpHostNames;
+            info.WebPort = m_port;
+            info.HttpHostNames = ExternalInfo.DEFULT_WEB_HTTP_HOSTS.Split(',').ToList();
+            WebServer.StartWebServer();
         }
 
         public void Dispose()
         {
             WebServer.StopWebServer();
+            ExternalInfo.Instance.WebPort = m_savedPort;
+            ExternalInfo.Instance.HttpHostNames = m_savedHosts;
+            m_cacheCollections.TryRemove(Dirty.User, out _);
         }
 
-        // The API routes answer through the host: a known route refuses a caller who has not signed in, an unknown one is not found.
-        [Fact]
-        public void ApiRoutesAnswerOnTheLocalPort()
+        private HttpClient Client(string host, string user = null, string password = null)
         {
-            using (var client = new HttpClient { BaseAddress = new Uri(m_baseAddress), Timeout = TimeSpan.FromSeconds(30) })
+            var client = new HttpClient { BaseAddress = new Uri("http://" + host + ":" + m_port + "/"), Timeout = TimeSpan.FromSeconds(30) };
+            if (user != null)
             {
-                var known = client.GetAsync("api/metrics/getAllMetrics").Result;
-                var unknown = client.GetAsync("api/nothing/here").Result;
+                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes(user + ":" + password)));
+            }
+            return client;
+        }
 
-                Assert.Equal(HttpStatusCode.Unauthorized, known.StatusCode);
-                Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
+        // A signed-in request answers on each saved host name: a known route is served, an unknown one is not found.
+        [Fact]
+        public void ApiAnswersOnEachSavedHostName()
+        {
+            foreach (var host in new[] { "localhost", "127.0.0.1" })
+            {
+                using (var client = Client(host, "reader", "secret"))
+                {
+                    Assert.Equal(HttpStatusCode.OK, client.PostAsync("api/custom-metrics/updateCustomMetric", new StringContent("{}", Encoding.UTF8, "application/json")).Result.StatusCode);
+                    Assert.Equal(HttpStatusCode.NotFound, client.GetAsync("api/nothing/here").Result.StatusCode);
+                }
+            }
+        }
+
+        // A repository user signs in with its name (any case) and password and gets its role: a reader may not change
+        // anything; a wrong password or none is not signed in.
+        [Fact]
+        public void RepositoryUserSignsInWithItsRole()
+        {
+            var body = new StringContent("{}", Encoding.UTF8, "application/json");
+            using (var client = Client("localhost", "Reader", "secret"))
+            {
+                Assert.Contains("administrator rights", client.PostAsync("api/custom-metrics/updateCustomMetric", body).Result.Content.ReadAsStringAsync().Result);
+            }
+            using (var client = Client("localhost", "reader", "wrong"))
+            {
+                Assert.Equal(HttpStatusCode.Unauthorized, client.PostAsync("api/custom-metrics/updateCustomMetric", body).Result.StatusCode);
+            }
+            using (var client = Client("localhost"))
+            {
+                Assert.Equal(HttpStatusCode.Unauthorized, client.PostAsync("api/custom-metrics/updateCustomMetric", body).Result.StatusCode);
             }
         }
     }
