@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using SelsaRen.Monitor.Reporting.InputOutput;
 using SelsaRen.Monitor.Reporting.Model.ReportParams;
+using SelsaRen.Monitor.Shared;
 using Xunit;
 
 namespace Monitor.Tests
@@ -75,6 +78,32 @@ namespace Monitor.Tests
             Assert.Contains(">Database Sales<", html);
             Assert.Contains(">Database Stock<", html);
             Assert.False(parameters.Parameters.ContainsKey("db"));
+        }
+
+        // The quick export: the report's page is written from the template and printed to PDF by the renderer the
+        // program starts from the reports folder (phantomjs and its export script, placed there as the installer does).
+        [Fact]
+        public void ReportExportsToPdf()
+        {
+            foreach (var file in new[] { "phantomjs.exe", "SelsaRen.Monitor.PhantomExporter.js" })
+            {
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(FileSystem.MonitorHtmlReportsFolder, file), true);
+            }
+            s_rows = new List<object[]> { new object[] { "Query", "Waits" }, new object[] { "q1", 42 } };
+            var parameters = new ReportParameters();
+            parameters.SelectedStartTimeExpoprt.Add(new DateTimeOffset(2026, 3, 2, 0, 0, 0, TimeSpan.Zero));
+            parameters.SelectedEndTimeExport.Add(new DateTimeOffset(2026, 3, 9, 0, 0, 0, TimeSpan.Zero));
+            var xml = "<Report Name=\"Disk Usage\"><Title Type=\"Big\">Disk usage</Title>" +
+                      "<Table Id=\"1\" Name=\"Queries\">[FORCE]SELECT 1</Table></Report>";
+
+            var pdf = ReportExporter.ExportReportToPdf(xml, parameters);
+
+            Assert.Equal("Disk_Usage", pdf.FileName);
+            Assert.True(pdf.FileBytes.Length > 1000);
+            Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf.FileBytes, 0, 4));
+            var page = File.ReadAllText(Path.Combine(FileSystem.MonitorHtmlReportsTempFolder, "Disk_Usage_2026.03.02_2026.03.09.html"));
+            Assert.Contains("report-title-big'>Disk usage<", page);
+            Assert.DoesNotContain("{reportHtml}", page);
         }
 
         [Fact]
