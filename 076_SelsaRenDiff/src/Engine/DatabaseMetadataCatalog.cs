@@ -104,6 +104,8 @@ namespace SelsaRen.Diff.Engine
         /// </summary>
         public void InitCatalog()
         {
+            Catalog.FormatProvider.Options = m_project.Options;
+            Catalog.FormatProvider.Summaries = m_project.Summaries;
             Catalog.Init(new SqlConnection(DatabaseInfo.ConnectionString));
         }
 
@@ -112,6 +114,8 @@ namespace SelsaRen.Diff.Engine
         /// </summary>
         public void ReloadDatasource(bool forceRefresh)
         {
+            Catalog.FormatProvider.Options = m_project.Options;
+            Catalog.FormatProvider.Summaries = m_project.Summaries;
             if (m_datasource == null || forceRefresh)
             {
                 if (m_datasource != null)
