@@ -53,5 +53,39 @@ namespace Diff.Tests
                 File.Delete(file2);
             }
         }
+
+        [Fact]
+        public void ScriptFolderSideIsReadFromItsFilesUpToTheGrammarTables()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "scriptfolder_" + System.Guid.NewGuid().ToString("N"));
+            string file2 = Path.Combine(Path.GetTempPath(), "snapshot_" + System.Guid.NewGuid().ToString("N") + ".snp");
+            try
+            {
+                Directory.CreateDirectory(Path.Combine(folder, "Tables"));
+                File.WriteAllText(Path.Combine(folder, "Tables", "dbo.Orders.sql"), "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)\r\nGO\r\n");
+                SelsaRen.Common.Misc.ProductInfo.Instance.Initialize(SelsaRen.Common.Misc.SelsaRenProductId.Test, new System.Version(1, 0));
+                Snapshot.SaveSnapshot(SchemaCompareTests.Model(SchemaCompareTests.Table(11, "Orders", SchemaCompareTests.Column(1, "Id", "int", false))), file2);
+
+                using (CoreProject project = CoreProject.NewProject())
+                {
+                    project.Database1.DatabaseInfo.DiffSourceType = DiffDataSourceType.ScriptFolder;
+                    project.Database1.DatabaseInfo.LocalScriptPath = folder;
+                    project.Database2.DatabaseInfo.DiffSourceType = DiffDataSourceType.Snapshot;
+                    project.Database2.DatabaseInfo.SnapshotFilename = file2;
+
+                    // The scripts are handed to the script-metadata reader, which stops where it loads the missing grammar tables.
+                    System.Exception e = Record.Exception(() => project.Catalog.Reload());
+                    Assert.NotNull(e);
+                    Assert.Contains("SelsaRen.Common.GrammarParser.Grammar..ctor", e.StackTrace);
+                    Assert.Contains("SelsaRen.Common.ScriptMetadata.MetadataSource.TryConnect", e.StackTrace);
+                    Assert.DoesNotContain("SqlConnection", e.StackTrace);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+                File.Delete(file2);
+            }
+        }
     }
 }

@@ -100,17 +100,20 @@ namespace SelsaRen.Diff.Engine
         }
 
         /// <summary>
-        /// Prepares the catalog to be loaded from the live database.
+        /// Prepares the catalog to be loaded from the live database; a script-folder or
+        /// source-control side is read from its files by ReloadAndParseScriptFolder instead.
         /// </summary>
         public void InitCatalog()
         {
             Catalog.FormatProvider.Options = m_project.Options;
             Catalog.FormatProvider.Summaries = m_project.Summaries;
+            if (DatabaseInfo.DiffSourceType == DiffDataSourceType.ScriptFolder || DatabaseInfo.DiffSourceType == DiffDataSourceType.SourceControl)
+                return;
             Catalog.Init(new SqlConnection(DatabaseInfo.ConnectionString));
         }
 
         /// <summary>
-        /// Loads the catalog from this side's offline source (a snapshot file).
+        /// Loads the catalog from this side's offline source (a snapshot file or a script folder).
         /// </summary>
         public void ReloadDatasource(bool forceRefresh)
         {

@@ -27,14 +27,18 @@ namespace SelsaRen.Diff.Engine.Datasources
     static class DatasourceFactory
     {
         /// <summary>
-        /// Only snapshot sources are supported; any other source type on the catalog throws
-        /// ArgumentException.
+        /// Snapshot, script-folder and source-control (its working folder) sources; any other source
+        /// type on the catalog throws ArgumentException.
         /// </summary>
         public static IDatasource CreateDataSource(DatabaseMetadataCatalog dbc)
         {
             if (dbc.DatabaseInfo.DiffSourceType == DiffDataSourceType.Snapshot)
             {
                 return new SnapshotDataSource(dbc.DatabaseInfo.SnapshotFilename);
+            }
+            else if (dbc.DatabaseInfo.DiffSourceType == DiffDataSourceType.ScriptFolder || dbc.DatabaseInfo.DiffSourceType == DiffDataSourceType.SourceControl)
+            {
+                return new ScriptFolderDataSource(dbc.DatabaseInfo);
             }
             else
             {
