@@ -879,12 +879,16 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
                     if (action.SourceObject != null)
                     {
                         // Constraint objects get the owner comment option set to true here and
-                        // reset to false below. Keep any scripting that needs the flag between the
-                        // two checks, so the formatter's shared options are left as they were
-                        // found.
+                        // reset to false below, around the scripting of the object.
                         if (action.SourceObject.ObjectClass == SqlObjClass.Unknown)
                         {
                             action.SourceObject.Formater.Options.AddOwnerCommentForParser = true;
+                        }
+
+                        if (action.DataDiffObject is CatalogDataTable)
+                        {
+                            (action.DataDiffObject as CatalogDataTable).ScriptInsertsForScriptFolder(sw, false);
+                            CreateXmlFileForStaticData(action);
                         }
 
                         if (action.SourceObject.ObjectClass == SqlObjClass.Unknown)
