@@ -35,5 +35,17 @@ namespace DataDiff.Tests
             Assert.Matches(@"\(\[Id\], \[Name\]\) VALUES \(2, N?'two'\)", file);
             Assert.DoesNotContain("three", file);
         }
+
+        [Fact]
+        public void UnicodeTextIsWrittenAsUnicodeLiteralsAsInTheSyncScript()
+        {
+            DataDiffProject project = DataScriptSource.NewProject(
+                "INSERT INTO [dbo].[T] ([Id], [Name]) VALUES (1, N'Ωμέγα')\r\n",
+                "");
+
+            string file = SyncFolder(project);
+
+            Assert.Contains("([Id], [Name]) VALUES (1, N'Ωμέγα')", file);
+        }
     }
 }

@@ -531,7 +531,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
             return true;
         }
 
-        private string FormatSetValue(CatalogDataColumn column, object value)
+        private protected string FormatSetValue(CatalogDataColumn column, object value)
         {
             string literal = column.Helper.SourceColumnForScriptFormatter(value);
             string format = column.Helper.DestinationColumnForSetFormat;

@@ -56,7 +56,7 @@ namespace SelsaRen.DataDiff.Engine.Data.CatalogObjects
                             values.Append(", ");
                         }
                         names.Append(SqlHelper.SquareQuoted(((IColumn)all[i].SourceColumn).Name));
-                        values.Append(all[i].Helper.SourceColumnForScriptFormatter(row[1 + offset + i]));
+                        values.Append(FormatSetValue(all[i], row[1 + offset + i]));
                     }
                     sw.Write("INSERT INTO " + table + " (" + names + ") VALUES (" + values + ")\r\n");
                 }
