@@ -28,5 +28,21 @@ namespace DataDiff.Tests
             Assert.Contains("INSERT INTO [dbo].[T] ([Id], [Name]) VALUES (3, N'three')", script);
             Assert.Contains("DELETE FROM [dbo].[T] WHERE [Id]=4", script);
         }
+
+        [Fact]
+        public void ADataScriptThatDoesNotParseFailsTheComparisonInsteadOfCountingAsEmpty()
+        {
+            DataDiffProject project = DataScriptSource.NewProject(
+                "INSERT INTO [dbo].[T] ([Id], [Name]) VALUES (1, N'one')\r\n",
+                "INSERT INTO [dbo].[T] ([Id], [Name]) VALUES (1, N'one', 3)\r\n");
+
+            Assert.True(project.Data.FillCatalog());
+            System.Exception e = Record.Exception(() => project.Compare());
+
+            Assert.NotNull(e);
+            Assert.Equal("FileParsingException", e.GetType().Name);
+            Assert.Contains("dbo.T [Data].sql", e.Message);
+            Assert.Equal(0, ((CatalogDataObject)project.Data.Tables[0]).MasterOnlyRowCount);
+        }
     }
 }

@@ -265,6 +265,7 @@ namespace SelsaRen.DataDiff.Engine.Results
 
         private void dsc_ParsingErrorDetected(string error)
         {
+            throw new FileParsingException(error);
         }
 
         /// <summary>
