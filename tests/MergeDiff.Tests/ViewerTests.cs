@@ -70,6 +70,30 @@ namespace MergeDiff.Tests
         }
 
         [Fact]
+        public void ALineThatOnlyGainedTextOnTheRightIsMarkedOnBothSidesOnScreenAndInHtml()
+        {
+            using (var form = new Form { Width = 900, Height = 600 })
+            {
+                var session = new MergedSessionUI { Dock = DockStyle.Fill };
+                form.Controls.Add(session);
+                form.Show();
+
+                session.CompareStrings(string.Join(NL, "select a", "from t"), string.Join(NL, "select a, b", "from t"));
+                ShowAndWait(form, () => session.TextDifferenceUI.RightTextViewer.InputLines.Count >= 2);
+
+                Assert.True(HasMarker(session.TextDifferenceUI.RightScintilla, 0, TextViewerUI.MARKER_UPDATE));
+                Assert.True(HasMarker(session.TextDifferenceUI.LeftScintilla, 0, TextViewerUI.MARKER_UPDATE));
+                Assert.Equal(0u, session.TextDifferenceUI.LeftScintilla.Lines[1].MarkerGet());
+
+                string body = session.ExportHtml().Body;
+                int right = body.IndexOf("<div id=\"right\"", StringComparison.Ordinal);
+                Assert.Contains("<div class=\"diffline\">", body.Substring(0, right));
+                Assert.Contains("<div class=\"diffline\">", body.Substring(right));
+                Assert.DoesNotContain("</br>", body);
+            }
+        }
+
+        [Fact]
         public void CompareFiles_ShowsBothFilesAndExportsTheirDifferencesToHtml()
         {
             string dir = Path.Combine(Path.GetTempPath(), "mergeview-" + Guid.NewGuid().ToString("N"));

@@ -607,9 +607,10 @@ namespace SelsaRen.Common.MergeDiff.UI
                 // For all lines in Scintilla
                 for (int i = 0; i < ln.Count; i++)
                 {
-                    // Lines with recorded differences get the diffline box plus a trailing break.
-                    // Null placeholder lines get the hatched null_line box.
-                    bool isForMarking = ln[i].Differences.Count > 0;
+                    // Lines the viewer marks as differences get the diffline box. Null placeholder
+                    // lines get the hatched null_line box.
+                    bool isForMarking = !ln[i].IsNullLine &&
+                        (sci == 0 ? TextDifferenceUI.LeftTextViewer : TextDifferenceUI.RightTextViewer).GetLineDiffLevel(ln[i]) != DiffLevels.None;
 
                     if (isForMarking)
                     {
@@ -712,12 +713,6 @@ namespace SelsaRen.Common.MergeDiff.UI
 
                     // Close line
                     body.AppendLine("\t\t</div>");
-
-                    // Attention to diff line
-                    if (isForMarking)
-                    {
-                        body.AppendLine("\t\t</br>");
-                    }
                 }
 
                 // Close scintilla

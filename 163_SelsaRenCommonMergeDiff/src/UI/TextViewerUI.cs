@@ -242,6 +242,13 @@ namespace SelsaRen.Common.MergeDiff.UI
         }
 
         /// <summary>
+        /// The viewer of the other side of the comparison (left for right, right for left), when bound.
+        /// </summary>
+        private TextViewerUI PairedTextViewer =>
+            m_boundTextViewers.FirstOrDefault(v => (PanelSide == PanelSides.Left && v.PanelSide == PanelSides.Right) ||
+                                                   (PanelSide == PanelSides.Right && v.PanelSide == PanelSides.Left));
+
+        /// <summary>
         /// Colour of a line: its kind of difference on this side.
         /// </summary>
         internal DiffLevels GetLineDiffLevel(ILineWrapper line)
@@ -274,7 +281,15 @@ namespace SelsaRen.Common.MergeDiff.UI
 
             var differences = (line.Differences ?? new List<IDifference>()).Where(d => !(d is NullDifference)).ToList();
             if (differences.Count == 0)
+            {
+                // A line whose changed characters all stand on the other side (text only added there, or only removed
+                // here) is still one side of a changed pair: the line at the same index of the other side tells.
+                TextViewerUI other = PairedTextViewer;
+                ILineWrapper pair = other != null && line.Index >= 0 && line.Index < other.InputLines.Count ? other.InputLines[line.Index] : null;
+                if (pair != null && !pair.IsNullLine && pair.Differences != null && pair.Differences.Any(d => !(d is NullDifference)))
+                    return DiffLevels.Update | panel;
                 return DiffLevels.None;
+            }
             // A difference over the whole line is a line deleted from the left or added on the right; a part of it
             // is a change.
             int textLength = line.Text?.Length ?? 0;
@@ -309,6 +324,14 @@ namespace SelsaRen.Common.MergeDiff.UI
             {
                 for (int i = 0; i < InputLines.Count; i++)
                     MarkLine(i, InputLines[i]);
+            }
+
+            // The other side's marks depend on these lines too (a line changed only on this side).
+            TextViewerUI other = PairedTextViewer;
+            if (other != null && other.m_colorizeBackground)
+            {
+                for (int i = 0; i < other.InputLines.Count && i < other.ScintillaCtrl.Lines.Count; i++)
+                    other.MarkLine(i, other.InputLines[i]);
             }
 
             if (firstVisibleLine > 0)
