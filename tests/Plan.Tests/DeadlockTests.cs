@@ -59,6 +59,18 @@ namespace Plan.Tests
         }
 
         [Fact]
+        public void An_object_lock_is_named_after_its_object()
+        {
+            string graph = Graph.Replace(@"<pagelock fileid=""1"" pageid=""312"" dbid=""5"" objectname=""db.dbo.T1""", @"<objectlock lockPartition=""0"" objid=""245575913"" subresource=""FULL"" dbid=""5"" objectname=""db.dbo.T1""")
+                                .Replace("</pagelock>", "</objectlock>");
+            var victim = DeadlocksParser.Parse(new StringReader(graph)).Single();
+
+            var objectLock = victim.Keylocks[1];
+            Assert.Equal(LockType.ObjectLock, objectLock.LockType);
+            Assert.EndsWith(": db.dbo.T1", objectLock.KeyLockName);
+        }
+
+        [Fact]
         public void Diagram_has_a_node_per_process_and_lock_with_owner_and_waiter_arrows()
         {
             var victim = DeadlocksParser.Parse(new StringReader(Graph)).Single();

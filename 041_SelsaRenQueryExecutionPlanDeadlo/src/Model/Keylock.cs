@@ -154,7 +154,7 @@ namespace SelsaRen.QueryExecutionPlan.Deadlocks.Model
                     case LockType.ExchangeEvent:
                         return DeadlockColumnNames.ParallelismExchangeEvent;
                     case LockType.ObjectLock:
-                        return $"{DeadlockColumnNames.ObjectLock}: {_dto.indexname}";
+                        return $"{DeadlockColumnNames.ObjectLock}: {_dto.objectname}";
                     case LockType.MetadataLock:
                         return $"{DeadlockColumnNames.MetadataLock}: {_dto.objectname}";
                     case LockType.ResourceWait:
