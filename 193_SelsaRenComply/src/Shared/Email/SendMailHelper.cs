@@ -40,9 +40,12 @@ namespace SelsaRen.Comply.Shared.Email
 
 			m_sendMailClient.EnableSsl = m_settings.EnableSSL;
 			// A MaxIdleTime of 2 ms and a limit of 1 connection keep the SMTP connection from
-			// lingering in the pool between sends.
-			m_sendMailClient.ServicePoint.MaxIdleTime = 2;
-			m_sendMailClient.ServicePoint.ConnectionLimit = 1;
+			// lingering in the pool between sends. Mono's SmtpClient has no ServicePoint.
+			if (Type.GetType("Mono.Runtime") == null)
+			{
+				m_sendMailClient.ServicePoint.MaxIdleTime = 2;
+				m_sendMailClient.ServicePoint.ConnectionLimit = 1;
+			}
 		}
 
 		/// <summary>
