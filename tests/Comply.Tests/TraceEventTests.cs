@@ -24,6 +24,15 @@ namespace Comply.Tests
         }
 
         [Fact]
+        public void EventNames_AreReadFromTheResources()
+        {
+            Assert.Equal("Actor is started.", new SelsaRen.Comply.Shared.Types.Entities.EventView { EventTypeId = (int)AuditEventType.ActorStarted }.EventTypeText);
+            Assert.Equal("Data Manipulation", Friendly.GetFriendlySqlOperationCategory("Dml"));
+            // the designer of the event class names holds no texts: a class shows as its own name
+            Assert.Equal("AuditLogin", Friendly.GetFriendlyEventClass("AuditLogin"));
+        }
+
+        [Fact]
         public void BeforeAfterValue_EncodedThenDecoded_IsTheSameText()
         {
             const string value = "O'Brien, 42 – ü";
