@@ -382,7 +382,7 @@ SELECT @rc;
             }
 
             // all operations aren't known
-            return Tuple.Create(new OperationMap(), traceEvent);
+            return Tuple.Create(new OperationMap { Operation = OperationType.Unknown }, traceEvent);
         }
 
         /// <summary>

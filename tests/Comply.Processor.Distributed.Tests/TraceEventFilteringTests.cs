@@ -72,6 +72,17 @@ namespace Comply.Processor.Distributed.Tests
         }
 
         [Fact]
+        public void UnmappedRow_IsDropped()
+        {
+            var rows = new List<TraceEvent>
+            {
+                new TraceEvent { EventClass = TraceEventId.ObjectCreated, EventSubClass = 0, ObjectType = Mappings.GetObjectType(8277), TransactionId = 11, LoginName = "sa", ObjectName = "Orders" },
+            };
+
+            Assert.Empty(DistributedCore.FilterEvents(rows, new CachedFilter(new List<Condition>(), false)));
+        }
+
+        [Fact]
         public void TraceOfTheDefaultConfiguration_CollectsTheEventsOfEveryOperation()
         {
             var operations = DistributedCore.GetOperations(new List<Condition>()).ToList();
