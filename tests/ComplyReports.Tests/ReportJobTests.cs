@@ -51,6 +51,21 @@ namespace ComplyReports.Tests
 				}, generator.Parameters.Select(p => p.Value).ToArray());
 		}
 
+		[Fact]
+		public void BitAndIntegerConditionsAreBoundAsTheirTypes()
+		{
+			var definition = new JsonSerializer().Deserialize(
+				"{\"Operator\":\"AND\",\"Children\":[" +
+				"{\"ColumnType\":\"Success\",\"IsInverted\":false,\"ExpressionList\":[{\"Operator\":\"Equal\",\"Value\":\"true\"}]}," +
+				"{\"ColumnType\":\"DatabaseId\",\"IsInverted\":false,\"ExpressionList\":[{\"Operator\":\"Equal\",\"Value\":\"4\"}]}]}",
+				"[[\"StartTime\"]]");
+
+			var generator = new SqlExpressionGenerator(definition.Filter, false, false);
+
+			Assert.DoesNotContain("COLLATE", generator.Expression);
+			Assert.Equal(new object[] { 1, 4 }, generator.Parameters.Select(p => p.Value).ToArray());
+		}
+
 		// The content template's tablix skeleton, as the report templates (missing here) hold it
 		const string ContentTemplate =
 			"<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition\"><Body><ReportItems>" +

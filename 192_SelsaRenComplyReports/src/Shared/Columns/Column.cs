@@ -55,28 +55,30 @@ namespace SelsaRen.Comply.Reports.Shared.Columns
                 new Column
                 {
                     Type = ColumnType.Duration,
-                    SourceExpression = e => e.Duration
+                    SourceExpression = e => e.Duration,
+                    ValueType = ValueTypes.Integer
                 },
                 new Column {Type = ColumnType.ApplicationName, SourceExpression = e => e.ApplicationName, IsAutocomplete = true},
                 new Column {Type = ColumnType.ClientHostName, SourceExpression = e => e.ClientHostName, IsAutocomplete = true},
                 new Column {Type = ColumnType.LoginName, SourceExpression = e => e.LoginName, IsAutocomplete = true},
                 new Column {Type = ColumnType.DatabaseName, SourceExpression = e => e.DatabaseName, IsAutocomplete = true},
-                new Column {Type = ColumnType.DatabaseId, SourceExpression = e => e.DatabaseId},
+                new Column {Type = ColumnType.DatabaseId, SourceExpression = e => e.DatabaseId, ValueType = ValueTypes.Integer},
                 new Column
                 {
                     Type = ColumnType.Success,
                     SourceExpression = e => e.Success,
                     ReportColumnExpression = e => e.SuccessText,
+                    ValueType = ValueTypes.Bit,
                     Width = 0.62003
                                             // so that the column title can be fully seen when alone on a page 
                                             // in this page's report (DetailsReport.rdlc) - "Success" title is 
                                             // approximately 0.53024 by test page setup; 0.09 is additional 
                                             // space just for sure
                 },
-                new Column {Type = ColumnType.ObjectId, SourceExpression = e => e.ObjectId},
+                new Column {Type = ColumnType.ObjectId, SourceExpression = e => e.ObjectId, ValueType = ValueTypes.Integer},
                 new Column {Type = ColumnType.SchemaName, SourceExpression = e => e.SchemaName, IsAutocomplete = true},
                 new Column {Type = ColumnType.ObjectName, SourceExpression = e => e.ObjectName, IsAutocomplete = true},
-                new Column {Type = ColumnType.TransactionId, SourceExpression = e => e.TransactionId, Width = 1.1},
+                new Column {Type = ColumnType.TransactionId, SourceExpression = e => e.TransactionId, ValueType = ValueTypes.Integer, Width = 1.1},
                 new Column
                 {
                     Type = ColumnType.TextData,
