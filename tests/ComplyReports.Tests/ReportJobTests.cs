@@ -66,6 +66,21 @@ namespace ComplyReports.Tests
 			Assert.Equal(new object[] { 1, 4 }, generator.Parameters.Select(p => p.Value).ToArray());
 		}
 
+		[Fact]
+		public void ASavedFilterWithABackslashAndAQuoteIsReadBack()
+		{
+			var serializer = new JsonSerializer();
+			var definition = serializer.Deserialize(
+				"{\"ColumnType\":\"LoginName\",\"IsInverted\":false,\"ExpressionList\":[{\"Operator\":\"Equal\",\"Value\":\"SHOP\\\\ann \\\"x\\\"\"}]}",
+				"[[\"LoginName\"]]");
+			Assert.Equal("SHOP\\ann \"x\"", definition.Filter.Filter.Expressions.Single().Value);
+
+			var saved = serializer.GetFilterAsJson(definition);
+			var readBack = serializer.Deserialize(saved, "[[\"LoginName\"]]");
+
+			Assert.Equal("SHOP\\ann \"x\"", readBack.Filter.Filter.Expressions.Single().Value);
+		}
+
 		// The content template's tablix skeleton, as the report templates (missing here) hold it
 		const string ContentTemplate =
 			"<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition\"><Body><ReportItems>" +

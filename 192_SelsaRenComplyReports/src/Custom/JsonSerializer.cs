@@ -156,7 +156,7 @@ namespace SelsaRen.Comply.Reports.Custom
             var exprList = filter.Expressions.Select(expression =>
                 string.Format("{{\"Operator\":\"{0}\", \"Value\": \"{1}\", \"ValueType\": \"{2}\"}}",
                     expression.Operator.Type,
-                    expression.Value,
+                    System.Web.HttpUtility.JavaScriptStringEncode(expression.Value),
                     filter.Column.ValueType)
             )
             .ToArray();
