@@ -26,6 +26,9 @@ namespace Manage.Tests
 			c.Update(rule, "No sp_ prefix", databaseType, naming, high, 5, true, "desc", "advice",
 				"if (ActiveObject.Name.StartsWith(\"sp_\")) RaiseViolation(\"prefix\");", ConditionLanguage.CSharp,
 				false, false, true, true, true, true, true, true, true, true, string.Empty);
+			c.Update(c.Rules.NewItem, "No xp_ prefix", databaseType, naming, high, 5, true, "desc", "advice",
+				"If ActiveObject.Name.StartsWith(\"xp_\") Then RaiseViolation(\"prefix\")", ConditionLanguage.VbNet,
+				false, false, true, true, true, true, true, true, true, true, string.Empty);
 
 			string file = Path.Combine(Path.GetTempPath(), "enforce-" + Guid.NewGuid().ToString("N") + "." + c.Project.CurrentExt);
 			try
@@ -35,8 +38,9 @@ namespace Manage.Tests
 				Assert.Empty(c.Rules);
 
 				Assert.True(c.LoadProject(file));
-				EnforceRulePrincipal loaded = c.Rules.Cast<EnforceRulePrincipal>().Single();
-				Assert.Equal("No sp_ prefix", loaded.Name);
+				Assert.Equal(ConditionLanguage.VbNet, c.Rules.Cast<EnforceRulePrincipal>().Single(r => r.Name == "No xp_ prefix").Language);
+				EnforceRulePrincipal loaded = c.Rules.Cast<EnforceRulePrincipal>().Single(r => r.Name == "No sp_ prefix");
+				Assert.Equal(ConditionLanguage.CSharp, loaded.Language);
 				Assert.Equal("High", loaded.SeverityValue.Name);
 				Assert.Equal(10u, loaded.SeverityValue.Impact);
 				Assert.Equal("Naming", loaded.Category.Name);
