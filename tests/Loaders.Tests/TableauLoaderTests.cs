@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using SelsaRen.Common.TableauAPI.RESTHelpers;
 using SelsaRen.Common.TableauLoader.AppLogic;
 using Xunit;
 
@@ -53,10 +54,9 @@ namespace Loaders.Tests
             return null;
         }
 
-        [Fact]
-        public void ServerMetadataIsLoadedDownToTheTablesAndColumnsOfEachDataSource()
+        private static HttpListener Serve(Func<HttpListenerRequest, string> answer, out int port)
         {
-            var port = ((IPEndPoint)StartAndStop()).Port;
+            port = ((IPEndPoint)StartAndStop()).Port;
             var listener = new HttpListener();
             listener.Prefixes.Add("http://localhost:" + port + "/");
             listener.Start();
@@ -67,15 +67,22 @@ namespace Loaders.Tests
                     HttpListenerContext context;
                     try { context = listener.GetContext(); }
                     catch (Exception) { return; }
-                    string answer = Answer(context.Request);
-                    context.Response.StatusCode = answer == null ? 404 : 200;
-                    byte[] bytes = Encoding.UTF8.GetBytes(answer ?? string.Empty);
+                    string text = answer(context.Request);
+                    context.Response.StatusCode = text == null ? 404 : 200;
+                    byte[] bytes = Encoding.UTF8.GetBytes(text ?? string.Empty);
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     context.Response.Close();
                 }
             }) { IsBackground = true };
             server.Start();
+            return listener;
+        }
 
+        [Fact]
+        public void ServerMetadataIsLoadedDownToTheTablesAndColumnsOfEachDataSource()
+        {
+            int port;
+            var listener = Serve(Answer, out port);
             try
             {
                 TableauMetadataFilters.USERS = false;
@@ -105,6 +112,61 @@ namespace Loaders.Tests
             }
             finally
             {
+                listener.Stop();
+            }
+        }
+
+        private static string EnterpriseAnswer(HttpListenerRequest request)
+        {
+            string path = request.Url.AbsolutePath;
+            if (path.EndsWith("/schedules"))
+                return "<tsResponse " + Ns + "><pagination pageNumber=\"1\" pageSize=\"1000\" totalAvailable=\"1\" /><schedules><schedule id=\"s1\" name=\"Nightly\" state=\"Active\" createdAt=\"2023-12-01T00:00:00Z\" nextRunAt=\"2024-01-02T01:00:00Z\" updatedAt=\"2024-01-01T00:00:00Z\" /></schedules></tsResponse>";
+            if (path.EndsWith("/sites/site-1/subscriptions"))
+                return "<tsResponse " + Ns + "><pagination pageNumber=\"1\" pageSize=\"1000\" totalAvailable=\"2\" /><subscriptions>" +
+                    "<subscription id=\"sub1\" subject=\"Sales daily\"><content id=\"wb1\" type=\"workbook\" /><schedule id=\"s1\" name=\"Nightly\" /><user id=\"u1\" name=\"ann\" /></subscription>" +
+                    "<subscription id=\"sub2\" subject=\"Other\"><content id=\"wb2\" type=\"workbook\" /><schedule id=\"s1\" name=\"Nightly\" /><user id=\"u1\" name=\"ann\" /></subscription>" +
+                    "</subscriptions></tsResponse>";
+            if (path.EndsWith("/sites/site-1/users"))
+                return "<tsResponse " + Ns + "><pagination pageNumber=\"1\" pageSize=\"1000\" totalAvailable=\"1\" /><users><user id=\"u1\" name=\"ann\" fullName=\"Ann Shop\" /></users></tsResponse>";
+            if (path.EndsWith("/sites/site-1/workbooks"))
+                return "<tsResponse " + Ns + "><pagination pageNumber=\"1\" pageSize=\"1000\" totalAvailable=\"1\" /><workbooks><workbook id=\"wb1\" name=\"Sales\"><project id=\"p1\" name=\"Finance\" /><owner id=\"u1\" /></workbook></workbooks></tsResponse>";
+            if (path.EndsWith("/workbooks/wb1/connections") || path.EndsWith("/workbooks/wb1/revisions"))
+                return "<tsResponse " + Ns + " />";
+            return Answer(request);
+        }
+
+        [Fact]
+        public void SubscriptionsOfAWorkbookOnAnEnterpriseServerAreLoaded()
+        {
+            int port;
+            var listener = Serve(EnterpriseAnswer, out port);
+            try
+            {
+                TableauMetadataFilters.SITES = TableauMetadataFilters.PROJECTS = TableauMetadataFilters.WORKBOOKS = true;
+                TableauMetadataFilters.SCHEDULES = TableauMetadataFilters.SUBSCRIPTIONS = true;
+                TableauMetadataFilters.USERS = false;
+                TableauMetadataFilters.GROUPS = false;
+                TableauMetadataFilters.DATASOURCES = false;
+                TableauMetadataFilters.VIEWS = false;
+                TableauMetadataFilters.PERMISSIONS = false;
+                TableauMetadataFilters.FilterCheck();
+                TableauLoaderSignIn.CONTENTURL = string.Empty;
+                TableauLoaderSignIn.VERSION = ServerVersion.Enterprise;
+
+                var loader = new TableauMetadataLoader("admin", "secret", "http://localhost:" + port);
+                loader.ReloadAllMetadata();
+
+                var workbook = Assert.Single(Assert.Single(Assert.Single(loader.Sites).Projects).Workbooks);
+                var subscription = Assert.Single(workbook.Subscriptions);
+                Assert.Equal("Sales daily", subscription.Subject);
+                Assert.Equal("Ann Shop", subscription.UserDisplayName);
+                Assert.Equal("Jan 02, 2024, 1:00 AM", subscription.ScheduleNextUpdate);
+            }
+            finally
+            {
+                TableauLoaderSignIn.VERSION = ServerVersion.V9;
+                TableauMetadataFilters.USERS = TableauMetadataFilters.GROUPS = TableauMetadataFilters.DATASOURCES = TableauMetadataFilters.TABLES = true;
+                TableauMetadataFilters.COLUMNS = TableauMetadataFilters.VIEWS = TableauMetadataFilters.PERMISSIONS = true;
                 listener.Stop();
             }
         }
