@@ -53,18 +53,12 @@ namespace SelsaRen.Comply
 
 		public const string COMPLY_AUDIT_CONFIGURATION = "SelsaRen.Comply.Configuration.dat";
 
-		private static string s_complyConfiguration;
 		public static string ComplyConfiguration(InstanceId instance)
 		{
-			if (s_complyConfiguration == null)
-			{
-				s_complyConfiguration = instance.GetInternalFolder(ComplyFileSystem.CONFIG_FOLDER);
-				FileSystemTester.TryCreateDirectory(s_complyConfiguration);
+			string folder = instance.GetInternalFolder(ComplyFileSystem.CONFIG_FOLDER);
+			FileSystemTester.TryCreateDirectory(folder);
 
-				s_complyConfiguration = Path.Combine(s_complyConfiguration, ComplyFileSystem.COMPLY_AUDIT_CONFIGURATION);
-			}
-
-			return s_complyConfiguration;
+			return Path.Combine(folder, ComplyFileSystem.COMPLY_AUDIT_CONFIGURATION);
 		}
 
 		private static string s_externalInfoFile = null;
