@@ -126,7 +126,7 @@ namespace SelsaRen.Comply.InstanceManagement
                 Config.Save();
 
 
-                var config = Configuration.CreateDefaultConfiguration(instanceData.Instance);
+                var config = ConfigurationBuilder.BuildDefaultTamperProofConfiguration(instanceData, false);
 
                 Configuration.SaveConfiguration(instanceData.Instance, config);
 
@@ -191,7 +191,7 @@ namespace SelsaRen.Comply.InstanceManagement
                     if(idMessage.IsUpdateNeeded)
                     {
                         LogHelper.Log("Update is needed! Sending Update Application message (in reply we await the zip containing application files).");
-                        var response = m_communication.SendMessage<CommUpdateApplication>(new CommUpdateApplication(), 30);
+                        var response = m_communication.SendMessage<CommUpdateApplication>(new CommUpdateApplication(), 300000);
                         if(response.Success)
                         {
                             if(response.Message != null && response.Message.ApplicationFiles != null && response.Message.ApplicationFiles.Length > 0)
@@ -237,7 +237,7 @@ namespace SelsaRen.Comply.InstanceManagement
         private void SyncConfigurationWithCrd()
         {
             LogHelper.Log("Synchronizing Config with CRD");
-            var response = m_communication.SendMessage<CommRequestListOfLiveInstances>(new CommRequestListOfLiveInstances(m_communication.LocalId), 30);
+            var response = m_communication.SendMessage<CommRequestListOfLiveInstances>(new CommRequestListOfLiveInstances(m_communication.LocalId), 30000);
 
             if (response.Success)
             {
@@ -315,19 +315,24 @@ namespace SelsaRen.Comply.InstanceManagement
 
             var ip = new InstanceProcess(instance, Config);
 
-            m_proceses.Add(ip);
+            lock (m_proceses)
+                m_proceses.Add(ip);
 
             ip.Start();
         }
 
         public void StopInstance(InstanceData instance)
         {
-            var ip = m_proceses.FirstOrDefault(c => c.Instance.Instance == instance.Instance);
+            InstanceProcess ip;
+            lock (m_proceses)
+            {
+                ip = m_proceses.FirstOrDefault(c => c.Instance.Instance == instance.Instance);
+                m_proceses.Remove(ip);
+            }
 
             if (ip != null)
             {
                 LogHelper.Log("Stopping SelsaRen Comply Instance '{0}'", instance.Instance);
-                m_proceses.Remove(ip);
                 ip.Stop();
             }
             else
@@ -340,7 +345,9 @@ namespace SelsaRen.Comply.InstanceManagement
         {
             LogHelper.Log("Stopping auditing instances");
 
-            var serverInstances = m_proceses.Where(p => p.Instance.Instance.IsCentral == false);
+            List<InstanceProcess> serverInstances;
+            lock (m_proceses)
+                serverInstances = m_proceses.Where(p => p.Instance.Instance.IsCentral == false).ToList();
 
             var tasks = new List<Task>();
 
@@ -357,7 +364,9 @@ namespace SelsaRen.Comply.InstanceManagement
 
             // there is always only one central instance so no sense
             // trying to stop them in parallel
-            var central = m_proceses.FirstOrDefault(p => p.Instance.Instance.IsCentral);
+            InstanceProcess central;
+            lock (m_proceses)
+                central = m_proceses.FirstOrDefault(p => p.Instance.Instance.IsCentral);
             if (central != null)
             {
                 StopInstance(central.Instance);

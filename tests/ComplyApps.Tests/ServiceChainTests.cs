@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Win32;
 using SelsaRen.Comply;
 using SelsaRen.Comply.Service.Core;
@@ -104,6 +105,87 @@ namespace ComplyApps.Tests
 			Assert.DoesNotContain("Comply.Processor error: exit code", written);
 			Assert.Contains("Stopping SelsaRen Comply Instance", written);
 			Assert.False(File.Exists(ComplyFileSystem.GetWatchedStopFile(config.Instances[0].Instance)));
+		}
+
+		[Fact]
+		public void InstancesAddedThroughTheManagerGetTheirOwnConfigurationAndEveryConsoleStops()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "complyapps-" + Guid.NewGuid().ToString("N"));
+			string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+			var added = new[] { new InstanceData(Environment.MachineName + "\\A" + tag, false, folder), new InstanceData(Environment.MachineName + "\\B" + tag, false, folder) };
+			var config = new SystemConfig { CentralHostName = "localhost", CentralPort = 1, Folder = folder, Version = "test" };
+			config.Instances = new System.Collections.Generic.List<InstanceData> { new InstanceData(Environment.MachineName, true, folder) };
+			config.Save();
+
+			var manager = new SelsaRen.Comply.InstanceManagement.InstanceManager();
+			manager.Start();
+			try
+			{
+				foreach (var instance in added)
+					Assert.True(manager.Process(new SelsaRen.Comply.Shared.Messages.CommComplyAddMessage(instance, false)).Success);
+
+				// each console reads its own configuration, with the connection string to its own SQL Server
+				foreach (var instance in added)
+				{
+					var stored = SelsaRen.Comply.Shared.Configuration.LoadConfiguration(instance);
+					Assert.NotNull(stored);
+					Assert.Contains(instance.Instance.Name.FullName, stored.TraceAuditingConnectionString);
+				}
+				System.Threading.Thread.Sleep(5000);
+			}
+			finally
+			{
+				manager.Stop();
+				foreach (var instance in added)
+				{
+					SelsaRen.Comply.Shared.Configuration.DeleteConfiguration(instance.Instance);
+					if (Directory.Exists(instance.Instance.GetInternalFolder()))
+						Directory.Delete(instance.Instance.GetInternalFolder(), true);
+				}
+			}
+		}
+
+		[Fact]
+		public void InstanceManagerDropsTheInstancesTheRepositoryNoLongerHolds()
+		{
+			var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			string folder = Path.Combine(Path.GetTempPath(), "complyapps-" + Guid.NewGuid().ToString("N"));
+			var central = new InstanceData(Environment.MachineName, true, folder);
+			var removed = new InstanceData(Environment.MachineName + "\\R" + Guid.NewGuid().ToString("N").Substring(0, 8), false, folder);
+			var config = new SystemConfig { CentralHostName = "localhost", CentralPort = port, Folder = folder, Version = "test" };
+			config.Instances = new System.Collections.Generic.List<InstanceData> { central, removed };
+			config.Save();
+
+			// the central end, as the central processor hosts it; the repository holds only the central instance
+			var server = new SelsaRen.Comply.Shared.ServerCommunicationManager(new SelsaRen.Comply.Shared.Communication.CentralCommunicationId("localhost", port));
+			server.MessageReceived += (sender, e) =>
+			{
+				var request = e.Message as SelsaRen.Comply.Shared.Messages.CommRequestListOfLiveInstances;
+				if (request == null)
+					return;
+				System.Threading.Thread.Sleep(300);
+				request.Instances = new System.Collections.Generic.List<InstanceId> { central.Instance };
+				e.ResponseMessage = new SelsaRen.Comply.Shared.ReplyMessage<SelsaRen.Comply.Shared.Messages.CommRequestListOfLiveInstances>(request).ConvertToBase();
+			};
+			server.Start();
+			var manager = new SelsaRen.Comply.InstanceManagement.InstanceManager();
+			manager.Start();
+			try
+			{
+				var deadline = DateTime.Now.AddSeconds(30);
+				while (SystemConfig.Read().Instances.Count > 1 && DateTime.Now < deadline)
+					System.Threading.Thread.Sleep(500);
+
+				Assert.Equal(new[] { central.Instance }, SystemConfig.Read().Instances.Select(i => i.Instance));
+			}
+			finally
+			{
+				manager.Stop();
+				server.Stop();
+			}
 		}
 	}
 }
