@@ -61,6 +61,30 @@ namespace ComplySetup.Tests
 		}
 
 		[Fact]
+		public void AnInstallWithDontRunWizardOnlyChecksItsArguments()
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				string console = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelsaRen.Comply.Installer.Console.exe");
+				object exitCode = null;
+				// the wizard would wait for a user: the run must end by itself
+				var run = new Thread(() => exitCode = Assembly.LoadFrom(console).EntryPoint.Invoke(null, new object[] { new[] { "Install", "--Components=Central", "--ServicePath=" + AppDomain.CurrentDomain.BaseDirectory, "--DontRunWizard" } }));
+				run.SetApartmentState(ApartmentState.STA);
+				run.IsBackground = true;
+				run.Start();
+
+				Assert.True(run.Join(60000));
+				Assert.Equal(ProductInstallerConsole.DefaultExitCodeSuccess, exitCode);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+				Environment.ExitCode = 0;
+			}
+		}
+
+		[Fact]
 		public void ASilentInstallWithoutComponentsEndsWithMinusOne()
 		{
 			CultureInfo culture = Thread.CurrentThread.CurrentCulture;

@@ -66,7 +66,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface
                     if (installOptions != null)
                     {
                         LogHelper.Log("Arguments are validated. Running installation wizard.");
-                        return RunWizard(installOptions);
+                        return options.SelectedOptions.DontRunWizard ? DefaultExitCodeSuccess : RunWizard(installOptions);
                     }
                     LogHelper.Error("Error in arguments. Exiting installer.");
                     FailFriendly();
