@@ -20,11 +20,18 @@ namespace SelsaRen.Comply.Processor.Distributed.Console
         /// Performs the processing operation based on the application arguments
         /// The application should be launched with the commands below
         /// 1)DistributedConsole.exe instanceName folder centralHostName centralPort [clusterName]
+        /// 2)DistributedConsole.exe --uninstall2016
         /// </summary>
         /// <param name="args">Instance name, folder, central host name, central port and an optional cluster name</param>
         /// <returns>Int32 status code: success=0, failure=non zero</returns>
         static int Main(string[] args)
         {
+            if (args.Length == 1 && args[0] == "--uninstall2016")
+            {
+                SelsaRen.Audit.Shared.Logging.LoggerController.InitializeLogging("UNINSTALL", false);
+                SelsaRen.Audit.Shared.Audit2016Uninstaller.Uninstall();
+                return 0;
+            }
             try
             {
                 if (args.Length < 4)

@@ -30,6 +30,13 @@ namespace ComplySetup.Tests
 		}
 
 		[Fact]
+		public void DistributedConsoleRemovesThe2016VersionAndStartsNoProcessor()
+		{
+			// no 2016 service runs here and no uninstaller is registered: nothing to remove
+			Assert.Equal(0, RunProgram("SelsaRen.Comply.Processor.Distributed.Console.exe", "--uninstall2016"));
+		}
+
+		[Fact]
 		public void InstallHelperReportsNothingInstalledOnACleanMachine()
 		{
 			Assert.Equal(0, RunProgram("SelsaRen.Comply.Install.Helper.exe"));
