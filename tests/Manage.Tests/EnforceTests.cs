@@ -2,6 +2,8 @@ using System;
 using System.CodeDom.Compiler;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using SelsaRen.Common.Misc;
 using SelsaRen.Enforce.Engine.Model;
 using SelsaRen.Enforce.ScriptingHost;
@@ -72,6 +74,63 @@ namespace Manage.Tests
 			Assert.Throws<EnforceException>(() => c.Update(c.Rules.NewItem, new string('x', 65), serverType, naming, high, 1, true,
 				"", "", "PassCriteria();", ConditionLanguage.CSharp, false, false, false, false, false, false, false, false, false, false, string.Empty));
 			Assert.Empty(c.Rules);
+		}
+			/// <summary>
+		/// No server here: the controller is given a server object that never connects, and two results
+		/// (one server rule, one database rule, both violated) are put into a resultset the way a run puts them.
+		/// </summary>
+		[Fact]
+		public void HtmlExportOfAResultsetFillsTheReportTemplate()
+		{
+			ProductInfo.Instance.Initialize(SelsaRenProductId.Manage, new Version(1, 0, 0, 0));
+			Controller c = Controller.Instance;
+			c.Application = Controller.EngineApplication.SelsaRenManage;
+			c.StartNewProject();
+			SeverityModel high = c.Update((SeverityModel)null, "High", 0, "Fix first", 10);
+			Category naming = c.Update((Category)null, "Naming", "Object names");
+			EnforceRulePrincipal serverRule = c.Rules.NewItem;
+			c.Update(serverRule, "Server rule", c.ObjectTypes.GetByID((int)SqlObjectTypeScope.Server), naming, high, 5, true, "", "",
+				"RaiseViolation(\"x\");", ConditionLanguage.CSharp, false, false, true, true, true, true, true, true, true, true, string.Empty);
+			EnforceRulePrincipal dbRule = c.Rules.NewItem;
+			c.Update(dbRule, "Database rule", c.ObjectTypes.GetByID((int)SqlObjectTypeScope.Database), naming, high, 5, true, "", "",
+				"RaiseViolation(\"x\");", ConditionLanguage.CSharp, false, false, true, true, true, true, true, true, true, true, string.Empty);
+
+			var server = (SelsaRen.Enforce.SqlServer.Server)Activator.CreateInstance(typeof(SelsaRen.Enforce.SqlServer.Server),
+				BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { "Data Source=enforce-srv;Integrated Security=true" }, null);
+			typeof(Controller).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, server);
+			var database = new SelsaRen.Enforce.SqlServer.Database(new Microsoft.SqlServer.Management.Smo.Database(server.SmoServer, "Sales"), server);
+			Resultset rs = c.Resultsets[c.AddNewResultset(2)];
+			MethodInfo put = typeof(ResultsetItem).GetMethod("Put", BindingFlags.NonPublic | BindingFlags.Instance);
+			ResultsetItem serverItem = rs.NewItem;
+			put.Invoke(serverItem, new object[] { serverRule, null, server, RunResultScope.Fail, 0UL, null, "server violated", 10u });
+			rs.Add(serverItem);
+			ResultsetItem dbItem = rs.NewItem;
+			put.Invoke(dbItem, new object[] { dbRule, database, database, RunResultScope.Fail, 0UL, null, "database violated", 10u });
+			rs.Add(dbItem);
+
+			string file = Path.Combine(Path.GetTempPath(), "enforce-" + Guid.NewGuid().ToString("N") + ".html");
+			string project = Path.ChangeExtension(file, c.Project.CurrentExt);
+			try
+			{
+				// the report names the saved rule base
+				c.Project.Save(project);
+				c.ExportResultsetToHTML(rs.ID, rs.GetAllResults(), file);
+				string html = File.ReadAllText(file);
+
+				Assert.DoesNotMatch(new Regex(@"\[\[[A-Z/\[]"), html);
+				Assert.Contains("<td>enforce-srv</td>", html);
+				Assert.Contains("<h2>Sales</h2>", html);
+				Assert.Contains("boxShow('Sales');", html);
+				Assert.Contains("<th>High</th>", html);
+				Assert.Contains("<td>Naming</td>", html);
+				Assert.Contains("<tr><td>High</td><td>1</td><td>10</td></tr>", html);
+			}
+			finally
+			{
+				File.Delete(file);
+				File.Delete(project);
+				typeof(Controller).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, null);
+			}
 		}
 	}
 }

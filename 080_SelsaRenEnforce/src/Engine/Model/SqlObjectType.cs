@@ -119,12 +119,9 @@ namespace SelsaRen.Enforce.Engine.Model
 			return fullName.CompareTo(((SqlObjectType)obj).FullName);
 		}
 
-		/// <summary>
-		/// Always returns false, even for the same instance.
-		/// </summary>
 		public override bool  Equals(object obj)
 		{
-			bool  outBool = false;
+			bool  outBool = ReferenceEquals(this, obj);
 
 			if (obj == null)
 			{
