@@ -1,0 +1,2 @@
+SELECT t1.[object_id]
+FROM sys.filetables AS t1

@@ -1,0 +1,6 @@
+SELECT t1.[object_id],
+	t1.[column_id],
+	t1.[type_column_id],
+	t1.[language_id],
+	t1.[statistical_semantics]
+FROM sys.fulltext_index_columns AS t1
