@@ -1,0 +1,16 @@
+SELECT t1.[xusertype] AS [type_id],
+	t1.[name] AS [name_of_type],
+	CASE WHEN t1.[xusertype] > 256 THEN 1 ELSE 0 END AS [is_user_defined],
+	t1.[xtype] AS [native_type_id],
+	USER_NAME(t1.[uid]) AS [owner_name],
+	TYPE_NAME(t1.[xtype]) AS [native_type_name],
+	t1.[prec] AS [type_precision],
+	t1.[scale] AS [type_scale],
+	CAST(t1.[allownulls] AS bit) AS [is_nullable],
+	t1.[tdefault] AS [bound_default_id],
+	t1.[domain] AS [bound_rule_id],
+	OBJECT_NAME(t1.[tdefault]) AS [bound_default_name],
+	(SELECT USER_NAME(d.[uid]) FROM dbo.sysobjects AS d WHERE d.[id] = t1.[tdefault]) AS [bound_default_owner_name],
+	OBJECT_NAME(t1.[domain]) AS [bound_rule_name],
+	(SELECT USER_NAME(r.[uid]) FROM dbo.sysobjects AS r WHERE r.[id] = t1.[domain]) AS [bound_rule_owner_name]
+FROM dbo.systypes AS t1
