@@ -18,37 +18,28 @@ namespace Scripting.Tests
 	{
 		const BindingFlags Static = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
 
-		// Resources no file holds yet (README, Missing data).
-		static readonly string[] s_notWritten =
-		{
-			"Queries.Server.CreateLoginUsersEmptyResultSet",
-			"Queries.Server.EnumJobHistory",
-			"Queries.Server.EnumJobSchedules",
-			"Queries.Server.EnumJobs",
-			"Queries.Server.ReloadBackupDeviceBackupSet",
-			"Queries.Server.ReloadBackupDeviceMediaSet",
-			"Queries.Server.ReloadLanguageAlias",
-			"Queries.Server.ReloadListAlert",
-			"Queries.Server.ReloadListBackupDevice",
-			"Queries.Server.ReloadListJob",
-			"Queries.Server.ReloadListLinkedServer",
-			"Queries.Server.ReloadListLogin",
-			"Queries.Server.ReloadListOperator",
-			"Queries.Server.ReloadLoginUsers",
-			"Queries.Server.ReloadLoginUsers90",
-			"Queries.Server.ReloadMetadataAlert",
-			"Queries.Server.ReloadMetadataBackupDevice",
-			"Queries.Server.ReloadMetadataLinkedServer70",
-			"Queries.Server.ReloadMetadataLinkedServer80",
-			"Queries.Server.ReloadMetadataLogin70",
-			"Queries.Server.ReloadMetadataLogin80",
-			"Queries.Server.ReloadMetadataLogin90",
-			"Queries.Server.ReloadMetadataOperator"
-		};
+		// Resources no file holds yet.
+		static readonly string[] s_notWritten = { };
 
 		// The reader's own forms that cannot both hold: AllEncryptedObjects2005 appends "WHERE t1.object_id=..." to the
 		// text EncryptedObjects2005 appends "AND t1.object_id=..." to.
 		static readonly string[] s_conflictingIdForms = { "AllEncryptedObjects2005.GetQuery(String)" };
+
+		static readonly Dictionary<string, string> s_serverFilters = new Dictionary<string, string>
+		{
+			{ "ReloadMetadataAlert", "WHERE sa.name in (@alert_name0,@alert_name1)" },
+			{ "ReloadMetadataOperator", "WHERE so.name in (@operatorName0)" },
+			{ "ReloadMetadataLinkedServer70", "and srv.srvname in (@srvname0)" },
+			{ "ReloadMetadataLinkedServer80", "and srv.srvname in (@srvname0)" },
+			{ "ReloadMetadataLogin70", "WHERE name in ('sa')" },
+			{ "ReloadMetadataLogin80", "WHERE name in ('sa')" },
+			{ "ReloadMetadataLogin90", "WHERE t1.name in ('sa')" },
+			{ "ReloadLoginUsers", "280" },
+			{ "ReloadLoginUsers90", "280" },
+			{ "ReloadBackupDeviceMediaSet", "Backups" },
+			{ "ReloadBackupDeviceBackupSet", "Backups" },
+			{ "ReloadLanguageAlias", "Deutsch" },
+		};
 
 		readonly ITestOutputHelper m_output;
 
@@ -167,10 +158,19 @@ namespace Scripting.Tests
 				try
 				{
 					string sql = (string)property.GetValue(null);
-					IList<ParseError> errors;
-					Parse(sql, out errors);
-					if (errors.Count > 0)
-						failures.Add("Queries.Server." + property.Name + " does not parse: " + errors[0].Line + ": " + errors[0].Message);
+					string filter;
+					s_serverFilters.TryGetValue(property.Name, out filter);
+					// the texts with {0} are format strings: each is filled as its caller fills it, a name filter also as empty (no list)
+					var texts = new List<string> { sql.Contains("{0}") ? string.Format(sql, filter) : sql };
+					if (property.Name.StartsWith("ReloadMetadata") && sql.Contains("{0}"))
+						texts.Add(string.Format(sql, ""));
+					foreach (string text in texts)
+					{
+						IList<ParseError> errors;
+						Parse(text, out errors);
+						if (errors.Count > 0)
+							failures.Add("Queries.Server." + property.Name + " does not parse: " + errors[0].Line + ": " + errors[0].Message);
+					}
 				}
 				catch (TargetInvocationException e) when (e.InnerException is FileNotFoundException)
 				{

@@ -1,0 +1,1 @@
+msdb.dbo.sp_help_jobhistory

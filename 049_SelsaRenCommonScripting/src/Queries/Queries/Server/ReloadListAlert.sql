@@ -1,0 +1,2 @@
+SELECT sa.[id], sa.[name]
+FROM msdb.dbo.sysalerts AS sa

@@ -1,0 +1,2 @@
+SELECT l.[name]
+FROM master.dbo.syslogins AS l

@@ -1,0 +1,2 @@
+SELECT so.[id], so.[name]
+FROM msdb.dbo.sysoperators AS so

@@ -1,0 +1,3 @@
+SELECT [name], [isntuser], [sid], [language], [dbname], [isntgroup], [denylogin], [hasaccess], [bulkadmin], [securityadmin], [dbcreator], [diskadmin], [processadmin], [serveradmin], [setupadmin], [sysadmin]
+FROM master.dbo.syslogins
+{0}
