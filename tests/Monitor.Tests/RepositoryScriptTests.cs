@@ -71,7 +71,12 @@ namespace Monitor.Tests
 			foreach (var table in new[] { "MonitorMeasuredValuesArchive", "MonitorWaitCategories", "MonitorCustomReportsDatasources" })
 				Assert.Contains("SelsaRen." + table, created.Tables.Keys);
 			foreach (var obj in new[] { "fnMeasuredValues", "fnMeasuredValuesMultiParam", "fnSplitValuesPeriods", "fnCalculateInterval",
-				"fnGetSingleAlertsForGroupedAlert", "fnGetAllQueryWaitsForHandle", "vMonitorAlertsGroups", "sprocResolveMultipleAlerts", "sprocArchiveMeasuredValues" })
+				"fnGetSingleAlertsForGroupedAlert", "fnGetAllQueryWaitsForHandle", "vMonitorAlertsGroups", "sprocResolveMultipleAlerts", "sprocArchiveMeasuredValues",
+				"fnGetGroupedAlerts", "fnGetAlertSummaryAll", "fnGetAlertSummaryServer", "fnGetAlertsSummaryByTypeAll", "fnGetAlertsSummaryByTypeServer",
+				"fnGetAvailabilityAlertsSummaryAll", "fnGetSystemAvailabilityForFailoverServer", "fnGetWaitstatsCumulative", "fnGetTop10WaitStatsForAllServerInGroup",
+				"fnGetTop10QueriesForAllServerInGroup", "fnGetQueryWaitsSingle", "fnGetQueryWaitsCumulative", "fnGetQueryHistoryCumulative", "fnBlockingChains",
+				"fnBlockingChainsByQuery", "fnMatchQueryWaitsByPlanHandles", "fnCalculateBaselinesForLessThan1DayRange", "fnCalculateBaselinesForMoreThan1DayRange",
+				"fnCalculateBaselinesForMoreThan7DaysRange" })
 				Assert.Contains("SelsaRen." + obj, created.Objects);
 		}
 	}
