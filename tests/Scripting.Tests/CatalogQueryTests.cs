@@ -194,5 +194,106 @@ namespace Scripting.Tests
 			Assert.Empty(failures);
 			Assert.Equal(s_notWritten.OrderBy(x => x), missing.Distinct().OrderBy(x => x));
 		}
+			class CatalogReferences : TSqlFragmentVisitor
+		{
+			public readonly Dictionary<string, string> Aliases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+			public readonly List<Tuple<string, string>> Columns = new List<Tuple<string, string>>();
+
+			public override void Visit(NamedTableReference node)
+			{
+				if (node.Alias != null && node.SchemaObject.SchemaIdentifier != null)
+					Aliases[node.Alias.Value] = node.SchemaObject.SchemaIdentifier.Value + "." + node.SchemaObject.BaseIdentifier.Value;
+			}
+
+			public override void Visit(ColumnReferenceExpression node)
+			{
+				if (node.MultiPartIdentifier != null && node.MultiPartIdentifier.Count == 2)
+					Columns.Add(Tuple.Create(node.MultiPartIdentifier[0].Value, node.MultiPartIdentifier[1].Value));
+			}
+		}
+
+		static IEnumerable<Type> LoadableTypes(Assembly assembly)
+		{
+			try
+			{
+				return assembly.GetTypes();
+			}
+			catch (ReflectionTypeLoadException e)
+			{
+				// Mono lacks a few System.Data types some classes of the assembly name
+				return e.Types.Where(t => t != null);
+			}
+		}
+
+		// 052's SelsaRen.Common.SqlServerNNNN traits: the catalog views of each version and their columns
+		static Dictionary<string, Dictionary<string, HashSet<string>>> CatalogOfVersions()
+		{
+			var catalog = new Dictionary<string, Dictionary<string, HashSet<string>>>();
+			foreach (Type traits in LoadableTypes(typeof(SelsaRen.Common.SqlServer2017.SysCredentialsTraits).Assembly)
+				.Where(t => t.Namespace != null && t.Namespace.StartsWith("SelsaRen.Common.SqlServer20")))
+			{
+				FieldInfo schema = traits.GetField("SCHEMA"), name = traits.GetField("NAME");
+				if (schema == null || name == null || name.FieldType != typeof(string))
+					continue;
+				string version = traits.Namespace.Substring("SelsaRen.Common.SqlServer".Length);
+				Dictionary<string, HashSet<string>> views;
+				if (!catalog.TryGetValue(version, out views))
+					catalog[version] = views = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+				var columns = new HashSet<string>(traits.GetFields().Where(f => f.Name.EndsWith("_COLUMN_ID") && f.IsLiteral)
+					.Select(f => f.Name.Substring(0, f.Name.Length - "_COLUMN_ID".Length)), StringComparer.OrdinalIgnoreCase);
+				if (columns.Count > 0)
+					views[schema.GetValue(null) + "." + name.GetValue(null)] = columns;
+			}
+			return catalog;
+		}
+
+		[Fact]
+		public void CatalogQueries_ReadColumnsTheCatalogOfTheirVersionHolds()
+		{
+			var catalog = CatalogOfVersions();
+			string[] versions = { "2000", "2005", "2008", "2012", "2014", "2016", "2017" };
+			var failures = new List<string>();
+			int checkedColumns = 0;
+			foreach (Type type in typeof(SelsaRen.Common.Scripting.Scripting).Assembly.GetTypes().Where(t => t.Namespace == "SelsaRen.Common.Scripting.Metadata" || t.Namespace == "SelsaRen.Common.Scripting"))
+			{
+				MethodInfo method = type.GetMethods(Static).FirstOrDefault(m => m.Name == "GetQuery" && m.DeclaringType == type && m.GetParameters().All(p => p.IsOptional));
+				if (method == null)
+					continue;
+				// the version the class is for: 7.0 reads the 2000 system tables, Azure the 2012 catalog, Azure V12 the 2016 one
+				string version = type.Name.EndsWith("AzureV12") ? "2016" : type.Name.EndsWith("Azure") ? "2012" : type.Name.EndsWith("70") ? "2000"
+					: versions.FirstOrDefault(v => type.Name.EndsWith(v));
+				if (version == null)
+					continue;
+				string sql = (string)method.Invoke(null, method.GetParameters().Select(p => p.DefaultValue).ToArray());
+				IList<ParseError> errors;
+				var references = new CatalogReferences();
+				Parse(sql, out errors).Accept(references);
+				foreach (var column in references.Columns)
+				{
+					string view;
+					if (!references.Aliases.TryGetValue(column.Item1, out view))
+						continue;
+					// the 2000 system tables are served by later versions as sys compatibility views
+					string compat = view.StartsWith("dbo.", StringComparison.OrdinalIgnoreCase) ? "sys." + view.Substring(4) : view;
+					HashSet<string> columns = versions.SkipWhile(v => v != version)
+						.Select(v => catalog[v].ContainsKey(view) ? catalog[v][view] : catalog[v].ContainsKey(compat) ? catalog[v][compat] : null)
+						.FirstOrDefault(c => c != null);
+					if (columns == null)
+						continue;
+					// the 2000 traits list a system table's stored columns; its computed ones (prec, fkey1...) are listed by the compatibility views
+					if (version == "2000" && view != compat)
+					{
+						HashSet<string> compatColumns = versions.Skip(1).Select(v => catalog[v].ContainsKey(compat) ? catalog[v][compat] : null).FirstOrDefault(c => c != null);
+						if (compatColumns != null)
+							columns = new HashSet<string>(columns.Concat(compatColumns), StringComparer.OrdinalIgnoreCase);
+					}
+					checkedColumns++;
+					if (!columns.Contains(column.Item2))
+						failures.Add(type.Name + ": " + view + " has no column " + column.Item2 + " in " + version);
+				}
+			}
+			Assert.Empty(failures.Distinct());
+			Assert.True(checkedColumns > 1000, checkedColumns + " columns checked");
+		}
 	}
 }

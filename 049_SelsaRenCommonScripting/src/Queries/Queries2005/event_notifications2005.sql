@@ -6,7 +6,7 @@ SELECT t1.[object_id] AS [notification_id],
 	t1.[broker_instance],
 	t1.[principal_id],
 	t1.[create_date],
-	CAST(ISNULL(t1.[is_fan_in], 0) AS int) AS [is_fan_in],
+	0 AS [is_fan_in],
 	CASE WHEN t1.[parent_class] = 1 THEN OBJECT_SCHEMA_NAME(t1.[parent_id]) END AS [parent_schema_name],
 	CASE WHEN t1.[parent_class] = 1 THEN OBJECT_NAME(t1.[parent_id]) END AS [parent_name],
 	USER_NAME(t1.[principal_id]) AS [principal_name]
