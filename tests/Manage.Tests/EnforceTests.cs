@@ -117,13 +117,16 @@ namespace Manage.Tests
 				c.ExportResultsetToHTML(rs.ID, rs.GetAllResults(), file);
 				string html = File.ReadAllText(file);
 
-				Assert.DoesNotMatch(new Regex(@"\[\[[A-Z/\[]"), html);
+				Assert.DoesNotMatch(new Regex(@"\[\[[A-Z/\[]|\{\d+\}"), html);
 				Assert.Contains("<td>enforce-srv</td>", html);
 				Assert.Contains("<h2>Sales</h2>", html);
 				Assert.Contains("boxShow('Sales');", html);
 				Assert.Contains("<th>High</th>", html);
 				Assert.Contains("<td>Naming</td>", html);
 				Assert.Contains("<tr><td>High</td><td>1</td><td>10</td></tr>", html);
+				Assert.Contains("<td>Naming</td><td>High</td><td>Server rule</td><td>Server</td><td>enforce-srv</td><td>10</td></tr>", html);
+				Assert.Contains("<a href=\"#dbSales\">Sales</a></td><td>1</td><td>10</td></tr>", html);
+				Assert.Contains("<tr><th>Total</th><td class=\"cell\">1/10</td>", html);
 			}
 			finally
 			{
