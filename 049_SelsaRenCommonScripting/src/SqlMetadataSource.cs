@@ -280,7 +280,7 @@ namespace SelsaRen.Common.Scripting
         public DbDataReader Queues => GetRowset("Queues");
         public DbDataReader Routes => GetRowset("Routes");
         public DbDataReader DataSpaces => GetRowset("DataSpaces");
-        public DbDataReader PartitionsSchemas => GetRowset("PartitionSchemes");
+        public DbDataReader PartitionsSchemas => GetRowset("PartitionSchemas");
         public DbDataReader NumberedProcedures => GetRowset("NumberedProcedures");
         public DbDataReader XmlIndexes => GetRowset("XmlIndex", "LightXmlIndexes");
         public DbDataReader FullTextIndexes => GetRowset("FulltextIndexes");
