@@ -24,5 +24,14 @@ namespace SelsaRen.Common.Scripting
             AsXml = document;
             return true;
         }
+
+        /// <summary>
+        /// Reads the model from a snapshot file written by CreateSnapshot2.
+        /// </summary>
+        public bool LoadSnapshot3(string fileName)
+        {
+            using (FileStream stream = File.OpenRead(fileName))
+                return LoadSnapshot(stream);
+        }
     }
 }
