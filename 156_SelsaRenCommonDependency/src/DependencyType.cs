@@ -299,6 +299,21 @@ namespace SelsaRen.Common.Dependency {
 		/// This is the highest flag, bit 40. A new flag must use a free bit and needs a branch in
 		/// DependencyType2ItemClass if it should map to an item class.
 		/// </summary>
-		externalFileFormat = 0x10000000000
+		externalFileFormat = 0x10000000000,
+		// The dependency kinds of the newer dependency engine that the dependency explorer (181) names; values above the flags of this version.
+		ColumnCheckConstraint = 0x20000000000,
+		ColumnDefaultValue = 0x40000000000,
+		DataTuning = 0x60000000000,
+		Foreign = 0x80000000000,
+		ForeignKey = 0xA0000000000,
+		ForeignKeyCardinality = 0xC0000000000,
+		Master = 0xE0000000000,
+		Ownership = 0x100000000000,
+		ReferenceByNewer = 0x120000000000,
+		ReferenceByOlder = 0x140000000000,
+		Schema = 0x160000000000,
+		SchemaBinding = 0x180000000000,
+		TableType = 0x1A0000000000,
+		Udf = 0x1C0000000000,
 	}
 }
