@@ -24,7 +24,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
         private string m_SchemaTitle;
         private SizeF m_sizeOfSchemaTitle;
         private SizeF m_sizeOfTitle;
-        protected SelsaRen.Common.DependencyExplorer.NodeStyle m_style;
+        protected NodeStyle m_style;
         private string m_title;
 
         public DrawHalfCircle()
@@ -37,12 +37,12 @@ namespace DependencyExplorer.View.Styles.NodeStyle
         public virtual void Paint([NotNull] INode node, [NotNull] Graphics graphics, [NotNull] IRenderContext renderContext)
         {
             var isIncludedSchema = AppSettings.Instance.OptionsSettings.HeaderIncludeSchema;
-            m_style = (SelsaRen.Common.DependencyExplorer.NodeStyle) node.Style;
+            m_style = (NodeStyle) node.Style;
             // Title, schema and sizes are read once, on the first paint; later changes to the
             // object's names are not picked up.
             if (m_title == null)
             {
-                m_style = (SelsaRen.Common.DependencyExplorer.NodeStyle) node.Style;
+                m_style = (NodeStyle) node.Style;
                 m_SchemaTitle = UtilNames.GetSchemaTitle(m_style.Object);
                 m_title = UtilNames.GetTitle(m_style.Object);
                 CalculateTextSize(isIncludedSchema, graphics);
@@ -139,7 +139,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
     /// </summary>
     internal static class DrawHeaderCenterString
     {
-        public static void DrawHeaderString(Graphics gfx, SelsaRen.Common.DependencyExplorer.NodeStyle style, string text, Font font, RectangleF box)
+        public static void DrawHeaderString(Graphics gfx, NodeStyle style, string text, Font font, RectangleF box)
         {
             // An empty box (zero width and height) draws nothing.
             if (box.IsEmpty)

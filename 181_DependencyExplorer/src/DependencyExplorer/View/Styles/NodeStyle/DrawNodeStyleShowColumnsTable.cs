@@ -43,7 +43,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
             base.Paint(node, graphics, renderContext);
 
             var layout = node.Layout;
-            m_style = (SelsaRen.Common.DependencyExplorer.NodeStyle) node.Style;
+            m_style = (NodeStyle) node.Style;
             // Both lists are null when the object is not a TableViewModel.
             IList<ColumnModel> columns = (m_style.Object as TableViewModel)?.Columns;
             IList<ConstraintsModel> constraints = (m_style.Object as TableViewModel)?.Constraints;

@@ -30,7 +30,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
         private string m_SchemaTitle;
         private SizeF m_sizeOfSchemaTitle;
         private SizeF m_sizeOfTitle;
-        protected SelsaRen.Common.DependencyExplorer.NodeStyle m_style;
+        protected NodeStyle m_style;
         private string m_title;
 
         public DrawNodeStyleWithIcons()
@@ -50,7 +50,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
             // m_style is set only on the first paint, so later paints keep the style read then.
             if (m_title == null)
             {
-                m_style = (SelsaRen.Common.DependencyExplorer.NodeStyle) node.Style;
+                m_style = (NodeStyle) node.Style;
                 m_SchemaTitle = UtilNames.GetSchemaTitle(m_style.Object);
                 m_title = UtilNames.GetTitle(m_style.Object);
                 CalculateTextSize(isIncludedSchema, graphics);

@@ -22,7 +22,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
         private string m_SchemaTitle;
         private SizeF m_sizeOfSchemaTitle;
         private SizeF m_sizeOfTitle;
-        protected SelsaRen.Common.DependencyExplorer.NodeStyle m_style;
+        protected NodeStyle m_style;
         private string m_title;
 
         public DrawOctagon()
@@ -37,10 +37,10 @@ namespace DependencyExplorer.View.Styles.NodeStyle
             var isIncludedSchema = AppSettings.Instance.OptionsSettings.HeaderIncludeSchema;
             // The style is read again on every paint, so dimming and selection stay current while
             // the names remain cached.
-            m_style = (SelsaRen.Common.DependencyExplorer.NodeStyle) node.Style;
+            m_style = (NodeStyle) node.Style;
             if (m_title == null)
             {
-                m_style = (SelsaRen.Common.DependencyExplorer.NodeStyle) node.Style;
+                m_style = (NodeStyle) node.Style;
                 m_SchemaTitle = UtilNames.GetSchemaTitle(m_style.Object);
                 m_title = UtilNames.GetTitle(m_style.Object);
                 CalculateTextSize(isIncludedSchema, graphics);

@@ -23,7 +23,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
         private string m_SchemaTitle;
         private SizeF m_sizeOfSchemaTitle;
         private SizeF m_sizeOfTitle;
-        protected SelsaRen.Common.DependencyExplorer.NodeStyle m_style;
+        protected NodeStyle m_style;
         private string m_title;
 
         public DrawRhombus()
@@ -37,7 +37,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
         {
             var isIncludedSchema = AppSettings.Instance.OptionsSettings.HeaderIncludeSchema;
             // The style is refreshed on every paint; the names are cached after the first.
-            m_style = (SelsaRen.Common.DependencyExplorer.NodeStyle) node.Style;
+            m_style = (NodeStyle) node.Style;
             if (m_title == null)
             {
                 m_title = UtilNames.GetTitle(m_style.Object);

@@ -34,7 +34,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
         /// <param name="nodeData">The data</param>
         public static PointF DrawColumns([NotNull] INode node, [NotNull] Graphics graphics, NodeStyle nodeStyle,
             IList<ColumnModel> columns, Point imagePosition, float maxLenghtOfColumns, float startX,
-            StringFormat format, NodeStaticData nodeData)
+            StringFormat format, NodeStaticData nodeData = null)
         {
 
             // Settings are read once per call, so every row in this call uses the same style,

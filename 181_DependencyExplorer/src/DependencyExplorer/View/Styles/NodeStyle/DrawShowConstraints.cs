@@ -27,7 +27,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
         /// <param name="constraintsFormat">The constraints format.</param>
         /// <param name="maxLenghtOfConstraints">The maximum lenght of constraints.</param>
         public static void DrawConstraints([NotNull] INode node, [NotNull] Graphics graphics, NodeStyle nodeStyle,
-            IList<ConstraintsModel> constraints, PointF startPosition, IList<float> maxLenghtOfConstraints, StringFormat constraintsFormat, NodeStaticData data)
+            IList<ConstraintsModel> constraints, PointF startPosition, IList<float> maxLenghtOfConstraints, StringFormat constraintsFormat, NodeStaticData data = null)
         {
             // In the dark theme the icon keys get the "_inv" suffix, so both constraint icons need
             // that variant in the dictionary.

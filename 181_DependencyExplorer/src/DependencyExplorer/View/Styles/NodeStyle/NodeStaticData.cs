@@ -111,7 +111,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
 
             // This entry and Folder_inv take their icon from folderOpened, which does not follow
             // the ICO_..._16x16 naming of the others.
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.folderOpened.SvgData());
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.FolderOpen.SvgData());
             SvgDictionaryImages.Add("Folder", svg);
 
             svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ForeignKey_16x16.SvgData());
@@ -205,154 +205,154 @@ namespace DependencyExplorer.View.Styles.NodeStyle
             SvgDictionaryImages.Add("XmlSchemaCollection", svg);
             
             //2. invert colors SVG 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Activate_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Activate_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Activate_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Aggregate_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Aggregate_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Aggregate_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ApplicationRole_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ApplicationRole_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("ApplicationRole_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Assembly_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Assembly_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Assembly_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_AsymmetricKey_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_AsymmetricKey_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("AsymmetricKey_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Certificate_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Certificate_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Certificate_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Contract_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Contract_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("ClassMember_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_CheckConstraint_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_CheckConstraint_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("CheckConstraint_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ColumnItem_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ColumnItem_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Column_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Contract_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Contract_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Contract_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_BuildFile_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_BuildFile_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("CreateFTIndexStmt_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Credential_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Credential_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Credential_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_CustomType_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_CustomType_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("CustomType_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_DDLTrigger_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_DDLTrigger_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("DDLTrigger_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Default_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Default_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Default_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Executable_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Executable_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Executable_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_DefaultConstraint_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_DefaultConstraint_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("DefaultConstraint_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_EventNotification_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_EventNotification_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("EventNotification_inv", svg);
 
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ExternalDataSource_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ExternalDataSource_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("ExternalDataSource_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ExternalFileFormat_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ExternalFileFormat_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("ExternalFileFormat_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.folderOpened.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.FolderOpen.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Folder_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ForeignKey_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_ForeignKey_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("ForeignKey_inv", svg);
 
             // This must stay ICO_Database_16x16 to match the regular FulltextCatalog entry.
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Database_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Database_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("FulltextCatalog_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_FulltextStopList_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_FulltextStopList_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("FulltextStopList_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Index_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Index_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Index_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_SharedMessageType_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_SharedMessageType_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("MessageTypeObject_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_PartitionFunction_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_PartitionFunction_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("PartitionFunction_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_PartitionScheme_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_PartitionScheme_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("PartitionScheme_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_PrimaryKey_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_PrimaryKey_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("PrimaryKey_inv", svg);
 
             // This must stay ICO_Fault_23 to match the regular Queue entry.
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Fault_23.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Fault_23.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Queue_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_RemServiceBinding_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_RemServiceBinding_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("RemServiceBinding_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Role_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Role_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Role_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Route_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Route_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Route_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Rule_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Rule_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Rule_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Schema_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Schema_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Schema_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_SearchPropertyList_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_SearchPropertyList_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("SearchPropertyList_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Sequence_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Sequence_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Sequence_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Service_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Service_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Service_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Statistics_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Statistics_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Statistics_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_StoredProcedure_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_StoredProcedure_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("StoredProc_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_SymmetricKey_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_SymmetricKey_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("SymmetricKey_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Synonym_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Synonym_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Synonym_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Table_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_Table_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Table_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_TriggerItem_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_TriggerItem_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("Trigger_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_User_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_User_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("User_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_UserDefinedFunction_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_UserDefinedFunction_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("UserFunc_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_CustomType_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_CustomType_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("UserType_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_View_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_View_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("View_inv", svg);
 
-            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_XmlSchemaCollection_16x16.SvgDataColorized(BackColorType.Dark));
+            svg = SvgDocument.FromSvg<SvgDocument>(Icons.ICO_XmlSchemaCollection_16x16.SvgDataColorized(BackColorType.Inverted));
             SvgDictionaryImages.Add("XmlSchemaCollection_inv", svg);
         }
 

@@ -18,11 +18,11 @@ namespace SelsaRen.Common.DependencyExplorer.DataSources
             Metadatas = new List<IScripting>();
             ServerParser = new ServerParser();
             
-            Scripting = new Scripting();
+            Scripting = new Scripting.Scripting();
             //do not report drop reference on tables.
             Scripting.FormatProvider.Options.DontDropReferencesForTables = true;
-            Scripting.FormatProvider.Options.ScriptType = ObjectScriptType.DropAndCreate;
-            Scripting.FormatProvider.Options.ScriptCompatibility = ScriptCompatibilityLevel.SQL2005;
+            Scripting.FormatProvider.Options.ScriptType = ObjectScriptType.Sync;
+            Scripting.FormatProvider.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2005;
             Scripting.FormatProvider.Options.IgnorePrimaryKeys = false;
             //All DEP settings 
 
@@ -51,7 +51,7 @@ namespace SelsaRen.Common.DependencyExplorer.DataSources
         }
 
         protected List<IScripting> Metadatas { get; set; }
-        public Scripting Scripting { get; set; }
+        public Scripting.Scripting Scripting { get; set; }
         public ServerParser ServerParser { get; set; }
 
         public abstract IList<ParsedObject> LoadMetadata();

@@ -10,7 +10,7 @@ using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.MsSQL.Db.MsSqlDataSets;
 using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Common.Scripting;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 
 namespace SelsaRen.Common.DependencyExplorer.DataSources
 {
@@ -56,7 +56,7 @@ namespace SelsaRen.Common.DependencyExplorer.DataSources
                 externalDatabase.CopyFrom(project.CurrentSession);
                 externalDatabase.DatabaseName = database;
                 var sqlConnection = new SqlConnection(externalDatabase.ConnectionString);
-                var scripting = new Scripting();
+                var scripting = new Scripting.Scripting();
                 scripting.Init(sqlConnection);
                 scripting.Reload();
                 // Cancelling raises an exception between databases, so metadata is never half

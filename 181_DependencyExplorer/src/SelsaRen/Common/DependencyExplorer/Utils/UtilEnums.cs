@@ -4,22 +4,22 @@ namespace SelsaRen.Common.DependencyExplorer.Utils
 {
     public static class UtilEnums
     {
-        public static Types.LayoutType ParseLayout(string layoutName)
+        public static Model.Types.LayoutType ParseLayout(string layoutName)
         {
-            return (Types.LayoutType) System.Enum.Parse(typeof(Types.LayoutType), layoutName);
+            return (Model.Types.LayoutType) System.Enum.Parse(typeof(Model.Types.LayoutType), layoutName);
         }
 
-        public static Types.ShowType ParseShow(string layoutName)
+        public static Model.Types.ShowType ParseShow(string layoutName)
         {
-            if (layoutName.Equals(ShowToString(Types.ShowType.ForeignKey, true)))
-                return Types.ShowType.ForeignKey;
+            if (layoutName.Equals(ShowToString(Model.Types.ShowType.ForeignKey, true)))
+                return Model.Types.ShowType.ForeignKey;
 
-            return (Types.ShowType) System.Enum.Parse(typeof(Types.ShowType), layoutName);
+            return (Model.Types.ShowType) System.Enum.Parse(typeof(Model.Types.ShowType), layoutName);
         }
 
-        public static string ShowToString(Types.ShowType show, bool alwaysTrue)
+        public static string ShowToString(Model.Types.ShowType show, bool alwaysTrue)
         {
-            if (show == Types.ShowType.ForeignKey)
+            if (show == Model.Types.ShowType.ForeignKey)
                 return "Foreign key";
 
             return show.ToString();
