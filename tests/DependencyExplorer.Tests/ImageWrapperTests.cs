@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using DependencyExplorer.Model.Database_Model;
+using SelsaRen.Common.Dependency;
+using SelsaRen.Common.DependencyExplorer.Model;
+using SelsaRen.Common.DependencyExplorer.Integration;
+using SelsaRen.Common.DependencyExplorer.Model.Types;
+using Xunit;
+
+namespace DependencyExplorer.Tests
+{
+    /// <summary>
+    /// The documenter's image wrapper starts the dependency explorer's console program, has it load
+    /// a database's objects and draw one object's dependency graph to an image file.
+    /// </summary>
+    public class ImageWrapperTests
+    {
+        static ObjectModel Table(string name, params string[] references)
+        {
+            var table = new TableViewModel { ServerName = "(local)", DatabaseName = "Sales", SchemaName = "dbo", ObjectName = name, ObjectClass = ItemClass.Table };
+            table.ObjectType = "Table";
+            table.Dependencies = references.Select(r => new DependencyModel
+            {
+                ServerName = "(local)", DatabaseName = "Sales", SchemaName = "dbo", ObjectName = r, DependencyType = DependencyType.Foreign
+            }).ToList();
+            return table;
+        }
+
+        /// <summary>
+        /// Three tables, Orders referring to Customers and Products, saved as the explorer saves its
+        /// object models (T-SQL parsing of a live database or snapshot needs the grammar tables of 145,
+        /// which are missing).
+        /// </summary>
+        static string SavedObjects(string folder)
+        {
+            DeContext.Instance.Objects = new List<ObjectModel> { Table("Customers"), Table("Products"), Table("Orders", "Customers", "Products") };
+            string file = Path.Combine(folder, "Sales.axde");
+            DeContext.Instance.SaveProject(file);
+            return file;
+        }
+
+        [Fact]
+        public void WrapperExportsAnObjectsDependencyGraphAsAnImage()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "de_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            // The wrapper and its console share the temp folder under the user's local application data.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            try
+            {
+                string snapshot = SavedObjects(folder);
+                string image = Path.Combine(folder, "Orders.jpeg");
+                var run = Task.Run(() =>
+                {
+                    DependencyExplorerWrapper.Initialize("(local)", "Sales", string.Empty, 100, 3, LayoutType.Hierarchical,
+                        DependencyDisplayType.All, false, snapshot);
+                    return DependencyExplorerWrapper.CreateImage("(local)", "Sales", "dbo", "Orders", image);
+                });
+                Assert.True(run.Wait(TimeSpan.FromMinutes(3)), "the console did not answer");
+                Assert.True(run.Result);
+                Assert.True(File.Exists(image));
+                Assert.True(new FileInfo(image).Length > 0);
+                using (var picture = Image.FromFile(image))
+                    Assert.True(picture.Width > 200 && picture.Height > 50, picture.Width + " x " + picture.Height);
+            }
+            finally
+            {
+                DependencyExplorerWrapper.StopDependencyConsole();
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
