@@ -66,6 +66,11 @@ namespace DependencyExplorer.Tests
                 Assert.True(new FileInfo(image).Length > 0);
                 using (var picture = Image.FromFile(image))
                     Assert.True(picture.Width > 200 && picture.Height > 50, picture.Width + " x " + picture.Height);
+
+                // An object the database does not hold gives no image, and the wrapper says so.
+                string missing = Path.Combine(folder, "Missing.jpeg");
+                Assert.False(DependencyExplorerWrapper.CreateImage("(local)", "Sales", "dbo", "Missing", missing));
+                Assert.False(File.Exists(missing));
             }
             finally
             {
