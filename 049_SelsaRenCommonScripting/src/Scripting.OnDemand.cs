@@ -13,6 +13,11 @@ namespace SelsaRen.Common.Scripting
         public bool IsSQL2008 => m_loader != null && m_loader.IsSql2008;
 
         /// <summary>
+        /// True when the connected server is SQL Server 2000
+        /// </summary>
+        public bool IsSQL2K => m_loader != null && m_loader.IsSql2K;
+
+        /// <summary>
         /// Reads the objects list without the objects' scripts; the light loading option is put
         /// back afterwards.
         /// </summary>

@@ -1461,6 +1461,73 @@ MessageBoxButtons.OK);
             return matchedParameter;
         }
 
+        /// <summary>
+        /// Returns the columns of the table that matches passed node.
+        /// </summary>
+        /// <param name="refactor">Refactor for which the table will be loaded.</param>
+        /// <param name="node">SqlNode which is used for matching the table by schema and name.</param>
+        /// <returns>The table's columns, or null when no table matched.</returns>
+        internal List<SqlColumn> ExtractSqlColumnsByName(RefactoringType refactor, SqlNode node)
+        {
+            SqlTable table = this.ExtractSqlObjectByName(refactor, node) as SqlTable;
+            if (table == null)
+            {
+                return null;
+            }
+
+            List<SqlColumn> columns = new List<SqlColumn>();
+            foreach (SqlColumn col in table.Columns)
+            {
+                columns.Add(col);
+            }
+            return columns;
+        }
+
+        /// <summary>
+        /// Returns a SqlColumn that matches passed node.
+        /// </summary>
+        /// <param name="refactor">Refactor for which column will be loaded.</param>
+        /// <param name="node">SqlNode which is used for matching the column e.g. by table.schema.name.column.</param>
+        /// <param name="checkExist">If object will be searched if exists or not.</param>
+        /// <returns>Matched sql column.</returns>
+        internal SqlColumn ExtractSqlColumnByName(RefactoringType refactor, SqlNode node, bool checkExist = false)
+        {
+            SqlColumn matchedColumn = null;
+            this.SqlNode = node;
+            try
+            {
+                this.InitRefactor(refactor);
+
+                foreach (SqlObject obj in (SqlObjectsCollection)this.m_scripting.Objects)
+                {
+                    SqlTable table = obj as SqlTable;
+                    if (table != null &&
+                        StringUtility.Compare(obj.Name, node.ParentName, true) == 0 &&
+                        StringUtility.Compare(obj.Owner, node.ParentSchemaName, true) == 0)
+                    {
+                        foreach (SqlColumn col in table.Columns)
+                        {
+                            if (StringUtility.Compare(col.Name, node.ObjectName, true) == 0)
+                            {
+                                matchedColumn = col;
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                Cursor.Current = Cursors.Default;
+                GC.Collect();
+            }
+            if (matchedColumn == null && checkExist)
+            {
+                throw new Exception("Object not found");
+            }
+            return matchedColumn;
+        }
+
         internal void ForceInitRefactor()
         {
             this.RefactorMessages = null;
@@ -1593,6 +1660,23 @@ MessageBoxButtons.OK);
             return counter;
         }
 
+        /// <summary>
+        /// The object classes each refactoring loads into the scripter.
+        /// </summary>
+        private void InitialLoadOptions()
+        {
+            SqlObjClass[] objects = new SqlObjClass[]
+            {
+                SqlObjClass.Table, SqlObjClass.View, SqlObjClass.Procedure, SqlObjClass.Function, SqlObjClass.Trigger,
+                SqlObjClass.Synonym, SqlObjClass.DataType, SqlObjClass.Schema, SqlObjClass.User
+            };
+            this.m_refactorLoadOptions = new Dictionary<RefactoringType, IEnumerable<SqlObjClass>>();
+            foreach (RefactoringType refactor in Enum.GetValues(typeof(RefactoringType)))
+            {
+                this.m_refactorLoadOptions[refactor] = objects;
+            }
+        }
+
         internal IEnumerable<SqlObjClass> GetCurrentLoadOptions(RefactoringType currentRefactor)
         {
             IEnumerable<SqlObjClass> options;
@@ -1702,10 +1786,10 @@ MessageBoxButtons.OK);
                 // Only Schemas and Users are loaded, which keeps the scripter light when just a
                 // schema list is needed.
                 List<SqlObjClass> options = new List<SqlObjClass>(2);
-                options.Add(SqlObjClass.Schemas);
+                options.Add(SqlObjClass.Schema);
                 // m_refactorUsed is recorded before loading, because this overload bypasses
                 // InitRefactor(RefactoringType), which would otherwise set it.
-                options.Add(SqlObjClass.Users);
+                options.Add(SqlObjClass.User);
                 this.InitRefactor(options, true, false);
             }
 
@@ -2304,6 +2388,54 @@ MessageBoxButtons.OK);
                 this.m_engine.GetScripterHandler = sl.GetScripting;
             }
 
+        }
+
+        private void InitScripter(IEnumerable<SqlObjClass> reloadOptions, bool loadSystemObjects)
+        {
+            try
+            {
+                RefactorLogger.Instance.Info("(AddinWrapper.cs) InitScripter() BEGIN");
+                var sqlConnection = this.SqlNode.Session.SqlConnection;
+                // Free comes before Init, so an existing connection is released before the
+                // scripter is bound to the session's connection.
+                m_scripting.Free();
+                m_scripting.Init(new System.Data.SqlClient.SqlConnection(sqlConnection.ConnectionString));
+                // The load list is cleared first, so only the classes configured for this
+                // refactoring are loaded. An empty list loads no object classes.
+                m_scripting.FormatProvider.Options.Load.UncheckAll();
+                foreach (SqlObjClass objClass in reloadOptions)
+                {
+                    // AppRole is skipped for server version 70 and below; every other requested
+                    // class is added.
+                    if (m_scripting.Description.ServerVersion <= 70 && objClass == SqlObjClass.AppRole)
+                    {
+                        continue;
+                    }
+                    m_scripting.FormatProvider.Options.Load.Add(objClass, true);
+                    RefactorLogger.Instance.Info(StringUtility.Format("(AddinWrapper.cs) InitScripter() ObjetType {0} is loaded for refator {1}",
+                        objClass.ToString(),
+                        this.m_refactorUsed));
+                }
+
+                m_scripting.FormatProvider.Options.DontFreeBeforeReload = true;
+                m_scripting.FormatProvider.Options.LoadSystemObjects = loadSystemObjects;
+                m_scripting.UseDecry2005 = true;
+                m_scripting.UseDecry = true;
+
+                RefactorLogger.Instance.Info("Scripter reload BEGIN.");
+                m_scripting.Reload();
+                RefactorLogger.Instance.Info("Scripter reload END.");
+
+                // These names are what NeedReInitScripting compares against on the next call. They
+                // are stored only after Reload succeeds, so a failed reload forces another
+                // attempt.
+                m_currentScripterServer = this.SqlNode.Server;
+                m_currentScripterDatabase = this.SqlNode.Database;
+            }
+            finally
+            {
+                RefactorLogger.Instance.Info("(AddinWrapper.cs) InitScripter() END");
+            }
         }
 
         private bool NeedReInitScripting()

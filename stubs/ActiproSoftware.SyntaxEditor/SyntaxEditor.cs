@@ -101,6 +101,11 @@ namespace ActiproSoftware.SyntaxEditor
 		{
 			get { return m_editor.SelectedText; }
 		}
+
+		public Selection Selection
+		{
+			get { return new Selection(m_editor); }
+		}
 	}
 
 	public class Caret
@@ -125,11 +130,26 @@ namespace ActiproSoftware.SyntaxEditor
 
 	public struct DocumentPosition
 	{
-		public DocumentPosition(int line)
+		public DocumentPosition(int line) : this(line, 0)
+		{
+		}
+
+		public DocumentPosition(int line, int character)
 		{
 			Line = line;
+			Character = character;
 		}
 
 		public int Line { get; private set; }
+
+		public int Character { get; private set; }
+
+		// the line and column of a character offset in the text, counted in the text as the caret does
+		internal static DocumentPosition FromOffset(string text, int offset)
+		{
+			string before = text.Substring(0, offset);
+			int lineStart = before.LastIndexOf('\n') + 1;
+			return new DocumentPosition(new DocumentLineCollection(before).Count - 1, offset - lineStart);
+		}
 	}
 }

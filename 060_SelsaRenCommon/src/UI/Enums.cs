@@ -18,7 +18,8 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The only member that does not name a UI element.
         /// </summary>
-        Inverted = 7
+        Inverted = 7,
+        Light = 8
     }
 
     /// <summary>

@@ -771,5 +771,13 @@ namespace SelsaRen.Common.UI
         Xml_32x32,
         Yes,
         Zip,
+        Bookmark,
+        TableIcon,
+        SynonymDocument,
+        DocumentGear,
+        UserSettings,
+        RelationDocument,
+        DataFileKey,
+        FrameAttributes,
     }
 }

@@ -368,6 +368,28 @@ namespace SelsaRen.Common.Formatting.Helpers
         }
 
         /// <summary>
+        /// Indicates if current <see cref="ScriptingObjects.SqlObject"/>
+        /// is SQL 2000 <see cref="ScriptingObjects.SqlProcedure"/> or not.
+        /// </summary>
+        /// <param name="procedure">The procedure.</param>
+        /// <returns>If procedure is SQL 2000 procedure <c>true</c> otherwise <c>false</c></returns>
+        public static bool Is2000Procedure(ScriptingObjects.SqlObject procedure)
+        {
+            return procedure is ScriptingObjects.SqlProcedure && !(procedure is ScriptingObjects.Sql2005Procedure);
+        }
+
+        /// <summary>
+        /// Indicates if current <see cref="ScriptingObjects.SqlObject"/>
+        /// is SQL 2000 <see cref="ScriptingObjects.SqlFunction"/> or not.
+        /// </summary>
+        /// <param name="function">The function.</param>
+        /// <returns>If function is SQL 2000 function <c>true</c> otherwise <c>false</c></returns>
+        public static bool Is2000Function(ScriptingObjects.SqlObject function)
+        {
+            return function is ScriptingObjects.SqlFunction && !(function is ScriptingObjects.Sql2005Function);
+        }
+
+        /// <summary>
         /// Method for obtaining function type from specified connection string
         /// </summary>
         /// <param name="connectionString">Connection string</param>

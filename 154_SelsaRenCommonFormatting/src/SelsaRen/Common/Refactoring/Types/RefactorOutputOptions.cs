@@ -25,6 +25,14 @@ namespace SelsaRen.Common.Refactoring.Types
     /// <summary>
     /// A combination of IncludeSummaryInScript and ToDoInText.
     /// </summary>
-    All               = 0x03 // Never equal to [None | ...] in code, always use [All & ...]
+    All               = 0x03, // Never equal to [None | ...] in code, always use [All & ...]
+    /// <summary>
+    /// Collect the summaries of the run (read back through the engine's Summaries).
+    /// </summary>
+    Summaries         = 0x04,
+    /// <summary>
+    /// Report no warnings.
+    /// </summary>
+    NoWarnings        = 0x08
   }
 }
