@@ -21,7 +21,7 @@ namespace SelsaRen.Refactor.Cli
 
             // Activation is checked before any argument is parsed, so an expired evaluation ends
             // the run with this error code even for help or malformed switches.
-            ActivationManager activationManager = ActivationManager.Instance((SqlServerName)null);
+            ActivationManager activationManager = ActivationManager.Instance((string)null);
             if(activationManager.State == ActivationState.EXPIRED)
             {
                 s_cliRefactorProcessor.WriteLine("The evaluation period has expired. To extend evaluation or purchase SelsaRen Refactor, please contact sales@vendor.example");

@@ -18,6 +18,14 @@ namespace SelsaRen.Common.Cli
 			r_cliErrorCode = errorCode;
 		}
 
+		public CliException(Enum errorCode) : this(errorCode, errorCode.ToString())
+		{
+		}
+
+		public CliException(Enum errorCode, string message) : this(Convert.ToInt32(errorCode), message)
+		{
+		}
+
 		public int CliErrorCode
 		{
 			get { return r_cliErrorCode; }
