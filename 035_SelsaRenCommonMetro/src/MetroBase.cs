@@ -25,7 +25,15 @@ namespace SelsaRen.Common.Metro
         /// </summary>
         protected virtual void ShowHelpTopic()
         {
-            ProductHelp.ShowHelp();
+            ProductHelp.ShowHelp(string.Empty, GetFullHelpUrl());
+        }
+
+        /// <summary>
+        /// The address of the form's help page; a form with its own page overrides this.
+        /// </summary>
+        protected virtual string GetFullHelpUrl()
+        {
+            return string.Empty;
         }
 
         public static void SetTheme(Control control)

@@ -13,5 +13,16 @@ namespace Janus.Windows.UI.CommandBars
 		public string Key { get; set; }
 
 		public string Name { get; set; }
+
+		public string Text { get; set; }
+
+		public CommandType CommandType { get; set; }
+	}
+
+	public enum CommandType
+	{
+		ButtonCommand,
+		ToggleButtonCommand,
+		Separator
 	}
 }

@@ -5,7 +5,8 @@ namespace Janus.Windows.UI
 	{
 		None,
 		Flat,
-		Sunken
+		Sunken,
+		Solid
 	}
 
 	public enum VisualStyle
@@ -13,7 +14,15 @@ namespace Janus.Windows.UI
 		Standard,
 		Office2003,
 		Office2007,
-		Office2010
+		Office2010,
+		VS2005
+	}
+
+	public enum InheritableBoolean
+	{
+		Default,
+		True,
+		False
 	}
 }
 

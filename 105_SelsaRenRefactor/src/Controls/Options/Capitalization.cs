@@ -7,7 +7,7 @@ using SelsaRen.Common.Formatting.Formatting;
 
 namespace SelsaRen.Refactor.Controls.Options
 {
-    public partial class Capitalization : Controls.RefactorSettingsPanel
+    public partial class Capitalization : RefactorSettingsPanel
     {
         #region Protected overriden methods
         protected override void AssignCommonEvents(Control sender = null)

@@ -80,7 +80,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
         private DevExpress.XtraLayout.EmptySpaceItem emptySpaceItem5;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem9;
         private DevExpress.Utils.ToolTipController toolTip1;
-        private RefactorPreviewWarningsSequencesDependenciesControlDX refPreviewSummaryControl;
+        private RefactorPreviewWarningsSequencesDependenciesControl refPreviewSummaryControl;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem10;
         private DevExpress.XtraEditors.SimpleButton btnRenameNow;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem11;
@@ -1017,7 +1017,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
             lblParentObjectValue = new DevExpress.XtraEditors.LabelControl();
             errorTip1 = new InfoTip();
             btnRenameNow = new DevExpress.XtraEditors.SimpleButton();
-            refPreviewSummaryControl = new RefactorPreviewWarningsSequencesDependenciesControlDX();
+            refPreviewSummaryControl = new RefactorPreviewWarningsSequencesDependenciesControl();
             btnCancel = new DevExpress.XtraEditors.SimpleButton();
             btnOpenScript = new DevExpress.XtraEditors.SimpleButton();
             btnPreview = new DevExpress.XtraEditors.SimpleButton();
