@@ -2,3 +2,4 @@
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("SelsaRen.Complete")]
+[assembly: InternalsVisibleTo("SelsaRen.Refactor")]

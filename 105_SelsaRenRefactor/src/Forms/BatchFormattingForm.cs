@@ -120,7 +120,7 @@ namespace SelsaRen.Refactor.Forms
             catch (System.Exception ex)
             {
                 // log the exception
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Exception(ex);
                 m_filesWithProblems++;
             }
             finally

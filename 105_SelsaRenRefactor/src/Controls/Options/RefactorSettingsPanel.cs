@@ -175,7 +175,7 @@ namespace SelsaRen.Refactor.Controls.Options
                 // The rethrow keeps the original stack trace. Each recursion level has its own
                 // catch, so a failure three containers deep is logged once at every level it
                 // passes through, four times in all.
-                AddinLogger.Instance.Exception(e);
+                RefactorLogger.Instance.Exception(e);
                 throw;
             }
         }
@@ -277,7 +277,7 @@ namespace SelsaRen.Refactor.Controls.Options
             {
                 // The error is logged and then rethrown at each recursion level, as in
                 // AssignCommonEvents.
-                AddinLogger.Instance.Exception(e);
+                RefactorLogger.Instance.Exception(e);
                 throw;
             }
         }
@@ -365,7 +365,7 @@ namespace SelsaRen.Refactor.Controls.Options
             {
                 // The error is logged and then rethrown at each recursion level, so one failure
                 // can produce several log entries.
-                AddinLogger.Instance.Exception(e);
+                RefactorLogger.Instance.Exception(e);
                 throw;
             }
         }
@@ -453,7 +453,7 @@ namespace SelsaRen.Refactor.Controls.Options
             {
                 // The error is logged and then rethrown, so the caller still sees the validation
                 // failure.
-                AddinLogger.Instance.Exception(e);
+                RefactorLogger.Instance.Exception(e);
                 throw;
             }
         }

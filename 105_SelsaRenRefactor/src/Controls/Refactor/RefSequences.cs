@@ -129,8 +129,8 @@ namespace SelsaRen.Refactor.Controls.Refactor
             }
             catch (Exception ex)
             {
-                AddinLogger.Instance.Info(GuiStrings.GUI_ALL_REFACTORS_CONTEXT_COMMAND_ERROR_GENERAL);
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Info(GuiStrings.GUI_ALL_REFACTORS_CONTEXT_COMMAND_ERROR_GENERAL);
+                RefactorLogger.Instance.Exception(ex);
                 // Rethrown after logging, so the error still reaches the caller.
                 throw;
             }

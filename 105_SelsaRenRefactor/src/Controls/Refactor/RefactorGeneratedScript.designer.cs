@@ -72,8 +72,8 @@ namespace SelsaRen.Refactor.Controls.Refactor
             }
             catch (System.Exception ex)
             {
-                AddinLogger.Instance.Info(GuiStrings.GUI_ALL_REFACTORS_CONTEXT_COMMAND_ERROR_GENERAL);
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Info(GuiStrings.GUI_ALL_REFACTORS_CONTEXT_COMMAND_ERROR_GENERAL);
+                RefactorLogger.Instance.Exception(ex);
                 throw;
             }
         }

@@ -198,7 +198,7 @@ namespace SelsaRen.Refactor.Controls.Refactor
 			}
 			catch (Exception ex)
 			{
-				AddinLogger.Instance.Exception(ex);
+				RefactorLogger.Instance.Exception(ex);
 
 				// Rethrown after logging so the failure still propagates.
 				throw;

@@ -255,52 +255,52 @@ namespace SelsaRen.Refactor.Forms.Options
         /// <param name="fo">the options to be loaded</param>
         private void LoadFormattingOptions(FormattingOptions fo)
         {
-            AddinLogger.Instance.Info("Options: Loading General.");
+            RefactorLogger.Instance.Info("Options: Loading General.");
             pgGeneral.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading Capitalization.");
+            RefactorLogger.Instance.Info("Options: Loading Capitalization.");
             pgCapitalization.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading Comments.");
+            RefactorLogger.Instance.Info("Options: Loading Comments.");
             pgComments.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading Statements.");
+            RefactorLogger.Instance.Info("Options: Loading Statements.");
             pgStatements.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading ListTables.");
+            RefactorLogger.Instance.Info("Options: Loading ListTables.");
             pgTables.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading ListColumns.");
+            RefactorLogger.Instance.Info("Options: Loading ListColumns.");
             pgColumns.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading ListValues.");
+            RefactorLogger.Instance.Info("Options: Loading ListValues.");
             pgValues.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading ListWHEREINvalues.");
+            RefactorLogger.Instance.Info("Options: Loading ListWHEREINvalues.");
             pgWhereInValues.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading ListAssignments.");
+            RefactorLogger.Instance.Info("Options: Loading ListAssignments.");
             pgAssignments.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading ListVariables.");
+            RefactorLogger.Instance.Info("Options: Loading ListVariables.");
             pgVariables.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading ListParameters.");
+            RefactorLogger.Instance.Info("Options: Loading ListParameters.");
             pgParameters.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading ExpressionsArithmetic.");
+            RefactorLogger.Instance.Info("Options: Loading ExpressionsArithmetic.");
             pgArithmetic.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading ExpressionsComparison.");
+            RefactorLogger.Instance.Info("Options: Loading ExpressionsComparison.");
             pgComparison.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading ExpressionsLogical.");
+            RefactorLogger.Instance.Info("Options: Loading ExpressionsLogical.");
             pgLogical.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading Joins.");
+            RefactorLogger.Instance.Info("Options: Loading Joins.");
             pgJoins.FetchProfile(fo);
 
-            AddinLogger.Instance.Info("Options: Loading FlowControl.");
+            RefactorLogger.Instance.Info("Options: Loading FlowControl.");
             pgFlowControls.FetchProfile(fo);            
         }
 
@@ -390,7 +390,7 @@ namespace SelsaRen.Refactor.Forms.Options
             }
             catch (System.Exception e)
             {
-                AddinLogger.Instance.Exception(e);
+                RefactorLogger.Instance.Exception(e);
             }
             finally
             {
@@ -754,7 +754,7 @@ namespace SelsaRen.Refactor.Forms.Options
             }
             catch (System.Exception ex)
             {
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Exception(ex);
                 throw;
             }
         }
@@ -792,7 +792,7 @@ namespace SelsaRen.Refactor.Forms.Options
             }
             catch (System.Exception ex)
             {
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Exception(ex);
                 throw;
             }
         }
@@ -880,7 +880,7 @@ namespace SelsaRen.Refactor.Forms.Options
         /// </summary>
         private void FormattingOptionsSecondLoad(object sender, System.EventArgs e)
         {
-            AddinLogger.Instance.Info("FormattingNew_Load begin");
+            RefactorLogger.Instance.Info("FormattingNew_Load begin");
 
             try
             {
@@ -926,12 +926,12 @@ namespace SelsaRen.Refactor.Forms.Options
             }
             catch (System.Exception ex)
             {
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Exception(ex);
                 throw;
             }
             finally
             {
-                AddinLogger.Instance.Info("FormattingNew_Load end");
+                RefactorLogger.Instance.Info("FormattingNew_Load end");
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
         }
@@ -1137,7 +1137,7 @@ namespace SelsaRen.Refactor.Forms.Options
                 catch (System.Exception ex)
                 {
                     AddinMessage.Instance.Warning(GuiStrings.formattingExportGeneralErrorMessage);
-                    AddinLogger.Instance.Exception(ex);
+                    RefactorLogger.Instance.Exception(ex);
                 }
             }
         }
@@ -1217,13 +1217,13 @@ namespace SelsaRen.Refactor.Forms.Options
                         }
                         else
                         {
-                            AddinLogger.Instance.Warning(GuiStrings.formattingImportFileDoesnotExist);
+                            RefactorLogger.Instance.Warning(GuiStrings.formattingImportFileDoesnotExist);
                             AddinMessage.Instance.Warning(GuiStrings.formattingImportFileDoesnotExist);
                         }
                     }
                     catch (System.Exception errr)
                     {
-                        AddinLogger.Instance.Exception(errr);
+                        RefactorLogger.Instance.Exception(errr);
 
                         AddinMessage.Instance.Warning(GuiStrings.formattingImportInvalidSettingsFile);
                     }
@@ -1279,7 +1279,7 @@ namespace SelsaRen.Refactor.Forms.Options
             }
             catch (System.Exception exc)
             {
-                AddinLogger.Instance.Exception(exc);
+                RefactorLogger.Instance.Exception(exc);
             }
         }
 
@@ -1471,11 +1471,11 @@ namespace SelsaRen.Refactor.Forms.Options
             DeAssignCommonEvents();
             SuspendLayout();
 
-            AddinLogger.Instance.Info("Options: Getting all profile settings.");
+            RefactorLogger.Instance.Info("Options: Getting all profile settings.");
             //Save changes if any..
             GetAllSettings(m_formattingOptions);
 
-            AddinLogger.Instance.Info("Options: Updating profile.");
+            RefactorLogger.Instance.Info("Options: Updating profile.");
             //firstly update current profile
             UpdateProfile();
 
@@ -1490,16 +1490,16 @@ namespace SelsaRen.Refactor.Forms.Options
                 string.Equals(ApplicationOptions.Instance.Public.ActiveProfile, m_formattingOptions.Name)
                     ? true
                     : false;
-            AddinLogger.Instance.Info("Options: Loading formatting options.");
+            RefactorLogger.Instance.Info("Options: Loading formatting options.");
             LoadFormattingOptions(m_formattingOptions);
 
-            AddinLogger.Instance.Info("Options: Refreshing preview panel.");
+            RefactorLogger.Instance.Info("Options: Refreshing preview panel.");
             RefreshPreviewPanel();
 
             AssignCommonEvents();
 
             ResumeLayout(true);
-            AddinLogger.Instance.Info("Options: Selecting profile finished.");
+            RefactorLogger.Instance.Info("Options: Selecting profile finished.");
         }
 
         /// <summary>

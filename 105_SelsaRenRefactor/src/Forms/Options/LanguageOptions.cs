@@ -98,7 +98,7 @@ namespace SelsaRen.Refactor.Forms.Options
             foreach (var el in m_workingLanguages)
             {
                 var item = new LanguageComboItem(el);
-                AddinLogger.Instance.Info(item.ToString());
+                RefactorLogger.Instance.Info(item.ToString());
                 m_languagesCombo.Add(item);
 
                 // Selection falls on the entry named in DefaultLanguage, or on index 0 when no
@@ -453,7 +453,7 @@ namespace SelsaRen.Refactor.Forms.Options
             }
             catch (Exception exc)
             {
-                AddinLogger.Instance.Exception(exc);
+                RefactorLogger.Instance.Exception(exc);
                 if (m_selectedLanguage != null)
                     m_selectedLanguage.Name = (cmbLanguageTemplates.SelectedValue as LanguageSettings).Name;
             }

@@ -300,7 +300,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     }
                     else
                     {
-                        AddinLogger.Instance.Exception(ex);
+                        RefactorLogger.Instance.Exception(ex);
                     }
 
                     return false;
@@ -517,8 +517,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 catch (Exception ex)
                 {
                     Cursor.Current = Cursors.Default;
-                    AddinLogger.Instance.Info(GuiStrings.addSurrogateKeyGeneralError);
-                    AddinLogger.Instance.Exception(ex);
+                    RefactorLogger.Instance.Info(GuiStrings.addSurrogateKeyGeneralError);
+                    RefactorLogger.Instance.Exception(ex);
 
                     // When Helper.CallerId is 0, the failure is only logged. Otherwise it is
                     // rethrown to the caller.
@@ -678,8 +678,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception ex)
             {
-                AddinLogger.Instance.Info(GuiStrings.addSurrogateKeyGeneralError);
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Info(GuiStrings.addSurrogateKeyGeneralError);
+                RefactorLogger.Instance.Exception(ex);
 
                 // When Helper.CallerId is 0, the dialog is marked cancelled and stays open.
                 // Otherwise the exception propagates.

@@ -327,8 +327,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception exc)
             {
-                AddinLogger.Instance.Info("EncapsulateAs: btnEncapsulateNow - ");
-                AddinLogger.Instance.Exception(exc);
+                RefactorLogger.Instance.Info("EncapsulateAs: btnEncapsulateNow - ");
+                RefactorLogger.Instance.Exception(exc);
                 // When the caller id is 0, an error cancels the dialog. For any other caller it is
                 // logged and then rethrown to that caller.
                 if (Helper.CallerId == 0)
@@ -535,13 +535,13 @@ namespace SelsaRen.Refactor.Forms.Refactor
                         || exception.Message.Contains("Cannot encapsulate the 'CREATE FUNCTION' statement."))
                     {
                         statusMsg = exception.Message;
-                        AddinLogger.Instance.Info(GuiStrings.encapsulateAsErrorGeneratePreview);
-                        AddinLogger.Instance.Exception(exception);
+                        RefactorLogger.Instance.Info(GuiStrings.encapsulateAsErrorGeneratePreview);
+                        RefactorLogger.Instance.Exception(exception);
                     }
                     else
                     {
-                       AddinLogger.Instance.Info(GuiStrings.encapsulateAsErrorGeneratePreview);
-                       AddinLogger.Instance.Exception(exception);
+                       RefactorLogger.Instance.Info(GuiStrings.encapsulateAsErrorGeneratePreview);
+                       RefactorLogger.Instance.Exception(exception);
                     }
 
                     errProvider.SetError(edtNewName, statusMsg);
@@ -610,7 +610,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                                 param = new Parameter(split[0], "Input", string.Empty);
                             }
                             
-                            AddinLogger.Instance.Info(StringUtility.Format("Added encapsulateAs parameter: {0}", param));
+                            RefactorLogger.Instance.Info(StringUtility.Format("Added encapsulateAs parameter: {0}", param));
                             m_parameters.Add(param);
                         }
                     }
@@ -618,7 +618,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception exc)
             {
-                AddinLogger.Instance.Warning(StringUtility.Format("Encapsulate: Extract parameters threw an error: {0}", exc.Message));
+                RefactorLogger.Instance.Warning(StringUtility.Format("Encapsulate: Extract parameters threw an error: {0}", exc.Message));
             }
 
             // The grid is rebound even after a parse error, showing whatever was collected before

@@ -334,8 +334,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     string[] tokens = {"because the new name is", "or doesn't start from the", "or contains restricted symbol like"};
                     msg = Helper.SplitErrorMessage(msg, tokens);
 
-                    AddinLogger.Instance.Info("Change parameter - issue in GenerateChangeParameterScript");
-                    AddinLogger.Instance.Exception(exc);
+                    RefactorLogger.Instance.Info("Change parameter - issue in GenerateChangeParameterScript");
+                    RefactorLogger.Instance.Exception(exc);
                     AddinMessage.Instance.Warning(msg, MessageBoxButtons.OK);
                     errPro.SetError(lblParameters, msg);
 
@@ -343,8 +343,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 }
                 else
                 {
-                    AddinLogger.Instance.Info("Change parameter - issue in GenerateChangeParameterScript");
-                    AddinLogger.Instance.Exception(exc);
+                    RefactorLogger.Instance.Info("Change parameter - issue in GenerateChangeParameterScript");
+                    RefactorLogger.Instance.Exception(exc);
                     throw ;
                 }
             }
@@ -477,8 +477,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception exc)
             {
-                AddinLogger.Instance.Info("Validate parameter - parameter name is wrong!");
-                AddinLogger.Instance.Exception(exc);
+                RefactorLogger.Instance.Info("Validate parameter - parameter name is wrong!");
+                RefactorLogger.Instance.Exception(exc);
             }
 
             try
@@ -487,8 +487,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception exc)
             {
-                AddinLogger.Instance.Info("Validate parameter - parameter data type is wrong!");
-                AddinLogger.Instance.Exception(exc);
+                RefactorLogger.Instance.Info("Validate parameter - parameter data type is wrong!");
+                RefactorLogger.Instance.Exception(exc);
             }
 
             checkedDefaultValue = null;
@@ -518,8 +518,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception exc)
             {
-                AddinLogger.Instance.Info("Validate parameter - parameter default value is wrong!");
-                AddinLogger.Instance.Exception(exc);
+                RefactorLogger.Instance.Info("Validate parameter - parameter default value is wrong!");
+                RefactorLogger.Instance.Exception(exc);
             }
 
             // A part whose validator threw keeps its empty corrected value, so it is reported as
@@ -578,7 +578,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
             ShowIcon = Helper.CallerId == RefactorCallerId.UI;
 
             bsParameterList.DataSource = m_currentParameters;
-            AddinLogger.Instance.Info(StringUtility.Format("bsParameterList.DataSource.GetType() = {0}", bsParameterList.DataSource.GetType().ToString()));
+            RefactorLogger.Instance.Info(StringUtility.Format("bsParameterList.DataSource.GetType() = {0}", bsParameterList.DataSource.GetType().ToString()));
             gexParameters.DataSource = bsParameterList;
 
             SetButtonState();
@@ -632,8 +632,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception exc)
             {
-                AddinLogger.Instance.Info(GuiStrings.removeParameterErrorGeneral);
-                AddinLogger.Instance.Exception(exc);
+                RefactorLogger.Instance.Info(GuiStrings.removeParameterErrorGeneral);
+                RefactorLogger.Instance.Exception(exc);
                 // When called from the UI, an error cancels the dialog. Other callers get the
                 // exception rethrown.
                 if (Helper.CallerId == RefactorCallerId.UI)
@@ -874,14 +874,14 @@ namespace SelsaRen.Refactor.Forms.Refactor
                             }
                         }
                         correctedDefault = ParameterValidation.Instance.ValidateDefaultValue(newValue, dti, s_addin.GetSqlConnection());
-                        AddinLogger.Instance.Info(StringUtility.Format("new value: {0}", newValue));
-                        AddinLogger.Instance.Info(StringUtility.Format("Corrected value: {0}", correctedDefault));
-                        AddinLogger.Instance.Info(StringUtility.Format("DataType info: {0}", dti.FullName));
+                        RefactorLogger.Instance.Info(StringUtility.Format("new value: {0}", newValue));
+                        RefactorLogger.Instance.Info(StringUtility.Format("Corrected value: {0}", correctedDefault));
+                        RefactorLogger.Instance.Info(StringUtility.Format("DataType info: {0}", dti.FullName));
 
                         if( Helper.AreDefaultValueAndCorrectedIdentical(newValue, correctedDefault, dti) == false)
                         {
                             string msg = StringUtility.Format(GuiStrings.CHANGE_SIGNATURE_ERROR_VALIDATING_DEFAULT, pw.Name);
-                            AddinLogger.Instance.Warning(StringUtility.Format("Msg: {0}, newValue: {1}, correctedValue: {2}, dataTypeInfo: {3}.", msg, newValue, correctedDefault, dti.FullName));
+                            RefactorLogger.Instance.Warning(StringUtility.Format("Msg: {0}, newValue: {1}, correctedValue: {2}, dataTypeInfo: {3}.", msg, newValue, correctedDefault, dti.FullName));
                             AddinMessage.Instance.Warning( msg, MessageBoxButtons.OK);
                             e.Cancel = true;
                         }
@@ -906,8 +906,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     catch( Exception exc)
                     {
                         string msg = StringUtility.Format(GuiStrings.CHANGE_SIGNATURE_ERROR_VALIDATING_DEFAULT, pw.Name);
-                        AddinLogger.Instance.Warning(StringUtility.Format("Msg: {0}, newValue: {1}, correctedValue: {2}, dataTypeInfo: {3}.", msg, newValue, correctedDefault, dti.FullName));
-                        AddinLogger.Instance.Exception(exc);
+                        RefactorLogger.Instance.Warning(StringUtility.Format("Msg: {0}, newValue: {1}, correctedValue: {2}, dataTypeInfo: {3}.", msg, newValue, correctedDefault, dti.FullName));
+                        RefactorLogger.Instance.Exception(exc);
                         AddinMessage.Instance.Warning(msg, MessageBoxButtons.OK);
                         e.Value = oldValue;
                         e.Cancel = true;
@@ -945,7 +945,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     {
                         if (StringUtility.Compare(pw2.Name, newValue, true) == 0)
                         {
-                            AddinLogger.Instance.Warning(StringUtility.Format(GuiStrings.CHANGE_PARAMETER_ALREADY_EXISTS, newValue));
+                            RefactorLogger.Instance.Warning(StringUtility.Format(GuiStrings.CHANGE_PARAMETER_ALREADY_EXISTS, newValue));
                             AddinMessage.Instance.Warning(StringUtility.Format(GuiStrings.CHANGE_PARAMETER_ALREADY_EXISTS, newValue), MessageBoxButtons.OK);
                             e.Value = oldValue;
                             e.Cancel = true;
@@ -958,14 +958,14 @@ namespace SelsaRen.Refactor.Forms.Refactor
                         if (StringUtility.Compare(correctedValue, newValue, true) != 0)
                         {
                             e.Value = pw.Name = correctedValue;
-                            AddinLogger.Instance.Warning(StringUtility.Format("ChangeParameter - parameter name is wrong - {0}.", logMessage));
+                            RefactorLogger.Instance.Warning(StringUtility.Format("ChangeParameter - parameter name is wrong - {0}.", logMessage));
                             AddinMessage.Instance.Warning(GuiStrings.CHANGE_SIGNATURE_INVALID_PARAMETER_NAME, MessageBoxButtons.OK);
                             e.Cancel = true;
                         }
                     }
                     catch (Exception exc)
                     {
-                        AddinLogger.Instance.Warning(StringUtility.Format("ChangeParameter - parameter name is wrong - {0}, msg {1}.", logMessage, exc.Message));
+                        RefactorLogger.Instance.Warning(StringUtility.Format("ChangeParameter - parameter name is wrong - {0}, msg {1}.", logMessage, exc.Message));
                         AddinMessage.Instance.Warning(GuiStrings.CHANGE_SIGNATURE_INVALID_PARAMETER_NAME, MessageBoxButtons.OK);
                         e.Value = oldValue;
                         e.Cancel = true;
@@ -996,7 +996,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                             if (!udd)
                             {
                                 e.Value = pw.ParameterType = oldValue;
-                                AddinLogger.Instance.Warning(StringUtility.Format("ChangeParameter - parameter type is wrong for UDT - {0}.", logMessage));
+                                RefactorLogger.Instance.Warning(StringUtility.Format("ChangeParameter - parameter type is wrong for UDT - {0}.", logMessage));
                                 AddinMessage.Instance.Warning(GuiStrings.CHANGE_SIGNATURE_INVALID_DATA_TYPE, MessageBoxButtons.OK);
                                 e.Cancel = true;
                             }
@@ -1027,7 +1027,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                         if (StringUtility.Compare(correctedValue, newValue, true) != 0)
                         {
                             e.Value = pw.ParameterType = correctedValue;
-                            AddinLogger.Instance.Warning(StringUtility.Format("ChangeParameter - parameter type is wrong - {0}.", logMessage));
+                            RefactorLogger.Instance.Warning(StringUtility.Format("ChangeParameter - parameter type is wrong - {0}.", logMessage));
                             AddinMessage.Instance.Warning(GuiStrings.CHANGE_SIGNATURE_INVALID_DATA_TYPE, MessageBoxButtons.OK);
                             e.Cancel = true;
                         }
@@ -1047,7 +1047,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     }
                     catch (Exception exc)
                     {
-                        AddinLogger.Instance.Warning(StringUtility.Format("ChangeParameter - parameter type is wrong - {0}, msg {1}.",logMessage, exc.Message));
+                        RefactorLogger.Instance.Warning(StringUtility.Format("ChangeParameter - parameter type is wrong - {0}, msg {1}.",logMessage, exc.Message));
                         AddinMessage.Instance.Warning(GuiStrings.CHANGE_SIGNATURE_INVALID_DATA_TYPE, MessageBoxButtons.OK);
                         e.Value = oldValue;
                         e.Cancel = true;
@@ -1201,8 +1201,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception exc)
             {
-                AddinLogger.Instance.Info(GuiStrings.removeParameterErrorGeneral);
-                AddinLogger.Instance.Exception(exc);
+                RefactorLogger.Instance.Info(GuiStrings.removeParameterErrorGeneral);
+                RefactorLogger.Instance.Exception(exc);
             }
         }
         #endregion

@@ -185,8 +185,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             catch (Exception ex)
             {
                 // Logged here, then rethrown for the click handler to map.
-                AddinLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
+                RefactorLogger.Instance.Exception(ex);
                 throw;
             }
 
@@ -357,8 +357,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     {
                         if (!Helper.AreInputParameterIncorrect(exc.Message))
                         {
-                            AddinLogger.Instance.Info(StringUtility.Format("Error SplitTable", m_objectToChange.QualifiedName, m_objectNewSchema, m_objectNewName));
-                            AddinLogger.Instance.Exception(exc);
+                            RefactorLogger.Instance.Info(StringUtility.Format("Error SplitTable", m_objectToChange.QualifiedName, m_objectNewSchema, m_objectNewName));
+                            RefactorLogger.Instance.Exception(exc);
                         }
 
                         edtNewName.Focus();
@@ -604,8 +604,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             {
                 string excp = ex.Message;
 
-                AddinLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
+                RefactorLogger.Instance.Exception(ex);
 
                 // A system-variable name becomes an error on the name box. Otherwise, when
                 // Helper.CallerId is 0 the dialog is cancelled, and any other caller gets the
@@ -688,8 +688,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 {
                     string excp = ex.Message;
 
-                    AddinLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
-                    AddinLogger.Instance.Exception(ex);
+                    RefactorLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
+                    RefactorLogger.Instance.Exception(ex);
 
                     if (excp.Contains("the new name is a system variable name"))
                     {
@@ -717,8 +717,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception ex)
             {
-                AddinLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
+                RefactorLogger.Instance.Exception(ex);
 
                 if (Helper.CallerId == 0)
                 {
@@ -803,8 +803,8 @@ namespace SelsaRen.Refactor.Forms.Refactor
             {
                 string excp = ex.Message;
 
-                AddinLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
-                AddinLogger.Instance.Exception(ex);
+                RefactorLogger.Instance.Info(Properties.GuiStrings.splitTableErrorGeneral);
+                RefactorLogger.Instance.Exception(ex);
 
                 // Same mapping as the script button, but the dialog is not closed afterwards.
                 if (excp.Contains("the new name is a system variable name"))
