@@ -319,7 +319,7 @@ namespace SelsaRen.Refactor
 
                 // The dialog gets this wrapper, which already holds the scripter and engine loaded
                 // for the table.
-                using (SelsaRen.Refactor.Forms.Refactor.AddSurrogateKeyFormDX objAddSurrogateKey = new SelsaRen.Refactor.Forms.Refactor.AddSurrogateKeyFormDX(selectedTable, colsList, keyList, addinWrapper))
+                using (SelsaRen.Refactor.Forms.Refactor.AddSurrogateKeyForm objAddSurrogateKey = new SelsaRen.Refactor.Forms.Refactor.AddSurrogateKeyForm(selectedTable, colsList, keyList, addinWrapper))
                 {
                     // The cursor is reset before the modal dialog opens, so the user does not see
                     // a wait cursor while working in it.
@@ -439,7 +439,7 @@ namespace SelsaRen.Refactor
                         return null;
                 }
 
-                using (SelsaRen.Refactor.Forms.Refactor.RemoveParametersFormDX removeParametersForm = new SelsaRen.Refactor.Forms.Refactor.RemoveParametersFormDX(addinWrapper, selectedObject))
+                using (SelsaRen.Refactor.Forms.Refactor.RemoveParametersForm removeParametersForm = new SelsaRen.Refactor.Forms.Refactor.RemoveParametersForm(addinWrapper, selectedObject))
                 {
                     if (removeParametersForm.ShowDialog(owner) == DialogResult.OK)
                     {
@@ -606,7 +606,7 @@ namespace SelsaRen.Refactor
                         highlight(errorList);
                     }
 
-                    new SqlErrorsFormDX(errorList, activeLine)
+                    new SqlErrorsForm(errorList, activeLine)
                     {
                         GoToLine = goToLine
                     }.ShowDialog();
@@ -681,7 +681,7 @@ namespace SelsaRen.Refactor
 
         public static void FormatSqlScripts(IWin32Window owner)
         {
-            new SelsaRen.Refactor.Forms.BatchFormattingFormDX().ShowDialog(owner);
+            new SelsaRen.Refactor.Forms.BatchFormattingForm().ShowDialog(owner);
         }
 
         /// <summary>
@@ -1027,7 +1027,7 @@ MessageBoxButtons.OK);
 
         public static DialogResult ShowLanguageOptions()
         {
-            DialogResult dialogResult = LanguageOptionsDX.Instance.ShowDialog();
+            DialogResult dialogResult = LanguageOptions.Instance.ShowDialog();
             if (dialogResult == DialogResult.OK)
             {
                 try
@@ -1045,14 +1045,14 @@ MessageBoxButtons.OK);
 
         public static DialogResult ShowOptions(string activeCode)
         {
-            OptionsForm.Instance.SetUserExampleSource(activeCode);
-            DialogResult dr = OptionsForm.Instance.ShowDialog();
+            FormattingOptionsSecond.Instance.SetUserExampleSource(activeCode);
+            DialogResult dr = FormattingOptionsSecond.Instance.ShowDialog();
             if (dr == DialogResult.Cancel)
             {
                 // Cancelling reloads the saved options and rebinds the form's collection, which
                 // discards the changes made in the dialog, since the form is a singleton.
                 ApplicationOptions.Instance.Load();
-                OptionsForm.Instance.Collection = ApplicationOptions.Instance.Public.FormatColl;
+                FormattingOptionsSecond.Instance.Collection = ApplicationOptions.Instance.Public.FormatColl;
             }
 
             return dr;
@@ -1135,7 +1135,7 @@ MessageBoxButtons.OK);
                     return null;
                 }
 
-                using (SelsaRen.Refactor.Forms.Refactor.SplitTableFormDX objSplitTable = new SelsaRen.Refactor.Forms.Refactor.SplitTableFormDX(addinWrapper, selectedObject))
+                using (SelsaRen.Refactor.Forms.Refactor.SplitTableForm objSplitTable = new SelsaRen.Refactor.Forms.Refactor.SplitTableForm(addinWrapper, selectedObject))
                 {
                     if (objSplitTable.NullObjects)
                     {
@@ -2194,14 +2194,13 @@ MessageBoxButtons.OK);
                     || this.m_refactorUsed == RefactoringType.EncapsulateAsScalarInlineFunction)
                 {
                     text = Helper.CorrectLineEndings(text);
-                    EncapsulationFormDX objEncapsulation = new EncapsulationFormDX(text,
+                    EncapsulationForm objEncapsulation = new EncapsulationForm(text,
                         null,
-                        selectedTextInQuery, endPoint, bottomPoint, topPoint,
+                        selectedTextInQuery, bottomPoint, topPoint,
                         this.SqlNode.Server,
                         this.SqlNode.Database,
                         this.SqlNode.UserName,
                         this.SqlNode.Password,
-                        SqlNode.Session.Authentication,
                         ReturnEncapsulateTypeForRefactor(this.m_refactorUsed));
 
                     this.ModifiedSourceString = null;
