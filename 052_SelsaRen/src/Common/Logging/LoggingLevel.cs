@@ -42,6 +42,11 @@ namespace SelsaRen.Common.Logging
         Debug = 2, //Tracks all debug information and attempting of action
 
         /// <summary>
+        /// The name the monitor updater uses for Debug
+        /// </summary>
+        DebugPlus = Debug,
+
+        /// <summary>
         /// Highter level than Debug
         /// </summary>
         Information = 3, //Normal flow information

@@ -47,6 +47,11 @@ namespace SelsaRen.Updater
             return CheckForUpdates(owner, manager, new ProductUpdater());
         }
 
+        public static bool CheckForUpdates(IWin32Window owner, IUpdaterOptions options, ActivationManager manager)
+        {
+            return CheckForUpdates(owner, manager);
+        }
+
         /// <summary>
         /// Checks for updates at startup and shows update dialog when update is enabled and available
         /// </summary>
