@@ -429,11 +429,11 @@ namespace SelsaRen.Discover.UI
 				statusInstances.ImageOptions.Image = global::SelsaRen.Common.UI.Icons.Status_606.Status();
 
 				onlySSRS = "SSRS: ";
-				ssrs = serversGrid1.Servers.Where(x => x.Type == InstanceType.ReportingServer).Count();
+				ssrs = serversGrid1.Servers.Where(x => x.Type == InstanceType.SSRS).Count();
 				barStaticSSRS.ImageOptions.Image = global::SelsaRen.Common.UI.Icons.Instance_SQL_Mask_1_652.Status();
 
 				onlySSIS = "SSIS: ";
-				ssis = serversGrid1.Servers.Where(x => x.Type == InstanceType.IntegrationServicesServer).Count(); ;
+				ssis = serversGrid1.Servers.Where(x => x.Type == InstanceType.SSIS).Count(); ;
 				barStaticSSIS.ImageOptions.Image = global::SelsaRen.Common.UI.Icons.Instance_Master_Data_Services_EDS_1_649.Status();
 
 				onlySSAS = "SSAS: ";
@@ -441,7 +441,7 @@ namespace SelsaRen.Discover.UI
 				barStaticSSAS.ImageOptions.Image = global::SelsaRen.Common.UI.Icons.Instance_Backup_Analyzer_FWD_1_646.Status();
 
 				onlyUnknown = "Unknown: ";
-				Unknown = serversGrid1.Servers.Where(x => x.Type == InstanceType.Unknown).Count(); ;
+				Unknown = serversGrid1.Servers.Where(x => x.Type == InstanceType.Undefined).Count(); ;
 
 				barStaticSSRS.Caption = onlySSRS + ssrs.ToString();
 				barStaticSSIS.Caption = onlySSIS + ssis.ToString();

@@ -124,7 +124,7 @@ namespace SelsaRen.Discover.UI
             Settings.Instance.Load();
 
             Telemetry.Instance.Initialize(
-                ActivationManager.Instance().State == ActivationState.Subscribed ? "Registered" : "Trial",
+                ActivationManager.Instance().State == ActivationState.Activated ? "Registered" : "Trial",
                 Settings.Instance
             );
             Telemetry.Instance.Start();

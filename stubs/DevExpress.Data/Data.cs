@@ -22,3 +22,8 @@ namespace DevExpress.Data
 
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 }
+
+namespace DevExpress.XtraGrid
+{
+    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+}

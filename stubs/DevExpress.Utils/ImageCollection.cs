@@ -11,6 +11,17 @@ namespace DevExpress.Utils
     {
     }
 
+    public class DPIAwareImageCollectionStreamer
+    {
+    }
+
+    public class DPIAwareImageCollection : ImageCollection
+    {
+        public DPIAwareImageCollectionStreamer Stream { get; set; }
+        public DPIAwareImageCollection() { }
+        public DPIAwareImageCollection(IContainer container) : base(container) { }
+    }
+
     public class ImageCollection : Component, ISupportInitialize
     {
         private readonly ImageCollectionImages m_images = new ImageCollectionImages();
@@ -20,6 +31,7 @@ namespace DevExpress.Utils
 
         public Size ImageSize { get; set; } = new Size(16, 16);
         public ImageCollectionStreamer ImageStream { get; set; }
+        public DefaultBoolean IsDpiAware { get; set; }
         public ImageCollectionImages Images => m_images;
 
         public void AddImage(Image image) { m_images.Add(image); }
@@ -37,6 +49,12 @@ namespace DevExpress.Utils
         private readonly Dictionary<Image, string> m_keys = new Dictionary<Image, string>();
 
         public List<string> Keys => this.Select(i => m_keys.TryGetValue(i, out string key) ? key : string.Empty).ToList();
+
+        public new int Add(Image image)
+        {
+            base.Add(image);
+            return Count - 1;
+        }
 
         public void Add(Image image, string key)
         {

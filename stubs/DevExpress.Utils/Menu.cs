@@ -19,6 +19,8 @@ namespace DevExpress.Utils.Menu
         public Image Image { get; set; }
         public bool Enabled { get; set; } = true;
         public bool BeginGroup { get; set; }
+        public bool Visible { get; set; } = true;
+        public object Tag { get; set; }
         public Shortcut Shortcut { get; set; }
         public event EventHandler Click;
 
@@ -41,6 +43,8 @@ namespace DevExpress.Utils.Menu
             var strip = new ContextMenuStrip();
             foreach (DXMenuItem item in Items)
             {
+                if (!item.Visible)
+                    continue;
                 if (item.BeginGroup && strip.Items.Count > 0)
                     strip.Items.Add(new ToolStripSeparator());
                 DXMenuItem current = item;

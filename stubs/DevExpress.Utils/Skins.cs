@@ -118,3 +118,29 @@ namespace DevExpress.Skins
     }
 
 }
+
+namespace DevExpress.LookAndFeel
+{
+    /// <summary>The application's default look and feel, as a component a form holds.</summary>
+    public class DefaultLookAndFeel : System.ComponentModel.Component
+    {
+        public DefaultLookAndFeel() { }
+        public DefaultLookAndFeel(System.ComponentModel.IContainer container) { container?.Add(this); }
+        public UserLookAndFeel LookAndFeel => UserLookAndFeel.Default;
+    }
+}
+
+namespace DevExpress.Skins
+{
+    /// <summary>The skin registry: the stand-in has its one skin, so enabling form skins and registering skin assemblies change nothing.</summary>
+    public class SkinManager
+    {
+        public static SkinManager Default { get; } = new SkinManager();
+
+        public static bool AllowFormSkins { get; private set; }
+
+        public static void EnableFormSkins() { AllowFormSkins = true; }
+
+        public void RegisterAssembly(System.Reflection.Assembly assembly) { }
+    }
+}

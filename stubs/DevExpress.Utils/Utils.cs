@@ -13,6 +13,7 @@ namespace DevExpress.Utils
     public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
     public enum FormatType { None, Numeric, DateTime, Custom }
     public enum Locations { Default, Top, Bottom, Left, Right }
+    public enum EditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused }
 
     public class AppearanceOptions
     {
@@ -44,6 +45,15 @@ namespace DevExpress.Utils
 
         public AppearanceObject() { }
         public AppearanceObject(Control owner) { m_owner = owner; }
+
+        /// <summary>Back to no colours, font or image of its own.</summary>
+        public void Reset()
+        {
+            m_backColor = m_foreColor = m_borderColor = Color.Empty;
+            m_font = null;
+            Image = null;
+            OnChanged();
+        }
 
         public AppearanceOptions Options { get; } = new AppearanceOptions();
         public TextOptions TextOptions { get; } = new TextOptions();

@@ -80,6 +80,18 @@ namespace DevExpress.XtraBars.Navigation
         public void BeginInit() { }
         public void EndInit() { }
 
+        /// <summary>The state of the control's pointer (the element pressed).</summary>
+        public AccordionControlInfo ControlInfo { get; } = new AccordionControlInfo();
+
+        /// <summary>The element whose header is at the point (the header buttons are the control's children).</summary>
+        public AccordionControlHitInfo CalcHitInfo(System.Drawing.Point point)
+        {
+            Control child = GetChildAtPoint(point);
+            if (child == null)
+                return AccordionControlHitInfo.Empty;
+            return new AccordionControlHitInfo(child.Tag as AccordionControlElement, child.Bounds);
+        }
+
         private void Build()
         {
             Controls.Clear();
@@ -91,11 +103,42 @@ namespace DevExpress.XtraBars.Navigation
         {
             var button = new Button { Text = element.Text, FlatStyle = FlatStyle.Flat, AutoSize = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft, Margin = new Padding(level * 12, 1, 1, 1) };
             button.FlatAppearance.BorderSize = 0;
+            button.Tag = element;
             if (element.Style == ElementStyle.Item)
                 button.Click += (s, e) => SelectedElement = element;
             Controls.Add(button);
             foreach (var child in element.Elements)
                 Add(child, level + 1);
         }
+    }
+
+    public class AccordionElementBaseViewInfo
+    {
+        public AccordionElementBaseViewInfo(AccordionControlElement element, System.Drawing.Rectangle headerBounds)
+        {
+            Element = element;
+            HeaderBounds = headerBounds;
+        }
+
+        public AccordionControlElement Element { get; }
+        public System.Drawing.Rectangle HeaderBounds { get; }
+    }
+
+    public class AccordionControlHitInfo
+    {
+        public static readonly AccordionControlHitInfo Empty = new AccordionControlHitInfo(null, System.Drawing.Rectangle.Empty);
+
+        public AccordionControlHitInfo(AccordionControlElement element, System.Drawing.Rectangle headerBounds)
+        {
+            ItemInfo = new AccordionElementBaseViewInfo(element, headerBounds);
+        }
+
+        public bool IsInElement => ItemInfo.Element != null;
+        public AccordionElementBaseViewInfo ItemInfo { get; }
+    }
+
+    public class AccordionControlInfo
+    {
+        public AccordionControlHitInfo PressedInfo { get; set; } = AccordionControlHitInfo.Empty;
     }
 }

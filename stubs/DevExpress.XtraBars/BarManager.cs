@@ -11,9 +11,12 @@ namespace DevExpress.XtraBars
         public BarManager(IContainer container) { container?.Add(this); }
         public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
         public Control Form { get; set; }
+        public BarAndDockingController Controller { get; set; }
         /// <summary>Key presses in the editors of this manager's bars.</summary>
         public event KeyEventHandler EditorKeyDown;
         internal void RaiseEditorKeyDown(object sender, KeyEventArgs e) { EditorKeyDown?.Invoke(sender, e); }
+        public void ForceInitialize() { }
+        public void ForceLinkCreate() { }
         public void BeginInit() { }
         public void EndInit() { }
     }

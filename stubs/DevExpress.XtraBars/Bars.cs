@@ -34,6 +34,13 @@ namespace DevExpress.XtraBars
     {
         internal BarItemLink(BarItem item) { Item = item; }
         public BarItem Item { get; }
+        public bool BeginGroup { get; set; }
+        public bool Visible { get; set; } = true;
+    }
+
+    public class BarSubItemLink : BarItemLink
+    {
+        internal BarSubItemLink(BarSubItem item) : base(item) { }
     }
 
     public class BarItemLinkCollection : IEnumerable<BarItemLink>
@@ -43,12 +50,28 @@ namespace DevExpress.XtraBars
 
         public BarItemLink Add(BarItem item)
         {
-            var link = new BarItemLink(item);
-            m_links.Add(link);
+            return Insert(m_links.Count, item);
+        }
+
+        public BarItemLink Add(BarItem item, bool beginGroup)
+        {
+            BarItemLink link = Add(item);
+            link.BeginGroup = beginGroup;
+            return link;
+        }
+
+        public BarItemLink Insert(int index, BarItem item)
+        {
+            BarItemLink link = item is BarSubItem sub ? new BarSubItemLink(sub) : new BarItemLink(item);
+            m_links.Insert(index, link);
             Added?.Invoke(link);
             return link;
         }
 
+        public void AddRange(BarItem[] items) { foreach (BarItem item in items) Add(item); }
+        public void Remove(BarItemLink link) { m_links.Remove(link); }
+        public void Clear() { m_links.Clear(); }
+        public BarItemLink this[int index] => m_links[index];
         public int Count { get { return m_links.Count; } }
         public IEnumerator<BarItemLink> GetEnumerator() { return m_links.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
@@ -66,6 +89,8 @@ namespace DevExpress.XtraBars
 
         public int Id { get; set; }
         public string Name { get; set; }
+        public object Tag { get; set; }
+        public int ImageIndex { get; set; } = -1;
         public SuperToolTip SuperTip { get; set; }
         public BarShortcut ItemShortcut { get; set; }
         public BarItemLinkAlignment Alignment { get; set; }
@@ -97,6 +122,14 @@ namespace DevExpress.XtraBars
         }
 
         internal IEnumerable<ToolStripItem> Shown { get { return m_shown; } }
+
+        /// <summary>A menu item for this command (a context menu entry).</summary>
+        internal ToolStripItem CreateMenuItem()
+        {
+            var item = new ToolStripMenuItem(m_caption, m_glyph) { Enabled = m_enabled, Name = Name };
+            item.Click += (s, e) => OnClick();
+            return item;
+        }
 
         protected virtual ToolStripItem CreateStripItemCore()
         {
@@ -137,6 +170,7 @@ namespace DevExpress.XtraBars
         private bool m_down;
 
         public BarButtonStyle ButtonStyle { get; set; }
+        public bool ActAsDropDown { get; set; }
         public PopupControl DropDownControl { get; set; }
         public Ribbon.RibbonItemStyles RibbonStyle { get; set; }
         public bool Down { get { return m_down; } set { bool changed = m_down != value; m_down = value; Apply(); if (changed) DownChanged?.Invoke(this, new ItemClickEventArgs(this)); } }
@@ -242,15 +276,53 @@ namespace DevExpress.XtraBars
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
     }
 
+    /// <summary>A context menu: its links become the items of a ContextMenuStrip shown at a point.</summary>
     public class PopupMenu : PopupControl, ISupportInitialize
     {
         public PopupMenu() { }
         public PopupMenu(IContainer container) { container?.Add(this); }
+        public PopupMenu(BarManager manager) { Manager = manager; }
         public string Name { get; set; }
         public MenuDrawMode MenuDrawMode { get; set; }
         public Ribbon.RibbonControl Ribbon { get; set; }
+        public BarManager Manager { get; set; }
+        public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
+        public event CancelEventHandler BeforePopup;
+        public event EventHandler CloseUp;
         public void BeginInit() { }
         public void EndInit() { }
+
+        public void ShowPopup(Point position)
+        {
+            var cancel = new CancelEventArgs();
+            BeforePopup?.Invoke(this, cancel);
+            if (cancel.Cancel)
+                return;
+            var menu = new ContextMenuStrip();
+            foreach (LinkPersistInfo info in LinksPersistInfo)
+                ItemLinks.Add(info.Item, info.BeginGroup);
+            LinksPersistInfo.Clear();
+            foreach (BarItemLink link in ItemLinks)
+            {
+                if (!link.Visible || link.Item.Visibility == BarItemVisibility.Never)
+                    continue;
+                if (link.BeginGroup && menu.Items.Count > 0)
+                    menu.Items.Add(new ToolStripSeparator());
+                menu.Items.Add(link.Item.CreateMenuItem());
+            }
+            menu.Closed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
+            menu.Show(position);
+        }
+
+        public void ShowPopup(BarManager manager, Point position) { Manager = manager; ShowPopup(position); }
+        public void HidePopup() { }
+    }
+
+    public class DefaultBarAndDockingController : Component
+    {
+        public DefaultBarAndDockingController() { }
+        public DefaultBarAndDockingController(IContainer container) { container?.Add(this); }
+        public BarAndDockingController Controller { get; } = new BarAndDockingController();
     }
 
     public class BarAndDockingController : Component, ISupportInitialize
@@ -262,7 +334,7 @@ namespace DevExpress.XtraBars
         public void BeginInit() { }
         public void EndInit() { }
 
-        public class BarManagerProperties { public bool ScaleIcons { get; set; } }
+        public class BarManagerProperties { public bool ScaleIcons { get; set; } public bool AllowLinkLighting { get; set; } = true; }
         public class DockingProperties { public Docking2010.Views.DockingViewStyle ViewStyle { get; set; } }
     }
 }

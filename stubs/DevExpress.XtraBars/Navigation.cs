@@ -128,4 +128,38 @@ namespace DevExpress.XtraBars.Navigation
             page.Visible = ReferenceEquals(page, m_selected);
         }
     }
+
+    public class TabNavigationPage : NavigationPage
+    {
+        public Padding BackgroundPadding { get => Padding; set => Padding = value; }
+    }
+
+    /// <summary>A navigation frame with a strip of page captions on top: clicking a caption shows its page.</summary>
+    public class TabPane : NavigationFrame
+    {
+        public System.Drawing.Size RegularSize { get => Size; set => Size = value; }
+        private readonly ToolStrip m_headers = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
+
+        public TabPane()
+        {
+            Controls.Add(m_headers);
+            ControlAdded += (sender, e) =>
+            {
+                if (e.Control is NavigationPageBase page)
+                {
+                    var header = new ToolStripButton(page.Caption ?? page.Text) { Tag = page };
+                    header.Click += (s, a) => SelectedPage = page;
+                    m_headers.Items.Add(header);
+                    m_headers.SendToBack();
+                }
+            };
+        }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            foreach (ToolStripItem header in m_headers.Items)
+                header.Text = ((NavigationPageBase)header.Tag).Caption ?? ((NavigationPageBase)header.Tag).Text;
+            base.OnLayout(levent);
+        }
+    }
 }

@@ -15,6 +15,13 @@ namespace DevExpress.XtraBars.Ribbon
     public enum RibbonControlStyle { Default, Office2007, Office2010, Office2013, Office2019, OfficeUniversal }
     public enum ShowPageHeadersMode { Default, Show, Hide, ShowOnMultiplePages }
     public enum RibbonQuickAccessToolbarLocation { Default, Above, Below, Hidden }
+    public enum RibbonVisibility { Auto, Visible, Hidden }
+
+    public class RibbonQuickAccessToolbar
+    {
+        public bool ShowCustomizeItem { get; set; } = true;
+        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
+    }
 
     public class RibbonCustomizationMenuEventArgs : EventArgs
     {
@@ -32,24 +39,71 @@ namespace DevExpress.XtraBars.Ribbon
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
+    public class RibbonPageChangingEventArgs : CancelEventArgs
+    {
+        public RibbonPageChangingEventArgs(RibbonPage page) { Page = page; }
+        public RibbonPage Page { get; }
+    }
+
+    public delegate void RibbonPageChangingEventHandler(object sender, RibbonPageChangingEventArgs e);
+
+    public class RibbonPageCollection : System.Collections.ObjectModel.Collection<RibbonPage>
+    {
+        private readonly RibbonControl m_ribbon;
+        internal RibbonPageCollection(RibbonControl ribbon) { m_ribbon = ribbon; }
+
+        public void AddRange(RibbonPage[] pages) { foreach (RibbonPage page in pages) Add(page); }
+
+        protected override void InsertItem(int index, RibbonPage item)
+        {
+            base.InsertItem(index, item);
+            item.Ribbon = m_ribbon;
+            m_ribbon.Rebuild();
+        }
+    }
+
     public class RibbonControl : Panel, ISupportInitialize
     {
         private readonly ToolStrip m_strip = new ToolStrip { Dock = DockStyle.Fill, GripStyle = ToolStripGripStyle.Hidden, ImageScalingSize = new Size(32, 32) };
+        private readonly ToolStrip m_pageHeaders = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Visible = false };
         private bool m_initializing;
+        private RibbonPage m_selectedPage;
 
         public RibbonControl()
         {
             Dock = DockStyle.Top;
             Height = 60;
             Controls.Add(m_strip);
-            Pages = new List<RibbonPage>();
+            Controls.Add(m_pageHeaders);
+            Pages = new RibbonPageCollection(this);
         }
+
+        /// <summary>The page whose groups show; changing it raises SelectedPageChanging (which may refuse) and SelectedPageChanged.</summary>
+        public RibbonPage SelectedPage
+        {
+            get { return m_selectedPage ?? (Pages.Count > 0 ? Pages[0] : null); }
+            set
+            {
+                if (ReferenceEquals(value, SelectedPage))
+                    return;
+                var changing = new RibbonPageChangingEventArgs(value);
+                SelectedPageChanging?.Invoke(this, changing);
+                if (changing.Cancel)
+                    return;
+                m_selectedPage = value;
+                Rebuild();
+                SelectedPageChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public event RibbonPageChangingEventHandler SelectedPageChanging;
+        public event EventHandler SelectedPageChanged;
 
         public BarAndDockingController Controller { get; set; }
         public BarButtonItem ExpandCollapseItem { get; } = new BarButtonItem { Visibility = BarItemVisibility.Never };
         public BarButtonItem SearchEditItem { get; } = new BarButtonItem { Visibility = BarItemVisibility.Never };
         public RibbonBarItems Items { get; } = new RibbonBarItems();
-        public List<RibbonPage> Pages { get; }
+        public RibbonPageCollection Pages { get; }
         public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
         public int MaxItemId { get; set; }
         public RibbonControlStyle RibbonStyle { get; set; }
@@ -60,6 +114,12 @@ namespace DevExpress.XtraBars.Ribbon
         public ToolTipController ToolTipController { get; set; }
         public RibbonQuickAccessToolbarLocation ToolbarLocation { get; set; }
         public event RibbonCustomizationMenuEventHandler ShowCustomizationMenu;
+        public RibbonQuickAccessToolbar Toolbar { get; } = new RibbonQuickAccessToolbar();
+        public bool ShowToolbarCustomizeItem { get; set; } = true;
+        public bool ShowQatLocationSelector { get; set; } = true;
+        public DefaultBoolean ShowExpandCollapseButton { get; set; }
+        public bool AutoSizeItems { get; set; }
+        public bool AllowKeyTips { get; set; } = true;
 
         /// <summary>The ToolStrip that shows the groups' items.</summary>
         public ToolStrip Strip { get { return m_strip; } }
@@ -80,8 +140,20 @@ namespace DevExpress.XtraBars.Ribbon
                 return;
             m_strip.SuspendLayout();
             m_strip.Items.Clear();
+            m_pageHeaders.Items.Clear();
             foreach (RibbonPage page in Pages)
             {
+                var header = new ToolStripButton(page.Text) { Checked = ReferenceEquals(page, SelectedPage), CheckOnClick = false };
+                RibbonPage headerPage = page;
+                header.Click += (sender, e) => SelectedPage = headerPage;
+                m_pageHeaders.Items.Add(header);
+            }
+            m_pageHeaders.Visible = Pages.Count > 1;
+            Height = m_pageHeaders.Visible ? 85 : 60;
+            foreach (RibbonPage page in Pages)
+            {
+                if (Pages.Count > 1 && !ReferenceEquals(page, SelectedPage))
+                    continue;
                 foreach (RibbonPageGroup group in page.Groups)
                 {
                     if (!group.Visible || group.ItemLinks.Count == 0)
@@ -131,6 +203,8 @@ namespace DevExpress.XtraBars.Ribbon
         public string Name { get; set; }
         public string Text { get; set; }
         public DefaultBoolean CaptionButtonVisible { get; set; }
+        public bool AllowTextClipping { get; set; } = true;
+        public bool ShowCaptionButton { get; set; } = true;
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
         internal RibbonPage Page { get; set; }
 
@@ -165,6 +239,7 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonStatusBar StatusBar { get; set; }
         public DefaultBoolean AllowFormGlass { get; set; }
         public FormIconOptions IconOptions { get; } = new FormIconOptions();
+        public RibbonVisibility RibbonVisibility { get; set; }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
@@ -186,6 +261,7 @@ namespace DevExpress.XtraBars.Ribbon
         {
             public bool ShowIcon { get; set; } = true;
             public Image Image { get; set; }
+            public Icon Icon { get; set; }
         }
     }
 }

@@ -199,6 +199,12 @@ namespace DevExpress.XtraBars
     {
         public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
         public PopupMenuDrawMode MenuDrawMode { get; set; }
+        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
+
+        public BarItemLink AddItem(BarItem item)
+        {
+            return ItemLinks.Add(item);
+        }
 
         protected override ToolStripItem CreateStripItemCore()
         {
@@ -208,6 +214,8 @@ namespace DevExpress.XtraBars
                 drop.DropDownItems.Clear();
                 foreach (var info in LinksPersistInfo)
                     drop.DropDownItems.Add(info.Item.CreateStripItem());
+                foreach (var link in ItemLinks)
+                    drop.DropDownItems.Add(link.Item.CreateStripItem());
             };
             drop.DropDownItems.Add(new ToolStripMenuItem());
             return drop;

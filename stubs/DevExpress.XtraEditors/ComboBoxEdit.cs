@@ -65,6 +65,9 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemImageComboBox : RepositoryItemComboBox
     {
         internal RepositoryItemImageComboBox(ComboBox owner) : base(owner) { }
+        public RepositoryItemImageComboBox() : this(new ComboBox()) { }
+
+        public HorzAlignment GlyphAlignment { get; set; }
 
         public ImageCollection SmallImages { get; set; }
     }

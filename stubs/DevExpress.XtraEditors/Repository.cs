@@ -129,6 +129,13 @@ namespace DevExpress.XtraEditors.Repository
         public FormatType FormatType { get; set; }
     }
 
+    public class RepositoryItemHyperLinkEdit : RepositoryItemTextEdit
+    {
+        public bool StartLinkOnClickingEmptySpace { get; set; } = true;
+        public bool SingleClick { get; set; }
+        public string Caption { get; set; }
+    }
+
     public class RepositoryItemTextEdit : RepositoryItem
     {
         private int m_maxLength;

@@ -5,6 +5,15 @@ namespace DevExpress.XtraEditors.Repository
 {
     public class RepositoryItemCollection : Collection<RepositoryItem>
     {
+        /// <summary>A new editor of the named kind ("CheckEdit" is a RepositoryItemCheckEdit), added to the collection.</summary>
+        public RepositoryItem Add(string editorName)
+        {
+            System.Type type = typeof(RepositoryItem).Assembly.GetType("DevExpress.XtraEditors.Repository.RepositoryItem" + editorName) ?? typeof(RepositoryItemTextEdit);
+            RepositoryItem item = (RepositoryItem)System.Activator.CreateInstance(type);
+            Add(item);
+            return item;
+        }
+
         public void AddRange(RepositoryItem[] items)
         {
             foreach (var item in items)

@@ -33,6 +33,8 @@ namespace DevExpress.XtraSplashScreen
 
         public bool IsSplashFormVisible => m_form != null && m_form.Visible;
 
+        public int ClosingDelay { get; set; }
+
         public void ShowWaitForm()
         {
             if (IsSplashFormVisible)

@@ -10,7 +10,6 @@ using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.XtraGrid
 {
-    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
     public enum ColumnGroupInterval { Default, Value, Date, DateMonth, DateYear, DateRange, Alphabetical, DisplayText }
 }
 
@@ -57,6 +56,8 @@ namespace DevExpress.XtraGrid.Columns
         public int GroupIndex { get; set; } = -1;
         public string ToolTip { get; set; }
         public RepositoryItem ColumnEdit { get; set; }
+        public RepositoryItem RealColumnEdit => ColumnEdit ?? new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
+        public DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum ShowButtonMode { get; set; }
         public UnboundColumnType UnboundType { get; set; }
         public ColumnSortMode SortMode { get; set; }
         public ColumnSortOrder SortOrder { get; set; }
@@ -120,6 +121,9 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
 
         public GridColumn ColumnByFieldName(string fieldName) => this[fieldName];
+
+        /// <summary>Room for columns (a list grows by itself).</summary>
+        public int Capacity { get; set; }
 
         public void AddRange(GridColumn[] columns)
         {

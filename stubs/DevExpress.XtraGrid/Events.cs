@@ -91,7 +91,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public enum GridMenuType { User, Summary, Column, Group, Row }
+    public enum GridMenuType { User, Summary, Column, Group, Row, GroupRow }
 
     public class PopupMenuShowingEventArgs : EventArgs
     {
@@ -135,8 +135,31 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class ColumnHeaderCustomDrawEventArgs : DevExpress.XtraGrid.Views.Base.CustomDrawEventArgs
     {
-        public ColumnHeaderCustomDrawEventArgs(Graphics graphics, Rectangle bounds, GridColumn column) : base(graphics, bounds) { Column = column; }
+        public ColumnHeaderCustomDrawEventArgs(Graphics graphics, Rectangle bounds, GridColumn column) : base(graphics, bounds) { Column = column; Info = new HeaderObjectInfoArgs { Caption = column?.GetCaption(), Bounds = bounds, Graphics = graphics }; }
         public GridColumn Column { get; }
+        public HeaderObjectInfoArgs Info { get; }
+        public HeaderObjectPainter Painter { get; } = new HeaderObjectPainter();
     }
     public delegate void ColumnHeaderCustomDrawEventHandler(object sender, ColumnHeaderCustomDrawEventArgs e);
+
+    /// <summary>A column header to draw: its caption, bounds and the elements (glyphs) drawn inside it.</summary>
+    public class HeaderObjectInfoArgs
+    {
+        public string Caption { get; set; }
+        public Rectangle Bounds { get; set; }
+        public System.Collections.Generic.List<object> InnerElements { get; } = new System.Collections.Generic.List<object>();
+        public Graphics Graphics { get; set; }
+    }
+
+    /// <summary>Draws a column header: its background and caption.</summary>
+    public class HeaderObjectPainter
+    {
+        public void DrawObject(HeaderObjectInfoArgs info)
+        {
+            if (info.Graphics == null)
+                return;
+            ControlPaint.DrawButton(info.Graphics, info.Bounds, ButtonState.Flat);
+            TextRenderer.DrawText(info.Graphics, info.Caption, Control.DefaultFont, info.Bounds, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+        }
+    }
 }

@@ -4,7 +4,7 @@ using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-    public enum GridHitTest { None, RowCell, Row, Column, ColumnEdge, EmptyRow }
+    public enum GridHitTest { None, RowCell, Row, Column, ColumnEdge, EmptyRow, RowIndicator }
 
     /// <summary>A cell being drawn, with the view info of its text editor.</summary>
     public class GridCellInfo
@@ -12,8 +12,25 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public DevExpress.XtraEditors.ViewInfo.TextEditViewInfo ViewInfo { get; } = new DevExpress.XtraEditors.ViewInfo.TextEditViewInfo();
     }
 
+    /// <summary>A row as drawn (data rows only: the stand-in grid does not group).</summary>
+    public class GridRowInfo
+    {
+        public int RowHandle { get; set; }
+        public virtual bool IsGroupRow => false;
+        public bool IsGroupRowExpanded { get; set; }
+    }
+
+    public class GridGroupRowInfo : GridRowInfo
+    {
+        public override bool IsGroupRow => true;
+        public GridColumn Column { get; set; }
+        public object EditValue { get; set; }
+        public string GroupText { get; set; }
+    }
+
     public class GridHitInfo
     {
+        public GridRowInfo RowInfo => new GridRowInfo { RowHandle = RowHandle };
         public int RowHandle { get; set; } = int.MinValue;
         public GridColumn Column { get; set; }
         public GridHitTest HitTest { get; set; }

@@ -198,6 +198,31 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public string GetFocusedDisplayText() => Convert.ToString(Grid?.CurrentCell?.FormattedValue);
 
+        public void SetRowCellValue(int rowHandle, string fieldName, object value) =>
+            SetRowCellValue(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName }, value);
+
+        public void BeginUpdate() => Grid?.SuspendLayout();
+        public void EndUpdate() { Grid?.ResumeLayout(); RefreshData(); }
+        public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < DataRowCount;
+        public bool IsDataRow(int rowHandle) => IsValidRowHandle(rowHandle);
+        public int GetVisibleRowHandle(int rowVisibleIndex) => rowVisibleIndex >= 0 && rowVisibleIndex < DataRowCount ? rowVisibleIndex : GridControl_InvalidRowHandle;
+        public bool IsRowSelected(int rowHandle) => IsValidRowHandle(rowHandle) && Grid.Rows[rowHandle].Selected;
+
+        /// <summary>Opens the editor of the focused cell.</summary>
+        public void ShowEditor() => Grid?.BeginEdit(true);
+
+        /// <summary>The editor control of the cell being edited, carrying the column's repository item as its Tag.</summary>
+        public Control ActiveEditor
+        {
+            get
+            {
+                Control editor = Grid?.EditingControl;
+                if (editor != null && FocusedColumn?.ColumnEdit != null)
+                    editor.Tag = FocusedColumn.ColumnEdit;
+                return editor;
+            }
+        }
+
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
             var record = GetRow(rowHandle);
@@ -213,11 +238,13 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (Grid == null || Grid.SelectedRows.Count == 0)
                 return;
-            var lines = GetSelectedRows().Select(i => string.Join("\t", VisibleColumns().Select(c => Convert.ToString(GetRowCellValue(i, c)))));
+            var lines = GetSelectedRows().Select(i => string.Join("\t", VisibleColumnList().Select(c => Convert.ToString(GetRowCellValue(i, c)))));
             Clipboard.SetText(string.Join(Environment.NewLine, lines));
         }
 
-        internal IEnumerable<GridColumn> VisibleColumns() =>
+        public List<GridColumn> VisibleColumns => VisibleColumnList().ToList();
+
+        internal IEnumerable<GridColumn> VisibleColumnList() =>
             Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex);
 
         internal void RaiseDataSourceChanged() => DataSourceChanged?.Invoke(this, EventArgs.Empty);
@@ -233,7 +260,7 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 ((DataGridView)grid).DataSource = null;
                 grid.Columns.Clear();
-                foreach (var column in VisibleColumns())
+                foreach (var column in VisibleColumnList())
                 {
                     DataGridViewColumn gridColumn;
                     if (column.ColumnEdit is RepositoryItemCheckEdit)
@@ -371,6 +398,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class OptionsBehavior
     {
+        public EditorShowMode EditorShowMode { get; set; }
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
         public DefaultBoolean AllowAddRows { get; set; }
@@ -440,6 +468,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool UseIndicatorForSelection { get; set; } = true;
         public int CheckBoxSelectorColumnWidth { get; set; }
         public DefaultBoolean ShowCheckBoxSelectorInColumnHeader { get; set; }
+        public DefaultBoolean ShowCheckBoxSelectorInGroupRow { get; set; }
     }
 
     public class GridOptionsMenu
@@ -447,6 +476,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableColumnMenu { get; set; } = true;
         public bool EnableFooterMenu { get; set; } = true;
         public bool EnableGroupPanelMenu { get; set; } = true;
+        public bool ShowConditionalFormattingItem { get; set; }
+        public bool ShowAutoFilterRowItem { get; set; } = true;
+    }
+
+    public class GridOptionsFilter
+    {
+        public bool AllowFilterEditor { get; set; } = true;
+        public bool AllowColumnMRUFilterList { get; set; } = true;
+        public bool AllowMRUFilterList { get; set; } = true;
+        public DefaultBoolean ShowAllTableValuesInFilterPopup { get; set; }
     }
 
     public class GridOptionsCustomization
@@ -491,6 +530,21 @@ namespace DevExpress.XtraGrid.Views.Grid
         public object Images { get; set; }
         public ScrollVisibility HorzScrollVisibility { get; set; }
         public ScrollVisibility VertScrollVisibility { get; set; }
+        public int ViewCaptionHeight { get; set; }
+        public int PreviewIndent { get; set; }
+        public int GroupRowHeight { get; set; }
+        public int FooterPanelHeight { get; set; }
+        public int ColumnPanelRowHeight { get; set; }
+        public int DetailHeight { get; set; }
+        public GridOptionsFilter OptionsFilter { get; } = new GridOptionsFilter();
+
+        // The stand-in grid shows no master-detail rows and no groups.
+        public bool IsMasterRow(int rowHandle) => false;
+        public bool GetMasterRowExpanded(int rowHandle) => false;
+        public BaseView GetVisibleDetailView(int rowHandle) => null;
+        public BaseView GetDetailView(int rowHandle, int relationIndex) => null;
+        public void ExpandGroupRow(int rowHandle) { }
+        public void CollapseGroupRow(int rowHandle) { }
 
         public int TopRowIndex
         {

@@ -48,6 +48,7 @@ namespace DevExpress.XtraTreeList.Columns
 		public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
 		public Data.UnboundColumnType UnboundType { get; set; }
 		public System.Windows.Forms.SortOrder SortOrder { get; set; }
+		public DevExpress.XtraGrid.ColumnSortMode SortMode { get; set; }
 		public TreeList TreeList { get; internal set; }
 		public int AbsoluteIndex => TreeList?.Columns.IndexOf(this) ?? -1;
 
@@ -99,6 +100,13 @@ namespace DevExpress.XtraTreeList.Columns
 		{
 			foreach (var column in columns)
 				Add(column);
+		}
+
+		public TreeListColumn Add()
+		{
+			var column = new TreeListColumn();
+			Add(column);
+			return column;
 		}
 
 		public TreeListColumn AddField(string fieldName)

@@ -20,11 +20,14 @@ namespace DevExpress.XtraTreeList.Nodes
 		}
 
 		internal TreeList TreeListOwner { get; set; }
+		internal object[] UnboundValues { get; set; }
 
 		public TreeList TreeList => TreeView as TreeList ?? TreeListOwner;
 		public new TreeListNodes Nodes => new TreeListNodes(TreeList, base.Nodes);
 		public TreeListNode ParentNode => Parent as TreeListNode;
-		public bool HasChildren => base.Nodes.Count > 0;
+		private bool? m_hasChildren;
+		public bool HasChildren { get => m_hasChildren ?? base.Nodes.Count > 0; set => m_hasChildren = value; }
+		public int SelectImageIndex { get => SelectedImageIndex; set => SelectedImageIndex = value; }
 		public int Id => Index;
 		public TreeListNode FirstNode => base.FirstNode as TreeListNode;
 		public TreeListNode NextNode => base.NextNode as TreeListNode;

@@ -94,6 +94,7 @@ namespace DevExpress.XtraTreeList
 	{
 		public DevExpress.Utils.DefaultBoolean AllowCopy { get; set; }
 		public DevExpress.Utils.DefaultBoolean CopyColumnHeaders { get; set; }
+		public DevExpress.Utils.DefaultBoolean CopyNodeHierarchy { get; set; }
 	}
 
 	public class TreeListAppearanceCollection

@@ -247,8 +247,22 @@ namespace DevExpress.XtraTreeList
 			return hit;
 		}
 
+		/// <summary>A root or child node holding the given cell values, one per column in the columns' order.</summary>
+		public TreeListNode AppendNode(object nodeData, TreeListNode parentNode)
+		{
+			var node = new TreeListNode { UnboundValues = nodeData as object[] };
+			if (parentNode != null)
+				parentNode.AddChild(node);
+			else
+				base.Nodes.Add(node);
+			UpdateNodeLookOnly(node);
+			return node;
+		}
+
 		public object GetCellValue(TreeListNode node, TreeListColumn column, string fieldName = null)
 		{
+			if (node?.UnboundValues != null && column != null)
+				return column.AbsoluteIndex >= 0 && column.AbsoluteIndex < node.UnboundValues.Length ? node.UnboundValues[column.AbsoluteIndex] : null;
 			var record = node?.Tag;
 			if (record == null)
 				return null;

@@ -18,7 +18,12 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The only member that does not name a UI element.
         /// </summary>
-        Inverted = 7
+        Inverted = 7,
+
+        /// <summary>
+        /// No background to theme against: the icon keeps its own colours.
+        /// </summary>
+        None = 8
     }
 
     /// <summary>

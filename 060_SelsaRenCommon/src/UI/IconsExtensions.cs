@@ -210,6 +210,14 @@ namespace SelsaRen.Common.UI
             return IconManager.Instance.GetImage(type, IconSize.Small, BackColorType.Ribbon, overlay, dock, overlaySize);
         }
         
+        /// <summary>
+        /// Small icon with a status overlay in its bottom-right corner.
+        /// </summary>
+        public static Bitmap Small(this Icons type, Overlays overlay)
+        {
+            return Small(type, overlay, OverlayDock.BottomRight);
+        }
+
         public static Bitmap Small(this Icons type, Overlays overlay, OverlayDock dock, OverlaySize overlaySize = OverlaySize.Overlay100, BackColorType backColor = BackColorType.Control)
         {
             return IconManager.Instance.GetImage(type, IconSize.Small, backColor, overlay, dock, overlaySize);

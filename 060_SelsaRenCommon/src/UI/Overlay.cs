@@ -67,6 +67,8 @@ namespace SelsaRen.Common.UI
         Unlock,
         Up,
         Warning,
+        Online,
+        Offline,
     }
 
     // The dock position of the overlay icon on the base image

@@ -272,15 +272,15 @@ namespace SelsaRen.Discover.UI.Controls
             {
                 return IconsExtensions.Small(Icons.MicrosoftSqlLogo, BackColorType.None);
             }
-            if(type == InstanceType.AnalysisServices)
+            if(type == InstanceType.SSAS)
             {
                 return IconsExtensions.Small(Icons.SsasInstance, BackColorType.None);
             }
-            if(type == InstanceType.IntegrationServices)
+            if(type == InstanceType.SSIS)
             {
                 return IconsExtensions.Small(Icons.IntegrationServices, BackColorType.None);
             }
-            if (type == InstanceType.ReportingServices)
+            if (type == InstanceType.SSRS)
             {
                 return IconsExtensions.Small(Icons.WebPortal, BackColorType.None);
             }

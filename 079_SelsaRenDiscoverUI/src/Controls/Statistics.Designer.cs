@@ -186,7 +186,7 @@ namespace SelsaRen.Discover.UI.Controls
             try
             {
                 tl.Nodes.Clear();
-                if (m_servers.Count(x => x.Type == InstanceType.MSSQLServer && x.Status == ServerStatus.Online) == 0)
+                if (m_servers.Count(x => x.Type == InstanceType.SqlServer && x.Status == ServerStatus.Online) == 0)
                 {
                     chtCpuUsage.Series.Clear();
                     chtCpuUsage.DataSource = null;
@@ -211,7 +211,7 @@ namespace SelsaRen.Discover.UI.Controls
             {
                 try
                 {
-                    if (server.Type == InstanceType.MSSQLServer && server.Status == ServerStatus.Online)
+                    if (server.Type == InstanceType.SqlServer && server.Status == ServerStatus.Online)
                     {
                         var n = tl.AppendNode(new object[] { server.Computer, server.Instance, server.ServerName }, null);
                         n.Tag = server;
@@ -276,7 +276,7 @@ namespace SelsaRen.Discover.UI.Controls
             {
                 return;
             }
-            this.m_selectedServer = treeListServers.FocusedNode.Tag as ServerInstance ?? this.m_servers.FirstOrDefault(x => x.Type == InstanceType.MSSQLServer && x.Status == ServerStatus.Online);
+            this.m_selectedServer = treeListServers.FocusedNode.Tag as ServerInstance ?? this.m_servers.FirstOrDefault(x => x.Type == InstanceType.SqlServer && x.Status == ServerStatus.Online);
             try
             {
                 var exe = string.Empty;

@@ -124,5 +124,179 @@ namespace SelsaRen.Discover.UI.Properties {
                 return ResourceManager.GetString("InsertCompanyName", resourceCulture);
             }
         }
+    
+        internal static string CsvFilesFilter {
+            get {
+                return ResourceManager.GetString("CsvFilesFilter", resourceCulture);
+            }
+        }
+        
+        internal static string HtmlFilesFilter {
+            get {
+                return ResourceManager.GetString("HtmlFilesFilter", resourceCulture);
+            }
+        }
+        
+        internal static string JpgFilesFilter {
+            get {
+                return ResourceManager.GetString("JpgFilesFilter", resourceCulture);
+            }
+        }
+        
+        internal static string PdfFilesFilter {
+            get {
+                return ResourceManager.GetString("PdfFilesFilter", resourceCulture);
+            }
+        }
+        
+        internal static string XlsFilesFilter {
+            get {
+                return ResourceManager.GetString("XlsFilesFilter", resourceCulture);
+            }
+        }
+        
+        internal static string FailedConnection {
+            get {
+                return ResourceManager.GetString("FailedConnection", resourceCulture);
+            }
+        }
+        
+        internal static string MainForm_NoRegisteredInstanceForExport {
+            get {
+                return ResourceManager.GetString("MainForm_NoRegisteredInstanceForExport", resourceCulture);
+            }
+        }
+        
+        internal static string MultipleRowsSelected {
+            get {
+                return ResourceManager.GetString("MultipleRowsSelected", resourceCulture);
+            }
+        }
+        
+        internal static string NoInternet {
+            get {
+                return ResourceManager.GetString("NoInternet", resourceCulture);
+            }
+        }
+        
+        internal static string NoNeedUpdate {
+            get {
+                return ResourceManager.GetString("NoNeedUpdate", resourceCulture);
+            }
+        }
+        
+        internal static string NotPossibleToVerify {
+            get {
+                return ResourceManager.GetString("NotPossibleToVerify", resourceCulture);
+            }
+        }
+        
+        internal static string NotScannedDoYouWantToScan {
+            get {
+                return ResourceManager.GetString("NotScannedDoYouWantToScan", resourceCulture);
+            }
+        }
+        
+        internal static string NotSelectedRow {
+            get {
+                return ResourceManager.GetString("NotSelectedRow", resourceCulture);
+            }
+        }
+        
+        internal static string NotSelectedRows {
+            get {
+                return ResourceManager.GetString("NotSelectedRows", resourceCulture);
+            }
+        }
+        
+        internal static string OldVerion {
+            get {
+                return ResourceManager.GetString("OldVerion", resourceCulture);
+            }
+        }
+        
+        internal static string ProgramAlreadyRunning {
+            get {
+                return ResourceManager.GetString("ProgramAlreadyRunning", resourceCulture);
+            }
+        }
+        
+        internal static string RemoveSchedules {
+            get {
+                return ResourceManager.GetString("RemoveSchedules", resourceCulture);
+            }
+        }
+        
+        internal static string RemoveServers {
+            get {
+                return ResourceManager.GetString("RemoveServers", resourceCulture);
+            }
+        }
+        
+        internal static string ScheduledDisabled {
+            get {
+                return ResourceManager.GetString("ScheduledDisabled", resourceCulture);
+            }
+        }
+        
+        internal static string SchedulesDeleted {
+            get {
+                return ResourceManager.GetString("SchedulesDeleted", resourceCulture);
+            }
+        }
+        
+        internal static string SchedulesEnabed {
+            get {
+                return ResourceManager.GetString("SchedulesEnabed", resourceCulture);
+            }
+        }
+        
+        internal static string ServerUnavailable {
+            get {
+                return ResourceManager.GetString("ServerUnavailable", resourceCulture);
+            }
+        }
+        
+        internal static string UnhandledExceptionOccured {
+            get {
+                return ResourceManager.GetString("UnhandledExceptionOccured", resourceCulture);
+            }
+        }
+        
+        internal static string UpdateComplete {
+            get {
+                return ResourceManager.GetString("UpdateComplete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   The window icons (for the dark and the light skin); their images are not among the files: blank 16x16 icons.
+        /// </summary>
+        internal static global::System.Drawing.Icon Discover_White {
+            get {
+                return BlankIcon();
+            }
+        }
+        
+        internal static global::System.Drawing.Icon Discover_Dark {
+            get {
+                return BlankIcon();
+            }
+        }
+        
+        private static global::System.Drawing.Icon BlankIcon() {
+            // An icon file of one 16x16 32-bit image, all transparent.
+            var stream = new global::System.IO.MemoryStream();
+            var writer = new global::System.IO.BinaryWriter(stream);
+            writer.Write((short)0); writer.Write((short)1); writer.Write((short)1);
+            writer.Write((byte)16); writer.Write((byte)16); writer.Write((byte)0); writer.Write((byte)0);
+            writer.Write((short)1); writer.Write((short)32); writer.Write(40 + 16 * 16 * 4 + 16 * 4); writer.Write(22);
+            writer.Write(40); writer.Write(16); writer.Write(32); writer.Write((short)1); writer.Write((short)32);
+            writer.Write(0); writer.Write(16 * 16 * 4); writer.Write(0); writer.Write(0); writer.Write(0); writer.Write(0);
+            writer.Write(new byte[16 * 16 * 4 + 16 * 4]);
+            writer.Flush();
+            stream.Position = 0;
+            return new global::System.Drawing.Icon(stream);
+        }
     }
 }

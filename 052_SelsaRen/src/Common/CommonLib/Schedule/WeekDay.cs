@@ -10,6 +10,8 @@ namespace SelsaRen.Common.CommonLib.Schedule
     [Flags]
     public enum WeekDay
     {
+        None = 0,
+
         /// <summary>
         /// Flags: several days combine with '|', for example Mon | Wed | Fri = 0x15.
         /// </summary>

@@ -1205,6 +1205,13 @@ namespace SelsaRen.Defrag.UI.Helpers
 		/// Get data rows
 		/// </summary>
 		/// <returns>List of GridView row selection</returns>
+		private void DrawCheckBox(System.Drawing.Graphics g, System.Drawing.Rectangle r, bool? Checked)
+		{
+			// The header checkbox: checked, unchecked, or the mixed state for null.
+			int size = Math.Min(13, Math.Min(r.Width, r.Height));
+			var box = new System.Drawing.Rectangle(r.X + (r.Width - size) / 2, r.Y + (r.Height - size) / 2, size, size);
+			ControlPaint.DrawCheckBox(g, box, Checked == true ? ButtonState.Checked : Checked == null ? ButtonState.Checked | ButtonState.Inactive : ButtonState.Normal);
+		}
 		private List<GridRowSelection> GetDataRows(GridView gridView)
 		{
 			List<GridRowSelection> rowSelections = new List<GridRowSelection>();
