@@ -55,7 +55,7 @@ namespace SelsaRen.Defrag.UI
                 var allTemplates = m_templates.Where(i => i.Name == template.Name);
 
                 if (allTemplates.ToArray().Length != 0)
-                    throw new InsertDuplicateKeyRowException("Template with same name already exists");
+                    throw new InsertDuplicateKeyRowException("Template with same name already exists", null);
 
                 m_templates.Add(template);
             }

@@ -12,6 +12,8 @@ namespace SelsaRen.Defrag.Shared.Data
 
 		public string Name { get; set; }
 
+		public string Description { get; set; }
+
 		public bool Enabled { get; set; }
 
 		public virtual PolicySchedule Schedule { get; set; }
@@ -39,9 +41,9 @@ namespace SelsaRen.Defrag.Shared.Data
 
 		public bool NeedReorganize { get; set; }
 
-		public double RebuildFragmentationThreshold { get; set; }
+		public int RebuildFragmentationThreshold { get; set; }
 
-		public double ReorganizeFragmentationThreshold { get; set; }
+		public int ReorganizeFragmentationThreshold { get; set; }
 
 		public int? MinPages { get; set; }
 

@@ -12,6 +12,7 @@ namespace SelsaRen.Defrag.Shared.Data
 		Delay,
 		Expired,
 		Started,
-		Skipped = Expired
+		Skipped = Expired,
+		UserCancelled = Cancelled
 	}
 }

@@ -13,6 +13,7 @@ namespace SelsaRen.Defrag.Shared.Data
 		Running,
 		NotActive = Idle,
 		Finished = Idle,
-		Delayed = WaitingForResources
+		Delayed = WaitingForResources,
+		IsRunning = Running
 	}
 }

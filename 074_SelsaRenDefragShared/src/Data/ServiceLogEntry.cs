@@ -16,5 +16,10 @@ namespace SelsaRen.Defrag.Shared.Data
 		public string Message { get; set; }
 
 		public bool Seen { get; set; }
+
+		/// <summary>
+		/// When the entry was written (the console shows the entries newer than the last it saw).
+		/// </summary>
+		public System.DateTimeOffset DateTime { get; set; } = System.DateTimeOffset.Now;
 	}
 }

@@ -12,6 +12,7 @@ namespace SelsaRen.Defrag.Shared.Services
 		RepositoryCompatibility = 5,
 		ConnectionError = Repository,
 		RepositoryAssociatedWithAnotherAgent = RepositoryAssociation,
-		InvalidRepository = RepositoryCompatibility
+		InvalidRepository = RepositoryCompatibility,
+		RepositoryError = Repository
 	}
 }

@@ -389,8 +389,8 @@ namespace SelsaRen.Defrag.UI.ViewModels
 
         public RebuildStat Rebuild
         {
-            get { return Policy.RebuildStatus; }
-            set { Policy.RebuildStatus = value; }
+            get { return (RebuildStat)Policy.RebuildStatus; }
+            set { Policy.RebuildStatus = (IndexStatus)value; }
         }
 
         public string ScriptBefore
