@@ -27,3 +27,34 @@ namespace DevExpress.XtraGrid
 {
     public enum ColumnSortMode { Default, Value, DisplayText, Custom }
 }
+
+namespace DevExpress.Data
+{
+    /// <summary>A list whose rows have detail lists (master-detail rows of the grid).</summary>
+    public interface IRelationList
+    {
+        int RelationCount { get; }
+        string GetRelationName(int index, int relationIndex);
+        bool IsMasterRowEmpty(int index, int relationIndex);
+        System.Collections.IList GetDetailList(int index, int relationIndex);
+    }
+}
+
+namespace DevExpress.Data.Extensions
+{
+    public static class EnumerableExtensions
+    {
+        /// <summary>The index of the first element that matches, or -1.</summary>
+        public static int FindIndex<T>(this System.Collections.Generic.IEnumerable<T> source, System.Func<T, bool> match)
+        {
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (match(item))
+                    return index;
+                index++;
+            }
+            return -1;
+        }
+    }
+}

@@ -160,4 +160,12 @@ namespace DevExpress.Utils
 namespace DevExpress.Utils.Drawing
 {
     public enum ObjectState { Normal, Hot, Pressed, Disabled, Selected }
+
+    /// <summary>The graphics an editor painter draws on.</summary>
+    public class GraphicsCache : System.IDisposable
+    {
+        public GraphicsCache(System.Drawing.Graphics graphics) { Graphics = graphics; }
+        public System.Drawing.Graphics Graphics { get; }
+        public void Dispose() { }
+    }
 }

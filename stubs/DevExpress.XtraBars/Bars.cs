@@ -116,6 +116,7 @@ namespace DevExpress.XtraBars
         {
             ToolStripItem item = CreateStripItemCore();
             item.Name = Name;
+            item.Tag = this;
             m_shown.Add(item);
             Apply();
             return item;
@@ -163,6 +164,13 @@ namespace DevExpress.XtraBars
         private readonly BarItem m_item;
         public BarItemImageOptions(BarItem item) { m_item = item; }
         public Image Image { get { return m_item.Glyph; } set { m_item.Glyph = value; } }
+    }
+
+    /// <summary>Buttons shown together; the stand-in shows its links in a drop-down.</summary>
+    public class BarButtonGroup : BarItem
+    {
+        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
+        public bool ButtonGroupsLayout { get; set; }
     }
 
     public class BarButtonItem : BarItem

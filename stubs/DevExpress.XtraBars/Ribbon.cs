@@ -62,6 +62,33 @@ namespace DevExpress.XtraBars.Ribbon
         }
     }
 
+    public class RibbonMergeEventArgs : EventArgs
+    {
+        public RibbonMergeEventArgs(RibbonControl mergeOwner, RibbonControl mergedChild) { MergeOwner = mergeOwner; MergedChild = mergedChild; }
+        public RibbonControl MergeOwner { get; }
+        public RibbonControl MergedChild { get; }
+    }
+    public delegate void RibbonMergeEventHandler(object sender, RibbonMergeEventArgs e);
+
+    /// <summary>A group of contextual pages (the stand-in shows its pages with the others).</summary>
+    public class RibbonPageCategory : Component
+    {
+        public string Name { get; set; }
+        public string Text { get; set; }
+        public bool Visible { get; set; } = true;
+        public Color Color { get; set; }
+        public List<RibbonPage> Pages { get; } = new List<RibbonPage>();
+    }
+
+    /// <summary>The floating mini toolbar shown over a selection; the stand-in keeps its item links.</summary>
+    public class RibbonMiniToolbar : Component
+    {
+        public RibbonMiniToolbar() { }
+        public RibbonMiniToolbar(IContainer container) { container?.Add(this); }
+        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
+        public Control ParentControl { get; set; }
+    }
+
     public class RibbonControl : Panel, ISupportInitialize
     {
         private readonly ToolStrip m_strip = new ToolStrip { Dock = DockStyle.Fill, GripStyle = ToolStripGripStyle.Hidden, ImageScalingSize = new Size(32, 32) };
@@ -97,6 +124,41 @@ namespace DevExpress.XtraBars.Ribbon
         }
 
         public event RibbonPageChangingEventHandler SelectedPageChanging;
+        public event RibbonMergeEventHandler Merge;
+        public event RibbonMergeEventHandler UnMerge;
+        public List<RibbonPageCategory> PageCategories { get; } = new List<RibbonPageCategory>();
+        public List<RibbonMiniToolbar> MiniToolbars { get; } = new List<RibbonMiniToolbar>();
+
+        /// <summary>The child ribbon whose pages show with this ribbon's, or null.</summary>
+        public RibbonControl MergedRibbon { get; private set; }
+
+        public void MergeRibbon(RibbonControl child)
+        {
+            UnMergeRibbon();
+            if (child == null)
+                return;
+            MergedRibbon = child;
+            foreach (RibbonPage page in child.Pages)
+                Pages.Add(page);
+            child.Merge?.Invoke(child, new RibbonMergeEventArgs(this, child));
+        }
+
+        public void UnMergeRibbon()
+        {
+            RibbonControl child = MergedRibbon;
+            if (child == null)
+                return;
+            MergedRibbon = null;
+            foreach (RibbonPage page in child.Pages)
+            {
+                Pages.Remove(page);
+                page.Ribbon = child;
+            }
+            if (!Pages.Contains(m_selectedPage))
+                m_selectedPage = null;
+            Rebuild();
+            child.UnMerge?.Invoke(child, new RibbonMergeEventArgs(this, child));
+        }
         public event EventHandler SelectedPageChanged;
 
         public BarAndDockingController Controller { get; set; }
@@ -230,6 +292,16 @@ namespace DevExpress.XtraBars.Ribbon
 
         public BarItemLinkCollection ItemLinks { get; }
         public RibbonControl Ribbon { get; set; }
+
+        public DevExpress.XtraBars.Ribbon.ViewInfo.RibbonHitInfo CalcHitInfo(Point point)
+        {
+            var item = GetItemAt(point)?.Tag as BarItem;
+            return new DevExpress.XtraBars.Ribbon.ViewInfo.RibbonHitInfo
+            {
+                Item = item,
+                HitTest = item != null ? DevExpress.XtraBars.Ribbon.ViewInfo.RibbonHitTest.Item : DevExpress.XtraBars.Ribbon.ViewInfo.RibbonHitTest.StatusBar
+            };
+        }
     }
 
     /// <summary>A form that shows a ribbon at its top and a status bar at its bottom.</summary>
@@ -263,5 +335,18 @@ namespace DevExpress.XtraBars.Ribbon
             public Image Image { get; set; }
             public Icon Icon { get; set; }
         }
+    }
+}
+
+namespace DevExpress.XtraBars.Ribbon.ViewInfo
+{
+    public enum RibbonHitTest { None, Item, PageHeader, PageGroup, StatusBar }
+
+    /// <summary>What is under a point of the ribbon or its status bar: the item there, if any.</summary>
+    public class RibbonHitInfo
+    {
+        public RibbonHitTest HitTest { get; set; }
+        public BarItem Item { get; set; }
+        public bool InItem => Item != null;
     }
 }

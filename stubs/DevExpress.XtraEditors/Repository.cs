@@ -103,6 +103,7 @@ namespace DevExpress.XtraEditors.Repository
         public object Tag { get; set; }
         public string Name { get; set; }
         public event EventHandler EditValueChanged;
+        public event DevExpress.XtraEditors.Controls.CustomDisplayTextEventHandler CustomDisplayText;
         public void BeginInit() { }
         public void EndInit() { }
         internal void RaiseEditValueChanged(object sender) { EditValueChanged?.Invoke(sender, EventArgs.Empty); }
@@ -178,6 +179,9 @@ namespace DevExpress.XtraEditors.Repository
         public bool AllowGrayed { get; set; }
         public event EventHandler CheckedChanged;
         internal void RaiseCheckedChanged(object sender) { CheckedChanged?.Invoke(sender, EventArgs.Empty); }
+
+        public DevExpress.XtraEditors.ViewInfo.CheckEditViewInfo CreateViewInfo() { return new DevExpress.XtraEditors.ViewInfo.CheckEditViewInfo(this); }
+        public DevExpress.XtraEditors.Drawing.CheckEditPainter CreatePainter() { return new DevExpress.XtraEditors.Drawing.CheckEditPainter(); }
     }
 
     public class RepositoryItemPictureEdit : RepositoryItem

@@ -163,3 +163,110 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
     }
 }
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    using System.Collections.ObjectModel;
+
+    public class CellValueChangedEventArgs : EventArgs
+    {
+        public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
+        public int RowHandle { get; }
+        public GridColumn Column { get; }
+        public object Value { get; }
+    }
+    public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+
+    public class RowCellStyleEventArgs : EventArgs
+    {
+        public RowCellStyleEventArgs(int rowHandle, GridColumn column, object cellValue, AppearanceObject appearance) { RowHandle = rowHandle; Column = column; CellValue = cellValue; Appearance = appearance; }
+        public int RowHandle { get; }
+        public GridColumn Column { get; }
+        public object CellValue { get; }
+        public AppearanceObject Appearance { get; }
+    }
+    public delegate void RowCellStyleEventHandler(object sender, RowCellStyleEventArgs e);
+
+    public class CustomColumnSortEventArgs : EventArgs
+    {
+        public CustomColumnSortEventArgs(GridColumn column, object value1, object value2, int listSourceRowIndex1, int listSourceRowIndex2)
+        {
+            Column = column; Value1 = value1; Value2 = value2; ListSourceRowIndex1 = listSourceRowIndex1; ListSourceRowIndex2 = listSourceRowIndex2;
+        }
+        public GridColumn Column { get; }
+        public object Value1 { get; }
+        public object Value2 { get; }
+        public object Value => Value1;
+        public int ListSourceRowIndex1 { get; }
+        public int ListSourceRowIndex2 { get; }
+        public int Result { get; set; }
+        public bool Handled { get; set; }
+    }
+    public delegate void CustomColumnSortEventHandler(object sender, CustomColumnSortEventArgs e);
+
+    public class DragObjectOverEventArgs : EventArgs
+    {
+        public DragObjectOverEventArgs(object dragObject) { DragObject = dragObject; }
+        public object DragObject { get; }
+        public object DropInfo { get; set; }
+    }
+    public delegate void DragObjectOverEventHandler(object sender, DragObjectOverEventArgs e);
+
+    public class ColumnEventArgs : EventArgs
+    {
+        public ColumnEventArgs(GridColumn column) { Column = column; }
+        public GridColumn Column { get; }
+    }
+    public delegate void ColumnEventHandler(object sender, ColumnEventArgs e);
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    using System.Collections.ObjectModel;
+    using System.Collections.Specialized;
+
+    public class CustomMasterRowEventArgs : EventArgs
+    {
+        public CustomMasterRowEventArgs(int rowHandle, int relationIndex) { RowHandle = rowHandle; RelationIndex = relationIndex; }
+        public int RowHandle { get; }
+        public int RelationIndex { get; }
+    }
+    public delegate void CustomMasterRowEventHandler(object sender, CustomMasterRowEventArgs e);
+
+    /// <summary>The values a column's filter drop-down offers; removing an entry hides it from the list.</summary>
+    public class FilterPopupComboBoxItems : ObservableCollection<object>
+    {
+    }
+
+    public class FilterPopupComboBox
+    {
+        public FilterPopupComboBoxItems Items { get; } = new FilterPopupComboBoxItems();
+        public Size PopupFormMinSize { get; set; }
+    }
+
+    public class FilterPopupListBoxEventArgs : EventArgs
+    {
+        public FilterPopupListBoxEventArgs(GridColumn column) { Column = column; }
+        public GridColumn Column { get; }
+        public FilterPopupComboBox ComboBox { get; } = new FilterPopupComboBox();
+    }
+    public delegate void FilterPopupListBoxEventHandler(object sender, FilterPopupListBoxEventArgs e);
+}
+
+namespace DevExpress.XtraGrid.Views.Layout
+{
+    /// <summary>The card view of the grid: the stand-in shows it as rows like the grid view.</summary>
+    public class LayoutView : DevExpress.XtraGrid.Views.Grid.GridView
+    {
+    }
+}
+
+namespace DevExpress.XtraGrid.Menu
+{
+    /// <summary>The grid's context menus: a DXPopupMenu of the view.</summary>
+    public class GridViewMenu : DXPopupMenu
+    {
+        public GridViewMenu(DevExpress.XtraGrid.Views.Grid.GridView view) { View = view; }
+        public DevExpress.XtraGrid.Views.Grid.GridView View { get; }
+    }
+}

@@ -34,6 +34,10 @@ namespace DevExpress.XtraGrid
 
     public class GridControl : DataGridView, ISupportInitialize
     {
+        public const int InvalidRowHandle = -2147483648;
+        public const int AutoFilterRowHandle = -2147483646;
+        public const int NewItemRowHandle = -2147483647;
+
         private BaseView m_mainView;
         private object m_dataSource;
         private InfoCollection m_availableViews;

@@ -94,6 +94,10 @@ namespace DevExpress.XtraGrid.Views.Base
         public event FilterControlEventHandler FilterEditorCreated;
         public event RowCellCustomDrawEventHandler CustomDrawCell;
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+        public event CellValueChangedEventHandler CellValueChanged;
+        public event CustomColumnSortEventHandler CustomColumnSort;
+        public event DragObjectOverEventHandler DragObjectOver;
+        public event ColumnEventHandler ColumnWidthChanged;
 
         protected DataGridView Grid => GridControl;
 
@@ -231,6 +235,7 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 property.SetValue(record, value);
                 Grid.InvalidateRow(rowHandle);
+                CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
             }
         }
 
@@ -562,6 +567,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public event RowObjectCustomDrawEventHandler CustomDrawGroupRow;
         public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
+        public event RowCellStyleEventHandler RowCellStyle;
+        public event CustomColumnSortEventHandler CustomColumnGroup;
+        public event CustomMasterRowEventHandler MasterRowExpanded;
+        public event CustomMasterRowEventHandler MasterRowCollapsed;
+        public event FilterPopupListBoxEventHandler ShowFilterPopupListBox;
 
         public void ExpandAllGroups() { }
         public void CollapseAllGroups() { }
@@ -607,6 +617,17 @@ namespace DevExpress.XtraGrid.Views.Grid
         protected override void Attach(GridControl grid)
         {
             base.Attach(grid);
+            grid.CellFormatting += (s, e) =>
+            {
+                if (RowCellStyle == null || e.RowIndex < 0 || e.ColumnIndex < 0 || !(grid.Columns[e.ColumnIndex].Tag is GridColumn column))
+                    return;
+                var appearance = new AppearanceObject();
+                RowCellStyle(this, new RowCellStyleEventArgs(e.RowIndex, column, e.Value, appearance));
+                if (!appearance.BackColor.IsEmpty)
+                    e.CellStyle.BackColor = appearance.BackColor;
+                if (!appearance.ForeColor.IsEmpty)
+                    e.CellStyle.ForeColor = appearance.ForeColor;
+            };
             grid.CellMouseClick += (s, e) =>
             {
                 if (e.RowIndex >= 0)
