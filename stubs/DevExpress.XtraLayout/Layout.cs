@@ -198,8 +198,31 @@ namespace DevExpress.XtraLayout
         }
     }
 
-    public class LayoutControl : Panel, ISupportInitialize, IStyleController
+    public interface ILayoutControl
     {
+        BaseLayoutItem GetItemByControl(Control control);
+    }
+
+    public class LayoutControl : Panel, ISupportInitialize, IStyleController, ILayoutControl
+    {
+        /// <summary>The layout item that holds the control, or null.</summary>
+        public BaseLayoutItem GetItemByControl(Control control)
+        {
+            return m_root == null ? null : Find(m_root, control);
+        }
+
+        private static BaseLayoutItem Find(LayoutControlGroup group, Control control)
+        {
+            foreach (BaseLayoutItem item in group.Items)
+            {
+                if (item is LayoutControlItem controlItem && controlItem.Control == control)
+                    return item;
+                if (item is LayoutControlGroup subGroup && Find(subGroup, control) is BaseLayoutItem found)
+                    return found;
+            }
+            return null;
+        }
+
         private LayoutControlGroup m_root;
 
         public LayoutControlGroup Root
