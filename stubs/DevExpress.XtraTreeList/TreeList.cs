@@ -432,16 +432,23 @@ namespace DevExpress.XtraTreeList
 			LayoutUpdated?.Invoke(this, EventArgs.Empty);
 		}
 
+		/// <summary>Called after a node is expanded or collapsed.</summary>
+		protected virtual void OnAfterChangeExpanded(TreeListNode node) { }
+
 		protected override void OnAfterExpand(TreeViewEventArgs e)
 		{
 			base.OnAfterExpand(e);
 			AfterExpand?.Invoke(this, new NodeEventArgs(e.Node as TreeListNode));
+			if (e.Node is TreeListNode expanded)
+				OnAfterChangeExpanded(expanded);
 		}
 
 		protected override void OnAfterCollapse(TreeViewEventArgs e)
 		{
 			base.OnAfterCollapse(e);
 			AfterCollapse?.Invoke(this, new NodeEventArgs(e.Node as TreeListNode));
+			if (e.Node is TreeListNode collapsed)
+				OnAfterChangeExpanded(collapsed);
 		}
 
 		protected override void OnAfterCheck(TreeViewEventArgs e)
