@@ -103,6 +103,7 @@ namespace DevExpress.XtraEditors.Repository
         public object Tag { get; set; }
         public string Name { get; set; }
         public event EventHandler EditValueChanged;
+        public event DevExpress.XtraEditors.Controls.CustomDisplayTextEventHandler CustomDisplayText;
         public void BeginInit() { }
         public void EndInit() { }
         internal void RaiseEditValueChanged(object sender) { EditValueChanged?.Invoke(sender, EventArgs.Empty); }
@@ -127,6 +128,13 @@ namespace DevExpress.XtraEditors.Repository
     {
         public string FormatString { get; set; }
         public FormatType FormatType { get; set; }
+    }
+
+    public class RepositoryItemHyperLinkEdit : RepositoryItemTextEdit
+    {
+        public bool StartLinkOnClickingEmptySpace { get; set; } = true;
+        public bool SingleClick { get; set; }
+        public string Caption { get; set; }
     }
 
     public class RepositoryItemTextEdit : RepositoryItem
@@ -171,6 +179,9 @@ namespace DevExpress.XtraEditors.Repository
         public bool AllowGrayed { get; set; }
         public event EventHandler CheckedChanged;
         internal void RaiseCheckedChanged(object sender) { CheckedChanged?.Invoke(sender, EventArgs.Empty); }
+
+        public DevExpress.XtraEditors.ViewInfo.CheckEditViewInfo CreateViewInfo() { return new DevExpress.XtraEditors.ViewInfo.CheckEditViewInfo(this); }
+        public DevExpress.XtraEditors.Drawing.CheckEditPainter CreatePainter() { return new DevExpress.XtraEditors.Drawing.CheckEditPainter(); }
     }
 
     public class RepositoryItemPictureEdit : RepositoryItem

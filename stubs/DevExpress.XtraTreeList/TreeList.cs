@@ -247,8 +247,22 @@ namespace DevExpress.XtraTreeList
 			return hit;
 		}
 
+		/// <summary>A root or child node holding the given cell values, one per column in the columns' order.</summary>
+		public TreeListNode AppendNode(object nodeData, TreeListNode parentNode)
+		{
+			var node = new TreeListNode { UnboundValues = nodeData as object[] };
+			if (parentNode != null)
+				parentNode.AddChild(node);
+			else
+				base.Nodes.Add(node);
+			UpdateNodeLookOnly(node);
+			return node;
+		}
+
 		public object GetCellValue(TreeListNode node, TreeListColumn column, string fieldName = null)
 		{
+			if (node?.UnboundValues != null && column != null)
+				return column.AbsoluteIndex >= 0 && column.AbsoluteIndex < node.UnboundValues.Length ? node.UnboundValues[column.AbsoluteIndex] : null;
 			var record = node?.Tag;
 			if (record == null)
 				return null;
@@ -418,16 +432,23 @@ namespace DevExpress.XtraTreeList
 			LayoutUpdated?.Invoke(this, EventArgs.Empty);
 		}
 
+		/// <summary>Called after a node is expanded or collapsed.</summary>
+		protected virtual void OnAfterChangeExpanded(TreeListNode node) { }
+
 		protected override void OnAfterExpand(TreeViewEventArgs e)
 		{
 			base.OnAfterExpand(e);
 			AfterExpand?.Invoke(this, new NodeEventArgs(e.Node as TreeListNode));
+			if (e.Node is TreeListNode expanded)
+				OnAfterChangeExpanded(expanded);
 		}
 
 		protected override void OnAfterCollapse(TreeViewEventArgs e)
 		{
 			base.OnAfterCollapse(e);
 			AfterCollapse?.Invoke(this, new NodeEventArgs(e.Node as TreeListNode));
+			if (e.Node is TreeListNode collapsed)
+				OnAfterChangeExpanded(collapsed);
 		}
 
 		protected override void OnAfterCheck(TreeViewEventArgs e)

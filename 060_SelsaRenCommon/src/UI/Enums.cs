@@ -19,7 +19,12 @@ namespace SelsaRen.Common.UI
         /// The only member that does not name a UI element.
         /// </summary>
         Inverted = 7,
-        Light = 8
+        Light = 8,
+
+        /// <summary>
+        /// No background to theme against: the icon keeps its own colours.
+        /// </summary>
+        None = 9
     }
 
     /// <summary>
