@@ -48,9 +48,5 @@ namespace SelsaRen.Activation
         Script2014 = 1411412014,
         [Description("SelsaRen Source Control")]
         SourceControl2014 = 3004821622014,
-        [Description("SelsaRen Discover")]
-        Discover2014 = 2307989332014,
-        [Description("SelsaRen Defrag")]
-        Defrag2014 = 3005511332014,
     }
 }

@@ -75,11 +75,11 @@ namespace Discover.Tests
         }
 
         [Fact]
-        public void ScanCommand_IsParsedAndFailsOnAMissingSchedule()
+        public void ScanCommand_IsParsedAndStopsAtTheLicenceCheck()
         {
-            // The command line the scheduled task is given; the Discover product is in its evaluation period here, so the
-            // licence check lets the command run, and a schedule that is not saved ends it with the general failure code.
-            Assert.Equal(1, RunConsole("/cmd:", "scan", "/ID:", "DiscoverTestsNoSuchSchedule"));
+            // The command line the scheduled task is given.
+            Assert.Equal((int)CliSwitchCollection.StandardReturnCodesEnum.USER_CANCELLED_OPERATION,
+                RunConsole("/cmd:", "scan", "/ID:", "DiscoverTestsNoSuchSchedule"));
             Assert.Equal(ErrorCodes.InvalidSwitch, RunConsole("-c", "scan"));
         }
     }
