@@ -72,5 +72,10 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel
         ConnectorViewModel DestConnector { get; set; }
 
         double Thickness { get; }
+
+        /// <summary>
+        /// The points the arrow is drawn through, from source to destination.
+        /// </summary>
+        System.Collections.Generic.IList<Point> Points { get; }
     }
 }

@@ -44,6 +44,11 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel
 
         public double Thickness => 1;
 
+        /// <summary>
+        /// A straight arrow from the source connector's hotspot to the destination's.
+        /// </summary>
+        public IList<System.Windows.Point> Points => new[] { SourceConnector?.Hotspot ?? default(System.Windows.Point), DestConnector?.Hotspot ?? default(System.Windows.Point) };
+
         public IEnumerable<DiagramProperty> Properties => Connection.Properties;
 
         /// <summary>

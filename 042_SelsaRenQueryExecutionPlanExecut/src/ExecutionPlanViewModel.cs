@@ -81,6 +81,11 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel
             }
         }
 
+        /// <summary>
+        /// A straight arrow between where its two ends are drawn.
+        /// </summary>
+        public System.Collections.Generic.IList<Point> Points => new[] { SourceConnectorHotspot, DestConnectorHotspot };
+
         public double Thickness
         {
             get { return thickness; }

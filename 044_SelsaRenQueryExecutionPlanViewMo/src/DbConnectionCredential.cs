@@ -1,5 +1,6 @@
 using System;
 using SelsaRen.QueryExecutionPlan.Helpers;
+using SelsaRen.Defrag.Shared.Services;
 
 namespace SelsaRen.QueryExecutionPlan.ViewModel
 {

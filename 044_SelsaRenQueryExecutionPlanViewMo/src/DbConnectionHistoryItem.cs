@@ -7,6 +7,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
     /// </summary>
     public class DbConnectionHistoryItem
     {
+        public int UsedTimes { get; set; }
         public string Database { get; set; }
         public bool LastUsed { get; set; }
         public string Procedure { get; set; }

@@ -9,7 +9,7 @@ namespace Plan.Tests
 {
     public class DeadlockTests
     {
-        const string Graph = @"<deadlock victim=""process2"">
+        internal const string Graph = @"<deadlock victim=""process2"">
  <process-list>
   <process id=""process1"" taskpriority=""0"" logused=""300"" waitresource=""KEY: 5:72057594043564032 (a0c936a3c965)"" waittime=""4000"" ownerId=""1001"" lasttranstarted=""2024-03-01T10:00:00.123"" XDES=""0x1"" lockMode=""U"" status=""suspended"" spid=""53"" sbid=""0"" ecid=""0"" priority=""0"" lastbatchstarted=""2024-03-01T10:00:00.100"" lastbatchcompleted=""2024-03-01T09:59:59.000"" clientapp=""AppA"" hostname=""HOST1"" loginname=""sa"" isolationlevel=""read committed (2)"" currentdb=""5"">
    <executionStack><frame procname=""adhoc"" line=""2"">  UPDATE dbo.T2 SET b = 1  </frame></executionStack>

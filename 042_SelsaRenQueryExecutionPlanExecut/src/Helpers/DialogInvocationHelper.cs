@@ -21,5 +21,35 @@ namespace SelsaRen.QueryExecutionPlan.Helpers
             else
                 dispatcher.Invoke(() => MessageBox.Show(message, "Warning", MessageBoxButton.OK, MessageBoxImage.Warning));
         }
+        public void ShowErrorMessage(string message)
+        {
+            Logger.Error("{0}", message);
+            Show(() => MessageBox.Show(message, "Error", MessageBoxButton.OK, MessageBoxImage.Error));
+        }
+
+        public void ShowInformationMessage(string message)
+        {
+            Logger.Info("{0}", message);
+            Show(() => MessageBox.Show(message, "Information", MessageBoxButton.OK, MessageBoxImage.Information));
+        }
+
+        /// <summary>
+        /// Asks a yes/no question; true for yes.
+        /// </summary>
+        public bool ShowQuestionMessage(string message)
+        {
+            var result = MessageBoxResult.No;
+            Show(() => result = MessageBox.Show(message, "Question", MessageBoxButton.YesNo, MessageBoxImage.Question));
+            return result == MessageBoxResult.Yes;
+        }
+
+        private static void Show(System.Action show)
+        {
+            var dispatcher = Application.Current?.Dispatcher;
+            if (dispatcher == null || dispatcher.CheckAccess())
+                show();
+            else
+                dispatcher.Invoke(show);
+        }
     }
 }

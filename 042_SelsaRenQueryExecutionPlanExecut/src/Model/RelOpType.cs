@@ -32,7 +32,7 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 		[XmlElement("CreateIndex", typeof(RelOpBaseType))]
 		[XmlElement("DeletedScan", typeof(RelOpBaseType))]
 		[XmlElement("Extension", typeof(RelOpBaseType))]
-		[XmlElement("Filter", typeof(RelOpBaseType))]
+		[XmlElement("Filter", typeof(FilterType))]
 		[XmlElement("ForeignKeyReferencesCheck", typeof(RelOpBaseType))]
 		[XmlElement("Generic", typeof(RelOpBaseType))]
 		[XmlElement("Hash", typeof(HashType))]
@@ -162,6 +162,12 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 		public IEnumerable<RelOpType> Children => Item?.RelOp ?? Enumerable.Empty<RelOpType>();
 
 		/// <summary>
+		/// The columns the operator puts out.
+		/// </summary>
+		[XmlIgnore]
+		public IEnumerable<ColumnReferenceType> Columns => OutputList ?? Enumerable.Empty<ColumnReferenceType>();
+
+		/// <summary>
 		/// This operator and all operators below it, depth first.
 		/// </summary>
 		public IEnumerable<RelOpType> GetRelOps()
@@ -197,6 +203,7 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 	[GeneratedCode("xsd", "4.0.30319.33440")]
 	[DesignerCategory("code")]
 	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	[XmlInclude(typeof(FilterType))]
 	[XmlInclude(typeof(HashType))]
 	[XmlInclude(typeof(IndexScanType))]
 	[XmlInclude(typeof(MergeType))]
@@ -205,13 +212,15 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 	[XmlInclude(typeof(SortType))]
 	[XmlInclude(typeof(StreamAggregateType))]
 	[XmlInclude(typeof(UpdateType))]
-	public class RelOpBaseType
+	public class RelOpBaseType : IOperatableArray
 	{
 		[XmlArrayItem("DefinedValue", IsNullable = false)]
 		public DefinedValuesListTypeDefinedValue[] DefinedValues { get; set; }
 
 		[XmlElement("RelOp")]
 		public RelOpType[] RelOp { get; set; }
+
+		RelOpType[] IOperatableArray.RelOp => RelOp ?? new RelOpType[0];
 	}
 
 	[Serializable]
@@ -222,6 +231,9 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 	{
 		[XmlElement("ColumnReference", typeof(ColumnReferenceType))]
 		public object Item { get; set; }
+
+		[XmlElement("ScalarOperator", typeof(ScalarType))]
+		public object[] Items { get; set; }
 	}
 
 	[Serializable]
@@ -236,6 +248,8 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 		[XmlArrayItem("ColumnReference", IsNullable = false)]
 		public ColumnReferenceType[] HashKeysProbe { get; set; }
 
+		public ScalarExpressionType ProbeResidual { get; set; }
+
 		[XmlAttribute]
 		public bool BitmapCreator { get; set; }
 	}
@@ -244,10 +258,14 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 	[GeneratedCode("xsd", "4.0.30319.33440")]
 	[DesignerCategory("code")]
 	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
-	public class IndexScanType : RelOpBaseType
+	public class IndexScanType : RelOpBaseType, IFilter
 	{
+		public ScalarExpressionType Predicate { get; set; }
+
 		[XmlElement("Object")]
 		public ObjectType[] Object { get; set; }
+
+		public SeekPredicatesType SeekPredicates { get; set; }
 
 		[XmlAttribute]
 		public bool Lookup { get; set; }
@@ -280,6 +298,20 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
 	public class MergeType : RelOpBaseType
 	{
+		[XmlArrayItem("ColumnReference", IsNullable = false)]
+		public ColumnReferenceType[] InnerSideJoinColumns { get; set; }
+
+		[XmlArrayItem("ColumnReference", IsNullable = false)]
+		public ColumnReferenceType[] OuterSideJoinColumns { get; set; }
+
+		public ScalarExpressionType Residual { get; set; }
+
+		/// <summary>
+		/// The merge's residual condition as text; null when it has none.
+		/// </summary>
+		[XmlIgnore]
+		public string Where => Residual?.ScalarOperator?.ScalarString;
+
 		[XmlAttribute]
 		public bool ManyToMany { get; set; }
 	}
@@ -439,6 +471,31 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 
 		[XmlAttribute]
 		public string ParameterRuntimeValue { get; set; }
+
+		/// <summary>
+		/// Two references are equal when they name the same column of the same table, alias,
+		/// schema and database.
+		/// </summary>
+		public override bool Equals(object obj)
+		{
+			return obj is ColumnReferenceType other
+				&& Database == other.Database && Schema == other.Schema && Table == other.Table
+				&& Alias == other.Alias && Column == other.Column;
+		}
+
+		public override int GetHashCode()
+		{
+			return (Column ?? string.Empty).GetHashCode() ^ (Table ?? string.Empty).GetHashCode();
+		}
+
+		/// <summary>
+		/// The reference as a plan writes it, e.g. [db].[dbo].[T].[c] or [a].[c] for an alias.
+		/// </summary>
+		public override string ToString()
+		{
+			var parts = string.IsNullOrEmpty(Alias) ? new[] { Database, Schema, Table, Column } : new[] { Alias, Column };
+			return string.Join(".", parts.Where(p => !string.IsNullOrEmpty(p)));
+		}
 	}
 
 	[Serializable]
@@ -582,5 +639,237 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 
 		[XmlAttribute]
 		public ulong WaitTime { get; set; }
+	}
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class SeekPredicatesType
+	{
+		[XmlElement("SeekPredicate", typeof(SeekPredicateType))]
+		[XmlElement("SeekPredicateNew", typeof(SeekPredicateNewType))]
+		public object[] Items { get; set; }
+
+		/// <summary>
+		/// The prefix ranges of all seek predicates, in document order.
+		/// </summary>
+		[XmlIgnore]
+		public IEnumerable<ScanRangeType> Prefixes => (Items ?? new object[0])
+			.SelectMany(i => i is SeekPredicateNewType n ? (IEnumerable<SeekPredicateType>)(n.SeekKeys ?? new SeekPredicateType[0]) : new[] { i as SeekPredicateType })
+			.Where(p => p?.Prefix != null)
+			.Select(p => p.Prefix);
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class SeekPredicateType
+	{
+		public ScanRangeType Prefix { get; set; }
+
+		public ScanRangeType StartRange { get; set; }
+
+		public ScanRangeType EndRange { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class SeekPredicateNewType
+	{
+		[XmlElement("SeekKeys")]
+		public SeekPredicateType[] SeekKeys { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class ScanRangeType
+	{
+		[XmlArrayItem("ColumnReference", IsNullable = false)]
+		public ColumnReferenceType[] RangeColumns { get; set; }
+
+		[XmlArrayItem("ScalarOperator", IsNullable = false)]
+		public ScalarType[] RangeExpressions { get; set; }
+
+		[XmlAttribute]
+		public string ScanType { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class ScalarType
+	{
+		[XmlElement("Arithmetic", typeof(ArithmeticType))]
+		[XmlElement("Compare", typeof(CompareType))]
+		[XmlElement("Const", typeof(ConstType))]
+		[XmlElement("Identifier", typeof(IdentType))]
+		[XmlElement("Logical", typeof(LogicalType))]
+		public object Item { get; set; }
+
+		[XmlAttribute]
+		public string ScalarString { get; set; }
+
+		/// <summary>
+		/// The columns the expression reads, at any depth.
+		/// </summary>
+		[XmlIgnore]
+		public IEnumerable<ColumnReferenceType> Columns
+		{
+			get
+			{
+				if (Item is IdentType ident && ident.ColumnReference != null)
+				{
+					return new[] { ident.ColumnReference };
+				}
+				if (Item is ScalarOperatorListType list && list.ScalarOperator != null)
+				{
+					return list.ScalarOperator.Where(s => s != null).SelectMany(s => s.Columns);
+				}
+				return Enumerable.Empty<ColumnReferenceType>();
+			}
+		}
+
+		public override string ToString()
+		{
+			return ScalarString;
+		}
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class ScalarOperatorListType
+	{
+		[XmlElement("ScalarOperator")]
+		public ScalarType[] ScalarOperator { get; set; }
+
+		[XmlAttribute]
+		public string CompareOp { get; set; }
+
+		[XmlAttribute]
+		public string Operation { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class ArithmeticType : ScalarOperatorListType
+	{
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class CompareType : ScalarOperatorListType
+	{
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class LogicalType : ScalarOperatorListType
+	{
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class ScalarExpressionType
+	{
+		public ScalarType ScalarOperator { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class FilterType : RelOpBaseType, IFilter
+	{
+		public ScalarExpressionType Predicate { get; set; }
+
+		[XmlAttribute]
+		public bool StartupExpression { get; set; }
+	}
+
+	/// <summary>
+	/// An operator that filters its rows by a predicate.
+	/// </summary>
+	public interface IFilter
+	{
+		ScalarExpressionType Predicate { get; }
+	}
+
+	/// <summary>
+	/// An operator fed by one operator.
+	/// </summary>
+	public interface IOperatable
+	{
+		RelOpType RelOp { get; }
+	}
+
+	/// <summary>
+	/// An operator fed by any number of operators.
+	/// </summary>
+	public interface IOperatableArray
+	{
+		RelOpType[] RelOp { get; }
+	}
+
+	public static class TypeConverters
+	{
+		/// <summary>
+		/// The operator of a seek range's scan type as SQL writes it: EQ is "=", GE is "&gt;=" and so on;
+		/// any other type is given back as it is.
+		/// </summary>
+		public static string CompareOpTypeToString(string compareOp)
+		{
+			switch (compareOp)
+			{
+				case "EQ": return "=";
+				case "NE": return "<>";
+				case "GE": return ">=";
+				case "GT": return ">";
+				case "LE": return "<=";
+				case "LT": return "<";
+				case "IS": return "IS";
+				case "IS NOT": return "IS NOT";
+				case "IS NULL": return "IS NULL";
+				case "IS NOT NULL": return "IS NOT NULL";
+				default: return compareOp;
+			}
+		}
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class IdentType
+	{
+		public ColumnReferenceType ColumnReference { get; set; }
+
+		[XmlAttribute]
+		public string Table { get; set; }
+	}
+
+	[Serializable]
+	[GeneratedCode("xsd", "4.0.30319.33440")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "http://schemas.microsoft.com/sqlserver/2004/07/showplan")]
+	public class ConstType
+	{
+		[XmlAttribute]
+		public string ConstValue { get; set; }
 	}
 }

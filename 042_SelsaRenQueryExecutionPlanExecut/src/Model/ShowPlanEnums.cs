@@ -390,6 +390,7 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
 		TableScan,
 		InsertedScan,
 		NonClusteredIndexSpool,
+		Parallelism,
 	}
 
 	[Serializable]

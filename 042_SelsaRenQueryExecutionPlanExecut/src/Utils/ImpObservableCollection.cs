@@ -38,6 +38,11 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Utils
 
         public event EventHandler<CollectionItemsChangedEventArgs> ItemsRemoved;
 
+        public T[] ToArray()
+        {
+            return Enumerable.ToArray(this);
+        }
+
         public void AddRange(IEnumerable<T> items)
         {
             foreach (T item in items.ToArray())

@@ -7,6 +7,9 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.ViewModel
     {
         protected RootViewModel root;
         private List<ConnectorViewModel> connectors;
+
+        public Model.BaseStmtInfoType BaseStmtInfo { get; protected set; }
+
         /// <summary>
         /// Indicates if statement has missingIndex element
         /// </summary>

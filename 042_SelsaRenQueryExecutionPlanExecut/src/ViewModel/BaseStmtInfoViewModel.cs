@@ -34,8 +34,6 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.ViewModel
             }
         }
 
-        public BaseStmtInfoType BaseStmtInfo { get; private set; }
-
         private QueryPlanType QueryPlan => (BaseStmtInfo as IQueryPlanaable)?.QueryPlan;
 
         public override bool HasMissingIndex => QueryPlan?.MissingIndexes?.Length > 0;

@@ -134,6 +134,33 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.ViewModel
             }
         }
 
+        public bool LocalMediumCostEnabled { get; private set; }
+
+        public int LocalMediumThresholdMin { get; private set; }
+
+        public int LocalMediumThresholdMax { get; private set; }
+
+        public bool LocalHighCostEnabled { get; private set; }
+
+        public int LocalHighThresholdMin { get; private set; }
+
+        public int LocalHighThresholdMax { get; private set; }
+
+        /// <summary>
+        /// Takes the cost thresholds of the plan this item is shown in, in percent of the plan cost.
+        /// </summary>
+        public void LocalColorScalingOptionsChanged(bool mediumCostEnabled, int mediumThresholdMin, int mediumThresholdMax,
+            bool highCostEnabled, int highThresholdMin, int highThresholdMax)
+        {
+            LocalMediumCostEnabled = mediumCostEnabled;
+            LocalMediumThresholdMin = mediumThresholdMin;
+            LocalMediumThresholdMax = mediumThresholdMax;
+            LocalHighCostEnabled = highCostEnabled;
+            LocalHighThresholdMin = highThresholdMin;
+            LocalHighThresholdMax = highThresholdMax;
+            OnPropertyChanged("ColorScaleEnabled");
+        }
+
         public bool IsExpanded
         {
             get { return isExpanded; }

@@ -1,0 +1,4 @@
+// Namespaces that files of this part import but take no type from; declared so that their using directives resolve.
+namespace SelsaRen.Common.Shared { }
+namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.EventParameters { }
+namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.KeyboardCommand.Interface { }

@@ -1,0 +1,64 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using SelsaRen.QueryExecutionPlan.DataModel.Enums;
+using SelsaRen.QueryExecutionPlan.Interop.Diagram;
+using Xunit;
+
+namespace Plan.Tests
+{
+    public class InteropTests
+    {
+        [Fact]
+        public void Deadlock_graph_becomes_diagram_json_with_a_shape_per_process_and_lock_and_labelled_arrows()
+        {
+            var json = JObject.Parse(Diagram.GenerateDeadlockJson(DeadlockTests.Graph));
+
+            var objects = (JArray)json["objects"];
+            Assert.Equal(4, objects.Count);
+            Assert.Equal(new[] { "ellipse", "ellipse", "rectangle", "rectangle" }, objects.Select(o => (string)o["type"]));
+            Assert.Equal(new[] { true, false, false, false }, objects.Select(o => (bool)o["victim"]));
+            Assert.Equal("UPDATE dbo.T1 SET a = 1", (string)objects[0]["sqlStatement"]);
+            Assert.Contains("Server process Id: 54", objects[0]["data"].Select(d => (string)d["value"]));
+            // a key lock leaves its database id out, its object name stays
+            var keyData = objects[2]["data"].Select(d => (string)d["value"]).ToList();
+            Assert.Contains("Object name: db.dbo.T2", keyData);
+            Assert.DoesNotContain(keyData, d => d.StartsWith("DB ID"));
+            Assert.Contains("DB ID: 5", objects[3]["data"].Select(d => (string)d["value"]));
+
+            // arrows sit on the shape they point into and name where they come from
+            var keyArrow = Assert.Single(objects[2]["arrows"]);
+            Assert.Equal((string)objects[1]["id"], (string)keyArrow["destObjectId"]);
+            Assert.Equal("Request mode: U", (string)keyArrow["name"]);
+            Assert.Equal("Owner mode: X", (string)objects[0]["arrows"].Single(a => (string)a["destObjectId"] == (string)objects[2]["id"])["name"]);
+            Assert.Equal(50.0, (double)objects[0]["coordinates"]["x"]);
+        }
+
+        [Fact]
+        public void Deadlock_lock_types_are_combined()
+        {
+            Assert.Equal(SelsaRen.QueryExecutionPlan.Deadlocks.LockType.KeyLock | SelsaRen.QueryExecutionPlan.Deadlocks.LockType.PageLock, Diagram.GetDeadlockLockType(DeadlockTests.Graph));
+        }
+
+        [Fact]
+        public void Plan_becomes_diagram_json_with_nodes_and_connections_joined_by_id()
+        {
+            var json = JObject.Parse(Diagram.GenerateExecutionPlanJson(ShowPlanTests.Plan, ModeEnum.Default, 0));
+
+            var nodes = (JArray)json["Nodes"];
+            var connections = (JArray)json["Connections"];
+            Assert.Equal(new[] { "SELECT", "Nested Loops", "Clustered Index Scan", "Clustered Index Seek" }, nodes.Select(n => (string)n["Name"]));
+            Assert.Equal(3, connections.Count);
+            Assert.StartsWith("ExecPlan", (string)nodes[1]["Icon"]);
+            // laid out: the operators stand apart, each arrow has a thickness
+            Assert.Equal(4, nodes.Select(n => ((double)n["X"], (double)n["Y"])).Distinct().Count());
+            Assert.All(connections, c => Assert.True((double)c["Thickness"] >= 1));
+            foreach (var c in connections)
+            {
+                var source = nodes.Single(n => (int)n["Id"] == (int)c["SourceNodeId"]);
+                var dest = nodes.Single(n => (int)n["Id"] == (int)c["DestNodeId"]);
+                Assert.Contains((int)c["Id"], source["OutputConnectionIds"].Select(i => (int)i));
+                Assert.Contains((int)c["Id"], dest["InputConnections"].Select(i => (int)i));
+            }
+        }
+    }
+}
