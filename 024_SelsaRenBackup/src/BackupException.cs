@@ -47,6 +47,10 @@ namespace SelsaRen.Backup
 		public BackupException(string message) : base(message) 
 		{
 		}
+
+		internal unsafe BackupException(std.basic_string* message) : base(NativeString.ToManaged(message))
+		{
+		}
 	}
 
 	/// <summary>
