@@ -1,6 +1,7 @@
 using System.IO;
 
 using SelsaRen.Common.Db;
+using SelsaRen.Engine;
 using SelsaRen.Log.Core;
 using SelsaRen.Log.Core.Export;
 

@@ -143,9 +143,9 @@ namespace SelsaRen.Log.Exports
             // every other type uses the code page of its collation.
             switch (column.Type)
             {
-                case DatabaseFieldType.sysNText:
-                case DatabaseFieldType.sysNChar:
-                case DatabaseFieldType.sysNVarchar:
+                case DatabaseFieldType.NText:
+                case DatabaseFieldType.NChar:
+                case DatabaseFieldType.NVarChar:
                     decoder = Encoding.Unicode.GetDecoder();
                     break;
                 default:
@@ -236,8 +236,8 @@ namespace SelsaRen.Log.Exports
             DatabaseFieldType baseType = type;
             switch (type)
             {
-                case DatabaseFieldType.sysXML:
-                case DatabaseFieldType.sysSYSNAME:
+                case DatabaseFieldType.Xml:
+                case DatabaseFieldType.SysName:
                     break;
                 default:
                     // Type codes of 240 and up stand for CLR or alias types, so the underlying
@@ -252,12 +252,12 @@ namespace SelsaRen.Log.Exports
 
             switch (baseType)
             {
-                case DatabaseFieldType.sysXML:
-                case DatabaseFieldType.sysSYSNAME:
+                case DatabaseFieldType.Xml:
+                case DatabaseFieldType.SysName:
                     return false;
-                case DatabaseFieldType.sysIMAGE:
-                case DatabaseFieldType.sysVARBINARY:
-                case DatabaseFieldType.sysBINARY:
+                case DatabaseFieldType.Image:
+                case DatabaseFieldType.VarBinary:
+                case DatabaseFieldType.Binary:
                     return true;
                 default:
                     // Any other base type above 240 is taken as binary, such as a CLR type whose
@@ -562,7 +562,7 @@ namespace SelsaRen.Log.Exports
             public override string FormatToRaw(Field value)
             {
                 //Bit is handled in a bit different way.
-                return (value.Column.Type == DatabaseFieldType.sysBIT) ?
+                return (value.Column.Type == DatabaseFieldType.Bit) ?
                     BoolToBit((bool)value.GetValue()) :
                     value.ToString();
             }

@@ -2,6 +2,7 @@ using System.IO;
 using System.Text;
 
 using SelsaRen.Common.Db;
+using SelsaRen.Engine;
 using SelsaRen.LogCore;
 
 namespace SelsaRen.Log.Exports
