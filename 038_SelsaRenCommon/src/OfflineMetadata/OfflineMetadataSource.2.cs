@@ -207,17 +207,17 @@ namespace SelsaRen.Common.OfflineMetadata
                     // Sql70 and SqlUnknown never reach this switch because CheckDataSource rejects
                     // them first. A version missing from this switch keeps the previous value,
                     // which is 90 from the constructor on a first connect.
-                    case SelsaRen.Engine.SqlServerVersion.Sql80: m_dbDescription.Version = 80; break;
-                    case SelsaRen.Engine.SqlServerVersion.Sql90: m_dbDescription.Version = 90; break;
-                    case SelsaRen.Engine.SqlServerVersion.Sql100: m_dbDescription.Version = 100; break;
-                    case SelsaRen.Engine.SqlServerVersion.Sql105: m_dbDescription.Version = 100; break;
-                    case SelsaRen.Engine.SqlServerVersion.Sql110: m_dbDescription.Version = 110; break;
-                    case SelsaRen.Engine.SqlServerVersion.Sql120: m_dbDescription.Version = 120; break;
-                    case SelsaRen.Engine.SqlServerVersion.Sql130: m_dbDescription.Version = 130; break;
+                    case SelsaRen.Engine.SqlServerVersion.Sql2000: m_dbDescription.Version = 80; break;
+                    case SelsaRen.Engine.SqlServerVersion.Sql2005: m_dbDescription.Version = 90; break;
+                    case SelsaRen.Engine.SqlServerVersion.Sql2008: m_dbDescription.Version = 100; break;
+                    case SelsaRen.Engine.SqlServerVersion.Sql2008R2: m_dbDescription.Version = 100; break;
+                    case SelsaRen.Engine.SqlServerVersion.Sql2012: m_dbDescription.Version = 110; break;
+                    case SelsaRen.Engine.SqlServerVersion.Sql2014: m_dbDescription.Version = 120; break;
+                    case SelsaRen.Engine.SqlServerVersion.Sql2016: m_dbDescription.Version = 130; break;
                     // Sql105 reports 100, not 105, so a source of that version is treated exactly
                     // like Sql100 by every later version check.
-                    case SelsaRen.Engine.SqlServerVersion.Sql140: m_dbDescription.Version = 140; break;
-                    case SelsaRen.Engine.SqlServerVersion.Sql150: m_dbDescription.Version = 150; break;
+                    case SelsaRen.Engine.SqlServerVersion.Sql2017: m_dbDescription.Version = 140; break;
+                    case SelsaRen.Engine.SqlServerVersion.Sql2019: m_dbDescription.Version = 150; break;
                 }
                 // ServerVersion is copied from the database version because an offline source has
                 // no separate server. FillDataTables gates every object kind on ServerVersion, so
@@ -259,7 +259,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // Sql70 and unknown versions are refused before any reader is built. The version is
             // formatted into the message with the invariant culture.
-            if (m_dataSource.Version == SelsaRen.Engine.SqlServerVersion.Sql70 || m_dataSource.Version == SelsaRen.Engine.SqlServerVersion.SqlUnknown)
+            if (m_dataSource.Version == SelsaRen.Engine.SqlServerVersion.Sql7 || m_dataSource.Version == SelsaRen.Engine.SqlServerVersion.Unknown)
             {
                 throw new NotSupportedException(string.Format(CultureInfo.InvariantCulture,
                                                                 SelsaRen.Common.OfflineMetadata.Properties.Resources.BackupVersionNotSupported, m_dataSource.Version));
@@ -1035,7 +1035,7 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             get
             {
-                return SqlObjClass.AllSqlObjClasses;
+                return SqlObjClass.All;
             }
             set
             {

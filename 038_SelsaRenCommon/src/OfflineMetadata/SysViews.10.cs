@@ -76,7 +76,7 @@ namespace SelsaRen.Common.OfflineMetadata
 				// table that owns a history table, and the join on depid marks the history table
 				// itself. All joins here are left joins, so an object with no such ref keeps its
 				// row, with nulls in the joined columns.
-				if (m_dataSource.Version >= TdsVersion.TDS130)
+				if (m_dataSource.Version >= SqlServerVersion.Sql2016)
 				{
 					joinSingleToSchobjs = new JoinEvaluator(
 					joinSingleToSchobjs, ReadSysSingleObjRefsTable(112, 0, 0),
@@ -145,11 +145,11 @@ namespace SelsaRen.Common.OfflineMetadata
 					ret.Columns.Add(new SimpleDataColumn("status", ColumnType.IntColumn));
 					ret.Columns.Add(new SimpleDataColumn("intprop", ColumnType.IntColumn));
 
-					if (m_dataSource.Version >= TdsVersion.TDS11)
+					if (m_dataSource.Version >= SqlServerVersion.Sql2012)
 					{
 						ret.Columns.Add(new SimpleDataColumn("status2", ColumnType.IntColumn));
 					}
-					if (m_dataSource.Version >= TdsVersion.TDS11)
+					if (m_dataSource.Version >= SqlServerVersion.Sql2012)
 					{
 						ret.Columns.Add(new SimpleDataColumn("temporal_type", ColumnType.ByteColumn));
 						ret.Columns.Add(new SimpleDataColumn("temporal_type_desc", ColumnType.StringColumn));
@@ -159,7 +159,7 @@ namespace SelsaRen.Common.OfflineMetadata
 						ret.Columns.Add(new SimpleDataColumn("is_migration_paused", ColumnType.BoolColumn));
 						ret.Columns.Add(new SimpleDataColumn("is_remote_data_archive_enabled", ColumnType.BoolColumn));
 					}
-					if (m_dataSource.Version >= TdsVersion.TDS140)
+					if (m_dataSource.Version >= SqlServerVersion.Sql2017)
 					{
 						ret.Columns.Add(new SimpleDataColumn("is_node", ColumnType.BoolColumn));
 						ret.Columns.Add(new SimpleDataColumn("is_edge", ColumnType.BoolColumn));
@@ -214,12 +214,12 @@ namespace SelsaRen.Common.OfflineMetadata
 						newRow["status"] = status;
 						newRow["intprop"] = row["intprop"];
 
-						if (m_dataSource.Version >= TdsVersion.TDS11)
+						if (m_dataSource.Version >= SqlServerVersion.Sql2012)
 						{
 							newRow["status2"] = row["status2"];
 						}
 
-						if (m_dataSource.Version >= TdsVersion.TDS130)
+						if (m_dataSource.Version >= SqlServerVersion.Sql2016)
 						{
 							object ctIndepId = row["ctindepid"];
 							object htDepId = row["htdepid"];
@@ -266,7 +266,7 @@ namespace SelsaRen.Common.OfflineMetadata
 							}
 						}
 
-						if (m_dataSource.Version >= TdsVersion.TDS140)
+						if (m_dataSource.Version >= SqlServerVersion.Sql2017)
 						{
 							// status2 must be a non-null int here. Bit 0x100 marks a node table
 							// and 0x200 an edge table.

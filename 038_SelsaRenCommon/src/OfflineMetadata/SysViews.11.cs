@@ -184,13 +184,13 @@ namespace SelsaRen.Common.OfflineMetadata
                             new ConstExpression(0),
                             new ConstExpression("TABLE"))),
                     @"lock_escalation_desc",
-                    ColumnType.Char)
+                    ColumnType.StringColumn)
             };
 
             // Each block adds columns only at the end and the blocks go in ascending version
             // order. A newer source therefore yields the older columns first, in the same
             // positions.
-            if (m_dataSource.Version >= OfflineDataSourceVersion.Version110)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
                 columnSelectors.Add(new ColumnSelector(
                     new BitwiseBinaryExpression(
@@ -202,7 +202,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     ColumnType.BoolColumn));
             }
 
-            if (m_dataSource.Version >= OfflineDataSourceVersion.Version120)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2014)
             {
                 columnSelectors.Add(new ColumnSelector(
                     new BitwiseBinaryExpression(
@@ -229,12 +229,12 @@ namespace SelsaRen.Common.OfflineMetadata
                             new ConstExpression(0),
                             new ConstExpression("SCHEMA_AND_DATA"))),
                     @"durability",
-                    ColumnType.Char));
+                    ColumnType.StringColumn));
             }
 
             // These columns are copied unchanged, so the captured object rows must carry them from
             // this version on.
-            if (m_dataSource.Version >= OfflineDataSourceVersion.Version130)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2016)
             {
                 columnSelectors.Add(new ColumnSelector(@".t1.temporal_type", @"temporal_type"));
                 columnSelectors.Add(new ColumnSelector(@".t1.temporal_type_desc", @"temporal_type_desc"));
@@ -253,7 +253,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 columnSelectors.Add(new ColumnSelector(@".t1.is_migration_paused", @"is_migration_paused"));
             }
 
-            if (m_dataSource.Version >= OfflineDataSourceVersion.Version140)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2017)
             {
                 columnSelectors.Add(new ColumnSelector(@".t1.is_node", @"is_node"));
                 columnSelectors.Add(new ColumnSelector(@".t1.is_edge", @"is_edge"));
@@ -337,7 +337,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // This condition must match the one for the result columns. The result selects
             // uses_native_compilation by name and can only find it if this join produced it.
-            if (m_dataSource.Version >= OfflineDataSourceVersion.Version120)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2014)
             {
                 definitionsColumnSelectors.Add(new ColumnSelector(@"objs.uses_native_compilation", @"uses_native_compilation"));
             }
@@ -369,7 +369,7 @@ namespace SelsaRen.Common.OfflineMetadata
                             new ConstExpression(DBNull.Value),
                             new ColumnExpression(@"definition")),
                         @"definition",
-                        ColumnType.Char)
+                        ColumnType.StringColumn)
                     : new ColumnSelector(@"definition"),
                 new ColumnSelector(@"uses_ansi_nulls"),
                 new ColumnSelector(@"uses_quoted_identifier"),
@@ -381,7 +381,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector(@"encrypted")
             };
 
-            if (m_dataSource.Version >= OfflineDataSourceVersion.Version120)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2014)
             {
                 resultColumnSelectors.Add(new ColumnSelector(@"uses_native_compilation"));
             }

@@ -194,7 +194,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
 			// Sources at Sql110 or later read the 2012 list, and all older ones read the 2008
 			// list.
-			string resourceName = "SelsaRen.Common.OfflineMetadata.SystemObjects.FulltextLanguages" + (m_dataSource.Version>=DataSourceVersion.Sql110 ?"2012":"2008");
+			string resourceName = "SelsaRen.Common.OfflineMetadata.SystemObjects.FulltextLanguages" + (m_dataSource.Version>=SqlServerVersion.Sql2012 ?"2012":"2008");
 
 			Stream strm = Assembly.GetAssembly(typeof(SysViews<TDataSource>)).GetManifestResourceStream(resourceName);
 

@@ -85,7 +85,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // The same source query is used for 2012. The two versions differ only in how value is
             // split.
-            Expression returnRecords = ReadSysObjValuesStringDefinition2005(42);
+            Evaluator returnRecords = ReadSysObjValuesStringDefinition2005(42);
 
             return new SelectEvaluator(returnRecords, columnSelectors).GetResult();
         }
@@ -107,7 +107,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     nameof(SysFulltextIndexColumns2008_2012.statistical_semantics), ColumnType.IntColumn)
             };
 
-            Expression returnRecords = ReadSysObjValuesStringDefinition2005(42);
+            Evaluator returnRecords = ReadSysObjValuesStringDefinition2005(42);
 
             return new SelectEvaluator(returnRecords, columnSelectors).GetResult();
         }
@@ -219,7 +219,7 @@ namespace SelsaRen.Common.OfflineMetadata
             // (depid, depsubid) keeps every XML index; one with no matching reference gets a null
             // using_xml_index_id.
             return new JoinEvaluator(new WhereEvaluator(SysIdxStats2005,
-                    m_dataSource.Version == SqlServerVersion.Sql90 ? secondaryXMLIndexPredicate : isXMLIndexFilterPredicate),
+                    m_dataSource.Version == SqlServerVersion.Sql2005 ? secondaryXMLIndexPredicate : isXMLIndexFilterPredicate),
                     ReadSysSingleObjRefsTable(100, -1, -1), new JoinConfigurator(JoinType.Left,
                     sysIdxStatsPKColumnNames, sysIdxStatsFKColumnNames, "i", "ui", columnSelectors)).GetResult();
         }
@@ -233,7 +233,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("class"),
                     new ConstExpression(1)),
                 new ComparisonPredicate(ComparisonOperator.Greater,
-                    new ColumnExpression(nameof(SysNumberedProcedures2005.subobject_id)), new ConstExpression(1)),
+                    new ColumnExpression("subobject_id"), new ConstExpression(1)),
                 new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("value_number"),
                     new ConstExpression(0))
             };
@@ -243,9 +243,9 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector("object_id"),
                 new ColumnSelector(
                     new ConvertExpression(ColumnType.ShortColumn,
-                        new ColumnExpression(nameof(SysNumberedProcedures2005.subobject_id))),
-                    nameof(SysNumberedProcedures2005.procedure_number), ColumnType.ShortColumn),
-                new ColumnSelector(nameof(SysNumberedProcedures2005.definition))
+                        new ColumnExpression("subobject_id")),
+                    "procedure_number", ColumnType.ShortColumn),
+                new ColumnSelector("definition")
             };
 
             Predicate predicate = new LogicalBinaryOperator(LogicalOperation.And, predicates);
@@ -257,7 +257,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
         private OfflineDataTable LoadSysParameters2005_2008_2012()
         {
-            string isXmlDocumentName = nameof(SysParameters2005.is_xml_document);
+            string isXmlDocumentName = "is_xml_document";
 
             ColumnSelector[] columnSelectors =
             {
@@ -282,7 +282,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // is_readonly exists only from Sql100 on. Array.Resize appends it after is_output, so
             // its position depends on this running after the array is built.
-            if (m_dataSource.Version >= SqlServerVersion.Sql100)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 ColumnSelector readOnlySelector =
                     new ColumnSelector(
@@ -327,20 +327,20 @@ namespace SelsaRen.Common.OfflineMetadata
                         IRow currentRow = reader.CurrentRow;
 
                         // Logins of type "M" are skipped. Every other type is copied.
-                        if (currentRow[(int)SysServerPrincipals2005.type].GetValue().ToString() != "M")
+                        if (currentRow[(int)SysServerPrincipalsColumn2005.type].GetValue().ToString() != "M")
                         {
                             SimpleDataRow simpleDataRow = serverPrincipalsTable.NewRow();
 
                             // The id is cast straight to SqlInt32, so a NULL id would throw here.
                             simpleDataRow["principal_id"] =
-                                ((SqlInt32)(object)currentRow[(int)SysServerPrincipals2005.id].GetValue()).Value;
+                                ((SqlInt32)(object)currentRow[(int)SysServerPrincipalsColumn2005.id].GetValue()).Value;
                             simpleDataRow["name"] =
-                                currentRow[(int)SysServerPrincipals2005.name].GetValue().ToString();
+                                currentRow[(int)SysServerPrincipalsColumn2005.name].GetValue().ToString();
                             // sid is read through ReadSqlBytes rather than GetValue so that the
                             // column comes out as VarBinary.
                             simpleDataRow["sid"] =
                                 OfflineDataReaderHelper.ReadSqlBytes(
-                                    currentRow[(int)SysServerPrincipals2005.sid]);
+                                    currentRow[(int)SysServerPrincipalsColumn2005.sid]);
 
                             serverPrincipalsTable.Rows.Add(simpleDataRow);
                         }

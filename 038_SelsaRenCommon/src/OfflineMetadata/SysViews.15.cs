@@ -45,7 +45,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector("co.modified", "modify_date")
             };
 
-            if (m_dataSource.Version >= SqlServerVersion.Sql2K8)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 // The join matches (id, intprop) to (depid, class). It is a left join, so
                 // credentials with no reference keep a null target_id. The result is still aliased

@@ -73,7 +73,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // Each version gate is cumulative. A 2016 source runs the 2008, 2012 and 2016 blocks,
             // and all of them must agree with the matching gates in the result set.
-            if (m_dataSource.Version >= ServerVersion.Version2008)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 // The rows read here supply indepid, which is matched to sys objects by object_id.
                 // Only the matched object's status is carried forward.
@@ -98,7 +98,7 @@ namespace SelsaRen.Common.OfflineMetadata
                         new ColumnSelector("t2.is_track_columns_updated_on", "is_track_columns_updated_on")));
             }
 
-            if (m_dataSource.Version >= ServerVersion.Version2012)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
                 // Left join, so ordinary tables are kept. For them filetable_object_id is null,
                 // which the is_filetable case below reads as false.
@@ -111,7 +111,7 @@ namespace SelsaRen.Common.OfflineMetadata
                         new ColumnSelector("t2.filename_collation_name", "filetable_collation")));
             }
 
-            if (m_dataSource.Version >= ServerVersion.Version2016)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2016)
             {
                 // Left join, so non-external tables are kept, with every external-table column
                 // null.
@@ -154,7 +154,7 @@ namespace SelsaRen.Common.OfflineMetadata
             resultSet.Add(new ColumnSelector("large_value_types_out_of_row"));
             resultSet.Add(new ColumnSelector("table_rows"));
 
-            if (m_dataSource.Version >= ServerVersion.Version2008)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 resultSet.Add(new ColumnSelector("lock_escalation_desc", "lock_escalation"));
                 // Change tracking is inferred only from whether the dependency join found a row. A
@@ -174,7 +174,7 @@ namespace SelsaRen.Common.OfflineMetadata
             // data.
             resultSet.Add(new ColumnSelector(new ConstExpression(string.Empty), "data_space_name", ColumnType.StringColumn));
 
-            if (m_dataSource.Version >= ServerVersion.Version2008)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 resultSet.Add(new ColumnSelector(new ConstExpression(false), "data_space_is_default", ColumnType.BoolColumn));
             }
@@ -183,7 +183,7 @@ namespace SelsaRen.Common.OfflineMetadata
             resultSet.Add(new ColumnSelector(new ConstExpression(string.Empty), "file_group_image_name", ColumnType.StringColumn));
             resultSet.Add(new ColumnSelector(new ConstExpression(string.Empty), "filesteam_data_space_name", ColumnType.StringColumn));
 
-            if (m_dataSource.Version >= ServerVersion.Version2012)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
                 // Same null test as change tracking. A table counts as a FileTable only when the
                 // FileTable join matched it.
@@ -195,13 +195,13 @@ namespace SelsaRen.Common.OfflineMetadata
                 resultSet.Add(new ColumnSelector("filetable_is_enabled"));
             }
 
-            if (m_dataSource.Version >= ServerVersion.Version2014)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2014)
             {
                 resultSet.Add(new ColumnSelector("is_memory_optimized"));
                 resultSet.Add(new ColumnSelector("durability"));
             }
 
-            if (m_dataSource.Version >= ServerVersion.Version2016)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2016)
             {
                 resultSet.Add(new ColumnSelector("temporal_type"));
                 resultSet.Add(new ColumnSelector("temporal_type_desc"));
@@ -227,7 +227,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // The 2017 columns come straight from the tables source, and no extra join is needed
             // for them.
-            if (this.m_dataSource.Version >= ServerVersion.Version2017)
+            if (this.m_dataSource.Version >= SqlServerVersion.Sql2017)
             {
                 resultSet.Add(new ColumnSelector("is_node"));
                 resultSet.Add(new ColumnSelector("is_edge"));

@@ -25,12 +25,12 @@ namespace SelsaRen.Common.OfflineMetadata
 
 			// Type 6 is accepted only from Sql11, and types 5 and 7 only from Sql12. Older
 			// snapshots never get these rows.
-			if (m_dataSource.Version >= SqlServerVersion.Sql11)
+			if (m_dataSource.Version >= SqlServerVersion.Sql2012)
 			{
 				typeName.Add(new ConstExpression(6));
 			}
 
-			if (m_dataSource.Version >= SqlServerVersion.Sql12)
+			if (m_dataSource.Version >= SqlServerVersion.Sql2014)
 			{
 				typeName.Add(new ConstExpression(5));
 				typeName.Add(new ConstExpression(7));
@@ -61,7 +61,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			);
 
 			// IT and TT are accepted for every version except Sql9.
-			if (m_dataSource.Version != SqlServerVersion.Sql9)
+			if (m_dataSource.Version != SqlServerVersion.Sql2005)
 			{
 				objectType.Add(new ConstExpression("IT"));
 				objectType.Add(new ConstExpression("TT"));
@@ -125,7 +125,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			);
 			columns.Add(new ColumnSelector("indexes.is_unique_constraint", "is_unique_constraint"));
 			// Only Sql9 rows get an empty data_space_name at this stage.
-			if (m_dataSource.Version == SqlServerVersion.Sql9)
+			if (m_dataSource.Version == SqlServerVersion.Sql2005)
 			{
 				columns.Add(new ColumnSelector(
 					new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)),

@@ -204,7 +204,7 @@ namespace SelsaRen.Common.OfflineMetadata
             subNameObjs2000 = new SelectEvaluator(subNameObjs2000, columns);
             // Parent name and schema are found by matching parent_id to object_id in SysObjects,
             // without temporal properties.
-            subNameObjs2000 = this.AddParentNameAndSchema2005(subNameObjs2000, SysObjects, "parent_id", "object_id", "parent_schema_name", "parent_name", includeTemporalProperties: false);
+            subNameObjs2000 = this.AddParentNameAndSchema2005(subNameObjs2000, SysObjects, "parent_id", "object_id", "parent_schema_name", "parent_name", true);
 
             return subNameObjs2000.GetResult();
 

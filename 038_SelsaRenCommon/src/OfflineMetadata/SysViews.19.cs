@@ -86,7 +86,7 @@ namespace SelsaRen.Common.OfflineMetadata
             cs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("execute_as_principal_id"), -1), "execute_as_principal_id", ColumnType.IntColumn));
 
             // Before SQL 2014 RTM the result has no uses_native_compilation column at all.
-            if (m_dataSource.Version >= DatabaseVersion.Sql2014RTM)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2014)
             {
                 cs.Add(new ColumnSelector("uses_native_compilation", "uses_native_compilation"));
             }
@@ -140,7 +140,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 ColumnType.BoolColumn)), "is_retention_enabled", ColumnType.BoolColumn));
 
             // The poison message bit is read only from SQL 2012 on; older results lack the column.
-            if (m_dataSource.Version >= DatabaseVersion.Sql2012)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
                 cs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(67108864), ColumnType.BoolColumn)),
                     "is_poison_message_handling_enabled", ColumnType.BoolColumn));
@@ -301,7 +301,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             cs0.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConvertExpression(ColumnType.BoolColumn, new ColumnExpression("is_system_object"))), "is_system_object", ColumnType.BoolColumn));
 
-            if (m_dataSource.Version >= DatabaseVersion.Sql2012)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
                 cs0.Add(new ColumnSelector("t1.is_poison_message_handling_enabled", "is_poison_message_handling_enabled"));
             }

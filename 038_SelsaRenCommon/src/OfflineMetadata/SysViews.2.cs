@@ -61,7 +61,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // On 8.0 the dbo-schema table is read as is. Every other version builds the
                     // table through the 2005 loader.
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_sysFilegroups = LoadTable(m_dataSource,  "[dbo].[sysfilegroups]");
                             break;
                         default:
@@ -160,7 +160,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.Version90:
+                        case SqlServerVersion.Sql2005:
                             m_sysEvents = LoadSysEvents2005();
                             break;
                         default:
@@ -183,20 +183,20 @@ namespace SelsaRen.Common.OfflineMetadata
                     // again on every access. Callers must handle a null table.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.Version90:
+                        case SqlServerVersion.Sql2005:
                             m_sysEventNotificationEventTypes = LoadSysEventNotificationEventTypes2005();
                             break;
                         // Versions 10.0 and 10.5 share the 2008 event-type loader, and 11.0
                         // through 15.0 share the 2012 one.
-                        case SqlServerVersion.Version100:
-                        case SqlServerVersion.Version105:
+                        case SqlServerVersion.Sql2008:
+                        case SqlServerVersion.Sql2008R2:
                             m_sysEventNotificationEventTypes = LoadSysEventNotificationEventTypes2008();
                             break;
-                        case SqlServerVersion.Version110:
-                        case SqlServerVersion.Version120:
-                        case SqlServerVersion.Version130:
-                        case SqlServerVersion.Version140:
-                        case SqlServerVersion.Version150:
+                        case SqlServerVersion.Sql2012:
+                        case SqlServerVersion.Sql2014:
+                        case SqlServerVersion.Sql2016:
+                        case SqlServerVersion.Sql2017:
+                        case SqlServerVersion.Sql2019:
                             m_sysEventNotificationEventTypes = LoadSysEventNotificationEventTypes2012();
                             break;
                     }
@@ -257,7 +257,7 @@ namespace SelsaRen.Common.OfflineMetadata
         public OfflineDataTable SysTriggerEvents {get {
                 if (m_sysTriggerEvents == null) {
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version90:
+                        case SqlServerVersion.Sql2005:
                             m_sysTriggerEvents = LoadSysTriggerEvents2005();
                             break;
                         default:
@@ -362,7 +362,7 @@ namespace SelsaRen.Common.OfflineMetadata
         /// </summary>
         public OfflineDataTable SysFulltextCatalogs {get {if (m_sysFulltextCatalogs == null) {
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_sysFulltextCatalogs = LoadTable(m_dataSource,  "[dbo].[sysfulltextcatalogs]");
                             break;
                         default:
@@ -382,21 +382,21 @@ namespace SelsaRen.Common.OfflineMetadata
         /// </summary>
         public OfflineDataTable SysFulltextIndexes { get {if (m_sysFulltextIndexes == null) {
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version90:
+                        case SqlServerVersion.Sql2005:
                             m_sysFulltextIndexes = LoadSysFulltextIndexes2005();
                             break;
-                        case SqlServerVersion.Version100:
-                        case SqlServerVersion.Version105:
+                        case SqlServerVersion.Sql2008:
+                        case SqlServerVersion.Sql2008R2:
                             // Only the 2008 loader's result is unwrapped with GetResult. The
                             // getter blocks until that load finishes, and the finished table is
                             // cached like the others.
                             m_sysFulltextIndexes = LoadSysFulltextIndexes2008().GetResult();
                             break;
-                        case SqlServerVersion.Version110:
-                        case SqlServerVersion.Version120:
-                        case SqlServerVersion.Version130:
-                        case SqlServerVersion.Version140:
-                        case SqlServerVersion.Version150:
+                        case SqlServerVersion.Sql2012:
+                        case SqlServerVersion.Sql2014:
+                        case SqlServerVersion.Sql2016:
+                        case SqlServerVersion.Sql2017:
+                        case SqlServerVersion.Sql2019:
                             m_sysFulltextIndexes = LoadSysFulltextIndexes2012();
                             break;
                     }
@@ -421,16 +421,16 @@ namespace SelsaRen.Common.OfflineMetadata
                     // leaves the result null.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.Version90:
-                        case SqlServerVersion.Version100:
-                        case SqlServerVersion.Version105:
+                        case SqlServerVersion.Sql2005:
+                        case SqlServerVersion.Sql2008:
+                        case SqlServerVersion.Sql2008R2:
                             m_sysFulltextIndexColumns = LoadSysFulltextIndexColumns2005();
                             break;
-                        case SqlServerVersion.Version110:
-                        case SqlServerVersion.Version120:
-                        case SqlServerVersion.Version130:
-                        case SqlServerVersion.Version140:
-                        case SqlServerVersion.Version150:
+                        case SqlServerVersion.Sql2012:
+                        case SqlServerVersion.Sql2014:
+                        case SqlServerVersion.Sql2016:
+                        case SqlServerVersion.Sql2017:
+                        case SqlServerVersion.Sql2019:
                             m_sysFulltextIndexColumns = LoadSysFulltextIndexColumns2012();
                             break;
                     }
@@ -479,7 +479,7 @@ namespace SelsaRen.Common.OfflineMetadata
         public OfflineDataTable SysSqlModules {get {if (m_sysSqlModules == null) {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_sysSqlModules = LoadSysComments2000();
                             break;
                         default:
@@ -519,7 +519,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // On 8.0 the dbo-schema table is read directly. Other versions use the
                     // version-neutral loader.
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_sysExtendedProperties = LoadTable(m_dataSource,  "[dbo].[sysproperties]");
                             break;
                         default:
@@ -589,7 +589,7 @@ namespace SelsaRen.Common.OfflineMetadata
             get { if (m_objects == null) {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             // The flag is true, so this table includes the text column.
                             m_objects = LoadObjectsMetadata2000(true);
                             break;
@@ -613,7 +613,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             // The flag is false, so this table omits the text column and stays
                             // separate from the Objects cache.
                             m_objectsMetadata = LoadObjectsMetadata2000(false);
@@ -635,7 +635,7 @@ namespace SelsaRen.Common.OfflineMetadata
             // backing field keeps the 2005 name even when 2000 data is cached in it.
             get { if (m_tableColumns2005 == null) {
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_tableColumns2005 = LoadTableColumns2000();
                             break;
                         default:
@@ -654,7 +654,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // On 8.0 the 2000 loader runs. All later versions share the single 2005-2016
                     // loader.
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_tables = LoadTables2000();
                             break;
                         default:
@@ -676,13 +676,13 @@ namespace SelsaRen.Common.OfflineMetadata
                     // nothing is cached.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.Version100:
-                        case SqlServerVersion.Version105:
-                        case SqlServerVersion.Version110:
-                        case SqlServerVersion.Version120:
-                        case SqlServerVersion.Version130:
-                        case SqlServerVersion.Version140:
-                        case SqlServerVersion.Version150:
+                        case SqlServerVersion.Sql2008:
+                        case SqlServerVersion.Sql2008R2:
+                        case SqlServerVersion.Sql2012:
+                        case SqlServerVersion.Sql2014:
+                        case SqlServerVersion.Sql2016:
+                        case SqlServerVersion.Sql2017:
+                        case SqlServerVersion.Sql2019:
                             cdctables = LoadCdcTables2008();
                             break;
                     }
@@ -701,13 +701,13 @@ namespace SelsaRen.Common.OfflineMetadata
                     // callers must check for null before joining the two tables.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.Version100:
-                        case SqlServerVersion.Version105:
-                        case SqlServerVersion.Version110:
-                        case SqlServerVersion.Version120:
-                        case SqlServerVersion.Version130:
-                        case SqlServerVersion.Version140:
-                        case SqlServerVersion.Version150:
+                        case SqlServerVersion.Sql2008:
+                        case SqlServerVersion.Sql2008R2:
+                        case SqlServerVersion.Sql2012:
+                        case SqlServerVersion.Sql2014:
+                        case SqlServerVersion.Sql2016:
+                        case SqlServerVersion.Sql2017:
+                        case SqlServerVersion.Sql2019:
                             cdccolumns = LoadCdcColumns2008();
                             break;
                     }
@@ -723,17 +723,17 @@ namespace SelsaRen.Common.OfflineMetadata
                     // 11.0 and 12.0 share the 2014 index loader. Every version not named here,
                     // 10.5 included, falls to the 2016 loader in the default branch.
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_indexes = LoadIndexes2000();
                             break;
-                        case SqlServerVersion.Version90:
+                        case SqlServerVersion.Sql2005:
                             m_indexes = LoadIndexes2005();
                             break;
-                        case SqlServerVersion.Version100:
+                        case SqlServerVersion.Sql2008:
                             m_indexes = LoadIndexes2008();
                             break;
-                        case SqlServerVersion.Version110:
-                        case SqlServerVersion.Version120:
+                        case SqlServerVersion.Sql2012:
+                        case SqlServerVersion.Sql2014:
                             m_indexes = LoadIndexes2014();
                             break;
                         default:
@@ -752,7 +752,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // Only 8.0 has its own filegroup loader. Every other version uses the 2005
                     // one.
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_filegroups = LoadFileGroups2000();
                             break;
                         default:
@@ -783,7 +783,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // Only 8.0 has its own index key loader. Every other version uses the 2005
                     // one.
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_indexKeys = LoadIndexKeys2000();
                             break;
                         default:
@@ -803,7 +803,7 @@ namespace SelsaRen.Common.OfflineMetadata
             // between them by source version, with 8.0 taking For2000.
             get { if (subObjects == null) {
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             subObjects = LoadSubObjects2000For2000();
                             break;
                         default:
@@ -823,7 +823,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // Only 8.0 uses the 2000 extended property loader. Every other version uses
                     // the 2005 one.
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_extendedProperties = LoadExtendedProperties2000();
                             break;
                         default:
@@ -887,7 +887,7 @@ namespace SelsaRen.Common.OfflineMetadata
             get { if (m_types == null) {
                     // Only 8.0 uses the 2000 type loader. Every other version uses the 2005 one.
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_types = LoadTypes2000();
                             break;
                         default:
@@ -905,7 +905,7 @@ namespace SelsaRen.Common.OfflineMetadata
         public OfflineDataTable Bodies {
             get { if (m_bodies == null) {
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             // The 2000 body loader is passed false here. The 2005 loader takes no
                             // flag.
                             m_bodies = LoadBodies2000(false);
@@ -924,7 +924,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // 2005 one.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.Version80:
+                        case SqlServerVersion.Sql2000:
                             m_encryptedObjects = LoadEncryptedObjects2000();
                             break;
                         default:
@@ -940,11 +940,11 @@ namespace SelsaRen.Common.OfflineMetadata
                     // FileTable lists are loaded only for 11.0 through 15.0. Any other version
                     // returns null and is checked again on every call.
                     switch (m_dataSource.Version) {
-                        case SqlServerVersion.Version110:
-                        case SqlServerVersion.Version120:
-                        case SqlServerVersion.Version130:
-                        case SqlServerVersion.Version140:
-                        case SqlServerVersion.Version150:
+                        case SqlServerVersion.Sql2012:
+                        case SqlServerVersion.Sql2014:
+                        case SqlServerVersion.Sql2016:
+                        case SqlServerVersion.Sql2017:
+                        case SqlServerVersion.Sql2019:
                             m_fileTablesList = LoadFileTableList2012();
                             break;
                     }
@@ -961,10 +961,10 @@ namespace SelsaRen.Common.OfflineMetadata
                     // other version returns null and is not cached.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.Version120:
-                        case SqlServerVersion.Version130:
-                        case SqlServerVersion.Version140:
-                        case SqlServerVersion.Version150:
+                        case SqlServerVersion.Sql2014:
+                        case SqlServerVersion.Sql2016:
+                        case SqlServerVersion.Sql2017:
+                        case SqlServerVersion.Sql2019:
                             m_memoryOptimizedTablesList = LoadMemoryOptimizedTableList2014();
                             break;
                     }

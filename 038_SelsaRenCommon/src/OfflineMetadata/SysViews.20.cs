@@ -182,8 +182,8 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // The version must match exactly, so provider_name is added for 2008 and 2008R2 only.
             // Any other version returns the rows without this column.
-            if (m_dataSource.Version == SqlServerVersion.SQLServer2008 ||
-                m_dataSource.Version == SqlServerVersion.SQLServer2008R2)
+            if (m_dataSource.Version == SqlServerVersion.Sql2008 ||
+                m_dataSource.Version == SqlServerVersion.Sql2008R2)
                 cSelectors.Add(
                     IsNullExpression.CreateColumnSelector(
                         "provider_type",
@@ -417,7 +417,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // is_user_defined is selected only from 2008 on. The filter further down depends on
             // this column, so both version checks must stay the same.
-            if (m_dataSource.Version >= SqlServerVersion.SQLServer2008)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 // Arrays have a fixed length, so the list is copied, extended and turned back into
                 // an array.
@@ -439,7 +439,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // From 2008 on, only user-defined assemblies are returned. Earlier versions have no
             // is_user_defined column and return all assemblies.
-            if (m_dataSource.Version >= SqlServerVersion.SQLServer2008)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 assemblies = new WhereEvaluator(assemblies, new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("is_user_defined"), new ConstExpression(true)));
             }

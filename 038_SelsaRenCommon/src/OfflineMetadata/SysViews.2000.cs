@@ -19,7 +19,7 @@ namespace SelsaRen.Common.OfflineMetadata
         new ColumnSelector("t1.id", "id_of_object"),
         new ColumnSelector("t1.uid", "id_of_user"),
         IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "name_of_user", string.Empty,
-          ColumnType.String1),
+          ColumnType.StringColumn),
         new ColumnSelector("t1.action", "permission_type"),
         new ColumnSelector("t1.protecttype", "permission_state"),
         IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "columns", "object_columns", new byte[1],
@@ -118,7 +118,7 @@ namespace SelsaRen.Common.OfflineMetadata
                   new ConstExpression(0x1800), ColumnType.IntColumn), new ConstExpression(0)),
               new ConstExpression(1), new ConstExpression(0))), "is_index",
           ColumnType.IntColumn),
-        new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "file_group_name", ColumnType.String1)
+        new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "file_group_name", ColumnType.StringColumn)
       };
 
       // The status bits of each index are read from the left side, the filtered SysIndexes rows.
@@ -172,7 +172,7 @@ namespace SelsaRen.Common.OfflineMetadata
       {
         new ColumnSelector("t1.*"),
         IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "user_type_name", "",
-          ColumnType.String1)
+          ColumnType.StringColumn)
       };
 
       // t1.* keeps every column of the previous step. Because the join is Left, a parameter whose
@@ -190,7 +190,7 @@ namespace SelsaRen.Common.OfflineMetadata
         new ColumnSelector("t1.user_type_id", "user_type_id"),
         new ColumnSelector("t1.user_type_name", "user_type_name"),
         IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "native_type_name",
-          "", ColumnType.String1),
+          "", ColumnType.StringColumn),
         new ColumnSelector("t1.parameter_precision", "parameter_precision"),
         new ColumnSelector("t1.parameter_scale", "parameter_scale"),
         new ColumnSelector("t1.is_output", "is_output"),

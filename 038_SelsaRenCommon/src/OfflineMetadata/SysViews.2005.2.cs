@@ -72,18 +72,18 @@ namespace SelsaRen.Common.OfflineMetadata
             var eqs = new List<ColumnSelector>();
             eqs.Add(new ColumnSelector("fulltext_catalog_id"));
             eqs.Add(new ColumnSelector("name", "fulltext_catalog_name"));
-            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("path"), string.Empty), "fulltext_catalog_path", ColumnType.NVChar));
+            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("path"), string.Empty), "fulltext_catalog_path", ColumnType.StringColumn));
             eqs.Add(new ColumnSelector("is_default"));
             eqs.Add(new ColumnSelector("is_accent_sensitivity_on"));
-            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("data_space_id"), 0), "data_space_id", ColumnType.Int));
-            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("file_id"), 0), "fulltext_file_id", ColumnType.Int));
-            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("principal_id"), 0), "principal_id", ColumnType.Int));
+            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("data_space_id"), 0), "data_space_id", ColumnType.IntColumn));
+            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("file_id"), 0), "fulltext_file_id", ColumnType.IntColumn));
+            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("principal_id"), 0), "principal_id", ColumnType.IntColumn));
 
             var evaluator     = new SelectEvaluator(SysFulltextCatalogs, eqs);
             // The filegroup name is looked up from data_space_id, then the principal name from
             // principal_id, each added as a new column on the previous result.
-            var filegroupEval = AddFilegroupName2005(evaluator, columnName: "data_space_id", filegroupNameColumnName: "data_space_name");
-            var principalEval = AddPrincipalName2005(filegroupEval, columnName: "principal_id", principalNameColumnName: "principal_name");
+            var filegroupEval = AddFilegroupName2005(evaluator, filegroupIdColumn: "data_space_id", columnName: "data_space_name");
+            var principalEval = AddPrincipalName2005(filegroupEval, principalIdColumn: "principal_id", columnName: "principal_name");
 
             return principalEval.GetResult();
         }
@@ -101,36 +101,36 @@ namespace SelsaRen.Common.OfflineMetadata
             eqs.Add(new ColumnSelector("is_enabled"));
 
             // A null change_tracking_state becomes "A".
-            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("change_tracking_state"), "A"), "change_tracking_state", ColumnType.NVChar));
+            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("change_tracking_state"), "A"), "change_tracking_state", ColumnType.StringColumn));
             eqs.Add(new ColumnSelector("crawl_type"));
 
             // Only for 2008 and newer; older snapshots get no filegroup_id or stoplist_id column
             // at all, so readers must check the version before reading them.
-            if (m_dataSource.Version >= OfflineDbVersion.Sql2008)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 // A null data_space_id becomes filegroup_id 0, while a null stoplist_id becomes
                 // -1.
-                eqs.Add(IsNullExpression.CreateColumnSelector("data_space_id", "filegroup_id", 0, ColumnType.Int));
-                eqs.Add(IsNullExpression.CreateColumnSelector("stoplist_id", -1, ColumnType.Int));
+                eqs.Add(IsNullExpression.CreateColumnSelector("data_space_id", "filegroup_id", 0, ColumnType.IntColumn));
+                eqs.Add(IsNullExpression.CreateColumnSelector("stoplist_id", -1, ColumnType.IntColumn));
             }
 
-            if (m_dataSource.Version >= OfflineDbVersion.Sql2012)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
-                eqs.Add(IsNullExpression.CreateColumnSelector("property_list_id", -1, ColumnType.Int));
+                eqs.Add(IsNullExpression.CreateColumnSelector("property_list_id", -1, ColumnType.IntColumn));
             }
 
             // The name columns are constant empty strings; nothing in this method looks names up.
-            eqs.Add(new ColumnSelector(new ConstExpression(string.Empty), "fulltext_catalog_name", ColumnType.NVChar));
+            eqs.Add(new ColumnSelector(new ConstExpression(string.Empty), "fulltext_catalog_name", ColumnType.StringColumn));
 
-            if (m_dataSource.Version >= OfflineDbVersion.Sql2008)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
-                eqs.Add(new ColumnSelector(new ConstExpression(string.Empty), "filegroup_name", ColumnType.NVChar));
-                eqs.Add(new ColumnSelector(new ConstExpression(string.Empty), "stoplist_name", ColumnType.NVChar));
+                eqs.Add(new ColumnSelector(new ConstExpression(string.Empty), "filegroup_name", ColumnType.StringColumn));
+                eqs.Add(new ColumnSelector(new ConstExpression(string.Empty), "stoplist_name", ColumnType.StringColumn));
             }
 
-            if (m_dataSource.Version >= OfflineDbVersion.Sql2012)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
-                eqs.Add(new ColumnSelector(new ConstExpression(string.Empty), "property_list_name", ColumnType.NVChar));
+                eqs.Add(new ColumnSelector(new ConstExpression(string.Empty), "property_list_name", ColumnType.StringColumn));
             }
 
             var evaluator = new SelectEvaluator(SysFulltextIndexes, eqs);
@@ -144,13 +144,13 @@ namespace SelsaRen.Common.OfflineMetadata
             eqs.Add(new ColumnSelector("object_id"));
             eqs.Add(new ColumnSelector("column_id"));
             // A null type_column_id becomes -1.
-            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("type_column_id"), -1), "type_column_id", ColumnType.Int));
+            eqs.Add(new ColumnSelector(new IsNullExpression(new ColumnExpression("type_column_id"), -1), "type_column_id", ColumnType.IntColumn));
             eqs.Add(new ColumnSelector("language_id"));
 
             // Added only for 2012 and newer; the value is converted to bit.
-            if (m_dataSource.Version >= OfflineDbVersion.Sql2012)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
-                eqs.Add(new ColumnSelector(new ConvertExpression(ColumnType.Bit, new ColumnExpression("statistical_semantics")), "statistical_semantics", ColumnType.Bit));
+                eqs.Add(new ColumnSelector(new ConvertExpression(ColumnType.BoolColumn, new ColumnExpression("statistical_semantics")), "statistical_semantics", ColumnType.BoolColumn));
             }
 
             var evaluator = new SelectEvaluator(SysFulltextIndexColumns, eqs);
@@ -185,12 +185,12 @@ namespace SelsaRen.Common.OfflineMetadata
             constExpressions.Add(new ColumnSelector("t1.name", "index_name"));
             // A null secondary_type becomes a single space and a null using_xml_index_id becomes
             // 0, so both columns are never null.
-            constExpressions.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "secondary_type", " ", ColumnType.NVChar));
-            constExpressions.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "using_xml_index_id", 0, ColumnType.Int));
+            constExpressions.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "secondary_type", " ", ColumnType.StringColumn));
+            constExpressions.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Left, "using_xml_index_id", 0, ColumnType.IntColumn));
             constExpressions.Add(new ColumnSelector("t1.fill_factor", "fill_factor"));
             constExpressions.Add(new ColumnSelector("t1.is_padded", "is_padded"));
             constExpressions.Add(new ColumnSelector("t1.ignore_dup_key", "ignore_dup_key"));
-            constExpressions.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "no_recompute", false, ColumnType.Bit));
+            constExpressions.Add(IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "no_recompute", false, ColumnType.BoolColumn));
             constExpressions.Add(new ColumnSelector("t1.allow_row_locks", "allow_row_locks"));
             constExpressions.Add(new ColumnSelector("t1.allow_page_locks", "allow_page_locks"));
             constExpressions.Add(new ColumnSelector("t1.column_id", "column_id"));
@@ -209,7 +209,7 @@ namespace SelsaRen.Common.OfflineMetadata
             // Any tinyprop value not listed, null included, falls to the ELSE branch and gives 0,
             // the same result as 0.
             Expression caseExpr = new CaseExpression(new ColumnExpression("tinyprop"), caseConditions, new ConstExpression((byte) 0));
-            constExpressions.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, caseExpr), "xml_index_type", ColumnType.TinyInt));
+            constExpressions.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, caseExpr), "xml_index_type", ColumnType.ByteColumn));
 
             // is_hypothetical is tested on the joined rows, so it runs after the per-column
             // expansion and before the statistics join.
@@ -232,7 +232,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector("message_type_id"),
                 new ColumnSelector("is_sent_by_initiator"),
                 new ColumnSelector("is_sent_by_target"),
-                new ColumnSelector(new ConstExpression(string.Empty), "message_type_name", ColumnType.NVChar)
+                new ColumnSelector(new ConstExpression(string.Empty), "message_type_name", ColumnType.StringColumn)
             };
 
             var evaluator = new SelectEvaluator(SysContractMessageUsages2005, eqs);
@@ -281,15 +281,15 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // is_readonly exists only for 2008 and newer, so the column count differs between
             // versions.
-            if (m_dataSource.Version >= OfflineDbVersion.Sql2008)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 eqs.Add(new ColumnSelector("is_readonly"));
             }
 
             // The three type-name columns are constant empty strings here.
-            eqs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "native_type_name", ColumnType.NVChar));
-            eqs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "user_type_schema_name", ColumnType.NVChar));
-            eqs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "user_type_name", ColumnType.NVChar));
+            eqs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "native_type_name", ColumnType.StringColumn));
+            eqs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "user_type_schema_name", ColumnType.StringColumn));
+            eqs.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "user_type_name", ColumnType.StringColumn));
 
             var selectEvaluator  = new SelectEvaluator(SysParameters2005, eqs);
             var orderByEvaluator = new OrderByEvaluator(selectEvaluator, new OrderByConfigurator(new OrderByExpression[] {new OrderByExpression(true, "parent_id"), new OrderByExpression(true, "parameter_id")}));
@@ -306,12 +306,12 @@ namespace SelsaRen.Common.OfflineMetadata
             {
                 new ColumnSelector("certificate_id"), new ColumnSelector("name", "certificate_name"), new ColumnSelector("principal_id"), new ColumnSelector("pvt_key_encryption_type"), new ColumnSelector("is_active_for_begin_dialog"),
                 new ColumnSelector("issuer_name"), new ColumnSelector("cert_serial_number"), new ColumnSelector("subject"), new ColumnSelector("expiry_date"), new ColumnSelector("start_date"),
-                IsNullExpression.CreateColumnSelector("attested_by", string.Empty, ColumnType.NVChar)
+                IsNullExpression.CreateColumnSelector("attested_by", string.Empty, ColumnType.StringColumn)
             };
 
             var selectEvaluator = new SelectEvaluator(SysCertificates2005, eqs);
 
-            return AddPrincipalName2005(selectEvaluator, columnName: "principal_id", principalNameColumnName: "principal_name").GetResult();
+            return AddPrincipalName2005(selectEvaluator, principalIdColumn: "principal_id", columnName: "principal_name").GetResult();
         }
     }
 }

@@ -32,11 +32,11 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // 2012 uses its own list, 2014 and every later version use the 2014 list, and every
             // other version keeps the 2008 default.
-            if (m_dataSource.Version == SqlServerVersion.SQLServer2012)
+            if (m_dataSource.Version == SqlServerVersion.Sql2012)
             {
                 inputStreamName = "SelsaRen.Common.OfflineMetadata.SystemObjects.TriggerEventDescriptions2012";
             }
-            else if (m_dataSource.Version >= SqlServerVersion.SQLServer2014)
+            else if (m_dataSource.Version >= SqlServerVersion.Sql2014)
             {
                 inputStreamName = "SelsaRen.Common.OfflineMetadata.SystemObjects.TriggerEventDescriptions2014";
             }

@@ -149,13 +149,13 @@ namespace SelsaRen.Common.OfflineMetadata
             usedColumns.Add(new ColumnSelector("create_date"));
             // These columns are only requested on 2012+ and 2014+ sources. Adding one here without
             // the same change in the second list breaks the union.
-            if (m_dataSource.Version >= VersionEnum.V2012)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
                 usedColumns.Add(new ColumnSelector("authentication_type"));
                 usedColumns.Add(new ColumnSelector("default_language_name"));
             }
 
-            if (m_dataSource.Version >= VersionEnum.V2014)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2014)
             {
                 usedColumns.Add(new ColumnSelector("allow_encrypted_value_modifications"));
             }
@@ -207,13 +207,13 @@ namespace SelsaRen.Common.OfflineMetadata
             usedColumns.Add(new ColumnSelector("p.create_date", "create_date"));
             // Must mirror the version checks on the first column list. Otherwise the branches
             // differ in width on 2012+ sources.
-            if (m_dataSource.Version >= VersionEnum.V2012)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
                 usedColumns.Add(new ColumnSelector("p.authentication_type", "authentication_type"));
                 usedColumns.Add(new ColumnSelector("p.default_language_name", "default_language_name"));
             }
 
-            if (m_dataSource.Version >= VersionEnum.V2014)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2014)
             {
                 usedColumns.Add(new ColumnSelector("p.allow_encrypted_value_modifications", "allow_encrypted_value_modifications"));
             }

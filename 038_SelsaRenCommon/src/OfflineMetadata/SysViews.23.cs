@@ -34,10 +34,10 @@ namespace SelsaRen.Common.OfflineMetadata
 
 			// Only 2008 and 2008 R2 get the provider_name column. A null provider_type becomes an
 			// empty string.
-			if (m_dataSource.Version == SqlServerVersion.SQL_SERVER_2008
-				|| m_dataSource.Version == SqlServerVersion.SQL_SERVER_2008_R2)
+			if (m_dataSource.Version == SqlServerVersion.Sql2008
+				|| m_dataSource.Version == SqlServerVersion.Sql2008R2)
 			{
-				selectors.Add(IsNullExpression.CreateColumnSelector("provider_type", "provider_name", string.Empty, ColumnType.CONST_SQL_WVARCHAR));
+				selectors.Add(IsNullExpression.CreateColumnSelector("provider_type", "provider_name", string.Empty, ColumnType.StringColumn));
 			}
 
 			var te = new SelectEvaluator(SysAsymmetricKeys2005, selectors);
@@ -99,7 +99,7 @@ namespace SelsaRen.Common.OfflineMetadata
 					"t3",
 					new[] {
 						new ColumnSelector("t1.*"),
-						IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "rows", 0, ColumnType.CONST_SQL_BIT)
+						IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "rows", 0, ColumnType.BoolColumn)
 					})
 			);
 
@@ -154,7 +154,7 @@ namespace SelsaRen.Common.OfflineMetadata
 						new ColumnSelector("t1.credential_identity", "credential_identity"),
 						new ColumnSelector("t1.create_date", "create_date"),
 						new ColumnSelector("t1.modify_date", "modify_date"),
-						IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "provider_name", string.Empty, ColumnType.CONST_SQL_WVARCHAR)
+						IsNullExpression.CreateJoinColumnSelector(JoinDataSource.Right, "name", "provider_name", string.Empty, ColumnType.StringColumn)
 					}));
 
 			return join.GetResult();

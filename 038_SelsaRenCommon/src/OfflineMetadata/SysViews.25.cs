@@ -79,14 +79,14 @@ namespace SelsaRen.Common.OfflineMetadata
 			column_selectors.Add(new ColumnSelector("o.is_filetable", "is_filetable"));
 
 			//2014.
-			if (m_dataSource.Version >= SqlServerMajorVersion.SQLServer2014)
+			if (m_dataSource.Version >= SqlServerVersion.Sql2014)
 			{
 				column_selectors.Add(new ColumnSelector("o.is_memory_optimized", "is_memory_optimized"));
 				column_selectors.Add(new ColumnSelector("o.durability", "durability"));
 			}
 
 			//2016.
-			if (m_dataSource.Version >= SqlServerMajorVersion.SQLServer2016)
+			if (m_dataSource.Version >= SqlServerVersion.Sql2016)
 			{
 				column_selectors.Add(new ColumnSelector("o.temporal_type", "temporal_type"));
 				column_selectors.Add(new ColumnSelector("o.temporal_type_desc", "temporal_type_desc"));
@@ -99,7 +99,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			}
 
 			//2017.
-			if (m_dataSource.Version >= SqlServerMajorVersion.SQLServer2017)
+			if (m_dataSource.Version >= SqlServerVersion.Sql2017)
 			{
 				column_selectors.Add(new ColumnSelector("o.is_node", "is_node"));
 				column_selectors.Add(new ColumnSelector("o.is_edge", "is_edge"));
@@ -189,8 +189,8 @@ namespace SelsaRen.Common.OfflineMetadata
 						new DelegateExpression(GetFileTableIsEnabled, ColumnType.BoolColumn), "is_enabled",
 						ColumnType.BoolColumn),
 					new ColumnSelector(
-						new DelegateExpression(GetFileTableDirectoryName, ColumnType.Image), "directory_name",
-						ColumnType.Image),
+						new DelegateExpression(GetFileTableDirectoryName, ColumnType.BytesColumn), "directory_name",
+						ColumnType.BytesColumn),
 					new ColumnSelector("filename_collation_name"));
 
 			return select.GetResult();
@@ -367,7 +367,7 @@ namespace SelsaRen.Common.OfflineMetadata
 				// obj.Columns, otherwise the assignment fails.
 				foreach (MetadataColumn column in obj.Columns)
 				{
-					SimpleDataColumn newcolumn = new SimpleDataColumn(column.Name, column.DataType.GetColumnType());
+					SimpleDataColumn newcolumn = new SimpleDataColumn(column.Name, TypeHelper.GetColumnType(column.DataType));
 					dt.Columns.Add(newcolumn);
 				}
 				foreach (SimpleDataRow r in sysmultiobjref_results.Rows)
@@ -455,7 +455,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			{
 				foreach (MetadataColumn column in obj.Columns)
 				{
-					SimpleDataColumn newcolumn = new SimpleDataColumn(column.Name, column.DataType.GetColumnType());
+					SimpleDataColumn newcolumn = new SimpleDataColumn(column.Name, TypeHelper.GetColumnType(column.DataType));
 					dt.Columns.Add(newcolumn);
 				}
 				foreach (SimpleDataRow r in sysschobjs_results.Rows)
@@ -552,7 +552,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			{
 				foreach (MetadataColumn column in obj.Columns)
 				{
-					SimpleDataColumn newcolumn = new SimpleDataColumn(column.Name, column.DataType.GetColumnType());
+					SimpleDataColumn newcolumn = new SimpleDataColumn(column.Name, TypeHelper.GetColumnType(column.DataType));
 					dt.Columns.Add(newcolumn);
 				}
 				foreach (SimpleDataRow r in syspsrconfigurations_results.Rows)
@@ -596,7 +596,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			{
 				foreach (MetadataColumn column in obj.Columns)
 				{
-					SimpleDataColumn newcolumn = new SimpleDataColumn(column.Name, column.DataType.GetColumnType());
+					SimpleDataColumn newcolumn = new SimpleDataColumn(column.Name, TypeHelper.GetColumnType(column.DataType));
 					dt.Columns.Add(newcolumn);
 				}
 				foreach (SimpleDataRow r in where02.Rows)

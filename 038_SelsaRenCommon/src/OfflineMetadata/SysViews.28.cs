@@ -37,7 +37,7 @@ namespace SelsaRen.Common.OfflineMetadata
             table.Columns.Add(new SimpleDataColumn("base_schema_ver", ColumnType.IntColumn));
             table.Columns.Add(new SimpleDataColumn("replinfo", ColumnType.IntColumn));
             table.Columns.Add(new SimpleDataColumn("parent_obj", ColumnType.IntColumn));
-            table.Columns.Add(new SimpleDataColumn("crdate", ColumnType.NDateTime));
+            table.Columns.Add(new SimpleDataColumn("crdate", ColumnType.DateTimeColumn));
             table.Columns.Add(new SimpleDataColumn("ftcatid", ColumnType.ShortColumn));
             // "type" has no source column and is derived from xtype when that field is read. This
             // keeps a two-letter code for every row.
@@ -330,8 +330,8 @@ namespace SelsaRen.Common.OfflineMetadata
 			{
 			    new ColumnSelector(@"groupid", @"file_group_id"),
 				new ColumnSelector(@"groupname", @"file_group_name"),
-                BitwiseBinaryExpression.CreateSimpleBitwiseExpression(@"status", 16, @"is_default", ColumnType.NBit),
-                BitwiseBinaryExpression.CreateSimpleBitwiseExpression(@"status", 8, @"is_readonly", ColumnType.NBit)
+                BitwiseBinaryExpression.CreateSimpleBitwiseExpression(@"status", 16, @"is_default", ColumnType.BoolColumn),
+                BitwiseBinaryExpression.CreateSimpleBitwiseExpression(@"status", 8, @"is_readonly", ColumnType.BoolColumn)
 			};
 
             Evaluator evalResult = new SelectEvaluator(SysFilegroups, selectors);

@@ -60,7 +60,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_users = LoadUsers2000();
                             break;
                         default:
@@ -96,7 +96,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_triggers = LoadTriggers2000();
                             break;
                         default:
@@ -132,7 +132,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_checkConstraints = LoadCheckConstraints2000();
                             break;
                         default:
@@ -152,7 +152,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_defaultConstraints = LoadDefaultConstraints2000();
                             break;
                         default:
@@ -174,7 +174,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_foreignKeys = LoadForeignKeys2000();
                             break;
                         default:
@@ -196,7 +196,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_fulltextCatalogs = LoadFulltextCatalogs2000();
                             break;
                         default:
@@ -216,7 +216,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_fulltextIndexes = LoadFulltextIndexes2000();
                             break;
                         default:
@@ -240,17 +240,17 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_fulltextIndexColumns = LoadFulltextIndexColumns2000();
                             break;
-                        case SqlServerVersion.SS2005:
-                        case SqlServerVersion.SS2008:
-                        case SqlServerVersion.SS2008R2:
-                        case SqlServerVersion.SS2012:
-                        case SqlServerVersion.SS2014:
-                        case SqlServerVersion.SS2016:
-                        case SqlServerVersion.SS2017:
-                        case SqlServerVersion.SS2019:
+                        case SqlServerVersion.Sql2005:
+                        case SqlServerVersion.Sql2008:
+                        case SqlServerVersion.Sql2008R2:
+                        case SqlServerVersion.Sql2012:
+                        case SqlServerVersion.Sql2014:
+                        case SqlServerVersion.Sql2016:
+                        case SqlServerVersion.Sql2017:
+                        case SqlServerVersion.Sql2019:
                             m_fulltextIndexColumns = LoadFulltextIndexColumns2005_2008_2012();
                             break;
                     }
@@ -267,7 +267,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_sysPermissions = LoadSysProtects2000();
                             break;
                         default:
@@ -295,7 +295,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_permissions = LoadPermissions2000();
                             break;
                         default:
@@ -319,7 +319,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_parameters = LoadParameters2000();
                             break;
                         default:
@@ -339,7 +339,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2000:
+                        case SqlServerVersion.Sql2000:
                             m_views = LoadViews2000();
                             break;
                         default:
@@ -379,7 +379,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     // Version 2012 and later use a separate loader. The comparison relies on
                     // SqlServerVersion values being ordered by release.
-                    if (m_dataSource.Version >= SqlServerVersion.SS2012)
+                    if (m_dataSource.Version >= SqlServerVersion.Sql2012)
                         m_sysDatabaseFiles = LoadSysDatabaseFiles2012();
                     else
                         m_sysDatabaseFiles = LoadSysDatabaseFiles();
@@ -398,7 +398,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // gets the 2008 loader.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SS2005:
+                        case SqlServerVersion.Sql2005:
                             m_credentials = LoadCredentials2005();
                             break;
                         default:
@@ -479,8 +479,8 @@ namespace SelsaRen.Common.OfflineMetadata
             t.Columns.Add(new SimpleDataColumn("file_id", ColumnType.IntColumn));
             t.Columns.Add(new SimpleDataColumn("type", ColumnType.ByteColumn));
             t.Columns.Add(new SimpleDataColumn("data_space_id", ColumnType.IntColumn));
-            t.Columns.Add(new SimpleDataColumn("name", ColumnType.Char));
-            t.Columns.Add(new SimpleDataColumn("physical_name", ColumnType.Char));
+            t.Columns.Add(new SimpleDataColumn("name", ColumnType.StringColumn));
+            t.Columns.Add(new SimpleDataColumn("physical_name", ColumnType.StringColumn));
             t.Columns.Add(new SimpleDataColumn("state", ColumnType.ByteColumn));
             t.Columns.Add(new SimpleDataColumn("size", ColumnType.IntColumn));
             t.Columns.Add(new SimpleDataColumn("max_size", ColumnType.IntColumn));

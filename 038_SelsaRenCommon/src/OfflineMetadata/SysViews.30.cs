@@ -67,7 +67,7 @@ namespace SelsaRen.Common.OfflineMetadata
             sysreferences.Columns.Add(new SimpleDataColumn("rkey15", ColumnType.ShortColumn));
             sysreferences.Columns.Add(new SimpleDataColumn("rkey16", ColumnType.ShortColumn));
 
-            var dataTable = m_dataSource.GetTable("[dbo].[sysreferences]");
+            var dataTable = OfflineDataReaderHelper.GetTable(m_dataSource, "[dbo].[sysreferences]");
             // When the source has no sysreferences table, an empty table with the full schema is
             // returned, so later joins still find every column.
             if (dataTable != null)
@@ -107,7 +107,7 @@ namespace SelsaRen.Common.OfflineMetadata
                                         // fkeyN comes from bytes 2*(N-1) and 2*(N-1)+1, so fkey3
                                         // uses bytes 4 and 5. Slots past the end of a shorter
                                         // array are set to 0.
-                                        var bytes = field.ReadSqlBytes();
+                                        var bytes = OfflineDataReaderHelper.ReadSqlBytes(field);
                                         for (var i = 1; i <= 16; i++)
                                         {
                                             sysReferencesRow[string.Format(CultureInfo.InvariantCulture, "fkey{0}", i)] = GetInt16Value(bytes, 2 * (i - 1), 0);
@@ -120,7 +120,7 @@ namespace SelsaRen.Common.OfflineMetadata
                                         // refkeys is unpacked the same way as forkeys, into rkey1
                                         // through rkey16, with 0 for any slot the array is too
                                         // short to hold.
-                                        var bytes = field.ReadSqlBytes();
+                                        var bytes = OfflineDataReaderHelper.ReadSqlBytes(field);
                                         for (var i = 1; i <= 16; i++)
                                         {
                                             sysReferencesRow[string.Format(CultureInfo.InvariantCulture, "rkey{0}", i)] = GetInt16Value(bytes, 2 * (i - 1), 0);

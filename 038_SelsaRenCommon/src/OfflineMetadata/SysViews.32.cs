@@ -268,7 +268,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // instead; every later version shares one loader.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2000:
+                        case SqlServerVersion.Sql2000:
                             m_sysDatabasePrincipals = LoadSysUsers2000();
                             break;
                         default:
@@ -294,26 +294,26 @@ namespace SelsaRen.Common.OfflineMetadata
                     // and runs the switch again on each later read.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2000:
+                        case SqlServerVersion.Sql2000:
                             m_sysIndexes = LoadSysIndexes2000();
                             break;
                         // The boolean arguments are passed as false for every version here; other
                         // callers of these loaders may pass different flags.
-                        case SqlServerVersion.SQL2005:
+                        case SqlServerVersion.Sql2005:
                             m_sysIndexes = LoadSysIndexes2005(false);
                             break;
-                        case SqlServerVersion.SQL2008:
+                        case SqlServerVersion.Sql2008:
                         // 2008 and 2008 R2 share one loader because their index catalog is read
                         // the same way here.
-                        case SqlServerVersion.SQL2008R2:
+                        case SqlServerVersion.Sql2008R2:
                             m_sysIndexes = LoadSysIndexes2008(false, false);
                             break;
                         // 2012 through 2019 share one loader, which takes a single flag.
-                        case SqlServerVersion.SQL2012:
-                        case SqlServerVersion.SQL2014:
-                        case SqlServerVersion.SQL2016:
-                        case SqlServerVersion.SQL2017:
-                        case SqlServerVersion.SQL2019:
+                        case SqlServerVersion.Sql2012:
+                        case SqlServerVersion.Sql2014:
+                        case SqlServerVersion.Sql2016:
+                        case SqlServerVersion.Sql2017:
+                        case SqlServerVersion.Sql2019:
                             m_sysIndexes = LoadSysIndexes2012(false);
                             break;
                     }
@@ -334,7 +334,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     // This relies on SqlServerVersion values being declared in release order, so
                     // every version from 2012 on takes the newer loader.
-                    if (m_dataSource.Version >= SqlServerVersion.SQL2012)
+                    if (m_dataSource.Version >= SqlServerVersion.Sql2012)
                     {
                         sysSpatialIndexes2008 = LoadSysSpatialIndexes2012();
                     }
@@ -376,7 +376,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2000:
+                        case SqlServerVersion.Sql2000:
                             m_sysIndexColumns = LoadSysIndexKeys2000();
                             break;
                         default:
@@ -418,7 +418,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2000:
+                        case SqlServerVersion.Sql2000:
                             m_sysRoleMembers = LoadSysRoleMember2000();
                             break;
                         default:
@@ -559,7 +559,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2000:
+                        case SqlServerVersion.Sql2000:
                             m_roleMembers = LoadRoleMembers2000();
                             break;
                         default:
@@ -601,12 +601,12 @@ namespace SelsaRen.Common.OfflineMetadata
                     // to 2014 loader with the flag set to true, like 2012 and later.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2005:
+                        case SqlServerVersion.Sql2005:
                             m_sysStatistics = LoadSysStatistics2005(false);
                             break;
                         // Only 2008 passes false to the shared loader; 2008 R2 is not listed and
                         // so falls to the default with true.
-                        case SqlServerVersion.SQL2008:
+                        case SqlServerVersion.Sql2008:
                             m_sysStatistics = LoadSysStatistics2008_2014(false);
                             break;
                         default:
@@ -632,7 +632,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // whose switch has no 2000 case.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2000:
+                        case SqlServerVersion.Sql2000:
                             m_statistics = LoadStatistics2000();
                             break;
                         default:
@@ -658,7 +658,7 @@ namespace SelsaRen.Common.OfflineMetadata
                     // 2008 loader.
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2005:
+                        case SqlServerVersion.Sql2005:
                             m_sysPartitions = LoadSysPartitions2005();
                             break;
                         default:
@@ -682,7 +682,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2016:
+                        case SqlServerVersion.Sql2016:
                             m_sysExternalDataSources = LoadSysExternalDataSources2016();
                             break;
                         default:
@@ -706,7 +706,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2016:
+                        case SqlServerVersion.Sql2016:
                             m_sysExternalFileFormats = LoadSysExternalFileFormats2016();
                             break;
                         default:
@@ -746,7 +746,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2000:
+                        case SqlServerVersion.Sql2000:
                             m_sysTypes = LoadSysTypes2000();
                             break;
                         default:
@@ -770,7 +770,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2000:
+                        case SqlServerVersion.Sql2000:
                             m_sysColumns = LoadSysColumns2000();
                             break;
                         default:
@@ -810,7 +810,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2016:
+                        case SqlServerVersion.Sql2016:
                             m_sysMaskedColumns = LoadSysMaskedColumns2016();
                             break;
                         default:
@@ -850,7 +850,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     switch (m_dataSource.Version)
                     {
-                        case SqlServerVersion.SQL2000:
+                        case SqlServerVersion.Sql2000:
                             m_sysObjects = LoadSysObjects2000();
                             break;
                         default:
@@ -874,7 +874,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 {
                     // Same ordered comparison as the spatial indexes: 2012 and every later version
                     // use the 2012 to 2016 loader, and older versions use the 2005 one.
-                    m_sysTables2005 = m_dataSource.Version >= SqlServerVersion.SQL2012 ? LoadSysTables2012_2014_2016() : LoadSysTables2005();
+                    m_sysTables2005 = m_dataSource.Version >= SqlServerVersion.Sql2012 ? LoadSysTables2012_2014_2016() : LoadSysTables2005();
                 }
                 return m_sysTables2005;
             }

@@ -20,8 +20,8 @@ namespace SelsaRen.Common.OfflineMetadata
         {
             // sql is true from SQL2008 on and adds table-type support. sqlDw is true from SQL2014
             // on and only adds the is_memory_optimized column at the end.
-            var sql = m_dataSource.Version >= SqlServerVersion.SQL2008;
-            var sqlDw = m_dataSource.Version >= SqlServerVersion.SQL2014;
+            var sql = m_dataSource.Version >= Engine.SqlServerVersion.Sql2008;
+            var sqlDw = m_dataSource.Version >= Engine.SqlServerVersion.Sql2014;
 
             IEvaluate generator;
             generator = SysTypes;
@@ -283,14 +283,14 @@ namespace SelsaRen.Common.OfflineMetadata
     
             
             // authentication_type and default_language_name exist only from SQL2012 on.
-            if(m_dataSource.Version >= SqlServerVersion.SQL2012)
+            if(m_dataSource.Version >= Engine.SqlServerVersion.Sql2012)
             {
                 columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new DelegateExpression(GetAuthenticationTypeOfUser2012, ColumnType.IntColumn)), "authentication_type", ColumnType.IntColumn));
                 columns.Add(new ColumnSelector("principal.deflanguage", "default_language_name"));
                 
             }
 
-            if(m_dataSource.Version >= SqlServerVersion.SQL2014)
+            if(m_dataSource.Version >= Engine.SqlServerVersion.Sql2014)
             {
                 // This is an exact equality test on status, so a status of 33 gives false.
                 columns.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("status"), new ConstExpression(32)), new ConstExpression(true), new ConstExpression(false))), "allow_encrypted_value_modifications", ColumnType.BoolColumn));

@@ -32,7 +32,7 @@ namespace SelsaRen.Common.OfflineMetadata
             sysColumnsResult.Columns.Add(new SimpleDataColumn("column_id", ColumnType.IntColumn));
             sysColumnsResult.Columns.Add(new SimpleDataColumn("system_type_id", ColumnType.ByteColumn));
             sysColumnsResult.Columns.Add(new SimpleDataColumn("user_type_id", ColumnType.IntColumn));
-            sysColumnsResult.Columns.Add(new SimpleDataColumn("max_length", ColumnType.UShort));
+            sysColumnsResult.Columns.Add(new SimpleDataColumn("max_length", ColumnType.ShortColumn));
             sysColumnsResult.Columns.Add(new SimpleDataColumn("precision", ColumnType.ByteColumn));
             sysColumnsResult.Columns.Add(new SimpleDataColumn("scale", ColumnType.ByteColumn));
             sysColumnsResult.Columns.Add(new SimpleDataColumn("collation_name", ColumnType.StringColumn));

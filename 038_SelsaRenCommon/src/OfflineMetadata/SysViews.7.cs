@@ -169,7 +169,7 @@ namespace SelsaRen.Common.OfflineMetadata
             // Identity seed and increment are only added for Sql2008 and later sources. Older
             // sources return no identity_seed or identity_increment fields at all, so readers must
             // not expect them there.
-            if (m_dataSource.Version >= DataSourceVersion.Sql2008)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 // Left outer join with sys.identity_columns that are meaningful only for identity column in particular column has the data in sys.columns
 
@@ -184,8 +184,8 @@ namespace SelsaRen.Common.OfflineMetadata
 
                 // The left join leaves seed and increment null where no identity row matched. They
                 // become decimal zero, so a non-identity column reads as seed 0, increment 0.
-                columnSelectorsTemp.Add(IsNullExpression.CreateColumnSelector("identity_seed2008", "identity_seed", decimal.Zero, ColumnType.Numeric));
-                columnSelectorsTemp.Add(IsNullExpression.CreateColumnSelector("identity_increment2008", "identity_increment", decimal.Zero, ColumnType.Numeric));
+                columnSelectorsTemp.Add(IsNullExpression.CreateColumnSelector("identity_seed2008", "identity_seed", decimal.Zero, ColumnType.DecimalColumn));
+                columnSelectorsTemp.Add(IsNullExpression.CreateColumnSelector("identity_increment2008", "identity_increment", decimal.Zero, ColumnType.DecimalColumn));
             }
 
             columnSelectorsTemp.Add(new ColumnSelector("default_object_id", "bound_default_id"));
@@ -211,7 +211,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // is_sparse and is_column_set are also present only for Sql2008 and later. Computed
             // columns get a constant false instead of being read from status.
-            if (m_dataSource.Version >= DataSourceVersion.Sql2008)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2008)
             {
                 if (isLoadComputed == false)
                 {
@@ -234,7 +234,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // The masking and generated-always fields are present only for Sql2016 and later. The
             // computed mode fills them with false, empty string and zero of matching types.
-            if (m_dataSource.Version >= DataSourceVersion.Sql2016)
+            if (m_dataSource.Version >= SqlServerVersion.Sql2016)
             {
                 if (isLoadComputed == false)
                 {

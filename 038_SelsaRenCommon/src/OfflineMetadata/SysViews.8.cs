@@ -395,7 +395,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // Schemes 3 and 4 are only read for sources at Svr2012 or later. Older sources produce
             // rows for schemes 1 and 2 only.
-            foreach (var indexType in m_dataSource.Version >= PlatformVersion.Svr2012
+            foreach (var indexType in m_dataSource.Version >= SqlServerVersion.Sql2012
                 ? new[] {1, 2, 3, 4}
                 : new[] {1, 2})
             {

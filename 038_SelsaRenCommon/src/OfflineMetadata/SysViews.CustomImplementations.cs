@@ -16,10 +16,10 @@ namespace SelsaRen.Common.OfflineMetadata
     {
         private OfflineDataTable LoadStatistics2005_2014()
         {
-            bool SQL2005 = this.m_dataSource.Version == SqlServerVersion.SQL_2005;
+            bool SQL2005 = this.m_dataSource.Version == SqlServerVersion.Sql2005;
             // SQL2014 is a lower bound and covers later versions too. SQL2005 matches that one
             // version only.
-            bool SQL2014 = this.m_dataSource.Version >= SqlServerVersion.SQL_2014;
+            bool SQL2014 = this.m_dataSource.Version >= SqlServerVersion.Sql2014;
 
             // Keeps only statistics that are not auto-created and are user-created.
             Evaluator evaluator = new WhereEvaluator(SysStatistics, new LogicalBinaryOperator(LogicalOperation.And, new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("auto_created"), new ConstExpression(false)), new ComparisonPredicate(ComparisonOperator.Equals, new ColumnExpression("user_created"), new ConstExpression(true))));
@@ -327,11 +327,11 @@ namespace SelsaRen.Common.OfflineMetadata
 
             // The array holds 3 pairs before SQL 2012 and 4 from SQL 2012 on. This size must match
             // the condition below, or the fourth slot stays null.
-            WhenThenPair[] caseExpressionPair = new WhenThenPair[this.m_dataSource.Version < SqlServerVersion.SQL_2012 ? 3 : 4];
+            WhenThenPair[] caseExpressionPair = new WhenThenPair[this.m_dataSource.Version < SqlServerVersion.Sql2012 ? 3 : 4];
             caseExpressionPair[0] = new WhenThenPair(new ConstExpression(0), new ConstExpression("NONE"));
             caseExpressionPair[1] = new WhenThenPair(new ConstExpression(1), new ConstExpression("ROW"));
             caseExpressionPair[2] = new WhenThenPair(new ConstExpression(2), new ConstExpression("PAGE"));
-            if (this.m_dataSource.Version >= SqlServerVersion.SQL_2012)
+            if (this.m_dataSource.Version >= SqlServerVersion.Sql2012)
             {
                 caseExpressionPair[3] = new WhenThenPair(new ConstExpression(3), new ConstExpression("COLUMNSTORE"));
             }

@@ -78,7 +78,7 @@ namespace SelsaRen.Common.OfflineMetadata
 
 			// Only 2008 and 2008 R2 get the extra provider_type column. Other versions return
 			// without it.
-			if (m_dataSource.Version == SqlServerVersion.SQL2008 || m_dataSource.Version == SqlServerVersion.SQL2008R2)
+			if (m_dataSource.Version == SqlServerVersion.Sql2008 || m_dataSource.Version == SqlServerVersion.Sql2008R2)
 			{
 				var preds = new List<Predicate>
 				{
@@ -224,7 +224,7 @@ namespace SelsaRen.Common.OfflineMetadata
 			var assembly = Assembly.GetAssembly(typeof(SysViews<TDataSource>));
 			// SQL2012 and every later version read the 2012 group list. All other versions read
 			// the 2008 list.
-			var stream = assembly.GetManifestResourceStream(m_dataSource.Version >= SqlServerVersion.SQL2012
+			var stream = assembly.GetManifestResourceStream(m_dataSource.Version >= SqlServerVersion.Sql2012
 									? "SelsaRen.Common.OfflineMetadata.SystemObjects.DDLEventsGroups2012"
 									: "SelsaRen.Common.OfflineMetadata.SystemObjects.DDLEventsGroups2008");
 

@@ -603,7 +603,7 @@ namespace SelsaRen.Common.OfflineMetadata
             dt.Columns.Add(new SimpleDataColumn("ctext", ColumnType.BytesColumn));
             dt.Columns.Add(new SimpleDataColumn("encrypted", ColumnType.BoolColumn));
             dt.Columns.Add(new SimpleDataColumn("compressed", ColumnType.BoolColumn));
-            dt.Columns.Add(new SimpleDataColumn("text", ColumnType.NVARCHAR));
+            dt.Columns.Add(new SimpleDataColumn("text", ColumnType.StringColumn));
             var src = OfflineDataReaderHelper.GetTable(m_dataSource, "[dbo].[syscomments]");
             if (src != null)
             {

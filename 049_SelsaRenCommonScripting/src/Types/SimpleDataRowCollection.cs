@@ -108,7 +108,7 @@ namespace SelsaRen.Common.Scripting.Types
         /// <summary>
         /// Add row to collection
         /// </summary>
-        public void Add(object[] objects)
+        public void Add(params object[] objects)
         {
             // Only this overload checks that the value count equals the column count.
             if (objects.Length != owner.Columns.Count)

@@ -16,6 +16,8 @@ namespace SelsaRen.Engine
         Sql2008R2 = 105,
         Sql2012 = 110,
         Sql2014 = 120,
-        Sql2016 = 130
+        Sql2016 = 130,
+        Sql2017 = 140,
+        Sql2019 = 150
     }
 }

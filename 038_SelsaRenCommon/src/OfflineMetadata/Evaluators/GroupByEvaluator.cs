@@ -26,6 +26,16 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
         {
         }
 
+        public GroupByEvaluator(IEvaluate source, string[] groupColumnNames, params AggregateExpression[] aggregateExpressions)
+            : this(source, groupColumnNames, (ICollection<AggregateExpression>)aggregateExpressions)
+        {
+        }
+
+        public GroupByEvaluator(IEvaluate source, string groupColumnName, params AggregateExpression[] aggregateExpressions)
+            : this(source, new[] { groupColumnName }, (ICollection<AggregateExpression>)aggregateExpressions)
+        {
+        }
+
         private IEvaluate Source { get; }
 
         public override OfflineDataTable GetResult()

@@ -47,6 +47,19 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
         }
 
         public JoinConfigurator(JoinType joinType, string joinLeftKey, string joinRightKey,
+            string leftDataSourceAlias, string rightDataSourceAlias, params ColumnSelector[] selectors)
+            : this(joinType, joinLeftKey, joinRightKey, leftDataSourceAlias, rightDataSourceAlias, (IEnumerable<ColumnSelector>)selectors)
+        {
+        }
+
+        public JoinConfigurator(JoinType joinType, IEnumerable<string> joinLeftKeys,
+            IEnumerable<string> joinRightKeys, string leftDataSourceAlias, string rightDataSourceAlias,
+            params ColumnSelector[] selectors)
+            : this(joinType, joinLeftKeys, joinRightKeys, leftDataSourceAlias, rightDataSourceAlias, (IEnumerable<ColumnSelector>)selectors)
+        {
+        }
+
+        public JoinConfigurator(JoinType joinType, string joinLeftKey, string joinRightKey,
             IEnumerable<ColumnSelector> selectors)
         {
             Initialize(joinType, selectors);

@@ -14,6 +14,11 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
             OrderByExpressions = orderByExpressions.ToList();
         }
 
+        public OrderByConfigurator(params OrderByExpression[] orderByExpressions)
+            : this((IEnumerable<OrderByExpression>)orderByExpressions)
+        {
+        }
+
         internal List<OrderByExpression> OrderByExpressions { get; }
     }
 }

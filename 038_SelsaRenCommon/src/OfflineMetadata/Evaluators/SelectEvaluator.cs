@@ -67,6 +67,11 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 			m_selectors = selectors;
 		}
 
+		public SelectEvaluator(IEvaluate source, params ColumnSelector[] selectors)
+			: this(source, (IEnumerable<ColumnSelector>)selectors)
+		{
+		}
+
 		public override OfflineDataTable GetResult()
 		{
 			SelsaRen.Common.OfflineMetadata.Internal.OfflineDataTable result = m_source.GetResult();

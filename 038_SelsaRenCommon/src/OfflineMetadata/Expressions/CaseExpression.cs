@@ -23,6 +23,11 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
             defaultValue = null;
         }
 
+        public CaseExpression(Expression caseExpression, params WhenThenPair[] cases)
+            : this(caseExpression, (IEnumerable<WhenThenPair>)cases)
+        {
+        }
+
         public CaseExpression(Expression caseExpression, IEnumerable<WhenThenPair> cases, Expression defaultExpression)
         {
             caseOperand = caseExpression;

@@ -19,6 +19,11 @@ namespace SelsaRen.Common.OfflineMetadata.Predicates
             inverted = false;
         }
 
+        public InPredicate(Expression testExpression, params Expression[] listValues)
+            : this(testExpression, (IEnumerable<Expression>)listValues)
+        {
+        }
+
         public InPredicate(Expression testExpression, IEnumerable<Expression> listValues, bool inverted)
         {
             this.testExpression = testExpression;

@@ -1,0 +1,54 @@
+using System.Data.SqlTypes;
+using System.Linq;
+using System.Text;
+using SelsaRen.Common.OfflineMetadata;
+using SelsaRen.Common.Scripting.Types;
+using SelsaRen.Engine;
+using Xunit;
+
+namespace OfflineMetadata.Tests
+{
+	// 038's system views rebuilt from the stored system tables of a database read offline (held
+	// here in memory, with the SQL types the engine hands out).
+	public class SysViewsTests
+	{
+		private readonly MemoryDataSource m_source = new MemoryDataSource();
+
+		[Fact]
+		public void Numbered_procedures_come_from_the_object_values_with_their_text_decoded()
+		{
+			var values = m_source.AddTable("[sys]", "[sysobjvalues]", ("valclass", DatabaseFieldType.TinyInt), ("objid", DatabaseFieldType.Int),
+				("subobjid", DatabaseFieldType.Int), ("valnum", DatabaseFieldType.Int), ("value", DatabaseFieldType.SqlVariant), ("imageval", DatabaseFieldType.VarBinary));
+			m_source.AddRow(values, new SqlByte(1), new SqlInt32(300), new SqlInt32(1), new SqlInt32(0), null, Text("CREATE PROCEDURE dbo.p AS SELECT 1"));
+			m_source.AddRow(values, new SqlByte(1), new SqlInt32(300), new SqlInt32(2), new SqlInt32(0), null, Text("CREATE PROCEDURE dbo.p;2 AS SELECT 2"));
+			m_source.AddRow(values, new SqlByte(1), new SqlInt32(300), new SqlInt32(3), new SqlInt32(1), null, Text("not the definition"));
+			m_source.AddRow(values, new SqlByte(42), new SqlInt32(301), new SqlInt32(2), new SqlInt32(0), null, Text("another class"));
+
+			var procedures = new SysViews<IOfflineDataSource>(m_source).SysNumberedProcedures2005;
+
+			// number 1 is the procedure itself; only value 0 of each number is its text
+			var row = Assert.Single(procedures.Rows.Cast<SimpleDataRow>());
+			Assert.Equal(300, row["object_id"]);
+			Assert.Equal((short)2, row["procedure_number"]);
+			Assert.Equal("CREATE PROCEDURE dbo.p;2 AS SELECT 2", row["definition"]);
+		}
+
+		[Fact]
+		public void Extended_properties_of_a_2005_or_later_source_take_the_2000_loaders_shape()
+		{
+			var xprops = m_source.AddTable("[sys]", "[sysxprops]", ("class", DatabaseFieldType.TinyInt), ("id", DatabaseFieldType.Int),
+				("subid", DatabaseFieldType.Int), ("name", DatabaseFieldType.SysName), ("value", DatabaseFieldType.SqlVariant));
+			m_source.AddRow(xprops, new SqlByte(1), new SqlInt32(101), new SqlInt32(0), new SqlString("MS_Description"), new SqlString("Orders"));
+			m_source.AddRow(xprops, new SqlByte(1), new SqlInt32(101), new SqlInt32(2), new SqlString("MS_Description"), new SqlString("Customer"));
+
+			var properties = new SysViews<IOfflineDataSource>(m_source).ExtendedProperties;
+
+			Assert.Equal(new object[] { 101, 101 }, properties.Rows.Cast<SimpleDataRow>().Select(r => r["parent_id"]));
+			Assert.Equal(new object[] { 0, 2 }, properties.Rows.Cast<SimpleDataRow>().Select(r => r["parent_smallid"]));
+			Assert.Equal("Customer", properties.Rows[1]["property_value"]);
+			Assert.Equal("MS_Description", properties.Rows[0]["property_name"]);
+		}
+
+		private static SqlBytes Text(string text) => new SqlBytes(Encoding.Unicode.GetBytes(text));
+	}
+}
