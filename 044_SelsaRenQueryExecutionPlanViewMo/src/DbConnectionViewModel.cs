@@ -269,6 +269,21 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
         public string SqlServerVersion { get; private set; }
 
         public ServerInstanceType ServerType { get; set; } = ServerInstanceType.SqlServer;
+
+        /// <summary>
+        /// The stored procedure a procedure document runs, as "schema.procedure".
+        /// </summary>
+        public string ProcedureName { get; set; }
+
+        /// <summary>
+        /// Whether the connection dialog shows the stored procedure field.
+        /// </summary>
+        public bool StoredProcedurePanelVisibile { get; set; }
+
+        /// <summary>
+        /// The title of the connection dialog.
+        /// </summary>
+        public string ConnectionWindowHeader { get; set; }
         [XmlIgnore]
         public int SqlServerMainVersion
         {
@@ -790,6 +805,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
             dbConModel.m_rememberPassword = true;
             dbConModel.SqlServerVersion = SqlServerVersion;
             dbConModel.ServerType = ServerType;
+            dbConModel.ProcedureName = ProcedureName;
             dbConModel.DatabaseConnectionOptions = new DatabaseConnectionOptionsViewModel(DatabaseConnectionOptions);
             dbConModel.m_availableDatabases.Clear();
 

@@ -241,7 +241,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.Options
                     Instance.ExportOptions.ExportAuthor = exportOptionsViewModel.ExportAuthor;
                     Instance.ExportOptions.ExportLegal = exportOptionsViewModel.ExportLegal;
                     Instance.ExportOptions.ExportDate = exportOptionsViewModel.ExportDate;
-                    Instance.ExportOptions.ExportHeader = exportOptionsViewModel.ExportHeader;
+                    Instance.ExportOptions.ExportHeader = exportOptionsViewModel.ExportHeader == true;
                 }
             }
 

@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using System.Threading;
+using SelsaRen.QueryExecutionPlan.ExecutionPlanModel;
+using SelsaRen.QueryExecutionPlan.ViewModel;
+using Xunit;
+
+namespace Plan.Tests
+{
+    public class HistoryTests
+    {
+        const string HashJoinPlan = @"<?xml version=""1.0"" encoding=""utf-16""?>
+<ShowPlanXML xmlns=""http://schemas.microsoft.com/sqlserver/2004/07/showplan"" Version=""1.5"" Build=""15.0.2000.5"">
+ <BatchSequence><Batch><Statements>
+  <StmtSimple StatementText=""SELECT * FROM dbo.Orders o JOIN dbo.Customers c ON c.Id = o.CustomerId"" StatementId=""1"" StatementCompId=""1"" StatementType=""SELECT"" StatementSubTreeCost=""0.05"" StatementEstRows=""10"">
+   <QueryPlan DegreeOfParallelism=""1"">
+    <RelOp NodeId=""0"" PhysicalOp=""Hash Match"" LogicalOp=""Inner Join"" EstimateRows=""10"" EstimateIO=""0"" EstimateCPU=""0.01"" AvgRowSize=""50"" EstimatedTotalSubtreeCost=""0.05"" Parallel=""0"" EstimateRebinds=""0"" EstimateRewinds=""0"">
+     <OutputList/>
+     <Hash>
+      <HashKeysBuild><ColumnReference Database=""[db]"" Schema=""[dbo]"" Table=""[Customers]"" Alias=""[c]"" Column=""Id""/></HashKeysBuild>
+      <HashKeysProbe><ColumnReference Database=""[db]"" Schema=""[dbo]"" Table=""[Orders]"" Alias=""[o]"" Column=""CustomerId""/></HashKeysProbe>
+      <RelOp NodeId=""1"" PhysicalOp=""Clustered Index Scan"" LogicalOp=""Clustered Index Scan"" EstimateRows=""5"" EstimateIO=""0.003"" EstimateCPU=""0.0001"" AvgRowSize=""20"" EstimatedTotalSubtreeCost=""0.02"" Parallel=""0"" EstimateRebinds=""0"" EstimateRewinds=""0"">
+       <OutputList/>
+       <IndexScan Ordered=""0""><Object Database=""[db]"" Schema=""[dbo]"" Table=""[Customers]"" Index=""[PK_Customers]"" Alias=""[c]""/></IndexScan>
+      </RelOp>
+      <RelOp NodeId=""2"" PhysicalOp=""Clustered Index Scan"" LogicalOp=""Clustered Index Scan"" EstimateRows=""10"" EstimateIO=""0.003"" EstimateCPU=""0.0001"" AvgRowSize=""30"" EstimatedTotalSubtreeCost=""0.02"" Parallel=""0"" EstimateRebinds=""0"" EstimateRewinds=""0"">
+       <OutputList/>
+       <IndexScan Ordered=""0""><Object Database=""[db]"" Schema=""[dbo]"" Table=""[Orders]"" Index=""[PK_Orders]"" Alias=""[o]""/></IndexScan>
+      </RelOp>
+     </Hash>
+    </RelOp>
+   </QueryPlan>
+  </StmtSimple>
+ </Statements></Batch></BatchSequence>
+</ShowPlanXML>";
+
+        [Fact]
+        public void Opened_plan_gives_its_statements_with_plan_diagram_and_join_diagram()
+        {
+            var history = new HistoryViewModel { SqlPlanXml = HashJoinPlan };
+
+            history.LoadSqlPlan(CancellationToken.None);
+
+            Assert.True(history.IsPlanLoaded);
+            var statement = Assert.Single(history.StatmentsViewModel);
+            Assert.Same(statement, history.SelectedStatment);
+            Assert.Equal("Estimated", history.Type);
+            Assert.Equal(new[] { "SELECT", "Hash Match", "Clustered Index Scan", "Clustered Index Scan" }, statement.QueryPlanUserControlVM.ExecutionPlan.Nodes.Select(n => n.Name));
+
+            // the hash keys join the build table (Customers) to the probe table (Orders)
+            var join = statement.JoinDiagramControlVm.JoinDiagram;
+            Assert.True(statement.JoinDiagramControlVisible);
+            Assert.Equal(new[] { "[Customers] as [c]", "[Orders] as [o]" }, join.Nodes.Select(n => n.Name));
+            var arrow = Assert.Single(join.Connections);
+            Assert.Same(join.Nodes[0], arrow.SourceConnector.ParentNode);
+            Assert.Same(join.Nodes[1], arrow.DestConnector.ParentNode);
+            Assert.True(join.Nodes[1].X > join.Nodes[0].X);
+        }
+
+        [Fact]
+        public void Unreadable_plan_is_not_loaded()
+        {
+            var history = new HistoryViewModel { SqlPlanXml = "<ShowPlanXML" };
+
+            history.LoadSqlPlan(CancellationToken.None);
+
+            Assert.False(history.IsPlanLoaded);
+            Assert.Empty(history.StatmentsViewModel);
+        }
+
+        [Fact]
+        public void The_plan_viewer_has_no_licensed_product_and_is_refused()
+        {
+            var error = Assert.Throws<TypeInitializationException>(() => PlanProductInfo.Instance);
+            Assert.IsType<InvalidOperationException>(error.GetBaseException());
+        }
+    }
+}
