@@ -69,6 +69,33 @@ namespace Plan.Tests
         }
 
         [Fact]
+        public void Trace_rows_are_read_into_events_of_class_text_and_nesting_level()
+        {
+            var rows = new SelsaRen.QueryExecutionPlan.DataModel.QueryExecution.TraceDataList();
+            var completed = new System.Collections.Generic.List<SelsaRen.QueryExecutionPlan.DataModel.QueryExecution.TraceEvent>();
+            var texts = new System.Collections.Generic.List<string>();
+            rows.EventCompleted += (s, e) => completed.Add(e.Arg);
+            rows.EventTextDataReady += (s, e) => texts.Add(e.Arg.Text);
+
+            SelsaRen.QueryExecutionPlan.DataModel.QueryExecution.TraceData Row(int column, byte[] data) =>
+                new SelsaRen.QueryExecutionPlan.DataModel.QueryExecution.TraceData { columnid = column, length = data.Length, data = data };
+
+            rows.Add(Row(27, BitConverter.GetBytes(40)));
+            rows.Add(Row(1, System.Text.Encoding.Unicode.GetBytes("SELECT 1")));
+            rows.Add(Row(29, BitConverter.GetBytes(2)));
+            Assert.Empty(completed);
+            rows.Add(Row(27, BitConverter.GetBytes(41)));
+
+            // an event is complete once the next one starts
+            var first = Assert.Single(completed);
+            Assert.Equal(40, first.Type);
+            Assert.Equal("SELECT 1", first.Text);
+            Assert.Equal(2, first.NestLevel);
+            Assert.Equal(new[] { "SELECT 1" }, texts);
+            Assert.Equal(4, rows.Count);
+        }
+
+        [Fact]
         public void The_plan_viewer_has_no_licensed_product_and_is_refused()
         {
             var error = Assert.Throws<TypeInitializationException>(() => PlanProductInfo.Instance);
