@@ -3,4 +3,3 @@ namespace SelsaRen.Common.Shared { }
 namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.EventParameters { }
 namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.KeyboardCommand.Interface { }
 namespace SelsaRen.QueryExecutionPlan.Helpers.Extensions { }
-namespace WindowHelper { }
