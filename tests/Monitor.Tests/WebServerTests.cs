@@ -99,5 +99,25 @@ namespace Monitor.Tests
                 Assert.Equal(HttpStatusCode.Unauthorized, client.PostAsync("api/custom-metrics/updateCustomMetric", body).Result.StatusCode);
             }
         }
+
+        // The execution-plan routes answer a signed-in user: the sample deadlock diagram from the embedded resource, and a plan request
+        // whose plan cannot be read (no repository here) answers "NoData".
+        [Fact]
+        public void ExecutionPlanRoutesAnswer()
+        {
+            using (var client = Client("localhost", "reader", "secret"))
+            {
+                var deadlock = client.GetAsync("api/executionplan/getDeadlockGraphJSON").Result;
+                Assert.Equal(HttpStatusCode.OK, deadlock.StatusCode);
+                var graph = Newtonsoft.Json.Linq.JObject.Parse(deadlock.Content.ReadAsStringAsync().Result);
+                Assert.Equal(4, graph["objects"].Count());
+                Assert.Equal("ellipse", (string)graph["objects"][0]["type"]);
+
+                var plan = client.PostAsync("api/executionplan/getExecPlanJSON",
+                    new StringContent("{\"LayoutMode\":\"Alternate\",\"Rotation\":0}", System.Text.Encoding.UTF8, "application/json")).Result;
+                Assert.Equal(HttpStatusCode.OK, plan.StatusCode);
+                Assert.Equal("\"NoData\"", plan.Content.ReadAsStringAsync().Result);
+            }
+        }
     }
 }
