@@ -7,7 +7,9 @@ namespace SelsaRen.Common.SC
     {
         SharedDatabaseModel = 0,
         DedicatedDatabaseModel = 1,
-        None = 2
+        None = 2,
+        Shared = SharedDatabaseModel,
+        Dedicated = DedicatedDatabaseModel
     }
     public enum RepositoryType
     {

@@ -4,6 +4,7 @@ namespace SelsaRen.SourceControlTool
     using System.Collections.Generic;
     using System.Data;
     using System.Data.SqlClient;
+    using SqlParameter = System.Data.SqlClient.SqlParameter;
     using System.Linq;
     using System.Reflection;
 

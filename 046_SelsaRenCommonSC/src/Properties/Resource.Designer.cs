@@ -12,7 +12,7 @@ namespace SelsaRen.Common.SC.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class Resource {
+    public partial class Resource {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

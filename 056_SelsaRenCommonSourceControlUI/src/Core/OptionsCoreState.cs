@@ -7,7 +7,14 @@ namespace SelsaRen.Common.SourceControl.UI.Core
     {
         Never = 0,
         Prompt = 1,
-        Always = 2
+        Always = 2,
+        None = 3,
+        CheckIn = 4,
+        Create = 5,
+        FallbackScGeneration = 6,
+        SkipIfUneditable = 7,
+        ApplyOptions = 8,
+        DoNotRefresh = 9
     }
 }
 

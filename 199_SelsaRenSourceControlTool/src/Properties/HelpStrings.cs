@@ -32,6 +32,16 @@ namespace SelsaRen.SourceControlTool.Properties
             get { return ResourceManager.GetString("HELP_SUPPORT_CENTER"); }
         }
 
+        internal static string SUCCESFULL_MAPPING_DEDICATED
+        {
+            get { return ResourceManager.GetString("SUCCESFULL_MAPPING_DEDICATED"); }
+        }
+
+        internal static string SUCCESFULL_MAPPING_SHARED
+        {
+            get { return ResourceManager.GetString("SUCCESFULL_MAPPING_SHARED"); }
+        }
+
         internal static string PRODUCT_PAGE_URL
         {
             get { return ResourceManager.GetString("PRODUCT_PAGE_URL"); }

@@ -1,0 +1,3 @@
+USE [{0}];
+IF SCHEMA_ID(N'{1}') IS NULL
+    EXEC (N'CREATE SCHEMA [{1}]')
