@@ -27,5 +27,10 @@ namespace DevExpress.Skins.XtraForm
         {
             return SystemInformation.SmallIconSize;
         }
+
+        protected virtual bool ShouldAddHelpButton(Form form)
+        {
+            return false;
+        }
     }
 }

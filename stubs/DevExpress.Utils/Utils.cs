@@ -46,6 +46,7 @@ namespace DevExpress.Utils
         public AppearanceObject(Control owner) { m_owner = owner; }
 
         public AppearanceOptions Options { get; } = new AppearanceOptions();
+        public Brush GetBackBrush(DevExpress.Utils.Drawing.GraphicsCache cache) { return new SolidBrush(BackColor.IsEmpty ? SystemColors.Window : BackColor); }
         public TextOptions TextOptions { get; } = new TextOptions();
         public Image Image { get; set; }
         public ContentAlignment ImageAlign { get; set; }

@@ -34,6 +34,8 @@ namespace DevExpress.XtraEditors.Controls
         internal ComboBoxItemCollection(ComboBox owner) { m_owner = owner; }
 
         public new int Add(object item) { base.Add(item); return Count - 1; }
+        /// <summary>The image item that holds the value, else the item equal to it.</summary>
+        public object GetItem(object value) { return this.FirstOrDefault(i => Equals((i as ImageComboBoxItem)?.Value, value)) ?? this.FirstOrDefault(i => Equals(i, value)); }
         public void AddRange(object[] items) { foreach (object item in items) Add(item); }
 
         protected override void InsertItem(int index, object item) { base.InsertItem(index, item); m_owner.Items.Insert(index, item); }
@@ -49,15 +51,17 @@ namespace DevExpress.XtraEditors.Repository
     {
         private TextEditStyles m_textEditStyle;
 
-        private readonly ComboBox m_owner;
+        private ComboBox m_owner;
 
         internal RepositoryItemComboBox(ComboBox owner) { m_owner = owner; Items = new ComboBoxItemCollection(owner); }
+        /// <summary>Moves a registered item made on its own onto the editor that shows it.</summary>
+        internal void Bind(ComboBox owner) { m_owner = owner; Items = new ComboBoxItemCollection(owner); }
         /// <summary>An item for the cells of a grid or tree: it keeps its items in a combo box of its own.</summary>
         public RepositoryItemComboBox() : this(new ComboBox()) { }
 
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
 
-        public ComboBoxItemCollection Items { get; }
+        public ComboBoxItemCollection Items { get; private set; }
         public TextEditStyles TextEditStyle { get { return m_textEditStyle; } set { m_textEditStyle = value; Changed?.Invoke(); } }
         public int DropDownRows { get { return m_owner.MaxDropDownItems; } set { m_owner.MaxDropDownItems = Math.Max(1, value); } }
     }
@@ -65,6 +69,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemImageComboBox : RepositoryItemComboBox
     {
         internal RepositoryItemImageComboBox(ComboBox owner) : base(owner) { }
+        public RepositoryItemImageComboBox() { }
 
         public ImageCollection SmallImages { get; set; }
     }
@@ -216,7 +221,17 @@ namespace DevExpress.XtraEditors
     {
         public ImageComboBoxEdit() { DrawMode = DrawMode.OwnerDrawFixed; }
 
-        protected override RepositoryItemComboBox CreateProperties() { return new RepositoryItemImageComboBox(this); }
+        protected override RepositoryItemComboBox CreateProperties()
+        {
+            DevExpress.XtraEditors.Registrator.EditorClassInfo info = DevExpress.XtraEditors.Registrator.EditorRegistrationInfo.Default.Editors.FirstOrDefault(e => e.Name == EditorTypeName);
+            if (info == null || info.PropertiesType == null)
+                return new RepositoryItemImageComboBox(this);
+            var item = (RepositoryItemComboBox)Activator.CreateInstance(info.PropertiesType);
+            item.Bind(this);
+            return item;
+        }
+
+        public virtual string EditorTypeName => "ImageComboBoxEdit";
 
         public new RepositoryItemImageComboBox Properties => (RepositoryItemImageComboBox)base.Properties;
         public new event ListBoxDrawItemEventHandler DrawItem;

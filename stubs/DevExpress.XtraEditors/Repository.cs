@@ -101,6 +101,10 @@ namespace DevExpress.XtraEditors.Repository
         public bool AutoHeight { get; set; } = true;
         public string NullText { get; set; }
         public object Tag { get; set; }
+        public bool UseReadOnlyAppearance { get; set; } = true;
+        public virtual string EditorTypeName => GetType().Name;
+        public virtual string GetDisplayText(DevExpress.Utils.FormatInfo format, object editValue) { return editValue == null || editValue == DBNull.Value ? NullText : Convert.ToString(editValue); }
+        public virtual string GetDisplayText(object editValue) { return GetDisplayText(null, editValue); }
         public string Name { get; set; }
         public event EventHandler EditValueChanged;
         public void BeginInit() { }

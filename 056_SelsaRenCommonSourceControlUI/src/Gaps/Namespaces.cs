@@ -1,0 +1,2 @@
+// namespaces the files import and that hold nothing they use
+namespace DevExpress.Accessibility { }

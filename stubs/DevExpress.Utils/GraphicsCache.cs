@@ -1,0 +1,25 @@
+// Stand-in for the DevExpress graphics cache a painter draws through: fills go straight to the Graphics.
+using System.Drawing;
+
+namespace DevExpress.Utils.Drawing
+{
+    public class GraphicsCache
+    {
+        public GraphicsCache(Graphics graphics)
+        {
+            Graphics = graphics;
+        }
+
+        public Graphics Graphics { get; }
+
+        public PaintHelper Paint { get; } = new PaintHelper();
+    }
+
+    public class PaintHelper
+    {
+        public void FillRectangle(Graphics graphics, Brush brush, Rectangle rectangle)
+        {
+            graphics.FillRectangle(brush, rectangle);
+        }
+    }
+}
