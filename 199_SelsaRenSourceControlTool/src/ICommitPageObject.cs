@@ -70,7 +70,17 @@ namespace SelsaRen.SourceControlTool
         /// <summary>
         /// A conflict for which a resolution has been picked.
         /// </summary>
-        ConflictResolved
+        ConflictResolved,
+        Deleted,
+        New,
+        Identical,
+        Moved,
+        NameConflict,
+        ResolvedNameConflict,
+        ResolvedContentConflict,
+        ContentConflict,
+        Missing,
+        OutOfSync
     }
 
     #endregion
@@ -85,7 +95,11 @@ namespace SelsaRen.SourceControlTool
         CommitToSourceControl,
         CommitToDatabase,
         CommitBoth,
-        PendingResolution
+        PendingResolution,
+        Edit,
+        UpToDate,
+        Conflict,
+        Burnin
     }
 
     #endregion

@@ -28,13 +28,13 @@ namespace SelsaRen.SourceControlUI
             switch (objType.ToLower().Trim())
             {
                 case "approle":
-                    retVal = SqlObjClass.Approle;
+                    retVal = SqlObjClass.AppRole;
                     break;
                 case "assembly":
                     retVal = SqlObjClass.Assembly;
                     break;
                 case "asymmetrickey":
-                    retVal = SqlObjClass.Asymmetrickey;
+                    retVal = SqlObjClass.AsymmetricKey;
                     break;
                 case "certificate":
                     retVal = SqlObjClass.Certificate;
@@ -49,13 +49,13 @@ namespace SelsaRen.SourceControlUI
                 // one-to-one.
                 case "datatype":
                 case "type":
-                    retVal = SqlObjClass.Type;
+                    retVal = SqlObjClass.DataType;
                     break;
                 case "trigger":
                     retVal = SqlObjClass.Trigger;
                     break;
                 case "ddltrigger":
-                    retVal = SqlObjClass.DdlTrigger;
+                    retVal = SqlObjClass.DDLTrigger;
                     break;
                 case "default":
                     retVal = SqlObjClass.Default;
@@ -70,16 +70,16 @@ namespace SelsaRen.SourceControlUI
                     retVal = SqlObjClass.ExternalFileFormat;
                     break;
                 case "fulltextcatalog":
-                    retVal = SqlObjClass.FullTextCatalog;
+                    retVal = SqlObjClass.FulltextCatalog;
                     break;
                 case "fulltextstoplist":
-                    retVal = SqlObjClass.FullTextStoplist;
+                    retVal = SqlObjClass.FulltextStopList;
                     break;
                 case "function":
                     retVal = SqlObjClass.Function;
                     break;
                 case "messagetype":
-                    retVal = SqlObjClass.Messagetype;
+                    retVal = SqlObjClass.MessageType;
                     break;
                 case "partitionfunction":
                     retVal = SqlObjClass.PartitionFunction;
@@ -118,7 +118,7 @@ namespace SelsaRen.SourceControlUI
                     retVal = SqlObjClass.Service;
                     break;
                 case "symmetrickey":
-                    retVal = SqlObjClass.Symmetrickey;
+                    retVal = SqlObjClass.SymmetricKey;
                     break;
                 case "synonym":
                     retVal = SqlObjClass.Synonym;
@@ -155,7 +155,7 @@ namespace SelsaRen.SourceControlUI
             var split = GetObjectTypeName(type).Split(' ');
             // An unmapped type yields "UNKNOWN" passed through pluralisation, so such objects
             // share one folder.
-            split[split.Length - 1] = StrUtils.ToPlural(split[split.Length - 1]);
+            split[split.Length - 1] = SelsaRen.Common.SourceControl.Helpers.StringHelper.ToPlural(split[split.Length - 1]);
 
             // Rejoining with single spaces keeps folder names matching the display names word for
             // word.
@@ -182,11 +182,11 @@ namespace SelsaRen.SourceControlUI
         {
             switch (type)
             {
-                case SqlObjClass.Approle:
+                case SqlObjClass.AppRole:
                     return "Application Role";
                 case SqlObjClass.Assembly:
                     return "Assembly";
-                case SqlObjClass.Asymmetrickey:
+                case SqlObjClass.AsymmetricKey:
                     return "Asymmetric Key";
                 case SqlObjClass.Certificate:
                     return "Certificate";
@@ -194,7 +194,7 @@ namespace SelsaRen.SourceControlUI
                     return "Contract";
                 case SqlObjClass.Credential:
                     return "Credential";
-                case SqlObjClass.DdlTrigger:
+                case SqlObjClass.DDLTrigger:
                     return "DDL Trigger";
                 case SqlObjClass.Default:
                     return "Default";
@@ -204,13 +204,13 @@ namespace SelsaRen.SourceControlUI
                     return "External Data Source";
                 case SqlObjClass.ExternalFileFormat:
                     return "External File Format";
-                case SqlObjClass.FullTextCatalog:
+                case SqlObjClass.FulltextCatalog:
                     return "Full Text Catalog";
-                case SqlObjClass.FullTextStoplist:
+                case SqlObjClass.FulltextStopList:
                     return "Full Text Stoplist";
                 case SqlObjClass.Function:
                     return "Function";
-                case SqlObjClass.Messagetype:
+                case SqlObjClass.MessageType:
                     return "Message Type";
                 case SqlObjClass.PartitionFunction:
                     return "Partition Function";
@@ -238,7 +238,7 @@ namespace SelsaRen.SourceControlUI
                     return "Sequence";
                 case SqlObjClass.Service:
                     return "Service";
-                case SqlObjClass.Symmetrickey:
+                case SqlObjClass.SymmetricKey:
                     return "Symmetric Key";
                 case SqlObjClass.Synonym:
                     return "Synonym";
@@ -252,7 +252,7 @@ namespace SelsaRen.SourceControlUI
                     // Lower-case second words here flow straight into folder names, so changing
                     // them renames repository folders.
                     return "Static data";
-                case SqlObjClass.Type:
+                case SqlObjClass.DataType:
                     return "Data type";
                 case SqlObjClass.View:
                     return "View";

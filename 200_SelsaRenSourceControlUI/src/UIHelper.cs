@@ -136,10 +136,10 @@ namespace SelsaRen.SourceControlUI
             switch (warningPriority)
             {
                 // Critical and Warning deliberately share the same yellow icon.
-                case Diff.Engine.Comments.WarningPriority.Critical:
-                case Diff.Engine.Comments.WarningPriority.Warning:
+                case Diff.Engine.Comments.WarningPriority.High:
+                case Diff.Engine.Comments.WarningPriority.Medium:
                     return Resource.SEVERITY_YELLOW;
-                case Diff.Engine.Comments.WarningPriority.Information:
+                case Diff.Engine.Comments.WarningPriority.Low:
                     return Resource.INFORMATION;
             }
             // Priorities not listed give no image.
@@ -209,30 +209,30 @@ namespace SelsaRen.SourceControlUI
         {
             switch (type)
             {
-                case SqlObjClass.Undefined: return ResourceHelper.Undefined;
+                case SqlObjClass.Unknown: return ResourceHelper.Undefined;
                 case SqlObjClass.Table: return ResourceHelper.Table;
                 case SqlObjClass.Procedure: return ResourceHelper.Procedure;
                 case SqlObjClass.Function: return ResourceHelper.Function;
-                case SqlObjClass.TableTrigger: return ResourceHelper.Trigger;
+                case SqlObjClass.Trigger: return ResourceHelper.Trigger;
                 case SqlObjClass.View: return ResourceHelper.View;
                 case SqlObjClass.Schema: return ResourceHelper.Schema;
                 case SqlObjClass.Alert: return ResourceHelper.Alert;
                 case SqlObjClass.AppRole: return ResourceHelper.AppRole;
-                case SqlObjClass.Assemblies: return ResourceHelper.Assemblies;
+                case SqlObjClass.Assembly: return ResourceHelper.Assemblies;
                 case SqlObjClass.AsymmetricKey: return ResourceHelper.AsymmetricKey;
                 case SqlObjClass.BackupDevice: return ResourceHelper.BackupDevice;
                 case SqlObjClass.Certificate: return ResourceHelper.Certificate;
                 case SqlObjClass.Contract: return ResourceHelper.Contract;
                 case SqlObjClass.Credential: return ResourceHelper.Credential;
                 case SqlObjClass.DataType: return ResourceHelper.DataType;
-                case SqlObjClass.DdlTrigger: return ResourceHelper.DdlTrigger;
-                case SqlObjClass.DefaultObject: return ResourceHelper.DefaultObject;
-                case SqlObjClass.EventNotify: return ResourceHelper.EventNotify;
+                case SqlObjClass.DDLTrigger: return ResourceHelper.DdlTrigger;
+                case SqlObjClass.Default: return ResourceHelper.DefaultObject;
+                case SqlObjClass.EventNotification: return ResourceHelper.EventNotify;
                 case SqlObjClass.ExternalDataSource: return ResourceHelper.ExternalDataSource;
                 case SqlObjClass.ExternalFileFormat: return ResourceHelper.ExternalFileFormat;
                 case SqlObjClass.FileGroup: return ResourceHelper.FileGroup;
-                case SqlObjClass.FullTextCatalog: return ResourceHelper.FullTextCatalog;
-                case SqlObjClass.FullTextStopList: return ResourceHelper.FullTextStopList;
+                case SqlObjClass.FulltextCatalog: return ResourceHelper.FullTextCatalog;
+                case SqlObjClass.FulltextStopList: return ResourceHelper.FullTextStopList;
                 case SqlObjClass.Job: return ResourceHelper.Job;
                 case SqlObjClass.JobHistory: return ResourceHelper.JobHistory;
                 case SqlObjClass.LinkedServer: return ResourceHelper.LinkedServer;
@@ -240,7 +240,7 @@ namespace SelsaRen.SourceControlUI
                 case SqlObjClass.MessageType: return ResourceHelper.MessageType;
                 case SqlObjClass.Operator: return ResourceHelper.Operator;
                 case SqlObjClass.PartitionFunction: return ResourceHelper.PartitionFunction;
-                case SqlObjClass.PartitionSchema: return ResourceHelper.PartitionSchema;
+                case SqlObjClass.PartitionScheme: return ResourceHelper.PartitionSchema;
                 case SqlObjClass.Queue: return ResourceHelper.Queue;
                 case SqlObjClass.RemoteServiceBinding: return ResourceHelper.RemoteServiceBinding;
                 case SqlObjClass.Role: return ResourceHelper.Role;
@@ -254,7 +254,6 @@ namespace SelsaRen.SourceControlUI
                 case SqlObjClass.Synonym: return ResourceHelper.Synonym;
                 case SqlObjClass.User: return ResourceHelper.User;
                 case SqlObjClass.XmlSchemaCollection: return ResourceHelper.XmlSchemaCollection;
-                case SqlObjClass.MigrationScript: return ResourceHelper.MigrationScript;
                 case SqlObjClass.StaticData: return ResourceHelper.StaticData;
                 // "All" has no icon of its own and uses the undefined image.
                 case SqlObjClass.All: return ResourceHelper.Undefined;

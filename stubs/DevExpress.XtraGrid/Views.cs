@@ -195,6 +195,19 @@ namespace DevExpress.XtraGrid.Views.Base
             GetRowCellValue(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName });
 
         public string GetRowCellDisplayText(int rowHandle, GridColumn column) => Convert.ToString(GetRowCellValue(rowHandle, column));
+        public string GetRowCellDisplayText(int rowHandle, string fieldName) => Convert.ToString(GetRowCellValue(rowHandle, fieldName));
+
+        public void SetRowCellValue(int rowHandle, string fieldName, object value) =>
+            SetRowCellValue(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName }, value);
+
+        public void MoveFirst() => FocusedRowHandle = 0;
+
+        public void BeginUpdate() => Grid?.SuspendLayout();
+
+        public void EndUpdate() => Grid?.ResumeLayout();
+
+        /// <summary>Finds the handle of the row that shows a record.</summary>
+        public ViewDataController DataController => new ViewDataController(this);
 
         public string GetFocusedDisplayText() => Convert.ToString(Grid?.CurrentCell?.FormattedValue);
 
@@ -486,7 +499,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public int RowHeight { get; set; } = -1;
         public int LevelIndent { get; set; }
-        public int GroupCount => 0;
+        public int GroupCount { get; set; }
+        public event EventHandler EndGrouping;
         public string GroupFormat { get; set; }
         public object Images { get; set; }
         public ScrollVisibility HorzScrollVisibility { get; set; }
@@ -568,6 +582,25 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (args.Allow && args.Menu != null && args.Menu.Items.Count > 0)
                     args.Menu.Show(grid, e.Location);
             };
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    /// <summary>Stand-in for a view's data controller: the handle of the row that shows a record.</summary>
+    public class ViewDataController
+    {
+        private readonly ColumnView m_view;
+
+        internal ViewDataController(ColumnView view) { m_view = view; }
+
+        public int FindRowByRowValue(object value, int startRowHandle)
+        {
+            for (int i = System.Math.Max(0, startRowHandle); i < m_view.DataRowCount; i++)
+                if (Equals(m_view.GetRow(i), value))
+                    return i;
+            return -1;
         }
     }
 }

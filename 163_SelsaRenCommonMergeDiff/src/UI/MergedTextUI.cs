@@ -43,6 +43,11 @@ namespace SelsaRen.Common.MergeDiff.UI
         public TextViewerUI TextViewer { get; private set; }
 
         /// <summary>
+        /// A merged line whose side is still not chosen is an unresolved conflict.
+        /// </summary>
+        public bool UnresolvedConflictsExist => MergeBlocks.Any(b => b.Lines.Any(l => l.PanelSide == Classes.Enums.PanelSides.NotSet));
+
+        /// <summary>
         /// Rebuilds the pane from the merge blocks plus the equal lines, which are wrapped as
         /// right-side merged lines so GetDiffLevel can read them.
         /// </summary>

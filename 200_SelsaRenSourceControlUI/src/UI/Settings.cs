@@ -151,7 +151,7 @@ namespace SelsaRen.SourceControlUI.UI
 
             // Reversed so that deeper folders, listed after their parents, are deleted first;
             // Directory.Delete fails on non-empty folders. The temp root itself is kept.
-            foreach (var directory in directoryStructureDirectories.Reverse())
+            foreach (var directory in Enumerable.Reverse(directoryStructureDirectories))
             {
                 Directory.Delete(directory);
             }

@@ -180,7 +180,7 @@ namespace SelsaRen.SourceControlUI.UI.Controls
             {
                 // Only SQL module objects get the differences-only view. Every other type is
                 // always compared in full.
-                var onlyDiffs = ShowDiffsOnly && (type == SqlObjClass.SQLModule) ? true : false;
+                var onlyDiffs = ShowDiffsOnly && ((type & (SqlObjClass.Function | SqlObjClass.View | SqlObjClass.Procedure | SqlObjClass.Trigger | SqlObjClass.DDLTrigger)) != 0) ? true : false;
                 m_mergeDiffTool.CompareScripts(sourceScript, targetScript, onlyDiffs, useLineHighlighting);
             }
             catch (Exception ex)

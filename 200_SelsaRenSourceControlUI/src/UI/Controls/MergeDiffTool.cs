@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using SelsaRen.Common.MergeDiff.UI;
 
@@ -18,6 +20,9 @@ namespace SelsaRen.SourceControlUI.UI.Controls
         private DevExpress.XtraEditors.SimpleButton btnNextDiff;
         private Panel pnlSeparator;
         private MergedSessionUI mergedSessionUI;
+        private string m_leftScript;
+        private string m_rightScript;
+        private bool m_scriptsAreFiles;
 
         public MergeDiffTool()
         {
@@ -28,6 +33,11 @@ namespace SelsaRen.SourceControlUI.UI.Controls
         /// File of the compare options; null keeps the viewer's own settings.
         /// </summary>
         public string OptionsFilePath { get; set; }
+
+        /// <summary>
+        /// The merge session that shows the two scripts.
+        /// </summary>
+        public MergedSessionUI MergedSessionUI1 => mergedSessionUI;
 
         /// <summary>
         /// Captions over the left and the right script.
@@ -45,6 +55,9 @@ namespace SelsaRen.SourceControlUI.UI.Controls
         public void CompareScripts(string leftScript, string rightScript, bool diffOnly = false, bool scriptsAreFiles = false)
         {
             Common.MergeDiff.Configuration.Configuration.INSTANCE.ShowDiffsOnly = diffOnly;
+            m_leftScript = leftScript;
+            m_rightScript = rightScript;
+            m_scriptsAreFiles = scriptsAreFiles;
 
             if (scriptsAreFiles)
             {
@@ -54,6 +67,46 @@ namespace SelsaRen.SourceControlUI.UI.Controls
             {
                 mergedSessionUI.CompareStrings(leftScript, rightScript);
             }
+        }
+
+        /// <summary>
+        /// Merges the two compared scripts in the named external tool (KDiff3, Beyond Compare or ExamDiff Pro, at the
+        /// paths of <see cref="MergeToolSettings"/>) and gives the merged text; null when the tool wrote none.
+        /// </summary>
+        public string MergeScripts(string tool)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string left = Path.Combine(folder, "local.sql");
+            string right = Path.Combine(folder, "remote.sql");
+            string output = Path.Combine(folder, "merged.sql");
+            File.WriteAllText(left, m_scriptsAreFiles ? File.ReadAllText(m_leftScript) : m_leftScript);
+            File.WriteAllText(right, m_scriptsAreFiles ? File.ReadAllText(m_rightScript) : m_rightScript);
+
+            string toolPath;
+            string arguments;
+            switch (tool.Replace(" ", string.Empty))
+            {
+                case "KDiff3":
+                    toolPath = MergeToolSettings.KDiffPath;
+                    arguments = $"\"{left}\" \"{right}\" -o \"{output}\"";
+                    break;
+                case "BeyondCompare":
+                    toolPath = MergeToolSettings.BeyCompPath;
+                    arguments = $"\"{left}\" \"{right}\" /mergeoutput=\"{output}\"";
+                    break;
+                default:
+                    toolPath = MergeToolSettings.ExamDiffPath;
+                    arguments = $"\"{left}\" \"{right}\" /o:\"{output}\"";
+                    break;
+            }
+
+            using (Process process = Process.Start(toolPath, arguments))
+            {
+                process.WaitForExit();
+            }
+
+            return File.Exists(output) ? File.ReadAllText(output) : null;
         }
 
         /// <summary>
