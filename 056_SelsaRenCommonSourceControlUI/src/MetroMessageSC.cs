@@ -46,6 +46,11 @@ namespace SelsaRen.Common.SourceControl.UI
             return SelsaRen.Common.UI.Forms.MetroMessage.Warning(owner, text, buttons);
         }
 
+        public static DialogResult Message(string text, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return SelsaRen.Common.UI.Forms.MetroMessage.Message(null, text, buttons, icon);
+        }
+
         public static DialogResult Message(IWin32Window owner, string text, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             return SelsaRen.Common.UI.Forms.MetroMessage.Message(owner, text, buttons, icon);

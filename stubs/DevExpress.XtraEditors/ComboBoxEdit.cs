@@ -20,6 +20,7 @@ namespace DevExpress.XtraEditors.Controls
     {
         public ImageComboBoxItem() { }
         public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
+        public ImageComboBoxItem(string description) { Description = description; Value = description; }
         public string Description { get; set; }
         public object Value { get; set; }
         public int ImageIndex { get; set; } = -1;
@@ -35,6 +36,9 @@ namespace DevExpress.XtraEditors.Controls
 
         public new int Add(object item) { base.Add(item); return Count - 1; }
         /// <summary>The image item that holds the value, else the item equal to it.</summary>
+        /// <summary>One image item per value of the enum, in declaration order, described by its name.</summary>
+        public void AddEnum(Type enumType) { foreach (object value in Enum.GetValues(enumType)) Add(new ImageComboBoxItem(Enum.GetName(enumType, value), value, Count)); }
+        public int Add(string description, object value, int imageIndex) { return Add(new ImageComboBoxItem(description, value, imageIndex)); }
         public object GetItem(object value) { return this.FirstOrDefault(i => Equals((i as ImageComboBoxItem)?.Value, value)) ?? this.FirstOrDefault(i => Equals(i, value)); }
         public void AddRange(object[] items) { foreach (object item in items) Add(item); }
 
@@ -70,6 +74,8 @@ namespace DevExpress.XtraEditors.Repository
     {
         internal RepositoryItemImageComboBox(ComboBox owner) : base(owner) { }
         public RepositoryItemImageComboBox() { }
+
+        public HorzAlignment GlyphAlignment { get; set; }
 
         public ImageCollection SmallImages { get; set; }
     }
@@ -142,6 +148,19 @@ namespace DevExpress.XtraEditors
         private bool m_droppingDown;
 
         public ComboBoxEdit() { Properties = CreateProperties(); Properties.Changed = ApplyProperties; }
+        /// <summary>The value of the chosen item (an image item's value), else the text shown.</summary>
+        public object EditValue
+        {
+            get { return SelectedItem is ImageComboBoxItem item ? item.Value : (object)SelectedItem ?? Text; }
+            set
+            {
+                object match = Properties.Items.GetItem(value);
+                if (match != null)
+                    SelectedItem = match;
+                else
+                    Text = Convert.ToString(value);
+            }
+        }
 
         protected virtual RepositoryItemComboBox CreateProperties() { return new RepositoryItemComboBox(this); }
 

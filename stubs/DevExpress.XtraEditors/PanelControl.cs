@@ -7,6 +7,8 @@ namespace DevExpress.XtraEditors
     public class PanelControl : Panel, ISupportInitialize
     {
         public new Controls.BorderStyles BorderStyle { get; set; }
+        public DevExpress.Utils.AppearanceObject Appearance => m_appearance ?? (m_appearance = new DevExpress.Utils.AppearanceObject(this));
+        private DevExpress.Utils.AppearanceObject m_appearance;
         public void BeginInit() { }
         public void EndInit() { }
     }

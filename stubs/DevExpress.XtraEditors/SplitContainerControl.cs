@@ -8,10 +8,25 @@ namespace DevExpress.XtraEditors
     public class SplitGroupPanel : Panel
     {
         public bool ShowCaption { get; set; }
+        public new Controls.BorderStyles BorderStyle { get; set; }
+        public int MinSize { get; set; }
     }
 
     public class SplitContainerControl : SplitContainer, System.ComponentModel.ISupportInitialize
     {
+        private readonly SplitGroupPanel m_panel1 = new SplitGroupPanel { Dock = DockStyle.Fill };
+        private readonly SplitGroupPanel m_panel2 = new SplitGroupPanel { Dock = DockStyle.Fill };
+
+        /// <summary>Each side shows a group panel that fills it; the controls of a side go into its panel.</summary>
+        public SplitContainerControl()
+        {
+            base.Panel1.Controls.Add(m_panel1);
+            base.Panel2.Controls.Add(m_panel2);
+        }
+
+        public new SplitGroupPanel Panel1 => m_panel1;
+        public new SplitGroupPanel Panel2 => m_panel2;
+
         public bool Horizontal
         {
             get => Orientation == Orientation.Vertical;

@@ -303,7 +303,7 @@ namespace SelsaRen.SourceControlUI.UI.Controls
         /// <returns>The current row</returns>
         private int GetGridCurrentRow()
         {
-            CommitPageObject cpo = gridViewDifferences.GetFocusedRow() as CommitPageObject;
+            ResolveConflictObject cpo = gridViewDifferences.GetFocusedRow() as ResolveConflictObject;
             return gridViewDifferences.DataController.FindRowByRowValue(cpo, -1);
         }
 

@@ -514,7 +514,7 @@ namespace SelsaRen.SourceControlUI.UI.Forms
         /// <returns></returns>
         private int GetGridCurrentRow()
         {
-            CommitPageObject rowObject = gridViewDifferences.GetFocusedRow() as CommitPageObject;
+            ResolveConflictObject rowObject = gridViewDifferences.GetFocusedRow() as ResolveConflictObject;
             
             return gridViewDifferences.DataController.FindRowByRowValue(rowObject, -1);
         }
