@@ -15,5 +15,16 @@ namespace DevExpress.XtraBars.Navigation
         }
 
         public Image Image { get; set; }
+
+        public ItemShowMode ItemShowMode { get; set; }
+
+        public TabNavigationPageProperties Properties { get; } = new TabNavigationPageProperties();
+    }
+
+    public enum ItemShowMode { Default, Image, Text, ImageAndText }
+
+    public class TabNavigationPageProperties
+    {
+        public ItemShowMode ShowMode { get; set; }
     }
 }

@@ -21,6 +21,7 @@ namespace DevExpress.XtraEditors.Controls
         public ImageComboBoxItem() { }
         public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
         public ImageComboBoxItem(string description) { Description = description; Value = description; }
+        public ImageComboBoxItem(string description, int imageIndex) { Description = description; Value = description; ImageIndex = imageIndex; }
         public string Description { get; set; }
         public object Value { get; set; }
         public int ImageIndex { get; set; } = -1;

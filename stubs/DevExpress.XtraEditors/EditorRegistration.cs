@@ -61,6 +61,15 @@ namespace DevExpress.XtraEditors.Registrator
     }
 }
 
+namespace DevExpress.XtraEditors.Controls
+{
+    /// <summary>The image an editor button shows.</summary>
+    public class EditorButtonImageOptions
+    {
+        public Image Image { get; set; }
+    }
+}
+
 namespace DevExpress.XtraEditors.ViewInfo
 {
     public class BaseEditViewInfo

@@ -421,7 +421,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public ShowButtonModeEnum ShowButtonMode { get; set; }
         public bool RowAutoHeight { get; set; }
         public bool ColumnAutoWidth { get; set; } = true;
-        public bool ShowPreviewRowLines { get; set; }
+        public DefaultBoolean ShowPreviewRowLines { get; set; }
         public bool ShowGroupedColumns { get; set; }
         public bool ShowGroupExpandCollapseButtons { get; set; } = true;
         public bool ShowDetailButtons { get; set; } = true;

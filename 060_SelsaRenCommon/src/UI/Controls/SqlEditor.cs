@@ -50,6 +50,40 @@ namespace SelsaRen.Common.UI.Controls
         /// <summary>
         /// The script file; null for a script that has no file yet.
         /// </summary>
+        /// <summary>
+        /// The font and colours the script is shown with.
+        /// </summary>
+        public DevExpress.Utils.AppearanceObject Appearance => m_appearance ?? (m_appearance = new DevExpress.Utils.AppearanceObject(this));
+        private DevExpress.Utils.AppearanceObject m_appearance;
+
+        public bool AutoScroll { get; set; }
+
+        public Size AutoScrollMinSize { get; set; }
+
+        /// <summary>
+        /// Zero-based line of the caret.
+        /// </summary>
+        public int CurrentLineNumber
+        {
+            get { return SelectedLine; }
+            set { GoToLine(value + 1); }
+        }
+
+        /// <summary>
+        /// Zero-based line shown at the top; setting it scrolls that line into view.
+        /// </summary>
+        public int FirstVisibleLineIndex
+        {
+            get { return GetLineFromCharIndex(GetCharIndexFromPosition(new Point(1, 1))); }
+            set { GoToLine(value + 1); }
+        }
+
+        public bool HandleInputLineCollectionChange { get; set; }
+
+        public bool HighlightLineWithChanges { get; set; }
+
+        public bool SyntaxHighlighting { get; set; } = true;
+
         [DefaultValue(null)]
         public string File
         {
