@@ -7,9 +7,7 @@ namespace SelsaRen.Common.SC
     {
         SharedDatabaseModel = 0,
         DedicatedDatabaseModel = 1,
-        None = 2,
-        Shared = SharedDatabaseModel,
-        Dedicated = DedicatedDatabaseModel
+        None = 2
     }
     public enum RepositoryType
     {

@@ -54,7 +54,7 @@ namespace SourceControl.Tests
         [Fact]
         public void SharedFrameworkIsCreatedFromItsScripts()
         {
-            var info = new StorageInfo(DatabaseModel.Shared, 110);
+            var info = new StorageInfo(DatabaseModel.SharedDatabaseModel, 110);
             var context = new RecordingContext();
             var framework = new FrameworkObjects(info, context);
 
@@ -77,7 +77,7 @@ namespace SourceControl.Tests
         [Fact]
         public void DedicatedFrameworkCreatesTheLogTableAndADatabaseTrigger()
         {
-            var info = new StorageInfo(DatabaseModel.Dedicated, 100);
+            var info = new StorageInfo(DatabaseModel.DedicatedDatabaseModel, 100);
             var context = new RecordingContext { Version = "Microsoft SQL Server 2008 (SP1) - 10.0.2531.0" };
             var framework = new FrameworkObjects(info, context);
 

@@ -40,7 +40,7 @@ namespace SelsaRen.SourceControlTool.Framework
                 string databaseName = Info.Session.DatabaseName;
                 // Only the shared model on a server version above 100 looks for the trigger in
                 // master's sys.server_triggers; at 100 itself it looks in the session database.
-                if (Info.DevelopmentModel == DatabaseModel.Shared && Info.ServerVersion > 100)
+                if (Info.DevelopmentModel == DatabaseModel.SharedDatabaseModel && Info.ServerVersion > 100)
                 {
                     /**
                      * From SQL Server 2008 the triggers are server scope triggers
@@ -72,7 +72,7 @@ namespace SelsaRen.SourceControlTool.Framework
                 LogHelper.LogInformation(string.Format("Assembly loaded: {0}", assembly.FullName));
 
                 bool isSql2008R2Version = false;
-                bool isShared = Info.DevelopmentModel == DatabaseModel.Shared;
+                bool isShared = Info.DevelopmentModel == DatabaseModel.SharedDatabaseModel;
 
                 // Only a value of 105 leads to the @@VERSION text query, which tells 2008 R2 apart
                 // from plain 2008.

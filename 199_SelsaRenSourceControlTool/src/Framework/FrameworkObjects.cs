@@ -30,7 +30,7 @@ namespace SelsaRen.SourceControlTool.Framework
         {
             // The shared model keeps framework objects in one target database that several linked
             // databases use.
-            if (m_frameworkStorageInfo.DevelopmentModel == DatabaseModel.Shared)
+            if (m_frameworkStorageInfo.DevelopmentModel == DatabaseModel.SharedDatabaseModel)
             {
                 ExecuteScriptsSharedModel(frameworkObjects);
                 
@@ -66,7 +66,7 @@ namespace SelsaRen.SourceControlTool.Framework
             }
         
         
-            LogHelper.LogInformation(m_frameworkStorageInfo.DevelopmentModel == DatabaseModel.Shared ? 
+            LogHelper.LogInformation(m_frameworkStorageInfo.DevelopmentModel == DatabaseModel.SharedDatabaseModel ? 
                 string.Format(Properties.HelpStrings.SUCCESFULL_MAPPING_SHARED,
                         m_frameworkStorageInfo.Session.DatabaseName, m_frameworkStorageInfo.TargetDatabase) :
                         string.Format(Properties.HelpStrings.SUCCESFULL_MAPPING_DEDICATED, m_frameworkStorageInfo.Session.DatabaseName));

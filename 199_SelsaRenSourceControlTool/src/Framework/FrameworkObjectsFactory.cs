@@ -61,7 +61,7 @@ namespace SelsaRen.SourceControlTool.Framework
 
             // The dedicated model takes database-log, trigger and null types only, and excludes
             // Azure types and base classes.
-            if (m_info.DevelopmentModel == DatabaseModel.Dedicated)
+            if (m_info.DevelopmentModel == DatabaseModel.DedicatedDatabaseModel)
             {
                 //load FrameworkObjectsDedicated
                 foreach (KeyValuePair<string, Type> pair in m_frameworkObjects)

@@ -141,7 +141,7 @@ namespace SelsaRen.SourceControlTool.Framework
             {
                 db.FrameworkVersion = 1.4m;
 
-                if (db.SCInfo.ScConnectionInfo.DatabaseModel != DatabaseModel.Dedicated)
+                if (db.SCInfo.ScConnectionInfo.DatabaseModel != DatabaseModel.DedicatedDatabaseModel)
                 {
                     db.SCInfo.ScConnectionInfo.DatabaseForSysObjects = foDatabase;
                 }
@@ -409,7 +409,7 @@ namespace SelsaRen.SourceControlTool.Framework
             foreach (IScInfoWrapper db in m_linkedDatabases)
             {
                 // Dedicated databases never take part in the shared upgrade.
-                if (db.SCInfo.ScConnectionInfo.DatabaseModel != DatabaseModel.Dedicated)
+                if (db.SCInfo.ScConnectionInfo.DatabaseModel != DatabaseModel.DedicatedDatabaseModel)
                 {
                     string frameworkDatabase = GetFrameworkLocation(db);
 

@@ -128,7 +128,7 @@ namespace SelsaRen.SourceControlTool.Options
             {
                 if (m_listOfSrv.Contains(FormatServerName(connection.Server)))
                 {
-                    if (connection.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.Shared)
+                    if (connection.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel)
                     {
                         m_listOfAllConnectedSharedDbs.Add(connection.Database);
                     }

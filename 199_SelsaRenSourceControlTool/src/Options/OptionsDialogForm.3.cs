@@ -54,7 +54,7 @@ namespace SelsaRen.SourceControlTool.Options
                         }
                         // Shared-model connections, and databases already linked as shared, are
                         // left out of the import grid.
-                        var dbs = m_externalOptions.ScConnections.Where(database => database.SCInfo.ScConnectionInfo.DatabaseModel != DatabaseModel.Shared
+                        var dbs = m_externalOptions.ScConnections.Where(database => database.SCInfo.ScConnectionInfo.DatabaseModel != DatabaseModel.SharedDatabaseModel
                             && !m_listOfAllConnectedSharedDbs.Contains(database.Database)).ToList();
                         FillDatabasesDatasource(dbs);
                         pnlCredentials.Visible = true;
@@ -477,7 +477,7 @@ namespace SelsaRen.SourceControlTool.Options
             {
                 //shared connections are only listed in the admin and global filter tabs
                 if (!comboBox.Parent.Parent.Name.Equals(cmbServersAdminTab.Name) && !comboBox.Parent.Parent.Name.Equals(connectionGlobal.Name)
-                    && database.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.Shared)
+                    && database.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel)
                 {
                     continue;
                 }
