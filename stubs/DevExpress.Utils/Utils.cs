@@ -56,6 +56,7 @@ namespace DevExpress.Utils
         }
 
         public AppearanceOptions Options { get; } = new AppearanceOptions();
+        public Brush GetBackBrush(DevExpress.Utils.Drawing.GraphicsCache cache) { return new SolidBrush(BackColor.IsEmpty ? SystemColors.Window : BackColor); }
         public TextOptions TextOptions { get; } = new TextOptions();
         public Image Image { get; set; }
         public ContentAlignment ImageAlign { get; set; }
@@ -160,12 +161,4 @@ namespace DevExpress.Utils
 namespace DevExpress.Utils.Drawing
 {
     public enum ObjectState { Normal, Hot, Pressed, Disabled, Selected }
-
-    /// <summary>The graphics an editor painter draws on.</summary>
-    public class GraphicsCache : System.IDisposable
-    {
-        public GraphicsCache(System.Drawing.Graphics graphics) { Graphics = graphics; }
-        public System.Drawing.Graphics Graphics { get; }
-        public void Dispose() { }
-    }
 }

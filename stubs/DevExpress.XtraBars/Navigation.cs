@@ -131,7 +131,18 @@ namespace DevExpress.XtraBars.Navigation
 
     public class TabNavigationPage : NavigationPage
     {
+        public TabNavigationPage()
+        {
+            Dock = DockStyle.Fill;
+        }
+
         public Padding BackgroundPadding { get => Padding; set => Padding = value; }
+
+        public System.Drawing.Image Image { get; set; }
+
+        public ItemShowMode ItemShowMode { get; set; }
+
+        public TabNavigationPageProperties Properties { get; } = new TabNavigationPageProperties();
     }
 
     /// <summary>A navigation frame with a strip of page captions on top: clicking a caption shows its page.</summary>

@@ -20,6 +20,8 @@ namespace DevExpress.XtraEditors.Controls
     {
         public ImageComboBoxItem() { }
         public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
+        public ImageComboBoxItem(string description) { Description = description; Value = description; }
+        public ImageComboBoxItem(string description, int imageIndex) { Description = description; Value = description; ImageIndex = imageIndex; }
         public string Description { get; set; }
         public object Value { get; set; }
         public int ImageIndex { get; set; } = -1;
@@ -34,6 +36,11 @@ namespace DevExpress.XtraEditors.Controls
         internal ComboBoxItemCollection(ComboBox owner) { m_owner = owner; }
 
         public new int Add(object item) { base.Add(item); return Count - 1; }
+        /// <summary>The image item that holds the value, else the item equal to it.</summary>
+        /// <summary>One image item per value of the enum, in declaration order, described by its name.</summary>
+        public void AddEnum(Type enumType) { foreach (object value in Enum.GetValues(enumType)) Add(new ImageComboBoxItem(Enum.GetName(enumType, value), value, Count)); }
+        public int Add(string description, object value, int imageIndex) { return Add(new ImageComboBoxItem(description, value, imageIndex)); }
+        public object GetItem(object value) { return this.FirstOrDefault(i => Equals((i as ImageComboBoxItem)?.Value, value)) ?? this.FirstOrDefault(i => Equals(i, value)); }
         public void AddRange(object[] items) { foreach (object item in items) Add(item); }
 
         protected override void InsertItem(int index, object item) { base.InsertItem(index, item); m_owner.Items.Insert(index, item); }
@@ -49,15 +56,17 @@ namespace DevExpress.XtraEditors.Repository
     {
         private TextEditStyles m_textEditStyle;
 
-        private readonly ComboBox m_owner;
+        private ComboBox m_owner;
 
         internal RepositoryItemComboBox(ComboBox owner) { m_owner = owner; Items = new ComboBoxItemCollection(owner); }
+        /// <summary>Moves a registered item made on its own onto the editor that shows it.</summary>
+        internal void Bind(ComboBox owner) { m_owner = owner; Items = new ComboBoxItemCollection(owner); }
         /// <summary>An item for the cells of a grid or tree: it keeps its items in a combo box of its own.</summary>
         public RepositoryItemComboBox() : this(new ComboBox()) { }
 
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
 
-        public ComboBoxItemCollection Items { get; }
+        public ComboBoxItemCollection Items { get; private set; }
         public TextEditStyles TextEditStyle { get { return m_textEditStyle; } set { m_textEditStyle = value; Changed?.Invoke(); } }
         public int DropDownRows { get { return m_owner.MaxDropDownItems; } set { m_owner.MaxDropDownItems = Math.Max(1, value); } }
     }
@@ -140,6 +149,19 @@ namespace DevExpress.XtraEditors
         private bool m_droppingDown;
 
         public ComboBoxEdit() { Properties = CreateProperties(); Properties.Changed = ApplyProperties; }
+        /// <summary>The value of the chosen item (an image item's value), else the text shown.</summary>
+        public object EditValue
+        {
+            get { return SelectedItem is ImageComboBoxItem item ? item.Value : (object)SelectedItem ?? Text; }
+            set
+            {
+                object match = Properties.Items.GetItem(value);
+                if (match != null)
+                    SelectedItem = match;
+                else
+                    Text = Convert.ToString(value);
+            }
+        }
 
         protected virtual RepositoryItemComboBox CreateProperties() { return new RepositoryItemComboBox(this); }
 
@@ -219,7 +241,17 @@ namespace DevExpress.XtraEditors
     {
         public ImageComboBoxEdit() { DrawMode = DrawMode.OwnerDrawFixed; }
 
-        protected override RepositoryItemComboBox CreateProperties() { return new RepositoryItemImageComboBox(this); }
+        protected override RepositoryItemComboBox CreateProperties()
+        {
+            DevExpress.XtraEditors.Registrator.EditorClassInfo info = DevExpress.XtraEditors.Registrator.EditorRegistrationInfo.Default.Editors.FirstOrDefault(e => e.Name == EditorTypeName);
+            if (info == null || info.PropertiesType == null)
+                return new RepositoryItemImageComboBox(this);
+            var item = (RepositoryItemComboBox)Activator.CreateInstance(info.PropertiesType);
+            item.Bind(this);
+            return item;
+        }
+
+        public virtual string EditorTypeName => "ImageComboBoxEdit";
 
         public new RepositoryItemImageComboBox Properties => (RepositoryItemImageComboBox)base.Properties;
         public new event ListBoxDrawItemEventHandler DrawItem;

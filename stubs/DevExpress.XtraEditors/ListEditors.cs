@@ -408,13 +408,7 @@ namespace DevExpress.XtraEditors.ViewInfo
 
 namespace DevExpress.XtraEditors.Drawing
 {
-    public class ControlGraphicsInfoArgs
-    {
-        public ControlGraphicsInfoArgs(object viewInfo, DevExpress.Utils.Drawing.GraphicsCache cache, Rectangle bounds) { ViewInfo = viewInfo; Cache = cache; Bounds = bounds; }
-        public object ViewInfo { get; }
-        public DevExpress.Utils.Drawing.GraphicsCache Cache { get; }
-        public Rectangle Bounds { get; }
-    }
+    using DevExpress.Utils.Drawing;
 
     /// <summary>Draws a check box (checked, unchecked, or mixed for a null value) with its caption.</summary>
     public class CheckEditPainter

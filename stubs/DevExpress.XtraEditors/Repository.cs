@@ -18,6 +18,10 @@ namespace DevExpress.XtraEditors.Controls
     {
         public EditorButton() { }
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, EditorButtonImageOptions imageOptions)
+        {
+            Kind = kind; Caption = caption; Width = width; Enabled = enabled; Visible = visible; IsLeft = isLeft; Image = imageOptions?.Image;
+        }
         public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation, Image image)
         {
             Kind = kind; Caption = caption; Width = width; Enabled = enabled; Visible = visible; IsLeft = isLeft; Image = image;
@@ -101,6 +105,10 @@ namespace DevExpress.XtraEditors.Repository
         public bool AutoHeight { get; set; } = true;
         public string NullText { get; set; }
         public object Tag { get; set; }
+        public bool UseReadOnlyAppearance { get; set; } = true;
+        public virtual string EditorTypeName => GetType().Name;
+        public virtual string GetDisplayText(DevExpress.Utils.FormatInfo format, object editValue) { return editValue == null || editValue == DBNull.Value ? NullText : Convert.ToString(editValue); }
+        public virtual string GetDisplayText(object editValue) { return GetDisplayText(null, editValue); }
         public string Name { get; set; }
         public event EventHandler EditValueChanged;
         public event DevExpress.XtraEditors.Controls.CustomDisplayTextEventHandler CustomDisplayText;

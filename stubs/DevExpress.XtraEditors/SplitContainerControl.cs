@@ -21,6 +21,7 @@ namespace DevExpress.XtraEditors
         }
 
         public bool ShowCaption { get; set; }
+        public new Controls.BorderStyles BorderStyle { get; set; }
 
         public int MinSize
         {

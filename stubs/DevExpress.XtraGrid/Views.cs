@@ -199,6 +199,12 @@ namespace DevExpress.XtraGrid.Views.Base
             GetRowCellValue(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName });
 
         public string GetRowCellDisplayText(int rowHandle, GridColumn column) => Convert.ToString(GetRowCellValue(rowHandle, column));
+        public string GetRowCellDisplayText(int rowHandle, string fieldName) => Convert.ToString(GetRowCellValue(rowHandle, fieldName));
+
+        public void MoveFirst() => FocusedRowHandle = 0;
+
+        /// <summary>Finds the handle of the row that shows a record.</summary>
+        public ViewDataController DataController => new ViewDataController(this);
 
         public string GetFocusedDisplayText() => Convert.ToString(Grid?.CurrentCell?.FormattedValue);
 
@@ -441,7 +447,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public ShowButtonModeEnum ShowButtonMode { get; set; }
         public bool RowAutoHeight { get; set; }
         public bool ColumnAutoWidth { get; set; } = true;
-        public bool ShowPreviewRowLines { get; set; }
+        public DefaultBoolean ShowPreviewRowLines { get; set; }
         public bool ShowGroupedColumns { get; set; }
         public bool ShowGroupExpandCollapseButtons { get; set; } = true;
         public bool ShowDetailButtons { get; set; } = true;
@@ -530,7 +536,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public int RowHeight { get; set; } = -1;
         public int LevelIndent { get; set; }
-        public int GroupCount => 0;
+        public int GroupCount { get; set; }
+        public event EventHandler EndGrouping;
         public string GroupFormat { get; set; }
         public object Images { get; set; }
         public ScrollVisibility HorzScrollVisibility { get; set; }
@@ -643,6 +650,25 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (args.Allow && args.Menu != null && args.Menu.Items.Count > 0)
                     args.Menu.Show(grid, e.Location);
             };
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    /// <summary>Stand-in for a view's data controller: the handle of the row that shows a record.</summary>
+    public class ViewDataController
+    {
+        private readonly ColumnView m_view;
+
+        internal ViewDataController(ColumnView view) { m_view = view; }
+
+        public int FindRowByRowValue(object value, int startRowHandle)
+        {
+            for (int i = System.Math.Max(0, startRowHandle); i < m_view.DataRowCount; i++)
+                if (Equals(m_view.GetRow(i), value))
+                    return i;
+            return -1;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Missing from the first commit: the help-link resource class with the members the code reads (its values are lost; the resource is embedded empty).
+// Missing from the first commit: the help-link resource class with the members the code reads (its values are lost: the links are embedded empty; the two log lines the framework formats are written here in their plainest form).
 namespace SelsaRen.SourceControlTool.Properties
 {
     internal static class HelpStrings
@@ -30,6 +30,16 @@ namespace SelsaRen.SourceControlTool.Properties
         internal static string HELP_SUPPORT_CENTER
         {
             get { return ResourceManager.GetString("HELP_SUPPORT_CENTER"); }
+        }
+
+        internal static string SUCCESFULL_MAPPING_DEDICATED
+        {
+            get { return ResourceManager.GetString("SUCCESFULL_MAPPING_DEDICATED"); }
+        }
+
+        internal static string SUCCESFULL_MAPPING_SHARED
+        {
+            get { return ResourceManager.GetString("SUCCESFULL_MAPPING_SHARED"); }
         }
 
         internal static string PRODUCT_PAGE_URL
