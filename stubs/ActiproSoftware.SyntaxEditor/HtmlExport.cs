@@ -5,7 +5,9 @@ namespace ActiproSoftware.SyntaxEditor
 	{
 		InlineStyles,
 		Css,
-		TableLayout
+		TableLayout,
+		RangeAsTable,
+		RangeAsFragment
 	}
 
 	public enum LineTerminator

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using SelsaRen.Common.Scripting;
 
 namespace SelsaRen.Common.ServerScripting
@@ -11,6 +12,11 @@ namespace SelsaRen.Common.ServerScripting
 		{
 			this.objectClass = SqlObjClass.ServerRole;
 		}
+
+		/// <summary>
+		/// Names of the logins that are members of the role.
+		/// </summary>
+		public List<string> Logins { get; } = new List<string>();
 
 		public override string ObjectClassName
 		{
