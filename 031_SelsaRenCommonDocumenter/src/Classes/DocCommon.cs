@@ -32,7 +32,6 @@ using SelsaRen.Common.MsSQL.Grant;
 using SelsaRen.Common.MsSQL.Grant.Classes;
 using SelsaRen.Common.MsSQL.UI;
 using SelsaRen.Common.Misc;
-using SelsaRen.Scripting;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

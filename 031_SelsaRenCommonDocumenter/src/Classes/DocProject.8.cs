@@ -20,7 +20,6 @@ using System.ComponentModel;
 using System.Collections;
 using System.Globalization;
 using System.Windows.Forms;
-using SelsaRen.Common.Documenter.Classes.Options.Modules;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

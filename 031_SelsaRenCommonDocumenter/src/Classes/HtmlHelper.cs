@@ -7,7 +7,6 @@ using System.Text;
 using SelsaRen.Common.Documenter.Classes.DbSnapshots;
 using SelsaRen.Common.Documenter.Classes.Objects;
 using SelsaRen.Common.Documenter.Classes.Options;
-using SelsaRen.Common.Documenter.Classes.Scripting;
 using SelsaRen.Common.Documenter.Controls.Classes;
 using SelsaRen.Common.Documenter.Controls.Classes.Msmq;
 using SelsaRen.Common.Documenter.Controls.Classes.Sql2005;

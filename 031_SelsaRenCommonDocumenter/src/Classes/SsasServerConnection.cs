@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.Classes
             {
                 // On a failed check StaticServerMetadata is left as it was, so a failed call never
                 // clears metadata loaded earlier.
-                if (sSSsasMetadataLoader.CheckConnection() == SSASLoader.Common.ConnectionStatus.Succeded)
+                if (sSSsasMetadataLoader.CheckConnection() == SSASLoader.Common.ConnectionStatus.Success)
                     StaticServerMetadata = sSSsasMetadataLoader.GetServer();
             }
         }

@@ -12,31 +12,31 @@ namespace SelsaRen.Common.Documenter.Console
         /// All the fonts share one help text key, so the help text is the same for every choice.
         /// </summary>
         [CliAlias("arial")]
-        [CliDescription("CustomTextFontFamily", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("CustomTextFontFamily", typeof(Properties.CliStrings))]
         Arial,
 
         [CliAlias("arialblack")]
-        [CliDescription("CustomTextFontFamily", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("CustomTextFontFamily", typeof(Properties.CliStrings))]
         ArialBlack,
 
         [CliAlias("arialnarrow")]
-        [CliDescription("CustomTextFontFamily", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("CustomTextFontFamily", typeof(Properties.CliStrings))]
         ArialNarrow,
 
         [CliAlias("courier")]
-        [CliDescription("CustomTextFontFamily", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("CustomTextFontFamily", typeof(Properties.CliStrings))]
         Courier,
 
         [CliAlias("segoeui")]
-        [CliDescription("CustomTextFontFamily", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("CustomTextFontFamily", typeof(Properties.CliStrings))]
         SegoeUI,
 
         [CliAlias("tahoma")]
-        [CliDescription("CustomTextFontFamily", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("CustomTextFontFamily", typeof(Properties.CliStrings))]
         Tahoma,
 
         [CliAlias("timesnewroman")]
-        [CliDescription("CustomTextFontFamily", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("CustomTextFontFamily", typeof(Properties.CliStrings))]
         TimesNewRoman
     }
 }

@@ -9,15 +9,15 @@ namespace SelsaRen.Common.Documenter.Console
     internal enum CliHorizontalAlign
     {
         [CliAlias("left")]
-        [CliDescription("SwitchCustomTextAlign", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("SwitchCustomTextAlign", typeof(Properties.CliStrings))]
         Left,
 
         [CliAlias("right")]
-        [CliDescription("SwitchCustomTextAlign", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("SwitchCustomTextAlign", typeof(Properties.CliStrings))]
         Right,
 
         [CliAlias("center")]
-        [CliDescription("SwitchCustomTextAlign", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("SwitchCustomTextAlign", typeof(Properties.CliStrings))]
         Center
     }
 }

@@ -10,15 +10,15 @@ namespace SelsaRen.Common.Documenter.Console
     internal enum CliImagePosition
     {
         [CliAlias("header")]
-        [CliDescription("ImagePosition", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("ImagePosition", typeof(Properties.CliStrings))]
         Header,
 
         [CliAlias("footer")]
-        [CliDescription("ImagePosition", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("ImagePosition", typeof(Properties.CliStrings))]
         Footer,
 
         [CliAlias("headerandfooter")]
-        [CliDescription("ImagePosition", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("ImagePosition", typeof(Properties.CliStrings))]
         HeaderAndFooter
     }
 }

@@ -8,11 +8,11 @@ namespace SelsaRen.Common.Documenter.Console
     internal enum CliPageOrientation
     {
         [CliAlias("landscape")]
-        [CliDescription("LandsapeHelp", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("LandsapeHelp", typeof(Properties.CliStrings))]
         Landscape,
 
         [CliAlias("portrait")]
-        [CliDescription("PortraitHelp", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("PortraitHelp", typeof(Properties.CliStrings))]
         Portrait
     }
 }

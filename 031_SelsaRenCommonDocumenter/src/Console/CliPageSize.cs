@@ -8,11 +8,11 @@ namespace SelsaRen.Common.Documenter.Console
     internal enum CliPageSize
     {
         [CliAlias("a3")]
-        [CliDescription("A3Help", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("A3Help", typeof(Properties.CliStrings))]
         A3,
 
         [CliAlias("a4")]
-        [CliDescription("A4Help", typeof(Documenter.Properties.CliStrings))]
+        [CliDescription("A4Help", typeof(Properties.CliStrings))]
         A4
     }
 }

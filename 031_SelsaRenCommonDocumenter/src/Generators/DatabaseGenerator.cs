@@ -7,7 +7,6 @@ using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
 using Microsoft.Data.SqlClient;
-using SelsaRen.Common.Documenter.Classes.StatusReporting;
 using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal;

@@ -1,4 +1,3 @@
-using SelsaRen.Common.Documenter.Classes.StatusReporting;
 using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.DataSources;

@@ -320,7 +320,7 @@ namespace SelsaRen.Common.Documenter.Generators
 			}
 
 			var dependencies = new List<ColumnDependencyData>();
-			foreach (Dependency d in parsedObject.Dependencies)
+			foreach (global::SelsaRen.Common.Dependency.Dependency d in parsedObject.Dependencies)
 			{
 				// Flattens to one row per column per dependency. For example, a dependency on two
 				// columns of one table gives two rows.
@@ -460,12 +460,12 @@ namespace SelsaRen.Common.Documenter.Generators
 				Context, m_mainDependency2 == null ? new Dependency2[0] : ConvertToEnumerable(m_mainDependency2.Children), description);
 		}
 
-		static string GetDependencyType(Dependency dependency)
+		static string GetDependencyType(global::SelsaRen.Common.Dependency.Dependency dependency)
 		{
 			return dependency.GetDependencyTypeName();
 		}
 
-		static ObjectLink GetLinkToDependencyObject(Dependency dependency, Internal.Options.DocOptions options, string currentDatabaseName, StringComparison databaseComparison)
+		static ObjectLink GetLinkToDependencyObject(global::SelsaRen.Common.Dependency.Dependency dependency, Internal.Options.DocOptions options, string currentDatabaseName, StringComparison databaseComparison)
 		{
 			string documentedObjectName = GeneralHelper.GetQualifiedObjectName(dependency, options, !string.Equals(currentDatabaseName, dependency.DatabaseName, databaseComparison));
 

@@ -8,7 +8,6 @@ using SelsaRen.Common.Documenter.Internal.DataSources;
 using SelsaRen.Common.Documenter.Helpers;
 using System.Data;
 using SelsaRen.Common.Documenter.Contexts;
-using SelsaRen.Common.Documenter.Classes.StatusReporting;
 using SelsaRen.Common.Documenter.ServerGenerators;
 using SelsaRen.Common.Formatting;
 using SelsaRen.Common.Scripting;

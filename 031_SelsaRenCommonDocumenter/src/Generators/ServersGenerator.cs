@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 
-using SelsaRen.Common.Documenter.Classes.StatusReporting;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.DataSources;
 using SelsaRen.Common.Documenter.Contexts;

@@ -11,8 +11,6 @@ using SelsaRen.Common.Documenter.Internal.Ssis;
 using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.ServerScripting;
-using SelsaRen.Common.ServerScripting.BackupDevice;
-using SelsaRen.Common.ServerScripting.Login;
 using Property = SelsaRen.Common.SsisLoader.Property;
 
 namespace SelsaRen.Common.Documenter.Helpers

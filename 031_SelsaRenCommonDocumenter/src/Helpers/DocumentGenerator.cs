@@ -16,7 +16,7 @@ namespace SelsaRen.Common.Documenter.Helpers
     /// cell InsertCell opened last. SetStyle picks the style of what follows, SaveStyle and
     /// RestoreStyle keep and bring back the style and font.
     /// </summary>
-    internal class DocumentGenerator
+    internal partial class DocumentGenerator
     {
         /// <summary>
         /// The font the following text is written in; a set Color is written around the text.

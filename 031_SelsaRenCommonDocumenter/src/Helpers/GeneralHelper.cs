@@ -297,7 +297,8 @@ namespace SelsaRen.Common.Documenter.Helpers
             SqlConnection sqlConnection = CreateSqlConnection(server, dbName);
 
             Scripting.Scripting scripting = new Scripting.Scripting();
-            scripting.Init(sqlConnection);
+            scripting.Init(new System.Data.SqlClient.SqlConnection(GetConnectionString(server, dbName)));
+            sqlConnection.Dispose();
 
             // Clearing every load flag first means only the types the filter analyzes are loaded.
             // Without it, defaults would load types the user excluded.
@@ -311,7 +312,7 @@ namespace SelsaRen.Common.Documenter.Helpers
             }
 
             // Filegroups are always loaded, whatever the filter says.
-            scripting.FormatProvider.Options.Load[SqlObjClass.SQL_Filegroup] = true;
+            scripting.FormatProvider.Options.Load[SqlObjClass.FileGroup] = true;
             scripting.FormatProvider.Options.LoadSystemObjects = filter.LoadSystemObjects;
             // The application role flag follows the role flag, which is decided by the loop above
             // through the SQL_Role mapping.
@@ -1234,17 +1235,17 @@ namespace SelsaRen.Common.Documenter.Helpers
         {
             switch (objClass)
             {
-                case SqlObjClass.SQL_Function:
-                case SqlObjClass.SQL_View:
-                case SqlObjClass.SQL_Table:
-                case SqlObjClass.SQL_Procedure:
-                case SqlObjClass.SQL_Default:
-                case SqlObjClass.SQL_Rule:
-                case SqlObjClass.SQL_Trigger:
-                case SqlObjClass.SQL_Datatype:
-                case SqlObjClass.SQL_XmlSchemaCollection:
-                case SqlObjClass.SQL_Synonym:
-                case SqlObjClass.SQL_Queue:
+                case SqlObjClass.Function:
+                case SqlObjClass.View:
+                case SqlObjClass.Table:
+                case SqlObjClass.Procedure:
+                case SqlObjClass.Default:
+                case SqlObjClass.Rule:
+                case SqlObjClass.Trigger:
+                case SqlObjClass.DataType:
+                case SqlObjClass.XmlSchemaCollection:
+                case SqlObjClass.Synonym:
+                case SqlObjClass.Queue:
                     return true;
             }
 
@@ -1843,37 +1844,37 @@ namespace SelsaRen.Common.Documenter.Helpers
             s_itemClass2ImagetType = new SortedDictionary<ItemClass, ImageType>();
             s_itemClass2ImagetType.Add(ItemClass.Table, ImageType.Table);
             s_itemClass2ImagetType.Add(ItemClass.View, ImageType.View);
-            s_itemClass2ImagetType.Add(ItemClass.Procedure, ImageType.Procedure);
-            s_itemClass2ImagetType.Add(ItemClass.Function, ImageType.Function);
+            s_itemClass2ImagetType.Add(ItemClass.StoredProc, ImageType.Procedure);
+            s_itemClass2ImagetType.Add(ItemClass.UserFunc, ImageType.Function);
             s_itemClass2ImagetType.Add(ItemClass.Trigger, ImageType.Trigger);
             s_itemClass2ImagetType.Add(ItemClass.Rule, ImageType.Rule);
             s_itemClass2ImagetType.Add(ItemClass.Default, ImageType.DefaultImage);
             s_itemClass2ImagetType.Add(ItemClass.DDLTrigger, ImageType.DdlTrigger);
-            s_itemClass2ImagetType.Add(ItemClass.Datatype, ImageType.Datatype);
+            s_itemClass2ImagetType.Add(ItemClass.UserType, ImageType.Datatype);
             s_itemClass2ImagetType.Add(ItemClass.Queue, ImageType.Queue);
             s_itemClass2ImagetType.Add(ItemClass.Assembly, ImageType.Assembly);
-            s_itemClass2ImagetType.Add(ItemClass.FunctionLike, ImageType.Function);
-            s_itemClass2ImagetType.Add(ItemClass.TableType, ImageType.Datatype);
+            s_itemClass2ImagetType.Add(ItemClass.Aggregate, ImageType.Function);
+            s_itemClass2ImagetType.Add(ItemClass.CustomType, ImageType.Datatype);
             s_itemClass2ImagetType.Add(ItemClass.Role, ImageType.Role);
             s_itemClass2ImagetType.Add(ItemClass.Certificate, ImageType.Certificate);
             s_itemClass2ImagetType.Add(ItemClass.Schema, ImageType.Schema);
             s_itemClass2ImagetType.Add(ItemClass.Contract, ImageType.Contract);
-            s_itemClass2ImagetType.Add(ItemClass.MessageType, ImageType.MessageType);
-            s_itemClass2ImagetType.Add(ItemClass.XMLSchemaCollection, ImageType.XmlSchemaCollection);
-            s_itemClass2ImagetType.Add(ItemClass.RemoteServiceBinding, ImageType.RemoteServiceBinding);
-            s_itemClass2ImagetType.Add(ItemClass.ServiceRoute, ImageType.Route);
+            s_itemClass2ImagetType.Add(ItemClass.MessageTypeObject, ImageType.MessageType);
+            s_itemClass2ImagetType.Add(ItemClass.XmlSchemaCollection, ImageType.XmlSchemaCollection);
+            s_itemClass2ImagetType.Add(ItemClass.RemServiceBinding, ImageType.RemoteServiceBinding);
+            s_itemClass2ImagetType.Add(ItemClass.Route, ImageType.Route);
             s_itemClass2ImagetType.Add(ItemClass.Service, ImageType.Service);
             s_itemClass2ImagetType.Add(ItemClass.Synonym, ImageType.Synonym);
             s_itemClass2ImagetType.Add(ItemClass.PartitionFunction, ImageType.PartitionFunction);
             s_itemClass2ImagetType.Add(ItemClass.PartitionScheme, ImageType.PartitionScheme);
             s_itemClass2ImagetType.Add(ItemClass.EventNotification, ImageType.EventNotification);
-            s_itemClass2ImagetType.Add(ItemClass.FullTextCatalog, ImageType.FulltextCatalog);
-            s_itemClass2ImagetType.Add(ItemClass.FullTextStopList, ImageType.FulltextStopList);
+            s_itemClass2ImagetType.Add(ItemClass.FulltextCatalog, ImageType.FulltextCatalog);
+            s_itemClass2ImagetType.Add(ItemClass.FulltextStopList, ImageType.FulltextStopList);
             s_itemClass2ImagetType.Add(ItemClass.ApplicationRole, ImageType.Role);
             s_itemClass2ImagetType.Add(ItemClass.User, ImageType.User);
-            s_itemClass2ImagetType.Add(ItemClass.Asymmetric, ImageType.Asymmetric);
+            s_itemClass2ImagetType.Add(ItemClass.AsymmetricKey, ImageType.Asymmetric);
             s_itemClass2ImagetType.Add(ItemClass.Credential, ImageType.Credential);
-            s_itemClass2ImagetType.Add(ItemClass.Symmetric, ImageType.Symmetric);
+            s_itemClass2ImagetType.Add(ItemClass.SymmetricKey, ImageType.Symmetric);
         }
 
         /// <summary>
@@ -1885,37 +1886,37 @@ namespace SelsaRen.Common.Documenter.Helpers
             s_itemClass2String = new SortedDictionary<ItemClass, string>();
             s_itemClass2String.Add(ItemClass.Table, "Table");
             s_itemClass2String.Add(ItemClass.View, "View");
-            s_itemClass2String.Add(ItemClass.Procedure, "Procedure");
-            s_itemClass2String.Add(ItemClass.Function, "Function");
+            s_itemClass2String.Add(ItemClass.StoredProc, "Procedure");
+            s_itemClass2String.Add(ItemClass.UserFunc, "Function");
             s_itemClass2String.Add(ItemClass.Trigger, "Trigger");
             s_itemClass2String.Add(ItemClass.Rule, "Rule");
             s_itemClass2String.Add(ItemClass.Default, "Default");
             s_itemClass2String.Add(ItemClass.DDLTrigger, "DDL Trigger");
-            s_itemClass2String.Add(ItemClass.Datatype, "Datatype");
+            s_itemClass2String.Add(ItemClass.UserType, "Datatype");
             s_itemClass2String.Add(ItemClass.Queue, "Queue");
             s_itemClass2String.Add(ItemClass.Assembly, "Assembly");
-            s_itemClass2String.Add(ItemClass.FunctionLike, "Function");
-            s_itemClass2String.Add(ItemClass.TableType, "Datatype");
+            s_itemClass2String.Add(ItemClass.Aggregate, "Function");
+            s_itemClass2String.Add(ItemClass.CustomType, "Datatype");
             s_itemClass2String.Add(ItemClass.Role, "Role");
             s_itemClass2String.Add(ItemClass.Certificate, "Certificate");
             s_itemClass2String.Add(ItemClass.Schema, "Schema");
             s_itemClass2String.Add(ItemClass.Contract, "Contract");
-            s_itemClass2String.Add(ItemClass.MessageType, "Message Type");
-            s_itemClass2String.Add(ItemClass.XMLSchemaCollection, "XML Schema Collection");
-            s_itemClass2String.Add(ItemClass.RemoteServiceBinding, "Remote Service Binding");
-            s_itemClass2String.Add(ItemClass.ServiceRoute, "Route");
+            s_itemClass2String.Add(ItemClass.MessageTypeObject, "Message Type");
+            s_itemClass2String.Add(ItemClass.XmlSchemaCollection, "XML Schema Collection");
+            s_itemClass2String.Add(ItemClass.RemServiceBinding, "Remote Service Binding");
+            s_itemClass2String.Add(ItemClass.Route, "Route");
             s_itemClass2String.Add(ItemClass.Service, "Service");
             s_itemClass2String.Add(ItemClass.Synonym, "Synonym");
             s_itemClass2String.Add(ItemClass.PartitionFunction, "Partition Function");
             s_itemClass2String.Add(ItemClass.PartitionScheme, "Partition Scheme");
             s_itemClass2String.Add(ItemClass.EventNotification, "Event Notification");
-            s_itemClass2String.Add(ItemClass.FullTextCatalog, "Fulltext Catalog");
-            s_itemClass2String.Add(ItemClass.FullTextStopList, "Fulltext Stop List");
+            s_itemClass2String.Add(ItemClass.FulltextCatalog, "Fulltext Catalog");
+            s_itemClass2String.Add(ItemClass.FulltextStopList, "Fulltext Stop List");
             s_itemClass2String.Add(ItemClass.ApplicationRole, "Role");
             s_itemClass2String.Add(ItemClass.User, "User");
-            s_itemClass2String.Add(ItemClass.Asymmetric, "Asymmetric Key");
+            s_itemClass2String.Add(ItemClass.AsymmetricKey, "Asymmetric Key");
             s_itemClass2String.Add(ItemClass.Credential, "Credential");
-            s_itemClass2String.Add(ItemClass.Symmetric, "Symmetric Key");
+            s_itemClass2String.Add(ItemClass.SymmetricKey, "Symmetric Key");
         }
 
         /// <summary>
@@ -1927,49 +1928,49 @@ namespace SelsaRen.Common.Documenter.Helpers
             // matching type. A type missing here is never loaded, even when selected.
             s_objectType2SqlObjClass =
                 new SortedDictionary<ObjectType, SqlObjClass>();
-            s_objectType2SqlObjClass.Add(ObjectType.Function, SqlObjClass.SQL_Function);
-            s_objectType2SqlObjClass.Add(ObjectType.View, SqlObjClass.SQL_View);
-            s_objectType2SqlObjClass.Add(ObjectType.Table, SqlObjClass.SQL_Table);
-            s_objectType2SqlObjClass.Add(ObjectType.Procedure, SqlObjClass.SQL_Procedure);
-            s_objectType2SqlObjClass.Add(ObjectType.Role, SqlObjClass.SQL_Role);
-            s_objectType2SqlObjClass.Add(ObjectType.Default, SqlObjClass.SQL_Default);
-            s_objectType2SqlObjClass.Add(ObjectType.Rule, SqlObjClass.SQL_Rule);
-            s_objectType2SqlObjClass.Add(ObjectType.Trigger, SqlObjClass.SQL_Trigger);
-            s_objectType2SqlObjClass.Add(ObjectType.Datatype, SqlObjClass.SQL_Datatype);
-            s_objectType2SqlObjClass.Add(ObjectType.User, SqlObjClass.SQL_User);
-            s_objectType2SqlObjClass.Add(ObjectType.Schema, SqlObjClass.SQL_Schema);
-            s_objectType2SqlObjClass.Add(ObjectType.XMLSchemaCollection, SqlObjClass.SQL_XmlSchemaCollection);
-            s_objectType2SqlObjClass.Add(ObjectType.FullTextCatalog, SqlObjClass.SQL_FullTextCatalog);
-            s_objectType2SqlObjClass.Add(ObjectType.FullTextStopList, SqlObjClass.SQL_FullTextStopList);
-            s_objectType2SqlObjClass.Add(ObjectType.Synonym, SqlObjClass.SQL_Synonym);
-            s_objectType2SqlObjClass.Add(ObjectType.DDLTrigger, SqlObjClass.SQL_DdlTrigger);
+            s_objectType2SqlObjClass.Add(ObjectType.Function, SqlObjClass.Function);
+            s_objectType2SqlObjClass.Add(ObjectType.View, SqlObjClass.View);
+            s_objectType2SqlObjClass.Add(ObjectType.Table, SqlObjClass.Table);
+            s_objectType2SqlObjClass.Add(ObjectType.Procedure, SqlObjClass.Procedure);
+            s_objectType2SqlObjClass.Add(ObjectType.Role, SqlObjClass.Role);
+            s_objectType2SqlObjClass.Add(ObjectType.Default, SqlObjClass.Default);
+            s_objectType2SqlObjClass.Add(ObjectType.Rule, SqlObjClass.Rule);
+            s_objectType2SqlObjClass.Add(ObjectType.Trigger, SqlObjClass.Trigger);
+            s_objectType2SqlObjClass.Add(ObjectType.Datatype, SqlObjClass.DataType);
+            s_objectType2SqlObjClass.Add(ObjectType.User, SqlObjClass.User);
+            s_objectType2SqlObjClass.Add(ObjectType.Schema, SqlObjClass.Schema);
+            s_objectType2SqlObjClass.Add(ObjectType.XMLSchemaCollection, SqlObjClass.XmlSchemaCollection);
+            s_objectType2SqlObjClass.Add(ObjectType.FullTextCatalog, SqlObjClass.FulltextCatalog);
+            s_objectType2SqlObjClass.Add(ObjectType.FullTextStopList, SqlObjClass.FulltextStopList);
+            s_objectType2SqlObjClass.Add(ObjectType.Synonym, SqlObjClass.Synonym);
+            s_objectType2SqlObjClass.Add(ObjectType.DDLTrigger, SqlObjClass.DDLTrigger);
             s_objectType2SqlObjClass.Add(ObjectType.PartitionFunction,
-                                         SqlObjClass.SQL_PartitionFunction);
+                                         SqlObjClass.PartitionFunction);
             s_objectType2SqlObjClass.Add(ObjectType.PartitionScheme,
-                                         SqlObjClass.SQL_PartitionScheme);
-            s_objectType2SqlObjClass.Add(ObjectType.Service, SqlObjClass.SQL_Service);
-            s_objectType2SqlObjClass.Add(ObjectType.Route, SqlObjClass.SQL_Route);
-            s_objectType2SqlObjClass.Add(ObjectType.Queue, SqlObjClass.SQL_Queue);
-            s_objectType2SqlObjClass.Add(ObjectType.MessageType, SqlObjClass.SQL_MessageType);
-            s_objectType2SqlObjClass.Add(ObjectType.Contract, SqlObjClass.SQL_Contract);
-            s_objectType2SqlObjClass.Add(ObjectType.Assembly, SqlObjClass.SQL_Assembly);
-            s_objectType2SqlObjClass.Add(ObjectType.Certificate, SqlObjClass.SQL_Certificate);
+                                         SqlObjClass.PartitionScheme);
+            s_objectType2SqlObjClass.Add(ObjectType.Service, SqlObjClass.Service);
+            s_objectType2SqlObjClass.Add(ObjectType.Route, SqlObjClass.Route);
+            s_objectType2SqlObjClass.Add(ObjectType.Queue, SqlObjClass.Queue);
+            s_objectType2SqlObjClass.Add(ObjectType.MessageType, SqlObjClass.MessageType);
+            s_objectType2SqlObjClass.Add(ObjectType.Contract, SqlObjClass.Contract);
+            s_objectType2SqlObjClass.Add(ObjectType.Assembly, SqlObjClass.Assembly);
+            s_objectType2SqlObjClass.Add(ObjectType.Certificate, SqlObjClass.Certificate);
             s_objectType2SqlObjClass.Add(ObjectType.EventNotification,
-                                         SqlObjClass.SQL_EventNotification);
+                                         SqlObjClass.EventNotification);
             s_objectType2SqlObjClass.Add(ObjectType.RemoteServiceBinding,
-                                         SqlObjClass.SQL_RemoteServiceBinding);
-            s_objectType2SqlObjClass.Add(ObjectType.SymmetricKey, SqlObjClass.SQL_Symmetric);
-            s_objectType2SqlObjClass.Add(ObjectType.AsymmetricKey, SqlObjClass.SQL_Asymmetric);
-            s_objectType2SqlObjClass.Add(ObjectType.Login, SqlObjClass.SQL_MinLogin);
-            s_objectType2SqlObjClass.Add(ObjectType.Alert, SqlObjClass.SQL_Alert);
-            s_objectType2SqlObjClass.Add(ObjectType.BackupDevice, SqlObjClass.SQL_BackupDevice);
-            s_objectType2SqlObjClass.Add(ObjectType.Job, SqlObjClass.SQL_Job);
-            s_objectType2SqlObjClass.Add(ObjectType.LinkedServer, SqlObjClass.SQL_LinkedServer);
-            s_objectType2SqlObjClass.Add(ObjectType.Operator, SqlObjClass.SQL_Operator);
-            s_objectType2SqlObjClass.Add(ObjectType.ServerRole, SqlObjClass.SQL_ServerRole);
-            s_objectType2SqlObjClass.Add(ObjectType.Credential, SqlObjClass.SQL_Credential);
-            s_objectType2SqlObjClass.Add(ObjectType.SearchPropertyList, SqlObjClass.SQL_SearchPropertyList);
-            s_objectType2SqlObjClass.Add(ObjectType.Sequence, SqlObjClass.SQL_Sequence);
+                                         SqlObjClass.RemoteServiceBinding);
+            s_objectType2SqlObjClass.Add(ObjectType.SymmetricKey, SqlObjClass.SymmetricKey);
+            s_objectType2SqlObjClass.Add(ObjectType.AsymmetricKey, SqlObjClass.AsymmetricKey);
+            s_objectType2SqlObjClass.Add(ObjectType.Login, SqlObjClass.Login);
+            s_objectType2SqlObjClass.Add(ObjectType.Alert, SqlObjClass.Alert);
+            s_objectType2SqlObjClass.Add(ObjectType.BackupDevice, SqlObjClass.BackupDevice);
+            s_objectType2SqlObjClass.Add(ObjectType.Job, SqlObjClass.Job);
+            s_objectType2SqlObjClass.Add(ObjectType.LinkedServer, SqlObjClass.LinkedServer);
+            s_objectType2SqlObjClass.Add(ObjectType.Operator, SqlObjClass.Operator);
+            s_objectType2SqlObjClass.Add(ObjectType.ServerRole, SqlObjClass.ServerRole);
+            s_objectType2SqlObjClass.Add(ObjectType.Credential, SqlObjClass.Credential);
+            s_objectType2SqlObjClass.Add(ObjectType.SearchPropertyList, SqlObjClass.SearchPropertyList);
+            s_objectType2SqlObjClass.Add(ObjectType.Sequence, SqlObjClass.Sequence);
         }
 
         /// <summary>
@@ -2074,38 +2075,38 @@ namespace SelsaRen.Common.Documenter.Helpers
             // loaded by CreateScripting.
             s_sqlObjClass2ImageType =
                 new SortedDictionary<SqlObjClass, ImageType>();
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_AppRole, ImageType.Role);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Assembly, ImageType.Assembly);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Asymmetric, ImageType.Asymmetric);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Certificate, ImageType.Certificate);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Contract, ImageType.Contract);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Credential, ImageType.Credential);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_DdlTrigger, ImageType.DdlTrigger);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Datatype, ImageType.Datatype);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Default, ImageType.DefaultImage);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_EventNotification, ImageType.EventNotification);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Filegroup, ImageType.Filegroup);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_FullTextCatalog, ImageType.FulltextCatalog);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_FullTextStopList, ImageType.FulltextStopList);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Function, ImageType.Function);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_MessageType, ImageType.MessageType);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_PartitionFunction, ImageType.PartitionFunction);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_PartitionScheme, ImageType.PartitionScheme);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Procedure, ImageType.Procedure);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Queue, ImageType.Queue);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_RemoteServiceBinding, ImageType.RemoteServiceBinding);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Role, ImageType.Role);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Route, ImageType.Route);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Rule, ImageType.Rule);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Schema, ImageType.Schema);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Service, ImageType.Service);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Symmetric, ImageType.Symmetric);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Synonym, ImageType.Synonym);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Table, ImageType.Table);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_Trigger, ImageType.Trigger);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_User, ImageType.User);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_View, ImageType.View);
-            s_sqlObjClass2ImageType.Add(SqlObjClass.SQL_XmlSchemaCollection, ImageType.XmlSchemaCollection);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.AppRole, ImageType.Role);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Assembly, ImageType.Assembly);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.AsymmetricKey, ImageType.Asymmetric);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Certificate, ImageType.Certificate);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Contract, ImageType.Contract);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Credential, ImageType.Credential);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.DDLTrigger, ImageType.DdlTrigger);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.DataType, ImageType.Datatype);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Default, ImageType.DefaultImage);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.EventNotification, ImageType.EventNotification);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.FileGroup, ImageType.Filegroup);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.FulltextCatalog, ImageType.FulltextCatalog);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.FulltextStopList, ImageType.FulltextStopList);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Function, ImageType.Function);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.MessageType, ImageType.MessageType);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.PartitionFunction, ImageType.PartitionFunction);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.PartitionScheme, ImageType.PartitionScheme);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Procedure, ImageType.Procedure);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Queue, ImageType.Queue);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.RemoteServiceBinding, ImageType.RemoteServiceBinding);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Role, ImageType.Role);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Route, ImageType.Route);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Rule, ImageType.Rule);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Schema, ImageType.Schema);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Service, ImageType.Service);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.SymmetricKey, ImageType.Symmetric);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Synonym, ImageType.Synonym);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Table, ImageType.Table);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.Trigger, ImageType.Trigger);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.User, ImageType.User);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.View, ImageType.View);
+            s_sqlObjClass2ImageType.Add(SqlObjClass.XmlSchemaCollection, ImageType.XmlSchemaCollection);
         }
 
         /// <summary>
@@ -2115,38 +2116,38 @@ namespace SelsaRen.Common.Documenter.Helpers
         {
             // Application roles and roles share the label "Role".
             s_sqlObjClass2String = new SortedDictionary<SqlObjClass, string>();
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_AppRole, "Role");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Assembly, "Assembly");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Asymmetric, "Asymmetric key");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Certificate, "Certificate");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Contract, "Contract");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Credential, "Credential");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_DdlTrigger, "DDL Trigger");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Datatype, "Datatype");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Default, "Default");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_EventNotification, "Event Notification");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Filegroup, "Filegroup");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_FullTextCatalog, "Fulltext Catalog");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_FullTextStopList, "Fulltext Stop List");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Function, "Function");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_MessageType, "Message Type");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_PartitionFunction, "Partition Function");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_PartitionScheme, "Partition Scheme");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Procedure, "Procedure");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Queue, "Queue");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_RemoteServiceBinding, "Remote Service Binding");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Role, "Role");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Route, "Route");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Rule, "Rule");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Schema, "Schema");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Service, "Service");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Symmetric, "Symmetric key");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Synonym, "Synonym");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Table, "Table");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_Trigger, "Trigger");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_User, "User");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_View, "View");
-            s_sqlObjClass2String.Add(SqlObjClass.SQL_XmlSchemaCollection, "Xml Schema Collection");
+            s_sqlObjClass2String.Add(SqlObjClass.AppRole, "Role");
+            s_sqlObjClass2String.Add(SqlObjClass.Assembly, "Assembly");
+            s_sqlObjClass2String.Add(SqlObjClass.AsymmetricKey, "Asymmetric key");
+            s_sqlObjClass2String.Add(SqlObjClass.Certificate, "Certificate");
+            s_sqlObjClass2String.Add(SqlObjClass.Contract, "Contract");
+            s_sqlObjClass2String.Add(SqlObjClass.Credential, "Credential");
+            s_sqlObjClass2String.Add(SqlObjClass.DDLTrigger, "DDL Trigger");
+            s_sqlObjClass2String.Add(SqlObjClass.DataType, "Datatype");
+            s_sqlObjClass2String.Add(SqlObjClass.Default, "Default");
+            s_sqlObjClass2String.Add(SqlObjClass.EventNotification, "Event Notification");
+            s_sqlObjClass2String.Add(SqlObjClass.FileGroup, "Filegroup");
+            s_sqlObjClass2String.Add(SqlObjClass.FulltextCatalog, "Fulltext Catalog");
+            s_sqlObjClass2String.Add(SqlObjClass.FulltextStopList, "Fulltext Stop List");
+            s_sqlObjClass2String.Add(SqlObjClass.Function, "Function");
+            s_sqlObjClass2String.Add(SqlObjClass.MessageType, "Message Type");
+            s_sqlObjClass2String.Add(SqlObjClass.PartitionFunction, "Partition Function");
+            s_sqlObjClass2String.Add(SqlObjClass.PartitionScheme, "Partition Scheme");
+            s_sqlObjClass2String.Add(SqlObjClass.Procedure, "Procedure");
+            s_sqlObjClass2String.Add(SqlObjClass.Queue, "Queue");
+            s_sqlObjClass2String.Add(SqlObjClass.RemoteServiceBinding, "Remote Service Binding");
+            s_sqlObjClass2String.Add(SqlObjClass.Role, "Role");
+            s_sqlObjClass2String.Add(SqlObjClass.Route, "Route");
+            s_sqlObjClass2String.Add(SqlObjClass.Rule, "Rule");
+            s_sqlObjClass2String.Add(SqlObjClass.Schema, "Schema");
+            s_sqlObjClass2String.Add(SqlObjClass.Service, "Service");
+            s_sqlObjClass2String.Add(SqlObjClass.SymmetricKey, "Symmetric key");
+            s_sqlObjClass2String.Add(SqlObjClass.Synonym, "Synonym");
+            s_sqlObjClass2String.Add(SqlObjClass.Table, "Table");
+            s_sqlObjClass2String.Add(SqlObjClass.Trigger, "Trigger");
+            s_sqlObjClass2String.Add(SqlObjClass.User, "User");
+            s_sqlObjClass2String.Add(SqlObjClass.View, "View");
+            s_sqlObjClass2String.Add(SqlObjClass.XmlSchemaCollection, "Xml Schema Collection");
         }
 
         /// <summary>

@@ -108,6 +108,7 @@ namespace SelsaRen.Common.Documenter.Internal
         ProxyAccount,
         Schedule,
         TargetServerGroup,
-        TargetServer
+        TargetServer,
+        None
     }
 }

@@ -45,8 +45,8 @@ namespace SelsaRen.Common.Documenter.Internal
         /// object.
         /// </summary>
         internal static ObjectLink GetLinkedObject(
-                                                    Documenter.Internal.DataSources.OnlineDatabaseDataSource scripting,
-                                                    Documenter.Internal.Options.DocOptions options,
+                                                    Internal.DataSources.OnlineDatabaseDataSource scripting,
+                                                    Internal.Options.DocOptions options,
                                                     SqlDependency dependency)
         {
             return new ObjectLink(dependency.Obj);

@@ -231,15 +231,15 @@ namespace SelsaRen.Common.Documenter.Internal
                     return ObjectType.Contract;
                 case SqlObjClass.Credential:
                     return ObjectType.Credential;
-                case SqlObjClass.Datatype:
+                case SqlObjClass.DataType:
                     return ObjectType.Datatype;
                 case SqlObjClass.DDLTrigger:
                     return ObjectType.DDLTrigger;
                 case SqlObjClass.EventNotification:
                     return ObjectType.EventNotification;
-                case SqlObjClass.FullTextCatalog:
+                case SqlObjClass.FulltextCatalog:
                     return ObjectType.FullTextCatalog;
-                case SqlObjClass.FullTextStopList:
+                case SqlObjClass.FulltextStopList:
                     return ObjectType.FullTextStopList;
                 case SqlObjClass.Function:
                     return ObjectType.Function;
@@ -259,7 +259,7 @@ namespace SelsaRen.Common.Documenter.Internal
                     return ObjectType.RemoteServiceBinding;
                 case SqlObjClass.Role:
                 // Application roles are documented under the same type as ordinary roles.
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                     return ObjectType.Role;
                 case SqlObjClass.Route:
                     return ObjectType.Route;
@@ -285,7 +285,7 @@ namespace SelsaRen.Common.Documenter.Internal
                     return ObjectType.User;
                 case SqlObjClass.View:
                     return ObjectType.View;
-                case SqlObjClass.XSC:
+                case SqlObjClass.XmlSchemaCollection:
                     return ObjectType.XMLSchemaCollection;
                 default:
                     return ObjectType.Unknown;
@@ -321,16 +321,16 @@ namespace SelsaRen.Common.Documenter.Internal
             string str = "Unknown";
             switch (type)
             {
-                case LoggingCircumstances.Always:
+                case LoggingCircumstances.JobCompletes:
                     str = "Delete regardless of success or failure";
                     break;
-                case LoggingCircumstances.FinishedFailed:
+                case LoggingCircumstances.JobFails:
                     str = "Delete on failed completion";
                     break;
-                case LoggingCircumstances.Unconditional:
+                case LoggingCircumstances.Never:
                     str = "Default. Ignore any completion status. Do not delete";
                     break;
-                case LoggingCircumstances.FinishedSuccessfully:
+                case LoggingCircumstances.JobSucceeds:
                     str = "Delete on successful completion";
                     break;
             }
@@ -342,16 +342,16 @@ namespace SelsaRen.Common.Documenter.Internal
             string str = "Unknown";
             switch (type)
             {
-                case LoggingCircumstances.Always:
+                case LoggingCircumstances.JobCompletes:
                     str = "Send e-mail regardless of success or failure";
                     break;
-                case LoggingCircumstances.FinishedFailed:
+                case LoggingCircumstances.JobFails:
                     str = "Send e-mail if the job failed to complete";
                     break;
-                case LoggingCircumstances.Unconditional:
+                case LoggingCircumstances.Never:
                     str = "Ignore any completion status. Do not send e-mail when the job completes";
                     break;
-                case LoggingCircumstances.FinishedSuccessfully:
+                case LoggingCircumstances.JobSucceeds:
                     str = "Send e-mail if the job completes successfully";
                     break;
             }
@@ -363,16 +363,16 @@ namespace SelsaRen.Common.Documenter.Internal
             string str = "Unknown";
             switch (type)
             {
-                case LoggingCircumstances.Always:
+                case LoggingCircumstances.JobCompletes:
                     str = "Log regardless of success or failure";
                     break;
-                case LoggingCircumstances.FinishedFailed:
+                case LoggingCircumstances.JobFails:
                     str = "Log failed job completion";
                     break;
-                case LoggingCircumstances.Unconditional:
+                case LoggingCircumstances.Never:
                     str = "Ignore any completion status. Do not log completion";
                     break;
-                case LoggingCircumstances.FinishedSuccessfully:
+                case LoggingCircumstances.JobSucceeds:
                     str = "Log successful job completion";
                     break;
             }
@@ -384,16 +384,16 @@ namespace SelsaRen.Common.Documenter.Internal
             string str = "Unknown";
             switch (type)
             {
-                case LoggingCircumstances.Always:
+                case LoggingCircumstances.JobCompletes:
                     str = "Send network message to operator regardless of success or failure";
                     break;
-                case LoggingCircumstances.FinishedFailed:
+                case LoggingCircumstances.JobFails:
                     str = "Send network message to operator when job fails to complete successfully";
                     break;
-                case LoggingCircumstances.Unconditional:
+                case LoggingCircumstances.Never:
                     str = "Ignore any completion status. Do not send network message to operator";
                     break;
-                case LoggingCircumstances.FinishedSuccessfully:
+                case LoggingCircumstances.JobSucceeds:
                     str = "Send network message to operator on successful completion";
                     break;
             }
@@ -405,16 +405,16 @@ namespace SelsaRen.Common.Documenter.Internal
             string str = "Unknown";
             switch (type)
             {
-                case LoggingCircumstances.Always:
+                case LoggingCircumstances.JobCompletes:
                     str = "Page operator regardless of success or failure";
                     break;
-                case LoggingCircumstances.FinishedFailed:
+                case LoggingCircumstances.JobFails:
                     str = "Page operator when job fails to complete successfully";
                     break;
-                case LoggingCircumstances.Unconditional:
+                case LoggingCircumstances.Never:
                     str = "Ignore any completion status. Do not page operator";
                     break;
-                case LoggingCircumstances.FinishedSuccessfully:
+                case LoggingCircumstances.JobSucceeds:
                     str = "Page operator on successful completion";
                     break;
             }

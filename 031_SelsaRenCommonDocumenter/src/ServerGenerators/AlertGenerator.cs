@@ -2,7 +2,6 @@ using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal;
 using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
-using SelsaRen.Common.Documenter.Internal.Communication;
 using SelsaRen.Common.ServerScripting;
 
 namespace SelsaRen.Common.Documenter.ServerGenerators

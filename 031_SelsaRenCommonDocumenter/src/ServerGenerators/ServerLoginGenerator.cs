@@ -5,7 +5,6 @@ using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal;
 using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
-using SelsaRen.Common.ServerScripting.Login;
 using SelsaRen.Common.Logging;
 namespace SelsaRen.Common.Documenter.ServerGenerators
 {

@@ -9,7 +9,6 @@ using SelsaRen.Common.Documenter.OfficeExport;
 using SelsaRen.Common.ServerLoader;
 using ParameterDirection = SelsaRen.Common.Documenter.Internal.ParameterDirection;
 using ToolType = SelsaRen.Common.Documenter.Internal.ToolType;
-using SelsaRen.Common.Documenter.Filters;
 
 namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
 {

@@ -8,9 +8,9 @@ using SelsaRen.Common.ServerLoader.Ssas;
 using SelsaRen.Common.ServerLoader.Ssis;
 using SelsaRen.Common.ServerLoader.Ssrs;
 using SelsaRen.Common.Shared;
-using SelsaRen.Common.SSASLoader.Internal.Models.Database;
-using SelsaRen.Common.SSISLoader.Models;
-using SelsaRen.Common.SSRSLoader.Models;
+using SSASLoader.Internal.Models.Database;
+using SelsaRen.Common.SsisLoader.Models;
+using SSRSLoader.Models;
 
 namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
 {

@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using SelsaRen.Common.Documenter.Extensions;
 using SelsaRen.Common.Documenter.Generators;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.DataSources;
 using SelsaRen.Common.Documenter.Internal;
-using SelsaRen.Common.Documenter.Templates;
 using SelsaRen.Common.Documenter.ObjectLoaders;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.ServerLoader;

@@ -1,5 +1,4 @@
 using System;
-using SelsaRen.Common.Documenter.Filters;
 using SelsaRen.Common.Documenter.Generators;
 using SelsaRen.Common.Documenter.Internal;
 using SelsaRen.Common.Documenter.Internal.Generators;

@@ -1,11 +1,11 @@
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.DataSources;
 using SelsaRen.Common.Logging;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.MiningStructure;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.MiningStructure.MiningModel;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.MiningStructure.MiningModel.MiningModelColumn;
+using SSASLoader.MetadataModels.Server;
+using SSASLoader.MetadataModels.Server.Database;
+using SSASLoader.MetadataModels.Server.Database.MiningStructure;
+using SSASLoader.MetadataModels.Server.Database.MiningStructure.MiningModel;
+using SSASLoader.MetadataModels.Server.Database.MiningStructure.MiningModel.MiningModelColumn;
 
 namespace SelsaRen.Common.Documenter.SsasGenerators
 {

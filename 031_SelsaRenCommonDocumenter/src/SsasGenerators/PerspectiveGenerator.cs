@@ -1,12 +1,12 @@
 using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Logging;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Cube.Perspective;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Cube.Perspective.PerspectiveDimension;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Cube.Perspective.PerspectiveDimension.PerspectiveAttribute;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Dimension.DimensionAttribute;
+using SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension;
+using SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup;
+using SSASLoader.MetadataModels.Server.Database.Cube.Perspective;
+using SSASLoader.MetadataModels.Server.Database.Cube.Perspective.PerspectiveDimension;
+using SSASLoader.MetadataModels.Server.Database.Cube.Perspective.PerspectiveDimension.PerspectiveAttribute;
+using SSASLoader.MetadataModels.Server.Database.Dimension.DimensionAttribute;
 
 namespace SelsaRen.Common.Documenter.SsasGenerators
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SelsaRen.Common.Documenter.Classes.StatusReporting.Progress;
 using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Generators;
 using SelsaRen.Common.Documenter.Helpers;

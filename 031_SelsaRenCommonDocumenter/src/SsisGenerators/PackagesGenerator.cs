@@ -5,7 +5,6 @@ using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
 using SelsaRen.Common.Documenter.Internal.DataSources;
 using SelsaRen.Common.Documenter.Internal.Ssis;
-using SelsaRen.Common.Documenter.Classes.StatusReporting;
 using SelsaRen.Common.Documenter.Classes;
 
 namespace SelsaRen.Common.Documenter.SsisGenerators

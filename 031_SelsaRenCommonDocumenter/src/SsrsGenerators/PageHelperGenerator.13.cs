@@ -1,8 +1,8 @@
 using System;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.InternalStructureWriters;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators
 {

@@ -6,7 +6,7 @@ using SSRSLoader.CatalogItemDefinitions.Report.Items;
 using SSRSLoader.CatalogItemDefinitions.Report.Sections;
 using SSRSLoader.CatalogItemDefinitions.Report.Sections.Options;
 using System;
-using static SelsaRen.Common.SSRSLoader.CLREnum;
+using static SSRSLoader.CLREnum;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators
 {

@@ -1,9 +1,9 @@
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Microsoft;
-using SelsaRen.Common.SSRSLoader;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Element;
+using SSRSLoader;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
+using SSRSLoader.CatalogItemDefinitions.Report.Items.Element;
 using System;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators

@@ -1,6 +1,6 @@
 using SelsaRen.Common.Documenter.Helpers;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
 using System;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators

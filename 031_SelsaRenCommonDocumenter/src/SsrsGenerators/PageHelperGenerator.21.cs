@@ -2,8 +2,8 @@ using System;
 using SelsaRen.Common.Documenter;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Shared;
-using SelsaRen.Common.SSRSLoader;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators
 {

@@ -4,20 +4,20 @@ using System.Net;
 using SelsaRen.Common.DependencyExplorer;
 using SelsaRen.Common.Documenter.Helpers;
 using ADT = SelsaRen.Diff.ADT;
-using SelsaRen.Common.SSRSLoader;
+using SSRSLoader;
 using Index = SelsaRen.Diff.ADT.Index;
 using SelsaRen.Common.Documenter.DependencyExplorerGenerators;
 using SelsaRen.Common.Documenter.Types;
 using DependencyEngine = SelsaRen.Common.DependencyExplorer.DependencyEngine;
 using DependencyItem = SelsaRen.Common.DependencyExplorer.DependencyItem;
 using Header = SelsaRen.Common.Documenter.DependencyExplorerGenerators.Header;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Actions.v2010;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Actions.v2016;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Actions.v2005;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Details.v2005;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Details.v2016.Chart;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Details.v2010;
+using SSRSLoader.CatalogItemDefinitions.Report.Actions.v2010;
+using SSRSLoader.CatalogItemDefinitions.Report.Actions.v2016;
+using SSRSLoader.CatalogItemDefinitions.Report.Actions.v2005;
+using SSRSLoader.CatalogItemDefinitions.Report.Details.v2005;
+using SSRSLoader.CatalogItemDefinitions.Report.Details.v2016.Chart;
+using SSRSLoader.CatalogItemDefinitions.Report;
+using SSRSLoader.CatalogItemDefinitions.Report.Details.v2010;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators
 {

@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Details.v2016;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
+using SSRSLoader.CatalogItemDefinitions.Report.Details.v2016;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
 using SelsaRen.Common.Documenter.Helpers;
-using CustomReportItem2005 = SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.CustomReportItem2005;
+using CustomReportItem2005 = SSRSLoader.CatalogItemDefinitions.Report.Items.CustomReportItem2005;
 using System.Data;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators
@@ -221,7 +221,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         /// always written, without null flags, and there is no border section and no text-run
         /// table.
         /// </summary>
-        private static void PrintItemProperties(SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.CustomReportItem2005 i, DocumentGenerator generator)
+        private static void PrintItemProperties(SSRSLoader.CatalogItemDefinitions.Report.Items.CustomReportItem2005 i, DocumentGenerator generator)
         {
             // The blank line separates this item from whatever was written before it.
             generator.WriteLine(" ");

@@ -1,8 +1,8 @@
 using SelsaRen.Common.Documenter.BAL;
 using SelsaRen.Common.Documenter.Helpers;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
+using SSRSLoader.CatalogItemDefinitions.Report;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
 using System.Drawing;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators

@@ -1,7 +1,7 @@
 using SelsaRen.Common.Documenter.Helpers;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
+using SSRSLoader.CatalogItemDefinitions.Report;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
 using System;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators

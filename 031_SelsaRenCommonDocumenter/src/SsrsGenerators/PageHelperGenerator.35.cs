@@ -1,7 +1,7 @@
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.SSRSLoader;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators
 {

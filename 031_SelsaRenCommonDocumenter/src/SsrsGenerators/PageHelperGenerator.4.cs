@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
 using SelsaRen.Common.Documenter.Helpers;
-using SelsaRen.Common.SSRSLoader;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Details.v2016;
-using ChartItems2016 = SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Chart2016;
-using DataBarItems2005 = SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.DataBar2005;
+using SSRSLoader;
+using SSRSLoader.CatalogItemDefinitions.Report.Details.v2016;
+using ChartItems2016 = SSRSLoader.CatalogItemDefinitions.Report.Items.Chart2016;
+using DataBarItems2005 = SSRSLoader.CatalogItemDefinitions.Report.Items.DataBar2005;
 using WidthDescription = SelsaRen.Common.Documenter.Helpers.WidthDescription;
 
 

@@ -3,7 +3,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
     #region Using
 
     using SelsaRen.Common.Documenter.Helpers;
-    using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
+    using SSRSLoader.CatalogItemDefinitions.Report.Items;
 
     #endregion Using
 

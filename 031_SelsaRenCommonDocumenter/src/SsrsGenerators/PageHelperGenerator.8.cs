@@ -1,5 +1,4 @@
 using SelsaRen.Common.Dependency;
-using SelsaRen.Common.Documenter.Common;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.UI;
 using System;

@@ -1,25 +1,20 @@
 using Aspose.Words;
 using System;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Datasource;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.ReportParameters;
+using SSRSLoader.CatalogItemDefinitions.Datasource;
+using SSRSLoader.CatalogItemDefinitions.Report;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader.CatalogItemDefinitions.Report.ReportParameters;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.SsrsGenerators.Data;
-using SelsaRen.Common.Documenter.Options;
-using SelsaRen.Common.Documenter.Core;
 using SelsaRen.Common.Scripting.QueryScripting;
 using Table = Aspose.Words.Tables.Table;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Functions;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Embeddedimages;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Datasets;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Code;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Parts;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Variables;
-using SelsaRen.Common.Documenter.SsrsGenerators.Table2005;
-using SelsaRen.Common.Documenter.SsrsGenerators.Table2016;
-using SelsaRen.Common.Documenter.SsrsGenerators.List2005;
+using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
+using SSRSLoader.CatalogItemDefinitions.Report.Functions;
+using SSRSLoader.CatalogItemDefinitions.Report.Embeddedimages;
+using SSRSLoader.CatalogItemDefinitions.Report.Datasets;
+using SSRSLoader.CatalogItemDefinitions.Report.Code;
+using SSRSLoader.CatalogItemDefinitions.Report.Parts;
+using SSRSLoader.CatalogItemDefinitions.Report.Variables;
 using SelsaRen.Common.Documenter.SsrsGenerators.TablixGenerators;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators

@@ -3,32 +3,32 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using SelsaRen.Common.Documenter.Helpers;
-using SelsaRen.Common.SSRSLoader.Interfaces;
-using SelsaRen.Common.SSRSLoader.Interfaces.CatalogItemDefinitions.Report;
-using SelsaRen.Common.SSRSLoader.MSReportDefinition.Image;
-using SelsaRen.Common.SSRSLoader.MSReportElements;
-using SelsaRen.Common.SSRSLoader.MSReportElements.CellElements;
-using SelsaRen.Common.SSRSLoader.MSReportElements.ChartElements;
-using SelsaRen.Common.SSRSLoader.MSReportElements.KpiElements;
-using SelsaRen.Common.SSRSLoader.MSReportElements.MapElements;
-using CatItemDef = SelsaRen.Common.SSRSLoader.CatalogItemDefinitions;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items;
-using SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
-using SelsaRen.Common.SSRSLoader.MSReportDefinition.GaugePanel;
-using SelsaRen.Common.SSRSLoader.MSReportElements.CalculatedField;
-using SelsaRen.Common.SSRSLoader.MSReportElements.SubReport;
-using RdlReportDefinition = SelsaRen.Common.SSRSLoader.MSReportDefinition.Report;
+using SSRSLoader.Interfaces;
+using SSRSLoader.Interfaces.CatalogItemDefinitions.Report;
+using SSRSLoader.MSReportDefinition.Image;
+using SSRSLoader.MSReportElements;
+using SSRSLoader.MSReportElements.CellElements;
+using SSRSLoader.MSReportElements.ChartElements;
+using SSRSLoader.MSReportElements.KpiElements;
+using SSRSLoader.MSReportElements.MapElements;
+using CatItemDef = SSRSLoader.CatalogItemDefinitions;
+using SSRSLoader.CatalogItemDefinitions.Report.Items;
+using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
+using SSRSLoader.MSReportDefinition.GaugePanel;
+using SSRSLoader.MSReportElements.CalculatedField;
+using SSRSLoader.MSReportElements.SubReport;
+using RdlReportDefinition = SSRSLoader.MSReportDefinition.Report;
 using StyleTypes = SelsaRen.Common.Documenter.Helpers.StyleTypes;
-using SelsaRen.Common.SSRSLoader.MSReportElements.Expressions;
-using SelsaRen.Common.SSRSLoader.MSReportElements.ReportElementCollection;
-using SelsaRen.Common.SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Base;
-using SelsaRen.Common.SSRSLoader.MSReportDefinition.Chart;
-using SelsaRen.Common.SSRSLoader.MSReportDefinition.Data;
-using SelsaRen.Common.SSRSLoader.MSReportDefinition.Gauge;
-using SelsaRen.Common.SSRSLoader.MSReportDefinition.Map;
-using SelsaRen.Common.SSRSLoader.MSReportDefinition.Rectangle;
-using SelsaRen.Common.SSRSLoader.MSReportDefinition.SubItems;
-using SelsaRen.Common.SSRSLoader.MSReportDefinition.Tablix.Data;
+using SSRSLoader.MSReportElements.Expressions;
+using SSRSLoader.MSReportElements.ReportElementCollection;
+using SSRSLoader.Interfaces.CatalogItemDefinitions.Report.Base;
+using SSRSLoader.MSReportDefinition.Chart;
+using SSRSLoader.MSReportDefinition.Data;
+using SSRSLoader.MSReportDefinition.Gauge;
+using SSRSLoader.MSReportDefinition.Map;
+using SSRSLoader.MSReportDefinition.Rectangle;
+using SSRSLoader.MSReportDefinition.SubItems;
+using SSRSLoader.MSReportDefinition.Tablix.Data;
 using SelsaRen.Common.UI.Utility;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators
@@ -346,7 +346,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         /// Writes three property tables for a chart item: background image, style and general
         /// properties, each under its own secondary header.
         /// </summary>
-        private static void PrintItemProperties(SelsaRen.Common.SSRSLoader.CatalogItemDefinitions.Report.Items.Chart2005 i,
+        private static void PrintItemProperties(SSRSLoader.CatalogItemDefinitions.Report.Items.Chart2005 i,
             DocumentGenerator generator)
         {
             generator.WriteLine(" ");

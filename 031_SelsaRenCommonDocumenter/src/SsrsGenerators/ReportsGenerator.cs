@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SelsaRen.Common.Documenter.Extensions;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Documenter.Generators;
 using SelsaRen.Common.Documenter.Helpers;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using SelsaRen.Common.Documenter.Extensions;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Documenter.Generators;
 using SelsaRen.Common.Documenter.Helpers;

@@ -1,6 +1,5 @@
 using System.Xml;
 using SelsaRen.Common.Db;
-using SelsaRen.Common.Documenter.Classes.Project;
 
 namespace SelsaRen.Common.Documenter.Classes.DataSources
 {

@@ -9,7 +9,7 @@ using SelsaRen.Common.Documenter.Classes;
 using SelsaRen.Common.Documenter.Classes.Objects;
 using SelsaRen.Common.Documenter.Classes.Objects.Ssas;
 using SelsaRen.Common.Documenter.Controls.Classes;
-using SelsaRen.Common.SSASLoader.Worker;
+using SSASLoader.Worker;
 using SelsaRen.Common.SsisLoader;
 using SelsaRen.Common.SsisLoader.Worker;
 using SelsaRen.Common.Misc;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Common.Documenter.Classes.Objects;
 using SelsaRen.Common.Documenter.Classes.Objects.Analysis;
-using SelsaRen.Common.Documenter.Classes.Objects.Sql;
 using SelsaRen.Common.Documenter.Classes.Options;
 using SelsaRen.Common.Documenter.Controls.Classes;
 using SelsaRen.Common.Logging;

@@ -6,7 +6,6 @@ using System.Text;
 using SelsaRen.Common.Documenter.Classes.DbSnapshots;
 using SelsaRen.Common.Documenter.Classes.Options;
 using SelsaRen.Common.Documenter.Controls.Classes;
-using SelsaRen.Common.Documenter.Extensions.StringHelpers;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.Scripting;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using SelsaRen.Common.Documenter.Classes;
-using SelsaRen.Common.Documenter.Classes.Shared.Enums;
 using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes.Shared

@@ -1,5 +1,4 @@
 using SelsaRen.Common.Dependency.Interfaces;
-using SelsaRen.Common.Documenter.Classes.Enums;
 using SelsaRen.Common.Documenter.Classes.Options;
 using System;
 using System.Windows.Forms;

@@ -1111,7 +1111,8 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
                 // A failed load is reported and logged but not rethrown. The object is still
                 // constructed, and Scripting stays non-null, so later lookups run against whatever
                 // the failed load left behind.
-                Scripting.LoadSnapshot3(Info.FilePath);
+                using (System.IO.Stream stream = System.IO.File.OpenRead(Info.FilePath))
+                    Scripting.LoadSnapshot(stream);
             }
             catch (Exception ex)
             {

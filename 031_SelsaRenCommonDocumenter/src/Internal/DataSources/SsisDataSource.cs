@@ -99,10 +99,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
 
             foreach (var packagesListItem in items)
             {
-                packageCompare.ReloadPackageMetadata(
-                    assignPackageObjectToMetadata: false, 
-                    useFileChanged: true,
-                    packagesListItem: packagesListItem);
+                packageCompare.ReloadPackageMetadata(false, true, packagesListItem);
             }
 
             return items;
@@ -343,7 +340,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
             if (!packageCompare.Filter.Contains(propertyName))
                 return;
 
-            packageCompare.Filter[propertyName].FilterValue = enable ? FilterValueType.Show : FilterValueType.Hide;
+            packageCompare.Filter[propertyName].FilterValue = enable ? FilterValueType.Load : FilterValueType.DoNotLoad;
 
             Logger.Trace("- SetFilter.packageCompare.Filter");
         }

@@ -23,9 +23,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
         /// </summary>
         protected override IEnumerable<PackagesListItem> ReloadPackageMetadata()
         {
-            packageCompare.ReloadPackageMetadata(
-                    assignPackageObjectToMetadata: false,
-                    useFileChanged: true);
+            packageCompare.ReloadPackageMetadata(false, true);
 
             return packageCompare.BackgroundLoadingPackagesList;
         }

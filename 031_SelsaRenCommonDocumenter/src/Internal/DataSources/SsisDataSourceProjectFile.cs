@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.IO;
-using Resources = SelsaRen.Common.Documenter.Properties.Resources;
+using Resources = SelsaRen.Common.Documenter.Resources;
 
 namespace SelsaRen.Common.Documenter.Internal.DataSources
 {
@@ -58,7 +58,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
         /// </summary>
         internal override void InitializeConnection()
         {
-            var projectCon = new SsisProjectFileSystemConnection(m_projectPath);
+            var projectCon = new SsisProjectFileSystemConnection(new[] { m_projectPath });
             var projectLoader = new SsisProjectMetadataLoader();
             projectLoader.ConnectToFileSystem(projectCon);
             projectLoader.ReloadProjectMetadata(false);

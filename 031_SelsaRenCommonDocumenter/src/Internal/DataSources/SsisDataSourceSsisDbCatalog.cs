@@ -6,7 +6,7 @@ using SelsaRen.Common.SsisLoader.Connections;
 using SelsaRen.Common.SsisLoader.Loaders;
 using System.Collections.Generic;
 using System.Globalization;
-using Resources = SelsaRen.Common.Documenter.Properties.Resources;
+using Resources = SelsaRen.Common.Documenter.Resources;
 
 namespace SelsaRen.Common.Documenter.Internal.DataSources
 {

@@ -59,7 +59,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
                   bool.TryParse(child.Attributes["ForceSqlServer2008"].Value, out bool forceSqlServer2008);
                   if (forceSqlServer2008)
                   {
-                     version = SsisVersion.Sql2008;
+                     version = SsisVersion.MsSql2008;
                      // The forced version skips both the stored SSISVersion attribute and the
                      // server probe.
                      continue;
@@ -98,16 +98,16 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
       /// </summary>
       private static SsisVersion GetSsisServerVersion(string server)
       {
-         if (SsisServerConnection.IsServerInstalled(server, SsisVersion.Sql2012, out string name))
-            return SsisVersion.Sql2012;
+         if (SsisServerConnection.IsServerInstalled(server, SsisVersion.MsSql2012, out string name))
+            return SsisVersion.MsSql2012;
 
-         if (SsisServerConnection.IsServerInstalled(server, SsisVersion.Sql2008, out name))
-            return SsisVersion.Sql2008;
+         if (SsisServerConnection.IsServerInstalled(server, SsisVersion.MsSql2008, out name))
+            return SsisVersion.MsSql2008;
 
-         if (SsisServerConnection.IsServerInstalled(server, SsisVersion.Sql2005, out name))
-            return SsisVersion.Sql2005;
+         if (SsisServerConnection.IsServerInstalled(server, SsisVersion.MsSql2005, out name))
+            return SsisVersion.MsSql2005;
 
-         return SsisVersion.Unsupported;
+         return SsisVersion.Incorrect;
       }
    }
 }

@@ -3,7 +3,6 @@ using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
 using SelsaRen.Common.Documenter.Internal.DataSources;
-using SelsaRen.Common.Documenter.Internal.Utility;
 
 namespace SelsaRen.Common.Documenter.Internal.Ssis
 {

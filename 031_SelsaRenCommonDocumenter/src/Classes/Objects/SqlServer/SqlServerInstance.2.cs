@@ -6,7 +6,6 @@ using System.Text;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects;
 using SelsaRen.Common.Documenter.Classes.Options;
-using SelsaRen.Common.Documenter.Classes.Settings;
 using SelsaRen.Common.Documenter.Controls.Classes;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.MsSQL.Db.Parsing;

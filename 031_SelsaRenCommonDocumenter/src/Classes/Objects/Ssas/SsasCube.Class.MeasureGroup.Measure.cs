@@ -2,8 +2,8 @@ using System.Text;
 using SelsaRen.Common.Documenter.Classes.Options;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.MsSQL.Objects;
-using SelsaRen.Common.SSASLoader.MetadataModels.MetadataCollections.Server.Database.Cube.MeasureGroup.Measure;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.Measure;
+using SSASLoader.MetadataModels.MetadataCollections.Server.Database.Cube.MeasureGroup.Measure;
+using SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.Measure;
 
 // ReSharper disable once CheckNamespace
 namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas

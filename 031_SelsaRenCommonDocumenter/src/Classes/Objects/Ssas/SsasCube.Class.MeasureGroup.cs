@@ -5,16 +5,16 @@ using System.Text;
 using SelsaRen.Common.Documenter.Classes.Options;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.MsSQL.Objects;
-using SelsaRen.Common.SSASLoader.MetadataModels.MetadataCollections.Server.Database;
-using SelsaRen.Common.SSASLoader.MetadataModels.MetadataCollections.Server.Database.Cube.MeasureGroup;
-using SelsaRen.Common.SSASLoader.MetadataModels.MetadataCollections.Server.Database.Cube.MeasureGroup.Measure;
-using SelsaRen.Common.SSASLoader.MetadataModels.MetadataCollections.Server.Database.Cube.MeasureGroup.Partition;
-using SelsaRen.Common.SSASLoader.MetadataModels.MetadataCollections.Server.Database.Cube.MeasureGroup.RegularMeasureGroupDimension;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.Measure;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.Partition;
-using SelsaRen.Common.SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.RegularMeasureGroupDimension;
+using SSASLoader.MetadataModels.MetadataCollections.Server.Database;
+using SSASLoader.MetadataModels.MetadataCollections.Server.Database.Cube.MeasureGroup;
+using SSASLoader.MetadataModels.MetadataCollections.Server.Database.Cube.MeasureGroup.Measure;
+using SSASLoader.MetadataModels.MetadataCollections.Server.Database.Cube.MeasureGroup.Partition;
+using SSASLoader.MetadataModels.MetadataCollections.Server.Database.Cube.MeasureGroup.RegularMeasureGroupDimension;
+using SSASLoader.MetadataModels.Server.Database;
+using SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup;
+using SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.Measure;
+using SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.Partition;
+using SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.RegularMeasureGroupDimension;
 
 // ReSharper disable once CheckNamespace
 namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas

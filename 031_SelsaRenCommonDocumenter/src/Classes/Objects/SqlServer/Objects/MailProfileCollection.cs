@@ -4,7 +4,7 @@ using SelsaRen.Common.Documenter.Classes.Options;
 using SelsaRen.Common.Documenter.Controls.Classes;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.MsSQL.Db;
-using SelsaRen.Common.SSISLoader;
+using SelsaRen.Common.SsisLoader;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 {

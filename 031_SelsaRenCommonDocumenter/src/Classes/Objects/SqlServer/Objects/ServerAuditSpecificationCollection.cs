@@ -8,8 +8,6 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.ServerLoader;
 
-using SelsaRen.Common.Documenter.Classes.Dictionary;
-using SelsaRen.Common.Documenter.Classes.Utilities;
 using SelsaRen.Common.Documenter.Controls.Classes;
 using SelsaRen.Common.Documenter.Properties;
 

@@ -4,7 +4,6 @@ using System.Text;
 
 using SelsaRen.Common.ServerLoader;
 
-using SelsaRen.Common.Documenter.Classes.Utilities;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 {

@@ -1,4 +1,3 @@
-using SelsaRen.Common.Documenter.Classes.General;
 using SelsaRen.Common.Documenter.Models;
 using System.Globalization;
 using SelsaRen.Common.Documenter.Classes.Options;

@@ -7,7 +7,6 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems
     using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.Interfaces.ReportingItems;
     using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems.Base;
     using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems.Base;
-    using SelsaRen.Common.Documenter.Classes.Objects.StatusReporting;
     using SelsaRen.Common.Documenter.Classes.Options;
     using SSRSLoader.Interfaces.CatalogItems;
 

@@ -1,8 +1,8 @@
 using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems;
 using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems.Base;
-using SelsaRen.Common.SSRSLoader.Interfaces;
-using SelsaRen.Common.SSRSLoader.Interfaces.CatalogItems;
-using SelsaRen.Common.SSRSLoader.Interfaces.CatalogItems.Base;
+using SSRSLoader.Interfaces;
+using SSRSLoader.Interfaces.CatalogItems;
+using SSRSLoader.Interfaces.CatalogItems.Base;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems
 {
