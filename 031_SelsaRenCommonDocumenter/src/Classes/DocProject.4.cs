@@ -18,6 +18,7 @@ using SelsaRen.Common.Documenter.Classes.Shared;
 using SelsaRen.Common.Documenter.Controls.Classes;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.Logging;
+using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

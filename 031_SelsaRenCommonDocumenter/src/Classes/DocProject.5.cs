@@ -8,6 +8,7 @@ using SelsaRen.Common.Documenter.Classes.Shared;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

@@ -46,6 +46,7 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Common.Parsers;
 using SelsaRen.Common.TableauAPI;
 using Microsoft.Data.SqlClient;
+using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

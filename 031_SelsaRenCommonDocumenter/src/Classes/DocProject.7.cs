@@ -6,6 +6,7 @@ using Microsoft.SqlServer.Management.Smo;
 
 using SelsaRen.Common.Documenter.Classes.Shared;
 using SelsaRen.Common.Documenter.Controls.Classes;
+using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

@@ -20,6 +20,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.Globalization;
 using System.Windows.Forms;
+using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

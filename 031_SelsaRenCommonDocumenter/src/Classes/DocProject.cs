@@ -32,6 +32,7 @@ using SelsaRen.Common.SharePointLoader.Data.Metadata;
 using SelsaRen.Common.SharePointLoader.Data.Structures;
 
 using SelsaRen.Common.Dependency.Classes;
+using SharePointInstance = SelsaRen.Common.Documenter.Classes.Objects.SharePoint.SharePointInstance;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

@@ -11,7 +11,7 @@ using SelsaRen.Common.Documenter.Controls.Classes;
 using SelsaRen.Common.Documenter.Controls.Classes.Msmq;
 using SelsaRen.Common.Documenter.Controls.Classes.Sql2005;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Documenter.Classes.Tableau.Objects;
+using SqlObject = SelsaRen.Common.Documenter.Classes.Objects.SqlObject;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

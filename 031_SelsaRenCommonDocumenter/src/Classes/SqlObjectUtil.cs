@@ -19,6 +19,7 @@ using SelsaRen.Common.Documenter.Classes.Tree;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.ServerScripting;
 using SelsaRen.Common.Documenter.Classes.Objects;
+using SqlObject = SelsaRen.Common.Documenter.Classes.Objects.SqlObject;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

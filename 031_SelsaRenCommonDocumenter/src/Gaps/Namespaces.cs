@@ -72,7 +72,6 @@ namespace SelsaRen.Common.Documenter.BAL { }
 namespace SelsaRen.Common.Documenter.Builder { }
 namespace SelsaRen.Common.Documenter.Classes.Analytics { }
 namespace SelsaRen.Common.Documenter.Classes.Bookmarks { }
-namespace SelsaRen.Common.Documenter.Classes.Chm { }
 namespace SelsaRen.Common.Documenter.Classes.Custom_documentation { }
 namespace SelsaRen.Common.Documenter.Classes.Custom_documentation.Tree { }
 namespace SelsaRen.Common.Documenter.Classes.Definitions { }
@@ -92,7 +91,6 @@ namespace SelsaRen.Common.Documenter.Classes.Provider { }
 namespace SelsaRen.Common.Documenter.Classes.SRS { }
 namespace SelsaRen.Common.Documenter.Classes.Servers { }
 namespace SelsaRen.Common.Documenter.Classes.SqlServerObjects { }
-namespace SelsaRen.Common.Documenter.Classes.Tableau.Objects { }
 namespace SelsaRen.Common.Documenter.Classes.Tree { }
 namespace SelsaRen.Common.Documenter.Classes.Usage_Analytics { }
 namespace SelsaRen.Common.Documenter.Cleanup { }
@@ -179,3 +177,6 @@ namespace SelsaRen.Common.TableauApi { }
 namespace SelsaRen.Common.TableauLoader.TableauAPI.Interfaces { }
 namespace SelsaRen.Common.UI.Editor.Syntax { }
 namespace SelsaRen.Common.UI.Utility { }
+namespace SelsaRen.Common.Shared.Enums { }
+namespace SelsaRen.Common.MsSQL.Shared { }
+namespace SelsaRen.Common.Shared.Objects { }

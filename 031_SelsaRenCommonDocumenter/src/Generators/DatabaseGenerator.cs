@@ -661,63 +661,63 @@ namespace SelsaRen.Common.Documenter.Generators
 
             TableDescription<ServerContext, DatabaseProperties> header = new TableDescription<ServerContext, DatabaseProperties>();
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetName), Resources.NAME_COLUMN_CAPTION));
 
             header.Columns.Add(new TableColumnLinkServerGenerator<DatabaseProperties>(
-                TableColumnLinkServerGenerator<DatabaseProperties>.GetLinkedObject(
+                new TableColumnLinkServerGenerator<DatabaseProperties>.GetLinkedObject(
                     DatabaseProperties.GetOwnerName), Resources.COLUMN_OWNER));
 
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetDbId), Resources.COLUMN_ID));
 
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetCreateDate), Resources.COLUMN_CREATION_DATE));
 
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetCompatibleLevel), "Compatibility level"));
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetStatus), "Status"));
 
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetCollation), "Collation"));
 
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetDbSize), "Total Size"));
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetDataSize), "Data space in use and reserved for use"));
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetIndexSize), "Index space usage"));
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetUnusedSize), "Allocated and unused space"));
 
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetMaxParallelism), "Maximum degree of parallelism"));
 
             header.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValue(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValue(
                     DatabaseProperties.GetIsFullTextEnabled), "Full text search enabled"));
 
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetMainFileName), "Primary file path"));
 
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetVersion), "On disk structure version"));
             
             header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                     DatabaseProperties.GetRecovery), "Recovery model"));
 
             // Language, trigger, noise-word and year-cutoff columns are added only when
@@ -729,25 +729,25 @@ namespace SelsaRen.Common.Documenter.Generators
                         NONE_CONTAINMENT, StringComparison.OrdinalIgnoreCase))
                 {
                     header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                        TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                        new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                             DatabaseProperties.GetDefaultLanguage), "Default language"));
 
                     header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                        TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                        new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                             DatabaseProperties.GetDefaultFullTextLanguage), "Default fulltext lnguage"));
                     header.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                        TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValue(
+                        new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValue(
                             DatabaseProperties.GetIsNestedTriggersOn), "Nested triggers"));
                     header.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                        TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValue(
+                        new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValue(
                             DatabaseProperties.GetIsTransformNoiseWordsOn), "Transform noise words"));
                     header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                        TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                        new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                             DatabaseProperties.GetTwoDigitYearCutoff), "Two digit year cutoff"));
                 }
 
                 header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                    TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringDataSimple(
                         DatabaseProperties.GetContainment), "Containment"));
 
                 // The FILESTREAM columns appear only when the description has a defined access
@@ -755,14 +755,14 @@ namespace SelsaRen.Common.Documenter.Generators
                 if (Context.Database.InternalScripting.Description.FileStreamNonTransactedAccessLevel != FileStreamNonTransactedAccessLevel.Undefined)
                 {
                     header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                        TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringData(
+                        new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringData(
                             DatabaseProperties.GetFileStreamNonTransactedAccessLevel),
                         "File stream non-transacted access level"));
                 }
                 if (Context.Database.InternalScripting.Description.FileStreamDirectoryName.Length != 0)
                 {
                     header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
-                        TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringData(
+                        new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringData(
                             DatabaseProperties.GetFileStreamDirectoryName), "File stream directory name"));
                 }
             }
@@ -774,49 +774,49 @@ namespace SelsaRen.Common.Documenter.Generators
 
             TableDescription<ServerContext, DatabaseProperties> options = new TableDescription<ServerContext, DatabaseProperties>();
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsDboOnly), "Access: members of db_owner, dbcreator or sysadmin"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsReadOnly), "Access: read only"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsSingleUser), "Access: single user"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsCloseCursorsOnCommitEnabled), "Cursor close on commit"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsLocalCursorsDefault), "Cursors in a batch are with local scope"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsBulkCopy), "Select into/bulkcopy"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsAnsiNullDefault), "Settings: ANSI NULL default"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsAutoClose), "Settings: auto close"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsAutoCreateStatistics), "Settings: auto create statistics"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsAutoShrink), "Settings: auto shrink"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsAutoUpdateStatistics), "Settings: auto update statistics "));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsRecursiveTriggersEnabled), "Settings: recursive triggers"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsTornPageDetectionEnabled), "Settings: torn page detection"));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsQuotedIdentifiersEnabled), "Settings: use quoted identifiers "));
             options.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>(
-                TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<ServerContext, DatabaseProperties>.GetBooleanValueSimple(
                     DatabaseProperties.GetIsTruncateLog), "Truncate log on checkpoint"));
 
             // Database settings summary           
@@ -847,25 +847,25 @@ namespace SelsaRen.Common.Documenter.Generators
             };
 
             fileTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetFileName), "File name"));
             fileTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetLocation), "Location"));
             fileTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetSpaceAllocated), "Space allocated"));
             fileTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetFileGroup), "FileGroup"));
             fileTable.Columns.Add(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetBooleanValueSimple(
                     DatabaseFile.GetAutoGrow), "Autogrow", StyleTypes.VerticalMiddle, new WidthDescription(100)));
             fileTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetGrowth), "Growth"));
             fileTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetMaximumFileSize), "Maximum file size"));
 
             TableGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.
@@ -881,22 +881,22 @@ namespace SelsaRen.Common.Documenter.Generators
                 };
 
             logTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetFileName), "File name"));
             logTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetLocation), "Location"));
             logTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetSpaceAllocated), "Space allocated"));
             logTable.Columns.Add(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetBooleanValueSimple(
+                new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetBooleanValueSimple(
                     DatabaseFile.GetAutoGrow), "Autogrow", StyleTypes.VerticalMiddle, new WidthDescription(100)));
             logTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetGrowth), "Growth"));
             logTable.Columns.Add(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GetStringDataSimple(
                     DatabaseFile.GetMaximumFileSize), "Maximum file size"));
 
             TableGenerator<IDatabaseContext<IDatabaseDatasource>, DatabaseFile>.GenerateTable(
@@ -941,7 +941,7 @@ namespace SelsaRen.Common.Documenter.Generators
                     };
                 header.Columns.Add(
                     new TableColumnTextLinkGenerator<FilegroupRefs>(
-                        TableColumnTextLinkGenerator<FilegroupRefs>.GetLink(DelegateHelper.GetGroupRefsLink), Resources.NAME_COLUMN_CAPTION));
+                        new TableColumnTextLinkGenerator<FilegroupRefs>.GetLink(DelegateHelper.GetGroupRefsLink), Resources.NAME_COLUMN_CAPTION));
 
                 TableGenerator<IDatabaseContext<IDatabaseDatasource>, FilegroupRefs>.GenerateTable(
                     generator, Context, groups, header);
@@ -1022,10 +1022,10 @@ namespace SelsaRen.Common.Documenter.Generators
                     };
                 header.Columns.Add(
                     new TableColumnTextLinkGenerator<SchemaRefs>(
-                        TableColumnTextLinkGenerator<SchemaRefs>.GetLink(DelegateHelper.GetSchemaRefsLink), Resources.NAME_COLUMN_CAPTION));
+                        new TableColumnTextLinkGenerator<SchemaRefs>.GetLink(DelegateHelper.GetSchemaRefsLink), Resources.NAME_COLUMN_CAPTION));
                 header.Columns.Add(
                     new TableColumnDataGenerator<SchemaRefs>(
-                        TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SchemaRefs>.GetStringDataSimple(
+                        new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SchemaRefs>.GetStringDataSimple(
                             DelegateHelper.GetSchemaRefsTypeName), "Type"));
 
                 TableGenerator<IDatabaseContext<IDatabaseDatasource>, SchemaRefs>.GenerateTable(generator, Context, schemas, header);

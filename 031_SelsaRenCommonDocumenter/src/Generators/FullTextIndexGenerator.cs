@@ -67,14 +67,14 @@ namespace SelsaRen.Common.Documenter.Generators
             // Table and name widths are passed with the second WidthDescription argument set to
             // true, unlike the fixed widths such as the statistical semantics column.
             tableDesc.TableWidth = new WidthDescription(TABLE_WIDTH, true);
-            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlFulltextIndexColumn>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlFulltextIndexColumn>.GetStringDataSimple(DelegateHelper.GetSortNameIndexColumn),
+            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlFulltextIndexColumn>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlFulltextIndexColumn>.GetStringDataSimple(DelegateHelper.GetSortNameIndexColumn),
                  Resources.NAME_COLUMN_CAPTION, new WidthDescription(DEFAULT_COLUMN_WIDTH, true)));
 
             // The statistical semantics column appears only for SQL 2012-compatible databases, so
             // the table has one column on older servers and two on newer ones.
             if (this.Context.Database.IsSql2012Compatible)
             {
-                tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlFulltextIndexColumn>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlFulltextIndexColumn>.GetBooleanValue(DelegateHelper.GetIsStatisticalSemantics),
+                tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlFulltextIndexColumn>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlFulltextIndexColumn>.GetBooleanValue(DelegateHelper.GetIsStatisticalSemantics),
                  Resources.STATISTICAL_SEMANTICS_CAPTION, StyleTypes.VerticalMiddle, new WidthDescription(STATISTICAL_SEMANTICS_COLUMN_WIDTH)));
             }
 
@@ -105,36 +105,36 @@ namespace SelsaRen.Common.Documenter.Generators
                 };
 
             tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexId),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexId),
                 Resources.COLUMN_ID));
             tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(
-                TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIsFullTextIndex),
+                new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIsFullTextIndex),
                 "Fulltext index"));
             tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetFullTextIndexChangeTracking),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetFullTextIndexChangeTracking),
                 "Change tracking", new WidthDescription(130)));
             // Catalog and search property list cells link to objects, while the index key below
             // links to a sub-object, so each uses its own link generator.
             tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlSubObject>(
-                TableColumnLinkGenerator<SqlSubObject>.GetLinkedObject(DelegateHelper.GetFulltextCatalogByIndex),
+                new TableColumnLinkGenerator<SqlSubObject>.GetLinkedObject(DelegateHelper.GetFulltextCatalogByIndex),
                 "Fulltext catalog", new WidthDescription(130)));
             tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(
-                TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetFulltextIndexActive),
+                new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetFulltextIndexActive),
                 "Active fulltext index", new WidthDescription(160)));
             tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(
-                TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetFulltextIndexEnabled),
+                new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetFulltextIndexEnabled),
                 "Fulltext index enabled", new WidthDescription(170)));
             tableDesc.Columns.Add(new TableColumnLinkSubObjGenerator<SqlSubObject>(
-                TableColumnLinkSubObjGenerator<SqlSubObject>.GetLinkedSubObject(DelegateHelper.GetFulltextIndexKey),
+                new TableColumnLinkSubObjGenerator<SqlSubObject>.GetLinkedSubObject(DelegateHelper.GetFulltextIndexKey),
                 "Fulltext index key", new WidthDescription(35, true)));
             tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetIndexSize),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetIndexSize),
                 "Size, KB"));
             tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetStopListName),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetStopListName),
                 "Stoplist name"));
             tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetStopListOption),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetStopListOption),
                 "Stoplist option"));
 
             if (this.Context.Database.IsSql2012Compatible)
@@ -146,7 +146,7 @@ namespace SelsaRen.Common.Documenter.Generators
                 if (sql2012index != null && sql2012index.SearchPropertyListId >= 0)
                 {
                     tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlSubObject>(
-                        TableColumnLinkGenerator<SqlSubObject>.GetLinkedObject(DelegateHelper.GetFulltextIndexSearchPropertyList),
+                        new TableColumnLinkGenerator<SqlSubObject>.GetLinkedObject(DelegateHelper.GetFulltextIndexSearchPropertyList),
                         "Search property list"));
                 }
             }

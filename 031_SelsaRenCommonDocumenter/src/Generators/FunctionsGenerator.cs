@@ -85,7 +85,7 @@ namespace SelsaRen.Common.Documenter.Generators
                 (TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue
                 (DelegateHelper.GetDeterministic), "Deterministic", StyleTypes.VerticalMiddle, new WidthDescription(100d)));
             tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>
-                (TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>,
+                (new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>,
                 SqlObject>.GetBooleanValue(DelegateHelper.GetEncrypted), "Encrypted", StyleTypes.VerticalMiddle, new WidthDescription(80d)));
             tableDesc.Columns.Add(new TableColumnCreationDateGenerator
                 ("Creation date", new WidthDescription(80d)));

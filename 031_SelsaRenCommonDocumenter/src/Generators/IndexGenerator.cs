@@ -73,12 +73,12 @@ namespace SelsaRen.Common.Documenter.Generators
       table.OnEmptyList = String.Empty;
       table.ObjectNameForCounter = "column(s)";
 
-      table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexId), Resources.COLUMN_ID));
+      table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexId), Resources.COLUMN_ID));
       // Version checks come from the database compatibility flags, not from the index type. On an
       // older server a column is left out rather than shown empty.
       if (Context.Database.IsSql2012Compatible)
       {
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIsColumnstoreIndex), "Columnstore index", new WidthDescription(140.0f)));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIsColumnstoreIndex), "Columnstore index", new WidthDescription(140.0f)));
       }
       // The filestream, filter and spatial columns apply only to plain rowstore indexes on 2008 or
       // later. Key constraints, columnstore and XML indexes do not carry these settings here.
@@ -88,43 +88,43 @@ namespace SelsaRen.Common.Documenter.Generators
           isColumnStoreIndex == false &&
           isSecondaryXmlIndex == false)
       {
-        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexFileStreamFileGroup), "FileStreamFileGroup"));
-        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexFileStreamPartitionScheme), "FileStreamPartitionScheme"));
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexHasFilter), "HasFilter", new WidthDescription(100.0f)));
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIsSpatialIndex), "IsSpatialIndex", new WidthDescription(110.0f)));
+        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexFileStreamFileGroup), "FileStreamFileGroup"));
+        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexFileStreamPartitionScheme), "FileStreamPartitionScheme"));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexHasFilter), "HasFilter", new WidthDescription(100.0f)));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIsSpatialIndex), "IsSpatialIndex", new WidthDescription(110.0f)));
       }
       // Fulltext and lock settings need 2005 or later and are hidden for columnstore indexes.
       if (Context.Database.IsSql2005Compatible && isColumnStoreIndex == false)
       {
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIsFullTextIndex), "Fulltext index"));
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexAllowPageLocks), "Allow page locks", new WidthDescription(120.0f)));
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexAllowRowLocks), "Allow row locks", new WidthDescription(120.0f)));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIsFullTextIndex), "Fulltext index"));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexAllowPageLocks), "Allow page locks", new WidthDescription(120.0f)));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexAllowRowLocks), "Allow row locks", new WidthDescription(120.0f)));
       }
       // Fill factor is hidden for columnstore indexes only. Size, added next, is shown for every
       // kind.
       if (isColumnStoreIndex == false)
       {
-        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexFillFactor), "Fill factor"));
+        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexFillFactor), "Fill factor"));
       }
 
-      table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetIndexSize), "Size, KB"));
+      table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetIndexSize), "Size, KB"));
       // The unique, primary and clustered flags are rowstore properties. They are dropped for
       // columnstore and XML indexes.
       if (isColumnStoreIndex == false &&
           isSecondaryXmlIndex == false)
       {
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.IsSqlIndexesUnique), "Unique index", new WidthDescription(100.0f)));
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.IsSqlIndexesPrimary), "Primary key index", new WidthDescription(130.0f)));
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIsClusteredIndex), "Clustered index", new WidthDescription(130.0f)));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.IsSqlIndexesUnique), "Unique index", new WidthDescription(100.0f)));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.IsSqlIndexesPrimary), "Primary key index", new WidthDescription(130.0f)));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIsClusteredIndex), "Clustered index", new WidthDescription(130.0f)));
       }
       if (sql2014Index != null)
       {
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.IsHashIndex), "Is hash index", new WidthDescription(110.0f)));
-        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetBucketCount), "Bucket count"));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.IsHashIndex), "Is hash index", new WidthDescription(110.0f)));
+        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetBucketCount), "Bucket count"));
       }
       if (isSecondaryXmlIndex == false)
       {
-        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexLocatedOn), "Located OK "));
+        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetIndexLocatedOn), "Located OK "));
       }
       // The ignore-duplicates, recompute and pad options are shown only for plain indexes, not for
       // key constraints, columnstore or XML indexes.
@@ -134,26 +134,26 @@ namespace SelsaRen.Common.Documenter.Generators
           isSecondaryXmlIndex == false)
       {
         //note: IgnoreDupKey is not displayed for the Clustered Columnstore index type.
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexIgnoreDuplicates),"Ignore duplicates", new WidthDescription(140.0f)));
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexDontRecompute), "Don't recompute statistics", new WidthDescription(200.0f)));
-        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexPadIndex), "Pad index", new WidthDescription(80.0f)));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexIgnoreDuplicates),"Ignore duplicates", new WidthDescription(140.0f)));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexDontRecompute), "Don't recompute statistics", new WidthDescription(200.0f)));
+        table.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetIndexPadIndex), "Pad index", new WidthDescription(80.0f)));
       }
       // Only unique constraints get the filter definition column.
       if (isUniqueConstraint)
       {
-        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetFilterDefinition), "Filter definition"));
+        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetFilterDefinition), "Filter definition"));
       }
       if (isSecondaryXmlIndex)
       {
-        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetIndexType), "Index type"));
+        table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetIndexType), "Index type"));
         // A primary XML index has no secondary type and no parent XML index, so those two columns
         // are added only for secondary ones. The parent index is rendered as a link to its own
         // section.
         if (!xmlIndex.IsPrimary)
         {
-          table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetSecondaryXmlIndexType), "Type of secondary XML index"));
+          table.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetSecondaryXmlIndexType), "Type of secondary XML index"));
 
-          table.Columns.Add(new TableColumnLinkSubObjGenerator<SqlSubObject>(TableColumnLinkSubObjGenerator<SqlSubObject>.GetLinkedSubObject(DelegateHelper.GetSecondaryXmlIndexPrimaryXmlIndex),"Primary XML index"));  
+          table.Columns.Add(new TableColumnLinkSubObjGenerator<SqlSubObject>(new TableColumnLinkSubObjGenerator<SqlSubObject>.GetLinkedSubObject(DelegateHelper.GetSecondaryXmlIndexPrimaryXmlIndex),"Primary XML index"));  
         }
       }
       // The property table holds a single row for this index. Columns were added in display order,
@@ -169,12 +169,12 @@ namespace SelsaRen.Common.Documenter.Generators
       // columns.
       indexColumnTable.TableWidth = new WidthDescription(95, true);
 
-      indexColumnTable.Columns.Add(new TableColumnDataGenerator<SqlIndexColumn>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlIndexColumn>.GetStringDataSimple(DelegateHelper.GetSortNameIndexColumn), Resources.NAME_COLUMN_CAPTION, new WidthDescription(30, true)));
+      indexColumnTable.Columns.Add(new TableColumnDataGenerator<SqlIndexColumn>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlIndexColumn>.GetStringDataSimple(DelegateHelper.GetSortNameIndexColumn), Resources.NAME_COLUMN_CAPTION, new WidthDescription(30, true)));
       // XML indexes have no sort order, so the direction column is left out for them to avoid a
       // column of blanks.
       if(isSecondaryXmlIndex == false)
       {
-        indexColumnTable.Columns.Add(new TableColumnDataGenerator<SqlIndexColumn>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlIndexColumn>.GetStringDataSimple(DelegateHelper.GetSortDirectionIndexColumn), "Sort direction", new WidthDescription(30, true)));
+        indexColumnTable.Columns.Add(new TableColumnDataGenerator<SqlIndexColumn>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlIndexColumn>.GetStringDataSimple(DelegateHelper.GetSortDirectionIndexColumn), "Sort direction", new WidthDescription(30, true)));
       }
       List<SqlIndexColumn> columnStoreColumns = new List<SqlIndexColumn>();
       // The cast assumes every index reaching this generator is a SqlIndexedConstraint. Null
@@ -214,12 +214,12 @@ namespace SelsaRen.Common.Documenter.Generators
         table.OnEmptyList = String.Empty;
         table.ObjectNameForCounter = "column(s)";
 
-        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatUpdated), "Updated"));
-        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatAverageKeyLength), "Average key length"));
-        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatDensity), "Density"));
-        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatRowsInTable), "Rows in the table"));
-        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatRowsSampledForStatisticsData), "Rows sampled for statistics data"));
-        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatDistributionSteps), "Distribution steps"));
+        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatUpdated), "Updated"));
+        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatAverageKeyLength), "Average key length"));
+        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatDensity), "Density"));
+        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatRowsInTable), "Rows in the table"));
+        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatRowsSampledForStatisticsData), "Rows sampled for statistics data"));
+        statisticsTable.Columns.Add(new TableColumnDataGenerator<IndexStatistics>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GetStringDataSimple(DelegateHelper.GetIndexStatDistributionSteps), "Distribution steps"));
 
         TableGenerator<IDatabaseContext<IDatabaseDatasource>, IndexStatistics>.GeneratePropertyTable(generator, Context, stat, statisticsTable);
       }

@@ -92,12 +92,12 @@ namespace SelsaRen.Common.Documenter.Generators
 			tableStructure.OnEmptyList = "No extended properties defined";
 			// add columns to be drawn
 			tableStructure.Columns.Add(new TableColumnDataGenerator<SqlExProperty>(
-							TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlExProperty>.GetStringData(DelegateHelper.GetExtendedPropertyName),
+							new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlExProperty>.GetStringData(DelegateHelper.GetExtendedPropertyName),
 							Resources.NAME_COLUMN_CAPTION, new WidthDescription(20, true)));
 			// The value column is the wide one; the name column uses the second WidthDescription
 			// form with 20.
 			tableStructure.Columns.Add(new TableColumnDataGenerator<SqlExProperty>(
-							TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlExProperty>.GetStringData(DelegateHelper.GetExtendedPropertyValue),
+							new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlExProperty>.GetStringData(DelegateHelper.GetExtendedPropertyValue),
 							"Value", new WidthDescription(550)));
 			// Property-table style keeps this grid consistent with the other per-object property
 			// tables.
@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Documenter.Generators
 				// The linked name column is built from GetSelf, so each trigger links to its own
 				// section; it only resolves if that trigger was documented with a bookmark.
 				tableStructure.Columns.Add(new TableColumnLinkGenerator<SqlObject>(
-								TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetSelf), Resources.NAME_COLUMN_CAPTION));
+								new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetSelf), Resources.NAME_COLUMN_CAPTION));
 			}
 			else
 			{
@@ -148,7 +148,7 @@ namespace SelsaRen.Common.Documenter.Generators
 			tableStructure.Columns.Add(new TableColumnDescriptionGenerator("Description", new WidthDescription(170)));
 			// "Instead of" column
 			tableStructure.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(
-				TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetTriggerInstead),
+				new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetTriggerInstead),
 				"Instead of", StyleTypes.VerticalMiddle, new WidthDescription(90)));
 			// "For Insert" column
 			tableStructure.Columns.Add(new TableColumnConditionImageGenerator<SqlObject>("For Insert", ImageType.AuditTriggerInsert,
@@ -161,7 +161,7 @@ namespace SelsaRen.Common.Documenter.Generators
 							DelegateHelper.IsTriggerDelete, new WidthDescription(60), StyleTypes.VerticalMiddle));
 			// "Table/view" column for hyperlinking with table/view
 			tableStructure.Columns.Add(new TableColumnLinkGenerator<SqlObject>(
-							TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetParent), 
+							new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetParent), 
 							"Table/View", new WidthDescription(90)));
 			// and finally, draw the list :)
 			return TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GenerateTable(generator, this.m_context, triggers, tableStructure);

@@ -79,19 +79,19 @@ namespace SelsaRen.Common.Documenter.Generators
 				// Each column becomes one row of the property table for this single function
 				// rather than a column of a list.
 				tableStructure.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-				TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetCreationDate),
+				new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetCreationDate),
 				Resources.COLUMN_CREATION_DATE));
 				tableStructure.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-				TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
+				new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
 							DelegateHelper.GetRangeOfPartitionFunction), "Range"));
 				tableStructure.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-				TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
+				new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
 							DelegateHelper.GetParameterTypeOfPartitionFunction), "Parameter type"));
 				tableStructure.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-				TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
+				new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
 							DelegateHelper.GetCollationOfPartitionFunction), "Collation"));
 				tableStructure.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-				TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
+				new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
 							DelegateHelper.GetId), Resources.COLUMN_ID));
 
 				// and finally, draw the table :)

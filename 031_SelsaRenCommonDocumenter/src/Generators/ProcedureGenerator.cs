@@ -142,14 +142,14 @@ namespace SelsaRen.Common.Documenter.Generators
                 td.Columns.Add(new TableColumnSubObjectNameGenerator<SqlParameter>(Resources.NAME_COLUMN_CAPTION, new WidthDescription(25, true), false));
                 td.Columns.Add(new TableColumnDescriptionGenerator());
                 td.Columns.Add(new TableColumnLinkGenerator<SqlParameter>(DelegateHelper.GetDataTypeForSubObject, "Data type", new WidthDescription(10, true)));
-                td.Columns.Add(new TableColumnDataGenerator<SqlParameter>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlParameter>.GetStringData(DelegateHelper.GetMaxLengthForSubObject), "Max length", new WidthDescription(10, true)));
-                td.Columns.Add(new TableColumnDataGenerator<SqlParameter>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlParameter>.GetStringDataSimple(DelegateHelper.GetTypeParameter), "Type", new WidthDescription(10, true)));
+                td.Columns.Add(new TableColumnDataGenerator<SqlParameter>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlParameter>.GetStringData(DelegateHelper.GetMaxLengthForSubObject), "Max length", new WidthDescription(10, true)));
+                td.Columns.Add(new TableColumnDataGenerator<SqlParameter>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlParameter>.GetStringDataSimple(DelegateHelper.GetTypeParameter), "Type", new WidthDescription(10, true)));
 
                 // The Readonly column is added only when the procedure is a Sql2008Procedure. For
                 // other procedures the parameter table has one column fewer.
                 if (m_procedure is Sql2008Procedure)
                 {
-                    td.Columns.Add(new TableColumnYesNoGenerator<SqlParameter>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlParameter>.GetBooleanValue(DelegateHelper.GetReadOnlyForSubObject), "Readonly", new WidthDescription(10, true)));
+                    td.Columns.Add(new TableColumnYesNoGenerator<SqlParameter>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlParameter>.GetBooleanValue(DelegateHelper.GetReadOnlyForSubObject), "Readonly", new WidthDescription(10, true)));
                 }
 
                 // GenerateTable takes a List, so the Parameters collection is copied into one,
@@ -182,30 +182,30 @@ namespace SelsaRen.Common.Documenter.Generators
                     td.Columns.Add(new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetSchemaObject, "Schema"));
                 }
                 td.Columns.Add(new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetOwnerObject, Resources.COLUMN_OWNER));
-                td.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetCreationDate), Resources.COLUMN_CREATION_DATE));
-                td.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetProcedureType), "Type"));
+                td.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetCreationDate), Resources.COLUMN_CREATION_DATE));
+                td.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetProcedureType), "Type"));
                 
                 // Assembly modules show their assembly, class and method in place of the Encrypted
                 // flag, so the two column sets never appear together.
                 if (m_procedure is ISql2005AssemblyModule)
                 {
                     td.Columns.Add(new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetClrAssembly, "Assembly"));
-                    td.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetClrAssemblyClass), "Assembly class"));
-                    td.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetClrAssemblyMethod), "Assembly method"));
+                    td.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetClrAssemblyClass), "Assembly class"));
+                    td.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetClrAssemblyMethod), "Assembly method"));
                 }
                 else
                 {
-                    td.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetEncrypted), "Encrypted"));
+                    td.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetEncrypted), "Encrypted"));
                 }
 
-                td.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetId), Resources.COLUMN_ID));
+                td.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetId), Resources.COLUMN_ID));
 
-				td.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetImplementationType), "Implementation type"));
+				td.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetImplementationType), "Implementation type"));
 				
 				// The native compilation flag is shown only for Sql2014Procedure instances.
 				if (m_procedure is Sql2014Procedure)
                 {
-					td.Columns.Add(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValueSimple(DelegateHelper.IsNativeCompiled), "Is native compiled"));
+					td.Columns.Add(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValueSimple(DelegateHelper.IsNativeCompiled), "Is native compiled"));
 				}
 
 				TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.
@@ -247,7 +247,7 @@ namespace SelsaRen.Common.Documenter.Generators
                 td.TableWidth = new WidthDescription(95, true);
                 td.Columns.Add(new TableColumnSubObjectNameGenerator<SqlColumn>(Resources.NAME_COLUMN_CAPTION, false));
                 td.Columns.Add(new TableColumnLinkGenerator<SqlColumn>(DelegateHelper.GetDataTypeForSubObject, "Data type", new WidthDescription(10, true)));
-                td.Columns.Add(new TableColumnDataGenerator<SqlColumn>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlColumn>.GetStringData(DelegateHelper.GetMaxLengthForSubObject), "Max length", new WidthDescription(10, true)));
+                td.Columns.Add(new TableColumnDataGenerator<SqlColumn>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlColumn>.GetStringData(DelegateHelper.GetMaxLengthForSubObject), "Max length", new WidthDescription(10, true)));
 
                 // Each result set gets its own table, and all of them reuse the same description.
                 // With two result sets, the "Recordsets returned" header and columns appear twice.

@@ -67,9 +67,9 @@ namespace SelsaRen.Common.Documenter.Generators
       tableDesc.Columns.Add(new TableColumnObjectNameGenerator("Name", new WidthDescription(130), false));
       tableDesc.Columns.Add(new TableColumnOwnerGenerator(Context.Database, new WidthDescription(60)));
       tableDesc.Columns.Add(new TableColumnDescriptionGenerator("Description", new WidthDescription(200)));
-      tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetProcedureInput), "Input", new WidthDescription(65)));
-      tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetProcedureOutput), "Output", new WidthDescription(65)));
-      tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetEncrypted), "Encrypted", StyleTypes.VerticalMiddle, new WidthDescription(100)));
+      tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetProcedureInput), "Input", new WidthDescription(65)));
+      tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetProcedureOutput), "Output", new WidthDescription(65)));
+      tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetEncrypted), "Encrypted", StyleTypes.VerticalMiddle, new WidthDescription(100)));
       tableDesc.Columns.Add(new TableColumnCreationDateGenerator("Creation date", new WidthDescription(80)));
 
       // Sorts the caller's list in place, so the database's procedure list or the passed list

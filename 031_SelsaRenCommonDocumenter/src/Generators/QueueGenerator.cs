@@ -85,37 +85,37 @@ namespace SelsaRen.Common.Documenter.Generators
         var tableDesc = new TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject>();
         tableDesc.Columns.Add(new TableColumnObjectNameGenerator(false));
         tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-          TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
+          new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
             DelegateHelper.GetCreationDate), Resources.COLUMN_CREATION_DATE));
         tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlObject>(
-          TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetSchemaObject), "Schema"));
+          new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetSchemaObject), "Schema"));
         tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlObject>(
-          TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetOwnerObject), Resources.COLUMN_OWNER));
-        tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetQueueStatus), "Status", new WidthDescription(100)));
-        tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetQueueRetention), "Retention", new WidthDescription(100)));
-        tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetQueueActivation), "Activation", new WidthDescription(100)));
+          new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetOwnerObject), Resources.COLUMN_OWNER));
+        tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetQueueStatus), "Status", new WidthDescription(100)));
+        tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetQueueRetention), "Retention", new WidthDescription(100)));
+        tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetQueueActivation), "Activation", new WidthDescription(100)));
 
         tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-          TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
+          new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
             DelegateHelper.GetQueueProcedure),  "Procedure"));
 
         tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlObject>(
-          TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetQueueExecuteAs), "Execute as"));
+          new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetQueueExecuteAs), "Execute as"));
 
         tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-          TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
+          new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
             DelegateHelper.GetMaxQueueReaders), "Max queue readers"));
 
         // The poison message handling column appears only for SQL 2012 compatible databases, so
         // the table has one column fewer on older ones.
         if(Context.Database.IsSql2012Compatible)
-          tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetQueuePoisonMessageHandling), "Poison message handling", new WidthDescription(100)));
+          tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetQueuePoisonMessageHandling), "Poison message handling", new WidthDescription(100)));
 
         tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-          TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
+          new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
             DelegateHelper.GetQueueFileGroup), "File group"));
         tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-          TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
+          new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(
             DelegateHelper.GetId), Resources.COLUMN_ID));
 
         TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GeneratePropertyTable(generator, Context, Queue, tableDesc);

@@ -58,7 +58,7 @@ namespace SelsaRen.Common.Documenter.Generators
             generator.WriteLine("Relationship properties");
             TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlSubObject> popertiesDesc = new TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>();
             popertiesDesc.Columns.Add(new TableColumnYesNoGenerator<SqlSubObject>(
-                TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetForeignNotForReplication),
+                new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetBooleanValue(DelegateHelper.GetForeignNotForReplication),
                 "Not for replication",
                 StyleTypes.VerticalMiddle,
                 new WidthDescription(180)));
@@ -67,13 +67,13 @@ namespace SelsaRen.Common.Documenter.Generators
             if (m_foreignKey.DeleteCascade)
             {
                 popertiesDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetOnDeleteAction),
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetOnDeleteAction),
                     "On delete"));
             }
             if (m_foreignKey.UpdateCascade)
             {
                 popertiesDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetOnUpdateAction),
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetOnUpdateAction),
                     "On update"));
             }
             TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GeneratePropertyTable(generator, Context, m_foreignKey, popertiesDesc);
@@ -87,15 +87,15 @@ namespace SelsaRen.Common.Documenter.Generators
             // The fixed-width icon column plus the three 30% columns make up the 95% table width.
             refColumnsDesc.Columns.Add(new TableColumnConstImageGenerator<ReferenceColumn>(ImageType.FilterColumn, 18));
             refColumnsDesc.Columns.Add(new TableColumnDataGenerator<ReferenceColumn>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, ReferenceColumn>.GetStringDataSimple(ReferenceColumn.GetForeignKeyColumnName),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, ReferenceColumn>.GetStringDataSimple(ReferenceColumn.GetForeignKeyColumnName),
                 String.Format(CultureInfo.InvariantCulture, "{0} column", table.Name),
                 new WidthDescription(30, true)));
             refColumnsDesc.Columns.Add(new TableColumnDataGenerator<ReferenceColumn>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, ReferenceColumn>.GetStringDataSimple(ReferenceColumn.GetReferenceColumnName),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, ReferenceColumn>.GetStringDataSimple(ReferenceColumn.GetReferenceColumnName),
                 String.Format(CultureInfo.InvariantCulture, "{0} column", m_foreignKey.RefTable.Name),
                 new WidthDescription(30, true)));
             refColumnsDesc.Columns.Add(new TableColumnDataGenerator<ReferenceColumn>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, ReferenceColumn>.GetStringDataSimple(ReferenceColumn.GetTypeName),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, ReferenceColumn>.GetStringDataSimple(ReferenceColumn.GetTypeName),
                 "Type"));
 
             // FK columns and referenced columns are paired by position: the i-th FK column maps to

@@ -75,20 +75,20 @@ namespace SelsaRen.Common.Documenter.Generators
                 var propertiesDesc = new TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject>();
                 propertiesDesc.Columns.Add(new TableColumnObjectNameGenerator(false));
                 propertiesDesc.Columns.Add(new TableColumnLinkGenerator<SqlObject>(
-                    TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetOwnerObject),
+                    new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetOwnerObject),
                     Resources.COLUMN_OWNER));
                 propertiesDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetRemoteServiceName),
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetRemoteServiceName),
                     "Remote service"));
                 propertiesDesc.Columns.Add(new TableColumnLinkGenerator<SqlObject>(
-                    TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetRemoteServiceUser),
+                    new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetRemoteServiceUser),
                     "User", false));
                 propertiesDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(
-                    TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetRemoteServiceIsAnonymous),
+                    new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetRemoteServiceIsAnonymous),
                     "Anonymous",
                     new WidthDescription(100)));
                 propertiesDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetId),
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetId),
                     Resources.COLUMN_ID));
 
                 TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GeneratePropertyTable(generator, Context, RemoteServiceBinding, propertiesDesc);

@@ -64,9 +64,9 @@ internal class RuleGenerator : ObjectGenerator
                 tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetSchemaObject, "Schema"));
             }
             tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetOwnerObject, Resources.COLUMN_OWNER));
-            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetCreationDate), Resources. COLUMN_CREATION_DATE));
-            tableDesc.Columns.Add(new TableColumnSqlScriptGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetExpression), "Expression"));
-            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator< IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetId), Resources. COLUMN_ID));            
+            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetCreationDate), Resources. COLUMN_CREATION_DATE));
+            tableDesc.Columns.Add(new TableColumnSqlScriptGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetExpression), "Expression"));
+            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator< IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetId), Resources. COLUMN_ID));            
 
             TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GeneratePropertyTable(generator, Context, rule, tableDesc); 
 
@@ -100,7 +100,7 @@ internal class RuleGenerator : ObjectGenerator
             tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlSubObject>(DelegateHelper.GetParentObject, "Parent"));
             tableDesc.Columns.Add(new TableColumnDescriptionGenerator());
             tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlSubObject>(DelegateHelper.GetDataTypeForSubObject, "Data type"));
-            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetMaxLengthForSubObject), "Max length"));
+            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringData(DelegateHelper.GetMaxLengthForSubObject), "Max length"));
 
             // When no column matches, the table shows the OnEmptyList text instead of rows.
             TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GenerateTable(generator, Context, boundColumns, tableDesc);

@@ -17,7 +17,7 @@ using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
     {
         private readonly bool generateContents;
         private readonly string linkSuffix;
-        private readonly List<Scripting.SqlObject> objectList;
+        private readonly List<global::SelsaRen.Common.Scripting.SqlObject> objectList;
 
         /// <summary>
         /// Documents all rules of the database under the "Rules" bookmark and also writes each
@@ -67,7 +67,7 @@ using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
             tableDesc.Columns.Add(new TableColumnObjectNameGenerator());
             tableDesc.Columns.Add(new TableColumnOwnerGenerator(Database));
             tableDesc.Columns.Add(new TableColumnDescriptionGenerator());
-            tableDesc.Columns.Add(new TableColumnSqlScriptGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetExpression), "Expression"));
+            tableDesc.Columns.Add(new TableColumnSqlScriptGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetExpression), "Expression"));
 
             // Sorts the shared list in place by ordinal-insensitive string CompareTo on Name, so
             // the caller's or database's list order is changed for later users too.

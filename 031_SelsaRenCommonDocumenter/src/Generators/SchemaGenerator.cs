@@ -27,7 +27,7 @@ internal class SchemaGenerator : ObjectGenerator
     {
     }
 
-    public Scripting.Sql2005Schema Schema { get; set; }
+    public global::SelsaRen.Common.Scripting.Sql2005Schema Schema { get; set; }
 
     /// <summary>
     /// Section order is title, description, properties, contained objects, dependencies, extended
@@ -80,7 +80,7 @@ internal class SchemaGenerator : ObjectGenerator
 
             // The name column links to the object itself and is given a fixed width of 450.
             tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetSelf, Resources.NAME_COLUMN_CAPTION, new WidthDescription(450), false));
-            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetObjectTypeName), "Type"));
+            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetObjectTypeName), "Type"));
 
             TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GenerateTable(generator, Context, Database.GetObjectsBySchemaId(Schema.Id), tableDesc);
         }
@@ -102,7 +102,7 @@ internal class SchemaGenerator : ObjectGenerator
            
             tableDesc.Columns.Add(new TableColumnObjectNameGenerator(false));
             tableDesc.Columns.Add(new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetOwnerObject, Resources.COLUMN_OWNER));
-            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetId), Resources. COLUMN_ID));
+            tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>(new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetId), Resources. COLUMN_ID));
 
             TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GeneratePropertyTable(generator, Context, Schema, tableDesc);
 

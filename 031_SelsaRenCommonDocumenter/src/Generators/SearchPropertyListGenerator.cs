@@ -94,7 +94,7 @@ namespace SelsaRen.Common.Documenter.Generators
                 var table = new TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject>();
                 table.Columns.Add(new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetOwnerObject, Resources.COLUMN_OWNER));
                 table.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetCreationDate),
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetStringDataSimple(DelegateHelper.GetCreationDate),
                     Resources.COLUMN_CREATION_DATE));
 
 
@@ -112,16 +112,16 @@ namespace SelsaRen.Common.Documenter.Generators
                 ShowCount = false,
             };
             tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetSearchPropertyName),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetSearchPropertyName),
                 "Name"));
             tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetSearchPropertyId),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetSearchPropertyId),
                 "Int ID"));
             tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetSearchPropertyGuid),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetSearchPropertyGuid),
                 "Guid"));
             tableDesc.Columns.Add(new TableColumnDataGenerator<SqlSubObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetSearchPropertyDescription),
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlSubObject>.GetStringDataSimple(DelegateHelper.GetSearchPropertyDescription),
                 "Description"));
 
 

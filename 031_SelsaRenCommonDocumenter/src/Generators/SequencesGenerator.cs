@@ -59,11 +59,11 @@ namespace SelsaRen.Common.Documenter.Generators
             // The list repeats the type, cycling, cached and exhausted columns from the detail
             // table, but uses vertically centred cells.
             td.Columns.Add(new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetSequenceType, "Type"));
-            td.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetSequenceCycle),
+            td.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetSequenceCycle),
                 "Cycling", StyleTypes.VerticalMiddle, new WidthDescription(100)));
-            td.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetSequenceIsCache),
+            td.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetSequenceIsCache),
                 "Cached", StyleTypes.VerticalMiddle, new WidthDescription(100)));
-            td.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetSequenceExhausted),
+            td.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetSequenceExhausted),
                 "Exhausted", StyleTypes.VerticalMiddle, new WidthDescription(100)));
 
             // Sort

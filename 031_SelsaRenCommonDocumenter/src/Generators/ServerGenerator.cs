@@ -372,14 +372,14 @@ SERVERPROPERTY('IsFullTextInstalled'),
             reader.Close();
 
             TableDescription<ServerContext, ServerProperties> tableDescription = new TableDescription<ServerContext, ServerProperties>();
-            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetCodePage), @"Code page"));
-            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetNetworkName), @"Network name"));
-            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetLanguage), @"Language"));
-            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetServiceName), @"Service name"));
-            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetInstanceName), @"Instance name"));
-            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetCollation), @"Collation"));
-            tableDescription.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerProperties>(TableColumnYesNoGenerator<ServerContext, ServerProperties>.GetBooleanValue(ServerProperties.GetIsClustered), @"Is clustered", new WidthDescription(100)));
-            tableDescription.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerProperties>(TableColumnYesNoGenerator<ServerContext, ServerProperties>.GetBooleanValue(ServerProperties.GetIsFullTextInstalled), @"Is fulltext search installed", new WidthDescription(210)));
+            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(new TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetCodePage), @"Code page"));
+            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(new TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetNetworkName), @"Network name"));
+            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(new TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetLanguage), @"Language"));
+            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(new TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetServiceName), @"Service name"));
+            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(new TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetInstanceName), @"Instance name"));
+            tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperties>(new TableColumnDataGenerator<ServerContext, ServerProperties>.GetStringDataSimple(ServerProperties.GetCollation), @"Collation"));
+            tableDescription.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerProperties>(new TableColumnYesNoGenerator<ServerContext, ServerProperties>.GetBooleanValue(ServerProperties.GetIsClustered), @"Is clustered", new WidthDescription(100)));
+            tableDescription.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerProperties>(new TableColumnYesNoGenerator<ServerContext, ServerProperties>.GetBooleanValue(ServerProperties.GetIsFullTextInstalled), @"Is fulltext search installed", new WidthDescription(210)));
             TableGenerator<ServerContext, ServerProperties>.GeneratePropertyTable(generator, new ServerContext(this.server), serverProperties, tableDescription);
 
             // Version
@@ -398,9 +398,9 @@ SERVERPROPERTY('IsFullTextInstalled'),
             dbDescription.OnEmptyList = @"No databases exits";
             dbDescription.ObjectNameForCounter = @"database(s)";
             dbDescription.TableWidth = new WidthDescription(95, true);
-            dbDescription.Columns.Add(new TableColumnDatabaseLinkGenerator<DbDescription>(TableColumnDatabaseLinkGenerator<DbDescription>.GetLinkedDatabase(GetDatabaseName), @"Database"));
-            dbDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, DbDescription>(TableColumnDataGenerator<ServerContext, DbDescription>.GetStringDataSimple(GetDatabaseOwnerName), Resources.COLUMN_OWNER));
-            dbDescription.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DbDescription>(TableColumnYesNoGenerator<ServerContext, DbDescription>.GetBooleanValue(GetIsSystemDatabase), @"System", StyleTypes.VerticalMiddle, new WidthDescription(85)));
+            dbDescription.Columns.Add(new TableColumnDatabaseLinkGenerator<DbDescription>(new TableColumnDatabaseLinkGenerator<DbDescription>.GetLinkedDatabase(GetDatabaseName), @"Database"));
+            dbDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, DbDescription>(new TableColumnDataGenerator<ServerContext, DbDescription>.GetStringDataSimple(GetDatabaseOwnerName), Resources.COLUMN_OWNER));
+            dbDescription.Columns.Add(new TableColumnYesNoGenerator<ServerContext, DbDescription>(new TableColumnYesNoGenerator<ServerContext, DbDescription>.GetBooleanValue(GetIsSystemDatabase), @"System", StyleTypes.VerticalMiddle, new WidthDescription(85)));
             TableGenerator<ServerContext, DbDescription>.GenerateTable(generator, new ServerContext(this.server), server.AllDatabases, dbDescription);
 
             List<ServerProperty> properties = new List<ServerProperty>();
@@ -415,8 +415,8 @@ SERVERPROPERTY('IsFullTextInstalled'),
             serverPropDescription.Header = @"Server configuration";
             serverPropDescription.ShowCount = false;
             serverPropDescription.TableWidth = new WidthDescription(95, true);
-            serverPropDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperty>(TableColumnDataGenerator<ServerContext, ServerProperty>.GetStringDataSimple(ServerProperty.GetName), @"Parameter name"));
-            serverPropDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperty>(TableColumnDataGenerator<ServerContext, ServerProperty>.GetStringDataSimple(ServerProperty.GetValue), @"Value"));
+            serverPropDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperty>(new TableColumnDataGenerator<ServerContext, ServerProperty>.GetStringDataSimple(ServerProperty.GetName), @"Parameter name"));
+            serverPropDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerProperty>(new TableColumnDataGenerator<ServerContext, ServerProperty>.GetStringDataSimple(ServerProperty.GetValue), @"Value"));
             TableGenerator<ServerContext, ServerProperty>.GenerateTable(generator, new ServerContext(this.server), properties, serverPropDescription);
 
             GenerateServerOverviewSeeAlsoSection(generator);

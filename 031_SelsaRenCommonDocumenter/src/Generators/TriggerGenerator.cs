@@ -67,9 +67,9 @@ namespace SelsaRen.Common.Documenter.Generators
                 // 2005; older ones show only the owner.
                 if (Context.Database.IsSql2005Compatible)
                     tableDescription.Columns.Add(new TableColumnLinkGenerator<SqlObject>(
-                        TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetSchemaObject), "Schema"));
+                        new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetSchemaObject), "Schema"));
                 tableDescription.Columns.Add(new TableColumnLinkGenerator<SqlObject>(
-                    TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetOwnerObject),
+                    new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetOwnerObject),
                     Resources.COLUMN_OWNER));
                 tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
                     TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
@@ -79,7 +79,7 @@ namespace SelsaRen.Common.Documenter.Generators
                 if (trigger is Sql2005CLRTrigger)
                 {
                     tableDescription.Columns.Add(new TableColumnLinkGenerator<SqlObject>(
-                        TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetClrTriggerAssembly),
+                        new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetClrTriggerAssembly),
                         "Assembly"));
                     tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
                         TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
@@ -133,7 +133,7 @@ namespace SelsaRen.Common.Documenter.Generators
                     new TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject>();
                 tableDescription.Header = "Type";
                 tableDescription.ShowCount = false;
-                tableDescription.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(TableColumnYesNoGenerator<
+                tableDescription.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(new TableColumnYesNoGenerator<
                         IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue(DelegateHelper.GetTriggerInstead),
                     "Instead of", StyleTypes.VerticalMiddle,
                     new WidthDescription(85)));

@@ -1,13 +1,12 @@
 namespace SelsaRen.Common.Documenter.Generators
 {
 	using System.Windows.Forms;
-	using Scripting = SelsaRen.Common.Scripting;
+	using Scripting = SelsaRen.Common.Scripting.Scripting;
 	using SelsaRen.Common.Documenter.Contexts;
 	using SelsaRen.Common.Documenter.Helpers;
 	using SelsaRen.Common.Documenter.Internal;
 	using SelsaRen.Common.Documenter.Internal.DataSources;
 	using ColumnGenerators = SelsaRen.Common.Documenter.Internal.ColumnGenerators;
-	using DatabaseHelper = Helpers.DatabaseHelper;
 
 	/// <summary>
 	/// Writes one XML schema collection's page; a single instance is reused across the whole list
@@ -82,7 +81,7 @@ namespace SelsaRen.Common.Documenter.Generators
 				}
 
 				schemaCollectionTable.Columns.Add(new ColumnGenerators.TableColumnLinkGenerator<Scripting.SqlObject>(DelegateHelper.GetOwnerObject, Resources.COLUMN_OWNER));
-				schemaCollectionTable.Columns.Add(new ColumnGenerators.TableColumnDataGenerator<Scripting.SqlObject>(ColumnGenerators.TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, Scripting.SqlObject>.GetStringDataSimple(DelegateHelper.GetId), Resources.COLUMN_ID));
+				schemaCollectionTable.Columns.Add(new ColumnGenerators.TableColumnDataGenerator<Scripting.SqlObject>(ColumnGenerators.new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, Scripting.SqlObject>.GetStringDataSimple(DelegateHelper.GetId), Resources.COLUMN_ID));
 
 				TableGenerator<IDatabaseContext<IDatabaseDatasource>, Scripting.SqlObject>.GeneratePropertyTable(generator, Context, SchemaCollection, schemaCollectionTable);
 			}

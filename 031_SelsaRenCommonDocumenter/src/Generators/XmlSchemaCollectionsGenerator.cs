@@ -2,13 +2,12 @@ namespace SelsaRen.Common.Documenter.Generators
 {
 	using System.Collections.Generic;
 	using System.Windows.Forms;
-	using Scripting = SelsaRen.Common.Scripting;
+	using Scripting = SelsaRen.Common.Scripting.Scripting;
 	using SelsaRen.Common.Documenter.Contexts;
 	using SelsaRen.Common.Documenter.Helpers;
 	using SelsaRen.Common.Documenter.Internal;
 	using SelsaRen.Common.Documenter.Internal.DataSources;
 	using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
-	using DatabaseHelper = Helpers.DatabaseHelper;
 
 	/// <summary>
 	/// Writes the sorted overview table of XML schema collections and, for the full database list

@@ -11,6 +11,8 @@ using SelsaRen.Common.Documenter.Internal.Ssis;
 using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.ServerScripting;
+using static SelsaRen.Common.ServerScripting.BackupDevice;
+using static SelsaRen.Common.ServerScripting.Login;
 using Property = SelsaRen.Common.SsisLoader.Property;
 
 namespace SelsaRen.Common.Documenter.Helpers

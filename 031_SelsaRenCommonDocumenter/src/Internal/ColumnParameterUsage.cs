@@ -4,7 +4,7 @@ namespace SelsaRen.Common.Documenter.Internal
 	using Contexts;
 	using DataSources;
 	using Options;
-	using Scripting = SelsaRen.Common.Scripting;
+	using Scripting = SelsaRen.Common.Scripting.Scripting;
 	using Helpers;
 
 	/// <summary>
@@ -23,7 +23,7 @@ namespace SelsaRen.Common.Documenter.Internal
 		private readonly string parentType;
 		private readonly string type;
 
-		public ColumnParameterUsage(IDatabaseContext<IDatabaseDatasource> context, LinkHelper linkHelper, Scripting.ISqlObject parentObject, ImageType parentImage, Scripting.SqlSubObject subObject, DocOptions options)
+		public ColumnParameterUsage(IDatabaseContext<IDatabaseDatasource> context, LinkHelper linkHelper, global::SelsaRen.Common.Scripting.ISqlObject parentObject, ImageType parentImage, global::SelsaRen.Common.Scripting.SqlSubObject subObject, DocOptions options)
 		{
 			ObjectLink dataTypeLinK = DelegateHelper.GetDataTypeForSubObject(context.Database, options, subObject);
 

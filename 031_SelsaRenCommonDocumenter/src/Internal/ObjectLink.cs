@@ -2,7 +2,7 @@ namespace SelsaRen.Common.Documenter.Internal
 {
 	using System.Diagnostics.CodeAnalysis;
 	using Options;
-	using Scripting = SelsaRen.Common.Scripting;
+	using Scripting = SelsaRen.Common.Scripting.Scripting;
 
 	/// <summary>
 	/// Link target that may hold a SQL object, a plain name, or an owner and name.
@@ -12,7 +12,7 @@ namespace SelsaRen.Common.Documenter.Internal
 		private readonly bool m_isQualified;
 		private readonly System.String m_name;
 		private readonly System.String m_ownerName;
-		private readonly Scripting.SqlObject m_sqlObject;
+		private readonly global::SelsaRen.Common.Scripting.SqlObject m_sqlObject;
 		/// <summary>
 		/// Defaults to true, so only the four-argument constructor can make GetQualifiedText ignore
 		/// the SQL object.
@@ -28,7 +28,7 @@ namespace SelsaRen.Common.Documenter.Internal
 			m_name = name;
 		}
 
-		internal ObjectLink(Scripting.SqlObject sqlObject)
+		internal ObjectLink(global::SelsaRen.Common.Scripting.SqlObject sqlObject)
 		{
 			m_sqlObject = sqlObject;
 		}
@@ -39,21 +39,21 @@ namespace SelsaRen.Common.Documenter.Internal
 			m_ownerName = ownerName;
 		}
 
-		internal ObjectLink(Scripting.SqlObject sqlObject, System.String ownerName, System.String name)
+		internal ObjectLink(global::SelsaRen.Common.Scripting.SqlObject sqlObject, System.String ownerName, System.String name)
 		{
 			m_sqlObject = sqlObject;
 			m_name = name;
 			m_ownerName = ownerName;
 		}
 
-		internal ObjectLink(Scripting.SqlObject sqlObject, System.String name, bool isQualified)
+		internal ObjectLink(global::SelsaRen.Common.Scripting.SqlObject sqlObject, System.String name, bool isQualified)
 		{
 			m_sqlObject = sqlObject;
 			m_name = name;
 			m_isQualified = isQualified;
 		}
 
-		internal ObjectLink(Scripting.SqlObject sqlObject, System.String name, bool isQualified, System.Boolean isUseSqlObject)
+		internal ObjectLink(global::SelsaRen.Common.Scripting.SqlObject sqlObject, System.String name, bool isQualified, System.Boolean isUseSqlObject)
 		{
 			m_sqlObject = sqlObject;
 			m_name = name;
@@ -65,7 +65,7 @@ namespace SelsaRen.Common.Documenter.Internal
 
 		internal System.String OwnerName => m_ownerName;
 
-		internal Scripting.SqlObject SqlObject => m_sqlObject;
+		internal global::SelsaRen.Common.Scripting.SqlObject SqlObject => m_sqlObject;
 
 		[SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0#")]
 		internal System.String GetQualifiedText(DocOptions options)

@@ -57,7 +57,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             
             description.Columns.Add(
                new TableColumnDataGenerator<ServerContext, ServerObject>(
-               TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertType),
+               new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertType),
                "Type"));
 
             // Category is shown only when the server is not SQL 2005 compatible.
@@ -66,20 +66,20 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                // Add Category column
                description.Columns.Add(
                   new TableColumnDataGenerator<ServerContext, ServerObject>(
-                  TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertCategory),
+                  new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertCategory),
                   "Category"));
             }
 
             // Add IsEnabled column
             description.Columns.Add(
                new TableColumnYesNoGenerator<ServerContext, ServerObject>(
-               TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.GetAlertEnable),
+               new TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.GetAlertEnable),
                "Is enabled"));
 
             // Add Event source column
             description.Columns.Add(
                new TableColumnDataGenerator<ServerContext, ServerObject>(
-               TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertEventSource),
+               new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertEventSource),
                "Event source"));
 
             // Add object specific columns
@@ -92,13 +92,13 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                   // Add Database column
                   description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertDatabase),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertDatabase),
                      "Database"));
 
                      // Add ID column
                      description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertId),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertId),
                      Resources.COLUMN_ID));
 
                   if (alert.MessageId != 0)
@@ -106,7 +106,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                      // Add Error number column
                      description.Columns.Add(
                         new TableColumnDataGenerator<ServerContext, ServerObject>(
-                        TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertErrorNumber),
+                        new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertErrorNumber),
                         "Error number"));
                   }
                   
@@ -116,14 +116,14 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                      // Add Severity column
                      description.Columns.Add(
                         new TableColumnDataGenerator<ServerContext, ServerObject>(
-                        TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertSeverity),
+                        new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertSeverity),
                         "Severity"));
                   }
 
                   // Add Raise alert column
                   description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertRaise),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertRaise),
                      "Raise alert when message contains"));
 
                   break;
@@ -135,31 +135,31 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                   // Add Object column
                   description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertObject),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertObject),
                      "Object"));
 
                   // Add Counter column
                   description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertCounter),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertCounter),
                      "Counter"));
 
                   // Add Instance column
                   description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertInstance),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertInstance),
                      "Instance"));
 
                   // Search condition
                   description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertIfCounter),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertIfCounter),
                      "Alert if counter"));
 
                   // Add Value column
                   description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertValue),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertValue),
                      "Value"));
 
                   break;
@@ -169,13 +169,13 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                   // Add Namespace column
                   description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertNamespace),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertNamespace),
                      "Namespace"));
 
                   // Add Query column
                   description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertQuery),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertQuery),
                      "Query"));
                   // Any other alert type adds no type-specific columns; the shared columns below
                   // still apply.
@@ -189,7 +189,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                // message get no empty row.
                description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertMessage),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertMessage),
                      "Additional notification message to sent"));
             }
 
@@ -199,7 +199,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                // A zero or negative delay adds no row.
                description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(
-                     TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertDelay),
+                     new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertDelay),
                      "Delay between responses"));
             }
 
@@ -210,14 +210,14 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                // Add Execute job column
                description.Columns.Add(
                   new TableColumnLinkServerGenerator<ServerObject>(
-                  TableColumnLinkServerGenerator<ServerObject>.GetLinkedObject(DelegateHelper.GetAlertExecuteJob),
+                  new TableColumnLinkServerGenerator<ServerObject>.GetLinkedObject(DelegateHelper.GetAlertExecuteJob),
                   "Execute job"));
             }
 
             // Add Has notification column
             description.Columns.Add(
                new TableColumnYesNoGenerator<ServerContext, ServerObject>(
-               TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.GetAlertHasNotification),
+               new TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.GetAlertHasNotification),
                "Has notifications",
                new WidthDescription(150)));
             

@@ -41,12 +41,12 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             
             description.Columns.Add(
                new TableColumnDataGenerator<ServerContext, ServerObject>(
-               TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertType),
+               new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertType),
                "Type"));
 
             description.Columns.Add(
                new TableColumnDataGenerator<ServerContext, ServerObject>(
-               TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertCategory),
+               new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetAlertCategory),
                "Category"));
 
             // Generate table

@@ -52,12 +52,12 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             propertyTable.Columns.Add(new TableColumnServerObjectNameGenerator(false));
             propertyTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, ServerObject>(
-                    TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
                         DelegateHelper.GetBackupType), "Type"));
             
             propertyTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, ServerObject>(
-                    TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
                         DelegateHelper.GetBackupFile), Resources.FILE_COLUMN_CAPTION));
 
             // The property table and the media table are both built from serverObject itself, so
@@ -75,32 +75,32 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             string NAME_COLUMN_CAPTION = Resources.NAME_COLUMN_CAPTION;
             mediaTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, ServerObject>(
-                    TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
                         DelegateHelper.GetBackupMediaName), NAME_COLUMN_CAPTION));
             
             mediaTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, ServerObject>(
-                    TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
                         DelegateHelper.GetBackupMediaDescription), "Description"));
             
             mediaTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, ServerObject>(
-                    TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
                         DelegateHelper.GetBackupMediaCreationDate), Resources.COLUMN_CREATION_DATE));
            
             mediaTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, ServerObject>(
-                    TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
                         DelegateHelper.GetBackupMediaSequence), "Media sequence number"));
             
             mediaTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, ServerObject>(
-                    TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
                         DelegateHelper.GetBackupMediaFamilySequence), "Family sequence number"));
             
             mediaTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, ServerObject>(
-                    TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
                         DelegateHelper.GetBackupMediaFamilyCount), "Media family count"));
             
             TableGenerator<ServerContext, ServerObject>.GeneratePropertyTable(generator, context, serverObject, mediaTable);
@@ -118,43 +118,43 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             backupSetTable.CheckObject = null;
             backupSetTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>(
-                    TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
                         DelegateHelper.GetBackupSetName), NAME_COLUMN_CAPTION));
             backupSetTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>(
-                    TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
                         DelegateHelper.GetBackupSetType), "Type"));
             backupSetTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>(
-                    TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
                         DelegateHelper.GetBackupSetRecoverModel), "Recovery model"));
             backupSetTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>(
-                    TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
                         DelegateHelper.GetBackupSetServer), "Server"));
             backupSetTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>(
-                    TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
                         DelegateHelper.GetBackupSetDatabase), "Database"));
             backupSetTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>(
-                    TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
                         DelegateHelper.GetBackupSetPosition), "Position"));
             backupSetTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>(
-                    TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
                         DelegateHelper.GetBackupSetDate), "Date"));
             backupSetTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>(
-                    TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
                         DelegateHelper.GetBackupSetSize), "Size"));
             backupSetTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>(
-                    TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
                         DelegateHelper.GetBackupSetUserName), "User name"));
             backupSetTable.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>(
-                    TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, BackupDevice.BackupSet>.GetStringDataSimple(
                         DelegateHelper.GetBackupSetExpiration), "Expiration"));
 
             // The returned list is ignored here because backup sets get no detail sections of

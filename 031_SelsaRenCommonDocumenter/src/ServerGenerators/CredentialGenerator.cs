@@ -44,7 +44,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             tablePropertyIdentity.Columns.Add(new TableColumnServerObjectNameGenerator(false));
             tablePropertyIdentity.Columns.Add(
                 new TableColumnDataGenerator<ServerContext, ServerObject>(
-                    TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
+                    new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(
                         DelegateHelper.GetCredentialIdentity), "Identity"));
             TableGenerator<ServerContext, ServerObject>.GeneratePropertyTable(generator, context, serverObject, tablePropertyIdentity);
 

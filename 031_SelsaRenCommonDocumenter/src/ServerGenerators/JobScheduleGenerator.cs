@@ -49,11 +49,11 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             // schedule.
             table.OnEmptyList = string.Empty;
             table.ObjectNameForCounter = "column(s)";
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleName), Resources.NAME_COLUMN_CAPTION));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleId), Resources.COLUMN_ID2));
-            table.Columns.Add(new TableColumnYesNoGenerator<ServerContext, JobSchedule>(TableColumnYesNoGenerator<ServerContext, JobSchedule>.GetBooleanValue(DelegateHelper.GetJobScheduleEnabled), "Enabled", new WidthDescription(100)));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleDescription), "Description"));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleType), "Schedule Type"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleName), Resources.NAME_COLUMN_CAPTION));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleId), Resources.COLUMN_ID2));
+            table.Columns.Add(new TableColumnYesNoGenerator<ServerContext, JobSchedule>(new TableColumnYesNoGenerator<ServerContext, JobSchedule>.GetBooleanValue(DelegateHelper.GetJobScheduleEnabled), "Enabled", new WidthDescription(100)));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleDescription), "Description"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleType), "Schedule Type"));
 
             bool hasOccurance = false;
             // Recurring schedules get a "Recurs Every" column; one-time, agent-start and idle
@@ -63,7 +63,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                 jobSchedule.FrequencyType == JobScheduleFrequencyType.RecursOnWeekly ||
                 jobSchedule.FrequencyType == JobScheduleFrequencyType.RecursOnYearly)
             {
-                table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleRecursEvery), "Recurs Every"));
+                table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleRecursEvery), "Recurs Every"));
             }
 
             // Only recurring types set hasOccurance. Weekly also gets "Recurs On" for its days,
@@ -81,11 +81,11 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                     hasOccurance = true;
                     break;
                 case JobScheduleFrequencyType.OneTime:
-                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleOneTimeOccurrence), "One-time occurrence"));
+                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleOneTimeOccurrence), "One-time occurrence"));
                     break;
                 case JobScheduleFrequencyType.RecursOnWeekly:
                     hasOccurance = true;
-                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleRecurseOn), "Recurs On"));
+                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleRecurseOn), "Recurs On"));
                     break;
                 case JobScheduleFrequencyType.RunOnAgentStart:
                     break;
@@ -99,13 +99,13 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                 // one start time is shown instead of an interval with a start and end window.
                 if (jobSchedule.FrequencySubDay == FrequencySubDayType.OneTime)
                 {
-                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleStartingAt), "Occurs Once at"));
+                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleStartingAt), "Occurs Once at"));
                 }
                 else
                 {
-                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleOccursEvery), "Occurs Every"));
-                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleStartingAt), "Starting at"));
-                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleEndingAt), "Ending at"));
+                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleOccursEvery), "Occurs Every"));
+                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleStartingAt), "Starting at"));
+                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleEndingAt), "Ending at"));
                 }
 
                 // The duration dates are listed only when the active range is bounded on at least
@@ -113,8 +113,8 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                 // maximum, would add nothing.
                 if (!GeneralHelper.IsMinDate(jobSchedule.ActiveStartDate) || !GeneralHelper.IsMaxDate(jobSchedule.ActiveEndDate))
                 {
-                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobDurationStartDate), "Duration Start Date"));
-                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobDurationEndDate), "Duration End Date"));
+                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobDurationStartDate), "Duration Start Date"));
+                    table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobDurationEndDate), "Duration End Date"));
                 }
             }
 

@@ -50,16 +50,16 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             // The table always holds this one step, so there is no empty case to report.
             table.OnEmptyList = string.Empty;
             table.ObjectNameForCounter = "column(s)";
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepName), Resources.NAME_COLUMN_CAPTION));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepId), Resources.COLUMN_ID2));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepType), "Type"));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepRunAs), "Run as"));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepDatabase), "Database"));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepOnSuccessAction), "On Success Action"));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepRetryAttempts), "Retry Attempts"));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepRetryInterval), "Retry Interval(minutes)"));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepOnFailAction), "On Fail Action"));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepOutputFile), "Output File"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(new TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepName), Resources.NAME_COLUMN_CAPTION));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(new TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepId), Resources.COLUMN_ID2));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(new TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepType), "Type"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(new TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepRunAs), "Run as"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(new TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepDatabase), "Database"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(new TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepOnSuccessAction), "On Success Action"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(new TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepRetryAttempts), "Retry Attempts"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(new TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepRetryInterval), "Retry Interval(minutes)"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(new TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepOnFailAction), "On Fail Action"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobStep>(new TableColumnDataGenerator<ServerContext, JobStep>.GetStringDataSimple(DelegateHelper.GetJobStepOutputFile), "Output File"));
 
             // Every property column is shown whatever the step type. Delegates for columns that do
             // not apply to a step, such as Database, supply their own value.

@@ -38,8 +38,8 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             table.ObjectNameForCounter = "job(s)";
 
             table.Columns.Add(new TableColumnServerObjectNameGenerator());
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetJobDescription), "Description"));
-            table.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetJobCategory), "Category"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetJobDescription), "Description"));
+            table.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetJobCategory), "Category"));
 
             // Sorts a copy, which leaves the context's own job collection in its original order.
             List<ServerObject> jobsSorted = new List<ServerObject>(context.Jobs);

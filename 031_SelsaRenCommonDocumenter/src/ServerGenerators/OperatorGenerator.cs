@@ -60,28 +60,28 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
 			tableDescription.OnEmptyList = string.Empty;
 			tableDescription.ObjectNameForCounter = "column(s)";
 			tableDescription.Columns.Add(new TableColumnServerObjectNameGenerator(false));
-			tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorCategory), "Category"));
-			tableDescription.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerObject>(TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.GetOperatorEnabled), "Is enabled", new WidthDescription(100)));
+			tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorCategory), "Category"));
+			tableDescription.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerObject>(new TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.GetOperatorEnabled), "Is enabled", new WidthDescription(100)));
 
 			// The e-mail, net send and pager columns are added only when the value is non-empty,
 			// so the property table has a varying number of columns from one operator to the next.
 			if (!string.IsNullOrEmpty(DelegateHelper.GetOperatorEmail(ServerObject)))
 			{
-				tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorEmail), "E-mail Name"));
+				tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorEmail), "E-mail Name"));
 			}
 
 			if (!string.IsNullOrEmpty(DelegateHelper.GetOperatorNetSendAddress(ServerObject)))
 			{
-				tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorNetSendAddress), "Net Send Address"));
+				tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorNetSendAddress), "Net Send Address"));
 			}
 
 			if (!string.IsNullOrEmpty(DelegateHelper.GetOperatorPagerName(ServerObject)))
 			{
-				tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorPagerName), "Pager E-mail Name"));
+				tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorPagerName), "Pager E-mail Name"));
 			}
 
 			// The ID column is always added last, after any optional contact columns.
-			tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorId), Resources.COLUMN_ID));
+			tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorId), Resources.COLUMN_ID));
 
 			TableGenerator<ServerContext, ServerObject>.GeneratePropertyTable(generator, context, ServerObject, tableDescription);
 
@@ -103,9 +103,9 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
 			// wide.
 			shedule.TableWidth = new WidthDescription(95, true);
 			shedule.ShowCount = false;
-			shedule.Columns.Add(new TableColumnDataGenerator<ServerContext, SheduleColumn>(TableColumnDataGenerator<ServerContext, SheduleColumn>.GetStringDataSimple(SheduleColumn.GetDay), "Days", new WidthDescription(30, true)));
-			shedule.Columns.Add(new TableColumnDataGenerator<ServerContext, SheduleColumn>(TableColumnDataGenerator<ServerContext, SheduleColumn>.GetStringDataSimple(SheduleColumn.GetBegin), "Workday begin", new WidthDescription(30, true)));
-			shedule.Columns.Add(new TableColumnDataGenerator<ServerContext, SheduleColumn>(TableColumnDataGenerator<ServerContext, SheduleColumn>.GetStringDataSimple(SheduleColumn.GetEnd), "Workday end", new WidthDescription(30, true)));
+			shedule.Columns.Add(new TableColumnDataGenerator<ServerContext, SheduleColumn>(new TableColumnDataGenerator<ServerContext, SheduleColumn>.GetStringDataSimple(SheduleColumn.GetDay), "Days", new WidthDescription(30, true)));
+			shedule.Columns.Add(new TableColumnDataGenerator<ServerContext, SheduleColumn>(new TableColumnDataGenerator<ServerContext, SheduleColumn>.GetStringDataSimple(SheduleColumn.GetBegin), "Workday begin", new WidthDescription(30, true)));
+			shedule.Columns.Add(new TableColumnDataGenerator<ServerContext, SheduleColumn>(new TableColumnDataGenerator<ServerContext, SheduleColumn>.GetStringDataSimple(SheduleColumn.GetEnd), "Workday end", new WidthDescription(30, true)));
 
 			List<SheduleColumn> schedules = new List<SheduleColumn>();
 			// Each key is written into the table as the day label. The loop relies on the

@@ -51,7 +51,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
 			tableDescription.CheckObject = null;
 			tableDescription.ObjectNameForCounter = "operator(s)";
 			tableDescription.Columns.Add(new TableColumnServerObjectNameGenerator());
-			tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorCategory), "Category"));
+			tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetOperatorCategory), "Category"));
 
 			// Sorts a copy, so the order of context.Operators itself is not changed.
 			List<ServerObject> operators = new List<ServerObject>(context.Operators);

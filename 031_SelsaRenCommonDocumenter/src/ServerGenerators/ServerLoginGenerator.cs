@@ -5,6 +5,7 @@ using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal;
 using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
+using static SelsaRen.Common.ServerScripting.Login;
 using SelsaRen.Common.Logging;
 namespace SelsaRen.Common.Documenter.ServerGenerators
 {
@@ -42,14 +43,14 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             loginProperties.ShowCount = false;
 
             loginProperties.Columns.Add(new TableColumnServerObjectNameGenerator(false));
-            loginProperties.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetLoginFriendlyName), "Friendly Name"));
-            loginProperties.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetLoginLanguage), "Language"));
-            loginProperties.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerObject>(TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.GetIsSystemServerLogin), "System", new WidthDescription(100.0)));
-            loginProperties.Columns.Add(new TableColumnDatabaseLinkGenerator<ServerObject>(TableColumnDatabaseLinkGenerator<ServerObject>.GetLinkedDatabase(DelegateHelper.GetLoginDefaultDatabase), "Default Database"));
-            loginProperties.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerObject>(TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.GetLoginIsDenyWindowsAuthentication), "Deny Windows Security Authenticated Connections"));
-            loginProperties.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetLoginType), "Type"));
-            loginProperties.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetLoginPermission), "Permissions to Access the Server"));
-            loginProperties.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerObject>(TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.IsLoginEnabled), "Enabled", new WidthDescription(100.0)));
+            loginProperties.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetLoginFriendlyName), "Friendly Name"));
+            loginProperties.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetLoginLanguage), "Language"));
+            loginProperties.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerObject>(new TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.GetIsSystemServerLogin), "System", new WidthDescription(100.0)));
+            loginProperties.Columns.Add(new TableColumnDatabaseLinkGenerator<ServerObject>(new TableColumnDatabaseLinkGenerator<ServerObject>.GetLinkedDatabase(DelegateHelper.GetLoginDefaultDatabase), "Default Database"));
+            loginProperties.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerObject>(new TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.GetLoginIsDenyWindowsAuthentication), "Deny Windows Security Authenticated Connections"));
+            loginProperties.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetLoginType), "Type"));
+            loginProperties.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetLoginPermission), "Permissions to Access the Server"));
+            loginProperties.Columns.Add(new TableColumnYesNoGenerator<ServerContext, ServerObject>(new TableColumnYesNoGenerator<ServerContext, ServerObject>.GetBooleanValue(DelegateHelper.IsLoginEnabled), "Enabled", new WidthDescription(100.0)));
 
             // This renders the properties of serverObject alone, one column per property added
             // above.
@@ -59,8 +60,8 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             userMapping.Header = "Users with this login";
             userMapping.ShowCount = false;
             userMapping.OnEmptyList = "No users with this login exist";
-            userMapping.Columns.Add(new TableColumnDatabaseLinkGenerator<UserMapping>(TableColumnDatabaseLinkGenerator<UserMapping>.GetLinkedDatabase(DelegateHelper.GetUserMappingDatabase), "Database"));
-            userMapping.Columns.Add(new TableColumnDatabaseUserGenerator<UserMapping>(TableColumnDatabaseUserGenerator<UserMapping>.GetData(DelegateHelper.GetMappingUserData), "User"));
+            userMapping.Columns.Add(new TableColumnDatabaseLinkGenerator<UserMapping>(new TableColumnDatabaseLinkGenerator<UserMapping>.GetLinkedDatabase(DelegateHelper.GetUserMappingDatabase), "Database"));
+            userMapping.Columns.Add(new TableColumnDatabaseUserGenerator<UserMapping>(new TableColumnDatabaseUserGenerator<UserMapping>.GetData(DelegateHelper.GetMappingUserData), "User"));
 
             // Only mappings whose database and user are both known to the server reach this table;
             // an empty result prints the OnEmptyList text.
@@ -71,7 +72,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             roles.ShowCount = false;
             roles.OnEmptyList = "No roles with this login exist";
 
-            roles.Columns.Add(new TableColumnLinkServerGenerator<ServerObject>(TableColumnLinkServerGenerator<ServerObject>.GetLinkedObject(DelegateHelper.GetSelf), "Role"));
+            roles.Columns.Add(new TableColumnLinkServerGenerator<ServerObject>(new TableColumnLinkServerGenerator<ServerObject>.GetLinkedObject(DelegateHelper.GetSelf), "Role"));
 
             // Roles are looked up by login name, not by the login object.
             List<ServerObject> rolesData = context.GetRolesByLoginName(serverObject.Login.Name);

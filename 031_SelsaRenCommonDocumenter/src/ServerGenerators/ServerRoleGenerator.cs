@@ -58,7 +58,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
 			tableDescription.OnEmptyList = string.Empty;
 			tableDescription.ObjectNameForCounter = "column(s)";
 			tableDescription.Columns.Add(new TableColumnServerObjectNameGenerator(false));
-			tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetServerRoleDescription), "Description"));
+			tableDescription.Columns.Add(new TableColumnDataGenerator<ServerContext, ServerObject>(new TableColumnDataGenerator<ServerContext, ServerObject>.GetStringDataSimple(DelegateHelper.GetServerRoleDescription), "Description"));
 
 			TableGenerator<ServerContext, ServerObject>.GeneratePropertyTable(generator, context, serverObject, tableDescription);
 

@@ -183,18 +183,18 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             // The order of the columns added below is the order of the rows in the property table.
             TableDescription<SsasDatabaseContext, DataSourceMetadata> connectionsProperties = new TableDescription<SsasDatabaseContext, DataSourceMetadata>();
 
-            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetConnectionString), "Connection string"));
-            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetConnectionStringSecurity), "Connection string security"));
-            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetDateCreated), "Date created"));
-            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetImpersonationAccountName), "Impersonation account name"));
-            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetImpersonationType), "Impersonation type"));
+            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetConnectionString), "Connection string"));
+            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetConnectionStringSecurity), "Connection string security"));
+            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetDateCreated), "Date created"));
+            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetImpersonationAccountName), "Impersonation account name"));
+            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetImpersonationType), "Impersonation type"));
             // This uses the Simple boolean accessor, which takes only the connection, to match the
             // string accessors, and shows Yes/No.
-            connectionsProperties.Columns.Add(new TableColumnYesNoGenerator<SsasDatabaseContext, DataSourceMetadata>(TableColumnYesNoGenerator<SsasDatabaseContext, DataSourceMetadata>.GetBooleanValueSimple(GetIsLoaded), "Is loaded"));
-            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetIsolation), "Isolation"));
-            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetLastSchemaUpdate), "Last schema update"));
-            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetMaxActiveConnections), "Maximum active connections"));
-            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetTimeout), "Timeout"));
+            connectionsProperties.Columns.Add(new TableColumnYesNoGenerator<SsasDatabaseContext, DataSourceMetadata>(new TableColumnYesNoGenerator<SsasDatabaseContext, DataSourceMetadata>.GetBooleanValueSimple(GetIsLoaded), "Is loaded"));
+            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetIsolation), "Isolation"));
+            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetLastSchemaUpdate), "Last schema update"));
+            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetMaxActiveConnections), "Maximum active connections"));
+            connectionsProperties.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, DataSourceMetadata>.GetStringDataSimple(GetTimeout), "Timeout"));
 
             // A new context is built from the current Server and Database and passed in place of
             // Context itself; m_connection is the single object described.

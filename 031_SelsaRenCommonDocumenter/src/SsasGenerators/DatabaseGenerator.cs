@@ -257,28 +257,28 @@ internal class DatabaseGenerator : ObjectsGenerator
 		var dataDescription = new TableDescription<SsasServerContext, SsasDatabaseDatasource>();
 
 		dataDescription.Columns
-			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetCreatedTimestamp), "Created timestamp"));
+			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetCreatedTimestamp), "Created timestamp"));
 		dataDescription.Columns
-			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetEstimatedSize), "Estimated size (Bytes)"));
+			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetEstimatedSize), "Estimated size (Bytes)"));
 		dataDescription.Columns
-			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetLanguage), "Language"));
+			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetLanguage), "Language"));
 		dataDescription.Columns
-			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetLastProcessed), "Last processed"));
+			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetLastProcessed), "Last processed"));
 		dataDescription.Columns
-			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetLastSchemaUpdate), "Last schema update"));
+			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetLastSchemaUpdate), "Last schema update"));
 		dataDescription.Columns
-			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetProcessingPriority), "Processing priority"));
+			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetProcessingPriority), "Processing priority"));
 		dataDescription.Columns
-			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetState), "State"));
+			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetState), "State"));
 		dataDescription.Columns
-			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetScriptingLanguage), "Scripting language"));
+			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetScriptingLanguage), "Scripting language"));
 		// The Version row appears only when the scripting language is exactly "TMSL", compared
 		// case-sensitively. The check reads the static metadata on SsasDatabaseDatasource, not the
 		// Database instance passed to the table.
 		if (SsasDatabaseDatasource.m_databaseMetadata.ScriptingLanguage == "TMSL")
 		{
 			dataDescription.Columns
-			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetVersion), "Version"));
+			.Add(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>(new TableColumnDataGenerator<SsasServerContext, SsasDatabaseDatasource>.GetStringDataSimple(GetVersion), "Version"));
 		}
 
 		TableGenerator<SsasServerContext, SsasDatabaseDatasource>.GeneratePropertyTable(generator, new SsasServerContext(Context.Server), Database, dataDescription);

@@ -148,19 +148,19 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 = new TableDescription<SsasDatabaseContext, ServerRoleMetadata>();
 
             roleProperties.Columns.Add(
-                new TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>(TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>.GetStringDataSimple(GetDateCreated),
+                new TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>.GetStringDataSimple(GetDateCreated),
                     "Date created"));
 
             roleProperties.Columns.Add(
-                new TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>(TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>.GetStringDataSimple(GetDescription),
+                new TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>.GetStringDataSimple(GetDescription),
                     "Description"));
 
             roleProperties.Columns.Add(
-                new TableColumnYesNoGenerator<SsasDatabaseContext, ServerRoleMetadata>(TableColumnYesNoGenerator<SsasDatabaseContext,ServerRoleMetadata>.GetBooleanValueSimple(GetIsLoaded),
+                new TableColumnYesNoGenerator<SsasDatabaseContext, ServerRoleMetadata>(new TableColumnYesNoGenerator<SsasDatabaseContext,ServerRoleMetadata>.GetBooleanValueSimple(GetIsLoaded),
                     "Is loaded"));
 
             roleProperties.Columns.Add(
-                new TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>(TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>.GetStringDataSimple(GetLastSchemaUpdate),
+                new TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>(new TableColumnDataGenerator<SsasDatabaseContext, ServerRoleMetadata>.GetStringDataSimple(GetLastSchemaUpdate),
                     "Last schema update"));
 
             // A new context is built from the current server and database rather than reusing

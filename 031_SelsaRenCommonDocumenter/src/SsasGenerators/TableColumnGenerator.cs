@@ -264,13 +264,13 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 				    this.GetIsExpression), "Is expression"));
 			table.Columns.Add(
 				new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-					TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>.GetStringDataSimple(this.GetProcessingState), "Processing state"));
+					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>.GetStringDataSimple(this.GetProcessingState), "Processing state"));
 			table.Columns.Add(
 				new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-					TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>.GetStringDataSimple(this.GetRowIdentifier), "Row identifier"));
+					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>.GetStringDataSimple(this.GetRowIdentifier), "Row identifier"));
 			table.Columns.Add(
 				new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-					TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>.GetStringDataSimple(this.GetDescription), "Description"));
+					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>.GetStringDataSimple(this.GetDescription), "Description"));
 			
 			// The comparison is ordinal and case-sensitive, so only a language of exactly "TMSL"
 			// adds the rows below; any other value leaves the table at its first seven rows.

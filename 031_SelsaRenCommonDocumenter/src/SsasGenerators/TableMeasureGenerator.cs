@@ -174,19 +174,19 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             var description = new TableDescription<SsasDatabaseContext, CubeMeasureMetadata>();
 
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetFormat)
+                new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetFormat)
                 , "Format"));
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetFormatString)
+                new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetFormatString)
                 , "Format string"));
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetMeasureType)
+                new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetMeasureType)
                 , "Measure type"));
             description.Columns.Add(new TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>(
-                TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetBooleanValueSimple(GetInDefaultFieldSet),
+                new TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetBooleanValueSimple(GetInDefaultFieldSet),
                 "In default field set"));
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetDescription),
+                new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetDescription),
                 "Description"));
 
             // The data type, removed, simple-measure, visibility and state rows are added only
@@ -195,19 +195,19 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             if (SsasDatabaseDatasource.m_databaseMetadata.ScriptingLanguage == "TMSL")
             {
                 description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>(
-                    TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetDataType)
+                    new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetDataType)
                     , "Data type"));
                 description.Columns.Add(new TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>(
-                    TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetBooleanValueSimple(GetIsRemoved),
+                    new TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetBooleanValueSimple(GetIsRemoved),
                     "Is removed"));
                 description.Columns.Add(new TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>(
-                    TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetBooleanValueSimple(GetIsSimpleMeasure),
+                    new TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetBooleanValueSimple(GetIsSimpleMeasure),
                     "Is simple measure"));
                 description.Columns.Add(new TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>(
-                    TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetBooleanValueSimple(GetVisible),
+                    new TableColumnYesNoGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetBooleanValueSimple(GetVisible),
                     "Visible"));
                 description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>(
-                    TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetState),
+                    new TableColumnDataGenerator<SsasDatabaseContext, CubeMeasureMetadata>.GetStringDataSimple(GetState),
                     "State"));
             }
 

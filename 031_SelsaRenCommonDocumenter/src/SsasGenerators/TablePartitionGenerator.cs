@@ -194,35 +194,35 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             var description = new TableDescription<SsasDatabaseContext, PartitionMetadata>();
 
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetBindingType)
+                new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetBindingType)
                 , "Binding type"));
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetDataSource)
+                new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetDataSource)
                 , "Data source"));
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetDateCreated),
+                new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetDateCreated),
                 "Date created"));
 
             description.Columns.Add(new TableColumnYesNoGenerator<SsasDatabaseContext, PartitionMetadata>(
-                TableColumnYesNoGenerator<SsasDatabaseContext, PartitionMetadata>.GetBooleanValueSimple(GetIsLoaded),
+                new TableColumnYesNoGenerator<SsasDatabaseContext, PartitionMetadata>.GetBooleanValueSimple(GetIsLoaded),
                 "Is loaded"));
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetLastSchemaUpdate)
+                new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetLastSchemaUpdate)
                 , "Last schema update"));
             description.Columns.Add(new TableColumnYesNoGenerator<SsasDatabaseContext, PartitionMetadata>(
-                TableColumnYesNoGenerator<SsasDatabaseContext, PartitionMetadata>.GetBooleanValueSimple(GetProactiveCaching),
+                new TableColumnYesNoGenerator<SsasDatabaseContext, PartitionMetadata>.GetBooleanValueSimple(GetProactiveCaching),
                 "Proactive caching enabled"));
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetProcessingMode),
+                new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetProcessingMode),
                 "Processing mode"));
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetProcessingPriority)
+                new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetProcessingPriority)
                 , "Processing priority"));
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetStorageMode),
+                new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetStorageMode),
                 "Storage mode"));
             description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>(
-                TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetType),
+                new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetType),
                 "Type"));
 
             // The data view row is added only when the scripting language is exactly "TMSL"; all
@@ -230,7 +230,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             if (SsasDatabaseDatasource.m_databaseMetadata.ScriptingLanguage == "TMSL")
             {
                 description.Columns.Add(new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>(
-                    TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetDataView),
+                    new TableColumnDataGenerator<SsasDatabaseContext, PartitionMetadata>.GetStringDataSimple(GetDataView),
                     "Data view"));
             }
 

@@ -149,14 +149,14 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             //Add a column description for the name
             description.Columns.Add(
                 new TableColumnDataGenerator<SsisPackageContext, Property>(
-                    TableColumnDataGenerator<SsisPackageContext, Property>.GetStringDataSimple(
+                    new TableColumnDataGenerator<SsisPackageContext, Property>.GetStringDataSimple(
                         DelegateHelper.GetPropertyName), Resources.NAME_COLUMN_CAPTION,
                     new WidthDescription(30, true)));
 
             //Add a column description for the value
             description.Columns.Add(
                 new TableColumnDataGenerator<SsisPackageContext, Property>(
-                    TableColumnDataGenerator<SsisPackageContext, Property>.GetStringDataSimple(
+                    new TableColumnDataGenerator<SsisPackageContext, Property>.GetStringDataSimple(
                         DelegateHelper.GetPropertyValue), "Value"));
 
             //Create a new list of properties
@@ -220,13 +220,13 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             //Add a column description for the name
             description.Columns.Add(
                 new TableColumnLinkSsisElementGenerator<SsisElement>(
-                    TableColumnLinkSsisElementGenerator<SsisElement>.GetLinkedSsisElement(
+                    new TableColumnLinkSsisElementGenerator<SsisElement>.GetLinkedSsisElement(
                         DelegateHelper.GetSelf), Resources.NAME_COLUMN_CAPTION));
 
             //Add a column description for the description
             description.Columns.Add(
                 new TableColumnDataGenerator<SsisPackageContext, SsisElement>(
-                    TableColumnDataGenerator<SsisPackageContext, SsisElement>.GetStringDataSimple(
+                    new TableColumnDataGenerator<SsisPackageContext, SsisElement>.GetStringDataSimple(
                         DelegateHelper.GetSsisElementDescription), "Description", new WidthDescription(50, true)));
 
             // Only the default overload turns this on, so titled lists show name and description
@@ -236,7 +236,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
                 //Add a column description for the type
                 description.Columns.Add(
                     new TableColumnDataGenerator<SsisPackageContext, SsisElement>(
-                        TableColumnDataGenerator<SsisPackageContext, SsisElement>.GetStringDataSimple(
+                        new TableColumnDataGenerator<SsisPackageContext, SsisElement>.GetStringDataSimple(
                             DelegateHelper.GetSsisElementType), "Type"));
             }
 

@@ -40,7 +40,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             tableDescription.OnEmptyList = string.Empty;
             tableDescription.Columns.Add(
                new TableColumnLinkSsisServerGenerator<SsisDataSourceSsisPackageStore>(
-                    TableColumnLinkSsisServerGenerator<SsisDataSourceSsisPackageStore>.GetLinkedSsisServer(DelegateHelper.GetSelf),
+                    new TableColumnLinkSsisServerGenerator<SsisDataSourceSsisPackageStore>.GetLinkedSsisServer(DelegateHelper.GetSelf),
                     "Server"));
 
             TableGenerator<SsisServerContext, SsisDataSourceSsisPackageStore>.GenerateTable(

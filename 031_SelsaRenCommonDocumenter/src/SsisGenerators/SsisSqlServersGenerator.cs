@@ -40,7 +40,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             tableDescription.OnEmptyList = string.Empty;
             tableDescription.Columns.Add(
                new TableColumnLinkSsisServerGenerator<SsisDataSourceSqlServer>(
-                    TableColumnLinkSsisServerGenerator<SsisDataSourceSqlServer>.GetLinkedSsisServer(DelegateHelper.GetSelf),
+                    new TableColumnLinkSsisServerGenerator<SsisDataSourceSqlServer>.GetLinkedSsisServer(DelegateHelper.GetSelf),
                     "Server"));
 
             TableGenerator<SsisServerContext, SsisDataSourceSqlServer>.GenerateTable(

@@ -5,7 +5,7 @@ using SelsaRen.Common.DependencyExplorer;
 using SelsaRen.Common.Documenter.Helpers;
 using ADT = SelsaRen.Diff.ADT;
 using SSRSLoader;
-using Index = SelsaRen.Diff.ADT.Index;
+using Index = SelsaRen.Common.Documenter.Classes.Objects.Index;
 using SelsaRen.Common.Documenter.DependencyExplorerGenerators;
 using SelsaRen.Common.Documenter.Types;
 using DependencyEngine = SelsaRen.Common.DependencyExplorer.DependencyEngine;

@@ -118,13 +118,13 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 new TableDescription<IPageFooter, IPageFooter>();
 
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBackgroundImageBackgroundRepeat), "Background repeat"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBackgroundImageBackgroundRepeat), "Background repeat"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBackgroundImageMimeType), "MIME type"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBackgroundImageMimeType), "MIME type"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBackgroundImageSource), "Source"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBackgroundImageSource), "Source"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBackgroundImageValue), "Value"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBackgroundImageValue), "Value"));
             // The second argument is null for every table in this class. Each table describes only
             // the one footer object passed as the third argument.
             TableGenerator<IPageFooter, IPageFooter>.GeneratePropertyTable(generator, null, m_pageFooterItems,
@@ -149,36 +149,36 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 new TableDescription<IPageFooter, IPageFooter>();
 
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderColorBottom), "Bottom border color"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderColorBottom), "Bottom border color"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderColorDefaults), "Default border color"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderColorDefaults), "Default border color"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderColorLeft), "Left border color"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderColorLeft), "Left border color"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderColorRight), "Right border color"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderColorRight), "Right border color"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderColorTop), "Top border color"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderColorTop), "Top border color"));
             // From here on the edges are listed as bottom, top, left, right and then default.
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderStyleBottom), "Bottom border style"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderStyleBottom), "Bottom border style"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderStyleTop), "Top border style"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderStyleTop), "Top border style"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderStyleLeft), "Left border style"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderStyleLeft), "Left border style"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderStyleRight), "Right border style"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderStyleRight), "Right border style"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderStyleDefaults), "Default border style"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderStyleDefaults), "Default border style"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderWidthBottom), "Bottom border width"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderWidthBottom), "Bottom border width"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderWidthTop), "Top border width"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderWidthTop), "Top border width"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderWidthLeft), "Left border width"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderWidthLeft), "Left border width"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderWidthRight), "Right border width"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderWidthRight), "Right border width"));
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderWidthDefault), "Default border width"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetBorderWidthDefault), "Default border width"));
             TableGenerator<IPageFooter, IPageFooter>.GeneratePropertyTable(generator, null, m_pageFooterItems,
                 tableGeneratorPage);
             generator.WriteLine(" ");
@@ -194,14 +194,14 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 new TableDescription<IPageFooter, IPageFooter>();
 
             tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(
-                TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetHeight), "Height"));
+                new TableColumnDataGenerator<IPageFooter, IPageFooter>.GetStringDataSimple(GetHeight), "Height"));
             // The three print flags use yes/no columns, because their getters return bool.
             tableGeneratorPage.Columns.Add(new TableColumnYesNoGenerator<IPageFooter, IPageFooter>(
-                TableColumnYesNoGenerator<IPageFooter, IPageFooter>.GetBooleanValueSimple(GetPrintOnFirstPage), "Print on first page"));
+                new TableColumnYesNoGenerator<IPageFooter, IPageFooter>.GetBooleanValueSimple(GetPrintOnFirstPage), "Print on first page"));
             tableGeneratorPage.Columns.Add(new TableColumnYesNoGenerator<IPageFooter, IPageFooter>(
-                TableColumnYesNoGenerator<IPageFooter, IPageFooter>.GetBooleanValueSimple(GetPrintOnLastPage), "Print on last page"));
+                new TableColumnYesNoGenerator<IPageFooter, IPageFooter>.GetBooleanValueSimple(GetPrintOnLastPage), "Print on last page"));
             tableGeneratorPage.Columns.Add(new TableColumnYesNoGenerator<IPageFooter, IPageFooter>(
-                TableColumnYesNoGenerator<IPageFooter, IPageFooter>.GetBooleanValueSimple(GetPrintBetweenSections), "Print between sections"));
+                new TableColumnYesNoGenerator<IPageFooter, IPageFooter>.GetBooleanValueSimple(GetPrintBetweenSections), "Print between sections"));
             TableGenerator<IPageFooter, IPageFooter>.GeneratePropertyTable(generator, null, m_pageFooterItems,
                 tableGeneratorPage);
             generator.WriteLine(" ");

@@ -183,19 +183,19 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // call together.
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBackgroundImageBackgroundRepeat)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBackgroundImageBackgroundRepeat)
                     , "Background repeat"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBackgroundImageMimeType)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBackgroundImageMimeType)
                     , "MIME type"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBackgroundImageSource)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBackgroundImageSource)
                     , "Source"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBackgroundImageValue)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBackgroundImageValue)
                     , "Value"));
 
             // The same call shape renders all four property tables. Each one passes null as the
@@ -220,63 +220,63 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // stays matched only within its own Add call.
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderColorBottom)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderColorBottom)
                     , "Bottom border color"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderColorDefaults)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderColorDefaults)
                     , "Default border color"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderColorLeft)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderColorLeft)
                     , "Left border color"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderColorRight)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderColorRight)
                     , "Right border color"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderColorTop)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderColorTop)
                     , "Top border color"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderStyleBottom)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderStyleBottom)
                     , "Bottom border style"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderStyleTop)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderStyleTop)
                     , "Top border style"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderStyleLeft)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderStyleLeft)
                     , "Left border style"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderStyleRight)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderStyleRight)
                     , "Right border style"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderStyleDefaults)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderStyleDefaults)
                     , "Default border style"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderWidthBottom)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderWidthBottom)
                     , "Bottom border width"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderWidthTop)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderWidthTop)
                     , "Top border width"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderWidthLeft)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderWidthLeft)
                     , "Left border width"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderWidthRight)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderWidthRight)
                     , "Right border width"));
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderWidthDefault)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBorderWidthDefault)
                     , "Default border width"));
 
             TableGenerator<IPageHeader, IPageHeader>.GeneratePropertyTable(generator, null, m_pageHeaderItems, pageDescription);
@@ -292,21 +292,21 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             TableDescription<IPageHeader, IPageHeader> pageDescription = new TableDescription<IPageHeader, IPageHeader>();
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetHeight)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetHeight)
                     , "Height"));
             // These three flags use the yes/no column type because their accessors return bool.
             // The other columns use the string data column type with string accessors.
             pageDescription.Columns.Add(
                 new TableColumnYesNoGenerator<IPageHeader, IPageHeader>(
-                    TableColumnYesNoGenerator<IPageHeader, IPageHeader>.GetBooleanValueSimple(GetPrintOnFirstPage)
+                    new TableColumnYesNoGenerator<IPageHeader, IPageHeader>.GetBooleanValueSimple(GetPrintOnFirstPage)
                     , "Print on first page"));
             pageDescription.Columns.Add(
                 new TableColumnYesNoGenerator<IPageHeader, IPageHeader>(
-                    TableColumnYesNoGenerator<IPageHeader, IPageHeader>.GetBooleanValueSimple(GetPrintOnLastPage)
+                    new TableColumnYesNoGenerator<IPageHeader, IPageHeader>.GetBooleanValueSimple(GetPrintOnLastPage)
                     , "Print on last page"));
             pageDescription.Columns.Add(
                 new TableColumnYesNoGenerator<IPageHeader, IPageHeader>(
-                    TableColumnYesNoGenerator<IPageHeader, IPageHeader>.GetBooleanValueSimple(GetPrintBetweenSections)
+                    new TableColumnYesNoGenerator<IPageHeader, IPageHeader>.GetBooleanValueSimple(GetPrintBetweenSections)
                     , "Print between sections"));
 
             TableGenerator<IPageHeader, IPageHeader>.GeneratePropertyTable(generator, null, m_pageHeaderItems, pageDescription);
@@ -324,7 +324,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             TableDescription<IPageHeader, IPageHeader> pageDescription = new TableDescription<IPageHeader, IPageHeader>();
             pageDescription.Columns.Add(
                 new TableColumnDataGenerator<IPageHeader, IPageHeader>(
-                    TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBackgroundColor)
+                    new TableColumnDataGenerator<IPageHeader, IPageHeader>.GetStringDataSimple(GetBackgroundColor)
                     , "Background color"));
 
             TableGenerator<IPageHeader, IPageHeader>.GeneratePropertyTable(generator, null, m_pageHeaderItems, pageDescription);

@@ -150,15 +150,15 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // Each column added here becomes one property row for this single parameter, and the
             // rows appear in the order they are added.
             var columnsDescription = new TableDescription<IParameter, IParameter>();
-            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetAllowBlank), "Allow blank"));
-            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetAllowMultipleValues), "Allow multiple values"));
-            columnsDescription.Columns.Add(new TableColumnDataGenerator<IParameter, IParameter>(TableColumnDataGenerator<IParameter, IParameter>.GetStringDataSimple(GetDataType), "Data type"));
-            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetHasDefaultValue), "Has default value"));
-            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetHidden), "Hidden"));
-            columnsDescription.Columns.Add(new TableColumnDataGenerator<IParameter, IParameter>(TableColumnDataGenerator<IParameter, IParameter>.GetStringDataSimple(GetName), "Name"));
-            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetNullable), "Nullable"));
-            columnsDescription.Columns.Add(new TableColumnDataGenerator<IParameter, IParameter>(TableColumnDataGenerator<IParameter, IParameter>.GetStringDataSimple(GetPrompt), "Prompt"));
-            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetUsedInQuery), "Used in query"));
+            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(new TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetAllowBlank), "Allow blank"));
+            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(new TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetAllowMultipleValues), "Allow multiple values"));
+            columnsDescription.Columns.Add(new TableColumnDataGenerator<IParameter, IParameter>(new TableColumnDataGenerator<IParameter, IParameter>.GetStringDataSimple(GetDataType), "Data type"));
+            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(new TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetHasDefaultValue), "Has default value"));
+            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(new TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetHidden), "Hidden"));
+            columnsDescription.Columns.Add(new TableColumnDataGenerator<IParameter, IParameter>(new TableColumnDataGenerator<IParameter, IParameter>.GetStringDataSimple(GetName), "Name"));
+            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(new TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetNullable), "Nullable"));
+            columnsDescription.Columns.Add(new TableColumnDataGenerator<IParameter, IParameter>(new TableColumnDataGenerator<IParameter, IParameter>.GetStringDataSimple(GetPrompt), "Prompt"));
+            columnsDescription.Columns.Add(new TableColumnYesNoGenerator<IParameter, IParameter>(new TableColumnYesNoGenerator<IParameter, IParameter>.GetBooleanValueSimple(GetUsedInQuery), "Used in query"));
             // The null argument is passed for GeneratePropertyTable's second parameter; the
             // parameter itself is the only row source.
             TableGenerator<IParameter, IParameter>.GeneratePropertyTable(generator, null, m_parameter, columnsDescription);

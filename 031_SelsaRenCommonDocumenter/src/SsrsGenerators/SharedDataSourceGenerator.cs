@@ -48,27 +48,27 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
 
             // Add connection method column data
             tableDescription.Columns.Add(new TableColumnDataGenerator<IDataSource, IDataSource>(
-                TableColumnDataGenerator<IDataSource, IDataSource>.GetStringDataSimple(GetConnectionMethod), "Connection method"));
+                new TableColumnDataGenerator<IDataSource, IDataSource>.GetStringDataSimple(GetConnectionMethod), "Connection method"));
 
             // Add connection string column data
             tableDescription.Columns.Add(new TableColumnDataGenerator<IDataSource, IDataSource>(
-                TableColumnDataGenerator<IDataSource, IDataSource>.GetStringDataSimple(GetConnectionString), "Connection string"));
+                new TableColumnDataGenerator<IDataSource, IDataSource>.GetStringDataSimple(GetConnectionString), "Connection string"));
 
             // Add data source type column data
             tableDescription.Columns.Add(new TableColumnDataGenerator<IDataSource, IDataSource>(
-                TableColumnDataGenerator<IDataSource, IDataSource>.GetStringDataSimple(GetDataSourceType), "Data source type"));
+                new TableColumnDataGenerator<IDataSource, IDataSource>.GetStringDataSimple(GetDataSourceType), "Data source type"));
 
             // Add description column data
             tableDescription.Columns.Add(new TableColumnDataGenerator<IDataSource, IDataSource>(
-                TableColumnDataGenerator<IDataSource, IDataSource>.GetStringDataSimple(GetDescription), "Description"));
+                new TableColumnDataGenerator<IDataSource, IDataSource>.GetStringDataSimple(GetDescription), "Description"));
 
             // Add is enabled column data
             tableDescription.Columns.Add(new TableColumnYesNoGenerator<IDataSource, IDataSource>(
-                TableColumnYesNoGenerator<IDataSource, IDataSource>.GetBooleanValueSimple(GetIsEnabled), "Is enabled"));
+                new TableColumnYesNoGenerator<IDataSource, IDataSource>.GetBooleanValueSimple(GetIsEnabled), "Is enabled"));
 
             // Add path column data
             tableDescription.Columns.Add(new TableColumnDataGenerator<IDataSource, IDataSource>(
-                TableColumnDataGenerator<IDataSource, IDataSource>.GetStringDataSimple(GetPath), "Path"));
+                new TableColumnDataGenerator<IDataSource, IDataSource>.GetStringDataSimple(GetPath), "Path"));
 
             // Generate the shared data source properties table
             TableGenerator<IDataSource, IDataSource>.GeneratePropertyTable(generator, null, m_sharedDataSource, tableDescription);

@@ -154,9 +154,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         {
             // Each column becomes one property row for this dataset, in the order added.
             var columnsDescription = new TableDescription<ISharedDataSet, ISharedDataSet>();
-            columnsDescription.Columns.Add(new TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>(TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>.GetStringDataSimple(GetDescription), "Description"));
-            columnsDescription.Columns.Add(new TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>(TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>.GetStringDataSimple(GetPath), "Path"));
-            columnsDescription.Columns.Add(new TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>(TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>.GetStringDataSimple(GetDataSource), "Data source"));
+            columnsDescription.Columns.Add(new TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>(new TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>.GetStringDataSimple(GetDescription), "Description"));
+            columnsDescription.Columns.Add(new TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>(new TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>.GetStringDataSimple(GetPath), "Path"));
+            columnsDescription.Columns.Add(new TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>(new TableColumnDataGenerator<ISharedDataSet, ISharedDataSet>.GetStringDataSimple(GetDataSource), "Data source"));
             // The null argument is passed for GeneratePropertyTable's second parameter; the
             // dataset itself is the only row source.
             TableGenerator<ISharedDataSet, ISharedDataSet>.GeneratePropertyTable(generator, null, m_sharedDataset, columnsDescription);

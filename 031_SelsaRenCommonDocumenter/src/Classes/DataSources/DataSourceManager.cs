@@ -14,6 +14,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using SharePointInstance = SelsaRen.Common.Documenter.Classes.Objects.SharePoint.SharePointInstance;
 
 namespace SelsaRen.Common.Documenter.Classes.DataSources
 {

@@ -12,7 +12,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using static SelsaRen.Common.MsSQL.DocCommon;
+using static SelsaRen.Common.Documenter.Classes.DocCommon;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects
 {

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using SelsaRen.Common.ServerLoader;
 using SelsaRen.Common.ServerScripting;
 using SelsaRen.Common.Scripting;
+using JobSchedule = SelsaRen.Common.ServerScripting.JobSchedule;
 
 
 namespace SelsaRen.Common.Documenter.Classes.Objects

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using SelsaRen.Common.Documenter.Controls.Commands;
 using SelsaRen.Common.Scripting;
-using IServers = SelsaRen.Common.Documenter.Controls.Classes.IServers;
+using IServers = SelsaRen.Common.Documenter.Classes.Objects.IServers;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects
 {

@@ -9,7 +9,7 @@ using SelsaRen.Common.Scripting;
 using System.Globalization;
 using System.Linq;
 using SelsaRen.Common.Documenter.Helpers;
-using Directories=SelsaRen.Common.Documenter.Helpers.Directories;
+using Directories = SelsaRen.Common.Documenter.Classes.Directories;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.Logging;
 

@@ -12,7 +12,7 @@ using SelsaRen.Common.Documenter.Classes.Options;
 using SelsaRen.Common.Documenter.Controls.Classes;
 using SelsaRen.Common.Scripting;
 
-using DocCommon=SelsaRen.Common.Documenter.Doc.DocCommon;
+using DocCommon = SelsaRen.Common.Documenter.Classes.DocCommon;
 using System.Globalization;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Logging;

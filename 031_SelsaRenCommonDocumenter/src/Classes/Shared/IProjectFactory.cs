@@ -1,5 +1,6 @@
 using System.Collections;
 using SelsaRen.Common.UI;
+using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes.Shared
 {

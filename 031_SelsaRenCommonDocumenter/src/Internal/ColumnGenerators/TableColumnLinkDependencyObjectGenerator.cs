@@ -17,7 +17,7 @@ namespace SelsaRen.Common.Documenter.Internal.ColumnGenerators
         /// Builds the link for a dependency; the current database name and comparison let it decide
         /// how far to qualify the name.
         /// </summary>
-        internal delegate ObjectLink GetLinkToDependencyObject(Dependency dependency, Internal.Options.DocOptions options, string currentDatabaseName, StringComparison databaseComparison);
+        internal delegate ObjectLink GetLinkToDependencyObject(global::SelsaRen.Common.Dependency.Dependency dependency, Internal.Options.DocOptions options, string currentDatabaseName, StringComparison databaseComparison);
         private readonly GetLinkToDependencyObject m_getLinkToDependencyObject;
         protected TableColumnLinkDependencyObjectGenerator(GetLinkToDependencyObject getLinkToDependencyObject, string caption)
             : base(caption)
@@ -32,7 +32,7 @@ namespace SelsaRen.Common.Documenter.Internal.ColumnGenerators
         /// <param name="databaseContext">The scripting context</param>
         /// <param name="dependency">The dependency</param>
         protected void InsertLinkToDependencyObject(DocumentGenerator documentGenerator,
-            IDatabaseContext<IDatabaseDatasource> databaseContext, Dependency dependency)
+            IDatabaseContext<IDatabaseDatasource> databaseContext, global::SelsaRen.Common.Dependency.Dependency dependency)
         {
             if (documentGenerator == null) throw new ArgumentNullException(nameof(documentGenerator));
             if (databaseContext == null) throw new ArgumentNullException(nameof(databaseContext));

@@ -14,8 +14,6 @@ using SelsaRen.Common.ServerLoader.SsrsLoader.Report;
 using SelsaRen.Common.Shared;
 using Microsoft.SqlServer.Management.Smo;
 using Microsoft.SqlServer.Management.Smo.Agent;
-using Microsoft.SqlServer.Management.Smo.RegisteredServers;
-using SSRSReport = SelsaRen.Common.ServerLoader.SsrsLoader.Report.SsrsReport;
 using DataTable = System.Data.DataTable;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer

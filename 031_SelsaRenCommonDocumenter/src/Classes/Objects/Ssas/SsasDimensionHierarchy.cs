@@ -84,7 +84,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas
 
 			DumpLevels(content);
 
-			var footerLeftLink = new TopBottomContent(Parent.Database.Server.NameFromMetadata, Parent.Database.Name, SsasObjectUtil.GetSsasObjectTypeString(SelsaRen.Common.Documenter.SsasObjectType.Cube), string.Empty, string.Empty);
+			var footerLeftLink = new TopBottomContent(Parent.Database.Server.NameFromMetadata, Parent.Database.Name, SsasObjectUtil.GetSsasObjectTypeString(SelsaRen.Common.Documenter.Classes.Objects.Ssas.SsasObjectType.Cube), string.Empty, string.Empty);
 			files.WriteResultFile(Path, content.ToString(), footerLeftLink);
 		}
 
@@ -108,7 +108,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas
 
 		public string Name { get; }
 
-		public SelsaRen.Common.Documenter.SsasObjectType ObjectType { get; private set; }
+		public SelsaRen.Common.Documenter.Classes.Objects.Ssas.SsasObjectType ObjectType { get; private set; }
 
 		public string PageName { get; }
 

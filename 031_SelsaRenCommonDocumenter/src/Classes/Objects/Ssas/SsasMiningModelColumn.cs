@@ -82,7 +82,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas
             // rows without pages or links of their own.
             DumpColumns(content, files, docOptions, node, index);
 
-            var footerLeftLink = new TopBottomContent(Parent.Parent.Database.Server.NameFromMetadata, Parent.Parent.Database.Name, SsasObjectUtil.GetSsasObjectTypeString(SelsaRen.Common.Documenter.SsasObjectType.MiningStructure), string.Empty, string.Empty);
+            var footerLeftLink = new TopBottomContent(Parent.Parent.Database.Server.NameFromMetadata, Parent.Parent.Database.Name, SsasObjectUtil.GetSsasObjectTypeString(SelsaRen.Common.Documenter.Classes.Objects.Ssas.SsasObjectType.MiningStructure), string.Empty, string.Empty);
             files.WriteResultFile(Path, content.ToString(), footerLeftLink);
         }
 
@@ -104,7 +104,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas
 
         public string Name { get; }
 
-        public SelsaRen.Common.Documenter.SsasObjectType ObjectType { get; private set; }
+        public SelsaRen.Common.Documenter.Classes.Objects.Ssas.SsasObjectType ObjectType { get; private set; }
 
         public string PageName { get; }
 

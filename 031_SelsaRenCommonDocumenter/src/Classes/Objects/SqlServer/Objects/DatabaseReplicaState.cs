@@ -13,15 +13,15 @@ using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.MsSQL.Shared;
 using DocOptions = SelsaRen.Common.Documenter.Classes.Options.DocOptions;
-using DocFiles = SelsaRen.Common.Documenter.Classes.Objects.DocFiles;
-using HtmlHelper = SelsaRen.Common.Documenter.Classes.Objects.HtmlHelper;
-using StatusReporting = SelsaRen.Common.Documenter.Classes.Objects.StatusReporting;
-using ChmToc = SelsaRen.Common.Documenter.Classes.Chm.ChmToc;
-using ChmIndex = SelsaRen.Common.Documenter.Classes.Chm.ChmIndex;
-using ChmTocNode = SelsaRen.Common.Documenter.Classes.Chm.ChmTocNode;
-using TopBottomContent = SelsaRen.Common.Documenter.Classes.Chm.TopBottomContent;
-using Glossary = SelsaRen.Common.Documenter.Classes.Chm.Glossary;
-using ColorSql = SelsaRen.Common.Documenter.Classes.Objects.ColorSql;
+using DocFiles = SelsaRen.Common.Documenter.Classes.DocFiles;
+using HtmlHelper = SelsaRen.Common.Documenter.Classes.HtmlHelper;
+using StatusReporting = SelsaRen.Common.Documenter.Classes.StatusReporting;
+using ChmToc = SelsaRen.Common.Documenter.Classes.ChmToc;
+using ChmIndex = SelsaRen.Common.Documenter.Classes.ChmIndex;
+using ChmTocNode = SelsaRen.Common.Documenter.Classes.ChmTocNode;
+using TopBottomContent = SelsaRen.Common.Documenter.Classes.TopBottomContent;
+using Glossary = SelsaRen.Common.Documenter.Classes.Glossary;
+using ColorSql = SelsaRen.Common.Documenter.Classes.ColorSql;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 {

@@ -5,13 +5,13 @@ using System.Text;
 using System.Globalization;
 using SelsaRen.Common.Documenter.Classes.Options;
 using DocOptions = SelsaRen.Common.Documenter.Classes.Options.DocOptions;
-using DocFiles = SelsaRen.Common.Documenter.Classes.Objects.DocFiles;
-using HtmlHelper = SelsaRen.Common.Documenter.Classes.Objects.HtmlHelper;
-using ChmTocNode = SelsaRen.Common.Documenter.Classes.Chm.ChmTocNode;
-using ChmIndex = SelsaRen.Common.Documenter.Classes.Chm.ChmIndex;
-using TopBottomContent = SelsaRen.Common.Documenter.Classes.Chm.TopBottomContent;
-using Glossary = SelsaRen.Common.Documenter.Classes.Chm.Glossary;
-using ColorSql = SelsaRen.Common.Documenter.Classes.Objects.ColorSql;
+using DocFiles = SelsaRen.Common.Documenter.Classes.DocFiles;
+using HtmlHelper = SelsaRen.Common.Documenter.Classes.HtmlHelper;
+using ChmTocNode = SelsaRen.Common.Documenter.Classes.ChmTocNode;
+using ChmIndex = SelsaRen.Common.Documenter.Classes.ChmIndex;
+using TopBottomContent = SelsaRen.Common.Documenter.Classes.TopBottomContent;
+using Glossary = SelsaRen.Common.Documenter.Classes.Glossary;
+using ColorSql = SelsaRen.Common.Documenter.Classes.ColorSql;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 {

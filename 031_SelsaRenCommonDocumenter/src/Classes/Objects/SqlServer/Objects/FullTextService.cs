@@ -10,12 +10,12 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Text;
 using DocOptions = SelsaRen.Common.Documenter.Classes.Options.DocOptions;
-using DocFiles = SelsaRen.Common.Documenter.Classes.Objects.DocFiles;
-using ChmIndex = SelsaRen.Common.Documenter.Classes.Chm.ChmIndex;
-using Glossary = SelsaRen.Common.Documenter.Classes.Chm.Glossary;
-using HtmlHelper = SelsaRen.Common.Documenter.Classes.Objects.HtmlHelper;
-using ChmTocNode = SelsaRen.Common.Documenter.Classes.Chm.ChmTocNode;
-using TopBottomContent = SelsaRen.Common.Documenter.Classes.Chm.TopBottomContent;
+using DocFiles = SelsaRen.Common.Documenter.Classes.DocFiles;
+using ChmIndex = SelsaRen.Common.Documenter.Classes.ChmIndex;
+using Glossary = SelsaRen.Common.Documenter.Classes.Glossary;
+using HtmlHelper = SelsaRen.Common.Documenter.Classes.HtmlHelper;
+using ChmTocNode = SelsaRen.Common.Documenter.Classes.ChmTocNode;
+using TopBottomContent = SelsaRen.Common.Documenter.Classes.TopBottomContent;
 using SqlObjectType = SelsaRen.Common.Db.SqlObjectType;
 
 

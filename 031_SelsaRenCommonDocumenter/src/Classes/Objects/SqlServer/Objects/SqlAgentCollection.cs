@@ -12,8 +12,8 @@ using System.Text;
 using SelsaRen.Common.Documenter.Classes.Options;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.Shared;
-using HtmlHelper = SelsaRen.Common.Documenter.Classes.General.HtmlHelper;
-using UserBrokenProcessException = SelsaRen.Common.Scripting.UserBrokenProcessException;
+using HtmlHelper = SelsaRen.Common.Documenter.Classes.HtmlHelper;
+using UserBrokenProcessException = SelsaRen.Common.Documenter.Classes.Objects.UserBrokenProcessException;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 {

@@ -5,7 +5,7 @@ using System.Text;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.Documenter.Classes.Options;
 using SelsaRen.Common.MsSQL.Db;
-using UserBrokenProcessException = SelsaRen.Common.Scripting.UserBrokenProcessException;
+using UserBrokenProcessException = SelsaRen.Common.Documenter.Classes.Objects.UserBrokenProcessException;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 {

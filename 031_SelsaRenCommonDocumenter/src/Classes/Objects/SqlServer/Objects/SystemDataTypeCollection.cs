@@ -11,9 +11,9 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.ServerLoader;
 using SelsaRen.Common.Shared;
-using HtmlHelper = SelsaRen.Common.Documenter.Classes.General.HtmlHelper;
+using HtmlHelper = SelsaRen.Common.Documenter.Classes.HtmlHelper;
 using strings = SelsaRen.Common.Documenter.Properties.strings;
-using UserBrokenProcessException = SelsaRen.Common.Scripting.UserBrokenProcessException;
+using UserBrokenProcessException = SelsaRen.Common.Documenter.Classes.Objects.UserBrokenProcessException;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 {

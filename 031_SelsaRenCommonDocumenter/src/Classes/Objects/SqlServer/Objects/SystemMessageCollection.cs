@@ -9,7 +9,7 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Shared;
 using strings = SelsaRen.Common.Documenter.Properties.strings;
-using UserBrokenProcessException = SelsaRen.Common.Scripting.UserBrokenProcessException;
+using UserBrokenProcessException = SelsaRen.Common.Documenter.Classes.Objects.UserBrokenProcessException;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 {

@@ -14,7 +14,7 @@ using SSRSLoader.Factories;
 using SSRSLoader.Interfaces;
 using SSRSLoader.Interfaces.CatalogItems;
 using SSRSLoader.Interfaces.CatalogItems.Base;
-using DataSet = SSRSLoader.CatalogItems.DataSet;
+using DataSet = SSRSLoader.CatalogItemDefinitions.Common.DataSet;
 using DataSource = SSRSLoader.CatalogItems.DataSource;
 using Report = SSRSLoader.CatalogItems.Report;
 using SharedDataSet = SSRSLoader.CatalogItems.SharedDataSet;
