@@ -557,7 +557,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return "RL";
                     }
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                     {
                         return "AR";
                     }
@@ -593,15 +593,15 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return "Q";
                     }
-                case SqlObjClass.FullTextCatalog:
+                case SqlObjClass.FulltextCatalog:
                     {
                         return "FC";
                     }
-                case SqlObjClass.FullTextStopList:
+                case SqlObjClass.FulltextStopList:
                     {
                         return "FST";
                     }
-                case SqlObjClass.XMLSchemaCollection:
+                case SqlObjClass.XmlSchemaCollection:
                     {
                         return "XS";
                     }
@@ -1412,7 +1412,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     }
                 // Application roles are shown as ordinary roles.
                 case SqlObjClass.Role:
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                     {
                         return ObjectType.Role;
                     }
@@ -1448,15 +1448,15 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return ObjectType.PartitionScheme;
                     }
-                case SqlObjClass.FullTextCatalog:
+                case SqlObjClass.FulltextCatalog:
                     {
                         return ObjectType.FullTextCatalog;
                     }
-                case SqlObjClass.FullTextStopList:
+                case SqlObjClass.FulltextStopList:
                     {
                         return ObjectType.FullTextStopList;
                     }
-                case SqlObjClass.XMLSchemaCollection:
+                case SqlObjClass.XmlSchemaCollection:
                     {
                         return ObjectType.XMLSchemaCollection;
                     }
@@ -2286,15 +2286,15 @@ namespace SelsaRen.Common.Documenter.Classes
                     }
                 case ObjectType.FullTextCatalog:
                     {
-                        return SqlObjClass.FullTextCatalog;
+                        return SqlObjClass.FulltextCatalog;
                     }
                 case ObjectType.FullTextStopList:
                     {
-                        return SqlObjClass.FullTextStopList;
+                        return SqlObjClass.FulltextStopList;
                     }
                 case ObjectType.XMLSchemaCollection:
                     {
-                        return SqlObjClass.XMLSchemaCollection;
+                        return SqlObjClass.XmlSchemaCollection;
                     }
                 case ObjectType.Schema:
                     {
@@ -2398,7 +2398,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     }
                 case ItemClass.ApplicationRole:
                     {
-                        return SqlObjClass.ApplicationRole;
+                        return SqlObjClass.AppRole;
                     }
                 case ItemClass.View:
                     {
@@ -2426,7 +2426,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     }
                 case ItemClass.FullTextCatalog:
                     {
-                        return SqlObjClass.FullTextCatalog;
+                        return SqlObjClass.FulltextCatalog;
                     }
                 case ItemClass.Schema:
                     {
@@ -2771,11 +2771,11 @@ namespace SelsaRen.Common.Documenter.Classes
         {
             switch (type)
             {
-                case LoggingCircumstances.Always:
+                case LoggingCircumstances.JobCompletes:
                     {
                         return "Delete regardless of success or failure";
                     }
-                case LoggingCircumstances.Failure:
+                case LoggingCircumstances.JobFails:
                     {
                         return "Delete on failed completion";
                     }
@@ -2783,7 +2783,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return "Default. Ignore any completion status. Do not delete";
                     }
-                case LoggingCircumstances.Success:
+                case LoggingCircumstances.JobSucceeds:
                     {
                         return "Delete on successful completion";
                     }
@@ -2798,11 +2798,11 @@ namespace SelsaRen.Common.Documenter.Classes
         {
             switch (type)
             {
-                case LoggingCircumstances.Always:
+                case LoggingCircumstances.JobCompletes:
                     {
                         return "Send e-mail regardless of success or failure";
                     }
-                case LoggingCircumstances.Failure:
+                case LoggingCircumstances.JobFails:
                     {
                         return "Send e-mail if the job failed to complete";
                     }
@@ -2810,7 +2810,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return "Ignore any completion status. Do not send e-mail when the job completes";
                     }
-                case LoggingCircumstances.Success:
+                case LoggingCircumstances.JobSucceeds:
                     {
                         return "Send e-mail if the job completes successfully";
                     }
@@ -2825,11 +2825,11 @@ namespace SelsaRen.Common.Documenter.Classes
         {
             switch (type)
             {
-                case LoggingCircumstances.Always:
+                case LoggingCircumstances.JobCompletes:
                     {
                         return "Log regardless of success or failure";
                     }
-                case LoggingCircumstances.Failure:
+                case LoggingCircumstances.JobFails:
                     {
                         return "Log failed job completion";
                     }
@@ -2837,7 +2837,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return "Ignore any completion status. Do not log completion";
                     }
-                case LoggingCircumstances.Success:
+                case LoggingCircumstances.JobSucceeds:
                     {
                         return "Log successful job completion";
                     }
@@ -2852,11 +2852,11 @@ namespace SelsaRen.Common.Documenter.Classes
         {
             switch (type)
             {
-                case LoggingCircumstances.Always:
+                case LoggingCircumstances.JobCompletes:
                     {
                         return "Send network message to operator regardless of success or failure";
                     }
-                case LoggingCircumstances.Failure:
+                case LoggingCircumstances.JobFails:
                     {
                         return "Send network message to operator when job fails to complete successfully";
                     }
@@ -2864,7 +2864,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return "Ignore any completion status. Do not page operator";
                     }
-                case LoggingCircumstances.Success:
+                case LoggingCircumstances.JobSucceeds:
                     {
                         return "Send network message to operator on successful completion";
                     }
@@ -2879,11 +2879,11 @@ namespace SelsaRen.Common.Documenter.Classes
         {
             switch (type)
             {
-                case LoggingCircumstances.Always:
+                case LoggingCircumstances.JobCompletes:
                     {
                         return "Page operator regardless of success or failure";
                     }
-                case LoggingCircumstances.Failure:
+                case LoggingCircumstances.JobFails:
                     {
                         return "Page operator when job fails to complete successfully";
                     }
@@ -2891,7 +2891,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return "Ignore any completion status. Do not send network message to operator";
                     }
-                case LoggingCircumstances.Success:
+                case LoggingCircumstances.JobSucceeds:
                     {
                         return "Page operator on successful completion";
                     }
@@ -3260,7 +3260,7 @@ namespace SelsaRen.Common.Documenter.Classes
             {
                 case SqlObjClass.Role:
                 case SqlObjClass.Schema:
-                case SqlObjClass.FullTextCatalog:
+                case SqlObjClass.FulltextCatalog:
                 case SqlObjClass.DDLTrigger:
                 case SqlObjClass.PartitionFunction:
                 case SqlObjClass.PartitionScheme:

@@ -180,8 +180,8 @@ namespace SelsaRen.Common.Documenter.Classes
         {
             if (!DocCommon.GuiMode)
             {
-                Console.Out.Write("Error. " + errorDetails);
-                Console.Out.Flush();
+                System.Console.Out.Write("Error. " + errorDetails);
+                System.Console.Out.Flush();
                 return;
             }
             if (Progress == null)
@@ -198,13 +198,13 @@ namespace SelsaRen.Common.Documenter.Classes
             {
                 if (type == MessageType.Warning)
                 {
-                    Console.Out.Write("Error. " + text);
-                    Console.Out.Flush();
+                    System.Console.Out.Write("Error. " + text);
+                    System.Console.Out.Flush();
                 }
                 else
                 {
-                    Console.Out.Write("Error. " + text);
-                    Console.Out.Flush();
+                    System.Console.Out.Write("Error. " + text);
+                    System.Console.Out.Flush();
                 }
                 return;
             }
@@ -252,8 +252,8 @@ namespace SelsaRen.Common.Documenter.Classes
             else
             {
                 string msg = GuiStrings.PathTooLong;
-                Console.Out.Write(msg);
-                Console.Out.Flush();
+                System.Console.Out.Write(msg);
+                System.Console.Out.Flush();
             }
         }
 
@@ -265,8 +265,8 @@ namespace SelsaRen.Common.Documenter.Classes
         {
             if (!DocCommon.GuiMode)
             {
-                Console.Out.Write("Warning: " + warningText);
-                Console.Out.Flush();
+                System.Console.Out.Write("Warning: " + warningText);
+                System.Console.Out.Flush();
                 return true;
             }
             StringBuilder sb = new StringBuilder();

@@ -29,7 +29,7 @@ namespace SelsaRen.Common.Documenter.Classes.Console
             // "set". Only this switch is registered with m_specificSwitches in the constructor.
             SwitchBitwiseSqlServerEngine = new CliStringSwitch( "set",
                 "server_engine_object_types",
-                Documenter.Properties.CliStrings.ServerEngineBitwiseDescr );
+                Properties.CliStrings.ServerEngineBitwiseDescr );
             m_specificSwitches.Add( SwitchBitwiseSqlServerEngine );
 
             // Each include or exclude list is a multi-string switch and is added to
@@ -37,79 +37,79 @@ namespace SelsaRen.Common.Documenter.Classes.Console
             // name with an "e" in front, for example "rsff" and "ersff".
             SwitchIncludeSsisPackages = new CliMultiStringSwitch( "isps",
                 "integration_services_packages",
-                Documenter.Properties.CliStrings.ISIncludeDescr );
+                Properties.CliStrings.ISIncludeDescr );
             m_connectionSwitches.Add( SwitchIncludeSsisPackages );
 
             SwitchIncludeSqlServerEngine = new CliMultiStringSwitch( "sees",
                 "server_engines",
-                Documenter.Properties.CliStrings.SSEIncludeDescr );
+                Properties.CliStrings.SSEIncludeDescr );
             m_connectionSwitches.Add( SwitchIncludeSqlServerEngine );
 
             SwitchIncludeSsisProjectFile = new CliMultiStringSwitch( "ispf",
                 "integration_services_project_file",
-                Documenter.Properties.CliStrings.ISPFIncludeDescr );
+                Properties.CliStrings.ISPFIncludeDescr );
             m_connectionSwitches.Add( SwitchIncludeSsisProjectFile );
 
             SwitchIncludeSsisPackagesFromSsisdbCatalog = new CliMultiStringSwitch( "isdbc",
                 "integration_service_packages_ssisdb_catalog",
-                Documenter.Properties.CliStrings.ISISDBCIncludeDescr );
+                Properties.CliStrings.ISISDBCIncludeDescr );
             m_connectionSwitches.Add( SwitchIncludeSsisPackagesFromSsisdbCatalog );
 
             SwitchIncludeSsrsItemsFromFile = new CliMultiStringSwitch( "rsff",
                 "reporting_services_items_from_file",
-                Documenter.Properties.CliStrings.RSIncludeDescr );
+                Properties.CliStrings.RSIncludeDescr );
             m_connectionSwitches.Add( SwitchIncludeSsrsItemsFromFile );
 
             SwitchExcludeSsrsItemsFromFile = new CliMultiStringSwitch( "ersff",
                 "exclude_reporting_services_items_from_file",
-                Documenter.Properties.CliStrings.RSExcludeDescr );
+                Properties.CliStrings.RSExcludeDescr );
             m_connectionSwitches.Add( SwitchExcludeSsrsItemsFromFile );
 
             SwitchIncludeSsrsItemsFromNative = new CliMultiStringSwitch( "rsfn",
                 "reporting_services_items_from_native",
-                Documenter.Properties.CliStrings.RSNIncludeDescr );
+                Properties.CliStrings.RSNIncludeDescr );
             m_connectionSwitches.Add( SwitchIncludeSsrsItemsFromNative );
 
             SwitchExcludeSsrsItemsFromNative = new CliMultiStringSwitch( "ersfn",
                 "exclude_reporting_services_items_from_native",
-                Documenter.Properties.CliStrings.RSNExcludeDescr );
+                Properties.CliStrings.RSNExcludeDescr );
             m_connectionSwitches.Add( SwitchExcludeSsrsItemsFromNative );
 
             SwitchIncludeSsrsItemsFromSharepoint = new CliMultiStringSwitch( "rsfs",
                 "reporting_services_items_from_sharepoint",
-                Documenter.Properties.CliStrings.RSSIncludeDescr );
+                Properties.CliStrings.RSSIncludeDescr );
             m_connectionSwitches.Add( SwitchIncludeSsrsItemsFromSharepoint );
 
             SwitchExcludeSsrsItemsFromSharepoint = new CliMultiStringSwitch( "ersfs",
                 "exclude_reporting_services_items_from_share_pt",
-                Documenter.Properties.CliStrings.RSSExcludeDescr );
+                Properties.CliStrings.RSSExcludeDescr );
             m_connectionSwitches.Add( SwitchExcludeSsrsItemsFromSharepoint );
 
             SwitchIncludeSsasDatabases = new CliMultiStringSwitch( "asdb",
                 "analysis_services_databases",
-                Documenter.Properties.CliStrings.SsasDBIncludeDescr );
+                Properties.CliStrings.SsasDBIncludeDescr );
             m_connectionSwitches.Add( SwitchIncludeSsasDatabases );
 
             SwitchExcludeSsisPackages = new CliMultiStringSwitch( "eisps",
                 "exclude_integration_services_packages",
-                Documenter.Properties.CliStrings.ISExcludeDescr );
+                Properties.CliStrings.ISExcludeDescr );
             m_connectionSwitches.Add( SwitchExcludeSsisPackages );
 
             // The property names this switch as packages, but its long name and help text refer to
             // analysis services databases.
             SwitchExcludeSsasPackages = new CliMultiStringSwitch( "easdb",
                 "exclude_analysis_services_databases",
-                Documenter.Properties.CliStrings.SsasDBExcludeDescr );
+                Properties.CliStrings.SsasDBExcludeDescr );
             m_connectionSwitches.Add( SwitchExcludeSsasPackages );
 
             SwitchExcludeSqlServerPackages = new CliMultiStringSwitch( "essp",
                 "exclude_sql_server_packages",
-                Documenter.Properties.CliStrings.SSPExcludeDescr );
+                Properties.CliStrings.SSPExcludeDescr );
             m_connectionSwitches.Add( SwitchExcludeSqlServerPackages );
 
             SwitchIncludeSqlServerPackages = new CliMultiStringSwitch( "ssp",
                 "sql_server_packages",
-                Documenter.Properties.CliStrings.SSPIncludeDescr );
+                Properties.CliStrings.SSPIncludeDescr );
             m_connectionSwitches.Add( SwitchIncludeSqlServerPackages );
 
             // This is the only switch whose description is a literal string instead of a

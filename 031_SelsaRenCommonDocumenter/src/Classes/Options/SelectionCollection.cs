@@ -19,6 +19,12 @@ namespace SelsaRen.Common.Documenter.Classes.Options
             get { return m_objects.Count; }
         }
 
+        public bool this[ObjectIdent ident]
+        {
+            get { return m_objects[ident]; }
+            set { m_objects[ident] = value; }
+        }
+
         public void Add(ObjectIdent ident, bool isChecked)
         {
             m_objects.Add(ident, isChecked);
