@@ -17,6 +17,7 @@ namespace SelsaRen.Common.Documenter.Classes
         /// Represents both Header and Footer position
         /// </summary>
         HeaderAndFooter,
-        Top
+        Top,
+        Off
     }
 }

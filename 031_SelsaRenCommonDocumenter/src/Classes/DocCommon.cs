@@ -531,7 +531,7 @@ namespace SelsaRen.Common.Documenter.Classes
             }
 
             if (confirmResult != DialogResult.OK) { return; }
-            var form = new ExtendedPropertiesEditorForm(dbInfo, extendedPropertyName, true);
+            var form = new ExtendedPropertiesEditorForm(parent, dbInfo, extendedPropertyName, true);
             form.ShowDialog();
             DocAppOptions.Save();
         }
@@ -657,11 +657,11 @@ namespace SelsaRen.Common.Documenter.Classes
             string fileExtensionWithoutDot = null, string fileFilter = null)
         {
             var title = dialogTitle ?? "Open files";
-                var initialDirectory = initialDir ?? Documenter.Classes.DocFileSystem.LastUsedDirectory;
+                var initialDirectory = initialDir ?? Classes.DocFileSystem.LastUsedDirectory;
                 // Falls back first to the last-used folder and then to the default output folder
                 // when no directory is given or known.
                 if (string.IsNullOrEmpty(initialDirectory))
-                    initialDirectory = Documenter.Classes.DocFileSystem.DefaultOutput;
+                    initialDirectory = Classes.DocFileSystem.DefaultOutput;
                 var initialFileName = fileName ?? string.Empty;
                 // DefaultExt is given with a leading dot here, for example "xml" becomes ".xml".
                 var initialExtension = !string.IsNullOrEmpty(fileExtensionWithoutDot) ? "." + fileExtensionWithoutDot : string.Empty;

@@ -183,13 +183,13 @@ namespace SelsaRen.Common.Documenter.Classes
                             switch (attrVal.Value)
                             {
                                 case "A3":
-                                    ps = (short)PageSize.PageSizeA3;
+                                    ps = (short)PageSize.A3;
                                     break;
                                 case "A4":
-                                    ps = (short)PageSize.PageSizeA4;
+                                    ps = (short)PageSize.A4;
                                     break;
                                 default:
-                                    ps = (short)PageSize.PageSizeA4;
+                                    ps = (short)PageSize.A4;
                                     break;
                             }
                             Options.PageSize = (PageSize)ps;
@@ -582,7 +582,7 @@ namespace SelsaRen.Common.Documenter.Classes
                             // it must come after ImportFromXml.
                             Options.DbOptions.TableOptions.ImportFromXml(node);
                             // must overwrite this so it is considered valid during the load phase (when the table issue will occur) 
-                            bStatisticalDataAnalysis = Options.DbOptions.TableOptions.TableStatisticalDataAnalysis;
+                            bStatisticalDataAnalysis = Options.DbOptions.TableOptions.StatisticalDataAnalysis;
                         }
                         break;
                     case "View":

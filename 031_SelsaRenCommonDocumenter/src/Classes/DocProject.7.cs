@@ -60,7 +60,7 @@ namespace SelsaRen.Common.Documenter.Classes
                 target.Options.DbOptions.DbDetails.DatabaseSummaryInfo = source.Options.DbOptions.DbDetails.DatabaseSummaryInfo;
                 // The PerformanceIntensive flags are spread over this block rather than kept in
                 // one place. StatisticalDataAnalysis is copied only here, while
-                // TableOptions.TableStatisticalDataAnalysis is copied only by the
+                // TableOptions.StatisticalDataAnalysis is copied only by the
                 // PerfomanseIntensive block.
                 target.Options.DbOptions.PerformanceIntensive.IncludeSystemObjects = source.Options.DbOptions.PerformanceIntensive.IncludeSystemObjects;
                 target.Options.DbOptions.PerformanceIntensive.StatisticalDataAnalysis = source.Options.DbOptions.PerformanceIntensive.StatisticalDataAnalysis;
@@ -415,7 +415,7 @@ namespace SelsaRen.Common.Documenter.Classes
             if (loading == PartForLoad.PerfomanseIntensive ||
                 loading == PartForLoad.All)
             {
-                target.Options.DbOptions.TableOptions.TableStatisticalDataAnalysis = source.Options.DbOptions.TableOptions.TableStatisticalDataAnalysis;
+                target.Options.DbOptions.TableOptions.StatisticalDataAnalysis = source.Options.DbOptions.TableOptions.StatisticalDataAnalysis;
                 target.Options.DbOptions.PerformanceIntensive.IncludeSystemObjects = source.Options.DbOptions.PerformanceIntensive.IncludeSystemObjects;
                 target.Options.DbOptions.PerformanceIntensive.Ddl = source.Options.DbOptions.PerformanceIntensive.Ddl;
                 target.Options.DbOptions.PerformanceIntensive.SyntaxHighlighting = source.Options.DbOptions.PerformanceIntensive.SyntaxHighlighting;

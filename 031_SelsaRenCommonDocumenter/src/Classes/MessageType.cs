@@ -7,6 +7,7 @@ namespace SelsaRen.Common.Documenter.Classes
     public enum MessageType
     {
         Information,
-        Warning
+        Warning,
+        Message
     }
 }

@@ -7,6 +7,7 @@ namespace SelsaRen.Common.Documenter.Classes
     {
         General,
         Output,
-        Shortcuts
+        Shortcuts,
+        Copyright
     }
 }

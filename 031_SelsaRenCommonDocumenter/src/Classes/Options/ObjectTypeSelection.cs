@@ -9,7 +9,7 @@ namespace SelsaRen.Common.Documenter.Classes.Options
     /// </summary>
     public class ObjectTypeSelection
     {
-        private readonly Dictionary<ObjectType, bool> m_isAnalyzableType = new Dictionary<ObjectType, bool>();
+        private readonly AnalyzableTypes m_isAnalyzableType = new AnalyzableTypes();
         private readonly Dictionary<ObjectType, bool> m_isSelectAllType = new Dictionary<ObjectType, bool>();
 
         public ObjectTypeSelection(IEnumerable<ObjectType> types)
@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.Classes.Options
             }
         }
 
-        public Dictionary<ObjectType, bool> IsAnalyzableType
+        public AnalyzableTypes IsAnalyzableType
         {
             get { return m_isAnalyzableType; }
         }
@@ -32,5 +32,43 @@ namespace SelsaRen.Common.Documenter.Classes.Options
         }
 
         public bool TreatAsExclude { get; set; }
+    }
+
+    /// <summary>
+    /// Whether each object type is documented, with the types as a list of selectable entries (written from its
+    /// callers): setting an entry's Selected sets the type's flag.
+    /// </summary>
+    public class AnalyzableTypes : Dictionary<ObjectType, bool>
+    {
+        public List<SelectableObject> TypesForSelect
+        {
+            get
+            {
+                var list = new List<SelectableObject>();
+                foreach (ObjectType type in new List<ObjectType>(Keys))
+                    list.Add(new SelectableObject(this, type));
+                return list;
+            }
+        }
+    }
+
+    /// <summary>One object type of a selection, selected or not.</summary>
+    public class SelectableObject
+    {
+        private readonly AnalyzableTypes m_types;
+
+        public SelectableObject(AnalyzableTypes types, ObjectType type)
+        {
+            m_types = types;
+            ObjectType = type;
+        }
+
+        public ObjectType ObjectType { get; }
+
+        public bool Selected
+        {
+            get { return m_types[ObjectType]; }
+            set { m_types[ObjectType] = value; }
+        }
     }
 }

@@ -31,5 +31,7 @@ namespace SelsaRen.Common.Documenter.Classes.Options
         #endregion
 
         Classic,
+        VisualStudioClassic,
+        Word
     }
 }

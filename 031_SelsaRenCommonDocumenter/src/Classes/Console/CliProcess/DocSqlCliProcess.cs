@@ -753,7 +753,7 @@ namespace SelsaRen.Common.Documenter.Classes.Console.CliProcess
                 String serverName = switchTokens[0];
                 // SQL2008 is the default when no version is given. isSsisVersionSpecified tells
                 // Load whether the version came from the switch.
-                var serverVersion = SsisVersion.SQL2008;
+                var serverVersion = SsisVersion.MsSql2008;
                 bool isSsisVersionSpecified = false;
                 String[] serverVersionInfo = serverName.Split(':');
 
@@ -776,25 +776,25 @@ namespace SelsaRen.Common.Documenter.Classes.Console.CliProcess
                     switch (serverVersionInfo[1].ToLower(System.Threading.Thread.CurrentThread.CurrentCulture))
                     {
                         case "sql2005":
-                            serverVersion = SsisVersion.SQL2005;
+                            serverVersion = SsisVersion.MsSql2005;
                             break;
                         case "sql2008":
-                            serverVersion = SsisVersion.SQL2008;
+                            serverVersion = SsisVersion.MsSql2008;
                             break;
                         case "sql2012":
-                            serverVersion = SsisVersion.SQL2012;
+                            serverVersion = SsisVersion.MsSql2012;
                             break;
                         case "sql2014":
-                            serverVersion = SsisVersion.SQL2014;
+                            serverVersion = SsisVersion.MsSql2014;
                             break;
                         case "sql2016":
-                            serverVersion = SsisVersion.SQL2016;
+                            serverVersion = SsisVersion.MsSql2016;
                             break;
                         case "sql2017":
-                            serverVersion = SsisVersion.SQL2017;
+                            serverVersion = SsisVersion.MsSql2017;
                             break;
                         case "sql2019":
-                            serverVersion = SsisVersion.SQL2019;
+                            serverVersion = SsisVersion.MsSql2019;
                             break;
                         default:
                             correct = false;
