@@ -11,6 +11,7 @@ using SelsaRen.Common.Misc;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.UI.Forms;
+using SqlObject = SelsaRen.Common.Documenter.Classes.Objects.SqlObject;
 
 namespace SelsaRen.Common.Documenter.Classes.DbSnapshots
 {

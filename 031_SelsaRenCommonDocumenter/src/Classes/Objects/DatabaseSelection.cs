@@ -14,7 +14,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// Constructs a new instance of the (database object selection)/>.
         /// </summary>
         /// <param name="caseSensitive">Bool value defines if the case is sensitive.</param>
-        public DatabaseSelection(bool caseSensitive)
+        public DatabaseSelection(bool caseSensitive = false, bool multiselection = true)
         {
             // Defaults are system databases shown and checked mode on, so until something is
             // checked, Databases is empty.
@@ -25,7 +25,11 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			AllDatabases = new ListOfDatabasesDictionary<T>(caseSensitive);
             CheckedDatabases = new ListOfDatabasesDictionary<T>(caseSensitive);
             ExceptDatabases = new ListOfDatabasesDictionary<T>(caseSensitive);
+            Multiselection = multiselection;
         }
+
+        /// <summary>Whether more than one item can be selected.</summary>
+        public bool Multiselection { get; }
         #endregion
         #region properties
 

@@ -53,6 +53,11 @@ namespace SelsaRen.Common.Documenter.Classes.Shared
 			public override string CurrentExt => null;
 
 			/// <summary>
+			/// The project document.
+			/// </summary>
+			protected System.Xml.XmlDocument m_doc => doc;
+
+			/// <summary>
 			/// Gets database.
 			/// </summary>
 			public abstract string Database { get;  }

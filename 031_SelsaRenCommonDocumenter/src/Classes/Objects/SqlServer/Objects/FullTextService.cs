@@ -16,7 +16,6 @@ using Glossary = SelsaRen.Common.Documenter.Classes.Glossary;
 using HtmlHelper = SelsaRen.Common.Documenter.Classes.HtmlHelper;
 using ChmTocNode = SelsaRen.Common.Documenter.Classes.ChmTocNode;
 using TopBottomContent = SelsaRen.Common.Documenter.Classes.TopBottomContent;
-using SqlObjectType = SelsaRen.Common.Db.SqlObjectType;
 
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
