@@ -18,6 +18,7 @@ using SelsaRen.Common.Documenter.Classes.Shared;
 using SelsaRen.Common.Documenter.Controls.Classes;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.Logging;
+using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes
 {
@@ -378,7 +379,7 @@ namespace SelsaRen.Common.Documenter.Classes
 			node.AppendChild(root);
 			root.InnerXml = xml.InnerXml;
 			return ImportProfileFromXml(node, PartForLoad.All, ObjectType.Assembly,
-				base.GetParsingVersion(root));
+				GetParsingVersion(root));
 		}
 
 		public string ImportProfileFromXml(XmlDocument xml, PartForLoad loading, ObjectType ot, int version)

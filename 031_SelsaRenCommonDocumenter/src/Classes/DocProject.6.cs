@@ -18,17 +18,10 @@ using SelsaRen.Common.Documenter.Classes.InnoSetupUI.Utils;
 using SelsaRen.Common.Documenter.Classes.InnoSetupUI.Values;
 using SelsaRen.Common.Documenter.Classes.Licensing;
 using SelsaRen.Common.Documenter.Classes.Options;
-using SelsaRen.Common.Documenter.Classes.Options.Database;
 using SelsaRen.Common.Documenter.Classes.Options.Servers;
-using SelsaRen.Common.Documenter.Classes.Project.ToolHelpers;
 using SelsaRen.Common.Documenter.Classes.Servers;
 using SelsaRen.Common.Documenter.Classes.Shared;
 using SelsaRen.Common.Documenter.Classes.SRS;
-using SelsaRen.Common.Documenter.Classes.Utils;
-using SelsaRen.Common.Documenter.Classes.Utils.ComExtTableEditor;
-using SelsaRen.Common.Documenter.Classes.Utils.Seg;
-using SelsaRen.Common.Documenter.Classes.Utils.UAC;
-using SelsaRen.Common.Documenter.Common;
 using SelsaRen.Common.Documenter.Enums;
 using SelsaRen.Common.Licensing.Common.Models;
 using SelsaRen.Common.MsSQL.Utils;
@@ -37,9 +30,9 @@ using SelsaRen.Common.ServerLoader;
 using SelsaRen.Common.ServerLoader.Common;
 using SelsaRen.Common.ServerLoader.Common.Extensions;
 using SelsaRen.Common.Shared;
-using SelsaRen.Common.SSASLoader;
-using SelsaRen.Common.SSISLoader;
-using SelsaRen.Common.SSRSLoader;
+using SSASLoader;
+using SelsaRen.Common.SsisLoader;
+using SSRSLoader;
 using SelsaRen.Common.TableauLoader;
 using SelsaRen.Common.Utils;
 using SelsaRen.Common.Dependency.Analyzer;
@@ -47,17 +40,13 @@ using SelsaRen.Common.DependencyExplorer.DependencyGraph.Model;
 using SelsaRen.Common.DependencyExplorer.Model;
 using SelsaRen.Common.DependencyExplorer.Model.Types;
 using SelsaRen.Common.Documenter.Classes.Usage_Analytics;
-using SelsaRen.Common.Documenter.Classes.Utils.ToolHelpers;
-using SelsaRen.Common.Documenter.Common.Utils;
-using SelsaRen.Common.Documenter.Common.Utils.ToolHelpers;
 using SelsaRen.Common.Documenter.DependencyGraph;
 using SelsaRen.Common.Documenter.Enums.ProjectOptions;
-using SelsaRen.Common.Documenter.Utils;
-using SelsaRen.Common.Documenter.Utils.ToolHelpers;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Parsers;
 using SelsaRen.Common.TableauAPI;
 using Microsoft.Data.SqlClient;
+using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes
 {
@@ -194,13 +183,13 @@ namespace SelsaRen.Common.Documenter.Classes
                             switch (attrVal.Value)
                             {
                                 case "A3":
-                                    ps = (short)PageSize.PageSizeA3;
+                                    ps = (short)PageSize.A3;
                                     break;
                                 case "A4":
-                                    ps = (short)PageSize.PageSizeA4;
+                                    ps = (short)PageSize.A4;
                                     break;
                                 default:
-                                    ps = (short)PageSize.PageSizeA4;
+                                    ps = (short)PageSize.A4;
                                     break;
                             }
                             Options.PageSize = (PageSize)ps;
@@ -593,7 +582,7 @@ namespace SelsaRen.Common.Documenter.Classes
                             // it must come after ImportFromXml.
                             Options.DbOptions.TableOptions.ImportFromXml(node);
                             // must overwrite this so it is considered valid during the load phase (when the table issue will occur) 
-                            bStatisticalDataAnalysis = Options.DbOptions.TableOptions.TableStatisticalDataAnalysis;
+                            bStatisticalDataAnalysis = Options.DbOptions.TableOptions.StatisticalDataAnalysis;
                         }
                         break;
                     case "View":

@@ -20,7 +20,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.Globalization;
 using System.Windows.Forms;
-using SelsaRen.Common.Documenter.Classes.Options.Modules;
+using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using SelsaRen.Common.Documenter.Classes;
-using SelsaRen.Common.Documenter.Classes.Shared.Enums;
 using SelsaRen.Common.Misc;
 
 namespace SelsaRen.Common.Documenter.Classes.Shared
@@ -52,6 +51,11 @@ namespace SelsaRen.Common.Documenter.Classes.Shared
 			/// Gets current extension.
 			/// </summary>
 			public override string CurrentExt => null;
+
+			/// <summary>
+			/// The project document.
+			/// </summary>
+			protected System.Xml.XmlDocument m_doc => doc;
 
 			/// <summary>
 			/// Gets database.

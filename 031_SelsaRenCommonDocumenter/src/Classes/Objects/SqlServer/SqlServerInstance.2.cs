@@ -6,7 +6,6 @@ using System.Text;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects;
 using SelsaRen.Common.Documenter.Classes.Options;
-using SelsaRen.Common.Documenter.Classes.Settings;
 using SelsaRen.Common.Documenter.Controls.Classes;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.MsSQL.Db.Parsing;
@@ -15,8 +14,6 @@ using SelsaRen.Common.ServerLoader.SsrsLoader.Report;
 using SelsaRen.Common.Shared;
 using Microsoft.SqlServer.Management.Smo;
 using Microsoft.SqlServer.Management.Smo.Agent;
-using Microsoft.SqlServer.Management.Smo.RegisteredServers;
-using SSRSReport = SelsaRen.Common.ServerLoader.SsrsLoader.Report.SsrsReport;
 using DataTable = System.Data.DataTable;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer
