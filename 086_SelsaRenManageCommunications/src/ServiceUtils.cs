@@ -6,10 +6,11 @@ namespace SelsaRen.Manage.Communications
 {
     /// <summary>
     /// Creates the clients of the services the console, the agent and the agent updater host on net.tcp.
-    /// GetAgentClient waits for IAgent (AgentServiceReference/Reference.cs), which is not in the build yet.
+    /// The hosts (AgentServer, the console's UIServer) take their addresses and binding from here too.
     /// </summary>
-    public static class ServiceUtils
+    public static partial class ServiceUtils
     {
+        private const int AgentPort = 8286;
         private const int UIPort = 8287;
         private const int AgentUpdaterPort = 8288;
 
@@ -23,7 +24,17 @@ namespace SelsaRen.Manage.Communications
             return new AgentUpdaterClient(GetTcpBinding(), GetAddress(machineAddress, AgentUpdaterPort, "AgentUpdater"));
         }
 
-        private static NetTcpBinding GetTcpBinding()
+        public static string GetAgentUri(string machineAddress)
+        {
+            return GetAddress(machineAddress, AgentPort, "Agent").Uri.ToString();
+        }
+
+        public static string GetUIUri(string machineAddress)
+        {
+            return GetAddress(machineAddress, UIPort, "UI").Uri.ToString();
+        }
+
+        public static NetTcpBinding GetTcpBinding()
         {
             // files (agent updates, log files) travel in one message
             NetTcpBinding binding = new NetTcpBinding();

@@ -942,7 +942,7 @@ namespace SelsaRen.Manage.CRD
         /// Logs start Discovery activity.
         /// </summary>
         /// <param name="domainScanEnabled">Whether domain scan is used instead of IP scan.</param>
-        public void LogDiscoveryActivity(bool domainScanEnabled, InitializationType initializationType = InitializationType.Manually)
+        public void LogDiscoveryActivity(bool domainScanEnabled, InitializationType initializationType = InitializationType.Manual)
         {
             // The single argument records which discovery mode was used.
             var filterList = new List<string>() { domainScanEnabled ? $"Domain scan" : $"Ip scan" };
@@ -969,7 +969,7 @@ namespace SelsaRen.Manage.CRD
         /// <param name="filtersList">Comparison filter.</param>
         /// <param name="initializationType"></param>
         public void LogComparisonActivity(SqlServerInfo source, SqlServerInfo destination, List<string> filtersList,
-            InitializationType initializationType = InitializationType.Manually)
+            InitializationType initializationType = InitializationType.Manual)
         {
             var filters = filtersList;
             var instances = new List<string>()
@@ -997,7 +997,7 @@ namespace SelsaRen.Manage.CRD
         /// <param name="listOfRules">Rules.</param>
         /// <param name="initializationType"></param>
         public void LogHealthcheckActivity(List<SqlServerInfo> instances, List<string> listOfRules,
-            InitializationType initializationType = InitializationType.Manually)
+            InitializationType initializationType = InitializationType.Manual)
         {
             var realiableListOfRules = new List<string>();
             
@@ -1023,7 +1023,7 @@ namespace SelsaRen.Manage.CRD
         /// <param name="instances">Instances.</param>
         /// <param name="filters">Filters.</param>
         /// <param name="initializationType"></param>
-        public void LogSnapshotActivity(string instances, List<string> filters, InitializationType initializationType =InitializationType.Manually)
+        public void LogSnapshotActivity(string instances, List<string> filters, InitializationType initializationType =InitializationType.Manual)
         {
             var realibleList = new List<string>();
             // Filters are copied for the same reason.
@@ -1048,7 +1048,7 @@ namespace SelsaRen.Manage.CRD
         /// <param name="filters">Filters.</param>
         /// <param name="initializationType">Type of initalization.</param>
         public void LogDocumentationActivity(List<SqlServerInfo> instances, DocumentationFilters filters,
-            string exportType, InitializationType initializationType =InitializationType.Manually)
+            string exportType, InitializationType initializationType =InitializationType.Manual)
         {
             var listOfInstances = instances.Select(x => x.ToString()).ToList();
             
