@@ -11,6 +11,7 @@ using SelsaRen.Manage.Shared.Info;
 using SelsaRen.Manage.Shared.Filters;
 using SelsaRen.Manage.Shared.ViewModels;
 using LinqKit;
+using LinqKit.Core;
 using SelsaRen.Manage.Shared.Activities;
 using SelsaRen.Manage.Shared.Alerts;
 using SelsaRen.Manage.Shared.Aliases;

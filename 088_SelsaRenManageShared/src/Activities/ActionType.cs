@@ -21,6 +21,10 @@ namespace SelsaRen.Manage.Shared.Activities
         [Description("Documentation")]
         Documentation,
         [Description("FixSQL")]
-        FixSql
+        FixSql,
+        Discovery = ServerDiscovery,
+        Healthcheck = HealthCheck,
+        CheckUp = HealthCheck,
+        FixSQL = FixSql
     }
 }

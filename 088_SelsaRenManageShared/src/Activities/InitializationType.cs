@@ -11,6 +11,10 @@ namespace SelsaRen.Manage.Shared.Activities
         Manual,
         Scheduled,
         External,
-        QuickAction
+        QuickAction,
+        App = Manual,
+        New = Manual,
+        FromCRD = Scheduled,
+        Quick = QuickAction
     }
 }

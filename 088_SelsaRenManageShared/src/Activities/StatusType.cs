@@ -10,6 +10,9 @@ namespace SelsaRen.Manage.Shared.Activities
         /// </summary>
         Success,
         Fail,
-        Warning
+        Warning,
+        Started,
+        Failure = Fail,
+        Successful = Success
     }
 }

@@ -63,7 +63,7 @@ namespace SelsaRen.Manage.Shared.Info.Commands
             {
                 // One file holds the audit lists of all discovery jobs; each entry is keyed by job
                 // id.
-                return Path.Combine(Utils.DiscoveryXMLFolder, "DiscoveryAuditServers.xml");
+                return Path.Combine(Classes.Utils.DiscoveryXMLFolder, "DiscoveryAuditServers.xml");
             }
         }
 
