@@ -64,6 +64,19 @@ namespace SelsaRen.Common.Discovery
 
         public bool WMIScanEnabled { get; set; }
 
+        // the names the Manage agent uses
+        public bool ScmScanEnabled { get => SCMScanEnabled; set => SCMScanEnabled = value; }
+
+        public bool SsrpScanEnabled { get => SSRPScanEnabled; set => SSRPScanEnabled = value; }
+
+        public bool WmiScanEnabled { get => WMIScanEnabled; set => WMIScanEnabled = value; }
+
+        public bool SsasInstScanEnabled { get => SSASInstScanEnabled; set => SSASInstScanEnabled = value; }
+
+        public bool SsisInstScanEnabled { get => SSISInstScanEnabled; set => SSISInstScanEnabled = value; }
+
+        public bool SsrsInstScanEnabled { get => SSRSInstScanEnabled; set => SSRSInstScanEnabled = value; }
+
         #endregion /Public properties
 
         public event EventHandler<ScanProgressEventArgs> ProgressChanged;

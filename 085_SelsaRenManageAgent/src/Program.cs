@@ -8,6 +8,7 @@ using SelsaRen.Common.Misc;
 using SelsaRen.Manage.Agent.WindowsService;
 using SelsaRen.Manage.Shared;
 using SelsaRen.Manage.Shared.Classes;
+using ConsoleLogger = SelsaRen.Manage.Shared.Classes.ConsoleLogger;
 
 namespace SelsaRen.Manage.Agent
 {

@@ -6,6 +6,7 @@ namespace SelsaRen.Common.Discovery.Enums
     public enum AuthenticationType
     {
         Windows,
-        CustomCredential
+        CustomCredential,
+        SqlServer = CustomCredential
     }
 }

@@ -31,6 +31,9 @@ using SelsaRen.Manage.Shared.ViewModels.SettingsViewModels;
 using SelsaRen.Manage.Shared.Comparison;
 using SelsaRen.Common.ServerLoader;
 using System.Data;
+using Alert = SelsaRen.Manage.Shared.Alerts.Alert;
+using Logger = SelsaRen.Common.Logging.Logger;
+using AuthenticationType = SelsaRen.Common.Discovery.Enums.AuthenticationType;
 
 namespace SelsaRen.Manage.Agent.Classes
 {
@@ -104,7 +107,7 @@ namespace SelsaRen.Manage.Agent.Classes
 			var rulesPath = RunRulesUtils.Instance.GetAllHealthCheckRulesFilePath();
 			
 			HealthCheckController.Initialize();
-			HealthCheckController.Application = Enforce.Engine.Model.Controller.EngineApplication.HealthCheck;
+			HealthCheckController.Application = Enforce.Engine.Model.Controller.EngineApplication.SelsaRenManage;
 			HealthCheckController.LoadProject(rulesPath);
 
 			// The rules file is deleted right after the project is loaded from it, so it only

@@ -14,6 +14,10 @@ namespace SelsaRen.Manage.Shared.Enums
         Cancel=12,
         Skipped,
         Running,
-        Partial
+        Partial,
+        UnSpecified,
+        Failed = Fail,
+        Cancelled = Cancel,
+        ActionRequiredDuringJobExecution = Info
     }
 }

@@ -11,6 +11,8 @@ namespace SelsaRen.Manage.Shared.Enums
         [EnumMember]
         Idle,
         [EnumMember]
-        Running
+        Running,
+        [EnumMember]
+        Active
     }
 }

@@ -934,5 +934,122 @@ namespace SelsaRen.Manage.Shared.Properties {
                 return ResourceManager.GetString("VerifyAgentRunning", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SelsaRenManageAgent.
+        /// </summary>
+        public static string SERVICE_NAME {
+            get {
+                return ResourceManager.GetString("SERVICE_NAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SelsaRen Manage Agent.
+        /// </summary>
+        public static string SERVICE_DISPLAY_NAME {
+            get {
+                return ResourceManager.GetString("SERVICE_DISPLAY_NAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Runs the scheduled and requested jobs of SelsaRen Manage..
+        /// </summary>
+        public static string SERVICE_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("SERVICE_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Skipped: the job is disabled..
+        /// </summary>
+        public static string Skipped_Disabled {
+            get {
+                return ResourceManager.GetString("Skipped_Disabled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Skipped: the server is in its maintenance period..
+        /// </summary>
+        public static string Skipped_Maintenance_period {
+            get {
+                return ResourceManager.GetString("Skipped_Maintenance_period", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to N/A.
+        /// </summary>
+        public static string Job_OnCompleted_N_a {
+            get {
+                return ResourceManager.GetString("Job_OnCompleted_N_a", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Job failed.
+        /// </summary>
+        public static string JobFailureNotification {
+            get {
+                return ResourceManager.GetString("JobFailureNotification", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Job succeeded.
+        /// </summary>
+        public static string JobSuccessNotification {
+            get {
+                return ResourceManager.GetString("JobSuccessNotification", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Job cancelled.
+        /// </summary>
+        public static string JobCancelNotification {
+            get {
+                return ResourceManager.GetString("JobCancelNotification", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Job skipped.
+        /// </summary>
+        public static string JobSkipNotification {
+            get {
+                return ResourceManager.GetString("JobSkipNotification", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Job finished with information.
+        /// </summary>
+        public static string JobSuccessWithInfoNotification {
+            get {
+                return ResourceManager.GetString("JobSuccessWithInfoNotification", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Job succeeded: comparison report.
+        /// </summary>
+        public static string JobSuccessWithComparisonReportNotification {
+            get {
+                return ResourceManager.GetString("JobSuccessWithComparisonReportNotification", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Job succeeded: documentation report.
+        /// </summary>
+        public static string JobSuccessWithDocumentationReportNotification {
+            get {
+                return ResourceManager.GetString("JobSuccessWithDocumentationReportNotification", resourceCulture);
+            }
+        }
     }
 }

@@ -36,6 +36,6 @@ namespace SelsaRen.Manage.Shared.Info.Commands
 
         public abstract void Cancel();
 
-        public abstract JobResultEnum Execute(Action<int> progressChanged);
+        public abstract JobResultEnum Execute(Action<int> progressChanged = null);
     }
 }
