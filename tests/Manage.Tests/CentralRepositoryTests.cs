@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity.Core.EntityClient;
 using System.Linq;
+using LinqKit.Core;
 using SelsaRen.Manage.CRD;
 using SelsaRen.Manage.Shared.Filters;
 using Xunit;
@@ -51,6 +52,14 @@ namespace Manage.Tests
             Assert.Equal(new[] { 1, 2 }, select(new AlertFilter { JobInfoId = 7 }));
             Assert.Equal(new[] { 1, 3, 4 }, select(new AlertFilter { LastNDays = 7 }));
             Assert.Equal(new[] { 1 }, select(new AlertFilter { JobInfoId = 7, LastNDays = 7 }));
+
+            // the repository's form: the expanded filter becomes the alert query's WHERE clause
+            using (var container = new CentralRepositoryModelContainer(EntityConnectionString()))
+            {
+                string sql = container.alertSQLs.AsExpandable().Where(ExpressionBuilder.BuildAlertsFilterExpression(new AlertFilter { JobInfoId = 7, LastNDays = 7 })).ToString();
+                Assert.Contains("[job_info_id]", sql);
+                Assert.Contains("[time] >", sql);
+            }
         }
     }
 }
