@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using SelsaRen.Common.Logging;
+using SelsaRen.Common.Misc;
 using SelsaRen.Trigger.Core;
 
 
@@ -12,6 +13,7 @@ namespace SelsaRen.Trigger.StartApp
         {
             // Logging is configured before Startup runs so that anything Startup logs goes to the
             // tool's folder and file at Debug level.
+            ProductInfo.Instance.Initialize(SelsaRenProductId.Trigger);
             Logger.Level = LoggingLevel.Debug;
             Logger.LogFolder = FileSystem.Instance.LogFolderName;
             Logger.LogFileName = FileSystem.Instance.LogFileName; 

@@ -15,6 +15,22 @@ namespace DevExpress.XtraEditors
 
         /// <summary>NoBorder draws the group without its frame (as a plain panel would).</summary>
         public BorderStyles BorderStyle { get; set; }
+
+        /// <summary>False hides the caption: Text keeps the caption and the box shows none.</summary>
+        public bool ShowCaption
+        {
+            get { return m_showCaption; }
+            set { m_showCaption = value; base.Text = value ? m_caption : string.Empty; }
+        }
+
+        public override string Text
+        {
+            get { return m_caption; }
+            set { m_caption = value; base.Text = m_showCaption ? value : string.Empty; }
+        }
+
+        private bool m_showCaption = true;
+        private string m_caption = string.Empty;
     }
 
     /// <summary>A panel that scrolls its content, on Panel with automatic scrolling.</summary>
