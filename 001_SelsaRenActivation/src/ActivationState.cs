@@ -39,6 +39,8 @@ namespace SelsaRen.Activation
         TrialPeriod = Evaluation,
         Evaluated = Evaluation,
         TrialExpired = EvaluationEnded,
+        InEvaluation = Evaluation,
+        EvaluationExpired = EvaluationEnded,
 
         /// <summary>
         /// States of preview builds and of floating licences being acquired; no licence or trial here gives them

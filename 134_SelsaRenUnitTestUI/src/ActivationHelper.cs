@@ -50,7 +50,7 @@ namespace SelsaRen.UnitTest.UI
         public static DialogResult ShowActivationForm()
         {
             bool res =
-            ActivationUI.ShowActivation(null, GetActivationManagerInstance(), new UnitTestInfo(), false);
+            ActivationUI.ShowActivation(null, GetActivationManagerInstance(), false);
             // The activation UI reports only success or not, so every non-success outcome is
             // mapped to No rather than Cancel.
             return res ? DialogResult.OK : DialogResult.No;
@@ -62,8 +62,7 @@ namespace SelsaRen.UnitTest.UI
         /// <returns>DialogResult</returns>
         public static DialogResult ShowEvaluationForm()
         {
-            bool res = ActivationUI.ShowTrialNotice(null, GetActivationManagerInstance(),
-                new UnitTestInfo());
+            bool res = ActivationUI.ShowTrialNotice(null, GetActivationManagerInstance());
 
             return res ? DialogResult.OK : DialogResult.No;
         }
@@ -82,8 +81,7 @@ namespace SelsaRen.UnitTest.UI
                 // written back afterwards so a manual check leaves the startup preference as the
                 // user set it.
                 bool showUpdateOnStartupSetting = UnitTestsOptions.Instance.ShowUpdateOnStartup;
-                ProductUpdater.CheckForUpdates(parentForm, UnitTestsOptions.Instance, GetActivationManagerInstance(),
-                        ui);
+                ProductUpdater.CheckForUpdates(parentForm, GetActivationManagerInstance());
 
                 // Skipped if CheckForUpdates throws, in which case whatever the updater wrote
                 // stays in place.

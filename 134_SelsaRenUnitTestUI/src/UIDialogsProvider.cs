@@ -179,7 +179,7 @@ namespace SelsaRen.UnitTest.UI
             {
                 // The -1 and false are passed straight to the activation library, and errors are
                 // logged and then rethrown so the caller still sees them.
-                ActivationUI.ShowAbout(win, ActivationHelper.GetActivationManagerInstance(), new UnitTestInfo(), -1, false);
+                ActivationUI.ShowAbout(win, ActivationHelper.GetActivationManagerInstance(), -1);
             }
             catch (Exception ex)
             {

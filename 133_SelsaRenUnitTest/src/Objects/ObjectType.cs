@@ -9,6 +9,11 @@ namespace SelsaRen.UnitTest.Objects
         Server,
         Database,
         Class,
-        Test
+        Test,
+
+        /// <summary>
+        /// The name the unit test screens (134, 157) use for a test class
+        /// </summary>
+        TestClass = Class
     }
 }

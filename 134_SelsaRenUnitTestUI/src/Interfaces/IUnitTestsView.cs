@@ -1,5 +1,4 @@
 using SelsaRen.UnitTest.Interfaces;
-using SelsaRen.UnitTest.Interfaces.ObjectExplorer;
 using SelsaRen.UnitTest.Objects;
 using System.Windows.Forms;
 

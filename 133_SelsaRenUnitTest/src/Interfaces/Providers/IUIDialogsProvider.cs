@@ -54,6 +54,7 @@ namespace SelsaRen.UnitTest.Interfaces.Providers
     public enum UpdateMode
     {
         Install,
-        Update
+        Update,
+        Reinstall
     }
 }
