@@ -11,7 +11,6 @@ using System.IO;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
-using SelsaRen.Debug.App;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using System.Diagnostics;
 

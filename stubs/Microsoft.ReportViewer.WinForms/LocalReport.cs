@@ -350,6 +350,22 @@ namespace Microsoft.Reporting.WinForms
 
 		public ReportDataSourceCollection DataSources { get; private set; }
 
+		/// <summary>The definition embedded as a resource of the calling assembly; loaded when the resource is there.</summary>
+		public string ReportEmbeddedResource
+		{
+			get { return m_embeddedResource; }
+			set
+			{
+				m_embeddedResource = value;
+				var stream = System.Reflection.Assembly.GetCallingAssembly().GetManifestResourceStream(value);
+				if (stream != null)
+					using (var reader = new StreamReader(stream))
+						LoadReportDefinition(reader);
+			}
+		}
+
+		private string m_embeddedResource;
+
 		public event SubreportProcessingEventHandler SubreportProcessing;
 
 		/// <summary>Rendering runs in the caller's domain here: nothing to release.</summary>

@@ -1,0 +1,13 @@
+// Stand-in for SSMS's Object Explorer node information: the node's context path, its connection and its services.
+using System;
+using Microsoft.SqlServer.Management.Common;
+
+namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
+{
+    public interface INodeInformation : IServiceProvider
+    {
+        string Context { get; }
+
+        SqlOlapConnectionInfoBase Connection { get; }
+    }
+}
