@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using SelsaRen.Common.Db;
 using SelsaRen.Trigger.SharedUI;
+using SharedUI;
 
 namespace SelsaRen.Trigger.TriggerReports
 {
@@ -107,12 +108,12 @@ namespace SelsaRen.Trigger.TriggerReports
 			m_database.Execute("CREATE INDEX idx_#Filter ON #Filter([index])");
 			// A message here means the CREATE statements failed. The table is then probed with a
 			// test row, and only a second failure is treated as fatal.
-			if (m_database.SQLServerMessages.Length > 0)
+			if (m_database.SQLServerMessages.Count > 0)
 			{
 				//if we have message (#Filter exists), but dropping is too permitive, check for SelsaRenTEST
 				m_database.Execute("INSERT #Filter([index], [value]) VALUES ('SelsaRenTEST', 'TEST')");
 				m_database.Execute("DELETE FROM #Filter WHERE [index] = 'SelsaRenTEST'");
-				if (m_database.SQLServerMessages.Length > 0)
+				if (m_database.SQLServerMessages.Count > 0)
 				{
 					throw new ReportException(m_database.SQLServerMessages[0].Message);
 				}
@@ -129,7 +130,7 @@ namespace SelsaRen.Trigger.TriggerReports
 					// omit the COLLATE clause.
 					UpdateFilterSqlString(filter, m_database.DBVersion == 70);
 				}
-				using (SqlDataReader reader = m_database.ExecuteReader(filter.Sql))
+				using (SqlDataReader reader = (SqlDataReader)m_database.ExecuteReader(filter.Sql))
 				{
 					List<ReportFilterItem> values = new List<ReportFilterItem>();
 					if (reader.HasRows)
@@ -216,7 +217,7 @@ namespace SelsaRen.Trigger.TriggerReports
 			// doubled because values are embedded as SQL literals.
 			m_database.Execute(String.Format("DELETE FROM #Filter WHERE [index] = '{0}'", filter.Name.Replace("'", "''")));
 			m_database.Execute(strFilterCreate.ToString());
-			if (m_database.SQLServerMessages.Length > 0)
+			if (m_database.SQLServerMessages.Count > 0)
 			{
 				throw new ReportException(m_database.SQLServerMessages[0].Message);
 			}
