@@ -40,6 +40,8 @@ namespace SelsaRen.Activation
         Evaluated = Evaluation,
         TrialExpired = EvaluationEnded,
         EXPIRED = EvaluationEnded,
+        InEvaluation = Evaluation,
+        EvaluationExpired = EvaluationEnded,
 
         /// <summary>
         /// States of preview builds and of floating licences being acquired; no licence or trial here gives them
