@@ -125,11 +125,13 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi
 
         /// <summary>
         /// Names the table as the table map writes it; defaultOrderBy is the order the tables are
-        /// handled in (DependencyLevel). Renaming and the row guid column belong to the schema scripts.
+        /// handled in (DependencyLevel). A notRenameable table keeps its rows under one Id through
+        /// versions: it is updatable, stored in its #Const and #Var tables (the schema scripts name
+        /// them so). The row guid column belongs to the schema scripts.
         /// </summary>
         public ComplyTable<T> Set(string tableName, bool notRenameable, int defaultOrderBy, bool includeRowGuidColumn = false)
         {
-            return Set(tableName, dependencyLevel: defaultOrderBy);
+            return Set(tableName, isUpdatable: notRenameable, dependencyLevel: defaultOrderBy);
         }
 
         /// <summary>

@@ -96,11 +96,12 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi
 
         /// <summary>
         /// Maps the column as the table map writes it: notNull belongs to the schema scripts,
-        /// canBeNull marks the parameter nullable.
+        /// canBeNull marks the parameter nullable. A not-null int Id is the lookup tables' identity:
+        /// the server numbers it and the lookup caches read the number back.
         /// </summary>
         public ComplyColumn Set(string columnName, SqlDbType dataType, int? size = null, bool notNull = false, bool canBeNull = false)
         {
-            return Set(columnName, dataType, size, isNullable: canBeNull);
+            return Set(columnName, dataType, size, isIdentity: notNull && dataType == SqlDbType.Int && columnName == "Id", isNullable: canBeNull);
         }
     }
 

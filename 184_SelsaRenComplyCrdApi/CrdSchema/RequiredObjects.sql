@@ -1,0 +1,3 @@
+IF SCHEMA_ID(N'SelsaRen') IS NULL
+EXEC (N'CREATE SCHEMA SelsaRen');
+GO
