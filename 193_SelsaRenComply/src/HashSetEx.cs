@@ -35,6 +35,13 @@ namespace SelsaRen.Comply
         
         object m_sync = new object();
 
+        /// <summary>
+        /// The XML serializer reads a set through a constructor without parameters.
+        /// </summary>
+        public HashSetEx() : this(null)
+        {
+        }
+
         public HashSetEx(IEnumerable<T> other = null, IEqualityComparer<T> comparer = null, bool preserveOrder = false)
         {
             if (comparer != null)

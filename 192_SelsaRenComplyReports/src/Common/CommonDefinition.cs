@@ -249,7 +249,7 @@ namespace SelsaRen.Comply.Reports.Common
 
         #region Static
 
-        public IEnumerable<ParameterValue> Parameters { get; set; }
+        public List<ParameterValue> Parameters { get; set; }
 
         public static ColumnType[] AllOutputColumns { get; set; }
 

@@ -10,6 +10,7 @@ namespace SelsaRen.Comply.Reports.Common
     using SelsaRen.Comply.Reports.Shared.Columns;
     using SelsaRen.Comply.Shared;
     using SelsaRen.Comply.Shared.Types;
+    using System.Xml.Serialization;
 
     /// <summary>
     /// Represents a concrete parameter value.
@@ -135,6 +136,7 @@ namespace SelsaRen.Comply.Reports.Common
         /// Shares its storage with Value, so setting this replaces Value and raises the Value
         /// change.
         /// </summary>
+        [XmlIgnore]
         public IEnumerable<OperationType> VisibleOperations
         {
             get
@@ -147,6 +149,7 @@ namespace SelsaRen.Comply.Reports.Common
             }
         }
 
+        [XmlIgnore]
         public IEnumerable<OperationType> SelectedOperations { get; set; }
 
         #endregion

@@ -200,6 +200,7 @@ namespace SelsaRen.Comply.Shared.Event
 			}
 
 			AllOperationTypes = new HashSet<OperationType>(OperationMapList.Select(m => m.Operation));
+			OperationTypeFriendlyName = AllOperationTypes.ToDictionary(o => o, o => o.ToString().AddSpaceBetweenWords());
 			ServerOperationTypes = new HashSet<OperationType>(OperationMapList.Where(m => m.IsServerOperation).Select(m => m.Operation));
 			DatabaseOperationTypes = new HashSet<OperationType>(OperationMapList.Where(m => m.IsDatabaseOperation).Select(m => m.Operation));
 			OperationTypePerCategory = new Dictionary<OperationCategory, HashSet<OperationType>>();
