@@ -175,6 +175,8 @@ namespace DevExpress.XtraBars
 
     public class BarStaticItem : BarItem
     {
+        public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
+        public StringAlignment TextAlignment { get; set; }
         protected override ToolStripItem CreateStripItemCore() { return new ToolStripStatusLabel(); }
     }
 
@@ -249,8 +251,21 @@ namespace DevExpress.XtraBars
         public string Name { get; set; }
         public MenuDrawMode MenuDrawMode { get; set; }
         public Ribbon.RibbonControl Ribbon { get; set; }
+        public BarManager Manager { get; set; }
+        public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
         public void BeginInit() { }
         public void EndInit() { }
+
+        /// <summary>Shows the menu's items (its links and its persisted links) as a context menu at the screen point.</summary>
+        public void ShowPopup(Point point)
+        {
+            var menu = new ContextMenuStrip();
+            foreach (var link in ItemLinks)
+                menu.Items.Add(link.Item.CreateStripItem());
+            foreach (var info in LinksPersistInfo)
+                menu.Items.Add(info.Item.CreateStripItem());
+            menu.Show(point);
+        }
     }
 
     public class BarAndDockingController : Component, ISupportInitialize

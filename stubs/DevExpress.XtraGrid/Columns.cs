@@ -39,8 +39,10 @@ namespace DevExpress.XtraGrid.Columns
     {
         public bool AllowFilter { get; set; } = true;
         public bool AllowAutoFilter { get; set; } = true;
-        public bool AllowFilterModeChanging { get; set; } = true;
+        public DefaultBoolean AllowFilterModeChanging { get; set; }
         public AutoFilterCondition AutoFilterCondition { get; set; }
+        public DefaultBoolean FilterBySortField { get; set; }
+        public bool ImmediateUpdateAutoFilter { get; set; } = true;
     }
 
     public class GridColumn : Component

@@ -375,7 +375,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ReadOnly { get; set; }
         public DefaultBoolean AllowAddRows { get; set; }
         public DefaultBoolean AllowDeleteRows { get; set; }
-        public bool AllowFixedGroups { get; set; }
+        public DefaultBoolean AllowFixedGroups { get; set; }
         public bool AutoExpandAllGroups { get; set; }
         public bool ImmediateUpdateRowPosition { get; set; } = true;
     }
@@ -486,7 +486,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public int RowHeight { get; set; } = -1;
         public int LevelIndent { get; set; }
-        public int GroupCount => 0;
+        /// <summary>Kept as set: the stand-in grid shows its rows ungrouped.</summary>
+        public int GroupCount { get; set; }
         public string GroupFormat { get; set; }
         public object Images { get; set; }
         public ScrollVisibility HorzScrollVisibility { get; set; }

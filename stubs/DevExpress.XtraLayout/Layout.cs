@@ -166,6 +166,12 @@ namespace DevExpress.XtraLayout
         }
     }
 
+    /// <summary>Items kept off the layout: they are not shown until the code makes them visible.</summary>
+    public class HiddenItemCollection : Collection<BaseLayoutItem>
+    {
+        public void AddRange(BaseLayoutItem[] items) { foreach (var item in items) { item.Visibility = LayoutVisibility.Never; Add(item); } }
+    }
+
     public class LayoutControlGroup : BaseLayoutItem
     {
         internal LayoutControl RootOwner;
@@ -218,6 +224,8 @@ namespace DevExpress.XtraLayout
         public OptionsView OptionsView { get; } = new OptionsView();
         public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
         public LayoutControlGroup LayoutControlGroup { get { return Root; } }
+        /// <summary>Items kept off the layout (their controls are shown only when an item is moved into a group).</summary>
+        public HiddenItemCollection HiddenItems { get; } = new HiddenItemCollection();
 
         public void BeginInit() { }
         public void EndInit() { PerformLayout(); }

@@ -15,6 +15,7 @@ using SelsaRen.Common.UI.Controls;
 using SelsaRen.Common.Logging;
 using SelsaRen.Audit.Shared.Security;
 using SelsaRen.Audit.UI.Shared.Properties;
+using StringValueConverter = SelsaRen.Comply.Shared.StringValueConverter;
 
 namespace SelsaRen.Audit.UI.Shared.Controls.VerifyIntegrity
 {

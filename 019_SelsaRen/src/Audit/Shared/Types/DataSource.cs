@@ -11,5 +11,7 @@ namespace SelsaRen.Audit.Shared.Types
         public Guid Id { get; set; }
         public string Name { get; set; }
         public string ConnectionString { get; set; }
+        public string DisplayName { get; set; }
+        public string DatabaseName { get; set; }
     }
 }
