@@ -18,6 +18,7 @@ namespace SelsaRen.Common.UI.Controls
         private List<string> m_progressStepNames;
         private UiUpdateLimiter m_updateLimiter;
         private object m_stepsGuardObject = new object();
+        private bool m_keepVisible = true;
 
         public event Action<bool> OnFinish;
         public event Action OnProgressUpdate;
@@ -119,9 +120,11 @@ namespace SelsaRen.Common.UI.Controls
 
         #region Methods
 
-        public void StartProcessing(IProgressInfo progressInfo, bool cancelButtonVisible = true)
+        /// <param name="keepVisible">False hides the progress when the work has finished.</param>
+        public void StartProcessing(IProgressInfo progressInfo, bool cancelButtonVisible = true, bool keepVisible = true)
         {
             Initialize(progressInfo, cancelButtonVisible);
+            m_keepVisible = keepVisible;
 
             m_failed = false;
 
@@ -231,6 +234,8 @@ namespace SelsaRen.Common.UI.Controls
             {
                 OnFinish?.Invoke(!m_failed);
                 SetShowTaskBarProgress(false);
+                if (!m_keepVisible)
+                    Visible = false;
             }
         }
 
