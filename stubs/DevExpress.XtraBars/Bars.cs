@@ -175,6 +175,7 @@ namespace DevExpress.XtraBars
 
     public class BarStaticItem : BarItem
     {
+        public BarStaticItemSize AutoSize { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
         public StringAlignment TextAlignment { get; set; }
         protected override ToolStripItem CreateStripItemCore() { return new ToolStripStatusLabel(); }

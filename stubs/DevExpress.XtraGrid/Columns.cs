@@ -45,6 +45,11 @@ namespace DevExpress.XtraGrid.Columns
         public bool ImmediateUpdateAutoFilter { get; set; } = true;
     }
 
+    public class OptionsColumnEditForm
+    {
+        public DefaultBoolean Visible { get; set; }
+    }
+
     public class GridColumn : Component
     {
         private bool m_visible;
@@ -57,6 +62,8 @@ namespace DevExpress.XtraGrid.Columns
         public int MinWidth { get; set; } = 20;
         public int MaxWidth { get; set; }
         public int GroupIndex { get; set; } = -1;
+        public int SortIndex { get; set; } = -1;
+        public OptionsColumnEditForm OptionsEditForm { get; } = new OptionsColumnEditForm();
         public string ToolTip { get; set; }
         public RepositoryItem ColumnEdit { get; set; }
         public UnboundColumnType UnboundType { get; set; }

@@ -12,8 +12,15 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public DevExpress.XtraEditors.ViewInfo.TextEditViewInfo ViewInfo { get; } = new DevExpress.XtraEditors.ViewInfo.TextEditViewInfo();
     }
 
+    public class GridRowInfo
+    {
+        public int RowHandle { get; set; }
+    }
+
     public class GridHitInfo
     {
+        /// <summary>The stand-in grid shows no group rows.</summary>
+        public bool InGroupRow => false;
         public int RowHandle { get; set; } = int.MinValue;
         public GridColumn Column { get; set; }
         public GridHitTest HitTest { get; set; }
@@ -35,6 +42,9 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         }
 
         public int CalcRealViewHeight(Rectangle viewRect, bool calcMaxHeight) => m_view.CalcRealViewHeight(viewRect);
+
+        /// <summary>The rows on screen, top to bottom.</summary>
+        public System.Collections.Generic.List<GridRowInfo> RowsInfo => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(m_view.DisplayedRowHandles(), h => new GridRowInfo { RowHandle = h }));
 
         public int CalcColumnBestWidth(GridColumn column) => m_view.CalcColumnBestWidth(column);
     }

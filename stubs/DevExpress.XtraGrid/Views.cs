@@ -398,6 +398,8 @@ namespace DevExpress.XtraGrid.Views.Grid
     public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
     public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
 
+    public enum RowVisibleState { Hidden, Visible, Partially }
+
     public class GridOptionsView : DevExpress.Utils.Controls.BaseOptions
     {
         public bool ShowIndicator { get; set; } = true;
@@ -536,6 +538,28 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public GridViewInfo GetViewInfo() => new GridViewInfo(this);
+
+        /// <summary>Whether the row is on screen whole, in part (cut at the bottom edge) or not at all.</summary>
+        public RowVisibleState IsRowVisible(int rowHandle)
+        {
+            if (Grid == null || rowHandle < 0 || rowHandle >= Grid.Rows.Count)
+                return RowVisibleState.Hidden;
+            Rectangle shown = Grid.GetRowDisplayRectangle(rowHandle, true);
+            if (shown.Height == 0)
+                return RowVisibleState.Hidden;
+            return shown.Height < Grid.Rows[rowHandle].Height ? RowVisibleState.Partially : RowVisibleState.Visible;
+        }
+
+        /// <summary>The handles of the rows on screen, top to bottom.</summary>
+        internal IEnumerable<int> DisplayedRowHandles()
+        {
+            if (Grid == null || Grid.Rows.Count == 0)
+                yield break;
+            int first = Math.Max(0, Grid.FirstDisplayedScrollingRowIndex);
+            int count = Grid.DisplayedRowCount(true);
+            for (int i = first; i < Grid.Rows.Count && i < first + count; i++)
+                yield return i;
+        }
 
         protected override bool OptionsBehaviorEditable() => base.OptionsBehaviorEditable();
 

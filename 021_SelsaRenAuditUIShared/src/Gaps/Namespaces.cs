@@ -6,3 +6,4 @@ namespace SelsaRen.Audit.Reports.Shared.GUI { }
 namespace SelsaRen.Audit.Shared.Config.V6 { }
 namespace SelsaRen.Audit.Shared.Utils { }
 namespace SelsaRen.Audit.Crd.Api { }
+namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsHistory.Dialogs { }

@@ -164,7 +164,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsHistory
 				selectedServerIds = new List<InstanceId>();
 				foreach (var server in ServersTreeViewModel.Instance.AuditedInstances)
 				{
-					if (server.Type == ServerItemType.MonitoredServer)
+					if (server.Type == ServerItemType.Server)
 						selectedServerIds.Add(server.ConfigurationInfo.SessionInfo);
 				}
 			}
