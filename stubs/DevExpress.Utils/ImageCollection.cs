@@ -1,4 +1,5 @@
 // Stand-in for the DevExpress image collection: a list of images of one size that editors draw by index.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
@@ -23,6 +24,7 @@ namespace DevExpress.Utils
         public ImageCollectionImages Images => m_images;
 
         public void AddImage(Image image) { m_images.Add(image); }
+        public void InsertImage(Image image, string key, Type resourceType, int index) { m_images.Insert(Math.Min(Math.Max(index, 0), m_images.Count), image, key); }
         public void Clear() { m_images.Clear(); }
         public void BeginInit() { }
         public void EndInit() { }
@@ -42,6 +44,18 @@ namespace DevExpress.Utils
         {
             Add(image);
             m_keys[image] = key;
+        }
+
+        public void Insert(int index, Image image, string key)
+        {
+            Insert(index, image);
+            m_keys[image] = key;
+        }
+
+        public void SetKeyName(int index, string key)
+        {
+            if (index >= 0 && index < Count)
+                m_keys[this[index]] = key;
         }
     }
 }

@@ -62,9 +62,39 @@ namespace DevExpress.Utils
 
         public void HideHint()
         {
+            if (toolWindow != null && !toolWindow.IsDisposed)
+                toolWindow.Hide();
             var control = m_hintControl ?? Form.ActiveForm;
             if (control != null)
                 m_toolTip.Hide(control);
+        }
+    }
+}
+
+namespace DevExpress.Utils.Win
+{
+    /// <summary>The window of a hint shown beside a control: a small borderless window holding the text.</summary>
+    public class ToolTipControllerBaseWindow : Form
+    {
+        private readonly Label m_text = new Label { AutoSize = true, Padding = new Padding(4), BackColor = SystemColors.Info, ForeColor = SystemColors.InfoText };
+
+        public ToolTipControllerBaseWindow()
+        {
+            FormBorderStyle = FormBorderStyle.None;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.Manual;
+            TopMost = true;
+            AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            BackColor = SystemColors.Info;
+            Controls.Add(m_text);
+        }
+
+        protected override bool ShowWithoutActivation => true;
+
+        public void SetText(string text)
+        {
+            m_text.Text = text;
         }
     }
 }

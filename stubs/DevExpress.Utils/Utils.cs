@@ -86,6 +86,8 @@ namespace DevExpress.Utils
         public string Text { get; set; }
         public Image Image { get; set; }
         public Font Font { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public int LeftIndent { get; set; }
     }
 
     public class ToolTipItem : BaseToolTipItem { }
@@ -111,10 +113,51 @@ namespace DevExpress.Utils
         }
     }
 
+    public enum ToolTipType { Default, Standard, SuperTip, Flyout }
+    public enum ToolTipIconSize { Small, Large }
+    public enum ToolTipIconType { None, Application, Asterisk, Error, Exclamation, Hand, Information, Question, Warning, WindLogo }
+    public enum ToolTipLocation { Default, BottomLeft, BottomCenter, BottomRight, TopLeft, TopCenter, TopRight, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom }
+
     /// <summary>Tooltip component over the WinForms ToolTip.</summary>
     public partial class ToolTipController : Component
     {
         private readonly ToolTip m_toolTip = new ToolTip();
+        // the window of a hint shown at a control's edge (ShowHint with a location); callers read it by this name
+        private Win.ToolTipControllerBaseWindow toolWindow;
+
+        public ToolTipIconSize IconSize { get; set; }
+        public int ImageIndex { get; set; } = -1;
+        public object ImageList { get; set; }
+        public bool KeepWhileHovered { get; set; }
+        public bool Rounded { get; set; }
+        public bool ShowBeak { get; set; }
+        public ToolTipType ToolTipType { get; set; }
+        public ToolTipLocation ToolTipLocation { get; set; }
+
+        /// <summary>Shows the text in a small window beside the control, on the side the location names.</summary>
+        public void ShowHint(string text, Control control, ToolTipLocation location)
+        {
+            if (control == null || string.IsNullOrEmpty(text))
+                return;
+            if (toolWindow == null || toolWindow.IsDisposed)
+                toolWindow = new Win.ToolTipControllerBaseWindow();
+            toolWindow.SetText(text);
+            Rectangle bounds = control.RectangleToScreen(control.ClientRectangle);
+            Point at;
+            switch (location)
+            {
+                case ToolTipLocation.TopLeft: case ToolTipLocation.TopCenter: case ToolTipLocation.TopRight:
+                    at = new Point(bounds.Left, bounds.Top - toolWindow.Height); break;
+                case ToolTipLocation.LeftTop: case ToolTipLocation.LeftCenter: case ToolTipLocation.LeftBottom:
+                    at = new Point(bounds.Left - toolWindow.Width, bounds.Top); break;
+                case ToolTipLocation.RightTop: case ToolTipLocation.RightCenter: case ToolTipLocation.RightBottom:
+                    at = new Point(bounds.Right, bounds.Bottom - toolWindow.Height / 2); break;
+                default:
+                    at = new Point(bounds.Left, bounds.Bottom); break;
+            }
+            toolWindow.Location = at;
+            toolWindow.Show();
+        }
 
         public ToolTipController() { }
         public ToolTipController(IContainer container) { container?.Add(this); }
@@ -141,7 +184,10 @@ namespace DevExpress.Utils
         protected override void Dispose(bool disposing)
         {
             if (disposing)
+            {
                 m_toolTip.Dispose();
+                toolWindow?.Dispose();
+            }
             base.Dispose(disposing);
         }
     }
@@ -150,4 +196,18 @@ namespace DevExpress.Utils
 namespace DevExpress.Utils.Drawing
 {
     public enum ObjectState { Normal, Hot, Pressed, Disabled, Selected }
+    public enum ImageLayoutMode { Default, Stretch, ZoomInside, ZoomOutside, Squeeze, MiddleCenter }
+
+    /// <summary>Drawing surface of a painter: the graphics it draws on.</summary>
+    public class GraphicsCache : System.IDisposable
+    {
+        public GraphicsCache(System.Drawing.Graphics graphics) { Graphics = graphics; }
+        public System.Drawing.Graphics Graphics { get; }
+        public void Dispose() { Graphics?.Dispose(); }
+    }
+
+    public class ObjectInfoArgs
+    {
+        public System.Drawing.Rectangle Bounds { get; set; }
+    }
 }

@@ -32,6 +32,15 @@ namespace DevExpress.XtraBars.Navigation
         public bool Expanded { get; set; }
         public object Tag { get; set; }
         public AccordionControlElementCollection Elements { get; } = new AccordionControlElementCollection();
+        public bool HeaderVisible { get; set; } = true;
+        public AccordionElementStateAppearances Appearance { get; } = new AccordionElementStateAppearances();
+    }
+
+    public class AccordionElementStateAppearances
+    {
+        public DevExpress.Utils.AppearanceObject Normal { get; } = new DevExpress.Utils.AppearanceObject();
+        public DevExpress.Utils.AppearanceObject Hovered { get; } = new DevExpress.Utils.AppearanceObject();
+        public DevExpress.Utils.AppearanceObject Pressed { get; } = new DevExpress.Utils.AppearanceObject();
     }
 
     public class AccordionControlElementCollection : Collection<AccordionControlElement>

@@ -13,6 +13,8 @@ using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraEditors.Controls
 {
+    public enum ResizeMode { Default, FrameResize, LiveResize }
+
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
     /// <summary>A drop-down entry: the description is shown, the value is kept, the image is drawn by index.</summary>
@@ -35,12 +37,25 @@ namespace DevExpress.XtraEditors.Controls
 
         public new int Add(object item) { base.Add(item); return Count - 1; }
         public void AddRange(object[] items) { foreach (object item in items) Add(item); }
+        public void AddRange(System.Collections.ICollection items) { foreach (object item in items) Add(item); }
 
         protected override void InsertItem(int index, object item) { base.InsertItem(index, item); m_owner.Items.Insert(index, item); }
         protected override void RemoveItem(int index) { base.RemoveItem(index); m_owner.Items.RemoveAt(index); }
         protected override void SetItem(int index, object item) { base.SetItem(index, item); m_owner.Items[index] = item; }
         protected override void ClearItems() { base.ClearItems(); m_owner.Items.Clear(); }
     }
+}
+
+namespace DevExpress.XtraEditors
+{
+    public class CustomItemDisplayTextEventArgs : EventArgs
+    {
+        public CustomItemDisplayTextEventArgs(object item, string displayText) { Item = item; DisplayText = displayText; }
+        public object Item { get; }
+        public string DisplayText { get; set; }
+    }
+
+    public delegate void CustomItemDisplayTextEventHandler(object sender, CustomItemDisplayTextEventArgs e);
 }
 
 namespace DevExpress.XtraEditors.Repository
@@ -51,7 +66,25 @@ namespace DevExpress.XtraEditors.Repository
 
         private readonly ComboBox m_owner;
 
-        internal RepositoryItemComboBox(ComboBox owner) { m_owner = owner; Items = new ComboBoxItemCollection(owner); }
+        internal RepositoryItemComboBox(ComboBox owner)
+        {
+            m_owner = owner;
+            Items = new ComboBoxItemCollection(owner);
+            // each item is shown through the handlers that may change its text
+            owner.FormattingEnabled = true;
+            owner.Format += (s, e) =>
+            {
+                if (CustomItemDisplayText == null)
+                    return;
+                var args = new CustomItemDisplayTextEventArgs(e.ListItem, e.Value?.ToString());
+                CustomItemDisplayText(owner, args);
+                e.Value = args.DisplayText;
+            };
+        }
+
+        public event CustomItemDisplayTextEventHandler CustomItemDisplayText;
+        public Size PopupFormMinSize { get; set; }
+        public DevExpress.XtraEditors.Controls.ResizeMode PopupResizeMode { get; set; }
         /// <summary>An item for the cells of a grid or tree: it keeps its items in a combo box of its own.</summary>
         public RepositoryItemComboBox() : this(new ComboBox()) { }
 
@@ -203,6 +236,25 @@ namespace DevExpress.XtraEditors
             }
             m_lastIndex = SelectedIndex;
             base.OnSelectedIndexChanged(e);
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public event EventHandler EditValueChanged;
+
+        /// <summary>The selected item, or the typed text when it matches none.</summary>
+        public object EditValue
+        {
+            get { return SelectedItem ?? (DropDownStyle == ComboBoxStyle.DropDownList ? null : Text); }
+            set
+            {
+                int index = value == null ? -1 : Items.IndexOf(value);
+                if (index >= 0)
+                    SelectedIndex = index;
+                else if (DropDownStyle != ComboBoxStyle.DropDownList)
+                    Text = value?.ToString() ?? string.Empty;
+                else
+                    SelectedIndex = -1;
+            }
         }
 
         private void ApplyProperties()

@@ -131,6 +131,9 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get { return m_properties.Appearance; } }
         public IStyleController StyleController { get; set; }
         public SuperToolTip SuperTip { get; set; }
+        public ToolTipController ToolTipController { get; set; }
+        /// <summary>Whether the user has changed the text since it was last set by code.</summary>
+        public bool IsModified { get { return Modified; } set { Modified = value; } }
         public event EventHandler EditValueChanged;
         public event ChangingEventHandler EditValueChanging;
 

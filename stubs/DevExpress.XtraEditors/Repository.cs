@@ -134,6 +134,7 @@ namespace DevExpress.XtraEditors.Repository
         private int m_maxLength;
         private char m_passwordChar;
         public string NullValuePrompt { get; set; }
+        public bool UseReadOnlyAppearance { get; set; } = true;
         public bool NullValuePromptShowForEmptyValue { get; set; }
         public int MaxLength { get { return m_maxLength; } set { m_maxLength = value; Changed?.Invoke(); } }
         public char PasswordChar { get { return m_passwordChar; } set { m_passwordChar = value; Changed?.Invoke(); } }
@@ -168,6 +169,8 @@ namespace DevExpress.XtraEditors.Repository
         public int RadioGroupIndex { get; set; } = -1;
         public bool AutoWidth { get; set; }
         public HorzAlignment GlyphAlignment { get; set; }
+        public VertAlignment GlyphVAlignment { get; set; }
+        public bool FullFocusRect { get; set; }
         public bool AllowGrayed { get; set; }
         public event EventHandler CheckedChanged;
         internal void RaiseCheckedChanged(object sender) { CheckedChanged?.Invoke(sender, EventArgs.Empty); }

@@ -48,6 +48,7 @@ namespace DevExpress.XtraGrid.Columns
     public class OptionsColumnEditForm
     {
         public DefaultBoolean Visible { get; set; }
+        public bool StartNewRow { get; set; }
     }
 
     public class GridColumn : Component

@@ -34,6 +34,7 @@ namespace DevExpress.XtraGrid
 
     public class GridControl : DataGridView, ISupportInitialize
     {
+        public bool UseDisabledStatePainter { get; set; } = true;
         private BaseView m_mainView;
         private object m_dataSource;
         private InfoCollection m_availableViews;

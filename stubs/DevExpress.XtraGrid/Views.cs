@@ -169,6 +169,15 @@ namespace DevExpress.XtraGrid.Views.Base
                     .Any(c => c.Visible && Convert.ToString(c.FormattedValue).IndexOf(m_findText, StringComparison.CurrentCultureIgnoreCase) >= 0);
         }
 
+        /// <summary>The first row from startRowHandle on whose value in the column equals the value.</summary>
+        public int LocateByValue(int startRowHandle, GridColumn column, object value)
+        {
+            for (var i = Math.Max(0, startRowHandle); i < DataRowCount; i++)
+                if (Equals(GetRowCellValue(i, column), value))
+                    return i;
+            return GridControl_InvalidRowHandle;
+        }
+
         public int LocateByValue(string fieldName, object value)
         {
             for (var i = 0; i < DataRowCount; i++)

@@ -15,7 +15,6 @@ namespace DevExpress.XtraLayout.Utils
 {
     public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
     public enum LayoutMode { Regular, Flow, Table }
-    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
 
     public struct Padding
     {
@@ -63,6 +62,19 @@ namespace DevExpress.XtraLayout
         public RowDefinitions RowDefinitions { get; } = new RowDefinitions();
     }
 
+    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
+
+    /// <summary>The tooltip of a layout item: kept as set (the stand-in shows no item icons).</summary>
+    public class BaseLayoutItemOptionsToolTip
+    {
+        public string ToolTip { get; set; }
+        public string ToolTipTitle { get; set; }
+        public bool ImmediateToolTip { get; set; }
+        public bool IconImmediateToolTip { get; set; }
+        public ToolTipIconType ToolTipIconType { get; set; }
+        public ToolTipIconType IconToolTipIconType { get; set; }
+    }
+
     public abstract class BaseLayoutItem : Component, ISupportInitialize
     {
         private LayoutVisibility m_visibility;
@@ -91,7 +103,7 @@ namespace DevExpress.XtraLayout
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
         public OptionsTableLayoutItem OptionsTableLayoutItem { get; } = new OptionsTableLayoutItem();
         public bool Enabled { get; set; } = true;
-        public SuperToolTip OptionsToolTip { get; set; }
+        public BaseLayoutItemOptionsToolTip OptionsToolTip { get; } = new BaseLayoutItemOptionsToolTip();
         public int Width { get { return Size.Width; } set { Size = new Size(value, Size.Height); } }
         public int Height { get { return Size.Height; } set { Size = new Size(Size.Width, value); } }
 

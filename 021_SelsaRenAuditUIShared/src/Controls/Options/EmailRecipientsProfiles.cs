@@ -915,7 +915,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
             SelectedEmailRecipient = CheckProfileState(ProfileState.NewUnsaved) ? m_newEmailRecipient : SelectedEmailRecipient;
             // The name is stored with its first letter in upper case, and ';'-separated address
             // lists are joined by the view model.
-            SelectedEmailRecipient.Name = txtProfileName.Text.UppercaseFirstLetterText();
+            SelectedEmailRecipient.Name = FileSystem.UppercaseFirstLetterText(txtProfileName.Text);
             SelectedEmailRecipient.SendTo = txtSendTo.Text.Contains(';') ? m_emailRecipientsProfilesViewModel.JoinMultipleEmailAddresses(txtSendTo.Text) : txtSendTo.Text;
             SelectedEmailRecipient.SendCc = txtSendCc.Text.Contains(';') ? m_emailRecipientsProfilesViewModel.JoinMultipleEmailAddresses(txtSendCc.Text) : txtSendCc.Text;
             SelectedEmailRecipient.SendBcc = txtSendBcc.Text.Contains(';') ? m_emailRecipientsProfilesViewModel.JoinMultipleEmailAddresses(txtSendBcc.Text) : txtSendBcc.Text;

@@ -257,11 +257,11 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
                                 updatedAlert.ReportOptions.EmailRecipientList.Add(emailRecipientToUpdate);
                             }
 
-                            // An empty recipient list clears ReportsToSMTPRecipients, so the alert
+                            // An empty recipient list clears ByEmail, so the alert
                             // stops mailing instead of keeping an empty send list.
                             if (updatedAlert.ReportOptions.EmailRecipientList.Count == 0)
                             {
-                                updatedAlert.ReportOptions.NotificationOptions &= ~InformMe.ReportsToSMTPRecipients;
+                                updatedAlert.ReportOptions.NotificationOptions &= ~InformMe.ByEmail;
                             }
                             else
                             {
