@@ -100,7 +100,7 @@ namespace SelsaRen.Audit.UI.Shared
             // The handler is attached before InitCentralConnection starts, so a result that
             // arrives quickly is not lost.
             initializeCommunicationControl.OnConnected += InitializeCommunicationControl_OnConnected;
-            initializeCommunicationControl.InitCentralConnection(SelsaRen.Audit.Shared.AuditApplicationType.SelsaRenAudit);
+            initializeCommunicationControl.InitCentralConnection(SelsaRen.Audit.Shared.AuditApplicationType.MainGui);
             auditingConfigure.OnFixServer += tlServers.ServerEdit;
             serverOverview.OnFixServer += OnFixServer;
             // Buttons[1] is the pin button in the servers panel header. Its handler stores the

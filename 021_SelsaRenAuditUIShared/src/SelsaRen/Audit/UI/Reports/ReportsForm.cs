@@ -41,7 +41,7 @@ namespace SelsaRen.Audit.UI.Reports
 
             initializeCommunicationControl.OnConnected += InitializeCommunicationControl_OnConnected;
             initializeCommunicationControl.OnUpdateNeeded += InitializeCommunicationControl_OnUpdateNeeded;
-            initializeCommunicationControl.InitCentralConnection(AuditApplicationType.AuditStandalone);
+            initializeCommunicationControl.InitCentralConnection(AuditApplicationType.Reports);
 
             Shared.Reports.Reports.IsStandaloneApplication = true;
         }
