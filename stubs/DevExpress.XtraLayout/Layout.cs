@@ -216,6 +216,40 @@ namespace DevExpress.XtraLayout
         }
     }
 
+    /// <summary>A group of tab pages: only the selected page's items are shown.</summary>
+    public class TabbedControlGroup : LayoutControlGroup
+    {
+        private BaseLayoutItem m_selectedTabPage;
+
+        public TabbedControlGroup() { TabPages = new LayoutItemCollection(this); }
+
+        public LayoutItemCollection TabPages { get; }
+
+        public BaseLayoutItem SelectedTabPage
+        {
+            get { return m_selectedTabPage ?? (TabPages.Count > 0 ? TabPages[0] : null); }
+            set
+            {
+                m_selectedTabPage = value;
+                foreach (BaseLayoutItem page in TabPages)
+                    page.Visibility = page == SelectedTabPage ? LayoutVisibility.Always : LayoutVisibility.Never;
+            }
+        }
+
+        public int SelectedTabPageIndex
+        {
+            get { return TabPages.IndexOf(SelectedTabPage); }
+            set { if (value >= 0 && value < TabPages.Count) SelectedTabPage = TabPages[value]; }
+        }
+
+        internal override void ApplyVisibility()
+        {
+            base.ApplyVisibility();
+            foreach (BaseLayoutItem page in TabPages)
+                page.ApplyVisibility();
+        }
+    }
+
     public class LayoutControl : Panel, ISupportInitialize, IStyleController
     {
         private LayoutControlGroup m_root;
@@ -267,6 +301,8 @@ namespace DevExpress.XtraLayout
                 if (subGroup != null)
                 {
                     Place(subGroup, at, scale);
+                    if (subGroup is TabbedControlGroup tabbed && tabbed.SelectedTabPage is LayoutControlGroup page)
+                        Place(page, at, scale);
                     continue;
                 }
 

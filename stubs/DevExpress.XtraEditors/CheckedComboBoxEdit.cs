@@ -1,0 +1,113 @@
+// Stand-in for the DevExpress checked combo box (XtraEditors, not served by NuGet): a button edit whose drop-down is a checked list;
+// the edit value is the checked values joined by the separator character.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public class CustomDisplayTextEventArgs : EventArgs
+    {
+        public CustomDisplayTextEventArgs(object value, string displayText) { Value = value; DisplayText = displayText; }
+        public object Value { get; }
+        public string DisplayText { get; set; }
+    }
+
+    public delegate void CustomDisplayTextEventHandler(object sender, CustomDisplayTextEventArgs e);
+
+    public class CheckedComboBoxItemCollection : Collection<CheckedListBoxItem>
+    {
+        public void Add(object value, bool isChecked) { Add(new CheckedListBoxItem(value, isChecked)); }
+        public void Add(object value, string description, CheckState checkState, bool enabled) { Add(new CheckedListBoxItem(value, description, checkState)); }
+        public void AddRange(CheckedListBoxItem[] items) { foreach (var item in items) Add(item); }
+        public List<object> GetCheckedValues() => this.Where(i => i.CheckState == CheckState.Checked).Select(i => i.Value).ToList();
+    }
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public class RepositoryItemCheckedComboBoxEdit : RepositoryItemButtonEdit
+    {
+        public CheckedComboBoxItemCollection Items { get; } = new CheckedComboBoxItemCollection();
+        public char SeparatorChar { get; set; } = ',';
+        public event CustomDisplayTextEventHandler CustomDisplayText;
+
+        internal string GetDisplayText(object value)
+        {
+            var e = new CustomDisplayTextEventArgs(value, value?.ToString() ?? string.Empty);
+            CustomDisplayText?.Invoke(this, e);
+            return e.DisplayText;
+        }
+    }
+}
+
+namespace DevExpress.XtraEditors
+{
+    public class CheckedComboBoxEdit : ButtonEdit
+    {
+        private readonly ToolStripDropDown m_dropDown = new ToolStripDropDown { AutoClose = true };
+        private readonly CheckedListBox m_list = new CheckedListBox { CheckOnClick = true, BorderStyle = BorderStyle.None, IntegralHeight = false };
+        private bool m_filling;
+
+        public CheckedComboBoxEdit() : base(new RepositoryItemCheckedComboBoxEdit())
+        {
+            m_dropDown.Items.Add(new ToolStripControlHost(m_list) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty });
+            m_list.ItemCheck += List_ItemCheck;
+            Properties.ButtonClick += (s, e) => ShowPopup();
+            ReadOnly = true;
+        }
+
+        public new RepositoryItemCheckedComboBoxEdit Properties => (RepositoryItemCheckedComboBoxEdit)base.Properties;
+        public event EventHandler Popup;
+
+        /// <summary>The checked values joined by the separator (and a space); setting it checks the values it names.</summary>
+        public override object EditValue
+        {
+            get { return string.Join(Properties.SeparatorChar + " ", Properties.Items.GetCheckedValues().Select(v => v?.ToString())); }
+            set
+            {
+                var names = new HashSet<string>((value?.ToString() ?? string.Empty).Split(Properties.SeparatorChar).Select(n => n.Trim()).Where(n => n.Length > 0));
+                foreach (var item in Properties.Items)
+                    item.CheckState = names.Contains(item.Value?.ToString()) ? CheckState.Checked : CheckState.Unchecked;
+                ShowEditValue();
+            }
+        }
+
+        public void ShowPopup()
+        {
+            Popup?.Invoke(this, EventArgs.Empty);
+            m_filling = true;
+            try
+            {
+                m_list.Items.Clear();
+                foreach (var item in Properties.Items)
+                    m_list.Items.Add(item, item.CheckState);
+            }
+            finally
+            {
+                m_filling = false;
+            }
+            var host = (ToolStripControlHost)m_dropDown.Items[0];
+            host.Size = new System.Drawing.Size(Math.Max(Width, 150), Math.Min(300, Math.Max(1, m_list.Items.Count) * m_list.ItemHeight + 6));
+            m_dropDown.Show(this, 0, Height);
+        }
+
+        private void List_ItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
+        {
+            if (m_filling || e.Index < 0 || e.Index >= Properties.Items.Count)
+                return;
+            Properties.Items[e.Index].CheckState = e.NewValue;
+            ShowEditValue();
+        }
+
+        private void ShowEditValue()
+        {
+            // the text shows the edit value through the display-text handlers; the edit value changes with it
+            Text = Properties.GetDisplayText(EditValue);
+        }
+    }
+}
