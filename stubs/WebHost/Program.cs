@@ -73,10 +73,20 @@ namespace WebHost
 
         private class Request : SimpleWorkerRequest
         {
+            private readonly string m_path;
+
             public Request(string page, string query, TextWriter output)
                 : base(page, query, output)
             {
+                m_path = "/" + page;
             }
+
+            // pages in sub-folders: the whole path names the file (the base class would take what follows the first folder as path info)
+            public override string GetUriPath() => m_path;
+
+            public override string GetFilePath() => m_path;
+
+            public override string GetPathInfo() => string.Empty;
 
             public ManualResetEvent Ended { get; } = new ManualResetEvent(false);
 

@@ -1,0 +1,1 @@
+<%@ Application Language="C#" Inherits="SelsaRen.Comply.WebForms.Global" %>
