@@ -173,6 +173,15 @@ namespace DevExpress.XtraGrid.Views.Base
                     .Any(c => c.Visible && Convert.ToString(c.FormattedValue).IndexOf(m_findText, StringComparison.CurrentCultureIgnoreCase) >= 0);
         }
 
+        /// <summary>The first row from startRowHandle on whose value in the column equals the value.</summary>
+        public int LocateByValue(int startRowHandle, GridColumn column, object value)
+        {
+            for (var i = Math.Max(0, startRowHandle); i < DataRowCount; i++)
+                if (Equals(GetRowCellValue(i, column), value))
+                    return i;
+            return GridControl_InvalidRowHandle;
+        }
+
         public int LocateByValue(string fieldName, object value)
         {
             for (var i = 0; i < DataRowCount; i++)
@@ -414,7 +423,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ReadOnly { get; set; }
         public DefaultBoolean AllowAddRows { get; set; }
         public DefaultBoolean AllowDeleteRows { get; set; }
-        public bool AllowFixedGroups { get; set; }
+        public DefaultBoolean AllowFixedGroups { get; set; }
         public bool AutoExpandAllGroups { get; set; }
         public bool ImmediateUpdateRowPosition { get; set; } = true;
     }
@@ -436,6 +445,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
     public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
+
+    public enum RowVisibleState { Hidden, Visible, Partially }
 
     public class GridOptionsView : DevExpress.Utils.Controls.BaseOptions
     {
@@ -536,6 +547,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public int RowHeight { get; set; } = -1;
         public int LevelIndent { get; set; }
+        /// <summary>Kept as set: the stand-in grid shows its rows ungrouped.</summary>
         public int GroupCount { get; set; }
         public event EventHandler EndGrouping;
         public string GroupFormat { get; set; }
@@ -606,6 +618,28 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public GridViewInfo GetViewInfo() => new GridViewInfo(this);
+
+        /// <summary>Whether the row is on screen whole, in part (cut at the bottom edge) or not at all.</summary>
+        public RowVisibleState IsRowVisible(int rowHandle)
+        {
+            if (Grid == null || rowHandle < 0 || rowHandle >= Grid.Rows.Count)
+                return RowVisibleState.Hidden;
+            Rectangle shown = Grid.GetRowDisplayRectangle(rowHandle, true);
+            if (shown.Height == 0)
+                return RowVisibleState.Hidden;
+            return shown.Height < Grid.Rows[rowHandle].Height ? RowVisibleState.Partially : RowVisibleState.Visible;
+        }
+
+        /// <summary>The handles of the rows on screen, top to bottom.</summary>
+        internal IEnumerable<int> DisplayedRowHandles()
+        {
+            if (Grid == null || Grid.Rows.Count == 0)
+                yield break;
+            int first = Math.Max(0, Grid.FirstDisplayedScrollingRowIndex);
+            int count = Grid.DisplayedRowCount(true);
+            for (int i = first; i < Grid.Rows.Count && i < first + count; i++)
+                yield return i;
+        }
 
         protected override bool OptionsBehaviorEditable() => base.OptionsBehaviorEditable();
 
