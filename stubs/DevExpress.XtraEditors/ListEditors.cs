@@ -1,6 +1,6 @@
 // Stand-in for DevExpress editors (XtraEditors, not served by NuGet): the look-up editor on ComboBox (items from a data source,
 // value and display members), the date editor's repository item, track bars on TrackBar (a range as two bars), list boxes on
-// ListBox/CheckedListBox and the marquee progress bar.
+// ListBox and the marquee progress bar.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,14 +30,6 @@ namespace DevExpress.XtraEditors.Controls
     {
         public void AddRange(LookUpColumnInfo[] columns) { foreach (LookUpColumnInfo c in columns) Add(c); }
     }
-
-    public class ItemCheckEventArgs : EventArgs
-    {
-        public ItemCheckEventArgs(int index, CheckState state) { Index = index; State = state; }
-        public int Index { get; }
-        public CheckState State { get; }
-    }
-    public delegate void ItemCheckEventHandler(object sender, ItemCheckEventArgs e);
 }
 
 namespace DevExpress.XtraEditors.Repository
@@ -82,6 +74,9 @@ namespace DevExpress.XtraEditors.Repository
         public event EventHandler Popup;
         internal void RaisePopup(object sender) { Popup?.Invoke(sender, EventArgs.Empty); }
         internal bool HasDrawItem => DrawItem != null;
+        public DefaultBoolean AllowNullInput { get; set; }
+        public bool HighlightHolidays { get; set; } = true;
+        public bool ShowMonthHeaders { get; set; } = true;
     }
 
     public class RepositoryItemTimeEdit : RepositoryItemButtonEdit
@@ -342,37 +337,6 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A checked list over a data source; ItemCheck reports the item and its new state.</summary>
-    public class CheckedListBoxControl : CheckedListBox
-    {
-        private object m_dataSource;
-
-        public CheckedListBoxControl()
-        {
-            CheckOnClick = true;
-            base.ItemCheck += (s, e) => ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(e.Index, e.NewValue));
-        }
-
-        public IStyleController StyleController { get; set; }
-        public bool ShowFocusRect { get; set; } = true;
-        public new event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
-
-        public new object DataSource
-        {
-            get => m_dataSource;
-            set
-            {
-                m_dataSource = value;
-                Items.Clear();
-                if (value is IEnumerable rows)
-                    foreach (object row in rows)
-                        Items.Add(row);
-            }
-        }
-
-        public int CheckedItemsCount => CheckedIndices.Count;
-    }
-
     public class MarqueeProgressBarControl : ProgressBar, BaseEdit
     {
         public MarqueeProgressBarControl() { Style = ProgressBarStyle.Marquee; }
@@ -380,17 +344,6 @@ namespace DevExpress.XtraEditors
         public IStyleController StyleController { get; set; }
         public object EditValue { get; set; }
     }
-}
-
-namespace DevExpress.XtraEditors.Controls
-{
-    public class CustomDisplayTextEventArgs : EventArgs
-    {
-        public CustomDisplayTextEventArgs(object value, string displayText) { Value = value; DisplayText = displayText; }
-        public object Value { get; }
-        public string DisplayText { get; set; }
-    }
-    public delegate void CustomDisplayTextEventHandler(object sender, CustomDisplayTextEventArgs e);
 }
 
 namespace DevExpress.XtraEditors.ViewInfo

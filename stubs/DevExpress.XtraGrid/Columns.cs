@@ -38,8 +38,16 @@ namespace DevExpress.XtraGrid.Columns
     {
         public bool AllowFilter { get; set; } = true;
         public bool AllowAutoFilter { get; set; } = true;
-        public bool AllowFilterModeChanging { get; set; } = true;
+        public DefaultBoolean AllowFilterModeChanging { get; set; }
         public AutoFilterCondition AutoFilterCondition { get; set; }
+        public DefaultBoolean FilterBySortField { get; set; }
+        public bool ImmediateUpdateAutoFilter { get; set; } = true;
+    }
+
+    public class OptionsColumnEditForm
+    {
+        public DefaultBoolean Visible { get; set; }
+        public bool StartNewRow { get; set; }
     }
 
     public class GridColumn : Component
@@ -54,6 +62,8 @@ namespace DevExpress.XtraGrid.Columns
         public int MinWidth { get; set; } = 20;
         public int MaxWidth { get; set; }
         public int GroupIndex { get; set; } = -1;
+        public int SortIndex { get; set; } = -1;
+        public OptionsColumnEditForm OptionsEditForm { get; } = new OptionsColumnEditForm();
         public string ToolTip { get; set; }
         public RepositoryItem ColumnEdit { get; set; }
         public RepositoryItem RealColumnEdit => ColumnEdit ?? new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();

@@ -38,6 +38,7 @@ namespace DevExpress.XtraGrid
         public const int AutoFilterRowHandle = -2147483646;
         public const int NewItemRowHandle = -2147483647;
 
+        public bool UseDisabledStatePainter { get; set; } = true;
         private BaseView m_mainView;
         private object m_dataSource;
         private InfoCollection m_availableViews;

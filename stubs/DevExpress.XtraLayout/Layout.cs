@@ -15,7 +15,6 @@ namespace DevExpress.XtraLayout.Utils
 {
     public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
     public enum LayoutMode { Regular, Flow, Table }
-    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
 
     public struct Padding
     {
@@ -34,7 +33,7 @@ namespace DevExpress.XtraLayout
 {
     public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
 
-    public class OptionsView { public bool UseParentAutoScaleFactor { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } }
+    public class OptionsView { public bool UseParentAutoScaleFactor { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool UseDefaultDragAndDropRendering { get; set; } = true; }
     public class OptionsCustomizationForm { public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } }
     public class OptionsTableLayoutItem { public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; }
 
@@ -61,6 +60,19 @@ namespace DevExpress.XtraLayout
     {
         public ColumnDefinitions ColumnDefinitions { get; } = new ColumnDefinitions();
         public RowDefinitions RowDefinitions { get; } = new RowDefinitions();
+    }
+
+    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
+
+    /// <summary>The tooltip of a layout item: kept as set (the stand-in shows no item icons).</summary>
+    public class BaseLayoutItemOptionsToolTip
+    {
+        public string ToolTip { get; set; }
+        public string ToolTipTitle { get; set; }
+        public bool ImmediateToolTip { get; set; }
+        public bool IconImmediateToolTip { get; set; }
+        public ToolTipIconType ToolTipIconType { get; set; }
+        public ToolTipIconType IconToolTipIconType { get; set; }
     }
 
     public abstract class BaseLayoutItem : Component, ISupportInitialize
@@ -91,7 +103,7 @@ namespace DevExpress.XtraLayout
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
         public OptionsTableLayoutItem OptionsTableLayoutItem { get; } = new OptionsTableLayoutItem();
         public bool Enabled { get; set; } = true;
-        public SuperToolTip OptionsToolTip { get; set; }
+        public BaseLayoutItemOptionsToolTip OptionsToolTip { get; } = new BaseLayoutItemOptionsToolTip();
         public int Width { get { return Size.Width; } set { Size = new Size(value, Size.Height); } }
         public int Height { get { return Size.Height; } set { Size = new Size(Size.Width, value); } }
 
@@ -166,6 +178,12 @@ namespace DevExpress.XtraLayout
         }
     }
 
+    /// <summary>Items kept off the layout: they are not shown until the code makes them visible.</summary>
+    public class HiddenItemCollection : Collection<BaseLayoutItem>
+    {
+        public void AddRange(BaseLayoutItem[] items) { foreach (var item in items) { item.Visibility = LayoutVisibility.Never; Add(item); } }
+    }
+
     public class LayoutControlGroup : BaseLayoutItem
     {
         internal LayoutControl RootOwner;
@@ -195,6 +213,40 @@ namespace DevExpress.XtraLayout
         {
             foreach (BaseLayoutItem item in Items)
                 item.ApplyVisibility();
+        }
+    }
+
+    /// <summary>A group of tab pages: only the selected page's items are shown.</summary>
+    public class TabbedControlGroup : LayoutControlGroup
+    {
+        private BaseLayoutItem m_selectedTabPage;
+
+        public TabbedControlGroup() { TabPages = new LayoutItemCollection(this); }
+
+        public LayoutItemCollection TabPages { get; }
+
+        public BaseLayoutItem SelectedTabPage
+        {
+            get { return m_selectedTabPage ?? (TabPages.Count > 0 ? TabPages[0] : null); }
+            set
+            {
+                m_selectedTabPage = value;
+                foreach (BaseLayoutItem page in TabPages)
+                    page.Visibility = page == SelectedTabPage ? LayoutVisibility.Always : LayoutVisibility.Never;
+            }
+        }
+
+        public int SelectedTabPageIndex
+        {
+            get { return TabPages.IndexOf(SelectedTabPage); }
+            set { if (value >= 0 && value < TabPages.Count) SelectedTabPage = TabPages[value]; }
+        }
+
+        internal override void ApplyVisibility()
+        {
+            base.ApplyVisibility();
+            foreach (BaseLayoutItem page in TabPages)
+                page.ApplyVisibility();
         }
     }
 
@@ -241,6 +293,8 @@ namespace DevExpress.XtraLayout
         public OptionsView OptionsView { get; } = new OptionsView();
         public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
         public LayoutControlGroup LayoutControlGroup { get { return Root; } }
+        /// <summary>Items kept off the layout (their controls are shown only when an item is moved into a group).</summary>
+        public HiddenItemCollection HiddenItems { get; } = new HiddenItemCollection();
 
         public void BeginInit() { }
         public void EndInit() { PerformLayout(); }
@@ -270,6 +324,8 @@ namespace DevExpress.XtraLayout
                 if (subGroup != null)
                 {
                     Place(subGroup, at, scale);
+                    if (subGroup is TabbedControlGroup tabbed && tabbed.SelectedTabPage is LayoutControlGroup page)
+                        Place(page, at, scale);
                     continue;
                 }
 

@@ -1,29 +1,43 @@
-// Stand-in for the DevExpress XtraWizard library: a wizard is a panel showing one page at a time above Back, Next/Finish and
-// Cancel buttons; leaving a page raises its validation and the control's page-changing events, which may keep the page.
+// Stand-in for the DevExpress XtraWizard library (not served by NuGet): a wizard is a panel showing one page at a time under its
+// title and description, above Back, Next/Finish and Cancel buttons; leaving a page raises its validation and the control's
+// page-changing events, which may keep the page or redirect the move.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils;
 
 namespace DevExpress.XtraWizard
 {
     public enum Direction { Forward, Backward }
 
+    /// <summary>A wizard page: a panel holding the page's controls, with the title and description shown above it.</summary>
     public class BaseWizardPage : Panel
     {
         private bool m_allowNext = true;
         private bool m_allowBack = true;
-
-        public BaseWizardPage()
-        {
-            Dock = DockStyle.Fill;
-        }
+        private string m_descriptionText = string.Empty;
 
         internal WizardControl Wizard { get; set; }
 
-        public bool AllowNext { get => m_allowNext; set { m_allowNext = value; Wizard?.UpdateButtons(); } }
-        public bool AllowBack { get => m_allowBack; set { m_allowBack = value; Wizard?.UpdateButtons(); } }
+        private WizardControl Owner => Wizard ?? Parent as WizardControl;
+
+        public string DescriptionText
+        {
+            get { return m_descriptionText; }
+            set { m_descriptionText = value ?? string.Empty; Owner?.UpdateTitle(); }
+        }
+
+        public override string Text
+        {
+            get { return base.Text; }
+            set { base.Text = value; Owner?.UpdateTitle(); }
+        }
+
+        [Browsable(true)]
+        public bool AllowNext { get => m_allowNext; set { m_allowNext = value; Owner?.UpdateButtons(); } }
+        public bool AllowBack { get => m_allowBack; set { m_allowBack = value; Owner?.UpdateButtons(); } }
         public bool AllowCancel { get; set; } = true;
         public bool AllowFinish { get; set; } = true;
         public event WizardPageValidatingEventHandler PageValidating;
@@ -42,10 +56,7 @@ namespace DevExpress.XtraWizard
         internal void RaiseInit() { PageInit?.Invoke(this, EventArgs.Empty); }
     }
 
-    public class WizardPage : BaseWizardPage
-    {
-        public string DescriptionText { get; set; }
-    }
+    public class WizardPage : BaseWizardPage { }
 
     public class WelcomeWizardPage : BaseWizardPage
     {
@@ -81,6 +92,7 @@ namespace DevExpress.XtraWizard
         public bool Valid { get; set; } = true;
         public string ErrorText { get; set; }
     }
+
     public delegate void WizardPageValidatingEventHandler(object sender, WizardPageValidatingEventArgs e);
 
     public class WizardPageChangingEventArgs : CancelEventArgs
@@ -91,10 +103,12 @@ namespace DevExpress.XtraWizard
             Page = page;
             Direction = direction;
         }
+
         public BaseWizardPage PrevPage { get; }
         public BaseWizardPage Page { get; set; }
         public Direction Direction { get; }
     }
+
     public delegate void WizardPageChangingEventHandler(object sender, WizardPageChangingEventArgs e);
 
     public class WizardPageChangedEventArgs : EventArgs
@@ -105,25 +119,43 @@ namespace DevExpress.XtraWizard
             Page = page;
             Direction = direction;
         }
+
         public BaseWizardPage PrevPage { get; }
         public BaseWizardPage Page { get; }
         public Direction Direction { get; }
     }
+
     public delegate void WizardPageChangedEventHandler(object sender, WizardPageChangedEventArgs e);
 
-    /// <summary>One of the wizard's command buttons, as the customize event hands it out.</summary>
-    public class WizardButton
+    /// <summary>One of the wizard's command buttons (a child of the wizard control).</summary>
+    public class WizardButton : Button
     {
-        internal WizardButton(Button button) { Button = button; }
-        public Button Button { get; }
-        public string Text { get => Button.Text; set => Button.Text = value; }
-        public bool Visible { get => Button.Visible; set => Button.Visible = value; }
-        public bool Enabled { get => Button.Enabled; set => Button.Enabled = value; }
-        public Point Location { get => Button.Location; set => Button.Location = value; }
+        public Button Button => this;
+        public bool AllowFocus { get { return GetStyle(ControlStyles.Selectable); } set { SetStyle(ControlStyles.Selectable, value); } }
     }
 
+    public class WizardAppearanceCollection
+    {
+        public AppearanceObject PageTitle { get; } = new AppearanceObject();
+        public AppearanceObject ExteriorPageTitle { get; } = new AppearanceObject();
+        public AppearanceObject Page { get; } = new AppearanceObject();
+    }
+
+    public class WizardViewInfo
+    {
+        public WizardViewInfo(WizardControl wizard) { Wizard = wizard; }
+        public WizardControl Wizard { get; }
+    }
+
+    /// <summary>The command buttons of the page being shown, which a handler may hide, disable, move or relabel.</summary>
     public class CustomizeCommandButtonsEventArgs : EventArgs
     {
+        public CustomizeCommandButtonsEventArgs(WizardViewInfo viewInfo, BaseWizardPage page)
+            : this(page, viewInfo.Wizard.PrevButton, viewInfo.Wizard.NextButton, viewInfo.Wizard.FinishButton, viewInfo.Wizard.CancelButton)
+        {
+            ViewInfo = viewInfo;
+        }
+
         internal CustomizeCommandButtonsEventArgs(BaseWizardPage page, WizardButton prev, WizardButton next, WizardButton finish, WizardButton cancel)
         {
             Page = page;
@@ -132,64 +164,90 @@ namespace DevExpress.XtraWizard
             FinishButton = finish;
             CancelButton = cancel;
         }
+
+        public WizardViewInfo ViewInfo { get; }
         public BaseWizardPage Page { get; }
         public WizardButton PrevButton { get; }
         public WizardButton NextButton { get; }
         public WizardButton FinishButton { get; }
         public WizardButton CancelButton { get; }
     }
+
     public delegate void WizardCustomizeCommandButtonsEventHandler(object sender, CustomizeCommandButtonsEventArgs e);
+
+    public delegate void CustomizeCommandButtonsEventHandler(object sender, CustomizeCommandButtonsEventArgs e);
 
     public class WizardControl : Panel, ISupportInitialize
     {
-        private readonly Panel m_pageHost = new Panel { Dock = DockStyle.Fill };
-        private readonly Label m_title = new Label { Dock = DockStyle.Top, Height = 40, Font = new Font(Control.DefaultFont.FontFamily, 11f, FontStyle.Bold), Padding = new Padding(8, 8, 0, 0) };
-        private readonly FlowLayoutPanel m_buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4) };
-        private readonly Button m_cancel = new Button { Text = "Cancel" };
-        private readonly Button m_finish = new Button { Text = "Finish", Visible = false };
-        private readonly Button m_next = new Button { Text = "Next >" };
-        private readonly Button m_back = new Button { Text = "< Back" };
-        private BaseWizardPage m_selected;
+        private readonly Panel m_header = new Panel { Dock = DockStyle.Top, Height = 56 };
+        private readonly Label m_title = new Label { AutoSize = false, Dock = DockStyle.Top, Height = 24, Font = new Font(Control.DefaultFont, FontStyle.Bold) };
+        private readonly Label m_description = new Label { AutoSize = false, Dock = DockStyle.Fill };
+        private const int ButtonBarHeight = 40;
+        private BaseWizardPage m_selectedPage;
         private BaseWizardPage m_next_override;
         private BaseWizardPage m_prev_override;
 
         public WizardControl()
         {
             Pages = new WizardPageCollection(this);
-            m_buttons.Controls.AddRange(new Control[] { m_cancel, m_finish, m_next, m_back });
-            Controls.Add(m_pageHost);
-            Controls.Add(m_title);
-            Controls.Add(m_buttons);
-            m_next.Click += (s, e) => Move(Direction.Forward);
-            m_back.Click += (s, e) => Move(Direction.Backward);
-            m_finish.Click += (s, e) =>
+            PrevButton = new WizardButton { Text = "< Back" };
+            NextButton = new WizardButton { Text = "Next >" };
+            FinishButton = new WizardButton { Text = "Finish", Visible = false };
+            CancelButton = new WizardButton { Text = "Cancel" };
+            m_header.Controls.Add(m_description);
+            m_header.Controls.Add(m_title);
+            Controls.Add(m_header);
+            // The buttons are the control's own children (callers look for them there), placed along the bottom edge.
+            Controls.AddRange(new Control[] { PrevButton, NextButton, FinishButton, CancelButton });
+
+            PrevButton.Click += (s, e) => Move(Direction.Backward);
+            NextButton.Click += (s, e) => Move(Direction.Forward);
+            FinishButton.Click += (s, e) => Finish();
+            CancelButton.Click += (s, e) => CancelClick?.Invoke(this, new CancelEventArgs());
+        }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            int x = ClientSize.Width - 8;
+            foreach (var button in new[] { CancelButton, FinishButton, NextButton, PrevButton })
             {
-                if (m_selected == null || m_selected.Validate(Direction.Forward))
-                    FinishClick?.Invoke(this, new CancelEventArgs());
-            };
-            m_cancel.Click += (s, e) => CancelClick?.Invoke(this, new CancelEventArgs());
+                if (!button.Visible)
+                    continue;
+                x -= button.Width;
+                button.Location = new Point(x, ClientSize.Height - ButtonBarHeight + 8);
+                x -= 6;
+            }
+            foreach (var page in Pages)
+                page.Bounds = new Rectangle(0, m_header.Height, ClientSize.Width, Math.Max(0, ClientSize.Height - m_header.Height - ButtonBarHeight));
         }
 
         public WizardPageCollection Pages { get; }
-        public string FinishText { get => m_finish.Text; set => m_finish.Text = value; }
-        public string NextText { get => m_next.Text; set => m_next.Text = value; }
-        public string PreviousText { get => m_back.Text; set => m_back.Text = value; }
-        public string CancelText { get => m_cancel.Text; set => m_cancel.Text = value; }
-        public event WizardPageChangingEventHandler SelectedPageChanging;
-        public event WizardPageChangedEventHandler SelectedPageChanged;
+        public WizardAppearanceCollection Appearance { get; } = new WizardAppearanceCollection();
+        public WizardButton PrevButton { get; }
+        public WizardButton NextButton { get; }
+        public WizardButton FinishButton { get; }
+        public WizardButton CancelButton { get; }
+        public string FinishText { get => FinishButton.Text; set => FinishButton.Text = value; }
+        public string NextText { get => NextButton.Text; set => NextButton.Text = value; }
+        public string PreviousText { get => PrevButton.Text; set => PrevButton.Text = value; }
+        public string CancelText { get => CancelButton.Text; set => CancelButton.Text = value; }
+
         public event CancelEventHandler CancelClick;
         public event CancelEventHandler FinishClick;
         public event EventHandler NextClick;
         public event EventHandler PrevClick;
         public event WizardCustomizeCommandButtonsEventHandler CustomizeCommandButtons;
+        public event WizardPageChangingEventHandler SelectedPageChanging;
+        public event WizardPageChangedEventHandler SelectedPageChanged;
 
         public BaseWizardPage SelectedPage
         {
-            get => m_selected;
-            set => Show(value, Direction.Forward);
+            get { return m_selectedPage ?? (Pages.Count > 0 ? Pages[0] : null); }
+            set { Show(value, Direction.Forward); }
         }
 
-        public int SelectedPageIndex => m_selected == null ? -1 : Pages.IndexOf(m_selected);
+        public int SelectedPageIndex => SelectedPage == null ? -1 : Pages.IndexOf(SelectedPage);
 
         /// <summary>The page Next goes to from the selected page (once).</summary>
         public void SetNextPage(BaseWizardPage page) { m_next_override = page; }
@@ -203,20 +261,41 @@ namespace DevExpress.XtraWizard
         internal void PageAdded(BaseWizardPage page)
         {
             page.Wizard = this;
-            page.Visible = false;
-            m_pageHost.Controls.Add(page);
-            if (m_selected == null)
+            if (page.Parent != this)
+                Controls.Add(page);
+            if (m_selectedPage == null && Pages.Count == 1)
                 Show(page, Direction.Forward, false);
+            else
+                page.Visible = page == SelectedPage;
+            // a page added after the selected one may make it no longer the last
+            UpdateButtons();
+        }
+
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control is BaseWizardPage page)
+            {
+                page.Visible = page == SelectedPage;
+                PerformLayout();
+            }
+        }
+
+        internal void UpdateTitle()
+        {
+            m_title.Text = SelectedPage?.Text ?? string.Empty;
+            m_description.Text = SelectedPage?.DescriptionText ?? string.Empty;
         }
 
         private void Move(Direction direction)
         {
-            if (m_selected == null)
+            var current = SelectedPage;
+            if (current == null)
                 return;
-            if (!m_selected.Validate(direction))
+            if (!current.Validate(direction))
                 return;
             (direction == Direction.Forward ? NextClick : PrevClick)?.Invoke(this, EventArgs.Empty);
-            int index = Pages.IndexOf(m_selected);
+            int index = Pages.IndexOf(current);
             BaseWizardPage target = direction == Direction.Forward
                 ? m_next_override ?? (index + 1 < Pages.Count ? Pages[index + 1] : null)
                 : m_prev_override ?? (index > 0 ? Pages[index - 1] : null);
@@ -226,9 +305,9 @@ namespace DevExpress.XtraWizard
 
         private void Show(BaseWizardPage page, Direction direction, bool raise = true)
         {
-            if (page == null || ReferenceEquals(page, m_selected))
+            if (page == null || ReferenceEquals(page, m_selectedPage))
                 return;
-            BaseWizardPage previous = m_selected;
+            BaseWizardPage previous = m_selectedPage;
             if (raise)
             {
                 var changing = new WizardPageChangingEventArgs(previous, page, direction);
@@ -238,12 +317,11 @@ namespace DevExpress.XtraWizard
                 page = changing.Page ?? page;
             }
             m_next_override = m_prev_override = null;
-            if (previous != null)
-                previous.Visible = false;
-            m_selected = page;
-            page.Visible = true;
+            m_selectedPage = page;
+            foreach (var p in Pages)
+                p.Visible = p == page;
             page.BringToFront();
-            m_title.Text = page.Text;
+            UpdateTitle();
             page.RaiseInit();
             UpdateButtons();
             if (raise)
@@ -252,18 +330,29 @@ namespace DevExpress.XtraWizard
 
         internal void UpdateButtons()
         {
-            if (m_selected == null)
+            var page = SelectedPage;
+            if (page == null)
                 return;
-            bool last = m_selected is CompletionWizardPage || Pages.IndexOf(m_selected) == Pages.Count - 1;
-            m_back.Visible = true;
-            m_back.Enabled = m_selected.AllowBack && Pages.IndexOf(m_selected) > 0;
-            m_next.Visible = !last;
-            m_next.Enabled = m_selected.AllowNext;
-            m_finish.Visible = last;
-            m_finish.Enabled = m_selected.AllowFinish;
-            m_cancel.Visible = true;
-            m_cancel.Enabled = m_selected.AllowCancel;
-            CustomizeCommandButtons?.Invoke(this, new CustomizeCommandButtonsEventArgs(m_selected, new WizardButton(m_back), new WizardButton(m_next), new WizardButton(m_finish), new WizardButton(m_cancel)));
+            int index = Pages.IndexOf(page);
+            bool last = page is CompletionWizardPage || index == Pages.Count - 1;
+            PrevButton.Visible = true;
+            PrevButton.Enabled = page.AllowBack && index > 0;
+            NextButton.Visible = !last;
+            NextButton.Enabled = page.AllowNext;
+            FinishButton.Visible = last;
+            FinishButton.Enabled = page.AllowFinish;
+            CancelButton.Visible = true;
+            CancelButton.Enabled = page.AllowCancel;
+            CustomizeCommandButtons?.Invoke(this, new CustomizeCommandButtonsEventArgs(new WizardViewInfo(this), page));
+            PerformLayout();
+        }
+
+        private void Finish()
+        {
+            var current = SelectedPage;
+            if (current != null && !current.Validate(Direction.Forward))
+                return;
+            FinishClick?.Invoke(this, new CancelEventArgs());
         }
     }
 }
