@@ -519,7 +519,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool Visible { get; set; }
     }
 
-    public class GridView : ColumnView
+    public partial class GridView : ColumnView
     {
         private GridOptionsView m_optionsView;
 
