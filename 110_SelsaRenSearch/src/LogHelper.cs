@@ -22,5 +22,10 @@ namespace SelsaRen.Search
             SearchLogger.Instance.Error("{0}", message);
             SearchLogger.Instance.Exception(exception);
         }
+
+        public static void LogException(Exception exception)
+        {
+            SearchLogger.Instance.Exception(exception);
+        }
     }
 }

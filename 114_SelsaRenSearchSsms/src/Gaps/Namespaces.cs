@@ -1,0 +1,3 @@
+// Namespaces that the files import and that hold nothing they use here.
+namespace SelsaRen.Common.ExceptionReporter { }
+namespace SelsaRen.Search.Util { }
