@@ -24,7 +24,12 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// No background to theme against: the icon keeps its own colours.
         /// </summary>
-        None = 9
+        None = 9,
+
+        /// <summary>
+        /// The name the unit-test icons (134) use for the control's own back colour
+        /// </summary>
+        Background = Control
     }
 
     /// <summary>

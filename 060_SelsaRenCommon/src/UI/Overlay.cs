@@ -69,6 +69,13 @@ namespace SelsaRen.Common.UI
         Warning,
         Online,
         Offline,
+
+        // The names the unit-test icons (134) use
+        Check = Tick,
+        Success = TickGreen,
+        Play = Run,
+        Execute = Run,
+        Time = Redo,
     }
 
     // The dock position of the overlay icon on the base image
@@ -104,5 +111,8 @@ namespace SelsaRen.Common.UI
         Overlay150,
         Overlay175,
         Overlay200,
+
+        // The name the unit-test icons (134) use
+        Normal = Overlay100,
     }
 }
