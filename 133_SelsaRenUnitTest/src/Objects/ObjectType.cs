@@ -14,6 +14,19 @@ namespace SelsaRen.UnitTest.Objects
         /// <summary>
         /// The name the unit test screens (134, 157) use for a test class
         /// </summary>
-        TestClass = Class
+        TestClass = Class,
+
+        /// <summary>
+        /// The later names 157 uses: a test class is a schema in Object Explorer, a test a stored procedure
+        /// </summary>
+        TestsClass = Class,
+        Schema = Class,
+        StoredProcedure = Test,
+        SqlDatabase = Database,
+        None = Unknown,
+        ServerNode = Server,
+        DatabaseNode = Database,
+        ClassNode = Class,
+        TestNode = Test
     }
 }

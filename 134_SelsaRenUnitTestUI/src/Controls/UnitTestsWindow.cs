@@ -169,6 +169,27 @@ namespace SelsaRen.UnitTest.UI.Controls
             OnUI(() => m_lblProgress.Text = "Stopping...");
         }
 
+        /// <summary>
+        /// The run has ended (finished or stopped)
+        /// </summary>
+        public void Stopped()
+        {
+            OnUI(() =>
+            {
+                if (m_lblProgress.Text == "Stopping...")
+                    m_lblProgress.Text = "Stopped";
+            });
+        }
+
+        /// <summary>
+        /// The window is hidden: its session is kept
+        /// </summary>
+        public void OnHide()
+        {
+            if (m_presenter != null)
+                m_presenter.SaveState();
+        }
+
         public void ResetProgress(string mainObjectName, int total, ObjectType type)
         {
             OnUI(() =>

@@ -12,9 +12,9 @@ namespace SelsaRen.UnitTest.UI.Forms
     {
         private readonly Func<bool> m_work;
         private readonly Action<bool> m_done;
-        private readonly Action<Exception> m_failed;
+        private readonly Action<AggregateException> m_failed;
 
-        public ProgressForm(string message, Func<bool> work, Action<bool> done, Action<Exception> failed)
+        public ProgressForm(string message, Func<bool> work, Action<bool> done, Action<AggregateException> failed)
         {
             m_work = work;
             m_done = done;
