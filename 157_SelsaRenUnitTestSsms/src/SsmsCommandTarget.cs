@@ -3,7 +3,6 @@ using SelsaRen.UnitTest.Data;
 using SelsaRen.UnitTest.Data.Options;
 using SelsaRen.UnitTest.Data.Providers;
 using SelsaRen.UnitTest.Data.Result;
-using SelsaRen.UnitTest.Exceptions;
 using SelsaRen.UnitTest.Interfaces;
 using SelsaRen.UnitTest.Interfaces.ObjectsExplorer;
 using SelsaRen.UnitTest.Interfaces.Providers;
@@ -302,7 +301,7 @@ namespace SelsaRen.UnitTest.Ssms
                 string[] currentDbServerVersions;
                 // The update check runs in the startup handler itself. A null result means nothing
                 // to offer, and the method returns early.
-                var updates = Updater.GetUpdatableDatabases(UnitTestExplorerLayout.Instance, m_testsController, CreateWebDataProvider(), m_optionsProvider, out currentDbServerVersions);
+                var updates = UnitTest.Utility.Updater.GetUpdatableDatabases(UnitTestExplorerLayout.Instance, m_testsController, CreateWebDataProvider(), m_optionsProvider, out currentDbServerVersions);
                 if (updates == null)
                 {
                     return;
@@ -2992,7 +2991,7 @@ namespace SelsaRen.UnitTest.Ssms
 
             // Items are added in reverse order because AddCommand inserts each one at position 0,
             // which restores the original order.
-            foreach (SsmsMenuItemDescription menuItem in menuItems.ToArray().Reverse())
+            foreach (SsmsMenuItemDescription menuItem in Enumerable.Reverse(menuItems.ToArray()))
             {
                 if (SsmsMenu.EvalItemVisibility(nodeContext, menuItem.Name))
                 {

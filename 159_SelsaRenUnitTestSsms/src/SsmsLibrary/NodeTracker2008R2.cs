@@ -1,6 +1,6 @@
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using SelsaRen.UnitTest.Ssms.SsmsLibrary; 
-using Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache;
+using static Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache;
 using Microsoft.SqlServer.Management;
 using System.Data.SqlClient;
 using System.Windows.Forms;

@@ -6,7 +6,7 @@ using SelsaRen.UnitTest.Interfaces.ObjectsExplorer;
 using SelsaRen.UnitTest.Interfaces;
 using SelsaRen.UnitTest.Objects;
 using System.Linq;
-using Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache;
+using static Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache;
 using SelsaRen.UnitTest.Ssms.ContextParser;
 using EnvDTE80;
 
@@ -21,6 +21,11 @@ namespace SelsaRen.UnitTest.Ssms.SsmsLibrary
             return (IObjectExplorerService)ServiceProvider.GetService(
                 typeof(IObjectExplorerService));
 
+        }
+
+        public static object GetServiceProvider(Guid serviceGuid)
+        {
+            return ServiceProvider.GetService(serviceGuid);
         }
 
         /// <summary>
