@@ -16,6 +16,7 @@ using System.Security.Principal;
 using SelsaRen.UnitTest.Ssms;
 using SelsaRen.UnitTest.UI;
 using SelsaRen.UnitTest.Utility;
+using StringUtility = SelsaRen.UnitTest.Utility.StringUtility;
 using Microsoft.Win32;
 
 namespace SelsaRen.UnitTest.Ssms2016Loader
