@@ -37,6 +37,17 @@ namespace SelsaRen.Common.Extensibility
 			return IsSeverSupported(session.Session, throwException);
 		}
 
+		public bool IsSeverSupported(SelsaRen.Common.Db.CurrentSession session, bool throwException = false)
+		{
+			if (session == null)
+			{
+				return true;
+			}
+
+			return IsSeverSupported(new MsSQLConnectionInfo(session.ServerName, session.DatabaseName, session.TrustedConnection, session.Login,
+				session.Password, (Microsoft.Data.SqlClient.SqlAuthenticationMethod)session.AuthenticationMethod), throwException);
+		}
+
 		public bool IsSeverSupported(MsSQLConnectionInfo bc, bool throwException)
 		{
 			if (bc == null)

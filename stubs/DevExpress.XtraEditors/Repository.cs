@@ -10,7 +10,7 @@ namespace DevExpress.XtraEditors.Controls
 {
     public enum ButtonPredefines { Ellipsis, Glyph, Close, Delete, OK, Plus, Minus, Redo, Undo, Down, Up, Left, Right, Search, Clear, Combo, DropDown }
     public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
-    public enum CheckStyles { Standard, Radio, UserDefined, Style1, Style2 }
+    public enum CheckStyles { Standard, Radio, UserDefined, Style1, Style2, Style16 }
     public enum CameraMenuItemVisibility { Auto, Always, Never }
     public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
 
@@ -188,6 +188,8 @@ namespace DevExpress.XtraEditors.Repository
         public VertAlignment GlyphVAlignment { get; set; }
         public bool FullFocusRect { get; set; }
         public bool AllowGrayed { get; set; }
+        public Image PictureChecked { get; set; }
+        public Image PictureUnchecked { get; set; }
         public event EventHandler CheckedChanged;
         internal void RaiseCheckedChanged(object sender) { CheckedChanged?.Invoke(sender, EventArgs.Empty); }
 

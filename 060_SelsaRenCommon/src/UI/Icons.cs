@@ -807,5 +807,10 @@ namespace SelsaRen.Common.UI
         scan,
         service_explorer,
         settings,
+        ErrorList,
+        Connect,
+        Disconnect,
+        ExpandTreeList,
+        CollapseTreeList,
     }
 }

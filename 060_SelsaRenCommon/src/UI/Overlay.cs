@@ -69,6 +69,7 @@ namespace SelsaRen.Common.UI
         Warning,
         Online,
         Offline,
+        Complete,
     }
 
     // The dock position of the overlay icon on the base image
