@@ -69,6 +69,7 @@ namespace SelsaRen.Common.UI
         Warning,
         Online,
         Offline,
+        Complete,
 
         // The names the unit-test icons (134) use
         Check = Tick,
