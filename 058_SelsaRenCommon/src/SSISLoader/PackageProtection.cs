@@ -42,7 +42,17 @@ namespace SelsaRen.Common.SsisLoader
 		/// <summary>
 		/// ServerStorage protection level.
 		/// </summary>
-		ServerStorage
+		ServerStorage,
+
+		/// <summary>
+		/// Full protection (the documenter's saved package entries).
+		/// </summary>
+		Full,
+
+		/// <summary>
+		/// No protection (the documenter's saved package entries).
+		/// </summary>
+		PlainText
 	}
 
 	#endregion
