@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 
@@ -32,6 +34,30 @@ namespace SelsaRen.Common.Scripting
         {
             using (FileStream stream = File.OpenRead(fileName))
                 return LoadSnapshot(stream);
+        }
+
+        /// <summary>
+        /// Reads the server and database a snapshot file was made from (its database element) without loading its objects;
+        /// the dates are the file's.
+        /// </summary>
+        public static SnapshotInfo GetSnapshotInfo(string fileName)
+        {
+            string serverName = null, databaseName = null;
+            int serverVersion = 0, databaseVersion = 0;
+            using (XmlReader reader = XmlReader.Create(fileName, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
+            {
+                if (reader.MoveToContent() != XmlNodeType.Element || reader.Name != "Scripting")
+                    throw new FormatException("The document is not a scripting snapshot.");
+                if (reader.ReadToDescendant("database"))
+                {
+                    serverName = reader.GetAttribute("servername");
+                    databaseName = reader.GetAttribute("dbname");
+                    int.TryParse(reader.GetAttribute("serverversion"), NumberStyles.Integer, CultureInfo.InvariantCulture, out serverVersion);
+                    int.TryParse(reader.GetAttribute("dbversion"), NumberStyles.Integer, CultureInfo.InvariantCulture, out databaseVersion);
+                }
+            }
+            return new SnapshotInfo(serverName, serverVersion, databaseName, databaseVersion,
+                File.GetCreationTime(fileName), File.GetLastWriteTime(fileName));
         }
     }
 }

@@ -40,14 +40,27 @@ namespace ActiproSoftware.SyntaxEditor
 
 		public string LanguageDefinition { get; private set; }
 
+		public SyntaxLanguage Language
+		{
+			get { return LanguageDefinition == null ? null : new SyntaxLanguage { Definition = LanguageDefinition }; }
+			set { LanguageDefinition = value?.Definition; }
+		}
+
 		public void LoadLanguageFromXml(Stream stream, int encryptionKey)
 		{
 			using (var reader = new StreamReader(stream))
 				LanguageDefinition = reader.ReadToEnd();
 		}
 
+		public string GetTextAsHtml(HtmlExportType exportType, LineTerminator lineTerminator)
+		{
+			return GetTextAsHtml(exportType, lineTerminator, null);
+		}
+
 		public string GetTextAsHtml(HtmlExportType exportType, LineTerminator lineTerminator, string title)
 		{
+			if (exportType == HtmlExportType.FlatFile)
+				return "<html><head><title>" + System.Net.WebUtility.HtmlEncode(title ?? string.Empty) + "</title></head><body>" + GetTextAsHtml(HtmlExportType.InlineStyles, lineTerminator, title) + "</body></html>";
 			string terminator = lineTerminator == LineTerminator.Html ? "<br/>\r\n" : lineTerminator == LineTerminator.Newline ? "\n" : "\r\n";
 			var html = new System.Text.StringBuilder();
 			foreach (var segment in Highlight(Text))

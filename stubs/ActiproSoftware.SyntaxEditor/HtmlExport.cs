@@ -7,7 +7,8 @@ namespace ActiproSoftware.SyntaxEditor
 		Css,
 		TableLayout,
 		RangeAsTable,
-		RangeAsFragment
+		RangeAsFragment,
+		FlatFile
 	}
 
 	public enum LineTerminator
