@@ -6,6 +6,11 @@ namespace SelsaRen.Common.Documenter.Classes
     public enum DirNestingLevel
     {
         /// <summary>
+        /// No nesting: the level the relative paths count from (the root's)
+        /// </summary>
+        None = 0,
+
+        /// <summary>
         /// Represents the root directory level
         /// </summary>
         Root = 0, // Scope: No server, cwd (cwd - P, DBO, SP if needed)

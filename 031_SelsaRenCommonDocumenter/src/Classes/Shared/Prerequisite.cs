@@ -107,7 +107,7 @@ namespace SelsaRen.Common.Documenter.Classes.Shared
 			        return prerequisites;
 			    }
 
-			    Console.WriteLine(Message);
+			    System.Console.WriteLine(Message);
 			}
 			return prerequisites;
 		}
