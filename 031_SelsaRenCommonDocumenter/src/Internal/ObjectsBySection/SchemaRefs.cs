@@ -59,7 +59,7 @@ namespace SelsaRen.Common.Documenter.Internal.ObjectsBySection
 		{
 			switch (obj.ObjectClass)
 			{
-				case SqlObjClass.SqlScalarFn:
+				case SqlObjClass.Function:
 					AddToList(Functions, obj);
 					break;
 				case SqlObjClass.Procedure:
@@ -77,25 +77,25 @@ namespace SelsaRen.Common.Documenter.Internal.ObjectsBySection
 				case SqlObjClass.View:
 					AddToList(Views, obj);
 					break;
-				case SqlObjClass.AssymetricKey:
+				case SqlObjClass.AsymmetricKey:
 					AddToList(asymmetricKeys, obj);
 					break;
 				case SqlObjClass.Certificate:
 					AddToList(certificates, obj);
 					break;
-				case SqlObjClass.UUDT:
+				case SqlObjClass.DataType:
 					AddToList(DataTypes, obj);
 					break;
 				case SqlObjClass.Queue:
 					AddToList(Queues, obj);
 					break;
-				case SqlObjClass.SymetricKey:
+				case SqlObjClass.SymmetricKey:
 					AddToList(symmetricKeys, obj);
 					break;
 				case SqlObjClass.Synonym:
 					AddToList(Synonyms, obj);
 					break;
-				case SqlObjClass.Xmlns:
+				case SqlObjClass.XmlSchemaCollection:
 					AddToList(XmlSchemaCollections, obj);
 					break;
 				case SqlObjClass.Sequence:

@@ -20,16 +20,16 @@ namespace SelsaRen.Common.Documenter.Internal.ObjectsBySection
 			// throws.
 			switch (sqlObject.ObjectClass)
 			{
-				case SqlObjClass.SqlScalarFn:
+				case SqlObjClass.Function:
 				case SqlObjClass.Procedure:
 				case SqlObjClass.Rule:
 				case SqlObjClass.Table:
 				case SqlObjClass.Trigger:
 				case SqlObjClass.View:
-				case SqlObjClass.UUDT:
+				case SqlObjClass.DataType:
 				case SqlObjClass.Queue:
 				case SqlObjClass.Synonym:
-				case SqlObjClass.Xmlns:
+				case SqlObjClass.XmlSchemaCollection:
 				case SqlObjClass.Sequence:
 				case SqlObjClass.Default:
 					{
