@@ -159,6 +159,21 @@ namespace SelsaRen.Common.Documenter.Helpers
             m_paragraph.AppendFormat(CultureInfo.InvariantCulture, "<img src=\"Images/{0}.gif\" alt=\"{0}\"/>", imageType);
         }
 
+        /// <summary>
+        /// Writes a picture given as a bitmap (a Tableau view's or workbook's preview), kept inside the page as PNG data;
+        /// none writes nothing.
+        /// </summary>
+        internal void InsertSimpleImage(Image image)
+        {
+            if (image == null)
+                return;
+            using (MemoryStream stream = new MemoryStream())
+            {
+                image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                m_paragraph.AppendFormat(CultureInfo.InvariantCulture, "<img src=\"data:image/png;base64,{0}\"/>", Convert.ToBase64String(stream.ToArray()));
+            }
+        }
+
         internal void StartBookmark(string name)
         {
             m_bookmarks.Push(name);

@@ -63,7 +63,7 @@ namespace SelsaRen.Common.Documenter.Internal
 				this.parentObjectLink = linkHelper.GetLink((context as OfflineDatabaseContext).SnapshotInfo, context.Database.InternalScripting, parentObject);
 			}
 			// Every SqlFunction subtype is shown as "Function" rather than by its own class name.
-			parentType = parentObject is Scripting.SqlFunction ? "Function" : parentObject.ObjectClassName;
+			parentType = parentObject is SelsaRen.Common.Scripting.SqlFunction ? "Function" : parentObject.ObjectClassName;
 
 			type = subObject.ObjectClassName;
 		}

@@ -97,7 +97,7 @@ namespace SelsaRen.Common.Documenter.TableauGenerators
                 {
                     // The object kind is lowered to fit the progress message, which also names the
                     // site and the server.
-                    generator.SetFullProgressText(Properties.Resources.PROGRESS_DOCUMENTING_TABLEAU_OBJECTS,
+                    generator.SetFullProgressText(Resources.PROGRESS_DOCUMENTING_TABLEAU_OBJECTS,
                        "Projects".ToLower(), Context.Site.Name, Context.Server);
                     ProjectGenerator controlObjectGenerator = new ProjectGenerator(Context);
                     GenerateDocumentation(controlObjectGenerator, generator);
@@ -111,7 +111,7 @@ namespace SelsaRen.Common.Documenter.TableauGenerators
             if (generator.Options.TableauOptions.Users)
             {
                 if (Site.Users.Count > 0) {
-                    generator.SetFullProgressText(Properties.Resources.PROGRESS_DOCUMENTING_TABLEAU_OBJECTS,
+                    generator.SetFullProgressText(Resources.PROGRESS_DOCUMENTING_TABLEAU_OBJECTS,
                         "Users".ToLower(), Context.Site.Name, Context.Server);
                     UserGenerator controlObjectGenerator = new UserGenerator(Context);
                     GenerateDocumentation(controlObjectGenerator, generator);
@@ -123,7 +123,7 @@ namespace SelsaRen.Common.Documenter.TableauGenerators
             if (generator.Options.TableauOptions.Groups)
             {
                 if (Site.Groups.Count > 0) {
-                    generator.SetFullProgressText(Properties.Resources.PROGRESS_DOCUMENTING_TABLEAU_OBJECTS,
+                    generator.SetFullProgressText(Resources.PROGRESS_DOCUMENTING_TABLEAU_OBJECTS,
                         "Groups".ToLower(), Context.Site.Name, Context.Server);
                     GroupGenerator controlObjectGenerator = new GroupGenerator(Context);
                     GenerateDocumentation(controlObjectGenerator, generator);
@@ -135,7 +135,7 @@ namespace SelsaRen.Common.Documenter.TableauGenerators
             if (generator.Options.TableauOptions.Schedules)
             {
                 if (Site.Schedules.Count > 0) {
-                    generator.SetFullProgressText(Properties.Resources.PROGRESS_DOCUMENTING_TABLEAU_OBJECTS,
+                    generator.SetFullProgressText(Resources.PROGRESS_DOCUMENTING_TABLEAU_OBJECTS,
                         "Schedules".ToLower(), Context.Site.Name, Context.Server);
                     ScheduleGenerator controlObjectGenerator = new ScheduleGenerator(Context);
                     GenerateDocumentation(controlObjectGenerator, generator);
@@ -147,7 +147,7 @@ namespace SelsaRen.Common.Documenter.TableauGenerators
             if (generator.Options.TableauOptions.Subscriptions)
             {
                 if (Site.Subscriptions.Count > 0) { 
-                generator.SetFullProgressText(Properties.Resources.PROGRESS_DOCUMENTING_TABLEAU_OBJECTS,
+                generator.SetFullProgressText(Resources.PROGRESS_DOCUMENTING_TABLEAU_OBJECTS,
                         "Subscriptions".ToLower(), Context.Site.Name, Context.Server);
                     SubscriptionGenerator controlObjectGenerator = new SubscriptionGenerator(Context);
                     GenerateDocumentation(controlObjectGenerator, generator);
