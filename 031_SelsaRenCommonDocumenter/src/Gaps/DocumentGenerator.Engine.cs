@@ -21,6 +21,12 @@ namespace SelsaRen.Common.Documenter.Helpers
     {
         private readonly Dictionary<string, string> m_anchors = new Dictionary<string, string>(StringComparer.Ordinal);
 
+        /// <summary>
+        /// Whether a first tab (top-level heading) has been written in this run; the SSRS generators write their
+        /// heading while it is unset.
+        /// </summary>
+        internal static bool m_isFirstTabAdded;
+
         internal static List<IFolder> Folders { get; } = new List<IFolder>();
         internal static List<IReport> Reports { get; } = new List<IReport>();
         internal static List<ISharedDataSet> SharedDataSets { get; } = new List<ISharedDataSet>();

@@ -174,6 +174,20 @@ namespace SelsaRen.Common.Documenter.Helpers
             }
         }
 
+        /// <summary>
+        /// Writes the picture of an image file stretched to the page's width, kept inside the page as PNG data (the callers
+        /// delete the file right after).
+        /// </summary>
+        internal void InsertImageWithStretch(string fileName)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (Image image = Image.FromFile(fileName))
+                    image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                m_paragraph.AppendFormat(CultureInfo.InvariantCulture, "<img style=\"width: 100%\" src=\"data:image/png;base64,{0}\"/>", Convert.ToBase64String(stream.ToArray()));
+            }
+        }
+
         internal void StartBookmark(string name)
         {
             m_bookmarks.Push(name);
