@@ -81,7 +81,7 @@ namespace SelsaRen.Common.Documenter.Generators
 				}
 
 				schemaCollectionTable.Columns.Add(new ColumnGenerators.TableColumnLinkGenerator<Scripting.SqlObject>(DelegateHelper.GetOwnerObject, Resources.COLUMN_OWNER));
-				schemaCollectionTable.Columns.Add(new ColumnGenerators.TableColumnDataGenerator<Scripting.SqlObject>(ColumnGenerators.new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, Scripting.SqlObject>.GetStringDataSimple(DelegateHelper.GetId), Resources.COLUMN_ID));
+				schemaCollectionTable.Columns.Add(new ColumnGenerators.TableColumnDataGenerator<Scripting.SqlObject>(new ColumnGenerators.TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, Scripting.SqlObject>.GetStringDataSimple(DelegateHelper.GetId), Resources.COLUMN_ID));
 
 				TableGenerator<IDatabaseContext<IDatabaseDatasource>, Scripting.SqlObject>.GeneratePropertyTable(generator, Context, SchemaCollection, schemaCollectionTable);
 			}

@@ -50,41 +50,41 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnServerObjectNameGenerator(false));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobDescription), "Description"));
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobDescription), "Description"));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobCategory),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobCategory),
                     "Category"));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobTypeForOutput),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobTypeForOutput),
                     "Type"));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobOwner),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobOwner),
                     Resources.COLUMN_OWNER));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnYesNoGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnYesNoGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetBooleanValue(DelegateHelper.GetJobEnabled),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnYesNoGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetBooleanValue(DelegateHelper.GetJobEnabled),
                     "Enabled", new WidthDescription(100)));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobVersionNumber),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobVersionNumber),
                     "Version Number"));
             // The creation date caption is kept in a local because the schedules table reuses it
             // for its own creation date column.
             string CAP_CREATION_DATE = Resources.COLUMN_CREATION_DATE;
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobCreationDate),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobCreationDate),
                     CAP_CREATION_DATE));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobLastModifiedDate),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobLastModifiedDate),
                     "Last modified date"));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobLastRunDate),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobLastRunDate),
                     "Last Run Date"));
             // The Last Run Status column is added only when the last run date is not the 1900
             // placeholder, so a job that has never run shows no status row rather than a
@@ -93,24 +93,24 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             {
                 jobProperties.Columns.Add(
                     new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                        SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobLastRunStatus),
+                        new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobLastRunStatus),
                         "Last Run Status"));
             }
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobOriginatingServer),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobOriginatingServer),
                     "Originating Server"));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnYesNoGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnYesNoGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetBooleanValue(DelegateHelper.GetJobHasSchedule),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnYesNoGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetBooleanValue(DelegateHelper.GetJobHasSchedule),
                     "Has Schedule"));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobId),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobId),
                     Resources.COLUMN_ID));
             jobProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobStartStepId),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobStartStepId),
                     "Start Step ID"));
 
             SelsaRen.Common.Documenter.Helpers.TableGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GeneratePropertyTable(
@@ -126,37 +126,37 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
 
             notificationProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobDeleteLevel),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobDeleteLevel),
                     "Delete on Completion"));
             notificationProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobEmailLevel),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobEmailLevel),
                     "E-Mail Notification on Completion"));
             notificationProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobEventLogNotifyLevel),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobEventLogNotifyLevel),
                     "Log Entry on Completion"));
             notificationProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobNetsendLevel),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobNetsendLevel),
                     "Network Message Notification on Completion"));
             notificationProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobPageLevel),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnDataGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GetStringDataSimple(DelegateHelper.GetJobPageLevel),
                     "Page Notification on Completion"));
             // Operator columns render as links to the operator's own documentation instead of
             // plain text.
             notificationProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnLinkServerGenerator<SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnLinkServerGenerator<SelsaRen.Common.Documenter.Internal.ServerObject>.GetLinkedObject(DelegateHelper.GetJobEmailOperator),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnLinkServerGenerator<SelsaRen.Common.Documenter.Internal.ServerObject>.GetLinkedObject(DelegateHelper.GetJobEmailOperator),
                     "Operator Receiving E-Mail Notification"));
             notificationProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnLinkServerGenerator<SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnLinkServerGenerator<SelsaRen.Common.Documenter.Internal.ServerObject>.GetLinkedObject(DelegateHelper.GetJobNetsendOperator),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnLinkServerGenerator<SelsaRen.Common.Documenter.Internal.ServerObject>.GetLinkedObject(DelegateHelper.GetJobNetsendOperator),
                     "Operator Receiving Net Send Notification"));
             notificationProperties.Columns.Add(
                 new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnLinkServerGenerator<SelsaRen.Common.Documenter.Internal.ServerObject>(
-                    SelsaRen.Common.Documenter.Internal.ColumnGenerators.new TableColumnLinkServerGenerator<SelsaRen.Common.Documenter.Internal.ServerObject>.GetLinkedObject(DelegateHelper.GetJobPageNotification),
+                    new SelsaRen.Common.Documenter.Internal.ColumnGenerators.TableColumnLinkServerGenerator<SelsaRen.Common.Documenter.Internal.ServerObject>.GetLinkedObject(DelegateHelper.GetJobPageNotification),
                     "Operator Receiving Page Notification"));
 
             SelsaRen.Common.Documenter.Helpers.TableGenerator<ServerContext, SelsaRen.Common.Documenter.Internal.ServerObject>.GeneratePropertyTable(
