@@ -159,6 +159,35 @@ namespace SelsaRen.Common.Documenter.Helpers
             m_paragraph.AppendFormat(CultureInfo.InvariantCulture, "<img src=\"Images/{0}.gif\" alt=\"{0}\"/>", imageType);
         }
 
+        /// <summary>
+        /// Writes a picture given as a bitmap (a Tableau view's or workbook's preview), kept inside the page as PNG data;
+        /// none writes nothing.
+        /// </summary>
+        internal void InsertSimpleImage(Image image)
+        {
+            if (image == null)
+                return;
+            using (MemoryStream stream = new MemoryStream())
+            {
+                image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                m_paragraph.AppendFormat(CultureInfo.InvariantCulture, "<img src=\"data:image/png;base64,{0}\"/>", Convert.ToBase64String(stream.ToArray()));
+            }
+        }
+
+        /// <summary>
+        /// Writes the picture of an image file stretched to the page's width, kept inside the page as PNG data (the callers
+        /// delete the file right after).
+        /// </summary>
+        internal void InsertImageWithStretch(string fileName)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (Image image = Image.FromFile(fileName))
+                    image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                m_paragraph.AppendFormat(CultureInfo.InvariantCulture, "<img style=\"width: 100%\" src=\"data:image/png;base64,{0}\"/>", Convert.ToBase64String(stream.ToArray()));
+            }
+        }
+
         internal void StartBookmark(string name)
         {
             m_bookmarks.Push(name);
