@@ -4,5 +4,6 @@ namespace DevExpress.Utils
     public class FormatInfo
     {
         public string FormatString { get; set; }
+        public FormatType FormatType { get; set; }
     }
 }

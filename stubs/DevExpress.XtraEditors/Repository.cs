@@ -132,12 +132,6 @@ namespace DevExpress.XtraEditors.Repository
         }
     }
 
-    public class FormatInfo
-    {
-        public string FormatString { get; set; }
-        public FormatType FormatType { get; set; }
-    }
-
     public class RepositoryItemHyperLinkEdit : RepositoryItemTextEdit
     {
         public bool StartLinkOnClickingEmptySpace { get; set; } = true;
@@ -156,8 +150,8 @@ namespace DevExpress.XtraEditors.Repository
         public char PasswordChar { get { return m_passwordChar; } set { m_passwordChar = value; Changed?.Invoke(); } }
         public bool UseSystemPasswordChar { get; set; }
         public CharacterCasing CharacterCasing { get; set; }
-        public FormatInfo DisplayFormat { get; } = new FormatInfo();
-        public FormatInfo EditFormat { get; } = new FormatInfo();
+        public DevExpress.Utils.FormatInfo DisplayFormat { get; } = new DevExpress.Utils.FormatInfo();
+        public DevExpress.Utils.FormatInfo EditFormat { get; } = new DevExpress.Utils.FormatInfo();
         public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; } = new DevExpress.XtraEditors.Mask.MaskProperties();
         public Image ContextImage { get; set; }
     }

@@ -77,7 +77,7 @@ namespace DevExpress.XtraGrid.Columns
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-        public DevExpress.XtraEditors.Repository.FormatInfo DisplayFormat { get; } = new DevExpress.XtraEditors.Repository.FormatInfo();
+        public DevExpress.Utils.FormatInfo DisplayFormat { get; } = new DevExpress.Utils.FormatInfo();
         public ColumnView View { get; internal set; }
         public int AbsoluteIndex => View?.Columns.IndexOf(this) ?? -1;
         public string GetCaption() => Caption ?? FieldName;
