@@ -1,0 +1,6 @@
+CREATE FUNCTION [SelsaRen_SourceControl].[FrameworkVersion]()
+RETURNS decimal(18, 2)
+AS
+BEGIN
+	RETURN {0}
+END

@@ -1,0 +1,7 @@
+IF DB_ID(N'{0}') IS NULL
+BEGIN
+	CREATE DATABASE [{0}]
+	SELECT 'true'
+END
+ELSE
+	SELECT 'false'

@@ -1,0 +1,2 @@
+IF DB_ID(N'{0}') IS NOT NULL
+	DROP DATABASE [{0}]
