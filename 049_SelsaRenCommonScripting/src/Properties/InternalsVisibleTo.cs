@@ -1,3 +1,4 @@
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("SelsaRen.Common.Formatting")]
+[assembly: InternalsVisibleTo("SelsaRen.SourceControl.Domain")]
