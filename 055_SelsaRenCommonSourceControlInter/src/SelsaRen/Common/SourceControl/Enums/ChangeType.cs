@@ -13,6 +13,9 @@ namespace SelsaRen.Common.SourceControl.Enums
         RemovedFromRepository,
         ChangedOnRepository,
         Conflict,
-        ConflictResolved
+        ConflictResolved,
+        OutOfSyncDependency,
+        StaticScriptConflict,
+        UpdatableSourceControlConflict
     }
 }
