@@ -11,6 +11,7 @@ using SelsaRen.SourceControl.Domain.Options;
 using SelsaRen.SourceControl.Domain.Properties;
 using SelsaRen.SourceControl.Domain.Util;
 using SelsaRen.Common.ReactiveTelemetry;
+using Db = SelsaRen.Common.MsSQL.Db;
 
 namespace SelsaRen.SourceControl.Domain.ActionCenter
 {

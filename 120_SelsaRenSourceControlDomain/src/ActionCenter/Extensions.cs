@@ -5,7 +5,7 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework;
 using SelsaRen.SourceControl.Domain.Util;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 
 namespace SelsaRen.SourceControl.Domain.ActionCenter
 {

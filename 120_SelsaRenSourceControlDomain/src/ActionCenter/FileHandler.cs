@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ChangeType = SelsaRen.Common.SourceControl.Enums.ChangeType;
+using DatabaseInfo = SelsaRen.SourceControl.Domain.DatabaseLayer.DatabaseInfo;
 
 namespace SelsaRen.SourceControl.Domain.ActionCenter
 {
@@ -78,14 +79,14 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
 
                     completeList.Add(new ActionCenterObject
                     {
-                        ChangeType = ChangeType.OnlyInSourceControl,
+                        ChangeType = ChangeType.AddedOnRepository,
                         EditedBy = newFile.GetEditedBy(databaseInfo),
                         LocalScriptPath = IO.GetNormalizedPath(dbFileName),
                         RemoteScriptPath = IO.GetNormalizedPath(scFile),
                         Name = name,
                         Schema = schema,
                         Type = type,
-                        ActionType = GetActionType(ChangeType.OnlyInSourceControl),
+                        ActionType = GetActionType(ChangeType.AddedOnRepository),
                         DatabaseColumn = SetColumnValue(name, string.Empty),
                         SourceControlColumn = SetColumnValue(name, IO.GetNormalizedPath(scFile)),
                         MigrationScriptGuid = GetMigrationScriptGuid(newFile, databaseInfo),
@@ -118,14 +119,14 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
 
                         completeList.Add(new ActionCenterObject
                         {
-                            ChangeType = ChangeType.Difference,
+                            ChangeType = ChangeType.DifferentFile,
                             EditedBy = newFile.GetEditedBy(databaseInfo),
                             LocalScriptPath = IO.GetNormalizedPath(existingFile.FileName),
                             RemoteScriptPath = IO.GetNormalizedPath(scFile),
                             Name = name,
                             Schema = schema,
                             Type = type,
-                            ActionType = GetActionType(ChangeType.Difference),
+                            ActionType = GetActionType(ChangeType.DifferentFile),
                             DatabaseColumn =
                                 SetColumnValue(name, IO.GetNormalizedPath(existingFile.FileName)),
                             SourceControlColumn = SetColumnValue(name, IO.GetNormalizedPath(scFile)),
@@ -156,14 +157,14 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                         sqlObject.Name);
                     return new ActionCenterObject
                     {
-                        ChangeType = ChangeType.OnlyInDatabase,
+                        ChangeType = ChangeType.AddedInDatabase,
                         EditedBy = sqlObject.GetEditedBy(databaseInfo),
                         LocalScriptPath = IO.GetNormalizedPath(o.FileName),
                         RemoteScriptPath = remoteFilePath,
                         Name = sqlObject.Name,
                         Schema = IO.GetDenormalizedName(sqlObject.Schema),
                         Type = sqlObject.Type,
-                        ActionType = GetActionType(ChangeType.OnlyInDatabase),
+                        ActionType = GetActionType(ChangeType.AddedInDatabase),
                         DatabaseColumn = SetColumnValue(sqlObject.Name, IO.GetNormalizedPath(o.FileName)),
                         SourceControlColumn = SetColumnValue(sqlObject.Name, string.Empty),
                         Script = IO.ReadFile(o.FileName)
@@ -224,7 +225,7 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                         Name = scriptableObject.Name,
                         Schema = scriptableObject.GetSchemaName(),
                         Type = scriptableObject.ObjectClass,
-                        ActionType = GetActionType(ChangeType.OnlyInDatabase),
+                        ActionType = GetActionType(ChangeType.AddedInDatabase),
                         DatabaseColumn = scriptableObject.Name,
                         SourceControlColumn = SetColumnValue(scriptableObject.Name, string.Empty),
                         MigrationScriptGuid = GetMigrationScriptGuid(scriptableObjectAndDependency, databaseInfo),
@@ -259,14 +260,14 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                             scriptableObject.Name);
                         completeList.Add(new ActionCenterObject
                         {
-                            ChangeType = ChangeType.DifferenceFileSystem,
+                            ChangeType = ChangeType.ChangedInDatabase,
                             EditedBy = scriptableObjectAndDependency.GetEditedBy(databaseInfo),
                             LocalScriptPath = IO.GetNormalizedPath(existingFile.FileName),
                             RemoteScriptPath = remoteScriptPath,
                             Name = scriptableObject.Name,
                             Schema = scriptableObject.GetSchemaName(),
                             Type = scriptableObject.ObjectClass,
-                            ActionType = GetActionType(ChangeType.OnlyInDatabase),
+                            ActionType = GetActionType(ChangeType.AddedInDatabase),
                             DatabaseColumn = SetColumnValue(scriptableObject.Name,
                                 IO.GetNormalizedPath(existingFile.FileName)),
                             SourceControlColumn = SetColumnValue(scriptableObject.Name, remoteScriptPath),
@@ -295,14 +296,14 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                         IO.GetObjectFilePath2(repositoryDirectoryPath, sqlObject);
                     return new ActionCenterObject
                     {
-                        ChangeType = ChangeType.DifferenceDatabase,
+                        ChangeType = ChangeType.ChangedOnRepository,
                         EditedBy = sqlObject.GetEditedBy(databaseInfo),
                         LocalScriptPath = IO.GetNormalizedPath(o.FileName),
                         RemoteScriptPath = remoteFilePath,
                         Name = sqlObject.Name,
                         Schema = IO.GetDenormalizedName(sqlObject.Schema),
                         Type = sqlObject.Type,
-                        ActionType = GetActionType(ChangeType.OnlyInDatabase),
+                        ActionType = GetActionType(ChangeType.AddedInDatabase),
                         DatabaseColumn = SetColumnValue(sqlObject.Name, string.Empty),
                         SourceControlColumn = SetColumnValue(sqlObject.Name, remoteFilePath),
                         Script = string.Empty
@@ -408,21 +409,21 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
             if (IsCustom)
             {
                 var customScriptName = Path.GetFileName(file);
-                return files.Any(c => c.Name == customScriptName && c.Type == SqlObjClass.Undefined && c.IsExcluded);
+                return files.Any(c => c.Name == customScriptName && c.Type == SqlObjClass.All && c.IsExcluded);
             }
             
             IO.GetObjectFromPath(file, out SqlObjClass type, out string schema, out string name);
 
             // An AllDependentObjects entry is excluded when either its own entry or the matching
             // DependentObjects entry is excluded.
-            if (type == SqlObjClass.AllDependentObjects)
+            if (type == SqlObjClass.Unknown)
             {
                 // Paths are built with an empty base purely as comparable identity keys for type,
                 // schema and name.
                 if (files.Any(o => IO.GetObjectFilePath2(string.Empty, o.Type, o.Schema, o.Name)
                                    == IO.GetObjectFilePath2(string.Empty, type, schema, name)))
                     return true;
-                type = SqlObjClass.DependentObjects;
+                type = SqlObjClass.Unknown;
             }
 
             return files.Any(o => IO.GetObjectFilePath2(string.Empty, o.Type, o.Schema, o.Name)
@@ -436,13 +437,13 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
         {
             switch (changeType)
             {
-                case ChangeType.OnlyInDatabase:
+                case ChangeType.AddedInDatabase:
                 case ChangeType.OutOfSyncDependency:
-                case ChangeType.DifferenceFileSystem:
+                case ChangeType.ChangedInDatabase:
                     return ActionType.CommitToSourceControl;
-                case ChangeType.OnlyInSourceControl:
-                case ChangeType.DifferenceDatabase:
-                case ChangeType.Difference:
+                case ChangeType.AddedOnRepository:
+                case ChangeType.ChangedOnRepository:
+                case ChangeType.DifferentFile:
                     return ActionType.CommitToDatabase;
                 case ChangeType.Conflict:
                 case ChangeType.StaticScriptConflict:
@@ -459,12 +460,12 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
         /// are rewritten to schema-qualified, selectively double-quoted form so scripted text lines
         /// up with stored files. A null input gives an empty string.
         /// </summary>
-        public static string GetCorrectScriptForTexturalObjects(ISqlObject sqlObject)
+        public static string GetCorrectScriptForTexturalObjects(this ISqlObject sqlObject)
         {
             if (sqlObject == null)
                 return string.Empty;
 
-            var rule = sqlObject.ObjectClass == SqlObjClass.StoredProcedure ||
+            var rule = sqlObject.ObjectClass == SqlObjClass.Procedure ||
                        sqlObject.ObjectClass == SqlObjClass.Trigger ||
                        sqlObject.ObjectClass == SqlObjClass.View ||
                        sqlObject.ObjectClass == SqlObjClass.Default;
@@ -472,9 +473,9 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
             sqlObject.ScriptCreate(out var objectScript);
 
             var objectNameHandlingOptions = default(ObjectNameHandlingParameters);
-            objectNameHandlingOptions.Including = IncludingType.ObjectOwnerSchemaNameToObjectName;
+            objectNameHandlingOptions.Including = IncludingType.Include;
             objectNameHandlingOptions.Delimiter = QuoteType.DoubleQuote;
-            objectNameHandlingOptions.Rule = DelimitingRule.Selective;
+            objectNameHandlingOptions.Rule = DelimitingRule.DelimitByPerforce;
             objectNameHandlingOptions.ObjectOwnerSchema = sqlObject.GetSchemaName();
             objectNameHandlingOptions.ObjectName = sqlObject.Name;
 
@@ -534,8 +535,8 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
             var first = @group.First().ChangeType;
             var last = @group.Last().ChangeType;
 
-            if (first == ChangeType.DifferenceDatabase && last == ChangeType.OnlyInDatabase ||
-                first == ChangeType.OnlyInDatabase && last == ChangeType.DifferenceDatabase)
+            if (first == ChangeType.ChangedOnRepository && last == ChangeType.AddedInDatabase ||
+                first == ChangeType.AddedInDatabase && last == ChangeType.ChangedOnRepository)
             {
                 Utils.SafeExecute(() => IOHelper.DeleteFile(@group.First().LocalScriptPath));
                 return true;
@@ -564,15 +565,15 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                         // unchanged. Any other mix becomes a Conflict that takes the repository
                         // path from the last entry.
                         if (!(y.Any(o =>
-                            o.ChangeType != ChangeType.OnlyInDatabase &&
-                            o.ChangeType != ChangeType.DifferenceDatabase)))
+                            o.ChangeType != ChangeType.AddedInDatabase &&
+                            o.ChangeType != ChangeType.ChangedOnRepository)))
                         {
                             return first;
                         }
 
                         if (!(y.Any(o =>
-                            o.ChangeType != ChangeType.DifferenceFileSystem &&
-                            o.ChangeType != ChangeType.OnlyInDatabase)))
+                            o.ChangeType != ChangeType.ChangedInDatabase &&
+                            o.ChangeType != ChangeType.AddedInDatabase)))
                         {
                             return first;
                         }

@@ -59,10 +59,10 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
             dataDiff.Database1.DatabaseInfo.CopyFrom(linkDatabaseInfo.DatabaseInfo.CurrentSession);
             dataDiff.Database2.DatabaseInfo.DataDiffSourceType =
                 SelsaRen.DataDiff.Engine.DataDiffSourceType.SourceControl; dataDiff.Database2.DatabaseInfo.LocalScriptPath = syncPath;
-            dataDiff.Database2.InitSF();
+            dataDiff.Database2.ScriptFolderInfo.Init(dataDiff.Database2.DatabaseInfo);
 
             dataDiff.SynchronizationWizardOptions.SaveScript = true;
-            dataDiff.Options.Batching = SelsaRen.DataDiff.Engine.Model.BatchingType.Disable;
+            dataDiff.Options.Batching = SelsaRen.DataDiff.Engine.Model.BatchingType.NoBatches;
             dataDiff.Options.DataComparison.CompareEqualRecords = true;
             dataDiff.Options.DataComparison.IgnoreBlob = false;
             dataDiff.Options.DataSynchronization.DisableChecks = false;
@@ -74,8 +74,8 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
             dataDiff.Options.DataSynchronization.DisableDDLTriggers = false;
             // Sync scripts apply the folder contents to the database. All other calls write
             // database data out to the folder.
-            dataDiff.ComparisonDirection = IsSyncScript ? SelsaRen.DataDiff.Engine.Model.ComparisonDirection.SourceToDatabase :
-                SelsaRen.DataDiff.Engine.Model.ComparisonDirection.DatabaseToSource;
+            dataDiff.ComparisonDirection = IsSyncScript ? SelsaRen.DataDiff.Engine.Model.ComparisonDirection.FromTargetToMaster :
+                SelsaRen.DataDiff.Engine.Model.ComparisonDirection.FromMasterToTarget;
             DataCatalog dc = dataDiff.Data as DataCatalog;
             dataDiff.RebuildCatalog();
 
@@ -234,11 +234,11 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                 {
                     if (!FileHandler.FilterObjects(path, linkDatabaseInfo.DatabaseInfo))
                     {
-                        var action = FileHandler.GetActionType(isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.RemoteAdded : SelsaRen.Common.SourceControl.Enums.ChangeType.LocalAdded);
+                        var action = FileHandler.GetActionType(isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.AddedOnRepository : SelsaRen.Common.SourceControl.Enums.ChangeType.AddedInDatabase);
 
                         differencesData.Add(new ActionCenterObject
                         {
-                            ChangeType = isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.RemoteAdded : SelsaRen.Common.SourceControl.Enums.ChangeType.LocalAdded,
+                            ChangeType = isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.AddedOnRepository : SelsaRen.Common.SourceControl.Enums.ChangeType.AddedInDatabase,
                             EditedBy = "",
                             LocalScriptPath = expectedTargetPath,
                             RemoteScriptPath = Path.Combine(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath, @"Tables\StaticData",
@@ -269,7 +269,7 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
 
                         differencesData.Add(new ActionCenterObject
                         {
-                            ChangeType = isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.RemoteModified : SelsaRen.Common.SourceControl.Enums.ChangeType.LocalModified,
+                            ChangeType = isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.ChangedOnRepository : SelsaRen.Common.SourceControl.Enums.ChangeType.ChangedInDatabase,
                             EditedBy = "",
                             LocalScriptPath = expectedTargetPath,
                             RemoteScriptPath = Path.Combine(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath, @"Tables\StaticData",
@@ -277,7 +277,7 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                             Name = name,
                             Schema = schema,
                             Type = type,
-                            ActionType = FileHandler.GetActionType(isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.RemoteModified : SelsaRen.Common.SourceControl.Enums.ChangeType.LocalModified),
+                            ActionType = FileHandler.GetActionType(isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.ChangedOnRepository : SelsaRen.Common.SourceControl.Enums.ChangeType.ChangedInDatabase),
                             DatabaseColumn = FileHandler.SetColumnValue(name, differentFileSearchInfo.FileName),
                             SourceControlColumn = FileHandler.SetColumnValue(name, path)
                         });
@@ -298,11 +298,11 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                 IO.GetObjectFromPath(o.FileName, out var type, out var schema, out var name);
 
                 string filename = Path.GetFileName(o.FileName);
-                var action = FileHandler.GetActionType(isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.LocalDeleted : SelsaRen.Common.SourceControl.Enums.ChangeType.RemoteDeleted);
+                var action = FileHandler.GetActionType(isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.RemovedFromDatabase : SelsaRen.Common.SourceControl.Enums.ChangeType.RemovedFromRepository);
 
                 return new ActionCenterObject
                 {
-                    ChangeType = isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.RemoteDeleted : SelsaRen.Common.SourceControl.Enums.ChangeType.LocalDeleted,
+                    ChangeType = isRemote ? SelsaRen.Common.SourceControl.Enums.ChangeType.RemovedFromRepository : SelsaRen.Common.SourceControl.Enums.ChangeType.RemovedFromDatabase,
                     EditedBy = "",
                     LocalScriptPath = o.FileName,
                     RemoteScriptPath = Path.Combine(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath, @"Tables\StaticData", IO.GetNormalizedPath(filename)),

@@ -5,9 +5,8 @@ using System.Linq;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
 using SelsaRen.SourceControl.Domain.Common;
-using SelsaRen.SourceControl.Domain.Common.DB;
 using SelsaRen.SourceControl.Domain.Options;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 
 namespace SelsaRen.SourceControl.Domain.Core
 {

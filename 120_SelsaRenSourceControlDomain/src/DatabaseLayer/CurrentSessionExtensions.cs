@@ -104,7 +104,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer
                 var ownerName = string.IsNullOrEmpty(obj.Owner) ? string.Empty : obj.Owner + ".";
                 // The path is built as temp/syncfiles/<plural class>/<owner.>name.sql. When Owner
                 // is empty the dot is dropped, e.g. "dbo.Orders.sql" or just "Orders.sql".
-                var scriptPath = Path.Combine(tempFolder, SqlObjNameHelper.ToPlural(obj.ObjectClass),
+                var scriptPath = Path.Combine(tempFolder, obj.ObjectClass.ToPlural(),
                     ownerName + obj.Name + ".sql");
                 newSyncScripts.Add(scriptPath);
             }
@@ -126,7 +126,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer
             catch (Exception ex)
             {
                 if(!silent)
-                    Common.UI.Forms.MetroMessage.Info(Control.FromHandle(GetForegroundWindow()), ex.Message);
+                    SelsaRen.Common.UI.Forms.MetroMessage.Info(Control.FromHandle(GetForegroundWindow()), ex.Message);
 
                 AddinLogger.Instance.Error(ex.Message);
                 return false;

@@ -1,9 +1,7 @@
-using SelsaRen.Common.Helpers;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.SC.Enums;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.SourceControl.Helpers;
-using SelsaRen.Common.SourceControl.UI.NewImplementation;
 using SelsaRen.Common.UI;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Tables;
@@ -90,11 +88,11 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer
 
             // A SystemDatabase object has no object type to filter on, so its type is not added to
             // the filter.
-            if (sqlObject != null && sqlObject.Type != SelsaRen.Common.Scripting.SqlObjClass.SystemDatabase)
+            if (sqlObject != null && sqlObject.Type != SelsaRen.Common.Scripting.SqlObjClass.All)
             {
                 where += " AND " + SQLStrings.COL_OBJTYPE + " = UPPER(@ObjectType)";
                 parameters.Add("ObjectType",
-                    SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(sqlObject.Type));
+                    SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(sqlObject.Type));
             }
 
             if (!string.IsNullOrEmpty(sqlObject?.Schema))

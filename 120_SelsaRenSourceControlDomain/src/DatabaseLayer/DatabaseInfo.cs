@@ -2,7 +2,6 @@ using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.SC.Enums;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.Properties;
-using SelsaRen.SourceControl.Domain.SolutionProcessing;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.Serialization;
 using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Tables;
-using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Tables.Frameworks;
 using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Service;
 using Newtonsoft.Json;
 using SelsaRen.SourceControl.Domain.Util;
@@ -217,7 +215,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer
                     foreach (var m in mods.Where(m => !LastFilterd.Contains(m.Key())))
                     {
                         // The object type text has its spaces removed before the class lookup.
-                        var key = new SQLObject(SqlObjNameHelper.GetSQLObjectClass(m.ObjectType.Replace(" ", "")), m.SchemaName, m.ObjectName);
+                        var key = new SQLObject(SelsaRen.Common.Scripting.SqlObjNameHelper.GetSQLObjectClass(m.ObjectType.Replace(" ", "")), m.SchemaName, m.ObjectName);
                         m_sqlObjectInfos.TryGetValue(key, out var model);
                         if (model == null)
                         {

@@ -22,7 +22,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer
             this.Type = sqlObject.Type;
             this.Name = sqlObject.Name;
             // SystemDatabase objects are treated as custom scripts.
-            IsCustomScript = Type == SelsaRen.Common.Scripting.SqlObjClass.SystemDatabase;
+            IsCustomScript = Type == SelsaRen.Common.Scripting.SqlObjClass.All;
         }
 
         #region Properties

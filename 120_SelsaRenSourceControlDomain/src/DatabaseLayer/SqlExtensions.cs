@@ -1,5 +1,4 @@
 using SelsaRen.Common.MsSQL.Db;
-using SelsaRen.SourceControl.Domain.CommonFactory;
 using Dapper;
 using Microsoft.Data.SqlClient;
 using System.Collections.Generic;

@@ -153,7 +153,7 @@ namespace SelsaRen.SourceControl.Domain.NodeIcons
                 case LinkedStatus.Edited:
                     type = IconType.Circle;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.NodeOverlays_CheckInCheckOut, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.Edit, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 // EditedDedicated falls through and shows the same overlay as CheckOut.
                 case LinkedStatus.EditedDedicated:
@@ -161,65 +161,65 @@ namespace SelsaRen.SourceControl.Domain.NodeIcons
                 case LinkedStatus.CheckOut:
                     type = IconType.Tick;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.NodeOverlays_CheckIn, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.TickGreen, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 case LinkedStatus.Edited | LinkedStatus.CheckOut:
                     type = IconType.Tick;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.NodeOverlays_CheckInCheckIn, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.TickBlue, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 case LinkedStatus.Locked | LinkedStatus.CheckOut:
                     type = IconType.Lock;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.ScrutinyOverlays_CheckInLock, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.LockGreen, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 case LinkedStatus.Edited | LinkedStatus.Locked:
                     type = IconType.Lock;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.ScrutinyOverlays_MultiLock, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.Lock, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 case LinkedStatus.Edited | LinkedStatus.Locked |  LinkedStatus.CheckOut:
                     type = IconType.Lock;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.ScrutinyOverlays_MultiLock, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.Lock, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 case LinkedStatus.OtherUser | LinkedStatus.Edited:
                     type = IconType.Circle;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.SourceControlOverlays_CheckInSomeoneElse, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.CircleRed, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 case LinkedStatus.OtherUser | LinkedStatus.CheckOut:
                     type = IconType.Tick;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.SourceControlOverlays_CheckOutSomeoneElse, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.TickRed, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 case LinkedStatus.OtherUser | LinkedStatus.Edited | LinkedStatus.CheckOut:
                     type = IconType.Tick;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.SourceControlOverlays_MultiCheckOutSomeoneElse, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.TickPurple, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 case LinkedStatus.OtherUser | LinkedStatus.Locked | LinkedStatus.CheckOut:
                     type = IconType.Lock;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.ScrutinyOverlays_CheckOutLock, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.LockRed, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 case LinkedStatus.OtherUser | LinkedStatus.Edited | LinkedStatus.Locked:
                     type = IconType.Lock;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.ScrutinyOverlays_MultiLocked, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.LockPurple, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 case LinkedStatus.OtherUser | LinkedStatus.Edited | LinkedStatus.Locked | LinkedStatus.CheckOut:
                     type = IconType.Lock;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        SelsaRen.Common.UI.Overlays.ScrutinyOverlays_MultiLocked, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        SelsaRen.Common.UI.Overlays.LockPurple, SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
 
                 // Covers Edited-free and unlisted combinations such as Locked alone; static nodes
                 // get the table overlay, all others the edited overlay.
                 default:
                     type = IconType.Circle;
                     return SelsaRen.Common.UI.IconsExtensions.Small(default(SelsaRen.Common.UI.Icons),
-                        isStatic ? SelsaRen.Common.UI.Overlays.StaticDataOverlays_Table : SelsaRen.Common.UI.Overlays.ScrutinyOverlays_Edited,
-                        SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Medium);
+                        isStatic ? SelsaRen.Common.UI.Overlays.Table : SelsaRen.Common.UI.Overlays.Edit,
+                        SelsaRen.Common.UI.OverlayDock.BottomRight, SelsaRen.Common.UI.OverlaySize.Overlay075);
             }
         }
 

@@ -10,10 +10,10 @@ using SelsaRen.Common.SC.Enums;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.SourceControl.UI;
 using SelsaRen.SourceControl.Domain.Common;
-using SelsaRen.SourceControl.Domain.Common.DB;
 using SelsaRen.SourceControl.Domain.DatabaseLayer;
 using SelsaRen.SourceControl.Domain.Properties;
 using static SelsaRen.SourceControl.Domain.Common.Extensions;
+using DatabaseModel = SelsaRen.Common.SC.Enums.DatabaseModel;
 
 namespace SelsaRen.SourceControl.Domain.Options
 {

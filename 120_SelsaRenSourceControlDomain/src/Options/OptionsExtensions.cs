@@ -2,7 +2,6 @@ using System;
 using System.Data.Common;
 using System.Linq;
 using SelsaRen.Common.MsSQL.Db;
-using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard;
 using SelsaRen.SourceControl.Domain.Properties;
 
 namespace SelsaRen.SourceControl.Domain.Options

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Common.MsSQL.Db;
-using SelsaRen.Common.UI.SCRepository.Compare;
 using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.SourceControl.Domain.Util

@@ -1,9 +1,7 @@
 #region - Using -
 
 using System;
-using SelsaRen.Common.ComparisonBusinessLogic;
 using SelsaRen.Common.MsSQL.Db;
-using SelsaRen.Common.Scripting.SqlScriptCheck;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.Options;
 using SelsaRen.SourceControl.Domain.Properties;
@@ -141,7 +139,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework
 			// The "!= Undefined" part never changes the result, so this branch runs for Azure
 			// only.
 			if (sqlServerVersion == SQLServerVersion.SQLAzure &&
-                 sqlServerVersion != SQLServerVersion.Undefined)
+                 sqlServerVersion != SQLServerVersion.Unsupported)
             {
 				// The Azure result is trimmed so stray whitespace is not shown as a permission
 				// error.

@@ -4,9 +4,7 @@ using System;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using SelsaRen.Common.ComparisonBusinessLogic;
 using SelsaRen.Common.MsSQL.Db;
-using SelsaRen.Common.Scripting.SqlScriptCheck;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Tables;
 using SelsaRen.SourceControl.Domain.Options;
@@ -284,7 +282,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework
             // returns false so the on-premise checks run.
             if (sqlServerVersion != SQLServerVersion.SQLAzure &&
                 sqlServerVersion != SQLServerVersion.SQLAmazon &&
-                sqlServerVersion != SQLServerVersion.Undefined)
+                sqlServerVersion != SQLServerVersion.Unsupported)
                 return false;
 
             if (sqlServerVersion == SQLServerVersion.SQLAmazon)
@@ -345,7 +343,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework
             // Because of the "!=" test this branch runs for every version except Undefined, so an
             // undefined version falls through and returns false.
             if (sqlServerVersion == SQLServerVersion.SQLAzure ||
-                sqlServerVersion != SQLServerVersion.Undefined)
+                sqlServerVersion != SQLServerVersion.Unsupported)
             {
                 permissionMessage =
                    Convert.ToString(SQLScripts.CheckPermissionsSharedModelAzureFirstLink.ExecuteScalar(currentSession));
@@ -375,7 +373,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework
             }
 
             if (sqlServerVersion == SQLServerVersion.SQLAzure ||
-                sqlServerVersion != SQLServerVersion.Undefined)
+                sqlServerVersion != SQLServerVersion.Unsupported)
             {
                 permissionMessage =
                     Convert.ToString(SQLScripts.CheckPermissionsSharedModelAzure.ExecuteScalar(currentSession));
@@ -401,7 +399,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework
 
             if (sqlServerVersion != SQLServerVersion.SQLAzure &&
                 sqlServerVersion != SQLServerVersion.SQLAmazon &&
-                sqlServerVersion != SQLServerVersion.Undefined)
+                sqlServerVersion != SQLServerVersion.Unsupported)
                 return false;
 
             if (CheckCloudPermissionsFirstUser(currentSession, ref permissionMessage, sqlServerVersion))

@@ -1,5 +1,5 @@
 using SelsaRen.Common.MergeDiff.Configuration;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.SourceControl.Enums;
@@ -12,6 +12,8 @@ using SelsaRen.SourceControl.Domain.Options.Models;
 using System;
 using System.IO;
 using System.Linq;
+using RepositoryType = SelsaRen.SourceControl.Domain.Options.ConvertOldOptions.OldOptions.RepositoryType;
+using ScConnectionInfo = SelsaRen.SourceControl.Domain.Options.ConvertOldOptions.OldOptions.ScConnectionInfo;
 
 namespace SelsaRen.SourceControl.Domain.Options.ConvertOldOptions
 {
@@ -252,12 +254,12 @@ namespace SelsaRen.SourceControl.Domain.Options.ConvertOldOptions
         {
             switch (mergingTool)
             {
-                case "Beyond Compare": return MergeTool.BeyondCompare;
-                case "ExamDiff Pro": return MergeTool.ExamDiffPro;
-                case "KDiff3": return MergeTool.KDiff3;
+                case "Beyond Compare": return MergeTool.BeyComp;
+                case "ExamDiff Pro": return MergeTool.ExamDiff;
+                case "KDiff3": return MergeTool.KDiff;
             }
 
-            return MergeTool.Merge;
+            return MergeTool.Integrated;
         }
 
         private static GeneralOptionsModel GeneralConvert()

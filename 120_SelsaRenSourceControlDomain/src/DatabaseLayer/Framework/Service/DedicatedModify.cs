@@ -1,9 +1,7 @@
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.SC.Db;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Tables;
-using SelsaRen.SourceControl.Domain.DatabaseLayer.Layer.Api;
 using System;
 using System.Collections.Generic;
 
@@ -24,17 +22,17 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Service
                 new {
                     ObjectName = sqlObject.Name,
                     SchemaName = sqlObject.Schema,
-                    ObjectType = SqlObjNameHelper.SqlObjClassFullName(sqlObject.Type).ToUpper(),
+                    ObjectType = SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(sqlObject.Type).ToUpper(),
                 },
                 new {
                     NewObjectName = sqlObject.Name,
                     SchemaName = sqlObject.Schema,
-                    ParentObjectType = SqlObjNameHelper.SqlObjClassFullName(sqlObject.Type).ToUpper(),
+                    ParentObjectType = SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(sqlObject.Type).ToUpper(),
                 },
                 new {
                     ParentObjectName = sqlObject.Name,
                     SchemaName = sqlObject.Schema,
-                    ParentObjectType = SqlObjNameHelper.SqlObjClassFullName(sqlObject.Type).ToUpper(),
+                    ParentObjectType = SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(sqlObject.Type).ToUpper(),
                 }
             };
             parameters.ForEach(parameter =>

@@ -32,7 +32,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Service
                     var activeLinkDb = info.GetLinkInfo();
                     // The continue still runs the finally block, so skipped ticks also sleep and
                     // the loop never spins.
-                    if (info.IsServerConnection() || !info.IsDatabaseLinked() || activeLinkDb == null)
+                    if (info.IsServerConnection() || !DatabaseHandler.IsDatabaseLinked(info) || activeLinkDb == null)
                         continue;
                     var sqlObjectInfoCollection = activeLinkDb.DatabaseInfo.SqlObjectInfoCollection;
                     var modifiedData = ModifyManager.Instance.GetModifiedObjects(info, sqlObjectInfoCollection);

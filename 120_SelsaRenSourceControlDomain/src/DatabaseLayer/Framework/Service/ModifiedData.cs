@@ -171,7 +171,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Service
 
             // Schema-class rows with a schema but no object name exclude a whole schema.
             var schemas = allFilters.Where(o => !string.IsNullOrEmpty(o.SchemaName) &&
-                                          SqlObjNameHelper.GetSQLObjectClass(o.ObjectType) == ObjectClass.SCHEMA &&
+                                          SqlObjNameHelper.GetSQLObjectClass(o.ObjectType) == SqlObjClass.Schema &&
                                           string.IsNullOrEmpty(o.ObjectName))
                                     .Select(i => i.ObjectType.Key(i.SchemaName, string.Empty))
                                     .ToHashSet();

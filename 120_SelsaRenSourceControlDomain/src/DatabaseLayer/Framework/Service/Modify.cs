@@ -1,10 +1,7 @@
 using SelsaRen.Common.MsSQL.Db;
-using SelsaRen.Common.SC.Db;
 using SelsaRen.Common.SC.Enums;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Tables;
-using SelsaRen.SourceControl.Domain.DatabaseLayer.Layer.Api;
-using SelsaRen.SourceControl.Domain.DatabaseLayer.Layer.Factory;
 using System.Collections.Generic;
 using System.Linq;
 

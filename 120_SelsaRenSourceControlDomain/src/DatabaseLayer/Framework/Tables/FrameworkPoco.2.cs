@@ -1,6 +1,5 @@
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.SC.Db;
 using SelsaRen.Common.SC.Enums;
 using System;
 using System.Linq;

@@ -1,6 +1,5 @@
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SC.Enums;
-using SelsaRen.SourceControl.Domain.Scripting;
 using System;
 using System.Security.AccessControl;
 

@@ -1,11 +1,9 @@
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.SC.Db;
 using SelsaRen.Common.SC.Enums;
 using SelsaRen.SourceControl.Domain.ActionCenter;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Service;
-using SelsaRen.SourceControl.Domain.Scripting;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -112,8 +110,8 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Tables
         /// Spaces are removed from the type's full name so that the key matches the form built from
         /// the table columns.
         /// </summary>
-        public static string Key(this SQLObject obj) => Key(SqlObjNameHelper.SqlObjClassFullName(obj.Type).Replace(" ", ""), obj.Schema, obj.Name);
-        public static string Key(string type, string schema, string name)
+        public static string Key(this SQLObject obj) => Key(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(obj.Type).Replace(" ", ""), obj.Schema, obj.Name);
+        public static string Key(this string type, string schema, string name)
         {
             // A null or empty type gives a key that starts with ".".
             var t = string.IsNullOrEmpty(type) ? string.Empty : type.Replace(" ", "");
@@ -130,9 +128,9 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Tables
                 return true;
             // Schema-wide entries have an empty name, for example "SCHEMA.DBO." when the schema
             // class name is "Schema".
-            if (coll.Contains(Key(SqlObjNameHelper.SqlObjClassFullName(SqlObjClass.otSchema), info.Schema, string.Empty)))
+            if (coll.Contains(Key(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SqlObjClass.Schema), info.Schema, string.Empty)))
                 return true;
-            if (coll.Contains(Key(SqlObjNameHelper.SqlObjClassFullName(info.Type).Replace(" ", ""), string.Empty, string.Empty)))
+            if (coll.Contains(Key(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(info.Type).Replace(" ", ""), string.Empty, string.Empty)))
                 return true;
 
             return false;
@@ -142,10 +140,10 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework.Tables
         /// Schema filters are otSchema entries that have a schema but no name.
         /// </summary>
         public static List<SQLObject> GetSchemasFilter(this List<SQLObject> filterList)
-            => filterList.Where(o => !string.IsNullOrEmpty(o.Schema) && o.Type == SqlObjClass.otSchema && string.IsNullOrEmpty(o.Name)).ToList();
+            => filterList.Where(o => !string.IsNullOrEmpty(o.Schema) && o.Type == SqlObjClass.Schema && string.IsNullOrEmpty(o.Name)).ToList();
 
         public static List<SQLObject> GetSchemasFilter(this List<string> filterList) 
-            => filterList.Select(o => new SQLObject(SqlObjClass.otSchema, o, string.Empty)).ToList(); 
+            => filterList.Select(o => new SQLObject(SqlObjClass.Schema, o, string.Empty)).ToList(); 
 
         /// <summary>
         /// Type filters have neither a schema nor a name.

@@ -1,5 +1,4 @@
 using SelsaRen.Common.MsSQL.Db;
-using SelsaRen.Common.SC.Db;
 using SelsaRen.Common.SC.Enums;
 using System.Linq;
 

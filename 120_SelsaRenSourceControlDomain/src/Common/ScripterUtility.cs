@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using SelsaRen.Common.MsSQL.Db;
+using SelsaRen.Common.Scripting;
+using SelsaRen.SourceControl.Domain.DatabaseLayer.Framework;
+
+namespace SelsaRen.SourceControl.Domain.Common
+{
+    /// <summary>
+    /// The scripter settings the add-in compares with, and the list of a database's own objects.
+    /// </summary>
+    public static class ScripterUtility
+    {
+        /// <summary>
+        /// Compared scripts carry no error text, comments, PRINT statements or existence checks.
+        /// </summary>
+        public static void SetScripterOptions(IScriptingOptions options)
+        {
+            options.IncludeError = false;
+            options.SuppressComments = true;
+            options.SuppressPrintStatements = true;
+            options.CheckForExistence = false;
+        }
+
+        /// <summary>
+        /// The database's user objects, without system and framework objects.
+        /// </summary>
+        public static List<SQLObject> GetScripterObjectsList(MsSQLConnectionInfo session)
+        {
+            var scripter = new Scripting();
+            using (var connection = new SqlConnection(session.ConnectionString))
+            {
+                scripter.Init(connection);
+                scripter.ReloadObjectsListLight();
+            }
+
+            return scripter.Objects.OfType<ISqlObject>()
+                .Where(o => !o.IsSystemObject && !Framework.IsFrameworkObject(o.Owner, o.Name))
+                .Select(o => new SQLObject(o.ObjectClass, o.Owner ?? string.Empty, o.Name))
+                .ToList();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace SelsaRen.SourceControl.Domain.Options
+{
+    public enum SourceControlConnectionProtocol
+    {
+        File,
+        Http,
+        Ssh
+    }
+}

@@ -1,0 +1,24 @@
+using SelsaRen.Common.Scripting;
+using SelsaRen.Common.SourceControl.Helpers;
+
+namespace SelsaRen.SourceControl.Domain
+{
+    public static class SqlObjectExtensions
+    {
+        /// <summary>
+        /// The object's schema (its owner), empty when it has none.
+        /// </summary>
+        public static string GetSchemaName(this ISqlObject sqlObject)
+        {
+            return sqlObject.Owner ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The folder name of a class in a script folder, e.g. Tables, Views.
+        /// </summary>
+        public static string ToPlural(this SqlObjClass objectClass)
+        {
+            return objectClass.ToString().ToPlural();
+        }
+    }
+}
