@@ -14,7 +14,7 @@ namespace ActiproSoftware.SyntaxEditor
 			Multiline = true;
 			AcceptsReturn = true;
 			AcceptsTab = true;
-			WordWrap = false;
+			base.WordWrap = false;
 			ScrollBars = ScrollBars.Both;
 			SelectedView = new EditorView(this);
 			Caret = new Caret(this);
@@ -64,6 +64,17 @@ namespace ActiproSoftware.SyntaxEditor
 		public int IndicatorMarginWidth { get; set; }
 
 		public bool LineNumberMarginVisible { get; set; }
+
+		public System.Drawing.Font LineNumberMarginFont { get; set; }
+
+		/// <summary>
+		/// Any wrapping mode wraps the text box's lines; None leaves them unwrapped
+		/// </summary>
+		public new WordWrapType WordWrap
+		{
+			get { return base.WordWrap ? WordWrapType.Word : WordWrapType.None; }
+			set { base.WordWrap = value != WordWrapType.None; }
+		}
 
 		public int LineNumberMarginWidth { get; set; }
 

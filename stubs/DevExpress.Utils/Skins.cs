@@ -25,6 +25,8 @@ namespace DevExpress.LookAndFeel
         public string ActiveSkinName { get { return m_skinName; } }
         public bool UseDefaultLookAndFeel { get; set; } = true;
         public bool UseWindowsXPTheme { get; set; }
+        public Color SkinMaskColor { get; set; }
+        public Color SkinMaskColor2 { get; set; }
         public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
 
         public event EventHandler StyleChanged;

@@ -128,6 +128,7 @@ namespace DevExpress.XtraEditors
         }
 
         public RepositoryItemTextEdit Properties { get { return m_properties; } }
+        public string EditorTypeName { get { return GetType().Name; } }
         public AppearanceObject Appearance { get { return m_properties.Appearance; } }
         public IStyleController StyleController { get; set; }
         public SuperToolTip SuperTip { get; set; }

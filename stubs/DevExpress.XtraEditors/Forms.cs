@@ -14,6 +14,7 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; }
         public UserLookAndFeel LookAndFeel { get; } = UserLookAndFeel.Default;
         public bool AllowFormSkin { get; set; }
+        public Color InactiveGlowColor { get; set; }
         public FormIconOptions IconOptions => new FormIconOptions(this);
         protected virtual DevExpress.Skins.XtraForm.FormPainter CreateFormBorderPainter() { return new DevExpress.Skins.XtraForm.FormPainter(this, LookAndFeel); }
     }

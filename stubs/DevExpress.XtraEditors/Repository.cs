@@ -182,6 +182,7 @@ namespace DevExpress.XtraEditors.Repository
         public string Caption { get { return m_caption; } set { m_caption = value; Changed?.Invoke(); } }
         public CheckStyles CheckStyle { get; set; }
         public int RadioGroupIndex { get; set; } = -1;
+        public bool IsRadioButton { get { return CheckStyle == CheckStyles.Radio; } }
         public bool AutoWidth { get; set; }
         public HorzAlignment GlyphAlignment { get; set; }
         public bool AllowGrayed { get; set; }

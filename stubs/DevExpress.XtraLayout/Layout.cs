@@ -89,6 +89,7 @@ namespace DevExpress.XtraLayout
         public bool AllowHotTrack { get; set; }
         public Image Image { get; set; }
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
+        public BaseLayoutItemOptionsPrint OptionsPrint { get; } = new BaseLayoutItemOptionsPrint();
         public OptionsTableLayoutItem OptionsTableLayoutItem { get; } = new OptionsTableLayoutItem();
         public bool Enabled { get; set; } = true;
         public SuperToolTip OptionsToolTip { get; set; }
@@ -112,8 +113,23 @@ namespace DevExpress.XtraLayout
         public void EndInit() { }
     }
 
+    /// <summary>The caption appearance used when the layout is printed; nothing is printed here.</summary>
+    public class BaseLayoutItemOptionsPrint
+    {
+        public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
+    }
+
     public class LayoutControlItem : BaseLayoutItem
     {
+        private bool m_contentVisible = true;
+
+        /// <summary>Whether the item's control is shown; a hidden item hides it regardless.</summary>
+        public bool ContentVisible
+        {
+            get { return m_contentVisible; }
+            set { m_contentVisible = value; ApplyVisibility(); }
+        }
+
         public System.Drawing.ContentAlignment ImageAlignment { get; set; }
         private Control m_control;
 
@@ -132,7 +148,7 @@ namespace DevExpress.XtraLayout
         internal override void ApplyVisibility()
         {
             if (m_control != null)
-                m_control.Visible = !IsHidden;
+                m_control.Visible = !IsHidden && m_contentVisible;
             if (CaptionLabel != null)
                 CaptionLabel.Visible = !IsHidden;
         }

@@ -134,10 +134,10 @@ namespace Janus.Windows.GridEX
 
 		public InheritableBoolean ColumnSetHeaders { get; set; }
 
-		public InheritableBoolean AllowColumnDrag
+		public bool AllowColumnDrag
 		{
-			get { return AllowUserToOrderColumns ? InheritableBoolean.True : InheritableBoolean.False; }
-			set { AllowUserToOrderColumns = value == InheritableBoolean.True; }
+			get { return AllowUserToOrderColumns; }
+			set { AllowUserToOrderColumns = value; }
 		}
 
 		public InheritableBoolean GroupByBoxVisibleValue { get; set; }
@@ -468,6 +468,10 @@ namespace Janus.Windows.GridEX
 			get { return null; }
 		}
 
+		public string GroupCaption { get; set; }
+
+		public Image GroupImage { get; set; }
+
 		public GridEXCellCollection Cells { get; private set; }
 
 		public GridEXFormatStyle RowStyle { get; set; }
@@ -717,7 +721,9 @@ namespace Janus.Windows.GridEX
 		Default,
 		Outlook,
 		Office,
-		UseRowStyle
+		UseRowStyle,
+		Outlook2003,
+		Office11
 	}
 
 	public enum GroupTotals

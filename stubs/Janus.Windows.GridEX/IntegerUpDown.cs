@@ -8,7 +8,8 @@ namespace Janus.Windows.GridEX
 	{
 		Regular,
 		Flat,
-		FlatBorderless
+		FlatBorderless,
+		Office2007
 	}
 
 	public enum VisualStyle
@@ -61,5 +62,25 @@ namespace Janus.Windows.GridEX.EditControls
 		public Color Office2007CustomColor { get; set; }
 
 		public Janus.Windows.GridEX.VisualStyle VisualStyle { get; set; }
+
+		public new Janus.Windows.GridEX.BorderStyle BorderStyle { get; set; }
+
+		public Janus.Windows.GridEX.GridEXControlStyle ControlStyle { get; } = new Janus.Windows.GridEX.GridEXControlStyle();
+
+		public Janus.Windows.GridEX.ControlThemedAreas ControlThemedAreas { get; set; }
+
+		public Color FlatBorderColor { get; set; }
+
+		// Near is the reading-order start of the line: left alignment.
+		public Janus.Windows.GridEX.TextAlignment TextAlignment
+		{
+			get { return Janus.Windows.GridEX.TextAlignment.Near; }
+			set { TextAlign = HorizontalAlignment.Left; }
+		}
+
+		public void Clear()
+		{
+			Text = string.Empty;
+		}
 	}
 }

@@ -30,6 +30,12 @@ namespace Janus.Windows.UI.Tab
 			}
 		}
 
+		public int SelectedPageIndex
+		{
+			get { return SelectedIndex; }
+			set { SelectedIndex = value; }
+		}
+
 		public UITabPage SelectedPage
 		{
 			get { return SelectedTab as UITabPage; }

@@ -22,9 +22,13 @@ namespace Janus.Windows.EditControls
 
 		public object Value { get; set; }
 
+		public object DataRow { get; set; }
+
+		public Image Image { get; set; }
+
 		public override string ToString()
 		{
-			return Text ?? string.Empty;
+			return Text ?? DataRow?.ToString() ?? string.Empty;
 		}
 	}
 
@@ -40,6 +44,11 @@ namespace Janus.Windows.EditControls
 		public void Add(string text, object value)
 		{
 			Add(new UIComboBoxItem(text, value));
+		}
+
+		public void Add(object dataRow)
+		{
+			Add(new UIComboBoxItem { DataRow = dataRow, Value = dataRow });
 		}
 
 		public void AddRange(UIComboBoxItem[] items)
@@ -102,6 +111,8 @@ namespace Janus.Windows.EditControls
 		public Color ControlTextColor { get; set; }
 
 		public Color HoverBaseColor { get; set; }
+
+		public Color HoverBlendColor { get; set; }
 
 		public Color ScrollBarColor { get; set; }
 
@@ -172,6 +183,14 @@ namespace Janus.Windows.EditControls
 		public bool UseCompatibleTextRendering { get; set; }
 
 		public bool UseThemes { get; set; }
+
+		/// <summary>
+		/// The edit part of the combo: here the combo itself, which selects its own text
+		/// </summary>
+		public ComboBox TextBox
+		{
+			get { return this; }
+		}
 
 		public Janus.Windows.UI.VisualStyle VisualStyle { get; set; }
 

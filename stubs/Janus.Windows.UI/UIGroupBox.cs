@@ -3,7 +3,15 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.EditControls
 {
+	public enum FrameStyle
+	{
+		None,
+		Top,
+		Frame
+	}
+
 	public class UIGroupBox : GroupBox
 	{
+		public FrameStyle FrameStyle { get; set; }
 	}
 }
