@@ -19,6 +19,40 @@ namespace SelsaRen.Common.Formatting.UI.Properties
 
         internal static Bitmap Maximize_16 => new Bitmap(16, 16);
 
+        internal static Bitmap Add_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Check_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Colapse_all_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Copy_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Delete_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Edit_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Expand_all_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Folder_close_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Hard_drive_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Info_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Namespace_16 => new Bitmap(16, 16);
+
+        internal static Bitmap PC_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Repeat => new Bitmap(16, 16);
+
+        internal static Bitmap Sql_file_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Warning_red_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Warning_yellow_16 => new Bitmap(16, 16);
+
+        internal static Icon Warning_yellow_icon_16 => Icon.FromHandle(new Bitmap(16, 16).GetHicon());
+
         /// <summary>The SQL language definition of the script editors; the resource is missing, so it is empty.</summary>
         internal static string SQLEditor => string.Empty;
     }
