@@ -4,12 +4,12 @@ using DevExpress.XtraEditors;
 
 namespace SelsaRen.Refactor
 {
-    public class AddinMessage
+    public partial class AddinMessage
     {
         #region FIELDS AND PROPERTIES
-        public static readonly MetroMessageBase s_instance = new MetroMessageBase(AddinInfo.Instance);
+        public static readonly SelsaRen.Common.UI.AddinMessage s_instance = new SelsaRen.Common.UI.AddinMessage(AddinInfo.Instance.ProductName);
 
-        public static MetroMessageBase Instance
+        public static SelsaRen.Common.UI.AddinMessage Instance
         {
             get
             {
@@ -40,21 +40,6 @@ namespace SelsaRen.Refactor
             return true;
         }
 
-        /// <summary>
-        /// Same rule as the Button overload, for DevExpress SimpleButton.
-        /// </summary>
-        public static bool IsBtnActionAllowed(SimpleButton button)
-        {
-            if (button.Tag is string && !string.IsNullOrEmpty(button.Tag as string))
-            {
-                if (button.TopLevelControl is Form)
-                {
-                    Instance.Info((Form)button.TopLevelControl, button.Tag as string);
-                }
-                return false;
-            }
-            return true;
-        }
         #endregion METHODS        
     }
 }

@@ -4,7 +4,7 @@ using DevExpress.XtraEditors;
 
 namespace SelsaRen.Refactor
 {
-    public class AddinMessage
+    public partial class AddinMessage
     {
         /// <summary>
         /// A non-empty string in the button's Tag blocks the action. Null, empty or non-string Tag

@@ -1285,6 +1285,15 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Keep empty lines before and after the script.
+        /// </summary>
+        public static string GENERAL_KEEP_EMPTY_LINES_BEFORE_AFTER_SCRIPT {
+            get {
+                return ResourceManager.GetString("GENERAL_KEEP_EMPTY_LINES_BEFORE_AFTER_SCRIPT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Remove empty lines before and after script.
         /// </summary>
         public static string GENERAL_REMOVE_EMPTY_LINES {

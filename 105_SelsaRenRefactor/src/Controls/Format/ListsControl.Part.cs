@@ -15,7 +15,7 @@ namespace SelsaRen.Refactor.Controls.Format
 	public partial class ListsControl
     {
         private ListFormattingOptions m_options;
-        private ListType m_listType = ListType.ListsFormatting;
+        private ListType m_listType = ListType.Columns;
 
         private bool m_doNotIndentCommaVisible = true;
         private bool m_headerVisible = true;
@@ -100,7 +100,7 @@ namespace SelsaRen.Refactor.Controls.Format
 
                 if (rbtIndent.Checked)
                 {
-                    m_options.FirstItemIndentType = ItemListIndentType.Indent;
+                    m_options.FirstItemIndentType = ItemListIndentType.Fixed;
                 }
 
                 // The spin value is copied even when Align with keyword is chosen, so the size
@@ -113,12 +113,12 @@ namespace SelsaRen.Refactor.Controls.Format
                 // CommaPosition keeps its prior value.
                 if (rbtPlaceCommaAfterEachItem.Checked)
                 {
-                    m_options.CommaPosition = CommaPosition.After;
+                    m_options.CommaPosition = CommaPosition.AfterItem;
                 }
 
                 if (rbtPlaceCommaBeforeEachItem.Checked)
                 {
-                    m_options.CommaPosition = CommaPosition.Before;
+                    m_options.CommaPosition = CommaPosition.BeforeItem;
                 }
 
                 m_options.DoNotIndentComma = chkDoNotIndentComma.Checked;
@@ -139,8 +139,8 @@ namespace SelsaRen.Refactor.Controls.Format
 
                 chkDoNotIndentComma.Checked = m_options.DoNotIndentComma;
                 // A CommaPosition other than Before or After leaves both radios unchecked.
-                rbtPlaceCommaBeforeEachItem.Checked = (m_options.CommaPosition == CommaPosition.Before);
-                rbtPlaceCommaAfterEachItem.Checked = (m_options.CommaPosition == CommaPosition.After);
+                rbtPlaceCommaBeforeEachItem.Checked = (m_options.CommaPosition == CommaPosition.BeforeItem);
+                rbtPlaceCommaAfterEachItem.Checked = (m_options.CommaPosition == CommaPosition.AfterItem);
 
                 chkPlaceEachItemOnANewLine.Checked = m_options.PlaceEachItemOnSeparateLine;
 
@@ -148,7 +148,7 @@ namespace SelsaRen.Refactor.Controls.Format
 
                 // The indent value is applied before its radio is checked; the range is 0 to 20.
                 rbtIndent.Value = m_options.FirstItemIndentSize;
-                rbtIndent.Checked = (m_options.FirstItemIndentType == ItemListIndentType.Indent);
+                rbtIndent.Checked = (m_options.FirstItemIndentType == ItemListIndentType.Fixed);
 
                 chkPlaceListOnNewLine.Checked = m_options.PlaceListOnNewLine;
                 chkFormatLists.Checked = m_options.FormatList;

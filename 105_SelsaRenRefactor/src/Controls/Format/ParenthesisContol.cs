@@ -174,15 +174,15 @@ namespace SelsaRen.Refactor.Controls.Format
                 // whatever value the object already held.
                 if (axRbOpeningPlaceatSamePosition.Checked)
                 {
-                    m_options.OpeningParenthesisNewLineIndentType = OpeningParenthesisIndentType.atSamePosition;
+                    m_options.OpeningParenthesisNewLineIndentType = OpeningParenthesisIndentType.PlaceAtSamePosition;
                 }
                 if (axRbOpeningAlignWithKeyword.Checked)
                 {
-                    m_options.OpeningParenthesisNewLineIndentType = OpeningParenthesisIndentType.alignWithkeyword;
+                    m_options.OpeningParenthesisNewLineIndentType = OpeningParenthesisIndentType.AlignWithKeyword;
                 }
                 if (axRbIntUpDownOpeningIndent.Checked)
                 {
-                    m_options.OpeningParenthesisNewLineIndentType = OpeningParenthesisIndentType.indentXspaces;
+                    m_options.OpeningParenthesisNewLineIndentType = OpeningParenthesisIndentType.Fixed;
                     // The size is stored only while the indent choice is selected. Picking another
                     // choice leaves the last saved size in the object, not the spinner's current
                     // number.
@@ -192,19 +192,19 @@ namespace SelsaRen.Refactor.Controls.Format
                 m_options.ClosingParenthesisMoveToNewLineOnOff = axCbMoveClosingToNewLine.Checked;
                 if (axRbClosingAlignWithEndOfPreviousLine.Checked)
                 {
-                    m_options.ClosingParenthesisNewLineIndentType = ClosingParenthesisIndentType.alignWithEndOfPreviousLine;
+                    m_options.ClosingParenthesisNewLineIndentType = ClosingParenthesisIndentType.AlignToEndOfPreviousLine;
                 }
                 if (axRbClosingAlignWithOpening.Checked)
                 {
-                    m_options.ClosingParenthesisNewLineIndentType = ClosingParenthesisIndentType.alignWithOpeningParenthesis;
+                    m_options.ClosingParenthesisNewLineIndentType = ClosingParenthesisIndentType.AlignWithOpeningParenthesis;
                 }
                 if (axRbClosingAlignWithKeyword.Checked)
                 {
-                    m_options.ClosingParenthesisNewLineIndentType = ClosingParenthesisIndentType.alignWithkeyword;
+                    m_options.ClosingParenthesisNewLineIndentType = ClosingParenthesisIndentType.IndentWithKeyword;
                 }
                 if (axRbIntUpDownClosingIndent.Checked)
                 {
-                    m_options.ClosingParenthesisNewLineIndentType = ClosingParenthesisIndentType.indentXspaces;
+                    m_options.ClosingParenthesisNewLineIndentType = ClosingParenthesisIndentType.Fixed;
                     m_options.ClosingParenthesisMoveToNewLineIndentSize = axRbIntUpDownClosingIndent.Value;
                 }
 
@@ -213,15 +213,15 @@ namespace SelsaRen.Refactor.Controls.Format
                 m_options.CodeBetweenParenthesisMoveToNewLineOnOff = chkMoveCodeWitingParToNewLine.Checked;
                 if (rbtCodeSamePosition.Checked)
                 {
-                    m_options.CodeBetweenParenthesisNewLineIndentType = CodeWithinParenthesisIndentType.atSamePosition;
+                    m_options.CodeBetweenParenthesisNewLineIndentType = CodeWithinParenthesisIndentType.PlaceAtSamePosition;
                 }
                 if (rbtCodeAlignWithKeyword.Checked)
                 {
-                    m_options.CodeBetweenParenthesisNewLineIndentType = CodeWithinParenthesisIndentType.alignWithkeyword;
+                    m_options.CodeBetweenParenthesisNewLineIndentType = CodeWithinParenthesisIndentType.AlignWithKeyword;
                 }
                 if (rbtCodeIndent.Checked)
                 {
-                    m_options.CodeBetweenParenthesisNewLineIndentType = CodeWithinParenthesisIndentType.indentXspaces;
+                    m_options.CodeBetweenParenthesisNewLineIndentType = CodeWithinParenthesisIndentType.Fixed;
                     m_options.CodeBetweenParenthesisMoveToNewLineIndentSize = rbtCodeIndent.Value;
                 }
 
@@ -243,25 +243,25 @@ namespace SelsaRen.Refactor.Controls.Format
                 axRbIntUpDownOpeningIndent.Value = m_options.OpeningParenthesisMoveToNewLineIndentSize;
                 // Sizes are loaded even when indent is not the selected type, so switching to
                 // indent later shows the saved number.
-                axRbOpeningPlaceatSamePosition.Checked = m_options.OpeningParenthesisNewLineIndentType == OpeningParenthesisIndentType.atSamePosition;
-                axRbOpeningAlignWithKeyword.Checked = m_options.OpeningParenthesisNewLineIndentType == OpeningParenthesisIndentType.alignWithkeyword;
-                axRbIntUpDownOpeningIndent.Checked = m_options.OpeningParenthesisNewLineIndentType == OpeningParenthesisIndentType.indentXspaces;
+                axRbOpeningPlaceatSamePosition.Checked = m_options.OpeningParenthesisNewLineIndentType == OpeningParenthesisIndentType.PlaceAtSamePosition;
+                axRbOpeningAlignWithKeyword.Checked = m_options.OpeningParenthesisNewLineIndentType == OpeningParenthesisIndentType.AlignWithKeyword;
+                axRbIntUpDownOpeningIndent.Checked = m_options.OpeningParenthesisNewLineIndentType == OpeningParenthesisIndentType.Fixed;
                 // Each parent checkbox is written after its child radios, and the master switch
                 // last of all, following the tree built in SetupHierarchy. Keep new settings in
                 // that order.
                 axCbMoveOpeningToNewLine.Checked = m_options.OpeningParenthesisMoveToNewLineOnOff;
 
                 axRbIntUpDownClosingIndent.Value = m_options.ClosingParenthesisMoveToNewLineIndentSize;
-                axRbClosingAlignWithKeyword.Checked = m_options.ClosingParenthesisNewLineIndentType == ClosingParenthesisIndentType.alignWithkeyword;
-                axRbClosingAlignWithOpening.Checked = m_options.ClosingParenthesisNewLineIndentType == ClosingParenthesisIndentType.alignWithOpeningParenthesis;
-                axRbIntUpDownClosingIndent.Checked = m_options.ClosingParenthesisNewLineIndentType == ClosingParenthesisIndentType.indentXspaces;
-                axRbClosingAlignWithEndOfPreviousLine.Checked = m_options.ClosingParenthesisNewLineIndentType == ClosingParenthesisIndentType.alignWithEndOfPreviousLine;
+                axRbClosingAlignWithKeyword.Checked = m_options.ClosingParenthesisNewLineIndentType == ClosingParenthesisIndentType.IndentWithKeyword;
+                axRbClosingAlignWithOpening.Checked = m_options.ClosingParenthesisNewLineIndentType == ClosingParenthesisIndentType.AlignWithOpeningParenthesis;
+                axRbIntUpDownClosingIndent.Checked = m_options.ClosingParenthesisNewLineIndentType == ClosingParenthesisIndentType.Fixed;
+                axRbClosingAlignWithEndOfPreviousLine.Checked = m_options.ClosingParenthesisNewLineIndentType == ClosingParenthesisIndentType.AlignToEndOfPreviousLine;
                 axCbMoveClosingToNewLine.Checked = m_options.ClosingParenthesisMoveToNewLineOnOff;
 
                 rbtCodeIndent.Value = m_options.CodeBetweenParenthesisMoveToNewLineIndentSize;
-                rbtCodeSamePosition.Checked = m_options.CodeBetweenParenthesisNewLineIndentType == CodeWithinParenthesisIndentType.atSamePosition;
-                rbtCodeAlignWithKeyword.Checked = m_options.CodeBetweenParenthesisNewLineIndentType == CodeWithinParenthesisIndentType.alignWithkeyword;
-                rbtCodeIndent.Checked = m_options.CodeBetweenParenthesisNewLineIndentType == CodeWithinParenthesisIndentType.indentXspaces;
+                rbtCodeSamePosition.Checked = m_options.CodeBetweenParenthesisNewLineIndentType == CodeWithinParenthesisIndentType.PlaceAtSamePosition;
+                rbtCodeAlignWithKeyword.Checked = m_options.CodeBetweenParenthesisNewLineIndentType == CodeWithinParenthesisIndentType.AlignWithKeyword;
+                rbtCodeIndent.Checked = m_options.CodeBetweenParenthesisNewLineIndentType == CodeWithinParenthesisIndentType.Fixed;
                 chkMoveCodeWitingParToNewLine.Checked = m_options.CodeBetweenParenthesisMoveToNewLineOnOff;
 
                 chkAddSpaceInside.Checked = m_options.AddSpaceInsideParenthesis;

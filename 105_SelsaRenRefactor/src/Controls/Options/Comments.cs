@@ -141,8 +141,8 @@ namespace SelsaRen.Refactor.Controls.Options
             FormattingOptions = fo;
             chkCommentsRemoveAllBlockComments.Checked = fo.CommentsRemoveBlockComments;
             chkCommentsRemoveAllLineComments.Checked = fo.CommentsRemoveLineComments;
-            rbtCommentschangeAllcommentsToBlockComments.Checked = fo.CommentsEnforceCommentType == EnforceCommentType.BlockComment;
-            rbtCommentschangeAllCommentsToLineComments.Checked = fo.CommentsEnforceCommentType == EnforceCommentType.LineComment;
+            rbtCommentschangeAllcommentsToBlockComments.Checked = fo.CommentsEnforceCommentType == EnforceCommentType.Block;
+            rbtCommentschangeAllCommentsToLineComments.Checked = fo.CommentsEnforceCommentType == EnforceCommentType.Line;
             chkCommentsEnforceCommentType.Checked = fo.CommentsEnforceComments;
             // The stored character becomes a one-character string in the edit box, and it is set
             // before the matching Checked flag.
@@ -190,11 +190,11 @@ namespace SelsaRen.Refactor.Controls.Options
             // fo already held. If both are checked, LineComment wins because it is assigned last.
             if (rbtCommentschangeAllcommentsToBlockComments.Checked)
             {
-                fo.CommentsEnforceCommentType = EnforceCommentType.BlockComment;
+                fo.CommentsEnforceCommentType = EnforceCommentType.Block;
             }
             if (rbtCommentschangeAllCommentsToLineComments.Checked)
             {
-                fo.CommentsEnforceCommentType = EnforceCommentType.LineComment;
+                fo.CommentsEnforceCommentType = EnforceCommentType.Line;
             }
             fo.CommentsRemoveBlockComments = chkCommentsRemoveAllBlockComments.Checked;
             fo.CommentsRemoveLineComments = chkCommentsRemoveAllLineComments.Checked;

@@ -114,27 +114,27 @@ namespace SelsaRen.Refactor.Controls.Options
             this.chkJoinsPlaceNestedJoinOperationsOnSeparateLinesIndent.Checked = fo.JoinsPlaceNestedJoinStatementsFixedIndent;
             // Each radio button stands for one enum value. If the profile holds a value that
             // matches none of the buttons, the whole group is left unchecked.
-            this.rbtJoinsPlaceNestedJoinOperationsOnSeparateLinesAlignWithJoin.Checked = fo.JoinsPlaceNestedJoinStatementsIndentType == NestedJoinStatementsIndentType.JOIN_KEYWORD_ALIGNMENT;
-            this.rbtJoinsPlaceNestedJoinOperationsOnSeparateLinesAlignWithFirstTable.Checked = fo.JoinsPlaceNestedJoinStatementsIndentType == NestedJoinStatementsIndentType.FIRST_TABLE;
-            this.rbtJoinsPlaceNestedJoinOperationsOnSeparateLinesAlignWithPreviousKeyword.Checked = fo.JoinsPlaceNestedJoinStatementsIndentType == NestedJoinStatementsIndentType.PRECEDING_KEYWORD_ALIGNMENT;
+            this.rbtJoinsPlaceNestedJoinOperationsOnSeparateLinesAlignWithJoin.Checked = fo.JoinsPlaceNestedJoinStatementsIndentType == NestedJoinStatementsIndentType.AlignWithPreviousJoinKeyword;
+            this.rbtJoinsPlaceNestedJoinOperationsOnSeparateLinesAlignWithFirstTable.Checked = fo.JoinsPlaceNestedJoinStatementsIndentType == NestedJoinStatementsIndentType.AlignWithFirstTable;
+            this.rbtJoinsPlaceNestedJoinOperationsOnSeparateLinesAlignWithPreviousKeyword.Checked = fo.JoinsPlaceNestedJoinStatementsIndentType == NestedJoinStatementsIndentType.AlignWithPreviousKeyword;
             this.chkJoinsPlaceNestedJoinOperationsOnSeparateLines.Checked = fo.JoinsPlaceNestedJoinStatementsOnSeparateLines;
-            this.rbtJoinsPlaceOnOnNewLineAlignWithJoin.Checked = fo.JoinsPlaceOnKeywordIndentType == OnKeywordIndentType.JOIN_KEYWORD_ALIGNMENT;
-            this.rbtJoinsPlaceOnOnNewLineAlignWithFirstTable.Checked = fo.JoinsPlaceOnKeywordIndentType == OnKeywordIndentType.FIRST_TABLE;
-            this.rbtJoinsAlignOnKeywordWithFromKeyword.Checked = fo.JoinsPlaceOnKeywordIndentType == OnKeywordIndentType.PRECEDING_KEYWORD_ALIGNMENT;
+            this.rbtJoinsPlaceOnOnNewLineAlignWithJoin.Checked = fo.JoinsPlaceOnKeywordIndentType == OnKeywordIndentType.AlignWithJoinKeyword;
+            this.rbtJoinsPlaceOnOnNewLineAlignWithFirstTable.Checked = fo.JoinsPlaceOnKeywordIndentType == OnKeywordIndentType.AlignWithFirstTable;
+            this.rbtJoinsAlignOnKeywordWithFromKeyword.Checked = fo.JoinsPlaceOnKeywordIndentType == OnKeywordIndentType.AlignWithBeginningOfPreviousKeyword;
             this.chkJoinsPlaceOnOnNewLineIndent.IntUpDown.Value = fo.JoinsPlaceOnKeywordFixedIndentSize;
             this.chkJoinsPlaceOnOnNewLineIndent.Checked = fo.JoinsPlaceOnKeywordFixedIndent;
             this.chkJoinsPlaceOnOnNewLine.Checked = fo.JoinsPlaceOnKeywordOnNewLine;
             this.chkJoinsPlaceJoinedObjOnNewLineIndent.Value = fo.JoinsPlaceJoinObjectFixedIndentSize2;
             this.chkJoinsPlaceJoinedObjOnNewLineIndent.Checked = fo.JoinsPlaceJoinObjectIndent2;
             this.chkJoinsPlaceJoinedObjOnNewLine.Checked = fo.JoinsPlaceJoinObjectOnNewLine2;
-            this.rbtJoinsAlignJoinKeywordWithTable.Checked = fo.JoinsJoinKeywordAlignment == JoinKeywordAlignment.FIRST_TABLE_ALIGNMENT;
+            this.rbtJoinsAlignJoinKeywordWithTable.Checked = fo.JoinsJoinKeywordAlignment == JoinKeywordAlignment.AlignWithTable;
             this.chkJoinsPlaceJoinKeywordOnNewLineIndent.Value = fo.JoinsPlaceJoinKeywordFixedIndentSize;
             this.chkJoinsPlaceJoinKeywordOnNewLineIndent.Checked = fo.JoinsPlaceJoinKeywordIndent;
-            this.rbtJoinsAlignJoinKeywordWithFromKeyword.Checked = fo.JoinsJoinKeywordAlignment == JoinKeywordAlignment.PRECEDING_KEYWORD_ALIGNMENT;
+            this.rbtJoinsAlignJoinKeywordWithFromKeyword.Checked = fo.JoinsJoinKeywordAlignment == JoinKeywordAlignment.AlignWithKeyword;
             this.chkJoinsPlaceJoinKeywordOnNewLine.Checked = fo.JoinsPlaceJoinKeywordOnNewLine;
             this.rbtJoinsPlaceJoinIndent.Value = fo.JoinsJoinStatementsFixedIndentSize;
-            this.rbtJoinsPlaceJoinIndent.Checked = fo.JoinsJoinStatementsIndentType == JoinStatementsIndentType.FIXED;
-            this.rbtJoinsPlaceJoinAlign.Checked = fo.JoinsJoinStatementsIndentType == JoinStatementsIndentType.PRECEDING_KEYWORD_ALIGNMENT;
+            this.rbtJoinsPlaceJoinIndent.Checked = fo.JoinsJoinStatementsIndentType == JoinStatementsIndentType.Fixed;
+            this.rbtJoinsPlaceJoinAlign.Checked = fo.JoinsJoinStatementsIndentType == JoinStatementsIndentType.AlignWithPreviousKeyword;
             this.chkJoinsMoveJoinToNewLine.Checked = fo.JoinsMoveJoinOperationToNewLine;
             this.chkJoinsOnlyFormatLongerThan.Value = fo.JoinsExceptFormatJoinsStatementMinLength;
             this.chkJoinsOnlyFormatLongerThan.Checked = fo.JoinsExceptFormatJoinsStatementWithLength;
@@ -169,11 +169,11 @@ namespace SelsaRen.Refactor.Controls.Options
             // below also leave their field unchanged when no button in the group is checked.
             if (this.rbtJoinsPlaceJoinAlign.Checked)
             {
-                fo.JoinsJoinStatementsIndentType = JoinStatementsIndentType.PRECEDING_KEYWORD_ALIGNMENT;
+                fo.JoinsJoinStatementsIndentType = JoinStatementsIndentType.AlignWithPreviousKeyword;
             }
             if (this.rbtJoinsPlaceJoinIndent.Checked)
             {
-                fo.JoinsJoinStatementsIndentType = JoinStatementsIndentType.FIXED;
+                fo.JoinsJoinStatementsIndentType = JoinStatementsIndentType.Fixed;
             }
             fo.JoinsJoinStatementsFixedIndentSize = this.rbtJoinsPlaceJoinIndent.Value;
             fo.JoinsPlaceJoinObjectOnNewLine2 = this.chkJoinsPlaceJoinedObjOnNewLine.Checked;
@@ -182,11 +182,11 @@ namespace SelsaRen.Refactor.Controls.Options
             fo.JoinsPlaceJoinKeywordOnNewLine = this.chkJoinsPlaceJoinKeywordOnNewLine.Checked;
             if (this.rbtJoinsAlignJoinKeywordWithFromKeyword.Checked)
             {
-                fo.JoinsJoinKeywordAlignment = JoinKeywordAlignment.PRECEDING_KEYWORD_ALIGNMENT;
+                fo.JoinsJoinKeywordAlignment = JoinKeywordAlignment.AlignWithKeyword;
             }
             if (this.rbtJoinsAlignJoinKeywordWithTable.Checked)
             {
-                fo.JoinsJoinKeywordAlignment = JoinKeywordAlignment.FIRST_TABLE_ALIGNMENT;
+                fo.JoinsJoinKeywordAlignment = JoinKeywordAlignment.AlignWithTable;
             }
             fo.JoinsPlaceJoinKeywordIndent = this.chkJoinsPlaceJoinKeywordOnNewLineIndent.Checked;
             fo.JoinsPlaceJoinKeywordFixedIndentSize = this.chkJoinsPlaceJoinKeywordOnNewLineIndent.Value;
@@ -195,30 +195,30 @@ namespace SelsaRen.Refactor.Controls.Options
             // alignment wins over preceding keyword alignment, which wins over first table.
             if (this.rbtJoinsPlaceOnOnNewLineAlignWithJoin.Checked)
             {
-                fo.JoinsPlaceOnKeywordIndentType = OnKeywordIndentType.JOIN_KEYWORD_ALIGNMENT;
+                fo.JoinsPlaceOnKeywordIndentType = OnKeywordIndentType.AlignWithJoinKeyword;
             }
             else  if (this.rbtJoinsAlignOnKeywordWithFromKeyword.Checked)
             {
-                fo.JoinsPlaceOnKeywordIndentType = OnKeywordIndentType.PRECEDING_KEYWORD_ALIGNMENT;
+                fo.JoinsPlaceOnKeywordIndentType = OnKeywordIndentType.AlignWithBeginningOfPreviousKeyword;
             }
             else if (this.rbtJoinsPlaceOnOnNewLineAlignWithFirstTable.Checked)
             {
-                fo.JoinsPlaceOnKeywordIndentType = OnKeywordIndentType.FIRST_TABLE;
+                fo.JoinsPlaceOnKeywordIndentType = OnKeywordIndentType.AlignWithFirstTable;
             }
             fo.JoinsPlaceOnKeywordFixedIndent = this.chkJoinsPlaceOnOnNewLineIndent.Checked;
             fo.JoinsPlaceOnKeywordFixedIndentSize = this.chkJoinsPlaceOnOnNewLineIndent.IntUpDown.Value;
             fo.JoinsPlaceNestedJoinStatementsOnSeparateLines = this.chkJoinsPlaceNestedJoinOperationsOnSeparateLines.Checked;
             if (this.rbtJoinsPlaceNestedJoinOperationsOnSeparateLinesAlignWithJoin.Checked)
             {
-                fo.JoinsPlaceNestedJoinStatementsIndentType = NestedJoinStatementsIndentType.JOIN_KEYWORD_ALIGNMENT;
+                fo.JoinsPlaceNestedJoinStatementsIndentType = NestedJoinStatementsIndentType.AlignWithPreviousJoinKeyword;
             }
             else if (this.rbtJoinsPlaceNestedJoinOperationsOnSeparateLinesAlignWithPreviousKeyword.Checked)
             {
-                fo.JoinsPlaceNestedJoinStatementsIndentType = NestedJoinStatementsIndentType.PRECEDING_KEYWORD_ALIGNMENT;
+                fo.JoinsPlaceNestedJoinStatementsIndentType = NestedJoinStatementsIndentType.AlignWithPreviousKeyword;
             }
             else if (this.rbtJoinsPlaceNestedJoinOperationsOnSeparateLinesAlignWithFirstTable.Checked)
             {
-                fo.JoinsPlaceNestedJoinStatementsIndentType = NestedJoinStatementsIndentType.FIRST_TABLE;
+                fo.JoinsPlaceNestedJoinStatementsIndentType = NestedJoinStatementsIndentType.AlignWithFirstTable;
             }
             fo.JoinsPlaceNestedJoinStatementsFixedIndent = this.chkJoinsPlaceNestedJoinOperationsOnSeparateLinesIndent.Checked;
             fo.JoinsPlaceNestedJoinStatementsFixedIndentSize = this.chkJoinsPlaceNestedJoinOperationsOnSeparateLinesIndent.IntUpDown.Value;

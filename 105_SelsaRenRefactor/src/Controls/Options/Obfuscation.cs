@@ -71,7 +71,7 @@ namespace SelsaRen.Refactor.Controls.Options
 			m_obfuscationOptions = oo;
 
 			chkWrapping.Checked = oo.Wrapping;
-			rbtSingle.Checked = oo.WrappingType == LineLenghtType.SingleLine;
+			rbtSingle.Checked = oo.WrappingType == LineLenghtType.Single;
 			rbtRandom.Checked = oo.WrappingType == LineLenghtType.Random;
 			rbtFixed.Checked = oo.WrappingType == LineLenghtType.Fixed;
 			rbtFixed.Value = oo.LineLenght;
@@ -94,7 +94,7 @@ namespace SelsaRen.Refactor.Controls.Options
 			// precedence; if none is checked, WrappingType keeps its previous value.
 			if (rbtRandom.Checked) oo.WrappingType = LineLenghtType.Random;
 			if (rbtFixed.Checked) oo.WrappingType = LineLenghtType.Fixed;
-			if (rbtSingle.Checked) oo.WrappingType = LineLenghtType.SingleLine;
+			if (rbtSingle.Checked) oo.WrappingType = LineLenghtType.Single;
 
 			// The line length is saved even when Fixed is not selected.
 			oo.LineLenght = rbtFixed.Value;

@@ -134,7 +134,7 @@ namespace SelsaRen.Refactor.Controls.Options
 
 			// The nested selects block edits the SELECT entry of the parenthesis options.
 			// StoreProfile writes it back under the same key.
-			parenthesisContol.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.SELECT);
+			parenthesisContol.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.NestedSelect);
 
 			axChkAlignSelectWithInsert.Checked = fo.AlignSelectWithInsert;
 			axChkDataOtherAlyawsUseINTOInINSERT.Checked = fo.QueriesOtherAlwaysUseIntoInInsertStatements;
@@ -142,28 +142,28 @@ namespace SelsaRen.Refactor.Controls.Options
 			// In each group the values and radio buttons are set before the parent check box. Keep
 			// that order when adding options.
 			this.rbtDataAliasesPlaceAsOnNewLineIndent.Value = fo.QueriesAliasesPlaceAsFixedIndentSize;
-			this.rbtDataAliasesPlaceAsOnNewLineIndent.Checked = (fo.QueriesAliasesPlaceAsIndentType == AsIndentType.FIXED);
-			this.rbtDataAliasesPlaceAsOnNewLineAlignwithKeyword.Checked = (fo.QueriesAliasesPlaceAsIndentType == AsIndentType.ALIAS_WITH_WIDEST_KEYWORD);
+			this.rbtDataAliasesPlaceAsOnNewLineIndent.Checked = (fo.QueriesAliasesPlaceAsIndentType == AsIndentType.Fixed);
+			this.rbtDataAliasesPlaceAsOnNewLineAlignwithKeyword.Checked = (fo.QueriesAliasesPlaceAsIndentType == AsIndentType.AlignWithKeyword);
 			chkDataAliasesPlaceAsOnNewLine.Checked = fo.QueriesAliasesPlaceAsOnNewLine;
 			chkDataAliasesAlwaysUseAsForAliasesInSelectStatemtnts.Checked = fo.QueriesAliasesAlwaysUseAsForAliases;
 			chkDataAliasesAlignallAliasesNames.Checked = fo.QueriesAliasesAlignAllAliasNames;
 
 			this.rbtDataFormatDataStatementsMoveSetToNewLineIndent.Value = fo.QueriesPlaceSetFixedIndentSize;
-			this.rbtDataFormatDataStatementsMoveSetToNewLineIndent.Checked = (fo.QueriesPlaceSetIndentType == SetIndentType.FIXED);
-			this.rbtDataFormatDataStatementsMoveSetToNewLineAlignWithKeyword.Checked = (fo.QueriesPlaceSetIndentType == SetIndentType.KEYWORD_WIDTH);
+			this.rbtDataFormatDataStatementsMoveSetToNewLineIndent.Checked = (fo.QueriesPlaceSetIndentType == SetIndentType.Fixed);
+			this.rbtDataFormatDataStatementsMoveSetToNewLineAlignWithKeyword.Checked = (fo.QueriesPlaceSetIndentType == SetIndentType.AlignWithKeyword);
 			chkDataFormatDataStatementsMoveSetToNewLine.Checked = fo.QueriesPlaceSetOnNewLine;
 
 			this.rbtDataFormatDataStatementsMoveWhereToNewLineIndent.Value = fo.QueriesPlaceWhereFixedIndentSize;
 			// The "Align with keyword" radio button for WHERE maps to ALIGN_WITH_TABLE_COLUMN, not
 			// to a keyword value. StoreProfile uses the same mapping.
-			this.rbtDataFormatDataStatementsMoveWhereToNewLineIndent.Checked = (fo.QueriesPlaceWhereIndentType == SelsaRen.Common.Formatting.Formatting.Enums.WhereIndentType.FIXED);
-			this.rbtDataFormatDataStatementsMoveWhereToNewLineAlignWithFrom.Checked = (fo.QueriesPlaceWhereIndentType == SelsaRen.Common.Formatting.Formatting.Enums.WhereIndentType.ALIGN_WITH_FROM);
-			this.rbtDataFormatDataStatementsMoveWhereToNewLineAlignWithKeyword.Checked = (fo.QueriesPlaceWhereIndentType == SelsaRen.Common.Formatting.Formatting.Enums.WhereIndentType.ALIGN_WITH_TABLE_COLUMN);
+			this.rbtDataFormatDataStatementsMoveWhereToNewLineIndent.Checked = (fo.QueriesPlaceWhereIndentType == SelsaRen.Common.Formatting.Formatting.Enums.WhereIndentType.Fixed);
+			this.rbtDataFormatDataStatementsMoveWhereToNewLineAlignWithFrom.Checked = (fo.QueriesPlaceWhereIndentType == SelsaRen.Common.Formatting.Formatting.Enums.WhereIndentType.AlignWithFrom);
+			this.rbtDataFormatDataStatementsMoveWhereToNewLineAlignWithKeyword.Checked = (fo.QueriesPlaceWhereIndentType == SelsaRen.Common.Formatting.Formatting.Enums.WhereIndentType.AlignWithKeyword);
 			chkDataFormatDataStatementsMoveWhereToNewLine.Checked = fo.QueriesPlaceWhereOnNewLine;
 
 			this.rbtDataFormatDataStatementsMoveFromToNewLineIndent.Value = fo.QueriesPlaceFromFixedIndentSize;
-			this.rbtDataFormatDataStatementsMoveFromToNewLineIndent.Checked = (fo.QueriesPlaceFromIndentType == FromIndentType.FIXED);
-			this.rbtDataFormatDataStatementsMoveFromToNewLineAlignWitKeyword.Checked = (fo.QueriesPlaceFromIndentType == FromIndentType.KEYWORD_WIDTH);
+			this.rbtDataFormatDataStatementsMoveFromToNewLineIndent.Checked = (fo.QueriesPlaceFromIndentType == FromIndentType.Fixed);
+			this.rbtDataFormatDataStatementsMoveFromToNewLineAlignWitKeyword.Checked = (fo.QueriesPlaceFromIndentType == FromIndentType.AlignWithKeyword);
 			chkDataFormatDataStatementsMoveFromToNewLine.Checked = fo.QueriesPlaceFromOnNewLine;
 			
 			// The limit is assigned before its Checked state, in the same way as the indent groups
@@ -195,7 +195,7 @@ namespace SelsaRen.Refactor.Controls.Options
 			base.StoreProfile(ref fo);
 			
 			// This uses the same SELECT key that FetchProfile reads from.
-			fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.SELECT, parenthesisContol.Options);
+			fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.NestedSelect, parenthesisContol.Options);
 			
 			fo.QueriesFormatDataStatements = chkDataFormatDataStatements.Checked;
 			fo.QueriesFormatDataStatementsExceptWithLength = chkDataFormatDataStatementsOnlyLongerThan.Checked;
@@ -206,31 +206,31 @@ namespace SelsaRen.Refactor.Controls.Options
 			fo.QueriesPlaceFromOnNewLine = chkDataFormatDataStatementsMoveFromToNewLine.Checked;
 			// When no radio button in a group is checked, the indent type keeps whatever value the
 			// profile already held.
-			if (rbtDataFormatDataStatementsMoveFromToNewLineAlignWitKeyword.Checked) { fo.QueriesPlaceFromIndentType = FromIndentType.KEYWORD_WIDTH; }
-			if (rbtDataFormatDataStatementsMoveFromToNewLineIndent.Checked) { fo.QueriesPlaceFromIndentType = FromIndentType.FIXED; }
+			if (rbtDataFormatDataStatementsMoveFromToNewLineAlignWitKeyword.Checked) { fo.QueriesPlaceFromIndentType = FromIndentType.AlignWithKeyword; }
+			if (rbtDataFormatDataStatementsMoveFromToNewLineIndent.Checked) { fo.QueriesPlaceFromIndentType = FromIndentType.Fixed; }
 			// The fixed indent size is always saved, even when the keyword-width choice is
 			// selected.
 			fo.QueriesPlaceFromFixedIndentSize = rbtDataFormatDataStatementsMoveFromToNewLineIndent.Value;
 			
 			fo.QueriesPlaceWhereOnNewLine = chkDataFormatDataStatementsMoveWhereToNewLine.Checked;
-			if (rbtDataFormatDataStatementsMoveWhereToNewLineAlignWithFrom.Checked) { fo.QueriesPlaceWhereIndentType = WhereIndentType.ALIGN_WITH_FROM; }
+			if (rbtDataFormatDataStatementsMoveWhereToNewLineAlignWithFrom.Checked) { fo.QueriesPlaceWhereIndentType = WhereIndentType.AlignWithFrom; }
 			// "Align with keyword" is saved as ALIGN_WITH_TABLE_COLUMN, which mirrors
 			// FetchProfile.
-			if (rbtDataFormatDataStatementsMoveWhereToNewLineAlignWithKeyword.Checked) { fo.QueriesPlaceWhereIndentType = WhereIndentType.ALIGN_WITH_TABLE_COLUMN; }
-			if (rbtDataFormatDataStatementsMoveWhereToNewLineIndent.Checked) { fo.QueriesPlaceWhereIndentType = WhereIndentType.FIXED; }
+			if (rbtDataFormatDataStatementsMoveWhereToNewLineAlignWithKeyword.Checked) { fo.QueriesPlaceWhereIndentType = WhereIndentType.AlignWithKeyword; }
+			if (rbtDataFormatDataStatementsMoveWhereToNewLineIndent.Checked) { fo.QueriesPlaceWhereIndentType = WhereIndentType.Fixed; }
 			fo.QueriesPlaceWhereFixedIndentSize = rbtDataFormatDataStatementsMoveWhereToNewLineIndent.Value;
 
 			fo.QueriesPlaceSetOnNewLine = chkDataFormatDataStatementsMoveSetToNewLine.Checked;
-			if (rbtDataFormatDataStatementsMoveSetToNewLineAlignWithKeyword.Checked) { fo.QueriesPlaceSetIndentType = SetIndentType.KEYWORD_WIDTH; }
-			if (rbtDataFormatDataStatementsMoveSetToNewLineIndent.Checked) { fo.QueriesPlaceSetIndentType = SetIndentType.FIXED; }
+			if (rbtDataFormatDataStatementsMoveSetToNewLineAlignWithKeyword.Checked) { fo.QueriesPlaceSetIndentType = SetIndentType.AlignWithKeyword; }
+			if (rbtDataFormatDataStatementsMoveSetToNewLineIndent.Checked) { fo.QueriesPlaceSetIndentType = SetIndentType.Fixed; }
 			fo.QueriesPlaceSetFixedIndentSize = rbtDataFormatDataStatementsMoveSetToNewLineIndent.Value;
 			
 			fo.QueriesAliasesAlignAllAliasNames = this.chkDataAliasesAlignallAliasesNames.Checked;
 			fo.QueriesAliasesAlwaysUseAsForAliases = this.chkDataAliasesAlwaysUseAsForAliasesInSelectStatemtnts.Checked;
 			fo.QueriesAliasesPlaceAsOnNewLine = chkDataAliasesPlaceAsOnNewLine.Checked;
 			// "Align with keyword" for AS is saved as ALIAS_WITH_WIDEST_KEYWORD.
-			if (rbtDataAliasesPlaceAsOnNewLineAlignwithKeyword.Checked) { fo.QueriesAliasesPlaceAsIndentType = AsIndentType.ALIAS_WITH_WIDEST_KEYWORD;	}
-			if (rbtDataAliasesPlaceAsOnNewLineIndent.Checked) { fo.QueriesAliasesPlaceAsIndentType = AsIndentType.FIXED; }
+			if (rbtDataAliasesPlaceAsOnNewLineAlignwithKeyword.Checked) { fo.QueriesAliasesPlaceAsIndentType = AsIndentType.AlignWithKeyword;	}
+			if (rbtDataAliasesPlaceAsOnNewLineIndent.Checked) { fo.QueriesAliasesPlaceAsIndentType = AsIndentType.Fixed; }
 			fo.QueriesAliasesPlaceAsFixedIndentSize = rbtDataAliasesPlaceAsOnNewLineIndent.Value;
 						
 			fo.QueriesOtherAlwaysUseIntoInInsertStatements = axChkDataOtherAlyawsUseINTOInINSERT.Checked;

@@ -337,6 +337,13 @@ namespace SelsaRen.Refactor.Controls.Refactor
                 refSignature.InitGeneratedScriptControl(m_signature);
             }
         }        
+        public void SetSelectedPage(int index)
+        {
+            // The index counts the tab pages in designer order: signature, script, warnings,
+            // sequence, dependencies.
+            uiTab1.SelectedPageIndex = index;
+        }
+
         #endregion
 
         #region Private methods

@@ -160,13 +160,13 @@ namespace SelsaRen.Refactor.Controls.Refactor
 						{
 							switch (warning.Severity)
 							{
-								case Warning.MessageSeverity.Critical:
+								case Warning.MessageSeverity.High:
 									img = CommonIcons.Warning_red_16;
 									break;
-								case Warning.MessageSeverity.Warning:
+								case Warning.MessageSeverity.Medium:
 									img = CommonIcons.Warning_yellow_16;
 									break;
-								case Warning.MessageSeverity.Message:
+								case Warning.MessageSeverity.Low:
 									img = CommonIcons.Info_16;
 									break;
 							}

@@ -477,14 +477,14 @@ namespace SelsaRen.Refactor.Forms.Refactor
                         s_addin.ProcessEncapsulate(m_inputScript, m_newSchema,
                             m_newName, m_encapsulateType, m_sourceTextBox,
                             chkModifySourceScript.Checked, true, m_inputSelectedScript,
-                            m_bottomPoint, m_topPoint, out m_modifiedSource);
+                            m_bottomPoint, m_bottomPoint, m_topPoint, out m_modifiedSource);
                     }
                     else
                     {
                         s_addin.ProcessEncapsulate(m_inputScript, m_newSchema,
                             m_newName, m_encapsulateType,  m_sourceTextBox,
                             chkModifySourceScript.Checked, true, m_inputSelectedScript,
-                            m_bottomPoint, m_topPoint, out m_modifiedSource);
+                            m_bottomPoint, m_bottomPoint, m_topPoint, out m_modifiedSource);
                     }
 
                     // If the engine produced no result, the trimmed input script is used only to

@@ -260,7 +260,6 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 switch (m_objectToChange.ObjectClass)
                 {
                     case SqlObjClass.Function:
-                    case SqlObjClass.TableFunction:
                         lblDataTable.Appearance.Image = IconsExtensions.Large(Icons.UserDefinedFunction);
                         lblCurrentNameValue.Text = Helper.GetQualifiedName(m_objectToChange.Owner, m_objectToChange.Name);
                         Text = "Safe rename (function)";

@@ -38,7 +38,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
             s_addin = addin;
 
             m_objectToChange = obj;
-            m_schemas = s_addin.GetSchemas(addin.Session);
+            m_schemas = s_addin.GetSchemas(addin.Session, RefactoringType.SplitTable);
             cmbSchemas.DataSource = m_schemas;
             cmbSchemas.SelectedValue = m_objectNewSchema = addin.SqlNode.SchemaName;
 
@@ -350,7 +350,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 {
                     try
                     {
-                        s_addin.ProcessSplitTable(table, SecondaryTable);
+                        s_addin.ProcessSplitTable(table, SecondaryTable, this);
                         RefactorResult = s_addin.RefactorResult;
                     }
                     catch (Exception exc)

@@ -58,18 +58,18 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
 
             this.FormattingOptions = fo;
 
-            this.parenthesisControl.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.ArithOperations);
+            this.parenthesisControl.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.Arithmetic);
 
             expressionsPanel.ChkAddSpaceAroundOperators.Checked = fo.ExpressionsAddSpacesAroundArithmeticOperators;
 
-            expressionsPanel.RbtExpressionsPlaceOpOnSeparateLine.Checked = fo.OperationsArithmeticShowOnMultipleLinesPositionType == ArithmeticSubsequentOperandsPositionType.OperatorOnSeparateLine;
+            expressionsPanel.RbtExpressionsPlaceOpOnSeparateLine.Checked = fo.OperationsArithmeticShowOnMultipleLinesPositionType == ArithmeticSubsequentOperandsPositionType.PlaceOperatorOnSeparateLine;
             expressionsPanel.RbtExpressionsPlaceOpAfterOp.Checked = fo.OperationsArithmeticShowOnMultipleLinesPositionType == ArithmeticSubsequentOperandsPositionType.PlaceOperatorAfterOperand;
-            expressionsPanel.RbtExpressionsPlaceOpBeforeOp.Checked = fo.OperationsArithmeticShowOnMultipleLinesPositionType == ArithmeticSubsequentOperandsPositionType.PlaceOperatorBeforeOperandOnNewLine;
+            expressionsPanel.RbtExpressionsPlaceOpBeforeOp.Checked = fo.OperationsArithmeticShowOnMultipleLinesPositionType == ArithmeticSubsequentOperandsPositionType.PlaceOperatorBeforeOperand;
             expressionsPanel.ChkExpressionsShowoperationsOnMultipleLines.Checked = fo.OperationsArithmeticShowOnMultipleLines;
 
             expressionsPanel.RbtExpressionsIndent.Value = fo.OperationsArithmeticOperationIndent;
-            expressionsPanel.RbtExpressionsIndent.Checked = fo.OperationsArithmeticOperationIndentType == ExpressionFirstOperandIndentType.IndentByXSpaces;
-            expressionsPanel.RbtExpressionsPlaceAtSamePosition.Checked = fo.OperationsArithmeticOperationIndentType == ExpressionFirstOperandIndentType.PlaceAtTheSamePosition;
+            expressionsPanel.RbtExpressionsIndent.Checked = fo.OperationsArithmeticOperationIndentType == ExpressionFirstOperandIndentType.Fixed;
+            expressionsPanel.RbtExpressionsPlaceAtSamePosition.Checked = fo.OperationsArithmeticOperationIndentType == ExpressionFirstOperandIndentType.SamePosition;
 
             expressionsPanel.ChkExpressionsMoveOpToNewLine.Checked = fo.OperationsArithmeticMoveOperationOnNewLine;
             expressionsPanel.ChkExpressionsDontFormatLess.Value = fo.OperationsArithmeticExceptCharactersCount;
@@ -89,7 +89,7 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
         {
             base.StoreProfile(ref fo);
 
-            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.ArithOperations, this.parenthesisControl.Options);
+            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.Arithmetic, this.parenthesisControl.Options);
 
             fo.OperationsArithmeticFormat = expressionsPanel.ChkExpressionsFormat.Checked;
             fo.OperationsArithmeticExceptIfOperationLengthIsLess = expressionsPanel.ChkExpressionsDontFormatLess.Checked;
@@ -100,12 +100,12 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
             // win. If neither is checked, the profile keeps its earlier indent type.
             if (expressionsPanel.RbtExpressionsPlaceAtSamePosition.Checked)
             {
-                fo.OperationsArithmeticOperationIndentType = ExpressionFirstOperandIndentType.PlaceAtTheSamePosition;
+                fo.OperationsArithmeticOperationIndentType = ExpressionFirstOperandIndentType.SamePosition;
             }
 
             if (expressionsPanel.RbtExpressionsIndent.Checked)
             {
-                fo.OperationsArithmeticOperationIndentType = ExpressionFirstOperandIndentType.IndentByXSpaces;
+                fo.OperationsArithmeticOperationIndentType = ExpressionFirstOperandIndentType.Fixed;
             }
 
             // The indent count is saved whatever indent type is selected. A value such as 4
@@ -118,7 +118,7 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
             // value is left as it was.
             if (expressionsPanel.RbtExpressionsPlaceOpBeforeOp.Checked)
             {
-                fo.OperationsArithmeticShowOnMultipleLinesPositionType = ArithmeticSubsequentOperandsPositionType.PlaceOperatorBeforeOperandOnNewLine;
+                fo.OperationsArithmeticShowOnMultipleLinesPositionType = ArithmeticSubsequentOperandsPositionType.PlaceOperatorBeforeOperand;
             }
 
             if (expressionsPanel.RbtExpressionsPlaceOpAfterOp.Checked)
@@ -128,7 +128,7 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
 
             if (expressionsPanel.RbtExpressionsPlaceOpOnSeparateLine.Checked)
             {
-                fo.OperationsArithmeticShowOnMultipleLinesPositionType = ArithmeticSubsequentOperandsPositionType.OperatorOnSeparateLine;
+                fo.OperationsArithmeticShowOnMultipleLinesPositionType = ArithmeticSubsequentOperandsPositionType.PlaceOperatorOnSeparateLine;
             }
 
             fo.ExpressionsAddSpacesAroundArithmeticOperators = expressionsPanel.ChkAddSpaceAroundOperators.Checked;

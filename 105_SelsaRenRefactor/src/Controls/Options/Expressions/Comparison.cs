@@ -59,20 +59,20 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
 
             this.FormattingOptions = fo;
 
-            this.parenthesisControl.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.CompOperations);
+            this.parenthesisControl.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.Comparison);
 
             expressionsPanel.ChkAddSpaceAroundOperators.Checked = fo.ExpressionsAddSpacesAroundComparisonOperators;
 
-            expressionsPanel.RbtExpressionsPlaceOpOnSeparateLine.Checked = fo.OperationsComparisonShowOnMultipleLinesPositionType == ArithmeticSubsequentOperandsPositionType.OperatorOnSeparateLine;
+            expressionsPanel.RbtExpressionsPlaceOpOnSeparateLine.Checked = fo.OperationsComparisonShowOnMultipleLinesPositionType == ArithmeticSubsequentOperandsPositionType.PlaceOperatorOnSeparateLine;
             expressionsPanel.RbtExpressionsPlaceOpAfterOp.Checked = fo.OperationsComparisonShowOnMultipleLinesPositionType == ArithmeticSubsequentOperandsPositionType.PlaceOperatorAfterOperand;
-            expressionsPanel.RbtExpressionsPlaceOpBeforeOp.Checked = fo.OperationsComparisonShowOnMultipleLinesPositionType == ArithmeticSubsequentOperandsPositionType.PlaceOperatorBeforeOperandOnNewLine;
+            expressionsPanel.RbtExpressionsPlaceOpBeforeOp.Checked = fo.OperationsComparisonShowOnMultipleLinesPositionType == ArithmeticSubsequentOperandsPositionType.PlaceOperatorBeforeOperand;
             expressionsPanel.ChkExpressionsShowoperationsOnMultipleLines.Checked = fo.OperationsComparisonShowOnMultipleLines;
 
             expressionsPanel.RbtExpressionsIndent.Value = fo.OperationsComparisonOperationIndent;
             // The comparison indent type lives in OperationsComparisonMoveOperationOnNewLineType.
             // OperationsComparisonOperationIndent holds only the count.
-            expressionsPanel.RbtExpressionsIndent.Checked = fo.OperationsComparisonMoveOperationOnNewLineType == ExpressionFirstOperandIndentType.IndentByXSpaces;
-            expressionsPanel.RbtExpressionsPlaceAtSamePosition.Checked = fo.OperationsComparisonMoveOperationOnNewLineType == ExpressionFirstOperandIndentType.PlaceAtTheSamePosition;
+            expressionsPanel.RbtExpressionsIndent.Checked = fo.OperationsComparisonMoveOperationOnNewLineType == ExpressionFirstOperandIndentType.Fixed;
+            expressionsPanel.RbtExpressionsPlaceAtSamePosition.Checked = fo.OperationsComparisonMoveOperationOnNewLineType == ExpressionFirstOperandIndentType.SamePosition;
 
             expressionsPanel.ChkExpressionsMoveOpToNewLine.Checked = fo.OperationsComparisonMoveOperationOnNewLine;
             expressionsPanel.ChkExpressionsDontFormatLess.Value = fo.OperationsComparisonExceptCharactersCount;
@@ -92,7 +92,7 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
         {
             base.StoreProfile(ref fo);
 
-            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.CompOperations, this.parenthesisControl.Options);
+            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.Comparison, this.parenthesisControl.Options);
 
             fo.OperationsComparisonFormat = expressionsPanel.ChkExpressionsFormat.Checked;
             fo.OperationsComparisonExceptIfOperationLengthIsLess = expressionsPanel.ChkExpressionsDontFormatLess.Checked;
@@ -103,12 +103,12 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
             // If neither is set, the previous indent type stays in the profile.
             if (expressionsPanel.RbtExpressionsPlaceAtSamePosition.Checked)
             {
-                fo.OperationsComparisonMoveOperationOnNewLineType = ExpressionFirstOperandIndentType.PlaceAtTheSamePosition;
+                fo.OperationsComparisonMoveOperationOnNewLineType = ExpressionFirstOperandIndentType.SamePosition;
             }
 
             if (expressionsPanel.RbtExpressionsIndent.Checked)
             {
-                fo.OperationsComparisonMoveOperationOnNewLineType = ExpressionFirstOperandIndentType.IndentByXSpaces;
+                fo.OperationsComparisonMoveOperationOnNewLineType = ExpressionFirstOperandIndentType.Fixed;
             }
 
             // The count is kept whichever indent type is chosen, so it is not lost when switching
@@ -120,7 +120,7 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
             // none checked, the stored position type is unchanged.
             if (expressionsPanel.RbtExpressionsPlaceOpBeforeOp.Checked)
             {
-                fo.OperationsComparisonShowOnMultipleLinesPositionType = ArithmeticSubsequentOperandsPositionType.PlaceOperatorBeforeOperandOnNewLine;
+                fo.OperationsComparisonShowOnMultipleLinesPositionType = ArithmeticSubsequentOperandsPositionType.PlaceOperatorBeforeOperand;
             }
 
             if (expressionsPanel.RbtExpressionsPlaceOpAfterOp.Checked)
@@ -130,7 +130,7 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
 
             if (expressionsPanel.RbtExpressionsPlaceOpOnSeparateLine.Checked)
             {
-                fo.OperationsComparisonShowOnMultipleLinesPositionType = ArithmeticSubsequentOperandsPositionType.OperatorOnSeparateLine;
+                fo.OperationsComparisonShowOnMultipleLinesPositionType = ArithmeticSubsequentOperandsPositionType.PlaceOperatorOnSeparateLine;
             }
 
             fo.ExpressionsAddSpacesAroundComparisonOperators = expressionsPanel.ChkAddSpaceAroundOperators.Checked;

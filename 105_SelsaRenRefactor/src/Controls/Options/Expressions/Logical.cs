@@ -45,19 +45,19 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
 		    this.FormattingOptions = fo;
 
 		    // parenthesis
-		    this.parenthesisControl.Options = fo.ParenthesisOptions.Get(SelsaRen.Common.Formatting.Formatting.Enums.ParenthesisTypes.LogicalExpressions);
+		    this.parenthesisControl.Options = fo.ParenthesisOptions.Get(SelsaRen.Common.Formatting.Formatting.Enums.ParenthesisTypes.Logical);
 				
 			// expressions
-			this.expressionsPanel.RbtExpressionsPlaceOpOnSeparateLine.Checked = (fo.OperationsLogicalShowOnMultipleLinesPositionType == SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.OnSeparateLine);
+			this.expressionsPanel.RbtExpressionsPlaceOpOnSeparateLine.Checked = (fo.OperationsLogicalShowOnMultipleLinesPositionType == SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.PlaceOperatorOnSeparateLine);
 			// Each position radio is checked only when the enum equals its own value. If the
 			// profile holds some other value, all three stay clear.
-			this.expressionsPanel.RbtExpressionsPlaceOpAfterOp.Checked = (fo.OperationsLogicalShowOnMultipleLinesPositionType == SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.AfterOperand);
-			this.expressionsPanel.RbtExpressionsPlaceOpBeforeOp.Checked = (fo.OperationsLogicalShowOnMultipleLinesPositionType == SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.BeforeOperand);
+			this.expressionsPanel.RbtExpressionsPlaceOpAfterOp.Checked = (fo.OperationsLogicalShowOnMultipleLinesPositionType == SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.PlaceOperatorAfterOperand);
+			this.expressionsPanel.RbtExpressionsPlaceOpBeforeOp.Checked = (fo.OperationsLogicalShowOnMultipleLinesPositionType == SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.PlaceOperatorBeforeOperand);
 			this.expressionsPanel.ChkExpressionsShowoperationsOnMultipleLines.Checked = fo.OperationsLogicalShowOnMultipleLines;
 			// The indent count is loaded even when same position is chosen, so the number is kept
 			// while the user switches radios.
 			this.expressionsPanel.RbtExpressionsIndent.Value = fo.OperationsLogicalOperationIndent;
-			this.expressionsPanel.RbtExpressionsIndent.Checked = (fo.OperationsLogicalOperationIndentType == SelsaRen.Common.Formatting.Formatting.Enums.ExpressionFirstOperandIndentType.SpacesTabs);
+			this.expressionsPanel.RbtExpressionsIndent.Checked = (fo.OperationsLogicalOperationIndentType == SelsaRen.Common.Formatting.Formatting.Enums.ExpressionFirstOperandIndentType.Fixed);
 			this.expressionsPanel.RbtExpressionsPlaceAtSamePosition.Checked = (fo.OperationsLogicalOperationIndentType == SelsaRen.Common.Formatting.Formatting.Enums.ExpressionFirstOperandIndentType.SamePosition);
 			this.expressionsPanel.ChkExpressionsMoveOpToNewLine.Checked = fo.OperationsLogicalMoveOperationOnNewLine;
 			// The threshold is loaded even when its check box is off, for the same reason.
@@ -79,7 +79,7 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
 			base.StoreProfile(ref fo);
 
 			// parenthesis
-		    fo.ParenthesisOptions.UpdateOptions(SelsaRen.Common.Formatting.Formatting.Enums.ParenthesisTypes.LogicalExpressions, this.parenthesisControl.Options);
+		    fo.ParenthesisOptions.UpdateOptions(SelsaRen.Common.Formatting.Formatting.Enums.ParenthesisTypes.Logical, this.parenthesisControl.Options);
 
             // expressions
             fo.OperationsLogicalFormat = this.expressionsPanel.ChkExpressionsFormat.Checked;
@@ -91,19 +91,19 @@ namespace SelsaRen.Refactor.Controls.Options.Expressions
 			if (this.expressionsPanel.RbtExpressionsPlaceAtSamePosition.Checked)
 			    fo.OperationsLogicalOperationIndentType = SelsaRen.Common.Formatting.Formatting.Enums.ExpressionFirstOperandIndentType.SamePosition;
 			if (this.expressionsPanel.RbtExpressionsIndent.Checked)
-			    fo.OperationsLogicalOperationIndentType = SelsaRen.Common.Formatting.Formatting.Enums.ExpressionFirstOperandIndentType.SpacesTabs;
+			    fo.OperationsLogicalOperationIndentType = SelsaRen.Common.Formatting.Formatting.Enums.ExpressionFirstOperandIndentType.Fixed;
 			// The count is stored whatever indent type is chosen, so it survives a later
 			// FetchProfile.
 			fo.OperationsLogicalOperationIndent = this.expressionsPanel.RbtExpressionsIndent.Value;
 			fo.OperationsLogicalShowOnMultipleLines = this.expressionsPanel.ChkExpressionsShowoperationsOnMultipleLines.Checked;
 			if (this.expressionsPanel.RbtExpressionsPlaceOpBeforeOp.Checked)
-			    fo.OperationsLogicalShowOnMultipleLinesPositionType = SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.BeforeOperand;
+			    fo.OperationsLogicalShowOnMultipleLinesPositionType = SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.PlaceOperatorBeforeOperand;
 			if (this.expressionsPanel.RbtExpressionsPlaceOpAfterOp.Checked)
-			    fo.OperationsLogicalShowOnMultipleLinesPositionType = SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.AfterOperand;
+			    fo.OperationsLogicalShowOnMultipleLinesPositionType = SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.PlaceOperatorAfterOperand;
 			// This is tested last, so OnSeparateLine wins when more than one position radio is
 			// checked.
 			if (this.expressionsPanel.RbtExpressionsPlaceOpOnSeparateLine.Checked)
-			    fo.OperationsLogicalShowOnMultipleLinesPositionType = SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.OnSeparateLine;
+			    fo.OperationsLogicalShowOnMultipleLinesPositionType = SelsaRen.Common.Formatting.Formatting.Enums.ArithmeticSubsequentOperandsPositionType.PlaceOperatorOnSeparateLine;
 		}
 		/// <summary>
 		/// The character threshold runs from 1 to 160, and the indent runs from 0 to 20.

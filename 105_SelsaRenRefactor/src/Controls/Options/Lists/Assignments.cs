@@ -47,8 +47,8 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
             DeAssignCommonEvents();
 
             FormattingOptions = fo;
-            listsControl.Options = fo.ListOptions[ListType.AssignmentsList];
-            parenthesisContol.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.AssignmentsListPraenthesis);
+            listsControl.Options = fo.ListOptions[ListType.Assignments];
+            parenthesisContol.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.Assignments);
 
             AssignCommonEvents();
 
@@ -61,8 +61,8 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
             // parenthesis options under the AssignmentsList keys.
             base.StoreProfile(ref fo);
 
-            fo.ListOptions.UpdateOptions(ListType.AssignmentsList, listsControl.Options);
-            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.AssignmentsListPraenthesis, parenthesisContol.Options);
+            fo.ListOptions.UpdateOptions(ListType.Assignments, listsControl.Options);
+            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.Assignments, parenthesisContol.Options);
         }
 
         protected override void Dispose(bool disposing)

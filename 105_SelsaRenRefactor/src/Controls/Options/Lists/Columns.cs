@@ -50,8 +50,8 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
             DeAssignCommonEvents();
 
             FormattingOptions = fo;
-            parenthesisContol.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.ColumnListParenthesis);
-            listsControl.Options = fo.ListOptions[ListType.ColumnList];
+            parenthesisContol.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.Columns);
+            listsControl.Options = fo.ListOptions[ListType.Columns];
 
             AssignCommonEvents();
 
@@ -64,8 +64,8 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
             // under the column list keys.
             base.StoreProfile(ref fo);
 
-            fo.ListOptions.UpdateOptions(ListType.ColumnList, listsControl.Options);
-            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.ColumnListParenthesis, parenthesisContol.Options);
+            fo.ListOptions.UpdateOptions(ListType.Columns, listsControl.Options);
+            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.Columns, parenthesisContol.Options);
         }
 
         protected override void Dispose(bool disposing)

@@ -12,7 +12,7 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
 {
     /// <summary>
     /// Panel for parameter list layout and parameter parenthesis placement. It reads and writes the
-    /// ListType.Parameters and ParenthesisTypes.ParenthesisParameter entries of a profile.
+    /// ListType.Parameters and ParenthesisTypes.Parameters entries of a profile.
     /// </summary>
     public class Parameters: RefactorSettingsPanel
     {
@@ -57,7 +57,7 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
 
             listsControl.Options = fo.ListOptions[ListType.Parameters];
 
-            parenthesisContol.Options = fo.ParenthesisOptions[ParenthesisTypes.ParenthesisParameter];
+            parenthesisContol.Options = fo.ParenthesisOptions[ParenthesisTypes.Parameters];
 
             AssignCommonEvents(null);
 
@@ -77,7 +77,7 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
             base.StoreProfile(ref fo);
 
             fo.ListOptions.UpdateOptions(ListType.Parameters, listsControl.Options);
-            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.ParenthesisParameter, parenthesisContol.Options);
+            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.Parameters, parenthesisContol.Options);
         }
 
         protected override void Dispose(bool disposing)
@@ -145,7 +145,7 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
 
     /// <summary>
     /// Panel for value list layout and its parenthesis placement, bound to ListType.Values and
-    /// ParenthesisTypes.ParenthesisValues.
+    /// ParenthesisTypes.Values.
     /// </summary>
     public class Values: RefactorSettingsPanel
     {
@@ -178,7 +178,7 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
 
             listsControl.Options = fo.ListOptions[ListType.Values];
 
-            parenthesisContol.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.ParenthesisValues);
+            parenthesisContol.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.Values);
 
             AssignCommonEvents(null);
 
@@ -190,7 +190,7 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
             base.StoreProfile(ref fo);
 
             fo.ListOptions.UpdateOptions(ListType.Values, listsControl.Options);
-            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.ParenthesisValues, parenthesisContol.Options);
+            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.Values, parenthesisContol.Options);
         }
 
         protected override void Dispose(bool disposing)
@@ -283,7 +283,7 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
 
             FormattingOptions = fo;
 
-            listsControl.Options = fo.ListOptions[ListType.DataTables];
+            listsControl.Options = fo.ListOptions[ListType.Tables];
 
             AssignCommonEvents(null);
 
@@ -294,8 +294,8 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
         {
             base.StoreProfile(ref fo);
 
-            // The key must match the ListType.DataTables entry read in FetchProfile.
-            fo.ListOptions.UpdateOptions(ListType.DataTables, listsControl.Options);
+            // The key must match the ListType.Tables entry read in FetchProfile.
+            fo.ListOptions.UpdateOptions(ListType.Tables, listsControl.Options);
         }
 
         protected override void Dispose(bool disposing)
@@ -423,7 +423,7 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
 
     /// <summary>
     /// Panel for WHERE IN value lists and their parentheses, bound to ListType.WhereInValues and
-    /// ParenthesisTypes.ParenthesisWhereIn.
+    /// ParenthesisTypes.WhereInValues.
     /// </summary>
     public class WhereInValues: RefactorSettingsPanel
     {
@@ -461,7 +461,7 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
 
             listsControl.Options = fo.ListOptions[ListType.WhereInValues];
 
-            parenthesisContol.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.ParenthesisWhereIn);
+            parenthesisContol.Options = fo.ParenthesisOptions.Get(ParenthesisTypes.WhereInValues);
 
             AssignCommonEvents(null);
 
@@ -473,7 +473,7 @@ namespace SelsaRen.Refactor.Controls.Options.Lists
             base.StoreProfile(ref fo);
 
             fo.ListOptions.UpdateOptions(ListType.WhereInValues, listsControl.Options);
-            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.ParenthesisWhereIn, parenthesisContol.Options);
+            fo.ParenthesisOptions.UpdateOptions(ParenthesisTypes.WhereInValues, parenthesisContol.Options);
         }
 
         protected override void Dispose(bool disposing)
