@@ -46,6 +46,11 @@ namespace Janus.Windows.EditControls
 			Add(new UIComboBoxItem(text, value));
 		}
 
+		public new void Add(UIComboBoxItem item)
+		{
+			base.Add(item);
+		}
+
 		public void Add(object dataRow)
 		{
 			Add(new UIComboBoxItem { DataRow = dataRow, Value = dataRow });
