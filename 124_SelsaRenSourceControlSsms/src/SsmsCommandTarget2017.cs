@@ -19,12 +19,10 @@ namespace SelsaRen.SourceControl.Ssms
     using SourceControlUI.UI.Controls;
     using SourceControlUI.UI.Forms;
     using SsmsLibrary;
-    using SsmsLibrary.EventArgs;
     using MenuFunctionalities;
     using MenuItems;
     using SourceControl.SC;
     using SourceControl.SC.Cache;
-    using SourceControl.SC.Enums;
     using SourceControl.SC.Interfaces;
     using SourceControl.SC.Utility;
     using SourceControl.SC.Wrapper;
@@ -36,7 +34,6 @@ namespace SelsaRen.SourceControl.Ssms
     using SourceControlTool.Framework;
     using SourceControlTool.Options;
     using Common.Db;
-    using Win32.Win32Utils;
     using Extensibility;
     using EnvDTE;
     using EnvDTE80;
@@ -44,11 +41,7 @@ namespace SelsaRen.SourceControl.Ssms
     using Microsoft.SqlServer.Management.Smo;
     using SelsaRen.SourceControl.Ssms.WrapperClasses;
     using System.Collections.Generic;
-    using SelsaRen.Common.SourceControl.Interfaces.Settings;
     using EventArgs = System.EventArgs;
-    using SelsaRen.Common.Diff;
-    using SelsaRen.SourceControlUI.DatabaseUpdater;
-    using SelsaRen.SourceControlUI.UI.Helpers;
     using System.Data.SqlClient;
     using Newtonsoft.Json;
     using System.Reflection;
@@ -57,20 +50,11 @@ namespace SelsaRen.SourceControl.Ssms
     using System.Threading;
     using System.Text;
     using System.Threading.Tasks;
-    using SelsaRen.SourceControlUI.UI.Forms.Helpers;
-    using EnvironmentNET4._5;
     using SelsaRen.Common.SourceControl;
-    using SelsaRen.SourceControl.Ssms.DiffIntegration;
-    using SelsaRen.Common.UI.CommandBars;
     using SelsaRen.Common.SC.Properties;
     using Microsoft.Win32;
     using Microsoft.VisualStudio.Shell.Interop;
-    using ICommandHelper2 = SelsaRen.SourceControl.SC.Interfaces.ICommandHelper;
-    using SupportedLanguages = WinFormsLocalizations.SupportedLanguages;
-    using SelsaRen.SourceControl.Ssms.MenuFunctionalities.Cache;
     using Microsoft.SqlServer.Management.Common;
-    using SelsaRen.Common.SourceControl.Entities.Git;
-    using SelsaRen.Common.SourceControl.Git;
 
     /// <summary>
     /// Source Control menu for SSMS 2017.

@@ -27,7 +27,6 @@ using EnvDTE;
 using EnvDTE80;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.UI.VSIntegration;
-using Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache;
 using SelsaRen.SourceControl.SC.Wrapper;
 
 namespace SelsaRen.SourceControl.Ssms.WrapperClasses

@@ -26,7 +26,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
-using SelsaRenSSMSSourceControl2017.SsmsLibrary;
 using Newtonsoft.Json;
 
 namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities

@@ -41,12 +41,12 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
         /// </summary>
         private readonly ActionCenter m_actionCenter;
         private readonly object m_commitPageWnd;
-        private readonly Windows m_windows;
+        private readonly EnvDTE.Windows m_windows;
         private readonly Action<bool> m_manageActionCenterToolbar;
         #endregion
 
         public RemoveLinkFunctionality(ActionCenter actionCenter, 
-            object commitPageWindow, Windows windows, 
+            object commitPageWindow, EnvDTE.Windows windows, 
             Action<bool> manageActionCenterToolbar)
         {
             m_actionCenter = actionCenter;

@@ -2,13 +2,11 @@ using System.Drawing;
 using System;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.SC.Utility;
-using SelsaRen.SourceControl.Ssms.Handlers;
-using SelsaRen.SourceControl.Ssms.Utility;
 using EnvDTE;
 using EnvDTE80;
 using Microsoft.VisualStudio.CommandBars;
 using Document = EnvDTE.Document;
-using ImageConverter = SelsaRen.Common.UI.ImageConverter;
+using ImageConverter = SelsaRen.SourceControl.Ssms.MenuItems.ImageConverter;
 
 namespace SelsaRen.SourceControl.Ssms.MenuItems
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.StaticData;
-using SelsaRen.SourceControlInterfacesNativeWrapper;
 using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.ObjectModels;
 

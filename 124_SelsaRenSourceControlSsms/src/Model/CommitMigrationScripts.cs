@@ -11,7 +11,6 @@ using SelsaRen.SourceControlUI;
 using SelsaRen.SourceControl.Ssms.Properties;
 using Newtonsoft.Json;
 using SelsaRen.SourceControlTool.ObjectModels;
-using SelsaRen.SourceControl.SC.Interfaces.Entities;
 
 namespace SelsaRen.SourceControl.Ssms.Model
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using SelsaRen.SourceControlTool;
-using SelsaRen.SourceControlTool.Utility;
 using SelsaRen.SourceControl.Ssms.WrapperClasses;
 using SelsaRen.SourceControlUI;
 

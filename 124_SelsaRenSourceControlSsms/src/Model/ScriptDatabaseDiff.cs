@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.UI.Forms;
-using SelsaRen.SourceControl.Common.Ssms.Connection;
 using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControl.DatabaseUpdater;
 using SelsaRen.SourceControlTool.ObjectModels;

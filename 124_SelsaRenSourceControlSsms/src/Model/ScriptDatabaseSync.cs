@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SelsaRen.Common.Scripting;
-using SelsaRen.SourceControl.Common.Ssms.Connection;
 using SelsaRen.SourceControl.DatabaseUpdater;
 using SelsaRen.SourceControl.Ssms.SsmsLibrary;
 using SelsaRen.SourceControl.SC;

@@ -11,7 +11,6 @@ using SelsaRen.Common.SourceControl.UI;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.Ssms.Properties;
 using SelsaRen.SourceControlTool;
-using SelsaRen.SourceControlTool.Utility;
 using SelsaRen.SourceControlUI;
 
 namespace SelsaRen.SourceControl.Ssms.Model

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using SelsaRen.Common.LicenseClasses;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SourceControl;
 using System.Xml;

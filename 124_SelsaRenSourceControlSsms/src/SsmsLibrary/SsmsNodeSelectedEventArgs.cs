@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using SelsaRen.SourceControl.Ssms.Commands;
 
 namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 {

@@ -5,7 +5,6 @@ using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.ObjectModels;
 using SelsaRen.SourceControlTool.Options;
-using SelsaRen.SourceControlTool.UI;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.ObjectModels;
 using SelsaRen.SourceControlUI;
 using SelsaRen.Common.SourceControl.Exceptions;
-using SelsaRen.SourceControl.Common;
 using LogHelper = SelsaRen.SourceControl.SC.LogHelper;
 using DatabaseModel = SelsaRen.Common.SC.DatabaseModel;
 

@@ -1,0 +1,11 @@
+// Missing from the first commit: the command target as the SSMS package (125) sees it, written from its callers.
+namespace axSC.Common.Ssms
+{
+    public interface ISsms
+    {
+        /// <summary>
+        /// The IDE command name of a menu class name.
+        /// </summary>
+        string AddNamespaceToName(string name);
+    }
+}

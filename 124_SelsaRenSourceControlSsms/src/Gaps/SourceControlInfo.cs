@@ -1,0 +1,16 @@
+// Missing from the first commit: the add-in's product description, written from its callers (the link wizard's title, the log mail's subject, the exception reporter).
+using System;
+using System.Reflection;
+using SelsaRen.Common.Misc;
+
+namespace SelsaRen.SourceControl.Ssms
+{
+    public class SourceControlInfo : IProductInfo
+    {
+        public override string ProductName => "SelsaRen Source Control";
+
+        public override Version Version => Assembly.GetExecutingAssembly().GetName().Version;
+
+        public override string AdditionalInformation { get; }
+    }
+}
