@@ -548,7 +548,7 @@ namespace SelsaRen.SourceControl.Ssms
 							// The object has just been included. A dedicated database tracks
 							// changes through the monitored table list, while a shared database
 							// uses the list of edited objects.
-							if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated)
+							if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
 							{
 								foreach (NamedObject db in listOfModifiedObjects)
 								{
@@ -619,7 +619,7 @@ namespace SelsaRen.SourceControl.Ssms
 			listOfEditedObjects = new List<SharedObject>();
 
 			//get list of modified objects
-			if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated)
+			if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
 			{
 				// The monitored table collection is keyed by the server and database name taken
 				// from the mapped connection string.

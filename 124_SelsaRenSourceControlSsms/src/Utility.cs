@@ -280,7 +280,7 @@ namespace SelsaRen.SourceControl.Ssms
             // The flag is reset for each run and set by the compare passes when an object has no
             // usable path. Those objects are skipped rather than reported.
             ErrorsComparingObjects = false;
-            if (((DatabaseMappingInfo)cp.Dmi).DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared)
+            if (((DatabaseMappingInfo)cp.Dmi).DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel)
             {
                 CompareObjectsForCommitPageShared(cp, ct);
                 CompareObjectsForCommitPageCustomScriptsShared(cp, ct);
@@ -363,7 +363,7 @@ namespace SelsaRen.SourceControl.Ssms
                     var isStatic = type == "Static data";
 
                     return new CommitPageObject(markForProcessing, path, name, schema, GetSqlObjType(type),
-                        changeType, databaseModel == DatabaseModel.Shared, isStatic, CurrentUser(name, schema, type));
+                        changeType, databaseModel == DatabaseModel.SharedDatabaseModel, isStatic, CurrentUser(name, schema, type));
                 }
                 return null;
             }
@@ -420,12 +420,12 @@ namespace SelsaRen.SourceControl.Ssms
 
                     var migrationScriptContent = JsonConvert.DeserializeObject<MigrationScriptContent>(File.ReadAllText(Path.Combine(originPath, path)));
                     return new CommitPageObject(markForProcessing, path, name, string.Empty, SqlObjClass.None,
-                        changeType, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared, false, string.Empty, migrationScriptContent.UniqueId);
+                        changeType, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel, false, string.Empty, migrationScriptContent.UniqueId);
                 }
                 else
                 {
                     return new CommitPageObject(markForProcessing, path, name, string.Empty, SqlObjClass.None,
-                        changeType, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared, false, null, default(Guid));
+                        changeType, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel, false, null, default(Guid));
                 }
             }
             catch (Exception expt)
@@ -801,7 +801,7 @@ namespace SelsaRen.SourceControl.Ssms
             foreach (ObjectMappingInfo item in s_onlyInDatabaseDatabaseSourceControl)
             {
                 var cpo = new CommitPageObject(markAsChecked, item.RelativePath, item.Name, item.Schema,
-                    item.ObjectType, ChangeType.Add, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared,
+                    item.ObjectType, ChangeType.Add, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel,
                     item.HasInsertScript, CurrentUser(item.Name, item.Schema, item.ObjectType.ToString()), item.MigrationScriptUniqueId);
 
                 dmi.CommitPageDatasource.Add(cpo);
@@ -1223,7 +1223,7 @@ namespace SelsaRen.SourceControl.Ssms
 
                 // The dedicated model compares against the Last Changes copy and the shared model
                 // against the Source Control file.
-                string filePath = dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated ? omi.LastChangesPath : omi.SourceControlPath;
+                string filePath = dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel ? omi.LastChangesPath : omi.SourceControlPath;
                 // A path that cannot be resolved is reported as not different. A missing file or
                 // an exception counts as different.
                 if (string.IsNullOrEmpty(filePath))
@@ -1614,7 +1614,7 @@ namespace SelsaRen.SourceControl.Ssms
                 if (sqlObj != null)
                 {
                     Sql2005Role role = sqlObj as Sql2005Role;
-                    cpo = new CommitPageObject(false, onlyInSC, role.Name, role.Owner, role.ObjectClass, ChangeType.Delete, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared);
+                    cpo = new CommitPageObject(false, onlyInSC, role.Name, role.Owner, role.ObjectClass, ChangeType.Delete, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel);
                 }
             }
             return cpo;

@@ -132,7 +132,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 // Edited objects and the permission to commit other users' changes only apply to
                 // the Dedicated model; for Shared databases the list stays empty and
                 // m_canCommitOtherChanges keeps its previous value.
-                if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated)
+                if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
                 {
                     m_canCommitOtherChanges = SsmsHelper.CanCommitOtherChanges(dmi);
                     editedObjects = SsmsHelper.GetEditedObjects(dmi);
@@ -584,7 +584,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         return;
                     };
 
-                    if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated)
+                    if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
                     {
                         // Without permission to commit other users' changes, the commit stops at
                         // the first checked object another user has edited.

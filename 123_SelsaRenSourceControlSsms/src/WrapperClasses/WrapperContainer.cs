@@ -28,6 +28,7 @@ using EnvDTE80;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.UI.VSIntegration;
 using SelsaRen.SourceControl.SC.Wrapper;
+using Settings = SelsaRen.SourceControlUI.UI.Settings;
 
 namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 {

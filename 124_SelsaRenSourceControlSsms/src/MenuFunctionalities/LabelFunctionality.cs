@@ -174,7 +174,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                                 nativeScItem.GetByVersion(viewLabelsForm.SelectedLabel.Label);
                                 // Only dedicated-model databases go on to open the commit page
                                 // after the label is applied.
-                                var isDedicated = dmi.ScConnectionInfo.ScConnectionInfo.DatabaseModel == SelsaRen.Common.SC.DatabaseModel.Dedicated;
+                                var isDedicated = dmi.ScConnectionInfo.ScConnectionInfo.DatabaseModel == SelsaRen.Common.SC.DatabaseModel.DedicatedDatabaseModel;
                                 ApplySelectedLabel(path, isDedicated, dmi);
                             }
                         }

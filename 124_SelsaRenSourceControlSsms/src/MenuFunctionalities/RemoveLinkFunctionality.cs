@@ -25,6 +25,8 @@ using SelsaRen.SourceControlUI.UI.Controls;
 using EnvDTE;
 using Microsoft.SqlServer.Management.Smo;
 using Microsoft.SqlServer.Management.UI.VSIntegration;
+using Resource = SelsaRen.Common.SC.Properties.Resource;
+using Process = System.Diagnostics.Process;
 
 namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 {
@@ -147,7 +149,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 // Shared databases keep tracking objects used by other databases, so they go
                 // through a reference-counted removal; other models just drop their own trigger
                 // and monitor table.
-                if (dmiDatabaseModel == DatabaseModel.Shared)
+                if (dmiDatabaseModel == DatabaseModel.SharedDatabaseModel)
                 {
                     //remove all framework data and stored procedures
                     bool isAdmin;

@@ -308,7 +308,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             var commitPageObjectList = new System.Collections.Generic.List<ICommitPageObject>();
             commitPageObjectList.Add(commitPageObject);
 
-            if (dmi.DatabaseSCConnectionInfo.DatabaseModel == Common.SC.DatabaseModel.Shared && Utility.ReturnAfterCheckingObjects(commitPageObjectList, dmi))
+            if (dmi.DatabaseSCConnectionInfo.DatabaseModel == Common.SC.DatabaseModel.SharedDatabaseModel && Utility.ReturnAfterCheckingObjects(commitPageObjectList, dmi))
                 return;
 
             var sourceControlOperation = new SourceControlOperation(ServiceCache.MainShellWindow, dmi, tempPath, null, null);

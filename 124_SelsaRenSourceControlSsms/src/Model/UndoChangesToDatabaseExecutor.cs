@@ -249,7 +249,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                             {
                                 // In the shared database model the monitored-table entries are
                                 // kept.
-                                if (m_dmi.DatabaseSCConnectionInfo.DatabaseModel != SelsaRen.Common.SC.DatabaseModel.SharedDatabase)
+                                if (m_dmi.DatabaseSCConnectionInfo.DatabaseModel != SelsaRen.Common.SC.DatabaseModel.SharedDatabaseModel)
                                 {
                                     foreach (CommitPageObject item in m_changesForDatabase)
                                     {
@@ -482,7 +482,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                     }
                     else
                     {
-                        if (m_dmi.DatabaseSCConnectionInfo.DatabaseModel != SelsaRen.Common.SC.DatabaseModel.SharedDatabase)
+                        if (m_dmi.DatabaseSCConnectionInfo.DatabaseModel != SelsaRen.Common.SC.DatabaseModel.SharedDatabaseModel)
                         {
                             foreach (CommitPageObject item in m_changesForDatabase)
                             {

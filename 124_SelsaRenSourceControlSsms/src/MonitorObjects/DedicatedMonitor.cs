@@ -95,7 +95,7 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                     // Only dedicated-model databases with a connection string are polled; other
                     // mappings are skipped without a query.
                     if (mappedDatabase.Value.DatabaseSCConnectionInfo.DatabaseModel ==
-                        Common.SC.DatabaseModel.Dedicated &&
+                        Common.SC.DatabaseModel.DedicatedDatabaseModel &&
                         mappedDatabase.Value.DatabaseInfo.ConnectionString != null)
                     {
                         var sqlConnection = new SqlConnectionStringBuilder(mappedDatabase.Value.DatabaseInfo.ConnectionString);

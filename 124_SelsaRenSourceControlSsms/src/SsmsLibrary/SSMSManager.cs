@@ -518,8 +518,8 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
         {
             var sqlDataContext = new SqlDataContext(connectionString);
 
-            var sharedDatabasesPresent = linkedDatabases.Any(i => i.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.Shared);
-            var dedicatedDatabasesPresent = linkedDatabases.Any(i => i.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.Dedicated);
+            var sharedDatabasesPresent = linkedDatabases.Any(i => i.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel);
+            var dedicatedDatabasesPresent = linkedDatabases.Any(i => i.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel);
 
             var upgradeSharedDatabases = new UpgradeSharedDatabases(linkedDatabases, sqlDataContext);
             var upgradeDedicatedDatabases = new UpgradeDedicatedDatabases(linkedDatabases, sqlDataContext);
@@ -542,7 +542,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                 else
                 {
                     List<IFrameworkObject> frameworkObjects;
-                    FrameworkObjects sharedFramework = CreateFramework(session, DatabaseModel.Shared, sqlDataContext, out frameworkObjects);
+                    FrameworkObjects sharedFramework = CreateFramework(session, DatabaseModel.SharedDatabaseModel, sqlDataContext, out frameworkObjects);
 
                     upgradeSharedDatabases.SharedFramework = sharedFramework;
                     upgradeSharedDatabases.SharedFrameworkObjects = frameworkObjects;
@@ -580,7 +580,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             if (dedicatedDatabasesPresent)
             {
                 List<IFrameworkObject> frameworkObjects;
-                FrameworkObjects dedicatedFramework = CreateFramework(session, DatabaseModel.Dedicated, sqlDataContext, out frameworkObjects);
+                FrameworkObjects dedicatedFramework = CreateFramework(session, DatabaseModel.DedicatedDatabaseModel, sqlDataContext, out frameworkObjects);
 
                 // The database log object is found by matching its type name inside ToString, and
                 // it is left out of the dedicated upgrade. If none matches, Remove(null) changes

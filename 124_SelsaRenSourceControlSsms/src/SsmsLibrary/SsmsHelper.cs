@@ -442,7 +442,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 
 				// Only shared-model databases on the selected server are checked. The first one
 				// with a pending edit returns true, and the rest are not queried.
-				if (info.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared_model && info.DatabaseInfo.ServerName == context.Server)
+				if (info.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel && info.DatabaseInfo.ServerName == context.Server)
 				{
 					// The connection string of the selected node is reused with its catalog
 					// switched to each mapped database.
@@ -891,7 +891,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 		{
 			// This requires a mapped database, as in IsNative.
 			return WrapperContainer.GetDatabaseMapping(context.Server, context.Database).DatabaseSCConnectionInfo.DatabaseModel ==
-				   DatabaseModel.Shared_model;
+				   DatabaseModel.SharedDatabaseModel;
 		}
 
 		/// <summary>
