@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 {
-    public class LazyNode : TreeNode
+    public class LazyNode : TreeNode, ILazyLoadingNode
     {
         /// <summary>
         /// Fills the node's children; set by whoever builds the tree

@@ -1,4 +1,4 @@
-// Stand-in for SSMS's Object Explorer node information: the node's context path, its connection and its services.
+// Stand-in for SSMS's Object Explorer node information: the node's context path, its connection, its parent, its URN path, its named properties and its services.
 using System;
 using Microsoft.SqlServer.Management.Common;
 
@@ -9,5 +9,11 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
         string Context { get; }
 
         SqlOlapConnectionInfoBase Connection { get; }
+
+        INodeInformation Parent { get; }
+
+        string UrnPath { get; }
+
+        object this[string name] { get; }
     }
 }
