@@ -30,6 +30,7 @@ using SelsaRen.SourceControl.SC.Wrapper;
 using SelsaRen.SourceControlUI;
 using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.Options;
+using SelsaRen.SourceControlTool.Utility;
 using SelsaRen.SourceControlTool.ObjectModels;
 using SelsaRen.SourceControlTool.ViewModel;
 using SelsaRen.SourceControl.Ssms.Properties;

@@ -18,6 +18,7 @@ using System.IO;
 using Microsoft.SqlServer.Management.UI.VSIntegration;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.Common.SourceControl.UI;
+using UI = SelsaRen.SourceControlUI.UI;
 
 namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 {

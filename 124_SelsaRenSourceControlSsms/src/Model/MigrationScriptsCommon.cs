@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using SelsaRen.SourceControlTool;
+using SelsaRen.SourceControlTool.Utility;
 using SelsaRen.SourceControl.Ssms.WrapperClasses;
 using SelsaRen.SourceControlUI;
 

@@ -11,6 +11,7 @@ using SelsaRen.Common.SourceControl.UI;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.Ssms.Properties;
 using SelsaRen.SourceControlTool;
+using SelsaRen.SourceControlTool.Utility;
 using SelsaRen.SourceControlUI;
 
 namespace SelsaRen.SourceControl.Ssms.Model

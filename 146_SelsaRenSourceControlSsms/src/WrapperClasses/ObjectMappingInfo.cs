@@ -188,7 +188,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 LogHelper.LogInformation("We have different user/pass for NativeSCSystem and for SCImplementator.");
             } 
             else if (m_sourceControlItem != null 
-                     && m_database.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated
+                     && m_database.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel
                      && !SourceControlExtHelper.SCSystemIsRepositoryChanged(m_sourceControlItem.SourceControl, m_database.DatabaseSCConnectionInfo.SourceControlFolder))
             {
                 m_sourceControlItem = null;
@@ -532,7 +532,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 
                 // The shared model draws icons from cached checkout status, and the dedicated
                 // model uses only the ObjectModified flag.
-                if(WrapperContainer.GetDatabaseMapping(nodeContext.Server,nodeContext.Database).DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared)
+                if(WrapperContainer.GetDatabaseMapping(nodeContext.Server,nodeContext.Database).DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel)
                 {
                       UpdateNodeImage();
                 }
