@@ -188,7 +188,7 @@ namespace SelsaRen.SourceControl.Ssms
 					SsmsHelper.CheckOutQuery(currentSession.Login.ToUpper(), objectMappingInfo, soDataContext);
 
 					//set base model action
-					MapCurrentDbObjects(MappedStatus.CheckedOut, objectMappingInfo);
+					MapCurrentDbObjects(MappedStatus.CheckedOutSelf, objectMappingInfo);
 				}
 			}
 			catch (Exception ex)
@@ -237,7 +237,7 @@ namespace SelsaRen.SourceControl.Ssms
 				SsmsHelper.LockQuery(currentSession.Login.ToUpper(), objectMappingInfo, soDataContext);
 
 				//set base model action
-				MapCurrentDbObjects(MappedStatus.Locked, objectMappingInfo);
+				MapCurrentDbObjects(MappedStatus.LockedAndCheckedOutSelf, objectMappingInfo);
 			}
 			catch (Exception ex)
 			{

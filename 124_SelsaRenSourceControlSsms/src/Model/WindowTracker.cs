@@ -77,7 +77,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             }
 
             // The editor is writable only when the object is checked out by the current user.
-            w.Document.ReadOnly = os.CheckoutStatus != SC.Interfaces.MappedStatus.CheckedOutByUser;
+            w.Document.ReadOnly = os.CheckoutStatus != SC.Interfaces.MappedStatus.CheckedOutSelf;
         }
 
         public IObjectMappingInfo GetMappedObject(Window window)

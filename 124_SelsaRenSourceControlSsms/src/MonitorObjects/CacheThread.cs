@@ -615,25 +615,25 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                                 if (!wrapped.CurrentDbUser.Equals(wrapped.LoginName))
                                 {
                                     objStatus.CheckoutStatus = !wrapped.IsEdited
-                                                                             ? MappedStatus.LockedByOthers
-                                                                             : MappedStatus.EditingLockedByOthers;
+                                                                             ? MappedStatus.LockedAndCheckedOutByOtherUser
+                                                                             : MappedStatus.LockedAndCheckedOutAndEditedOther;
                                     UpdateImageObjectCaller(pair.Value, objExplorerTreeView);
                                 }
                                 else if (wrapped.IsCheckedOut && !wrapped.IsEdited)
                                 {
-                                    objStatus.CheckoutStatus = MappedStatus.CheckedOut;
+                                    objStatus.CheckoutStatus = MappedStatus.LockedAndCheckedOutSelf;
                                     UpdateImageObjectCaller(pair.Value, objExplorerTreeView);
                                 }
                                 else if (wrapped.IsCheckedOut && wrapped.IsEdited)
                                 {
-                                    objStatus.CheckoutStatus = MappedStatus.EditingCheckedOut;
+                                    objStatus.CheckoutStatus = MappedStatus.LockedAndCheckedOutAndEditedSelf;
                                     UpdateImageObjectCaller(pair.Value, objExplorerTreeView);
                                 }
                                 else
                                 {
                                     // The object is locked by the current user with no checkout,
                                     // and this shows the same as CheckedOut.
-                                    objStatus.CheckoutStatus = MappedStatus.CheckedOut;
+                                    objStatus.CheckoutStatus = MappedStatus.LockedAndCheckedOutSelf;
                                     UpdateImageObjectCaller(pair.Value, objExplorerTreeView);
                                 }
                             }
@@ -643,12 +643,12 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                                 {
                                     if (wrapped.IsEdited)
                                     {
-                                        objStatus.CheckoutStatus = MappedStatus.EditingCheckedOutByMyself;
+                                        objStatus.CheckoutStatus = MappedStatus.CheckedOutAndEditedSelf;
                                         UpdateImageObjectCaller(pair.Value, objExplorerTreeView);
                                     }
                                     else
                                     {
-                                        objStatus.CheckoutStatus = MappedStatus.CheckedOutByMyself;
+                                        objStatus.CheckoutStatus = MappedStatus.CheckedOutSelf;
                                         UpdateImageObjectCaller(pair.Value, objExplorerTreeView);
                                     }
                                 }
@@ -656,12 +656,12 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                                 {
                                     if (wrapped.IsEdited)
                                     {
-                                        objStatus.CheckoutStatus = MappedStatus.EditingCheckedOutByOthers;
+                                        objStatus.CheckoutStatus = MappedStatus.CheckedOutAndEditedOtherUser;
                                         UpdateImageObjectCaller(pair.Value, objExplorerTreeView);
                                     }
                                     else
                                     {
-                                        objStatus.CheckoutStatus = MappedStatus.CheckedOutByOthers;
+                                        objStatus.CheckoutStatus = MappedStatus.CheckedOutOtherUser;
                                         UpdateImageObjectCaller(pair.Value, objExplorerTreeView);
                                     }
                                 }
@@ -670,11 +670,11 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                             {
                                 if (wrapped.CurrentDbUser.Equals(wrapped.LoginName))
                                 {
-                                    objStatus.CheckoutStatus = MappedStatus.EditingMyself;
+                                    objStatus.CheckoutStatus = MappedStatus.EditedBySelf;
                                 }
                                 else
                                 {
-                                    objStatus.CheckoutStatus = MappedStatus.EditingOthers;
+                                    objStatus.CheckoutStatus = MappedStatus.EditedByOtherUser;
                                 }
                                 UpdateImageObjectCaller(pair.Value, objExplorerTreeView);
                             }
@@ -698,13 +698,13 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                     if (objStatus == null)
                     {
                         
-                        ObjectStatus newhashObj = new ObjectStatus { CheckoutStatus = MappedStatus.Normal };
+                        ObjectStatus newhashObj = new ObjectStatus { CheckoutStatus = MappedStatus.CheckedIn };
                         Utility.CacheCore[pair.Value.NamedObject] = newhashObj;
                         pair.Value.UpdateNodeImage();
                     }
                     else
                     {
-                        objStatus.CheckoutStatus = MappedStatus.Normal;
+                        objStatus.CheckoutStatus = MappedStatus.CheckedIn;
                         UpdateImageObjectCaller(pair.Value, objExplorerTreeView);
                     }
                 }

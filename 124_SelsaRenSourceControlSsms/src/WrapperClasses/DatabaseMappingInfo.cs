@@ -556,7 +556,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 return;
             }
 
-            UpdateNodeImage(SelsaRen.SourceControl.SC.Interfaces.MappedStatus.Mapped);
+            UpdateNodeImage(SelsaRen.SourceControl.SC.Interfaces.MappedStatus.CheckedIn);
 
             // The node's connection string is kept, but its catalog is forced to this database,
             // because a node context can point at another catalog.
@@ -609,7 +609,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         /// </summary>
         public void UpdateNodeImage()
         {
-            UpdateNodeImage(SelsaRen.SourceControl.SC.Interfaces.MappedStatus.Mapped);
+            UpdateNodeImage(SelsaRen.SourceControl.SC.Interfaces.MappedStatus.CheckedIn);
         }
 
         public IObjectMappingInfo NewName(IObjectMappingInfo omi, SqlObjClass type, string schema, string name)

@@ -82,34 +82,34 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                     case MappedStatus.CheckedIn:
                         dic = m_dicCheckedInImages;
                         break;
-                    case MappedStatus.CheckedOut:
+                    case MappedStatus.CheckedOutSelf:
                         dic = m_dicCheckedOutImages;
                         break;
-                    case MappedStatus.CheckedOutByAnother:
+                    case MappedStatus.CheckedOutOtherUser:
                         dic = m_dicCheckedByOtherUserImages;
                         break;
-                    case MappedStatus.LockedByAnother:
+                    case MappedStatus.LockedAndCheckedOutByOtherUser:
                         dic = m_dicLockedByOtherUserImages;
                         break;
-                    case MappedStatus.Edited:
+                    case MappedStatus.EditedBySelf:
                         dic = m_dicEditedBySelf;
                         break;
-                    case MappedStatus.EditedByAnother:
+                    case MappedStatus.EditedByOtherUser:
                         dic = m_dicEditedByOtherUser;
                         break;
                     case MappedStatus.CheckedOutAndEditedSelf:
                         dic = m_dicCheckedOutAndEditedSelf;
                         break;
-                    case MappedStatus.CheckedOutAndEditedAnother:
+                    case MappedStatus.CheckedOutAndEditedOtherUser:
                         dic = m_dicCheckedOutAndEditedByOtherUser;
                         break;
-                    case MappedStatus.CheckedOutSelfLockSelf:
+                    case MappedStatus.LockedAndCheckedOutSelf:
                         dic = m_dicLockAndCheckedOutSelf;
                         break;
-                    case MappedStatus.CheckedOutSelfLockSelfAndEdited:
+                    case MappedStatus.LockedAndCheckedOutAndEditedSelf:
                         dic = m_dicLockAndCheckedOutAndEditSelf;
                         break;
-                    case MappedStatus.CheckedOutSelfLockSelfAndEditedByAnother:
+                    case MappedStatus.LockedAndCheckedOutAndEditedOther:
                         dic = m_dicLockAndCheckedOutAndEditOther;
                         break;
                     // Statuses without an overlay leave the node's images unchanged.
@@ -212,25 +212,25 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             {
                 case MappedStatus.CheckedIn:
                     return Resource.overlay_default;
-                case MappedStatus.CheckedOut:
+                case MappedStatus.CheckedOutSelf:
                     return Resource.overlay_checked;
-                case MappedStatus.CheckedOutByAnother:
+                case MappedStatus.CheckedOutOtherUser:
                     return Resource.overlay_checked_other;
-                case MappedStatus.LockedByAnother:
+                case MappedStatus.LockedAndCheckedOutByOtherUser:
                     return Resource.overlay_locked_other;
-                case MappedStatus.Edited:
+                case MappedStatus.EditedBySelf:
                     return Resource.overlay_default_edited;
-                case MappedStatus.EditedByAnother:
+                case MappedStatus.EditedByOtherUser:
                     return Resource.overlay_default_edited_other;
                 case MappedStatus.CheckedOutAndEditedSelf:
                     return Resource.overlay_checked_edited;
-                case MappedStatus.CheckedOutAndEditedAnother:
+                case MappedStatus.CheckedOutAndEditedOtherUser:
                     return Resource.overlay_checked_edited_other;
-                case MappedStatus.CheckedOutSelfLockSelf:
+                case MappedStatus.LockedAndCheckedOutSelf:
                     return Resource.overlay_locked;
-                case MappedStatus.CheckedOutSelfLockSelfAndEdited:
+                case MappedStatus.LockedAndCheckedOutAndEditedSelf:
                     return Resource.overlay_locked_edited;
-                case MappedStatus.CheckedOutSelfLockSelfAndEditedByAnother:
+                case MappedStatus.LockedAndCheckedOutAndEditedOther:
                     return Resource.overlay_locked_edited_other;
                 default:
                     return null;

@@ -630,7 +630,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 
         private void UpdateNodeImageDedicatedModel()
         {
-            UpdateNodeImageForDedicatedModel(ObjectModified? MappedStatus.Modified: MappedStatus.UpToDate);
+            UpdateNodeImageForDedicatedModel(ObjectModified? MappedStatus.EditedBySelf: MappedStatus.CheckedIn);
         }
 
         private void UpdateNodeImageForDedicatedModel(MappedStatus status )
