@@ -2016,19 +2016,19 @@ namespace SelsaRen.SourceControl.Ssms
         {
             switch (type)
             {
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                     origType = "APPLICATION ROLE";
                     break;
-                case SqlObjClass.SqlUser:
+                case SqlObjClass.User:
                     origType = "SQL USER";
                     break;
-                case SqlObjClass.XmlSchemaCollections:
+                case SqlObjClass.XmlSchemaCollection:
                     origType = "XML SCHEMA COLLECTION";
                     break;
                 case SqlObjClass.PartitionScheme:
                     origType = "PARTITION SCHEME";
                     break;
-                case SqlObjClass.PartitionFunctions:
+                case SqlObjClass.PartitionFunction:
                     origType = "PARTITION FUNCTION";
                     break;
                 case SqlObjClass.MessageType:
@@ -2037,7 +2037,7 @@ namespace SelsaRen.SourceControl.Ssms
                 case SqlObjClass.FulltextCatalog:
                     origType = "FULLTEXT CATALOG";
                     break;
-                case SqlObjClass.EventNotifications:
+                case SqlObjClass.EventNotification:
                     origType = "EVENT NOTIFICATION";
                     break;
                 case SqlObjClass.RemoteServiceBinding:
@@ -2046,7 +2046,7 @@ namespace SelsaRen.SourceControl.Ssms
                 case SqlObjClass.SearchPropertyList:
                     origType = "SEARCH PROPERTY LIST";
                     break;
-                case SqlObjClass.FulltextStoplist:
+                case SqlObjClass.FulltextStopList:
                     origType = "FULLTEXT STOPLIST";
                     break;
                 case SqlObjClass.ExternalDataSource:

@@ -420,12 +420,12 @@ namespace SelsaRen.SourceControl.Ssms
                     }
 
                     var migrationScriptContent = JsonConvert.DeserializeObject<MigrationScriptContent>(File.ReadAllText(Path.Combine(originPath, path)));
-                    return new CommitPageObject(markForProcessing, path, name, string.Empty, SqlObjClass.None,
+                    return new CommitPageObject(markForProcessing, path, name, string.Empty, SqlObjClass.All,
                         changeType, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel, false, string.Empty, migrationScriptContent.UniqueId);
                 }
                 else
                 {
-                    return new CommitPageObject(markForProcessing, path, name, string.Empty, SqlObjClass.None,
+                    return new CommitPageObject(markForProcessing, path, name, string.Empty, SqlObjClass.All,
                         changeType, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel, false, null, default(Guid));
                 }
             }
@@ -540,27 +540,27 @@ namespace SelsaRen.SourceControl.Ssms
         {
             return new List<SqlObjClass>()
             {
-                SqlObjClass.ApplicationRole,
+                SqlObjClass.AppRole,
                 SqlObjClass.Assembly,
-                SqlObjClass.Asymkey,
+                SqlObjClass.AsymmetricKey,
                 SqlObjClass.Credential,
                 SqlObjClass.Certificate,
                 SqlObjClass.Contract,
-                SqlObjClass.DatabaseDdlTrigger,
+                SqlObjClass.DDLTrigger,
                 SqlObjClass.EventNotification,
                 SqlObjClass.ExternalDataSource,
                 SqlObjClass.ExternalFileFormat,
                 SqlObjClass.FulltextCatalog,
-                SqlObjClass.FulltextStoplist,
+                SqlObjClass.FulltextStopList,
                 SqlObjClass.MessageType,
                 SqlObjClass.PartitionFunction,
                 SqlObjClass.PartitionScheme,
-                SqlObjClass.RemoteServiceBinder,
+                SqlObjClass.RemoteServiceBinding,
                 SqlObjClass.Role,
                 SqlObjClass.Route,
                 SqlObjClass.SearchPropertyList,
                 SqlObjClass.Service,
-                SqlObjClass.Symkey,
+                SqlObjClass.SymmetricKey,
                 SqlObjClass.Schema,
                 SqlObjClass.User
             }.Contains(getSqlObjType);
@@ -568,7 +568,7 @@ namespace SelsaRen.SourceControl.Ssms
 
         public static SqlObjClass GetSqlObjType(string objType)
         {
-            SqlObjClass sqlObjType = SqlObjClass.None;
+            SqlObjClass sqlObjType = SqlObjClass.All;
 
             // Both spellings are folded into one private key before the switch, so they map to the
             // same class regardless of case.
@@ -584,7 +584,7 @@ namespace SelsaRen.SourceControl.Ssms
             switch (objType.ToLower().Trim())
             {
                 case "uniuqeapprole":
-                    sqlObjType = SqlObjClass.ApplicationRole;
+                    sqlObjType = SqlObjClass.AppRole;
                     break;
                 // "assemblie" is what ReturnSchemaTypeAndNameFromPath yields for the "Assemblies"
                 // folder after it drops the last character.
@@ -593,7 +593,7 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.Assembly;
                     break;
                 case "asymmetrickey":
-                    sqlObjType = SqlObjClass.Asymkey;
+                    sqlObjType = SqlObjClass.AsymmetricKey;
                     break;
                 case "certificate":
                     sqlObjType = SqlObjClass.Certificate;
@@ -609,10 +609,10 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.DataType;
                     break;
                 case "trigger":
-                    sqlObjType = SqlObjClass.DmlTrigger;
+                    sqlObjType = SqlObjClass.Trigger;
                     break;
                 case "ddltrigger":
-                    sqlObjType = SqlObjClass.DatabaseDdlTrigger;
+                    sqlObjType = SqlObjClass.DDLTrigger;
                     break;
                 case "default":
                     sqlObjType = SqlObjClass.Default;
@@ -630,7 +630,7 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.FulltextCatalog;
                     break;
                 case "fulltextstoplist":
-                    sqlObjType = SqlObjClass.FulltextStoplist;
+                    sqlObjType = SqlObjClass.FulltextStopList;
                     break;
                 case "function":
                     sqlObjType = SqlObjClass.Function;
@@ -645,13 +645,13 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.PartitionScheme;
                     break;
                 case "procedure" :
-                    sqlObjType = SqlObjClass.SqlStoreProcedure;
+                    sqlObjType = SqlObjClass.Procedure;
                     break;
                 case "queue":
                     sqlObjType = SqlObjClass.Queue;
                     break;
                 case "remoteservicebinding":
-                    sqlObjType = SqlObjClass.RemoteServiceBinder;
+                    sqlObjType = SqlObjClass.RemoteServiceBinding;
                     break;
                 case "role":
                     sqlObjType = SqlObjClass.Role;
@@ -675,13 +675,13 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.Service;
                     break;
                 case "symmetrickey":
-                    sqlObjType = SqlObjClass.Symkey;
+                    sqlObjType = SqlObjClass.SymmetricKey;
                     break;
                 case "synonym":
                     sqlObjType = SqlObjClass.Synonym;
                     break;
                 case "table":
-                    sqlObjType = SqlObjClass.UserTable;
+                    sqlObjType = SqlObjClass.Table;
                     break;
                 case "user":
                     sqlObjType = SqlObjClass.User;
@@ -690,7 +690,7 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.View;
                     break;
                 case "xmlschemacollection":
-                    sqlObjType = SqlObjClass.XmlSchema;
+                    sqlObjType = SqlObjClass.XmlSchemaCollection;
                     break;
                 // "staticdata" is the type ReturnSchemaTypeAndNameFromPath assigns to static data
                 // files.
@@ -713,11 +713,11 @@ namespace SelsaRen.SourceControl.Ssms
             // any other unlisted class give an empty string.
             switch (objType)
             {
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                     return "applicationrole".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Assembly:
                     return "assemblie".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.Asymkey:
+                case SqlObjClass.AsymmetricKey:
                     return "asymmetrickey".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Certificate:
                     return "certificate".ToUpper(CultureInfo.CurrentUICulture);
@@ -725,9 +725,9 @@ namespace SelsaRen.SourceControl.Ssms
                     return "contract".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.DataType:
                     return "datatype".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.DmlTrigger:
+                case SqlObjClass.Trigger:
                     return "trigger".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.DatabaseDdlTrigger:
+                case SqlObjClass.DDLTrigger:
                     return "ddltrigger".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Default:
                     return "default".ToUpper(CultureInfo.CurrentUICulture);
@@ -739,7 +739,7 @@ namespace SelsaRen.SourceControl.Ssms
                     return "externalfileformat".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.FulltextCatalog:
                     return "fulltextcatalog".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.FulltextStoplist:
+                case SqlObjClass.FulltextStopList:
                     return "fulltextstoplist".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Function:
                     return "function".ToUpper(CultureInfo.CurrentUICulture);
@@ -749,11 +749,11 @@ namespace SelsaRen.SourceControl.Ssms
                     return "partitionfunction".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.PartitionScheme:
                     return "partitionscheme".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.SqlStoreProcedure:
+                case SqlObjClass.Procedure:
                     return "procedure".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Queue:
                     return "queue".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.RemoteServiceBinder:
+                case SqlObjClass.RemoteServiceBinding:
                     return "remoteservicebinding".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Role:
                     return "role".ToUpper(CultureInfo.CurrentUICulture);
@@ -769,17 +769,17 @@ namespace SelsaRen.SourceControl.Ssms
                     return "sequence".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Service:
                     return "service".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.Symkey:
+                case SqlObjClass.SymmetricKey:
                     return "symmetrickey".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Synonym:
                     return "synonym".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.UserTable:
+                case SqlObjClass.Table:
                     return "table".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.User:
                     return "user".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.View:
                     return "view".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.XmlSchema:
+                case SqlObjClass.XmlSchemaCollection:
                     return "xmlschemacollection".ToUpper(CultureInfo.CurrentUICulture);
             }
             return string.Empty;
@@ -1488,7 +1488,7 @@ namespace SelsaRen.SourceControl.Ssms
                         {
                             namedObject.MarkedForDeletaion = true;
                         }
-                        if (namedObject.Type == SqlObjClass.None)
+                        if (namedObject.Type == SqlObjClass.All)
                         {
                             namedObject.MarkedForDeletaion = true;
                             namedObject.ParentObjName = parentObjectName.ToString();
@@ -1633,7 +1633,7 @@ namespace SelsaRen.SourceControl.Ssms
                 Scripting scripting = new Scripting();
                 scripting.Init(metaSource);
                 scripting.Reload();
-                sqlObject = scripting.GetObject(SqlObjClass.ApplicationRole, name, scripting.Description.IsCaseInsensitive);
+                sqlObject = scripting.GetObject(SqlObjClass.AppRole, name, scripting.Description.IsCaseInsensitive);
             }
             return sqlObject;
         }
@@ -1724,7 +1724,7 @@ namespace SelsaRen.SourceControl.Ssms
                         ObjectMappingInfo omiStatic = null;
 
                         //check Static Data
-                        if ((omi.ObjectType == SqlObjClass.UserTable) && (omi.HasInsertScript == true))
+                        if ((omi.ObjectType == SqlObjClass.Table) && (omi.HasInsertScript == true))
                         {
                             omiStatic = new ObjectMappingInfo(dmi, omi.Schema, omi.Name + " [Data]", SqlObjClass.StaticData, true);
                         }
@@ -2254,7 +2254,7 @@ namespace SelsaRen.SourceControl.Ssms
             ObjectMappingInfo omiStatic = null;
 
             //check Static Data
-            if ((omi.ObjectType == SqlObjClass.UserTable) && (omi.HasInsertScript == true))
+            if ((omi.ObjectType == SqlObjClass.Table) && (omi.HasInsertScript == true))
             {
                 // Static data is tracked as a separate mapped object whose name is the table name
                 // plus " [Data]". For example, table Orders becomes "Orders [Data]".
@@ -3068,7 +3068,7 @@ namespace SelsaRen.SourceControl.Ssms
                     if (changeType == ChangeType.ModifyInLastChanges || changeType == ChangeType.Conflict)
                     {
                         var matchedObject = dmi.InvalidateDatabase.Objects.FirstOrDefault(e =>
-                           ((e.Value.ObjectType == SqlObjClass.UserTable || e.Value.ObjectType == SqlObjClass.SqlStoreProcedure) &&
+                           ((e.Value.ObjectType == SqlObjClass.Table || e.Value.ObjectType == SqlObjClass.Procedure) &&
                            (e.Value.Name == cpo.Name && e.Value.Schema == cpo.Schema) &&
                            e.Value.ObjectType == cpo.ObjectType)
                         );

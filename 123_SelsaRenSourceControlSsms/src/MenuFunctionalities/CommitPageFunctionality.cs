@@ -418,7 +418,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 m_actionCenter.Enabled = true;
                 m_actionCenter.ShowRefreshInfo(false);
                 m_actionCenter.SetHeaders(SelsaRen.SourceControlUI.ResourceHelper.Local, SelsaRen.SourceControlUI.ResourceHelper.Repository);
-                m_actionCenter.SetTextToCompare(string.Empty, string.Empty, SelsaRen.Common.Scripting.SqlObjClass.None, false);
+                m_actionCenter.SetTextToCompare(string.Empty, string.Empty, SelsaRen.Common.Scripting.SqlObjClass.All, false);
                 m_actionCenter.HideConflictControls();
                 m_actionCenter.DisableButtonsAndComment();
                 // 650 by 400 is the minimum size; a smaller window is restored to it before being
@@ -699,7 +699,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         changesForDatabase.Add(cpo);
                         // An applied row with no object class is a script file; the flag is
                         // overwritten by each such row, so it reflects the last one seen.
-                        if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.None)
+                        if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.All)
                         {
                             customScriptsGet = !cpo.ObjectPath.StartsWith(@"MigrationScripts");
                         }
@@ -976,7 +976,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                     else
                         locPath = WrapperContainer.GetObjectScriptFromCommitPageObject(cpo, databaseMappingInfo);
 
-                    if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.None)
+                    if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.All)
                     {
                         // A script with no object class and an empty or missing local script is
                         // read from the custom scripts or migration scripts folder instead.
@@ -1033,7 +1033,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         locPath = WrapperContainer.GetObjectScriptFromCommitPageObject(cpo, databaseMappingInfo);
                     }
 
-                    if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.None)
+                    if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.All)
                     {
                         if (locPath == null || (new FileInfo(locPath).Length == 0))
                         {

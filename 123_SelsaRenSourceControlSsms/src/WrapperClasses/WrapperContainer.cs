@@ -130,7 +130,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 case "Folder":
                     SqlObjClass type = context.GetObjectClassFromFolderName();
 
-                    if (type == SqlObjClass.None)
+                    if (type == SqlObjClass.All)
                         return null;
 
                     dmi = GetDatabaseMapping(context.Server, context.Database);
@@ -163,7 +163,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 
             SqlObjClass type = context.GetObjectClassFromObjectName();
 
-            if (type == SqlObjClass.None)
+            if (type == SqlObjClass.All)
                 return null;
 
             dmi = GetDatabaseMapping(context.Server, context.Database);

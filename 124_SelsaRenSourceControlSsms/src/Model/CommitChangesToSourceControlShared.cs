@@ -84,7 +84,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                             // Entries with type None are not database objects, such as migration
                             // script files. They keep their own mapping, which is built from
                             // ObjectPath.
-                            if (cpo.ObjectType != SqlObjClass.None)
+                            if (cpo.ObjectType != SqlObjClass.All)
                             {
                                 omiForFile = new ObjectMappingInfo(m_dmi, cpo.Schema, cpo.Name, cpo.ObjectType);
                             }
@@ -131,7 +131,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             // monitored-table rows, so they are filtered out.
             var committedObjects = ListOfCommittedChanges.Where(cpo =>
                                                                 cpo.ObjectType != SqlObjClass.DatabaseDependency &&
-                                                                cpo.ObjectType != SqlObjClass.None).ToList();
+                                                                cpo.ObjectType != SqlObjClass.All).ToList();
 
             m_committedObjectsOperation.CommittedOperation(m_dmi, committedObjects);
         }

@@ -34,11 +34,11 @@ namespace SelsaRen.SourceControl.Ssms.Model
             // Migration scripts are recognised as None-typed entries whose path starts with
             // "MigrationScripts".
             m_checkedMigScripts = m_dmi.CommitPageDatasource.Where(cpo => cpo.CheckedForProcessing
-                                                                          && cpo.ObjectType == SqlObjClass.None 
+                                                                          && cpo.ObjectType == SqlObjClass.All 
                                                                           && cpo.ObjectPath.StartsWith("MigrationScripts")).ToList();
 
             m_uncheckedMigScripts = m_dmi.CommitPageDatasource.Where(cpo => !cpo.CheckedForProcessing
-                                                                            && cpo.ObjectType == SqlObjClass.None 
+                                                                            && cpo.ObjectType == SqlObjClass.All 
                                                                             && cpo.ObjectPath.StartsWith("MigrationScripts")).ToList();
 
             m_parent = parent;
@@ -53,11 +53,11 @@ namespace SelsaRen.SourceControl.Ssms.Model
             }
 
             List<ICommitPageObject> uncheckedObjInAC = m_dmi.CommitPageDatasource.Where(cpo => !cpo.CheckedForProcessing 
-                                                                                               && cpo.ObjectType != SqlObjClass.None 
+                                                                                               && cpo.ObjectType != SqlObjClass.All 
                                                                                                && cpo.ObjectType != SqlObjClass.DatabaseDependency).ToList();
 
             List<ICommitPageObject> checkedObjInAC = m_dmi.CommitPageDatasource.Where(cpo => cpo.CheckedForProcessing 
-                                                                                             && cpo.ObjectType != SqlObjClass.None 
+                                                                                             && cpo.ObjectType != SqlObjClass.All 
                                                                                              && cpo.ObjectType != SqlObjClass.DatabaseDependency).ToList();
 
             // Added scripts are matched against local script contents. Deleted scripts are matched

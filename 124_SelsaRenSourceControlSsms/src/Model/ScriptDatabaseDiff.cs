@@ -224,7 +224,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
                 // Only tables with an insert script get a companion "[Data]" entry, e.g. table
                 // "Orders" becomes "Orders [Data]".
-                if (virtObj.ObjectType == SqlObjClass.SqlTable && virtObj.HasInsertScript && dependentData != null)
+                if (virtObj.ObjectType == SqlObjClass.Table && virtObj.HasInsertScript && dependentData != null)
                 {
                     dataOmi = new ObjectMappingInfo(Dmi, virtObj.Schema, virtObj.Name + " [Data]",
                        SqlObjClass.SqlDependentDataArray, true);

@@ -130,7 +130,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                     objectScript = WrapperContainer.GetStaticDataScriptArray(omi.Schema, omi.Name, omi.Database);
                     needXml = true;
                 }
-                else if (omi.ObjectType == SqlObjClass.None)
+                else if (omi.ObjectType == SqlObjClass.All)
                 {
                     // The database settings file is read from the source control path, while every
                     // other object of type None is read as a custom script.
@@ -396,7 +396,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
         {
             // Only objects of type None whose path starts with "CustomScripts" are handled here;
             // migration scripts go through SyncDatabaseExecutor.
-            var changesForCustomScripts = changesForDatabase.Where(commitPageObject => commitPageObject.ObjectType == SqlObjClass.None && commitPageObject.ObjectPath.StartsWith("CustomScripts")).ToList();
+            var changesForCustomScripts = changesForDatabase.Where(commitPageObject => commitPageObject.ObjectType == SqlObjClass.All && commitPageObject.ObjectPath.StartsWith("CustomScripts")).ToList();
             if (changesForCustomScripts.Count > 0)
             {
                 SyncCustomScriptsExecutor syncCustomScriptsExecutor = new SyncCustomScriptsExecutor(dmi, changesForCustomScripts, fileSystem);

@@ -40,7 +40,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 {
                     m_staticCheckedObjectsCollection = true;
                 } 
-                else if (commitPageObject.ObjectType == SqlObjClass.None && commitPageObject.ObjectPath.StartsWith("MigrationScripts"))
+                else if (commitPageObject.ObjectType == SqlObjClass.All && commitPageObject.ObjectPath.StartsWith("MigrationScripts"))
                 {
                     m_changesForCustomScripts.Add(commitPageObject);
                 }

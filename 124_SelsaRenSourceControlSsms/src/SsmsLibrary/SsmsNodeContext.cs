@@ -91,22 +91,22 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                     {
                         case "Server":
                             m_server = server;
-                            m_objectClass = SqlObjClass.SqlNocheck_NonSchemaBound;
+                            m_objectClass = SqlObjClass.All;
                             break;
                         case "Database":
                             m_database = nodeContext["Name"];
-                            m_objectClass = SqlObjClass.SqlNocheck_NonSchemaBound;
+                            m_objectClass = SqlObjClass.All;
                             break;
                         case "Folder":
                             m_queryHint = nodeContext["Type"];
-                            m_objectClass = SqlObjClass.SqlNocheck_NonSchemaBound;
+                            m_objectClass = SqlObjClass.All;
                             m_nodeName = nodeContext["Name"];
                             break;
                         // Only a recognised object type sets the name and schema. An unknown type
                         // leaves m_nodeName as any earlier Folder segment set it.
                         default:
                             m_objectClass = GetObjectClassFromNodeType(nodeContext.NodeTypeName);
-                            if (m_objectClass != SqlObjClass.SqlNocheck_NonSchemaBound)
+                            if (m_objectClass != SqlObjClass.All)
                             {
                                 // An empty Schema attribute does not clear a schema set by an
                                 // earlier segment.
@@ -233,7 +233,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                     }
                 }
             }
-            return SqlObjClass.SqlNocheck_NonSchemaBound;
+            return SqlObjClass.All;
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             }
             else
             {
-                objectClass = SqlObjClass.SqlNocheck_NonSchemaBound;
+                objectClass = SqlObjClass.All;
             }
             return objectClass;
         }
@@ -402,87 +402,87 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             switch (nodeType)
             {
                 case "ApplicationRole":
-                    return SqlObjClass.SqlApplicationRole_SchemaBound;
+                    return SqlObjClass.AppRole;
                 case "AsymmetricKey":
-                    return SqlObjClass.SqlAsymmetricKey_SchemaBound;
+                    return SqlObjClass.AsymmetricKey;
                 case "Certificate":
-                    return SqlObjClass.SqlCertificate_SchemaBound;
+                    return SqlObjClass.Certificate;
                 case "DdlTrigger":
-                    return SqlObjClass.SqlDatabaseDdlTrigger_SchemaBound;
+                    return SqlObjClass.DDLTrigger;
                 case "Default":
-                    return SqlObjClass.SqlDefault_SchemaBound;
+                    return SqlObjClass.Default;
                 case "FullTextCatalog":
-                    return SqlObjClass.SqlFulltextCatalog_SchemaBound;
+                    return SqlObjClass.FulltextCatalog;
                 case "FullTextStopList":
-                    return SqlObjClass.SqlFulltextStopList_SchemaBound;
+                    return SqlObjClass.FulltextStopList;
                 // The scheme and function classes look swapped here, and
                 // GetObjectClassFromFolderName maps them the same crossed way. Changing one
                 // without the other would make the two lookups disagree.
                 case "PartitionScheme":
-                    return SqlObjClass.SqlPartitionFunction_SchemaBound;
+                    return SqlObjClass.PartitionFunction;
                 case "PartitionFunction":
-                    return SqlObjClass.SqlPartitionScheme_SchemaBound;
+                    return SqlObjClass.PartitionScheme;
                 case "Role":
-                    return SqlObjClass.SqlDatabaseRole_SchemaBound;
+                    return SqlObjClass.Role;
                 case "Rule":
-                    return SqlObjClass.SqlRule_SchemaBound;
+                    return SqlObjClass.Rule;
                 case "BrokerService":
                 // The "ServiceBroker/" forms also match keys taken from a folder query hint.
                 case "ServiceBroker/BrokerService":
-                    return SqlObjClass.SqlService_SchemaBound;
+                    return SqlObjClass.Service;
                 case "MessageType":
                 case "ServiceBroker/MessageType":
-                    return SqlObjClass.SqlMessageType_SchemaBound;
+                    return SqlObjClass.MessageType;
                 case "RemoteServiceBinding":
                 case "ServiceBroker/RemoteServiceBinding":
-                    return SqlObjClass.SqlRemoteServiceBinding_SchemaBound;
+                    return SqlObjClass.RemoteServiceBinding;
                 case "ServiceContract":
                 case "ServiceBroker/ServiceContract":
-                    return SqlObjClass.SqlContract_SchemaBound;
+                    return SqlObjClass.Contract;
                 case "ServiceQueue":
                 case "ServiceBroker/ServiceQueue":
-                    return SqlObjClass.SqlQueue_SchemaBound;
+                    return SqlObjClass.Queue;
                 case "ServiceRoute":
                 case "ServiceBroker/ServiceRoute":
-                    return SqlObjClass.SqlRoute_SchemaBound;
+                    return SqlObjClass.Route;
                 case "SearchPropertyList":
-                    return SqlObjClass.SqlSearchPropertyList_SchemaBound;
+                    return SqlObjClass.SearchPropertyList;
                 case "Sequence":
-                    return SqlObjClass.SqlSequence_SchemaBound;
+                    return SqlObjClass.Sequence;
                 case "Schema":
-                    return SqlObjClass.SqlSchema_SchemaBound;
+                    return SqlObjClass.Schema;
                 case "SqlAssembly":
-                    return SqlObjClass.SqlAssembly_SchemaBound;
+                    return SqlObjClass.Assembly;
                 case "StoredProcedure":
-                    return SqlObjClass.SqlStoredProcedure_SchemaBound;
+                    return SqlObjClass.Procedure;
                 case "SymmetricKey":
-                    return SqlObjClass.SqlSymmetricKey_SchemaBound;
+                    return SqlObjClass.SymmetricKey;
                 case "Synonym":
-                    return SqlObjClass.SqlSynonym_SchemaBound;
+                    return SqlObjClass.Synonym;
                 case "Table":
                 case "FileTable":
-                    return SqlObjClass.SqlTable_SchemaBound;
+                    return SqlObjClass.Table;
                 case "View":
-                    return SqlObjClass.SqlView_SchemaBound;
+                    return SqlObjClass.View;
                 case "User":
-                    return SqlObjClass.SqlUser_SchemaBound;
+                    return SqlObjClass.User;
                 case "UserDefinedAggregate":
                 case "UserDefinedFunction":
-                    return SqlObjClass.SqlFunction_SchemaBound;
+                    return SqlObjClass.Function;
                 case "UserDefinedType":
                 case "UserDefinedDataType":
                 case "UserDefinedTableType":
-                    return SqlObjClass.SqlType_SchemaBound;
+                    return SqlObjClass.DataType;
                 case "XmlSchemaCollection":
-                    return SqlObjClass.SqlXmlSchemaCollection_SchemaBound;
+                    return SqlObjClass.XmlSchemaCollection;
                 case "Trigger":
-                    return SqlObjClass.SqlDatabaseTrigger_SchemaBound;
+                    return SqlObjClass.Trigger;
                 case "External Data Source":
-                    return SqlObjClass.SqlExternalDataSource_SchemaBound;
+                    return SqlObjClass.ExternalDataSource;
                 case "External File Format":
-                    return SqlObjClass.SqlExternalFileFormat_SchemaBound;
+                    return SqlObjClass.ExternalFileFormat;
             }
-            return SqlObjClass.SqlNocheck_NonSchemaBound;
+            return SqlObjClass.All;
         }
 
         
@@ -491,65 +491,65 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             switch (nodeName)
             {
                 case "Assemblies":
-                    return SqlObjClass.SqlAssembly_SchemaBound;
+                    return SqlObjClass.Assembly;
                 case "Certificates":
-                    return SqlObjClass.SqlCertificate_SchemaBound;
+                    return SqlObjClass.Certificate;
                 case "Contracts":
-                    return SqlObjClass.SqlContract_SchemaBound;
+                    return SqlObjClass.Contract;
                 case "DatabaseTriggers":
-                    return SqlObjClass.SqlDatabaseDdlTrigger_SchemaBound;
+                    return SqlObjClass.DDLTrigger;
                 case "Defaults":
-                    return SqlObjClass.SqlDefault_SchemaBound;
+                    return SqlObjClass.Default;
                 case "FullTextCatalogs":
-                    return SqlObjClass.SqlFulltextCatalog_SchemaBound;
+                    return SqlObjClass.FulltextCatalog;
                 case "FullTextStopLists":
-                    return SqlObjClass.SqlFulltextStopList_SchemaBound;
+                    return SqlObjClass.FulltextStopList;
                 case "Functions":
                 case "UsrDbFunctions":
-                    return SqlObjClass.SqlFunction_SchemaBound;
+                    return SqlObjClass.Function;
                 case "MessageTypes":
-                    return SqlObjClass.SqlMessageType_SchemaBound;
+                    return SqlObjClass.MessageType;
                 case "PartitionSchemes":
-                    return SqlObjClass.SqlPartitionFunction_SchemaBound;
+                    return SqlObjClass.PartitionFunction;
                 case "PartitionFunctions":
-                    return SqlObjClass.SqlPartitionScheme_SchemaBound;
+                    return SqlObjClass.PartitionScheme;
                 case "Queues":
-                    return SqlObjClass.SqlQueue_SchemaBound;
+                    return SqlObjClass.Queue;
                 case "RemoteServiceBindings":
-                    return SqlObjClass.SqlRemoteServiceBinding_SchemaBound;
+                    return SqlObjClass.RemoteServiceBinding;
                 case "Routes":
-                    return SqlObjClass.SqlRoute_SchemaBound;
+                    return SqlObjClass.Route;
                 case "Rules":
-                    return SqlObjClass.SqlRule_SchemaBound;
+                    return SqlObjClass.Rule;
                 case "SearchPropertyLists":
-                    return SqlObjClass.SqlSearchPropertyList_SchemaBound;
+                    return SqlObjClass.SearchPropertyList;
                 case "Sequences":
-                    return SqlObjClass.SqlSequence_SchemaBound;
+                    return SqlObjClass.Sequence;
                 case "Services":
-                    return SqlObjClass.SqlService_SchemaBound;
+                    return SqlObjClass.Service;
                 case "Schemas":
-                    return SqlObjClass.SqlSchema_SchemaBound;
+                    return SqlObjClass.Schema;
                 case "StoredProcedures":
-                    return SqlObjClass.SqlStoredProcedure_SchemaBound;
+                    return SqlObjClass.Procedure;
                 case "Synonyms":
-                    return SqlObjClass.SqlSynonym_SchemaBound;
+                    return SqlObjClass.Synonym;
                 case "Types":
-                    return SqlObjClass.SqlType_SchemaBound;
+                    return SqlObjClass.DataType;
                 case "Users":
-                    return SqlObjClass.SqlUser_SchemaBound;
+                    return SqlObjClass.User;
                 case "UserTables":
                 case "FileTables":
-                    return SqlObjClass.SqlTable_SchemaBound;
+                    return SqlObjClass.Table;
                 case "Views":
-                    return SqlObjClass.SqlView_SchemaBound;
+                    return SqlObjClass.View;
                 case "XMLSchemaCollections":
-                    return SqlObjClass.SqlXmlSchemaCollection_SchemaBound;
+                    return SqlObjClass.XmlSchemaCollection;
                 case "ExternalDataSources":
-                    return SqlObjClass.SqlExternalDataSource_SchemaBound;
+                    return SqlObjClass.ExternalDataSource;
                 case "ExternalFileFormats":
-                    return SqlObjClass.SqlExternalFileFormat_SchemaBound;
+                    return SqlObjClass.ExternalFileFormat;
             }
-            return SqlObjClass.SqlNocheck_NonSchemaBound;
+            return SqlObjClass.All;
         }
         #endregion
     }

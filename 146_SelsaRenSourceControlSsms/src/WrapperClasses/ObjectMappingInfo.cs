@@ -488,7 +488,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 {
                     path = m_database.Map["Table"].BuildFileName(m_database.DatabaseInfo.ServerName, m_database.DatabaseInfo.DatabaseName, Schema, Name); // With Inserts == Without Inserts                    
                 }
-                else if (ObjectType == SqlObjClass.None)
+                else if (ObjectType == SqlObjClass.All)
                 {
                     // Custom scripts (type None) have no map entry and use the path given to the
                     // constructor, which is null for the other constructors.
