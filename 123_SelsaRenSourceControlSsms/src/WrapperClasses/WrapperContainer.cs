@@ -146,7 +146,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                     return null;
             }
 
-            if (scItem != null && scItem.Type == SourceControlItemType.Folder)
+            if (scItem != null && scItem.Type == SourceControlItemType.Project)
                 return scItem;
             else return null;
         }
@@ -174,7 +174,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             }
 
 
-            if (scItem != null && scItem.Type == SourceControlItemType.Folder)
+            if (scItem != null && scItem.Type == SourceControlItemType.Project)
                 return scItem;
             else return null;
         }

@@ -639,7 +639,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             foreach (var item in parent.Items)
             {
                 // Only folders are matched, ignoring case, and the first match wins.
-                if (item.Type == SelsaRen.SourceControl.SC.Interfaces.SourceControlItemType.Folder &&
+                if (item.Type == SelsaRen.SourceControl.SC.Interfaces.SourceControlItemType.Project &&
                     string.Compare(item.Name, folderName, StringComparison.OrdinalIgnoreCase) == 0)
                     return item;
             }
