@@ -1268,7 +1268,7 @@ namespace SelsaRen.SourceControl.Ssms
                 InitialCatalog = context.Database,
                 Pooling = false
             };
-            ServerConnection conn = new ServerConnection(new SqlConnection(builder.ConnectionString));
+            ServerConnection conn = new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(builder.ConnectionString));
             walker.Server = new Microsoft.SqlServer.Management.Smo.Server(conn);
             DependencyTree tree = walker.DiscoverDependencies(new UrnCollection
             {

@@ -398,7 +398,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 // Treats major version 10 or lower as the older dialect when generating scripts.
                 // Opening the server reads its version, which costs a round trip.
                 bool is2000 = new Server(new Microsoft.SqlServer.Management.Common.ServerConnection(
-                    new SqlConnection(session.ConnectionString))).Version.Major <= 10 ? true : false;
+                    new Microsoft.Data.SqlClient.SqlConnection(session.ConnectionString))).Version.Major <= 10 ? true : false;
 
                 List<string> cmds = DropFrameworkObjectsShared.GenerateRemoveLinkScripts(session,
                                                                                         dmi, howManyDbsAreInSharedModel,

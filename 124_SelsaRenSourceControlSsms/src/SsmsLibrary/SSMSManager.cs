@@ -626,7 +626,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
         {
             foDatabase = string.Empty;
 
-            Server objServer = new Server(new ServerConnection(new SqlConnection(connectionString)));
+            Server objServer = new Server(new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(connectionString)));
 
             // Azure SQL Database is skipped and null is returned. On that path foDatabase stays
             // empty.
