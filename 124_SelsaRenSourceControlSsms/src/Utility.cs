@@ -566,7 +566,7 @@ namespace SelsaRen.SourceControl.Ssms
             }.Contains(getSqlObjType);
         }
 
-        public static SqlObjClass GetSqlObjType(string objType)
+        public static SqlObjClass GetSqlObjType(this string objType)
         {
             SqlObjClass sqlObjType = SqlObjClass.All;
 
@@ -706,7 +706,7 @@ namespace SelsaRen.SourceControl.Ssms
         /// </summary>
         /// <param name="objType">Object type.</param>
         /// <returns>String represent SqlObjClass.</returns>
-        public static string GetSqlObjType(SqlObjClass objType)
+        public static string GetSqlObjType(this SqlObjClass objType)
         {
 
             // The keys are returned upper-cased in the current UI culture. StaticData, None and
@@ -1519,7 +1519,7 @@ namespace SelsaRen.SourceControl.Ssms
             return dte.Version.StartsWith("201", StringComparison.OrdinalIgnoreCase);
         }
 
-        internal static T GetService<T>(object obj) where T : class
+        internal static T GetService<T>(this object obj) where T : class
         {
             T service = default(T);
             System.IServiceProvider serviceProvider = obj as System.IServiceProvider;
