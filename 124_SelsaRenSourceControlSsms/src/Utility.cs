@@ -870,7 +870,7 @@ namespace SelsaRen.SourceControl.Ssms
                 string schema;
                 string objType;
                 ReturnSchemaTypeAndNameFromPath(file, out objType, out schema, out name);
-                SourceControlUI.ResolveConflictObject resolve = new SourceControlUI.ResolveConflictObject(file, name, schema, GetSqlObjType(objType), DedicatedModelConflictActionType.NoAction);
+                SourceControlUI.ResolveConflictObject resolve = new SourceControlUI.ResolveConflictObject(file, name, schema, GetSqlObjType(objType), DedicatedModelConflictActionType.Conflict);
                 data.Add(resolve);
             }
             return data;

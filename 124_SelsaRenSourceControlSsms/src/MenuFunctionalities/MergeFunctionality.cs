@@ -247,7 +247,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 // Folders and branch names are kept only when conflicts were found, because they
                 // are needed later when the user selects a conflict in the resolve form; after
                 // Done or Error the values from the previous conflicting merge remain.
-                if (mergeResult == SourceControlMergeResult.Failed)
+                if (mergeResult == SourceControlMergeResult.Conflict)
                 {
                     m_sourceFolder = sourceFldr;
                     m_targetFolder = targetFldr;
@@ -265,7 +265,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 switch (mergeResult)
                 {
                     // Done without conflicts
-                    case SourceControlMergeResult.Done:
+                    case SourceControlMergeResult.Successsuccessfully:
                         {
                             mergeForm.DialogResult = DialogResult.OK;
                             SelsaRen.Common.SourceControl.UI.MetroMessageSC.Info(ResourceHelper.MergeSuccess);
@@ -273,7 +273,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         break;
 
                     // Conflicts found
-                    case SourceControlMergeResult.Failed:
+                    case SourceControlMergeResult.Conflict:
                         {
                             LogHelper.LogInformation("MergeBranch_onExec detected conflicts;");
                             // Abort closes the merge dialog without counting as a successful
@@ -431,24 +431,24 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 string tempScriptFileName = string.Empty;
                 // UseSourceScript is the default, so any status other than UseTarget or CreateNew
                 // resolves to the source script.
-                ResolveMergeConflictActionType action = ResolveMergeConflictActionType.UseSourceScript;
+                ResolveMergeConflictActionType action = ResolveMergeConflictActionType.TakeSource;
                 switch (conflict.Status)
                 {
-                    case DedicatedModelConflictActionType.UseSource:
+                    case DedicatedModelConflictActionType.TakeSource:
                         {
-                            action = ResolveMergeConflictActionType.UseSourceScript;
+                            action = ResolveMergeConflictActionType.TakeSource;
                         }
                         break;
 
-                    case DedicatedModelConflictActionType.UseTarget:
+                    case DedicatedModelConflictActionType.KeepTarget:
                         {
-                            action = ResolveMergeConflictActionType.UseTargetScript;
+                            action = ResolveMergeConflictActionType.KeepTarget;
                         }
                         break;
 
-                    case DedicatedModelConflictActionType.CreateNew:
+                    case DedicatedModelConflictActionType.Merged:
                         {
-                            action = ResolveMergeConflictActionType.UseCustomScript;
+                            action = ResolveMergeConflictActionType.Alternative;
                             LogHelper.LogInformation("ConflictResolve_CommitMerge call WriteResolvedConflictScript;");
                             // Only a custom resolution passes a temp script file; for source or
                             // target the file name stays empty.
@@ -476,7 +476,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             if (UI.Forms.Utility.Initializer.Started)
                 UI.Forms.Utility.Initializer.Stop();
 
-            if (result == SourceControlMergeResult.Done)
+            if (result == SourceControlMergeResult.Successsuccessfully)
             {
                 SelsaRen.Common.SourceControl.UI.MetroMessageSC.Info(ResourceHelper.MergeSuccess);
                 // Setting OK closes the modal resolve form.
@@ -541,7 +541,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             string comparisonHeaderLeft = string.Format("{0}.{1}({2})", rco.Schema, rco.Name, m_sourceBranch);
             string comparisonHeaderRight = string.Format("{0}.{1}({2})", rco.Schema, rco.Name, m_targetBranch);
                 // if conflict set as new, first write new script into temp file and use that for compare
-            if (rco.Status == DedicatedModelConflictActionType.CreateNew)
+            if (rco.Status == DedicatedModelConflictActionType.Merged)
                     source = WrapperContainer.WriteResolvedConflictScript(rco, true);
 
             // The comparison is pushed out of the embedded viewer once the script passed as source

@@ -175,8 +175,8 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
             // SQL 2008 and SQL 2008R2 paired in either order are forced to 105 instead of the
             // minimum.
-            if ((localCompLevel == ScriptCompatibilityLevel.SQL_2008R2 && remoteDbInfo.ServerVersion == ScriptCompatibilityLevel.SQL_2008) ||
-                (localCompLevel == ScriptCompatibilityLevel.SQL_2008 && remoteDbInfo.ServerVersion == ScriptCompatibilityLevel.SQL_2008R2))
+            if ((localCompLevel == ScriptCompatibilityLevel.Sql2008R2 && remoteDbInfo.ServerVersion == ScriptCompatibilityLevel.Sql2008) ||
+                (localCompLevel == ScriptCompatibilityLevel.Sql2008 && remoteDbInfo.ServerVersion == ScriptCompatibilityLevel.Sql2008R2))
             {
                 compatibilityLevel = 105; ;
             }
