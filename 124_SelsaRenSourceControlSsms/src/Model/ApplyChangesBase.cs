@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.StaticData;
+using SelsaRen.SourceControlInterfacesNativeWrapper;
 using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.ObjectModels;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.StaticData;
+using SelsaRen.SourceControlInterfacesNativeWrapper;
 using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.ObjectModels;
 
