@@ -541,7 +541,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 			catch (Exception e)
 			{
 				LogHelper.LogException(
-					Utility.StringUtility.Format("Error with menu item  {0}", item.Name), e);
+					SC.Utility.StringUtility.Format("Error with menu item  {0}", item.Name), e);
 			}
 		}
 		
