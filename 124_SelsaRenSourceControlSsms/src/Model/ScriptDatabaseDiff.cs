@@ -370,7 +370,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 return false;
             }
 
-            ScriptShower ss = new ScriptShower(sb.ToString(), false, "Script errors", true, true, null, null)
+            ScriptShower ss = new ScriptShower(sb.ToString(), null, false, "Script errors", true, true, null, null)
             {
                 ShowIcon = false,
                 MinimizeBox = false,

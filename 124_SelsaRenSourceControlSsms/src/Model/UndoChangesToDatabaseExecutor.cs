@@ -471,7 +471,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 {
                     if (!ExecuteFullScript(m_helper.SyncScript))
                     {
-                        ScriptShower showScriptForm = new ScriptShower(Errors, false, "Script errors", true, true)
+                        ScriptShower showScriptForm = new ScriptShower(Errors, null, false, "Script errors", true, true)
                         {
                             ShowIcon = false,
                             MinimizeBox = false,
@@ -635,7 +635,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             if (MetroMessageSC.Warning(ServiceCache.MainShellWindow,
                 string.Format(message, text, text1)) == DialogResult.Yes)
             {
-                ScriptShower showScriptForm = new ScriptShower(Errors, false, "Script errors", true, true)
+                ScriptShower showScriptForm = new ScriptShower(Errors, null, false, "Script errors", true, true)
                     {
                         ShowIcon = false,
                         MinimizeBox = false,
