@@ -1240,7 +1240,7 @@ namespace SelsaRen.SourceControl.Ssms
 
                 if (fileToCompare != null)
                 {
-                    string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.ForFile);
+                    string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.LocalDelimiter);
                     File.WriteAllText(pathToSave, databaseObjectScript);
                     FileInfo fiTemp = new FileInfo(pathToSave);
 
@@ -1709,7 +1709,7 @@ namespace SelsaRen.SourceControl.Ssms
                             }
                             FileInfo fiDest = new FileInfo(localSourceControlPath);
 
-                            string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.ForFile);
+                            string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.LocalDelimiter);
                             File.WriteAllText(pathToSave, databaseObjectScript);
 
                             FileInfo fiTemp = new FileInfo(pathToSave);
@@ -2104,7 +2104,7 @@ namespace SelsaRen.SourceControl.Ssms
                         WrapperContainer.ScriptCreate(foundObject, out foundObjectScript);
 
                         FileInfo scFile = new FileInfo(dmi.ScConnectionInfo.ScConnectionInfo.SourceControlFolder + "\\" + file);
-                        string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.ForFile);
+                        string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.LocalDelimiter);
                         File.WriteAllText(pathToSave, foundObjectScript);
                         FileInfo fiTemp = new FileInfo(pathToSave);
 
@@ -2190,7 +2190,7 @@ namespace SelsaRen.SourceControl.Ssms
 
                         FileInfo fiDest = new FileInfo(localLastChangesPath);
 
-                        string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.ForFile);
+                        string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.LocalDelimiter);
                         File.WriteAllText(pathToSave, databaseObjectScript);
                         FileInfo fiTemp = new FileInfo(pathToSave);
 
@@ -2215,7 +2215,7 @@ namespace SelsaRen.SourceControl.Ssms
                     s_onlyInLastChangesDatabaseLastChanges.Remove(omi.RelativePath);
 
                     FileInfo fiDest = new FileInfo(localLastChangesPath);
-                    string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.ForFile);
+                    string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.LocalDelimiter);
                     File.WriteAllText(pathToSave, databaseObjectScript);
                     FileInfo fiTemp = new FileInfo(pathToSave);
 

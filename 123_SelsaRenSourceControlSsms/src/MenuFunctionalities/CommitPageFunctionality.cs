@@ -45,7 +45,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
         private List<string> m_previousBranchList = new List<string>();
         private readonly Func<Control, bool, Dictionary<object, Control>> m_showActionCenter;
         private object m_acObject;
-        private readonly string m_path = PathHelper.Combine(PathNormalizeType.AddDirectory,
+        private readonly string m_path = PathHelper.Combine(PathNormalizeType.LocalDelimiter,
                 Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
                 "SelsaRen.MergeDiffExternalView.exe");
 
@@ -311,7 +311,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                     // are read.
                     if (obj.MigrationScriptUniqueId != Guid.Empty)
                     {
-                        var files = Utility.GetMigScriptsFolderFiles(PathHelper.Combine(PathNormalizeType.AddDirectory, dmi.MigrationScriptsPath));
+                        var files = Utility.GetMigScriptsFolderFiles(PathHelper.Combine(PathNormalizeType.LocalDelimiter, dmi.MigrationScriptsPath));
                         foreach (var file in files)
                         {
                             var migScriptContent = JsonConvert.DeserializeObject<MigrationScriptContent>(File.ReadAllText(file));
@@ -1152,7 +1152,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             // The file holds a serialized MigrationScriptContent; only its Script text is written
             // out.
             var migScriptContent = JsonConvert.DeserializeObject<MigrationScriptContent>(File.ReadAllText(migScriptPath));
-            var filePath = PathHelper.Combine(PathNormalizeType.AddDirectory, SelsaRen.SourceControlUI.UI.Settings.TemporaryFolderPath, migScriptName);
+            var filePath = PathHelper.Combine(PathNormalizeType.LocalDelimiter, SelsaRen.SourceControlUI.UI.Settings.TemporaryFolderPath, migScriptName);
             File.WriteAllText(filePath, migScriptContent.Script);
             return filePath;
         }

@@ -281,7 +281,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                                 WrapperContainer.ScriptCreate(sqlObject, out scriptFromDatabase);
                                 var file = new FileInfo(p);
 
-                                var tempFileFromDatabase = PathHelper.Combine(SelsaRen.SourceControlUI.UI.Settings.TemporaryFolderPath, string.Format("Temp_{0}.sql", Guid.NewGuid()), PathNormalizeType.AppendObjectTypePath);
+                                var tempFileFromDatabase = PathHelper.Combine(SelsaRen.SourceControlUI.UI.Settings.TemporaryFolderPath, string.Format("Temp_{0}.sql", Guid.NewGuid()), PathNormalizeType.LocalDelimiter);
 
                                 File.WriteAllText(tempFileFromDatabase, scriptFromDatabase);
 

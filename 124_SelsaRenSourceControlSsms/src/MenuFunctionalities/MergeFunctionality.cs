@@ -57,7 +57,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
         /// <summary>
         /// Path of the external merge diff viewer located next to this assembly
         /// </summary>
-        readonly string m_path = PathHelper.Combine(PathNormalizeType.Normalize, new string[] { Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SelsaRen.MergeDiffExternalView.exe" });
+        readonly string m_path = PathHelper.Combine(PathNormalizeType.LocalDelimiter, new string[] { Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SelsaRen.MergeDiffExternalView.exe" });
 
         /// <summary>
         /// Source folder location

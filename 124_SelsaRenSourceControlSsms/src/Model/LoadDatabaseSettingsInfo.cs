@@ -39,7 +39,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 $"DBSettings srv Version loaded local: {m_infoRemote.ServerVersion}");
 
             ISCItem databaseSettingInfoFromRepo = m_info.SourceControlSystemForDB
-                .GetItem(PathHelper.Combine(PathNormalizeType.VisualOnlyPath, 
+                .GetItem(PathHelper.Combine(PathNormalizeType.LocalDelimiter, 
                 m_info.RepositoryPath, DatabaseSettingsInfo.DatabaseSettingsFileName));
             // With no settings file in the repository the locally loaded values stay in place.
             if (databaseSettingInfoFromRepo != null)
