@@ -136,7 +136,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
       // itself is excluded so the match is the parent object. Returns null when no parent is
       // listed.
       return actionCenter.GetCommitPageDatasource().FirstOrDefault(cpo =>
-              cpo.ObjectType != SqlObjClass.MigrationScript && cpo.MigrationScriptGuid.ToString() == migrationScriptGUID) as CommitPageObject;
+              cpo.ObjectType != SqlObjClass.Unknown && cpo.MigrationScriptGuid.ToString() == migrationScriptGUID) as CommitPageObject;
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
       byte order = 0;
 
       CommitPageObject obj;
-      if (eventArgs.CommitPageObject.ObjectType == SqlObjClass.MigrationScript)
+      if (eventArgs.CommitPageObject.ObjectType == SqlObjClass.Unknown)
       {
         Guid guid = eventArgs.CommitPageObject.MigrationScriptGuid; //get parent object guid
         obj = GetMigrationScriptParent(guid.ToString(), actionCenter);
