@@ -2065,7 +2065,7 @@ namespace SelsaRen.SourceControl.Ssms
         private void UpdateRepoWorkingCopy(object sender, RepoWorkingCopyEventArgs e)
         {
             MappedDatabases mapDb = new MappedDatabases();
-            IOInformation dbInfo = new FileSystem(e.NewValueRepoWorkingCopy, e.OldValueRepoWorkingCopy);
+            IFileSystem dbInfo = new FileSystem(e.NewValueRepoWorkingCopy, e.OldValueRepoWorkingCopy);
             UpdateRepoWorkingPaths ur = new UpdateRepoWorkingPaths(dbInfo, ApplicationOptions.Instance.ScConnections, mapDb);
             try
             {
