@@ -1711,7 +1711,7 @@ namespace SelsaRen.SourceControl.Ssms
 
             if (m_addinToolbar == null)
             {
-                m_addinToolbar = cmdBars.Add(TOOLBAR_MENU_ID, MsoBarType.msoBarTop, Type.Missing, true);
+                m_addinToolbar = cmdBars.Add(TOOLBAR_MENU_ID, MsoBarPosition.msoBarTop, Type.Missing, true);
             }
 
             LocalizationShortcuts localizationShortcuts = new LocalizationShortcuts();

@@ -29,6 +29,7 @@ using SelsaRen.Common.SourceControl.Helpers;
 using SelsaRen.Common.SourceControl.Helpers.Types;
 using Newtonsoft.Json;
 using SelsaRen.Common.SC;
+using Process = System.Diagnostics.Process;
 
 namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 {
@@ -304,7 +305,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             // Migration script checks apply only to Dedicated databases.
             if (!SsmsHelper.IsDatabaseModelShared(context))
             {
-                if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.MigrationScript || cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.SchemaModel)
+                if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.Unknown || cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.SchemaModel)
                 {
                     var objectHasMigScriptFile = false;
                     // Guid.Empty means no migration script is linked to the object, so no files

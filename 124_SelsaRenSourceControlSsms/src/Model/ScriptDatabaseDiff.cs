@@ -211,7 +211,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 // Writes the object's current database definition into the temporary folder under
                 // its repository-relative path.
                 m_sourceControlOperation.WriteScript(virtObj, Path.Combine(TemporaryFolder, virtObj.RelativePath),
-                    SelsaRen.Common.SourceControl.UI.Core.OptionalAction.Ask);
+                    SelsaRen.Common.SourceControl.UI.Core.OptionalAction.Prompt);
 
                 count++;
 
