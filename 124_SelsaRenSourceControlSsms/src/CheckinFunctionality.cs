@@ -188,7 +188,7 @@ namespace SelsaRen.SourceControl.Ssms
 					SsmsHelper.CheckOutQuery(currentSession.Login.ToUpper(), objectMappingInfo, soDataContext);
 
 					//set base model action
-					MapCurrentDbObjects(MappedStatus.CheckedOut, objectMappingInfo);
+					MapCurrentDbObjects(MappedStatus.CheckedOutSelf, objectMappingInfo);
 				}
 			}
 			catch (Exception ex)
@@ -237,7 +237,7 @@ namespace SelsaRen.SourceControl.Ssms
 				SsmsHelper.LockQuery(currentSession.Login.ToUpper(), objectMappingInfo, soDataContext);
 
 				//set base model action
-				MapCurrentDbObjects(MappedStatus.Locked, objectMappingInfo);
+				MapCurrentDbObjects(MappedStatus.LockedAndCheckedOutSelf, objectMappingInfo);
 			}
 			catch (Exception ex)
 			{
@@ -548,7 +548,7 @@ namespace SelsaRen.SourceControl.Ssms
 							// The object has just been included. A dedicated database tracks
 							// changes through the monitored table list, while a shared database
 							// uses the list of edited objects.
-							if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated)
+							if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
 							{
 								foreach (NamedObject db in listOfModifiedObjects)
 								{
@@ -619,7 +619,7 @@ namespace SelsaRen.SourceControl.Ssms
 			listOfEditedObjects = new List<SharedObject>();
 
 			//get list of modified objects
-			if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated)
+			if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
 			{
 				// The monitored table collection is keyed by the server and database name taken
 				// from the mapped connection string.

@@ -19,12 +19,10 @@ namespace SelsaRen.SourceControl.Ssms
     using SourceControlUI.UI.Controls;
     using SourceControlUI.UI.Forms;
     using SsmsLibrary;
-    using SsmsLibrary.EventArgs;
     using MenuFunctionalities;
     using MenuItems;
     using SourceControl.SC;
     using SourceControl.SC.Cache;
-    using SourceControl.SC.Enums;
     using SourceControl.SC.Interfaces;
     using SourceControl.SC.Utility;
     using SourceControl.SC.Wrapper;
@@ -36,7 +34,6 @@ namespace SelsaRen.SourceControl.Ssms
     using SourceControlTool.Framework;
     using SourceControlTool.Options;
     using Common.Db;
-    using Win32.Win32Utils;
     using Extensibility;
     using EnvDTE;
     using EnvDTE80;
@@ -44,11 +41,7 @@ namespace SelsaRen.SourceControl.Ssms
     using Microsoft.SqlServer.Management.Smo;
     using SelsaRen.SourceControl.Ssms.WrapperClasses;
     using System.Collections.Generic;
-    using SelsaRen.Common.SourceControl.Interfaces.Settings;
     using EventArgs = System.EventArgs;
-    using SelsaRen.Common.Diff;
-    using SelsaRen.SourceControlUI.DatabaseUpdater;
-    using SelsaRen.SourceControlUI.UI.Helpers;
     using System.Data.SqlClient;
     using Newtonsoft.Json;
     using System.Reflection;
@@ -57,20 +50,11 @@ namespace SelsaRen.SourceControl.Ssms
     using System.Threading;
     using System.Text;
     using System.Threading.Tasks;
-    using SelsaRen.SourceControlUI.UI.Forms.Helpers;
-    using EnvironmentNET4._5;
     using SelsaRen.Common.SourceControl;
-    using SelsaRen.SourceControl.Ssms.DiffIntegration;
-    using SelsaRen.Common.UI.CommandBars;
     using SelsaRen.Common.SC.Properties;
     using Microsoft.Win32;
     using Microsoft.VisualStudio.Shell.Interop;
-    using ICommandHelper2 = SelsaRen.SourceControl.SC.Interfaces.ICommandHelper;
-    using SupportedLanguages = WinFormsLocalizations.SupportedLanguages;
-    using SelsaRen.SourceControl.Ssms.MenuFunctionalities.Cache;
     using Microsoft.SqlServer.Management.Common;
-    using SelsaRen.Common.SourceControl.Entities.Git;
-    using SelsaRen.Common.SourceControl.Git;
 
     /// <summary>
     /// Source Control menu for SSMS 2017.
@@ -1284,7 +1268,7 @@ namespace SelsaRen.SourceControl.Ssms
                 InitialCatalog = context.Database,
                 Pooling = false
             };
-            ServerConnection conn = new ServerConnection(new SqlConnection(builder.ConnectionString));
+            ServerConnection conn = new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(builder.ConnectionString));
             walker.Server = new Microsoft.SqlServer.Management.Smo.Server(conn);
             DependencyTree tree = walker.DiscoverDependencies(new UrnCollection
             {
@@ -1727,7 +1711,7 @@ namespace SelsaRen.SourceControl.Ssms
 
             if (m_addinToolbar == null)
             {
-                m_addinToolbar = cmdBars.Add(TOOLBAR_MENU_ID, MsoBarType.msoBarTop, Type.Missing, true);
+                m_addinToolbar = cmdBars.Add(TOOLBAR_MENU_ID, MsoBarPosition.msoBarTop, Type.Missing, true);
             }
 
             LocalizationShortcuts localizationShortcuts = new LocalizationShortcuts();
@@ -2032,19 +2016,19 @@ namespace SelsaRen.SourceControl.Ssms
         {
             switch (type)
             {
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                     origType = "APPLICATION ROLE";
                     break;
-                case SqlObjClass.SqlUser:
+                case SqlObjClass.User:
                     origType = "SQL USER";
                     break;
-                case SqlObjClass.XmlSchemaCollections:
+                case SqlObjClass.XmlSchemaCollection:
                     origType = "XML SCHEMA COLLECTION";
                     break;
                 case SqlObjClass.PartitionScheme:
                     origType = "PARTITION SCHEME";
                     break;
-                case SqlObjClass.PartitionFunctions:
+                case SqlObjClass.PartitionFunction:
                     origType = "PARTITION FUNCTION";
                     break;
                 case SqlObjClass.MessageType:
@@ -2053,7 +2037,7 @@ namespace SelsaRen.SourceControl.Ssms
                 case SqlObjClass.FulltextCatalog:
                     origType = "FULLTEXT CATALOG";
                     break;
-                case SqlObjClass.EventNotifications:
+                case SqlObjClass.EventNotification:
                     origType = "EVENT NOTIFICATION";
                     break;
                 case SqlObjClass.RemoteServiceBinding:
@@ -2062,7 +2046,7 @@ namespace SelsaRen.SourceControl.Ssms
                 case SqlObjClass.SearchPropertyList:
                     origType = "SEARCH PROPERTY LIST";
                     break;
-                case SqlObjClass.FulltextStoplist:
+                case SqlObjClass.FulltextStopList:
                     origType = "FULLTEXT STOPLIST";
                     break;
                 case SqlObjClass.ExternalDataSource:
@@ -2081,7 +2065,7 @@ namespace SelsaRen.SourceControl.Ssms
         private void UpdateRepoWorkingCopy(object sender, RepoWorkingCopyEventArgs e)
         {
             MappedDatabases mapDb = new MappedDatabases();
-            IOInformation dbInfo = new FileSystem(e.NewValueRepoWorkingCopy, e.OldValueRepoWorkingCopy);
+            IFileSystem dbInfo = new FileSystem(e.NewValueRepoWorkingCopy, e.OldValueRepoWorkingCopy);
             UpdateRepoWorkingPaths ur = new UpdateRepoWorkingPaths(dbInfo, ApplicationOptions.Instance.ScConnections, mapDb);
             try
             {

@@ -281,7 +281,7 @@ namespace SelsaRen.SourceControl.Ssms
             // The flag is reset for each run and set by the compare passes when an object has no
             // usable path. Those objects are skipped rather than reported.
             ErrorsComparingObjects = false;
-            if (((DatabaseMappingInfo)cp.Dmi).DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared)
+            if (((DatabaseMappingInfo)cp.Dmi).DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel)
             {
                 CompareObjectsForCommitPageShared(cp, ct);
                 CompareObjectsForCommitPageCustomScriptsShared(cp, ct);
@@ -364,7 +364,7 @@ namespace SelsaRen.SourceControl.Ssms
                     var isStatic = type == "Static data";
 
                     return new CommitPageObject(markForProcessing, path, name, schema, GetSqlObjType(type),
-                        changeType, databaseModel == DatabaseModel.Shared, isStatic, CurrentUser(name, schema, type));
+                        changeType, databaseModel == DatabaseModel.SharedDatabaseModel, isStatic, CurrentUser(name, schema, type));
                 }
                 return null;
             }
@@ -420,13 +420,13 @@ namespace SelsaRen.SourceControl.Ssms
                     }
 
                     var migrationScriptContent = JsonConvert.DeserializeObject<MigrationScriptContent>(File.ReadAllText(Path.Combine(originPath, path)));
-                    return new CommitPageObject(markForProcessing, path, name, string.Empty, SqlObjClass.None,
-                        changeType, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared, false, string.Empty, migrationScriptContent.UniqueId);
+                    return new CommitPageObject(markForProcessing, path, name, string.Empty, SqlObjClass.All,
+                        changeType, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel, false, string.Empty, migrationScriptContent.UniqueId);
                 }
                 else
                 {
-                    return new CommitPageObject(markForProcessing, path, name, string.Empty, SqlObjClass.None,
-                        changeType, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared, false, null, default(Guid));
+                    return new CommitPageObject(markForProcessing, path, name, string.Empty, SqlObjClass.All,
+                        changeType, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel, false, null, default(Guid));
                 }
             }
             catch (Exception expt)
@@ -540,35 +540,35 @@ namespace SelsaRen.SourceControl.Ssms
         {
             return new List<SqlObjClass>()
             {
-                SqlObjClass.ApplicationRole,
+                SqlObjClass.AppRole,
                 SqlObjClass.Assembly,
-                SqlObjClass.Asymkey,
+                SqlObjClass.AsymmetricKey,
                 SqlObjClass.Credential,
                 SqlObjClass.Certificate,
                 SqlObjClass.Contract,
-                SqlObjClass.DatabaseDdlTrigger,
+                SqlObjClass.DDLTrigger,
                 SqlObjClass.EventNotification,
                 SqlObjClass.ExternalDataSource,
                 SqlObjClass.ExternalFileFormat,
                 SqlObjClass.FulltextCatalog,
-                SqlObjClass.FulltextStoplist,
+                SqlObjClass.FulltextStopList,
                 SqlObjClass.MessageType,
                 SqlObjClass.PartitionFunction,
                 SqlObjClass.PartitionScheme,
-                SqlObjClass.RemoteServiceBinder,
+                SqlObjClass.RemoteServiceBinding,
                 SqlObjClass.Role,
                 SqlObjClass.Route,
                 SqlObjClass.SearchPropertyList,
                 SqlObjClass.Service,
-                SqlObjClass.Symkey,
+                SqlObjClass.SymmetricKey,
                 SqlObjClass.Schema,
                 SqlObjClass.User
             }.Contains(getSqlObjType);
         }
 
-        public static SqlObjClass GetSqlObjType(string objType)
+        public static SqlObjClass GetSqlObjType(this string objType)
         {
-            SqlObjClass sqlObjType = SqlObjClass.None;
+            SqlObjClass sqlObjType = SqlObjClass.All;
 
             // Both spellings are folded into one private key before the switch, so they map to the
             // same class regardless of case.
@@ -584,7 +584,7 @@ namespace SelsaRen.SourceControl.Ssms
             switch (objType.ToLower().Trim())
             {
                 case "uniuqeapprole":
-                    sqlObjType = SqlObjClass.ApplicationRole;
+                    sqlObjType = SqlObjClass.AppRole;
                     break;
                 // "assemblie" is what ReturnSchemaTypeAndNameFromPath yields for the "Assemblies"
                 // folder after it drops the last character.
@@ -593,7 +593,7 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.Assembly;
                     break;
                 case "asymmetrickey":
-                    sqlObjType = SqlObjClass.Asymkey;
+                    sqlObjType = SqlObjClass.AsymmetricKey;
                     break;
                 case "certificate":
                     sqlObjType = SqlObjClass.Certificate;
@@ -609,10 +609,10 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.DataType;
                     break;
                 case "trigger":
-                    sqlObjType = SqlObjClass.DmlTrigger;
+                    sqlObjType = SqlObjClass.Trigger;
                     break;
                 case "ddltrigger":
-                    sqlObjType = SqlObjClass.DatabaseDdlTrigger;
+                    sqlObjType = SqlObjClass.DDLTrigger;
                     break;
                 case "default":
                     sqlObjType = SqlObjClass.Default;
@@ -630,7 +630,7 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.FulltextCatalog;
                     break;
                 case "fulltextstoplist":
-                    sqlObjType = SqlObjClass.FulltextStoplist;
+                    sqlObjType = SqlObjClass.FulltextStopList;
                     break;
                 case "function":
                     sqlObjType = SqlObjClass.Function;
@@ -645,13 +645,13 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.PartitionScheme;
                     break;
                 case "procedure" :
-                    sqlObjType = SqlObjClass.SqlStoreProcedure;
+                    sqlObjType = SqlObjClass.Procedure;
                     break;
                 case "queue":
                     sqlObjType = SqlObjClass.Queue;
                     break;
                 case "remoteservicebinding":
-                    sqlObjType = SqlObjClass.RemoteServiceBinder;
+                    sqlObjType = SqlObjClass.RemoteServiceBinding;
                     break;
                 case "role":
                     sqlObjType = SqlObjClass.Role;
@@ -675,13 +675,13 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.Service;
                     break;
                 case "symmetrickey":
-                    sqlObjType = SqlObjClass.Symkey;
+                    sqlObjType = SqlObjClass.SymmetricKey;
                     break;
                 case "synonym":
                     sqlObjType = SqlObjClass.Synonym;
                     break;
                 case "table":
-                    sqlObjType = SqlObjClass.UserTable;
+                    sqlObjType = SqlObjClass.Table;
                     break;
                 case "user":
                     sqlObjType = SqlObjClass.User;
@@ -690,7 +690,7 @@ namespace SelsaRen.SourceControl.Ssms
                     sqlObjType = SqlObjClass.View;
                     break;
                 case "xmlschemacollection":
-                    sqlObjType = SqlObjClass.XmlSchema;
+                    sqlObjType = SqlObjClass.XmlSchemaCollection;
                     break;
                 // "staticdata" is the type ReturnSchemaTypeAndNameFromPath assigns to static data
                 // files.
@@ -706,18 +706,18 @@ namespace SelsaRen.SourceControl.Ssms
         /// </summary>
         /// <param name="objType">Object type.</param>
         /// <returns>String represent SqlObjClass.</returns>
-        public static string GetSqlObjType(SqlObjClass objType)
+        public static string GetSqlObjType(this SqlObjClass objType)
         {
 
             // The keys are returned upper-cased in the current UI culture. StaticData, None and
             // any other unlisted class give an empty string.
             switch (objType)
             {
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                     return "applicationrole".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Assembly:
                     return "assemblie".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.Asymkey:
+                case SqlObjClass.AsymmetricKey:
                     return "asymmetrickey".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Certificate:
                     return "certificate".ToUpper(CultureInfo.CurrentUICulture);
@@ -725,9 +725,9 @@ namespace SelsaRen.SourceControl.Ssms
                     return "contract".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.DataType:
                     return "datatype".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.DmlTrigger:
+                case SqlObjClass.Trigger:
                     return "trigger".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.DatabaseDdlTrigger:
+                case SqlObjClass.DDLTrigger:
                     return "ddltrigger".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Default:
                     return "default".ToUpper(CultureInfo.CurrentUICulture);
@@ -739,7 +739,7 @@ namespace SelsaRen.SourceControl.Ssms
                     return "externalfileformat".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.FulltextCatalog:
                     return "fulltextcatalog".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.FulltextStoplist:
+                case SqlObjClass.FulltextStopList:
                     return "fulltextstoplist".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Function:
                     return "function".ToUpper(CultureInfo.CurrentUICulture);
@@ -749,11 +749,11 @@ namespace SelsaRen.SourceControl.Ssms
                     return "partitionfunction".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.PartitionScheme:
                     return "partitionscheme".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.SqlStoreProcedure:
+                case SqlObjClass.Procedure:
                     return "procedure".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Queue:
                     return "queue".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.RemoteServiceBinder:
+                case SqlObjClass.RemoteServiceBinding:
                     return "remoteservicebinding".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Role:
                     return "role".ToUpper(CultureInfo.CurrentUICulture);
@@ -769,17 +769,17 @@ namespace SelsaRen.SourceControl.Ssms
                     return "sequence".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Service:
                     return "service".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.Symkey:
+                case SqlObjClass.SymmetricKey:
                     return "symmetrickey".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.Synonym:
                     return "synonym".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.UserTable:
+                case SqlObjClass.Table:
                     return "table".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.User:
                     return "user".ToUpper(CultureInfo.CurrentUICulture);
                 case SqlObjClass.View:
                     return "view".ToUpper(CultureInfo.CurrentUICulture);
-                case SqlObjClass.XmlSchema:
+                case SqlObjClass.XmlSchemaCollection:
                     return "xmlschemacollection".ToUpper(CultureInfo.CurrentUICulture);
             }
             return string.Empty;
@@ -802,7 +802,7 @@ namespace SelsaRen.SourceControl.Ssms
             foreach (ObjectMappingInfo item in s_onlyInDatabaseDatabaseSourceControl)
             {
                 var cpo = new CommitPageObject(markAsChecked, item.RelativePath, item.Name, item.Schema,
-                    item.ObjectType, ChangeType.Add, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared,
+                    item.ObjectType, ChangeType.Add, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel,
                     item.HasInsertScript, CurrentUser(item.Name, item.Schema, item.ObjectType.ToString()), item.MigrationScriptUniqueId);
 
                 dmi.CommitPageDatasource.Add(cpo);
@@ -870,7 +870,7 @@ namespace SelsaRen.SourceControl.Ssms
                 string schema;
                 string objType;
                 ReturnSchemaTypeAndNameFromPath(file, out objType, out schema, out name);
-                SourceControlUI.ResolveConflictObject resolve = new SourceControlUI.ResolveConflictObject(file, name, schema, GetSqlObjType(objType), DedicatedModelConflictActionType.NoAction);
+                SourceControlUI.ResolveConflictObject resolve = new SourceControlUI.ResolveConflictObject(file, name, schema, GetSqlObjType(objType), DedicatedModelConflictActionType.Conflict);
                 data.Add(resolve);
             }
             return data;
@@ -1224,7 +1224,7 @@ namespace SelsaRen.SourceControl.Ssms
 
                 // The dedicated model compares against the Last Changes copy and the shared model
                 // against the Source Control file.
-                string filePath = dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated ? omi.LastChangesPath : omi.SourceControlPath;
+                string filePath = dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel ? omi.LastChangesPath : omi.SourceControlPath;
                 // A path that cannot be resolved is reported as not different. A missing file or
                 // an exception counts as different.
                 if (string.IsNullOrEmpty(filePath))
@@ -1240,7 +1240,7 @@ namespace SelsaRen.SourceControl.Ssms
 
                 if (fileToCompare != null)
                 {
-                    string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.ForFile);
+                    string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.LocalDelimiter);
                     File.WriteAllText(pathToSave, databaseObjectScript);
                     FileInfo fiTemp = new FileInfo(pathToSave);
 
@@ -1488,7 +1488,7 @@ namespace SelsaRen.SourceControl.Ssms
                         {
                             namedObject.MarkedForDeletaion = true;
                         }
-                        if (namedObject.Type == SqlObjClass.None)
+                        if (namedObject.Type == SqlObjClass.All)
                         {
                             namedObject.MarkedForDeletaion = true;
                             namedObject.ParentObjName = parentObjectName.ToString();
@@ -1519,7 +1519,7 @@ namespace SelsaRen.SourceControl.Ssms
             return dte.Version.StartsWith("201", StringComparison.OrdinalIgnoreCase);
         }
 
-        internal static T GetService<T>(object obj) where T : class
+        internal static T GetService<T>(this object obj) where T : class
         {
             T service = default(T);
             System.IServiceProvider serviceProvider = obj as System.IServiceProvider;
@@ -1615,7 +1615,7 @@ namespace SelsaRen.SourceControl.Ssms
                 if (sqlObj != null)
                 {
                     Sql2005Role role = sqlObj as Sql2005Role;
-                    cpo = new CommitPageObject(false, onlyInSC, role.Name, role.Owner, role.ObjectClass, ChangeType.Delete, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared);
+                    cpo = new CommitPageObject(false, onlyInSC, role.Name, role.Owner, role.ObjectClass, ChangeType.Delete, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel);
                 }
             }
             return cpo;
@@ -1633,7 +1633,7 @@ namespace SelsaRen.SourceControl.Ssms
                 Scripting scripting = new Scripting();
                 scripting.Init(metaSource);
                 scripting.Reload();
-                sqlObject = scripting.GetObject(SqlObjClass.ApplicationRole, name, scripting.Description.IsCaseInsensitive);
+                sqlObject = scripting.GetObject(SqlObjClass.AppRole, name, scripting.Description.IsCaseInsensitive);
             }
             return sqlObject;
         }
@@ -1709,7 +1709,7 @@ namespace SelsaRen.SourceControl.Ssms
                             }
                             FileInfo fiDest = new FileInfo(localSourceControlPath);
 
-                            string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.ForFile);
+                            string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.LocalDelimiter);
                             File.WriteAllText(pathToSave, databaseObjectScript);
 
                             FileInfo fiTemp = new FileInfo(pathToSave);
@@ -1724,7 +1724,7 @@ namespace SelsaRen.SourceControl.Ssms
                         ObjectMappingInfo omiStatic = null;
 
                         //check Static Data
-                        if ((omi.ObjectType == SqlObjClass.UserTable) && (omi.HasInsertScript == true))
+                        if ((omi.ObjectType == SqlObjClass.Table) && (omi.HasInsertScript == true))
                         {
                             omiStatic = new ObjectMappingInfo(dmi, omi.Schema, omi.Name + " [Data]", SqlObjClass.StaticData, true);
                         }
@@ -2104,7 +2104,7 @@ namespace SelsaRen.SourceControl.Ssms
                         WrapperContainer.ScriptCreate(foundObject, out foundObjectScript);
 
                         FileInfo scFile = new FileInfo(dmi.ScConnectionInfo.ScConnectionInfo.SourceControlFolder + "\\" + file);
-                        string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.ForFile);
+                        string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.LocalDelimiter);
                         File.WriteAllText(pathToSave, foundObjectScript);
                         FileInfo fiTemp = new FileInfo(pathToSave);
 
@@ -2190,7 +2190,7 @@ namespace SelsaRen.SourceControl.Ssms
 
                         FileInfo fiDest = new FileInfo(localLastChangesPath);
 
-                        string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.ForFile);
+                        string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.LocalDelimiter);
                         File.WriteAllText(pathToSave, databaseObjectScript);
                         FileInfo fiTemp = new FileInfo(pathToSave);
 
@@ -2215,7 +2215,7 @@ namespace SelsaRen.SourceControl.Ssms
                     s_onlyInLastChangesDatabaseLastChanges.Remove(omi.RelativePath);
 
                     FileInfo fiDest = new FileInfo(localLastChangesPath);
-                    string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.ForFile);
+                    string pathToSave = PathHelper.Combine(Settings.TemporaryFolderPath, $"Temp_{Guid.NewGuid()}.sql", PathNormalizeType.LocalDelimiter);
                     File.WriteAllText(pathToSave, databaseObjectScript);
                     FileInfo fiTemp = new FileInfo(pathToSave);
 
@@ -2254,7 +2254,7 @@ namespace SelsaRen.SourceControl.Ssms
             ObjectMappingInfo omiStatic = null;
 
             //check Static Data
-            if ((omi.ObjectType == SqlObjClass.UserTable) && (omi.HasInsertScript == true))
+            if ((omi.ObjectType == SqlObjClass.Table) && (omi.HasInsertScript == true))
             {
                 // Static data is tracked as a separate mapped object whose name is the table name
                 // plus " [Data]". For example, table Orders becomes "Orders [Data]".
@@ -3068,7 +3068,7 @@ namespace SelsaRen.SourceControl.Ssms
                     if (changeType == ChangeType.ModifyInLastChanges || changeType == ChangeType.Conflict)
                     {
                         var matchedObject = dmi.InvalidateDatabase.Objects.FirstOrDefault(e =>
-                           ((e.Value.ObjectType == SqlObjClass.UserTable || e.Value.ObjectType == SqlObjClass.SqlStoreProcedure) &&
+                           ((e.Value.ObjectType == SqlObjClass.Table || e.Value.ObjectType == SqlObjClass.Procedure) &&
                            (e.Value.Name == cpo.Name && e.Value.Schema == cpo.Schema) &&
                            e.Value.ObjectType == cpo.ObjectType)
                         );

@@ -1,5 +1,7 @@
 // Stand-in for SSMS's context service: the Object Explorer's navigation context.
-namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+
+namespace Microsoft.SqlServer.Management
 {
     public interface IContextService
     {

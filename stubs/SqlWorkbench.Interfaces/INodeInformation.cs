@@ -1,17 +1,16 @@
-// Stand-in for SSMS's Object Explorer node information: the node's name, context path, URN path, its connection and its services.
+// Stand-in for SSMS's Object Explorer node information: the node's context path and connection (INodeContext), its name, its parent, its URN path, its named properties and its services.
 using System;
-using Microsoft.SqlServer.Management.Common;
 
 namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 {
-    public interface INodeInformation : IServiceProvider
+    public interface INodeInformation : INodeContext, IServiceProvider
     {
         string Name { get; }
 
-        string Context { get; }
+        INodeInformation Parent { get; }
 
         string UrnPath { get; }
 
-        SqlOlapConnectionInfoBase Connection { get; }
+        object this[string name] { get; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for SSMS's Object Explorer service interface: connecting to a server, the selected nodes and finding a node by its context, as the add-ins ask the host.
+// Stand-in for SSMS's Object Explorer service interface: connecting to a server, the selected nodes, finding a node by its context and bringing a node into view, as the add-ins ask the host.
 using Microsoft.SqlServer.Management.Smo.RegSvrEnum;
 
 namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
@@ -12,5 +12,7 @@ namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
         void GetSelectedNodes(out int arraySize, out INodeInformation[] nodes);
 
         INodeInformation FindNode(string context);
+
+        void SynchronizeTree(INodeInformation node);
     }
 }

@@ -1,9 +1,10 @@
-// Stand-in for SSMS's Object Explorer child scope: the immediate children or all below.
+// Stand-in for SSMS's Object Explorer item scope: the item itself, its immediate children or all below.
 namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer
 {
     public enum ItemScope
     {
         Immediate,
-        All
+        All,
+        Self
     }
 }

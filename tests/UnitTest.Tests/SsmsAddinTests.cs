@@ -36,6 +36,8 @@ namespace SelsaRen.UnitTest.Tests
             public string Context { get; set; }
             public string UrnPath { get; set; }
             public SqlOlapConnectionInfoBase Connection { get; set; }
+            public INodeInformation Parent { get; set; }
+            public object this[string name] => null;
             public object GetService(Type serviceType) => null;
         }
 

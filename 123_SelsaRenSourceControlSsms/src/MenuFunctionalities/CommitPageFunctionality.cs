@@ -29,6 +29,7 @@ using SelsaRen.Common.SourceControl.Helpers;
 using SelsaRen.Common.SourceControl.Helpers.Types;
 using Newtonsoft.Json;
 using SelsaRen.Common.SC;
+using Process = System.Diagnostics.Process;
 
 namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 {
@@ -45,7 +46,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
         private List<string> m_previousBranchList = new List<string>();
         private readonly Func<Control, bool, Dictionary<object, Control>> m_showActionCenter;
         private object m_acObject;
-        private readonly string m_path = PathHelper.Combine(PathNormalizeType.AddDirectory,
+        private readonly string m_path = PathHelper.Combine(PathNormalizeType.LocalDelimiter,
                 Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
                 "SelsaRen.MergeDiffExternalView.exe");
 
@@ -132,7 +133,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 // Edited objects and the permission to commit other users' changes only apply to
                 // the Dedicated model; for Shared databases the list stays empty and
                 // m_canCommitOtherChanges keeps its previous value.
-                if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated)
+                if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
                 {
                     m_canCommitOtherChanges = SsmsHelper.CanCommitOtherChanges(dmi);
                     editedObjects = SsmsHelper.GetEditedObjects(dmi);
@@ -304,14 +305,14 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             // Migration script checks apply only to Dedicated databases.
             if (!SsmsHelper.IsDatabaseModelShared(context))
             {
-                if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.MigrationScript || cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.SchemaModel)
+                if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.Unknown || cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.SchemaModel)
                 {
                     var objectHasMigScriptFile = false;
                     // Guid.Empty means no migration script is linked to the object, so no files
                     // are read.
                     if (obj.MigrationScriptUniqueId != Guid.Empty)
                     {
-                        var files = Utility.GetMigScriptsFolderFiles(PathHelper.Combine(PathNormalizeType.AddDirectory, dmi.MigrationScriptsPath));
+                        var files = Utility.GetMigScriptsFolderFiles(PathHelper.Combine(PathNormalizeType.LocalDelimiter, dmi.MigrationScriptsPath));
                         foreach (var file in files)
                         {
                             var migScriptContent = JsonConvert.DeserializeObject<MigrationScriptContent>(File.ReadAllText(file));
@@ -418,7 +419,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 m_actionCenter.Enabled = true;
                 m_actionCenter.ShowRefreshInfo(false);
                 m_actionCenter.SetHeaders(SelsaRen.SourceControlUI.ResourceHelper.Local, SelsaRen.SourceControlUI.ResourceHelper.Repository);
-                m_actionCenter.SetTextToCompare(string.Empty, string.Empty, SelsaRen.Common.Scripting.SqlObjClass.None, false);
+                m_actionCenter.SetTextToCompare(string.Empty, string.Empty, SelsaRen.Common.Scripting.SqlObjClass.All, false);
                 m_actionCenter.HideConflictControls();
                 m_actionCenter.DisableButtonsAndComment();
                 // 650 by 400 is the minimum size; a smaller window is restored to it before being
@@ -584,7 +585,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         return;
                     };
 
-                    if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated)
+                    if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
                     {
                         // Without permission to commit other users' changes, the commit stops at
                         // the first checked object another user has edited.
@@ -699,7 +700,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         changesForDatabase.Add(cpo);
                         // An applied row with no object class is a script file; the flag is
                         // overwritten by each such row, so it reflects the last one seen.
-                        if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.None)
+                        if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.All)
                         {
                             customScriptsGet = !cpo.ObjectPath.StartsWith(@"MigrationScripts");
                         }
@@ -976,7 +977,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                     else
                         locPath = WrapperContainer.GetObjectScriptFromCommitPageObject(cpo, databaseMappingInfo);
 
-                    if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.None)
+                    if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.All)
                     {
                         // A script with no object class and an empty or missing local script is
                         // read from the custom scripts or migration scripts folder instead.
@@ -1033,7 +1034,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         locPath = WrapperContainer.GetObjectScriptFromCommitPageObject(cpo, databaseMappingInfo);
                     }
 
-                    if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.None)
+                    if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.All)
                     {
                         if (locPath == null || (new FileInfo(locPath).Length == 0))
                         {
@@ -1152,7 +1153,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             // The file holds a serialized MigrationScriptContent; only its Script text is written
             // out.
             var migScriptContent = JsonConvert.DeserializeObject<MigrationScriptContent>(File.ReadAllText(migScriptPath));
-            var filePath = PathHelper.Combine(PathNormalizeType.AddDirectory, SelsaRen.SourceControlUI.UI.Settings.TemporaryFolderPath, migScriptName);
+            var filePath = PathHelper.Combine(PathNormalizeType.LocalDelimiter, SelsaRen.SourceControlUI.UI.Settings.TemporaryFolderPath, migScriptName);
             File.WriteAllText(filePath, migScriptContent.Script);
             return filePath;
         }

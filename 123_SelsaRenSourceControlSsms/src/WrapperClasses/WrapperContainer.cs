@@ -27,8 +27,8 @@ using EnvDTE;
 using EnvDTE80;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.UI.VSIntegration;
-using Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache;
 using SelsaRen.SourceControl.SC.Wrapper;
+using Settings = SelsaRen.SourceControlUI.UI.Settings;
 
 namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 {
@@ -130,7 +130,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 case "Folder":
                     SqlObjClass type = context.GetObjectClassFromFolderName();
 
-                    if (type == SqlObjClass.None)
+                    if (type == SqlObjClass.All)
                         return null;
 
                     dmi = GetDatabaseMapping(context.Server, context.Database);
@@ -146,7 +146,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                     return null;
             }
 
-            if (scItem != null && scItem.Type == SourceControlItemType.Folder)
+            if (scItem != null && scItem.Type == SourceControlItemType.Project)
                 return scItem;
             else return null;
         }
@@ -163,7 +163,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 
             SqlObjClass type = context.GetObjectClassFromObjectName();
 
-            if (type == SqlObjClass.None)
+            if (type == SqlObjClass.All)
                 return null;
 
             dmi = GetDatabaseMapping(context.Server, context.Database);
@@ -174,7 +174,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             }
 
 
-            if (scItem != null && scItem.Type == SourceControlItemType.Folder)
+            if (scItem != null && scItem.Type == SourceControlItemType.Project)
                 return scItem;
             else return null;
         }

@@ -174,7 +174,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                                 nativeScItem.GetByVersion(viewLabelsForm.SelectedLabel.Label);
                                 // Only dedicated-model databases go on to open the commit page
                                 // after the label is applied.
-                                var isDedicated = dmi.ScConnectionInfo.ScConnectionInfo.DatabaseModel == SelsaRen.Common.SC.DatabaseModel.Dedicated;
+                                var isDedicated = dmi.ScConnectionInfo.ScConnectionInfo.DatabaseModel == SelsaRen.Common.SC.DatabaseModel.DedicatedDatabaseModel;
                                 ApplySelectedLabel(path, isDedicated, dmi);
                             }
                         }
@@ -281,7 +281,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                                 WrapperContainer.ScriptCreate(sqlObject, out scriptFromDatabase);
                                 var file = new FileInfo(p);
 
-                                var tempFileFromDatabase = PathHelper.Combine(SelsaRen.SourceControlUI.UI.Settings.TemporaryFolderPath, string.Format("Temp_{0}.sql", Guid.NewGuid()), PathNormalizeType.AppendObjectTypePath);
+                                var tempFileFromDatabase = PathHelper.Combine(SelsaRen.SourceControlUI.UI.Settings.TemporaryFolderPath, string.Format("Temp_{0}.sql", Guid.NewGuid()), PathNormalizeType.LocalDelimiter);
 
                                 File.WriteAllText(tempFileFromDatabase, scriptFromDatabase);
 

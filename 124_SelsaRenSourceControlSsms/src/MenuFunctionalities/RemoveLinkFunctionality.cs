@@ -25,6 +25,8 @@ using SelsaRen.SourceControlUI.UI.Controls;
 using EnvDTE;
 using Microsoft.SqlServer.Management.Smo;
 using Microsoft.SqlServer.Management.UI.VSIntegration;
+using Resource = SelsaRen.Common.SC.Properties.Resource;
+using Process = System.Diagnostics.Process;
 
 namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 {
@@ -41,12 +43,12 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
         /// </summary>
         private readonly ActionCenter m_actionCenter;
         private readonly object m_commitPageWnd;
-        private readonly Windows m_windows;
+        private readonly EnvDTE.Windows m_windows;
         private readonly Action<bool> m_manageActionCenterToolbar;
         #endregion
 
         public RemoveLinkFunctionality(ActionCenter actionCenter, 
-            object commitPageWindow, Windows windows, 
+            object commitPageWindow, EnvDTE.Windows windows, 
             Action<bool> manageActionCenterToolbar)
         {
             m_actionCenter = actionCenter;
@@ -147,7 +149,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 // Shared databases keep tracking objects used by other databases, so they go
                 // through a reference-counted removal; other models just drop their own trigger
                 // and monitor table.
-                if (dmiDatabaseModel == DatabaseModel.Shared)
+                if (dmiDatabaseModel == DatabaseModel.SharedDatabaseModel)
                 {
                     //remove all framework data and stored procedures
                     bool isAdmin;
@@ -396,7 +398,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 // Treats major version 10 or lower as the older dialect when generating scripts.
                 // Opening the server reads its version, which costs a round trip.
                 bool is2000 = new Server(new Microsoft.SqlServer.Management.Common.ServerConnection(
-                    new SqlConnection(session.ConnectionString))).Version.Major <= 10 ? true : false;
+                    new Microsoft.Data.SqlClient.SqlConnection(session.ConnectionString))).Version.Major <= 10 ? true : false;
 
                 List<string> cmds = DropFrameworkObjectsShared.GenerateRemoveLinkScripts(session,
                                                                                         dmi, howManyDbsAreInSharedModel,

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Common.Scripting;
-using SelsaRen.SourceControl.SC.Interfaces.Entities;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.SC.Interfaces;
 using SelsaRen.SourceControl.Ssms.WrapperClasses;
-using SelsaRen.SourceControl.Ssms.WrapperClasses.API.Projects;
 using SelsaRen.Common.SourceControl.Interfaces;
 using SelsaRen.Common.SourceControl.UI.Core;
 using SelsaRen.SourceControl.StaticData;
@@ -86,7 +84,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                             // Entries with type None are not database objects, such as migration
                             // script files. They keep their own mapping, which is built from
                             // ObjectPath.
-                            if (cpo.ObjectType != SqlObjClass.None)
+                            if (cpo.ObjectType != SqlObjClass.All)
                             {
                                 omiForFile = new ObjectMappingInfo(m_dmi, cpo.Schema, cpo.Name, cpo.ObjectType);
                             }
@@ -133,7 +131,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             // monitored-table rows, so they are filtered out.
             var committedObjects = ListOfCommittedChanges.Where(cpo =>
                                                                 cpo.ObjectType != SqlObjClass.DatabaseDependency &&
-                                                                cpo.ObjectType != SqlObjClass.None).ToList();
+                                                                cpo.ObjectType != SqlObjClass.All).ToList();
 
             m_committedObjectsOperation.CommittedOperation(m_dmi, committedObjects);
         }

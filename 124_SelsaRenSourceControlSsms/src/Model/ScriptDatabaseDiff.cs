@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.UI.Forms;
-using SelsaRen.SourceControl.Common.Ssms.Connection;
 using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControl.DatabaseUpdater;
 using SelsaRen.SourceControlTool.ObjectModels;
@@ -212,7 +211,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 // Writes the object's current database definition into the temporary folder under
                 // its repository-relative path.
                 m_sourceControlOperation.WriteScript(virtObj, Path.Combine(TemporaryFolder, virtObj.RelativePath),
-                    SelsaRen.Common.SourceControl.UI.Core.OptionalAction.Ask);
+                    SelsaRen.Common.SourceControl.UI.Core.OptionalAction.Prompt);
 
                 count++;
 
@@ -225,7 +224,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
                 // Only tables with an insert script get a companion "[Data]" entry, e.g. table
                 // "Orders" becomes "Orders [Data]".
-                if (virtObj.ObjectType == SqlObjClass.SqlTable && virtObj.HasInsertScript && dependentData != null)
+                if (virtObj.ObjectType == SqlObjClass.Table && virtObj.HasInsertScript && dependentData != null)
                 {
                     dataOmi = new ObjectMappingInfo(Dmi, virtObj.Schema, virtObj.Name + " [Data]",
                        SqlObjClass.SqlDependentDataArray, true);
@@ -371,7 +370,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 return false;
             }
 
-            ScriptShower ss = new ScriptShower(sb.ToString(), false, "Script errors", true, true, null, null)
+            ScriptShower ss = new ScriptShower(sb.ToString(), null, false, "Script errors", true, true, null, null)
             {
                 ShowIcon = false,
                 MinimizeBox = false,

@@ -15,7 +15,6 @@ using SelsaRen.Common.SourceControl.UI.Core;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Controls;
 using SelsaRen.Common.UI.Forms;
-using SelsaRen.Common.UI.Utility;
 using SelsaRen.SourceControl.DatabaseUpdater;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.SC.Cache;
@@ -25,7 +24,6 @@ using SelsaRen.SourceControl.Ssms.Properties;
 using SelsaRen.SourceControl.Ssms.WrapperClasses;
 using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.Options;
-using SelsaRen.SourceControlTool.Options.NonStoredOptions;
 using SelsaRen.SourceControlTool.ObjectModels;
 using SelsaRen.SourceControlUI;
 using SelsaRen.SourceControlUI.UI.Forms;
@@ -251,7 +249,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                             {
                                 // In the shared database model the monitored-table entries are
                                 // kept.
-                                if (m_dmi.DatabaseSCConnectionInfo.DatabaseModel != SelsaRen.Common.SC.DatabaseModel.SharedDatabase)
+                                if (m_dmi.DatabaseSCConnectionInfo.DatabaseModel != SelsaRen.Common.SC.DatabaseModel.SharedDatabaseModel)
                                 {
                                     foreach (CommitPageObject item in m_changesForDatabase)
                                     {
@@ -473,7 +471,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 {
                     if (!ExecuteFullScript(m_helper.SyncScript))
                     {
-                        ScriptShower showScriptForm = new ScriptShower(Errors, false, "Script errors", true, true)
+                        ScriptShower showScriptForm = new ScriptShower(Errors, null, false, "Script errors", true, true)
                         {
                             ShowIcon = false,
                             MinimizeBox = false,
@@ -484,7 +482,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                     }
                     else
                     {
-                        if (m_dmi.DatabaseSCConnectionInfo.DatabaseModel != SelsaRen.Common.SC.DatabaseModel.SharedDatabase)
+                        if (m_dmi.DatabaseSCConnectionInfo.DatabaseModel != SelsaRen.Common.SC.DatabaseModel.SharedDatabaseModel)
                         {
                             foreach (CommitPageObject item in m_changesForDatabase)
                             {
@@ -637,7 +635,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             if (MetroMessageSC.Warning(ServiceCache.MainShellWindow,
                 string.Format(message, text, text1)) == DialogResult.Yes)
             {
-                ScriptShower showScriptForm = new ScriptShower(Errors, false, "Script errors", true, true)
+                ScriptShower showScriptForm = new ScriptShower(Errors, null, false, "Script errors", true, true)
                     {
                         ShowIcon = false,
                         MinimizeBox = false,

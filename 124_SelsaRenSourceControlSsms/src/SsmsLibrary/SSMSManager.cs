@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using System.Xml;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Scripting.model;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.SourceControl.UI;
@@ -21,7 +20,6 @@ using SelsaRen.SourceControl.SC.Utility;
 using SelsaRen.SourceControl.SC.Wrapper;
 using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.Framework;
-using SelsaRen.SourceControlTool.Interfaces;
 using SelsaRen.SourceControlTool.Options;
 using SelsaRen.SourceControlUI.UI.Forms;
 using EnvDTE;
@@ -32,9 +30,6 @@ using Microsoft.SqlServer.Management.UI.VSIntegration;
 using Microsoft.SqlServer.Management.UI.VSIntegration.Editors;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using SelsaRen.SourceControl.Ssms.WrapperClasses;
-using SelsaRen.SourceControl.Ssms.SsmsLibrary.ISSMSMenuAbstract;
-using SelsaRen.SourceControl.Ssms.SsmsLibrary.ISSMSMenuConcrete;
-using SelsaRen.SourceControl.Ssms.SsmsLibrary.SSMSMenuMVC;
 using CommonResource = SelsaRen.Common.SC.Properties.Resource;
 using Database = SelsaRen.Common.Db.Database;
 
@@ -523,8 +518,8 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
         {
             var sqlDataContext = new SqlDataContext(connectionString);
 
-            var sharedDatabasesPresent = linkedDatabases.Any(i => i.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.Shared);
-            var dedicatedDatabasesPresent = linkedDatabases.Any(i => i.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.Dedicated);
+            var sharedDatabasesPresent = linkedDatabases.Any(i => i.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel);
+            var dedicatedDatabasesPresent = linkedDatabases.Any(i => i.SCInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel);
 
             var upgradeSharedDatabases = new UpgradeSharedDatabases(linkedDatabases, sqlDataContext);
             var upgradeDedicatedDatabases = new UpgradeDedicatedDatabases(linkedDatabases, sqlDataContext);
@@ -547,7 +542,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                 else
                 {
                     List<IFrameworkObject> frameworkObjects;
-                    FrameworkObjects sharedFramework = CreateFramework(session, DatabaseModel.Shared, sqlDataContext, out frameworkObjects);
+                    FrameworkObjects sharedFramework = CreateFramework(session, DatabaseModel.SharedDatabaseModel, sqlDataContext, out frameworkObjects);
 
                     upgradeSharedDatabases.SharedFramework = sharedFramework;
                     upgradeSharedDatabases.SharedFrameworkObjects = frameworkObjects;
@@ -585,7 +580,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             if (dedicatedDatabasesPresent)
             {
                 List<IFrameworkObject> frameworkObjects;
-                FrameworkObjects dedicatedFramework = CreateFramework(session, DatabaseModel.Dedicated, sqlDataContext, out frameworkObjects);
+                FrameworkObjects dedicatedFramework = CreateFramework(session, DatabaseModel.DedicatedDatabaseModel, sqlDataContext, out frameworkObjects);
 
                 // The database log object is found by matching its type name inside ToString, and
                 // it is left out of the dedicated upgrade. If none matches, Remove(null) changes
@@ -631,7 +626,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
         {
             foDatabase = string.Empty;
 
-            Server objServer = new Server(new ServerConnection(new SqlConnection(connectionString)));
+            Server objServer = new Server(new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(connectionString)));
 
             // Azure SQL Database is skipped and null is returned. On that path foDatabase stays
             // empty.

@@ -12,7 +12,6 @@ using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.ObjectModels;
 using SelsaRen.SourceControlUI;
 using SelsaRen.Common.SourceControl.Exceptions;
-using SelsaRen.SourceControl.Common;
 using LogHelper = SelsaRen.SourceControl.SC.LogHelper;
 using DatabaseModel = SelsaRen.Common.SC.DatabaseModel;
 
@@ -189,7 +188,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 LogHelper.LogInformation("We have different user/pass for NativeSCSystem and for SCImplementator.");
             } 
             else if (m_sourceControlItem != null 
-                     && m_database.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Dedicated
+                     && m_database.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel
                      && !SourceControlExtHelper.SCSystemIsRepositoryChanged(m_sourceControlItem.SourceControl, m_database.DatabaseSCConnectionInfo.SourceControlFolder))
             {
                 m_sourceControlItem = null;
@@ -489,7 +488,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 {
                     path = m_database.Map["Table"].BuildFileName(m_database.DatabaseInfo.ServerName, m_database.DatabaseInfo.DatabaseName, Schema, Name); // With Inserts == Without Inserts                    
                 }
-                else if (ObjectType == SqlObjClass.None)
+                else if (ObjectType == SqlObjClass.All)
                 {
                     // Custom scripts (type None) have no map entry and use the path given to the
                     // constructor, which is null for the other constructors.
@@ -533,7 +532,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 
                 // The shared model draws icons from cached checkout status, and the dedicated
                 // model uses only the ObjectModified flag.
-                if(WrapperContainer.GetDatabaseMapping(nodeContext.Server,nodeContext.Database).DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Shared)
+                if(WrapperContainer.GetDatabaseMapping(nodeContext.Server,nodeContext.Database).DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel)
                 {
                       UpdateNodeImage();
                 }
@@ -631,7 +630,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 
         private void UpdateNodeImageDedicatedModel()
         {
-            UpdateNodeImageForDedicatedModel(ObjectModified? MappedStatus.Modified: MappedStatus.UpToDate);
+            UpdateNodeImageForDedicatedModel(ObjectModified? MappedStatus.EditedBySelf: MappedStatus.CheckedIn);
         }
 
         private void UpdateNodeImageForDedicatedModel(MappedStatus status )
