@@ -75,28 +75,6 @@ namespace OfflineMetadata.Tests
 			Assert.Equal(2, evaluation.Split('\n').Count(l => l.StartsWith("-- ")));
 		}
 
-		private sealed class KeyColumn : IColumn
-		{
-			public KeyColumn(int tableId, int id, string name, DatabaseFieldType type, bool isKey) { TableOwnerId = tableId; Id = id; Name = name; Type = type; IsPartOfPrimaryKey = isKey; }
-			public int TableOwnerId { get; }
-			public int Id { get; }
-			public string Name { get; }
-			public string FullTypeDeclaration => Type.ToString();
-			public DatabaseFieldType Type { get; }
-			public int TypeId => (int)Type;
-			public int UserTypeId => (int)Type;
-			public int Length => 0;
-			public int MinLength => 0;
-			public int Precision => 0;
-			public int Scale => 0;
-			public int CollationId => 0;
-			public string CollationName => null;
-			public bool IsPartOfPrimaryKey { get; }
-			public bool IsPartOfClusteredIndex => IsPartOfPrimaryKey;
-			public bool IsFileStream => false;
-			public bool IsComputed => false;
-		}
-
 		private sealed class KeyedTable : ITable
 		{
 			private readonly Dictionary<int, IColumn> m_columns = new Dictionary<int, IColumn>();
@@ -105,7 +83,7 @@ namespace OfflineMetadata.Tests
 			{
 				SchemaName = schema; Name = name;
 				for (int i = 0; i < columns.Length; i++)
-					m_columns.Add(i + 1, new KeyColumn(7, i + 1, columns[i].Name, columns[i].Type, columns[i].IsKey));
+					m_columns.Add(i + 1, new MemoryColumn(7, i + 1, columns[i].Name, columns[i].Type, columns[i].IsKey));
 			}
 
 			public Dictionary<int, IColumn>.ValueCollection Columns => m_columns.Values;

@@ -40,7 +40,7 @@ namespace OfflineMetadata.Tests
 
 	internal sealed class MemoryColumn : IColumn
 	{
-		public MemoryColumn(int tableId, int id, string name, DatabaseFieldType type) { TableOwnerId = tableId; Id = id; Name = name; Type = type; }
+		public MemoryColumn(int tableId, int id, string name, DatabaseFieldType type, bool isKey = false) { TableOwnerId = tableId; Id = id; Name = name; Type = type; IsPartOfPrimaryKey = isKey; }
 		public int TableOwnerId { get; }
 		public int Id { get; }
 		public string Name { get; }
@@ -54,8 +54,8 @@ namespace OfflineMetadata.Tests
 		public int Scale => 0;
 		public int CollationId => 0;
 		public string CollationName => null;
-		public bool IsPartOfPrimaryKey => false;
-		public bool IsPartOfClusteredIndex => false;
+		public bool IsPartOfPrimaryKey { get; }
+		public bool IsPartOfClusteredIndex => IsPartOfPrimaryKey;
 		public bool IsFileStream => false;
 		public bool IsComputed => false;
 	}
