@@ -300,10 +300,8 @@ namespace SelsaRen.Manage.Shared.Comparison
 		/// </summary>
 		private void SetDefaultComparableObjects()
 		{
-			//filter by database and system objects
 			foreach (ObjectType type in Enum.GetValues(typeof(ObjectType)))
-				if (type is ObjectType.Data || type is ObjectType.Other)
-					m_options.IgnoreObjectType[type] = false;
+				m_options.IgnoreObjectType[type] = false;
 		}
 
 		/// <summary>

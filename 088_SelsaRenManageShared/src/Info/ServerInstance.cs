@@ -255,10 +255,15 @@ namespace SelsaRen.Manage.Shared.Info
     {
         public int Number { get; set; }
 
-        public ServerInstanceException(string message, int number, Exception innerException)
+        public ServerInstanceException(string message, int number, Exception innerException = null)
         : base(message, innerException)
         {
             Number = number;
+        }
+
+        public ServerInstanceException(string message, LoginExceptionStatusEnum status, Exception innerException = null)
+        : this(message, (int)status, innerException)
+        {
         }
     }
 

@@ -5,6 +5,8 @@ using SelsaRen.Enforce.SqlMetaData;
 using SelsaRen.Manage.Shared.Classes;
 using SelsaRen.Manage.Shared.Classes.Helpers;
 using SelsaRen.Manage.Shared.ViewModels;
+using SelsaRen.Defrag.Shared.Services;
+using Logger = SelsaRen.Common.Logging.Logger;
 using System;
 using System.Collections.Generic;
 using System.IO;

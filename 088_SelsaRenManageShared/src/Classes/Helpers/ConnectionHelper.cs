@@ -33,7 +33,7 @@ namespace SelsaRen.Manage.Shared.Classes.Helpers
     public static void Connect(ServerInstance server)
     {
       //database
-      if (server.Type == Common.Discovery.Enums.InstanceType.Engine)
+      if (server.Type == Common.Discovery.Enums.InstanceType.SqlServer)
       {
         //try to connect
         try
@@ -64,7 +64,7 @@ namespace SelsaRen.Manage.Shared.Classes.Helpers
         }
       }
       //ssrs
-      else if (server.Type == Common.Discovery.Enums.InstanceType.ReportEngine)
+      else if (server.Type == Common.Discovery.Enums.InstanceType.SSRS)
       {
         try
         {
@@ -90,7 +90,7 @@ namespace SelsaRen.Manage.Shared.Classes.Helpers
         }
       }
       //ssas
-      else if (server.Type == Common.Discovery.Enums.InstanceType.AnalysisServices)
+      else if (server.Type == Common.Discovery.Enums.InstanceType.SSAS)
       {
         try
         {
@@ -119,7 +119,7 @@ namespace SelsaRen.Manage.Shared.Classes.Helpers
         }
       }
       //ssis
-      else if (server.Type == Common.Discovery.Enums.InstanceType.Integration)
+      else if (server.Type == Common.Discovery.Enums.InstanceType.SSIS)
       {
         //try to connect
         try
@@ -128,7 +128,7 @@ namespace SelsaRen.Manage.Shared.Classes.Helpers
           // is treated as reachable.
           SsisVersion version = GetSSISVersionEnum(server);
           //unknown version
-          if (version != SsisVersion.Unknown)
+          if (version != SsisVersion.Incorrect)
           {
             string errorMsg;
             //if there was an error
@@ -323,7 +323,7 @@ namespace SelsaRen.Manage.Shared.Classes.Helpers
       //Authentication type is Int security
       //No auth = 0
       //Sql auth = 1
-      conn.IntegratedSecurity = server.Authentication == AuthenticationType.NoAuthentication ? true : false;
+      conn.IntegratedSecurity = server.Authentication == AuthenticationType.Windows ? true : false;
       if (!conn.IntegratedSecurity)
       {
         conn.UserID = server.Login;
@@ -377,22 +377,22 @@ namespace SelsaRen.Manage.Shared.Classes.Helpers
       // Only the major part of the version string matters, for example "13.0.1601" gives
       // SQLServer2016. Unlisted majors give Unknown.
       if (string.IsNullOrEmpty(server.Version))
-        return SsisVersion.Unknown;
+        return SsisVersion.Incorrect;
       string[] version = server.Version.Split('.');
       if (version[0].Equals("14")) //ssis 2017
-        return SsisVersion.SQLServer2017;
+        return SsisVersion.MsSql2017;
       if (version[0].Equals("13")) //ssis 2016
-        return SsisVersion.SQLServer2016;
+        return SsisVersion.MsSql2016;
       if (version[0].Equals("12")) //ssis 2014
-        return SsisVersion.SQLServer2014;
+        return SsisVersion.MsSql2014;
       if (version[0].Equals("11")) //ssis 2012
-        return SsisVersion.SQLServer2012;
+        return SsisVersion.MsSql2012;
       if (version[0].Equals("10")) //ssis 2008
-        return SsisVersion.SQLServer2008;
+        return SsisVersion.MsSql2008;
       if (version[0].Equals("9")) //ssis 2005
-        return SsisVersion.SQLServer2005;
+        return SsisVersion.MsSql2005;
 
-      return SsisVersion.Unknown;
+      return SsisVersion.Incorrect;
     }
     #endregion
   }

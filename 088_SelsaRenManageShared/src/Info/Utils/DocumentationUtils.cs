@@ -162,6 +162,7 @@ namespace SelsaRen.Manage.Shared.Info.Utils
         }
     }
 
+#if DOCUMENTER
     /// <summary>
     /// Singleton that builds documentation through Documenter. m_sessionServerName is instance
     /// state set by Prepare, so overlapping calls on Instance would share it.
@@ -589,4 +590,5 @@ namespace SelsaRen.Manage.Shared.Info.Utils
             return folderName;
         }
     }
+#endif
 }
