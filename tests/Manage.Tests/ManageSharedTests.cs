@@ -5,6 +5,14 @@ using SelsaRen.Manage.Shared;
 using SelsaRen.Manage.Shared.Alerts;
 using SelsaRen.Manage.Shared.Classes;
 using SelsaRen.Manage.Shared.Classes.Helpers;
+using SelsaRen.Manage.Shared.Enums;
+using SelsaRen.Manage.Shared.Info;
+using SelsaRen.Manage.Shared.Info.Commands;
+using SelsaRen.Manage.Shared.Info.Utils;
+using SelsaRen.Common.CommonLib.Schedule;
+using SelsaRen.Common.Discovery.Enums;
+using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace Manage.Tests
@@ -69,6 +77,105 @@ namespace Manage.Tests
             Assert.Equal("Login failed", read[0].Message);
             Assert.Equal(7, read[0].JobId);
             Assert.Equal(TimeSpan.FromSeconds(12), read[1].Duration);
+        }
+
+        [Fact]
+        public void ScheduledJobsStoredAsTheRepositoryKeepsThemAreReadBackWithTheirCommand()
+        {
+            var job = new JobInfo(12, enabled: false)
+            {
+                Command = new DocumentCommand
+                {
+                    ScheduleName = "weekly docs",
+                    OutputFolder = "/tmp/docs",
+                    FileName = "%Server%_%Date%",
+                    FileFormatIndex = 3,
+                    DocumentationFilters = new DocumentationFilters { Database = true, SqlServerEngineLogin = true },
+                    Servers = new List<SqlServerInfo> { new SqlServerInfo { IsSnapshot = true, SnapshotName = "prod-monday" } }
+                },
+                Notification = new NotificationInfo()
+            };
+
+            byte[] stored = EncryptedSerializer<JobInfo>.ToEncryptedByteArray(job);
+            JobInfo read = EncryptedSerializer<JobInfo>.FromEncryptedByteArray(stored);
+
+            Assert.Equal(12, read.Id);
+            Assert.False(read.Enabled);
+            var command = Assert.IsType<DocumentCommand>(read.Command);
+            Assert.Equal(3, command.FileFormatIndex);
+            Assert.Equal(new[] { "Database", "SqlServerEngineLogin" }, command.DocumentationFilters.GetFiltersList());
+            Assert.Equal("prod-monday", command.Servers.Single().SnapshotName);
+        }
+
+        [Fact]
+        public void JobSummaryRowsFollowTheCommandAndTheNotifiedEvents()
+        {
+            var discovery = new JobInfo(5)
+            {
+                Command = new DiscoveryCommand { ScheduleName = "scan", SQLScanEnabled = true, SSRSScanEnabled = true, IpScanEnabled = true, IpRangeFrom = "host-a", IpRangeTo = "host-b", WmiScanEnabled = true },
+                Schedule = new OneTimeSchedule(new DateTime(2026, 1, 2, 3, 4, 5)),
+                Notification = new NotificationInfo(new List<NotifyEvents> { NotifyEvents.Failure, NotifyEvents.Dependent2 }, 0,
+                    new List<EmailAddress> { new EmailAddress { Email = "dba@example.com", Checker = true }, new EmailAddress { Email = "off@example.com" } })
+            };
+
+            var rows = JobInfo.ExtractProperties(discovery).ToDictionary(p => p.Name, p => p.Value);
+
+            Assert.Equal("scan", rows["Schedule name"]);
+            Assert.StartsWith("SQL Server" + Environment.NewLine + "Reporting Servic", rows["Scan types"]);
+            Assert.Equal("host-a", rows["    From:"]);
+            Assert.False(rows.ContainsKey("Domain scan"));
+            Assert.StartsWith("Windows Management Instrumentati", rows["Scan methods"]);
+            // the notified events by their meaning for a discovery job ("Dependent2": new servers found)
+            string[] events = rows["Notification event"].Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            Assert.Equal("Failure", events[0]);
+            Assert.StartsWith("New server(s) fou", events[1]);
+            Assert.StartsWith("dba@example.co", rows["Send mail to"]);
+            Assert.DoesNotContain("off@example.com", rows["Send mail to"]);
+
+            var documentation = new JobInfo(6)
+            {
+                Command = new DocumentCommand
+                {
+                    ScheduleName = "docs",
+                    DocumentationFilters = new DocumentationFilters { Information = true, Audit = true },
+                    Servers = new List<SqlServerInfo>
+                    {
+                        new SqlServerInfo { IsSnapshot = true, SnapshotName = "prod-monday" },
+                        new SqlServerInfo(new SqlInstanceAddressInfo("db01", "SQL1"))
+                    }
+                },
+                Schedule = new OneTimeSchedule(new DateTime(2026, 1, 2)),
+                Notification = new NotificationInfo(new List<NotifyEvents>(), 0, new List<EmailAddress>())
+            };
+
+            rows = JobInfo.ExtractProperties(documentation).ToDictionary(p => p.Name, p => p.Value);
+
+            // without an explicit filter list the sections come from DocumentationFilters
+            Assert.StartsWith("Information" + Environment.NewLine + "Aud", rows["Filters"]);
+            Assert.StartsWith(@"db01\SQL", rows["    Server(s)"]);
+            Assert.StartsWith("prod-mond", rows["    Snapshot(s)"]);
+        }
+
+        [Fact]
+        public void SqlConnectionStringOfAServerFollowsItsPortInstanceAndLogin()
+        {
+            var named = new ServerInstance { Server = "localhost", Instance = "SQL1", Port = 1433, Authentication = AuthenticationType.SqlServer, Login = "auditor", Password = "pw", ConnectionTimeout = 7 };
+            var builder = new System.Data.SqlClient.SqlConnectionStringBuilder(ConnectionHelper.GetSqlConnectionString(named));
+            Assert.Equal(@"localhost\SQL1,1433", builder.DataSource);
+            Assert.Equal("master", builder.InitialCatalog);
+            Assert.False(builder.IntegratedSecurity);
+            Assert.Equal("auditor", builder.UserID);
+            Assert.Equal(7, builder.ConnectTimeout);
+
+            // a name that does not resolve gives way to the address kept beside it
+            var unresolved = new ServerInstance { Server = "no-such-host.invalid", IP = "localhost", Authentication = AuthenticationType.Windows };
+            builder = new System.Data.SqlClient.SqlConnectionStringBuilder(ConnectionHelper.GetSqlConnectionString(unresolved));
+            Assert.Equal("localhost", builder.DataSource);
+            Assert.True(builder.IntegratedSecurity);
+
+            // a server of no known type is refused, and reported with an unknown status
+            var error = Assert.Throws<ServerInstanceException>(() => ConnectionHelper.Connect(new ServerInstance { Type = InstanceType.Undefined }));
+            Assert.Equal(ServerStatus.Unknown, ServerInstanceHelper.GetServerStatus(error));
         }
     }
 }

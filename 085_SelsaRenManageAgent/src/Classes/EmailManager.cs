@@ -104,7 +104,7 @@ namespace SelsaRen.Manage.Agent.Classes
                     switch (alert.Result)
                     {
                         case JobResultEnum.Failed:
-                            if (!notification.NotifyOn.Contains(NotifyEvents.JobFailureNotification))
+                            if (!notification.NotifyOn.Contains(NotifyEvents.Failure))
                                 break;
                             if (string.IsNullOrEmpty(subject))
                             {
@@ -118,7 +118,7 @@ namespace SelsaRen.Manage.Agent.Classes
                             // differences exceeds EventCount, e.g. EventCount 5 with 3 and 4
                             // differences gives 7 > 5 and sends; 5 differences in total falls
                             // through to the branches below.
-                            if (comparison != null && notification.NotifyOn.Contains(NotifyEvents.JobSuccessWithDocumentationReportNotification) && notification.EventCount < comparison.Sum(x => x.Obj.Differences.Count))
+                            if (comparison != null && notification.NotifyOn.Contains(NotifyEvents.Dependent2) && notification.EventCount < comparison.Sum(x => x.Obj.Differences.Count))
                             {
                                 if (string.IsNullOrEmpty(subject))
                                 {
@@ -126,7 +126,7 @@ namespace SelsaRen.Manage.Agent.Classes
                                 }
                                 sender.SendEmail(emails, subject, ExtractHtmlTemplate(alert, comparison), true, "", "");
                             }
-                            else if (attachedMessage != "" && notification.NotifyOn.Contains(NotifyEvents.JobSuccessWithDocumentationReportNotification))
+                            else if (attachedMessage != "" && notification.NotifyOn.Contains(NotifyEvents.Dependent2))
                             {
                                 if (string.IsNullOrEmpty(subject))
                                 {
@@ -134,7 +134,7 @@ namespace SelsaRen.Manage.Agent.Classes
                                 }
                                 sender.SendEmail(emails, subject, ExtractHtmlTemplate(alert), true, "", attachedMessage);
                             }
-                            else if (documentationFile != "" && notification.NotifyOn.Contains(NotifyEvents.JobSuccessWithDocumentationReportNotification))
+                            else if (documentationFile != "" && notification.NotifyOn.Contains(NotifyEvents.Dependent2))
                             {
                                 if (string.IsNullOrEmpty(subject))
                                 {
@@ -142,7 +142,7 @@ namespace SelsaRen.Manage.Agent.Classes
                                 }
                                 sender.SendEmail(emails, subject, ExtractHtmlTemplate(alert), true, documentationFile, "");
                             }
-                            else if (notification.NotifyOn.Contains(NotifyEvents.JobSuccessNotification))
+                            else if (notification.NotifyOn.Contains(NotifyEvents.Success))
                             {
                                 if (string.IsNullOrEmpty(subject))
                                 {
@@ -154,7 +154,7 @@ namespace SelsaRen.Manage.Agent.Classes
                             break;
 
                         case JobResultEnum.Cancelled:
-                            if (!notification.NotifyOn.Contains(NotifyEvents.JobCancelNotification))
+                            if (!notification.NotifyOn.Contains(NotifyEvents.Canceled))
                                 break;
                             if (string.IsNullOrEmpty(subject))
                             {
@@ -166,7 +166,7 @@ namespace SelsaRen.Manage.Agent.Classes
                         case JobResultEnum.Skipped:
                             // A skipped job with a documentation file still mails it when
                             // documentation reports are enabled, ahead of the plain skip notice.
-                            if (documentationFile != "" && notification.NotifyOn.Contains(NotifyEvents.JobSuccessWithDocumentationReportNotification))
+                            if (documentationFile != "" && notification.NotifyOn.Contains(NotifyEvents.Dependent2))
                             {
                                 if (string.IsNullOrEmpty(subject))
                                 {
@@ -174,7 +174,7 @@ namespace SelsaRen.Manage.Agent.Classes
                                 }
                                 sender.SendEmail(emails, subject, ExtractHtmlTemplate(alert), true, documentationFile, "");
                             }
-                            else if (notification.NotifyOn.Contains(NotifyEvents.JobSkipNotification))
+                            else if (notification.NotifyOn.Contains(NotifyEvents.Skipped))
                             {
                                 if (string.IsNullOrEmpty(subject))
                                 {
@@ -187,7 +187,7 @@ namespace SelsaRen.Manage.Agent.Classes
                         case JobResultEnum.ActionRequiredDuringJobExecution:
                             // Jobs that need action are reported under the success-with-info
                             // setting; with that setting off they send nothing.
-                            if (!notification.NotifyOn.Contains(NotifyEvents.JobSuccessWithInfoNotification))
+                            if (!notification.NotifyOn.Contains(NotifyEvents.Info))
                                 break;
                             if (string.IsNullOrEmpty(subject))
                             {

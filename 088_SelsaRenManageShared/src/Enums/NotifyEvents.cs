@@ -13,11 +13,5 @@ namespace SelsaRen.Manage.Shared.Enums
         Dependent = 5,
         Dependent2 = 6,
         ComparisonReport = 7,
-        JobFailureNotification = Failure,
-        JobSuccessNotification = Success,
-        JobCancelNotification = Canceled,
-        JobSkipNotification = Skipped,
-        JobSuccessWithInfoNotification = Info,
-        JobSuccessWithDocumentationReportNotification = Dependent2,
     }
 }
