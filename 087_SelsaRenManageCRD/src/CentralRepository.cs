@@ -952,7 +952,7 @@ namespace SelsaRen.Manage.CRD
             // inside AddActivity and do not throw.
             this.AddActivity(new ActivityViewModel()
             {
-                Action = ActionType.Discovery,
+                Action = ActionType.ServerDiscovery,
                 Instances = new List<string>(),
                 Status = StatusType.Started,
                 DateStarted = DateTime.Now,
@@ -1008,7 +1008,7 @@ namespace SelsaRen.Manage.CRD
 
             this.AddActivity(new ActivityViewModel()
             {
-                Action = ActionType.Healthcheck,
+                Action = ActionType.HealthCheck,
                 Instances = instances.Select(x => x.ToString()).ToList(),
                 Status = StatusType.Started,
                 DateStarted = DateTime.Now,

@@ -80,6 +80,17 @@ namespace Manage.Tests
         }
 
         [Fact]
+        public void AlertRowsAndActivitiesNameTheirResultAndAction()
+        {
+            var alert = new Alert { Result = JobResultEnum.Fail, Action = "Health check", ServerInstance = "srv1", Time = new DateTime(2026, 1, 2), Message = "Login failed\r\nfor sa" };
+            Assert.StartsWith("Fail,Health check,srv1,", alert.ToCsv());
+            Assert.EndsWith(",Login failed for sa", alert.ToCsv());
+
+            Assert.Equal("Server discovery : 3", new SelsaRen.Manage.Shared.Activities.Activity { Action = SelsaRen.Manage.Shared.Activities.ActionType.ServerDiscovery, Id = 3 }.ToString());
+            Assert.Equal("Health check : 4", new SelsaRen.Manage.Shared.Activities.Activity { Action = SelsaRen.Manage.Shared.Activities.ActionType.HealthCheck, Id = 4 }.ToString());
+        }
+
+        [Fact]
         public void ScheduledJobsStoredAsTheRepositoryKeepsThemAreReadBackWithTheirCommand()
         {
             var job = new JobInfo(12, enabled: false)

@@ -103,7 +103,7 @@ namespace SelsaRen.Manage.Agent.Classes
                     string[] emails = notification.NotifyEmails.Where(x => x.Checker).ToList().Select(i => i.Email).ToArray();
                     switch (alert.Result)
                     {
-                        case JobResultEnum.Failed:
+                        case JobResultEnum.Fail:
                             if (!notification.NotifyOn.Contains(NotifyEvents.Failure))
                                 break;
                             if (string.IsNullOrEmpty(subject))
@@ -153,7 +153,7 @@ namespace SelsaRen.Manage.Agent.Classes
 
                             break;
 
-                        case JobResultEnum.Cancelled:
+                        case JobResultEnum.Cancel:
                             if (!notification.NotifyOn.Contains(NotifyEvents.Canceled))
                                 break;
                             if (string.IsNullOrEmpty(subject))
@@ -184,7 +184,7 @@ namespace SelsaRen.Manage.Agent.Classes
                             }
                             break;
                             
-                        case JobResultEnum.ActionRequiredDuringJobExecution:
+                        case JobResultEnum.Info:
                             // Jobs that need action are reported under the success-with-info
                             // setting; with that setting off they send nothing.
                             if (!notification.NotifyOn.Contains(NotifyEvents.Info))

@@ -222,7 +222,7 @@ namespace SelsaRen.Manage.Agent.Classes
                 switch (JobInfo.Command)
                 {
                     case HealthCommand healthCommand:
-                        MainManager.Instance.CentralRepository.LogHealthcheckActivity(healthCommand.ServerList, healthCommand.ListRules, InitializationType.FromCRD);
+                        MainManager.Instance.CentralRepository.LogHealthcheckActivity(healthCommand.ServerList, healthCommand.ListRules, InitializationType.Scheduled);
 
                         // Health results are saved before the mail is queued; SaveHealth does not
                         // block, so storing can still be in progress.
@@ -232,7 +232,7 @@ namespace SelsaRen.Manage.Agent.Classes
 
                     case DiscoveryCommand discoveryCommand:
 
-                        MainManager.Instance.CentralRepository.LogDiscoveryActivity(discoveryCommand.DomainScanEnabled, InitializationType.FromCRD);
+                        MainManager.Instance.CentralRepository.LogDiscoveryActivity(discoveryCommand.DomainScanEnabled, InitializationType.Scheduled);
 
                         DiscoveryManager.Instance.DiscoveryJob(discoveryCommand, alert, JobInfo.IsAudit);
                         EmailManager.Instance.SendMailNotification(alert, JobInfo.Notification, null, "", discoveryCommand.DiscoveryCommandResults);
@@ -240,20 +240,20 @@ namespace SelsaRen.Manage.Agent.Classes
 
                     case ComparisonCommand comparisonCommand:
 
-                        MainManager.Instance.CentralRepository.LogComparisonActivity(comparisonCommand.Source, comparisonCommand.Destination, comparisonCommand.FilterList, InitializationType.FromCRD);
+                        MainManager.Instance.CentralRepository.LogComparisonActivity(comparisonCommand.Source, comparisonCommand.Destination, comparisonCommand.FilterList, InitializationType.Scheduled);
                         EmailManager.Instance.SendMailNotification(alert, JobInfo.Notification, comparisonCommand.ComparisonResults);
                         break;
 
                     case SnapshotCommand snapshotCommand:
 
-                        MainManager.Instance.CentralRepository.LogSnapshotActivity(snapshotCommand.CommandTargetInfo, snapshotCommand.FilterList, InitializationType.FromCRD);
+                        MainManager.Instance.CentralRepository.LogSnapshotActivity(snapshotCommand.CommandTargetInfo, snapshotCommand.FilterList, InitializationType.Scheduled);
 
                         // Snapshot jobs only log their activity and send no mail.
                         break;
 
                     case DocumentCommand documentCommand:
 
-                        MainManager.Instance.CentralRepository.LogDocumentationActivity(documentCommand.Servers, documentCommand.DocumentationFilters, Path.GetExtension(documentCommand.FilePath), InitializationType.FromCRD);
+                        MainManager.Instance.CentralRepository.LogDocumentationActivity(documentCommand.Servers, documentCommand.DocumentationFilters, Path.GetExtension(documentCommand.FilePath), InitializationType.Scheduled);
                         EmailManager.Instance.SendMailNotification(alert, JobInfo.Notification, null, documentCommand.FilePath);
 
                         break;
@@ -270,7 +270,7 @@ namespace SelsaRen.Manage.Agent.Classes
 
         private void OnStarted()
         {
-            m_result = JobResultEnum.Failed;
+            m_result = JobResultEnum.Fail;
             m_startTime = DateTime.Now;
             UIServiceController.UpdateJobStatus(JobInfo.Id, JobStatusEnum.Active);
         }

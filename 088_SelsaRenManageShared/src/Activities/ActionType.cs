@@ -21,10 +21,6 @@ namespace SelsaRen.Manage.Shared.Activities
         [Description("Documentation")]
         Documentation,
         [Description("FixSQL")]
-        FixSql,
-        Discovery = ServerDiscovery,
-        Healthcheck = HealthCheck,
-        CheckUp = HealthCheck,
-        FixSQL = FixSql
+        FixSql
     }
 }

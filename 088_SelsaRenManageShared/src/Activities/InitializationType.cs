@@ -11,10 +11,6 @@ namespace SelsaRen.Manage.Shared.Activities
         Manual,
         Scheduled,
         External,
-        QuickAction,
-        App = Manual,
-        New = Manual,
-        FromCRD = Scheduled,
-        Quick = QuickAction
+        QuickAction
     }
 }

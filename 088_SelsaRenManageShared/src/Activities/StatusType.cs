@@ -11,8 +11,6 @@ namespace SelsaRen.Manage.Shared.Activities
         Success,
         Fail,
         Warning,
-        Started,
-        Failure = Fail,
-        Successful = Success
+        Started
     }
 }

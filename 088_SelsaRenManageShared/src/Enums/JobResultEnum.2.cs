@@ -15,9 +15,6 @@ namespace SelsaRen.Manage.Shared.Enums
         Skipped,
         Running,
         Partial,
-        UnSpecified,
-        Failed = Fail,
-        Cancelled = Cancel,
-        ActionRequiredDuringJobExecution = Info
+        UnSpecified
     }
 }

@@ -116,7 +116,7 @@ namespace SelsaRen.Manage.UI.Controls
             // entries whose action or status no flag names always stay.
             if (!filter.ServerDiscovery)
             {
-                m_activities.RemoveAll(x => x.Action == Shared.Activities.ActionType.Discovery);
+                m_activities.RemoveAll(x => x.Action == Shared.Activities.ActionType.ServerDiscovery);
             }
             if (!filter.Comparison)
             {
@@ -128,7 +128,7 @@ namespace SelsaRen.Manage.UI.Controls
             }
             if (!filter.HealthCheck)
             {
-                m_activities.RemoveAll(x => x.Action == Shared.Activities.ActionType.CheckUp);
+                m_activities.RemoveAll(x => x.Action == Shared.Activities.ActionType.HealthCheck);
             }
             if (!filter.Snapshot)
             {
@@ -144,7 +144,7 @@ namespace SelsaRen.Manage.UI.Controls
             }
             if (!filter.Fail)
             {
-                m_activities.RemoveAll(x => x.Status == Shared.Activities.StatusType.Failure);
+                m_activities.RemoveAll(x => x.Status == Shared.Activities.StatusType.Fail);
             }
             if (!filter.Warning)
             {
@@ -302,7 +302,7 @@ namespace SelsaRen.Manage.UI.Controls
                 // Only CheckUp arguments are cut. A 200-character text shows as its first 150
                 // characters plus "...", 153 in all, and a text of exactly 150 also gets the
                 // "...".
-                if (activity.ArgumentsDisplay.Length >= 150 && activity.Action == Shared.Activities.ActionType.CheckUp)
+                if (activity.ArgumentsDisplay.Length >= 150 && activity.Action == Shared.Activities.ActionType.HealthCheck)
                 {
                     e.Value = activity.ArgumentsDisplay.Remove(150) + "...";
                 }

@@ -146,7 +146,7 @@ namespace SelsaRen.Manage.UI.Controls
                 // SharedResources.DocumentationFailed means failure. Any other value is taken as
                 // the path of the finished file. A new sentinel string added to Generate would
                 // fall through to the path branch unless it is checked first.
-                this.m_message = Generate.Instance.GenerateChm(this.m_checkedServers, this.m_documentationFilters, ManageOptions.Instance.DocumentationOutput, base.ParentForm, InitializationType.App);
+                this.m_message = Generate.Instance.GenerateChm(this.m_checkedServers, this.m_documentationFilters, ManageOptions.Instance.DocumentationOutput, base.ParentForm, InitializationType.Manual);
 
                 if (this.m_message == null)
                     return;
@@ -185,7 +185,7 @@ namespace SelsaRen.Manage.UI.Controls
         {
             try
             {
-                this.m_message = Generate.Instance.GeneratePdf(this.m_checkedServers, this.m_documentationFilters, ManageOptions.Instance.DocumentationOutput, base.ParentForm, InitializationType.App);
+                this.m_message = Generate.Instance.GeneratePdf(this.m_checkedServers, this.m_documentationFilters, ManageOptions.Instance.DocumentationOutput, base.ParentForm, InitializationType.Manual);
 
                 // This check comes before the null and failure checks, so DocumentInUse is
                 // reported and never offered as a file to open. Only the PDF path tests for it.
@@ -223,7 +223,7 @@ namespace SelsaRen.Manage.UI.Controls
         {
             try
             {
-                this.m_message = Generate.Instance.GenerateDoc(this.m_checkedServers, this.m_documentationFilters, ManageOptions.Instance.DocumentationOutput, base.ParentForm, InitializationType.App);
+                this.m_message = Generate.Instance.GenerateDoc(this.m_checkedServers, this.m_documentationFilters, ManageOptions.Instance.DocumentationOutput, base.ParentForm, InitializationType.Manual);
 
                 if (this.m_message == null)
                     return;
@@ -253,7 +253,7 @@ namespace SelsaRen.Manage.UI.Controls
         {
             try
             {
-                this.m_message = Generate.Instance.GenerateDocx(this.m_checkedServers, this.m_documentationFilters, ManageOptions.Instance.DocumentationOutput, base.ParentForm, InitializationType.App);
+                this.m_message = Generate.Instance.GenerateDocx(this.m_checkedServers, this.m_documentationFilters, ManageOptions.Instance.DocumentationOutput, base.ParentForm, InitializationType.Manual);
            
                 if (this.m_message == null)
                     return;
@@ -283,7 +283,7 @@ namespace SelsaRen.Manage.UI.Controls
         {
             try
             {
-            	this.m_message = Generate.Instance.GenerateHtml(this.m_checkedServers, this.m_documentationFilters, ManageOptions.Instance.DocumentationOutput, base.ParentForm, InitializationType.App);
+            	this.m_message = Generate.Instance.GenerateHtml(this.m_checkedServers, this.m_documentationFilters, ManageOptions.Instance.DocumentationOutput, base.ParentForm, InitializationType.Manual);
 
             	if (this.m_message == null)
             		return;

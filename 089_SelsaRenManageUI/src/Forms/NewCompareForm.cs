@@ -158,7 +158,7 @@ namespace SelsaRen.Manage.UI.Forms
                 PleaseWait.Hide();
                 // The activity is logged only after the comparison returns.
                 XController.Repository.LogComparisonActivity(source, destination,
-                    filtersControl.CheckedNodes, InitializationType.New);
+                    filtersControl.CheckedNodes, InitializationType.Manual);
             }
 
             // The form closes with OK whatever the task execution dialog returned.

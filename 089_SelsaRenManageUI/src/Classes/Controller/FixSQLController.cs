@@ -121,9 +121,9 @@ namespace SelsaRen.Manage.UI.Classes.Controller
 
             Activity activity = new Activity
             {
-                Action = ActionType.FixSQL,
+                Action = ActionType.FixSql,
                 Instances = instances,
-                Status = StatusType.Successful,
+                Status = StatusType.Success,
                 DateStarted = DateTime.Now,
                 Arguments = arguments,
                 Initialization = InitializationType.Manual,

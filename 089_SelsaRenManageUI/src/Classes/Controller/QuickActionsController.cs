@@ -162,7 +162,7 @@ namespace SelsaRen.Manage.UI.Classes.Controller
 
                 // GetCheckedRules is called a second time here; entries whose rule id matched no
                 // rule are null, and x.Name would throw on them.
-                XController.Repository.LogHealthcheckActivity(new List<SqlServerInfo> {selectedServer}, GetCheckedRules().Select(x => x.Name).ToList(), InitializationType.Quick);
+                XController.Repository.LogHealthcheckActivity(new List<SqlServerInfo> {selectedServer}, GetCheckedRules().Select(x => x.Name).ToList(), InitializationType.QuickAction);
 
                 PleaseWait.Hide();
                 // An empty result is reported, but the activity has already been logged above.
@@ -235,7 +235,7 @@ namespace SelsaRen.Manage.UI.Classes.Controller
                 ComparisonUtils.Instance.Compare(selectedServer, destinationServer, compareFilters);
 
                 // Add activity to Activity Monitor
-                XController.Repository.LogComparisonActivity(selectedServer, destinationServer, filters, InitializationType.Quick);
+                XController.Repository.LogComparisonActivity(selectedServer, destinationServer, filters, InitializationType.QuickAction);
             }
             catch (Exception e)
             {
@@ -268,19 +268,19 @@ namespace SelsaRen.Manage.UI.Classes.Controller
             switch (format)
             {
                 case (int)DocumentationFormType.Chm:
-                    FilePath = Generate.Instance.GenerateChm(selectedServerList, m_checkedFilters, output, null, InitializationType.Quick);
+                    FilePath = Generate.Instance.GenerateChm(selectedServerList, m_checkedFilters, output, null, InitializationType.QuickAction);
                     break;
                 case (int)DocumentationFormType.Html:
-                    FilePath = Generate.Instance.GenerateHtml(selectedServerList, m_checkedFilters, output, null, InitializationType.Quick);
+                    FilePath = Generate.Instance.GenerateHtml(selectedServerList, m_checkedFilters, output, null, InitializationType.QuickAction);
                     break;
                 case (int)DocumentationFormType.Doc:
-                    FilePath = Generate.Instance.GenerateDoc(selectedServerList, m_checkedFilters, output, null, InitializationType.Quick);
+                    FilePath = Generate.Instance.GenerateDoc(selectedServerList, m_checkedFilters, output, null, InitializationType.QuickAction);
                     break;
                 case (int)DocumentationFormType.Docx:
-                    FilePath = Generate.Instance.GenerateDocx(selectedServerList, m_checkedFilters, output, null, InitializationType.Quick);
+                    FilePath = Generate.Instance.GenerateDocx(selectedServerList, m_checkedFilters, output, null, InitializationType.QuickAction);
                     break;
                 default:
-                    FilePath = Generate.Instance.GeneratePdf(selectedServerList, m_checkedFilters, output, null, InitializationType.Quick);
+                    FilePath = Generate.Instance.GeneratePdf(selectedServerList, m_checkedFilters, output, null, InitializationType.QuickAction);
                     break;
             }
         }
@@ -323,7 +323,7 @@ namespace SelsaRen.Manage.UI.Classes.Controller
             if (isDomain)
             {
                 await DiscoveryController.Instance.Scan(fromFirstScan: false);
-                XController.Repository.LogDiscoveryActivity(quickScanSettings.IsDomainChecked, InitializationType.Quick);
+                XController.Repository.LogDiscoveryActivity(quickScanSettings.IsDomainChecked, InitializationType.QuickAction);
                 return true;
             }
             
@@ -354,7 +354,7 @@ namespace SelsaRen.Manage.UI.Classes.Controller
                 ComparisonUtils.Instance.CreateQuickSnapshot(snapshotFilter, connectionString, quickSnapshotName);
 
                 // Add activity to Activity Monitor
-                XController.Repository.LogSnapshotActivity(serverExplorerSelectedServer.ToString(), filters, InitializationType.Quick);
+                XController.Repository.LogSnapshotActivity(serverExplorerSelectedServer.ToString(), filters, InitializationType.QuickAction);
 
                 // The wait screen is left open on success unless quickSnapshot is set; the caller
                 // has to hide it.
