@@ -52,6 +52,11 @@ namespace SelsaRen.Activation
         /// <summary>
         /// State that Manage's discovery reads to lift its server limit; no licence or trial here gives it
         /// </summary>
-        NoLicenceNeededForConnectionsLessThanMax = 6
+        NoLicenceNeededForConnectionsLessThanMax = 6,
+
+        /// <summary>
+        /// State that the Generate add-in reads with the Trial version; no licence or trial here gives it
+        /// </summary>
+        Normal = 7
     }
 }

@@ -24,6 +24,11 @@ namespace SelsaRen.Activation
         /// <summary>
         /// Standard version
         /// </summary>
-        Standard
+        Standard,
+
+        /// <summary>
+        /// Trial version, as the Generate add-in names it; no licence or trial here gives it
+        /// </summary>
+        Trial
     }
 }
