@@ -50,17 +50,29 @@ namespace SelsaRen.Generate.Addin
             }
         }
 
+        public override Version ProductVersion
+        {
+            get
+            {
+                return Assembly.GetExecutingAssembly().GetName().Version;
+            }
+        }
+
         public override uint ProductSupportedIde
         {
             get
             {
                 // Bit flags of the IDEs this product loads in, combined with OR.
                 return (uint)(
-                    SelsaRenVSEdition.VS2013 |
-                    SelsaRenVSEdition.VS2015 |
-                    SelsaRenVSEdition.VS2017 |
-                    SelsaRenVSEdition.VS2019_Or_Later |
-                    SelsaRenVSEdition.SSMS);
+                    Enums.IDE_VERSION.VS_2013 |
+                    Enums.IDE_VERSION.VS_2015 |
+                    Enums.IDE_VERSION.VS_2017 |
+                    Enums.IDE_VERSION.VS_2019 |
+                    Enums.IDE_VERSION.SSMS_2012 |
+                    Enums.IDE_VERSION.SSMS_2014 |
+                    Enums.IDE_VERSION.SSMS_2016 |
+                    Enums.IDE_VERSION.SSMS_2017 |
+                    Enums.IDE_VERSION.SSMS_2018);
             }
         }
 
@@ -167,20 +179,20 @@ namespace SelsaRen.Generate.Addin
 
         /// <summary>
         /// Maps the host theme to a DevExpress skin name. Unknown themes fall back to "Office
-        /// 2013", the same as OfficeRibbon.
+        /// 2013", the same as VS2010.
         /// </summary>
         private void ApplyTheme(Theme theme)
         {
             switch (theme)
             {
-                case Enums.Theme.OfficeRibbon:
+                case Enums.Theme.VS2010:
                     UserLookAndFeel.Default.SetSkinStyle("Office 2013");
                     break;
-                case Enums.Theme.VS2015:
+                case Enums.Theme.VS2012Dark:
                     UserLookAndFeel.Default.SetSkinStyle("Visual Studio 2013 Dark");
                     break;
-                case Enums.Theme.VS2013:
-                case Enums.Theme.Other:
+                case Enums.Theme.VS2012Blue:
+                case Enums.Theme.VS2017BlueEC:
                     UserLookAndFeel.Default.SetSkinStyle("Visual Studio 2013 Blue");
                     break;
                 default:
@@ -223,7 +235,7 @@ namespace SelsaRen.Generate.Addin
                 schema,
                 t,
                 type,
-                new Session(ObjectExplorer.SelectedSQLNode.Session.Session));
+                new Session(ObjectExplorer.SelectedSQLNode.Session.Session.ConnectionString));
         }
 
         private void M_ioGenerate_OnQueryStatus(object sender, EventArgs e)
@@ -238,7 +250,7 @@ namespace SelsaRen.Generate.Addin
             if (item == null)
                 return;
 
-            if (IDE == Enums.IDE.SSMS || IDE == Enums.IDE.SSMS2017)
+            if (IDE == Enums.IDE.SSMS || IDE == Enums.IDE.SSMS140)
             {
                 type = ObjectExplorer.SelectedNodeType;
             }

@@ -147,7 +147,7 @@ namespace SelsaRen.Generate.Addin
                 }
                 // The object name is appended only for the sqlUser class and may be an empty
                 // quoted string.
-                if (node.SqlObjectClass == SelsaRen.Common.Scripting.SqlObjClass.sqlUser)
+                if (node.SqlObjectClass == SelsaRen.Common.Scripting.SqlObjClass.User)
                 {
                     args += QuoteArgument(node.ObjectName ?? string.Empty) + " ";
                 }
