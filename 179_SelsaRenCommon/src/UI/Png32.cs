@@ -306,5 +306,7 @@ namespace SelsaRen.Common.UI
 		Memo_51 = 250,
 		ReportIcon_40 = 251,
 		WindowsServerFolder_149 = 252,
+		Connect_Data_Log_Resize = 253,
+		NULL = 254,
 	};
 }
