@@ -145,7 +145,7 @@ namespace SelsaRen.Generate.Addin
                         args += QuoteArgument(node.Password) + " ";
                     }
                 }
-                // The object name is appended only for the sqlUser class and may be an empty
+                // The object name is appended only for the User class and may be an empty
                 // quoted string.
                 if (node.SqlObjectClass == SelsaRen.Common.Scripting.SqlObjClass.User)
                 {

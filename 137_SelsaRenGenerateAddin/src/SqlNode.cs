@@ -117,7 +117,7 @@ namespace SelsaRen.Generate.Addin
             if (sqlObject != null)
             {
                 // SqlObjectClass is set only by this constructor. Otherwise it keeps the enum
-                // default, which is what LaunchApp compares against sqlUser.
+                // default, which is what LaunchApp compares against User.
                 SqlObjectClass = sqlObject.ObjectClass;
             }
         }
