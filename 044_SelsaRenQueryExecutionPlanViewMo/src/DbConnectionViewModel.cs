@@ -396,6 +396,13 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
             get { return AuthenticationName == "SQL Server"; }
             set { AuthenticationName = value ? "SQL Server" : "Windows"; }
         }
+        /// <summary>
+        /// Set from a plan file's connection; the connection strings here know Windows and SQL Server logins only,
+        /// so nothing reads it.
+        /// </summary>
+        [XmlIgnore]
+        public bool IsActiveDirectoryPassword { get; set; }
+
         [XmlIgnore]
         public bool HasValidConnection
         {

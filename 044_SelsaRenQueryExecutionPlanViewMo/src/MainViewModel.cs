@@ -29,7 +29,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Xml;
 using System.Xml.Serialization;
-using WindowHelper;
+using static SelsaRen.QueryExecutionPlan.ViewModel.WindowHelper;
 using Win = System.Windows.Forms;
 
 namespace SelsaRen.QueryExecutionPlan.ViewModel
@@ -1092,7 +1092,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
         {
             try
             {
-                ProductUpdater.CheckForUpdates(null, ApplicationOptions.Instance.UpdaterOptions, new Plan2018ActivationManager(), null);
+                ProductUpdater.CheckForUpdates(null, new Plan2018ActivationManager());
             }
             catch (Exception e)
             {

@@ -43,6 +43,26 @@ namespace SelsaRen.QueryExecutionPlan.Helpers
             return result == MessageBoxResult.Yes;
         }
 
+        /// <summary>
+        /// Asks a yes/no question with a warning icon; true for yes.
+        /// </summary>
+        public bool ShowWarningQuestionMessage(string message)
+        {
+            var result = MessageBoxResult.No;
+            Show(() => result = MessageBox.Show(message, "Warning", MessageBoxButton.YesNo, MessageBoxImage.Warning));
+            return result == MessageBoxResult.Yes;
+        }
+
+        /// <summary>
+        /// Asks to go on with an OK/Cancel message; true for OK.
+        /// </summary>
+        public bool ShowOKCancelInformationMessage(string message)
+        {
+            var result = MessageBoxResult.Cancel;
+            Show(() => result = MessageBox.Show(message, "Information", MessageBoxButton.OKCancel, MessageBoxImage.Information));
+            return result == MessageBoxResult.OK;
+        }
+
         private static void Show(System.Action show)
         {
             var dispatcher = Application.Current?.Dispatcher;

@@ -9,6 +9,8 @@ using SelsaRen.QueryExecutionPlan.DataModel.QueryExecution;
 using SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model;
 using SelsaRen.QueryExecutionPlan.ExecutionPlanModel.ViewModel;
 using SelsaRen.QueryExecutionPlan.ViewModel;
+using SelsaRen.QueryExecutionPlan.ViewModel.Options;
+using SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure;
 
 namespace SelsaRen.QueryExecutionPlan.Helpers
 {
@@ -131,6 +133,64 @@ namespace SelsaRen.QueryExecutionPlan.Helpers
         public static string ShowServerBrowserDialog(this DialogInvocationHelper helper)
         {
             return null;
+        }
+
+        /// <summary>
+        /// The options dialog has no window here: the options stay as they are.
+        /// </summary>
+        public static void ShowOptionsDialog(this DialogInvocationHelper helper, OptionsViewModel options)
+        {
+        }
+
+        /// <summary>
+        /// The name editor has no window here: no new name is given.
+        /// </summary>
+        public static string ShowCommentEditDialog(this DialogInvocationHelper helper, string text)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The recent files dialog has no window here: no file is chosen.
+        /// </summary>
+        public static string ShowRecentFilesDialog(this DialogInvocationHelper helper)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The parameters dialog has no window here: it is not confirmed, so the procedure does not run.
+        /// </summary>
+        public static bool ShowStoredProcedureParametersDialog(this DialogInvocationHelper helper, StoredProcedureParameters parameters)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Asks for a file to open, owned by the given window; true and the chosen name when confirmed.
+        /// </summary>
+        public static bool ShowOpenFileDialog(this DialogInvocationHelper helper, IntPtr owner, ref string fileName, string filter, string title)
+        {
+            using (var dialog = new System.Windows.Forms.OpenFileDialog { FileName = fileName, Filter = filter, Title = title })
+                return ShowFileDialog(dialog, owner, ref fileName);
+        }
+
+        /// <summary>
+        /// Asks for a file to save to, owned by the given window; true and the chosen name when confirmed.
+        /// </summary>
+        public static bool ShowSaveFileDialog(this DialogInvocationHelper helper, IntPtr owner, ref string fileName, string filter, string title)
+        {
+            using (var dialog = new System.Windows.Forms.SaveFileDialog { FileName = fileName, Filter = filter, Title = title })
+                return ShowFileDialog(dialog, owner, ref fileName);
+        }
+
+        private static bool ShowFileDialog(System.Windows.Forms.FileDialog dialog, IntPtr owner, ref string fileName)
+        {
+            if (dialog.ShowDialog(new WindowHelper.Wpf32Window(owner)) != System.Windows.Forms.DialogResult.OK)
+                return false;
+
+            fileName = dialog.FileName;
+            return true;
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using SelsaRen.Activation;
+using SelsaRen.Common.Misc;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.UI.Properties;
 
@@ -13,6 +14,13 @@ namespace SelsaRen.Common.UI.Classes
 		public static void ShowAbout(IWin32Window owner, ActivationManager manager, int activeLicenses = -1)
 		{
 			using (var form = new AboutForm(manager, activeLicenses))
+				form.ShowDialog(owner);
+		}
+
+		/// <summary> Shows the about form of a free product: its name and version, no licence. </summary>
+		public static void ShowAboutFree(IWin32Window owner, IProductInfo info)
+		{
+			using (var form = new AboutForm(null, -1) { FreeProduct = info })
 				form.ShowDialog(owner);
 		}
 

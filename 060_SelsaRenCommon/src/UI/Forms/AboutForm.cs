@@ -58,6 +58,9 @@ namespace SelsaRen.Common.UI.Forms
 			SetProductIcon();
 		}
 
+		/// <summary> The free product shown instead of the licensed one, or null. </summary>
+		internal IProductInfo FreeProduct { get; set; }
+
 		/// <summary>
 		/// Guards m_manager for null first, so the Deactivate branch in the click handler and
 		/// UpdateActivateButton can read it even when no manager was passed.
@@ -73,8 +76,8 @@ namespace SelsaRen.Common.UI.Forms
 			if (DesignMode)
 				return;
 
-			lblProductName.Text = ProductInfo.Instance.ProductName;
-			lblVersion.Text = ProductInfo.Instance.FormatVersion;
+			lblProductName.Text = FreeProduct?.ProductName ?? ProductInfo.Instance.ProductName;
+			lblVersion.Text = FreeProduct?.FormatVersion ?? ProductInfo.Instance.FormatVersion;
 			DisplayUserInfo();
 		}
 
@@ -131,7 +134,7 @@ namespace SelsaRen.Common.UI.Forms
 			// after deactivation the support line no longer shows.
 			SetSupportVisibility(false);
 
-			if (ProductInfo.Instance.IsFreeProduct)
+			if (FreeProduct != null || ProductInfo.Instance.IsFreeProduct)
 			{
 				lcLicensedTo.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
 				lcLicensedTo.TextVisible = false;
