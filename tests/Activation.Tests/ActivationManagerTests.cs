@@ -297,5 +297,26 @@ namespace Activation.Tests
             Assert.Equal(ActivationState.Expired, manager.State);
             Assert.Equal(0, manager.NumberOfLicenses);
         }
+
+        [Fact]
+        public void CommonActivationManagers_RunOn001sManagerOfTheProductTheirNameNames()
+        {
+            StoreTrial(SelsaRenProducts.DataDiff2014, 20, DateTime.Now.AddDays(-1));
+            StoreTrial(SelsaRenProducts.DiffAPI2014, 5, DateTime.Now.AddDays(-1));
+
+            var ended = SelsaRen.Common.Activation.DataDiff2010ActivationManager.Instance;
+            var running = SelsaRen.Common.Activation.DiffApi2008ActivationManager.Instance;
+
+            Assert.Equal(new ActivationManager(SelsaRenProducts.DataDiff2014).ProductId, ended.ProductId);
+            Assert.Equal(SelsaRen.Common.Activation.ActivationState.EvaluationEnded, ended.State);
+            Assert.False(ended.IsRunnable);
+            Assert.Equal(new ActivationManager(SelsaRenProducts.DiffAPI2014).ProductId, running.ProductId);
+            Assert.Equal(SelsaRen.Common.Activation.ActivationState.Evaluation, running.State);
+            Assert.Equal(9, running.TrialDaysLeft);
+
+            // a key with a code is not how 001 activates; a product 001 does not hold gets no manager
+            Assert.Throws<SelsaRen.Common.Activation.ActivationException>(() => ended.WriteActivationInformation("ABCDEFGHIJKL", "1234"));
+            Assert.Throws<InvalidOperationException>(() => SelsaRen.Common.Activation.ReportActivationManager.Instance);
+        }
     }
 }
