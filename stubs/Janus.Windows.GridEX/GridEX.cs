@@ -389,6 +389,12 @@ namespace Janus.Windows.GridEX
 			get { return GridColumn.Index; }
 		}
 
+		public object Tag
+		{
+			get { return GridColumn.Tag; }
+			set { GridColumn.Tag = value; }
+		}
+
 		public bool Visible
 		{
 			get { return GridColumn.Visible; }
