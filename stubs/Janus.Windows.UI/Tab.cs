@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.Tab
 {
-	public class UITab : TabControl
+	public class UITab : TabControl, System.ComponentModel.ISupportInitialize
 	{
 		private bool m_showTabs = true;
 
@@ -42,6 +42,38 @@ namespace Janus.Windows.UI.Tab
 			set { SelectedTab = value; }
 		}
 
+		public Color FlatBorderColor { get; set; }
+
+		public PageBorder PageBorder { get; set; }
+
+		public Janus.Windows.EditControls.FormatStyle PanelFormatStyle { get; } = new Janus.Windows.EditControls.FormatStyle();
+
+		public bool ShowFocusRectangle { get; set; }
+
+		public Janus.Windows.EditControls.StateStyles TabsStateStyles { get; } = new Janus.Windows.EditControls.StateStyles();
+
+		public Janus.Windows.EditControls.FormatStyle TabStripFormatStyle { get; } = new Janus.Windows.EditControls.FormatStyle();
+
+		public bool UseThemes { get; set; }
+
+		public TabVisualStyle VisualStyle { get; set; }
+
+		public event TabEventHandler SelectedTabChanged;
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+
+		protected override void OnSelectedIndexChanged(System.EventArgs e)
+		{
+			base.OnSelectedIndexChanged(e);
+			SelectedTabChanged?.Invoke(this, new TabEventArgs(SelectedPage));
+		}
+
 		// a hidden page is taken out of the tab strip and put back at its place when shown again
 		internal void SetPageVisible(UITabPage page, bool visible)
 		{
@@ -72,6 +104,12 @@ namespace Janus.Windows.UI.Tab
 
 		internal int Position { get; set; }
 
+		public string Key { get; set; }
+
+		public Janus.Windows.EditControls.FormatStyle PanelFormatStyle { get; } = new Janus.Windows.EditControls.FormatStyle();
+
+		public Janus.Windows.EditControls.StateStyles StateStyles { get; } = new Janus.Windows.EditControls.StateStyles();
+
 		public string Caption
 		{
 			get { return Text; }
@@ -101,4 +139,29 @@ namespace Janus.Windows.UI.Tab
 			set { TabVisible = value; }
 		}
 	}
+
+	public enum PageBorder
+	{
+		None,
+		Standard
+	}
+
+	public enum TabVisualStyle
+	{
+		Standard,
+		Office2003,
+		Office2007
+	}
+
+	public class TabEventArgs : System.EventArgs
+	{
+		public TabEventArgs(UITabPage page)
+		{
+			Page = page;
+		}
+
+		public UITabPage Page { get; private set; }
+	}
+
+	public delegate void TabEventHandler(object sender, TabEventArgs e);
 }

@@ -93,6 +93,8 @@ namespace Janus.Windows.EditControls
 	{
 		public Color BackColor { get; set; }
 
+		public Color BackColorGradient { get; set; }
+
 		public Color ForeColor { get; set; }
 	}
 
