@@ -128,7 +128,7 @@ namespace SelsaRen.SourceControl.Ssms
 
             LogHelper.LogException("Reported Exception;", ex);
 
-            ErrorHandlingSupport.DisplayException(ex, false, errorDescription, productInfo);
+            ErrorHandlingSupport.DisplayException(ex, false, errorDescription, string.Empty, productInfo.ProductName);
         }
 
         public static bool OnLoginFailedEventHandler(Exception ex, ISCConnectionInfo connInfo, string username, string password)
@@ -802,43 +802,43 @@ namespace SelsaRen.SourceControl.Ssms
             foreach (ObjectMappingInfo item in s_onlyInDatabaseDatabaseSourceControl)
             {
                 var cpo = new CommitPageObject(markAsChecked, item.RelativePath, item.Name, item.Schema,
-                    item.ObjectType, ChangeType.Add, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel,
+                    item.ObjectType, ChangeType.OnlyInDatabase, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel,
                     item.HasInsertScript, CurrentUser(item.Name, item.Schema, item.ObjectType.ToString()), item.MigrationScriptUniqueId);
 
                 dmi.CommitPageDatasource.Add(cpo);
             }
 
-            CreateCPO(markAsChecked, s_onlyInSourceControlDatabaseSourceControl, ChangeType.Delete, dmi);
-            CreateCPO(markAsChecked, s_differentFilesDatabaseSourceControl, ChangeType.Modify, dmi);
-            CreateCPO(markAsChecked, s_onlyInDatabaseDatabaseLastChanges, ChangeType.Add, dmi);
-            CreateCPO(markAsChecked, s_onlyInLastChangesDatabaseLastChanges, ChangeType.DeleteInLastChanges, dmi);
-            CreateCPO(markAsChecked, s_onlyInSourceControlLastChangesSourceControl, ChangeType.Delete, dmi);
-            CreateCPO(markAsChecked, s_onlyInLastChangesLastChangesSourceControl, ChangeType.DeleteInSourceControl, dmi);
-            CreateCPO(markAsChecked, s_changedFilesDatabaseLastChanges, ChangeType.ModifyInLastChanges, dmi);
-            CreateCPO(markAsChecked, s_changedFilesLastChangesSourceControl, ChangeType.ModifyInSourceControl, dmi);
+            CreateCPO(markAsChecked, s_onlyInSourceControlDatabaseSourceControl, ChangeType.OnlyInSourceControl, dmi);
+            CreateCPO(markAsChecked, s_differentFilesDatabaseSourceControl, ChangeType.DifferentFile, dmi);
+            CreateCPO(markAsChecked, s_onlyInDatabaseDatabaseLastChanges, ChangeType.OnlyInDatabase, dmi);
+            CreateCPO(markAsChecked, s_onlyInLastChangesDatabaseLastChanges, ChangeType.RemovedFromDatabase, dmi);
+            CreateCPO(markAsChecked, s_onlyInSourceControlLastChangesSourceControl, ChangeType.OnlyInSourceControl, dmi);
+            CreateCPO(markAsChecked, s_onlyInLastChangesLastChangesSourceControl, ChangeType.RemovedFromSourceControl, dmi);
+            CreateCPO(markAsChecked, s_changedFilesDatabaseLastChanges, ChangeType.ChangedInDatabase, dmi);
+            CreateCPO(markAsChecked, s_changedFilesLastChangesSourceControl, ChangeType.ChangedInSourceControl, dmi);
             CreateCPO(markAsChecked, s_conflictedFiles, ChangeType.Conflict, dmi);
 
             CreateCPOCustomScripts(markAsChecked, dmi, s_onlyInCustomScriptsCustomScriptsSourceControl,
-                ChangeType.Add);
+                ChangeType.OnlyInDatabase);
             CreateCPOCustomScripts(markAsChecked, dmi, s_onlyInSourceControlCustomScriptsSourceControl,
-                ChangeType.Delete);
+                ChangeType.OnlyInSourceControl);
             CreateCPOCustomScripts(markAsChecked, dmi, s_differentFilesCustomScriptSourceControl,
-                ChangeType.Modify);
+                ChangeType.DifferentFile);
 
             CreateCPOCustomScripts(markAsChecked, dmi, s_onlyInCustomScriptsLastChanges,
-                ChangeType.Add);
+                ChangeType.OnlyInDatabase);
             CreateCPOCustomScripts(markAsChecked, dmi, s_onlyInLastChangesCustomScriptsLastChanges,
-                ChangeType.DeleteInLastChanges);
+                ChangeType.RemovedFromDatabase);
 
             CreateCPOCustomScripts(markAsChecked, dmi, s_onlyInSourceControlCustomScripts,
-                ChangeType.Delete);
+                ChangeType.OnlyInSourceControl);
             CreateCPOCustomScripts(markAsChecked, dmi, s_onlyInLastChangesCustomScripts,
-                ChangeType.DeleteInSourceControl);
+                ChangeType.RemovedFromSourceControl);
 
             CreateCPOCustomScripts(markAsChecked, dmi, s_changedFilesCustomScriptsLastChanges,
-                ChangeType.ModifyInLastChanges);
+                ChangeType.ChangedInDatabase);
             CreateCPOCustomScripts(markAsChecked, dmi, s_changedFilesCustomScriptsLastChangesSourceControl,
-                ChangeType.ModifyInSourceControl);
+                ChangeType.ChangedInSourceControl);
             CreateCPOCustomScripts(markAsChecked, dmi, s_conflictedFilesCustomScript,
                 ChangeType.Conflict);
         }
@@ -1188,10 +1188,10 @@ namespace SelsaRen.SourceControl.Ssms
 
             if (false == Comparer.CheckEqualFileArrayByte(temp, fiDest))
             {
-                cpo.ActionType = ActionType.Modify;
+                cpo.ActionType = ActionType.Edit;
                 cpo.DatabaseColumn = cpo.Name;
                 cpo.HasInsertScript = true;
-                cpo.ChangeType = ChangeType.Modify;
+                cpo.ChangeType = ChangeType.DifferentFile;
             }
             else
             {
@@ -1615,7 +1615,7 @@ namespace SelsaRen.SourceControl.Ssms
                 if (sqlObj != null)
                 {
                     Sql2005Role role = sqlObj as Sql2005Role;
-                    cpo = new CommitPageObject(false, onlyInSC, role.Name, role.Owner, role.ObjectClass, ChangeType.Delete, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel);
+                    cpo = new CommitPageObject(false, onlyInSC, role.Name, role.Owner, role.ObjectClass, ChangeType.OnlyInSourceControl, dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel);
                 }
             }
             return cpo;
@@ -3065,7 +3065,7 @@ namespace SelsaRen.SourceControl.Ssms
                 {
                     // The migration script id is attached only to modified-in-Last-Changes or
                     // conflicting tables and procedures that still exist in the database.
-                    if (changeType == ChangeType.ModifyInLastChanges || changeType == ChangeType.Conflict)
+                    if (changeType == ChangeType.ChangedInDatabase || changeType == ChangeType.Conflict)
                     {
                         var matchedObject = dmi.InvalidateDatabase.Objects.FirstOrDefault(e =>
                            ((e.Value.ObjectType == SqlObjClass.Table || e.Value.ObjectType == SqlObjClass.Procedure) &&

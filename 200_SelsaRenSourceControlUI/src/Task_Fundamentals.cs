@@ -33,6 +33,7 @@ namespace SelsaRen.SourceControlUI
         UndoCheckOut = 2,
         GetLatest = 3,
         Refresh = 4,
-        Remove = 5
+        Remove = 5,
+        SourceControl = 6
     }
 }

@@ -585,7 +585,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             bool dontScriptFullTextInside = sqlObject.Formater.Options.DontScriptFulltextIndexesInsideTable;
             sqlObject.Formater.Options.DontScriptFulltextIndexesInsideTable = false;
 
-            // Objects named dbo or guest are scripted as name-and-alter statements with errors,
+            // Objects named dbo or guest are scripted as sync statements with errors,
             // PRINTs and comments suppressed.
             if (sqlObject.Name == "dbo" || sqlObject.Name == "guest")
             {
@@ -595,11 +595,11 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 sqlObject.Formater.Options.IncludeError = false;
                 sqlObject.Formater.Options.SuppressPrintStatements = true;
                 sqlObject.Formater.Options.SuppressComments = true;
-                sqlObject.Formater.Options.ScriptType = ObjectScriptType.NameAndAlterStatements;
+                sqlObject.Formater.Options.ScriptType = ObjectScriptType.Sync;
                 ScriptCreate(sqlObject, out script);
-                // The script type is set back to HistoryDescription, not to the value it held
+                // The script type is set back to Show, not to the value it held
                 // before, unlike the other options here.
-                sqlObject.Formater.Options.ScriptType = ObjectScriptType.HistoryDescription;
+                sqlObject.Formater.Options.ScriptType = ObjectScriptType.Show;
                 sqlObject.Formater.Options.IncludeError = tempIncludeError;
                 sqlObject.Formater.Options.SuppressPrintStatements = isSuppressPrintStatements;
                 sqlObject.Formater.Options.SuppressComments = isSuppressComments;
@@ -622,15 +622,15 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             {
                 var defParams = new ObjectNameHandlingParameters()
                 {
-                    Including = IncludingType.NeverIncluding,
+                    Including = IncludingType.Exclude,
                     Delimiter = QuoteType.SquareBracket,
-                    Rule = DelimitingRule.NoDelimiting,
+                    Rule = DelimitingRule.DelimitByPerforce,
                     ObjectOwnerSchema = obj.Owner,
                     ObjectName = obj.Name
                 };
-                // Always including the owner overrides the NeverIncluding set in the initialiser
+                // Always including the owner overrides the Exclude set in the initialiser
                 // just above.
-                defParams.Including = IncludingType.AlwaysIncluding;
+                defParams.Including = IncludingType.Include;
 
                 ObjectNameHandlingParameters param = GetObjectNameHandlingParamsForSync(obj, defParams);
                 try
@@ -647,7 +647,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 bool ignore = obj.Formater.Options.IgnoreFileGroups;
                 // Indexes are always scripted with their filegroup. The caller's setting is put
                 // back afterwards.
-                if (obj.ObjectClass == SqlObjClass.Index)
+                if (obj is SqlIndex)
                     obj.Formater.Options.IgnoreFileGroups = false;
                 bool result = obj.ScriptCreate(out script);
                 obj.Formater.Options.IgnoreFileGroups = ignore;
@@ -659,28 +659,28 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 
         /// <summary>
         /// Owner handling applies only when owners are managed and the script type is
-        /// NameAndAlterStatements. Otherwise defaultParam is returned unchanged.
+        /// Sync. Otherwise defaultParam is returned unchanged.
         /// </summary>
         internal static ObjectNameHandlingParameters GetObjectNameHandlingParamsForSync(ISqlObject obj, ObjectNameHandlingParameters defaultParam)
         {
             ObjectNameHandlingParameters parameters;
             int option = 0;
-            if (obj.Formater.Options.ManageOwners == true && obj.Formater.Options.ScriptType == ObjectScriptType.NameAndAlterStatements)
+            if (obj.Formater.Options.ManageOwners == true && obj.Formater.Options.ScriptType == ObjectScriptType.Sync)
                 switch (obj.Formater.Options.IncludingOwnersType)
                 {
-                    case IncludingOwners.Always:
+                    case IncludingOwners.ExcludeAlways:
                         option = 1;
                         break;
-                    case IncludingOwners.NonCurrentUser:
+                    case IncludingOwners.ExcludeIfDifferentFromConnected:
                         // The owner is compared with the current user by ordinal string equality.
                         if (obj.Owner != obj.Formater.CurrentUser)
                             option = 1;
                         break;
-                    case IncludingOwners.NotDbo:
+                    case IncludingOwners.ExcludeIfDifferentFromDbo:
                         if (obj.Owner != "dbo")
                             option = 1;
                         break;
-                    case IncludingOwners.Never:
+                    case IncludingOwners.Include:
                         option = 2;
                         break;
 
@@ -690,9 +690,9 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 case 1:
                     parameters = new ObjectNameHandlingParameters()
                     {
-                        Including = IncludingType.SkipOwnerInformation,
+                        Including = IncludingType.Exclude,
                         Delimiter = QuoteType.SquareBracket,
-                        Rule = DelimitingRule.NoDelimiting,
+                        Rule = DelimitingRule.DelimitByPerforce,
                         ObjectOwnerSchema = string.IsNullOrEmpty(obj.MappedOwner) ? obj.Owner : obj.MappedOwner,
                         ObjectName = obj.Name
                     };
@@ -700,9 +700,9 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 case 2:
                     parameters = new ObjectNameHandlingParameters()
                     {
-                        Including = IncludingType.AlwaysIncluding,
+                        Including = IncludingType.Include,
                         Delimiter = QuoteType.SquareBracket,
-                        Rule = DelimitingRule.NoDelimiting,
+                        Rule = DelimitingRule.DelimitByPerforce,
                         ObjectOwnerSchema = string.IsNullOrEmpty(obj.MappedOwner) ? obj.Owner : obj.MappedOwner,
                         ObjectName = obj.Name
                     };

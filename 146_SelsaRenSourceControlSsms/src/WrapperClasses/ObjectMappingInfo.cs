@@ -238,7 +238,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                     // only if its key is already in the refresh hash, which avoids a lookup per
                     // object.
                     if (Utility.IsProcessingCheckedObjects &&
-                        (Utility.ScOperation == MappedAction.CompareWithSource) &&
+                        (Utility.ScOperation == MappedAction.GetLatest) &&
                         m_database.DatabaseSCConnectionInfo.IsNative == true && !SourceControlExtHelper.HashForSCRefresh.ContainsKey(p))
                     {
                         m_sourceControlItem = null;
