@@ -35,6 +35,13 @@ namespace SelsaRen.SourceControlUI.UI.Controls
         public string OptionsFilePath { get; set; }
 
         /// <summary>
+        /// Raised with the path of an external merge tool found for the options file.
+        /// </summary>
+        public event Action<string> BeyondCompareDefaultPath;
+        public event Action<string> ExamDiffProDefaultPath;
+        public event Action<string> KDiffProDefaultPath;
+
+        /// <summary>
         /// The merge session that shows the two scripts.
         /// </summary>
         public MergedSessionUI MergedSessionUI1 => mergedSessionUI;
@@ -90,14 +97,17 @@ namespace SelsaRen.SourceControlUI.UI.Controls
                 case "KDiff3":
                     toolPath = MergeToolSettings.KDiffPath;
                     arguments = $"\"{left}\" \"{right}\" -o \"{output}\"";
+                    KDiffProDefaultPath?.Invoke(toolPath);
                     break;
                 case "BeyondCompare":
                     toolPath = MergeToolSettings.BeyCompPath;
                     arguments = $"\"{left}\" \"{right}\" /mergeoutput=\"{output}\"";
+                    BeyondCompareDefaultPath?.Invoke(toolPath);
                     break;
                 default:
                     toolPath = MergeToolSettings.ExamDiffPath;
                     arguments = $"\"{left}\" \"{right}\" /o:\"{output}\"";
+                    ExamDiffProDefaultPath?.Invoke(toolPath);
                     break;
             }
 
