@@ -65,7 +65,7 @@ namespace SelsaRen.SourceControl.Ssms
                     {
                         secondFileBuilder.AppendLine(content);
                     }
-                    var diffOutput = SelsaRen.Diff.Diff.DiffText(firstFileBuilder.ToString(), secondFileBuilder.ToString(), false, false, false);
+                    var diffOutput = new SelsaRen.Common.MergeDiff.Algorithm.DiffMatchPatch().DiffMain(firstFileBuilder.ToString(), secondFileBuilder.ToString()).Where(d => d.operation != SelsaRen.Common.MergeDiff.Algorithm.Operation.EQUAL).ToArray();
                     if (diffOutput.Length != 0)
                     {
                         firstFileBuilder.Clear();

@@ -747,7 +747,7 @@ namespace SelsaRen.SourceControl.Ssms
                 return null;
             }
 
-            return Ssms2012IntegrationUtils.FindScriptEditor(new IntPtr(scriptWindow.HWnd));
+            return Ssms2012IntegrationUtils.FindScriptEditor(scriptWindow.HWnd);
         }
         #endregion
 
@@ -1067,7 +1067,7 @@ namespace SelsaRen.SourceControl.Ssms
             sqlBuilder.InitialCatalog = string.Empty;
             sqlBuilder.Pooling = false;
             sqlConnection = new SqlConnection(sqlBuilder.ConnectionString);
-            ServerConnection sc = new ServerConnection(sqlConnection);
+            ServerConnection sc = new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(sqlConnection.ConnectionString));
             // With integrated security, the login name comes from the SMO server connection,
             // because the connection string holds no user ID.
             string user = e.NodeContext.IntegratedSecurity ? sc.TrueLogin : sqlBuilder.UserID;
@@ -1995,7 +1995,7 @@ namespace SelsaRen.SourceControl.Ssms
             {
                 return;
             }
-            Utility.IsAcVisible(CommitPageWindow, checkForMinimizeOnly: true);
+            Utility.IsAcVisible(CommitPageWindow);
             ManageActionCenterToolbar(false);
         }
 

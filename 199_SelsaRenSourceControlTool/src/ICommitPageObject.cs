@@ -80,7 +80,40 @@ namespace SelsaRen.SourceControlTool
         ResolvedContentConflict,
         ContentConflict,
         Missing,
-        OutOfSync
+        OutOfSync,
+        UniqueConflict,
+        SchemaConflict,
+        CommitedAndOtherChanges,
+        Pending,
+        ScriptedObject,
+        DifferentAdministrator,
+        Restored,
+        Rename,
+        BrokenReferences,
+        Unknown,
+        Update,
+        Create,
+        Recreate,
+        Remove,
+        Delete,
+        Modified,
+        Renamed,
+        LabelShapshot,
+        ApplyLabel,
+        Newer,
+        Older,
+        OlderDeleted,
+        OlderInBranch,
+        DataDifferent,
+        None,
+        InRepositoryButNotInDatabase,
+        InRepositoryButNotInDatabaseReversed,
+        InDatabaseButNotInRepository,
+        InDatabaseButNotInRepositoryReversed,
+        ObjectExistInBoth,
+        ObjectExistInBothReversed,
+        ObjectChanged,
+        ConflictObjectChanged
     }
 
     #endregion
@@ -99,7 +132,12 @@ namespace SelsaRen.SourceControlTool
         Edit,
         UpToDate,
         Conflict,
-        Burnin
+        Burnin,
+        Sync,
+        AllClear,
+        OneClear,
+        create,
+        delete
     }
 
     #endregion

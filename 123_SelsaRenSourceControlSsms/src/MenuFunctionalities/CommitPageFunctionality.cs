@@ -281,7 +281,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 
             // Undo/sync always uses Different; only a first commit of an object in this session
             // can yield Added.
-            ChangeType ct = ChangeType.Different;
+            ChangeType ct = ChangeType.DifferentFile;
             
             // m_tempList holds objects already committed this way since the last load; an object
             // without a repository item counts as Added only on its first commit, and a repeat is
@@ -289,7 +289,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             if (isCommit && !m_tempList.Contains(obj))
             {
                 m_tempList.Add(obj);
-                ct = obj.SourceControlItemForSCE == null ? ChangeType.Added : ChangeType.Different;
+                ct = obj.SourceControlItemForSCE == null ? ChangeType.OnlyInDatabase : ChangeType.DifferentFile;
             }
             CommitPageObject cpo = new CommitPageObject(true, obj.RelativePath, obj.Name, obj.Schema, obj.ObjectType, ct, SsmsHelper.IsDatabaseModelShared(context), obj.HasInsertScript);
             commitPageDatasource.Add(cpo);
@@ -305,7 +305,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             // Migration script checks apply only to Dedicated databases.
             if (!SsmsHelper.IsDatabaseModelShared(context))
             {
-                if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.Unknown || cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.SchemaModel)
+                if (cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.Unknown || cpo.ObjectType == SelsaRen.Common.Scripting.SqlObjClass.Schema)
                 {
                     var objectHasMigScriptFile = false;
                     // Guid.Empty means no migration script is linked to the object, so no files
@@ -693,10 +693,10 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 
                 switch (actionType)
                 {
-                    case ActionType.Commit:
+                    case ActionType.CommitToSourceControl:
                         changesForSC.Add(cpo);
                         break;
-                    case ActionType.Apply:
+                    case ActionType.CommitToDatabase:
                         changesForDatabase.Add(cpo);
                         // An applied row with no object class is a script file; the flag is
                         // overwritten by each such row, so it reflects the last one seen.
@@ -705,12 +705,12 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                             customScriptsGet = !cpo.ObjectPath.StartsWith(@"MigrationScripts");
                         }
                         break;
-                    case ActionType.Merge:
+                    case ActionType.CommitBoth:
                         // A merge goes both to the repository and to the database.
                         changesForSC.Add(cpo);
                         changesForDatabase.Add(cpo);
                         break;
-                    case ActionType.ManualyResolveConflicts:
+                    case ActionType.PendingResolution:
                         // Rows needing manual resolution are not processed, only collected for the
                         // warnings.
                         GetObjectsWithPendingResolution(cpo, conflictedObjects, differentObjects);
@@ -856,11 +856,11 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                     {
                         // Removed, UniqueConflict and CommitedAndOtherChanges rows are skipped;
                         // Added rows are not undone either.
-                        case ChangeType.Removed:
+                        case ChangeType.OnlyInSourceControl:
                         case ChangeType.UniqueConflict:
                         case ChangeType.CommitedAndOtherChanges:
                             continue;
-                        case ChangeType.Added:
+                        case ChangeType.OnlyInDatabase:
                             check = true;
                             break;
                         default:
@@ -969,7 +969,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             var databaseMappingInfo = (DatabaseMappingInfo)dmi;
             switch (changeType)
             {
-                case ChangeType.Added:
+                case ChangeType.OnlyInDatabase:
                 case ChangeType.Pending:
                     // Added or pending rows only have a local side.
                     if (objectType == (SelsaRen.Common.Scripting.SqlObjClass) ObjectClassType.UserTableStatic)
@@ -1000,7 +1000,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         }
                     }
                     break;
-                case ChangeType.Removed:
+                case ChangeType.OnlyInSourceControl:
                 case ChangeType.ScriptedObject:
                     // Removed or scripted objects only have a repository side.
                     remPath = Utility.GetLocalSCScriptForObject(cpo, databaseMappingInfo);
@@ -1010,7 +1010,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                     }
                     break;
                 case ChangeType.UniqueConflict:
-                case ChangeType.Different:
+                case ChangeType.DifferentFile:
                 case ChangeType.CommitedAndOtherChanges:
                 case ChangeType.SchemaConflict:
                     //Code added to prevent error when very large script in the static data (ex. 60k rows)
@@ -1019,7 +1019,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         locPath = WrapperContainer.GetStaticDataScript(cpo.Schema, cpo.Name, databaseMappingInfo, out massiveStaticScript);
                         var table =
                           databaseMappingInfo.CommitPageDatasource.Where(tbl => tbl.Name == cpo.Name.Substring(0, cpo.Name.IndexOf(" [Data]", StringComparison.Ordinal)) &&
-                              (tbl.ChangeType == ChangeType.Different || tbl.ChangeType == ChangeType.CommitedAndOtherChanges || tbl.ChangeType == ChangeType.UniqueConflict)).
+                              (tbl.ChangeType == ChangeType.DifferentFile || tbl.ChangeType == ChangeType.CommitedAndOtherChanges || tbl.ChangeType == ChangeType.UniqueConflict)).
                               FirstOrDefault();
                         // Static data is shown as a grid when the table's own row is also changed
                         // and the local script has more than 2000 lines.

@@ -200,7 +200,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             {
                 // Only the Schema database model pulls the modified-object list straight from the
                 // database before the cache state is updated.
-                if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Schema)
+                if (dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
                 {
                     // Update the cache database objects (Get all objects from database)
                     var conStrBuilder = new System.Data.SqlClient.SqlConnectionStringBuilder(dmi.DatabaseInfo.ConnectionString);

@@ -292,7 +292,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                                 // Identical objects add nothing to the list.
                                 if (!Comparer.CheckEqualFileArrayByte(file2, file))
                                 {
-                                    commitPageObject = Utility.CreateCommitPageObject(relativePath, ChangeType.Modified, false, dmi.DatabaseSCConnectionInfo.DatabaseModel, dmi.SourceControlPath);
+                                    commitPageObject = Utility.CreateCommitPageObject(relativePath, ChangeType.DifferentFile, false, dmi.DatabaseSCConnectionInfo.DatabaseModel, dmi.SourceControlPath);
                                 }
 
                                 // The temporary database script is deleted only on this path. An
@@ -302,7 +302,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                             }
                             else
                             {
-                                commitPageObject = Utility.CreateCommitPageObject(relativePath, ChangeType.Added, false, dmi.DatabaseSCConnectionInfo.DatabaseModel, dmi.SourceControlPath);
+                                commitPageObject = Utility.CreateCommitPageObject(relativePath, ChangeType.OnlyInSourceControl, false, dmi.DatabaseSCConnectionInfo.DatabaseModel, dmi.SourceControlPath);
                             }
 
                             if (commitPageObject != null)

@@ -61,7 +61,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
         Initializer.Start();
 
         DatabaseMappingInfo databaseMapping = WrapperContainer.GetDatabaseMapping(context.Server, context.Database);
-        List<string> scriptsFolder = Utility.GetMigScriptsFolderFiles(PathHelper.Combine(PathNormalizeType.Quoted, databaseMapping.MigrationScriptsPath));
+        List<string> scriptsFolder = Utility.GetMigScriptsFolderFiles(PathHelper.Combine(PathNormalizeType.LocalDelimiter, databaseMapping.MigrationScriptsPath));
         if (scriptsFolder.Count == 0)
         {
           if (Initializer.Started)
@@ -249,7 +249,7 @@ END",
       {
         m_isEdit = true;
         isRenamed = true;
-        List<string> scriptsFolder = Utility.GetMigScriptsFolderFiles(PathHelper.Combine(PathNormalizeType.Quoted, databaseMapping.MigrationScriptsPath));
+        List<string> scriptsFolder = Utility.GetMigScriptsFolderFiles(PathHelper.Combine(PathNormalizeType.LocalDelimiter, databaseMapping.MigrationScriptsPath));
         List<MigrationScriptContent> migrationScripts = new List<MigrationScriptContent>();
 
         foreach (string migrationScriptFilePath in scriptsFolder)
@@ -359,7 +359,7 @@ END",
     private void MigScriptsDeleteMigrationScript(MigrationScriptContent migScript, string server, string database)
     {
       DatabaseMappingInfo databaseMapping = WrapperContainer.GetDatabaseMapping(server, database);
-      string migrationPath = PathHelper.Combine(PathNormalizeType.Quoted, databaseMapping.MigrationScriptsPath,
+      string migrationPath = PathHelper.Combine(PathNormalizeType.LocalDelimiter, databaseMapping.MigrationScriptsPath,
         SelsaRen.SourceControl.SC.Utility.StringUtility.Format("{0}.sql", migScript.Name));
 
       Utility.DeleteMigrationScript(databaseMapping, migScript, migrationPath);
@@ -386,7 +386,7 @@ END",
         return;
       }
 
-      string migScriptName = PathHelper.Combine(PathNormalizeType.Quoted, databaseMapping.MigrationScriptsPath,
+      string migScriptName = PathHelper.Combine(PathNormalizeType.LocalDelimiter, databaseMapping.MigrationScriptsPath,
         SelsaRen.SourceControl.SC.Utility.StringUtility.Format("{0}.sql", ms.MigrationScriptName));
 
       string migDir = Path.GetDirectoryName(migScriptName);

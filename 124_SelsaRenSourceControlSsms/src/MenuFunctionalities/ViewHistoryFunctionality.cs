@@ -177,7 +177,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 Initializer.Start();
 
                 // Only project nodes are handled; any other node type returns silently.
-                if ( context.ObjectType == SqlObjClass.Project)
+                if ( context.ObjectType == SqlObjClass.All)
                 {
                     var getItem = WrapperContainer.GetSourceControlFolder(context);
                     ISCItem scObject = getItem;
@@ -328,9 +328,9 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             if (OMI != null)
                 return OMI.SourceControlItemForSCE as NativeSCItem;
 
-            if (type == SqlObjClass.BulkCopy)
+            if (type == SqlObjClass.StaticData)
             {
-                var OMIL = new ObjectMappingInfo(dmi, schema, name, SqlObjClass.BulkCopy, true);
+                var OMIL = new ObjectMappingInfo(dmi, schema, name, SqlObjClass.StaticData, true);
                 return OMIL.SourceControlItemForSCE as NativeSCItem;
             }
 

@@ -508,7 +508,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuItems
         public static void SetControlPictureWithMask(_CommandBarButton button, System.Drawing.Image image)
         {
             if (button == null) throw new ArgumentNullException("button");
-            button.Picture = (stdole.StdPicture)SelsaRen.Common.UI.ImageConverter.GetIPictureDispFromImage(image);
+            button.Picture = (stdole.StdPicture)ImageConverter.GetIPictureDispFromImage(image);
         } 
         #endregion
     }

@@ -103,7 +103,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             // The factory picks the operation from whether the database model is single-database
             // and whether this is a label apply.
             m_committedObjectsOperationFactory.
-                CommittedObjectsOperation(Dmi.DatabaseSCConnectionInfo.DatabaseModel == Common.SC.DatabaseModel.SingleDatabase, m_isLabelApplyingChanges)
+                CommittedObjectsOperation(Dmi.DatabaseSCConnectionInfo.DatabaseModel == Common.SC.DatabaseModel.SharedDatabaseModel, m_isLabelApplyingChanges)
                 .CommittedOperation(Dmi, nonStaticDataObjects.ToList());
         }
     }

@@ -103,7 +103,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 
                 
                 // Only the development workgroup model records the applied objects as committed.
-                if (Dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DevelopmentWorkgroup)
+                if (Dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel)
                     m_applyChanges.CommittedOperation();
                 
                 dbSettings = Dmi.LoadDatabaseSettingsInfo();

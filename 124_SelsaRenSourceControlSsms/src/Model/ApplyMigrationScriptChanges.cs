@@ -45,13 +45,13 @@ namespace SelsaRen.SourceControl.Ssms.Model
             foreach (var cpo in changesForDatabase)
             {
                 // custom script
-                if (cpo.ObjectType == SqlObjClass.SqlCustomScriptInsert)
+                if (cpo.ObjectType == SqlObjClass.All)
                 {
                     m_changesForCustomScripts.Add(cpo);
                 }
 
                 // migration scripts shouldn't be taken in account
-                if (cpo.ObjectType != SqlObjClass.SqlMigrationScriptInsert)
+                if (cpo.ObjectType != SqlObjClass.Unknown)
                 {
                     // Every change except a migration script is tracked as a (type, schema, name)
                     // key; SetOrderOfExecution may later remove keys for renamed objects.
@@ -304,7 +304,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
         private Database CreateTempDatabase(SqlConnectionStringBuilder builder, string initialCatalog)
         {
-            SqlConnection cn = new SqlConnection(builder.ConnectionString);
+            var cn = new Microsoft.Data.SqlClient.SqlConnection(builder.ConnectionString);
             Server sv = new Server(new ServerConnection(cn));
             Database tempDb = new Database(sv, initialCatalog);
             try

@@ -85,11 +85,11 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
             // Migration and custom scripts get their own mapping info; other objects are looked up
             // in the mapped objects and then passed through NewName to apply any rename.
-            if (cpo.ObjectType == SqlObjClass.SqlMigrationScriptInsert)
-                omi = new ObjectMappingInfo(m_dmi, cpo.Schema, cpo.Name, SqlObjClass.SqlMigrationScriptInsert, true);
+            if (cpo.ObjectType == SqlObjClass.Unknown)
+                omi = new ObjectMappingInfo(m_dmi, cpo.Schema, cpo.Name, SqlObjClass.Unknown, true);
 
-            else if (cpo.ObjectType == SqlObjClass.SqlCustomScriptInsert)
-                omi = new ObjectMappingInfo(m_dmi, cpo.Schema, cpo.Name, SqlObjClass.SqlCustomScriptInsert, cpo.ObjectPath);
+            else if (cpo.ObjectType == SqlObjClass.All)
+                omi = new ObjectMappingInfo(m_dmi, cpo.Schema, cpo.Name, SqlObjClass.All, cpo.ObjectPath);
 
             else
             {

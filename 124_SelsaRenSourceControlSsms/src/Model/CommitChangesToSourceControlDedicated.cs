@@ -101,15 +101,15 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
                     // Added and Restored objects are not backed up. On undo their files are
                     // deleted instead of restored.
-                    if (cpo.ChangeType == ChangeType.Added || cpo.ChangeType == ChangeType.Restored)
+                    if (cpo.ChangeType == ChangeType.OnlyInDatabase || cpo.ChangeType == ChangeType.Restored)
                     {
                         m_sourceControlOperation.WriteScript(omi, omi.LastChangesPath, OptionalAction.SkipIfUneditable);
                         FileOperations.CreateDirectoryIfNotExists(omi.SourceControlPath);
 
                         var paths = new List<string> { omi.LastChangesPath, omi.SourceControlPath };
-                        scr = AddChangeForCommit(nsc, paths, cpo, CommitChangeType.Update, ref successfulCopyToLocalRepo);
+                        scr = AddChangeForCommit(nsc, paths, cpo, CommitChangeType.Add, ref successfulCopyToLocalRepo);
                     }
-                    else if (cpo.ChangeType == ChangeType.Altered || cpo.ChangeType == ChangeType.Changed || cpo.ChangeType == ChangeType.Rename)
+                    else if (cpo.ChangeType == ChangeType.ChangedInDatabase || cpo.ChangeType == ChangeType.DifferentFile || cpo.ChangeType == ChangeType.Rename)
                     {
                         // The backup has to be taken before WriteScript overwrites the
                         // last-changes file. Without it the undo would have no earlier version to
@@ -122,7 +122,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                         var paths = new List<string> { omi.LastChangesPath, omi.SourceControlPath };
                         scr = AddChangeForCommit(nsc, paths, cpo, CommitChangeType.Modify, ref successfulCopyToLocalRepo);
                     }
-                    else if (cpo.ChangeType == ChangeType.Resolved)
+                    else if (cpo.ChangeType == ChangeType.ConflictResolved)
                     {
                         SaveFilesForUndoOperation(omi, backupLastChangesPath, backupSourceControlPath);
 
@@ -157,7 +157,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                         }
 
                         var paths = new List<string> { objMapInfo.LastChangesPath, objMapInfo.SourceControlPath };
-                        scr = AddChangeForCommit(nsc, paths, cpo, CommitChangeType.Remove, ref successfulCopyToLocalRepo);
+                        scr = AddChangeForCommit(nsc, paths, cpo, CommitChangeType.Delete, ref successfulCopyToLocalRepo);
                     }
                     progress++;
                     set.SetStepProgress(progress);
@@ -221,16 +221,16 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
                 switch (committedObject.ChangeType)
                 {
-                    case ChangeType.Added:
+                    case ChangeType.OnlyInDatabase:
                     case ChangeType.Restored:
                         if (File.Exists(lastChangesFile))
                         {
                             File.Delete(lastChangesFile);
                         }
                         break;
-                    case ChangeType.Altered:
-                    case ChangeType.Changed:
-                    case ChangeType.Resolved:
+                    case ChangeType.ChangedInDatabase:
+                    case ChangeType.DifferentFile:
+                    case ChangeType.ConflictResolved:
                     case ChangeType.Rename:
                         if (File.Exists(backupLastChangesFile))
                         {
@@ -272,16 +272,16 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
                 switch (committedObject.ChangeType)
                 {
-                    case ChangeType.Added:
+                    case ChangeType.OnlyInDatabase:
                     case ChangeType.Restored:
                         if (File.Exists(sourceControlFile))
                         {
                             File.Delete(sourceControlFile);
                         }
                         break;
-                    case ChangeType.Altered:
-                    case ChangeType.Changed:
-                    case ChangeType.Resolved:
+                    case ChangeType.ChangedInDatabase:
+                    case ChangeType.DifferentFile:
+                    case ChangeType.ConflictResolved:
                     case ChangeType.Rename:
                         if (File.Exists(backupSourceControlFile))
                         {

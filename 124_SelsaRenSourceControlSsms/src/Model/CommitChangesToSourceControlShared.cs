@@ -64,16 +64,16 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
                     switch (cpo.ChangeType)
                     {
-                        case ChangeType.Added:
+                        case ChangeType.OnlyInDatabase:
                         case ChangeType.Restored:
                             // Only added objects need their folder created. Altered objects
                             // already have a file in place.
                             FileOperations.CreateDirectoryIfNotExists(omi.SourceControlPath);
                             m_sourceControlOperation.WriteScript(omi, omi.SourceControlPath, OptionalAction.SkipIfUneditable);
-                            scr = PrepareForCommit(omi, nsc, cpo, CommitChangeType.Update, ref successfulCopyToLocalRepo);
+                            scr = PrepareForCommit(omi, nsc, cpo, CommitChangeType.Add, ref successfulCopyToLocalRepo);
                             break;
-                        case ChangeType.Altered:
-                        case ChangeType.Changed:
+                        case ChangeType.ChangedInDatabase:
+                        case ChangeType.DifferentFile:
                         case ChangeType.Rename:
                             m_sourceControlOperation.WriteScript(omi, omi.SourceControlPath, OptionalAction.SkipIfUneditable);
                             scr = PrepareForCommit(omi, nsc, cpo, CommitChangeType.Modify, ref successfulCopyToLocalRepo);
@@ -92,7 +92,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                             {
                                 omiForFile = omi;
                             }
-                            scr = PrepareForCommit(omiForFile, nsc, cpo, CommitChangeType.Remove, ref successfulCopyToLocalRepo);
+                            scr = PrepareForCommit(omiForFile, nsc, cpo, CommitChangeType.Delete, ref successfulCopyToLocalRepo);
                             break;
                     }
                     progress++;
@@ -130,7 +130,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             // Dependency entries and None-typed entries, such as migration scripts, have no
             // monitored-table rows, so they are filtered out.
             var committedObjects = ListOfCommittedChanges.Where(cpo =>
-                                                                cpo.ObjectType != SqlObjClass.DatabaseDependency &&
+                                                                cpo.ObjectType != SqlObjClass.Unknown &&
                                                                 cpo.ObjectType != SqlObjClass.All).ToList();
 
             m_committedObjectsOperation.CommittedOperation(m_dmi, committedObjects);

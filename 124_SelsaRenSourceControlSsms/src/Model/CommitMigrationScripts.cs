@@ -54,11 +54,11 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
             List<ICommitPageObject> uncheckedObjInAC = m_dmi.CommitPageDatasource.Where(cpo => !cpo.CheckedForProcessing 
                                                                                                && cpo.ObjectType != SqlObjClass.All 
-                                                                                               && cpo.ObjectType != SqlObjClass.DatabaseDependency).ToList();
+                                                                                               && cpo.ObjectType != SqlObjClass.Unknown).ToList();
 
             List<ICommitPageObject> checkedObjInAC = m_dmi.CommitPageDatasource.Where(cpo => cpo.CheckedForProcessing 
                                                                                              && cpo.ObjectType != SqlObjClass.All 
-                                                                                             && cpo.ObjectType != SqlObjClass.DatabaseDependency).ToList();
+                                                                                             && cpo.ObjectType != SqlObjClass.Unknown).ToList();
 
             // Added scripts are matched against local script contents. Deleted scripts are matched
             // against the copies in the source control folder, because the local file no longer
@@ -95,7 +95,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             {
                 foreach (ICommitPageObject migScript in m_checkedMigScripts)
                 {
-                    if (migScript.ChangeType == ChangeType.Added)
+                    if (migScript.ChangeType == ChangeType.OnlyInDatabase)
                     {
                         // Answering No to the delete warning cancels the whole commit.
                         if (migScript.ActionType == ActionType.delete && DialogResult.No == 
@@ -131,7 +131,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 {
                     foreach (ICommitPageObject uncheckedMigScript in m_uncheckedMigScripts)
                     {
-                        if (uncheckedMigScript.ChangeType == ChangeType.Added)
+                        if (uncheckedMigScript.ChangeType == ChangeType.OnlyInDatabase)
                         {
                             GetDependentObj(migScriptContentsLocal, uncheckedMigScript, checkedObj);
                         }
@@ -152,7 +152,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             {
                 // Only Added scripts are matched, so for a Deleted script this method checks
                 // nothing.
-                if (checkedMigScript.ChangeType == ChangeType.Added)
+                if (checkedMigScript.ChangeType == ChangeType.OnlyInDatabase)
                 {
                     GetDependentObj(migScriptContentsLocal, checkedMigScript, uncheckedObj);
                 }

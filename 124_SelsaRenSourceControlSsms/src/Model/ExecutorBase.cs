@@ -194,7 +194,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 // with type Unknown.
                 return new CommitPageObject(false, SqlMetadata.DatabaseSettingsInfo.DatabaseSettingsFileName,
                     System.IO.Path.GetFileNameWithoutExtension(SqlMetadata.DatabaseSettingsInfo.DatabaseSettingsFileName),
-                    string.Empty, SqlObjClass.Unknown, ChangeType.OnlyInLocal, false, false, null, Guid.Empty);
+                    string.Empty, SqlObjClass.Unknown, ChangeType.OnlyInDatabase, false, false, null, Guid.Empty);
             }
             if (changesApplied == ActionType.OneClear)
             { // server version info update occurs only in a scripting host when we have successes
@@ -304,7 +304,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
         protected void ApplyChangesToScripts(IList<ICommitPageObject> scriptsChecked, ScriptsType customScripts)
         {
             ApplyChangesToCustomScripts(scriptsChecked, customScripts);
-            if (Dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Local)
+            if (Dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
             {
                 UpdateLastChangesFolderOnSuccessfulApplyToDatabase(scriptsChecked);
             }
@@ -392,15 +392,15 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 {
                     // For these change types the last-changes copy is removed rather than
                     // refreshed.
-                    case ChangeType.OnlyInRemote:
+                    case ChangeType.OnlyInSourceControl:
                     case ChangeType.Newer:
                         if (m_fileSystem.FileExists(destinationPath))
                         {
                             m_fileSystem.FileDelete(destinationPath);
                         }
                         break;
-                    case ChangeType.Different:
-                    case ChangeType.OnlyInLocal:
+                    case ChangeType.DifferentFile:
+                    case ChangeType.OnlyInDatabase:
                     case ChangeType.OlderDeleted:
                     case ChangeType.DataDifferent:
                         m_fileSystem.FileCopy(sourcePath, destinationPath, true);

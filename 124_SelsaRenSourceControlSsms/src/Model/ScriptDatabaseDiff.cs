@@ -227,7 +227,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 if (virtObj.ObjectType == SqlObjClass.Table && virtObj.HasInsertScript && dependentData != null)
                 {
                     dataOmi = new ObjectMappingInfo(Dmi, virtObj.Schema, virtObj.Name + " [Data]",
-                       SqlObjClass.SqlDependentDataArray, true);
+                       SqlObjClass.StaticData, true);
                 }
 
                 if (dataOmi != null)
@@ -246,7 +246,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             // The migration path needs a migration object that asks for it and a database model
             // other than CSV. Otherwise the complete sync script is built from the checked
             // objects.
-            if (m_executeMigrationScriptsFunc != null && m_executeMigrationScriptsFunc.ExecuteMigrationScripts && Dmi.DatabaseSCConnectionInfo.DatabaseModel != DatabaseModel.CSV)
+            if (m_executeMigrationScriptsFunc != null && m_executeMigrationScriptsFunc.ExecuteMigrationScripts && Dmi.DatabaseSCConnectionInfo.DatabaseModel != DatabaseModel.None)
             {
                 try 
                 {

@@ -346,7 +346,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
                 // Under the Schema model, triggers on the current database are turned off while
                 // changes are applied and turned back on in the finally block.
-                if (m_dmi.ScConnectionInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.Schema)
+                if (m_dmi.ScConnectionInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
                 {
                     SsmsCommandTarget.SetTriggerStateForCurrentDatabase(false, m_dmi);
                 }
@@ -358,7 +358,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                     using (SqlEditor editor = new SqlEditor())
                     {
                         editor.EnableContextMenu = false;
-                        editor.Document.Text = syncProgress.SyncExecutionErrors;
+                        editor.Text = syncProgress.SyncExecutionErrors;
                         editor.Show();
                     }
                 }
@@ -369,7 +369,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             }
             finally
             {
-                if (m_dmi.ScConnectionInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.Schema)
+                if (m_dmi.ScConnectionInfo.ScConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
                 {
                     SsmsCommandTarget.SetTriggerStateForCurrentDatabase(true, m_dmi);
                 }

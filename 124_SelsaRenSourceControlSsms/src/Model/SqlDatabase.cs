@@ -63,7 +63,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
 
             // Only error messages are collected, one per line; info messages are skipped, and an
             // empty string means no errors.
-            foreach (SQLServerMessage message in m_database.SQLServerMessages)
+            foreach (BaseServerMessage message in m_database.SQLServerMessages)
             {
                 if (message.IsError)
                 {

@@ -119,7 +119,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 ProgressUpdate.StartStep(0);
                 // Under the Schema model the last-changes folder is updated; other models query
                 // the latest state of each object instead.
-                if (Dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.Schema)
+                if (Dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.DedicatedDatabaseModel)
                 {
                     UpdateLastChangesFolderOnSuccessfulApplyToDatabase(m_changesForDatabase);
                 }
@@ -139,7 +139,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 var dbSettingsInfo = Dmi.LoadDatabaseSettingsInfo();
                 // Runs only after all changes succeed, so settings are recorded as committed only
                 // after a successful apply.
-                PrepareForCommitDatabaseSettingsInfo(ActionType.Commit, dbSettingsInfo);
+                PrepareForCommitDatabaseSettingsInfo(ActionType.CommitToSourceControl, dbSettingsInfo);
 
                 if (m_changesForCustomScripts.Any())
                 {

@@ -163,7 +163,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 return;
             }
 
-            var dbSettings = PrepareForCommitDatabaseSettingsInfo(ActionType.CommitToSource, databaseSettingsInfo);
+            var dbSettings = PrepareForCommitDatabaseSettingsInfo(ActionType.CommitToSourceControl, databaseSettingsInfo);
             if (dbSettings != null)
             {
                 m_changesForSourceControl.Add(dbSettings);
@@ -173,7 +173,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
         private ISourceControlResponse CommitChanges()
         {
             // The model set on the factory must match the committed-objects operation built below.
-            bool isSCDatabase = Dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SourceControlled;
+            bool isSCDatabase = Dmi.DatabaseSCConnectionInfo.DatabaseModel == DatabaseModel.SharedDatabaseModel;
             m_commitChangesFactory.SetModel(isSCDatabase);
 
             var committedObjectsOperationFactory = new CommittedObjectsOperationFactory(m_sqlDataContext);

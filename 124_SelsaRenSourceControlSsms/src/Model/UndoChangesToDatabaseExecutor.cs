@@ -385,7 +385,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 {
                     // Tables are passed with their source-control path for a table change; every
                     // other object type is passed by type, schema and name as an invalidation.
-                    if ((long)item.ObjectType == (long)DbObjectType.Table)
+                    if ((long)item.ObjectType == (long)SqlObjClass.Table)
                     {
                         changes.Add(new Tuple<string, string, string>(item.Schema + "." + item.Name,
                             m_dmi.SourceControlPath, item.ObjectPath));
@@ -576,7 +576,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 m_database.Connect();
                 ProgressUpdate.StartStep(100);
 
-                m_database.ExecuteScript(script);
+                m_database.ExecuteScript(script, false);
                 if (!CheckErrors())
                 {
                     success = false;
@@ -604,7 +604,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             bool isCheckedForErrors = false;
             m_sbSyncExecutionErrors.Length = 0;
 
-            foreach (SQLServerMessage serverMessage in m_database.SQLServerMessages)
+            foreach (BaseServerMessage serverMessage in m_database.SQLServerMessages)
             {
                 if (serverMessage.IsError)
                 {

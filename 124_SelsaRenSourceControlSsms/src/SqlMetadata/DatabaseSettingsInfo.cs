@@ -131,7 +131,7 @@ namespace SelsaRen.SourceControl.Ssms.SqlMetadata
                     if (String.Compare(node.Name, COLLATION, StringComparison.OrdinalIgnoreCase) == 0)
                     {
                         // An unknown collation is ignored and the default is kept.
-                        if (Collations.IsKnownCollation(node.InnerText))
+                        if (SelsaRen.DataDiff.Engine.Db.Collations.IsKnownCollation(node.InnerText))
                             m_collation = node.InnerText;
                     }
                     else if (String.Compare(node.Name, SRV_VERSION, StringComparison.OrdinalIgnoreCase) == 0)

@@ -700,7 +700,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                     break;
                 default:
                     // Server-class objects are never decorated, even inside a mapped database.
-                    if (nodeContext.ObjectType != SqlObjClass.ServerClass)
+                    if (nodeContext.ObjectType != SqlObjClass.All)
                     {
                         IObjectMappingInfo objectMappingInfo = WrapperContainer.GetObject(nodeContext);
                         if (objectMappingInfo == null)
@@ -764,7 +764,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 
                     // Any of these conditions means the node gets no source control menu, and it
                     // is flagged as being outside a linked database.
-                    if (context.ObjectType == SqlObjClass.ServerClass || context.IsSystemObject || (WrapperContainer.GetObject(context) == null && databaseInfo == null) || (databaseInfo != null && !isDatabaseObjectIsInFilteredList))
+                    if (context.ObjectType == SqlObjClass.All || context.IsSystemObject || (WrapperContainer.GetObject(context) == null && databaseInfo == null) || (databaseInfo != null && !isDatabaseObjectIsInFilteredList))
                     {
                         IsObjectIsInUnlinkedDb = true;
                         return;

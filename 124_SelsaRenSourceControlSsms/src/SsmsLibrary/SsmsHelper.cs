@@ -916,7 +916,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 			{
 				return true;
 			}
-			return context.GetSupportedTypeFromFolderName() != SelsaRen.Common.Scripting.ObjectTypes.Unsupported;
+			return context.GetSupportedTypeFromFolderName() != SelsaRen.Common.Scripting.SqlObjClass.All;
 		}
 
 		/// <summary>

@@ -71,7 +71,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 
             var serverConnection = node.Connection;
             if (serverConnection.ServerType == Microsoft.SqlServer.Management.Common.ConnectionType.Olap
-                || serverConnection.ServerType == Microsoft.SqlServer.Management.Common.ConnectionType.Adf
+                || serverConnection.ServerType == Microsoft.SqlServer.Management.Common.ConnectionType.SsisIr
                 || serverConnection.ServerType == Microsoft.SqlServer.Management.Common.ConnectionType.ReportServer)
             {
                 return;

@@ -145,7 +145,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                     m_sourceControlSystemForDb = null;
                     LogHelper.LogInformation("We have different user/pass for NativeSCSystem and for SCImplementator.");
                 }
-                else if (DatabaseSCConnectionInfo.DatabaseModel == global::SelsaRen.Common.SC.DatabaseModel.State && !SourceControlExtHelper.SCSystemIsRepositoryChanged(m_sourceControlSystemForDb, DatabaseSCConnectionInfo.SourceControlFolder))
+                else if (DatabaseSCConnectionInfo.DatabaseModel == global::SelsaRen.Common.SC.DatabaseModel.DedicatedDatabaseModel && !SourceControlExtHelper.SCSystemIsRepositoryChanged(m_sourceControlSystemForDb, DatabaseSCConnectionInfo.SourceControlFolder))
                 {
                     m_sourceControlSystemForDb = null;
                     LogHelper.LogInformation("We have different local repositories maping remote with same user.");
@@ -459,14 +459,14 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             {
                 if (m_serverConnection == null)
                 {
-                    var sqlConnection = new SqlConnection(DatabaseInfo.ConnectionString);
+                    var sqlConnection = new Microsoft.Data.SqlClient.SqlConnection(DatabaseInfo.ConnectionString);
                     m_serverConnection = new ServerConnection(sqlConnection);
                 }
                 // The server connection is rebuilt whenever the database connection string has
                 // changed since it was created, for example after UpdateTreeNode sets a new one.
                 if (DatabaseInfo.ConnectionString.CompareTo(m_serverConnection.ConnectionString) != 0)
                 {
-                    var sqlConnection = new SqlConnection(DatabaseInfo.ConnectionString);
+                    var sqlConnection = new Microsoft.Data.SqlClient.SqlConnection(DatabaseInfo.ConnectionString);
                     m_serverConnection = new ServerConnection(sqlConnection);
                 }
 
@@ -636,7 +636,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         /// <returns>Returns the <see cref="ISCItem"/> corresponding to the folder or null if it is not found.</returns>
         private static SelsaRen.SourceControl.SC.Interfaces.ISCItem FindScFolder(SelsaRen.SourceControl.SC.Interfaces.ISCItem parent, string folderName)
         {
-            foreach (var item in parent.Items)
+            foreach (SelsaRen.SourceControl.SC.Interfaces.ISCItem item in parent.Items)
             {
                 // Only folders are matched, ignoring case, and the first match wins.
                 if (item.Type == SelsaRen.SourceControl.SC.Interfaces.SourceControlItemType.Project &&
