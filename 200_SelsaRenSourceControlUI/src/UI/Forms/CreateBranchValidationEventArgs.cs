@@ -1,0 +1,15 @@
+// Missing from the first commit: the message of a branch or merge dialog whose input was refused, written from its callers.
+using System;
+
+namespace SelsaRen.SourceControlUI.UI.Forms
+{
+    public class CreateBranchValidationEventArgs : EventArgs
+    {
+        public CreateBranchValidationEventArgs(string message)
+        {
+            Message = message;
+        }
+
+        public string Message { get; }
+    }
+}
