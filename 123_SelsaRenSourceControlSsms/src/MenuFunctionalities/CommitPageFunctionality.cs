@@ -74,6 +74,20 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             get { return m_commitPageWnd; }
         }
 
+        protected internal object WindowFrame
+        {
+            get
+            {
+                var shell = Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.Shell.Interop.SVsUIShell)) as Microsoft.VisualStudio.Shell.Interop.IVsUIShell;
+                if (shell == null)
+                    return null;
+                var toolWindow = new Guid("{47DCF503-17F0-4CD9-910D-CBECC02F272F}");
+                Microsoft.VisualStudio.Shell.Interop.IVsWindowFrame frame;
+                shell.FindToolWindow((uint)Microsoft.VisualStudio.Shell.Interop.__VSFINDTOOLWIN.FTW_fFindFirst, ref toolWindow, out frame);
+                return frame;
+            }
+        }
+
         protected internal CancellationTokenSource CancellationTokenSource
         {
             get { return m_cancellationTokenSource; }

@@ -322,7 +322,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
             finally
             {
                 cn.Close();
-                SqlConnection.ClearPool(cn);
+                Microsoft.Data.SqlClient.SqlConnection.ClearPool(cn);
                 cn.Dispose();
             }
             return tempDb;

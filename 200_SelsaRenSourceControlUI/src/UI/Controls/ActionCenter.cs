@@ -115,7 +115,11 @@ namespace SelsaRen.SourceControlUI.UI.Controls
 
         public MergeDiffTool MergeDiffTool => m_mergeDiffTool;
 
-        public string Comment => m_comment.Text;
+        public string Comment
+        {
+            get => m_comment.Text;
+            set => m_comment.Text = value;
+        }
 
         public bool RequireComment { get; set; }
 
