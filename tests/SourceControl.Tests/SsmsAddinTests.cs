@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using SelsaRen.Common.Scripting;
 using SelsaRen.SourceControl.Ssms;
+using SelsaRen.SourceControl.Ssms.ContextParser;
 using SelsaRen.SourceControl.Ssms.SqlMetadata;
 using SelsaRen.SourceControlTool;
 using Xunit;
@@ -45,6 +46,22 @@ namespace SourceControl.Tests
             Assert.True(raised.Load());
             Assert.Equal(8, raised.DatabaseVersionInfo);
             Assert.Equal(ScriptCompatibilityLevel.Sql2014, raised.ServerVersion);
+        }
+
+        /// <summary>
+        /// An Object Explorer node's context is read into its server, database and object, quoted values kept whole
+        /// (a backslash in the instance, a doubled quote in a name).
+        /// </summary>
+        [Fact]
+        public void AnObjectExplorerContextIsReadIntoServerDatabaseAndObject()
+        {
+            var nodes = new NodeContextParser().Parse("Server[@Name='SRV\\SQL2019']/Database[@Name='Sales''s']/Table[@Name='Orders' and @Schema='dbo']");
+
+            Assert.Equal(new[] { "Server", "Database", "Table" }, nodes.Select(n => n.NodeTypeName).ToArray());
+            Assert.Equal("SRV\\SQL2019", nodes[0]["Name"]);
+            Assert.Equal("Sales's", nodes[1]["Name"]);
+            Assert.Equal("Orders", nodes[2]["Name"]);
+            Assert.Equal("dbo", nodes[2]["Schema"]);
         }
 
         /// <summary>
