@@ -29,6 +29,7 @@ namespace DevExpress.Utils
 
         public ImageCollection() { }
         public ImageCollection(IContainer container) { container?.Add(this); }
+        public ImageCollection(bool isDpiAware) { }
 
         public Size ImageSize { get; set; } = new Size(16, 16);
         public ImageCollectionStreamer ImageStream { get; set; }

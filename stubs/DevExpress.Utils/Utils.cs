@@ -137,6 +137,7 @@ namespace DevExpress.Utils
         private Win.ToolTipControllerBaseWindow toolWindow;
 
         public ToolTipIconSize IconSize { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
         public int ImageIndex { get; set; } = -1;
         public object ImageList { get; set; }
         public bool KeepWhileHovered { get; set; }

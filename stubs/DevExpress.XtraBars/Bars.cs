@@ -34,6 +34,7 @@ namespace DevExpress.XtraBars
     {
         internal BarItemLink(BarItem item) { Item = item; }
         public BarItem Item { get; }
+        public string Caption => Item.Caption;
         public bool BeginGroup { get; set; }
         public bool Visible { get; set; } = true;
     }
@@ -89,6 +90,8 @@ namespace DevExpress.XtraBars
 
         public int Id { get; set; }
         public string Name { get; set; }
+        /// <summary>The manager whose ItemClick the item's clicks also raise.</summary>
+        public BarManager Manager { get; set; }
         public object Tag { get; set; }
         public int ImageIndex { get; set; } = -1;
         public SuperToolTip SuperTip { get; set; }
@@ -109,7 +112,10 @@ namespace DevExpress.XtraBars
         protected virtual void OnClick()
         {
             if (m_enabled)
+            {
                 ItemClick?.Invoke(this, new ItemClickEventArgs(this));
+                Manager?.RaiseItemClick(this);
+            }
         }
 
         internal ToolStripItem CreateStripItem()
@@ -177,6 +183,9 @@ namespace DevExpress.XtraBars
     {
         private bool m_down;
 
+        public BarButtonItem() { }
+        public BarButtonItem(BarManager manager, string caption) { Manager = manager; Caption = caption; }
+
         public BarButtonStyle ButtonStyle { get; set; }
         public bool ActAsDropDown { get; set; }
         public PopupControl DropDownControl { get; set; }
@@ -217,6 +226,7 @@ namespace DevExpress.XtraBars
 
     public class BarStaticItem : BarItem
     {
+        public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
         public BarStaticItemSize AutoSize { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
         public StringAlignment TextAlignment { get; set; }
@@ -326,6 +336,19 @@ namespace DevExpress.XtraBars
         }
 
         public void ShowPopup(BarManager manager, Point position) { Manager = manager; ShowPopup(position); }
+        public void RemoveLink(BarItemLink link) { ItemLinks.Remove(link); }
+        /// <summary>Puts the item before the given link (at the end when the link is not in the menu).</summary>
+        public BarItemLink InsertItem(BarItemLink before, BarItem item)
+        {
+            int index = 0;
+            foreach (BarItemLink link in ItemLinks)
+            {
+                if (link == before)
+                    return ItemLinks.Insert(index, item);
+                index++;
+            }
+            return ItemLinks.Add(item);
+        }
         public void HidePopup() { }
     }
 

@@ -36,6 +36,9 @@ namespace DevExpress.XtraBars
         public Bar StatusBar { get; set; }
         public object Images { get; set; }
         public event HighlightedLinkChangedEventHandler HighlightedLinkChanged;
+        /// <summary>Raised for a click on any item of the manager.</summary>
+        public event ItemClickEventHandler ItemClick;
+        internal void RaiseItemClick(BarItem item) { ItemClick?.Invoke(this, new ItemClickEventArgs(item)); }
 
         internal void RaiseHighlightedLinkChanged(BarItemLink link) => HighlightedLinkChanged?.Invoke(this, new HighlightedLinkChangedEventArgs(link));
 
@@ -70,6 +73,8 @@ namespace DevExpress.XtraBars
         public LinkPersistInfo(BarItem item) : this(item, false) { }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
         public LinkPersistInfo(BarLinkUserDefines userDefines, BarItem item, BarItemPaintStyle paintStyle) : this(item) { PaintStyle = paintStyle; }
+        public LinkPersistInfo(BarLinkUserDefines userDefines, BarItem item, string caption) : this(userDefines, item, caption, false) { }
+        public LinkPersistInfo(BarLinkUserDefines userDefines, BarItem item, string caption, bool beginGroup) : this(item, beginGroup) { item.Caption = caption; }
         public LinkPersistInfo(BarLinkUserDefines userDefines, BarItem item, string keyTip, bool beginGroup, bool visible, bool mostRecentlyUsed, int width, Image glyph, BarItemPaintStyle paintStyle)
             : this(item, beginGroup) { PaintStyle = paintStyle; Visible = visible; }
         public LinkPersistInfo(BarLinkUserDefines userDefines, BarItem item, string keyTip, bool beginGroup, bool visible, bool mostRecentlyUsed, int width, Image glyph, BarItemPaintStyle paintStyle, string caption, string description)
@@ -113,6 +118,8 @@ namespace DevExpress.XtraBars
         public Size FloatSize { get; set; }
         public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
         public BarOptions OptionsBar { get; } = new BarOptions();
+        public BarAppearance Appearance => m_appearance ?? (m_appearance = new BarAppearance(Strip));
+        private BarAppearance m_appearance;
         public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
         public BarManager Manager { get; set; }
         internal ToolStrip Strip { get; } = new ToolStrip();

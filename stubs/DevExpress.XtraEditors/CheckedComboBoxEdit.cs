@@ -35,6 +35,11 @@ namespace DevExpress.XtraEditors.Repository
         public CheckedComboBoxItemCollection Items { get; } = new CheckedComboBoxItemCollection();
         public char SeparatorChar { get; set; } = ',';
         public event CustomDisplayTextEventHandler CustomDisplayText;
+        public string SelectAllItemCaption { get; set; } = "(Select All)";
+        public bool SelectAllItemVisible { get; set; } = true;
+        public bool PopupSizeable { get; set; } = true;
+        public System.Drawing.Size PopupFormMinSize { get; set; }
+        public event ListBoxDrawItemEventHandler DrawListBoxItem;
 
         internal string GetDisplayText(object value)
         {
@@ -57,12 +62,27 @@ namespace DevExpress.XtraEditors
         {
             m_dropDown.Items.Add(new ToolStripControlHost(m_list) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty });
             m_list.ItemCheck += List_ItemCheck;
+            m_dropDown.Closed += (s, e) => CloseUp?.Invoke(this, new CloseUpEventArgs(EditValue));
             Properties.ButtonClick += (s, e) => ShowPopup();
             ReadOnly = true;
         }
 
         public new RepositoryItemCheckedComboBoxEdit Properties => (RepositoryItemCheckedComboBoxEdit)base.Properties;
         public event EventHandler Popup;
+        public event ListBoxDrawItemEventHandler DrawListBoxItem;
+        public event CustomDisplayTextEventHandler CustomDisplayText { add { Properties.CustomDisplayText += value; } remove { Properties.CustomDisplayText -= value; } }
+        /// <summary>Raised when the list closes, with the edit value it leaves.</summary>
+        public event CloseUpEventHandler CloseUp;
+        public bool IsPopupOpen => m_dropDown.Visible;
+
+        public void CheckAll()
+        {
+            foreach (var item in Properties.Items)
+                item.CheckState = CheckState.Checked;
+            ShowEditValue();
+        }
+
+        public void SetEditValue(object value) { EditValue = value; }
 
         /// <summary>The checked values joined by the separator (and a space); setting it checks the values it names.</summary>
         public override object EditValue

@@ -69,6 +69,7 @@ namespace DevExpress.XtraEditors.Repository
 {
     public class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
+        public bool CaseSensitiveSearch { get; set; }
         private TextEditStyles m_textEditStyle;
 
         private ComboBox m_owner;
@@ -170,6 +171,11 @@ namespace DevExpress.XtraEditors
     public class ListBoxDrawItemEventArgs : EventArgs
     {
         public ListBoxDrawItemEventArgs(object item, int index, AppearanceObject appearance) { Item = item; Index = index; Appearance = appearance; }
+        public ListBoxDrawItemEventArgs(object item, int index, AppearanceObject appearance, System.Drawing.Graphics graphics, System.Drawing.Rectangle bounds) : this(item, index, appearance) { Graphics = graphics; Bounds = bounds; }
+        public System.Drawing.Graphics Graphics { get; }
+        public System.Drawing.Rectangle Bounds { get; }
+        /// <summary>Set by a handler that drew the item itself.</summary>
+        public bool Handled { get; set; }
         public object Item { get; }
         public int Index { get; }
         public AppearanceObject Appearance { get; }
@@ -202,6 +208,15 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemComboBox Properties { get; }
         public IStyleController StyleController { get; set; }
+        public object MenuManager { get; set; }
+        /// <summary>Raised when the list closes.</summary>
+        public event ClosedEventHandler Closed;
+
+        protected override void OnDropDownClosed(EventArgs e)
+        {
+            base.OnDropDownClosed(e);
+            Closed?.Invoke(this, new ClosedEventArgs());
+        }
         public Control PopupWindow => m_popupWindow;
         public event EventHandler Popup;
         /// <summary>Raised before the selected item changes; a cancelled change puts the previous item back.</summary>
@@ -236,6 +251,16 @@ namespace DevExpress.XtraEditors
 
         protected override void OnSelectionChangeCommitted(EventArgs e)
         {
+            if (CloseUp != null)
+            {
+                var args = new CloseUpEventArgs(SelectedItem);
+                CloseUp(this, args);
+                if (!args.AcceptValue)
+                {
+                    SelectedIndex = m_lastIndex;
+                    return;
+                }
+            }
             base.OnSelectionChangeCommitted(e);
             if (SelectedIndex >= 0 && SelectedIndex < m_popupWindow.ListBox.Items.Count)
                 m_popupWindow.ListBox.ClickItem(SelectedIndex);
@@ -267,6 +292,8 @@ namespace DevExpress.XtraEditors
         }
 
         public event EventHandler EditValueChanged;
+        /// <summary>Raised when the user picks an item in the list; a refused value puts the previous item back.</summary>
+        public event CloseUpEventHandler CloseUp;
 
         private void ApplyProperties()
         {

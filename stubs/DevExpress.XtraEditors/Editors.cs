@@ -209,6 +209,7 @@ namespace DevExpress.XtraEditors
     public class CheckEdit : CheckBox, BaseEdit
     {
         public object MenuManager { get; set; }
+        public ToolTipController ToolTipController { get; set; }
         public bool AutoSizeInLayoutControl { get; set; }
         private bool m_settingGroup;
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 namespace DevExpress.XtraEditors
 {
     public enum SplitFixedPanel { None, Panel1, Panel2 }
+    public enum SplitPanelVisibility { Both, Panel1, Panel2 }
 
     /// <summary>A side of the split container: a panel filling the SplitContainer's own panel on that side.</summary>
     public class SplitGroupPanel : Panel
@@ -44,6 +45,17 @@ namespace DevExpress.XtraEditors
         private SplitGroupPanel m_panel2;
 
         public new SplitGroupPanel Panel1 => m_panel1 ?? (m_panel1 = AddSide(base.Panel1, true));
+
+        /// <summary>Which sides show: one side alone collapses the other.</summary>
+        public SplitPanelVisibility PanelVisibility
+        {
+            get { return Panel1Collapsed ? SplitPanelVisibility.Panel2 : Panel2Collapsed ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Both; }
+            set
+            {
+                Panel1Collapsed = value == SplitPanelVisibility.Panel2;
+                Panel2Collapsed = value == SplitPanelVisibility.Panel1;
+            }
+        }
         public new SplitGroupPanel Panel2 => m_panel2 ?? (m_panel2 = AddSide(base.Panel2, false));
 
         private SplitGroupPanel AddSide(SplitterPanel side, bool first)

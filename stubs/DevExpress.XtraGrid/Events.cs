@@ -55,6 +55,22 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public delegate void RowObjectCustomDrawEventHandler(object sender, RowObjectCustomDrawEventArgs e);
 
+    public class RowGroupRowCellEventArgs : RowObjectCustomDrawEventArgs
+    {
+        public RowGroupRowCellEventArgs(Graphics graphics, Rectangle bounds, int rowHandle, GridColumn column) : base(graphics, bounds, rowHandle) { Column = column; }
+        public GridColumn Column { get; }
+    }
+    public delegate void RowGroupRowCellEventHandler(object sender, RowGroupRowCellEventArgs e);
+
+    public class RowFilterEventArgs : EventArgs
+    {
+        public RowFilterEventArgs(int listSourceRow) { ListSourceRow = listSourceRow; }
+        public int ListSourceRow { get; }
+        public bool Visible { get; set; }
+        public bool Handled { get; set; }
+    }
+    public delegate void RowFilterEventHandler(object sender, RowFilterEventArgs e);
+
     public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
     {
         public RowCellCustomDrawEventArgs(Graphics graphics, Rectangle bounds, int rowHandle, GridColumn column, object cellValue, string displayText)

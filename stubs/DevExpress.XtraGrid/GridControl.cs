@@ -39,6 +39,7 @@ namespace DevExpress.XtraGrid
         public const int NewItemRowHandle = -2147483647;
 
         public bool UseDisabledStatePainter { get; set; } = true;
+        public object MenuManager { get; set; }
         private BaseView m_mainView;
         private object m_dataSource;
         private InfoCollection m_availableViews;

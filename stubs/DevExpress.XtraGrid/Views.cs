@@ -585,6 +585,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event RowHeightEventHandler CalcRowHeight;
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public event RowObjectCustomDrawEventHandler CustomDrawGroupRow;
+        public event RowGroupRowCellEventHandler CustomDrawGroupRowCell;
+        public event RowFilterEventHandler CustomRowFilter;
+        public event EventHandler ShownEditor;
+        public event EventHandler ShowCustomizationForm;
         public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
         public event RowCellStyleEventHandler RowCellStyle;
         public event CustomColumnSortEventHandler CustomColumnGroup;

@@ -816,5 +816,12 @@ namespace SelsaRen.Common.UI
         Disconnect,
         ExpandTreeList,
         CollapseTreeList,
+        IconZoom,
+        UpArrow,
+        DownArrow,
+        ServerBlue,
+        ServerGreen,
+        ServerGray,
+        ServerListAndFileList,
     }
 }

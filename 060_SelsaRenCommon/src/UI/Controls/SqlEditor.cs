@@ -31,6 +31,8 @@ namespace SelsaRen.Common.UI.Controls
         private bool m_canUndo;
         private bool m_canRedo;
         private readonly List<int> m_redIndicators = new List<int>();
+        private DevExpress.XtraBars.PopupMenu m_popupMenu;
+        private int m_zoom;
         private readonly List<int[]> m_findMarkers = new List<int[]>();
 
         public event EventHandler CurrentLineChanged;
@@ -59,6 +61,40 @@ namespace SelsaRen.Common.UI.Controls
         public bool AutoScroll { get; set; }
 
         public Size AutoScrollMinSize { get; set; }
+
+        /// <summary>
+        /// Zero-based line of the caret (as CurrentLineNumber).
+        /// </summary>
+        public int CurrentLine
+        {
+            get { return CurrentLineNumber; }
+            set { CurrentLineNumber = value; }
+        }
+
+        /// <summary>
+        /// Zoom steps from the normal size (0).
+        /// </summary>
+        public int Zoom
+        {
+            get { return m_zoom; }
+            set { m_zoom = value; ZoomFactor = Math.Max(0.1f, 1f + value / 10f); }
+        }
+
+        /// <summary>
+        /// The editing control itself, for callers that take its key events.
+        /// </summary>
+        public RichTextBox Scintilla
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// The editor's context menu as a bar popup menu (undo, redo, cut, copy, paste, delete, select all), shown on a right click; callers change its items.
+        /// </summary>
+        public DevExpress.XtraBars.PopupMenu PopupMenu
+        {
+            get { return m_popupMenu ?? (m_popupMenu = CreatePopupMenu()); }
+        }
 
         /// <summary>
         /// Zero-based line of the caret.
@@ -413,6 +449,30 @@ namespace SelsaRen.Common.UI.Controls
             }
 
             Select(selectionStart, selectionLength);
+        }
+
+        private DevExpress.XtraBars.PopupMenu CreatePopupMenu()
+        {
+            var menu = new DevExpress.XtraBars.PopupMenu(new DevExpress.XtraBars.BarManager());
+            Action<string, Action, bool> add = (caption, action, beginGroup) =>
+            {
+                var item = new DevExpress.XtraBars.BarButtonItem(menu.Manager, caption);
+                item.ItemClick += (s, e) => action();
+                menu.ItemLinks.Add(item, beginGroup);
+            };
+            add("Undo", Undo, false);
+            add("Redo", Redo, false);
+            add("Cut", Cut, true);
+            add("Copy", Copy, false);
+            add("Paste", Paste, false);
+            add("Delete", () => SelectedText = string.Empty, false);
+            add("Select all", SelectAll, true);
+            MouseUp += (s, e) =>
+            {
+                if (e.Button == MouseButtons.Right && ContextMenuStrip == null)
+                    menu.ShowPopup(PointToScreen(e.Location));
+            };
+            return menu;
         }
 
         private ContextMenuStrip CreateContextMenu()

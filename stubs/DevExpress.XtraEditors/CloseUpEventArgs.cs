@@ -1,0 +1,18 @@
+// Stand-in for the DevExpress editors' close-up event data (XtraEditors, not served by NuGet): the value chosen in the drop-down and whether the editor takes it.
+using System;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public class CloseUpEventArgs : EventArgs
+    {
+        public CloseUpEventArgs(object value) { Value = value; }
+        public object Value { get; set; }
+        public bool AcceptValue { get; set; } = true;
+    }
+
+    public delegate void CloseUpEventHandler(object sender, CloseUpEventArgs e);
+
+    public class ClosedEventArgs : EventArgs { }
+
+    public delegate void ClosedEventHandler(object sender, ClosedEventArgs e);
+}
