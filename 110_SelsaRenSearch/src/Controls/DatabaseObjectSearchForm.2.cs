@@ -32,7 +32,6 @@ using SelsaRen.Search.Last_Used_DB;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using ScintillaNET;
-using AccessType = SelsaRen.Common.Db.AccessType;
 
 namespace SelsaRen.Search.Controls
 {
@@ -168,7 +167,7 @@ namespace SelsaRen.Search.Controls
                     // the double-click does nothing.
                     if (SetActiveNode != null)
                     {
-                        Session session = new Session(cs);
+                        Session session = new Session(cs.ConnectionString);
                         SqlNode node = new SqlNode(table_name, object_name, schema_name, string.Empty, displayed_object_type,
                             string.Empty, session, database_name);
                         SetActiveNode(node);

@@ -34,10 +34,7 @@ namespace SelsaRen.Search.Controls
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraGrid.Views.Grid;
-    using Mode = SelsaRen.Common.Formatting.Helpers.SSMSMount.WindowMode;
-    using PropertyListEditor = SelsaRen.ExtendedPropertyEditor.Forms.PropertyListEditor;
 
-    using static SelsaRen.Common.Formatting.Helpers.WindowsControlHelpers;        
 
 
     /// <summary>
