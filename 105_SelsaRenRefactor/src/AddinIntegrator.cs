@@ -588,8 +588,8 @@ namespace SelsaRen.Refactor
                 // The options form is a shared instance, so it is given this host's shortcut
                 // callbacks before every display. Without this it would keep whatever callbacks it
                 // was given last.
-                OptionsForm.Instance.ShortcutOptions.IsShortcutAvilable = IsShortcutAvilable;                
-                OptionsForm.Instance.ShortcutOptions.SetShortcuts = SetShortcuts;
+                FormattingOptionsSecond.Instance.ShortcutOptions.IsShortcutAvilable = IsShortcutAvilable;                
+                FormattingOptionsSecond.Instance.ShortcutOptions.SetShortcuts = SetShortcuts;
                 
 
                 // Returns true only when the dialog closes with OK. Cancel and errors both give

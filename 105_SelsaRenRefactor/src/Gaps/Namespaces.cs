@@ -37,3 +37,5 @@ namespace SelsaRen.Common.Refactoring.RefactorParams.String { }
 namespace SelsaRen.Common.Refactoring.RefactorParams.SchemaTransfer { }
 namespace SelsaRen.Common.Formatting.UI.Controls.ToolTipRect { }
 namespace DevExpress.XtraEditors.TextEditController { }
+namespace SelsaRen.Refactor.Tools.Snippets { }
+namespace SelsaRen.Common.Extensions { }

@@ -15,6 +15,7 @@ namespace SelsaRen.Refactor.Controls.Options
         private readonly DataGridView m_grid = new DataGridView();
         private ShortcutOptionsPublic m_shortcuts = new ShortcutOptionsPublic();
         private ShortcutOptionsPublic m_loaded;
+        private bool m_restoring;
 
         public ShortcutOptionsControl()
         {
@@ -46,6 +47,20 @@ namespace SelsaRen.Refactor.Controls.Options
         }
 
         /// <summary>
+        /// The host's check that a key combination is free: a taken one is not stored.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Func<string, bool> IsShortcutAvilable { get; set; }
+
+        /// <summary>
+        /// The host's registration of the shortcuts, called once they are saved.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Action SetShortcuts { get; set; }
+
+        /// <summary>
         /// Reads the saved shortcuts onto the page.
         /// </summary>
         public void OnLoad(object sender, EventArgs e)
@@ -62,6 +77,7 @@ namespace SelsaRen.Refactor.Controls.Options
             ApplicationOptions.Instance.Public.ShortcutOptionsPublic = m_shortcuts;
             m_loaded = m_shortcuts;
             m_shortcuts = Copy(m_loaded);
+            SetShortcuts?.Invoke();
         }
 
         /// <summary>
@@ -115,8 +131,19 @@ namespace SelsaRen.Refactor.Controls.Options
                 return;
 
             PropertyInfo property = typeof(ShortcutOptionsPublic).GetProperty(Convert.ToString(m_grid.Rows[rowIndex].Cells[0].Value));
-            if (property != null)
-                property.SetValue(m_shortcuts, Convert.ToString(m_grid.Rows[rowIndex].Cells[1].Value), null);
+            if (property == null)
+                return;
+            string shortcut = Convert.ToString(m_grid.Rows[rowIndex].Cells[1].Value);
+            if (m_restoring)
+                return;
+            if (!string.IsNullOrEmpty(shortcut) && IsShortcutAvilable != null && !IsShortcutAvilable(shortcut))
+            {
+                m_restoring = true;
+                m_grid.Rows[rowIndex].Cells[1].Value = property.GetValue(m_shortcuts, null);
+                m_restoring = false;
+                return;
+            }
+            property.SetValue(m_shortcuts, shortcut, null);
         }
     }
 }
