@@ -186,6 +186,16 @@ public static class AddinWrapper
         OpenBrowser(HelpLinks.SUPPORT_CENTER_URL);
     }
 
+    /// <summary>
+    /// Safe rename of the node's object through the Refactor add-in; returns the rename script (null or empty when
+    /// there is nothing to run).
+    /// </summary>
+    public static string SafeRename(SqlNode node, IWin32Window mainWindow, System.Drawing.Icon icon)
+    {
+        SearchLogger.Instance.Info("Safe rename is called");
+        return SelsaRen.Refactor.AddinWrapper.SafeRename(node, mainWindow, icon);
+    }
+
     public static void ViewDependencies(SqlNode node, IWin32Window mainWindow)
     {
         try

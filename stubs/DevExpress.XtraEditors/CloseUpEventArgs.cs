@@ -14,5 +14,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public class ClosedEventArgs : EventArgs { }
 
+    public enum EditValueChangedFiringMode { Default, Buffered }
+
     public delegate void ClosedEventHandler(object sender, ClosedEventArgs e);
 }

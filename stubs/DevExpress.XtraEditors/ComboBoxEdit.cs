@@ -113,6 +113,34 @@ namespace DevExpress.XtraEditors.Repository
         public HorzAlignment GlyphAlignment { get; set; }
 
         public ImageCollection SmallImages { get; set; }
+
+        /// <summary>The items read as image items (the editor's item list underneath).</summary>
+        public new ImageComboBoxItemCollection Items => new ImageComboBoxItemCollection(base.Items);
+    }
+
+    /// <summary>The items of an image combo editor, each read as an image item; changes go to the editor's item list.</summary>
+    public class ImageComboBoxItemCollection : System.Collections.Generic.IEnumerable<ImageComboBoxItem>
+    {
+        private readonly ComboBoxItemCollection m_items;
+
+        internal ImageComboBoxItemCollection(ComboBoxItemCollection items) { m_items = items; }
+
+        public int Count => m_items.Count;
+        public ImageComboBoxItem this[int index] { get { return m_items[index] as ImageComboBoxItem; } set { m_items[index] = value; } }
+        public int Add(object item) { return m_items.Add(item); }
+        public int Add(string description, object value, int imageIndex) { return m_items.Add(description, value, imageIndex); }
+        public void AddEnum(Type enumType) { m_items.AddEnum(enumType); }
+        public object GetItem(object value) { return m_items.GetItem(value); }
+        public void AddRange(object[] items) { m_items.AddRange(items); }
+        public void AddRange(System.Collections.ICollection items) { m_items.AddRange(items); }
+        public void Insert(int index, object item) { m_items.Insert(index, item); }
+        public bool Remove(object item) { return m_items.Remove(item); }
+        public void RemoveAt(int index) { m_items.RemoveAt(index); }
+        public bool Contains(object item) { return m_items.Contains(item); }
+        public int IndexOf(object item) { return m_items.IndexOf(item); }
+        public void Clear() { m_items.Clear(); }
+        public System.Collections.Generic.IEnumerator<ImageComboBoxItem> GetEnumerator() { return m_items.Select(i => i as ImageComboBoxItem).GetEnumerator(); }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 }
 
@@ -122,6 +150,8 @@ namespace DevExpress.XtraEditors.ViewInfo
     public class TextEditViewInfo
     {
         public System.Drawing.Image ContextImage { get; set; }
+        /// <summary>Lays the text out around the image (the stand-in's cells lay themselves out).</summary>
+        public void CalcViewInfo(System.Drawing.Graphics g) { }
     }
 
     /// <summary>Maps a point of a list box to the item shown there.</summary>

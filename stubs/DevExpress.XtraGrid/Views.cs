@@ -230,8 +230,12 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>Opens the editor of the focused cell.</summary>
         public void ShowEditor() => Grid?.BeginEdit(true);
 
-        /// <summary>The editor control of the cell being edited, carrying the column's repository item as its Tag.</summary>
-        public Control ActiveEditor
+        /// <summary>Whether the handle is the auto-filter row's.</summary>
+        public bool IsFilterRow(int rowHandle) => rowHandle == DevExpress.XtraGrid.GridControl.AutoFilterRowHandle;
+
+        /// <summary>The editor control of the cell being edited, carrying the column's repository item as its Tag
+        /// (typed loosely: callers read it as a DevExpress editor, the stand-in's grid edits in its own controls).</summary>
+        public dynamic ActiveEditor
         {
             get
             {
@@ -589,6 +593,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event RowFilterEventHandler CustomRowFilter;
         public event EventHandler ShownEditor;
         public event EventHandler ShowCustomizationForm;
+        private Form m_customizationForm;
+        /// <summary>The window listing the hidden columns.</summary>
+        public Form CustomizationForm => m_customizationForm ?? (m_customizationForm = new Form { Text = "Customization" });
         public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
         public event RowCellStyleEventHandler RowCellStyle;
         public event CustomColumnSortEventHandler CustomColumnGroup;

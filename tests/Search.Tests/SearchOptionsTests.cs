@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using SelsaRen.Common.Formatting.Helpers;
 using SelsaRen.Search;
+using SelsaRen.Search.Controls;
 using SelsaRen.Search.Forms;
 using SelsaRen.Search.Options;
 using Xunit;
@@ -77,6 +81,63 @@ namespace Search.Tests
             Assert.True(shortcuts.ObjectSearchCheck);
             Assert.Equal("Ctrl+Shift+T", shortcuts.TextSearchLetter);
             Assert.False(shortcuts.TextSearchCheck);
+        }
+
+        [Fact]
+        public void ObjectSearchScreenListsItsServersHistoryAndSavesANewSearchInIt()
+        {
+            // no server answers here (port 1 of this machine): the database lists fail, the screen says so and goes on
+            const string server = "localhost,1";
+            var options = ApplicationOptions.Instance;
+            options.Load();
+            options.Internal.DatabaseObjectSearchOptionsInternal.HistoryObjectSearchList = new List<HistoryObjectSearch>
+            {
+                new HistoryObjectSearch { SearchText = "Invoice", ServerName = server, ObjectNames = true },
+                new HistoryObjectSearch { SearchText = "Elsewhere", ServerName = "other", ObjectNames = true },
+            };
+            options.Save();
+
+            var sessions = new List<Session> { new Session(server, "Sales", "sa", "pw") };
+            using (var host = new Form())
+            using (var closer = new Timer { Interval = 100 })
+            {
+                // the screen's messages (no permission to list databases) are closed as they open
+                closer.Tick += (s, e) => { foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != host && f.Modal).ToList()) open.Close(); };
+                closer.Start();
+                var screen = new DatabaseObjectSearchForm(() => sessions, () => null, node => { }, (title, sql, session) => { }, host) { Dock = DockStyle.Fill };
+                host.Controls.Add(screen);
+                host.Show();
+
+                var searchText = (ComboBox)screen.Controls.Find("cmbSearchText", true)[0];
+                Pump(() => searchText.Items.Count > 0);
+                Assert.Equal(new[] { "Invoice" }, searchText.Items.Cast<object>().Select(i => i.ToString()).ToArray());
+
+                searchText.Text = "Customer";
+                ((CheckBox)screen.Controls.Find("chkIncludeObjectNames", true)[0]).Checked = true;
+                ((Button)screen.Controls.Find("btnFindNow", true)[0]).PerformClick();
+                Pump(() => searchText.Items.Count > 1);
+
+                options.Load();
+                var saved = ApplicationOptions.Instance.Internal.DatabaseObjectSearchOptionsInternal.HistoryObjectSearchList;
+                var entry = Assert.Single(saved, h => h.SearchText == "Customer");
+                Assert.Equal(server, entry.ServerName);
+                Assert.True(entry.ObjectNames);
+                Assert.NotEmpty(entry.ObjectTypes);
+                Assert.Equal(new[] { "Customer", "Invoice" }, searchText.Items.Cast<object>().Select(i => i.ToString()).ToArray());
+            }
+            // the other tests start from an empty history
+            ApplicationOptions.Instance.Internal.DatabaseObjectSearchOptionsInternal.HistoryObjectSearchList.Clear();
+            ApplicationOptions.Instance.Save();
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(60))
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
         }
     }
 }
