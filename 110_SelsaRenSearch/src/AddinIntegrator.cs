@@ -112,7 +112,7 @@ namespace SelsaRen.Search
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, "Error opening About form", MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, "Error opening About form", MessageBoxButtons.OK);
       }
     }
 
@@ -137,7 +137,7 @@ namespace SelsaRen.Search
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, "Error checking for updates", MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, "Error checking for updates", MessageBoxButtons.OK);
       }
     }
 
@@ -153,7 +153,7 @@ namespace SelsaRen.Search
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, Properties.GuiStrings.ERROR_OPENING_WEB_BROWSER, MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, Properties.GuiStrings.ERROR_OPENING_WEB_BROWSER, MessageBoxButtons.OK);
       }
     }
 
@@ -172,14 +172,14 @@ namespace SelsaRen.Search
         // can show it.
         if (GetActiveSessions().Count == 0)
         {
-          Forms.MetroMessage.Warning(MainWindow, "Connection is not established", MessageBoxButtons.OK);
+          MetroMessage.Warning(MainWindow, "Connection is not established", MessageBoxButtons.OK);
         }
         return form;
       }
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, "Error opening Database object search", MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, "Error opening Database object search", MessageBoxButtons.OK);
       }
       // Null is returned only after a failure has been logged and reported, so callers must handle
       // a null form.
@@ -198,14 +198,14 @@ namespace SelsaRen.Search
         // As with object search, having no connection warns but still returns the form.
         if (GetActiveSessions().Count == 0)
         {
-          Forms.MetroMessage.Warning(MainWindow, "Connection is not established", MessageBoxButtons.OK);
+          MetroMessage.Warning(MainWindow, "Connection is not established", MessageBoxButtons.OK);
         }
         return form;
       }
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, "Error opening Database text search", MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, "Error opening Database text search", MessageBoxButtons.OK);
       }
       return null;
     }
@@ -222,7 +222,7 @@ namespace SelsaRen.Search
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, "Error occured in Edit extended properties functionality", MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, "Error occured in Edit extended properties functionality", MessageBoxButtons.OK);
       }
     }
 
@@ -238,7 +238,7 @@ namespace SelsaRen.Search
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, Properties.GuiStrings.ERROR_OPENING_WEB_BROWSER, MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, Properties.GuiStrings.ERROR_OPENING_WEB_BROWSER, MessageBoxButtons.OK);
       }
     }
 
@@ -270,7 +270,7 @@ namespace SelsaRen.Search
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, Properties.GuiStrings.ERROR_OPENING_WEB_BROWSER, MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, Properties.GuiStrings.ERROR_OPENING_WEB_BROWSER, MessageBoxButtons.OK);
       }
     }
 
@@ -294,7 +294,7 @@ namespace SelsaRen.Search
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, "Error occured in Safe rename functionality", MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, "Error occured in Safe rename functionality", MessageBoxButtons.OK);
       }
     }
 
@@ -329,7 +329,7 @@ namespace SelsaRen.Search
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, Properties.GuiStrings.ERROR_OPENING_WEB_BROWSER, MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, Properties.GuiStrings.ERROR_OPENING_WEB_BROWSER, MessageBoxButtons.OK);
       }
     }
 
@@ -345,7 +345,7 @@ namespace SelsaRen.Search
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, "Error occured in View dependencies functionality", MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, "Error occured in View dependencies functionality", MessageBoxButtons.OK);
       }
     }
 
@@ -358,7 +358,7 @@ namespace SelsaRen.Search
       catch (Exception ex)
       {
         SearchLogger.Instance.Exception(ex);
-        Forms.MetroMessage.Warning(MainWindow, "Error managing updates", MessageBoxButtons.OK);
+        MetroMessage.Warning(MainWindow, "Error managing updates", MessageBoxButtons.OK);
       }
     }
 

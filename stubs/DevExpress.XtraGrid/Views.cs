@@ -145,6 +145,19 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public void SelectAll() => Grid?.SelectAll();
         public void ClearSelection() => Grid?.ClearSelection();
+        public void BeginSelection() { }
+        public void EndSelection() { }
+        /// <summary>Selects the rows from one handle to the other, in either order.</summary>
+        public void SelectRange(int startRowHandle, int endRowHandle)
+        {
+            for (int row = Math.Min(startRowHandle, endRowHandle); row <= Math.Max(startRowHandle, endRowHandle); row++)
+                SelectRow(row);
+        }
+        public void InvertRowSelection(int rowHandle)
+        {
+            if (Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count)
+                Grid.Rows[rowHandle].Selected = !Grid.Rows[rowHandle].Selected;
+        }
         public bool IsGroupRow(int rowHandle) => false;
         public bool IsFirstRow => FocusedRowHandle == 0;
         public bool IsLastRow => FocusedRowHandle == DataRowCount - 1;

@@ -44,6 +44,14 @@ namespace DevExpress.XtraTreeList
 	}
 	public delegate void NodeEventHandler(object sender, NodeEventArgs e);
 
+	public class GetSelectImageEventArgs : NodeEventArgs
+	{
+		public GetSelectImageEventArgs(TreeListNode node, bool focusedNode) : base(node) { FocusedNode = focusedNode; }
+		public bool FocusedNode { get; }
+		public int NodeImageIndex { get; set; }
+	}
+	public delegate void GetSelectImageEventHandler(object sender, GetSelectImageEventArgs e);
+
 	public class FocusedNodeChangedEventArgs : NodeEventArgs
 	{
 		public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }

@@ -70,6 +70,8 @@ namespace DevExpress.XtraTreeList.Nodes
 		public object GetValue(string fieldName) => TreeList?.GetCellValue(this, TreeList.Columns[fieldName], fieldName);
 
 		public object GetValue(int columnIndex) => TreeList == null ? null : GetValue(TreeList.Columns[columnIndex]);
+		/// <summary>The value of a column given by its index (an int) or its field name.</summary>
+		public object this[object column] => column is int index ? GetValue(index) : GetValue(Convert.ToString(column));
 
 		public string GetDisplayText(TreeListColumn column) => TreeList?.GetDisplayText(this, column);
 

@@ -135,6 +135,8 @@ namespace DevExpress.XtraTreeList
 		public new event NodeEventHandler AfterExpand;
 		public new event NodeEventHandler AfterCollapse;
 		public event NodeEventHandler AfterCheckNode;
+		/// <summary>Asks for the image of the selected node.</summary>
+		public event GetSelectImageEventHandler GetSelectImage;
 		public event GetStateImageEventHandler GetStateImage;
 		public event GetNodeDisplayValueEventHandler GetNodeDisplayValue;
 		public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit;
@@ -219,6 +221,12 @@ namespace DevExpress.XtraTreeList
 		{
 			var column = Columns[fieldName];
 			return AllNodes().FirstOrDefault(n => Equals(GetCellValue(n, column, fieldName), value));
+		}
+
+		public void CheckAll()
+		{
+			foreach (var node in AllNodes())
+				node.Checked = true;
 		}
 
 		public void UncheckAll()
@@ -422,6 +430,8 @@ namespace DevExpress.XtraTreeList
 
 		protected override void OnAfterSelect(TreeViewEventArgs e)
 		{
+			if (GetSelectImage != null && e.Node is TreeListNode selected)
+				GetSelectImage(this, new GetSelectImageEventArgs(selected, true));
 			base.OnAfterSelect(e);
 			RaiseFocusedNodeChanged();
 		}

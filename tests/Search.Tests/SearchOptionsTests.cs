@@ -104,7 +104,8 @@ namespace Search.Tests
                 // the screen's messages (no permission to list databases) are closed as they open
                 closer.Tick += (s, e) => { foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != host && f.Modal).ToList()) open.Close(); };
                 closer.Start();
-                var screen = new DatabaseObjectSearchForm(() => sessions, () => null, node => { }, (title, sql, session) => { }, host) { Dock = DockStyle.Fill };
+                var integrator = new AddinIntegrator(host, () => null, node => { }, (title, sql, session) => { }, () => sessions, () => true, () => true);
+                var screen = integrator.DatabaseObjectSearch();
                 host.Controls.Add(screen);
                 host.Show();
 

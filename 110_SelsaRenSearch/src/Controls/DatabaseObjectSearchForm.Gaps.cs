@@ -386,7 +386,7 @@ namespace SelsaRen.Search.Controls
                 GetManagerInvokeParameters(out cs, out type, out objectName, out tableName, out schemaName, out databaseName);
                 if (SetActiveNode != null)
                 {
-                    SetActiveNode(new SqlNode(tableName, objectName, schemaName, string.Empty, type, string.Empty, new Session(cs.ConnectionString), databaseName));
+                    SetActiveNode(new SqlNode(objectName, schemaName, tableName, string.Empty, type, string.Empty, new Session(cs.ConnectionString)));
                 }
             }
             catch (Exception ex)
@@ -410,7 +410,7 @@ namespace SelsaRen.Search.Controls
                 string type, objectName, tableName, schemaName, databaseName;
                 GetManagerInvokeParameters(out cs, out type, out objectName, out tableName, out schemaName, out databaseName);
                 var session = new Session(cs.ConnectionString);
-                string renameBatch = AddinWrapper.SafeRename(new SqlNode(tableName, objectName, schemaName, string.Empty, type, string.Empty, session, databaseName), MainWindow, null);
+                string renameBatch = AddinWrapper.SafeRename(new SqlNode(objectName, schemaName, tableName, string.Empty, type, string.Empty, session), MainWindow, null);
                 if (NewQueryWindow != null && !string.IsNullOrEmpty(renameBatch))
                     NewQueryWindow("Safe rename " + objectName, renameBatch, session);
             }
@@ -428,7 +428,7 @@ namespace SelsaRen.Search.Controls
                 CurrentSession cs;
                 string type, objectName, tableName, schemaName, databaseName;
                 GetManagerInvokeParameters(out cs, out type, out objectName, out tableName, out schemaName, out databaseName);
-                AddinWrapper.ViewDependencies(new SqlNode(tableName, objectName, schemaName, string.Empty, type, string.Empty, new Session(cs.ConnectionString), databaseName), MainWindow);
+                AddinWrapper.ViewDependencies(new SqlNode(objectName, schemaName, tableName, string.Empty, type, string.Empty, new Session(cs.ConnectionString)), MainWindow);
             }
             catch (Exception ex)
             {

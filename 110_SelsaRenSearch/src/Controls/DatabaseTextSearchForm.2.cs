@@ -35,9 +35,9 @@ namespace SelsaRen.Search.Controls
                 // Nothing happens when no grid row is active.
                 if (row != null)
                 {
-                    new CurrentSession(this.cmbServers.Text, SearchUIHelper.GetRowsColumnStringValue(row, Search.Properties.GuiStrings.OBJECT_SEARCH_GRID_COLUMN_TITLE_DATABASE, true, true), m_currentSession.TrustedConnection, m_currentSession.Login, m_currentSession.Password, m_currentSession.Authentication, true);
+                    new CurrentSession(this.cmbServers.Text, SearchUIHelper.GetRowsColumnStringValue(row, Search.Properties.GuiStrings.OBJECT_SEARCH_GRID_COLUMN_TITLE_DATABASE, true, true), m_currentSession.TrustedConnection, m_currentSession.Login, m_currentSession.Password, (System.Data.SqlClient.SqlAuthenticationMethod)m_currentSession.Authentication, true);
                     SqlNode node = new SqlNode();
-                    node.Session = new Session(this.cmbServers.Text, row[3].ToString(), m_currentSession.Login, m_currentSession.Password, null, m_currentSession.Authentication, true);
+                    node.Session = new Session(this.cmbServers.Text, row[3].ToString(), m_currentSession.Login, m_currentSession.Password, null, m_currentSession.Authentication);
                     node.Type = SearchUIHelper.GetRowsColumnStringValue(row, "ObjectType", true, true);
                     node.SchemaName = SearchUIHelper.GetRowsColumnStringValue(row, "Schema", true, true);
                     node.ObjectName = SearchUIHelper.GetRowsColumnStringValue(row, "Object", true, true);

@@ -4,3 +4,6 @@ global using InfoTip = SelsaRen.Refactor.Controls.InfoTip;
 global using DrawFocusRectStyle = DevExpress.XtraGrid.Views.Grid.DrawFocusRectStyle;
 // The search options, which the screens' older half imports beside 105's options of the same name.
 global using ApplicationOptions = SelsaRen.Search.Options.ApplicationOptions;
+// The tree-list events the text search screen handles, which its files name without their namespace.
+global using NodeEventArgs = DevExpress.XtraTreeList.NodeEventArgs;
+global using GetSelectImageEventArgs = DevExpress.XtraTreeList.GetSelectImageEventArgs;

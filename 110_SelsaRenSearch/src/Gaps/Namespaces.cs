@@ -9,3 +9,12 @@ namespace SelsaRen.Search.UserMessages { }
 namespace SelsaRen.Common.Formatting.Controls.Comparison { }
 namespace SelsaRen.Common.Sql { }
 namespace SelsaRen.Common.Utils { }
+namespace Apex.SQLRefactor { }
+namespace SelsaRen.Search.Compare { }
+namespace SelsaRen.Search.Tooltip { }
+namespace SelsaRen.Search.XML.MainSearch { }
+namespace SelsaRen.Search.Options.Types { }
+namespace SelsaRen.Common.ScintillaHelper { }
+namespace SelsaRen.Common.ScintillaSQL { }
+namespace SelsaRen.Common.UIHelper { }
+namespace DevExpress.XtraEditors.DXErrorProvider { }
