@@ -54,7 +54,8 @@ namespace SelsaRen.Search.Addin
 		private event Action<Session> EFServerDisconnected;
 
 		public override uint ProductSupportedIde => 15484u;
-		public override IProductInfo ProductInfo => AddinInfo.Instance;
+		public override SelsaRenProductId ProductId => SelsaRenProductId.Search;
+		public override Version ProductVersion => AddinInfo.Instance.Version;
 		public override Guid CmdSetGuid => m_cmdSetGuid;
 		public override Guid WrapperGuid => m_wrapperGuid;
 
@@ -109,7 +110,9 @@ namespace SelsaRen.Search.Addin
 					GetActiveNode,
 					SetActiveNode,
 					NewQueryWindow,
-					GetActiveSessions);
+					GetActiveSessions,
+					() => true,
+					() => true);
 
 				// Shortcuts are applied only once the main window is shown, after the menus exist.
 				LoadShortcuts();
@@ -186,7 +189,7 @@ namespace SelsaRen.Search.Addin
 						 MifEditExtendedPropeties);
 
 			m_miSafeRename = new Item(GuiStrings.MIT_SAFE_RENAME,
-						 Refactor.Icons.SafeRename,
+						 Icons.SafeRename,
 						 MifSafeRename);
 
 			m_miResources = new Item(CommonStrings.RESOURCES);
@@ -418,7 +421,7 @@ namespace SelsaRen.Search.Addin
 		private string GetSettingsFolder()
 		{
 			// This yields LocalApplicationData\<CompanyName>\SelsaRenAddinsLogs.
-			var publisherFolder = $"{ProductInfo.CompanyName}\\SelsaRenAddinsLogs";
+			var publisherFolder = $"{IProductInfo.CompanyName}\\SelsaRenAddinsLogs";
 			string appDataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), publisherFolder);
 			return appDataFolder;
 		}
@@ -512,7 +515,7 @@ namespace SelsaRen.Search.Addin
 
 		private void SetObjectExplorerMenuItemsVisibility(object s, EventArgs e)
 		{
-			ServerObjectType type = ServerObjectType.Empty;
+			ServerObjectType type = default(ServerObjectType);
 
 			if (s == null || ObjectExplorer == null)
 			{
@@ -526,7 +529,7 @@ namespace SelsaRen.Search.Addin
 
 			// On SSMS_20122019 the type comes from SelectedNodeType. Other IDEs read it from the
 			// selected SQL node.
-			if (IDE == IDE.SSMS_20122019)
+			if (IDE == IDE.SSMS)
 			{
 				type = ObjectExplorer.SelectedNodeType;
 			}
@@ -558,13 +561,9 @@ namespace SelsaRen.Search.Addin
 				// Safe Rename is shown only for procedures, functions, tables and views. Every
 				// other type hides it.
 				curItem.Visible = type == ServerObjectType.StoredProcedure ||
-								  type == ServerObjectType.ScalarFunction ||
-								  type == ServerObjectType.TableFunction ||
+								  type == ServerObjectType.UserDefinedFunction ||
 								  type == ServerObjectType.Table ||
-								  type == ServerObjectType.View ||
-								  type == ServerObjectType.DatabaseTable ||
-								  type == ServerObjectType.DatabaseView ||
-								  type == ServerObjectType.DatabaseProcedure;
+								  type == ServerObjectType.View;
 			}
 		}
 

@@ -53,6 +53,22 @@ namespace SelsaRen.Common.Formatting.UI.Properties
 
         internal static Icon Warning_yellow_icon_16 => Icon.FromHandle(new Bitmap(16, 16).GetHicon());
 
+        internal static Bitmap Options_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Help_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Send_logs_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Support_center_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Product_Page_16 => new Bitmap(16, 16);
+
+        internal static Bitmap About_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Contact_us_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Check_updates_16 => new Bitmap(16, 16);
+
         /// <summary>The SQL language definition of the script editors; the resource is missing, so it is empty.</summary>
         internal static string SQLEditor => string.Empty;
     }
