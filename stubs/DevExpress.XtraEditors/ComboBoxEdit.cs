@@ -69,6 +69,7 @@ namespace DevExpress.XtraEditors.Repository
 {
     public class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
+        public bool CaseSensitiveSearch { get; set; }
         private TextEditStyles m_textEditStyle;
 
         private ComboBox m_owner;
@@ -112,6 +113,34 @@ namespace DevExpress.XtraEditors.Repository
         public HorzAlignment GlyphAlignment { get; set; }
 
         public ImageCollection SmallImages { get; set; }
+
+        /// <summary>The items read as image items (the editor's item list underneath).</summary>
+        public new ImageComboBoxItemCollection Items => new ImageComboBoxItemCollection(base.Items);
+    }
+
+    /// <summary>The items of an image combo editor, each read as an image item; changes go to the editor's item list.</summary>
+    public class ImageComboBoxItemCollection : System.Collections.Generic.IEnumerable<ImageComboBoxItem>
+    {
+        private readonly ComboBoxItemCollection m_items;
+
+        internal ImageComboBoxItemCollection(ComboBoxItemCollection items) { m_items = items; }
+
+        public int Count => m_items.Count;
+        public ImageComboBoxItem this[int index] { get { return m_items[index] as ImageComboBoxItem; } set { m_items[index] = value; } }
+        public int Add(object item) { return m_items.Add(item); }
+        public int Add(string description, object value, int imageIndex) { return m_items.Add(description, value, imageIndex); }
+        public void AddEnum(Type enumType) { m_items.AddEnum(enumType); }
+        public object GetItem(object value) { return m_items.GetItem(value); }
+        public void AddRange(object[] items) { m_items.AddRange(items); }
+        public void AddRange(System.Collections.ICollection items) { m_items.AddRange(items); }
+        public void Insert(int index, object item) { m_items.Insert(index, item); }
+        public bool Remove(object item) { return m_items.Remove(item); }
+        public void RemoveAt(int index) { m_items.RemoveAt(index); }
+        public bool Contains(object item) { return m_items.Contains(item); }
+        public int IndexOf(object item) { return m_items.IndexOf(item); }
+        public void Clear() { m_items.Clear(); }
+        public System.Collections.Generic.IEnumerator<ImageComboBoxItem> GetEnumerator() { return m_items.Select(i => i as ImageComboBoxItem).GetEnumerator(); }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 }
 
@@ -121,6 +150,8 @@ namespace DevExpress.XtraEditors.ViewInfo
     public class TextEditViewInfo
     {
         public System.Drawing.Image ContextImage { get; set; }
+        /// <summary>Lays the text out around the image (the stand-in's cells lay themselves out).</summary>
+        public void CalcViewInfo(System.Drawing.Graphics g) { }
     }
 
     /// <summary>Maps a point of a list box to the item shown there.</summary>
@@ -170,6 +201,11 @@ namespace DevExpress.XtraEditors
     public class ListBoxDrawItemEventArgs : EventArgs
     {
         public ListBoxDrawItemEventArgs(object item, int index, AppearanceObject appearance) { Item = item; Index = index; Appearance = appearance; }
+        public ListBoxDrawItemEventArgs(object item, int index, AppearanceObject appearance, System.Drawing.Graphics graphics, System.Drawing.Rectangle bounds) : this(item, index, appearance) { Graphics = graphics; Bounds = bounds; }
+        public System.Drawing.Graphics Graphics { get; }
+        public System.Drawing.Rectangle Bounds { get; }
+        /// <summary>Set by a handler that drew the item itself.</summary>
+        public bool Handled { get; set; }
         public object Item { get; }
         public int Index { get; }
         public AppearanceObject Appearance { get; }
@@ -202,6 +238,15 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemComboBox Properties { get; }
         public IStyleController StyleController { get; set; }
+        public object MenuManager { get; set; }
+        /// <summary>Raised when the list closes.</summary>
+        public event ClosedEventHandler Closed;
+
+        protected override void OnDropDownClosed(EventArgs e)
+        {
+            base.OnDropDownClosed(e);
+            Closed?.Invoke(this, new ClosedEventArgs());
+        }
         public Control PopupWindow => m_popupWindow;
         public event EventHandler Popup;
         /// <summary>Raised before the selected item changes; a cancelled change puts the previous item back.</summary>
@@ -236,6 +281,16 @@ namespace DevExpress.XtraEditors
 
         protected override void OnSelectionChangeCommitted(EventArgs e)
         {
+            if (CloseUp != null)
+            {
+                var args = new CloseUpEventArgs(SelectedItem);
+                CloseUp(this, args);
+                if (!args.AcceptValue)
+                {
+                    SelectedIndex = m_lastIndex;
+                    return;
+                }
+            }
             base.OnSelectionChangeCommitted(e);
             if (SelectedIndex >= 0 && SelectedIndex < m_popupWindow.ListBox.Items.Count)
                 m_popupWindow.ListBox.ClickItem(SelectedIndex);
@@ -267,6 +322,8 @@ namespace DevExpress.XtraEditors
         }
 
         public event EventHandler EditValueChanged;
+        /// <summary>Raised when the user picks an item in the list; a refused value puts the previous item back.</summary>
+        public event CloseUpEventHandler CloseUp;
 
         private void ApplyProperties()
         {

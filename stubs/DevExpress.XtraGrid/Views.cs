@@ -145,6 +145,19 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public void SelectAll() => Grid?.SelectAll();
         public void ClearSelection() => Grid?.ClearSelection();
+        public void BeginSelection() { }
+        public void EndSelection() { }
+        /// <summary>Selects the rows from one handle to the other, in either order.</summary>
+        public void SelectRange(int startRowHandle, int endRowHandle)
+        {
+            for (int row = Math.Min(startRowHandle, endRowHandle); row <= Math.Max(startRowHandle, endRowHandle); row++)
+                SelectRow(row);
+        }
+        public void InvertRowSelection(int rowHandle)
+        {
+            if (Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count)
+                Grid.Rows[rowHandle].Selected = !Grid.Rows[rowHandle].Selected;
+        }
         public bool IsGroupRow(int rowHandle) => false;
         public bool IsFirstRow => FocusedRowHandle == 0;
         public bool IsLastRow => FocusedRowHandle == DataRowCount - 1;
@@ -230,8 +243,12 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>Opens the editor of the focused cell.</summary>
         public void ShowEditor() => Grid?.BeginEdit(true);
 
-        /// <summary>The editor control of the cell being edited, carrying the column's repository item as its Tag.</summary>
-        public Control ActiveEditor
+        /// <summary>Whether the handle is the auto-filter row's.</summary>
+        public bool IsFilterRow(int rowHandle) => rowHandle == DevExpress.XtraGrid.GridControl.AutoFilterRowHandle;
+
+        /// <summary>The editor control of the cell being edited, carrying the column's repository item as its Tag
+        /// (typed loosely: callers read it as a DevExpress editor, the stand-in's grid edits in its own controls).</summary>
+        public dynamic ActiveEditor
         {
             get
             {
@@ -585,6 +602,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event RowHeightEventHandler CalcRowHeight;
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public event RowObjectCustomDrawEventHandler CustomDrawGroupRow;
+        public event RowGroupRowCellEventHandler CustomDrawGroupRowCell;
+        public event RowFilterEventHandler CustomRowFilter;
+        public event EventHandler ShownEditor;
+        public event EventHandler ShowCustomizationForm;
+        private Form m_customizationForm;
+        /// <summary>The window listing the hidden columns.</summary>
+        public Form CustomizationForm => m_customizationForm ?? (m_customizationForm = new Form { Text = "Customization" });
         public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
         public event RowCellStyleEventHandler RowCellStyle;
         public event CustomColumnSortEventHandler CustomColumnGroup;
