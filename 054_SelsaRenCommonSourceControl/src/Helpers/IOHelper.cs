@@ -277,6 +277,79 @@ namespace SelsaRen.Common.SourceControl.Helpers
         }
 
         /// <summary>
+        /// It copies complete folder over to the other locations; with skipHidden, hidden files and
+        /// folders (a repository's own .git, .hg or .svn) are left behind
+        /// </summary>
+        /// <param name="source">source path</param>
+        /// <param name="destination">destination path</param>
+        /// <param name="overwrite">overwrite existing objects</param>
+        /// <param name="skipHidden">leave hidden files and folders out</param>
+        /// <returns>True for successful copying, False for copying failure</returns>
+        public static bool CopyDirectory(string source, string destination, bool overwrite, bool skipHidden)
+        {
+            if (!skipHidden)
+                return CopyDirectory(source, destination, overwrite);
+
+            DirectoryInfo objsource = new DirectoryInfo(source);
+            if (!objsource.Exists)
+                return true;
+
+            Directory.CreateDirectory(destination);
+            foreach (FileInfo file in objsource.GetFiles())
+            {
+                if (IsHidden(file))
+                    continue;
+                try
+                {
+                    file.CopyTo(Path.Combine(destination, file.Name), overwrite);
+                }
+                catch (IOException)
+                {
+                    return false;
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    return false;
+                }
+            }
+
+            bool success = true;
+            foreach (DirectoryInfo subfolder in objsource.GetDirectories())
+                if (!IsHidden(subfolder) && !PathHelper.Equal(subfolder.FullName, destination, false))
+                    success = success && CopyDirectory(subfolder.FullName, Path.Combine(destination, subfolder.Name), overwrite, true);
+            return success;
+        }
+
+        private static bool IsHidden(FileSystemInfo info)
+        {
+            return (info.Attributes & FileAttributes.Hidden) != 0 || info.Name.StartsWith(".", StringComparison.Ordinal);
+        }
+
+        /// <summary>
+        /// The UNC form of a path on a mapped network drive; any other path is returned unchanged
+        /// </summary>
+        /// <param name="path">local path</param>
+        public static string GetNetworkPath(string path)
+        {
+            if (string.IsNullOrEmpty(path) || path.Length < 2 || path[1] != ':')
+                return path;
+
+            string drive = path.Substring(0, 2);
+            if (new DriveInfo(drive).DriveType != DriveType.Network)
+                return path;
+
+            var remoteName = new System.Text.StringBuilder(512);
+            int length = remoteName.Capacity;
+            if (WNetGetConnection(drive, remoteName, ref length) != 0)
+                return path;
+
+            return remoteName.ToString().TrimEnd('\\') + path.Substring(2);
+        }
+
+        [System.Runtime.InteropServices.DllImport("mpr.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+        private static extern int WNetGetConnection(string localName, System.Text.StringBuilder remoteName, ref int length);
+
+        /// <summary>
         /// It renames non empty folders. An existing destination folder is renamed first
         /// </summary>
         /// <param name="oldPath">source path</param>
