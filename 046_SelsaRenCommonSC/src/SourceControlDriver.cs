@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using SelsaRen.Common.ISourceControl;
 using SelsaRen.Common.SourceControl;
+using SelsaRen.Common.SourceControl.SourceControlCore;
 using SelsaRen.Common.SourceControl.Interfaces;
 using SelsaRen.SourceControl.Git;
 using SelsaRen.SourceControl.Mercurial;
@@ -47,6 +49,18 @@ namespace SelsaRen.Common.SC
         public override string ToString()
         {
             return m_descriptor.UniqueName;
+        }
+
+        /// <summary>
+        /// Gen B: the driver of one link, on an implementor of its own that logs in with the link's
+        /// connection string and working folder on first use.
+        /// </summary>
+        public static ISourceControlCore Driver(ScConnectionInfo connectionInfo)
+        {
+            SourceControlDriver driver;
+            if (!SourceControlDriverCollection.Instance.TryGetValue(connectionInfo.SourceControlType ?? string.Empty, out driver))
+                driver = SourceControlDriverCollection.GetWorkingFolderDriver();
+            return new SourceControlCore(new SourceControlDriver(driver.Descriptor), connectionInfo);
         }
     }
 
