@@ -103,7 +103,7 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
             {
                 // Database, login and type-zero entries are always kept, because nothing in the
                 // catalog comparison would match them.
-                if (aco.Type == SqlObjClass.scDatabase || aco.Type == SqlObjClass.scLogin || aco.Type == 0)
+                if (aco.Type == SqlObjClass.All || aco.Type == SqlObjClass.Login || aco.Type == 0)
                 {
                     list.Add(aco);
                     continue;
@@ -113,8 +113,8 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                 // comparison; any other change type passes through. A match needs the same object
                 // class, the denormalized schema name and the exact object name, so a name that
                 // differs only in normalization drops the entry.
-                if ((aco.ChangeType != ChangeType.Add && aco.ChangeType != ChangeType.Rename && 
-                     aco.ChangeType != ChangeType.Change) 
+                if ((aco.ChangeType != ChangeType.AddedOnRepository && aco.ChangeType != ChangeType.DifferentFile && 
+                     aco.ChangeType != ChangeType.ChangedOnRepository) 
                     || compareResult.Any(o => o.ObjectClass == aco.Type && o.Schema == denormalizedSchemaName && o.Name == aco.Name))
                 {
                     list.Add(aco);
@@ -137,7 +137,7 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                 SourceControlDriver.Driver(linkDatabaseInfo.SourceControlConnectionInfo)
                     .InvokeSafe(sc => sc.GetLatest(true));
 
-                if (linkDatabaseInfo.DatabaseInfo.DatabaseModel == DatabaseModel.Offline)
+                if (linkDatabaseInfo.DatabaseInfo.DatabaseModel == SelsaRen.Common.SC.Enums.DatabaseModel.Offline)
                 {
                     // For the offline database model the local copy is emptied and refilled from
                     // the project path, so files deleted in the repository do not linger.
@@ -192,7 +192,7 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                     // for them, so column defaults can be compared.
                     if (StaticDataHandler.StaticDataLinked(linkDatabaseInfo,
                         new SQLObject(sqlObject.ObjectClass,
-                            sqlObject.GetSchemaName(), sqlObject.Name)) || sqlObject.ObjectClass == SqlObjClass.scTable || sqlObject.ObjectClass == SqlObjClass.scView)
+                            sqlObject.GetSchemaName(), sqlObject.Name)) || sqlObject.ObjectClass == SqlObjClass.Table || sqlObject.ObjectClass == SqlObjClass.View)
                     {
                         scripter.MakeObjectScriptToFile(sqlObject.ObjectClass, sqlObject.GetSchemaName(), SelsaRen.SourceControl.Domain.Common.IO.GetNormalizedName(sqlObject.Name), linkDatabaseInfo.DatabaseInfo.LocalStaticDataPath, false);
                     }

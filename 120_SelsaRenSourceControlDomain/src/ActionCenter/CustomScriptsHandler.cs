@@ -45,7 +45,7 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
 
         public static void LinkCustomScripts(string path, Db.MsSQLConnectionInfo currentSession)
         {
-            Guid newGuid = Telemetry.Instance.FeatureEnter(
+            Guid newGuid = SelsaRen.Common.ReactiveTelemetry.Telemetry.Instance.FeatureEnter(
                 "Forms_Options_Custom_scripts",
                 "Link_Custom_script",
                 new Dictionary<string, string>() {
@@ -54,7 +54,7 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
             // The telemetry count above lists the folder before the options change, so it is taken
             // even when the folder is empty or missing.
             UpdateOptions(path, currentSession);
-            Telemetry.Instance.FeatureExit(newGuid);
+            SelsaRen.Common.ReactiveTelemetry.Telemetry.Instance.FeatureExit(newGuid);
         }
 
         public static void UnlinkCustomScripts(Db.MsSQLConnectionInfo currentSession)
@@ -87,18 +87,18 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
 
                 switch (co.ChangeType)
                 {
-                    case ChangeType.Add:
-                    case ChangeType.Update:
-                    case ChangeType.UpdateNewer:
-                    case ChangeType.UpdateOlder:
-                    case ChangeType.Get:
+                    case ChangeType.AddedOnRepository:
+                    case ChangeType.ChangedInDatabase:
+                    case ChangeType.DifferentFile:
+                    case ChangeType.ChangedOnRepository:
+                    case ChangeType.RemovedFromDatabase:
                         // Every copy case reads from RemoteScriptPath. It must point to an
                         // existing file, even for entries built from the linked folder.
                         IO.WriteToFile(linkedPath, IO.ReadFile(co.RemoteScriptPath));
                         anyFileWritten = true;
                         break;
-                    case ChangeType.Delete:
-                    case ChangeType.Remove:
+                    case ChangeType.RemovedFromRepository:
+                    case ChangeType.AddedInDatabase:
                         // Deletes only the copy in the linked folder. The working copy and the
                         // repository copy stay as they are.
                         IOHelper.DeleteFile(linkedPath);
@@ -136,13 +136,13 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                     {
                         result.Add(new ActionCenterObject()
                         {
-                            ChangeType = isRemote ? ChangeType.Add : ChangeType.Remove,
+                            ChangeType = isRemote ? ChangeType.AddedOnRepository : ChangeType.AddedInDatabase,
                             LocalScriptPath = path,
                             RemoteScriptPath = Path.Combine(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath, Resources.CUSTOM_SCRIPTS, IO.GetNormalizedPath(fileName)),
                             Name = fileName,
                             Schema = String.Empty,
                             Type = 0,
-                            ActionType = FileHandler.GetActionType(isRemote ? ChangeType.Add : ChangeType.Remove),
+                            ActionType = FileHandler.GetActionType(isRemote ? ChangeType.AddedOnRepository : ChangeType.AddedInDatabase),
                             DatabaseColumn = FileHandler.SetColumnValue(parentFolder, isRemote ? "" : file),
                             SourceControlColumn = FileHandler.SetColumnValue(parentFolder, isRemote ? file : ""),
                             Script = IO.ReadFile(file)
@@ -162,13 +162,13 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                         }
                         result.Add(new ActionCenterObject()
                         {
-                            ChangeType = !isRemote ? ChangeType.Update : ChangeType.UpdateOlder,
+                            ChangeType = !isRemote ? ChangeType.ChangedInDatabase : ChangeType.ChangedOnRepository,
                             LocalScriptPath = path,
                             RemoteScriptPath = Path.Combine(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath, Resources.CUSTOM_SCRIPTS, IO.GetNormalizedPath(fileName)),
                             Name = fileName,
                             Schema = String.Empty,
                             Type = 0,
-                            ActionType = FileHandler.GetActionType(isRemote ? ChangeType.UpdateOlder : ChangeType.Update),
+                            ActionType = FileHandler.GetActionType(isRemote ? ChangeType.ChangedOnRepository : ChangeType.ChangedInDatabase),
                             DatabaseColumn = FileHandler.SetColumnValue(parentFolder, file),
                             SourceControlColumn = FileHandler.SetColumnValue(parentFolder, file),
                             Script = IO.ReadFile(file)
@@ -191,13 +191,13 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
 
                     return new ActionCenterObject()
                     {
-                        ChangeType = isRemote ? ChangeType.Delete : ChangeType.Get,
+                        ChangeType = isRemote ? ChangeType.RemovedFromRepository : ChangeType.RemovedFromDatabase,
                         LocalScriptPath = o.FileName,
                         RemoteScriptPath = Path.Combine(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath, Resources.CUSTOM_SCRIPTS, IO.GetNormalizedPath(fileName)),
                         Name = fileName,
                         Schema = String.Empty,
                         Type = 0,
-                        ActionType = FileHandler.GetActionType(isRemote ? ChangeType.Delete : ChangeType.Get),
+                        ActionType = FileHandler.GetActionType(isRemote ? ChangeType.RemovedFromRepository : ChangeType.RemovedFromDatabase),
                         DatabaseColumn = FileHandler.SetColumnValue(parentFolder, isRemote ? o.FileName : ""),
                         SourceControlColumn = FileHandler.SetColumnValue(parentFolder, isRemote ? "" : o.FileName),
                         Script = String.Empty

@@ -50,14 +50,14 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                     {
                         result.Add(new ActionCenterObject()
                         {
-                            ChangeType = isRemote ? ChangeType.Add : ChangeType.Remove,
+                            ChangeType = isRemote ? ChangeType.AddedOnRepository : ChangeType.AddedInDatabase,
                             LocalScriptPath = path,
                             RemoteScriptPath = Path.Combine(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath,
                                 "MigrationScripts", IO.GetNormalizedPath(fileName)),
                             Name = objectName,
                             Schema = String.Empty,
-                            Type = SqlObjClass.MigrationScript,
-                            ActionType = FileHandler.GetActionType(isRemote ? ChangeType.Add : ChangeType.Remove),
+                            Type = SqlObjClass.Unknown,
+                            ActionType = FileHandler.GetActionType(isRemote ? ChangeType.AddedOnRepository : ChangeType.AddedInDatabase),
                             DatabaseColumn = FileHandler.SetColumnValue(objectName, isRemote ? "" : file),
                             SourceControlColumn = FileHandler.SetColumnValue(objectName, isRemote ? file : ""),
                             MigrationScriptGuid = GetMigScriptGuid(
@@ -78,14 +78,14 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                         }
                         result.Add(new ActionCenterObject()
                         {
-                            ChangeType = !isRemote ? ChangeType.Update : ChangeType.UpdateOlder,
+                            ChangeType = !isRemote ? ChangeType.ChangedInDatabase : ChangeType.ChangedOnRepository,
                             LocalScriptPath = path,
                             RemoteScriptPath = Path.Combine(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath,
                                 "MigrationScripts", IO.GetNormalizedPath(fileName)),
                             Name = objectName,
                             Schema = String.Empty,
-                            Type = SqlObjClass.MigrationScript,
-                            ActionType = FileHandler.GetActionType(isRemote ? ChangeType.UpdateOlder : ChangeType.Update),
+                            Type = SqlObjClass.Unknown,
+                            ActionType = FileHandler.GetActionType(isRemote ? ChangeType.ChangedOnRepository : ChangeType.ChangedInDatabase),
                             DatabaseColumn = FileHandler.SetColumnValue(objectName, file),
                             SourceControlColumn = FileHandler.SetColumnValue(objectName, file),
                             MigrationScriptGuid = GetMigScriptGuid(
@@ -108,14 +108,14 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
 
                     return new ActionCenterObject()
                     {
-                        ChangeType = isRemote ? ChangeType.Delete : ChangeType.Get,
+                        ChangeType = isRemote ? ChangeType.RemovedFromRepository : ChangeType.RemovedFromDatabase,
                         LocalScriptPath = o.FileName,
                         RemoteScriptPath = Path.Combine(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath,
                             "MigrationScripts", IO.GetNormalizedPath(fileName)),
                         Name = objectName,
                         Schema = String.Empty,
-                        Type = SqlObjClass.MigrationScript,
-                        ActionType = FileHandler.GetActionType(isRemote ? ChangeType.Delete : ChangeType.Get),
+                        Type = SqlObjClass.Unknown,
+                        ActionType = FileHandler.GetActionType(isRemote ? ChangeType.RemovedFromRepository : ChangeType.RemovedFromDatabase),
                         DatabaseColumn = FileHandler.SetColumnValue(objectName, isRemote ? o.FileName : ""),
                         SourceControlColumn = FileHandler.SetColumnValue(objectName, isRemote ? "" : o.FileName),
                         Script = String.Empty
@@ -197,11 +197,11 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
 
                 switch (co.ChangeType)
                 {
-                    case ChangeType.Add:
-                    case ChangeType.Update:
-                    case ChangeType.UpdateNewer:
-                    case ChangeType.UpdateOlder:
-                    case ChangeType.Get:
+                    case ChangeType.AddedOnRepository:
+                    case ChangeType.ChangedInDatabase:
+                    case ChangeType.DifferentFile:
+                    case ChangeType.ChangedOnRepository:
+                    case ChangeType.RemovedFromDatabase:
                         // When shouldCopy is false, copy actions do nothing and do not set the
                         // return flag.
                         if (shouldCopy)
@@ -210,8 +210,8 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
                             IO.WriteToFile(migrationScriptsPath, IO.ReadFile(co.RemoteScriptPath));
                         }
                         break;
-                    case ChangeType.Delete:
-                    case ChangeType.Remove:
+                    case ChangeType.RemovedFromRepository:
+                    case ChangeType.AddedInDatabase:
                         anyFileWritten = true;
                         // A failed delete is handled inside SafeExecute, so the script is still
                         // detached from its object.

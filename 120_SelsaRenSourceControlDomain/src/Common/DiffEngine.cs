@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Common.Scripting;
+using SelsaRen.Common.ScriptMetadata;
 using SelsaRen.Diff.Engine;
 using SelsaRen.Diff.Engine.Comments;
 using SelsaRen.Diff.Engine.Helper;
@@ -25,6 +26,16 @@ namespace SelsaRen.SourceControl.Domain.Common
     /// </summary>
     public static class DiffEngine
     {
+        /// <summary>
+        /// A scripter over the given script files; errors holds the files' load errors (empty when none).
+        /// </summary>
+        public static IScripting CreateScripter(List<string> scriptPaths, out string errors, string alternativeScriptFolderPath = null)
+        {
+            IScripting scripting = PartialScripting.GetScripter(scriptPaths.AsReadOnly(), out errors, alternativeScriptFolderPath);
+            errors = errors ?? string.Empty;
+            return scripting;
+        }
+
         public static SyncResult GenerateSyncScript(IScripting databaseScripting, List<string> files, Filter filter, IScripting repositoryScripting)
         {
             var keys = files.Select(file =>

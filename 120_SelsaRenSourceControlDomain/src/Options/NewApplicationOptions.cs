@@ -1,5 +1,6 @@
 using System.IO;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using SelsaRen.SourceControl.Domain.Options.ConvertOldOptions.OldOptions;
 
 namespace SelsaRen.SourceControl.Domain.Options
@@ -37,7 +38,7 @@ namespace SelsaRen.SourceControl.Domain.Options
         public static NewApplicationOptions Load(string path)
         {
             return File.Exists(path)
-                ? JsonConvert.DeserializeObject<NewApplicationOptions>(File.ReadAllText(path))
+                ? JsonConvert.DeserializeObject<NewApplicationOptions>(File.ReadAllText(path))?.Unsafe()
                 : null;
         }
 
@@ -46,7 +47,15 @@ namespace SelsaRen.SourceControl.Domain.Options
             lock (s_lock)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(OptionsFilePath));
-                File.WriteAllText(OptionsFilePath, JsonConvert.SerializeObject(this, Formatting.Indented));
+                // passwords the links keep encrypted are written encrypted; Load's Unsafe reads them back
+                JObject json = JObject.FromObject(this);
+                for (int i = 0; i < LinksCollection.Links.Count; i++)
+                {
+                    SourceControlConnectionInfo info = LinksCollection.Links[i].SourceControlConnectionInfo;
+                    if (info != null && info.StoreEncryptedPassword)
+                        json["LinksCollection"]["Links"][i]["SourceControlConnectionInfo"]["Password"] = Password.Encrypt(info.Password);
+                }
+                File.WriteAllText(OptionsFilePath, json.ToString(Formatting.Indented));
             }
         }
 

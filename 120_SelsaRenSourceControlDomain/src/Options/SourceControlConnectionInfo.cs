@@ -1,4 +1,5 @@
 using System.IO;
+using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
 
 namespace SelsaRen.SourceControl.Domain.Options
@@ -41,5 +42,53 @@ namespace SelsaRen.SourceControl.Domain.Options
         public string KeyPairPath { get; set; }
 
         public bool CheckInPolicy { get; set; }
+
+        /// <summary>
+        /// The built drivers' connection settings for this link (SourceControlDriver.Driver): the
+        /// reverse of OptionsConverter's old-to-new conversion.
+        /// </summary>
+        public static implicit operator ScConnectionInfo(SourceControlConnectionInfo info)
+        {
+            var scInfo = new ScConnectionInfo
+            {
+                UserName = info.Username,
+                Password = info.Password,
+                StoreEncryptedPassword = info.StoreEncryptedPassword,
+                Branch = info.ActiveBranch,
+                TfsPolicyChecked = info.CheckInPolicy,
+                Depot = info.Depot,
+                Workspace = info.Workspace,
+                Passphrase = info.Passphrase,
+                KeyPairPath = info.KeyPairPath,
+                WorkingFolder = info.LocalRootPath,
+                RepositoryType = info.Protocol == SourceControlConnectionProtocol.File ? RepositoryType.File
+                    : info.Protocol == SourceControlConnectionProtocol.Ssh ? RepositoryType.Ssh : RepositoryType.Web
+            };
+            switch (info.SourceControlType)
+            {
+                case SCNativeType.SVN:
+                    scInfo.SourceControlType = "Subversion";
+                    scInfo.Server = info.RepositoryPath;
+                    scInfo.Repository = info.RelativeProjectPath;
+                    break;
+                case SCNativeType.Perforce:
+                    scInfo.SourceControlType = "Perforce";
+                    scInfo.Server = info.Host;
+                    scInfo.ProjectPath = info.RelativeProjectPath;
+                    break;
+                case SCNativeType.WorkingFolder:
+                    scInfo.SourceControlType = SourceControlDriverCollection.GetWorkingFolderDriver().Descriptor.UniqueName;
+                    scInfo.Repository = info.RepositoryPath;
+                    scInfo.ProjectPath = info.RelativeProjectPath;
+                    break;
+                default:
+                    scInfo.SourceControlType = info.SourceControlType == SCNativeType.GIT ? "Git"
+                        : info.SourceControlType == SCNativeType.Mercurial ? "Mercurial" : "Team Foundation Server";
+                    scInfo.Server = info.RepositoryPath;
+                    scInfo.ProjectPath = info.RelativeProjectPath;
+                    break;
+            }
+            return scInfo;
+        }
     }
 }

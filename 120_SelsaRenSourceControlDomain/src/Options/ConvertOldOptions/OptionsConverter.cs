@@ -208,7 +208,7 @@ namespace SelsaRen.SourceControl.Domain.Options.ConvertOldOptions
 
         private static string GetNetworkPathIfFileOrWf(ScConnectionInfo scConnectionInfo, SCNativeType scType)
         {
-            if (scType == SCNativeType.Workingfolder)
+            if (scType == SCNativeType.WorkingFolder)
                 return IOHelper.GetNetworkPath(scConnectionInfo.Repository);
 
             return scConnectionInfo.RepositoryType != RepositoryType.File ? 
@@ -236,7 +236,7 @@ namespace SelsaRen.SourceControl.Domain.Options.ConvertOldOptions
             switch (sourceControlType)
             {
                 case "Git": 
-                    return SCNativeType.Git;
+                    return SCNativeType.GIT;
                 case "Subversion": 
                     return SCNativeType.SVN;                
                 case "Team Foundation Server": 
@@ -246,7 +246,7 @@ namespace SelsaRen.SourceControl.Domain.Options.ConvertOldOptions
                 case "Mercurial": 
                     return SCNativeType.Mercurial;
                 default: 
-                    return SCNativeType.Workingfolder;
+                    return SCNativeType.WorkingFolder;
             }
         }
 
