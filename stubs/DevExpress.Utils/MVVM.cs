@@ -1,0 +1,142 @@
+// Stand-in for DevExpress.Utils.MVVM's MVVMContext and fluent API: view-model bindings over WinForms data binding and the view's events.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq.Expressions;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.MVVM
+{
+    public class MVVMContext : Component
+    {
+        private readonly Dictionary<Type, object> m_viewModels = new Dictionary<Type, object>();
+
+        public MVVMContext(IContainer container)
+        {
+            container?.Add(this);
+        }
+
+        public void SetViewModel(Type viewModelType, object viewModel)
+        {
+            m_viewModels[viewModelType] = viewModel;
+        }
+
+        public MVVMContextFluentAPI<TViewModel> OfType<TViewModel>() where TViewModel : class
+        {
+            m_viewModels.TryGetValue(typeof(TViewModel), out object viewModel);
+            return new MVVMContextFluentAPI<TViewModel>((TViewModel)viewModel);
+        }
+    }
+
+    public class MVVMContextFluentAPI<TViewModel> where TViewModel : class
+    {
+        public MVVMContextFluentAPI(TViewModel viewModel)
+        {
+            ViewModel = viewModel;
+        }
+
+        public TViewModel ViewModel { get; }
+
+        /// <summary>
+        /// Binds the target's property to the view model's property path both ways (WinForms data
+        /// binding where the target is a control).
+        /// </summary>
+        public void SetBinding<TTarget, TValue>(TTarget target, Expression<Func<TTarget, TValue>> targetProperty,
+            Expression<Func<TViewModel, TValue>> viewModelProperty) where TTarget : class
+        {
+            string propertyName = ((MemberExpression)StripConvert(targetProperty.Body)).Member.Name;
+            string path = MemberPath.Of(viewModelProperty.Body);
+            if (target is Control control)
+            {
+                control.DataBindings.Add(propertyName, ViewModel, path, true, DataSourceUpdateMode.OnPropertyChanged);
+                return;
+            }
+            typeof(TTarget).GetProperty(propertyName).SetValue(target, viewModelProperty.Compile()(ViewModel));
+        }
+
+        public EventBinding<TSource, TEventArgs> WithEvent<TSource, TEventArgs>(TSource source, string eventName)
+            where TSource : class where TEventArgs : EventArgs
+        {
+            return new EventBinding<TSource, TEventArgs>(ViewModel, source, eventName);
+        }
+
+        private static Expression StripConvert(Expression expression)
+        {
+            return expression is UnaryExpression unary && unary.NodeType == ExpressionType.Convert ? unary.Operand : expression;
+        }
+
+        public class EventBinding<TSource, TEventArgs> where TSource : class where TEventArgs : EventArgs
+        {
+            private readonly TViewModel m_viewModel;
+            private readonly TSource m_source;
+            private readonly string m_eventName;
+
+            internal EventBinding(TViewModel viewModel, TSource source, string eventName)
+            {
+                m_viewModel = viewModel;
+                m_source = source;
+                m_eventName = eventName;
+            }
+
+            /// <summary>
+            /// On each raise of the event the converted arguments are written to the view model's
+            /// property; when that property changes on the view model the target is updated.
+            /// </summary>
+            public void SetBinding<TValue>(Expression<Func<TViewModel, TValue>> viewModelProperty,
+                Func<TEventArgs, TValue> sourceToTarget, Action<TSource, TValue> targetToSource)
+            {
+                var member = (MemberExpression)viewModelProperty.Body;
+                var property = (PropertyInfo)member.Member;
+                Func<object> owner = Expression.Lambda<Func<object>>(
+                    Expression.Convert(new ParameterReplacer(viewModelProperty.Parameters[0], Expression.Constant(m_viewModel)).Visit(member.Expression), typeof(object))).Compile();
+
+                EventInfo eventInfo = m_source.GetType().GetEvent(m_eventName);
+                Action<object, TEventArgs> handler = (sender, args) => property.SetValue(owner(), sourceToTarget(args));
+                eventInfo.AddEventHandler(m_source, Delegate.CreateDelegate(eventInfo.EventHandlerType, handler.Target, handler.Method));
+
+                if (owner() is INotifyPropertyChanged notifying)
+                {
+                    notifying.PropertyChanged += (sender, e) =>
+                    {
+                        if (e.PropertyName == property.Name)
+                            targetToSource(m_source, (TValue)property.GetValue(sender));
+                    };
+                }
+            }
+        }
+
+        private class ParameterReplacer : ExpressionVisitor
+        {
+            private readonly ParameterExpression m_parameter;
+            private readonly Expression m_replacement;
+
+            public ParameterReplacer(ParameterExpression parameter, Expression replacement)
+            {
+                m_parameter = parameter;
+                m_replacement = replacement;
+            }
+
+            protected override Expression VisitParameter(ParameterExpression node)
+            {
+                return node == m_parameter ? m_replacement : base.VisitParameter(node);
+            }
+        }
+    }
+
+    internal static class MemberPath
+    {
+        public static string Of(Expression expression)
+        {
+            var names = new List<string>();
+            while (expression is UnaryExpression unary)
+                expression = unary.Operand;
+            while (expression is MemberExpression member)
+            {
+                names.Insert(0, member.Member.Name);
+                expression = member.Expression;
+            }
+            return string.Join(".", names);
+        }
+    }
+}
