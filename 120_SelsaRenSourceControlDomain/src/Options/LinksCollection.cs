@@ -8,7 +8,7 @@ namespace SelsaRen.SourceControl.Domain.Options
     /// <summary>
     /// The linked databases, one link per server and database.
     /// </summary>
-    public class LinksCollection
+    public class LinkDatabaseInfoCollection
     {
         public List<LinkDatabaseInfo> Links { get; set; } = new List<LinkDatabaseInfo>();
 

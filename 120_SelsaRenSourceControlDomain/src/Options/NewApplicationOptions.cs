@@ -33,7 +33,7 @@ namespace SelsaRen.SourceControl.Domain.Options
 
         public OptionsActionCenter ActionCenter { get; set; } = new OptionsActionCenter();
 
-        public LinksCollection LinksCollection { get; set; } = new LinksCollection();
+        public LinkDatabaseInfoCollection LinksCollection { get; set; } = new LinkDatabaseInfoCollection();
 
         public static NewApplicationOptions Load(string path)
         {
