@@ -1,12 +1,42 @@
-// Missing from the first commit: gen B's view of a linked repository (what SourceControlDriver.Driver gives its callers), written from its callers in 120.
+// Missing from the first commit: gen B's view of a linked repository (what SourceControlDriver.Driver gives its callers), written from its callers in 120 and 121.
+using System.Collections.Generic;
+using SelsaRen.Common.SourceControl.Interfaces;
+using SelsaRen.Common.SourceControl.Interfaces.NewImplementation;
+
 namespace SelsaRen.Common.ISourceControl
 {
-    public interface ISourceControlCore
+    public interface ISourceControlCore : ISourceControlImplementor
     {
         bool IsOfflineModeSupported { get; }
 
-        bool GetLatest(bool overwrite);
+        bool AdditionalSCCommandsSupported { get; }
+
+        bool SupportsProjectType { get; }
+
+        void Login();
+
+        bool GetLatest(bool overwrite = false);
 
         void CleanLocalRootDirectory();
+
+        bool MapRepository();
+
+        bool RemoveMapping();
+
+        bool UnmapRepository();
+
+        bool SupportRemoveMapping();
+
+        bool Commit(List<CommitObject> changes, string comment);
+
+        bool CommitChanges(List<CommitObject> changes, string comment);
+
+        List<Changeset> GetChangesets(int maxCount);
+
+        List<Changeset> GetObjectChangesets(string relativePath, int maxCount);
+
+        List<ChangesetDetails> GetChangesetDetails(string version);
+
+        List<LabelDetails> GetLabels(int maxCount);
     }
 }

@@ -1,24 +1,25 @@
-// Missing from the first commit: gen B's InvokeSafe, one call at a time on a link's driver, written from its callers in 120.
+// Missing from the first commit: gen B's InvokeSafe, one call at a time on a link's driver, written from its callers in 120 and 121.
 using System;
 using SelsaRen.Common.ISourceControl;
+using SelsaRen.Common.SourceControl.Interfaces;
 
 namespace SelsaRen.Common.SC
 {
     public static class SourceControlCoreExtensions
     {
-        public static T InvokeSafe<T>(this ISourceControlCore sourceControl, Func<ISourceControlCore, T> func)
+        public static T InvokeSafe<T>(this ISourceControlImplementor sourceControl, Func<ISourceControlCore, T> func)
         {
             lock (sourceControl)
             {
-                return func(sourceControl);
+                return func((ISourceControlCore)sourceControl);
             }
         }
 
-        public static void InvokeSafe(this ISourceControlCore sourceControl, Action<ISourceControlCore> action)
+        public static void InvokeSafe(this ISourceControlImplementor sourceControl, Action<ISourceControlCore> action)
         {
             lock (sourceControl)
             {
-                action(sourceControl);
+                action((ISourceControlCore)sourceControl);
             }
         }
     }

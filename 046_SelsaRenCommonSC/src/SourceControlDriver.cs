@@ -51,16 +51,28 @@ namespace SelsaRen.Common.SC
             return m_descriptor.UniqueName;
         }
 
+        private static readonly Dictionary<string, ISourceControlCore> s_linkDrivers = new Dictionary<string, ISourceControlCore>();
+
         /// <summary>
-        /// Gen B: the driver of one link, on an implementor of its own that logs in with the link's
-        /// connection string and working folder on first use.
+        /// Gen B: the driver of one link (its type, connection and working folder), on an implementor
+        /// of its own that logs in with the link's connection string and working folder on first use;
+        /// the same link gets the same driver.
         /// </summary>
         public static ISourceControlCore Driver(ScConnectionInfo connectionInfo)
         {
-            SourceControlDriver driver;
-            if (!SourceControlDriverCollection.Instance.TryGetValue(connectionInfo.SourceControlType ?? string.Empty, out driver))
-                driver = SourceControlDriverCollection.GetWorkingFolderDriver();
-            return new SourceControlCore(new SourceControlDriver(driver.Descriptor), connectionInfo);
+            string key = connectionInfo.SourceControlType + "|" + connectionInfo.ConnectionString + "|" + connectionInfo.WorkingFolder;
+            lock (s_linkDrivers)
+            {
+                if (s_linkDrivers.TryGetValue(key, out ISourceControlCore linkDriver))
+                    return linkDriver;
+
+                SourceControlDriver driver;
+                if (!SourceControlDriverCollection.Instance.TryGetValue(connectionInfo.SourceControlType ?? string.Empty, out driver))
+                    driver = SourceControlDriverCollection.GetWorkingFolderDriver();
+                linkDriver = new SourceControlCore(new SourceControlDriver(driver.Descriptor), connectionInfo);
+                s_linkDrivers.Add(key, linkDriver);
+                return linkDriver;
+            }
         }
     }
 
