@@ -20,5 +20,13 @@ namespace SelsaRen.SourceControl.Domain
         {
             return objectClass.ToString().ToPlural();
         }
+
+        /// <summary>
+        /// The class's name as the user sees it, e.g. Stored procedure (076's names).
+        /// </summary>
+        public static string SqlObjClassFullName(this SqlObjClass objectClass)
+        {
+            return SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(objectClass);
+        }
     }
 }

@@ -13,6 +13,18 @@ namespace SelsaRen.SourceControl.Domain.Common
     public static class ScripterUtility
     {
         /// <summary>
+        /// The schemas every database has (the ones 049's schema class counts as system schemas).
+        /// </summary>
+        public static List<string> GetSystemSchemas()
+        {
+            return new List<string>
+            {
+                "dbo", "guest", "INFORMATION_SCHEMA", "sys", "db_owner", "db_accessadmin", "db_securityadmin", "db_ddladmin",
+                "db_backupoperator", "db_datareader", "db_datawriter", "db_denydatareader", "db_denydatawriter"
+            };
+        }
+
+        /// <summary>
         /// Compared scripts carry no error text, comments, PRINT statements or existence checks.
         /// </summary>
         public static void SetScripterOptions(IScriptingOptions options)
