@@ -54,6 +54,8 @@ using System.Threading;
 using System.Windows.Forms;
 using HelpNavigator = System.Windows.Forms.HelpNavigator;
 
+using DatabaseInfo = SelsaRen.SourceControl.Domain.DatabaseLayer.DatabaseInfo;
+using DatabaseModel = SelsaRen.Common.SC.Enums.DatabaseModel;
 namespace SelsaRen.SourceControl.Presentation.Database
 {
     public static class PresentationLayer

@@ -21,7 +21,7 @@ namespace SelsaRen.SourceControl.Presentation.History
         private string FormatRelativePath()
         {
             string schema = string.IsNullOrEmpty(Schema) ? string.Empty : Schema + ".";
-            string type = SqlObjNameHelper.SqlObjClassFullNamePlural(Type);
+            string type = SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullNameMultiple(Type);
             return type + "/" + schema + Name + ".sql";
         }
     }

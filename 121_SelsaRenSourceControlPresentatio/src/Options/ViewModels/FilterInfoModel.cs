@@ -22,7 +22,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
             // No handler can be attached yet, so this raises PropertyChanged with nobody
             // listening.
             Checked = isChecked;
-            TypeName = SqlObjNameHelper.SqlObjClassFullName(sqlObject.Type);
+            TypeName = SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(sqlObject.Type);
 
             //For a "All" sql object type needs to know what containing type to use
             if (TypeName.ToUpper() == "ALL")
@@ -33,7 +33,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
             : base(objectType, schemaName, objectName)
         {
             Checked = isChecked;
-            TypeName = SqlObjNameHelper.SqlObjClassFullName(objectType);
+            TypeName = SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(objectType);
 
             //For a "All" sql object type needs to know what containing type to use
             if (TypeName.ToUpper() == "ALL")

@@ -35,7 +35,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
         #region Properties
 
         public MsSQLConnectionInfo CurrentSession { get; private set; }
-        public DatabaseModel DatabaseModel { get; set; } = DatabaseModel.SingleDB;
+        public DatabaseModel DatabaseModel { get; set; } = DatabaseModel.Dedicated;
 
         public List<string> ExcludedSchemas
         {

@@ -78,7 +78,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
                     {
                         DatabaseUser = CurrentSession.DisplayName,
                         DatabaseID = CurrentSession.GetDatabaseID(),
-                        ObjectType = SqlObjNameHelper.SqlObjClassFullName(info.Type).Replace(" ", ""),
+                        ObjectType = SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(info.Type).Replace(" ", ""),
                         ObjectName = info.Name,
                         PostTime = System.DateTime.Now,
                         SchemaName = info.Schema
@@ -144,7 +144,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
 
             ExcludedTypes = m_globallyExcluded
                 .FindAll(x => string.IsNullOrEmpty(x.Name) && string.IsNullOrEmpty(x.Schema))
-                .Select(x => x.Type == 0 && string.IsNullOrEmpty(x.Name) ? "Custom scripts" : SqlObjNameHelper.SqlObjClassFullName(x.Type)).ToList();
+                .Select(x => x.Type == 0 && string.IsNullOrEmpty(x.Name) ? "Custom scripts" : SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(x.Type)).ToList();
         }
     }
 }

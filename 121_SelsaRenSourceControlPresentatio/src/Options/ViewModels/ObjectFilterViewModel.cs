@@ -27,7 +27,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
         /// </summary>
         public GlobalFilterViewModel GlobalFilters
         {
-            get => DatabaseModel == DatabaseModel.VersionControl ? m_globalFilters : null;
+            get => DatabaseModel == DatabaseModel.Offline ? m_globalFilters : null;
         }
 
         public SqlObjectInfoCollection Model { get; private set; }
@@ -138,7 +138,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
             // this line.
             Model = CurrentSession.GetLinkInfo()?.DatabaseInfo.SqlObjectInfoCollection.UpdateCollection(CurrentSession) ?? new SqlObjectInfoCollection(CurrentSession);
             ExcludedSchemas = Model.Excluded.GetSchemasFilter().Select(sc => sc.Schema).ToList();
-            ExcludedTypes = Model.Excluded.GetTypesFilter().Select(t => t.Type == SqlObjClass.None && string.IsNullOrEmpty(t.Name)
+            ExcludedTypes = Model.Excluded.GetTypesFilter().Select(t => t.Type == SqlObjClass.All && string.IsNullOrEmpty(t.Name)
                     ? "Custom scripts"
                     : t.Type.SqlObjClassFullName()).ToList();
             
@@ -155,13 +155,13 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
             if (link != null && !string.IsNullOrEmpty(CurrentSession.GetLinkInfo().CustomScriptsPath))
             {
                 objects.AddRange(CustomScriptsHandler.GetCustomScripts(CurrentSession.GetLinkInfo().CustomScriptsPath)
-                    .Select(cs => new SQLObject(SqlObjClass.None, string.Empty, System.IO.Path.GetFileName(cs))));
+                    .Select(cs => new SQLObject(SqlObjClass.All, string.Empty, System.IO.Path.GetFileName(cs))));
             }
             else
             {
                 // Without a custom scripts path, objects of type None, which hold custom scripts,
                 // are removed.
-                objects = objects.Where(d => d.Type != SqlObjClass.None).ToList();
+                objects = objects.Where(d => d.Type != SqlObjClass.All).ToList();
             }
 
             // Custom scripts are appended, so the comparer removes duplicates before rows are
@@ -172,7 +172,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
                 SqlObjects.Add(new FilterInfoModel(x, !objectFilter.Contains(x)));
             });
             
-            if (DatabaseModel == DatabaseModel.VersionControl && CurrentSession.GetLinkInfo() != null)
+            if (DatabaseModel == DatabaseModel.Offline && CurrentSession.GetLinkInfo() != null)
             {
                 GlobalFilters.Init(CurrentSession);
                 SetGloballyExcluded();

@@ -32,7 +32,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
 			Model = linkModel.DatabaseInfo.RepoSideSqlObjectsCollection;
 
 			ExcludedSchemas = Model.Excluded.GetSchemasFilter().Select(sch => sch.Name).ToList();
-			ExcludedTypes = Model.Excluded.GetTypesFilter().Select(t => t.Type == SqlObjClass.None && string.IsNullOrEmpty(t.Name)
+			ExcludedTypes = Model.Excluded.GetTypesFilter().Select(t => t.Type == SqlObjClass.All && string.IsNullOrEmpty(t.Name)
 				? "Custom scripts"
 				: t.Type.SqlObjClassFullName()).ToList();
 
@@ -53,7 +53,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
 			List<ActionCenterObject> addedObjects = new List<ActionCenterObject>();
 			// Only objects that are added or moved show up as candidates; each starts checked,
 			// meaning included.
-			addedObjects.AddRange(allObjects.Where(x => x.ChangeType == Common.SourceControl.Enums.ChangeType.Added || x.ChangeType == Common.SourceControl.Enums.ChangeType.Moved));
+			addedObjects.AddRange(allObjects.Where(x => x.ChangeType == SelsaRen.Common.SourceControl.Enums.ChangeType.AddedOnRepository || x.ChangeType == SelsaRen.Common.SourceControl.Enums.ChangeType.DifferentFile));
 			foreach (SQLObject repositoryObject in addedObjects.Select(actionCenterObject =>
 				new SQLObject(actionCenterObject.Type, actionCenterObject.Schema, actionCenterObject.Name)))
 			{

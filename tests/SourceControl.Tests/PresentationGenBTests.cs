@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using SelsaRen.Common.SC;
+using SelsaRen.Common.SourceControl;
+using SelsaRen.Common.SourceControl.Interfaces.NewImplementation;
+using SelsaRen.Common.SourceControl.Interfaces.Types;
+using SelsaRen.SourceControl.Domain.DatabaseLayer;
+using SelsaRen.SourceControl.Domain.Options;
+using SelsaRen.SourceControl.Presentation;
+using Xunit;
+
+namespace SourceControl.Tests
+{
+    /// <summary>
+    /// Gen B's presentation over its links: history through the history view model, the working
+    /// repository copy moved by the options.
+    /// </summary>
+    public sealed class PresentationGenBTests : IDisposable
+    {
+        private readonly string m_root = Path.Combine(Path.GetTempPath(), "scgenbui-" + Guid.NewGuid().ToString("N"));
+
+        public PresentationGenBTests()
+        {
+            Directory.CreateDirectory(m_root);
+            ProductInfoInternal.ProductName = ProductInfoInternal.ProductName ?? "SelsaRen Source Control";
+        }
+
+        public void Dispose()
+        {
+            foreach (var file in Directory.GetFiles(m_root, "*", SearchOption.AllDirectories))
+                File.SetAttributes(file, FileAttributes.Normal);
+            Directory.Delete(m_root, true);
+        }
+
+        private static void RunGit(string folder, params string[] args)
+        {
+            var info = new ProcessStartInfo("git", string.Join(" ", args.Select(a => "\"" + a + "\"")))
+            {
+                WorkingDirectory = folder,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false
+            };
+            using (var process = Process.Start(info))
+            {
+                var output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                Assert.True(process.ExitCode == 0, output);
+            }
+        }
+
+        /// <summary>
+        /// A database's script folder linked to a local Git repository: two objects' scripts are
+        /// committed through the link's driver (as the action center commits) and the history view
+        /// model reads both changesets back, the newest first; an object's own history holds only its
+        /// commit.
+        /// </summary>
+        [Fact]
+        public void TwoCommittedObjectsAreReadBackInTheHistory()
+        {
+            string remote = Path.Combine(m_root, "remote.git");
+            RunGit(m_root, "init", "--bare", "--initial-branch=master", remote);
+            // The driver drops the slashes after file:, so the remote is named relative to the current folder.
+            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
+            var link = new LinkDatabaseInfo
+            {
+                DatabaseInfo = new DatabaseInfo { ServerAndDb = new ServerAndDb("srv", "Sales") },
+                SourceControlConnectionInfo = new SourceControlConnectionInfo
+                {
+                    SourceControlType = SCNativeType.GIT,
+                    RepositoryPath = "file:" + Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(remote)).ToString()),
+                    Username = "tester",
+                    Password = string.Empty,
+                    ActiveBranch = "master",
+                    LocalRootPath = Path.Combine(m_root, "workingcopy"),
+                    RelativeProjectPath = string.Empty
+                }
+            };
+
+            // linking maps the repository into the link's working folder (the linking wizard's step)
+            Assert.True(SourceControlDriver.Driver(link.SourceControlConnectionInfo).MapRepository());
+
+            Commit(link, Path.Combine("Tables", "dbo.Orders.sql"), "CREATE TABLE dbo.Orders (a int)", "add orders");
+            Commit(link, Path.Combine("Views", "dbo.OrderList.sql"), "CREATE VIEW dbo.OrderList AS SELECT a FROM dbo.Orders", "add order list");
+
+            var history = HistoryOf(link, null);
+            Assert.Equal("add order list", history[0].CommitMessage.Trim());
+            Assert.Contains(history, c => c.CommitMessage.Trim() == "add orders");
+            var viewHistory = HistoryOf(link, "Views/dbo.OrderList.sql");
+            Assert.Equal("add order list", Assert.Single(viewHistory).CommitMessage.Trim());
+        }
+
+        private static void Commit(LinkDatabaseInfo link, string relativePath, string script, string comment)
+        {
+            string path = Path.Combine(link.SourceControlConnectionInfo.LocalProjectPath, relativePath);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, script);
+            var change = new CommitObject { CommitChangeType = CommitChangeType.Add, Path = path, RelativePath = relativePath };
+
+            Assert.True(SourceControlDriver.Driver(link.SourceControlConnectionInfo).InvokeSafe(sc => sc.CommitChanges(new List<CommitObject> { change }, comment)));
+        }
+
+        private static List<Changeset> HistoryOf(LinkDatabaseInfo link, string relativePath)
+        {
+            // the history window's view model (internal to the presentation)
+            Type viewModelType = typeof(WorkingCopyOfRepository).Assembly.GetType("SelsaRen.SourceControl.Presentation.History.ViewModels.ChangeSetsViewModel");
+            object viewModel = Activator.CreateInstance(viewModelType, link, relativePath);
+            return (List<Changeset>)viewModelType.GetProperty("Changesets").GetValue(viewModel);
+        }
+
+        /// <summary>
+        /// The options move the working repository copy: the links' data folders are copied to the
+        /// new location and every path of a working-folder link is rewritten to it.
+        /// </summary>
+        [Fact]
+        public void MovingTheWorkingRepositoryCopyMovesTheLinksFolders()
+        {
+            string savedOptions = NewApplicationOptions.OptionsFilePath;
+            NewApplicationOptions.OptionsFilePath = Path.Combine(m_root, "Options.json");
+            try
+            {
+                string oldCopy = Path.Combine(m_root, "old"), newCopy = Path.Combine(m_root, "new");
+                string data = Path.Combine(oldCopy, "Data", "srv", "Sales");
+                var options = new NewApplicationOptions();
+                options.General.WorkingRepositoryCopy = oldCopy;
+                options.LinksCollection.AddLink(new LinkDatabaseInfo
+                {
+                    DatabaseInfo = new DatabaseInfo
+                    {
+                        ServerAndDb = new ServerAndDb("srv", "Sales"),
+                        LocalPath = Path.Combine(data, "DatabaseScripts"),
+                        LocalStaticDataPath = Path.Combine(data, "StaticDataScriptLocation"),
+                        LocalMigrationScriptsPath = Path.Combine(data, "MigrationScripts")
+                    },
+                    SourceControlConnectionInfo = new SourceControlConnectionInfo
+                    {
+                        SourceControlType = SCNativeType.WorkingFolder,
+                        RepositoryPath = Path.Combine(m_root, "repository"),
+                        LocalRootPath = Path.Combine(data, "Repository")
+                    }
+                });
+                options.Save();
+                Directory.CreateDirectory(Path.Combine(data, "DatabaseScripts", "Tables"));
+                File.WriteAllText(Path.Combine(data, "DatabaseScripts", "Tables", "dbo.Orders.sql"), "CREATE TABLE dbo.Orders (a int)");
+
+                Assert.True(WorkingCopyOfRepository.CopyToNewWorkingDirectory(oldCopy, newCopy));
+                Assert.True(WorkingCopyOfRepository.UpdatePathsAndWorkspaces(oldCopy, newCopy));
+
+                var moved = NewApplicationOptions.Instance;
+                Assert.Equal(newCopy, moved.General.WorkingRepositoryCopy);
+                var link = Assert.Single(moved.LinksCollection.Links);
+                string newData = Path.Combine(newCopy, "Data", "srv", "Sales");
+                Assert.Equal(Path.Combine(newData, "DatabaseScripts"), link.DatabaseInfo.LocalPath);
+                Assert.Equal(Path.Combine(newData, "Repository"), link.SourceControlConnectionInfo.LocalRootPath);
+                Assert.Equal(Path.Combine(newData, "MigrationScripts"), link.DatabaseInfo.LocalMigrationScriptsPath);
+                Assert.Equal("CREATE TABLE dbo.Orders (a int)", File.ReadAllText(Path.Combine(link.DatabaseInfo.LocalPath, "Tables", "dbo.Orders.sql")));
+            }
+            finally
+            {
+                NewApplicationOptions.OptionsFilePath = savedOptions;
+                NewApplicationOptions.Instance.UpdateInstance(new NewApplicationOptions());
+            }
+        }
+    }
+}
