@@ -18,6 +18,11 @@ namespace SelsaRen.Common.ServerScripting
 		/// </summary>
 		public List<string> Logins { get; } = new List<string>();
 
+		/// <summary>
+		/// The role's description, as the server gives it.
+		/// </summary>
+		public string Description { get; set; }
+
 		public override string ObjectClassName
 		{
 			get { return "ServerRole"; }
