@@ -4,6 +4,10 @@ namespace SSASLoader.MetadataModels.Server.Other
 {
     public class DataSourceViewBindingMetadata : BindingMetadata
     {
+        public string DataSourceId { get; set; }
+
+        public string Name { get; set; }
+
         public string DataSourceViewId { get; set; }
     }
 }

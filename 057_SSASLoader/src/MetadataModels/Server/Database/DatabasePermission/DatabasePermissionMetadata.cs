@@ -1,3 +1,4 @@
+using SSASLoader.MetadataModels.Server.Role;
 using SSASLoader.MetadataEnums;
 using SSASLoader.MetadataModels.Server;
 using SSASLoader.MetadataModels.Server.Database;
@@ -8,6 +9,10 @@ namespace SSASLoader.MetadataModels.Server.Database.DatabasePermission
 {
     public class DatabasePermissionMetadata : MetadataBase
     {
+        public ServerMetadata ParentServer { get; set; }
+
+        public ServerRoleMetadata ServerRole { get; set; }
+
         public bool Administer { get; set; }
 
         public string Name { get; set; }

@@ -1,3 +1,4 @@
+using SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup;
 using SSASLoader.MetadataEnums;
 using SSASLoader.MetadataModels.Server;
 using SSASLoader.MetadataModels.Server.Database;
@@ -9,6 +10,10 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.Kpi
 {
     public class KpiMetadata : MetadataBase
     {
+        public MeasureGroupMetadata AssociatedMeasureGroup { get; set; }
+
+        public string ParentKpiId { get; set; }
+
         public string AssociatedMeasureGroupId { get; set; }
 
         public string DisplayFolder { get; set; }

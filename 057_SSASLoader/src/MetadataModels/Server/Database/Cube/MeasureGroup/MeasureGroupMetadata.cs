@@ -13,6 +13,10 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup
 {
     public class MeasureGroupMetadata : MetadataBase
     {
+        public bool IsLinked { get; set; }
+
+        public string StorageLocation { get; set; }
+
         public string AggregationPrefix { get; set; }
 
         public List<AnnotationMetadata> Annotations { get; set; }

@@ -10,6 +10,8 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.Measure
 {
     public class MeasureMetadata
     {
+        public bool IsLinked { get; set; }
+
         public string AggregateFunction { get; set; }
 
         public MeasureDataTypeMetadata DataType { get; set; }

@@ -1,3 +1,4 @@
+using SSASLoader.MetadataModels.Server.Database.DataSourceView;
 using SSASLoader.MetadataEnums;
 using SSASLoader.MetadataModels.Server;
 using SSASLoader.MetadataModels.Server.Database;
@@ -11,6 +12,8 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.Partition
 {
     public class PartitionMetadata : MetadataBase
     {
+        public DataSourceViewMetadata DataSourceView { get; set; }
+
         public DataSourceMetadata DataSource { get; set; }
 
         public string DataView { get; set; }

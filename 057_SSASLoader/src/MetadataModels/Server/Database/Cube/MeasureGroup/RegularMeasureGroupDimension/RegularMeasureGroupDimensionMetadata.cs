@@ -1,3 +1,4 @@
+using SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension;
 using SSASLoader.MetadataEnums;
 using SSASLoader.MetadataModels.Server;
 using SSASLoader.MetadataModels.Server.Database;
@@ -9,6 +10,8 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.MeasureGroup.RegularMea
 {
     public class RegularMeasureGroupDimensionMetadata
     {
+        public CubeDimensionMetadata Dimension { get; set; }
+
         public List<MeasureGroupAttributeMetadata> Attributes { get; set; }
 
         public CardinalityMetadata Cardinality { get; set; }

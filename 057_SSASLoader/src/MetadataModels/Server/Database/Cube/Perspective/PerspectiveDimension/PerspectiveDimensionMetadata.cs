@@ -1,3 +1,4 @@
+using SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension;
 using SSASLoader.MetadataEnums;
 using SSASLoader.MetadataModels.Server;
 using SSASLoader.MetadataModels.Server.Database;
@@ -10,6 +11,8 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.Perspective.Perspective
 {
     public class PerspectiveDimensionMetadata
     {
+        public CubeDimensionMetadata CubeDimension { get; set; }
+
         public List<PerspectiveAttributeMetadata> Attributes { get; set; }
 
         public string CubeDimensionId { get; set; }

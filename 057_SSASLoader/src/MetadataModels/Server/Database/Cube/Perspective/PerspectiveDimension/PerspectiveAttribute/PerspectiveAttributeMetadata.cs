@@ -1,3 +1,4 @@
+using SSASLoader.MetadataModels.Server.Database.Dimension.DimensionAttribute;
 using SSASLoader.MetadataEnums;
 using SSASLoader.MetadataModels.Server;
 using SSASLoader.MetadataModels.Server.Database;
@@ -8,6 +9,8 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.Perspective.Perspective
 {
     public class PerspectiveAttributeMetadata
     {
+        public DimensionAttributeMetadata Attribute { get; set; }
+
         public string AttributeId { get; set; }
 
         public bool AttributeHierarchyVisible { get; set; }

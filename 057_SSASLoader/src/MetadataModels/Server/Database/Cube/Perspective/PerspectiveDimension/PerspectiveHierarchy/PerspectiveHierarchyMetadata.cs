@@ -1,3 +1,4 @@
+using SSASLoader.MetadataModels.Server.Other;
 using SSASLoader.MetadataEnums;
 using SSASLoader.MetadataModels.Server;
 using SSASLoader.MetadataModels.Server.Database;
@@ -8,6 +9,8 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.Perspective.Perspective
 {
     public class PerspectiveHierarchyMetadata
     {
+        public HierarchyMetadata Hierarchy { get; set; }
+
         public string HierarchyId { get; set; }
     }
 }
