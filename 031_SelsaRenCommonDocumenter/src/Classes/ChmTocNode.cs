@@ -97,7 +97,7 @@ namespace SelsaRen.Common.Documenter.Classes
 			m_partitionScheme = string.Empty;
 		}
 
-		public ChmTocNode(string name, string owner)
+		public ChmTocNode(string name, string owner = "")
 		{
 			m_name = name;
 			m_nameForKey = name;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using ActiproSoftware.SyntaxEditor;
+using HtmlExportType = ActiproSoftware.SyntaxEditor.HtmlExportType;
 using SelsaRen.Common.Logging.Extensions.General;
 using SelsaRen.Common.Misc;
 

@@ -29,7 +29,7 @@ namespace SelsaRen.Common.Documenter.Classes
 
         public void ConnectToDatabases(BaseDocDatabase db)
         {
-            db.DbScripting.FormatProvider.Options.ScriptType = ObjectScriptType.TableAndObjectLevel;
+            db.DbScripting.FormatProvider.Options.ScriptType = ObjectScriptType.Parser;
             db.DbScripting.FormatProvider.Options.LoadSystemObjects = ServerParser.ReportSystemObjects;
             if (ServerParser.ReportSystemObjects)
             {

@@ -531,7 +531,7 @@ namespace SelsaRen.Common.Documenter.Classes
             }
 
             if (confirmResult != DialogResult.OK) { return; }
-            var form = new ExtendedPropertiesEditorForm(parent, dbInfo, extendedPropertyName, true);
+            var form = new ExtendedPropertiesEditorForm(parent, new SelsaRen.Common.Db.CurrentSession(dbInfo.ServerName, dbInfo.DatabaseName, dbInfo.TrustedConnection, dbInfo.Login, dbInfo.Password), extendedPropertyName, true);
             form.ShowDialog();
             DocAppOptions.Save();
         }

@@ -17,6 +17,18 @@ namespace SelsaRen.Common.Documenter.Classes
 {
     public static class HtmlHelper
     {
+        // Names the object list pages use (written from their callers): page template placeholders and file names.
+        public const string TemplateImageDir = "<!--IMAGE_DIR-->";
+        public const string TemplateImageDir32 = "<!--IMAGE_DIR_32-->";
+        public const string TemplateOwnerName = "<!--OWNERNAME-->";
+        public const string TemplateHrefDbOverview = "<!--HREF_DBOVERVIEW-->";
+        public const string TemplateHrefTablesStatisticsSummary = "<!--HREF_TABLES_STATISTICS_SUMMARY-->";
+        public const string DboverviewFile = "dboverview.htm";
+        public const string TablesFile = "tables.htm";
+        public const string TablesStatisticsFileName = "tables_statistics.htm";
+        public const string TemplateRowList = "<!--ROW_LIST-->";
+        public const string TemplateTotalRows = "<!--TOTAL_ROWS-->";
+
         private static SelsaRen.Common.Documenter.Classes.Options.DocOptions m_options;
 
         public const string TABLE_ROW_END = "</TR>\n";
@@ -719,7 +731,7 @@ namespace SelsaRen.Common.Documenter.Classes
         /// An empty name gives an empty string even when refText is set. Objects that are not
         /// found, or not analysed, fall back to refText or the name as plain text.
         /// </summary>
-        public static string MakeObjectHrefByName(string name, ObjectType objectType, ObjectSelection selections, IBaseCollection collection, string refText)
+        public static string MakeObjectHrefByName(string name, ObjectType objectType, ObjectSelection selections, IBaseCollection collection, string refText = "")
         {
             var objectName = refText.Length == 0 ? name : refText;
             if (name.Length == 0)

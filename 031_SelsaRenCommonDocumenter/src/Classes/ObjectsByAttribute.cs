@@ -10,7 +10,6 @@ using SelsaRen.Common.Documenter.Classes.Objects;
 using SelsaRen.Common.Documenter.Classes.DbSnapshots;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.Documenter.Helpers;
-using ObjectExplorerTree = SelsaRen.Common.Documenter.Controls.Elements.BaseObjectExplorer;
 
 using Debug = SelsaRen.Common.Logging.Logger;
 using SelsaRen.Common.Logging;

@@ -541,7 +541,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return "P";
                     }
-                case SqlObjClass.UDT:
+                case SqlObjClass.DataType:
                     {
                         return "UT";
                     }
@@ -664,10 +664,6 @@ namespace SelsaRen.Common.Documenter.Classes
                 case SqlObjClass.SearchPropertyList:
                     {
                         return "SPL";
-                    }
-                case SqlObjClass.Schedule:
-                    {
-                        return string.Empty;
                     }
                 default:
                     {
@@ -1398,7 +1394,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return ObjectType.Procedure;
                     }
-                case SqlObjClass.UDT:
+                case SqlObjClass.DataType:
                     {
                         return ObjectType.Datatype;
                     }
@@ -1519,10 +1515,6 @@ namespace SelsaRen.Common.Documenter.Classes
                 case SqlObjClass.SearchPropertyList:
                     {
                         return ObjectType.SearchPropertyList;
-                    }
-                case SqlObjClass.Schedule:
-                    {
-                        return ObjectType.Schedule;
                     }
                 // SqlObjClass values without an ObjectType counterpart map to Unknown rather than
                 // throwing.
@@ -2238,7 +2230,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     }
                 case ObjectType.Datatype:
                     {
-                        return SqlObjClass.UDT;
+                        return SqlObjClass.DataType;
                     }
                 case ObjectType.Function:
                     {
@@ -2378,10 +2370,9 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return SqlObjClass.Procedure;
                     }
-                case ItemClass.UDT:
-                case ItemClass.UserDefinedTableType:
+                case ItemClass.UserType:
                     {
-                        return SqlObjClass.UDT;
+                        return SqlObjClass.DataType;
                     }
                 case ItemClass.Function:
                 case ItemClass.AggregateFunction:
@@ -2456,7 +2447,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return SqlObjClass.Route;
                     }
-                case ItemClass.RemoteServiceBinding:
+                case ItemClass.RemServiceBinding:
                     {
                         return SqlObjClass.RemoteServiceBinding;
                     }
@@ -2914,13 +2905,9 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         return strings.JobTypeLocal;
                     }
-                case JobType.MultiServer:
+                case JobType.Multiserver:
                     {
                         return strings.JobTypeMultiServer;
-                    }
-                case JobType.Invalid:
-                    {
-                        return strings.JobTypeInvalid;
                     }
                 default:
                     {

@@ -15,7 +15,7 @@ namespace SelsaRen.Common.Documenter.Classes
 		/// <param name="type">Database object type</param>
 		/// <param name="owner">Object owner</param>
 		/// <param name="name">Object name</param>
-		public TopBottomContent(string server, string database, string type, string owner, string name)
+		public TopBottomContent(string server, string database = "", string type = "", string owner = "", string name = "")
 		{
 			// All five values are set only here and are read-only afterwards, so a request cannot
 			// change once it is built.

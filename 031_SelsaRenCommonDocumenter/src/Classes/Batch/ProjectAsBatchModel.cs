@@ -1,5 +1,6 @@
 namespace SelsaRen.Common.Documenter.Classes.Batch
 {
+    using DataSource = SelsaRen.Common.Documenter.Classes.DataSources.DataSource;
     using SelsaRen.Common.DependencyExplorer.Model.Types;
     using SelsaRen.Common.Documenter.Classes.DataSources;
     using SelsaRen.Common.Documenter.Classes.DbSnapshots;

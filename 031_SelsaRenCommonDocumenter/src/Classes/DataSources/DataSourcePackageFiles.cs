@@ -202,7 +202,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
 
                 switch (package.TestConnection(true))
                 {
-                    case ConnectionStatus.Ok:
+                    case ConnectionStatus.Success:
                         break;
                     case ConnectionStatus.Incompatible:
                         wrongSsisVersionReport.ReportItems.Add(package.ServerInfo.PackagePath);
@@ -220,7 +220,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
 
                         // These protection levels cannot be loaded here without a password or key,
                         // so they are flagged for the selection list through m_cannotBeLoaded.
-                        if (package.Encryption == PackageProtection.UseProtectionLevelEncryption ||
+                        if (package.Encryption == PackageProtection.EncryptAllWithUserKey ||
                             package.Encryption == PackageProtection.EncryptAllWithPassword)
                         {
                             m_cannotBeLoaded.Add(package.ServerInfo.PackagePath);

@@ -159,7 +159,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                     {
                         // Only the two password-based protection levels keep a password; the rest
                         // are cleared so unneeded passwords are not saved.
-                        if (package.EncryptionType != PackageProtection.PasswordEncryption && package.EncryptionType != PackageProtection.EncryptAllWithPasswd)
+                        if (package.EncryptionType != PackageProtection.EncryptSensitiveWithPassword && package.EncryptionType != PackageProtection.EncryptAllWithPassword)
                         {
                             package.Password = string.Empty;
                         }
@@ -174,14 +174,14 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                         {
                             // Packages encrypted as a whole are not added to the exclusion list;
                             // every other failed package is excluded from the next step.
-                            if (SsisPackageContainer.Packages.AllDatabases[package].EncryptionType != PackageProtection.EncryptAllWithPasswd
+                            if (SsisPackageContainer.Packages.AllDatabases[package].EncryptionType != PackageProtection.EncryptAllWithPassword
                                 && SsisPackageContainer.Packages.AllDatabases[package].EncryptionType != PackageProtection.EncryptAllWithUserKey)
                             {
                                 SsisPackageContainer.Packages.ExceptDatabases.Add(package, SsisPackageContainer.Packages.AllDatabases[package]);
                             }
 
                             //adding packages that cannot be loaded
-                            if (SsisPackageContainer.Packages.AllDatabases[package].EncryptionType == PackageProtection.EncryptSensitiveWithPasswd
+                            if (SsisPackageContainer.Packages.AllDatabases[package].EncryptionType == PackageProtection.EncryptSensitiveWithPassword
                                 || SsisPackageContainer.Packages.AllDatabases[package].EncryptionType == PackageProtection.EncryptAllWithUserKey)
                             {
                                 m_cannotBeLoaded.Add(package);
@@ -200,7 +200,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                     //clearing unused passwords
                     foreach (ShortPackageInfo package in SsisPackageContainer.Packages.Databases.Values)
                     {
-                        if (package.EncryptionType != PackageProtection.PasswordEncryption && package.EncryptionType != PackageProtection.EncryptAllWithPasswd)
+                        if (package.EncryptionType != PackageProtection.EncryptSensitiveWithPassword && package.EncryptionType != PackageProtection.EncryptAllWithPassword)
                         {
                             package.Password = string.Empty;
                         }

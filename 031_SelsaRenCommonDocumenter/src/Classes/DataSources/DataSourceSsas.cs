@@ -110,7 +110,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
         {
             using (var loader = new SSASMetadataLoader(this.DbInfo.ServerName))
             {
-                return loader.CheckConnection() == SSASLoader.Common.ConnectionStatus.Ok
+                return loader.CheckConnection() == SSASLoader.Common.ConnectionStatus.Success
                            ? ConnectionResult.Ok
                            : ConnectionResult.Failed;
             }

@@ -198,8 +198,8 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                         // Passwords are kept only for the two password-based protection levels.
                         // For every other level the password is blanked, so it is not carried on
                         // to loading or saving.
-                        if (pkg.EncryptionType != PackageProtection.EncryptedWithPassword &&
-                            pkg.EncryptionType != PackageProtection.EncryptedSensitiveWithPassword)
+                        if (pkg.EncryptionType != PackageProtection.EncryptAllWithPassword &&
+                            pkg.EncryptionType != PackageProtection.EncryptSensitiveWithPassword)
                         {
                             pkg.Password = String.Empty;
                         }
@@ -212,20 +212,20 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                         if (this.SsisPackageContainer.Packages.AllDatabases.ContainsKey(incorrect))
                         {
                             // A failed package is excluded from documenting unless its level is
-                            // EncryptedSensitiveWithPassword or EveryoneCompleteExceptPassword.
-                            if (this.SsisPackageContainer.Packages.AllDatabases[incorrect].EncryptionType != PackageProtection.EncryptedSensitiveWithPassword
-                                && this.SsisPackageContainer.Packages.AllDatabases[incorrect].EncryptionType != PackageProtection.EveryoneCompleteExceptPassword)
+                            // EncryptSensitiveWithPassword or DontSaveSensitive.
+                            if (this.SsisPackageContainer.Packages.AllDatabases[incorrect].EncryptionType != PackageProtection.EncryptSensitiveWithPassword
+                                && this.SsisPackageContainer.Packages.AllDatabases[incorrect].EncryptionType != PackageProtection.DontSaveSensitive)
                             {
                                 this.SsisPackageContainer.Packages.ExceptDatabases.Add(
                                     incorrect,
                                     this.SsisPackageContainer.Packages.AllDatabases[incorrect]);
                             }
 
-                            // Packages protected by user key or EveryoneCompleteExceptPassword are
+                            // Packages protected by user key or DontSaveSensitive are
                             // flagged as cannot-be-loaded, and RefreshSelection shows that flag in
                             // the selection list.
-                            if (this.SsisPackageContainer.Packages.AllDatabases[incorrect].EncryptionType == PackageProtection.EncryptedSensitiveWithUserKey
-                                || this.SsisPackageContainer.Packages.AllDatabases[incorrect].EncryptionType == PackageProtection.EveryoneCompleteExceptPassword)
+                            if (this.SsisPackageContainer.Packages.AllDatabases[incorrect].EncryptionType == PackageProtection.EncryptSensitiveWithUserKey
+                                || this.SsisPackageContainer.Packages.AllDatabases[incorrect].EncryptionType == PackageProtection.DontSaveSensitive)
                             {
                                 this.m_cannotBeLoaded.Add(incorrect);
                             }
@@ -242,8 +242,8 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                 {
                     foreach (ShortPackageInfo pkg in SsisPackageContainer.Packages.Databases.Values)
                     {
-                        if (pkg.EncryptionType != PackageProtection.EncryptedWithPassword &&
-                            pkg.EncryptionType != PackageProtection.EncryptedSensitiveWithPassword)
+                        if (pkg.EncryptionType != PackageProtection.EncryptAllWithPassword &&
+                            pkg.EncryptionType != PackageProtection.EncryptSensitiveWithPassword)
                         {
                             pkg.Password = String.Empty;
                         }

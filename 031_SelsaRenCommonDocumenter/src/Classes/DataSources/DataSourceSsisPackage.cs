@@ -207,7 +207,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                         // Passwords are kept only for packages protected with a password; for
                         // every other protection level the stored password is cleared.
                         if (spi.EncryptionType != SelsaRen.Common.SsisLoader.PackageProtection.EncryptSensitiveWithPassword
-                            && spi.EncryptionType != SelsaRen.Common.SsisLoader.PackageProtection.EncryptAllDataWithPassword)
+                            && spi.EncryptionType != SelsaRen.Common.SsisLoader.PackageProtection.EncryptAllWithPassword)
                         {
                             spi.Password = string.Empty;
                         }
@@ -223,8 +223,8 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                             // Packages fully encrypted with a password or user key stay out of
                             // ExceptDatabases, so they remain listed in the UI even though they
                             // cannot be documented.
-                            if (SsisPackageContainer.Packages.AllDatabases[packagePath].EncryptionType != SelsaRen.Common.SsisLoader.PackageProtection.EncryptAllDataWithPassword
-                                && SsisPackageContainer.Packages.AllDatabases[packagePath].EncryptionType != SelsaRen.Common.SsisLoader.PackageProtection.EncryptAllDataWithUserKey)
+                            if (SsisPackageContainer.Packages.AllDatabases[packagePath].EncryptionType != SelsaRen.Common.SsisLoader.PackageProtection.EncryptAllWithPassword
+                                && SsisPackageContainer.Packages.AllDatabases[packagePath].EncryptionType != SelsaRen.Common.SsisLoader.PackageProtection.EncryptAllWithUserKey)
                             {
                                 SsisPackageContainer.Packages.ExceptDatabases.Add(packagePath, SsisPackageContainer.Packages.AllDatabases[packagePath]);
                             }
@@ -234,7 +234,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                             // User-key packages cannot be opened with a password, so they are
                             // flagged and later shown as CannotBeLoaded.
                             if (packageToReload.EncryptionType == SelsaRen.Common.SsisLoader.PackageProtection.EncryptSensitiveWithUserKey
-                                || packageToReload.EncryptionType == SelsaRen.Common.SsisLoader.PackageProtection.EncryptAllDataWithUserKey)
+                                || packageToReload.EncryptionType == SelsaRen.Common.SsisLoader.PackageProtection.EncryptAllWithUserKey)
                             {
                                 m_cannotBeLoaded.Add(packagePath);
                             }
@@ -252,7 +252,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                     foreach (ShortPackageInfo spi in SsisPackageContainer.Packages.Databases.Values)
                     {
                         if (spi.EncryptionType != SelsaRen.Common.SsisLoader.PackageProtection.EncryptSensitiveWithPassword
-                            && spi.EncryptionType != SelsaRen.Common.SsisLoader.PackageProtection.EncryptAllDataWithPassword)
+                            && spi.EncryptionType != SelsaRen.Common.SsisLoader.PackageProtection.EncryptAllWithPassword)
                         {
                             spi.Password = string.Empty;
                         }
@@ -343,7 +343,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                 {
                     // Default used when the version attribute is missing or unparsable, as in
                     // older project files.
-                    serverInfo.SsisVersion = SelsaRen.Common.SsisLoader.SsisVersion.Ssis2016;
+                    serverInfo.SsisVersion = SelsaRen.Common.SsisLoader.SsisVersion.MsSql2016;
                     try
                     {
                         string versionAttribute = serverInfoNode.Attributes[XML_SSIS_VERSION].Value;
@@ -357,7 +357,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                     // attributes consistent on reload.
                     if (serverInfoNode.Attributes[XML_FORCE_SQL_2008] != null && Convert.ToBoolean(serverInfoNode.Attributes[XML_FORCE_SQL_2008].Value, CultureInfo.InvariantCulture))
                     {
-                        serverInfo.SsisVersion = SelsaRen.Common.SsisLoader.SsisVersion.Ssis2008;
+                        serverInfo.SsisVersion = SelsaRen.Common.SsisLoader.SsisVersion.MsSql2008;
                     }
                 }
                 catch
@@ -577,7 +577,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
             serverInfoNode.SetAttribute(XML_SERVER, SsisPackageContainer.ServerInfo.ServerName);
             // Written together with SSISVersion so that readers of the older format still detect
             // the 2008 mode.
-            serverInfoNode.SetAttribute(XML_FORCE_SQL_2008, SsisPackageContainer.ServerInfo.SsisVersion == SelsaRen.Common.SsisLoader.SsisVersion.Ssis2008 ? "true" : "false");
+            serverInfoNode.SetAttribute(XML_FORCE_SQL_2008, SsisPackageContainer.ServerInfo.SsisVersion == SelsaRen.Common.SsisLoader.SsisVersion.MsSql2008 ? "true" : "false");
             serverInfoNode.SetAttribute(XML_SSIS_VERSION, SsisPackageContainer.ServerInfo.SsisVersion.ToString());
 
             parent.AppendChild(serverInfoNode);

@@ -431,11 +431,11 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
 
         private void ConnectAndReadProjectFile()
         {
-            var projectConnection = new SsisProjectFileSystemConnection(ProjectPath);
+            var projectConnection = new SsisProjectFileSystemConnection(new[] { ProjectPath });
             var projectMetadataLoader = new SsisProjectMetadataLoader();
 
             projectMetadataLoader.ConnectToFileSystem(projectConnection);
-            projectMetadataLoader.ReloadProjectMetadata();
+            projectMetadataLoader.ReloadProjectMetadata(false);
 
             // Only the first metadata entry is used; an empty list throws here.
             m_projectMetadata = projectMetadataLoader.ProjectMetadataList[0];

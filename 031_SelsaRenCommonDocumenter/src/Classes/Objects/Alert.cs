@@ -88,13 +88,13 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 				var typeStr = "Unknown";
 				switch (m_alert.Type)
 				{
-					case AlertType.SqlServerEventAlert:
+					case AlertType.SqlServerEvent:
 						typeStr = "SQL Server event alert";
 						break;
-					case AlertType.SqlServerPerformanceCondition:
+					case AlertType.SqlServerPerfomance:
 						typeStr = "SQL server performance condition alert";
 						break;
-					case AlertType.WmiEventAlert:
+					case AlertType.WMIEvent:
 						typeStr = "WMI event alert";
 						break;
 				}
@@ -128,7 +128,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			
 			// The category row is only shown for compatibility levels below Sql90, excluding
 			// Azure.
-			if (m_server.CompatibilityLevel < Documenter.Controls.Classes.SqlVersion.Sql90 && m_server.CompatibilityLevel != Documenter.Controls.Classes.SqlVersion.SqlAzure)
+			if (m_server.CompatibilityLevel < global::SelsaRen.Common.Documenter.Controls.Classes.SqlVersion.Sql90 && m_server.CompatibilityLevel != global::SelsaRen.Common.Documenter.Controls.Classes.SqlVersion.SqlAzure)
 			{
 				header.Append(HtmlHelper.MakeRow("Category", m_alert.CategoryName));
 			}
@@ -138,7 +138,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			
 			switch (m_alert.Type)
 			{
-				case AlertType.SqlServerEventAlert:
+				case AlertType.SqlServerEvent:
 
 					if (!string.IsNullOrEmpty(m_alert.DatabaseName))
 					{
@@ -175,7 +175,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 					}
 					header.Append(HtmlHelper.MakeRow("Raise Alert when Message Contains", m_alert.EventDescriptionKeyword));
 					break;
-				case AlertType.SqlServerPerformanceCondition:
+				case AlertType.SqlServerPerfomance:
 					// PerformanceCondition is expected as five '|'-separated fields:
 					// object|counter|instance|operator|value, e.g. "SQLServer:Locks|Lock
 					// Waits/sec|_Total|>|10".
@@ -197,7 +197,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 						header.Append(HtmlHelper.MakeRow("Performance Condition", m_alert.PerformanceCondition));
 					}
 					break;
-				case AlertType.WmiEventAlert:
+				case AlertType.WMIEvent:
 					
 					header.Append(HtmlHelper.MakeRow("Namespace", m_alert.WmiNamespace));
 					header.Append(HtmlHelper.MakeRow("Query", m_alert.WmiQuery));
@@ -264,7 +264,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 		{
 			get
 			{
-				return Documenter.Controls.Classes.SqlVersion.SqlAzureV12;
+				return global::SelsaRen.Common.Documenter.Controls.Classes.SqlVersion.SqlAzureV12;
 			}
 		}
 		
@@ -374,7 +374,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
 			var o2l = new StringCollection();
 			// This name list is built but not read further in this method.
-			foreach (ObjectIdent ident in objects.ObjectsByType[ObjectType.Alert].Objects.Keys.Where(ident => Documenter.Classes.Objects.SqlObject.GetAnalyzable(Server.Objects, ident, ObjectType.Alert)))
+			foreach (ObjectIdent ident in objects.ObjectsByType[ObjectType.Alert].Objects.Keys.Where(ident => global::SelsaRen.Common.Documenter.Classes.Objects.SqlObject.GetAnalyzable(Server.Objects, ident, ObjectType.Alert)))
 			{
 				o2l.Add(ident.Name);
 			}
@@ -391,7 +391,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 				if (status.StopProcess)
 					throw new UserBrokenProcessException();
 				var a = new Alert(this.Server, alert);
-				if (Documenter.Classes.Objects.SqlObject.GetAnalyzable(Server.Objects, a))
+				if (global::SelsaRen.Common.Documenter.Classes.Objects.SqlObject.GetAnalyzable(Server.Objects, a))
 				{
 					this.Add(a);
 				}

@@ -15,7 +15,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 	/// </summary>
 	public class Assembly: SqlDatabaseObject
 	{
-		public Assembly(BaseDocDatabase database , SqlObject obj): 
+		public Assembly(BaseDocDatabase database , Scripting.SqlObject obj): 
 			base(database, obj)
 		{
 			// Option list is built once per DictKey and shared by all assemblies with that key.
@@ -248,7 +248,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 		{
 			get
 			{
-				return Documenter.Controls.Classes.SqlVersion.SqlAzureV12;
+				return global::SelsaRen.Common.Documenter.Controls.Classes.SqlVersion.SqlAzureV12;
 			}
 		}
 		

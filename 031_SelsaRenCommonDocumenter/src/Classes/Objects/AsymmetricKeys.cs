@@ -22,7 +22,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
     public class AsymmetricKey:SqlDatabaseObject
     {
         public AsymmetricKey(BaseDocDatabase database,
-                             SqlObject obj)
+                             Scripting.SqlObject obj)
             : base(database, obj)
         {
             // The option list is built only the first time a given DictKey is seen. Later

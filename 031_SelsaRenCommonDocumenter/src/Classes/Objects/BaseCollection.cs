@@ -67,6 +67,15 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         }
         #endregion
 
+        /// <summary>
+        /// The items, typed (written from the callers that iterate the collection).
+        /// </summary>
+        public new System.Collections.Generic.IEnumerator<TBaseObject> GetEnumerator()
+        {
+            foreach (TBaseObject item in List)
+                yield return item;
+        }
+
         #region Public methods
         /// <summary>
         /// Returns the zero-based position of the added item.

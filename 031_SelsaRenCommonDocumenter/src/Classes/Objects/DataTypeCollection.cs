@@ -337,7 +337,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                                 BoundColumn boundColumn = new BoundColumn();
 
                                 int columnId = Convert.ToInt32(dataRow["id"], CultureInfo.InvariantCulture);
-                                SqlObject sqlObject = Database.DbScripting.GetTopObjectById(columnId);
+                                Scripting.SqlObject sqlObject = Database.DbScripting.GetTopObjectById(columnId);
 
                                 // If the owning object is not in the scripted set, its name and
                                 // owner are read directly from the catalog. On failure they stay

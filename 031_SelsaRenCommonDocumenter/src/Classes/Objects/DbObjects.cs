@@ -31,7 +31,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			{
 				List<DbObjectOption> list = new List<DbObjectOption>();
 
-				DumpRoleOptions options = Database.CommonOptions.DbOptions.RoleOptions;
+				DumpRoleOptions options = m_database.CommonOptions.DbOptions.RoleOptions;
 
 				DbObjectOption option;
 
@@ -45,23 +45,23 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 					{
 						case RoleOptionTypes.DbPermissions:
 							option.Checked = options.DbPermissions;
-							option.Display = Documenter.Properties.GuiStrings.DBPermissiOns;
+							option.Display = global::SelsaRen.Common.Documenter.Properties.GuiStrings.DBPermissiOns;
 							break;
 						case RoleOptionTypes.ExtendedProperties:
 							option.Checked = options.ExtendedProperties;
-							option.Display = Documenter.Properties.GuiStrings.ExtendedProperties;
+							option.Display = global::SelsaRen.Common.Documenter.Properties.GuiStrings.ExtendedProperties;
 							break;
 						case RoleOptionTypes.Permissions:
 							option.Checked = options.Permissions;
-							option.Display = Documenter.Properties.GuiStrings.PerMissions;
+							option.Display = global::SelsaRen.Common.Documenter.Properties.GuiStrings.PerMissions;
 							break;
 						case RoleOptionTypes.Properties:
 							option.Checked = options.Properties;
-							option.Display = Documenter.Properties.GuiStrings.Properties;
+							option.Display = global::SelsaRen.Common.Documenter.Properties.GuiStrings.Properties;
 							break;
 						case RoleOptionTypes.Users:
 							option.Checked = options.Users;
-							option.Display = Documenter.Properties.GuiStrings.UsErs;
+							option.Display = global::SelsaRen.Common.Documenter.Properties.GuiStrings.UsErs;
 							break;
 						default:
 							option = null;
@@ -117,7 +117,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
 			var strExtProps = "";
 
-			sb = new StringBuilder(Documenter.Templates.Instance["role.htm"]);
+			sb = new StringBuilder(global::SelsaRen.Common.Documenter.Classes.Templates.Instance["role.htm"]);
 
 			var href = Url;
 			var path = Path;
@@ -151,13 +151,13 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			// linked as a user.
 			foreach (string userName in Users)
 			{
-				if (Utilities.GetObject(userName, ObjectType.Role, Database.Objects, Database.ObjectCollections[ObjectType.Role]) == null)
+				if (Utilities.GetObject(userName, ObjectType.Role, m_database.Objects, m_database.ObjectCollections[ObjectType.Role]) == null)
 				{
 					var row = HtmlHelper.MakeObjectHrefByName(
 						userName,
 						ObjectType.User,
-						Database.Objects,
-						Database.ObjectCollections[ObjectType.User],
+						m_database.Objects,
+						m_database.ObjectCollections[ObjectType.User],
 						string.Empty);
 
 					str.Append(HtmlHelper.MakeRow(row));
@@ -167,8 +167,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 					var row = HtmlHelper.MakeObjectHrefByName(
 						userName,
 						ObjectType.Role,
-						Database.Objects,
-						Database.ObjectCollections[ObjectType.Role],
+						m_database.Objects,
+						m_database.ObjectCollections[ObjectType.Role],
 						string.Empty);
 
 					str.Append(HtmlHelper.MakeRow(row));
@@ -214,8 +214,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			{
 				string permissions = HtmlHelper.GetFullUserRolePermissions(
 					IsChecked(RoleOptionTypes.Permissions),
-					Database.DocumentingCompatibilityLevel,
-					Utilities.GetUserRolePermissions(SqlObject.Id, Database, files, options),
+					m_database.DocumentingCompatibilityLevel,
+					Utilities.GetUserRolePermissions(SqlObject.Id, m_database, files, options),
 					files,
 					options);
 
@@ -249,8 +249,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 				var userLink = HtmlHelper.MakeObjectHrefByName(
 					sqlRole.OwningPrincipalName,
 					ObjectType.User,
-					Database.Objects,
-					Database.ObjectCollections[ObjectType.User],
+					m_database.Objects,
+					m_database.ObjectCollections[ObjectType.User],
 					SqlDatabaseObject.ObjectName(sqlRole.OwningPrincipalName, options.DbOptions.OptionalItems.ShowDefaultOwner));
 
 				sb.Replace("<!--OWNER1-->", userLink);
@@ -286,7 +286,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 				(strExtProps.Length == 0 && !options.ShowEmptySections));
             HtmlHelper.DisableBlock(sb, "EXTENDED_PROPERTIES", !options.DbOptions.ExtProperties || !IsChecked(RoleOptionTypes.ExtendedProperties));
 
-			TopBottomContent tbc = new TopBottomContent(Database.DatabaseInfo.ServerName, Database.DatabaseInfo.DatabaseName,
+			TopBottomContent tbc = new TopBottomContent(m_database.DatabaseInfo.ServerName, m_database.DatabaseInfo.DatabaseName,
 				SqlObjectUtil.GetObjectTypeString(Type), string.Empty, Name);
 			files.WriteResultFile(path, sb.ToString(), tbc);
 
@@ -310,7 +310,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
 		public override string DocumentingString
 		{
-			get { return DocCommon.UpdateStrings(Documenter.Properties.strings.DocumentingRoles); }
+			get { return DocCommon.UpdateStrings(global::SelsaRen.Common.Documenter.Properties.strings.DocumentingRoles); }
 		}
 
 		public override bool GroupedByFg
@@ -330,7 +330,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
 		public override string ReloadingString
 		{
-			get { return DocCommon.UpdateStrings(Documenter.Properties.strings.ReloadingRoles); }
+			get { return DocCommon.UpdateStrings(global::SelsaRen.Common.Documenter.Properties.strings.ReloadingRoles); }
 		}
 
 		public override Controls.Classes.SqlVersion StartCompatibility
@@ -361,7 +361,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			status.InitPartial(count);
 			count = 0;
 
-			sb = new StringBuilder(Documenter.Templates.Instance["roles.htm"]);
+			sb = new StringBuilder(global::SelsaRen.Common.Documenter.Classes.Templates.Instance["roles.htm"]);
 			foreach (Role role in
 				this.Cast<Role>().Where(role => role.Analyzable).OrderBy(s1 => s1.Type).ThenBy(s1 => s1.Name))
 			{
@@ -460,7 +460,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 		/// </summary>
 		public override void ReloadList(MsSQL.Db.MsSQLConnection db, SelectionCollection objects)
 		{
-			foreach (SelsaRen.Common.Scripting.SqlObject xobj in Database.DbScripting.GetCollectionByObjectClass(SqlObjClass.UserRole))
+			foreach (SelsaRen.Common.Scripting.SqlObject xobj in Database.DbScripting.GetCollectionByObjectClass(SqlObjClass.Role))
 			{
 				SqlObject obj = GetObject(xobj);
 				ObjectIdent ident = new ObjectIdent(obj.Key, obj.Name, obj.Owner);
@@ -648,7 +648,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			{
 				List<DbObjectOption> list = new List<DbObjectOption>();
 
-				DumpRouteOptions options = Database.CommonOptions.DbOptions.RouteOptions;
+				DumpRouteOptions options = m_database.CommonOptions.DbOptions.RouteOptions;
 
 				DbObjectOption option;
 
@@ -660,15 +660,15 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 					{
 						case RouteOptionTypes.ExtendedProperties:
 							option.Checked = options.ExtendedProperties;
-							option.Display = Documenter.Properties.GuiStrings.ExtendedProperties;
+							option.Display = global::SelsaRen.Common.Documenter.Properties.GuiStrings.ExtendedProperties;
 							break;
 						case RouteOptionTypes.Permissions:
 							option.Checked = options.Permissions;
-							option.Display = Documenter.Properties.GuiStrings.PerMissions;
+							option.Display = global::SelsaRen.Common.Documenter.Properties.GuiStrings.PerMissions;
 							break;
 						case RouteOptionTypes.Properties:
 							option.Checked = options.Properties;
-							option.Display = Documenter.Properties.GuiStrings.Properties;
+							option.Display = global::SelsaRen.Common.Documenter.Properties.GuiStrings.Properties;
 							break;
 						default:
 							option = null;
@@ -711,7 +711,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			// properties below throws.
 			Sql2005Route route = Obj as Sql2005Route;
 
-			sb = new StringBuilder(Documenter.Templates.Instance["Route.htm"]);
+			sb = new StringBuilder(global::SelsaRen.Common.Documenter.Classes.Templates.Instance["Route.htm"]);
 
 			#region Replace common data
 
@@ -760,7 +760,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 				str.Append(HtmlHelper.MakeRow(
 					"&nbsp;Owner&nbsp;",
 					HtmlHelper.MakeObjectHrefByScriptingObject(
-					route.OwningPrincipal, Database,
+					route.OwningPrincipal, m_database,
 					options.DbOptions.OptionalItems.ShowDefaultOwner)));
 			}
 			str.Append(HtmlHelper.MakeRow("&nbsp;Address&nbsp;", route.Address));
@@ -808,7 +808,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
 			#endregion
 
-			TopBottomContent tbc = new TopBottomContent(Database.DatabaseInfo.ServerName, Database.DatabaseInfo.DatabaseName,
+			TopBottomContent tbc = new TopBottomContent(m_database.DatabaseInfo.ServerName, m_database.DatabaseInfo.DatabaseName,
 				SqlObjectUtil.GetObjectTypeString(Type), string.Empty, Name);
 			files.WriteResultFile(path, sb.ToString(), tbc);
 

@@ -20,7 +20,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
     {
         #region Constructor
 
-        public DdlTrigger(BaseDocDatabase database, SqlObject obj)
+        public DdlTrigger(BaseDocDatabase database, Scripting.SqlObject obj)
             : base(database, obj)
         {
             // Init options in static collection

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// </summary>
         private readonly List<BoundColumn> m_columns = new List<BoundColumn>();
 
-        public Default(BaseDocDatabase database, SqlObject obj)
+        public Default(BaseDocDatabase database, Scripting.SqlObject obj)
             : base(database, obj)
         {
             // The option list is shared per DictKey, so only the first Default built for that key

@@ -60,7 +60,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
             foreach (Default obj in this.Cast<Default>().Where(def => def.Analyzable))
             {
-                status.NextPartial(false, ObjectName(obj.Owner, obj.Name, options.DbOptions.OptionalItems.ShowDefaultOwner));
+                status.NextPartial(false, SqlDatabaseObject.ObjectName(obj.Owner, obj.Name, options.DbOptions.OptionalItems.ShowDefaultOwner));
                 if (status.StopProcess)
                 {
                     throw new UserBrokenProcessException();
@@ -72,7 +72,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
                 rows = "<TR>\n";
 
-                rows += HtmlHelper.TableCell(HtmlHelper.MakeObjectHref(obj, options.DbOptions.OptionalItems.ShowDefaultOwner, ObjectName(obj.Name, options.DbOptions.OptionalItems.ShowDefaultOwner)));
+                rows += HtmlHelper.TableCell(HtmlHelper.MakeObjectHref(obj, options.DbOptions.OptionalItems.ShowDefaultOwner, SqlDatabaseObject.ObjectName(obj.Name, options.DbOptions.OptionalItems.ShowDefaultOwner)));
                 if (Database.UseSchema)
                 {
 
@@ -199,7 +199,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             status.InitPartial(Count);
             foreach (Default obj in this)
             {
-                String s = String.Format(CultureInfo.CurrentCulture, strings.ReloadingObject, ObjectName(obj.Owner, obj.Name, Database.CommonOptions.DbOptions.OptionalItems.ShowDefaultOwner));
+                String s = String.Format(CultureInfo.CurrentCulture, strings.ReloadingObject, SqlDatabaseObject.ObjectName(obj.Owner, obj.Name, Database.CommonOptions.DbOptions.OptionalItems.ShowDefaultOwner));
                 status.NextPartial(true, s);
                 if (status.StopProcess)
                 {
@@ -221,7 +221,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                                 Int32 colId = Convert.ToInt32(row["id"], CultureInfo.InvariantCulture);
                                 // The table owning the column is looked up in the loaded snapshot
                                 // first; the sysobjects query runs only when it is missing there.
-                                SqlObject tmpOwner = Database.DbScripting.GetTopObjectById(colId);
+                                Scripting.SqlObject tmpOwner = Database.DbScripting.GetTopObjectById(colId);
                                 if (tmpOwner == null)
                                 {
                                     try

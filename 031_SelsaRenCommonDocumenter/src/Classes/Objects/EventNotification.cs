@@ -12,7 +12,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
     public class EventNotification : SqlDatabaseObject
     {
         #region Constructors
-        public EventNotification(BaseDocDatabase database, SqlObject obj) : base(database, obj)
+        public EventNotification(BaseDocDatabase database, Scripting.SqlObject obj) : base(database, obj)
         {
             // The option list is built only once per DictKey and shared by every instance that has
             // the same key.

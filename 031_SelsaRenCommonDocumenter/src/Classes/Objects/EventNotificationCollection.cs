@@ -95,7 +95,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
                 row = "<TR>\n";
                 row += HtmlHelper.TableCell(HtmlHelper.MakeObjectHref(obj, Database.CommonOptions.DbOptions.OptionalItems.ShowDefaultOwner, SqlDatabaseObject.ObjectName(obj.Name, options.DbOptions.OptionalItems.ShowDefaultOwner)));
-                name = null == (obj.Obj as Sql2005EventNotification).Parent ?
+                name = null == (obj.Obj as Scripting.Sql2005EventNotification).Parent ?
                     obj.GetExtPropSqlObject(options.DbOptions.ExtPropName) :
                     obj.GetExtPropSqlSubObject(options.DbOptions.ExtPropName, "event notification", obj.Name);
                 row += HtmlHelper.TableCell(name);

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
 		#region Constructors
 
-		public Function(BaseDocDatabase database, SqlObject obj): base(database, obj)
+		public Function(BaseDocDatabase database, Scripting.SqlObject obj): base(database, obj)
 		{
 			// Option lists are stored once per DictKey, so the first Function built for a key
 			// fixes the defaults that later instances read.

@@ -71,7 +71,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 				case JobRunStatus.Canceled: status = "Canceled"; break;
 				case JobRunStatus.Failed: status = "Failed";	 break;
 				case JobRunStatus.InProgress: status = "In progress"; break;
-				case JobRunStatus.Retry: status = "Retry step"; break;
+				case JobRunStatus.RetryStep: status = "Retry step"; break;
 				case JobRunStatus.Succeeded: status = "Succeeded";  break;
 				case JobRunStatus.Unknown: status = "Unknown";  break;
 				}
@@ -140,7 +140,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 						strbSchProps.Append(HtmlHelper.MakeRow(new []{"Recurs every" ,sch.FrequencyInterval + " day(s)"}));
 						strbSchProps.Append(GetDurationString(sch));
 						break;
-					case JobScheduleFrequencyType.MonthlyRelativeToFreqInterval:
+					case JobScheduleFrequencyType.MonthlyRelative:
 						string dayString = string.Empty;
 						// FrequencyInterval is a single day code here, 1 to 10, not the bit mask
 						// used by weekly schedules. Any other value leaves dayString empty.
@@ -174,7 +174,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 						strbSchProps.Append(HtmlHelper.MakeRow(new []{"Recurs every" ,dayInfo}));
 						strbSchProps.Append(GetDurationString(sch));
 						break;
-					case JobScheduleFrequencyType.MonthlyRelativeToDay:
+					case JobScheduleFrequencyType.Monthly:
 						// For example, recurrence factor 1 and interval 15 give "1 month(s) on day
 						// 15 of that month".
 						string dayOfMonth = string.Format(CultureInfo.CurrentCulture ,"{0} month(s) on day {1} of that month" ,sch.FrequencyRecurrenceFactor ,sch.FrequencyInterval);
@@ -342,7 +342,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			StringBuilder strbProps = new StringBuilder();
 			// Only the AtTheSpecifiedTime, Hours and Minutes sub-day types add rows. Any other
 			// value yields just the two duration date rows.
-			if (sch.FrequencySubDay == FrequencySubDayType.AtTheSpecifiedTime)
+			if (sch.FrequencySubDay == FrequencySubDayType.Once)
 				strbProps.Append(HtmlHelper.MakeRow(new []{"Occurs once at" ,sch.ActiveStartTimeOfDay.ToLongTimeString()}));
 			if (sch.FrequencySubDay == FrequencySubDayType.Hours)
 			{

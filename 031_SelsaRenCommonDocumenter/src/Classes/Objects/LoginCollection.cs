@@ -147,7 +147,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             // Scripter state is shared, so it is rebound to this connection before the login list
             // is refreshed.
             Scripter.Init(db.Connection);
-            Scripter.ReloadObjectsList(SqlObjClass.LoginClass);
+            Scripter.ReloadObjectsList(SqlObjClass.Login);
 
             // A SortedList throws on a duplicate key, so two scripted logins with the same name
             // would abort the reload.
@@ -193,7 +193,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             Logger.Info("Loading LoginCollection Metadata started.");
 
             Scripter.Init(db.Connection);
-            Scripter.Reload(SqlObjClass.LoginClass);
+            Scripter.Reload(SqlObjClass.Login);
 
             // Progress is sized to all scripted logins, because NextPartial runs for every one,
             // analyzable or not.

@@ -100,7 +100,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			// Fill list. With all unanalyzable objects  too.
 			var scripting = new Scripting.Scripting();
 			scripting.Init(db.Connection);
-			scripting.ReloadObjectsList(SqlObjClass.SqlObjClassOperator);
+			scripting.ReloadObjectsList(SqlObjClass.Operator);
 			var orderedList = new SortedList<string, SelsaRen.Common.ServerScripting.Operator>();
 			foreach (SelsaRen.Common.ServerScripting.Operator op in scripting.Operators)
 				orderedList.Add(op.Name, op);
@@ -135,7 +135,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 if (SqlObject.GetAnalyzable(Server.Objects, ident, ObjectType.Operator))
 					toAnalyze.Add(ident.Name);
 			}
-			scripting.Reload(SqlObjClass.SqlObjClassOperator);
+			scripting.Reload(SqlObjClass.Operator);
 			var orderedList = new SortedList<string, SelsaRen.Common.ServerScripting.Operator>();
 			foreach (SelsaRen.Common.ServerScripting.Operator op in scripting.Operators)
 				orderedList.Add(op.Name, op);

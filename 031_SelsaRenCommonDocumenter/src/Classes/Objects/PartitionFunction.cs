@@ -33,7 +33,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// The option list for this object kind is built once per dictionary key; later instances
         /// reuse the entry already stored in the shared collection.
         /// </summary>
-        public PartitionFunction(BaseDocDatabase database, SqlObject obj) : base(database, obj)
+        public PartitionFunction(BaseDocDatabase database, Scripting.SqlObject obj) : base(database, obj)
         {
             if(!DbObjectOptionCollection.Contains(DictKey))
             {

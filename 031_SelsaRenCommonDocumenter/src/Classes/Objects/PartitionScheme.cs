@@ -33,7 +33,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// As with partition functions, the option list is built only for the first instance per
         /// dictionary key and reused afterwards.
         /// </summary>
-        public PartitionScheme(BaseDocDatabase database, SqlObject obj) : base(database, obj)
+        public PartitionScheme(BaseDocDatabase database, Scripting.SqlObject obj) : base(database, obj)
         {
             if (!DbObjectOptionCollection.Contains(DictKey))
             {

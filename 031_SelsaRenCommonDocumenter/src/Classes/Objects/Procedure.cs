@@ -34,7 +34,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// </summary>
         /// <param name="database">Database</param>
         /// <param name="obj">Source object</param>
-        public Procedure(BaseDocDatabase database, SqlObject obj) : base(database, obj)
+        public Procedure(BaseDocDatabase database, Scripting.SqlObject obj) : base(database, obj)
         {
             //Fill in fragment options
             //if were not found options for our type inside a global collection, make them

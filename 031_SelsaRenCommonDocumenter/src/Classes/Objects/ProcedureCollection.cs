@@ -247,7 +247,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                             // parameter keeps its default length instead of dropping the
                             // procedure.
                             int length = int.Parse(text3, CultureInfo.InvariantCulture);
-                            param.Length = Utilities.GetMaxLength(parameter.NativeTypeName, length, liveDatabase, !DocCommon.IsSQL2k(db), isCalledForCLR: false);
+                            param.Length = Utilities.GetMaxLength(parameter.NativeTypeName, length, liveDatabase, !DocCommon.IsSQL2k(db), false);
                         }
                         catch (Exception ex2)
                         {
@@ -356,7 +356,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                                         param2.Type = liveDatabase.DataTypeString(row["DataTypeName"].ToString());
                                         try
                                         {
-                                            param2.Length = Utilities.GetMaxLength(param2.Type, (int)row["ColumnSize"], liveDatabase, false, isCalledForCLR: false);
+                                            param2.Length = Utilities.GetMaxLength(param2.Type, (int)row["ColumnSize"], liveDatabase, false, false);
                                         }
                                         catch (Exception ex3)
                                         {

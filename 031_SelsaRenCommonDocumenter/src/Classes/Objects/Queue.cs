@@ -20,9 +20,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// Permissions listed for a queue: view, select, alter, take ownership, control and
         /// receive.
         /// </summary>
-        public override PermissionObjectSet PermissionSet => PermissionObjectSet.SetCheck(view: true, select: true, update: false, insert: false, delete: false, execute: false, references: false, alter: true, take_ownership: true, control: true, impersonate: false, receive: true, subscribe_query_notifications: false);
+        public override PermissionObjectSet PermissionSet => PermissionObjectSet.SetCheck(true, true, true, false, false, false, false, false, true, true, false, true, false);
 
-        public Queue(BaseDocDatabase database, SqlObject obj)
+        public Queue(BaseDocDatabase database, Scripting.SqlObject obj)
             : base(database, obj)
         {
             // Option entries are built once per object kind key and shared by all queues. Later
@@ -121,9 +121,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             empty = ((queue.OwningPrincipal == null) ? ((queue.Schema == null) ? string.Empty : queue.Schema.Owner) : queue.OwningPrincipal.Name);
             string value = HtmlHelper.MakeObjectHrefByName(empty, ObjectType.User, m_database.Objects, m_database.ObjectCollections[ObjectType.User], SqlDatabaseObject.ObjectName(empty, options.DbOptions.OptionalItems.ShowDefaultOwner));
             stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;Owner&nbsp;", value));
-            stringBuilder2.Append(HtmlHelper.MakeBoolRow2Left("Status&nbsp;", queue.IsReceiveEnabled, trueOnly: true));
-            stringBuilder2.Append(HtmlHelper.MakeBoolRow2Left("Retention&nbsp;", queue.IsRetentionEnabled, trueOnly: true));
-            stringBuilder2.Append(HtmlHelper.MakeBoolRow2Left("Activation&nbsp;", queue.IsActivationEnabled, trueOnly: true));
+            stringBuilder2.Append(HtmlHelper.MakeBoolRow2Left("Status&nbsp;", queue.IsReceiveEnabled, true));
+            stringBuilder2.Append(HtmlHelper.MakeBoolRow2Left("Retention&nbsp;", queue.IsRetentionEnabled, true));
+            stringBuilder2.Append(HtmlHelper.MakeBoolRow2Left("Activation&nbsp;", queue.IsActivationEnabled, true));
             stringBuilder2.Append(HtmlHelper.MakeRow("&nbsp;Procedure&nbsp;", queue.ActivationProcedure));
             // The execute-as principal is only linked when an activation procedure is named.
             string value2 = ((queue.ActivationProcedure.Trim().Length > 0) ? HtmlHelper.MakeObjectHrefByScriptingObject(queue.ExecuteAsPrincipal, m_database, options.DbOptions.OptionalItems.ShowDefaultOwner) : string.Empty);

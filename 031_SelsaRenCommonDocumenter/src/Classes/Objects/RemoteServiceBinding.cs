@@ -22,7 +22,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// </summary>
         /// <param name="database">Database the RemoteServiceBinding resides in</param>
         /// <param name="obj">Scripting RemoteServiceBinding</param>
-        public RemoteServiceBinding(BaseDocDatabase database, SqlObject obj)
+        public RemoteServiceBinding(BaseDocDatabase database, Scripting.SqlObject obj)
             : base(database, obj)
         {
             // Options are built once per DictKey and shared by all bindings, so later instances

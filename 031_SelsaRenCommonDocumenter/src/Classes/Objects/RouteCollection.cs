@@ -84,10 +84,10 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             StringBuilder template = new StringBuilder(Templates.Instance["Routes.htm"]);
             // Counts with the same Analyzable filter the loop uses, so the progress bar gets one
             // step per route.
-            int total = Cast<Route>().Count(route => route.Analyzable);
+            int total = this.Cast<Route>().Count(route => route.Analyzable);
             status.InitPartial(total);
             // Routes are not schema-based, so ordering is by name alone.
-            foreach (Route route in Cast<Route>().Where(route => route.Analyzable).OrderBy(s1 => s1.Name))
+            foreach (Route route in this.Cast<Route>().Where(route => route.Analyzable).OrderBy(s1 => s1.Name))
             {
                 // Progress advances before the cancel check. Cancelling throws before Routes.htm
                 // is written below, so a cancelled run leaves no list page.

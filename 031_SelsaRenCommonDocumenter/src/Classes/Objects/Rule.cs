@@ -35,7 +35,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// </summary>
         /// <param name="database"></param>
         /// <param name="obj"></param>
-        public Rule(DbSnapshots.BaseDocDatabase database, SqlObject obj) : base(database, obj)
+        public Rule(DbSnapshots.BaseDocDatabase database, Scripting.SqlObject obj) : base(database, obj)
         {
             // The option list is built once per DictKey and shared by every Rule with that key.
             // Only the first Rule constructed reads RuleOptions, so later changes to RuleOptions
@@ -393,10 +393,10 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             // Uses the same Analyzable filter as the loop. Every counted rule gets a row or the
             // loop throws, so total equals the rows written; it serves as the row count and empty
             // test below.
-            int total = Cast<Rule>().Count(rule => rule.Analyzable);
+            int total = this.Cast<Rule>().Count(rule => rule.Analyzable);
             status.InitPartial(total);
             // Sorted by owner, then name, so rows group by schema or owner.
-            foreach (Rule rule in Cast<Rule>()
+            foreach (Rule rule in this.Cast<Rule>()
                                     .Where(rule => rule.Analyzable)
                                     .OrderBy(s1 => s1.Owner)
                                     .ThenBy(s1 => s1.Name))
@@ -593,7 +593,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                                 int parentId = Convert.ToInt32(row["id"], CultureInfo.InvariantCulture);
                                 // Objects already known to the scripting layer are used first;
                                 // only on a miss is sysobjects/sysusers queried directly.
-                                SqlObject parentObj = Database.DbScripting.GetTopObjectById(parentId);
+                                Scripting.SqlObject parentObj = Database.DbScripting.GetTopObjectById(parentId);
 
                                 if (parentObj == null)
                                 {

@@ -66,7 +66,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
                 if (t.Analyzable)
                 {
-                    status.NextPartial(false, ObjectName(t.Name, options.DbOptions.OptionalItems.ShowDefaultOwner));
+                    status.NextPartial(false, SqlDatabaseObject.ObjectName(t.Name, options.DbOptions.OptionalItems.ShowDefaultOwner));
                     if (status.StopProcess)
                     {
                         // The stop check runs before the schema is written, so the current schema
@@ -74,7 +74,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                         throw new UserBrokenProcessException();
                     }
                     tocHref = "<TR>\n";
-                    tocHref += HtmlHelper.TableCell(HtmlHelper.MakeObjectHref(t, options.DbOptions.OptionalItems.ShowDefaultOwner, ObjectName(t.Name, options.DbOptions.OptionalItems.ShowDefaultOwner)));
+                    tocHref += HtmlHelper.TableCell(HtmlHelper.MakeObjectHref(t, options.DbOptions.OptionalItems.ShowDefaultOwner, SqlDatabaseObject.ObjectName(t.Name, options.DbOptions.OptionalItems.ShowDefaultOwner)));
                     // An empty cell keeps the column count when the owner is unknown or the object
                     // is not a Sql2005Schema.
                     if (sch != null && sch.OwningPrincipal != null)
@@ -177,8 +177,6 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 case SqlObjClass.Function:
                     newObject = new Function(Database, obj);
                     break;
-                case SqlObjClass.Database:
-                    break;
                 case SqlObjClass.Table:
                     newObject = new Table(Database, obj);
                     break;
@@ -190,10 +188,6 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     break;
                 case SqlObjClass.DataType:
                     newObject = new DataType(Database, obj);
-                    break;
-                case SqlObjClass.Index:
-                    break;
-                case SqlObjClass.Constraint:
                     break;
                 case SqlObjClass.Rule:
                     newObject = new Rule(Database, obj);
@@ -208,21 +202,17 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     newObject = new User(Database, obj);
                     break;
 
-                case SqlObjClass.DdlTrigger:
+                case SqlObjClass.DDLTrigger:
                     newObject = new DdlTrigger(Database, obj);
-                    break;
-                case SqlObjClass.ExtendedProperty:
                     break;
                 case SqlObjClass.Assembly:
                     newObject = new Assembly(Database, obj);
-                    break;
-                case SqlObjClass.SqlServerOption:
                     break;
                 case SqlObjClass.Synonym:
                     newObject = new Synonym(Database, obj);
                     break;
                 // Application roles and database roles share the Role documentation type.
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                 case SqlObjClass.Role:
                     newObject = new Role(Database, obj);
                     break;
@@ -243,9 +233,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 case SqlObjClass.Route:
                     newObject = new Route(Database, obj);
                     break;
-                case SqlObjClass.Catalog:
-                    break;
-                case SqlObjClass.XmlSchemas:
+                case SqlObjClass.XmlSchemaCollection:
                     newObject = new XmlSchemas(Database, obj);
                     break;
                 case SqlObjClass.PartitionFunction:
@@ -254,7 +242,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 case SqlObjClass.PartitionScheme:
                     newObject = new PartitionScheme(Database, obj);
                     break;
-                case SqlObjClass.FullTextCatalog:
+                case SqlObjClass.FulltextCatalog:
                     newObject = new FullTextCatalog(Database, obj);
                     break;
                 case SqlObjClass.EventNotification:
@@ -263,10 +251,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 case SqlObjClass.RemoteServiceBinding:
                     newObject = new RemoteServiceBinding(Database, obj);
                     break;
-                case SqlObjClass.FullTextStopList:
+                case SqlObjClass.FulltextStopList:
                     newObject = new FullTextStopList(Database, obj);
-                    break;
-                case SqlObjClass.ServiceBroker:
                     break;
                 case SqlObjClass.Schema:
                     newObject = new Schema(Database, obj);

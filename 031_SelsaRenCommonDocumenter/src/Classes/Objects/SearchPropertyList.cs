@@ -30,7 +30,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// </summary>
         /// <param name="database">Current db</param>
         /// <param name="obj">SqlObject</param>
-        public SearchPropertyList(BaseDocDatabase database, SqlObject obj)
+        public SearchPropertyList(BaseDocDatabase database, Scripting.SqlObject obj)
             : base(database, obj)
         {
             // The option list is built once per DictKey and shared by every search property list

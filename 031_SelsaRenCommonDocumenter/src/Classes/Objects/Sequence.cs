@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// </summary>
         /// <param name="database">Current db</param>
         /// <param name="obj">SqlObject</param>
-        public Sequence(BaseDocDatabase database, SqlObject obj)
+        public Sequence(BaseDocDatabase database, Scripting.SqlObject obj)
             : base(database, obj)
         {
             // The option list is built once per DictKey and shared by all sequences, so options

@@ -34,7 +34,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// <summary>
         /// Logins which are assigned to this role.
         /// </summary>
-        public StringCollection Logins
+        public System.Collections.Generic.List<string> Logins
         {
             get { return m_role.Logins; }
         }

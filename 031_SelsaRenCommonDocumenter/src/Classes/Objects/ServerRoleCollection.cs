@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         {
             // The scripter must be bound to this connection before it reloads the role list.
             Scripter.Init(db.Connection);
-            Scripter.ReloadObjectsList(SSQLS.ServerLevelSqlObjClasses.SERVERROLE);
+            Scripter.ReloadObjectsList(Scripting.SqlObjClass.ServerRole);
 
             // The SortedList gives name order. Its Add throws if two roles share a name.
             SortedList<string, SSQLS.ServerRole> serverRoles = new SortedList<string, SSQLS.ServerRole>();
@@ -171,7 +171,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             // currently analyzable.
             Clear();
             Scripter.Init(db.Connection);
-            Scripter.Reload(SSQLS.ServerLevelSqlObjClasses.SERVERROLE);
+            Scripter.Reload(Scripting.SqlObjClass.ServerRole);
 
             // selectedRoles is filled here but not read later in this method.
             StringCollection selectedRoles = new StringCollection();

@@ -22,7 +22,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// </summary>
         /// <param name="database">Instance object handling the property.</param>
         /// <param name="obj">Scripting object of the service.</param>
-        public Service(BaseDocDatabase database, SqlObject obj) : base(database, obj)
+        public Service(BaseDocDatabase database, Scripting.SqlObject obj) : base(database, obj)
         {
             // Options are built once per DictKey and shared by every service object that has the
             // same key.

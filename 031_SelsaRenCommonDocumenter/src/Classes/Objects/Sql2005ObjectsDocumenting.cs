@@ -295,7 +295,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			int analyzableObjectsCount = this.Cast<Certificate>().Count(k => k.Analyzable);
 			status.InitPartial(analyzableObjectsCount);
 
-			foreach (Certificate cert in from cert in Cast<Certificate>()
+			foreach (Certificate cert in from cert in this.Cast<Certificate>()
 											   where cert.Analyzable
 											   orderby cert.Name
 											   select cert)
@@ -667,7 +667,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
 			// Sorted by name so the list page and table of contents keep a stable order between
 			// runs.
-			foreach (Contract contr in from contract in Cast<Contract>()
+			foreach (Contract contr in from contract in this.Cast<Contract>()
 													  where contract.Analyzable
 													  orderby contract.Name
 													  select contract)

@@ -31,7 +31,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// </summary>
         public SortedList<string, ColumnStat> ObjColumnStatistics { get; } = new SortedList<string, ColumnStat>();
 
-        public Table(BaseDocDatabase database, SqlObject obj)
+        public Table(BaseDocDatabase database, Scripting.SqlObject obj)
             : base(database, obj)
         {
             // Option lists are registered once per DictKey and then shared by every table with
@@ -108,7 +108,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                             option.Display = GuiStrings.RelaTionships;
                             break;
                         case TableOptionTypes.StatisticalDataAnalysis:
-                            option.Checked = dumpOptions.TableStatisticalDataAnalysis;
+                            option.Checked = dumpOptions.StatisticalDataAnalysis;
                             option.Display = GuiStrings.StatisticalDataAnalysisA;
                             break;
                         case TableOptionTypes.Statistics:
@@ -416,7 +416,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             {
                 tableProperties.Append(HtmlHelper.MakeBoolRow2Left("&nbsp;ChangeTrackingEnabled&nbsp;", table2008.ChangeTrackingEnabled, false));
                 tableProperties.Append(HtmlHelper.MakeRow(new string[] { "&nbsp;FileStreamFileGroup&nbsp;", table2008.FileStreamFileGroup }));
-                tableProperties.Append(HtmlHelper.MakeRow(new string[] { "&nbsp;FileStreamPartitionScheme&nbsp;", table2008.FileStreamPartitionScheme }));
+                tableProperties.Append(HtmlHelper.MakeRow(new string[] { "&nbsp;FileStreamPartitionScheme&nbsp;", (m_database.IsPartitionScheme(table2008.FileStreamFileGroup ?? string.Empty) ? table2008.FileStreamFileGroup : string.Empty) }));
                 tableProperties.Append(HtmlHelper.MakeRow(new string[] { "&nbsp;LockEscalation&nbsp;", table2008.LockEscalation }));
                 tableProperties.Append(HtmlHelper.MakeBoolRow2Left("&nbsp;TrackColumnsUpdatedEnabled&nbsp;", table2008.TrackColumnsUpdatedEnabled, false));
             }

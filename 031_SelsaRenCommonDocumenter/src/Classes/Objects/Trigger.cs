@@ -29,7 +29,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 	        get { return null; }
 	    }
 
-        public Trigger(BaseDocDatabase database, SqlObject obj) : base(database,obj)
+        public Trigger(BaseDocDatabase database, Scripting.SqlObject obj) : base(database,obj)
 		{
 			// The option list is built only once per DictKey and shared by later instances.
 			// Changes to the stored TriggerOptions after that first build are not picked up here.
@@ -79,7 +79,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
             // This is the table or view that owns the trigger. It can be null, and then the parent
             // placeholders are left unreplaced.
-            SqlObject parentTable = m_database.DbScripting.GetParentObjectBySubObjectId(Obj.Id);
+            Scripting.SqlObject parentTable = m_database.DbScripting.GetParentObjectBySubObjectId(Obj.Id);
             var obj = Obj as SqlTrigger;
 
             var builder = new System.Text.StringBuilder(Templates.Instance["trigger.htm"]);

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
     {
         public System.Collections.Specialized.StringCollection Roles { get; } = new System.Collections.Specialized.StringCollection();
 
-        public User(BaseDocDatabase database, SqlObject obj)
+        public User(BaseDocDatabase database, Scripting.SqlObject obj)
             : base(database, obj)
         {
             // Option sets are shared per DictKey, so only the first User built for a key seeds

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// </summary>
         public SortedList<string, Index> Indexes { get; } = new SortedList<string, Index>(StringComparer.OrdinalIgnoreCase);
 
-        public View(BaseDocDatabase database, SqlObject obj)
+        public View(BaseDocDatabase database, Scripting.SqlObject obj)
             : base(database, obj)
         {
             // The option list is built once per DictKey and shared by every View using that key,

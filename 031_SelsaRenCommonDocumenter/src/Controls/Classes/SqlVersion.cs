@@ -22,6 +22,15 @@ namespace SelsaRen.Common.Documenter.Controls.Classes
         Sql2014 = 120,
         Sql2016 = 130,
         Sql2017 = 140,
-        SqlVnext = 150
+        SqlVnext = 150,
+        Sql80 = Sql2000,
+        Sql09 = Sql2005,
+        Sql90 = Sql2005,
+        Sql100 = Sql2008,
+        Sql110 = Sql2011,
+        Sql2012 = Sql2011,
+        Sql120 = Sql2014,
+        Sql130 = Sql2016,
+        Sql140 = Sql2017
     }
 }

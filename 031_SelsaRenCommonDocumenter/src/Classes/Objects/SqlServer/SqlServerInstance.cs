@@ -9,27 +9,28 @@ using SelsaRen.Common.Documenter.Controls.Tree;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.ServerLoader;
 using SelsaRen.Common.Shared.Enums;
-using BackupDeviceCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.BackupDeviceCollection;
-using CredentialCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.CredentialCollection;
-using LinkedServerCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.LinkedServerCollection;
-using ServerRoleCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.ServerRoleCollection;
-using JobCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.JobCollection;
-using OperatorCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.OperatorCollection;
-using UserDefinedMessageCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.UserDefinedMessageCollection;
-using SystemDataTypeCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.SystemDataTypeCollection;
-using Database = SelsaRen.Common.ServerLoader.Database;
-using CollationCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.CollationCollection;
-using SystemMessageCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.SystemMessageCollection;
-using AuditCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.AuditCollection;
-using AvailabilityGroupCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.AvailabilityGroupCollection;
-using CryptographicProviderCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.CryptographicProviderCollection;
-using DatabaseCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.DatabaseCollection;
-using LanguageCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.LanguageCollection;
-using LoginCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.LoginCollection;
-using ServerAuditSpecificationCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.ServerAuditSpecificationCollection;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer
 {
+  using BackupDeviceCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.BackupDeviceCollection;
+  using CredentialCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.CredentialCollection;
+  using LinkedServerCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.LinkedServerCollection;
+  using ServerRoleCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.ServerRoleCollection;
+  using JobCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.JobCollection;
+  using OperatorCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.OperatorCollection;
+  using UserDefinedMessageCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.UserDefinedMessageCollection;
+  using SystemDataTypeCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.SystemDataTypeCollection;
+  using Database = SelsaRen.Common.ServerLoader.Database;
+  using CollationCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.CollationCollection;
+  using SystemMessageCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.SystemMessageCollection;
+  using AuditCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.AuditCollection;
+  using AvailabilityGroupCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.AvailabilityGroupCollection;
+  using CryptographicProviderCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.CryptographicProviderCollection;
+  using DatabaseCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.DatabaseCollection;
+  using LanguageCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.LanguageCollection;
+  using LoginCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.LoginCollection;
+  using ServerAuditSpecificationCollection = SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects.ServerAuditSpecificationCollection;
+
   /// <summary>
   ///  Contains base information about SQL Server engine instance.
   /// </summary>

@@ -10,6 +10,15 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas
     public abstract class SsasBaseCollection<TSsasObject>
         : CollectionBase, ISsasBaseCollection where TSsasObject : IDocumentableSsasDatabaseObject
     {
+        /// <summary>
+        /// The items, typed (written from the callers that iterate the collection).
+        /// </summary>
+        public new System.Collections.Generic.IEnumerator<TSsasObject> GetEnumerator()
+        {
+            foreach (TSsasObject item in List)
+                yield return item;
+        }
+
         protected SsasBaseCollection(SsasDatabase database)
         {
             Database = database;

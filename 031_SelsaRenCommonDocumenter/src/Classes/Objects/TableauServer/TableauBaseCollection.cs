@@ -13,6 +13,15 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
     public abstract class TableauBaseCollection<T> : CollectionBase, ITableauBaseCollection
         where T : IDocumentableTableauSiteObject
     {
+        /// <summary>
+        /// The items, typed (written from the callers that iterate the collection).
+        /// </summary>
+        public new System.Collections.Generic.IEnumerator<T> GetEnumerator()
+        {
+            foreach (T item in List)
+                yield return item;
+        }
+
         protected TableauBaseCollection(TableauSites site)
         {
             Site = site;

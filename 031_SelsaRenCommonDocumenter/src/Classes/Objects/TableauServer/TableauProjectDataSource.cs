@@ -9,6 +9,9 @@ using Column = SelsaRen.Common.TableauLoader.DataModels.Column;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
 {
+    using View = SelsaRen.Common.TableauLoader.DataModels.View;
+    using User = SelsaRen.Common.TableauLoader.DataModels.User;
+    using Table = SelsaRen.Common.TableauLoader.DataModels.Table;
     /// <summary>
     /// Tableau project data source
     /// </summary>

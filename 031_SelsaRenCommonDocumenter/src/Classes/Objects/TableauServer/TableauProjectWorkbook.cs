@@ -9,6 +9,8 @@ using SelsaRen.Common.TableauLoader.DataModels;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
 {
+    using View = SelsaRen.Common.TableauLoader.DataModels.View;
+    using User = SelsaRen.Common.TableauLoader.DataModels.User;
     /// <summary>
     /// Documents one Tableau workbook: its own page, a page listing its views when views are
     /// enabled, and a preview image page. Each view is created once in the constructor and

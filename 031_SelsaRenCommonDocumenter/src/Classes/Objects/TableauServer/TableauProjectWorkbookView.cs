@@ -9,6 +9,9 @@ using SelsaRen.Common.TableauLoader.DataModels;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
 {
+    using View = SelsaRen.Common.TableauLoader.DataModels.View;
+    using User = SelsaRen.Common.TableauLoader.DataModels.User;
+    using Table = SelsaRen.Common.TableauLoader.DataModels.Table;
     /// <summary>
     /// Documents one view of a workbook on its own page with its properties and a preview image.
     /// Its structure mirrors TableauProjectWorkbook.

@@ -5,6 +5,9 @@ using SelsaRen.Common.Documenter.Properties;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
 {
+    using View = SelsaRen.Common.TableauLoader.DataModels.View;
+    using User = SelsaRen.Common.TableauLoader.DataModels.User;
+    using Table = SelsaRen.Common.TableauLoader.DataModels.Table;
     /// <summary>
     ///     User
     /// </summary>

@@ -5,6 +5,8 @@ using SelsaRen.Common.TableauLoader.DataModels;
 
 namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
 {
+    using View = SelsaRen.Common.TableauLoader.DataModels.View;
+    using User = SelsaRen.Common.TableauLoader.DataModels.User;
     /// <summary>
     /// Lists all users of a site with role, group count and last login, then documents each user's
     /// page.

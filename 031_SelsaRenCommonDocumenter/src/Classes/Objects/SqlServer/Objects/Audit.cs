@@ -141,29 +141,29 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             StringBuilder props = new StringBuilder();
             // Only the date parts are shown for the creation and modification times; the time of
             // day is dropped, and the format follows the current culture.
-            props.Append(HtmlHelper.MakeRow("Create date", m_audit.CreateDate.ToLongDateString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Date last modified", m_audit.DateLastModified.ToLongDateString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Destination type", m_audit.DestinationType.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Enabled", m_audit.Enabled.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("File name", m_audit.FileName, isHref: true));
-            props.Append(HtmlHelper.MakeRow("File path", m_audit.FilePath, isHref: true));
-            props.Append(HtmlHelper.MakeRow("Filter", m_audit.Filter, isHref: true));
-            props.Append(HtmlHelper.MakeRow("Guid", m_audit.Guid.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("ID", m_audit.ID.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Maximum files", m_audit.MaximumFiles.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Maximum file size", m_audit.MaximumFileSize.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Maximum file size unit", m_audit.MaximumFileSizeUnit.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Maximum rolover files", m_audit.MaximumRolloverFiles.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Name", m_audit.Name, isHref: true));
-            props.Append(HtmlHelper.MakeRow("On failure", m_audit.OnFailure.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Queue delay", m_audit.QueueDelay.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Reserve disk space", m_audit.ReserveDiskSpace.ToString(), isHref: true));
+            props.Append(HtmlHelper.MakeRow("Create date", m_audit.CreateDate.ToLongDateString(), true));
+            props.Append(HtmlHelper.MakeRow("Date last modified", m_audit.DateLastModified.ToLongDateString(), true));
+            props.Append(HtmlHelper.MakeRow("Destination type", m_audit.DestinationType.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Enabled", m_audit.Enabled.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("File name", m_audit.FileName, true));
+            props.Append(HtmlHelper.MakeRow("File path", m_audit.FilePath, true));
+            props.Append(HtmlHelper.MakeRow("Filter", m_audit.Filter, true));
+            props.Append(HtmlHelper.MakeRow("Guid", m_audit.Guid.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("ID", m_audit.ID.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Maximum files", m_audit.MaximumFiles.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Maximum file size", m_audit.MaximumFileSize.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Maximum file size unit", m_audit.MaximumFileSizeUnit.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Maximum rolover files", m_audit.MaximumRolloverFiles.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Name", m_audit.Name, true));
+            props.Append(HtmlHelper.MakeRow("On failure", m_audit.OnFailure.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Queue delay", m_audit.QueueDelay.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Reserve disk space", m_audit.ReserveDiskSpace.ToString(), true));
             // The specification reference and Urn may be null, so they go through null-conditional
             // calls and may pass null to MakeRow.
-            props.Append(HtmlHelper.MakeRow("Server audit specification", m_audit.ServerAuditSpecification?.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Server audit specification name", m_audit.ServerAuditSpecificationName, isHref: true));
-            props.Append(HtmlHelper.MakeRow("State", m_audit.State.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Urn", m_audit.Urn?.ToString(), isHref: true));
+            props.Append(HtmlHelper.MakeRow("Server audit specification", m_audit.ServerAuditSpecification?.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Server audit specification name", m_audit.ServerAuditSpecificationName, true));
+            props.Append(HtmlHelper.MakeRow("State", m_audit.State.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Urn", m_audit.Urn?.ToString(), true));
 
             content.Replace("<!--PROPERTY_LIST-->", props.ToString());
 

@@ -37,7 +37,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         /// <param name="server">Server object.</param>
         /// <param name="configurationValue">Configuration value object from the loader.</param>
         public ConfigurationValue(SqlServerInstance server, SelsaRen.Common.ServerLoader.ConfigurationValue configurationValue)
-            : base(server, configurationValue.Name, SelsaRen.Common.Documenter.Controls.Classes.ObjectType.ConfigurationValue)
+            : base(server, configurationValue.Name, SelsaRen.Common.Documenter.Classes.ObjectType.ConfigurationValue)
         {
             m_configurationValue = configurationValue;
         }
@@ -86,7 +86,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             char ch = GetDelimiter(isUrl);
 
             StringBuilder sb = new StringBuilder(string.Empty);
-            string root = nameof(Templates.SQLServer);
+            string root = "SQLServer";
             if (!string.IsNullOrEmpty(DocFiles.EncodeFileName(root)))
             {
                 sb.Append(DocFiles.EncodeFileName(root));

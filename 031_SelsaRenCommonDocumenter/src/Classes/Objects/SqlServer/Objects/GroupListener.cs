@@ -37,7 +37,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         /// <param name="server">Server object.</param>
         /// <param name="availabilityGroupListener">The availability group listener object from the loader.</param>
         public GroupListener(SqlServerInstance server, SelsaRen.Common.ServerLoader.AvailabilityGroupListener availabilityGroupListener)
-            : base(server, availabilityGroupListener.Name, SelsaRen.Common.Documenter.Controls.Classes.ObjectType.GroupListener)
+            : base(server, availabilityGroupListener.Name, SelsaRen.Common.Documenter.Classes.ObjectType.GroupListener)
         {
             m_availabilityGroupListener = availabilityGroupListener;
         }
@@ -86,7 +86,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             char ch = GetDelimiter(isUrl);
 
             StringBuilder sb = new StringBuilder(string.Empty);
-            string root = nameof(Templates.SQLServer);
+            string root = "SQLServer";
             if (!string.IsNullOrEmpty(DocFiles.EncodeFileName(root)))
             {
                 sb.Append(DocFiles.EncodeFileName(root));

@@ -37,7 +37,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         /// <param name="server">Server object.</param>
         /// <param name="job">The job object from the loader.</param>
         public Job(SqlServerInstance server, SelsaRen.Common.ServerLoader.Job job)
-            : base(server, job.Name, SelsaRen.Common.Documenter.Controls.Classes.ObjectType.ServerJob)
+            : base(server, job.Name, SelsaRen.Common.Documenter.Classes.ObjectType.ServerJob)
         {
             m_job = job;
         }
@@ -86,7 +86,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             char ch = GetDelimiter(isUrl);
 
             StringBuilder sb = new StringBuilder(string.Empty);
-            string root = nameof(Templates.SQLServer);
+            string root = "SQLServer";
             if (!string.IsNullOrEmpty(DocFiles.EncodeFileName(root)))
             {
                 sb.Append(DocFiles.EncodeFileName(root));

@@ -37,7 +37,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         /// <param name="server">Server object.</param>
         /// <param name="jobCategory">The job category object from the loader.</param>
         public JobCategory(SqlServerInstance server, SelsaRen.Common.ServerLoader.JobCategory jobCategory)
-            : base(server, jobCategory.Name, SelsaRen.Common.Documenter.Controls.Classes.ObjectType.JobCategory)
+            : base(server, jobCategory.Name, SelsaRen.Common.Documenter.Classes.ObjectType.JobCategory)
         {
             m_job = jobCategory;
         }
@@ -86,7 +86,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             char ch = GetDelimiter(isUrl);
 
             StringBuilder sb = new StringBuilder(string.Empty);
-            string root = nameof(Templates.SQLServer);
+            string root = "SQLServer";
             if (!string.IsNullOrEmpty(DocFiles.EncodeFileName(root)))
             {
                 sb.Append(DocFiles.EncodeFileName(root));

@@ -61,7 +61,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         /// <summary>
         /// Gets an output message that document objects.
         /// </summary>
-        public override string DocumentingString => DocCommon.UpdateStrings(Documenter.Properties.strings.DocumentingAvailabilityGroups);
+        public override string DocumentingString => DocCommon.UpdateStrings(global::SelsaRen.Common.Documenter.Properties.strings.DocumentingAvailabilityGroups);
 
         /// <summary>
         /// Gets the page name.
@@ -82,7 +82,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         /// <summary>
         /// Gets an output message in connection to reloading objects.
         /// </summary>
-        public override string ReloadingString => DocCommon.UpdateStrings(Documenter.Properties.strings.ReloadingAvailabilityGroups);
+        public override string ReloadingString => DocCommon.UpdateStrings(global::SelsaRen.Common.Documenter.Properties.strings.ReloadingAvailabilityGroups);
 
         /// <summary>
         /// Gets a start compatibility.

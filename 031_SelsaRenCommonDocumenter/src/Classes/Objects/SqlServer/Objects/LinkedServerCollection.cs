@@ -123,7 +123,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
                 // The selected names are collected here, but the loop below filters with
                 // GetAnalyzable on each object instead.
                 foreach (ObjectIdent ident in objects.ObjectsByType[ObjectType.SqlServerEngineLinkedServer].Objects.Keys
-                    .Where(item => GetAnalyzable(Server.Objects, item, ObjectType.SqlServerEngineLinkedServer)))
+                    .Where(item => SqlObject.GetAnalyzable(Server.Objects, item, ObjectType.SqlServerEngineLinkedServer)))
                     selection.Add(ident.Name);
 
                 SortedList<string, SelsaRen.Common.ServerLoader.LinkedServer> sl =
@@ -154,7 +154,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 
                     LinkedServer ls = new LinkedServer(Server, smoLink);
                     // document only selected objects
-                    if (GetAnalyzable(Server.Objects, ls))
+                    if (SqlObject.GetAnalyzable(Server.Objects, ls))
                         Add(ls);
                 }
             }

@@ -123,31 +123,31 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         {
             StringBuilder props = new StringBuilder();
             props.Append(HtmlHelper.MakeRow("IP adress",
-                m_availabilityGroupListenerIPAddress.IPAddress, isHref: true));
+                m_availabilityGroupListenerIPAddress.IPAddress, true));
             props.Append(HtmlHelper.MakeRow("IP adress state",
-                m_availabilityGroupListenerIPAddress.IPAddressState.ToString(), isHref: true));
+                m_availabilityGroupListenerIPAddress.IPAddressState.ToString(), true));
             props.Append(HtmlHelper.MakeRow("IP adress state description",
-                m_availabilityGroupListenerIPAddress.IPAddressStateDescription, isHref: true));
+                m_availabilityGroupListenerIPAddress.IPAddressStateDescription, true));
             props.Append(HtmlHelper.MakeRow("Is DHCP",
-                m_availabilityGroupListenerIPAddress.IsDHCP.ToString(), isHref: true));
+                m_availabilityGroupListenerIPAddress.IsDHCP.ToString(), true));
             props.Append(HtmlHelper.MakeRow("Is IPv6",
-                m_availabilityGroupListenerIPAddress.IsIPv6.ToString(), isHref: true));
+                m_availabilityGroupListenerIPAddress.IsIPv6.ToString(), true));
             props.Append(HtmlHelper.MakeRow("Name",
-                m_availabilityGroupListenerIPAddress.Name, isHref: true));
+                m_availabilityGroupListenerIPAddress.Name, true));
             props.Append(HtmlHelper.MakeRow("State",
-                m_availabilityGroupListenerIPAddress.State.ToString(), isHref: true));
+                m_availabilityGroupListenerIPAddress.State.ToString(), true));
             props.Append(HtmlHelper.MakeRow("Subnet IP",
-                m_availabilityGroupListenerIPAddress.SubnetIP, isHref: true));
+                m_availabilityGroupListenerIPAddress.SubnetIP, true));
             props.Append(HtmlHelper.MakeRow("Subnet IPv4 mask",
-                m_availabilityGroupListenerIPAddress.SubnetIPv4Mask, isHref: true));
+                m_availabilityGroupListenerIPAddress.SubnetIPv4Mask, true));
             props.Append(HtmlHelper.MakeRow("Subnet mask",
-                m_availabilityGroupListenerIPAddress.SubnetMask, isHref: true));
+                m_availabilityGroupListenerIPAddress.SubnetMask, true));
             props.Append(HtmlHelper.MakeRow("Subnet prefix length",
-                m_availabilityGroupListenerIPAddress.SubnetPrefixLength.ToString(), isHref: true));
+                m_availabilityGroupListenerIPAddress.SubnetPrefixLength.ToString(), true));
             props.Append(HtmlHelper.MakeRow("Urn",
-                m_availabilityGroupListenerIPAddress.Urn?.ToString(), isHref: true));
+                m_availabilityGroupListenerIPAddress.Urn?.ToString(), true));
             props.Append(HtmlHelper.MakeRow("User data",
-                m_availabilityGroupListenerIPAddress.UserData?.ToString(), isHref: true));
+                m_availabilityGroupListenerIPAddress.UserData?.ToString(), true));
 
             content.Replace("<!--PROPERTY_LIST-->", props.ToString());
 

@@ -107,7 +107,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 
             StringCollection selection = new StringCollection();
             foreach (ObjectIdent ident in objects.ObjectsByType[ObjectType.SqlServerEngineLogin].Objects.Keys
-                .Where(item => GetAnalyzable(Server.Objects, item, ObjectType.SqlServerEngineLogin)))
+                .Where(item => SqlObject.GetAnalyzable(Server.Objects, item, ObjectType.SqlServerEngineLogin)))
                 selection.Add(ident.Name);
 
             SortedList<string, SelsaRen.Common.ServerLoader.Login> sl =
@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 
                 Login ls = new Login(Server, smoLogin);
                 // document only selected objects
-                if (GetAnalyzable(Server.Objects, ls))
+                if (SqlObject.GetAnalyzable(Server.Objects, ls))
                     Add(ls);
             }
 

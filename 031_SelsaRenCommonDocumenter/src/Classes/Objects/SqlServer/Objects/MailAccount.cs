@@ -118,18 +118,18 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         private void DumpProperties(StringBuilder content)
         {
             StringBuilder props = new StringBuilder();
-            props.Append(HtmlHelper.MakeRow("Description",  m_account.Description, isHref: true));
-            props.Append(HtmlHelper.MakeRow("Display name", m_account.DisplayName, isHref: true));
-            props.Append(HtmlHelper.MakeRow("Email adress", m_account.EmailAddress, isHref: true));
-            props.Append(HtmlHelper.MakeRow("Id", m_account.ID.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Is busy account", m_account.IsBusyAccount.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("Name", m_account.Name, isHref: true));
-            props.Append(HtmlHelper.MakeRow("Reply to adress", m_account.ReplyToAddress, isHref: true));
-            props.Append(HtmlHelper.MakeRow("State", m_account.State.ToString(), isHref: true));
+            props.Append(HtmlHelper.MakeRow("Description",  m_account.Description, true));
+            props.Append(HtmlHelper.MakeRow("Display name", m_account.DisplayName, true));
+            props.Append(HtmlHelper.MakeRow("Email adress", m_account.EmailAddress, true));
+            props.Append(HtmlHelper.MakeRow("Id", m_account.ID.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Is busy account", m_account.IsBusyAccount.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("Name", m_account.Name, true));
+            props.Append(HtmlHelper.MakeRow("Reply to adress", m_account.ReplyToAddress, true));
+            props.Append(HtmlHelper.MakeRow("State", m_account.State.ToString(), true));
             // Only Urn and UserData are treated as possibly null; string properties go through as
             // they are.
-            props.Append(HtmlHelper.MakeRow("Urn", m_account.Urn?.ToString(), isHref: true));
-            props.Append(HtmlHelper.MakeRow("User data", m_account.UserData?.ToString(), isHref: true));
+            props.Append(HtmlHelper.MakeRow("Urn", m_account.Urn?.ToString(), true));
+            props.Append(HtmlHelper.MakeRow("User data", m_account.UserData?.ToString(), true));
 
             content.Replace("<!--PROPERTY_LIST-->", props.ToString());
 

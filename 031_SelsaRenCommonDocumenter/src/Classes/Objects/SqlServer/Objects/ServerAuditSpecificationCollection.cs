@@ -148,7 +148,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 
 				foreach (SelsaRen.Common.ServerLoader.ServerAuditSpecification o in sl_sr.Values)
 				{
-					string s = string.Format(System.Globalization.CultureInfo.CurrentCulture, Properties.strings.ReloadingObject, SelsaRen.Common.Documenter.Classes.Dictionary.SqlDatabaseObject.ObjectName(o.Name, Server.CommonOptions.DbOptions.OptionalItems.ShowDefaultOwner));
+					string s = string.Format(System.Globalization.CultureInfo.CurrentCulture, Properties.strings.ReloadingObject, SelsaRen.Common.Documenter.Classes.Objects.SqlDatabaseObject.ObjectName(o.Name, Server.CommonOptions.DbOptions.OptionalItems.ShowDefaultOwner));
 
 					status.NextPartial(true, s);
 

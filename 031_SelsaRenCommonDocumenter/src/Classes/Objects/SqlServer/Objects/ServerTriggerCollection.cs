@@ -68,7 +68,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             get
             {
                 return DocCommon.UpdateStrings(
-                    Documenter.Properties.strings.DocumentingServerTriggers);
+                    global::SelsaRen.Common.Documenter.Properties.strings.DocumentingServerTriggers);
             }
         }
 
@@ -98,7 +98,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             get
             {
                 return DocCommon.UpdateStrings(
-                    Documenter.Properties.strings.ReloadingServerTriggers);
+                    global::SelsaRen.Common.Documenter.Properties.strings.ReloadingServerTriggers);
             }
         }
 

@@ -66,7 +66,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             get
             {
                 return DocCommon.UpdateStrings(
-                    Documenter.Properties.strings.DocumentingServiceMasterKeys);
+                    global::SelsaRen.Common.Documenter.Properties.strings.DocumentingServiceMasterKeys);
             }
         }
 
@@ -94,7 +94,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             get
             {
                 return DocCommon.UpdateStrings(
-                    Documenter.Properties.strings.ReloadingServiceMasterKeys);
+                    global::SelsaRen.Common.Documenter.Properties.strings.ReloadingServiceMasterKeys);
             }
         }
 

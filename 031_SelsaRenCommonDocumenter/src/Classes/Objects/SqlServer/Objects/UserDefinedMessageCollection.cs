@@ -117,10 +117,10 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             }
 
             // Ordinal string order by name fixes the order of the selection list.
-            userDefinedMssagesMetadata = userDefinedMssagesMetadata.OrderBy(x => x.First).ToList();
+            userDefinedMssagesMetadata = userDefinedMssagesMetadata.OrderBy(x => x.Item1).ToList();
             foreach (var item in userDefinedMssagesMetadata)
             {
-                var o = new UserDefinedMessage(Server, item.Second);
+                var o = new UserDefinedMessage(Server, item.Item2);
                 var ident = new ObjectIdent(o.Key, o.Name);
                 // Adds with the selected flag set to true, and only when the ident is new, so an
                 // existing entry keeps its flag.
@@ -148,7 +148,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             // Clears first, so a reload replaces the earlier contents and does not append to them.
             Clear();
             
-            var tmp = objects.ObjectsByType[ObjectType.UserDefinedMessage].Objects.Keys.Where(ident => GetAnalyzable(Server.Objects, ident, ObjectType.UserDefinedMessage)).Aggregate(new System.Collections.Specialized.StringCollection(), (current, ident) => { current.Add(ident.Name); return current; });
+            var tmp = objects.ObjectsByType[ObjectType.UserDefinedMessage].Objects.Keys.Where(ident => SqlObject.GetAnalyzable(Server.Objects, ident, ObjectType.UserDefinedMessage)).Aggregate(new System.Collections.Specialized.StringCollection(), (current, ident) => { current.Add(ident.Name); return current; });
             // SortedList gives name order, but Add throws on a duplicate message name.
             var userDefinedMessages = new SortedList<string, SelsaRen.Common.ServerLoader.UserDefinedMessage>();
             foreach (var userDefinedMessage in Server.Loader.UserDefinedMessages)
@@ -175,7 +175,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 
                 var o = new UserDefinedMessage(Server, userDefinedMessage);
 
-                if (GetAnalyzable(Server.Objects, o))
+                if (SqlObject.GetAnalyzable(Server.Objects, o))
                 {
                     Add(o);
                 }

@@ -1,6 +1,5 @@
 using System.Linq;
 using SelsaRen.Common.Documenter.Classes.Options;
-using DevExpress.Data.Filtering;
 using SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension.CubeAttribute;
 using SSASLoader.MetadataModels.Server.Database.Dimension.Relationship;
 using System;

@@ -28,7 +28,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems
         public DataSetItem(
             ISharedDataSet baseMetadata,
             SsrsItem parentSsrsItem,
-            IReportingItem<SSRSLoader.Interfaces.CatalogItems.Base.ICatalogItem> parent)
+            IReportingItem<SSRSLoader.Interfaces.CatalogItems.Base.ICatalogItem> parent = null)
             : base(baseMetadata, parentSsrsItem, parent)
         {
             this.ItemType = SsrsItemType.Dataset;

@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems
         /// <param name="baseMetadata">Base datasource metadata</param>
         /// <param name="parentSsrsItem">Reference to parent ssrs item</param>
         /// <param name="parent">Reference to parent reporting item</param>
-        public DataSourceItem(IDataSource baseMetadata, SsrsItem parentSsrsItem, IReportingItem<SSRSLoader.Interfaces.CatalogItems.Base.ICatalogItem> parent)
+        public DataSourceItem(IDataSource baseMetadata, SsrsItem parentSsrsItem, IReportingItem<SSRSLoader.Interfaces.CatalogItems.Base.ICatalogItem> parent = null)
             : base(baseMetadata, parentSsrsItem, parent)
         {
             // Marks this item as a data source so shared handling in the base class can tell item

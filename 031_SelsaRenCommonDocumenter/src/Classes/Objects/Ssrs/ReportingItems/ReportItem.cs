@@ -15,7 +15,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems
     public class ReportItem : ReportingItem<IReport>
     {
         public ReportItem(IReport baseMetadata, SsrsItem parentSsrsItem,
-            IReportingItem<ICatalogItem> parent)
+            IReportingItem<ICatalogItem> parent = null)
             : base(baseMetadata, parentSsrsItem, parent)
         {
             ItemType = SsrsItemType.Report;

@@ -1,0 +1,106 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using SelsaRen.Common.Documenter.Classes.DbSnapshots;
+using SelsaRen.Common.Documenter.Classes.Objects;
+using SelsaRen.Common.Documenter.Classes.Options;
+using SelsaRen.Common.Logging;
+using SelsaRen.Common.Scripting;
+
+namespace SelsaRen.Common.Documenter.Classes
+{
+    /// <summary>
+    /// The driver of an HTML documentation run over the project's object model (written from its callers): each
+    /// server's objects and each chosen database's objects (live or snapshot) are read and documented, page by page,
+    /// into the output folder, with the table of contents, index and glossary they add to.
+    /// </summary>
+    public class DocCreator
+    {
+        private readonly DocProject m_project;
+
+        private readonly StatusReporting m_status;
+
+        private readonly CancellationToken m_cancellationToken;
+
+        public DocCreator(DocProject project, StatusReporting status, CancellationToken cancellationToken)
+        {
+            m_project = project;
+            m_status = status;
+            m_cancellationToken = cancellationToken;
+        }
+
+        /// <summary>
+        /// The name a full-text index is shown under.
+        /// </summary>
+        public static string GetFullTextIndexName(SqlSubObject fullTextIndex)
+        {
+            return Utilities.GetFullTextIndexName(fullTextIndex);
+        }
+
+        /// <summary>
+        /// Documents the project; false when the run failed or was stopped.
+        /// </summary>
+        public bool MakeHhp(IWin32Window owner)
+        {
+            DocOptions options = m_project.Options;
+            var files = new DocFiles(options);
+            var index = new ChmIndex(files);
+            var glossary = new Glossary(files, options);
+            var toc = new ChmToc();
+            var hhp = new ChmHhp(files, options, m_project);
+            try
+            {
+                index.Init();
+                m_status.StartStep(options.Title, m_project.Servers.Count + m_project.Snapshots.Count, false);
+                foreach (Instance server in m_project.Servers)
+                {
+                    Check();
+                    server.Reload(m_status);
+                    server.DocumentServerObjects(toc, hhp, files, index, m_status);
+                    foreach (LiveDatabase database in server.Databases.Values)
+                        DocumentDatabase(database, options, files, toc, index, glossary);
+                }
+                foreach (DbSnapshot snapshot in m_project.Snapshots)
+                {
+                    Check();
+                    snapshot.Reload(m_status);
+                    DocumentDatabase(snapshot, options, files, toc, index, glossary);
+                }
+                index.Prepare();
+                StatusReporting.FinishStep();
+                return true;
+            }
+            catch (UserBrokenProcessException ex)
+            {
+                Logger.Info(ex.Message);
+                return false;
+            }
+            catch (Exception ex)
+            {
+                Logger.Exception(ex);
+                StatusReporting.ReportError(ex.Message, ex.ToString());
+                return false;
+            }
+            finally
+            {
+                index.Deinitialize();
+            }
+        }
+
+        private void DocumentDatabase(BaseDocDatabase database, DocOptions options, DocFiles files, ChmToc toc, ChmIndex index, Glossary glossary)
+        {
+            foreach (IBaseCollection collection in database.ObjectCollections.Values)
+            {
+                Check();
+                if (database.Objects.IsAnalyzableType[collection.Type] && database.DocumentingCompatibilityLevel >= collection.StartCompatibility)
+                    collection.Documenting(options, files, m_status, toc, index, glossary);
+            }
+        }
+
+        private void Check()
+        {
+            if (m_status.StopProcess || m_cancellationToken.IsCancellationRequested)
+                throw new UserBrokenProcessException();
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace SelsaRen.Common.Documenter.Classes
+{
+    /// <summary>
+    /// The documentation run's progress window (written from its callers): a step text, a bar over the whole run
+    /// (each overall step spans 100 units) and the errors reported while it runs.
+    /// </summary>
+    public class DocProgress : Form
+    {
+        private readonly Label m_step = new Label();
+        private readonly ProgressBar m_bar = new ProgressBar();
+        private readonly ListBox m_errors = new ListBox();
+
+        public DocProgress()
+        {
+            Text = Application.ProductName;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterScreen;
+            ClientSize = new Size(460, 200);
+            m_step.SetBounds(12, 12, 436, 20);
+            m_bar.SetBounds(12, 36, 436, 20);
+            m_errors.SetBounds(12, 64, 436, 124);
+            Controls.AddRange(new Control[] { m_step, m_bar, m_errors });
+        }
+
+        /// <summary>
+        /// Documents the project while the window shows its progress; false when the run failed or was stopped.
+        /// </summary>
+        public static bool Show(DocProject project, IWin32Window owner)
+        {
+            using (var progress = new DocProgress())
+            {
+                bool result = false;
+                StatusReporting.Progress = progress;
+                progress.Shown += (sender, e) => ThreadPool.QueueUserWorkItem(state =>
+                {
+                    result = new DocCreator(project, new StatusReporting(), CancellationToken.None).MakeHhp(progress);
+                    progress.BeginInvoke(new MethodInvoker(progress.Close));
+                });
+                progress.ShowDialog(owner);
+                StatusReporting.Progress = null;
+                return result;
+            }
+        }
+
+        public void StartStep(string stepInfo, int maximum, bool useWaitingControl)
+        {
+            m_step.Text = stepInfo;
+            m_bar.Style = useWaitingControl ? ProgressBarStyle.Marquee : ProgressBarStyle.Continuous;
+            m_bar.Maximum = maximum;
+            m_bar.Value = 0;
+        }
+
+        public void SetStepProgress(int value)
+        {
+            m_bar.Value = System.Math.Min(System.Math.Max(value, 0), m_bar.Maximum);
+        }
+
+        public void SetStepProgress(string text, int value)
+        {
+            m_step.Text = text;
+            SetStepProgress(value);
+        }
+
+        public void FinishStep()
+        {
+            m_bar.Value = m_bar.Maximum;
+        }
+
+        public void ReportError(string errorHeader, string errorDetails)
+        {
+            m_errors.Items.Add(errorHeader + " " + errorDetails);
+        }
+    }
+}
