@@ -41,9 +41,9 @@ namespace SelsaRen.Common.Documenter.Classes.Options
 
         public ObjectTypeSelection DbObjectTypeSelection { get; set; } = new ObjectTypeSelection(SqlObjectUtil.AllObjectTypes);
 
-        public ObjectTypeSelection SrvEngineObjectTypeSelection { get; set; } = new ObjectTypeSelection(SqlObjectUtil.AllObjectTypes);
+        public ObjectTypeSelection SrvEngineObjectTypeSelection { get; set; } = new ObjectTypeSelection((ObjectType[])Enum.GetValues(typeof(ObjectType)));
 
-        public ObjectTypeSelection SrvObjectTypeSelection { get; set; } = new ObjectTypeSelection(SqlObjectUtil.AllObjectTypes);
+        public ObjectTypeSelection SrvObjectTypeSelection { get; set; } = new ObjectTypeSelection((ObjectType[])Enum.GetValues(typeof(ObjectType)));
 
         public OptionPresets OptionPresets { get; set; }
 
