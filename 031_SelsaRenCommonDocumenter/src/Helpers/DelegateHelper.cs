@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -498,11 +499,11 @@ namespace SelsaRen.Common.Documenter.Helpers
         {
             switch (alertObj.Alert.Type)
             {
-                case AlertType.Sql:
+                case AlertType.SqlServerEvent:
                     return "SQL server event alert";
-                case AlertType.Performance:
+                case AlertType.SqlServerPerfomance:
                     return "SQL Server perfomance condition alert";
-                case AlertType.Wmi:
+                case AlertType.WMIEvent:
                     return "WMI event alert";
                 default:
                     return "Unknown";
@@ -995,7 +996,7 @@ namespace SelsaRen.Common.Documenter.Helpers
                 datatypeName = GetSysnameFullName(datatypeName, options);
             }
 
-            return new ObjectLink(database.GetDataTypeById(subObject.UserTypeId), datatypeName, skipDatabase: true);
+            return new ObjectLink(database.GetDataTypeById(subObject.UserTypeId), datatypeName, true, false);
         }
         /// <summary>
         /// Resolves a column's or parameter's type to a link. User type ids below 256 show the
@@ -1033,9 +1034,9 @@ namespace SelsaRen.Common.Documenter.Helpers
             // then carries only the name, which is null in that case.
             if (userTypeId == -1)
             {
-                return new ObjectLink(null, columnTypeName, skipDatabase: true);
+                return new ObjectLink(null, columnTypeName, true);
             }
-            return new ObjectLink(database.GetDataTypeById(userTypeId), columnTypeName, skipDatabase: true);
+            return new ObjectLink(database.GetDataTypeById(userTypeId), columnTypeName, true, false);
         }
         /// <summary>
         /// A default constraint is shown as its body text with no target. Otherwise the column
@@ -1048,7 +1049,7 @@ namespace SelsaRen.Common.Documenter.Helpers
             {
                 if (null != sqlColumn.DefaultConstraint)
                 {
-                    return new ObjectLink(name: sqlColumn.DefaultConstraint.Body, skipDatabase: true);
+                    return new ObjectLink(null, sqlColumn.DefaultConstraint.Body, true);
                 }
 
                 return new ObjectLink(sqlColumn.Default as SqlObject);
@@ -1976,11 +1977,11 @@ namespace SelsaRen.Common.Documenter.Helpers
                 // with Once reads "1 minute(s)".
                 case FrequencySubDayType.Unknown:
                 case FrequencySubDayType.Once:
-                case FrequencySubDayType.Minute:
+                case FrequencySubDayType.Minutes:
                     result.Append(" minute(s)");
                     break;
                 // Hour types get "hour(s)"; any other FrequencySubDayType value appends no unit.
-                case FrequencySubDayType.Hour:
+                case FrequencySubDayType.Hours:
                     result.Append(" hour(s)");
                     break;
             }
@@ -2046,9 +2047,9 @@ namespace SelsaRen.Common.Documenter.Helpers
                     // "2 month(s) on day 15 of that month".
                     return string.Format(CultureInfo.InvariantCulture, "{0} month(s) on day {1} of that month", obj.FrequencyRecurrenceFactor, obj.FrequencyInterval);
                 case JobScheduleFrequencyType.MonthlyRelative:
-                    // An Unused relative interval has no ordinal to print, so the whole phrase is
+                    // An Unknown relative interval has no ordinal to print, so the whole phrase is
                     // dropped rather than shown half empty.
-                    if (obj.FrequencyRelativeInterval == RelativeInterval.Unused)
+                    if (obj.FrequencyRelativeInterval == RelativeInterval.Unknown)
                     {
                         return string.Empty;
                     }
@@ -2089,9 +2090,9 @@ namespace SelsaRen.Common.Documenter.Helpers
                     return "MonthlyRelative";
                 case JobScheduleFrequencyType.Once:
                     return "Once";
-                case JobScheduleFrequencyType.WhenIdle:
+                case JobScheduleFrequencyType.OnIdle:
                     return "OnIdle";
-                case JobScheduleFrequencyType.WhenOSStarts:
+                case JobScheduleFrequencyType.RunServiceStarts:
                     return "RunServiceStarts";
                 case JobScheduleFrequencyType.Weekly:
                     return "Weekly";
@@ -2157,10 +2158,8 @@ namespace SelsaRen.Common.Documenter.Helpers
             {
                 case JobType.Local:
                     return "Local job";
-                case JobType.MultiServer:
+                case JobType.Multiserver:
                     return "Multi-server job";
-                case JobType.Unknown:
-                    return "The job is invalid";
                 default:
                     return "Unknown job type";
             }
@@ -3128,9 +3127,9 @@ namespace SelsaRen.Common.Documenter.Helpers
             // A non-sequence keeps the -1 sentinel and gets a name-only link with a null name.
             if (userTypeId == -1)
             {
-                return new ObjectLink(null, typeName, skipDatabase: true);
+                return new ObjectLink(null, typeName, true);
             }
-            return new ObjectLink(database.GetDataTypeById(userTypeId), typeName, skipDatabase: true);
+            return new ObjectLink(database.GetDataTypeById(userTypeId), typeName, true, false);
         }
         internal static string GetServerRoleDescription(ServerObject obj)
         {
@@ -3335,7 +3334,7 @@ namespace SelsaRen.Common.Documenter.Helpers
                 return new ObjectLink(sqlObject.FileGroup, sqlObject.FileGroupName, true, false);
             }
 
-            return new ObjectLink(name: sqlObject.FileGroupName, skipDatabase: true);
+            return new ObjectLink(null, sqlObject.FileGroupName, true);
         }
         internal static string GetTableFileStreamFileGroupName(SqlObject obj)
         {
@@ -3352,7 +3351,7 @@ namespace SelsaRen.Common.Documenter.Helpers
             var sqlObject = obj as Sql2008Table;
             if (null != sqlObject)
             {
-                return sqlObject.FileStreamPartitionScheme;
+                return sqlObject.Indexes.OfType<Sql2008Index>().Select(i => i.FileStreamPartitionScheme).FirstOrDefault(n => !string.IsNullOrEmpty(n)) ?? string.Empty;
             }
 
             return string.Empty;
@@ -3723,7 +3722,7 @@ namespace SelsaRen.Common.Documenter.Helpers
         /// </summary>
         private static string GetSysnameFullName(string typeName, DocOptions options)
         {
-            var name = new ObjectName(typeName);
+            var name = new Internal.ObjectName(typeName);
             return GeneralHelper.GetSquaredName(name.Name, options);
         }
         /// <summary>

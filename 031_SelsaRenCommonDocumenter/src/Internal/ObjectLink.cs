@@ -39,7 +39,7 @@ namespace SelsaRen.Common.Documenter.Internal
 			m_ownerName = ownerName;
 		}
 
-		internal ObjectLink(global::SelsaRen.Common.Scripting.SqlObject sqlObject, System.String ownerName, System.String name)
+		internal ObjectLink(global::SelsaRen.Common.Scripting.SqlObject sqlObject, System.String ownerName = null, System.String name = null)
 		{
 			m_sqlObject = sqlObject;
 			m_name = name;

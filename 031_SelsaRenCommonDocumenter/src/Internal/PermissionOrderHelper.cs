@@ -18,7 +18,6 @@ namespace SelsaRen.Common.Documenter.Internal
         /// </summary>
         private static readonly SqlObjClass[] s_orderList =
         {
-            SqlObjClass.Database,
             SqlObjClass.EventNotification,
             SqlObjClass.User,
             SqlObjClass.Login,
@@ -40,20 +39,19 @@ namespace SelsaRen.Common.Documenter.Internal
             SqlObjClass.SymmetricKey,
             SqlObjClass.AsymmetricKey,
 
-            SqlObjClass.FullTextCatalog,
+            SqlObjClass.FulltextCatalog,
             SqlObjClass.Assembly,
 
             SqlObjClass.Role,
             SqlObjClass.Certificate,
 
-            SqlObjClass.Datatype,
+            SqlObjClass.DataType,
             SqlObjClass.Credential,
             SqlObjClass.Contract,
 
-            SqlObjClass.XSC,
+            SqlObjClass.XmlSchemaCollection,
             SqlObjClass.MessageType,
-            SqlObjClass.SearchPropertyList,
-            SqlObjClass.Column
+            SqlObjClass.SearchPropertyList
         };
 
         /// <summary>

@@ -10,6 +10,7 @@ using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.TableStatistic.HeatMap;
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -416,7 +417,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             {
                 tableProperties.Append(HtmlHelper.MakeBoolRow2Left("&nbsp;ChangeTrackingEnabled&nbsp;", table2008.ChangeTrackingEnabled, false));
                 tableProperties.Append(HtmlHelper.MakeRow(new string[] { "&nbsp;FileStreamFileGroup&nbsp;", table2008.FileStreamFileGroup }));
-                tableProperties.Append(HtmlHelper.MakeRow(new string[] { "&nbsp;FileStreamPartitionScheme&nbsp;", (m_database.IsPartitionScheme(table2008.FileStreamFileGroup ?? string.Empty) ? table2008.FileStreamFileGroup : string.Empty) }));
+                tableProperties.Append(HtmlHelper.MakeRow(new string[] { "&nbsp;FileStreamPartitionScheme&nbsp;", (table2008.Indexes.OfType<Sql2008Index>().Select(i => i.FileStreamPartitionScheme).FirstOrDefault(n => !string.IsNullOrEmpty(n)) ?? string.Empty) }));
                 tableProperties.Append(HtmlHelper.MakeRow(new string[] { "&nbsp;LockEscalation&nbsp;", table2008.LockEscalation }));
                 tableProperties.Append(HtmlHelper.MakeBoolRow2Left("&nbsp;TrackColumnsUpdatedEnabled&nbsp;", table2008.TrackColumnsUpdatedEnabled, false));
             }
