@@ -100,29 +100,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
             var found = new List<ShortPackageInfo>();
             if (m_projectFile)
-            {
                 ReadProjectPackages(found);
-            }
             else
-            using (var connection = new SqlConnection(ServerInfo.BuildConnectionString()))
-            {
-                connection.Open();
-                using (SqlCommand command = connection.CreateCommand())
-                {
-                    command.CommandText = m_catalog
-                        ? "SELECT '\\SSISDB\\' + f.name + '\\' + p.name + '\\' + k.name, NULL FROM SSISDB.catalog.packages k JOIN SSISDB.catalog.projects p ON p.project_id = k.project_id JOIN SSISDB.catalog.folders f ON f.folder_id = p.folder_id"
-                        : "WITH folders(folderid, path) AS (SELECT folderid, CAST('' AS nvarchar(4000)) FROM msdb.dbo.sysssispackagefolders WHERE parentfolderid IS NULL UNION ALL SELECT c.folderid, CAST(f.path + '\\' + c.foldername AS nvarchar(4000)) FROM msdb.dbo.sysssispackagefolders c JOIN folders f ON c.parentfolderid = f.folderid) SELECT f.path + '\\' + p.name, CAST(CAST(p.packagedata AS varbinary(max)) AS varchar(max)) FROM msdb.dbo.sysssispackages p JOIN folders f ON p.folderid = f.folderid";
-                    using (SqlDataReader reader = command.ExecuteReader())
-                    {
-                        while (reader.Read())
-                        {
-                            string path = reader.GetString(0);
-                            PackageProtection protection = reader.IsDBNull(1) ? PackageProtection.ServerStorage : Package.GetProtectionLevel(reader.GetString(1));
-                            found.Add(new ShortPackageInfo(path, string.Empty, protection));
-                        }
-                    }
-                }
-            }
+                ReadServerPackages(found);
 
             Packages.AllDatabases.Clear();
             if (!keepChecked)
@@ -143,6 +123,33 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     Packages.CheckedDatabases[name] = Packages.AllDatabases[name];
             }
             return true;
+        }
+
+        /// <summary>
+        /// The packages of the server's msdb store (with their folder paths and protection levels) or of its SSIS DB
+        /// catalog.
+        /// </summary>
+        private void ReadServerPackages(List<ShortPackageInfo> found)
+        {
+            using (var connection = new SqlConnection(ServerInfo.BuildConnectionString()))
+            {
+                connection.Open();
+                using (SqlCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = m_catalog
+                        ? "SELECT '\\SSISDB\\' + f.name + '\\' + p.name + '\\' + k.name, NULL FROM SSISDB.catalog.packages k JOIN SSISDB.catalog.projects p ON p.project_id = k.project_id JOIN SSISDB.catalog.folders f ON f.folder_id = p.folder_id"
+                        : "WITH folders(folderid, path) AS (SELECT folderid, CAST('' AS nvarchar(4000)) FROM msdb.dbo.sysssispackagefolders WHERE parentfolderid IS NULL UNION ALL SELECT c.folderid, CAST(f.path + '\\' + c.foldername AS nvarchar(4000)) FROM msdb.dbo.sysssispackagefolders c JOIN folders f ON c.parentfolderid = f.folderid) SELECT f.path + '\\' + p.name, CAST(CAST(p.packagedata AS varbinary(max)) AS varchar(max)) FROM msdb.dbo.sysssispackages p JOIN folders f ON p.folderid = f.folderid";
+                    using (SqlDataReader reader = command.ExecuteReader())
+                    {
+                        while (reader.Read())
+                        {
+                            string path = reader.GetString(0);
+                            PackageProtection protection = reader.IsDBNull(1) ? PackageProtection.ServerStorage : Package.GetProtectionLevel(reader.GetString(1));
+                            found.Add(new ShortPackageInfo(path, string.Empty, protection));
+                        }
+                    }
+                }
+            }
         }
 
         /// <summary>

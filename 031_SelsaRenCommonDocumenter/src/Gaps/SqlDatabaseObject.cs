@@ -265,7 +265,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 int total;
                 foreach (DependencyInfo info in DependenciesHelper.GetDependencies(live, m_obj, out total, 1, isParent))
                 {
-                    result.Append(HtmlHelper.TableCell(HtmlHelper.MakeObjectHrefByScriptingObject(info.SqlObject, m_database, false)));
+                    result.Append(HtmlHelper.MakeRow(HtmlHelper.MakeObjectHrefByScriptingObject(info.SqlObject, m_database, false)));
                 }
             }
             return result.ToString();
