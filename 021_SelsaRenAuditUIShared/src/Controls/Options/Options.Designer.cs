@@ -237,6 +237,6 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
         private DevExpress.XtraBars.Navigation.NavigationPage npGeneral;
         private EmailConfiguration emailConfiguration;
         private EmailRecipientsProfiles emailRecipientList;
-        private Reports.ReportingSettings reportsOptionsControl;
+        private Shared.Reports.ReportingSettings reportsOptionsControl;
     }
 }

@@ -88,13 +88,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.ServerOverview
                         lblActivationText.Text = string.Format(GuiStrings.ApplicationActivated, manager.NumberOfAuditedInstances,
                             manager.NumberOfLicenses);
                         break;
-                    case ActivationState.EvaluationActive:
+                    case ActivationState.Evaluation:
                         lblActivationText.Text = GuiStrings.EvaluationPeriodActive;
                         break;
                     case ActivationState.EvaluationEnded:
                         lblActivationText.Text = GuiStrings.EvaluationPeriodEnded;
                         break;
-                    case ActivationState.EvaluationExtendedActive:
+                    case ActivationState.ExtendedEvaluation:
                         lblActivationText.Text = GuiStrings.EvaluationPeriodExtendedActive;
                         break;
                     default:

@@ -408,7 +408,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.ServerOverview
                 HasActivationProblem = false;
                 // Only audited instances are checked. The central entry is not scanned for
                 // problems here.
-                if (server.Type == ServersTreeItemType.AuditedInstance)
+                if (server.Type == ServerItemType.Server && !server.IsCentral)
                 {
                     var status = statuses.FirstOrDefault(s => s.InstanceId == server.ConfigurationInfo.SessionInfo);
                     if (status != null && status.Problems.Count > 0)
@@ -418,7 +418,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.ServerOverview
                         {
                             // These problem ids raise the space or tampering warning, which keeps
                             // instance details visible despite problems.
-                            if (item.ProblemId == ProblemId.SpaceFreeSpaceLow || item.ProblemId == ProblemId.SpaceObjectsSpaceLow || item.ProblemId == ProblemId.SpaceSpaceLowForAutostop || item.ProblemId == ProblemId.Tampering)
+                            if (item.ProblemId == ProblemId.TmpFolderDiskSpaceIsLow || item.ProblemId == ProblemId.CrdSizeOverTheLimit || item.ProblemId == ProblemId.CrdTamperingDetected)
                             {
                                 SpaceLowOrTamperingDetected = true;
                             }

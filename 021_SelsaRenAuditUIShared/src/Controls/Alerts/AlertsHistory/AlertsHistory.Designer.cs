@@ -729,7 +729,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsHistory
         private DevExpress.XtraBars.Docking.DockManager dmSummary;
         private DevExpress.XtraBars.Docking.DockPanel dpSummary;
         private DevExpress.XtraBars.Docking.ControlContainer dpSummary_Container;
-        private Reports.PagerControl pcPager;
+        private Shared.Reports.PagerControl pcPager;
         private DevExpress.XtraLayout.LayoutControlItem lciPager;
         private DevExpress.XtraEditors.Repository.RepositoryItemPictureEdit repositoryItemPictureEdit1;
         private DevExpress.XtraBars.Navigation.NavigationFrame nfMain;

@@ -14,7 +14,7 @@ namespace SelsaRen.Audit.UI
     public class AuditActivation : SelsaRen.Activation.ActivationManager
     {
         public AuditActivation()
-            :base(SelsaRenProducts.AuditIDERepository, true)
+            :base(SelsaRenProducts.Audit2014, true)
         {
             Refresh();
         }
