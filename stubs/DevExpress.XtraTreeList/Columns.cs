@@ -32,6 +32,7 @@ namespace DevExpress.XtraTreeList.Columns
 
 	public class TreeListColumn : Component
 	{
+		public DevExpress.XtraTreeList.ShowButtonModeEnum ShowButtonMode { get; set; }
 		private bool m_visible;
 		private int m_visibleIndex = -1;
 

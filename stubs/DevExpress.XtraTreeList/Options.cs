@@ -29,6 +29,7 @@ namespace DevExpress.XtraTreeList
 
 	public class TreeListOptionsBehavior
 	{
+		public bool SmartMouseHover { get; set; } = true;
 		public bool AutoNodeHeight { get; set; } = true;
 		public bool AllowExpandOnDblClick { get; set; } = true;
 		public bool Editable { get; set; } = true;
