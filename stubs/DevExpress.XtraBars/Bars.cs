@@ -177,6 +177,9 @@ namespace DevExpress.XtraBars
     {
         private bool m_down;
 
+        public BarButtonItem() { }
+        public BarButtonItem(BarManager manager, string caption) { Caption = caption; }
+
         public BarButtonStyle ButtonStyle { get; set; }
         public bool ActAsDropDown { get; set; }
         public PopupControl DropDownControl { get; set; }
@@ -326,6 +329,7 @@ namespace DevExpress.XtraBars
         }
 
         public void ShowPopup(BarManager manager, Point position) { Manager = manager; ShowPopup(position); }
+        public BarItemLink AddItem(BarItem item) { return ItemLinks.Add(item); }
         public void HidePopup() { }
     }
 

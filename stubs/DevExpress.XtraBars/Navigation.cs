@@ -174,3 +174,13 @@ namespace DevExpress.XtraBars.Navigation
         }
     }
 }
+
+namespace DevExpress.Utils.Animation
+{
+    /// <summary>The transitions a navigation frame takes, as the animations of this stand-in.</summary>
+    public static class Transitions
+    {
+        public const DevExpress.XtraBars.Navigation.TransitionAnimation Dissolve = DevExpress.XtraBars.Navigation.TransitionAnimation.Dissolve;
+        public const DevExpress.XtraBars.Navigation.TransitionAnimation SlideFade = DevExpress.XtraBars.Navigation.TransitionAnimation.SlideFade;
+    }
+}

@@ -203,6 +203,7 @@ namespace DevExpress.XtraLayout
     public class LayoutControlGroup : BaseLayoutItem
     {
         internal LayoutControl RootOwner;
+        public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
 
         public LayoutControlGroup() { Items = new LayoutItemCollection(this); }
 
@@ -271,8 +272,16 @@ namespace DevExpress.XtraLayout
         BaseLayoutItem GetItemByControl(Control control);
     }
 
+    /// <summary>The appearances of a layout control's parts.</summary>
+    public class LayoutAppearanceCollection
+    {
+        public AppearanceObject Control { get; } = new AppearanceObject();
+    }
+
     public class LayoutControl : Panel, ISupportInitialize, IStyleController, ILayoutControl
     {
+        public LayoutAppearanceCollection Appearance { get; } = new LayoutAppearanceCollection();
+
         /// <summary>The layout item that holds the control, or null.</summary>
         public BaseLayoutItem GetItemByControl(Control control)
         {
