@@ -191,10 +191,8 @@ namespace SelsaRen.Audit.UI.Shared.Classes
                 ShowProgress(true);
                 AuditActivation activation = new SelsaRen.Audit.UI.AuditActivation();
                 ShowProgress(false);
-                // The about box shows audited instances against licences, filled in by position as
-                // the two format arguments.
-                SelsaRen.Activation.UI.AboutForm.AdditionalLicenceInfo = String.Format(GuiStrings.NumberOfLicenses, activation.NumberOfAuditedInstances.ToString(), activation.NumberOfLicenses.ToString());
-                SelsaRen.Activation.UI.AboutForm.Show(m_ribbonOwner, activation, null, activation.MinorVersion);
+                // The about box shows audited instances against licences.
+                SelsaRen.Common.UI.Classes.ActivationUI.ShowAbout(m_ribbonOwner, activation, activation.NumberOfAuditedInstances);
             }
             catch (Exception ex)
             {
@@ -214,7 +212,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes
         private void Activate_ItemClick(object sender, ItemClickEventArgs e)
         {
             AuditActivation activation = new SelsaRen.Audit.UI.AuditActivation();
-            if (SelsaRen.Activation.UI.ActivationForm.Show(m_ribbonOwner, activation, null) == System.Windows.Forms.DialogResult.OK)
+            if (SelsaRen.Common.UI.Classes.ActivationUI.ShowActivation(m_ribbonOwner, activation))
             {
                 // After a successful activation, the user is warned when more instances are
                 // audited than licensed, and the warning gives the shortfall. For example, 7

@@ -92,7 +92,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
             this.lcgAdvanced = new DevExpress.XtraLayout.LayoutControlGroup();
             this.layoutControlItem2 = new DevExpress.XtraLayout.LayoutControlItem();
             this.npNotConnectable = new DevExpress.XtraBars.Navigation.NavigationPage();
-            this.fixServer = new SelsaRen.Audit.UI.Shared.Controls.Configure.FixServer();
+            this.fixServer = new SelsaRen.Audit.UI.Shared.Controls.FixServer();
             this.accordionControlElement4 = new DevExpress.XtraBars.Navigation.AccordionControlElement();
             this.lcMain = new DevExpress.XtraLayout.LayoutControl();
             this.barApplyCancel = new SelsaRen.Audit.UI.Shared.Controls.Configure.ApplyCancelBar();
