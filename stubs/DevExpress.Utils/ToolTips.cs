@@ -8,6 +8,29 @@ namespace DevExpress.Utils
     public partial class SuperToolTip
     {
         public bool FixedTooltipWidth { get; set; }
+
+        /// <summary>Fills the tooltip with the title and contents of the arguments.</summary>
+        public void Setup(SuperToolTipSetupArgs args)
+        {
+            Items.Clear();
+            if (!string.IsNullOrEmpty(args.Title.Text))
+                Items.Add(args.Title);
+            if (!string.IsNullOrEmpty(args.Contents.Text))
+                Items.Add(args.Contents);
+        }
+    }
+
+    public class SuperToolTipSetupArgs
+    {
+        public ToolTipTitleItem Title { get; } = new ToolTipTitleItem();
+        public ToolTipItem Contents { get; } = new ToolTipItem();
+    }
+
+    public class ToolTipControllerShowEventArgs : EventArgs
+    {
+        public ToolTipType ToolTipType { get; set; }
+        public SuperToolTip SuperTip { get; set; } = new SuperToolTip();
+        public string ToolTip { get; set; }
     }
 
     public partial class ToolTipItemCollection
@@ -51,6 +74,15 @@ namespace DevExpress.Utils
             GetActiveObjectInfo?.Invoke(this, e);
             m_hintControl = control;
             m_toolTip.SetToolTip(control, e.Info == null ? null : e.Info.SuperTip?.ToString() ?? e.Info.Text);
+        }
+
+        /// <summary>Shows the arguments' tooltip (its super tip's text, else its text) at the screen point.</summary>
+        public void ShowHint(ToolTipControllerShowEventArgs args, Point screenPosition)
+        {
+            var control = m_hintControl ?? Form.ActiveForm;
+            string text = args.ToolTipType == ToolTipType.SuperTip && args.SuperTip != null ? args.SuperTip.ToString() : args.ToolTip;
+            if (control != null && !string.IsNullOrEmpty(text))
+                m_toolTip.Show(text, control, control.PointToClient(screenPosition));
         }
 
         public void ShowHint(string text)

@@ -50,7 +50,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 namespace DevExpress.XtraBars.Docking.Helpers
 {
     public enum DockPanelInTabContainerTabRegion { Deny, DockImmediately, DockOnTimer }
-    public enum ResizeDirection { None = 0, Left = 1, Top = 2, Right = 4, Bottom = 8, All = 15, VerticalSplitter = 16, HorizontalSplitter = 32 }
+    public enum ResizeDirection { None = 0, Left = 1, Top = 2, Right = 4, Bottom = 8, All = 15, VerticalSplitter = 16, HorizontalSplitter = 32, EastWest = Left | Right }
 }
 
 namespace DevExpress.XtraBars.Docking

@@ -109,6 +109,13 @@ namespace DevExpress.XtraBars.Ribbon
         }
 
         public GalleryControlGallery Gallery { get; }
+
+        /// <summary>The border as the editors name it: none or any border.</summary>
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
+        {
+            get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? DevExpress.XtraEditors.Controls.BorderStyles.NoBorder : DevExpress.XtraEditors.Controls.BorderStyles.Default; }
+            set { base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
+        }
         public int DesignGalleryGroupIndex { get; set; }
         public int DesignGalleryItemIndex { get; set; }
         public void BeginInit() { }

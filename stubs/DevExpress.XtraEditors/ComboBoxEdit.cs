@@ -69,6 +69,7 @@ namespace DevExpress.XtraEditors.Repository
 {
     public class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
+        public bool AutoComplete { get; set; } = true;
         private TextEditStyles m_textEditStyle;
 
         private ComboBox m_owner;

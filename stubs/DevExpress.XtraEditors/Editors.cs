@@ -25,6 +25,8 @@ namespace DevExpress.XtraEditors
         public ImageOptions ImageOptions { get; } = new ImageOptions();
         public new Image Image { get { return base.Image; } set { base.Image = value; ImageOptions.Image = value; } }
         public ImageLocation ImageLocation { get; set; }
+        public int ImageToTextIndent { get; set; }
+        public ImageAlignToText ImageToTextAlignment { get; set; }
         public DefaultBoolean ShowFocusRectangle { get; set; }
         public BorderStyles ButtonStyle { get; set; }
         public string ToolTip { get; set; }
@@ -252,10 +254,19 @@ namespace DevExpress.XtraEditors
             Properties.RaiseCheckedChanged(this);
         }
 
+        public event ChangingEventHandler EditValueChanging;
+
         protected override void OnClick(EventArgs e)
         {
             if (Properties.CheckStyle == CheckStyles.Radio && Checked)
                 return;
+            if (EditValueChanging != null)
+            {
+                var args = new ChangingEventArgs(Checked, !Checked);
+                EditValueChanging(this, args);
+                if (args.Cancel)
+                    return;
+            }
             base.OnClick(e);
         }
     }
@@ -304,5 +315,6 @@ namespace DevExpress.XtraEditors
     /// <summary>A scroll bar of an editor; only its Enabled state is read.</summary>
     public class ScrollBarBase : System.Windows.Forms.Control
     {
+        public int Maximum { get; set; }
     }
 }

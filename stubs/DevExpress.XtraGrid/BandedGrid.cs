@@ -13,6 +13,8 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public int RowIndex { get; set; }
         public int ColIndex { get; set; }
         public bool AutoFillDown { get; set; }
+        public int RowCount { get; set; } = 1;
+        public FormatInfo GroupFormat { get; } = new FormatInfo();
     }
 
     public class BandedGridColumnCollection : Collection<BandedGridColumn>
@@ -30,6 +32,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public int MinWidth { get; set; }
         public bool AutoFillDown { get; set; }
         public int RowCount { get; set; } = 1;
+        public System.Drawing.StringAlignment ImageAlignment { get; set; }
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public GridBandOptions OptionsBand { get; } = new GridBandOptions();
         public BandedGridColumnCollection Columns { get; } = new BandedGridColumnCollection();

@@ -50,8 +50,11 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class RowObjectCustomDrawEventArgs : CustomDrawEventArgs
     {
-        public RowObjectCustomDrawEventArgs(Graphics graphics, Rectangle bounds, int rowHandle) : base(graphics, bounds) { RowHandle = rowHandle; }
+        public RowObjectCustomDrawEventArgs(Graphics graphics, Rectangle bounds, int rowHandle) : base(graphics, bounds) { RowHandle = rowHandle; Cache = new DevExpress.Utils.Drawing.GraphicsCache(graphics); }
         public int RowHandle { get; }
+        public GridRowInfo Info { get; set; }
+        public DevExpress.Utils.Drawing.GraphicsCache Cache { get; }
+        public DevExpress.XtraGrid.Drawing.GridRowPainter Painter { get; } = new DevExpress.XtraGrid.Drawing.GridRowPainter();
     }
     public delegate void RowObjectCustomDrawEventHandler(object sender, RowObjectCustomDrawEventArgs e);
 

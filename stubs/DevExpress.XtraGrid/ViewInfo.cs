@@ -15,6 +15,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     /// <summary>A row as drawn (data rows only: the stand-in grid does not group).</summary>
     public class GridRowInfo
     {
+        public DevExpress.Utils.Paint.XPaint Paint { get; } = new DevExpress.Utils.Paint.XPaint();
         public int RowHandle { get; set; }
         public virtual bool IsGroupRow => false;
         public bool IsGroupRowExpanded { get; set; }
@@ -26,6 +27,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridColumn Column { get; set; }
         public object EditValue { get; set; }
         public string GroupText { get; set; }
+        public Rectangle ButtonBounds;
     }
 
     public class GridHitInfo
@@ -59,5 +61,26 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public System.Collections.Generic.List<GridRowInfo> RowsInfo => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(m_view.DisplayedRowHandles(), h => new GridRowInfo { RowHandle = h }));
 
         public int CalcColumnBestWidth(GridColumn column) => m_view.CalcColumnBestWidth(column);
+    }
+}
+
+namespace DevExpress.Utils.Paint
+{
+    /// <summary>Drawing helpers of a view's painting.</summary>
+    public class XPaint
+    {
+        public void FillRectangle(Graphics graphics, Brush brush, Rectangle rectangle)
+        {
+            graphics.FillRectangle(brush, rectangle);
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Drawing
+{
+    /// <summary>Draws a grid object; the stand-in grid draws its rows itself, so this draws nothing more.</summary>
+    public class GridRowPainter
+    {
+        public void DrawObject(object info) { }
     }
 }

@@ -14,6 +14,7 @@ using Padding = DevExpress.XtraLayout.Utils.Padding;
 namespace DevExpress.XtraLayout.Utils
 {
     public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
+    public enum InsertType { Left, Right, Top, Bottom }
     public enum LayoutMode { Regular, Flow, Table }
 
     public struct Padding
@@ -41,6 +42,7 @@ namespace DevExpress.XtraLayout
     {
         public ColumnDefinition() { }
         public ColumnDefinition(double width, SizeType sizeType) { Width = width; SizeType = sizeType; }
+        public ColumnDefinition(LayoutControlGroup owner, double width, SizeType sizeType) : this(width, sizeType) { }
         public double Width { get; set; }
         public SizeType SizeType { get; set; }
     }
@@ -49,6 +51,7 @@ namespace DevExpress.XtraLayout
     {
         public RowDefinition() { }
         public RowDefinition(double height, SizeType sizeType) { Height = height; SizeType = sizeType; }
+        public RowDefinition(LayoutControlGroup owner, double height, SizeType sizeType) : this(height, sizeType) { }
         public double Height { get; set; }
         public SizeType SizeType { get; set; }
     }
@@ -224,6 +227,12 @@ namespace DevExpress.XtraLayout
             var item = new LayoutControlItem { Text = text, Control = control };
             Items.Add(item);
             return item;
+        }
+
+        /// <summary>Adds the control's item; the stand-in places items in the order added, whatever the neighbour and side.</summary>
+        public LayoutControlItem AddItem(string text, Control control, BaseLayoutItem baseItem, InsertType insertType)
+        {
+            return AddItem(text, control);
         }
 
         internal override void ApplyVisibility()

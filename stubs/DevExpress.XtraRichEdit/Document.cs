@@ -134,6 +134,15 @@ namespace DevExpress.XtraRichEdit.API.Native
         public void BeginUpdate() { }
         public void EndUpdate() { }
 
+        /// <summary>Inserts the text at the position; gives the range it takes.</summary>
+        public DocumentRange InsertText(DocumentPosition position, string text)
+        {
+            int at = position.ToInt();
+            m_box.Select(at, 0);
+            m_box.SelectedText = text;
+            return new DocumentRange(at, text.Length);
+        }
+
         public void AppendText(string text)
         {
             m_box.AppendText(text);

@@ -32,7 +32,11 @@ namespace DevExpress.XtraRichEdit
     }
 
     public class DocumentCapabilitiesOptions { public DocumentCapability Bookmarks { get; set; } public DocumentCapability Paragraphs { get; set; } }
-    public class RulerOptions { public RichEditRulerVisibility Visibility { get; set; } }
+    public class RulerOptions { public RichEditRulerVisibility Visibility { get; set; } public bool ShowLeftIndent { get; set; } = true; public bool ShowRightIndent { get; set; } = true; public bool ShowTabs { get; set; } = true; }
+    public class RtfExportOptions { public bool ExportTheme { get; set; } }
+    public class ExportOptions { public RtfExportOptions Rtf { get; } = new RtfExportOptions(); }
+    public class SimpleViewLayoutOptions { public bool AllowTablesToExtendIntoMargins { get; set; } = true; }
+    public class LayoutOptions { public SimpleViewLayoutOptions SimpleView { get; } = new SimpleViewLayoutOptions(); }
     public class SearchOptions { public int RegExResultMaxGuaranteedLength { get; set; } }
 
     public class ScrollbarOptions
@@ -60,6 +64,8 @@ namespace DevExpress.XtraRichEdit
         public SpellCheckerOptions SpellChecker { get; } = new SpellCheckerOptions();
         public TableOptions TableOptions { get; } = new TableOptions();
         public RulerOptions VerticalRuler { get; } = new RulerOptions();
+        public ExportOptions Export { get; } = new ExportOptions();
+        public LayoutOptions Layout { get; } = new LayoutOptions();
     }
 
     public enum RichEditTableGridLinesVisibility { Auto, Visible, Hidden }
@@ -68,7 +74,7 @@ namespace DevExpress.XtraRichEdit
 
     public class RichEditAppearance { public AppearanceObject Text { get; } = new AppearanceObject(); }
 
-    public class RichEditView { public Color BackColor { get; set; } }
+    public class RichEditView { public Color BackColor { get; set; } public Control Control { get; internal set; } }
 
     public class SimpleView
     {
@@ -105,7 +111,11 @@ namespace DevExpress.XtraRichEdit
             Options = new RichEditControlOptions(ApplyScrollBars);
             Views = new RichEditViews(this);
             DetectUrls = false;
+            ActiveView.Control = this;
         }
+
+        public void BeginUpdate() { SuspendLayout(); }
+        public void EndUpdate() { ResumeLayout(); }
 
         public Document Document { get; }
         public RichEditControlOptions Options { get; }
@@ -155,6 +165,7 @@ namespace DevExpress.XtraRichEdit
             get
             {
                 m_verticalScrollBar.Enabled = GetPositionFromCharIndex(TextLength).Y + Font.Height > ClientSize.Height;
+                m_verticalScrollBar.Maximum = GetPositionFromCharIndex(TextLength).Y + Font.Height;
                 return m_verticalScrollBar;
             }
         }
