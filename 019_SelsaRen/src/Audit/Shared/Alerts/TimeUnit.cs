@@ -50,6 +50,11 @@ namespace SelsaRen.Audit.Shared.Alerts
         /// </summary>
         [Description("year(s)")]
         [EnumMember]
-        Year
+        Year,
+        [Description("decade(s)")]
+        [EnumMember]
+        Decade,
+        [EnumMember]
+        None
     }
 }

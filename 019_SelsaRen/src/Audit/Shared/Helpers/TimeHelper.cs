@@ -31,6 +31,11 @@ namespace SelsaRen.Audit.Shared.Helpers
 			}
 		}
 
+		public static DateTimeOffset RoundDown(this DateTimeOffset time, TimeSpan interval)
+		{
+			return new DateTimeOffset(time.Ticks - time.Ticks % interval.Ticks, time.Offset);
+		}
+
 		public static DateTimeOffset AddTimeUnits(this DateTimeOffset startDate, int ammountToAdd, TimeUnit unitWeAreAdding)
 		{
 			return AddTime(startDate, ammountToAdd, unitWeAreAdding);
