@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Text.RegularExpressions;
 using DevExpress.XtraRichEdit.API.Native;
 using DevExpress.XtraRichEdit.Services;
+using SelsaRen.Common.UI.Classes.SyntaxHighlight;
 
 namespace SelsaRen.Defrag.UI.Helpers
 {
