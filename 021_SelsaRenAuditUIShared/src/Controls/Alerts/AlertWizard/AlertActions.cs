@@ -123,9 +123,9 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
             {
                 m_alertSetupViewModel.EmailRecipientListForSending.Clear();
                 // If alert has email options and there is no mail to be sent then remove particular option
-                if (alert.ReportOptions.NotificationOptions.HasFlag(global::SelsaRen.Audit.Shared.Alerts.InformMe.EmailButNoReportAttached))
+                if (alert.ReportOptions.NotificationOptions.HasFlag(global::SelsaRen.Audit.Shared.Alerts.InformMe.ByEmail))
                 {
-                    alert.ReportOptions.NotificationOptions &= ~global::SelsaRen.Audit.Shared.Alerts.InformMe.EmailButNoReportAttached;
+                    alert.ReportOptions.NotificationOptions &= ~global::SelsaRen.Audit.Shared.Alerts.InformMe.ByEmail;
                 }
             }
             else

@@ -18,6 +18,7 @@ using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
 using DevExpress.XtraRichEdit.Services;
+using SelsaRen.Defrag.UI.Helpers;
 using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
 using ColumnDefinition = DevExpress.XtraLayout.ColumnDefinition;
 using RowDefinition = DevExpress.XtraLayout.RowDefinition;

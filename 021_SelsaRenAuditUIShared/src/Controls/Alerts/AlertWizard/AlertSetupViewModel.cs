@@ -27,7 +27,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
     /// so it must be set by the alert or alert-type constructor before they are used; the
     /// parameterless constructor leaves it null.
     /// </summary>
-    public class AlertSetupViewModel
+    public partial class AlertSetupViewModel
     {
         public event Action<AlertsMonitor> AlertSaved;
 
@@ -82,7 +82,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
             {
                 // Any alert that is not a data alert is shown in the advanced filter as a log-in
                 // event alert, so the filter control always gets a data alert type.
-                return !m_alert.AlertType.IsDataAlert() ? AlertType.LogInEvent : m_alert.AlertType;
+                return !m_alert.AlertType.IsDataAlert() ? AlertType.Data : m_alert.AlertType;
             }
         }
 
@@ -124,13 +124,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
                 switch (m_alert.ReportOptions.Severity)
                 {
 
-                    case Severity.Success:
+                    case Severity.Low:
                         return 0;
 
-                    case Severity.Warning:
+                    case Severity.Medium:
                         return 1;
 
-                    case Severity.Critical:
+                    case Severity.High:
                         return 2;
 
                     default:
@@ -182,12 +182,12 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
 
         public bool IsAlertTypeConnectivity
         {
-            get { return m_alert.AlertType == AlertType.CentralConnectivity || m_alert.AlertType == AlertType.SqlConnectivity; }
+            get { return m_alert.AlertType == AlertType.SystemConnectivityCentral || m_alert.AlertType == AlertType.SystemConnectivitySql; }
         }
 
         public bool IsAlertTypeDataOrCustom
         {
-            get { return m_alert.AlertType.IsDataAlert() || (m_alert.AlertType == AlertType.CustomSQLScript); }
+            get { return m_alert.AlertType.IsDataAlert() || (m_alert.AlertType == AlertType.CustomSql); }
         }
 
         public bool IsAlertTypeSystemDataTampering
@@ -250,7 +250,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
                 // CustomSQLScriptConditions and AdvancedConditions cases of ShowWizardPage
                 // combined.
                 return m_alert.AlertType.IsSystemAlert() && m_alert.AlertType != AlertType.SystemDataTampering
-                       || m_alert.AlertType == AlertType.CustomSQLScript
+                       || m_alert.AlertType == AlertType.CustomSql
                        || m_alert.AlertType.IsDataAlert();
             }
         }
@@ -290,13 +290,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
                 // in the wizard rather than the one stored on the alert.
                 switch (m_severityLevel)
                 {
-                    case Severity.Success:
+                    case Severity.Low:
                         return 0;
 
-                    case Severity.Warning:
+                    case Severity.Medium:
                         return 1;
 
-                    case Severity.Critical:
+                    case Severity.High:
                         return 2;
 
                     default:
@@ -427,14 +427,14 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
         {
             get
             {
-                return m_alert.ReportOptions.NotificationOptions.HasFlag(InformMe.SendEmailMessage);
+                return m_alert.ReportOptions.NotificationOptions.HasFlag(InformMe.ByEmail);
             }
             set
             {
                 // The flag is cleared or set, leaving the other notification flags as they were;
                 // the compound operator already assigns, and the outer assignment stores the same
                 // value again.
-                m_alert.ReportOptions.NotificationOptions = !value ? m_alert.ReportOptions.NotificationOptions &= ~InformMe.SendEmailMessage : m_alert.ReportOptions.NotificationOptions |= InformMe.SendEmailMessage;
+                m_alert.ReportOptions.NotificationOptions = !value ? m_alert.ReportOptions.NotificationOptions &= ~InformMe.ByEmail : m_alert.ReportOptions.NotificationOptions |= InformMe.ByEmail;
             }
         }
 
@@ -442,11 +442,11 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
         {
             get
             {
-                return m_alert.ReportOptions.NotificationOptions.HasFlag(InformMe.WriteReportToEventLog);
+                return m_alert.ReportOptions.NotificationOptions.HasFlag(InformMe.ThroughEventLog);
             }
             set
             {
-                m_alert.ReportOptions.NotificationOptions = !value ? m_alert.ReportOptions.NotificationOptions &= ~InformMe.WriteReportToEventLog : m_alert.ReportOptions.NotificationOptions |= InformMe.WriteReportToEventLog;
+                m_alert.ReportOptions.NotificationOptions = !value ? m_alert.ReportOptions.NotificationOptions &= ~InformMe.ThroughEventLog : m_alert.ReportOptions.NotificationOptions |= InformMe.ThroughEventLog;
             }
         }
 
@@ -507,18 +507,18 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
         {
             switch (m_alert.AlertType)
             {
-                case AlertType.AuditingDiskSpace:
-                case AlertType.CentralDiskSpace:
+                case AlertType.SystemAuditingDiskSpace:
+                case AlertType.SystemCentralDiskSpace:
                     ConditionsCaption = GuiStrings.SystemCentralOrAuditingDiskSpaceConditionsCaption;
-                    ConditionsDescription = m_alert.AlertType == AlertType.AuditingDiskSpace ? GuiStrings.SystemAuditingDiskSpaceConditionsDescription : GuiStrings.SystemCentralDiskSpaceConditionsDescription;
-                    AuditingStoppedCaption = m_alert.AlertType == AlertType.AuditingDiskSpace ? GuiStrings.SystemAuditingDiskSpaceAuditingStoppedCaption : GuiStrings.SystemCentralDiskSpaceStoppedCaption;
+                    ConditionsDescription = m_alert.AlertType == AlertType.SystemAuditingDiskSpace ? GuiStrings.SystemAuditingDiskSpaceConditionsDescription : GuiStrings.SystemCentralDiskSpaceConditionsDescription;
+                    AuditingStoppedCaption = m_alert.AlertType == AlertType.SystemAuditingDiskSpace ? GuiStrings.SystemAuditingDiskSpaceAuditingStoppedCaption : GuiStrings.SystemCentralDiskSpaceStoppedCaption;
 
                     Size = (m_alert as DiskSpaceMonitor).MinimumSpace;
                     Unit = (m_alert as DiskSpaceMonitor).Unit;
                     StopAuditing = (m_alert as DiskSpaceMonitor).ShouldStopAuditingOnLowSpace;
                     return true;
 
-                case AlertType.CrdFileSize:
+                case AlertType.SystemCrdFileSize:
                     ConditionsCaption = GuiStrings.SystemCrdFileSizeConditionsCaption;
                     ConditionsDescription = GuiStrings.SystemCrdFileSizeConditionsDescription;
                     AuditingStoppedCaption = GuiStrings.SystemCrdFileSizeAuditingStoppedCaption;
@@ -528,13 +528,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
                     StopAuditing = (m_alert as CrdSizeMonitor).StopPackageLoadingOnTrigger;
                     return true;
 
-                case AlertType.CentralConnectivity:
+                case AlertType.SystemConnectivityCentral:
                     ConditionsCaption = GuiStrings.SystemCentralConnectivityConditionsCaption;
                     TolerancePeriod = (m_alert as ConnectivityMonitorCentral).TolerancePeriod;
                     ToleranceUnit = (m_alert as ConnectivityMonitorCentral).ToleranceUnit;
                     return true;
 
-                case AlertType.SqlConnectivity:
+                case AlertType.SystemConnectivitySql:
                     ConditionsCaption = GuiStrings.SystemConnectivitySQLConditionsCaption;
                     TolerancePeriod = (m_alert as SqlConnectivityMonitor).TolerancePeriod;
                     ToleranceUnit = (m_alert as SqlConnectivityMonitor).ToleranceUnit;
@@ -610,23 +610,23 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
                     // Decides which wizard pages are shown for the current alert type; basic
                     // settings, actions and summary are always shown, and unknown pages never are.
                     return m_alert.AlertType.IsDataAlert()
-                           || m_alert.AlertType == AlertType.CustomSQLScript
-                           || m_alert.AlertType == AlertType.AuditingDiskSpace
-                           || m_alert.AlertType == AlertType.SqlConnectivity;
+                           || m_alert.AlertType == AlertType.CustomSql
+                           || m_alert.AlertType == AlertType.SystemAuditingDiskSpace
+                           || m_alert.AlertType == AlertType.SystemConnectivitySql;
 
                 case SetupWizardPage.SimpleConditionsPage:
                     return m_alert.AlertType.IsSystemAlert()
                            && m_alert.AlertType != AlertType.SystemDataTampering;
 
                 case SetupWizardPage.CustomSQLScriptConditionsPage:
-                    return m_alert.AlertType == AlertType.CustomSQLScript;
+                    return m_alert.AlertType == AlertType.CustomSql;
 
                 case SetupWizardPage.AdvancedConditionsPage:
                     return m_alert.AlertType.IsDataAlert();
 
                 case SetupWizardPage.CheckIntervalPage:
                     return m_alert.AlertType.IsSystemAlert()
-                           || m_alert.AlertType == AlertType.CustomSQLScript;
+                           || m_alert.AlertType == AlertType.CustomSql;
 
                 case SetupWizardPage.ActionsPage:
                     return true;
@@ -876,13 +876,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
                     tooltip = GuiStrings.DiskSpaceMonitorDriveLetterVariableToolTip;
                     image = Resources.DiskSpaceMonitorDriveLetter_16;
                     break;
-                case AlertingVariableType.Ba_AuditEventTableName:
+                case AlertingVariableType.BaAuditEventTableName:
                     text = GuiStrings.BaAuditEventTableNameVariable;
                     tooltip = GuiStrings.BaAuditEventTableNameVariableToolTip;
                     image = Resources.AuditEventObjectName_16;
                     break;
 
-                case AlertingVariableType.Ba_AuditEventChangedRows:
+                case AlertingVariableType.BaAuditEventChangedRows:
                     text = GuiStrings.BaAuditEventChangedRowsVariable;
                     tooltip = GuiStrings.BaAuditEventChangedRowsVariableToolTip;
                     image = Resources.BaAuditEventChangedRows_16;
@@ -944,12 +944,12 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
             var result = new List<ConfigurationInfo>();
             switch (m_alert.AlertType)
             {
-                case AlertType.SqlConnectivity:
+                case AlertType.SystemConnectivitySql:
                     result =
                         configurations.FindAll(
                             p => p.Config.AuditingConfiguration.FilterConditions.Any() || p.SessionInfo.IsCentral);
                     break;
-                case AlertType.DataManipulation:
+                case AlertType.Data:
                     result =
                         configurations.FindAll(
                             p => p.Config.BeforeAfterConfiguration != null && p.Config.BeforeAfterConfiguration.BeforeAfterDatabases.Any());
@@ -1056,9 +1056,9 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
             {
                 switch (m_alert.AlertType)
                 {
-                    case (AlertType.AuditingDiskSpace):
-                    case (AlertType.CentralDiskSpace):
-                    case (AlertType.CrdFileSize):
+                    case (AlertType.SystemAuditingDiskSpace):
+                    case (AlertType.SystemCentralDiskSpace):
+                    case (AlertType.SystemCrdFileSize):
 
                         // For disk space and CRD size alerts the action and severity lines go
                         // after a single condition line, but before the last line when there are

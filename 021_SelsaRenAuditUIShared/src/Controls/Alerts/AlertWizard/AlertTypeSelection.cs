@@ -57,11 +57,11 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
                     {
                         // AlertTypeSelected is raised before validation, so listeners learn the
                         // kind even when the step then reports failure.
-                        AlertTypeSelected?.Invoke(SelsaRen.Audit.Shared.Alerts.AlertType.Standard);
+                        AlertTypeSelected?.Invoke(SelsaRen.Audit.Shared.Alerts.AlertType.Data);
                     }
                     else
                     {
-                        AlertTypeSelected?.Invoke(SelsaRen.Audit.Shared.Alerts.AlertType.CustomScript);
+                        AlertTypeSelected?.Invoke(SelsaRen.Audit.Shared.Alerts.AlertType.CustomSql);
                     }
 
                     // InitializeModel must run before any click, or m_alertViewModel is null here.
@@ -83,7 +83,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
                     }
                     break;
                 case SelectedAlertType.BeforeAfterData:
-                    AlertTypeSelected?.Invoke(SelsaRen.Audit.Shared.Alerts.AlertType.BeforeAfter);
+                    AlertTypeSelected?.Invoke(SelsaRen.Audit.Shared.Alerts.AlertType.BeforeAfterData);
 
                     if (!m_alertViewModel.IsAuditingStarted)
                     {

@@ -18,7 +18,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
     /// <summary>
     /// Alerts/Notifications module view model
     /// </summary>
-    public class AlertsManagementViewModel
+    public partial class AlertsManagementViewModel
     {
         /// <summary>
         /// All existing alerts
@@ -238,10 +238,10 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
                         //switch case for import alerts risk to add existing central alert or local with fake servers
                         switch (alert.AlertMonitor.AlertType)
                         {
-                            case AlertType.BigTableMonitor:
-                            case AlertType.CrdSizeMonitor:
-                            case AlertType.DiskSpaceMonitor:
-                            case AlertType.ConnectivityMonitor:
+                            case AlertType.SystemDataTampering:
+                            case AlertType.SystemCrdFileSize:
+                            case AlertType.SystemCentralDiskSpace:
+                            case AlertType.SystemConnectivityCentral:
                                 // FirstOrDefault returns null when no central instance is
                                 // configured, and the next line then throws; the exception is
                                 // caught below and the whole import reports failure, with earlier
@@ -252,7 +252,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
                                 //before add a new alert check if exits on DB and updates it
                                 AddOrUpdateAlert(alert);
                                 break;
-                            case AlertType.SqlConnectivityMonitor:
+                            case AlertType.SystemConnectivitySql:
 
                                 var configCentral = instanceConfigs.FirstOrDefault(p => p.SessionInfo.IsCentral);
                                 alert.AlertMonitor.Servers.Add(configCentral.SessionInfo);
@@ -404,8 +404,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
 
             switch (alertMonitor.AlertType)
             {
-                case AlertType.ConnectivityMonitor:
-                case AlertType.SqlConnectivityMonitor:
+                case AlertType.SystemConnectivityCentral:
+                case AlertType.SystemConnectivitySql:
                 // Any type other than PropertyViaPolicyMonitor passes when at least one instance
                 // has audit filter conditions.
                 default:
@@ -417,7 +417,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
                     }
                     return string.Empty;
                 }
-                case AlertType.PropertyViaPolicyMonitor:
+                case AlertType.BeforeAfterData:
                 {
                     // Passes only when some instance has a before/after configuration with at
                     // least one database; a null configuration counts as not audited.
@@ -576,8 +576,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
             {
                 switch (alertMonitor.AlertType)
                 {
-                    case AlertType.CrdSizeMonitor:
-                    case AlertType.DiskSpaceMonitor:
+                    case AlertType.SystemCrdFileSize:
+                    case AlertType.SystemCentralDiskSpace:
                         //this is the last condition
                         if (splitSummaryOfConditions.Length == 1)
                         {
@@ -609,9 +609,9 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
                         summary.Add(SummaryItem(string.Empty, 0, false));
 
                         break;
-                    case AlertType.BigTableMonitor:
-                    case AlertType.PropertyViaPolicyMonitor:
-                    case AlertType.SqlConnectivityMonitor:
+                    case AlertType.SystemDataTampering:
+                    case AlertType.BeforeAfterData:
+                    case AlertType.SystemConnectivitySql:
                     default:
 
                         if (splitSummaryOfConditions.LastOrDefault().Equals(summaryOfCond))
@@ -793,13 +793,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
 
             switch (alertMonitor.AlertType)
             {
-                case AlertType.DiskSpaceMonitor:
+                case AlertType.SystemCentralDiskSpace:
                     // The unit name is lowercased, e.g. 10 and a unit named GB give "10 gb".
                     summary = string.Format("{0} {1}",
                         ((DiskSpaceMonitor)alertMonitor).MinimumSpace.ToString(),
                         ((DiskSpaceMonitor)alertMonitor).Unit.ToString().ToLower());
                     break;
-                case AlertType.CrdSizeMonitor:
+                case AlertType.SystemCrdFileSize:
                     summary = string.Format("{0} {1}",
                         ((CrdSizeMonitor)alertMonitor).MaximumCrdSize.ToString(),
                         ((CrdSizeMonitor)alertMonitor).Unit.ToString().ToLower());
@@ -821,7 +821,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
 
             switch (alertMonitor.AlertType)
             {
-                case AlertType.ConnectivityMonitor:
+                case AlertType.SystemConnectivityCentral:
                     // A ConnectivityMonitor is assumed to be a ConnectivityMonitorCentral; any
                     // other class with this type throws InvalidCastException.
                     var alertMonitorCentral = (ConnectivityMonitorCentral)alertMonitor;
@@ -837,7 +837,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
                         alertMonitorCentral.TolerancePeriod.ToString(),
                         toleranceUnitCentral);
                     break;
-                case AlertType.SqlConnectivityMonitor:
+                case AlertType.SystemConnectivitySql:
                     var alertMonitorSql = (SqlConnectivityMonitor)alertMonitor;
 
                     var toleranceUnit = alertMonitorSql.TolerancePeriod > 1 ?

@@ -194,15 +194,15 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard.Conditions
         private void SetAdvancedFilterMode()
         {
             // Basic alerts leave the filter in the mode set in the designer.
-            if (this.m_alertSetupViewModel.AdvancedFilterAlertType == AlertType.BasicAlert)
+            if (this.m_alertSetupViewModel.AdvancedFilterAlertType == AlertType.None)
             {
                 return;
             }
 
             // Realtime event alerts use Filter mode; every other non-basic type uses Alert mode.
-            this.advancedFilter.Mode = this.m_alertSetupViewModel.AdvancedFilterAlertType == AlertType.RealtimeEventAlert
+            this.advancedFilter.Mode = this.m_alertSetupViewModel.AdvancedFilterAlertType == AlertType.Data
                  ? AdvancedFilterMode.Filter
-                 : AdvancedFilterMode.Alert;
+                 : AdvancedFilterMode.BeforeAfterAlert;
        
         }
     }

@@ -60,22 +60,22 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard.Conditions
             // object and the selected combo item match the unit list set up in InitializeControls.
             switch (alert.AlertType)
             {
-                case AlertType.FreeDiskSpace:
-                case AlertType.FreeReviewDatabaseDiskSpace:
+                case AlertType.SystemAuditingDiskSpace:
+                case AlertType.SystemCentralDiskSpace:
                     (alert as DiskSpaceMonitor).MinimumSpace = long.Parse(txtConditionValue.Text);
                     (alert as DiskSpaceMonitor).Unit = (DiskSpaceUnit)cbConditionUnit.SelectedItem;
                     (alert as DiskSpaceMonitor).ShouldStopAuditingOnLowSpace = chkIsStoppedAuditingProcess.Checked;
                     break;
-                case AlertType.CrdSize:
+                case AlertType.SystemCrdFileSize:
                     (alert as CrdSizeMonitor).MaximumCrdSize = long.Parse(txtConditionValue.Text);
                     (alert as CrdSizeMonitor).Unit = (DiskSpaceUnit)cbConditionUnit.SelectedItem;
                     (alert as CrdSizeMonitor).StopPackageLoadingOnTrigger = chkIsStoppedAuditingProcess.Checked;
                     break;
-                case AlertType.ConnectivityCentral:
+                case AlertType.SystemConnectivityCentral:
                     (alert as ConnectivityMonitorCentral).TolerancePeriod = long.Parse(txtConditionValue.Text);
                     (alert as ConnectivityMonitorCentral).ToleranceUnit = (TimeUnit)cbConditionUnit.SelectedItem;
                     break;
-                case AlertType.SqlConectivity:
+                case AlertType.SystemConnectivitySql:
                     (alert as SqlConnectivityMonitor).TolerancePeriod = long.Parse(txtConditionValue.Text);
                     (alert as SqlConnectivityMonitor).ToleranceUnit = (TimeUnit)cbConditionUnit.SelectedItem;
                     break;
@@ -190,8 +190,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard.Conditions
             {
                 // Connectivity tolerance is limited to units up to days; weeks, months, years and
                 // decades are filtered out of the list.
-                cbConditionUnit.Properties.Items.AddRange(m_alertSetupViewModel.TimeUnitSource.FindAll(p => p != TimeUnit.Weeks && p != TimeUnit.Months && 
-                                                                               p != TimeUnit.Years && p != TimeUnit.Decades));
+                cbConditionUnit.Properties.Items.AddRange(m_alertSetupViewModel.TimeUnitSource.FindAll(p => p != TimeUnit.Week && p != TimeUnit.Month && 
+                                                                               p != TimeUnit.Year && p != TimeUnit.Decade));
                 cbConditionUnit.SelectedItem = m_alertSetupViewModel.ToleranceUnit;
                 txtConditionValue.Text = m_alertSetupViewModel.TolerancePeriod.ToString();
             }
