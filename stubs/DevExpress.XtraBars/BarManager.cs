@@ -11,6 +11,7 @@ namespace DevExpress.XtraBars
         public BarManager(IContainer container) { container?.Add(this); }
         public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
         public Control Form { get; set; }
+        public bool UseAltKeyForMenu { get; set; } = true;
         public BarAndDockingController Controller { get; set; }
         /// <summary>Key presses in the editors of this manager's bars.</summary>
         public event KeyEventHandler EditorKeyDown;

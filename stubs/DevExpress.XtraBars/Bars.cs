@@ -164,6 +164,8 @@ namespace DevExpress.XtraBars
         private readonly BarItem m_item;
         public BarItemImageOptions(BarItem item) { m_item = item; }
         public Image Image { get { return m_item.Glyph; } set { m_item.Glyph = value; } }
+        /// <summary>The large image: the stand-in ribbon shows one image per item, so the large one is its glyph too.</summary>
+        public Image LargeImage { get { return m_item.Glyph; } set { m_item.Glyph = value; } }
     }
 
     /// <summary>Buttons shown together; the stand-in shows its links in a drop-down.</summary>
@@ -203,9 +205,18 @@ namespace DevExpress.XtraBars
             split.DropDownOpening += (s, e) =>
             {
                 split.DropDownItems.Clear();
+                var content = DropDownControl.ContentControl;
+                if (content != null)
+                {
+                    content.Visible = true;
+                    split.DropDownItems.Add(new ToolStripControlHost(content) { AutoSize = true });
+                    DropDownControl.OpenDropDown = split.DropDown;
+                    return;
+                }
                 foreach (BarItemLink link in DropDownControl.ItemLinks)
                     split.DropDownItems.Add(link.Item.CreateStripItem());
             };
+            split.DropDownClosed += (s, e) => DropDownControl?.OnClosed();
             split.DropDownItems.Add(new ToolStripMenuItem());
             return split;
         }
@@ -288,6 +299,19 @@ namespace DevExpress.XtraBars
     public class PopupControl : Component
     {
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
+
+        /// <summary>A control shown whole as the drop-down (a popup container), or null for a list of links.</summary>
+        internal virtual Control ContentControl => null;
+
+        internal ToolStripDropDown OpenDropDown { get; set; }
+
+        internal virtual void OnClosed() { }
+
+        /// <summary>Closes the drop-down this popup is shown in.</summary>
+        public void HidePopup()
+        {
+            OpenDropDown?.Close();
+        }
     }
 
     /// <summary>A context menu: its links become the items of a ContextMenuStrip shown at a point.</summary>

@@ -21,6 +21,7 @@ namespace DevExpress.XtraBars.Docking
         public BarAndDockingController Controller { get; set; }
         public ContainerControl Form { get; set; }
         public List<DockPanel> RootPanels { get; } = new List<DockPanel>();
+        public Helpers.DockMode DockMode { get; set; }
         public DockingOptions DockingOptions { get; } = new DockingOptions();
         public List<DockPanel> Panels { get { return RootPanels.Concat(HiddenPanels).Distinct().ToList(); } }
         public event SizingEventHandler Sizing;

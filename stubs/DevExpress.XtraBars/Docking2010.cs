@@ -51,6 +51,7 @@ namespace DevExpress.XtraBars.Docking.Helpers
 {
     public enum DockPanelInTabContainerTabRegion { Deny, DockImmediately, DockOnTimer }
     public enum ResizeDirection { None = 0, Left = 1, Top = 2, Right = 4, Bottom = 8, All = 15, VerticalSplitter = 16, HorizontalSplitter = 32, EastWest = Left | Right }
+    public enum DockMode { Standard, VS2005 }
 }
 
 namespace DevExpress.XtraBars.Docking
@@ -83,7 +84,10 @@ namespace DevExpress.XtraBars.Docking
     {
         private readonly DockPanel m_owner;
 
-        internal CustomHeaderButtonCollection(DockPanel owner) { m_owner = owner; }
+        internal CustomHeaderButtonCollection(DockPanel owner) { m_owner = owner; Owner = new HeaderButtonsPanel(this); }
+
+        /// <summary>The panel's header buttons: its close and pin buttons, then the custom ones.</summary>
+        public HeaderButtonsPanel Owner { get; }
 
         public new void AddRange(IEnumerable<Docking2010.IButton> buttons)
         {
@@ -111,4 +115,45 @@ namespace DevExpress.XtraBars.Docking
     }
 
     public delegate void SizingEventHandler(object sender, SizingEventArgs e);
+}
+
+namespace DevExpress.XtraBars.Docking
+{
+    /// <summary>The buttons of a dock panel's header.</summary>
+    public class HeaderButtonsPanel
+    {
+        private readonly CustomHeaderButtonCollection m_custom;
+        private readonly HeaderButton[] m_own = { new HeaderButton("Close"), new HeaderButton("Pin") { IsChecked = false } };
+
+        internal HeaderButtonsPanel(CustomHeaderButtonCollection custom) { m_custom = custom; }
+
+        public List<HeaderButton> Buttons
+        {
+            get
+            {
+                var buttons = new List<HeaderButton>(m_own);
+                foreach (Docking2010.IButton button in m_custom)
+                    buttons.Add(new HeaderButton(button.Caption));
+                return buttons;
+            }
+        }
+    }
+
+    /// <summary>A header button; a check button keeps its state and reports its changes.</summary>
+    public class HeaderButton
+    {
+        private bool? m_isChecked;
+
+        public HeaderButton(string caption) { Caption = caption; }
+
+        public string Caption { get; }
+
+        public bool? IsChecked
+        {
+            get { return m_isChecked; }
+            set { m_isChecked = value; CheckedChanged?.Invoke(this, EventArgs.Empty); }
+        }
+
+        public event EventHandler CheckedChanged;
+    }
 }

@@ -182,6 +182,9 @@ namespace DevExpress.XtraBars.Ribbon
         public DefaultBoolean ShowExpandCollapseButton { get; set; }
         public bool AutoSizeItems { get; set; }
         public bool AllowKeyTips { get; set; } = true;
+        public bool AllowMinimizeRibbon { get; set; } = true;
+        public bool ShowCategoryInCaption { get; set; } = true;
+        public BarManager Manager { get; } = new BarManager();
 
         /// <summary>The ToolStrip that shows the groups' items.</summary>
         public ToolStrip Strip { get { return m_strip; } }
@@ -205,6 +208,8 @@ namespace DevExpress.XtraBars.Ribbon
             m_pageHeaders.Items.Clear();
             foreach (RibbonPage page in Pages)
             {
+                if (!page.Visible)
+                    continue;
                 var header = new ToolStripButton(page.Text) { Checked = ReferenceEquals(page, SelectedPage), CheckOnClick = false };
                 RibbonPage headerPage = page;
                 header.Click += (sender, e) => SelectedPage = headerPage;
@@ -214,7 +219,7 @@ namespace DevExpress.XtraBars.Ribbon
             Height = m_pageHeaders.Visible ? 85 : 60;
             foreach (RibbonPage page in Pages)
             {
-                if (Pages.Count > 1 && !ReferenceEquals(page, SelectedPage))
+                if (!page.Visible || (Pages.Count > 1 && !ReferenceEquals(page, SelectedPage)))
                     continue;
                 foreach (RibbonPageGroup group in page.Groups)
                 {
@@ -238,6 +243,18 @@ namespace DevExpress.XtraBars.Ribbon
         public string Text { get; set; }
         public RibbonPageGroupCollection Groups { get; }
         internal RibbonControl Ribbon { get; set; }
+
+        private bool m_visible = true;
+
+        public bool Visible
+        {
+            get { return m_visible; }
+            set
+            {
+                m_visible = value;
+                Ribbon?.Rebuild();
+            }
+        }
     }
 
     public class RibbonPageGroupCollection : IEnumerable<RibbonPageGroup>
@@ -267,6 +284,7 @@ namespace DevExpress.XtraBars.Ribbon
         public DefaultBoolean CaptionButtonVisible { get; set; }
         public bool AllowTextClipping { get; set; } = true;
         public bool ShowCaptionButton { get; set; } = true;
+        public bool AllowMinimize { get; set; } = true;
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
         internal RibbonPage Page { get; set; }
 

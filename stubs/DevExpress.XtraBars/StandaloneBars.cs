@@ -89,6 +89,7 @@ namespace DevExpress.XtraBars
     /// <summary>A toolbar: its links become the items of one ToolStrip.</summary>
     public class Bar : Component
     {
+        public int Offset { get; set; }
         private StandaloneBarDockControl m_standalone;
         private BarDockStyle m_dockStyle = BarDockStyle.Top;
         private Control m_host;
@@ -246,12 +247,36 @@ namespace DevExpress.XtraBars
 
     public class PopupControlContainer : Panel
     {
+        private readonly ContainerPopup m_popup;
+
+        public PopupControlContainer() { m_popup = new ContainerPopup(this); }
+        public PopupControlContainer(System.ComponentModel.IContainer container) : this() { container?.Add(m_popup); }
+
         public BarManager Manager { get; set; }
         public bool ShowCloseButton { get; set; }
         public bool ShowSizeGrip { get; set; }
         public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
+        {
+            get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? DevExpress.XtraEditors.Controls.BorderStyles.NoBorder : DevExpress.XtraEditors.Controls.BorderStyles.Default; }
+            set { base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
+        }
+        public event EventHandler CloseUp;
         public void ShowPopup(Point location) { Location = location; Visible = true; BringToFront(); }
-        public void HidePopup() { Visible = false; }
+        public void HidePopup() { m_popup.HidePopup(); Visible = false; }
+
+        internal void RaiseCloseUp() => CloseUp?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>The container as the drop-down of a bar button, which shows it in its drop-down.</summary>
+        public static implicit operator PopupControl(PopupControlContainer container) => container?.m_popup;
+
+        private class ContainerPopup : PopupControl
+        {
+            private readonly PopupControlContainer m_container;
+            public ContainerPopup(PopupControlContainer container) { m_container = container; }
+            internal override Control ContentControl => m_container;
+            internal override void OnClosed() => m_container.RaiseCloseUp();
+        }
     }
 
     public class HighlightedLinkChangedEventArgs : EventArgs

@@ -77,6 +77,11 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        public void ClosePopup()
+        {
+            m_dropDown.Close();
+        }
+
         public void ShowPopup()
         {
             Popup?.Invoke(this, EventArgs.Empty);

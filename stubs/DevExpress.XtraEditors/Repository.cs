@@ -215,3 +215,23 @@ namespace DevExpress.XtraEditors.Repository
         public bool PercentView { get; set; } = true;
     }
 }
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum CryptoServiceProvider { MD5, SHA1, MD5CryptoServiceProvider = MD5, SHA1CryptoServiceProvider = SHA1 }
+
+    /// <summary>How editors compare images: the hash they use.</summary>
+    public static class ImagesComparer
+    {
+        public static CryptoServiceProvider CryptoServiceProvider { get; set; }
+    }
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+    /// <summary>The settings of an image drop-down editor.</summary>
+    public class RepositoryItemImageEdit : RepositoryItemButtonEdit
+    {
+        public System.Drawing.ContentAlignment PictureAlignment { get; set; }
+    }
+}

@@ -25,6 +25,11 @@ namespace DevExpress.XtraSplashScreen
         {
         }
 
+        public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut, bool throwExceptionIfAlreadyOpened)
+            : this(parentForm, splashFormType, useFadeIn, useFadeOut, 0)
+        {
+        }
+
         public SplashScreenManager(Form parentForm, Type splashFormType, bool useFadeIn, bool useFadeOut, int closingDelay)
         {
             m_parent = parentForm;

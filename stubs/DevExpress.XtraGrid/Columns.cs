@@ -56,6 +56,7 @@ namespace DevExpress.XtraGrid.Columns
         private int m_visibleIndex = -1;
 
         public string Name { get; set; }
+        public object Tag { get; set; }
         public string Caption { get; set; }
         public string FieldName { get; set; }
         public int Width { get; set; } = 75;

@@ -16,6 +16,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     public class GridRowInfo
     {
         public DevExpress.Utils.Paint.XPaint Paint { get; } = new DevExpress.Utils.Paint.XPaint();
+        public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject { BackColor = SystemColors.Window };
         public int RowHandle { get; set; }
         public virtual bool IsGroupRow => false;
         public bool IsGroupRowExpanded { get; set; }
@@ -56,6 +57,8 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         }
 
         public int CalcRealViewHeight(Rectangle viewRect, bool calcMaxHeight) => m_view.CalcRealViewHeight(viewRect);
+
+        public GridRowInfo GetGridRowInfo(int rowHandle) => rowHandle < 0 ? null : new GridRowInfo { RowHandle = rowHandle };
 
         /// <summary>The rows on screen, top to bottom.</summary>
         public System.Collections.Generic.List<GridRowInfo> RowsInfo => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(m_view.DisplayedRowHandles(), h => new GridRowInfo { RowHandle = h }));

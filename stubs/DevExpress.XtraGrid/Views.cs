@@ -153,6 +153,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public void PostEditor() => Grid?.EndEdit();
         public void CloseEditor() => Grid?.EndEdit();
         public void BestFitColumns() => Grid?.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.DisplayedCells);
+        public void BestFitColumns(bool applyAutoHeight) => BestFitColumns();
         public void ShowFindPanel() => IsFindPanelVisible = true;
 
         public void HideFindPanel()
@@ -414,6 +415,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ShowClearButton { get; set; } = true;
         public bool HighlightFindResults { get; set; } = true;
         public int FindDelay { get; set; } = 1000;
+        public bool AllowFindPanel { get; set; } = true;
     }
 
     public class OptionsBehavior
@@ -426,6 +428,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public DefaultBoolean AllowFixedGroups { get; set; }
         public bool AutoExpandAllGroups { get; set; }
         public bool ImmediateUpdateRowPosition { get; set; } = true;
+        public bool AllowPartialRedrawOnScrolling { get; set; } = true;
+        public DefaultBoolean AllowPixelScrolling { get; set; }
     }
 
     public class GridViewAppearances
@@ -468,6 +472,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int BestFitMaxRowCount { get; set; } = -1;
         public GridAnimationType AnimationType { get; set; }
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+        public bool ShowFooter { get; set; }
+        public DefaultBoolean ColumnHeaderAutoHeight { get; set; }
+        public bool EnableAppearanceEvenRow { get; set; }
+        /// <summary>Rows get a preview area below their cells, which the view's MeasurePreviewHeight sizes and CustomDrawRowPreview draws.</summary>
+        public bool ShowPreview { get; set; }
 
         public override void Assign(DevExpress.Utils.Controls.BaseOptions options)
         {
@@ -508,6 +517,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowColumnMRUFilterList { get; set; } = true;
         public bool AllowMRUFilterList { get; set; } = true;
         public DefaultBoolean ShowAllTableValuesInFilterPopup { get; set; }
+        public bool AllowFilterIncrementalSearch { get; set; } = true;
+    }
+
+    public class GridOptionsClipboard
+    {
+        public DefaultBoolean AllowHtmlFormat { get; set; }
+        public DefaultBoolean AllowTxtFormat { get; set; }
+        public DevExpress.Export.ClipboardMode ClipboardMode { get; set; }
     }
 
     public class GridOptionsCustomization
@@ -561,6 +578,80 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int ColumnPanelRowHeight { get; set; }
         public int DetailHeight { get; set; }
         public GridOptionsFilter OptionsFilter { get; } = new GridOptionsFilter();
+        public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
+
+        public event RowObjectCustomDrawEventHandler CustomDrawRowPreview;
+        public event RowHeightEventHandler MeasurePreviewHeight;
+        public event CustomDrawEventHandler CustomDrawEmptyForeground;
+        public event EventHandler EndSorting;
+        public event EventHandler ColumnPositionChanged;
+        public event MouseEventHandler MouseWheel;
+
+        /// <summary>The area the rows take in the grid.</summary>
+        public Rectangle ViewRect => Grid?.ClientRectangle ?? Rectangle.Empty;
+
+        /// <summary>The scroll position in pixels, kept as whole rows by the stand-in grid.</summary>
+        public int TopRowPixel
+        {
+            get => Grid == null || Grid.Rows.Count == 0 ? 0 : Grid.Rows.Cast<DataGridViewRow>().Take(Math.Max(0, Grid.FirstDisplayedScrollingRowIndex)).Sum(r => r.Height);
+            set
+            {
+                if (Grid == null || Grid.Rows.Count == 0)
+                    return;
+                int top = 0, index = 0;
+                while (index < Grid.Rows.Count - 1 && top + Grid.Rows[index].Height <= value)
+                    top += Grid.Rows[index++].Height;
+                Grid.FirstDisplayedScrollingRowIndex = index;
+            }
+        }
+
+        private int PreviewHeight(int rowHandle)
+        {
+            if (!OptionsView.ShowPreview || MeasurePreviewHeight == null)
+                return 0;
+            var args = new RowHeightEventArgs(rowHandle, 0);
+            MeasurePreviewHeight(this, args);
+            return Math.Max(0, args.RowHeight);
+        }
+
+        /// <summary>
+        /// Rows with a preview are made taller by the preview's height, their cells keep to the top, and the preview is drawn
+        /// by CustomDrawRowPreview in the area below them; an empty grid draws through CustomDrawEmptyForeground.
+        /// </summary>
+        private void AttachPreview(GridControl grid)
+        {
+            grid.MouseWheel += (s, e) => MouseWheel?.Invoke(this, e);
+            grid.Sorted += (s, e) => EndSorting?.Invoke(this, EventArgs.Empty);
+            grid.ColumnDisplayIndexChanged += (s, e) => ColumnPositionChanged?.Invoke(this, EventArgs.Empty);
+            grid.RowPrePaint += (s, e) =>
+            {
+                int preview = PreviewHeight(e.RowIndex);
+                if (preview <= 0)
+                    return;
+                var row = grid.Rows[e.RowIndex];
+                int height = grid.RowTemplate.Height + preview;
+                if (row.Height != height)
+                    row.Height = height;
+                row.DefaultCellStyle.Padding = new Padding(0, 0, 0, preview);
+            };
+            grid.RowPostPaint += (s, e) =>
+            {
+                if (CustomDrawRowPreview == null)
+                    return;
+                int preview = PreviewHeight(e.RowIndex);
+                if (preview <= 0)
+                    return;
+                var bounds = new Rectangle(e.RowBounds.Left, e.RowBounds.Bottom - preview, e.RowBounds.Width, preview);
+                var args = new RowObjectCustomDrawEventArgs(e.Graphics, bounds, e.RowIndex);
+                CustomDrawRowPreview(this, args);
+            };
+            grid.Paint += (s, e) =>
+            {
+                if (CustomDrawEmptyForeground == null || grid.Rows.Count > 0)
+                    return;
+                CustomDrawEmptyForeground(this, new CustomDrawEventArgs(e.Graphics, grid.ClientRectangle));
+            };
+        }
 
         // The stand-in grid shows no master-detail rows and no groups.
         public bool IsMasterRow(int rowHandle) => false;
@@ -658,6 +749,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         protected override void Attach(GridControl grid)
         {
             base.Attach(grid);
+            AttachPreview(grid);
             grid.CellFormatting += (s, e) =>
             {
                 if (RowCellStyle == null || e.RowIndex < 0 || e.ColumnIndex < 0 || !(grid.Columns[e.ColumnIndex].Tag is GridColumn column))
@@ -705,4 +797,9 @@ namespace DevExpress.XtraGrid.Views.Base
             return -1;
         }
     }
+}
+
+namespace DevExpress.Export
+{
+    public enum ClipboardMode { Default, Formatted, PlainText }
 }

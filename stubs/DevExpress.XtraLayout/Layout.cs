@@ -292,10 +292,12 @@ namespace DevExpress.XtraLayout
         public LayoutAppearanceCollection Appearance { get; } = new LayoutAppearanceCollection();
 
         /// <summary>The layout item that holds the control, or null.</summary>
-        public BaseLayoutItem GetItemByControl(Control control)
+        public LayoutControlItem GetItemByControl(Control control)
         {
-            return m_root == null ? null : Find(m_root, control);
+            return m_root == null ? null : Find(m_root, control) as LayoutControlItem;
         }
+
+        BaseLayoutItem ILayoutControl.GetItemByControl(Control control) => GetItemByControl(control);
 
         private static BaseLayoutItem Find(LayoutControlGroup group, Control control)
         {
