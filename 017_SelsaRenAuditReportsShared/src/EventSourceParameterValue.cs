@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using SelsaRen.Audit.Shared.Event;
 
 namespace SelsaRen.Audit.Reports.Shared
@@ -8,6 +9,8 @@ namespace SelsaRen.Audit.Reports.Shared
     /// </summary>
     public class EventSourceParameterValue
     {
+        public List<EventSourceParameterItem> EventSourceItems { get; set; } = new List<EventSourceParameterItem>();
+
         /// <summary>
         /// The event source named by the text (its name, in any case).
         /// </summary>

@@ -12,6 +12,16 @@ namespace SelsaRen.Audit.Reports.Shared
     {
         public ColumnType ColumnType { get; set; }
 
+        [System.Xml.Serialization.XmlIgnore]
+        public Column Column
+        {
+            get
+            {
+                Column column;
+                return Column.Columns.TryGetValue(ColumnType, out column) ? column : null;
+            }
+        }
+
         public override string ToString()
         {
             return ColumnType.ToString();

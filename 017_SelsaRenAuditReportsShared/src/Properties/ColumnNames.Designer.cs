@@ -5,11 +5,11 @@ namespace SelsaRen.Audit.Reports.Shared.Properties
     /// <summary>
     /// The report names of the columns (ColumnNames.resx), keyed by column type.
     /// </summary>
-    internal class ColumnNames
+    public class ColumnNames
     {
         private static ResourceManager resourceMan;
 
-        internal static ResourceManager ResourceManager
+        public static ResourceManager ResourceManager
         {
             get
             {
