@@ -120,7 +120,7 @@ namespace SelsaRen.Audit.UI.Shared
 
 			try
 			{
-				ErrorHandlingSupport.DisplayException(e, true, string.Empty, null);
+				ErrorHandlingSupport.DisplayException(e, true, string.Empty, null, null);
 			}
 			catch (Exception ee)
 			{
@@ -167,7 +167,7 @@ namespace SelsaRen.Audit.UI.Shared
                 SscHostScanner.Instance.StartScan(false);
 
 				// Initialize "Please wait" form and open it when other time consuming initializations will be done
-				PleaseWait.Initialize(form);
+				Classes.PleaseWait.Initialize(form);
 
                 Application.Run(form);
 			}

@@ -469,7 +469,7 @@ namespace SelsaRen.Audit.UI.Shared
                 // Warns only when activation succeeded and more instances are audited than
                 // licensed. For example, 7 audited instances with 5 licences shows a shortage of
                 // 2.
-                if(aActivation.State == ActivationState.Success && aActivation.NumberOfAuditedInstances > aActivation.NumberOfLicenses)
+                if(aActivation.State == ActivationState.Activated && aActivation.NumberOfAuditedInstances > aActivation.NumberOfLicenses)
                 {
                     SelsaRen.Common.UI.Forms.MetroMessage.Warning(this,
                         string.Format(GuiStrings.ExpandLicence,
@@ -638,7 +638,7 @@ namespace SelsaRen.Audit.UI.Shared
         private void MainForm_Shown(object sender, EventArgs e)
         {
             // Run on Shown rather than Load, so the update check has a visible owner window.
-            ProductUpdater.CheckForUpdatesAtStartup(this, ApplicationOptions.Instance, null);
+            ProductUpdater.CheckForUpdatesAndRenewalAtStartup(this, ApplicationOptions.Instance, null);
         }
 
         private void OnFixServer()
@@ -682,7 +682,7 @@ namespace SelsaRen.Audit.UI.Shared
         {
             // The problem events from the overview page only swap the Status button image between
             // tick and warning.
-            btnStatus.ImageOptions.LargeImage = statusOk ? Resources.Tick_32 : Resources.Warning_32;
+            btnStatus.ImageOptions.LargeImage = statusOk ? Properties.Resources.Tick_32 : Properties.Resources.Warning_32;
         }
 
         private void ShowConnecting(bool connected)

@@ -130,7 +130,7 @@ namespace SelsaRen.Audit.UI.Shared.Reports
                 {
                     // Text columns do not get a grid column, because that content is shown in the
                     // row preview.
-                    if (column.Column.ColumnType == ColumnType.Text)
+                    if (column.Column.ColumnType == ColumnType.TextData)
                     {
                         continue;
                     }

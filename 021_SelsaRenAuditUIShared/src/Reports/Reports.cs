@@ -666,7 +666,7 @@ namespace SelsaRen.Audit.UI.Shared.Reports
             tlReports.TreeList.Nodes.TreeList.FindNode(n =>
             {
                 var report = tlReports.TreeList.GetDataRecordByNode(n) as ReportWrapper;
-                if (report != null && report.Type != ReportWrapper.ReportItemType.CategoryHeader)
+                if (report != null && report.Type != ReportWrapper.ReportItemType.Group)
                 {
                     //preserve the first node
                     if (!isFoundFirstNode)
@@ -733,7 +733,7 @@ namespace SelsaRen.Audit.UI.Shared.Reports
                     return;
 
                 ReportWrapper newReport = tlTemplates.TreeList.GetDataRecordByNode(hit.Node) as ReportWrapper;
-                if (newReport != null && newReport.Type != ReportWrapper.ReportItemType.CategoryHeader)
+                if (newReport != null && newReport.Type != ReportWrapper.ReportItemType.Group)
                 {
                     AddNewReport(newReport);
                     pccNewReport.HidePopup();

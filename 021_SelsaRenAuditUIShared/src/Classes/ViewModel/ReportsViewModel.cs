@@ -13,7 +13,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
     using SelsaRen.Audit.Shared.Types;
     using SelsaRen.Audit.Shared.Types.Entities;
     using SelsaRen.Audit.UI.Shared.CommonClasses;
-    using SelsaRen.Audit.UI.Shared.Communication;
+    using SelsaRen.Audit.UI.Shared.Classes;
     using SelsaRen.Audit.UI.Shared.Controls.Configure;
     using static SelsaRen.Audit.UI.Shared.Controls.Configure.Summary;
     using SelsaRen.Audit.UI.Shared.Controls.Options;
@@ -59,30 +59,30 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
         private readonly ColumnType[] m_allOutputColumns = new[]
         {
             ColumnType.StartTime,
-            ColumnType.Server,
-            ColumnType.Database,
-            ColumnType.Login,
-            ColumnType.Application,
-            ColumnType.ClientHost,
-            ColumnType.Schema,
-            ColumnType.Object,
+            ColumnType.ServerName,
+            ColumnType.DatabaseName,
+            ColumnType.LoginName,
+            ColumnType.ApplicationName,
+            ColumnType.ClientHostName,
+            ColumnType.SchemaName,
+            ColumnType.ObjectName,
             ColumnType.Operation,
             ColumnType.TextData,
             ColumnType.EventType,
-            ColumnType.ChangeSource,
-            ColumnType.AffectedRows
+            ColumnType.EventSource,
+            ColumnType.AccessedObjectsList
         };
 
         private string m_currentUser = string.Empty;
         private readonly ColumnType[] m_filterNonOperationColumnNames = new[]
         {
-            ColumnType.Server,
-            ColumnType.Database,
-            ColumnType.Schema,
-            ColumnType.Object,
-            ColumnType.Login,
-            ColumnType.ClientHost,
-            ColumnType.Application,
+            ColumnType.ServerName,
+            ColumnType.DatabaseName,
+            ColumnType.SchemaName,
+            ColumnType.ObjectName,
+            ColumnType.LoginName,
+            ColumnType.ClientHostName,
+            ColumnType.ApplicationName,
             ColumnType.TextData
         };
 
@@ -651,7 +651,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             var filter = new SummaryItemWrapper(ReportsString.Filter, m_imageIndexFilter, ReportsString.Filter);
             if (Servers != null && Servers.Count > 0)
             {
-                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Server.ToString()) + "s", SqlImages.GetCommonIndex(CommonImages.Server), SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Server.ToString()) + "s");
+                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.ServerName.ToString()) + "s", SqlImages.GetCommonIndex(CommonImages.Server), SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.ServerName.ToString()) + "s");
                 foreach (var s in Servers)
                 {
                     e.AddChild(new SummaryItemWrapper(s, SqlImages.GetCommonIndex(CommonImages.Server), e.ID));
@@ -660,7 +660,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             }
             if (Databases != null && Databases.Count > 0)
             {
-                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Database.ToString()) + "s", SqlImages.GetCommonIndex(CommonImages.Database), SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Database.ToString()) + "s");
+                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.DatabaseName.ToString()) + "s", SqlImages.GetCommonIndex(CommonImages.Database), SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.DatabaseName.ToString()) + "s");
                 foreach (var d in Databases)
                 {
                     e.AddChild(new SummaryItemWrapper(d, SqlImages.GetCommonIndex(CommonImages.Database), e.ID));
@@ -669,7 +669,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             }
             if (Schemas != null && Schemas.Count > 0)
             {
-                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Schema.ToString()) + "s", m_imageIndexSchema, SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Schema.ToString()) + "s");
+                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.SchemaName.ToString()) + "s", m_imageIndexSchema, SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.SchemaName.ToString()) + "s");
                 foreach (var s in Schemas)
                 {
                     e.AddChild(new SummaryItemWrapper(s, m_imageIndexSchema, e.ID));
@@ -678,7 +678,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             }
             if (Objects != null && Objects.Count > 0)
             {
-                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Object.ToString()) + "s", SqlImages.GetCommonIndex(CommonImages.Objects), SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Object.ToString()) + "s");
+                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.ObjectName.ToString()) + "s", SqlImages.GetCommonIndex(CommonImages.Objects), SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.ObjectName.ToString()) + "s");
                 foreach (var s in Objects)
                 {
                     e.AddChild(new SummaryItemWrapper(s, SqlImages.GetCommonIndex(CommonImages.Objects), e.ID));
@@ -687,7 +687,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             }
             if (Logins != null && Logins.Count > 0)
             {
-                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Login.ToString()) + "s", SqlImages.GetCommonIndex(CommonImages.Logins), SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Login.ToString()) + "s");
+                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.LoginName.ToString()) + "s", SqlImages.GetCommonIndex(CommonImages.Logins), SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.LoginName.ToString()) + "s");
                 foreach (var s in Logins)
                 {
                     e.AddChild(new SummaryItemWrapper(s, SqlImages.GetCommonIndex(CommonImages.Login), e.ID));
@@ -696,7 +696,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             }
             if (ClientHosts != null && ClientHosts.Count > 0)
             {
-                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.ClientHost.ToString()) + "s", m_imageIndexClientHost, SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Login.ToString()) + "s");
+                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.ClientHostName.ToString()) + "s", m_imageIndexClientHost, SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.LoginName.ToString()) + "s");
                 foreach (var s in ClientHosts)
                 {
                     e.AddChild(new SummaryItemWrapper(s, m_imageIndexClientHost, e.ID));
@@ -705,7 +705,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             }
             if (Applications != null && Applications.Count > 0)
             {
-                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Application.ToString()) + "s", SqlImages.GetCommonIndex(CommonImages.Windows), SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.Application.ToString()) + "s");
+                var e = new SummaryItemWrapper(SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.ApplicationName.ToString()) + "s", SqlImages.GetCommonIndex(CommonImages.Windows), SelsaRen.Audit.Reports.Shared.Properties.ColumnNames.ResourceManager.GetString(ColumnType.ApplicationName.ToString()) + "s");
                 foreach (var s in Applications)
                 {
                     e.AddChild(new SummaryItemWrapper(s, SqlImages.GetCommonIndex(CommonImages.Windows), e.ID));
@@ -750,7 +750,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             if (filterDateTime.Count == 0 || filterDateTime.FindAll(c => c.Values.Count == 0 || !(c.Values[0] is DateTime)).Count > 0) { return; }
             if (filterDateTime.Count == 1)
             {
-                if (filterDateTime[0].MatchingOperation == MatchingOperation.MoreThan)
+                if (filterDateTime[0].MatchingOperation == MatchingOperation.GreaterThan)
                 {
                     DateTimeFrom = (DateTime)filterDateTime[0].Values[0];
                     DateTimeTo = null;
@@ -765,7 +765,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             }
             else if (filterDateTime.Count >= 2)
             {
-                if (filterDateTime[0].MatchingOperation == MatchingOperation.MoreThan)
+                if (filterDateTime[0].MatchingOperation == MatchingOperation.GreaterThan)
                 {
                     DateTimeFrom = (DateTime)filterDateTime[0].Values[0];
                     DateTimeTo = (DateTime)filterDateTime[1].Values[0];
@@ -827,25 +827,25 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                 }
                 switch (columnType)
                 {
-                    case ColumnType.Application:
+                    case ColumnType.ApplicationName:
                         this.Applications = values;
                         break;
-                    case ColumnType.ClientHost:
+                    case ColumnType.ClientHostName:
                         this.ClientHosts = values;
                         break;
-                    case ColumnType.Database:
+                    case ColumnType.DatabaseName:
                         this.Databases = values;
                         break;
-                    case ColumnType.Login:
+                    case ColumnType.LoginName:
                         this.Logins = values;
                         break;
-                    case ColumnType.Object:
+                    case ColumnType.ObjectName:
                         this.Objects = values;
                         break;
-                    case ColumnType.Schema:
+                    case ColumnType.SchemaName:
                         this.Schemas = values;
                         break;
-                    case ColumnType.Server:
+                    case ColumnType.ServerName:
                         this.Servers = values;
                         break;
                     case ColumnType.TextData:
@@ -987,7 +987,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                         PropertyName = ColumnType.Operation.ToString(),
                         Tag = AdvancedFilter.FieldType.ServerOperation.ToString(),
                         Values = serverOperations.Cast<object>().ToList(),
-                        MatchingOperation = MatchingOperation.Equal,
+                        MatchingOperation = MatchingOperation.Equals,
                         LogicalOperator = LogicalOperator.And
                     });
                     // The database-operation condition that follows uses OR when a
@@ -1003,7 +1003,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                         PropertyName = ColumnType.Operation.ToString(),
                         Tag = AdvancedFilter.FieldType.DatabaseOperation.ToString(),
                         Values = databaseOperations.Cast<object>().ToList(),
-                        MatchingOperation = MatchingOperation.Equal,
+                        MatchingOperation = MatchingOperation.Equals,
                         LogicalOperator = logicalOperatorOpration
                     });
                 }
@@ -1016,7 +1016,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                 internalEvents = new Condition()
                 {
                     LogicalOperator = LogicalOperator.And,
-                    MatchingOperation = MatchingOperation.Equal,
+                    MatchingOperation = MatchingOperation.Equals,
                     PropertyName = AdvancedFilter.FieldType.EventTypeId.ToString(),
                     Values = InternalEventsDataSource.Cast<object>().ToList()
                 };
@@ -1029,9 +1029,9 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             {
                 newCondition = new Condition()
                 {
-                    PropertyName = ColumnType.Server.ToString(),
+                    PropertyName = ColumnType.ServerName.ToString(),
                     Values = Servers.Cast<object>().ToList(),
-                    MatchingOperation = MatchingOperation.Equal,
+                    MatchingOperation = MatchingOperation.Equals,
                     LogicalOperator = LogicalOperator.And
                 };
                 propertyConditions.Add(newCondition);
@@ -1040,9 +1040,9 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             {
                 newCondition = new Condition()
                 {
-                    PropertyName = ColumnType.Database.ToString(),
+                    PropertyName = ColumnType.DatabaseName.ToString(),
                     Values = Databases.Cast<object>().ToList(),
-                    MatchingOperation = MatchingOperation.Equal,
+                    MatchingOperation = MatchingOperation.Equals,
                     LogicalOperator = LogicalOperator.And
                 };
                 propertyConditions.Add(newCondition);
@@ -1051,9 +1051,9 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             {
                 newCondition = new Condition()
                 {
-                    PropertyName = ColumnType.Schema.ToString(),
+                    PropertyName = ColumnType.SchemaName.ToString(),
                     Values = Schemas.Cast<object>().ToList(),
-                    MatchingOperation = MatchingOperation.Equal,
+                    MatchingOperation = MatchingOperation.Equals,
                     LogicalOperator = LogicalOperator.And
                 };
                 propertyConditions.Add(newCondition);
@@ -1062,9 +1062,9 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             {
                 newCondition = new Condition()
                 {
-                    PropertyName = ColumnType.Object.ToString(),
+                    PropertyName = ColumnType.ObjectName.ToString(),
                     Values = Objects.Cast<object>().ToList(),
-                    MatchingOperation = MatchingOperation.Equal,
+                    MatchingOperation = MatchingOperation.Equals,
                     LogicalOperator = LogicalOperator.And
                 };
                 propertyConditions.Add(newCondition);
@@ -1073,9 +1073,9 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             {
                 newCondition = new Condition()
                 {
-                    PropertyName = ColumnType.Login.ToString(),
+                    PropertyName = ColumnType.LoginName.ToString(),
                     Values = Logins.Cast<object>().ToList(),
-                    MatchingOperation = MatchingOperation.Equal,
+                    MatchingOperation = MatchingOperation.Equals,
                     LogicalOperator = LogicalOperator.And
                 };
                 propertyConditions.Add(newCondition);
@@ -1084,9 +1084,9 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             {
                 newCondition = new Condition()
                 {
-                    PropertyName = ColumnType.ClientHost.ToString(),
+                    PropertyName = ColumnType.ClientHostName.ToString(),
                     Values = ClientHosts.Cast<object>().ToList(),
-                    MatchingOperation = MatchingOperation.Equal,
+                    MatchingOperation = MatchingOperation.Equals,
                     LogicalOperator = LogicalOperator.And
                 };
                 propertyConditions.Add(newCondition);
@@ -1095,9 +1095,9 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             {
                 newCondition = new Condition()
                 {
-                    PropertyName = ColumnType.Application.ToString(),
+                    PropertyName = ColumnType.ApplicationName.ToString(),
                     Values = Applications.Cast<object>().ToList(),
-                    MatchingOperation = MatchingOperation.Equal,
+                    MatchingOperation = MatchingOperation.Equals,
                     LogicalOperator = LogicalOperator.And
                 };
                 propertyConditions.Add(newCondition);
@@ -1108,7 +1108,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                 {
                     PropertyName = ColumnType.TextData.ToString(),
                     Values = new List<object>() { this.TextData },
-                    MatchingOperation = MatchingOperation.Like,
+                    MatchingOperation = MatchingOperation.Contains,
                     LogicalOperator = LogicalOperator.And
                 };
                 propertyConditions.Add(newCondition);
@@ -1121,7 +1121,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                 traceEvenetSource = new Condition()
                 {
                     PropertyName = ColumnType.EventSource.ToString(),
-                    MatchingOperation = MatchingOperation.Equal,
+                    MatchingOperation = MatchingOperation.Equals,
                     LogicalOperator = LogicalOperator.And,
                     Values = new List<object>(),
                     NextConditions = new List<Condition>()
@@ -1165,7 +1165,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                 beforeAfterEventSource = new Condition()
                 {
                     PropertyName = ColumnType.EventSource.ToString(),
-                    MatchingOperation = MatchingOperation.Equal,
+                    MatchingOperation = MatchingOperation.Equals,
                     LogicalOperator = LogicalOperator.Or,
                     Values = new List<object>() { EventView.GetEventSourceName(EventSources.Internal) },
                     NextConditions = new List<Condition>()
@@ -1174,9 +1174,9 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                 {
                     beforeAfterEventSource.NextConditions.Add(new Condition()
                     {
-                        PropertyName = ColumnType.Server.ToString(),
+                        PropertyName = ColumnType.ServerName.ToString(),
                         LogicalOperator = LogicalOperator.And,
-                        MatchingOperation = MatchingOperation.Equal,
+                        MatchingOperation = MatchingOperation.Equals,
                         Values = Servers.Cast<object>().ToList()
                     });
                 }
@@ -1186,7 +1186,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                     {
                         PropertyName = ColumnType.TextData.ToString(),
                         LogicalOperator = LogicalOperator.And,
-                        MatchingOperation = MatchingOperation.Like,
+                        MatchingOperation = MatchingOperation.Contains,
                         Values = new List<object>() { this.TextData }
                     });
                 }
@@ -1225,7 +1225,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                 {
                     PropertyName = AdvancedFilter.FieldType.StartTime.ToString(),
                     LogicalOperator = LogicalOperator.And,
-                    MatchingOperation = MatchingOperation.MoreThan,
+                    MatchingOperation = MatchingOperation.GreaterThan,
                     Values = new List<object>() { this.DateTimeFrom.Value }
                 };
             }
@@ -1275,7 +1275,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
         private ReportWrapper m_selectedReport;
         private CustomReportDefinition m_selectedReportCustomDefinition;
         private ReportingSettingsViewModel m_userOptions;
-        private static List<AuditEventType> s_internalOperations = new List<AuditEventType>() { AuditEventType.AuditStop, AuditEventType.AuditStart, AuditEventType.AddTarget, AuditEventType.ChangeSchemaOnTarget, AuditEventType.RemoveTarget };
+        private static List<AuditEventType> s_internalOperations = new List<AuditEventType>() { AuditEventType.ActorStopped, AuditEventType.ActorStarted, AuditEventType.ConfigurationUpdatedByUserSuccess, AuditEventType.ConfigurationUpdatedSuccess, AuditEventType.BeforeAfterConfigurationUpdate };
         public static Dictionary<ExportFormatType, string> ExportFormatMapping = new Dictionary<ExportFormatType, string>() { { ExportFormatType.PDF, "PDF" }, { ExportFormatType.DOC, "WORD" }, { ExportFormatType.XLS, "Excel" }, { ExportFormatType.CSV, "CSV" } };
         public const string DEFAULT_NEW_REPORT_DEFINITION_NAME = "New report";
         public const string EXPORTED_FILE_DATE_FORMAT = "yyyy-MM-dd_HH-mm-ss";
@@ -1353,10 +1353,10 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
             operationConditions = conditions.FindAll(c => c.PropertyName.Equals(AdvancedFilter.FieldType.StartTime.ToString()));
             if (operationConditions.Count > 2) { return false; }
             if (operationConditions.FindAll(c => c.LogicalOperator == LogicalOperator.Or).Count > 0) { return false; }
-            if (operationConditions.FindAll(c => c.MatchingOperation == MatchingOperation.Equal).Count > 0 || operationConditions.FindAll(c => c.MatchingOperation == MatchingOperation.NotEqual).Count > 0) { return false; }
+            if (operationConditions.FindAll(c => c.MatchingOperation == MatchingOperation.Equals).Count > 0 || operationConditions.FindAll(c => c.MatchingOperation == MatchingOperation.NotEquals).Count > 0) { return false; }
             if (operationConditions.Count == 2)
             {
-                if (operationConditions.FindAll(c => c.MatchingOperation == MatchingOperation.MoreThan).Count == 2 || operationConditions.FindAll(c => c.MatchingOperation == MatchingOperation.LessThan).Count == 2) { return false; }
+                if (operationConditions.FindAll(c => c.MatchingOperation == MatchingOperation.GreaterThan).Count == 2 || operationConditions.FindAll(c => c.MatchingOperation == MatchingOperation.LessThan).Count == 2) { return false; }
             }
             return true;
         }
@@ -1397,9 +1397,9 @@ namespace SelsaRen.Audit.UI.Shared.Classes.ViewModel
                 {
                     if (condition.PropertyName.Equals(AdvancedFilter.FieldType.TextData.ToString()))
                     {
-                        if (condition.MatchingOperation != MatchingOperation.Like && condition.MatchingOperation != MatchingOperation.Equal) { return false; }
+                        if (condition.MatchingOperation != MatchingOperation.Contains && condition.MatchingOperation != MatchingOperation.Equals) { return false; }
                     }
-                    else if (condition.MatchingOperation != MatchingOperation.Equal) { return false; }
+                    else if (condition.MatchingOperation != MatchingOperation.Equals) { return false; }
                     if (condition.NextConditions != null)
                     {
                         if (!CheckSimpleFilterConditionForMatchingOperation(condition.NextConditions)) { return false; }
