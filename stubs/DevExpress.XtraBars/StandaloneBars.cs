@@ -245,8 +245,10 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class PopupControlContainer : Panel
+    public class PopupControlContainer : Panel, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         private readonly ContainerPopup m_popup;
 
         public PopupControlContainer() { m_popup = new ContainerPopup(this); }

@@ -54,6 +54,17 @@ namespace DevExpress.XtraGrid
             BackgroundColor = System.Drawing.SystemColors.Window;
         }
 
+        /// <summary>
+        /// A grid that is not on screen yet does not report resizes: Mono scales a form's controls to its own font metrics
+        /// while the designer code runs, which Windows at the designed size does not, and the owners' resize handlers
+        /// expect their views to exist.
+        /// </summary>
+        protected override void OnResize(EventArgs e)
+        {
+            if (IsHandleCreated)
+                base.OnResize(e);
+        }
+
         public ViewRepositoryCollection ViewCollection { get; } = new ViewRepositoryCollection();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public GridLevelTree LevelTree { get; } = new GridLevelTree();
