@@ -70,6 +70,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
         public bool CaseSensitiveSearch { get; set; }
+        public bool AutoComplete { get; set; } = true;
         private TextEditStyles m_textEditStyle;
 
         private ComboBox m_owner;

@@ -55,10 +55,23 @@ namespace DevExpress.XtraGrid
             BackgroundColor = System.Drawing.SystemColors.Window;
         }
 
+        /// <summary>
+        /// A grid that is not on screen yet does not report resizes: Mono scales a form's controls to its own font metrics
+        /// while the designer code runs, which Windows at the designed size does not, and the owners' resize handlers
+        /// expect their views to exist.
+        /// </summary>
+        protected override void OnResize(EventArgs e)
+        {
+            if (IsHandleCreated)
+                base.OnResize(e);
+        }
+
         public ViewRepositoryCollection ViewCollection { get; } = new ViewRepositoryCollection();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public GridLevelTree LevelTree { get; } = new GridLevelTree();
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public object MenuManager { get; set; }
         public bool UseEmbeddedNavigator { get; set; }
 
         public BaseView MainView
