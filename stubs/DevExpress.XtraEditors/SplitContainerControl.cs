@@ -39,24 +39,8 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public enum SplitPanelVisibility { Both, Panel1, Panel2 }
-
     public class SplitContainerControl : SplitContainer, System.ComponentModel.ISupportInitialize
     {
-        private SplitPanelVisibility m_panelVisibility;
-
-        /// <summary>Which sides show: one side alone collapses the other.</summary>
-        public SplitPanelVisibility PanelVisibility
-        {
-            get { return m_panelVisibility; }
-            set
-            {
-                m_panelVisibility = value;
-                Panel1Collapsed = value == SplitPanelVisibility.Panel2;
-                Panel2Collapsed = value == SplitPanelVisibility.Panel1;
-            }
-        }
-
         private SplitGroupPanel m_panel1;
         private SplitGroupPanel m_panel2;
 

@@ -71,7 +71,6 @@ namespace DevExpress.XtraGrid
         public GridLevelTree LevelTree { get; } = new GridLevelTree();
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = DevExpress.LookAndFeel.UserLookAndFeel.Default;
-        public object MenuManager { get; set; }
         public bool UseEmbeddedNavigator { get; set; }
 
         public BaseView MainView
