@@ -51,7 +51,9 @@ namespace DevExpress.XtraCharts
         public bool WordWrap { get; set; }
     }
 
-    public class ChartTitle : TitleBase
+    public class Title : TitleBase { }
+
+    public class ChartTitle : Title
     {
         public ChartTitleDockStyle Dock { get; set; }
     }
@@ -158,6 +160,10 @@ namespace DevExpress.XtraCharts
     public class PieSeriesLabel : SeriesLabelBase
     {
         public PieSeriesLabelPosition Position { get; set; }
+        public FillStyle FillStyle { get; } = new FillStyle();
+        public int LineLength { get; set; } = 10;
+        public DefaultBoolean LineVisibility { get; set; } = DefaultBoolean.Default;
+        public StringAlignment TextAlignment { get; set; } = StringAlignment.Center;
     }
 
     public class FillStyle
@@ -176,6 +182,7 @@ namespace DevExpress.XtraCharts
     public class LineStyle
     {
         public int Thickness { get; set; } = 2;
+        public DashStyle DashStyle { get; set; } = DashStyle.Solid;
     }
 
     public abstract class SeriesViewBase : ChartElement
@@ -192,6 +199,8 @@ namespace DevExpress.XtraCharts
         public DefaultBoolean MarkerVisibility { get; set; }
         public Marker LineMarkerOptions { get; } = new Marker();
         public LineStyle LineStyle { get; } = new LineStyle();
+        public AxisY AxisY { get; } = new AxisY();
+        public IndicatorCollection Indicators { get; } = new IndicatorCollection();
     }
 
     public class SplineSeriesView : LineSeriesView { }
@@ -238,6 +247,7 @@ namespace DevExpress.XtraCharts
         public ScaleType ValueScaleType { get; set; }
         public string LegendTextPattern { get; set; }
         public string CrosshairLabelPattern { get; set; }
+        public string ToolTipPointPattern { get; set; }
         public DefaultBoolean CrosshairLabelVisibility { get; set; }
         public DefaultBoolean LabelsVisibility { get; set; }
         public ChartColorizerBase Colorizer { get; set; }
@@ -341,6 +351,8 @@ namespace DevExpress.XtraCharts
         public double SideMarginsValue { get; set; }
         public bool AlwaysShowZeroLevel { get; set; }
         public void SetMinMaxValues(object min, object max) { MinValue = min; MaxValue = max; Auto = false; }
+        public string MinValueSerializable { get => SerializableValue.Format(MinValue); set => MinValue = SerializableValue.Parse(value); }
+        public string MaxValueSerializable { get => SerializableValue.Format(MaxValue); set => MaxValue = SerializableValue.Parse(value); }
     }
 
     public class ScaleOptionsBase
@@ -368,6 +380,7 @@ namespace DevExpress.XtraCharts
         public ConstantLine(string name, object axisValue) { Name = name; AxisValue = axisValue; }
         public string Name { get; set; }
         public object AxisValue { get; set; }
+        public string AxisValueSerializable { get => SerializableValue.Format(AxisValue); set => AxisValue = SerializableValue.Parse(value); }
         public Color Color { get; set; }
         public bool ShowInLegend { get; set; }
         public LineStyle LineStyle { get; } = new LineStyle();
@@ -445,7 +458,12 @@ namespace DevExpress.XtraCharts
         public string LabelText { get; set; }
     }
 
-    public class CustomDrawCrosshairEventArgs : EventArgs { }
+    public class CustomDrawCrosshairEventArgs : EventArgs
+    {
+        public CustomDrawCrosshairEventArgs() : this(new CrosshairElementGroup[0]) { }
+        public CustomDrawCrosshairEventArgs(IList<CrosshairElementGroup> groups) { CrosshairElementGroups = groups; }
+        public IList<CrosshairElementGroup> CrosshairElementGroups { get; }
+    }
 
     public delegate void CustomDrawSeriesEventHandler(object sender, CustomDrawSeriesEventArgs e);
     public delegate void CustomDrawSeriesPointEventHandler(object sender, CustomDrawSeriesPointEventArgs e);
