@@ -12,6 +12,12 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraCharts
 {
+    public class ChartToolTipOptions
+    {
+        public bool ShowForSeries { get; set; }
+        public bool ShowForPoints { get; set; } = true;
+    }
+
     public class ChartControl : Control, ISupportInitialize
     {
         private static readonly Color[] s_defaultColors = { Color.FromArgb(43, 87, 154), Color.FromArgb(155, 187, 89), Color.FromArgb(247, 150, 70), Color.FromArgb(128, 100, 162), Color.FromArgb(75, 172, 198) };
@@ -37,6 +43,16 @@ namespace DevExpress.XtraCharts
         public SeriesBase SeriesTemplate { get; } = new SeriesBase();
         public string SeriesDataMember { get; set; }
         public bool RuntimeHitTesting { get; set; }
+        public ToolTipController ToolTipController { get; set; }
+        public DefaultBoolean ToolTipEnabled { get; set; }
+        public ChartToolTipOptions ToolTipOptions { get; } = new ChartToolTipOptions();
+
+        /// <summary>The control's bindings; the designers set null, which clears them.</summary>
+        public new ControlBindingsCollection DataBindings
+        {
+            get => base.DataBindings;
+            set { if (value == null) base.DataBindings.Clear(); }
+        }
 
         public Diagram Diagram
         {
