@@ -426,6 +426,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public DefaultBoolean AllowFixedGroups { get; set; }
         public bool AutoExpandAllGroups { get; set; }
         public bool ImmediateUpdateRowPosition { get; set; } = true;
+        public bool AutoPopulateColumns { get; set; } = true;
     }
 
     public class GridViewAppearances
