@@ -34,4 +34,18 @@ namespace DevExpress.XtraEditors
             }
         }
     }
+
+    /// <summary>A rule over the row's value by expression; the form the callers use is IsNullOrEmpty([Column]).</summary>
+    public class FormatConditionRuleExpression : FormatConditionRuleBase
+    {
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public string Expression { get; set; }
+
+        public override bool Matches(object value)
+        {
+            if (Expression != null && Expression.StartsWith("IsNullOrEmpty(", System.StringComparison.OrdinalIgnoreCase))
+                return value == null || value is System.DBNull || System.Convert.ToString(value).Length == 0;
+            return false;
+        }
+    }
 }
