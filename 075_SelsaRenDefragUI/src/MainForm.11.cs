@@ -40,9 +40,6 @@ using System.Xml;
 using System.IO.Compression;
 using System.IO;
 using System.Data.SqlClient;
-using ActivityModel = SelsaRen.Defrag.UI.Models.ActivityModel;
-using ConnectionModel = SelsaRen.Defrag.UI.Models.ConnectionModel;
-using DatabaseModel = SelsaRen.Defrag.UI.Models.DatabaseModel;
 
 namespace SelsaRen.Defrag.UI
 {

@@ -23,8 +23,6 @@ using SelsaRen.Defrag.Shared.Properties;
 using System.IO;
 using SelsaRen.Common.Controls;
 using SelsaRen.Common.UI.Forms;
-using ActivitiesView = SelsaRen.Defrag.UI.Controls.ActivitiesView;
-using AlertsView = SelsaRen.Defrag.UI.Controls.AlertsView;
 
 namespace SelsaRen.Defrag.UI
 {

@@ -21,7 +21,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Layout;
-using DevExpressCustom;
 
 namespace SelsaRen.Defrag.UI.Controls
 {
