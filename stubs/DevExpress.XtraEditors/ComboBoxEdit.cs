@@ -111,7 +111,8 @@ namespace DevExpress.XtraEditors.Repository
 
         public HorzAlignment GlyphAlignment { get; set; }
 
-        public ImageCollection SmallImages { get; set; }
+        /// <summary>The images of the items: an ImageCollection (other image lists draw no glyph).</summary>
+        public object SmallImages { get; set; }
     }
 }
 
@@ -304,7 +305,7 @@ namespace DevExpress.XtraEditors
             DrawItem?.Invoke(this, new ListBoxDrawItemEventArgs(item, e.Index, appearance));
             int x = e.Bounds.X;
             var imageItem = item as ImageComboBoxItem;
-            ImageCollection images = Properties.SmallImages;
+            ImageCollection images = Properties.SmallImages as ImageCollection;
             if (imageItem != null && images != null && imageItem.ImageIndex >= 0 && imageItem.ImageIndex < images.Images.Count)
             {
                 e.Graphics.DrawImage(images.Images[imageItem.ImageIndex], x, e.Bounds.Y, Math.Min(images.ImageSize.Width, e.Bounds.Height), Math.Min(images.ImageSize.Height, e.Bounds.Height));

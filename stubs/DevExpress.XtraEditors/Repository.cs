@@ -78,6 +78,7 @@ namespace DevExpress.XtraEditors
     public enum ImageLocation { Default, TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight }
     public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
+    public enum ContextImageAlignment { Near, Far, BeforeText, AfterText }
 
     public class ImageOptions
     {
@@ -154,6 +155,7 @@ namespace DevExpress.XtraEditors.Repository
         public DevExpress.Utils.FormatInfo EditFormat { get; } = new DevExpress.Utils.FormatInfo();
         public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; } = new DevExpress.XtraEditors.Mask.MaskProperties();
         public Image ContextImage { get; set; }
+        public ContextImageAlignment ContextImageAlignment { get; set; }
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
