@@ -103,7 +103,7 @@ namespace SelsaRen.Defrag.UI
         /// handles deleting checked entries, filtering, refreshing and exporting the selection to
         /// CSV, HTML and XML.
         /// </summary>
-        private class ActivitiesView : Controls.IContentView, IDisposable, Controls.IAutoRefreshableControl, Controls.IRefreshableControl
+        private partial class ActivitiesView : Controls.IContentView, IDisposable, Controls.IAutoRefreshableControl, Controls.IRefreshableControl
         {
             #region Fields
 

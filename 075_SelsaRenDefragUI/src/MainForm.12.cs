@@ -654,18 +654,6 @@ namespace SelsaRen.Defrag.UI
 		{
 			/// <summary>Activities control</summary>
 			private readonly ActivitiesControl m_activitiesControl;
-			/// <summary>Form object from MainForm</summary>
-			private readonly MainForm m_form;
-
-			/// <summary>Activities content</summary>
-			public Control Content
-			{
-				get { return m_activitiesControl; }
-			}
-
-			public void Dispose()
-			{
-			}
 		}
 
 		/// <summary>Reports class that represents Report tables with related functionalities</summary>

@@ -34,6 +34,9 @@ namespace SelsaRen.Defrag.UI.ViewModels
 		public bool CanDrop { get; set; }
 		public bool IsPadded { get; set; }
 
+		/// <summary>Whether the index is checked in the fragmentation grid.</summary>
+		public bool Checker { get; set; }
+
 		public override bool Equals(object obj)
 		{
 			return obj is IndexViewModel other && other.Id == Id;
