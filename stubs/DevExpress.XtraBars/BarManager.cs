@@ -16,6 +16,16 @@ namespace DevExpress.XtraBars
         public event KeyEventHandler EditorKeyDown;
         internal void RaiseEditorKeyDown(object sender, KeyEventArgs e) { EditorKeyDown?.Invoke(sender, e); }
         public void ForceInitialize() { }
+
+        /// <summary>Shows the menu where the control is right-clicked.</summary>
+        public void SetPopupContextMenu(Control control, PopupMenu menu)
+        {
+            control.MouseUp += (s, e) =>
+            {
+                if (e.Button == MouseButtons.Right)
+                    menu.ShowPopup(this, control.PointToScreen(e.Location));
+            };
+        }
         public void ForceLinkCreate() { }
         public void BeginInit() { }
         public void EndInit() { }

@@ -36,11 +36,40 @@ namespace DevExpress.XtraBars
         public BarItem Item { get; }
         public bool BeginGroup { get; set; }
         public bool Visible { get; set; } = true;
+
+        /// <summary>The link of the item's kind.</summary>
+        internal static BarItemLink For(BarItem item)
+        {
+            if (item is BarSubItem sub)
+                return new BarSubItemLink(sub);
+            if (item is BarCheckItem check)
+                return new BarCheckItemLink(check);
+            if (item is BarButtonItem button)
+                return new BarBaseButtonItemLink(button);
+            if (item is BarStaticItem label)
+                return new BarStaticItemLink(label);
+            return new BarItemLink(item);
+        }
     }
 
     public class BarSubItemLink : BarItemLink
     {
         internal BarSubItemLink(BarSubItem item) : base(item) { }
+    }
+
+    public class BarBaseButtonItemLink : BarItemLink
+    {
+        internal BarBaseButtonItemLink(BarItem item) : base(item) { }
+    }
+
+    public class BarCheckItemLink : BarBaseButtonItemLink
+    {
+        internal BarCheckItemLink(BarCheckItem item) : base(item) { }
+    }
+
+    public class BarStaticItemLink : BarItemLink
+    {
+        internal BarStaticItemLink(BarStaticItem item) : base(item) { }
     }
 
     public class BarItemLinkCollection : IEnumerable<BarItemLink>
@@ -62,7 +91,7 @@ namespace DevExpress.XtraBars
 
         public BarItemLink Insert(int index, BarItem item)
         {
-            BarItemLink link = item is BarSubItem sub ? new BarSubItemLink(sub) : new BarItemLink(item);
+            BarItemLink link = BarItemLink.For(item);
             m_links.Insert(index, link);
             Added?.Invoke(link);
             return link;
@@ -94,12 +123,15 @@ namespace DevExpress.XtraBars
         public SuperToolTip SuperTip { get; set; }
         public BarShortcut ItemShortcut { get; set; }
         public BarItemLinkAlignment Alignment { get; set; }
+        public string Hint { get; set; } = string.Empty;
+        public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
         public event ItemClickEventHandler ItemClick;
 
         public string Caption { get { return m_caption; } set { m_caption = value ?? string.Empty; Apply(); } }
         public bool Enabled { get { return m_enabled; } set { m_enabled = value; Apply(); } }
         public BarItemVisibility Visibility { get { return m_visibility; } set { m_visibility = value; Apply(); } }
         public Image Glyph { get { return m_glyph; } set { m_glyph = value; Apply(); } }
+        public Image LargeGlyph { get; set; }
         public BarItemImageOptions ImageOptions => new BarItemImageOptions(this);
         public BarItemPaintStyle PaintStyle { get; set; }
         public int Width { get { return m_width; } set { m_width = value; Apply(); } }
@@ -151,6 +183,11 @@ namespace DevExpress.XtraBars
                     item.AutoSize = false;
                 if (m_width > 0)
                     item.Width = m_width;
+                item.ToolTipText = Hint;
+                if (ItemAppearance.Normal.Options.UseForeColor)
+                    item.ForeColor = ItemAppearance.Normal.ForeColor;
+                if (ItemAppearance.Normal.Options.UseFont)
+                    item.Font = ItemAppearance.Normal.Font;
                 ApplyTo(item);
             }
         }
@@ -164,6 +201,18 @@ namespace DevExpress.XtraBars
         private readonly BarItem m_item;
         public BarItemImageOptions(BarItem item) { m_item = item; }
         public Image Image { get { return m_item.Glyph; } set { m_item.Glyph = value; } }
+        /// <summary>The large image; the stand-in shows the glyph when the item has no image of its own.</summary>
+        public Image LargeImage { get { return m_item.LargeGlyph; } set { m_item.LargeGlyph = value; if (m_item.Glyph == null) m_item.Glyph = value; } }
+        public int ImageIndex { get { return m_item.ImageIndex; } set { m_item.ImageIndex = value; } }
+    }
+
+    /// <summary>The looks of a bar item; the stand-in draws the normal one.</summary>
+    public class BarItemAppearances
+    {
+        public AppearanceObject Normal { get; } = new AppearanceObject();
+        public AppearanceObject Hovered { get; } = new AppearanceObject();
+        public AppearanceObject Pressed { get; } = new AppearanceObject();
+        public AppearanceObject Disabled { get; } = new AppearanceObject();
     }
 
     /// <summary>Buttons shown together; the stand-in shows its links in a drop-down.</summary>
@@ -231,6 +280,8 @@ namespace DevExpress.XtraBars
 
         public RepositoryItem Edit { get; set; }
         public HorzAlignment CaptionAlignment { get; set; }
+        public int EditWidth { get; set; } = 50;
+        public event EventHandler EditValueChanged;
         public Font Font { get; set; } = Control.DefaultFont;
 
         public object EditValue
@@ -238,20 +289,23 @@ namespace DevExpress.XtraBars
             get { return m_editValue; }
             set
             {
+                bool changed = !Equals(m_editValue, value);
                 m_editValue = value;
                 foreach (TextEdit editor in m_editors)
                     editor.EditValue = value;
+                if (changed)
+                    EditValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
         protected override ToolStripItem CreateStripItemCore()
         {
-            var editor = new TextEdit { Width = 50, Text = m_editValue?.ToString() ?? string.Empty };
+            var editor = new TextEdit { Width = EditWidth, Text = m_editValue?.ToString() ?? string.Empty };
             m_editors.Add(editor);
             var edit = Edit as RepositoryItemTextEdit;
             if (edit != null)
                 edit.Attach(editor);
-            editor.TextChanged += (s, e) => m_editValue = editor.Text;
+            editor.TextChanged += (s, e) => { m_editValue = editor.Text; EditValueChanged?.Invoke(this, EventArgs.Empty); };
             return new EditHost(editor);
         }
 
@@ -302,6 +356,8 @@ namespace DevExpress.XtraBars
         public event EventHandler CloseUp;
         public void BeginInit() { }
         public void EndInit() { }
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
 
         public void ShowPopup(Point position)
         {
@@ -345,7 +401,7 @@ namespace DevExpress.XtraBars
         public void BeginInit() { }
         public void EndInit() { }
 
-        public class BarManagerProperties { public bool ScaleIcons { get; set; } public bool AllowLinkLighting { get; set; } = true; }
+        public class BarManagerProperties { public bool ScaleIcons { get; set; } public bool AllowLinkLighting { get; set; } = true; public Size DefaultGlyphSize { get; set; } = new Size(16, 16); public Size DefaultLargeGlyphSize { get; set; } = new Size(32, 32); }
         public class DockingProperties { public Docking2010.Views.DockingViewStyle ViewStyle { get; set; } }
     }
 }

@@ -12,7 +12,8 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraBars.Ribbon
 {
     public enum RibbonItemStyles { Default, Large, SmallWithText, SmallWithoutText, All }
-    public enum RibbonControlStyle { Default, Office2007, Office2010, Office2013, Office2019, OfficeUniversal }
+    public enum RibbonControlStyle { Default, Office2007, Office2010, Office2013, Office2019, OfficeUniversal, MacOffice }
+    public enum RibbonPageGroupState { Auto, Expanded, Collapsed }
     public enum ShowPageHeadersMode { Default, Show, Hide, ShowOnMultiplePages }
     public enum RibbonQuickAccessToolbarLocation { Default, Above, Below, Hidden }
     public enum RibbonVisibility { Auto, Visible, Hidden }
@@ -85,6 +86,7 @@ namespace DevExpress.XtraBars.Ribbon
     {
         public RibbonMiniToolbar() { }
         public RibbonMiniToolbar(IContainer container) { container?.Add(this); }
+        public bool AllowToolTips { get; set; } = true;
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
         public Control ParentControl { get; set; }
     }
@@ -170,6 +172,9 @@ namespace DevExpress.XtraBars.Ribbon
         public int MaxItemId { get; set; }
         public RibbonControlStyle RibbonStyle { get; set; }
         public DefaultBoolean ShowApplicationButton { get; set; }
+        public RibbonApplicationButtonImageOptions ApplicationButtonImageOptions { get; } = new RibbonApplicationButtonImageOptions();
+        /// <summary>The image list the items' image indexes refer to.</summary>
+        public object Images { get; set; }
         public DefaultBoolean ShowDisplayOptionsMenuButton { get; set; }
         public ShowPageHeadersMode ShowPageHeadersMode { get; set; }
         public RibbonStatusBar StatusBar { get; set; }
@@ -205,6 +210,8 @@ namespace DevExpress.XtraBars.Ribbon
             m_pageHeaders.Items.Clear();
             foreach (RibbonPage page in Pages)
             {
+                if (!page.Visible)
+                    continue;
                 var header = new ToolStripButton(page.Text) { Checked = ReferenceEquals(page, SelectedPage), CheckOnClick = false };
                 RibbonPage headerPage = page;
                 header.Click += (sender, e) => SelectedPage = headerPage;
@@ -223,7 +230,12 @@ namespace DevExpress.XtraBars.Ribbon
                     if (m_strip.Items.Count > 0)
                         m_strip.Items.Add(new ToolStripSeparator());
                     foreach (BarItemLink link in group.ItemLinks)
-                        m_strip.Items.Add(link.Item.CreateStripItem());
+                    {
+                        ToolStripItem item = link.Item.CreateStripItem();
+                        if (!group.Enabled)
+                            item.Enabled = false;
+                        m_strip.Items.Add(item);
+                    }
                 }
             }
             m_strip.ResumeLayout();
@@ -231,11 +243,19 @@ namespace DevExpress.XtraBars.Ribbon
 
     }
 
+    public class RibbonApplicationButtonImageOptions
+    {
+        public Image Image { get; set; }
+    }
+
     public class RibbonPage : Component
     {
+        private bool m_visible = true;
         public RibbonPage() { Groups = new RibbonPageGroupCollection(this); }
         public string Name { get; set; }
         public string Text { get; set; }
+        /// <summary>A hidden page shows no header.</summary>
+        public bool Visible { get { return m_visible; } set { m_visible = value; Ribbon?.Rebuild(); } }
         public RibbonPageGroupCollection Groups { get; }
         internal RibbonControl Ribbon { get; set; }
     }
@@ -269,6 +289,10 @@ namespace DevExpress.XtraBars.Ribbon
         public bool ShowCaptionButton { get; set; } = true;
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
         internal RibbonPage Page { get; set; }
+        public RibbonPageGroupState State { get; set; }
+        private bool m_enabled = true;
+        /// <summary>A disabled group shows its items disabled.</summary>
+        public bool Enabled { get { return m_enabled; } set { m_enabled = value; Page?.Ribbon?.Rebuild(); } }
 
         public bool Visible
         {
@@ -292,6 +316,7 @@ namespace DevExpress.XtraBars.Ribbon
 
         public BarItemLinkCollection ItemLinks { get; }
         public RibbonControl Ribbon { get; set; }
+        public ToolTipController ToolTipController { get; set; }
 
         public DevExpress.XtraBars.Ribbon.ViewInfo.RibbonHitInfo CalcHitInfo(Point point)
         {

@@ -157,7 +157,7 @@ namespace DevExpress.XtraBars
                     item.DisplayStyle = ToolStripItemDisplayStyle.Text;
                 if (info.Item.Alignment == BarItemLinkAlignment.Right)
                     item.Alignment = ToolStripItemAlignment.Right;
-                var link = new BarItemLink(info.Item);
+                var link = BarItemLink.For(info.Item);
                 item.MouseEnter += (s, e) => Manager?.RaiseHighlightedLinkChanged(link);
                 item.MouseLeave += (s, e) => Manager?.RaiseHighlightedLinkChanged(null);
                 Strip.Items.Add(item);
@@ -224,10 +224,18 @@ namespace DevExpress.XtraBars
 
     public enum PopupMenuDrawMode { Default, SmallImagesText, LargeImagesText }
 
+    public enum CheckBoxVisibility { None, BeforeCaption, AfterCaption }
+    public enum BarCheckStyles { Standard, Radio }
+
     public class BarCheckItem : BarItem
     {
         private bool m_checked;
         public bool Checked { get => m_checked; set { m_checked = value; Apply(); CheckedChanged?.Invoke(this, new ItemClickEventArgs(this)); } }
+        public bool BindableChecked { get => Checked; set => Checked = value; }
+        public CheckBoxVisibility CheckBoxVisibility { get; set; }
+        public BarCheckStyles CheckStyle { get; set; }
+        /// <summary>Items of one group index above zero are exclusive where they are shown together; the stand-in keeps the index.</summary>
+        public int GroupIndex { get; set; }
         public event ItemClickEventHandler CheckedChanged;
 
         protected override void OnClick()
