@@ -33,9 +33,35 @@ namespace DevExpress.Utils.Menu
 
     public class DXMenuItemCollection : Collection<DXMenuItem> { }
 
+    /// <summary>A menu item that opens its own items.</summary>
+    public class DXSubMenuItem : DXMenuItem
+    {
+        public DXSubMenuItem(string caption) : base(caption, null, null) { }
+        public DXSubMenuItem() : this(string.Empty) { }
+        public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
+    }
+
     public class DXPopupMenu
     {
         public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
+
+        /// <summary>The item (here or in a submenu) whose tag is the given id, or null.</summary>
+        public DXMenuItem Find(object tag)
+        {
+            return Find(Items, tag);
+        }
+
+        private static DXMenuItem Find(DXMenuItemCollection items, object tag)
+        {
+            foreach (DXMenuItem item in items)
+            {
+                if (Equals(item.Tag, tag))
+                    return item;
+                if (item is DXSubMenuItem sub && Find(sub.Items, tag) is DXMenuItem found)
+                    return found;
+            }
+            return null;
+        }
 
         /// <summary>Shows the items as a context menu strip at a point of the control.</summary>
         public void Show(Control control, Point location)
