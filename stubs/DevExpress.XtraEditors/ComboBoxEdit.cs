@@ -36,6 +36,10 @@ namespace DevExpress.XtraEditors.Controls
         private readonly ComboBox m_owner;
 
         internal ComboBoxItemCollection(ComboBox owner) { m_owner = owner; }
+        /// <summary>A list of items shown by no editor of its own (a filter drop-down's values).</summary>
+        public ComboBoxItemCollection() { }
+        /// <summary>Raised when an item is added or removed, or the list cleared.</summary>
+        public event System.ComponentModel.CollectionChangeEventHandler CollectionChanged;
 
         public new int Add(object item) { base.Add(item); return Count - 1; }
         /// <summary>The image item that holds the value, else the item equal to it.</summary>
@@ -46,10 +50,10 @@ namespace DevExpress.XtraEditors.Controls
         public void AddRange(object[] items) { foreach (object item in items) Add(item); }
         public void AddRange(System.Collections.ICollection items) { foreach (object item in items) Add(item); }
 
-        protected override void InsertItem(int index, object item) { base.InsertItem(index, item); m_owner.Items.Insert(index, item); }
-        protected override void RemoveItem(int index) { base.RemoveItem(index); m_owner.Items.RemoveAt(index); }
-        protected override void SetItem(int index, object item) { base.SetItem(index, item); m_owner.Items[index] = item; }
-        protected override void ClearItems() { base.ClearItems(); m_owner.Items.Clear(); }
+        protected override void InsertItem(int index, object item) { base.InsertItem(index, item); m_owner?.Items.Insert(index, item); CollectionChanged?.Invoke(this, new System.ComponentModel.CollectionChangeEventArgs(System.ComponentModel.CollectionChangeAction.Add, item)); }
+        protected override void RemoveItem(int index) { object item = this[index]; base.RemoveItem(index); m_owner?.Items.RemoveAt(index); CollectionChanged?.Invoke(this, new System.ComponentModel.CollectionChangeEventArgs(System.ComponentModel.CollectionChangeAction.Remove, item)); }
+        protected override void SetItem(int index, object item) { base.SetItem(index, item); if (m_owner != null) m_owner.Items[index] = item; }
+        protected override void ClearItems() { base.ClearItems(); m_owner?.Items.Clear(); CollectionChanged?.Invoke(this, new System.ComponentModel.CollectionChangeEventArgs(System.ComponentModel.CollectionChangeAction.Refresh, null)); }
     }
 }
 
