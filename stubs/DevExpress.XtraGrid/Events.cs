@@ -84,6 +84,8 @@ namespace DevExpress.XtraGrid.Views.Base
     public class FilterControlEventArgs : EventArgs
     {
         public Control FilterControl { get; set; }
+        /// <summary>The filter editor's window.</summary>
+        public Form FilterBuilder { get; set; }
         public bool ShowFilterEditor { get; set; } = true;
     }
     public delegate void FilterControlEventHandler(object sender, FilterControlEventArgs e);
@@ -240,8 +242,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class FilterPopupComboBox
     {
-        public FilterPopupComboBoxItems Items { get; } = new FilterPopupComboBoxItems();
+        public DevExpress.XtraEditors.Controls.ComboBoxItemCollection Items { get; } = new DevExpress.XtraEditors.Controls.ComboBoxItemCollection();
         public Size PopupFormMinSize { get; set; }
+    }
+
+    /// <summary>A value offered in a column's filter drop-down, with its text.</summary>
+    public class FilterItem
+    {
+        public FilterItem(string text, object value) { Text = text; Value = value; }
+        public string Text { get; set; }
+        public object Value { get; set; }
+        public override string ToString() => Text;
     }
 
     public class FilterPopupListBoxEventArgs : EventArgs
@@ -268,5 +279,17 @@ namespace DevExpress.XtraGrid.Menu
     {
         public GridViewMenu(DevExpress.XtraGrid.Views.Grid.GridView view) { View = view; }
         public DevExpress.XtraGrid.Views.Grid.GridView View { get; }
+    }
+
+    /// <summary>The menu of a column header.</summary>
+    public class GridViewColumnMenu : GridViewMenu
+    {
+        public GridViewColumnMenu(DevExpress.XtraGrid.Views.Grid.GridView view) : base(view) { }
+    }
+
+    /// <summary>The menu of the group panel.</summary>
+    public class GridViewGroupPanelMenu : GridViewMenu
+    {
+        public GridViewGroupPanelMenu(DevExpress.XtraGrid.Views.Grid.GridView view) : base(view) { }
     }
 }

@@ -47,6 +47,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public event MouseEventHandler MouseDown;
         public event EventHandler DoubleClick;
         public event EventHandler Layout;
+        public event EventHandler GotFocus;
+
+        /// <summary>The rows the view shows (the stand-in's views show their control's rows).</summary>
+        public int RowCount => GridControl == null ? 0 : GridControl.Rows.Cast<DataGridViewRow>().Count(r => r.Visible);
+        public object DataSource => GridControl?.DataSource;
 
         public void BeginInit() { }
         public void EndInit() { }
@@ -61,6 +66,7 @@ namespace DevExpress.XtraGrid.Views.Base
             grid.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
             grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
             grid.Layout += (s, e) => Layout?.Invoke(this, EventArgs.Empty);
+            grid.GotFocus += (s, e) => GotFocus?.Invoke(this, EventArgs.Empty);
         }
     }
 
@@ -521,9 +527,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowGroup { get; set; } = true;
     }
 
+    public enum DetailMode { Default, Classic, Embedded }
+
     public class GridOptionsDetail
     {
         public bool EnableMasterViewMode { get; set; } = true;
+        public bool ShowDetailTabs { get; set; } = true;
+        public DetailMode DetailMode { get; set; }
     }
 
     public class GridOptionsEditForm
@@ -680,7 +690,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (e.Button != MouseButtons.Right || PopupMenuShowing == null)
                     return;
                 var hit = CalcHitInfo(e.Location);
-                var args = new PopupMenuShowingEventArgs(hit, new DevExpress.Utils.Menu.DXPopupMenu(), e.Location);
+                var menu = hit.InColumn ? new DevExpress.XtraGrid.Menu.GridViewColumnMenu(this) : new DevExpress.Utils.Menu.DXPopupMenu();
+                var args = new PopupMenuShowingEventArgs(hit, menu, e.Location);
                 PopupMenuShowing(this, args);
                 if (args.Allow && args.Menu != null && args.Menu.Items.Count > 0)
                     args.Menu.Show(grid, e.Location);
