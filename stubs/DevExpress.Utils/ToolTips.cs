@@ -29,7 +29,7 @@ namespace DevExpress.Utils
         public SuperToolTip SuperTip { get; set; }
     }
 
-    public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
+    public partial class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
     {
         public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point position) { SelectedControl = control; ControlMousePosition = position; }
         public Control SelectedControl { get; }
