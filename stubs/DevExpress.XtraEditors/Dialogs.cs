@@ -21,6 +21,8 @@ namespace DevExpress.XtraEditors.Base
         public string[] FileNames { get { return Dialog.FileNames; } }
         public string DefaultExt { get { return Dialog.DefaultExt; } set { Dialog.DefaultExt = value; } }
         public bool CheckFileExists { get { return Dialog.CheckFileExists; } set { Dialog.CheckFileExists = value; } }
+        public bool CheckPathExists { get { return Dialog.CheckPathExists; } set { Dialog.CheckPathExists = value; } }
+        public bool AddExtension { get { return Dialog.AddExtension; } set { Dialog.AddExtension = value; } }
         public bool RestoreDirectory { get { return Dialog.RestoreDirectory; } set { Dialog.RestoreDirectory = value; } }
 
         public DialogResult ShowDialog() { return Dialog.ShowDialog(); }

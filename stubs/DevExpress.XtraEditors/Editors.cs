@@ -55,6 +55,7 @@ namespace DevExpress.XtraEditors
         public bool LineVisible { get; set; }
         public IStyleController StyleController { get; set; }
         public bool ShowLineShadow { get; set; }
+        public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
 
         /// <summary>Raised when the label is clicked and its text holds a &lt;href=link&gt;text&lt;/href&gt; part.</summary>
         public event HyperlinkClickEventHandler HyperlinkClick;

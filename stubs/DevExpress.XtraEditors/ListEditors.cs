@@ -77,6 +77,9 @@ namespace DevExpress.XtraEditors.Repository
         public DefaultBoolean AllowNullInput { get; set; }
         public bool HighlightHolidays { get; set; } = true;
         public bool ShowMonthHeaders { get; set; } = true;
+        public DefaultBoolean VistaDisplayMode { get; set; }
+        /// <summary>Raised when the calendar's Today button is clicked; the stand-in's calendar has none.</summary>
+        public event EventHandler TodayClick;
     }
 
     public class RepositoryItemTimeEdit : RepositoryItemButtonEdit

@@ -114,5 +114,7 @@ namespace DevExpress.XtraEditors.Repository
         public HorzAlignment GlyphAlignment { get; set; }
         public RadioGroupItemsLayout ItemsLayout { get; set; }
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
+        /// <summary>The number of columns the items are laid out in (0: one row).</summary>
+        public int Columns { get; set; }
     }
 }

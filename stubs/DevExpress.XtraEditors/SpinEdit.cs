@@ -14,6 +14,10 @@ namespace DevExpress.XtraEditors.Repository
         public decimal MaxValue { get { return m_maxValue; } set { m_maxValue = value; Changed?.Invoke(); } }
         public bool IsFloatValue { get { return m_isFloatValue; } set { m_isFloatValue = value; Changed?.Invoke(); } }
         public decimal Increment { get; set; } = 1;
+        public int EditValueChangedDelay { get; set; }
+        /// <summary>Raised by the spin editors made from these settings when their value changes.</summary>
+        public event EventHandler ValueChanged;
+        internal void RaiseValueChanged(object editor) { ValueChanged?.Invoke(editor, EventArgs.Empty); }
     }
 }
 
@@ -34,7 +38,7 @@ namespace DevExpress.XtraEditors
                     Maximum = Math.Max(Properties.MaxValue, Properties.MinValue);
                 }
             };
-            ValueChanged += (s, e) => EditValueChanged?.Invoke(this, EventArgs.Empty);
+            ValueChanged += (s, e) => { EditValueChanged?.Invoke(this, EventArgs.Empty); Properties.RaiseValueChanged(this); };
         }
 
         public RepositoryItemSpinEdit Properties { get; } = new RepositoryItemSpinEdit();

@@ -55,6 +55,46 @@ namespace DevExpress.XtraSplashScreen
             m_form = null;
         }
 
+        private static SplashScreenManager s_default;
+
+        /// <summary>Shows the plain wait form (its caption and description) over the parent form.</summary>
+        public static void ShowDefaultWaitForm(Form parentForm, bool useFadeIn, bool useFadeOut, string caption, string description)
+        {
+            CloseDefaultWaitForm();
+            s_default = new SplashScreenManager(parentForm, typeof(DefaultWaitForm), useFadeIn, useFadeOut);
+            s_default.ShowWaitForm();
+            s_default.SetWaitFormCaption(caption);
+            s_default.SetWaitFormDescription(description);
+        }
+
+        public static void ShowDefaultWaitForm(string caption, string description) { ShowDefaultWaitForm(null, false, false, caption, description); }
+
+        public static void CloseDefaultWaitForm()
+        {
+            s_default?.CloseWaitForm();
+            s_default = null;
+        }
+
+        private class DefaultWaitForm : DevExpress.XtraWaitForm.WaitForm
+        {
+            private readonly Label m_caption = new Label { Dock = DockStyle.Top, Height = 24, Font = new System.Drawing.Font(Control.DefaultFont, System.Drawing.FontStyle.Bold) };
+            private readonly Label m_description = new Label { Dock = DockStyle.Fill };
+
+            public DefaultWaitForm()
+            {
+                FormBorderStyle = FormBorderStyle.FixedSingle;
+                ControlBox = false;
+                Width = 260;
+                Height = 80;
+                Padding = new Padding(8);
+                Controls.Add(m_description);
+                Controls.Add(m_caption);
+            }
+
+            public override void SetCaption(string caption) { m_caption.Text = caption; }
+            public override void SetDescription(string description) { m_description.Text = description; }
+        }
+
         public void SetWaitFormCaption(string caption) { m_form?.SetCaption(caption); m_form?.Refresh(); }
         public void SetWaitFormDescription(string description) { m_form?.SetDescription(description); m_form?.Refresh(); }
     }

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 namespace DevExpress.XtraEditors
 {
     public enum SplitFixedPanel { None, Panel1, Panel2 }
+    public enum SplitPanelVisibility { Both, Panel1, Panel2 }
 
     /// <summary>A side of the split container: a panel filling the SplitContainer's own panel on that side.</summary>
     public class SplitGroupPanel : Panel
@@ -68,6 +69,17 @@ namespace DevExpress.XtraEditors
         public SplitFixedPanel FixedPanel2 { get; set; }
         public new SplitFixedPanel FixedPanel { get; set; }
         public bool IsSplitterFixed2 { get; set; }
+
+        /// <summary>Which panels show: the other one collapses.</summary>
+        public SplitPanelVisibility PanelVisibility
+        {
+            get => Panel1Collapsed ? SplitPanelVisibility.Panel2 : Panel2Collapsed ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Both;
+            set
+            {
+                Panel1Collapsed = value == SplitPanelVisibility.Panel2;
+                Panel2Collapsed = value == SplitPanelVisibility.Panel1;
+            }
+        }
         public void BeginInit() { }
         public void EndInit() { }
     }
