@@ -174,6 +174,19 @@ namespace DevExpress.XtraLayout
     public class SimpleLabelItem : BaseLayoutItem
     {
         internal Label CaptionLabel;
+        /// <summary>Raised when the item is first laid out, and for the mouse on its label.</summary>
+        public event EventHandler Shown;
+        public event MouseEventHandler MouseUp;
+        public event MouseEventHandler MouseDown;
+
+        internal Label CreateCaptionLabel()
+        {
+            CaptionLabel = new Label { AutoSize = false };
+            CaptionLabel.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
+            CaptionLabel.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
+            CaptionLabel.HandleCreated += (s, e) => Shown?.Invoke(this, EventArgs.Empty);
+            return CaptionLabel;
+        }
         internal override void ApplyVisibility()
         {
             if (CaptionLabel != null)
@@ -349,7 +362,7 @@ namespace DevExpress.XtraLayout
                 if (label != null)
                 {
                     if (label.CaptionLabel == null)
-                        Controls.Add(label.CaptionLabel = new Label { AutoSize = false });
+                        Controls.Add(label.CreateCaptionLabel());
                     label.CaptionLabel.Text = LabelControl_Strip(label.Text);
                     label.CaptionLabel.Bounds = bounds;
                     label.CaptionLabel.Visible = !label.IsHidden;
