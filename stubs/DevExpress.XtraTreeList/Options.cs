@@ -4,6 +4,8 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraTreeList
 {
+	public enum DefaultNodeCheckBoxStyle { Default, Check, Radio }
+
 	public class TreeListOptionsView
 	{
 		private readonly TreeList m_treeList;
@@ -25,6 +27,9 @@ namespace DevExpress.XtraTreeList
 		public bool ShowRoot { get => m_treeList.ShowRootLines; set => m_treeList.ShowRootLines = value; }
 		public bool ShowButtons { get => m_treeList.ShowPlusMinus; set => m_treeList.ShowPlusMinus = value; }
 		public bool ShowCheckBoxes { get => m_treeList.CheckBoxes; set => m_treeList.CheckBoxes = value; }
+		/// <summary>Check, or Radio (drawn as check boxes by the stand-in); setting either shows the boxes.</summary>
+		public DefaultNodeCheckBoxStyle CheckBoxStyle { get => m_checkBoxStyle; set { m_checkBoxStyle = value; if (value != DefaultNodeCheckBoxStyle.Default) m_treeList.CheckBoxes = true; } }
+		private DefaultNodeCheckBoxStyle m_checkBoxStyle;
 	}
 
 	public class TreeListOptionsBehavior
@@ -46,6 +51,7 @@ namespace DevExpress.XtraTreeList
 		public bool EnableAppearanceFocusedRow { get; set; } = true;
 		public bool UseIndicatorForSelection { get; set; }
 		public bool MultiSelect { get; set; }
+		public bool SelectNodesOnRightClick { get; set; }
 	}
 
 	public class TreeListOptionsMenu

@@ -123,3 +123,21 @@ namespace DevExpress.XtraTreeList.Scrolling
 		}
 	}
 }
+
+namespace DevExpress.XtraTreeList
+{
+	/// <summary>The cell a tooltip is shown for: its node and column, and the object it stands for.</summary>
+	public class TreeListCellToolTipInfo
+	{
+		public TreeListCellToolTipInfo(DevExpress.XtraTreeList.Nodes.TreeListNode node, DevExpress.XtraTreeList.Columns.TreeListColumn column, object obj)
+		{
+			Node = node;
+			Column = column;
+			Object = obj;
+		}
+
+		public DevExpress.XtraTreeList.Nodes.TreeListNode Node { get; }
+		public DevExpress.XtraTreeList.Columns.TreeListColumn Column { get; }
+		public object Object { get; }
+	}
+}
