@@ -39,7 +39,7 @@ namespace DevExpress.XtraReports.Parameters
 
 namespace DevExpress.XtraReports.UI
 {
-    public class XtraReport : Component
+    public partial class XtraReport : Component
     {
         public object DataSource { get; set; }
         public string DataMember { get; set; }
@@ -285,7 +285,7 @@ namespace DevExpress.XtraReports.UI
     }
 
     /// <summary>Shows a report: a window listing its sections; printing goes to the system print dialog.</summary>
-    public class ReportPrintTool : IDisposable
+    public partial class ReportPrintTool : IDisposable
     {
         private readonly XtraReport m_report;
 
