@@ -17,7 +17,7 @@ namespace SelsaRen.Defrag.UI.ViewModels
 
 		public ServiceLogEntry Entry { get; }
 
-		public int Id => Entry.Id;
+		public int ID => Entry.Id;
 
 		public ServiceLogEntryLevel LogEntryLevel => Entry.Level;
 
