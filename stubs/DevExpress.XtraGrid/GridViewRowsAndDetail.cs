@@ -58,6 +58,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public BaseView ParentView => null;
         public int SourceRowHandle => GridControl_InvalidRowHandle;
 
+        public void BestFitColumns(bool applyAutoHeight) => BestFitColumns();
+
         public string GetDisplayTextByColumnValue(GridColumn column, object value) => Convert.ToString(value);
 
         /// <summary>Removes the row's record from the list the view shows.</summary>
