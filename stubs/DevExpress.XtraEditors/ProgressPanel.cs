@@ -28,6 +28,8 @@ namespace DevExpress.XtraWaitForm
         public IStyleController StyleController { get; set; }
         public bool ShowToolTips { get; set; }
         public bool AutoHeight { get; set; }
+        /// <summary>The size of the waiting animation (the marquee bar's width).</summary>
+        public int RingAnimationDiameter { get { return m_bar.Width; } set { m_bar.Width = value; Arrange(); } }
         public bool AutoWidth { get; set; }
         public int BarAnimationElementThickness { get; set; }
         public int CaptionToDescriptionDistance { get; set; }
