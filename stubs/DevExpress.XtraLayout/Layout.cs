@@ -143,6 +143,8 @@ namespace DevExpress.XtraLayout
         }
 
         public System.Drawing.ContentAlignment ImageAlignment { get; set; }
+        /// <summary>The caption's image and its alignment (the same alignment as ImageAlignment).</summary>
+        public LayoutItemImageOptions ImageOptions => new LayoutItemImageOptions(this);
         private Control m_control;
 
         public Control Control
@@ -169,6 +171,13 @@ namespace DevExpress.XtraLayout
     public class EmptySpaceItem : BaseLayoutItem
     {
         public EmptySpaceItem() { TextVisible = false; }
+    }
+
+    public class LayoutItemImageOptions
+    {
+        private readonly LayoutControlItem m_item;
+        internal LayoutItemImageOptions(LayoutControlItem item) { m_item = item; }
+        public System.Drawing.ContentAlignment Alignment { get { return m_item.ImageAlignment; } set { m_item.ImageAlignment = value; } }
     }
 
     public class SimpleLabelItem : BaseLayoutItem
