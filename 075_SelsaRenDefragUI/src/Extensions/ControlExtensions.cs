@@ -263,6 +263,12 @@ namespace SelsaRen.Defrag.UI.Extensions
             SetEnumItems(comboBox, EnumExtensions.GetValues<TEnum>());
         }
 
+        public static void SetEnumItems<TEnum>(
+            this LookUpEdit comboBox)
+        {
+            SetEnumItems<TEnum>(comboBox.Properties);
+        }
+
         #region SetVisibility
         public static void SetVisibility(
             this BarItem barItem,
