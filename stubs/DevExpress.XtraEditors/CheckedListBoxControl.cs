@@ -10,9 +10,12 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
 {
-    public class CheckedListBoxControl : CheckedListBox
+    public class CheckedListBoxControl : CheckedListBox, System.ComponentModel.ISupportInitialize
     {
         private bool m_syncing;
+
+        public void BeginInit() { }
+        public void EndInit() { }
         private object m_dataSource;
 
         public CheckedListBoxControl()
