@@ -40,9 +40,6 @@ using System.Xml;
 using System.IO.Compression;
 using System.IO;
 using System.Data.SqlClient;
-using ActivityModel = SelsaRen.Defrag.UI.Models.ActivityModel;
-using ConnectionModel = SelsaRen.Defrag.UI.Models.ConnectionModel;
-using DatabaseModel = SelsaRen.Defrag.UI.Models.DatabaseModel;
 
 namespace SelsaRen.Defrag.UI
 {
@@ -106,7 +103,7 @@ namespace SelsaRen.Defrag.UI
         /// handles deleting checked entries, filtering, refreshing and exporting the selection to
         /// CSV, HTML and XML.
         /// </summary>
-        private class ActivitiesView : Controls.IContentView, IDisposable, Controls.IAutoRefreshableControl, Controls.IRefreshableControl
+        private partial class ActivitiesView : Controls.IContentView, IDisposable, Controls.IAutoRefreshableControl, Controls.IRefreshableControl
         {
             #region Fields
 

@@ -17,6 +17,8 @@ namespace DevExpress.Utils
                 Items.Add(args.Title);
             if (!string.IsNullOrEmpty(args.Contents.Text))
                 Items.Add(args.Contents);
+            if (!string.IsNullOrEmpty(args.Footer.Text))
+                Items.Add(args.Footer);
         }
     }
 
@@ -24,6 +26,8 @@ namespace DevExpress.Utils
     {
         public ToolTipTitleItem Title { get; } = new ToolTipTitleItem();
         public ToolTipItem Contents { get; } = new ToolTipItem();
+        public ToolTipTitleItem Footer { get; } = new ToolTipTitleItem();
+        public bool ShowFooterSeparator { get; set; }
     }
 
     public class ToolTipControllerShowEventArgs : EventArgs
@@ -31,6 +35,8 @@ namespace DevExpress.Utils
         public ToolTipType ToolTipType { get; set; }
         public SuperToolTip SuperTip { get; set; } = new SuperToolTip();
         public string ToolTip { get; set; }
+        public ToolTipLocation ToolTipLocation { get; set; }
+        public Rectangle ObjectBounds { get; set; }
     }
 
     public partial class ToolTipItemCollection
@@ -52,12 +58,14 @@ namespace DevExpress.Utils
         public SuperToolTip SuperTip { get; set; }
     }
 
-    public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
+    public partial class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
     {
         public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point position) { SelectedControl = control; ControlMousePosition = position; }
         public Control SelectedControl { get; }
         public Point ControlMousePosition { get; }
         public ToolTipControlInfo Info { get; set; }
+        /// <summary>The item under the pointer in the control, where the control tells it.</summary>
+        public object SelectedObject { get; set; }
     }
     public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
 

@@ -80,6 +80,7 @@ namespace DevExpress.XtraEditors
         public SplitFixedPanel FixedPanel2 { get; set; }
         public new SplitFixedPanel FixedPanel { get; set; }
         public bool IsSplitterFixed2 { get; set; }
+
         public void BeginInit() { }
         public void EndInit() { }
     }

@@ -47,6 +47,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public event MouseEventHandler MouseDown;
         public event EventHandler DoubleClick;
         public event EventHandler Layout;
+        public event EventHandler GotFocus;
+
+        /// <summary>The rows the view shows (the stand-in's views show their control's rows).</summary>
+        public int RowCount => GridControl == null ? 0 : GridControl.Rows.Cast<DataGridViewRow>().Count(r => r.Visible);
+        public object DataSource => GridControl?.DataSource;
 
         public void BeginInit() { }
         public void EndInit() { }
@@ -61,6 +66,7 @@ namespace DevExpress.XtraGrid.Views.Base
             grid.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
             grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
             grid.Layout += (s, e) => Layout?.Invoke(this, EventArgs.Empty);
+            grid.GotFocus += (s, e) => GotFocus?.Invoke(this, EventArgs.Empty);
         }
     }
 
@@ -447,6 +453,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ImmediateUpdateRowPosition { get; set; } = true;
         public bool AllowPartialRedrawOnScrolling { get; set; } = true;
         public DefaultBoolean AllowPixelScrolling { get; set; }
+        public bool AutoPopulateColumns { get; set; } = true;
     }
 
     public class GridViewAppearances
@@ -554,9 +561,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowGroup { get; set; } = true;
     }
 
+    public enum DetailMode { Default, Classic, Embedded }
+
     public class GridOptionsDetail
     {
         public bool EnableMasterViewMode { get; set; } = true;
+        public bool ShowDetailTabs { get; set; } = true;
+        public DetailMode DetailMode { get; set; }
     }
 
     public class GridOptionsEditForm
@@ -601,7 +612,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event RowHeightEventHandler MeasurePreviewHeight;
         public event CustomDrawEventHandler CustomDrawEmptyForeground;
         public event EventHandler EndSorting;
-        public event EventHandler ColumnPositionChanged;
         public event MouseEventHandler MouseWheel;
 
         /// <summary>The area the rows take in the grid.</summary>
@@ -639,7 +649,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             grid.MouseWheel += (s, e) => MouseWheel?.Invoke(this, e);
             grid.Sorted += (s, e) => EndSorting?.Invoke(this, EventArgs.Empty);
-            grid.ColumnDisplayIndexChanged += (s, e) => ColumnPositionChanged?.Invoke(this, EventArgs.Empty);
             grid.RowPrePaint += (s, e) =>
             {
                 int preview = PreviewHeight(e.RowIndex);
@@ -795,7 +804,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (e.Button != MouseButtons.Right || PopupMenuShowing == null)
                     return;
                 var hit = CalcHitInfo(e.Location);
-                var args = new PopupMenuShowingEventArgs(hit, new DevExpress.Utils.Menu.DXPopupMenu(), e.Location);
+                var menu = hit.InColumn ? new DevExpress.XtraGrid.Menu.GridViewColumnMenu(this) : new DevExpress.Utils.Menu.DXPopupMenu();
+                var args = new PopupMenuShowingEventArgs(hit, menu, e.Location);
                 PopupMenuShowing(this, args);
                 if (args.Allow && args.Menu != null && args.Menu.Items.Count > 0)
                     args.Menu.Show(grid, e.Location);

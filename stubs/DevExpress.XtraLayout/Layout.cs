@@ -146,6 +146,8 @@ namespace DevExpress.XtraLayout
         }
 
         public System.Drawing.ContentAlignment ImageAlignment { get; set; }
+        /// <summary>The caption's image and its alignment (the same alignment as ImageAlignment).</summary>
+        public LayoutItemImageOptions ImageOptions => new LayoutItemImageOptions(this);
         private Control m_control;
 
         public Control Control
@@ -174,9 +176,29 @@ namespace DevExpress.XtraLayout
         public EmptySpaceItem() { TextVisible = false; }
     }
 
+    public class LayoutItemImageOptions
+    {
+        private readonly LayoutControlItem m_item;
+        internal LayoutItemImageOptions(LayoutControlItem item) { m_item = item; }
+        public System.Drawing.ContentAlignment Alignment { get { return m_item.ImageAlignment; } set { m_item.ImageAlignment = value; } }
+    }
+
     public class SimpleLabelItem : BaseLayoutItem
     {
         internal Label CaptionLabel;
+        /// <summary>Raised when the item is first laid out, and for the mouse on its label.</summary>
+        public event EventHandler Shown;
+        public event MouseEventHandler MouseUp;
+        public event MouseEventHandler MouseDown;
+
+        internal Label CreateCaptionLabel()
+        {
+            CaptionLabel = new Label { AutoSize = false };
+            CaptionLabel.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
+            CaptionLabel.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
+            CaptionLabel.HandleCreated += (s, e) => Shown?.Invoke(this, EventArgs.Empty);
+            return CaptionLabel;
+        }
         internal override void ApplyVisibility()
         {
             if (CaptionLabel != null)
@@ -369,7 +391,7 @@ namespace DevExpress.XtraLayout
                 if (label != null)
                 {
                     if (label.CaptionLabel == null)
-                        Controls.Add(label.CaptionLabel = new Label { AutoSize = false });
+                        Controls.Add(label.CreateCaptionLabel());
                     label.CaptionLabel.Text = LabelControl_Strip(label.Text);
                     label.CaptionLabel.Bounds = bounds;
                     label.CaptionLabel.Visible = !label.IsHidden;
