@@ -106,7 +106,10 @@ namespace ActiproSoftware.SyntaxEditor
 		internal EditorView(SyntaxEditor editor)
 		{
 			m_editor = editor;
+			FindReplace = new EditorViewFindReplace(editor);
 		}
+
+		public EditorViewFindReplace FindReplace { get; private set; }
 
 		public string SelectedText
 		{
