@@ -168,7 +168,7 @@ namespace SelsaRen.Common.UI.Forms
             // 
             // ilServer
             // 
-            this.ilServer.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("ilServer.ImageStream")));
+            this.ilServer.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.ilServer.TransparentColor = System.Drawing.Color.Transparent;
             this.ilServer.Images.SetKeyName(0, "Server.png");
             // 
