@@ -103,6 +103,11 @@ namespace Janus.Windows.GridEX
 		{
 		}
 
+		public void AutoSizeColumns()
+		{
+			AutoResizeColumns();
+		}
+
 		public void ExpandGroups()
 		{
 		}
@@ -403,6 +408,22 @@ namespace Janus.Windows.GridEX
 
 		// the values the column's cells offer for editing
 		public GridEXValueListItemCollection EditValueList { get; set; }
+
+		public string HeaderToolTip
+		{
+			get { return GridColumn.ToolTipText; }
+			set { GridColumn.ToolTipText = value; }
+		}
+
+		public Image Image { get; set; }
+
+		public EditType EditType
+		{
+			get { return GridColumn.ReadOnly ? EditType.NoEdit : EditType.TextBox; }
+			set { GridColumn.ReadOnly = value == EditType.NoEdit; }
+		}
+
+		public bool Selectable { get; set; } = true;
 	}
 
 	public class GridEXValueListItem
@@ -493,6 +514,12 @@ namespace Janus.Windows.GridEX
 			return new GridEXRow[0];
 		}
 
+		// formats the row again (FormattingRow runs as it is drawn)
+		public void Format()
+		{
+			m_grid.InvalidateRow(m_row.Index);
+		}
+
 		internal void ApplyStyle()
 		{
 			if (RowStyle != null)
@@ -578,6 +605,12 @@ namespace Janus.Windows.GridEX
 
 		public Image Image { get; set; }
 
+		public string ToolTipText
+		{
+			get { return m_cell.ToolTipText; }
+			set { m_cell.ToolTipText = value; }
+		}
+
 		internal void ApplyStyle()
 		{
 			if (FormatStyle != null)
@@ -587,6 +620,22 @@ namespace Janus.Windows.GridEX
 
 	public class GridEXFormatStyle
 	{
+		public GridEXFormatStyle()
+		{
+		}
+
+		public GridEXFormatStyle(GridEXFormatStyle other)
+		{
+			BackColor = other.BackColor;
+			ForeColor = other.ForeColor;
+			Font = other.Font;
+			FontBold = other.FontBold;
+			Appearance = other.Appearance;
+			ImageHorizontalAlignment = other.ImageHorizontalAlignment;
+			ImageVerticalAlignment = other.ImageVerticalAlignment;
+			TextAlignment = other.TextAlignment;
+		}
+
 		public Color BackColor { get; set; }
 
 		public Color ForeColor { get; set; }

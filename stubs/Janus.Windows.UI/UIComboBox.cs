@@ -26,6 +26,10 @@ namespace Janus.Windows.EditControls
 
 		public Image Image { get; set; }
 
+		public bool IsSeparator { get; set; }
+
+		public FormatStyle FormatStyle { get; } = new FormatStyle();
+
 		public override string ToString()
 		{
 			return Text ?? DataRow?.ToString() ?? string.Empty;
@@ -96,6 +100,8 @@ namespace Janus.Windows.EditControls
 		public Color BackColorGradient { get; set; }
 
 		public Color ForeColor { get; set; }
+
+		public Janus.Windows.UI.TriState FontItalic { get; set; }
 	}
 
 	public class StateStyles
@@ -205,6 +211,21 @@ namespace Janus.Windows.EditControls
 		{
 			base.OnSelectedIndexChanged(e);
 			OnSelectedValueChanged(e);
+		}
+
+		// raised before the list drops down; a handler may cancel it
+		public event System.ComponentModel.CancelEventHandler DroppingDown;
+
+		protected override void OnDropDown(EventArgs e)
+		{
+			var args = new System.ComponentModel.CancelEventArgs();
+			DroppingDown?.Invoke(this, args);
+			if (args.Cancel)
+			{
+				DroppedDown = false;
+				return;
+			}
+			base.OnDropDown(e);
 		}
 	}
 }
