@@ -131,7 +131,7 @@ namespace SelsaRen.Common.UI.Controls
 			this.btnBrowse.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 173 ) ) ) ), ( (int)( ( (byte)( 173 ) ) ) ), ( (int)( ( (byte)( 173 ) ) ) ) );
 			this.btnBrowse.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 			this.btnBrowse.ForeColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 38 ) ) ) ), ( (int)( ( (byte)( 38 ) ) ) ), ( (int)( ( (byte)( 38 ) ) ) ) );
-			this.btnBrowse.Image = SelsaRen.Common.Properties.Resources.Server_medium;
+			this.btnBrowse.Image = SelsaRen.Common.UI.Properties.Resources.Server_medium;
 			this.btnBrowse.Location = new System.Drawing.Point( 432, 3 );
 			this.btnBrowse.Name = "btnBrowse";
 			this.btnBrowse.Size = new System.Drawing.Size( 26, 22 );

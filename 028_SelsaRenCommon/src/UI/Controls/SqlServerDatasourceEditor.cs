@@ -16,8 +16,8 @@ using Janus.Windows.GridEX;
 using Janus.Windows.EditControls;
 using SelsaRen.Common.Metro;
 
-using AxUserControl = SelsaRen.Common.UI.Controls.UserControl;
-using GuiStrings = SelsaRen.Common.Properties.GuiStrings;
+using AxUserControl = SelsaRen.Common.UI.Controls.AxUserControl;
+using GuiStrings = SelsaRen.Common.UI.Properties.GuiStrings;
 
 namespace SelsaRen.Common.UI.Controls
 {
@@ -1298,7 +1298,7 @@ namespace SelsaRen.Common.UI.Controls
 
 				try
 				{
-					DBName[] dbNames = db.GetDatabasesList( this.ShowSystemDatabases );
+					DBName[] dbNames = db.GetDatabasesList( this.ShowSystemDatabases ).ConvertAll( name => new DBName( name, 0 ) ).ToArray();
 
 					// Sorting is switched on only while the server names are added, and off again
 					// before the two fixed items are inserted, so those two stay at index 0 and 1
