@@ -21,7 +21,7 @@ namespace Janus.Windows.GridEX
 			DataBindingComplete += (sender, e) => OnRowsLoaded();
 			CellFormatting += OnCellFormattingRaised;
 			CellValidating += OnCellValidatingRaised;
-			CellValueChanged += OnCellValueChangedRaised;
+			base.CellValueChanged += OnCellValueChangedRaised;
 			ColumnHeaderMouseClick += (sender, e) => ColumnHeaderClick?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
 			CellContentClick += (sender, e) =>
 			{
@@ -106,6 +106,32 @@ namespace Janus.Windows.GridEX
 		public void AutoSizeColumns()
 		{
 			AutoResizeColumns();
+		}
+
+		// a cell's value changed (CellUpdated follows); CellEdited once its editor has closed
+		public new event ColumnActionEventHandler CellValueChanged;
+
+		public event ColumnActionEventHandler CellEdited;
+
+		protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
+		{
+			base.OnCellEndEdit(e);
+			if (e.ColumnIndex >= 0)
+				CellEdited?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
+		}
+
+		public bool AcceptsEscape { get; set; }
+
+		public CellToolTip CellToolTip { get; set; }
+
+		public EnterKeyBehavior EnterKeyBehavior { get; set; }
+
+		public bool HasEditorsControlStyle { get; set; }
+
+		// the current row's value in the given column
+		public object GetValue(int column)
+		{
+			return Row >= 0 ? Rows[Row].Cells[column].Value : null;
 		}
 
 		public void ExpandGroups()
@@ -286,6 +312,8 @@ namespace Janus.Windows.GridEX
 
 		private void OnCellValueChangedRaised(object sender, DataGridViewCellEventArgs e)
 		{
+			if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
+				CellValueChanged?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
 			if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
 				CellUpdated?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
 		}

@@ -106,6 +106,16 @@ namespace Janus.Windows.GridEX.EditControls
 
 		public Color FlatBorderColor { get; set; }
 
+		public ComboStyle ComboStyle
+		{
+			get { return DropDownStyle == ComboBoxStyle.DropDownList ? ComboStyle.DropDownList : ComboStyle.Combo; }
+			set { DropDownStyle = value == ComboStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown; }
+		}
+
+		public bool SelectInDataSource { get; set; }
+
+		public TextAlignment TextAlignment { get; set; }
+
 		public new object DataSource
 		{
 			get { return base.DataSource; }
