@@ -122,6 +122,51 @@ namespace Janus.Windows.GridEX
 
 		public bool AcceptsEscape { get; set; }
 
+		public Color BlendColor { get; set; }
+
+		public SelectionMode SelectionMode
+		{
+			get { return MultiSelect ? SelectionMode.MultipleSelection : SelectionMode.SingleSelection; }
+			set { MultiSelect = value == SelectionMode.MultipleSelection; }
+		}
+
+		public InheritableBoolean HideColumnsWhenGrouped { get; set; }
+
+		// the check mark of each row, shown and toggled in the row header once a row has been given one
+		internal readonly HashSet<DataGridViewRow> m_checkedRows = new HashSet<DataGridViewRow>();
+		internal bool m_rowsCheckable;
+
+		public GridEXRow[] GetCheckedRows()
+		{
+			var rows = new List<GridEXRow>();
+			foreach (DataGridViewRow row in Rows)
+			{
+				if (m_checkedRows.Contains(row))
+					rows.Add(new GridEXRow(this, row));
+			}
+			return rows.ToArray();
+		}
+
+		protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)
+		{
+			base.OnRowPostPaint(e);
+			if (m_rowsCheckable && RowHeadersVisible)
+			{
+				var glyph = new Rectangle(e.RowBounds.Left + 4, e.RowBounds.Top + (e.RowBounds.Height - 13) / 2, 13, 13);
+				ControlPaint.DrawCheckBox(e.Graphics, glyph, m_checkedRows.Contains(Rows[e.RowIndex]) ? ButtonState.Checked : ButtonState.Normal);
+			}
+		}
+
+		protected override void OnRowHeaderMouseClick(DataGridViewCellMouseEventArgs e)
+		{
+			base.OnRowHeaderMouseClick(e);
+			if (m_rowsCheckable && e.RowIndex >= 0)
+			{
+				GridEXRow row = new GridEXRow(this, Rows[e.RowIndex]);
+				row.IsChecked = !row.IsChecked;
+			}
+		}
+
 		public CellToolTip CellToolTip { get; set; }
 
 		public EnterKeyBehavior EnterKeyBehavior { get; set; }
@@ -322,6 +367,8 @@ namespace Janus.Windows.GridEX
 	public class GridEXLayout
 	{
 		public string LayoutString { get; set; }
+
+		public System.Collections.Generic.List<Janus.Windows.Common.Layouts.JanusLayoutReference> LayoutReferences { get; } = new System.Collections.Generic.List<Janus.Windows.Common.Layouts.JanusLayoutReference>();
 	}
 
 	public class GridEXTable
@@ -335,6 +382,8 @@ namespace Janus.Windows.GridEX
 		}
 
 		public GridEXColumnCollection Columns { get; private set; }
+
+		public InheritableBoolean HideColumnsWhenGrouped { get; set; }
 
 		internal void Reset()
 		{
@@ -452,6 +501,20 @@ namespace Janus.Windows.GridEX
 		}
 
 		public bool Selectable { get; set; } = true;
+
+		public string Description { get; set; }
+
+		public bool ActAsSelector { get; set; }
+
+		public bool ShowInFieldChooser { get; set; } = true;
+
+		// rows are not grouped in this grid
+		public bool IsGrouped
+		{
+			get { return false; }
+		}
+
+		public InheritableBoolean HideWhenGrouped { get; set; }
 	}
 
 	public class GridEXValueListItem
@@ -540,6 +603,21 @@ namespace Janus.Windows.GridEX
 		public GridEXRow[] GetChildRows()
 		{
 			return new GridEXRow[0];
+		}
+
+		public bool IsChecked
+		{
+			get { return m_grid.m_checkedRows.Contains(m_row); }
+			set
+			{
+				m_grid.m_rowsCheckable = true;
+				if (value)
+					m_grid.m_checkedRows.Add(m_row);
+				else
+					m_grid.m_checkedRows.Remove(m_row);
+				if (m_row.Index >= 0)
+					m_grid.InvalidateRow(m_row.Index);
+			}
 		}
 
 		// formats the row again (FormattingRow runs as it is drawn)
@@ -665,6 +743,10 @@ namespace Janus.Windows.GridEX
 		}
 
 		public Color BackColor { get; set; }
+
+		public Color BackColorGradient { get; set; }
+
+		public float Blend { get; set; }
 
 		public Color ForeColor { get; set; }
 
@@ -844,6 +926,12 @@ namespace Janus.Windows.GridEX
 		ControlNavigation,
 		ColumnNavigation,
 		ControlToControl
+	}
+
+	public enum SelectionMode
+	{
+		SingleSelection,
+		MultipleSelection
 	}
 
 	public enum RowCheckStateBehavior

@@ -17,6 +17,10 @@ namespace Janus.Windows.UI.CommandBars
 		public string Text { get; set; }
 
 		public CommandType CommandType { get; set; }
+
+		public System.Windows.Forms.Shortcut Shortcut { get; set; }
+
+		public bool IsVisible { get; set; } = true;
 	}
 
 	public enum CommandType

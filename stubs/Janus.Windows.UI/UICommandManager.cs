@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.CommandBars
 {
-	public class UICommandManager : Component
+	public class UICommandManager : Component, ISupportInitialize
 	{
 		public UICommandManager()
 		{
@@ -41,6 +41,29 @@ namespace Janus.Windows.UI.CommandBars
 		public bool UseThemes { get; set; }
 
 		public VisualStyle VisualStyle { get; set; }
+
+		public UIContextMenuCollection ContextMenus { get; } = new UIContextMenuCollection();
+
+		public event CommandEventHandler CommandClick;
+
+		internal void OnCommandClick(UICommand command)
+		{
+			CommandClick?.Invoke(this, new CommandEventArgs(command));
+		}
+
+		// the control shows the menu on a right click
+		public void SetContextMenu(Control control, UIContextMenu menu)
+		{
+			control.ContextMenuStrip = menu == null ? null : menu.Strip;
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
 	}
 
 	public class UICommandCollection : List<UICommand>

@@ -3,8 +3,16 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.CommandBars
 {
-	public class UIRebar : Panel
+	public class UIRebar : Panel, System.ComponentModel.ISupportInitialize
 	{
 		public UICommandManager CommandManager { get; set; }
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
 	}
 }
