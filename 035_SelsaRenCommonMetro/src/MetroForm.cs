@@ -122,6 +122,19 @@ namespace SelsaRen.Common.Metro
 
         #region Methods
 
+        /// <summary>
+        /// Sets the form's texts in the UI language; runs once the form has loaded.
+        /// </summary>
+        protected virtual void ApplyUILanguage()
+        {
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            ApplyUILanguage();
+        }
+
         protected override void WndProc(ref Message message)
         {
             // Ignore if not resizeable

@@ -132,5 +132,13 @@ namespace SelsaRen.Common.Misc
             return res;
         }
 
+        /// <summary>
+        /// Whether the list holds the string (compared exactly); a null list holds nothing.
+        /// </summary>
+        public static bool StringInList(string value, string[] list)
+        {
+            return list != null && System.Array.IndexOf(list, value) >= 0;
+        }
+
     }
 }
