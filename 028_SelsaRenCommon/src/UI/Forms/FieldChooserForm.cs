@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Janus.Windows.GridEX;
 using SelsaRen.Common.Metro;
 using SelsaRen.Common.Misc;
-using SelsaRen.Common.Properties;
+using SelsaRen.Common.UI.Properties;
 using SelsaRen.Common.UI;
 
 namespace SelsaRen.Common.UI.Forms
