@@ -21,7 +21,7 @@ namespace Janus.Windows.GridEX
 			DataBindingComplete += (sender, e) => OnRowsLoaded();
 			CellFormatting += OnCellFormattingRaised;
 			CellValidating += OnCellValidatingRaised;
-			CellValueChanged += OnCellValueChangedRaised;
+			base.CellValueChanged += OnCellValueChangedRaised;
 			ColumnHeaderMouseClick += (sender, e) => ColumnHeaderClick?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
 			CellContentClick += (sender, e) =>
 			{
@@ -101,6 +101,82 @@ namespace Janus.Windows.GridEX
 
 		public void CollapseGroups()
 		{
+		}
+
+		public void AutoSizeColumns()
+		{
+			AutoResizeColumns();
+		}
+
+		// a cell's value changed (CellUpdated follows); CellEdited once its editor has closed
+		public new event ColumnActionEventHandler CellValueChanged;
+
+		public event ColumnActionEventHandler CellEdited;
+
+		protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
+		{
+			base.OnCellEndEdit(e);
+			if (e.ColumnIndex >= 0)
+				CellEdited?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
+		}
+
+		public bool AcceptsEscape { get; set; }
+
+		public Color BlendColor { get; set; }
+
+		public SelectionMode SelectionMode
+		{
+			get { return MultiSelect ? SelectionMode.MultipleSelection : SelectionMode.SingleSelection; }
+			set { MultiSelect = value == SelectionMode.MultipleSelection; }
+		}
+
+		public InheritableBoolean HideColumnsWhenGrouped { get; set; }
+
+		// the check mark of each row, shown and toggled in the row header once a row has been given one
+		internal readonly HashSet<DataGridViewRow> m_checkedRows = new HashSet<DataGridViewRow>();
+		internal bool m_rowsCheckable;
+
+		public GridEXRow[] GetCheckedRows()
+		{
+			var rows = new List<GridEXRow>();
+			foreach (DataGridViewRow row in Rows)
+			{
+				if (m_checkedRows.Contains(row))
+					rows.Add(new GridEXRow(this, row));
+			}
+			return rows.ToArray();
+		}
+
+		protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)
+		{
+			base.OnRowPostPaint(e);
+			if (m_rowsCheckable && RowHeadersVisible)
+			{
+				var glyph = new Rectangle(e.RowBounds.Left + 4, e.RowBounds.Top + (e.RowBounds.Height - 13) / 2, 13, 13);
+				ControlPaint.DrawCheckBox(e.Graphics, glyph, m_checkedRows.Contains(Rows[e.RowIndex]) ? ButtonState.Checked : ButtonState.Normal);
+			}
+		}
+
+		protected override void OnRowHeaderMouseClick(DataGridViewCellMouseEventArgs e)
+		{
+			base.OnRowHeaderMouseClick(e);
+			if (m_rowsCheckable && e.RowIndex >= 0)
+			{
+				GridEXRow row = new GridEXRow(this, Rows[e.RowIndex]);
+				row.IsChecked = !row.IsChecked;
+			}
+		}
+
+		public CellToolTip CellToolTip { get; set; }
+
+		public EnterKeyBehavior EnterKeyBehavior { get; set; }
+
+		public bool HasEditorsControlStyle { get; set; }
+
+		// the current row's value in the given column
+		public object GetValue(int column)
+		{
+			return Row >= 0 ? Rows[Row].Cells[column].Value : null;
 		}
 
 		public void ExpandGroups()
@@ -282,6 +358,8 @@ namespace Janus.Windows.GridEX
 		private void OnCellValueChangedRaised(object sender, DataGridViewCellEventArgs e)
 		{
 			if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
+				CellValueChanged?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
+			if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
 				CellUpdated?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
 		}
 	}
@@ -289,6 +367,8 @@ namespace Janus.Windows.GridEX
 	public class GridEXLayout
 	{
 		public string LayoutString { get; set; }
+
+		public System.Collections.Generic.List<Janus.Windows.Common.Layouts.JanusLayoutReference> LayoutReferences { get; } = new System.Collections.Generic.List<Janus.Windows.Common.Layouts.JanusLayoutReference>();
 	}
 
 	public class GridEXTable
@@ -302,6 +382,8 @@ namespace Janus.Windows.GridEX
 		}
 
 		public GridEXColumnCollection Columns { get; private set; }
+
+		public InheritableBoolean HideColumnsWhenGrouped { get; set; }
 
 		internal void Reset()
 		{
@@ -403,6 +485,36 @@ namespace Janus.Windows.GridEX
 
 		// the values the column's cells offer for editing
 		public GridEXValueListItemCollection EditValueList { get; set; }
+
+		public string HeaderToolTip
+		{
+			get { return GridColumn.ToolTipText; }
+			set { GridColumn.ToolTipText = value; }
+		}
+
+		public Image Image { get; set; }
+
+		public EditType EditType
+		{
+			get { return GridColumn.ReadOnly ? EditType.NoEdit : EditType.TextBox; }
+			set { GridColumn.ReadOnly = value == EditType.NoEdit; }
+		}
+
+		public bool Selectable { get; set; } = true;
+
+		public string Description { get; set; }
+
+		public bool ActAsSelector { get; set; }
+
+		public bool ShowInFieldChooser { get; set; } = true;
+
+		// rows are not grouped in this grid
+		public bool IsGrouped
+		{
+			get { return false; }
+		}
+
+		public InheritableBoolean HideWhenGrouped { get; set; }
 	}
 
 	public class GridEXValueListItem
@@ -493,6 +605,27 @@ namespace Janus.Windows.GridEX
 			return new GridEXRow[0];
 		}
 
+		public bool IsChecked
+		{
+			get { return m_grid.m_checkedRows.Contains(m_row); }
+			set
+			{
+				m_grid.m_rowsCheckable = true;
+				if (value)
+					m_grid.m_checkedRows.Add(m_row);
+				else
+					m_grid.m_checkedRows.Remove(m_row);
+				if (m_row.Index >= 0)
+					m_grid.InvalidateRow(m_row.Index);
+			}
+		}
+
+		// formats the row again (FormattingRow runs as it is drawn)
+		public void Format()
+		{
+			m_grid.InvalidateRow(m_row.Index);
+		}
+
 		internal void ApplyStyle()
 		{
 			if (RowStyle != null)
@@ -578,6 +711,12 @@ namespace Janus.Windows.GridEX
 
 		public Image Image { get; set; }
 
+		public string ToolTipText
+		{
+			get { return m_cell.ToolTipText; }
+			set { m_cell.ToolTipText = value; }
+		}
+
 		internal void ApplyStyle()
 		{
 			if (FormatStyle != null)
@@ -587,7 +726,27 @@ namespace Janus.Windows.GridEX
 
 	public class GridEXFormatStyle
 	{
+		public GridEXFormatStyle()
+		{
+		}
+
+		public GridEXFormatStyle(GridEXFormatStyle other)
+		{
+			BackColor = other.BackColor;
+			ForeColor = other.ForeColor;
+			Font = other.Font;
+			FontBold = other.FontBold;
+			Appearance = other.Appearance;
+			ImageHorizontalAlignment = other.ImageHorizontalAlignment;
+			ImageVerticalAlignment = other.ImageVerticalAlignment;
+			TextAlignment = other.TextAlignment;
+		}
+
 		public Color BackColor { get; set; }
+
+		public Color BackColorGradient { get; set; }
+
+		public float Blend { get; set; }
 
 		public Color ForeColor { get; set; }
 
@@ -767,6 +926,12 @@ namespace Janus.Windows.GridEX
 		ControlNavigation,
 		ColumnNavigation,
 		ControlToControl
+	}
+
+	public enum SelectionMode
+	{
+		SingleSelection,
+		MultipleSelection
 	}
 
 	public enum RowCheckStateBehavior
