@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace DevExpress.XtraBars.Navigation
 {
     public enum ElementStyle { Group, Item }
-    public enum ScrollBarMode { Default, Auto, Hidden, Touch }
-    public enum HeaderElementType { Text, Image, HeaderControl, ContextButtons }
+    public enum ScrollBarMode { Default, Auto, Hidden, Touch, ScrollButtons }
+    public enum HeaderElementType { Text, Image, HeaderControl, ContextButtons, Expand, Indent }
     public enum HeaderElementAlignment { Left, Right }
 
     public class HeaderElementInfo
@@ -34,7 +34,24 @@ namespace DevExpress.XtraBars.Navigation
         public AccordionControlElementCollection Elements { get; } = new AccordionControlElementCollection();
         public bool HeaderVisible { get; set; } = true;
         public AccordionElementStateAppearances Appearance { get; } = new AccordionElementStateAppearances();
+        public int HeaderIndent { get; set; }
+        public bool Visible { get; set; } = true;
+        /// <summary>The control the element is shown in (set when the control lays out its elements).</summary>
+        public AccordionControl AccordionControl { get; internal set; }
     }
+
+    /// <summary>A line between elements (shown as an empty element here).</summary>
+    public class AccordionControlSeparator : AccordionControlElement
+    {
+    }
+
+    public class ElementClickEventArgs : EventArgs
+    {
+        public ElementClickEventArgs(AccordionControlElement element) { Element = element; }
+        public AccordionControlElement Element { get; }
+        public bool Handled { get; set; }
+    }
+    public delegate void ElementClickEventHandler(object sender, ElementClickEventArgs e);
 
     public class AccordionElementStateAppearances
     {
@@ -73,6 +90,9 @@ namespace DevExpress.XtraBars.Navigation
         public bool ShowGroupExpandButtons { get; set; } = true;
         public ScrollBarMode ScrollBarMode { get; set; }
         public event SelectedElementChangedEventHandler SelectedElementChanged;
+        public event ElementClickEventHandler ElementClick;
+
+        public void SelectElement(AccordionControlElement element) { SelectedElement = element; }
 
         public AccordionControlElement SelectedElement
         {
@@ -110,11 +130,19 @@ namespace DevExpress.XtraBars.Navigation
 
         private void Add(AccordionControlElement element, int level)
         {
+            element.AccordionControl = this;
+            if (!element.Visible)
+                return;
             var button = new Button { Text = element.Text, FlatStyle = FlatStyle.Flat, AutoSize = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft, Margin = new Padding(level * 12, 1, 1, 1) };
             button.FlatAppearance.BorderSize = 0;
             button.Tag = element;
-            if (element.Style == ElementStyle.Item)
-                button.Click += (s, e) => SelectedElement = element;
+            button.Click += (s, e) =>
+            {
+                var args = new ElementClickEventArgs(element);
+                ElementClick?.Invoke(this, args);
+                if (!args.Handled && element.Style == ElementStyle.Item)
+                    SelectedElement = element;
+            };
             Controls.Add(button);
             foreach (var child in element.Elements)
                 Add(child, level + 1);
