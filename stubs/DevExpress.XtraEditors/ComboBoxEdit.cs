@@ -101,6 +101,7 @@ namespace DevExpress.XtraEditors.Repository
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
 
         public ComboBoxItemCollection Items { get; private set; }
+        public bool Sorted { get { return m_owner.Sorted; } set { m_owner.Sorted = value; } }
         public TextEditStyles TextEditStyle { get { return m_textEditStyle; } set { m_textEditStyle = value; Changed?.Invoke(); } }
         public int DropDownRows { get { return m_owner.MaxDropDownItems; } set { m_owner.MaxDropDownItems = Math.Max(1, value); } }
     }

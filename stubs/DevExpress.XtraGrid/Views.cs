@@ -698,6 +698,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (e.RowIndex >= 0)
                     RowClick?.Invoke(this, new RowClickEventArgs(e, e.RowIndex));
             };
+            grid.Click += (s, e) => Click?.Invoke(this, e);
             grid.MouseUp += (s, e) =>
             {
                 if (e.Button != MouseButtons.Right || PopupMenuShowing == null)
