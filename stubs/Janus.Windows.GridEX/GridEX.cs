@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.GridEX
 {
-	public class GridEX : DataGridView
+	public partial class GridEX : DataGridView
 	{
 		private GridEXLayout m_designTimeLayout;
 
@@ -21,7 +21,7 @@ namespace Janus.Windows.GridEX
 			DataBindingComplete += (sender, e) => OnRowsLoaded();
 			CellFormatting += OnCellFormattingRaised;
 			CellValidating += OnCellValidatingRaised;
-			CellValueChanged += OnCellValueChangedRaised;
+			base.CellValueChanged += OnCellValueChangedRaised;
 			ColumnHeaderMouseClick += (sender, e) => ColumnHeaderClick?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
 			CellContentClick += (sender, e) =>
 			{
@@ -358,7 +358,7 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-	public class GridEXColumn
+	public partial class GridEXColumn
 	{
 		internal GridEXColumn(DataGridViewColumn column)
 		{
@@ -442,7 +442,7 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-	public class GridEXRow
+	public partial class GridEXRow
 	{
 		private readonly GridEX m_grid;
 		private readonly DataGridViewRow m_row;
@@ -466,7 +466,7 @@ namespace Janus.Windows.GridEX
 
 		public RowType RowType
 		{
-			get { return RowType.Record; }
+			get { return m_row.IsNewRow ? RowType.NewRecord : RowType.Record; }
 		}
 
 		public object GroupValue
@@ -503,7 +503,7 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-	public class GridEXCellCollection : IEnumerable
+	public partial class GridEXCellCollection : IEnumerable
 	{
 		private readonly GridEX m_grid;
 		private readonly DataGridViewRow m_row;

@@ -1,0 +1,59 @@
+// Stand-in for the Janus GridEX owner-drawn and custom-edit cells (Janus grid, not served by NuGet): a column marked
+// custom has its cells painted by DrawGridArea, and a double-click on such a cell opens InitCustomEdit/EndCustomEdit
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.GridEX
+{
+	public enum ColumnOwnerDrawnMode { None, Custom }
+
+	public enum EditType { Default, NoEdit, TextBox, Custom }
+
+	public class DrawGridAreaEventArgs : EventArgs
+	{
+		public DrawGridAreaEventArgs(GridEXColumn column, GridEXRow row, Graphics graphics, Rectangle bounds)
+		{
+			Column = column;
+			Row = row;
+			Graphics = graphics;
+			Bounds = bounds;
+		}
+
+		public GridEXColumn Column { get; }
+		public GridEXRow Row { get; }
+		public Graphics Graphics { get; }
+		public Rectangle Bounds { get; }
+		public bool Handled { get; set; }
+	}
+	public delegate void DrawGridAreaEventHandler(object sender, DrawGridAreaEventArgs e);
+
+	public class InitCustomEditEventArgs : EventArgs
+	{
+		public InitCustomEditEventArgs(GridEXColumn column, object value)
+		{
+			Column = column;
+			Value = value;
+		}
+
+		public GridEXColumn Column { get; }
+		public object Value { get; }
+		public Control EditControl { get; set; }
+	}
+	public delegate void InitCustomEditEventHandler(object sender, InitCustomEditEventArgs e);
+
+	public class EndCustomEditEventArgs : EventArgs
+	{
+		public EndCustomEditEventArgs(GridEXColumn column, object value)
+		{
+			Column = column;
+			Value = value;
+		}
+
+		public GridEXColumn Column { get; }
+		public object Value { get; set; }
+		public bool CancelUpdate { get; set; }
+		public bool DataChanged { get; set; }
+	}
+	public delegate void EndCustomEditEventHandler(object sender, EndCustomEditEventArgs e);
+}
