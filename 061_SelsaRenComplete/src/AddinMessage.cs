@@ -20,10 +20,17 @@ namespace SelsaRen.Complete
                 lock (s_lockObj)
                 {
                     if (null == s_message)
-                        s_message = new SelsaRen.Common.UI.AddinMessage(AddinInfo.Instance.ProductName);
+                        s_message = new SelsaRen.Common.UI.AddinMessage(ProductName());
                     return s_message;
                 }
             }
+        }
+
+        // the product name as the older AddinInfo (out of the build) reads it: this assembly's product attribute
+        private static string ProductName()
+        {
+            object[] attributes = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(System.Reflection.AssemblyProductAttribute), false);
+            return attributes.Length == 0 ? "" : ((System.Reflection.AssemblyProductAttribute)attributes[0]).Product;
         }
     }
 }
