@@ -422,7 +422,7 @@ namespace Janus.Windows.GridEX
 	{
 	}
 
-	public class GridEXSelectedItemCollection
+	public partial class GridEXSelectedItemCollection
 	{
 		private readonly GridEX m_grid;
 
