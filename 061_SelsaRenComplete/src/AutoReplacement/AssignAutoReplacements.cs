@@ -80,7 +80,7 @@ namespace SelsaRen.Complete.AutoReplacement
             }
             catch (XPathException ex)
             {
-                AddinLogger.Instance.Exception(ex);
+                CompleteLogger.Instance.Exception(ex);
             }
 
             // In edit mode the button updates the existing entry instead of creating a new one.
@@ -116,13 +116,13 @@ namespace SelsaRen.Complete.AutoReplacement
             catch (System.UnauthorizedAccessException exc)
             {
                 AddinMessage.Instance.Exception(exc);
-                AddinLogger.Instance.Exception(exc);
+                CompleteLogger.Instance.Exception(exc);
                 return false;
             }
             catch (Exception exc)
             {
                 AddinMessage.Instance.Exception(exc);
-                AddinLogger.Instance.Exception(exc);
+                CompleteLogger.Instance.Exception(exc);
                 return false;
             }
 

@@ -175,13 +175,13 @@ namespace SelsaRen.Complete.AutoReplacement
             catch (UnauthorizedAccessException ex)
             {
                 AddinMessage.Instance.Exception(ex);
-				AddinLogger.Instance.Exception(ex);
+				CompleteLogger.Instance.Exception(ex);
                 return false;
             }
             catch (Exception ex)
 			{
 				AddinMessage.Instance.Exception(ex);
-				AddinLogger.Instance.Exception(ex);
+				CompleteLogger.Instance.Exception(ex);
 				return false;
 			}
 

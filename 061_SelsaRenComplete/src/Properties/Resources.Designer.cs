@@ -57,6 +57,18 @@ namespace SelsaRen.Complete.Properties {
         }
 
         /// <summary>
+        ///   The auto-replacements form's icon (missing: a blank 16x16 placeholder).
+        /// </summary>
+        internal static System.Drawing.Bitmap Autoreplacement_manage_16
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("Autoreplacement_manage_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj)) ?? new System.Drawing.Bitmap(16, 16);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to SelsaRen Edit.
         /// </summary>
         internal static string SQLEditor
