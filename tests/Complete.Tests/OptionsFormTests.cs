@@ -75,5 +75,44 @@ namespace Complete.Tests
                 Directory.Delete(folder, true);
             }
         }
+        [Fact]
+        public void OkOnTheOptionsDialogKeepsTheAutocompleteAliasesAndOptions()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "CompleteSettings-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var configPath = typeof(FileHelper).GetField("s_configPath", Internal);
+            object oldFolder = configPath.GetValue(null);
+            configPath.SetValue(null, folder);
+            try
+            {
+                var autocomplete = new Autocomplete();
+                autocomplete.AlertsManager.LoadAlertsFromOptionFile(folder);
+                autocomplete.GlobalAliases.Add("srv", "db", "dbo", "Orders", "o");
+                autocomplete.Options.SelectPrefix = "usp_sel_";
+                autocomplete.Options.HintListMaxItems = 42;
+                autocomplete.Options.UseUpperCaseAlias = true;
+
+                using (var form = new OptionsForm(autocomplete))
+                {
+                    var ok = typeof(OptionsForm).GetMethod("btnOk_Click", Internal);
+                    form.Shown += (s, e) => form.BeginInvoke(new Action(() => ok.Invoke(form, new object[] { null, EventArgs.Empty })));
+                    form.ShowOptions(autocomplete, null, null);
+                }
+
+                var alias = Assert.Single(autocomplete.GlobalAliases.GetAliases());
+                Assert.Equal("dbo", alias.Key.Schema);
+                Assert.Equal("Orders", alias.Key.Name);
+                Assert.Equal("o", alias.Value);
+                Assert.Equal("usp_sel_", autocomplete.Options.SelectPrefix);
+                Assert.Equal(42, autocomplete.Options.HintListMaxItems);
+                Assert.True(autocomplete.Options.UseUpperCaseAlias);
+                Assert.True(Directory.Exists(autocomplete.AlertsManager.XmlPath));
+            }
+            finally
+            {
+                configPath.SetValue(null, oldFolder);
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

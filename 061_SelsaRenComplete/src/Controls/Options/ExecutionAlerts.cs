@@ -17,7 +17,7 @@ namespace SelsaRen.Complete.Controls.Options
     {
         private readonly List<Rule> m_rules = new List<Rule>();
         private readonly DataTable m_table = new DataTable("Alert");
-        private readonly DataGridView dataGridAlerts = new DataGridView { Dock = DockStyle.Fill };
+        private readonly DataGridView dataGridAlerts = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
         private readonly CheckBox cbUseAlertsMaxSize = new CheckBox { Text = "Limit the alerts' size", AutoSize = true, Dock = DockStyle.Top };
         private readonly NumericUpDown nudAlertsMaxSize = new NumericUpDown { Maximum = int.MaxValue, Dock = DockStyle.Top };
 

@@ -11,7 +11,7 @@ namespace SelsaRen.Complete.Controls.Options
     public class SchemaCache : UserControl
     {
         private readonly DataTable m_table = new DataTable("Cache");
-        private readonly DataGridView dataGridCache = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true };
+        private readonly DataGridView dataGridCache = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
 
         public SchemaCache()
         {

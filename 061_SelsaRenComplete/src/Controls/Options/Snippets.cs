@@ -10,7 +10,7 @@ namespace SelsaRen.Complete.Controls.Options
     public class Snippets : UserControl
     {
         private readonly DataTable m_table = new DataTable("Snippet");
-        private readonly DataGridView dataGridSnippets = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true };
+        private readonly DataGridView dataGridSnippets = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
 
         public Snippets()
         {
