@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.GridEX
 {
-	public class GridEX : DataGridView
+	public partial class GridEX : DataGridView
 	{
 		private GridEXLayout m_designTimeLayout;
 
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-	public class GridEXColumn
+	public partial class GridEXColumn
 	{
 		internal GridEXColumn(DataGridViewColumn column)
 		{
@@ -534,7 +534,7 @@ namespace Janus.Windows.GridEX
 	{
 	}
 
-	public class GridEXSelectedItemCollection
+	public partial class GridEXSelectedItemCollection
 	{
 		private readonly GridEX m_grid;
 
@@ -554,7 +554,7 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-	public class GridEXRow
+	public partial class GridEXRow
 	{
 		private readonly GridEX m_grid;
 		private readonly DataGridViewRow m_row;
@@ -578,7 +578,7 @@ namespace Janus.Windows.GridEX
 
 		public RowType RowType
 		{
-			get { return RowType.Record; }
+			get { return m_row.IsNewRow ? RowType.NewRecord : RowType.Record; }
 		}
 
 		public object GroupValue
@@ -636,7 +636,7 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-	public class GridEXCellCollection : IEnumerable
+	public partial class GridEXCellCollection : IEnumerable
 	{
 		private readonly GridEX m_grid;
 		private readonly DataGridViewRow m_row;
