@@ -48,7 +48,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             RefreshData();
         }
 
-        public int GetDataSourceRowIndex(int rowHandle) => IsValidRowHandle(rowHandle) ? rowHandle : -1;
         public bool GetRowExpanded(int rowHandle) => false;
         public void ExpandMasterRow(int rowHandle) { }
         public void CollapseAllDetails() { }

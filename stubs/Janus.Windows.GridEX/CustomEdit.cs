@@ -8,26 +8,6 @@ namespace Janus.Windows.GridEX
 {
 	public enum ColumnOwnerDrawnMode { None, Custom }
 
-	public enum EditType { Default, NoEdit, TextBox, Custom }
-
-	public class DrawGridAreaEventArgs : EventArgs
-	{
-		public DrawGridAreaEventArgs(GridEXColumn column, GridEXRow row, Graphics graphics, Rectangle bounds)
-		{
-			Column = column;
-			Row = row;
-			Graphics = graphics;
-			Bounds = bounds;
-		}
-
-		public GridEXColumn Column { get; }
-		public GridEXRow Row { get; }
-		public Graphics Graphics { get; }
-		public Rectangle Bounds { get; }
-		public bool Handled { get; set; }
-	}
-	public delegate void DrawGridAreaEventHandler(object sender, DrawGridAreaEventArgs e);
-
 	public class InitCustomEditEventArgs : EventArgs
 	{
 		public InitCustomEditEventArgs(GridEXColumn column, object value)

@@ -3,10 +3,12 @@ namespace Janus.Windows.GridEX
 {
 	public enum EditType
 	{
+		Default,
 		NoEdit,
 		TextBox,
 		CheckBox,
 		Combo,
-		DropDownList
+		DropDownList,
+		Custom
 	}
 }

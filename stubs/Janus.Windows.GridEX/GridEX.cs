@@ -494,10 +494,12 @@ namespace Janus.Windows.GridEX
 
 		public Image Image { get; set; }
 
+		private EditType m_editType = EditType.TextBox;
+
 		public EditType EditType
 		{
-			get { return GridColumn.ReadOnly ? EditType.NoEdit : EditType.TextBox; }
-			set { GridColumn.ReadOnly = value == EditType.NoEdit; }
+			get { return GridColumn.ReadOnly ? EditType.NoEdit : m_editType; }
+			set { m_editType = value; GridColumn.ReadOnly = value == EditType.NoEdit; }
 		}
 
 		public bool Selectable { get; set; } = true;

@@ -10,12 +10,6 @@ namespace Janus.Windows.GridEX
 	{
 		private bool m_hooked;
 
-		/// <summary>Raised with the column whose cell value changed.</summary>
-		public new event ColumnActionEventHandler CellValueChanged;
-
-		/// <summary>Raised when a cell's edit ends.</summary>
-		public event ColumnActionEventHandler CellEdited;
-
 		public event DrawGridAreaEventHandler DrawGridArea;
 
 		public event InitCustomEditEventHandler InitCustomEdit;
@@ -91,16 +85,6 @@ namespace Janus.Windows.GridEX
 			if (m_hooked)
 				return;
 			m_hooked = true;
-			base.CellValueChanged += (sender, e) =>
-			{
-				if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
-					CellValueChanged?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
-			};
-			CellEndEdit += (sender, e) =>
-			{
-				if (e.ColumnIndex >= 0)
-					CellEdited?.Invoke(this, new ColumnActionEventArgs(RootTable.Columns[e.ColumnIndex]));
-			};
 			CellPainting += (sender, e) =>
 			{
 				if (DrawGridArea == null || e.RowIndex < 0 || e.ColumnIndex < 0)
@@ -149,8 +133,6 @@ namespace Janus.Windows.GridEX
 		}
 
 		public ColumnOwnerDrawnMode OwnerDrawnMode { get; set; }
-
-		public EditType EditType { get; set; }
 	}
 
 	public partial class GridEXRow

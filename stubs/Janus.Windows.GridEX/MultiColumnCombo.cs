@@ -55,7 +55,15 @@ namespace Janus.Windows.GridEX
 			Font = font;
 		}
 
+		public DrawGridAreaEventArgs(GridEXColumn column, GridEXRow row, Graphics graphics, Rectangle bounds)
+			: this(OwnerDrawnArea.Cell, row, graphics, bounds, null)
+		{
+			Column = column;
+		}
+
 		public OwnerDrawnArea GridArea { get; private set; }
+
+		public GridEXColumn Column { get; private set; }
 
 		public GridEXRow Row { get; private set; }
 
