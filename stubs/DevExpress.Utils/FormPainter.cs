@@ -23,6 +23,11 @@ namespace DevExpress.Skins.XtraForm
         public Control Owner { get; }
         public ISkinProvider Provider { get; }
 
+        protected virtual Icon GetIcon()
+        {
+            return (Owner as Form)?.Icon;
+        }
+
         protected virtual Size GetIconSize()
         {
             return SystemInformation.SmallIconSize;

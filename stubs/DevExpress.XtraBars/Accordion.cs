@@ -88,6 +88,8 @@ namespace DevExpress.XtraBars.Navigation
 
         public void BeginInit() { }
         public void EndInit() { }
+        public AnimationType AnimationType { get; set; }
+        public void SelectElement(AccordionControlElement element) => SelectedElement = element;
 
         /// <summary>The state of the control's pointer (the element pressed).</summary>
         public AccordionControlInfo ControlInfo { get; } = new AccordionControlInfo();
@@ -149,5 +151,17 @@ namespace DevExpress.XtraBars.Navigation
     public class AccordionControlInfo
     {
         public AccordionControlHitInfo PressedInfo { get; set; } = AccordionControlHitInfo.Empty;
+    }
+}
+
+namespace DevExpress.XtraBars.Navigation
+{
+    public enum AnimationType
+    {
+        Default,
+        None,
+        Spline,
+        Simple,
+        Office2016
     }
 }

@@ -164,6 +164,7 @@ namespace DevExpress.XtraBars
         private readonly BarItem m_item;
         public BarItemImageOptions(BarItem item) { m_item = item; }
         public Image Image { get { return m_item.Glyph; } set { m_item.Glyph = value; } }
+        public Image LargeImage { get; set; }
     }
 
     /// <summary>Buttons shown together; the stand-in shows its links in a drop-down.</summary>
@@ -173,7 +174,7 @@ namespace DevExpress.XtraBars
         public bool ButtonGroupsLayout { get; set; }
     }
 
-    public class BarButtonItem : BarItem
+    public class BarButtonItem : BarBaseButtonItem
     {
         private bool m_down;
 

@@ -238,6 +238,7 @@ namespace DevExpress.XtraBars.Ribbon
         public string Text { get; set; }
         public RibbonPageGroupCollection Groups { get; }
         internal RibbonControl Ribbon { get; set; }
+        public bool Visible { get; set; } = true;
     }
 
     public class RibbonPageGroupCollection : IEnumerable<RibbonPageGroup>

@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress combo box editors: a WinForms ComboBox whose drop-down list is mirrored by a list box that reports item clicks.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Linq;
@@ -18,14 +19,18 @@ namespace DevExpress.XtraEditors.Controls
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
     /// <summary>A drop-down entry: the description is shown, the value is kept, the image is drawn by index.</summary>
-    public class ImageComboBoxItem
+    public class ComboBoxItem
+    {
+        public object Value { get; set; }
+    }
+
+    public class ImageComboBoxItem : ComboBoxItem
     {
         public ImageComboBoxItem() { }
         public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
         public ImageComboBoxItem(string description) { Description = description; Value = description; }
         public ImageComboBoxItem(string description, int imageIndex) { Description = description; Value = description; ImageIndex = imageIndex; }
         public string Description { get; set; }
-        public object Value { get; set; }
         public int ImageIndex { get; set; } = -1;
         public override string ToString() { return Description ?? Value?.ToString() ?? string.Empty; }
     }
@@ -112,6 +117,29 @@ namespace DevExpress.XtraEditors.Repository
         public HorzAlignment GlyphAlignment { get; set; }
 
         public ImageCollection SmallImages { get; set; }
+
+        public new ImageComboBoxItemCollection Items => new ImageComboBoxItemCollection(base.Items);
+    }
+
+    /// <summary>The image items of an image combo editor (a view of its item collection).</summary>
+    public class ImageComboBoxItemCollection : IEnumerable<DevExpress.XtraEditors.Controls.ImageComboBoxItem>
+    {
+        private readonly ComboBoxItemCollection m_items;
+
+        internal ImageComboBoxItemCollection(ComboBoxItemCollection items) { m_items = items; }
+
+        public int Count => m_items.Count;
+        public object this[int index] { get => m_items[index]; set => m_items[index] = value; }
+        public int Add(object item) => m_items.Add(item);
+        public int Add(string description, object value, int imageIndex) => m_items.Add(description, value, imageIndex);
+        public void AddEnum(Type enumType) => m_items.AddEnum(enumType);
+        public void AddRange(object[] items) => m_items.AddRange(items);
+        public void AddRange(System.Collections.ICollection items) => m_items.AddRange(items);
+        public object GetItem(object value) => m_items.GetItem(value);
+        public bool Remove(object item) => m_items.Remove(item);
+        public void Clear() => m_items.Clear();
+        public IEnumerator<DevExpress.XtraEditors.Controls.ImageComboBoxItem> GetEnumerator() => m_items.OfType<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().GetEnumerator();
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }
 

@@ -48,6 +48,7 @@ namespace DevExpress.XtraTreeList.Columns
 		public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
 		public Data.UnboundColumnType UnboundType { get; set; }
 		public System.Windows.Forms.SortOrder SortOrder { get; set; }
+		public int SortIndex { get; set; } = -1;
 		public DevExpress.XtraGrid.ColumnSortMode SortMode { get; set; }
 		public TreeList TreeList { get; internal set; }
 		public int AbsoluteIndex => TreeList?.Columns.IndexOf(this) ?? -1;

@@ -102,6 +102,7 @@ namespace DevExpress.XtraTreeList
 		public Graphics Graphics { get; }
 		public Rectangle Bounds { get; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
+		public DevExpress.Utils.Drawing.GraphicsCache Cache => new DevExpress.Utils.Drawing.GraphicsCache(Graphics);
 		public string CellText { get; set; }
 		public object CellValue { get; set; }
 		public bool Handled { get; set; }
@@ -122,4 +123,34 @@ namespace DevExpress.XtraTreeList
 		public object Value { get; }
 	}
 	public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+}
+
+namespace DevExpress.XtraTreeList
+{
+	public class CustomDrawNodeImagesEventArgs : EventArgs
+	{
+		public CustomDrawNodeImagesEventArgs(DevExpress.XtraTreeList.Nodes.TreeListNode node, Graphics graphics, Rectangle bounds)
+		{
+			Node = node; Graphics = graphics; Bounds = bounds;
+		}
+		public int SelectImageIndex { get; set; } = -1;
+		public DevExpress.XtraTreeList.Nodes.TreeListNode Node { get; }
+		public Graphics Graphics { get; }
+		public Rectangle Bounds { get; }
+		public bool Handled { get; set; }
+	}
+	public delegate void CustomDrawNodeImagesEventHandler(object sender, CustomDrawNodeImagesEventArgs e);
+
+	public class CustomDrawNodeCheckBoxEventArgs : EventArgs
+	{
+		public CustomDrawNodeCheckBoxEventArgs(DevExpress.XtraTreeList.Nodes.TreeListNode node, Graphics graphics, Rectangle bounds)
+		{
+			Node = node; Graphics = graphics; Bounds = bounds;
+		}
+		public DevExpress.XtraTreeList.Nodes.TreeListNode Node { get; }
+		public Graphics Graphics { get; }
+		public Rectangle Bounds { get; }
+		public bool Handled { get; set; }
+	}
+	public delegate void CustomDrawNodeCheckBoxEventHandler(object sender, CustomDrawNodeCheckBoxEventArgs e);
 }

@@ -32,6 +32,21 @@ namespace DevExpress.XtraTreeList.Nodes
 		public TreeListNode FirstNode => base.FirstNode as TreeListNode;
 		public TreeListNode NextNode => base.NextNode as TreeListNode;
 		public TreeListNode PrevNode => base.PrevNode as TreeListNode;
+		public new TreeListNode LastNode => base.LastNode as TreeListNode;
+		public NodeCheckBoxStyle ChildrenCheckBoxStyle { get; set; }
+		public bool Visible { get; set; } = true;
+
+		/// <summary>Checks the node and all nodes below it.</summary>
+		public void CheckAll() => SetCheckedAll(this, true);
+
+		public void UncheckAll() => SetCheckedAll(this, false);
+
+		private static void SetCheckedAll(TreeNode node, bool value)
+		{
+			node.Checked = value;
+			foreach (TreeNode child in node.Nodes)
+				SetCheckedAll(child, value);
+		}
 
 		public bool Expanded
 		{
@@ -103,6 +118,14 @@ namespace DevExpress.XtraTreeList.Nodes
 		public int IndexOf(TreeListNode node) => m_nodes.IndexOf(node);
 
 		public void Clear() => m_nodes.Clear();
+
+		/// <summary>A child node holding the given cell values, one per column in the columns' order.</summary>
+		public TreeListNode Add(object[] nodeData)
+		{
+			var node = new TreeListNode { UnboundValues = nodeData, TreeListOwner = TreeList, Text = nodeData != null && nodeData.Length > 0 ? nodeData[0]?.ToString() : string.Empty };
+			m_nodes.Add(node);
+			return node;
+		}
 
 		public void Remove(TreeListNode node) => m_nodes.Remove(node);
 

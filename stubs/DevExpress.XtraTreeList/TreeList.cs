@@ -17,6 +17,7 @@ using DevExpress.XtraTreeList.ViewInfo;
 namespace DevExpress.XtraTreeList
 {
 	public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+	public enum NodeCheckBoxStyle { Default, Check, Radio, None }
 	public enum FindMode { Default, Always, FindClick }
 	public enum ScrollVisibility { Never, Always, Auto }
 	public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
@@ -139,6 +140,8 @@ namespace DevExpress.XtraTreeList
 		public event GetNodeDisplayValueEventHandler GetNodeDisplayValue;
 		public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit;
 		public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
+		public event CustomDrawNodeImagesEventHandler CustomDrawNodeImages;
+		public event CustomDrawNodeCheckBoxEventHandler CustomDrawNodeCheckBox;
 		public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
 		public event CalcNodeHeightEventHandler CalcNodeHeight;
 		public event CancelEventHandler ShowingEditor;
@@ -149,6 +152,9 @@ namespace DevExpress.XtraTreeList
 		public void BeginInit() { }
 		public void EndInit() { }
 		public void BeginUnboundLoad() => BeginUpdate();
+		public void BeginDelete() => BeginUpdate();
+		public void EndDelete() => EndUpdate();
+		public void ClearNodes() => base.Nodes.Clear();
 		public void EndUnboundLoad() => EndUpdate();
 		public void PostEditor() { }
 		public void CloseEditor() { }

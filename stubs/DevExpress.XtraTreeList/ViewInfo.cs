@@ -68,6 +68,9 @@ namespace DevExpress.XtraTreeList.ViewInfo
 	{
 		private readonly TreeList m_treeList;
 
+		/// <summary>The sizes the rows are drawn with.</summary>
+		public TreeListResourceCache RC => new TreeListResourceCache(m_treeList);
+
 		public TreeListViewInfo(TreeList treeList)
 		{
 			m_treeList = treeList;
@@ -97,6 +100,19 @@ namespace DevExpress.XtraTreeList.ViewInfo
 			}
 		}
 	}
+
+	public class TreeListResourceCache
+	{
+		private readonly TreeList m_treeList;
+
+		internal TreeListResourceCache(TreeList treeList)
+		{
+			m_treeList = treeList;
+		}
+
+		/// <summary>The indent of one level of the tree.</summary>
+		public int LevelWidth => m_treeList.Indent;
+	}
 }
 
 namespace DevExpress.XtraTreeList.Scrolling
@@ -122,4 +138,5 @@ namespace DevExpress.XtraTreeList.Scrolling
 			}
 		}
 	}
+
 }

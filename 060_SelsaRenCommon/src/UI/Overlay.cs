@@ -70,6 +70,8 @@ namespace SelsaRen.Common.UI
         Online,
         Offline,
         Complete,
+        DocuemntExportHorizontal,
+        FindReferencies,
 
         // The names the unit-test icons (134) use
         Check = Tick,
@@ -112,8 +114,11 @@ namespace SelsaRen.Common.UI
         Overlay150,
         Overlay175,
         Overlay200,
+        Large,
 
         // The name the unit-test icons (134) use
         Normal = Overlay100,
+        // The name the dependency explorer (181) uses
+        Default = Overlay100,
     }
 }

@@ -56,5 +56,13 @@ namespace SelsaRen.Common.UI.Classes
         {
             panel.OriginalSize = GetSize(panel.OriginalSize.Width, panel.OriginalSize.Height);
         }
+
+        /// <summary>
+        /// Scales the width a tree list column was designed with (at 96 DPI) to the screen.
+        /// </summary>
+        public static void UpdateHighDpi(this DevExpress.XtraTreeList.Columns.TreeListColumn column)
+        {
+            column.Width = GetSizeDpiScaled(column.Width);
+        }
     }
 }

@@ -20,6 +20,7 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraRichEdit;
+using PopupMenuShowingEventArgs = DevExpress.XtraRichEdit.PopupMenuShowingEventArgs;
 
 namespace SelsaRen.Common.UI.Forms
 {

@@ -13,6 +13,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraRichEdit;
+using PopupMenuShowingEventArgs = DevExpress.XtraRichEdit.PopupMenuShowingEventArgs;
 using DevExpress.XtraRichEdit.API.Native;
 using System;
 using System.Collections;
