@@ -1,5 +1,6 @@
 // Stand-in for the yFiles graph library: the graph control that paints the graph, its render contexts and the image exporters.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -58,14 +59,32 @@ namespace yWorks.Controls
     /// </summary>
     public class CanvasControl : Control
     {
+        private double m_zoom = 1;
+
         public CanvasControl()
         {
             DoubleBuffered = true;
             BackColor = Color.White;
-            Zoom = 1;
+            // The children the library's control holds: a host of the canvas, then the horizontal and the vertical scroll bar.
+            Controls.Add(new Control { Visible = false });
+            Controls.Add(new HScrollBar { Dock = DockStyle.Bottom, Visible = false });
+            Controls.Add(new VScrollBar { Dock = DockStyle.Right, Visible = false });
         }
 
-        public double Zoom { get; set; }
+        public double Zoom
+        {
+            get => m_zoom;
+            set
+            {
+                if (m_zoom == value)
+                    return;
+                m_zoom = value;
+                ZoomChanged?.Invoke(this, EventArgs.Empty);
+                Invalidate();
+            }
+        }
+
+        public event EventHandler ZoomChanged;
 
         public PointD ViewPoint { get; set; }
 
@@ -111,7 +130,101 @@ namespace yWorks.Controls
     /// </summary>
     public class GraphControl : CanvasControl
     {
+        private static readonly List<WeakReference<GraphControl>> s_controls = new List<WeakReference<GraphControl>>();
         private IGraph m_graph = new DefaultGraph();
+
+        public GraphControl()
+        {
+            Selection = new GraphSelection(Invalidate);
+            lock (s_controls)
+                s_controls.Add(new WeakReference<GraphControl>(this));
+        }
+
+        /// <summary>
+        /// The graph controls that show the graph (or a filtered view of it).
+        /// </summary>
+        internal static IEnumerable<GraphControl> Shown(IGraph graph)
+        {
+            lock (s_controls)
+            {
+                s_controls.RemoveAll(r => !r.TryGetTarget(out _));
+                return s_controls.Select(r => r.TryGetTarget(out GraphControl c) ? c : null)
+                    .Where(c => c != null && GraphEditingExtensions.Unwrap(c.Graph) == graph).ToList();
+            }
+        }
+
+        public GraphSelection Selection { get; }
+
+        public IModelItem CurrentItem { get; set; }
+
+        public IInputMode InputMode { get; set; }
+
+        public IInputModeContext InputModeContext => Contexts.CreateInputModeContext(this, InputMode, null);
+
+        public GraphModelManager GraphModelManager { get; } = new GraphModelManager();
+
+        public bool LimitFitContentZoom { get; set; }
+
+        public ScrollBarVisibility HorizontalScrollBarPolicy { get; set; }
+
+        public ScrollBarVisibility VerticalScrollBarPolicy { get; set; }
+
+        public PointD ToWorldCoordinates(PointD viewPoint) => new PointD(ViewPoint.X + viewPoint.X / Zoom, ViewPoint.Y + viewPoint.Y / Zoom);
+
+        public void ZoomTo(PointD center, double zoom)
+        {
+            Zoom = Math.Max(MinimumZoom, Math.Min(MaximumZoom, zoom));
+            ViewPoint = new PointD(center.X - Width / Zoom / 2, center.Y - Height / Zoom / 2);
+            Invalidate();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            UpdateContentRect();
+            UpdateScrollBar((ScrollBar) Controls[1], HorizontalScrollBarPolicy, ContentRect.X, ContentRect.Width, Viewport.X, Viewport.Width);
+            UpdateScrollBar((ScrollBar) Controls[2], VerticalScrollBarPolicy, ContentRect.Y, ContentRect.Height, Viewport.Y, Viewport.Height);
+        }
+
+        /// <summary>
+        /// Shows a scroll bar as its policy says (as needed: while the content is larger than the view) with its thumb where the
+        /// view is in the content (range 0 to 100).
+        /// </summary>
+        private static void UpdateScrollBar(ScrollBar bar, ScrollBarVisibility policy, double contentStart, double contentSize, double viewStart, double viewSize)
+        {
+            bool show = policy == ScrollBarVisibility.Always || (policy == ScrollBarVisibility.AsNeeded && contentSize > viewSize);
+            if (bar.Visible != show)
+                bar.Visible = show;
+            if (!show || contentSize <= 0)
+                return;
+            bar.Maximum = 100;
+            bar.LargeChange = Math.Max(1, Math.Min(100, (int) (viewSize / contentSize * 100)));
+            double free = contentSize - viewSize;
+            int value = free <= 0 ? 0 : (int) ((viewStart - contentStart) / free * (bar.Maximum - bar.LargeChange));
+            bar.Value = Math.Max(0, Math.Min(bar.Maximum - bar.LargeChange, value));
+        }
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            (InputMode as GraphEditorInputMode)?.OnClick(this, ToWorldCoordinates(new PointD(e.X, e.Y)), e.Button, e.Clicks);
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            (InputMode as GraphEditorInputMode)?.OnMove(this, ToWorldCoordinates(new PointD(e.X, e.Y)));
+        }
+
+        protected override void OnMouseHover(EventArgs e)
+        {
+            base.OnMouseHover(e);
+            if (InputMode is GraphEditorInputMode mode && mode.MouseHoverInputMode != null)
+            {
+                System.Drawing.Point client = PointToClient(MousePosition);
+                mode.MouseHoverInputMode.Show(this, ToWorldCoordinates(new PointD(client.X, client.Y)), MousePosition);
+            }
+        }
 
         public IGraph Graph
         {
@@ -148,15 +261,21 @@ namespace yWorks.Controls
             graphics.ScaleTransform((float) zoom, (float) zoom);
             graphics.TranslateTransform((float) -world.X, (float) -world.Y);
             var context = new RenderContext { CanvasControl = this, Zoom = zoom, Graphics = graphics, Clip = world, Transform = graphics.Transform };
-            foreach (IEdge edge in Graph.Edges)
-                if (edge.Style != null && edge.Style.Renderer.GetVisibilityTestable(edge, edge.Style).IsVisible(context, world))
-                    edge.Style.Renderer.GetVisualCreator(edge, edge.Style).CreateVisual(context)?.Paint(context, graphics);
-            foreach (INode node in Graph.Nodes)
-                if (node.Style != null && node.Style.Renderer.GetVisibilityTestable(node, node.Style).IsVisible(context, world))
-                    node.Style.Renderer.GetVisualCreator(node, node.Style).CreateVisual(context)?.Paint(context, graphics);
-            foreach (ILabel label in Graph.Labels)
-                if (label.Style != null)
-                    label.Style.Renderer.GetVisualCreator(label, label.Style).CreateVisual(context)?.Paint(context, graphics);
+            foreach (ICanvasObjectGroup group in GraphModelManager.Order)
+            {
+                if (group == GraphModelManager.EdgeGroup)
+                    foreach (IEdge edge in Graph.Edges)
+                        if (edge.Style != null && edge.Style.Renderer.GetVisibilityTestable(edge, edge.Style).IsVisible(context, world))
+                            edge.Style.Renderer.GetVisualCreator(edge, edge.Style).CreateVisual(context)?.Paint(context, graphics);
+                if (group == GraphModelManager.NodeGroup)
+                    foreach (INode node in Graph.Nodes)
+                        if (node.Style != null && node.Style.Renderer.GetVisibilityTestable(node, node.Style).IsVisible(context, world))
+                            node.Style.Renderer.GetVisualCreator(node, node.Style).CreateVisual(context)?.Paint(context, graphics);
+                if (group == GraphModelManager.EdgeLabelGroup || group == GraphModelManager.NodeLabelGroup)
+                    foreach (ILabel label in Graph.Labels)
+                        if (label.Style != null && (label.Owner is INode) == (group == GraphModelManager.NodeLabelGroup))
+                            label.Style.Renderer.GetVisualCreator(label, label.Style).CreateVisual(context)?.Paint(context, graphics);
+            }
             graphics.Restore(state);
         }
     }

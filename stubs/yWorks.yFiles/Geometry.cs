@@ -102,7 +102,7 @@ namespace yWorks.Geometry
 
         public static implicit operator SizeD(SizeF s) => new SizeD(s.Width, s.Height);
 
-        public static explicit operator SizeF(SizeD s) => new SizeF((float) s.Width, (float) s.Height);
+        public static implicit operator SizeF(SizeD s) => new SizeF((float) s.Width, (float) s.Height);
     }
 
     public struct InsetsD
@@ -327,6 +327,15 @@ namespace yWorks.Geometry
     /// <summary>
     /// A path of lines and curves in world coordinates, kept as its drawing operations.
     /// </summary>
+    public enum PathType
+    {
+        MoveTo,
+        LineTo,
+        QuadTo,
+        CubicTo,
+        Close
+    }
+
     public class GeneralPath
     {
         internal enum OpType
@@ -356,6 +365,93 @@ namespace yWorks.Geometry
         }
 
         public bool IsEmpty => Ops.Count == 0;
+
+        /// <summary>
+        /// The number of path elements.
+        /// </summary>
+        public int Count => Ops.Count;
+
+        public PathCursor CreateCursor() => new PathCursor(this);
+
+        /// <summary>
+        /// Drops the elements before the cursor's; the cursor's element becomes the path's MoveTo.
+        /// </summary>
+        public void CropBefore(PathCursor cursor)
+        {
+            int index = Math.Max(0, Math.Min(cursor.Index, Ops.Count));
+            Ops.RemoveRange(0, index);
+            if (Ops.Count > 0 && Ops[0].Points != null && Ops[0].Points.Length > 0)
+                Ops[0] = new Op { Type = OpType.MoveTo, Points = new[] { Ops[0].Points[Ops[0].Points.Length - 1] } };
+        }
+
+        /// <summary>
+        /// Drops the elements after the cursor's.
+        /// </summary>
+        public void CropAfter(PathCursor cursor)
+        {
+            int index = cursor.Index + 1;
+            if (index >= 0 && index < Ops.Count)
+                Ops.RemoveRange(index, Ops.Count - index);
+        }
+
+        /// <summary>
+        /// Walks the elements of a path, forwards or backwards, starting before the first.
+        /// </summary>
+        public class PathCursor
+        {
+            private readonly GeneralPath m_path;
+
+            internal PathCursor(GeneralPath path)
+            {
+                m_path = path;
+                Index = -1;
+            }
+
+            internal int Index { get; private set; }
+
+            public bool MoveNext()
+            {
+                if (Index + 1 >= m_path.Ops.Count)
+                    return false;
+                Index++;
+                return true;
+            }
+
+            public bool MovePrevious()
+            {
+                if (Index <= 0)
+                    return false;
+                Index--;
+                return true;
+            }
+
+            public bool ToLast()
+            {
+                Index = m_path.Ops.Count - 1;
+                return Index >= 0;
+            }
+
+            /// <summary>
+            /// Writes the end point of the current element into coordinates[0] and [1] and tells its type.
+            /// </summary>
+            public PathType GetCurrentEndPoint(double[] coordinates)
+            {
+                Op op = m_path.Ops[Index];
+                if (op.Points != null && op.Points.Length > 0)
+                {
+                    PointD end = op.Points[op.Points.Length - 1];
+                    coordinates[0] = end.X;
+                    coordinates[1] = end.Y;
+                }
+                switch (op.Type)
+                {
+                    case OpType.MoveTo: return PathType.MoveTo;
+                    case OpType.LineTo: return PathType.LineTo;
+                    case OpType.CubicTo: return PathType.CubicTo;
+                    default: return PathType.Close;
+                }
+            }
+        }
 
         public void Clear() => Ops.Clear();
 

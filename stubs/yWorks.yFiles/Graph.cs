@@ -89,6 +89,8 @@ namespace yWorks.Graph
 
         IListEnumerable<ILabel> Labels { get; }
 
+        IEdgeDefaults EdgeDefaults { get; }
+
         INode CreateNode(RectD layout, INodeStyle style, object tag);
 
         IEdge CreateEdge(INode source, INode target, IEdgeStyle style, object tag);
@@ -215,6 +217,8 @@ namespace yWorks.Graph
         private readonly ListEnumerable<ILabel> m_labels = new ListEnumerable<ILabel>();
 
         public bool UndoEngineEnabled { get; set; }
+
+        public IEdgeDefaults EdgeDefaults { get; } = new EdgeDefaults();
 
         public IListEnumerable<INode> Nodes => m_nodes;
 
@@ -351,9 +355,20 @@ namespace yWorks.Graph
             return new PointD();
         }
 
-        public static IEnumerable<IEdge> InEdgesAt(this IGraph graph, IPortOwner owner) => graph.Edges.Where(e => e.TargetPort.Owner == owner);
+        public static IListEnumerable<IEdge> InEdgesAt(this IGraph graph, IPortOwner owner) => ToList(graph.Edges.Where(e => e.TargetPort.Owner == owner));
 
-        public static IEnumerable<IEdge> OutEdgesAt(this IGraph graph, IPortOwner owner) => graph.Edges.Where(e => e.SourcePort.Owner == owner);
+        public static IListEnumerable<IEdge> OutEdgesAt(this IGraph graph, IPortOwner owner) => ToList(graph.Edges.Where(e => e.SourcePort.Owner == owner));
+
+        private static IListEnumerable<T> ToList<T>(IEnumerable<T> items)
+        {
+            var list = new ListEnumerable<T>();
+            list.Items.AddRange(items);
+            return list;
+        }
+
+        public static INode CreateNode(this IGraph graph, RectD layout, INodeStyle style) => graph.CreateNode(layout, style, null);
+
+        public static IEdge CreateEdge(this IGraph graph, INode source, INode target, IEdgeStyle style) => graph.CreateEdge(source, target, style, null);
 
         public static void Clear(this IGraph graph)
         {
