@@ -315,5 +315,7 @@ namespace SelsaRen.Common.Dependency {
 		SchemaBinding = 0x180000000000,
 		TableType = 0x1A0000000000,
 		Udf = 0x1C0000000000,
+		SchemaDdl = 0x1E0000000000,
+		Plan = 0x200000000000,
 	}
 }

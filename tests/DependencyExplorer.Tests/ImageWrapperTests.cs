@@ -19,7 +19,7 @@ namespace DependencyExplorer.Tests
     /// </summary>
     public class ImageWrapperTests
     {
-        static ObjectModel Table(string name, params string[] references)
+        internal static ObjectModel Table(string name, params string[] references)
         {
             var table = new TableViewModel { ServerName = "(local)", DatabaseName = "Sales", SchemaName = "dbo", ObjectName = name, ObjectClass = ItemClass.Table };
             table.ObjectType = "Table";

@@ -75,17 +75,6 @@ namespace DependencyExplorer.Model.Database_Model
 namespace DependencyExplorer.Model.Database_Model
 {
     /// <summary>
-    /// The key kind of a column, for its icon in the object browser.
-    /// </summary>
-    public enum Icons
-    {
-        TableView,
-        ForeignKeyColumn,
-        PrimaryKeyColumn,
-        UniqueKeyColumn
-    }
-
-    /// <summary>
     /// An object that a column of a table is referenced from.
     /// </summary>
     [Serializable]
@@ -118,7 +107,7 @@ namespace DependencyExplorer.Model.Database_Model
     [Serializable]
     public class DependingColumnModel
     {
-        public DependingColumnModel(string name, ObjectModel referencedObject, Icons icon)
+        public DependingColumnModel(string name, ObjectModel referencedObject, SelsaRen.Common.UI.Icons icon)
         {
             Name = name;
             Icon = icon;
@@ -129,7 +118,7 @@ namespace DependencyExplorer.Model.Database_Model
 
         public string Name { get; set; }
 
-        public Icons Icon { get; set; }
+        public SelsaRen.Common.UI.Icons Icon { get; set; }
 
         public List<ObjectColumnModel> ReferencedObjects { get; }
     }

@@ -1,5 +1,5 @@
 // Written from the callers in this part (the node drawers): the node style setting's values, the column data type helper
-// and the theme option the option settings store.
+//.
 using System;
 using System.Drawing;
 using System.Linq;
@@ -18,14 +18,6 @@ namespace SelsaRen.Common.UI.Classes
     public enum ToolStripSelectedStyle
     {
         Classic = 1
-    }
-}
-
-namespace SelsaRen.Common.DependencyExplorer.Model
-{
-    internal class ThemeOptions : IThemeOptions
-    {
-        public string Theme { get; set; }
     }
 }
 

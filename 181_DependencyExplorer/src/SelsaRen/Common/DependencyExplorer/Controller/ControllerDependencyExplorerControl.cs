@@ -2363,7 +2363,7 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 			treeListNode.SelectImageIndex = treeListNode.ImageIndex;
 			IList<INode> references = new List<INode>();
 			IList<DependencyModel> foreignKeyDependencies =
-							dependencies.Where(d => d.DependencyType == ObjectDependency.foreignKey).ToList();
+							dependencies.Where(d => d.DependencyType == ObjectDependency.ForeignKey).ToList();
 			if (foreignKeyDependencies.Count > 0)
 			{
 				var foreignKeyNode = treeListNode.Nodes.Add(new object[] { "Foreign key" });
@@ -2402,7 +2402,7 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 			}
 
 			IList<DependencyModel> schemaDependencies =
-						dependencies.Where(d => d.DependencyType == ObjectDependency.schemaDdl || d.DependencyType == ObjectDependency.schemaBinding).ToList();
+						dependencies.Where(d => d.DependencyType == ObjectDependency.SchemaDdl || d.DependencyType == ObjectDependency.SchemaBinding).ToList();
 			if (schemaDependencies.Count > 0)
 			{
 				var schemaNode = treeListNode.Nodes.Add(new object[] { "Schema" });
@@ -2438,8 +2438,8 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 			}
 
 			IList<DependencyModel> procedureDependencies =
-						dependencies.Where(d => d.DependencyType != ObjectDependency.schemaDdl && d.DependencyType != ObjectDependency.schemaBinding
-										&& d.DependencyType != ObjectDependency.foreignKey).ToList();
+						dependencies.Where(d => d.DependencyType != ObjectDependency.SchemaDdl && d.DependencyType != ObjectDependency.SchemaBinding
+										&& d.DependencyType != ObjectDependency.ForeignKey).ToList();
 
 			if (procedureDependencies.Count > 0)
 			{
@@ -3428,8 +3428,8 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 				EdgeStyleDecorator edgeStyle = edge.Style as EdgeStyleDecorator;
 				// Plan dependencies are hidden in the Executable view and shown in the Schema
 				// view.
-				if (edgeStyle.Dependency.DependencyType == ObjectDependency.foreignKey || edgeStyle.Dependency.DependencyType == ObjectDependency.schemaDdl || edgeStyle.Dependency.DependencyType == ObjectDependency.schemaBinding
-								|| edgeStyle.Dependency.DependencyType == ObjectDependency.plan)
+				if (edgeStyle.Dependency.DependencyType == ObjectDependency.ForeignKey || edgeStyle.Dependency.DependencyType == ObjectDependency.SchemaDdl || edgeStyle.Dependency.DependencyType == ObjectDependency.SchemaBinding
+								|| edgeStyle.Dependency.DependencyType == ObjectDependency.Plan)
 					edgeStyle.Hidden = true;
 				else
 					edgeStyle.Hidden = false;
@@ -3452,7 +3452,7 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 			foreach (IEdge edge in m_view.Graph.Edges.ToList().Concat(m_model.HiddenEdges))
 			{
 				EdgeStyleDecorator edgeStyle = edge.Style as EdgeStyleDecorator;
-				if (edgeStyle.Dependency.DependencyType != ObjectDependency.foreignKey)
+				if (edgeStyle.Dependency.DependencyType != ObjectDependency.ForeignKey)
 					edgeStyle.Hidden = true;
 				else
 					edgeStyle.Hidden = false;
@@ -3475,8 +3475,8 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 			foreach (IEdge edge in m_view.Graph.Edges.ToList().Concat(m_model.HiddenEdges))
 			{
 				EdgeStyleDecorator edgeStyle = edge.Style as EdgeStyleDecorator;
-				if (edgeStyle.Dependency.DependencyType != ObjectDependency.schemaDdl && edgeStyle.Dependency.DependencyType != ObjectDependency.schemaBinding
-								&& edgeStyle.Dependency.DependencyType != ObjectDependency.plan)
+				if (edgeStyle.Dependency.DependencyType != ObjectDependency.SchemaDdl && edgeStyle.Dependency.DependencyType != ObjectDependency.SchemaBinding
+								&& edgeStyle.Dependency.DependencyType != ObjectDependency.Plan)
 					edgeStyle.Hidden = true;
 				else
 					edgeStyle.Hidden = false;
@@ -3685,9 +3685,9 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 		private string writeDependencyType(DependencyModel dependency)
 		{
 			string type;
-			if (dependency.DependencyType == ObjectDependency.foreignKey)
+			if (dependency.DependencyType == ObjectDependency.ForeignKey)
 				type = "Foreign key";
-			else if (dependency.DependencyType == ObjectDependency.schemaDdl || dependency.DependencyType == ObjectDependency.schemaBinding)
+			else if (dependency.DependencyType == ObjectDependency.SchemaDdl || dependency.DependencyType == ObjectDependency.SchemaBinding)
 				type = "Schema";
 			else
 				type = "Executable";

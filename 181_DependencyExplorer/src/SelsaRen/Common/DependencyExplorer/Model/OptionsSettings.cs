@@ -1,5 +1,5 @@
+using ThemeOptions = SelsaRen.Common.DependencyExplorer.UI.Dialogs.OptionDialog.ThemeOptions;
 using SelsaRen.Common.DependencyExplorer.Properties;
-using SelsaRen.Common.DependencyExplorer.UI.Dialogs.OptionDialog;
 using SelsaRen.Common.UI;
 using System;
 using System.Drawing;

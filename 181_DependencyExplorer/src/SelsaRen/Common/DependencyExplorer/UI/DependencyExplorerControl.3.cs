@@ -10,6 +10,8 @@ using System.Threading;
 using System.Windows.Forms;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.DependencyExplorer.Controller;
+using SelsaRen.Common.DependencyExplorer.Properties;
+using SelsaRen.Common.DependencyExplorer.Utils;
 using SelsaRen.Common.DependencyExplorer.View.UI;
 using SelsaRen.Common.DependencyExplorer.View.UI.Dialogs.ProgressForm;
 using SelsaRen.Common.DependencyExplorer.View.UI.Forms.ConfirmationForm;

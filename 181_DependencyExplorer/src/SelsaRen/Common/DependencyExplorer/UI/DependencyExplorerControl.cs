@@ -312,7 +312,7 @@ namespace SelsaRen.Common.DependencyExplorer.UI
         private PopupMenu pmContextMenu;
         private BarSubItem barSubItem1;
         private BarSubItem barSubItem3;
-        private BarSubItem Color;
+        private BarSubItem barSubItemColor;
         private BarSubItem barSubItem5;
         private BarSubItem barSubItem6;
         private BarButtonItem barButtonItem5;

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using DependencyExplorer.Model.Database_Model;
+using SelsaRen.Common.DependencyExplorer.Model;
+using SelsaRen.Common.DependencyExplorer.UI;
+using Xunit;
+
+namespace DependencyExplorer.Tests
+{
+    /// <summary>
+    /// The explorer control and its controller: a project file of saved object models drawn as a graph, one object hidden
+    /// through the object browser's filter, and the graph that is left exported to an image file.
+    /// </summary>
+    public class ExplorerControlTests
+    {
+        static ObjectModel Table(string name, params string[] references)
+        {
+            var table = (TableViewModel) ImageWrapperTests.Table(name, references);
+            table.Columns = new List<ColumnModel>
+            {
+                new ColumnModel { Name = name + "Id", NativeTypeName = "int", IsPrimaryKey = true },
+                new ColumnModel { Name = "Name", NativeTypeName = "nvarchar(50)", IsNull = true }
+            };
+            return table;
+        }
+
+        [Fact]
+        public void ControllerDrawsSavedObjectsHidesOneAndExportsTheRestAsAnImage()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "dec_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            try
+            {
+                DeContext model = DeContext.Instance;
+                model.Objects = new List<ObjectModel>
+                {
+                    Table("Customers"), Table("Products"), Table("Orders", "Customers", "Products")
+                };
+                string file = Path.Combine(folder, "Sales.axde");
+                model.SaveProject(file);
+                model.Objects = null;
+                model.LoadProject(file);
+                // the project the New dialog makes: the database the objects were read from
+                var project = new AnalyzeProject();
+                project.SetDefaults();
+                project.CurrentSession.ServerName = "(local)";
+                project.CurrentSession.DatabaseName = "Sales";
+                model.CurrentProject = project;
+
+                using (var form = new System.Windows.Forms.Form { ClientSize = new Size(1024, 700) })
+                {
+                    // the control lays the graph out through its window, as in the program's form
+                    var control = new DependencyExplorerControl { Dock = System.Windows.Forms.DockStyle.Fill };
+                    form.Controls.Add(control);
+                    form.Show();
+                    control.Controller.CreateGraph();
+                    Assert.Equal(3, control.Graph.Nodes.Count);
+                    Assert.Equal(2, control.Graph.Edges.Count);
+
+                    // Unchecking an object in the object browser hides its node and the edges to it.
+                    control.Controller.HideOrUnhideGraphNodeFromObjectBrowser("dbo.Products", "Table", false);
+                    Assert.Equal(new[] { "Customers", "Orders" }, control.Graph.Nodes
+                        .Select(n => ((global::DependencyExplorer.View.Styles.NodeStyle.NodeStyle) n.Style).Object.ObjectName).OrderBy(n => n));
+                    Assert.Equal(1, control.Graph.Edges.Count);
+
+                    control.Controller.ApplyLayout("Hierarchical");
+                    control.GraphControl.UpdateContentRect();
+                    string image = Path.Combine(folder, "Sales.jpeg");
+                    control.Controller.ExportAsImage(image);
+
+                    Assert.True(new FileInfo(image).Length > 0);
+                    using (var picture = Image.FromFile(image))
+                        Assert.True(picture.Width > 100 && picture.Height > 50, picture.Width + " x " + picture.Height);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
