@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using DependencyExplorer.Model.Database_Model;
+using SelsaRen.Common.DependencyExplorer.Export;
 using SelsaRen.Common.DependencyExplorer.Model;
 using SelsaRen.Common.DependencyExplorer.UI;
 using Xunit;
@@ -27,8 +29,11 @@ namespace DependencyExplorer.Tests
             return table;
         }
 
-        [Fact]
-        public void ControllerDrawsSavedObjectsHidesOneAndExportsTheRestAsAnImage()
+        /// <summary>
+        /// A project file of three saved tables (Orders referring to Customers and Products) loaded and drawn by the control's
+        /// controller in a shown form, with Products hidden through the object browser.
+        /// </summary>
+        static void WithDrawnGraph(Action<DependencyExplorerControl, string> job)
         {
             string folder = Path.Combine(Path.GetTempPath(), "dec_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -36,6 +41,7 @@ namespace DependencyExplorer.Tests
             try
             {
                 DeContext model = DeContext.Instance;
+                model.HiddenNodes.Clear();
                 model.Objects = new List<ObjectModel>
                 {
                     Table("Customers"), Table("Products"), Table("Orders", "Customers", "Products")
@@ -66,21 +72,45 @@ namespace DependencyExplorer.Tests
                     Assert.Equal(new[] { "Customers", "Orders" }, control.Graph.Nodes
                         .Select(n => ((global::DependencyExplorer.View.Styles.NodeStyle.NodeStyle) n.Style).Object.ObjectName).OrderBy(n => n));
                     Assert.Equal(1, control.Graph.Edges.Count);
-
-                    control.Controller.ApplyLayout("Hierarchical");
-                    control.GraphControl.UpdateContentRect();
-                    string image = Path.Combine(folder, "Sales.jpeg");
-                    control.Controller.ExportAsImage(image);
-
-                    Assert.True(new FileInfo(image).Length > 0);
-                    using (var picture = Image.FromFile(image))
-                        Assert.True(picture.Width > 100 && picture.Height > 50, picture.Width + " x " + picture.Height);
+                    job(control, folder);
                 }
             }
             finally
             {
+                DeContext.Instance.HiddenNodes.Clear();
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void ControllerDrawsSavedObjectsHidesOneAndExportsTheRestAsAnImage()
+        {
+            WithDrawnGraph((control, folder) =>
+            {
+                control.Controller.ApplyLayout("Hierarchical");
+                control.GraphControl.UpdateContentRect();
+                string image = Path.Combine(folder, "Sales.jpeg");
+                control.Controller.ExportAsImage(image);
+
+                Assert.True(new FileInfo(image).Length > 0);
+                using (var picture = Image.FromFile(image))
+                    Assert.True(picture.Width > 100 && picture.Height > 50, picture.Width + " x " + picture.Height);
+            });
+        }
+
+        [Fact]
+        public void DependencyListOfTheObjectsShownIsExportedAsXml()
+        {
+            WithDrawnGraph((control, folder) =>
+            {
+                string file = Path.Combine(folder, "Sales.xml");
+                new DependencyListExport("xml").ExportToXml(file, control.GraphControl);
+
+                XElement list = XElement.Load(file);
+                Assert.Equal(new[] { "Customers", "Orders" }, list.Elements("Object").Select(o => (string) o.Attribute("Name")).OrderBy(n => n));
+                XElement orders = list.Elements("Object").Single(o => (string) o.Attribute("Name") == "Orders");
+                Assert.Equal(new[] { "dbo.Customers" }, orders.Elements("References").Select(r => (string) r.Attribute("Schema") + "." + (string) r.Attribute("Name")));
+            });
         }
     }
 }
