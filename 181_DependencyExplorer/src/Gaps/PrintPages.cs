@@ -1,7 +1,9 @@
 // Written from their callers (the print page controllers, the print form's controller and the explorer control): the
 // printer, layout, page and custom text pages of the print dialog, each a user control holding the values its controller
-// loads and stores, and the print dialog that shows them beside the print preview.
+// loads and stores (shown and edited in a property grid; an edit goes to the print preview), and the print dialog that
+// shows them beside the print preview.
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
@@ -17,66 +19,112 @@ namespace SelsaRen.Common.DependencyExplorer.View.Controls.Print
 {
     public class Printer : XtraUserControl
     {
+        private const string OptionsCategory = "Options";
+        private readonly PropertyGrid m_grid;
         private readonly PrinterController m_controller;
 
         public Printer()
         {
             Printers = new ComboBoxEdit();
             m_controller = new PrinterController(this);
+            m_grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false, SelectedObject = this,
+                BrowsableAttributes = new AttributeCollection(new CategoryAttribute(OptionsCategory)) };
+            m_grid.PropertyValueChanged += (sender, e) => SetCurrentValues();
+            Controls.Add(m_grid);
         }
 
         public ComboBoxEdit Printers { get; }
+        [Category(OptionsCategory)]
         public string PrinterName { get; set; }
+        [Category(OptionsCategory)]
         public bool BlackOrWhite { get; set; }
+        [Category(OptionsCategory)]
         public int NumberOfCopies { get; set; }
         public EventHandler ValueChanged;
 
-        public void LoadValues() => m_controller.LoadValues();
+        public void LoadValues()
+        {
+            m_controller.LoadValues();
+            m_grid.Refresh();
+        }
         public void SetCurrentValues() => m_controller.SetCurrentValues();
         public void SetValues() => m_controller.SetValues();
     }
 
     public class Layout : XtraUserControl
     {
+        private const string OptionsCategory = "Options";
+        private readonly PropertyGrid m_grid;
         private readonly LayoutController m_controller;
 
         public Layout()
         {
             m_controller = new LayoutController(this);
+            m_grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false, SelectedObject = this,
+                BrowsableAttributes = new AttributeCollection(new CategoryAttribute(OptionsCategory)) };
+            m_grid.PropertyValueChanged += (sender, e) => SetCurrentValues();
+            Controls.Add(m_grid);
         }
 
+        [Category(OptionsCategory)]
         public int ImageScaleSelectedIndex { get; set; }
+        [Category(OptionsCategory)]
         public int ManualScale { get; set; }
+        [Category(OptionsCategory)]
         public int PrintSelectedIndex { get; set; }
+        [Category(OptionsCategory)]
         public bool IncludePageNumber { get; set; }
         public EventHandler ValueChanged;
 
-        public void LoadValues() => m_controller.LoadValues();
+        public void LoadValues()
+        {
+            m_controller.LoadValues();
+            m_grid.Refresh();
+        }
         public void SetCurrentValues() => m_controller.SetCurrentValues();
         public void SetValues() => m_controller.SetValues();
     }
 
     public class Page : XtraUserControl
     {
+        private const string OptionsCategory = "Options";
+        private readonly PropertyGrid m_grid;
         private readonly PageController m_controller;
 
         public Page()
         {
             m_controller = new PageController(this);
+            m_grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false, SelectedObject = this,
+                BrowsableAttributes = new AttributeCollection(new CategoryAttribute(OptionsCategory)) };
+            m_grid.PropertyValueChanged += (sender, e) => SetCurrentValues();
+            Controls.Add(m_grid);
         }
 
+        [Category(OptionsCategory)]
         public string UnitText { get; set; } = string.Empty;
+        [Category(OptionsCategory)]
         public string A3Tooltip { get; set; }
+        [Category(OptionsCategory)]
         public string A4Tooltip { get; set; }
+        [Category(OptionsCategory)]
         public int PageSizeSelectedIndex { get; set; }
+        [Category(OptionsCategory)]
         public int OrientationSelectedIndex { get; set; }
+        [Category(OptionsCategory)]
         public float MarginTop { get; set; }
+        [Category(OptionsCategory)]
         public float MarginBottom { get; set; }
+        [Category(OptionsCategory)]
         public float MarginLeft { get; set; }
+        [Category(OptionsCategory)]
         public float MarginRight { get; set; }
         public EventHandler ValueChanged;
 
-        public void LoadValues() => m_controller.LoadValues();
+        public void LoadValues()
+        {
+            m_controller.LoadValues();
+            m_grid.Refresh();
+        }
         public void SetCurrentValues() => m_controller.SetCurrentValues();
         public void SetValues() => m_controller.SetValues();
     }
@@ -89,6 +137,8 @@ namespace SelsaRen.Common.DependencyExplorer.View.Controls.Print
         private readonly ComboBoxEdit m_dateTimePosition = new ComboBoxEdit();
         private readonly ComboBoxEdit m_headerAndFooter = new ComboBoxEdit();
         private readonly ComboBoxEdit m_dateTimeFormat = new ComboBoxEdit();
+        private const string OptionsCategory = "Options";
+        private readonly PropertyGrid m_grid;
         private readonly CustomTextController m_controller;
 
         public CustomText()
@@ -96,6 +146,10 @@ namespace SelsaRen.Common.DependencyExplorer.View.Controls.Print
             ImageBtn = new ButtonEdit();
             ImageBtn.Properties.Buttons.Add(new EditorButton());
             m_controller = new CustomTextController(this);
+            m_grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false, SelectedObject = this,
+                BrowsableAttributes = new AttributeCollection(new CategoryAttribute(OptionsCategory)) };
+            m_grid.PropertyValueChanged += (sender, e) => SetCurrentValues();
+            Controls.Add(m_grid);
             m_controller.ApplyUILanguage();
         }
 
@@ -107,21 +161,37 @@ namespace SelsaRen.Common.DependencyExplorer.View.Controls.Print
         public ComboBoxItemCollection DateTimeFormatItems => m_dateTimeFormat.Properties.Items;
         public ButtonEdit ImageBtn { get; }
 
+        [Category(OptionsCategory)]
         public string DateTimeFormat { get; set; }
+        [Category(OptionsCategory)]
         public string DateTimePosition { get; set; }
+        [Category(OptionsCategory)]
         public string ImgPosition { get; set; }
+        [Category(OptionsCategory)]
         public string ImgPath { get; set; }
+        [Category(OptionsCategory)]
         public string HeaderFooterPosition { get; set; }
+        [Category(OptionsCategory)]
         public string HeaderFooterText { get; set; }
+        [Category(OptionsCategory)]
         public bool Bold { get; set; }
+        [Category(OptionsCategory)]
         public bool Italic { get; set; }
+        [Category(OptionsCategory)]
         public bool Underline { get; set; }
+        [Category(OptionsCategory)]
         public bool AlignLeft { get; set; }
+        [Category(OptionsCategory)]
         public bool AlignCenter { get; set; }
+        [Category(OptionsCategory)]
         public bool AlignRight { get; set; }
+        [Category(OptionsCategory)]
         public Color SelectedColor { get; set; }
+        [Category(OptionsCategory)]
         public int SelectedFontSize { get; set; }
+        [Category(OptionsCategory)]
         public string SelectedFont { get; set; }
+        [Category(OptionsCategory)]
         public string Watermark { get; set; }
         public Image BoldButtonImage { get; set; }
         public Image ItalicButtonImage { get; set; }
@@ -131,7 +201,11 @@ namespace SelsaRen.Common.DependencyExplorer.View.Controls.Print
         public Image AlignRightButtonImage { get; set; }
         public EventHandler ValueChanged;
 
-        public void LoadValues() => m_controller.LoadValues();
+        public void LoadValues()
+        {
+            m_controller.LoadValues();
+            m_grid.Refresh();
+        }
         public void SetCurrentValues() => m_controller.SetCurrentValues();
         public void SetValues() => m_controller.SetValues();
     }
@@ -147,6 +221,8 @@ namespace SelsaRen.Common.DependencyExplorer.View.UI
         private readonly Layout m_layout = new Layout { Dock = DockStyle.Fill };
         private readonly Page m_page = new Page { Dock = DockStyle.Fill };
         private readonly CustomText m_customText = new CustomText { Dock = DockStyle.Fill };
+        private const string OptionsCategory = "Options";
+        private readonly PropertyGrid m_grid;
         private readonly PrintFormController m_controller;
 
         public PrintForm(GraphControl graphControl)
