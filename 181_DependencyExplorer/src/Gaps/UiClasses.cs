@@ -1,5 +1,5 @@
-// Written from the callers in this part (the node drawers): the node style setting's values, the column data type helper
-//.
+// Written from the callers in this part (the node drawers): the node style setting's values and the column data type
+// helper.
 using System;
 using System.Drawing;
 using System.Linq;
