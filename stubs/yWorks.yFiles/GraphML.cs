@@ -1,13 +1,16 @@
-// Stand-in for the yFiles graph library's GraphML reading and writing: the graph's nodes (with their layouts and tags' text),
-// edges, labels and values registered on the graph are written as GraphML and read back; styles are not written (the
-// library writes them through its own object serialisation, which the stand-in does not hold), so nodes read back have
-// the graph's default (none). Also the compatibility setup the library's demo code offers for files of older versions.
+// Stand-in for the yFiles graph library's GraphML reading and writing: the graph's nodes (with their layouts), edges, labels
+// and their styles, and values registered on the graph, are written as GraphML and read back. A style is written in binary
+// where it serializes whole, else (where its type has a parameterless constructor) as its type and its fields written the
+// same way (collections, handles and what cannot be written are left to what the type's constructor gives), read back by
+// creating the type and setting them. Also the compatibility setup the library's demo code offers for files of older versions.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
+using System.Xml.Serialization;
 using yWorks.Geometry;
 using yWorks.Graph;
 
@@ -75,8 +78,9 @@ namespace yWorks.GraphML
                 var element = new XElement(Ns + "node", new XAttribute("id", id),
                     new XElement(Ns + "data", new XAttribute("key", "layout"),
                         string.Join(",", new[] { r.X, r.Y, r.Width, r.Height }.Select(v => v.ToString("R", CultureInfo.InvariantCulture)))));
+                element.Add(WriteStyle(node.Style));
                 foreach (ILabel label in node.Labels)
-                    element.Add(new XElement(Ns + "data", new XAttribute("key", "label"), label.Text));
+                    element.Add(new XElement(Ns + "data", new XAttribute("key", "label"), label.Text, WriteStyle(label.Style)));
                 graphElement.Add(element);
             }
             int edgeId = 0;
@@ -84,8 +88,9 @@ namespace yWorks.GraphML
             {
                 var element = new XElement(Ns + "edge", new XAttribute("id", "e" + edgeId++),
                     new XAttribute("source", ids[edge.GetSourceNode()]), new XAttribute("target", ids[edge.GetTargetNode()]));
+                element.Add(WriteStyle(edge.Style));
                 foreach (ILabel label in edge.Labels)
-                    element.Add(new XElement(Ns + "data", new XAttribute("key", "label"), label.Text));
+                    element.Add(new XElement(Ns + "data", new XAttribute("key", "label"), label.Text, WriteStyle(label.Style)));
                 graphElement.Add(element);
             }
             root.Save(writer);
@@ -114,17 +119,92 @@ namespace yWorks.GraphML
             {
                 string layout = element.Elements(Ns + "data").FirstOrDefault(d => (string) d.Attribute("key") == "layout")?.Value;
                 double[] v = (layout ?? "0,0,30,30").Split(',').Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-                INode node = graph.CreateNode(new RectD(v[0], v[1], v[2], v[3]), null, null);
+                INode node = graph.CreateNode(new RectD(v[0], v[1], v[2], v[3]), ReadStyle(element) as Graph.Styles.INodeStyle, null);
                 foreach (XElement label in element.Elements(Ns + "data").Where(d => (string) d.Attribute("key") == "label"))
-                    graph.AddLabel(node, label.Value, null, SizeD.Empty, null);
+                    graph.AddLabel(node, LabelText(label), ReadStyle(label) as Graph.Styles.ILabelStyle, SizeD.Empty, null);
                 nodes[(string) element.Attribute("id")] = node;
             }
             foreach (XElement element in graphElement.Elements(Ns + "edge"))
             {
-                IEdge edge = graph.CreateEdge(nodes[(string) element.Attribute("source")], nodes[(string) element.Attribute("target")], null, null);
+                IEdge edge = graph.CreateEdge(nodes[(string) element.Attribute("source")], nodes[(string) element.Attribute("target")],
+                    ReadStyle(element) as Graph.Styles.IEdgeStyle, null);
                 foreach (XElement label in element.Elements(Ns + "data").Where(d => (string) d.Attribute("key") == "label"))
-                    graph.AddLabel(edge, label.Value, null, SizeD.Empty, null);
+                    graph.AddLabel(edge, LabelText(label), ReadStyle(label) as Graph.Styles.ILabelStyle, SizeD.Empty, null);
             }
+        }
+
+        private static string LabelText(XElement label) => string.Concat(label.Nodes().OfType<XText>().Select(t => t.Value));
+
+        private static XElement WriteStyle(object style)
+        {
+            if (style == null)
+                return null;
+            XElement written = WriteObject(style, 0);
+            return new XElement(Ns + "style", written.Attributes(), written.Nodes());
+        }
+
+        /// <summary>
+        /// A value in binary where it serializes whole; else its type and its fields, each written the same way (two levels
+        /// deep; collections and what cannot be written are left to the value the type's constructor gives).
+        /// </summary>
+        private static XElement WriteObject(object value, int depth)
+        {
+            Type type = value.GetType();
+            XElement whole = type.IsSerializable ? WriteBinary(value) : null;
+            if (whole != null || depth > 2 || typeof(System.Collections.IEnumerable).IsAssignableFrom(type) || type.IsArray
+                || typeof(MarshalByRefObject).IsAssignableFrom(type) || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+                return whole;
+            var element = new XElement("value", new XAttribute("type", type.AssemblyQualifiedName));
+            for (Type declaring = type; declaring != null && declaring != typeof(object); declaring = declaring.BaseType)
+                foreach (FieldInfo field in declaring.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object fieldValue = field.GetValue(value);
+                    XElement written = fieldValue == null ? null : WriteObject(fieldValue, depth + 1);
+                    if (written != null)
+                        element.Add(new XElement(Ns + "field", new XAttribute("name", field.Name),
+                            new XAttribute("declaringType", declaring.AssemblyQualifiedName), written.Attributes(), written.Nodes()));
+                }
+            return element;
+        }
+
+        private static object ReadObject(XElement element)
+        {
+            if ((string) element.Attribute("encoding") == "binary")
+                using (var stream = new MemoryStream(Convert.FromBase64String(element.Value)))
+                    return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
+            Type type = Type.GetType((string) element.Attribute("type"));
+            if (type == null)
+                return null;
+            object value = Activator.CreateInstance(type, true);
+            foreach (XElement fieldElement in element.Elements(Ns + "field"))
+            {
+                FieldInfo field = Type.GetType((string) fieldElement.Attribute("declaringType"))?.GetField((string) fieldElement.Attribute("name"),
+                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                field?.SetValue(value, ReadObject(fieldElement));
+            }
+            return value;
+        }
+
+        private static XElement WriteBinary(object value)
+        {
+            using (var stream = new MemoryStream())
+            {
+                try
+                {
+                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, value);
+                }
+                catch (System.Runtime.Serialization.SerializationException)
+                {
+                    return null;
+                }
+                return new XElement("value", new XAttribute("encoding", "binary"), Convert.ToBase64String(stream.ToArray()));
+            }
+        }
+
+        private static object ReadStyle(XElement owner)
+        {
+            XElement element = owner.Element(Ns + "style");
+            return element == null ? null : ReadObject(element);
         }
     }
 }
