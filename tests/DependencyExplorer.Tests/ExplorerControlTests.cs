@@ -112,5 +112,26 @@ namespace DependencyExplorer.Tests
                 Assert.Equal(new[] { "dbo.Customers" }, orders.Elements("References").Select(r => (string) r.Attribute("Schema") + "." + (string) r.Attribute("Name")));
             });
         }
+
+        [Fact]
+        public void ProjectSavedByTheControllerOpensWithItsObjectsAndHiddenObject()
+        {
+            WithDrawnGraph((control, folder) =>
+            {
+                string file = Path.Combine(folder, "Sales.dep");
+                control.Controller.SaveAsProject(file);
+                control.Controller.ClearGraph();
+                DeContext.Instance.HiddenNodes.Clear();
+                Assert.Equal(0, control.Graph.Nodes.Count);
+
+                control.Controller.LoadProject(file);
+                Assert.Equal(new[] { "Customers", "Orders" }, control.Graph.Nodes
+                    .Select(n => ((global::DependencyExplorer.View.Styles.NodeStyle.NodeStyle) n.Style).Object.ObjectName).OrderBy(n => n));
+                Assert.Equal(1, control.Graph.Edges.Count);
+                Assert.Equal(new[] { "Products" }, DeContext.Instance.HiddenNodes
+                    .Select(n => ((global::DependencyExplorer.View.Styles.NodeStyle.NodeStyle) n.Style).Object.ObjectName));
+                Assert.Equal("Sales", DeContext.Instance.CurrentProject.Database);
+            });
+        }
     }
 }
