@@ -100,6 +100,7 @@ namespace DevExpress.XtraBars
         public bool Enabled { get { return m_enabled; } set { m_enabled = value; Apply(); } }
         public BarItemVisibility Visibility { get { return m_visibility; } set { m_visibility = value; Apply(); } }
         public Image Glyph { get { return m_glyph; } set { m_glyph = value; Apply(); } }
+        public Image LargeGlyph { get; set; }
         public BarItemImageOptions ImageOptions => new BarItemImageOptions(this);
         public BarItemPaintStyle PaintStyle { get; set; }
         public int Width { get { return m_width; } set { m_width = value; Apply(); } }
@@ -164,7 +165,7 @@ namespace DevExpress.XtraBars
         private readonly BarItem m_item;
         public BarItemImageOptions(BarItem item) { m_item = item; }
         public Image Image { get { return m_item.Glyph; } set { m_item.Glyph = value; } }
-        public Image LargeImage { get; set; }
+        public Image LargeImage { get { return m_item.LargeGlyph; } set { m_item.LargeGlyph = value; } }
     }
 
     /// <summary>Buttons shown together; the stand-in shows its links in a drop-down.</summary>
