@@ -219,7 +219,7 @@ namespace DevExpress.XtraBars
         public bool ButtonGroupsLayout { get; set; }
     }
 
-    public class BarButtonItem : BarItem
+    public class BarButtonItem : BarBaseButtonItem
     {
         private bool m_down;
 

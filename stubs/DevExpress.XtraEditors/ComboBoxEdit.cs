@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress combo box editors: a WinForms ComboBox whose drop-down list is mirrored by a list box that reports item clicks.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Linq;
@@ -18,14 +19,18 @@ namespace DevExpress.XtraEditors.Controls
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
     /// <summary>A drop-down entry: the description is shown, the value is kept, the image is drawn by index.</summary>
-    public class ImageComboBoxItem
+    public class ComboBoxItem
+    {
+        public object Value { get; set; }
+    }
+
+    public class ImageComboBoxItem : ComboBoxItem
     {
         public ImageComboBoxItem() { }
         public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
         public ImageComboBoxItem(string description) { Description = description; Value = description; }
         public ImageComboBoxItem(string description, int imageIndex) { Description = description; Value = description; ImageIndex = imageIndex; }
         public string Description { get; set; }
-        public object Value { get; set; }
         public int ImageIndex { get; set; } = -1;
         public override string ToString() { return Description ?? Value?.ToString() ?? string.Empty; }
     }
