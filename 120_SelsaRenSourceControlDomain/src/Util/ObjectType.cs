@@ -29,45 +29,37 @@ namespace SelsaRen.SourceControl.Domain.Util
         List<string> m_sqlObjects = new List<string>();
         public Dictionary()
         {
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.BrokerQueue));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Plan));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Sequence));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Queue));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Sequence));
             // The custom scripts entry is a plain string, not an SqlObjClass name, and it sits
             // among the generated names at this fixed position.
             m_sqlObjects.Add(CUSTOM_SCRIPTS);
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Login));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Route));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Assembly));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.EventSession));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.FileFormat));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Rule));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.SearchPropertyList));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.PredicateStatistics));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.StatementPlan));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.ApplicationSecurityRole));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.ClrTableValuedFunction));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Synonym));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Default));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.ApplicationRole));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.SsisPackage));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.SqlTable));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.SqlScalarFunction));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.AggregateFunction));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Queue));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.DataType));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.NamedKey));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Partition));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Procedure));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Function));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Constraint));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.RemoteServiceBinding));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Service));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.TableValuedFunction));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Schema));
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Type));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Login));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Route));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Assembly));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.ExternalFileFormat));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Rule));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.SearchPropertyList));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.AppRole));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Function));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Synonym));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Default));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.AppRole));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Table));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Function));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Function));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Queue));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.DataType));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Procedure));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Function));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.RemoteServiceBinding));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Service));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Function));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.Schema));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.DataType));
             // The order here is the order callers see; nothing sorts or removes duplicates, so two
             // classes with the same full name would both appear.
-            m_sqlObjects.Add(SelsaRen.Common.Scripting.SqlObjNameHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.View));
+            m_sqlObjects.Add(SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(SelsaRen.Common.Scripting.SqlObjClass.View));
         }
 
         public List<string> ObjectTypeNames()
