@@ -823,5 +823,10 @@ namespace SelsaRen.Common.UI
         ServerGreen,
         ServerGray,
         ServerListAndFileList,
+        understand,
+        customization_loadassemblies,
+        customization_addcontract,
+        application_bell,
+        lock_add,
     }
 }
