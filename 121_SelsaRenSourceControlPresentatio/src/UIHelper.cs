@@ -40,15 +40,15 @@ namespace SelsaRen.SourceControl.Presentation
         {
             // The two script kinds get fixed labels here, before the general formatting below is
             // used for the other types.
-            if (sqlObjectType == SqlObjClass.CustomScript.ToString())
+            if (sqlObjectType == SqlObjClass.All.ToString())
                 return "Custom script";
-            if (sqlObjectType == SqlObjClass.MigrationScript.ToString())
+            if (sqlObjectType == SqlObjClass.Unknown.ToString())
                 return "Migration script";
 
             // The parse result is ignored. When the text is not an enum name, or a number, the
             // type is left at the enum's zero value and that member's name is returned.
             Enum.TryParse(sqlObjectType, out SqlObjClass type);
-            return SqlObjNameHelper.SqlObjClassFullName(type);
+            return SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(type);
         }
         #endregion
 
@@ -289,118 +289,38 @@ namespace SelsaRen.SourceControl.Presentation
 			// collection, so lookups go through the indexer and not through image equality.
 			switch (type)
 			{
-				case SqlObjClass.CustomScript:
+				case SqlObjClass.All:
 					return Icons.ScriptJScript.Small();
 
-				case SqlObjClass.Aggregate:
-					return Icons.AggregateFunction.Small();
-
-				case SqlObjClass.AggregateFunction:
-				case SqlObjClass.BultInFunctions:
-					return Icons.ExtendedFunction.Small();
-
-				case SqlObjClass.AsymetricKey:
+				case SqlObjClass.AsymmetricKey:
 					return Icons.AsymetricKey.Small();
 
 				case SqlObjClass.Assembly:
 					return Icons.customization_loadassemblies.Small();
 
-				case SqlObjClass.CheckConstraint:
-					return Icons.CheckConstraint.Small();
-
-				case SqlObjClass.ClrFunction:
-					return Icons.OkeyPembe.Small();
-
-				case SqlObjClass.ClrStoredProcedure:
-					return Icons.ProjectVSA_BlueBlue.Small();
-
-				case SqlObjClass.ClrTrigger:
-					return Icons.ProjectWeb_BlueBlue.Small();
-
-				case SqlObjClass.Column:
-					return Icons.Column.Small();
-
-				case SqlObjClass.Constraint:
-					return Icons.Key.Small();
-
 				case SqlObjClass.Contract:
 					return Icons.customization_addcontract.Small();
 
-				case SqlObjClass.CsProject:
-					return Icons.SolutionCSA_Blue.Small();
-
-				case SqlObjClass.Database:
-					return Icons.Schema.Small();
-
-				case SqlObjClass.DatabaseObject:
-					return Icons.Tables.Small();
-
-				case SqlObjClass.DatabaseTrigger:
+				case SqlObjClass.DDLTrigger:
 					return Icons.Trigger.Small();
 
-				case SqlObjClass.DefaultConstraint:
-					return Icons.CamList_32x32.Small();
-
-				case SqlObjClass.DefaultValue:
+				case SqlObjClass.Default:
 					return Icons.DefaultValue.Small();
-
-				case SqlObjClass.EdgeConstraint:
-					return Icons.arrow_merge_vertical.Small();
 
 				case SqlObjClass.EventNotification:
 					return Icons.WarningSettings.Small();
 
-				case SqlObjClass.ExternalTable:
-					return Icons.table_import.Small();
-
-				case SqlObjClass.ExtendedProcedure:
-					return Icons.Key2_32x32.Small();
-
-				case SqlObjClass.ForeignKey:
-				case SqlObjClass.ForeignKeyConstraint:
-					return Icons.ForeignKey.Small();
-
-				case SqlObjClass.FullTextCatalog:
+				case SqlObjClass.FulltextCatalog:
 					return Icons.DataDictionary.Small();
 
-				case SqlObjClass.FullTextIndex:
-					return Icons.IndexView.Small();
-
-				case SqlObjClass.FullTextRule:
-					return Icons.BusinessRules1.Small();
-
-				case SqlObjClass.FullTextStoplist:
+				case SqlObjClass.FulltextStopList:
 					return Icons.ChangeScreenResolution_screen.Small();
-
-				case SqlObjClass.FunctionParameter:
-					return Icons.FunctionParameters.Small();
-
-				case SqlObjClass.FunctionParameters:
-					return Icons.FunctionParameters.Small();
-
-				case SqlObjClass.HtspColumn:
-					return Icons.bullet_arrow_down.Small();
-
-				case SqlObjClass.Index:
-					return Icons.Index.Small();
-
-				case SqlObjClass.Key:
-					return Icons.Key.Small();
-
-				case SqlObjClass.InlineFunction:
-					return Icons.LineFunctions.Small();
 
 				case SqlObjClass.MessageType:
 					return Icons.Parameter.Small();
 
-				case SqlObjClass.MigrationScript:
+				case SqlObjClass.Unknown:
 					return Icons.ScriptInsert.Small();
-
-				case SqlObjClass.Parameter:
-					return Icons.Parameter.Small();
-
-				case SqlObjClass.Partition:
-					return Icons.Chart16.Small();
 
 				case SqlObjClass.PartitionFunction:
 					return Icons.Schema_32x321.Small();
@@ -408,23 +328,11 @@ namespace SelsaRen.SourceControl.Presentation
 				case SqlObjClass.PartitionScheme:
 					return Icons.ScheduleImper_32x32.Small();
 
-				case SqlObjClass.PrimaryKey:
-					return Icons.Key.Small();
-
-				case SqlObjClass.PrimaryKeyConstraint:
-					return Icons.PrimaryKeyConstraint.Small();
-
-				case SqlObjClass.Program:
-					return Icons.Software_32x32.Small();
-
 				case SqlObjClass.Queue:
 					return Icons.application_bell.Small();
 
 				case SqlObjClass.RemoteServiceBinding:
 					return Icons.RemoteService.Small();
-
-				case SqlObjClass.ReturnColumn:
-					return Icons.report_delete.Small();
 
 				case SqlObjClass.Role:
 					return Icons.RoleView.Small();
@@ -438,93 +346,32 @@ namespace SelsaRen.SourceControl.Presentation
 				case SqlObjClass.Schema:
 					return Icons.Schema.Small();
 
-				case SqlObjClass.ScriptDatabase:
-					return Icons.Database_32x32.Small();
-
 				case SqlObjClass.SecurityPolicy:
 					return Icons.lock_add.Small();
 
 				case SqlObjClass.Sequence:
 					return Icons.Sequence.Small();
 
-				case SqlObjClass.Server:
-					return Icons.LinkClosed.Small();
-
-				case SqlObjClass.ServiceContractBinding:
-					return Icons.BusinessObject.Small();
-
-				case SqlObjClass.ServiceBinding:
-					return Icons.LinkedTtable.Small();
-
-				case SqlObjClass.ServiceQueueBinding:
-					return Icons.DispatchMessage.Small();
-
-				case SqlObjClass.Signature:
-					return Icons.Edit.Small();
-
-				case SqlObjClass.Statistics:
-					return Icons.SortDecCriteria.Small();
-
-				case SqlObjClass.StoredProcedure:
+				case SqlObjClass.Procedure:
 					return Icons.StoredProcedure.Small();
 
 				case SqlObjClass.Synonym:
 					return Icons.Synonym.Small();
 
-				case SqlObjClass.SysFunction:
-					return Icons.sysfunction_32x321.Small();
-
-				case SqlObjClass.SysProcedure:
-					return Icons.sysstoredproc_32x32.Small();
-
 				case SqlObjClass.Table:
-				case SqlObjClass.V1Table:
 					return Icons.Table_32x32.Small();
-
-				case SqlObjClass.TableType:
-					return Icons.Table_32x32.Small();
-
-				case SqlObjClass.TableValuedFunction:
-					return Icons.LinkedTtable.Small();
 
 				case SqlObjClass.Trigger:
 					return Icons.Trigger.Small();
 
-				case SqlObjClass.TriggerParentInsert:
-				case SqlObjClass.TriggerParentUpdate:
-				case SqlObjClass.TriggerParentDelete:
-				case SqlObjClass.TriggerParentDdl:
-					return Icons.Trigger2_32x32.Small();
-
-				case SqlObjClass.TypeConstraint:
-					return Icons.Halftone.Small();
-
 				case SqlObjClass.User:
 					return Icons.LinkedUser.Small();
 
-				case SqlObjClass.UserDefinedDataType:
+				case SqlObjClass.DataType:
 					return Icons.DataType.Small();
 
 				case SqlObjClass.View:
 					return Icons.View.Small();
-
-				case SqlObjClass.WaitRecord:
-					return Icons.ChangePassword16.Small();
-
-				case SqlObjClass.WaitTime:
-					return Icons.TimeZone16.Small();
-
-				case SqlObjClass.WaitType:
-					return Icons.DataTypeBoolean.Small();
-
-				case SqlObjClass.WaitValue:
-					return Icons.ScreenResolution.Small();
-
-				case SqlObjClass.Xml:
-					return Icons.Xml_32x32.Small();
-
-				case SqlObjClass.XmlIndex:
-					return Icons.XmlIndex32x32.Small();
 
 				// Types without a case of their own show the check image, so every enum value has
 				// an image.

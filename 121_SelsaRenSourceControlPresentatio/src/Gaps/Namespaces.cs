@@ -57,6 +57,7 @@ namespace SelsaRen.SourceControl.Domain.Services.Import { }
 namespace SelsaRen.SourceControl.Domain.Settings { }
 namespace SelsaRen.SourceControl.Domain.SourceControlServer { }
 namespace SelsaRen.SourceControl.Domain.Syncing { }
+namespace SelsaRen.SourceControl.Presentation.ActionCenter.View { }
 namespace SelsaRen.SourceControl.Presentation.Actions { }
 namespace SelsaRen.SourceControl.Presentation.Actions.ActionCenter.StaticDataLinkScriptViewer { }
 namespace SelsaRen.SourceControl.Presentation.AddIn { }

@@ -9,7 +9,7 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Runtime.Remoting;
 using SelsaRen.Common.UI.Forms;
-using HistoryModel = SelsaRen.SourceControl.Presentation.ActionCenter.ViewModel.HistoryViewModel;
+using HistoryModel = SelsaRen.SourceControl.Presentation.History.ViewModels.ChangeSetsViewModel;
 using Properties = SelsaRen.SourceControl.Presentation.Properties;
 
 namespace SelsaRen.SourceControl.Presentation.History
