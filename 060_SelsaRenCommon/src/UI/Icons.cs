@@ -840,5 +840,10 @@ namespace SelsaRen.Common.UI
         fullScreen_16x,
         open_16xLG,
         refresh_16xLG,
+        understand,
+        customization_loadassemblies,
+        customization_addcontract,
+        application_bell,
+        lock_add,
     }
 }
