@@ -35,6 +35,38 @@ namespace DevExpress.XtraEditors.Repository
         public CheckedComboBoxItemCollection Items { get; } = new CheckedComboBoxItemCollection();
         public char SeparatorChar { get; set; } = ',';
         public event CustomDisplayTextEventHandler CustomDisplayText;
+        public event CloseUpEventHandler CloseUp;
+        public string DisplayMember { get; set; }
+        public int DropDownRows { get; set; } = 7;
+        public bool PopupSizeable { get; set; }
+
+        private object m_dataSource;
+
+        /// <summary>Lists the rows of the source, one item each, described by the display member.</summary>
+        public object DataSource
+        {
+            get => m_dataSource;
+            set
+            {
+                m_dataSource = value;
+                Items.Clear();
+                if (value is System.Collections.IEnumerable rows)
+                    foreach (object row in rows)
+                        Items.Add(new CheckedListBoxItem(row, GetMember(row, DisplayMember)?.ToString()));
+            }
+        }
+
+        public CheckedComboBoxItemCollection GetItems() => Items;
+
+        internal static object GetMember(object row, string member)
+        {
+            if (row == null || string.IsNullOrEmpty(member))
+                return row;
+            var property = System.ComponentModel.TypeDescriptor.GetProperties(row)[member];
+            return property != null ? property.GetValue(row) : row;
+        }
+
+        internal void RaiseCloseUp(object sender, CloseUpEventArgs e) => CloseUp?.Invoke(sender, e);
 
         internal string GetDisplayText(object value)
         {
@@ -50,15 +82,30 @@ namespace DevExpress.XtraEditors
     public class CheckedComboBoxEdit : ButtonEdit
     {
         private readonly ToolStripDropDown m_dropDown = new ToolStripDropDown { AutoClose = true };
-        private readonly CheckedListBox m_list = new CheckedListBox { CheckOnClick = true, BorderStyle = BorderStyle.None, IntegralHeight = false };
+        private readonly CheckedListBoxControl m_list = new CheckedListBoxControl { BorderStyle = BorderStyle.None, IntegralHeight = false };
         private bool m_filling;
 
         public CheckedComboBoxEdit() : base(new RepositoryItemCheckedComboBoxEdit())
         {
             m_dropDown.Items.Add(new ToolStripControlHost(m_list) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty });
             m_list.ItemCheck += List_ItemCheck;
+            m_dropDown.Closed += (s, e) =>
+            {
+                m_list.RaiseValidated();
+                Properties.RaiseCloseUp(this, new CloseUpEventArgs(EditValue));
+            };
             Properties.ButtonClick += (s, e) => ShowPopup();
             ReadOnly = true;
+        }
+
+        /// <summary>The drop-down's list; its items are the editor's items.</summary>
+        public CheckedListBoxControl InternalListBox => m_list;
+
+        public void CheckAll()
+        {
+            foreach (var item in Properties.Items)
+                item.CheckState = CheckState.Checked;
+            ShowEditValue();
         }
 
         public new RepositoryItemCheckedComboBoxEdit Properties => (RepositoryItemCheckedComboBoxEdit)base.Properties;
@@ -85,22 +132,21 @@ namespace DevExpress.XtraEditors
             {
                 m_list.Items.Clear();
                 foreach (var item in Properties.Items)
-                    m_list.Items.Add(item, item.CheckState);
+                    m_list.Items.Add(item);
             }
             finally
             {
                 m_filling = false;
             }
             var host = (ToolStripControlHost)m_dropDown.Items[0];
-            host.Size = new System.Drawing.Size(Math.Max(Width, 150), Math.Min(300, Math.Max(1, m_list.Items.Count) * m_list.ItemHeight + 6));
+            host.Size = new System.Drawing.Size(Math.Max(Width, 150), Math.Min(300, Math.Max(1, m_list.Items.Count) * ((CheckedListBox)m_list).ItemHeight + 6));
             m_dropDown.Show(this, 0, Height);
         }
 
-        private void List_ItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
+        private void List_ItemCheck(object sender, Controls.ItemCheckEventArgs e)
         {
-            if (m_filling || e.Index < 0 || e.Index >= Properties.Items.Count)
+            if (m_filling)
                 return;
-            Properties.Items[e.Index].CheckState = e.NewValue;
             ShowEditValue();
         }
 

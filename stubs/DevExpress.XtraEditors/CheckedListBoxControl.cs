@@ -64,6 +64,8 @@ namespace DevExpress.XtraEditors
             BeginInvoke(new Action(() => ItemCheck?.Invoke(this, new Controls.ItemCheckEventArgs(index, state))));
         }
 
+        internal void RaiseValidated() => OnValidated(EventArgs.Empty);
+
         internal void Rebuild()
         {
             m_syncing = true;
