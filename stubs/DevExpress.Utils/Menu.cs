@@ -11,12 +11,16 @@ namespace DevExpress.Utils.Menu
         public DXMenuItem(string caption, EventHandler click, Image image)
         {
             Caption = caption;
+            ImageOptions = new DXMenuItemImageOptions();
             Image = image;
             Click += click;
         }
 
         public string Caption { get; set; }
-        public Image Image { get; set; }
+        public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
+        public DXMenuItemImageOptions ImageOptions { get; }
+        public Image GetImage() => Image;
+        public Size GetImageSize() => Image?.Size ?? Size.Empty;
         public bool Enabled { get; set; } = true;
         public bool BeginGroup { get; set; }
         public bool Visible { get; set; } = true;
@@ -32,6 +36,15 @@ namespace DevExpress.Utils.Menu
     }
 
     public class DXMenuItemCollection : Collection<DXMenuItem> { }
+
+    /// <summary>A menu item's image; no vector images here.</summary>
+    public class DXMenuItemImageOptions
+    {
+        public Image Image { get; set; }
+        public bool HasImage => Image != null;
+        public bool HasSvgImage => false;
+        public Size SvgImageSize { get; set; }
+    }
 
     public class DXPopupMenu
     {

@@ -85,7 +85,11 @@ namespace DevExpress.XtraEditors
         private readonly CheckedListBoxControl m_list = new CheckedListBoxControl { BorderStyle = BorderStyle.None, IntegralHeight = false };
         private bool m_filling;
 
-        public CheckedComboBoxEdit() : base(new RepositoryItemCheckedComboBoxEdit())
+        public CheckedComboBoxEdit() : this(new RepositoryItemCheckedComboBoxEdit())
+        {
+        }
+
+        protected CheckedComboBoxEdit(RepositoryItemCheckedComboBoxEdit properties) : base(properties)
         {
             m_dropDown.Items.Add(new ToolStripControlHost(m_list) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty });
             m_list.ItemCheck += List_ItemCheck;

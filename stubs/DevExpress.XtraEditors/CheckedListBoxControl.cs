@@ -64,6 +64,12 @@ namespace DevExpress.XtraEditors
             BeginInvoke(new Action(() => ItemCheck?.Invoke(this, new Controls.ItemCheckEventArgs(index, state))));
         }
 
+        public void UnCheckAll()
+        {
+            foreach (var item in Items)
+                item.CheckState = CheckState.Unchecked;
+        }
+
         internal void RaiseValidated() => OnValidated(EventArgs.Empty);
 
         internal void Rebuild()
@@ -97,11 +103,15 @@ namespace DevExpress.XtraEditors
             }
         }
     }
+}
 
+namespace DevExpress.XtraEditors.Controls
+{
     public class CheckedListBoxItemCollection : Collection<CheckedListBoxItem>
     {
         private readonly CheckedListBoxControl m_owner;
 
+        public CheckedListBoxItemCollection() { }
         internal CheckedListBoxItemCollection(CheckedListBoxControl owner) { m_owner = owner; }
 
         /// <summary>The item whose value is the given object.</summary>
@@ -117,27 +127,25 @@ namespace DevExpress.XtraEditors
 
         protected override void InsertItem(int index, CheckedListBoxItem item)
         {
-            item.Owner = m_owner;
+            if (m_owner != null)
+                item.Owner = m_owner;
             base.InsertItem(index, item);
-            m_owner.Rebuild();
+            m_owner?.Rebuild();
         }
 
         protected override void RemoveItem(int index)
         {
             base.RemoveItem(index);
-            m_owner.Rebuild();
+            m_owner?.Rebuild();
         }
 
         protected override void ClearItems()
         {
             base.ClearItems();
-            m_owner.Rebuild();
+            m_owner?.Rebuild();
         }
     }
-}
 
-namespace DevExpress.XtraEditors.Controls
-{
     public class CheckedListBoxItem
     {
         private CheckState m_checkState;

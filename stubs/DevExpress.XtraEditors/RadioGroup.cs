@@ -111,6 +111,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemRadioGroup : RepositoryItem
     {
         public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection();
+        public bool AllowMouseWheel { get; set; } = true;
         public HorzAlignment GlyphAlignment { get; set; }
         public RadioGroupItemsLayout ItemsLayout { get; set; }
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
