@@ -47,7 +47,7 @@ namespace SelsaRen.Common.SourceControl.UI
             s_imageList = new ImageList();
             s_imageList.Images.Clear();
 
-            Bitmap assemblyBitmap = Icons.assembly.Small();
+            Bitmap assemblyBitmap = Icons.ICO_Assembly_16x16.Small();
             // All images in the list share the size of the assembly icon. The ImageList scales any
             // image of a different size to it when the image is added.
             s_imageList.ImageSize = new Size(assemblyBitmap.Width, assemblyBitmap.Height);
@@ -56,48 +56,48 @@ namespace SelsaRen.Common.SourceControl.UI
             // and GetMappingActionImage look up. An enum value with no key here returns no image
             // from the indexer.
             s_imageList.Images.Add(SqlObjClass.Assembly.ToString(), assemblyBitmap);
-            s_imageList.Images.Add(SqlObjClass.Asymmetrickey.ToString(), Icons.key.Small());
-            s_imageList.Images.Add(SqlObjClass.Uniuqeapprole.ToString(), Icons.application_role.Small());
-            s_imageList.Images.Add(SqlObjClass.Contract.ToString(), Icons.seal.Small());
-            s_imageList.Images.Add(SqlObjClass.Certificate.ToString(), Icons.certificate.Small());
-            s_imageList.Images.Add(SqlObjClass.Credential.ToString(), Icons.credential.Small());
-            s_imageList.Images.Add(SqlObjClass.Type.ToString(), Icons.type.Small());
-            s_imageList.Images.Add(SqlObjClass.Ddltrigger.ToString(), Icons.user_lightning.Small());
-            s_imageList.Images.Add(SqlObjClass.Default.ToString(), Icons.column.Small());
-            s_imageList.Images.Add(SqlObjClass.Eventnotification.ToString(), Icons.eventNotification.Small());
-            s_imageList.Images.Add(SqlObjClass.Fulltextcatalog.ToString(), Icons.text.Small());
-            s_imageList.Images.Add(SqlObjClass.Fulltextstoplist.ToString(), Icons.user_female.Small());
-            s_imageList.Images.Add(SqlObjClass.Function.ToString(), Icons.function.Small());
-            s_imageList.Images.Add(SqlObjClass.MessageType.ToString(), Icons.key_message.Small());
-            s_imageList.Images.Add(SqlObjClass.Partitionfunction.ToString(), Icons.table_wrench.Small());
-            s_imageList.Images.Add(SqlObjClass.Partitionscheme.ToString(), Icons.table_wrench_horizontal.Small());
-            s_imageList.Images.Add(SqlObjClass.Procedure.ToString(), Icons.page.Small());
-            s_imageList.Images.Add(SqlObjClass.Queue.ToString(), Icons.queue.Small());
-            s_imageList.Images.Add(SqlObjClass.RemoteServiceBinding.ToString(), Icons.shape_move_back.Small());
-            s_imageList.Images.Add(SqlObjClass.Role.ToString(), Icons.user_group.Small());
-            s_imageList.Images.Add(SqlObjClass.Route.ToString(), Icons.chart_line.Small());
-            s_imageList.Images.Add(SqlObjClass.Rule.ToString(), Icons.shield.Small());
-            s_imageList.Images.Add(SqlObjClass.Schema.ToString(), Icons.database.Small());
-            s_imageList.Images.Add(SqlObjClass.Service.ToString(), Icons.application.Small());
-            s_imageList.Images.Add(SqlObjClass.Symmetrickey.ToString(), Icons.keys.Small());
-            s_imageList.Images.Add(SqlObjClass.Synonym.ToString(), Icons.synonym.Small());
-            s_imageList.Images.Add(SqlObjClass.Table.ToString(), Icons.table.Small());
-            s_imageList.Images.Add(SqlObjClass.Trigger.ToString(), Icons.lightning.Small());
-            s_imageList.Images.Add(SqlObjClass.User.ToString(), Icons.user.Small());
-            s_imageList.Images.Add(SqlObjClass.View.ToString(), Icons.report.Small());
-            s_imageList.Images.Add(SqlObjClass.XMLSchemaCollection.ToString(), Icons.user_comment.Small());
-            s_imageList.Images.Add(SqlObjClass.Sequence.ToString(), Icons.sequence.Small());
-            s_imageList.Images.Add(SqlObjClass.Searchpropertylist.ToString(), Icons.database_search.Small());
-            s_imageList.Images.Add(SqlObjClass.ExternalDataSource.ToString(), Icons.external_data_source.Small());
-            s_imageList.Images.Add(SqlObjClass.ExternalFileFormat.ToString(), Icons.external_file_format.Small());
+            s_imageList.Images.Add(SqlObjClass.AsymmetricKey.ToString(), Icons.ICO_AsymmetricKey_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.AppRole.ToString(), Icons.ICO_ApplicationRole_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Contract.ToString(), Icons.ICO_Contract_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Certificate.ToString(), Icons.ICO_Certificate_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Credential.ToString(), Icons.ICO_Credential_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.DataType.ToString(), Icons.ICO_CustomType_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.DDLTrigger.ToString(), Icons.ICO_DDLTrigger_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Default.ToString(), Icons.ICO_Default_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.EventNotification.ToString(), Icons.ICO_EventNotification_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.FulltextCatalog.ToString(), Icons.FullTextCatalog_16x.Small());
+            s_imageList.Images.Add(SqlObjClass.FulltextStopList.ToString(), Icons.ICO_FulltextStopList_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Function.ToString(), Icons.ICO_UserDefinedFunction_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.MessageType.ToString(), Icons.ICO_SharedMessageType_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.PartitionFunction.ToString(), Icons.ICO_PartitionFunction_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.PartitionScheme.ToString(), Icons.ICO_PartitionScheme_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Procedure.ToString(), Icons.ICO_StoredProcedure_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Queue.ToString(), Icons.Queue16x.Small());
+            s_imageList.Images.Add(SqlObjClass.RemoteServiceBinding.ToString(), Icons.ICO_RemServiceBinding_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Role.ToString(), Icons.ICO_Role_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Route.ToString(), Icons.ICO_Route_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Rule.ToString(), Icons.ICO_Rule_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Schema.ToString(), Icons.ICO_Schema_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Service.ToString(), Icons.ICO_Service_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.SymmetricKey.ToString(), Icons.ICO_SymmetricKey_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Synonym.ToString(), Icons.ICO_Synonym_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Table.ToString(), Icons.ICO_Table_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Trigger.ToString(), Icons.ICO_TriggerItem_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.User.ToString(), Icons.ICO_User_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.View.ToString(), Icons.ICO_View_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.XmlSchemaCollection.ToString(), Icons.ICO_XmlSchemaCollection_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.Sequence.ToString(), Icons.ICO_Sequence_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.SearchPropertyList.ToString(), Icons.ICO_SearchPropertyList_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.ExternalDataSource.ToString(), Icons.ICO_ExternalDataSource_16x16.Small());
+            s_imageList.Images.Add(SqlObjClass.ExternalFileFormat.ToString(), Icons.ICO_ExternalFileFormat_16x16.Small());
             // Fallback image for kinds and actions that have no entry of their own.
-            s_imageList.Images.Add(UNKNOWN_SQLOBJ, Icons.exclamation.Small());
+            s_imageList.Images.Add(UNKNOWN_SQLOBJ, Icons.ExclamationPoint.Small());
             // The change action icons share this list. Their keys are MappingAction names, so they
             // must not collide with any SqlObjClass name.
-            s_imageList.Images.Add(MappingAction.Add.ToString(), Icons.add.Small());
-            s_imageList.Images.Add(MappingAction.Delete.ToString(), Icons.cross_white.Small());
-            s_imageList.Images.Add(MappingAction.Update.ToString(), Icons.accept.Small());
-            s_imageList.Images.Add(MappingAction.Ignore.ToString(), Icons.untracked.Small());
+            s_imageList.Images.Add(MappingAction.Add.ToString(), Icons.Add.Small());
+            s_imageList.Images.Add(MappingAction.Delete.ToString(), Icons.Delete.Small());
+            s_imageList.Images.Add(MappingAction.Update.ToString(), Icons.Check.Small());
+            s_imageList.Images.Add(MappingAction.Ignore.ToString(), Icons.Ignore.Small());
         }
 
         #endregion
@@ -119,77 +119,77 @@ namespace SelsaRen.Common.SourceControl.UI
             switch (type)
             {
                 case SqlObjClass.Assembly:
-                    return Icons.assembly.Small();
-                case SqlObjClass.Asymmetrickey:
-                    return Icons.key.Small();
+                    return Icons.ICO_Assembly_16x16.Small();
+                case SqlObjClass.AsymmetricKey:
+                    return Icons.ICO_AsymmetricKey_16x16.Small();
                 case SqlObjClass.Certificate:
-                    return Icons.certificate.Small();
+                    return Icons.ICO_Certificate_16x16.Small();
                 case SqlObjClass.Contract:
-                    return Icons.seal.Small();
+                    return Icons.ICO_Contract_16x16.Small();
                 case SqlObjClass.Credential:
-                    return Icons.credential.Small();
-                case SqlObjClass.Type:
-                    return Icons.type.Small();
+                    return Icons.ICO_Credential_16x16.Small();
+                case SqlObjClass.DataType:
+                    return Icons.ICO_CustomType_16x16.Small();
                 case SqlObjClass.Trigger:
-                    return Icons.lightning.Small();
-                case SqlObjClass.Ddltrigger:
-                    return Icons.user_lightning.Small();
+                    return Icons.ICO_TriggerItem_16x16.Small();
+                case SqlObjClass.DDLTrigger:
+                    return Icons.ICO_DDLTrigger_16x16.Small();
                 case SqlObjClass.Default:
-                    return Icons.default_constraint.Small();
-                case SqlObjClass.Eventnotification:
-                    return Icons.eventNotification.Small();
-                case SqlObjClass.Fulltextcatalog:
-                    return Icons.text.Small();
-                case SqlObjClass.Fulltextstoplist:
-                    return Icons.user_female.Small();
+                    return Icons.ICO_Default_16x16.Small();
+                case SqlObjClass.EventNotification:
+                    return Icons.ICO_EventNotification_16x16.Small();
+                case SqlObjClass.FulltextCatalog:
+                    return Icons.FullTextCatalog_16x.Small();
+                case SqlObjClass.FulltextStopList:
+                    return Icons.ICO_FulltextStopList_16x16.Small();
                 case SqlObjClass.Function:
-                    return Icons.pencil.Small();
+                    return Icons.ICO_UserDefinedFunction_16x16.Small();
                 case SqlObjClass.MessageType:
-                    return Icons.key_message.Small();
-                case SqlObjClass.Partitionfunction:
-                    return Icons.table_wrench.Small();
-                case SqlObjClass.Partitionscheme:
-                    return Icons.table_wrench_horizontal.Small();
+                    return Icons.ICO_SharedMessageType_16x16.Small();
+                case SqlObjClass.PartitionFunction:
+                    return Icons.ICO_PartitionFunction_16x16.Small();
+                case SqlObjClass.PartitionScheme:
+                    return Icons.ICO_PartitionScheme_16x16.Small();
                 case SqlObjClass.Procedure:
-                    return Icons.page.Small();
+                    return Icons.ICO_StoredProcedure_16x16.Small();
                 case SqlObjClass.Queue:
-                    return Icons.queue.Small();
+                    return Icons.Queue16x.Small();
                 case SqlObjClass.RemoteServiceBinding:
-                    return Icons.shape_move_back.Small();
+                    return Icons.ICO_RemServiceBinding_16x16.Small();
                 case SqlObjClass.Role:
-                    return Icons.user_group.Small();
+                    return Icons.ICO_Role_16x16.Small();
                 case SqlObjClass.Route:
-                    return Icons.chart_line.Small();
+                    return Icons.ICO_Route_16x16.Small();
                 case SqlObjClass.Rule:
-                    return Icons.shield.Small();
+                    return Icons.ICO_Rule_16x16.Small();
                 case SqlObjClass.Schema:
-                    return Icons.database.Small();
-                case SqlObjClass.Searchpropertylist:
-                    return Icons.database_search.Small();
+                    return Icons.ICO_Schema_16x16.Small();
+                case SqlObjClass.SearchPropertyList:
+                    return Icons.ICO_SearchPropertyList_16x16.Small();
                 case SqlObjClass.Sequence:
-                    return Icons.sequence.Small();
+                    return Icons.ICO_Sequence_16x16.Small();
                 case SqlObjClass.Service:
-                    return Icons.application.Small();
-                case SqlObjClass.Symmetrickey:
-                    return Icons.keys.Small();
+                    return Icons.ICO_Service_16x16.Small();
+                case SqlObjClass.SymmetricKey:
+                    return Icons.ICO_SymmetricKey_16x16.Small();
                 case SqlObjClass.Synonym:
-                    return Icons.synonym.Small();
+                    return Icons.ICO_Synonym_16x16.Small();
                 case SqlObjClass.Table:
-                    return Icons.table.Small();
+                    return Icons.ICO_Table_16x16.Small();
                 case SqlObjClass.User:
-                    return Icons.user.Small();
+                    return Icons.ICO_User_16x16.Small();
                 case SqlObjClass.View:
-                    return Icons.report.Small();
-                case SqlObjClass.XMLSchemaCollection:
-                    return Icons.user_comment.Small();
-                case SqlObjClass.Uniuqeapprole:
-                    return Icons.user_group.Small();
+                    return Icons.ICO_View_16x16.Small();
+                case SqlObjClass.XmlSchemaCollection:
+                    return Icons.ICO_XmlSchemaCollection_16x16.Small();
+                case SqlObjClass.AppRole:
+                    return Icons.ICO_Role_16x16.Small();
                 case SqlObjClass.ExternalDataSource:
-                    return Icons.external_data_source.Small();
+                    return Icons.ICO_ExternalDataSource_16x16.Small();
                 case SqlObjClass.ExternalFileFormat:
-                    return Icons.external_file_format.Small();
+                    return Icons.ICO_ExternalFileFormat_16x16.Small();
                 case SqlObjClass.StaticData:
-                    return Icons.page_world.Small();
+                    return Icons.Data.Small();
                 default:
                     // Kinds with no case, including None, fall back to the shared unknown icon.
                     return s_imageList.Images[UNKNOWN_SQLOBJ];
@@ -218,27 +218,27 @@ namespace SelsaRen.Common.SourceControl.UI
                 case SqlObjClass.Role:
                 case SqlObjClass.Certificate:
                 case SqlObjClass.Trigger:
-                case SqlObjClass.Uniuqeapprole:
+                case SqlObjClass.AppRole:
                 case SqlObjClass.Synonym:
-                case SqlObjClass.XMLSchemaCollection:
-                case SqlObjClass.Partitionfunction:
-                case SqlObjClass.Partitionscheme:
-                case SqlObjClass.Fulltextcatalog:
-                case SqlObjClass.Fulltextstoplist:
-                case SqlObjClass.Searchpropertylist:
+                case SqlObjClass.XmlSchemaCollection:
+                case SqlObjClass.PartitionFunction:
+                case SqlObjClass.PartitionScheme:
+                case SqlObjClass.FulltextCatalog:
+                case SqlObjClass.FulltextStopList:
+                case SqlObjClass.SearchPropertyList:
                 case SqlObjClass.Credential:
-                case SqlObjClass.Type:
+                case SqlObjClass.DataType:
                 case SqlObjClass.Schema:
-                case SqlObjClass.Ddltrigger:
+                case SqlObjClass.DDLTrigger:
                 case SqlObjClass.Service:
                 case SqlObjClass.Route:
                 case SqlObjClass.Queue:
                 case SqlObjClass.MessageType:
                 case SqlObjClass.Contract:
                 case SqlObjClass.Assembly:
-                case SqlObjClass.Eventnotification:
+                case SqlObjClass.EventNotification:
                 case SqlObjClass.RemoteServiceBinding:
-                case SqlObjClass.Asymmetrickey:
+                case SqlObjClass.AsymmetricKey:
                 case SqlObjClass.Sequence:
                     return s_imageList.Images[type.ToString()];
                 default:
@@ -484,7 +484,7 @@ namespace SelsaRen.Common.SourceControl.UI
         internal static SqlObjClass GetSqlObjType(string objType)
         {
             // Names that match no case return None.
-            var sqlObjType = SqlObjClass.None;
+            var sqlObjType = SqlObjClass.All;
             //Because on DevExpress TreeView modifies names to be combined,
             //on SC it's Application Role, but on DevExpress it's ApplicationRole
             if (string.Equals("applicationrole", objType, StringComparison.OrdinalIgnoreCase) ||
@@ -497,7 +497,7 @@ namespace SelsaRen.Common.SourceControl.UI
             switch (objType.ToLower().Trim())
             {
                 case "uniuqeapprole":
-                    sqlObjType = SqlObjClass.Uniuqeapprole;
+                    sqlObjType = SqlObjClass.AppRole;
                     break;    
                 // This key is the singular that ReturnSchemaTypeAndNameFromPath derives from the
                 // "Assemblies" folder by dropping the last character.
@@ -505,7 +505,7 @@ namespace SelsaRen.Common.SourceControl.UI
                     sqlObjType = SqlObjClass.Assembly;
                     break;
                 case "asymmetrickey":
-                    sqlObjType = SqlObjClass.Asymmetrickey;
+                    sqlObjType = SqlObjClass.AsymmetricKey;
                     break;
                 case "certificate":
                     sqlObjType = SqlObjClass.Certificate;
@@ -519,19 +519,19 @@ namespace SelsaRen.Common.SourceControl.UI
                 // Both "datatype" and "type" map to Type.
                 case "datatype":
                 case "type":
-                    sqlObjType = SqlObjClass.Type;
+                    sqlObjType = SqlObjClass.DataType;
                     break;
                 case "trigger":
                     sqlObjType = SqlObjClass.Trigger;
                     break;
                 case "ddltrigger":
-                    sqlObjType = SqlObjClass.Ddltrigger;
+                    sqlObjType = SqlObjClass.DDLTrigger;
                     break;
                 case "default":
                     sqlObjType = SqlObjClass.Default;
                     break;
                 case "eventnotification":
-                    sqlObjType = SqlObjClass.Eventnotification;
+                    sqlObjType = SqlObjClass.EventNotification;
                     break;
                 case "externaldatasource":
                     sqlObjType = SqlObjClass.ExternalDataSource;
@@ -540,10 +540,10 @@ namespace SelsaRen.Common.SourceControl.UI
                     sqlObjType = SqlObjClass.ExternalFileFormat;
                     break;
                 case "fulltextcatalog":
-                    sqlObjType = SqlObjClass.Fulltextcatalog;
+                    sqlObjType = SqlObjClass.FulltextCatalog;
                     break;
                 case "fulltextstoplist":
-                    sqlObjType = SqlObjClass.Fulltextstoplist;
+                    sqlObjType = SqlObjClass.FulltextStopList;
                     break;
                 case "function":
                     sqlObjType = SqlObjClass.Function;
@@ -552,10 +552,10 @@ namespace SelsaRen.Common.SourceControl.UI
                     sqlObjType = SqlObjClass.MessageType;
                     break;
                 case "partitionfunction":
-                    sqlObjType = SqlObjClass.Partitionfunction;
+                    sqlObjType = SqlObjClass.PartitionFunction;
                     break;
                 case "partitionscheme":
-                    sqlObjType = SqlObjClass.Partitionscheme;
+                    sqlObjType = SqlObjClass.PartitionScheme;
                     break;
                 case "procedure":
                     sqlObjType = SqlObjClass.Procedure;
@@ -579,7 +579,7 @@ namespace SelsaRen.Common.SourceControl.UI
                     sqlObjType = SqlObjClass.Schema;
                     break;
                 case "searchpropertylist":
-                    sqlObjType = SqlObjClass.Searchpropertylist;
+                    sqlObjType = SqlObjClass.SearchPropertyList;
                     break;
                 case "sequence":
                     sqlObjType = SqlObjClass.Sequence;
@@ -588,7 +588,7 @@ namespace SelsaRen.Common.SourceControl.UI
                     sqlObjType = SqlObjClass.Service;
                     break;
                 case "symmetrickey":
-                    sqlObjType = SqlObjClass.Symmetrickey;
+                    sqlObjType = SqlObjClass.SymmetricKey;
                     break;
                 case "synonym":
                     sqlObjType = SqlObjClass.Synonym;
@@ -603,7 +603,7 @@ namespace SelsaRen.Common.SourceControl.UI
                     sqlObjType = SqlObjClass.View;
                     break;
                 case "xmlschemacollection":
-                    sqlObjType = SqlObjClass.XMLSchemaCollection;
+                    sqlObjType = SqlObjClass.XmlSchemaCollection;
                     break;
                 case "staticdata":
                     sqlObjType = SqlObjClass.StaticData;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DevExpress.Utils;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.SourceControl.GitHub;
 
 // ReSharper disable CheckNamespace
 namespace SelsaRen.Common.SourceControl.UI
@@ -82,39 +81,32 @@ namespace SelsaRen.Common.SourceControl.UI
                 case SqlObjClass.Table:
                 case SqlObjClass.View:
                 case SqlObjClass.Function:
-                case SqlObjClass.ExtendedProc:
+                case SqlObjClass.Procedure:
                 case SqlObjClass.Sequence:
                 case SqlObjClass.User:
                 case SqlObjClass.Role:
                 case SqlObjClass.Trigger:
                 case SqlObjClass.Synonym:
-                case SqlObjClass.UserDefinedType:
-                case SqlObjClass.Index:
+                case SqlObjClass.DataType:
                 case SqlObjClass.Schema:
                     return COMMON;
-                case SqlObjClass.Database:
                 case SqlObjClass.Login:
-                case SqlObjClass.CLRAssembly:
-                case SqlObjClass.UserDefinedTableType:
-                case SqlObjClass.XMLSchemaCollection:
-                case SqlObjClass.UserDlinedTypeProperty:
-                case SqlObjClass.PartionFunction:
-                case SqlObjClass.PartionScheme:
-                case SqlObjClass.ExternalDateSources:
-                case SqlObjClass.ExternalFiles:
-                case SqlObjClass.ExternalTables:
+                case SqlObjClass.Assembly:
+                case SqlObjClass.XmlSchemaCollection:
+                case SqlObjClass.PartitionFunction:
+                case SqlObjClass.PartitionScheme:
+                case SqlObjClass.ExternalDataSource:
+                case SqlObjClass.ExternalFileFormat:
                 case SqlObjClass.Default:
                 case SqlObjClass.Rule:
-                case SqlObjClass.FullTextCatalog:
-                case SqlObjClass.FullTextStopList:
+                case SqlObjClass.FulltextCatalog:
+                case SqlObjClass.FulltextStopList:
                 case SqlObjClass.SearchPropertyList:
                 case SqlObjClass.Certificate:
                 case SqlObjClass.SymmetricKey:
                 case SqlObjClass.AsymmetricKey:
-                case SqlObjClass.ApplicationRole:
+                case SqlObjClass.AppRole:
                 case SqlObjClass.SecurityPolicy:
-                case SqlObjClass.ColumnMasterKey:
-                case SqlObjClass.ColumnEncryptionKey:
                     return OTHER;
             }
 

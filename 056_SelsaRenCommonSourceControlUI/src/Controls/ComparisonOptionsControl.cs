@@ -7,8 +7,6 @@ using SelsaRen.Common.MsSQL;
 using System.Resources;
 using SelsaRen.Common.SourceControl.UI.Properties;
 
-using DevExpress.XtraBars.Helpers;
-using DevExpress.XtraBars.ViewInfo;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraEditors.ViewInfo;
 

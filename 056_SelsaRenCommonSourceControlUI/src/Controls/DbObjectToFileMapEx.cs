@@ -1,5 +1,6 @@
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;
+using SelsaRen.Common.SourceControl.Helpers;
 using System.Drawing;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls
@@ -75,7 +76,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
 
         /// <summary>
         /// Gives a readable label for types whose enum name would read badly. For example,
-        /// SqlObjClass.Fulltext shows as "Fulltext catalog". Any type not listed falls back to its
+        /// SqlObjClass.FulltextCatalog shows as "Fulltext catalog". Any type not listed falls back to its
         /// enum name through ToString.
         /// </summary>
         public string Type
@@ -86,19 +87,19 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
                 // enough to show as it stands.
                 switch (m_dbObjectFileName.Type)
                 {
-                    case SqlObjClass.ApplicationRole:
+                    case SqlObjClass.AppRole:
                         return APPLICATION_ROLE;
                     case SqlObjClass.AsymmetricKey:
                         return ASYMMETRIC_KEY;
                     case SqlObjClass.DataType:
                         return DATA_TYPE;
-                    case SqlObjClass.DdlTrigger:
+                    case SqlObjClass.DDLTrigger:
                         return DDL_TRIGGER;
                     case SqlObjClass.EventNotification:
                         return EVENT_NOTIFICATION;
-                    case SqlObjClass.Fulltext:
+                    case SqlObjClass.FulltextCatalog:
                         return FULLTEXT_CATALOG;
-                    case SqlObjClass.FulltextStoplist:
+                    case SqlObjClass.FulltextStopList:
                         return FULLTEXT_STOPLIST;
                     case SqlObjClass.MessageType:
                         return MESSAGE_TYPE;
@@ -136,39 +137,39 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
             {
                 // Each check compares exactly, case included, with the plural produced by
                 // SqlObjNameHelper. A folder that differs only in case is returned unchanged.
-                if (                        m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.ApplicationRole))
+                if (                        m_dbObjectFileName.Folder == SqlObjClass.AppRole.ToString().ToPlural())
                     return APPLICATION_ROLE; 
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.AsymmetricKey))
+                if (m_dbObjectFileName.Folder == SqlObjClass.AsymmetricKey.ToString().ToPlural())
                     return ASYMMETRIC_KEY;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.DataType))
+                if (m_dbObjectFileName.Folder == SqlObjClass.DataType.ToString().ToPlural())
                     return DATA_TYPE;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.DdlTrigger))
+                if (m_dbObjectFileName.Folder == SqlObjClass.DDLTrigger.ToString().ToPlural())
                     return DDL_TRIGGER;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.EventNotification))
+                if (m_dbObjectFileName.Folder == SqlObjClass.EventNotification.ToString().ToPlural())
                     return EVENT_NOTIFICATION;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.Fulltext))
+                if (m_dbObjectFileName.Folder == SqlObjClass.FulltextCatalog.ToString().ToPlural())
                     return FULLTEXT_CATALOG;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.FulltextStoplist))
+                if (m_dbObjectFileName.Folder == SqlObjClass.FulltextStopList.ToString().ToPlural())
                     return FULLTEXT_STOPLIST;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.MessageType))
+                if (m_dbObjectFileName.Folder == SqlObjClass.MessageType.ToString().ToPlural())
                     return MESSAGE_TYPE;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.PartitionFunction))
+                if (m_dbObjectFileName.Folder == SqlObjClass.PartitionFunction.ToString().ToPlural())
                     return PARTITION_FUNCTION;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.PartitionScheme))
+                if (m_dbObjectFileName.Folder == SqlObjClass.PartitionScheme.ToString().ToPlural())
                     return PARTITION_SCHEME;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.RemoteServiceBinding))
+                if (m_dbObjectFileName.Folder == SqlObjClass.RemoteServiceBinding.ToString().ToPlural())
                     return REMOTE_SERVICE_BINDING;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.SymmetricKey))
+                if (m_dbObjectFileName.Folder == SqlObjClass.SymmetricKey.ToString().ToPlural())
                     return SYMMETRIC_KEY;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.XmlSchemaCollection))
+                if (m_dbObjectFileName.Folder == SqlObjClass.XmlSchemaCollection.ToString().ToPlural())
                     return XML_SCHEMA_COLLECTION;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.SearchPropertyList))
+                if (m_dbObjectFileName.Folder == SqlObjClass.SearchPropertyList.ToString().ToPlural())
                     return SEARCH_PROPERTY_LIST;
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.ExternalDataSource))
+                if (m_dbObjectFileName.Folder == SqlObjClass.ExternalDataSource.ToString().ToPlural())
                     return EXTERNAL_DATA_SOURCE;
                 // The checks run in order and the first match wins, so two types sharing a plural
                 // would both show the earlier label.
-                if (m_dbObjectFileName.Folder == SqlObjNameHelper.ToPlural(SqlObjClass.ExternalFileFormat))
+                if (m_dbObjectFileName.Folder == SqlObjClass.ExternalFileFormat.ToString().ToPlural())
                     return EXTERNAL_FILE_FORMAT;
                 // Folders that match no listed plural, including null and custom names, are shown
                 // exactly as stored.

@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using SelsaRen.Common.SourceControl.UI.Core;
 using SelsaRen.Common.SC;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Logging;
@@ -385,7 +384,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
                     }
 
                     // The dbo and guest schemas are never listed as selectable schema objects.
-                    if ((long)item.Type == (long)SqlObjClass.SCHEMA && (item.Name.Equals("dbo") || item.Name.Equals("guest")))
+                    if ((long)item.Type == (long)SqlObjClass.Schema && (item.Name.Equals("dbo") || item.Name.Equals("guest")))
                         continue;
 
                     var typeCondition = !schemaFilteredBySelectedTypes.Contains(item.Type);
@@ -567,7 +566,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
                     if (item.Name.Equals(Resource.DB_MONITOR_TRIGGER))
                         continue;
 
-                    if ((long)item.Type == (long)SqlObjClass.SCHEMA && (item.Name.Equals("dbo") || item.Name.Equals("guest")))
+                    if ((long)item.Type == (long)SqlObjClass.Schema && (item.Name.Equals("dbo") || item.Name.Equals("guest")))
                         continue;
 
                     var typeCondition = !schemaFilteredBySelectedTypes.Contains(item.Type);
@@ -925,7 +924,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
             {
                 // Repository items of the migration-script type whose name was found under
                 // MigrationScripts are labelled as migration scripts instead of by type.
-                if (objectItem != null && (objectItem.Type == SqlObjClass.SC_OBJECTS_TYPE_MIGRATION_SCRIPTS &&
+                if (objectItem != null && (objectItem.Type == SqlObjClass.Unknown &&
                              m_migrationScriptsOnSc.Contains(objectItem.Name)))
                 {
                     row.DisplayText = "Migration script";

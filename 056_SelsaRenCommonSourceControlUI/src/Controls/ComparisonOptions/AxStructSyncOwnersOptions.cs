@@ -91,15 +91,15 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
 
             // Any stored type other than none selects Exclude owners. For none, radioGroup1 keeps
             // whatever selection it already had.
-            if (m_sso.OwnersIncludingType != IncludingOwners.none)
+            if (m_sso.OwnersIncludingType != IncludingOwners.Include)
                 radioGroup1.SelectedIndex = 0;
 
             switch (m_sso.OwnersIncludingType)
             {
-                case IncludingOwners.all_with_different_users_from_connected:
+                case IncludingOwners.ExcludeIfDifferentFromConnected:
                     radioGroup2.SelectedIndex = 1;
                     break;
-                case IncludingOwners.all_with_different_users_from_dbo:
+                case IncludingOwners.ExcludeIfDifferentFromDbo:
                     radioGroup2.SelectedIndex = 2;
                     break;
                 // Reached for all_with_different_users_from_all and also for none, so both show
@@ -141,15 +141,15 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
 
             // Include owners (radioGroup1 index 1) saves none, whatever radioGroup2 shows. For
             // example, Exclude owners with index 2 saves all_with_different_users_from_dbo.
-            IncludingOwners io = IncludingOwners.none;
+            IncludingOwners io = IncludingOwners.Include;
             if (radioGroup1.SelectedIndex == 0)
             {
                 if (radioGroup2.SelectedIndex == 0)
-                    io = IncludingOwners.all_with_different_users_from_all;
+                    io = IncludingOwners.ExcludeAlways;
                 else if (radioGroup2.SelectedIndex == 1)
-                    io = IncludingOwners.all_with_different_users_from_connected;
+                    io = IncludingOwners.ExcludeIfDifferentFromConnected;
                 else if (radioGroup2.SelectedIndex == 2)
-                    io = IncludingOwners.all_with_different_users_from_dbo;
+                    io = IncludingOwners.ExcludeIfDifferentFromDbo;
             }            
 
             m_sso.OwnersIncludingType = io;

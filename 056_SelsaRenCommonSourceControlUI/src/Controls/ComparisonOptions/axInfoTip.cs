@@ -1,4 +1,5 @@
 using DevExpress.Utils;
+using SelsaRen.Common.UI;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using System;
@@ -154,7 +155,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
         private void SetIcons()
         {
             // The icon is always the small variant, whatever ControlSize is set to.
-            pbInfoTip.EditValue = SelsaRen.Common.UI.Icons.InfoCircle.Small();
+            pbInfoTip.EditValue = SelsaRen.Common.UI.Icons.Info.Small();
         }
 
         /// <summary>
