@@ -34,6 +34,8 @@ namespace DevExpress.XtraBars.Navigation
         public AccordionControlElementCollection Elements { get; } = new AccordionControlElementCollection();
         public bool HeaderVisible { get; set; } = true;
         public AccordionElementStateAppearances Appearance { get; } = new AccordionElementStateAppearances();
+        public event EventHandler Click;
+        internal void RaiseClick() => Click?.Invoke(this, EventArgs.Empty);
     }
 
     public class AccordionElementStateAppearances
@@ -72,6 +74,7 @@ namespace DevExpress.XtraBars.Navigation
         public bool AllowItemSelection { get; set; }
         public bool ShowGroupExpandButtons { get; set; } = true;
         public ScrollBarMode ScrollBarMode { get; set; }
+        public DevExpress.XtraEditors.IStyleController StyleController { get; set; }
         public event SelectedElementChangedEventHandler SelectedElementChanged;
 
         public AccordionControlElement SelectedElement
@@ -115,6 +118,7 @@ namespace DevExpress.XtraBars.Navigation
             button.Tag = element;
             if (element.Style == ElementStyle.Item)
                 button.Click += (s, e) => SelectedElement = element;
+            button.Click += (s, e) => element.RaiseClick();
             Controls.Add(button);
             foreach (var child in element.Elements)
                 Add(child, level + 1);

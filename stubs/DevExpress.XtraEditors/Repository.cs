@@ -154,6 +154,7 @@ namespace DevExpress.XtraEditors.Repository
         public DevExpress.Utils.FormatInfo EditFormat { get; } = new DevExpress.Utils.FormatInfo();
         public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; } = new DevExpress.XtraEditors.Mask.MaskProperties();
         public Image ContextImage { get; set; }
+        public System.Windows.Forms.ContextMenu ContextMenu { get; set; }
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit

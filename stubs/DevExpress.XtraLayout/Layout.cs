@@ -33,7 +33,7 @@ namespace DevExpress.XtraLayout
 {
     public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
 
-    public class OptionsView { public bool UseParentAutoScaleFactor { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool UseDefaultDragAndDropRendering { get; set; } = true; }
+    public class OptionsView { public System.Drawing.Color ItemBorderColor { get; set; } public bool UseParentAutoScaleFactor { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool UseDefaultDragAndDropRendering { get; set; } = true; }
     public class OptionsCustomizationForm { public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } }
     public class OptionsTableLayoutItem { public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; }
 
