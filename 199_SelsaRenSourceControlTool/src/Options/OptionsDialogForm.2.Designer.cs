@@ -1,9 +1,7 @@
 using SelsaRen.Common.UI;
 using SelsaRen.Common.SC;
 using SelsaRen.SourceControl.SC;
-using SelsaRen.SourceControlTool.Globals;
 using DevExpress.XtraEditors;
-using DevExpressControls.UI.CustomControls;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -109,7 +107,7 @@ namespace SelsaRen.SourceControlTool.Options
 			// pbRepoWorkingCopy
 			//
 			this.pbRepoWorkingCopy.BackColor = System.Drawing.Color.Transparent;
-			this.pbRepoWorkingCopy.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Normal;
+			this.pbRepoWorkingCopy.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Small;
 			this.pbRepoWorkingCopy.Cursor = System.Windows.Forms.Cursors.Default;
 			this.pbRepoWorkingCopy.Description = "";
 			this.pbRepoWorkingCopy.HeaderText = "";
@@ -220,7 +218,7 @@ namespace SelsaRen.SourceControlTool.Options
 			// pbLabelsNumber
 			//
 			this.pbLabelsNumber.BackColor = System.Drawing.Color.Transparent;
-			this.pbLabelsNumber.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Normal;
+			this.pbLabelsNumber.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Small;
 			this.pbLabelsNumber.Cursor = System.Windows.Forms.Cursors.Default;
 			this.pbLabelsNumber.Description = "";
 			this.pbLabelsNumber.HeaderText = "";
@@ -248,7 +246,7 @@ namespace SelsaRen.SourceControlTool.Options
 			// pbPoliciesWarning
 			//
 			this.pbPoliciesWarning.BackColor = System.Drawing.Color.Transparent;
-			this.pbPoliciesWarning.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Normal;
+			this.pbPoliciesWarning.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Small;
 			this.pbPoliciesWarning.Cursor = System.Windows.Forms.Cursors.Default;
 			this.pbPoliciesWarning.Description = "";
 			this.pbPoliciesWarning.HeaderText = "";
@@ -286,7 +284,7 @@ namespace SelsaRen.SourceControlTool.Options
 			// pbWarnAboutPendChanges
 			//
 			this.pbWarnAboutPendChanges.BackColor = System.Drawing.Color.Transparent;
-			this.pbWarnAboutPendChanges.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Normal;
+			this.pbWarnAboutPendChanges.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Small;
 			this.pbWarnAboutPendChanges.Cursor = System.Windows.Forms.Cursors.Default;
 			this.pbWarnAboutPendChanges.Description = "";
 			this.pbWarnAboutPendChanges.HeaderText = "";
@@ -450,7 +448,7 @@ namespace SelsaRen.SourceControlTool.Options
 			// pbHistoryChangesetsNumber
 			//
 			this.pbHistoryChangesetsNumber.BackColor = System.Drawing.Color.Transparent;
-			this.pbHistoryChangesetsNumber.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Normal;
+			this.pbHistoryChangesetsNumber.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Small;
 			this.pbHistoryChangesetsNumber.Cursor = System.Windows.Forms.Cursors.Default;
 			this.pbHistoryChangesetsNumber.Description = "";
 			this.pbHistoryChangesetsNumber.HeaderText = "";
@@ -491,7 +489,7 @@ namespace SelsaRen.SourceControlTool.Options
 			// pbObjectCheckUpInterval
 			//
 			this.pbObjectCheckUpInterval.BackColor = System.Drawing.Color.Transparent;
-			this.pbObjectCheckUpInterval.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Normal;
+			this.pbObjectCheckUpInterval.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Small;
 			this.pbObjectCheckUpInterval.Cursor = System.Windows.Forms.Cursors.Default;
 			this.pbObjectCheckUpInterval.Description = "";
 			this.pbObjectCheckUpInterval.HeaderText = "";
@@ -767,7 +765,7 @@ namespace SelsaRen.SourceControlTool.Options
 			// pbUseAlternativeEngine
 			//
 			this.pbUseAlternativeEngine.BackColor = System.Drawing.Color.Transparent;
-			this.pbUseAlternativeEngine.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Normal;
+			this.pbUseAlternativeEngine.ControlSize = SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Small;
 			this.pbUseAlternativeEngine.Cursor = System.Windows.Forms.Cursors.Default;
 			this.pbUseAlternativeEngine.Description = "";
 			this.pbUseAlternativeEngine.HeaderText = "";

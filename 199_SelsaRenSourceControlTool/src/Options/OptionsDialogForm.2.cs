@@ -12,7 +12,6 @@ using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.SC.Wrapper;
 using SelsaRen.SourceControlTool.Options.Internal;
 using SelsaRen.SourceControlTool.Options.Public;
-using SelsaRen.SourceControlTool.Options.Shortcuts;
 using SelsaRen.SourceControlTool.Properties;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.SourceControl.UI.Controls;

@@ -15,10 +15,8 @@ using SelsaRen.SourceControlTool.Options.Controls;
 using SelsaRen.SourceControlTool.Properties;
 using SelsaRen.SourceControlTool.Utility;
 using SelsaRen.SourceControl.SC;
-using SelsaRen.Common.UI.MessageBox;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Db;
-using SelsaRen.Common.SC.Migration;
 using SelsaRen.Common.SourceControl.UI;
 using SelsaRen.Common.SourceControl.UI.Controls;
 using SelsaRen.Common.SC.Properties;
@@ -68,7 +66,7 @@ namespace SelsaRen.SourceControlTool.Options
             catch (Exception ex)
             {
                 LogHelper.LogException("Error importing options file", ex);
-                MetroMessageSC.Exception(this, ex);
+                MetroMessageSC.Exception(ex);
             }
         }
         private void FillDatabasesDatasource(List<ScInfoWrapper> databases)
@@ -325,7 +323,7 @@ namespace SelsaRen.SourceControlTool.Options
                 database.Connect();
 
                 var dbLists = database.GetDatabasesList(false);
-                list.AddRange(dbLists.Select(dbn => (dbn.Name)));
+                list.AddRange(dbLists);
             }
             catch (Exception ex)
             {
@@ -687,7 +685,7 @@ namespace SelsaRen.SourceControlTool.Options
             //list of objects that are currently in the object filter
             foreach (var item in objectFilterOptions.Map.FilteredObjectsCollection)
             {
-                if (item.Type == SqlObjClass.User_Table && item.HasInsertScript)
+                if (item.Type == SqlObjClass.Table && item.HasInsertScript)
                 {
                     // A table with an insert script matches both "dbo.T [Data]" and "dbo.T".
                     objectList.Add(item.Owner + "." + item.Name + " [Data]");

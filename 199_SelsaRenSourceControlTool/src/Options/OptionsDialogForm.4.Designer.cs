@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using SelsaRen.Common.UI;
-using SelsaRen.SourceControlTool.Options.Base;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
-using SelsaRen.SourceControlTool.Options.Comparison;
-using SelsaRen.SourceControlTool.Options.Connections;
-using SelsaRen.SourceControlTool.Options.Shortcuts;
 using SelsaRen.SourceControlTool.Properties;
 
 namespace SelsaRen.SourceControlTool.Options

@@ -10,10 +10,10 @@ namespace SelsaRen.SourceControlTool.Options
     using SelsaRen.SourceControlTool.Options.Internal;
     using DevExpress.XtraBars.Navigation;
 
-    using Helper = SelsaRen.Common.UI.Helper;
+    using Helper = SelsaRen.SourceControlTool.Helper;
     using ObjectItem = SelsaRen.Common.SC.ObjectItem<SelsaRen.Common.SC.GenericClass>;
     using Resource = SelsaRen.Common.SC.Properties.Resource;
-    using resource = SelsaRen.SourceControlTool.Options.Resources.ResourceHelper;
+    using resource = SelsaRen.SourceControlTool.ResourceHelper;
 
     /// <summary>
     /// Options form

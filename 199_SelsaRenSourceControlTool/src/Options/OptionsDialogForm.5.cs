@@ -13,7 +13,6 @@ using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
 using SelsaRen.Common.SourceControl.UI.Controls;
 using SelsaRen.Common.UI;
-using DevExpress.XtraEditors.DXErrorProvider;
 
 namespace SelsaRen.SourceControlTool.Options
 {
@@ -107,6 +106,12 @@ namespace SelsaRen.SourceControlTool.Options
         public void SaveUpdaterOptions()
         {
             SaveOptionsUpdater();
+        }
+
+        public bool DontShowRenewal
+        {
+            get { return ApplicationOptions.Instance.Public.SourceControlPublic.DontShowRenewal; }
+            set { ApplicationOptions.Instance.Public.SourceControlPublic.DontShowRenewal = value; }
         }
         #endregion Control events
 

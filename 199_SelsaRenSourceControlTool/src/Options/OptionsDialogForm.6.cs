@@ -9,7 +9,6 @@ using SelsaRen.SourceControl.SC.Cache;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraLayout.Utils;
 using DmiEventArgs = SelsaRen.SourceControlTool.Options.Internal.SourceControlOptionsInternal.DmiEventArgs;
 using Locale = SelsaRen.Common.SourceControl.Properties.Resources;

@@ -649,7 +649,7 @@ namespace SelsaRen.SourceControlTool.Options
             // pbTooltipPolicyChecking
             // 
             this.pbTooltipPolicyChecking.BackColor = System.Drawing.Color.Transparent;
-            this.pbTooltipPolicyChecking.ControlSize = Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Medium;
+            this.pbTooltipPolicyChecking.ControlSize = Common.SourceControl.UI.Controls.ComparisonOptions.axInfoTip.TipSize.Small;
             this.pbTooltipPolicyChecking.Cursor = System.Windows.Forms.Cursors.Default;
             this.pbTooltipPolicyChecking.Description = "";
             this.pbTooltipPolicyChecking.HeaderText = "";

@@ -46,5 +46,25 @@ namespace SelsaRen.SourceControlTool.Properties
         {
             get { return ResourceManager.GetString("PRODUCT_PAGE_URL"); }
         }
+
+        internal static string UPDATE_USER_MAPPING
+        {
+            get { return ResourceManager.GetString("UPDATE_USER_MAPPING"); }
+        }
+
+        internal static string OBJECT_FILTERING
+        {
+            get { return ResourceManager.GetString("OBJECT_FILTERING"); }
+        }
+
+        internal static string ACTION_CENTER
+        {
+            get { return ResourceManager.GetString("ACTION_CENTER"); }
+        }
+
+        internal static string ADMIN_PAGE
+        {
+            get { return ResourceManager.GetString("ADMIN_PAGE"); }
+        }
     }
 }

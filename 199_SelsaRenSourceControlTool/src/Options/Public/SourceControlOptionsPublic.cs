@@ -82,6 +82,7 @@ namespace SelsaRen.SourceControlTool.Options.Public
 			HistoryChangesetsNumber = instance.HistoryChangesetsNumber;
 			LabelsNumber = instance.LabelsNumber;
 			WarnAboutPendChanges = instance.WarnAboutPendChanges;
+			DontShowRenewal = instance.DontShowRenewal;
 			RequireComment = instance.RequireComment;
 			ShowCommentBlock = instance.ShowCommentBlock;
 			ShowDifferentRows = instance.ShowDifferentRows;
@@ -443,6 +444,8 @@ namespace SelsaRen.SourceControlTool.Options.Public
 			get { return m_offlineCommitShow; }
 			set { m_offlineCommitShow = value; }
 		}
+
+		public bool DontShowRenewal { get; set; }
         #endregion
 
 		/// <summary>
