@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using SelsaRen.Common.SourceControl.UI.Forms;
 using SelsaRen.Common.SourceControl.UI.Properties;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.SourceControl;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls
