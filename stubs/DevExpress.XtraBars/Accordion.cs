@@ -9,6 +9,7 @@ namespace DevExpress.XtraBars.Navigation
     public enum ScrollBarMode { Default, Auto, Hidden, Touch }
     public enum HeaderElementType { Text, Image, HeaderControl, ContextButtons }
     public enum HeaderElementAlignment { Left, Right }
+    public enum AnimationType { Default, NoAnimation, Simple }
 
     public class HeaderElementInfo
     {
@@ -34,6 +35,9 @@ namespace DevExpress.XtraBars.Navigation
         public AccordionControlElementCollection Elements { get; } = new AccordionControlElementCollection();
         public bool HeaderVisible { get; set; } = true;
         public AccordionElementStateAppearances Appearance { get; } = new AccordionElementStateAppearances();
+        public System.Drawing.Image Image { get; set; }
+        /// <summary>Kept as set: the header button sizes itself.</summary>
+        public int Height { get; set; }
         public event EventHandler Click;
         internal void RaiseClick() => Click?.Invoke(this, EventArgs.Empty);
     }
@@ -75,6 +79,7 @@ namespace DevExpress.XtraBars.Navigation
         public bool ShowGroupExpandButtons { get; set; } = true;
         public ScrollBarMode ScrollBarMode { get; set; }
         public DevExpress.XtraEditors.IStyleController StyleController { get; set; }
+        public AnimationType AnimationType { get; set; }
         public event SelectedElementChangedEventHandler SelectedElementChanged;
 
         public AccordionControlElement SelectedElement
@@ -113,7 +118,7 @@ namespace DevExpress.XtraBars.Navigation
 
         private void Add(AccordionControlElement element, int level)
         {
-            var button = new Button { Text = element.Text, FlatStyle = FlatStyle.Flat, AutoSize = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft, Margin = new Padding(level * 12, 1, 1, 1) };
+            var button = new Button { Text = element.Text, Image = element.Image, TextImageRelation = TextImageRelation.ImageBeforeText, FlatStyle = FlatStyle.Flat, AutoSize = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft, Margin = new Padding(level * 12, 1, 1, 1) };
             button.FlatAppearance.BorderSize = 0;
             button.Tag = element;
             if (element.Style == ElementStyle.Item)

@@ -112,6 +112,9 @@ namespace DevExpress.XtraEditors.Repository
         public HorzAlignment GlyphAlignment { get; set; }
 
         public ImageCollection SmallImages { get; set; }
+
+        /// <summary>Kept as set.</summary>
+        public bool Sorted { get; set; }
     }
 }
 

@@ -143,6 +143,7 @@ namespace DevExpress.XtraLayout
         }
 
         public System.Drawing.ContentAlignment ImageAlignment { get; set; }
+        public LayoutItemImageOptions ImageOptions { get; } = new LayoutItemImageOptions();
         private Control m_control;
 
         public Control Control
@@ -164,6 +165,13 @@ namespace DevExpress.XtraLayout
             if (CaptionLabel != null)
                 CaptionLabel.Visible = !IsHidden;
         }
+    }
+
+    /// <summary>An item's caption image; kept as set.</summary>
+    public class LayoutItemImageOptions
+    {
+        public System.Drawing.Image Image { get; set; }
+        public int ImageToTextDistance { get; set; }
     }
 
     public class EmptySpaceItem : BaseLayoutItem
