@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using SelsaRen.Common.SourceControl.UI.Forms;
 using SelsaRen.Common.SourceControl.UI.Properties;
 using SelsaRen.Common.SourceControl;
+using BaseControl = SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login.BaseControl;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls
 {

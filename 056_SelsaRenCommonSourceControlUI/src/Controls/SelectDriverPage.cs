@@ -328,7 +328,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
             // Only Git is handled here, and the check reads Model.Driver (the driver last saved by
             // ValidateAndSaveUserInput), not the driver just picked in cmbNative. Local state is
             // cleared only when the previously saved driver was Git.
-            if (Model?.Driver?.Descriptor?.SourceControlType == SCNativeType.Git)
+            if (Model?.Driver?.Descriptor?.SourceControlType == SCNativeType.GIT)
             {
                 // remove both state in Implementor data folder and UI data folder
                 // before change to work with Git repos
@@ -380,7 +380,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
         private void UpdateTfsPolicyChecking()
         {
             SourceControlDriver selectedDriver = cmbNative.EditValue as SourceControlDriver;
-            bool isTfs = selectedDriver != null && selectedDriver.Descriptor.SourceControlType == SCNativeType.Tfs;
+            bool isTfs = selectedDriver != null && selectedDriver.Descriptor.SourceControlType == SCNativeType.TFS;
             // The check-in policy row is shown only for the TFS driver in this product. The diff
             // page's layout has no spacer items to toggle.
             if (IsDiff)

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Drawing;
 using System.Linq;
+using SelsaRen.Common.MsSQL.Db;
+using SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl.UI.Core;
@@ -13,6 +17,101 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
     internal partial class Model : IDisposable
     {
         private SourceControlDriver m_driver;
+        private ScConnectionInfo m_initialConnection;
+
+        /// <summary>
+        /// The database being linked; none when the wizard only picks a repository.
+        /// </summary>
+        public MsSQLConnectionInfo DatabaseInfo { get; private set; }
+
+        /// <summary>
+        /// The repository connection the login pages fill.
+        /// </summary>
+        public ScConnectionInfo ConnectionInfo { get; } = new ScConnectionInfo();
+
+        /// <summary>
+        /// The recent connections of the selected driver.
+        /// </summary>
+        public List<ScConnectionInfo> ConnectionInfoList { get; set; } = new List<ScConnectionInfo>();
+
+        /// <summary>
+        /// The recent connections of every driver, by driver and connection.
+        /// </summary>
+        public ConnectionInfoCollection RecentConnections { get; } = new ConnectionInfoCollection();
+
+        public ComparisonOptions ComparisonOptions { get; set; }
+
+        public bool ShowLabel { get; set; }
+
+        public bool ShowDatabaseModel { get; set; }
+
+        public Color EncryptedObjectsColor { get; set; }
+
+        /// <summary>
+        /// The folder the drivers keep their local state in.
+        /// </summary>
+        public string LocalDataFolder { get; set; }
+
+        /// <summary>
+        /// Set once the connection differs from the one the wizard opened with.
+        /// </summary>
+        public bool NeedFullRefresh { get; private set; }
+
+        public void SetInitialConnection(ScConnectionInfo connectionInfo)
+        {
+            m_initialConnection = new ScConnectionInfo();
+            m_initialConnection.Init(connectionInfo, IsAzure(), IsAmazon());
+        }
+
+        /// <summary>
+        /// Whether the connection points elsewhere than the one the wizard opened with.
+        /// </summary>
+        public bool IsConnetionModified(ScConnectionInfo connectionInfo)
+        {
+            bool modified = m_initialConnection == null
+                || !string.Equals(m_initialConnection.SourceControlType, connectionInfo.SourceControlType, StringComparison.OrdinalIgnoreCase)
+                || !string.Equals(m_initialConnection.Server, connectionInfo.Server, StringComparison.OrdinalIgnoreCase)
+                || !string.Equals(m_initialConnection.Repository, connectionInfo.Repository, StringComparison.OrdinalIgnoreCase)
+                || !string.Equals(m_initialConnection.ProjectPath, connectionInfo.ProjectPath, StringComparison.OrdinalIgnoreCase)
+                || !string.Equals(m_initialConnection.Branch, connectionInfo.Branch, StringComparison.OrdinalIgnoreCase);
+            if (modified)
+                NeedFullRefresh = true;
+            return modified;
+        }
+
+        /// <summary>
+        /// Loads the linked database's objects and lists them to the filters.
+        /// </summary>
+        public void ConnectToDatabase()
+        {
+            if (DatabaseInfo == null)
+                return;
+            var scripter = new SelsaRen.Common.Scripting.Scripting();
+            using (var connection = new SqlConnection(DatabaseInfo.BuildConnectionString()))
+            {
+                connection.Open();
+                scripter.Init(connection);
+                scripter.Reload();
+            }
+            Scripter = scripter;
+            GetListOfObjects(Scripter.Objects);
+        }
+
+        /// <summary>
+        /// The linked database is an Azure SQL database (its server's level is an Azure one).
+        /// </summary>
+        public bool IsAzure()
+        {
+            return Scripter != null && SelsaRen.Common.Scripting.Scripting.IsAzureCompatible((ScriptCompatibilityLevel)Scripter.Description.ServerVersion);
+        }
+
+        /// <summary>
+        /// The linked database is on an Amazon RDS instance.
+        /// </summary>
+        public bool IsAmazon()
+        {
+            return Scripter != null && Scripter.Description.IsRDS;
+        }
 
         /// <summary>
         /// The driver picked on the first page; the pages follow its change.

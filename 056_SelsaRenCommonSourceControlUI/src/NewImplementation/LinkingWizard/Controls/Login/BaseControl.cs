@@ -1,4 +1,3 @@
-using SelsaRen.Common.SourceControl.Interfaces.Shared.Repository;
 using SelsaRen.Common.SourceControl.UI.Core;
 using SelsaRen.Common.SourceControl.UI.Core.Enum;
 using SelsaRen.Common.SourceControl.UI.Interfaces;
