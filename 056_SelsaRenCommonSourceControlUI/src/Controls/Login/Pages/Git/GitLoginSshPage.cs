@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using SelsaRen.Common.SC;
+using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login;
 using SelsaRen.Common.SourceControl.UI.Properties;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -21,7 +22,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Git
 		/// <summary>
 		/// Repository type
 		/// </summary>
-		public RepositoryType RepoType => RepositoryType.Git;
+		public RepositoryType RepoType => RepositoryType.Ssh;
 		/// <summary>
 		/// The default keypair path
 		/// </summary>
@@ -193,11 +194,11 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Git
 		/// </summary>
 		private void SetIcons()
 		{
-			btnRefreshBranches.Image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.RefreshBlue);
-			pbRepoTooltip.Image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.InformationPage);
+			btnRefreshBranches.Image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.Refresh);
+			pbRepoTooltip.Image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.Information);
 			// Buttons[0] is the ellipsis button that InitializeComponent adds to the project
 			// editor.
-			edtProject.Properties.Buttons[0].ImageOptions.Image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.BrowseWindow);
+			edtProject.Properties.Buttons[0].ImageOptions.Image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.Browse);
 		}
 
 		/// <summary>
