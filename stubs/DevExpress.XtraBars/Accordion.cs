@@ -36,6 +36,8 @@ namespace DevExpress.XtraBars.Navigation
         public bool HeaderVisible { get; set; } = true;
         public AccordionElementStateAppearances Appearance { get; } = new AccordionElementStateAppearances();
         public System.Drawing.Image Image { get; set; }
+        /// <summary>Kept as set: every element's header is listed.</summary>
+        public bool Visible { get; set; } = true;
         /// <summary>Kept as set: the header button sizes itself.</summary>
         public int Height { get; set; }
         public event EventHandler Click;
@@ -62,6 +64,15 @@ namespace DevExpress.XtraBars.Navigation
     }
     public delegate void SelectedElementChangedEventHandler(object sender, SelectedElementChangedEventArgs e);
 
+    public class ElementClickEventArgs : EventArgs
+    {
+        public ElementClickEventArgs(AccordionControlElement element) { Element = element; }
+        public AccordionControlElement Element { get; }
+        /// <summary>Set by a handler to keep the element from being selected.</summary>
+        public bool Handled { get; set; }
+    }
+    public delegate void ElementClickEventHandler(object sender, ElementClickEventArgs e);
+
     public class AccordionControl : FlowLayoutPanel, System.ComponentModel.ISupportInitialize
     {
         private AccordionControlElement m_selected;
@@ -80,7 +91,11 @@ namespace DevExpress.XtraBars.Navigation
         public ScrollBarMode ScrollBarMode { get; set; }
         public DevExpress.XtraEditors.IStyleController StyleController { get; set; }
         public AnimationType AnimationType { get; set; }
+        public bool ShowToolTips { get; set; }
+
+        public void SelectElement(AccordionControlElement element) => SelectedElement = element;
         public event SelectedElementChangedEventHandler SelectedElementChanged;
+        public event ElementClickEventHandler ElementClick;
 
         public AccordionControlElement SelectedElement
         {
@@ -121,9 +136,14 @@ namespace DevExpress.XtraBars.Navigation
             var button = new Button { Text = element.Text, Image = element.Image, TextImageRelation = TextImageRelation.ImageBeforeText, FlatStyle = FlatStyle.Flat, AutoSize = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft, Margin = new Padding(level * 12, 1, 1, 1) };
             button.FlatAppearance.BorderSize = 0;
             button.Tag = element;
-            if (element.Style == ElementStyle.Item)
-                button.Click += (s, e) => SelectedElement = element;
-            button.Click += (s, e) => element.RaiseClick();
+            button.Click += (s, e) =>
+            {
+                var click = new ElementClickEventArgs(element);
+                ElementClick?.Invoke(this, click);
+                element.RaiseClick();
+                if (element.Style == ElementStyle.Item && !click.Handled)
+                    SelectedElement = element;
+            };
             Controls.Add(button);
             foreach (var child in element.Elements)
                 Add(child, level + 1);

@@ -11,6 +11,7 @@ namespace DevExpress.XtraBars.Navigation
     public interface INavigationPage
     {
         string Caption { get; set; }
+        object Tag { get; set; }
     }
 
     public class NavigationPageBase : Panel, INavigationPage

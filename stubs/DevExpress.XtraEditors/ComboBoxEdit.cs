@@ -17,15 +17,20 @@ namespace DevExpress.XtraEditors.Controls
 
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
+    /// <summary>A drop-down entry's value.</summary>
+    public class ComboBoxItem
+    {
+        public object Value { get; set; }
+    }
+
     /// <summary>A drop-down entry: the description is shown, the value is kept, the image is drawn by index.</summary>
-    public class ImageComboBoxItem
+    public class ImageComboBoxItem : ComboBoxItem
     {
         public ImageComboBoxItem() { }
         public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
         public ImageComboBoxItem(string description) { Description = description; Value = description; }
         public ImageComboBoxItem(string description, int imageIndex) { Description = description; Value = description; ImageIndex = imageIndex; }
         public string Description { get; set; }
-        public object Value { get; set; }
         public int ImageIndex { get; set; } = -1;
         public override string ToString() { return Description ?? Value?.ToString() ?? string.Empty; }
     }
@@ -215,6 +220,11 @@ namespace DevExpress.XtraEditors
         {
             if (!m_droppingDown)
                 DroppedDown = true;
+        }
+
+        public void ClosePopup()
+        {
+            DroppedDown = false;
         }
 
         /// <summary>Opening the list is a press of the combo button, then the popup shows the items.</summary>
