@@ -34,5 +34,12 @@ namespace SelsaRen.Common.SourceControl.Interfaces.Types
         /// Plain working folder with no version server behind it.
         /// </summary>
         WorkingFolder,
+
+        /// <summary>
+        /// Types of other products' drivers that gen A's linking wizard names; no driver here registers them.
+        /// </summary>
+        ApexAuditTrailSystem,
+        DACPAC,
+        Database,
     }
 }
