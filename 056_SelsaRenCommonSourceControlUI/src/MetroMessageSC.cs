@@ -51,6 +51,11 @@ namespace SelsaRen.Common.SourceControl.UI
             return SelsaRen.Common.UI.Forms.MetroMessage.Message(null, text, buttons, icon);
         }
 
+        public static DialogResult Message(IWin32Window owner, string text)
+        {
+            return Message(owner, text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
         public static DialogResult Message(IWin32Window owner, string text, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             return SelsaRen.Common.UI.Forms.MetroMessage.Message(owner, text, buttons, icon);

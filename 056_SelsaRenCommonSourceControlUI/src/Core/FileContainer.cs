@@ -309,7 +309,7 @@ namespace SelsaRen.Common.SourceControl.UI.Core
                 else
                     m_errorMsg = fNFEx.Message;
             }
-            catch (SourceControl.Exceptions.AuthenticationException exAuthEx)
+            catch (SelsaRen.Common.SourceControl.Exceptions.AuthenticationException exAuthEx)
             {
                 ThrowMessageBasedOnScSystem(connectionInfo, exAuthEx);
             }
@@ -356,8 +356,8 @@ namespace SelsaRen.Common.SourceControl.UI.Core
                     {
                         // The access-denied text only decides between the exception's
                         // DisplayMessage and a generic prompt for credentials.
-                        if (ex is SourceControl.Exceptions.AuthenticationException && ex.Message.Contains(GuiStrings.TFS_ACCESS_DENIED))
-                            m_errorMsg = (ex as SourceControl.Exceptions.AuthenticationException).DisplayMessage;
+                        if (ex is SelsaRen.Common.SourceControl.Exceptions.AuthenticationException && ex.Message.Contains(GuiStrings.TFS_ACCESS_DENIED))
+                            m_errorMsg = (ex as SelsaRen.Common.SourceControl.Exceptions.AuthenticationException).DisplayMessage;
                         else if (ex.Message.Contains(GuiStrings.TFS_ACCESS_DENIED))
                             m_errorMsg = GuiStrings.EnterSourceControlUserAndPass;
                         else
@@ -382,7 +382,7 @@ namespace SelsaRen.Common.SourceControl.UI.Core
                     {
                         // Order matters: authentication, SSH key, repository URL and branch are
                         // checked in turn, and the first match wins.
-                        if (conn.RepositoryType == Common.SC.RepositoryType.Http && ex.Message.Contains(Resources.NOT_AUTHORIZED))
+                        if (conn.RepositoryType == Common.SC.RepositoryType.Web && ex.Message.Contains(Resources.NOT_AUTHORIZED))
                             m_errorMsg = GuiStrings.EnterSourceControlUserAndPass;
                         else if (conn.RepositoryType == Common.SC.RepositoryType.Ssh && (ex.Message.Contains("Key files not found at") || ex.Message.Contains("Passphrase for")))
                             m_errorMsg = GuiStrings.EnterSourceControlPassphrAndKeypair;
@@ -745,7 +745,7 @@ namespace SelsaRen.Common.SourceControl.UI.Core
 
             m_status = MappingStatus.NotInDatabase;
             m_scitem = sc;
-            m_image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.ImageUnknownModified, Common.UI.BackColorType.Transparent);
+            m_image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.Unknown, Common.UI.BackColorType.Control);
 
         }
         #endregion

@@ -18,10 +18,10 @@ using SelsaRen.Common.SourceControl.UI.Core.Enum;
 using SelsaRen.Common.SourceControl.UI.Interfaces;
 using SelsaRen.Common.SourceControl.UI.Properties;
 
-using DevExpress.XtraBars.Docking2010.Base;
 using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
+using WaitingOperation = SelsaRen.Common.UI.WaitingOperation;
 
 namespace SelsaRen.Common.SourceControl.UI.Forms
 {
@@ -1027,7 +1027,7 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
         {
             switch (m_automationCommand.SourceControlType)
             {
-                case SCNativeType.Git:
+                case SCNativeType.GIT:
                     m_loginPage.FillGit(m_automationCommand.ScUserName, m_automationCommand.ScPassword,
                         m_automationCommand.RepositoryPath, m_automationCommand.RepositoryFolder, m_automationCommand.SaveScPassword);
                     break;
@@ -1039,11 +1039,11 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
                     m_loginPage.FillPerforce(m_automationCommand.ScUserName, m_automationCommand.ScPassword,
                         m_automationCommand.RepositoryPath, m_automationCommand.Depot, m_automationCommand.RepositoryFolder, m_automationCommand.SaveScPassword);
                     break;
-                case SCNativeType.Svn:
+                case SCNativeType.SVN:
                     m_loginPage.FillSubversion(m_automationCommand.ScUserName, m_automationCommand.ScPassword,
                         m_automationCommand.RepositoryPath, m_automationCommand.RepositoryFolder, m_automationCommand.SaveScPassword);
                     break;
-                case SCNativeType.Tfs:
+                case SCNativeType.TFS:
                     m_loginPage.FillTfs(m_automationCommand.ScWinAuth, m_automationCommand.ScUserName, m_automationCommand.ScPassword,
                         m_automationCommand.RepositoryPath, m_automationCommand.RepositoryFolder, m_automationCommand.SaveScPassword);
                     break;

@@ -1,5 +1,5 @@
 using System;
-using SelsaRen.Common.MsSQL.Db;
+using SelsaRen.Common.Db;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions;
 
@@ -17,7 +17,7 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
         /// <param name="dbi">The database connection information.</param>
         /// <param name="folderMapping">The folder mapping.</param>
         /// <param name="comparisonOptions">The comparison options.</param>
-        public WizardParameters(string productName, MsSQLConnectionInfo dbi, DbTypeToFileNameMap folderMapping,
+        public WizardParameters(string productName, IDatabaseInfo dbi, DbTypeToFileNameMap folderMapping,
             ComparisonOptions comparisonOptions)
         {
             // All arguments are stored as given with no null checks, and the properties are
@@ -39,7 +39,7 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
         /// <param name="dbi">The DBI.</param>
         /// <param name="folderMapping">The folder mapping.</param>
         /// <param name="comparisonOptions">The comparison options.</param>
-        public WizardParameters(int timeout, string productName, MsSQLConnectionInfo dbi, DbTypeToFileNameMap folderMapping,
+        public WizardParameters(int timeout, string productName, IDatabaseInfo dbi, DbTypeToFileNameMap folderMapping,
             ComparisonOptions comparisonOptions):this(productName,dbi,folderMapping,comparisonOptions)
         {
             // Timeout is assigned after the chained constructor has run, so this value always
@@ -68,7 +68,7 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
         /// Gets the database connection info.
         /// </summary>
         [System.ComponentModel.Description("Database connection info")]
-        internal MsSQLConnectionInfo Dbi { get; }
+        internal IDatabaseInfo Dbi { get; }
         /// <summary>
         /// Gets the folder mapping.
         /// </summary>

@@ -1,4 +1,4 @@
-using SelsaRen.Common.MsSQL.Db;
+using SelsaRen.Common.Db;
 
 namespace SelsaRen.Common.SourceControl.UI.Forms
 {
@@ -7,7 +7,7 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
     /// </summary>
     internal partial class Model
     {
-        public Model(SourceControlWizard wizard, MsSQLConnectionInfo databaseInfo)
+        public Model(SourceControlWizard wizard, IDatabaseInfo databaseInfo)
         {
             Wizard = wizard;
             DatabaseInfo = databaseInfo;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Linq;
-using SelsaRen.Common.MsSQL.Db;
+using SelsaRen.Common.Db;
 using SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SC;
@@ -22,7 +22,7 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
         /// <summary>
         /// The database being linked; none when the wizard only picks a repository.
         /// </summary>
-        public MsSQLConnectionInfo DatabaseInfo { get; private set; }
+        public IDatabaseInfo DatabaseInfo { get; private set; }
 
         /// <summary>
         /// The repository connection the login pages fill.
@@ -87,7 +87,7 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
             if (DatabaseInfo == null)
                 return;
             var scripter = new SelsaRen.Common.Scripting.Scripting();
-            using (var connection = new SqlConnection(DatabaseInfo.BuildConnectionString()))
+            using (var connection = new SqlConnection(DatabaseInfo.ConnectionString))
             {
                 connection.Open();
                 scripter.Init(connection);

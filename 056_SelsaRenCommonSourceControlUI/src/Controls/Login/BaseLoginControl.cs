@@ -1,5 +1,4 @@
 using SelsaRen.Common.SC;
-using SelsaRen.Common.SC.Base;
 using SelsaRen.Common.SourceControl.Exceptions;
 using SelsaRen.Common.SourceControl.Helpers;
 using SelsaRen.Common.SourceControl.Interfaces;
@@ -26,6 +25,9 @@ using System.Windows.Forms;
 using static SelsaRen.Common.SourceControl.UI.Core.Utility;
 using static SelsaRen.Common.SourceControl.UI.Forms.ProgressFormInternal;
 using BackColorType = SelsaRen.Common.UI.BackColorType;
+using BaseControl = SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login.BaseControl;
+using NotSupportedException = System.NotSupportedException;
+using NotImplementedException = System.NotImplementedException;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 {
@@ -131,7 +133,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 
 		protected void InitBtnTest(SimpleButton btnTest)
 		{
-			btnTest.Image = IconsExtensions.Small(Icons.Check, BackColorType.Dark);
+			btnTest.Image = IconsExtensions.Small(Icons.Check, BackColorType.Button);
 			btnTest.Click += BtnTestClick;
 		}
 
@@ -335,7 +337,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 			// Check for valid working folder (not conflicting with other repo connections                
 			try
 			{
-				folder.SetLocalPath(localPath);
+				folder.SetLocalPath(localPath, false);
 			}
 			catch (InvalidArgumentException invalEx)
 			{
@@ -386,7 +388,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 		{
 			// Git over the web with no password, or with the password not stored, needs the user
 			// to confirm. Cancel aborts before any progress dialog opens.
-			if (NativeType == SCNativeType.Git && RepoType == RepositoryType.Web &&
+			if (NativeType == SCNativeType.GIT && RepoType == RepositoryType.Web &&
 				(string.IsNullOrEmpty(Password) || !StoreEncryptedPassword))
 			{
 				if (MetroMessageSC.Question(this, GuiStrings.GitHubPublicRepoWarning, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
@@ -998,7 +1000,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 						break;
 
 					case DialogResult.Cancel:
-						if (Model.Driver.Descriptor.SourceControlType == SCNativeType.Git)
+						if (Model.Driver.Descriptor.SourceControlType == SCNativeType.GIT)
 						{
 							DeleteLegacyFolder(false);
 						}
@@ -1106,7 +1108,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 				textEdit.Text = value;
 		}
 
-		protected static void SetEnabled(DevExpress.XtraEditors.BaseControl control, bool enable)
+		protected static void SetEnabled(Control control, bool enable)
 		{
 			if (control != null)
 				control.Enabled = enable;

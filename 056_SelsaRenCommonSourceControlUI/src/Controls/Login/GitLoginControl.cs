@@ -7,6 +7,7 @@ using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages;
 using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Git;
 using SelsaRen.Common.SourceControl.UI.Properties;
 using SC = SelsaRen.Common.SC;
+using BaseControl = SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login.BaseControl;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 {
@@ -497,7 +498,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
         {
             switch (repositoryType)
             {
-                case SC.RepositoryType.Http:
+                case SC.RepositoryType.Web:
                     tabPaneProtocol.SelectedPage = tabNavigationPageHttps;
                     break;
                 case SC.RepositoryType.Ssh:

@@ -1,5 +1,4 @@
 using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Mercurial;
-using SelsaRen.Common.UI.Shared;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 {

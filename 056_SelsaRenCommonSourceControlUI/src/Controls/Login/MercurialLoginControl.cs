@@ -5,11 +5,10 @@ using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages;
 using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Mercurial;
 using SelsaRen.Common.SourceControl.UI.Properties;
-using SelsaRen.Common.UI.Shared;
 using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using ControlStrings = SelsaRen.Common.SourceControl.UI.Properties.ControlStrings;
+using BaseControl = SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login.BaseControl;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 {
@@ -81,7 +80,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 			{
 				// A key pair path is only reported for the SSH type. Every other type gets an
 				// empty string.
-				if (RepoType != RepositoryType.SHH)
+				if (RepoType != RepositoryType.Ssh)
 					return String.Empty;
 
 				return ((TextEdit)mercurialLoginSshPage.edtKeyPairPath).Text.Trim();
@@ -293,7 +292,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 
 			// The key pair path is only written when the SSH type is active. For other types the
 			// argument is ignored.
-			if (RepoType == RepositoryType.SHH)
+			if (RepoType == RepositoryType.Ssh)
 			{
 				((TextEdit)mercurialLoginSshPage.edtKeyPairPath).Text = keyPairPath;
 			}

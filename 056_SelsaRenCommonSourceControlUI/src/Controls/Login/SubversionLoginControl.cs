@@ -5,6 +5,7 @@ using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Subversion;
 using SelsaRen.Common.SourceControl.UI.Properties;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars.Navigation;
+using BaseControl = SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login.BaseControl;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 {

@@ -399,10 +399,10 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 
 		private void SetIcons()
 		{
-			btnRefreshCollections.Image = IconsExtensions.Small(Icons.Refresh, BackColorType.Default);
-			btnTest.Image = IconsExtensions.Small(Icons.Testing, BackColorType.Default);
-			pbServerTooltip.Image = IconsExtensions.Small(Icons.Support, BackColorType.Default);
-			edtProject.Properties.Buttons[0].ImageOptions.Image = IconsExtensions.Small(Icons.Browse, BackColorType.Default);
+			btnRefreshCollections.Image = IconsExtensions.Small(Icons.Refresh, BackColorType.Control);
+			btnTest.Image = IconsExtensions.Small(Icons.Testing, BackColorType.Control);
+			pbServerTooltip.Image = IconsExtensions.Small(Icons.Support, BackColorType.Control);
+			edtProject.Properties.Buttons[0].ImageOptions.Image = IconsExtensions.Small(Icons.Browse, BackColorType.Control);
 		}
 		
         private void pbServerTooltip_MouseHover(object sender, EventArgs e)

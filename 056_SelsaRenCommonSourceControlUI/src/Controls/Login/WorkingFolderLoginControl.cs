@@ -154,7 +154,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login {
         private void SetIcons()
         {
             pbRepoTooltip.Image = SelsaRen.Common.UI.Icons.Help.Small();
-            btnBrowse.Image = SelsaRen.Common.UI.Icons.Folder_Open.Small();
+            btnBrowse.Image = SelsaRen.Common.UI.Icons.FolderOpen.Small();
         }
 
         private void pbRepoTooltip_MouseHover(object sender, System.EventArgs e)

@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using ControlStrings = SelsaRen.Common.SourceControl.UI.Properties.GuiStrings;
+using BaseControl = SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login.BaseControl;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Mercurial
 {
@@ -60,7 +61,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Mercurial
 
         #region Properties
 
-        public RepositoryType RepoType => RepositoryType.Mercurial;
+        public RepositoryType RepoType => RepositoryType.Ssh;
 
         #endregion
 
@@ -148,7 +149,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Mercurial
 
         private void SetIcons()
         {
-            btnRefreshBranches.Image = SelsaRen.Common.UI.Icons.REFRESH5_16X16.Small();
+            btnRefreshBranches.Image = SelsaRen.Common.UI.Icons.Refresh.Small();
             pbRepoTooltip.Image = Icons.HELP_ICON_16X16.Small();
             // Buttons[0] is the ellipsis button added in InitializeComponent.
             edtProject.Properties.Buttons[0].ImageOptions.Image = Icons.FOLDER_BLUE_16X16.Small();
@@ -192,7 +193,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Mercurial
             this.lblBranch = new DevExpress.XtraEditors.LabelControl();
             this.lblRepository = new DevExpress.XtraEditors.LabelControl();
             this.lblKeyPar = new DevExpress.XtraEditors.LabelControl();
-            this.getVersion = new SelsaRen.Common.SourceControl.UI.Controls.Login.Pages.Mercurial.GetVersion();
+            this.getVersion = new SelsaRen.Common.SourceControl.UI.Controls.Login.GetVersion();
             this.btnRefreshBranches = new DevExpress.XtraEditors.SimpleButton();
             this.btnTest = new DevExpress.XtraEditors.SimpleButton();
             this.edtProject = new DevExpress.XtraEditors.ButtonEdit();
