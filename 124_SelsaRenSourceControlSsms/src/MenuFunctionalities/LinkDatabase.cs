@@ -23,6 +23,7 @@ using SelsaRen.SourceControl.Ssms.WrapperClasses;
 using SelsaRen.SourceControl.Ssms.Properties;
 using SelsaRen.Common.SourceControl.UI;
 using SelsaRen.Common.SourceControl.UI.Core;
+using SelsaRen.Common.SourceControl.UI.Forms;
 using SelsaRen.SourceControlTool.ObjectModels;
 using SelsaRen.SourceControlTool.Framework;
 using SelsaRen.SourceControl.Ssms.SsmsLibrary;
@@ -63,7 +64,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 
             // SMO queries use their own connection built from the same connection string as the
             // session.
-            m_srv = new Server(new ServerConnection(new SqlConnection(session.ConnectionString)));
+            m_srv = new Server(new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(session.ConnectionString)));
         }
         #endregion
         #region Shared methods
@@ -123,7 +124,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             try
             {
                 // Check if shared and connected 
-                Database smoDatabase = m_srv.Databases[m_session.DatabaseName];
+                Microsoft.SqlServer.Management.Smo.Database smoDatabase = m_srv.Databases[m_session.DatabaseName];
 
                 if (smoDatabase == null)
                 {
@@ -155,7 +156,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 {
                     // Azure databases are always treated as shared, whatever the trigger check
                     // found.
-                    return new KeyValuePair<string, DatabaseModel>(string.Empty, DatabaseModel.Shared);
+                    return new KeyValuePair<string, DatabaseModel>(string.Empty, DatabaseModel.None);
                 }
 
                 int dbContainsAreOnlyBasicObjects = -1;
@@ -190,13 +191,13 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 // query all fall through to the dedicated or shared checks.
                 if (dbContainsAreOnlyBasicObjects > 0)
                 {
-                    return new KeyValuePair<string, DatabaseModel>(dbInDevelopmentModel, DatabaseModel.DevelopmentMultiUser);
+                    return new KeyValuePair<string, DatabaseModel>(dbInDevelopmentModel, DatabaseModel.SharedDatabaseModel);
                 }
 
                 // Dedicated
                 if (isLinked == 1)
                 {
-                    return new KeyValuePair<string, DatabaseModel>(string.Empty, DatabaseModel.DevelopmentDedicated);
+                    return new KeyValuePair<string, DatabaseModel>(string.Empty, DatabaseModel.DedicatedDatabaseModel);
                 }
             }
             catch (SqlException exLog)
@@ -206,7 +207,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 
             // Reached when nothing matched or a SqlException was shown, so any failed detection is
             // treated as Shared, still carrying the framework database name if one was found.
-            return new KeyValuePair<string, DatabaseModel>(dbInDevelopmentModel, DatabaseModel.Shared);
+            return new KeyValuePair<string, DatabaseModel>(dbInDevelopmentModel, DatabaseModel.None);
         }
 
         internal void CreateFramework(IFrameworkObjects framework, IEnumerable<IFrameworkObject> frameworkObjects, GenericObjectsCollection filteredObjectsCollection)
@@ -242,7 +243,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 
         private DatabaseMappingInfo GetWizardValues(SourceControlWizard dlg)
         {
-            SourceControlInternal internalOptions = ApplicationOptions.Instance.Internal.SourceControlInternal;
+            SelsaRen.SourceControlTool.Options.Internal.SourceControlOptionsInternal internalOptions = ApplicationOptions.Instance.Internal.SourceControlInternal;
             Initializer.Text = GuiStrings.INITIALIZING;
             Initializer.Start();
 
@@ -397,7 +398,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 // objects; otherwise an empty name is used.
                 var checkPermissions = new CheckPermissions(m_session, IsSqlAzure, m_containsFramework ? m_dbInDevelopmentModel.Key : string.Empty);
 
-                if (m_dbInDevelopmentModel.Value == DatabaseModel.Shared)
+                if (m_dbInDevelopmentModel.Value == DatabaseModel.None)
                 {
                     m_permissions.PermissionsShared = checkPermissions.CheckSharedPermissions();
                     m_permissions.PermissionsDedicated = checkPermissions.CheckDedicatedPermissions();
@@ -430,7 +431,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         ShowMessageAndStopProgress(GuiStrings.DATABASE_USED_FOR_FRAMEWORK_ONLY);
                     }
                 }
-                else if (m_dbInDevelopmentModel.Value == DatabaseModel.DevelopmentMultiUser)
+                else if (m_dbInDevelopmentModel.Value == DatabaseModel.SharedDatabaseModel)
                 {
                     m_permissions.PermissionsShared = checkPermissions.CheckSharedPermissions();
 
@@ -491,7 +492,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             string getExtendedPropDesc = string.Format("SELECT value FROM fn_listextendedproperty('{0}', 'trigger', '{1}', default, default, default, default);", EXTENDED_PROP_DESC_TRIGGER, CommonResource.DB_MONITOR_TRIGGER);
 
             string description = string.Empty;
-            DatabaseModel model = DatabaseModel.Shared;
+            DatabaseModel model = DatabaseModel.None;
 
             try
             {
@@ -505,11 +506,11 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                     // Takes the text between the first pair of square brackets, e.g. "id [abc] x"
                     // gives "abc"; with no brackets the result is empty.
                     description = Regex.Match(id, "(?<=\\[).+?(?=\\])").Value;
-                    model = DatabaseModel.DevelopmentMultiUser;
+                    model = DatabaseModel.SharedDatabaseModel;
                 }
                 else
                 {
-                    model = DatabaseModel.DevelopmentDedicated;
+                    model = DatabaseModel.DedicatedDatabaseModel;
                 }
             }
             catch (SqlException exDesc)
@@ -539,12 +540,12 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             string[] initFields = { "Status", "IsSystemObject", "IsAccessible" };
             // Preloading these three properties lets SMO fetch them in the enumeration query
             // instead of one round trip per database.
-            m_srv.SetDefaultInitFields(typeof(Database), initFields);
+            m_srv.SetDefaultInitFields(typeof(Microsoft.SqlServer.Management.Smo.Database), initFields);
 
             // The first accessible user database carrying the shared schema extended property wins
             // and the loop stops. That database is never added to m_allDatabases, and neither is
             // any database enumerated after it.
-            foreach (Database db in m_srv.Databases)
+            foreach (Microsoft.SqlServer.Management.Smo.Database db in m_srv.Databases)
             {
                 if (db.Status != Microsoft.SqlServer.Management.Smo.DatabaseStatus.Offline && !db.IsSystemObject && db.IsAccessible)
                 {
