@@ -1,0 +1,64 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using SelsaRen.Common.SourceControl.Interfaces.Types;
+using SelsaRen.Common.SC;
+using SelsaRen.Common.SourceControl;
+using SelsaRen.Common.SourceControl.UI.Core;
+using Xunit;
+
+namespace SourceControl.Tests
+{
+    /// <summary>
+    /// Gen A's linking wizard connects to the repository through its wrapper (the login step's test and validation).
+    /// </summary>
+    public sealed class LinkingWizardTests : IDisposable
+    {
+        private readonly string m_root = Path.Combine(Path.GetTempPath(), "sclw-" + Guid.NewGuid().ToString("N"));
+
+        public LinkingWizardTests()
+        {
+            ProductInfoInternal.ProductName = ProductInfoInternal.ProductName ?? "SelsaRen Source Control";
+            Directory.CreateDirectory(Path.Combine(m_root, "scripts"));
+            File.WriteAllText(Path.Combine(m_root, "scripts", "dbo.Orders.sql"), "CREATE TABLE dbo.Orders (id int)");
+        }
+
+        public void Dispose()
+        {
+            foreach (var file in Directory.GetFiles(m_root, "*", SearchOption.AllDirectories))
+                File.SetAttributes(file, FileAttributes.Normal);
+            Directory.Delete(m_root, true);
+        }
+
+        [Fact]
+        public void AScriptFolderIsLinkedThroughTheWorkingFolderDriver()
+        {
+            var driver = SourceControlDriverCollection.GetWorkingFolderDriver();
+            var wrapper = new SrcControlWrapper();
+            var linked = new ScConnectionInfo { IsNative = true, SourceControlType = driver.Descriptor.UniqueName, Repository = Path.Combine(m_root, "scripts"), WorkingFolder = Path.Combine(m_root, "local") };
+
+            Assert.True(wrapper.Connect(driver, linked), wrapper.ErrorMessage);
+            Assert.True(wrapper.IsConnected);
+            Assert.NotNull(wrapper.RootFolder);
+        }
+
+        [Fact]
+        public void AScriptFolderIsLinkedToALocalGitRepository()
+        {
+            var remote = Path.Combine(m_root, "remote.git");
+            var init = Process.Start(new ProcessStartInfo("git", "init --bare --initial-branch=master \"" + remote + "\"") { UseShellExecute = false });
+            init.WaitForExit();
+            Assert.Equal(0, init.ExitCode);
+            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
+            var remoteUrl = Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(remote)).ToString());
+            var driver = SourceControlDriverCollection.GetDrivers().Single(d => d.Descriptor.SourceControlType == SCNativeType.GIT);
+            var wrapper = new SrcControlWrapper();
+            var linked = new ScConnectionInfo { IsNative = true, SourceControlType = driver.Descriptor.UniqueName, Server = "file:" + remoteUrl, UserName = "tester", Branch = "master", WorkingFolder = Path.Combine(m_root, "local") };
+
+            Assert.True(wrapper.Connect(driver, linked), wrapper.ErrorMessage);
+            Assert.True(wrapper.IsConnected);
+            Assert.NotNull(wrapper.RootFolder);
+        }
+    }
+}
