@@ -38,6 +38,11 @@ namespace DevExpress.XtraBars.Navigation
         public bool Visible { get; set; } = true;
         /// <summary>The control the element is shown in (set when the control lays out its elements).</summary>
         public AccordionControl AccordionControl { get; internal set; }
+        public System.Drawing.Image Image { get; set; }
+        /// <summary>Kept as set: the header button sizes itself.</summary>
+        public int Height { get; set; }
+        public event EventHandler Click;
+        internal void RaiseClick() => Click?.Invoke(this, EventArgs.Empty);
     }
 
     /// <summary>A line between elements (shown as an empty element here).</summary>
@@ -45,13 +50,6 @@ namespace DevExpress.XtraBars.Navigation
     {
     }
 
-    public class ElementClickEventArgs : EventArgs
-    {
-        public ElementClickEventArgs(AccordionControlElement element) { Element = element; }
-        public AccordionControlElement Element { get; }
-        public bool Handled { get; set; }
-    }
-    public delegate void ElementClickEventHandler(object sender, ElementClickEventArgs e);
 
     public class AccordionElementStateAppearances
     {
@@ -73,6 +71,15 @@ namespace DevExpress.XtraBars.Navigation
     }
     public delegate void SelectedElementChangedEventHandler(object sender, SelectedElementChangedEventArgs e);
 
+    public class ElementClickEventArgs : EventArgs
+    {
+        public ElementClickEventArgs(AccordionControlElement element) { Element = element; }
+        public AccordionControlElement Element { get; }
+        /// <summary>Set by a handler to keep the element from being selected.</summary>
+        public bool Handled { get; set; }
+    }
+    public delegate void ElementClickEventHandler(object sender, ElementClickEventArgs e);
+
     public class AccordionControl : FlowLayoutPanel, System.ComponentModel.ISupportInitialize
     {
         private AccordionControlElement m_selected;
@@ -89,10 +96,12 @@ namespace DevExpress.XtraBars.Navigation
         public bool AllowItemSelection { get; set; }
         public bool ShowGroupExpandButtons { get; set; } = true;
         public ScrollBarMode ScrollBarMode { get; set; }
+        public DevExpress.XtraEditors.IStyleController StyleController { get; set; }
+        public bool ShowToolTips { get; set; }
+
+        public void SelectElement(AccordionControlElement element) => SelectedElement = element;
         public event SelectedElementChangedEventHandler SelectedElementChanged;
         public event ElementClickEventHandler ElementClick;
-
-        public void SelectElement(AccordionControlElement element) { SelectedElement = element; }
 
         public AccordionControlElement SelectedElement
         {
@@ -134,14 +143,15 @@ namespace DevExpress.XtraBars.Navigation
             element.AccordionControl = this;
             if (!element.Visible)
                 return;
-            var button = new Button { Text = element.Text, FlatStyle = FlatStyle.Flat, AutoSize = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft, Margin = new Padding(level * 12, 1, 1, 1) };
+            var button = new Button { Text = element.Text, Image = element.Image, TextImageRelation = TextImageRelation.ImageBeforeText, FlatStyle = FlatStyle.Flat, AutoSize = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft, Margin = new Padding(level * 12, 1, 1, 1) };
             button.FlatAppearance.BorderSize = 0;
             button.Tag = element;
             button.Click += (s, e) =>
             {
-                var args = new ElementClickEventArgs(element);
-                ElementClick?.Invoke(this, args);
-                if (!args.Handled && element.Style == ElementStyle.Item)
+                var click = new ElementClickEventArgs(element);
+                ElementClick?.Invoke(this, click);
+                element.RaiseClick();
+                if (element.Style == ElementStyle.Item && !click.Handled)
                     SelectedElement = element;
             };
             Controls.Add(button);
@@ -189,6 +199,7 @@ namespace DevExpress.XtraBars.Navigation
         None,
         Spline,
         Simple,
-        Office2016
+        Office2016,
+        NoAnimation
     }
 }

@@ -5,7 +5,8 @@ namespace DevExpress.XtraEditors.Controls
 {
     public class CloseUpEventArgs : EventArgs
     {
-        public CloseUpEventArgs(object value) { Value = value; }
+        public CloseUpEventArgs(object value) : this(value, true) { }
+        public CloseUpEventArgs(object value, bool acceptValue) { Value = value; AcceptValue = acceptValue; }
         public object Value { get; set; }
         public bool AcceptValue { get; set; } = true;
     }

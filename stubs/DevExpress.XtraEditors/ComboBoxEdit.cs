@@ -18,12 +18,13 @@ namespace DevExpress.XtraEditors.Controls
 
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
-    /// <summary>A drop-down entry: the description is shown, the value is kept, the image is drawn by index.</summary>
+    /// <summary>A drop-down entry's value.</summary>
     public class ComboBoxItem
     {
         public object Value { get; set; }
     }
 
+    /// <summary>A drop-down entry: the description is shown, the value is kept, the image is drawn by index.</summary>
     public class ImageComboBoxItem : ComboBoxItem
     {
         public ImageComboBoxItem() { }
@@ -269,6 +270,11 @@ namespace DevExpress.XtraEditors
         {
             if (!m_droppingDown)
                 DroppedDown = true;
+        }
+
+        public void ClosePopup()
+        {
+            DroppedDown = false;
         }
 
         /// <summary>Opening the list is a press of the combo button, then the popup shows the items.</summary>

@@ -156,6 +156,7 @@ namespace DevExpress.XtraEditors.Repository
         public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; } = new DevExpress.XtraEditors.Mask.MaskProperties();
         public Image ContextImage { get; set; }
         public ContextImageAlignment ContextImageAlignment { get; set; }
+        public System.Windows.Forms.ContextMenu ContextMenu { get; set; }
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit

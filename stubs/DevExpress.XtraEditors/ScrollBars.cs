@@ -7,5 +7,7 @@ namespace DevExpress.XtraEditors
 
     public class VScrollBar : System.Windows.Forms.VScrollBar
     {
+        /// <summary>Kept as set.</summary>
+        public float Opacity { get; set; } = 1F;
     }
 }

@@ -147,7 +147,8 @@ namespace DevExpress.XtraLayout
 
         public System.Drawing.ContentAlignment ImageAlignment { get; set; }
         /// <summary>The caption's image and its alignment (the same alignment as ImageAlignment).</summary>
-        public LayoutItemImageOptions ImageOptions => new LayoutItemImageOptions(this);
+        public LayoutItemImageOptions ImageOptions => m_imageOptions ?? (m_imageOptions = new LayoutItemImageOptions(this));
+        private LayoutItemImageOptions m_imageOptions;
         private Control m_control;
 
         public Control Control
@@ -180,6 +181,9 @@ namespace DevExpress.XtraLayout
     {
         private readonly LayoutControlItem m_item;
         internal LayoutItemImageOptions(LayoutControlItem item) { m_item = item; }
+        /// <summary>The caption's image; kept as set.</summary>
+        public System.Drawing.Image Image { get; set; }
+        public int ImageToTextDistance { get; set; }
         public System.Drawing.ContentAlignment Alignment { get { return m_item.ImageAlignment; } set { m_item.ImageAlignment = value; } }
     }
 
