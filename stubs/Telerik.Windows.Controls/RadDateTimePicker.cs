@@ -12,7 +12,9 @@ namespace Telerik.Windows.Controls
     {
         public static readonly DependencyProperty SelectedValueProperty = DependencyProperty.Register(
             "SelectedValue", typeof(DateTime?), typeof(RadDateTimePicker),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((RadDateTimePicker)d).SelectedDate = (DateTime?)e.NewValue));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((RadDateTimePicker)d).OnSelectedValueChanged(e)));
+
+        public event SelectionChangedEventHandler SelectionChanged;
 
         public RadDateTimePicker()
         {
@@ -23,6 +25,16 @@ namespace Telerik.Windows.Controls
         {
             get { return (DateTime?)GetValue(SelectedValueProperty); }
             set { SetValue(SelectedValueProperty, value); }
+        }
+
+        private void OnSelectedValueChanged(DependencyPropertyChangedEventArgs e)
+        {
+            SelectedDate = (DateTime?)e.NewValue;
+            if (SelectionChanged != null)
+            {
+                SelectionChanged(this, new SelectionChangedEventArgs(System.Windows.Controls.Primitives.Selector.SelectionChangedEvent,
+                    e.OldValue == null ? new object[0] : new[] { e.OldValue }, e.NewValue == null ? new object[0] : new[] { e.NewValue }));
+            }
         }
     }
 }
