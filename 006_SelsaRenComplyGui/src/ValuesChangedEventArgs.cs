@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+
+namespace SelsaRen.Comply.Gui
+{
+    /// <summary>
+    /// Carries the values a condition value control reports when its selection changes.
+    /// </summary>
+    public class ValuesChangedEventArgs : EventArgs
+    {
+        public IEnumerable NewValues { get; private set; }
+
+        public ValuesChangedEventArgs(IEnumerable newValues)
+        {
+            NewValues = newValues;
+        }
+    }
+}
