@@ -1,7 +1,5 @@
 using System;
 
-using SelsaRen.Comply.Gui.Classes;
-using SelsaRen.Comply.Reports.Shared.Results;
 
 namespace SelsaRen.Comply.Gui.Reports.Classes
 {
