@@ -4,6 +4,7 @@ using System.Windows;
 using System;
 using System.Windows.Controls;
 using SelsaRen.Audit.Gui.Properties;
+using SelsaRen.Audit.Shared.Ui;
 
 namespace SelsaRen.Comply.Gui
 {

@@ -6,5 +6,6 @@ namespace SelsaRen.Audit.Shared.Ui
 	public static class HelpLinks
 	{
 		public const string SupportForumLink = "SupportForumLink";
+		public const string MainHelpURL = "MainHelpURL";
 	}
 }
