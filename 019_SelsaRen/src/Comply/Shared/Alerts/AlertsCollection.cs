@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SelsaRen.Comply.Shared.Alerts.Monitors;
 using SelsaRen.Comply.Shared.Packages;
 using SelsaRen.Comply.Shared.Settings;
 
