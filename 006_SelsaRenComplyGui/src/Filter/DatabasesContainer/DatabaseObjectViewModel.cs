@@ -1,4 +1,3 @@
-using SelsaRen.Comply.Gui.Filter.DatabasesContainer.ServerDatabaseTree;
 
 
 namespace SelsaRen.Comply.Gui.Filter.DatabasesContainer
