@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System;
 using System.Windows.Controls;
-using SelsaRen.Audit.Gui.Properties;
 using SelsaRen.Audit.Shared.Ui;
 
 namespace SelsaRen.Comply.Gui

@@ -1,4 +1,4 @@
-namespace SelsaRen.Audit.Gui.Properties
+namespace SelsaRen.Comply.Gui
 {
     /// <summary>
     /// The console's texts (its GuiStrings.resx is missing): the members the built screens read.
@@ -11,5 +11,7 @@ namespace SelsaRen.Audit.Gui.Properties
         internal static string Apply { get { return "Apply"; } }
         internal static string Previous { get { return "Previous"; } }
         internal static string Next { get { return "Next"; } }
+        internal static string GettingDatabasesListFormTheServer { get { return "Getting the list of databases from the server..."; } }
+        internal static string ThereAreNoMoreLeftDatabasesToAddForAuditing { get { return "There are no more databases left to add for auditing."; } }
     }
 }
