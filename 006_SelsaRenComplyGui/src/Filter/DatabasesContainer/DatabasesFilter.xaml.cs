@@ -4,7 +4,6 @@ using System.Linq;
 
 using System.Windows;
 using System.Windows.Controls;
-using SelsaRen.Comply.Gui.Controls;
 using SelsaRen.Comply.Shared.DotNet;
 
 namespace SelsaRen.Comply.Gui.Filter.DatabasesContainer
@@ -123,11 +122,11 @@ namespace SelsaRen.Comply.Gui.Filter.DatabasesContainer
 
             Model.Databases.HashSetChanged += (s, e) =>
             {
-                if (e.Reason == HashSetChangedReason.Add)
+                if (e.Reason == HashSetChangedReason.Added)
                     addDatabaseItem(e.Item);
-                else if (e.Reason == HashSetChangedReason.Delete)
+                else if (e.Reason == HashSetChangedReason.Removed)
                     removeDatabaseItem(e.Item);
-                else if (e.Reason == HashSetChangedReason.Reset)
+                else if (e.Reason == HashSetChangedReason.Cleared)
                     this.mainTabControl.Items.Clear();
             };
 
