@@ -1,9 +1,5 @@
 using System.Windows;
 using SelsaRen.Comply.Gui.Shared.Controls;
-using SelsaRen.Comply.Gui.Shared.StatusController;
-using SelsaRen.Comply.Gui.Shared.StatusController.Status;
-using SelsaRen.Comply.Gui.Shared.Wizards.AddWizard.Controls;
-using SelsaRen.Comply.Gui.Shared.Wizards.AddWizard.Controls.LeftPanels;
 
 namespace SelsaRen.Comply.Gui.Filter
 {

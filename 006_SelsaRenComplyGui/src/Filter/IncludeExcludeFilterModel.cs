@@ -216,7 +216,7 @@ namespace SelsaRen.Comply.Gui.Filter
             condition.Values = Items.Cast<object>().ToList();
             // Anything other than include becomes not-equal, including the all mode. In that mode
             // Items is empty, so the condition is not-equal over no values.
-            condition.MatchingOperation = IsInclude ? MatchingOperation.EqualTo : MatchingOperation.NotEqualTo;
+            condition.MatchingOperation = IsInclude ? MatchingOperation.Equals : MatchingOperation.NotEquals;
             
             return condition;
         }
