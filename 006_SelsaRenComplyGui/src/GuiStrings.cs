@@ -1,0 +1,17 @@
+namespace SelsaRen.Comply.Gui
+{
+    /// <summary>
+    /// The console's texts (its GuiStrings.resx is missing): the members the built screens read.
+    /// </summary>
+    internal static class GuiStrings
+    {
+        internal static string Cancel { get { return "Cancel"; } }
+        internal static string Close { get { return "Close"; } }
+        internal static string OK { get { return "OK"; } }
+        internal static string Apply { get { return "Apply"; } }
+        internal static string Previous { get { return "Previous"; } }
+        internal static string Next { get { return "Next"; } }
+        internal static string GettingDatabasesListFormTheServer { get { return "Getting the list of databases from the server..."; } }
+        internal static string ThereAreNoMoreLeftDatabasesToAddForAuditing { get { return "There are no more databases left to add for auditing."; } }
+    }
+}
