@@ -54,6 +54,11 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        public static DialogResult Show(string text)
+        {
+            return Show(null, text, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.None);
+        }
+
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             return Show(owner, text, caption, MessageBoxButtonsToDialogResults(buttons), null, 0, icon);
