@@ -18,6 +18,7 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Extensibility;
+using Utility = SelsaRen.SourceControl.SC.Utility;
 
 namespace SelsaRen.SourceControl.VSPackagesLoader
 {
@@ -198,22 +199,22 @@ namespace SelsaRen.SourceControl.VSPackagesLoader
                 m_ssmsCommandTarget = new SsmsCommandTarget();
 
                 ////Define and attach commands in Options dropdown menu in Package.cs
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdAbout, m_ssmsCommandTarget.AddNamespaceToName("AboutMenu"));        
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdActivate, m_ssmsCommandTarget.AddNamespaceToName("ActivateMenu"));
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdCheckForUpdates, m_ssmsCommandTarget.AddNamespaceToName("CheckForUpdatesMenu"));                
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdContactUs, m_ssmsCommandTarget.AddNamespaceToName("ContactUsMenu"));
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdHelp, m_ssmsCommandTarget.AddNamespaceToName("HelpMenu"));
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdOptions, m_ssmsCommandTarget.AddNamespaceToName("OptionsMenu"));
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdProductPage, m_ssmsCommandTarget.AddNamespaceToName("ProductPageMenu"));
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdSendLogs, m_ssmsCommandTarget.AddNamespaceToName("SendLogsMenu"));
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdSupportCenter, m_ssmsCommandTarget.AddNamespaceToName("SupportCenterMenu"));
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdAbout, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("AboutMenu"));        
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdActivate, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("ActivateMenu"));
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdCheckForUpdates, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("CheckForUpdatesMenu"));                
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdContactUs, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("ContactUsMenu"));
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdHelp, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("HelpMenu"));
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdOptions, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("OptionsMenu"));
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdProductPage, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("ProductPageMenu"));
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdSendLogs, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("SendLogsMenu"));
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdSupportCenter, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("SupportCenterMenu"));
 
                 // Literal 12 equals cmdToolbarActionCenter. Adding a duplicate key throws, and the
                 // catch then skips every entry that follows.
-                m_cmdIdToDTECmdName.Add(12, m_ssmsCommandTarget.AddNamespaceToName("ActionCenterMenu"));
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdProjectHistory, m_ssmsCommandTarget.AddNamespaceToName("ProjectHistoryMenu"));
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdObjectStatus, m_ssmsCommandTarget.AddNamespaceToName("ObjectStatusMenu"));
-                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdStaticData, m_ssmsCommandTarget.AddNamespaceToName("StaticDataMenu"));
+                m_cmdIdToDTECmdName.Add(12, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("ActionCenterMenu"));
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdProjectHistory, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("ProjectHistoryMenu"));
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdObjectStatus, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("ObjectStatusMenu"));
+                m_cmdIdToDTECmdName.Add(PkgCmdIDList.cmdStaticData, ((ISsms)m_ssmsCommandTarget).AddNamespaceToName("StaticDataMenu"));
             }
             catch (Exception ex)
             {
