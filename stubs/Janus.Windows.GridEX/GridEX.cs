@@ -368,6 +368,16 @@ namespace Janus.Windows.GridEX
 	{
 		public string LayoutString { get; set; }
 
+		public static GridEXLayout FromXMLString(string xml)
+		{
+			return new GridEXLayout { LayoutString = xml };
+		}
+
+		public string GetXmlString()
+		{
+			return LayoutString;
+		}
+
 		public System.Collections.Generic.List<Janus.Windows.Common.Layouts.JanusLayoutReference> LayoutReferences { get; } = new System.Collections.Generic.List<Janus.Windows.Common.Layouts.JanusLayoutReference>();
 	}
 
@@ -382,6 +392,9 @@ namespace Janus.Windows.GridEX
 		}
 
 		public GridEXColumnCollection Columns { get; private set; }
+
+		// tables are not nested in this grid
+		public List<GridEXTable> ChildTables { get; } = new List<GridEXTable>();
 
 		public InheritableBoolean HideColumnsWhenGrouped { get; set; }
 

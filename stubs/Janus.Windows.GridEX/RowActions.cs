@@ -102,6 +102,11 @@ namespace Janus.Windows.GridEX
 
 	public partial class GridEXSelectedItemCollection : IEnumerable
 	{
+		public GridEXSelectedItem this[int index]
+		{
+			get { return new GridEXSelectedItem(new GridEXRow(m_grid, m_grid.SelectedRows[index])); }
+		}
+
 		public IEnumerator GetEnumerator()
 		{
 			foreach (DataGridViewRow row in m_grid.SelectedRows)

@@ -21,6 +21,8 @@ namespace Janus.Windows.UI.CommandBars
 		public System.Windows.Forms.Shortcut Shortcut { get; set; }
 
 		public bool IsVisible { get; set; } = true;
+
+		public string ToolTipText { get; set; }
 	}
 
 	public enum CommandType

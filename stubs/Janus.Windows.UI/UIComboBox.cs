@@ -12,11 +12,24 @@ namespace Janus.Windows.EditControls
 		{
 		}
 
+		public UIComboBoxItem(string text)
+		{
+			Text = text;
+		}
+
 		public UIComboBoxItem(string text, object value)
 		{
 			Text = text;
 			Value = value;
 		}
+
+		public UIComboBoxItem(string text, int imageIndex)
+		{
+			Text = text;
+			ImageIndex = imageIndex;
+		}
+
+		public int ImageIndex { get; set; } = -1;
 
 		public string Text { get; set; }
 

@@ -57,6 +57,38 @@ namespace Janus.Windows.UI.CommandBars
 			control.ContextMenuStrip = menu == null ? null : menu.Strip;
 		}
 
+		// the commands' text and visibility, by key
+		public UICommandBarsLayout GetLayout()
+		{
+			var doc = new System.Xml.XmlDocument();
+			System.Xml.XmlElement root = doc.CreateElement("UICommandBarsLayout");
+			doc.AppendChild(root);
+			foreach (UICommand command in Commands)
+			{
+				System.Xml.XmlElement element = doc.CreateElement("Command");
+				element.SetAttribute("Key", command.Key ?? string.Empty);
+				element.SetAttribute("Text", command.Text ?? string.Empty);
+				element.SetAttribute("Visible", command.IsVisible.ToString());
+				root.AppendChild(element);
+			}
+			return new UICommandBarsLayout(root.OuterXml);
+		}
+
+		public void LoadLayout(UICommandBarsLayout layout)
+		{
+			var doc = new System.Xml.XmlDocument();
+			doc.XmlResolver = null;
+			doc.LoadXml(layout.GetXmlString());
+			foreach (System.Xml.XmlElement element in doc.DocumentElement.SelectNodes("Command"))
+			{
+				UICommand command = Commands.Find(c => c.Key == element.GetAttribute("Key"));
+				if (command == null)
+					continue;
+				command.Text = element.GetAttribute("Text");
+				command.IsVisible = bool.Parse(element.GetAttribute("Visible"));
+			}
+		}
+
 		public void BeginInit()
 		{
 		}
@@ -68,5 +100,27 @@ namespace Janus.Windows.UI.CommandBars
 
 	public class UICommandCollection : List<UICommand>
 	{
+	}
+
+	public class UICommandBarsLayout
+	{
+		private readonly string m_xml;
+
+		internal UICommandBarsLayout(string xml)
+		{
+			m_xml = xml;
+		}
+
+		public List<Janus.Windows.Common.Layouts.JanusLayoutReference> LayoutReferences { get; } = new List<Janus.Windows.Common.Layouts.JanusLayoutReference>();
+
+		public static UICommandBarsLayout FromXMLString(string xml)
+		{
+			return new UICommandBarsLayout(xml);
+		}
+
+		public string GetXmlString()
+		{
+			return m_xml;
+		}
 	}
 }

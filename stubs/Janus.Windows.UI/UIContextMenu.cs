@@ -21,6 +21,12 @@ namespace Janus.Windows.UI.CommandBars
 
 		public event EventHandler Popup;
 
+		// the control the menu was last opened on
+		public System.Windows.Forms.Control SourceControl
+		{
+			get { return m_strip != null ? m_strip.SourceControl : null; }
+		}
+
 		// the menu strip, filled with the commands each time it opens (their text, shortcut and visibility from the manager's command of that key)
 		internal ContextMenuStrip Strip
 		{

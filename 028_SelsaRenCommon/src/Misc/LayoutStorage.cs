@@ -191,7 +191,7 @@ namespace SelsaRen.Common.Misc
 				// memory.
 				if (instance == null)
 				{
-					instance = new LayoutStorage(ProductInfo.Instance);
+					instance = new LayoutStorage(new CurrentProductInfo());
 				}
 				
 				return instance;

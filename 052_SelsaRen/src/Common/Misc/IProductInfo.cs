@@ -50,6 +50,14 @@ namespace SelsaRen.Common.Misc
         }
 
         /// <summary>
+        /// The file the product's screen layouts are kept in, in its application data folder
+        /// </summary>
+        public string LayoutsPath
+        {
+            get { return Path.Combine(ApplicationAppDataFolder, "Layouts.xml"); }
+        }
+
+        /// <summary>
         /// Gets the current application's default directory
         /// (e.g. "<i>C:\My Documents\SelsaRen\SelsaRen Diff\</i>")
         /// </summary>
