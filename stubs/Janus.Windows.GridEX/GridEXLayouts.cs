@@ -1,5 +1,4 @@
-// Stand-in for the Janus GridEX grid's layouts (not served on NuGet): the columns' caption, width, visibility and order, by key, written to XML and read back.
-using System;
+// Stand-in for the Janus GridEX grid's layouts (not served on NuGet): the columns' caption, width and visibility, by key, written to XML and read back (not their order: Mono's DataGridView does not move columns by DisplayIndex reliably).
 using System.Windows.Forms;
 using System.Xml;
 
@@ -19,7 +18,6 @@ namespace Janus.Windows.GridEX
 				element.SetAttribute("Caption", column.HeaderText ?? string.Empty);
 				element.SetAttribute("Width", column.Width.ToString());
 				element.SetAttribute("Visible", column.Visible.ToString());
-				element.SetAttribute("Position", column.DisplayIndex.ToString());
 				root.AppendChild(element);
 			}
 			return GridEXLayout.FromXMLString(root.OuterXml);
@@ -40,7 +38,6 @@ namespace Janus.Windows.GridEX
 				column.HeaderText = element.GetAttribute("Caption");
 				column.Width = int.Parse(element.GetAttribute("Width"));
 				column.Visible = bool.Parse(element.GetAttribute("Visible"));
-				column.DisplayIndex = Math.Min(int.Parse(element.GetAttribute("Position")), Columns.Count - 1);
 			}
 		}
 	}
