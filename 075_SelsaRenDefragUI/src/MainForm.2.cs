@@ -31,7 +31,7 @@ namespace SelsaRen.Defrag.UI
             btnRebuild.ImageOptions.Image = Icons.COMPARE.Ribbon();
             // The online rebuild uses the same base icon as rebuild, with the ONLINE overlay
             // docked top right, so the two buttons differ only by the overlay.
-            btnRebuildOnline.ImageOptions.Image = Icons.COMPARE.Large(Overlays.ONLINE, OverlayDock.TopRight);
+            btnRebuildOnline.ImageOptions.Image = Icons.COMPARE.Large(Overlays.Online, OverlayDock.TopRight);
             btnDeleteDuplicate.ImageOptions.Image = Icons.DUPLICATE.Ribbon();
             btnRefreshFragmentation.ImageOptions.Image = Icons.REFRESH.Ribbon();
             btnFillFactor.ImageOptions.Image = Icons.FILTER_ADD.Ribbon();
@@ -70,7 +70,7 @@ namespace SelsaRen.Defrag.UI
             chk_RebuildActivity.ImageOptions.Image = Icons.FIND_NEXT.RibbonSmall();
             // Same overlay scheme as the online rebuild button, at the small size used by the
             // other filter toggles.
-            chk_RebuildOnlineActivity.ImageOptions.Image = Icons.FIND_NEXT.Small(Overlays.ONLINE, OverlayDock.TopRight);
+            chk_RebuildOnlineActivity.ImageOptions.Image = Icons.FIND_NEXT.Small(Overlays.Online, OverlayDock.TopRight);
             chk_PolicyActivityInit.ImageOptions.Image = Icons.POLICIES.RibbonSmall();
             chk_ManualActivityInit.ImageOptions.Image = Icons.WINDOW_TOUCH.RibbonSmall();
 

@@ -190,7 +190,7 @@ namespace SelsaRen.Defrag.UI.Controls
             actionImageCollection.AddImage(Icons.Progress.Small());
             actionImageCollection.AddImage(Icons.Progress.Small());
             actionImageCollection.AddImage(Icons.Data.Small());
-            actionImageCollection.AddImage(Icons.Data.Small(Overlays.QuestionDiamond, OverlayDock.BottomRight));
+            actionImageCollection.AddImage(Icons.Data.Small(Overlays.QuestionMark, OverlayDock.BottomRight));
             actionImageCollection.AddImage(Icons.Scheduler.Small());
             actionImageCollection.AddImage(Icons.Calendar.Small());
             actionImageCollection.AddImage(Icons.Calendar.Small());

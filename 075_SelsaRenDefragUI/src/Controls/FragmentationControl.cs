@@ -293,10 +293,10 @@ namespace SelsaRen.Defrag.UI.Controls
             imageCollection1.AddImage(Icons.AnalyzeDeep.Small());
             imageCollection1.AddImage(Icons.Reorganize.Small());
             imageCollection1.AddImage(Icons.Rebuild.Small());
-            imageCollection1.AddImage(Icons.Rebuild.Small(Overlays.Online, OverlayDock.BottomRight, OverlaySize.Small));
+            imageCollection1.AddImage(Icons.Rebuild.Small(Overlays.Online, OverlayDock.BottomRight, OverlaySize.Overlay075));
             imageCollection1.AddImage(Icons.Refresh.Small());
-            imageCollection1.AddImage(Icons.Fragmentation.Small(Overlays.High, OverlayDock.Center, OverlaySize.Small));
-            imageCollection1.AddImage(Icons.Fragmentation.Small(Overlays.Medium, OverlayDock.Center, OverlaySize.Small));
+            imageCollection1.AddImage(Icons.Fragmentation.Small(Overlays.StatusAlertHigh, OverlayDock.Center, OverlaySize.Overlay075));
+            imageCollection1.AddImage(Icons.Fragmentation.Small(Overlays.StatusAlertMedium, OverlayDock.Center, OverlaySize.Overlay075));
             imageCollection1.AddImage(Icons.Fragmentation.Small());
             imageCollection1.AddImage(Icons.Fill_factor.Small());
             imageCollection1.AddImage(Icons.Duplicate.Small());

@@ -241,47 +241,47 @@ namespace SelsaRen.Defrag.UI.Controls
             imageCollection1.AddImage(Icons.Workgroup.Small());
             imageCollection1.AddImage(Icons.Synchronize.Small());
             imageCollection1.AddImage(Icons.Instance.Small());
-            imageCollection1.AddImage(Icons.Instance.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.Instance.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Instance.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Database.Small());
-            imageCollection1.AddImage(Icons.Database.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.Database.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Database.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Table.Small());
-            imageCollection1.AddImage(Icons.Table.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.Table.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Table.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.PrimaryKey.Small());
-            imageCollection1.AddImage(Icons.PrimaryKey.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.PrimaryKey.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.PrimaryKey.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.NonclusteredIndex.Small());
-            imageCollection1.AddImage(Icons.NonclusteredIndex.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.NonclusteredIndex.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.NonclusteredIndex.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.ClusteredIndex.Small());
-            imageCollection1.AddImage(Icons.ClusteredIndex.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.ClusteredIndex.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.ClusteredIndex.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             // These three images occupy the positions of the nonclustered Columnstore keys
             // (20..22).
             imageCollection1.AddImage(Icons.XmlSchemaCollection.Small());
-            imageCollection1.AddImage(Icons.XmlSchemaCollection.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.XmlSchemaCollection.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.XmlSchemaCollection.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.ClusteredColumnStoreIndex.Small());
-            imageCollection1.AddImage(Icons.ClusteredColumnStoreIndex.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.ClusteredColumnStoreIndex.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.ClusteredColumnStoreIndex.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.InstanceAdd.Small());
             imageCollection1.AddImage(Icons.InstanceEdit.Small());
             imageCollection1.AddImage(Icons.InstanceRemove.Small());
@@ -290,7 +290,7 @@ namespace SelsaRen.Defrag.UI.Controls
             imageCollection1.AddImage(Icons.Reorganize.Small());
             imageCollection1.AddImage(Icons.Build.Small());
             imageCollection1.AddImage(Icons.Build.Small(Overlays.Online, 
-                OverlayDock.TopLeft, OverlaySize.Short));
+                OverlayDock.TopLeft, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Refresh.Small());
             imageCollection1.AddImage(Icons.Expand.Small());
             imageCollection1.AddImage(Icons.ExpandAll.Small());
@@ -303,7 +303,7 @@ namespace SelsaRen.Defrag.UI.Controls
             imageCollection1.Images.Add(Icons.UncheckSelected.Small());
             imageCollection1.Images.Add(Icons.FillFactor.Small());
             imageCollection1.Images.Add(Icons.Database.Small(Overlays.Offline, 
-                OverlayDock.BottomLeft, OverlaySize.Short));
+                OverlayDock.BottomLeft, OverlaySize.Overlay050));
 
             // 26 is the first position after the 26 object icons (0..25).
             btnAddServer.ImageIndex = 26;
