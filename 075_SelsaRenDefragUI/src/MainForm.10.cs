@@ -157,7 +157,7 @@ namespace SelsaRen.Defrag.UI
               {TelemetryStrings.IndexesNumber,selected.Length.ToString()}
             };
 
-            Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.DeepAnalyzeEnd, id,properties);
+            Telemetry.Instance.FeatureExit(id,properties);
 
           }
           else

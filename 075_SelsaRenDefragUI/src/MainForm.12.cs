@@ -277,7 +277,7 @@ namespace SelsaRen.Defrag.UI
 			/// <param name="fileName">Name and path of the exported file</param>
 			public void ExportToCsv(string fileName)
 			{
-				Guid exportToCsvAlertFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.FeatureAlertExportToCsv);
+				Guid exportToCsvAlertFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryAlerts, TelemetryStrings.FeatureAlertExportToCsv);
 
 				using (StreamWriter outputFile = File.CreateText(fileName))
 				{
@@ -334,8 +334,7 @@ namespace SelsaRen.Defrag.UI
 					// The exit call sits inside the using block, so it runs only after every row
 					// has been written. An exception while writing skips it, and the feature is
 					// never marked as exited.
-					Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryAlerts,
-						TelemetryStrings.FeatureAlertExportToCsv, exportToCsvAlertFeature);
+					Telemetry.Instance.FeatureExit(exportToCsvAlertFeature);
 				}
 			}
 
@@ -343,7 +342,7 @@ namespace SelsaRen.Defrag.UI
 			/// <param name="fileName">Name and path of the exported file</param>
 			public void ExportToHtml(string fileName)
 			{
-				Guid exportToHtmlAlertFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.FeatureAlertExportToHtml);
+				Guid exportToHtmlAlertFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryAlerts, TelemetryStrings.FeatureAlertExportToHtml);
 
 				Settings settings = Program.Services.Settings;
 				//Default: Off
@@ -514,8 +513,7 @@ namespace SelsaRen.Defrag.UI
 					report.Append("</html>");
 
 					outputFile.WriteLine(report);
-					Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryAlerts,
-						TelemetryStrings.FeatureAlertExportToHtml, exportToHtmlAlertFeature);
+					Telemetry.Instance.FeatureExit(exportToHtmlAlertFeature);
 				}
 			}
 
@@ -524,7 +522,7 @@ namespace SelsaRen.Defrag.UI
 			/// <returns>New tast for 'await'</returns>
 			public async Task ExportToXmlAsync(string fileName)
 			{
-				Guid exportToXmlAsyncAlertFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.FeatureAlertExportToXmlAsync);
+				Guid exportToXmlAsyncAlertFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryAlerts, TelemetryStrings.FeatureAlertExportToXmlAsync);
 
 				Settings settings = Program.Services.Settings;
 				string legalT = "";
@@ -614,8 +612,7 @@ namespace SelsaRen.Defrag.UI
 					await xw.WriteEndElementAsync();
 					await xw.WriteEndDocumentAsync();
 
-					Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryAlerts,
-						TelemetryStrings.FeatureAlertExportToXmlAsync, exportToXmlAsyncAlertFeature);
+					Telemetry.Instance.FeatureExit(exportToXmlAsyncAlertFeature);
 				}
 			}
 

@@ -738,7 +738,7 @@ namespace SelsaRen.Defrag.UI
 		/// <param name="e"></param>
 		private async void btnAddServer_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			var addServerFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.FeatureServerAdd);
+			var addServerFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryHome, TelemetryStrings.FeatureServerAdd);
 			string serverName = string.Empty;
 			using (ConnectionDialog connectionDialog = new ConnectionDialog())
 			{
@@ -792,7 +792,7 @@ namespace SelsaRen.Defrag.UI
 			// Runs even when the dialog was cancelled or adding failed. serverName stays empty in
 			// telemetry unless the save succeeded.
 			await checkStatusbarItems();
-			Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryHome, TelemetryStrings.FeatureServerAdd, addServerFeature,Utils.TelemetryAdditionalData("ServerName", serverName));
+			Telemetry.Instance.FeatureExit(addServerFeature,Utils.TelemetryAdditionalData("ServerName", serverName));
 		}
 
 		#endregion

@@ -596,7 +596,7 @@ namespace SelsaRen.Defrag.UI
                 // The telemetry session opened by FeatureEnter is closed with the same sessionId,
                 // along with the number of selected indexes.
                 customAttributes.Add(TelemetryStrings.IndexesNumber, selectedIndexes.Length.ToString());
-                Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.FastAnalyzeEnd,sessionId, customAttributes);
+                Telemetry.Instance.FeatureExit(sessionId, customAttributes);
             }
         }        
     }

@@ -46,7 +46,7 @@ namespace SelsaRen.Defrag.UI
                 return;
             }
 
-            var reorganize = Telemetry.Instance.FeatureEnter(TelemetryStrings.ReorganizeStart);
+            var reorganize = Telemetry.Instance.FeatureEnter(TelemetryStrings.FragmentationTab, TelemetryStrings.ReorganizeStart);
             ShowProgress(Resources.Reorganizing);
             try
             {
@@ -85,7 +85,7 @@ namespace SelsaRen.Defrag.UI
             {
                 {TelemetryStrings.IndexesNumber, indexes.Length.ToString()},
             };
-            Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.ReorganizeEnd, reorganize, telemetries);
+            Telemetry.Instance.FeatureExit(reorganize, telemetries);
         }
 
         private async void btnRebuild_ItemClick(object sender, ItemClickEventArgs e)
@@ -102,7 +102,7 @@ namespace SelsaRen.Defrag.UI
                 return;
             }
 
-            var rebuildOffline = Telemetry.Instance.FeatureEnter(TelemetryStrings.RebuildOfflineStart);
+            var rebuildOffline = Telemetry.Instance.FeatureEnter(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOfflineStart);
             ShowProgress(Resources.Rebuilding);
             try
             {
@@ -137,7 +137,7 @@ namespace SelsaRen.Defrag.UI
             {
                 {TelemetryStrings.IndexesNumber, indexes.Length.ToString()},
             };
-            Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOfflineEnd, rebuildOffline, telemetries);
+            Telemetry.Instance.FeatureExit(rebuildOffline, telemetries);
         }
 
         #endregion
@@ -511,7 +511,7 @@ namespace SelsaRen.Defrag.UI
         {
             // FeatureEnter runs on every call, but FeatureExit is only reached from the date-range
             // branch.
-            var guid = Telemetry.Instance.FeatureEnter(TelemetryStrings.AlertFilters);
+            var guid = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryAlerts, TelemetryStrings.AlertFilters);
             if (m_selectedView is AlertsView alertsView)
             {
                 alertsView.FilterAlerts(chkAlertInfo.Checked, chkAlertWarning.Checked, chkAlertError.Checked,
@@ -545,8 +545,7 @@ namespace SelsaRen.Defrag.UI
                         // day 3 at 23:00 to day 10 at 01:00 gives 7. The value is negative when
                         // the from-date is after the to-date.
                         var days = (((DateTime)barEditItemAlertToTime.EditValue).Date - fromTime.Date).Days;
-                        Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryAlerts, TelemetryStrings.AlertFilters,
-                            guid, Utils.TelemetryAdditionalData("AlertFilterDaysRange", days.ToString()));
+                        Telemetry.Instance.FeatureExit(guid, Utils.TelemetryAdditionalData("AlertFilterDaysRange", days.ToString()));
                     }
             }
         }

@@ -99,7 +99,7 @@ namespace SelsaRen.Defrag.UI
 								Dictionary<string, string> properties = new Dictionary<string, string> {
 								{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 									};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOfflineEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
 						case IndexStatus.RebuildOffline:
@@ -128,7 +128,7 @@ namespace SelsaRen.Defrag.UI
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 								};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOfflineWithFillFactorEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
 						case IndexStatus.RebuildOnline:
@@ -155,7 +155,7 @@ namespace SelsaRen.Defrag.UI
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 								};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOnlineWithFillFactorEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
 						case IndexStatus.RebuildOnline2017:
@@ -182,7 +182,7 @@ namespace SelsaRen.Defrag.UI
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 								};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOnlineEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 
 							break;
@@ -212,7 +212,7 @@ namespace SelsaRen.Defrag.UI
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 								};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.DeepAnalyzeEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
 						case IndexStatus.Reorganize:
@@ -239,7 +239,7 @@ namespace SelsaRen.Defrag.UI
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 								};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.ReorganizeEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
 					}

@@ -146,7 +146,7 @@ namespace SelsaRen.Defrag.UI
 		
 		private async void MainForm_Load(object sender, EventArgs e)
 		{
-			var featureGuid = Telemetry.Instance.FeatureEnter(TelemetryStrings.ApplicationLoaded);
+			var featureGuid = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryHome, TelemetryStrings.ApplicationLoaded);
 			this.StartPosition = FormStartPosition.Manual;
 			// A missing saved size becomes 0, and the form then applies its own minimum size.
 			// Because no saved size exists, the check below falls back to centring on the screen.
@@ -214,7 +214,7 @@ namespace SelsaRen.Defrag.UI
 			eventData.Add(TelemetryStrings.FragmentedIndexesNumber, numberOfHighFragmentedIndexes.ToString());
 			eventData.Add(TelemetryStrings.PoliciesNumber, numberOfPolicies.ToString());
 
-			Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryHome, TelemetryStrings.ApplicationLoaded, featureGuid, eventData);
+			Telemetry.Instance.FeatureExit(featureGuid, eventData);
 		}
 
 		private void ribbon_ShowCustomizationMenu(object sender, RibbonCustomizationMenuEventArgs e)
@@ -262,7 +262,7 @@ namespace SelsaRen.Defrag.UI
 				var selected = fragmentationView.Selected;
 				if (selected != null && selected.Length > 0)
 				{
-					Guid rebuildOnline = Telemetry.Instance.FeatureEnter(TelemetryStrings.RebuildOnlineStart);
+					Guid rebuildOnline = Telemetry.Instance.FeatureEnter(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOnlineStart);
 					this.ShowProgress(Resources.Rebuilding);
 					try
 					{
@@ -324,7 +324,7 @@ namespace SelsaRen.Defrag.UI
 					// The telemetry count is the selection after any columnstore indexes were
 					// removed.
 					dict.Add(TelemetryStrings.IndexesNumber, selected.Length.ToString());
-					Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOnlineEnd, rebuildOnline, dict);
+					Telemetry.Instance.FeatureExit(rebuildOnline, dict);
 				}
 				else
 				{

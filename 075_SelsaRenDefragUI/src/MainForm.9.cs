@@ -48,7 +48,7 @@ namespace SelsaRen.Defrag.UI
                     return;
             }
 
-            var deleteAlertFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.FeatureAlertDelete);
+            var deleteAlertFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryAlerts, TelemetryStrings.FeatureAlertDelete);
             ShowProgress(Properties.Resources.Clearing);
             try
             {
@@ -70,7 +70,7 @@ namespace SelsaRen.Defrag.UI
             }
             // Feature exit is logged even when the delete failed, because the catch swallows the
             // exception.
-            Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryAlerts, TelemetryStrings.FeatureAlertDelete, deleteAlertFeature);
+            Telemetry.Instance.FeatureExit(deleteAlertFeature);
         }
 
         private async void btnRefreshAlert_ItemClick(object sender, ItemClickEventArgs e)
@@ -510,7 +510,7 @@ namespace SelsaRen.Defrag.UI
         /// </summary>
         private void ReportExportActivitiesTo(ActivitiesExportFormat format)
         {
-            var reportFeature = Telemetry.Instance.FeatureEnter(string.Format(TelemetryStrings.FeatureReportExport, format.ToString()));
+            var reportFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryReports, string.Format(TelemetryStrings.FeatureReportExport, format.ToString()));
             if (!(m_selectedView is ReportView view)) return;
 
             try
@@ -546,7 +546,7 @@ namespace SelsaRen.Defrag.UI
             {
                 HideProgress();
             }
-            Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryReports, string.Format(TelemetryStrings.FeatureReportExport, format.ToString()), reportFeature);
+            Telemetry.Instance.FeatureExit(reportFeature);
         }
 
         private void btnExportReportPDF_ItemClick(object sender, ItemClickEventArgs e)

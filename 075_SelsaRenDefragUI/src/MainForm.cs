@@ -524,8 +524,7 @@ namespace SelsaRen.Defrag.UI
             // count is very large, and if end comes before start it is negative.
             var rangeDates = ((TimeSpan)(endDate.Date - startDate.Date)).Days;
 
-            Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryReports,
-                                           TelemetryStrings.ReportFilters, filtersChanged,
+            Telemetry.Instance.FeatureExit(filtersChanged,
                                            Shared.Utils.TelemetryAdditionalData("ReportFilterDaysRange",
                                                                                 rangeDates.ToString()));
         }
