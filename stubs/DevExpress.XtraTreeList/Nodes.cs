@@ -83,6 +83,36 @@ namespace DevExpress.XtraTreeList.Nodes
 
 		public void ExpandAll() => base.ExpandAll();
 
+		private bool m_visible = true;
+		private TreeNodeCollection m_hiddenFrom;
+		private int m_hiddenIndex;
+
+		/// <summary>A tree view cannot hide a node: a hidden node leaves its collection and comes back at its place when shown.</summary>
+		public bool Visible
+		{
+			get => m_visible;
+			set
+			{
+				if (value == m_visible)
+					return;
+				m_visible = value;
+				if (!value)
+				{
+					var owner = Parent?.Nodes ?? TreeView?.Nodes;
+					if (owner == null)
+						return;
+					m_hiddenFrom = owner;
+					m_hiddenIndex = Index;
+					Remove();
+				}
+				else if (m_hiddenFrom != null)
+				{
+					m_hiddenFrom.Insert(Math.Min(m_hiddenIndex, m_hiddenFrom.Count), this);
+					m_hiddenFrom = null;
+				}
+			}
+		}
+
 		internal void AddChild(TreeListNode child) => base.Nodes.Add(child);
 	}
 
