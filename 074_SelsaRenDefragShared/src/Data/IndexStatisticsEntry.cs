@@ -11,6 +11,8 @@ namespace SelsaRen.Defrag.Shared.Data
 
 		public int IndexId { get; set; }
 
+		public virtual Index Index { get; set; }
+
 		public DateTimeOffset DateTime { get; set; }
 
 		public double Fragmentation { get; set; }

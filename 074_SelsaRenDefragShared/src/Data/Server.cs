@@ -18,6 +18,8 @@ namespace SelsaRen.Defrag.Shared.Data
 		/// </summary>
 		public int ExecutionTimeout { get; set; }
 
+		public bool RememberPassword { get; set; }
+
 		public string Version { get; set; }
 
 		/// <summary>

@@ -16,5 +16,7 @@ namespace SelsaRen.Defrag.Shared.Data
 		public int DatabaseId { get; set; }
 
 		public virtual Database Database { get; set; }
+
+		public virtual System.Collections.Generic.ICollection<Index> Indices { get; set; }
 	}
 }

@@ -49,7 +49,7 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
 						{
 							DateTime = g.Key,
 							Fragmentation = g.DefaultIfEmpty().Max(e => e.Fragmentation),
-							Size = g.DefaultIfEmpty().Max(e => e.Size)
+							Size = g.DefaultIfEmpty().Max(e => e.IndexSize)
 						})
 					.ToArrayAsync(cancellationToken);
 
