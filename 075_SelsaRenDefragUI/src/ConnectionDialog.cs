@@ -408,7 +408,7 @@ namespace SelsaRen.Defrag.UI
                 {
                     switch (error)
                     {
-                        case AgentConfigurationError.AssociatedWithAnotherAgent:
+                        case AgentConfigurationError.RepositoryAssociatedWithAnotherAgent:
                             // Cancel refuses to take the repository away from the other agent and
                             // stops the loop.
                             if (MetroMessage.Warning(this, Resources.RepositoryIsAssociatedWithAnotherAgent, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
@@ -429,11 +429,11 @@ namespace SelsaRen.Defrag.UI
                             }
                             
                             break;
-                        case AgentConfigurationError.IncompatibleSchema:
+                        case AgentConfigurationError.RepositoryCompatibility:
                             Logger.Error(Resources.RepositoryIsNotCompatibleWithThisAgent);
 
                             throw new Exception(Resources.RepositoryIsNotCompatibleWithThisAgent);
-                        case AgentConfigurationError.NoConnection:
+                        case AgentConfigurationError.ConnectionError:
                             Logger.Error(Resources.PleaseCheckConnectionBetweenAgentAndRepostory);
 
                             throw new Exception(Resources.PleaseCheckConnectionBetweenAgentAndRepostory);
@@ -463,11 +463,11 @@ namespace SelsaRen.Defrag.UI
                 case AgentConfigurationError.None:
                     // None has no message.
                     return "";
-                case AgentConfigurationError.AssociatedWithAnotherAgent:
+                case AgentConfigurationError.RepositoryAssociatedWithAnotherAgent:
                     return Resources.RepositoryIsAssociatedWithAnotherAgentText;
-                case AgentConfigurationError.IncompatibleSchema:
+                case AgentConfigurationError.RepositoryCompatibility:
                     return Resources.RepositoryIsNotCompatibleWithThisAgent;
-                case AgentConfigurationError.NoConnection:
+                case AgentConfigurationError.ConnectionError:
                     return Resources.PleaseCheckConnectionBetweenAgentAndRepostory;
                 default:
                     return Resources.AgentReportedAnUnknownError;

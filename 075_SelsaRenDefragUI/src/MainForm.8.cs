@@ -290,15 +290,15 @@ namespace SelsaRen.Defrag.UI
 						// Columnstore indexes cannot be rebuilt online. The user either removes
 						// them from the selection or cancels everything, and removing them may
 						// leave the selection empty, which the next check handles.
-						if (selected.Any(x => x.IndexType == IndexType.ColumnStore || x.IndexType == IndexType.NonClusteredColumnStore))
+						if (selected.Any(x => x.IndexType == IndexType.ClusteredColumnstoreIndex || x.IndexType == IndexType.NonclusteredColumnstoreIndex))
 						{
 							if (MetroMessage.Warning(
 									this,
 									"Online rebuild is not possible for Columnstore indexes. Do you want to remove them from selection? Selecting Cancel will abort the operation",
 									MessageBoxButtons.OKCancel) == DialogResult.OK)
 							{
-								selected = selected.Where(x => x.IndexType != IndexType.ColumnStore)
-													.Where(x => x.IndexType != IndexType.NonClusteredColumnStore)
+								selected = selected.Where(x => x.IndexType != IndexType.ClusteredColumnstoreIndex)
+													.Where(x => x.IndexType != IndexType.NonclusteredColumnstoreIndex)
 													.ToArray();
 							}
 							else

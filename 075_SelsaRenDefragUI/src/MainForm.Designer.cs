@@ -1319,7 +1319,7 @@ namespace SelsaRen.Defrag.UI
             this.chk_AnalyzeActivity.Checked = true;
             this.chk_AnalyzeActivity.Id = 13;
             this.chk_AnalyzeActivity.Name = "chk_AnalyzeActivity";
-            this.chk_AnalyzeActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityAction.Analyze;
+            this.chk_AnalyzeActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityAction.IndexAnalyze;
             this.chk_AnalyzeActivity.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.FilterActivity_CheckedChanged);
             // 
             // chk_ReorganizeActivity

@@ -285,7 +285,7 @@ namespace SelsaRen.Defrag.UI.Clients
             {
                 // The parent row is added and saved before the children are created, so it already
                 // exists in the database when each child is linked to it.
-                var parentActivity = await CreateParentActivity(ActivityAction.Analyze, indexes, selected);
+                var parentActivity = await CreateParentActivity(ActivityAction.IndexAnalyze, indexes, selected);
 
                 db.Activities.Add(parentActivity);
                 await db.SaveChangesAsync();
@@ -294,7 +294,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 db.Activities.AddRange(activities);
                 // The helper's result replaces the local reference. Later changes and the final
                 // save apply to the instance it returns.
-                parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Running, "Running");
+                parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Working, "Running");
                 await db.SaveChangesAsync();
                 // RunningActivities shows the children of the current job to listeners while it
                 // runs. It is set back to null at the end.
@@ -312,7 +312,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 foreach (var activity in activities)
                 {
                     counter++;
-                    activity.Result = ActivityResult.Running;
+                    activity.Result = ActivityResult.Working;
                     activity.StartTime = DateTimeOffset.UtcNow;
                     activity.Message = "Running";
                     OnUpdate(activity);
@@ -427,10 +427,10 @@ namespace SelsaRen.Defrag.UI.Clients
             
             using (var db = m_dataContextFactory.Create())
             {
-                var activity = await CreateParentActivity(ActivityAction.Analyze, indexes, selected);
+                var activity = await CreateParentActivity(ActivityAction.IndexAnalyze, indexes, selected);
                 db.Activities.Add(activity);
                 await db.SaveChangesAsync();
-                activity = await ActivityHelper.UpdateParentActivityStatus(activity, ActivityResult.Running, "Running");
+                activity = await ActivityHelper.UpdateParentActivityStatus(activity, ActivityResult.Working, "Running");
 
                 await db.SaveChangesAsync();
                 OnUpdate(activity);
@@ -600,7 +600,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 await db.SaveChangesAsync();
                 var activitiesDict = await CreateAllActivities(parentActivity, indexes);
                 var activities = activitiesDict.Keys.ToList();
-                parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Running, "Running");
+                parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Working, "Running");
                 db.Activities.AddRange(activities);
                 await db.SaveChangesAsync();
                 RunningActivities = activities;
@@ -617,8 +617,8 @@ namespace SelsaRen.Defrag.UI.Clients
                     counter++;
                     // On this path the helper sets the Running status before the local fields,
                     // which differs from the analyze and reorganize loops.
-                    await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Running, "Running");
-                    activity.Result = ActivityResult.Running;
+                    await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Working, "Running");
+                    activity.Result = ActivityResult.Working;
                     activity.StartTime = DateTimeOffset.UtcNow;
                     activity.Message = "Running";
                     OnUpdate(activity);
@@ -721,7 +721,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 await db.SaveChangesAsync();
                 var activitiesDict = await CreateAllActivities(parentActivity, indexes);
                 var activities = activitiesDict.Keys.ToList();
-                parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Running, "Running");
+                parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Working, "Running");
                 db.Activities.AddRange(activities);
                 await db.SaveChangesAsync();
                 RunningActivities = activities;
@@ -737,8 +737,8 @@ namespace SelsaRen.Defrag.UI.Clients
                 foreach (var activity in activities)
                 {
                     counter++;
-                    await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Running, "Running");
-                    activity.Result = ActivityResult.Running;
+                    await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Working, "Running");
+                    activity.Result = ActivityResult.Working;
                     activity.StartTime = DateTimeOffset.UtcNow;
                     activity.Message = "Running";
                     OnUpdate(activity);
@@ -842,7 +842,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 var activitiesDict = await CreateAllActivities(parentActivity, indexes);
                 var activities = activitiesDict.Keys.ToList();
                 db.Activities.AddRange(activities);
-                parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Running, "Running");
+                parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Working, "Running");
                 // If this save fails, the error is logged as Info and the job goes on, with the
                 // parent and children kept in memory for the later saves.
                 try
@@ -865,7 +865,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 foreach (var activity in activities)
                 {
                     counter++;
-                    activity.Result = ActivityResult.Running;
+                    activity.Result = ActivityResult.Working;
                     activity.StartTime = DateTimeOffset.UtcNow;
                     activity.Message = "Running";
                     OnUpdate(activity);
@@ -993,7 +993,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 }
                 foreach (var parentActivity in parentActivities)
                 {
-                    await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Running, "Running");
+                    await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Working, "Running");
                     OnUpdate(parentActivity);
                     var hasFailure = false;
                     var hasCanceled = false;
@@ -1017,8 +1017,8 @@ namespace SelsaRen.Defrag.UI.Clients
                         if (index != null)
                         {
                             counter++;
-                            await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Running, "Running");
-                            activity.Result = ActivityResult.Running;
+                            await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Working, "Running");
+                            activity.Result = ActivityResult.Working;
                             activity.StartTime = DateTimeOffset.UtcNow;
                             activity.Message = "Running";
                             OnUpdate(activity);
@@ -1058,7 +1058,7 @@ namespace SelsaRen.Defrag.UI.Clients
                                         // as the last argument.
                                         using (var ms = m_managementService.Create())
                                         {
-                                            if (childActivity.Action == ActivityAction.Analyze)
+                                            if (childActivity.Action == ActivityAction.IndexAnalyze)
                                             {
                                                 OnActivityStarted("Analyzing...");
                                                 await ms.AnalyzeIndicesAsync(m_scanDensity, index.Table.Database.ServerId, index.Table.DatabaseId, index.TableId,

@@ -640,7 +640,7 @@ namespace SelsaRen.Defrag.UI.Controls
             var selectedFilters = new List<ActivityViewModel>();
             if (m_actionFilterAnalyze)
             {
-                selectedFilters.AddRange(data.Where(i => i.Action == ActivityAction.Analyze).ToList());
+                selectedFilters.AddRange(data.Where(i => i.Action == ActivityAction.IndexAnalyze).ToList());
             }
 
             if (m_actionFilterRebuild)
@@ -670,7 +670,7 @@ namespace SelsaRen.Defrag.UI.Controls
 
             if (m_statusFilterError)
             {
-                selectedFilters.AddRange(data.Where(i => i.Status == ActivityResult.Error).ToList());
+                selectedFilters.AddRange(data.Where(i => i.Status == ActivityResult.Failure).ToList());
             }
 
             if (m_statusFilterSuccess)
@@ -680,7 +680,7 @@ namespace SelsaRen.Defrag.UI.Controls
 
             if (m_statusFilterWarning)
             {
-                selectedFilters.AddRange(data.Where(i => i.Status == ActivityResult.SuccessWithWarnings).ToList());
+                selectedFilters.AddRange(data.Where(i => i.Status == ActivityResult.Warning).ToList());
             }
 
             // Each enabled filter adds its matching runs separately, so one run can be added up to

@@ -317,9 +317,9 @@ namespace SelsaRen.Defrag.UI.Controls
                     {
                         case IndexType.Clustered:
                             return Icons.Preferences.Small();
-                        case IndexType.NonClusteredColumnstore:
+                        case IndexType.NonclusteredColumnstoreIndex:
                             return Icons.Script.Small();
-                        case IndexType.ClusteredColumnstore:
+                        case IndexType.ClusteredColumnstoreIndex:
                             return Icons.IncorrectResult.Small();
                         default:
                             return Icons.Upload.Small();

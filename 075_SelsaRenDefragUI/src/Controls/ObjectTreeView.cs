@@ -418,7 +418,7 @@ namespace SelsaRen.Defrag.UI.Controls
             {
                 Refresh();
                 // Edits always refresh with a Fast scan, whatever ScanDensityType is set.
-                await RefreshNodeAsync(node, ScanDensity.Fast);
+                await RefreshNodeAsync(node, ScanDensity.Limited);
 
             }
         }
@@ -732,7 +732,7 @@ namespace SelsaRen.Defrag.UI.Controls
                     }
                     switch (info.IndexType)
                     {
-                        case IndexType.ClusteredIndex:
+                        case IndexType.Clustered:
                             if (info.Fragmentation >= settings.MediumFragmentationStart)
                             {
                                 if (info.Fragmentation >=
@@ -744,7 +744,7 @@ namespace SelsaRen.Defrag.UI.Controls
                                 return (int) ObjectTreeViewIconKeys.IndexClusteredHigh;
                             }
                             return (int) ObjectTreeViewIconKeys.IndexClustered;
-                        case IndexType.CLUSTERED_COLUMNSTORE:
+                        case IndexType.ClusteredColumnstoreIndex:
                             if (info.Fragmentation >= settings.MediumFragmentationStart)
                             {
                                 if (info.Fragmentation >=
@@ -756,7 +756,7 @@ namespace SelsaRen.Defrag.UI.Controls
                                 return (int) ObjectTreeViewIconKeys.ColumnstoreClusteredHigh;
                             }
                             return (int) ObjectTreeViewIconKeys.ColumnstoreClustered;
-                        case IndexType.NONCLUSTERED_COLUMNSTORE:
+                        case IndexType.NonclusteredColumnstoreIndex:
                             if (info.Fragmentation >= settings.MediumFragmentationStart)
                             {
                                 if (info.Fragmentation >=
@@ -803,7 +803,7 @@ namespace SelsaRen.Defrag.UI.Controls
                 case SqlObjectType.Table:
                     return (int) ObjectTreeViewIconKeys.TableHigh;
                 case SqlObjectType.Index:
-                    if (info.IndexType == IndexType.ClusteredIndex)
+                    if (info.IndexType == IndexType.Clustered)
                     {
                         return (int) ObjectTreeViewIconKeys.IndexHigh;
                     }

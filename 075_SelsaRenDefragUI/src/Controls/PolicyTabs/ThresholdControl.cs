@@ -252,7 +252,7 @@ namespace SelsaRen.Defrag.UI.Controls.PolicyTabs
             {
                 ScanDensity.Limited,
                 ScanDensity.Detailed,
-                ScanDensity.Samples,
+                ScanDensity.Sampled,
             };
         }
 

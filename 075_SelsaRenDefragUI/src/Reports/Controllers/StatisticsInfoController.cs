@@ -85,8 +85,8 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
                             DatabaseCount = db.Databases.Count(),
                             IndexCount = ind.Count(),
                             IndexClusteredCount = ind.Count(i => i.IndexType == IndexType.Clustered),
-                            IndexNonclusteredCount = ind.Count(i => i.IndexType == IndexType.Nonclustered),
-                            IndexOtherCount = ind.Count(i => i.IndexType != IndexType.Clustered && i.IndexType != IndexType.Nonclustered),
+                            IndexNonclusteredCount = ind.Count(i => i.IndexType == IndexType.NonClustered),
+                            IndexOtherCount = ind.Count(i => i.IndexType != IndexType.Clustered && i.IndexType != IndexType.NonClustered),
                         }).FirstOrDefault();
 
                         model.GridData = new List<GridDataModel>();
@@ -118,8 +118,8 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
                             DatabaseCount = db.Databases.Count(d => d.ServerId == ObjectInfo.Id),
                             IndexCount = ind.Count(),
                             IndexClusteredCount = ind.Count(i => i.IndexType == IndexType.Clustered),
-                            IndexNonclusteredCount = ind.Count(i => i.IndexType == IndexType.Nonclustered),
-                            IndexOtherCount = ind.Count(i => i.IndexType != IndexType.Clustered && i.IndexType != IndexType.Nonclustered),
+                            IndexNonclusteredCount = ind.Count(i => i.IndexType == IndexType.NonClustered),
+                            IndexOtherCount = ind.Count(i => i.IndexType != IndexType.Clustered && i.IndexType != IndexType.NonClustered),
                         }).FirstOrDefault();
 
                         model.GridData = new List<GridDataModel>();
@@ -151,8 +151,8 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
                             TableCount = db.Tables.Count(t => t.DatabaseId == ObjectInfo.Id),
                             IndexCount = ind.Count(),
                             IndexClusteredCount = ind.Count(i => i.IndexType == IndexType.Clustered),
-                            IndexNonclusteredCount = ind.Count(i => i.IndexType == IndexType.Nonclustered),
-                            IndexOtherCount = ind.Count(i => i.IndexType != IndexType.Clustered && i.IndexType != IndexType.Nonclustered),
+                            IndexNonclusteredCount = ind.Count(i => i.IndexType == IndexType.NonClustered),
+                            IndexOtherCount = ind.Count(i => i.IndexType != IndexType.Clustered && i.IndexType != IndexType.NonClustered),
                         }).FirstOrDefault();
 
                         model.GridData = new List<GridDataModel>();
@@ -191,8 +191,8 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
                             ServerName = x.Server,
                             IndexCount = ind.Count(),
                             IndexClusteredCount = ind.Count(i => i.IndexType == IndexType.Clustered),
-                            IndexNonclusteredCount = ind.Count(i => i.IndexType == IndexType.Nonclustered),
-                            IndexOtherCount = ind.Count(i => i.IndexType != IndexType.Clustered && i.IndexType != IndexType.Nonclustered),
+                            IndexNonclusteredCount = ind.Count(i => i.IndexType == IndexType.NonClustered),
+                            IndexOtherCount = ind.Count(i => i.IndexType != IndexType.Clustered && i.IndexType != IndexType.NonClustered),
                         }).FirstOrDefault();
 
                         model.GridData = new List<GridDataModel>();
@@ -244,8 +244,8 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
                         model.GridData.Add(new GridDataModel { Name = "Table", Result = model.StatisticsInfo.TableName });
                         model.GridData.Add(new GridDataModel { Name = "Index", Result = model.StatisticsInfo.IndexName });
                         model.GridData.Add(new GridDataModel { Name = "Clustered", Result = model.StatisticsInfo.Type == IndexType.Clustered ? "Yes" : "No" });
-                        model.GridData.Add(new GridDataModel { Name = "Non-clustered", Result = model.StatisticsInfo.Type == IndexType.Nonclustered ? "Yes" : "No" });
-                        model.GridData.Add(new GridDataModel { Name = "Other", Result = model.StatisticsInfo.Type != IndexType.Clustered && model.StatisticsInfo.Type != IndexType.Nonclustered ? "Yes" : "No" });
+                        model.GridData.Add(new GridDataModel { Name = "Non-clustered", Result = model.StatisticsInfo.Type == IndexType.NonClustered ? "Yes" : "No" });
+                        model.GridData.Add(new GridDataModel { Name = "Other", Result = model.StatisticsInfo.Type != IndexType.Clustered && model.StatisticsInfo.Type != IndexType.NonClustered ? "Yes" : "No" });
 
                         model.SizeRatioStatistics = new List<SizeRatioEntryModel>();
                         // The pie label is shortened so long names fit the chart legend.
