@@ -86,8 +86,9 @@ namespace DevExpress.XtraTreeList.Nodes
 		private bool m_visible = true;
 		private TreeNodeCollection m_hiddenFrom;
 		private int m_hiddenIndex;
+		private TreeList m_hiddenIn;
 
-		/// <summary>A tree view cannot hide a node: a hidden node leaves its collection and comes back at its place when shown.</summary>
+		/// <summary>A tree view cannot hide a node: a hidden node leaves its collection (its tree list keeps it in GetNodeList) and comes back at its place when shown.</summary>
 		public bool Visible
 		{
 			get => m_visible;
@@ -103,10 +104,14 @@ namespace DevExpress.XtraTreeList.Nodes
 						return;
 					m_hiddenFrom = owner;
 					m_hiddenIndex = Index;
+					m_hiddenIn = TreeList;
+					m_hiddenIn?.HiddenNodes.Add(this);
 					Remove();
 				}
 				else if (m_hiddenFrom != null)
 				{
+					m_hiddenIn?.HiddenNodes.Remove(this);
+					m_hiddenIn = null;
 					m_hiddenFrom.Insert(Math.Min(m_hiddenIndex, m_hiddenFrom.Count), this);
 					m_hiddenFrom = null;
 				}

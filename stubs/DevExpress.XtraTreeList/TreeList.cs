@@ -333,6 +333,31 @@ namespace DevExpress.XtraTreeList
 			}
 		}
 
+		/// <summary>Nodes hidden through TreeListNode.Visible (out of the tree view while hidden).</summary>
+		internal readonly List<TreeListNode> HiddenNodes = new List<TreeListNode>();
+
+		/// <summary>Every node, shown or hidden, each followed by its children.</summary>
+		public List<TreeListNode> GetNodeList()
+		{
+			var list = AllNodes().ToList();
+			foreach (var hidden in HiddenNodes)
+			{
+				list.Add(hidden);
+				list.AddRange(hidden.Nodes.SelectMany(n => new[] { n }.Concat(SubNodes(n))));
+			}
+			return list;
+		}
+
+		private static IEnumerable<TreeListNode> SubNodes(TreeListNode node) =>
+			node.Nodes.SelectMany(n => new[] { n }.Concat(SubNodes(n)));
+
+		public List<TreeListNode> GetAllCheckedNodes() => GetNodeList().Where(n => n.Checked).ToList();
+
+		/// <summary>The stand-in holds no node filter of its own: nodes are shown or hidden through their Visible.</summary>
+		public void FilterNodes()
+		{
+		}
+
 		internal void RaiseAfterCheckNode(TreeListNode node) => AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
 
 		private List<TreeListNode> VisibleNodes()
