@@ -69,7 +69,7 @@ namespace SelsaRen.Defrag.UI.Properties
 		internal static string AgentLogEntriesNoEntries => "Agent log entries no entries";
 		internal static string AgentConnectionIsNotConfiguredError => "Agent connection is not configured error";
 		internal static string Action => "Action";
-		internal static string job_cancel => "Job cancel";
+		internal static Bitmap job_cancel => new Bitmap(16, 16);
 		internal static string ZipLogFilesNull => "Zip log files null: {0}, {1}, {2}";
 		internal static string YouAreAboutToClearSelectedAlertsContinue => "You are about to clear selected alerts continue";
 		internal static string YouAreAboutToClearSelectedAlertContinue => "You are about to clear selected alert continue";
@@ -79,7 +79,7 @@ namespace SelsaRen.Defrag.UI.Properties
 		internal static string XmlActivitiesDefaultFileName => "Activities_{0}.xml";
 		internal static string WrongUsernamePassword => "Wrong username password";
 		internal static string WouldYouLikeToDeleteThisPolicy => "Would you like to delete this policy";
-		internal static string Warning16x16 => "Warning16x16";
+		internal static Bitmap Warning16x16 => new Bitmap(16, 16);
 		internal static string Upgrading => "Upgrading";
 		internal static string UnhandledExceptionOccured => "Unhandled exception occured";
 		internal static string ServerListLicenseWarningFormat => "Server list license warning format";
@@ -103,7 +103,7 @@ namespace SelsaRen.Defrag.UI.Properties
 		internal static string NewAgentEvent => "New agent event";
 		internal static string LogFolder => "Log folder";
 		internal static string InstallingAgent => "Installing agent";
-		internal static string Information16x16 => "Information16x16";
+		internal static Bitmap Information16x16 => new Bitmap(16, 16);
 		internal static string IndexType => "Index type";
 		internal static string IndexSizeKB => "Index size kb";
 		internal static string ImageFilesFilter => "PNG images (*.png)|*.png";
@@ -117,9 +117,9 @@ namespace SelsaRen.Defrag.UI.Properties
 		internal static string FillFactorPercent => "Fill factor percent";
 		internal static string FillFactorChangedInfoMessage => "Fill factor changed info message: {0}, {1}";
 		internal static string FileIsLarger => "File is larger: {0}, {1}, {2}";
-		internal static string Fatal16x16 => "Fatal16x16";
-		internal static string Expired => "Expired";
-		internal static string Error16x16 => "Error16x16";
+		internal static Bitmap Fatal16x16 => new Bitmap(16, 16);
+		internal static Bitmap Expired => new Bitmap(16, 16);
+		internal static Bitmap Error16x16 => new Bitmap(16, 16);
 		internal static string EnterUsernamePassword => "Enter username password";
 		internal static string DeletiongIndexQueryGo => "Deletiong index query go";
 		internal static string DeletingIndexQueryDatabase => "Deleting index query database: {0}";
