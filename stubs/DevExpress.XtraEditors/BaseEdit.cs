@@ -3,5 +3,6 @@ namespace DevExpress.XtraEditors
 {
     public interface BaseEdit
     {
+        object EditValue { get; set; }
     }
 }
