@@ -12,6 +12,8 @@ namespace DevExpress.XtraBars
         public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
         public Control Form { get; set; }
         public bool UseAltKeyForMenu { get; set; } = true;
+        public bool ShowScreenTipsInMenus { get; set; }
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public BarAndDockingController Controller { get; set; }
         /// <summary>Key presses in the editors of this manager's bars.</summary>
         public event KeyEventHandler EditorKeyDown;

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
@@ -71,6 +72,19 @@ namespace DevExpress.XtraBars
     public class BarStaticItemLink : BarItemLink
     {
         internal BarStaticItemLink(BarStaticItem item) : base(item) { }
+        internal ToolStripItem ShownItem { get; set; }
+
+        /// <summary>Where the shown label stands on the screen (empty when it is not shown).</summary>
+        public Rectangle ScreenBounds
+        {
+            get
+            {
+                var owner = ShownItem?.Owner;
+                if (owner == null || !owner.IsHandleCreated)
+                    return Rectangle.Empty;
+                return owner.RectangleToScreen(ShownItem.Bounds);
+            }
+        }
     }
 
     public class BarItemLinkCollection : IEnumerable<BarItemLink>
@@ -228,6 +242,8 @@ namespace DevExpress.XtraBars
 
         public BarButtonStyle ButtonStyle { get; set; }
         public bool ActAsDropDown { get; set; }
+        /// <summary>Whether the shortcut shows beside the caption; the stand-in's items show none.</summary>
+        public DevExpress.Utils.DefaultBoolean ShowItemShortcut { get; set; }
         public PopupControl DropDownControl { get; set; }
         public Ribbon.RibbonItemStyles RibbonStyle { get; set; }
         public bool Down { get { return m_down; } set { bool changed = m_down != value; m_down = value; Apply(); if (changed) DownChanged?.Invoke(this, new ItemClickEventArgs(this)); } }
@@ -280,6 +296,10 @@ namespace DevExpress.XtraBars
         public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
         public StringAlignment TextAlignment { get; set; }
         protected override ToolStripItem CreateStripItemCore() { return new ToolStripStatusLabel(); }
+        /// <summary>Repaints the shown labels now.</summary>
+        public void Refresh() { foreach (ToolStripItem item in Shown) item.Invalidate(); }
+        /// <summary>One link per shown label, with its place on the screen.</summary>
+        public List<BarStaticItemLink> Links => Shown.Select(item => new BarStaticItemLink(this) { ShownItem = item }).ToList();
     }
 
     /// <summary>An editor in a bar: a caption label and a TextEdit built from the repository item, whose events it raises.</summary>
@@ -291,6 +311,9 @@ namespace DevExpress.XtraBars
         public RepositoryItem Edit { get; set; }
         public HorzAlignment CaptionAlignment { get; set; }
         public int EditWidth { get; set; } = 50;
+        public int EditHeight { get; set; }
+        /// <summary>Repaints the shown editors now.</summary>
+        public void Refresh() { foreach (TextEdit editor in m_editors) editor.Refresh(); }
         public event EventHandler EditValueChanged;
         public Font Font { get; set; } = Control.DefaultFont;
 

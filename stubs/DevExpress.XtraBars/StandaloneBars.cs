@@ -207,6 +207,7 @@ namespace DevExpress.XtraBars
     {
         public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
         public PopupMenuDrawMode MenuDrawMode { get; set; }
+        public bool AllowRightClickInMenu { get; set; } = true;
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
 
         public BarItemLink AddItem(BarItem item)
@@ -272,6 +273,7 @@ namespace DevExpress.XtraBars
         public BarManager Manager { get; set; }
         public bool ShowCloseButton { get; set; }
         public bool ShowSizeGrip { get; set; }
+        public DevExpress.XtraBars.Ribbon.RibbonControl Ribbon { get; set; }
         public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
         {
@@ -279,7 +281,8 @@ namespace DevExpress.XtraBars
             set { base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
         }
         public event EventHandler CloseUp;
-        public void ShowPopup(Point location) { Location = location; Visible = true; BringToFront(); }
+        public event EventHandler Popup;
+        public void ShowPopup(Point location) { Location = location; Visible = true; BringToFront(); Popup?.Invoke(this, EventArgs.Empty); }
         public void HidePopup() { m_popup.HidePopup(); Visible = false; }
 
         internal void RaiseCloseUp() => CloseUp?.Invoke(this, EventArgs.Empty);
