@@ -181,9 +181,9 @@ namespace SelsaRen.Defrag.UI
                                     await db.SaveChangesAsync(m_cts.Token);
                                 }
                                 break;
-                            case AgentConfigurationError.IncompatibleRepository:
+                            case AgentConfigurationError.RepositoryCompatibility:
                                 Logger.Error(Resources.RepositoryIsNotCompatibleWithThisAgent); throw new ApplicationException(Resources.RepositoryIsNotCompatibleWithThisAgent);
-                            case AgentConfigurationError.FailedToConnect:
+                            case AgentConfigurationError.ConnectionError:
                                 Logger.Error(Resources.PleaseCheckConnectionBetweenAgentAndRepostory); throw new ApplicationException(Resources.PleaseCheckConnectionBetweenAgentAndRepostory);
                             default:
                                 Logger.Error(Resources.AgentReportedAnUnknownError); throw new ApplicationException(Resources.AgentReportedAnUnknownError);

@@ -425,7 +425,7 @@ namespace SelsaRen.Defrag.UI
 
                         switch (result)
                         {
-                            case AgentConfigurationError.NEEDS_AGENT_MACHINE_ASSOCIATION:
+                            case AgentConfigurationError.RepositoryAssociation:
 
                                 if (MetroMessage.Warning(this, 
                                     Resources.RepositoryIsAssociatedWithAnotherAgent, 
@@ -444,15 +444,15 @@ namespace SelsaRen.Defrag.UI
                                 }
                                 break;
 
-                            case AgentConfigurationError.REPOSITORY_NOT_COMPATIBLE:
+                            case AgentConfigurationError.RepositoryCompatibility:
                                 Logger.Error(Resources.RepositoryIsNotCompatibleWithThisAgent);
                                 throw new ApplicationException(Resources.RepositoryIsNotCompatibleWithThisAgent);
 
-                            case AgentConfigurationError.REPOSITORY_NOT_ACCESSIBLE:
+                            case AgentConfigurationError.Repository:
                                 Logger.Error(Resources.PleaseCheckConnectionBetweenAgentAndRepostory);
                                 throw new ApplicationException(Resources.PleaseCheckConnectionBetweenAgentAndRepostory);
 
-                            case AgentConfigurationError.NO_ERROR:
+                            case AgentConfigurationError.None:
                                 configured = true;
                                 break;
 

@@ -181,7 +181,7 @@ namespace SelsaRen.Defrag.UI
 
                 // The context is disposed once the delete finishes, before the grid is touched.
                 using (IDataContext db = m_form.m_dataContextFactory.Create())
-                    rows = await db.RemoveRangeByIdAsync<Activity>(ids, cancellationToken);
+                    rows = await db.RemoveRangeByIdAsync<SelsaRen.Defrag.Shared.Data.Activity>(ids, cancellationToken);
 
                 // The grid is changed only after the database call has returned. If that call
                 // throws, the grid keeps the rows.

@@ -157,10 +157,10 @@ namespace SelsaRen.Defrag.UI
 		}
 		private LicenseInfo GetLicense()
 		{
-			var activation = ActivationManager.Instance((SqlServerName) null);
+			var activation = ActivationManager.Instance((string) null);
 			// A trial counts as valid even when LicenseIsValid is false.
-			bool licenseIsValid = activation.LicenseIsValid || activation.State == ActivationState.Trial;
-			bool isTrial = activation.State == ActivationState.Trial;
+			bool licenseIsValid = activation.ActivationCodeIsValid || activation.State == ActivationState.Evaluation;
+			bool isTrial = activation.State == ActivationState.Evaluation;
 			// A trial gets int.MaxValue, so the server limit check in CheckLicenseAsync and
 			// btnAddServer_ItemClick never trips during a trial.
 			int serversAllowed = isTrial ? int.MaxValue : activation.NumberOfLicenses;

@@ -1286,7 +1286,7 @@ namespace SelsaRen.Defrag.UI
             this.chk_SuccessActivity.Checked = true;
             this.chk_SuccessActivity.Id = 10;
             this.chk_SuccessActivity.Name = "chk_SuccessActivity";
-            this.chk_SuccessActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityResult.Succeeded;
+            this.chk_SuccessActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityResult.Success;
             this.chk_SuccessActivity.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.FilterActivity_CheckedChanged);
             // 
             // chk_WarningActivity

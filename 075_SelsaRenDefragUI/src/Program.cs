@@ -68,12 +68,12 @@ namespace SelsaRen.Defrag.UI
             CommandLineHelper commandLineParams = new CommandLineHelper(args);
             string droppedCommand = commandLineParams["Control"];
 
-            ProductInfo.Instance.Initialize(SelsaRenProductId.SelsaRenDefrag);
+            ProductInfo.Instance.Initialize(SelsaRenProductId.Defrag);
             Settings settingsOptions = Settings.Load();
 
             // Initialize the telemetry for UI
             Telemetry.Instance.Initialize(
-                ActivationManager.Instance().State == ActivationState.Registered ? "Registered" : "Trial",
+                ActivationManager.Instance().State == ActivationState.Activated ? "Registered" : "Trial",
                 settingsOptions);
             Telemetry.Instance.Start();
 
@@ -197,7 +197,7 @@ namespace SelsaRen.Defrag.UI
                 // window open anyway.
                 if (!mutex.WaitOne(0, false) && !args.Contains(RunSecondInstanceArg))
                 {
-                    MetroMessage.Info(null, Resources.ProgrammAlreadyRunning);
+                    MetroMessage.Info(null, Properties.Resources.ProgrammAlreadyRunning);
 
                     return 0;
                 }
@@ -249,7 +249,7 @@ namespace SelsaRen.Defrag.UI
                 {
                     System.Diagnostics.Debugger.Break();
                 }
-                Logger.Fatal(Resources.UnhandledExceptionOccured, exception);
+                Logger.Fatal(Properties.Resources.UnhandledExceptionOccured, exception);
                 ErrorHandlingSupport.HandleCrash(MainForm, exception);
             }
             else

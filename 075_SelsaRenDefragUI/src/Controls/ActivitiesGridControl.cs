@@ -90,7 +90,7 @@ namespace SelsaRen.Defrag.UI.Controls
 
                 // Filter results start as Failed, Completed and Cancelled.
                 m_activityFilterResult.Add(ActivityResult.Failed);
-                m_activityFilterResult.Add(ActivityResult.Completed);
+                m_activityFilterResult.Add(ActivityResult.Success);
                 m_activityFilterResult.Add(ActivityResult.Cancelled);
             }
 
@@ -128,8 +128,8 @@ namespace SelsaRen.Defrag.UI.Controls
                             activityViewModel.Status = activity.Result;
                             // LocalDateTime shifts the reported offset to the machine's local time
                             // for display.
-                            activityViewModel.StartTime = activity.StartTime.LocalDateTime;
-                            activityViewModel.EndTime = activity.EndTime.LocalDateTime;
+                            activityViewModel.StartTime = activity.StartTime?.LocalDateTime;
+                            activityViewModel.EndTime = activity.EndTime?.LocalDateTime;
                             activityViewModel.Statistics[0].FragmentationAfter = activity.FragmentationAfter;
                             activityViewModel.Statistics[0].FragmentsAfter = activity.FragmentsAfter;
                             activityViewModel.Statistics[0].PagesAfter = activity.PagesAfter;
@@ -151,8 +151,8 @@ namespace SelsaRen.Defrag.UI.Controls
                         {
                             activityViewModel.Message = activity.Message;
                             activityViewModel.Status = activity.Result;
-                            activityViewModel.StartTime = activity.StartTime.LocalDateTime;
-                            activityViewModel.EndTime = activity.EndTime.LocalDateTime;
+                            activityViewModel.StartTime = activity.StartTime?.LocalDateTime;
+                            activityViewModel.EndTime = activity.EndTime?.LocalDateTime;
                             activityViewModel.Statistics[0].FragmentationAfter = activity.FragmentationAfter;
                             activityViewModel.Statistics[0].FragmentsAfter = activity.FragmentsAfter;
                             activityViewModel.Statistics[0].PagesAfter = activity.PagesAfter;

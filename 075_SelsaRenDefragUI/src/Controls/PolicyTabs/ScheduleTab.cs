@@ -32,11 +32,11 @@ namespace SelsaRen.Defrag.UI.Controls.PolicyTabs
             // shown unchanged; types other than OneTime and Weekly are left null.
             if (viewModel.Schedule.AxScheduleInfo == null)
             {
-                if (viewModel.Schedule.Type == PolicyScheduleType.OneTime)
+                if (viewModel.Schedule.Type == PolicyScheduleType.Once)
                 {
                     m_viewModel.Schedule.AxScheduleInfo = new OneTimeSchedule(m_viewModel.Schedule.DateTime);
                 }
-                if (viewModel.Schedule.Type == PolicyScheduleType.Weekly)
+                if (viewModel.Schedule.Type == PolicyScheduleType.Daily)
                 {
                     // Only the hour, minute and second of the stored DateTime are kept; its date
                     // part is dropped for weekly runs.

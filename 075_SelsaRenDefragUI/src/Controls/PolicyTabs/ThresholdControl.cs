@@ -261,9 +261,9 @@ namespace SelsaRen.Defrag.UI.Controls.PolicyTabs
         /// </summary>
         private void SetIcons()
         {
-            this.labelControl1.Appearance.Image = Icons.QuestionCircle.Small(BackColorType.Main);
-            this.labelControl3.Appearance.Image = Icons.QuestionCircle.Small(BackColorType.Main);
-            this.labelControl5.Appearance.Image = Icons.QuestionCircle.Small(BackColorType.Main);
+            this.labelControl1.Appearance.Image = Icons.QuestionCircle.Small(BackColorType.Control);
+            this.labelControl3.Appearance.Image = Icons.QuestionCircle.Small(BackColorType.Control);
+            this.labelControl5.Appearance.Image = Icons.QuestionCircle.Small(BackColorType.Control);
         }
 
         /// <summary>
