@@ -315,7 +315,7 @@ namespace SelsaRen.Defrag.UI
 
         private DataContext CreateDataContext()
         {
-            return m_dataContextFactory.Create(sqlConnectionControl1.GetConnectionString(true));
+            return (DataContext)m_dataContextFactory.Create(sqlConnectionControl1.GetConnectionString(true));
         }
 
         private static string AgentSetupPath

@@ -58,6 +58,14 @@ namespace SelsaRen.Defrag.Shared.Data
 		}
 
 		/// <summary>
+		/// Drops the repository database (console: the repository is deleted or made anew).
+		/// </summary>
+		public Task DropDatabaseAsync(CancellationToken cancellationToken = default(CancellationToken))
+		{
+			return Task.Run(() => { Database.Delete(); }, cancellationToken);
+		}
+
+		/// <summary>
 		/// The database exists and holds the repository's tables.
 		/// </summary>
 		public bool IsValid()
