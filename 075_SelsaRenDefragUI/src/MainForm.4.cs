@@ -19,6 +19,7 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTreeList;
+using SelsaRen.Discover.UI.Helpers;
 using IDataContext = SelsaRen.Defrag.Shared.Data.IDataContext;
 
 namespace SelsaRen.Defrag.UI

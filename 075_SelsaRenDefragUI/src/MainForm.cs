@@ -23,6 +23,7 @@ using SelsaRen.Defrag.Shared.Services;
 using SelsaRen.Defrag.UI.Controls;
 using SelsaRen.Defrag.UI.Helpers;
 using SelsaRen.Defrag.UI.Properties;
+using SelsaRen.Discover.UI.Helpers;
 using Action = System.Action;
 using Resources = SelsaRen.Defrag.UI.Properties.Resources;
 using Settings = SelsaRen.Defrag.Shared.Settings;
