@@ -101,6 +101,7 @@ namespace SelsaRen.Defrag.UI.Helpers
 						Id = i.Id,
 						SqlId = i.SqlId,
 						OriginalId = i.OriginalId,
+						OriginalIndexName = db.Indices.Where(o => o.TableId == i.TableId && o.SqlId == i.OriginalId).Select(o => o.Name).FirstOrDefault(),
 						Name = i.Name,
 						Schema = i.Table.SchemaName,
 						TableId = i.TableId,

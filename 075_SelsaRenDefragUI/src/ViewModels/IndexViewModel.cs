@@ -6,11 +6,13 @@ namespace SelsaRen.Defrag.UI.ViewModels
 	/// One stored index as the fragmentation grid, the reports and the index actions show it: the index's own values
 	/// with the names and ids of its table, database and server. Two view models of one stored index are equal.
 	/// </summary>
-	public class IndexViewModel : ViewModelBase
+	public partial class IndexViewModel : ViewModelBase
 	{
 		public int Id { get; set; }
 		public int SqlId { get; set; }
 		public int OriginalId { get; set; }
+		/// <summary>The name of the index of the same table that this duplicate repeats (OriginalId is its SQL id).</summary>
+		public string OriginalIndexName { get; set; }
 		public string Name { get; set; }
 		public string Schema { get; set; }
 		public int TableId { get; set; }
