@@ -255,6 +255,12 @@ namespace DevExpress.XtraWizard
         /// <summary>The page Back goes to from the selected page (once).</summary>
         public void SetPreviousPage(BaseWizardPage page) { m_prev_override = page; }
 
+        /// <summary>Goes to the next page, as the Next button does.</summary>
+        public void SetNextPage() { Move(Direction.Forward); }
+
+        /// <summary>Goes to the previous page, as the Back button does.</summary>
+        public void SetPreviousPage() { Move(Direction.Backward); }
+
         public void BeginInit() { }
         public void EndInit() { }
 
