@@ -235,6 +235,8 @@ namespace DevExpress.XtraTreeList
 				node.Checked = false;
 		}
 
+		public void SetNodeCheckState(TreeListNode node, CheckState state) => SetNodeCheckState(node, state, false);
+
 		public void SetNodeCheckState(TreeListNode node, CheckState state, bool recursive)
 		{
 			node.CheckState = state;
