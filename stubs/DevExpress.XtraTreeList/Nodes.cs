@@ -133,6 +133,7 @@ namespace DevExpress.XtraTreeList.Nodes
 
 		public TreeList TreeList { get; }
 		public int Count => m_nodes.Count;
+		public object SyncRoot => ((ICollection)m_nodes).SyncRoot;
 		public TreeListNode this[int index] => m_nodes[index] as TreeListNode;
 		public TreeListNode FirstNode => Count > 0 ? this[0] : null;
 		public TreeListNode LastNode => Count > 0 ? this[Count - 1] : null;

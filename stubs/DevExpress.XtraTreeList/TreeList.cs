@@ -235,6 +235,16 @@ namespace DevExpress.XtraTreeList
 				node.Checked = false;
 		}
 
+		/// <summary>Expands the nodes down to the given level (0: the root nodes).</summary>
+		public void ExpandToLevel(int level)
+		{
+			foreach (var node in AllNodes().Where(n => n.Level <= level).ToList())
+				node.Expanded = true;
+		}
+
+		/// <summary>The tool tip controller the tree shows its hints through (its own, else a new one kept from now on).</summary>
+		public ToolTipController GetToolTipController() => ToolTipController ?? (ToolTipController = new ToolTipController());
+
 		public void SetNodeCheckState(TreeListNode node, CheckState state) => SetNodeCheckState(node, state, false);
 
 		public void SetNodeCheckState(TreeListNode node, CheckState state, bool recursive)
