@@ -563,7 +563,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 parentType = ActivityParent.Server;
             }
 
-            return await ActivityHelper.CreateParent(parentType, index, action, ActivityInitiator.User, selected);
+            return await ActivityHelper.CreateParent(parentType, index, action, ActivityInitiator.Manual, selected);
         }
 
         private async Task DeleteAsync(IndexViewModel[] indexes, CancellationToken ct, bool selected)

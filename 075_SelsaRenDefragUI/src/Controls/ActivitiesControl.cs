@@ -665,7 +665,7 @@ namespace SelsaRen.Defrag.UI.Controls
 
             if (m_initFilterPolicy)
             {
-                selectedFilters.AddRange(data.Where(i => i.StartType == ActivityInitiator.ExecutionPolicy).ToList());
+                selectedFilters.AddRange(data.Where(i => i.StartType == ActivityInitiator.Policy).ToList());
             }
 
             if (m_statusFilterError)

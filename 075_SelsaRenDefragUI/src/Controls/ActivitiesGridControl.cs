@@ -249,7 +249,7 @@ namespace SelsaRen.Defrag.UI.Controls
             GridView.Columns.AddVisibleDateTime("StartTime", Properties.Resources.Started, formatString: "G").OptionsFilter.AllowFilter = false;
             GridView.Columns.AddVisibleDateTime("EndTime", Properties.Resources.Ended, formatString: "G").OptionsFilter.AllowFilter = false;
             GridView.Columns.AddVisible("Duration", Properties.Resources.Duration).OptionsFilter.AllowFilter = false;
-            GridView.Columns.AddVisibleImage("Status", Properties.Resources.Status, (ActivityResult[])Enum.GetValues(typeof(ActivityResult)), formatter: null, resultImageCollection).OptionsFilter.AllowFilter = false;
+            GridView.Columns.AddVisibleImage("Status", Properties.Resources.Status, (ActivityResult[])Enum.GetValues(typeof(ActivityResult)), descriptionFunc: null, smallImages: resultImageCollection).OptionsFilter.AllowFilter = false;
             GridView.Columns.AddVisible("Message", Properties.Resources.Message).OptionsFilter.AllowFilter = false;
 
             GridView.OptionsDetail.EnableMasterViewMode = true;

@@ -158,7 +158,7 @@ namespace SelsaRen.Defrag.UI.Controls
             name.AppearanceCell.Options.UseTextOptions = true;
             name.AppearanceCell.TextOptions.HAlignment = HorzAlignment.Near;
             // Fragmentation column
-            GridView.Columns.AddVisibleNumeric("Fragmentation", Resources.FragmentationPercentShort, format: "n1");
+            GridView.Columns.AddVisibleNumeric("Fragmentation", Resources.FragmentationPercentShort, formatString: "n1");
             // Table
             GridView.Columns.AddVisible("Table", Resources.Table);         
             // Schema column
@@ -174,7 +174,7 @@ namespace SelsaRen.Defrag.UI.Controls
             // Pages column
             GridView.Columns.AddVisibleNumeric("Pages", "Pages");
             // Fill factor column
-            GridView.Columns.AddVisibleNumeric("FillFactor", Resources.FillFactorPercent, format: "G");
+            GridView.Columns.AddVisibleNumeric("FillFactor", Resources.FillFactorPercent, formatString: "G");
            
             // Unused column
             GridView.Columns.AddVisibleEnum<IndexDuplicateUnused>("IsUnused", "Unused");

@@ -690,7 +690,7 @@ namespace SelsaRen.Defrag.UI.Controls
                 case SqlObjectType.Database:
                     // An offline database always gets the offline icon, whatever its
                     // fragmentation.
-                    if (info.DatabaseState == DatabaseState.OFFLINE)
+                    if (info.DatabaseState == DatabaseState.Offline)
                         return (int)ObjectTreeViewIconKeys.DatabaseOffline;
                     if (info.Fragmentation >= settings.MediumFragmentationStart)
                     {
@@ -1718,7 +1718,7 @@ namespace SelsaRen.Defrag.UI.Controls
         {
             public override Task RefreshAtManagementServiceAsync(IManagementService managementService, int parentId, ScanDensity scanDensity)
             {
-                return managementService.RefreshTablesAsync(scanDensity, parentId);
+                return managementService.RefreshTablesAsync(scanDensity, parentId, false);
             }
 
             public override async Task<IEnumerable<SqlObjectInfo>> ListObjectsAsync(
@@ -1763,7 +1763,7 @@ namespace SelsaRen.Defrag.UI.Controls
                                 .OrderBy(x => x.Name).ToArrayAsync(cancellationToken))
                              where showSystemDatabases || !d.IsSystem
                              select new SqlObjectInfo(SqlObjectType.Database, d.Id, d.SqlId, d.Name,
-                                (db.Indices.Where(c => c.Table.DatabaseId == d.Id).Max(c => (double?)c.Fragmentation) ?? 0), databaseState: d.DatabaseState)).ToList();
+                                (db.Indices.Where(c => c.Table.DatabaseId == d.Id).Max(c => (double?)c.Fragmentation) ?? 0), state: d.DatabaseState)).ToList();
                 return databases;
             }
 
