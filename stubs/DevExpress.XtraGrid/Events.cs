@@ -112,7 +112,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public enum GridMenuType { User, Summary, Column, Group, Row, GroupRow }
+    public enum GridMenuType { User, Summary, Column, Group, Row, GroupRow, GroupPanel }
 
     public class PopupMenuShowingEventArgs : EventArgs
     {

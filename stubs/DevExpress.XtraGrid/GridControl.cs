@@ -73,6 +73,9 @@ namespace DevExpress.XtraGrid
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public bool UseEmbeddedNavigator { get; set; }
 
+        /// <summary>The view at a point of the control: the main view (the stand-in shows no detail views).</summary>
+        public BaseView GetViewAt(System.Drawing.Point point) => ClientRectangle.Contains(point) ? MainView : null;
+
         public BaseView MainView
         {
             get => m_mainView;

@@ -43,6 +43,10 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public bool InRow => RowHandle >= 0;
         public bool InRowCell => RowHandle >= 0 && Column != null;
         public bool InColumn => HitTest == GridHitTest.Column;
+        /// <summary>In the column header row.</summary>
+        public bool InColumnPanel => HitTest == GridHitTest.Column;
+        /// <summary>The view that calculated this hit.</summary>
+        public DevExpress.XtraGrid.Views.Base.BaseView View { get; set; }
         public bool InDataRow => InRow;
         public bool IsValid => true;
     }

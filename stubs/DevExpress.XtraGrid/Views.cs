@@ -26,6 +26,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public string Name { get; set; }
         public string ViewCaption { get; set; }
+
+        /// <summary>The data row of a row handle (rows are a column view's).</summary>
+        public object GetRow(int rowHandle) => (this as ColumnView)?.GetRow(rowHandle);
         public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
 
         public GridControl GridControl
@@ -524,6 +527,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int CheckBoxSelectorColumnWidth { get; set; }
         public DefaultBoolean ShowCheckBoxSelectorInColumnHeader { get; set; }
         public DefaultBoolean ShowCheckBoxSelectorInGroupRow { get; set; }
+        public bool ResetSelectionClickOutsideCheckboxSelector { get; set; }
     }
 
     public class GridOptionsMenu
@@ -561,7 +565,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowGroup { get; set; } = true;
     }
 
-    public enum DetailMode { Default, Classic, Embedded }
+    public enum DetailMode { Default, Classic, Embedded, ExpandedCaptionMultiDetails }
 
     public class GridOptionsDetail
     {
@@ -721,7 +725,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public GridHitInfo CalcHitInfo(Point point)
         {
-            var info = new GridHitInfo { HitPoint = point };
+            var info = new GridHitInfo { HitPoint = point, View = this };
             if (Grid == null)
                 return info;
             var hit = Grid.HitTest(point.X, point.Y);
