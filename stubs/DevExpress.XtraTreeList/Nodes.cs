@@ -32,6 +32,7 @@ namespace DevExpress.XtraTreeList.Nodes
 		public TreeListNode FirstNode => base.FirstNode as TreeListNode;
 		public TreeListNode NextNode => base.NextNode as TreeListNode;
 		public TreeListNode PrevNode => base.PrevNode as TreeListNode;
+		public new TreeListNode NextVisibleNode => base.NextVisibleNode as TreeListNode;
 
 		public bool Expanded
 		{

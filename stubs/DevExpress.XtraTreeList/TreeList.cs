@@ -268,6 +268,10 @@ namespace DevExpress.XtraTreeList
 		}
 
 		/// <summary>A root or child node holding the given cell values, one per column in the columns' order.</summary>
+		/// <summary>Appends a node under the node of the given id (-1: a root node).</summary>
+		public TreeListNode AppendNode(object nodeData, int parentNodeId) =>
+			AppendNode(nodeData, parentNodeId < 0 ? null : AllNodes().FirstOrDefault(n => n.Id == parentNodeId));
+
 		public TreeListNode AppendNode(object nodeData, TreeListNode parentNode)
 		{
 			var node = new TreeListNode { UnboundValues = nodeData as object[] };
