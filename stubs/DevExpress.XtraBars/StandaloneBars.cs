@@ -215,6 +215,13 @@ namespace DevExpress.XtraBars
             return ItemLinks.Add(item);
         }
 
+        /// <summary>Removes the sub-menu's links.</summary>
+        public void Reset()
+        {
+            ItemLinks.Clear();
+            LinksPersistInfo.Clear();
+        }
+
         protected override ToolStripItem CreateStripItemCore()
         {
             var drop = new ToolStripDropDownButton();
