@@ -447,7 +447,7 @@ namespace SelsaRen.Defrag.UI
             // with the range in effect.
             SetReportsDateFilter(m_reportsFromDateTime, m_reportsToDateTime, filtersChanged);
 
-            await RefreshViewAsync();
+            await RefreshViewAsync(ScanDensityType);
         }
 
         private async void BarEditItemReportTo_EditValueChanged(object sender, EventArgs e)
@@ -509,7 +509,7 @@ namespace SelsaRen.Defrag.UI
 
             SetReportsDateFilter(m_reportsFromDateTime, m_reportsToDateTime, filtersChanged);
 
-            await RefreshViewAsync();
+            await RefreshViewAsync(ScanDensityType);
         }
         #endregion
 

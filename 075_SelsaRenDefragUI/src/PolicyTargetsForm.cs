@@ -42,7 +42,7 @@ namespace SelsaRen.Defrag.UI
         protected override async void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
-            await objectTreeView1.InitializeAsync(isReadOnly:false);
+            await objectTreeView1.InitializeAsync();
             objectTreeView1.SetPolicyTargetsPopup();
         }
 
