@@ -1076,7 +1076,7 @@ namespace SelsaRen.Defrag.UI.Clients
                                                 await ms.RebuildIndicesAsync(m_scanDensity, index.Table.Database.ServerId, index.Table.DatabaseId,
                                                     index.TableId, index.Id, false);
                                             }
-                                            else if (childActivity.Action == ActivityAction.RebuildFillFactor)
+                                            else if (childActivity.Action == ActivityAction.IndexRebuildWithFillFactor)
                                             {
                                                 OnActivityStarted("Rebuilding...");
                                                 await ms.RebuildIndicesAsync(m_scanDensity, index.Table.Database.ServerId, index.Table.DatabaseId,
@@ -1088,7 +1088,7 @@ namespace SelsaRen.Defrag.UI.Clients
                                                 await ms.RebuildOnlineIndicesAsync(m_scanDensity, index.Table.Database.ServerId, index.Table.DatabaseId,
                                                     index.TableId, index.Id, false);
                                             }
-                                            else if (childActivity.Action == ActivityAction.RebuildOnlineFillFactor)
+                                            else if (childActivity.Action == ActivityAction.IndexRebuildOnlineWithFillFactor)
                                             {
                                                 OnActivityStarted("Rebuilding...");
                                                 await ms.RebuildOnlineIndicesAsync(m_scanDensity, index.Table.Database.ServerId, index.Table.DatabaseId,

@@ -279,7 +279,7 @@ namespace SelsaRen.Defrag.UI.Controls
             if (m_AlertTypeCancel)
                 output.AddRange(data.Where(i => i.LogEntryLevel == ServiceLogEntryLevel.Cancel).ToList());
             if (m_AlertTypeExpired)
-                output.AddRange(data.Where(i => i.LogEntryLevel == ServiceLogEntryLevel.MsgExpired).ToList());
+                output.AddRange(data.Where(i => i.LogEntryLevel == ServiceLogEntryLevel.Expired).ToList());
 
             // Missing bounds are written back into the fields as MinValue and MaxValue, so from
             // here on the range stays open. A null dateFrom behaves as "no lower limit", and the
