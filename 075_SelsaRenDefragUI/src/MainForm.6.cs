@@ -415,7 +415,7 @@ namespace SelsaRen.Defrag.UI
             {
                 // Deep analysis, reorganize, rebuild and fill-factor handlers differ only in the
                 // IndexStatus they pass for the focused object.
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.AnalyzeDeep);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.Analyzing);
             }
             catch (Exception ex)
             {
@@ -445,7 +445,7 @@ namespace SelsaRen.Defrag.UI
 
             try
             {
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.Rebuild);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.Rebuilding);
             }
             catch (Exception ex)
             {
@@ -460,7 +460,7 @@ namespace SelsaRen.Defrag.UI
 
             try
             {
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.RebuildOnline);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.RebuildingOnline);
             }
             catch (Exception ex)
             {
@@ -475,7 +475,7 @@ namespace SelsaRen.Defrag.UI
 
             try
             {
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.FillFactorOffline);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.IndexRebuildWithFillFactor);
             }
             catch (Exception ex)
             {
@@ -490,7 +490,7 @@ namespace SelsaRen.Defrag.UI
 
             try
             {
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.FillFactorOnline);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.IndexRebuildOnlineWithFillFactor);
             }
             catch (Exception ex)
             {

@@ -65,7 +65,7 @@ namespace SelsaRen.Defrag.UI
 				{
 					switch (action)
 					{
-						case IndexStatus.Rebuild:
+						case IndexStatus.Rebuilding:
 							{
 								ShowProgress(Resources.Rebuilding);
 
@@ -102,7 +102,7 @@ namespace SelsaRen.Defrag.UI
 								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
-						case IndexStatus.RebuildOffline:
+						case IndexStatus.IndexRebuildWithFillFactor:
 							{
 								ShowProgress(Resources.Rebuilding);
 								if (!XController.Instance.IsAgentRunning())
@@ -131,7 +131,7 @@ namespace SelsaRen.Defrag.UI
 								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
-						case IndexStatus.RebuildOnline:
+						case IndexStatus.IndexRebuildOnlineWithFillFactor:
 							{
 								ShowProgress(Resources.Rebuilding);
 								if (!XController.Instance.IsAgentRunning())
@@ -158,7 +158,7 @@ namespace SelsaRen.Defrag.UI
 								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
-						case IndexStatus.RebuildOnline2017:
+						case IndexStatus.RebuildingOnline:
 							{
 								ShowProgress(Resources.Rebuilding);
 								if (!XController.Instance.IsAgentRunning())
@@ -186,7 +186,7 @@ namespace SelsaRen.Defrag.UI
 							}
 
 							break;
-						case IndexStatus.Analyze:
+						case IndexStatus.Analyzing:
 							{
 								ShowProgress(Resources.Analyzing);
 								if (!XController.Instance.IsAgentRunning())
