@@ -548,7 +548,7 @@ namespace SelsaRen.Defrag.UI.Clients
             // First throws on an empty array, so every job needs at least one index.
             var index = indexes.First();
             
-            ActivityParent parentType = ActivityParent.Multiple;
+            ActivityParent parentType = ActivityParent.All;
             
             if (indexes.All(i => i.TableId == index.TableId))
             {

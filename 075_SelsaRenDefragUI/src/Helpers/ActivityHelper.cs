@@ -59,13 +59,13 @@ namespace SelsaRen.Defrag.UI.Helpers
 			// values. Any other value also replaces the server label.
 			switch (root)
 			{
-				case ActivityParent.Indexes:
+				case ActivityParent.Table:
 					indexLabel = condition;
 					break;
-				case ActivityParent.Tables:
+				case ActivityParent.Database:
 					indexLabel = tableLabel = condition;
 					break;
-				case ActivityParent.Databases:
+				case ActivityParent.Server:
 					indexLabel = databaseLabel = tableLabel = condition;
 					break;
 				default:
