@@ -405,7 +405,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 }
                 else if ((hasCanceled | hasFailure) & hasSuccess)
                 {
-                    parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Partial, "");
+                    parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Warning, "");
                 }
                 else
                 {
@@ -503,7 +503,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 }
                 else if ((hasCanceled | hasFailure) & hasSuccess)
                 {
-                    activity = await ActivityHelper.UpdateParentActivityStatus(activity, ActivityResult.Partial, "");
+                    activity = await ActivityHelper.UpdateParentActivityStatus(activity, ActivityResult.Warning, "");
                 }
                 else
                 {
@@ -699,7 +699,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 }
                 else if ((hasCanceled | hasFailure) & hasSuccess)
                 {
-                    parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Partial, "");
+                    parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Warning, "");
                 }
                 else
                 {
@@ -818,7 +818,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 }
                 else if ((hasCanceled | hasFailure) & hasSuccess)
                 {
-                    parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Partial, "");
+                    parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Warning, "");
                 }
                 else
                 {
@@ -943,7 +943,7 @@ namespace SelsaRen.Defrag.UI.Clients
                 }
                 else if ((hasCanceled | hasFailure) & hasSuccess)
                 {
-                    parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Partial, "");
+                    parentActivity = await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Warning, "");
                 }
                 else
                 {
@@ -1166,7 +1166,7 @@ namespace SelsaRen.Defrag.UI.Clients
                         }
                         else if ((hasCanceled | hasFailure) & hasSuccess)
                         {
-                            await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Partial, "");
+                            await ActivityHelper.UpdateParentActivityStatus(parentActivity, ActivityResult.Warning, "");
                         }
                         else
                         {
