@@ -479,31 +479,31 @@ namespace SelsaRen.Common.UI.Controls
 
             if (chkMonday.Checked)
             {
-                weekdDays |= WeekDay.Monday;
+                weekdDays |= WeekDay.Mon;
             }
             if (chkTuesday.Checked)
             {
-                weekdDays |= WeekDay.Tuesday;
+                weekdDays |= WeekDay.Tue;
             }
             if (chkWednesday.Checked)
             {
-                weekdDays |= WeekDay.Wednesday;
+                weekdDays |= WeekDay.Wed;
             }
             if (chkThursday.Checked)
             {
-                weekdDays |= WeekDay.Thursday;
+                weekdDays |= WeekDay.Thu;
             }
             if (chkFriday.Checked)
             {
-                weekdDays |= WeekDay.Friday;
+                weekdDays |= WeekDay.Fri;
             }
             if (chkSaturday.Checked)
             {
-                weekdDays |= WeekDay.Saturday;
+                weekdDays |= WeekDay.Sat;
             }
             if (chkSunday.Checked)
             {
-                weekdDays |= WeekDay.Sunday;
+                weekdDays |= WeekDay.Sun;
             }
 
             return new WeeklySchedule((int)everyCountWeeksIntegerUpDown.Value, weekdDays, CreateDailyOccuranceFromUI(), CreateDurationFromUI());
@@ -533,7 +533,7 @@ namespace SelsaRen.Common.UI.Controls
         /// <param name="dailyOccurance"></param>
         private void SetDailyOccurance(DailyOccurance dailyOccurance)
         {
-            if (dailyOccurance.Type == DailyOccuranceType.OccursOnceAt)
+            if (dailyOccurance.Type == DailyOccuranceType.OnceAt)
             {
                 rbDailyOnceAt.Checked = true;
                 // Only the hour, minute and second are carried over. They are placed on today's
@@ -587,13 +587,13 @@ namespace SelsaRen.Common.UI.Controls
         {
             rbFrequencyWeekly.Checked = true;
             everyCountWeeksIntegerUpDown.Value = schedule.EveryCountWeeks;
-            chkMonday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Monday);
-            chkTuesday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Tuesday);
-            chkWednesday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Wednesday);
-            chkThursday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Thursday);
-            chkFriday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Friday);
-            chkSaturday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Saturday);
-            chkSunday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Sunday);
+            chkMonday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Mon);
+            chkTuesday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Tue);
+            chkWednesday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Wed);
+            chkThursday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Thu);
+            chkFriday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Fri);
+            chkSaturday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Sat);
+            chkSunday.Checked = schedule.EveryWeekOnDays.HasFlag(WeekDay.Sun);
 
             SetDailyOccurance(schedule.DailyOccurance);
 
@@ -611,7 +611,7 @@ namespace SelsaRen.Common.UI.Controls
 
             // Both radio options are set on purpose, so the one that is not used is always
             // cleared.
-            if (schedule.Type == MonthlySheduleType.OccursOnADay)
+            if (schedule.Type == MonthlySheduleType.OnMonthDay)
             {
                 rbOnMonthDay.Checked = true;
                 rbOnMonthSegmentWeekDay.Checked = false;
