@@ -512,7 +512,7 @@ namespace SelsaRen.Defrag.UI
 			}
 			catch (OperationCanceledException)
 			{
-				Logger.Log(LogSeverity.Debug, "Loading of Agent log entries has been canceled.");
+				Logger.Debug("Loading of Agent log entries has been canceled.");
 			}
 			catch (Exception ex)
 			{
