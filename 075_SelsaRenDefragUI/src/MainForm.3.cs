@@ -157,10 +157,10 @@ namespace SelsaRen.Defrag.UI
 		}
 		private LicenseInfo GetLicense()
 		{
-			var activation = ActivationManager.Instance((SqlServerName) null);
+			var activation = ActivationManager.Instance((string) null);
 			// A trial counts as valid even when LicenseIsValid is false.
-			bool licenseIsValid = activation.LicenseIsValid || activation.State == ActivationState.Trial;
-			bool isTrial = activation.State == ActivationState.Trial;
+			bool licenseIsValid = activation.ActivationCodeIsValid || activation.State == ActivationState.Evaluation;
+			bool isTrial = activation.State == ActivationState.Evaluation;
 			// A trial gets int.MaxValue, so the server limit check in CheckLicenseAsync and
 			// btnAddServer_ItemClick never trips during a trial.
 			int serversAllowed = isTrial ? int.MaxValue : activation.NumberOfLicenses;
@@ -738,7 +738,7 @@ namespace SelsaRen.Defrag.UI
 		/// <param name="e"></param>
 		private async void btnAddServer_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			var addServerFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.FeatureServerAdd);
+			var addServerFeature = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryHome, TelemetryStrings.FeatureServerAdd);
 			string serverName = string.Empty;
 			using (ConnectionDialog connectionDialog = new ConnectionDialog())
 			{
@@ -792,7 +792,7 @@ namespace SelsaRen.Defrag.UI
 			// Runs even when the dialog was cancelled or adding failed. serverName stays empty in
 			// telemetry unless the save succeeded.
 			await checkStatusbarItems();
-			Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryHome, TelemetryStrings.FeatureServerAdd, addServerFeature,Utils.TelemetryAdditionalData("ServerName", serverName));
+			Telemetry.Instance.FeatureExit(addServerFeature,Utils.TelemetryAdditionalData("ServerName", serverName));
 		}
 
 		#endregion

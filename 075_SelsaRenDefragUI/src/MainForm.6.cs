@@ -46,7 +46,7 @@ namespace SelsaRen.Defrag.UI
                 return;
             }
 
-            var reorganize = Telemetry.Instance.FeatureEnter(TelemetryStrings.ReorganizeStart);
+            var reorganize = Telemetry.Instance.FeatureEnter(TelemetryStrings.FragmentationTab, TelemetryStrings.ReorganizeStart);
             ShowProgress(Resources.Reorganizing);
             try
             {
@@ -85,7 +85,7 @@ namespace SelsaRen.Defrag.UI
             {
                 {TelemetryStrings.IndexesNumber, indexes.Length.ToString()},
             };
-            Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.ReorganizeEnd, reorganize, telemetries);
+            Telemetry.Instance.FeatureExit(reorganize, telemetries);
         }
 
         private async void btnRebuild_ItemClick(object sender, ItemClickEventArgs e)
@@ -102,7 +102,7 @@ namespace SelsaRen.Defrag.UI
                 return;
             }
 
-            var rebuildOffline = Telemetry.Instance.FeatureEnter(TelemetryStrings.RebuildOfflineStart);
+            var rebuildOffline = Telemetry.Instance.FeatureEnter(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOfflineStart);
             ShowProgress(Resources.Rebuilding);
             try
             {
@@ -137,7 +137,7 @@ namespace SelsaRen.Defrag.UI
             {
                 {TelemetryStrings.IndexesNumber, indexes.Length.ToString()},
             };
-            Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOfflineEnd, rebuildOffline, telemetries);
+            Telemetry.Instance.FeatureExit(rebuildOffline, telemetries);
         }
 
         #endregion
@@ -415,7 +415,7 @@ namespace SelsaRen.Defrag.UI
             {
                 // Deep analysis, reorganize, rebuild and fill-factor handlers differ only in the
                 // IndexStatus they pass for the focused object.
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.AnalyzeDeep);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.Analyzing);
             }
             catch (Exception ex)
             {
@@ -445,7 +445,7 @@ namespace SelsaRen.Defrag.UI
 
             try
             {
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.Rebuild);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.Rebuilding);
             }
             catch (Exception ex)
             {
@@ -460,7 +460,7 @@ namespace SelsaRen.Defrag.UI
 
             try
             {
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.RebuildOnline);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.RebuildingOnline);
             }
             catch (Exception ex)
             {
@@ -475,7 +475,7 @@ namespace SelsaRen.Defrag.UI
 
             try
             {
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.FillFactorOffline);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.IndexRebuildWithFillFactor);
             }
             catch (Exception ex)
             {
@@ -490,7 +490,7 @@ namespace SelsaRen.Defrag.UI
 
             try
             {
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.FillFactorOnline);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.IndexRebuildOnlineWithFillFactor);
             }
             catch (Exception ex)
             {
@@ -511,7 +511,7 @@ namespace SelsaRen.Defrag.UI
         {
             // FeatureEnter runs on every call, but FeatureExit is only reached from the date-range
             // branch.
-            var guid = Telemetry.Instance.FeatureEnter(TelemetryStrings.AlertFilters);
+            var guid = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryAlerts, TelemetryStrings.AlertFilters);
             if (m_selectedView is AlertsView alertsView)
             {
                 alertsView.FilterAlerts(chkAlertInfo.Checked, chkAlertWarning.Checked, chkAlertError.Checked,
@@ -545,8 +545,7 @@ namespace SelsaRen.Defrag.UI
                         // day 3 at 23:00 to day 10 at 01:00 gives 7. The value is negative when
                         // the from-date is after the to-date.
                         var days = (((DateTime)barEditItemAlertToTime.EditValue).Date - fromTime.Date).Days;
-                        Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryAlerts, TelemetryStrings.AlertFilters,
-                            guid, Utils.TelemetryAdditionalData("AlertFilterDaysRange", days.ToString()));
+                        Telemetry.Instance.FeatureExit(guid, Utils.TelemetryAdditionalData("AlertFilterDaysRange", days.ToString()));
                     }
             }
         }

@@ -65,7 +65,7 @@ namespace SelsaRen.Defrag.UI
 				{
 					switch (action)
 					{
-						case IndexStatus.Rebuild:
+						case IndexStatus.Rebuilding:
 							{
 								ShowProgress(Resources.Rebuilding);
 
@@ -99,10 +99,10 @@ namespace SelsaRen.Defrag.UI
 								Dictionary<string, string> properties = new Dictionary<string, string> {
 								{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 									};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOfflineEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
-						case IndexStatus.RebuildOffline:
+						case IndexStatus.IndexRebuildWithFillFactor:
 							{
 								ShowProgress(Resources.Rebuilding);
 								if (!XController.Instance.IsAgentRunning())
@@ -128,10 +128,10 @@ namespace SelsaRen.Defrag.UI
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 								};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOfflineWithFillFactorEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
-						case IndexStatus.RebuildOnline:
+						case IndexStatus.IndexRebuildOnlineWithFillFactor:
 							{
 								ShowProgress(Resources.Rebuilding);
 								if (!XController.Instance.IsAgentRunning())
@@ -155,10 +155,10 @@ namespace SelsaRen.Defrag.UI
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 								};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOnlineWithFillFactorEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
-						case IndexStatus.RebuildOnline2017:
+						case IndexStatus.RebuildingOnline:
 							{
 								ShowProgress(Resources.Rebuilding);
 								if (!XController.Instance.IsAgentRunning())
@@ -182,11 +182,11 @@ namespace SelsaRen.Defrag.UI
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 								};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOnlineEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 
 							break;
-						case IndexStatus.Analyze:
+						case IndexStatus.Analyzing:
 							{
 								ShowProgress(Resources.Analyzing);
 								if (!XController.Instance.IsAgentRunning())
@@ -212,7 +212,7 @@ namespace SelsaRen.Defrag.UI
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 								};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.DeepAnalyzeEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
 						case IndexStatus.Reorganize:
@@ -239,7 +239,7 @@ namespace SelsaRen.Defrag.UI
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
 								};
-								Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.ReorganizeEnd, rebuildOffline, properties);
+								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
 					}
@@ -512,7 +512,7 @@ namespace SelsaRen.Defrag.UI
 			}
 			catch (OperationCanceledException)
 			{
-				Logger.Log(LogSeverity.Debug, "Loading of Agent log entries has been canceled.");
+				Logger.Debug("Loading of Agent log entries has been canceled.");
 			}
 			catch (Exception ex)
 			{

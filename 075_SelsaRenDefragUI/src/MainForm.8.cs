@@ -146,7 +146,7 @@ namespace SelsaRen.Defrag.UI
 		
 		private async void MainForm_Load(object sender, EventArgs e)
 		{
-			var featureGuid = Telemetry.Instance.FeatureEnter(TelemetryStrings.ApplicationLoaded);
+			var featureGuid = Telemetry.Instance.FeatureEnter(TelemetryStrings.CategoryHome, TelemetryStrings.ApplicationLoaded);
 			this.StartPosition = FormStartPosition.Manual;
 			// A missing saved size becomes 0, and the form then applies its own minimum size.
 			// Because no saved size exists, the check below falls back to centring on the screen.
@@ -214,7 +214,7 @@ namespace SelsaRen.Defrag.UI
 			eventData.Add(TelemetryStrings.FragmentedIndexesNumber, numberOfHighFragmentedIndexes.ToString());
 			eventData.Add(TelemetryStrings.PoliciesNumber, numberOfPolicies.ToString());
 
-			Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryHome, TelemetryStrings.ApplicationLoaded, featureGuid, eventData);
+			Telemetry.Instance.FeatureExit(featureGuid, eventData);
 		}
 
 		private void ribbon_ShowCustomizationMenu(object sender, RibbonCustomizationMenuEventArgs e)
@@ -262,7 +262,7 @@ namespace SelsaRen.Defrag.UI
 				var selected = fragmentationView.Selected;
 				if (selected != null && selected.Length > 0)
 				{
-					Guid rebuildOnline = Telemetry.Instance.FeatureEnter(TelemetryStrings.RebuildOnlineStart);
+					Guid rebuildOnline = Telemetry.Instance.FeatureEnter(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOnlineStart);
 					this.ShowProgress(Resources.Rebuilding);
 					try
 					{
@@ -290,15 +290,15 @@ namespace SelsaRen.Defrag.UI
 						// Columnstore indexes cannot be rebuilt online. The user either removes
 						// them from the selection or cancels everything, and removing them may
 						// leave the selection empty, which the next check handles.
-						if (selected.Any(x => x.IndexType == IndexType.ColumnStore || x.IndexType == IndexType.NonClusteredColumnStore))
+						if (selected.Any(x => x.IndexType == IndexType.ClusteredColumnstoreIndex || x.IndexType == IndexType.NonclusteredColumnstoreIndex))
 						{
 							if (MetroMessage.Warning(
 									this,
 									"Online rebuild is not possible for Columnstore indexes. Do you want to remove them from selection? Selecting Cancel will abort the operation",
 									MessageBoxButtons.OKCancel) == DialogResult.OK)
 							{
-								selected = selected.Where(x => x.IndexType != IndexType.ColumnStore)
-													.Where(x => x.IndexType != IndexType.NonClusteredColumnStore)
+								selected = selected.Where(x => x.IndexType != IndexType.ClusteredColumnstoreIndex)
+													.Where(x => x.IndexType != IndexType.NonclusteredColumnstoreIndex)
 													.ToArray();
 							}
 							else
@@ -324,7 +324,7 @@ namespace SelsaRen.Defrag.UI
 					// The telemetry count is the selection after any columnstore indexes were
 					// removed.
 					dict.Add(TelemetryStrings.IndexesNumber, selected.Length.ToString());
-					Telemetry.Instance.FeatureExit(TelemetryStrings.FragmentationTab, TelemetryStrings.RebuildOnlineEnd, rebuildOnline, dict);
+					Telemetry.Instance.FeatureExit(rebuildOnline, dict);
 				}
 				else
 				{

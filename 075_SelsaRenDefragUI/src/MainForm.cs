@@ -23,6 +23,7 @@ using SelsaRen.Defrag.Shared.Services;
 using SelsaRen.Defrag.UI.Controls;
 using SelsaRen.Defrag.UI.Helpers;
 using SelsaRen.Defrag.UI.Properties;
+using SelsaRen.Discover.UI.Helpers;
 using Action = System.Action;
 using Resources = SelsaRen.Defrag.UI.Properties.Resources;
 using Settings = SelsaRen.Defrag.Shared.Settings;
@@ -446,7 +447,7 @@ namespace SelsaRen.Defrag.UI
             // with the range in effect.
             SetReportsDateFilter(m_reportsFromDateTime, m_reportsToDateTime, filtersChanged);
 
-            await RefreshViewAsync();
+            await RefreshViewAsync(ScanDensityType);
         }
 
         private async void BarEditItemReportTo_EditValueChanged(object sender, EventArgs e)
@@ -508,7 +509,7 @@ namespace SelsaRen.Defrag.UI
 
             SetReportsDateFilter(m_reportsFromDateTime, m_reportsToDateTime, filtersChanged);
 
-            await RefreshViewAsync();
+            await RefreshViewAsync(ScanDensityType);
         }
         #endregion
 
@@ -524,8 +525,7 @@ namespace SelsaRen.Defrag.UI
             // count is very large, and if end comes before start it is negative.
             var rangeDates = ((TimeSpan)(endDate.Date - startDate.Date)).Days;
 
-            Telemetry.Instance.FeatureExit(TelemetryStrings.CategoryReports,
-                                           TelemetryStrings.ReportFilters, filtersChanged,
+            Telemetry.Instance.FeatureExit(filtersChanged,
                                            Shared.Utils.TelemetryAdditionalData("ReportFilterDaysRange",
                                                                                 rangeDates.ToString()));
         }

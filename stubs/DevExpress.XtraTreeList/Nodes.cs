@@ -34,7 +34,6 @@ namespace DevExpress.XtraTreeList.Nodes
 		public TreeListNode PrevNode => base.PrevNode as TreeListNode;
 		public new TreeListNode LastNode => base.LastNode as TreeListNode;
 		public NodeCheckBoxStyle ChildrenCheckBoxStyle { get; set; }
-		public bool Visible { get; set; } = true;
 
 		/// <summary>Checks the node and all nodes below it.</summary>
 		public void CheckAll() => SetCheckedAll(this, true);
@@ -47,6 +46,7 @@ namespace DevExpress.XtraTreeList.Nodes
 			foreach (TreeNode child in node.Nodes)
 				SetCheckedAll(child, value);
 		}
+		public new TreeListNode NextVisibleNode => base.NextVisibleNode as TreeListNode;
 
 		public bool Expanded
 		{
@@ -98,6 +98,41 @@ namespace DevExpress.XtraTreeList.Nodes
 
 		public void ExpandAll() => base.ExpandAll();
 
+		private bool m_visible = true;
+		private TreeNodeCollection m_hiddenFrom;
+		private int m_hiddenIndex;
+		private TreeList m_hiddenIn;
+
+		/// <summary>A tree view cannot hide a node: a hidden node leaves its collection (its tree list keeps it in GetNodeList) and comes back at its place when shown.</summary>
+		public bool Visible
+		{
+			get => m_visible;
+			set
+			{
+				if (value == m_visible)
+					return;
+				m_visible = value;
+				if (!value)
+				{
+					var owner = Parent?.Nodes ?? TreeView?.Nodes;
+					if (owner == null)
+						return;
+					m_hiddenFrom = owner;
+					m_hiddenIndex = Index;
+					m_hiddenIn = TreeList;
+					m_hiddenIn?.HiddenNodes.Add(this);
+					Remove();
+				}
+				else if (m_hiddenFrom != null)
+				{
+					m_hiddenIn?.HiddenNodes.Remove(this);
+					m_hiddenIn = null;
+					m_hiddenFrom.Insert(Math.Min(m_hiddenIndex, m_hiddenFrom.Count), this);
+					m_hiddenFrom = null;
+				}
+			}
+		}
+
 		internal void AddChild(TreeListNode child) => base.Nodes.Add(child);
 	}
 
@@ -113,6 +148,7 @@ namespace DevExpress.XtraTreeList.Nodes
 
 		public TreeList TreeList { get; }
 		public int Count => m_nodes.Count;
+		public object SyncRoot => ((ICollection)m_nodes).SyncRoot;
 		public TreeListNode this[int index] => m_nodes[index] as TreeListNode;
 		public TreeListNode FirstNode => Count > 0 ? this[0] : null;
 		public TreeListNode LastNode => Count > 0 ? this[Count - 1] : null;

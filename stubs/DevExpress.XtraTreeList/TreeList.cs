@@ -241,6 +241,18 @@ namespace DevExpress.XtraTreeList
 				node.Checked = false;
 		}
 
+		/// <summary>Expands the nodes down to the given level (0: the root nodes).</summary>
+		public void ExpandToLevel(int level)
+		{
+			foreach (var node in AllNodes().Where(n => n.Level <= level).ToList())
+				node.Expanded = true;
+		}
+
+		/// <summary>The tool tip controller the tree shows its hints through (its own, else a new one kept from now on).</summary>
+		public ToolTipController GetToolTipController() => ToolTipController ?? (ToolTipController = new ToolTipController());
+
+		public void SetNodeCheckState(TreeListNode node, CheckState state) => SetNodeCheckState(node, state, false);
+
 		public void SetNodeCheckState(TreeListNode node, CheckState state, bool recursive)
 		{
 			node.CheckState = state;
@@ -262,6 +274,10 @@ namespace DevExpress.XtraTreeList
 		}
 
 		/// <summary>A root or child node holding the given cell values, one per column in the columns' order.</summary>
+		/// <summary>Appends a node under the node of the given id (-1: a root node).</summary>
+		public TreeListNode AppendNode(object nodeData, int parentNodeId) =>
+			AppendNode(nodeData, parentNodeId < 0 ? null : AllNodes().FirstOrDefault(n => n.Id == parentNodeId));
+
 		public TreeListNode AppendNode(object nodeData, TreeListNode parentNode)
 		{
 			var node = new TreeListNode { UnboundValues = nodeData as object[] };
@@ -337,6 +353,31 @@ namespace DevExpress.XtraTreeList
 				foreach (TreeNode child in node.Nodes.Cast<TreeNode>().Reverse())
 					stack.Push(child);
 			}
+		}
+
+		/// <summary>Nodes hidden through TreeListNode.Visible (out of the tree view while hidden).</summary>
+		internal readonly List<TreeListNode> HiddenNodes = new List<TreeListNode>();
+
+		/// <summary>Every node, shown or hidden, each followed by its children.</summary>
+		public List<TreeListNode> GetNodeList()
+		{
+			var list = AllNodes().ToList();
+			foreach (var hidden in HiddenNodes)
+			{
+				list.Add(hidden);
+				list.AddRange(hidden.Nodes.SelectMany(n => new[] { n }.Concat(SubNodes(n))));
+			}
+			return list;
+		}
+
+		private static IEnumerable<TreeListNode> SubNodes(TreeListNode node) =>
+			node.Nodes.SelectMany(n => new[] { n }.Concat(SubNodes(n)));
+
+		public List<TreeListNode> GetAllCheckedNodes() => GetNodeList().Where(n => n.Checked).ToList();
+
+		/// <summary>The stand-in holds no node filter of its own: nodes are shown or hidden through their Visible.</summary>
+		public void FilterNodes()
+		{
 		}
 
 		internal void RaiseAfterCheckNode(TreeListNode node) => AfterCheckNode?.Invoke(this, new NodeEventArgs(node));

@@ -90,7 +90,7 @@ namespace SelsaRen.Defrag.UI.Controls
 
                 // Filter results start as Failed, Completed and Cancelled.
                 m_activityFilterResult.Add(ActivityResult.Failed);
-                m_activityFilterResult.Add(ActivityResult.Completed);
+                m_activityFilterResult.Add(ActivityResult.Success);
                 m_activityFilterResult.Add(ActivityResult.Cancelled);
             }
 
@@ -128,8 +128,8 @@ namespace SelsaRen.Defrag.UI.Controls
                             activityViewModel.Status = activity.Result;
                             // LocalDateTime shifts the reported offset to the machine's local time
                             // for display.
-                            activityViewModel.StartTime = activity.StartTime.LocalDateTime;
-                            activityViewModel.EndTime = activity.EndTime.LocalDateTime;
+                            activityViewModel.StartTime = activity.StartTime?.LocalDateTime;
+                            activityViewModel.EndTime = activity.EndTime?.LocalDateTime;
                             activityViewModel.Statistics[0].FragmentationAfter = activity.FragmentationAfter;
                             activityViewModel.Statistics[0].FragmentsAfter = activity.FragmentsAfter;
                             activityViewModel.Statistics[0].PagesAfter = activity.PagesAfter;
@@ -151,8 +151,8 @@ namespace SelsaRen.Defrag.UI.Controls
                         {
                             activityViewModel.Message = activity.Message;
                             activityViewModel.Status = activity.Result;
-                            activityViewModel.StartTime = activity.StartTime.LocalDateTime;
-                            activityViewModel.EndTime = activity.EndTime.LocalDateTime;
+                            activityViewModel.StartTime = activity.StartTime?.LocalDateTime;
+                            activityViewModel.EndTime = activity.EndTime?.LocalDateTime;
                             activityViewModel.Statistics[0].FragmentationAfter = activity.FragmentationAfter;
                             activityViewModel.Statistics[0].FragmentsAfter = activity.FragmentsAfter;
                             activityViewModel.Statistics[0].PagesAfter = activity.PagesAfter;
@@ -190,7 +190,7 @@ namespace SelsaRen.Defrag.UI.Controls
             actionImageCollection.AddImage(Icons.Progress.Small());
             actionImageCollection.AddImage(Icons.Progress.Small());
             actionImageCollection.AddImage(Icons.Data.Small());
-            actionImageCollection.AddImage(Icons.Data.Small(Overlays.QuestionDiamond, OverlayDock.BottomRight));
+            actionImageCollection.AddImage(Icons.Data.Small(Overlays.QuestionMark, OverlayDock.BottomRight));
             actionImageCollection.AddImage(Icons.Scheduler.Small());
             actionImageCollection.AddImage(Icons.Calendar.Small());
             actionImageCollection.AddImage(Icons.Calendar.Small());
@@ -249,7 +249,7 @@ namespace SelsaRen.Defrag.UI.Controls
             GridView.Columns.AddVisibleDateTime("StartTime", Properties.Resources.Started, formatString: "G").OptionsFilter.AllowFilter = false;
             GridView.Columns.AddVisibleDateTime("EndTime", Properties.Resources.Ended, formatString: "G").OptionsFilter.AllowFilter = false;
             GridView.Columns.AddVisible("Duration", Properties.Resources.Duration).OptionsFilter.AllowFilter = false;
-            GridView.Columns.AddVisibleImage("Status", Properties.Resources.Status, (ActivityResult[])Enum.GetValues(typeof(ActivityResult)), formatter: null, resultImageCollection).OptionsFilter.AllowFilter = false;
+            GridView.Columns.AddVisibleImage("Status", Properties.Resources.Status, (ActivityResult[])Enum.GetValues(typeof(ActivityResult)), descriptionFunc: null, smallImages: resultImageCollection).OptionsFilter.AllowFilter = false;
             GridView.Columns.AddVisible("Message", Properties.Resources.Message).OptionsFilter.AllowFilter = false;
 
             GridView.OptionsDetail.EnableMasterViewMode = true;

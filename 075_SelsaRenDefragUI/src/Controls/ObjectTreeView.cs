@@ -241,47 +241,47 @@ namespace SelsaRen.Defrag.UI.Controls
             imageCollection1.AddImage(Icons.Workgroup.Small());
             imageCollection1.AddImage(Icons.Synchronize.Small());
             imageCollection1.AddImage(Icons.Instance.Small());
-            imageCollection1.AddImage(Icons.Instance.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.Instance.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Instance.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Database.Small());
-            imageCollection1.AddImage(Icons.Database.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.Database.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Database.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Table.Small());
-            imageCollection1.AddImage(Icons.Table.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.Table.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Table.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.PrimaryKey.Small());
-            imageCollection1.AddImage(Icons.PrimaryKey.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.PrimaryKey.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.PrimaryKey.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.NonclusteredIndex.Small());
-            imageCollection1.AddImage(Icons.NonclusteredIndex.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.NonclusteredIndex.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.NonclusteredIndex.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.ClusteredIndex.Small());
-            imageCollection1.AddImage(Icons.ClusteredIndex.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.ClusteredIndex.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.ClusteredIndex.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             // These three images occupy the positions of the nonclustered Columnstore keys
             // (20..22).
             imageCollection1.AddImage(Icons.XmlSchemaCollection.Small());
-            imageCollection1.AddImage(Icons.XmlSchemaCollection.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.XmlSchemaCollection.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.XmlSchemaCollection.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.ClusteredColumnStoreIndex.Small());
-            imageCollection1.AddImage(Icons.ClusteredColumnStoreIndex.Small(Overlays.Configure, 
-                OverlayDock.Center, OverlaySize.Short));
+            imageCollection1.AddImage(Icons.ClusteredColumnStoreIndex.Small(Overlays.Settings, 
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.ClusteredColumnStoreIndex.Small(Overlays.Warning, 
-                OverlayDock.Center, OverlaySize.Short));
+                OverlayDock.Center, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.InstanceAdd.Small());
             imageCollection1.AddImage(Icons.InstanceEdit.Small());
             imageCollection1.AddImage(Icons.InstanceRemove.Small());
@@ -290,7 +290,7 @@ namespace SelsaRen.Defrag.UI.Controls
             imageCollection1.AddImage(Icons.Reorganize.Small());
             imageCollection1.AddImage(Icons.Build.Small());
             imageCollection1.AddImage(Icons.Build.Small(Overlays.Online, 
-                OverlayDock.TopLeft, OverlaySize.Short));
+                OverlayDock.TopLeft, OverlaySize.Overlay050));
             imageCollection1.AddImage(Icons.Refresh.Small());
             imageCollection1.AddImage(Icons.Expand.Small());
             imageCollection1.AddImage(Icons.ExpandAll.Small());
@@ -303,7 +303,7 @@ namespace SelsaRen.Defrag.UI.Controls
             imageCollection1.Images.Add(Icons.UncheckSelected.Small());
             imageCollection1.Images.Add(Icons.FillFactor.Small());
             imageCollection1.Images.Add(Icons.Database.Small(Overlays.Offline, 
-                OverlayDock.BottomLeft, OverlaySize.Short));
+                OverlayDock.BottomLeft, OverlaySize.Overlay050));
 
             // 26 is the first position after the 26 object icons (0..25).
             btnAddServer.ImageIndex = 26;
@@ -418,7 +418,7 @@ namespace SelsaRen.Defrag.UI.Controls
             {
                 Refresh();
                 // Edits always refresh with a Fast scan, whatever ScanDensityType is set.
-                await RefreshNodeAsync(node, ScanDensity.Fast);
+                await RefreshNodeAsync(node, ScanDensity.Limited);
 
             }
         }
@@ -690,7 +690,7 @@ namespace SelsaRen.Defrag.UI.Controls
                 case SqlObjectType.Database:
                     // An offline database always gets the offline icon, whatever its
                     // fragmentation.
-                    if (info.DatabaseState == DatabaseState.OFFLINE)
+                    if (info.DatabaseState == DatabaseState.Offline)
                         return (int)ObjectTreeViewIconKeys.DatabaseOffline;
                     if (info.Fragmentation >= settings.MediumFragmentationStart)
                     {
@@ -732,7 +732,7 @@ namespace SelsaRen.Defrag.UI.Controls
                     }
                     switch (info.IndexType)
                     {
-                        case IndexType.ClusteredIndex:
+                        case IndexType.Clustered:
                             if (info.Fragmentation >= settings.MediumFragmentationStart)
                             {
                                 if (info.Fragmentation >=
@@ -744,7 +744,7 @@ namespace SelsaRen.Defrag.UI.Controls
                                 return (int) ObjectTreeViewIconKeys.IndexClusteredHigh;
                             }
                             return (int) ObjectTreeViewIconKeys.IndexClustered;
-                        case IndexType.CLUSTERED_COLUMNSTORE:
+                        case IndexType.ClusteredColumnstoreIndex:
                             if (info.Fragmentation >= settings.MediumFragmentationStart)
                             {
                                 if (info.Fragmentation >=
@@ -756,7 +756,7 @@ namespace SelsaRen.Defrag.UI.Controls
                                 return (int) ObjectTreeViewIconKeys.ColumnstoreClusteredHigh;
                             }
                             return (int) ObjectTreeViewIconKeys.ColumnstoreClustered;
-                        case IndexType.NONCLUSTERED_COLUMNSTORE:
+                        case IndexType.NonclusteredColumnstoreIndex:
                             if (info.Fragmentation >= settings.MediumFragmentationStart)
                             {
                                 if (info.Fragmentation >=
@@ -803,7 +803,7 @@ namespace SelsaRen.Defrag.UI.Controls
                 case SqlObjectType.Table:
                     return (int) ObjectTreeViewIconKeys.TableHigh;
                 case SqlObjectType.Index:
-                    if (info.IndexType == IndexType.ClusteredIndex)
+                    if (info.IndexType == IndexType.Clustered)
                     {
                         return (int) ObjectTreeViewIconKeys.IndexHigh;
                     }
@@ -1718,7 +1718,7 @@ namespace SelsaRen.Defrag.UI.Controls
         {
             public override Task RefreshAtManagementServiceAsync(IManagementService managementService, int parentId, ScanDensity scanDensity)
             {
-                return managementService.RefreshTablesAsync(scanDensity, parentId);
+                return managementService.RefreshTablesAsync(scanDensity, parentId, false);
             }
 
             public override async Task<IEnumerable<SqlObjectInfo>> ListObjectsAsync(
@@ -1763,7 +1763,7 @@ namespace SelsaRen.Defrag.UI.Controls
                                 .OrderBy(x => x.Name).ToArrayAsync(cancellationToken))
                              where showSystemDatabases || !d.IsSystem
                              select new SqlObjectInfo(SqlObjectType.Database, d.Id, d.SqlId, d.Name,
-                                (db.Indices.Where(c => c.Table.DatabaseId == d.Id).Max(c => (double?)c.Fragmentation) ?? 0), databaseState: d.DatabaseState)).ToList();
+                                (db.Indices.Where(c => c.Table.DatabaseId == d.Id).Max(c => (double?)c.Fragmentation) ?? 0), state: d.DatabaseState)).ToList();
                 return databases;
             }
 
