@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace ActiproSoftware.SyntaxEditor
 {
-	public class Document
+	public partial class Document
 	{
 		private SyntaxEditor m_editor;
 		private string m_text = string.Empty;

@@ -18,6 +18,7 @@ namespace ActiproSoftware.SyntaxEditor
 			ScrollBars = ScrollBars.Both;
 			SelectedView = new EditorView(this);
 			Caret = new Caret(this);
+			IntelliPrompt = new IntelliPrompt(this);
 			Document = new Document();
 		}
 
@@ -81,6 +82,46 @@ namespace ActiproSoftware.SyntaxEditor
 		public VisualStudio2005SyntaxEditorRenderer Renderer { get; set; }
 
 		public SyntaxEditorSplitType SplitType { get; set; }
+
+		public IntelliPrompt IntelliPrompt { get; private set; }
+
+		public event DocumentModificationEventHandler DocumentTextChanged;
+
+		public event SelectionEventHandler SelectionChanged;
+
+		/// <summary>
+		/// Raised by none of the key presses here: the stand-in reads no triggers from a language definition
+		/// </summary>
+		public event TriggerEventHandler TriggerActivated;
+
+		protected override void OnTextChanged(System.EventArgs e)
+		{
+			base.OnTextChanged(e);
+			DocumentTextChanged?.Invoke(this, new DocumentModificationEventArgs());
+			OnSelectionChanged();
+		}
+
+		protected override void OnKeyUp(KeyEventArgs e)
+		{
+			base.OnKeyUp(e);
+			OnSelectionChanged();
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			OnSelectionChanged();
+		}
+
+		private void OnSelectionChanged()
+		{
+			SelectionChanged?.Invoke(this, new SelectionEventArgs(Caret.DisplayDocumentPosition));
+		}
+
+		internal void OnTriggerActivated(Trigger trigger)
+		{
+			TriggerActivated?.Invoke(this, new TriggerEventArgs(trigger));
+		}
 	}
 
 	public enum ScrollBarType
