@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.Metro;
-using SelsaRen.Common.Properties;
+using SelsaRen.Common.UI.Properties;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Forms;
 
