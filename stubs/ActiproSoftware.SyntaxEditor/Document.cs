@@ -9,6 +9,7 @@ namespace ActiproSoftware.SyntaxEditor
 		private SyntaxEditor m_editor;
 		private string m_text = string.Empty;
 		private bool m_readOnly;
+		private SyntaxLanguage m_language;
 
 		public string Text
 		{
@@ -40,10 +41,28 @@ namespace ActiproSoftware.SyntaxEditor
 
 		public string LanguageDefinition { get; private set; }
 
+		/// <summary>
+		/// Set once the text changes in the editor
+		/// </summary>
+		public bool Modified { get; set; }
+
+		public string HeaderText { get; set; }
+
+		public string FooterText { get; set; }
+
+		public void InsertText(DocumentModificationType type, int offset, string text)
+		{
+			Text = Text.Insert(offset, text);
+		}
+
 		public SyntaxLanguage Language
 		{
-			get { return LanguageDefinition == null ? null : new SyntaxLanguage { Definition = LanguageDefinition }; }
-			set { LanguageDefinition = value?.Definition; }
+			get { return m_language != null && m_language.Definition == LanguageDefinition ? m_language : LanguageDefinition == null ? null : new SyntaxLanguage { Definition = LanguageDefinition }; }
+			set
+			{
+				m_language = value;
+				LanguageDefinition = value?.Definition;
+			}
 		}
 
 		public void LoadLanguageFromXml(Stream stream, int encryptionKey)

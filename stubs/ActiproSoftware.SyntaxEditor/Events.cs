@@ -1,10 +1,18 @@
-// Stand-in for the Actipro SyntaxEditor events (not served on NuGet): the document's text changed, the selection moved (with the caret's line), a trigger activated.
+// Stand-in for the Actipro SyntaxEditor events (not served on NuGet): the document's text changed, the selection moved (with the caret's line), a trigger activated, a context menu requested.
 namespace ActiproSoftware.SyntaxEditor
 {
 	public delegate void DocumentModificationEventHandler(object sender, DocumentModificationEventArgs e);
 
 	public class DocumentModificationEventArgs : System.EventArgs
 	{
+	}
+
+	public enum DocumentModificationType
+	{
+		InsertText,
+		Typing,
+		Paste,
+		Delete
 	}
 
 	public delegate void SelectionEventHandler(object sender, SelectionEventArgs e);
@@ -17,6 +25,18 @@ namespace ActiproSoftware.SyntaxEditor
 		}
 
 		public DocumentPosition DisplayCaretDocumentPosition { get; private set; }
+	}
+
+	public delegate void ContextMenuRequestEventHandler(object sender, ContextMenuRequestEventArgs e);
+
+	public class ContextMenuRequestEventArgs : System.EventArgs
+	{
+		public ContextMenuRequestEventArgs(System.Drawing.Point menuLocation)
+		{
+			MenuLocation = menuLocation;
+		}
+
+		public System.Drawing.Point MenuLocation { get; private set; }
 	}
 
 	public class Trigger

@@ -1,4 +1,4 @@
-// Stand-in for the Actipro SyntaxEditor IntelliPrompt (not served on NuGet): the member list, shown as a list box at the editor's caret; a chosen item's text is inserted at the caret.
+// Stand-in for the Actipro SyntaxEditor IntelliPrompt (not served on NuGet): the member list, shown as a list box at the editor's caret; a chosen item's text (or its auto-complete text) is inserted at the caret.
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -26,6 +26,8 @@ namespace ActiproSoftware.SyntaxEditor
 
 		public int ImageIndex { get; private set; }
 
+		public string AutoCompletePreText { get; set; }
+
 		public override string ToString()
 		{
 			return Text;
@@ -44,6 +46,10 @@ namespace ActiproSoftware.SyntaxEditor
 		}
 
 		public ImageList ImageList { get; set; }
+
+		public bool HideOnParentFormDeactivate { get; set; }
+
+		public bool MatchBasedOnItemPreText { get; set; }
 
 		public int Count
 		{
@@ -99,7 +105,7 @@ namespace ActiproSoftware.SyntaxEditor
 			m_listBox.Hide();
 			m_editor.Focus();
 			if (item != null)
-				m_editor.SelectedText = item.Text;
+				m_editor.SelectedText = item.AutoCompletePreText ?? item.Text;
 		}
 	}
 }

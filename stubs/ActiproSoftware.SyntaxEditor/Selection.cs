@@ -15,6 +15,11 @@ namespace ActiproSoftware.SyntaxEditor
 			get { return DocumentPosition.FromOffset(m_editor.Text, m_editor.SelectionStart); }
 		}
 
+		public void SelectAll()
+		{
+			m_editor.SelectAll();
+		}
+
 		public int EndOffset
 		{
 			get { return m_editor.SelectionStart + m_editor.SelectionLength; }

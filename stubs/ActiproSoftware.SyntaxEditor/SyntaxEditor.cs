@@ -8,6 +8,7 @@ namespace ActiproSoftware.SyntaxEditor
 		private Document m_document;
 		private bool m_defaultContextMenuEnabled = true;
 		private ScrollBarType m_scrollBarType = ScrollBarType.Both;
+		private Trigger m_pendingTrigger;
 
 		public SyntaxEditor()
 		{
@@ -89,8 +90,14 @@ namespace ActiproSoftware.SyntaxEditor
 
 		public event SelectionEventHandler SelectionChanged;
 
+		public event System.EventHandler DocumentModifiedChanged;
+
+		public event ContextMenuRequestEventHandler ContextMenuRequested;
+
+		public static ImageList ReflectionImageList { get; } = new ImageList();
+
 		/// <summary>
-		/// Raised by none of the key presses here: the stand-in reads no triggers from a language definition
+		/// Raised for the key-press triggers of the document's dynamic language; none are read from a language definition
 		/// </summary>
 		public event TriggerEventHandler TriggerActivated;
 
@@ -99,6 +106,26 @@ namespace ActiproSoftware.SyntaxEditor
 			base.OnTextChanged(e);
 			DocumentTextChanged?.Invoke(this, new DocumentModificationEventArgs());
 			OnSelectionChanged();
+			if (m_document != null && !m_document.Modified)
+			{
+				m_document.Modified = true;
+				DocumentModifiedChanged?.Invoke(this, System.EventArgs.Empty);
+			}
+			if (m_pendingTrigger != null)
+			{
+				Trigger trigger = m_pendingTrigger;
+				m_pendingTrigger = null;
+				OnTriggerActivated(trigger);
+			}
+		}
+
+		// a key-press trigger of the document's dynamic language is raised once the typed character stands in the text
+		protected override void OnKeyPress(KeyPressEventArgs e)
+		{
+			base.OnKeyPress(e);
+			var language = m_document.Language as Addons.Dynamic.DynamicSyntaxLanguage;
+			if (!e.Handled && !ReadOnly && language != null)
+				m_pendingTrigger = language.Triggers.Find(x => x is KeyPressTrigger && ((KeyPressTrigger)x).Character == e.KeyChar);
 		}
 
 		protected override void OnKeyUp(KeyEventArgs e)
@@ -111,6 +138,8 @@ namespace ActiproSoftware.SyntaxEditor
 		{
 			base.OnMouseUp(e);
 			OnSelectionChanged();
+			if (e.Button == MouseButtons.Right)
+				ContextMenuRequested?.Invoke(this, new ContextMenuRequestEventArgs(e.Location));
 		}
 
 		private void OnSelectionChanged()
@@ -155,6 +184,7 @@ namespace ActiproSoftware.SyntaxEditor
 		public string SelectedText
 		{
 			get { return m_editor.SelectedText; }
+			set { m_editor.SelectedText = value; }
 		}
 
 		public Selection Selection
@@ -170,6 +200,11 @@ namespace ActiproSoftware.SyntaxEditor
 		internal Caret(SyntaxEditor editor)
 		{
 			m_editor = editor;
+		}
+
+		public int Offset
+		{
+			get { return m_editor.SelectionStart; }
 		}
 
 		public DocumentPosition DisplayDocumentPosition

@@ -63,6 +63,11 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 
+		public void Show(Control control, System.Drawing.Point position)
+		{
+			Strip.Show(control, position);
+		}
+
 		public void BeginInit()
 		{
 		}
