@@ -8,6 +8,7 @@ namespace ActiproSoftware.SyntaxEditor
 		private Document m_document;
 		private bool m_defaultContextMenuEnabled = true;
 		private ScrollBarType m_scrollBarType = ScrollBarType.Both;
+		private Trigger m_pendingTrigger;
 
 		public SyntaxEditor()
 		{
@@ -18,6 +19,7 @@ namespace ActiproSoftware.SyntaxEditor
 			ScrollBars = ScrollBars.Both;
 			SelectedView = new EditorView(this);
 			Caret = new Caret(this);
+			IntelliPrompt = new IntelliPrompt(this);
 			Document = new Document();
 		}
 
@@ -81,6 +83,74 @@ namespace ActiproSoftware.SyntaxEditor
 		public VisualStudio2005SyntaxEditorRenderer Renderer { get; set; }
 
 		public SyntaxEditorSplitType SplitType { get; set; }
+
+		public IntelliPrompt IntelliPrompt { get; private set; }
+
+		public event DocumentModificationEventHandler DocumentTextChanged;
+
+		public event SelectionEventHandler SelectionChanged;
+
+		public event System.EventHandler DocumentModifiedChanged;
+
+		public event ContextMenuRequestEventHandler ContextMenuRequested;
+
+		public static ImageList ReflectionImageList { get; } = new ImageList();
+
+		/// <summary>
+		/// Raised for the key-press triggers of the document's dynamic language; none are read from a language definition
+		/// </summary>
+		public event TriggerEventHandler TriggerActivated;
+
+		protected override void OnTextChanged(System.EventArgs e)
+		{
+			base.OnTextChanged(e);
+			DocumentTextChanged?.Invoke(this, new DocumentModificationEventArgs());
+			OnSelectionChanged();
+			if (m_document != null && !m_document.Modified)
+			{
+				m_document.Modified = true;
+				DocumentModifiedChanged?.Invoke(this, System.EventArgs.Empty);
+			}
+			if (m_pendingTrigger != null)
+			{
+				Trigger trigger = m_pendingTrigger;
+				m_pendingTrigger = null;
+				OnTriggerActivated(trigger);
+			}
+		}
+
+		// a key-press trigger of the document's dynamic language is raised once the typed character stands in the text
+		protected override void OnKeyPress(KeyPressEventArgs e)
+		{
+			base.OnKeyPress(e);
+			var language = m_document.Language as Addons.Dynamic.DynamicSyntaxLanguage;
+			if (!e.Handled && !ReadOnly && language != null)
+				m_pendingTrigger = language.Triggers.Find(x => x is KeyPressTrigger && ((KeyPressTrigger)x).Character == e.KeyChar);
+		}
+
+		protected override void OnKeyUp(KeyEventArgs e)
+		{
+			base.OnKeyUp(e);
+			OnSelectionChanged();
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			OnSelectionChanged();
+			if (e.Button == MouseButtons.Right)
+				ContextMenuRequested?.Invoke(this, new ContextMenuRequestEventArgs(e.Location));
+		}
+
+		private void OnSelectionChanged()
+		{
+			SelectionChanged?.Invoke(this, new SelectionEventArgs(Caret.DisplayDocumentPosition));
+		}
+
+		internal void OnTriggerActivated(Trigger trigger)
+		{
+			TriggerActivated?.Invoke(this, new TriggerEventArgs(trigger));
+		}
 	}
 
 	public enum ScrollBarType
@@ -114,6 +184,7 @@ namespace ActiproSoftware.SyntaxEditor
 		public string SelectedText
 		{
 			get { return m_editor.SelectedText; }
+			set { m_editor.SelectedText = value; }
 		}
 
 		public Selection Selection
@@ -129,6 +200,11 @@ namespace ActiproSoftware.SyntaxEditor
 		internal Caret(SyntaxEditor editor)
 		{
 			m_editor = editor;
+		}
+
+		public int Offset
+		{
+			get { return m_editor.SelectionStart; }
 		}
 
 		public DocumentPosition DisplayDocumentPosition
