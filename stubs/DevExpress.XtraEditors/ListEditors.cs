@@ -294,10 +294,26 @@ namespace DevExpress.XtraEditors
     {
         public IStyleController StyleController { get; set; }
         public bool ShowFocusRect { get; set; } = true;
-        public bool ShowLoadDataError { get; set; }
+        private string m_loadDataError;
         public string ImageIndexMember { get; set; }
         public ImageCollection ImageList { get; set; }
-        public int ItemCount => Items.Count;
+        public int ItemCount => m_loadDataError != null ? 0 : Items.Count;
+
+        /// <summary>Shows the text in place of the items (no item value stands behind it) until the data source is set again.</summary>
+        public void ShowLoadDataError(string text)
+        {
+            DataSource = null;
+            Items.Clear();
+            Items.Add(text);
+            m_loadDataError = text;
+        }
+
+        protected override void OnDataSourceChanged(EventArgs e)
+        {
+            if (DataSource != null)
+                m_loadDataError = null;
+            base.OnDataSourceChanged(e);
+        }
         public object GetItemValue(int index) => index >= 0 && index < Items.Count ? GetItemValueCore(Items[index]) : null;
 
         private object GetItemValueCore(object item)
