@@ -483,19 +483,17 @@ namespace SelsaRen.Defrag.UI
 				{
 					// The ids from the first query bound this query, so rows that arrive between
 					// the two reads are not shown. Newest entries come first and at most 20 are
-					// listed; the ThenBy only orders entries with the same timestamp.
+					// listed.
 					agentLogEntryStates = await db.ServiceLogEntries
 					.Where(e => ids.Contains(e.Id))
-					.OrderByDescending(e => e.Timestamp)
-					.ThenBy(e => e.Timestamp.Value.Date == DateTime.Now.Date
-						&& e.Source == ServiceLogEntrySources.ServiceRunning)
+					.OrderByDescending(e => e.DateTime)
 					.Take(20)
 					.Select(e => new ServiceLogEntryState
 					{
 						EventId = e.Id,
-						Severity = (MessageSeverity)e.Severity,
+						Severity = e.Level,
 						Message = e.Message,
-						Timestamp = (DateTime)e.Timestamp
+						Timestamp = e.DateTime
 					})
 					.ToArrayAsync(m_ctsAgentLogLoader.Token);
 				}
