@@ -327,7 +327,7 @@ namespace DevExpress.XtraBars.Ribbon
             var item = GetItemAt(point)?.Tag as BarItem;
             return new DevExpress.XtraBars.Ribbon.ViewInfo.RibbonHitInfo
             {
-                Item = item,
+                Item = item != null ? BarItemLink.For(item) : null,
                 HitTest = item != null ? DevExpress.XtraBars.Ribbon.ViewInfo.RibbonHitTest.Item : DevExpress.XtraBars.Ribbon.ViewInfo.RibbonHitTest.StatusBar
             };
         }
@@ -375,7 +375,7 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo
     public class RibbonHitInfo
     {
         public RibbonHitTest HitTest { get; set; }
-        public BarItem Item { get; set; }
+        public BarItemLink Item { get; set; }
         public bool InItem => Item != null;
     }
 }
