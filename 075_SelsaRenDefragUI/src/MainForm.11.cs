@@ -88,6 +88,33 @@ namespace SelsaRen.Defrag.UI
             }
         }
 
+        private void repositoryItemDateEdit1_Popup(object sender, EventArgs e)
+        {
+        }
+
+        private void repositoryItemDateEdit2_Popup(object sender, EventArgs e)
+        {
+        }
+
+        private void repositoryItemDateEdit3_Popup(object sender, EventArgs e)
+        {
+        }
+
+        private void repositoryItemDateEdit4_Popup(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// The display's scale against 96 DPI (1 at 100%, 1.5 at 150%).
+        /// </summary>
+        private SizeF GetScaleFactor()
+        {
+            using (Graphics graphics = CreateGraphics())
+            {
+                return new SizeF(graphics.DpiX / 96F, graphics.DpiY / 96F);
+            }
+        }
+
         /// <summary>
         /// Wraps the app configuration check so callers have one entry point for it.
         /// </summary>
