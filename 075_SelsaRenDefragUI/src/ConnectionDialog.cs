@@ -44,7 +44,7 @@ namespace SelsaRen.Defrag.UI
         private LayoutControlItem layoutControlItem2;
         private EmptySpaceItem emptySpaceItem1;
         private EmptySpaceItem emptySpaceItem2;
-        private SqlServerDatasourceEditor sqlServerDatasourceEditor;
+        private ConnectionDialogEditor sqlServerDatasourceEditor;
         private LayoutControlItem layoutControlItem4;
 
         public ConnectionDialog()
@@ -518,7 +518,7 @@ namespace SelsaRen.Defrag.UI
         {
             this.btnOk = new DevExpress.XtraEditors.SimpleButton();
             this.tableLayoutControl1 = new SelsaRen.Defrag.UI.Controls.TableLayoutControl();
-            this.sqlServerDatasourceEditor = new SelsaRen.Common.UI.Controls.SqlServerDatasourceEditor();
+            this.sqlServerDatasourceEditor = new ConnectionDialogEditor();
             this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
             this.layoutControlGroup1 = new DevExpress.XtraLayout.LayoutControlGroup();
             this.layoutControlItem1 = new DevExpress.XtraLayout.LayoutControlItem();
