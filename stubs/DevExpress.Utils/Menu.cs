@@ -54,10 +54,9 @@ namespace DevExpress.Utils.Menu
         public Size SvgImageSize { get; set; }
     }
 
-    public class DXPopupMenu
+    /// <summary>A popup menu: a submenu item whose items are shown at a point of a control.</summary>
+    public class DXPopupMenu : DXSubMenuItem
     {
-        public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
-
         /// <summary>The item (here or in a submenu) whose tag is the given id, or null.</summary>
         public DXMenuItem Find(object tag)
         {

@@ -375,6 +375,11 @@ namespace DevExpress.XtraTreeList
 
 		public List<TreeListNode> GetAllCheckedNodes() => GetNodeList().Where(n => n.Checked).ToList();
 
+		/// <summary>Every node, once SelectAll ran, until another node is selected (the tree view itself selects one).</summary>
+		internal List<TreeListNode> AllSelected;
+
+		public void SelectAll() => AllSelected = GetNodeList();
+
 		/// <summary>The stand-in holds no node filter of its own: nodes are shown or hidden through their Visible.</summary>
 		public void FilterNodes()
 		{
@@ -479,6 +484,7 @@ namespace DevExpress.XtraTreeList
 		{
 			if (GetSelectImage != null && e.Node is TreeListNode selected)
 				GetSelectImage(this, new GetSelectImageEventArgs(selected, true));
+			AllSelected = null;
 			base.OnAfterSelect(e);
 			RaiseFocusedNodeChanged();
 		}

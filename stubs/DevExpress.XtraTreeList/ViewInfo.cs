@@ -28,15 +28,24 @@ namespace DevExpress.XtraTreeList
 			m_treeList = treeList;
 		}
 
-		public int Count => m_treeList.FocusedNode == null ? 0 : 1;
+		public int Count => m_treeList.AllSelected != null ? m_treeList.AllSelected.Count : m_treeList.FocusedNode == null ? 0 : 1;
 
 		public TreeListNode this[int index] => this.ElementAt(index);
 
-		public void Clear() => m_treeList.SelectedNode = null;
+		public void Clear()
+		{
+			m_treeList.AllSelected = null;
+			m_treeList.SelectedNode = null;
+		}
 
 		public IEnumerator<TreeListNode> GetEnumerator()
 		{
-			if (m_treeList.FocusedNode != null)
+			if (m_treeList.AllSelected != null)
+			{
+				foreach (TreeListNode node in m_treeList.AllSelected)
+					yield return node;
+			}
+			else if (m_treeList.FocusedNode != null)
 				yield return m_treeList.FocusedNode;
 		}
 
