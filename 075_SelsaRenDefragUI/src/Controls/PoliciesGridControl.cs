@@ -64,6 +64,23 @@ namespace SelsaRen.Defrag.UI.Controls
             images.AddImage(IconsExtensions.Small(Icons.Schedule));
         }
 
+        private void InitColumns()
+        {
+            GridView.OptionsBehavior.ReadOnly = true;
+            GridView.OptionsBehavior.Editable = false;
+            GridView.OptionsBehavior.AutoPopulateColumns = false;
+
+            GridView.Columns.Clear();
+
+            GridView.Columns.AddVisible("Name", "Name");
+            GridView.Columns.AddVisible("Enabled", "Enabled");
+            GridView.Columns.AddVisible("Schedule.Description", "Schedule").SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
+            GridView.Columns.AddVisible("Description", "Description");
+
+            GridView.CustomDrawCell += gridView_CustomDrawCell;
+            GridView.CustomColumnSort += gridView_CustomColumnSort;
+        }
+
         private void GridView_DragObjectOver(object sender,
 DevExpress.XtraGrid.Views.Base.DragObjectOverEventArgs e)
         {
