@@ -67,6 +67,15 @@ namespace SelsaRen.Defrag.UI
             m_Version = ver;
         }
 
+        public enum FormDisplayMode
+        {
+            Tool
+        }
+
+        public AgentConnection(FormDisplayMode displayMode) : this(0)
+        {
+        }
+
         DataContext CreateDataContext()
         {
             return (DataContext)m_dataContextFactory.Create(m_repositoryConnection.ConnectionString);

@@ -20,6 +20,10 @@ namespace SelsaRen.Defrag.Shared.Data
 		Online = RebuildingOnline,
 		Deleting = DeleteDuplicate,
 		RebuildingWithFillFactor = IndexRebuildWithFillFactor,
-		RebuildingWithFillFactorOnline = IndexRebuildOnlineWithFillFactor
+		RebuildingWithFillFactorOnline = IndexRebuildOnlineWithFillFactor,
+		Fragmented = 8,
+		Corrupted,
+		TimeOut,
+		Completed
 	}
 }

@@ -10,6 +10,8 @@ namespace SelsaRen.Defrag.Shared.Data
 		Detailed,
 		LIMITED = Limited,
 		SAMPLED = Sampled,
-		DETAILED = Detailed
+		DETAILED = Detailed,
+		Auto = 3,
+		SUMMARIZED
 	}
 }

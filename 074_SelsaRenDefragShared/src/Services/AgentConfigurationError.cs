@@ -13,6 +13,7 @@ namespace SelsaRen.Defrag.Shared.Services
 		ConnectionError = Repository,
 		RepositoryAssociatedWithAnotherAgent = RepositoryAssociation,
 		InvalidRepository = RepositoryCompatibility,
-		RepositoryError = Repository
+		RepositoryError = Repository,
+		ConnectionStringNotSet = 6
 	}
 }

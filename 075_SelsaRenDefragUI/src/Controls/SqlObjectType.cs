@@ -9,6 +9,7 @@ namespace SelsaRen.Defrag.UI.Controls
 		Server = 0x1,
 		Database = 0x2,
 		Table = 0x3,
-		Index = 0x4
+		Index = 0x4,
+		User = 0x5
 	}
 }
