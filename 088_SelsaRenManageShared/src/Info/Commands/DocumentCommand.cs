@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using SelsaRen.Common.Documenter.Classes;
+using SelsaRen.Common.Logging;
 using SelsaRen.Manage.Shared.Enums;
 using SelsaRen.Manage.Shared.Info.Utils;
 using SelsaRen.Manage.Shared.Properties;
+using SelsaRen.Manage.Shared.ViewModels.SettingsViewModels;
+using PageOrientation = SelsaRen.Common.Documenter.PageOrientation;
+using PageSize = SelsaRen.Common.Documenter.PageSize;
 
 namespace SelsaRen.Manage.Shared.Info.Commands
 {
@@ -80,13 +85,61 @@ namespace SelsaRen.Manage.Shared.Info.Commands
         }
 
         /// <summary>
-        /// Documents through DocumentationUtils, which rests on the documenter's Documenter class (031); that class is
-        /// not in this build, so the job ends failed with DocumentationFailed.
+        /// Documents through DocumentationUtils in the format FileFormatIndex picks (the order of the output control's list:
+        /// help file, HTML, Word 97, Word 2007, PDF); FilePath is the document written.
         /// </summary>
         public override JobResultEnum Execute(Action<int> progressChanged = null)
         {
-            Message = Resources.DocumentationFailed;
-            return JobResultEnum.Fail;
+            try
+            {
+                DocumentationOutputViewModel outputSettings = new DocumentationOutputViewModel
+                {
+                    btnEditFolder = OutputFolder,
+                    axVariablesFilename = FileName,
+                    txtTextHeader = TextHeader,
+                    txtTextFooter = TextFooter,
+                    cmbCustomText = (CustomTextPosition)CustomTextIndex,
+                    PageOrientation = (PageOrientation)OrientationIndex,
+                    PageSize = (PageSize)SizeIndex
+                };
+
+                string result;
+                switch (FileFormatIndex)
+                {
+                    case 1:
+                        result = DocumentationUtils.Instance.GenerateDocumentationHtml(Servers, DocumentationFilters, outputSettings, null);
+                        break;
+                    case 2:
+                        result = DocumentationUtils.Instance.GenerateDocumentationDoc(Servers, DocumentationFilters, outputSettings, null);
+                        break;
+                    case 3:
+                        result = DocumentationUtils.Instance.GenerateDocumentationDocx(Servers, DocumentationFilters, outputSettings, null);
+                        break;
+                    case 4:
+                        result = DocumentationUtils.Instance.GenerateDocumentationPdf(Servers, DocumentationFilters, outputSettings, null);
+                        break;
+                    default:
+                        result = DocumentationUtils.Instance.GenerateDocumentationChm(Servers, DocumentationFilters, outputSettings, null);
+                        break;
+                }
+
+                // DocumentationUtils answers null when the documenter fails and one of its texts when it stops early.
+                if (result == null || result == Resources.DocumentationFailed || result == Resources.ServerNotConnected || result == Resources.DocumentInUse)
+                {
+                    Message = result ?? Resources.DocumentationFailed;
+                    return JobResultEnum.Fail;
+                }
+
+                FilePath = result;
+                Message = Description;
+                return JobResultEnum.Success;
+            }
+            catch (Exception ex)
+            {
+                Logger.Exception(ex);
+                Message = ex.Message;
+                return JobResultEnum.Fail;
+            }
         }
 
         public override string ToString()

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using MsSQLConnection = Microsoft.Data.SqlClient.SqlConnection;
+using DocConnectionInfo = SelsaRen.Common.Documenter.Classes.DocConnectionInfo;
 
 namespace SelsaRen.Manage.Shared.Info.Utils
 {
@@ -162,7 +163,6 @@ namespace SelsaRen.Manage.Shared.Info.Utils
         }
     }
 
-#if DOCUMENTER
     /// <summary>
     /// Singleton that builds documentation through Documenter. m_sessionServerName is instance
     /// state set by Prepare, so overlapping calls on Instance would share it.
@@ -195,7 +195,7 @@ namespace SelsaRen.Manage.Shared.Info.Utils
                 {
                     return Properties.Resources.ServerNotConnected;
                 }
-                documenter.OutputFormat = OutputFormatEnum.MicrosoftHtmlHelpFile;
+                documenter.OutputFormat = OutputFormatEnum.Chm;
                 documenter.Options.CustomHeaderText = outputSettings.txtTextHeader;
                 documenter.Options.CustomFooterText = outputSettings.txtTextFooter;
                 documenter.Options.PageOrientation = outputSettings.PageOrientation;
@@ -244,7 +244,7 @@ namespace SelsaRen.Manage.Shared.Info.Utils
                 {
                     return Properties.Resources.ServerNotConnected;
                 }
-                documenter.OutputFormat = OutputFormatEnum.MicrosoftWord;
+                documenter.OutputFormat = OutputFormatEnum.Doc;
 
                 documenter.Options.CustomHeaderText = outputSettings.txtTextHeader;
                 documenter.Options.CustomFooterText = outputSettings.txtTextFooter;
@@ -292,7 +292,7 @@ namespace SelsaRen.Manage.Shared.Info.Utils
                 {
                     return Properties.Resources.ServerNotConnected;
                 }
-                documenter.OutputFormat = OutputFormatEnum.MicrosoftWord2007plus;
+                documenter.OutputFormat = OutputFormatEnum.Docx;
 
                 documenter.Options.CustomHeaderText = outputSettings.txtTextHeader;
                 documenter.Options.CustomFooterText = outputSettings.txtTextFooter;
@@ -386,7 +386,7 @@ namespace SelsaRen.Manage.Shared.Info.Utils
                 {
                     return Properties.Resources.ServerNotConnected;
                 }
-                documenter.OutputFormat = OutputFormatEnum.PortableDocumentFormat;
+                documenter.OutputFormat = OutputFormatEnum.Pdf;
 
                 // In this method the file name is set before the options, because the lock check
                 // below needs the final path.
@@ -514,7 +514,7 @@ namespace SelsaRen.Manage.Shared.Info.Utils
                 {
                     bool integrated = server.DiscoveryParams.ServerInstance.Authentication == Common.Discovery.Enums.AuthenticationType.Windows;
                     conn = new DocConnectionInfo(server.DiscoveryParams.ServerInstance.ServerName, "master",
-                   integrated, server.DiscoveryParams.ServerInstance.Login, server.DiscoveryParams.ServerInstance.Password, false);
+                   integrated, server.DiscoveryParams.ServerInstance.Login, server.DiscoveryParams.ServerInstance.Password, false, Microsoft.Data.SqlClient.SqlAuthenticationMethod.NotSpecified);
                     // Used only to parse DataSource from the built connection string.
                     MsSQLConnection conn2 = new MsSQLConnection(ConnectionHelper.GetSqlConnectionString(server.DiscoveryParams.ServerInstance));
                     conn.ServerName = server.DiscoveryParams.ServerInstance.ServerName;
@@ -541,26 +541,26 @@ namespace SelsaRen.Manage.Shared.Info.Utils
                 d.IncludeServerEngineSettings(checkedFilters.Settings);
                 d.IncludeServerEngineConfiguration(checkedFilters.Configuration);
                 d.IncludeServerEngineUserOptions(checkedFilters.UserOptions);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.AgentService, checkedFilters.SqlAgent);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.SqlAgent, checkedFilters.SqlAgent);
                 d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.DatabaseMail, checkedFilters.DatabaseMail);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.AlwaysOn_Availability_Groups, checkedFilters.AvailabilityGroup);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.SystemDataTypes, checkedFilters.SystemDataType);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.UserDefinedMessages, checkedFilters.UserDefinedMessage);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.AvailabilityGroup, checkedFilters.AvailabilityGroup);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.SystemDataType, checkedFilters.SystemDataType);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.UserDefinedMessage, checkedFilters.UserDefinedMessage);
                 d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.ServiceMasterKey, checkedFilters.ServiceMasterKey);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.EndPoints, checkedFilters.EndPoint);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.Audits, checkedFilters.Audit);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.EndPoint, checkedFilters.EndPoint);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.Audit, checkedFilters.Audit);
                 d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.ServerAuditSpecification, checkedFilters.ServerAuditSpecification);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.CryptographicProviders, checkedFilters.CryptographicProvider);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.Languages, checkedFilters.Language);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.CryptographicProvider, checkedFilters.CryptographicProvider);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.Language, checkedFilters.Language);
                 // The SystemMessage flag has no call here, so it does not affect the output.
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.Databases, checkedFilters.Database);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.Database, checkedFilters.Database);
                 d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.FullTextService, checkedFilters.FullTextService);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.ServerTriggers, checkedFilters.ServerTrigger);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.ServerRoles, checkedFilters.SqlServerEngineServerRole);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.Credentials, checkedFilters.SqlServerEngineCredential);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.LinkedServers, checkedFilters.SqlServerEngineLinkedServer);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.BackupDevices, checkedFilters.SqlServerEngineBackupDevice);
-                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.ServerLogins, checkedFilters.SqlServerEngineLogin);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.ServerTrigger, checkedFilters.ServerTrigger);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.SqlServerEngineServerRole, checkedFilters.SqlServerEngineServerRole);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.SqlServerEngineCredential, checkedFilters.SqlServerEngineCredential);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.SqlServerEngineLinkedServer, checkedFilters.SqlServerEngineLinkedServer);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.SqlServerEngineBackupDevice, checkedFilters.SqlServerEngineBackupDevice);
+                d.IncludeServerEngineObjectType(Common.Documenter.Classes.ObjectType.SqlServerEngineLogin, checkedFilters.SqlServerEngineLogin);
             }
             // Only the empty string selects the default folder. Any other value, including null,
             // goes to the else branch.
@@ -590,5 +590,4 @@ namespace SelsaRen.Manage.Shared.Info.Utils
             return folderName;
         }
     }
-#endif
 }
