@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using SelsaRen.Common.CommonLib.Schedule;
 using SelsaRen.Defrag.Shared.Data;
 using SelsaRen.Defrag.Shared.Data.Exceptions;
@@ -61,6 +62,47 @@ namespace Defrag.Tests
 				if (saved != null)
 					cleanup.Remove(saved);
 			}
+		}
+
+		// MainForm's "From template" menu item opens PolicyForm(template), which builds its policy through this view model.
+		[Fact]
+		public void PolicyFromTemplate_TakesTheTemplateThresholdsAndOnlyTheFiltersItDefines()
+		{
+			// Program.Main sets its service locator after the licence check; the view model reads its factories from it.
+			Type program = typeof(PolicyTemplate).Assembly.GetType("SelsaRen.Defrag.UI.Program");
+			Type locator = typeof(PolicyTemplate).Assembly.GetType("SelsaRen.Defrag.UI.ServiceLocator");
+			program.GetProperty("Services", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+				.SetValue(null, Activator.CreateInstance(locator, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { new Settings(), null }, null));
+
+			var template = new PolicyTemplate
+			{
+				Description = "Nightly rebuild",
+				RebuildType = RebuildStat.Online,
+				ReorganizeFragmentationThreshold = 12,
+				RebuildFragmentationThreshold = 35,
+				ScanDensity = ScanDensity.Sampled,
+				DefinesMinPages = true,
+				MinPages = 500,
+				DefinesProcessorLoadThreshold = true,
+				ProcessorLoadThreshold = 70,
+				NeedToRebuild = true
+			};
+			var policy = new Policy { Schedule = new PolicySchedule(), MaxPages = 4000 };
+			var viewModel = new PolicyViewModel(template, policy);
+
+			Assert.Same(policy, viewModel.Policy);
+			Assert.Equal("Nightly rebuild", policy.Description);
+			Assert.Equal(12, policy.ReorganizeFragmentationThreshold);
+			Assert.Equal(35, policy.RebuildFragmentationThreshold);
+			Assert.Equal(RebuildStat.Online, viewModel.Rebuild);
+			Assert.Equal(ScanDensity.Sampled, policy.ScanDensity);
+			Assert.Equal(500, policy.MinPages);
+			Assert.Equal(70, policy.MaxProcessorLoadCheck);
+			// Filters the template leaves undefined keep the policy's own values.
+			Assert.Equal(4000, policy.MaxPages);
+			Assert.Null(policy.MaxMemoryUsageCheck);
+			Assert.True(policy.NeedRebuild);
+			Assert.False(policy.NeedReorganize);
 		}
 
 		[Fact]
