@@ -21,6 +21,7 @@ using DevExpress.XtraEditors;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -91,15 +92,15 @@ namespace SelsaRen.Refactor.Addin
             // Host themes are mapped to DevExpress skin names; unknown themes get the Blue skin.
             switch (theme)
             {
-                case Theme.Modern:
+                case Theme.VS2012White:
                     ApplicationOptions.Instance.Theme = "Visual Studio 2013 Light";
                     break;
 
-                case Theme.Metropolis:
+                case Theme.VS2012Dark:
                     ApplicationOptions.Instance.Theme = "Visual Studio 2013 Dark";
                     break;
 
-                case Theme.Classic:
+                case Theme.VS2012Blue:
                 default:
                     ApplicationOptions.Instance.Theme = "Visual Studio 2013 Blue";
                     break;
@@ -125,7 +126,7 @@ namespace SelsaRen.Refactor.Addin
 
         public override Guid WrapperGuid { get; } = new Guid("900E16A0-CFBC-4C8A-8F1C-D1DB50E92948");
 
-        public override SelsaRen.Common.Misc.SelsaRenProductId ProductId => SelsaRen.Common.Misc.SelsaRenProductId.SqlRefactor;
+        public override SelsaRen.Common.Misc.SelsaRenProductId ProductId => SelsaRen.Common.Misc.SelsaRenProductId.Refactor;
 
         public override Version ProductVersion => System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
 
@@ -134,7 +135,7 @@ namespace SelsaRen.Refactor.Addin
         public override void Initialize()
         {
             // Get ActGUID of the product
-            Guid productGuid = ActivationManager.Instance().State;
+            ActivationState productGuid = ActivationManager.Instance().State;
             // Initialize Reactive telemetry
             SelsaRen.Common.ReactiveTelemetry.Telemetry.Instance.Initialize(productGuid.ToString(), ApplicationOptions.Instance);
             SelsaRen.Common.ReactiveTelemetry.Telemetry.Instance.Start(FullHostName, FullHostVersion);
@@ -153,6 +154,8 @@ namespace SelsaRen.Refactor.Addin
                 OnNewConnectionForScript;
 
             QueryWindow.OnKeyDown += KeyDownHandler;
+
+            RefactorLogger.Instance.Initialize(GetSettingsFolder(), LogFileName());
 
             SelsaRen.Common.ReactiveTelemetry.Telemetry.Instance.LogTargetSystem("IntegrationHost", FullHostName, FullHostVersion);
         }
@@ -381,6 +384,19 @@ namespace SelsaRen.Refactor.Addin
             return IDE + Version.ToString();
         }
 
+        private string GetSettingsFolder()
+        {
+            string relativeRefactorLogFolder = string.Format(@"SelsaRen\{0}", "SelsaRenAddinsLogs");
+
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+                relativeRefactorLogFolder);
+        }
+
+        public string LogFileName()
+        {
+            return $"{GetIdeVersion()}.log";
+        }
+
         /// <summary>
         /// Gets keyboard cursor location in query window
         /// </summary>
@@ -450,19 +466,19 @@ namespace SelsaRen.Refactor.Addin
                 // Colors other than green, blue and purple fall back to the red highlight style.
                 if (color == KnownColor.Green)
                 {
-                    markerStyle = MarkerStyle.Todo;
+                    markerStyle = MarkerStyle.GreenUnderline;
                 }
                 else if (color == KnownColor.Blue)
                 {
-                    markerStyle = MarkerStyle.HighlightBlue;
+                    markerStyle = MarkerStyle.BlueUnderline;
                 }
                 else if (color == KnownColor.Purple)
                 {
-                    markerStyle = MarkerStyle.HighlightPurple;
+                    markerStyle = MarkerStyle.PurpleUnderline;
                 }
                 else
                 {
-                    markerStyle = MarkerStyle.HighlightRed;
+                    markerStyle = MarkerStyle.RedUnderline;
                 }
 
                 // Error lines are reported relative to the parsed text. When only part of the
@@ -1166,7 +1182,7 @@ namespace SelsaRen.Refactor.Addin
             // Settings are captured only from Active Directory Interactive connections and only
             // when none are set yet. They are saved and also applied to the running wrapper.
             if (AzureInteractiveClientId == string.Empty &&
-                obj.Session.AuthenticationMethod == System.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
+                obj.Session.AuthenticationMethod == Microsoft.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
             {
                 ApplicationOptions.Instance.AzureInteractiveClientId = obj.Session.AzureInteractive.ClientId;
                 ApplicationOptions.Instance.AzureInteractiveRedirectUrl =
@@ -1307,15 +1323,15 @@ namespace SelsaRen.Refactor.Addin
                 SQLNode node = ObjectExplorer.SelectedSQLNode;
                 mitem.Visible =
                     (type == ServerObjectType.Table || type == ServerObjectType.Index ||
-                     type == ServerObjectType.View || type == ServerObjectType.Constraint ||
-                     type == ServerObjectType.StoredProcedure || type == ServerObjectType.TableFunction ||
-                     type == ServerObjectType.Function || type == ServerObjectType.Trigger) && !node.IsSystemObject;
+                     type == ServerObjectType.View || type == ServerObjectType.CheckConstraint ||
+                     type == ServerObjectType.StoredProcedure || type == ServerObjectType.UserDefinedFunction ||
+                     type == ServerObjectType.UserDefinedFunction || type == ServerObjectType.Trigger) && !node.IsSystemObject;
             }
             else if (string.Equals(mitem.Text, GuiStrings.MIT_CHANGE_PARAMETERS))
             {
                 mitem.Visible = type == ServerObjectType.StoredProcedure ||
-                                type == ServerObjectType.TableFunction ||
-                                type == ServerObjectType.Function;
+                                type == ServerObjectType.UserDefinedFunction ||
+                                type == ServerObjectType.UserDefinedFunction;
             }
         }
 
