@@ -248,7 +248,7 @@ namespace SelsaRen.Refactor.Ssms.SsmsLibrary
 
             try
             {
-                var nodeType = Helper.GetNodeType(nodeInfo.Context);
+                var nodeType = NodeInformationParser.GetNodeType(nodeInfo.Context);
                 xd.Load(reader);
                 // Selects only menus whose nodetype matches the selected node. The value is
                 // formatted straight into the XPath expression.

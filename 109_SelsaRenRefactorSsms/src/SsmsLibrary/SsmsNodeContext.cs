@@ -182,7 +182,7 @@ namespace SelsaRen.Refactor.Ssms.SsmsLibrary
             ConnectionString = connection.ConnectionString;
             // NodeType from the parser is overwritten here, so the parsed value only matters for
             // the Server and Database checks above.
-            NodeType = Helper.GetNodeType(context);
+            NodeType = NodeInformationParser.GetNodeType(context);
 
             FullContext = context;
         }
