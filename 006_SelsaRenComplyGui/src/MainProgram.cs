@@ -114,7 +114,7 @@ namespace SelsaRen.Comply.Gui
         {
             // LocalConfig must be non-null here; new Version throws if the recorded string is not
             // a valid version.
-            var newer = VersionInfo.GetVersionStatusComparedToCurrent(new Version(LocalConfig.Version)) == VersionStatus.NewerVersionInstalled;
+            var newer = VersionInfo.GetVersionStatusComparedToCurrent(LocalConfig.Version) == VersionStatus.Newer;
 
             if (newer)
             {

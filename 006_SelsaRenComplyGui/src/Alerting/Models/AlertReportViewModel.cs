@@ -33,7 +33,7 @@ namespace SelsaRen.Comply.Gui.Alerting.Models
         public string SeverityFormatted { get { return Enum.GetName(typeof(Severity), Severity); } }
 
         /// <summary>
-        /// Only Minimal and Critical get their own shield; every other severity, including unnamed
+        /// Only Low and High get their own shield; every other severity, including unnamed
         /// values, falls back to yellow.
         /// </summary>
         public string SeverityImage
@@ -42,9 +42,9 @@ namespace SelsaRen.Comply.Gui.Alerting.Models
             {
                 switch (Severity)
                 {
-                    case Severity.Minimal:
+                    case Severity.Low:
                         return @"/Resources/Images/24/Alerts/Shield-Green24.png";
-                    case Severity.Critical:
+                    case Severity.High:
                         return @"/Resources/Images/24/Alerts/Shield-Red24.png";
                     default:
                         return @"/Resources/Images/24/Alerts/Shield-Yellow24.png";

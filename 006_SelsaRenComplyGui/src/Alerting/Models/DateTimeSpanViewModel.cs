@@ -26,7 +26,7 @@ namespace SelsaRen.Comply.Gui.Alerting.Models
         {
             // Edits go to a new AlertTimer built from the given one, not to the passed instance
             // itself.
-            Model = new AlertTimer(model);
+            Model = new AlertTimer(model.TargetTime, model.TimeSpan);
         }
 
         #endregion
