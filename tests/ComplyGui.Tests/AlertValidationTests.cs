@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SelsaRen.Comply.Gui.Alerting.AlertEditor.SmtpSettingsEditor;
 using SelsaRen.Comply.Gui.Alerting.Models.Base;
 using Xunit;
 
@@ -32,6 +33,23 @@ namespace ComplyGui.Tests
 
             Assert.False(editor.HasErrors);
             Assert.Null(editor.GetErrorsString("Name"));
+        }
+
+        [Fact]
+        public void SmtpSettingsNeedAValidSenderAndAServerAndForgetTheErrorsOnceMended()
+        {
+            var smtp = new SmtpSettingsViewModel(null) { Email = "not an address" };
+
+            Assert.False(smtp.IsValid);
+            Assert.Equal("Please enter a valid sender's e-mail", smtp.GetErrorsString("Email"));
+            Assert.Equal("Please enter the SMTP server through which the mail will be sent", smtp.GetErrorsString("Host"));
+
+            smtp.Email = "audit@example.com";
+            smtp.Host = "mail.example.com";
+
+            Assert.True(smtp.IsValid);
+            Assert.Equal("audit@example.com", smtp.SmtpSettings.Email);
+            Assert.Equal("mail.example.com", smtp.SmtpSettings.Host);
         }
     }
 }
