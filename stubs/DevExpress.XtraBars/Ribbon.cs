@@ -341,6 +341,7 @@ namespace DevExpress.XtraBars.Ribbon
         public DefaultBoolean AllowFormGlass { get; set; }
         public FormIconOptions IconOptions { get; } = new FormIconOptions();
         public RibbonVisibility RibbonVisibility { get; set; }
+        public DefaultBoolean AllowDraggingByPageCategory { get; set; }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {

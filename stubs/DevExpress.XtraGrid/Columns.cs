@@ -59,6 +59,7 @@ namespace DevExpress.XtraGrid.Columns
         public object Tag { get; set; }
         public string Caption { get; set; }
         public string FieldName { get; set; }
+        public System.Type ColumnType { get; set; } = typeof(object);
         public int Width { get; set; } = 75;
         public int MinWidth { get; set; } = 20;
         public int MaxWidth { get; set; }

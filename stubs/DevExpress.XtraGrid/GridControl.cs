@@ -44,6 +44,10 @@ namespace DevExpress.XtraGrid
         private object m_dataSource;
         private InfoCollection m_availableViews;
 
+        public ControlNavigator EmbeddedNavigator { get; } = new ControlNavigator();
+        /// <summary>Raised when a detail view clone is made: the stand-in grid shows no detail views.</summary>
+        public event ViewOperationEventHandler ViewRegistered;
+
         public GridControl()
         {
             AutoGenerateColumns = false;

@@ -4,12 +4,14 @@ using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-    public enum GridHitTest { None, RowCell, Row, Column, ColumnEdge, EmptyRow, RowIndicator }
+    public enum GridHitTest { None, RowCell, Row, Column, ColumnEdge, EmptyRow, RowIndicator, RowEdge }
 
     /// <summary>A cell being drawn, with the view info of its text editor.</summary>
     public class GridCellInfo
     {
         public DevExpress.XtraEditors.ViewInfo.TextEditViewInfo ViewInfo { get; } = new DevExpress.XtraEditors.ViewInfo.TextEditViewInfo();
+        public DevExpress.XtraEditors.Repository.RepositoryItem Editor { get; set; }
+        public Rectangle CellButtonRect { get; set; }
     }
 
     /// <summary>A row as drawn (data rows only: the stand-in grid does not group).</summary>
