@@ -72,6 +72,14 @@ namespace SelsaRen.Common.UI
         Complete,
         DocuemntExportHorizontal,
         FindReferencies,
+        // The names the autocomplete list (061) uses
+        Temporary,
+        SYSTEM,
+        Gear,
+        TEMPORARY,
+        Number,
+        LOCK,
+        Key,
 
         // The names the unit-test icons (134) use
         Check = Tick,
