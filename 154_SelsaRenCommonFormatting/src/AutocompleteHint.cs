@@ -56,6 +56,7 @@ namespace SelsaRen.Common.Formatting
             OnlyVariables,
             OnlyObjects,
             OnlySnippets,
+            GotoStatement,
         }
 
         /// <summary>

@@ -35,6 +35,16 @@ public sealed class HintCollectionUpdateEventArgs : IDisposable
         Hints = hints ?? new List<IHint>();
     }
 
+    public HintCollectionUpdateEventArgs(HintCollectionUpdateType updateType, IList<IHint> hints, HintCollection sourceHintColection) : this(updateType, hints as List<IHint> ?? (hints == null ? null : new List<IHint>(hints)))
+    {
+        if (sourceHintColection == null)
+        {
+            throw new ArgumentNullException(nameof(sourceHintColection));
+        }
+
+        HintCollectionId = sourceHintColection.Id;
+    }
+
      /// <summary>
      /// The finalizer also frees the list, so a pooled list still goes back to the provider if no
      /// handler disposes the args.

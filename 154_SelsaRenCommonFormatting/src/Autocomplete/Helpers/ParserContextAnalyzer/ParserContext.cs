@@ -393,5 +393,17 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
         AlterLoginName,
         WithIndexValue,
         WithIndexColumnName,
+        ExternalName,
+        RevokeOn,
+        Alter,
+        TopAutotemplate,
+        Merge,
+        When,
+        Then,
+        TransactionState,
+        IndexKeyword,
+        Statistics,
+        Over,
+        BackupLog,
     }
 }
