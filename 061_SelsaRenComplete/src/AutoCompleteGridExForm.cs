@@ -23,7 +23,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelsaRen.Common.Formatting.Autocomplete;
-using SelsaRen.Common.Formatting.Autocomplete.CodeCompilation;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using SelsaRen.Common.Formatting.Autocomplete.Types;
 using SelsaRen.Common.Formatting.SyntaxHighlighting;
@@ -598,7 +597,7 @@ namespace SelsaRen.Complete
                 // Later chunks are queued and added one by one on the UI thread by the processor.
                 for (int i = 1; i < splittedResult.Count; i++)
                 {
-                    m_hintCollectionUpdateProcessor.AddTask(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Add,
+                    m_hintCollectionUpdateProcessor.AddTask(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Added,
                         splittedResult[i], hintCollection));
                 }
             }
@@ -979,6 +978,32 @@ namespace SelsaRen.Complete
             m_autoCompleteHelper.DisplayDefinitionsBoxAfterDelay();
         }
 
+        internal void SelectPreviousPage()
+        {
+            SelectPage(-1);
+        }
+
+        internal void SelectNextPage()
+        {
+            SelectPage(1);
+        }
+
+        // Moves the focus by the number of rows that fit the list, stopping at the first or last row.
+        private void SelectPage(int direction)
+        {
+            var grid = gridControl1.FocusedView as GridView;
+            if (IsLoadingMode() || grid.RowCount <= 0)
+            {
+                return;
+            }
+
+            int rowHeight = grid.RowHeight > 0 ? grid.RowHeight : gridControl1.Font.Height + 4;
+            int pageSize = Math.Max(1, gridControl1.ClientSize.Height / rowHeight);
+            grid.FocusedRowHandle = Math.Max(0, Math.Min(grid.RowCount - 1, grid.FocusedRowHandle + direction * pageSize));
+            IsSelectedByUser = true;
+            m_autoCompleteHelper.DisplayDefinitionsBoxAfterDelay();
+        }
+
         /// <summary>
         /// Moves down only when both the current row and the next row have check boxes and share a
         /// parent row. This keeps the cursor inside a run of check-box rows.
@@ -1151,7 +1176,7 @@ namespace SelsaRen.Complete
                 {
                     switch (e.UpdateType)
                     {
-                        case HintCollectionUpdateType.Add:
+                        case HintCollectionUpdateType.Added:
                         {
                             SetLoadingMode(false);
 
@@ -1163,7 +1188,7 @@ namespace SelsaRen.Complete
                             break;
                         }
 
-                        case HintCollectionUpdateType.Delete:
+                        case HintCollectionUpdateType.Deleted:
                         {
                             DeleteHints();
 
@@ -1171,12 +1196,12 @@ namespace SelsaRen.Complete
                             break;
                         }
 
-                        case HintCollectionUpdateType.ExpandChildHints:
-                        case HintCollectionUpdateType.CollapseChildHints:
+                        case HintCollectionUpdateType.FilteredChilds:
+                        case HintCollectionUpdateType.ResetFilteredChilds:
                         {
                             ProcessFilteredChildHints(e.Hints);
 
-                            var expandAction = e.UpdateType == HintCollectionUpdateType.ExpandChildHints;
+                            var expandAction = e.UpdateType == HintCollectionUpdateType.FilteredChilds;
                             // e.Hints must hold at least one hint with a Parent, or this throws.
                             var parentHintId = e.Hints[0].Parent.Id;
 
@@ -2053,9 +2078,9 @@ namespace SelsaRen.Complete
             m_imgList.Images.Add(Icons.TABLE.Small(Overlays.TEMPORARY, OverlayDock.BottomLeft, OverlaySize.Default, BackColorType.Light), HintType.TemporaryTable.ToString());
             m_imgList.Images.Add(Icons.FILE.Small(BackColorType.Light), HintType.File.ToString());
             m_imgList.Images.Add(Icons.SCHEMA.Small(BackColorType.Light), HintType.Schema.ToString());
-            m_imgList.Images.Add(Icons.FULLTEXT_CATALOG.Small(BackColorType.Light), HintType.FullTextCatalog.ToString());
+            m_imgList.Images.Add(Icons.FULLTEXT_CATALOG.Small(BackColorType.Light), HintType.FulltextCatalog.ToString());
             m_imgList.Images.Add(Icons.KEYWORD.Small(BackColorType.Light), HintType.Keyword.ToString());
-            m_imgList.Images.Add(Icons.FUNCTION.Small(BackColorType.Light), HintType.Function.ToString());
+            m_imgList.Images.Add(Icons.FUNCTION.Small(BackColorType.Light), HintType.ScalarFunction.ToString());
             m_imgList.Images.Add(Icons.SYNONYM.Small(BackColorType.Light), HintType.Synonym.ToString());
             m_imgList.Images.Add(Icons.AGGREGATE.Small(BackColorType.Light), HintType.Aggregate.ToString());
             m_imgList.Images.Add(Icons.PROCEDURE.Small(BackColorType.Light), HintType.Procedure.ToString());
@@ -2076,13 +2101,13 @@ namespace SelsaRen.Complete
             m_imgList.Images.Add(Icons.USER_DEFINED_TYPE.Small(BackColorType.Light), HintType.UserDefinedType.ToString());
             m_imgList.Images.Add(Icons.PARTITION_SCHEME.Small(BackColorType.Light), HintType.PartitionScheme.ToString());
             m_imgList.Images.Add(Icons.PRIMARY_KEY.Small(BackColorType.Light), HintType.PrimaryKey.ToString());
-            m_imgList.Images.Add(Icons.PROCEDURE_EXTENDED.Small(BackColorType.Light), HintType.ExtendedStoredProcedure.ToString());
+            m_imgList.Images.Add(Icons.PROCEDURE_EXTENDED.Small(BackColorType.Light), HintType.ExtendedProcedure.ToString());
             m_imgList.Images.Add(Icons.LOGIN.Small(BackColorType.Light), HintType.Login.ToString());
             m_imgList.Images.Add(Icons.QUEUE.Small(BackColorType.Light), HintType.Queue.ToString());
-            m_imgList.Images.Add(Icons.SCHEMA.Small(BackColorType.Light), HintType.Owner.ToString());
+            m_imgList.Images.Add(Icons.SCHEMA.Small(BackColorType.Light), HintType.Schema.ToString());
             m_imgList.Images.Add(Icons.RULE.Small(BackColorType.Light), HintType.Rule.ToString());
             m_imgList.Images.Add(Icons.SEQUENCE.Small(BackColorType.Light), HintType.Sequence.ToString());
-            m_imgList.Images.Add(Icons.SERVER.Small(BackColorType.Light), HintType.Server.ToString());
+            m_imgList.Images.Add(Icons.SERVER.Small(BackColorType.Light), HintType.LinkedServer.ToString());
             m_imgList.Images.Add(Icons.SERVICE.Small(BackColorType.Light), HintType.Service.ToString());
             m_imgList.Images.Add(Icons.TRIGGER.Small(BackColorType.Light), HintType.Trigger.ToString());
             m_imgList.Images.Add(Icons.STATISTICS.Small(BackColorType.Light), HintType.Statistics.ToString());
@@ -2615,11 +2640,11 @@ namespace SelsaRen.Complete
             {
                var obj = GetHintFromRow(grid.GetDataRow(e.RowHandle));
                 if((obj != null)
-                   && (obj.HintStyle != HintStyle.None))
+                   && (obj.HintStyle != HintStyle.Default))
                {
                    switch(obj.HintStyle)
                    {
-                       case HintStyle.Italic: 
+                       case HintStyle.HintFromScript: 
                             e.Appearance.ForeColor = Color.ForestGreen;
                            break;
                    }

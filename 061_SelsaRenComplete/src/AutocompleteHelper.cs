@@ -116,7 +116,7 @@ namespace SelsaRen.Complete
             m_autoCompleteGridExForm.closeCodeForm += new Action(m_autoCompleteCodeForm.CloseCodeForm);
 			m_parent = UIHelper.IntPtrToIWin32Window(ownerHandle);
             m_linkedSrvUserCredentialsPromptForm = new LinkedSrvUserCredentialsPromptForm();
-            m_autoCompleteCore.PromptForUserCred = m_linkedSrvUserCredentialsPromptForm.PromptForUserCredentials;
+            m_autoCompleteCore.PromptForUserCred = (autocomplete, connection) => m_linkedSrvUserCredentialsPromptForm.PromptForUserCredentials(autocomplete, connection);
             m_autoCompleteCore.NewCredentialsEntered = m_linkedSrvUserCredentialsPromptForm.NewCredentialsEntered;
             m_autoCompleteCore.ClearCredentialsForLinkedServer = m_linkedSrvUserCredentialsPromptForm.ClearCredentials;
             m_autoCompleteCore.ShowSplashScreen = ShowSplashScreen;
@@ -873,12 +873,12 @@ namespace SelsaRen.Complete
             
             AutoCompleteCore.ProcessSnippetObject = null;
 			AutoCompleteCore.ProcessSnippetObject = processSnippetObjectHandler;
-			return ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.SnippetObject), false);
+			return ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.OnlyObjects), false);
 		}
 
 		public bool ShowSnippetHints()
 		{
-			return ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.Snippet), false);
+			return ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.OnlySnippets), false);
 		}
 
 		/// <summary>
@@ -1817,11 +1817,11 @@ namespace SelsaRen.Complete
 			string lastWord = lastWords.Length == 0 ? string.Empty : lastWords[lastWords.Length - 1];
 			if (AutoCompleteCore.Options.ShowWhereClauseAutocompleteList && s_autoWhereKeywords.ContainsKey(lastWord))
 			{
-				ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.ApplicableColumns), false);
+				ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.AfterKeyword), false);
 			}
 			else
 			{
-				ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.One), false);
+				ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.Manual), false);
 			}
         }
 
@@ -2058,6 +2058,11 @@ namespace SelsaRen.Complete
 			ProcessSpaceSymbol();
 		}
 
+		private void ProcessOpenBracket()
+		{
+			ProcessSpaceSymbol();
+		}
+
 		private void ProcessBack()
 		{
 			if (IsInProgress() && !UpdateTypedCharacters())
@@ -2111,7 +2116,7 @@ namespace SelsaRen.Complete
 
 		private void ProcessCtrlD()
 		{
-			ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.All), false);
+			ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.AllTypes), false);
 		}
 
 		private bool ProcessCtrlShiftSpace()
@@ -2121,14 +2126,14 @@ namespace SelsaRen.Complete
 
 		private bool ProcessCtrlSpace()
 		{
-			ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.One), false);
+			ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.Manual), false);
 			return true;
 		}
 
 		private void ProcessAt()
 		{
 			Deactivate();
-			ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.System), false);
+			ShowAutoCompleteForm(new AutomaticGenerateHintsData(AutocompleteType.OnlyVariables), false);
 		}
 
 		/// <summary>
@@ -2464,7 +2469,7 @@ namespace SelsaRen.Complete
         {
             if (IsInProgress() && IsVisible())
             {
-                UpdateListVisibility(PopulateListBox(new AutomaticGenerateHintsData(AutocompleteType.One)));
+                UpdateListVisibility(PopulateListBox(new AutomaticGenerateHintsData(AutocompleteType.Manual)));
             }
             else if (AutoCompleteCore.Options.ShowHintsAfterSpaceOrDot)
             {
@@ -2482,14 +2487,14 @@ namespace SelsaRen.Complete
 		/// </summary>
 		private bool ProcessClosingSymbols(char keyCharacter)
 		{
-			var isCommentOrString = TokenType.None;
+			var isCommentOrString = TokenType.Other;
 
 			// if we pressed special symbols
 			if (Array.IndexOf(s_autoClosingProcessedSymbols, keyCharacter) >= 0)
 			{
 				isCommentOrString = m_autoCompleteCore.CurrentTerminalIsCommentOrString(m_activeTabKey, m_autoCompleteProvider.GetLocation());
 
-				if (isCommentOrString == TokenType.Comments)
+				if (isCommentOrString == TokenType.Comment)
 				{
 					if (!'\''.Equals(keyCharacter))
 					{
@@ -2508,7 +2513,7 @@ namespace SelsaRen.Complete
 					// Inside a comment the quote is paired only when a closing quote would not be
 					// skipped over. The helpers return "let the key through", which is inverted
 					// here.
-					return !ProcessSingleQuote(isCommentOrString == TokenType.Comments);
+					return !ProcessSingleQuote(isCommentOrString == TokenType.Comment);
 				case '\"':
 					return !ProcessDoubleQuote();
 				case '(':

@@ -387,7 +387,7 @@ namespace SelsaRen.Complete
 
                     // Returning 0 places Function ahead of the Keyword and Snippet entries in this
                     // context.
-                    if (hintType == HintType.Function)
+                    if (hintType == HintType.ScalarFunction)
                     {
                         return 0;
                     }
@@ -404,7 +404,7 @@ namespace SelsaRen.Complete
                         case HintType.Snippet:
                             return 3;
                         case HintType.Column:
-                        case HintType.Temporary:
+                        case HintType.TemporaryTable:
                             return 4;
                     }
 
@@ -415,14 +415,14 @@ namespace SelsaRen.Complete
                     }
 
                     break;
-                case ParserContext.Delete:
-                case ParserContext.Insert:
-                case ParserContext.Select:
-                case ParserContext.Update:
+                case ParserContext.DeleteDestination:
+                case ParserContext.InsertTable:
+                case ParserContext.SelectList:
+                case ParserContext.UpdateDestination:
                 case ParserContext.TopAutotemplate:
                     switch (hintType)
                     {
-                        case HintType.TableAlias:
+                        case HintType.LocalAlias:
                         case HintType.Default:
                         case HintType.Parameter:
                             return 1;
@@ -435,22 +435,21 @@ namespace SelsaRen.Complete
                     }
 
                     break;
-                case ParserContext.Execute:
-                case ParserContext.Exec:
+                case ParserContext.ExecuteModuleName:
                     if (hintType == HintType.Procedure)
                     {
                         return 1;
                     }
 
                     break;
-                case ParserContext.DeclareVariable:
-                    if (hintType == HintType.TableAlias)
+                case ParserContext.Declare:
+                    if (hintType == HintType.LocalAlias)
                     {
                         return 1;
                     }
 
                     break;
-                case ParserContext.UseQuery:
+                case ParserContext.UseDb:
                     switch (hintType)
                     {
                         case HintType.Database:
@@ -463,13 +462,13 @@ namespace SelsaRen.Complete
 
                     break;
                 case ParserContext.Merge:
-                case ParserContext.MergeInto:
+                case ParserContext.MergeTargetObject:
                 case ParserContext.When:
                 case ParserContext.Then:
                     switch (hintType)
                     {
                         case HintType.DataType:
-                        case HintType.BuiltInFunctionAggregate:
+                        case HintType.SystemAggregate:
                         case HintType.Sequence:
                             return 1;
                         case HintType.Alias:
@@ -481,17 +480,17 @@ namespace SelsaRen.Complete
                     break;
                 case ParserContext.TransactionState:
                 case ParserContext.IndexKeyword:
-                case ParserContext.IndexOnTable:
+                case ParserContext.CreateIndexOnObject:
                 case ParserContext.Statistics:
-                case ParserContext.StatisticsOnTable:
-                case ParserContext.StatisticsOnTableColumns:
+                case ParserContext.CreateStatisticsObject:
+                case ParserContext.CreateStatisticsColumn:
                     switch (hintType)
                     {
                         case HintType.TableHint:
                         case HintType.Join:
                         case HintType.Union:
-                        case HintType.BuiltInFunctionAggregate:
-                        case HintType.Joker:
+                        case HintType.SystemAggregate:
+                        case HintType.Column:
                         case HintType.Schema:
                             return 1;
                         case HintType.Keyword:
@@ -500,18 +499,18 @@ namespace SelsaRen.Complete
                             return 3;
                     }
                     break;
-                case ParserContext.IndexOnTableColumns:
+                case ParserContext.CreateIndexColumn:
                     switch (hintType)
                     {
                         case HintType.Keyword:
                             return 2;
-                        case HintType.TableAlias:
+                        case HintType.LocalAlias:
                             return 1;
                     }
 
                     break;
                 case ParserContext.Over:
-                case ParserContext.OrderBy:
+                case ParserContext.OrderByColumn:
                     switch (hintType)
                     {
                         case HintType.Procedure:
@@ -524,12 +523,12 @@ namespace SelsaRen.Complete
                     }
 
                     break;
-                case ParserContext.BackupDb:
+                case ParserContext.BackupDatabase:
                 case ParserContext.BackupLog:
                     switch (hintType)
                     {
                         case HintType.Column:
-                        case HintType.Temporary:
+                        case HintType.TemporaryTable:
                             // Returning 0 places Column and Temporary ahead of every other hint in
                             // a backup context.
                             return 0;
@@ -564,9 +563,9 @@ namespace SelsaRen.Complete
                         case HintType.View:
                             return 6;
                         case HintType.Column:
-                        case HintType.Temporary:
+                        case HintType.TemporaryTable:
                             return 7;
-                        case HintType.Function:
+                        case HintType.ScalarFunction:
                             return 8;
                         case HintType.Keyword:
                             return 9;

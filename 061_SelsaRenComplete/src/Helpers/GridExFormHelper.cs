@@ -6,6 +6,7 @@ using System.Globalization;
 using SelsaRen.Common.Formatting.Autocomplete;
 using SelsaRen.Common.Formatting.Autocomplete.Helpers;
 using SelsaRen.Common.Formatting.Autocomplete.Types;
+using ParserContextAnalyzer = SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer;
 
 namespace SelsaRen.Complete.Helpers
 {
@@ -44,8 +45,8 @@ namespace SelsaRen.Complete.Helpers
                     s_imageIndexByType.Add(HintType.CheckConstraint, Icons.TsqlCheckConstraint.Small());
                     s_imageIndexByType.Add(HintType.DefaultConstraint, Icons.TsqlDefaultConstraint.Small());
                     s_imageIndexByType.Add(HintType.PartitionScheme, Icons.TsqlPartitionScheme.Small());
-                    s_imageIndexByType.Add(HintType.TableAlias, Icons.TsqlAlias.Small());
-                    s_imageIndexByType.Add(HintType.FileGroup, Icons.TsqlFileGroup.Small());
+                    s_imageIndexByType.Add(HintType.LocalAlias, Icons.TsqlAlias.Small());
+                    s_imageIndexByType.Add(HintType.Filegroup, Icons.TsqlFileGroup.Small());
                     s_imageIndexByType.Add(HintType.File, Icons.TsqlFile.Small());
                     // External and system tables share the table icon with a gear overlay, so the
                     // two kinds look identical in the list.
@@ -56,7 +57,7 @@ namespace SelsaRen.Complete.Helpers
                     // The number overlay in the bottom-right corner is what sets numbered
                     // procedures apart from plain ones.
                     s_imageIndexByType.Add(HintType.NumberedProcedure, Icons.TsqlNumberedProcedure.Small(Overlays.Number, OverlayDock.BottomRight));
-                    s_imageIndexByType.Add(HintType.FullTextCatalog, Icons.TsqlFullTextCatalog.Small());
+                    s_imageIndexByType.Add(HintType.FulltextCatalog, Icons.TsqlFullTextCatalog.Small());
                     s_imageIndexByType.Add(HintType.Login, Icons.TsqlUser.Small());
                     s_imageIndexByType.Add(HintType.Certificate, Icons.TsqlCertificate.Small());
                     s_imageIndexByType.Add(HintType.PartitionFunction, Icons.TsqlPartitionFunction.Small());
@@ -74,9 +75,9 @@ namespace SelsaRen.Complete.Helpers
                     // XmlSchemaCollection below uses the same icon with no overlay.
                     s_imageIndexByType.Add(HintType.XmlIndex, Icons.TsqlXmlSchemaCollection.Small(Overlays.Key, OverlayDock.BottomRight));
                     s_imageIndexByType.Add(HintType.ForeignKey, Icons.TsqlKey.Small());
-                    s_imageIndexByType.Add(HintType.Statistic, Icons.TsqlStatistic.Small());
+                    s_imageIndexByType.Add(HintType.Statistics, Icons.TsqlStatistic.Small());
                     s_imageIndexByType.Add(HintType.PrimaryKey, Icons.TsqlKey.Small());
-                    s_imageIndexByType.Add(HintType.DatabaseRole, Icons.TsqlDatabaseRole.Small());
+                    s_imageIndexByType.Add(HintType.Role, Icons.TsqlDatabaseRole.Small());
                     s_imageIndexByType.Add(HintType.ApplicationRole, Icons.TsqlApplicationRole.Small());
                     s_imageIndexByType.Add(HintType.Variable, Icons.TsqlVariable.Small());
                     s_imageIndexByType.Add(HintType.JoinCondition, Icons.TsqlJoin.Small());
@@ -101,7 +102,6 @@ namespace SelsaRen.Complete.Helpers
                     // Database uses the general database icon rather than one of the Tsql icons.
                     s_imageIndexByType.Add(HintType.Database, Icons.Database.Small());
                     s_imageIndexByType.Add(HintType.View, Icons.TsqlView.Small());
-                    s_imageIndexByType.Add(HintType.SystemVariable, Icons.TsqlSystemVariable.Small());
                     s_imageIndexByType.Add(HintType.ServerRole, Icons.TsqlServerRole.Small());
                     s_imageIndexByType.Add(HintType.Synonym, Icons.TsqlSynonym.Small());
                 }
@@ -143,8 +143,8 @@ namespace SelsaRen.Complete.Helpers
 
                 // Table aliases rank 0 here, ahead of tables and views. Scalar and table-valued
                 // functions share rank 4.
-                case ParserContextAnalyzer.ParserContext.From:
-                case ParserContextAnalyzer.ParserContext.DeleteFrom:
+                case ParserContextAnalyzer.ParserContext.FromDataSource:
+                case ParserContextAnalyzer.ParserContext.DeleteFromDataSource:
                     switch (hintType)
                     {
                         case HintType.Table: return 1;
@@ -152,17 +152,17 @@ namespace SelsaRen.Complete.Helpers
                         case HintType.Keyword: return 3; 
                         case HintType.ScalarFunction:
                         case HintType.TableValuedFunction: return 4; 
-                        case HintType.TableAlias: return 0; 
+                        case HintType.LocalAlias: return 0; 
                         default: return -1;
                     }
 
                 // Variables, cursors and parameters tie at 1 for the statements that take a value
                 // or a cursor name.
-                case ParserContextAnalyzer.ParserContext.Set:
+                case ParserContextAnalyzer.ParserContext.SetVariable:
                 case ParserContextAnalyzer.ParserContext.Fetch:
                 case ParserContextAnalyzer.ParserContext.Open:
-                case ParserContextAnalyzer.ParserContext.Print:
-                case ParserContextAnalyzer.ParserContext.Return:
+                case ParserContextAnalyzer.ParserContext.PrintExpression:
+                case ParserContextAnalyzer.ParserContext.ReturnExpression:
                     switch (hintType)
                     {
                         case HintType.Variable:
@@ -175,8 +175,8 @@ namespace SelsaRen.Complete.Helpers
                     }
                     
                 // JOIN ... ON and MERGE ... ON rank only join conditions. Everything else is -1.
-                case ParserContextAnalyzer.ParserContext.JoinOn:
-                case ParserContextAnalyzer.ParserContext.MergeOn:
+                case ParserContextAnalyzer.ParserContext.JoinCondition:
+                case ParserContextAnalyzer.ParserContext.MergeSearchCondition:
                     switch (hintType)
                     {
                         case HintType.JoinCondition: return 1;
@@ -203,9 +203,9 @@ namespace SelsaRen.Complete.Helpers
 
                 // DROP, GRANT ON, DENY ON and REVOKE ON share one order. Sequences, synonyms and
                 // queues tie at 1, and tables, views and procedures are unranked here.
-                case ParserContextAnalyzer.ParserContext.DropObject:
-                case ParserContextAnalyzer.ParserContext.GrantOn:
-                case ParserContextAnalyzer.ParserContext.DenyOn:
+                case ParserContextAnalyzer.ParserContext.DropObjectList:
+                case ParserContextAnalyzer.ParserContext.GrantOnObject:
+                case ParserContextAnalyzer.ParserContext.DenyOnObject:
                 case ParserContextAnalyzer.ParserContext.RevokeOn:
                     switch (hintType)
                     {
@@ -219,12 +219,7 @@ namespace SelsaRen.Complete.Helpers
 
                 // All EXEC/EXECUTE forms, including INSERT ... EXEC and forms with a return value,
                 // rank every procedure kind and synonyms together at 1.
-                case ParserContextAnalyzer.ParserContext.Exec:
-                case ParserContextAnalyzer.ParserContext.Execute:
-                case ParserContextAnalyzer.ParserContext.InsertExec:
-                case ParserContextAnalyzer.ParserContext.InsertExecute:
-                case ParserContextAnalyzer.ParserContext.ExecWithReturnValue:
-                case ParserContextAnalyzer.ParserContext.ExecuteWithReturnValue:
+                case ParserContextAnalyzer.ParserContext.ExecuteModuleName:
                     switch (hintType)
                     {
                         case HintType.Procedure:
@@ -240,7 +235,7 @@ namespace SelsaRen.Complete.Helpers
 
                 // Arguments to EXEC rank variables before columns. Parameters are not listed, so
                 // they get -1.
-                case ParserContextAnalyzer.ParserContext.ExecArguments:
+                case ParserContextAnalyzer.ParserContext.ExecuteParametersList:
                     switch (hintType)
                     {
                         case HintType.Variable: return 1;
@@ -250,8 +245,8 @@ namespace SelsaRen.Complete.Helpers
 
                 // WHERE and HAVING put join conditions and parameters first. Variables are not
                 // listed here.
-                case ParserContextAnalyzer.ParserContext.Where:
-                case ParserContextAnalyzer.ParserContext.Having:
+                case ParserContextAnalyzer.ParserContext.WhereCondition:
+                case ParserContextAnalyzer.ParserContext.HavingCondition:
                     switch (hintType)
                     {
                         case HintType.JoinCondition:
@@ -264,12 +259,11 @@ namespace SelsaRen.Complete.Helpers
                 // In the select list, functions rank 0, ahead of system variables, databases,
                 // columns and schemas, so columns come fourth.
                 case ParserContextAnalyzer.ParserContext.SelectList:
-                case ParserContextAnalyzer.ParserContext.SelectListAfterComma:
                     switch (hintType)
                     { 
                         case HintType.ScalarFunction:
                         case HintType.TableValuedFunction: return 0; 
-                        case HintType.SystemVariable: return 1; 
+                        case HintType.Variable: return 1; 
                         case HintType.Database: return 2; 
                         case HintType.Column: return 3; 
                         case HintType.Schema: return 4; 
@@ -292,7 +286,7 @@ namespace SelsaRen.Complete.Helpers
                     {
                         case HintType.CommonTableExpression: return 0; 
                         case HintType.ColumnAlias: return 1; 
-                        case HintType.TableAlias: return 2; 
+                        case HintType.LocalAlias: return 2; 
                         case HintType.TemporaryTable: return 3; 
                         case HintType.TableVariable: return 4; 
                         case HintType.Table: return 5; 
