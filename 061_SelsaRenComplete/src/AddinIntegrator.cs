@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
+using Microsoft.Data.SqlClient;
 using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
@@ -406,7 +406,7 @@ namespace SelsaRen.Complete
             // it up by one cell height, to the top-right corner.
             var position = new Point(locationBounds.X + locationBounds.Width, locationBounds.Y + locationBounds.Height);
 
-            if (positionType == AutocompletePopupPositionType.UpperLeft)
+            if (positionType == AutocompletePopupPositionType.AboveLine)
                 position.Y -= locationBounds.Height;
 
             return position;
@@ -572,7 +572,7 @@ namespace SelsaRen.Complete
 
                 if (m_autocompleteHelper == null) return;
 
-                e.SuppressKeyPress = m_autocompleteHelper != null && m_autocompleteHelper.ProcessKeyDownEvent(e.KeyCode, e.Alt, e.Control, e.Shift);
+                e.SuppressKeyPress = m_autocompleteHelper != null && m_autocompleteHelper.ProcessKeyDownEvent(e.KeyCode, e.Alt, e.Control, e.Shift, false);
             }
             catch (Exception ex)
             {
@@ -906,7 +906,7 @@ namespace SelsaRen.Complete
             // Alert rules are checked before execution and sorted by line. Each rule after the
             // first adds 25 pixels of dialog height, so 3 alerts give 50. Answering No sets
             // isCancel, which stops the execution.
-            if (MvoCheck.Instance.IsSeverSupported(session.CurrentSession))
+            if (MvoCheck.Instance.IsSeverSupported(session.CurrentSession, false))
             {
                 var alertedRules = m_autocomplete.AlertsManager.CheckSqlText(session, sqlText);
                 alertedRules.Sort((x, y) => x.Item2.CompareTo(y.Item2));
@@ -942,7 +942,7 @@ namespace SelsaRen.Complete
             try
             {
                 if (session == null) return;
-                if (!MvoCheck.Instance.IsSeverSupported(session.CurrentSession)) return;
+                if (!MvoCheck.Instance.IsSeverSupported(session.CurrentSession, false)) return;
 
                 if (m_autocompleteHelper != null)
                 {
@@ -1116,7 +1116,7 @@ namespace SelsaRen.Complete
 
                 // Options are pushed into the engine before ActivateAutocomplete builds the helper
                 // on it.
-                CompleteOptions.Instance.SaveToComplete(m_autocomplete);
+                CompleteOptions.Instance.SaveToComplete(m_autocomplete, null);
 
                 if (CompleteOptions.Instance.IsEnableComplete)
                 {
@@ -1492,11 +1492,11 @@ namespace SelsaRen.Complete
             {
                 case ExecutionResult.Success:
                     return "Successful";
-                case ExecutionResult.Error:
+                case ExecutionResult.Failure:
                     return "Failed";
-                case ExecutionResult.ErrorsDuringExecution:
+                case ExecutionResult.Halted:
                     return "Completed with errors";
-                case ExecutionResult.Cancelled:
+                case ExecutionResult.Cancel:
                     return "Canceled";
                 case ExecutionResult.Timeout:
                     return "Timeouted";
@@ -1588,7 +1588,7 @@ namespace SelsaRen.Complete
                             // already reloaded.
                             if (!scriptCahce.ContainsKey(scripter))
                             {
-                                scripter.ReloadObjectsMetadata(SqlObjClass.Database);
+                                scripter.ReloadObjectsMetadata(SqlObjClass.All);
                                 scriptCahce.Add(scripter, true); 
                             }
                         }
@@ -1687,7 +1687,7 @@ namespace SelsaRen.Complete
                     //Reload metadata only once - on first blink command; because no system objects in table collection 
                     if (!scriptCahce.ContainsKey(scripter) && !(scripter.Tables.Contains(sqlObj.Key)))
                     {
-                        scripter.ReloadObjectsMetadata(SqlObjClass.Database);
+                        scripter.ReloadObjectsMetadata(SqlObjClass.All);
                         scriptCahce.Add(scripter, true); 
                     }
                 }
@@ -1701,7 +1701,7 @@ namespace SelsaRen.Complete
                 {
                     if (!scriptCahce.ContainsKey(scripter))
                     {
-                        scripter.ReloadObjectsMetadata(SqlObjClass.Database);
+                        scripter.ReloadObjectsMetadata(SqlObjClass.All);
                         scriptCahce.Add(scripter, true);
                     }
 
@@ -1749,10 +1749,10 @@ namespace SelsaRen.Complete
                 {
                     foreach (var session in sessions)
                     {
-                        if (MvoCheck.Instance.IsSeverSupported(session.CurrentSession))
+                        if (MvoCheck.Instance.IsSeverSupported(session.CurrentSession, false))
                         {
                             optionsForm.AddDatabases(session.ServerName,
-                                SqlHelper.GetDatabasesFromServer(session.CurrentSession));
+                                SqlHelper.GetDatabasesFromServer(session.CurrentSession), false);
                         }
                     }
                 }
@@ -2053,7 +2053,8 @@ namespace SelsaRen.Complete
         {
             // Throws when there is no active query, because Item2 is read before the null check.
             var activeQuery = GetActiveQuery().Item2;
-            return activeQuery?.CurrentSession;
+            var info = activeQuery?.CurrentSession;
+            return info == null ? null : new CurrentSession(info.ServerName, info.DatabaseName, info.TrustedConnection, info.Login, info.Password, (System.Data.SqlClient.SqlAuthenticationMethod)info.AuthenticationMethod);
         }
 
         /// <summary>
@@ -2716,7 +2717,7 @@ namespace SelsaRen.Complete
 
         private void SetTabColoring(object window, Session session, FontWeight font)
         {
-            if (MvoCheck.Instance.IsSeverSupported(session.CurrentSession))
+            if (MvoCheck.Instance.IsSeverSupported(session.CurrentSession, false))
             {
                 var color = Color.Khaki;
                 var smpColor = Color.Khaki;
@@ -3396,7 +3397,7 @@ namespace SelsaRen.Complete
             // Its stored file and index entry are removed first, so it leaves the recently closed
             // list.
             s_queryText = t.QueryText;
-            var session = new Session(t.ServerName, t.DatabaseName, t.Username, t.Password, t.ServerType, t.AuthMethod, true);
+            var session = new Session(t.ServerName, t.DatabaseName, t.Username, t.Password, t.ServerType, t.AuthMethod);
             NewQueryWindow(t.Caption, t.QueryText, session);
             RefreshOpenedTabs();
         }

@@ -1,7 +1,7 @@
 using SelsaRen.Complete.Helpers;
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
+using Microsoft.Data.SqlClient;
 using System.Xml;
 using System.Xml.Serialization;
 

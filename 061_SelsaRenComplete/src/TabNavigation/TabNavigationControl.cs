@@ -15,6 +15,7 @@ namespace SelsaRen.Complete.TabNavigation
     {
         private readonly DataGridView m_openedTabsGrid = CreateGrid();
         private readonly DataGridView m_closedTabsGrid = CreateGrid();
+        private List<TabItem> m_openedTabs = new List<TabItem>();
         private readonly Label m_lastSavedLabel = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
 
         public event Action<TabItem> RecentlyClosedTabsRowDoubleClicked;
@@ -60,7 +61,8 @@ namespace SelsaRen.Complete.TabNavigation
                 return;
             }
 
-            FillGrid(m_openedTabsGrid, (openedTabs ?? new List<TabItem>()).Where(t => t != null).Select(t => Tuple.Create(t, t.CreatedDate)));
+            m_openedTabs = openedTabs ?? new List<TabItem>();
+            FillGrid(m_openedTabsGrid, m_openedTabs.Where(t => t != null).Select(t => Tuple.Create(t, t.CreatedDate)));
 
             var closedTabs = (allTabs ?? new List<TabInfo>())
                 .Where(info => info != null && !info.IsOpened && File.Exists(info.PathToXml))
@@ -68,6 +70,29 @@ namespace SelsaRen.Complete.TabNavigation
                 .Select(info => Tuple.Create(LoadClosedTab(info), info.ClosedOn))
                 .Where(t => t.Item1 != null);
             FillGrid(m_closedTabsGrid, closedTabs);
+        }
+
+        /// <summary>
+        /// Lists the opened tabs again, leaving the closed ones as they are
+        /// </summary>
+        public void RefreshOpenedTabs(List<TabItem> openedTabs)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action(() => RefreshOpenedTabs(openedTabs)));
+                return;
+            }
+
+            m_openedTabs = openedTabs ?? new List<TabItem>();
+            FillGrid(m_openedTabsGrid, m_openedTabs.Where(t => t != null).Select(t => Tuple.Create(t, t.CreatedDate)));
+        }
+
+        /// <summary>
+        /// Shows the opened tabs' current captions and connections (a tab item changed in place)
+        /// </summary>
+        public void UpdateControl()
+        {
+            RefreshOpenedTabs(m_openedTabs);
         }
 
         public void RefreshLastSavedTime(DateTime lastSaved)

@@ -31,6 +31,22 @@ namespace SelsaRen.Complete.Controls.Options
         }
 
         /// <summary>
+        /// Makes a snippet of the given code under the name asked for, and stores the snippets.
+        /// </summary>
+        public void AddSnippet(Autocomplete autoComplete, string code)
+        {
+            if (string.IsNullOrEmpty(code))
+                return;
+            using (var prompt = new SelsaRen.Complete.Forms.SnippetPromptForm("Snippet name:", string.Empty, "New snippet"))
+            {
+                if (prompt.ShowDialog() != DialogResult.OK || string.IsNullOrEmpty(prompt.Value))
+                    return;
+                autoComplete.SnippetsManager.AddSnippet(prompt.Value, string.Empty, code);
+                autoComplete.SnippetsManager.SaveSnippets();
+            }
+        }
+
+        /// <summary>
         /// Drops the rows listed when the page was loaded, so the next load starts empty.
         /// </summary>
         public void RemoveOldSnippets()
