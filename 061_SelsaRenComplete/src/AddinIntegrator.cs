@@ -1822,6 +1822,48 @@ namespace SelsaRen.Complete
         }
 
         /// <summary>
+        /// Opens the ALTER script of the user procedure or function at the keyboard position in a new query window.
+        /// </summary>
+        private void CreateAlterScriptForObject()
+        {
+            Scripting scripter = null;
+            var session = GetActiveQuery().Item2;
+            m_autocomplete.GetScriptingObjectFromEngine(session.CurrentSession, ref scripter);
+            string schema = string.Empty;
+            var sqlObject = m_autocompleteHelper.GetSqlObjectFromLocation(GetKeyboardPosition(), ref schema);
+            if (sqlObject == null)
+            {
+                MetroMessage.Warning(MainWindow, GuiStrings.ALTER_OBJECT_WRONG_TYPE_OF_OBJECT);
+                return;
+            }
+
+            var module = sqlObject as SqlCommentedObject;
+            if (!(module is SqlProcedure) && !(module is SqlFunction))
+            {
+                MetroMessage.Warning(MainWindow, GuiStrings.ALTER_OBJECT_SCRIPTING_WRONG_TYPE);
+                return;
+            }
+
+            if (module.IsSystemObject)
+            {
+                MetroMessage.Warning(MainWindow, module is SqlFunction ? GuiStrings.ALTER_OBJECT_NOT_USER_DEFINED_FUNCTION : GuiStrings.ALTER_OBJECT_NOT_USER_DEFINED_PROCEDURE);
+                return;
+            }
+
+            string script;
+            using (var stream = new MemoryStream())
+            using (var writer = new StreamWriter(stream))
+            {
+                module.ScriptCreate(writer);
+                writer.Flush();
+                script = writer.Encoding.GetString(stream.ToArray());
+            }
+
+            script = new System.Text.RegularExpressions.Regex(@"\bCREATE\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Replace(script, "ALTER", 1);
+            NewQueryWindow(module.Name, script, session);
+        }
+
+        /// <summary>
         /// Shows the replacement dialog for the selected node.
         /// </summary>
         public void AssignAutoreplacement()
