@@ -225,9 +225,13 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A track bar whose EditValue is its position.</summary>
-    public class TrackBarControl : TrackBar, BaseEdit
+    public class TrackBarControl : TrackBar, BaseEdit, ISupportInitialize
     {
         public TrackBarControl() { Properties.Changed = Apply; }
+        /// <summary>The designer's properties (range, ticks) are in force once its initialization ends.</summary>
+        void ISupportInitialize.EndInit() { EndInit(); Apply(); }
+        /// <summary>The position, kept within the range as EditValue keeps it.</summary>
+        public new int Value { get => base.Value; set => base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
         public RepositoryItemTrackBar Properties { get; } = new RepositoryItemTrackBar();
         public IStyleController StyleController { get; set; }
         public event EventHandler EditValueChanged;
@@ -254,8 +258,11 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A range on two track bars (its start and end); EditValue and Value are the TrackBarRange.</summary>
-    public class RangeTrackBarControl : Panel, BaseEdit
+    public class RangeTrackBarControl : Panel, BaseEdit, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         private readonly TrackBar m_minimum = new TrackBar { Dock = DockStyle.Top };
         private readonly TrackBar m_maximum = new TrackBar { Dock = DockStyle.Top };
 
@@ -327,8 +334,10 @@ namespace DevExpress.XtraEditors
     public class ListBoxControl : BaseListBoxControl { }
 
     /// <summary>A list box drawing each item's image (ImageIndexMember of the item, from ImageList) before its text.</summary>
-    public class ImageListBoxControl : BaseListBoxControl
+    public class ImageListBoxControl : BaseListBoxControl, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public ImageListBoxControl()
         {
             DrawMode = DrawMode.OwnerDrawFixed;
