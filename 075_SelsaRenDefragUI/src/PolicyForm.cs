@@ -25,9 +25,9 @@ namespace SelsaRen.Defrag.UI
         private readonly ISupportsViewModel<PolicyViewModel>[] m_tabs;
         private readonly bool m_isNew;
 
-        /// <summary>A new policy with the tabs' defaults.</summary>
+        /// <summary>A new policy with the tabs' defaults (both defragmentation methods on, as the thresholds tab's designer has them).</summary>
         public PolicyForm()
-            : this(new PolicyViewModel(new Policy { Schedule = new PolicySchedule() }), true, null, true)
+            : this(new PolicyViewModel(new Policy { Schedule = new PolicySchedule(), NeedRebuild = true, NeedReorganize = true }), true, null, true)
         {
         }
 

@@ -2,10 +2,16 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using SelsaRen.Common.CommonLib.Schedule;
+using SelsaRen.Defrag.Shared;
 using SelsaRen.Defrag.Shared.Data;
 using SelsaRen.Defrag.Shared.Data.Exceptions;
+using SelsaRen.Common.UI.Controls;
 using SelsaRen.Defrag.UI;
+using SelsaRen.Defrag.UI.Controls.PolicyTabs;
 using SelsaRen.Defrag.UI.ViewModels;
 using Xunit;
 
@@ -64,15 +70,27 @@ namespace Defrag.Tests
 			}
 		}
 
+		// Program.Main sets its service locator after the licence check; the view model reads its factories from it.
+		private static void SetProgramServices(RepositoryConnection repository = null)
+		{
+			Type program = typeof(PolicyTemplate).Assembly.GetType("SelsaRen.Defrag.UI.Program");
+			Type locator = typeof(PolicyTemplate).Assembly.GetType("SelsaRen.Defrag.UI.ServiceLocator");
+			program.GetProperty("Services", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+				.SetValue(null, Activator.CreateInstance(locator, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { new Settings(), repository }, null));
+		}
+
+		// The schedule tab fills its editor half a second after it is given the view model.
+		private static void WaitForScheduleTab()
+		{
+			for (var until = DateTime.Now.AddSeconds(1.5); DateTime.Now < until; Thread.Sleep(20))
+				Application.DoEvents();
+		}
+
 		// MainForm's "From template" menu item opens PolicyForm(template), which builds its policy through this view model.
 		[Fact]
 		public void PolicyFromTemplate_TakesTheTemplateThresholdsAndOnlyTheFiltersItDefines()
 		{
-			// Program.Main sets its service locator after the licence check; the view model reads its factories from it.
-			Type program = typeof(PolicyTemplate).Assembly.GetType("SelsaRen.Defrag.UI.Program");
-			Type locator = typeof(PolicyTemplate).Assembly.GetType("SelsaRen.Defrag.UI.ServiceLocator");
-			program.GetProperty("Services", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-				.SetValue(null, Activator.CreateInstance(locator, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { new Settings(), null }, null));
+			SetProgramServices();
 
 			var template = new PolicyTemplate
 			{
@@ -103,6 +121,73 @@ namespace Defrag.Tests
 			Assert.Null(policy.MaxMemoryUsageCheck);
 			Assert.True(policy.NeedRebuild);
 			Assert.False(policy.NeedReorganize);
+		}
+
+		// MainForm's "New policy" opens PolicyForm: on OK its thresholds and schedule tabs write what they show into the policy,
+		// which the form's repository context then saves (the repository needs SQL Server: no connection is opened here).
+		// PolicyForm(id) wraps the stored policy in a new view model, and the tabs show its thresholds and schedule again.
+		[Fact]
+		public async Task NewPolicy_TabsWriteThresholdsAndScheduleToThePolicyAndShowThemAgain()
+		{
+			SetProgramServices(new RepositoryConnection { ConnectionString = "Data Source=localhost;Initial Catalog=SelsaRenDefragTests;Integrated Security=True" });
+			Policy policy;
+			using (var form = new PolicyForm())
+			{
+				TabControl.TabPageCollection pages = form.Controls.OfType<TabControl>().Single().TabPages;
+				var thresholds = (ThresholdControl)pages[1].Controls[0];
+				var schedule = (ScheduleTab)pages[2].Controls[0];
+				WaitForScheduleTab();
+				// The defaults: both methods, reorganize from 10%, rebuild from 30%.
+				Assert.True(thresholds.NeedRebuild && thresholds.NeedReorganize);
+				Assert.Equal(30, thresholds.RebuildValue);
+				Assert.Equal(10, thresholds.ReorganizeValue);
+
+				// The user's choices.
+				thresholds.RebuildValue = 35;
+				thresholds.ReorganizeValue = 12;
+				thresholds.FragmentationScanDensity = ScanDensity.Sampled;
+				schedule.Controls.OfType<AxSchedule>().Single().SetSchedule(
+					new WeeklySchedule(1, WeekDay.Mon | WeekDay.Thu, new DailyOccurance(new Time(22, 30, 0)), new Duration(new DateTime(2030, 1, 7))));
+
+				// What OK does before it saves.
+				await thresholds.CommitChangesAsync(null, CancellationToken.None);
+				await schedule.CommitChangesAsync(null, CancellationToken.None);
+				policy = form.PolicyViewModel.Policy;
+			}
+
+			Assert.Equal(12, policy.ReorganizeFragmentationThreshold);
+			Assert.Equal(35, policy.RebuildFragmentationThreshold);
+			Assert.Equal(ScanDensity.Sampled, policy.ScanDensity);
+			Assert.True(policy.NeedRebuild && policy.NeedReorganize);
+			Assert.Equal(PolicyScheduleType.Daily, policy.Schedule.Type);
+			Assert.Equal(DaysOfWeek.Monday | DaysOfWeek.Thursday, policy.Schedule.Days);
+			Assert.Equal(new DateTime(2030, 1, 7, 22, 30, 0), policy.Schedule.DateTime.LocalDateTime);
+
+			// The stored policy opened again.
+			using (var thresholds = new ThresholdControl())
+			using (var schedule = new ScheduleTab())
+			{
+				var stored = new PolicyViewModel(policy);
+				thresholds.SetViewModel(stored);
+				schedule.SetViewModel(stored);
+				WaitForScheduleTab();
+
+				Assert.Equal(35, thresholds.RebuildValue);
+				Assert.Equal(12, thresholds.ReorganizeValue);
+				Assert.Equal(ScanDensity.Sampled, thresholds.FragmentationScanDensity);
+				var shown = Assert.IsType<WeeklySchedule>(schedule.Controls.OfType<AxSchedule>().Single().GetSchedule());
+				Assert.Equal(WeekDay.Mon | WeekDay.Thu, shown.EveryWeekOnDays);
+				Assert.Equal(new TimeSpan(22, 30, 0), shown.DailyOccurance.OnceAt.ToTimeSpan());
+
+				// OK again without changes keeps them.
+				await thresholds.CommitChangesAsync(null, CancellationToken.None);
+				await schedule.CommitChangesAsync(null, CancellationToken.None);
+			}
+			Assert.Equal(12, policy.ReorganizeFragmentationThreshold);
+			Assert.Equal(35, policy.RebuildFragmentationThreshold);
+			Assert.Equal(ScanDensity.Sampled, policy.ScanDensity);
+			Assert.Equal(DaysOfWeek.Monday | DaysOfWeek.Thursday, policy.Schedule.Days);
+			Assert.Equal(new TimeSpan(22, 30, 0), policy.Schedule.DateTime.LocalDateTime.TimeOfDay);
 		}
 
 		[Fact]
