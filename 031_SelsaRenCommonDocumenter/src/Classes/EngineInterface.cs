@@ -123,7 +123,7 @@ namespace SelsaRen.Common.Documenter.Classes
 				// The assembly path is taken relative to the folder of the running assembly. The
 				// first interface whose name contains "documenter" picks the type, which then
 				// needs a public parameterless constructor.
-				Type type = Assembly.LoadFile(global::System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\" + assemblyPath).GetType(documenterObjectName);
+				Type type = System.Reflection.Assembly.LoadFile(global::System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + assemblyPath).GetType(documenterObjectName);
 				Type[] interfaces = type.GetInterfaces();
 				foreach (Type type2 in interfaces)
 				{

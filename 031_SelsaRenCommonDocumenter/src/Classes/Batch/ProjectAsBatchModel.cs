@@ -552,7 +552,7 @@ namespace SelsaRen.Common.Documenter.Classes.Batch
             }
             catch (Exception exc)
             {
-                StatusReporting.ShowMessage(exc.Message, MessageType.Warning);
+                StatusReporting.ShowMessage(exc.Message, Classes.MessageType.Warning);
             }
         }
 
@@ -981,17 +981,17 @@ namespace SelsaRen.Common.Documenter.Classes.Batch
 
             //  DependencyMapLayout
             var dependencyMapLayout = m_docProject.Options.DbOptions.GdDependencyLayout;
-            // Only Circle maps to "c". Forest, Default and any other layout map to "f".
+            // Only Circular maps to "c". Organic and any other layout map to "f".
             string selectedLayout = "f";
-            if (dependencyMapLayout == LayoutType.Circle)
+            if (dependencyMapLayout == LayoutType.Circular)
             {
                 selectedLayout = "c";
             }
-            else if (dependencyMapLayout == LayoutType.Forest)
+            else if (dependencyMapLayout == LayoutType.Organic)
             {
                 selectedLayout = "f";
             }
-            else if (dependencyMapLayout == LayoutType.Default)
+            else if (dependencyMapLayout == LayoutType.Organic)
             {
                 selectedLayout = "f";
             }
@@ -999,17 +999,17 @@ namespace SelsaRen.Common.Documenter.Classes.Batch
 
             //  DependencyDisplayType
             var dependencyDisplayType = m_docProject.Options.DbOptions.GdDependencyType;
-            // Any display type other than Complete, DataSources and ProcedureColumns maps to "pd".
+            // Any display type other than ChildrenOnly, Descendents and ParentsAndChildrenOnly maps to "pd".
             string selectedDependencyDisplay = "pd";
-            if (dependencyDisplayType == DependencyDisplayType.Complete)
+            if (dependencyDisplayType == DependencyDisplayType.ChildrenOnly)
             {
                 selectedDependencyDisplay = "co";
             }
-            else if (dependencyDisplayType == DependencyDisplayType.DataSources)
+            else if (dependencyDisplayType == DependencyDisplayType.Descendents)
             {
                 selectedDependencyDisplay = "ds";
             }
-            else if (dependencyDisplayType == DependencyDisplayType.ProcedureColumns)
+            else if (dependencyDisplayType == DependencyDisplayType.ParentsAndChildrenOnly)
             {
                 selectedDependencyDisplay = "pc";
             }
@@ -1219,22 +1219,22 @@ namespace SelsaRen.Common.Documenter.Classes.Batch
                 string sArgument;
                 switch (source.ServerInfo.SsisVersion)
                 {
-                    case SsisVersion.SsisServer2005:
+                    case SsisVersion.MsSql2005:
                         sArgument = "SQL2005";
                         break;
-                    case SsisVersion.SsisServer2008:
+                    case SsisVersion.MsSql2008:
                         sArgument = "SQL2008";
                         break;
-                    case SsisVersion.SsisServer2012:
+                    case SsisVersion.MsSql2012:
                         sArgument = "SQL2012";
                         break;
-                    case SsisVersion.SsisServer2014:
+                    case SsisVersion.MsSql2014:
                         sArgument = "SQL2014";
                         break;
-                    case SsisVersion.SsisServer2016:
+                    case SsisVersion.MsSql2016:
                         sArgument = "SQL2016";
                         break;
-                    case SsisVersion.SsisServer2017:
+                    case SsisVersion.MsSql2017:
                         sArgument = "SQL2017";
                         break;
                     // Any version not listed above, including ones added later, is passed as
