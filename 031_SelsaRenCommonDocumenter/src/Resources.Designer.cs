@@ -1199,5 +1199,32 @@ namespace SelsaRen.Common.Documenter {
                 return ResourceManager.GetString("USER_DEFAULT_LANGUAGE_COLUMN_CAPTION", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No items exist.
+        /// </summary>
+        public static string EMPTY_RESULTSET {
+            get {
+                return ResourceManager.GetString("EMPTY_RESULTSET", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Index columns.
+        /// </summary>
+        public static string INDEX_COLUMNS_TITLE {
+            get {
+                return ResourceManager.GetString("INDEX_COLUMNS_TITLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Statistical semantics.
+        /// </summary>
+        public static string STATISTICAL_SEMANTICS_CAPTION {
+            get {
+                return ResourceManager.GetString("STATISTICAL_SEMANTICS_CAPTION", resourceCulture);
+            }
+        }
     }
 }

@@ -55,6 +55,11 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
             return reader.IsDBNull(index) ? 0 : Convert.ToInt32(reader.GetValue(index), System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        public static DateTime GetDateTime(System.Data.IDataRecord reader, int index)
+        {
+            return reader.IsDBNull(index) ? DateTime.MinValue : Convert.ToDateTime(reader.GetValue(index), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         public static short GetShortData(System.Data.IDataRecord reader, int index)
         {
             return reader.IsDBNull(index) ? (short)0 : Convert.ToInt16(reader.GetValue(index), System.Globalization.CultureInfo.InvariantCulture);

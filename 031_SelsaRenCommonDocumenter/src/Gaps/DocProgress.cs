@@ -6,13 +6,16 @@ namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
     /// The documentation run's progress window (written from its callers): a step text, a bar over the whole run
-    /// (each overall step spans 100 units) and the errors reported while it runs.
+    /// (each overall step spans 100 units) and the errors reported while it runs. Status is the run's step counter
+    /// that the generators advance.
     /// </summary>
     public class DocProgress : Form
     {
         private readonly Label m_step = new Label();
         private readonly ProgressBar m_bar = new ProgressBar();
         private readonly ListBox m_errors = new ListBox();
+
+        public StatusReporting Status { get; set; } = new StatusReporting();
 
         public DocProgress()
         {
@@ -37,7 +40,7 @@ namespace SelsaRen.Common.Documenter.Classes
                 StatusReporting.Progress = progress;
                 progress.Shown += (sender, e) => ThreadPool.QueueUserWorkItem(state =>
                 {
-                    result = new DocCreator(project, new StatusReporting(), CancellationToken.None).MakeHhp(progress);
+                    result = new DocCreator(project, progress.Status, CancellationToken.None).MakeHhp(progress);
                     progress.BeginInvoke(new MethodInvoker(progress.Close));
                 });
                 progress.ShowDialog(owner);

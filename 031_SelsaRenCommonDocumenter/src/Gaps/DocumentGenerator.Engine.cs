@@ -43,6 +43,33 @@ namespace SelsaRen.Common.Documenter.Helpers
 
         internal Filter Filter { get; set; }
 
+        /// <summary>Steps of the whole run: one for the server's own pages and one per database documented.</summary>
+        internal int FullProgressMax { get; private set; }
+
+        internal void SetFullProgressStep(int databaseCount, string serverVersion)
+        {
+            FullProgressMax = databaseCount + 1;
+        }
+
+        private readonly LinkHelper m_linkHelper = new LinkHelper();
+
+        /// <summary>
+        /// The columns and parameters of the documented objects, gathered by name (the data dictionary's entries), each
+        /// with the objects it is used in.
+        /// </summary>
+        internal SortedDictionary<string, ColumnParameterUsages> ColumnParameterUsages { get; } = new SortedDictionary<string, ColumnParameterUsages>(StringComparer.OrdinalIgnoreCase);
+
+        internal void ProcessColumnParameterUsage(IDatabaseContext<IDatabaseDatasource> context, ISqlObject parentObject, ImageType parentImage, SqlSubObject subObject)
+        {
+            ColumnParameterUsages usages;
+            if (!ColumnParameterUsages.TryGetValue(subObject.Name, out usages))
+            {
+                usages = new ColumnParameterUsages(subObject.Name, Anchor("Dictionary", subObject.Name));
+                ColumnParameterUsages.Add(subObject.Name, usages);
+            }
+            usages.Usages.Add(new ColumnParameterUsage(context, m_linkHelper, parentObject, parentImage, subObject, Options));
+        }
+
         internal ServerParser.ParseError OnParseError { get; set; }
 
         internal void StartBookmark(object context)
@@ -73,6 +100,12 @@ namespace SelsaRen.Common.Documenter.Helpers
         internal void InsertHyperlink(string text, object context, object item, object subItem)
         {
             InsertHyperlink(text, "#" + Anchor(context, item, subItem));
+        }
+
+        /// <summary>A link to a snapshot's documentation, named by its file.</summary>
+        internal void InsertHyperlink(DbSnapshotInfo snapshot)
+        {
+            InsertHyperlink(System.IO.Path.GetFileName(snapshot.FilePath), snapshot);
         }
 
         internal void InsertHyperlinkNewLine(string text, object context, object item)
@@ -114,6 +147,8 @@ namespace SelsaRen.Common.Documenter.Helpers
                     return "Server." + serverContext.Server.Server;
                 case OfflineDatabaseContext offline:
                     return "Snapshot." + offline.SnapshotInfo?.FilePath + "." + offline.SnapshotInfo?.DbName;
+                case DbSnapshotInfo snapshot:
+                    return "Snapshot." + snapshot.FilePath + "." + snapshot.DbName;
                 case IDatabaseContext<IDatabaseDatasource> database:
                     return "Database." + database.Database.Server + "." + database.Database.Name;
                 case IDatabaseDatasource databaseSource:

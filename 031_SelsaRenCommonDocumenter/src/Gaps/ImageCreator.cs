@@ -22,6 +22,20 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         {
             if (table == null)
                 return;
+            string imageFile = Path.Combine(resultPath, path + ".png");
+            Directory.CreateDirectory(Path.GetDirectoryName(imageFile));
+            CreateImage(table, imageFile);
+
+            template.Replace("<!--TABLE_NAME-->", table.Name);
+            template.Replace("<!--DATA_MODEL_IMAGE-->", "<img src=\"" + Path.GetFileName(url) + ".png\" alt=\"" + table.Name + "\">");
+            File.WriteAllText(Path.Combine(resultPath, path + ".htm"), template.ToString(), Encoding.UTF8);
+        }
+
+        /// <summary>The picture alone, as a PNG in the given file; false when there is no table.</summary>
+        public static bool CreateImage(SqlTable table, string imageFile)
+        {
+            if (table == null)
+                return false;
             var referenced = new List<string>();
             foreach (SqlForeignKey foreignKey in table.ForeignKeys)
             {
@@ -35,8 +49,6 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             int tableHeight = (columns.Count + 1) * LineHeight + 8;
             int height = Math.Max(tableHeight, referenced.Count * (2 * LineHeight + Gap / 2)) + 2 * Gap;
             int width = referenced.Count == 0 ? BoxWidth + 2 * Gap : 2 * BoxWidth + 3 * Gap;
-            string imageFile = Path.Combine(resultPath, path + ".png");
-            Directory.CreateDirectory(Path.GetDirectoryName(imageFile));
             using (var bitmap = new Bitmap(width, height))
             using (Graphics graphics = Graphics.FromImage(bitmap))
             using (var font = new Font(FontFamily.GenericSansSerif, 8f))
@@ -55,10 +67,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 }
                 bitmap.Save(imageFile, ImageFormat.Png);
             }
-
-            template.Replace("<!--TABLE_NAME-->", table.Name);
-            template.Replace("<!--DATA_MODEL_IMAGE-->", "<img src=\"" + Path.GetFileName(url) + ".png\" alt=\"" + table.Name + "\">");
-            File.WriteAllText(Path.Combine(resultPath, path + ".htm"), template.ToString(), Encoding.UTF8);
+            return true;
         }
 
         private static void DrawBox(Graphics graphics, Rectangle box, string title, List<string> lines, Font font, Font bold)

@@ -180,3 +180,4 @@ namespace SelsaRen.Common.UI.Utility { }
 namespace SelsaRen.Common.Shared.Enums { }
 namespace SelsaRen.Common.MsSQL.Shared { }
 namespace SelsaRen.Common.Shared.Objects { }
+namespace SelsaRen.Common.Shared.Helpers { }

@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Microsoft.Data.SqlClient;
+using SelsaRen.Common.Dependency;
+using SelsaRen.Common.DependencyExplorer.Integration;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.ServerScripting;
@@ -15,6 +17,8 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
     /// A live SQL Server documented as a whole (written from its callers): its databases, each read through its
     /// own Scripting model, and its server objects (logins, jobs, alerts...), read through a server-level model.
     /// The connection settings are read from the project like those of ServerLoaderDatasource.
+    /// Dependencies are parsed per database (as OfflineDatabaseDataSource does for a snapshot); graphical dependencies
+    /// are drawn by the dependency explorer's console through DependencyExplorerWrapper (181).
     /// </summary>
     internal class ServerDataSource : DataSource, IComparable<ServerDataSource>, IDisposable
     {
@@ -87,9 +91,88 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
             return Logins.FirstOrDefault(l => string.Equals(l.Name, name, CaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase));
         }
 
-        /// <summary>Graphical dependencies are drawn by the dependency explorer (181), which is not in this build.</summary>
+        private readonly Dictionary<string, ServerParser> m_serverParsers = new Dictionary<string, ServerParser>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, SortedDictionary<string, ParsedObject>> m_parsedObjects = new Dictionary<string, SortedDictionary<string, ParsedObject>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>Has the dependency explorer's console load the database, so that its objects' graphs can be drawn.</summary>
         public void InitializeGraphicalDependencies(string databaseName, Options.DocOptions options)
         {
+            if (!options.DbOptions.PerfomanceIntensive.GraphicDependencies || !options.DbOptions.PerfomanceIntensive.ExplicitlyParse)
+                return;
+            DependencyExplorerWrapper.Initialize(Server, databaseName, GeneralHelper.GetConnectionString(this, databaseName),
+                options.DbOptions.GraphicDependencyScale, options.DbOptions.MaxChildrenDepthLevel, options.DbOptions.GraphicDependencyLayout,
+                options.DbOptions.GraphicDependencyType, options.DbOptions.DependencyUseShortName, null);
+        }
+
+        /// <summary>An object the parse did not reach has no graph to draw.</summary>
+        internal bool SkipGraphicDependencies(Scripting.Scripting scripting, ISqlObject obj)
+        {
+            ParsedObject parsedObject;
+            return GetDependency2Object(scripting, obj, out parsedObject) == null;
+        }
+
+        /// <summary>The image file of the object's dependency graph, drawn by the dependency explorer's console; null when none was drawn.</summary>
+        internal string GetGraphicDependencies(Scripting.Scripting scripting, ISqlObject obj)
+        {
+            string file = GetTempFileName(DocumentGenerator.IntermediaryFolder,
+                string.Format(CultureInfo.InvariantCulture, "{0}.{1}.{2}.jpeg", Server, scripting.Description.Name, obj.Key));
+            if (File.Exists(file))
+                File.Delete(file);
+            if (!DependencyExplorerWrapper.CreateImage(Server, scripting.Description.Name, obj.Owner, obj.Name, file) || !File.Exists(file))
+                return null;
+            return file;
+        }
+
+        internal Dependency2 GetDependency2Object(Scripting.Scripting scripting, ISqlObject obj, out ParsedObject parsedObject)
+        {
+            parsedObject = null;
+            SortedDictionary<string, ParsedObject> parsedObjects;
+            if (scripting == null || obj == null || !m_parsedObjects.TryGetValue(scripting.Description.Name, out parsedObjects))
+                return null;
+
+            string key = string.Format(CultureInfo.InvariantCulture, "{0}.{1}.{2}",
+                scripting.Description.ServerName, scripting.Description.Name, obj.Key);
+            if (!parsedObjects.TryGetValue(key, out parsedObject))
+                return null;
+            return m_serverParsers[scripting.Description.Name].GetObjectDependencies2(parsedObject);
+        }
+
+        /// <summary>Parses the database's objects for their dependencies when the options ask for them.</summary>
+        internal void InitializeScriptingAndDependenciesForDatabase(string databaseName, DocumentGenerator generator)
+        {
+            Scripting.Scripting scripting;
+            if (!NeedLoadDependencies(generator.Options) || !Databases.TryGetValue(databaseName, out scripting))
+                return;
+
+            ServerParser parser = new ServerParser();
+            parser.ConnectToDatabases(new IScripting[] { scripting });
+            ServerParser.MaxDepLevel = generator.Options.DbOptions.MaxChildrenDepthLevel;
+            if (generator.OnParseError != null)
+                parser.OnParseError = generator.OnParseError;
+            parser.ParseServer(true);
+
+            SortedDictionary<string, ParsedObject> parsedObjects = new SortedDictionary<string, ParsedObject>();
+            foreach (ParsedObject parsedObject in parser.GetAllParsedObjects())
+            {
+                if (parsedObject.ScripterSqlObject == null)
+                    continue;
+                parsedObjects[string.Format(CultureInfo.InvariantCulture, "{0}.{1}.{2}",
+                    parsedObject.ServerName, parsedObject.DatabaseName, parsedObject.ScripterSqlObject.Key)] = parsedObject;
+            }
+            m_serverParsers[databaseName] = parser;
+            m_parsedObjects[databaseName] = parsedObjects;
+        }
+
+        /// <summary>Frees the database's parse once its documentation is written.</summary>
+        internal void FinalizeScriptingAndDependenciesForDatabase(string databaseName, Options.DocOptions options)
+        {
+            m_serverParsers.Remove(databaseName);
+            m_parsedObjects.Remove(databaseName);
+        }
+
+        private static bool NeedLoadDependencies(Options.DocOptions options)
+        {
+            return options.DbOptions.PerfomanceIntensive.ExplicitlyParse || options.DbOptions.PerfomanceIntensive.Dependencies;
         }
 
         internal override void InitializeDatasource(DocumentGenerator generator)

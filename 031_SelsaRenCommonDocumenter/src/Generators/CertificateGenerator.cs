@@ -49,7 +49,7 @@ namespace SelsaRen.Common.Documenter.Generators
                     new TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject>();
 
                 // Passing null leaves the width of the name column to the table generator.
-                propertyTable.Columns.Add(new TableColumnObjectNameGenerator(Resources.NAME_COLUMN_CAPTION, null));
+                propertyTable.Columns.Add(new TableColumnObjectNameGenerator(Resources.NAME_COLUMN_CAPTION, null, true));
 
                 propertyTable.Columns.Add(
                     new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetOwnerObject, Resources.COLUMN_OWNER));

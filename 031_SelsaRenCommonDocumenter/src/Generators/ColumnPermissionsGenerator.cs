@@ -67,7 +67,7 @@ namespace SelsaRen.Common.Documenter.Generators
             // Only the column-name column is added here; any permission columns come from the
             // UserPermissions data itself.
             tableDesc.Columns.Add(new TableColumnDataGenerator<UserPermissions>
-                (TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, UserPermissions>.GetStringDataSimple
+                (new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, UserPermissions>.GetStringDataSimple
                 (DelegateHelper.GetPermissionsColumnName), "Column"));
 
             TableGenerator<IDatabaseContext<IDatabaseDatasource>, UserPermissions>.GenerateTable

@@ -71,7 +71,7 @@ namespace SelsaRen.Common.Documenter.Generators
 
                 TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject> desc =
                     new TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject>();
-                desc.Columns.Add(new ColumnGenerators.TableColumnObjectNameGenerator(nameColumn));
+                desc.Columns.Add(new ColumnGenerators.TableColumnObjectNameGenerator(nameColumn, true));
 
                 // Schema and owner columns are added only for SQL Server 2005 compatible
                 // databases; older databases get neither column.

@@ -18,6 +18,7 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Scripting.Context;
 using SelsaRen.Common.Scripting.Extensions;
 using static SelsaRen.Common.Documenter.Internal.DataSources.BaseSqlServerDataSource;
+using static SelsaRen.Common.Documenter.Classes.StatusReporting;
 using SqlParameter = SelsaRen.Common.Scripting.SqlParameter;
 
 namespace SelsaRen.Common.Documenter.Generators
@@ -984,7 +985,7 @@ namespace SelsaRen.Common.Documenter.Generators
                 };
             header.Columns.Add(
                 new TableColumnTextLinkGenerator<FilegroupRefs>(
-                    TableColumnTextLinkGenerator<FilegroupRefs>.
+                    new TableColumnTextLinkGenerator<FilegroupRefs>.
                         GetLink(DelegateHelper.GetGroupRefsLink), Resources.NAME_COLUMN_CAPTION));
 
             TableGenerator<IDatabaseContext<IDatabaseDatasource>, FilegroupRefs>.GenerateTable(

@@ -1,6 +1,7 @@
 using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.DataSources;
+using static SelsaRen.Common.Documenter.Classes.StatusReporting;
 
 namespace SelsaRen.Common.Documenter.Generators
 {

@@ -82,7 +82,7 @@ namespace SelsaRen.Common.Documenter.Generators
             // generator only receives real columns; if every entry is null the table shows the
             // empty-resultset text instead.
             List<SqlFulltextIndexColumn> list = new List<SqlFulltextIndexColumn>();
-            foreach (var item in this.index.Columns)
+            foreach (SqlFulltextIndexColumn item in this.index.Columns)
             {
                 if (item != null)
                 {

@@ -76,13 +76,13 @@ namespace SelsaRen.Common.Documenter.Generators
             tableDesc.Columns.Add(new TableColumnDescriptionGenerator
                 ("Description", new WidthDescription(170d)));
             tableDesc.Columns.Add(new TableColumnDataGenerator<SqlObject>
-                (TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                (new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                 .GetStringDataSimple(DelegateHelper.GetFunctionType), "Type", new WidthDescription(50d)));
             tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>
-                (TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue
+                (new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue
                 (DelegateHelper.GetSchemaBound), "Schema bound", StyleTypes.VerticalMiddle, new WidthDescription(80d)));
             tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>
-                (TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue
+                (new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GetBooleanValue
                 (DelegateHelper.GetDeterministic), "Deterministic", StyleTypes.VerticalMiddle, new WidthDescription(100d)));
             tableDesc.Columns.Add(new TableColumnYesNoGenerator<SqlObject>
                 (new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>,

@@ -22,7 +22,7 @@ namespace SelsaRen.Common.Documenter.Generators
         internal override void Generate(DocumentGenerator generator)
         {
             if (ConsoleHelper.IsBatchMode)
-                ConsoleHelper.WriteVerboseLn(string.Format(Resources.Resources.DocumentingMessageType, Database.Name));
+                ConsoleHelper.WriteVerboseLn(string.Format(Resources.DocumentingMessageType, Database.Name));
 
             generator.SetStyle(StyleTypes.Header);
             generator.StartBookmark(Context, "MessageTypes");
@@ -58,7 +58,7 @@ namespace SelsaRen.Common.Documenter.Generators
             foreach (Sql2005MessageType messageType in messageTypes)
             {
                 if (ConsoleHelper.IsBatchMode)
-                    ConsoleHelper.WriteVerboseLn(string.Format(Resources.Resources.Documenting, messageType.Owner, messageType.Name));
+                    ConsoleHelper.WriteVerboseLn(string.Format(Resources.Documenting, messageType.Owner, messageType.Name));
                 messageTypeGenerator.MessageType = messageType;
                 messageTypeGenerator.Generate(generator);
             }

@@ -120,7 +120,7 @@ namespace SelsaRen.Common.Documenter.Generators
 		/// <param name="obj">Object description is generated for</param>
 		protected static void GenerateDescription(DocumentGenerator generator, SqlObject obj)
 		{
-			var description = obj.GetDescription(generator.Options);
+			var description = GeneralHelper.GetDescription(obj, generator.Options);
 			if (String.IsNullOrEmpty(description))
 			{
 				return;
@@ -139,7 +139,7 @@ namespace SelsaRen.Common.Documenter.Generators
 		/// <param name="extProp">Object which extended property will be processed</param>
 		protected static void GenerateDescription(DocumentGenerator generator, SqlObject obj, bool extProp)
 		{
-			var description = obj.GetDescription(generator.Options);
+			var description = GeneralHelper.GetDescription(obj, generator.Options);
 			if (String.IsNullOrEmpty(description))
 			{
 				return;
@@ -161,7 +161,7 @@ namespace SelsaRen.Common.Documenter.Generators
 		/// <param name="obj">Object description is generated for</param>
 		protected static void GenerateDescription(DocumentGenerator generator, SqlSubObject obj)
 		{
-			var description = obj.GetDescription(generator.Options);
+			var description = GeneralHelper.GetDescription(obj, generator.Options);
 			if (String.IsNullOrEmpty(description))
 			{
 				return;
@@ -283,9 +283,8 @@ namespace SelsaRen.Common.Documenter.Generators
 			}
 
 			// The formatter options are changed on the object's own formatter and must be set
-			// before ScriptCreate. Sql2005Schema objects are scripted as Sql2005, everything else
-			// as Sql2008.
-			obj.Formater.Options.ScriptType = obj is Sql2005Schema ? ObjectScriptType.Sql2005 : ObjectScriptType.Sql2008;
+			// before ScriptCreate.
+			obj.Formater.Options.ScriptType = ObjectScriptType.Show;
 			obj.Formater.Options.AddOwnerCommentForParser = false;
 			// Extended properties are left out of the script when the extended-properties option
 			// is off.
@@ -462,7 +461,7 @@ namespace SelsaRen.Common.Documenter.Generators
 
 		static string GetDependencyType(global::SelsaRen.Common.Dependency.Dependency dependency)
 		{
-			return dependency.GetDependencyTypeName();
+			return GeneralHelper.GetDependencyTypeName(dependency);
 		}
 
 		static ObjectLink GetLinkToDependencyObject(global::SelsaRen.Common.Dependency.Dependency dependency, Internal.Options.DocOptions options, string currentDatabaseName, StringComparison databaseComparison)
@@ -639,7 +638,7 @@ namespace SelsaRen.Common.Documenter.Generators
 				var user = Database.GetUserOrRole(perm.UserId);
 				// Falls back to the stored user name string when the user id resolves to no user
 				// or role. The row then carries a string instead of an object.
-				baseObjectPermissions.AddPermission(user?? perm.UserName, perm.PermissionTypeText, perm.PermissionStateText,
+				baseObjectPermissions.AddPermission((object)user?? perm.UserName, perm.PermissionTypeText, perm.PermissionStateText,
 					IsColumnsPermission(perm));
 			}
 

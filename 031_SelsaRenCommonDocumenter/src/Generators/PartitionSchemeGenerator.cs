@@ -81,7 +81,7 @@ namespace SelsaRen.Common.Documenter.Generators
                 // File groups are copied into a list of the base SqlObject type because the table
                 // generator takes SqlObject items.
                 var propertyTables = new System.Collections.Generic.List<SqlObject>();
-                foreach (var propertyTable in partitionScheme.FileGroups)
+                foreach (SqlObject propertyTable in partitionScheme.FileGroups)
                 {
                     propertyTables.Add(propertyTable);
                 }

@@ -120,10 +120,10 @@ namespace SelsaRen.Common.Documenter.Generators
                 TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject> td =
                     new TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject>();
                 td.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.
                         GetStringDataSimple(DelegateHelper.GetQuotedIdentifierOn), "QUOTED_IDENTIFIER"));
                 td.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.
                     GetStringDataSimple(DelegateHelper.GetAnsiNullsOn), "ANSI_NULLS"));
 
                 TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GeneratePropertyTable(generator, Context, m_procedure, td);

@@ -120,7 +120,7 @@ namespace SelsaRen.Common.Documenter.Generators
             tableDescr.Columns.Add(new TableColumnObjectNameGenerator(Resources.NAME_COLUMN_CAPTION, false));
             // The owner column is added only on databases compatible with 2005 and never for
             // application roles, so the property table has two or three columns.
-            if (Context.Database.IsSql2005Compatible && Role.ObjectClass != ObjectClass.ApplicationRole)
+            if (Context.Database.IsSql2005Compatible && Role.ObjectClass != SqlObjClass.AppRole)
                 tableDescr.Columns.Add(new TableColumnLinkGenerator<SqlObject>(DelegateHelper.GetOwnerObject, Resources.COLUMN_OWNER));
             tableDescr.Columns.Add(new TableColumnDataGenerator<SqlObject>(DelegateHelper.GetRoleType, "Type"));
 

@@ -12,6 +12,7 @@ using SelsaRen.Common.Documenter.ServerGenerators;
 using SelsaRen.Common.Formatting;
 using SelsaRen.Common.Scripting;
 using Microsoft.Data.SqlClient;
+using static SelsaRen.Common.Documenter.Classes.StatusReporting;
 
 namespace SelsaRen.Common.Documenter.Generators
 {
@@ -434,44 +435,44 @@ SERVERPROPERTY('IsFullTextInstalled'),
             List<SeeAlsoData> seeAlso = new List<SeeAlsoData>
             {
                 new DataForInsertLinkOrNothingWithSuffix(
-                    tableLabel: "Alerts",
-                    documentedThisType: generator.Filter.IsAnalyzedType(ObjectType.Alert),
-                    linkLabel: "Alerts",
+                    linkText: "Alerts",
+                    isLink: generator.Filter.IsAnalyzedType(ObjectType.Alert),
+                    suffix: "Alerts",
                     count: server.Alerts.Count
                 ),
                 new DataForInsertLinkOrNothingWithSuffix(
-                    tableLabel: "Backup devices",
-                    documentedThisType: generator.Filter.IsAnalyzedType(ObjectType.BackupDevice),
-                    linkLabel: "Backup Devices",
+                    linkText: "Backup devices",
+                    isLink: generator.Filter.IsAnalyzedType(ObjectType.BackupDevice),
+                    suffix: "Backup Devices",
                     count: server.BackupDevices.Count
                 ),
                 new DataForInsertLinkOrNothingWithSuffix(
-                    tableLabel: "Logins",
-                    documentedThisType: generator.Filter.IsAnalyzedType(ObjectType.Login),
-                    linkLabel: "Logins",
+                    linkText: "Logins",
+                    isLink: generator.Filter.IsAnalyzedType(ObjectType.Login),
+                    suffix: "Logins",
                     count: server.Logins.Count
                 ),
                 new DataForInsertLinkOrNothingWithSuffix(
-                    tableLabel: "Linked servers",
-                    documentedThisType: generator.Filter.IsAnalyzedType(ObjectType.LinkedServer),
-                    linkLabel: "Linked Servers",
+                    linkText: "Linked servers",
+                    isLink: generator.Filter.IsAnalyzedType(ObjectType.LinkedServer),
+                    suffix: "Linked Servers",
                     count: server.LinkedServers.Count
                 ),
                 new DataForInsertLinkOrNothingWithSuffix(
-                    tableLabel: "Jobs",
-                    documentedThisType: generator.Filter.IsAnalyzedType(ObjectType.Job),
-                    linkLabel: "Jobs",
+                    linkText: "Jobs",
+                    isLink: generator.Filter.IsAnalyzedType(ObjectType.Job),
+                    suffix: "Jobs",
                     count: server.Jobs.Count
                 ),
                 new DataForInsertLinkOrNothingWithSuffix(
-                    tableLabel: "Operators",
-                    documentedThisType:generator.Filter.IsAnalyzedType(ObjectType.Operator),
-                    linkLabel: "Operators",
+                    linkText: "Operators",
+                    isLink: generator.Filter.IsAnalyzedType(ObjectType.Operator),
+                    suffix: "Operators",
                     count: server.Operators.Count
                 ),
-                new DataForInsertLinkOrNothingWithSuffix(tableLabel: "Server roles",
-                    documentedThisType: generator.Filter.IsAnalyzedType(ObjectType.ServerRole),
-                    linkLabel: "Server Roles",
+                new DataForInsertLinkOrNothingWithSuffix(linkText: "Server roles",
+                    isLink: generator.Filter.IsAnalyzedType(ObjectType.ServerRole),
+                    suffix: "Server Roles",
                     count: server.ServerRoles.Count
                 )
             };
@@ -479,9 +480,9 @@ SERVERPROPERTY('IsFullTextInstalled'),
             if(this.server.IsSql2005Compatible)
             {
                 seeAlso.Add(new DataForInsertLinkOrNothingWithSuffix(
-                    tableLabel: "Credentials",
-                    documentedThisType: generator.Filter.IsAnalyzedType(ObjectType.Credential),
-                    linkLabel: "Credentials",
+                    linkText: "Credentials",
+                    isLink: generator.Filter.IsAnalyzedType(ObjectType.Credential),
+                    suffix: "Credentials",
                     count: server.Credentials.Count
                 ));
             }

@@ -323,7 +323,7 @@ namespace SelsaRen.Common.Documenter.Generators
 			#endregion
 
 
-			IEnumerable<SqlSubObject> explicitIndexes;
+			List<SqlSubObject> explicitIndexes;
 			Sql2012Index columnStoreIndex;
 			// The index lists are fetched once, outside the Indexes option check, because the
 			// explicit index pages further down reuse both results.
@@ -772,7 +772,7 @@ namespace SelsaRen.Common.Documenter.Generators
 
 			// A failed render returns null, and the caller prints an error line instead of an
 			// image.
-			if (!ImageCreator.CreateImage(m_table, imageFileName))
+			if (!Classes.Objects.ImageCreator.CreateImage(m_table, imageFileName))
 			{
 				imageFileName = null;
 			}

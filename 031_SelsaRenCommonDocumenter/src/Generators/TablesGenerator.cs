@@ -70,21 +70,21 @@ namespace SelsaRen.Common.Documenter.Generators
             if (generator.Options.DbOptions.PerfomanceIntensive.ExtraAttributes)
             {
                 tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetStringData(DelegateHelper.GetTableDataSize), "Data size KB", new WidthDescription(75)));
                 tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetStringData(DelegateHelper.GetTableIndexSize), "Index size KB", new WidthDescription(75)));
                 tableDescription.Columns.Add(new TableColumnCreationDateGenerator("Creation date",
                     new WidthDescription(65)));
             }
 
             tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                     .GetStringDataSimple(DelegateHelper.GetTableColumnsCount), "Columns", new WidthDescription(70)));
 
             tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                     .GetStringData(DelegateHelper.GetTableRowsCount), "Rows", new WidthDescription(50)));
 
             // Sorts the caller's list in place, so the caller sees the new order afterwards. The

@@ -72,7 +72,7 @@ namespace SelsaRen.Common.Documenter.Generators
                     new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetOwnerObject),
                     Resources.COLUMN_OWNER));
                 tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetStringDataSimple(DelegateHelper.GetCreationDate), Resources.COLUMN_CREATION_DATE));
                 // CLR triggers show their assembly, class and method instead of the Encrypted
                 // flag, so the two kinds produce different column sets.
@@ -82,24 +82,24 @@ namespace SelsaRen.Common.Documenter.Generators
                         new TableColumnLinkGenerator<SqlObject>.GetLinkedObject(DelegateHelper.GetClrTriggerAssembly),
                         "Assembly"));
                     tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                        TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                        new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                             .GetStringDataSimple(DelegateHelper.GetClrTriggerAssemblyClass), "Assembly class"));
                     tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                        TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                        new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                             .GetStringDataSimple(DelegateHelper.GetClrTriggerAssemblyMethod), "Assembly method"));
                 }
                 else
                     tableDescription.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(
-                        TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                        new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                             .GetBooleanValue(DelegateHelper.GetEncrypted), "Encrypted"));
                 tableDescription.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(
-                    TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetBooleanValue(DelegateHelper.GetTriggerDisabled), "Disabled"));
                 tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetStringDataSimple(DelegateHelper.GetId), Resources.COLUMN_ID));
                 tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetStringDataSimple(DelegateHelper.GetTriggerImplementationType), "Implementation type"));
                 // Property tables list the single trigger's values as name and value rows instead
                 // of a grid.
@@ -116,10 +116,10 @@ namespace SelsaRen.Common.Documenter.Generators
                 TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject> tableDescription =
                     new TableDescription<IDatabaseContext<IDatabaseDatasource>, SqlObject>();
                 tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetStringDataSimple(DelegateHelper.GetTriggerQuoted), "QUOTED_IDENTIFIER"));
                 tableDescription.Columns.Add(new TableColumnDataGenerator<SqlObject>(
-                    TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnDataGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetStringDataSimple(DelegateHelper.GetTriggerAnsiNulls), "ANSI_NULLS"));
                 TableGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>.GeneratePropertyTable(generator,
                     Context, trigger, tableDescription);
@@ -138,15 +138,15 @@ namespace SelsaRen.Common.Documenter.Generators
                     "Instead of", StyleTypes.VerticalMiddle,
                     new WidthDescription(85)));
                 tableDescription.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(
-                    TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetBooleanValue(DelegateHelper.IsTriggerInsert), "Insert", StyleTypes.VerticalMiddle,
                     new WidthDescription(85)));
                 tableDescription.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(
-                    TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetBooleanValue(DelegateHelper.IsTriggerUpdate), "Update", StyleTypes.VerticalMiddle,
                     new WidthDescription(85)));
                 tableDescription.Columns.Add(new TableColumnYesNoGenerator<SqlObject>(
-                    TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
+                    new TableColumnYesNoGenerator<IDatabaseContext<IDatabaseDatasource>, SqlObject>
                         .GetBooleanValue(DelegateHelper.IsTriggerDelete), "Delete", StyleTypes.VerticalMiddle,
                     new WidthDescription(85)));
                 // Wraps the single trigger in an array because GenerateTable expects a collection.

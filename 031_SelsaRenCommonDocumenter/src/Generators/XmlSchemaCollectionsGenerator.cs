@@ -2,7 +2,7 @@ namespace SelsaRen.Common.Documenter.Generators
 {
 	using System.Collections.Generic;
 	using System.Windows.Forms;
-	using Scripting = SelsaRen.Common.Scripting.Scripting;
+	using Scripting = SelsaRen.Common.Scripting;
 	using SelsaRen.Common.Documenter.Contexts;
 	using SelsaRen.Common.Documenter.Helpers;
 	using SelsaRen.Common.Documenter.Internal;

@@ -1034,6 +1034,17 @@ namespace SelsaRen.Common.Documenter.Helpers
             return String.Empty;
         }
 
+        internal static string GetQualifiedObjectName(Dependency.Dependency dependency, DocOptions options, bool withDatabase)
+        {
+            string name = GetQualifiedObjectName(dependency.SchemaName, dependency.ObjectName, options);
+            if (withDatabase && !String.IsNullOrEmpty(dependency.DatabaseName))
+            {
+                return GetSquaredName(dependency.DatabaseName, options) + "." + name;
+            }
+
+            return name;
+        }
+
         /// <summary>
         /// With a missing owner, the name alone is returned. With a missing name, "" is returned
         /// even when an owner is given.

@@ -130,7 +130,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
 
                // Performance-condition alerts describe the counter being watched and the
                // comparison value, not a message.
-               case AlertType.PerformanceCondition:
+               case AlertType.SqlServerPerfomance:
                   
                   // Add Object column
                   description.Columns.Add(
@@ -165,7 +165,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
                   break;
 
                // WMI alerts are defined by a namespace and a query only.
-               case AlertType.WmiEvent:
+               case AlertType.WMIEvent:
                   // Add Namespace column
                   description.Columns.Add(
                      new TableColumnDataGenerator<ServerContext, ServerObject>(

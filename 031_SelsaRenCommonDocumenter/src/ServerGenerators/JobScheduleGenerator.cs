@@ -58,10 +58,10 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             bool hasOccurance = false;
             // Recurring schedules get a "Recurs Every" column; one-time, agent-start and idle
             // schedules have no recurrence interval to show.
-            if (jobSchedule.FrequencyType == JobScheduleFrequencyType.RecursOnDaily ||
-                jobSchedule.FrequencyType == JobScheduleFrequencyType.RecursOnMonthly ||
-                jobSchedule.FrequencyType == JobScheduleFrequencyType.RecursOnWeekly ||
-                jobSchedule.FrequencyType == JobScheduleFrequencyType.RecursOnYearly)
+            if (jobSchedule.FrequencyType == JobScheduleFrequencyType.Daily ||
+                jobSchedule.FrequencyType == JobScheduleFrequencyType.Monthly ||
+                jobSchedule.FrequencyType == JobScheduleFrequencyType.Weekly ||
+                jobSchedule.FrequencyType == JobScheduleFrequencyType.MonthlyRelative)
             {
                 table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleRecursEvery), "Recurs Every"));
             }
@@ -71,25 +71,25 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             // columns beyond the common five.
             switch (jobSchedule.FrequencyType)
             {
-                case JobScheduleFrequencyType.RecursOnDaily:
+                case JobScheduleFrequencyType.Daily:
                     hasOccurance = true;
                     break;
-                case JobScheduleFrequencyType.RecursOnMonthly:
+                case JobScheduleFrequencyType.Monthly:
                     hasOccurance = true;
                     break;
-                case JobScheduleFrequencyType.RecursOnYearly:
+                case JobScheduleFrequencyType.MonthlyRelative:
                     hasOccurance = true;
                     break;
-                case JobScheduleFrequencyType.OneTime:
+                case JobScheduleFrequencyType.Once:
                     table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleOneTimeOccurrence), "One-time occurrence"));
                     break;
-                case JobScheduleFrequencyType.RecursOnWeekly:
+                case JobScheduleFrequencyType.Weekly:
                     hasOccurance = true;
                     table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleRecurseOn), "Recurs On"));
                     break;
-                case JobScheduleFrequencyType.RunOnAgentStart:
+                case JobScheduleFrequencyType.RunServiceStarts:
                     break;
-                case JobScheduleFrequencyType.RunOnIdle:
+                case JobScheduleFrequencyType.OnIdle:
                     break;
             }
 
@@ -97,7 +97,7 @@ namespace SelsaRen.Common.Documenter.ServerGenerators
             {
                 // A sub-day type of OneTime means the schedule fires once on each day it runs, so
                 // one start time is shown instead of an interval with a start and end window.
-                if (jobSchedule.FrequencySubDay == FrequencySubDayType.OneTime)
+                if (jobSchedule.FrequencySubDay == FrequencySubDayType.Once)
                 {
                     table.Columns.Add(new TableColumnDataGenerator<ServerContext, JobSchedule>(new TableColumnDataGenerator<ServerContext, JobSchedule>.GetStringDataSimple(DelegateHelper.GetJobScheduleStartingAt), "Occurs Once at"));
                 }

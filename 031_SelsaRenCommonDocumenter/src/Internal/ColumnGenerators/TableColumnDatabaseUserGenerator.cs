@@ -36,7 +36,7 @@ namespace SelsaRen.Common.Documenter.Internal.ColumnGenerators
         /// </summary>
         /// <param name="getData">Method that return user object in specified database</param>
         /// <param name="caption">Column caption</param>
-        public TableColumnDatabaseUserGenerator(GetData getData, string caption) : base(caption)
+        public TableColumnDatabaseUserGenerator(GetData getData, string caption) : base(caption, null)
         {
             this.getData = getData;
         }

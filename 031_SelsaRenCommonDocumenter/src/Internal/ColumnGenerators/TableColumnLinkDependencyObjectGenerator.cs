@@ -20,7 +20,7 @@ namespace SelsaRen.Common.Documenter.Internal.ColumnGenerators
         internal delegate ObjectLink GetLinkToDependencyObject(global::SelsaRen.Common.Dependency.Dependency dependency, Internal.Options.DocOptions options, string currentDatabaseName, StringComparison databaseComparison);
         private readonly GetLinkToDependencyObject m_getLinkToDependencyObject;
         protected TableColumnLinkDependencyObjectGenerator(GetLinkToDependencyObject getLinkToDependencyObject, string caption)
-            : base(caption)
+            : base(caption, null)
         {
             m_getLinkToDependencyObject = getLinkToDependencyObject;
         }

@@ -1177,7 +1177,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
         /// </summary>
         internal void InitializeScriptingAndDependenciesForDatabase(DocumentGenerator generator)
         {
-            if (NeedLoadDependencies(generator.Options))
+            if (!NeedLoadDependencies(generator.Options))
             {
                 return;
             }

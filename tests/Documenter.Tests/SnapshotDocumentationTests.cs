@@ -1,0 +1,66 @@
+using System.IO;
+using System.Xml;
+using SelsaRen.Common.Documenter.Classes;
+using SelsaRen.Common.Documenter.Generators;
+using SelsaRen.Common.Documenter.Helpers;
+using SelsaRen.Common.Documenter.Internal;
+using SelsaRen.Common.Documenter.Internal.DataSources;
+using SelsaRen.Common.Documenter.Internal.Options;
+using SelsaRen.Common.Scripting;
+using Xunit;
+
+namespace Documenter.Tests
+{
+	/// <summary>
+	/// A database snapshot documented by the output writer's generators (the snapshot container, the database and
+	/// its tables), as a documentation run over offline sources writes it.
+	/// </summary>
+	public class SnapshotDocumentationTests
+	{
+		[Fact]
+		public void SnapshotContainerRunWritesTheDatabaseAndItsTablePages()
+		{
+			var scripting = new Scripting();
+			scripting.Description.Name = "Sales";
+			scripting.Description.ServerName = "localhost";
+			scripting.FormatProvider.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2016;
+			var table = new Sql2005Table { Formater = scripting.FormatProvider, Name = "Invoices", SchemaName = "dbo", Id = 201 };
+			table.AddColumn(new Sql2005Column { Formater = scripting.FormatProvider, Name = "InvoiceTotal", ColumnId = 1, NativeTypeName = "decimal", Precision = 18, Scale = 2 });
+			scripting.Tables.Add(table.Id, table);
+
+			string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".snp");
+			string output = Path.ChangeExtension(path, ".htm");
+			try
+			{
+				using (Stream stream = File.Create(path))
+					scripting.CreateSnapshot2(stream);
+
+				var container = new DbSnapshotContainerDataSource();
+				container.SnapshotSelection.Add(path, new DbSnapshotInfo { FilePath = path, DbName = "Sales" });
+				var filter = new Filter();
+				var types = new XmlDocument();
+				types.LoadXml("<Objects><SelectedTypes id=\"Table\" SelectedForAnalyze=\"1\" SelectedAll=\"1\"/></Objects>");
+				filter.LoadSelectedObjects(types.DocumentElement);
+				var options = new DocOptions();
+				options.DbOptions.PerfomanceIntensive.Ddl = true;
+				var generator = new DocumentGenerator(options) { Filter = filter };
+				StatusReporting.Progress = new DocProgress();
+
+				new DbSnapshotContainerGenerator { SnapshotContainer = container }.Generate(generator);
+				generator.Save(output);
+
+				string html = File.ReadAllText(output);
+				Assert.Contains("Database snapshots", html);
+				Assert.Contains("Invoices", html);
+				Assert.Contains("InvoiceTotal", html);
+				Assert.Contains("CREATE TABLE", html);
+			}
+			finally
+			{
+				StatusReporting.Progress = null;
+				File.Delete(path);
+				File.Delete(output);
+			}
+		}
+	}
+}
