@@ -4,6 +4,12 @@ using System.Linq;
 using SelsaRen.Common.Documenter.Classes.Objects.Ssrs;
 using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems;
 using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems.Base;
+using SelsaRen.Common.Documenter.Helpers;
+using SelsaRen.Common.Documenter.Internal.Options;
+using SelsaRen.Common.Documenter.SsrsGenerators;
+using SSRSLoader;
+using SSRSLoader.Factories;
+using SSRSLoader.Interfaces.CatalogItems;
 using Xunit;
 
 namespace Documenter.Tests
@@ -52,6 +58,25 @@ namespace Documenter.Tests
 
 			Assert.Equal(new[] { "Customers.rdl", "Orders.rdl" }, folder.Reports.Select(r => r.Name).OrderBy(n => n));
 			Assert.Equal("Main.rds", Assert.Single(folder.DataSources).Name);
+		}
+
+		[Fact]
+		public void ReportsReadFromAFolderAreDocumentedWithTheirDataSetsAndItems()
+		{
+			var reports = AgentFactory.Construct(new AgentConfiguration { Uri = m_folder }).AllCatalogItems.OfType<IReport>().OrderBy(r => r.Name).ToList();
+			var options = new DocOptions();
+			var ssrsOptions = new System.Xml.XmlDocument();
+			ssrsOptions.LoadXml("<Ssrs><Option id=\"Datasets\" val=\"1\"/><Option id=\"PageBody\" val=\"1\"/></Ssrs>");
+			options.SsrsOptions.ImportFromXml(ssrsOptions.DocumentElement);
+			var generator = new DocumentGenerator(options);
+
+			new ReportsGenerator(reports).Generate(generator);
+
+			string html = generator.ToHtml();
+			Assert.Contains("Customers", html);
+			Assert.Contains("Orders by customer", html);
+			Assert.Contains("SELECT OrderId FROM dbo.Orders", html);
+			Assert.Contains("Title", html);
 		}
 	}
 }

@@ -110,6 +110,11 @@ namespace SelsaRen.Common.Documenter.Helpers
             Write(value.ToString(CultureInfo.CurrentCulture));
         }
 
+        internal void Write(object value)
+        {
+            Write(Convert.ToString(value, CultureInfo.CurrentCulture) ?? string.Empty);
+        }
+
         internal void WriteLine()
         {
             WriteLine(string.Empty);

@@ -4,11 +4,7 @@ using SelsaRen.Common.Documenter.Models;
 using SSRSLoader.CatalogItemDefinitions.Report.Items;
 using SSRSLoader.CatalogItemDefinitions.Report.Band;
 using SelsaRen.Common.Shared;
-using Aspose.Words.Drawing;
 using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
-using PageBreak = SelsaRen.Common.Documenter.Models.PageBreak;
-using Span = SelsaRen.Common.Documenter.Models.Span;
-using Table = Aspose.Words.Tables.Table;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators
 {

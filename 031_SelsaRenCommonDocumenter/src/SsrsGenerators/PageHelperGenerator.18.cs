@@ -6,7 +6,6 @@ using SSRSLoader.CatalogItemDefinitions.Report.Items;
 using SSRSLoader.CatalogItemDefinitions.Report.Sections;
 using SSRSLoader.CatalogItemDefinitions.Report.Sections.Options;
 using System;
-using static SSRSLoader.CLREnum;
 
 namespace SelsaRen.Common.Documenter.SsrsGenerators
 {
@@ -14,7 +13,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
     /// Writes the properties of list and map report items into the generated document. Each group
     /// is a secondary heading followed by a name and value table.
     /// </summary>
-    internal class PageHelperGenerator
+    internal partial class PageHelperGenerator
     {
         /// <summary>
         /// Print parameters

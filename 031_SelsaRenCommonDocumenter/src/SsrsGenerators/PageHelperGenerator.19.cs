@@ -1,5 +1,4 @@
 using SelsaRen.Common.Documenter.Helpers;
-using SelsaRen.Common.Documenter.Microsoft;
 using SSRSLoader;
 using SSRSLoader.CatalogItemDefinitions.Report.Items;
 using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;

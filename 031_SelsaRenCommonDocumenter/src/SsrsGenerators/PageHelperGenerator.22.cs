@@ -1,5 +1,4 @@
 using SelsaRen.Common.Documenter.Helpers;
-using SelsaRen.Common.Documenter.Data;
 using SelsaRen.Common.Documenter.ExtendedProperties;
 using SelsaRen.Common.Documenter.ExtendedProperties.ReferentialIntegrityProperties;
 using SelsaRen.Common.MsSQL;

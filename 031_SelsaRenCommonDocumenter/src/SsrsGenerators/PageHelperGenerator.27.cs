@@ -6,7 +6,6 @@ using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Dependency;
 using SSRSLoader.CatalogItemDefinitions.Report.Base;
 using SSRSLoader.CatalogItemDefinitions;
-using XmlComments = SelsaRen.Refactor.Controls.Options.Comments;
 using SSRSLoader.CatalogItemDefinitions.DataSource;
 using SelsaRen.Common.Shared;
 using SSRSLoader;

@@ -1,4 +1,3 @@
-using Aspose.Words;
 using System;
 using SSRSLoader.CatalogItemDefinitions.Datasource;
 using SSRSLoader.CatalogItemDefinitions.Report;
@@ -7,7 +6,6 @@ using SSRSLoader.CatalogItemDefinitions.Report.ReportParameters;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.SsrsGenerators.Data;
 using SelsaRen.Common.Scripting.QueryScripting;
-using Table = Aspose.Words.Tables.Table;
 using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
 using SSRSLoader.CatalogItemDefinitions.Report.Functions;
 using SSRSLoader.CatalogItemDefinitions.Report.Embeddedimages;

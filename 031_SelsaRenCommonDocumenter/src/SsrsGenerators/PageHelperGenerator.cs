@@ -17,7 +17,6 @@ using SSRSLoader.CatalogItemDefinitions.Report.Items.Base;
 using SSRSLoader.MSReportDefinition.GaugePanel;
 using SSRSLoader.MSReportElements.CalculatedField;
 using SSRSLoader.MSReportElements.SubReport;
-using RdlReportDefinition = SSRSLoader.MSReportDefinition.Report;
 using StyleTypes = SelsaRen.Common.Documenter.Helpers.StyleTypes;
 using SSRSLoader.MSReportElements.Expressions;
 using SSRSLoader.MSReportElements.ReportElementCollection;

@@ -218,7 +218,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             TableDescription<IPageFooter, IPageFooter> tableGeneratorPage =
                 new TableDescription<IPageFooter, IPageFooter>();
 
-            tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(TableColumnDataGenerator<IPageFooter, IPageFooter>
+            tableGeneratorPage.Columns.Add(new TableColumnDataGenerator<IPageFooter, IPageFooter>(new TableColumnDataGenerator<IPageFooter, IPageFooter>
                 .GetStringDataSimple(GetBackgroundColor), "Background color"));
             TableGenerator<IPageFooter, IPageFooter>.GeneratePropertyTable(generator, null, m_pageFooterItems,
                 tableGeneratorPage);
