@@ -2,6 +2,7 @@ using SelsaRen.Common.Documenter.Contexts;
 using SelsaRen.Common.Documenter.Generators;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal;
+using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
 using System.Globalization;
 using SSASLoader.MetadataModels.Server.Database.DataSource;
 using SelsaRen.Common.Logging;

@@ -328,7 +328,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         {
                             // This calls the Generator member, not the local generator parameter.
                             // The local generator is passed in as the target.
-                            Generator.InsertSqlScript(generator, script.Commands[0].Text, HtmlExportType.WholeDocument, true);
+                            Generator.InsertSqlScript(generator, script.Commands[0].Text, HtmlExportType.FlatFile, true);
                         }
 
                         generator.EndTable();
@@ -661,7 +661,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.SetStyle(StyleTypes.Section);
                         // Null status or trend text is replaced with an empty string before
                         // highlighting. Value and Goal below are passed without that guard.
-                        Generator.InsertSqlScript(generator, kpi.Status ?? string.Empty, HtmlExportType.WholeDocument, true);
+                        Generator.InsertSqlScript(generator, kpi.Status ?? string.Empty, HtmlExportType.FlatFile, true);
                         generator.SetStyle(StyleTypes.Table);
                         generator.EndRow(); // this ends the row
 
@@ -669,7 +669,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.Write("Trend indicator");
                         generator.InsertCell();
                         generator.SetStyle(StyleTypes.Section);
-                        Generator.InsertSqlScript(generator, kpi.Trend ?? string.Empty, HtmlExportType.WholeDocument, true);
+                        Generator.InsertSqlScript(generator, kpi.Trend ?? string.Empty, HtmlExportType.FlatFile, true);
                         generator.SetStyle(StyleTypes.Table);
                         generator.EndRow(); // this ends the row
 
@@ -683,7 +683,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.Write("Value expression");
                         generator.SetStyle(StyleTypes.Section);
                         generator.InsertCell();
-                        Generator.InsertSqlScript(generator, kpi.Value, HtmlExportType.WholeDocument, true);
+                        Generator.InsertSqlScript(generator, kpi.Value, HtmlExportType.FlatFile, true);
                         generator.EndTable();
 
                         generator.StartTable(new WidthDescription[] { new WidthDescription(100, true) }, new WidthDescription(95, true));
@@ -691,7 +691,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.Write("Status expression");
                         generator.SetStyle(StyleTypes.Section);
                         generator.InsertCell();
-                        Generator.InsertSqlScript(generator, kpi.Status ?? string.Empty, HtmlExportType.WholeDocument, true);
+                        Generator.InsertSqlScript(generator, kpi.Status ?? string.Empty, HtmlExportType.FlatFile, true);
                         generator.EndTable();
 
                         generator.StartTable(new WidthDescription[] { new WidthDescription(100, true) }, new WidthDescription(95, true));
@@ -699,7 +699,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.Write("Goal expression");
                         generator.SetStyle(StyleTypes.Section);
                         generator.InsertCell();
-                        Generator.InsertSqlScript(generator, kpi.Goal, HtmlExportType.WholeDocument, true);
+                        Generator.InsertSqlScript(generator, kpi.Goal, HtmlExportType.FlatFile, true);
                         generator.EndTable();
 
                         generator.StartTable(new WidthDescription[] { new WidthDescription(100, true) }, new WidthDescription(95, true));
@@ -707,7 +707,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         generator.Write("Trend expression");
                         generator.SetStyle(StyleTypes.Section);
                         generator.InsertCell();
-                        Generator.InsertSqlScript(generator, kpi.Trend ?? string.Empty, HtmlExportType.WholeDocument, true);
+                        Generator.InsertSqlScript(generator, kpi.Trend ?? string.Empty, HtmlExportType.FlatFile, true);
                         generator.EndTable();
                     }
                 }

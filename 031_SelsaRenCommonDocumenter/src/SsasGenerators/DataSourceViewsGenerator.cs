@@ -336,7 +336,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                                 // Formats the expression as inline SQL through the syntax editor
                                 // export instead of writing it as plain text.
                                 Generator.InsertSqlScript(generator,
-                                    computedColumnExpression != null ? computedColumnExpression.ToString() : string.Empty, ActiproSoftware.SyntaxEditor.HtmlExportType.Inline, true);
+                                    computedColumnExpression != null ? computedColumnExpression.ToString() : string.Empty, ActiproSoftware.SyntaxEditor.HtmlExportType.InlineStyles, true);
                                 generator.EndRow();
                             }
                             generator.EndTable();

@@ -34,7 +34,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             // what GetServer returned.
             using (SSASMetadataLoader loader = new SSASMetadataLoader(server))
             {
-                if (loader.CheckConnection() == ConnectionStatus.Ok)
+                if (loader.CheckConnection() == ConnectionStatus.Success)
                 {
 
                     StaticServerMetadata = loader.GetServer();

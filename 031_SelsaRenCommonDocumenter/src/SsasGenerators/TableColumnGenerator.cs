@@ -245,21 +245,21 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 			var table = new TableDescription<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>();
 
 			table.Columns.Add(
-			    new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(TableColumnDataGenerator
+			    new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(new TableColumnDataGenerator
 			            <Contexts.SsasDatabaseContext, DimensionAttributeMetadata>.GetStringDataSimple(
 				    this.GetDataType), "Data type"));
 			table.Columns.Add(
-			    new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(TableColumnDataGenerator
+			    new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(new TableColumnDataGenerator
 			            <Contexts.SsasDatabaseContext, DimensionAttributeMetadata>.GetStringDataSimple(
 				    this.GetFormat), "Format"));
 			// Hidden uses the yes/no generator because its value is a boolean computed by
 			// GetIsHidden, not a string property.
 			table.Columns.Add(
-			    new TableColumnYesNoGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(TableColumnYesNoGenerator
+			    new TableColumnYesNoGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(new TableColumnYesNoGenerator
 			            <Contexts.SsasDatabaseContext, DimensionAttributeMetadata>.GetBooleanValueSimple(
 				    this.GetIsHidden), "Hidden"));
 			table.Columns.Add(
-			    new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(TableColumnDataGenerator
+			    new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(new TableColumnDataGenerator
 			            <Contexts.SsasDatabaseContext, DimensionAttributeMetadata>.GetStringDataSimple(
 				    this.GetIsExpression), "Is expression"));
 			table.Columns.Add(
@@ -278,49 +278,49 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 			{
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetDataCategory), "Data category"));
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetDefaultImage), "Default Image"));
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetDefaultLabel), "Default label"));
 				// This row shows the Hidden property as text, which is separate from the boolean
 				// Hidden row derived from AttributeHierarchyVisible above.
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetHidden), "Hidden"));
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetKeepUniqueRows), "Keep unique rows"));
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetNullable), "Nullable"));
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetSourceSchemaName), "Source schema name"));
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetSourceTableName), "Source table name"));
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetSourceColumnName), "Source column name"));
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetSummarizeBy), "Summarize by"));
 				table.Columns.Add(
 					new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>(
-						TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
+						new TableColumnDataGenerator<Contexts.SsasDatabaseContext, DimensionAttributeMetadata>
 							.GetStringDataSimple(this.GetUnique), "Unique"));
 			}
 

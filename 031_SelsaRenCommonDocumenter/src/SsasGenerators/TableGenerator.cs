@@ -189,55 +189,55 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 Columns =
                 {
                     new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetBooleanValueSimple(GetCaseSensitive),
                         "Case sensitive"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetStringDataSimple(GetDbSchemaName),
                         "Database schema name"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetStringDataSimple(GetDbTableName),
                         "Database table name"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetStringDataSimple(GetDateCreated),
                         "Date created"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetStringDataSimple(GetDescription),
                         "Description"),
                     new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetBooleanValueSimple(GetHasErrors),
                         "Has errors"),
                     new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetBooleanValueSimple(GetIsInitialized),
                         "Is initialized"),
                     new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetBooleanValueSimple(GetIsLoaded),
                         "Is loaded"),
                     new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetBooleanValueSimple(GetIsLogical),
                         "Is logical"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetStringDataSimple(GetLastProcessed),
                         "Last processed"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetStringDataSimple(GetLastSchemaUpdate),
                         "Last schema update"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetStringDataSimple(GetState),
                         "State"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, CubeDimensionMetadata>.
                             GetStringDataSimple(GetType),
                         "Table type")
                 }

@@ -179,19 +179,19 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 Columns =
                 {
                     new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, HierarchyMetadata>(
-                        ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, HierarchyMetadata>.
+                        new ColumnGenerators.TableColumnYesNoGenerator<SsasDatabaseContext, HierarchyMetadata>.
                             GetBooleanValueSimple(GetAllowDuplicateNames),
                         "Allow duplicate names"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, HierarchyMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, HierarchyMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, HierarchyMetadata>.
                             GetStringDataSimple(GetMemberKeysUnique),
                         "Member keys unique"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, HierarchyMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, HierarchyMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, HierarchyMetadata>.
                             GetStringDataSimple(GetProcessingState),
                         "Processing state"),
                     new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, HierarchyMetadata>(
-                        ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, HierarchyMetadata>.
+                        new ColumnGenerators.TableColumnDataGenerator<SsasDatabaseContext, HierarchyMetadata>.
                             GetStringDataSimple(GetStructureType),
                         "Structure type")
                 }

@@ -179,7 +179,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
                 {
                     //Add the property, with a highlighted value
                     properties.Add(new Property(pair.Value.Name, pair.Value.Type,
-                        GetSqlScript(generator, (string)pair.Value.Value, ActiproSoftware.SyntaxEditor.HtmlExportType.Fragment)));
+                        GetSqlScript(generator, (string)pair.Value.Value, ActiproSoftware.SyntaxEditor.HtmlExportType.RangeAsFragment)));
                 }
                 else
                 {
