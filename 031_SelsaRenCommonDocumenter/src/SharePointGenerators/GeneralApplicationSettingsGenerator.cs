@@ -601,7 +601,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
                             // specific sites, and again its negation for the incremental deploy
                             // column.
                             bool contentEntireSiteCollection = cj.ExportObjects.Where(eo =>
-                                eo.Type == DeploymentObjectType.SiteCollection).Count() > 0;
+                                eo.Type == DeploymentObjectType.Site).Count() > 0;
                             string selectedSitesURLs = string.Empty;
 
                             // Selected site URLs are gathered only when the job does not cover the
@@ -612,7 +612,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
                             if (!contentEntireSiteCollection)
                             {
                                 string[] array = cj.ExportObjects.Where(eo =>
-                                        eo.Type != DeploymentObjectType.EntireWebSite).Select(
+                                        eo.Type != DeploymentObjectType.Web).Select(
                                     eo => eo.Url)
                                     .ToArray();
                                 selectedSitesURLs = string.Join(", ", array);
@@ -653,7 +653,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
                             // The two deployment-method columns compare ExportMethod against two
                             // specific values. Any other export method shows False in both
                             // columns.
-                            generator.InsertHyperlink((cj.ExportMethod == ExportMethodType.ExportChangesSinceLastExport).ToString());
+                            generator.InsertHyperlink((cj.ExportMethod == ExportMethodType.ExportChanges).ToString());
                             generator.InsertCell();
                             generator.InsertHyperlink((cj.ExportMethod == ExportMethodType.ExportAll).ToString());
                             generator.EndRow();

@@ -940,7 +940,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                                 // Always written empty.
                                 generator.Write("");
                                 generator.InsertCell();
-                                generator.Write(dimension.Dimension.LastProcessed);
+                                generator.Write(dimension.Dimension.Dimension.LastProcessed);
                                 generator.InsertCell();
                                 generator.Write(dimension.Dimension.LastSchemaUpdate);
 

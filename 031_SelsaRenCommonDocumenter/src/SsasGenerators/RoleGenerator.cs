@@ -54,7 +54,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 
             // Members and row filters are written only when the database's scripting language is
             // exactly "TMSL"; for any other value the section ends after the property table.
-            if (DataSources.SsasDatabaseDatasource.m_databaseMetadata.ScriptingLanguage == "TMSL")
+            if (Internal.DataSources.SsasDatabaseDatasource.m_databaseMetadata.ScriptingLanguage == "TMSL")
             {
                 GenerateMembers(generator);
                 GenerateRowFilters(generator);

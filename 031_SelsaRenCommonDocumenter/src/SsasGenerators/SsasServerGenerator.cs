@@ -186,7 +186,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             {
                 // Only the General category counts as basic. Every other category, including any
                 // added later, lands in the advanced table.
-                if (serverProperty.Category == SSASLoader.MetadataEnums.ServerPropertyCategoryMetadata.General)
+                if (serverProperty.Category == SSASLoader.MetadataEnums.ServerPropertyCategoryMetadata.Basic)
                     m_basicPropertyMetadatas.Add(serverProperty);
                 else
                     m_advancedPropertyMetadatas.Add(serverProperty);
