@@ -131,7 +131,7 @@ namespace SelsaRen.Common.ServerLoader
                 // The flag is set before any read, so the load is attempted at most once, even if
                 // one of the reads below throws.
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
                 XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
                 XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn");

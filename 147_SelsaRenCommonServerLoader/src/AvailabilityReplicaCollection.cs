@@ -140,7 +140,7 @@ namespace SelsaRen.Common.ServerLoader
                 // The flag is set first, so a second access made partway through loading returns
                 // true rather than reading the snapshot again.
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
                 XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
                 XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn");

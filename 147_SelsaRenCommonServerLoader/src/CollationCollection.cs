@@ -338,7 +338,7 @@ namespace SelsaRen.Common.ServerLoader
                 m_loaded = true;
 
                 // public properties
-				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 
 
 				// Only the identifier and the items are read back, because ToXml writes no State,

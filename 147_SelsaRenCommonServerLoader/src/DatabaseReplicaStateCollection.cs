@@ -133,7 +133,7 @@ namespace SelsaRen.Common.ServerLoader
                 // The flag is set before reading, so the snapshot is parsed once per instance and
                 // a failed read is not retried.
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
                 XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
                 XmlSerializationHelper.GetPropertyObjectCached<Urn>(reader, this, options, "Urn");

@@ -162,7 +162,7 @@ namespace SelsaRen.Common.ServerLoader
                 // Set before reading so that a nested access during loading does not start a
                 // second load.
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 
                 // State and UserData keep their current values when the snapshot has none.
                 XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);

@@ -153,7 +153,7 @@ namespace SelsaRen.Common.ServerLoader
                 m_loaded = true;
                 // UniqId must be read first because the language list lookups below search for
                 // child elements by this id.
-                this.UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                this.UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 
                 XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "AllowUnsignedBinaries", true);
                 XmlSerializationHelper.GetPropertyCached<FullTextCatalogUpgradeOption>(reader, this, options, "CatalogUpgradeOption", true);

@@ -108,7 +108,7 @@ namespace SelsaRen.Common.ServerLoader
 				m_loaded = true;
 				// UniqId is read first because later cached reads and child lookups are tied to
 				// it.
-				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 				XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsDefaultUri", true);
 				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Uri", true);
 				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", true);

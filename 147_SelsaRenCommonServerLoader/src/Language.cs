@@ -110,7 +110,7 @@ namespace SelsaRen.Common.ServerLoader
                 m_loaded = true;
                 // UniqId is read before the other attributes because the Urn and Properties
                 // children are found through it.
-                this.UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                this.UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 
                 XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Alias", true);
                 XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "DateFormat", true);

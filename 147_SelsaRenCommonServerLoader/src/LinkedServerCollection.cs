@@ -156,7 +156,7 @@ namespace SelsaRen.Common.ServerLoader
 
                 // Marked loaded before reading so that re-entrant calls do not load twice.
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 
                 XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);

@@ -160,7 +160,7 @@ namespace SelsaRen.Common.ServerLoader
 
                 // Set before reading so that nested access during the load does not read again.
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 
                 // State and UserData stay unchanged when the snapshot gives no value.
                 XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);

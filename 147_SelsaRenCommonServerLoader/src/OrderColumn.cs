@@ -104,7 +104,7 @@ namespace SelsaRen.Common.ServerLoader
 				m_loaded = true;
 				// UniqId is assigned before the other values so children written and read under it
 				// line up with this object.
-				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 				XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "Descending", true);
 				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", true);
 				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", true);

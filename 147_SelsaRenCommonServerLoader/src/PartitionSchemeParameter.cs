@@ -90,7 +90,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				// Set before reading so nested property access during the load does not repeat it.
 				m_loaded = true;
-				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", true);
 				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Name", true);
 				XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);

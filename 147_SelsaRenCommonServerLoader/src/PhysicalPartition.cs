@@ -155,7 +155,7 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				m_loaded = true;
 				// UniqId comes first because Urn and Properties are stored against it.
-				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "FileGroupName", true);
 				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "PartitionNumber", true);
 				XmlSerializationHelper.GetPropertyCached<double>(reader, this, options, "RowCount", true);

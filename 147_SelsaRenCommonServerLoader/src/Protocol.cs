@@ -89,7 +89,7 @@ namespace SelsaRen.Common.ServerLoader
             if(!m_loaded) 
             {
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
                 XmlSerializationHelper.GetPropertyCached<SQLState>(
                     reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<System.Object>(

@@ -152,7 +152,7 @@ namespace SelsaRen.Common.ServerLoader
 			if (!m_loaded)
 			{
 				m_loaded = true;
-				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+				UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
 				XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "ID", true);
 				XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsSystemObject", true);
 				XmlSerializationHelper.GetPropertyCached<string>(reader, this, options, "Owner", true);

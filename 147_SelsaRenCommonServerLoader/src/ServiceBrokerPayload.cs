@@ -145,7 +145,7 @@ namespace SelsaRen.Common.ServerLoader
             if(!m_loaded) 
             {
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
                 XmlSerializationHelper.GetPropertyCached<System.String>(
                     reader, this, options, "Certificate", true);
                 XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.EndpointAuthenticationOrder>(

@@ -128,7 +128,7 @@ namespace SelsaRen.Common.ServerLoader
             if(!m_loaded) 
             {
                 m_loaded = true;
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
                 XmlSerializationHelper.GetPropertyCached<Boolean>(
                     reader, this, options, "IsSystemObject", true);
                 XmlSerializationHelper.GetPropertyCached<Microsoft.SqlServer.Management.Smo.MethodLoginType>(

@@ -179,7 +179,7 @@ namespace SelsaRen.Common.ServerLoader
                 // does not start a second load.
                 m_loaded = true;
 
-                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId");
+                UniqId = XmlSerializationHelper.GetPropertyCached<int>(reader, this, options, "UniqId", false);
                 XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
 
