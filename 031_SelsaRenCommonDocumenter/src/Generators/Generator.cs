@@ -211,6 +211,15 @@ namespace SelsaRen.Common.Documenter.Generators
         }
 
         /// <summary>
+        /// The script highlighted with inline styles.
+        /// </summary>
+        protected static string GetSqlScript(DocumentGenerator generator, string script)
+        {
+            return GetSqlScript(generator, script, HtmlExportType.InlineStyles);
+        }
+
+
+        /// <summary>
         /// Returns the same highlighted HTML that InsertSqlScript would insert, without writing it
         /// to the document.
         /// </summary>

@@ -97,7 +97,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
 
 						// The script section is added only when Script returns at least one line,
 						// so an empty script leaves no empty "SQL code" table behind.
-						IList<string> sqlCode = databaseReplicaState.Script();
+						IList<string> sqlCode = databaseReplicaState.Script().Cast<string>().ToList();
 
 						if (sqlCode.Count > 0)
 						{
@@ -208,7 +208,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
 
 				generator.EndTable();
 
-				IList<string> sqlCode = availabilityGroup.Script();
+				IList<string> sqlCode = availabilityGroup.Script().Cast<string>().ToList();
 
 				if (sqlCode.Count > 0)
 				{
@@ -316,7 +316,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
 
 				generator.EndTable();
 
-				IList<string> sqlCode = backupDevice.Script();
+				IList<string> sqlCode = backupDevice.Script().Cast<string>().ToList();
 
 				if (sqlCode.Count > 0)
 				{
@@ -546,7 +546,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
 
 				// Script is called once per provider, after its property table has been closed
 				// with EndTable.
-				IList<string> sqlCode = cryptographicProvider.Script();
+				IList<string> sqlCode = cryptographicProvider.Script().Cast<string>().ToList();
 
 				if (sqlCode.Count > 0)
 				{

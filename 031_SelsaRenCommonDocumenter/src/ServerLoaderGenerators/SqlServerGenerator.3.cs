@@ -7,8 +7,6 @@ using SelsaRen.Common.Documenter.Internal;
 using SelsaRen.Common.Documenter.Internal.DataSources;
 using SelsaRen.Common.Documenter.OfficeExport;
 using SelsaRen.Common.ServerLoader;
-using ParameterDirection = SelsaRen.Common.Documenter.Internal.ParameterDirection;
-using ToolType = SelsaRen.Common.Documenter.Internal.ToolType;
 
 namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
 {
@@ -150,7 +148,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                         // The script lines are joined with the platform newline into one string
                         // and rendered as inline HTML, so the highlighted code sits inside the
                         // single cell of this one-column table.
-                        generator.InsertHtml(GetSqlScript(generator, string.Join(Environment.NewLine, item.Script().Cast<string>().ToList()), ActiproSoftware.SyntaxEditor.HtmlExportType.ExportInline));
+                        generator.InsertHtml(GetSqlScript(generator, string.Join(Environment.NewLine, item.Script().Cast<string>().ToList()), ActiproSoftware.SyntaxEditor.HtmlExportType.InlineStyles));
                         generator.EndRow();
                         generator.EndTable();
                         generator.InsertLineBreak();
@@ -225,7 +223,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                         generator.EndRow();
                         generator.SetStyle(StyleTypes.Table);
                         generator.InsertCell();
-                        generator.InsertHtml(GetSqlScript(generator, string.Join(Environment.NewLine, item.Script().Cast<string>().ToList()), ActiproSoftware.SyntaxEditor.HtmlExportType.ExportInline));
+                        generator.InsertHtml(GetSqlScript(generator, string.Join(Environment.NewLine, item.Script().Cast<string>().ToList()), ActiproSoftware.SyntaxEditor.HtmlExportType.InlineStyles));
                         generator.EndRow();
                         generator.EndTable();
                         generator.InsertLineBreak();
@@ -301,7 +299,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                         generator.EndRow();
                         generator.SetStyle(StyleTypes.Table);
                         generator.InsertCell();
-                        generator.InsertHtml(GetSqlScript(generator, string.Join(Environment.NewLine, item.Script().Cast<string>().ToList()), ActiproSoftware.SyntaxEditor.HtmlExportType.ExportInline));
+                        generator.InsertHtml(GetSqlScript(generator, string.Join(Environment.NewLine, item.Script().Cast<string>().ToList()), ActiproSoftware.SyntaxEditor.HtmlExportType.InlineStyles));
                         generator.EndRow();
                         generator.EndTable();
                         generator.InsertLineBreak();

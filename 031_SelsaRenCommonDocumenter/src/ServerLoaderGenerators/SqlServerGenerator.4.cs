@@ -28,7 +28,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
             generator.SetStyle(StyleTypes.TableCaption);
             // Two columns of 50% each, inside a table that spans 95% of the available width. The
             // other two-column tables in this method use the same layout so they line up.
-            generator.StartTable(new[] { new WidthDescription(50, widthInPercents:true), new WidthDescription(50, widthInPercents: true) }, new WidthDescription(95, widthInPercents: true));
+            generator.StartTable(new[] { new WidthDescription(50, percent: true), new WidthDescription(50, percent: true) }, new WidthDescription(95, percent: true));
             // Header row pattern: save the caption style, open the cell, then restore it. The
             // first header cell is then written in caption style rather than whatever the cell
             // insertion left active.
@@ -65,7 +65,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
             foreach (var database in databases)
             {
                 generator.SetStyle(StyleTypes.TableCaption);
-                generator.StartTable(new[] { new WidthDescription(50, widthInPercents: true), new WidthDescription(50, widthInPercents: true) }, new WidthDescription(95, widthInPercents: true));
+                generator.StartTable(new[] { new WidthDescription(50, percent: true), new WidthDescription(50, percent: true) }, new WidthDescription(95, percent: true));
                 generator.SaveStyle();
                 // The Header style applies only to the h4 heading below. RestoreStyle then returns
                 // to the caption style saved just above for the Property/Value header cells.
@@ -209,7 +209,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                 generator.InsertLineBreak();
 
                 generator.SetStyle(StyleTypes.TableCaption);
-                generator.StartTable(new[] { new WidthDescription(50, widthInPercents:true), new WidthDescription(50, widthInPercents: true) }, new WidthDescription(95, widthInPercents: true));
+                generator.StartTable(new[] { new WidthDescription(50, percent: true), new WidthDescription(50, percent: true) }, new WidthDescription(95, percent: true));
                 generator.SaveStyle();
                 generator.InsertCell();
                 generator.RestoreStyle();
@@ -265,7 +265,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                     generator.SetStyle(StyleTypes.TableCaption);
                     // A single column at full width inside the same 95% table width, so long
                     // script lines get the whole row.
-                    generator.StartTable(new[] { new WidthDescription(100, widthInPercents: true) }, new WidthDescription(95, widthInPercents: true));
+                    generator.StartTable(new[] { new WidthDescription(100, percent: true) }, new WidthDescription(95, percent: true));
                     generator.SaveStyle();
                     // The Header style is set before the cell, then RestoreStyle brings back the
                     // caption style for the "SQL code" label.

@@ -15,7 +15,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
     /// <summary>
     /// Generates documentation of SQL Server
     /// </summary>
-    internal partial class SqlServerGenerator : Generators.Generator
+    internal partial class SqlServerGenerator : global::SelsaRen.Common.Documenter.Generators.Generator
     {
         /// <summary>
         /// Writes a summary table of the endpoints that pass the filter, then a property table and,
@@ -116,7 +116,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                     // Script() returns a string collection; its lines are joined with the platform
                     // newline and passed to GetSqlScript, whose HTML export uses inline styles so
                     // the colouring survives embedding in the report.
-                    generator.InsertHtml(GetSqlScript(generator, string.Join(Environment.NewLine, endpoint.Script().Cast<string>().ToList()), HtmlExportType.ExportInlineStyle));
+                    generator.InsertHtml(GetSqlScript(generator, string.Join(Environment.NewLine, endpoint.Script().Cast<string>().ToList()), HtmlExportType.InlineStyles));
                     generator.EndRow();
 
                     generator.EndTable();
@@ -591,7 +591,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                     generator.SetStyle(StyleTypes.Table);
 
                     generator.InsertCell();
-                    generator.InsertHtml(GetSqlScript(generator, string.Join(Environment.NewLine, linkedServer.Script().Cast<string>().ToList()), HtmlExportType.ExportInlineStyle));
+                    generator.InsertHtml(GetSqlScript(generator, string.Join(Environment.NewLine, linkedServer.Script().Cast<string>().ToList()), HtmlExportType.InlineStyles));
                     generator.EndRow();
 
                     generator.EndTable();

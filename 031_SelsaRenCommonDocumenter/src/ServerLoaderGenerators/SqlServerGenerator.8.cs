@@ -6,7 +6,6 @@ using SelsaRen.Common.Documenter.DataAccess;
 using SelsaRen.Common.Documenter.Generators;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.ExtendedPropertyEditor;
-using Column = SelsaRen.Common.Documenter.Helpers.Column;
 using TableGenerator = SelsaRen.Common.Documenter.Generators.TableGenerator;
 
 using Microsoft.SqlServer.Management.Smo;
@@ -28,7 +27,6 @@ using ProxyAccount = SelsaRen.Common.ServerLoader.ProxyAccount;
 using Server = Microsoft.SqlServer.Management.Smo.Server;
 using ServerPermission = SelsaRen.Common.ServerLoader.ServerPermission;
 using ServerRole = SelsaRen.Common.ServerLoader.ServerRole;
-using SqlNamedObject = SelsaRen.Common.ServerLoader.SqlNamedObject;
 using TargetServer = SelsaRen.Common.ServerLoader.TargetServer;
 using User = SelsaRen.Common.ServerLoader.User;
 
@@ -139,7 +137,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                     // is exported. The result is inserted into the single data cell.
                     generator.InsertHtml(GetSqlScript(generator,
                         string.Join(Environment.NewLine, a.Script().Cast<string>().ToList()),
-                        ActiproSoftware.SyntaxEditor.HtmlExportType.AllText));
+                        ActiproSoftware.SyntaxEditor.HtmlExportType.InlineStyles));
                     generator.EndRow();
 
                     generator.EndTable();
@@ -234,7 +232,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                     generator.InsertCell();
                     generator.InsertHtml(GetSqlScript(generator,
                         string.Join(Environment.NewLine, j.Script().Cast<string>().ToList()),
-                        ActiproSoftware.SyntaxEditor.HtmlExportType.AllText));
+                        ActiproSoftware.SyntaxEditor.HtmlExportType.InlineStyles));
                     generator.EndRow();
 
                     generator.EndTable();
@@ -305,7 +303,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                             generator.InsertCell();
                             generator.InsertHtml(GetSqlScript(generator,
                                 string.Join(Environment.NewLine, lsl.Script().Cast<string>().ToList()),
-                                ActiproSoftware.SyntaxEditor.HtmlExportType.AllText));
+                                ActiproSoftware.SyntaxEditor.HtmlExportType.InlineStyles));
                             generator.EndRow();
 
                             generator.EndTable();
@@ -384,7 +382,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                     generator.InsertCell();
                     generator.InsertHtml(GetSqlScript(generator,
                         string.Join(Environment.NewLine, o.Script().Cast<string>().ToList()),
-                        ActiproSoftware.SyntaxEditor.HtmlExportType.AllText));
+                        ActiproSoftware.SyntaxEditor.HtmlExportType.InlineStyles));
                     generator.EndRow();
 
                     generator.EndTable();
@@ -546,7 +544,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                             generator.InsertCell();
                             generator.InsertHtml(GetSqlScript(generator,
                                 string.Join(Environment.NewLine, sr.Script().Cast<string>().ToList()),
-                                ActiproSoftware.SyntaxEditor.HtmlExportType.AllText));
+                                ActiproSoftware.SyntaxEditor.HtmlExportType.InlineStyles));
                             generator.EndRow();
 
                             generator.EndTable();
@@ -665,7 +663,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                     generator.InsertCell();
                     generator.InsertHtml(GetSqlScript(generator,
                         string.Join(Environment.NewLine, ss.Script().Cast<string>().ToList()),
-                        ActiproSoftware.SyntaxEditor.HtmlExportType.AllText));
+                        ActiproSoftware.SyntaxEditor.HtmlExportType.InlineStyles));
                     generator.EndRow();
 
                     generator.EndTable();

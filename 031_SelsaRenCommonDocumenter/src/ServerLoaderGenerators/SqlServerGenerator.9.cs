@@ -7,8 +7,6 @@ using SelsaRen.Common.Documenter.RTF;
 using SelsaRen.Common.Documenter.ServerLoaderGenerators.Generators;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.ServerLoader;
-using LicenseContext = SelsaRen.Common.ServerLoader.LicenseContext;
-using LoadingProgressEventArgs = SelsaRen.Common.Documenter.ProgressBars.LoadingProgressEventArgs;
 
 namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
 {

@@ -11,7 +11,7 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
     /// </summary>
     internal partial class SqlServerGenerator : Generator
     {
-        private ServerLoader Loader => Server.Loader;
+        private global::SelsaRen.Common.ServerLoader.Loader Loader => Server.Loader;
 
         /// <summary>
         /// SQL Server

@@ -128,7 +128,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
             }
             else
             {
-                this.Loader = new Loader(SnapshotFileName);
+                this.Loader = new Loader(SnapshotFileName, SnapOptions.OptionsTemplateDefault);
             }
         }
 
