@@ -119,6 +119,10 @@ namespace SelsaRen.Common.Scripting
 		SecurityPolicy = 0x800000000000L,
 		ExternalResourcePool = 0x1000000000000L,
 		DatabaseScopedCredential = 0x2000000000000L,
+		AggregateFunction = 0x4000000000000L,
+		AuditSpecification = 0x8000000000000L,
+		Jobschedule = 0x10000000000000L,
+		ServiceMasterKey = 0x20000000000000L,
 
 		/// <summary>
 		/// StaticData sits on bit 62, far above the object bits, leaving room for new object
@@ -197,6 +201,8 @@ namespace SelsaRen.Common.Scripting
 		Parameter = 0x0040,
 		Statistics = 0x0080,
 		XmlIndex = 0x0100,
+		Constraint = 0x0200,
+		XMLNamespace = 0x0400,
 	}
 	
 	public delegate string UnqualifyObjectNames(ISqlObject obj);

@@ -69,6 +69,10 @@ namespace SelsaRen.Common.Formatting.UI.Properties
 
         internal static Bitmap Check_updates_16 => new Bitmap(16, 16);
 
+        internal static Bitmap SelsaRen_16 => new Bitmap(16, 16);
+
+        internal static Bitmap Server_16 => new Bitmap(16, 16);
+
         /// <summary>The SQL language definition of the script editors; the resource is missing, so it is empty.</summary>
         internal static string SQLEditor => string.Empty;
     }
