@@ -31,6 +31,7 @@ using SelsaRen.Complete.Controls.Options;
 using SelsaRen.Complete.ExecutedQueries;
 using SelsaRen.Complete.Excel;
 using SelsaRen.Complete.Forms;
+using SelsaRen.Complete.GoToObject;
 using SelsaRen.Complete.Helpers;
 using SelsaRen.Complete.TabNavigation;
 using SelsaRen.Complete.Types;

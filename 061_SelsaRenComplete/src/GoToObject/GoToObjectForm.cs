@@ -14,6 +14,7 @@ namespace SelsaRen.Complete.GoToObject
         public delegate void ObjectChoosenHandler(Helpers.SqlObjectWrapper obj);
         public event ObjectChoosenHandler ObjectChoosen;
         private readonly string m_databaseName = string.Empty;
+        private static GoToObjectForm s_form;
 
         public GoToObjectForm(string dbName, List<SqlObjectWrapper> datasource)
         {
@@ -25,6 +26,30 @@ namespace SelsaRen.Complete.GoToObject
             goToObjectCombo.AddDataSource(datasource);
             goToObjectCombo.ObjectChoosen += goToObjectComboOnObjectChoosen;
             goToObjectCombo.EscapePressed += GoToObjectComboOnEscapePressed;
+        }
+
+        /// <summary>
+        /// The one go-to-object window (AddinIntegrator.GoToObject), written from its caller: made anew once closed.
+        /// </summary>
+        public static GoToObjectForm GetForm(string dbName, List<SqlObjectWrapper> datasource)
+        {
+            if (s_form == null || s_form.IsDisposed)
+            {
+                s_form = new GoToObjectForm(dbName, datasource);
+            }
+
+            return s_form;
+        }
+
+        /// <summary>
+        /// Lists the objects of another database in the open window (AddinIntegrator.GoToObject), written from its caller.
+        /// </summary>
+        public void ChangeDataSource(string dbName, List<SqlObjectWrapper> datasource)
+        {
+            m_numOfObject = datasource.Count;
+            goToObjectCombo.AddDataSource(datasource);
+            lblDatabase.Text = dbName;
+            lblObjCount.Text = String.Format("Objects: {0}", m_numOfObject);
         }
 
         protected override string GetFullHelpUrl()
