@@ -10,7 +10,8 @@ using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.Extensibility;
-using static SelsaRen.Common.Extensibility.Enums;
+using SelsaRen.Common.Extensibility.Enums;
+using Enums = SelsaRen.Common.Extensibility.Enums;
 using SelsaRen.Common.Extensibility.Windows;
 using Microsoft.VisualStudio.Utilities;
 using SelsaRen.Complete.Helpers;
@@ -309,7 +310,7 @@ namespace SelsaRen.Complete.Addin
             {
                 // Major version 16 means Visual Studio 2019. That version takes the DPI-aware
                 // creation paths.
-                return this.IDE == Enums.IDE.VisualStudio && this.Version == 16;
+                return this.IDE == Enums.IDE.VS && this.Version == 16;
             }
         }
 
@@ -370,15 +371,15 @@ namespace SelsaRen.Complete.Addin
             //set the theme
             switch (theme)
             {
-                case Enums.Theme.Light:
+                case Enums.Theme.VS2012White:
                     CompleteOptions.Instance.Theme = "Visual Studio 2013 Light";
                     ButtonStyle.Theme = "Visual Studio 2013 Light";
                     break;
-                case Enums.Theme.Dark:
+                case Enums.Theme.VS2012Dark:
                     CompleteOptions.Instance.Theme = "Visual Studio 2013 Dark";
                     ButtonStyle.Theme = "Visual Studio 2013 Dark";
                     break;
-                case Enums.Theme.Blue:
+                case Enums.Theme.VS2012Blue:
                 default:
                     CompleteOptions.Instance.Theme = "Visual Studio 2013 Blue";
                     ButtonStyle.Theme = "Visual Studio 2013 Blue";
@@ -475,11 +476,11 @@ namespace SelsaRen.Complete.Addin
             // Visual Studio each keep their own setting.
             if (Toolbars.FirstOrDefault(t => t.Text == "SelsaRen Complete") != null)
             {
-                if (IDE == Enums.IDE.Sql)
+                if (IDE == Enums.IDE.SSMS)
                 {
                     CompleteOptions.Instance.ToolbarVisibilitySSMS = Toolbars.FirstOrDefault(t => t.Text == "SelsaRen Complete").Visible;
                 }
-                if (IDE == Enums.IDE.VisualStudio)
+                if (IDE == Enums.IDE.VS)
                 {
                     CompleteOptions.Instance.ToolbarVisibilityMSVS = Toolbars.FirstOrDefault(t => t.Text == "SelsaRen Complete").Visible;
                 }
@@ -576,10 +577,10 @@ namespace SelsaRen.Complete.Addin
                 || (type == ServerObjectType.Table)
                 || (type == ServerObjectType.View)
                 || (type == ServerObjectType.StoredProcedure)
-                || (type == ServerObjectType.Function)
+                || (type == ServerObjectType.UserDefinedFunction)
                 || (type == ServerObjectType.Column)
                 || (type == ServerObjectType.Synonym)
-                || (type == ServerObjectType.UserDefinedType))
+                || (type == ServerObjectType.UserType))
             {
                 return true;
             }
@@ -691,18 +692,18 @@ namespace SelsaRen.Complete.Addin
 
             if (m_codeStructureAddinWindow == null)
             {
-                m_codeStructureAddinWindow = base.NewAddinWindow("Code structure", CODE_STRUCTURE_WINDOW_GUID, m_codeStructureHostControl, Enums.WindowDocking.Bottom);
+                m_codeStructureAddinWindow = base.NewAddinWindow("Code structure", CODE_STRUCTURE_WINDOW_GUID, m_codeStructureHostControl, Enums.WindowDocking.Linked);
                 m_codeStructureAddinWindow.Control.BackColor = m_backColor;
                 m_codeStructureAddinWindow.Control.ForeColor = m_foreColor;
 
                 //make sure the window is visible (without giving it focus)
                 m_codeStructureAddinWindow.Show(false);
 
-                if (this.OldSSMS && m_codeStructureAddinWindow.RefObject != null)
+                if (this.OldSSMS && m_codeStructureAddinWindow.Control != null)
                 {
-                    // On old SSMS, the host gives back its own control through RefObject. Later
+                    // On old SSMS, the host gives back its own control through the window's Control. Later
                     // content must go into that control, not the one created above.
-                    m_codeStructureHostControl = (XtraUserControl)m_codeStructureAddinWindow.RefObject;
+                    m_codeStructureHostControl = (XtraUserControl)m_codeStructureAddinWindow.Control;
                 }
             }
         }
@@ -1364,7 +1365,7 @@ namespace SelsaRen.Complete.Addin
                 return;
             }
 
-            var marker = new SelsaRen.Common.Extensibility.Marker(UIHelper.LocationToPoint(fromLocation), UIHelper.LocationToPoint(toLocation), string.Empty, Enums.MarkerStyle.Entity);
+            var marker = new SelsaRen.Common.Extensibility.Marker(UIHelper.LocationToPoint(fromLocation), UIHelper.LocationToPoint(toLocation), string.Empty, Enums.MarkerStyle.GrayBackground);
             ActiveQueryWindow.Markers.Add(marker);
         }
 
@@ -2198,7 +2199,7 @@ namespace SelsaRen.Complete.Addin
             {
                 // The session is rebuilt from the connection details stored on the tab item. A
                 // null tab item opens nothing.
-                Session session = new Session(tabItem.ServerName, tabItem.DatabaseName, tabItem.Username, tabItem.Password, tabItem.ServerType, System.Data.SqlClient.SqlAuthenticationMethod.NotSpecified, true);
+                Session session = new Session(tabItem.ServerName, tabItem.DatabaseName, tabItem.Username, tabItem.Password, tabItem.ServerType, Microsoft.Data.SqlClient.SqlAuthenticationMethod.NotSpecified);
 
                 if (isRestoring)
                 {
@@ -2260,7 +2261,7 @@ namespace SelsaRen.Complete.Addin
             m_miEnableDisableAutocomplete.Checked = false;
             m_miEnableDisableAutocomplete.Text = GuiStrings.MIT_ENABLE_AUTOCOMPLETE;
             // The Caption is updated only on SSMS 2014 and earlier. Newer hosts take only Text.
-            if (IDE == Enums.IDE.Sql && Version <= 2014)
+            if (IDE == Enums.IDE.SSMS && Version <= 2014)
             {
                 m_miEnableDisableAutocomplete.Caption = GuiStrings.MIT_ENABLE_AUTOCOMPLETE;
             }
@@ -2273,7 +2274,7 @@ namespace SelsaRen.Complete.Addin
         {
             m_miEnableDisableAutocomplete.Checked = true;
             m_miEnableDisableAutocomplete.Text = GuiStrings.MIT_DISABLE_AUTOCOMPLETE;
-            if (IDE == Enums.IDE.Sql && Version <= 2014)
+            if (IDE == Enums.IDE.SSMS && Version <= 2014)
             {
                 m_miEnableDisableAutocomplete.Caption = GuiStrings.MIT_DISABLE_AUTOCOMPLETE;
             }
@@ -2286,7 +2287,7 @@ namespace SelsaRen.Complete.Addin
         {
             m_miEnableDisableAutoReplace.Checked = false;
             m_miEnableDisableAutoReplace.Text = GuiStrings.MIT_ENABLE_AUTOREPLACE;
-            if (IDE == Enums.IDE.Sql && Version <= 2014)
+            if (IDE == Enums.IDE.SSMS && Version <= 2014)
             {
                 m_miEnableDisableAutoReplace.Caption = GuiStrings.MIT_ENABLE_AUTOREPLACE;
             }
@@ -2299,7 +2300,7 @@ namespace SelsaRen.Complete.Addin
         {
             m_miEnableDisableAutoReplace.Checked = true;
             m_miEnableDisableAutoReplace.Text = GuiStrings.MIT_DISABLE_AUTOREPLACE;
-            if (IDE == Enums.IDE.Sql && Version <= 2014)
+            if (IDE == Enums.IDE.SSMS && Version <= 2014)
             {
                 m_miEnableDisableAutoReplace.Caption = GuiStrings.MIT_DISABLE_AUTOREPLACE;
             }
@@ -2452,7 +2453,7 @@ namespace SelsaRen.Complete.Addin
             // The Azure interactive client id and redirect url are captured from the first
             // interactive Active Directory connection, then saved in the options. Once the client
             // id is set, later connections do not overwrite it.
-            if (AzureInteractiveClientId == string.Empty && obj.Session.AuthenticationMethod == System.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
+            if (AzureInteractiveClientId == string.Empty && obj.Session.AuthenticationMethod == Microsoft.Data.SqlClient.SqlAuthenticationMethod.ActiveDirectoryInteractive)
             {
                 CompleteOptions.Instance.AzureInteractiveClientId = obj.Session.AzureInteractive.ClientId;
                 CompleteOptions.Instance.AzureInteractiveRedirectUrl = obj.Session.AzureInteractive.RedirectUrl;
@@ -2473,7 +2474,7 @@ namespace SelsaRen.Complete.Addin
                 var toolbar = Toolbars.FirstOrDefault(t => t.Text == ProductInfo.Instance.ProductName);
                 if (toolbar != null)
                 {
-                    toolbar.Visible = IDE == Enums.IDE.Sql ? CompleteOptions.Instance.ToolbarVisibilitySSMS : CompleteOptions.Instance.ToolbarVisibilityMSVS;
+                    toolbar.Visible = IDE == Enums.IDE.SSMS ? CompleteOptions.Instance.ToolbarVisibilitySSMS : CompleteOptions.Instance.ToolbarVisibilityMSVS;
                 }
             }
         }
@@ -2504,7 +2505,7 @@ namespace SelsaRen.Complete.Addin
             // The integrator only sees execution results from supported servers.
             if (MvoCheck.Instance.IsSeverSupported(queryWindow.Session.Session, false))
             {
-                m_completeIntegrator.QueryAfterExecuteHandler(queryWindow, result);
+                m_completeIntegrator.QueryAfterExecuteHandler(queryWindow, (ExecutionResult)result);
             }
         }
 
@@ -2623,7 +2624,7 @@ namespace SelsaRen.Complete.Addin
         /// <param name="e">Event arguments</param>
         private void SetObjectExplorerMenuItemsVisibility(object s, EventArgs e)
         {
-            ServerObjectType serverObjectType = ServerObjectType.Unsupported;
+            ServerObjectType serverObjectType = ServerObjectType.Unknown;
 
             if (s == null
                 || ObjectExplorer == null)
@@ -2639,7 +2640,7 @@ namespace SelsaRen.Complete.Addin
 
             // SSMS gives the node type directly. Other hosts need the selected node, and the item
             // is hidden when there is none.
-            if(IDE == Enums.IDE.Sql)
+            if(IDE == Enums.IDE.SSMS)
             {
                 serverObjectType = ObjectExplorer.SelectedNodeType;
             }
@@ -2694,13 +2695,13 @@ namespace SelsaRen.Complete.Addin
             m_miTestMode.Shortcut = CompleteOptions.Instance.TestModeShortcut ? CompleteOptions.Instance.TestModeShortcutText : string.Empty;
             m_miTabNavigation.Shortcut = CompleteOptions.Instance.TabNavigationShortcut ? CompleteOptions.Instance.TabNavigationShortcutText : string.Empty;
             m_miExecutedQueries.Shortcut = CompleteOptions.Instance.ExecutedQueriesShortcut ? CompleteOptions.Instance.ExecutedQueriesShortcutText : string.Empty;
-            if (IDE == Enums.IDE.Sql)
+            if (IDE == Enums.IDE.SSMS)
             {
                 m_miCodeStructure.Shortcut = CompleteOptions.Instance.CodeStructureShortcut ? CompleteOptions.Instance.CodeStructureShortcutText : string.Empty;
                 m_miSearchResultsGrid.Shortcut = CompleteOptions.Instance.SearchResultsGridShortcut ? CompleteOptions.Instance.SearchResultsGridShortcutText : string.Empty;
             }
 
-            if (IDE == Enums.IDE.VisualStudio)
+            if (IDE == Enums.IDE.VS)
             {
                 m_miCodeStructure.Shortcut = CompleteOptions.Instance.CodeStructureShortcutVS ? CompleteOptions.Instance.CodeStructureShortcutTextVS : string.Empty;
                 m_miSearchResultsGrid.Shortcut = CompleteOptions.Instance.SearchResultsGridShortcutVS ? CompleteOptions.Instance.SearchResultsGridShortcutTextVS : string.Empty;
@@ -2779,18 +2780,18 @@ namespace SelsaRen.Complete.Addin
             }
             else
             {
-                m_tabNavWindow = base.NewAddinWindow("Tab navigation", TAB_NAVIGATION_WINDOW_GUID, m_tabNavigationHostControl, Enums.WindowDocking.Right);
+                m_tabNavWindow = base.NewAddinWindow("Tab navigation", TAB_NAVIGATION_WINDOW_GUID, m_tabNavigationHostControl, Enums.WindowDocking.Linked);
                 m_tabNavWindow.Control.BackColor = m_backColor;
                 m_tabNavWindow.Control.ForeColor = m_foreColor;
 
                 //make sure the window is visible (without focus)
                 m_tabNavWindow.Show(false);
 
-                if(this.OldSSMS && m_tabNavWindow.RefObject != null)
+                if(this.OldSSMS && m_tabNavWindow.Control != null)
                 {
                     // Same as for code structure: on old SSMS the host's control replaces the one
                     // created here.
-                    m_tabNavigationHostControl = (XtraUserControl)m_tabNavWindow.RefObject;
+                    m_tabNavigationHostControl = (XtraUserControl)m_tabNavWindow.Control;
                 }
 
                 m_isTabNavVisible = false;

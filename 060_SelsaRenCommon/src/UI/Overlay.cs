@@ -80,6 +80,8 @@ namespace SelsaRen.Common.UI
         Number,
         LOCK,
         Key,
+        // The name the Complete add-in (062) uses
+        Insert,
 
         // The names the unit-test icons (134) use
         Check = Tick,
