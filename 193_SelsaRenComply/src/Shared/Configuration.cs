@@ -20,6 +20,7 @@ namespace SelsaRen.Comply.Shared
         {
             AlertingConfiguration = new AlertingConfiguration(instanceId);
             AuditingConfiguration = new AuditingConfiguration();
+            Data = new UiData();
         }
 
         public AlertingConfiguration AlertingConfiguration { get; set; }
@@ -27,6 +28,8 @@ namespace SelsaRen.Comply.Shared
         public AuditingConfiguration AuditingConfiguration { get; set; }
 
         public BeforeAfterConfiguration BeforeAfterConfiguration { get; set; }
+
+        public UiData Data { get; set; }
 
         /// <summary>
         /// The auditing configuration in force; this generation keeps a single one.

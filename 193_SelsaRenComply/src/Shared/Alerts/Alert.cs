@@ -61,7 +61,7 @@ namespace SelsaRen.Comply.Shared.Alerts
 		public static AlertsMonitor CreateAlert(this AlertType type)
 		{
 			AlertsMonitor monitor = null;
-			if (type.IsDataAlert())
+			if (type.IsDataAlert() || type == AlertType.Data)
 			{
 				monitor = new AuditEventMonitor();
 			}
@@ -96,6 +96,14 @@ namespace SelsaRen.Comply.Shared.Alerts
 			return type == AlertType.SystemCrdFileSize || type == AlertType.SystemDataTampering;
 		}
 
+		public static bool IsSystemAlert(this AlertType type)
+		{
+			return type == AlertType.SystemAuditingDiskSpace || type == AlertType.SystemCentralDiskSpace
+				|| type == AlertType.SystemConnectivityCentral || type == AlertType.SystemConnectivitySql
+				|| type == AlertType.SystemCrdFileSize || type == AlertType.SystemDataTampering
+				|| type == AlertType.System_Alert;
+		}
+
 		public static bool IsDataAlert(this AlertType type)
 		{
 			return type == AlertType.DataDdl || type == AlertType.DataDml
@@ -120,12 +128,17 @@ namespace SelsaRen.Comply.Shared.Alerts
 				case AlertType.DataQuery:
 				case AlertType.DataExecute:
 				case AlertType.SystemAuditingDiskSpace:
+				case AlertType.Data:
+				case AlertType.CustomSql:
+				case AlertType.BeforeAfterData:
 					return MonitorServers.AuditingOnly;
 				case AlertType.SystemCentralDiskSpace:
 				case AlertType.SystemCrdFileSize:
 				case AlertType.SystemDataTampering:
 				case AlertType.SystemConnectivityCentral:
 					return MonitorServers.CrdOnly;
+				case AlertType.SystemConnectivitySql:
+					return MonitorServers.CrdAndAuditing;
 				default:
 					throw new ArgumentOutOfRangeException("type");
 			}
@@ -133,7 +146,6 @@ namespace SelsaRen.Comply.Shared.Alerts
 
 		public static bool MonitorsCentralInstance(this AlertType type)
 		{
-			// No type currently maps to CrdAndAuditing, so this depends only on the CrdOnly cases.
 			return type.ByDefaultMonitors() == MonitorServers.CrdOnly
 					|| type.ByDefaultMonitors() == MonitorServers.CrdAndAuditing;
 		}

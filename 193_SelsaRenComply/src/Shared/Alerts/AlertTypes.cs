@@ -42,6 +42,24 @@ namespace SelsaRen.Comply.Shared.Alerts
 		SystemConnectivityCentral,
 		[EnumMember]
 		Data,
+		[EnumMember]
+		CustomSql,
+		[EnumMember]
+		SystemConnectivitySql,
+		[EnumMember]
+		BeforeAfterData,
+		[EnumMember]
+		System_Alert,
+		[EnumMember]
+		BackgroundWriterWriteTimeAlert,
+		[EnumMember]
+		SystemConsumption,
+		[EnumMember]
+		SecurityBreach,
+		[EnumMember]
+		DatabaseIntegrity,
+		[EnumMember]
+		IntegrityCheck,
 	}
 
 	/// <summary>
