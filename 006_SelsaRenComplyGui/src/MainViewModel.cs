@@ -13,7 +13,6 @@ using SelsaRen.Comply.Gui.Resource;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.DotNet;
 using SelsaRen.Comply.Shared.Messages;
-using SelsaRen.Comply.Shared.Services;
 using SelsaRen.Comply.Shared.Settings;
 using Microsoft.Win32;
 
@@ -23,7 +22,7 @@ namespace SelsaRen.Comply.Gui
   {
     public event EventHandler<ConfigurationsUpdatedEventArgs> ConfigurationsUpdated;
 
-    public event EventHandler<Shared.EventArgs<ManageContainerViewModel>> ServerStatusChanged;
+    public event EventHandler<Comply.Shared.EventArgs<ManageContainerViewModel>> ServerStatusChanged;
 
     public BindingListEx<AuditingManageContainerViewModel> AuditingServers { get; set; }
 

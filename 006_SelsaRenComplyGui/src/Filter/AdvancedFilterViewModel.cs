@@ -8,6 +8,7 @@ using SelsaRen.Comply.Gui.AdvancedFilter;
 using SelsaRen.Comply.Gui.Manage;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
+using Condition = SelsaRen.Comply.Shared.Alerts.Condition;
 using SelsaRen.Comply.Shared.DotNet;
 using SelsaRen.Comply.Shared.Event;
 using SelsaRen.Comply.Shared.Packages;

@@ -188,7 +188,7 @@ namespace SelsaRen.Comply.Gui.Filter
         /// Send message that will save filter configuration for selected instance 
         /// </summary>
         /// <returns></returns>
-        private ReplyMessage<CommUpdateAuditingConfigurationMessage> SendMessage()
+        private ReplyMessage<CommUpdateConfigurationMessage> SendMessage()
         {
             string userName =
                     string.Concat(Environment.UserDomainName, "\\", Environment.UserName);
@@ -202,11 +202,11 @@ namespace SelsaRen.Comply.Gui.Filter
                     RootAuditingConfiguration = ManageContainerModel.MainFilterModel.RootMainFilterModel.AdvancedFilter.ConfigurationSource
                 };
 
-                return SendMessage(new CommUpdateAuditingConfigurationMessage(data, ManageContainerModel.ServerId, userName), SEND_TIMEOUT);
+                return SendMessage(new CommUpdateConfigurationMessage(new Configuration { Data = data }) { InstanceId = ManageContainerModel.ServerId, Username = userName }, SEND_TIMEOUT);
             }
 
-            CommUpdateAuditingConfigurationMessage message =
-                new CommUpdateAuditingConfigurationMessage(ManageContainerModel.Configuration.Data, ManageContainerModel.ServerId, userName);
+            CommUpdateConfigurationMessage message =
+                new CommUpdateConfigurationMessage(ManageContainerModel.Configuration) { InstanceId = ManageContainerModel.ServerId, Username = userName };
 
             return SendMessage(message, SEND_TIMEOUT);
         }

@@ -3,7 +3,6 @@ using System.Windows.Media.Imaging;
 using SelsaRen.Comply.Gui.Filter;
 using SelsaRen.Comply.Gui.Status;
 using SelsaRen.Comply.Shared;
-using SelsaRen.Comply.Shared.Gui;
 
 namespace SelsaRen.Comply.Gui.Manage
 {

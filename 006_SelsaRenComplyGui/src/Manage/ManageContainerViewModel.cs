@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using SelsaRen.Comply.Gui.Commands;
 using SelsaRen.Comply.Gui.Filter;
 using SelsaRen.Comply.Gui.Filter.BeforeAfter;
 using SelsaRen.Comply.Gui.SystemStatus;

@@ -93,7 +93,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
                         // the break below.
                         case AlertType.System_Alert:
                             break;
-                        case AlertType.System_DiskSpace_Auditing:
+                        case AlertType.SystemAuditingDiskSpace:
                             {
                                 AuditingDiskSpaceConditionsViewModel viewModel = new AuditingDiskSpaceConditionsViewModel(Model.AlertViewModel);
 
@@ -104,7 +104,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
                                 };
                             }
                             return;
-                        case AlertType.System_DiskSpace_Central:
+                        case AlertType.SystemCentralDiskSpace:
                             {
                                 CentralDiskSpaceConditionsViewModel viewModel = new CentralDiskSpaceConditionsViewModel(Model.AlertViewModel);
 
@@ -115,7 +115,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
                                 };
                             }
                             return;
-                        case AlertType.System_CRD_Size:
+                        case AlertType.SystemCrdFileSize:
                             {
                                 CrdSizeConditionsViewModel viewModel = new CrdSizeConditionsViewModel(Model.AlertViewModel);
 
@@ -126,7 +126,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
                                 };
                             }
                             return;
-                        case AlertType.System_Connectivity:
+                        case AlertType.SystemConnectivityCentral:
                             {
                                 ConnectivityConditionsViewModel viewModel = new ConnectivityConditionsViewModel(Model.AlertViewModel);
 
@@ -137,7 +137,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
                                 };
                             }
                             return;
-                        case AlertType.System_SqlConnectivity:
+                        case AlertType.SystemConnectivitySql:
                             {
                                 SqlConnectivityConditionsViewModel viewModel = new SqlConnectivityConditionsViewModel(Model.AlertViewModel);
 
@@ -148,7 +148,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
                                 };
                             }
                             return;
-                        case AlertType.Custom_SQL:
+                        case AlertType.CustomSql:
                             {
                                 CustomSQLConditionsViewModel viewModel = new CustomSQLConditionsViewModel(Model.AlertViewModel);
 
@@ -159,7 +159,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
                                 };
                             }
                             return;
-                        case AlertType.Auditing_AfterDataChange:
+                        case AlertType.Data:
                             {
                                 // Data alert condition pages also get the main view model, set
                                 // through the initializer before the control is built on the view
@@ -173,7 +173,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
                                 };
                             }
                             return;
-                        case AlertType.Auditing_BeforeAfterDataChange:
+                        case AlertType.BeforeAfterData:
                             {
                                 BeforeAfterDataAlertConditionsViewModel viewModel = new BeforeAfterDataAlertConditionsViewModel(Model.AlertViewModel) {MainModel = Model.MainViewModel};
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
-using SelsaRen.Comply.Gui.Alerting.AlertEditor.Actions;
-using SelsaRen.Comply.Gui.Alerting.AlertEditor.Basic;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Servers;
@@ -48,21 +46,21 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
 
             switch (typeOfNewAlert)
             {
-                case AlertType.System_DiskSpace_Auditing:
-                case AlertType.System_DiskSpace_Central:
-                case AlertType.System_CRD_Size:
+                case AlertType.SystemAuditingDiskSpace:
+                case AlertType.SystemCentralDiskSpace:
+                case AlertType.SystemCrdFileSize:
                 case AlertType.System_Alert:
-                case AlertType.System_Connectivity:
-                case AlertType.System_SqlConnectivity:
+                case AlertType.SystemConnectivityCentral:
+                case AlertType.SystemConnectivitySql:
                     Title = "New system alert";
                     break;
-                case AlertType.Custom_SQL:
+                case AlertType.CustomSql:
                     Title = "New custom alert";
                     break;
-                case AlertType.Auditing_AfterDataChange:
+                case AlertType.Data:
                     Title = "New auditing alert";
                     break;
-                case AlertType.Auditing_BeforeAfterDataChange:
+                case AlertType.BeforeAfterData:
                     Title = "New before-after alert";
                     break;
                 default:
@@ -135,23 +133,23 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
         {
             switch (alertType)
             {
-                case AlertType.System_DiskSpace_Auditing:
+                case AlertType.SystemAuditingDiskSpace:
                     return new Tuple<int, int>(593, 667);
-                case AlertType.System_DiskSpace_Central:
+                case AlertType.SystemCentralDiskSpace:
                     return new Tuple<int, int>(596, 662);
-                case AlertType.System_CRD_Size:
+                case AlertType.SystemCrdFileSize:
                     return new Tuple<int, int>(597, 652);
                 case AlertType.System_Alert:
                     return new Tuple<int, int>(576, 605);
-                case AlertType.System_Connectivity:
+                case AlertType.SystemConnectivityCentral:
                     return new Tuple<int, int>(594, 678);
-                case AlertType.Custom_SQL:
+                case AlertType.CustomSql:
                     return new Tuple<int, int>(648, 641);
-                case AlertType.Auditing_AfterDataChange:
+                case AlertType.Data:
                     return new Tuple<int, int>(678, 800);
-                case AlertType.System_SqlConnectivity:
+                case AlertType.SystemConnectivitySql:
                     return new Tuple<int, int>(577, 639);
-                case AlertType.Auditing_BeforeAfterDataChange:
+                case AlertType.BeforeAfterData:
                     return new Tuple<int, int>(691, 800);
                 default:
                     return new Tuple<int, int>(678, 800);

@@ -7,6 +7,7 @@ using System.Windows;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
+using Condition = SelsaRen.Comply.Shared.Alerts.Condition;
 using SelsaRen.Comply.Shared.Packages;
 namespace SelsaRen.Comply.Gui.Alerting.Models
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using SelsaRen.Comply;
-using SelsaRen.Comply.Connection;
 using SelsaRen.Comply.Shared.Messages;
 using Telerik.Windows.Controls;
 

@@ -7,7 +7,6 @@ using SelsaRen.Comply.Gui.AdvancedFilter;
 using SelsaRen.Comply.Gui.Filter.DatabasesContainer;
 using SelsaRen.Comply.Gui;
 using SelsaRen.Comply.Gui.Manage;
-using SelsaRen.Comply.Gui.Settings;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
 using SelsaRen.Comply.Shared.DotNet;
