@@ -80,6 +80,14 @@ namespace SelsaRen.Comply.Shared
 		ServiceBrokerService,
 		Index,
 		XMLSchema,
-		Type
+		Type,
+		Function,
+		ClrFunction,
+		SimpleProcedure,
+		TriggerDll,
+		ForeignServerTrigger,
+		ExternalTable,
+		FactTable,
+		CheckOnView
 	}
 }

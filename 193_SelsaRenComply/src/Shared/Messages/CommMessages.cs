@@ -346,11 +346,35 @@ namespace SelsaRen.Comply.Shared.Messages
     [ObfuscationAttribute (Exclude = true,ApplyToMembers = true)]
     public class CommRequestAlertReports : CommMessageBase
     {
+        private readonly int m_pageIndex;
+        private readonly int m_pageSize;
+
         public CommRequestAlertReports()
         {
         }
 
+        public CommRequestAlertReports(int pageIndex, int pageSize, IEnumerable<InstanceId> selectedServerIds)
+        {
+            m_pageIndex = pageIndex;
+            m_pageSize = pageSize;
+            SelectedServerIds = selectedServerIds;
+        }
+
         public IEnumerable<AlertReportEntity> AlertReports { get; set; }
+
+        public int FirstRow
+        {
+            get { return (m_pageIndex - 1) * m_pageSize; }
+        }
+
+        public int LastRow
+        {
+            get { return FirstRow + m_pageSize; }
+        }
+
+        public IEnumerable<InstanceId> SelectedServerIds { get; set; }
+
+        public int TotalRows { get; set; }
     }
 
     [Serializable]
