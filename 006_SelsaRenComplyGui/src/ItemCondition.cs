@@ -1,9 +1,11 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 using SelsaRen.Comply.Shared;
+using SelsaRen.Comply.Shared.Alerts;
 
 namespace SelsaRen.Comply.Gui
 {
@@ -17,6 +19,12 @@ namespace SelsaRen.Comply.Gui
         private bool m_isFocused;
         private bool m_isVerticalTopHiglighted;
         private bool m_isVerticalBottomHiglighted;
+        private IEnumerable m_values;
+        private bool m_highlightValue;
+        private MatchingOperation m_matchingOperation;
+        private LogicalOperator m_logicalOperator;
+        private string m_currentPropertyPath;
+        private bool m_isCaseSensitive;
 
         /// <summary>
         /// Raised for each condition added anywhere below this one.
@@ -27,6 +35,18 @@ namespace SelsaRen.Comply.Gui
         /// Raised for each condition removed anywhere below this one.
         /// </summary>
         public event EventHandler<EventArgs<ItemCondition>> ChildRemoved;
+
+        /// <summary>
+        /// Raised, with the changed condition as sender, when the values of this condition or of
+        /// one below it change; the other Chain events likewise for the operators and the field.
+        /// </summary>
+        public event EventHandler ChainValuesChanged;
+
+        public event EventHandler ChainLogicalOperatorChanged;
+
+        public event EventHandler ChainMatchingOperationChanged;
+
+        public event EventHandler ChainCurrentPropertyChanged;
 
         public ItemCondition()
         {
@@ -53,6 +73,93 @@ namespace SelsaRen.Comply.Gui
         {
             get { return m_properties ?? (Parent != null ? Parent.Properties : null); }
             set { SetProperty(p => p.Properties, ref m_properties, value); }
+        }
+
+        public IEnumerable Values
+        {
+            get { return m_values; }
+            set
+            {
+                SetProperty(p => p.Values, ref m_values, value);
+                RaiseChain(c => c.ChainValuesChanged, this);
+            }
+        }
+
+        /// <summary>
+        /// Marks the value as invalid.
+        /// </summary>
+        public bool HighlightValue
+        {
+            get { return m_highlightValue; }
+            set { SetProperty(p => p.HighlightValue, ref m_highlightValue, value); }
+        }
+
+        public MatchingOperation MatchingOperation
+        {
+            get { return m_matchingOperation; }
+            set
+            {
+                SetProperty(p => p.MatchingOperation, ref m_matchingOperation, value);
+                RaiseChain(c => c.ChainMatchingOperationChanged, this);
+            }
+        }
+
+        public LogicalOperator LogicalOperator
+        {
+            get { return m_logicalOperator; }
+            set
+            {
+                SetProperty(p => p.LogicalOperator, ref m_logicalOperator, value);
+                RaiseChain(c => c.ChainLogicalOperatorChanged, this);
+            }
+        }
+
+        /// <summary>
+        /// The Name of the field (in Properties) the condition is on.
+        /// </summary>
+        public string CurrentPropertyPath
+        {
+            get { return m_currentPropertyPath; }
+            set
+            {
+                SetProperty(p => p.CurrentPropertyPath, ref m_currentPropertyPath, value);
+                RaiseChain(c => c.ChainCurrentPropertyChanged, this);
+            }
+        }
+
+        public bool IsCaseSensitive
+        {
+            get { return m_isCaseSensitive; }
+            set { SetProperty(p => p.IsCaseSensitive, ref m_isCaseSensitive, value); }
+        }
+
+        /// <summary>
+        /// The field the condition is on; null when Properties holds none of that name.
+        /// </summary>
+        public ItemConditionProperty GetPropertyItem()
+        {
+            if (Properties == null)
+                return null;
+            return Properties.FirstOrDefault(p => p.Name == CurrentPropertyPath);
+        }
+
+        /// <summary>
+        /// A copy of this condition and of the conditions below it, without a parent.
+        /// </summary>
+        public ItemCondition Copy()
+        {
+            var copy = new ItemCondition
+            {
+                m_properties = m_properties,
+                m_values = m_values == null ? null : m_values.Cast<object>().ToList(),
+                m_matchingOperation = m_matchingOperation,
+                m_logicalOperator = m_logicalOperator,
+                m_currentPropertyPath = m_currentPropertyPath,
+                m_isCaseSensitive = m_isCaseSensitive
+            };
+            foreach (ItemCondition child in ChildConditions)
+                copy.ChildConditions.Add(child.Copy());
+            return copy;
         }
 
         public bool IsFocused
@@ -176,6 +283,15 @@ namespace SelsaRen.Comply.Gui
                     OnChildAdded(item);
                 }
             }
+        }
+
+        private void RaiseChain(Func<ItemCondition, EventHandler> handler, ItemCondition changed)
+        {
+            var h = handler(this);
+            if (h != null)
+                h(changed, EventArgs.Empty);
+            if (Parent != null)
+                Parent.RaiseChain(handler, changed);
         }
 
         private void OnChildAdded(ItemCondition item)

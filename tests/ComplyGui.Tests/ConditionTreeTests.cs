@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using SelsaRen.Comply.Gui;
+using SelsaRen.Comply.Shared.Alerts;
 using Xunit;
 
 namespace ComplyGui.Tests
@@ -66,6 +68,37 @@ namespace ComplyGui.Tests
             b.SetParent(a, 1);
             Assert.Equal(new[] { a1, b, a2 }, a.ChildConditions);
             Assert.Equal(3, root.GetAbsoulutePosition(b));
+        }
+
+        [Fact]
+        public void AnEditBelowReachesTheRootAsDirtyAndTheSavedCopyKeepsTheTreeAsItWas()
+        {
+            // As the advanced filter saves its state (Copy) and marks itself dirty (Chain* events on the root).
+            var properties = new[] { new ItemConditionProperty { Name = "LoginName" } };
+            var root = new ItemCondition { Properties = properties };
+            var login = Add(root);
+            login.CurrentPropertyPath = "LoginName";
+            login.MatchingOperation = MatchingOperation.NotEquals;
+            login.Values = new List<object> { "sa" };
+            var child = Add(login);
+            child.CurrentPropertyPath = "LoginName";
+
+            var saved = login.Copy();
+            var changed = new List<object>();
+            root.ChainValuesChanged += (s, e) => changed.Add(s);
+            root.ChainMatchingOperationChanged += (s, e) => changed.Add(s);
+
+            child.Values = new List<object> { "bob" };
+            login.MatchingOperation = MatchingOperation.Equals;
+            login.Values = new List<object> { "ann" };
+
+            Assert.Equal(new object[] { child, login, login }, changed);
+            Assert.Null(saved.Parent);
+            Assert.Equal(MatchingOperation.NotEquals, saved.MatchingOperation);
+            Assert.Equal(new object[] { "sa" }, saved.Values.Cast<object>());
+            Assert.Null(saved.ChildConditions.Single().Values);
+            Assert.Same(properties[0], login.GetPropertyItem());
+            Assert.Same(properties[0], child.GetPropertyItem());
         }
     }
 }

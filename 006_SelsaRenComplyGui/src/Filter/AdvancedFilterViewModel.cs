@@ -259,7 +259,7 @@ namespace SelsaRen.Comply.Gui.Filter
                     displayMemberPath: _<InstanceName>.GetName(p => p.FullName),
                     valueMemberPath: _<InstanceName>.GetName(p => p.AccessName),
                     singleSelectOnly: true,
-                    matchingOperations: new MatchingOperation[] { MatchingOperation.IsEqualTo, MatchingOperation.IsNotEqualTo, }
+                    matchingOperations: new MatchingOperation[] { MatchingOperation.Equals, MatchingOperation.NotEquals, }
                     );
             var databaseFilter = new ItemConditionProperty(
                         name: _<AuditEvent>.GetName(c => c.DatabaseName),

@@ -48,7 +48,7 @@ namespace SelsaRen.Comply.Gui.Filter
             {
                 // Only a bulk add counts as a finished load; single-item changes leave the notice
                 // as it is.
-                if (e.Reason == HashSetChangedReason.MultipleItemsAdded)
+                if (e.Reason == HashSetChangedReason.AddedRange)
                 {
                     cancelSource.Cancel();
                     // Clearing comes before the empty check, so the "no objects" notice stays

@@ -134,7 +134,7 @@ namespace SelsaRen.Comply.Gui.Filter
                     ObjectNames.Clear();
                     // Each schema becomes a SchemaObject entry with "-" as its schema and the
                     // schema name as its name, so the name filter matches schema names.
-                    ObjectNames.AddRange(schemasReply.Message.SchemaNames.Select(p => new SqlObjectNameEx("-", p, SqlObjectType.SchemaObject, null)));
+                    ObjectNames.AddRange(schemasReply.Message.SchemaNames.Select(p => new SqlObjectNameEx("-", p, SqlObjectType.Schema, null)));
                     // ObjectTypes and Schemas are computed from ObjectNames on every read, so they
                     // must be raised after each reload.
                     OnPropertyChanged(p => p.ObjectTypes);

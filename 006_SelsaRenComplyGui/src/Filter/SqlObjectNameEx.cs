@@ -56,17 +56,15 @@ namespace SelsaRen.Comply.Gui.Filter
             {
                 case SqlObjectType.Function:
                 case SqlObjectType.InlineTableValuedFunction:
-                case SqlObjectType.MultiStatementTableValuedFunction:
-                case SqlObjectType.AggregateFunction:
+                case SqlObjectType.CLRAggregateFunction:
                 case SqlObjectType.ClrFunction:
                 case SqlObjectType.ScalarFunction:
-                case SqlObjectType.ScalarValuedFunction:
                 case SqlObjectType.TableValuedFunction:
                     return ImageResources.Object_Function_Small;
-                case SqlObjectType.Procedure:
+                case SqlObjectType.StoredProcedure:
                 case SqlObjectType.SimpleProcedure:
-                case SqlObjectType.ExtendedProcedure:
-                case SqlObjectType.ClrProcedure:
+                case SqlObjectType.ExtendedStoredProcedure:
+                case SqlObjectType.CLRStoredProcedure:
                     return ImageResources.Object_Procedure_Small;
                 case SqlObjectType.TriggerServer:
                 case SqlObjectType.Trigger:
@@ -81,35 +79,35 @@ namespace SelsaRen.Comply.Gui.Filter
                     return ImageResources.Object_View_Small;
                 case SqlObjectType.Sequence:
                     return ImageResources.Sequence_Small;
-                case SqlObjectType.Check:
+                case SqlObjectType.CheckConstraint:
                 case SqlObjectType.CheckOnView:
                     return ImageResources.Check_Constraint_Small;
                 case SqlObjectType.Default:
                     return ImageResources.Object_Default_Small;
-                case SqlObjectType.ForeignKey:
+                case SqlObjectType.ForeignKeyConstraint:
                     return ImageResources.Object_FK_Small;
-                case SqlObjectType.NonclusteredIndex:
+                case SqlObjectType.Index:
                     return ImageResources.Index_Small;
-                case SqlObjectType.PrimaryKey:
+                case SqlObjectType.PrimaryKeyConstraint:
                     return ImageResources.PK_Small;
                 case SqlObjectType.Rule:
                     return ImageResources.Object_Rule_Small;
-                case SqlObjectType.Statistic:
+                case SqlObjectType.Statistics:
                     return ImageResources.Objectstats_Small;
-                case SqlObjectType.UserDefinedDataType:
+                case SqlObjectType.Type:
                     return ImageResources.Datatype_Small;
                 case SqlObjectType.Schema:
                     return ImageResources.Schema_Small;
                 case SqlObjectType.Database:
                     return ImageResources.Database;
                 case SqlObjectType.Role:
-                case SqlObjectType.ServerLogin:
+                case SqlObjectType.SQLLogin:
                 case SqlObjectType.User:
                 case SqlObjectType.ApplicationRole:
                 case SqlObjectType.ServerRole:
                     return ImageResources.Object_User;
                 // DDL events are not database objects, so they get the generic window icon.
-                case SqlObjectType.DdlEvent:
+                case SqlObjectType.DDLEvent:
                     return ImageResources.Window;
                 default:
                     return ImageResources.Record;

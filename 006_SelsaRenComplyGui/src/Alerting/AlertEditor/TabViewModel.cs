@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions;
-using SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Servers;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Summary;
 using SelsaRen.Comply.Shared.Alerts;

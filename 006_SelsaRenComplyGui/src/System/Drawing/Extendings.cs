@@ -3,7 +3,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Media.Imaging;
 using DrawingImage = System.Drawing.Image;
-using WinMediaImage = System.Windows.Media.Image;
 
 namespace System.Drawing
 {

@@ -90,7 +90,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Servers
             // The Crd server is always offered before filtering, whatever its audit state, though
             // the compatibility filter can still drop it.
             serversIds.Add(mainModel.CrdServer.ServerId);
-            var validServers = AlertingExtensions.FilterCompatibleServers(Model.Type, serversIds);
+            var validServers = Alert.FilterCompatibleServers(Model.Type, serversIds);
 
            // Only servers present in AllServers and passing the filter appear, sorted by access
            // name.

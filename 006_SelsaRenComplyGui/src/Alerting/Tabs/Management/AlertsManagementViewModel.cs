@@ -514,7 +514,7 @@ namespace SelsaRen.Comply.Gui.Alerting.Tabs.Management
         {
             // Keeps alerts in step with the server list: a server removed there is also removed
             // from every alert.
-            MainViewModel.AuditingServers.RemovedItem += AuditingServers_RemovedItem;
+            MainViewModel.AuditingServers.RemovingItem += AuditingServers_RemovedItem;
 
             UpdateAllAlertsCollection();
 
