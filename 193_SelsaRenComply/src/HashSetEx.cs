@@ -201,7 +201,7 @@ namespace SelsaRen.Comply
                             m_innerList.Add(i, m_innerList.Count + 1);
                     });
 
-                OnListChanged(HashSetChangedReason.AddedRange, default(T));
+                OnListChanged(new HashSetChangedEventArgs<T>(HashSetChangedReason.AddedRange, other.ToList()));
             }
         }
                 
@@ -297,11 +297,17 @@ namespace SelsaRen.Comply
         /// </summary>
         protected virtual void OnListChanged(HashSetChangedReason reason, T item)
         {
+            OnListChanged(new HashSetChangedEventArgs<T>(reason, item));
+        }
+
+        private void OnListChanged(HashSetChangedEventArgs<T> e)
+        {
+            HashSetChangedReason reason = e.Reason;
             if (m_susspend)
                 return;
 
             if (HashSetChanged != null)
-                HashSetChanged(this, new HashSetChangedEventArgs<T>(reason, item));
+                HashSetChanged(this, e);
 
             if (CollectionChanged != null)
             {
@@ -326,10 +332,23 @@ namespace SelsaRen.Comply
         public HashSetChangedReason Reason { get; private set; }
         public T Item { get; private set; }
 
+        /// <summary>
+        /// The items a range change added; the one item otherwise.
+        /// </summary>
+        public IEnumerable<T> Items { get; private set; }
+
         public HashSetChangedEventArgs(HashSetChangedReason reason, T item)
         {
             this.Reason = reason;
             this.Item = item;
+            this.Items = new List<T> { item };
+        }
+
+        public HashSetChangedEventArgs(HashSetChangedReason reason, IEnumerable<T> items)
+        {
+            this.Reason = reason;
+            this.Item = items.FirstOrDefault();
+            this.Items = items;
         }
     }
 }

@@ -35,7 +35,8 @@ namespace SelsaRen.Comply.Shared
 	{
 		AllObjects,
 		AllExceptSystemObjects,
-		Custom
+		Custom,
+		None
 	}
 
 	/// <summary>

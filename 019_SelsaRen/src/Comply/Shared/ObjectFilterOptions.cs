@@ -8,6 +8,7 @@ namespace SelsaRen.Comply.Shared
         AllObjects,
         AllExceptSystemObjects,
         Include,
-        Exclude
+        Exclude,
+        None
     }
 }

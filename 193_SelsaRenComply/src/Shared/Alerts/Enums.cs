@@ -34,7 +34,11 @@ namespace SelsaRen.Comply.Shared.Alerts
 
 		[EnumMember]
 		[Description("less than")]
-		LessThan
+		LessThan,
+
+		[EnumMember]
+		[Description("is not one of")]
+		Exclude
 	}
 
 	/// <summary>
@@ -81,7 +85,9 @@ namespace SelsaRen.Comply.Shared.Alerts
 		[EnumMember]
 		And = 0,
 		[EnumMember]
-		Or = 1
+		Or = 1,
+		[EnumMember]
+		Before = 2
 	}
 
 	/// <summary>

@@ -17,6 +17,7 @@ namespace SelsaRen.Comply.Shared.Event
 		public static HashSet<OperationType> AllOperationTypes;
 		public static HashSet<OperationType> ServerOperationTypes;
 		public static HashSet<OperationType> DatabaseOperationTypes;
+		public static HashSet<OperationType> DatabaseOperationTypesBA;
 		public static Dictionary<OperationType, string> OperationTypeFriendlyName;
 		public static Dictionary<OperationCategory, string> OperationCategoryFriendlyName;
 		public static Dictionary<OperationCategory, HashSet<OperationType>> OperationTypePerCategory;
@@ -203,6 +204,7 @@ namespace SelsaRen.Comply.Shared.Event
 			OperationTypeFriendlyName = AllOperationTypes.ToDictionary(o => o, o => o.ToString().AddSpaceBetweenWords());
 			ServerOperationTypes = new HashSet<OperationType>(OperationMapList.Where(m => m.IsServerOperation).Select(m => m.Operation));
 			DatabaseOperationTypes = new HashSet<OperationType>(OperationMapList.Where(m => m.IsDatabaseOperation).Select(m => m.Operation));
+			DatabaseOperationTypesBA = new HashSet<OperationType> { OperationType.Insert, OperationType.Update, OperationType.Delete };
 			OperationTypePerCategory = new Dictionary<OperationCategory, HashSet<OperationType>>();
 			foreach (OperationCategory category in Enum.GetValues(typeof(OperationCategory)))
 			{

@@ -23,6 +23,10 @@ namespace SelsaRen.Comply.Shared.Messages
     [KnownType(typeof (CommGetListOfInstanceManagers))]
     [KnownType(typeof (CommAddServerMessage))]
     [KnownType(typeof (CommUpdateConfigurationMessage))]
+    [KnownType(typeof (CommGetTablesAndColumnsMessage))]
+    [KnownType(typeof (CommBeforeAfterSendConfiguration))]
+    [KnownType(typeof (CommAreThereLegacyBeforeAfterDatabases))]
+    [KnownType(typeof (CommUpgradeBeforeAfter))]
     [KnownType(typeof (CommCheckActivation))]
     [KnownType(typeof (Status.SystemStatus))]
     [KnownType(typeof (CommInstanceConfigurationRequest))]
@@ -541,5 +545,82 @@ namespace SelsaRen.Comply.Shared.Messages
         public CommUpgradeRequest()
         {
         }
+    }
+
+    [Serializable]
+    [System.Reflection.Obfuscation(ApplyToMembers = true, Exclude = true)]
+    public class CommAreThereLegacyBeforeAfterDatabases : CommMessageBase
+    {
+        public CommAreThereLegacyBeforeAfterDatabases()
+        {
+        }
+
+        /// <summary>
+        /// Reply field, filled in by the side that receives the request.
+        /// </summary>
+        public bool AreThereLegacyDatabases { get; set; }
+        
+        public InstanceId Id { get; set; }
+    }
+
+    [Serializable]
+    [System.Reflection.Obfuscation(ApplyToMembers = true, Exclude = true)]
+    public class CommBeforeAfterSendConfiguration : CommMessageBase
+    {
+        public CommBeforeAfterSendConfiguration()
+        { }
+
+        /// <summary>
+        /// WarningMessage is not set here; the receiving side fills it in.
+        /// </summary>
+        public CommBeforeAfterSendConfiguration(BeforeAfterConfiguration configuration, InstanceId instanceId)
+        {
+            Configuration = configuration;
+            InstanceId = instanceId;
+        }
+
+        public BeforeAfterConfiguration Configuration { get; set; }
+        public InstanceId InstanceId { get; set; }
+        public string WarningMessage { get; set; }
+    }
+
+    [Serializable]
+    [System.Reflection.Obfuscation(ApplyToMembers = true, Exclude = true)]
+    public class CommGetTablesAndColumnsMessage : CommMessageBase
+    {
+        public CommGetTablesAndColumnsMessage()
+        { }
+
+        public InstanceId Id { get; set; }
+
+        public string DatabaseName { get; set; }
+
+        /// <summary>
+        /// Columns and TablesWithFirstTrigger are reply fields and stay null in the request.
+        /// </summary>
+        public List<ColumnName> Columns { get; set; }
+        
+        public List<SqlObjectName> TablesWithFirstTrigger { get; set; }
+    }
+
+    public class ColumnName
+    {
+        public ColumnName()
+        { }
+
+        public string TableSchema { get; set; }
+        public string TableName { get; set; }
+        public string Name { get; set; }
+    }
+
+    [Serializable]
+    [System.Reflection.Obfuscation(ApplyToMembers = true, Exclude = true)]
+    public class CommUpgradeBeforeAfter : CommMessageBase
+    {
+        public CommUpgradeBeforeAfter()
+        {
+        }
+
+        public InstanceId Id { get; set; }
     }
 }

@@ -36,5 +36,38 @@ namespace System.Linq
             
             return list;
         }
+
+        /// <summary>
+        /// True when the predicate holds for every item, false when for none, null when for some;
+        /// an empty collection gives true.
+        /// </summary>
+        public static bool? AllOrPartial<T>(this IEnumerable<T> coll, Func<T, bool> predicate)
+        {
+            bool result = coll.All(predicate);
+            if (!result && coll.Any(predicate))
+            {
+                return null;
+            }
+
+            return result;
+        }
+
+        public static bool? AllOrPartial<T>(this IEnumerable<T> coll, Func<T, bool?> predicate)
+        {
+            bool result = coll.All(p => predicate(p) == true);
+            if (result)
+            {
+                return true;
+            }
+
+            result = coll.All(p => predicate(p) == false);
+
+            if (result)
+            {
+                return false;
+            }
+
+            return null;
+        }
     }
 }
