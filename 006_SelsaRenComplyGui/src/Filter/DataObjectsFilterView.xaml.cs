@@ -207,7 +207,7 @@ namespace SelsaRen.Comply.Gui.Filter
 			                                  	{
 			                                  		PropertyName = _<AuditEvent>.GetName(p => p.Operation),
 			                                  		Values = OperationTypes.Cast<object>().ToList(),
-			                                  		MatchingOperation = Alerts.MatchingOperation.Inlucde,										
+			                                  		MatchingOperation = Alerts.MatchingOperation.Equals,										
 			                                  	});
 
 			foreach (var databaseObject in DatabasesFilter.Databases.Cast<DatabaseControlViewModel>())
@@ -215,7 +215,7 @@ namespace SelsaRen.Comply.Gui.Filter
 				var databaseNameCondition = new Alerts.Condition();
 				databaseNameCondition.LogicalOperator = Alerts.LogicalOperator.And;
 				databaseNameCondition.PropertyName = _<AuditEvent>.GetName(p => p.DatabaseName);
-				databaseNameCondition.MatchingOperation = Alerts.MatchingOperation.Inlucde;
+				databaseNameCondition.MatchingOperation = Alerts.MatchingOperation.Equals;
 				databaseNameCondition.Values = new List<object>{databaseObject.DatabaseName};
 				// The Tag stores the ObjectFilter choice, which BuildModel reads back to restore
 				// the database's mode.
@@ -224,17 +224,17 @@ namespace SelsaRen.Comply.Gui.Filter
 				var operationTypesDatabaseCondition = new Alerts.Condition();
 				operationTypesDatabaseCondition.LogicalOperator = Alerts.LogicalOperator.Before;
 				operationTypesDatabaseCondition.PropertyName = _<AuditEvent>.GetName(p => p.Operation);
-				operationTypesDatabaseCondition.MatchingOperation = Alerts.MatchingOperation.Inlucde;
+				operationTypesDatabaseCondition.MatchingOperation = Alerts.MatchingOperation.Equals;
 				operationTypesDatabaseCondition.Values = databaseObject.OperationTypes.Cast<object>().ToList();
 				databaseNameCondition.NextConditions.Add(operationTypesDatabaseCondition);
 
-				if (databaseObject.Filter == ObjectFilter.Include)
+				if (databaseObject.Filter == ObjectFilter.Custom)
 				{
 					var fullNameDatabaseCondition = new Alerts.Condition();
 					fullNameDatabaseCondition.LogicalOperator = Alerts.LogicalOperator.Before;
 					fullNameDatabaseCondition.PropertyName = _<AuditEvent>.GetName(p => p.FullName);
 					fullNameDatabaseCondition.MatchingOperation = databaseObject.IsIncludeObjectFilter
-							? Alerts.MatchingOperation.Inlucde
+							? Alerts.MatchingOperation.Equals
 							: Alerts.MatchingOperation.Exclude;
 					fullNameDatabaseCondition.Values =
 							databaseObject.ObjectNames.Select(s => s.FullName).Cast<object>().ToList();
@@ -245,7 +245,7 @@ namespace SelsaRen.Comply.Gui.Filter
 					databaseNameCondition.NextConditions.Add(fullNameDatabaseCondition);
 
 				}
-				else if (databaseObject.Filter == ObjectFilter.Exclude)
+				else if (databaseObject.Filter == ObjectFilter.AllExceptSystemObjects)
 				{
 					var exludeSysDatabaseCondition = new Alerts.Condition();
 					exludeSysDatabaseCondition.LogicalOperator = Alerts.LogicalOperator.Before;
@@ -287,7 +287,7 @@ namespace SelsaRen.Comply.Gui.Filter
 			{
 				ApplicationFilter.Items.AddRange(((List<object>)filterCondition.Values).Cast<string>());
 
-				ApplicationFilter.IsInclude = filterCondition.MatchingOperation == Alerts.MatchingOperation.Inlucde;
+				ApplicationFilter.IsInclude = filterCondition.MatchingOperation == Alerts.MatchingOperation.Equals;
 				ApplicationFilter.IsExclude = !ApplicationFilter.IsInclude;
 				// An empty value list means no restriction, so IsAll is set last and overrides the
 				// include or exclude flags read above.
@@ -300,7 +300,7 @@ namespace SelsaRen.Comply.Gui.Filter
 
 				LoginFilter.Items.AddRange(((List<object>)loginCondition.Values).Cast<string>());
 
-				LoginFilter.IsInclude = loginCondition.MatchingOperation == Alerts.MatchingOperation.Inlucde;
+				LoginFilter.IsInclude = loginCondition.MatchingOperation == Alerts.MatchingOperation.Equals;
 				LoginFilter.IsExclude = !LoginFilter.IsInclude;
 				LoginFilter.IsAll = ((List<object>)loginCondition.Values).Count == 0;
 
@@ -331,19 +331,19 @@ namespace SelsaRen.Comply.Gui.Filter
 				// Save; any further values are ignored.
 				var databaseObject = new DatabaseControlViewModel(((List<object>)databasesCondition.Values).First() as string, MainFilterModel.ManageContainerModel.ServerId);
 				// The database condition's Tag carries the ObjectFilter set by Save. A missing Tag
-				// is read as ObjectFilter.All, so no object condition is expected for it.
-				databaseObject.Filter = databasesCondition.Tag != null ? (ObjectFilter)databasesCondition.Tag : ObjectFilter.All;
+				// is read as ObjectFilter.AllObjects, so no object condition is expected for it.
+				databaseObject.Filter = databasesCondition.Tag != null ? (ObjectFilter)databasesCondition.Tag : ObjectFilter.AllObjects;
 
 				var operationTypesCondition = databasesCondition.NextConditions.FirstOrDefault();
 
 				if(operationTypesCondition != null)
 					databaseObject.OperationTypes.AddRange(((List<object>)operationTypesCondition.Values).Cast<OperationType>());
 
-				if (databaseObject.Filter == ObjectFilter.Include)
+				if (databaseObject.Filter == ObjectFilter.Custom)
 				{
 					var excludeObjectNames = databasesCondition.NextConditions.Skip(1).FirstOrDefault();
 
-					databaseObject.IsIncludeObjectFilter = excludeObjectNames.MatchingOperation == Alerts.MatchingOperation.Inlucde;
+					databaseObject.IsIncludeObjectFilter = excludeObjectNames.MatchingOperation == Alerts.MatchingOperation.Equals;
 
 
 					if (excludeObjectNames != null)

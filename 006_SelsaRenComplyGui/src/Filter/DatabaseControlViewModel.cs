@@ -102,9 +102,9 @@ namespace SelsaRen.Comply.Gui.Filter
         {
             switch (Filter)
             {
-                case ObjectFilter.All:
+                case ObjectFilter.AllObjects:
                     {
-                        return ObjectFilterOptions.All;
+                        return ObjectFilterOptions.AllObjects;
                     }
                 case ObjectFilter.None:
                     {
@@ -115,8 +115,8 @@ namespace SelsaRen.Comply.Gui.Filter
                         // Custom is split by the include flag into CustomInclude or CustomExclude;
                         // Filter and IsIncludeObjectFilter together hold the combined option.
                         if (!IsIncludeObjectFilter)
-                            return ObjectFilterOptions.CustomExclude;
-                        return ObjectFilterOptions.CustomInclude;
+                            return ObjectFilterOptions.Exclude;
+                        return ObjectFilterOptions.Include;
                     }
                 default:
                     {
@@ -133,9 +133,9 @@ namespace SelsaRen.Comply.Gui.Filter
         {
             switch (value)
             {
-                case ObjectFilterOptions.All:
+                case ObjectFilterOptions.AllObjects:
                     {
-                        m_filter = ObjectFilter.All;
+                        m_filter = ObjectFilter.AllObjects;
                         m_isIncludeObjectFilter = true;
                         break;
                     }
@@ -145,13 +145,13 @@ namespace SelsaRen.Comply.Gui.Filter
                         m_isIncludeObjectFilter = true;
                         break;
                     }
-                case ObjectFilterOptions.CustomExclude:
+                case ObjectFilterOptions.Exclude:
                     {
                         m_filter = ObjectFilter.Custom;
                         m_isIncludeObjectFilter = false;
                         break;
                     }
-                case ObjectFilterOptions.CustomInclude:
+                case ObjectFilterOptions.Include:
                     {
                         m_filter = ObjectFilter.Custom;
                         m_isIncludeObjectFilter = true;
@@ -168,7 +168,7 @@ namespace SelsaRen.Comply.Gui.Filter
         public bool IsCustomObjectFilter
         {
             // True for both CustomInclude and CustomExclude.
-            get { return ObjectFilterOption != ObjectFilterOptions.All && ObjectFilterOption != ObjectFilterOptions.None; }
+            get { return ObjectFilterOption != ObjectFilterOptions.AllObjects && ObjectFilterOption != ObjectFilterOptions.None; }
         }
 
 

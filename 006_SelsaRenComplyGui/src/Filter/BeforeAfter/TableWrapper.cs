@@ -66,7 +66,7 @@ namespace SelsaRen.Comply.Gui.Filter.BeforeAfter
 
         private void Columns_HashSetChanged(object sender, HashSetChangedEventArgs<ColumnWrapper> e)
         {
-            if (e.Reason == HashSetChangedReason.Added || e.Reason == HashSetChangedReason.ListChanged)
+            if (e.Reason == HashSetChangedReason.Added || e.Reason == HashSetChangedReason.AddedRange)
                 e.Items.Foreach(p => p.Property(c => c.Insert).Property(c => c.Update).Property(c => c.Delete).WhenChangedExecute(RefreshDmls));
             else if (e.Reason == HashSetChangedReason.Removed)
                 e.Items.Foreach(p => p.Property(c => c.Insert).Property(c => c.Update).Property(c => c.Delete).Remove(RefreshDmls));

@@ -38,7 +38,7 @@ namespace SelsaRen.Comply.Gui.Filter.BeforeAfter
 
             // A null value means the tables disagree; only a definite true or false is pushed to
             // every table.
-            Property(p => p.Insert).WhenChangedExecute((a, b) =>
+            Property(_<DatabaseControlViewModel>.GetName(p => p.Insert)).WhenChangedExecute((a, b) =>
             {
                 if (Insert != null)
                 {
@@ -50,7 +50,7 @@ namespace SelsaRen.Comply.Gui.Filter.BeforeAfter
                 }
             });
 
-            Property(p => p.Update).WhenChangedExecute((a, b) =>
+            Property(_<DatabaseControlViewModel>.GetName(p => p.Update)).WhenChangedExecute((a, b) =>
             {
                 if (Update != null)
                 {
@@ -60,7 +60,7 @@ namespace SelsaRen.Comply.Gui.Filter.BeforeAfter
                 }
             });
 
-            Property(p => p.Delete).WhenChangedExecute((a, b) =>
+            Property(_<DatabaseControlViewModel>.GetName(p => p.Delete)).WhenChangedExecute((a, b) =>
             {
                 if (Delete != null)
                 {
@@ -158,7 +158,7 @@ namespace SelsaRen.Comply.Gui.Filter.BeforeAfter
         {
             // Handlers are attached on add or reset and detached on remove, so tables taken out of
             // the set no longer drive the summary.
-            if (e.Reason == HashSetChangedReason.Added || e.Reason == HashSetChangedReason.Reset)
+            if (e.Reason == HashSetChangedReason.Added || e.Reason == HashSetChangedReason.AddedRange)
             {
                 e.Items.Where(p => p != null).Foreach(p => p.Property(c => c.Insert).Property(c => c.Update).Property(c => c.Delete).WhenChangedExecute(RefreshProperties));
             }
@@ -182,19 +182,19 @@ namespace SelsaRen.Comply.Gui.Filter.BeforeAfter
         public bool? Insert
         {
             get { return _insert; }
-            set { SetProperty(p => p.Insert, ref _insert, value); }
+            set { SetProperty((DatabaseControlViewModel p) => p.Insert, ref _insert, value); }
         }
 
         public bool? Update
         {
             get { return _update; }
-            set { SetProperty(p => p.Update, ref _update, value); }
+            set { SetProperty((DatabaseControlViewModel p) => p.Update, ref _update, value); }
         }
 
         public bool? Delete
         {
             get { return _delete; }
-            set { SetProperty(p => p.Delete, ref _delete, value); }
+            set { SetProperty((DatabaseControlViewModel p) => p.Delete, ref _delete, value); }
         }
 
         public List<TableWrapper> OriginalTables { get; private set; }
