@@ -14,5 +14,6 @@ namespace SelsaRen.Comply.Gui
         internal static string GettingDatabasesListFormTheServer { get { return "Getting the list of databases from the server..."; } }
         internal static string SystemConfigIsMissingPleaseContactSupport { get { return "The system configuration is missing. Please contact support."; } }
         internal static string ThereAreNoMoreLeftDatabasesToAddForAuditing { get { return "There are no more databases left to add for auditing."; } }
+        internal static string ProgressBarText { get { return "{0} of {1}"; } }
     }
 }

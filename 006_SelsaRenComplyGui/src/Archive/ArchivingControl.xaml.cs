@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using SelsaRen.Comply.Gui.Shared.Controls;
-using SelsaRen.Comply.Gui.Shared.Misc;
-using SelsaRen.Comply.Shared.Misc;
 
 namespace SelsaRen.Comply.Gui.Archive
 {

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using SelsaRen.Comply.Gui.Filter.DatabasesContainer;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Event;
-using Model = SelsaRen.Comply.Gui.Repository.FilterSettingsContainer;
 
 
 namespace SelsaRen.Comply.Gui.Filter
