@@ -8,6 +8,7 @@ using SelsaRen.Comply.Gui.AdvancedFilter;
 using SelsaRen.Comply.Gui.Manage;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
+using Condition = SelsaRen.Comply.Shared.Alerts.Condition;
 using SelsaRen.Comply.Shared.DotNet;
 using SelsaRen.Comply.Shared.Event;
 using SelsaRen.Comply.Shared.Packages;
@@ -258,7 +259,7 @@ namespace SelsaRen.Comply.Gui.Filter
                     displayMemberPath: _<InstanceName>.GetName(p => p.FullName),
                     valueMemberPath: _<InstanceName>.GetName(p => p.AccessName),
                     singleSelectOnly: true,
-                    matchingOperations: new MatchingOperation[] { MatchingOperation.IsEqualTo, MatchingOperation.IsNotEqualTo, }
+                    matchingOperations: new MatchingOperation[] { MatchingOperation.Equals, MatchingOperation.NotEquals, }
                     );
             var databaseFilter = new ItemConditionProperty(
                         name: _<AuditEvent>.GetName(c => c.DatabaseName),
