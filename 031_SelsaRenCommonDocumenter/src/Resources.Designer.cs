@@ -1226,5 +1226,32 @@ namespace SelsaRen.Common.Documenter {
                 return ResourceManager.GetString("STATISTICAL_SEMANTICS_CAPTION", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SSIS project files.
+        /// </summary>
+        public static string PROJECTFILES_INDEX_HEADER {
+            get {
+                return ResourceManager.GetString("PROJECTFILES_INDEX_HEADER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No project files exist.
+        /// </summary>
+        public static string EMPTY_PROJECT_INDEX_HEADER {
+            get {
+                return ResourceManager.GetString("EMPTY_PROJECT_INDEX_HEADER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Project file.
+        /// </summary>
+        public static string TABLE_CAPTION_PROJECT_FILE {
+            get {
+                return ResourceManager.GetString("TABLE_CAPTION_PROJECT_FILE", resourceCulture);
+            }
+        }
     }
 }

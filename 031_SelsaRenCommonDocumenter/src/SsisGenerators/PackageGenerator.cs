@@ -5,6 +5,7 @@ using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.Ssis;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.SsisLoader;
+using static SelsaRen.Common.Documenter.Classes.StatusReporting;
 
 namespace SelsaRen.Common.Documenter.SsisGenerators
 {
@@ -98,7 +99,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
                 Logger.Error(exception.ToString());
             }
             //Update status after Control flows generation.
-            Status.NextPartial(true, "Documented control flow");
+            Progress.Status.NextPartial(true, "Documented control flow");
             
             //Generate the list of all elements
             var lists = new List<List<SsisElement>>(16);
@@ -110,7 +111,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after Configuration element generation.
-            Status.NextPartial(true, "Documented configuration");
+            Progress.Status.NextPartial(true, "Documented configuration");
 
             if (generator.Options.SsisOptions.ConnectionManagers)
             {
@@ -118,7 +119,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after Connection manager element generation.
-            Status.NextPartial(true, "Documented connection managers");
+            Progress.Status.NextPartial(true, "Documented connection managers");
 
             if (generator.Options.SsisOptions.EventHandlers)
             {
@@ -126,7 +127,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after Event handlers element generation.
-            Status.NextPartial(true, "Documented event handlers");
+            Progress.Status.NextPartial(true, "Documented event handlers");
 
             if (generator.Options.SsisOptions.ExtendedProperties)
             {
@@ -134,7 +135,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after Extended properties element generation.
-            Status.NextPartial(true, "Documented extended properties");
+            Progress.Status.NextPartial(true, "Documented extended properties");
 
             if (generator.Options.SsisOptions.Executables)
             {
@@ -142,7 +143,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after Executables element generation.
-            Status.NextPartial(true, "Documented executables");
+            Progress.Status.NextPartial(true, "Documented executables");
 
             if (generator.Options.SsisOptions.LogEntryInformations)
             {
@@ -150,7 +151,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after Log entry information element generation.
-            Status.NextPartial(true, "Documented log entry information");
+            Progress.Status.NextPartial(true, "Documented log entry information");
 
             if (generator.Options.SsisOptions.LogProviders)
             {
@@ -158,7 +159,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after Log providers element generation.
-            Status.NextPartial(true, "Documented log providers");
+            Progress.Status.NextPartial(true, "Documented log providers");
 
             if (generator.Options.SsisOptions.PrecedenceConstraints)
             {
@@ -167,7 +168,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after Precedence constraints element generation.
-            Status.NextPartial(true, "Documented precedence constraints");
+            Progress.Status.NextPartial(true, "Documented precedence constraints");
 
             if (generator.Options.SsisOptions.ProjectParameters)
             {
@@ -175,7 +176,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after Project parameters element generation.
-            Status.NextPartial(true, "Documented project parameters");
+            Progress.Status.NextPartial(true, "Documented project parameters");
 
 
             if (generator.Options.SsisOptions.Variables)
@@ -196,7 +197,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after Variables element generation.
-            Status.NextPartial(true, "Documented variables");
+            Progress.Status.NextPartial(true, "Documented variables");
 
             if (generator.Options.SsisOptions.IncludePackageSource)
             {
@@ -214,7 +215,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
             }
 
             //Update status after document source information.
-            Status.NextPartial(true, "Documented package source");
+            Progress.Status.NextPartial(true, "Documented package source");
             
             //Create an SSIS element generator
             var generic = new SsisElementGenerator(this.context);

@@ -5,7 +5,7 @@ using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
 using SelsaRen.Common.Documenter.Internal.DataSources;
 using SelsaRen.Common.Documenter.Internal.Ssis;
-using SelsaRen.Common.Documenter.Classes;
+using static SelsaRen.Common.Documenter.Classes.StatusReporting;
 
 namespace SelsaRen.Common.Documenter.SsisGenerators
 {
