@@ -27,6 +27,8 @@ namespace SelsaRen.Common.ISourceControl
 
         bool SupportRemoveMapping();
 
+        bool CleanupOldWorkspaces();
+
         bool Commit(List<CommitObject> changes, string comment);
 
         bool CommitChanges(List<CommitObject> changes, string comment);

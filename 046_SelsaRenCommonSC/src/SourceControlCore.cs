@@ -89,6 +89,14 @@ namespace SelsaRen.Common.SourceControl.SourceControlCore
             return Implementor.RemoveMapping(m_connectionInfo.WorkingFolder);
         }
 
+        /// <summary>
+        /// The link's workspace mapping removed and made again.
+        /// </summary>
+        public bool CleanupOldWorkspaces()
+        {
+            return RemoveMapping() && MapRepository();
+        }
+
         public bool UnmapRepository()
         {
             if (m_loggedIn)

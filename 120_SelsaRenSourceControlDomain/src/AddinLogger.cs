@@ -27,5 +27,10 @@ namespace SelsaRen.SourceControl.Domain
         {
             get { return s_instance.Value; }
         }
+
+        public static void SendLogs(System.Windows.Forms.IWin32Window owner)
+        {
+            SelsaRen.Common.UI.Classes.LogFilesCollector.PackLogFiles(owner);
+        }
     }
 }

@@ -41,5 +41,10 @@ namespace SelsaRen.Common.SourceControl.Interfaces.Types
         ApexAuditTrailSystem,
         DACPAC,
         Database,
+
+        /// <summary>
+        /// Git on Azure DevOps
+        /// </summary>
+        AzureDevOpsWithGit,
     }
 }

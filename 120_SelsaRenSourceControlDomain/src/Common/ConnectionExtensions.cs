@@ -47,6 +47,18 @@ namespace SelsaRen.SourceControl.Domain.Common
             return Convert.ToInt32(SQLScripts.GetDatabaseID.ExecuteScalar(session));
         }
 
+        public static bool DatabaseAndUserEquals(this MsSQLConnectionInfo session, MsSQLConnectionInfo other)
+        {
+            return other != null && session.ServerName == other.ServerName && session.DatabaseName == other.DatabaseName
+                   && session.DisplayName == other.DisplayName;
+        }
+
+        public static bool IsCloudServer(this MsSQLConnectionInfo session)
+        {
+            var version = session.GetSQLServerVersion();
+            return version == SQLServerVersion.SQLAzure || version == SQLServerVersion.SQLAmazon;
+        }
+
         public static bool EqualsWith(this MsSQLConnectionInfo session, MsSQLConnectionInfo other)
         {
             return other != null && session.ServerName == other.ServerName && session.DatabaseName == other.DatabaseName

@@ -12,6 +12,7 @@ namespace SelsaRen.SourceControl.Domain.Common
 		/// </summary>
 		SQLAmazon = 1,
 		SQLAzure = 2,
+		SQLAzureV12 = 3,
 		SQL2005 = 90,
 		SQL2008R2 = 100,
 		SQL2008 = 105,

@@ -15,5 +15,11 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer
         public Func<string, MsSQLConnectionInfo, bool> CanCreateFrameworkDatabase { get; set; }
 
         public Func<MsSQLConnectionInfo, string> GetFrameworkDatabaseName { get; set; }
+
+        public bool HasPermissionsSharedModel => string.IsNullOrEmpty(MissingPermissionsMessageSharedModel);
+
+        public bool HasPermissionsDedicatedModel => string.IsNullOrEmpty(MissingPermissionsMessageDedicatedModel);
+
+        public bool HasPermissionsAnyModel => HasPermissionsSharedModel || HasPermissionsDedicatedModel;
     }
 }

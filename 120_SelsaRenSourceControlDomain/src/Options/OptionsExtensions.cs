@@ -32,6 +32,14 @@ namespace SelsaRen.SourceControl.Domain.Options
             }
             return options;
         }
+
+        /// <summary>
+        /// The link's driver (SourceControlDriver.Driver over the link's connection).
+        /// </summary>
+        public static SelsaRen.Common.ISourceControl.ISourceControlCore Driver(this SourceControlConnectionInfo sourceControlConnectionInfo)
+        {
+            return SelsaRen.Common.SC.SourceControlDriver.Driver(sourceControlConnectionInfo);
+        }
         #endregion
     }
 }

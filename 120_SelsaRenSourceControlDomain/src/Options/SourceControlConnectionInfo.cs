@@ -43,6 +43,8 @@ namespace SelsaRen.SourceControl.Domain.Options
 
         public bool CheckInPolicy { get; set; }
 
+        public bool UseWindowsAuth { get; set; }
+
         /// <summary>
         /// The built drivers' connection settings for this link (SourceControlDriver.Driver): the
         /// reverse of OptionsConverter's old-to-new conversion.

@@ -135,7 +135,7 @@ namespace SelsaRen.SourceControl.Presentation.Database
             var frameworkSensor = new FrameworkSensor()
             {
                 Model = linkDatabaseInfo.DatabaseInfo.DatabaseModel,
-                Version = DatabaseFrameworkVersion.Version.ToString(CultureInfo.InvariantCulture),
+                Version = Framework.VERSION.ToString(CultureInfo.InvariantCulture),
                 Action = "Create"
             };
 
@@ -541,7 +541,7 @@ namespace SelsaRen.SourceControl.Presentation.Database
             var frameworkSensor = new FrameworkSensor()
             {
                 Model = linkDatabaseInfo.DatabaseInfo.DatabaseModel,
-                Version = DatabaseFrameworkVersion.Version.ToString(CultureInfo.InvariantCulture),
+                Version = Framework.VERSION.ToString(CultureInfo.InvariantCulture),
                 Action = "Upgrade"
             };
 
@@ -982,7 +982,7 @@ namespace SelsaRen.SourceControl.Presentation.Database
             var frameworkSensor = new FrameworkSensor()
             {
                 Model = linkDatabaseInfo.DatabaseInfo.DatabaseModel,
-                Version = DatabaseFrameworkVersion.Version.ToString(CultureInfo.InvariantCulture),
+                Version = Framework.VERSION.ToString(CultureInfo.InvariantCulture),
                 Action = "Delete"
             };
 
@@ -1020,7 +1020,7 @@ namespace SelsaRen.SourceControl.Presentation.Database
             data.Add("DefaultBranchUsed", defaultBranch);
 
             // TFS-specific settings are added only for the AzureAndTFS type.
-            if (sourceControlConnectionInfo.SourceControlType == SCNativeType.AzureAndTFS)
+            if (sourceControlConnectionInfo.SourceControlType == SCNativeType.TFS)
             {
                 data.Add("UseWindowsAuth", sourceControlConnectionInfo.UseWindowsAuth ? "True" : "False");
                 data.Add("TfsCheckInPolicy", sourceControlConnectionInfo.CheckInPolicy ? "True" : "False");
@@ -1037,7 +1037,7 @@ namespace SelsaRen.SourceControl.Presentation.Database
             if (!File.Exists(path))
                 return CommitChangeType.Add;
 
-            return CommitChangeType.Edit;
+            return CommitChangeType.Modify;
         }
 
         private static LinkDatabaseInfo GetLinkDatabaseInfo(SetupParameters setupParameters)
