@@ -62,8 +62,6 @@ namespace SelsaRen.SourceControl.Presentation.Actions { }
 namespace SelsaRen.SourceControl.Presentation.Actions.ActionCenter.StaticDataLinkScriptViewer { }
 namespace SelsaRen.SourceControl.Presentation.AddIn { }
 namespace SelsaRen.SourceControl.Presentation.AddIn.Dedicated { }
-namespace SelsaRen.SourceControl.Presentation.Common.EventHandlers { }
-namespace SelsaRen.SourceControl.Presentation.Common.ToolTips { }
 namespace SelsaRen.SourceControl.Presentation.Controls { }
 namespace SelsaRen.SourceControl.Presentation.Controls.MultilineCellEditor { }
 namespace SelsaRen.SourceControl.Presentation.Database.UserFeedback.DbObjectNode { }

@@ -7,7 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using SelsaRen.Common.MergeDiff;
-using SelsaRen.Common.MergeDiff.UI.Classes.Enums;
+using static SelsaRen.Common.MergeDiff.UI.Classes.Enums;
 using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Common.Scripting;

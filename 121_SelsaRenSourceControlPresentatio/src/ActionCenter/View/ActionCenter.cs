@@ -43,8 +43,6 @@ using SelsaRen.SourceControl.Domain.DatabaseLayer;
 using SelsaRen.SourceControl.Domain.Options;
 using SelsaRen.SourceControl.Domain.Services;
 using SelsaRen.SourceControl.Domain.Settings;
-using SelsaRen.SourceControl.Presentation.Common.EventHandlers;
-using SelsaRen.SourceControl.Presentation.Common.ToolTips;
 using SelsaRen.SourceControl.Presentation.Database;
 using SelsaRen.SourceControl.Presentation.MergeDiffTool;
 using SelsaRen.SourceControl.Presentation.MergeDiffTool.Configuration;

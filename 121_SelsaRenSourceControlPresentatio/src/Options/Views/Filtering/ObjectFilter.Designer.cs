@@ -44,8 +44,8 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views.Filtering
             this.gcolTypeRepo = new DevExpress.XtraGrid.Columns.GridColumn();
             this.repositoryItemImagedComboBoxEdit1 = new SelsaRen.Common.SourceControl.UI.Controls.RepositoryItemImagedComboBoxEdit();
             this.gcolSchemaRepo = new DevExpress.XtraGrid.Columns.GridColumn();
-            this.cbeSchema = new CheckedImageComboBoxEdit();
-            this.cbeType = new CheckedImageComboBoxEdit();
+            this.cbeSchema = new SelsaRen.Common.SourceControl.UI.Controls.CheckedImageComboBoxEdit();
+            this.cbeType = new SelsaRen.Common.SourceControl.UI.Controls.CheckedImageComboBoxEdit();
             this.Root = new DevExpress.XtraLayout.LayoutControlGroup();
             this.layoutControlItem1 = new DevExpress.XtraLayout.LayoutControlItem();
             this.layoutControlItem3 = new DevExpress.XtraLayout.LayoutControlItem();
@@ -610,8 +610,8 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views.Filtering
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem1;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem2;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem3;
-        private CheckedImageComboBoxEdit cbeSchema;
-        private CheckedImageComboBoxEdit cbeType;
+        private SelsaRen.Common.SourceControl.UI.Controls.CheckedImageComboBoxEdit cbeSchema;
+        private SelsaRen.Common.SourceControl.UI.Controls.CheckedImageComboBoxEdit cbeType;
         private DevExpress.XtraEditors.SimpleButton btnImport;
         private DevExpress.XtraEditors.SimpleButton btnExport;
         private DevExpress.XtraLayout.LayoutControlItem lciExport;

@@ -11,7 +11,7 @@ using SelsaRen.Common.UI.Classes;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.Services.Import;
-using SelsaRen.SourceControl.Domain.Util.ObjectType;
+using SelsaRen.SourceControl.Domain.Util;
 using SelsaRen.SourceControl.Presentation.Options.Common;
 using SelsaRen.SourceControl.Presentation.Options.ViewModels;
 using SelsaRen.SourceControl.Presentation.Options.Views.Databases.Compare;
@@ -30,7 +30,7 @@ using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using ObjectTypeDic = SelsaRen.SourceControl.Domain.Util.ObjectType.Dictionary;
+using ObjectTypeDic = SelsaRen.SourceControl.Domain.Util.Dictionary;
 
 namespace SelsaRen.SourceControl.Presentation.Options.Views.Filtering
 {
