@@ -442,6 +442,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool HighlightFindResults { get; set; } = true;
         public int FindDelay { get; set; } = 1000;
         public bool AllowFindPanel { get; set; } = true;
+        public GridFindPanelLocation FindPanelLocation { get; set; }
     }
 
     public class OptionsBehavior

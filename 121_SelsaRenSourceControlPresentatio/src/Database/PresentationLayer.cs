@@ -873,7 +873,7 @@ namespace SelsaRen.SourceControl.Presentation.Database
                 // writing any file.
                 if (sourceControlConnectionInfo.SourceControlType != SCNativeType.AzureDevOpsWithGit)
                 {
-                    var form = new InputCommentForm.InputCommentForm(sqlObject.Schema + "." + sqlObject.Name, sqlObject.Type)
+                    var form = new SelsaRen.SourceControlUI.UI.Forms.InputCommentForm(sqlObject.Schema + "." + sqlObject.Name, sqlObject.Type, 0)
                     {
                         CommentRequired = NewApplicationOptions.Instance.ActionCenter.RequireComments
                     };
