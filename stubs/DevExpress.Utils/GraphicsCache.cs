@@ -14,6 +14,11 @@ namespace DevExpress.Utils.Drawing
 
         public PaintHelper Paint { get; } = new PaintHelper();
 
+        public void DrawString(string text, Font font, Brush brush, Rectangle bounds, StringFormat format)
+        {
+            Graphics.DrawString(text, font, brush, bounds, format);
+        }
+
         public void Dispose() { }
     }
 

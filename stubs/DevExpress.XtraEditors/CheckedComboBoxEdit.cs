@@ -88,6 +88,8 @@ namespace DevExpress.XtraEditors
         private readonly ToolStripDropDown m_dropDown = new ToolStripDropDown { AutoClose = true };
         private readonly CheckedListBoxControl m_list = new CheckedListBoxControl { BorderStyle = BorderStyle.None, IntegralHeight = false };
         private bool m_filling;
+        private DevExpress.XtraEditors.Popup.CheckedPopupContainerForm m_popupForm;
+        private DevExpress.XtraEditors.Popup.BlobSimpleButtonType m_pressedButton;
 
         public CheckedComboBoxEdit() : this(new RepositoryItemCheckedComboBoxEdit())
         {
@@ -100,7 +102,8 @@ namespace DevExpress.XtraEditors
             m_dropDown.Closed += (s, e) =>
             {
                 m_list.RaiseValidated();
-                var args = new CloseUpEventArgs(EditValue);
+                var args = new CloseUpEventArgs(EditValue) { PressedButton = m_pressedButton };
+                m_pressedButton = DevExpress.XtraEditors.Popup.BlobSimpleButtonType.None;
                 CloseUp?.Invoke(this, args);
                 Properties.RaiseCloseUp(this, args);
             };
@@ -113,6 +116,8 @@ namespace DevExpress.XtraEditors
 
         public new RepositoryItemCheckedComboBoxEdit Properties => (RepositoryItemCheckedComboBoxEdit)base.Properties;
         public event EventHandler Popup;
+        /// <summary>Raised before the list opens.</summary>
+        public event EventHandler BeforePopup;
         public event ListBoxDrawItemEventHandler DrawListBoxItem;
         public event CustomDisplayTextEventHandler CustomDisplayText { add { Properties.CustomDisplayText += value; } remove { Properties.CustomDisplayText -= value; } }
         /// <summary>Raised when the list closes, with the edit value it leaves.</summary>
@@ -146,8 +151,28 @@ namespace DevExpress.XtraEditors
             m_dropDown.Close();
         }
 
+        /// <summary>
+        /// The drop-down as a popup form: its OK button (added under the list on first call) closes the list as
+        /// pressed OK.
+        /// </summary>
+        public DevExpress.XtraEditors.Popup.CheckedPopupContainerForm GetPopupEditForm()
+        {
+            if (m_popupForm == null)
+            {
+                m_popupForm = new DevExpress.XtraEditors.Popup.CheckedPopupContainerForm();
+                m_popupForm.OkButton.Click += (s, e) =>
+                {
+                    m_pressedButton = DevExpress.XtraEditors.Popup.BlobSimpleButtonType.Ok;
+                    ClosePopup();
+                };
+                m_dropDown.Items.Add(new ToolStripControlHost(m_popupForm.OkButton));
+            }
+            return m_popupForm;
+        }
+
         public void ShowPopup()
         {
+            BeforePopup?.Invoke(this, EventArgs.Empty);
             Popup?.Invoke(this, EventArgs.Empty);
             m_filling = true;
             try

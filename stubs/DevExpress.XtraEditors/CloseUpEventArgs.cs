@@ -9,6 +9,7 @@ namespace DevExpress.XtraEditors.Controls
         public CloseUpEventArgs(object value, bool acceptValue) { Value = value; AcceptValue = acceptValue; }
         public object Value { get; set; }
         public bool AcceptValue { get; set; } = true;
+        public DevExpress.XtraEditors.Popup.BlobSimpleButtonType PressedButton { get; set; }
     }
 
     public delegate void CloseUpEventHandler(object sender, CloseUpEventArgs e);

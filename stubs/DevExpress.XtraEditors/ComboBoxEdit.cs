@@ -262,6 +262,8 @@ namespace DevExpress.XtraEditors
         }
         public Control PopupWindow => m_popupWindow;
         public event EventHandler Popup;
+        /// <summary>Raised before the list opens.</summary>
+        public event EventHandler BeforePopup;
         /// <summary>Raised before the selected item changes; a cancelled change puts the previous item back.</summary>
         public event ChangingEventHandler EditValueChanging;
         public event ButtonPressedEventHandler ButtonClick { add { Properties.ButtonClick += value; } remove { Properties.ButtonClick -= value; } }
@@ -283,6 +285,7 @@ namespace DevExpress.XtraEditors
             m_droppingDown = true;
             try
             {
+                BeforePopup?.Invoke(this, EventArgs.Empty);
                 base.OnDropDown(e);
                 EditorButton button = Properties.Buttons.FirstOrDefault(b => b.Kind == ButtonPredefines.Combo);
                 if (button != null)

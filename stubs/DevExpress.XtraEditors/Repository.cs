@@ -115,6 +115,8 @@ namespace DevExpress.XtraEditors.Repository
         public event DevExpress.XtraEditors.Controls.CustomDisplayTextEventHandler CustomDisplayText;
         public void BeginInit() { }
         public void EndInit() { }
+        public void BeginUpdate() { }
+        public void EndUpdate() { Changed?.Invoke(); }
         internal void RaiseEditValueChanged(object sender) { EditValueChanged?.Invoke(sender, EventArgs.Empty); }
         public event KeyEventHandler KeyDown;
         public event KeyPressEventHandler KeyPress;

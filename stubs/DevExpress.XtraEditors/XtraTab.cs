@@ -33,6 +33,8 @@ namespace DevExpress.XtraTab
     {
         private XtraTabPage m_previous;
 
+        public TabButtonShowMode HeaderButtonsShowMode { get; set; }
+
         public XtraTabControl()
         {
             base.Selecting += (s, e) =>

@@ -57,6 +57,7 @@ namespace DevExpress.XtraGrid.Columns
 
         public string Name { get; set; }
         public object Tag { get; set; }
+        public DevExpress.XtraGrid.ColumnFilterMode FilterMode { get; set; }
         public string Caption { get; set; }
         public string FieldName { get; set; }
         public int Width { get; set; } = 75;

@@ -5,6 +5,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         Default,
         Top,
-        Bottom
+        Bottom,
+        GroupPanel
     }
 }
