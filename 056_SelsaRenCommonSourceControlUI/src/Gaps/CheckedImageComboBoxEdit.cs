@@ -14,6 +14,11 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
         }
 
         public new RepositoryItemCheckedImageComboBoxEdit Properties => (RepositoryItemCheckedImageComboBoxEdit)base.Properties;
+
+        /// <summary>
+        /// Whether the items are schemas (set by the object filter's schema list).
+        /// </summary>
+        public bool IsSchemaList { get; set; }
     }
 
     public class RepositoryItemCheckedImageComboBoxEdit : RepositoryItemCheckedComboBoxEdit

@@ -1,14 +1,17 @@
 // Missing from the first commit: one link's script and comparison options editor (077's comparison options control,
 // with a footer that resets the options), written from its callers (ScriptOptions, PresentationLayer's linking).
+using System;
 using System.Reflection;
 using System.Windows.Forms;
+using SelsaRen.Common.SC.Enums;
+using SelsaRen.Common.SourceControl.UI;
 using SelsaRen.DiffEngine.UI.Controls;
 using SelsaRen.SourceControl.Domain.Options;
 using DevExpress.XtraEditors;
 
 namespace SelsaRen.SourceControl.Presentation.Options.Views
 {
-    public class ScriptOption : XtraUserControl
+    public class ScriptOption : XtraUserControl, ILinkingWizard
     {
         private readonly ComparisonOptions m_comparisonOptions;
 
@@ -19,6 +22,8 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
         }
 
         public ComparisonOptions ComparisonOptions => m_comparisonOptions;
+
+        public EventHandler<DatabaseModel> DatabaseModelChanged { get; set; }
 
         /// <summary>
         /// With showFooter false the page holding the editor shows the footer.

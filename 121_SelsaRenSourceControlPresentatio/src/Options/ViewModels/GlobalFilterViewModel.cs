@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.UI.Forms;
+using SelsaRen.SourceControl.Domain;
 using SelsaRen.SourceControl.Domain.ActionCenter;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.DatabaseLayer;

@@ -103,7 +103,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
 
             ExcludedSchemas.AddRangeNotDuplicate(GlobalFilters.GlobalExcludedSchemas);
             // The global type "All" stands for the custom scripts entry and not for every type.
-            ExcludedTypes.AddRangeNotDuplicate(GlobalFilters.GlobalExcludedTypes.Select(gf => gf == "All" ? "Custom scripts" : gf.GetSQLObjectClass().SqlObjClassFullName()));
+            ExcludedTypes.AddRangeNotDuplicate(GlobalFilters.GlobalExcludedTypes.Select(gf => gf == "All" ? "Custom scripts" : SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(gf.GetSQLObjectClass())));
             ExcludedSchemasChanged?.Invoke(null, null);
             ExcludedTypesChanged?.Invoke(null, null);
 
@@ -140,7 +140,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
             ExcludedSchemas = Model.Excluded.GetSchemasFilter().Select(sc => sc.Schema).ToList();
             ExcludedTypes = Model.Excluded.GetTypesFilter().Select(t => t.Type == SqlObjClass.All && string.IsNullOrEmpty(t.Name)
                     ? "Custom scripts"
-                    : t.Type.SqlObjClassFullName()).ToList();
+                    : SelsaRen.Diff.Engine.Helper.SqlHelper.SqlObjClassFullName(t.Type)).ToList();
             
             var objectFilter = Model.Excluded.GetObjectFilter();
             var objects = Model.SqlObjects;

@@ -6,6 +6,7 @@ using SelsaRen.Common.SourceControl.Domain;
 using SelsaRen.Common.SourceControl.Domain.Domain;
 using SelsaRen.Common.SourceControl.UI;
 using SelsaRen.Common.SourceControl.UI.Forms;
+using SelsaRen.Common.SourceControl.UI.NewImplementation.Extensions;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Classes;
 using SelsaRen.Common.UI.Forms;
@@ -30,7 +31,6 @@ using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using ObjectTypeDic = SelsaRen.SourceControl.Domain.Util.Dictionary;
 
 namespace SelsaRen.SourceControl.Presentation.Options.Views.Filtering
 {
@@ -189,7 +189,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views.Filtering
             // Rebuilds both combos' checked items from the model's exclusion lists when those
             // lists change, for example after an import.
             List<string> includedSchemas = m_schemas.Except(m_viewModel.ExcludedSchemas).ToList();
-            List<string> includedTypes = ObjectTypeDic.ObjectTypeNames().Except(m_viewModel.ExcludedTypes).ToList();
+            List<string> includedTypes = ObjectType.Dictionary.ObjectTypeNames().Except(m_viewModel.ExcludedTypes).ToList();
 
             SetView(cbeSchema, includedSchemas);
             SetView(cbeType, includedTypes);
@@ -370,7 +370,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views.Filtering
                     m_schemas.Clear();
                     m_schemas.AddRange(m_viewModel.m_schemas);
                     cbeSchema.Invoke(m_setComboBoxDataSource, new object[] { cbeSchema, SCHEMA, m_schemas, m_viewModel.ExcludedSchemas });
-                    cbeType.Invoke(m_setComboBoxDataSource, new object[] { cbeType, TYPE, ObjectTypeDic.ObjectTypeNames(), m_viewModel.ExcludedTypes });
+                    cbeType.Invoke(m_setComboBoxDataSource, new object[] { cbeType, TYPE, ObjectType.Dictionary.ObjectTypeNames(), m_viewModel.ExcludedTypes });
                 });
             }
         }
@@ -505,9 +505,9 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views.Filtering
             if (columnName == TYPE)
             {
                 // Types follow the same rule as schemas: all type names minus the checked ones.
-                m_viewModel.ExcludedTypes = ObjectTypeDic.ObjectTypeNames().Except(list).ToList();
+                m_viewModel.ExcludedTypes = ObjectType.Dictionary.ObjectTypeNames().Except(list).ToList();
                 if (m_repoModel != null)
-                    m_repoModel.ExcludedTypes = ObjectTypeDic.ObjectTypeNames().Except(list).ToList();
+                    m_repoModel.ExcludedTypes = ObjectType.Dictionary.ObjectTypeNames().Except(list).ToList();
             }
         }
 

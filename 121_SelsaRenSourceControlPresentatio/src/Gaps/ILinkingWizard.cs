@@ -1,0 +1,15 @@
+// Missing from the first commit: a page the linking wizard adds as a tab (the object filter, the script options), told
+// of the development model chosen and saved when the wizard finishes; written from its callers (LinkingWizardForm,
+// ObjectFilter, PresentationLayer).
+using System;
+using SelsaRen.Common.SC.Enums;
+
+namespace SelsaRen.Common.SourceControl.UI
+{
+    public interface ILinkingWizard
+    {
+        EventHandler<DatabaseModel> DatabaseModelChanged { get; set; }
+
+        void Save();
+    }
+}
