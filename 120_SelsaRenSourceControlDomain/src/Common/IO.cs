@@ -135,6 +135,37 @@ namespace SelsaRen.SourceControl.Domain.Common
             return FileUtility.TempFolder;
         }
 
+        public static void CopyFile(string path, string newPath, bool overwrite)
+        {
+            var folder = Path.GetDirectoryName(newPath);
+            if (!string.IsNullOrEmpty(folder))
+                Directory.CreateDirectory(folder);
+            File.Copy(path, newPath, overwrite);
+        }
+
+        /// <summary>
+        /// CopyFile that answers false instead of throwing.
+        /// </summary>
+        public static bool Copy(string path, string newPath, bool overwrite)
+        {
+            try
+            {
+                CopyFile(path, newPath, overwrite);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public static List<string> GetAllFiles(string folder)
+        {
+            return Directory.Exists(folder)
+                ? Directory.GetFiles(folder, "*", SearchOption.AllDirectories).ToList()
+                : new List<string>();
+        }
+
         public static void RenameWithOverwrite(string path, string newPath)
         {
             if (File.Exists(newPath))

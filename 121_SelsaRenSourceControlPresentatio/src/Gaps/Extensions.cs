@@ -12,6 +12,14 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.Extensions
         {
             return (T)value;
         }
+
+        /// <summary>
+        /// A copy of the value through its JSON form, so changing the copy leaves the value unchanged.
+        /// </summary>
+        public static T Clone<T>(this T value) where T : class
+        {
+            return JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(value));
+        }
     }
 
     public static class ListExtensions
