@@ -388,7 +388,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A context menu: its links become the items of a ContextMenuStrip shown at a point.</summary>
-    public class PopupMenu : PopupControl, ISupportInitialize
+    public class PopupMenu : PopupControl, ISupportInitialize, DevExpress.Utils.IDXDropDownControl
     {
         public PopupMenu() { }
         public PopupMenu(IContainer container) { container?.Add(this); }

@@ -6,6 +6,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         Default,
         Top,
         Bottom,
-        GroupPanel
+        GroupPanel,
+        Panel
     }
 }
