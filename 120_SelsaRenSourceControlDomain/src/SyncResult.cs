@@ -11,5 +11,12 @@ namespace SelsaRen.SourceControl.Domain
         public string SynchronizationScript { get; set; } = string.Empty;
 
         public List<Summary> Summaries { get; set; } = new List<Summary>();
+
+        public string[] Errors { get; set; } = new string[0];
+
+        /// <summary>
+        /// Whether the comparison found objects to change.
+        /// </summary>
+        public bool HasChanges => Summaries.Count > 0;
     }
 }

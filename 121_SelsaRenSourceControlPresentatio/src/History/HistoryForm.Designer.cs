@@ -30,7 +30,7 @@ namespace SelsaRen.SourceControl.Presentation.History
             this.barDockControlRight = new DevExpress.XtraBars.BarDockControl();
             this.btnClose = new DevExpress.XtraEditors.SimpleButton();
             this.cmbSouce = new DevExpress.XtraEditors.ComboBoxEdit();
-            this.mergeDiffTool1 = new SelsaRen.SourceControl.Presentation.MergeDiffTool.MergeDiffTool();
+            this.mergeDiffTool1 = new SelsaRen.SourceControlUI.UI.Controls.MergeDiffTool();
             this.gridChangeSetDetails = new DevExpress.XtraGrid.GridControl();
             this.gridChangeSetDetailsView = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.colVersion = new DevExpress.XtraGrid.Columns.GridColumn();
@@ -506,7 +506,7 @@ namespace SelsaRen.SourceControl.Presentation.History
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem1;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem2;
         private DevExpress.XtraEditors.ComboBoxEdit cmbSouce;
-        private SelsaRen.SourceControl.Presentation.MergeDiffTool.MergeDiffTool mergeDiffTool1;
+        private SelsaRen.SourceControlUI.UI.Controls.MergeDiffTool mergeDiffTool1;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem3;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem4;
         private DevExpress.XtraLayout.EmptySpaceItem emptySpaceItem1;

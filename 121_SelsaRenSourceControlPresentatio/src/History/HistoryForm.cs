@@ -260,7 +260,7 @@ namespace SelsaRen.SourceControl.Presentation.History
 
             // Any scripter error shows the error form and ends the apply before a sync result is
             // built.
-            var repository = DiffEngine.CreateScripter(scripts, out var errors, changesetFolder);
+            var repository = Domain.Common.DiffEngine.CreateScripter(scripts.ToList(), out var errors, changesetFolder);
 
             if (errors.Any())
             {
@@ -456,9 +456,9 @@ namespace SelsaRen.SourceControl.Presentation.History
         {
             repositoryItemImageComboBox1.Items.AddRange(new[]
             {
-                new ImageComboBoxItem(HistoryAction.Added.ToString(), 0),
-                new ImageComboBoxItem(HistoryAction.Deleted.ToString(), 1),
-                new ImageComboBoxItem(HistoryAction.Modified.ToString(), 2)
+                new DevExpress.XtraEditors.Controls.ImageComboBoxItem(HistoryAction.Added.ToString(), 0),
+                new DevExpress.XtraEditors.Controls.ImageComboBoxItem(HistoryAction.Deleted.ToString(), 1),
+                new DevExpress.XtraEditors.Controls.ImageComboBoxItem(HistoryAction.Modified.ToString(), 2)
             });
 
             repositoryItemImageComboBox1.SmallImages = UIHelper.Instance.GetActionImages();
@@ -611,7 +611,7 @@ namespace SelsaRen.SourceControl.Presentation.History
 
             // An empty diff means the object already matches the chosen version, so there is
             // nothing to apply.
-            if (mergeDiffTool1.MergedSessionUI.NoDifferences) 
+            if (mergeDiffTool1.MergedSessionUI1.NoDifferences) 
             {
                 MetroMessage.Info(this, GUIStrings.NOTHING_TO_SYNC);
                 return false;
@@ -903,10 +903,9 @@ namespace SelsaRen.SourceControl.Presentation.History
         {
             try
             {
-                this.mergeDiffTool1.CompareFiles(dbScriptFile, repoScriptFile);
+                this.mergeDiffTool1.CompareScripts(dbScriptFile, repoScriptFile, false, true);
 
-                this.mergeDiffTool1.SetLeftHeader(leftHeader + " (Database)");
-                this.mergeDiffTool1.SetRightHeader(rightHeader + " (Repository)");
+                this.mergeDiffTool1.SetCaption(leftHeader + " (Database)", rightHeader + " (Repository)");
             }
             catch (Exception ex)
             {

@@ -167,25 +167,25 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 										// SetMergePanelSize is on only while the merge panel
 										// visibility may change, and it is turned off again
 										// afterwards. The two branches differ only in UseBlocks.
-										MergeDiffTool.MergedSessionUI.SetMergePanelSize = true;
+										MergeDiffTool.MergedSessionUI1.SetMergePanelSize = true;
 
 										if (!Common.MergeDiff.Configuration.Configuration.INSTANCE.IsMergePanelVisible)
 										{
 											Common.MergeDiff.Configuration.Configuration.INSTANCE.IsMergePanelVisible = true;
 										}
 
-										MergeDiffTool.MergedSessionUI.SetMergePanelSize = false;
+										MergeDiffTool.MergedSessionUI1.SetMergePanelSize = false;
 										break;
 									default:
 										Common.MergeDiff.Configuration.Configuration.INSTANCE.UseBlocks = false;
-										MergeDiffTool.MergedSessionUI.SetMergePanelSize = true;
+										MergeDiffTool.MergedSessionUI1.SetMergePanelSize = true;
 
 										if (!Common.MergeDiff.Configuration.Configuration.INSTANCE.IsMergePanelVisible)
 										{
 											Common.MergeDiff.Configuration.Configuration.INSTANCE.IsMergePanelVisible = true;
 										}
 
-										MergeDiffTool.MergedSessionUI.SetMergePanelSize = false;
+										MergeDiffTool.MergedSessionUI1.SetMergePanelSize = false;
 										break;
 								}
 							}

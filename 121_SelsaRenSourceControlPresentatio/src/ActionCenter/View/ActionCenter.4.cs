@@ -537,10 +537,10 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
             try
             {
                 bool isLocalEnabled =
-                    MergeDiffTool.MergedSessionUI.TextDifferenceUI.LeftScintilla.Enabled;
+                    MergeDiffTool.MergedSessionUI1.TextDifferenceUI.LeftScintilla.Enabled;
 
                 bool isRemoteEnabled =
-                    MergeDiffTool.MergedSessionUI.TextDifferenceUI.RightScintilla.Enabled;
+                    MergeDiffTool.MergedSessionUI1.TextDifferenceUI.RightScintilla.Enabled;
 
                 // Repaint happens when both editors were enabled, or when at least one was
                 // disabled and the requested state differs; a disabled editor already in the
@@ -549,13 +549,13 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
                 Configuration.INSTANCE.IsMergePanelVisible = false;
 
-                MergeDiffTool.MergedSessionUI.TextDifferenceUI.LeftScintilla.Enabled = isLocal;
-                MergeDiffTool.MergedSessionUI.TextDifferenceUI.RightScintilla.Enabled = isRemote;
+                MergeDiffTool.MergedSessionUI1.TextDifferenceUI.LeftScintilla.Enabled = isLocal;
+                MergeDiffTool.MergedSessionUI1.TextDifferenceUI.RightScintilla.Enabled = isRemote;
 
                 if (isRepaintRequired)
                 {
-                    MergeDiffTool.MergedSessionUI.TextDifferenceUI.LeftScintilla.Invalidate();
-                    MergeDiffTool.MergedSessionUI.TextDifferenceUI.RightScintilla.Invalidate();
+                    MergeDiffTool.MergedSessionUI1.TextDifferenceUI.LeftScintilla.Invalidate();
+                    MergeDiffTool.MergedSessionUI1.TextDifferenceUI.RightScintilla.Invalidate();
                 }
             }
             catch (Exception ex)

@@ -243,7 +243,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
 		public LinkDatabaseInfo LinkDatabaseInfo { get; set; }
 
-		public MergeDiffTool.MergeDiffTool MergeDiffTool { get; set; }
+		public SelsaRen.SourceControlUI.UI.Controls.MergeDiffTool MergeDiffTool { get; set; }
 
 		private bool MessageDisplayedInActionCenter => pnlRefresh.Visible;
 
@@ -295,7 +295,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 			var applyToDatabaseGetScriptTelemetry =
 				new FeatureSensor("Forms.ActionCenter.ApplyToDatabase", "OpeningGetChangesWindow");
 
-			var scripter = DiffEngine.CreateScripter(scripts.ToList(), out var errors, LinkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath);
+			var scripter = Domain.Common.DiffEngine.CreateScripter(scripts.ToList(), out var errors, LinkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath);
 
 			// Scripter errors abort before the review. The progress form is stopped first so the
 			// error form is not hidden behind it.
