@@ -29,6 +29,16 @@ namespace SelsaRen.Common.ISourceControl
 
         bool CleanupOldWorkspaces();
 
+        bool AreCredentialsValid();
+
+        bool SupportCommentTextBox();
+
+        bool SupportWorkItemAssociation();
+
+        string GetChangesetById(string version);
+
+        string GetObjectScript(string version, string relativePath);
+
         bool Commit(List<CommitObject> changes, string comment);
 
         bool CommitChanges(List<CommitObject> changes, string comment);

@@ -97,6 +97,65 @@ namespace SelsaRen.Common.SourceControl.SourceControlCore
             return RemoveMapping() && MapRepository();
         }
 
+        /// <summary>
+        /// Whether the link's saved credentials log in.
+        /// </summary>
+        public bool AreCredentialsValid()
+        {
+            try
+            {
+                Login();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// A commit takes a comment on every driver but the working folder's.
+        /// </summary>
+        public bool SupportCommentTextBox()
+        {
+            return m_connectionInfo.SourceControlType != SourceControlDriverCollection.GetWorkingFolderDriver().Descriptor.UniqueName;
+        }
+
+        /// <summary>
+        /// Work items are associated with commits on Team Foundation Server only.
+        /// </summary>
+        public bool SupportWorkItemAssociation()
+        {
+            return m_connectionInfo.SourceControlType == TFS;
+        }
+
+        /// <summary>
+        /// A temporary folder holding the repository as one version left it; null when it cannot be fetched.
+        /// </summary>
+        public string GetChangesetById(string version)
+        {
+            ISourceControlVersion sourceVersion = Implementor.Root.Versions.FirstOrDefault(v => v.VersionNumber.ToString() == version);
+            if (sourceVersion == null)
+                return null;
+
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            return Implementor.Root.GetByVersion(sourceVersion, folder, true, true).IsError ? null : folder;
+        }
+
+        /// <summary>
+        /// The file of one object (its path in the link's project folder) as one version left it; null when that
+        /// version does not hold it.
+        /// </summary>
+        public string GetObjectScript(string version, string relativePath)
+        {
+            string folder = GetChangesetById(version);
+            if (folder == null || string.IsNullOrEmpty(relativePath))
+                return null;
+
+            string file = Path.Combine(folder, m_connectionInfo.ProjectPath ?? string.Empty, relativePath);
+            return File.Exists(file) ? file : null;
+        }
+
         public bool UnmapRepository()
         {
             if (m_loggedIn)
