@@ -668,7 +668,7 @@ namespace SelsaRen.SourceControl.Presentation.History
 
         private static string PrepareScript(string repoPath, string path)
         {
-            var tmpPath = IO.RevertEscapes(Path.Combine(FileUtility.TempFolder, "SC", repoPath));
+            var tmpPath = IO.GetDenormalizedPath(Path.Combine(FileUtility.TempFolder, "SC", repoPath));
 
             // Copies the repository script to the temp folder under "SC" plus the relative path,
             // overwriting any file already there. Returns null if the copy fails.
