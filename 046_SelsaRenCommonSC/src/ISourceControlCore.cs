@@ -39,6 +39,16 @@ namespace SelsaRen.Common.ISourceControl
 
         string GetObjectScript(string version, string relativePath);
 
+        bool SupportsMergeBranches();
+
+        List<string> GetAllBranches(bool refresh = true);
+
+        MergeBranchResult MergeBranch(string sourceBranch, string version, bool commitRemotely);
+
+        bool PushChanges();
+
+        bool CommitAfterMerge(List<CommitObject> changes, string comment);
+
         bool Commit(List<CommitObject> changes, string comment);
 
         bool CommitChanges(List<CommitObject> changes, string comment);

@@ -156,6 +156,57 @@ namespace SelsaRen.Common.SourceControl.SourceControlCore
             return File.Exists(file) ? file : null;
         }
 
+        public bool SupportsMergeBranches()
+        {
+            return Implementor.Merge != null;
+        }
+
+        /// <summary>
+        /// The repository's branches; with refresh the link logs in again first, which reloads them.
+        /// </summary>
+        public List<string> GetAllBranches(bool refresh = true)
+        {
+            if (refresh)
+                Login();
+            return Implementor.BranchesList ?? new List<string>();
+        }
+
+        /// <summary>
+        /// Merges the source branch (from the given version on; from its start with none) into the link's branch;
+        /// the files left in conflict are listed by their path, each side the same file.
+        /// </summary>
+        public MergeBranchResult MergeBranch(string sourceBranch, string version, bool commitRemotely)
+        {
+            ISourceControlMerge merge = Implementor.Merge;
+            long sourceVersion = long.TryParse(version, out long parsed) ? parsed : 0;
+            ISourceControlResponse response = merge.Merge(sourceBranch, Implementor.Activebranch, sourceVersion,
+                "Merge " + sourceBranch, commitRemotely);
+            var result = new MergeBranchResult { Status = !response.IsError };
+            if (response.IsError && merge.ConflictFiles != null)
+                result.ConflictedFiles = merge.ConflictFiles.Select(file => new ConflictItem(file, file, file)).ToList();
+            return result;
+        }
+
+        public bool PushChanges()
+        {
+            return !Implementor.Merge.Commit(null, true).IsError;
+        }
+
+        /// <summary>
+        /// Each conflicted file resolved with the file written at its place, then the merge committed and sent.
+        /// </summary>
+        public bool CommitAfterMerge(List<CommitObject> changes, string comment)
+        {
+            ISourceControlMerge merge = Implementor.Merge;
+            foreach (CommitObject change in changes)
+            {
+                string file = Path.Combine(change.Path, change.RelativePath ?? string.Empty);
+                if (merge.Resolve(change.RelativePath, ResolveMergeConflictAction.Alternative, file).IsError)
+                    return false;
+            }
+            return !merge.Commit(comment, true).IsError;
+        }
+
         public bool UnmapRepository()
         {
             if (m_loggedIn)

@@ -22,6 +22,11 @@ using SelsaRen.SourceControl.Presentation.ResolveConflicts;
 
 namespace SelsaRen.SourceControl.Presentation.Branches
 {
+    using ResolveConflictsForm = SelsaRen.SourceControlUI.UI.Forms.ResolveConflictsForm;
+    using ResolveConflictObject = SelsaRen.SourceControlUI.ResolveConflictObject;
+    using DedicatedModelConflictActionType = SelsaRen.SourceControlUI.DedicatedModelConflictActionType;
+    using CreateBranchValidationEventArgs = SelsaRen.SourceControlUI.UI.Forms.CreateBranchValidationEventArgs;
+
     /// <summary>
     /// Drives one merge session: checks support, shows the merge form, merges into a target branch
     /// mapped under the app-data "merging" folder, and on conflicts also maps the source branch and
@@ -265,7 +270,7 @@ namespace SelsaRen.SourceControl.Presentation.Branches
                 // current file.
                 commitObjects.Add(new CommitObject
                 {
-                    CommitChangeType = CommitChangeType.NewOrModified,
+                    CommitChangeType = CommitChangeType.Modify,
                     Path = TargetFolder,
                     RelativePath = conflictObject.Entity
                 });
@@ -461,7 +466,7 @@ namespace SelsaRen.SourceControl.Presentation.Branches
             if (!(sender is ResolveConflictsForm resolveConflictsForm))
                 return;
 
-            resolveConflictsForm.SetScriptsToCompare(GetObjectScriptFromPath(sourceScriptPath), GetObjectScriptFromPath(targetScriptPath), resolveConflictObject.ObjectType);
+            resolveConflictsForm.SetTextToCompare(GetObjectScriptFromPath(sourceScriptPath), GetObjectScriptFromPath(targetScriptPath), resolveConflictObject.ObjectType);
             resolveConflictsForm.SetHeaders(sourceHeader, targetHeader);
         }
 
@@ -469,8 +474,8 @@ namespace SelsaRen.SourceControl.Presentation.Branches
         {
             try
             {
-                resolveConflictsForm.LinkDatabaseInfo = m_dbInfo;
-                resolveConflictsForm.GridDifferencesSelection += ResolveConflictsGridDifferencesSelection;
+                resolveConflictsForm.Dmi = m_dbInfo;
+                resolveConflictsForm.GridExDifferencesSelection += ResolveConflictsGridDifferencesSelection;
                 resolveConflictsForm.CommitMerge += ConflictResolveCommitMerge;
             }
             catch (Exception e)
