@@ -54,6 +54,8 @@ namespace DevExpress.XtraEditors
         private readonly SaveFileDialog m_dialog = new SaveFileDialog();
         protected override FileDialog Dialog { get { return m_dialog; } }
         public bool OverwritePrompt { get { return m_dialog.OverwritePrompt; } set { m_dialog.OverwritePrompt = value; } }
+        public bool CreatePrompt { get { return m_dialog.CreatePrompt; } set { m_dialog.CreatePrompt = value; } }
+        public bool ShowHelp { get { return m_dialog.ShowHelp; } set { m_dialog.ShowHelp = value; } }
     }
 
     public class XtraFolderBrowserDialog : System.ComponentModel.Component
