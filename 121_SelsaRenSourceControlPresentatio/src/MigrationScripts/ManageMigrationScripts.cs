@@ -71,7 +71,7 @@ namespace SelsaRen.SourceControl.Presentation.MigrationScripts
             // An AssemblyFile entry in the Action Center stands for the migration script itself,
             // so the object it belongs to is looked up through its GUID. That lookup yields null
             // when no other entry carries the GUID.
-            var objectType = eventArgs.ActionCenterObject.Type != SqlObjClass.AssemblyFile ? eventArgs.ActionCenterObject
+            var objectType = eventArgs.ActionCenterObject.Type != SqlObjClass.Unknown ? eventArgs.ActionCenterObject
                 : GetMigrationScriptParent(eventArgs.ActionCenterObject.MigrationScriptGuid.ToString(), ac);
 
             var migrationScriptName = "Migration script - " + CurrentSession.DatabaseName + "." + objectType.Schema + "." + objectType.Name;
@@ -312,7 +312,7 @@ namespace SelsaRen.SourceControl.Presentation.MigrationScripts
         {
             // AssemblyFile entries are excluded so that the script entry does not match itself;
             // the GUIDs are compared as strings.
-            return (from aco in actionCenter.GetActionCenterDataSource() where aco.Type != SqlObjClass.AssemblyFile && aco.MigrationScriptGuid.ToString() == migrationScriptGuid select aco).FirstOrDefault();
+            return (from aco in actionCenter.GetActionCenterDataSource() where aco.Type != SqlObjClass.Unknown && aco.MigrationScriptGuid.ToString() == migrationScriptGuid select aco).FirstOrDefault();
         }
 
         private void OnCloseQueryWindow(object sender, EventArgs e)
