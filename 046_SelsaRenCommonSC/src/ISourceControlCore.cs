@@ -41,6 +41,8 @@ namespace SelsaRen.Common.ISourceControl
 
         bool SupportsMergeBranches();
 
+        bool CreateBranch(string target);
+
         List<string> GetAllBranches(bool refresh = true);
 
         MergeBranchResult MergeBranch(string sourceBranch, string version, bool commitRemotely);

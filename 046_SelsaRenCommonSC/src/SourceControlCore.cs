@@ -156,6 +156,14 @@ namespace SelsaRen.Common.SourceControl.SourceControlCore
             return File.Exists(file) ? file : null;
         }
 
+        /// <summary>
+        /// A new branch from the latest version of the link's branch, sent to the repository.
+        /// </summary>
+        public bool CreateBranch(string target)
+        {
+            return !Implementor.Branch.CreateBranch(target, -1, null, true).IsError;
+        }
+
         public bool SupportsMergeBranches()
         {
             return Implementor.Merge != null;
