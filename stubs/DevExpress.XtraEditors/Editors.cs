@@ -237,8 +237,14 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>Radio-style check edits with one RadioGroupIndex in one parent clear each other.</summary>
+        private object m_oldEditValue;
+
+        /// <summary>The value before the latest change (the current value before any).</summary>
+        public object OldEditValue => m_oldEditValue ?? Checked;
+
         protected override void OnCheckedChanged(EventArgs e)
         {
+            m_oldEditValue = !Checked;
             if (Checked && !m_settingGroup && Properties.CheckStyle == CheckStyles.Radio && Properties.RadioGroupIndex >= 0 && Parent != null)
             {
                 foreach (CheckEdit other in Parent.Controls.OfType<CheckEdit>())
