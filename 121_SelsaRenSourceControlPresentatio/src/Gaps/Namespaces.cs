@@ -75,7 +75,6 @@ namespace SelsaRen.SourceControl.Presentation.MergeDiffTool.StaticData { }
 namespace SelsaRen.SourceControl.Presentation.Misc.Classes { }
 namespace SelsaRen.SourceControl.Presentation.Misc.Components { }
 namespace SelsaRen.SourceControl.Presentation.ObjectStatus { }
-namespace SelsaRen.SourceControl.Presentation.Options.Common { }
 namespace SelsaRen.SourceControl.Presentation.Options.Enums { }
 namespace SelsaRen.SourceControl.Presentation.Options.Labels { }
 namespace SelsaRen.SourceControl.Presentation.Options.Views.Databases.Compare { }

@@ -11,6 +11,8 @@ using SelsaRen.SourceControl.Presentation.Properties;
 
 namespace SelsaRen.SourceControl.Presentation.Options.ViewModels
 {
+    using DatabaseInfo = SelsaRen.SourceControl.Domain.DatabaseLayer.DatabaseInfo;
+
     /// <summary>
     /// Edits the shared edit policies stored for the linked database.
     /// </summary>

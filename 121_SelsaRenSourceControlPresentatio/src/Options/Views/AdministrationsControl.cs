@@ -7,6 +7,7 @@ using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.Options;
 using SelsaRen.SourceControl.Domain.Options.Models;
 using SelsaRen.SourceControl.Presentation.Properties;
+using SelsaRen.SourceControlUI.UI.Forms;
 using DevExpress.Utils.Extensions;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

@@ -13,7 +13,6 @@ using SelsaRen.Common.UI.Forms;
 using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.Services.Import;
 using SelsaRen.SourceControl.Domain.Util;
-using SelsaRen.SourceControl.Presentation.Options.Common;
 using SelsaRen.SourceControl.Presentation.Options.ViewModels;
 using SelsaRen.SourceControl.Presentation.Options.Views.Databases.Compare;
 using SelsaRen.SourceControl.Presentation.Options.Views.Databases.Linking;
