@@ -55,6 +55,26 @@ namespace DevExpress.Utils.MVVM
             typeof(TTarget).GetProperty(propertyName).SetValue(target, viewModelProperty.Compile()(ViewModel));
         }
 
+        /// <summary>
+        /// SetBinding with the value converted on its way to the target and back.
+        /// </summary>
+        public void SetBinding<TTarget, TTargetValue, TValue>(TTarget target, Expression<Func<TTarget, TTargetValue>> targetProperty,
+            Expression<Func<TViewModel, TValue>> viewModelProperty, Func<TValue, TTargetValue> convert, Func<TTargetValue, TValue> convertBack)
+            where TTarget : class
+        {
+            string propertyName = ((MemberExpression)StripConvert(targetProperty.Body)).Member.Name;
+            string path = MemberPath.Of(viewModelProperty.Body);
+            if (target is Control control)
+            {
+                var binding = new Binding(propertyName, ViewModel, path, true, DataSourceUpdateMode.OnPropertyChanged);
+                binding.Format += (s, e) => e.Value = convert((TValue)e.Value);
+                binding.Parse += (s, e) => e.Value = convertBack((TTargetValue)e.Value);
+                control.DataBindings.Add(binding);
+                return;
+            }
+            typeof(TTarget).GetProperty(propertyName).SetValue(target, convert(viewModelProperty.Compile()(ViewModel)));
+        }
+
         public EventBinding<TSource, TEventArgs> WithEvent<TSource, TEventArgs>(TSource source, string eventName)
             where TSource : class where TEventArgs : EventArgs
         {

@@ -80,6 +80,8 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
         public bool CaseSensitiveSearch { get; set; }
+        /// <summary>When the edit value's change is announced (kept; the stand-in announces each change at once).</summary>
+        public DevExpress.XtraEditors.Controls.EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
         public bool AutoComplete { get; set; } = true;
         private TextEditStyles m_textEditStyle;
 

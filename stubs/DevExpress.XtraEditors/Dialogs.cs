@@ -63,6 +63,8 @@ namespace DevExpress.XtraEditors
         private readonly FolderBrowserDialog m_dialog = new FolderBrowserDialog();
 
         public string Description { get { return m_dialog.Description; } set { m_dialog.Description = value; } }
+        /// <summary>The dialog's title, shown as its description (the WinForms dialog has no title of its own).</summary>
+        public string Title { get { return m_dialog.Description; } set { m_dialog.Description = value; } }
         public string SelectedPath { get { return m_dialog.SelectedPath; } set { m_dialog.SelectedPath = value; } }
         public bool ShowNewFolderButton { get { return m_dialog.ShowNewFolderButton; } set { m_dialog.ShowNewFolderButton = value; } }
         public FolderBrowserDialogStyle DialogStyle { get; set; }
