@@ -8,8 +8,10 @@ namespace SelsaRen.SourceControl.Domain.Options
     /// <summary>
     /// The add-in's options and links, kept as JSON beside the old XML options file.
     /// </summary>
-    public class NewApplicationOptions
+    public class NewApplicationOptions : SelsaRen.Common.ReactiveTelemetry.ITelemetryOptions
     {
+        private bool m_telemetryOn = true;
+
         private static readonly object s_lock = new object();
 
         private static NewApplicationOptions s_instance;
@@ -34,6 +36,21 @@ namespace SelsaRen.SourceControl.Domain.Options
         public OptionsActionCenter ActionCenter { get; set; } = new OptionsActionCenter();
 
         public LinkDatabaseInfoCollection LinksCollection { get; set; } = new LinkDatabaseInfoCollection();
+
+        /// <summary>
+        /// Whether usage data is sent (the general options' telemetry box); a change is announced.
+        /// </summary>
+        public bool TelemetryOn
+        {
+            get { return m_telemetryOn; }
+            set
+            {
+                m_telemetryOn = value;
+                TelemetryOptionsChanged?.Invoke();
+            }
+        }
+
+        public event System.Action TelemetryOptionsChanged;
 
         public static NewApplicationOptions Load(string path)
         {

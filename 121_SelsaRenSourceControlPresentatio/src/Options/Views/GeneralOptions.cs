@@ -47,7 +47,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
             this.checkEditApplyPolicy.EditValueChanging += OnCheckedChanging;
 
             telemetryOptions.TelemetryOption = NewApplicationOptions.Instance;
-            this.txtWorkingRepo.Properties.Buttons[0].ImageOptions.Image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.m_folder);
+            this.txtWorkingRepo.Properties.Buttons[0].ImageOptions.Image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.Folder);
             txtWorkingRepo.ButtonClick += TxtWorkingRepoOnButtonClick;
             ShowTfsCheckInPolicy();
         }
