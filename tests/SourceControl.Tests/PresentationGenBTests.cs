@@ -164,5 +164,25 @@ namespace SourceControl.Tests
                 NewApplicationOptions.Instance.UpdateInstance(new NewApplicationOptions());
             }
         }
+
+        [Fact]
+        public void ScriptOptionsShowTheLoadedDefaultsAndSaveThemAsMyDefaults()
+        {
+            var defaults = new SelsaRen.Diff.Engine.Options.Options();
+            defaults.AddWithEncryption = !defaults.AddWithEncryption;
+            defaults.CheckForExistence = !defaults.CheckForExistence;
+
+            using (var editor = new SelsaRen.SourceControl.Presentation.Options.Views.ScriptOption(new SelsaRen.Diff.Engine.Options.Options()))
+            {
+                Assert.True(editor.LoadMyDefaults(defaults));
+
+                var myDefaults = new MyDefaultsOptions();
+                editor.UpdateMyDefaults(myDefaults);
+
+                Assert.Equal(defaults.AddWithEncryption, myDefaults.ComparisonOptions.AddWithEncryption);
+                Assert.Equal(defaults.CheckForExistence, myDefaults.ComparisonOptions.CheckForExistence);
+                Assert.NotSame(editor.ComparisonOptions.Options, myDefaults.ComparisonOptions);
+            }
+        }
     }
 }
