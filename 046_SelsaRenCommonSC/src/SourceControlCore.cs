@@ -180,13 +180,13 @@ namespace SelsaRen.Common.SourceControl.SourceControlCore
         }
 
         /// <summary>
-        /// Merges the source branch (from the given version on; from its start with none) into the link's branch;
+        /// Merges the source branch (up to the given version; its latest with none) into the link's branch;
         /// the files left in conflict are listed by their path, each side the same file.
         /// </summary>
         public MergeBranchResult MergeBranch(string sourceBranch, string version, bool commitRemotely)
         {
             ISourceControlMerge merge = Implementor.Merge;
-            long sourceVersion = long.TryParse(version, out long parsed) ? parsed : 0;
+            long sourceVersion = long.TryParse(version, out long parsed) ? parsed : -1;
             ISourceControlResponse response = merge.Merge(sourceBranch, Implementor.Activebranch, sourceVersion,
                 "Merge " + sourceBranch, commitRemotely);
             var result = new MergeBranchResult { Status = !response.IsError };
