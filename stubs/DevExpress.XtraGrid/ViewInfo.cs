@@ -37,6 +37,8 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         /// <summary>The stand-in grid shows no group rows.</summary>
         public bool InGroupRow => false;
         public int RowHandle { get; set; } = int.MinValue;
+        /// <summary>The row's place among the shown rows (row handles are row indices here).</summary>
+        public int VisibleIndex => RowHandle;
         public GridColumn Column { get; set; }
         public GridHitTest HitTest { get; set; }
         public Point HitPoint { get; set; }
