@@ -846,5 +846,13 @@ namespace SelsaRen.Common.UI
         application_bell,
         lock_add,
         Project,
+        Hopper,
+        ArrowLeft,
+        ArrowLeftRight,
+        BookWarning,
+        BookShield,
+        BookQuestion,
+        SelsaRen_Revert,
+        SelsaRen_Download,
     }
 }

@@ -425,8 +425,8 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                     statusDepot.Caption = connectionInfo.Depot;
                     statusDepot.SuperTip = UIHelper.Instance.SetSuperTip(GUIStrings.DEPOT);
                     statusDepot.Glyph = SelsaRen.Common.UI.IconsExtensions.Small(Common.UI.Icons.Server,
-                        Common.UI.Overlays.Locked, Common.UI.OverlayDock.SouthEast, Common.UI.OverlaySize.Source,
-                        Common.UI.BackColorType.Transparent);
+                        Common.UI.Overlays.Lock, Common.UI.OverlayDock.BottomRight, Common.UI.OverlaySize.Overlay100,
+                        Common.UI.BackColorType.Status);
                     statusRepositoryPath.SuperTip = UIHelper.Instance.SetSuperTip(GUIStrings.HOST);
                     statusRepositoryPath.Caption = connectionInfo.Host;
                 }
@@ -467,7 +467,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                     statusCollection.Caption = connectionInfo.ActiveBranch;
                     statusCollection.SuperTip = UIHelper.Instance.SetSuperTip("Collection");
                     statusCollection.Glyph = SelsaRen.Common.UI.IconsExtensions.Small(Common.UI.Icons.Hopper,
-                        Common.UI.BackColorType.Transparent);
+                        Common.UI.BackColorType.Status);
                 }
                 else
                 {
@@ -517,13 +517,13 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 				{
 					case ActionType.PUSH:
 						return Common.UI.IconsExtensions.Small(Common.UI.Icons.ArrowLeft,
-							Common.UI.BackColorType.Transparent);
+							Common.UI.BackColorType.Grid);
 					case ActionType.PULL:
 						return Common.UI.IconsExtensions.Small(Common.UI.Icons.ArrowRight,
-							Common.UI.BackColorType.Transparent);
+							Common.UI.BackColorType.Grid);
 					case ActionType.BOTH:
 						return Common.UI.IconsExtensions.Small(Common.UI.Icons.ArrowLeftRight,
-							Common.UI.BackColorType.Transparent);
+							Common.UI.BackColorType.Grid);
 					case ActionType.CONFLICT:
 
 						// The conflict image follows the first row in the binding source that is
@@ -534,20 +534,20 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 							if (actionObject.ChangeType == ChangeType.CNF_RMT) //remote conflict
 							{
 								return Common.UI.IconsExtensions.Small(Common.UI.Icons.BookWarning,
-									Common.UI.BackColorType.Transparent);
+									Common.UI.BackColorType.Grid);
 							}
 							else if (actionObject.ChangeType == ChangeType.CNF)
 							{
 								return Common.UI.IconsExtensions.Small(Common.UI.Icons.BookShield,
-									Common.UI.BackColorType.Transparent);
+									Common.UI.BackColorType.Grid);
 							}
 						}
 
 						return Common.UI.IconsExtensions.Small(Common.UI.Icons.BookShield,
-							Common.UI.BackColorType.Transparent);
+							Common.UI.BackColorType.Grid);
 					default:
 						return Common.UI.IconsExtensions.Small(Common.UI.Icons.BookQuestion,
-							Common.UI.BackColorType.Transparent);
+							Common.UI.BackColorType.Grid);
 				}
 			}
 			catch (Exception ex)

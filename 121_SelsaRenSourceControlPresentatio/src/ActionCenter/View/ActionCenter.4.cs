@@ -214,7 +214,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                         contextChangeAction.Visible = true;
                         contextChangeAction.Text = SelsaRen.SourceControl.Presentation.Properties.GUIStrings.CHANGE_ACTION_COMMIT;
                         contextChangeAction.Image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.SelsaRen_Revert,
-                            BackColorType.Default);
+                            BackColorType.Control);
                     }
                     else if (CheckedObjectsForActionCenter.Any())
                     {
@@ -222,7 +222,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                         contextChangeAction.Visible = true;
                         contextChangeAction.Text = SelsaRen.SourceControl.Presentation.Properties.GUIStrings.CHANGE_ACTION_GET;
                         contextChangeAction.Image = SelsaRen.Common.UI.IconsExtensions.Small(SelsaRen.Common.UI.Icons.SelsaRen_Download,
-                            BackColorType.Default);
+                            BackColorType.Control);
                     }
                     else
                     {

@@ -14,6 +14,7 @@ using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.Options;
 using SelsaRen.SourceControl.Presentation.Properties;
 using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
 
 namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 {
