@@ -27,6 +27,30 @@ namespace SelsaRen.Common.ISourceControl
 
         bool SupportRemoveMapping();
 
+        bool CleanupOldWorkspaces();
+
+        bool AreCredentialsValid();
+
+        bool SupportCommentTextBox();
+
+        bool SupportWorkItemAssociation();
+
+        string GetChangesetById(string version);
+
+        string GetObjectScript(string version, string relativePath);
+
+        bool SupportsMergeBranches();
+
+        bool CreateBranch(string target);
+
+        List<string> GetAllBranches(bool refresh = true);
+
+        MergeBranchResult MergeBranch(string sourceBranch, string version, bool commitRemotely);
+
+        bool PushChanges();
+
+        bool CommitAfterMerge(List<CommitObject> changes, string comment);
+
         bool Commit(List<CommitObject> changes, string comment);
 
         bool CommitChanges(List<CommitObject> changes, string comment);

@@ -89,6 +89,132 @@ namespace SelsaRen.Common.SourceControl.SourceControlCore
             return Implementor.RemoveMapping(m_connectionInfo.WorkingFolder);
         }
 
+        /// <summary>
+        /// The link's workspace mapping removed and made again.
+        /// </summary>
+        public bool CleanupOldWorkspaces()
+        {
+            return RemoveMapping() && MapRepository();
+        }
+
+        /// <summary>
+        /// Whether the link's saved credentials log in.
+        /// </summary>
+        public bool AreCredentialsValid()
+        {
+            try
+            {
+                Login();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// A commit takes a comment on every driver but the working folder's.
+        /// </summary>
+        public bool SupportCommentTextBox()
+        {
+            return m_connectionInfo.SourceControlType != SourceControlDriverCollection.GetWorkingFolderDriver().Descriptor.UniqueName;
+        }
+
+        /// <summary>
+        /// Work items are associated with commits on Team Foundation Server only.
+        /// </summary>
+        public bool SupportWorkItemAssociation()
+        {
+            return m_connectionInfo.SourceControlType == TFS;
+        }
+
+        /// <summary>
+        /// A temporary folder holding the repository as one version left it; null when it cannot be fetched.
+        /// </summary>
+        public string GetChangesetById(string version)
+        {
+            ISourceControlVersion sourceVersion = Implementor.Root.Versions.FirstOrDefault(v => v.VersionNumber.ToString() == version);
+            if (sourceVersion == null)
+                return null;
+
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            return Implementor.Root.GetByVersion(sourceVersion, folder, true, true).IsError ? null : folder;
+        }
+
+        /// <summary>
+        /// The file of one object (its path in the link's project folder) as one version left it; null when that
+        /// version does not hold it.
+        /// </summary>
+        public string GetObjectScript(string version, string relativePath)
+        {
+            string folder = GetChangesetById(version);
+            if (folder == null || string.IsNullOrEmpty(relativePath))
+                return null;
+
+            string file = Path.Combine(folder, m_connectionInfo.ProjectPath ?? string.Empty, relativePath);
+            return File.Exists(file) ? file : null;
+        }
+
+        /// <summary>
+        /// A new branch from the latest version of the link's branch, sent to the repository.
+        /// </summary>
+        public bool CreateBranch(string target)
+        {
+            return !Implementor.Branch.CreateBranch(target, -1, null, true).IsError;
+        }
+
+        public bool SupportsMergeBranches()
+        {
+            return Implementor.Merge != null;
+        }
+
+        /// <summary>
+        /// The repository's branches; with refresh the link logs in again first, which reloads them.
+        /// </summary>
+        public List<string> GetAllBranches(bool refresh = true)
+        {
+            if (refresh)
+                Login();
+            return Implementor.BranchesList ?? new List<string>();
+        }
+
+        /// <summary>
+        /// Merges the source branch (up to the given version; its latest with none) into the link's branch;
+        /// the files left in conflict are listed by their path, each side the same file.
+        /// </summary>
+        public MergeBranchResult MergeBranch(string sourceBranch, string version, bool commitRemotely)
+        {
+            ISourceControlMerge merge = Implementor.Merge;
+            long sourceVersion = long.TryParse(version, out long parsed) ? parsed : -1;
+            ISourceControlResponse response = merge.Merge(sourceBranch, Implementor.Activebranch, sourceVersion,
+                "Merge " + sourceBranch, commitRemotely);
+            var result = new MergeBranchResult { Status = !response.IsError };
+            if (response.IsError && merge.ConflictFiles != null)
+                result.ConflictedFiles = merge.ConflictFiles.Select(file => new ConflictItem(file, file, file)).ToList();
+            return result;
+        }
+
+        public bool PushChanges()
+        {
+            return !Implementor.Merge.Commit(null, true).IsError;
+        }
+
+        /// <summary>
+        /// Each conflicted file resolved with the file written at its place, then the merge committed and sent.
+        /// </summary>
+        public bool CommitAfterMerge(List<CommitObject> changes, string comment)
+        {
+            ISourceControlMerge merge = Implementor.Merge;
+            foreach (CommitObject change in changes)
+            {
+                string file = Path.Combine(change.Path, change.RelativePath ?? string.Empty);
+                if (merge.Resolve(change.RelativePath, ResolveMergeConflictAction.Alternative, file).IsError)
+                    return false;
+            }
+            return !merge.Commit(comment, true).IsError;
+        }
+
         public bool UnmapRepository()
         {
             if (m_loggedIn)

@@ -80,6 +80,8 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
         public bool CaseSensitiveSearch { get; set; }
+        /// <summary>When the edit value's change is announced (kept; the stand-in announces each change at once).</summary>
+        public DevExpress.XtraEditors.Controls.EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
         public bool AutoComplete { get; set; } = true;
         private TextEditStyles m_textEditStyle;
 
@@ -262,6 +264,8 @@ namespace DevExpress.XtraEditors
         }
         public Control PopupWindow => m_popupWindow;
         public event EventHandler Popup;
+        /// <summary>Raised before the list opens.</summary>
+        public event EventHandler BeforePopup;
         /// <summary>Raised before the selected item changes; a cancelled change puts the previous item back.</summary>
         public event ChangingEventHandler EditValueChanging;
         public event ButtonPressedEventHandler ButtonClick { add { Properties.ButtonClick += value; } remove { Properties.ButtonClick -= value; } }
@@ -283,6 +287,7 @@ namespace DevExpress.XtraEditors
             m_droppingDown = true;
             try
             {
+                BeforePopup?.Invoke(this, EventArgs.Empty);
                 base.OnDropDown(e);
                 EditorButton button = Properties.Buttons.FirstOrDefault(b => b.Kind == ButtonPredefines.Combo);
                 if (button != null)

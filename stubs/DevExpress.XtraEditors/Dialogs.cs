@@ -54,6 +54,8 @@ namespace DevExpress.XtraEditors
         private readonly SaveFileDialog m_dialog = new SaveFileDialog();
         protected override FileDialog Dialog { get { return m_dialog; } }
         public bool OverwritePrompt { get { return m_dialog.OverwritePrompt; } set { m_dialog.OverwritePrompt = value; } }
+        public bool CreatePrompt { get { return m_dialog.CreatePrompt; } set { m_dialog.CreatePrompt = value; } }
+        public bool ShowHelp { get { return m_dialog.ShowHelp; } set { m_dialog.ShowHelp = value; } }
     }
 
     public class XtraFolderBrowserDialog : System.ComponentModel.Component
@@ -61,6 +63,8 @@ namespace DevExpress.XtraEditors
         private readonly FolderBrowserDialog m_dialog = new FolderBrowserDialog();
 
         public string Description { get { return m_dialog.Description; } set { m_dialog.Description = value; } }
+        /// <summary>The dialog's title, shown as its description (the WinForms dialog has no title of its own).</summary>
+        public string Title { get { return m_dialog.Description; } set { m_dialog.Description = value; } }
         public string SelectedPath { get { return m_dialog.SelectedPath; } set { m_dialog.SelectedPath = value; } }
         public bool ShowNewFolderButton { get { return m_dialog.ShowNewFolderButton; } set { m_dialog.ShowNewFolderButton = value; } }
         public FolderBrowserDialogStyle DialogStyle { get; set; }

@@ -952,5 +952,14 @@ namespace SelsaRen.Common.UI
         USER,
         USER_DEFINED_TYPE,
         VIEW,
+        Project,
+        Hopper,
+        ArrowLeft,
+        ArrowLeftRight,
+        BookWarning,
+        BookShield,
+        BookQuestion,
+        SelsaRen_Revert,
+        SelsaRen_Download,
     }
 }

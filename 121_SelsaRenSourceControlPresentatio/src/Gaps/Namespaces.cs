@@ -62,8 +62,6 @@ namespace SelsaRen.SourceControl.Presentation.Actions { }
 namespace SelsaRen.SourceControl.Presentation.Actions.ActionCenter.StaticDataLinkScriptViewer { }
 namespace SelsaRen.SourceControl.Presentation.AddIn { }
 namespace SelsaRen.SourceControl.Presentation.AddIn.Dedicated { }
-namespace SelsaRen.SourceControl.Presentation.Common.EventHandlers { }
-namespace SelsaRen.SourceControl.Presentation.Common.ToolTips { }
 namespace SelsaRen.SourceControl.Presentation.Controls { }
 namespace SelsaRen.SourceControl.Presentation.Controls.MultilineCellEditor { }
 namespace SelsaRen.SourceControl.Presentation.Database.UserFeedback.DbObjectNode { }
@@ -77,8 +75,6 @@ namespace SelsaRen.SourceControl.Presentation.MergeDiffTool.StaticData { }
 namespace SelsaRen.SourceControl.Presentation.Misc.Classes { }
 namespace SelsaRen.SourceControl.Presentation.Misc.Components { }
 namespace SelsaRen.SourceControl.Presentation.ObjectStatus { }
-namespace SelsaRen.SourceControl.Presentation.ObjectStatusForm { }
-namespace SelsaRen.SourceControl.Presentation.Options.Common { }
 namespace SelsaRen.SourceControl.Presentation.Options.Enums { }
 namespace SelsaRen.SourceControl.Presentation.Options.Labels { }
 namespace SelsaRen.SourceControl.Presentation.Options.Views.Databases.Compare { }

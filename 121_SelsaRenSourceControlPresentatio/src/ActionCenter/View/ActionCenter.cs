@@ -43,8 +43,6 @@ using SelsaRen.SourceControl.Domain.DatabaseLayer;
 using SelsaRen.SourceControl.Domain.Options;
 using SelsaRen.SourceControl.Domain.Services;
 using SelsaRen.SourceControl.Domain.Settings;
-using SelsaRen.SourceControl.Presentation.Common.EventHandlers;
-using SelsaRen.SourceControl.Presentation.Common.ToolTips;
 using SelsaRen.SourceControl.Presentation.Database;
 using SelsaRen.SourceControl.Presentation.MergeDiffTool;
 using SelsaRen.SourceControl.Presentation.MergeDiffTool.Configuration;
@@ -245,7 +243,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
 		public LinkDatabaseInfo LinkDatabaseInfo { get; set; }
 
-		public MergeDiffTool.MergeDiffTool MergeDiffTool { get; set; }
+		public SelsaRen.SourceControlUI.UI.Controls.MergeDiffTool MergeDiffTool { get; set; }
 
 		private bool MessageDisplayedInActionCenter => pnlRefresh.Visible;
 
@@ -297,7 +295,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 			var applyToDatabaseGetScriptTelemetry =
 				new FeatureSensor("Forms.ActionCenter.ApplyToDatabase", "OpeningGetChangesWindow");
 
-			var scripter = DiffEngine.CreateScripter(scripts.ToList(), out var errors, LinkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath);
+			var scripter = Domain.Common.DiffEngine.CreateScripter(scripts.ToList(), out var errors, LinkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath);
 
 			// Scripter errors abort before the review. The progress form is stopped first so the
 			// error form is not hidden behind it.
