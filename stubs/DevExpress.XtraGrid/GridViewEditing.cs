@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress grid views (XtraGrid, not served by NuGet): the column that fills the view's free width,
-// the loading panel flag, ShowingEditor, raised (cancellable) before a cell's editor opens, and MouseUp over the grid.
+// the loading panel flag, ShowingEditor, raised (cancellable) before a cell's editor opens.
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
@@ -10,22 +10,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         private CancelEventHandler m_showingEditor;
         private bool m_showingEditorHooked;
-        private MouseEventHandler m_mouseUp;
-        private bool m_mouseUpHooked;
-
-        /// <summary>A mouse button released over the view's grid.</summary>
-        public event MouseEventHandler MouseUp
-        {
-            add
-            {
-                m_mouseUp += value;
-                if (m_mouseUpHooked || Grid == null)
-                    return;
-                m_mouseUpHooked = true;
-                Grid.MouseUp += (s, e) => m_mouseUp?.Invoke(this, e);
-            }
-            remove { m_mouseUp -= value; }
-        }
 
         public GridColumn AutoFillColumn { get; set; }
 
