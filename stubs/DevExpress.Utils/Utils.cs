@@ -59,6 +59,8 @@ namespace DevExpress.Utils
         public Brush GetBackBrush(DevExpress.Utils.Drawing.GraphicsCache cache) { return new SolidBrush(BackColor.IsEmpty ? SystemColors.Window : BackColor); }
         public Brush GetForeBrush(DevExpress.Utils.Drawing.GraphicsCache cache) { return new SolidBrush(ForeColor.IsEmpty ? SystemColors.WindowText : ForeColor); }
         public Font GetFont() { return Font ?? Control.DefaultFont; }
+        /// <summary>The string format text of this appearance is drawn with (word wrap, no trimming).</summary>
+        public StringFormat GetStringFormat() { return new StringFormat(StringFormat.GenericDefault); }
         public TextOptions TextOptions { get; } = new TextOptions();
         public Image Image { get; set; }
         public ContentAlignment ImageAlign { get; set; }

@@ -48,6 +48,9 @@ namespace DevExpress.XtraEditors.Controls
         public event System.ComponentModel.CollectionChangeEventHandler CollectionChanged;
 
         public new int Add(object item) { base.Add(item); return Count - 1; }
+        /// <summary>Holds the owner combo's redraw until EndUpdate.</summary>
+        public void BeginUpdate() { m_owner?.BeginUpdate(); }
+        public void EndUpdate() { m_owner?.EndUpdate(); }
         /// <summary>The image item that holds the value, else the item equal to it.</summary>
         /// <summary>One image item per value of the enum, in declaration order, described by its name.</summary>
         public void AddEnum(Type enumType) { foreach (object value in Enum.GetValues(enumType)) Add(new ImageComboBoxItem(Enum.GetName(enumType, value), value, Count)); }

@@ -41,7 +41,13 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.ViewInfo
 {
-    public class MemoEditViewInfo
+    /// <summary>A view info whose height follows its content at a width.</summary>
+    public interface IHeightAdaptable
+    {
+        int CalcHeight(DevExpress.Utils.Drawing.GraphicsCache cache, int width);
+    }
+
+    public class MemoEditViewInfo : IHeightAdaptable
     {
         private readonly MemoEdit m_edit;
 
@@ -50,6 +56,8 @@ namespace DevExpress.XtraEditors.ViewInfo
         public System.Drawing.Rectangle ClientRect => m_edit.ClientRectangle;
         public System.Drawing.Rectangle MaskBoxRect => m_edit.ClientRectangle;
         public BorderPainter BorderPainter { get; } = new BorderPainter();
+        /// <summary>The editor's appearance: its font.</summary>
+        public DevExpress.Utils.AppearanceObject Appearance => new DevExpress.Utils.AppearanceObject(m_edit);
 
         /// <summary>The height the editor's text takes when wrapped at the width.</summary>
         public int CalcHeight(DevExpress.Utils.Drawing.GraphicsCache cache, int width)

@@ -36,6 +36,11 @@ namespace DevExpress.XtraEditors.Controls
         {
             ToolTip = toolTip; Tag = tag; SuperTip = superTip;
         }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, EditorButtonImageOptions imageOptions, KeyShortcut shortcut, AppearanceObject appearance, AppearanceObject appearanceHovered, AppearanceObject appearancePressed, AppearanceObject appearanceDisabled, string toolTip, object tag, SuperToolTip superTip, ToolTipAnchor toolTipAnchor)
+            : this(kind, caption, width, enabled, visible, isLeft, imageOptions)
+        {
+            ToolTip = toolTip; Tag = tag; SuperTip = superTip;
+        }
         public ButtonPredefines Kind { get; set; }
         public string Caption { get; set; }
         public int Width { get; set; } = -1;
@@ -180,6 +185,8 @@ namespace DevExpress.XtraEditors.Repository
         public string Caption { get { return m_caption; } set { m_caption = value; Changed?.Invoke(); } }
         public CheckStyles CheckStyle { get; set; }
         public int RadioGroupIndex { get; set; } = -1;
+        public DevExpress.XtraEditors.Controls.CheckBoxOptions CheckBoxOptions { get { return m_checkBoxOptions ?? (m_checkBoxOptions = new DevExpress.XtraEditors.Controls.CheckBoxOptions(this)); } }
+        private DevExpress.XtraEditors.Controls.CheckBoxOptions m_checkBoxOptions;
         public bool IsRadioButton { get { return CheckStyle == CheckStyles.Radio; } }
         public bool AutoWidth { get; set; }
         public HorzAlignment GlyphAlignment { get; set; }

@@ -4,7 +4,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
+    public partial class RepositoryItemSpinEdit : RepositoryItemButtonEdit
     {
         private decimal m_minValue;
         private decimal m_maxValue;
@@ -15,6 +15,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool IsFloatValue { get { return m_isFloatValue; } set { m_isFloatValue = value; Changed?.Invoke(); } }
         public decimal Increment { get; set; } = 1;
         public int EditValueChangedDelay { get; set; }
+        public DevExpress.XtraEditors.Controls.EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
         /// <summary>Raised by the spin editors made from these settings when their value changes.</summary>
         public event EventHandler ValueChanged;
         internal void RaiseValueChanged(object editor) { ValueChanged?.Invoke(editor, EventArgs.Empty); }

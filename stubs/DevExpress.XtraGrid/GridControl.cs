@@ -67,6 +67,8 @@ namespace DevExpress.XtraGrid
         }
 
         public ViewRepositoryCollection ViewCollection { get; } = new ViewRepositoryCollection();
+        /// <summary>The views this grid shows: its main view and those of its view collection.</summary>
+        public System.Collections.Generic.IList<BaseView> Views => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Where(System.Linq.Enumerable.Prepend(ViewCollection, MainView), v => v != null)));
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public GridLevelTree LevelTree { get; } = new GridLevelTree();
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }

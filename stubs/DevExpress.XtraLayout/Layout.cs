@@ -315,6 +315,8 @@ namespace DevExpress.XtraLayout
 
     public class LayoutControl : Panel, ISupportInitialize, IStyleController, ILayoutControl
     {
+        /// <summary>Kept only: the panel scales with its form.</summary>
+        public AutoScaleMode AutoScaleMode { get; set; }
         public LayoutAppearanceCollection Appearance { get; } = new LayoutAppearanceCollection();
 
         /// <summary>The layout item that holds the control, or null.</summary>
