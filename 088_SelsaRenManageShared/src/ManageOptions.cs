@@ -417,7 +417,7 @@ namespace SelsaRen.Manage.Shared
         {
 
             DocumentationOutput.axVariablesFilename = "%Server%_%Date%_%Time24%_%Time12%";
-            DocumentationOutput.cmbCustomText = CustomTextPosition.Top;
+            DocumentationOutput.cmbCustomText = CustomTextPosition.Header;
             DocumentationOutput.PageOrientation = PageOrientation.Portrait;
             DocumentationOutput.PageSize = PageSize.A4;
             DocumentationOutput.cmbFileFormat = OutputFormatEnum.Docx;

@@ -845,5 +845,6 @@ namespace SelsaRen.Common.UI
         customization_addcontract,
         application_bell,
         lock_add,
+        application,
     }
 }

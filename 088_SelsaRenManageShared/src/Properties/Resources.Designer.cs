@@ -1051,5 +1051,248 @@ namespace SelsaRen.Manage.Shared.Properties {
                 return ResourceManager.GetString("JobSuccessWithDocumentationReportNotification", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Time (12-hour).
+        /// </summary>
+        public static string Time12 {
+            get {
+                return ResourceManager.GetString("Time12", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Time (24-hour).
+        /// </summary>
+        public static string Time24 {
+            get {
+                return ResourceManager.GetString("Time24", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The time of the run, 12-hour clock.
+        /// </summary>
+        public static string Tooltip_12h {
+            get {
+                return ResourceManager.GetString("Tooltip_12h", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The time of the run, 24-hour clock.
+        /// </summary>
+        public static string Tooltip_24h {
+            get {
+                return ResourceManager.GetString("Tooltip_24h", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Date.
+        /// </summary>
+        public static string Tooltip_Date {
+            get {
+                return ResourceManager.GetString("Tooltip_Date", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Server.
+        /// </summary>
+        public static string Server {
+            get {
+                return ResourceManager.GetString("Server", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The server's address.
+        /// </summary>
+        public static string Tooltip_ServerAdressName {
+            get {
+                return ResourceManager.GetString("Tooltip_ServerAdressName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Server.
+        /// </summary>
+        public static string ServerName {
+            get {
+                return ResourceManager.GetString("ServerName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to %Date%.
+        /// </summary>
+        public static string DateTemplate {
+            get {
+                return ResourceManager.GetString("DateTemplate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to %Time12%.
+        /// </summary>
+        public static string Time12Template {
+            get {
+                return ResourceManager.GetString("Time12Template", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to %Time24%.
+        /// </summary>
+        public static string Time24Template {
+            get {
+                return ResourceManager.GetString("Time24Template", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to %Server%.
+        /// </summary>
+        public static string ServerTemplate {
+            get {
+                return ResourceManager.GetString("ServerTemplate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Server.
+        /// </summary>
+        public static string ServerTag {
+            get {
+                return ResourceManager.GetString("ServerTag", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to yyyyMMdd.
+        /// </summary>
+        public static string yyyyMMdd {
+            get {
+                return ResourceManager.GetString("yyyyMMdd", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to hhmmsstt.
+        /// </summary>
+        public static string hmmss {
+            get {
+                return ResourceManager.GetString("hmmss", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to HHmmss.
+        /// </summary>
+        public static string hhmmss {
+            get {
+                return ResourceManager.GetString("hhmmss", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to header_variable.
+        /// </summary>
+        public static string HeaderVar {
+            get {
+                return ResourceManager.GetString("HeaderVar", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to footer_variable.
+        /// </summary>
+        public static string FooterVar {
+            get {
+                return ResourceManager.GetString("FooterVar", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to font_header_variable.
+        /// </summary>
+        public static string FontHeaderVar {
+            get {
+                return ResourceManager.GetString("FontHeaderVar", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to font_footer_variable.
+        /// </summary>
+        public static string FontFooterVar {
+            get {
+                return ResourceManager.GetString("FontFooterVar", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to %Server%_%Date%_%Time24%_%Time12%.
+        /// </summary>
+        public static string FilenameTemplate {
+            get {
+                return ResourceManager.GetString("FilenameTemplate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SelsaRen.
+        /// </summary>
+        public static string SelsaRen {
+            get {
+                return ResourceManager.GetString("SelsaRen", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SelsaRen Manage.
+        /// </summary>
+        public static string SelsaRenManage {
+            get {
+                return ResourceManager.GetString("SelsaRenManage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No defaults of your own are saved yet..
+        /// </summary>
+        public static string SetDefaults {
+            get {
+                return ResourceManager.GetString("SetDefaults", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to New folder.
+        /// </summary>
+        public static string CreateNewFolder {
+            get {
+                return ResourceManager.GetString("CreateNewFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A folder of this name already exists..
+        /// </summary>
+        public static string FolderAlreadyExists {
+            get {
+                return ResourceManager.GetString("FolderAlreadyExists", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rename folder.
+        /// </summary>
+        public static string RenameFolder {
+            get {
+                return ResourceManager.GetString("RenameFolder", resourceCulture);
+            }
+        }
     }
 }
