@@ -17,6 +17,8 @@ using SelsaRen.Manage.UI.Classes;
 using DevExpress.Utils.CommonDialogs;
 using DevExpress.XtraEditors;
 using SelsaRen.Manage.Shared.Properties;
+using Resources = SelsaRen.Manage.Shared.Properties.Resources;
+using ComboBoxItem = SelsaRen.Common.Documenter.Controls.Classes.ComboBoxItem;
 
 namespace SelsaRen.Manage.UI.Controls
 {
@@ -327,14 +329,14 @@ namespace SelsaRen.Manage.UI.Controls
         private void InitVariables()
         {
             List<Variable> variables = new List<Variable>();
-            variables.Add(new Variable(Shared.Properties.Resources.Time12, Shared.Properties.Resources.Tooltip_12h, TIME12_VARIABLE, Icons.clock.Small()));
-            variables.Add(new Variable(Shared.Properties.Resources.Time24, Shared.Properties.Resources.Tooltip_24h, TIME24_VARIABLE, Icons.clock.Small()));
-            variables.Add(new Variable(Shared.Properties.Resources.Tooltip_Date, Shared.Properties.Resources.Tooltip_Date, DATE_VARIABLE, Icons.calendar.Small()));
+            variables.Add(new Variable(Shared.Properties.Resources.Time12, Shared.Properties.Resources.Tooltip_12h, TIME12_VARIABLE, Icons.Clock.Small()));
+            variables.Add(new Variable(Shared.Properties.Resources.Time24, Shared.Properties.Resources.Tooltip_24h, TIME24_VARIABLE, Icons.Clock.Small()));
+            variables.Add(new Variable(Shared.Properties.Resources.Tooltip_Date, Shared.Properties.Resources.Tooltip_Date, DATE_VARIABLE, Icons.Calendar.Small()));
             variables.Add(new Variable(Shared.Properties.Resources.Server, Shared.Properties.Resources.Tooltip_ServerAdressName, SERVER_VARIABLE, Icons.application.Small()));
             this.axVariablesFilename.SetVariables(variables);
             this.axVariablesFilename.OnRenderPreview += RenderPreview;        
                         
-            btnEditFolder.Properties.Buttons[0].ImageOptions.Image = Icons.folder_open.Small();
+            btnEditFolder.Properties.Buttons[0].ImageOptions.Image = Icons.FolderOpen.Small();
             this.btnEditFolder.Properties.Buttons[0].ToolTip = Resources.OpenFolder;
         }
 

@@ -1,6 +1,7 @@
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Manage.UI.Forms;
+using SelsaRen.Discover.UI.Forms;
 using SelsaRen.Manage.UI.Properties;
 using System;
 using System.ComponentModel;

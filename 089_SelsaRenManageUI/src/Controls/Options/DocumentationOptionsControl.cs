@@ -16,7 +16,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
     /// <summary>
     /// Class representing user control defining documentation options page in 'Options' dialog
     /// </summary>
-    public class DocumentationOptionsControl : SelsaRen.Common.UI.Controls.axBaseControl
+    public class DocumentationOptionsControl : SelsaRen.Manage.UI.Controls.axBaseControl
     {
         /// <summary>
         /// Documentation text header
@@ -59,15 +59,15 @@ namespace SelsaRen.Manage.UI.Controls.Options
                     rbClassic.Checked = true;
                     SetPreview();
                     break;
-                case StyleOptionType.Modern: 
+                case StyleOptionType.VS2010Style: 
                     rbModern.Checked = true;
                     SetPreview();
                     break;
-                case StyleOptionType.Metro: 
+                case StyleOptionType.MetroStyle: 
                     rbMetro.Checked = true;
                     SetPreview();
                     break;
-                case StyleOptionType.Stylesheet:
+                case StyleOptionType.CustomStyle:
                     rbStylesheet.Checked = true;
                     SetPreview();
                     break;
@@ -148,11 +148,11 @@ namespace SelsaRen.Manage.UI.Controls.Options
                 {
                     strRetValue.Replace("<!--STYLE-->", css2005);
                 }
-                else if (StyleOptions == StyleOptionType.Modern)
+                else if (StyleOptions == StyleOptionType.VS2010Style)
                 {
                     strRetValue.Replace("<!--STYLE-->", css2010);
                 }
-                else if (StyleOptions == StyleOptionType.Metro)
+                else if (StyleOptions == StyleOptionType.MetroStyle)
                 {
                     strRetValue.Replace("<!--STYLE-->", cssMetro);
                 }
@@ -301,26 +301,26 @@ namespace SelsaRen.Manage.UI.Controls.Options
                         SetPreview();
                     }
                     break;
-                case StyleOptionType.Modern:
+                case StyleOptionType.VS2010Style:
                     if (rbModern.Checked)
                     {
-                        StyleOptions = StyleOptionType.Modern;
+                        StyleOptions = StyleOptionType.VS2010Style;
                         docProject.Options.StyleFormat = StyleOptions;
                         SetPreview();
                     }
                     break;
-                case StyleOptionType.Metro:
+                case StyleOptionType.MetroStyle:
                     if (rbMetro.Checked)
                     {
-                        StyleOptions = StyleOptionType.Metro;
+                        StyleOptions = StyleOptionType.MetroStyle;
                         docProject.Options.StyleFormat = StyleOptions;
                         SetPreview();
                     }
                     break;
-                case StyleOptionType.Stylesheet:
+                case StyleOptionType.CustomStyle:
                     if (rbStylesheet.Checked)
                     {
-                        StyleOptions = StyleOptionType.Stylesheet;
+                        StyleOptions = StyleOptionType.CustomStyle;
                         docProject.Options.StyleFormat = StyleOptions;
                         SetPreview();
                     }
@@ -347,7 +347,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
             StyleOptions = ManageOptions.Instance.DocumentationOutput.StyleType;
 
             //If custom load custom css file path
-            if (StyleOptions == StyleOptionType.Stylesheet)
+            if (StyleOptions == StyleOptionType.CustomStyle)
                 txtCssFileName.Text = ManageOptions.Instance.DocumentationOutput.CustomStylePath;
 
             SetStyle(StyleOptions);
@@ -378,7 +378,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
 
                 // The stored path is written only for Stylesheet, so switching to a built-in style
                 // keeps the previously saved path.
-                if (StyleOptions == StyleOptionType.Stylesheet)
+                if (StyleOptions == StyleOptionType.CustomStyle)
                     ManageOptions.Instance.DocumentationOutput.CustomStylePath = m_customCSSPath;
 
                 documentationOutputControl1.SaveSettings();
@@ -393,7 +393,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
             {
                 ManageOptions.Instance.MyDefaultDocumentationOutput.StyleType = StyleOptions;
 
-                if (StyleOptions == StyleOptionType.Stylesheet)
+                if (StyleOptions == StyleOptionType.CustomStyle)
                     ManageOptions.Instance.MyDefaultDocumentationOutput.CustomStylePath = m_customCSSPath;
 
                 documentationOutputControl1.SaveMyDefaults();
@@ -414,10 +414,10 @@ namespace SelsaRen.Manage.UI.Controls.Options
             m_setPreview = false;
             m_textHeader = ManageOptions.Instance.DocumentationOutput.txtTextHeader;
             // The factory style is always Metro, so the stylesheet branch below does not run here.
-            StyleOptions = StyleOptionType.Metro;
+            StyleOptions = StyleOptionType.MetroStyle;
 
             //If custom load custom css file path
-            if (StyleOptions == StyleOptionType.Stylesheet)
+            if (StyleOptions == StyleOptionType.CustomStyle)
                 txtCssFileName.Text = ManageOptions.Instance.DocumentationOutput.CustomStylePath;
 
             SetStyle(StyleOptions);
@@ -450,7 +450,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
             StyleOptions = ManageOptions.Instance.MyDefaultDocumentationOutput.StyleType;
 
             //If custom load custom css file path
-            if (StyleOptions == StyleOptionType.Stylesheet)
+            if (StyleOptions == StyleOptionType.CustomStyle)
                 txtCssFileName.Text = ManageOptions.Instance.MyDefaultDocumentationOutput.CustomStylePath;
 
             SetStyle(StyleOptions);
@@ -480,7 +480,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
         /// </summary>
         private void rbModern_CheckedChanged(object sender, EventArgs e)
         {
-            SetStyleCustom(StyleOptionType.Modern);
+            SetStyleCustom(StyleOptionType.VS2010Style);
         }
 
         /// <summary>
@@ -488,7 +488,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
         /// </summary>
         private void rbMetro_CheckedChanged(object sender, EventArgs e)
         {
-            SetStyleCustom(StyleOptionType.Metro);
+            SetStyleCustom(StyleOptionType.MetroStyle);
         }
        
         /// <summary>
@@ -496,7 +496,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
         /// </summary>
         private void rbStylesheet_CheckedChanged(object sender, EventArgs e)
         {
-            SetStyleCustom(StyleOptionType.Stylesheet);
+            SetStyleCustom(StyleOptionType.CustomStyle);
             // The box is filled from the saved option path, not from m_customCSSPath. Leaving
             // Stylesheet empties the box and disables it.
             if (rbStylesheet.Checked)

@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Reflection;
+using DevExpress.XtraEditors;
+using SelsaRen.Common.Documenter.Classes;
+using SelsaRen.Manage.Shared;
+using SelsaRen.Manage.UI.Forms;
+using Xunit;
+
+namespace Manage.Tests
+{
+    public class OptionsDialogTests
+    {
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        [Fact]
+        public void OptionsChosenInTheOptionsDialogAreSavedAndReadBack()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "manage-tests-" + Guid.NewGuid().ToString("N")));
+            ManageOptions.Instance.Load();
+
+            using (var form = new OptionsForm())
+            {
+                form.Show();
+                var general = Field<object>(form, "generalOptionsControl");
+                Field<CheckEdit>(general, "ceAuthor").Checked = true;
+                Field<TextEdit>(general, "txtAuthor").Text = "Dana Admin";
+                Field<TextEdit>(Field<object>(form, "healthOptionsControl1"), "txtImpactScoreFailure").Text = "42";
+
+                Field<SimpleButton>(form, "btnOk").PerformClick();
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+            }
+
+            var read = new ManageOptions();
+            read.Load();
+            Assert.True(read.GeneralSettings.chAuthor);
+            Assert.Equal("Dana Admin", read.GeneralSettings.txtAuthor);
+            Assert.Equal(42, read.HealthSettingsViewModel.ImpactScore);
+            Assert.Equal(CustomTextPosition.Header, read.DocumentationOutput.cmbCustomText);
+        }
+    }
+}
