@@ -35,7 +35,7 @@ namespace DevExpress.XtraPrinting
         public string SheetName { get; set; } = "Sheet1";
     }
 
-    public class PrintingSystemBase : Component
+    public partial class PrintingSystemBase : Component
     {
         public event EventHandler StartPrint;
         public event EventHandler EndPrint;

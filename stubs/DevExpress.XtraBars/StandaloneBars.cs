@@ -240,7 +240,7 @@ namespace DevExpress.XtraBars
 
     public enum PopupMenuDrawMode { Default, SmallImagesText, LargeImagesText }
 
-    public enum CheckBoxVisibility { None, BeforeCaption, AfterCaption }
+    public enum CheckBoxVisibility { None, BeforeCaption, AfterCaption, BeforeText = BeforeCaption, AfterText = AfterCaption }
     public enum BarCheckStyles { Standard, Radio }
 
     public class BarCheckItem : BarItem

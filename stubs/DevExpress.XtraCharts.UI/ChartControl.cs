@@ -68,9 +68,11 @@ namespace DevExpress.XtraCharts
         public object DataSource
         {
             get => m_dataSource;
-            set { m_dataSource = value; Invalidate(); }
+            set { m_dataSource = value; Invalidate(); BoundDataChanged?.Invoke(this, EventArgs.Empty); }
         }
 
+        /// <summary>Raised when the data source is set (the series are bound to the new data).</summary>
+        public event EventHandler BoundDataChanged;
         public event CustomDrawSeriesEventHandler CustomDrawSeries;
         public event CustomDrawSeriesPointEventHandler CustomDrawSeriesPoint;
         public event CustomDrawCrosshairEventHandler CustomDrawCrosshair;

@@ -17,7 +17,7 @@ namespace DevExpress.XtraCharts
     public enum LegendMarkerMode { Marker, CheckBox, CheckBoxAndMarker, None }
     public enum PieSeriesLabelPosition { Inside, Outside, TwoColumns, Radial, Tangent }
     public enum PieSweepDirection { Clockwise, Counterclockwise }
-    public enum PaletteScaleMode { Repeat, Extrapolate, Blending }
+    public enum PaletteScaleMode { Repeat, Extrapolate, Blending, Repetitive = Repeat }
     public enum ScaleType { Auto, Qualitative, Numerical, DateTime }
     public enum ScaleMode { Automatic, Continuous, Manual }
     public enum AggregateFunction { None, Average, Sum, Minimum, Maximum, Count }
@@ -55,6 +55,7 @@ namespace DevExpress.XtraCharts
 
     public class ChartTitle : Title
     {
+        public int Indent { get; set; }
         public ChartTitleDockStyle Dock { get; set; }
     }
 
@@ -143,7 +144,7 @@ namespace DevExpress.XtraCharts
         public void AddRange(string[] members) { foreach (string m in members) Add(m); }
     }
 
-    public class SeriesLabelBase : ChartElement
+    public partial class SeriesLabelBase : ChartElement
     {
         public string TextPattern { get; set; }
         public DefaultBoolean Visibility { get; set; } = DefaultBoolean.Default;
@@ -217,7 +218,7 @@ namespace DevExpress.XtraCharts
     public class StackedBarSeriesView : BarSeriesView { }
     public class SideBySideStackedBarSeriesView : StackedBarSeriesView { }
 
-    public class PieSeriesView : SeriesViewBase
+    public partial class PieSeriesView : SeriesViewBase
     {
         internal override ViewType Kind => ViewType.Pie;
         internal override SeriesLabelBase CreateLabel() => new PieSeriesLabel();
@@ -248,6 +249,7 @@ namespace DevExpress.XtraCharts
         public string LegendTextPattern { get; set; }
         public string CrosshairLabelPattern { get; set; }
         public string ToolTipPointPattern { get; set; }
+        public string ToolTipSeriesPattern { get; set; }
         public DefaultBoolean CrosshairLabelVisibility { get; set; }
         public DefaultBoolean LabelsVisibility { get; set; }
         public ChartColorizerBase Colorizer { get; set; }
@@ -324,6 +326,7 @@ namespace DevExpress.XtraCharts
 
     public class AxisLabel
     {
+        public ResolveOverlappingOptions ResolveOverlappingOptions { get; } = new ResolveOverlappingOptions();
         public bool Visible { get; set; } = true;
         public string TextPattern { get; set; }
         public int Angle { get; set; }
@@ -417,6 +420,7 @@ namespace DevExpress.XtraCharts
 
     public class XYDiagram : Diagram
     {
+        public XYDiagramDefaultPane DefaultPane { get; } = new XYDiagramDefaultPane();
         public AxisX AxisX { get; } = new AxisX();
         public AxisY AxisY { get; } = new AxisY();
         public bool Rotated { get; set; }

@@ -20,6 +20,7 @@ namespace DevExpress.XtraGrid.Columns
     public class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
+        public bool ShowInExpressionEditor { get; set; } = true;
         public bool AllowMove { get; set; } = true;
         public bool AllowSize { get; set; } = true;
         public bool AllowFocus { get; set; } = true;

@@ -34,7 +34,7 @@ namespace DevExpress.XtraLayout
 {
     public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
 
-    public class OptionsView { public bool UseParentAutoScaleFactor { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool UseDefaultDragAndDropRendering { get; set; } = true; public bool EnableIndentsInGroupsWithoutBorders { get; set; } public Color ItemBorderColor { get; set; } }
+    public class OptionsView { public bool RightToLeftMirroringApplied { get; set; } public bool UseParentAutoScaleFactor { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool UseDefaultDragAndDropRendering { get; set; } = true; public bool EnableIndentsInGroupsWithoutBorders { get; set; } public Color ItemBorderColor { get; set; } }
     public class OptionsCustomizationForm { public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } }
     public class OptionsTableLayoutItem { public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; }
 
@@ -247,6 +247,14 @@ namespace DevExpress.XtraLayout
         public bool Expanded { get; set; } = true;
 
         internal override LayoutControl Owner { get { return RootOwner ?? base.Owner; } }
+
+        /// <summary>Adds an empty item (its control set later).</summary>
+        public LayoutControlItem AddItem()
+        {
+            var item = new LayoutControlItem();
+            Items.Add(item);
+            return item;
+        }
 
         public LayoutControlItem AddItem(string text, Control control)
         {

@@ -140,6 +140,16 @@ namespace DevExpress.XtraTreeList
 		public event GetSelectImageEventHandler GetSelectImage;
 		public event GetStateImageEventHandler GetStateImage;
 		public event GetNodeDisplayValueEventHandler GetNodeDisplayValue;
+		/// <summary>Raised after GetNodeDisplayValue with the text a cell will show; the handler may replace it.</summary>
+		public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+		/// <summary>Raised while nodes are dragged over the tree: the image index of the drag (-1: none). WinForms draws no drag image, so the index is kept only.</summary>
+		public event CalcNodeDragImageIndexEventHandler CalcNodeDragImageIndex;
+
+		protected override void OnDragOver(DragEventArgs drgevent)
+		{
+			CalcNodeDragImageIndex?.Invoke(this, new CalcNodeDragImageIndexEventArgs(FocusedNode, PointToClient(new Point(drgevent.X, drgevent.Y)), drgevent));
+			base.OnDragOver(drgevent);
+		}
 		public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit;
 		public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
 		public event CustomDrawNodeImagesEventHandler CustomDrawNodeImages;
@@ -278,6 +288,22 @@ namespace DevExpress.XtraTreeList
 		public TreeListNode AppendNode(object nodeData, int parentNodeId) =>
 			AppendNode(nodeData, parentNodeId < 0 ? null : AllNodes().FirstOrDefault(n => n.Id == parentNodeId));
 
+		/// <summary>Appends a node under the node of the given id (-1: a root node), holding the tag.</summary>
+		public TreeListNode AppendNode(object nodeData, int parentNodeId, object tag)
+		{
+			var node = AppendNode(nodeData, parentNodeId);
+			node.Tag = tag;
+			return node;
+		}
+
+		/// <summary>Appends a node under the node of the given id (-1: a root node) in the given check state, holding the tag.</summary>
+		public TreeListNode AppendNode(object nodeData, int parentNodeId, CheckState checkState, object tag)
+		{
+			var node = AppendNode(nodeData, parentNodeId, tag);
+			node.CheckState = checkState;
+			return node;
+		}
+
 		public TreeListNode AppendNode(object nodeData, TreeListNode parentNode)
 		{
 			var node = new TreeListNode { UnboundValues = nodeData as object[] };
@@ -336,7 +362,9 @@ namespace DevExpress.XtraTreeList
 			var value = GetCellValue(node, column);
 			var e = new GetNodeDisplayValueEventArgs(node, column, value);
 			GetNodeDisplayValue?.Invoke(this, e);
-			return Convert.ToString(e.Value);
+			var display = new CustomColumnDisplayTextEventArgs(node, column, e.Value, Convert.ToString(e.Value));
+			CustomColumnDisplayText?.Invoke(this, display);
+			return display.DisplayText;
 		}
 
 		internal IEnumerable<TreeListColumn> VisibleColumns() =>
