@@ -846,5 +846,10 @@ namespace SelsaRen.Common.UI
         application_bell,
         lock_add,
         application,
+        table_cross,
+        table_equal,
+        table_filter,
+        table_warning_red,
+        table_warning_yellow,
     }
 }

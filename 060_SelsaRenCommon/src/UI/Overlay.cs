@@ -79,6 +79,18 @@ namespace SelsaRen.Common.UI
         Play = Run,
         Execute = Run,
         Time = Redo,
+        // The names the Manage console (089) uses
+        XMark = Remove,
+        Cancel = Stop,
+        AddUserPlus = Add,
+        AddCompleted = Complete,
+        Plus = Add,
+        Load = Download,
+        GreenThumbUp = TickGreen,
+        GreenQuestionMark = QuestionMark,
+        NextStep = Right,
+        NewItem = New,
+        Alert = Warning,
     }
 
     // The dock position of the overlay icon on the base image
@@ -120,5 +132,7 @@ namespace SelsaRen.Common.UI
         Normal = Overlay100,
         // The name the dependency explorer (181) uses
         Default = Overlay100,
+        // The name the Manage console (089) uses
+        Size16 = Overlay100,
     }
 }

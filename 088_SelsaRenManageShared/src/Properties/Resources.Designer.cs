@@ -1294,5 +1294,554 @@ namespace SelsaRen.Manage.Shared.Properties {
                 return ResourceManager.GetString("RenameFolder", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Activities select a value from grid..
+        /// </summary>
+        public static string Activities_SelectAValueFromGrid {
+            get {
+                return ResourceManager.GetString("Activities_SelectAValueFromGrid", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete the selected activities?.
+        /// </summary>
+        public static string Activities_ConfirmDelete {
+            get {
+                return ResourceManager.GetString("Activities_ConfirmDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select mail to edit..
+        /// </summary>
+        public static string SelectMailToEdit {
+            get {
+                return ResourceManager.GetString("SelectMailToEdit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Do you want to remove the selected e-mail address?.
+        /// </summary>
+        public static string DoYouWantToRemoveSelectedEmail {
+            get {
+                return ResourceManager.GetString("DoYouWantToRemoveSelectedEmail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select only one email..
+        /// </summary>
+        public static string SelectOnlyOneEmail {
+            get {
+                return ResourceManager.GetString("SelectOnlyOneEmail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit email..
+        /// </summary>
+        public static string EditEmail {
+            get {
+                return ResourceManager.GetString("EditEmail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select email to edit..
+        /// </summary>
+        public static string SelectEmailToEdit {
+            get {
+                return ResourceManager.GetString("SelectEmailToEdit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select email to remove..
+        /// </summary>
+        public static string SelectEmailToRemove {
+            get {
+                return ResourceManager.GetString("SelectEmailToRemove", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Display name empty..
+        /// </summary>
+        public static string DisplayNameEmpty {
+            get {
+                return ResourceManager.GetString("DisplayNameEmpty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Dns empty..
+        /// </summary>
+        public static string DNSEmpty {
+            get {
+                return ResourceManager.GetString("DNSEmpty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Dns not in ip form..
+        /// </summary>
+        public static string DnsNotInIpForm {
+            get {
+                return ResourceManager.GetString("DnsNotInIpForm", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to User filed empty..
+        /// </summary>
+        public static string UserFiledEmpty {
+            get {
+                return ResourceManager.GetString("UserFiledEmpty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Password field empty..
+        /// </summary>
+        public static string PasswordFieldEmpty {
+            get {
+                return ResourceManager.GetString("PasswordFieldEmpty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Schedule running..
+        /// </summary>
+        public static string ScheduleRunning {
+            get {
+                return ResourceManager.GetString("ScheduleRunning", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Schedule created for discovery..
+        /// </summary>
+        public static string ScheduleCreatedForDiscovery {
+            get {
+                return ResourceManager.GetString("ScheduleCreatedForDiscovery", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Related servers..
+        /// </summary>
+        public static string RelatedServers {
+            get {
+                return ResourceManager.GetString("RelatedServers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XML files (*.xml)|*.xml.
+        /// </summary>
+        public static string FileTypeXml {
+            get {
+                return ResourceManager.GetString("FileTypeXml", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Create a snapshot?.
+        /// </summary>
+        public static string CreateSnapshotQuestion {
+            get {
+                return ResourceManager.GetString("CreateSnapshotQuestion", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to General.
+        /// </summary>
+        public static string GeneralFolderName {
+            get {
+                return ResourceManager.GetString("GeneralFolderName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Snapshots.
+        /// </summary>
+        public static string SnapshotsFolderName {
+            get {
+                return ResourceManager.GetString("SnapshotsFolderName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} is not available.
+        /// </summary>
+        public static string Tooltip_IsNotAvailable {
+            get {
+                return ResourceManager.GetString("Tooltip_IsNotAvailable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Tooltip health check failed..
+        /// </summary>
+        public static string Tooltip_HealthCheckFailed {
+            get {
+                return ResourceManager.GetString("Tooltip_HealthCheckFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Tooltip sql server agent not running..
+        /// </summary>
+        public static string Tooltip_SqlServerAgentNotRunning {
+            get {
+                return ResourceManager.GetString("Tooltip_SqlServerAgentNotRunning", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Refreshing....
+        /// </summary>
+        public static string Refreshing {
+            get {
+                return ResourceManager.GetString("Refreshing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Low.
+        /// </summary>
+        public static string Low {
+            get {
+                return ResourceManager.GetString("Low", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Medium.
+        /// </summary>
+        public static string Medium {
+            get {
+                return ResourceManager.GetString("Medium", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to High.
+        /// </summary>
+        public static string High {
+            get {
+                return ResourceManager.GetString("High", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Agent cannot connect to crd..
+        /// </summary>
+        public static string AgentCannotConnectToCrd {
+            get {
+                return ResourceManager.GetString("AgentCannotConnectToCrd", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete the snapshot {0}?.
+        /// </summary>
+        public static string DeleteSnapshot_ {
+            get {
+                return ResourceManager.GetString("DeleteSnapshot_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Default folder cannot be renamed..
+        /// </summary>
+        public static string DefaultFolderCannotBeRenamed {
+            get {
+                return ResourceManager.GetString("DefaultFolderCannotBeRenamed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Default folder cannot be removed..
+        /// </summary>
+        public static string DefaultFolderCannotBeRemoved {
+            get {
+                return ResourceManager.GetString("DefaultFolderCannotBeRemoved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Folder with servers cannot be removed..
+        /// </summary>
+        public static string FolderWithServersCannotBeRemoved {
+            get {
+                return ResourceManager.GetString("FolderWithServersCannotBeRemoved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete the selected folder?.
+        /// </summary>
+        public static string DeleteSelectedFolder_ {
+            get {
+                return ResourceManager.GetString("DeleteSelectedFolder_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to restart server with crd..
+        /// </summary>
+        public static string UnableToRestartServerWithCrd {
+            get {
+                return ResourceManager.GetString("UnableToRestartServerWithCrd", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to stop server with crd..
+        /// </summary>
+        public static string UnableToStopServerWithCrd {
+            get {
+                return ResourceManager.GetString("UnableToStopServerWithCrd", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select source and destination..
+        /// </summary>
+        public static string SelectSourceAndDestination {
+            get {
+                return ResourceManager.GetString("SelectSourceAndDestination", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Comparison in progress..
+        /// </summary>
+        public static string ComparisonInProgress {
+            get {
+                return ResourceManager.GetString("ComparisonInProgress", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Schedule name empty..
+        /// </summary>
+        public static string ScheduleNameEmpty {
+            get {
+                return ResourceManager.GetString("ScheduleNameEmpty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Next schedule in past..
+        /// </summary>
+        public static string NextScheduleInPast {
+            get {
+                return ResourceManager.GetString("NextScheduleInPast", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Schedule end time in past..
+        /// </summary>
+        public static string ScheduleEndTimeInPast {
+            get {
+                return ResourceManager.GetString("ScheduleEndTimeInPast", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Local pc not part of domain..
+        /// </summary>
+        public static string LocalPcNotPartOfDomain {
+            get {
+                return ResourceManager.GetString("LocalPcNotPartOfDomain", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid ip from..
+        /// </summary>
+        public static string InvalidIPFrom {
+            get {
+                return ResourceManager.GetString("InvalidIPFrom", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid ip to..
+        /// </summary>
+        public static string InvalidIPTo {
+            get {
+                return ResourceManager.GetString("InvalidIPTo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check server type..
+        /// </summary>
+        public static string CheckServerType {
+            get {
+                return ResourceManager.GetString("CheckServerType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Server not checked..
+        /// </summary>
+        public static string ServerNotChecked {
+            get {
+                return ResourceManager.GetString("ServerNotChecked", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Maximum instances for licence reached..
+        /// </summary>
+        public static string MaximumInstancesForLicenceReached {
+            get {
+                return ResourceManager.GetString("MaximumInstancesForLicenceReached", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Server added manually..
+        /// </summary>
+        public static string ServerAddedManually {
+            get {
+                return ResourceManager.GetString("ServerAddedManually", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select one rule..
+        /// </summary>
+        public static string SelectOneRule {
+            get {
+                return ResourceManager.GetString("SelectOneRule", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No rule selected..
+        /// </summary>
+        public static string NoRuleSelected {
+            get {
+                return ResourceManager.GetString("NoRuleSelected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select one row..
+        /// </summary>
+        public static string SelectOneRow {
+            get {
+                return ResourceManager.GetString("SelectOneRow", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select server to perform quick snapshot..
+        /// </summary>
+        public static string SelectServerToPerformQuickSnapshot {
+            get {
+                return ResourceManager.GetString("SelectServerToPerformQuickSnapshot", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Activities.
+        /// </summary>
+        public static string Activities {
+            get {
+                return ResourceManager.GetString("Activities", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Refreshing servers....
+        /// </summary>
+        public static string RefreshingServers {
+            get {
+                return ResourceManager.GetString("RefreshingServers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Server added for last scan..
+        /// </summary>
+        public static string ServerAddedForLastScan {
+            get {
+                return ResourceManager.GetString("ServerAddedForLastScan", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Agent not installed..
+        /// </summary>
+        public static string AgentNotInstalled {
+            get {
+                return ResourceManager.GetString("AgentNotInstalled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Checking that the agent is running....
+        /// </summary>
+        public static string CheckingAgentRunning {
+            get {
+                return ResourceManager.GetString("CheckingAgentRunning", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Agent not started..
+        /// </summary>
+        public static string AgentNotStarted {
+            get {
+                return ResourceManager.GetString("AgentNotStarted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Agent cannot be started..
+        /// </summary>
+        public static string AgentCannotBeStarted {
+            get {
+                return ResourceManager.GetString("AgentCannotBeStarted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Upgrading....
+        /// </summary>
+        public static string Upgrading {
+            get {
+                return ResourceManager.GetString("Upgrading", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connecting to the central repository....
+        /// </summary>
+        public static string ConnectingToCrd {
+            get {
+                return ResourceManager.GetString("ConnectingToCrd", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot start ui server..
+        /// </summary>
+        public static string CannotStartUiServer {
+            get {
+                return ResourceManager.GetString("CannotStartUiServer", resourceCulture);
+            }
+        }
     }
 }
