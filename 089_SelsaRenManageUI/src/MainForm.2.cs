@@ -469,7 +469,7 @@ namespace SelsaRen.Manage.UI
 			else
 			{
 				documentationControl.SetCheckedServers(servers);
-				documentationControl.GenerateDocumentation(Shared.Enums.DocumentationFormat.Pdf);
+				documentationControl.GenerateDocumentation(Shared.Enums.DocumentationFormat.PDF);
 			}
 		}
 

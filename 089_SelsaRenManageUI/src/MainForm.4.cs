@@ -8,7 +8,6 @@ using SelsaRen.Common.MsSQL.UI.Forms;
 using SelsaRen.Common.UI.Base;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Manage.CRD;
-using SelsaRen.Manage.Enforce;
 using SelsaRen.Manage.Settings;
 using SelsaRen.Manage.Shared.Classes;
 using SelsaRen.Manage.Shared.Classes.Helpers;
@@ -76,17 +75,14 @@ using SelsaRen.Manage.OnlineCommunity.Forms.Compliance;
 using SelsaRen.Manage.OnlineCommunity.Classes.Constants;
 using SelsaRen.Manage.Shared.Classes.Update;
 using SelsaRen.Common.Helpers.General;
-using Version = SelsaRen.Common.Helpers.Common.Version;
 using Resources = SelsaRen.Manage.UI.Properties.Resources;
 using DevExpress.XtraCharts.Designer;
 using SelsaRen.Common.Classes;
 using SelsaRen.Manage.UI.ServerList.Instance;
 using System.Xml.Linq;
 using SelsaRen.MSTSQShared;
-using static SelsaRen.Manage.Shared.Classes.Export;
 using SelsaRen.Manage.UI.Classes.Settings.Output;
 using SelsaRen.Common.Activation;
-using static SelsaRen.Manage.OnlineCommunity.Classes.Constants.Activation;
 using SelsaRen.Common.Helpers.Activation;
 
 namespace SelsaRen.Manage.UI

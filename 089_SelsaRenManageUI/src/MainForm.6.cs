@@ -28,7 +28,6 @@ using System.ServiceModel;
 using System.ServiceProcess;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using ErrorEventArgs = SelsaRen.Manage.Shared.Injections.Contracts.ErrorEventArgs;
 
 namespace SelsaRen.Manage.UI
 {

@@ -67,7 +67,6 @@ using SelsaRen.Common.Excel;
 using SelsaRen.Manage.AuditActions;
 using SelsaRen.Manage.Shared.Enums;
 using SelsaRen.Common.UI.Forms;
-using ResultType = SevenZipSharp.ResultType;
 using SelsaRen.Backup;
 using SelsaRen.Backup.Enums;
 using SelsaRen.Backup.Libraries;

@@ -8,7 +8,7 @@ using System.ServiceModel;
 namespace SelsaRen.Manage.UI
 {
     //This class is intended to control starting the WCF self hosted server with the netTcpBinding interface.
-    public class UIService
+    public partial class UIService
     {
 
         public static UIService Instance

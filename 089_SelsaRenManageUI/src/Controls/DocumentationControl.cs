@@ -112,19 +112,19 @@ namespace SelsaRen.Manage.UI.Controls
 
             switch (format)
             {
-                case DocumentationFormat.Chm:
+                case DocumentationFormat.CHM:
                     this.PrepareChmDocumentation();
                     break;
-                case DocumentationFormat.Html:
+                case DocumentationFormat.HTML:
                     this.PrepareHtmlDocumentation();
                     break;
-                case DocumentationFormat.Doc:
+                case DocumentationFormat.DOC:
                     this.PrepareDocDocumentation();
                     break;
-                case DocumentationFormat.Docx:
+                case DocumentationFormat.DOCX:
                     this.PrepareDocxDocumentation();
                     break;
-                case DocumentationFormat.Pdf:
+                case DocumentationFormat.PDF:
                     this.PreparePdfDocumentation();
                     break;
                 default:
@@ -161,7 +161,7 @@ namespace SelsaRen.Manage.UI.Controls
                 {
                     // The OpenFile text gets the format name (for example "Chm") and the returned
                     // path as its two format arguments.
-                    if(MetroMessage.Question(null, string.Format(Resources.OpenFile, DocumentationFormat.Chm.ToString(), this.m_message), MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if(MetroMessage.Question(null, string.Format(Resources.OpenFile, DocumentationFormat.CHM.ToString(), this.m_message), MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         // With .NET Framework defaults, Process.Start on a path goes through the
                         // shell, so the file opens in whatever application is associated with its
@@ -204,7 +204,7 @@ namespace SelsaRen.Manage.UI.Controls
                 }
                 else
                 {
-                    if (MetroMessage.Question(null, string.Format(Resources.OpenFile, DocumentationFormat.Pdf.ToString(), this.m_message), MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MetroMessage.Question(null, string.Format(Resources.OpenFile, DocumentationFormat.PDF.ToString(), this.m_message), MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         Process.Start(this.m_message);
                     }
@@ -234,7 +234,7 @@ namespace SelsaRen.Manage.UI.Controls
                 }
                 else
                 {
-                    if (MetroMessage.Question(null, string.Format(Resources.OpenFile, DocumentationFormat.Doc.ToString(), this.m_message), MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MetroMessage.Question(null, string.Format(Resources.OpenFile, DocumentationFormat.DOC.ToString(), this.m_message), MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         Process.Start(this.m_message);
                     }
@@ -264,7 +264,7 @@ namespace SelsaRen.Manage.UI.Controls
                 }
                 else
                 {
-                    if (MetroMessage.Question(null, string.Format(Resources.OpenFile, DocumentationFormat.Docx.ToString(), this.m_message), MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MetroMessage.Question(null, string.Format(Resources.OpenFile, DocumentationFormat.DOCX.ToString(), this.m_message), MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         Process.Start(this.m_message);
                     }
@@ -294,7 +294,7 @@ namespace SelsaRen.Manage.UI.Controls
             	}
             	else
             	{
-            		if (MetroMessage.Question(null, string.Format(Resources.OpenFile, DocumentationFormat.Html.ToString(), this.m_message), MessageBoxButtons.YesNo) == DialogResult.Yes)
+            		if (MetroMessage.Question(null, string.Format(Resources.OpenFile, DocumentationFormat.HTML.ToString(), this.m_message), MessageBoxButtons.YesNo) == DialogResult.Yes)
             		{
             			Process.Start(this.m_message);
             		}

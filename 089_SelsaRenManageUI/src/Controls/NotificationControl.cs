@@ -80,8 +80,8 @@ namespace SelsaRen.Manage.UI.Controls
                 this.ceFailure.Checked = notifyOn.Contains(NotifyEvents.Failure);
                 this.ceSkipped.Checked = notifyOn.Contains(NotifyEvents.Skipped);
                 this.ceTypeDependent.Checked =
-                    notifyOn.Contains(NotifyEvents.TypeDependent);
-                this.ceTypeDependent2.Checked = notifyOn.Contains(NotifyEvents.TypeDependent2);
+                    notifyOn.Contains(NotifyEvents.Dependent);
+                this.ceTypeDependent2.Checked = notifyOn.Contains(NotifyEvents.Dependent2);
                 // This runs after ceTypeDependent is set and writes back into m_eventCount through
                 // seEventCount_EditValueChanged. When the threshold is off, the spin shows 0. In
                 // the null branch all boxes end unchecked, so the spin is 0 there too.
@@ -319,7 +319,7 @@ namespace SelsaRen.Manage.UI.Controls
             }
             if (this.ceTypeDependent.Checked)
             {
-                this.m_notifyEvents.Add(NotifyEvents.TypeDependent);
+                this.m_notifyEvents.Add(NotifyEvents.Dependent);
                 seEventCount.Enabled = true;
             }
             else
@@ -328,7 +328,7 @@ namespace SelsaRen.Manage.UI.Controls
             }
             if (this.ceTypeDependent2.Checked)
             {
-                this.m_notifyEvents.Add(NotifyEvents.TypeDependent2);
+                this.m_notifyEvents.Add(NotifyEvents.Dependent2);
             }
         }
 

@@ -15,6 +15,7 @@ using SelsaRen.Manage.Shared.Enums;
 using SelsaRen.Manage.Shared.Info;
 using SelsaRen.Manage.Shared.Info.Commands;
 using DevExpress.Utils.Extensions;
+using SelsaRen.Manage.Shared.Classes;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Container;
 using DevExpress.XtraLayout.Utils;
@@ -177,7 +178,7 @@ namespace SelsaRen.Manage.UI.Forms
 
             // The combos hold enum descriptions, so the comparison must use the same
             // GetDescription strings.
-            if (selectedServerType == ComparisonServerTypeEnum.SqlServer.GetDescription())
+            if (selectedServerType == ComparisonServerTypeEnum.SQLServer.GetDescription())
             {
                 ConfigureLookUpEdit(cbDestinationName, GetSQLServerList(), "Address", "Address.FullAddress");
             }
@@ -192,7 +193,7 @@ namespace SelsaRen.Manage.UI.Forms
         {
             string selectedServerType = cbSourceType.SelectedItem.ToString();
 
-            if (selectedServerType == ComparisonServerTypeEnum.SqlServer.GetDescription())
+            if (selectedServerType == ComparisonServerTypeEnum.SQLServer.GetDescription())
             {
                 ConfigureLookUpEdit(cbSourceName, GetSQLServerList(), "Address", "Address.FullAddress");
             }

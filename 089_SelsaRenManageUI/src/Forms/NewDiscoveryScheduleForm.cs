@@ -917,7 +917,7 @@ namespace SelsaRen.Manage.UI.Forms
                 if (auditExternalOptions.AdditionalEmails != null && auditExternalOptions.AdditionalEmails.Count() > 0)
                 {
                     NotificationInfo notificationInfo = notificationControl.NotificationInfo;
-                    notificationInfo.NotifyOn = new List<NotifyEvents> { NotifyEvents.Finish, NotifyEvents.Start, NotifyEvents.Dependent2 };
+                    notificationInfo.NotifyOn = new List<NotifyEvents> { NotifyEvents.Success, NotifyEvents.Info, NotifyEvents.Dependent2 };
 
                     List<EmailAddress> emailAdressList = new List<EmailAddress>();
                     foreach (var email in auditExternalOptions.AdditionalEmails)

@@ -1,7 +1,6 @@
 using SelsaRen.Enforce.Engine.Model;
 using SelsaRen.Enforce.Engine.Services;
 using SelsaRen.Manage.UI.Classes.Extensions;
-using SelsaRen.Manage.UI.Common.EnumsClass;
 using DevExpress.XtraEditors.DXErrorProvider;
 using System;
 using System.Drawing;

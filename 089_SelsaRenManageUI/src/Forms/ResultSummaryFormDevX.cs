@@ -7,6 +7,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Controls;
+using SelsaRen.Common.Documenter.Classes;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -88,7 +88,6 @@ namespace SelsaRen.Manage.DataQuery { }
 namespace SelsaRen.Manage.Discovery { }
 namespace SelsaRen.Manage.Discovery.Enums { }
 namespace SelsaRen.Manage.Documentor { }
-namespace SelsaRen.Manage.Enforce { }
 namespace SelsaRen.Manage.Examiner.CRE.Rule { }
 namespace SelsaRen.Manage.Examiner.Enums { }
 namespace SelsaRen.Manage.HealthCheck { }
@@ -121,7 +120,6 @@ namespace SelsaRen.Manage.Shared.Helpers.CoreMethodsHelpers { }
 namespace SelsaRen.Manage.Shared.Injections.Contracts { }
 namespace SelsaRen.Manage.Shared.Interfaces { }
 namespace SelsaRen.Manage.Shared.Jobs { }
-namespace SelsaRen.Manage.Shared.ManageOptions { }
 namespace SelsaRen.Manage.Shared.Managers { }
 namespace SelsaRen.Manage.Shared.Protocol { }
 namespace SelsaRen.Manage.Shared.Repository { }
@@ -137,7 +135,6 @@ namespace SelsaRen.Manage.UI.Classes.Installers { }
 namespace SelsaRen.Manage.UI.Classes.ManageUI.Helpers { }
 namespace SelsaRen.Manage.UI.Classes.Settings { }
 namespace SelsaRen.Manage.UI.Classes.Settings.Output { }
-namespace SelsaRen.Manage.UI.Common.EnumsClass { }
 namespace SelsaRen.Manage.UI.Components { }
 namespace SelsaRen.Manage.UI.Controls.Activities { }
 namespace SelsaRen.Manage.UI.Controls.Base { }
@@ -177,3 +174,4 @@ namespace SelsaRen.Manage.UI.Utility { }
 namespace SelsaRen.Manage.Unlogged { }
 namespace SevenZipSharp { }
 namespace SevenZipSharp.Interface { }
+namespace DevExpress.XtraLayout.Customization { }

@@ -4,6 +4,8 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Manage.Shared;
 using SelsaRen.Manage.Shared.Info;
 using SelsaRen.Manage.Shared.Info.Utils;
+using SelsaRen.Manage.Shared.Alerts;
+using SchedulerClass = SelsaRen.Discover.UI.Classes.SchedulerClass;
 using SelsaRen.Manage.UI.Classes.Enums;
 using SelsaRen.Manage.UI.Properties;
 using System;

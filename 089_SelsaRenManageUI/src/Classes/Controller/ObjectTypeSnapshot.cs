@@ -7,7 +7,7 @@ namespace SelsaRen.Manage.UI.Classes.Controller
     /// Contains no members in this file, yet it is called with GetCompObjectType and
     /// GetSnapObjectType.
     /// </summary>
-    public class ObjectTypeSnapshot
+    public partial class ObjectTypeSnapshot
     {
        
     }

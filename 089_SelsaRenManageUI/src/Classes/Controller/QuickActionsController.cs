@@ -12,13 +12,12 @@ using SelsaRen.Manage.Shared.Classes.Helpers;
 using SelsaRen.Manage.Shared.Comparison;
 using SelsaRen.Manage.Shared.Info;
 using SelsaRen.Manage.Shared.Info.Utils;
-using SelsaRen.Manage.Shared.ManageOptions;
+using SelsaRen.Manage.Shared;
 using SelsaRen.Manage.Shared.RunRules;
 using SelsaRen.Manage.Shared.ViewModels;
 using SelsaRen.Manage.UI.Classes.Documentation;
 using SelsaRen.Manage.UI.Properties;
-using DocumentationFormType = SelsaRen.Manage.Shared.Info.Utils.DocumentationFormType;
-using DocumentParams2 = SelsaRen.Common.Documenter.DocumentParams2;
+using DocumentationFormType = SelsaRen.Manage.Shared.Enums.DocumentationFormat;
 using ObjectType = SelsaRen.Common.ServerComparer.ObjectType;
 using SelsaRen.Manage.Shared.ViewModels.QuickOptionsViewModels;
 using SelsaRen.Manage.Shared.ViewModels.SettingsViewModels;
@@ -267,16 +266,16 @@ namespace SelsaRen.Manage.UI.Classes.Controller
 
             switch (format)
             {
-                case (int)DocumentationFormType.Chm:
+                case (int)DocumentationFormType.CHM:
                     FilePath = Generate.Instance.GenerateChm(selectedServerList, m_checkedFilters, output, null, InitializationType.QuickAction);
                     break;
-                case (int)DocumentationFormType.Html:
+                case (int)DocumentationFormType.HTML:
                     FilePath = Generate.Instance.GenerateHtml(selectedServerList, m_checkedFilters, output, null, InitializationType.QuickAction);
                     break;
-                case (int)DocumentationFormType.Doc:
+                case (int)DocumentationFormType.DOC:
                     FilePath = Generate.Instance.GenerateDoc(selectedServerList, m_checkedFilters, output, null, InitializationType.QuickAction);
                     break;
-                case (int)DocumentationFormType.Docx:
+                case (int)DocumentationFormType.DOCX:
                     FilePath = Generate.Instance.GenerateDocx(selectedServerList, m_checkedFilters, output, null, InitializationType.QuickAction);
                     break;
                 default:

@@ -405,7 +405,7 @@ namespace SelsaRen.Manage.UI.Classes.Controller
                 {
                     var agentClient = ServiceUtils.GetAgentClient(Environment.MachineName);
 
-                    agentClient.Sync(SyncFlagsEnum.ReloadExistingJobs);
+                    agentClient.Sync(SyncFlagsEnum.Jobs);
                 }
                 catch
                 {
@@ -502,7 +502,7 @@ namespace SelsaRen.Manage.UI.Classes.Controller
 
                 // Failure to reach the agent is ignored; the job is already saved and Success is
                 // still returned.
-                agentClient.Sync(SyncFlagsEnum.ReloadExistingJobs);
+                agentClient.Sync(SyncFlagsEnum.Jobs);
             }
             catch (Exception)
             {

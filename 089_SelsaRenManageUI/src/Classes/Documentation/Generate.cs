@@ -4,7 +4,7 @@ using SelsaRen.Manage.UI.Classes.Controller;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using static SelsaRen.Manage.Shared.Activities;
+using SelsaRen.Manage.Shared.Activities;
 using static SelsaRen.Manage.Shared.ManageOptions;
 
 

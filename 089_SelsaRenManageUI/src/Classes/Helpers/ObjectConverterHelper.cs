@@ -68,15 +68,15 @@ namespace SelsaRen.Manage.UI.Classes.Helpers
         /// </summary>
         public static SqlConnectionParams instanceToParams(ServerInstance instance)
         {
-            SqlServerAuthenticationEnum auth = SqlServerAuthenticationEnum.WindowsAuthentication;
+            SqlServerAuthenticationEnum auth = SqlServerAuthenticationEnum.Windows;
 
             switch (instance.Authentication)
             {
                 case Common.Discovery.Enums.AuthenticationType.Windows:
-                    auth = SqlServerAuthenticationEnum.WindowsAuthentication;
+                    auth = SqlServerAuthenticationEnum.Windows;
                     break;
                 case Common.Discovery.Enums.AuthenticationType.SqlServer:
-                    auth = SqlServerAuthenticationEnum.SQLAuthentication;
+                    auth = SqlServerAuthenticationEnum.SqlServer;
                     break;
             }
 

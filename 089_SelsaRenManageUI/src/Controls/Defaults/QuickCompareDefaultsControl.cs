@@ -6,6 +6,7 @@ using DevExpress.XtraEditors.Controls;
 using System;
 using System.Collections.Generic;
 using DevExpress.Utils.Extensions;
+using SelsaRen.Manage.Shared.Classes;
 using System.Linq;
 using SelsaRen.Manage.UI.Classes.Controller;
 using SelsaRen.Manage.Shared;

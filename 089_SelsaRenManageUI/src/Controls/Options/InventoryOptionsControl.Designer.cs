@@ -194,7 +194,7 @@ namespace SelsaRen.Manage.UI.Controls.Options
 
         private DevExpress.XtraLayout.LayoutControl lcRoot;
         private DevExpress.XtraLayout.LayoutControlGroup Root;
-        private SelsaRen.Common.UI.Controls.GroupTitle gtUpdateSQLServerVersion;
+        private Common.UI.Controls.GroupTitle gtUpdateSQLServerVersion;
         private DevExpress.XtraLayout.LayoutControlItem lciUpdateSqlVersion;
         private DevExpress.XtraLayout.EmptySpaceItem emptySpaceItem1;
         private DevExpress.XtraEditors.CheckEdit ceCheckForUpdatesAt;
