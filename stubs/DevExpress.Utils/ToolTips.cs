@@ -51,6 +51,7 @@ namespace DevExpress.Utils
 
     public class ToolTipControlInfo
     {
+        public ToolTipType ToolTipType { get; set; }
         public ToolTipControlInfo() { }
         public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
         public object Object { get; set; }

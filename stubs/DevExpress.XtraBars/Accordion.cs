@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace DevExpress.XtraBars.Navigation
 {
     public enum ElementStyle { Group, Item }
-    public enum ScrollBarMode { Default, Auto, Hidden, Touch, ScrollButtons }
+    public enum ScrollBarMode { Default, Auto, Hidden, Touch, ScrollButtons, ShowHoverScrollBar }
     public enum HeaderElementType { Text, Image, HeaderControl, ContextButtons, Expand, Indent }
     public enum HeaderElementAlignment { Left, Right }
 

@@ -235,6 +235,8 @@ namespace DevExpress.XtraBars
 
     public class BarButtonItem : BarBaseButtonItem
     {
+        /// <summary>Declared for the designers; a WinForms tool strip item raises no double click here.</summary>
+        public event ItemClickEventHandler ItemDoubleClick { add { } remove { } }
         private bool m_down;
 
         public BarButtonItem() { }
@@ -454,6 +456,7 @@ namespace DevExpress.XtraBars
 
     public class BarAndDockingController : Component, ISupportInitialize
     {
+        public BarAndDockingControllerRibbonProperties PropertiesRibbon { get; } = new BarAndDockingControllerRibbonProperties();
         public BarAndDockingController() { }
         public BarAndDockingController(IContainer container) { container?.Add(this); }
         public BarManagerProperties PropertiesBar { get; } = new BarManagerProperties();

@@ -22,6 +22,7 @@ namespace DevExpress.XtraBars.Navigation
 
     public class NavigationPage : NavigationPageBase
     {
+        public bool FireScrollEventOnMouseWheel { get; set; }
         public NavigationPage()
         {
             Dock = DockStyle.Fill;

@@ -93,6 +93,7 @@ namespace DevExpress.XtraBars.Ribbon
 
     public class RibbonControl : Panel, ISupportInitialize
     {
+        public void SelectPage(RibbonPage page) { SelectedPage = page; }
         private readonly ToolStrip m_strip = new ToolStrip { Dock = DockStyle.Fill, GripStyle = ToolStripGripStyle.Hidden, ImageScalingSize = new Size(32, 32) };
         private readonly ToolStrip m_pageHeaders = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Visible = false };
         private bool m_initializing;

@@ -205,6 +205,7 @@ namespace DevExpress.XtraBars
 
     public class BarSubItem : BarItem
     {
+        public bool CausesValidation { get; set; }
         public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
         public PopupMenuDrawMode MenuDrawMode { get; set; }
         public bool AllowRightClickInMenu { get; set; } = true;
@@ -245,6 +246,7 @@ namespace DevExpress.XtraBars
 
     public class BarCheckItem : BarItem
     {
+        public bool AllowRightClickInMenu { get; set; } = true;
         private bool m_checked;
         public bool Checked { get => m_checked; set { m_checked = value; Apply(); CheckedChanged?.Invoke(this, new ItemClickEventArgs(this)); } }
         public bool BindableChecked { get => Checked; set => Checked = value; }

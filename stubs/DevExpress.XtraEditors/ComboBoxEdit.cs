@@ -82,6 +82,7 @@ namespace DevExpress.XtraEditors.Repository
 {
     public class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
+        public DevExpress.Utils.DefaultBoolean AllowNullInput { get; set; }
         public bool CaseSensitiveSearch { get; set; }
         public bool AutoComplete { get; set; } = true;
         private TextEditStyles m_textEditStyle;

@@ -16,6 +16,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public class EditorButton
     {
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
         public EditorButton() { }
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
         public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, EditorButtonImageOptions imageOptions)

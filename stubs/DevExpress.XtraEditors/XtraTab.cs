@@ -8,6 +8,9 @@ namespace DevExpress.XtraTab
 
     public class XtraTabPage : TabPage
     {
+        /// <summary>The page's header image (WinForms shows none of its own on a tab).</summary>
+        public System.Drawing.Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
+        public DevExpress.XtraTab.TabPageImageOptions ImageOptions { get; } = new DevExpress.XtraTab.TabPageImageOptions();
         public bool PageVisible { get; set; } = true;
         public bool PageEnabled { get => Enabled; set => Enabled = value; }
         public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
@@ -31,6 +34,12 @@ namespace DevExpress.XtraTab
 
     public class XtraTabControl : TabControl, System.ComponentModel.ISupportInitialize
     {
+        /// <summary>Right-to-left page order; Default leaves the control's own.</summary>
+        public new DevExpress.Utils.DefaultBoolean RightToLeftLayout
+        {
+            get => base.RightToLeftLayout ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False;
+            set { if (value != DevExpress.Utils.DefaultBoolean.Default) base.RightToLeftLayout = value == DevExpress.Utils.DefaultBoolean.True; }
+        }
         private XtraTabPage m_previous;
 
         public XtraTabControl()

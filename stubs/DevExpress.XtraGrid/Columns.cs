@@ -47,12 +47,15 @@ namespace DevExpress.XtraGrid.Columns
 
     public class OptionsColumnEditForm
     {
+        public bool UseEditorColRowSpan { get; set; } = true;
         public DefaultBoolean Visible { get; set; }
         public bool StartNewRow { get; set; }
     }
 
     public class GridColumn : Component
     {
+        /// <summary>The header image (kept: the grid draws the caption only).</summary>
+        public System.Drawing.Image Image { get; set; }
         private bool m_visible;
         private int m_visibleIndex = -1;
 

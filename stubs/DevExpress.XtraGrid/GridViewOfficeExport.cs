@@ -29,6 +29,9 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public string RtfPageHeader { get; set; }
         public string RtfPageFooter { get; set; }
+        public string RtfReportHeader { get; set; }
+        public bool PrintSelectedRowsOnly { get; set; }
+        public bool ExpandAllDetails { get; set; }
         public bool AutoWidth { get; set; } = true;
         public bool PrintHeader { get; set; } = true;
     }

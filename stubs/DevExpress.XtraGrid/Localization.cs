@@ -16,7 +16,11 @@ namespace DevExpress.XtraGrid.Localization
         MenuFooterSum,
         MenuFooterSumMax,
         MenuFooterSumMin,
-        PopupFilterBlanks
+        PopupFilterBlanks,
+        MenuColumnSortAscending,
+        MenuColumnSortDescending,
+        MenuColumnClearSorting,
+        MenuColumnGroup
     }
 
     public class GridLocalizer
@@ -25,6 +29,10 @@ namespace DevExpress.XtraGrid.Localization
         {
             { GridStringId.GridGroupByBoxMenuRemoveBox, "Hide Group By Box" },
             { GridStringId.MenuColumnBestFit, "Best Fit" },
+            { GridStringId.MenuColumnSortAscending, "Sort Ascending" },
+            { GridStringId.MenuColumnSortDescending, "Sort Descending" },
+            { GridStringId.MenuColumnClearSorting, "Clear Sorting" },
+            { GridStringId.MenuColumnGroup, "Group By This Column" },
             { GridStringId.MenuColumnClearFilter, "Clear Filter" },
             { GridStringId.MenuColumnColumnCustomization, "Column Chooser" },
             { GridStringId.MenuColumnFilterEditor, "Filter Editor..." },

@@ -4,7 +4,7 @@ using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-    public enum GridHitTest { None, RowCell, Row, Column, ColumnEdge, EmptyRow, RowIndicator }
+    public enum GridHitTest { None, RowCell, Row, Column, ColumnEdge, EmptyRow, RowIndicator, ColumnButton }
 
     /// <summary>A cell being drawn, with the view info of its text editor.</summary>
     public class GridCellInfo

@@ -446,6 +446,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class OptionsBehavior
     {
+        public bool AutoSelectAllInEditor { get; set; } = true;
         public EditorShowMode EditorShowMode { get; set; }
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
@@ -569,6 +570,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridOptionsDetail
     {
+        public bool SmartDetailExpand { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean ShowEmbeddedDetailIndent { get; set; }
+        public bool AllowZoomDetail { get; set; } = true;
+        public bool AllowExpandEmptyDetails { get; set; }
         public bool EnableMasterViewMode { get; set; } = true;
         public bool ShowDetailTabs { get; set; } = true;
         public DetailMode DetailMode { get; set; }

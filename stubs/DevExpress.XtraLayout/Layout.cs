@@ -80,6 +80,8 @@ namespace DevExpress.XtraLayout
 
     public abstract class BaseLayoutItem : Component, ISupportInitialize
     {
+        /// <summary>Places the item beside another; the stand-in keeps items in the order added.</summary>
+        public void Move(BaseLayoutItem baseItem, DevExpress.XtraLayout.Utils.InsertType insertType) { }
         private LayoutVisibility m_visibility;
         private string m_text = string.Empty;
 
@@ -131,11 +133,16 @@ namespace DevExpress.XtraLayout
     /// <summary>The caption appearance used when the layout is printed; nothing is printed here.</summary>
     public class BaseLayoutItemOptionsPrint
     {
+        public int TextToControlDistance { get; set; }
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
     }
 
     public class LayoutControlItem : BaseLayoutItem
     {
+        public LayoutControlItem() { }
+        /// <summary>An item added to the group.</summary>
+        public LayoutControlItem(LayoutControlGroup parent) { parent?.Items.Add(this); }
+        public int BestFitWeight { get; set; } = 100;
         private bool m_contentVisible = true;
 
         /// <summary>Whether the item's control is shown; a hidden item hides it regardless.</summary>
@@ -175,6 +182,8 @@ namespace DevExpress.XtraLayout
     public class EmptySpaceItem : BaseLayoutItem
     {
         public EmptySpaceItem() { TextVisible = false; }
+        /// <summary>An empty space added to the group.</summary>
+        public EmptySpaceItem(LayoutControlGroup parent) : this() { parent?.Items.Add(this); }
     }
 
     public class LayoutItemImageOptions
@@ -231,6 +240,7 @@ namespace DevExpress.XtraLayout
 
     public class LayoutControlGroup : BaseLayoutItem
     {
+        public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
         internal LayoutControl RootOwner;
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
 

@@ -92,6 +92,8 @@ namespace DevExpress.XtraTreeList.Nodes
 
 		public string GetDisplayText(string fieldName) => GetDisplayText(TreeList?.Columns[fieldName]);
 
+		public string GetDisplayText(int columnIndex) => TreeList == null ? null : GetDisplayText(TreeList.Columns[columnIndex]);
+
 		public void SetValue(TreeListColumn column, object value) => TreeList?.SetCellValue(this, column, value);
 
 		public void SetValue(string fieldName, object value) => SetValue(TreeList?.Columns[fieldName], value);

@@ -57,6 +57,7 @@ namespace DevExpress.XtraTreeList
 
 	public class TreeListOptionsMenu
 	{
+		public bool ShowExpandCollapseItems { get; set; } = true;
 		public bool EnableColumnMenu { get; set; } = true;
 		public bool EnableFooterMenu { get; set; } = true;
 		public bool ShowAutoFilterRowItem { get; set; } = true;

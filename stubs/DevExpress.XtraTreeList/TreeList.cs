@@ -24,6 +24,9 @@ namespace DevExpress.XtraTreeList
 
 	public class TreeList : TreeView, ISupportInitialize
 	{
+		public TreeListOptionsDragAndDrop OptionsDragAndDrop { get; } = new TreeListOptionsDragAndDrop();
+		/// <summary>The data record of the focused node.</summary>
+		public object GetFocusedRow() => GetDataRecordByNode(FocusedNode);
 		/// <summary>A data source that hands out each node's children and cell values on request.</summary>
 		public interface IVirtualTreeListData
 		{
