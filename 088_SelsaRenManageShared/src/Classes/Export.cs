@@ -5,6 +5,7 @@ using System.Linq;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Manage.Shared.Activities;
+using Activity = SelsaRen.Manage.Shared.Activities.Activity;
 using SelsaRen.Manage.Shared.Properties;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;

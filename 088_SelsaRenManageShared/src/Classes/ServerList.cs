@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using SelsaRen.Common.Logging;
 using SelsaRen.Manage.Shared.Info;
 using SelsaRen.Manage.Shared.Properties;
+using SelsaRen.Defrag.Shared.Services;
 
 namespace SelsaRen.Manage.Shared.Classes
 {
