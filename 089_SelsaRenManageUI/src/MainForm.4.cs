@@ -78,7 +78,6 @@ using SelsaRen.Common.Helpers.General;
 using Resources = SelsaRen.Manage.UI.Properties.Resources;
 using DevExpress.XtraCharts.Designer;
 using SelsaRen.Common.Classes;
-using SelsaRen.Manage.UI.ServerList.Instance;
 using System.Xml.Linq;
 using SelsaRen.MSTSQShared;
 using SelsaRen.Manage.UI.Classes.Settings.Output;

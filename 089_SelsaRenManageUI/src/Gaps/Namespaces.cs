@@ -166,7 +166,6 @@ namespace SelsaRen.Manage.UI.Helpers { }
 namespace SelsaRen.Manage.UI.Properties { }
 namespace SelsaRen.Manage.UI.Reporting { }
 namespace SelsaRen.Manage.UI.Schedules { }
-namespace SelsaRen.Manage.UI.ServerList.Instance { }
 namespace SelsaRen.Manage.UI.TaskSchedulerHelpers { }
 namespace SelsaRen.Manage.UI.Upgrade { }
 namespace SelsaRen.Manage.UI.UserControls { }
