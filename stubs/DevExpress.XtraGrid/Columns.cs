@@ -20,6 +20,7 @@ namespace DevExpress.XtraGrid.Columns
     public class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
+        public bool ShowInExpressionEditor { get; set; } = true;
         public bool AllowMove { get; set; } = true;
         public bool AllowSize { get; set; } = true;
         public bool AllowFocus { get; set; } = true;
@@ -46,12 +47,15 @@ namespace DevExpress.XtraGrid.Columns
 
     public class OptionsColumnEditForm
     {
+        public bool UseEditorColRowSpan { get; set; } = true;
         public DefaultBoolean Visible { get; set; }
         public bool StartNewRow { get; set; }
     }
 
     public class GridColumn : Component
     {
+        /// <summary>The header image (kept: the grid draws the caption only).</summary>
+        public System.Drawing.Image Image { get; set; }
         private bool m_visible;
         private int m_visibleIndex = -1;
 

@@ -961,5 +961,11 @@ namespace SelsaRen.Common.UI
         BookQuestion,
         SelsaRen_Revert,
         SelsaRen_Download,
+        application,
+        table_cross,
+        table_equal,
+        table_filter,
+        table_warning_red,
+        table_warning_yellow,
     }
 }
