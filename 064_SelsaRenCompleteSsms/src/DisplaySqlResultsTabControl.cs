@@ -275,7 +275,7 @@ namespace SelsaRen.Complete.Ssms
             // ExecutedQueriesMaxLines is logged as a placeholder instead of its text.
             if (!String.IsNullOrEmpty(sB.ToString()))
 
-                excerpt = textSpan.EndLine > m_completeOptions.ExecutedQueriesMaxLines ? ResourcesHelper.MaxNumberOfLinesQueriesExceeded :
+                excerpt = textSpan.EndLine > m_completeOptions.ExecutedQueriesMaxLines ? Properties.GuiStrings.MAX_NUMBER_OF_QUERY_LINES_EXCEEDED :
                                     sB.ToString();
             StringBuilder servers = new StringBuilder();
             StringBuilder connectionString = new StringBuilder();
@@ -349,7 +349,7 @@ namespace SelsaRen.Complete.Ssms
                 System.Globalization.DateTimeFormatInfo formatInfo = new System.Globalization.DateTimeFormatInfo();
                 formatInfo.ShortDatePattern = "MM-dd-yyyy";
                 string dir = DateTime.Now.ToString("d", formatInfo);
-                XmlHelper.SerializeExecutedQueries(eq, m_completeOptions.ExecutedQueriesLogFolder + "\\" + dir + "\\" + FileHelper.ExecutedQueriesFileName);
+                XmlHelperComplete.SerializeExecutedQueries(eq, m_completeOptions.ExecutedQueriesLogFolder + "\\" + dir + "\\" + FileHelper.ExecutedQueriesFileName);
             }
         }
 
