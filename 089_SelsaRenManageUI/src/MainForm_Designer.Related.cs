@@ -26,7 +26,7 @@ namespace SelsaRen.Manage.UI
             bbiQDocument.ImageOptions.LargeImage = Icons.Document.Ribbon();
             // Built the same way as bbiNewSnapshot below, so both snapshot entry points share one
             // icon.
-            bbiQSnapshot.ImageOptions.LargeImage = Icons.Snapshot.Large(Overlays.AddUserPlus, OverlayDock.BottomRight, OverlaySize.Size16);
+            bbiQSnapshot.ImageOptions.LargeImage = Icons.Snapshot.Large(Overlays.Add, OverlayDock.BottomRight, OverlaySize.Size16);
             bbiQExport.ImageOptions.LargeImage = Icons.ExportData.Ribbon();
 
             //Home
@@ -36,7 +36,7 @@ namespace SelsaRen.Manage.UI
             // The Result icon with a Cancel overlay in the bottom right marks ignored results
             // here, on the Status group and on Ignore result. Change all of them together to keep
             // them consistent.
-            bciIgnoredHome.ImageOptions.Image = Icons.Result.Small(Overlays.Cancel, OverlayDock.BottomRight, OverlaySize.Size16);
+            bciIgnoredHome.ImageOptions.Image = Icons.Result.Small(Overlays.Stop, OverlayDock.BottomRight, OverlaySize.Size16);
 
             //Instance
             bbiScan.ImageOptions.LargeImage = Icons.Radar.Ribbon();
@@ -47,7 +47,7 @@ namespace SelsaRen.Manage.UI
             // Import and export share the Database icon. Only the overlay and its corner tell them
             // apart: Load at the bottom left, Save at the bottom right. The snapshot open and save
             // buttons follow the same rule.
-            bbiImportFromFile.ImageOptions.Image = Icons.Database.Small(Overlays.Load, OverlayDock.BottomLeft, OverlaySize.Size16);
+            bbiImportFromFile.ImageOptions.Image = Icons.Database.Small(Overlays.Download, OverlayDock.BottomLeft, OverlaySize.Size16);
             bbiExportToFile.ImageOptions.Image = Icons.Database.Small(Overlays.Save, OverlayDock.BottomRight, OverlaySize.Size16);
             bbiExportInventory.ImageOptions.LargeImage = Icons.ExportData.Ribbon();
             bbiLogins.ImageOptions.LargeImage = Icons.Security.Ribbon();
@@ -59,11 +59,11 @@ namespace SelsaRen.Manage.UI
             btnDisableInstance.ImageOptions.Image = Icons.DatabaseClose.Ribbon();
             bbiMaintenance.ImageOptions.Image = Icons.Maintenance.Ribbon();
             bbiEnable.ImageOptions.Image = Icons.Check.Ribbon();
-            bbiDisable.ImageOptions.Image = Icons.Cancel.Large(Overlays.Cancel, OverlayDock.BottomRight, OverlaySize.Size16);
+            bbiDisable.ImageOptions.Image = Icons.Cancel.Large(Overlays.Stop, OverlayDock.BottomRight, OverlaySize.Size16);
             // The TopLeft AddCompleted overlay marks the two add actions. Reassess result uses the
             // same overlay at the bottom right.
-            bbiAddManualy.ImageOptions.Image = Icons.Database.Small(Overlays.AddCompleted, OverlayDock.TopLeft, OverlaySize.Size16);
-            bbiAddFromLastScan.ImageOptions.Image = Icons.Result.Small(Overlays.AddCompleted, OverlayDock.TopLeft, OverlaySize.Size16);
+            bbiAddManualy.ImageOptions.Image = Icons.Database.Small(Overlays.Complete, OverlayDock.TopLeft, OverlaySize.Size16);
+            bbiAddFromLastScan.ImageOptions.Image = Icons.Result.Small(Overlays.Complete, OverlayDock.TopLeft, OverlaySize.Size16);
             btnExportInventoryDoc.ImageOptions.Image = Icons.DocFile.Small();
             btnExportInventoryPdf.ImageOptions.Image = Icons.FilePdf.Small();
             btnExportInvenotryXlsx.ImageOptions.Image = Icons.FileExcel.Small();
@@ -72,15 +72,15 @@ namespace SelsaRen.Manage.UI
             bbiRunHealthCheck.ImageOptions.LargeImage = Icons.HealthCheck.Large(Overlays.Run, OverlayDock.TopLeft, OverlaySize.Size16);
             bbiExportHealthChecks.ImageOptions.LargeImage = Icons.ExportData.Ribbon();
             bbiFixSQL.ImageOptions.LargeImage = Icons.Wrench.Ribbon();
-            bbiReassessResult.ImageOptions.Image = Icons.Result.Small(Overlays.AddCompleted, OverlayDock.BottomRight, OverlaySize.Size16);
-            bbiIgnoreResult.ImageOptions.Image = Icons.Result.Small(Overlays.Cancel, OverlayDock.BottomRight, OverlaySize.Size16);
+            bbiReassessResult.ImageOptions.Image = Icons.Result.Small(Overlays.Complete, OverlayDock.BottomRight, OverlaySize.Size16);
+            bbiIgnoreResult.ImageOptions.Image = Icons.Result.Small(Overlays.Stop, OverlayDock.BottomRight, OverlaySize.Size16);
 
             //Status
-            bciPassedResults.ImageOptions.Image = Icons.Result.Small(Overlays.GreenThumbUp, OverlayDock.BottomRight, OverlaySize.Size16);
+            bciPassedResults.ImageOptions.Image = Icons.Result.Small(Overlays.TickGreen, OverlayDock.BottomRight, OverlaySize.Size16);
             // The GreenQuestionMark overlay stands for results with issues. The activity Warning
             // counter reuses it, and Failed reuses the Cancel overlay of ignored results.
-            bciIssuesResults.ImageOptions.Image = Icons.Result.Small(Overlays.GreenQuestionMark, OverlayDock.BottomRight, OverlaySize.Size16);
-            bciIgnoredResults.ImageOptions.Image = Icons.Result.Small(Overlays.Cancel, OverlayDock.BottomRight, OverlaySize.Size16);
+            bciIssuesResults.ImageOptions.Image = Icons.Result.Small(Overlays.QuestionMark, OverlayDock.BottomRight, OverlaySize.Size16);
+            bciIgnoredResults.ImageOptions.Image = Icons.Result.Small(Overlays.Stop, OverlayDock.BottomRight, OverlaySize.Size16);
 
             //Rule management
             bbiRuleManagement.ImageOptions.LargeImage = Icons.HealthCheck.Large(Overlays.Edit, OverlayDock.BottomRight, OverlaySize.Size16);
@@ -88,8 +88,8 @@ namespace SelsaRen.Manage.UI
             //Comparison
             bbiCompare.ImageOptions.LargeImage = Icons.Compare.Ribbon();
 
-            bbiNewSnapshot.ImageOptions.LargeImage = Icons.Snapshot.Large(Overlays.AddUserPlus, OverlayDock.BottomRight, OverlaySize.Size16);
-            bbiOpenSnapshot.ImageOptions.LargeImage = Icons.Snapshot.Large(Overlays.Load, OverlayDock.BottomLeft, OverlaySize.Size16);
+            bbiNewSnapshot.ImageOptions.LargeImage = Icons.Snapshot.Large(Overlays.Add, OverlayDock.BottomRight, OverlaySize.Size16);
+            bbiOpenSnapshot.ImageOptions.LargeImage = Icons.Snapshot.Large(Overlays.Download, OverlayDock.BottomLeft, OverlaySize.Size16);
             bbiSaveSnapshot.ImageOptions.LargeImage = Icons.Snapshot.Large(Overlays.Save, OverlayDock.BottomRight, OverlaySize.Size16);
 
             bbiRefreshComparison.ImageOptions.LargeImage = Icons.RefreshWeb.Ribbon();
@@ -104,16 +104,16 @@ namespace SelsaRen.Manage.UI
             bbiActivitiesDelete.ImageOptions.Image = Icons.Delete.Ribbon();
             bbiActivitiesExport.ImageOptions.Image = Icons.ExportToPDF.Ribbon();
             bbiActivitiesRefresh.ImageOptions.Image = Icons.RefreshWeb.Ribbon();
-            bciActivitiesSucceeded.ImageOptions.Image = Icons.Result.Small(Overlays.GreenThumbUp, OverlayDock.BottomRight, OverlaySize.Size16);
-            bciActivitiesWarning.ImageOptions.Image = Icons.Result.Small(Overlays.GreenQuestionMark, OverlayDock.BottomRight, OverlaySize.Size16);
-            bciActivitiesFailed.ImageOptions.Image = Icons.Result.Small(Overlays.Cancel, OverlayDock.BottomRight, OverlaySize.Size16);
+            bciActivitiesSucceeded.ImageOptions.Image = Icons.Result.Small(Overlays.TickGreen, OverlayDock.BottomRight, OverlaySize.Size16);
+            bciActivitiesWarning.ImageOptions.Image = Icons.Result.Small(Overlays.QuestionMark, OverlayDock.BottomRight, OverlaySize.Size16);
+            bciActivitiesFailed.ImageOptions.Image = Icons.Result.Small(Overlays.Stop, OverlayDock.BottomRight, OverlaySize.Size16);
 
             //Activities
             bciActivitiesServerDiscovery.ImageOptions.Image = Icons.Scan.Small();
             bciActivitiesHealthCheck.ImageOptions.Image = Icons.DoHealthCheck.Small();
             // Only this activity icon has an overlay, AddUserPlus. It matches the new snapshot
             // button.
-            bciActivitiesSnapshot.ImageOptions.Image = Icons.Snapshot.Small(Overlays.AddUserPlus, OverlayDock.BottomRight, OverlaySize.Size16);
+            bciActivitiesSnapshot.ImageOptions.Image = Icons.Snapshot.Small(Overlays.Add, OverlayDock.BottomRight, OverlaySize.Size16);
             bciActivitiesComparison.ImageOptions.Image = Icons.Compare.Small();
             bciActivitiesDocumentation.ImageOptions.Image = Icons.Document.Small();
             bciActivitiesFixSql.ImageOptions.Image = Icons.Wrench.Small();
@@ -160,7 +160,7 @@ namespace SelsaRen.Manage.UI
             icStatusBarIcons.AddImage(Icons.Action.Small());
             icStatusBarIcons.AddImage(Icons.Report.Small());
 
-            icStatusBarIcons.AddImage(Icons.Snapshot.Small(Overlays.NextStep, OverlayDock.BottomRight, OverlaySize.Size16));
+            icStatusBarIcons.AddImage(Icons.Snapshot.Small(Overlays.Right, OverlayDock.BottomRight, OverlaySize.Size16));
 
             // Each status item's ImageIndex points into the list filled above: 0 is the unchecked
             // box, 1 the checked box, 2 Action, 3 Report and 4 the snapshot with the NextStep

@@ -60,7 +60,7 @@ namespace SelsaRen.UnitTest.UI
             // Explorer toolbar icons are made from a base icon plus an overlay; the base, overlay
             // and dock position are what tell the commands apart, for example Script with Add for
             // a new test and Script with Check for run selected.
-            get { return Icons.Batch.Small(Overlays.Execute, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.None); }
+            get { return Icons.Batch.Small(Overlays.Run, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.None); }
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace SelsaRen.UnitTest.UI
         {
             // Same base icon as Ute, told apart by a centred Play overlay instead of a
             // bottom-right Execute overlay.
-            get { return Icons.Batch.Small(Overlays.Play, OverlayDock.Center, OverlaySize.Normal, BackColorType.None); }
+            get { return Icons.Batch.Small(Overlays.Run, OverlayDock.Center, OverlaySize.Normal, BackColorType.None); }
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace SelsaRen.UnitTest.UI
         /// </summary>
         public static Image RunLast
         {
-            get { return Icons.Script.Small(Overlays.Time, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.None); }
+            get { return Icons.Script.Small(Overlays.Redo, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.None); }
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace SelsaRen.UnitTest.UI
         /// </summary>
         public static Image RunHighlighted
         {
-            get { return Icons.Highlight.Small(Overlays.Play, OverlayDock.TopLeft, OverlaySize.Normal, BackColorType.None); }
+            get { return Icons.Highlight.Small(Overlays.Run, OverlayDock.TopLeft, OverlaySize.Normal, BackColorType.None); }
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace SelsaRen.UnitTest.UI
         {
             // Object explorer and UTE run selected share the Script base and are distinguished
             // only by Check versus Success overlays.
-            get { return Icons.Script.Small(Overlays.Check, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.None); }
+            get { return Icons.Script.Small(Overlays.Tick, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.None); }
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace SelsaRen.UnitTest.UI
         /// </summary>
         public static Image RunSelectedUte
         {
-            get { return Icons.Script.Small(Overlays.Success, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.None); }
+            get { return Icons.Script.Small(Overlays.TickGreen, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.None); }
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace SelsaRen.UnitTest.UI
         {
             // Pass and fail share the Test base and differ only in the overlay, keeping the two
             // states the same size and layout.
-            get { return Icons.Test.Small(Overlays.Success, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.Background); }
+            get { return Icons.Test.Small(Overlays.TickGreen, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.Background); }
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace SelsaRen.UnitTest.UI
         {
             // Same icon as RunAll except for the overlay dock and background, so the executed
             // state differs from the toolbar command.
-            get { return Icons.Batch.Small(Overlays.Play, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.Background); }
+            get { return Icons.Batch.Small(Overlays.Run, OverlayDock.BottomRight, OverlaySize.Normal, BackColorType.Background); }
         }
 
         /// <summary>

@@ -18,7 +18,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     public partial class GridView
     {
         public GridOptionsHint OptionsHint { get; } = new GridOptionsHint();
-        public GridColumn AutoFillColumn { get; set; }
         public bool FindPanelVisible { get; set; }
         public ScrollStyleFlags ScrollStyle { get; set; }
 

@@ -578,8 +578,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableMasterViewMode { get; set; } = true;
         public bool ShowDetailTabs { get; set; } = true;
         public DetailMode DetailMode { get; set; }
-        public bool AllowExpandEmptyDetails { get; set; }
-        public DevExpress.Utils.DefaultBoolean ShowEmbeddedDetailIndent { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
         public DetailExpandButtonMode SmartDetailExpandButtonMode { get; set; }
     }
 

@@ -82,25 +82,6 @@ namespace SelsaRen.Common.UI
         Key,
         // The name the Complete add-in (062) uses
         Insert,
-
-        // The names the unit-test icons (134) use
-        Check = Tick,
-        Success = TickGreen,
-        Play = Run,
-        Execute = Run,
-        Time = Redo,
-        // The names the Manage console (089) uses
-        XMark = Remove,
-        Cancel = Stop,
-        AddUserPlus = Add,
-        AddCompleted = Complete,
-        Plus = Add,
-        Load = Download,
-        GreenThumbUp = TickGreen,
-        GreenQuestionMark = QuestionMark,
-        NextStep = Right,
-        NewItem = New,
-        Alert = Warning,
     }
 
     // The dock position of the overlay icon on the base image

@@ -109,8 +109,8 @@ namespace SelsaRen.Manage.UI.Controls
 		private void SetIcons()
 		{
 			btnSubMenuAdd.ImageOptions.Image = Icons.Increment.Small();
-			btnAddManualy.ImageOptions.Image = Icons.Gear.Small(Overlays.Plus);
-			btnFromLastScan.ImageOptions.Image = Icons.Lense.Small(Overlays.Plus);
+			btnAddManualy.ImageOptions.Image = Icons.Gear.Small(Overlays.Add);
+			btnFromLastScan.ImageOptions.Image = Icons.Lense.Small(Overlays.Add);
 			btnScan.ImageOptions.Image = Icons.Lense.Small();
 
 			btnEditServer.ImageOptions.Image = Icons.Pencil.Small();

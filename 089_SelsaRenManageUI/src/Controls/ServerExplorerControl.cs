@@ -1063,7 +1063,7 @@ namespace SelsaRen.Manage.UI.Controls
 
 
             BtnImportSnapshot.ImageOptions.Image = Icons.Snapshot.Small(Overlays.Import, OverlayDock.BottomLeft);
-            BtnNewSnapshot.ImageOptions.Image = Icons.Snapshot.Small(Overlays.NewItem);
+            BtnNewSnapshot.ImageOptions.Image = Icons.Snapshot.Small(Overlays.New);
             BtnExportSnapShot.ImageOptions.Image = Icons.Snapshot.Small(Overlays.Export);
             BtnDeleteSnapShot.ImageOptions.Image = Icons.Snapshot.Small(Overlays.Delete);
 
@@ -1078,18 +1078,18 @@ namespace SelsaRen.Manage.UI.Controls
             // the images that follow are held at that same size.
             icObjectIcons.ImageSize = new Size(firstImage.Width, firstImage.Height);
             icObjectIcons.AddImage(firstImage);           
-            icObjectIcons.AddImage(Icons.SQL_Cursor_Error.Small(Overlays.Alert));
+            icObjectIcons.AddImage(Icons.SQL_Cursor_Error.Small(Overlays.Warning));
             icObjectIcons.AddImage(Icons.Server_Stopped.Small()); 
             icObjectIcons.AddImage(Icons.Snapshot.Small());
             icObjectIcons.AddImage(Icons.Folder.Small());            
-            icObjectIcons.AddImage(Icons.Folder.Small(Overlays.Time));
-            icObjectIcons.AddImage(Icons.SQL_Cursor_Error.Small(Overlays.XMark, OverlayDock.TopLeft));
-            icObjectIcons.AddImage(Icons.Server_Stopped.Small(Overlays.XMark, OverlayDock.TopLeft));
+            icObjectIcons.AddImage(Icons.Folder.Small(Overlays.Redo));
+            icObjectIcons.AddImage(Icons.SQL_Cursor_Error.Small(Overlays.Remove, OverlayDock.TopLeft));
+            icObjectIcons.AddImage(Icons.Server_Stopped.Small(Overlays.Remove, OverlayDock.TopLeft));
             icObjectIcons.AddImage(Icons.Server_Executing.Small());
             icObjectIcons.AddImage(Icons.SQL_Cursor_Error.Small());
-            icObjectIcons.AddImage(Icons.Server_Executing.Small(Overlays.XMark, OverlayDock.TopLeft));
-            icObjectIcons.AddImage(Icons.SQL_Cursor_Error.Small(Overlays.XMark, OverlayDock.TopLeft));
-            icObjectIcons.AddImage(Icons.Server_Connected.Small(Overlays.XMark, OverlayDock.TopLeft));
+            icObjectIcons.AddImage(Icons.Server_Executing.Small(Overlays.Remove, OverlayDock.TopLeft));
+            icObjectIcons.AddImage(Icons.SQL_Cursor_Error.Small(Overlays.Remove, OverlayDock.TopLeft));
+            icObjectIcons.AddImage(Icons.Server_Connected.Small(Overlays.Remove, OverlayDock.TopLeft));
         }
 
         /// <summary>
