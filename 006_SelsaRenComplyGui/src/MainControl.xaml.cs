@@ -747,7 +747,7 @@ namespace SelsaRen.Comply.Gui
           mapi.AddAttachment(zippedLog);
         }
 
-        string subject = "SelsaRenAudit " + Constants.FormattedVersion + " Logs";
+        string subject = "SelsaRenAudit " + SelsaRen.Comply.Shared.Versioning.VersionInfo.GetVersionString(Constants.Version) + " Logs";
         // Starts at 1 so that, if the dispatcher call does not assign it, the caller sees a
         // nonzero result.
         ulong res = 1;

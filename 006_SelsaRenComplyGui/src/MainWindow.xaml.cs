@@ -2,7 +2,6 @@ using SelsaRen.Activation;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Comply.Gui.Shared.Helpers;
-using SelsaRen.Comply.Shared.Constants;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -76,7 +76,7 @@ namespace SelsaRen.Comply.Gui
 
 				// A timeout on this lock means another copy is already running, which is handled
 				// below.
-				using (var locker = new Shared.Helpers.MutexLocker(2000))
+				using (var locker = new Comply.Shared.Helpers.MutexLocker(2000))
 				{
 					AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 					var application = new App();

@@ -49,7 +49,7 @@ namespace SelsaRen.Comply.Gui.Status
             // The wait is up to 30 seconds, so one cycle can take up to 35 seconds including the
             // sleep. Polls never overlap because they run one after another on a single thread.
             ReplyMessage<CommGetStatusDataMessage> reply =
-                SendMessage<CommGetStatusDataMessage>(new CommGetStatusDataMessage(), incomingTimeout: 30000);
+                SendMessage<CommGetStatusDataMessage>(new CommGetStatusDataMessage(), timeoutMiliseconds: 30000);
 
             if (reply.Success)
             {
@@ -142,9 +142,9 @@ namespace SelsaRen.Comply.Gui.Status
                         if (tmpClosureServer is AuditingManageContainerViewModel || tmpClosureServer is CentralManageContainerViewModel)
                         {
                             tmpClosureServer.StatusContainerViewModel.StatusViewModel.SetStatus(reportedStatusForServer);
-                            // A server counts as stopped only when it reports the Unresponsive
+                            // A server counts as stopped only when it reports the configuration-stopped
                             // problem. Any other problem leaves IsStopped false.
-                            tmpClosureServer.Configuration.IsStopped = reportedStatusForServer.HasProblem(ProblemId.Unresponsive);
+                            tmpClosureServer.Configuration.IsStopped = reportedStatusForServer.HasProblem(ProblemId.ConfigurationIsStopped);
                             tmpClosureServer.OnPropertyChanged(p => p.StatusImage);
                         }
                     }));

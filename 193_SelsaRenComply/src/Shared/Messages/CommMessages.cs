@@ -264,6 +264,11 @@ namespace SelsaRen.Comply.Shared.Messages
         public CommGetStatusDataMessage()
         {
         }
+
+        /// <summary>
+        /// Status of each instance (none when the central gives none)
+        /// </summary>
+        public IEnumerable<Comply.Shared.SystemStatus.InstanceStatus> Statuses { get; set; } = new List<Comply.Shared.SystemStatus.InstanceStatus>();
     }
 
     [Serializable]

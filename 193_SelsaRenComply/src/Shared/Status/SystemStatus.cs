@@ -21,6 +21,8 @@ namespace SelsaRen.Comply.Shared.Status
 
 		public bool IsActivated { get; set; }
 
+		public DateTime LookupsLastChangedOn { get; set; }
+
 		public bool IsOK()
 		{
 			return IsActivated && UnresponsiveCount == 0;

@@ -89,7 +89,7 @@ namespace SelsaRen.Comply.Gui.Alerting.Tabs.Management
 
         private void ButtonNewCustomAlert_Click(object sender, RoutedEventArgs e)
         {
-            Model.NewAlert(AlertType.Custom);
+            Model.NewAlert(AlertType.CustomSql);
         }
 
         private void ButtonNewBADataAlert_Click(object sender, RoutedEventArgs e)
@@ -111,7 +111,7 @@ namespace SelsaRen.Comply.Gui.Alerting.Tabs.Management
                 return;
             }
 
-            Model.NewAlert(AlertType.DataAudit);
+            Model.NewAlert(AlertType.BeforeAfterData);
         }
 
         private void ButtonNewDataAlert_Click(object sender, RoutedEventArgs e)
@@ -129,7 +129,7 @@ namespace SelsaRen.Comply.Gui.Alerting.Tabs.Management
                 return;
             }
 
-            Model.NewAlert(AlertType.Query);
+            Model.NewAlert(AlertType.Data);
         }
 
         private void ButtonResetSystemAlerts_Click(object sender, RoutedEventArgs e)
@@ -144,7 +144,7 @@ namespace SelsaRen.Comply.Gui.Alerting.Tabs.Management
                 // After the alert list view is replaced, the first row is selected in single
                 // selection so the preview shows an alert. The row is skipped when there are no
                 // alerts, because index 0 would not exist.
-                if (Model.HasAlerts && Model.SelectionType == AlertSelectionType.Single)
+                if (Model.HasAlerts && Model.SelectionType == SelectionType.Single)
                 {
                     ManagementGrid.GridAlerts.SelectedIndex = 0;
                 }

@@ -1,4 +1,3 @@
-using SelsaRen.Comply.Gui.Controls;
 using SelsaRen.Comply.Gui.Resources;
 using SelsaRen.Comply.Gui.Shared.Helpers;
 using SelsaRen.Common.UI.Forms;

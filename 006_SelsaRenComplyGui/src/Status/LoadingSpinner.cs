@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace SelsaRen.Comply.Gui.Status
+{
+    /// <summary>
+    /// Shown while the status is loading.
+    /// </summary>
+    public class LoadingSpinner : ProgressBar
+    {
+        public LoadingSpinner()
+        {
+            IsIndeterminate = true;
+        }
+    }
+}
