@@ -17,5 +17,9 @@ namespace SelsaRen.Comply.Gui
         internal static string ProgressBarText { get { return "{0} of {1}"; } }
         internal static string AllServersAreRunningFine { get { return "All servers are running fine."; } }
         internal static string ActivationExpiredMessage { get { return "The activation has expired."; } }
+        internal static string DoYouReallyWantToCancelDataIntegrityCheck { get { return "Do you really want to cancel the data integrity check?"; } }
+        internal static string CheckingDataIntegrityIsATimeConsumingProcess { get { return "Checking data integrity is a time consuming process..."; } }
+        internal static string DataIntegrity_TamperDetected { get { return "Tampering detected: {0} tampered entities."; } }
+        internal static string DataIntegrity_TamperNotDetected { get { return "No tampering detected."; } }
     }
 }

@@ -28,5 +28,17 @@ namespace SelsaRen.Comply.Gui
 
             return cancelSource;
         }
+
+        /// <summary>
+        /// Runs action aside, then completed with its result on the calling thread's context.
+        /// </summary>
+        public static void CallAsync<T>(Func<T> action, Action<T> completed)
+        {
+            TaskScheduler scheduler = SynchronizationContext.Current != null
+                ? TaskScheduler.FromCurrentSynchronizationContext()
+                : TaskScheduler.Default;
+
+            Task.Factory.StartNew(action).ContinueWith(t => completed(t.Result), CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, scheduler);
+        }
     }
 }

@@ -61,7 +61,7 @@ namespace SelsaRen.Comply.Gui.IntegrityCheck
             DataContext = Model;
 
             sourceDatabaseCombobox.ItemsSource = Model.Datasources;
-            sourceDatabaseCombobox.DisplayMemberPath = _<DataSource>.GetName(p => p.DisplayName);
+            sourceDatabaseCombobox.DisplayMemberPath = _<DataSource>.GetName(p => p.Name);
             
             // Two-way selection binding keeps Model.CurrentDatasource in step with the combo box,
             // including after GetDataSources refreshes the list.

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace SelsaRen.Comply.Gui.Status
+namespace SelsaRen.Comply.Gui
 {
     /// <summary>
     /// Shown while the status is loading.
