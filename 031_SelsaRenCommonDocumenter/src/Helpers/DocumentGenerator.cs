@@ -59,7 +59,7 @@ namespace SelsaRen.Common.Documenter.Helpers
         /// </summary>
         internal static string IntermediaryFolder { get; set; } = Path.GetTempPath();
 
-        internal DocOptions Options { get; }
+        internal DocOptions Options { get; private set; }
 
         internal DocumentFont CurrentFont { get; private set; }
 
