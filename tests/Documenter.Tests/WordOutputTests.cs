@@ -1,6 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.Content;
+using PdfSharp.Pdf.Content.Objects;
+using PdfSharp.Pdf.IO;
 using SelsaRen.Common.Documenter.Classes;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Scripting;
@@ -10,14 +16,19 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 namespace Documenter.Tests
 {
 	/// <summary>
-	/// The Word run as the command line drives it: a project file over an offline snapshot is documented by the engine
-	/// and saved as a .docx.
+	/// The Word/PDF run as the command line drives it: a project file over an offline snapshot is documented by the
+	/// engine and saved as a .docx or a .pdf.
 	/// </summary>
-	public class WordOutputTests
+	public class WordOutputTests : IDisposable
 	{
-		[Fact]
-		public void ASnapshotProjectIsDocumentedIntoAWordFile()
+		private readonly string m_snapshot = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".snp");
+		private readonly string m_projectFile;
+		private readonly string m_outputFile;
+
+		public WordOutputTests()
 		{
+			m_projectFile = Path.ChangeExtension(m_snapshot, ".axdoc");
+			m_outputFile = Path.ChangeExtension(m_snapshot, ".out");
 			var scripting = new Scripting();
 			scripting.Description.Name = "Sales";
 			scripting.Description.ServerName = "localhost";
@@ -25,48 +36,86 @@ namespace Documenter.Tests
 			var table = new Sql2005Table { Formater = scripting.FormatProvider, Name = "Invoices", SchemaName = "dbo", Id = 201 };
 			table.AddColumn(new Sql2005Column { Formater = scripting.FormatProvider, Name = "InvoiceTotal", ColumnId = 1, NativeTypeName = "decimal", Precision = 18, Scale = 2 });
 			scripting.Tables.Add(table.Id, table);
+			using (Stream stream = File.Create(m_snapshot))
+				scripting.CreateSnapshot2(stream);
+			// The project as it is saved: the snapshot source (type 8192) and the options with the object selection.
+			File.WriteAllText(m_projectFile,
+				"<?xml version=\"1.0\" encoding=\"utf-8\"?><Project><DataSources FromVersion=\"2020.1\">" +
+				"<DataSource Type=\"8192\" Version=\"1\"><Properties UseChecked=\"True\" />" +
+				"<Database SnapshotName=\"Sales\" FilePath=\"" + m_snapshot + "\" DatabaseName=\"Sales\" DatabaseVersion=\"13\" IsSystem=\"False\" " +
+				"ServerName=\"localhost\" ServerVersion=\"13\" Checked=\"True\" /></DataSource></DataSources>" +
+				"<SelsaRenDocOptions><Options id=\"SelectedObjects\"><SelectedTypes id=\"Table\" SelectedForAnalyze=\"1\" SelectedAll=\"1\" /></Options>" +
+				"</SelsaRenDocOptions></Project>");
+		}
 
-			string snapshot = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".snp");
-			string projectFile = Path.ChangeExtension(snapshot, ".axdoc");
-			string wordFile = Path.ChangeExtension(snapshot, ".docx");
-			try
+		public void Dispose()
+		{
+			DocumentGenerator.Errors.Clear();
+			File.Delete(m_snapshot);
+			File.Delete(m_projectFile);
+			File.Delete(m_outputFile);
+		}
+
+		private DocumentGenerator Document()
+		{
+			// as the command line sets it up
+			var generator = new DocumentGenerator(m_outputFile)
 			{
-				using (Stream stream = File.Create(snapshot))
-					scripting.CreateSnapshot2(stream);
-				// The project as it is saved: the snapshot source (type 8192) and the options with the object selection.
-				File.WriteAllText(projectFile,
-					"<?xml version=\"1.0\" encoding=\"utf-8\"?><Project><DataSources FromVersion=\"2020.1\">" +
-					"<DataSource Type=\"8192\" Version=\"1\"><Properties UseChecked=\"True\" />" +
-					"<Database SnapshotName=\"Sales\" FilePath=\"" + snapshot + "\" DatabaseName=\"Sales\" DatabaseVersion=\"13\" IsSystem=\"False\" " +
-					"ServerName=\"localhost\" ServerVersion=\"13\" Checked=\"True\" /></DataSource></DataSources>" +
-					"<SelsaRenDocOptions><Options id=\"SelectedObjects\"><SelectedTypes id=\"Table\" SelectedForAnalyze=\"1\" SelectedAll=\"1\" /></Options>" +
-					"</SelsaRenDocOptions></Project>");
+				FullProgressInfo = new DocProgress(),
+				PageSize = SelsaRen.Common.Documenter.PageSize.A4,
+				PageOrientation = SelsaRen.Common.Documenter.PageOrientation.Portrait,
+				LeftMargin = 10d, RightMargin = 10d, TopMargin = 10d, BottomMargin = 10d,
+			};
+			Assert.True(generator.GenerateDocumentation(m_projectFile));
+			Assert.Empty(DocumentGenerator.Errors);
+			return generator;
+		}
 
-				var generator = new DocumentGenerator(wordFile) { FullProgressInfo = new DocProgress(), PageSize = SelsaRen.Common.Documenter.PageSize.A4 };
-				Assert.True(generator.GenerateDocumentation(projectFile));
-				Assert.Empty(DocumentGenerator.Errors);
-				generator.SaveAsDocX();
+		[Fact]
+		public void ASnapshotProjectIsDocumentedIntoAWordFile()
+		{
+			Document().SaveAsDocX();
 
-				using (WordprocessingDocument document = WordprocessingDocument.Open(wordFile, false))
+			using (WordprocessingDocument document = WordprocessingDocument.Open(m_outputFile, false))
+			{
+				MainDocumentPart main = document.MainDocumentPart;
+				W.AltChunk chunk = Assert.Single(main.Document.Body.Elements<W.AltChunk>());
+				using (var reader = new StreamReader(main.GetPartById(chunk.Id).GetStream()))
 				{
-					MainDocumentPart main = document.MainDocumentPart;
-					W.AltChunk chunk = Assert.Single(main.Document.Body.Elements<W.AltChunk>());
-					using (var reader = new StreamReader(main.GetPartById(chunk.Id).GetStream()))
-					{
-						string page = reader.ReadToEnd();
-						Assert.Contains("Database snapshots", page);
-						Assert.Contains("Invoices", page);
-						Assert.Contains("InvoiceTotal", page);
-					}
+					string page = reader.ReadToEnd();
+					Assert.Contains("Database snapshots", page);
+					Assert.Contains("Invoices", page);
+					Assert.Contains("InvoiceTotal", page);
 				}
 			}
-			finally
+		}
+
+		[Fact]
+		public void ASnapshotProjectIsDocumentedIntoAPdfFile()
+		{
+			Document().SaveAsPdf();
+
+			using (PdfDocument document = PdfReader.Open(m_outputFile, PdfDocumentOpenMode.Import))
 			{
-				DocumentGenerator.Errors.Clear();
-				File.Delete(snapshot);
-				File.Delete(projectFile);
-				File.Delete(wordFile);
+				var texts = new List<string>();
+				foreach (PdfPage page in document.Pages)
+					Strings(ContentReader.ReadContent(page), texts);
+				Assert.Contains("Database snapshots", texts);
+				Assert.Contains(texts, t => t.Contains("Invoices"));
+				Assert.Contains(texts, t => t.Contains("InvoiceTotal"));
 			}
+		}
+
+		private static void Strings(CObject content, List<string> texts)
+		{
+			if (content is CString text)
+				texts.Add(text.Value);
+			else if (content is CSequence sequence)
+				foreach (CObject item in sequence)
+					Strings(item, texts);
+			else if (content is COperator op)
+				foreach (CObject operand in op.Operands)
+					Strings(operand, texts);
 		}
 	}
 }

@@ -26,14 +26,13 @@ namespace SelsaRen.Common.Documenter.Helpers
     /// The Word and PDF run of the output writer that the command line sets up (written from its callers):
     /// GenerateDocumentation reads a project file into its options and data sources (GeneralHelper.LoadOptions) and runs
     /// the generators over them into the page; SaveAsDocX writes the page as a .docx (DocumentFormat.OpenXml: the page is
-    /// the document's HTML alternative-format part, which Word converts on opening). SaveAsPdf refuses: PDF was written
-    /// with Aspose.Words, a paid library this build does not use. SaveAsDoc (Word 97) refuses: no served package writes it.
+    /// the document's HTML alternative-format part, which Word converts on opening); SaveAsPdf (DocumentGenerator.Pdf.cs)
+    /// writes its text and tables through PDFsharp. SaveAsDoc (Word 97) refuses: it was written with Aspose.Words, a paid
+    /// library this build does not use, and no served package writes it.
     /// </summary>
     internal partial class DocumentGenerator
     {
-        private const string PdfOutputRefused = "PDF documents were written with Aspose.Words, which this build does not use; choose Word 2007 (.docx) or HTML output.";
-
-        private const string DocOutputRefused = "Word 97 documents were written with Aspose.Words, which this build does not use; choose Word 2007 (.docx) or HTML output.";
+        private const string DocOutputRefused = "Word 97 documents were written with Aspose.Words, which this build does not use; choose Word 2007 (.docx), PDF or HTML output.";
 
         private readonly string m_wordFilePath;
 
@@ -215,11 +214,6 @@ namespace SelsaRen.Common.Documenter.Helpers
                         new W.PageSize { Width = landscape ? height : width, Height = landscape ? width : height, Orient = landscape ? W.PageOrientationValues.Landscape : W.PageOrientationValues.Portrait },
                         new W.PageMargin { Left = (uint)(LeftMargin * 20), Right = (uint)(RightMargin * 20), Top = (int)(TopMargin * 20), Bottom = (int)(BottomMargin * 20) })));
             }
-        }
-
-        public void SaveAsPdf()
-        {
-            throw new NotSupportedException(PdfOutputRefused);
         }
     }
 }
