@@ -8,7 +8,10 @@ using PdfSharp.Pdf.Content;
 using PdfSharp.Pdf.Content.Objects;
 using PdfSharp.Pdf.IO;
 using SelsaRen.Common.Documenter.Classes;
+using SelsaRen.Common.Documenter.Classes.DataSources;
+using SelsaRen.Common.Documenter.Classes.DbSnapshots;
 using SelsaRen.Common.Documenter.Helpers;
+using SelsaRen.Common.Misc;
 using SelsaRen.Common.Scripting;
 using Xunit;
 using W = DocumentFormat.OpenXml.Wordprocessing;
@@ -16,8 +19,8 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 namespace Documenter.Tests
 {
 	/// <summary>
-	/// The Word/PDF run as the command line drives it: a project file over an offline snapshot is documented by the
-	/// engine and saved as a .docx or a .pdf.
+	/// The Word/PDF run as the command line drives it: a project over an offline snapshot is saved to a file, which the
+	/// engine documents; the document is saved as a .docx or a .pdf.
 	/// </summary>
 	public class WordOutputTests : IDisposable
 	{
@@ -25,8 +28,11 @@ namespace Documenter.Tests
 		private readonly string m_projectFile;
 		private readonly string m_outputFile;
 
+		private readonly DataSourceDatabaseSnapshot m_source;
+
 		public WordOutputTests()
 		{
+			ProductInfo.Instance.Initialize(SelsaRenProductId.Test, new Version(1, 0));
 			m_projectFile = Path.ChangeExtension(m_snapshot, ".axdoc");
 			m_outputFile = Path.ChangeExtension(m_snapshot, ".out");
 			var scripting = new Scripting();
@@ -38,18 +44,25 @@ namespace Documenter.Tests
 			scripting.Tables.Add(table.Id, table);
 			using (Stream stream = File.Create(m_snapshot))
 				scripting.CreateSnapshot2(stream);
-			// The project as it is saved: the snapshot source (type 8192) and the options with the object selection.
-			File.WriteAllText(m_projectFile,
-				"<?xml version=\"1.0\" encoding=\"utf-8\"?><Project><DataSources FromVersion=\"2020.1\">" +
-				"<DataSource Type=\"8192\" Version=\"1\"><Properties UseChecked=\"True\" />" +
-				"<Database SnapshotName=\"Sales\" FilePath=\"" + m_snapshot + "\" DatabaseName=\"Sales\" DatabaseVersion=\"13\" IsSystem=\"False\" " +
-				"ServerName=\"localhost\" ServerVersion=\"13\" Checked=\"True\" /></DataSource></DataSources>" +
-				"<SelsaRenDocOptions><Options id=\"SelectedObjects\"><SelectedTypes id=\"Table\" SelectedForAnalyze=\"1\" SelectedAll=\"1\" /></Options>" +
-				"</SelsaRenDocOptions></Project>");
+
+			// A project over the snapshot with its tables chosen, saved to a file as the command line saves it before the run.
+			var project = new DocProject();
+			var snapshot = new DbSnapshot(m_snapshot, project.Options);
+			DbSnapshotContainer.Instance.SnapshotsSelection.CheckedDatabases.Add(m_snapshot, snapshot);
+			m_source = new DataSourceDatabaseSnapshot(new List<DbSnapshot> { snapshot }, new DocConnectionInfo());
+			m_source.RefreshSelection();
+			DataSourceManager.Instance.AddDataSource(m_source);
+			project.Options.DbObjectTypeSelection.IsAnalyzableType[ObjectType.Table] = true;
+			project.Options.DbObjectTypeSelection.IsSelectAllType[ObjectType.Table] = true;
+			project.ExportFiltersFlag = false;
+			project.Save(m_projectFile);
+			project.ExportFiltersFlag = true;
 		}
 
 		public void Dispose()
 		{
+			DataSourceManager.Instance.RemoveDataSource(m_source);
+			DbSnapshotContainer.Instance.SnapshotsSelection.CheckedDatabases.Remove(m_snapshot);
 			DocumentGenerator.Errors.Clear();
 			File.Delete(m_snapshot);
 			File.Delete(m_projectFile);
