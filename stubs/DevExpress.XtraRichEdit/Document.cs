@@ -121,6 +121,7 @@ namespace DevExpress.XtraRichEdit.API.Native
         }
 
         public DocumentRange Range { get { return new DocumentRange(0, m_box.TextLength); } }
+        public bool IsEmpty { get { return m_box.TextLength == 0; } }
 
         /// <summary>The one paragraph style of the plain text box: its colour is the box's text colour.</summary>
         public IEnumerable<ParagraphStyle> ParagraphStyles { get { yield return new ParagraphStyle(m_box); } }

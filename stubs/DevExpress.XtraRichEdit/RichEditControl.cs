@@ -145,6 +145,24 @@ namespace DevExpress.XtraRichEdit
 
         public event EventHandler ContentChanged;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public event BeforePagePaintEventHandler BeforePagePaint;
+
+        /// <summary>After the box paints its text, the painter a BeforePagePaint handler gives draws the page over it.</summary>
+        protected override void WndProc(ref Message m)
+        {
+            base.WndProc(ref m);
+            if (m.Msg == 0x000F && BeforePagePaint != null)
+            {
+                var e = new BeforePagePaintEventArgs();
+                BeforePagePaint(this, e);
+                if (e.Painter != null)
+                    using (Graphics g = CreateGraphics())
+                    {
+                        e.Painter.Canvas = new API.Layout.Canvas(g);
+                        e.Painter.DrawPage(new API.Layout.LayoutPage(ClientRectangle));
+                    }
+            }
+        }
         public object MenuManager { get; set; }
 
         /// <summary>A right click asks the handlers for the items of the popup menu, then shows it.</summary>
