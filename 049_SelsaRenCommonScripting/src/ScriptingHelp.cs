@@ -25,6 +25,7 @@ namespace SelsaRen.Common.Scripting
 		ChangeDisabledState, 
 		SetTriggerOrder,
 		AlterAuthorization,
+		Execute,
 	}
 	
 	/// <summary>

@@ -8,6 +8,7 @@ namespace SelsaRen.SourceControl.Domain
 		CommitToSourceControl,
 		CommitToDatabase,
 		CommitBoth,
-		PendingResolution
+		PendingResolution,
+		NoAction
 	}
 }

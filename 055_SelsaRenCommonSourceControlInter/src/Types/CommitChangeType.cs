@@ -31,6 +31,7 @@ namespace SelsaRen.Common.SourceControl.Interfaces.Types
         /// <summary>
         /// File renamed
         /// </summary>
-        Rename
+        Rename,
+        None
     }
 }

@@ -16,6 +16,7 @@ namespace SelsaRen.Common.SourceControl.Enums
         ConflictResolved,
         OutOfSyncDependency,
         StaticScriptConflict,
-        UpdatableSourceControlConflict
+        UpdatableSourceControlConflict,
+        Equal
     }
 }
