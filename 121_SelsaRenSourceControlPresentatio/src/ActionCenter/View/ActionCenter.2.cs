@@ -1,5 +1,6 @@
 using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Common.SC;
+using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SourceControl.Enums;
 using SelsaRen.Common.SourceControl.Helpers;
 using SelsaRen.Common.SourceControl.Interfaces;
@@ -33,7 +34,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Component = SelsaRen.SourceControl.Domain.Common.Component;
 
 namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 {
@@ -42,8 +42,8 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
         private string ApplyStaticData()
         {
             var filteredStaticDataActions = CheckedObjectsForActionCenter
-                .Where(o => o.Type == Component.StaticData &&
-                            (o.ActionType == ActionType.UseRemote || o.ActionType == ActionType.NoAction))
+                .Where(o => o.Type == SqlObjClass.StaticData &&
+                            (o.ActionType == ActionType.CommitToDatabase || o.ActionType == ActionType.NoAction))
                 .Select(a => new SQLObject(a.Type, a.Schema, a.Name)).ToList();
 
             // With no matching static data rows, no script is generated and an empty string is
@@ -114,11 +114,11 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                     new FeatureSensor("Forms.ActionCenter", "Refresh_after_apply_to_database");
                 var updatedCustomScripts = CustomScriptsHandler.UpdateCustomScriptsLinkedFolder(
                     CheckedObjectsForActionCenter.Where(o =>
-                        o.Type == Component.CustomScript && o.ActionType == ActionType.UseRemote), LinkDatabaseInfo);
+                        o.Type == SqlObjClass.All && o.ActionType == ActionType.CommitToDatabase), LinkDatabaseInfo);
 
                 var updatedMigrationsFolder = MigrationScriptsHandler.UpdateMigrationScriptsFolder(
                     CheckedObjectsForActionCenter.Where(o =>
-                        o.Type == Component.MigrationScript && o.ActionType == ActionType.UseRemote),
+                        o.Type == SqlObjClass.Unknown && o.ActionType == ActionType.CommitToDatabase),
                     LinkDatabaseInfo, isApplied);
 
                 // The database folder is refreshed if any of the three database-side steps changed
@@ -129,8 +129,8 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 // Database-side flags are cleared per action type, and only for the step that
                 // succeeded. UseLocal rows reset only if the commit went through; UseRemote and
                 // NoAction rows reset only if the apply went through.
-                RestartObjectFlags(commited, ActionType.UseLocal);
-                RestartObjectFlags(isApplied, ActionType.UseRemote);
+                RestartObjectFlags(commited, ActionType.CommitToSourceControl);
+                RestartObjectFlags(isApplied, ActionType.CommitToDatabase);
                 RestartObjectFlags(isApplied, ActionType.NoAction);
                 Initializer.Stop();
 
@@ -165,9 +165,9 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
             // Migration scripts, static data and custom scripts are left out here. Their folders
             // are updated by their own handlers.
             foreach (var o in CheckedObjectsForActionCenter.Where(x =>
-                x.ActionType == actionType && x.Type != Component.MigrationScript &&
-                x.Type != Component.StaticData &&
-                x.Type != Component.CustomScript))
+                x.ActionType == actionType && x.Type != SqlObjClass.Unknown &&
+                x.Type != SqlObjClass.StaticData &&
+                x.Type != SqlObjClass.All))
             {
                 ModifyManager.Instance.CommitedObjects(LinkDatabaseInfo.DatabaseInfo, o, false);
             }
@@ -194,7 +194,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                         ChooseObjectFrom(false);
                         break;
                     case 2:
-                        var resolveScript = MergeDiffTool.GetMergeScript();
+                        var resolveScript = MergeDiffTool.MergedSessionUI1.GetMergeScript();
                         ResolveConflict(resolveScript);
                         break;
                 }
@@ -236,7 +236,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 // Undo stops if any checked static data row has no database content or is marked
                 // as not linked.
                 if (CheckedObjectsForActionCenter.Where(o =>
-                    o.Type == Component.StaticData &&
+                    o.Type == SqlObjClass.StaticData &&
                     (o.DatabaseColumn == string.Empty || o.DatabaseColumn == GUIStrings.STATIC_DATA_TABLE_NOT_LINKED)).Any())
                 {
                     MetroMessage.Info(PresentationLayer.MainWindow, GUIStrings.STATIC_DATA_NOT_MAPPED_INFO);
@@ -272,7 +272,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                         ObjectSyncForm.ObjectSyncForm.ShowForm(t, GUIStrings.UNDO_CHANGES_TO_DATABASE));
 
                     btnUndoFeature.Dispose();
-                    Initializer.Start(Domain.Properties.GUIStrings.SYNC_SC_DATABASE_COMPILE_DATABASE);
+                    Initializer.Start(GUIStrings.SYNC_SC_DATABASE_COMPILE_DATABASE);
 
                     // All checked static data rows go into the undo script, whatever their action
                     // type. Apply, by contrast, uses only UseRemote and NoAction rows.
@@ -281,7 +281,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                     if (dba.Undo(filesToSync, staticDataSyncScript))
                     {
                         // Only UseRemote rows are reset after a successful undo.
-                        RestartObjectFlags(true, ActionType.UseRemote);
+                        RestartObjectFlags(true, ActionType.CommitToDatabase);
                         RefreshActionCenter();
                     }
                     else
@@ -304,7 +304,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
         private string GetStaticDataSyncScript()
         {
             var filteredStaticDataActions = CheckedObjectsForActionCenter
-                .Where(o => o.Type == Component.StaticData)
+                .Where(o => o.Type == SqlObjClass.StaticData)
                 .Select(a => new SQLObject(a.Type, a.Schema, a.Name)).ToList();
 
             string staticDataSyncScript = string.Empty;
@@ -319,22 +319,22 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
         private bool IsRelatedStaticDataTableChecked(bool isUndoBtnClicked)
         {
-            if (CheckedObjectsForActionCenter.Any(o => o.Type == Component.StaticData))
+            if (CheckedObjectsForActionCenter.Any(o => o.Type == SqlObjClass.StaticData))
             {
-                var staticDataActions = CheckedObjectsForActionCenter.Where(o => o.Type == Component.StaticData);
+                var staticDataActions = CheckedObjectsForActionCenter.Where(o => o.Type == SqlObjClass.StaticData);
 
                 foreach (var staticData in staticDataActions)
                 {
                     // A checked static data row is blocked while a related table row is still
                     // unchecked. The schema change has to travel with the data.
                     if (GetActionCenterDataSource().Any(t =>
-                        t.Type == Component.Table && t.CheckedForProcessing == false && IsTableRelated(staticData, t)))
+                        t.Type == SqlObjClass.Table && t.CheckedForProcessing == false && IsTableRelated(staticData, t)))
                     {
                         if (isUndoBtnClicked)
                             MetroMessage.Warning(this, GUIStrings.UNDO_SCHEMA_CHANGES_FIRST);
-                        else if (staticData.ActionType == ActionType.UseRemote)
+                        else if (staticData.ActionType == ActionType.CommitToDatabase)
                             MetroMessage.Warning(this, string.Format(GUIStrings.APPLY_COMMIT_SCHEMA_CHANGES));
-                        else if (staticData.ActionType == ActionType.UseLocal)
+                        else if (staticData.ActionType == ActionType.CommitToSourceControl)
                             MetroMessage.Warning(this, GUIStrings.COMMIT_SCHEMA_CHANGES);
                         else
                             return true;
@@ -353,9 +353,9 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
             // either one.
             var changesOnDatabaseSide = new List<ChangeType>()
             {
-                ChangeType.Changed,
-                ChangeType.DeletedInSourceControl,
-                ChangeType.DeletedInLinkDatabase
+                ChangeType.DifferentFile,
+                ChangeType.RemovedFromRepository,
+                ChangeType.RemovedFromDatabase
             };
 
             return changesOnDatabaseSide.Contains(item.ChangeType);
@@ -369,7 +369,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
             // UseRemote. For example, 5 checked, 1 conflict and 2 commits gives 2 < 4, so UseLocal
             // is chosen.
             var selectedActionToCheck = m_commitCount < CheckedObjectsForActionCenter.Count() - m_conflictsCount
-                ? ActionType.UseLocal : ActionType.UseRemote;
+                ? ActionType.CommitToSourceControl : ActionType.CommitToDatabase;
 
             // The updates are batched between BeginUpdate and EndUpdate so the grid redraws once
             // rather than once per cell.
@@ -381,7 +381,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 var displayDifferenceObject = differenceObject != null && differenceObject.ChangeType != ChangeType.Equal;
                 // Static data rows with no source control content are skipped, so they never get a
                 // direction they cannot carry out.
-                var isValidStaticData = differenceObject?.Type != Component.StaticData ||
+                var isValidStaticData = differenceObject?.Type != SqlObjClass.StaticData ||
                                         differenceObject.SourceControlColumn != null;
                 var isCheckedAndDifferent = CheckedObjectsForActionCenter.Contains(differenceObject);
 
@@ -389,21 +389,21 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                     continue;
 
                 SetCellValue(i, GridColumns.ActionType.ToString(), selectedActionToCheck);
-                if (selectedActionToCheck == ActionType.UseRemote)
+                if (selectedActionToCheck == ActionType.CommitToDatabase)
                 {
                     // A static data row with no database content, switched to UseRemote, is marked
                     // as not linked. The undo check looks for that marker.
-                    if (differenceObject.Type == Component.StaticData &&
+                    if (differenceObject.Type == SqlObjClass.StaticData &&
                         string.IsNullOrEmpty(differenceObject.DatabaseColumn))
                     {
                         SetCellValue(i, GridColumns.DatabaseColumn.ToString(), GUIStrings.STATIC_DATA_TABLE_NOT_LINKED);
                     }
                 }
-                else if (selectedActionToCheck == ActionType.UseLocal)
+                else if (selectedActionToCheck == ActionType.CommitToSourceControl)
                 {
                     // Switching back to UseLocal removes the not-linked marker, which restores the
                     // empty database column.
-                    if (differenceObject.Type == Component.StaticData &&
+                    if (differenceObject.Type == SqlObjClass.StaticData &&
                         differenceObject.DatabaseColumn == GUIStrings.STATIC_DATA_TABLE_NOT_LINKED)
                     {
                         SetCellValue(i, GridColumns.DatabaseColumn.ToString(), string.Empty);
@@ -426,14 +426,14 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 // For static data whose merge result is empty, the script is filled from the
                 // chosen side. Local uses the static data folder; remote uses the remote script
                 // path.
-                if (aco.Type == Component.StaticData && string.IsNullOrEmpty(aco.Script) && isLocal)
+                if (aco.Type == SqlObjClass.StaticData && string.IsNullOrEmpty(aco.Script) && isLocal)
                 {
                     string pathToStaticData = Path.Combine(LinkDatabaseInfo.DatabaseInfo.LocalStaticDataPath,
                         "Tables\\StaticData",
                         IO.GetNormalizedPath(fileName));
                     aco.Script = IO.ReadFile(pathToStaticData);
                 }
-                else if (aco.Type == Component.StaticData && string.IsNullOrEmpty(aco.Script) && !isLocal)
+                else if (aco.Type == SqlObjClass.StaticData && string.IsNullOrEmpty(aco.Script) && !isLocal)
                 {
                     aco.Script = IO.ReadFile(aco.RemoteScriptPath);
                 }
@@ -444,7 +444,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
                 // Static data scripts are written to the static data folder as well as the local
                 // script path, so that both locations hold the same content.
-                if (aco.Type == Component.StaticData)
+                if (aco.Type == SqlObjClass.StaticData)
                 {
                     IOHelper.CreateFile(Path.Combine(LinkDatabaseInfo.DatabaseInfo.LocalStaticDataPath,
                             "Tables\\StaticData",

@@ -23,6 +23,7 @@ using SelsaRen.Diff.Engine.Comments;
 using SelsaRen.SourceControl.Domain;
 using SelsaRen.SourceControl.Domain.ActionCenter;
 using SelsaRen.SourceControl.Domain.Common;
+using SelsaRen.SourceControl.Domain.Options;
 using SelsaRen.SourceControl.Presentation.Database;
 using SelsaRen.SourceControl.Presentation.Properties;
 using DevExpress.Utils;
@@ -55,9 +56,9 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
                 // An unlinked static data table cannot be pulled. Such rows stay unchecked, and
                 // the message appears once for each such selected row.
-                if (sqlObject.Type == SqlObjClass.TABLE_STATIC_DATA &&
+                if (sqlObject.Type == SqlObjClass.StaticData &&
                     sqlObject.DatabaseColumn == GUIStrings.STATIC_DATA_TABLE_NOT_LINKED &&
-                    sqlObject.ActionType == ActionType.PULL)
+                    sqlObject.ActionType == ActionType.CommitToDatabase)
                 {
                     MetroMessage.Info(PresentationLayer.MainWindow, GUIStrings.STATIC_DATA_NOT_MAPPED_INFO);
 
@@ -83,13 +84,13 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 			{
 				if(isLocal)
 				{
-					m_aco.ChangeType = ChangeType.LCL;
-					m_aco.ActionType = ActionType.PUSH;
+					m_aco.ChangeType = ChangeType.ChangedInDatabase;
+					m_aco.ActionType = ActionType.CommitToSourceControl;
 				}
 				else
 				{
-					m_aco.ChangeType = ChangeType.RMT;
-					m_aco.ActionType = ActionType.PULL;
+					m_aco.ChangeType = ChangeType.ChangedOnRepository;
+					m_aco.ActionType = ActionType.CommitToDatabase;
 				}
                 // The object data is updated for the chosen side before both panels are restored
                 // and the check state is recomputed.
@@ -145,7 +146,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 							{
 								SqlObjClass sqlObjectClass =
 									((ActionCenterObject) gridViewDifferences.GetRow(rowHandle)).Type;
-								if (sqlObjectClass == SqlObjClass.TABLE_STATIC_DATA)
+								if (sqlObjectClass == SqlObjClass.StaticData)
 								{
 									MetroMessage.Info(this, GUIStrings.MERGE_NOT_SUPPORTED);
 									cmbConflict.SelectedIndex = -1;
@@ -158,7 +159,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 							ManageMergeDiffWindows(true, true);
 							btnResolve.Enabled = true;
 							
-							if (Common.MergeDiff.Configuration.Configuration.INSTANCE.DefaultConflictResolutionTool == MergeTool.MergedSessionUI)
+							if (Common.MergeDiff.Configuration.Configuration.INSTANCE.DefaultConflictResolutionTool == MergeTool.Integrated)
 							{
 								switch (ShowDiffAs)
 								{
@@ -289,7 +290,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 }
 
                 // Undo is offered only for the Development model.
-                btnUndo.Visible = LinkDatabaseInfo.DatabaseInfo.DatabaseModel == DatabaseModel.Development;
+                btnUndo.Visible = LinkDatabaseInfo.DatabaseInfo.DatabaseModel == Common.SC.Enums.DatabaseModel.Dedicated;
 			}
 			catch (Exception ex)
 			{
@@ -306,11 +307,11 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 SqlObjClass sqlType;
                 string sqlName;
                 string sqlParent;
-                Common.IO.GetObjectFromPath(path, out sqlType, out sqlName, out sqlParent);
+                Domain.Common.IO.GetObjectFromPath(path, out sqlType, out sqlName, out sqlParent);
 
                 // Non-SQL files, static data and pre-synchronization scripts are left out of the
                 // returned list.
-                if (sqlType != SqlObjClass.NON_SQL_OBJECT && sqlType != SqlObjClass.TABLE_STATIC_DATA  && sqlType != SqlObjClass.SYNCHRONIZATION_SCRIPT_PRE)
+                if (sqlType != SqlObjClass.All && sqlType != SqlObjClass.StaticData  && sqlType != SqlObjClass.Unknown)
                 {
                     changes.Add(path);
                 }
@@ -341,7 +342,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 				cmbConflict.Text = GUIStrings.CHOOSE_SOLUTION;
 				if(GetCellValue(currentRow, GridColumns.ChangeType.ToString()) != null)
 				{
-					if((ChangeType)GetCellValue(currentRow,GridColumns.ChangeType.ToString()) == ChangeType.CNF)
+					if((ChangeType)GetCellValue(currentRow,GridColumns.ChangeType.ToString()) == ChangeType.Conflict)
 					{
 						MergeDiffTool.ShowSeparator(false);
 						pnlConflict.Visible = true;
@@ -410,7 +411,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 statusDatabase.Caption = reposatoryPath;
                 // The Development model is shown as "Dedicated". Every other model is shown as
                 // "Shared".
-                statusModel.Caption = LinkDatabaseInfo.DatabaseInfo.DatabaseModel == DatabaseModel.Development ? "Dedicated" : "Shared";
+                statusModel.Caption = LinkDatabaseInfo.DatabaseInfo.DatabaseModel == Common.SC.Enums.DatabaseModel.Dedicated ? "Dedicated" : "Shared";
                 statusScSystem.Caption = connectionInfo.SourceControlType.ToString();
 
                 statusDatabase.SuperTip = UIHelper.Instance.SetSuperTip(GUIStrings.DATABASE);
@@ -515,28 +516,28 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 			{
 				switch(type)
 				{
-					case ActionType.PUSH:
+					case ActionType.CommitToSourceControl:
 						return Common.UI.IconsExtensions.Small(Common.UI.Icons.ArrowLeft,
 							Common.UI.BackColorType.Grid);
-					case ActionType.PULL:
+					case ActionType.CommitToDatabase:
 						return Common.UI.IconsExtensions.Small(Common.UI.Icons.ArrowRight,
 							Common.UI.BackColorType.Grid);
-					case ActionType.BOTH:
+					case ActionType.CommitBoth:
 						return Common.UI.IconsExtensions.Small(Common.UI.Icons.ArrowLeftRight,
 							Common.UI.BackColorType.Grid);
-					case ActionType.CONFLICT:
+					case ActionType.PendingResolution:
 
 						// The conflict image follows the first row in the binding source that is
 						// CNF_RMT or CNF. With no such row the shield icon is used.
 						foreach (var o in m_bindingSource)
 						{
 							ActionCenterObject actionObject = (ActionCenterObject) o;
-							if (actionObject.ChangeType == ChangeType.CNF_RMT) //remote conflict
+							if (actionObject.ChangeType == ChangeType.UpdatableSourceControlConflict) //remote conflict
 							{
 								return Common.UI.IconsExtensions.Small(Common.UI.Icons.BookWarning,
 									Common.UI.BackColorType.Grid);
 							}
-							else if (actionObject.ChangeType == ChangeType.CNF)
+							else if (actionObject.ChangeType == ChangeType.Conflict)
 							{
 								return Common.UI.IconsExtensions.Small(Common.UI.Icons.BookShield,
 									Common.UI.BackColorType.Grid);
@@ -593,17 +594,17 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 			// Conflict types and any other unlisted type map to Unknown.
 			switch (changeType)
 			{
-				case ChangeType.ADD_LCL:
-				case ChangeType.ADD_RMT:
+				case ChangeType.AddedInDatabase:
+				case ChangeType.AddedOnRepository:
 					return CommitChangeType.Add;
-				case ChangeType.DEL_LCL:
-				case ChangeType.DEL_RMT:
+				case ChangeType.RemovedFromDatabase:
+				case ChangeType.RemovedFromRepository:
 					return CommitChangeType.Delete;
-				case ChangeType.LCL:
-				case ChangeType.RMT:
-					return CommitChangeType.Update;
+				case ChangeType.ChangedInDatabase:
+				case ChangeType.ChangedOnRepository:
+					return CommitChangeType.Modify;
 				default:
-					return CommitChangeType.Unknown;
+					return CommitChangeType.None;
 			}
 		}
 
@@ -624,7 +625,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 				// path add anything.
 				if(File.Exists(path))
 				{
-					MigrationScriptContent migScripts = JsonConvert.DeserializeObject<MigrationScriptContent>(Common.IO.ReadFile(path));
+					MigrationScriptContent migScripts = JsonConvert.DeserializeObject<MigrationScriptContent>(Domain.Common.IO.ReadFile(path));
                     // A DeploymentOrder of 0 puts a script in the pre-synchronization set. Any
                     // other value, negative ones included, puts it in the post set. Both sets are
                     // keyed by script name, so a later file with the same name replaces the
@@ -670,9 +671,9 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 			// Only pre-synchronization scripts that are checked and set to pull or both are
 			// included.
 			return GetActionCenterDataSource()
-				.Where(o => o.Type == SqlObjClass.SYNCHRONIZATION_SCRIPT_PRE
+				.Where(o => o.Type == SqlObjClass.Unknown
 				                                               && o.CheckedForProcessing
-				                                               && (o.ActionType == ActionType.PULL || o.ActionType == ActionType.BOTH));
+				                                               && (o.ActionType == ActionType.CommitToDatabase || o.ActionType == ActionType.CommitBoth));
 		}
 
 		/// <summary>
@@ -747,22 +748,22 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
         private void ChangeActionType(string action, int currentRow)
         {
-            string pullAction = ActionCenterEventHelper.StringWithSpaces(ActionType.PULL.ToString());
-            string pushAction = ActionCenterEventHelper.StringWithSpaces(ActionType.PUSH.ToString());
+            string pullAction = ActionCenterEventHelper.StringWithSpaces(ActionType.CommitToDatabase.ToString());
+            string pushAction = ActionCenterEventHelper.StringWithSpaces(ActionType.CommitToSourceControl.ToString());
 
             // The cell text is the spaced display form that FormatActionNames wrote into the
             // editor items, so it is compared with the spaced enum names, not with the raw names.
             // Push and pull swap. Any other action leaves the row as it is.
             if (action == pushAction)
             {
-                SetCellValue(currentRow, GridColumns.ActionType.ToString(), ActionType.PULL);
+                SetCellValue(currentRow, GridColumns.ActionType.ToString(), ActionType.CommitToDatabase);
                 SetStaticDataLinkFromDatabaseColumn(currentRow);
                 return;
             }
 
             if (action == pullAction)
             {
-                SetCellValue(currentRow, GridColumns.ActionType.ToString(), ActionType.PUSH);
+                SetCellValue(currentRow, GridColumns.ActionType.ToString(), ActionType.CommitToSourceControl);
                 RemoveStaticDataLinkToDatabaseColumn(currentRow);
             }
         }
@@ -775,7 +776,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
                 // Only static data rows with an empty DatabaseColumn get the "not linked" marker.
                 // A null value does not match.
-                if (sqlObject.Type == SqlObjClass.TABLE_STATIC_DATA &&
+                if (sqlObject.Type == SqlObjClass.StaticData &&
                     sqlObject.DatabaseColumn == string.Empty)
                 {
                     SetCellValue(currentRow, GridColumns.DatabaseColumn.ToString(),
@@ -791,7 +792,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 ActionCenterObject sqlObject = (ActionCenterObject) gridViewDifferences.GetRow(rowHandle);
 
                 // Only the "not linked" marker is cleared. A real link value stays.
-                if (sqlObject.Type == SqlObjClass.TABLE_STATIC_DATA &&
+                if (sqlObject.Type == SqlObjClass.StaticData &&
                     sqlObject.DatabaseColumn == GUIStrings.STATIC_DATA_TABLE_NOT_LINKED)
                 {
                     SetCellValue(currentRow, GridColumns.DatabaseColumn.ToString(),string.Empty);

@@ -180,7 +180,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                         contextAddMigrationScripts.Visible = false;
                     }
 
-                    m_commitCount = CheckedObjectsForActionCenter.Count(aco => aco.ActionType == ActionType.Commit);
+                    m_commitCount = CheckedObjectsForActionCenter.Count(aco => aco.ActionType == ActionType.CommitToSourceControl);
                     m_conflictsCount = CheckedObjectsForActionCenter.Count(aco => aco.ChangeType == ChangeType.Conflict);
 
                     // Conflicts cannot be processed, so they are subtracted; with exactly one
@@ -260,10 +260,10 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
             {
                 // Unlinked static data cannot be applied to the database, so Get and Revert on it
                 // are refused; Commit is not restricted by this check.
-                if (actionCenterObject.ActionType == ActionType.Revert || actionCenterObject.ActionType == ActionType.Get)
+                if (actionCenterObject.ActionType == ActionType.CommitToDatabase)
                 {
                     //Static data not linked and checked for processing
-                    if (actionCenterObject.Type == SqlObjClass.SQL_STATIC_DATA
+                    if (actionCenterObject.Type == SqlObjClass.StaticData
                         && actionCenterObject.DatabaseColumn == GUIStrings.STATIC_DATA_TABLE_NOT_LINKED
                         && actionCenterObject.CheckedForProcessing)
                     {
@@ -577,7 +577,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
                 // The static data entry is named after its table with a " [Data]" suffix;
                 // stripping it gives the table that must exist before linking.
-                if (!StaticDataHandler.IsTableForStaticDataAvailable(new SQLObject(SqlObjClass.SQL_TABLE,
+                if (!StaticDataHandler.IsTableForStaticDataAvailable(new SQLObject(SqlObjClass.Table,
                     selectedItem.Schema,
                     selectedItem.Name.Replace(" [Data]", String.Empty)), LinkDatabaseInfo))
                 {
@@ -586,7 +586,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                     return;
                 }
 
-                var sqlObject = new SQLObject(SqlObjClass.SQL_TABLE, selectedItem.Schema,
+                var sqlObject = new SQLObject(SqlObjClass.Table, selectedItem.Schema,
                     selectedItem.Name.Replace(" [Data]", ""));
 
                 // Excluded tables cannot be linked for static data, even when they exist.
@@ -616,7 +616,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                     return false;
                 }
                 //Migration scripts not available in off-line
-                if (LinkDatabaseInfo.DatabaseInfo.DatabaseModel == DatabaseModel.OfflineMode)
+                if (LinkDatabaseInfo.DatabaseInfo.DatabaseModel == Common.SC.Enums.DatabaseModel.Offline)
                 {
                     return false;
                 }
@@ -630,10 +630,9 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
                 // Migration scripts are only offered for tables, scalar functions, unique keys and
                 // existing custom migration scripts.
-                return selectedItem.Type == SqlObjClass.SQL_TABLE ||
-                       selectedItem.Type == SqlObjClass.SQL_SCALAR_FUNCTION ||
-                       selectedItem.Type == SqlObjClass.SQL_UNIQUE_KEY ||
-                       selectedItem.Type == SqlObjClass.SQL_CUSTOM_MIGRATION_SCRIPT;
+                return selectedItem.Type == SqlObjClass.Table ||
+                       selectedItem.Type == SqlObjClass.Function ||
+                       selectedItem.Type == SqlObjClass.Unknown;
             }
             catch(Exception ex)
             {
@@ -706,11 +705,11 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                     },
                     {
                         "Number_of_Migration_scripts_listed_in_Action_Center", GetActionCenterDataSource()
-                            .Count(o => o.Type == SqlObjClass.SQL_CUSTOM_MIGRATION_SCRIPT).ToString()
+                            .Count(o => o.Type == SqlObjClass.Unknown).ToString()
                     },
                     {
                         "Number_of_Custom_scripts_listed_in_Action_Center", GetActionCenterDataSource()
-                            .Count(o => o.Type == SqlObjClass.SQL_SCRIPT).ToString()
+                            .Count(o => o.Type == SqlObjClass.All).ToString()
                     }
                 }).Dispose();
 

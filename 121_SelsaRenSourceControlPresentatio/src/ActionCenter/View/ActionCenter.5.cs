@@ -59,7 +59,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
         {
             // Only checked migration steps headed for the database are candidates, so unchecked
             // rows and source-control-bound steps are never removed.
-            var migrationChanges = CheckedObjectsForActionCenter.Where(t => t.Type == SqlObjClass.MigrationStep && t.ActionType == ActionType.CommitToDatabase).ToList();
+            var migrationChanges = CheckedObjectsForActionCenter.Where(t => t.Type == SqlObjClass.Unknown && t.ActionType == ActionType.CommitToDatabase).ToList();
             var remoteScriptNames = migScriptsSerialized.Select(o => o.RemoteScriptPath);
             foreach (var path in remoteScriptNames)
             {
@@ -68,7 +68,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                     // The remote script file holds a JSON-serialized MigrationScriptContent, read
                     // fresh for each path.
                     var deserializedScript = JsonConvert.DeserializeObject<MigrationScriptContent>(IO.ReadFile(path));
-                    var pairObjects = migrationChanges.Where(t => ManageMigrationScripts.IsTableRelated(deserializedScript, t)).ToList();
+                    var pairObjects = migrationChanges.Where(t => ManageMigrationScripts.IsTableRelated(deserializedScript, new SQLObject(t.Type, t.Schema, t.Name))).ToList();
                     if (pairObjects.Count == 2)
                     {
                         // List.Remove drops only the first matching path, so a path listed twice
@@ -99,7 +99,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 row.Script = resolvedScript;
                 // After resolution the row stays marked Conflicted but its action becomes
                 // CommitBoth, so it goes to both the database and source control.
-                row.ChangeType = ChangeType.Conflicted;
+                row.ChangeType = ChangeType.Conflict;
                 row.ActionType = ActionType.CommitBoth;
                 ChangeObjectDataAfterMerge(row, true);
                 // Both sides get the resolved script, so the diff view shows no differences for
@@ -403,7 +403,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                     {
                         toolTipText = GUIStrings.TOOLTIP_COMMIT_TO_SOURCE_CONTROL;
                     }
-                    else if ((ActionType)value == ActionType.Resolve)
+                    else if ((ActionType)value == ActionType.PendingResolution)
                     {
                         toolTipText = GUIStrings.TOOLTIP_PENDING_RESOLUTION;
                     }

@@ -149,7 +149,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 				gridViewDifferences.MouseUp += GridViewDifferencesMouseUp;
 				gridViewDifferences.MouseDown += GridViewDifferencesMouseDown;
 				splitContainer1.SizeChanged += SplitContainer1SizeChanged;
-				ActiveBranchChanged += (dbServer, dbName, activeBranch) =>
+				ActiveBranchChanged += activeBranch =>
 				{
 					// Text is assigned only when it differs, so setting the same branch raises no
 					// extra edit events.
@@ -191,7 +191,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 		{
 			var list = gridDifferences.DataSource as List<ActionCenterObject>;
 			// An unbound grid counts as having no pending changes.
-			return list?.Any(o => o.ActionType == Domain.ActionType.SourceControl) ?? false;
+			return list?.Any(o => o.ActionType == Domain.ActionType.CommitToSourceControl) ?? false;
 		}
 
 		public string Comment
@@ -506,7 +506,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
 				var result = SourceControlDriver.Driver(linkDatabaseInfo.SourceControlConnectionInfo).InvokeSafe(sc =>
 				{
-					sc.MapRepository();
+					return sc.MapRepository();
 				});
 
 				// If mapping fails, the link stays marked offline and the directories stay
@@ -612,7 +612,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 			try
 			{
 				SelsaRen.Common.MergeDiff.Configuration.Configuration.INSTANCE.IsMergePanelVisible = false;
-				ManageMergeDiffWindows(isInEdit: true, isRefreshAction: true);
+				ManageMergeDiffWindows(true, true);
 
 				// This comparison must run before ActiveServer and ActiveDatabase are updated
 				// below. Filters are kept when reloading the same database and cleared when it
@@ -633,7 +633,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 				// The EditedBy column is shown only for transaction-based database models.
 				gridViewDifferences.Columns[GridColumns.EditedBy.ToString()].Visible =
 					LinkDatabaseInfo.DatabaseInfo.DatabaseModel ==
-					SelsaRen.Common.SC.Enums.DatabaseModel.TransactionBased;
+					SelsaRen.Common.SC.Enums.DatabaseModel.Shared;
 				
 				FormatAndPopulateStatusBar();
 			}

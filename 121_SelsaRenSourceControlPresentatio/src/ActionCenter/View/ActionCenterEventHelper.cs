@@ -27,7 +27,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
         public static void CopyFilesToScFolder(LinkDatabaseInfo linkDatabaseInfo, IEnumerable<ActionCenterObject> checkedObjectsForActionCenter)
         {
             // Do not touch files that are not going to SC
-            foreach (var checkedObjectForActionCenter in checkedObjectsForActionCenter.Where(o => o.ActionType != ActionType.ApplyToDatabase))
+            foreach (var checkedObjectForActionCenter in checkedObjectsForActionCenter.Where(o => o.ActionType != ActionType.CommitToDatabase))
             {
                 // A file that is read-only would make the write or delete below fail, so its
                 // attributes are reset first; a missing file is left for the write to create.
@@ -39,17 +39,13 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 // Change types not listed here fall through and leave the remote file untouched.
                 switch (checkedObjectForActionCenter.ChangeType)
                 {
-                    case ChangeType.ChangeWithoutChangesNonExisted:
-                    case ChangeType.NewUpdated:
-                    case ChangeType.OnlyUpdatedInCompared:
-                    case ChangeType.ChangeWithoutChangesBothExists:
-                    case ChangeType.OnlyUpdated:
+                    case ChangeType.AddedInDatabase:
+                    case ChangeType.ChangedInDatabase:
                         // This file is going to source control, so we need to copy it to remote path
                         IO.WriteToFile(checkedObjectForActionCenter.RemoteScriptPath, GetScriptForCommit(checkedObjectForActionCenter, linkDatabaseInfo));
                         break;
 
-                    case ChangeType.NewRemoved:
-                    case ChangeType.OnlyRemoved:
+                    case ChangeType.RemovedFromDatabase:
                         // This file is being deleted in SC
                         Utils.SafeExecute(() => IOHelper.DeleteFile(checkedObjectForActionCenter.RemoteScriptPath));
                         break;
@@ -68,7 +64,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
             }
 
             // Migration scripts are read from the local migration folder as Name plus ".json".
-            if (checkedObjectForActionCenter.Type == SqlObjClass.DataArrangementScripts)
+            if (checkedObjectForActionCenter.Type == SqlObjClass.Unknown)
             {
                 // For migration scripts we are getting file from Migration scripts folder
                 return IO.ReadFile(Path.Combine(linkDatabaseInfo.DatabaseInfo.LocalMigrationScriptsPath, checkedObjectForActionCenter.Name + ".json"));
@@ -127,13 +123,13 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                         changesForSC.Add(GetCommitObject(checkedObjectForActionCenter));
                         break;
                     
-                    case ActionType.ApplyToDatabase:
+                    case ActionType.CommitToDatabase:
                         changesForDatabase.Add(GetApplyObjectPath(checkedObjectForActionCenter));
                         break;
 
                     // Both puts the object into both collections, so the commit and the apply each
                     // see it.
-                    case ActionType.Both:
+                    case ActionType.CommitBoth:
                         changesForSC.Add(GetCommitObject(checkedObjectForActionCenter));
                         changesForDatabase.Add(GetApplyObjectPath(checkedObjectForActionCenter));
                         break;
@@ -161,19 +157,15 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 // file is deleted.
                 switch (checkedObjectForActionCenter.ChangeType)
                 {
-                    case ChangeType.NewRemoved:
-                    case ChangeType.NewUpdated:
-                    case ChangeType.OnlyUpdated:
-                    case ChangeType.OnlyRemoved:
-                    case ChangeType.ChangeWithoutChangesBothExists:
+                    case ChangeType.RemovedFromDatabase:
+                    case ChangeType.ChangedInDatabase:
 
                         // Get file from remote folder to local database folder
                         IO.WriteToFile(checkedObjectForActionCenter.LocalScriptPath, IO.ReadFile(checkedObjectForActionCenter.RemoteScriptPath));
 
                         break;
 
-                    case ChangeType.ChangeWithoutChangesNonExisted:
-                    case ChangeType.OnlyUpdatedInCompared:
+                    case ChangeType.AddedInDatabase:
 
                         // Remove file from local database folder
                         Utils.SafeExecute(() => IOHelper.DeleteFile(checkedObjectForActionCenter.LocalScriptPath));
@@ -189,7 +181,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
         public static void UpdateDatabaseFolderAfterCommitToSourceControl(IEnumerable<ActionCenterObject> checkedObjectsForActionCenter)
         {
             // Copy all files to SC 
-            foreach (var checkedObjectForActionCenter in checkedObjectsForActionCenter.Where(o => o.ActionType != ActionType.ApplyToDatabase))
+            foreach (var checkedObjectForActionCenter in checkedObjectsForActionCenter.Where(o => o.ActionType != ActionType.CommitToDatabase))
             {
                 // Cleared so the overwrite or delete below does not fail on a read-only file.
                 if (File.Exists(checkedObjectForActionCenter.LocalScriptPath))
@@ -201,19 +193,15 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 // each committed object.
                 switch (checkedObjectForActionCenter.ChangeType)
                 {
-                    case ChangeType.ChangeWithoutChangesNonExisted:
-                    case ChangeType.NewUpdated:
-                    case ChangeType.OnlyUpdated:
-                    case ChangeType.OnlyUpdatedInCompared:
-                    case ChangeType.ChangeWithoutChangesBothExists:
+                    case ChangeType.AddedInDatabase:
+                    case ChangeType.ChangedInDatabase:
 
                         // Get file from remote to local database folder
                         IO.WriteToFile(checkedObjectForActionCenter.LocalScriptPath, IO.ReadFile(checkedObjectForActionCenter.RemoteScriptPath));
 
                         break;
 
-                    case ChangeType.OnlyRemoved:
-                    case ChangeType.NewRemoved:
+                    case ChangeType.RemovedFromDatabase:
 
                         // Remove file from local database folder since it was removed in Source Control
                         Utils.SafeExecute(() => IOHelper.DeleteFile(checkedObjectForActionCenter.LocalScriptPath));
@@ -283,18 +271,14 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
             // Change types not listed map to None.
             switch (changeType)
             {
-                case ChangeType.ChangeWithoutChangesNonExisted:
-                case ChangeType.OnlyUpdatedInCompared:
+                case ChangeType.AddedInDatabase:
                     return CommitChangeType.Add;
 
-                case ChangeType.NewRemoved:
-                case ChangeType.OnlyRemoved:
+                case ChangeType.RemovedFromDatabase:
                     return CommitChangeType.Delete;
 
-                case ChangeType.NewUpdated:
-                case ChangeType.OnlyUpdated:
-                case ChangeType.ChangeWithoutChangesBothExists:
-                    return CommitChangeType.Update;
+                case ChangeType.ChangedInDatabase:
+                    return CommitChangeType.Modify;
 
                 default:
                     return CommitChangeType.None;
@@ -308,7 +292,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
         private static CommitObject GetCommitObject(ActionCenterObject aco)
         {
             // Custom scripts are committed under CustomScripts with only their file name kept.
-            if (aco.Type == SqlObjClass.CUSTOM_SCRIPT)
+            if (aco.Type == SqlObjClass.All)
             {
                 return new CommitObject
                 {
@@ -334,7 +318,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
             }
 
             // Migration scripts keep only their file name under MigrationScripts.
-            if (aco.Type == SqlObjClass.DataArrangementScripts)
+            if (aco.Type == SqlObjClass.Unknown)
             {
                 return new CommitObject
                 {

@@ -46,13 +46,13 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.ViewModel
                     if (actionCenterObject != null)
                     {
                         o.ActionType = m_isApplyAllFromOE
-                            ? ActionType.Apply
+                            ? ActionType.CommitToDatabase
                             : actionCenterObject.ActionType;
                     }
                     else
                     {
                         o.ActionType = m_isApplyAllFromOE
-                            ? ActionType.Apply
+                            ? ActionType.CommitToDatabase
                             : o.ActionType;
                     }
                     // A history entry's checked state overrides the computed one, even when
