@@ -169,7 +169,7 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
                 x.Type != SqlObjClass.StaticData &&
                 x.Type != SqlObjClass.All))
             {
-                ModifyManager.Instance.CommitedObjects(LinkDatabaseInfo.DatabaseInfo, o, false);
+                ModifyManager.Instance.CommitedObjects(LinkDatabaseInfo.DatabaseInfo, new SQLObject(o.Type, o.Schema, o.Name), false);
             }
         }
 
