@@ -89,3 +89,10 @@ namespace SelsaRen.SourceControl.Presentation.Theme { }
 namespace SelsaRen.SourceControl.Presentation.UI.Forms { }
 namespace SelsaRen.UI { }
 namespace DevExpress.Utils.MVVM.Services { }
+namespace DevExpress.XtraLayout.Customization { }
+namespace SelsaRen.Common.SourceControl.Interfaces.Models { }
+namespace SelsaRen.Common.SourceControl.Interfaces.Models.SourceControlInfo { }
+namespace SelsaRen.Common.SourceControl.UI.Wrappers { }
+namespace SelsaRen.Common.SourceControl.UI.Handlers { }
+namespace SelsaRen.Common.SourceControl.UI.Extensions { }
+namespace SelsaRen.Common.SourceControl.UI.NewImplementation.Validation { }

@@ -1,5 +1,6 @@
 using SelsaRen.Common.SourceControl.UI.Forms;
 using System.Windows.Forms;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard
 {

@@ -11,6 +11,7 @@ using DevExpress.Utils.MVVM;
 using System;
 using System.IO;
 using System.Windows.Forms;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
 {

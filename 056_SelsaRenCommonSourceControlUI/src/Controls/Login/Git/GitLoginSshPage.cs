@@ -3,10 +3,11 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using SelsaRen.Common.SC;
 using SelsaRen.Common.SC.Enums;
 using SelsaRen.Common.SourceControl.Enums;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
-using SelsaRen.Common.SourceControl.UI.Controls.NewImplementation.Login.Pages;
+using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.Extensions;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login;
@@ -19,6 +20,7 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraLayout.Utils;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
 {

@@ -1,5 +1,6 @@
+using SelsaRen.Common.SC;
 using SelsaRen.Common.SC.Enums;
-using SelsaRen.Common.SourceControl.UI.Controls.NewImplementation.Login.Pages;
+using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages;
 using SelsaRen.Common.SourceControl.Enums;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.Extensions;
@@ -16,6 +17,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraLayout.Utils;
 using System;
 using System.Windows.Forms;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
 {

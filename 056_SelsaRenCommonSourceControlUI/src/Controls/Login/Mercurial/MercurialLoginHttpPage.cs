@@ -16,10 +16,11 @@ using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.SourceControl.UI.Properties;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.ViewModels;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard;
+using SelsaRen.SourceControl.Domain.Options;
 
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial {
-  internal partial class MercurialLoginHttpPage : Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login.BaseControl, Controls.NewImplementation.Login.Pages.ILoginPage, Common.SourceControl.UI.NewImplementation.LinkingWizard.IValidatable  {
+  internal partial class MercurialLoginHttpPage : Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login.BaseControl, Controls.Login.Pages.ILoginPage, Common.SourceControl.UI.NewImplementation.LinkingWizard.IValidatable  {
 
          public SourceControlInfoViewModel ViewModel = new SourceControlInfoViewModel();
         /// <summary>

@@ -1,11 +1,12 @@
 using System;
 using System.Drawing;
 using System.IO;
+using SelsaRen.Common.SC;
 using SelsaRen.Common.SC.Enums;
 using SelsaRen.Common.SourceControl.Enums;
 using SelsaRen.Common.SourceControl.Interfaces;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
-using SelsaRen.Common.SourceControl.UI.Controls.NewImplementation.Login.Pages;
+using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.Extensions;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.Login;
@@ -19,6 +20,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Customization;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
 {

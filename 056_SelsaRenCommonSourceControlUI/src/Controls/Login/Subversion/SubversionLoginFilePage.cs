@@ -16,7 +16,8 @@ using SelsaRen.Common.SourceControl.UI.Properties;
 using SelsaRen.SourceControl.Presentation.UI.Forms;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Forms;
-using SelsaRen.Common.SourceControl.UI.Controls.NewImplementation.Login.Pages;
+using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
 {

@@ -1,7 +1,8 @@
+using SelsaRen.Common.SC;
 using SelsaRen.Common.SC.Enums;
 using SelsaRen.Common.SourceControl.Enums;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
-using SelsaRen.Common.SourceControl.UI.Controls.NewImplementation.Login.Pages;
+using SelsaRen.Common.SourceControl.UI.Controls.Login.Pages;
 using SelsaRen.Common.SourceControl.UI.Extensions;
 using SelsaRen.Common.SourceControl.UI.Handlers;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.Extensions;
@@ -16,6 +17,7 @@ using DevExpress.XtraEditors.Controls;
 using System.Drawing;
 using System.Windows.Forms;
 using SelsaRen.Common.UI;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
 {

@@ -5,6 +5,7 @@ using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Controls.
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.ViewModels;
 using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Views
 {

@@ -16,6 +16,7 @@ using System.Drawing;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using static SelsaRen.Common.SourceControl.UI.Properties.GuiStrings;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Views
 {

@@ -106,7 +106,7 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Views
         private DevExpress.XtraBars.Navigation.TabPane tabPane1;
         private DevExpress.XtraBars.Navigation.TabNavigationPage tabHttps;
         private DevExpress.XtraBars.Navigation.TabNavigationPage tabFile;
-        private Controls.Login.Subversion.SubversionLoginHttpPage subversionLoginHttpPage1;
-        private Controls.Login.Subversion.SubversionLoginFilePage subversionLoginFilePage1;
+        private SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion.SubversionLoginHttpPage subversionLoginHttpPage1;
+        private SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion.SubversionLoginFilePage subversionLoginFilePage1;
     }
 }

@@ -4,6 +4,7 @@ using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.ViewModel
 using SelsaRen.Common.SourceControl.UI.NewImplementation.Validation;
 using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Views
 {

@@ -38,6 +38,7 @@ using CheckEdit = DevExpress.XtraEditors.CheckEdit;
 using ComboBoxEdit = DevExpress.XtraEditors.ComboBoxEdit;
 using GuiStrings = SelsaRen.Common.SourceControl.UI.Properties.GuiStrings;
 using Resources = SelsaRen.Common.SourceControl.Properties.Resources;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.SourceControl.Presentation.UI.Forms
 {

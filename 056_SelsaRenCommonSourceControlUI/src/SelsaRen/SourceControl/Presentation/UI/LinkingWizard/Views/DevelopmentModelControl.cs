@@ -7,6 +7,9 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.SC.Enums;
+using SelsaRen.SourceControl.Domain.Common;
+using SelsaRen.SourceControl.Domain.DatabaseLayer;
+using DatabaseModel = SelsaRen.Common.SC.Enums.DatabaseModel;
 using SelsaRen.Common.SourceControl.UI.NewImplementation;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.Extensions;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard;
@@ -112,12 +115,12 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
         {
             if (MissingSharedPermissions())
             {
-                ShowNoPermissionsMessage(DatabaseModel.SharedDevelopment);
+                ShowNoPermissionsMessage(DatabaseModel.Shared);
                 return false;
             }
             if (MissingDedicatedPermissions())
             {
-                ShowNoPermissionsMessage(DatabaseModel.DedicatedDevelopment);
+                ShowNoPermissionsMessage(DatabaseModel.Dedicated);
                 return false;
             }
 
@@ -144,7 +147,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
 
         private void ShowNoPermissionsMessage(DatabaseModel databaseModel)
         {
-            string noPermissionMessage = databaseModel == DatabaseModel.SharedDevelopment
+            string noPermissionMessage = databaseModel == DatabaseModel.Shared
                 ? FormatNoPermissionMessageShared()
                 : FormatNoPermissionMessageDedicated();
             MetroMessage.Info(this, noPermissionMessage);
@@ -214,11 +217,11 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
 
         /// <summary>
         /// Opens a new connection on each call and never returns null. Any exception is logged and
-        /// mapped to SqlServerVersion.None. The checks run in order: Azure, then the exact 2008
+        /// mapped to SQLServerVersion.Unsupported. The checks run in order: Azure, then the exact 2008
         /// version name, then an ".amazonaws." host. Any other server falls through to a cast of
         /// the numeric ServerVersion.
         /// </summary>
-        private static SqlServerVersion GetSqlServerVersion(MsSQLConnectionInfo currentSession)
+        private static SQLServerVersion GetSQLServerVersion(MsSQLConnectionInfo currentSession)
         {
             try
             {
@@ -226,23 +229,23 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
                 connection.Connect();
                 if (connection.IsSQLAzure)
                 {
-                    return SqlServerVersion.SQLAzure;
+                    return SQLServerVersion.SQLAzure;
                 }
                 if (connection.ServerVersionName == "Microsoft SQL Server 2008")
                 {
-                    return SqlServerVersion.SQLServer2008;
+                    return SQLServerVersion.SQL2008;
                 }
                 if (connection.DatabaseInfo.ServerName.Contains(".amazonaws."))
                 {
-                    return SqlServerVersion.AmazonRDS;
+                    return SQLServerVersion.SQLAmazon;
                 }
 
-                return (SqlServerVersion)connection.ServerVersion;
+                return (SQLServerVersion)connection.ServerVersion;
             }
             catch (Exception ex)
             {
                 Logger.Exception(ex);
-                return SqlServerVersion.None;
+                return SQLServerVersion.Unsupported;
             }
         }
 
@@ -259,8 +262,8 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
                 return IsAzureOrAmazon;
             }
 
-            var sqlServerVersion = GetSqlServerVersion(DatabaseInfo.CurrentSession);
-            IsAzureOrAmazon = sqlServerVersion == SqlServerVersion.AmazonRDS || sqlServerVersion == SqlServerVersion.SQLAzure;
+            var sqlServerVersion = GetSQLServerVersion(DatabaseInfo.CurrentSession);
+            IsAzureOrAmazon = sqlServerVersion == SQLServerVersion.SQLAmazon || sqlServerVersion == SQLServerVersion.SQLAzure;
             return IsAzureOrAmazon;
         }
 
@@ -299,8 +302,8 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
             accShared.Text = string.Format(GuiStrings.SharedAccordionBold, Environment.NewLine, GuiStrings.SHARED_DESCRIPTION);
 
             // Both click handlers raise ModelChanged with a null sender.
-            accDedicated.Click += (object sender, EventArgs args) => ModelChanged?.Invoke(null, DatabaseModel.DedicatedDevelopment);
-            accShared.Click += (object sender, EventArgs args) => ModelChanged?.Invoke(null, DatabaseModel.SharedDevelopment);
+            accDedicated.Click += (object sender, EventArgs args) => ModelChanged?.Invoke(null, DatabaseModel.Dedicated);
+            accShared.Click += (object sender, EventArgs args) => ModelChanged?.Invoke(null, DatabaseModel.Shared);
 
             InitDatabaseCombo();
         }
@@ -315,7 +318,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
             if (isAlreadyLinkedAsShared)
             {
                 accordionOptionShared.SelectedElement = accShared;
-                SetupParameters.DatabaseSetupInfo.DatabaseModel = DatabaseModel.SharedDevelopment;
+                SetupParameters.DatabaseSetupInfo.DatabaseModel = DatabaseModel.Shared;
             }
             else
             {
@@ -375,7 +378,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
             cmbFrameworkDatabase.Properties.Items.Clear();
             // On Amazon RDS the current session's database is always used, whatever name was
             // passed in. This also makes a second call to the server.
-            if (GetSqlServerVersion(DatabaseInfo.CurrentSession) == SqlServerVersion.AmazonRDS)
+            if (GetSQLServerVersion(DatabaseInfo.CurrentSession) == SQLServerVersion.SQLAmazon)
             {
                 cmbFrameworkDatabase.Properties.Items.AddRange(new List<string>() { SetupParameters.DatabaseSetupInfo.CurrentSession.DatabaseName }.AsImageList());
             }
@@ -495,14 +498,14 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
         {
             if (IsCloud() == true)
             {
-                var versionOfSqlServer = GetSqlServerVersion(DatabaseInfo.CurrentSession);
+                var versionOfSqlServer = GetSQLServerVersion(DatabaseInfo.CurrentSession);
                 lblPermissionsText.AutoSizeMode = LabelAutoSizeMode.Vertical;
                 // Used with vertical auto-size, so the long permission list wraps and the label
                 // grows in height to fit.
                 lblPermissionsText.Width = 87;
 
                 lblPermissions.Text = GuiStrings.CLOUD_LINK_PERMISSIONS;
-                if (versionOfSqlServer == SqlServerVersion.SQLAzure)
+                if (versionOfSqlServer == SQLServerVersion.SQLAzure)
                 {
                     if (IsFirstSharedUser())
                     {

@@ -3,6 +3,7 @@ using SelsaRen.Common.SourceControl.Enums;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.Extensions;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard;
 using SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.ViewModels;
+using SelsaRen.SourceControl.Domain.Options;
 
 namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
 {
