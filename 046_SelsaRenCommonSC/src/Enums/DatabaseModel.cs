@@ -8,8 +8,6 @@ namespace SelsaRen.Common.SC.Enums
     {
         Shared = 0,
         Dedicated = 1,
-        Offline = 2,
-        SharedDatabase = Shared,
-        DedicatedDatabase = Dedicated
+        Offline = 2
     }
 }

@@ -41,10 +41,10 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework
         public static DatabaseModel? IsDatabaseLinked(MsSQLConnectionInfo currentSession)
         {
             if (FrameworkDedicated.IsAlreadyLinked(currentSession))
-                return DatabaseModel.DedicatedDatabase;
+                return DatabaseModel.Dedicated;
 
             if (FrameworkShared.IsAlreadyLinked(currentSession))
-                return DatabaseModel.SharedDatabase;
+                return DatabaseModel.Shared;
 
             return null;
         }
@@ -70,8 +70,8 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer.Framework
 
         internal static Framework Model(LinkDatabaseInfo linkDatabaseInfo)
         {
-            // Any model other than DedicatedDatabase gets the shared framework.
-            if (linkDatabaseInfo.DatabaseInfo.DatabaseModel == DatabaseModel.DedicatedDatabase)
+            // Any model other than Dedicated gets the shared framework.
+            if (linkDatabaseInfo.DatabaseInfo.DatabaseModel == DatabaseModel.Dedicated)
                 return new FrameworkDedicated(linkDatabaseInfo);
             return new FrameworkShared(linkDatabaseInfo);
         }
