@@ -170,7 +170,7 @@ namespace Manage.Tests
         [Fact]
         public void SqlConnectionStringOfAServerFollowsItsPortInstanceAndLogin()
         {
-            var named = new ServerInstance { Server = "localhost", Instance = "SQL1", Port = 1433, Authentication = AuthenticationType.SqlServer, Login = "auditor", Password = "pw", ConnectionTimeout = 7 };
+            var named = new ServerInstance { Server = "localhost", Instance = "SQL1", Port = 1433, Authentication = AuthenticationType.CustomCredential, Login = "auditor", Password = "pw", ConnectionTimeout = 7 };
             var builder = new System.Data.SqlClient.SqlConnectionStringBuilder(ConnectionHelper.GetSqlConnectionString(named));
             Assert.Equal(@"localhost\SQL1,1433", builder.DataSource);
             Assert.Equal("master", builder.InitialCatalog);

@@ -6,7 +6,6 @@ namespace SelsaRen.Common.Discovery.Enums
     public enum AuthenticationType
     {
         Windows,
-        CustomCredential,
-        SqlServer = CustomCredential
+        CustomCredential
     }
 }

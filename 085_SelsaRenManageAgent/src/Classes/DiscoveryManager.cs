@@ -299,7 +299,7 @@ namespace SelsaRen.Manage.Agent.Classes
 							{
 								instance.ServiceInstance.IsTrustedConnection = true;
 							}
-							else if (instance.Authentication == AuthenticationType.SqlServer)
+							else if (instance.Authentication == AuthenticationType.CustomCredential)
 							{
 								instance.ServiceInstance.IsTrustedConnection = false;
 							}

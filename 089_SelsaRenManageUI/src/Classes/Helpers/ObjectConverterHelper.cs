@@ -75,7 +75,7 @@ namespace SelsaRen.Manage.UI.Classes.Helpers
                 case Common.Discovery.Enums.AuthenticationType.Windows:
                     auth = SqlServerAuthenticationEnum.Windows;
                     break;
-                case Common.Discovery.Enums.AuthenticationType.SqlServer:
+                case Common.Discovery.Enums.AuthenticationType.CustomCredential:
                     auth = SqlServerAuthenticationEnum.SqlServer;
                     break;
             }
