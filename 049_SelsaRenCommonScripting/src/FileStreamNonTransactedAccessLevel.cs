@@ -6,7 +6,6 @@ namespace SelsaRen.Common.Scripting
 	public enum FileStreamNonTransactedAccessLevel
 	{
 		Unspecified = -1,
-		Undefined = Unspecified,
 		Off = 0,
 		ReadOnly = 1,
 		Full = 2

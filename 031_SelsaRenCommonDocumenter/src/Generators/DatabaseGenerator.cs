@@ -753,7 +753,7 @@ namespace SelsaRen.Common.Documenter.Generators
 
                 // The FILESTREAM columns appear only when the description has a defined access
                 // level or a non-empty directory name.
-                if (Context.Database.InternalScripting.Description.FileStreamNonTransactedAccessLevel != FileStreamNonTransactedAccessLevel.Undefined)
+                if (Context.Database.InternalScripting.Description.FileStreamNonTransactedAccessLevel != FileStreamNonTransactedAccessLevel.Unspecified)
                 {
                     header.Columns.Add(new TableColumnDataGenerator<ServerContext, DatabaseProperties>(
                         new TableColumnDataGenerator<ServerContext, DatabaseProperties>.GetStringData(

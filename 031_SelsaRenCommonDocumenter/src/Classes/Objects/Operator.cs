@@ -131,19 +131,19 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         string MakeSchedules(int frequencyInterval)
 		{
 			var tb = new StringBuilder();
-            if ((frequencyInterval & (int)WeekDayFrequencyInterval.MondayVal) != 0)
+            if ((frequencyInterval & (int)WeekDayFrequencyInterval.Monday) != 0)
                 tb.Append(HtmlHelper.MakeRow(new[] { "Monday", WeekdayPagerStartTime.ToLongTimeString(), WeekdayPagerEndTime.ToLongTimeString() }));
-            if ((frequencyInterval & (int)WeekDayFrequencyInterval.TuesdayVal) != 0)
+            if ((frequencyInterval & (int)WeekDayFrequencyInterval.Tuesday) != 0)
                 tb.Append(HtmlHelper.MakeRow(new[] { "Tuesday", WeekdayPagerStartTime.ToLongTimeString(), WeekdayPagerEndTime.ToLongTimeString() }));
-            if ((frequencyInterval & (int)WeekDayFrequencyInterval.WednesdayVal) != 0)
+            if ((frequencyInterval & (int)WeekDayFrequencyInterval.Wednesday) != 0)
                 tb.Append(HtmlHelper.MakeRow(new[] { "Wednesday", WeekdayPagerStartTime.ToLongTimeString(), WeekdayPagerEndTime.ToLongTimeString() }));
-            if ((frequencyInterval & (int)WeekDayFrequencyInterval.ThursdayVal) != 0)
+            if ((frequencyInterval & (int)WeekDayFrequencyInterval.Thursday) != 0)
                 tb.Append(HtmlHelper.MakeRow(new[] { "Thursday", WeekdayPagerStartTime.ToLongTimeString(), WeekdayPagerEndTime.ToLongTimeString() }));
-            if ((frequencyInterval & (int)WeekDayFrequencyInterval.FridayVal) != 0)
+            if ((frequencyInterval & (int)WeekDayFrequencyInterval.Friday) != 0)
                 tb.Append(HtmlHelper.MakeRow(new[] { "Friday", WeekdayPagerStartTime.ToLongTimeString(), WeekdayPagerEndTime.ToLongTimeString() }));
-            if ((frequencyInterval & (int)WeekDayFrequencyInterval.SaturdayVal) != 0)
+            if ((frequencyInterval & (int)WeekDayFrequencyInterval.Saturday) != 0)
                 tb.Append(HtmlHelper.MakeRow(new[] { "Saturday", SaturdayPagerStartTime.ToLongTimeString(), SaturdayPagerEndTime.ToLongTimeString() }));
-            if ((frequencyInterval & (int)WeekDayFrequencyInterval.SundayVal) != 0)
+            if ((frequencyInterval & (int)WeekDayFrequencyInterval.Sunday) != 0)
                 tb.Append(HtmlHelper.MakeRow(new[] { "Sunday", SundayPagerStartTime.ToLongTimeString(), SundayPagerEndTime.ToLongTimeString() }));
 			return tb.ToString();
 		}

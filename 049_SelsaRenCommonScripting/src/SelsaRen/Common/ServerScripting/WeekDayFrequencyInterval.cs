@@ -14,13 +14,6 @@ namespace SelsaRen.Common.ServerScripting
 		Wednesday = 8,
 		Thursday = 16,
 		Friday = 32,
-		Saturday = 64,
-		SundayVal = Sunday,
-		MondayVal = Monday,
-		TuesdayVal = Tuesday,
-		WednesdayVal = Wednesday,
-		ThursdayVal = Thursday,
-		FridayVal = Friday,
-		SaturdayVal = Saturday
+		Saturday = 64
 	}
 }
