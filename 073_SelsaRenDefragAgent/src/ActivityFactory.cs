@@ -52,7 +52,7 @@ namespace SelsaRen.Defrag.Agent
                             FragmentationBefore = index.Fragmentation,
                             PagesBefore = index.Pages,
                             FragmentsBefore = index.Fragments,
-                            Result = ActivityResult.Inactive,
+                            Result = ActivityResult.Pending,
                             ParentActivity = parentActivity.Id,
                             Message = "Pending"
                         };
@@ -83,7 +83,7 @@ namespace SelsaRen.Defrag.Agent
                 Database = "Selected",
                 Server = "Selected",
                 StartTime = DateTimeOffset.UtcNow,
-                Result = ActivityResult.Inactive,
+                Result = ActivityResult.Pending,
                 Message = "Pending",
                 ParentActivity = 0
             };
@@ -113,7 +113,7 @@ namespace SelsaRen.Defrag.Agent
                 updateActivity.Result = result;
                 updateActivity.Message = message;
 
-                if (result == ActivityResult.Active)
+                if (result == ActivityResult.Working)
                 {
                     updateActivity.StartTime = DateTimeOffset.UtcNow;
                 }
@@ -146,13 +146,13 @@ namespace SelsaRen.Defrag.Agent
                 _activity.Action = activity.Action;
 
 
-                if (result == ActivityResult.Active)
+                if (result == ActivityResult.Working)
                 {
                     _activity.StartTime = DateTimeOffset.UtcNow;
                 }
                 else
                 {
-                    if (result == ActivityResult.Successful)
+                    if (result == ActivityResult.Success)
                         _activity.EndTime = DateTimeOffset.UtcNow;
 
                     // EndTime is stamped for every non-Active result, not only Successful.
@@ -171,7 +171,7 @@ namespace SelsaRen.Defrag.Agent
         /// </summary>
         public async Task<Activity> CreateParentActivity()
         {
-            return await CreateParent(ActivityAction.Other, ActivityInitiator.Scheduler);
+            return await CreateParent(ActivityAction.Policy, ActivityInitiator.Policy);
         }
     }
 }

@@ -94,7 +94,7 @@ namespace SelsaRen.Defrag.Agent
 					}
 				}
 				var indexIds = await db.Indices
-					.Where(x => x.IndexStatus != IndexStatus.None)
+					.Where(x => x.IndexStatus != IndexStatus.Ready)
 					.Select(p => p.Id)
 					.ToArrayAsync(cancellationToken);
 

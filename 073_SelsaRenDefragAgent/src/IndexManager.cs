@@ -186,7 +186,7 @@ namespace SelsaRen.Defrag.Agent
             {
                 // This goes through the overload without maxDop, so OperateIndex uses its default
                 // maxDop of 0 here as well.
-                await DefragIndexAsync(indexId, scanDensity, cancellationToken, IndexStatus.RebuildingWithFillFactor);
+                await DefragIndexAsync(indexId, scanDensity, cancellationToken, IndexStatus.IndexRebuildWithFillFactor);
             }
             else
             {
@@ -213,7 +213,7 @@ namespace SelsaRen.Defrag.Agent
             if (fillFactor)
             {
                 await DefragIndexOnlineAsync(indexId, scanDensity, cancellationToken,
-                    IndexStatus.RebuildingWithFillFactorOnline);
+                    IndexStatus.IndexRebuildOnlineWithFillFactor);
             }
             else
             {
@@ -234,7 +234,7 @@ namespace SelsaRen.Defrag.Agent
         /// <returns></returns>
         public async Task DeleteDuplicateAsync(IndexId indexId, CancellationToken cancellationToken, ScanDensity scanDensity)
         {
-            await DeleteIndexAsync(indexId, cancellationToken, IndexStatus.Deleting, scanDensity);
+            await DeleteIndexAsync(indexId, cancellationToken, IndexStatus.DeleteDuplicate, scanDensity);
         }
 
         #region supporting methods defrag/rebuild/reorganize
@@ -369,19 +369,19 @@ namespace SelsaRen.Defrag.Agent
 
                 if (status == IndexStatus.RebuildingOnline)
                 {
-                    action = ActivityAction.OnlineIndexRebuild;
+                    action = ActivityAction.IndexRebuildOnline;
                 }
                 else if (status == IndexStatus.Rebuilding)
                 {
                     action = ActivityAction.IndexRebuild;
                 }
-                else if (status == IndexStatus.RebuildingWithFillFactor)
+                else if (status == IndexStatus.IndexRebuildWithFillFactor)
                 {
                     action = ActivityAction.IndexRebuildWithFillFactor;
                 }
-                else if (status == IndexStatus.RebuildingWithFillFactorOnline)
+                else if (status == IndexStatus.IndexRebuildOnlineWithFillFactor)
                 {
-                    action = ActivityAction.OnlineIndexRebuildWithFillFactor;
+                    action = ActivityAction.IndexRebuildOnlineWithFillFactor;
                 }
                 else
                 {
@@ -399,7 +399,7 @@ namespace SelsaRen.Defrag.Agent
                     {
                         await m_sqlService.RebuildIndexAsync(indexEntity, cancellationToken, scanDensity, maxDop);
                     }
-                    else if (status == IndexStatus.RebuildingWithFillFactor)
+                    else if (status == IndexStatus.IndexRebuildWithFillFactor)
                     {
                         await m_sqlService.RebuildIndexAsync(indexEntity, cancellationToken, scanDensity, true);
                     }
@@ -409,15 +409,15 @@ namespace SelsaRen.Defrag.Agent
                         // rebuilds. The status is still set and then reset to Ready, so to the
                         // caller the operation looks successful.
                         if (indexEntity.IndexType != IndexType.fulltext &&
-                            indexEntity.IndexType != IndexType.spatial)
+                            indexEntity.IndexType != IndexType.Spatial)
                         {
                             await m_sqlService.RebuildIndexAsyncOnline(indexEntity, cancellationToken, scanDensity, maxDop);
                         }
                     }
-                    else if (status == IndexStatus.RebuildingWithFillFactorOnline)
+                    else if (status == IndexStatus.IndexRebuildOnlineWithFillFactor)
                     {
                         if (indexEntity.IndexType != IndexType.fulltext &&
-                             indexEntity.IndexType != IndexType.spatial)
+                             indexEntity.IndexType != IndexType.Spatial)
                         {
                             await m_sqlService.RebuildIndexAsyncOnline(indexEntity, cancellationToken, scanDensity, true);
                         }
@@ -426,7 +426,7 @@ namespace SelsaRen.Defrag.Agent
                     {
                         await m_sqlService.ReorganizeIndexAsync(indexEntity, cancellationToken, scanDensity);
                     }
-                    else if (status == IndexStatus.Deleting)
+                    else if (status == IndexStatus.DeleteDuplicate)
                     {
                         await m_sqlService.DeleteDuplicateAsync(indexEntity, cancellationToken, scanDensity);
                     }
@@ -514,7 +514,7 @@ namespace SelsaRen.Defrag.Agent
                 // A failure during Deleting is logged here under the IndexReorganize action name.
                 if (status == IndexStatus.RebuildingOnline)
                 {
-                    action = ActivityAction.OnlineIndexRebuild;
+                    action = ActivityAction.IndexRebuildOnline;
                 }
                 else if (status == IndexStatus.Rebuilding)
                 {
@@ -535,7 +535,7 @@ namespace SelsaRen.Defrag.Agent
                     else if (status == IndexStatus.RebuildingOnline)
                     {
                         if (indexEntity.IndexType != IndexType.fulltext &&
-                            indexEntity.IndexType != IndexType.spatial)
+                            indexEntity.IndexType != IndexType.Spatial)
                         {
                             await m_sqlService.RebuildIndexAsyncOnline(indexEntity, cancellationToken, scanDensity, maxDop);
                         }
@@ -544,7 +544,7 @@ namespace SelsaRen.Defrag.Agent
                     {
                         await m_sqlService.ReorganizeIndexAsync(indexEntity, cancellationToken, scanDensity);
                     }
-                    else if (status == IndexStatus.Deleting)
+                    else if (status == IndexStatus.DeleteDuplicate)
                     {
                         await m_sqlService.DeleteDuplicateAsync(indexEntity, cancellationToken, scanDensity);
                     }

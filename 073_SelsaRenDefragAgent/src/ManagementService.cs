@@ -52,7 +52,7 @@ namespace SelsaRen.Defrag.Agent
 		/// </summary>
 		public ManagementService(IDataContextFactory dataContextFactory, ISqlService sqlService)
 			: this(dataContextFactory,  new Scheduler(dataContextFactory, sqlService),
-				 new IndexManager(dataContextFactory, sqlService) { ActivityInitiator = ActivityInitiator.System }, sqlService,
+				 new IndexManager(dataContextFactory, sqlService) { ActivityInitiator = ActivityInitiator.Manual }, sqlService,
 				 new SqlObjectInfoProvider(sqlService, dataContextFactory), new VersionProvider())
 		{
 		}

@@ -127,7 +127,7 @@ namespace SelsaRen.Defrag.Agent
                         policy.LastRunResult = PolicyRunResult.Successfull;
                         
 						var exceptions = new ConcurrentQueue<Exception>();
-						await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.InProgress, "");
+						await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Working, "");
 
                         foreach (var target in finalList)
 						{
@@ -152,7 +152,7 @@ namespace SelsaRen.Defrag.Agent
 						//Log success of policy
 						db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(Resources.PolicySuccessAlert, policy.Name, "", ServiceLogEntryLevel.Information));
 
-                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Successful, "");
+                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Success, "");
                     }
 					catch (AggregateException ex)
 					{
@@ -165,16 +165,16 @@ namespace SelsaRen.Defrag.Agent
 							//Log failure of policy
 							db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(Resources.PolicyFailure, policy.Name, ex.Message, ServiceLogEntryLevel.Error));
 
-                            await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failed, ex.Message);
+                            await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failure, ex.Message);
                         }
 						else
 						{
 							policy.LastRunResult = PolicyRunResult.Warnings;
 
 							//Log success but with warnings
-							db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(Resources.PolicyWarningsAlert, policy.Name, ex.Message, ServiceLogEntryLevel.Warnings) );
+							db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(Resources.PolicyWarningsAlert, policy.Name, ex.Message, ServiceLogEntryLevel.Warning) );
 
-                            await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.CompletedWithWarnings, ex.Message);
+                            await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Warning, ex.Message);
                         }
 
 						SetPolicyExceptionMessage(policy, ex);
@@ -183,7 +183,7 @@ namespace SelsaRen.Defrag.Agent
 					{
 						policy.LastRunResult = PolicyRunResult.Cancelled;
 						db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(Resources.PolicyCancelled, policy.Name, ex.Message, ServiceLogEntryLevel.Information));
-                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.CompletedWithWarnings, ex.Message);
+                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Warning, ex.Message);
                     }
                     catch (Exception ex)
 					{
@@ -191,7 +191,7 @@ namespace SelsaRen.Defrag.Agent
 						policy.LastRunMessage = ex.Message;
 
 						db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(Resources.PolicyFailure, policy.Name, ex.Message, ServiceLogEntryLevel.Error));
-                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failed, ex.Message);
+                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failure, ex.Message);
                     }
 
                     // Policy finished
@@ -337,38 +337,38 @@ namespace SelsaRen.Defrag.Agent
 						await CheckResourcesAsync(db, policy, server, cancellationToken);
 					}
 
-					await ActivityFactory.UpdateActivityStatus(activity, ActivityResult.InProgress, "");
+					await ActivityFactory.UpdateActivityStatus(activity, ActivityResult.Working, "");
 
 					if (needToRebuild)
 					{
-						if (policy.RebuildStatus == IndexStatus.Offline)
+						if (policy.RebuildStatus == IndexStatus.Rebuilding)
 						{
-							activity.Action = ActivityAction.Rebuild;
-							indexes = await m_indexManager.PolicyOperateIndex(indexes, IndexStatus.Offline, cancellationToken, policy.ScanDensity);
+							activity.Action = ActivityAction.IndexRebuild;
+							indexes = await m_indexManager.PolicyOperateIndex(indexes, IndexStatus.Rebuilding, cancellationToken, policy.ScanDensity);
 						}
 						else
 						{
-							activity.Action = ActivityAction.RebuildOnline;
-							indexes = await m_indexManager.PolicyOperateIndex(indexes, IndexStatus.Online, cancellationToken, policy.ScanDensity);
+							activity.Action = ActivityAction.IndexRebuildOnline;
+							indexes = await m_indexManager.PolicyOperateIndex(indexes, IndexStatus.RebuildingOnline, cancellationToken, policy.ScanDensity);
 						}
 					}
 					else
 					{
-						activity.Action = ActivityAction.Reorganize;
-						indexes = await m_indexManager.PolicyOperateIndex(indexes, IndexStatus.Reorganized, cancellationToken, policy.ScanDensity);
+						activity.Action = ActivityAction.IndexReorganize;
+						indexes = await m_indexManager.PolicyOperateIndex(indexes, IndexStatus.Reorganizing, cancellationToken, policy.ScanDensity);
 					}
 					
 					activity.FragmentationAfter = indexes.Fragmentation;
 					activity.FragmentsAfter = indexes.Fragments;
 					activity.PagesAfter = indexes.Pages;
-                    await ActivityFactory.UpdateActivityStatus(activity, ActivityResult.Successful, "");
+                    await ActivityFactory.UpdateActivityStatus(activity, ActivityResult.Success, "");
                 }
 				catch (Exception ex)
 				{
 					activity.FragmentationAfter = indexes.Fragmentation;
 					activity.FragmentsAfter = indexes.Fragments;
 					activity.PagesAfter = indexes.Pages;
-                    await ActivityFactory.UpdateActivityStatus(activity, ActivityResult.Failed, ex.GetType().ToString());
+                    await ActivityFactory.UpdateActivityStatus(activity, ActivityResult.Failure, ex.GetType().ToString());
                 }
 			}
 		}
@@ -507,7 +507,7 @@ namespace SelsaRen.Defrag.Agent
 								{
 									Logger.Error(ex.Message);
 
-									dataContext.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(Resources.CouldnTSendNotificationForPolicy, policy.Name, ex.Message, ServiceLogEntryLevel.Warnings));
+									dataContext.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(Resources.CouldnTSendNotificationForPolicy, policy.Name, ex.Message, ServiceLogEntryLevel.Warning));
 								}
 							}
 

@@ -60,11 +60,11 @@ namespace SelsaRen.Defrag.Agent
         /// when DelayOnLock is greater than zero.
         /// </summary>
         public PolicyExecutors(IDataContextFactory dataContextFactory, ISqlService sqlService) :
-            this(dataContextFactory, new IndexManager(dataContextFactory, sqlService) { ActivityInitiator = ActivityInitiator.Automation }, new EnvironmentResourcesProvider(sqlService), new SmtpClientFactory())
+            this(dataContextFactory, new IndexManager(dataContextFactory, sqlService) { ActivityInitiator = ActivityInitiator.Policy }, new EnvironmentResourcesProvider(sqlService), new SmtpClientFactory())
         {
             // This replaces the ActivityFactory that the chained constructor built, and it uses a
             // separate IndexManager instance.
-            ActivityFactory = new ActivityFactory(dataContextFactory, new IndexManager(dataContextFactory, sqlService) { ActivityInitiator = ActivityInitiator.Automation });
+            ActivityFactory = new ActivityFactory(dataContextFactory, new IndexManager(dataContextFactory, sqlService) { ActivityInitiator = ActivityInitiator.Policy });
             m_sqlService = sqlService;
         }
 
@@ -116,7 +116,7 @@ namespace SelsaRen.Defrag.Agent
 
                     #region Insert first alert
 
-                    db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyStarted, policy.Name), policy.Name, "", ServiceLogEntryLevel.Alert));
+                    db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyStarted, policy.Name), policy.Name, "", ServiceLogEntryLevel.Info));
 
                     #endregion
 
@@ -258,7 +258,7 @@ namespace SelsaRen.Defrag.Agent
 
                         var exceptions = new ConcurrentQueue<Exception>();
 
-                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.InProgress);
+                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Working);
                         // Throws PolicyDelayException when any database involved holds locks. That
                         // exception is handled by its own catch below and turned into a Delay
                         // result.
@@ -296,7 +296,7 @@ namespace SelsaRen.Defrag.Agent
                                     policy.LastRunResult = PolicyRunResult.Success;
                                     #region Insert success alert
 
-                                    db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicySuccessAlert, policy.Name), policy.Name, "", ServiceLogEntryLevel.Alert));
+                                    db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicySuccessAlert, policy.Name), policy.Name, "", ServiceLogEntryLevel.Info));
                                     #endregion
 
                                     await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Success);
@@ -305,7 +305,7 @@ namespace SelsaRen.Defrag.Agent
                             if (policy.LastRunResult == PolicyRunResult.Skipped)
                             {
                                 db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyExpired, policy.Name), policy.Name, "Expired", ServiceLogEntryLevel.Expired));
-                                await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Cancelled, "Time expired - Policy has been canceled");
+                                await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Cancel, "Time expired - Policy has been canceled");
                             }
                         }
                         catch (Exception e)
@@ -354,11 +354,11 @@ namespace SelsaRen.Defrag.Agent
                             policy.LastRunResult = PolicyRunResult.Failure;
                             #region Insert failed alert
 
-                            db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, ex.Message, ServiceLogEntryLevel.Failure));
+                            db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, ex.Message, ServiceLogEntryLevel.Error));
 
                             #endregion
 
-                            await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failed, ex.Message);
+                            await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failure, ex.Message);
                             policy.CurrentStatus = PolicyStatus.Finished;
                         }
                         else
@@ -367,9 +367,9 @@ namespace SelsaRen.Defrag.Agent
                             // message already stored on the policy.
                             if (policy.LastRunResult == PolicyRunResult.Failure)
                             {
-                                db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, policy.LastRunMessage, ServiceLogEntryLevel.Skipped));
+                                db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, policy.LastRunMessage, ServiceLogEntryLevel.Expired));
 
-                                await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failed, policy.LastRunMessage);
+                                await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failure, policy.LastRunMessage);
                                 policy.CurrentStatus = PolicyStatus.Finished;
                             }
                             else
@@ -384,11 +384,11 @@ namespace SelsaRen.Defrag.Agent
 
                                     #region Insert cancalled alert
 
-                                    db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyCancelled, policy.Name), policy.Name, "The policy has been canceled", ServiceLogEntryLevel.Cancelled));
+                                    db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyCancelled, policy.Name), policy.Name, "The policy has been canceled", ServiceLogEntryLevel.Cancel));
 
                                     #endregion
 
-                                    await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Cancelled, "The policy has been canceled");
+                                    await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Cancel, "The policy has been canceled");
                                     policy.CurrentStatus = PolicyStatus.Finished;
                                 }
                                 else
@@ -434,9 +434,9 @@ namespace SelsaRen.Defrag.Agent
                         policy.LastRunResult = PolicyRunResult.Cancelled;
                         #region Insert canceled alert
 
-                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyCancelled, policy.Name), policy.Name, ex2.Message, ServiceLogEntryLevel.Cancelled));
+                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyCancelled, policy.Name), policy.Name, ex2.Message, ServiceLogEntryLevel.Cancel));
                         #endregion
-                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Cancelled, ex2.Message);
+                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Cancel, ex2.Message);
                         policy.CurrentStatus = PolicyStatus.Finished;
                     }
                     catch (Exception ex3)
@@ -446,10 +446,10 @@ namespace SelsaRen.Defrag.Agent
                         policy.LastRunMessage = ex3.Message;
 
                         #region Insert failed alert
-                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, ex3.Message, ServiceLogEntryLevel.Failure));
+                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, ex3.Message, ServiceLogEntryLevel.Error));
                         #endregion
 
-                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failed, ex3.Message);
+                        await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failure, ex3.Message);
 
                         policy.CurrentStatus = PolicyStatus.Finished;
                     }
@@ -483,9 +483,9 @@ namespace SelsaRen.Defrag.Agent
                                 // keeps the delay reason for the activity text.
                                 string message = policy.LastRunMessage;
                                 policy.LastRunMessage = Properties.Resources.NoScheduleToRun;
-                                db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, Properties.Resources.NoScheduleToRun, ServiceLogEntryLevel.Failure));
+                                db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, Properties.Resources.NoScheduleToRun, ServiceLogEntryLevel.Error));
                                 #endregion
-                                await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failed, message + " " + Properties.Resources.NoScheduleToRun);
+                                await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failure, message + " " + Properties.Resources.NoScheduleToRun);
                                 policy.CurrentStatus = PolicyStatus.Finished;
                             }
                             else if (cd > next)
@@ -494,9 +494,9 @@ namespace SelsaRen.Defrag.Agent
                                 policy.LastRunMessage = Properties.Resources.CannotDelayPolicy;
                                 #region Insert failed alert
 
-                                db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, Properties.Resources.CannotDelayPolicy, ServiceLogEntryLevel.Failure));
+                                db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyFailure, policy.Name), policy.Name, Properties.Resources.CannotDelayPolicy, ServiceLogEntryLevel.Error));
                                 #endregion
-                                await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failed, Properties.Resources.CannotDelayPolicy);
+                                await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Failure, Properties.Resources.CannotDelayPolicy);
                                 policy.CurrentStatus = PolicyStatus.Finished;
                             }
                         }
@@ -618,13 +618,13 @@ namespace SelsaRen.Defrag.Agent
                 {
                     policy.LastRunResult = PolicyRunResult.Failure;
                     policy.LastRunMessage = string.Format(Properties.Resources.PolicyValidationFailed, ex.Message);
-                    db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyValidationFailedAlert, policy.Name), policy.Name, ex.Message, ServiceLogEntryLevel.Failure));
+                    db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyValidationFailedAlert, policy.Name), policy.Name, ex.Message, ServiceLogEntryLevel.Error));
                 }
                 else
                 {
                     // Without a policy there is no name to attach, so the entry is logged against
                     // an empty policy name.
-                    db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(Properties.Resources.PolicyValidationFailed, string.Empty, ex.Message, ServiceLogEntryLevel.Failure));
+                    db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(Properties.Resources.PolicyValidationFailed, string.Empty, ex.Message, ServiceLogEntryLevel.Error));
                 }
 
                 #endregion
@@ -815,7 +815,7 @@ namespace SelsaRen.Defrag.Agent
                                     try
                                     {
                                         #region Insert in_progress activity
-                                        await ActivityFactory.UpdateActivityStatus(activity, ActivityResult.InProgress);
+                                        await ActivityFactory.UpdateActivityStatus(activity, ActivityResult.Working);
 
                                         #endregion
                                         policy.CurrentStatus = PolicyStatus.Running;
@@ -827,24 +827,24 @@ namespace SelsaRen.Defrag.Agent
 
                                         if (needToRebuild)
                                         {
-                                            if (policy.RebuildStatus == IndexStatus.Online)
+                                            if (policy.RebuildStatus == IndexStatus.RebuildingOnline)
                                             {
-                                                activity.Action = ActivityAction.RebuildOnline;
-                                                index = await m_indexManager.PolicyOperateIndex(index, IndexStatus.Online, cancellationToken, policy.ScanDensity, policy.Maxdop);
+                                                activity.Action = ActivityAction.IndexRebuildOnline;
+                                                index = await m_indexManager.PolicyOperateIndex(index, IndexStatus.RebuildingOnline, cancellationToken, policy.ScanDensity, policy.Maxdop);
                                             }
                                             else
                                             {
-                                                activity.Action = ActivityAction.RebuildOffline;
-                                                index = await m_indexManager.PolicyOperateIndex(index, IndexStatus.Offline, cancellationToken, policy.ScanDensity, policy.Maxdop);
+                                                activity.Action = ActivityAction.IndexRebuild;
+                                                index = await m_indexManager.PolicyOperateIndex(index, IndexStatus.Rebuilding, cancellationToken, policy.ScanDensity, policy.Maxdop);
                                             }
                                         }
                                         else
                                         {
-                                            activity.Action = ActivityAction.Reorganize;
+                                            activity.Action = ActivityAction.IndexReorganize;
                                             // Reorganize is passed 0 for the degree of
                                             // parallelism. The policy's Maxdop applies only to
                                             // rebuilds.
-                                            index = await m_indexManager.PolicyOperateIndex(index, IndexStatus.Reorganize, cancellationToken, policy.ScanDensity, 0);
+                                            index = await m_indexManager.PolicyOperateIndex(index, IndexStatus.Reorganizing, cancellationToken, policy.ScanDensity, 0);
                                         }
 
                                         activity.FragmentationAfter = index.Fragmentation;
@@ -869,7 +869,7 @@ namespace SelsaRen.Defrag.Agent
                                         activity.FragmentationAfter = index.Fragmentation;
                                         activity.FragmentsAfter = index.Fragments;
                                         activity.PagesAfter = index.Pages;
-                                        await ActivityFactory.UpdateActivityStatus(activity, ActivityResult.Failed, ex.GetType().ToString());
+                                        await ActivityFactory.UpdateActivityStatus(activity, ActivityResult.Failure, ex.GetType().ToString());
                                         #endregion
                                     }
                                     #endregion

@@ -423,14 +423,14 @@ namespace SelsaRen.Defrag.Agent
             // Progress is polled only while an operation is recorded, meaning a non-zero process
             // id and a status other than None. A null percentage from the server is taken as the
             // operation no longer running, so the status and process id are reset.
-            if (index.ProcessId != 0 && index.IndexStatus != IndexStatus.None)
+            if (index.ProcessId != 0 && index.IndexStatus != IndexStatus.Ready)
             {
                 var percent = await m_sqlService.GetPercentOperationCompleteAsync(index.Table.Database.Server, index.ProcessId, cancellationToken);
                 index.PercentComplete = percent;
 
                 if (percent == null)
                 {
-                    index.IndexStatus = IndexStatus.None;
+                    index.IndexStatus = IndexStatus.Ready;
                     index.ProcessId = 0;
                 }
             }

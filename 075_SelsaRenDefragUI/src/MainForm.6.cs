@@ -430,7 +430,7 @@ namespace SelsaRen.Defrag.UI
 
             try
             {
-                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.Reorganize);
+                await DefragIndicesAsync(objectTreeView1.FocusedObjectInfo, IndexStatus.Reorganizing);
             }
             catch (Exception ex)
             {

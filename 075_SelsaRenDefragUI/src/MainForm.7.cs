@@ -215,7 +215,7 @@ namespace SelsaRen.Defrag.UI
 								Telemetry.Instance.FeatureExit(rebuildOffline, properties);
 							}
 							break;
-						case IndexStatus.Reorganize:
+						case IndexStatus.Reorganizing:
 							{
 								ShowProgress(Resources.Reorganizing);
 								if (!XController.Instance.IsAgentRunning())

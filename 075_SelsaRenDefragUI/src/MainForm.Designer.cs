@@ -1308,7 +1308,7 @@ namespace SelsaRen.Defrag.UI
             this.chk_FailedActivity.Checked = true;
             this.chk_FailedActivity.Id = 12;
             this.chk_FailedActivity.Name = "chk_FailedActivity";
-            this.chk_FailedActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityResult.Failed;
+            this.chk_FailedActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityResult.Failure;
             this.chk_FailedActivity.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.FilterActivity_CheckedChanged);
             // 
             // chk_AnalyzeActivity
@@ -1330,7 +1330,7 @@ namespace SelsaRen.Defrag.UI
             this.chk_ReorganizeActivity.Checked = true;
             this.chk_ReorganizeActivity.Id = 14;
             this.chk_ReorganizeActivity.Name = "chk_ReorganizeActivity";
-            this.chk_ReorganizeActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityAction.Reorganize;
+            this.chk_ReorganizeActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityAction.IndexReorganize;
             this.chk_ReorganizeActivity.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.FilterActivity_CheckedChanged);
             // 
             // chk_RebuildActivity
@@ -1341,7 +1341,7 @@ namespace SelsaRen.Defrag.UI
             this.chk_RebuildActivity.Checked = true;
             this.chk_RebuildActivity.Id = 15;
             this.chk_RebuildActivity.Name = "chk_RebuildActivity";
-            this.chk_RebuildActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityAction.Rebuild;
+            this.chk_RebuildActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityAction.IndexRebuild;
             this.chk_RebuildActivity.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.FilterActivity_CheckedChanged);
             // 
             // chk_RebuildOnlineActivity
@@ -1352,7 +1352,7 @@ namespace SelsaRen.Defrag.UI
             this.chk_RebuildOnlineActivity.Checked = true;
             this.chk_RebuildOnlineActivity.Id = 16;
             this.chk_RebuildOnlineActivity.Name = "chk_RebuildOnlineActivity";
-            this.chk_RebuildOnlineActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityAction.RebuildOnline;
+            this.chk_RebuildOnlineActivity.Tag = SelsaRen.Defrag.Shared.Data.ActivityAction.IndexRebuildOnline;
             this.chk_RebuildOnlineActivity.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.FilterActivity_CheckedChanged);
             // 
             // chk_ManualActivityInit

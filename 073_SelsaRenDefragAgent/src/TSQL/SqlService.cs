@@ -1217,15 +1217,15 @@ namespace SelsaRen.Defrag.Agent.TSQL
                 string scanDensityString = "";
                 switch (scanDensity)
                 {
-                    case ScanDensity.DETAILED:
+                    case ScanDensity.Detailed:
                         scanDensityString = "DETAILED";
                         break;
 
-                    case ScanDensity.LIMITED:
+                    case ScanDensity.Limited:
                         scanDensityString = "LIMITED";
                         break;
 
-                    case ScanDensity.SAMPLED:
+                    case ScanDensity.Sampled:
                         scanDensityString = "SAMPLED";
                         break;
                 }

@@ -25,10 +25,7 @@ namespace SelsaRen.Defrag.Shared.Data
 		/// <summary>
 		/// Indicates that the operation has started by running some of the policies.
 		/// </summary>
-		Policy,
-		Scheduler = Policy,
-		Automation = Policy,
-		System = Manual
+		Policy
 	}
 
 	/// <summary>
@@ -47,14 +44,7 @@ namespace SelsaRen.Defrag.Shared.Data
 		IndexDeleteDuplicate,
 		Policy,
 		IndexRebuildWithFillFactor,
-		IndexRebuildOnlineWithFillFactor,
-		Reorganize = IndexReorganize,
-		Rebuild = IndexRebuild,
-		RebuildOffline = IndexRebuild,
-		RebuildOnline = IndexRebuildOnline,
-		OnlineIndexRebuild = IndexRebuildOnline,
-		OnlineIndexRebuildWithFillFactor = IndexRebuildOnlineWithFillFactor,
-		Other = Policy
+		IndexRebuildOnlineWithFillFactor
 	}
 
 	/// <summary>
@@ -73,13 +63,6 @@ namespace SelsaRen.Defrag.Shared.Data
 		Working,
 		Warning,
 		Expired,
-		Paused,
-		Successful = Success,
-		Failed = Failure,
-		Cancelled = Cancel,
-		Inactive = Pending,
-		Active = Working,
-		InProgress = Working,
-		CompletedWithWarnings = Warning
+		Paused
 	}
 }

@@ -12,8 +12,7 @@ namespace SelsaRen.Defrag.Shared.Data
 		Spatial,
 		ClusteredColumnstoreIndex,
 		NonclusteredColumnstoreIndex,
-		fulltext,
-		spatial = Spatial
+		fulltext
 	}
 
 	/// <summary>

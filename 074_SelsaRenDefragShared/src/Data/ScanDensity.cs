@@ -8,9 +8,6 @@ namespace SelsaRen.Defrag.Shared.Data
 		Limited,
 		Sampled,
 		Detailed,
-		LIMITED = Limited,
-		SAMPLED = Sampled,
-		DETAILED = Detailed,
 		Auto = 3,
 		SUMMARIZED
 	}

@@ -10,11 +10,6 @@ namespace SelsaRen.Defrag.Shared.Data
 		Error,
 		Fatal,
 		Cancel,
-		Expired,
-		Alert = Info,
-		Warnings = Warning,
-		Failure = Error,
-		Cancelled = Cancel,
-		Skipped = Expired
+		Expired
 	}
 }

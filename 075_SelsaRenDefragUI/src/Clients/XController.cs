@@ -374,11 +374,11 @@ namespace SelsaRen.Defrag.UI.Clients
                         hasCanceled = true;
                         activity.EndTime = activity.StartTime;
                         activity.Message = "Cancelled";
-                        activity.Result = ActivityResult.Cancelled;
+                        activity.Result = ActivityResult.Cancel;
                         activity.FragmentationAfter = activity.FragmentationBefore;
                         activity.FragmentsAfter = activity.FragmentsBefore;
                         activity.PagesAfter = activity.PagesBefore;
-                        await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancelled, "Cancelled");
+                        await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancel, "Cancelled");
                     }
                     OnUpdate(activity);
 
@@ -484,11 +484,11 @@ namespace SelsaRen.Defrag.UI.Clients
                         hasCanceled = true;
                         activity.EndTime = activity.StartTime;
                         activity.Message = "Cancelled";
-                        activity.Result = ActivityResult.Cancelled;
+                        activity.Result = ActivityResult.Cancel;
                         activity.FragmentationAfter = activity.FragmentationBefore;
                         activity.FragmentsAfter = activity.FragmentsBefore;
                         activity.PagesAfter = activity.PagesBefore;
-                        await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancelled, "Cancelled");
+                        await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancel, "Cancelled");
                     }
                     
                 
@@ -594,7 +594,7 @@ namespace SelsaRen.Defrag.UI.Clients
         {
             using (var db = m_dataContextFactory.Create())
             {
-                var parentActivity = await CreateParentActivity(ActivityAction.Rebuild, indexes, selected);
+                var parentActivity = await CreateParentActivity(ActivityAction.IndexRebuild, indexes, selected);
 
                 db.Activities.Add(parentActivity);
                 await db.SaveChangesAsync();
@@ -674,11 +674,11 @@ namespace SelsaRen.Defrag.UI.Clients
                         hasCanceled = true;
                         activity.EndTime = activity.StartTime;
                         activity.Message = "Cancelled";
-                        activity.Result = ActivityResult.Cancelled;
+                        activity.Result = ActivityResult.Cancel;
                         activity.FragmentationAfter = activity.FragmentationBefore;
                         activity.FragmentsAfter = activity.FragmentsBefore;
                         activity.PagesAfter = activity.PagesBefore;
-                        await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancelled, "Cancelled");
+                        await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancel, "Cancelled");
 
                     }
                     OnUpdate(activity);
@@ -715,7 +715,7 @@ namespace SelsaRen.Defrag.UI.Clients
         {
             using (var db = m_dataContextFactory.Create())
             {
-                var parentActivity = await CreateParentActivity(ActivityAction.RebuildOnline, indexes, selected);
+                var parentActivity = await CreateParentActivity(ActivityAction.IndexRebuildOnline, indexes, selected);
 
                 db.Activities.Add(parentActivity);
                 await db.SaveChangesAsync();
@@ -794,11 +794,11 @@ namespace SelsaRen.Defrag.UI.Clients
                         hasCanceled = true;
                         activity.EndTime = activity.StartTime;
                         activity.Message = "Cancelled";
-                        activity.Result = ActivityResult.Cancelled;
+                        activity.Result = ActivityResult.Cancel;
                         activity.FragmentationAfter = activity.FragmentationBefore;
                         activity.FragmentsAfter = activity.FragmentsBefore;
                         activity.PagesAfter = activity.PagesBefore;
-                        await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancelled, "Cancelled");
+                        await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancel, "Cancelled");
 
                     }
                     OnUpdate(activity);
@@ -835,7 +835,7 @@ namespace SelsaRen.Defrag.UI.Clients
             
             using (var db = m_dataContextFactory.Create())
             {
-                var parentActivity = await CreateParentActivity(ActivityAction.Reorganize, indexes, selected);
+                var parentActivity = await CreateParentActivity(ActivityAction.IndexReorganize, indexes, selected);
 
                 db.Activities.Add(parentActivity);
                 await db.SaveChangesAsync();
@@ -920,11 +920,11 @@ namespace SelsaRen.Defrag.UI.Clients
                         hasCanceled = true;
                         activity.EndTime = activity.StartTime;
                         activity.Message = "Cancelled";
-                        activity.Result = ActivityResult.Cancelled;
+                        activity.Result = ActivityResult.Cancel;
                         activity.FragmentationAfter = activity.FragmentationBefore;
                         activity.FragmentsAfter = activity.FragmentsBefore;
                         activity.PagesAfter = activity.PagesBefore;
-                        await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancelled, "Cancelled");
+                        await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancel, "Cancelled");
                     }
                     OnUpdate(activity);
                     if (counter > 1000)
@@ -1064,13 +1064,13 @@ namespace SelsaRen.Defrag.UI.Clients
                                                 await ms.AnalyzeIndicesAsync(m_scanDensity, index.Table.Database.ServerId, index.Table.DatabaseId, index.TableId,
                                                     index.Id);
                                             }
-                                            else if (childActivity.Action == ActivityAction.Reorganize)
+                                            else if (childActivity.Action == ActivityAction.IndexReorganize)
                                             {
                                                 OnActivityStarted("Reorganizing...");
                                                 await ms.ReorganizeIndicesAsync(m_scanDensity, index.Table.Database.ServerId, index.Table.DatabaseId, index.TableId,
                                                     index.Id);
                                             }
-                                            else if (childActivity.Action == ActivityAction.Rebuild)
+                                            else if (childActivity.Action == ActivityAction.IndexRebuild)
                                             {
                                                 OnActivityStarted("Rebuilding...");
                                                 await ms.RebuildIndicesAsync(m_scanDensity, index.Table.Database.ServerId, index.Table.DatabaseId,
@@ -1082,7 +1082,7 @@ namespace SelsaRen.Defrag.UI.Clients
                                                 await ms.RebuildIndicesAsync(m_scanDensity, index.Table.Database.ServerId, index.Table.DatabaseId,
                                                     index.TableId, index.Id, true);
                                             }
-                                            else if (childActivity.Action == ActivityAction.RebuildOnline)
+                                            else if (childActivity.Action == ActivityAction.IndexRebuildOnline)
                                             {
                                                 OnActivityStarted("Rebuilding...");
                                                 await ms.RebuildOnlineIndicesAsync(m_scanDensity, index.Table.Database.ServerId, index.Table.DatabaseId,
@@ -1126,11 +1126,11 @@ namespace SelsaRen.Defrag.UI.Clients
                                 hasCanceled = true;
                                 activity.EndTime = activity.StartTime;
                                 activity.Message = "Cancelled";
-                                activity.Result = ActivityResult.Cancelled;
+                                activity.Result = ActivityResult.Cancel;
                                 activity.FragmentationAfter = activity.FragmentationBefore;
                                 activity.FragmentsAfter = activity.FragmentsBefore;
                                 activity.PagesAfter = activity.PagesBefore;
-                                await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancelled, "Cancelled");
+                                await ActivityHelper.UpdateActivityStatus(activity, ActivityResult.Cancel, "Cancelled");
                             }
                             OnUpdate(activity);
                             if (counter > 1000)

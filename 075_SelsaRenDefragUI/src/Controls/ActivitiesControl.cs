@@ -645,17 +645,17 @@ namespace SelsaRen.Defrag.UI.Controls
 
             if (m_actionFilterRebuild)
             {
-                selectedFilters.AddRange(data.Where(i => i.Action == ActivityAction.Rebuild).ToList());
+                selectedFilters.AddRange(data.Where(i => i.Action == ActivityAction.IndexRebuild).ToList());
             }
 
             if (m_actionFilterRebuildOnline)
             {
-                selectedFilters.AddRange(data.Where(i => i.Action == ActivityAction.RebuildOnline).ToList());
+                selectedFilters.AddRange(data.Where(i => i.Action == ActivityAction.IndexRebuildOnline).ToList());
             }
 
             if (m_actionFilterReorganize)
             {
-                selectedFilters.AddRange(data.Where(i => i.Action == ActivityAction.Reorganize).ToList());
+                selectedFilters.AddRange(data.Where(i => i.Action == ActivityAction.IndexReorganize).ToList());
             }
 
             if (m_initFilterManual)

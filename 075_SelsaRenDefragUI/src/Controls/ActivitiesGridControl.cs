@@ -89,9 +89,9 @@ namespace SelsaRen.Defrag.UI.Controls
                 ScanDensity = XController.Instance.ScanDensity;
 
                 // Filter results start as Failed, Completed and Cancelled.
-                m_activityFilterResult.Add(ActivityResult.Failed);
+                m_activityFilterResult.Add(ActivityResult.Failure);
                 m_activityFilterResult.Add(ActivityResult.Success);
-                m_activityFilterResult.Add(ActivityResult.Cancelled);
+                m_activityFilterResult.Add(ActivityResult.Cancel);
             }
 
             // InitializeComponent must run first: it creates mainGridView and the image

@@ -108,7 +108,7 @@ namespace SelsaRen.Defrag.UI.Helpers
 				updateActivity.Result = result;
 				updateActivity.Message = message;
 				// Any result other than InProgress counts as finished and sets EndTime.
-				if (result == ActivityResult.InProgress)
+				if (result == ActivityResult.Working)
 				{
 					updateActivity.StartTime = DateTimeOffset.UtcNow;
 				}
@@ -130,7 +130,7 @@ namespace SelsaRen.Defrag.UI.Helpers
 				var updateActivity = db.Activities.FirstOrDefault(i => i.Id == activity.Id);
 				updateActivity.Result = result;
 				updateActivity.Message = message;
-				if (result == ActivityResult.InProgress)
+				if (result == ActivityResult.Working)
 				{
 					updateActivity.StartTime = DateTimeOffset.UtcNow;
 				}
