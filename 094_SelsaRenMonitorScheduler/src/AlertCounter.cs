@@ -32,7 +32,7 @@ namespace SelsaRen.Monitor.Scheduler
         /// Min relies on the enum's declared order, so the lowest value held decides the episode's
         /// level; an empty window yields SeverityNone rather than letting Min throw.
         /// </summary>
-        public AlertSeverity LowestLevelAlert => !m_alertSequence.Any() ? AlertSeverity.SeverityNone : m_alertSequence.Min();
+        public AlertSeverity LowestLevelAlert => !m_alertSequence.Any() ? AlertSeverity.None : m_alertSequence.Min();
 
         /// <summary>
         /// Reports each level at most once per episode; raising a higher level also marks the lower
@@ -43,30 +43,30 @@ namespace SelsaRen.Monitor.Scheduler
             AlertSeverity currentAlert = LowestLevelAlert;
             switch (currentAlert)
             {
-                case AlertSeverity.SeverityLow:
+                case AlertSeverity.Low:
                     if (!AlertLowRaised)
                     {
                         AlertLowRaised = true;
-                        return AlertSeverity.SeverityLow;
+                        return AlertSeverity.Low;
                     }
                     break;
-                case AlertSeverity.SeverityMid:
+                case AlertSeverity.Medium:
                     if (!AlertMediumRaised)
                     {
                         AlertLowRaised = AlertMediumRaised = true;
-                        return AlertSeverity.SeverityMid;
+                        return AlertSeverity.Medium;
                     }
                     break;
-                case AlertSeverity.SeverityHigh:
+                case AlertSeverity.High:
                     if (!AlertHighRaised)
                     {
                         AlertLowRaised = AlertMediumRaised = AlertHighRaised = true;
-                        return AlertSeverity.SeverityHigh;
+                        return AlertSeverity.High;
                     }
                     break;
             }
 
-            return AlertSeverity.SeverityNone;
+            return AlertSeverity.None;
         }
 
         public int NumberOfAlerts()

@@ -7,8 +7,6 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.MonitorUsers
     {
         Administrator = 0,
         Reader = 1,
-        PowerUser = 2,
-        Admin = Administrator,
-        Power = PowerUser
+        PowerUser = 2
     }
 }

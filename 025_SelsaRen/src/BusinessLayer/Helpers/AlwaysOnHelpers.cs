@@ -99,9 +99,9 @@ namespace SelsaRen.BusinessLayer.Helpers
         {
             switch (mode)
             {
-                case AvailabilityMode.AsynchronousCommit:
+                case AvailabilityMode.ASYNCHRONOUS_COMMIT:
                     return "Asynchronous";
-                case AvailabilityMode.SynchronousCommit:
+                case AvailabilityMode.SYNCHRONOUS_COMMIT:
                     return "Synchronous";
                 default:
                     return GuiStrings.NA;

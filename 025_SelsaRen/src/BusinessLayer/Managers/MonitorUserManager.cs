@@ -160,7 +160,7 @@ namespace SelsaRen.BusinessLayer.Managers
             {
                 var monitorUser = new MonitorUser();
                 var userToEdit = Invoke.GetUserById(userViewModel.Id);
-                if (userViewModel.IsAdminOwnDataEdit && userViewModel.Role != Role.Admin)
+                if (userViewModel.IsAdminOwnDataEdit && userViewModel.Role != Role.Administrator)
                 {
                     var countOfAdminUsers = Invoke.GetAllUsers().Count(i => i.Role == UserRole.Admin);
                     if (countOfAdminUsers == 1)
@@ -276,7 +276,7 @@ namespace SelsaRen.BusinessLayer.Managers
             {
                 var usersFromSql = Invoke.GetAllUsers();
 
-                if (userViewModel.Role == Role.Admin)
+                if (userViewModel.Role == Role.Administrator)
                 {
                     var countOfAdminUsers = usersFromSql.Count(i => i.Role == UserRole.Admin);
                     if (countOfAdminUsers == 1)
@@ -289,7 +289,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 {
                     return HubActionResultHelper.ErrorAction("This user is currently logged in and cannot be deleted.");
                 }
-                if(userViewModel.ParentRole==Role.Power && userViewModel.Role == Role.Admin)
+                if(userViewModel.ParentRole==Role.PowerUser && userViewModel.Role == Role.Administrator)
                 {
                     return HubActionResultHelper.ErrorAction("The Power user cannot delete the user with admin privileges.");
                 }

@@ -15,10 +15,6 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         /// <summary>
         /// All is 4, a filter value above the real levels rather than a severity.
         /// </summary>
-        [Description("All")]All = 4,
-        SeverityNone = None,
-        SeverityLow = Low,
-        SeverityMid = Medium,
-        SeverityHigh = High
+        [Description("All")]All = 4
     }
 }

@@ -15,8 +15,6 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         /// NA is 1000, well away from the real modes, and is shown as "N/A".
         /// </summary>
         [Description("N/A")]NA = 1000,
-        AsynchronousCommit = ASYNCHRONOUS_COMMIT,
-        SynchronousCommit = SYNCHRONOUS_COMMIT,
         Unknown = 1001
     }
 }
