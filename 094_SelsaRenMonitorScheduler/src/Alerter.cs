@@ -128,10 +128,10 @@ namespace SelsaRen.Monitor.Scheduler
             errors = null;
             switch (action.ActionType)
             {
-                case AlertActionType.ExternalProcess:
+                case AlertActionType.ExecuteCommmand:
                     success = ExecuteExternalProcess(source, command, out errors);
                     break;
-                case AlertActionType.SqlCommand:
+                case AlertActionType.ExecuteSql:
                     success = ExecuteSQLCommand(source, command, waitforexecute);
                     break;
                 default:
@@ -158,11 +158,11 @@ namespace SelsaRen.Monitor.Scheduler
                     bool success = false;
                     switch (action.ActionType)
                     {
-                        case AlertActionType.SNMPTrap:
+                        case AlertActionType.SendSNMPTrap:
                             success = ExecuteSnmpTrap(MonitorCache.Cache.SnmpSettings.FirstOrDefault(i => i.Key == action.SnmpSettingsId).Value, source, value, alert, metric);
                             break;
-                        case AlertActionType.ExternalProcess:
-                        case AlertActionType.SqlCommand:
+                        case AlertActionType.ExecuteCommmand:
+                        case AlertActionType.ExecuteSql:
                             success = ExecuteAlertAction(source, paramValues, action, out errors);
                             break;
                         default:
@@ -558,7 +558,7 @@ namespace SelsaRen.Monitor.Scheduler
 
         private static void ProcessAlertActions(Guid alertProfileID, double? value, MonitorAlert alert)
         {
-            var actions = MonitorCache.Cache.AlertActions.Values.Where(a => a.ProfileId == alertProfileID && a.Enabled && a.ActionType != AlertActionType.Email).OrderBy(a => a.OrderNumber).ToList();
+            var actions = MonitorCache.Cache.AlertActions.Values.Where(a => a.ProfileId == alertProfileID && a.Enabled && a.ActionType != AlertActionType.SendEmail).OrderBy(a => a.OrderNumber).ToList();
 
             if (actions.IsNullOrEmpty())
             {
@@ -582,7 +582,7 @@ namespace SelsaRen.Monitor.Scheduler
                 MeasuredValueId = key.Result.Id,
                 Name = String.Empty,
                 Checked = false,
-                State = AlertState.NotResolved,
+                State = AlertState.NotFixed,
                 Comment = null,
                 UserResolved = String.Empty,
                 TimeRaised = key.Result.MeasuredAt,
@@ -599,7 +599,7 @@ namespace SelsaRen.Monitor.Scheduler
             if (key.Result.Config.AlertActionProfileId != null)
             {
                 var alertProfileID = (Guid)key.Result.Config.AlertActionProfileId;
-                var emailActions = MonitorCache.Cache.AlertActions.Values.Where(a => a.ProfileId == alertProfileID && a.Enabled && a.ActionType == AlertActionType.Email).ToList();
+                var emailActions = MonitorCache.Cache.AlertActions.Values.Where(a => a.ProfileId == alertProfileID && a.Enabled && a.ActionType == AlertActionType.SendEmail).ToList();
 
                 if (emailActions.Any())
                 {

@@ -130,7 +130,7 @@ namespace SelsaRen.Monitor.Scheduler
                         // Built-in SQL measurements on databases are merged into one
                         // MultiSqlMeasurement per server and description. The first one found
                         // creates the wrapper, and later ones are added to it.
-                        if (measurement.Config.Source is DatabaseSource && measurement.Config.MeasurmentDesc.Type == MeasurementType.Sql && measurement.Desc.IsCustom == false)
+                        if (measurement.Config.Source is DatabaseSource && measurement.Config.MeasurmentDesc.Type == MeasurementType.SqlServer && measurement.Desc.IsCustom == false)
                         {
                             if (measurementMap.TryGetValue(measurementKey, out measurementBase))
                             {
@@ -192,7 +192,7 @@ namespace SelsaRen.Monitor.Scheduler
                             // key is logged by the catch below and ignored, not merged.
                             measurementMap.Add(measurementKey, indexMeasurement);
                         }
-                        else if (measurement.Config.Source is AvailabilityReplicaSource && measurement.Config.MeasurmentDesc.Type == MeasurementType.HADRReplicaHealth)
+                        else if (measurement.Config.Source is AvailabilityReplicaSource && measurement.Config.MeasurmentDesc.Type == MeasurementType.AvailabilityReplica)
                         {
                             if (measurementMap.TryGetValue(measurementKey, out measurementBase))
                             {
@@ -204,7 +204,7 @@ namespace SelsaRen.Monitor.Scheduler
                                 measurementMap.Add(measurementKey, multiMeasurement);
                             }
                         }
-                        else if (measurement.Config.Source is AvailabilityDatabaseSource && measurement.Config.MeasurmentDesc.Type == MeasurementType.HADRDatabaseHealth)
+                        else if (measurement.Config.Source is AvailabilityDatabaseSource && measurement.Config.MeasurmentDesc.Type == MeasurementType.AvailabilityDatabase)
                         {
                             if (measurementMap.TryGetValue(measurementKey, out measurementBase))
                             {
@@ -326,11 +326,11 @@ namespace SelsaRen.Monitor.Scheduler
             // status check, and adding the SourceStatus flag makes it a source status check.
             switch (config.MeasurmentDesc.Type)
             {
-                case MeasurementType.Sql:
+                case MeasurementType.SqlServer:
                 case MeasurementType.QueryResourceConsumption:
                 case MeasurementType.Indexes:
-                case MeasurementType.HADRReplicaHealth:
-                case MeasurementType.HADRDatabaseHealth:
+                case MeasurementType.AvailabilityReplica:
+                case MeasurementType.AvailabilityDatabase:
                 case MeasurementType.DlmObjectCount:
                     if (config.MeasurmentDesc.Flags.HasFlag(MeasurementSettings.Availability))
                     {
@@ -340,7 +340,7 @@ namespace SelsaRen.Monitor.Scheduler
                         return new SqlStatusMeasurement(config);
                     }
                     return new SqlMeasurement(config);
-                case MeasurementType.Windows:
+                case MeasurementType.PerformanceCounter:
                     if (config.MeasurmentDesc.Flags.HasFlag(MeasurementSettings.SourceStatus) == true)
                         return new SourceStatusMeasurement(config);
 
@@ -371,7 +371,7 @@ namespace SelsaRen.Monitor.Scheduler
                                                   : i.ParentId == config.Source.Id || (machine != null && SharedHelpers.GetClusterNodeServerIds(machine.Id).Contains(i.Id))
                                              ));
 
-                    return new PerformanceMeasurement(config, monitorSource.AuthType == ServerAuthenticationType.WindowsAuthentication);
+                    return new PerformanceMeasurement(config, monitorSource.AuthType == ServerAuthenticationType.NtAuth);
 
                 case MeasurementType.QueryWaits:
 
@@ -443,7 +443,7 @@ namespace SelsaRen.Monitor.Scheduler
                             source = new DatabaseSource(crdSource.Id, crdDatabase.DatabaseId, sqlParams);
 
                             break;
-                        case MonitoredObjectType.WmiSource:
+                        case MonitoredObjectType.Device:
                             source = new DeviceSource(crdSource.Id);
                             break;
                         case MonitoredObjectType.Machine:

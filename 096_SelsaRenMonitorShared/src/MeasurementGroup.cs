@@ -70,12 +70,10 @@ namespace SelsaRen.Monitor.Shared
         Top10Databases,
         [Description("Time slice comparison")]
         TimeSliceComparison,
-        WsfcCluster = FailoverCluster,
         AvailabilityGroup = 27,
         AvailabilityGroupListener,
         LogicalDisk,
         MissingIndexes,
-        LogicalDrive = LogicalDisk,
         Agent = 32,
         Cpu,
         CustomCategory,

@@ -7,18 +7,9 @@ namespace SelsaRen.Monitor.Shared.Classes
     public enum MonitorDeviceType
     {
         None = 0,
-        NA = None,
-        Unknown = None,
-        Other = None,
         PhysicalDisk = 1,
-        Disk = PhysicalDisk,
-        PhysicalDrive = PhysicalDisk,
         LogicalDisk = 2,
-        LogicalDrive = LogicalDisk,
         Volume = 3,
-        NetworkInterface = 4,
-        Network = NetworkInterface,
-        NetworkDevice = NetworkInterface,
-        APackageCard = NetworkInterface
+        NetworkInterface = 4
     }
 }

@@ -6,7 +6,6 @@ namespace SelsaRen.Monitor.Shared
     [System.Serializable]
     public enum MonitorSchedularTypes
     {
-        Reports = 1,
-        Report = Reports
+        Reports = 1
     }
 }

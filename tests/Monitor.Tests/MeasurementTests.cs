@@ -1,6 +1,7 @@
 using System;
 using SelsaRen.Monitor.Core.Measurements;
 using SelsaRen.Monitor.Core.Results;
+using SelsaRen.Monitor.Crd.Api;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using Xunit;
@@ -59,6 +60,15 @@ namespace Monitor.Tests
             var m = new GivenSamples(MeasurementSettings.Simple);
 
             Assert.Equal(42.0, m.Sample(42, T0));
+        }
+
+        [Fact]
+        public void ReplicaAvailabilityModeIsShownUnderTheServersModeName()
+        {
+            // The value is shown through the mode's name: with a second name on the value the shown text
+            // depended on which name the runtime picked.
+            Assert.Equal("ASYNCHRONOUS_COMMIT", SharedHelpers.GetDisplayedValue(MeasurementGuid.AvailabilityReplicaAvailabilityMode, 0, Guid.Empty));
+            Assert.Equal("SYNCHRONOUS_COMMIT", SharedHelpers.GetDisplayedValue(MeasurementGuid.AvailabilityReplicaAvailabilityMode, 1, Guid.Empty));
         }
     }
 }

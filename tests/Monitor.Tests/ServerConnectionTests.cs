@@ -44,7 +44,7 @@ namespace Monitor.Tests
             var port = ((IPEndPoint)closed.LocalEndpoint).Port;
             closed.Stop();
 
-            Assert.False(SqlServerConnection.TestConnection(new SqlConnectionParams("localhost," + port, string.Empty, string.Empty, ServerAuthenticationType.Windows)));
+            Assert.False(SqlServerConnection.TestConnection(new SqlConnectionParams("localhost," + port, string.Empty, string.Empty, ServerAuthenticationType.NtAuth)));
         }
     }
 }

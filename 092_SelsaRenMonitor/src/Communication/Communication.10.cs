@@ -134,7 +134,7 @@ namespace SelsaRen.Monitor.Communication
         public HubActionResult EditServerAccount(MonitorServer server)
         {
             // check only servers that are not clustered
-            if (server.IsClustered == ClusterType.NotClustered)
+            if (server.IsClustered == ClusterType.NoCluster)
             {
                 if (!server.CheckIfServerIsAvailable(true))
                 {
@@ -486,7 +486,7 @@ namespace SelsaRen.Monitor.Communication
             {
                 var servers = MonitorCache.Cache.Servers.Values;
 
-                var azureServers = servers.Where(i => i.CloudType == ServerCloudType.AzureDatabaseServer).ToList();
+                var azureServers = servers.Where(i => i.CloudType == ServerCloudType.AzureSqlDatabase).ToList();
                 
                 var result = new LicenseCounter(MonitorActivation.Instance.MaximumLicenseCount)
                 {                    

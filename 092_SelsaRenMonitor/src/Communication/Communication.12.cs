@@ -66,7 +66,7 @@ namespace SelsaRen.Monitor.Communication
                 if (!isEditAccount)
                     Logger.Info("Rescheduling all measurements for server {0} due to a change in its machine, server name or status.", server.Id);
 
-                if (server.AuthenticationType == ServerAuthenticationType.Windows)
+                if (server.AuthenticationType == ServerAuthenticationType.NtAuth)
                 {
                     Logger.Info("Query devices for machine");
                     var devices = MonitorCache.Cache.Devices.GetAllByParent(parentMachine.Id);
@@ -85,8 +85,8 @@ namespace SelsaRen.Monitor.Communication
                     }
                     Logger.Info("Adding machine configuration");
                     // The server's cluster type is passed only for failover clusters; anything
-                    // else is sent as ClusterType.None.
-                    var missingConfigForMachines = MonitorCache.Cache.GetMissingConfigForSource(parentMachine.Id, MeasurementType.Machine, true, false, SharedHelpers.IsFailoverCluster(server.IsClustered) ? server.IsClustered : ClusterType.None, devices, false, false);
+                    // else is sent as ClusterType.NoCluster.
+                    var missingConfigForMachines = MonitorCache.Cache.GetMissingConfigForSource(parentMachine.Id, MeasurementType.Machine, true, false, SharedHelpers.IsFailoverCluster(server.IsClustered) ? server.IsClustered : ClusterType.NoCluster, devices, false, false);
 
                     MonitorCache.Cache.Configs.InsertInto(missingConfigForMachines);
                 }

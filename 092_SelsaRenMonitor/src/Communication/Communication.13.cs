@@ -219,7 +219,7 @@ namespace SelsaRen.Monitor.Communication
                 {
                     foreach (var action in addedActions)
                     {
-                        if (action.ActionType == AlertActionType.Email)
+                        if (action.ActionType == AlertActionType.SendEmail)
                         {
                             action.LastEmailScheduledTime = DateTimeOffset.Now;
                         }
@@ -231,7 +231,7 @@ namespace SelsaRen.Monitor.Communication
                 {
                     foreach (var action in updatedActions)
                     {
-                        if(action.ActionType == AlertActionType.Email)
+                        if(action.ActionType == AlertActionType.SendEmail)
                         {
                             var existingAction = MonitorCache.Cache.AlertActions.GetById(action.Id);
                             action.LastEmailScheduledTime = existingAction.LastEmailScheduledTime;

@@ -271,7 +271,7 @@ namespace SelsaRen.Monitor.Communication
                 // Reachability and credentials are checked only when the account is edited on a
                 // standalone server. Clustered servers and other edits are saved without any
                 // check.
-                if (isEditAccount && server.IsClustered == ClusterType.Standalone)
+                if (isEditAccount && server.IsClustered == ClusterType.NoCluster)
                 {
                     if (!server.CheckIfServerIsAvailable(true))
                     {
@@ -352,8 +352,8 @@ namespace SelsaRen.Monitor.Communication
 
                 var agDatabases = MonitorCache.Cache.AvailabilityDatabases.Values.Where(x => x.AvailabilityGroupId == agId);
 
-                var clusteredServers = MonitorCache.Cache.Servers.Values.Where(x => x.IsClustered == ClusterType.Clustered
-                            || x.IsClustered == ClusterType.ClusterNode);
+                var clusteredServers = MonitorCache.Cache.Servers.Values.Where(x => x.IsClustered == ClusterType.Failover
+                            || x.IsClustered == ClusterType.FailoverNode);
 
                 // The replicas of the group follow the group's enabled state.
                 agGroup.Enabled = enabled;

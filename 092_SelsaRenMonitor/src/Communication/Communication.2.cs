@@ -259,10 +259,10 @@ namespace SelsaRen.Monitor.Communication
                         configsToAdd.AddRange(
                             MonitorCache.Cache.GetMissingConfigForSource(
                                 serverId
-                                , MeasurementType.Index
+                                , MeasurementType.Indexes
                                 , changeEnabled: true
                                 , enabled: false
-                                , appliesTo: SelsaRen.Monitor.Shared.CRD.Types.ClusterType.Default));
+                                , appliesTo: SelsaRen.Monitor.Shared.CRD.Types.ClusterType.NoCluster));
 
                         MonitorCache.Cache.Configs.InsertInto(configsToAdd);
                     }
@@ -335,7 +335,7 @@ namespace SelsaRen.Monitor.Communication
         {
             // This is a deferred query, so Contains below re-enumerates the index measurements for
             // each config.
-            var indexMeasurementsIds = MonitorCache.Cache.Measurments.GetMeasurmentsByType(MeasurementType.Index).Select(i => i.Id);
+            var indexMeasurementsIds = MonitorCache.Cache.Measurments.GetMeasurmentsByType(MeasurementType.Indexes).Select(i => i.Id);
 
             return MonitorCache.Cache.Configs.Values.Where(i => i.SourceId == serverId && indexMeasurementsIds.Contains(i.MeasurementId)).ToList();
         }

@@ -31,14 +31,14 @@ namespace SelsaRen.Monitor.Communication {
             server.Password = string.IsNullOrEmpty(server.Password) ? null : server.Password;
             server.FixDomainForLocalServer();
 
-            bool isClusterNode = server.IsClustered == ClusterType.FailoverClusterNode;
+            bool isClusterNode = server.IsClustered == ClusterType.FailoverNode;
 
             try
             {
                 string resolvedIp;
                 // Failover clusters and their nodes skip this reachability check; every other type
                 // must pass it before anything else is tried.
-                if (server.IsClustered != ClusterType.FailoverCluster && !isClusterNode &&
+                if (server.IsClustered != ClusterType.Failover && !isClusterNode &&
                     !SharedHelpers.CheckIfServerIsAvailable(server, true))
                 {
                     string message = $"Connection to the server {SharedHelpers.GetServerFullName(server)} could not be established.\nThe server does not exist or is not accessible or entered username or password is not correct";
@@ -101,7 +101,7 @@ namespace SelsaRen.Monitor.Communication {
                     bool isAzureServer = false;
                     bool isNewMachine = false;
 
-                    if (server.CloudType == ServerCloudType.Azure_SQL_Server)
+                    if (server.CloudType == ServerCloudType.AzureSqlDatabase)
                     {
                         isAzureServer = true;
                         string name = machineName;
@@ -164,7 +164,7 @@ namespace SelsaRen.Monitor.Communication {
             {
                 foreach (MonitorServer server in servers)
                 {
-                    bool isClusterNode = server.IsClustered == ClusterType.FailoverClusterNode;
+                    bool isClusterNode = server.IsClustered == ClusterType.FailoverNode;
 
                     //Check server and machine availability
                     string machineName;
@@ -194,7 +194,7 @@ namespace SelsaRen.Monitor.Communication {
                     // Duplicates are matched by full server name. For non-Azure servers they are
                     // also matched by the entered label, and both comparisons ignore case.
                     MonitorServer existingServer = MonitorCache.Cache.Servers.Values.FirstOrDefault(x => SharedHelpers.GetServerFullName(x).Equals(machineNameA, StringComparison.OrdinalIgnoreCase) ||
-                                                                                                          (server.CloudType != ServerCloudType.Azure_SQL_Server &&
+                                                                                                          (server.CloudType != ServerCloudType.AzureSqlDatabase &&
                                                                                                               x.UserEnteredServerFullName.Equals(userLabelA, StringComparison.OrdinalIgnoreCase)
                                                                                                         )  );
                     if (monitorMachine != null && existingServer != null && !shouldAddAlwaysOn)
@@ -206,7 +206,7 @@ namespace SelsaRen.Monitor.Communication {
                         // With shouldAddAlwaysOn set, an existing match is never added again. It
                         // is only promoted from availability group to availability group node, and
                         // nothing is appended to the out lists.
-                        if ((existingServer.IsClustered == ClusterType.AvailabilityGroup) && server.IsClustered == ClusterType.AvailabilityGroupNode)
+                        if ((existingServer.IsClustered == ClusterType.AlwaysOn) && server.IsClustered == ClusterType.AvailabilityGroupNode)
                         {
                             //Update existing server to always on node
                             existingServer.IsClustered = ClusterType.AvailabilityGroupNode;
@@ -302,18 +302,18 @@ namespace SelsaRen.Monitor.Communication {
                                 Password = server.Password
                             };
 
-                            if (!server.IsClustered.IsFailoverCluster() && server.CloudType != ServerCloudType.Azure_SQL_Server)
+                            if (!server.IsClustered.IsFailoverCluster() && server.CloudType != ServerCloudType.AzureSqlDatabase)
                             {
                                 Logger.Info("Query devices for machine");
                                 devices = SharedHelpers.QueryMachineDevice(monitorMachine).ToList();
 
                                 // Only disks whose names contain a colon start enabled.
-                                devices.Where(d => d.DeviceType == MonitorDeviceType.Disk)
+                                devices.Where(d => d.DeviceType == MonitorDeviceType.PhysicalDisk)
                                     .Foreach(disk => disk.Enabled = disk.DeviceName.Contains(":"));
                             }
                         }
 
-                        if (server.CloudType == ServerCloudType.Azure_SQL_Server)
+                        if (server.CloudType == ServerCloudType.AzureSqlDatabase)
                         {
                             // Each Azure machine name gets its own group, found by
                             // case-insensitive name or created under the default group.
@@ -335,7 +335,7 @@ namespace SelsaRen.Monitor.Communication {
                         }
 
                         //failover cluster: cluster node instance
-                        if (server.IsClustered == ClusterType.FailoverClusterNode)
+                        if (server.IsClustered == ClusterType.FailoverNode)
                         {
                             // ClusterParent.Value throws if a cluster node has no parent set.
                             serverClusterNodes = new MonitorServerClusterNodes

@@ -24,7 +24,7 @@ namespace SelsaRen.Monitor.Communication
             {
                 // Only WSFC counts as a cluster node here. Other cluster kinds are stored as
                 // ordinary servers below.
-                var isCluster = server.IsClustered == ClusterType.WSFC;
+                var isCluster = server.IsClustered == ClusterType.Failover;
 
                 Logger.Info("Adding machine", machine.IP, machine.MachineName);
                 if (isNewMachine)
@@ -41,7 +41,7 @@ namespace SelsaRen.Monitor.Communication
                 server.ServerName = server.ServerName.ToUpper();
                 server.Enabled = true;
 
-                if (server.AuthenticationType != ServerAuthenticationType.WindowsAuthentication)
+                if (server.AuthenticationType != ServerAuthenticationType.NtAuth)
                     Logger.Info("Using {0} user:{1}", server.AuthenticationType.GetEnumDescription(), server.Username);
 
                 var enabledDbList = new List<MonitorDatabase>();
@@ -110,7 +110,7 @@ namespace SelsaRen.Monitor.Communication
                     Logger.Info($"Adding server configuration");
                     MonitorCache.Cache.Configs.InsertInto(MonitorCache.Cache.GetMissingConfigForSource(
                         server.Id,
-                        MeasurementType.Server,
+                        MeasurementType.SqlServer,
                         all,
                         false,
                         server.IsClustered
@@ -133,10 +133,10 @@ namespace SelsaRen.Monitor.Communication
                     Logger.Info($"Adding deadlocks configuration");
                     // Deadlock measurement is added only for on-premises and AWS servers.
                     if (server.CloudType == ServerCloudType.None 
-                        || server.CloudType == ServerCloudType.AWS)
+                        || server.CloudType == ServerCloudType.AmazonRds)
                              missingConfigs.AddRange(MonitorCache.Cache.GetMissingConfigForSource(
                                                                       server.Id,
-                                                                      MeasurementType.Deadlock,
+                                                                      MeasurementType.Deadlocks,
                                                                       all, false));
 
                     Logger.Info($"Adding server database configuration");
@@ -256,7 +256,7 @@ namespace SelsaRen.Monitor.Communication
                 if (hubResult.ResultCode == HubActionResultCode.OK && isAlwaysOnSet)
                 {
                     // WSFC entries are excluded from the AlwaysOn preparation.
-                    hubResult = PrepareAlwaysOn(agId, servers.Where(x => x.IsClustered != ClusterType.WSFC).ToList(), machines, out nodesForUpdate, out replicasForUpdate,
+                    hubResult = PrepareAlwaysOn(agId, servers.Where(x => x.IsClustered != ClusterType.Failover).ToList(), machines, out nodesForUpdate, out replicasForUpdate,
                         out groupsForUpdate, out clusters, out clustersNodes, out availabilityGroups, out listeners, out replicas, out databases);
                 }
                 if (hubResult.ResultCode != HubActionResultCode.OK)

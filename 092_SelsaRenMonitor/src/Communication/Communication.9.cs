@@ -83,9 +83,9 @@ namespace SelsaRen.Monitor.Communication
                     // falls through to the Amazon RDS probe on the same open connection.
                     switch (MonitorDataManager.QueryEngineEdition(connection))
                     {
-                        case 5: return ServerCloudType.AzureSql;
+                        case 5: return ServerCloudType.AzureSqlDatabase;
                         case 6: return ServerCloudType.AzureSqlDataWarehouse;
-                        case 8: return ServerCloudType.AzureSqlManagedInstance;
+                        case 8: return ServerCloudType.AzureManagedInstance;
                         default:
                             if (MonitorDataManager.QueryIsAmazonRdsInstance(connection))
                             {

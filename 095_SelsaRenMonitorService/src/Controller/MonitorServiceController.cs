@@ -314,7 +314,7 @@ namespace SelsaRen.Monitor.Service.Controller
         {
             try
             {
-                using (var conn = new SqlServerConnection(new SqlConnectionParams(serverName, String.Empty, String.Empty, ServerAuthenticationType.Windows, "master")))
+                using (var conn = new SqlServerConnection(new SqlConnectionParams(serverName, String.Empty, String.Empty, ServerAuthenticationType.NtAuth, "master")))
                 {
                     var dbVersionSql = DatabaseSql.GetCrdVersion.Replace("@DatabaseName", databaseName);
                     // Runs on master with the name put into the script text. No row gives 0, which
@@ -377,7 +377,7 @@ namespace SelsaRen.Monitor.Service.Controller
             // The upgrade connection is opened with 150 as the second argument, which is larger
             // than the other connections use, because the upgrade scripts can run a long time.
             using (var conn = new SqlServerConnection(new SqlConnectionParams(ExternalInfo.Instance.MonitorServerName, String.Empty,
-                    String.Empty, ServerAuthenticationType.Windows, ExternalInfo.Instance.MonitorDatabaseName), 150))
+                    String.Empty, ServerAuthenticationType.NtAuth, ExternalInfo.Instance.MonitorDatabaseName), 150))
             {
                 var result = UpgradeDatabase(conn, dbVersion);
                 if (result != ReturnCodes.NoError)
@@ -458,7 +458,7 @@ namespace SelsaRen.Monitor.Service.Controller
             try
             {
                 var connParams = new SqlConnectionParams(serverName, String.Empty, String.Empty,
-                        ServerAuthenticationType.Windows, "master");
+                        ServerAuthenticationType.NtAuth, "master");
 
                 // The SQL version check comes first so that an unsupported server fails before any
                 // database is created.
@@ -511,7 +511,7 @@ namespace SelsaRen.Monitor.Service.Controller
                 // After creation or upgrade the connection targets the repository itself, because
                 // AddUser and the upgrade scripts use unqualified database context.
                 connParams = new SqlConnectionParams(serverName, String.Empty, String.Empty,
-                                ServerAuthenticationType.Windows, databaseName);
+                                ServerAuthenticationType.NtAuth, databaseName);
                 // A freshly created database already holds the current version from the
                 // DatabaseVersion script, but dbVersion still holds 0 here, so UpgradeDatabase
                 // also runs for it.
@@ -710,7 +710,7 @@ AND instance_name = 'model'";
             {
                 Logger.Info($"Check {databaseName} database existence");
                 var connParams = new SqlConnectionParams(serverName, String.Empty, String.Empty,
-                        ServerAuthenticationType.Windows, "master");
+                        ServerAuthenticationType.NtAuth, "master");
                 if (!SqlServerConnection.TestConnectionWithTimeout(connParams, timeout))
                 {
                     Logger.Info("Connection failed while retrieving database info.");
@@ -740,7 +740,7 @@ AND instance_name = 'model'";
             try
             {
                 var connParams = new SqlConnectionParams(serverName, String.Empty, String.Empty,
-                                                            ServerAuthenticationType.Windows, "master");
+                                                            ServerAuthenticationType.NtAuth, "master");
                 if (!SqlServerConnection.TestConnectionWithTimeout(connParams, timeout))
                 {
                     Logger.Info($"Server {serverName} is not available!");
@@ -806,7 +806,7 @@ AND instance_name = 'model'";
             try
             {
                 var connParams = new SqlConnectionParams(serverName, String.Empty, String.Empty,
-                                                            ServerAuthenticationType.Windows, "master");
+                                                            ServerAuthenticationType.NtAuth, "master");
                 // An unreachable server is treated as NoError, so the permission check does not
                 // block setup.
                 if (!SqlServerConnection.TestConnectionWithTimeout(connParams, 3))
@@ -889,7 +889,7 @@ AND instance_name = 'model'";
             try
             {
                 var connParams = new SqlConnectionParams(serverName, String.Empty, String.Empty,
-                        ServerAuthenticationType.Windows, "master");
+                        ServerAuthenticationType.NtAuth, "master");
 
                 using (var conn = new SqlServerConnection(connParams))
                 {
@@ -932,7 +932,7 @@ AND instance_name = 'model'";
                 var databaseServerName = ExternalInfo.Instance.MonitorServerName;
                 var databaseName = ExternalInfo.Instance.MonitorDatabaseName;
                 var connParams = new SqlConnectionParams(databaseServerName, String.Empty, String.Empty,
-                                                            ServerAuthenticationType.Windows, "master");
+                                                            ServerAuthenticationType.NtAuth, "master");
 
                 if (!SqlServerConnection.TestConnection(connParams))
                     return ReturnCodes.ConnectionFailed;
@@ -993,7 +993,7 @@ AND instance_name = 'model'";
                         $"WHERE Role = '{(int)UserRole.Administrator}' " +
                         $"AND Password <> ''";
                     using (var conn = new SqlServerConnection(new SqlConnectionParams(MonitorServerName, string.Empty, string.Empty,
-                                                                ServerAuthenticationType.Windows,
+                                                                ServerAuthenticationType.NtAuth,
                                                                 MonitorDatabaeName), timeout))
                     {
                         adminExists = conn.Query<int>(sql).FirstOrDefault();
@@ -1092,7 +1092,7 @@ AND instance_name = 'model'";
                 {
                     Logger.Info("Database exists, checking credentials");
                     using (var conn = new SqlServerConnection(new SqlConnectionParams(MonitorServerName, string.Empty, string.Empty,
-                                                                ServerAuthenticationType.Windows,
+                                                                ServerAuthenticationType.NtAuth,
                                                                 MonitorDatabaeName)))
                     {
 

@@ -65,7 +65,7 @@ namespace SelsaRen.Monitor.Service.NtService
         internal static void AddDefaultPassword(string server, string password)
         {
             SqlConnectionParams sqlConnectionParams =
-                new SqlConnectionParams(server, String.Empty, String.Empty, ServerAuthenticationType.WindowsAuthentication,
+                new SqlConnectionParams(server, String.Empty, String.Empty, ServerAuthenticationType.NtAuth,
                     ExternalInfo.Instance.MonitorDatabaseName);
 
             using (SqlServerConnection conn = new SqlServerConnection(sqlConnectionParams, 150))

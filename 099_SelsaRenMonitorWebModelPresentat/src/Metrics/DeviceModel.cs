@@ -23,11 +23,11 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Metrics
                 // yields null, so callers must allow a missing image.
                 switch (DeviceType)
                 {
-                    case MonitorDeviceType.NetworkDevice:
+                    case MonitorDeviceType.NetworkInterface:
                         return new Uri("NetworkDevice", UriKind.Relative);
-                    case MonitorDeviceType.PhysicalDrive:
+                    case MonitorDeviceType.PhysicalDisk:
                         return new Uri("PhysicalDisk", UriKind.Relative);
-                    case MonitorDeviceType.LogicalDrive:
+                    case MonitorDeviceType.LogicalDisk:
                         return new Uri("LogicalDisk", UriKind.Relative);
                     default:
                         return null;

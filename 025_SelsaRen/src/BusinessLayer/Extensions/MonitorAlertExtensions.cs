@@ -118,7 +118,7 @@ namespace SelsaRen.BusinessLayer.Extensions
                         return true;
                     // AG cluster and AG group rows are folded into a Server request, and AlwaysOn
                     // rows into ServerPerformance.
-                    if (type == MeasurementType.Server && (a.Type == MeasurementType.ServerAgCluster || a.Type == MeasurementType.ServerAgGroup))
+                    if (type == MeasurementType.SqlServer && (a.Type == MeasurementType.ServerAgCluster || a.Type == MeasurementType.ServerAgGroup))
                         return true;
                     if (type == MeasurementType.ServerPerformance && a.Type == (MeasurementType.ServerPerformanceAlwaysOn))
                         return true;

@@ -306,7 +306,7 @@ namespace SelsaRen.BusinessLayer.Managers
             }
             if (subsystemType.Equals(SubsystemEnum.WmiPerfCounters))
             {
-                return MeasurementType.WmiPerfCounter;
+                return MeasurementType.PerformanceCounter;
             }
 
             // Any subsystem not listed above maps to AlwaysOn statistics.
@@ -1195,7 +1195,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 groupAndServerMetricModel.Add(new MetricModel
                 {
                     Id = Guid.NewGuid(),
-                    MeasurementTypeId = (int) MeasurementType.AzureSqlDatabase,
+                    MeasurementTypeId = (int) MeasurementType.Azure,
                     Name = "Azure",
                     SortOrder = 0
                 });

@@ -49,10 +49,10 @@ namespace SelsaRen.BusinessLayer.Managers
                     Id = Guid.NewGuid(),
                     Type = (MeasurementType)query.Category,
                     Group = MeasurementGroup.CustomCategory,
-                    Name = query.Category == (int)MeasurementType.Wmi ? query.Metric : query.MetricName.Replace(" ", string.Empty),
+                    Name = query.Category == (int)MeasurementType.PerformanceCounter ? query.Metric : query.MetricName.Replace(" ", string.Empty),
                     Caption = query.MetricName,
                     Description = query.Description,
-                    Tag = query.Category == (int)MeasurementType.Wmi ? query.Type : query.QueryText,
+                    Tag = query.Category == (int)MeasurementType.PerformanceCounter ? query.Type : query.QueryText,
                     UnitOfMeasurement = query.Unit,
                     IsSimple = true,
                     TriggersAlert = query.TriggerAlerts,
@@ -121,10 +121,10 @@ namespace SelsaRen.BusinessLayer.Managers
                     IsSimple = originalMeasurement.IsSimple,
                     ReturnType = originalMeasurement.ReturnType,
                     Type = (MeasurementType)query.Category,
-                    Name = query.Category == (int)MeasurementType.Wmi ? query.Metric : query.MetricName.Replace(" ", string.Empty),
+                    Name = query.Category == (int)MeasurementType.PerformanceCounter ? query.Metric : query.MetricName.Replace(" ", string.Empty),
                     Caption = query.MetricName,
                     Description = query.Description,
-                    Tag = query.Category == (int)MeasurementType.Wmi ? query.Type : query.QueryText,
+                    Tag = query.Category == (int)MeasurementType.PerformanceCounter ? query.Type : query.QueryText,
                     UnitOfMeasurement = query.Unit,
                     TriggersAlert = query.TriggerAlerts,
                     AlertEnabled = query.TriggerAlerts,
@@ -170,10 +170,10 @@ namespace SelsaRen.BusinessLayer.Managers
         {
             // Only WMI metrics with a class name can have multiple instances. Processor and Paging
             // File count even though GetDeviceType does not map them to a known device type.
-            if (query.Category != (int)MeasurementType.Wmi || query.Type == null)
+            if (query.Category != (int)MeasurementType.PerformanceCounter || query.Type == null)
                 return false;
 
-            if (SharedHelpers.GetDeviceType(query.Type) == MonitorDeviceType.Unknown &&
+            if (SharedHelpers.GetDeviceType(query.Type) == MonitorDeviceType.None &&
                 query.Type != "Processor" && query.Type != "Paging File")
                 return false;
 
@@ -234,8 +234,8 @@ namespace SelsaRen.BusinessLayer.Managers
                     Description = monitorMeasurement.Description,
                     Category = (int)monitorMeasurement.Type,
                     MetricName = monitorMeasurement.Caption,
-                    Type = monitorMeasurement.Type == MeasurementType.Wmi ? monitorMeasurement.Tag : null,
-                    Metric = monitorMeasurement.Type == MeasurementType.Wmi ? monitorMeasurement.Name : null,
+                    Type = monitorMeasurement.Type == MeasurementType.PerformanceCounter ? monitorMeasurement.Tag : null,
+                    Metric = monitorMeasurement.Type == MeasurementType.PerformanceCounter ? monitorMeasurement.Name : null,
                     Unit = monitorMeasurement.UnitOfMeasurement,
                     TriggerAlerts = monitorMeasurement.TriggersAlert,
                     TriggerAlertsPositon = monitorMeasurement.AlertOperator == '>' ? 1 : 2,
@@ -245,13 +245,13 @@ namespace SelsaRen.BusinessLayer.Managers
                     AlertThresholdValueLow = monitorMeasurement.AlertThresholdValueLow,
                     Period = (int)monitorMeasurement.DefaultPeriod,
                     UsePersentScale = monitorMeasurement.UsePercentScale,
-                    QueryText = monitorMeasurement.Type == MeasurementType.Wmi ? null : monitorMeasurement.Tag,
-                    MetricReturnType = monitorMeasurement.Type == MeasurementType.Wmi ? 
+                    QueryText = monitorMeasurement.Type == MeasurementType.PerformanceCounter ? null : monitorMeasurement.Tag,
+                    MetricReturnType = monitorMeasurement.Type == MeasurementType.PerformanceCounter ? 
                     (int)MetricReturnType.RawValue : (int)GetMetricReturnType(monitorMeasurement.Settings)
         };
 
                 var counterList = Communication.Invoke.GetCounters();
-                if (monitorMeasurement.Type == MeasurementType.Wmi)
+                if (monitorMeasurement.Type == MeasurementType.PerformanceCounter)
                 {
                     // The WMI class is looked up again from the current counter list by the metric
                     // name. If no counter category contains the name, FirstOrDefault gives a
@@ -305,10 +305,10 @@ namespace SelsaRen.BusinessLayer.Managers
                     Id = Guid.NewGuid(),
                     Type = (MeasurementType)query.Category,
                     Group = MeasurementGroup.CustomCategory,
-                    Name = query.Category == (int)MeasurementType.Wmi ? query.Metric : query.MetricName.Replace(" ", string.Empty),
+                    Name = query.Category == (int)MeasurementType.PerformanceCounter ? query.Metric : query.MetricName.Replace(" ", string.Empty),
                     Caption = query.MetricName,
                     Description = query.Description,
-                    Tag = query.Category == (int)MeasurementType.Wmi ? query.Type : query.QueryText,
+                    Tag = query.Category == (int)MeasurementType.PerformanceCounter ? query.Type : query.QueryText,
                     UnitOfMeasurement = query.Unit,
                     IsSimple = true,
                     TriggersAlert = query.TriggerAlerts,
@@ -484,7 +484,7 @@ namespace SelsaRen.BusinessLayer.Managers
         {
             // This writes RawValue back into the view model for WMI metrics. The caller's query
             // object is therefore changed as a side effect.
-            if (metric.Category == (int)MeasurementType.Wmi)
+            if (metric.Category == (int)MeasurementType.PerformanceCounter)
             {
                 metric.MetricReturnType = (int)MetricReturnType.RawValue;
             }
@@ -551,7 +551,7 @@ namespace SelsaRen.BusinessLayer.Managers
                     // Devices are only added for WMI metrics that report multiple instances. They
                     // are the devices of the server's parent machine whose DeviceType matches the
                     // type derived from Tag, the WMI class name.
-                    if (measurement.Type == MeasurementType.Wmi && measurement.HasMultipleInstances)
+                    if (measurement.Type == MeasurementType.PerformanceCounter && measurement.HasMultipleInstances)
                     {
                         var deviceType = SharedHelpers.GetDeviceType(measurement.Tag);
                         var ids = Communication.Invoke.GetDevicesMachine(server.ParentId, false).
@@ -561,7 +561,7 @@ namespace SelsaRen.BusinessLayer.Managers
 
                     // Query metrics are enabled for every database on the server as well as the
                     // server itself.
-                    if (measurement.Type == MeasurementType.Query)
+                    if (measurement.Type == MeasurementType.QueryWaits)
                     {
                         var databases = Communication.Invoke.GetAllDatabasesForServer(server);
                         instanceList.AddRange(databases.Select(i => i.Id));

@@ -294,11 +294,11 @@ namespace SelsaRen.BusinessLayer.Managers
 
                 // Logical devices on a cluster node are prefixed with the machine name so that
                 // devices with the same name on different nodes can be told apart.
-                if (measurement.Type == MeasurementType.LogicalDevice && machine != null && SharedHelpers.IsClusterNode(machine.Id))
+                if (measurement.Type == MeasurementType.LogicalDisk && machine != null && SharedHelpers.IsClusterNode(machine.Id))
                 {
                     result.Name = source?.MachineName + ": " + source?.Name;
                 }
-                else if (measurement.Type == MeasurementType.LogicalDevice || measurement.Type == MeasurementType.PhysicalDevice)
+                else if (measurement.Type == MeasurementType.LogicalDisk || measurement.Type == MeasurementType.Device)
                 {
                     result.Name = source?.Name;
                 }
@@ -358,8 +358,8 @@ namespace SelsaRen.BusinessLayer.Managers
 
                     // Only per-device, database and table measurements can have sub-configs, and
                     // only those are checked for them.
-                    if (measurement.Type == MeasurementType.LogicalDevice ||
-                        measurement.Type == MeasurementType.PhysicalDevice
+                    if (measurement.Type == MeasurementType.LogicalDisk ||
+                        measurement.Type == MeasurementType.Device
                         || measurement.Type == MeasurementType.Database
                         || measurement.Type == MeasurementType.Table
                         )
@@ -1113,7 +1113,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 // Measurement types up to PhysicalDevice, plus Alert, Database and Table, take
                 // part in baselines; status metrics never do.
                 return monitorMeasurements.Where(i =>
-                    (i.Type <= MeasurementType.PhysicalDevice
+                    (i.Type <= MeasurementType.Device
                     || i.Type == MeasurementType.Alert
                     || i.Type == MeasurementType.Database
                     || i.Type == MeasurementType.Table) &&
@@ -1124,14 +1124,14 @@ namespace SelsaRen.BusinessLayer.Managers
             // Get all measurements for server that are simple number counters
             return monitorMeasurements.Where(i =>
                 (
-                    i.Type <= MeasurementType.PhysicalDevice
+                    i.Type <= MeasurementType.Device
                     || i.Type == MeasurementType.Alert
                     || i.Type == MeasurementType.Database
                     || i.Type == MeasurementType.Table
                 ) &&
                 !MeasurementGuid.StatusMetrics.Contains(i.Id) &&
                 (
-                    (server.IsClustered == ClusterType.NotClustered
+                    (server.IsClustered == ClusterType.NoCluster
                      && i.Group != MeasurementGroup.Instance
                      && i.Group != MeasurementGroup.Agent && i.Group != MeasurementGroup.Performance)
                     || (SharedHelpers.IsAlwaysOnClustered(server.IsClustered) && i.Group != MeasurementGroup.Performance)
@@ -1337,7 +1337,7 @@ namespace SelsaRen.BusinessLayer.Managers
                     // Devices are read from the local cache, not from the service, and are limited
                     // to the device type tagged on the measurement and to the server's parent.
                     monitorObjects =
-                        MonitorCache.Cache.Devices.Values.Where(i => i.DeviceType != MonitorDeviceType.Other
+                        MonitorCache.Cache.Devices.Values.Where(i => i.DeviceType != MonitorDeviceType.None
                             && i.DeviceType == deviceType
                             && i.ParentId == server.ParentId
                             )

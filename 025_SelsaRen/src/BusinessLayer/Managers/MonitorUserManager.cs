@@ -162,7 +162,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 var userToEdit = Invoke.GetUserById(userViewModel.Id);
                 if (userViewModel.IsAdminOwnDataEdit && userViewModel.Role != Role.Administrator)
                 {
-                    var countOfAdminUsers = Invoke.GetAllUsers().Count(i => i.Role == UserRole.Admin);
+                    var countOfAdminUsers = Invoke.GetAllUsers().Count(i => i.Role == UserRole.Administrator);
                     if (countOfAdminUsers == 1)
                     {
                         return HubActionResultHelper.ErrorAction("Role for this user cannot be edited. At least one user with an administrator role must exist");
@@ -278,7 +278,7 @@ namespace SelsaRen.BusinessLayer.Managers
 
                 if (userViewModel.Role == Role.Administrator)
                 {
-                    var countOfAdminUsers = usersFromSql.Count(i => i.Role == UserRole.Admin);
+                    var countOfAdminUsers = usersFromSql.Count(i => i.Role == UserRole.Administrator);
                     if (countOfAdminUsers == 1)
                     {
                         return HubActionResultHelper.ErrorAction("User cannot be deleted. At least one user with an administrator role must exist");

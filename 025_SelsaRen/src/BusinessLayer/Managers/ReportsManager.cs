@@ -233,7 +233,7 @@ namespace SelsaRen.BusinessLayer.Managers
                               Name = d.DeviceName,
                               ParentId = d.ParentId,
                               DeviceType = (int)d.DeviceType,
-                              ParentName = server.IsClustered == ClusterType.ClusteredServer
+                              ParentName = server.IsClustered == ClusterType.Failover
                               ? string.Empty
                               : Invoke.GetMachineById(d.ParentId).Name
                           }).OrderBy(d => d.Name).ToList();
@@ -346,7 +346,7 @@ namespace SelsaRen.BusinessLayer.Managers
                     server.Children.AddRange(mServer.ParentMachines().Select(m => new SelectedInstance()
                     {
                         Id = m,
-                        Name = mServer.IsClustered == ClusterType.ClusteredServer ? string.Empty : Invoke.GetMachineById(m).Name,
+                        Name = mServer.IsClustered == ClusterType.Failover ? string.Empty : Invoke.GetMachineById(m).Name,
                     }));
                 }
             }
@@ -685,7 +685,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 {
                     Id = model.Id.Value,
                     ScheduledObject = FileSystem.ToXmlString(model),
-                    Type = MonitorSchedularTypes.Report
+                    Type = MonitorSchedularTypes.Reports
                 };
                 result = Invoke.AddOrUpdateReportSchedule(scheduledReport);
 
@@ -914,7 +914,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 .Where(metric => (metric.ReportType == FilterOptions.PersistentCpuMemory && ( metric.CategoryId == (int)MeasurementGroup.Cpu ||
                 metric.CategoryId == (int)MeasurementGroup.Memory || metric.CategoryId == (int)MeasurementGroup.Pagefile))
                 || (metric.ReportType == FilterOptions.PersistentDiskNetwork && (metric.CategoryId == (int)MeasurementGroup.DiskFile || 
-                metric.CategoryId == (int)MeasurementGroup.LogicalDrive || metric.CategoryId == (int)MeasurementGroup.NetworkInterface))
+                metric.CategoryId == (int)MeasurementGroup.LogicalDisk || metric.CategoryId == (int)MeasurementGroup.NetworkInterface))
                 || (metric.ReportType == FilterOptions.PersistentIO && metric.CategoryId == (int)MeasurementGroup.Metrics))
                 .Select(metric => new MetricReportModel()
             {
@@ -934,7 +934,7 @@ namespace SelsaRen.BusinessLayer.Managers
         {
             if (metricId == MeasurementGuid.PcNetworkInterfaceBytesTotalPerSec)
             {
-                return (int)DeviceType.APackageCard;
+                return (int)DeviceType.NetworkInterface;
             }
             if (metricId == MeasurementGuid.PcPhysicalDiskWriteBytesPerSec
                 || metricId == MeasurementGuid.PcPhysicalDiskCurrentDiskQueueLength
@@ -953,7 +953,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 return (int)DeviceType.LogicalDisk;
             }
 
-            return (int)DeviceType.NA;
+            return (int)DeviceType.None;
         }
 
         /// <summary>

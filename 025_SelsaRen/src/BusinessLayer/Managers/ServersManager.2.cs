@@ -91,7 +91,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 var activeAlerts = alertSummaries.FindAlertSummary(server,
                     type == SubsystemEnum.ServerOverview
                         ? server.IsAzure
-                            ? MeasurementType.AzureSystem
+                            ? MeasurementType.AzureMachine
                             : MeasurementType.Os
                         : (MeasurementType)type);
                 var serverMesurement = new ServerMesurement
@@ -107,7 +107,7 @@ namespace SelsaRen.BusinessLayer.Managers
                     ShouldShowDetails =
                         type != SubsystemEnum.QueryActivity &&
                         (type != SubsystemEnum.ServerOverview ||
-                         server.AuthenticationType == ServerAuthenticationType.Windows) ||
+                         server.AuthenticationType == ServerAuthenticationType.NtAuth) ||
                         (server.IsAzure && type == SubsystemEnum.ServerOverview),
                     ShouldShowDeadlocks = type == SubsystemEnum.ClusterManagement && !server.IsAzure && !server.IsAmazonRds,
                     ShouldShowPerformance = type == SubsystemEnum.QueryActivity,
@@ -124,7 +124,7 @@ namespace SelsaRen.BusinessLayer.Managers
                     HasAlerts = activeAlerts.TotalAlerts > 0,
                     WarningLevel =
                         type == SubsystemEnum.ServerOverview
-                        && server.AuthenticationType != ServerAuthenticationType.Windows && !server.IsAzure
+                        && server.AuthenticationType != ServerAuthenticationType.NtAuth && !server.IsAzure
                             ? WarningLevel.Info
                             : activeAlerts.GetWarningLevel(),
                     LevelValue = activeAlerts.GetLevelValue(false)

@@ -82,11 +82,11 @@ namespace SelsaRen.BusinessLayer.Managers
                             DatabasesCount = Communication.Invoke.GetAllDatabasesForServer(server).Count(),
                             ServerVersion = GetServerVersonInfo(server.ServerVersion),
                             StatusAlert = statusAlerts.FindAlertSummary(server),
-                            System = server.IsAzure ? allAlerts.FindAlertSummary(server, MeasurementType.AzureSystem) : allAlerts.FindAlertSummary(server, MeasurementType.System),
+                            System = server.IsAzure ? allAlerts.FindAlertSummary(server, MeasurementType.AzureMachine) : allAlerts.FindAlertSummary(server, MeasurementType.PerformanceCounter),
                             SqlServer = allAlerts.FindAlertSummary(server, MeasurementType.ClusterInstance),
                             Databases = allAlerts.FindAlertSummary(server, MeasurementType.Database),
-                            Query = allAlerts.FindAlertSummary(server, MeasurementType.Waits),
-                            Waits = allAlerts.FindAlertSummary(server, MeasurementType.WaitStatistics),
+                            Query = allAlerts.FindAlertSummary(server, MeasurementType.WaitStats),
+                            Waits = allAlerts.FindAlertSummary(server, MeasurementType.WaitStats),
                             ServerStatus = (int)server.GetServerStatus(),
                             ParentGroupName = Communication.Invoke.GetGroupById(server.GroupId).Name,
                             GroupName = groupHelpers.GetServerFullGroupName(groupId, server.GroupId),
@@ -257,7 +257,7 @@ namespace SelsaRen.BusinessLayer.Managers
         {
             // Only these two measurement types carry status alerts that must be removed from the
             // totals.
-            List<MeasurementType> measurementTypes = new List<MeasurementType> { MeasurementType.ClusterInstance, MeasurementType.System };
+            List<MeasurementType> measurementTypes = new List<MeasurementType> { MeasurementType.ClusterInstance, MeasurementType.PerformanceCounter };
 
             // A server listed more than once in statusAlerts has its subtraction applied again on
             // each pass. Each pass uses the first matching status summary.

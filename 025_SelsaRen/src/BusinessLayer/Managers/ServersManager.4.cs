@@ -253,7 +253,7 @@ namespace SelsaRen.BusinessLayer.Managers
             //get measurement config for disk from server devices
             // - get all measurements ids that are in device type measurement group
             List<MonitorDevices> devices = Communication.Invoke.GetDevicesMachine(server.ParentId, false)
-                .Where(x => x.DeviceType == MonitorDeviceType.PhysicalDrive || x.DeviceType == MonitorDeviceType.LogicalDrive).ToList();
+                .Where(x => x.DeviceType == MonitorDeviceType.PhysicalDisk || x.DeviceType == MonitorDeviceType.LogicalDisk).ToList();
             List<MonitorMeasurementConfig> configs = new List<MonitorMeasurementConfig>();
             // Device-group measurement ids are fetched once, outside the loop, and reused for
             // every drive.

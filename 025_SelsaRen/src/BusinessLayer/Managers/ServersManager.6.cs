@@ -390,7 +390,7 @@ namespace SelsaRen.BusinessLayer.Managers
                             }
                             model.FailoverServers = model.FailoverServers ?? new List<ServiceNodeModel>();
                             //In case if server have Failover Node we don't need to check Failover status of that node, because that node already have Failover Nodes.
-                            if (defaultNode && node.ClusterType != ClusterType.Base)
+                            if (defaultNode && node.ClusterType != ClusterType.NoCluster)
                             {
                                 bool? isFailoverNode = Monitor.Communication.Communication.Invoke.IsFailoverCluster(currentNode);
 

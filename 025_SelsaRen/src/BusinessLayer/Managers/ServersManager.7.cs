@@ -61,7 +61,7 @@ namespace SelsaRen.BusinessLayer.Managers
                                         MachineName = machineName,
                                         UserName = server.Username,
                                         Password = server.Password.DecryptPassword() ,
-                                        ClusterType = server.IsClustered.IsFailoverCluster() ? ClusterType.FailoverClusterNode : server.IsClustered,
+                                        ClusterType = server.IsClustered.IsFailoverCluster() ? ClusterType.FailoverNode : server.IsClustered,
                                         ClusterParent = server.IsClustered.IsFailoverCluster() ? (Guid?)server.Id : null
                                     }
                             );
@@ -153,7 +153,7 @@ namespace SelsaRen.BusinessLayer.Managers
 
             server.MachineName = node.MachineName;
 
-            if (node.ClusterType == ClusterType.FailoverClusterNode)
+            if (node.ClusterType == ClusterType.FailoverNode)
             {
                 Logger.Info("Failover node name is {0}", node.ServerName);
                 server.FailoverNodeName = node.ServerName;

@@ -273,7 +273,7 @@ namespace SelsaRen.BusinessLayer.Managers
                     if (oldServerCredentials == null)
                         return HubActionResultHelper.ErrorAction($"server with id {sc.ServerId} not exist.");
 
-                    if (sc.AuthenticationType == (int)ServerAuthenticationType.SqlServerAuthentication)
+                    if (sc.AuthenticationType == (int)ServerAuthenticationType.SqlAuth)
                     {
                         if (string.IsNullOrEmpty(sc.UserName) || string.IsNullOrEmpty(sc.Password))
                             return HubActionResultHelper.ErrorAction(GuiStrings.SqlServerAuthTypeUserAndPassError);

@@ -91,7 +91,7 @@ namespace SelsaRen.BusinessLayer.Managers
                     MeasurementType.ResourceDistribution,
                     MeasurementType.WaitsPerRMP,
                     MeasurementType.ResponseTimeMsPerRMP,
-                    MeasurementType.Databases,
+                    MeasurementType.Database,
                     MeasurementType.Agent,
                     MeasurementType.Replication,
                     MeasurementType.AlwaysOn,

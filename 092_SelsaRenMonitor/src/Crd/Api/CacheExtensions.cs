@@ -410,7 +410,7 @@ namespace SelsaRen.Monitor.Crd.Api
 			}
 		}
 
-		public static IEnumerable<T> GetMeasurmentsByType<T>(this ConcurrentDictionary<Guid, T> list, MeasurementType type, bool hierarchical, ClusterType isClustered = ClusterType.NotClustered)
+		public static IEnumerable<T> GetMeasurmentsByType<T>(this ConcurrentDictionary<Guid, T> list, MeasurementType type, bool hierarchical, ClusterType isClustered = ClusterType.NoCluster)
 				where T : IMonitorType
 		{
 			if (hierarchical)

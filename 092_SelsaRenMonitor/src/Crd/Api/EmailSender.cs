@@ -94,19 +94,19 @@ Metric '{measurement.Caption}'</br>
       // Sources are ordered by ParentId, which sets the order of machine and server sections in
       // the digest.
       var sources = MonitorCache.Cache.SourceDescs.Values
-        .Where(p => p.Type != MonitoredObjectType.None)
+        .Where(p => p.Type != MonitoredObjectType.NotSet)
         .OrderBy(x => x.ParentId)
         .ToList();
 
       foreach (var source in sources)
       {
-        if (source.Type == MonitoredObjectType.Machine || source.Type == MonitoredObjectType.SqlServer)
+        if (source.Type == MonitoredObjectType.Machine || source.Type == MonitoredObjectType.Server)
         {
           var currentAlerts = new List<MonitorAlertData>();
 
           // A server instance collects alerts from its child databases and from their children, in
           // addition to its own alerts added below.
-          if (source.Type == MonitoredObjectType.SqlServer)
+          if (source.Type == MonitoredObjectType.Server)
           {
             var databases = sources.Where(i => i.ParentId == source.Id).ToList();
             databases.ForEach(db => currentAlerts.AddRange(alerts.Where(i => i.SourceId == db.Id).ToList()));
@@ -145,7 +145,7 @@ Metric '{measurement.Caption}'</br>
                 alertsMessage = GenerateAlertInformationTable(alertsMessage, machineAlerts);
               }
             }
-            else if (source.Type == MonitoredObjectType.SqlServer)
+            else if (source.Type == MonitoredObjectType.Server)
             {
               // A server name of "." leaves out the instance part. Machine "M" with "." gives "M",
               // and with "INST" gives "M\INST".

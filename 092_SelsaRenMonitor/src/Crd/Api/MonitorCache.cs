@@ -307,7 +307,7 @@ namespace SelsaRen.Monitor.Crd.Api
                 {
                     //Email
                     var alertActions = AlertActions.Values.Where(i => i.ProfileId == config.AlertActionProfileId &&
-                        i.ActionType == AlertActionType.Email).ToList();
+                        i.ActionType == AlertActionType.SendEmail).ToList();
                     if (alertActions.Any())
                     {
                         // Any failure while resolving an email profile or SMTP settings is logged.
@@ -443,7 +443,7 @@ namespace SelsaRen.Monitor.Crd.Api
                     var availableDevices = Cache.Devices.Values.Where(i => i.DeviceType == deviceType)
                         .Select(i => i.Id)
                         .ToList();
-                    sources.AddRange(Cache.SourceDescs.Values.Where(s => measurement.Type == MeasurementType.Device && s.Type == MonitoredObjectType.NetworkInterface && availableDevices.Contains(s.DeviceId.Value)));
+                    sources.AddRange(Cache.SourceDescs.Values.Where(s => measurement.Type == MeasurementType.Device && s.Type == MonitoredObjectType.Device && availableDevices.Contains(s.DeviceId.Value)));
                 }
             }
 
@@ -498,7 +498,7 @@ namespace SelsaRen.Monitor.Crd.Api
         /// unless isAzure is set, in which case it is created from the measurement's own defaults.
         /// </summary>
         public IEnumerable<MonitorMeasurementConfig> GetMissingConfigForSource(Guid sourceId, MeasurementType type,
-            ClusterType appliesTo = ClusterType.None, bool changeEnabled = false, bool enabled = true)
+            ClusterType appliesTo = ClusterType.NoCluster, bool changeEnabled = false, bool enabled = true)
         {
             var configs = GetMissingConfigForSource(sourceId, type, false, false, appliesTo).ToList();
             if (changeEnabled)
@@ -510,7 +510,7 @@ namespace SelsaRen.Monitor.Crd.Api
 
         public IEnumerable<MonitorMeasurementConfig> GetMissingConfigForSource(Guid sourceId, MeasurementType type,
             bool forceEnabled,
-            bool isDeviceConfig = false, ClusterType isClustered = ClusterType.None,
+            bool isDeviceConfig = false, ClusterType isClustered = ClusterType.NoCluster,
             IEnumerable<MonitorDevices> devices = null, bool isGroupConfig = false, bool isAzure = false)
         {
             var parentId = GetParentId(sourceId, true);
@@ -523,11 +523,11 @@ namespace SelsaRen.Monitor.Crd.Api
                 // types. The filter keeps cluster-group measurements only when the cluster type
                 // matches: Always On excludes WSFC, and failover excludes availability groups.
                 measurments = Cache.Measurments.GetMeasurmentsByType(type, (MeasurementType.Processor != type && MeasurementType.Partition != type && MeasurementType.LogicalDisk != type && MeasurementType.Availability != type), isClustered)
-                    .Where(i => !(isClustered != ClusterType.None ||
+                    .Where(i => !(isClustered != ClusterType.NoCluster ||
                                   i.Group == MeasurementGroup.AvailabilityGroup ||
                                   i.Group == MeasurementGroup.AvailabilityGroupListener ||
-                                  i.Group == MeasurementGroup.WsfcCluster) ||
-                                (isClustered.IsAlwaysOnClustered() && i.Group != MeasurementGroup.WsfcCluster) ||
+                                  i.Group == MeasurementGroup.FailoverCluster) ||
+                                (isClustered.IsAlwaysOnClustered() && i.Group != MeasurementGroup.FailoverCluster) ||
                                 (isClustered.IsFailoverCluster() &&
                                  i.Group != MeasurementGroup.AvailabilityGroup &&
                                  i.Group != MeasurementGroup.AvailabilityGroupListener)).ToList();

@@ -210,7 +210,7 @@ namespace SelsaRen.Monitor.Crd.Api
                           ORDER BY {2}";
 
 			string filter = string.Empty;
-			if (server.CloudType == ServerCloudType.NO_CLOUD && database != null)
+			if (server.CloudType == ServerCloudType.None && database != null)
 			{
 				filter = string.Format("AND CAST(qp.value AS int) = {0}", database.DatabaseId);
 			}

@@ -171,7 +171,7 @@ namespace SelsaRen.Monitor.Crd.Api
             // Only Azure SQL and Amazon RDS servers are handled here. Every other cloud type
             // returns true without touching the server, as it does when the custom event is not
             // used.
-            if ((server.CloudType != ServerCloudType.NativeSqlAzure) && (server.CloudType != ServerCloudType.AmazonRds))
+            if ((server.CloudType != ServerCloudType.AzureSqlDatabase) && (server.CloudType != ServerCloudType.AmazonRds))
                 return true;
 
             if (!usingCustomEvent)
@@ -230,7 +230,7 @@ namespace SelsaRen.Monitor.Crd.Api
         {
             // Unlike create, start and stop, there is no usingCustomEvent flag here, so the drop
             // runs for every Azure or RDS server.
-            if ((server.CloudType != ServerCloudType.NativeSqlAzure) && (server.CloudType != ServerCloudType.AmazonRds))
+            if ((server.CloudType != ServerCloudType.AzureSqlDatabase) && (server.CloudType != ServerCloudType.AmazonRds))
                 return true;
 
             var sqlStatement = @"IF EXISTS (SELECT *
@@ -259,7 +259,7 @@ namespace SelsaRen.Monitor.Crd.Api
 
         public static bool StartSelsaRenDeadlockEvent(MonitorServer server, bool usingCustomEvent)
         {
-            if ((server.CloudType != ServerCloudType.NativeSqlAzure) && (server.CloudType != ServerCloudType.AmazonRds))
+            if ((server.CloudType != ServerCloudType.AzureSqlDatabase) && (server.CloudType != ServerCloudType.AmazonRds))
                 return true;
 
             if (!usingCustomEvent)
@@ -291,7 +291,7 @@ namespace SelsaRen.Monitor.Crd.Api
 
         public static bool StopSelsaRenDeadlockEvent(MonitorServer server, bool usingCustomEvent)
         {
-            if ((server.CloudType != ServerCloudType.NativeSqlAzure) && (server.CloudType != ServerCloudType.AmazonRds))
+            if ((server.CloudType != ServerCloudType.AzureSqlDatabase) && (server.CloudType != ServerCloudType.AmazonRds))
                 return true;
 
             if (!usingCustomEvent)

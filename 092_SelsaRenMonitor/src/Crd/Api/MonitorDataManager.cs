@@ -409,14 +409,14 @@ namespace SelsaRen.Monitor.Crd.Api
                     // Some types also pull in a related measurement type. AGStatus adds
                     // AGReplicaStatus alerts and Databases adds AvailabilityDatabases alerts, so
                     // one request covers both kinds.
-                    var measurementIdList = MonitorCache.Cache.Measurments.Values.Where(p => p.Type == type || (type == MeasurementType.AGStatus && p.Type == MeasurementType.AGReplicaStatus) || (type == MeasurementType.Databases && p.Type == MeasurementType.AvailabilityDatabases)).Select(t => t.Id).ToList();
+                    var measurementIdList = MonitorCache.Cache.Measurments.Values.Where(p => p.Type == type || (type == MeasurementType.AGStatus && p.Type == MeasurementType.AGReplicaStatus) || (type == MeasurementType.Database && p.Type == MeasurementType.AvailabilityDatabase)).Select(t => t.Id).ToList();
                     // Builds an SQL list such as ('id1', 'id2') that is placed straight into the
                     // IN clause below.
                     measurementIds = "('" + string.Join("', '", measurementIdList.ToArray()) + "')";
 
                     switch (type)
                     {
-                            case MeasurementType.Server:
+                            case MeasurementType.SqlServer:
                             // If the server id is not in the cache, this is null and the next line
                             // throws. The catch below then logs the error and returns an empty
                             // list.
@@ -439,7 +439,7 @@ namespace SelsaRen.Monitor.Crd.Api
                             sourcesIdList = MonitorCache.Cache.Devices.Values.Where(p => machineIds.Contains(p.ParentId)).Select(i => i.Id).ToList();
                             sourcesIdList.AddRange(machineIds);
                             break;
-                            case MeasurementType.Databases:
+                            case MeasurementType.Database:
                             sourcesIdList = MonitorCache.Cache.Databases.Values.Where(p => p.ParentId == serverId).Select(t => t.Id).ToList();
 
                             sourcesIdList.AddRange(MonitorCache.Cache.AvailabilityDatabases.Values.Where(p => p.ParentId == serverId).Select(t => t.Id).ToList());

@@ -75,12 +75,12 @@ WHERE
 
         public static bool IsAlwaysOnClustered(this ClusterType clusterType)
         {
-            return clusterType == ClusterType.AlwaysOn || clusterType == ClusterType.AlwaysOnFailover;
+            return clusterType == ClusterType.AlwaysOn || clusterType == ClusterType.Combined;
         }
 
         public static bool IsFailoverCluster(this ClusterType clusterType)
         {
-            return clusterType == ClusterType.Failover || clusterType == ClusterType.AlwaysOnFailover;
+            return clusterType == ClusterType.Failover || clusterType == ClusterType.Combined;
         }
 
         public static bool IsClusterNode(this Guid machineId)
@@ -298,7 +298,7 @@ WHERE
             var serverName = server.UserEnteredServerFullName;
             // Returns null for stand-alone servers, so only clustered servers get a new connection
             // here.
-            if (server.IsClustered == ClusterType.Stand_alone)
+            if (server.IsClustered == ClusterType.NoCluster)
             {
                 return null;
             }
@@ -624,7 +624,7 @@ WHERE
             switch (category)
             {
                 case NETWORK_INTERFACE_CATEGORY_NAME:
-                    return MonitorDeviceType.Network;
+                    return MonitorDeviceType.NetworkInterface;
 
                 case PHYSICAL_DISK_CATEGORY_NAME:
                     return MonitorDeviceType.PhysicalDisk;
@@ -632,7 +632,7 @@ WHERE
                 case LOGICAL_DISK_CATEGORY_NAME:
                     return MonitorDeviceType.LogicalDisk;
             }
-            return MonitorDeviceType.NA;
+            return MonitorDeviceType.None;
         }
 
         public static string GetServerFullName(this MonitorServer server)
@@ -856,13 +856,13 @@ WHERE
             // plain text. Any other type throws.
             switch (server.AuthenticationType)
             {
-                case ServerAuthenticationType.NT:
+                case ServerAuthenticationType.NtAuth:
                     return string.Format(CONNECTION_STRING_DATABASE_FORMAT, serverName, dbName, timeout, server.Encrypted);
-                case ServerAuthenticationType.SQL:
+                case ServerAuthenticationType.SqlAuth:
                     return string.Format(CONNECTION_STRING_SQL_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName, server.Username, server.Password.DecryptPassword(), timeout, server.Encrypted);
-                case ServerAuthenticationType.AzureActiveDirectory:
+                case ServerAuthenticationType.AzureADWithPassword:
                     return string.Format(CONNECTION_STRING_AZURE_AD_PASS_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName, server.Username, server.Password.DecryptPassword(), timeout, server.Encrypted);
-                case ServerAuthenticationType.AzureActiveDirectoryIntegrated:
+                case ServerAuthenticationType.AzureADIntegrated:
                     return string.Format(CONNECTION_STRING_AZURE_AD_INTEGRATED_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName , timeout, server.Encrypted);
                 default:
                     throw new InvalidOperationException();

@@ -9,11 +9,6 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         ExecuteSql,
         ExecuteCommmand,
         SendSNMPTrap,
-        SendEmail,
-        Email = SendEmail,
-        SqlCommand = ExecuteSql,
-        ExternalProcess = ExecuteCommmand,
-        SNMPTrap = SendSNMPTrap,
-        SNMP = SendSNMPTrap
+        SendEmail
     }
 }

@@ -15,7 +15,6 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         /// <summary>
         /// All is a filter value, not a state an alert can be in.
         /// </summary>
-        [Description("All")]All = 4,
-        NotResolved = NotFixed
+        [Description("All")]All = 4
     }
 }

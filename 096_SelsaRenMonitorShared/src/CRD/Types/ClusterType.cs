@@ -15,20 +15,6 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
         Combined = 4,
         CrdInCluster = 5,
         AvailabilityGroupNode = 6,
-        None = NoCluster,
-        NotClustered = NoCluster,
-        Stand_alone = NoCluster,
-        Standalone = NoCluster,
-        Default = NoCluster,
-        AvailabilityGroup = AlwaysOn,
-        FailoverCluster = Failover,
-        Clustered = Failover,
-        WSFC = Failover,
-        FailoverClusterNode = FailoverNode,
-        ClusterNode = FailoverNode,
-        AlwaysOnFailover = Combined,
-        ClusteredServer = Failover,
-        Base = NoCluster,
         AlwaysOnAvGroupListener = 7
     }
 }

@@ -8,10 +8,8 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
     public enum FilterOptions
     {
         Servers = 1,
-        Server = Servers,
         Groups = 2,
         Databases = 4,
-        Database = Databases,
         Machine = 8,
         System = 16,
         UserDefinedInstance = 32,

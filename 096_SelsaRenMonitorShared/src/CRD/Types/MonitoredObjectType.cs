@@ -7,14 +7,10 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
     public enum MonitoredObjectType
     {
         NotSet = 0,
-        None = NotSet,
         Machine = 1,
         Server = 2,
-        SqlServer = Server,
         Database = 3,
         Device = 4,
-        WmiSource = Device,
-        NetworkInterface = Device,
         Index = 9,
         AvailabilityReplica = 10,
         AvailabilityDatabase = 11,

@@ -7,15 +7,8 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
     public enum ServerAuthenticationType
     {
         NtAuth = 0,
-        NT = NtAuth,
-        Windows = NtAuth,
-        WindowsAuthentication = NtAuth,
         SqlAuth = 1,
-        SQL = SqlAuth,
-        SqlServerAuthentication = SqlAuth,
         AzureADWithPassword = 2,
-        AzureActiveDirectory = AzureADWithPassword,
-        AzureADIntegrated = 3,
-        AzureActiveDirectoryIntegrated = AzureADIntegrated
+        AzureADIntegrated = 3
     }
 }

@@ -7,7 +7,6 @@ namespace SelsaRen.Monitor.Shared.CRD.Types
     public enum UserRole
     {
         Administrator = 0,
-        Admin = Administrator,
         LimitedUser = 1
     }
 }

@@ -73,7 +73,7 @@ namespace SelsaRen.Monitor.Reporting.Model.HtmlModels.Base
                 monitoredMachine = Messenger.GetMachineById(sourceId);
                 categoricalName = string.Join(" - ", new string[]{tableBaseName,  monitoredMachine.MachineName });
             }
-            else if ((filterOptions & FilterOptions.Database) == FilterOptions.Database)
+            else if ((filterOptions & FilterOptions.Databases) == FilterOptions.Databases)
             {
                 monitoredDatabase = Messenger.GetDatabaseById(sourceId);
                 monitoredServer = Messenger.GetServerById(monitoredDatabase.ParentId);
@@ -126,8 +126,8 @@ namespace SelsaRen.Monitor.Reporting.Model.HtmlModels.Base
             switch (filterOptions)
             {
                 case FilterOptions.Machine: return "{server.ParentId}";
-                case FilterOptions.Server: return "{server.Id}";
-                case FilterOptions.Database: return "{database.Id}";
+                case FilterOptions.Servers: return "{server.Id}";
+                case FilterOptions.Databases: return "{database.Id}";
                 default: return string.Empty;
             }
         }
