@@ -34,7 +34,7 @@ namespace SelsaRen.Monitor.Reporting.Helper
 
             // The theme must be resolved before SetupFormatterOptions runs, because that method
             // reads s_theme to choose the colours.
-            s_theme = ThemeHelper.Instance.UseDefaultTheme ? Theme.Classic : ReportGenerator.Messenger.GetCurrentUserTheme(System.Threading.Thread.CurrentPrincipal.Identity.Name);
+            s_theme = ThemeHelper.Instance.UseDefaultTheme ? Theme.Light : ReportGenerator.Messenger.GetCurrentUserTheme(System.Threading.Thread.CurrentPrincipal.Identity.Name);
             // Truncation happens before parsing, so the highlighter only ever sees at most 500
             // characters when the option is on.
             content = ServiceOptions.Instance.LimitReportQueryTo500Chars ? content.Truncate(500) : content;
@@ -108,7 +108,7 @@ namespace SelsaRen.Monitor.Reporting.Helper
 
             // The elements are addressed by index rather than by name; any theme other than
             // Classic or LightBox keeps the plain black reset above.
-            if (s_theme == Theme.Classic)
+            if (s_theme == Theme.Light)
             {
                 //classic theme per element
                 gFmtOpt.HighlightingElements[12].SetForegroundInRGB("#aa8866");
@@ -140,7 +140,7 @@ namespace SelsaRen.Monitor.Reporting.Helper
                 gFmtOpt.HighlightingElements[28].SetForegroundInRGB("#800000");
                 gFmtOpt.HighlightingElements[29].SetForegroundInRGB("#800000");
             }
-            else if (s_theme == Theme.LightBox)
+            else if (s_theme == Theme.Dark)
             {
                 //lightbox theme per element
                 gFmtOpt.HighlightingElements[12].SetForegroundInRGB("#bc9458");

@@ -7,9 +7,6 @@ namespace SelsaRen.Monitor.Shared.Classes
     public enum Theme
     {
         Light = 0,
-        Dark = 1,
-        Default = Light,
-        Classic = Light,
-        LightBox = Dark
+        Dark = 1
     }
 }

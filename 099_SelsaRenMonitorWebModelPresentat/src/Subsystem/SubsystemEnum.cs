@@ -25,7 +25,6 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Subsystem
 
         [Description("Indexes")]
         Indexes = 9,
-        Databases = Database,
         ServerOverview = 10,
         QueryActivity,
         ClusterManagement,

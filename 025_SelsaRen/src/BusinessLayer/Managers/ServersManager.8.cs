@@ -462,7 +462,7 @@ namespace SelsaRen.BusinessLayer.Managers
             var serverDatabases = new List<Database>();
             switch (subsystemType)
             {
-                case SubsystemEnum.Databases:
+                case SubsystemEnum.Database:
                     serverDatabases = Invoke.GetAllDatabasesForServer(server)
                         .Select(x => new Database
                         {

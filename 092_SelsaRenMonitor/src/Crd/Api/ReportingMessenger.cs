@@ -46,11 +46,11 @@ namespace SelsaRen.Monitor.Crd.Api
 				// repeat, the first match wins.
 				var user = SelsaRen.Monitor.Communication.Communication.Invoke.GetAllUsers().FirstOrDefault(u => u.Username == username);
 				if (user == null)
-					return Theme.Default;
+					return Theme.Light;
 
                 var data = UserOptionsExporter.Deserialize<UserOptions>(user.Options);
 				if (data == null)
-					return Theme.Default;
+					return Theme.Light;
 
                 return data.Theme;
 			}
@@ -58,7 +58,7 @@ namespace SelsaRen.Monitor.Crd.Api
 			{
 				// Only the exception message is logged, not the stack trace.
 				Common.Logging.Logger.Error("Error while getting user options: " + e.Message);
-				return Theme.Default;
+				return Theme.Light;
 			}
 		}
 	}
