@@ -9,15 +9,6 @@ namespace SelsaRen.UnitTest.Objects
         Waiting,
         Running,
         Failure,
-        Success,
-
-        /// <summary>
-        /// The names the unit test screens (134) use for the same states
-        /// </summary>
-        Default = Unknown,
-        InProgress = Running,
-        Failed = Failure,
-        Error = Failure,
-        Successful = Success
+        Success
     }
 }

@@ -84,7 +84,7 @@ namespace SelsaRen.UnitTest.UI.Controls.Presenters
         private bool IsReportedObject(IObject obj)
         {
             return obj.ObjectType == Objects.ObjectType.Test &&
-                   (obj.State == Objects.State.Successful || obj.State == Objects.State.Failure);
+                   (obj.State == Objects.State.Success || obj.State == Objects.State.Failure);
         }
     }
 }

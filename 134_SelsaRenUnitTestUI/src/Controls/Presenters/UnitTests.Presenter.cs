@@ -364,7 +364,7 @@ namespace SelsaRen.UnitTest.UI.Controls.Presenters
 
             // The node is always reset to Default after a refresh, even when it was just removed,
             // and the parent states are recomputed from it.
-            matching.State = State.Default;
+            matching.State = State.Unknown;
             HandleStateChanged(matching);
         }
 
@@ -690,24 +690,24 @@ namespace SelsaRen.UnitTest.UI.Controls.Presenters
 
             // A child that is running marks the parent as running straight away, without looking
             // at the other children.
-            if (matching.State == State.InProgress)
+            if (matching.State == State.Running)
             {
-                parent.State = State.InProgress;
+                parent.State = State.Running;
             }
             else
             {
                 IObject[] childs = parent.Childs;
-                if (childs.Any(c => c.State == State.Error))
+                if (childs.Any(c => c.State == State.Failure))
                 {
-                    parent.State = State.Error;
+                    parent.State = State.Failure;
                 }
-                else if (childs.Any(c => c.State == State.Failed))
+                else if (childs.Any(c => c.State == State.Failure))
                 {
-                    parent.State = State.Failed;
+                    parent.State = State.Failure;
                 }
-                else if (childs.Any(c => c.State == State.Default))
+                else if (childs.Any(c => c.State == State.Unknown))
                 {
-                    parent.State = State.Default;
+                    parent.State = State.Unknown;
                 }
                 else  if (childs.All(c => c.State == State.Success))
                 {
