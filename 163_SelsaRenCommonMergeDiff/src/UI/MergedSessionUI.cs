@@ -745,7 +745,7 @@ namespace SelsaRen.Common.MergeDiff.UI
         {
             // With no external tool configured, the merged viewer's text is returned as-is, with
             // one newline appended.
-            if (Configuration.Configuration.INSTANCE.DefaultConflictResolutionTool == MergeTool.None)
+            if (Configuration.Configuration.INSTANCE.DefaultConflictResolutionTool == MergeTool.Integrated)
             {
                 return this.MergedTextUI.TextViewer.TextContent + Environment.NewLine;
             }

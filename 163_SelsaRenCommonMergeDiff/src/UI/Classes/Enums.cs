@@ -142,10 +142,6 @@ namespace SelsaRen.Common.MergeDiff.UI.Classes
             /// </summary>
             Integrated = 0,
 
-            /// <summary>
-            /// No external tool: the built-in merge view.
-            /// </summary>
-            None = Integrated,
 
             /// <summary>
             /// BeyondCompare merge tool will be used
