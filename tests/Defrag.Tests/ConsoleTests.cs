@@ -220,5 +220,18 @@ namespace Defrag.Tests
 			Assert.Equal(once, new PolicyScheduleViewModel(entity).DateTime);
 			Assert.Null(entity.GetNextRun(new DateTimeOffset(once.AddMinutes(1))));
 		}
+
+		// The policy editor's thresholds tab offers the scan modes as radio items captioned with the mode's name.
+		[Fact]
+		public void ThresholdTab_CaptionsTheScanModesWithTheirNames()
+		{
+			using (var thresholds = new ThresholdControl())
+			{
+				Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
+				all = c => c.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(all(child)));
+				var modes = all(thresholds).OfType<DevExpress.XtraEditors.RadioGroup>().Single();
+				Assert.Equal(new[] { "Limited", "Detailed", "Sampled" }, modes.Properties.Items.Select(i => i.Description));
+			}
+		}
 	}
 }
