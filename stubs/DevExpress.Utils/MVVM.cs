@@ -56,12 +56,14 @@ namespace DevExpress.Utils.MVVM
         }
 
         /// <summary>
-        /// SetBinding with the value converted on its way to the target and back.
+        /// SetBinding with the value converted on its way to the target and back (without converters, cast).
         /// </summary>
         public void SetBinding<TTarget, TTargetValue, TValue>(TTarget target, Expression<Func<TTarget, TTargetValue>> targetProperty,
-            Expression<Func<TViewModel, TValue>> viewModelProperty, Func<TValue, TTargetValue> convert, Func<TTargetValue, TValue> convertBack)
+            Expression<Func<TViewModel, TValue>> viewModelProperty, Func<TValue, TTargetValue> convert = null, Func<TTargetValue, TValue> convertBack = null)
             where TTarget : class
         {
+            convert = convert ?? (v => (TTargetValue)(object)v);
+            convertBack = convertBack ?? (v => (TValue)(object)v);
             string propertyName = ((MemberExpression)StripConvert(targetProperty.Body)).Member.Name;
             string path = MemberPath.Of(viewModelProperty.Body);
             if (target is Control control)
