@@ -25,6 +25,8 @@ namespace DevExpress.XtraBars.Navigation
 
     public class AccordionControlElement : System.ComponentModel.Component
     {
+        public AccordionControlElement() { }
+        public AccordionControlElement(ElementStyle style) { Style = style; }
         public string Name { get; set; }
         public string Text { get; set; }
         public ElementStyle Style { get; set; }

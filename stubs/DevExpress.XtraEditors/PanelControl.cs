@@ -11,5 +11,7 @@ namespace DevExpress.XtraEditors
         private DevExpress.Utils.AppearanceObject m_appearance;
         public void BeginInit() { }
         public void EndInit() { }
+        /// <summary>Kept as set: the panel scrolls as WinForms' Panel does.</summary>
+        public bool AlwaysScrollActiveControlIntoView { get; set; }
     }
 }

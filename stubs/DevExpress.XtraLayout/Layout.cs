@@ -137,9 +137,15 @@ namespace DevExpress.XtraLayout
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
     }
 
-    public class LayoutControlItem : BaseLayoutItem
+    public class LayoutControlItem : BaseLayoutItem, IBindableComponent
     {
         public LayoutControlItem() { }
+        /// <summary>Bindings of the item's own properties (e.g. ContentVisible), as a control's.</summary>
+        public ControlBindingsCollection DataBindings => m_dataBindings ?? (m_dataBindings = new ControlBindingsCollection(this));
+        private ControlBindingsCollection m_dataBindings;
+        public BindingContext BindingContext { get; set; } = new BindingContext();
+        /// <summary>Kept as set: the control keeps its own place in the item.</summary>
+        public DevExpress.Utils.VertAlignment ContentVertAlignment { get; set; }
         /// <summary>An item added to the group.</summary>
         public LayoutControlItem(LayoutControlGroup parent) { parent?.Items.Add(this); }
         public int BestFitWeight { get; set; } = 100;
