@@ -4,6 +4,9 @@ namespace SelsaRen.SourceControl.Domain.Options
     {
         File,
         Http,
-        Ssh
+        Ssh,
+        // gen B's linking wizard: a repository on a network share (UNC path) and Perforce's own connection
+        UNC,
+        EXTERNAL
     }
 }
