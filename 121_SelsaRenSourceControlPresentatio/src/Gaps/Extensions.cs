@@ -1,4 +1,4 @@
-// Missing from the first commit: the linking wizard's small extensions (casts, copies, JSON and file text, object-class names), written from their callers.
+// Missing from the first commit: the linking wizard's small extensions (copies (casts are the DevExpress.Utils stand-in's CastTo), JSON and file text, object-class names), written from their callers.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -8,11 +8,6 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.Extensions
 {
     public static class ObjectExtensions
     {
-        public static T CastTo<T>(this object value) where T : class
-        {
-            return (T)value;
-        }
-
         /// <summary>
         /// A copy of the value through its JSON form, so changing the copy leaves the value unchanged.
         /// </summary>

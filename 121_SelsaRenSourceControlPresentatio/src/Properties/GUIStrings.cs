@@ -7,9 +7,13 @@ namespace SelsaRen.SourceControl.Presentation.Properties
 
         internal static string ADD_MIGRATION_SCRIPT => "Add migration script";
 
+        internal static string ADVANCED_OPTIONS => "Advanced options";
+
         internal static string ALL_VERSIONS_OF_SELECTED_OBJECT => "All versions of selected object";
 
         internal static string ALREADY_ACTIVATED => "Already activated";
+
+        internal static string ALREADY_LINKED_SHARED => "Already linked shared";
 
         internal static string APPLYING => "Applying";
 
@@ -58,6 +62,8 @@ namespace SelsaRen.SourceControl.Presentation.Properties
         internal static string CHOOSE_SOLUTION => "Choose solution";
 
         internal static string CHOOSE_SOLUTION_TO_RESOLVE_CONFLICT => "Choose solution to resolve conflict";
+
+        internal static string CLOUD_LINK_PERMISSIONS => "Cloud link permissions";
 
         internal static string COMMIT => "Commit";
 
@@ -121,6 +127,8 @@ namespace SelsaRen.SourceControl.Presentation.Properties
 
         internal static string DISCONNECT_DATABASE_FROM_SOURCE_CONTROL => "Disconnect database from source control: {0}";
 
+        internal static string DedicatedAccordionBold => "Dedicated{0}{1}";
+
         internal static string EDIT_MIG_SCRIPT => "Edit mig script";
 
         internal static string EMPTY_HISTORY_INFO => "Empty history info: {0}";
@@ -132,6 +140,10 @@ namespace SelsaRen.SourceControl.Presentation.Properties
         internal static string FAILED_UPGRADE => "Failed upgrade";
 
         internal static string FILTER_FILES => "Filter files";
+
+        internal static string FO_DATABASE_WILL_BE_CREATED_QUESTION => "Fo database will be created question: {0}";
+
+        internal static string FRAMEWORK_DATABASE_CLOUD_TOOLTIP => "Framework database cloud tooltip";
 
         internal static string FRAMEWORK_OBJECTS_WILL_BE_UPGRADED_DEDICATED => "Framework objects will be upgraded dedicated";
 
@@ -169,13 +181,31 @@ namespace SelsaRen.SourceControl.Presentation.Properties
 
         internal static string INFO_MESSAGE_ADMIN_TAB => "Info message admin tab";
 
+        internal static string KEY_PAIR_PATH => "Key pair path";
+
         internal static string LABELS_NUMBER => "Labels number";
 
         internal static string LABEL_CANNOT_BE_CREATED_ON_AN_EMPTY_REPO => "Label cannot be created on an empty repo";
 
         internal static string LACK_OF_PERMISSIONS => "Lack of permissions: {0}, {1}, {2}, {3}, {4}";
 
+        internal static string LINKING_DB_TO_SC => "Linking db to sc";
+
         internal static string LOADING_LABELS => "Loading labels";
+
+        internal static string LOGIN_INFO => "Login info: {0} {1} {2}";
+
+        internal static string MAKE_SURE_HOST_NAME_IS_SPECIFIED => "Make sure host name is specified";
+
+        internal static string MAKE_SURE_HTTPS_CREDENTIALS_ARE_SPECIFIED => "Make sure https credentials are specified";
+
+        internal static string MAKE_SURE_PPK_KEY_PATH_IS_SPECIFIED => "Make sure ppk key path is specified";
+
+        internal static string MAKE_SURE_SC_REPO_IS_SPECIFIED => "Make sure sc repo is specified";
+
+        internal static string MAKE_SURE_SSH_CREDENTIALS_ARE_SPECIFIED => "Make sure ssh credentials are specified";
+
+        internal static string MAKE_SURE_WORKSPACE_IS_SPECIFIED => "Make sure workspace is specified";
 
         internal static string MERGE_BRANCH_NOT_IMPLEMENTED_FOR_WORKING_FOLDER => "Merge branch not implemented for working folder";
 
@@ -253,6 +283,8 @@ namespace SelsaRen.SourceControl.Presentation.Properties
 
         internal static string PRODUCT_PAGE_URL => "Product page url";
 
+        internal static string PROJECT_DOESNT_EXIST => "Project doesnt exist: {0}";
+
         internal static string PROJECT_HISTORY => "Project history";
 
         internal static string PROJECT_HISTORY_NOT_IMPLEMENTED_FOR_WORKING_FOLDER => "Project history not implemented for working folder";
@@ -303,6 +335,8 @@ namespace SelsaRen.SourceControl.Presentation.Properties
 
         internal static string SOURCE_DIR_DOESNT_EXIST => "Source dir doesnt exist";
 
+        internal static string SQL_LINK_PERMISSIONS => "Sql link permissions";
+
         internal static string SQL_SERVER => "Sql server";
 
         internal static string STATIC_DATA_NOT_MAPPED_INFO => "Static data not mapped info";
@@ -318,6 +352,8 @@ namespace SelsaRen.SourceControl.Presentation.Properties
         internal static string SYNC_SC_DATABASE_COMPILE_DATABASE => "Sync sc database compile database";
 
         internal static string SYNC_SC_DATABASE_CONTINUE_EXECUTION => "Sync sc database continue execution";
+
+        internal static string SharedAccordionBold => "Shared{0}{1}";
 
         internal static string TABLES_WITHOUT_KEY_INFO => "Tables without key info";
 

@@ -37,7 +37,7 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard
                 }
                 else if (dialogResult == DialogResult.Cancel)
                 {
-                    return info.SourceControlType == Interfaces.Types.SCNativeType.FolioOps
+                    return info.SourceControlType == SelsaRen.Common.SourceControl.Interfaces.Types.SCNativeType.Perforce
                             ? info.Depot
                             : info.RelativeProjectPath;
                 }

@@ -10,7 +10,7 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard
         /// </summary>
         public static void ChecksIfFODatabaseAlreadyCreatedByAnotherUser(SetupParameters parameters)
         {
-            if (parameters.DatabaseSetupInfo.DatabaseModel != DatabaseModel.SingleDb)
+            if (parameters.DatabaseSetupInfo.DatabaseModel != DatabaseModel.Shared)
             {
                 return;
             }

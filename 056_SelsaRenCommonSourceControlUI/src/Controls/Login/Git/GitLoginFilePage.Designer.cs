@@ -283,7 +283,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
             this.edtPassword.MinimumSize = new System.Drawing.Size(0, 22);
             this.edtPassword.Name = "edtPassword";
             this.edtPassword.Properties.AutoHeight = false;
-            this.edtPassword.Properties.NullValuePrompt = global::SelsaRen.Common.SourceControl.UI.Properties.GuiStrings.NOT_MANDATORY;
+            this.edtPassword.Properties.NullValuePrompt = global::SelsaRen.Common.SourceControl.UI.Properties.Resources.NOT_MANDATORY;
             this.edtPassword.Properties.UseSystemPasswordChar = true;
             this.edtPassword.Size = new System.Drawing.Size(233, 22);
             this.edtPassword.StyleController = this.layoutControl1;
@@ -295,7 +295,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
             this.edtUserName.MinimumSize = new System.Drawing.Size(0, 22);
             this.edtUserName.Name = "edtUserName";
             this.edtUserName.Properties.AutoHeight = false;
-            this.edtUserName.Properties.NullValuePrompt = global::SelsaRen.Common.SourceControl.UI.Properties.GuiStrings.NOT_MANDATORY;
+            this.edtUserName.Properties.NullValuePrompt = global::SelsaRen.Common.SourceControl.UI.Properties.Resources.NOT_MANDATORY;
             this.edtUserName.Size = new System.Drawing.Size(233, 22);
             this.edtUserName.StyleController = this.layoutControl1;
             this.edtUserName.TabIndex = 9;

@@ -19,7 +19,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
     {
         #region Fields
 
-        private readonly string m_prefixFile = $@"{Properties.Resources.FILE_PROTOCOL}://";
+        private readonly string m_prefixFile = $@"{Properties.ControlStrings.FILE_PROTOCOL}://";
         
         #endregion
         public SourceControlInfoViewModel ViewModel = new SourceControlInfoViewModel();
@@ -44,8 +44,8 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
         public GitLoginFilePage(SourceControlConnectionInfo model) : this()
         {
             ViewModel.Model = model;
-            ViewModel.Model.SourceControlType = SelsaRen.Common.SourceControl.Interfaces.Types.SCNativeType.Git;
-            ViewModel.Model.Protocol = Enums.SourceControlConnectionProtocol.LocalFile;
+            ViewModel.Model.SourceControlType = SelsaRen.Common.SourceControl.Interfaces.Types.SCNativeType.GIT;
+            ViewModel.Model.Protocol = SourceControlConnectionProtocol.File;
         }
 
         #endregion
@@ -68,7 +68,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
 
             var relativePath = ProjectSelector.ShowSelectProjectForm(
                 ViewModel.Model,
-                offerDatabaseSelection: true,
+                hasRootNode: true,
                 LinkingWizardForm.RefreshToken);
 
             //Empty is not considered as an error
@@ -176,7 +176,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
             string localRepoPath = edtRepository.Text.Trim();
             if (string.IsNullOrEmpty(localRepoPath))
             {
-                MetroMessage.Info(this, GuiStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
                 return false;
             }
             else if (!Directory.Exists(localRepoPath))

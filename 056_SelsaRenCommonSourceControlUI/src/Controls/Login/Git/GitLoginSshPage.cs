@@ -25,7 +25,7 @@ using SelsaRen.SourceControl.Domain.Options;
 namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
 {
     /// <summary>
-    /// Login page for <see cref="SCNativeType.Git"/> with SSH passphrase
+    /// Login page for <see cref="SCNativeType.GIT"/> with SSH passphrase
     /// </summary>
     internal partial class GitLoginSshPage : BaseControl, ILoginPage, IValidatable
     {
@@ -59,7 +59,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
         /// </summary>
         public GitLoginSshPage(SourceControlConnectionInfo model) : this()
         {
-            model.SourceControlType = SCNativeType.Git;
+            model.SourceControlType = SCNativeType.GIT;
             model.Protocol = SourceControlConnectionProtocol.Ssh;
             ViewModel.Model = model;
         }
@@ -161,7 +161,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
         {
             get
             {
-                return RepositoryType.Database;
+                return RepositoryType.Ssh;
             }
         }
         private string DefaultKeyPairPath
@@ -199,14 +199,14 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
         private void SetIcons()
         {
             btnRefreshBranches.Image = Icons.refresh.Small();
-            btnTest.Image = Icons.test_connection.Small();
-            pbRepoTooltip.Image = Icons.info.Small();
-            edtProject.Properties.Buttons[0].ImageOptions.Image = Icons.project_blue_open.Small();
+            btnTest.Image = Icons.Connection.Small();
+            pbRepoTooltip.Image = Icons.HelpOutline.Small();
+            edtProject.Properties.Buttons[0].ImageOptions.Image = Icons.FolderLine.Small();
         }
 
         private void SetLabels()
         {
-            lblKey.Text = GuiStrings.KEY_PAIR_PATH;
+            lblKey.Text = SelsaRen.SourceControl.Presentation.Properties.GUIStrings.KEY_PAIR_PATH;
         }
 
         private void pbRepoTooltip_MouseHover(object sender, EventArgs e)
@@ -240,7 +240,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
         {
             if (string.IsNullOrEmpty(edtRepository.Text))
             {
-                MetroMessage.Info(this, GuiStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
                 return false;
             }
 
@@ -249,7 +249,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Git
             if (string.IsNullOrEmpty(edtPassphrase.Text) ||
                 string.IsNullOrEmpty(edtKeyPairPath.Text) || !Directory.Exists(edtKeyPairPath.Text))
             {
-                MetroMessage.Info(this, GuiStrings.MAKE_SURE_SSH_CREDENTIALS_ARE_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_SSH_CREDENTIALS_ARE_SPECIFIED);
                 return false;
             }
 

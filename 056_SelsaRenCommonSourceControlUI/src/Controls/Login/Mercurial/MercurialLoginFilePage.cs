@@ -84,7 +84,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
         #endregion
 
         #region Properties
-        public RepositoryType RepoType => RepositoryType.Mercurial;
+        public RepositoryType RepoType => RepositoryType.File;
         #endregion
 
         #region Constructors
@@ -226,7 +226,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
             var localDir = edtRepository.Text.Trim();
             if (string.IsNullOrEmpty(localDir))
             {
-                MetroMessage.Info(this, GuiStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
                 return false;
             }
 
@@ -509,7 +509,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
             edtPassword.MinimumSize = new System.Drawing.Size(0, 22);
             edtPassword.Name = "edtPassword";
             edtPassword.Properties.AutoHeight = false;
-            edtPassword.Properties.NullValuePrompt = GuiStrings.NOT_MANDATORY;
+            edtPassword.Properties.NullValuePrompt = SelsaRen.Common.SourceControl.UI.Properties.Resources.NOT_MANDATORY;
             edtPassword.Properties.UseSystemPasswordChar = true;
             edtPassword.Size = new System.Drawing.Size(233, 22);
             edtPassword.StyleController = layoutControl1;
@@ -522,7 +522,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
             edtUserName.MinimumSize = new System.Drawing.Size(0, 22);
             edtUserName.Name = "edtUserName";
             edtUserName.Properties.AutoHeight = false;
-            edtUserName.Properties.NullValuePrompt = GuiStrings.NOT_MANDATORY;
+            edtUserName.Properties.NullValuePrompt = SelsaRen.Common.SourceControl.UI.Properties.Resources.NOT_MANDATORY;
             edtUserName.Size = new System.Drawing.Size(233, 22);
             edtUserName.StyleController = layoutControl1;
             edtUserName.TabIndex = 9;

@@ -42,7 +42,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial {
             // Whatever model is passed in is forced to Mercurial over HTTPS before the page takes
             // it, so this page only ever yields that type and protocol.
             model.SourceControlType = Common.SourceControl.Interfaces.Types.SCNativeType.Mercurial;
-            model.Protocol = Common.SourceControl.Enums.SourceControlConnectionProtocol.Https;
+            model.Protocol = SourceControlConnectionProtocol.Http;
             ViewModel.Model = model;
         }
 
@@ -141,7 +141,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial {
         {
             get
             {
-                return RepositoryType.Mercurial;
+                return RepositoryType.Web;
             }
         }
 
@@ -189,14 +189,14 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial {
         public bool Validate(bool silent = true) {
             if (string.IsNullOrEmpty(edtRepository.Text)) {
 
-                MetroMessage.Info(this, GuiStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
                 return false;
             }
             // Both username and password are required; an empty password is not allowed even when
             // it is not remembered.
             if (string.IsNullOrEmpty(edtUserName.Text) || string.IsNullOrEmpty(edtPassword.Text) ) {
 
-                MetroMessage.Info(this, GuiStrings.MAKE_SURE_HTTPS_CREDENTIALS_ARE_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_HTTPS_CREDENTIALS_ARE_SPECIFIED);
                 return false;
             }
 

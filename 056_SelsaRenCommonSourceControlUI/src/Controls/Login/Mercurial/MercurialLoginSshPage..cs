@@ -84,7 +84,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
 		public MercurialLoginSshPage(SourceControlConnectionInfo model) : this()
 		{
 			model.SourceControlType = SCNativeType.Mercurial;
-			model.Protocol = SourceControlConnectionProtocol.SSH;
+			model.Protocol = SourceControlConnectionProtocol.Ssh;
 			ViewModel.Model = model;
 		}
 
@@ -157,7 +157,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
 			fluent.SetBinding(edtProject, c => c.EditValue, vm => vm.Model.RelativeProjectPath, ProjectExtensions.ConvertToRootLead, ProjectExtensions.ConvertToNoRoot);
 		}
 
-		public RepositoryType RepoType => RepositoryType.REMOTE;
+		public RepositoryType RepoType => RepositoryType.Ssh;
 
 		private void SetIcons()
 		{
@@ -171,7 +171,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
 
 		private void SetLabels()
 		{
-			lblKeyPar.Text = GuiStrings.KEY_PAIR_PATH;
+			lblKeyPar.Text = SelsaRen.SourceControl.Presentation.Properties.GUIStrings.KEY_PAIR_PATH;
 		}
 
 		/// <summary>
@@ -201,7 +201,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
 		{
 			if (string.IsNullOrEmpty(edtRepository.Text))
 			{
-				MetroMessage.Info(this, GuiStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
+				MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
 				return false;
 			}
 
@@ -209,7 +209,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Mercurial
 			var path = edtKeyPairPath.Text.Trim();
 			if (string.IsNullOrEmpty(path))
 			{
-				MetroMessage.Info(this, GuiStrings.MAKE_SURE_PPK_KEY_PATH_IS_SPECIFIED);
+				MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_PPK_KEY_PATH_IS_SPECIFIED);
 				return false;
 			}
 			if (!File.Exists(path))

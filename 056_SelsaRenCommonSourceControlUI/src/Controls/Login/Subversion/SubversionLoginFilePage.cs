@@ -28,7 +28,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
     internal class SubversionLoginFilePage : BaseControl, ILoginPage, IValidatable
     {
         public SourceControlInfoViewModel ViewModel = new SourceControlInfoViewModel();
-        private readonly string m_prefixFile = Resources.FILE_PROTOCOL + "://";
+        private readonly string m_prefixFile = SelsaRen.Common.SourceControl.UI.Properties.ControlStrings.FILE_PROTOCOL + "://";
 
         public SubversionLoginFilePage()
         {
@@ -45,7 +45,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
         /// </summary>
         public SubversionLoginFilePage(SourceControlConnectionInfo model) : this()
         {
-            model.SourceControlType = SCNativeType.SubversionNative;
+            model.SourceControlType = SCNativeType.SVN;
             model.Protocol = SourceControlConnectionProtocol.File;
             ViewModel.Model = model;
         }
@@ -119,7 +119,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
                         vm.Model.StoreEncryptedPassword);
         }
 
-        public RepositoryType RepoType => RepositoryType.LocalFS;
+        public RepositoryType RepoType => RepositoryType.File;
        
         /// <summary>
         /// Only checks that the repository folder exists. On failure it sets Message and returns
@@ -145,7 +145,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
             var url = edtRepository.Text.Trim();
             if (string.IsNullOrEmpty(url))
             {
-                MetroMessage.Info(this, GuiStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
                 return false;
             }
 
@@ -159,9 +159,9 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
 
         private void SetIcons()
         {
-            btnTest.Image = SelsaRen.Common.UI.Icons.execute_file.Small();
-            pbRepoTooltip.Image = SelsaRen.Common.UI.Icons.help_info.Small();
-            edtProject.Properties.Buttons[0].ImageOptions.Image = SelsaRen.Common.UI.Icons.browse.Small();
+            btnTest.Image = SelsaRen.Common.UI.Icons.Connection.Small();
+            pbRepoTooltip.Image = SelsaRen.Common.UI.Icons.HelpOutline.Small();
+            edtProject.Properties.Buttons[0].ImageOptions.Image = SelsaRen.Common.UI.Icons.FolderLine.Small();
         }
 
         private void pbRepoTooltip_MouseHover(object sender, EventArgs e)
@@ -399,7 +399,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
             edtPassword.MinimumSize = new Size(0, 22);
             edtPassword.Name = "edtPassword";
             edtPassword.Properties.AutoHeight = false;
-            edtPassword.Properties.NullValuePrompt = GuiStrings.NOT_MANDATORY;
+            edtPassword.Properties.NullValuePrompt = SelsaRen.Common.SourceControl.UI.Properties.Resources.NOT_MANDATORY;
             edtPassword.Properties.UseSystemPasswordChar = true;
             edtPassword.Size = new Size(233, 22);
             edtPassword.StyleController = layoutControl1;
@@ -411,7 +411,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
             edtUserName.MinimumSize = new Size(0, 22);
             edtUserName.Name = "edtUserName";
             edtUserName.Properties.AutoHeight = false;
-            edtUserName.Properties.NullValuePrompt = GuiStrings.NOT_MANDATORY;
+            edtUserName.Properties.NullValuePrompt = SelsaRen.Common.SourceControl.UI.Properties.Resources.NOT_MANDATORY;
             edtUserName.Size = new Size(233, 22);
             edtUserName.StyleController = layoutControl1;
             edtUserName.TabIndex = 9;

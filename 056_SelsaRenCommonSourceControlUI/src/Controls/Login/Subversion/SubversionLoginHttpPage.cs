@@ -43,8 +43,8 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
         {
             // Type and protocol are always overwritten, so the caller's model ends up as
             // Subversion over HTTPS whatever it held before.
-            model.SourceControlType = SCNativeType.Subversion;
-            model.Protocol = SourceControlConnectionProtocol.Https;
+            model.SourceControlType = SCNativeType.SVN;
+            model.Protocol = SourceControlConnectionProtocol.Http;
             // Bound editors read from ViewModel.Model, so this assignment fills the page from the
             // passed model.
             ViewModel.Model = model;
@@ -103,7 +103,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
             mvvmContext.SetBinding(chkStoreEncryptedPassword, c => c.Checked, vm => vm.Model.StoreEncryptedPassword);
         }
 
-        public RepositoryType RepoType => RepositoryType.Subversion;
+        public RepositoryType RepoType => RepositoryType.Web;
 
         private void SetIcons()
         {
@@ -149,7 +149,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
         {
             if (string.IsNullOrEmpty(edtRepository.Text))
             {
-                MetroMessage.Info(this, GuiStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_SC_REPO_IS_SPECIFIED);
                 return false;
             }
 
@@ -157,7 +157,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
             // or empty text is rejected.
             if (string.IsNullOrEmpty(edtUserName.Text) || string.IsNullOrEmpty(edtPassword.Text))
             {
-                MetroMessage.Info(this, GuiStrings.MAKE_SURE_HTTPS_CREDENTIALS_ARE_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_HTTPS_CREDENTIALS_ARE_SPECIFIED);
                 return false;
             }
 

@@ -58,7 +58,7 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Views
         {
             // Type and protocol are set before FillRecent runs, and the model is only handed to
             // the view model afterwards.
-            model.SourceControlType = SCNativeType.SqlSourceControl;
+            model.SourceControlType = SCNativeType.Perforce;
             model.Protocol = SourceControlConnectionProtocol.EXTERNAL;
             model.FillRecent();
 
@@ -171,12 +171,12 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Views
             // Whitespace-only text passes both checks.
             if (string.IsNullOrEmpty(edtServer.Text))
             {
-                MetroMessage.Info(this, MAKE_SURE_HOST_NAME_IS_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_HOST_NAME_IS_SPECIFIED);
                 return false;
             }
             if (string.IsNullOrEmpty(edtWorkspace.Text))
             {
-                MetroMessage.Info(this, MAKE_SURE_WORKSPACE_IS_SPECIFIED);
+                MetroMessage.Info(this, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.MAKE_SURE_WORKSPACE_IS_SPECIFIED);
                 return false;
             }
 

@@ -19,11 +19,11 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Views
 
         public SubversionLoginControl(SourceControlConnectionInfo model): this()
         {
-            model.SourceControlType = Interfaces.Types.SCNativeType.Subversion;
+            model.SourceControlType = SelsaRen.Common.SourceControl.Interfaces.Types.SCNativeType.SVN;
 
             // Each tab keeps its own protocol-specific model, so switching tabs keeps what the
             // user typed on the other one.
-            subversionLoginHttpPage1.ViewModel.Model = model.FillSpecific(SourceControlConnectionProtocol.HTTP);
+            subversionLoginHttpPage1.ViewModel.Model = model.FillSpecific(SourceControlConnectionProtocol.Http);
             subversionLoginFilePage1.ViewModel.Model = model.FillSpecific(SourceControlConnectionProtocol.File);
             
             // Runs the tab handler once by hand so ViewModel.Model points at the HTTP settings
@@ -39,7 +39,7 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Views
                 ViewModel.Model = subversionLoginHttpPage1.ViewModel.Model;
                 // Protocol is set again on every switch because the model object is shared with
                 // the page and may carry another value.
-                ViewModel.Model.Protocol = SourceControlConnectionProtocol.HTTP;
+                ViewModel.Model.Protocol = SourceControlConnectionProtocol.Http;
             }
             else
             {

@@ -19,7 +19,6 @@ using SelsaRen.Common.UI.Controls;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.Misc;
 using SelsaRen.SourceControl.Presentation.UI.LinkingWizard;
-using SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Controls;
 using SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views;
 using SelsaRen.SourceControl.Presentation.UI.Options.Enums;
 using DevExpress.Utils.MVVM;
@@ -112,7 +111,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
 
                 m_advancedTab = new AccordionControlElement(ElementStyle.Group)
                 {
-                    Text = SelsaRen.Common.SourceControl.UI.Properties.GuiStrings.ADVANCED_OPTIONS,
+                    Text = SelsaRen.SourceControl.Presentation.Properties.GUIStrings.ADVANCED_OPTIONS,
                     Expanded = true,
                     Name = "AdvancedOptions"
                 };
@@ -179,13 +178,13 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
         {
             switch (scType ?? GetCurrentScType())
             {
-                case SCNativeType.Git:
+                case SCNativeType.GIT:
                     m_viewModel.Model.SourceControlConnectionInfo = m_gitLoginControl.Value.ViewModel.Model;
                     break;
                 case SCNativeType.Mercurial:
                     m_viewModel.Model.SourceControlConnectionInfo = m_mercurialLoginControl.Value.ViewModel.Model;
                     break;
-                case SCNativeType.Subversion:
+                case SCNativeType.SVN:
                     m_viewModel.Model.SourceControlConnectionInfo = m_subversionLoginControl.Value.ViewModel.Model;
                     break;
                 case SCNativeType.Perforce:
@@ -308,7 +307,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
 
         private static bool Link(SourceControlConnectionInfo sourceControlConnectionInfo, IProgressUpdate progress = null, bool skipMapping = false)
         {
-            Logger.Info(Resources.LOGIN_INFO, sourceControlConnectionInfo.Username, sourceControlConnectionInfo.RepositoryPath, sourceControlConnectionInfo.LocalProjectPath);
+            Logger.Info(SelsaRen.SourceControl.Presentation.Properties.GUIStrings.LOGIN_INFO, sourceControlConnectionInfo.Username, sourceControlConnectionInfo.RepositoryPath, sourceControlConnectionInfo.LocalProjectPath);
             if (skipMapping)
             {
                 return true;
@@ -358,7 +357,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
         private bool SkipMapping(SourceControlConnectionInfo connectionInfo)
         {
             var sourceControlType = connectionInfo.SourceControlType;
-            if (sourceControlType != SCNativeType.Git && sourceControlType != SCNativeType.Git)
+            if (sourceControlType != SCNativeType.GIT && sourceControlType != SCNativeType.GIT)
             {
                 return false;
             }
@@ -409,7 +408,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
             {
                 var sourceControlConnectionInfo = m_viewModel.Model.SourceControlConnectionInfo;
 
-                if (sourceControlConnectionInfo.Protocol == SourceControlConnectionProtocol.FILE)
+                if (sourceControlConnectionInfo.Protocol == SourceControlConnectionProtocol.File)
                 {
                     sourceControlConnectionInfo.Username = Environment.MachineName + "\\" + Environment.UserName;
                 }
@@ -440,7 +439,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
                 // have, Link only logs and returns true, so the existing mapping is not deleted.
                 // If linking fails, the partly created local root is removed so the next attempt
                 // starts from an empty folder.
-                if (!ProgressHelper.ShowProgress<bool>(this, new List<string> {GuiStrings.LINKING_DB_TO_SC}, progress => Link(sourceControlConnectionInfo, progress, IsRepositoryMapped()), true))
+                if (!ProgressHelper.ShowProgress<bool>(this, new List<string> {SelsaRen.SourceControl.Presentation.Properties.GUIStrings.LINKING_DB_TO_SC}, progress => Link(sourceControlConnectionInfo, progress, IsRepositoryMapped()), true))
                 {
                     if (Directory.Exists(sourceControlConnectionInfo.LocalRootPath))
                     {
@@ -497,7 +496,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
                 return true;
             }
 
-            MetroMessage.Info(s_linkingWizardForm, string.Format(GuiStrings.PROJECT_DOESNT_EXIST, sourceControlConnectionInfo.RelativeProjectPath));
+            MetroMessage.Info(s_linkingWizardForm, string.Format(SelsaRen.SourceControl.Presentation.Properties.GUIStrings.PROJECT_DOESNT_EXIST, sourceControlConnectionInfo.RelativeProjectPath));
 
             // The same rule as the folder-structure check applies: the mapping is removed only
             // when the driver supports a project type.
@@ -611,12 +610,12 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
             // Only Git and Mercurial login pages can report an existing mapping. Every other
             // system returns false.
             var scType = m_viewModel.Model.SourceControlConnectionInfo.SourceControlType;
-            if (scType != SCNativeType.Git && scType != SCNativeType.Mercurial)
+            if (scType != SCNativeType.GIT && scType != SCNativeType.Mercurial)
             {
                 return false;
             }
 
-            var user = scType == SCNativeType.Git ? m_gitLoginControl.Value.ActiveLoginControl : m_mercurialLoginControl.Value.ActiveLoginControl;
+            var user = scType == SCNativeType.GIT ? m_gitLoginControl.Value.ActiveLoginControl : m_mercurialLoginControl.Value.ActiveLoginControl;
             return user.IsRepositoryMapped;
         }
 
@@ -624,13 +623,13 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
         {
             switch (type)
             {
-                case SCNativeType.Git:
+                case SCNativeType.GIT:
                     accSystemLogin.Tag = m_gitLoginControl.Value;
                     break;
                 case SCNativeType.Mercurial:
                     accSystemLogin.Tag = m_mercurialLoginControl.Value;
                     break;
-                case SCNativeType.Subversion:
+                case SCNativeType.SVN:
                     accSystemLogin.Tag = m_subversionLoginControl.Value;
                     break;
                 case SCNativeType.Perforce:

@@ -24,7 +24,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
-using SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Controls;
+using SelsaRen.Common.SourceControl.UI;
 
 namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
 {
@@ -99,7 +99,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
                 // of null also skips the prompt, because null is not equal to false.
                 if (cloud == false && AvailableDatabases.Any() && !AvailableDatabases.Contains(cmbFrameworkDatabase.Text)
                                    && DialogResult.OK != MetroMessage.Question(this,
-                                       string.Format(GuiStrings.FO_DATABASE_WILL_BE_CREATED_QUESTION, cmbFrameworkDatabase.Text), MessageBoxButtons.OKCancel))
+                                       string.Format(SelsaRen.SourceControl.Presentation.Properties.GUIStrings.FO_DATABASE_WILL_BE_CREATED_QUESTION, cmbFrameworkDatabase.Text), MessageBoxButtons.OKCancel))
                 {
                     return false;
                 }
@@ -288,18 +288,18 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
         private void InitControls()
         {
             ImageCollection imageOptionsGroup = new ImageCollection();
-            imageOptionsGroup.Images.Add(Icons.sc_database.Small());
+            imageOptionsGroup.Images.Add(Icons.Database.Small());
 
             cmbFrameworkDatabase.Properties.SmallImages = imageOptionsGroup;
             cmbFrameworkDatabase.Properties.Items.Add(DEFAULT_DATABASE_NAME.AsImageList());
 
             InitAccordionMenu();
 
-            accDedicated.Image = Icons.sql_script_security.Large();
-            accShared.Image = Icons.sc_database.Large();
+            accDedicated.Image = Icons.Security.Large();
+            accShared.Image = Icons.Database.Large();
 
-            accDedicated.Text = string.Format(GuiStrings.DedicatedAccordionBold, Environment.NewLine, GuiStrings.DEDICATED_DESCRIPTION);
-            accShared.Text = string.Format(GuiStrings.SharedAccordionBold, Environment.NewLine, GuiStrings.SHARED_DESCRIPTION);
+            accDedicated.Text = string.Format(SelsaRen.SourceControl.Presentation.Properties.GUIStrings.DedicatedAccordionBold, Environment.NewLine, GuiStrings.DEDICATED_DESCRIPTION);
+            accShared.Text = string.Format(SelsaRen.SourceControl.Presentation.Properties.GUIStrings.SharedAccordionBold, Environment.NewLine, GuiStrings.SHARED_DESCRIPTION);
 
             // Both click handlers raise ModelChanged with a null sender.
             accDedicated.Click += (object sender, EventArgs args) => ModelChanged?.Invoke(null, DatabaseModel.Dedicated);
@@ -344,7 +344,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
             if (IsCloud() == true)
             {
                 SetFrameworkDbExclusive(DatabaseInfo.CurrentSession.DatabaseName);
-                infoTipFrameworkDatabase.SetTooltip(GuiStrings.FRAMEWORK_DATABASE_CLOUD_TOOLTIP, null);
+                infoTipFrameworkDatabase.SetTooltip(SelsaRen.SourceControl.Presentation.Properties.GUIStrings.FRAMEWORK_DATABASE_CLOUD_TOOLTIP, null);
                 return;
             }
             items.AddRange(dataSource.AsImageList());
@@ -417,7 +417,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
 
             if (e.Element == accDedicated && DatabaseInfo.IsAlreadyLinkedAsShared)
             {
-                MetroMessage.Info(ParentForm, GuiStrings.ALREADY_LINKED_SHARED);
+                MetroMessage.Info(ParentForm, SelsaRen.SourceControl.Presentation.Properties.GUIStrings.ALREADY_LINKED_SHARED);
                 e.Handled = true;
             }
 
@@ -504,7 +504,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
                 // grows in height to fit.
                 lblPermissionsText.Width = 87;
 
-                lblPermissions.Text = GuiStrings.CLOUD_LINK_PERMISSIONS;
+                lblPermissions.Text = SelsaRen.SourceControl.Presentation.Properties.GUIStrings.CLOUD_LINK_PERMISSIONS;
                 if (versionOfSqlServer == SQLServerVersion.SQLAzure)
                 {
                     if (IsFirstSharedUser())
@@ -538,7 +538,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
                 // were, so their earlier visibility stays in place.
                 if (IsFirstSharedUser() && !IsFrameworkDatabaseSet)
                 {
-                    lblPermissions.Text = GuiStrings.SQL_LINK_PERMISSIONS;
+                    lblPermissions.Text = SelsaRen.SourceControl.Presentation.Properties.GUIStrings.SQL_LINK_PERMISSIONS;
                     lblPermissionsText.Text = "<b>Control server</b>";
                     lblPermissionsText.Appearance.TextOptions.VAlignment = VertAlignment.Top;
 

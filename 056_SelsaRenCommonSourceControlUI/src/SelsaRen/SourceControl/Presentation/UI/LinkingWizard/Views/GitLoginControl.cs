@@ -31,7 +31,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
         private void SetModelGitSpecifics(SourceControlConnectionInfo sourceControlConnectionInfo)
         {
             // This changes the caller's model in place, not a copy.
-            sourceControlConnectionInfo.SourceControlType = Common.SourceControl.Interfaces.Types.SCNativeType.Git;
+            sourceControlConnectionInfo.SourceControlType = Common.SourceControl.Interfaces.Types.SCNativeType.GIT;
 
             // A null or empty branch both default to "master".
             if (string.IsNullOrEmpty(sourceControlConnectionInfo.ActiveBranch))
@@ -40,13 +40,13 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
             }
 
             this.gitHttpsLoginPage1.ViewModel.Model =
-                sourceControlConnectionInfo.FillSpecific(SourceControlConnectionProtocol.HTTPS);
+                sourceControlConnectionInfo.FillSpecific(SourceControlConnectionProtocol.Http);
 
             this.gitLoginSshPage1.ViewModel.Model =
-                sourceControlConnectionInfo.FillSpecific(SourceControlConnectionProtocol.SSH);
+                sourceControlConnectionInfo.FillSpecific(SourceControlConnectionProtocol.Ssh);
 
             this.gitLoginFilePage1.ViewModel.Model =
-                sourceControlConnectionInfo.FillSpecific(SourceControlConnectionProtocol.FileSystem);
+                sourceControlConnectionInfo.FillSpecific(SourceControlConnectionProtocol.File);
         }
 
 
@@ -60,7 +60,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
             {
                 ViewModel.Model = gitHttpsLoginPage1.ViewModel.Model;
 
-                ViewModel.Model.Protocol = SourceControlConnectionProtocol.HTTPS;
+                ViewModel.Model.Protocol = SourceControlConnectionProtocol.Http;
 
                 ActiveLoginControl = gitHttpsLoginPage1;
             }
@@ -68,7 +68,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
             {
                 ViewModel.Model = gitLoginFilePage1.ViewModel.Model;
 
-                ViewModel.Model.Protocol = SourceControlConnectionProtocol.FileSystem;
+                ViewModel.Model.Protocol = SourceControlConnectionProtocol.File;
 
                 ActiveLoginControl = gitLoginFilePage1;
             }
@@ -76,7 +76,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
             {
                 ViewModel.Model = gitLoginSshPage1.ViewModel.Model;
 
-                ViewModel.Model.Protocol = SourceControlConnectionProtocol.SSH;
+                ViewModel.Model.Protocol = SourceControlConnectionProtocol.Ssh;
 
                 ActiveLoginControl = gitLoginSshPage1;
             }
