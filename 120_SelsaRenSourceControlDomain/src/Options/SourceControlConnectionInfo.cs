@@ -45,6 +45,9 @@ namespace SelsaRen.SourceControl.Domain.Options
 
         public bool UseWindowsAuth { get; set; }
 
+        public SourceControlModel SourceControlModel => SourceControlType == SCNativeType.GIT || SourceControlType == SCNativeType.Mercurial || SourceControlType == SCNativeType.AzureDevOpsWithGit
+            ? SourceControlModel.Distributed : SourceControlModel.Server;
+
         /// <summary>
         /// The built drivers' connection settings for this link (SourceControlDriver.Driver): the
         /// reverse of OptionsConverter's old-to-new conversion.

@@ -82,26 +82,26 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
         /// </summary>
         private void SetBinding()
         {
-            ViewModel.FluentApi(components)
-                .SetBinding(
+            var fluent = ViewModel.FluentApi(components);
+                fluent.SetBinding(
                     edtUserName,
                     c => 
                         c.EditValue,
                     vm => 
-                        vm.Model.Username)
-            .SetBinding(
+                        vm.Model.Username);
+            fluent.SetBinding(
                     edtPassword,
                     c => 
                         c.EditValue,
                     vm => 
-                        vm.Model.Password)
-                .SetBinding(
+                        vm.Model.Password);
+                fluent.SetBinding(
                     edtRepository, 
                     c => 
                         c.EditValue,
                     vm => 
-                        vm.Model.RepositoryPath)
-                .SetBinding(
+                        vm.Model.RepositoryPath);
+                fluent.SetBinding(
                     edtProject,
                     c => 
                         c.EditValue, 
@@ -110,8 +110,8 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login.Subversion
                     prop => 
                         prop.ConvertToRootLead(),
                     ctrl => 
-                        ctrl.ConvertToNoRoot())
-                .SetBinding(
+                        ctrl.ConvertToNoRoot());
+                fluent.SetBinding(
                     chkStoreEncryptedPassword,
                     c => 
                         c.Checked, 

@@ -439,7 +439,7 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
                 // have, Link only logs and returns true, so the existing mapping is not deleted.
                 // If linking fails, the partly created local root is removed so the next attempt
                 // starts from an empty folder.
-                if (!ProgressHelper.ShowProgress<bool>(this, new List<string> {SelsaRen.SourceControl.Presentation.Properties.GUIStrings.LINKING_DB_TO_SC}, progress => Link(sourceControlConnectionInfo, progress, IsRepositoryMapped()), true))
+                if (!ProgressHelper.ShowProgress<bool>(this, new List<string> {SelsaRen.SourceControl.Presentation.Properties.GUIStrings.LINKING_DB_TO_SC}, progress => Link(sourceControlConnectionInfo, progress, IsRepositoryMapped())))
                 {
                     if (Directory.Exists(sourceControlConnectionInfo.LocalRootPath))
                     {

@@ -578,10 +578,10 @@ namespace SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Views
         {
             this.mainLayout = new DevExpress.XtraLayout.LayoutControl();
             this.infoTipFrameworkDatabase = new SelsaRen.Common.UI.Controls.InfoTipControl();
-            this.accordionOptionShared = new SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Controls.AccordionControlCustom();
+            this.accordionOptionShared = new SelsaRen.Common.SourceControl.UI.AccordionControlCustom();
             this.RootShared = new DevExpress.XtraBars.Navigation.AccordionControlElement();
             this.accShared = new DevExpress.XtraBars.Navigation.AccordionControlElement();
-            this.accordionOptionDedicated = new SelsaRen.SourceControl.Presentation.UI.LinkingWizard.Controls.AccordionControlCustom();
+            this.accordionOptionDedicated = new SelsaRen.Common.SourceControl.UI.AccordionControlCustom();
             this.RootDedicated = new DevExpress.XtraBars.Navigation.AccordionControlElement();
             this.accDedicated = new DevExpress.XtraBars.Navigation.AccordionControlElement();
             this.lblPermissions = new DevExpress.XtraEditors.LabelControl();
