@@ -184,5 +184,23 @@ namespace SourceControl.Tests
                 Assert.NotSame(editor.ComparisonOptions.Options, myDefaults.ComparisonOptions);
             }
         }
+
+        /// <summary>
+        /// The Object Explorer's go-offline command through the dispatcher: a Git link (distributed) turns offline
+        /// and back online, with the action center closed (the host answers that it is not shown).
+        /// </summary>
+        [Fact]
+        public void GoOnlineCommandTogglesAGitLinkOffline()
+        {
+            EventHandlerHelper.IsActionCenterVisible = () => false;
+            var link = new LinkDatabaseInfo();
+            link.SourceControlConnectionInfo.SourceControlType = SCNativeType.GIT;
+
+            SelsaRen.SourceControl.Presentation.Database.PresentationLayer.InvokeMenuCommand(MenuEnum.GoOnline, null, link, true, null, null, null);
+            Assert.True(link.IsLinkedInOffline);
+
+            SelsaRen.SourceControl.Presentation.Database.PresentationLayer.InvokeMenuCommand(MenuEnum.GoOnline, null, link, true, null, null, null);
+            Assert.False(link.IsLinkedInOffline);
+        }
     }
 }
