@@ -53,7 +53,7 @@ namespace SelsaRen.SelsaRenSourceControl_Package
             // Starts as true so the add-in only has to clear it to ask for the close to be held
             // back.
             canClose = true;
-            loader.QueryCloseLoader(ref canClose);
+            loader.QueryCloseLoader(out canClose);
             return base.QueryClose(out canClose);
         }
 
