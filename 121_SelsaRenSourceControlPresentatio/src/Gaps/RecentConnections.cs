@@ -22,7 +22,11 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard
         public void Update(SourceControlConnectionInfo connection)
         {
             Connections.RemoveAll(c => c.SourceControlType == connection.SourceControlType && c.Protocol == connection.Protocol);
-            Connections.Insert(0, connection);
+            // kept without its password: the file is plain JSON (the link's own options keep it encrypted)
+            var recent = JsonConvert.DeserializeObject<SourceControlConnectionInfo>(JsonConvert.SerializeObject(connection));
+            recent.Password = null;
+            recent.Passphrase = null;
+            Connections.Insert(0, recent);
         }
 
         public void Save()
