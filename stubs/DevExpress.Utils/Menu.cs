@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.Utils.Menu: a menu item (caption, click handler, image, shortcut) and the popup menu that shows such items.
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -35,7 +36,10 @@ namespace DevExpress.Utils.Menu
         }
     }
 
-    public class DXMenuItemCollection : Collection<DXMenuItem> { }
+    public class DXMenuItemCollection : Collection<DXMenuItem>
+    {
+        public DXMenuItem this[string caption] => this.FirstOrDefault(i => i.Caption == caption);
+    }
 
     /// <summary>A menu item that opens its own items.</summary>
     public class DXSubMenuItem : DXMenuItem

@@ -11,6 +11,10 @@ namespace DevExpress.XtraBars.Ribbon
         {
         }
 
+        public RibbonFormPainter(RibbonForm form, DevExpress.Skins.ISkinProvider provider) : base(form, provider)
+        {
+        }
+
         protected virtual Icon GetIcon()
         {
             return ((RibbonForm)Owner).Icon;

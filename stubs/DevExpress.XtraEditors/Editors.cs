@@ -284,6 +284,7 @@ namespace DevExpress.XtraEditors
         public ToolTipController ToolTipController { get; set; }
         public RepositoryItemPictureEdit Properties { get; } = new RepositoryItemPictureEdit();
         public IStyleController StyleController { get; set; }
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
         public object EditValue { get { return Image; } set { Image = value as Image; } }
         public SuperToolTip SuperTip { get; set; }
     }

@@ -231,7 +231,7 @@ namespace DevExpress.XtraEditors.Repository
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum CryptoServiceProvider { MD5, SHA1, MD5CryptoServiceProvider = MD5, SHA1CryptoServiceProvider = SHA1 }
+    public enum CryptoServiceProvider { MD5, SHA1, MD5CryptoServiceProvider = MD5, SHA1CryptoServiceProvider = SHA1, Managed }
 
     /// <summary>How editors compare images: the hash they use.</summary>
     public static class ImagesComparer

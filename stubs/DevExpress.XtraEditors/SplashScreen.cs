@@ -36,6 +36,11 @@ namespace DevExpress.XtraSplashScreen
             m_formType = splashFormType;
         }
 
+        public SplashScreenManager(UserControl parentControl, Type splashFormType, bool useFadeIn, bool useFadeOut, Type parentType)
+            : this(null, splashFormType, useFadeIn, useFadeOut, 0)
+        {
+        }
+
         public bool IsSplashFormVisible => m_form != null && m_form.Visible;
 
         public int ClosingDelay { get; set; }

@@ -32,6 +32,12 @@ namespace DevExpress.XtraTab
     }
     public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
 
+    public class XtraTabPageCollection : TabControl.TabPageCollection
+    {
+        public XtraTabPageCollection(TabControl owner) : base(owner) { }
+        public new XtraTabPage this[int index] => base[index] as XtraTabPage;
+    }
+
     public class XtraTabControl : TabControl, System.ComponentModel.ISupportInitialize
     {
         /// <summary>Right-to-left page order; Default leaves the control's own.</summary>
@@ -43,6 +49,10 @@ namespace DevExpress.XtraTab
         private XtraTabPage m_previous;
 
         public TabButtonShowMode HeaderButtonsShowMode { get; set; }
+
+        /// <summary>The pages, indexed as XtraTabPage.</summary>
+        public new XtraTabPageCollection TabPages => m_pages ?? (m_pages = new XtraTabPageCollection(this));
+        private XtraTabPageCollection m_pages;
 
         public XtraTabControl()
         {

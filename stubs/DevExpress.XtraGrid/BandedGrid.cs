@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress banded grid view (XtraGrid, not served by NuGet): a grid view whose bands group its columns under captions
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.ComponentModel;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Columns;
@@ -52,6 +53,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
     public class GridBandCollection : Collection<GridBand>
     {
         public void AddRange(GridBand[] bands) { foreach (var b in bands) Add(b); }
+        public GridBand this[string name] => this.FirstOrDefault(b => b.Name == name);
     }
 
     public class BandedGridView : GridView

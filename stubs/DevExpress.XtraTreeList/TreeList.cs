@@ -104,8 +104,11 @@ namespace DevExpress.XtraTreeList
 			{
 				m_dataSource = value;
 				RefreshDataSource();
+				DataSourceChanged?.Invoke(this, System.EventArgs.Empty);
 			}
 		}
+
+		public event System.EventHandler DataSourceChanged;
 
 		public TreeListNode FocusedNode
 		{
