@@ -57,6 +57,11 @@ namespace SelsaRen.Activation
         /// <summary>
         /// State that the Generate add-in reads with the Trial version; no licence or trial here gives it
         /// </summary>
-        Normal = 7
+        Normal = 7,
+
+        /// <summary>
+        /// State that Manage's console reads to lift its server limit; no licence or trial here gives it
+        /// </summary>
+        None = 8
     }
 }

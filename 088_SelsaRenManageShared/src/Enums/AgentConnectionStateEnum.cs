@@ -10,6 +10,7 @@ namespace SelsaRen.Manage.Shared.Enums
         /// <summary>
         /// Spelled as it stands; renaming changes name-based parsing.
         /// </summary>
-        Disconected
+        Disconected,
+        Unknown
     }
 }

@@ -13,6 +13,7 @@ namespace SelsaRen.Manage.Shared.Enums
         Offline,
         Refreshing,
         LoginError,
-        Unknown
+        Unknown,
+        Checking
     }
 }

@@ -17,6 +17,7 @@ namespace SelsaRen.Manage.Shared.Enums
         [Description("SQL Server")]
         SqlServer,
         ActiveDirectoryPassword,
-        ActiveDirectoryIntegrated
+        ActiveDirectoryIntegrated,
+        SqlLogin
     }
 }

@@ -1843,5 +1843,14 @@ namespace SelsaRen.Manage.Shared.Properties {
                 return ResourceManager.GetString("CannotStartUiServer", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select a server or a folder to see its health checks..
+        /// </summary>
+        public static string ErrorOnSelectedServerChanged {
+            get {
+                return ResourceManager.GetString("ErrorOnSelectedServerChanged", resourceCulture);
+            }
+        }
     }
 }

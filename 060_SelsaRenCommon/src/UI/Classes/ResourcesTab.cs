@@ -27,6 +27,7 @@ namespace SelsaRen.Common.UI.Classes
 		public event Action AboutClicked;
 		public event Action ActivateClicked;
 		public event Action SendLogsClicked;
+		public event Func<LogFilesCollector.CollectAdditionalLogs> OnCollectAdditionalLogs;
 
 		public RibbonPage ResourcePage { get; private set; }
 
@@ -37,7 +38,7 @@ namespace SelsaRen.Common.UI.Classes
 		{
 			BarButtonItem help = CreateButton("Help", Icons.Help, () => WebUtils.OpenBrowser(m_helpUrl));
 			BarButtonItem productPage = CreateButton("Product page", Icons.ProductPage, () => WebUtils.OpenBrowser(m_productPage));
-			BarButtonItem sendLogs = CreateButton("Send logs", Icons.SendLogs, () => SendLogsClicked?.Invoke());
+			BarButtonItem sendLogs = CreateButton("Send logs", Icons.SendLogs, SendLogs);
 			BarButtonItem about = CreateButton("About", Icons.About, () => AboutClicked?.Invoke());
 			BarButtonItem activate = CreateButton("Activate", Icons.Activate, () => ActivateClicked?.Invoke());
 			m_ribbon.Items.AddRange(new BarItem[] { help, productPage, sendLogs, about, activate });
@@ -54,6 +55,18 @@ namespace SelsaRen.Common.UI.Classes
 			ResourcePage = new RibbonPage { Text = "Resources" };
 			ResourcePage.Groups.AddRange(new[] { support, information });
 			m_ribbon.Pages.Add(ResourcePage);
+		}
+
+		private void SendLogs()
+		{
+			SendLogsClicked?.Invoke();
+			if (OnCollectAdditionalLogs == null)
+				return;
+			using (var form = new Forms.SendLogsForm(null))
+			{
+				form.OnCollectAdditionalLogs += OnCollectAdditionalLogs();
+				form.ShowDialog(m_ribbonOwner);
+			}
 		}
 
 		private BarButtonItem CreateButton(string caption, Icons icon, Action click)

@@ -4088,7 +4088,8 @@ namespace SelsaRen.Enforce.Engine.Model
 		public enum EngineApplication
 		{
 			SelsaRenEnforce,
-			SelsaRenManage
+			SelsaRenManage,
+			Docs
 		}
 
 		#region Fields
