@@ -1,5 +1,6 @@
 using SelsaRen.Manage.AgentUpdater;
 using SelsaRen.Manage.AgentUpdater.AgentUpdaterServiceReference;
+using SelsaRen.Manage.Communications;
 
 namespace SelsaRen.Manage.UI
 {

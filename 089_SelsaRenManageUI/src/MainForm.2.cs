@@ -130,7 +130,7 @@ namespace SelsaRen.Manage.UI
                             {
                                 instance.ServiceInstance.IsTrustedConnection = true;
                             }
-                            else if (instance.Authentication == AuthenticationType.Sql)
+                            else if (instance.Authentication == AuthenticationType.SqlServer)
                             {
                                 instance.ServiceInstance.IsTrustedConnection = false;
                             }
@@ -439,7 +439,7 @@ namespace SelsaRen.Manage.UI
 			else
 			{
 				documentationControl.SetCheckedServers(servers);
-				documentationControl.GenerateDocumentation(Shared.Enums.DocumentationFormat.CompiledHelp);
+				documentationControl.GenerateDocumentation(Shared.Enums.DocumentationFormat.CHM);
 			}
 		}
 
@@ -454,7 +454,7 @@ namespace SelsaRen.Manage.UI
 			else
 			{
 				documentationControl.SetCheckedServers(servers);
-				documentationControl.GenerateDocumentation(Shared.Enums.DocumentationFormat.LinkedHtml);
+				documentationControl.GenerateDocumentation(Shared.Enums.DocumentationFormat.HTML);
 			}
 		}
 
@@ -484,7 +484,7 @@ namespace SelsaRen.Manage.UI
 			else
 			{
 				documentationControl.SetCheckedServers(servers);
-				documentationControl.GenerateDocumentation((Shared.Enums.DocumentationFormat.Word2007));
+				documentationControl.GenerateDocumentation((Shared.Enums.DocumentationFormat.DOCX));
 			}
 		}
 
@@ -499,7 +499,7 @@ namespace SelsaRen.Manage.UI
 			else
 			{
 				documentationControl.SetCheckedServers(servers);
-				documentationControl.GenerateDocumentation(Shared.Enums.DocumentationFormat.Word97);
+				documentationControl.GenerateDocumentation(Shared.Enums.DocumentationFormat.DOC);
 			}
 		}
 

@@ -399,7 +399,7 @@ namespace SelsaRen.Manage.UI
                     try
                     {
                         ConnectionHelper.Connect(instance);
-                        instance.Status = ServerStatus.Available;
+                        instance.Status = Shared.Enums.ServerStatus.Online;
                     }
                     catch (Exception e)
                     {
@@ -417,14 +417,14 @@ namespace SelsaRen.Manage.UI
 
                     if (form.ShowDialog(this) == DialogResult.OK)
                     {
-                        instance.Status = ServerStatus.Available;
+                        instance.Status = Shared.Enums.ServerStatus.Online;
                         instance.CanConnect = true;
                     }
                     else
                     {
-                        instance.Status = ServerStatus.AccessDenied;
+                        instance.Status = Shared.Enums.ServerStatus.LoginError;
 
-                        if (instance.Type == InstanceType.DBEngine)
+                        if (instance.Type == InstanceType.SqlServer)
                         {
                             instance.CanConnect = false;
                         }

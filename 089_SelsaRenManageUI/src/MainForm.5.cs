@@ -11,6 +11,7 @@ using SelsaRen.Manage.Shared.Info;
 using SelsaRen.Manage.Shared.Properties;
 using SelsaRen.Manage.UI.Classes.Controller;
 using SelsaRen.Common.ReactiveTelemetry;
+using ScanWizard = SelsaRen.Discover.UI.Forms.ScanWizard;
 
 namespace SelsaRen.Manage.UI
 {

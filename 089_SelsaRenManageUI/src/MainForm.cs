@@ -451,7 +451,7 @@ namespace SelsaRen.Manage.UI
 
                 // A trial has no instance limit. Raising the allowance to int.MaxValue means the
                 // comparison below can never be true.
-                if (SelsaRen.Activation.ActivationManager.Instance(null).State == SelsaRen.Activation.ActivationState.Trial)
+                if (SelsaRen.Activation.ActivationManager.Instance(null).State == SelsaRen.Activation.ActivationState.Evaluation)
                 {
                     numberOfLicensec = int.MaxValue;
                 }

@@ -46,6 +46,7 @@ using SelsaRen.Manage.UI.Classes;
 using SelsaRen.Manage.UI.Classes.Installers;
 using SelsaRen.Manage.UI.Controls;
 using SelsaRen.Manage.UI.Properties;
+using Resources = SelsaRen.Manage.UI.Properties.Resources;
 using SelsaRen.Updater;
 using System.Threading.Tasks;
 using Microsoft.SqlServer.Management.Common;
@@ -173,7 +174,7 @@ namespace SelsaRen.Manage.UI
             // The file name carries the start date, so each run day gets its own log. A run that
             // passes midnight keeps writing to the earlier day's file.
             Logger.LogFileName = string.Format("SelsaRenManage.{0}.log", DateTime.Now.ToString("yyyyMMdd"));
-            Logger.Level = LoggingLevel.DEBUG;
+            Logger.Level = LoggingLevel.Debug;
             // 10 * 1024 * 1024 = 10,485,760 bytes.
             Logger.MaxLogSize = 10 * 1024 * 1024;
         }
@@ -216,13 +217,13 @@ namespace SelsaRen.Manage.UI
                 BonusSkins.Register();
                 SkinManager.EnableFormSkins();
 
-                ProductInfo.Instance.Initialize(SelsaRenProductId.SQLManage);
+                ProductInfo.Instance.Initialize(SelsaRenProductId.Manage);
                 ManageOptions.Instance.Load();
                 ManageOptions options = ManageOptions.Instance;
 
                 // Telemetry is tagged "Registered" or "Trial" from the activation state, so it
                 // must start after options load and before the themes and update check.
-                Telemetry.Instance.Initialize(ActivationManager.Instance().State == SelsaRen.Activation.ActivationState.Registered
+                Telemetry.Instance.Initialize(ActivationManager.Instance().State == SelsaRen.Activation.ActivationState.Activated
                     ? "Registered"
                     : "Trial", ManageOptions.Instance);
 

@@ -453,7 +453,7 @@ namespace SelsaRen.Manage.UI.Controls
             this.gcValue = new DevExpress.XtraGrid.Columns.GridColumn();
             this.Root = new DevExpress.XtraLayout.LayoutControlGroup();
             this.layoutControlItem1 = new DevExpress.XtraLayout.LayoutControlItem();
-            this.splashScreenManager1 = new DevExpress.XtraSplashScreen.SplashScreenManager(this, typeof(WaitForm1), true, true, typeof(System.Windows.Forms.UserControl));
+            this.splashScreenManager1 = new DevExpress.XtraSplashScreen.SplashScreenManager(this, typeof(SelsaRen.Discover.UI.WaitForm3), true, true, typeof(System.Windows.Forms.UserControl));
             ((System.ComponentModel.ISupportInitialize)(this.lcRoot)).BeginInit();
             this.lcRoot.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.sccInstanceView)).BeginInit();

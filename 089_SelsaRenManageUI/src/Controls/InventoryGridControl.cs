@@ -177,7 +177,7 @@ namespace SelsaRen.Manage.UI.Controls
                 server.Status = ServerStatus.Refreshing;
                 refreshServer.Add(Task.Run(() =>
                 {
-                    server.Status = ServerStatus.Analyzing;
+                    server.Status = ServerStatus.Connecting;
                     // Together with the sleep after the check, each task holds a thread-pool
                     // thread for at least one second.
                     Thread.Sleep(500);

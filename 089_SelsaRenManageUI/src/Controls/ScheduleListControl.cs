@@ -305,7 +305,7 @@ namespace SelsaRen.Manage.UI.Controls
             }
             // Each run and its polling happen on the calling thread while the wait dialog is
             // shown.
-            PleaseWait.Initialize();
+            PleaseWait.Initialize(null);
             PleaseWait.Show(Shared.Properties.Resources.PleaseWait, Shared.Properties.Resources.ScheduleRunning);
 
             foreach (var schedule in selectedSchedules)

@@ -399,7 +399,7 @@ namespace SelsaRen.Manage.UI.Controls
                     // Only instances of type Default_Instance get status, health and folder
                     // handling and are added to the list. Other registered instances are not
                     // shown.
-                    if (server.DiscoveryParams.ServerInstance.Type == SelsaRen.Common.Discovery.Enums.InstanceType.Default_Instance)
+                    if (server.DiscoveryParams.ServerInstance.Type == SelsaRen.Common.Discovery.Enums.InstanceType.SqlServer)
                     {
                         HealthCheckViewModel serverHealthChecks = XController.Repository.GetHealthChecks().FirstOrDefault(x => x.ServerId == server.Id.Value);
 
@@ -1430,7 +1430,7 @@ namespace SelsaRen.Manage.UI.Controls
 
                     tooltip.AppendLine(server.Address.ToString());
 
-                    object text = new DevExpress.XtraTreeList.ViewInfo.TreeListCellToolTipInfo(hi.Node, hi.Column, null);
+                    object text = new DevExpress.XtraTreeList.TreeListCellToolTipInfo(hi.Node, hi.Column, null);
 
                     // A null status is formatted as empty text.
                     if (server.DiscoveryParams != null && server.ServerStatus != ServiceControllerStatus.Running)

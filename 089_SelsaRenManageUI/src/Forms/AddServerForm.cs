@@ -171,7 +171,7 @@ namespace SelsaRen.Manage.UI.Forms
                         sqlServerDatasourceEditor.Session.StoreEncryptedPassword = false;
                         break;
 
-                    case SqlServerAuthenticationEnum.MixedMode:
+                    case SqlServerAuthenticationEnum.SqlServer:
                         sqlServerDatasourceEditor.Session.TrustedConnection = false;
                         sqlServerDatasourceEditor.Session.AuthenticationMethod = SqlAuthenticationMethod.NotSpecified;
                         sqlServerDatasourceEditor.Session.Login = OldConnectionInfo.SqlParameters.LoginInfo.Login;
@@ -196,7 +196,7 @@ namespace SelsaRen.Manage.UI.Forms
                         }
                         break;
 
-                    case SqlServerAuthenticationEnum.AzureActiveDirectory:
+                    case SqlServerAuthenticationEnum.ActiveDirectoryIntegrated:
                         sqlServerDatasourceEditor.Session.TrustedConnection = true;
                         sqlServerDatasourceEditor.Session.AuthenticationMethod = SqlAuthenticationMethod.NotSpecified;
                         sqlServerDatasourceEditor.Session.Login = WindowsIdentity.GetCurrent()?.Name;
@@ -236,7 +236,7 @@ namespace SelsaRen.Manage.UI.Forms
 
             if (sqlServerDatasourceEditor.Session.AuthenticationMethod == SqlAuthenticationMethod.NotSpecified)
             {
-                authenticationMode = sqlServerDatasourceEditor.Session.TrustedConnection ? SqlServerAuthenticationEnum.Windows : SqlServerAuthenticationEnum.MixedMode;
+                authenticationMode = sqlServerDatasourceEditor.Session.TrustedConnection ? SqlServerAuthenticationEnum.Windows : SqlServerAuthenticationEnum.SqlServer;
             }
 
             if (ConnectionMode == ConnectionMode.Server)
@@ -306,7 +306,7 @@ namespace SelsaRen.Manage.UI.Forms
 
                     ServiceInstance si = new ServiceInstance();
                     si.Version = portNo;
-                    si.Type = InstanceType.Sql;
+                    si.Type = Common.Discovery.Enums.InstanceType.SqlServer;
                     si.ComputerName = instanceAddress.MachineAddress;
                     si.Name = instanceAddress.InstanceName;
                     si.CanConnect = true;
@@ -316,14 +316,14 @@ namespace SelsaRen.Manage.UI.Forms
 
                     if (authenticationMode != SqlServerAuthenticationEnum.Windows)
                     {
-                        si.CorrectLogin = new Login { Authentication = AuthenticationType.SQLServer };
+                        si.CorrectLogin = new Login { Authentication = Common.Discovery.Enums.AuthenticationType.SqlServer };
                         si.Login = sqlServerDatasourceEditor.Session.Login;
                         si.Password = sqlServerDatasourceEditor.Session.Password;
                         si.IsTrustedConnection = false;
                     }
                     else
                     {
-                        si.CorrectLogin = new Login { Authentication = AuthenticationType.Windows };
+                        si.CorrectLogin = new Login { Authentication = Common.Discovery.Enums.AuthenticationType.Windows };
                         si.IsTrustedConnection = true;
                     }
                     var serverInstance = new Manage.Shared.Info.ServerInstance(si)
@@ -365,7 +365,7 @@ namespace SelsaRen.Manage.UI.Forms
                     }
                     // Only SQL instances go through the version check; any other type counts as
                     // supported.
-                    bool supported = instanceToAdd.DiscoveryParams.ServerInstance.Type == InstanceType.Sql ? IsSupported(instanceToAdd) : true;
+                    bool supported = instanceToAdd.DiscoveryParams.ServerInstance.Type == Common.Discovery.Enums.InstanceType.SqlServer ? IsSupported(instanceToAdd) : true;
                     List<SqlServerInfo> servers = XController.Repository.GetAllServers();
                     // Matches on ServiceInstance equality against every stored server. The else
                     // branch runs when a match exists or when the version check failed.

@@ -12,6 +12,7 @@ using SelsaRen.Enforce.Engine.Model;
 using SelsaRen.Common.Shared.Objects;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
+using SelsaRen.Defrag.Shared.Services;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Manage.Shared.Properties;

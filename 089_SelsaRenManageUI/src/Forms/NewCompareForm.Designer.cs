@@ -81,7 +81,7 @@ namespace SelsaRen.Manage.UI.Forms
             this.lciCancel = new DevExpress.XtraLayout.LayoutControlItem();
             this.lciOk = new DevExpress.XtraLayout.LayoutControlItem();
             this.popupMenu = new DevExpress.XtraBars.PopupMenu(this.components);
-            this.splashScreenManager1 = new DevExpress.XtraSplashScreen.SplashScreenManager(this, typeof(SelsaRen.Manage.UI.Controls.WaitForm1), true, true);
+            this.splashScreenManager1 = new DevExpress.XtraSplashScreen.SplashScreenManager(this, typeof(SelsaRen.Discover.UI.WaitForm3), true, true);
             ((System.ComponentModel.ISupportInitialize)(this.lcRoot)).BeginInit();
             this.lcRoot.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.tabControl)).BeginInit();

@@ -465,13 +465,13 @@ namespace SelsaRen.Manage.UI.Forms
                 attributionControlItemResult.Visibility = LayoutVisibility.Always;
 				switch (((RunInfoBase)runInfo).SuspendReason)
 				{
-				case RunInfoBase.SuspendReasonTypes.MaxErrorsReached:
+				case RunInfoBase.SuspendReasonTypes.Errors:
 					lblAttributionResult.Text = string.Format(Properties.Resources.SuspendedReasonMaxErrorsReached, dc.Options.ErrorCount.ConfigValue);
 					break;
-				case RunInfoBase.SuspendReasonTypes.MaxViolationsReached:
+				case RunInfoBase.SuspendReasonTypes.Violations:
 					lblAttributionResult.Text = string.Format(Properties.Resources.SuspendedReasonMaxViolationsReached, dc.Options.ViolationCount.ConfigValue);
 					break;
-				case RunInfoBase.SuspendReasonTypes.MaxImpactReached:
+				case RunInfoBase.SuspendReasonTypes.Impact:
 				// Any reason not listed falls back to the impact message.
 				default:
 					lblAttributionResult.Text = string.Format(Properties.Resources.SuspendedReasonMaxImpactReached, dc.Options.ImpactCount.ConfigValue);

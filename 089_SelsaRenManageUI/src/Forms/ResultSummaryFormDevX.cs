@@ -1,6 +1,7 @@
 using SelsaRen.Enforce.Engine.Model;
 using SelsaRen.Manage.Shared.Classes.Helpers;
 using SelsaRen.Manage.UI.Classes.Helpers;
+using WaitingOperation = SelsaRen.Manage.UI.Classes.Helpers.WaitingOperation;
 using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;

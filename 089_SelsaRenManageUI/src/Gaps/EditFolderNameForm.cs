@@ -38,6 +38,6 @@ namespace SelsaRen.Manage.UI.Forms
 
         public string FolderName { get { return m_name.Text.Trim(); } }
 
-        public FolderInfo SelectedFolder { get { return new FolderInfo() { Name = FolderName }; } }
+        public string SelectedFolder { get { return FolderName; } }
     }
 }

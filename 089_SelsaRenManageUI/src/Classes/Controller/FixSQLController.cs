@@ -93,7 +93,7 @@ namespace SelsaRen.Manage.UI.Classes.Controller
 
             string userName = sqlServer.DiscoveryParams.ServerInstance.Login;
             string userPass = sqlServer.DiscoveryParams.ServerInstance.Password;
-            bool isWindowsAuthentication = sqlServer.DiscoveryParams.ServerInstance.Authentication == Common.Discovery.Enums.AuthenticationType.WindowsAuthentication;
+            bool isWindowsAuthentication = sqlServer.DiscoveryParams.ServerInstance.Authentication == Common.Discovery.Enums.AuthenticationType.Windows;
 
             // The connection uses the serverName that was passed in, not the address of the
             // matched server, and always targets master.

@@ -321,7 +321,7 @@ namespace SelsaRen.Manage.UI.Classes.Controller
           
             if (isDomain)
             {
-                await DiscoveryController.Instance.Scan(fromFirstScan: false);
+                await DiscoveryController.Instance.Scan();
                 XController.Repository.LogDiscoveryActivity(quickScanSettings.IsDomainChecked, InitializationType.QuickAction);
                 return true;
             }

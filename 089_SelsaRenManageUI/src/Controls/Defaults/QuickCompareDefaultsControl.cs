@@ -175,7 +175,7 @@ namespace SelsaRen.Manage.UI.Controls.Defaults
             // The selection is identified by its description text, not its index, so enum
             // descriptions must be distinct. A type matching neither branch leaves the lookup
             // unchanged.
-            if (typeStr == ComparisonServerTypeEnum.Server.GetDescription())
+            if (typeStr == ComparisonServerTypeEnum.SQLServer.GetDescription())
             {
                 // Address is both shown and stored, so EditValue holds the address string, which
                 // GetQuickComparisonSettings maps back to a server Id.

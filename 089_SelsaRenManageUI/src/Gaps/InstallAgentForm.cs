@@ -1,0 +1,56 @@
+// Written from its caller (the console's start when no agent service is found): offers to install the agent on this
+// machine with the agent's setup; OK when it is installed.
+using System;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using SelsaRen.Common.Logging;
+
+namespace SelsaRen.Manage.UI.Forms
+{
+    public class InstallAgentForm : XtraForm
+    {
+        private readonly Label m_status = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
+        private readonly Button m_install = new Button { Text = "Install" };
+
+        public InstallAgentForm(string machineName)
+        {
+            Text = "Install agent";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = MinimizeBox = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new System.Drawing.Size(380, 110);
+            m_status.Text = "No agent is installed on " + machineName + ". Install it now?";
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            m_install.Click += InstallClick;
+            buttons.Controls.AddRange(new Control[] { cancel, m_install });
+            Controls.Add(m_status);
+            Controls.Add(buttons);
+            CancelButton = cancel;
+        }
+
+        private async void InstallClick(object sender, EventArgs e)
+        {
+            m_install.Enabled = false;
+            m_status.Text = "The agent is being installed...";
+            bool installed;
+            try
+            {
+                installed = await Task.Run(() => AgentSetup.Run());
+            }
+            catch (Exception ex)
+            {
+                Logger.Exception(ex);
+                installed = false;
+            }
+            if (installed)
+            {
+                DialogResult = DialogResult.OK;
+                return;
+            }
+            m_status.Text = "The agent could not be installed.";
+            m_install.Enabled = true;
+        }
+    }
+}

@@ -1,0 +1,52 @@
+// Written from its caller (the comparison tab's export): picks one of the snapshots the repository lists and saves a
+// copy of its file where the user chooses.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using SelsaRen.Manage.Shared.Classes;
+using SelsaRen.Manage.Shared.Info;
+using SelsaRen.Manage.UI.Classes.Controller;
+
+namespace SelsaRen.Manage.UI.Forms
+{
+    public class SelectSnapshotForm : XtraForm
+    {
+        private readonly ListBox m_snapshots = new ListBox { Dock = DockStyle.Fill };
+
+        public SelectSnapshotForm()
+        {
+            Text = "Export snapshot";
+            Width = 400;
+            Height = 320;
+            StartPosition = FormStartPosition.CenterParent;
+            foreach (SqlServerInfo snapshot in XController.Repository?.GetAllSnapshots() ?? new List<SqlServerInfo>())
+            {
+                m_snapshots.Items.Add(snapshot.SnapshotName);
+            }
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            var ok = new Button { Text = "Export" };
+            ok.Click += OkClick;
+            buttons.Controls.AddRange(new Control[] { cancel, ok });
+            Controls.Add(m_snapshots);
+            Controls.Add(buttons);
+            CancelButton = cancel;
+        }
+
+        private void OkClick(object sender, EventArgs e)
+        {
+            if (m_snapshots.SelectedItem == null)
+                return;
+            string name = m_snapshots.SelectedItem + ".xml";
+            using (var dialog = new SaveFileDialog { Filter = "Snapshot files (*.xml)|*.xml", FileName = name })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                File.Copy(Path.Combine(Utils.SnapshotsFolder, name), dialog.FileName, true);
+            }
+            DialogResult = DialogResult.OK;
+        }
+    }
+}
