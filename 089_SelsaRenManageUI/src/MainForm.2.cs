@@ -130,7 +130,7 @@ namespace SelsaRen.Manage.UI
                             {
                                 instance.ServiceInstance.IsTrustedConnection = true;
                             }
-                            else if (instance.Authentication == AuthenticationType.SqlServer)
+                            else if (instance.Authentication == AuthenticationType.CustomCredential)
                             {
                                 instance.ServiceInstance.IsTrustedConnection = false;
                             }

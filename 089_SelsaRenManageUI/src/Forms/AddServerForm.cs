@@ -316,7 +316,7 @@ namespace SelsaRen.Manage.UI.Forms
 
                     if (authenticationMode != SqlServerAuthenticationEnum.Windows)
                     {
-                        si.CorrectLogin = new Login { Authentication = Common.Discovery.Enums.AuthenticationType.SqlServer };
+                        si.CorrectLogin = new Login { Authentication = Common.Discovery.Enums.AuthenticationType.CustomCredential };
                         si.Login = sqlServerDatasourceEditor.Session.Login;
                         si.Password = sqlServerDatasourceEditor.Session.Password;
                         si.IsTrustedConnection = false;
