@@ -39,6 +39,7 @@ namespace SelsaRen.SourceControlTool.Options
                         if (s_options == null)
                         {
                             s_options = new ApplicationOptions();
+                            s_options.Load();
                         }
                     }
                 }
