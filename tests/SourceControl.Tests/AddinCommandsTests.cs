@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.SqlServer.Management.Common;
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using SelsaRen.Common.SC;
+using SelsaRen.Common.SourceControl;
+using SelsaRen.Common.SourceControl.Interfaces.Types;
+using SelsaRen.SourceControl.SC;
+using SelsaRen.SourceControl.SC.Cache;
+using SelsaRen.SourceControl.SC.Interfaces;
+using SelsaRen.SourceControl.Ssms.MenuFunctionalities;
+using SelsaRen.SourceControl.Ssms.SsmsLibrary;
+using SelsaRen.SourceControl.Ssms.WrapperClasses;
+using SelsaRen.SourceControlTool.Options;
+using SelsaRen.SourceControlUI.UI.Forms;
+using Xunit;
+
+namespace SourceControl.Tests
+{
+    /// <summary>
+    /// Gen A's add-in (124) over a link kept in its options file: the node tracker turns the saved link into the
+    /// database's mapping, the mapping opens the local Git repository, and the project history command shows what
+    /// was committed. The commit commands script each object from the live database first (see the README).
+    /// </summary>
+    public sealed class AddinCommandsTests : IDisposable
+    {
+        private readonly string m_root = Path.Combine(Path.GetTempPath(), "scaddin-" + Guid.NewGuid().ToString("N"));
+
+        public AddinCommandsTests()
+        {
+            ProductInfoInternal.ProductName = ProductInfoInternal.ProductName ?? "SelsaRen Source Control";
+            Directory.CreateDirectory(m_root);
+        }
+
+        public void Dispose()
+        {
+            foreach (var file in Directory.GetFiles(m_root, "*", SearchOption.AllDirectories))
+                File.SetAttributes(file, FileAttributes.Normal);
+            Directory.Delete(m_root, true);
+        }
+
+        private sealed class Node : INodeInformation
+        {
+            public string Name { get; set; }
+            public string Context { get; set; }
+            public string UrnPath { get; set; }
+            public SqlOlapConnectionInfoBase Connection { get; set; }
+            public INodeInformation Parent { get; set; }
+            public object this[string name] => null;
+            public object GetService(Type serviceType) => null;
+        }
+
+        /// <summary>SMO's connection string names MARS, which Mono's SqlConnectionStringBuilder does not know.</summary>
+        private sealed class NodeConnection : SqlConnectionInfo
+        {
+            public NodeConnection() : base("SRV1", "tester", "secret")
+            {
+            }
+
+            public override string ConnectionString => "Data Source=SRV1;User ID=tester;Password=secret";
+        }
+
+        private static string Texts(Control control)
+        {
+            return control.Text + " " + string.Join(" ", control.Controls.Cast<Control>().Select(Texts));
+        }
+
+        private static void Git(string folder, string args)
+        {
+            var info = new ProcessStartInfo("git", args) { WorkingDirectory = folder, UseShellExecute = false };
+            using (var process = Process.Start(info))
+            {
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void TwoScriptsCommittedThroughALinkFromTheOptionsFileAreInTheProjectHistory()
+        {
+            var remote = Path.Combine(m_root, "remote.git");
+            Git(m_root, "init --bare --initial-branch=master \"" + remote + "\"");
+            // the driver drops the slashes after file:, so the remote is named relative to the current folder
+            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
+            var remoteUrl = Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(remote)).ToString());
+            var local = Path.Combine(m_root, "local");
+            var link = new ScConnectionInfo
+            {
+                IsNative = true, SourceControlType = "Git", Server = "file:" + remoteUrl, UserName = "tester", Password = string.Empty,
+                Repository = string.Empty, Branch = "master", ProjectPath = "$", SourceControlFolder = local,
+                LastChangesFolder = Path.Combine(m_root, "lastchanges"), DatabaseModel = DatabaseModel.DedicatedDatabaseModel
+            };
+
+            // the link as the linking command keeps it in the options file
+            ApplicationOptions.OptionsFilePath = Path.Combine(m_root, ApplicationOptions.OPTIONS_FILE_NAME);
+            ApplicationOptions.Instance.ScConnections.Clear();
+            ApplicationOptions.Instance.ScConnections.Add(new ScInfoWrapper { Server = "SRV1", Database = "Sales", FrameworkVersion = 1.4m, SCInfo = new ScConnectionInfoEx(link, null, null) });
+            ApplicationOptions.Instance.Save();
+            ApplicationOptions.Instance.ScConnections.Clear();
+
+            // an Object Explorer refresh: the node tracker reloads the options and maps the linked databases
+            typeof(NodeTrackerBase).GetMethod("CheckForNewLinkedOrUnlinkedDatabases", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(new NodeTracker2008R2(), null);
+            DatabaseMappingInfo dmi = WrapperContainer.GetDatabaseMapping("SRV1", "Sales");
+            Assert.NotNull(dmi);
+            Assert.Equal(local, dmi.SourceControlPath);
+            Assert.NotNull(dmi.SourceControlSystemForDB);
+
+            // the repository calls of the dedicated commit (CommitChangesToSourceControlDedicated): each script
+            // from the last-changes folder into the source-control folder, then one commit of that folder; made on
+            // the link the mapping opened (the executor's own SCSystemForDBWithoutConnection is a new control that
+            // never logged in, see the README)
+            var scripts = new Dictionary<string, string>
+            {
+                { "Tables\\dbo.Orders.sql", "CREATE TABLE dbo.Orders (id int)" },
+                { "Views\\dbo.OpenOrders.sql", "CREATE VIEW dbo.OpenOrders AS SELECT id FROM dbo.Orders" }
+            };
+            ISourceControlSystem nsc = dmi.SourceControlSystemForDB;
+            foreach (var script in scripts)
+            {
+                string lastChanges = Path.Combine(dmi.LastChangesPath, script.Key.Replace('\\', Path.DirectorySeparatorChar));
+                Directory.CreateDirectory(Path.GetDirectoryName(lastChanges));
+                File.WriteAllText(lastChanges, script.Value);
+                string target = Path.Combine(dmi.SourceControlPath, script.Key.Replace('\\', Path.DirectorySeparatorChar));
+                var added = nsc.AddChangeForCommitting(lastChanges, target, CommitChangeType.Add, null);
+                Assert.False(added.IsError, added.ToString());
+            }
+            var committed = nsc.CommitChanges(dmi.SourceControlPath, "orders and open orders", dmi.RepoConnectionChecker.RepositoryConnectionAvailable, dmi.DatabaseSCConnectionInfo.TfsPolicyChecked);
+            Assert.False(committed.IsError, committed.ToString());
+
+            // Project history... on the database node
+            var node = new Node { Name = "Sales", Context = "Server[@Name='SRV1']/Database[@Name='Sales']", Connection = new NodeConnection() };
+            var context = new SsmsNodeContext(node);
+            List<string> comments = null;
+            List<string> changed = null;
+            string message = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var other = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal && !(f is ViewAllHistoryForm));
+                if (other != null)
+                {
+                    message = other.GetType().FullName + ": " + Texts(other);
+                    other.Close();
+                    return;
+                }
+                var form = Application.OpenForms.OfType<ViewAllHistoryForm>().FirstOrDefault();
+                if (form == null || !form.Visible)
+                    return;
+                timer.Stop();
+                var versions = (List<ISCVersion>)typeof(ViewAllHistoryForm).GetField("m_versions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                comments = versions.Select(v => v.Comment.Trim()).ToList();
+                // the user picks the commit: its changed scripts are listed
+                var grid = (DataGridView)typeof(ViewAllHistoryForm).GetField("m_versionsGrid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                int picked = comments.IndexOf("orders and open orders");
+                if (picked >= 0)
+                    grid.CurrentCell = grid.Rows[picked].Cells[0];
+                var list = (ListBox)typeof(ViewAllHistoryForm).GetField("m_changes", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                changed = list.Items.Cast<object>().Select(i => i.ToString()).ToList();
+                form.Close();
+            };
+            timer.Start();
+            new ViewHistoryFunctionality(null, null).InvokeViewAllHistory(context);
+            timer.Dispose();
+
+            Assert.True(message == null, message);
+            Assert.NotNull(comments);
+            Assert.Contains("orders and open orders", comments);
+            Assert.Contains(changed, c => c.Contains("dbo.Orders.sql"));
+            Assert.Contains(changed, c => c.Contains("dbo.OpenOrders.sql"));
+        }
+    }
+}
