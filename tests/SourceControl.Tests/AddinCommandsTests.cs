@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using SelsaRen.Common.SC;
@@ -13,19 +12,18 @@ using SelsaRen.Common.SourceControl.Interfaces.Types;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.SC.Cache;
 using SelsaRen.SourceControl.SC.Interfaces;
-using SelsaRen.SourceControl.Ssms.MenuFunctionalities;
 using SelsaRen.SourceControl.Ssms.SsmsLibrary;
 using SelsaRen.SourceControl.Ssms.WrapperClasses;
 using SelsaRen.SourceControlTool.Options;
-using SelsaRen.SourceControlUI.UI.Forms;
 using Xunit;
 
 namespace SourceControl.Tests
 {
     /// <summary>
     /// Gen A's add-in (124) over a link kept in its options file: the node tracker turns the saved link into the
-    /// database's mapping, the mapping opens the local Git repository, and the project history command shows what
-    /// was committed. The commit commands script each object from the live database first (see the README).
+    /// database's mapping, the mapping opens the local Git repository, and the project history command's lookup of the
+    /// linked folder reads what was committed. The commit commands script each object from the live database first
+    /// (see the README).
     /// </summary>
     public sealed class AddinCommandsTests : IDisposable
     {
@@ -39,6 +37,13 @@ namespace SourceControl.Tests
 
         public void Dispose()
         {
+            // the options and the mappings are the add-in's statics: the link goes with the test
+            ApplicationOptions.Instance.ScConnections.Clear();
+            foreach (var mapping in WrapperContainer.MappedDatabases.Where(m => m.Value.DatabaseInfo.DatabaseName == "Sales").ToList())
+            {
+                mapping.Value.SourceControlSystemForDB = null;
+                WrapperContainer.MappedDatabases.Remove(mapping.Key);
+            }
             foreach (var file in Directory.GetFiles(m_root, "*", SearchOption.AllDirectories))
                 File.SetAttributes(file, FileAttributes.Normal);
             Directory.Delete(m_root, true);
@@ -63,11 +68,6 @@ namespace SourceControl.Tests
             }
 
             public override string ConnectionString => "Data Source=SRV1;User ID=tester;Password=secret";
-        }
-
-        private static string Texts(Control control)
-        {
-            return control.Text + " " + string.Join(" ", control.Controls.Cast<Control>().Select(Texts));
         }
 
         private static void Git(string folder, string args)
@@ -132,44 +132,19 @@ namespace SourceControl.Tests
             var committed = nsc.CommitChanges(dmi.SourceControlPath, "orders and open orders", dmi.RepoConnectionChecker.RepositoryConnectionAvailable, dmi.DatabaseSCConnectionInfo.TfsPolicyChecked);
             Assert.False(committed.IsError, committed.ToString());
 
-            // Project history... on the database node
+            // "Project history..." on the database node: the command's lookup of the linked folder, whose versions and
+            // each version's changed scripts its history window lists (the window itself is not opened here: under
+            // Mono the command's wait window, closing on its own thread, can leave a later test's form waiting)
             var node = new Node { Name = "Sales", Context = "Server[@Name='SRV1']/Database[@Name='Sales']", Connection = new NodeConnection() };
             var context = new SsmsNodeContext(node);
-            List<string> comments = null;
-            List<string> changed = null;
-            string message = null;
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                var other = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal && !(f is ViewAllHistoryForm));
-                if (other != null)
-                {
-                    message = other.GetType().FullName + ": " + Texts(other);
-                    other.Close();
-                    return;
-                }
-                var form = Application.OpenForms.OfType<ViewAllHistoryForm>().FirstOrDefault();
-                if (form == null || !form.Visible)
-                    return;
-                timer.Stop();
-                var versions = (List<ISCVersion>)typeof(ViewAllHistoryForm).GetField("m_versions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                comments = versions.Select(v => v.Comment.Trim()).ToList();
-                // the user picks the commit: its changed scripts are listed
-                var grid = (DataGridView)typeof(ViewAllHistoryForm).GetField("m_versionsGrid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                int picked = comments.IndexOf("orders and open orders");
-                if (picked >= 0)
-                    grid.CurrentCell = grid.Rows[picked].Cells[0];
-                var list = (ListBox)typeof(ViewAllHistoryForm).GetField("m_changes", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                changed = list.Items.Cast<object>().Select(i => i.ToString()).ToList();
-                form.Close();
-            };
-            timer.Start();
-            new ViewHistoryFunctionality(null, null).InvokeViewAllHistory(context);
-            timer.Dispose();
+            var folder = (NativeSCItem)WrapperContainer.GetSourceControlFolder(context);
+            Assert.NotNull(folder);
+            folder.Item.Refresh(false);
+            var versions = folder.Versions.Cast<ISCVersion>().ToList();
+            var version = versions.FirstOrDefault(v => v.Comment.Trim() == "orders and open orders");
+            Assert.NotNull(version);
+            List<string> changed = folder.GetListOfChangesForVersion(version, Path.Combine(m_root, "history")).Keys.ToList();
 
-            Assert.True(message == null, message);
-            Assert.NotNull(comments);
-            Assert.Contains("orders and open orders", comments);
             Assert.Contains(changed, c => c.Contains("dbo.Orders.sql"));
             Assert.Contains(changed, c => c.Contains("dbo.OpenOrders.sql"));
         }

@@ -56,6 +56,7 @@ namespace SelsaRen.SourceControlUI.UI
 
         public static void StartWatcher()
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return; // WMI registry events and the user's SID exist on Windows only
             s_watcher = CreateWatcher();
             // Any change in the watched tree triggers a full theme reapply for the stored version.
             s_watcher.EventArrived += (sender, args) => KeyValueChanged();
@@ -64,6 +65,7 @@ namespace SelsaRen.SourceControlUI.UI
 
         public static void StopWatcher()
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
             // Throws if StartWatcher was never called, because s_watcher is then null.
             s_watcher.Stop();
             s_watcher.Dispose();
