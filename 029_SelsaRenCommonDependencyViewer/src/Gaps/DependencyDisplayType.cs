@@ -1,0 +1,10 @@
+namespace SelsaRen.Common.DependencyViewer.Shared
+{
+	public enum DependencyDisplayType
+	{
+		Of,
+		DependentByObjects,
+		Referenced,
+		DependentAndReferenced
+	}
+}

@@ -1,0 +1,10 @@
+namespace SelsaRen.Common.DependencyViewer.Shared
+{
+	public enum LayoutType
+	{
+		Hierarchical,
+		Circular,
+		Orthogonal,
+		Symmetric
+	}
+}

@@ -1,0 +1,6 @@
+namespace SelsaRen.Common.DependencyViewer.Shared
+{
+	public class SchemaItem
+	{
+	}
+}
