@@ -3,7 +3,7 @@ namespace SelsaRen.Comply.Gui
     /// <summary>
     /// The console's texts (its GuiStrings.resx is missing): the members the built screens read.
     /// </summary>
-    internal static class GuiStrings
+    internal static partial class GuiStrings
     {
         internal static string Cancel { get { return "Cancel"; } }
         internal static string Close { get { return "Close"; } }

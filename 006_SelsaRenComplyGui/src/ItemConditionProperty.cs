@@ -9,7 +9,7 @@ namespace SelsaRen.Comply.Gui
     /// A field a condition can filter on, as the condition value controls read it: its name, the
     /// values offered and how each value is shown and stored.
     /// </summary>
-    public class ItemConditionProperty
+    public partial class ItemConditionProperty
     {
         public ItemConditionProperty()
         {

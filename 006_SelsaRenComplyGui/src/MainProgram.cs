@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
+using SelsaRen.Comply.Gui.Alerting.Models.Base;
+using SelsaRen.Comply.Reports.Common;
 using SelsaRen.Comply.Shared.Communication;
 using SelsaRen.Comply.Shared.Versioning;
 using SelsaRen.Common.Misc;
@@ -139,6 +141,7 @@ namespace SelsaRen.Comply.Gui
             // Published statically so other code can reach the same manager instance; must be set
             // before Start.
             ClientCommunicationManager.StaticCommunicationManager = CommunicationManager;
+            ReportsModel.SendMessageHandler = (message, timeoutMiliseconds) => new BaseCommunicationViewModel().SendMessage(message, timeoutMiliseconds);
 
             CommunicationManager.Start();
         }

@@ -14,5 +14,13 @@ namespace SelsaRen.Comply.Gui
         {
             NewValues = newValues;
         }
+
+        /// <summary>
+        /// A control with one value (the custom reports' combo box) reports it alone.
+        /// </summary>
+        public ValuesChangedEventArgs(object newValue)
+        {
+            NewValues = new[] { newValue };
+        }
     }
 }

@@ -510,7 +510,7 @@ namespace SelsaRen.Comply.Reports.Shared
 }
 namespace SelsaRen.Comply.Reports
 {
-    public class DataSourceViewModel : NotifyPropertyChanged<DataSourceViewModel>
+    public partial class DataSourceViewModel : NotifyPropertyChanged<DataSourceViewModel>
     {
         private Guid m_id;
         private string m_name;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
@@ -17,7 +18,7 @@ namespace SelsaRen.Comply.Reports
 	/// <summary>
 	/// A non-intrusive class for UserOptionsForm. Property Changed event will fire from model, UserOptionsForm will just bind a method to this property to handle what happens in this case.
 	/// </summary>
-	public class UserOptionsViewModel : INotifyPropertyChanged
+	public partial class UserOptionsViewModel : INotifyPropertyChanged
 	{
 		/// <summary>
 		/// Throws if data.ActiveDataSource is null, as it is when the default lookup failed.
@@ -105,9 +106,9 @@ namespace SelsaRen.Comply.Reports
 		/// Each read opens a new manager and runs a fresh query, so bindings always see current
 		/// rows.
 		/// </summary>
-		public IEnumerable<DataSource> DataSources
+		public ObservableCollection<DataSourceViewModel> DataSources
 		{
-			get { return GetDataSources(); }
+			get { return m_dataSources ?? new ObservableCollection<DataSourceViewModel>(GetDataSources().Select(ds => new DataSourceViewModel(ds))); }
 		}
 
 		private IEnumerable<DataSource> GetDataSources()

@@ -5,11 +5,10 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
+using SelsaRen.Comply.Gui.AdvancedFilter;
 using SelsaRen.Comply.Gui.Filter;
 using SelsaRen.Comply.Gui.Reports.Classes;
-using SelsaRen.Comply.NotifyPropertyChanged_Helpers;
 using SelsaRen.Comply.Reports.Common;
-using SelsaRen.Comply.Reports.Common.Properties;
 using SelsaRen.Comply.Reports.Shared;
 using SelsaRen.Comply.Reports.Shared.Columns;
 using SelsaRen.Comply.Shared;
@@ -17,14 +16,10 @@ using SelsaRen.Comply.Shared.Alerts;
 using SelsaRen.Comply.Shared.Event;
 using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Comply.Shared.Packages;
-using Common.Db;
-using Common.ExtensionsMethods;
-using Common.Logging;
-using Common.Options.ValueInputControls;
-using Common.WPF.ValueInputControls;
+using SelsaRen.Comply.Shared.Types.Entities;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Input.Touch;
 using InstanceName = SelsaRen.Comply.InstanceName;
+using Condition = SelsaRen.Comply.Shared.Alerts.Condition;
 
 namespace SelsaRen.Comply.Gui.Reports
 {
@@ -259,21 +254,21 @@ namespace SelsaRen.Comply.Gui.Reports
             // their value sets and labels.
             return new List<ItemConditionProperty>()
                        {
-                         new ItemConditionProperty(InstanceName.GetName(c => c.ServerName), typeof(ConditionValueListBox), name: "Server",
-                            values: MainModel.AuditingServers.Select(s => s.ServerId.Name), key: InstanceName.GetName(p => p.FullName), hasPreview: true, matchingOperations: new[] { MatchingOperation.Equal, MatchingOperation.REGEX_LIKE }),
-                         new ItemConditionProperty(AuditEvent.GetName(c => c.DatabaseName), typeof(AdvancedObjectNameValueControl), mainModel: MainModel, name: "Database name", values: ParameterValue.GetLookup(Reports.Shared.Columns.ColumnType.DatabaseName),autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
-                         new ItemConditionProperty(AuditEvent.GetName(c => c.SchemaName), typeof(AdvancedObjectNameValueControl), mainModel: MainModel, name: "Schema name", values: ParameterValue.GetLookup(Reports.Shared.Columns.ColumnType.SchemaName),autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
-                         new ItemConditionProperty(AuditEvent.GetName(c => c.ObjectName), typeof(AdvancedObjectNameValueControl), mainModel: MainModel, name: "Object name", values: ParameterValue.GetLookup(Reports.Shared.Columns.ColumnType.ObjectName),autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
-                         new ItemConditionProperty(AuditEvent.GetName(c => c.LoginName), typeof(AdvancedObjectNameValueControl), mainModel: MainModel, name: "Login name", values: ParameterValue.GetLookup(Reports.Shared.Columns.ColumnType.LoginName), autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
-                         new ItemConditionProperty(AuditEvent.GetName(c=>c.ApplicationName),typeof(AdvancedObjectNameValueControl),mainModel: MainModel,name:Column.Columns[ColumnType.ApplicationName].NameForReport,values:ParameterValue.GetLookup(ColumnType.ApplicationName),autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
-                         new ItemConditionProperty(AuditEvent.GetName(c => c.ClientHostName), typeof(AdvancedObjectNameValueControl), mainModel: MainModel, name: "Client host", values: ParameterValue.GetLookup(Reports.Shared.Columns.ColumnType.HostName),autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
-                         new ItemConditionProperty(AuditEvent.GetName(c => c.TextData), typeof(ConditionValueTextBox), name: "Text data", matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))), 
-                         new ItemConditionProperty(AuditEvent.GetName(c => c.StartTime), typeof(ConditionValueDateTimePicker), name: "Date",matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(DateTime))),
-                         new ItemConditionProperty(AuditEvent.GetName(c => c.DataSourceName), typeof(ConditionValueListBox), name: "Data source",
-                            values: MainModel.AuditingServers.Select(s => s.ServerId.Name), key:InstanceName.GetName(p=>p.FullName), hasPreview: true, matchingOperations: new[]{MatchingOperation.Equal}),
-                         new ItemConditionProperty(AuditEvent.GetName(a=>a.EventSource), typeof(ConditionValueListBox), name: "Event source", values: new EventSourceParameterValue(true).EventSourceItems.Select(esi=>esi.EventSourceName).ToList(),hasPreview: true, matchingOperations: new[]{MatchingOperation.Equal}),
-                         new ItemConditionProperty(AuditEvent.GetName(a=>a.Operation), typeof(OperationFilterValueControl), name: "Server operation", values: Mappings.ServerOperationTypes, hasPreview:false, matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(OperationType)), keyLambda: p=>p.Operation), 
-                         new ItemConditionProperty(AuditEvent.GetName(a=>a.Operation), typeof(OperationFilterValueControl), name: "Database operation", values: Mappings.DatabaseOperationTypes, hasPreview:false, matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(OperationType)), keyLambda: p=>p.Operation), 
+                         new ItemConditionProperty(_<AuditEvent>.GetName(c => c.ServerName), typeof(ConditionValueListBox), name: "Server",
+                            values: MainModel.AuditingServers.Select(s => s.ServerId.Name), key: _<InstanceName>.GetName(p => p.FullName), hasPreview: true, matchingOperations: new[] { MatchingOperation.Equals, MatchingOperation.REGEX_LIKE }),
+                         new ItemConditionProperty(_<AuditEvent>.GetName(c => c.DatabaseName), typeof(AdvancedObjectNameValueControl), mainModel: MainModel, name: "Database name", values: ParameterValue.GetLookup(ColumnType.DatabaseName),autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
+                         new ItemConditionProperty(_<AuditEvent>.GetName(c => c.SchemaName), typeof(AdvancedObjectNameValueControl), mainModel: MainModel, name: "Schema name", values: ParameterValue.GetLookup(ColumnType.SchemaName),autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
+                         new ItemConditionProperty(_<AuditEvent>.GetName(c => c.ObjectName), typeof(AdvancedObjectNameValueControl), mainModel: MainModel, name: "Object name", values: ParameterValue.GetLookup(ColumnType.ObjectName),autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
+                         new ItemConditionProperty(_<AuditEvent>.GetName(c => c.LoginName), typeof(AdvancedObjectNameValueControl), mainModel: MainModel, name: "Login name", values: ParameterValue.GetLookup(ColumnType.LoginName), autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
+                         new ItemConditionProperty(_<AuditEvent>.GetName(c=>c.ApplicationName),typeof(AdvancedObjectNameValueControl),mainModel: MainModel,name:Column.Columns[ColumnType.ApplicationName].NameForReport,values:ParameterValue.GetLookup(ColumnType.ApplicationName),autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
+                         new ItemConditionProperty(_<AuditEvent>.GetName(c => c.ClientHostName), typeof(AdvancedObjectNameValueControl), mainModel: MainModel, name: "Client host", values: ParameterValue.GetLookup(ColumnType.ClientHostName),autoComplete: true,matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))),
+                         new ItemConditionProperty(_<AuditEvent>.GetName(c => c.TextData), typeof(ConditionValueTextBox), name: "Text data", matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(string))), 
+                         new ItemConditionProperty(_<AuditEvent>.GetName(c => c.StartTime), typeof(ConditionValueDateTimePicker), name: "Date",matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(DateTime))),
+                         new ItemConditionProperty(_<AuditEvent>.GetName(c => c.DataSourceName), typeof(ConditionValueListBox), name: "Data source",
+                            values: MainModel.AuditingServers.Select(s => s.ServerId.Name), key:_<InstanceName>.GetName(p=>p.FullName), hasPreview: true, matchingOperations: new[]{MatchingOperation.Equals}),
+                         new ItemConditionProperty(_<AuditEvent>.GetName(a=>a.EventSource), typeof(ConditionValueListBox), name: "Event source", values: new EventSourceParameterValue(true).EventSourceItems.Select(esi=>esi.EventSourceName).ToList(),hasPreview: true, matchingOperations: new[]{MatchingOperation.Equals}),
+                         new ItemConditionProperty(_<AuditEvent>.GetName(a=>a.Operation), typeof(OperationFilterValueControl), name: "Server operation", values: Mappings.ServerOperationTypes, hasPreview:false, matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(OperationType)), keyLambda: p=>p.Operation), 
+                         new ItemConditionProperty(_<AuditEvent>.GetName(a=>a.Operation), typeof(OperationFilterValueControl), name: "Database operation", values: Mappings.DatabaseOperationTypes, hasPreview:false, matchingOperations:ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(OperationType)), keyLambda: p=>p.Operation), 
                        }.OrderBy(p=>p.Description).ToList();
         }
 

@@ -1,4 +1,3 @@
-using SelsaRen.Comply.Gui.Classes;
 using SelsaRen.Comply.Reports.Shared.Columns;
 using System;
 using System.ComponentModel;

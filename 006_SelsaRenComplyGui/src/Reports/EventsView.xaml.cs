@@ -9,7 +9,6 @@ namespace SelsaRen.Comply.Gui.Reports
   using SelsaRen.Comply.Shared.Reports;
   using SelsaRen.Comply.Shared.Types;
   using SelsaRen.Comply.Shared.Types.Entities;
-  using SelsaRen.Comply.Shared.Types.Xml;
   using SelsaRen.Comply.Shared.UiHelpers;
   using Classes;
   using Microsoft.Win32;
@@ -41,7 +40,7 @@ namespace SelsaRen.Comply.Gui.Reports
       if(Model != null)
       {
         Model.Property( p => p.UserOptions )
-          .WhenChangedExecute( ( m, v ) => UpdateQuickExportButton( m.UserOptions.QuickExportFormat ), execute: false );
+          .WhenChangedExecute( ( m, v ) => UpdateQuickExportButton( m.UserOptions.QuickExportFormat ) );
 
         if(Model.UserOptions != null)
         {
@@ -478,10 +477,10 @@ namespace SelsaRen.Comply.Gui.Reports
         // A new definition makes the shown rows and columns stale, so both are cleared until the
         // report is generated again.
         Model.Property( m => m.CommonDefinition )
-          .WhenChangedExecute( (s, pn) => { events.ItemsSource = new List<EventView>(); events.Columns.Clear(); }, execute: false );
+          .WhenChangedExecute( (s, pn) => { events.ItemsSource = new List<EventView>(); events.Columns.Clear(); } );
 
         Model.Property( m => m.CustomDefinition )
-          .WhenChangedExecute( (s, pn) => { events.ItemsSource = new List<EventView>(); events.Columns.Clear(); }, execute: false );
+          .WhenChangedExecute( (s, pn) => { events.ItemsSource = new List<EventView>(); events.Columns.Clear(); } );
 
         Model.Property( m => m.CommonReport )
           .WhenChangedExecute( (s, pn) => {
@@ -495,7 +494,7 @@ namespace SelsaRen.Comply.Gui.Reports
             {
               events.Columns.Clear();
             }
-          }, execute: false );
+          } );
 
         Model.Property( m => m.CustomReport )
           .WhenChangedExecute( (s, pn) => {
@@ -507,7 +506,7 @@ namespace SelsaRen.Comply.Gui.Reports
             {
               events.Columns.Clear();
             }
-          }, execute: false );
+          } );
       }
     }
 

@@ -1,12 +1,10 @@
 using SelsaRen.Comply.Reports;
 using SelsaRen.Comply.Reports.Common;
-using SelsaRen.Comply.Reports.Controls;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Comply.Shared.Reports;
 using SelsaRen.Comply.Shared.Types;
 using SelsaRen.Comply.Shared.Types.Entities;
-using SelsaRen.Comply.Shared.Types.Reports;
 using SelsaRen.Comply.WebForms.Reports.Options;
 using System;
 using System.Collections.Generic;

@@ -44,20 +44,22 @@ namespace SelsaRen.Comply.Reports.Shared
 		{
             { MatchingOperation.Contains , "{0} LIKE '%' + {1} + '%'" },
             { MatchingOperation.NotContains , "{0} LIKE '%' + {1} + '%'" },
-            { MatchingOperation.Equal , "{0} = {1}" },
+            { MatchingOperation.Equals , "{0} = {1}" },
             { MatchingOperation.GreaterThan , "{0} > {1}" },
             { MatchingOperation.LessThan , "{0} < {1}" },
-            { MatchingOperation.NotEqual , "{0} = {1}" }
+            { MatchingOperation.NotEquals , "{0} = {1}" },
+            { MatchingOperation.REGEX_LIKE , "{0} LIKE {1}" }
         };
 
         public static Dictionary<MatchingOperation, string> UserFriendlyFilterOperatorFormats = new Dictionary<MatchingOperation, string>
 		{
             { MatchingOperation.Contains , "{0} contains {1}" },
             { MatchingOperation.NotContains , "{0} doesn't contain {1}" },
-            { MatchingOperation.Equal , "{0} is {1}" },
+            { MatchingOperation.Equals , "{0} is {1}" },
             { MatchingOperation.GreaterThan , "{0} is greater than {1}" },
             { MatchingOperation.LessThan , "{0} is less than {1}" },
-            { MatchingOperation.NotEqual , "{0} isn't {1}" }
+            { MatchingOperation.NotEquals , "{0} isn't {1}" },
+            { MatchingOperation.REGEX_LIKE , "{0} is like {1}" }
         };
 
         /// <summary>
@@ -91,7 +93,7 @@ namespace SelsaRen.Comply.Reports.Shared
 
                     if(!isUserFriendly)
                     {
-                        if (condition.MatchingOperation == MatchingOperation.Equal)
+                        if (condition.MatchingOperation == MatchingOperation.Equals)
                         {
                             filterExpression = "{0} IN ({1})";
                         }
@@ -160,7 +162,7 @@ namespace SelsaRen.Comply.Reports.Shared
                         {
                             // Several values are OR-ed, so the negative operations become NOT (a
                             // OR b), meaning the column matches none of the values.
-                            if (condition.MatchingOperation == MatchingOperation.NotContains || condition.MatchingOperation == MatchingOperation.NotEqual)
+                            if (condition.MatchingOperation == MatchingOperation.NotContains || condition.MatchingOperation == MatchingOperation.NotEquals)
                             {
                                 sql += "(NOT ({0}))".With(string.Join(" OR ", filterExpressions)); 
                             }
@@ -262,7 +264,7 @@ namespace SelsaRen.Comply.Reports.Shared
                     accessedObjectColumnExpression = UserFriendlyFilterOperatorFormats[MatchingOperation.Contains].With(Column.Columns[ColumnType.AccessedObjectsList].SourceExpressionAsString, item);
                 }
 
-                bool isNot = condition.MatchingOperation == MatchingOperation.NotContains || condition.MatchingOperation == MatchingOperation.NotEqual;
+                bool isNot = condition.MatchingOperation == MatchingOperation.NotContains || condition.MatchingOperation == MatchingOperation.NotEquals;
 
                 if (!string.IsNullOrWhiteSpace(items))
                 {

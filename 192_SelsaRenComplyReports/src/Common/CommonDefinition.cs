@@ -23,6 +23,7 @@ namespace SelsaRen.Comply.Reports.Common
     /// </summary>
     [Serializable]
     [Obfuscation(Exclude = true, ApplyToMembers = true)]
+    [System.Xml.Serialization.XmlInclude(typeof(Period))]
     public class CommonDefinition : ReportDefinition, INotifyPropertyChanged
     {
         public CommonDefinition()

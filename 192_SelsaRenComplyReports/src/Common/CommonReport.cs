@@ -21,7 +21,7 @@ namespace SelsaRen.Comply.Reports.Common
     /// Report driven by a CommonDefinition: turns its parameters into event filters, loads the RDLC
     /// templates, and fills the viewer for preview or export.
     /// </summary>
-    public class CommonReport : ReportBase<CommonDefinition>
+    public partial class CommonReport : ReportBase<CommonDefinition>
     {
         /// <summary>A list of report filters.</summary>
         protected List<ReportFilter> m_filters = new List<ReportFilter>();

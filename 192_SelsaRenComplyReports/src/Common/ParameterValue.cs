@@ -15,7 +15,7 @@ namespace SelsaRen.Comply.Reports.Common
     /// <summary>
     /// Represents a concrete parameter value.
     /// </summary>
-    public class ParameterValue : NotifyPropertyChanged<ParameterValue>
+    public partial class ParameterValue : NotifyPropertyChanged<ParameterValue>
     {
         private static ComplyDbManager s_manager;
         private static Lookups s_lookupsManager;
@@ -177,7 +177,7 @@ namespace SelsaRen.Comply.Reports.Common
                     LoadLookups();
                 }
 
-                return GetLookup(ParameterInfo.ColumnType).Values;
+                return GetLookupCache(ParameterInfo.ColumnType).Values;
             }
         }
 
@@ -196,11 +196,11 @@ namespace SelsaRen.Comply.Reports.Common
                     s_manager = new ComplyDbManager(conn, transaction, new ManagerContext() { IsDebug = false });
 
                     // Instance is read only after Initialize has run with the new manager.
-                    Lookups.Initialize(s_manager);
-                    s_lookupsManager = Lookups.Instance;
+                    Crd.Api.Lookups.Initialize(s_manager);
+                    s_lookupsManager = Crd.Api.Lookups.Instance;
                     foreach (var column in AutoCompleteColumns)
                     {
-                        GetLookup(column.Type).LoadAll();
+                        GetLookupCache(column.Type).LoadAll();
                     }
                 }
             }
@@ -228,7 +228,7 @@ namespace SelsaRen.Comply.Reports.Common
         /// Only the seven column types below have a lookup; any other type throws, so a column
         /// marked autocomplete needs a case here.
         /// </summary>
-        static ILookupCache GetLookup(ColumnType columnType)
+        static ILookupCache GetLookupCache(ColumnType columnType)
         {
             switch (columnType)
             {

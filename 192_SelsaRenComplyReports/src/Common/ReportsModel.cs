@@ -18,7 +18,7 @@ namespace SelsaRen.Comply.Reports.Common
     /// Holds the state of the reports screen; categories, the export model and user options are
     /// each loaded only once.
     /// </summary>
-    public class ReportsModel : NotifyPropertyChanged<ReportsModel>
+    public partial class ReportsModel : NotifyPropertyChanged<ReportsModel>
     {
         #region UserOptions
 

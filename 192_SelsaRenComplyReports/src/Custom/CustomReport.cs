@@ -18,7 +18,7 @@ namespace SelsaRen.Comply.Reports.Custom
     /// Custom report built from the landscape page template with the content report as its
     /// subreport, for preview or export.
     /// </summary>
-    public class CustomReport : ReportBase<ReportDefinition>
+    public partial class CustomReport : ReportBase<ReportDefinition>
     {
         private TemplateProcessor TemplateProcessor { get; set; }
 

@@ -20,7 +20,7 @@ namespace SelsaRen.Comply.Reports.Shared
     /// Base for report classes over the event view: holds the database manager, the pager, the
     /// loaded RDL definitions, the sort selection and the report parameters handed to the viewer.
     /// </summary>
-    public abstract class ReportBase<T> : NotifyPropertyChanged<ReportBase<T>> where T : ReportDefinition
+    public abstract partial class ReportBase<T> : NotifyPropertyChanged<ReportBase<T>> where T : ReportDefinition
     {
         protected List<GenericReportParameter> m_reportParameters = new List<GenericReportParameter>();
 

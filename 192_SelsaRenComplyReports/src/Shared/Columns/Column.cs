@@ -121,6 +121,7 @@ namespace SelsaRen.Comply.Reports.Shared.Columns
                             ReportColumnExpression = e => e.IsInternalEvent,
                             ValueType = ValueTypes.Bit
                         },
+                        new Column {Type = ColumnType.EventSource, SourceExpression = e => e.EventSource, ValueType = ValueTypes.Integer},
             };
 
             // ToDictionary throws on a duplicate Type, so each ColumnType may appear only once in

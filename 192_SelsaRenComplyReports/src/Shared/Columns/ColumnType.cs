@@ -23,6 +23,8 @@ namespace SelsaRen.Comply.Reports.Shared.Columns
         AccessedObjectsList,
 		RowNumber,
         EventType,
-        IsInternalEvent
+        IsInternalEvent,
+        EventSource,
+        PartionedTableSwoRegularTablesActivity
 	}
 }

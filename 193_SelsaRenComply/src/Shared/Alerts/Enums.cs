@@ -38,7 +38,11 @@ namespace SelsaRen.Comply.Shared.Alerts
 
 		[EnumMember]
 		[Description("is not one of")]
-		Exclude
+		Exclude,
+
+		[EnumMember]
+		[Description("is like")]
+		REGEX_LIKE
 	}
 
 	/// <summary>

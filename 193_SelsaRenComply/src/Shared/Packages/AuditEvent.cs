@@ -13,7 +13,7 @@ namespace SelsaRen.Comply.Shared.Packages
     /// One captured database audit event. Pack and Unpack give its compact archive form, CopyTo
     /// copies it to another instance, and LookupIds holds ids cached while storing it.
     /// </summary>
-    public class AuditEvent
+    public partial class AuditEvent
     {
         private Guid m_id;
         private string m_serverName;

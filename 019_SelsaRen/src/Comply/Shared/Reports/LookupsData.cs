@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Text;
-using SelsaRen.Comply.Entities;
 using System;
 
 namespace SelsaRen.Comply.Shared.Reports

@@ -13,7 +13,7 @@ namespace SelsaRen.Comply.Shared.Types.Entities
     [Entity(typeof(SelsaRen.Comply.Shared.Managers.EventManager), typeof(SelsaRen.Comply.Shared.Progresses.EventViewProgressDetail))]
     [Serializable]
     [Obfuscation(Exclude = true, ApplyToMembers = true)]
-    public class EventView : BaseEntity<Guid>
+    public partial class EventView : BaseEntity<Guid>
     {
         /// <summary>
         /// Events view name
