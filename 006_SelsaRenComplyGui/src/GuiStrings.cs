@@ -15,6 +15,7 @@ namespace SelsaRen.Comply.Gui
         internal static string SystemConfigIsMissingPleaseContactSupport { get { return "The system configuration is missing. Please contact support."; } }
         internal static string ThereAreNoMoreLeftDatabasesToAddForAuditing { get { return "There are no more databases left to add for auditing."; } }
         internal static string ProgressBarText { get { return "{0} of {1}"; } }
+        internal static string FilterSettingsHasBeenChanged { get { return "Filter settings changed - Apply or Cancel"; } }
         internal static string AllServersAreRunningFine { get { return "All servers are running fine."; } }
         internal static string ActivationExpiredMessage { get { return "The activation has expired."; } }
         internal static string DoYouReallyWantToCancelDataIntegrityCheck { get { return "Do you really want to cancel the data integrity check?"; } }

@@ -16,7 +16,7 @@ namespace SelsaRen.Comply.Gui.Filter
         {
             // The available set is a fresh copy of the database operation types, so the filter
             // control can change it without touching the shared mapping.
-            databaseOperationFilterControl.ControlInitialize(new HashSetEx<Shared.OperationType>(Shared.Event.Mappings.DatabaseOperationTypes), Model.OperationTypes);
+            databaseOperationFilterControl.ControlInitialize(new HashSetEx<Comply.Shared.OperationType>(Comply.Shared.Event.Mappings.DatabaseOperationTypes), Model.OperationTypes);
             objectsControl.ControlInitialize(Model);
 
             // Child controls are set up before the base initialization runs.

@@ -151,7 +151,7 @@ namespace SelsaRen.Comply.Gui.Filter
 
         private void m_operations_ListChanged(object sender, HashSetChangedEventArgs<OperationType> e)
         {
-            if (e.Reason == HashSetChangedReason.Add || e.Reason == HashSetChangedReason.Remove)
+            if (e.Reason == HashSetChangedReason.Added || e.Reason == HashSetChangedReason.Removed)
             {
                 // This copies set membership onto every checkbox item. Only Add and Remove reasons
                 // are mirrored; other reasons leave the items unchanged.
@@ -220,11 +220,11 @@ namespace SelsaRen.Comply.Gui.Filter
                 // FirstOrDefault returns null when no Audit category exists, and ConstructExpander
                 // reads category.SubCategories right away, so this layout needs an Audit category
                 // to be present.
-                TreeOperationCategory categoryForAudit = Categories.FirstOrDefault(c => c.Category == OperationCategory.Audit);
+                TreeOperationCategory categoryForAudit = Categories.FirstOrDefault(c => c.Category == OperationCategory.Security);
                 column2.Children.Add(ConstructExpander(categoryForAudit));
                 // Column2 takes only the Audit category and column1 takes the rest. Neither column
                 // is cleared first, so calling this layout again adds a second set of expanders.
-                foreach (var category in Categories.Where(c => c.Category != OperationCategory.Audit))
+                foreach (var category in Categories.Where(c => c.Category != OperationCategory.Security))
                 {
                     column1.Children.Add(ConstructExpander(category));
                 }

@@ -31,7 +31,7 @@ namespace SelsaRen.Comply.Gui.Filter
             serverOperationFilterControl.ControlInitialize(
                 new HashSetEx<OperationType>(Mappings.ServerOperationTypes, null, false),
                 Model.OperationTypes,
-                isServerOperationFilter: true);
+                isSimpleFilterForServerOperations: true);
             databasesFilterControl.ControlInitialize(
                 Model.DatabasesFilter, f2, f1);
             applicationFilterControl.ControlInitialize(Model.ApplicationFilter);

@@ -78,7 +78,7 @@ namespace SelsaRen.Comply.Gui.Filter.BeforeAfter
         protected override void ControlInitialize()
         {
             Func<DatabaseObjectViewModel,DatabaseControlViewModel> dbModel = 
-                database => new DatabaseControlViewModel(database.DatabaseName, database.ServerId);
+                database => new DatabaseControlViewModel(database.DatabaseName, database.ServerId, null);
             Func<DatabaseObjectViewModel, TabItem> tabItem =
                 database => new DatabaseControlTabItem((DatabaseControlViewModel) database);
             DataContext = Model;
