@@ -7,7 +7,7 @@ namespace SelsaRen.Comply.Gui
     /// <summary>
     /// Calls the screens make to run work later or aside.
     /// </summary>
-    public static class Helper
+    public static partial class Helper
     {
         /// <summary>
         /// Runs action on the calling thread's context after timeout milliseconds, unless the

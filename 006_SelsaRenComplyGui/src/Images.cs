@@ -5,7 +5,7 @@ namespace SelsaRen.Comply.Gui
     /// <summary>
     /// The screens' images (the image resources are missing: blank placeholders of the size shown).
     /// </summary>
-    internal static class Images
+    internal static partial class Images
     {
         private static Bitmap m_progress2;
 

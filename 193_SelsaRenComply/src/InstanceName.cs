@@ -12,7 +12,7 @@ namespace SelsaRen.Comply
 	/// </summary>
 	[Serializable]
 	[Obfuscation(Exclude = true, ApplyToMembers = true)]
-	public class InstanceName
+	public partial class InstanceName
 	{
 		public const string DEFAULT_INSTANCE_NAME = "MSSQLSERVER";
 

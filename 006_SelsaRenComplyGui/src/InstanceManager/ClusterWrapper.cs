@@ -56,7 +56,7 @@ namespace SelsaRen.Comply.Gui.InstanceManager
 				{
 					StringBuilder sb = new StringBuilder();
 					sb.AppendLine("Following nodes are detected:");
-					ClusterNodeNames.ForEach(s => sb.AppendLine(MiscFormatting.With(@"   {0}", s)));
+					ClusterNodeNames.ForEach(s => sb.AppendLine(System.MiscFormatting.With(@"   {0}", s)));
 					return sb.ToString();
 				}
 

@@ -105,10 +105,10 @@ namespace SelsaRen.Comply.Gui.InstanceManager
             get
             {
                 if (Audited)
-                    return MiscFormatting.With(GuiStrings.InstanceAuditedSuffix, InstanceName.FriendlySqlInstanceName);
+                    return System.MiscFormatting.With(GuiStrings.InstanceAuditedSuffix, InstanceName.FriendlySqlInstanceName);
 					
 				if (IsInstalling)
-					return MiscFormatting.With("{0} (Installing...)", InstanceName.FriendlySqlInstanceName);
+					return System.MiscFormatting.With("{0} (Installing...)", InstanceName.FriendlySqlInstanceName);
 
                 return InstanceName.FriendlySqlInstanceName;
             }
@@ -136,10 +136,10 @@ namespace SelsaRen.Comply.Gui.InstanceManager
 			get
 			{
 				if (Audited)
-					return MiscFormatting.With(GuiStrings.InstanceAuditedSuffix, InstanceName.FullName);
+					return System.MiscFormatting.With(GuiStrings.InstanceAuditedSuffix, InstanceName.FullName);
 
 				if (IsInstalling)
-					return MiscFormatting.With("{0} (Installing...)", InstanceName.FullName);
+					return System.MiscFormatting.With("{0} (Installing...)", InstanceName.FullName);
 
 				return InstanceName.FullName;
 			}

@@ -50,7 +50,7 @@ namespace SelsaRen.Comply.Gui.InstanceManager
 		/// </summary>
 		public Visibility CheckBoxVisible { get { return Visibility.Collapsed; } }
 
-		public string DisplayName { get { if (IsLoading) return MiscFormatting.With(GuiStrings.Loading, ServerName); return ServerName; } }
+		public string DisplayName { get { if (IsLoading) return System.MiscFormatting.With(GuiStrings.Loading, ServerName); return ServerName; } }
 
 		/// <summary>
 		/// Plain servers never warn and ignore writes; ClusterWrapper overrides both accessors.

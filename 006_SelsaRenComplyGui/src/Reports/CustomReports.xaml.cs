@@ -149,7 +149,7 @@ namespace SelsaRen.Comply.Gui.Reports
             // Only the children of the root are converted. They are wrapped in a fresh Condition
             // as its NextConditions, so the root itself adds nothing to the SQL.
             var cond = new Condition() { NextConditions = AdvancedFilterViewModel.ConvertItemConditions(conditionControl.RootCondition.ChildConditions).ToList() };
-            return ConditionToSql.ToSql(cond, parameters, true, false);
+            return SelsaRen.Comply.Reports.Shared.ConditionToSql.ToSql(cond, parameters, true, false);
         }
 
         private List<Condition> GetFilterProxy()

@@ -1,7 +1,7 @@
 namespace SelsaRen.Comply.Gui
 {
     /// <summary>
-    /// The reports screens' texts (the .resx is missing), worded from their names.
+    /// The reports, archiving and instance manager screens' texts (the .resx is missing), worded from their names.
     /// </summary>
     internal static partial class GuiStrings
     {
@@ -28,5 +28,13 @@ namespace SelsaRen.Comply.Gui
         internal static string ExportingReport { get { return "Exporting report..."; } }
         internal static string ReportExportedTo { get { return "Report exported to {0}"; } }
         internal static string UnknownColumn { get { return "Unknown column: "; } }
+        internal static string SelectAtLeastOneInstanceToAdd { get { return "Select at least one instance to add."; } }
+        internal static string ClusterInstancesMustBeAddedOnAllNodes { get { return "The instances of cluster {0} must be added on all its nodes."; } }
+        internal static string InstallOnAllClusterNodesFirst { get { return "Install on all the nodes of cluster {0} first."; } }
+        internal static string LicenseLimitReached { get { return "The licensed number of audited instances has been reached."; } }
+        internal static string Loading { get { return "{0} (Loading...)"; } }
+        internal static string InstanceAuditedSuffix { get { return "{0} (audited)"; } }
+        internal static string ArchivingSuccessfullyCompleted { get { return "Archiving successfully completed."; } }
+        internal static string ArchivingFailedToCompletePleaseSeeErrorLogErrorMessage { get { return "Archiving failed to complete. Please see the error log. Error message: {0}"; } }
     }
 }
