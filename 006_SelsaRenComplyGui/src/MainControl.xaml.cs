@@ -6,6 +6,7 @@ using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.DotNet;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.UI.Forms;
+using SelsaRen.Common.UpdaterService;
 using SelsaRen.Common.Win32.Mapi2;
 using System;
 using System.Collections.Generic;
@@ -687,9 +688,7 @@ namespace SelsaRen.Comply.Gui
     private void AboutButton_Click_1(object sender, RoutedEventArgs e)
     {
       var activationManager = new ComplyActivation(m_model);
-      SelsaRen.Activation.UI.AboutForm.AdditionalLicenceInfo = GuiStrings.NumberOfLicenses.With(activationManager.NumberOfAuditedInstances,
-                                                                              activationManager.NumberOfLicenses);
-      SelsaRen.Activation.UI.AboutForm.Show(this.GetWin32FromControl(), activationManager, minorVersion: ComplyActivation.MinorVersion);
+      SelsaRen.Common.UI.Classes.ActivationUI.ShowAbout(this.GetWin32FromControl(), activationManager, activationManager.NumberOfAuditedInstances);
     }
 
     /// <summary>
@@ -710,7 +709,7 @@ namespace SelsaRen.Comply.Gui
     private void ActivateButton_Click_1(object sender, RoutedEventArgs e)
     {
       var activationManager = new ComplyActivation(m_model);
-      SelsaRen.Activation.UI.ActivationForm.Show(activationManager, minorVersion: ComplyActivation.MinorVersion);
+      SelsaRen.Common.UI.Classes.ActivationUI.ShowActivation(this.GetWin32FromControl(), activationManager);
     }
 
     /// <summary>
@@ -728,7 +727,7 @@ namespace SelsaRen.Comply.Gui
       }
       catch (Exception ex)
       {
-          SelsaRen.Common.UI.ErrorHandlingSupport.DisplayException(ex, true, string.Empty, null);
+          SelsaRen.Common.UI.ErrorHandlingSupport.DisplayException(ex, true, string.Empty, null, null);
       }
     }
 
