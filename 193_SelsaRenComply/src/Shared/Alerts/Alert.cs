@@ -63,7 +63,7 @@ namespace SelsaRen.Comply.Shared.Alerts
 			AlertsMonitor monitor = null;
 			if (type.IsDataAlert() || type == AlertType.Data)
 			{
-				monitor = new AuditEventMonitor();
+				monitor = new AuditEventMonitor(new List<Condition>());
 			}
 			else if (type == AlertType.SystemAuditingDiskSpace)
 			{

@@ -63,6 +63,12 @@ namespace SelsaRen.Comply.Shared.Alerts
             get; set;
         }
 
+        [DataMember(Order = 201501)]
+        public bool IsCaseSensitive { get; set; }
+
+        [DataMember(Order = 201601)]
+        public string ParentType { get; set; }
+
         #endregion
 
         #region Constructors (+ needed for WCF serialization)
@@ -113,6 +119,8 @@ namespace SelsaRen.Comply.Shared.Alerts
             destination.LogicalOperator = LogicalOperator;
             destination.MatchingOperation = MatchingOperation;
             destination.PropertyName = PropertyName;
+            destination.ParentType = ParentType;
+            destination.IsCaseSensitive = IsCaseSensitive;
             
             // Children are copied deeply, one new Condition each. When the source has none, the
             // destination keeps whatever list it already had.

@@ -38,7 +38,15 @@ namespace SelsaRen.Comply.Shared.Alerts
 
 		[EnumMember]
 		[Description("is not one of")]
-		Exclude
+		Exclude,
+
+		[EnumMember]
+		[Description("starts with")]
+		StartsWith,
+
+		[EnumMember]
+		[Description("ends with")]
+		EndsWith
 	}
 
 	/// <summary>

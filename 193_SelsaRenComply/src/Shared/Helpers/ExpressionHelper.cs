@@ -98,6 +98,14 @@ namespace SelsaRen.Comply.Shared.Helpers
 							singleValueClause = Expression.AndAlso(isMemberNotNull, notContains);
 							break;
 						}
+						case MatchingOperation.StartsWith:
+						case MatchingOperation.EndsWith:
+						{
+							BinaryExpression isMemberNotNull = Expression.NotEqual(memberExpression, Expression.Constant(null, _<AuditEvent>.Property(cond.PropertyName).PropertyType));
+							MethodInfo method = typeof(string).GetMethod(cond.MatchingOperation.ToString(), new[] {typeof(string)});
+							singleValueClause = Expression.AndAlso(isMemberNotNull, Expression.Call(memberExpression, method, constant));
+							break;
+						}
 						case MatchingOperation.GreaterThan:
 							singleValueClause = Expression.GreaterThan(memberExpression, constant);
 							break;

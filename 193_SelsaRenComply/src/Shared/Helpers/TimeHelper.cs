@@ -42,6 +42,11 @@ namespace SelsaRen.Comply.Shared.Helpers
 			return AddTime(now, ammount, unit) - now;
 		}
 
+		public static DateTimeOffset RoundDown(DateTimeOffset time, TimeSpan step)
+		{
+			return new DateTimeOffset(time.Ticks - time.Ticks % step.Ticks, time.Offset);
+		}
+
 		public static TimeSpan TimeSpanFromTimeUnits(this long ammount, TimeUnit unit)
 		{
 			return TimeSpanFromTimeUnits((int)ammount, unit);
