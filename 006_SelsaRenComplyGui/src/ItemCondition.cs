@@ -134,6 +134,11 @@ namespace SelsaRen.Comply.Gui
         }
 
         /// <summary>
+        /// The event type the field belongs to (the property's ParentType), kept for the alert conditions.
+        /// </summary>
+        public string ParentType { get; set; }
+
+        /// <summary>
         /// The field the condition is on; null when Properties holds none of that name.
         /// </summary>
         public ItemConditionProperty GetPropertyItem()
@@ -155,7 +160,8 @@ namespace SelsaRen.Comply.Gui
                 m_matchingOperation = m_matchingOperation,
                 m_logicalOperator = m_logicalOperator,
                 m_currentPropertyPath = m_currentPropertyPath,
-                m_isCaseSensitive = m_isCaseSensitive
+                m_isCaseSensitive = m_isCaseSensitive,
+                ParentType = ParentType
             };
             foreach (ItemCondition child in ChildConditions)
                 copy.ChildConditions.Add(child.Copy());

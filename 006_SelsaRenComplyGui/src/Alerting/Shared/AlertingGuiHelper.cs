@@ -23,35 +23,35 @@ namespace SelsaRen.Comply.Gui.Alerting.Shared
         {
             var itemConditionPropertyDatabase = new ItemConditionProperty(_<AuditEvent>.GetName(c => c.DatabaseName),
                 typeof (AdvancedObjectNameValueControl), mainModel, description: "Database name",
-                matchingOperations: GetStringOperations(), alertModel: alertModel, parentType: typeof (AuditEvent).Name);
+                matchingOperations: GetStringOperations(), affectedModel: alertModel, parentType: typeof (AuditEvent).Name);
 
             var itemConditionPropertySchemaName = new ItemConditionProperty(_<AuditEvent>.GetName(c => c.SchemaName),
                 typeof (AdvancedObjectNameValueControl), mainModel, description: "Schema name",
-                matchingOperations: GetStringOperations(), alertModel: alertModel, parentType: typeof (AuditEvent).Name);
+                matchingOperations: GetStringOperations(), affectedModel: alertModel, parentType: typeof (AuditEvent).Name);
 
             var itemConditionPropertyObjectName = new ItemConditionProperty(_<AuditEvent>.GetName(c => c.ObjectName),
-                typeof (AdvancedObjectNameValueControl), mainModel, description: "Object name", matchingOperations: GetStringOperations(), alertModel: alertModel, parentType: typeof (AuditEvent).Name);
+                typeof (AdvancedObjectNameValueControl), mainModel, description: "Object name", matchingOperations: GetStringOperations(), affectedModel: alertModel, parentType: typeof (AuditEvent).Name);
 
             var itemConditionPropertyLoginName = new ItemConditionProperty(_<AuditEvent>.GetName(c => c.LoginName),
-                typeof (AdvancedObjectNameValueControl), mainModel, description: "Login name", matchingOperations: GetStringOperations(), alertModel: alertModel, parentType: typeof (AuditEvent).Name);
+                typeof (AdvancedObjectNameValueControl), mainModel, description: "Login name", matchingOperations: GetStringOperations(), affectedModel: alertModel, parentType: typeof (AuditEvent).Name);
 
             var itemConditionPropertyApplication = new ItemConditionProperty(
                 _<AuditEvent>.GetName(c => c.ApplicationName), typeof (AdvancedObjectNameValueControl), mainModel,
-                description: "Application name", matchingOperations: GetStringOperations(), alertModel: alertModel, parentType: typeof (AuditEvent).Name);
+                description: "Application name", matchingOperations: GetStringOperations(), affectedModel: alertModel, parentType: typeof (AuditEvent).Name);
 
             // Text data and client host are free-text fields with a plain text box, so unlike the
             // name fields above they are not given mainModel.
             var itemConditionPropertyTextData = new ItemConditionProperty(_<AuditEvent>.GetName(p => p.TextData), typeof (ConditionValueTextBox),
-                description: "Text data", matchingOperations: GetStringOperations(), alertModel: alertModel, parentType: typeof (AuditEvent).Name);
+                description: "Text data", matchingOperations: GetStringOperations(), affectedModel: alertModel, parentType: typeof (AuditEvent).Name);
 
             var itemConditionPropertyClientHost = new ItemConditionProperty(_<AuditEvent>.GetName(p => p.ClientHostName),
                 typeof (ConditionValueTextBox), description: "Client host",
-                matchingOperations: GetStringOperations(), alertModel: alertModel, parentType: typeof (AuditEvent).Name);
+                matchingOperations: GetStringOperations(), affectedModel: alertModel, parentType: typeof (AuditEvent).Name);
 
             // Object type takes its values and operations from the SqlObjectType enum, so
             // ParentType has to be set after construction.
             var itemConditionPropertyObjectType = ItemConditionPropertyFactory.CreateFromEnum(typeof (SqlObjectType),
-                _<AuditEvent>.GetName(c => c.ObjectType), "Object type", true);
+                _<AuditEvent>.GetName(c => c.ObjectType), "Object type");
             itemConditionPropertyObjectType.ParentType = typeof (AuditEvent).Name;
 
             // Server and database operations both filter the same Operation member; the names
@@ -60,15 +60,13 @@ namespace SelsaRen.Comply.Gui.Alerting.Shared
             // condition is read back.
             var itemConditionPropertyServerOperation = new ItemConditionProperty("ServerOperation", typeof (OperationFilterValueControl),
                     description: "Server operation",
-                    operations: Mappings.ServerOperationTypes,
-                    processingMethod: false,
-                    matchingOperations: ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof (OperationType)), memberExpression: _<AuditEvent>.GetName(p => p.Operation), parentType: typeof (AuditEvent).Name);
+                    items: Mappings.ServerOperationTypes,
+                    matchingOperations: ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof (OperationType)), propertyName: _<AuditEvent>.GetName(p => p.Operation), parentType: typeof (AuditEvent).Name);
 
             var itemConditionPropertyDatabaseOperation = new ItemConditionProperty("DatabaseOperation", typeof(OperationFilterValueControl),
                     description: "Database operation",
-                    operations: Mappings.DatabaseOperationTypes,
-                    processingMethod: false,
-                    matchingOperations: ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(OperationType)), memberExpression: _<AuditEvent>.GetName(p => p.Operation), parentType: typeof (AuditEvent).Name);
+                    items: Mappings.DatabaseOperationTypes,
+                    matchingOperations: ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof(OperationType)), propertyName: _<AuditEvent>.GetName(p => p.Operation), parentType: typeof (AuditEvent).Name);
 
             var items = new List<ItemConditionProperty>
             {
@@ -100,44 +98,44 @@ namespace SelsaRen.Comply.Gui.Alerting.Shared
             var itemConditionPropertyDatabase = new ItemConditionProperty(
                 _<BeforeAfterAuditEvent>.GetName(c => c.DatabaseName),
                 typeof (AdvancedObjectNameValueControl), mainModel, description: "Database name",
-                matchingOperations: GetStringOperations(), alertModel: alertModel,
+                matchingOperations: GetStringOperations(), affectedModel: alertModel,
                 parentType: typeof (BeforeAfterAuditEvent).Name);
 
             var itemConditionPropertyTableName = new ItemConditionProperty(
                 _<BeforeAfterAuditEvent>.GetName(c => c.TableName), typeof (AdvancedObjectNameValueControl),
-                mainModel, description: "Table name", matchingOperations: GetStringOperations(), alertModel: alertModel,
+                mainModel, description: "Table name", matchingOperations: GetStringOperations(), affectedModel: alertModel,
                 parentType: typeof (BeforeAfterAuditEvent).Name);
 
             var itemConditionPropertyLoginName = new ItemConditionProperty(
                 _<BeforeAfterAuditEvent>.GetName(c => c.LoginName), typeof (AdvancedObjectNameValueControl),
-                mainModel, description: "Login name", matchingOperations: GetStringOperations(), alertModel: alertModel,
+                mainModel, description: "Login name", matchingOperations: GetStringOperations(), affectedModel: alertModel,
                 parentType: typeof (BeforeAfterAuditEvent).Name);
 
             var itemConditionPropertyApplication = new ItemConditionProperty(
                 _<BeforeAfterAuditEvent>.GetName(c => c.ApplicationName),
                 typeof (AdvancedObjectNameValueControl), mainModel,
-                description: "Application name", matchingOperations: GetStringOperations(), alertModel: alertModel,
+                description: "Application name", matchingOperations: GetStringOperations(), affectedModel: alertModel,
                 parentType: typeof (BeforeAfterAuditEvent).Name);
 
             // This field and the database operation field are built from AuditEvent, not
             // BeforeAfterAuditEvent, so their ParentType is AuditEvent.
             var itemConditionPropertyClientHost = new ItemConditionProperty(_<AuditEvent>.GetName(p => p.ClientHostName),
                 typeof (ConditionValueTextBox), description: "Client host",
-                matchingOperations: GetStringOperations(), alertModel: alertModel, parentType: typeof(AuditEvent).Name);
+                matchingOperations: GetStringOperations(), affectedModel: alertModel, parentType: typeof(AuditEvent).Name);
 
             var itemConditionPropertyColumnName = new ItemConditionProperty(
                 _<BeforeAfterValue>.GetName(c => c.Column), typeof (ConditionValueTextBox), mainModel,
-                description: "Column name", matchingOperations: GetStringOperations(), alertModel: alertModel,
+                description: "Column name", matchingOperations: GetStringOperations(), affectedModel: alertModel,
                 parentType: typeof (BeforeAfterValue).Name);
 
             var itemConditionPropertyOldValue = new ItemConditionProperty(
                 _<BeforeAfterValue>.GetName(c => c.BeforeValueString), typeof (ConditionValueTextBox), mainModel,
-                description: "Old value", matchingOperations: GetStringOperations(), alertModel: alertModel,
+                description: "Old value", matchingOperations: GetStringOperations(), affectedModel: alertModel,
                 parentType: typeof (BeforeAfterValue).Name);
 
             var itemConditionPropertyNewValue = new ItemConditionProperty(
                 _<BeforeAfterValue>.GetName(c => c.AfterValueString), typeof (ConditionValueTextBox), mainModel,
-                description: "New value", matchingOperations: GetStringOperations(), alertModel: alertModel,
+                description: "New value", matchingOperations: GetStringOperations(), affectedModel: alertModel,
                 parentType: typeof (BeforeAfterValue).Name);
 
             // Only the DatabaseOperation name is used here, so GetPropertyName maps it back
@@ -145,9 +143,8 @@ namespace SelsaRen.Comply.Gui.Alerting.Shared
             var itemConditionPropertyDatabaseOperation = new ItemConditionProperty("DatabaseOperation",
                 typeof (OperationFilterValueControl),
                 description: "Database operation",
-                operations: Mappings.DatabaseOperationTypesBA,
-                processingMethod: false,
-                matchingOperations: ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof (OperationType)), memberExpression: _<AuditEvent>.GetName(p => p.Operation), parentType: typeof (AuditEvent).Name);
+                items: Mappings.DatabaseOperationTypesBA,
+                matchingOperations: ItemConditionPropertyFactory.GetMatchingOperationsFromPropertyType(typeof (OperationType)), propertyName: _<AuditEvent>.GetName(p => p.Operation), parentType: typeof (AuditEvent).Name);
 
             var items = new List<ItemConditionProperty>
             {

@@ -59,7 +59,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions
                 // false when there are none. Later tree edits do not refresh the cache.
                 if (!m_isCaseSensitive.HasValue)
                 {
-                    BindingListEx<ItemCondition> childConditions = RootCondition.ChildConditions;
+                    ObservableCollection<ItemCondition> childConditions = RootCondition.ChildConditions;
                     if (!childConditions.Any())
                     {
                         m_isCaseSensitive = false;
@@ -147,7 +147,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions
                 if (m_rootCondition == null)
                 {
                     m_rootCondition = new ItemCondition();
-                    foreach (Condition condition in DataAlert.AlertConditions)
+                    foreach (Condition condition in DataAlert.Conditions)
                     {
                         m_rootCondition.ChildConditions.Add(condition.ToItemCondition());
                     }
@@ -212,7 +212,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions
         {
             // Rebuilds the alert's conditions from the top-level items after any tree change. The
             // Select is deferred, so the items are read only when the result is enumerated.
-            DataAlert.AlertConditions = RootCondition.ChildConditions
+            DataAlert.Conditions = RootCondition.ChildConditions
                 .Select(c => AlertingGuiHelper.ToCondition(c));
 
             // An edit may add or remove a string condition, so Description and the case box
@@ -274,12 +274,12 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions
             // removes only its own text.
             if (!RootCondition.ChildConditions.Any())
             {
-                AddError(_<DataAlertConditionsViewModel>.GetName(p => p.HasErrors), error);
+                AddError(_<DataAlertConditionsAdvancedViewModel>.GetName(p => p.HasErrors), error);
 
                 return false;
             }
 
-            RemoveError(_<DataAlertConditionsViewModel>.GetName(p => p.HasErrors), error);
+            RemoveError(_<DataAlertConditionsAdvancedViewModel>.GetName(p => p.HasErrors), error);
 
             return true;
         }
@@ -299,12 +299,12 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions
 
             if (!isValid)
             {
-                AddError(_<DataAlertConditionsViewModel>.GetName(p => p.HasErrors), error);
+                AddError(_<DataAlertConditionsAdvancedViewModel>.GetName(p => p.HasErrors), error);
 
                 return false;
             }
 
-            RemoveError(_<DataAlertConditionsViewModel>.GetName(p => p.HasErrors), error);
+            RemoveError(_<DataAlertConditionsAdvancedViewModel>.GetName(p => p.HasErrors), error);
 
             return true;
         }

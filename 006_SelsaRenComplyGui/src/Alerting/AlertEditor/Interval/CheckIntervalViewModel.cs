@@ -17,19 +17,23 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval
     public class CheckIntervalViewModel : AlertEditorBaseViewModel
     {
         private DateTimeOffset m_pickedTime;
+        private int m_repeatIntervalLength;
+        private TimeUnit m_repeatIntervalUnit;
        
       private readonly List<TimeUnit> m_repeatUnitSource = new List<TimeUnit>
-       { TimeUnit.Seconds
-       , TimeUnit.Minutes
-       , TimeUnit.Hours
-       , TimeUnit.Days
-       , TimeUnit.Weeks
-       , TimeUnit.Months 
+       { TimeUnit.Second
+       , TimeUnit.Minute
+       , TimeUnit.Hour
+       , TimeUnit.Day
+       , TimeUnit.Week
+       , TimeUnit.Month 
          };
         private ObservableCollection<DateTimeOffset> m_previewValues = new ObservableCollection<DateTimeOffset>();
         public CheckIntervalViewModel(Models.AlertViewModel model)
         {
             Model = model;
+            // The built timer holds a TimeSpan: read as seconds, as the newer timer reads a TimeSpan.
+            m_repeatIntervalLength = (int)AlertTimer.TimeSpan.TotalSeconds;
             // Only the time of day matters here. It is anchored on DateTimeOffset.MinValue, the
             // same anchor PredefinedHours uses, so picker entries compare by time alone.
             m_pickedTime = DateTimeOffset.MinValue + AlertTimer.TargetTime.TimeOfDay;
@@ -43,6 +47,8 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval
             set
             {
                 SystemAlert.Timer = value;
+                m_repeatIntervalLength = (int)value.TimeSpan.TotalSeconds;
+                m_repeatIntervalUnit = TimeUnit.Second;
 
                 // Re-anchors the picker on the new timer's time of day, as the constructor does.
                 m_pickedTime = DateTimeOffset.MinValue + value.TargetTime.TimeOfDay;
@@ -167,10 +173,11 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval
 
         public int RepeatIntervalLength
         {
-            get { return AlertTimer.RepeatIntervalLength; }
+            get { return m_repeatIntervalLength; }
             set
             {
-                AlertTimer.RepeatIntervalLength = value;
+                m_repeatIntervalLength = value;
+                AlertTimer.TimeSpan = value.TimeSpanFromTimeUnits(m_repeatIntervalUnit);
 
                 OnPropertyChanged("RepeatIntervalLength");
 
@@ -183,10 +190,11 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval
 
         public TimeUnit RepeatIntervalUnit
         {
-            get { return AlertTimer.RepeatIntervalUnit; }
+            get { return m_repeatIntervalUnit; }
             set
             {
-                AlertTimer.RepeatIntervalUnit = value;
+                m_repeatIntervalUnit = value;
+                AlertTimer.TimeSpan = m_repeatIntervalLength.TimeSpanFromTimeUnits(value);
 
                 ValidateTimeSpan();
 
@@ -258,12 +266,12 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval
         private void SyncOldAlert()
         {
             PickedTime = TimeHelper.RoundDown(PickedTime, TimeSpan.FromMinutes(15));
-            if (AlertTimer.RepeatIntervalLength == 0 && AlertTimer.RepeatIntervalUnit == TimeUnit.Seconds)
+            if (RepeatIntervalLength == 0 && RepeatIntervalUnit == TimeUnit.Second)
             {
                 if (AlertTimer.TimeSpan != TimeSpan.Zero)
                 {
                     RepeatIntervalLength = 1;
-                    RepeatIntervalUnit = TimeUnit.Minutes;
+                    RepeatIntervalUnit = TimeUnit.Minute;
 
                 }
             }

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SelsaRen.Comply.Gui;
+using SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions;
+using SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval;
+using SelsaRen.Comply.Gui.Alerting.Models;
+using SelsaRen.Comply.Gui.Alerting.Shared;
+using SelsaRen.Comply.Shared;
+using SelsaRen.Comply.Shared.Alerts;
+using SelsaRen.Comply.Shared.Event;
+using SelsaRen.Comply.Shared.Packages;
+using Xunit;
+
+namespace ComplyGui.Tests
+{
+    public class AlertEditorTests
+    {
+        [Fact]
+        public void ConditionsEditedOnTheDataAlertsPageAreSavedOnTheAlertAndItsEngineMatchesThem()
+        {
+            // A new auditing alert, as the editor makes it, and a condition tree over two of the fields AlertingGuiHelper lists for
+            // its conditions page (as it makes them, without their WPF value editors, which Mono can't load).
+            var alert = new AlertViewModel(AlertType.Data.CreateAlert()) { Name = "Admin logins" };
+            var root = new ItemCondition
+            {
+                Properties = new[]
+                {
+                    new ItemConditionProperty("LoginName", null, description: "Login name", affectedModel: alert, parentType: "AuditEvent"),
+                    new ItemConditionProperty("ServerOperation", null, description: "Server operation", items: Mappings.ServerOperationTypes,
+                        propertyName: "Operation", parentType: "AuditEvent"),
+                }
+            };
+            var login = new ItemCondition { CurrentPropertyPath = "LoginName", MatchingOperation = MatchingOperation.StartsWith, Values = new List<object> { "adm" } };
+            login.SetParent(root, -1);
+            var operation = new ItemCondition { CurrentPropertyPath = "ServerOperation", MatchingOperation = MatchingOperation.Equals, Values = new List<object> { OperationType.CreateLogin } };
+            operation.SetParent(login, -1);
+
+            // As DataAlertConditionsAdvancedViewModel saves its tree on every change (its handler also refreshes a WPF visibility,
+            // which Mono can't load).
+            ((AuditEventMonitor)alert.Alert).Conditions = root.ChildConditions.Select(c => AlertingGuiHelper.ToCondition(c));
+
+            var monitor = (AuditEventMonitor)alert.Alert;
+            var saved = monitor.Conditions.Single();
+            Assert.Equal("LoginName", saved.PropertyName);
+            Assert.Equal(MatchingOperation.StartsWith, saved.MatchingOperation);
+            Assert.Equal("AuditEvent", saved.ParentType);
+            var savedOperation = saved.NextConditions.Single();
+            Assert.Equal("Operation", savedOperation.PropertyName);
+            Assert.Equal(OperationType.CreateLogin, savedOperation.Values.Single());
+
+            Assert.True(monitor.CheckCondition(new AuditEvent { LoginName = "admin", Operation = OperationType.CreateLogin }));
+            Assert.False(monitor.CheckCondition(new AuditEvent { LoginName = "sadmin", Operation = OperationType.CreateLogin }));
+            Assert.False(monitor.CheckCondition(new AuditEvent { LoginName = "admin", Operation = OperationType.DropLogin }));
+
+            // Opened again, the page shows the server-operation entry the condition was made with.
+            var reopened = new DataAlertConditionsAdvancedViewModel(alert).RootCondition.ChildConditions.Single();
+            Assert.Equal("LoginName", reopened.CurrentPropertyPath);
+            Assert.Equal("ServerOperation", reopened.ChildConditions.Single().CurrentPropertyPath);
+        }
+
+        [Fact]
+        public void TheIntervalPageSetsTheSystemAlertsTimerAndPreviewsItsRuns()
+        {
+            var alert = new AlertViewModel(AlertType.SystemCrdFileSize.CreateAlert());
+            var page = new CheckIntervalViewModel(alert);
+
+            page.RepeatIntervalUnit = TimeUnit.Hour;
+            page.RepeatIntervalLength = 2;
+
+            var timer = ((SystemMonitor)alert.Alert).Timer;
+            Assert.Equal(TimeSpan.FromHours(2), timer.TimeSpan);
+            Assert.Equal(10, page.PreviewValues.Count);
+            Assert.Equal(TimeSpan.FromHours(18), page.PreviewValues[9] - page.PreviewValues[0]);
+            Assert.Equal(page.PreviewValues[0], timer.TargetTime);
+
+            // A timer already saved with a span is shown as that many seconds.
+            Assert.Equal(7200, new CheckIntervalViewModel(alert).RepeatIntervalLength);
+        }
+    }
+}
