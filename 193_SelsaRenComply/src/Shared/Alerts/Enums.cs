@@ -41,6 +41,14 @@ namespace SelsaRen.Comply.Shared.Alerts
 		Exclude,
 
 		[EnumMember]
+		[Description("starts with")]
+		StartsWith,
+
+		[EnumMember]
+		[Description("ends with")]
+		EndsWith,
+
+		[EnumMember]
 		[Description("is like")]
 		REGEX_LIKE
 	}
