@@ -9,7 +9,9 @@ using SelsaRen.Comply.Reports.Shared.Columns;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
 using SelsaRen.Comply.Shared.Messages;
+using SelsaRen.Comply.Shared.Types;
 using SelsaRen.Comply.Shared.Types.Entities;
+using SelsaRen.Comply.WebForms.Reports.Options;
 using Xunit;
 
 namespace ComplyGui.Tests
@@ -124,6 +126,57 @@ namespace ComplyGui.Tests
                 Assert.Equal(ColumnType.LoginName, model.OrderBy_ColumnType);
                 Assert.False(model.OrderBy_Descending);
                 Assert.True(model.GetCliDefinition().IsCustom);
+            }
+            finally
+            {
+                ReportsModel.SendMessageHandler = null;
+            }
+        }
+
+        [Fact]
+        public void UserOptionsReadFromTheCentralAreSavedBackWithTheQuickExportFormatChosen()
+        {
+            var model = new ReportsModel();
+            var stored = new UserOptionsData { DateTimeFormatString = "yyyy-MM-dd HH:mm:ss.fff", ShowTimeAsUtc = true, CaseSensitiveSearch = false, QuickExportFormat = "PDF" };
+            var sent = new List<CommMessageBase>();
+            // the central's answers to the options tab and to a save
+            ReportsModel.SendMessageHandler = (message, timeout) =>
+            {
+                sent.Add(message);
+                var get = message as CommReportUserOptionsGetMessage;
+                if (get != null)
+                {
+                    get.UserOptionsXml = stored.ToXmlString();
+                }
+                return new ReplyMessage<CommMessageBase>(message);
+            };
+            try
+            {
+                // Home.LoadOptions: the options, then the data sources, then the view model the Options tab shows
+                var reply = model.GetUserOptions();
+                var dataSources = new System.Collections.ObjectModel.ObservableCollection<DataSource>
+                {
+                    new DataSource { Id = Guid.NewGuid(), Name = DataSource.CURRENT_CRD_NAME, ConnectionString = "Data Source=CENTRAL;Initial Catalog=SelsaRenCrd;Integrated Security=True" }
+                };
+                model.UserOptions = new UserOptionsViewModel(model);
+                model.UserOptions.Init(reply.Message.UserOptionsXml.FromXmlString<UserOptionsData>(), dataSources, new InstanceName("CENTRAL", null));
+
+                Assert.Equal(model.CurrentUser, ((CommReportUserOptionsGetMessage)sent.Single()).Username);
+                Assert.Equal("yyyy-MM-dd HH:mm:ss.fff", model.UserOptions.DateTimeFormatString);
+                Assert.True(model.UserOptions.ShowTimeAsUtc);
+                Assert.Equal(DataSource.CURRENT_CRD_NAME, model.UserOptions.DataSources.Single().Name);
+                Assert.Equal("CENTRAL", model.UserOptions.DataSources.Single().CentralInstance.HostName);
+
+                // EventsView's export menu: the format chosen is saved with the options
+                model.UserOptions.QuickExportFormat = "CSV";
+                Assert.True(model.UserOptions.Save().Success);
+                var save = (CommReportUserOptionsSaveMessage)sent.Last();
+                Assert.Equal(model.CurrentUser, save.Username);
+                var saved = save.UserOptionsXml.FromXmlString<UserOptionsData>();
+                Assert.Equal("CSV", saved.QuickExportFormat);
+                Assert.Equal("yyyy-MM-dd HH:mm:ss.fff", saved.DateTimeFormatString);
+                Assert.True(saved.ShowTimeAsUtc);
+                Assert.Equal("CSV", model.GetCliDefinition().UserOptions.QuickExportFormat);
             }
             finally
             {
