@@ -1,3 +1,4 @@
+using SelsaRen.Audit.Shared.Ui;
 using SelsaRen.Comply.Gui.Alerting.Shared;
 using SelsaRen.Comply.Gui.IntegrityCheck;
 using SelsaRen.Comply.Gui.Manage;

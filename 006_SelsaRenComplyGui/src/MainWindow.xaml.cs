@@ -77,7 +77,7 @@ namespace SelsaRen.Comply.Gui
         /// </summary>
         async void InitializeApplication()
         {
-            SelsaRen.Common.Misc.AutoUpdater.CheckForUpdatesAtStart(3000);
+            SelsaRen.Common.UpdaterService.AutoUpdater.CheckForUpdatesAtStart(3000);
 
             bool success = await MainProgram.Initialize();
             // Close() does not return from this method, so the main control is still created and

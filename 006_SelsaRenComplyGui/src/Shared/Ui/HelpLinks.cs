@@ -7,5 +7,10 @@ namespace SelsaRen.Audit.Shared.Ui
 	{
 		public const string SupportForumLink = "SupportForumLink";
 		public const string MainHelpURL = "MainHelpURL";
+		public const string SupportFAQsLink = "SupportFAQsLink";
+		public const string ContactUsLink = "ContactUsLink";
+		public const string Main = "Main";
+		public const string IntegrityCheck = "IntegrityCheck";
+		public const string Archiving = "Archiving";
 	}
 }
