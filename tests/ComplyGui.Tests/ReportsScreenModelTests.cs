@@ -126,6 +126,14 @@ namespace ComplyGui.Tests
                 Assert.Equal(ColumnType.LoginName, model.OrderBy_ColumnType);
                 Assert.False(model.OrderBy_Descending);
                 Assert.True(model.GetCliDefinition().IsCustom);
+
+                // EventsView keeps the columns chosen for the new report in the user's default definition; the next new
+                // report starts from them, without the filter
+                model.DefaultDefinition = back;
+                model.SelectCustomDefinition(model.GetNewReportDefinition());
+                Assert.Equal(3, model.CustomDefinition.DisplayColumns[0].Length);
+                Assert.Equal(ColumnType.LoginName, model.OrderBy_ColumnType);
+                Assert.Empty(model.CustomDefinition.FilterProxy);
             }
             finally
             {

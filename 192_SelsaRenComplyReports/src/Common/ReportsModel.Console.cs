@@ -157,7 +157,8 @@ namespace SelsaRen.Comply.Reports.Common
         }
 
         /// <summary>
-        /// A new definition: every output column, no filter, newest first; a new Id, owned by the current user.
+        /// A new definition: the user's default one's columns and order (the events view saves the columns chosen for the new
+        /// report there), else every output column, newest first; no filter, a new Id, owned by the current user.
         /// </summary>
         public ReportDefinitionEntity GetNewReportDefinition()
         {
@@ -167,6 +168,12 @@ namespace SelsaRen.Comply.Reports.Common
                 DisplayColumns = new[] { CommonDefinition.AllOutputColumns.Select(t => new OutputColumn() { ColumnType = t }).ToArray() },
                 OrderBy = new[] { new OrderByColumn() { ColumnType = ColumnType.StartTime, Descending = true } },
             };
+            if (DefaultDefinition != null && DefaultDefinition.DefinitionData != null)
+            {
+                var userDefault = CustomReportDefinition.GetDefinitionData(DefaultDefinition);
+                defaultReportDefinition.DisplayColumns = userDefault.DisplayColumns;
+                defaultReportDefinition.OrderBy = userDefault.OrderBy;
+            }
             var definition = new ReportDefinitionEntity();
             definition.Id = Guid.NewGuid();
             definition.DefinitionData = defaultReportDefinition.GetDefinitionDataBinary();
