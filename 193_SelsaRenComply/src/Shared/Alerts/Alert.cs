@@ -77,6 +77,10 @@ namespace SelsaRen.Comply.Shared.Alerts
 			{
 				monitor = new CrdTamperingMonitor();
 			}
+            else if (type == AlertType.BeforeAfterData)
+            {
+                monitor = new BeforeAfterAuditEventMonitor();
+            }
             else if (type == AlertType.SystemCrdFileSize)
             {
                 monitor = new CrdSizeMonitor();

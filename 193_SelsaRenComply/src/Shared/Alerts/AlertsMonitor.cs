@@ -20,6 +20,7 @@ namespace SelsaRen.Comply.Shared.Alerts
     [KnownType(typeof(CrdSizeMonitor))]
     [KnownType(typeof(CrdTamperingMonitor))]
     [KnownType(typeof(AuditEventMonitor))]
+    [KnownType(typeof(BeforeAfterAuditEventMonitor))]
     abstract public class AlertsMonitor
     {
         #region Constructors
