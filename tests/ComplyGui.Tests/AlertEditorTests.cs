@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Comply.Gui;
+using SelsaRen.Comply.Gui.Alerting.AlertEditor.Actions;
+using SelsaRen.Comply.Gui.Alerting.AlertEditor.Basic;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval;
 using SelsaRen.Comply.Gui.Alerting.Models;
@@ -60,22 +62,43 @@ namespace ComplyGui.Tests
         }
 
         [Fact]
-        public void TheIntervalPageSetsTheSystemAlertsTimerAndPreviewsItsRuns()
+        public void ASystemAlertEditedThroughItsPagesIsSavedWithItsNameConditionIntervalAndActions()
         {
-            var alert = new AlertViewModel(AlertType.SystemCrdFileSize.CreateAlert());
-            var page = new CheckIntervalViewModel(alert);
+            // A new central disk space alert, as the editor makes it, and the pages AlertEditor opens for it.
+            var alert = new AlertViewModel(AlertType.SystemCentralDiskSpace.CreateAlert());
+            var basic = new BasicSettingsViewModel(alert);
+            var conditions = new CentralDiskSpaceConditionsViewModel(alert);
+            var interval = new CheckIntervalViewModel(alert);
+            var actions = new ActionsViewModel(alert, null);
 
-            page.RepeatIntervalUnit = TimeUnit.Hour;
-            page.RepeatIntervalLength = 2;
+            basic.Name = "Central disk";
+            basic.Severity = Severity.High;
+            conditions.MinimumSpace = 5;
+            conditions.Unit = DiskSpaceUnit.Gigabyte;
+            interval.RepeatIntervalUnit = TimeUnit.Hour;
+            interval.RepeatIntervalLength = 2;
+            actions.ByEmail = true;
+            Assert.False(actions.IsValid);
+            actions.EmailTo = "dba@example.com";
 
-            var timer = ((SystemMonitor)alert.Alert).Timer;
-            Assert.Equal(TimeSpan.FromHours(2), timer.TimeSpan);
-            Assert.Equal(10, page.PreviewValues.Count);
-            Assert.Equal(TimeSpan.FromHours(18), page.PreviewValues[9] - page.PreviewValues[0]);
-            Assert.Equal(page.PreviewValues[0], timer.TargetTime);
+            Assert.True(basic.IsValid && conditions.IsValid && interval.IsValid && actions.IsValid);
+            var monitor = (DiskSpaceMonitor)alert.Alert;
+            Assert.Equal("Central disk", monitor.Name);
+            Assert.Equal(Severity.High, monitor.ReportOptions.Severity);
+            Assert.Equal(5, monitor.MinimumSpace);
+            Assert.Equal(DiskSpaceUnit.Gigabyte, monitor.Unit);
+            Assert.Equal(InformMe.ThroughGui | InformMe.ByEmail, monitor.ReportOptions.NotificationOptions);
+            Assert.Equal("dba@example.com", monitor.ReportOptions.EmailTo);
+            Assert.Equal(TimeSpan.FromHours(2), monitor.Timer.TimeSpan);
+            Assert.Equal(10, interval.PreviewValues.Count);
+            Assert.Equal(TimeSpan.FromHours(18), interval.PreviewValues[9] - interval.PreviewValues[0]);
+            Assert.Equal(interval.PreviewValues[0], monitor.Timer.TargetTime);
 
-            // A timer already saved with a span is shown as that many seconds.
+            // Opened again, the interval page shows the saved span as that many seconds.
             Assert.Equal(7200, new CheckIntervalViewModel(alert).RepeatIntervalLength);
+
+            basic.Name = " ";
+            Assert.False(basic.IsValid);
         }
     }
 }

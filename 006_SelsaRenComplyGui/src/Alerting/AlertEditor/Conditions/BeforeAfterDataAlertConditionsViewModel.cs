@@ -54,7 +54,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions
                 // false when there are none. Later tree edits do not refresh it.
                 if (!m_isCaseSensitive.HasValue)
                 {
-                    BindingListEx<ItemCondition> childConditions = RootCondition.ChildConditions;
+                    ObservableCollection<ItemCondition> childConditions = RootCondition.ChildConditions;
                     if (!childConditions.Any())
                     {
                         m_isCaseSensitive = false;
