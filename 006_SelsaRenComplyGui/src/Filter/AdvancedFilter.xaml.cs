@@ -75,7 +75,7 @@ namespace SelsaRen.Comply.Gui.Filter
         private void RootCondition_SomethingChanged(object sender, EventArgs e)
         {
             var conditions = AdvancedFilterViewModel.ConvertItemConditions(Model.RootCondition.ChildConditions).ToList();
-            preview.Text = conditions.ToSql(replaceParameters: true);
+            preview.Text = conditions.ToSql(null, isUserFriendly: true);
         }
 
         /// <summary>
