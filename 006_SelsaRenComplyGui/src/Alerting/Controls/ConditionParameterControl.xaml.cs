@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using SelsaRen.Comply.Gui.Filter;
-using SelsaRen.Comply.Gui.Filter.Objects;
 using SelsaRen.Comply.Gui.Alerting.Models;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;

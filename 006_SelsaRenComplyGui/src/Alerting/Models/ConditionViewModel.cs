@@ -29,7 +29,7 @@ namespace SelsaRen.Comply.Gui.Alerting.Models
             // Fixed at construction: Operation conditions use the operations control, all others
             // use the text box.
             ValuesType = GetValuesType();
-            ValidRelationOperators = AlertingExtensions.GetValidRelationOperators(condition);
+            ValidRelationOperators = new GuiCondition(condition).MatchingOperations;
         }
 
         public Condition Condition { get; set; }
