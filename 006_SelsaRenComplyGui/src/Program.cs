@@ -92,7 +92,7 @@ namespace SelsaRen.Comply.Gui
 			catch (Exception ex)
 			{
 				// Fatal!
-				Common.UI.ErrorHandlingSupport.DisplayException(ex);
+				Common.UI.ErrorHandlingSupport.DisplayException(ex, true, string.Empty, null, null);
 			}
 			finally
 			{
