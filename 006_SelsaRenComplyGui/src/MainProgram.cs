@@ -96,6 +96,7 @@ namespace SelsaRen.Comply.Gui
         /// </summary>
         public static void ConfigureLogging()
         {
+            SelsaRen.Comply.Shared.Helpers.ProductUrl.InitializeProductInfo(typeof(MainProgram).Assembly);
             SelsaRen.Common.Logging.Logger.LogFileName = "SelsaRen.Audit.Client.log";
             SelsaRen.Common.Logging.Logger.LogFolder = ComplyFileSystem.ComplyGuiProgramDataFolder;
 
