@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using SelsaRen.Common.Cli;
 using SelsaRen.Comply.Gui.CommandLine;
 using SelsaRen.Comply.Reports;
@@ -9,6 +10,7 @@ using SelsaRen.Comply.Reports.Common;
 using SelsaRen.Comply.Reports.Shared;
 using SelsaRen.Comply.Reports.Shared.Columns;
 using SelsaRen.Comply.Shared.Helpers;
+using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Comply.Shared.Reports;
 using SelsaRen.Comply.WebForms.Reports.Options;
 using Xunit;
@@ -60,6 +62,17 @@ namespace ComplyGui.Tests
                 Assert.Equal(report.SelectedOperations.OrderBy(o => o), back.CommonDefinition.SelectedOperations.OrderBy(o => o));
                 Assert.Equal(ColumnType.StartTime, back.CommonDefinition.OrderBy[0].ColumnType);
                 Assert.True(back.CommonDefinition.OrderBy[0].Descending);
+
+                // the request leaves for the central through the services' serializer (net.tcp: the known types on CommMessageBase)
+                var serializer = new DataContractSerializer(typeof(CommMessageBase));
+                using (var stream = new MemoryStream())
+                {
+                    serializer.WriteObject(stream, new CommReportExportStartMessage { StartExportReportRequest = request });
+                    stream.Position = 0;
+                    var sent = Assert.IsType<CommReportExportStartMessage>(serializer.ReadObject(stream));
+                    Assert.Equal(request.ExportedReportId, sent.StartExportReportRequest.ExportedReportId);
+                    Assert.Equal(request.ReportDefinitionXml, sent.StartExportReportRequest.ReportDefinitionXml);
+                }
             }
             finally
             {

@@ -67,6 +67,7 @@ namespace SelsaRen.Comply.Shared.Messages
     [KnownType (typeof (OperationType))]
     [KnownType (typeof (ObjectFilter))]
     [KnownType (typeof (SqlObjectName))]
+    [KnownType (typeof (CommReportExportStartMessage))]
     public abstract class CommMessageBase
     {
         // This is an auto-property on a [Serializable] type, so its backing field is serialized
