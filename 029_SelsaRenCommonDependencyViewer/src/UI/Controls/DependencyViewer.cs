@@ -281,12 +281,12 @@ namespace SelsaRen.Common.DependencyViewer.UI.Controls
         /// Alternating DependencyType values and Colors, read pairwise by the constructor.
         /// </summary>
         private object[] _defaultLineColors = { 
-            DependencyType.Administer, Color.Brown, DependencyType.BoundDefault, Color.BlueViolet, 
-            DependencyType.BoundRule, Color.BlueViolet, DependencyType.Create, Color.Brown,
-            DependencyType.Delete, Color.CadetBlue, DependencyType.DRI, Color.Black, 
-            DependencyType.Execute, Color.Red, DependencyType.Insert, Color.Green, 
-            DependencyType.Select, Color.Magenta, DependencyType.Trigger, Color.Orange, 
-            DependencyType.Update, Color.MidnightBlue, DependencyType.UserDataType, Color.DarkRed, 
+            DependencyType.administer, Color.Brown, DependencyType.boundDefault, Color.BlueViolet, 
+            DependencyType.boundRule, Color.BlueViolet, DependencyType.createStatement, Color.Brown,
+            DependencyType.delete, Color.CadetBlue, DependencyType.dri, Color.Black, 
+            DependencyType.execute, Color.Red, DependencyType.insert, Color.Green, 
+            DependencyType.select, Color.Magenta, DependencyType.trigger, Color.Orange, 
+            DependencyType.update, Color.MidnightBlue, DependencyType.userDatatype, Color.DarkRed, 
             DependencyType.None, Color.Gainsboro
         };
 
@@ -2160,154 +2160,154 @@ namespace SelsaRen.Common.DependencyViewer.UI.Controls
 
         /// <summary>
         /// Flags are listed in this fixed order and joined with ", ", so Execute with Select gives
-        /// "Execute, Select". No matching flag gives "Unknown". Trigger and Trigger2 both print as
+        /// "Execute, Select". No matching flag gives "Unknown". trigger and ddlTrigger both print as
         /// "Trigger".
         /// </summary>
         private string GenerateDepInfo(Relation relation)
         {
             StringBuilder sd = new StringBuilder();
-            if ((relation.DependencyType & DependencyType.Create) == DependencyType.Create)
+            if ((relation.DependencyType & DependencyType.createStatement) == DependencyType.createStatement)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + CREATE);
             }
-            if ((relation.DependencyType & DependencyType.Execute) == DependencyType.Execute)
+            if ((relation.DependencyType & DependencyType.execute) == DependencyType.execute)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + EXECUTE);
             }
-            if ((relation.DependencyType & DependencyType.Insert) == DependencyType.Insert)
+            if ((relation.DependencyType & DependencyType.insert) == DependencyType.insert)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + INSERT);
             }
-            if ((relation.DependencyType & DependencyType.Delete) == DependencyType.Delete)
+            if ((relation.DependencyType & DependencyType.delete) == DependencyType.delete)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + DELETE);
             }
-            if ((relation.DependencyType & DependencyType.Select) == DependencyType.Select)
+            if ((relation.DependencyType & DependencyType.select) == DependencyType.select)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + SELECT);
             }
-            if ((relation.DependencyType & DependencyType.Update) == DependencyType.Update)
+            if ((relation.DependencyType & DependencyType.update) == DependencyType.update)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + UPDATE);
             }
-            if ((relation.DependencyType & DependencyType.DRI) == DependencyType.DRI)
+            if ((relation.DependencyType & DependencyType.dri) == DependencyType.dri)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + DRI);
             }
-            if ((relation.DependencyType & DependencyType.Trigger) == DependencyType.Trigger)
+            if ((relation.DependencyType & DependencyType.trigger) == DependencyType.trigger)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + TRIGGER);
             }
-            if ((relation.DependencyType & DependencyType.UserDataType) == DependencyType.UserDataType)
+            if ((relation.DependencyType & DependencyType.userDatatype) == DependencyType.userDatatype)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + USERDATATYPE);
             }
-            if ((relation.DependencyType & DependencyType.BoundRule) == DependencyType.BoundRule)
+            if ((relation.DependencyType & DependencyType.boundRule) == DependencyType.boundRule)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + BOUND_RULE);
             }
-            if ((relation.DependencyType & DependencyType.Administer) == DependencyType.Administer)
+            if ((relation.DependencyType & DependencyType.administer) == DependencyType.administer)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + ADMINISTER);
             }
-            if ((relation.DependencyType & DependencyType.XmlModel) == DependencyType.XmlModel)
+            if ((relation.DependencyType & DependencyType.xmlModel) == DependencyType.xmlModel)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + XML_MODEL);
             }
-            if ((relation.DependencyType & DependencyType.Queue) == DependencyType.Queue)
+            if ((relation.DependencyType & DependencyType.queueObject) == DependencyType.queueObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + QUEUE);
             }
-            if ((relation.DependencyType & DependencyType.Assembly) == DependencyType.Assembly)
+            if ((relation.DependencyType & DependencyType.assemblyObject) == DependencyType.assemblyObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + ASSEMBLY);
             }
-            if ((relation.DependencyType & DependencyType.AggregateObject) == DependencyType.AggregateObject)
+            if ((relation.DependencyType & DependencyType.aggregateObject) == DependencyType.aggregateObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + AGGREGATE_OBJECT);
             }
-            if ((relation.DependencyType & DependencyType.Type) == DependencyType.Type)
+            if ((relation.DependencyType & DependencyType.typeObject) == DependencyType.typeObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + TYPE);
             }
-            if ((relation.DependencyType & DependencyType.AppRole) == DependencyType.AppRole)
+            if ((relation.DependencyType & DependencyType.applicationRoleObject) == DependencyType.applicationRoleObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + APP_ROLE);
             }
-            if ((relation.DependencyType & DependencyType.CertificateObject) == DependencyType.CertificateObject)
+            if ((relation.DependencyType & DependencyType.certificateObject) == DependencyType.certificateObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + CERTIFICATE_OBJECT);
             }
-            if ((relation.DependencyType & DependencyType.SecurityObject) == DependencyType.SecurityObject)
+            if ((relation.DependencyType & DependencyType.securityObject) == DependencyType.securityObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + SECURITY_OBJECT);
             }
-            if ((relation.DependencyType & DependencyType.Schema) == DependencyType.Schema)
+            if ((relation.DependencyType & DependencyType.schemaObject) == DependencyType.schemaObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + SCHEMA);
             }
-            if ((relation.DependencyType & DependencyType.ContractObject) == DependencyType.ContractObject)
+            if ((relation.DependencyType & DependencyType.contractObject) == DependencyType.contractObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + CONTRACT_OBJECT);
             }
-            if ((relation.DependencyType & DependencyType.MessageObject) == DependencyType.MessageObject)
+            if ((relation.DependencyType & DependencyType.messageTypeObject) == DependencyType.messageTypeObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + MESSAGE_OBJECT);
             }
-            if ((relation.DependencyType & DependencyType.ServiceBindObject) == DependencyType.ServiceBindObject)
+            if ((relation.DependencyType & DependencyType.remServiceBindObject) == DependencyType.remServiceBindObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + SERVICE_BIND_OBJECT);
             }
-            if ((relation.DependencyType & DependencyType.Route) == DependencyType.Route)
+            if ((relation.DependencyType & DependencyType.routeObject) == DependencyType.routeObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + ROUTE);
             }
-            if ((relation.DependencyType & DependencyType.Service) == DependencyType.Service)
+            if ((relation.DependencyType & DependencyType.serviceObject) == DependencyType.serviceObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + SERVICE);
             }
-            if ((relation.DependencyType & DependencyType.Synonym) == DependencyType.Synonym)
+            if ((relation.DependencyType & DependencyType.synonymObject) == DependencyType.synonymObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + SYNONYM);
             }
-            if ((relation.DependencyType & DependencyType.PartitionFunction) == DependencyType.PartitionFunction)
+            if ((relation.DependencyType & DependencyType.partitionFunction) == DependencyType.partitionFunction)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + PARTITION_FUNCTION);
             }
-            if ((relation.DependencyType & DependencyType.PartitionSchemaObject) ==
-                DependencyType.PartitionSchemaObject)
+            if ((relation.DependencyType & DependencyType.partitionSchemeObject) ==
+                DependencyType.partitionSchemeObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + PARTITION_SCHEMA_OBJECT);
             }
-            if ((relation.DependencyType & DependencyType.EventObject) == DependencyType.EventObject)
+            if ((relation.DependencyType & DependencyType.eventNotificationObject) == DependencyType.eventNotificationObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + EVENT_OBJECT);
             }
-            if ((relation.DependencyType & DependencyType.XmlSchema) == DependencyType.XmlSchema)
+            if ((relation.DependencyType & DependencyType.xmlSchemaCollectionObject) == DependencyType.xmlSchemaCollectionObject)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + XML_SCHEMA);
             }
-            if ((relation.DependencyType & DependencyType.Trigger2) == DependencyType.Trigger2)
+            if ((relation.DependencyType & DependencyType.ddlTrigger) == DependencyType.ddlTrigger)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + TRIGGER);
             }
-            if ((relation.DependencyType & DependencyType.RuntimeEvaluated) == DependencyType.RuntimeEvaluated)
+            if ((relation.DependencyType & DependencyType.runtimeEvaluatedTarget) == DependencyType.runtimeEvaluatedTarget)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + RUNTIME_EVALUATED);
             }
-            if ((relation.DependencyType & DependencyType.FullText) == DependencyType.FullText)
+            if ((relation.DependencyType & DependencyType.fulltext) == DependencyType.fulltext)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + FULL_TEXT);
             }
-            if ((relation.DependencyType & DependencyType.ObjectTypeMember) == DependencyType.ObjectTypeMember)
+            if ((relation.DependencyType & DependencyType.objTypeMember) == DependencyType.objTypeMember)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + OBJECT_TYPE_MEMBER);
             }
-            if ((relation.DependencyType & DependencyType.BoundDefault) == DependencyType.BoundDefault)
+            if ((relation.DependencyType & DependencyType.boundDefault) == DependencyType.boundDefault)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + BOUND_DEFAULT);
             }
-            if ((relation.DependencyType & DependencyType.Drop) == DependencyType.Drop)
+            if ((relation.DependencyType & DependencyType.drop) == DependencyType.drop)
             {
                 sd.Append((sd.Length > 0 ? ", " : string.Empty) + DROP);
             }

@@ -1,0 +1,10 @@
+namespace SelsaRen.Common.DependencyViewer.Shared
+{
+	public enum ImageFormat
+	{
+		BMP,
+		GIF,
+		JPEG,
+		PNG
+	}
+}
