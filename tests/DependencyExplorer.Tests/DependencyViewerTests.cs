@@ -5,7 +5,10 @@ using System.Linq;
 using System.Windows.Forms;
 using Crainiate.ERM4;
 using SelsaRen.Common.Dependency;
+using SelsaRen.Common.DependencyViewer.Drawing;
+using SelsaRen.Common.DependencyViewer.Helpers;
 using SelsaRen.Common.DependencyViewer.Shared;
+using SelsaRen.Common.Documenter.Classes;
 using Xunit;
 using DependencyViewer = SelsaRen.Common.DependencyViewer.UI.Controls.DependencyViewer;
 
@@ -152,6 +155,47 @@ namespace DependencyExplorer.Tests
                     viewer.DependencyViewerDiagram.Shapes.Values.Cast<Shape>().Select(s => ((SchemaItem) s.Tag).Object).OrderBy(n => n, StringComparer.Ordinal));
                 Assert.Equal(new[] { items["Orders"].Key }, viewer.MainObjects);
                 Assert.True(viewer.HasBack);
+            });
+        }
+
+        /// <summary>
+        /// Options saved to a file (views as gold diamonds with blue text) and read back from it are applied to the drawn
+        /// viewer: the view's shape takes them, the tables keep the viewer's defaults.
+        /// </summary>
+        [Fact]
+        public void AppliesSavedOptions()
+        {
+            WithViewer(viewer =>
+            {
+                SchemaItemCollection items = Sales();
+                Assert.Throws<GraphException>(() => viewer.Initialize(items));
+
+                string file = Path.Combine(Path.GetTempPath(), "dvo_" + Guid.NewGuid().ToString("N") + ".xml");
+                try
+                {
+                    var options = OptionsLoader.ViewerOptions;
+                    options.Shapes[(int) ObjectType.View] = ItemStencil.Diamond;
+                    options.ShapesColors[(int) ObjectType.View] = Color.Gold;
+                    options.ShapesTextColors[(int) ObjectType.View] = Color.Blue;
+                    OptionsLoader.SaveOptions(file);
+                    var doc = new System.Xml.XmlDocument();
+                    doc.Load(file);
+                    Assert.True(OptionsLoader.LoadOptions(doc));
+                    Assert.NotSame(options, OptionsLoader.ViewerOptions);
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+
+                OptionsLoader.ShapesOptionsToViewer(viewer, true);
+
+                Assert.Equal(ItemStencil.Diamond, viewer.GetObjectStencil("V"));
+                Shape view = ShapeOf(viewer, items["vOrders"]);
+                Assert.Equal(Color.Gold.ToArgb(), view.GradientColor.ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), view.Label.Color.ToArgb());
+                Assert.Equal(ItemStencil.RoundedRectangle, viewer.GetObjectStencil("U"));
+                Assert.Equal(Color.LightSteelBlue.ToArgb(), ShapeOf(viewer, items["Orders"]).GradientColor.ToArgb());
             });
         }
     }

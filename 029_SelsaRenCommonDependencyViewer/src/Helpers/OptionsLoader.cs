@@ -239,72 +239,72 @@ namespace SelsaRen.Common.DependencyViewer.Helpers
                 viewer.BeginUpdate();
 
                 UpdateOption(viewer, updateLabel, "UT",
-                    Helpers.SqlUtils.SqlObjectType.Datatype);
+                    Documenter.Classes.ObjectType.Datatype);
                 UpdateOption(viewer, updateLabel, "D",
-                    Helpers.SqlUtils.SqlObjectType.Default);
+                    Documenter.Classes.ObjectType.Default);
                 UpdateOption(viewer, updateLabel, "FN",
-                    Helpers.SqlUtils.SqlObjectType.Function);
+                    Documenter.Classes.ObjectType.Function);
                 UpdateOption(viewer, updateLabel, "P",
-                    Helpers.SqlUtils.SqlObjectType.Procedure);
+                    Documenter.Classes.ObjectType.Procedure);
                 UpdateOption(viewer, updateLabel, "R",
-                    Helpers.SqlUtils.SqlObjectType.Rule);
+                    Documenter.Classes.ObjectType.Rule);
                 UpdateOption(viewer, updateLabel, "RT",
-                    Helpers.SqlUtils.SqlObjectType.Route);
+                    Documenter.Classes.ObjectType.Route);
                 UpdateOption(viewer, updateLabel, "RL",
-                    Helpers.SqlUtils.SqlObjectType.Role);
+                    Documenter.Classes.ObjectType.Role);
                 UpdateOption(viewer, updateLabel, "AR",
-                    Helpers.SqlUtils.SqlObjectType.Role);
+                    Documenter.Classes.ObjectType.Role);
                 UpdateOption(viewer, updateLabel, "U",
-                    Helpers.SqlUtils.SqlObjectType.Table);
+                    Documenter.Classes.ObjectType.Table);
                 UpdateOption(viewer, updateLabel, "TR",
-                    Helpers.SqlUtils.SqlObjectType.Trigger);
+                    Documenter.Classes.ObjectType.Trigger);
                 UpdateOption(viewer, updateLabel, "V",
-                    Helpers.SqlUtils.SqlObjectType.View);
+                    Documenter.Classes.ObjectType.View);
                 UpdateOption(viewer, updateLabel, "AS",
-                    Helpers.SqlUtils.SqlObjectType.Assembly);
+                    Documenter.Classes.ObjectType.Assembly);
                 UpdateOption(viewer, updateLabel, "AK",
-                    Helpers.SqlUtils.SqlObjectType.AsymmetricKey);
+                    Documenter.Classes.ObjectType.AsymmetricKey);
                 UpdateOption(viewer, updateLabel, "CT",
-                    Helpers.SqlUtils.SqlObjectType.Certificate);
+                    Documenter.Classes.ObjectType.Certificate);
                 UpdateOption(viewer, updateLabel, "CN",
-                    Helpers.SqlUtils.SqlObjectType.Contract);
+                    Documenter.Classes.ObjectType.Contract);
                 UpdateOption(viewer, updateLabel, "TD",
-                    Helpers.SqlUtils.SqlObjectType.DdlTrigger);
+                    Documenter.Classes.ObjectType.DDLTrigger);
                 UpdateOption(viewer, updateLabel, "EN",
-                    Helpers.SqlUtils.SqlObjectType.EventNotification);
+                    Documenter.Classes.ObjectType.EventNotification);
                 UpdateOption(viewer, updateLabel, "FC",
-                    Helpers.SqlUtils.SqlObjectType.FullTextCatalog);
+                    Documenter.Classes.ObjectType.FullTextCatalog);
                 UpdateOption(viewer, updateLabel, "FST",
-                    Helpers.SqlUtils.SqlObjectType.FullTextStopList);
+                    Documenter.Classes.ObjectType.FullTextStopList);
                 UpdateOption(viewer, updateLabel, "MG",
-                    Helpers.SqlUtils.SqlObjectType.MessageType);
+                    Documenter.Classes.ObjectType.MessageType);
                 UpdateOption(viewer, updateLabel, "PF",
-                    Helpers.SqlUtils.SqlObjectType.PartitionFunction);
+                    Documenter.Classes.ObjectType.PartitionFunction);
                 UpdateOption(viewer, updateLabel, "Q",
-                    Helpers.SqlUtils.SqlObjectType.PartitionScheme);
+                    Documenter.Classes.ObjectType.PartitionScheme);
                 UpdateOption(viewer, updateLabel, "SQ",
-                    Helpers.SqlUtils.SqlObjectType.Queue);
+                    Documenter.Classes.ObjectType.Queue);
                 UpdateOption(viewer, updateLabel, "RB",
-                    Helpers.SqlUtils.SqlObjectType.RemoteServiceBinding);
+                    Documenter.Classes.ObjectType.RemoteServiceBinding);
                 UpdateOption(viewer, updateLabel, "RT",
-                    Helpers.SqlUtils.SqlObjectType.Route);
+                    Documenter.Classes.ObjectType.Route);
                 UpdateOption(viewer, updateLabel, "SV",
-                    Helpers.SqlUtils.SqlObjectType.Service);
+                    Documenter.Classes.ObjectType.Service);
                 UpdateOption(viewer, updateLabel, "SN",
-                    Helpers.SqlUtils.SqlObjectType.Synonym);
+                    Documenter.Classes.ObjectType.Synonym);
                 UpdateOption(viewer, updateLabel, "SK",
-                    Helpers.SqlUtils.SqlObjectType.SymmetricKey);
+                    Documenter.Classes.ObjectType.SymmetricKey);
                 UpdateOption(viewer, updateLabel, "XS",
-                    Helpers.SqlUtils.SqlObjectType.XmlSchemaCollection);
+                    Documenter.Classes.ObjectType.XMLSchemaCollection);
                 UpdateOption(viewer, updateLabel, "SE",
-                    Helpers.SqlUtils.SqlObjectType.Sequence);
+                    Documenter.Classes.ObjectType.Sequence);
                 UpdateOption(viewer, updateLabel, "SPL",
-                    Helpers.SqlUtils.SqlObjectType.SearchPropertyList);
+                    Documenter.Classes.ObjectType.SearchPropertyList);
 
                 UpdateOption(viewer, updateLabel, "SO",
-                    Helpers.SqlUtils.SqlObjectType.User);
+                    Documenter.Classes.ObjectType.User);
                 UpdateOption(viewer, updateLabel, "SH",
-                    Helpers.SqlUtils.SqlObjectType.Schema);
+                    Documenter.Classes.ObjectType.Schema);
 
                 // Tooltips are refreshed only after every stencil is set, and still inside the
                 // update block, so they reflect the final shapes.
@@ -318,7 +318,7 @@ namespace SelsaRen.Common.DependencyViewer.Helpers
         }
 
         static void UpdateOption(UI.Controls.DependencyViewer dependencyViewer,
-            bool updateLabel, string option, Helpers.SqlUtils.SqlObjectType objectType)
+            bool updateLabel, string option, Documenter.Classes.ObjectType objectType)
         {
             // The first call here triggers LoadOptions through the getter if nothing is cached
             // yet.
