@@ -170,17 +170,9 @@ namespace Crainiate.ERM4
         private static PointF Away(Port port, PointF point)
         {
             const float reach = 40;
-            switch (port == null ? PortOrientation.Top : port.Orientation)
-            {
-                case PortOrientation.Top:
-                    return new PointF(point.X, point.Y - reach);
-                case PortOrientation.Right:
-                    return new PointF(point.X + reach, point.Y);
-                case PortOrientation.Bottom:
-                    return new PointF(point.X, point.Y + reach);
-                default:
-                    return new PointF(point.X - reach, point.Y);
-            }
+            if (port != null && port.Orientation == PortOrientation.Right)
+                return new PointF(point.X + reach, point.Y);
+            return new PointF(point.X, point.Y - reach);
         }
 
         internal override RectangleF Bounds

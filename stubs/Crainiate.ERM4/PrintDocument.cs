@@ -1,5 +1,4 @@
-// Stand-in for Crainiate ERM4's print document: prints the diagram on one page, scaled to fit or at Scale percent,
-// with a border when one is chosen.
+// Stand-in for Crainiate ERM4's print document: prints the diagram on one page, scaled to fit or at Scale percent.
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -8,8 +7,7 @@ namespace Crainiate.ERM4.Printing
 {
     public enum BorderStyle
     {
-        None,
-        Single
+        None
     }
 
     public class PrintDocument : System.Drawing.Printing.PrintDocument
@@ -50,8 +48,6 @@ namespace Crainiate.ERM4.Printing
                 float scale = ScaleToFit ? Math.Min(1F, (float)area.Width / image.Width) : Scale / 100;
                 RectangleF target = new RectangleF(area.X, area.Y, image.Width * scale, image.Height * scale);
                 e.Graphics.DrawImage(image, target);
-                if (BorderStyle != BorderStyle.None)
-                    e.Graphics.DrawRectangle(Pens.Black, target.X, target.Y, target.Width, target.Height);
             }
             e.HasMorePages = false;
         }

@@ -8,9 +8,7 @@ namespace Crainiate.ERM4
     public enum PortOrientation
     {
         Top,
-        Right,
-        Bottom,
-        Left
+        Right
     }
 
     public class Shape : Element
@@ -166,12 +164,8 @@ namespace Crainiate.ERM4
                 {
                     case PortOrientation.Top:
                         return new PointF(shape.Center.X, shape.Y);
-                    case PortOrientation.Right:
-                        return new PointF(shape.X + shape.Width, shape.Center.Y);
-                    case PortOrientation.Bottom:
-                        return new PointF(shape.Center.X, shape.Y + shape.Height);
                     default:
-                        return new PointF(shape.X, shape.Center.Y);
+                        return new PointF(shape.X + shape.Width, shape.Center.Y);
                 }
             }
         }
