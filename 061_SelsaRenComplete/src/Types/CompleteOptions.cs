@@ -112,6 +112,10 @@ namespace SelsaRen.Complete.Types
         private bool m_enableAutoRepShortcut = true;
         private string m_enableAutoRepShortcutText = "Ctrl+Shift+Alt+J";
         private bool m_enableCodeStructureShortcut = true;
+        private bool m_showErrorListShortcut;
+        private string m_showErrorListShortcutText = string.Empty;
+        private bool m_enableSyntaxHighightingShortcut;
+        private string m_enableSyntaxHighightingShortcutText = string.Empty;
         private string m_enableCodeStructureShortcutText = "Ctrl+Q, Ctrl+W";
         private string m_enableCodeStructureShortcutTextVS = "Alt+Z, Alt+W";
         private bool m_enableCodeStructureShortcutVS = true;
@@ -440,6 +444,26 @@ namespace SelsaRen.Complete.Types
         {
             get { return m_recoverPreviousSession; }
             set { m_recoverPreviousSession = value; }
+        }
+        public bool ShowErrorListShortcut
+        {
+            get { return m_showErrorListShortcut; }
+            set { m_showErrorListShortcut = value; }
+        }
+        public string ShowErrorListShortcutText
+        {
+            get { return m_showErrorListShortcutText; }
+            set { m_showErrorListShortcutText = value; }
+        }
+        public bool EnableSyntaxHighightingShortcut
+        {
+            get { return m_enableSyntaxHighightingShortcut; }
+            set { m_enableSyntaxHighightingShortcut = value; }
+        }
+        public string EnableSyntaxHighightingShortcutText
+        {
+            get { return m_enableSyntaxHighightingShortcutText; }
+            set { m_enableSyntaxHighightingShortcutText = value; }
         }
         public bool RefreshCacheShortcut
         {
