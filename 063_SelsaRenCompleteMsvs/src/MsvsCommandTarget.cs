@@ -14,29 +14,20 @@ using System.Threading;
 using SelsaRen.Complete.Msvs.IdeIntegration;
 using SelsaRen.Complete.Msvs.MenuItems;
 using System.Diagnostics.CodeAnalysis;
-using SelsaRen.Common.AutocompleteUI;
-using SelsaRen.Common.Autocomplete;
 using SelsaRen.Common.GrammarParser;
 using Microsoft.Win32;
-using SelsaRen.Common.Formatting.Metadata.Types;
-using SelsaRen.Common.Formatting.Provider.MsSql;
-using SelsaRen.Common.CommonLib.UI;
-using SelsaRen.Common.CommonLib;
-using SelsaRen.Common.CommonLib.Types;
 using SelsaRen.Common.UI.Forms;
 using System.Reflection.Emit;
-using SelsaRen.Common.Activation.UI;
 using System.ComponentModel;
-using SelsaRen.Common.Autocomplete.Types;
 using SelsaRen.Common.Formatting.SyntaxHighlighting;
-using SelsaRen.Complete.Msvs.MenuItems.Types;
 using Microsoft.VisualStudio.CommandBars;
 using Microsoft.VisualStudio.TextManager.Interop;
-using SelsaRen.Common.Formatting.Provider;
-using SelsaRen.Common.Tools;
 using SelsaRen.Common.Formatting.Autocomplete.Types;
 using SelsaRen.Complete.AutoReplacement;
 using SelsaRen.Complete.Types;
+using SelsaRen.Complete.CodeStructure;
+using SelsaRen.Complete.Controls.Options;
+using SelsaRen.Complete.Forms;
 using SelsaRen.Common.Misc;
 using Microsoft.VisualBasic;
 using SelsaRen.Common.UpdaterService;
@@ -481,7 +472,7 @@ namespace SelsaRen.Complete.Msvs
                             // A window with a native handle on versions before 2012 hosts a
                             // WinForms editor, so the control tree is searched. Otherwise, the
                             // provider's WPF attachment state decides the latch.
-                            if (activeWindow.HWnd != 0 && !IsMsvs2012 && !IsMsvs2013)
+                            if (activeWindow.HWnd != IntPtr.Zero && !IsMsvs2012 && !IsMsvs2013)
                             {
                                 Control editorForScriptWindow = GetEditorForScriptWindow(activeWindow);
                                 if (editorForScriptWindow != null)
@@ -579,7 +570,7 @@ namespace SelsaRen.Complete.Msvs
                         else
                             if (commandName == AddNamespaceToName("AutocompleteOptions"))
                             {
-                                using (CompleteOptionsForm optionsForm = new CompleteOptionsForm(m_autocompleteProvider.LastOptions))
+                                using (OptionsForm optionsForm = new OptionsForm(m_autocompleteProvider.Autocomplete))
                                 {
                                     // The options form is filled with every known database per
                                     // server before it is shown.
@@ -697,11 +688,7 @@ namespace SelsaRen.Complete.Msvs
                                     else
                                         if (commandName == AddNamespaceToName("AutocompleteAbout"))
                                         {
-                                            SelsaRen.Common.Activation.UI.Misc.ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
-                                            ProductHelper.InitializeHelp();
-
-                                            AboutForm.DefaultLicencedText = ResourcesHelper.AboutFreeLicensee;
-                                            AboutForm.Show(null, null, ResourcesHelper.Icon);
+                                            AddinWrapper.About(null);
 
 
                                             handled = true;
@@ -717,7 +704,7 @@ namespace SelsaRen.Complete.Msvs
                                             else
                                                 if (commandName == AddNamespaceToName("CreateSnippetMenu"))
                                                 {
-                                                    using (CompleteOptionsForm co = new CompleteOptionsForm(m_autocompleteProvider.LastOptions))
+                                                    using (Snippets co = new Snippets())
                                                     {
                                                         var document = m_dte.ActiveDocument;
                                                         var textDocument = document.Object("TextDocument") as TextDocument;
@@ -761,23 +748,20 @@ namespace SelsaRen.Complete.Msvs
                                                 else
                                                     if (commandName == AddNamespaceToName("AutocompleteHelp"))
                                                     {
-                                                        ProductHelper.ShowHelpMainPage();
+                                                        AddinWrapper.Help();
                                                         handled = true;
                                                     }
                                                     else
                                                         if (commandName == AddNamespaceToName("SupportForum"))
                                                         {
-                                                            ProductHelper.ShowForum();
+                                                            AddinWrapper.SupportCenter();
                                                             handled = true;
                                                         }
                                                         else
                                                             if (commandName == AddNamespaceToName("Activate"))
                                                             {
-                                                                // This only sets up product info and help. No form
-                                                                // is shown for this command.
-                                                                ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
-                                                                ProductHelper.InitializeHelp();
-                                                                
+                                                                AddinWrapper.Activate(null);
+
                                                                 handled = true;
                                                             }
                                                             else
@@ -788,11 +772,7 @@ namespace SelsaRen.Complete.Msvs
                                                                         // Failures during the update check are logged and
                                                                         // shown to the user rather than passed to the outer
                                                                         // catch.
-                                                                        ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
-                                                                        ProductHelper.InitializeHelp();
-
-                                                                        AutoUpdateWizard.HelpTopic = ResourcesHelper.HelpTopicCheckForUpdates;
-                                                                        AutoUpdateWizard.CheckUpdatesForAddin(null, ResourcesHelper.Icon, new CompleteInfo());
+                                                                        AddinWrapper.CheckForUpdates(null, false);
                                                                     }
                                                                     catch (Exception ex)
                                                                     {
@@ -951,7 +931,7 @@ namespace SelsaRen.Complete.Msvs
                 // Reading Handle creates the window handle on the calling thread, and parenting it
                 // to the IDE main window ties that handle to the IDE. The control stays disabled
                 // and hidden, so it is never interactive.
-                NativeMethods.SetParent(s_mainThreadDispatcher.Handle, new IntPtr(dte.MainWindow.HWnd));
+                NativeMethods.SetParent(s_mainThreadDispatcher.Handle, dte.MainWindow.HWnd);
             }
 
             return s_mainThreadDispatcher;
@@ -964,7 +944,7 @@ namespace SelsaRen.Complete.Msvs
 
             // The script editor is located by searching the native window tree under the script
             // window handle. Null means no editor control was found.
-            return Msvs2010IntegrationUtils.FindScriptEditor(new IntPtr(scriptWindow.HWnd));
+            return Msvs2010IntegrationUtils.FindScriptEditor(scriptWindow.HWnd);
         }
 
         private static void RemoveCodeStructureFromScriptWindow2010(CodeStructureView codeStructureView)
@@ -1110,7 +1090,7 @@ namespace SelsaRen.Complete.Msvs
                     m_enableManualConnection = true;
                 }
 
-                AddMenuItem(new CodeStructureMenu(this, m_options.EnableCodeStructureShortcut, m_options.EnableCodeStructureShortcutText));
+                AddMenuItem(new CodeStructureMenu(this, m_options.CodeStructureShortcutVS, m_options.CodeStructureShortcutTextVS));
 
                 AddMenuItem(new ShowErrorListMenu(this, m_options.ShowErrorListShortcut, m_options.ShowErrorListShortcutText));
                 AddMenuItem(new RefreshCacheMenu(this, m_options.RefreshCacheShortcut, m_options.RefreshCacheShortcutText));
@@ -1244,7 +1224,7 @@ namespace SelsaRen.Complete.Msvs
             if (!IsSqlWindow(scriptWindow))
                 return IntPtr.Zero;
 
-            IntPtr dteMainWindowHandle = new IntPtr(m_dte.MainWindow.HWnd);
+            IntPtr dteMainWindowHandle = m_dte.MainWindow.HWnd;
             string scriptWindowCaption = scriptWindow.Caption;
 
             IntPtr rootContainerControlHandle = MsvsIntegrationUtils.FindSplitterRootContainerHandle(dteMainWindowHandle, scriptWindowCaption);
@@ -1304,7 +1284,7 @@ namespace SelsaRen.Complete.Msvs
 
             // The WinForms branch needs a native handle and a pre-2012 IDE. Everything else goes
             // through the provider's WPF attachment.
-            if (activeWindow.HWnd != 0 && !IsMsvs2012 && !IsMsvs2013)
+            if (activeWindow.HWnd != IntPtr.Zero && !IsMsvs2012 && !IsMsvs2013)
             {
                 Control editorForScriptWindow = GetEditorForScriptWindow(activeWindow);
 
@@ -1409,7 +1389,7 @@ namespace SelsaRen.Complete.Msvs
             Window activeWindow = m_dte.ActiveWindow;
             ErrorList errorList;
 
-            if (activeWindow.HWnd != 0 && !IsMsvs2012 && !IsMsvs2013)
+            if (activeWindow.HWnd != IntPtr.Zero && !IsMsvs2012 && !IsMsvs2013)
             {
                 Control editorForScriptWindow = GetEditorForScriptWindow(activeWindow);
                 if (editorForScriptWindow == null)
@@ -1640,7 +1620,6 @@ namespace SelsaRen.Complete.Msvs
 
                 // Activate
                 m_autocompleteProvider.ActivateCodeStructureViewer(documentKey, codeStructureView);
-                codeStructureView.Activate();
             }
         }
 
@@ -1784,8 +1763,8 @@ namespace SelsaRen.Complete.Msvs
 
             command = m_dte.Commands.Item(m_addInInst.ProgID + ".CodeStructureView", -1);
 
-            if (m_options.EnableCodeStructureShortcut && m_options.EnableCodeStructureShortcutText.Length > 0)
-                command.Bindings = new object[] { "Global::" + m_options.EnableCodeStructureShortcutText };
+            if (m_options.CodeStructureShortcutVS && m_options.CodeStructureShortcutTextVS.Length > 0)
+                command.Bindings = new object[] { "Global::" + m_options.CodeStructureShortcutTextVS };
             else
                 command.Bindings = new object[] { };
 
@@ -1808,8 +1787,8 @@ namespace SelsaRen.Complete.Msvs
 
             command = m_dte.Commands.Item(m_addInInst.ProgID + ".CreateSnippetMenu", -1);
 
-            if (m_options.CreateSnippetShortcut && m_options.CreateSnippetShortcuttText.Length > 0)
-                command.Bindings = new object[] { "Global::" + m_options.CreateSnippetShortcuttText };
+            if (m_options.CreateSnippetShortcut && m_options.CreateSnippetShortcutText.Length > 0)
+                command.Bindings = new object[] { "Global::" + m_options.CreateSnippetShortcutText };
             else
                 command.Bindings = new object[] { };
         }
