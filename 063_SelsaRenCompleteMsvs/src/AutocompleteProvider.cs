@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using EnvDTE;
 using EnvDTE80;
@@ -241,6 +242,8 @@ namespace SelsaRen.Complete.Msvs
         public void ActivateSyntaxHighlighter()
         {
             m_syntaxHighlighterTabs = new SyntaxHighlighterTabs();
+            m_syntaxHighlighterTabs.AddSyntaxErrorEvent = AddSyntaxErrors;
+            m_syntaxHighlighterTabs.NeedUpdateRangeEvent = RemoveSyntaxErrors;
 
             if (ActiveDocument != null)
                 ActivateTab(ActiveDocument);
@@ -328,16 +331,52 @@ namespace SelsaRen.Complete.Msvs
         public void SetErrorList(ErrorList errorList, Document document)
         {
             var key = new DocumentKey(document);
-            if (errorList == null)
-                m_errorLists.Remove(key);
-            else
-                m_errorLists[key] = errorList;
+            lock (m_errorLists)
+            {
+                if (errorList == null)
+                    m_errorLists.Remove(key);
+                else
+                    m_errorLists[key] = errorList;
+            }
+        }
+
+        /// <summary>
+        /// The highlighter's new errors in a document go to its error list, if it has one (called from the
+        /// highlighter's thread).
+        /// </summary>
+        private void AddSyntaxErrors(object tabKey, IList<SyntaxError> errors)
+        {
+            ErrorList errorList;
+            lock (m_errorLists)
+                m_errorLists.TryGetValue((DocumentKey)tabKey, out errorList);
+
+            if (errorList != null)
+                errorList.AddErrors(errors.Select(error => (BaseErrorDescription)new SyntaxErrorDescription(error)).ToList());
+        }
+
+        /// <summary>
+        /// Errors of a reparsed range leave the document's error list.
+        /// </summary>
+        private void RemoveSyntaxErrors(object tabKey, Location beginLocation, Location endLocation, IList<SyntaxError> deletedErrors)
+        {
+            ErrorList errorList;
+            lock (m_errorLists)
+                m_errorLists.TryGetValue((DocumentKey)tabKey, out errorList);
+
+            if (errorList != null)
+                errorList.RemoveErrors(deletedErrors);
         }
 
         public bool IsErrorListAttachedToActiveWindow()
         {
-            ErrorList errorList;
-            return ActiveDocument != null && m_errorLists.TryGetValue(new DocumentKey(ActiveDocument), out errorList) && errorList.Parent != null;
+            ErrorList errorList = null;
+            lock (m_errorLists)
+            {
+                if (ActiveDocument != null)
+                    m_errorLists.TryGetValue(new DocumentKey(ActiveDocument), out errorList);
+            }
+
+            return errorList != null && errorList.Parent != null;
         }
 
         // The WPF editor of Visual Studio 2012/2013 takes these panes as editor margins, through the host's WPF editor
@@ -556,7 +595,11 @@ namespace SelsaRen.Complete.Msvs
             var key = new DocumentKey(document);
 
             ErrorList errorList;
-            m_errorLists.TryGetValue(key, out errorList);
+            lock (m_errorLists)
+            {
+                m_errorLists.TryGetValue(key, out errorList);
+                m_errorLists.Remove(key);
+            }
             var codeStructureView = m_codeStructureProvider.GetCodeStructureView(document);
 
             m_autocomplete.RemoveTab(key);
@@ -565,7 +608,6 @@ namespace SelsaRen.Complete.Msvs
             ChangesTrackersTabs.Instance.RemoveTab(key);
             m_connectionSettings.Remove(key);
             m_initialConnectionStrings.Remove(key);
-            m_errorLists.Remove(key);
 
             if (TabClosed != null && (errorList != null || codeStructureView != null))
                 TabClosed(this, new TabClosedEventArgs(errorList, codeStructureView));

@@ -1,9 +1,12 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using EnvDTE;
 using EnvDTE80;
 using Extensibility;
+using SelsaRen.Complete.Helpers;
 using SelsaRen.Complete.Msvs;
 using SelsaRen.Complete.Types;
 using Xunit;
@@ -18,14 +21,19 @@ namespace Complete.Tests
         // the rest of the IDE is absent).
         private sealed class Fake : RealProxy
         {
-            private readonly Func<string, object> m_answer;
+            private readonly Func<string, object[], object> m_answer;
 
-            private Fake(Type type, Func<string, object> answer) : base(type)
+            private Fake(Type type, Func<string, object[], object> answer) : base(type)
             {
                 m_answer = answer;
             }
 
             public static T Of<T>(Func<string, object> answer)
+            {
+                return Of<T>((name, args) => answer(name));
+            }
+
+            public static T Of<T>(Func<string, object[], object> answer)
             {
                 return (T)new Fake(typeof(T), answer).GetTransparentProxy();
             }
@@ -33,7 +41,38 @@ namespace Complete.Tests
             public override IMessage Invoke(IMessage message)
             {
                 var call = (IMethodCallMessage)message;
-                return new ReturnMessage(m_answer(call.MethodName), null, 0, call.LogicalCallContext, call);
+                return new ReturnMessage(m_answer(call.MethodName, call.Args), null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        // A query document's text, edited through DTE edit points (offsets from 0 here).
+        private sealed class Buffer
+        {
+            public string Text;
+
+            public EditPoint PointAt(int offset)
+            {
+                int at = offset;
+                return Fake.Of<EditPoint>((name, args) =>
+                {
+                    switch (name)
+                    {
+                        case "get_AbsoluteCharOffset": return at;
+                        case "CreateEditPoint": return PointAt(at);
+                        case "CharLeft": at -= (int)args[0]; return null;
+                        case "StartOfLine": at = at == 0 ? 0 : Text.LastIndexOf('\n', at - 1) + 1; return null;
+                        case "GetText":
+                            int end = ((EditPoint)args[0]).AbsoluteCharOffset;
+                            return Text.Substring(Math.Min(at, end), Math.Abs(end - at));
+                        case "Delete":
+                            int to = ((EditPoint)args[0]).AbsoluteCharOffset;
+                            Text = Text.Remove(Math.Min(at, to), Math.Abs(to - at));
+                            at = Math.Min(at, to);
+                            return null;
+                        case "Insert": Text = Text.Insert(at, (string)args[0]); at += ((string)args[0]).Length; return null;
+                        default: throw new NotSupportedException(name);
+                    }
+                });
             }
         }
 
@@ -68,6 +107,54 @@ namespace Complete.Tests
             object text = null;
             target.QueryStatus(MsvsCommandTarget.AddNamespaceToName(command), vsCommandStatusTextWanted.vsCommandStatusTextWantedNone, ref status, ref text);
             return status;
+        }
+
+        // Typing a space after a word in a query document, as Visual Studio reports the key press.
+        private static string TypeSpace(MsvsCommandTarget target, string textBefore)
+        {
+            var buffer = new Buffer { Text = textBefore + " " };
+            var activePoint = Fake.Of<VirtualPoint>(name => name == "CreateEditPoint" ? buffer.PointAt(buffer.Text.Length) : null);
+            TextDocument textDocument = null;
+            var document = Fake.Of<Document>((name, args) => name == "Object" && (string)args[0] == "TextDocument" ? textDocument : null);
+            TextSelection selection = null;
+            textDocument = Fake.Of<TextDocument>(name => name == "get_Parent" ? document : name == "get_Selection" ? (object)selection : null);
+            selection = Fake.Of<TextSelection>(name =>
+                name == "get_Parent" ? textDocument :
+                name == "get_ActivePoint" ? (object)activePoint : null);
+
+            target.AfterKeyPressEventHandler(" ", selection, false);
+            return buffer.Text;
+        }
+
+        [Fact]
+        public void TypedSpaceReplacesTheWordBeforeItWhileAutoReplaceIsOn()
+        {
+            var field = typeof(FileHelper).GetField("s_replacementsFilePath", BindingFlags.Static | BindingFlags.NonPublic);
+            object oldPath = field.GetValue(null);
+            string path = Path.Combine(Path.GetTempPath(), "Replacements-" + Guid.NewGuid().ToString("N") + ".xml");
+            field.SetValue(null, path);
+            var before = CompleteOptions.Instance.IsEnableReplacement;
+            var target = Connect();
+            try
+            {
+                Assert.True(SelsaRen.Complete.AutoReplacement.AutoReplacement.AddReplacement("ssf", "SELECT * FROM"));
+
+                CompleteOptions.Instance.IsEnableReplacement = true;
+                Assert.Equal("GO\nSELECT * FROM ", TypeSpace(target, "GO\nssf"));
+                Assert.Equal("GO\n  SELECT * FROM ", TypeSpace(target, "GO\n  ssf"));
+                Assert.Equal("x.ssf2 ", TypeSpace(target, "x.ssf2"));
+
+                CompleteOptions.Instance.IsEnableReplacement = false;
+                Assert.Equal("ssf ", TypeSpace(target, "ssf"));
+            }
+            finally
+            {
+                CompleteOptions.Instance.IsEnableReplacement = before;
+                field.SetValue(null, oldPath);
+                File.Delete(path);
+                Array custom = new object[0];
+                target.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+            }
         }
 
         [Fact]
