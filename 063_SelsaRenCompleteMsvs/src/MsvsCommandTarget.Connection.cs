@@ -3,6 +3,7 @@ using EnvDTE;
 using EnvDTE80;
 using Extensibility;
 using Microsoft.VisualStudio.CommandBars;
+using SelsaRen.Complete.Msvs.MenuItems;
 using SelsaRen.Complete.Properties;
 using SelsaRen.Complete.Types;
 
@@ -42,6 +43,7 @@ namespace SelsaRen.Complete.Msvs
                 DeleteAllOldCommands();
                 AddToMainMenu();
                 AddToObjectNodeMenu();
+                AddToEditorContextMenu();
 
                 GetMainThreadDispatcher(m_dte as DTE);
 
@@ -82,6 +84,34 @@ namespace SelsaRen.Complete.Msvs
             catch (Exception exception)
             {
                 LogHelper.LogException("Error in MsvsCommandTarget::OnDisconnection", exception);
+            }
+        }
+
+        /// <summary>
+        /// The snippet commands (which QueryStatus, Exec and UpdateShortcuts answer) on the SQL editor's context menu,
+        /// or the code window's where Visual Studio has no SQL editor menu.
+        /// </summary>
+        private void AddToEditorContextMenu()
+        {
+            try
+            {
+                CommandBars commandBars = (CommandBars)m_dte.CommandBars;
+                CommandBar contextMenu;
+                try
+                {
+                    contextMenu = commandBars[SQL_CONTEXT_MENU_ID];
+                }
+                catch (Exception)
+                {
+                    contextMenu = commandBars[CONTEXT_MENU_ID];
+                }
+
+                new CreateSnippetMenu(this, m_options.CreateSnippetShortcut, m_options.CreateSnippetShortcutText).AddCommand(contextMenu);
+                new InsertSnippetMenu(this, m_options.InsertSnippetShortcut, m_options.InsertSnippetShortcutText).AddCommand(contextMenu);
+            }
+            catch (Exception exception)
+            {
+                LogHelper.LogException("Error in MsvsCommandTarget::AddToEditorContextMenu", exception);
             }
         }
 
