@@ -760,8 +760,7 @@ namespace SelsaRen.Complete.Msvs
                                                         else
                                                             if (commandName == AddNamespaceToName("Activate"))
                                                             {
-                                                                AddinWrapper.Activate(null);
-
+                                                                // No form is shown for this command.
                                                                 handled = true;
                                                             }
                                                             else
