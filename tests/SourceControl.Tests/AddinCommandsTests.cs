@@ -111,15 +111,15 @@ namespace SourceControl.Tests
             Assert.NotNull(dmi.SourceControlSystemForDB);
 
             // the repository calls of the dedicated commit (CommitChangesToSourceControlDedicated): each script
-            // from the last-changes folder into the source-control folder, then one commit of that folder; made on
-            // the link the mapping opened (the executor's own SCSystemForDBWithoutConnection is a new control that
-            // never logged in, see the README)
+            // from the last-changes folder into the source-control folder, then one commit of that folder; made, as
+            // the executor makes them, on SCSystemForDBWithoutConnection, a new control over the driver the mapping
+            // logged in
             var scripts = new Dictionary<string, string>
             {
                 { "Tables\\dbo.Orders.sql", "CREATE TABLE dbo.Orders (id int)" },
                 { "Views\\dbo.OpenOrders.sql", "CREATE VIEW dbo.OpenOrders AS SELECT id FROM dbo.Orders" }
             };
-            ISourceControlSystem nsc = dmi.SourceControlSystemForDB;
+            ISourceControlSystem nsc = dmi.SCSystemForDBWithoutConnection;
             foreach (var script in scripts)
             {
                 string lastChanges = Path.Combine(dmi.LastChangesPath, script.Key.Replace('\\', Path.DirectorySeparatorChar));

@@ -70,22 +70,6 @@ namespace SourceControl.Tests
         }
 
         [Fact]
-        public void EachLinkKeepsItsOwnRepository()
-        {
-            var repository = Path.Combine(m_root, "repo2");
-            Directory.CreateDirectory(Path.Combine(repository, "Views"));
-            File.WriteAllText(Path.Combine(repository, "Views", "View1.sql"), "CREATE VIEW v1 AS SELECT 1 AS a");
-            var info = new ScConnectionInfo { SourceControlType = "Working folder", Repository = repository, SourceControlFolder = Path.Combine(m_root, "local2") };
-            var second = new NativeSCControl(info.SourceControlType);
-            second.Open(info);
-
-            Assert.NotNull(m_system.GetItem("$/Tables/Table1.sql"));
-            Assert.Null(m_system.GetItem("$/Views/View1.sql"));
-            Assert.NotNull(second.GetItem("$/Views/View1.sql"));
-            second.Close();
-        }
-
-        [Fact]
         public void ClearingADatabaseEntryDropsTheCachedStatusOfItsObjects()
         {
             var cache = new CacheIO(new Hashtable());

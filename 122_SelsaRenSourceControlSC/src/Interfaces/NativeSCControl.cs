@@ -29,8 +29,7 @@ namespace SelsaRen.SourceControl.SC.Interfaces
                     throw new ArgumentException(StringUtility.Format("Unknown source control type \"{0}\".", sourceControlType), "sourceControlType");
                 driver = workingFolder;
             }
-            // each link logs in on its own implementor: the registry's driver caches one per system
-            SCSystem = new SourceControlDriver(driver.Descriptor);
+            SCSystem = driver;
             Name = sourceControlType;
             NativeLock = new Mutex();
             IsRemoteAvailable = true;
@@ -78,6 +77,7 @@ namespace SelsaRen.SourceControl.SC.Interfaces
                 try
                 {
                     SCSystem.Implementor.Login(connectionInfo.ConnectionString, connectionInfo.SourceControlFolder, IsRemoteAvailable);
+                    SCSystem.Implementor.Invalidate();
                     return;
                 }
                 catch (Exception ex)
