@@ -32,7 +32,8 @@ namespace Complete.Tests
                 string log = CompleteOptions.Instance.ExecutedQueriesLogFolder + "\\" + "12-15-2026" + "\\" + FileHelper.ExecutedQueriesFileName;
                 XmlHelperComplete.SerializeExecutedQueries(new ExecutedQuery("srv", "Data Source=srv;Initial Catalog=Sales;User ID=sa;Password=secret", "sa",
                     new DateTime(2026, 12, 15, 9, 0, 0), "00:00:01.250", "Successful", "Sales", "SELECT * FROM dbo.Orders"), log);
-                XmlHelperComplete.SerializeExecutedQueries(new ExecutedQuery("srv", "Data Source=srv;Initial Catalog=Sales;User ID=sa;Password=secret", "sa",
+                // a SQL login with an empty password
+                XmlHelperComplete.SerializeExecutedQueries(new ExecutedQuery("srv", "Data Source=srv;Initial Catalog=Sales;User ID=sa;Password=", "sa",
                     new DateTime(2026, 12, 15, 10, 0, 0), "00:00:00.000", "Failed", "Sales", "DELETE FROM dbo.Orders"), log);
 
                 using (var form = ExecutedQueriesForm.GetForm())

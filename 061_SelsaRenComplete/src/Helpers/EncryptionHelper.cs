@@ -46,6 +46,11 @@ namespace SelsaRen.Complete.Helpers
 
         public string DecryptString(string text)
         {
+            if (string.IsNullOrEmpty(text))
+            {
+                return "";
+            }
+
             var src = Convert.FromBase64String(text);
             using (ICryptoTransform decrypt = m_aes.CreateDecryptor())
             {
