@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using SelsaRen.Common.Documenter.Generators;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Documenter.Internal.ColumnGenerators;
 using SelsaRen.Common.Documenter.Internal.Options;
@@ -89,6 +90,19 @@ namespace Documenter.Tests
 			string html = generator.ToHtml();
 			Assert.Contains("<tr><th class=\"TableCaption\">Name</th><th class=\"TableCaption\">Value</th></tr>", html);
 			Assert.Contains("<tr><td class=\"PropertyTable\">Name</td><td class=\"PropertyTable\">Orders</td></tr>", html);
+		}
+
+		[Fact]
+		public void HighlightedScriptFragmentIsWrittenInColour()
+		{
+			var options = new DocOptions();
+			options.DbOptions.PerfomanceIntensive.SyntaxHighlighting = true;
+			var generator = new DocumentGenerator(options);
+
+			// a default's or rule's expression, as the script column of their lists writes it
+			Generator.InsertSqlScriptFragment(generator, "'none'");
+
+			Assert.Contains("<span style=\"color: Red;\">&#39;none&#39;</span>", generator.ToHtml());
 		}
 	}
 }

@@ -17,8 +17,10 @@ namespace Documenter.Tests
 	/// </summary>
 	public class SnapshotDocumentationTests
 	{
-		[Fact]
-		public void SnapshotContainerRunWritesTheDatabaseAndItsTablePages()
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void SnapshotContainerRunWritesTheDatabaseAndItsTablePages(bool highlighting)
 		{
 			var scripting = new Scripting();
 			scripting.Description.Name = "Sales";
@@ -43,6 +45,7 @@ namespace Documenter.Tests
 				filter.LoadSelectedObjects(types.DocumentElement);
 				var options = new DocOptions();
 				options.DbOptions.PerfomanceIntensive.Ddl = true;
+				options.DbOptions.PerfomanceIntensive.SyntaxHighlighting = highlighting;
 				var generator = new DocumentGenerator(options) { Filter = filter };
 				StatusReporting.Progress = new DocProgress();
 
@@ -53,7 +56,7 @@ namespace Documenter.Tests
 				Assert.Contains("Database snapshots", html);
 				Assert.Contains("Invoices", html);
 				Assert.Contains("InvoiceTotal", html);
-				Assert.Contains("CREATE TABLE", html);
+				Assert.Contains(highlighting ? "<span style=\"color: Blue;\">CREATE</span> <span style=\"color: Blue;\">TABLE</span> [dbo].[Invoices]" : "CREATE TABLE", html);
 			}
 			finally
 			{

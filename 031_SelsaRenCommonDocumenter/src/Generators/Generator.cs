@@ -300,7 +300,7 @@ namespace SelsaRen.Common.Documenter.Generators
 
             //Insert a script into cell
             generator.InsertCell();
-            InsertSqlScript(generator, script, HtmlExportType.RangeAsTable, highlighting);
+            InsertSqlScript(generator, script, HtmlExportType.TableLayout, highlighting);
             generator.EndRow();
             generator.EndTable();
         }
@@ -358,7 +358,7 @@ namespace SelsaRen.Common.Documenter.Generators
 
         internal static void InsertSqlScriptFragment(DocumentGenerator generator, string script)
         {
-            InsertSqlScript(generator, script, HtmlExportType.RangeAsFragment);
+            InsertSqlScript(generator, script, HtmlExportType.InlineStyles);
         }
 
         /// <summary>
