@@ -30,16 +30,10 @@ namespace SelsaRen.Manage.UI.Forms
             folderRow.Controls.Add(m_addToFolder);
             m_folder.Items.AddRange(ManageOptions.Instance.Folders.ToArray());
             m_addToFolder.CheckedChanged += (s, e) => m_folder.Enabled = m_addToFolder.Checked;
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "Add", DialogResult = DialogResult.OK };
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(m_list);
             Controls.Add(m_askForCredential);
             Controls.Add(folderRow);
-            Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            AcceptButton = DialogLayout.AddButtons(this, new Button { Text = "Add", DialogResult = DialogResult.OK });
         }
 
         public bool AskForCredential => m_askForCredential.Checked;

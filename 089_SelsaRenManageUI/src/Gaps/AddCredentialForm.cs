@@ -30,15 +30,8 @@ namespace SelsaRen.Manage.UI.Forms
                 table.Controls.Add(new Label { Text = captions[i], AutoSize = true }, 0, i);
                 table.Controls.Add(editors[i], 1, i);
             }
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "Add" };
-            ok.Click += OkClick;
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(table);
-            Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            AcceptButton = DialogLayout.AddButtons(this, "Add", OkClick);
         }
 
         private void OkClick(object sender, EventArgs e)

@@ -42,15 +42,8 @@ namespace SelsaRen.Manage.UI.Forms
             table.Controls.Add(new Label { Text = "Password", AutoSize = true }, 0, 2);
             table.Controls.Add(m_password, 1, 2);
             table.Controls.Add(m_remember, 1, 3);
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "OK" };
-            ok.Click += OkClick;
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(table);
-            Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            AcceptButton = DialogLayout.AddButtons(this, "OK", OkClick);
             UpdateCredentials();
         }
 

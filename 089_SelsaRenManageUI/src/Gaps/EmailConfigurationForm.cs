@@ -41,15 +41,8 @@ namespace SelsaRen.Manage.UI.Forms
                 table.Controls.Add(editors[i], 1, i);
             }
             table.Controls.Add(m_ssl, 1, captions.Length);
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "Save" };
-            ok.Click += OkClick;
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(table);
-            Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            AcceptButton = DialogLayout.AddButtons(this, "Save", OkClick);
         }
 
         /// <summary>

@@ -21,13 +21,9 @@ namespace SelsaRen.Manage.UI.Forms
             StartPosition = FormStartPosition.CenterParent;
             ClientSize = new System.Drawing.Size(380, 110);
             m_status.Text = "No agent is installed on " + machineName + ". Install it now?";
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
             m_install.Click += InstallClick;
-            buttons.Controls.AddRange(new Control[] { cancel, m_install });
             Controls.Add(m_status);
-            Controls.Add(buttons);
-            CancelButton = cancel;
+            DialogLayout.AddButtons(this, m_install);
         }
 
         private async void InstallClick(object sender, EventArgs e)

@@ -49,15 +49,8 @@ namespace SelsaRen.Manage.UI.Forms
             table.Controls.Add(m_from, 1, 5);
             table.Controls.Add(new Label { Text = "To", AutoSize = true }, 0, 6);
             table.Controls.Add(m_to, 1, 6);
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "OK" };
-            ok.Click += OkClick;
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(table);
-            Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            AcceptButton = DialogLayout.AddButtons(this, "OK", OkClick);
         }
 
         private void OkClick(object sender, EventArgs e)

@@ -40,11 +40,6 @@ namespace SelsaRen.Manage.UI.Forms
         private NewHealthCheckFormSchedule(FolderDatasource servers, List<SqlServerInfo> checkedServers, HealthCheckViewModel serversRules, JobInfo job)
         {
             m_job = job;
-            Text = "Health check";
-            Width = 560;
-            Height = 560;
-            StartPosition = FormStartPosition.CenterParent;
-
             var checkedIds = new HashSet<int?>((checkedServers ?? new List<SqlServerInfo>()).Select(server => server.Id));
             foreach (SqlServerInfo server in (servers ?? new FolderDatasource()).Where(folder => folder.Servers != null).SelectMany(folder => folder.Servers)
                 .Where(server => !server.IsSnapshot).GroupBy(server => server.Id).Select(group => group.First()))
@@ -68,28 +63,7 @@ namespace SelsaRen.Manage.UI.Forms
                 Logger.Exception(ex);
             }
 
-            if (job != null)
-            {
-                m_scheduleName.Text = job.Command.ScheduleName;
-                m_schedule.AxSchedule.SetSchedule(job.Schedule);
-            }
-
-            var lists = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Vertical };
-            lists.Panel1.Controls.Add(m_servers);
-            lists.Panel1.Controls.Add(new Label { Text = "Servers", Dock = DockStyle.Top });
-            lists.Panel2.Controls.Add(m_rules);
-            lists.Panel2.Controls.Add(new Label { Text = "Rules", Dock = DockStyle.Top });
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "OK" };
-            ok.Click += OkClick;
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
-            Controls.Add(lists);
-            Controls.Add(m_schedule);
-            Controls.Add(m_scheduleName);
-            Controls.Add(new Label { Text = "Name", Dock = DockStyle.Top });
-            Controls.Add(buttons);
-            CancelButton = cancel;
+            DialogLayout.LayOutJobForm(this, "Health check", job, m_scheduleName, m_schedule, m_servers, m_rules, "Rules", OkClick);
         }
 
         /// <summary>

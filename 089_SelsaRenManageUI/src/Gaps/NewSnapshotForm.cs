@@ -32,37 +32,12 @@ namespace SelsaRen.Manage.UI.Forms
         public NewSnapshotForm(JobInfo job)
         {
             m_job = job;
-            Text = "SQL Server snapshot";
-            Width = 560;
-            Height = 560;
-            StartPosition = FormStartPosition.CenterParent;
             var command = job?.Command as SnapshotCommand;
             foreach (SqlServerInfo server in XController.Repository?.GetAllServers() ?? new List<SqlServerInfo>())
             {
                 m_servers.Items.Add(server, command?.SqlServerInfo?.Id != null && command.SqlServerInfo.Id == server.Id);
             }
-            if (job != null)
-            {
-                m_scheduleName.Text = job.Command.ScheduleName;
-                m_schedule.AxSchedule.SetSchedule(job.Schedule);
-            }
-
-            var lists = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Vertical };
-            lists.Panel1.Controls.Add(m_servers);
-            lists.Panel1.Controls.Add(new Label { Text = "Servers", Dock = DockStyle.Top });
-            lists.Panel2.Controls.Add(m_snapshotSettings);
-            lists.Panel2.Controls.Add(new Label { Text = "Name template and object types", Dock = DockStyle.Top });
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "OK" };
-            ok.Click += OkClick;
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
-            Controls.Add(lists);
-            Controls.Add(m_schedule);
-            Controls.Add(m_scheduleName);
-            Controls.Add(new Label { Text = "Name", Dock = DockStyle.Top });
-            Controls.Add(buttons);
-            CancelButton = cancel;
+            DialogLayout.LayOutJobForm(this, "SQL Server snapshot", job, m_scheduleName, m_schedule, m_servers, m_snapshotSettings, "Name template and object types", OkClick);
         }
 
         /// <summary>

@@ -24,14 +24,8 @@ namespace SelsaRen.Manage.UI.Forms
             {
                 m_servers.Items.Add(server);
             }
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "Remove" };
-            ok.Click += OkClick;
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(m_servers);
-            Controls.Add(buttons);
-            CancelButton = cancel;
+            DialogLayout.AddButtons(this, "Remove", OkClick);
         }
 
         private void OkClick(object sender, EventArgs e)

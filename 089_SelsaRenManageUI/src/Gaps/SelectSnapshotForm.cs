@@ -25,14 +25,8 @@ namespace SelsaRen.Manage.UI.Forms
             {
                 m_snapshots.Items.Add(snapshot.SnapshotName);
             }
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "Export" };
-            ok.Click += OkClick;
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(m_snapshots);
-            Controls.Add(buttons);
-            CancelButton = cancel;
+            DialogLayout.AddButtons(this, "Export", OkClick);
         }
 
         private void OkClick(object sender, EventArgs e)
