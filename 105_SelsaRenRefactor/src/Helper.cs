@@ -655,6 +655,39 @@ namespace SelsaRen.Refactor
         }
 
         /// <summary>
+        /// Written from the callers of the older SSMS add-in (109's Object Explorer menus): the image of a context
+        /// command. The images are missing, so it is a blank placeholder of the menu size.
+        /// </summary>
+        public static Image GetImageForContextCommand(string commandName)
+        {
+            return new Bitmap(16, 16);
+        }
+
+        /// <summary>
+        /// Written from the callers of the older SSMS add-in (109's Object Explorer menus): the shortcut text shown
+        /// beside a context command, named as the add-in's commands; empty when none is set or enabled.
+        /// </summary>
+        public static string GetShortcutForContextCommandWithSP(string commandName)
+        {
+            SelsaRen.Refactor.Options.ShortcutOptionsPublic shortcuts = SelsaRen.Refactor.Options.ApplicationOptions.Instance.Public.ShortcutOptionsPublic;
+            switch (commandName)
+            {
+                case "SplitTable":
+                    return shortcuts.CheckSplitTable ? shortcuts.SplitTable : string.Empty;
+                case "SafeRename":
+                    return shortcuts.CheckSmartRename ? shortcuts.SmartRename : string.Empty;
+                case "AddSurrogateKey":
+                    return shortcuts.CheckAddKey ? shortcuts.AddKey : string.Empty;
+                case "ChangeParameters":
+                    return shortcuts.CheckChangeParameters ? shortcuts.ChangeParameters : string.Empty;
+                case "ReplaceOneToManyLink":
+                    return shortcuts.CheckReplaceRelationship ? shortcuts.ReplaceRelationship : string.Empty;
+                default:
+                    return string.Empty;
+            }
+        }
+
+        /// <summary>
         /// Return first free parameter name.
         /// </summary>
         /// <param name="listPar">List of parameter names.</param>

@@ -25,5 +25,6 @@ namespace SelsaRen.Refactor
         RemoveParameter = 14,
         SplitTable = 15,
         FormatObjects = 16,
+        BatchFormatting = 17,
     }
 }
