@@ -7,9 +7,12 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelsaRen.Common;
 using SelsaRen.Common.Formatting.ClientCode;
+using SelsaRen.Common.Formatting.Helpers;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Refactor.Auxiliary;
+using SelsaRen.Refactor.Forms.Options;
+using SelsaRen.Refactor.Options;
 using SelsaRen.Refactor.Properties;
 using SelsaRen.Refactor.Ssms.MenuItems;
 using SelsaRen.Refactor.Ssms.Properties;
@@ -21,7 +24,8 @@ using EnvDTE80;
 using Microsoft.SqlServer.Management.UI.VSIntegration;
 using Microsoft.VisualStudio.CommandBars;
 using Graphic = SelsaRen.Refactor.Properties.Graphics;
-using MLog = SelsaRen.Common.LogHelper;
+using MLog = SelsaRen.Refactor.Ssms.LogHelper;
+using GuiStrings = SelsaRen.Refactor.Ssms.Properties.GuiStrings;
 using VsHelpers = Microsoft.VisualStudio.TextManager.Interop;
 
 namespace SelsaRen.Refactor.Ssms
@@ -34,7 +38,7 @@ namespace SelsaRen.Refactor.Ssms
     /// menu entries.
     /// </summary>
     /// <remarks>The object design is Singleton</remarks>
-    public class RefactorManager
+    public partial class RefactorManager
     {
         /// <summary>
         /// Singleton instance
@@ -87,10 +91,9 @@ namespace SelsaRen.Refactor.Ssms
                 {
                     s_instance = new RefactorManager();
                 }
-                // The product info is set on every access, not only at creation, so both libraries
-                // always see this assembly as the application.
-                SelsaRen.Common.Misc.ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
-                SelsaRen.Activation.UI.Misc.ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
+                // The product info is set on every access, not only at creation, so the common
+                // libraries and the licence screens always see this add-in as the product.
+                SelsaRen.Common.Misc.ProductInfo.Instance.Initialize(SelsaRenProductId.Refactor, Assembly.GetExecutingAssembly().GetName().Version);
                 return s_instance;
             }
         }
@@ -125,7 +128,7 @@ namespace SelsaRen.Refactor.Ssms
             // never overwritten on later loads.
             if (!optionsFile.Exists)
             {
-                var optionsFile2010 = new FileInfo(Helper.OptionsFile2010Path);
+                var optionsFile2010 = new FileInfo(Path.Combine(Helper.SettingsFolderOld, "Options.xml"));
                 if (optionsFile2010.Exists)
                 {
                     // The overwrite flag is false because the current file was just found to be
@@ -195,7 +198,8 @@ namespace SelsaRen.Refactor.Ssms
 
                     // m_oldProfile has to be loaded by LoadFormattingSettings before it can be
                     // copied into the new profile.
-                    importedProfile.CopyOldSettings(m_oldProfile, "Imported profile");
+                    importedProfile.CopySettings(m_oldProfile);
+                    importedProfile.Name = "Imported profile";
                     defaultProfile.LoadDefaultSettings();
 
                     // The default profile is added first, ahead of the imported profile, so it
@@ -228,7 +232,8 @@ namespace SelsaRen.Refactor.Ssms
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                m_oldProfile.LoadSettings();
+                ApplicationOptions.Instance.Load();
+                m_oldProfile.CopySettings(ApplicationOptions.Instance);
             }
             finally
             {
@@ -243,7 +248,6 @@ namespace SelsaRen.Refactor.Ssms
         public void Initialize(DTE2 app)
         {
             s_application = app;
-            LayoutStorage.Initialize(Helper.LayoutsFilePathCurrent);
             // The defaults are loaded before any file is read, so the options are valid even if
             // loading fails.
             s_currentOptions.LoadDefaultSettings();
@@ -313,14 +317,12 @@ namespace SelsaRen.Refactor.Ssms
                         }
                     }
 
-                    s_formatting = new FormattingOptionsSecond {FormattingOptions2 = format};
-
                     string formated;
                     try
                     {
                         // If the formatter throws, the original text is kept as the result.
                         // Nothing is written back unless no parser error is reported.
-                        formated = s_formatting.FormatSql(scriptToFormat);
+                        formated = AddinWrapper.FormatSql(format, scriptToFormat, ServiceCache.MainShellWindow);
                     }
                     catch (Exception ex)
                     {
@@ -337,22 +339,16 @@ namespace SelsaRen.Refactor.Ssms
                         var propertiesVs = app.Properties["TextEditor", "AllLanguages"];
                         var property = propertiesVs.Item("TabSize");
 
-                        property.Value = s_formatting.FormattingOptions2.GeneralSpaceCountInTab;
+                        property.Value = format.GeneralSpaceCountInTab;
                     }
                     catch (Exception ex)
                     {
                         LogHelper.LogException(@"Error on changing TabSize in SSMS from telleDex.", ex);
                     }
 
-                    // The parser error flag is static and is read after formatting, so it reflects
-                    // the call just made. When it is set, the errors are shown and the document is
-                    // left unchanged.
-                    if (FormattingOptionsSecond.IsParserError)
-                    {
-                        var errForm = new SqlErrorsForm(app, FormattingOptionsSecond.Parser);
-                        errForm.ShowDialog();
-                    }
-                    else
+                    // On parser errors 105's FormatSql shows them itself and returns null; the
+                    // document is then left unchanged.
+                    if (formated != null)
                     {
                         // When the text document is not available, the code falls back to
                         // inserting over the selection, even if the selection is empty.
@@ -384,7 +380,7 @@ namespace SelsaRen.Refactor.Ssms
         {
             // m_syntaxHigh, m_docKey and m_refForHigh must all be set before this call, because
             // none of them is null-checked.
-            m_syntaxHigh.HighlightUnusedVariablesAndParametersInQuery(m_docKey, m_refForHigh.RefactorResultForFindUnused);
+            m_syntaxHigh.HighlightUnusedVariablesAndParametersInQuery(m_docKey, RefactorWrapper.RefactorResultForFindUnused);
         }
 
         void m_textDocKeyEvents_AfterKeyPress(string keypress, TextSelection selection, bool inStatementCompletion)
@@ -461,10 +457,8 @@ namespace SelsaRen.Refactor.Ssms
         {
             try
             {
-                SelsaRen.Common.Misc.ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
-                SelsaRen.Activation.UI.Misc.ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
-                SelsaRen.Activation.UI.AboutForm.LicenceText = Properties.GuiStrings.ABOUT_FREE_LICENSEE;
-                SelsaRen.Activation.UI.AboutForm.Show(win,null, Graphic.Icon);
+                SelsaRen.Common.Misc.ProductInfo.Instance.Initialize(SelsaRenProductId.Refactor, Assembly.GetExecutingAssembly().GetName().Version);
+                AddinWrapper.About(win);
             }
             catch (Exception exceptionGBuild)
             {
@@ -510,7 +504,7 @@ namespace SelsaRen.Refactor.Ssms
 
             // The dialog always edits the shared current profile, so changes made in the dialog
             // affect every later format call.
-            formatting.FormattingOptions2 = s_currentOptions;
+            formatting.FormattingOptions = s_currentOptions;
             formatting.SetUserExampleSource(selectedText);
 
 
@@ -671,45 +665,12 @@ namespace SelsaRen.Refactor.Ssms
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                using (var safeRenameForm = new SafeRenameForm(objectType, server, database, userName, password, parentSchema, parentName, objectSchema, objectName))
+                // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
+                string refactorResult = AddinWrapper.SafeRename(new SqlNode(objectName, objectSchema, parentName, parentSchema, objectType, null, new Session(server, database, userName, password)), ServiceCache.MainShellWindow);
+                if (!string.IsNullOrEmpty(refactorResult))
                 {
-                    // The form checks its preconditions when it is constructed. Each failed check
-                    // shows one warning and returns before the dialog opens, and the using block
-                    // disposes the form.
-                    if (safeRenameForm.InitialConditionStatus == RequirementsStatus.SystemObject)
-                    {
-                        Messages.ShowWarning(GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED, String.Empty);
-                        return;
-                    }
-                    if (safeRenameForm.InitialConditionStatus == RequirementsStatus.NullObject)
-                    {
-                        Messages.ShowWarning(GuiStrings.OBJECT_NOT_FOUND, String.Empty);
-                        return;
-                    }
-                    if (safeRenameForm.InitialConditionStatus == RequirementsStatus.FileTable)
-                    {
-                        Messages.ShowWarning(GuiStrings.FILE_TABLES_CANNOT_BE_REFACTORED);
-                        return;
-                    }
-                    if (safeRenameForm.InitialConditionStatus == RequirementsStatus.Version2000)
-                    {
-                        Messages.ShowWarning(GuiStrings.THE_2000_OBJECT_CANNOT_BE_REFACTORED);
-                        return;
-                    }
-                    if (safeRenameForm.NullObjects)
-                    {
-                        Messages.ShowWarning(GuiStrings.SCHEMA_OBJECT_VALIDITY_ERROR, String.Empty);
-                        return;
-                    }
-
-                    DialogResult dlgResultSafeRename = safeRenameForm.ShowDialog(ServiceCache.MainShellWindow);
-                    if (dlgResultSafeRename == DialogResult.OK)
-                    {
-                        Cursor.Current = Cursors.WaitCursor;
-                        // The generated refactoring script is opened as a new query for the user
-                        // to run. Nothing is executed against the server from here.
-                        SsmsManager.OpenQuery(safeRenameForm.RefactorResult, false);
-                    }
+                    Cursor.Current = Cursors.WaitCursor;
+                    SsmsManager.OpenQuery(refactorResult, false);
                 }
             }
             catch (Exception exceptionGBuild)
@@ -729,68 +690,12 @@ namespace SelsaRen.Refactor.Ssms
             {
                 Cursor.Current = Cursors.WaitCursor;
 
-                var wrapper = new RefactorWrapper();
-                // Requirements are checked before the form is built, so no dialog is created for a
-                // table that cannot be refactored.
-                CheckRequirementsResult requirementsCheck = wrapper.DoesTableMeetsRequirementsForRefactor(RefactoringType.CopyOneToManyLinks, true, server, database, userName,
-                                                                                              password, objectSchema, objectName);
-
-                if (!requirementsCheck.RequirementsFulfilled)
+                // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
+                string refactorResult = AddinWrapper.ReplaceOneToManyRelationship(new SqlNode(objectName, objectSchema, null, null, objectType, null, new Session(server, database, userName, password)), ServiceCache.MainShellWindow);
+                if (!string.IsNullOrEmpty(refactorResult))
                 {
-                    string message;
-                    switch (requirementsCheck.Reason)
-                    {
-                        case RequirementsStatus.SystemObject:
-                            message = GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED;
-                            break;
-                        case RequirementsStatus.FileTable:
-                            message = GuiStrings.FILE_TABLES_CANNOT_BE_REFACTORED;
-                            break;
-                        case RequirementsStatus.Version2000:
-                            message = GuiStrings.THE_2000_OBJECT_CANNOT_BE_REFACTORED;
-                            break;
-                        case RequirementsStatus.TableHasNoPK:
-                            message = GuiStrings.GUI_COPY_ONE_TO_MANY_LINKS_TABLE_HAS_ONLY_SF;
-                            break;
-                        case RequirementsStatus.NullObject:
-                            message = GuiStrings.OBJECT_NOT_FOUND;
-                            break;
-                        case RequirementsStatus.TableHasNoFK:
-                            message = GuiStrings.GUI_COPY_ONE_TO_MANY_LINKS_TABLE_HAS_NO_PK;
-                            break;
-                        case RequirementsStatus.TableHasNoPkOrFk:
-                            message = GuiStrings.GUI_COPY_ONE_TO_MANY_LINKS_TABLE_HAS_NO_PK_FK;
-                            break;
-                        default:
-                            // Any reason not listed here is shown as the "no FK" message.
-                            message = GuiStrings.GUI_COPY_ONE_TO_MANY_LINKS_TABLE_HAS_NO_FK;
-                            break;
-                    }
-
-                    Messages.ShowWarning(message, String.Empty);
-                    // The password is masked as "***" in the log, while every other connection
-                    // value is written as given.
-                    LogHelper.LogWarning(StringUtility.Format("Warning {0} for server = {1}, database = {2},  username = {3}, password = {4},objectSchema = {5}, objectName = {6}, objectType = {7}, refactorType = {8}",
-                                            message, server, database, userName, "***", objectSchema, objectName, objectType, RefactoringType.CopyOneToManyLinks.ToString()));
-                    return;
-                }
-
-                using (CopyOneToManyLinksForm copyOneToManyLinksForm = new CopyOneToManyLinksForm(server, database, userName, password, objectSchema, objectName, objectType))
-                {
-                    if (!copyOneToManyLinksForm.ThisObjectExists)
-                    {
-                        Messages.ShowWarning(GuiStrings.SCHEMA_OBJECT_VALIDITY_ERROR, String.Empty);
-                        LogHelper.LogWarning(StringUtility.Format("Warning {0} for server = {1}, database = {2},  username = {3}, password = {4},objectSchema = {5}, objectName = {6}, objectType = {7}, refactorType = {8}",
-                                                GuiStrings.SCHEMA_OBJECT_VALIDITY_ERROR, server, database, userName, "***", objectSchema, objectName, objectType, RefactoringType.CopyOneToManyLinks.ToString()));
-                        return;
-                    }
-
-                    DialogResult dlgResultCopyOneToManyLinks = copyOneToManyLinksForm.ShowDialog(ServiceCache.MainShellWindow);
-                    if (dlgResultCopyOneToManyLinks == DialogResult.OK)
-                    {
-                        Cursor.Current = Cursors.WaitCursor;
-                        SsmsManager.OpenQuery(copyOneToManyLinksForm.RefactorResult, false);
-                    }
+                    Cursor.Current = Cursors.WaitCursor;
+                    SsmsManager.OpenQuery(refactorResult, false);
                 }
             }
             catch (Exception exceptionGBuild)
@@ -815,35 +720,12 @@ namespace SelsaRen.Refactor.Ssms
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                using (RemoveParametersForm removeParameterForm = new RemoveParametersForm(server, database, userName, password, objectSchema, objectName, objectType, parameterName))
+                // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
+                string refactorResult = AddinWrapper.ChangeParameters(new SqlNode(objectName, objectSchema, null, null, objectType, null, new Session(server, database, userName, password)), ServiceCache.MainShellWindow);
+                if (!string.IsNullOrEmpty(refactorResult))
                 {
-                    if (removeParameterForm.InitialConditionStatus == RequirementsStatus.SystemObject)
-                    {
-                        Messages.ShowWarning(GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED, String.Empty);
-                        return;
-                    }
-                    if (removeParameterForm.InitialConditionStatus == RequirementsStatus.NullObject)
-                    {
-                        Messages.ShowWarning(GuiStrings.OBJECT_NOT_FOUND, String.Empty);
-                        return;
-                    }
-                    if (removeParameterForm.InitialConditionStatus == RequirementsStatus.Version2000)
-                    {
-                        Messages.ShowWarning(GuiStrings.THE_2000_OBJECT_CANNOT_BE_REFACTORED);
-                        return;
-                    }
-                    if (removeParameterForm.NullObject)
-                    {
-                        Messages.ShowWarning(GuiStrings.SCHEMA_OBJECT_VALIDITY_ERROR, String.Empty);
-                        return;
-                    }
-
-                    DialogResult dlgResultRemoveParameter = removeParameterForm.ShowDialog(ServiceCache.MainShellWindow);
-                    if (dlgResultRemoveParameter == DialogResult.OK)
-                    {
-                        Cursor.Current = Cursors.WaitCursor;
-                        SsmsManager.OpenQuery(removeParameterForm.RefactorResult, false);
-                    }
+                    Cursor.Current = Cursors.WaitCursor;
+                    SsmsManager.OpenQuery(refactorResult, false);
                 }
             }
             catch (Exception exceptionGBuild)
@@ -863,60 +745,13 @@ namespace SelsaRen.Refactor.Ssms
             {
                 LogHelper.LogInformation("Refactor AddSurrogateKey is called.");
                 Cursor.Current = Cursors.WaitCursor;
-                RefactorWrapper wrapper = new RefactorWrapper();
-
-                CheckRequirementsResult requirementsCheck = wrapper.DoesTableMeetsRequirementsForRefactor(RefactoringType.AddSurrogateKey, true, server, database, userName,
-                                                                                  password, objectSchema, objectName);
-
-                if (!requirementsCheck.RequirementsFulfilled)
+                // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
+                string refactorResult = AddinWrapper.AddSurrogateKey(new SqlNode(objectName, objectSchema, null, null, objectType, null, new Session(server, database, userName, password)), ServiceCache.MainShellWindow);
+                if (!string.IsNullOrEmpty(refactorResult))
                 {
-                    string message = GetMessageForAddSkFailedCondition(requirementsCheck.Reason);
-                    Messages.ShowWarning(message, String.Empty);
-                    LogHelper.LogWarning(StringUtility.Format("Warning {0} for server = {1}, database = {2},  username = {3}, password = {4},objectSchema = {5}, objectName = {6}, objectType = {7}, refactorType = {8}",
-                                            message, server, database, userName, "***", objectSchema, objectName, objectType, "AddSurrogatKey"));
-
-                    return;
+                    Cursor.Current = Cursors.WaitCursor;
+                    SsmsManager.OpenQuery(refactorResult, false);
                 }
-
-                using (AddSurrogateKeyForm f = new AddSurrogateKeyForm(server, database, userName, password, objectSchema, objectName, objectType))
-                {
-                    // A default name is suggested unless the table already has a primary key
-                    // without a clustered index.
-                    f.InsertDefaultName = requirementsCheck.Reason != RequirementsStatus.TableHasPkButDoesNotHaveClusteredIndex;
-
-                    if (!f.NullObject)
-                    {
-                        // The wait cursor is reset before the modal dialog so it is not shown
-                        // while the user works in the form.
-                        Cursor.Current = Cursors.Default;
-
-                        DialogResult dlgResultAddSurrogateKey = f.ShowDialog(ServiceCache.MainShellWindow);
-                        if (dlgResultAddSurrogateKey == DialogResult.OK)
-                        {
-                            Cursor.Current = Cursors.WaitCursor;
-                            SsmsManager.OpenQuery(f.RefactorResult, false);
-                        }
-                    }
-                    else
-                    {
-                        string message = GetMessageForAddSkFailedCondition(f.InitialConditionStatus);
-                        Messages.ShowWarning(message, String.Empty);
-                        try
-                        {
-                            // The null values are replaced with "null" and any logging error is
-                            // swallowed, so the warning already shown is not followed by an
-                            // exception.
-                            LogHelper.LogWarning(StringUtility.Format("Warning {0} for server = {1}, database = {2},  username = {3}, password = {4}, objectSchema = {5}, objectName = {6}, objectType = {7}, refactorType = {8}",
-                                                    message ?? "null", server ?? "null", database ?? "null", userName ?? "null", "***", objectSchema ?? "null", objectName ?? "null", objectType ?? "null", "AddSurrogatKey"));
-                        }
-                        catch
-                        {
-                        }
-
-                    }
-                }
-
-
             }
             catch (Exception exceptionGBuild)
             {
@@ -939,40 +774,12 @@ namespace SelsaRen.Refactor.Ssms
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                using (SplitTableForm splitTableForm = new SplitTableForm(objectType, server, database, userName, password, objectSchema, objectName))
+                // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
+                string refactorResult = AddinWrapper.SplitTable(new SqlNode(objectName, objectSchema, null, null, objectType, null, new Session(server, database, userName, password)), ServiceCache.MainShellWindow);
+                if (!string.IsNullOrEmpty(refactorResult))
                 {
-                    if (splitTableForm.InitialConditionStatus == RequirementsStatus.SystemObject)
-                    {
-                        Messages.ShowWarning(GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED, String.Empty);
-                        return;
-                    }
-                    if (splitTableForm.InitialConditionStatus == RequirementsStatus.NullObject)
-                    {
-                        Messages.ShowWarning(GuiStrings.OBJECT_NOT_FOUND, String.Empty);
-                        return;
-                    }
-                    if (splitTableForm.InitialConditionStatus == RequirementsStatus.FileTable)
-                    {
-                        Messages.ShowWarning(GuiStrings.FILE_TABLES_CANNOT_BE_REFACTORED);
-                        return;
-                    }
-                    if (splitTableForm.InitialConditionStatus == RequirementsStatus.Version2000)
-                    {
-                        Messages.ShowWarning(GuiStrings.THE_2000_OBJECT_CANNOT_BE_REFACTORED);
-                        return;
-                    }
-                    if (splitTableForm.NullObjects)
-                    {
-                        Messages.ShowWarning(GuiStrings.SCHEMA_OBJECT_VALIDITY_ERROR, String.Empty);
-                        return;
-                    }
-
-                    DialogResult dlgResultSplitTable = splitTableForm.ShowDialog(ServiceCache.MainShellWindow);
-                    if (dlgResultSplitTable == DialogResult.OK)
-                    {
-                        Cursor.Current = Cursors.WaitCursor;
-                        SsmsManager.OpenQuery(splitTableForm.RefactorResult, false);
-                    }
+                    Cursor.Current = Cursors.WaitCursor;
+                    SsmsManager.OpenQuery(refactorResult, false);
                 }
             }
             catch (Exception exceptionGBuild)
@@ -984,41 +791,6 @@ namespace SelsaRen.Refactor.Ssms
             {
                 Cursor.Current = Cursors.Default;
             }
-        }
-
-        /// <summary>
-        /// Maps a failed precondition to its warning text. A status not listed here gives an empty
-        /// message.
-        /// </summary>
-        private string GetMessageForAddSkFailedCondition(RequirementsStatus statusToCheck)
-        {
-            string message = string.Empty;
-
-            switch (statusToCheck)
-            {
-                case RequirementsStatus.Unknown:
-                case RequirementsStatus.TableHasNoFK:
-                case RequirementsStatus.TableHasNoUniqueKey:
-                    message = GuiStrings.GUI_ADD_SURROGATE_KEY_NO_PK;
-                    break;
-                case RequirementsStatus.SmartRefactor:
-                    message = GuiStrings.GUI_ADD_SURROGATE_KEY_NO_NATURAL_COLUMNS;
-                    break;
-                case RequirementsStatus.SystemObject:
-                    message = GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED;
-                    break;
-                case RequirementsStatus.NullObject:
-                    message = GuiStrings.OBJECT_NOT_FOUND;
-                    break;
-                case RequirementsStatus.FileTable:
-                    message = GuiStrings.FILE_TABLES_CANNOT_BE_REFACTORED;
-                    break;
-                case RequirementsStatus.Version2000:
-                    message = GuiStrings.THE_2000_OBJECT_CANNOT_BE_REFACTORED;
-                    break;
-            }
-
-            return message;
         }
 
         internal string InvokeOptions(string comm)

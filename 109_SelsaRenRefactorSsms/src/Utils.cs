@@ -20,7 +20,7 @@ namespace SelsaRen.Refactor.Ssms
 		/// </summary>
 		public static void DisplayExceptionReporter(Exception ex)
 		{
-			string options = RefactorManager.Instance.CurrentOptions.ToXmlString();
+			string options = SelsaRen.Common.Formatting.Helpers.ProfileHelper.Serialize(RefactorManager.Instance.CurrentOptions);
 			string enviromentInfo = string.Empty;
 			try
 			{
@@ -39,7 +39,7 @@ namespace SelsaRen.Refactor.Ssms
             // only when it was obtained.
             enviromentInfo = "Microsoft SQL Server Management Studio " + Application.ProductVersion + (string.IsNullOrEmpty(enviromentInfo) ? string.Empty : Environment.NewLine + Environment.NewLine + enviromentInfo);
 			LogHelper.LogException("Reported Exception;", ex);
-			ErrorHandlingSupport.DisplayException(ex, false, options, Properties.HelpLinks.FORUM_LINK, new string[] { enviromentInfo });
+			ErrorHandlingSupport.DisplayException(ex, false, options, Properties.HelpLinks.FORUM_LINK, enviromentInfo);
 		}
 	}
 }

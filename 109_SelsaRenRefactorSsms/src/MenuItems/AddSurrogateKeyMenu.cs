@@ -78,7 +78,7 @@ namespace SelsaRen.Refactor.Ssms.MenuItems
 
         public override void Exec()
         {
-            RefactorManager.Instance.RefactorSQL(RefactoringType.RefactorAddSurrogateKey);
+            RefactorManager.Instance.RefactorSQL(RefactoringType.AddSurrogateKey);
         }
 
         public override bool DisplayCommand(UIHierarchyItem item)

@@ -4,6 +4,7 @@ using EnvDTE80;
 using Microsoft.VisualStudio.CommandBars;
 using SelsaRen.Refactor.Helpers;
 using SelsaRen.Refactor.Profile;
+using SelsaRen.Refactor.Options;
 using SelsaRen.Refactor.Properties;
 
 namespace SelsaRen.Refactor.Ssms.MenuItems

@@ -4,6 +4,7 @@ using EnvDTE;
 using EnvDTE80;
 using Microsoft.VisualStudio.CommandBars;
 using SelsaRen.Refactor.Profile;
+using SelsaRen.Refactor.Options;
 using SelsaRen.Refactor.Properties;
 
 namespace SelsaRen.Refactor.Ssms.MenuItems
@@ -107,7 +108,7 @@ namespace SelsaRen.Refactor.Ssms.MenuItems
                 dc.ParentPopup = this;
                 // Only the default profile gets the shortcut, in both global and query editor
                 // scopes.
-                if (profile.DefaultProfile && isShortcut != false && shortcutText != string.Empty)
+                if (profile.Name == ApplicationOptions.Instance.Public.ActiveProfile && isShortcut != false && shortcutText != string.Empty)
                     dc.InitializeCommand(StringUtility.Format("FormatProfile_{0}", i), profile.Name, profile.Name, 0,
                                          new object[]{
                                                     "Global::" + shortcutText,

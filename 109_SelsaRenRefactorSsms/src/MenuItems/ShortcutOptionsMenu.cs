@@ -21,7 +21,7 @@ namespace SelsaRen.Refactor.Ssms.MenuItems
         public ShortcutOptionsMenu(DTE2 appObject, AddIn addinInstance)
             : base(appObject, addinInstance)
         {
-            CustomIcon = Properties.Graphics.OPTIONS;
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.OPTIONS;
             // Requests a separator drawn above this command in the menu.
             SeparatorMenu = true;
         }

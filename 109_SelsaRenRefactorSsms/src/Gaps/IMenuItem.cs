@@ -1,0 +1,12 @@
+using System.ComponentModel.Design;
+
+namespace SelsaRen.Refactor.Ssms.SsmsLibrary
+{
+    /// <summary>
+    /// Written from its caller (SsmsMenu.UpdateMenuCommandsStatus): a menu command that updates its own status.
+    /// </summary>
+    internal interface IMenuItem
+    {
+        void UpdateMenuCommandStatus(MenuCommand menuCommand);
+    }
+}
