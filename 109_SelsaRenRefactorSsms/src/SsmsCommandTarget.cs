@@ -8,6 +8,8 @@ using SelsaRen.Common.Metro;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Refactor;
 using SelsaRen.Refactor.Controls;
+using SelsaRen.Refactor.Forms;
+using SelsaRen.Refactor.Forms.Options;
 using SelsaRen.Refactor.History;
 using SelsaRen.Refactor.Options;
 using SelsaRen.Refactor.Profile;
@@ -241,7 +243,7 @@ public static bool GetIsServerConnected(string serverName, bool useCounting)
     }
     catch (Exception ex)
     {
-        SelsaRen.Common.ExceptionReporter.Utils.DisplayExceptionReporter(ex);
+        Utils.DisplayExceptionReporter(ex);
     }
 
     return false;
@@ -379,8 +381,7 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
 
     try
     {
-        ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
-        SelsaRen.Common.Misc.ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
+        SelsaRen.Common.Misc.ProductInfo.Instance.Initialize(SelsaRen.Common.Misc.SelsaRenProductId.Refactor, Assembly.GetExecutingAssembly().GetName().Version);
 
         LogHelper.LogInformation(StringUtility.Format("Executing command {0}", cmdName));
 
@@ -401,13 +402,13 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
 
             var form = new FormattingOptionsSecond();
 
-            form.ShortcutOptions.ScCallback = CheckShortcuts;
-            form.ShortcutOptions.Updateshortcuts = UpdateShortcuts;
+            form.ShortcutOptions.IsShortcutAvilable = shortcut => CheckShortcuts(shortcut).Length == 0;
+            form.ShortcutOptions.SetShortcuts = () => UpdateShortcuts(false);
             RefactorManager.ShowFormattingOptionsDialog2(form);
             
             if (form.ShowDialog() == DialogResult.OK)
             {
-                m_profileCollection = form.ProfileCollection;
+                m_profileCollection = form.Collection;
 
                 RefactorManager.Instance.UpdateFormatSQLMenu(m_formatSqlMenu2, s_menus, m_addIn.ProgID, m_profileCollection,
                     m_chkFormatCode, m_txtFormatCode, m_addInMenu.CommandBar);
@@ -450,7 +451,7 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
                 // The result starts as false and becomes true only if RefactorSQL returns
                 // normally.
                 e.Result = false;
-                RefactorManager.Instance.RefactorSQL(RefactoringType.WildcardExpansion);
+                RefactorManager.Instance.RefactorSQL(RefactoringType.ExpandWildcards);
                 e.Result = true;
             };
             worker.RunWorkerCompleted += (s, e) =>
@@ -466,7 +467,7 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
 
         else if (StringUtility.StartsWith(cmdName, string.Format("{0}.{1}", m_addIn.ProgID, "ObjectNameQualifying")))
         {
-            RefactorManager.Instance.RefactorSQL(RefactoringType.ObjectQualifying);
+            RefactorManager.Instance.RefactorSQL(RefactoringType.QualifyName);
 
             handled = true;
         }
@@ -482,7 +483,7 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
         {
             if (!ShowEvaluationFormWrapper()) return;
 
-            RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsStoredProcedure);
+            RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsSp);
 
             handled = true;
         }
@@ -490,7 +491,7 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
         {
             if (!ShowEvaluationFormWrapper()) return;
 
-            RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsUserDefinedTableFunction);
+            RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsTableInlineFunction);
 
             handled = true;
         }
@@ -498,7 +499,7 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
         {
             if (!ShowEvaluationFormWrapper()) return;
 
-            RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsUserDefinedScalarFunction);
+            RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsScalarInlineFunction);
 
             handled = true;
         }
@@ -560,37 +561,37 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
         }
         else if (StringUtility.StartsWith(cmdName, string.Format("{0}.{1}", m_addIn.ProgID, "SupportCenter")))
         {
-            Helper.ShowSupportCenter();
+            AddinWrapper.SupportCenter();
 
             handled = true;
         }
         else if (StringUtility.StartsWith(cmdName, string.Format("{0}.{1}", m_addIn.ProgID, "ContactUs")))
         {
-            Helper.ShowContactUs();
+            AddinWrapper.ContactUs();
 
             handled = true;
         }
         else if (StringUtility.StartsWith(cmdName, string.Format("{0}.{1}", m_addIn.ProgID, "ProductPage")))
         {
-            Helper.ShowProductPage();
+            AddinWrapper.ProductPage();
 
             handled = true;
         }
         else if (StringUtility.StartsWith(cmdName, string.Format("{0}.{1}", m_addIn.ProgID, "SendLogs")))
         {
-            LogHelper.SendMail(false);
+            SelsaRen.Common.UI.Classes.LogFilesCollector.PackLogFiles(ServiceCache.MainShellWindow, null);
             
             handled = true;
         }
         else if (StringUtility.StartsWith(cmdName, string.Format("{0}.{1}", m_addIn.ProgID, "CheckForUpdates")))
         {
-	        Helper.ShowCheckForUpdates(ServiceCache.MainShellWindow, false);
+	        AddinWrapper.CheckForUpdates(ServiceCache.MainShellWindow, false);
             
             handled = true;
         }
         else if (StringUtility.StartsWith(cmdName, string.Format("{0}.{1}", m_addIn.ProgID, "Help")))
         {
-	        Helper.ShowMainHelpContents();
+	        AddinWrapper.Help();
 
             handled = true;
         }
@@ -693,7 +694,7 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
             worker.DoWork += (s, e) =>
             {
                 e.Result = false;
-                RefactorManager.Instance.RefactorSQL(RefactoringType.RemoveUnusedVariablesAndParameters);
+                RefactorManager.Instance.RefactorSQL(RefactoringType.FindUnusedVariablesAndParameters);
                 e.Result = true;
             };
             worker.RunWorkerCompleted += (s, e) =>
@@ -770,8 +771,7 @@ public void OnConnection(object application, Extensibility.ext_ConnectMode conne
 {
     try
     {
-        ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
-        SelsaRen.Common.Misc.ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
+        SelsaRen.Common.Misc.ProductInfo.Instance.Initialize(SelsaRen.Common.Misc.SelsaRenProductId.Refactor, Assembly.GetExecutingAssembly().GetName().Version);
 
         m_addIn = addInInst as AddIn;
 
@@ -805,7 +805,7 @@ public void OnConnection(object application, Extensibility.ext_ConnectMode conne
     {
         try
         {
-            SelsaRen.Common.ExceptionReporter.Utils.DisplayExceptionReporter(ex);
+            Utils.DisplayExceptionReporter(ex);
         }
         catch (Exception ex2)
         {
@@ -920,7 +920,7 @@ public void OnStartupComplete(ref Array custom)
         m_addinToolbar.Position = m_lastPosition;
 
         // Check for a new version on startup
-        Helper.ShowCheckForUpdates(ServiceCache.MainShellWindow, true);
+        AddinWrapper.CheckForUpdates(ServiceCache.MainShellWindow, true);
     }
     catch (Exception ex)
     {
@@ -1137,7 +1137,7 @@ private static void InvokeChangeParameters(string contextString, string type, st
             }
         }
 
-        string connection = RefactorWrapper.GetSqlConnection(server, db, userName, password, "");
+        string connection = new SelsaRen.Common.Formatting.Helpers.Session(server, db, userName, password).CurrentSession.ConnectionString;
         try
         {
             string isClr = Helper.IsClrFunctionOfType(connection, objName);
@@ -1630,22 +1630,22 @@ private void LoadSchortcuts(bool IsTemp)
     m_chkSurogate = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckAddKey;
     m_chkParameters = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckChangeParameters;
     m_chkOneMany = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckReplaceRelationship;
-    m_chkFormatCode = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckFormatSQL;
+    m_chkFormatCode = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckFormatSql;
     m_chkUnusedVar = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckFindUnused;
     m_chkWildCards = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckExpandWildcards;
     m_chkObjNames = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckQualifyName;
-    m_chkScript = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckSQLScript;
+    m_chkScript = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckFormatFiles;
 
     m_txtSplit = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.SplitTable;
     m_txtRename = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.SmartRename;
     m_txtSurogate = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.AddKey;
     m_txtParameters = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.ChangeParameters;
     m_txtOneMany = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.ReplaceRelationship;
-    m_txtFormatCode = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.FormatSQL;
+    m_txtFormatCode = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.FormatSql;
     m_txtUnusedVar = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.FindUnused;
     m_txtWildCards = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.ExpandWildcards;
     m_txtObjNames = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.QualifyName;
-    m_txtScript = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.SQLScript;
+    m_txtScript = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.FormatFiles;
 
     m_chkEncapsulateProc = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckStoredProcedure;
     m_chkEncapsulateScalarFunc = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckScalarInline;

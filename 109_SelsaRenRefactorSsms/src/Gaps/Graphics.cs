@@ -78,6 +78,21 @@ namespace SelsaRen.Refactor.Properties
             get { return new Bitmap(16, 16); }
         }
 
+        internal static Bitmap SafeRename
+        {
+            get { return new Bitmap(16, 16); }
+        }
+
+        internal static Bitmap contact_us_16x16
+        {
+            get { return new Bitmap(16, 16); }
+        }
+
+        internal static Bitmap product_page_16x16
+        {
+            get { return new Bitmap(16, 16); }
+        }
+
         internal static Bitmap StoredProcedure
         {
             get { return new Bitmap(16, 16); }

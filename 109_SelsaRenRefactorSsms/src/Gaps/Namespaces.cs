@@ -8,3 +8,6 @@ namespace SelsaRen.CodeQueries { }
 namespace SelsaRen.Common.SqlServer.Vsintegrationhelpers { }
 namespace SelsaRen.Refactor.Helpers { }
 namespace SsmsLibrary { }
+namespace SelsaRen.Activation.UI.Misc { }
+namespace SelsaRen.Refactor.Ssms.Forms { }
+namespace SelsaRen.Common.ExceptionReporter { }
