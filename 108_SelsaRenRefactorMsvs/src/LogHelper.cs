@@ -23,5 +23,10 @@ namespace SelsaRen.Refactor.Msvs
             Logger.Error("{0}", message);
             Logger.Exception(exception);
         }
+
+        internal static void LogException(Exception exception)
+        {
+            Logger.Exception(exception);
+        }
     }
 }
