@@ -167,11 +167,11 @@ namespace SelsaRen.Refactor.Msvs
 				case "Views":
 					return SqlObjClass.View;
 				case "Stored Procedures":
-					return SqlObjClass.StoredProc;
+					return SqlObjClass.Procedure;
 				case "Functions":
 					return SqlObjClass.Function;
 			}
-			return SqlObjClass.None;
+			return SqlObjClass.Unknown;
 		}
 
 		/// <summary>

@@ -21,6 +21,11 @@ using SelsaRen.Common.DataAccess;
 using SelsaRen.Common.UI.Controls;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Refactor.Msvs.MenuItems;
+using SelsaRen.Refactor.Forms;
+using SelsaRen.Refactor.Forms.Options;
+using SelsaRen.Refactor.Options;
+using SelsaRen.Common.MsSQL.Db;
+using SelsaRen.Common.MsSQL.UI.Forms;
 using System.Data;
 using SelsaRen.Refactor.Profile;
 using System.Resources;
@@ -165,8 +170,7 @@ namespace SelsaRen.Refactor.Msvs
 		{
 			try
 			{
-				Helper.SetAssemblyForHelp();
-				SelsaRen.Common.Misc.ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
+				SelsaRen.Common.Misc.ProductInfo.Instance.Initialize(SelsaRen.Common.Misc.SelsaRenProductId.Refactor, Assembly.GetExecutingAssembly().GetName().Version);
 				LogHelper.LogInformation(StringUtility.Format("Executing command {0}", CmdName));
 				Handled = false;
 				// Commands are matched by prefix on "{ProgID}.{name}", so a name that is a prefix
@@ -191,18 +195,18 @@ namespace SelsaRen.Refactor.Msvs
 					RefactorManager.ShowFormattingOptionsDialog2(fouptions);
 					// The collection is taken before the dialog is shown, so Cancel still leaves
 					// m_profileCollection holding the dialog's collection.
-					m_profileCollection = fouptions.profileCollection;
+					m_profileCollection = fouptions.Collection;
 					if (fouptions.ShowDialog() == DialogResult.OK)
 					{
-						RefactorManager.Instance.UpdateFormatSQLMenu(m_formatSqlMenu2, s_menus, m_addIn.ProgID, fouptions.profileCollection, m_chkFormatCode, m_txtFormatCode, m_addInMenu.CommandBar);
-						RefactorManager.Instance.UpdateFormatSQLMenu(m_formatSqlMenu2Context, s_menus, m_addIn.ProgID, fouptions.profileCollection, m_chkFormatCode, m_txtFormatCode, m_addInMenu.CommandBar);
+						RefactorManager.Instance.UpdateFormatSQLMenu(m_formatSqlMenu2, s_menus, m_addIn.ProgID, fouptions.Collection, m_chkFormatCode, m_txtFormatCode, m_addInMenu.CommandBar);
+						RefactorManager.Instance.UpdateFormatSQLMenu(m_formatSqlMenu2Context, s_menus, m_addIn.ProgID, fouptions.Collection, m_chkFormatCode, m_txtFormatCode, m_addInMenu.CommandBar);
 					}
 					Handled = true;
 				}
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "ShortcutOptions")))
 				{
-				    RefactorOptionsForm roForm = new RefactorOptionsForm();
-				    roForm.SCCallback = CheckShortcuts;
+				    FormattingOptionsSecond roForm = new FormattingOptionsSecond();
+				    roForm.ShortcutOptions.IsShortcutAvilable = shortcut => CheckShortcuts(shortcut).Length == 0;
 			        if (roForm.ShowDialog() == DialogResult.OK)
 			        {
 			            UpdateShortcuts();
@@ -231,14 +235,14 @@ namespace SelsaRen.Refactor.Msvs
 				}
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "SupportForum")))
 				{
-					Helper.ShowSupportForum();
+					AddinWrapper.SupportCenter();
 					Handled = true;
 				}
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "Activate")))
 				{	
-					if (!Helper.IsProductActivated())
+					if (SelsaRen.Activation.ActivationManager.Instance(null).State != SelsaRen.Activation.ActivationState.Activated)
 					{
-						if (Helper.ShowActivationForm() == DialogResult.OK)
+						if (SelsaRen.Common.UI.Classes.ActivationUI.ShowActivation(Utils.GetOwnerForm(), SelsaRen.Activation.ActivationManager.Instance(null), false))
 						{
 							LogHelper.LogInformation("Product activated");
 							try
@@ -260,12 +264,12 @@ namespace SelsaRen.Refactor.Msvs
 				}
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "CheckForUpdates")))
 				{
-					Helper.ShowCheckForUpdates(Utils.GetOwnerForm());
+					AddinWrapper.CheckForUpdates(Utils.GetOwnerForm(), false);
 					Handled = true;
 				}
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "Help")))
 				{
-					Helper.ShowMainHelpContents();
+					AddinWrapper.Help();
 					Handled = true;
 				}
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "FormatSql2")))
@@ -280,7 +284,7 @@ namespace SelsaRen.Refactor.Msvs
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "QualifyObjectName")))
 				{
 					if (CallQueryEditorRefactor(false))
-						RefactorManager.Instance.RefactorSQL(RefactoringType.QualifyObjectName);
+						RefactorManager.Instance.RefactorSQL(RefactoringType.QualifyName);
 					Handled = true;
 				}
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "EncapsulateAsView")))
@@ -296,7 +300,7 @@ namespace SelsaRen.Refactor.Msvs
 				{
 					if (!ShowEvaluationFormWrapper()) return;
 					if (CallQueryEditorRefactor(false))
-						RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsStoreProcedure);
+						RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsSp);
 					Handled = true;
 				}
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "EncapsulateAsTableInlineFunction")))
@@ -304,7 +308,7 @@ namespace SelsaRen.Refactor.Msvs
 					if (!ShowEvaluationFormWrapper()) return;
 					
 					if (CallQueryEditorRefactor(false))
-						RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsTableInlinedFunction);
+						RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsTableInlineFunction);
 					Handled = true;
 				}
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "EncapsulateAsScalarInlineFunction")))
@@ -312,7 +316,7 @@ namespace SelsaRen.Refactor.Msvs
 					if (!ShowEvaluationFormWrapper()) return;
 					
 					if (CallQueryEditorRefactor(false))
-						RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsScalarInlinedFunction);
+						RefactorManager.Instance.RefactorSQL(RefactoringType.EncapsulateAsScalarInlineFunction);
 					Handled = true;
 				}
 				else if (StringUtility.StartsWith(CmdName, StringUtility.Format("{0}.{1}", m_addIn.ProgID, "FindUnusedVariablesAndParameters")))
@@ -566,22 +570,9 @@ namespace SelsaRen.Refactor.Msvs
 				}
 				else
 				{
-					// Top-level objects: a table keeps every item, a view hides the whole popup,
-					// and a column loses Change Parameters and Split Table.
+					// Top-level objects: a table keeps every item, a view hides the whole popup.
 					switch (msvsObj.ObjectClass)
 					{
-						case SqlObjClass.Column:
-							if (m_commandBarControlChangeParameters != null)
-							{
-								m_commandBarControlChangeParameters.Enabled = false;
-								m_commandBarControlChangeParameters.Visible = false;
-							}
-							if (m_commandBarControlSplitTable != null)
-							{
-								m_commandBarControlSplitTable.Enabled = false;
-								m_commandBarControlSplitTable.Visible = false;
-							}
-							break;
 						case SqlObjClass.Procedure:
 						case SqlObjClass.Function:
 							if (m_commandBarControlAddSurrogateKey != null)
@@ -728,16 +719,21 @@ namespace SelsaRen.Refactor.Msvs
 					settings = s_lastConnectionSettings;
 				}
 
-				using (ConnectToDatabaseForm connectToDbblForm = new ConnectToDatabaseForm(settings))
+				// The connect dialog is the common one (037), on the connection info of the settings.
+				MsSQLConnectionInfo connectionInfo = settings == null ? new MsSQLConnectionInfo() : new MsSQLConnectionInfo(settings.ServerName, settings.Database, settings.AuthenticationType == AuthenticationType.Windows, settings.Login, settings.Password);
+				using (MsSQLConnectionForm connectToDbblForm = new MsSQLConnectionForm(connectionInfo))
 				{
 					if (connectToDbblForm.ShowDialog(Utils.GetOwnerForm()) == DialogResult.OK)
 					{
+						ConnectionSettings connected = connectionInfo.TrustedConnection
+							? new ConnectionSettings(connectionInfo.ServerName, connectionInfo.DatabaseName, null, null)
+							: new ConnectionSettings(connectionInfo.ServerName, connectionInfo.DatabaseName, connectionInfo.Login, connectionInfo.Password);
 						// The entry is removed before Add because Add throws on an existing key.
 						// Both the per-document entry and the last-used settings are updated
 						// together.
 						s_connectionDictForQe.Remove(key);
-						s_connectionDictForQe.Add(key, connectToDbblForm.Settings);
-						s_lastConnectionSettings = connectToDbblForm.Settings;
+						s_connectionDictForQe.Add(key, connected);
+						s_lastConnectionSettings = connected;
 
 						return true;
 					}
@@ -1059,22 +1055,22 @@ namespace SelsaRen.Refactor.Msvs
 			m_chkSurogate = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckAddKey;
 			m_chkParameters = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckChangeParameters;
 			m_chkOneMany = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckReplaceRelationship;
-			m_chkFormatCode = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckFormatSQL;
+			m_chkFormatCode = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckFormatSql;
 			m_chkUnusedVar = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckFindUnused;
 			m_chkWildCards = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckExpandWildcards;
 			m_chkObjNames = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckQualifyName;
-			m_chkScript = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckSQLScript;
+			m_chkScript = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckFormatFiles;
 
 			m_txtSplit = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.SplitTable;
 			m_txtRename = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.SmartRename;
 			m_txtSurogate = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.AddKey;
 			m_txtParameters = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.ChangeParameters;
 			m_txtOneMany = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.ReplaceRelationship;
-			m_txtFormatCode = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.FormatSQL;
+			m_txtFormatCode = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.FormatSql;
 			m_txtUnusedVar = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.FindUnused;
 			m_txtWildCards = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.ExpandWildcards;
 			m_txtObjNames = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.QualifyName;
-			m_txtScript = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.SQLScript;
+			m_txtScript = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.FormatFiles;
 
 			m_chkEncapsulateProc = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckStoredProcedure;
 			m_chkEncapsulateScalarFunc = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.CheckScalarInline;
@@ -1195,7 +1191,8 @@ namespace SelsaRen.Refactor.Msvs
 				FormatOptionsProfile2 ProfileDefaultStyle = new FormatOptionsProfile2();
 				ProfileDefaultStyle.LoadDefaultSettings();
 				m_profileCollection.Add(ProfileDefaultStyle);
-				m_profileCollection.Save();
+				ApplicationOptions.Instance.Public.FormatColl = m_profileCollection;
+				ApplicationOptions.Instance.Save();
 			}
 		}
 

@@ -20,13 +20,14 @@ using SelsaRen.Common.Health.SchemaHealthCheck;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.UI.Forms;
+using SelsaRen.Refactor.Forms.Options;
 using SelsaRen.Common.ExceptionReporter;
 using SelsaRen.Common.ExceptionCommon;
 using SelsaRen.Refactor.Msvs.MenuItems;
 
 namespace SelsaRen.Refactor.Msvs
 {
-    public class RefactorManager
+    public partial class RefactorManager
     {
         [DllImport("User32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SendMessage(IntPtr h, int msg,
@@ -39,8 +40,8 @@ namespace SelsaRen.Refactor.Msvs
         private static DTE2 application = null;
 
         FormattingOptionsProfile2 oldProfile = new FormattingOptionsProfile2();
-        static SelsaRen.Refactor.Profile.FormatOptionsProfile2 currentOptions =
-            new SelsaRen.Refactor.Profile.FormatOptionsProfile2();
+        static FormatOptionsProfile2 currentOptions =
+            new FormatOptionsProfile2();
         /// <summary>
         /// Get new instance of RefactorManager
         /// </summary>
@@ -59,15 +60,15 @@ namespace SelsaRen.Refactor.Msvs
                     instance = new RefactorManager();
                 } 
 
-                // The product assembly is set again on every access, not only when the instance is
+                // The product is set again on every access, not only when the instance is
                 // created.
-                ProductInfo.SetApplicationAssembly(System.Reflection.Assembly.GetExecutingAssembly());
+                ProductInfo.Instance.Initialize(SelsaRenProductId.Refactor, System.Reflection.Assembly.GetExecutingAssembly().GetName().Version);
 
                 return instance;
             }
         }
 
-        public SelsaRen.Refactor.Profile.FormatOptionsProfile2 CurrentOptions
+        public FormatOptionsProfile2 CurrentOptions
         {
             get { return RefactorManager.currentOptions; }
             set
@@ -95,7 +96,7 @@ namespace SelsaRen.Refactor.Msvs
             FileInfo currentOptionsFile = new FileInfo(Helper.OptionsFilePathCurrent);
             if (!currentOptionsFile.Exists)
             {
-                FileInfo old2012OptionsFile = new FileInfo(Helper.OptionsFile2010Path);
+                FileInfo old2012OptionsFile = new FileInfo(Path.Combine(Helper.SettingsFolderOld, "Options.xml"));
                 // A file from the earlier settings location is copied as is, without overwriting,
                 // and no further migration runs in that case.
                 if (old2012OptionsFile.Exists)
@@ -159,16 +160,18 @@ namespace SelsaRen.Refactor.Msvs
                 {
                     // oldProfile must be loaded first, because CopyOldSettings reads from it.
                     LoadFormattingSettings();
-                    SelsaRen.Refactor.Profile.FormatOptionsProfile2 importedSettings = new SelsaRen.Refactor.Profile.FormatOptionsProfile2();
-                    SelsaRen.Refactor.Profile.FormatOptionsProfile2 defaultSettings = new SelsaRen.Refactor.Profile.FormatOptionsProfile2();
-                    importedSettings.CopyOldSettings(oldProfile, "Imported profile");
+                    FormatOptionsProfile2 importedSettings = new FormatOptionsProfile2();
+                    FormatOptionsProfile2 defaultSettings = new FormatOptionsProfile2();
+                    importedSettings.CopySettings(oldProfile);
+                    importedSettings.Name = "Imported profile";
                     defaultSettings.LoadDefaultSettings();
                     FormattingOptionsProfileCollection profiles2013 = new FormattingOptionsProfileCollection();
                     // The default profile is added before the imported one, so it comes first in
                     // the saved collection.
                     profiles2013.Add(defaultSettings);
                     if (importedSettings != null) profiles2013.Add(importedSettings);
-                    profiles2013.Save();
+                    SelsaRen.Refactor.Options.ApplicationOptions.Instance.Public.FormatColl = profiles2013;
+                    SelsaRen.Refactor.Options.ApplicationOptions.Instance.Save();
 
                     // The file is rewritten only when the old-format settings were read
                     // successfully.
@@ -188,7 +191,8 @@ namespace SelsaRen.Refactor.Msvs
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                oldProfile.LoadSettings();
+                SelsaRen.Refactor.Options.ApplicationOptions.Instance.Load();
+                oldProfile.CopySettings(SelsaRen.Refactor.Options.ApplicationOptions.Instance);
             }
             finally
             {
@@ -204,8 +208,6 @@ namespace SelsaRen.Refactor.Msvs
         public void Initialize(DTE2 app)
         {
             application = app;
-
-            SelsaRen.Common.Misc.LayoutStorage.Initialize(Helper.LayoutsFilePathCurrent);
 
             currentOptions.LoadDefaultSettings();
             
@@ -235,7 +237,7 @@ namespace SelsaRen.Refactor.Msvs
 
         }
 
-        public static void FormatSQL(SelsaRen.Refactor.Profile.FormatOptionsProfile2 format)
+        public static void FormatSQL(FormatOptionsProfile2 format)
         {
             try
             {
@@ -293,14 +295,11 @@ namespace SelsaRen.Refactor.Msvs
                         
                         // A fresh formatter is created on each call and stored in the static
                         // field, so the last used instance stays reachable after the call.
-                        formatting = new FormattingOptionsSecond();
-                        
-                        formatting.FormattingOptions2 = format;
                         try
                         {
                             // On a formatter failure the source text is written back unchanged, so
                             // the document content is kept and only a warning is shown.
-                            formattedSQL = formatting.FormatSql(sourceSQL);
+                            formattedSQL = AddinWrapper.FormatSql(format, sourceSQL, Utils.GetOwnerForm()) ?? sourceSQL;
                         }
                         catch (Exception ex)
                         {
@@ -311,18 +310,12 @@ namespace SelsaRen.Refactor.Msvs
 
                         try
                         {
-                            SelsaRen.Common.Formatting.ClientCode.LanguageSettings ls =
-                                SelsaRen.Common.Formatting.ClientCode.LanguageSettingsCollection.GetLanguage("Unknown");
-
                             // The editor's tab size is overwritten for all languages, not only
-                            // SQL, and only when the "Unknown" language settings ask for a custom
-                            // tab size.
-                            if (ls != null && ls.UseCustomTabSize)
-                            {
-                                EnvDTE.Properties props = currApp.get_Properties("TextEditor", "AllLanguages");
-                                EnvDTE.Property prop = props.Item("TabSize");
-                                prop.Value = formatting.FormattingOptions2.GeneralSpaceCountInTab; 
-                            }
+                            // SQL, as the SSMS add-in does (the languages no longer carry a
+                            // custom tab size).
+                            EnvDTE.Properties props = currApp.get_Properties("TextEditor", "AllLanguages");
+                            EnvDTE.Property prop = props.Item("TabSize");
+                            prop.Value = format.GeneralSpaceCountInTab; 
                         }
                         catch (Exception ex)
                         {
@@ -374,9 +367,8 @@ namespace SelsaRen.Refactor.Msvs
         // This is used for finding unused variables and parameters.
         public void RefreshSquiggle()
         {
-            // refForHigh, docKey and syntaxHigh are never assigned in this class, so this call
-            // depends on them having been set some other way.
-            syntaxHigh.HighlightUnusedVariablesAndParametersInQuery(docKey, refForHigh.RefactorResultForFindUnused);
+            // docKey and syntaxHigh are set by RefactorSQL for the unused variables before this call.
+            syntaxHigh.HighlightUnusedVariablesAndParametersInQuery(docKey, RefactorWrapper.RefactorResultForFindUnused);
             
 
         }
@@ -410,11 +402,8 @@ namespace SelsaRen.Refactor.Msvs
         {
             try
             {
-                ProductInfo.SetApplicationAssembly(System.Reflection.Assembly.GetExecutingAssembly());
-                SelsaRen.Common.UI.Forms.Activate.HelpFile = "http://docs.vendor.example/help/refactor2011/HTML/refactor.htm";
-                SelsaRen.Common.UI.Forms.Activate.HelpTopicName = "http://docs.vendor.example/help/refactor2011/HTML/refactor.htm#activating_refactor.htm";
-                SelsaRen.Common.UI.Forms.AboutForm.DefaultLicencedText = SelsaRen.Refactor.Msvs.Properties.GuiStrings.ABOUT_FREE_LICENSEE;
-                SelsaRen.Common.UI.Forms.AboutForm.Show(win, null, Resources.Icon); 
+                ProductInfo.Instance.Initialize(SelsaRenProductId.Refactor, System.Reflection.Assembly.GetExecutingAssembly().GetName().Version);
+                AddinWrapper.About(win);
             }
             catch (Exception ex)
             {
@@ -458,7 +447,7 @@ namespace SelsaRen.Refactor.Msvs
 
             // The shared static options object is handed over as is, so any change the form makes
             // affects CurrentOptions directly.
-            formatting.FormattingOptions2 = RefactorManager.currentOptions;
+            formatting.FormattingOptions = RefactorManager.currentOptions;
             formatting.SetUserExampleSource(txt);
 
             Cursor.Current = Cursors.Default;
@@ -606,45 +595,12 @@ namespace SelsaRen.Refactor.Msvs
                 // check fails, nothing is shown and nothing is logged here.
                 if (Utils.CheckConnectionForSelectedNode(false, obj))
                 {
-                    using (SplitTableForm split = new SplitTableForm(obj.ObjectClass.ToString(), obj.Server, obj.Database, obj.Username, obj.Password, obj.ObjectSchema, obj.ObjectName))
+                    // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
+                    string refactorResult = AddinWrapper.SplitTable(new SelsaRen.Common.Formatting.Helpers.SqlNode(obj.ObjectName, obj.ObjectSchema, null, null, obj.ObjectClass.ToString(), null, new SelsaRen.Common.Formatting.Helpers.Session(obj.Server, obj.Database, obj.Username, obj.Password)), Utils.GetOwnerForm());
+                    if (!string.IsNullOrEmpty(refactorResult))
                     {
-                        // The checks are tried in a fixed order and the first matching status
-                        // shows its warning; the dialog opens only when none of them match.
-                        if (split.InitialConditionStatus == RequirementsStatus.SystemObjectNotSupported)
-                        {
-                            Messages.ShowWarning(GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED);
-                        }
-                        else
-                            if (split.InitialConditionStatus == RequirementsStatus.ObjectNotFound)
-                            {
-                                Messages.ShowWarning(GuiStrings.OBJECT_NOT_FOUND);
-                            }
-                            else
-                                if (split.InitialConditionStatus == RequirementsStatus.FileRelatedTable)
-                                {
-                                    Messages.ShowWarning(GuiStrings.FILE_TABLES_CANNOT_BE_REFACTORED);
-                                }
-                                else
-                                    if (split.InitialConditionStatus == RequirementsStatus.YukonRelatedTable)
-                                    {
-                                        Messages.ShowWarning(GuiStrings.THE_2000_OBJECT_CANNOT_BE_REFACTORED);
-                                    }
-                                    else
-                                        if (split.NullObjects)
-                                        {
-                                            Messages.ShowWarning(GuiStrings.SCHEMA_OBJECT_VALIDITY_ERROR);
-                                        }
-                                        else
-                                        {
-                                            if (split.ShowDialog(Utils.GetOwnerForm()) == DialogResult.OK)
-                                            {
-                                                // ShowDialog changes the cursor, so the wait cursor
-                                                // is set again before the script is generated.
-                                                Cursor.Current = Cursors.WaitCursor;
-
-                                                OpenNewFile(obj, split.RefactorResult);
-                                            }
-                                        }
+                        Cursor.Current = Cursors.WaitCursor;
+                        OpenNewFile(obj, refactorResult);
                     }
                 }
             }
@@ -669,49 +625,12 @@ namespace SelsaRen.Refactor.Msvs
 
                 if (Utils.CheckConnectionForSelectedNode(false, obj))
                 {
-                    // Both the parent and the object names are passed, because a renamed object
-                    // may be a sub-object such as a column.
-                    using (SmartRenameForm smartRename = new SmartRenameForm(objType, obj.Server, obj.Database, obj.Username, obj.Password, obj.ParentSchema, obj.ParentName, obj.ObjectSchema, obj.ObjectName))
+                    // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
+                    string refactorResult = AddinWrapper.SafeRename(new SelsaRen.Common.Formatting.Helpers.SqlNode(obj.ObjectName, obj.ObjectSchema, obj.ParentName, obj.ParentSchema, objType, null, new SelsaRen.Common.Formatting.Helpers.Session(obj.Server, obj.Database, obj.Username, obj.Password)), Utils.GetOwnerForm());
+                    if (!string.IsNullOrEmpty(refactorResult))
                     {
-                        if (smartRename.InitialConditionStatus == RequirementsStatus.SystemObjectNotSupported)
-                        {
-                            Messages.ShowWarning(GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED);
-                        }
-                        else
-                            if (smartRename.InitialConditionStatus == RequirementsStatus.SmartRenameObjectNotSupported)
-                            {
-                                Messages.ShowWarning(GuiStrings.GUI_CANNOT_REFACTOR_SMART_RENAME);
-                            }
-                            else
-                                if (smartRename.InitialConditionStatus == RequirementsStatus.ObjectNotFound)
-                                {
-                                    Messages.ShowWarning(GuiStrings.OBJECT_NOT_FOUND);
-                                }
-                                else
-                                    if (smartRename.InitialConditionStatus == RequirementsStatus.FileRelatedTable)
-                                    {
-                                        Messages.ShowWarning(GuiStrings.FILE_TABLES_CANNOT_BE_REFACTORED);
-                                    }
-                                    else
-                                        if (smartRename.InitialConditionStatus == RequirementsStatus.YukonRelatedTable)
-                                        {
-                                            Messages.ShowWarning(GuiStrings.THE_2000_OBJECT_CANNOT_BE_REFACTORED);
-                                        }
-                                        else
-                                            if (smartRename.NullObjects)
-                                            {
-                                                Messages.ShowWarning(GuiStrings.SCHEMA_OBJECT_VALIDITY_ERROR);
-                                            }
-                                            else
-                                            {
-                                                if (smartRename.ShowDialog(Utils.GetOwnerForm()) == DialogResult.OK)
-                                                {
-                                                    Cursor.Current = Cursors.WaitCursor;
-
-                                                    OpenNewFile(obj, smartRename.RefactorResult);
-                                                }
-                                            }
-
+                        Cursor.Current = Cursors.WaitCursor;
+                        OpenNewFile(obj, refactorResult);
                     }
                 }
             }
@@ -735,62 +654,12 @@ namespace SelsaRen.Refactor.Msvs
 
                 if (Utils.CheckConnectionForSelectedNode(false, obj))
                 {
-                    RefactorWrapper wrap = new RefactorWrapper();
-                    // The requirements are checked against the database before the form is built,
-                    // so a failing table never opens the dialog.
-                    CheckRequirementsResult validate = wrap.DoesTableMeetsRequirementsForRefactor((RefactoringType)RefactoringTypes.CopyOneToManyLinks,
-                        true, obj.Server, obj.Database, obj.Username, obj.Password, obj.ObjectSchema, obj.ObjectName);
-                    
-                    if (!validate.RequirementsFulfilled)
+                    // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
+                    string refactorResult = AddinWrapper.ReplaceOneToManyRelationship(new SelsaRen.Common.Formatting.Helpers.SqlNode(obj.ObjectName, obj.ObjectSchema, null, null, obj.ObjectClass.ToString(), null, new SelsaRen.Common.Formatting.Helpers.Session(obj.Server, obj.Database, obj.Username, obj.Password)), Utils.GetOwnerForm());
+                    if (!string.IsNullOrEmpty(refactorResult))
                     {
-                        string error;
-                        switch (validate.Reason)
-                        {
-                            case RequirementsStatus.SystemObjectNotSupported:
-                                error = GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED;
-                                break;
-                            case RequirementsStatus.ObjectNotFound:
-                                error = GuiStrings.OBJECT_NOT_FOUND;
-                                break;
-                            case RequirementsStatus.FileRelatedTable:
-                                error = GuiStrings.FILE_TABLES_CANNOT_BE_REFACTORED;
-                                break;
-                            case RequirementsStatus.YukonRelatedTable:
-                                error = GuiStrings.THE_2000_OBJECT_CANNOT_BE_REFACTORED;
-                                break;
-                            case RequirementsStatus.RequiredUniqueConstraintMissing:
-                                error = GuiStrings.GUI_COPY_ONE_TO_MANY_LINKS_TABLE_HAS_NO_PK;
-                                break;
-                            case RequirementsStatus.RequiredForeignKeyMissing:
-                                error = GuiStrings.GUI_COPY_ONE_TO_MANY_LINKS_TABLE_HAS_NO_PK_FK;
-                                break;
-                            case RequirementsStatus.RequiredForeignKeyWithoutOtherLOBColumns:
-                                error = GuiStrings.GUI_COPY_ONE_TO_MANY_LINKS_TABLE_HAS_ONLY_SF;
-                                break;
-                            // Any reason not listed above, including reasons that belong to other
-                            // refactorings, gets the "no foreign key" message.
-                            default:
-                                error = GuiStrings.GUI_COPY_ONE_TO_MANY_LINKS_TABLE_HAS_NO_FK;
-                                break;
-                        }
-                        Messages.ShowWarning(error, string.Empty);                        
-                    }
-                    else
-                    {
-                        using (CopyOneToManyLinksForm copyOneToManyLinksForm = new CopyOneToManyLinksForm(obj.Server,
-                            obj.Database, obj.Username, obj.Password, obj.ObjectSchema, obj.ObjectName, obj.ObjectClass.ToString()))
-                        {
-                            if (!copyOneToManyLinksForm.ThisObjectExists)
-                            {
-                                Messages.ShowWarning(GuiStrings.SCHEMA_OBJECT_VALIDITY_ERROR);
-                            }
-                            else if (copyOneToManyLinksForm.ShowDialog(Utils.GetOwnerForm()) == DialogResult.OK)
-                            {
-                                Cursor.Current = Cursors.WaitCursor;
-
-                                OpenNewFile(obj, copyOneToManyLinksForm.RefactorResult);
-                            }
-                        }
+                        Cursor.Current = Cursors.WaitCursor;
+                        OpenNewFile(obj, refactorResult);
                     }
                 }
             }
@@ -814,33 +683,12 @@ namespace SelsaRen.Refactor.Msvs
 
                 if (Utils.CheckConnectionForSelectedNode(false, obj))
                 {
-                    // For a sub-object such as a parameter node, the parent routine's schema and
-                    // name are used.
-                    using (RemoveParametersForm removeParameterForm = new RemoveParametersForm(obj.Server, 
-                        obj.Database, obj.Username, obj.Password, 
-                        obj.IsSubObject == true ? obj.ParentSchema : obj.ObjectSchema, 
-                        obj.IsSubObject == true ? obj.ParentName : obj.ObjectName, 
-                        obj.ObjectClass.ToString(), parameterName))
+                    // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
+                    string refactorResult = AddinWrapper.ChangeParameters(new SelsaRen.Common.Formatting.Helpers.SqlNode(obj.ObjectName, obj.ObjectSchema, null, null, obj.ObjectClass.ToString(), null, new SelsaRen.Common.Formatting.Helpers.Session(obj.Server, obj.Database, obj.Username, obj.Password)), Utils.GetOwnerForm());
+                    if (!string.IsNullOrEmpty(refactorResult))
                     {
-                        if (removeParameterForm.InitialConditionStatus == RequirementsStatus.SystemObjectNotSupported)
-                        {
-                            Messages.ShowWarning(GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED);
-                        }
-                        else
-                            if (removeParameterForm.InitialConditionStatus == RequirementsStatus.ObjectNotFound)
-                        {
-                            Messages.ShowWarning(GuiStrings.OBJECT_NOT_FOUND);
-                        }
-                        else if (removeParameterForm.NullObject)
-                        {
-                            Messages.ShowWarning(GuiStrings.SCHEMA_OBJECT_VALIDITY_ERROR);
-                        }
-                        else if (removeParameterForm.ShowDialog(Utils.GetOwnerForm()) == DialogResult.OK)
-                        {
-                            Cursor.Current = Cursors.WaitCursor;
-
-                            OpenNewFile(obj, removeParameterForm.RefactorResult);
-                        }
+                        Cursor.Current = Cursors.WaitCursor;
+                        OpenNewFile(obj, refactorResult);
                     }
                 }
             }
@@ -864,47 +712,13 @@ namespace SelsaRen.Refactor.Msvs
 
                 if (Utils.CheckConnectionForSelectedNode(false, obj))
                 {
-                    RefactorWrapper wrap = new RefactorWrapper();
-                    CheckRequirementsResult validate = wrap.DoesTableMeetsRequirementsForRefactor((RefactoringType)RefactoringTypes.AddSurrogateKey, 
-                        true, obj.Server, obj.Database, obj.Username, obj.Password, obj.ObjectSchema, obj.ObjectName);
-                    
-                    if (!validate.RequirementsFulfilled)
+                    // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
+                    string refactorResult = AddinWrapper.AddSurrogateKey(new SelsaRen.Common.Formatting.Helpers.SqlNode(obj.ObjectName, obj.ObjectSchema, null, null, obj.ObjectClass.ToString(), null, new SelsaRen.Common.Formatting.Helpers.Session(obj.Server, obj.Database, obj.Username, obj.Password)), Utils.GetOwnerForm());
+                    if (!string.IsNullOrEmpty(refactorResult))
                     {
-                        // Reasons for which GetMessageForAddSkFailedCondition has no text produce
-                        // a warning with an empty message.
-                        string error = GetMessageForAddSkFailedCondition(validate.Reason);
-                        Messages.ShowWarning(error, string.Empty);
+                        Cursor.Current = Cursors.WaitCursor;
+                        OpenNewFile(obj, refactorResult);
                     }
-                    else
-                    {
-                        using (AddSurrogateKeyForm addSKRefactor = new AddSurrogateKeyForm(obj.Server,
-                        obj.Database, obj.Username, obj.Password, obj.ObjectSchema, obj.ObjectName, obj.ObjectClass.ToString()))
-                        {
-                            // A default key name is suggested unless the table already has a
-                            // unique constraint on a key that is not the suggested one.
-                            addSKRefactor.InsertDefaultName = validate.Reason == RequirementsStatus.UniqueConstraintOnNonSuggestedKey ? false : true;
-
-                            // We should check this here again because the form can still get null objects.
-                            if (addSKRefactor.NullObject == false)
-                            {
-                                // The wait cursor is reset before the modal dialog so the user
-                                // does not see it while editing.
-                                Cursor.Current = Cursors.Default;
-                                if (addSKRefactor.ShowDialog(Utils.GetOwnerForm()) == DialogResult.OK)
-                                {
-                                    Cursor.Current = Cursors.WaitCursor;
-
-                                    OpenNewFile(obj, addSKRefactor.RefactorResult);
-                                }
-                            }
-                            else
-                            {
-                                string error = GetMessageForAddSkFailedCondition(addSKRefactor.InitialConditionStatus);
-                                Messages.ShowWarning(error);
-                            }
-                        }
-                    }
-                    
                 }
 
             }
@@ -964,58 +778,6 @@ namespace SelsaRen.Refactor.Msvs
             string caption = string.Format("{0}.{1}.{2}.sql", obj.Server, obj.Database, obj.QualifiedName);
             ConnectionSettings connection = new ConnectionSettings(obj.Server, obj.Database, obj.Username, obj.Password);
             OpenNewFile(caption, content, connection);
-        }
-
-        /// <summary>
-        /// Returns an empty string for the reasons that have no message text here, and for any
-        /// reason not listed.
-        /// </summary>
-        private string GetMessageForAddSkFailedCondition(RequirementsStatus statusToCheck)
-        {
-            string message = string.Empty;
-
-            switch (statusToCheck)
-            {
-                case RequirementsStatus.RequiredUniqueConstraintMissing:
-                case RequirementsStatus.PrimaryKeyExists:
-                    message = GuiStrings.GUI_ADD_SURROGATE_KEY_NO_PK;
-                    break;
-                case RequirementsStatus.NaturalKeyExists:
-                    break;
-                case RequirementsStatus.RequiredNaturalColumnMissing:
-                    message = GuiStrings.GUI_ADD_SURROGATE_KEY_NO_NATURAL_COLUMNS;
-                    break;
-                case RequirementsStatus.SystemObjectNotSupported:
-                    message = GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED;
-                    break;
-                case RequirementsStatus.NaturalKeyOnyOneColumn:
-                    break;
-                case RequirementsStatus.NonSuggestedKeyType:
-                    break;
-                case RequirementsStatus.ObjectNotFound:
-                    message = GuiStrings.OBJECT_NOT_FOUND;
-                    break;
-                case RequirementsStatus.HierarchyIDMissing:
-                    break;
-                case RequirementsStatus.NaturalKeyNotUnique:
-                    break;
-                case RequirementsStatus.AllNaturalColumnsNotAllowNulls:
-                    break;
-                case RequirementsStatus.ColumnTypeNotSupportedInNK:
-                    break;
-                case RequirementsStatus.FileRelatedTable:
-                    message = GuiStrings.FILE_TABLES_CANNOT_BE_REFACTORED;
-                    break;
-                case RequirementsStatus.YukonRelatedTable:
-                    message = GuiStrings.THE_2000_OBJECT_CANNOT_BE_REFACTORED;
-                    break;
-                case RequirementsStatus.SmartRenameObjectNotSupported:
-                    break;
-                default:
-                    break;
-            }
-
-            return message;
         }
 
         internal string InvokeOptions(string comm)

@@ -31,7 +31,7 @@ namespace SelsaRen.Refactor.Msvs
             
             // The current options are serialized to XML and sent with the report so the failure
             // can be matched to the user's settings.
-            options = RefactorManager.Instance.CurrentOptions.ToXmlString();
+            options = SelsaRen.Common.Formatting.Helpers.ProfileHelper.Serialize(RefactorManager.Instance.CurrentOptions);
 
             extraInfo = "Microsoft SQL Server Management Studio " + Application.ProductVersion
                 + (string.IsNullOrEmpty(extraInfo) ? string.Empty : Environment.NewLine + Environment.NewLine + extraInfo);
@@ -50,7 +50,7 @@ namespace SelsaRen.Refactor.Msvs
             IWin32Window owner = null;
             // MainWindowHandle is the host's main window. Control.FromHandle returns null when
             // that handle is not a Windows Forms control, so callers may get a null owner.
-            IntPtr process = Process.GetCurrentProcess().MainWindowHandle;
+            IntPtr process = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
             owner = Control.FromHandle(process);
             return owner;            
         }

@@ -23,12 +23,12 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 			// used, so construction still succeeds.
 			try
 			{
-				CustomIcon = Resources.Refactor_16x16;
+				CustomIcon = SelsaRen.Refactor.Properties.Graphics.Refactor;
 			}
 			catch (Exception ex)
 			{
 				LogHelper.LogException("Exception in AboutMenu const", ex);
-				CustomIcon = Images.Instance[Png16.refactor16];
+				CustomIcon = SelsaRen.Refactor.Properties.Graphics.Refactor;
 			}
 			SeparatorMenu = true;
 		}

@@ -21,7 +21,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 		public ActivateMenu(DTE2 appObject, AddIn addinInstance)
             : base(appObject, addinInstance)
 		{
-            CustomIcon = Images.Instance[Png16.activate];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.Activate;
             SeparatorMenu = true;
 		}
 		#endregion

@@ -33,7 +33,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             // Bindings throw.
             this.isShortcut = isShortcut;
             this.shortcutText = shortcutText;
-            CustomIcon = Images.Instance[Png16.AddSurrogateKey];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.KeyPrimaryAdd_small;
         }
 
         #region implemented abstract members of AddInMenuItembase

@@ -25,7 +25,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             // is registered.
             isShortcut = chSK;
             shortcutText = sh;
-            CustomIcon = Images.Instance[Png16.batch];            
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.Scrtipts_small;            
         }
 
 

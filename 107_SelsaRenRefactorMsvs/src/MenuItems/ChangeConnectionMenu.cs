@@ -27,7 +27,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
         {
             // The icon comes from the shared image set, and the base class receives it through
             // CustomIcon.
-            CustomIcon = Images.Instance[Png16.ChangeConnection];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.ChangeConnection;
         }
 
         #region implemented abstract members of AddInMenuItembase

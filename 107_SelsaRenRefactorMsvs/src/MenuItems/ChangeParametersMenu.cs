@@ -32,7 +32,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             // Bindings throw.
             this.isShortcut = isShortcut;
             this.shortcutText = shortcutText;
-            CustomIcon = Images.Instance[Png16.ChangeParameters];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.Parameters_small;
         }
 
         #region implemented abstract members of AddInMenuItembase

@@ -22,7 +22,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             : base(appObject, addInInstance)
         {
             // Only the icon is set here. All other properties are constant overrides.
-            CustomIcon = Images.Instance[Png16.web];                        
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.CHECK_UPDATES;                        
         }
 
 

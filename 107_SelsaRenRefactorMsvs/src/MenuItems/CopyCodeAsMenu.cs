@@ -31,7 +31,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 		public CopyCodeAsMenu(DTE2 appObject, AddIn addinInstance)
             : base(appObject, addinInstance)
 		{
-			CustomIcon = Images.Instance[Png16.copy_client];
+			CustomIcon = SelsaRen.Refactor.Properties.Graphics.RefactorCopyCodeAs;
 			PopupMenu = true;
 			m_addIn = addinInstance;
 		}
@@ -119,7 +119,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 			cmdOptions.SeparatorMenu = true;
 			cmdOptions.InitializeCommand("CopyCodeTemplates", "Customize Languages...",
 				"Customize client code language templates", 0, null);
-			cmdOptions.CustomIcon = Images.Instance[Png16.copy_client_edit];
+			cmdOptions.CustomIcon = SelsaRen.Refactor.Properties.Graphics.RefactorCustomizeLanguages;
 			childrenCommands.Add(cmdOptions);
 
 			// Reverse the order so they appear in normal order

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 using SelsaRen.Common.UI;
+using SelsaRen.Refactor.Options;
 using EnvDTE;
 using EnvDTE80;
 using Debug = System.Diagnostics.Debug;
@@ -29,7 +30,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
         public EncapsulateAsMenu(DTE2 appObject, AddIn addinInstance)
             : base(appObject, addinInstance)
         {            
-            CustomIcon = Images.Instance[Png16.Encap];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.Encapsulate;
             PopupMenu = true;
             m_addIn = addinInstance;
         }

@@ -23,7 +23,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             isShortcut = chSK;
             shortcutText = sh;
             // Different icon will be displayed 
-            CustomIcon = Images.Instance[Png16.viPr];            
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.StoredProcedure;            
         }
 
 

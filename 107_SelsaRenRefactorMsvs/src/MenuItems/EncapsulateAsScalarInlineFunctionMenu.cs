@@ -32,7 +32,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             // Bindings throw.
             this.isShortcut = isShortcut;
             this.shortcutText = shortcutText;
-            CustomIcon = Images.Instance[Png16.EncapsulateAsScalarInlineFunction];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.FunctionScalar;
         }
 
         #region implemented abstract members of AddInMenuItembase

@@ -25,7 +25,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             isShortcut = chSK;
             shortcutText = sh;
             // Different icon will be displayed 
-            CustomIcon = Images.Instance[Png16.viewSPTVF];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.FunctionTable;
         }
 
 

@@ -29,7 +29,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 		{
 			isShortcut = chSK;
 			shortcutText = sh;
-			CustomIcon = Images.Instance[Png16.action_View];
+			CustomIcon = SelsaRen.Refactor.Properties.Graphics.View;
 		}
 		#endregion
 

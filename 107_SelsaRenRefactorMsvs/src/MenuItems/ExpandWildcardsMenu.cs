@@ -26,7 +26,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             // is registered.
             isShortcut = chSK;
             shortcutText = sh;
-            CustomIcon = Images.Instance[Png16.toStar];            
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.WildCardExpansion_small;            
         }
 
 

@@ -32,7 +32,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             // Bindings throw.
             this.isShortcut = isShortcut;
             this.shortcutText = shortcutText;
-            CustomIcon = Images.Instance[Png16.FindUnusedVariablesAndParameters];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.UnusedVariables_small;
         }
 
         #region implemented abstract members of AddInMenuItembase

@@ -6,6 +6,7 @@ using SelsaRen.Refactor;
 using SelsaRen.Refactor.OptionsWindow;
 using SelsaRen.Refactor.OptionsWindow.ObjectQualification;
 using SelsaRen.Refactor.Profile;
+using SelsaRen.Refactor.Options;
 using SelsaRen.Refactor.OptionsWindow.Formatting;
 using SelsaRen.Refactor.Util;
 using EnvDTE;
@@ -28,7 +29,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 		public FormatSqlMenu2(DTE2 appObject, AddIn addinInstance)
 			: base (appObject, addinInstance)
 		{
-			CustomIcon = Images.Instance[Png16.frametools];
+			CustomIcon = SelsaRen.Refactor.Properties.Graphics.RefactorScriptFormat;
 			SeparatorMenu = true;
 			PopupMenu = true;
 		}
@@ -105,7 +106,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 				cmd1.ParentPopup = this;
 
 				// If shortcut is selected, assign it to default profile command
-                if (profile.DefaultProfile && isShortcut != false && shortcutText != String.Empty)
+                if (profile.Name == ApplicationOptions.Instance.Public.ActiveProfile && isShortcut != false && shortcutText != String.Empty)
                 {
                     // Only default profiles get the shortcut; if several are default, each gets
                     // the same binding.
@@ -125,7 +126,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 			cmdOptions.ParentPopup = this;
 			cmdOptions.SeparatorMenu = true;
 			cmdOptions.InitializeCommand("Options", "Formatting options", "Customize client code language templates", 0, null);
-			cmdOptions.CustomIcon = Images.Instance[Png16.options];
+			cmdOptions.CustomIcon = SelsaRen.Refactor.Properties.Graphics.OPTIONS;
 			childrenCommands.Add(cmdOptions);
 
 			// Reverse the order so they appear in normal order

@@ -20,7 +20,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 		public HelpMenu(DTE2 appObject, AddIn addinInstance)
         : base(appObject, addinInstance)
 		{
-			CustomIcon = Images.Instance[Png16.help];
+			CustomIcon = SelsaRen.Refactor.Properties.Graphics.HELP;
 		}
 		#endregion
 

@@ -21,7 +21,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             {
                 // The icon comes from the shared image set, and the base class receives it through
                 // CustomIcon.
-                CustomIcon = Images.Instance[Png16.Options];
+                CustomIcon = SelsaRen.Refactor.Properties.Graphics.OPTIONS;
                 // A separator is drawn before this item in the menu, so it starts a new group.
                 SeparatorMenu = true;
             }

@@ -28,7 +28,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 		{
 			isShortcut = chSK;
 			shortcutText = sh;
-			CustomIcon = Images.Instance[Png16.qualify_off];
+			CustomIcon = SelsaRen.Refactor.Properties.Graphics.QuailfyObjectNames_small;
 		}
 		#endregion
 

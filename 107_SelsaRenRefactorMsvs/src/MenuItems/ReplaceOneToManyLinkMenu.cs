@@ -24,7 +24,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             // is registered.
             isShortcut = chSK;
             shortcutText = sh;
-            CustomIcon = Images.Instance[Png16.toMany];            
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.OneToMany_small;            
         }
 
 

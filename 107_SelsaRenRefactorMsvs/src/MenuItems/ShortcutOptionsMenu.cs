@@ -20,7 +20,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 		public ShortcutOptionsMenu(DTE2 appObject, AddIn addinInstance)
             : base(appObject, addinInstance)
 		{
-            CustomIcon = Images.Instance[Png16.fg_options];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.OPTIONS;
             SeparatorMenu = true;
 		}
 

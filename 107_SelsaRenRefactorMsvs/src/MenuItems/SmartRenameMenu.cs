@@ -32,7 +32,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             // Bindings throw.
             this.isShortcut = isShortcut;
             this.shortcutText = shortcutText;
-            CustomIcon = Images.Instance[Png16.SmartRename];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.SafeRename;
         }
 
         #region implemented abstract members of AddInMenuItembase

@@ -32,7 +32,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
             // Bindings throw.
             this.isShortcut = isShortcut;
             this.shortcutText = shortcutText;
-            CustomIcon = Images.Instance[Png16.SplitTable];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.TableSplit_small;
             // A separator is drawn before this item, so it starts a new group in the menu.
             SeparatorMenu = true;
         }

@@ -21,7 +21,7 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
         {
             // The icon comes from the shared image set, and the base class receives it through
             // CustomIcon.
-            CustomIcon = Images.Instance[Png16.SupportForum];
+            CustomIcon = SelsaRen.Refactor.Properties.Graphics.support_center_16x16;
         }
 
         #region implemented abstract members of AddInMenuItembase

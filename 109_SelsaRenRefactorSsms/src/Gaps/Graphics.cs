@@ -3,8 +3,8 @@ using System.Drawing;
 namespace SelsaRen.Refactor.Properties
 {
     /// <summary>
-    /// Written from its callers: the menu images of the older Refactor add-ins. The images are missing, so each is a
-    /// blank placeholder of the menu size (16x16), and the icon a blank icon.
+    /// Written from its callers: the menu images of the older Refactor add-ins (this part's and 107's, which links this
+    /// file). The images are missing, so each is a blank placeholder of the menu size (16x16), and the icon a blank icon.
     /// </summary>
     internal static class Graphics
     {
@@ -89,6 +89,26 @@ namespace SelsaRen.Refactor.Properties
         }
 
         internal static Bitmap product_page_16x16
+        {
+            get { return new Bitmap(16, 16); }
+        }
+
+        internal static Bitmap Activate
+        {
+            get { return new Bitmap(16, 16); }
+        }
+
+        internal static Bitmap ChangeConnection
+        {
+            get { return new Bitmap(16, 16); }
+        }
+
+        internal static Bitmap Encapsulate
+        {
+            get { return new Bitmap(16, 16); }
+        }
+
+        internal static Bitmap Refactor
         {
             get { return new Bitmap(16, 16); }
         }
