@@ -14,7 +14,7 @@ namespace Refactor.Tests
         // The options, their folder and the manager are process-wide singletons that OptionsTests starts afresh:
         // the add-in starts in an application domain of its own.
         [Fact]
-        public void StartingTheOlderSsmsAddinLoadsTheLanguagesAndProfilesSavedByTheOlderVersion()
+        public void StartingTheOlderSsmsAddinMigratesTheOlderVersionsOptionsAndUsesThemFromTheNextStart()
         {
             string dataHome = Path.Combine(Path.GetTempPath(), "refactor-tests-" + Guid.NewGuid().ToString("N"));
             AppDomain domain = AppDomain.CreateDomain("older-ssms-addin", null, AppDomain.CurrentDomain.SetupInformation);
@@ -24,6 +24,7 @@ namespace Refactor.Tests
                 domain.DoCallBack(StartAddinOnOptionsOfTheOlderVersion);
 
                 Assert.Equal(true, domain.GetData("optionsFileWritten"));
+                Assert.Equal(false, domain.GetData("languageLoadedAtFirstStart"));
                 Assert.Equal(true, domain.GetData("languageLoaded"));
                 Assert.Equal(1, domain.GetData("profilesLoaded"));
                 Assert.Equal(FormattingOptions.DefaultGeneralSpaceCountInTab, domain.GetData("currentTabSize"));
@@ -55,10 +56,13 @@ namespace Refactor.Tests
             File.Delete(ApplicationOptions.OptionsFilePath);
             options.Public.LanguageColl.Remove(options.Public.LanguageColl.FindLanguage("Kotlin"));
 
-            // the command target's OnConnection hands the host's DTE to the manager
+            // the command target's OnConnection hands the host's DTE to the manager: the first start copies the older
+            // version's file into place, the next start reads its languages and profiles
+            RefactorManager.Instance.Initialize(null);
+            current.SetData("optionsFileWritten", File.Exists(ApplicationOptions.OptionsFilePath));
+            current.SetData("languageLoadedAtFirstStart", ApplicationOptions.Instance.Public.LanguageColl.FindLanguage("Kotlin") != null);
             RefactorManager.Instance.Initialize(null);
 
-            current.SetData("optionsFileWritten", File.Exists(ApplicationOptions.OptionsFilePath));
             current.SetData("languageLoaded", ApplicationOptions.Instance.Public.LanguageColl.FindLanguage("Kotlin") != null);
             current.SetData("profilesLoaded", ApplicationOptions.Instance.Public.FormatColl.Count(p => p.Name == "Older version"));
             current.SetData("currentTabSize", RefactorManager.Instance.CurrentOptions.GeneralSpaceCountInTab);

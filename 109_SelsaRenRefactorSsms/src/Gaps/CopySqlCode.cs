@@ -1,3 +1,4 @@
+using System.IO;
 using SelsaRen.Common.Formatting.ClientCode;
 using SelsaRen.Refactor.Options;
 
@@ -29,6 +30,10 @@ namespace SelsaRen.Refactor
 
         internal bool LoadSettingsFromFile(string path)
         {
+            // Without the file nothing is read (ApplicationOptions would write its defaults there), so the callers'
+            // own migration of older files still finds it missing.
+            if (!File.Exists(path))
+                return false;
             ApplicationOptions.Instance.Load();
             return LangSettingList.Count > 0;
         }
