@@ -37,6 +37,59 @@ namespace Refactor.Tests
             }
         }
 
+        [Fact]
+        public void AnOptionsFileBesideTheOlderSsmsAddinIsImportedAsAProfileBesideTheDefaultOne()
+        {
+            string dataHome = Path.Combine(Path.GetTempPath(), "refactor-tests-" + Guid.NewGuid().ToString("N"));
+            AppDomain domain = AppDomain.CreateDomain("older-ssms-addin", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.SetData("dataHome", dataHome);
+                domain.DoCallBack(StartAddinWithAnOptionsFileBesideIt);
+
+                Assert.Equal(false, domain.GetData("fileBesideAddin"));
+                Assert.Equal(true, domain.GetData("fileBesideAddinKeptAsOld"));
+                Assert.Equal(7, domain.GetData("importedTabSize"));
+                Assert.Equal(true, domain.GetData("defaultKept"));
+            }
+            finally
+            {
+                var besideAddin = (string)domain.GetData("besideAddin");
+                AppDomain.Unload(domain);
+                if (besideAddin != null)
+                {
+                    File.Delete(besideAddin);
+                    File.Delete(besideAddin + ".old");
+                }
+                if (Directory.Exists(dataHome))
+                    Directory.Delete(dataHome, true);
+            }
+        }
+
+        private static void StartAddinWithAnOptionsFileBesideIt()
+        {
+            AppDomain current = AppDomain.CurrentDomain;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", (string)current.GetData("dataHome"));
+            Environment.SetEnvironmentVariable("LOCALAPPDATA", (string)current.GetData("dataHome"));
+
+            // an options file of the older add-in, kept beside its library, with its formatting settings
+            string besideAddin = Path.Combine(Path.GetDirectoryName(typeof(RefactorManager).Assembly.Location), "Options.xml");
+            current.SetData("besideAddin", besideAddin);
+            var options = ApplicationOptions.Instance;
+            options.GeneralSpaceCountInTab = 7;
+            options.Save();
+            File.Copy(ApplicationOptions.OptionsFilePath, besideAddin, true);
+            File.Delete(ApplicationOptions.OptionsFilePath);
+
+            RefactorManager.Instance.Initialize(null);
+
+            current.SetData("fileBesideAddin", File.Exists(besideAddin));
+            current.SetData("fileBesideAddinKeptAsOld", File.Exists(besideAddin + ".old"));
+            var profiles = ApplicationOptions.Instance.Public.FormatColl;
+            current.SetData("importedTabSize", profiles.GetProfileByName("Imported profile").GeneralSpaceCountInTab);
+            current.SetData("defaultKept", profiles.GetProfileByName("SelsaRen") != null);
+        }
+
         private static void StartAddinOnOptionsOfTheOlderVersion()
         {
             AppDomain current = AppDomain.CurrentDomain;
