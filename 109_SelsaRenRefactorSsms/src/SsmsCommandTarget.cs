@@ -403,7 +403,7 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
             var form = new FormattingOptionsSecond();
 
             form.ShortcutOptions.IsShortcutAvilable = shortcut => CheckShortcuts(shortcut).Length == 0;
-            form.ShortcutOptions.SetShortcuts = () => UpdateShortcuts(false);
+            form.ShortcutOptions.SetShortcuts = () => UpdateShortcuts(true);
             RefactorManager.ShowFormattingOptionsDialog2(form);
             
             if (form.ShowDialog() == DialogResult.OK)
