@@ -370,7 +370,7 @@ public static class AddinWrapper
         }
     }
 
-    private static bool IsInsufficientPermission(string msg)
+    public static bool IsInsufficientPermission(string msg)
     {
         // Matching is ordinal and case-sensitive on the provider's message text.
         if (msg.Contains("insufficient permissions") || msg.Contains("Login failed for user"))
@@ -381,7 +381,7 @@ public static class AddinWrapper
         return false;
     }
 
-    private static bool IsServerDisabled(string msg)
+    public static bool IsServerDisabled(string msg)
     {
         // Each phrase is matched as a substring of the message, so wording changes in the
         // provider's messages stop the match.

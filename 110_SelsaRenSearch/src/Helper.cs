@@ -37,6 +37,23 @@ namespace SelsaRen.Search
         private static Session s_tempSession = null;
 
         /// <summary>
+        /// The session of the Object Explorer node a search window is opened for, set by the add-in before it makes the
+        /// window (null until then).
+        /// </summary>
+        public static SelsaRen.Common.Db.CurrentSession CSession { get; set; }
+
+        /// <summary>
+        /// The object a search window is opened for: its node type, schema and name (and a column's name), set by the
+        /// add-in before it makes the window; null for a search of the whole database.
+        /// </summary>
+        public static object[] CallingObjects { get; set; }
+
+        /// <summary>
+        /// Whether the search window may change the host's menus, set by the add-in before it makes the window.
+        /// </summary>
+        public static bool ChangeVSMenu { get; set; }
+
+        /// <summary>
         /// Returns the text before the first '@' for parameter types, otherwise before the first
         /// '.'; for example "dbo.Orders" gives "dbo" and "usp_Get@id" gives "usp_Get". Returns an
         /// empty string when either argument is null or empty.

@@ -22,6 +22,12 @@ namespace SelsaRen.Search
             set { m_checkForUpdatesAtStartup = value; }
         }
 
+        /// <summary>
+        /// Whether the SSMS add-in names new query windows after their first statement (no screen sets it; off until
+        /// the options file says otherwise).
+        /// </summary>
+        public bool AutomaticRenameEnabled { get; set; }
+
         public SearchOptionsPublic()
         {
         }

@@ -54,7 +54,7 @@ namespace SelsaRen.Search.Ssms
                     ContractsManager.RegisterContract(new RefactorManager());
 
                 // This runs on every access to Instance, not just the first.
-                ProductInfo.SetApplicationAssembly(System.Reflection.Assembly.GetExecutingAssembly());
+                ProductInfo.Instance.Initialize(SelsaRenProductId.Search, System.Reflection.Assembly.GetExecutingAssembly().GetName().Version);
                 return ContractsManager.RefactorManager as RefactorManager;
             }
         }
@@ -71,7 +71,7 @@ namespace SelsaRen.Search.Ssms
         {
             // This replaces the static host reference for all callers.
             application = app;
-            LayoutStorage.Initialize(Helper.LayoutsFilePath);
+            _ = LayoutStorage.Instance;
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace SelsaRen.Search.Ssms
         /// </summary>
         internal void ShowAboutDialog(IWin32Window win)
         {
-            Ssms.Register.ShowAbout(win);
+            AddinWrapper.About(win);
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace SelsaRen.Search.Ssms
             Cursor.Current = Cursors.WaitCursor;
             try
             {
-                DependencyViewerForm.ShowDependencyViewer(ServiceCache.MainShellWindow, cs, objects);
+                AddinWrapper.InvokeVisualDependencies(cs, objects, ServiceCache.MainShellWindow.Handle);
             }
             catch (Exception ex)
             {
@@ -135,52 +135,17 @@ namespace SelsaRen.Search.Ssms
             {
                 Cursor.Current = Cursors.WaitCursor;
 
-                // The using block disposes the form on every return path, including each early
-                // warning exit below.
-                using (SmartRenameForm smartRenameRefactor = new SmartRenameForm(objectType, cs, objectSchema, objectName, parentName))
+                // 105's safe rename (through 110) checks the object and asks for the new name; a parameter is its "Param".
+                var node = new SelsaRen.Common.Formatting.Helpers.SqlNode(objectName, objectSchema, parentName ?? string.Empty, objectSchema,
+                    objectType == "Parameter" ? "Param" : objectType, string.Empty, new SelsaRen.Common.Formatting.Helpers.Session(cs.ConnectionString));
+                string refactorResult = AddinWrapper.SafeRename(node, ServiceCache.MainShellWindow, null);
+                if (!string.IsNullOrEmpty(refactorResult))
                 {
-                    // The checks run in this order, and the first one that fails shows its warning
-                    // and returns without showing the dialog.
-                    if (smartRenameRefactor.InitialConditionStatus == RequirementsStatus.ObjectIsSystemObject)
-                    {
-                        Messages.ShowWarning(Properties.GuiStrings.GUI_SYSTEM_OBJECT_CANNOT_BE_REFACTORED);
-                        return;
-                    }
+                    // The wait cursor is set again after the modal dialog closes, while the
+                    // generated rename script opens as a query.
+                    Cursor.Current = Cursors.WaitCursor;
+                    SsmsLibrary.SsmsManager.OpenQuery(refactorResult, false);
 
-                    if (smartRenameRefactor.InitialConditionStatus == RequirementsStatus.NoObjectsFound)
-                    {
-                        Messages.ShowWarning(Properties.GuiStrings.OBJECT_NOT_FOUND);
-                        return;
-                    }
-
-                    if (smartRenameRefactor.UnsupportedType)
-                    {
-                        Messages.ShowWarning(Properties.GuiStrings.GUI_CANNOT_REFACTOR_SMART_RENAME);
-                        return;
-                    }
-
-                    if (smartRenameRefactor.NotEnoughUserRights)
-                    {
-                        Messages.ShowWarning(Properties.GuiStrings.GUI_SMART_RENAME_USER_RIGHTS_ERROR);
-
-                        return;
-                    }
-
-                    if (smartRenameRefactor.NullObjects)
-                    {
-                        Messages.ShowWarning(Properties.GuiStrings.SCHEMA_OBJECT_VALIDITY_ERROR);
-
-                        return;
-                    }
-
-                    if (smartRenameRefactor.ShowDialog(ServiceCache.MainShellWindow) == DialogResult.OK)
-                    {
-                        // The wait cursor is set again after the modal dialog closes, while the
-                        // generated rename script opens as a query.
-                        Cursor.Current = Cursors.WaitCursor;
-                        SsmsLibrary.SsmsManager.OpenQuery(smartRenameRefactor.RefactorResult, false);
-
-                    }
                 }
             }
             catch (Exception ex)

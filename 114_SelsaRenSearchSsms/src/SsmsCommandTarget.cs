@@ -23,6 +23,8 @@ using Microsoft.SqlServer.Management.Smo.RegSvrEnum;
 using stdole;
 using SelsaRen.Common.ExtendedPropertyEditor;
 using SelsaRen.Common.UI.Forms;
+using SelsaRen.Activation;
+using SelsaRen.Common.UI.Classes;
 
 namespace SelsaRen.Search.Ssms
 {
@@ -207,7 +209,7 @@ namespace SelsaRen.Search.Ssms
             {
                 LogHelper.LogInformation("SsmsCommandTarget OnConnection invoked.");
 
-                ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
+                ProductInfo.Instance.Initialize(SelsaRenProductId.Search, Assembly.GetExecutingAssembly().GetName().Version);
 
                 // Cast the application object to be of type DTE2
                 m_dte = application as DTE2;
@@ -357,7 +359,7 @@ namespace SelsaRen.Search.Ssms
         {
             try
             {
-                ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
+                ProductInfo.Instance.Initialize(SelsaRenProductId.Search, Assembly.GetExecutingAssembly().GetName().Version);
 
                 LogHelper.LogInformation(StringUtility.Format("Executing command {0}", cmdName));
 
@@ -373,15 +375,15 @@ namespace SelsaRen.Search.Ssms
                 }
                 else if (StringUtility.StartsWith(cmdName, SSMS_COMMAND_TARGET_NAMESPACE + ".SupportForum"))
                 {
-                    Helper.ShowSupportForum();
+                    AddinWrapper.SupportCenter();
                     handled = true;
                 }
                 else if (StringUtility.StartsWith(cmdName, SSMS_COMMAND_TARGET_NAMESPACE + ".Activate"))
                 {
                     // When already activated this branch leaves handled false.
-                    if (!Helper.IsProductActivated())
+                    if (ActivationManager.Instance().State != ActivationState.Activated)
                     {
-                        if (Helper.ShowActivationForm() == DialogResult.OK)
+                        if (ActivationUI.ShowActivation(ServiceCache.MainShellWindow, ActivationManager.Instance()))
                         {
                             LogHelper.LogInformation("Product activated");
                             try
@@ -400,12 +402,12 @@ namespace SelsaRen.Search.Ssms
                 }
                 else if (StringUtility.StartsWith(cmdName, SSMS_COMMAND_TARGET_NAMESPACE + ".CheckForUpdates"))
                 {
-                    Helper.ShowCheckForUpdates(ServiceCache.MainShellWindow);
+                    AddinWrapper.CheckForUpdates(ServiceCache.MainShellWindow, false);
                     handled = true;
                 }
                 else if (StringUtility.StartsWith(cmdName, SSMS_COMMAND_TARGET_NAMESPACE + ".Help"))
                 {
-                    Helper.ShowMainHelpContents();
+                    AddinWrapper.Help();
                     handled = true;
                 }
                 else if (StringUtility.StartsWith(cmdName, SSMS_COMMAND_TARGET_NAMESPACE + "." + MenuItems.SmartRenameMenu.COMMAND_NAME))
@@ -841,7 +843,7 @@ namespace SelsaRen.Search.Ssms
         private static void HandleExceptionForRefactors(Exception ex)
         {
             // This check is separate from the chain below, so the chain still runs after it.
-            if (Helper.IsServerDisabled(ex.Message) || Helper.IsInsufficientPermission(ex.Message))
+            if (AddinWrapper.IsServerDisabled(ex.Message) || AddinWrapper.IsInsufficientPermission(ex.Message))
             {
                 Messages.ShowException(ex, "");
             }
@@ -998,11 +1000,11 @@ namespace SelsaRen.Search.Ssms
         private static bool ShowEvaluationFormWrapper()
         {
             bool doShow = false;
-            if (Helper.IsEvaluationExpired())
+            if (!ActivationManager.Instance().IsRunnable)
             {
                 doShow = true;
             }
-            else if (Helper.IsProductInAnyEvaluation())
+            else if (ActivationManager.Instance().State != ActivationState.Activated)
             {
                 // The counter starts at 0, so the first call shows the form and then every 25th
                 // call after it (calls 1, 26, 51 and so on). An expired evaluation shows the form
@@ -1015,12 +1017,12 @@ namespace SelsaRen.Search.Ssms
             {
                 // Returns false only when the form was shown and not confirmed with OK. Otherwise
                 // the feature may run.
-                if (Helper.ShowEvaluationForm() == DialogResult.OK)
+                if (ActivationUI.ShowTrialNotice(ServiceCache.MainShellWindow, ActivationManager.Instance()))
                 {
                     LogHelper.LogInformation("Product activated");
                     try
                     {
-                        if (Helper.IsProductActivated())
+                        if (ActivationManager.Instance().State == ActivationState.Activated)
                         {
                             // The Activate item is removed only when the product really is
                             // activated after the dialog. Failing to remove it is logged and does
@@ -1523,14 +1525,14 @@ namespace SelsaRen.Search.Ssms
                 var checkForUpdatesMenu = new CheckForUpdatesMenu(m_dte, addIn as AddIn);
                 // With the product activated, Check for updates starts a group, because no
                 // Activate item is added next to it.
-                if (Helper.IsProductActivated())
+                if (ActivationManager.Instance().State == ActivationState.Activated)
                 {
                     checkForUpdatesMenu.SeparatorMenu = true;
                 }
                 checkForUpdatesMenu.AddCommand(m_addInMenu.CommandBar);
                 s_menus.Add(StringUtility.Format("{0}.{1}", SSMS_COMMAND_TARGET_NAMESPACE, checkForUpdatesMenu.ShortName), (AddInMenuItemBase)checkForUpdatesMenu);
 
-                if (!Helper.IsProductActivated())
+                if (ActivationManager.Instance().State != ActivationState.Activated)
                 {
                     ActivateMenu activateMenu = null;
 
@@ -1684,7 +1686,7 @@ namespace SelsaRen.Search.Ssms
         /// <summary>Start automatic rename feature</summary>
         private void EnableAutomaticRenaming()
         {
-            int h = m_dte.MainWindow.HWnd;
+            int h = (int)m_dte.MainWindow.HWnd;
             // The delegate is kept in m_proc so it stays reachable while user32 holds a pointer to
             // it; a collected delegate would crash the next tick. The timer fires every 2000 ms on
             // the main window with id 13333, and calling SetTimer again with the same window and
@@ -2102,15 +2104,16 @@ namespace SelsaRen.Search.Ssms
                     {
                         // The connection is opened only as a test and closed at once. Only a
                         // permission failure stops the search; other failures continue.
-                        connection = Helper.ConnectToSqlServer(nodeParser.Server, nodeParser.Database, nodeParser.Username,
-                                                       nodeParser.Password, null);
+                        connection = new SqlConnection(new SelsaRen.Common.Db.CurrentSession(nodeParser.Server, nodeParser.Database, nodeParser.Username == null,
+                                                       nodeParser.Username, nodeParser.Password).ConnectionString);
+                        connection.Open();
                         connection.Close();
                     }
                     catch (Exception ex)
                     {
                         ProgressSplashScreen.CloseForm();
 
-                        if (Helper.IsInsufficientPermission(ex.Message))
+                        if (AddinWrapper.IsInsufficientPermission(ex.Message))
                         {
                             Messages.ShowException(ex, "");
                             return;

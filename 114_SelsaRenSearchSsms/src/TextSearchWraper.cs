@@ -71,7 +71,7 @@ namespace SelsaRen.Search.Ssms
         {
             // Throws NullReferenceException if called after Dispose, since the field is cleared
             // then.
-            m_searchControl.Cleanup();
+            m_searchControl.Dispose();
         }
 
         #region IApexToolWindow Members
@@ -82,7 +82,7 @@ namespace SelsaRen.Search.Ssms
         public void Init()
         {
             // Called from the constructor; each call adds another search form to Controls.
-            m_searchControl = new DatabaseTextSearchForm();
+            m_searchControl = new DatabaseTextSearchForm(Utils.GetSearchSessions, Utils.GetSearchNode, Utils.NavigateToNode, Utils.OpenQueryWindow, this);
             m_searchControl.Dock = System.Windows.Forms.DockStyle.Fill;
             this.Controls.Add(m_searchControl);
         }
@@ -98,7 +98,7 @@ namespace SelsaRen.Search.Ssms
             m_searchControl = null;
 
             while (Controls.Count > 0)
-                (Controls[0] as DatabaseTextSearchForm).Cleanup();
+                (Controls[0] as DatabaseTextSearchForm).Dispose();
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -16,7 +16,7 @@ namespace SelsaRen.Search.Ssms
     /// <summary>
     /// Defines variety of utility functions
     /// </summary>
-    public static class Utils
+    public static partial class Utils
     {
         #region Members
 
@@ -65,7 +65,7 @@ namespace SelsaRen.Search.Ssms
             // The exception is logged before the dialog opens, so it is recorded even if
             // displaying it fails.
             LogHelper.LogException("Reported Exception;", ex);
-            ErrorHandlingSupport.DisplayException(ex, false, sMessage, sVersion, (string[])null);
+            ErrorHandlingSupport.DisplayException(ex, false, sMessage, sVersion, null);
         }
 
         /// <summary>

@@ -210,6 +210,16 @@ namespace SelsaRen.Search.Controls
             m_searchBackgroundWorker.DoWork<List<string>, string, int>(databases, args => SearchDatabases(args, session), SearchCompleted, null);
         }
 
+        /// <summary>
+        /// Stops a running search: the search worker is asked to cancel and stops before the next database (the add-ins
+        /// call it when the search window is hidden).
+        /// </summary>
+        public void StopSearching()
+        {
+            if (m_searchBackgroundWorker != null)
+                m_searchBackgroundWorker.CancelAsync();
+        }
+
         private string SearchDatabases(DoWorkArgument<List<string>> args, Session session)
         {
             try

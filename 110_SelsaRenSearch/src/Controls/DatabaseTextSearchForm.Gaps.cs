@@ -389,6 +389,19 @@ namespace SelsaRen.Search.Controls
             }
         }
 
+        /// <summary>
+        /// Stops a running search: each search worker still busy is asked to cancel (the add-ins call it when the
+        /// search window is hidden).
+        /// </summary>
+        public void StopSearching()
+        {
+            foreach (var worker in m_searchWorkers)
+            {
+                if (worker.IsBusy)
+                    worker.CancelAsync();
+            }
+        }
+
         private void SearchWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (m_searchWorkers.Any(w => w.IsBusy && w != sender))

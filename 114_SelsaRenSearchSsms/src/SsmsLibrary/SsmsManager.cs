@@ -14,7 +14,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
     /// <summary>
     /// Class that contains logic and functions needed for integration with SSMS.
     /// </summary>
-    public static class SsmsManager
+    public static partial class SsmsManager
     {
         /// <summary>
         /// Single lock shared by the menu enable calls and the editor calls, so they run one at a
@@ -191,11 +191,11 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                 case "UserDefinedAggregate":
                 case "Column":
                 case "Param":
-                    nodeType = Helper.GetNodeType(nodeInfo.Context);
+                    nodeType = NodeInformationParser.GetNodeType(nodeInfo.Context);
                     break;
 
                 default:
-                    if (SqlObjClass.Unsupported == context.ObjectType || context.IsSystemObject)
+                    if (SqlObjClass.Unknown == context.ObjectType || context.IsSystemObject)
                         return;
                     nodeType = "Object";
                     break;
@@ -304,7 +304,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                 {
                     KeyValuePair<string, SsmsMenu> menu = menuList[0];
                     var item = menu.Value.SubmenuItems[i];
-                    item.Value.Shortcut = Helper.GetShortcutForContextCommandWithSP(menuList[0].Value.SubmenuItems[i].Key);
+                    item.Value.Shortcut = GetShortcutForContextCommandWithSP(menuList[0].Value.SubmenuItems[i].Key);
                 }
             }
         }
@@ -361,10 +361,10 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                     description.Name = name;
                     description.Text = text;
                     description.BreakBefore = breakBefore;
-                    description.Image = Helper.GetImageForContextCommand(description.Name);
+                    description.Image = GetImageForContextCommand(description.Name);
                     // Image and shortcut are looked up by the item name, so the XML names have to
                     // match the command names Helper knows.
-                    description.Shortcut = Helper.GetShortcutForContextCommandWithSP(description.Name);
+                    description.Shortcut = GetShortcutForContextCommandWithSP(description.Name);
 
                     descriptions.Add(description);
                 }

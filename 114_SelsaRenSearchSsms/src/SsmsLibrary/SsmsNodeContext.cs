@@ -68,7 +68,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                             break;
                         default:
                             m_objectClass = GetObjectClassFromNodeType(dbOjbect.NodeTypeName);
-                            if (SqlObjClass.Unsupported != m_objectClass)
+                            if (SqlObjClass.Unknown != m_objectClass)
                             {
                                 // An empty Schema attribute does not overwrite a schema taken from
                                 // an earlier segment.
@@ -314,7 +314,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
         public SqlObjClass GetObjectClassFromFolderName()
         {
             // Only folder nodes map to a class; every other node type returns Unsupported.
-            return m_nodeType == "Folder" ? GetObjectClassFromFolderName(m_nodeName) : SqlObjClass.Unsupported;
+            return m_nodeType == "Folder" ? GetObjectClassFromFolderName(m_nodeName) : SqlObjClass.Unknown;
         }
 
         #endregion
@@ -423,14 +423,14 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
             /// <returns></returns>
             private static SqlObjClass GetObjectClassFromNodeType(string nodeType)
             {
-                SqlObjClass objClass = SqlObjClass.Unsupported;
+                SqlObjClass objClass = SqlObjClass.Unknown;
 
                 // Service Broker types appear both plain and with a "ServiceBroker/" prefix, so
                 // both spellings are matched.
                 switch (nodeType)
                 {
                     case "ApplicationRole":
-                        objClass = SqlObjClass.ApplicationRole;
+                        objClass = SqlObjClass.AppRole;
                         break;
                     case "AsymmetricKey":
                         objClass = SqlObjClass.AsymmetricKey;
@@ -439,16 +439,16 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                         objClass = SqlObjClass.Certificate;
                         break;
                     case "DdlTrigger":
-                        objClass = SqlObjClass.DdlTrigger;
+                        objClass = SqlObjClass.DDLTrigger;
                         break;
                     case "Default":
                         objClass = SqlObjClass.Default;
                         break;
                     case "FullTextCatalog":
-                        objClass = SqlObjClass.FullTextCatalog;
+                        objClass = SqlObjClass.FulltextCatalog;
                         break;
                     case "FullTextStopList":
-                        objClass = SqlObjClass.FtStoplist;
+                        objClass = SqlObjClass.FulltextStopList;
                         break;
                     case "PartitionScheme":
                         objClass = SqlObjClass.PartitionScheme;
@@ -464,7 +464,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                         break;
                     case "BrokerService":
                     case "ServiceBroker/BrokerService":
-                        objClass = SqlObjClass.BrokerService;
+                        objClass = SqlObjClass.Service;
                         break;
                     case "MessageType":
                     case "ServiceBroker/MessageType":
@@ -476,21 +476,21 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                         break;
                     case "ServiceContract":
                     case "ServiceBroker/ServiceContract":
-                        objClass = SqlObjClass.ServiceContract;
+                        objClass = SqlObjClass.Contract;
                         break;
                     case "ServiceQueue":
                     case "ServiceBroker/ServiceQueue":
-                        objClass = SqlObjClass.ServiceQueue;
+                        objClass = SqlObjClass.Queue;
                         break;
                     case "ServiceRoute":
                     case "ServiceBroker/ServiceRoute":
-                        objClass = SqlObjClass.ServiceRoute;
+                        objClass = SqlObjClass.Route;
                         break;
                     case "SearchPropertyList":
                         objClass = SqlObjClass.SearchPropertyList;
                         break;
                     case "Sequence":
-                        objClass = SqlObjClass.SequenceObject;
+                        objClass = SqlObjClass.Sequence;
                         break;
                     case "Schema":
                         objClass = SqlObjClass.Schema;
@@ -499,7 +499,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                         objClass = SqlObjClass.Assembly;
                         break;
                     case "StoredProcedure":
-                        objClass = SqlObjClass.StoredProcedure;
+                        objClass = SqlObjClass.Procedure;
                         break;
                     case "SymmetricKey":
                         objClass = SqlObjClass.SymmetricKey;
@@ -508,22 +508,22 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                         objClass = SqlObjClass.Synonym;
                         break;
                     case "Table":
-                        objClass = SqlObjClass.TableObject;
+                        objClass = SqlObjClass.Table;
                         break;
                     case "View":
-                        objClass = SqlObjClass.ViewObject;
+                        objClass = SqlObjClass.View;
                         break;
                     case "User":
                         objClass = SqlObjClass.User;
                         break;
                     case "UserDefinedAggregate":
                     case "UserDefinedFunction":
-                        objClass = SqlObjClass.UserDefinedFunction;
+                        objClass = SqlObjClass.Function;
                         break;
                     case "UserDefinedType":
                     case "UserDefinedDataType":
                     case "UserDefinedTableType":
-                        objClass = SqlObjClass.UserDefinedDataType;
+                        objClass = SqlObjClass.DataType;
                         break;
                     case "XmlSchemaCollection":
                         objClass = SqlObjClass.XmlSchemaCollection;
@@ -543,7 +543,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
             /// </summary>
             public static SqlObjClass GetObjectClassFromFolderName(string nodeName)
             {
-                SqlObjClass objClass = SqlObjClass.Unsupported;
+                SqlObjClass objClass = SqlObjClass.Unknown;
 
                 switch (nodeName)
                 {
@@ -554,23 +554,23 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                         objClass = SqlObjClass.Certificate;
                         break;
                     case "Contracts":
-                        objClass = SqlObjClass.ServiceContract;
+                        objClass = SqlObjClass.Contract;
                         break;
                     case "DatabaseTriggers":
-                        objClass = SqlObjClass.DdlTrigger;
+                        objClass = SqlObjClass.DDLTrigger;
                         break;
                     case "Defaults":
                         objClass = SqlObjClass.Default;
                         break;
                     case "FullTextCatalogs":
-                        objClass = SqlObjClass.FullTextCatalog;
+                        objClass = SqlObjClass.FulltextCatalog;
                         break;
                     case "FullTextStopLists":
-                        objClass = SqlObjClass.FtStoplist;
+                        objClass = SqlObjClass.FulltextStopList;
                         break;
                     case "Functions":
                     case "UsrDbFunctions":
-                        objClass = SqlObjClass.UserDefinedFunction;
+                        objClass = SqlObjClass.Function;
                         break;
                     case "MessageTypes":
                         objClass = SqlObjClass.MessageType;
@@ -582,13 +582,13 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                         objClass = SqlObjClass.PartitionFunction;
                         break;
                     case "Queues":
-                        objClass = SqlObjClass.ServiceQueue;
+                        objClass = SqlObjClass.Queue;
                         break;
                     case "RemoteServiceBindings":
                         objClass = SqlObjClass.RemoteServiceBinding;
                         break;
                     case "Routes":
-                        objClass = SqlObjClass.ServiceRoute;
+                        objClass = SqlObjClass.Route;
                         break;
                     case "Rules":
                         objClass = SqlObjClass.Rule;
@@ -597,31 +597,31 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                         objClass = SqlObjClass.SearchPropertyList;
                         break;
                     case "Sequences":
-                        objClass = SqlObjClass.SequenceObject;
+                        objClass = SqlObjClass.Sequence;
                         break;
                     case "Services":
-                        objClass = SqlObjClass.BrokerService;
+                        objClass = SqlObjClass.Service;
                         break;
                     case "Schemas":
                         objClass = SqlObjClass.Schema;
                         break;
                     case "StoredProcedures":
-                        objClass = SqlObjClass.StoredProcedure;
+                        objClass = SqlObjClass.Procedure;
                         break;
                     case "Synonyms":
                         objClass = SqlObjClass.Synonym;
                         break;
                     case "Types":
-                        objClass = SqlObjClass.UserDefinedDataType;
+                        objClass = SqlObjClass.DataType;
                         break;
                     case "Users":
                         objClass = SqlObjClass.User;
                         break;
                     case "UserTables":
-                        objClass = SqlObjClass.TableObject;
+                        objClass = SqlObjClass.Table;
                         break;
                     case "Views":
-                        objClass = SqlObjClass.ViewObject;
+                        objClass = SqlObjClass.View;
                         break;
                     case "XMLSchemaCollections":
                         objClass = SqlObjClass.XmlSchemaCollection;
