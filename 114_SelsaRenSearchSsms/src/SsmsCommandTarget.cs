@@ -2104,7 +2104,7 @@ namespace SelsaRen.Search.Ssms
                     {
                         // The connection is opened only as a test and closed at once. Only a
                         // permission failure stops the search; other failures continue.
-                        connection = new SqlConnection(new SelsaRen.Common.Db.CurrentSession(nodeParser.Server, nodeParser.Database, nodeParser.Username == null,
+                        connection = new SqlConnection(new SelsaRen.Common.Formatting.Helpers.Session(nodeParser.Server, nodeParser.Database,
                                                        nodeParser.Username, nodeParser.Password).ConnectionString);
                         connection.Open();
                         connection.Close();

@@ -32,7 +32,14 @@ namespace Search.Tests
         }
     }
 
-    public class SearchOptionsTests : IClassFixture<SearchDataHome>
+    /// <summary>The tests that read and write the options file share its folder.</summary>
+    [CollectionDefinition("Search options")]
+    public class SearchOptionsCollection : ICollectionFixture<SearchDataHome>
+    {
+    }
+
+    [Collection("Search options")]
+    public class SearchOptionsTests
     {
         private readonly SearchDataHome m_home;
 
@@ -88,8 +95,9 @@ namespace Search.Tests
         {
             // no server answers here (port 1 of this machine): the database lists fail, the screen says so and goes on
             const string server = "localhost,1";
+            // Load replaces the instance (when the file exists), and Save writes the current instance
+            ApplicationOptions.Instance.Load();
             var options = ApplicationOptions.Instance;
-            options.Load();
             options.Internal.DatabaseObjectSearchOptionsInternal.HistoryObjectSearchList = new List<HistoryObjectSearch>
             {
                 new HistoryObjectSearch { SearchText = "Invoice", ServerName = server, ObjectNames = true },

@@ -62,7 +62,7 @@ namespace SelsaRen.Search.Ssms
         {
             var sessions = new List<Session>();
             if (Helper.CSession != null)
-                sessions.Add(new Session(Helper.CSession.ConnectionString));
+                sessions.Add(ToSession(Helper.CSession));
             return sessions;
         }
 
@@ -75,12 +75,22 @@ namespace SelsaRen.Search.Ssms
             if (Helper.CSession == null || calling == null || calling.Length < 3)
                 return null;
 
-            var session = new Session(Helper.CSession.ConnectionString);
+            var session = ToSession(Helper.CSession);
             if (calling.Length > 3)
                 return new SqlNode(Convert.ToString(calling[3]), Convert.ToString(calling[1]), Convert.ToString(calling[2]),
                     Convert.ToString(calling[1]), Convert.ToString(calling[0]), string.Empty, session);
             return new SqlNode(Convert.ToString(calling[2]), Convert.ToString(calling[1]), string.Empty, string.Empty,
                 Convert.ToString(calling[0]), string.Empty, session);
+        }
+
+        /// <summary>
+        /// The screens' session of a node's session: a trusted one has no login.
+        /// </summary>
+        internal static Session ToSession(SelsaRen.Common.Db.CurrentSession cs)
+        {
+            return cs.TrustedConnection
+                ? new Session(cs.ServerName, cs.DatabaseName, null, null)
+                : new Session(cs.ServerName, cs.DatabaseName, cs.Login, cs.Password);
         }
 
         /// <summary>

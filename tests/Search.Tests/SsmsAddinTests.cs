@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.SqlServer.Management.Common;
+using Microsoft.SqlServer.Management.Smo.RegSvrEnum;
+using Microsoft.SqlServer.Management.UI.VSIntegration;
+using Microsoft.SqlServer.Management.UI.VSIntegration.Editors;
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using SelsaRen.Common.Db;
+using SelsaRen.Common.UI;
+using SelsaRen.Search;
+using SelsaRen.Search.Controls;
+using SelsaRen.Search.Forms;
+using SelsaRen.Search.Options;
+using SelsaRen.Search.Ssms;
+using SelsaRen.Search.Ssms.SsmsLibrary;
+using Xunit;
+
+namespace Search.Tests
+{
+    /// <summary>The SSMS search add-in as the host joins it: its command target, Object Explorer selection and tool windows.</summary>
+    [Collection("Search options")]
+    public class SsmsAddinTests
+    {
+        private const string CommandPrefix = SsmsCommandTarget.SSMS_COMMAND_TARGET_NAMESPACE + ".";
+
+        /// <summary>An Object Explorer node as the host serves it.</summary>
+        private sealed class Node : INodeInformation
+        {
+            public Node(string name, string context) { Name = name; Context = context; }
+            public string Context { get; }
+            public SqlOlapConnectionInfoBase Connection => null;
+            public string Name { get; }
+            public INodeInformation Parent => null;
+            public string UrnPath => Context;
+            public object this[string name] => null;
+            public object GetService(Type serviceType) => null;
+        }
+
+        /// <summary>The host's Object Explorer: its tree sits in the private field the add-in reads by reflection.</summary>
+        private sealed class ObjectExplorer : IObjectExplorerService
+        {
+            private readonly TreeView tree;
+
+            public ObjectExplorer(TreeView treeView) { tree = treeView; }
+
+            public void GetSelectedNodes(out int arraySize, out INodeInformation[] nodes)
+            {
+                var selected = tree.SelectedNode as HierarchyTreeNode;
+                nodes = selected == null ? new INodeInformation[0] : new[] { selected.NodeInformation };
+                arraySize = nodes.Length;
+            }
+
+            public void ConnectToServer(UIConnectionInfo connectionInfo) { }
+            public void NewConnection() { }
+            public INodeInformation FindNode(string context) => null;
+            public void SynchronizeTree(INodeInformation node) { }
+        }
+
+        /// <summary>The host's script factory: the connection of the active window.</summary>
+        private sealed class ScriptFactory : IScriptFactory
+        {
+            public CurrentlyActiveWndConnectionInfo CurrentlyActiveWndConnectionInfo { get; set; }
+            public object CreateNewBlankScript(ScriptType scriptType) => null;
+            public void CreateNewBlankScript(ScriptType scriptType, UIConnectionInfo connectionInfo, object connection) { }
+        }
+
+        [Fact]
+        public void ObjectSearchOnASelectedNodeIsRefusedByTheLicenceCheckAndOpensNoWindow()
+        {
+            // no Search product is held by the activation manager: the check refuses, the add-in reports it
+            ErrorHandlingSupport.AllowTerminateApplication = false;
+            var treeView = new TreeView();
+            var serverNode = new HierarchyTreeNode { Text = "srv", NodeInformation = new Node("srv", "Server[@Name='srv']") };
+            var databaseNode = new HierarchyTreeNode { Text = "Sales", NodeInformation = new Node("Sales", "Server[@Name='srv']/Database[@Name='Sales']") };
+            serverNode.Nodes.Add(databaseNode);
+            treeView.Nodes.Add(serverNode);
+            ServiceCache.ServiceProvider = new HostServiceProvider();
+            ServiceCache.ServiceProvider.AddService(typeof(IObjectExplorerService), new ObjectExplorer(treeView));
+            ServiceCache.ScriptFactory = new ScriptFactory
+            {
+                CurrentlyActiveWndConnectionInfo = new CurrentlyActiveWndConnectionInfo(new UIConnectionInfo { ServerName = "srv", AuthenticationType = 0 })
+            };
+            using (var host = new Form())
+            using (var closer = CloseMessages(host))
+            {
+                host.Controls.Add(treeView);
+                host.Show();
+                var target = new SsmsCommandTarget { MarshallingControl = treeView };
+                SsmsManager.NodeSelected(null, null);
+                treeView.SelectedNode = databaseNode;
+                Application.DoEvents();
+                Helper.CSession = null;
+
+                object variantIn = null, variantOut = null;
+                bool handled = false;
+                target.Exec(CommandPrefix + "DatabaseObjectSearchMenu", EnvDTE.vsCommandExecOption.vsCommandExecOptionDoDefault, ref variantIn, ref variantOut, ref handled);
+
+                Assert.True(handled);
+                // the session is handed to the search window only once the licence check lets the search run
+                Assert.Null(Helper.CSession);
+            }
+        }
+
+        [Fact]
+        public void ObjectSearchWindowHoldsTheSearchScreenForTheNodesServerWithThatServersSavedSearches()
+        {
+            // no server answers here (port 1 of this machine): the screen's database lists fail and it goes on
+            const string server = "localhost,1";
+            // Load replaces the instance (when the file exists), and Save writes the current instance
+            ApplicationOptions.Instance.Load();
+            var options = ApplicationOptions.Instance;
+            options.Internal.DatabaseObjectSearchOptionsInternal.HistoryObjectSearchList = new List<HistoryObjectSearch>
+            {
+                new HistoryObjectSearch { SearchText = "Invoice", ServerName = server, ObjectNames = true },
+                new HistoryObjectSearch { SearchText = "Elsewhere", ServerName = "other", ObjectNames = true },
+            };
+            options.Save();
+            try
+            {
+                // what the object search command leaves for its window: the selected node's session
+                Helper.CSession = new CurrentSession(server, "Sales", false, "sa", "pw");
+                Helper.CallingObjects = null;
+                using (var host = new Form())
+                using (var closer = CloseMessages(host))
+                {
+                    // the host makes the window's control by its type name and shows it
+                    var window = (ObjectSearchWraper)Activator.CreateInstance(typeof(ObjectSearchWraper));
+                    host.Controls.Add(window);
+                    host.Show();
+
+                    var screen = Assert.IsType<DatabaseObjectSearchForm>(window.SearchControl);
+                    var searchText = (ComboBox)screen.Controls.Find("cmbSearchText", true)[0];
+                    Pump(() => searchText.Items.Count > 0);
+                    Assert.Equal(new[] { "Invoice" }, searchText.Items.Cast<object>().Select(i => i.ToString()).ToArray());
+                }
+            }
+            finally
+            {
+                Helper.CSession = null;
+                ApplicationOptions.Instance.Internal.DatabaseObjectSearchOptionsInternal.HistoryObjectSearchList.Clear();
+                ApplicationOptions.Instance.Save();
+            }
+        }
+
+        [Fact]
+        public void TextSearchWindowReturnedToThePoolGivesUpItsScreenAndGetsANewOneWhenReused()
+        {
+            Helper.CSession = new CurrentSession("localhost,1", "Sales", false, "sa", "pw");
+            try
+            {
+                using (var host = new Form())
+                using (var closer = CloseMessages(host))
+                {
+                    var window = new SelsaRen.Search.Ssms.TextSearchWraper();
+                    host.Controls.Add(window);
+                    host.Show();
+                    var first = Assert.IsType<DatabaseTextSearchForm>(window.SearchControl);
+
+                    ((SelsaRen.Search.ToolWindow.IApexToolWindow)window).Cleanup();
+                    Assert.True(first.IsDisposed);
+                    Assert.Empty(window.Controls);
+
+                    ((SelsaRen.Search.ToolWindow.IApexToolWindow)window).Init();
+                    var second = Assert.IsType<DatabaseTextSearchForm>(window.SearchControl);
+                    Assert.NotSame(first, second);
+                    Assert.Same(second, Assert.Single(window.Controls.Cast<Control>()));
+                }
+            }
+            finally
+            {
+                Helper.CSession = null;
+            }
+        }
+
+        [Fact]
+        public void OptionsCommandOpensTheSearchOptionsScreenWithTheAddinsShortcutCheck()
+        {
+            SearchOptionsForm seen = null;
+            bool callbackSet = false;
+            using (var opener = new Timer { Interval = 50 })
+            {
+                opener.Tick += (s, e) =>
+                {
+                    var form = Application.OpenForms.OfType<SearchOptionsForm>().FirstOrDefault(f => f.Visible);
+                    if (form == null)
+                        return;
+                    opener.Stop();
+                    seen = form;
+                    callbackSet = form.SCCallback != null;
+                    form.DialogResult = DialogResult.Cancel;
+                };
+                opener.Start();
+
+                object variantIn = null, variantOut = null;
+                bool handled = false;
+                new SsmsCommandTarget().Exec(CommandPrefix + "Options", EnvDTE.vsCommandExecOption.vsCommandExecOptionDoDefault, ref variantIn, ref variantOut, ref handled);
+            }
+
+            Assert.NotNull(seen);
+            Assert.True(callbackSet);
+        }
+
+        /// <summary>Closes the messages and dialogs that open over the host while a test runs.</summary>
+        private static Timer CloseMessages(Form host)
+        {
+            var closer = new Timer { Interval = 100 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != host && f.Modal).ToList())
+                    open.Close();
+            };
+            closer.Start();
+            return closer;
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(60))
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+    }
+}
