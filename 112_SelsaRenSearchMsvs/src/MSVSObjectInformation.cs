@@ -34,7 +34,7 @@ namespace SelsaRen.Search.Msvs
         readonly bool m_isApplicable;
         bool m_isSubObject;
         bool m_isDatabaseNode;
-        SqlObjClass m_objType = SqlObjClass.SQL_USER_TABLE;
+        SqlObjClass m_objType = SqlObjClass.Table;
 
 	    #endregion
 
@@ -263,11 +263,11 @@ namespace SelsaRen.Search.Msvs
 		{
             switch (objType)
 			{
-                case "Tables" : return SqlObjClass.SQL_USER_TABLE;
-                case "Views" : return SqlObjClass.SQL_VIEW;
-                case "Stored Procedures" : return SqlObjClass.SQL_STORED_PROCEDURE;
-                case "Functions" : return SqlObjClass.SQL_USER_DEFINED_FUNCTION;
-                default: return SqlObjClass.SQL_UNKNOWN;
+                case "Tables" : return SqlObjClass.Table;
+                case "Views" : return SqlObjClass.View;
+                case "Stored Procedures" : return SqlObjClass.Procedure;
+                case "Functions" : return SqlObjClass.Function;
+                default: return SqlObjClass.Unknown;
 			}
 		}
 

@@ -22,6 +22,8 @@ using Microsoft.VisualStudio.Shell;
 using System.Collections;
 using System.Linq;
 using SelsaRen.Common.CommonLib;
+using SelsaRen.Activation;
+using SelsaRen.Common.UI.Classes;
 
 namespace SelsaRen.Search.Msvs
 {
@@ -225,7 +227,7 @@ namespace SelsaRen.Search.Msvs
                 // Sets the executing assembly as an entry assembly to the 
                 // SelsaRen.Common.Misc.ProductInfo instance. This is needed for the crash reporter
                 // functions (SelsaRen.Common.Misc.ProductInfo instance uses GetEntryAssembly method)
-                ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
+                ProductInfo.Instance.Initialize(SelsaRenProductId.Search, Assembly.GetExecutingAssembly().GetName().Version);
                 LogHelper.LogInformation(string.Format("Executing command {0}", CmdName));                
 
                 Handled = false;
@@ -242,15 +244,15 @@ namespace SelsaRen.Search.Msvs
                 }
                 if (StringUtility.StartsWith(CmdName, (m_addIn.ProgID + "." + SupportForumMenu.COMMAND_NAME)))
                 {
-                    Helper.ShowSupportForum();
+                    AddinWrapper.SupportCenter();
                     Handled = true;
                     return;
                 }
                 if (StringUtility.StartsWith(CmdName, (m_addIn.ProgID + "." + ActivateMenu.COMMAND_NAME)))
                 {
-                    if (!Helper.IsProductActivated())
+                    if (ActivationManager.Instance().State != ActivationState.Activated)
                     {
-                        if (Helper.ShowActivationForm() == DialogResult.OK)
+                        if (ActivationUI.ShowActivation(Utils.GetOwnerForm(), ActivationManager.Instance()))
                         {
                             LogHelper.LogInformation("Product activated");
                             try
@@ -275,13 +277,13 @@ namespace SelsaRen.Search.Msvs
                 }
                 if (StringUtility.StartsWith(CmdName, (m_addIn.ProgID + "." + CheckForUpdatesMenu.COMMAND_NAME)))
                 {
-                    Helper.ShowCheckForUpdates(Utils.GetOwnerForm());
+                    AddinWrapper.CheckForUpdates(Utils.GetOwnerForm(), false);
                     Handled = true;
                     return;
                 }
                 if (StringUtility.StartsWith(CmdName, (m_addIn.ProgID + "." + HelpMenu.COMMAND_NAME)))
                 {
-                    Helper.ShowMainHelpContents();
+                    AddinWrapper.Help();
                     Handled = true;
                     return;
                 }
@@ -405,7 +407,7 @@ namespace SelsaRen.Search.Msvs
                 LogHelper.LogInformation("MsvsCommandTarget OnConnection invoked.");
                 // This is set before anything else so that any crash report from the connection
                 // logic has the right assembly.
-                ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
+                ProductInfo.Instance.Initialize(SelsaRenProductId.Search, Assembly.GetExecutingAssembly().GetName().Version);
 
                 m_addIn = addInInst as AddIn;
 
@@ -543,12 +545,12 @@ namespace SelsaRen.Search.Msvs
             bool proceed = false;
 
             // Check if evaluation expired
-            if (Helper.IsEvaluationExpired())
+            if (!ActivationManager.Instance().IsRunnable)
             {
                 proceed = true;
             }
             // Evaluation form should be shown interval of 25 times
-            else if (Helper.IsProductInAnyEvaluation())
+            else if (ActivationManager.Instance().State != ActivationState.Activated)
             {
                 // The counter is static and shared by every command that calls this wrapper. It is
                 // read before it is incremented, so the form appears on the 1st call, then the
@@ -564,14 +566,14 @@ namespace SelsaRen.Search.Msvs
 
             // Only OK from the evaluation form lets the command continue. Any other result cancels
             // the command that asked for it.
-            if (Helper.ShowEvaluationForm() == DialogResult.OK)
+            if (ActivationUI.ShowTrialNotice(Utils.GetOwnerForm(), ActivationManager.Instance()))
             {
                 LogHelper.LogInformation("Product activated");
                 try
                 {
                     // OK alone does not remove the Activate menu. It goes only if the product now
                     // reports as activated.
-                    if (Helper.IsProductActivated())
+                    if (ActivationManager.Instance().State == ActivationState.Activated)
                         menus[$@"{m_addIn.ProgID}{".Activate"}"].DeleteCommand();
                 }
                 catch (Exception ex)
@@ -864,7 +866,7 @@ namespace SelsaRen.Search.Msvs
         private void HandleExceptionForRefactors(Exception ex)
         {
             // We are creating new exception here with new message so that it is called without the Stack trace
-            if (Helper.IsServerDisabled(ex.Message) || Helper.IsInsufficientPermission(ex.Message))
+            if (AddinWrapper.IsServerDisabled(ex.Message) || AddinWrapper.IsInsufficientPermission(ex.Message))
             {
                 string message = ex.Message;
                 try
@@ -886,7 +888,7 @@ namespace SelsaRen.Search.Msvs
                 }
                 Messages.ShowException(new Exception(message), "");
             }
-            else if (Helper.AreInputParameterIncorrect(ex.Message))
+            else if (SelsaRen.Refactor.Helper.AreInputParameterIncorrect(ex.Message))
             {
                 string message = ex.Message;
                 try
@@ -918,7 +920,7 @@ namespace SelsaRen.Search.Msvs
         {
             // This overload also knows the selected node. After a permission error it can rebuild
             // that node's connection. All other errors go to the general overload.
-            if (Helper.IsInsufficientPermission(ex.Message))
+            if (AddinWrapper.IsInsufficientPermission(ex.Message))
             {
                 string message = ex.Message;
                 try
@@ -1146,7 +1148,7 @@ namespace SelsaRen.Search.Msvs
                 CheckForUpdatesMenu checkForUpdatesMenu = new CheckForUpdatesMenu(m_dte, m_addIn);
                 // Check for updates begins a group only when activated. Otherwise the Activate
                 // item follows it directly.
-                if (Helper.IsProductActivated())
+                if (ActivationManager.Instance().State == ActivationState.Activated)
                 {
                     checkForUpdatesMenu.SeparatorMenu = true;
                 }
@@ -1155,7 +1157,7 @@ namespace SelsaRen.Search.Msvs
 
                 // The Activate item exists only while the product is not activated. That is why
                 // code that removes it must handle a missing key.
-                if (!Helper.IsProductActivated())
+                if (ActivationManager.Instance().State != ActivationState.Activated)
                 {
                     ActivateMenu activateMenu = new ActivateMenu(m_dte, m_addIn);
                     activateMenu.AddCommand(m_addInMenu.CommandBar);
@@ -1441,7 +1443,7 @@ namespace SelsaRen.Search.Msvs
                 contextVars = null;
                 // Every command is registered as enabled and supported. Visual Studio does not ask
                 // QueryStatus to change that.
-                command = commands.AddNamedCommand2(m_addIn, menu.Name, menu.Label, menu.Description, true, Missing.Value, ref contextVars, (int)vsCommandStatus.vsCommandStatusEnabled | (int)vsCommandStatus.vsCommandStatusSupported, (int)EnvDTE.vsCommandStyle.vsCommandStylePictAndText, vsCommandControlType.vsCommandControlTypeButton);
+                command = commands.AddNamedCommand2(m_addIn, menu.Name, menu.Label, menu.Description, true, Missing.Value, ref contextVars, (int)vsCommandStatus.vsCommandStatusEnabled | (int)vsCommandStatus.vsCommandStatusSupported, (int)EnvDTE80.vsCommandStyle.vsCommandStylePictAndText, vsCommandControlType.vsCommandControlTypeButton);
 
                 if (menu.IsInDatabaseContextMenu)
                 {

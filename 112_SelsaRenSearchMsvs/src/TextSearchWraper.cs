@@ -50,7 +50,7 @@ namespace SelsaRen.Search.Msvs
             m_searchControl = null;
             while (Controls.Count > 0)
             {
-                (Controls[0] as DatabaseTextSearchForm).Cleanup();
+                (Controls[0] as DatabaseTextSearchForm).Dispose();
             }
             if (disposing && components != null)
             {
@@ -86,14 +86,14 @@ namespace SelsaRen.Search.Msvs
         /// </summary>
         public void Cleanup()
         {
-            m_searchControl.Cleanup();
+            m_searchControl.Dispose();
             m_searchControl = null;
             Controls.Clear();
         }
 
         public void Init()
         {
-            m_searchControl = new DatabaseTextSearchForm();
+            m_searchControl = new DatabaseTextSearchForm(SearchWindowSession.GetSearchSessions, SearchWindowSession.GetSearchNode, SearchWindowSession.NavigateToNode, Utils.OpenQueryWindow, this);
 
             m_searchControl.Dock = DockStyle.Fill;
 

@@ -63,7 +63,7 @@ namespace SelsaRen.Search.Ssms
             // The search control is created on Load, not in the constructor. SearchControl is
             // therefore null before the wrapper loads, and anything assigned to it earlier is
             // replaced here.
-            m_searchControl = new DatabaseObjectSearchForm(Utils.GetSearchSessions, Utils.GetSearchNode, Utils.NavigateToNode, Utils.OpenQueryWindow, this);
+            m_searchControl = new DatabaseObjectSearchForm(SearchWindowSession.GetSearchSessions, SearchWindowSession.GetSearchNode, SearchWindowSession.NavigateToNode, Utils.OpenQueryWindow, this);
             m_searchControl.Dock = DockStyle.Fill;
             this.Controls.Add(m_searchControl);
         }

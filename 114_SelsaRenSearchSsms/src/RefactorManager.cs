@@ -137,7 +137,7 @@ namespace SelsaRen.Search.Ssms
 
                 // 105's safe rename (through 110) checks the object and asks for the new name; a parameter is its "Param".
                 var node = new SelsaRen.Common.Formatting.Helpers.SqlNode(objectName, objectSchema, parentName ?? string.Empty, objectSchema,
-                    objectType == "Parameter" ? "Param" : objectType, string.Empty, Utils.ToSession(cs));
+                    objectType == "Parameter" ? "Param" : objectType, string.Empty, SearchWindowSession.ToSession(cs));
                 string refactorResult = AddinWrapper.SafeRename(node, ServiceCache.MainShellWindow, null);
                 if (!string.IsNullOrEmpty(refactorResult))
                 {

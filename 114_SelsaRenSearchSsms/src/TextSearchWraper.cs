@@ -82,7 +82,7 @@ namespace SelsaRen.Search.Ssms
         public void Init()
         {
             // Called from the constructor; each call adds another search form to Controls.
-            m_searchControl = new DatabaseTextSearchForm(Utils.GetSearchSessions, Utils.GetSearchNode, Utils.NavigateToNode, Utils.OpenQueryWindow, this);
+            m_searchControl = new DatabaseTextSearchForm(SearchWindowSession.GetSearchSessions, SearchWindowSession.GetSearchNode, SearchWindowSession.NavigateToNode, Utils.OpenQueryWindow, this);
             m_searchControl.Dock = System.Windows.Forms.DockStyle.Fill;
             this.Controls.Add(m_searchControl);
         }

@@ -2,3 +2,5 @@
 namespace SelsaRen.Common.ExceptionReporter { }
 namespace SelsaRen.Search.Msvs.FlowWindow { }
 namespace SelsaRen.Search.Ssms.Properties { }
+namespace SelsaRen.Search.Util { }
+namespace Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer { }

@@ -14,7 +14,7 @@ namespace SelsaRen.Search.Ssms.MenuItems
     /// <summary>
     ///  Dummy menu item.
     /// </summary>
-    public class ActivateMenu : AddInMenuItemBase
+    public partial class ActivateMenu : AddInMenuItemBase
     {
         public ActivateMenu(DTE2 appObject, AddIn addinInstance) 
             : base(appObject, addinInstance)

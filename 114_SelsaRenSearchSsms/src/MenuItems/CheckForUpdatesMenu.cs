@@ -7,7 +7,7 @@ namespace SelsaRen.Search.Ssms.MenuItems
     /// <summary>
     /// Class for the Check for updates menu
     /// </summary>
-    public class CheckForUpdatesMenu : AddInMenuItemBase
+    public partial class CheckForUpdatesMenu : AddInMenuItemBase
     {
         public CheckForUpdatesMenu(DTE2 appObject, AddIn addInInstance)
             : base(appObject, addInInstance)

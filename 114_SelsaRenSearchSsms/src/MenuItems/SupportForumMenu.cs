@@ -7,7 +7,7 @@ namespace SelsaRen.Search.Ssms.MenuItems
     /// <summary>
     /// Implements  menu item
     /// </summary>
-    public class SupportForumMenu : AddInMenuItemBase
+    public partial class SupportForumMenu : AddInMenuItemBase
     {
         /// <summary>
         /// Both Exec and the key bindings are empty, so this entry only shows text in the "SelsaRen
