@@ -2104,8 +2104,8 @@ namespace SelsaRen.Search.Ssms
                     {
                         // The connection is opened only as a test and closed at once. Only a
                         // permission failure stops the search; other failures continue.
-                        connection = new SqlConnection(new SelsaRen.Common.Formatting.Helpers.Session(nodeParser.Server, nodeParser.Database,
-                                                       nodeParser.Username, nodeParser.Password).ConnectionString);
+                        connection = new SqlConnection(new SqlConnectionStringBuilder { DataSource = nodeParser.Server, InitialCatalog = nodeParser.Database ?? string.Empty,
+                                                       IntegratedSecurity = nodeParser.Username == null, UserID = nodeParser.Username ?? string.Empty, Password = nodeParser.Password ?? string.Empty }.ConnectionString);
                         connection.Open();
                         connection.Close();
                     }
