@@ -46,6 +46,14 @@ namespace Search.Tests
 
             public ObjectExplorer(TreeView treeView) { tree = treeView; }
 
+            public INodeInformation Synchronized { get; private set; }
+
+            /// <summary>The server's hierarchy, as the host hands it out (a non-public member the add-in calls).</summary>
+            private IExplorerHierarchy GetHierarchy(SqlConnectionInfo connection)
+            {
+                return new Hierarchy { Root = (HierarchyTreeNode)tree.Nodes[0] };
+            }
+
             public void GetSelectedNodes(out int arraySize, out INodeInformation[] nodes)
             {
                 var selected = tree.SelectedNode as HierarchyTreeNode;
@@ -56,7 +64,12 @@ namespace Search.Tests
             public void ConnectToServer(UIConnectionInfo connectionInfo) { }
             public void NewConnection() { }
             public INodeInformation FindNode(string context) => null;
-            public void SynchronizeTree(INodeInformation node) { }
+            public void SynchronizeTree(INodeInformation node) { Synchronized = node; }
+        }
+
+        private sealed class Hierarchy : IExplorerHierarchy
+        {
+            public HierarchyTreeNode Root { get; set; }
         }
 
         /// <summary>The host's script factory: the connection of the active window.</summary>
@@ -102,6 +115,32 @@ namespace Search.Tests
                 // the session is handed to the search window only once the licence check lets the search run
                 Assert.Null(Helper.CSession);
             }
+        }
+
+        [Fact]
+        public void AFoundObjectIsSelectedInTheHostsObjectExplorerThroughTheRegisteredNavigation()
+        {
+            // the server's tree as Object Explorer shows it, its folders filled when expanded
+            var orders = new HierarchyTreeNode { Text = "dbo.Orders", NodeInformation = new Node("Orders", "Server[@Name='SRV']/Database[@Name='Sales']/Table[@Name='Orders' and @Schema='dbo']") };
+            var tables = new HierarchyTreeNode { Text = "Tables", Populate = n => n.Nodes.AddRange(new TreeNode[] { new HierarchyTreeNode { Text = "dbo.Customers" }, orders }) };
+            var sales = new HierarchyTreeNode { Text = "Sales", Populate = n => n.Nodes.Add(tables) };
+            var databases = new HierarchyTreeNode { Text = "Databases", Populate = n => n.Nodes.AddRange(new TreeNode[] { new HierarchyTreeNode { Text = "System Databases" }, sales }) };
+            var server = new HierarchyTreeNode { Text = "SRV", Populate = n => n.Nodes.Add(databases) };
+            var treeView = new TreeView();
+            treeView.Nodes.Add(server);
+            var objectExplorer = new ObjectExplorer(treeView);
+            ServiceCache.ServiceProvider = new HostServiceProvider();
+            ServiceCache.ServiceProvider.AddService(typeof(IObjectExplorerService), objectExplorer);
+
+            // what the add-in registers when it connects, and the search screens navigate through
+            ObjectExplorerManager.Initialize();
+            using (CloseMessages(null))
+            {
+                SelsaRen.Search.Contracts.ContractsManager.ObjectExplorerManager.InvokeNavigateToNode(
+                    new CurrentSession("SRV", "Sales", true, null, null), "Table", "dbo", "Orders", null);
+            }
+
+            Assert.Same(orders.NodeInformation, objectExplorer.Synchronized);
         }
 
         [Fact]
