@@ -18,6 +18,43 @@ namespace Search.Tests
         private const string ProgId = "SelsaRen.Search.Msvs.MsvsCommandTarget";
 
         [Fact]
+        public void AFoundObjectIsSelectedInServerExplorerThroughTheNavigationTheAddinRegisters()
+        {
+            // Server Explorer: the data connection of server SRV, database Sales, and the table Orders under it
+            var selected = new System.Collections.Generic.List<object>();
+            var orders = FakeHost.Of<UIHierarchyItem>(f => f.Set("get_Name", "Orders").On("Select", args => { selected.Add(args[0]); return null; }));
+            var connection = FakeHost.Of<UIHierarchyItem>(f => f.Set("get_Name", "SRV.Sales.dbo"));
+            var dataConnections = FakeHost.Of<UIHierarchyItem>(f => f.Set("get_Name", "Data Connections")
+                .Set("get_UIHierarchyItems", FakeHost.Make(typeof(UIHierarchyItems), i => i.On("GetEnumerator", args => new[] { connection }.GetEnumerator()))));
+            var serverExplorer = FakeHost.Of<UIHierarchy>(f => f.On("GetItem", args =>
+                (string)args[0] == "Data Connections" ? dataConnections : (string)args[0] == @"Data Connections\SRV.Sales.dbo\Tables\Orders" ? orders : null));
+            bool activated = false;
+            var window = FakeHost.Make(typeof(Window), w => w.Set("get_Object", serverExplorer).On("Activate", args => activated = true));
+            var windows = FakeHost.Of<Windows>(f => f.Set("Item", window));
+            var dte = FakeHost.Of<DTE2>(f => f.Set("get_Version", "8.0").Set("get_Windows", windows));
+            var addIn = FakeHost.Of<AddIn>(f => f.Set("get_ProgID", ProgId));
+
+            var loader = new MsvsCommandTarget();
+            using (var closer = new Timer { Interval = 100 })
+            {
+                // the menus need the host's command bars, which this host lacks: the error is reported and closed
+                closer.Tick += (s, e) => { foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray()) open.Close(); };
+                closer.Start();
+                Array custom = new object[0];
+                loader.OnConnection(dte, ext_ConnectMode.ext_cm_AfterStartup, addIn, ref custom);
+
+                // the search screens navigate through the explorer the add-in registered on connecting
+                var contracts = loader.CommandTargetType.Assembly.GetType("SelsaRen.Search.Contracts.ContractsManager");
+                object navigation = contracts.GetProperty("ObjectExplorerManager").GetValue(null);
+                navigation.GetType().GetMethod("InvokeNavigateToNode").Invoke(navigation,
+                    new object[] { new SelsaRen.Common.Db.CurrentSession("SRV", "Sales", true, null, null), "Table", "dbo", "Orders", null });
+            }
+
+            Assert.Equal(new object[] { vsUISelectionType.vsUISelectionTypeSelect }, selected.ToArray());
+            Assert.True(activated);
+        }
+
+        [Fact]
         public void OptionsCommandThroughTheLoaderBindsTheSavedShortcutsToTheAddinsCommands()
         {
             ApplicationOptions.Instance.Load();
