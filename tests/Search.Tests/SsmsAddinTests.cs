@@ -185,7 +185,7 @@ namespace Search.Tests
         }
 
         [Fact]
-        public void TextSearchWindowReturnedToThePoolGivesUpItsScreenAndGetsANewOneWhenReused()
+        public void HiddenTextSearchWindowStopsGivesUpItsScreenAndIsReusedForTheNextSearch()
         {
             Helper.CSession = new CurrentSession("localhost,1", "Sales", false, "sa", "pw");
             try
@@ -193,19 +193,45 @@ namespace Search.Tests
                 using (var host = new Form())
                 using (var closer = CloseMessages(host))
                 {
-                    var window = new SelsaRen.Search.Ssms.TextSearchWraper();
-                    host.Controls.Add(window);
                     host.Show();
-                    var first = Assert.IsType<DatabaseTextSearchForm>(window.SearchControl);
+                    // the host makes the window's control by its type name; its hiding event is kept to be raised
+                    int made = 0;
+                    bool visible = false;
+                    object control = null;
+                    EnvDTE80._dispWindowVisibilityEvents_WindowHidingEventHandler hiding = null;
+                    var window = FakeHost.Make(typeof(EnvDTE80.Window2), w => w
+                        .On("get_Object", args => control)
+                        .On("get_Visible", args => visible)
+                        .On("set_Visible", args => visible = (bool)args[0]));
+                    var windows = FakeHost.Of<EnvDTE80.Windows2>(f => f.On("CreateToolWindow2", args =>
+                    {
+                        made++;
+                        control = args[5] = Activator.CreateInstance(Type.GetType((string)args[2] + ", " + typeof(SelsaRen.Search.Ssms.TextSearchWraper).Assembly.FullName));
+                        host.Controls.Add((Control)control);
+                        return window;
+                    }));
+                    var events = FakeHost.Of<EnvDTE80.Events2>(f => f.Set("get_WindowVisibilityEvents", FakeHost.Make(typeof(EnvDTE80.WindowVisibilityEvents),
+                        v => v.On("add_WindowHiding", args => hiding = (EnvDTE80._dispWindowVisibilityEvents_WindowHidingEventHandler)args[0]))));
+                    var dte = FakeHost.Of<EnvDTE80.DTE2>(f => f.Set("get_Windows", windows).Set("get_Events", events));
 
-                    ((SelsaRen.Search.ToolWindow.IApexToolWindow)window).Cleanup();
+                    object instance = null;
+                    Utils.GetToolWindowControlFromPool(dte, null, "SelsaRen.Search.Ssms.dll", typeof(SelsaRen.Search.Ssms.TextSearchWraper).FullName, "Database text search", ref instance, true);
+                    var searchWindow = Assert.IsType<SelsaRen.Search.Ssms.TextSearchWraper>(instance);
+                    var first = Assert.IsType<DatabaseTextSearchForm>(searchWindow.SearchControl);
+                    Assert.True(visible);
+
+                    visible = false;
+                    hiding((EnvDTE.Window)window);
                     Assert.True(first.IsDisposed);
-                    Assert.Empty(window.Controls);
 
-                    ((SelsaRen.Search.ToolWindow.IApexToolWindow)window).Init();
-                    var second = Assert.IsType<DatabaseTextSearchForm>(window.SearchControl);
+                    instance = null;
+                    Utils.GetToolWindowControlFromPool(dte, null, "SelsaRen.Search.Ssms.dll", typeof(SelsaRen.Search.Ssms.TextSearchWraper).FullName, "Database text search", ref instance, true);
+                    Assert.Same(searchWindow, instance);
+                    Assert.Equal(1, made);
+                    Assert.True(visible);
+                    var second = Assert.IsType<DatabaseTextSearchForm>(searchWindow.SearchControl);
                     Assert.NotSame(first, second);
-                    Assert.Same(second, Assert.Single(window.Controls.Cast<Control>()));
+                    Assert.Same(second, Assert.Single(searchWindow.Controls.Cast<Control>()));
                 }
             }
             finally
