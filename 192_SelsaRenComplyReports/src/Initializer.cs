@@ -19,9 +19,10 @@ namespace SelsaRen.Comply.Reports
         /// <param name="configuration">The configuration.</param>
         public static void Initialize(ReportingConfiguration configuration)
         {
-            // The connection string is copied into SqlSettings here, so changing ConnectionString
+            // The connection string is copied into SqlSettings and Export here, so changing ConnectionString
             // on Instance later does not update it.
             SqlSettings.CrdConnectionString = configuration.ConnectionString;
+            Exporting.Export.ConnectionString = configuration.ConnectionString;
             // Instance is null until this runs.
             ReportingConfiguration.Instance = configuration;
         }

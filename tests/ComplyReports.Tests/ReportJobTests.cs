@@ -1,7 +1,11 @@
 using System;
+using System.Data.SqlClient;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using Microsoft.Reporting.WinForms;
+using SelsaRen.Comply.Reports;
 using SelsaRen.Comply.Reports.Common;
 using SelsaRen.Comply.Reports.Common.Enums;
 using SelsaRen.Comply.Reports.Custom;
@@ -10,6 +14,7 @@ using SelsaRen.Comply.Reports.Custom.Filtering;
 using SelsaRen.Comply.Reports.Shared;
 using SelsaRen.Comply.Reports.Util.Rdl;
 using SelsaRen.Comply.Shared;
+using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.Shared.Types.Entities;
 using Xunit;
 
@@ -137,6 +142,27 @@ namespace ComplyReports.Tests
 			Assert.Contains(OperationType.DropProcedure, operation.SelectedOperations);
 			Assert.DoesNotContain(OperationType.Insert, operation.SelectedOperations);
 			Assert.DoesNotContain(OperationType.CreateLogin, operation.SelectedOperations);
+		}
+
+		// The exported reports list (the web site's page) reads the repository the reporting initializer is given; a server
+		// on this machine that drops every connection answers with the SQL error, not with a missing connection string.
+		[Fact]
+		public void ExportedReportsAreReadFromTheRepositoryTheInitializerNames()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			new System.Threading.Thread(() => { try { while (true) listener.AcceptSocket().Close(); } catch (SocketException) { } }) { IsBackground = true }.Start();
+			try
+			{
+				ProductUrl.InitializeProductInfo(typeof(Export).Assembly);
+				Initializer.Initialize(new ReportingConfiguration { ConnectionString = "Server=127.0.0.1," + ((IPEndPoint)listener.LocalEndpoint).Port + ";User ID=u;Password=p" });
+
+				Assert.Throws<SqlException>(() => Export.GetExportedReportsForUser("ann"));
+			}
+			finally
+			{
+				listener.Stop();
+			}
 		}
 	}
 }
