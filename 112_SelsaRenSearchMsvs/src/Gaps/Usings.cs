@@ -12,3 +12,5 @@ global using Utils = SelsaRen.Search.Msvs.Utils;
 global using ProgressSplashScreen = SelsaRen.Search.Forms.ProgressSplashScreen;
 // The menus this add-in shares with 114 (compiled in here from 114's files).
 global using SelsaRen.Search.Ssms.MenuItems;
+// The password dialog, 107's (compiled in here).
+global using PasswordForm = SelsaRen.Refactor.Msvs.PasswordForm;
