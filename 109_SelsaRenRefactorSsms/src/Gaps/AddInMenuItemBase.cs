@@ -157,9 +157,6 @@ namespace SelsaRen.Refactor.Ssms.MenuItems
         /// <param name="pluginCmdBar">The plugin cmd bar</param>
         public void AddCommand(CommandBar pluginCmdBar, int position = 1)
         {
-            // Command bar positions count from 1.
-            if (position < 1)
-                position = 1;
             #region Register command to DTE
             try
             {
