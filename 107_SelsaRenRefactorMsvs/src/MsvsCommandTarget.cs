@@ -719,7 +719,6 @@ namespace SelsaRen.Refactor.Msvs
 					settings = s_lastConnectionSettings;
 				}
 
-				// The connect dialog is the common one (037), on the connection info of the settings.
 				MsSQLConnectionInfo connectionInfo = settings == null ? new MsSQLConnectionInfo() : new MsSQLConnectionInfo(settings.ServerName, settings.Database, settings.AuthenticationType == AuthenticationType.Windows, settings.Login, settings.Password);
 				using (MsSQLConnectionForm connectToDbblForm = new MsSQLConnectionForm(connectionInfo))
 				{

@@ -595,7 +595,6 @@ namespace SelsaRen.Refactor.Msvs
                 // check fails, nothing is shown and nothing is logged here.
                 if (Utils.CheckConnectionForSelectedNode(false, obj))
                 {
-                    // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
                     string refactorResult = AddinWrapper.SplitTable(new SelsaRen.Common.Formatting.Helpers.SqlNode(obj.ObjectName, obj.ObjectSchema, null, null, obj.ObjectClass.ToString(), null, new SelsaRen.Common.Formatting.Helpers.Session(obj.Server, obj.Database, obj.Username, obj.Password)), Utils.GetOwnerForm());
                     if (!string.IsNullOrEmpty(refactorResult))
                     {
@@ -625,7 +624,6 @@ namespace SelsaRen.Refactor.Msvs
 
                 if (Utils.CheckConnectionForSelectedNode(false, obj))
                 {
-                    // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
                     string refactorResult = AddinWrapper.SafeRename(new SelsaRen.Common.Formatting.Helpers.SqlNode(obj.ObjectName, obj.ObjectSchema, obj.ParentName, obj.ParentSchema, objType, null, new SelsaRen.Common.Formatting.Helpers.Session(obj.Server, obj.Database, obj.Username, obj.Password)), Utils.GetOwnerForm());
                     if (!string.IsNullOrEmpty(refactorResult))
                     {
@@ -654,7 +652,6 @@ namespace SelsaRen.Refactor.Msvs
 
                 if (Utils.CheckConnectionForSelectedNode(false, obj))
                 {
-                    // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
                     string refactorResult = AddinWrapper.ReplaceOneToManyRelationship(new SelsaRen.Common.Formatting.Helpers.SqlNode(obj.ObjectName, obj.ObjectSchema, null, null, obj.ObjectClass.ToString(), null, new SelsaRen.Common.Formatting.Helpers.Session(obj.Server, obj.Database, obj.Username, obj.Password)), Utils.GetOwnerForm());
                     if (!string.IsNullOrEmpty(refactorResult))
                     {
@@ -683,7 +680,6 @@ namespace SelsaRen.Refactor.Msvs
 
                 if (Utils.CheckConnectionForSelectedNode(false, obj))
                 {
-                    // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
                     string refactorResult = AddinWrapper.ChangeParameters(new SelsaRen.Common.Formatting.Helpers.SqlNode(obj.ObjectName, obj.ObjectSchema, null, null, obj.ObjectClass.ToString(), null, new SelsaRen.Common.Formatting.Helpers.Session(obj.Server, obj.Database, obj.Username, obj.Password)), Utils.GetOwnerForm());
                     if (!string.IsNullOrEmpty(refactorResult))
                     {
@@ -712,7 +708,6 @@ namespace SelsaRen.Refactor.Msvs
 
                 if (Utils.CheckConnectionForSelectedNode(false, obj))
                 {
-                    // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
                     string refactorResult = AddinWrapper.AddSurrogateKey(new SelsaRen.Common.Formatting.Helpers.SqlNode(obj.ObjectName, obj.ObjectSchema, null, null, obj.ObjectClass.ToString(), null, new SelsaRen.Common.Formatting.Helpers.Session(obj.Server, obj.Database, obj.Username, obj.Password)), Utils.GetOwnerForm());
                     if (!string.IsNullOrEmpty(refactorResult))
                     {

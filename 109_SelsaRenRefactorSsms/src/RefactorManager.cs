@@ -665,7 +665,6 @@ namespace SelsaRen.Refactor.Ssms
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
                 string refactorResult = AddinWrapper.SafeRename(new SqlNode(objectName, objectSchema, parentName, parentSchema, objectType, null, new Session(server, database, userName, password)), ServiceCache.MainShellWindow);
                 if (!string.IsNullOrEmpty(refactorResult))
                 {
@@ -690,7 +689,6 @@ namespace SelsaRen.Refactor.Ssms
             {
                 Cursor.Current = Cursors.WaitCursor;
 
-                // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
                 string refactorResult = AddinWrapper.ReplaceOneToManyRelationship(new SqlNode(objectName, objectSchema, null, null, objectType, null, new Session(server, database, userName, password)), ServiceCache.MainShellWindow);
                 if (!string.IsNullOrEmpty(refactorResult))
                 {
@@ -720,7 +718,6 @@ namespace SelsaRen.Refactor.Ssms
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
                 string refactorResult = AddinWrapper.ChangeParameters(new SqlNode(objectName, objectSchema, null, null, objectType, null, new Session(server, database, userName, password)), ServiceCache.MainShellWindow);
                 if (!string.IsNullOrEmpty(refactorResult))
                 {
@@ -745,7 +742,6 @@ namespace SelsaRen.Refactor.Ssms
             {
                 LogHelper.LogInformation("Refactor AddSurrogateKey is called.");
                 Cursor.Current = Cursors.WaitCursor;
-                // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
                 string refactorResult = AddinWrapper.AddSurrogateKey(new SqlNode(objectName, objectSchema, null, null, objectType, null, new Session(server, database, userName, password)), ServiceCache.MainShellWindow);
                 if (!string.IsNullOrEmpty(refactorResult))
                 {
@@ -774,7 +770,6 @@ namespace SelsaRen.Refactor.Ssms
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                // The older form checked the object through the server, database and login; 105 takes a node and runs the same checks.
                 string refactorResult = AddinWrapper.SplitTable(new SqlNode(objectName, objectSchema, null, null, objectType, null, new Session(server, database, userName, password)), ServiceCache.MainShellWindow);
                 if (!string.IsNullOrEmpty(refactorResult))
                 {
