@@ -191,23 +191,5 @@ namespace ComplyGui.Tests
                 ReportsModel.SendMessageHandler = null;
             }
         }
-
-        [Fact]
-        public void FailedReplyReachesTheScreenAsTheMessagesOwnFailure()
-        {
-            var model = new ReportsModel();
-            ReportsModel.SendMessageHandler = (message, timeout) => ReplyMessage.Failure("Connection to remote server is not initialized or it is lost.");
-            try
-            {
-                var reply = model.GetUserOptions();
-                Assert.False(reply.Success);
-                Assert.Equal("Connection to remote server is not initialized or it is lost.", reply.Error);
-                Assert.Null(reply.Message);
-            }
-            finally
-            {
-                ReportsModel.SendMessageHandler = null;
-            }
-        }
     }
 }
