@@ -32,7 +32,6 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval
         public CheckIntervalViewModel(Models.AlertViewModel model)
         {
             Model = model;
-            // The built timer holds a TimeSpan: read as seconds, as the newer timer reads a TimeSpan.
             m_repeatIntervalLength = (int)AlertTimer.TimeSpan.TotalSeconds;
             // Only the time of day matters here. It is anchored on DateTimeOffset.MinValue, the
             // same anchor PredefinedHours uses, so picker entries compare by time alone.
