@@ -144,6 +144,7 @@ namespace SelsaRen.DataDiff.Common
                 // category suffix such as "_Missing.csv" is appended.
                 var name = folder + FileHelper.EncodeFileName(string.Format(CultureInfo.CurrentCulture, "{0}.{1}", coda.Owner, coda.Name));
 
+                coda.Store.BeginRead();
                 if (dc.DestinationOnlyRecords)
                 {
                     WriteTable(true, coda.Store.TargetOnlyRowsStore, name + "_Additional.csv", encoding);
@@ -163,6 +164,7 @@ namespace SelsaRen.DataDiff.Common
                 {
                     WriteTable(true, coda.Store.DifferentRowsStore, name + "_Different.csv", encoding);
                 }
+                coda.Store.EndRead();
             }
 
             Logger.Info("Creating CSV report is finished");
