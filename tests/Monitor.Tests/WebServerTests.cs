@@ -100,6 +100,30 @@ namespace Monitor.Tests
             }
         }
 
+        // api/servers lists the monitored servers the service holds (read into its cache from the repository) to a
+        // signed-in user.
+        [Fact]
+        public void ServersRouteListsTheMonitoredServers()
+        {
+            var server = new MonitorServer { Id = Guid.NewGuid(), ServerName = "SALES\\SQL2019", MachineName = "SALES", Enabled = true };
+            var servers = new ConcurrentDictionary<Guid, MonitorServer>();
+            servers[server.Id] = server;
+            m_cacheCollections[Dirty.Server] = servers;
+            try
+            {
+                using (var client = Client("localhost", "reader", "secret"))
+                {
+                    var listed = Newtonsoft.Json.Linq.JArray.Parse(client.GetAsync("api/servers").Result.Content.ReadAsStringAsync().Result);
+                    Assert.Equal("SALES\\SQL2019", (string)listed.Single()["ServerName"]);
+                    Assert.Equal(server.Id, (Guid)listed.Single()["Id"]);
+                }
+            }
+            finally
+            {
+                m_cacheCollections.TryRemove(Dirty.Server, out _);
+            }
+        }
+
         // The execution-plan routes answer a signed-in user: the sample deadlock diagram from the embedded resource, and a plan request
         // whose plan cannot be read (no repository here) answers "NoData".
         [Fact]
