@@ -60,7 +60,7 @@ namespace DevExpress.XtraEditors
             base.OnItemCheck(ice);
             if (m_syncing || ice.Index < 0 || ice.Index >= Items.Count)
                 return;
-            Items[ice.Index].SetState(ice.NewValue);
+            Items.ElementAt(ice.Index).SetState(ice.NewValue);
             int index = ice.Index;
             CheckState state = ice.NewValue;
             // raised once the change has taken effect, so a handler may rebuild the list
