@@ -56,6 +56,55 @@ namespace Manage.Agent.Tests
             Assert.False(string.IsNullOrEmpty(alert.Message));
         }
 
+        // A discovery run now over this machine's address (the scan settings in the command's discovery manager, as the
+        // console's discovery controller writes them) finds the port a server listens on; its alert is a success and
+        // the command's message names the scan.
+        [Fact]
+        public void DiscoveryRunNowScansItsIpRangeAndFindsTheListeningPort()
+        {
+            string alertsPath = Path.Combine(Utils.AgentFolder, "alerts.dat");
+            if (File.Exists(alertsPath))
+                File.Delete(alertsPath);
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            var command = new DiscoveryCommand { ScheduleName = "loopback scan" };
+            command.Manager.IpRangeScanEnabled = true;
+            command.Manager.IpRangeStart = "127.0.0.1";
+            command.Manager.IpRangeEnd = "127.0.0.1";
+            command.Manager.PortScanEnabled = true;
+            command.Manager.PortRangeStart = port;
+            command.Manager.PortRangeEnd = port;
+            command.Manager.SqlServerInstScanEnabled = true;
+            try
+            {
+                new AgentServiceHandler().ExecuteCommand(Guid.NewGuid(), new JobInfo(43) { Command = command, Notification = new NotificationInfo() });
+
+                Alert alert = null;
+                for (int i = 0; i < 300 && alert == null; i++)
+                {
+                    Thread.Sleep(100);
+                    if (File.Exists(alertsPath))
+                    {
+                        try { alert = GenericDataContractSerializer.DeserializeEncrypted<Alert>(alertsPath).FirstOrDefault(a => a.JobId == 43); }
+                        catch (IOException) { }
+                    }
+                }
+
+                Assert.NotNull(alert);
+                Assert.Equal(JobResultEnum.Success, alert.Result);
+                Assert.Equal("loopback scan", alert.JobName);
+                Assert.EndsWith("Using IP range scan from 127.0.0.1 to 127.0.0.1", command.Message);
+                var found = Assert.Single(command.Manager.AllInstances);
+                Assert.Equal("127.0.0.1", found.IpAddress);
+                Assert.Equal(port, found.Port);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
         [Fact]
         public void AgentHostAnswersAJobCallOverNetTcp()
         {
