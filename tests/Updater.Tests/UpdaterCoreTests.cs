@@ -15,6 +15,16 @@ namespace Updater.Tests
 {
     public class UpdaterCoreTests
     {
+        // Mono reads MONO_REGISTRY_PATH once per process: every test of the class keeps its registry there.
+        private static readonly string Registry_ = SetRegistryPath();
+
+        private static string SetRegistryPath()
+        {
+            string registry = Path.Combine(Path.GetTempPath(), "updater-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+            return registry;
+        }
+
         private const string UPDATE_LIST =
             "<?xml version=\"1.0\"?><UpdateInfo><Key>selsarenupdater</Key>" +
             "<Release><DownloadURL>http://updates.example/SelsaRenUpdater.exe</DownloadURL><ProductName>SelsaRen Updater</ProductName>" +
@@ -24,8 +34,7 @@ namespace Updater.Tests
         [Fact]
         public void GetAvailableUpdates_ReadsTheServedUpdateListForAnInstalledProduct()
         {
-            string registry = Path.Combine(Path.GetTempPath(), "updater-tests-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+            string registry = Registry_;
             string installDir = Path.GetDirectoryName(typeof(SelsaRen.Updater.Controllers.UpdateController).Assembly.Location);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\SelsaRen Updater_is1"))
                 key.SetValue("InstallLocation", installDir);
@@ -52,7 +61,48 @@ namespace Updater.Tests
             {
                 WebRequest.DefaultWebProxy = oldProxy;
                 listener.Stop();
-                Directory.Delete(registry, true);
+                if (Directory.Exists(registry))
+                    Directory.Delete(registry, true);
+            }
+        }
+
+        // UPD-1: the update service downloads the release installer of an available update into its own folder, named
+        // after the product (the update list and the installer served through the proxy as above).
+        [Fact]
+        public void DownloadUpdate_WritesTheReleaseInstallerIntoTheUpdatersFolder()
+        {
+            string registry = Registry_;
+            string installDir = Path.GetDirectoryName(typeof(SelsaRen.Updater.Controllers.UpdateController).Assembly.Location);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\SelsaRen Updater_is1"))
+                key.SetValue("InstallLocation", installDir);
+            string installer = Path.Combine(UpdaterConfiguration.BaseFolder, "SelsaRenUpdater.exe");
+            if (File.Exists(installer))
+                File.Delete(installer);
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            IWebProxy oldProxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            try
+            {
+                Task<string> served = Task.Run(() => ServeOnce(listener, UPDATE_LIST));
+                AvailableVersion update = Assert.Single(ApplicationController.Instance.GetAvailableUpdates());
+                served.Wait();
+
+                Task<string> download = Task.Run(() => ServeOnce(listener, "installer 9.1.2.3"));
+                Assert.True(SelsaRen.Updater.Controllers.DownloadController.Instance.DownloadUpdate(update));
+
+                Assert.StartsWith("GET http://updates.example/SelsaRenUpdater.exe", download.Result);
+                Assert.Equal("installer 9.1.2.3", File.ReadAllText(installer));
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = oldProxy;
+                listener.Stop();
+                if (Directory.Exists(registry))
+                    Directory.Delete(registry, true);
+                if (File.Exists(installer))
+                    File.Delete(installer);
             }
         }
 
