@@ -80,9 +80,9 @@ namespace Defrag.Tests
 		}
 
 		// The schedule tab fills its editor half a second after it is given the view model.
-		private static void WaitForScheduleTab()
+		private static void WaitForScheduleTab(Func<bool> shown = null)
 		{
-			for (var until = DateTime.Now.AddSeconds(1.5); DateTime.Now < until; Thread.Sleep(20))
+			for (var until = DateTime.Now.AddSeconds(1.5); DateTime.Now < until || (shown != null && !shown() && DateTime.Now < until.AddSeconds(20)); Thread.Sleep(20))
 				Application.DoEvents();
 		}
 
@@ -170,7 +170,7 @@ namespace Defrag.Tests
 				var stored = new PolicyViewModel(policy);
 				thresholds.SetViewModel(stored);
 				schedule.SetViewModel(stored);
-				WaitForScheduleTab();
+				WaitForScheduleTab(() => schedule.Controls.OfType<AxSchedule>().Single().GetSchedule() is WeeklySchedule);
 
 				Assert.Equal(35, thresholds.RebuildValue);
 				Assert.Equal(12, thresholds.ReorganizeValue);
