@@ -185,6 +185,10 @@ namespace SelsaRen.Comply.Processor.Central
             {
                 return Process(message as CommUpgradeRequest).ConvertToBase();
             }
+            if (message is CommGetDataSources)
+            {
+                return Process(message as CommGetDataSources).ConvertToBase();
+            }
 
             throw new Exception(string.Format("EternalActorProxyActor: Cannot find process method for message type: {0}", message.GetType()));
         }
@@ -513,6 +517,14 @@ namespace SelsaRen.Comply.Processor.Central
             }
 
             return new ReplyMessage<CommRemoveAlertActivity>(message);
+        }
+
+        public ReplyMessage<CommGetDataSources> Process(CommGetDataSources message)
+        {
+            var crdManager = new ComplyDbManager(ManagerActor.CrdConnectionString, null);
+            message.DataSources = crdManager.DataSources.Select(ds => ds.GetDataSourceData()).ToList();
+
+            return new ReplyMessage<CommGetDataSources>(message);
         }
 
         public ReplyMessage<CommRequestAlertReports> Process(CommRequestAlertReports message)
