@@ -12,11 +12,12 @@ using Xunit;
 namespace ComplyProcessor.Tests
 {
     // The central's external actor answering what the console's reports screens send through ReportsModel. No SQL
-    // Server here: the repository is a closed port on this machine, so each answer is the one the central sends when
-    // the repository can't be reached.
+    // Server here: the repository is this machine over named pipes, which SqlClient can't open on this platform, so
+    // each answer is the one the central sends when the repository can't be reached (the repository manager raises the
+    // connect timeout to 300 seconds, which a closed TCP port would wait out).
     public class CentralReportsTests
     {
-        private const string UnreachableRepository = "Data Source=localhost,1;Initial Catalog=SelsaRenCrd;User ID=audit;Password=audit;Connect Timeout=3";
+        private const string UnreachableRepository = "Data Source=np:localhost;Initial Catalog=SelsaRenCrd;User ID=audit;Password=audit";
 
         private static ExternalActor NewExternalActor()
         {
