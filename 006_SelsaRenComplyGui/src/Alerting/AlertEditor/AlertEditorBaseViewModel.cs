@@ -18,6 +18,19 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
             set { m_communicationModel = value; }
         }
 
+        protected bool Check(bool valid, string propertyName, string error)
+        {
+            if (valid)
+            {
+                RemoveError(propertyName, error);
+            }
+            else
+            {
+                AddError(propertyName, error);
+            }
+            return valid;
+        }
+
         #region Constructors
 
         protected AlertEditorBaseViewModel()

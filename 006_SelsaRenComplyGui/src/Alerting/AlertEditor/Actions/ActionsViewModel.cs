@@ -80,13 +80,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Actions
 
         private bool IsEmailValid()
         {
-            if (ByEmail && string.IsNullOrWhiteSpace(EmailTo))
-            {
-                AddError("EmailTo", EmailError);
-                return false;
-            }
-            RemoveError("EmailTo", EmailError);
-            return true;
+            return Check(!ByEmail || !string.IsNullOrWhiteSpace(EmailTo), "EmailTo", EmailError);
         }
     }
 }

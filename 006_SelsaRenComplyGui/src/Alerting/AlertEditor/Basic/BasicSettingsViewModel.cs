@@ -56,13 +56,7 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Basic
 
         private bool IsNameValid()
         {
-            if (string.IsNullOrWhiteSpace(Model.Name))
-            {
-                AddError("Name", NameError);
-                return false;
-            }
-            RemoveError("Name", NameError);
-            return true;
+            return Check(!string.IsNullOrWhiteSpace(Model.Name), "Name", NameError);
         }
     }
 }

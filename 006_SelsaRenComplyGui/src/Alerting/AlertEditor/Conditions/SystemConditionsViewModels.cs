@@ -26,19 +26,6 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions
             OnPropertyChanged(propertyName);
             Model.OnPropertyChanged("Description");
         }
-
-        protected bool Check(bool valid, string propertyName, string error)
-        {
-            if (valid)
-            {
-                RemoveError(propertyName, error);
-            }
-            else
-            {
-                AddError(propertyName, error);
-            }
-            return valid;
-        }
     }
 
     /// <summary>
