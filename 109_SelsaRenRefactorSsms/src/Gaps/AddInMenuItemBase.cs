@@ -12,8 +12,9 @@ namespace SelsaRen.Refactor.Ssms.MenuItems
     /// <summary>
     /// Class represents single menu item for SSMS. Written from the callers of this add-in's menus, after
     /// the SSMS search add-in's copy (114): the Refactor menu, its command names, and the position given.
+    /// The Visual Studio Refactor add-in (107) compiles it too, with its own CommandTargetName.
     /// </summary>
-    public abstract class AddInMenuItemBase
+    public abstract partial class AddInMenuItemBase
     {
         #region Constants
 
@@ -480,7 +481,7 @@ namespace SelsaRen.Refactor.Ssms.MenuItems
             {
                 // This name is the key for the lookups in AddCommand and also names the popup's
                 // command bar.
-                return "SelsaRen.Refactor.Ssms.SsmsCommandTarget." + ShortName;
+                return CommandTargetName + "." + ShortName;
             }
         }
 
