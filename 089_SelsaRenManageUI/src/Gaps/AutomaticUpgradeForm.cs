@@ -1,10 +1,8 @@
 // Written from its callers (the console's start and the repository install when the agent or the repository is
 // older than the console): upgrades the agent with the agent's setup; OK when it ends well, Abort when it fails.
 using System;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using SelsaRen.Common.Logging;
 
 namespace SelsaRen.Manage.UI.Forms
 {
@@ -26,16 +24,7 @@ namespace SelsaRen.Manage.UI.Forms
         protected override async void OnShown(EventArgs e)
         {
             base.OnShown(e);
-            bool upgraded;
-            try
-            {
-                upgraded = await Task.Run(() => AgentSetup.Run());
-            }
-            catch (Exception ex)
-            {
-                Logger.Exception(ex);
-                upgraded = false;
-            }
+            bool upgraded = await AgentSetup.RunAsync();
             if (Visible)
                 DialogResult = upgraded ? DialogResult.OK : DialogResult.Abort;
         }

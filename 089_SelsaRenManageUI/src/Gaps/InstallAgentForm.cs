@@ -1,10 +1,8 @@
 // Written from its caller (the console's start when no agent service is found): offers to install the agent on this
 // machine with the agent's setup; OK when it is installed.
 using System;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using SelsaRen.Common.Logging;
 
 namespace SelsaRen.Manage.UI.Forms
 {
@@ -30,16 +28,7 @@ namespace SelsaRen.Manage.UI.Forms
         {
             m_install.Enabled = false;
             m_status.Text = "The agent is being installed...";
-            bool installed;
-            try
-            {
-                installed = await Task.Run(() => AgentSetup.Run());
-            }
-            catch (Exception ex)
-            {
-                Logger.Exception(ex);
-                installed = false;
-            }
+            bool installed = await AgentSetup.RunAsync();
             if (installed)
             {
                 DialogResult = DialogResult.OK;
