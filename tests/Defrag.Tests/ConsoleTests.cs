@@ -129,65 +129,76 @@ namespace Defrag.Tests
 		[Fact]
 		public async Task NewPolicy_TabsWriteThresholdsAndScheduleToThePolicyAndShowThemAgain()
 		{
-			SetProgramServices(new RepositoryConnection { ConnectionString = "Data Source=localhost;Initial Catalog=SelsaRenDefragTests;Integrated Security=True" });
-			Policy policy;
-			using (var form = new PolicyForm())
+			// The console's screens run on a WinForms thread: the schedule tab's delayed fill is posted to its message loop,
+			// which WaitForScheduleTab pumps (without that context it ran on a pool thread and now and then never showed).
+			SynchronizationContext previousContext = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+			try
 			{
-				TabControl.TabPageCollection pages = form.Controls.OfType<TabControl>().Single().TabPages;
-				var thresholds = (ThresholdControl)pages[1].Controls[0];
-				var schedule = (ScheduleTab)pages[2].Controls[0];
-				WaitForScheduleTab();
-				// The defaults: both methods, reorganize from 10%, rebuild from 30%.
-				Assert.True(thresholds.NeedRebuild && thresholds.NeedReorganize);
-				Assert.Equal(30, thresholds.RebuildValue);
-				Assert.Equal(10, thresholds.ReorganizeValue);
+				SetProgramServices(new RepositoryConnection { ConnectionString = "Data Source=localhost;Initial Catalog=SelsaRenDefragTests;Integrated Security=True" });
+				Policy policy;
+				using (var form = new PolicyForm())
+				{
+					TabControl.TabPageCollection pages = form.Controls.OfType<TabControl>().Single().TabPages;
+					var thresholds = (ThresholdControl)pages[1].Controls[0];
+					var schedule = (ScheduleTab)pages[2].Controls[0];
+					WaitForScheduleTab();
+					// The defaults: both methods, reorganize from 10%, rebuild from 30%.
+					Assert.True(thresholds.NeedRebuild && thresholds.NeedReorganize);
+					Assert.Equal(30, thresholds.RebuildValue);
+					Assert.Equal(10, thresholds.ReorganizeValue);
 
-				// The user's choices.
-				thresholds.RebuildValue = 35;
-				thresholds.ReorganizeValue = 12;
-				thresholds.FragmentationScanDensity = ScanDensity.Sampled;
-				schedule.Controls.OfType<AxSchedule>().Single().SetSchedule(
-					new WeeklySchedule(1, WeekDay.Mon | WeekDay.Thu, new DailyOccurance(new Time(22, 30, 0)), new Duration(new DateTime(2030, 1, 7))));
+					// The user's choices.
+					thresholds.RebuildValue = 35;
+					thresholds.ReorganizeValue = 12;
+					thresholds.FragmentationScanDensity = ScanDensity.Sampled;
+					schedule.Controls.OfType<AxSchedule>().Single().SetSchedule(
+						new WeeklySchedule(1, WeekDay.Mon | WeekDay.Thu, new DailyOccurance(new Time(22, 30, 0)), new Duration(new DateTime(2030, 1, 7))));
 
-				// What OK does before it saves.
-				await thresholds.CommitChangesAsync(null, CancellationToken.None);
-				await schedule.CommitChangesAsync(null, CancellationToken.None);
-				policy = form.PolicyViewModel.Policy;
+					// What OK does before it saves.
+					await thresholds.CommitChangesAsync(null, CancellationToken.None);
+					await schedule.CommitChangesAsync(null, CancellationToken.None);
+					policy = form.PolicyViewModel.Policy;
+				}
+
+				Assert.Equal(12, policy.ReorganizeFragmentationThreshold);
+				Assert.Equal(35, policy.RebuildFragmentationThreshold);
+				Assert.Equal(ScanDensity.Sampled, policy.ScanDensity);
+				Assert.True(policy.NeedRebuild && policy.NeedReorganize);
+				Assert.Equal(PolicyScheduleType.Daily, policy.Schedule.Type);
+				Assert.Equal(DaysOfWeek.Monday | DaysOfWeek.Thursday, policy.Schedule.Days);
+				Assert.Equal(new DateTime(2030, 1, 7, 22, 30, 0), policy.Schedule.DateTime.LocalDateTime);
+
+				// The stored policy opened again.
+				using (var thresholds = new ThresholdControl())
+				using (var schedule = new ScheduleTab())
+				{
+					var stored = new PolicyViewModel(policy);
+					thresholds.SetViewModel(stored);
+					schedule.SetViewModel(stored);
+					WaitForScheduleTab(() => schedule.Controls.OfType<AxSchedule>().Single().GetSchedule() is WeeklySchedule);
+
+					Assert.Equal(35, thresholds.RebuildValue);
+					Assert.Equal(12, thresholds.ReorganizeValue);
+					Assert.Equal(ScanDensity.Sampled, thresholds.FragmentationScanDensity);
+					var shown = Assert.IsType<WeeklySchedule>(schedule.Controls.OfType<AxSchedule>().Single().GetSchedule());
+					Assert.Equal(WeekDay.Mon | WeekDay.Thu, shown.EveryWeekOnDays);
+					Assert.Equal(new TimeSpan(22, 30, 0), shown.DailyOccurance.OnceAt.ToTimeSpan());
+
+					// OK again without changes keeps them.
+					await thresholds.CommitChangesAsync(null, CancellationToken.None);
+					await schedule.CommitChangesAsync(null, CancellationToken.None);
+				}
+				Assert.Equal(12, policy.ReorganizeFragmentationThreshold);
+				Assert.Equal(35, policy.RebuildFragmentationThreshold);
+				Assert.Equal(ScanDensity.Sampled, policy.ScanDensity);
+				Assert.Equal(DaysOfWeek.Monday | DaysOfWeek.Thursday, policy.Schedule.Days);
+				Assert.Equal(new TimeSpan(22, 30, 0), policy.Schedule.DateTime.LocalDateTime.TimeOfDay);
 			}
-
-			Assert.Equal(12, policy.ReorganizeFragmentationThreshold);
-			Assert.Equal(35, policy.RebuildFragmentationThreshold);
-			Assert.Equal(ScanDensity.Sampled, policy.ScanDensity);
-			Assert.True(policy.NeedRebuild && policy.NeedReorganize);
-			Assert.Equal(PolicyScheduleType.Daily, policy.Schedule.Type);
-			Assert.Equal(DaysOfWeek.Monday | DaysOfWeek.Thursday, policy.Schedule.Days);
-			Assert.Equal(new DateTime(2030, 1, 7, 22, 30, 0), policy.Schedule.DateTime.LocalDateTime);
-
-			// The stored policy opened again.
-			using (var thresholds = new ThresholdControl())
-			using (var schedule = new ScheduleTab())
+			finally
 			{
-				var stored = new PolicyViewModel(policy);
-				thresholds.SetViewModel(stored);
-				schedule.SetViewModel(stored);
-				WaitForScheduleTab(() => schedule.Controls.OfType<AxSchedule>().Single().GetSchedule() is WeeklySchedule);
-
-				Assert.Equal(35, thresholds.RebuildValue);
-				Assert.Equal(12, thresholds.ReorganizeValue);
-				Assert.Equal(ScanDensity.Sampled, thresholds.FragmentationScanDensity);
-				var shown = Assert.IsType<WeeklySchedule>(schedule.Controls.OfType<AxSchedule>().Single().GetSchedule());
-				Assert.Equal(WeekDay.Mon | WeekDay.Thu, shown.EveryWeekOnDays);
-				Assert.Equal(new TimeSpan(22, 30, 0), shown.DailyOccurance.OnceAt.ToTimeSpan());
-
-				// OK again without changes keeps them.
-				await thresholds.CommitChangesAsync(null, CancellationToken.None);
-				await schedule.CommitChangesAsync(null, CancellationToken.None);
+				SynchronizationContext.SetSynchronizationContext(previousContext);
 			}
-			Assert.Equal(12, policy.ReorganizeFragmentationThreshold);
-			Assert.Equal(35, policy.RebuildFragmentationThreshold);
-			Assert.Equal(ScanDensity.Sampled, policy.ScanDensity);
-			Assert.Equal(DaysOfWeek.Monday | DaysOfWeek.Thursday, policy.Schedule.Days);
-			Assert.Equal(new TimeSpan(22, 30, 0), policy.Schedule.DateTime.LocalDateTime.TimeOfDay);
 		}
 
 		[Fact]
