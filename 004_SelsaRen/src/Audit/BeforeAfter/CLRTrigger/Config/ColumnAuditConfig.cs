@@ -7,6 +7,8 @@ namespace SelsaRen.Audit.BeforeAfter.CLRTrigger.Config
     /// </summary>
     public class ColumnAuditConfig
     {
+        public string ColumnName { get; set; }
+
         public TableChangeType ChangeType { get; set; }
     }
 }

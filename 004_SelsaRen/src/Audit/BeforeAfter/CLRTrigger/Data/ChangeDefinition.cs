@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using System.Xml;
+using SelsaRen.Comply.Shared;
 
 namespace SelsaRen.Audit.BeforeAfter.CLRTrigger.Data
 {
@@ -84,6 +88,40 @@ namespace SelsaRen.Audit.BeforeAfter.CLRTrigger.Data
         {
             get;
             set;
+        }
+
+        /// <summary>
+        /// The change as the log holds it: a ChangeDefinition element with the session and table
+        /// details and a change element per column change, its values encoded.
+        /// </summary>
+        public string ToXml()
+        {
+            StringBuilder xml = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(xml, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            {
+                writer.WriteStartElement("ChangeDefinition");
+                writer.WriteElementString("ApplicationName", ApplicationName);
+                writer.WriteElementString("TransactionId", TransactionId.ToString(CultureInfo.InvariantCulture));
+                writer.WriteElementString("TableName", TableName);
+                writer.WriteElementString("SchemaName", SchemaName);
+                writer.WriteElementString("DatabaseName", DatabaseName);
+                writer.WriteElementString("ChangeType", ChangeType.ToString());
+                writer.WriteElementString("User", User);
+                writer.WriteElementString("ClientHostname", ClientHostname);
+                writer.WriteStartElement("Changes");
+                foreach (ColumnChange change in Changes)
+                {
+                    writer.WriteStartElement("change");
+                    writer.WriteElementString("ChangeKeyValue", change.ChangeKeyValue);
+                    writer.WriteElementString("ColumnName", change.ColumnName);
+                    writer.WriteElementString("BeforeValue", EncoderDecoder.Encode(change.BeforeValue));
+                    writer.WriteElementString("AfterValue", EncoderDecoder.Encode(change.AfterValue));
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+                writer.WriteEndElement();
+            }
+            return xml.ToString();
         }
     }
 }
