@@ -78,6 +78,14 @@ namespace Complete.Tests
 
         private static MsvsCommandTarget Connect()
         {
+            var target = new MsvsCommandTarget();
+            Array custom = new object[0];
+            target.OnConnection(Host(), ext_ConnectMode.ext_cm_AfterStartup, Fake.Of<AddIn>(name => null), ref custom);
+            return target;
+        }
+
+        private static DTE2 Host()
+        {
             var windowEvents = Fake.Of<WindowEvents>(name => null);
             var keyPressEvents = Fake.Of<TextDocumentKeyPressEvents>(name => null);
             var documentEvents = Fake.Of<DocumentEvents>(name => null);
@@ -85,12 +93,7 @@ namespace Complete.Tests
                 name == "get_WindowEvents" ? windowEvents :
                 name == "get_TextDocumentKeyPressEvents" ? keyPressEvents :
                 name == "get_DocumentEvents" ? (object)documentEvents : null);
-            var dte = Fake.Of<DTE2>(name => name == "get_Events" ? events : null);
-
-            var target = new MsvsCommandTarget();
-            Array custom = new object[0];
-            target.OnConnection(dte, ext_ConnectMode.ext_cm_AfterStartup, Fake.Of<AddIn>(name => null), ref custom);
-            return target;
+            return Fake.Of<DTE2>(name => name == "get_Events" ? events : null);
         }
 
         private static bool Exec(MsvsCommandTarget target, string command)
@@ -176,6 +179,28 @@ namespace Complete.Tests
                 CompleteOptions.Instance.IsEnableReplacement = before;
                 Array custom = new object[0];
                 target.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+            }
+        }
+
+        [Fact]
+        public void TheLoaderTheRegistratorNamesHandsTheHostsCallsToTheCommandTarget()
+        {
+            var before = CompleteOptions.Instance.IsEnableReplacement;
+            var loader = new MsvsCommandTargetLoader();
+            Array custom = new object[0];
+            loader.OnConnection(Host(), ext_ConnectMode.ext_cm_AfterStartup, Fake.Of<AddIn>(name => null), ref custom);
+            try
+            {
+                object varIn = null, varOut = null;
+                bool handled = false;
+                loader.Exec(MsvsCommandTarget.AddNamespaceToName("StartStopAutoreplace"), vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+                Assert.True(handled);
+                Assert.Equal(!before, CompleteOptions.Instance.IsEnableReplacement);
+            }
+            finally
+            {
+                CompleteOptions.Instance.IsEnableReplacement = before;
+                loader.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
             }
         }
 

@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using EnvDTE;
+using EnvDTE80;
+using Extensibility;
 using SelsaRen.Search.Msvs;
 using Xunit;
 
@@ -30,6 +34,31 @@ namespace Search.Tests
 
             Assert.Equal(new[] { "SelsaRen.Search.Msvs.MsvsCommandTarget.DatabaseObjectSearch" }, target.Commands);
             Assert.False(handled);
+        }
+
+        [Theory]
+        [InlineData("9.0")]
+        [InlineData("10.0")]
+        [InlineData("12.0")]
+        public void EachVisualStudioVersionLoadsTheFileItsLoaderPicks(string version)
+        {
+            var loader = new MsvsCommandTarget();
+            Array custom = new object[0];
+            // loaded from the command line: no menus are built
+            loader.OnConnection(FakeHost.Of<DTE2>(f => f.Set("get_Version", version)), ext_ConnectMode.ext_cm_CommandLine,
+                FakeHost.Of<AddIn>(f => f.Set("get_ProgID", "SelsaRen.Search.Msvs.MsvsCommandTarget")), ref custom);
+
+            // the file picked for the version is there (Mono hands out the first copy loaded of one assembly, whatever its file)
+            Assert.NotNull(loader.CommandTargetType);
+        }
+
+        [Fact]
+        public void TheFilesTheOtherLoadersPickAreBuilt()
+        {
+            string folder = Path.GetDirectoryName(typeof(MsvsLoaderTests).Assembly.Location);
+            // 108's Visual Studio versions and 072's SSMS builds
+            foreach (string file in new[] { "SelsaRen.Refactor.Msvs2008.dll", "SelsaRen.Refactor.Msvs2010.dll", "SelsaRen.Refactor.Msvs2012.dll", "SelsaRen.Debug.Ssms2008.dll", "SelsaRen.Debug.SsmsNoSp.dll" })
+                Assert.True(File.Exists(Path.Combine(folder, file)), file);
         }
     }
 }

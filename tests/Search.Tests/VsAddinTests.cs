@@ -30,7 +30,7 @@ namespace Search.Tests
                 (string)args[0] == "Data Connections" ? dataConnections : (string)args[0] == @"Data Connections\SRV.Sales.dbo\Tables\Orders" ? orders : null));
             bool activated = false;
             var window = FakeHost.Make(typeof(Window), w => w.Set("get_Object", serverExplorer).On("Activate", args => activated = true));
-            var windows = FakeHost.Of<Windows>(f => f.Set("Item", window));
+            var windows = FakeHost.Of<EnvDTE.Windows>(f => f.Set("Item", window));
             var dte = FakeHost.Of<DTE2>(f => f.Set("get_Version", "8.0").Set("get_Windows", windows));
             var addIn = FakeHost.Of<AddIn>(f => f.Set("get_ProgID", ProgId));
 
@@ -69,7 +69,7 @@ namespace Search.Tests
                 FakeHost.Make(typeof(Command), c => c.On("set_Bindings", value => bindings[(string)args[0]] = value[0]))));
             // Visual Studio 2005 (8.0): the loader takes SelsaRen.Search.Msvs.dll; nothing selected in Server Explorer
             var serverExplorer = FakeHost.Of<UIHierarchy>(f => f.Set("get_SelectedItems", new object[0]));
-            var windows = FakeHost.Of<Windows>(f => f.Set("Item", FakeHost.Make(typeof(Window), w => w.Set("get_Object", serverExplorer))));
+            var windows = FakeHost.Of<EnvDTE.Windows>(f => f.Set("Item", FakeHost.Make(typeof(Window), w => w.Set("get_Object", serverExplorer))));
             var dte = FakeHost.Of<DTE2>(f => f.Set("get_Version", "8.0").Set("get_Windows", windows).Set("get_Commands", commands));
             var addIn = FakeHost.Of<AddIn>(f => f.Set("get_ProgID", ProgId));
 
