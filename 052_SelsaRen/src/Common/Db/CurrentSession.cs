@@ -332,9 +332,15 @@ namespace SelsaRen.Common.Db
                 Encrypt = Encrypt,
                 InitialCatalog = DatabaseName,
                 IntegratedSecurity = TrustedConnection,
-                Pooling = Pooling,
-                Authentication = AuthenticationMethod
+                Pooling = Pooling
             };
+
+            // Mono's builder does not implement Authentication; NotSpecified leaves the keyword out
+            // of the string, so it is set only for the other methods.
+            if (AuthenticationMethod != SqlAuthenticationMethod.NotSpecified)
+            {
+                connBuilder.Authentication = AuthenticationMethod;
+            }
 
             // "(local)" and "." are replaced with MachineName only when MachineName is non-empty.
             if (MachineName.Length > 0)
@@ -375,11 +381,19 @@ namespace SelsaRen.Common.Db
             // as a side effect.
             if (AuthenticationMethod == SqlAuthenticationMethod.ActiveDirectoryInteractive && AzureInteractive.UseProvider)
             {
-                ActiveDirectoryAuthProvider authProvider = new ActiveDirectoryAuthProvider(AzureInteractive.ClientId, new Uri(AzureInteractive.RedirectUrl));
-                SqlAuthenticationProvider.SetProvider(SqlAuthenticationMethod.ActiveDirectoryInteractive, authProvider);
+                SetInteractiveProvider();
             }
 
             return connBuilder.ToString();
+        }
+
+        // Kept out of BuildConnectionString: Mono's System.Data lacks SqlAuthenticationProvider, and
+        // naming it there stopped every connection string from being built.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void SetInteractiveProvider()
+        {
+            ActiveDirectoryAuthProvider authProvider = new ActiveDirectoryAuthProvider(AzureInteractive.ClientId, new Uri(AzureInteractive.RedirectUrl));
+            SqlAuthenticationProvider.SetProvider(SqlAuthenticationMethod.ActiveDirectoryInteractive, authProvider);
         }
 
         public const int DEFAULT_COMMAND_TIMEOUT = 7200;            //how long command takes to execute
