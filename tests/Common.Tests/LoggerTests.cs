@@ -33,5 +33,25 @@ namespace Common.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void LogBundleIsPackedFromTheDefaultLogFolder()
+        {
+            typeof(Logger).TypeInitializer.Invoke(null, null); // the log settings a program starts with
+            string zip = null;
+            try
+            {
+                var packer = new LogsPacker();
+                packer.Initialize();
+                zip = packer.ZipLogFiles();
+
+                Assert.True(File.Exists(zip));
+                Assert.Equal(Path.GetDirectoryName(typeof(Logger).Assembly.Location), Path.GetDirectoryName(Path.GetDirectoryName(zip)));
+            }
+            finally
+            {
+                if (zip != null) Directory.Delete(Path.GetDirectoryName(zip), true);
+            }
+        }
     }
 }

@@ -387,7 +387,7 @@ namespace SelsaRen.Common.Logging
         static Logger()
         {
             s_logFileName = "application.log";
-            s_logFolder = Assembly.GetExecutingAssembly().Location;
+            s_logFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             s_loggingLevel = LoggingLevel.NoLogging;
             s_maxLogSize = DEFAULT_LOG_SIZE;
             s_objLock = new object();
