@@ -310,7 +310,11 @@ namespace SelsaRen.Trigger.Core
 				conn.Open();
 			}
 			if (conn == null)
+			{
+				factError = true;
+				connHelper.AddConnectionError();
 				return null;
+			}
 
 			return ExecuteQueryWithErrors(new SqlCommand(commandText, conn) { CommandTimeout = CoreOptions.ConnectionTimeout }, lineNumber);
 		}
