@@ -54,9 +54,9 @@ namespace SelsaRen.Refactor.Cli.Console
 
         /// <summary>
         /// Formats one .sql file, or every .sql file under a folder, with the profile named by /pr
-        /// or else the active profile. An existing output stops the run unless /f is set. Any
-        /// failure is rethrown as a CliException carrying ERROR_CLI_NO_SCRIPTS and only the
-        /// original message.
+        /// or else the active profile. An existing output stops the run unless /f is set. A
+        /// CliException passes with its own code; any other failure is rethrown as a CliException
+        /// carrying ERROR_CLI_NO_SCRIPTS and only the original message.
         /// </summary>
         public void FormattScriptCli(string path)
         {
@@ -223,11 +223,12 @@ namespace SelsaRen.Refactor.Cli.Console
                     }
                 }
             }
+            catch (CliException)
+            {
+                throw;
+            }
             catch (Exception e)
             {
-                // Every exception is rewrapped here, including the file-exists and bad-profile
-                // CliExceptions. Callers therefore always see ERROR_CLI_NO_SCRIPTS from this
-                // method.
                 throw new CliException(ErrorCode.ERROR_CLI_NO_SCRIPTS, e.Message);
 
             }
@@ -349,10 +350,14 @@ namespace SelsaRen.Refactor.Cli.Console
                     }
                 }
             }
+            catch (CliException)
+            {
+                throw;
+            }
             catch (Exception e)
             {
-                // Like formatting, every failure surfaces as ERROR_CLI_NO_SCRIPTS with the inner
-                // message.
+                // Like formatting, every other failure surfaces as ERROR_CLI_NO_SCRIPTS with the
+                // inner message.
                 throw new CliException(ErrorCode.ERROR_CLI_NO_SCRIPTS, e.Message);
 
             }
@@ -444,8 +449,7 @@ namespace SelsaRen.Refactor.Cli.Console
         }
 
         /// <summary>
-        /// Looks up a saved profile by name. An unknown name raises ERROR_CLI_BAD_PROFILE, which
-        /// the formatting method rewraps as ERROR_CLI_NO_SCRIPTS with the same message.
+        /// Looks up a saved profile by name. An unknown name raises ERROR_CLI_BAD_PROFILE.
         /// </summary>
         private FormattingOptions GetProfileByName(string name)
         {

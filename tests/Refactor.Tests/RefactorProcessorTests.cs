@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using System.Reflection;
+using SelsaRen.Common.Cli;
+using SelsaRen.Common.Misc;
+using Xunit;
+
+namespace Refactor.Tests
+{
+    public class RefactorProcessorTests
+    {
+        // Behind the licence check: the switches are read as the processor reads them, then the script is formatted.
+        [Fact]
+        public void FormattingOntoAnExistingOutputEndsWithCode16()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "refactor-os-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "out"));
+            try
+            {
+                string input = Path.Combine(dir, "script.sql");
+                File.WriteAllText(input, "select 1\n");
+                File.WriteAllText(Path.Combine(dir, "out", "script.sql"), "kept\n");
+                ProductInfo.Instance.Initialize((SelsaRenProductId)300172712, new Version(1, 0));
+                var processor = (CliProcessor)Activator.CreateInstance(typeof(SelsaRen.Refactor.Cli.ErrorCode).Assembly.GetType("SelsaRen.Refactor.Cli.Console.RefactorProcessor"), true);
+                typeof(CliProcessor).GetMethod("PreProcess", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(processor, new object[] { new[] { "/is:" + input, "/os:" + Path.Combine(dir, "out"), "/frs" } });
+
+                var ex = Assert.Throws<TargetInvocationException>(() => processor.GetType().GetMethod("FormattScriptCli").Invoke(processor, new object[] { input }));
+
+                Assert.Equal(16, ((CliException)ex.InnerException).CliErrorCode);
+                Assert.Equal("kept\n", File.ReadAllText(Path.Combine(dir, "out", "script.sql")));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
