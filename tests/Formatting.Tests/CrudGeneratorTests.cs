@@ -41,6 +41,15 @@ namespace Formatting.Tests
         }
 
         [Fact]
+        public void ProcedureName_IsPrefixTableAndPostfix_WithAndWithoutBrackets()
+        {
+            var generator = new CrudGenerator(new AutocompleteOptions { IncludeUpdateProcedureSquareBrackets = true });
+
+            Assert.Equal("CREATE PROCEDURE dbo.crud_OrdersDelete", generator.GenerateCrudProcedure(ProcedureType.Delete, OrdersData()).Split('\n')[0].TrimEnd());
+            Assert.Equal("CREATE PROCEDURE [dbo].[crud_OrdersUpdate]", generator.GenerateCrudProcedure(ProcedureType.Update, OrdersData()).Split('\n')[0].TrimEnd());
+        }
+
+        [Fact]
         public void InsertProcedure_ReturnsTheInsertedRowWhenAsked()
         {
             var options = new AutocompleteOptions { InsertReturnResult = true };

@@ -839,10 +839,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete
             DeleteReturnResult = true;
 
             //Preffix
-            SelectPrefix = "crud_%TableName%%ProcedureType%";
-            InsertPrefix = "crud_%TableName%%ProcedureType%";
-            UpdatePrefix = "crud_%TableName%%ProcedureType%";
-            DeletePrefix = "crud_%TableName%%ProcedureType%";
+            SelectPrefix = "crud_";
+            InsertPrefix = "crud_";
+            UpdatePrefix = "crud_";
+            DeletePrefix = "crud_";
 
             //Postfix
             SelectPostfix = "Select";

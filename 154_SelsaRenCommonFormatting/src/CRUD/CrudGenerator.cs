@@ -108,9 +108,7 @@ namespace SelsaRen.Common.Formatting.CRUD
 				returnResult = returnResult.Replace(SCHEMA_AND_TABLE_NAME, SCHEMA_AND_TABLE_NAME_VARIABLE_SQUARE);
 			}
 
-			// The %ProcedureName% placeholder is filled with the prefix only; the table name and
-			// %Suffix% are expected to follow it in the template.
-			returnResult = returnResult.Replace(PROCEDURE_NAME_VARIABLE, this.GetPrefix(procedureType));
+			returnResult = returnResult.Replace(PROCEDURE_NAME_VARIABLE, this.GenerateProcedureName(procedureType, data.TableName));
 			returnResult = returnResult.Replace(TABLE_VARIABLE, data.TableName);
 			returnResult = returnResult.Replace(SUFIX_VARIABLE, this.GetPostfix(procedureType));
 			returnResult = returnResult.Replace(SCHEMA_VARIABLE, data.SchemaName);
