@@ -123,9 +123,13 @@ namespace Common.Tests
             // The test host's standard output is a pipe, as when a tool's help is piped or saved.
             var help = new StringWriter();
             Assert.Equal(0, Run(new Tool(), help, "/?"));
-            Assert.Contains("/ipse:arg [ /ipscnen ]", help.ToString());
-            Assert.Contains("/t:arg [ /test ]              : Checks the switches given", help.ToString());
+            Assert.Contains(" /ipse [ /ipscnen ]            : scan the IP range", help.ToString());
+            Assert.Contains(" /t [ /test ]                  : Checks the switches given", help.ToString());
+            Assert.Contains(" /n:arg [ /name ]              : object name", help.ToString());
+            Assert.Contains("Affected switches: /out.", help.ToString());
             Assert.Contains(" 1 - General error", help.ToString());
+            Assert.Contains(" 3 - The \"<value>\" switch used more than once", help.ToString());
+            Assert.DoesNotContain("{0}", help.ToString());
 
             var tool = new Tool();
             var test = new StringWriter();

@@ -27,9 +27,7 @@ namespace SelsaRen.Common.Cli
         {
         }
 
-        public override bool HasArguments => true;
-
-        public override bool AllowEmptyValues => true;
+        public override bool HasArguments => false;
 
         public override object Value => m_booleanValue;
 

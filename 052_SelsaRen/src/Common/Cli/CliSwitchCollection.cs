@@ -77,7 +77,7 @@ namespace SelsaRen.Common.Cli
             r_additionalCategory.Add(r_swArgFile);
 
             //force
-            r_swForceOverwrite = new CliBooleanSwitch("f", "force", CliStrings.SwitchForceOverwrite);
+            r_swForceOverwrite = new CliBooleanSwitch("f", "force", string.Format(CliStrings.SwitchForceOverwrite, "/out"));
             r_additionalCategory.Add(r_swForceOverwrite);
 
             OutputSwitch = new CliStringSwitch("out", "out_to", CliStrings.SwitchOutputRedirect);
@@ -672,8 +672,10 @@ namespace SelsaRen.Common.Cli
             public ReturnCode(int code, string name, string description)
             {
                 Code = code;
-                Name = name;
-                Description = description;
+                // The texts are the messages' formats; listed without values, each placeholder
+                // shows as "<value>".
+                Name = string.Format(name, "<value>", "<value>", "<value>");
+                Description = string.Format(description, "<value>", "<value>", "<value>");
             }
 
             #endregion
@@ -843,14 +845,15 @@ namespace SelsaRen.Common.Cli
             }
             else
             {
-                if (arg.Values.Count > 0)
+                // An on/off switch may also be given one value (true/1 or false/0).
+                if (arg.Values.Count > (sw is CliBooleanSwitch ? 1 : 0))
                 {
                     var msg = string.Format(CliStrings.BadSwitchFromatFmt, arg.SwitchName);
                     throw new CliException(ErrorCodes.InvalidSwitch, msg);
                 }
-                // Flag switches are set with an empty string; the switch itself turns this into
-                // its value.
-                sw.SetValue(string.Empty);
+                // Flag switches given no value are set with an empty string; the switch itself
+                // turns this into its value.
+                sw.SetValue(arg.Values.Count > 0 ? arg.Values[0] : string.Empty);
             }
 
             return sw;
