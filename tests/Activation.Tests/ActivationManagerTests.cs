@@ -157,6 +157,12 @@ namespace Activation.Tests
 
             Assert.False(new ActivationManager(SelsaRenProducts.Build2014).IsRunnable);
             Assert.False(new ActivationManager(SelsaRenProducts.Script2014).IsRunnable);
+
+            // Both records were written without the started mark; deleted, they start no new trial.
+            File.Delete(TrialPath(SelsaRenProducts.Build2014));
+            File.Delete(TrialPath(SelsaRenProducts.Script2014));
+            Assert.Equal(ActivationState.EvaluationEnded, new ActivationManager(SelsaRenProducts.Build2014).State);
+            Assert.Equal(ActivationState.EvaluationEnded, new ActivationManager(SelsaRenProducts.Script2014).State);
         }
 
         [Fact]

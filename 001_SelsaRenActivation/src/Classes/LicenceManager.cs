@@ -108,6 +108,9 @@ namespace SelsaRen.Activation.Classes
             var startedPath = Path.ChangeExtension(path, ".started");
             TrialRecordWasDeleted = !File.Exists(path) && File.Exists(startedPath);
             var trial = File.Exists(path) ? new TrialInfo(FileHelper.ReadFile(path)) : new TrialInfo();
+            // Any record marks the trial as started, one read as not valid too.
+            if (File.Exists(path))
+                FileHelper.WriteFile(startedPath, new byte[] { 0x01 }, true);
             var expiryDate = trial.TrialExpiryDate ?? DateTime.MinValue;
 
             if (TrialRecordWasDeleted || trial.Tampered || trial.LastRun > DateTime.Now)
