@@ -248,6 +248,14 @@ namespace SelsaRen.Comply.Crd.Api
 			// A BigInt row number returned by the view. It is not stored in any table mapped here.
 			EventsView.Definition.Column(p => p.RowNumber).Set("RowNumber", dataType: SqlDbType.BigInt, notNull: false);
 
+			BeforeAfterChangesView = new View<BeforeAfterChangeView>(Connection, Transaction, ConnectionString, "SelsaRen.BeforeAfterChangeView", ManagerContext);
+			BeforeAfterChangesView.Definition.Column(p => p.Id).Set("Id", dataType: SqlDbType.UniqueIdentifier, notNull: false);
+			BeforeAfterChangesView.Definition.Column(p => p.BeforeAfterEventId).Set("BeforeAfterEventId", dataType: SqlDbType.UniqueIdentifier, notNull: false);
+			BeforeAfterChangesView.Definition.Column(p => p.RowId).Set("RowId", dataType: SqlDbType.Int, notNull: false);
+			BeforeAfterChangesView.Definition.Column(p => p.ColumnName).Set("ColumnName", dataType: SqlDbType.NVarChar, size: 200, notNull: false);
+			BeforeAfterChangesView.Definition.Column(p => p.BeforeValue).Set("BeforeValue", dataType: SqlDbType.NVarChar, size: -1, notNull: false, canBeNull: true);
+			BeforeAfterChangesView.Definition.Column(p => p.AfterValue).Set("AfterValue", dataType: SqlDbType.NVarChar, size: -1, notNull: false, canBeNull: true);
+
 			// Declared after the view, yet it still gets the next order value, 14, because the
 			// view never advanced tableOrder.
 			var dataSources = Table(m => m.DataSources)
@@ -271,6 +279,18 @@ namespace SelsaRen.Comply.Crd.Api
 			userOptions.Column(p => p.RowTime).Set("RowTime", dataType: SqlDbType.DateTimeOffset, notNull: false);
 			userOptions.Column(p => p.RowHash).Set("RowHash", dataType: SqlDbType.VarBinary, size: 32, notNull: false);
 			userOptions.Column(p => p.RowVersion).Set("RowVersion", dataType: SqlDbType.Timestamp, notNull: false);
+
+			var reportDefinitions = Table(m => m.ReportDefinitions)
+							.Set("SelsaRen.ReportDefinition", notRenameable: true, defaultOrderBy: tableOrder++);
+			reportDefinitions.Column(p => p.SurrogateId).Set("SurrogateId", dataType: SqlDbType.UniqueIdentifier, notNull: false);
+			reportDefinitions.Column(p => p.Id).Set("Id", dataType: SqlDbType.UniqueIdentifier, notNull: false);
+			reportDefinitions.Column(p => p.UserName).Set("UserName", dataType: SqlDbType.NVarChar, size: 200, notNull: false);
+			reportDefinitions.Column(p => p.DefinitionName).Set("DefinitionName", dataType: SqlDbType.NVarChar, size: 200, notNull: false);
+			reportDefinitions.Column(p => p.DefinitionData).Set("DefinitionData", dataType: SqlDbType.VarBinary, size: -1, notNull: false, canBeNull: true);
+			reportDefinitions.Column(p => p.Deleted).Set("Deleted", dataType: SqlDbType.Bit, notNull: false);
+			reportDefinitions.Column(p => p.RowTime).Set("RowTime", dataType: SqlDbType.DateTimeOffset, notNull: false);
+			reportDefinitions.Column(p => p.RowHash).Set("RowHash", dataType: SqlDbType.VarBinary, size: 32, notNull: false);
+			reportDefinitions.Column(p => p.RowVersion).Set("RowVersion", dataType: SqlDbType.Timestamp, notNull: false);
 
 			var exportedReports = Table(m => m.ExportedReports)
 							.Set("SelsaRen.ExportedReport", notRenameable: true, defaultOrderBy: tableOrder++);

@@ -42,6 +42,7 @@ namespace SelsaRen.Comply.Crd.Api
 		/// Provides access to Events table items through View with different Database queries
 		/// </summary>
 		public View<EventView> EventsView { get; set; }
+		public View<BeforeAfterChangeView> BeforeAfterChangesView { get; set; }
 		#endregion
 
 		#region Entities
@@ -54,6 +55,7 @@ namespace SelsaRen.Comply.Crd.Api
 		public EntitySet<SystemSettingsEntity> SystemSettings { get; set; }
 		public EntitySet<SystemEventEntity> SystemEvents { get; set; }
 		public EntitySet<AlertReportEntity> AlertReports { get; set; }
+		public EntitySet<ReportDefinitionEntity> ReportDefinitions { get; set; }
 		#endregion
 	}
 }

@@ -63,12 +63,15 @@ namespace SelsaRen.Comply.Crd.Api
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.Event.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.SystemEvent.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.EventView.sql",
+                                          "SelsaRen.Comply.Crd.Api.CrdSchema.BeforeAfterChangeView.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.AccessedObject.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.AccessedObjectView.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.DataSource#Const.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.DataSource#Var.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.UserOptions#Const.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.UserOptions#Var.sql",
+                                          "SelsaRen.Comply.Crd.Api.CrdSchema.ReportDefinition#Const.sql",
+                                          "SelsaRen.Comply.Crd.Api.CrdSchema.ReportDefinition#Var.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.ExportedReport#Const.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.ExportedReport#Var.sql",
                                           "SelsaRen.Comply.Crd.Api.CrdSchema.SystemSettings#Const.sql",
@@ -374,6 +377,8 @@ namespace SelsaRen.Comply.Crd.Api
                                               {
                                                   "SelsaRen.Comply.Crd.Api.CrdSchema.UserOptions#Const.sql",
                                                   "SelsaRen.Comply.Crd.Api.CrdSchema.UserOptions#Var.sql",
+                                                  "SelsaRen.Comply.Crd.Api.CrdSchema.ReportDefinition#Const.sql",
+                                                  "SelsaRen.Comply.Crd.Api.CrdSchema.ReportDefinition#Var.sql",
                                                   "SelsaRen.Comply.Crd.Api.CrdSchema.ExportedReport.sql",
                                                   "SelsaRen.Comply.Crd.Api.CrdSchema.SystemSettings#Const.sql",
                                                   "SelsaRen.Comply.Crd.Api.CrdSchema.SystemSettings#Var.sql",
@@ -471,6 +476,36 @@ namespace SelsaRen.Comply.Crd.Api
             if(auditingInstanceData != null)
             {
                 CreateAuditingInstance(connectionString, auditingInstanceData);                
+            }
+        }
+
+        /// <summary>
+        /// Upgrades a data source's archive below 2016.01.1256 with DatabaseUpgrade/2016.01.sql, then stamps the current
+        /// version (the central's reports handler runs it for a new data source).
+        /// </summary>
+        public static void UpgradeArchive(DataSource dataSource)
+        {
+            var queries = SqlHelper.GetSqlQueries("SelsaRen.Comply.Crd.Api.DatabaseUpgrade.2016.01.sql", typeof(CrdInstaller).Assembly);
+            var connectionStringBuilder = new SqlConnectionStringBuilder(dataSource.ConnectionString);
+
+            LogHelper.Log("Reading archive {0} ({1} on {2})", dataSource.Name, connectionStringBuilder.DataSource, connectionStringBuilder.InitialCatalog);
+            var manager = new ComplyDbManager(dataSource.ConnectionString, false);
+            var repo = manager.CentralRepositories.FirstOrDefault();
+            LogHelper.Log("Detected archive version: {0}", repo.Version);
+            if (Shared.Versioning.VersionInfo.GetVersionString(repo.Version).CompareTo(Shared.Versioning.VersionInfo.GetVersionString("2016.01.1256")) < 0)
+            {
+                LogHelper.Log("Upgrading");
+                using (var connection = new SqlConnection(dataSource.ConnectionString))
+                {
+                    connection.Open();
+                    SqlHelper.ExecuteQueries(connection, queries);
+                }
+                repo.Version = Constants.VersionString;
+                manager.Save();
+            }
+            else
+            {
+                LogHelper.Log("Version is 2016 R1 or higher. Skipping repository upgrade.");
             }
         }
 

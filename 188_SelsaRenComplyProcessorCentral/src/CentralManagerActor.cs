@@ -56,9 +56,10 @@ namespace SelsaRen.Comply.Processor.Central
             this.AlertsMailActor = new AlertsMailActor(this);
             this.AlertsCrdActor = new AlertsCrdActor(this);
             this.AlertsCentralFileSystemActor = new AlertsCentralFileSystemActor(this);
+            this.ReportsActor = new ReportsActor(this);
             // Actors are started and stopped in this order. PackageLoadingActor is skipped by the
             // general start loop and started only when activation allows it.
-            m_actors = new Actor[] { this.AlertsCrdActor, AlertsCentralFileSystemActor, this.AlertsMailActor, this.AlertsCentralActor, this.PackageLoadingActor, this.CrdIntegrityActor, this.ExternalActor };
+            m_actors = new Actor[] { this.AlertsCrdActor, AlertsCentralFileSystemActor, this.AlertsMailActor, this.AlertsCentralActor, this.PackageLoadingActor, this.CrdIntegrityActor, this.ReportsActor, this.ExternalActor };
 
             // Packages finished locally go straight to package loading, whether or not that actor
             // is running.
@@ -389,6 +390,15 @@ namespace SelsaRen.Comply.Processor.Central
         /// Actor responsible for log handling without CRD
         /// </summary>
         public AlertsCentralFileSystemActor AlertsCentralFileSystemActor
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Actor answering the reports screens' messages
+        /// </summary>
+        public ReportsActor ReportsActor
         {
             get;
             private set;

@@ -189,6 +189,54 @@ namespace SelsaRen.Comply.Processor.Central
             {
                 return Process(message as CommGetDataSources).ConvertToBase();
             }
+            if (message is CommReportExportStartMessage)
+            {
+                return Process(message as CommReportExportStartMessage).ConvertToBase();
+            }
+            if (message is CommReportExportRemoveMessage)
+            {
+                return Process(message as CommReportExportRemoveMessage).ConvertToBase();
+            }
+            if (message is CommReportEventsListMessage)
+            {
+                return Process(message as CommReportEventsListMessage).ConvertToBase();
+            }
+            if (message is CommReportUserOptionsGetMessage)
+            {
+                return Process(message as CommReportUserOptionsGetMessage).ConvertToBase();
+            }
+            if (message is CommReportUserOptionsSaveMessage)
+            {
+                return Process(message as CommReportUserOptionsSaveMessage).ConvertToBase();
+            }
+            if (message is CommReportDataSourceSaveMessage)
+            {
+                return Process(message as CommReportDataSourceSaveMessage).ConvertToBase();
+            }
+            if (message is CommReportDataSourceDeleteMessage)
+            {
+                return Process(message as CommReportDataSourceDeleteMessage).ConvertToBase();
+            }
+            if (message is CommReportCustomDefinitionsListMessage)
+            {
+                return Process(message as CommReportCustomDefinitionsListMessage).ConvertToBase();
+            }
+            if (message is CommReportCustomDefinitionSaveMessage)
+            {
+                return Process(message as CommReportCustomDefinitionSaveMessage).ConvertToBase();
+            }
+            if (message is CommReportCustomDefinitionDeleteMessage)
+            {
+                return Process(message as CommReportCustomDefinitionDeleteMessage).ConvertToBase();
+            }
+            if (message is CommReportLookupsGetMessage)
+            {
+                return Process(message as CommReportLookupsGetMessage).ConvertToBase();
+            }
+            if (message is CommGetLinkedServerStatus)
+            {
+                return Process(message as CommGetLinkedServerStatus).ConvertToBase();
+            }
 
             throw new Exception(string.Format("EternalActorProxyActor: Cannot find process method for message type: {0}", message.GetType()));
         }
@@ -862,6 +910,66 @@ namespace SelsaRen.Comply.Processor.Central
         {
             message.Session = this.ManagerActor.Data.Instance;
             return new ReplyMessage<CommComplyIdMessage>(message);
+        }
+
+        public ReplyMessage<CommReportExportStartMessage> Process(CommReportExportStartMessage message)
+        {
+            return ManagerActor.ReportsActor.StartExport(message);
+        }
+
+        public ReplyMessage<CommReportExportRemoveMessage> Process(CommReportExportRemoveMessage message)
+        {
+            return ManagerActor.ReportsActor.RemoveExportedReport(message);
+        }
+
+        public ReplyMessage<CommReportEventsListMessage> Process(CommReportEventsListMessage message)
+        {
+            return ManagerActor.ReportsActor.GetPagedEventData(message).Result;
+        }
+
+        public ReplyMessage<CommReportUserOptionsGetMessage> Process(CommReportUserOptionsGetMessage message)
+        {
+            return ManagerActor.ReportsActor.GetUserOptions(message).Result;
+        }
+
+        public ReplyMessage<CommReportUserOptionsSaveMessage> Process(CommReportUserOptionsSaveMessage message)
+        {
+            return ManagerActor.ReportsActor.SaveUserOptions(message).Result;
+        }
+
+        public ReplyMessage<CommReportDataSourceSaveMessage> Process(CommReportDataSourceSaveMessage message)
+        {
+            return ManagerActor.ReportsActor.SaveDataSource(message).Result;
+        }
+
+        public ReplyMessage<CommReportDataSourceDeleteMessage> Process(CommReportDataSourceDeleteMessage message)
+        {
+            return ManagerActor.ReportsActor.DeleteDataSource(message).Result;
+        }
+
+        public ReplyMessage<CommReportCustomDefinitionsListMessage> Process(CommReportCustomDefinitionsListMessage message)
+        {
+            return ManagerActor.ReportsActor.GetCustomReportDefinitions(message).Result;
+        }
+
+        public ReplyMessage<CommReportCustomDefinitionSaveMessage> Process(CommReportCustomDefinitionSaveMessage message)
+        {
+            return ManagerActor.ReportsActor.SaveCustomDefinition(message).Result;
+        }
+
+        public ReplyMessage<CommReportCustomDefinitionDeleteMessage> Process(CommReportCustomDefinitionDeleteMessage message)
+        {
+            return ManagerActor.ReportsActor.DeleteCustomDefinition(message).Result;
+        }
+
+        public ReplyMessage<CommReportLookupsGetMessage> Process(CommReportLookupsGetMessage message)
+        {
+            return ManagerActor.ReportsActor.GetLookups(message).Result;
+        }
+
+        public ReplyMessage<CommGetLinkedServerStatus> Process(CommGetLinkedServerStatus message)
+        {
+            return ManagerActor.ReportsActor.GetLinkedServerStatus(message).Result;
         }
         #endregion
     }

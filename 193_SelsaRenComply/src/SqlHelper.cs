@@ -281,6 +281,16 @@ namespace SelsaRen.Comply
 			}
 		}
 
+		public static string SetInitialCatalog(string connectionString, string databaseName)
+		{
+			var builder = new SqlConnectionStringBuilder(connectionString)
+			{
+				InitialCatalog = databaseName
+			};
+
+			return builder.ToString();
+		}
+
 		public static string SetInitialCatalogMaster(string connectionString)
 		{
 			var builder = new SqlConnectionStringBuilder(connectionString)

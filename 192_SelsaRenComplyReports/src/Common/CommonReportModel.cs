@@ -126,7 +126,7 @@ namespace SelsaRen.Comply.Reports.Common
             return reportViewer.LocalReport;
         }
 
-        internal void Load()
+        public void Load()
         {
             InitializeDbManager();
             PrepareFiltersAndData(false, false);

@@ -6,7 +6,7 @@ namespace SelsaRen.Comply.Reports.Exporting
     /// <summary>
     /// Pairs an export record with the worker and the task running it.
     /// </summary>
-    public class ExportingItem
+    public partial class ExportingItem
     {
         public ExportedReportEntity ExportedReport { get; set; }
 

@@ -68,6 +68,19 @@ namespace SelsaRen.Comply.Shared.Messages
     [KnownType (typeof (ObjectFilter))]
     [KnownType (typeof (SqlObjectName))]
     [KnownType (typeof (CommReportExportStartMessage))]
+    [KnownType (typeof (CommReportExportRemoveMessage))]
+    [KnownType (typeof (CommGetDataSources))]
+    [KnownType (typeof (CommReportEventsListMessage))]
+    [KnownType (typeof (CommReportUserOptionsGetMessage))]
+    [KnownType (typeof (CommReportUserOptionsSaveMessage))]
+    [KnownType (typeof (CommReportDataSourceGetMessage))]
+    [KnownType (typeof (CommReportDataSourceSaveMessage))]
+    [KnownType (typeof (CommReportDataSourceDeleteMessage))]
+    [KnownType (typeof (CommReportCustomDefinitionsListMessage))]
+    [KnownType (typeof (CommReportCustomDefinitionSaveMessage))]
+    [KnownType (typeof (CommReportCustomDefinitionDeleteMessage))]
+    [KnownType (typeof (CommReportLookupsGetMessage))]
+    [KnownType (typeof (CommGetLinkedServerStatus))]
     public abstract class CommMessageBase
     {
         // This is an auto-property on a [Serializable] type, so its backing field is serialized
@@ -628,5 +641,24 @@ namespace SelsaRen.Comply.Shared.Messages
         }
 
         public InstanceId Id { get; set; }
+    }
+
+    [Serializable]
+    [System.Reflection.Obfuscation(ApplyToMembers = true, Exclude = true)]
+    public class CommGetLinkedServerStatus : CommMessageBase
+    {
+        public InstanceName InstanceName { get; set; }
+
+        /// <summary>
+        /// Reply field reporting the result for InstanceName.
+        /// </summary>
+        public bool LinkedServerExists { get; set; }
+
+        public CommGetLinkedServerStatus() { }
+
+        public CommGetLinkedServerStatus(InstanceName instanceName)
+        {
+            InstanceName = instanceName;
+        }
     }
 }

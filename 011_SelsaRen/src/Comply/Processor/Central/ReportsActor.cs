@@ -145,11 +145,11 @@ namespace SelsaRen.Comply.Processor.Central
             {
                 var definition = Serialization.FromXmlString<CustomReportDefinition>(message.PagedReportDataRequest.ReportDefinitionXml);
 
-                var customReport = new CustomReportModel(
+                var customReport = new CustomReport(
+                    SqlSettings.CrdConnectionString,
                     definition, 
                     false, 
-                    UserOptionsData.GetManagerContext(message.PagedReportDataRequest.Username),
-                    message.PagedReportDataRequest.Username);
+                    UserOptionsData.GetManagerContext(message.PagedReportDataRequest.Username)) { Pager = new Pager() };
 
                 customReport.Pager.RowsPerPage = message.PagedReportDataRequest.RowsPerPage;
                 customReport.Pager.CurrentPage = message.PagedReportDataRequest.CurrentPage;
@@ -170,21 +170,21 @@ namespace SelsaRen.Comply.Processor.Central
                 var definition = Serialization.FromXmlString<CommonDefinition>(message.PagedReportDataRequest.ReportDefinitionXml);
 
                 //hack to separate two datagroups
-                definition.VisibleOperationsList = definition.VisibleOperationsList;
-                definition.SelectedOperationsList = definition.SelectedOperationsList;
+                definition.VisibleOperations = definition.VisibleOperations;
+                definition.SelectedOperations = definition.SelectedOperations;
 
                 var param = definition.Parameters.FirstOrDefault(p => p.ParameterType == ParameterType.Operation);
 
                 if (param != null)
                 {
-                    param.SelectedOperations = definition.SelectedOperationsList;
+                    param.SelectedOperations = definition.SelectedOperations;
                 }
 
                 var commonReport = new CommonReportModel(
+                    SqlSettings.CrdConnectionString,
                     definition, 
                     false,
-                    UserOptionsData.GetManagerContext(message.PagedReportDataRequest.Username),
-                    message.PagedReportDataRequest.Username);
+                    UserOptionsData.GetManagerContext(message.PagedReportDataRequest.Username));
 
                 commonReport.Pager.RowsPerPage = message.PagedReportDataRequest.RowsPerPage;
                 commonReport.Pager.CurrentPage = message.PagedReportDataRequest.CurrentPage;
@@ -210,7 +210,7 @@ namespace SelsaRen.Comply.Processor.Central
         /// <param name="message"></param>
         /// <param name="commonReport"></param>
         /// <param name="customReport"></param>
-        private void ProtectAgainstEmptyPages(CommReportEventsListMessage message, CommonReportModel commonReport, CustomReportModel customReport)
+        private void ProtectAgainstEmptyPages(CommReportEventsListMessage message, CommonReportModel commonReport, CustomReport customReport)
         {
             if (message.Events.Count == 0)
             {
@@ -219,7 +219,7 @@ namespace SelsaRen.Comply.Processor.Central
                     var rows = commonReport.GetTotalRows();
                     commonReport.Pager.TotalRows = rows;
 
-                    commonReport.Pager.CurrentPage = commonReport.Pager.GetLastPageNumber();
+                    commonReport.Pager.GoToLastPage();
                     commonReport.Load();
                     commonReport.LoadBeforeAfterChanges();
 
@@ -234,7 +234,7 @@ namespace SelsaRen.Comply.Processor.Central
                     var rows = customReport.GetTotalRows();
 
                     customReport.Pager.TotalRows = customReport.GetTotalRows();
-                    customReport.Pager.CurrentPage = customReport.Pager.GetLastPageNumber();
+                    customReport.Pager.GoToLastPage();
 
                     customReport.Load();
                     customReport.LoadBeforeAfterChanges();
@@ -346,7 +346,7 @@ namespace SelsaRen.Comply.Processor.Central
             {
                 LogHelper.Log("Updating data source", message.DataSource.Name);
 
-                var sqlConnectionParameters = new SqlConnectionParameters(message.DataSource.ConnectionString);
+                var sqlConnectionParameters = new Shared.SqlConnectionParameters(message.DataSource.ConnectionString);
                 var checkConfigTask = sqlConnectionParameters.Check();
                 if (!checkConfigTask.Result.Item1)
                 {
@@ -359,7 +359,7 @@ namespace SelsaRen.Comply.Processor.Central
 
                 var dbManager = SqlSettings.GetNewDbManager();
 
-                dbManager.DataSources.AppendFilter(p => p.Id, EntitySetFilterConstants.IsEqual, message.DataSource.Id);
+                dbManager.DataSources.AppendFilter(p => p.Id, EntitySetFilterConstants.Equal, message.DataSource.Id);
                 var dataSource = dbManager.DataSources.FirstOrDefault();
 
                 if (dataSource == null)
@@ -432,7 +432,7 @@ namespace SelsaRen.Comply.Processor.Central
 
                 var dbManager = SqlSettings.GetNewDbManager();
 
-                dbManager.DataSources.AppendFilter(p => p.Id, EntitySetFilterConstants.IsEqual, message.DataSourceId);
+                dbManager.DataSources.AppendFilter(p => p.Id, EntitySetFilterConstants.Equal, message.DataSourceId);
                 var dataSource = dbManager.DataSources.FirstOrDefault();
                 if (dataSource != null)
                 {
@@ -477,7 +477,7 @@ namespace SelsaRen.Comply.Processor.Central
             {
                 var dbManager = SqlSettings.GetNewDbManager();
 
-                dbManager.ReportDefinitions.AppendFilter(er => er.UserName, EntitySetFilterConstants.IsEqual, message.Username);
+                dbManager.ReportDefinitions.AppendFilter(er => er.UserName, EntitySetFilterConstants.Equal, message.Username);
 
                 message.CustomReportDefinitionsXml = Serialization.ToXmlString(dbManager.ReportDefinitions.OrderBy(d => d.DefinitionName).ToList());
 
@@ -517,7 +517,7 @@ namespace SelsaRen.Comply.Processor.Central
                 var dbManager = SqlSettings.GetNewDbManager();
                 var newDefinition = Serialization.FromXmlString<ReportDefinitionEntity>(message.CustomDefinitionXml);
 
-                dbManager.ReportDefinitions.AppendFilter(p => p.Id, EntitySetFilterConstants.IsEqual, newDefinition.Id);
+                dbManager.ReportDefinitions.AppendFilter(p => p.Id, EntitySetFilterConstants.Equal, newDefinition.Id);
                 var definition = dbManager.ReportDefinitions.FirstOrDefault();
                 if (definition == null)
                 {
@@ -565,7 +565,7 @@ namespace SelsaRen.Comply.Processor.Central
             try
             {
                 var dbManager = SqlSettings.GetNewDbManager();
-                dbManager.ReportDefinitions.AppendFilter(p => p.Id, EntitySetFilterConstants.IsEqual, message.ReportDefinitionId);
+                dbManager.ReportDefinitions.AppendFilter(p => p.Id, EntitySetFilterConstants.Equal, message.ReportDefinitionId);
                 var definition = dbManager.ReportDefinitions.FirstOrDefault();
                 if (definition != null)
                 {

@@ -63,7 +63,7 @@ namespace SelsaRen.Comply.Shared.Helpers.LinkedServer
         public static void CreateLinkedServerIfNeeded(DataSource dataSource, string crdConnectionString, InstanceName centralInstance)
         {
             var sqlParams = new SqlConnectionParameters(dataSource.ConnectionString);
-            var dataSourceInstanceName = new Shared.Helpers.LinkedServer.InstanceName(sqlParams.Server, false);
+            var dataSourceInstanceName = new InstanceName(sqlParams.Server, false);
 
             if (dataSourceInstanceName != centralInstance)
             {

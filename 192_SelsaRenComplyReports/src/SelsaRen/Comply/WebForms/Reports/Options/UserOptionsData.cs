@@ -20,7 +20,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 	[SuppressMessage("ReSharper", "UnusedAutoPropertyAccessor.Global")]
 	[SuppressMessage("ReSharper", "UnusedAutoPropertyAccessor.Local")]
 	[Obfuscation(ApplyToMembers = true, Exclude = true)]
-	public class UserOptionsData
+	public partial class UserOptionsData
 	{
 		public const string ConfigurationSubfolder = "UserOptions";
 
