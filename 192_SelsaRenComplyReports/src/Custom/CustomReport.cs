@@ -129,9 +129,18 @@ namespace SelsaRen.Comply.Reports.Custom
         /// </summary>
         public override void PrepareFiltersAndData(bool isExport, bool isOnlyCount)
         {
-            var expr = new SqlExpressionGenerator(Definition.Filter, Manager.ManagerContext.CaseSensitive, Manager.ManagerContext.ShowTimeAsUtc, null);
+            // The console's definitions (CustomReportDefinition, run by the central) carry their WHERE text and parameters
+            var custom = Definition as CustomReportDefinition;
+            if (custom != null)
+            {
+                AppendFilterRaw(custom.SqlWhereExpression, custom.GetSqlParameters(Manager.ManagerContext));
+            }
+            else
+            {
+                var expr = new SqlExpressionGenerator(Definition.Filter, Manager.ManagerContext.CaseSensitive, Manager.ManagerContext.ShowTimeAsUtc, null);
 
-            AppendFilterRaw(expr.Expression, expr.Parameters);
+                AppendFilterRaw(expr.Expression, expr.Parameters);
+            }
 
             if (!isOnlyCount)
             {
