@@ -20,8 +20,8 @@ namespace Comply.Tests
             "RequiredObjects", "CentralRepository#Const", "CentralRepository#Var", "Package#Const", "Package#Var",
             "EncryptionKey", "ComplyInstance#Const", "ComplyInstance#Var", "ApplicationName", "ClientHostName",
             "DatabaseName", "LoginName", "ObjectName", "SchemaName", "ServerName", "UserName", "Event", "SystemEvent",
-            "EventView", "AccessedObject", "AccessedObjectView", "DataSource#Const", "DataSource#Var", "UserOptions#Const",
-            "UserOptions#Var", "ExportedReport#Const", "ExportedReport#Var", "SystemSettings#Const", "SystemSettings#Var",
+            "EventView", "BeforeAfterChangeView", "AccessedObject", "AccessedObjectView", "DataSource#Const", "DataSource#Var", "UserOptions#Const",
+            "UserOptions#Var", "ReportDefinition#Const", "ReportDefinition#Var", "ExportedReport#Const", "ExportedReport#Var", "SystemSettings#Const", "SystemSettings#Var",
             "AlertReport"
         };
 
@@ -128,6 +128,7 @@ namespace Comply.Tests
 
             Assert.Contains("SelsaRen.EventView", created.Views);
             Assert.Contains("SelsaRen.AccessedObjectView", created.Views);
+            Assert.Contains("SelsaRen.BeforeAfterChangeView", created.Views);
         }
 
         [Fact]
