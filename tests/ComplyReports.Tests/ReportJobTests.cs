@@ -166,7 +166,8 @@ namespace ComplyReports.Tests
 		}
 	
 		// A custom report the console defines (its WHERE text and values, from ConditionToSql) runs on the central: its
-		// condition and values filter the events, as the report's filter tree does for the web site's definitions.
+		// condition and values filter the events, as the report's filter tree does for the web site's definitions; the page
+		// carries each event's Id and Operation besides its display columns (the console ties before/after changes to them).
 		[Fact]
 		public void ConsoleCustomDefinitionFiltersTheEventsWithItsWhereTextAndValues()
 		{
@@ -174,16 +175,18 @@ namespace ComplyReports.Tests
 			var definition = new CustomReportDefinition
 			{
 				SqlWhereExpression = "LoginName = @LoginName_0",
+				DisplayColumns = new[] { new[] { new SelsaRen.Comply.Reports.Shared.Columns.OutputColumn { ColumnType = SelsaRen.Comply.Reports.Shared.Columns.ColumnType.LoginName } } },
 				Parameters = new System.Collections.Generic.List<SelsaRen.Comply.Shared.Alerts.SqlParameterProxy> { new SelsaRen.Comply.Shared.Alerts.SqlParameterProxy("@LoginName_0", "sa") }
 			};
 			var report = new CustomReport(definition) { Manager = new SelsaRen.Comply.Crd.Api.ComplyDbManager("Data Source=np:localhost;Initial Catalog=SelsaRenCrd", false, new SelsaRen.Comply.Shared.Types.ManagerContext()) };
 
-			report.PrepareFiltersAndData(true, true);
+			report.PrepareFiltersAndData(true, false);
 
 			var events = typeof(SelsaRen.Comply.Crd.Api.FluentApi.View<EventView>).GetField("m_entites", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(report.Manager.EventsView);
 			Func<string, object> field = name => events.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(events);
 			Assert.Equal("LoginName = @LoginName_0", field("m_RawFilterExpression"));
 			Assert.Equal("sa", ((System.Collections.Generic.List<SqlParameter>)field("m_RawFilterExpressionParameters")).Single().Value);
+			Assert.Equal("[LoginName], [Id], [Operation]", events.GetType().GetMethod("GetOutputColumnsClause", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(events, new object[] { false }));
 		}
 	}
 }

@@ -184,9 +184,9 @@ namespace SelsaRen.Comply.Reports.Common
                 //ordering
                 SetOrderBy();
                 // Only the first group of display columns decides which source columns are
-                // selected.
+                // selected, with each event's Id and Operation (the console's before/after details read them).
                 Manager.EventsView.OutputColumns = 
-                        Definition.DisplayColumns[0].Select(f => f.Column.SourceExpression);
+                        Definition.DisplayColumns[0].Select(f => f.Column.SourceExpression).Concat(new System.Linq.Expressions.Expression<Func<SelsaRen.Comply.Shared.Types.Entities.EventView, object>>[] { e => e.Id, e => e.Operation });
 
                 if (isExport == false)
                     SetPaging();

@@ -147,8 +147,9 @@ namespace SelsaRen.Comply.Reports.Custom
                 SetOrderBy();
 
                 // Only the last set of display columns decides which source expressions are
-                // selected; throws when DisplayColumns is empty.
-                Manager.EventsView.OutputColumns = Definition.DisplayColumns.Last().Select(c => c.Column.SourceExpression);
+                // selected, with each event's Id and Operation (the console's before/after details read them);
+                // throws when DisplayColumns is empty.
+                Manager.EventsView.OutputColumns = Definition.DisplayColumns.Last().Select(c => c.Column.SourceExpression).Concat(new System.Linq.Expressions.Expression<Func<EventView, object>>[] { e => e.Id, e => e.Operation });
                 
                 if (!isExport)
                 {
