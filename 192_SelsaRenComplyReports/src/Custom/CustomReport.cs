@@ -129,17 +129,27 @@ namespace SelsaRen.Comply.Reports.Custom
         /// </summary>
         public override void PrepareFiltersAndData(bool isExport, bool isOnlyCount)
         {
-            var expr = new SqlExpressionGenerator(Definition.Filter, Manager.ManagerContext.CaseSensitive, Manager.ManagerContext.ShowTimeAsUtc, null);
+            // The console's definitions (CustomReportDefinition, run by the central) carry their WHERE text and parameters
+            var custom = Definition as CustomReportDefinition;
+            if (custom != null)
+            {
+                AppendFilterRaw(custom.SqlWhereExpression, custom.GetSqlParameters(Manager.ManagerContext));
+            }
+            else
+            {
+                var expr = new SqlExpressionGenerator(Definition.Filter, Manager.ManagerContext.CaseSensitive, Manager.ManagerContext.ShowTimeAsUtc, null);
 
-            AppendFilterRaw(expr.Expression, expr.Parameters);
+                AppendFilterRaw(expr.Expression, expr.Parameters);
+            }
 
             if (!isOnlyCount)
             {
                 SetOrderBy();
 
                 // Only the last set of display columns decides which source expressions are
-                // selected; throws when DisplayColumns is empty.
-                Manager.EventsView.OutputColumns = Definition.DisplayColumns.Last().Select(c => c.Column.SourceExpression);
+                // selected, with each event's Id and Operation (the console's before/after details read them);
+                // throws when DisplayColumns is empty.
+                Manager.EventsView.OutputColumns = Definition.DisplayColumns.Last().Select(c => c.Column.SourceExpression).Concat(new System.Linq.Expressions.Expression<Func<EventView, object>>[] { e => e.Id, e => e.Operation });
                 
                 if (!isExport)
                 {
