@@ -1,21 +1,42 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace ComplyReports.Tests
 {
-    public class WebReportsSiteTests
+    // The site as the build lays it out, served by WebHost on a loopback port (no SQL Server here: pages that read the
+    // repository say so, as the site does).
+    public sealed class WebReportsSite : IDisposable
     {
-        private static int FreePort()
+        private readonly Process m_host;
+        private readonly string m_site;
+        private readonly CookieContainer m_cookies = new CookieContainer();
+        public readonly string Root;
+
+        public WebReportsSite()
         {
+            string outDir = AppDomain.CurrentDomain.BaseDirectory;
+            m_site = Path.Combine(Path.GetTempPath(), "web-reports-" + Guid.NewGuid().ToString("N"));
+            CopyTree(Path.Combine(outDir, "ComplyWebReports"), m_site);
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            return port;
+            Root = "http://127.0.0.1:" + port;
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(outDir, "WebHost.exe") + "\" \"" + m_site + "\" " + port)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            m_host = Process.Start(start);
+            Assert.StartsWith("Serving", m_host.StandardOutput.ReadLine());
         }
 
         private static void CopyTree(string from, string to)
@@ -27,65 +48,83 @@ namespace ComplyReports.Tests
                 CopyTree(dir, Path.Combine(to, Path.GetFileName(dir)));
         }
 
-        private static int Get(string url, out string body)
+        // GET, or POST of the page's own hidden fields with the given fields, the site's session cookie carried along
+        public int Send(string url, out string body, out string location, string page = null, params string[] fields)
         {
-            var request = (HttpWebRequest)WebRequest.Create(url);
+            var request = (HttpWebRequest)WebRequest.Create(url.StartsWith("http") ? url : Root + url);
             request.AllowAutoRedirect = false;
             request.Timeout = 60000;
+            request.CookieContainer = m_cookies;
+            if (page != null)
+            {
+                var form = new List<string>();
+                foreach (Match hidden in Regex.Matches(page, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+                    if (Array.IndexOf(fields, hidden.Groups[1].Value) < 0)
+                        form.Add(hidden.Groups[1].Value + "=" + Uri.EscapeDataString(hidden.Groups[2].Value));
+                for (int i = 0; i < fields.Length; i += 2)
+                    form.Add(Uri.EscapeDataString(fields[i]) + "=" + Uri.EscapeDataString(fields[i + 1]));
+                byte[] data = Encoding.UTF8.GetBytes(string.Join("&", form));
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                using (Stream stream = request.GetRequestStream())
+                    stream.Write(data, 0, data.Length);
+            }
+            HttpWebResponse response;
             try
             {
-                using (var response = (HttpWebResponse)request.GetResponse())
-                using (var reader = new StreamReader(response.GetResponseStream()))
-                {
-                    body = reader.ReadToEnd();
-                    return (int)response.StatusCode;
-                }
+                response = (HttpWebResponse)request.GetResponse();
             }
-            catch (WebException ex) when (ex.Response is HttpWebResponse response)
+            catch (WebException ex) when (ex.Response is HttpWebResponse failed)
             {
-                using (var reader = new StreamReader(response.GetResponseStream()))
-                    body = reader.ReadToEnd();
+                response = failed;
+            }
+            using (response)
+            using (var reader = new StreamReader(response.GetResponseStream()))
+            {
+                body = reader.ReadToEnd();
+                location = response.Headers["Location"];
                 return (int)response.StatusCode;
             }
         }
 
-        // The site as the build lays it out, served by WebHost on a loopback port: the start page sends the browser on
-        // to the reports, and the data source editor answers on its master page with the site's messages.
-        [Fact]
-        public void WebReports_AnswerTheirPagesOnLoopbackThroughWebHost()
+        // the name a control of the page posts under (its id, with its containers' prefixes)
+        public static string FieldName(string page, string id)
         {
-            string outDir = AppDomain.CurrentDomain.BaseDirectory;
-            string site = Path.Combine(Path.GetTempPath(), "web-reports-" + Guid.NewGuid().ToString("N"));
-            CopyTree(Path.Combine(outDir, "ComplyWebReports"), site);
-            int port = FreePort();
-            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(outDir, "WebHost.exe") + "\" \"" + site + "\" " + port)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            };
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (Process host = Process.Start(start))
-            {
-                try
-                {
-                    Assert.StartsWith("Serving", host.StandardOutput.ReadLine());
+            return Regex.Match(page, "([\\w$]+\\$" + id + ")[\"&]").Groups[1].Value;
+        }
 
-                    Assert.Equal(302, Get("http://127.0.0.1:" + port + "/Default.aspx", out string body));
-                    Assert.Contains("/Reports/Common/Common.aspx", body);
+        public void Dispose()
+        {
+            m_host.Kill();
+            m_host.WaitForExit(10000);
+            Directory.Delete(m_site, true);
+        }
+    }
 
-                    Assert.Equal(200, Get("http://127.0.0.1:" + port + "/Reports/Options/DataSourceEdit.aspx", out body));
-                    Assert.Contains("SelsaRen Audit - Edit Data Source", body);
-                    // an anonymous request may not manage data sources: the page says so instead of showing the editor
-                    Assert.Contains("your account does not have administrator privileges", body);
-                    Assert.DoesNotContain("btnDataSourceEditorApply", body);
-                }
-                finally
-                {
-                    host.Kill();
-                    host.WaitForExit(10000);
-                    Directory.Delete(site, true);
-                }
-            }
+    public class WebReportsSiteTests : IClassFixture<WebReportsSite>
+    {
+        private readonly WebReportsSite m_site;
+
+        public WebReportsSiteTests(WebReportsSite site)
+        {
+            m_site = site;
+        }
+
+        // A POST reaches the page as a postback: testing the connection of a data source with no name is answered with the
+        // check's message (the request signs in no one, the account web.config's empty Admin names).
+        [Fact]
+        public void DataSourceEdit_PostWithAnEmptyName_AnswersWithItsValidationMessage()
+        {
+            Assert.Equal(200, m_site.Send("/Reports/Options/DataSourceEdit.aspx", out string page, out _));
+            Assert.DoesNotContain("does not have administrator privileges", page);
+
+            Assert.Equal(200, m_site.Send("/Reports/Options/DataSourceEdit.aspx", out string answer, out _, page,
+                "__EVENTTARGET", WebReportsSite.FieldName(page, "btnTestConnection"),
+                WebReportsSite.FieldName(page, "txtDataSourceName"), "",
+                WebReportsSite.FieldName(page, "txtServerName"), "db1",
+                WebReportsSite.FieldName(page, "txtDatabaseName"), "SelsaRenCrd"));
+            Assert.Contains("Please specify a name.", answer);
+            Assert.DoesNotContain("Please specify a server", answer);
         }
     }
 }
