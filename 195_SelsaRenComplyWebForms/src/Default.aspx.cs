@@ -8,7 +8,7 @@ namespace SelsaRen.Comply.WebForms
         {
             Initializer.Initialize();
 
-            Response.Redirect("~/Reports/Common/Common.aspx", false);
+            Response.Redirect("~/Reports/Common/CommonReport.aspx", false);
         }
     }
 }

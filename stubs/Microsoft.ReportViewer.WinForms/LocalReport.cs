@@ -373,6 +373,11 @@ namespace Microsoft.Reporting.WinForms
 		{
 		}
 
+		/// <summary>Each render reads the definition and data sources as they are then: nothing to redo.</summary>
+		public void Refresh()
+		{
+		}
+
 		internal override IEnumerable<ReportDataSource> GetDataSources(IEnumerable<string> subreportNames)
 		{
 			var sources = DataSources.ToList();

@@ -54,7 +54,7 @@ namespace SelsaRen.Comply.WebForms.Base
 
 			switch (pType)
 			{
-				case ParameterType.OperationType:
+				case ParameterType.Success:
 					control = new DropDownList()
 					{
 						Items =
@@ -66,7 +66,7 @@ namespace SelsaRen.Comply.WebForms.Base
 
 					break;
 
-				case ParameterType.DateRange:
+				case ParameterType.StartTime:
 					TextBox startDate = new TextBox();
 					TextBox startTime = new TextBox();
 					TextBox endDate = new TextBox();
@@ -99,20 +99,19 @@ namespace SelsaRen.Comply.WebForms.Base
 					startTime.Text = "00:00:00.000";
 					endTime.Text = "23:59:59.999";
 					break;
-				case ParameterType.OperationFilter:
+				case ParameterType.Operation:
 					control = new OperationFilter()
 					{
 						VisibleOperations = new HashSet<Shared.OperationType>(parameter.VisibleOperations),
 						SelectedOperations = new HashSet<Shared.OperationType>(parameter.SelectedOperations)
 					};
 					break;
-				case ParameterType.EventSourceFilter:
+				case ParameterType.EventSource:
 
 					CheckBoxList cblEventSource = new CheckBoxList();
 					cblEventSource.CssClass = "EventSourceCheckBoxList";
-					var eventSourceParameter = new EventSourceParameterValue();
-                    // Passes true only for the real-time monitoring report.
-                    eventSourceParameter.InitEventSourceParameterValue(reportInfo.Report == ReportType.RealTimeMonitoring);
+                    // Passes true only for the reports that show internal events.
+					var eventSourceParameter = new EventSourceParameterValue((reportInfo.Report == ReportType.AuditIntegrityChecks || reportInfo.Report == ReportType.AuditSettingsHistory));
 					cblEventSource.DataTextField = "EventSourceName";
 					cblEventSource.DataValueField = "EventSourceName";
 					cblEventSource.DataSource = eventSourceParameter.EventSourceItems;
@@ -172,7 +171,7 @@ namespace SelsaRen.Comply.WebForms.Base
 		{
 			WebControl label = null;
 
-			if (parameterType == ParameterType.OperationFilter)
+			if (parameterType == ParameterType.Operation)
 			{
 				label = new Panel()
 				{
@@ -184,7 +183,7 @@ namespace SelsaRen.Comply.WebForms.Base
 				};
 
 			}
-			else if (parameterType == ParameterType.DateRange)
+			else if (parameterType == ParameterType.StartTime)
 			{
 				Panel p = new Panel();
 				Label l1 = new Label();
@@ -234,7 +233,7 @@ namespace SelsaRen.Comply.WebForms.Base
 
 			// Every date range registers under the same key, so only the first registration in a
 			// request takes effect.
-			if (pType == ParameterType.DateRange)
+			if (pType == ParameterType.StartTime)
 			{	userControl.RegisterStartupScript("StartEndDateTimePickers", 
 				string.Format(DATE_TIME_PICKER, valueControl.ClientID));
 			}

@@ -10,6 +10,7 @@ using SelsaRen.Comply.WebForms.Reports.Exported;
 using SelsaRen.Comply.WebForms.Reports.Options;
 using SelsaRen.Comply.WebForms.Resources;
 using SelsaRen.Comply.Reports.Exporting;
+using SelsaRen.Comply.Reports;
 
 namespace SelsaRen.Comply.WebForms.Reports
 {
@@ -114,26 +115,25 @@ namespace SelsaRen.Comply.WebForms.Reports
 
 		protected void reportViewer_ExportRequested(object sender, ExportRequestedEventArgs e)
 		{
-			var exportedReport = new Comply.Shared.Types.Entities.ExportedReportEntity
-			{
-				Id = Guid.NewGuid(),
-				FileFormat = e.Format,
-				UserName = User.Identity.Name,
-				RequestedDate = DateTime.Now,
-				IsCustom = false,
-				ReportType = (int)ReportInfo.Report,
-				ReportName = ReportInfo.GetTitle()
-			};
-			exportedReport.DocumentFilename = Comply.Shared.Reports.StartExportReportRequest.GetDocumentFilenameStatic(exportedReport.GetBaseName(), exportedReport.RequestedDate, exportedReport.Extension);
-
-			var report = new SelsaRen.Comply.Reports.Common.CommonReport(ReportInfo, true, UserOptionsData.GetManagerContext(User.Identity.Name), User.Identity.Name);
+			var report = new SelsaRen.Comply.Reports.Common.CommonReport(SqlSettings.GetActiveDataSourceConnectionString(), ReportInfo, true, UserOptionsData.GetManagerContext(User.Identity.Name));
 			report.OrderBy_ColumnType = EnumHelper.ToEnum<ColumnType>(ddlOrderByColumn.SelectedValue);
 			report.OrderBy_Descending = bool.Parse(rblOrderByDescending.SelectedValue);
 			report.Parameters = parameters.GetValues();
 
-			var exportModel = new ExportModelWeb(User.Identity.Name);
-			exportModel.ExportReport(exportedReport, report);
-			e.Id = exportedReport.Id;
+			var exportRequest = new ExportRequest
+			{
+				LocalReport = report.ShowInViewer(new Microsoft.Reporting.WebForms.ReportViewer(), reportViewer.GetPager(), true),
+				Identity = new ExportedReportIdentity
+				{
+					Format = e.Format,
+					Username = User.Identity.Name,
+					RequestedOn = DateTime.Now,
+					IsCustom = false,
+					ReportType = ReportInfo.Report
+				}
+			};
+			e.UniqueExportingKey = exportRequest.Identity.ToString();
+			ExportProcessor.BeginExporting(exportRequest);
 		}
 
 		protected void Page_Load(object sender, EventArgs e)
@@ -146,10 +146,10 @@ namespace SelsaRen.Comply.WebForms.Reports
 					ddlOrderByColumn.DataTextField = "NameForReport";
 					ddlOrderByColumn.DataValueField = "Name";
 					ddlOrderByColumn.DataSource = ReportInfo.OrderByColumns
-						.Where(c => ReportInfo.DisplayColumns[0].Any(o => o.ColumnType == c))
-						.Select(p => Column.Columns[p]);
+						.Where(c => ReportInfo.DisplayColumns[0].Any(o => o.ColumnType == c.Type))
+						.Select(p => Column.Columns[p.Type]);
 					ddlOrderByColumn.DataBind();
-					ddlOrderByColumn.SelectedValue = Column.Columns[ColumnType.Server].Name;
+					ddlOrderByColumn.SelectedValue = Column.Columns[ColumnType.ServerName].Name;
 					rblOrderByDescending.SelectedValue = "true";
 				}
 			}
@@ -198,7 +198,7 @@ namespace SelsaRen.Comply.WebForms.Reports
 
 			var probe = parameterValues.Where(p => p.ParameterType == parameterType).FirstOrDefault();
 			string error = string.Format(SelsaRen.Comply.WebForms.Resources.Messages.RequiredParameterIsMissingAValue_0,
-				Parameter.Dictionary[parameterType].Name);
+				SelsaRen.Comply.Reports.Common.Parameter.Dictionary[parameterType].Name);
 			
 			if (!valueFound || probe.Value == null)
 			{
@@ -245,14 +245,14 @@ namespace SelsaRen.Comply.WebForms.Reports
 
 		void LoadReport()
 		{
-			var report = new SelsaRen.Comply.Reports.Common.CommonReport(ReportInfo, false, UserOptionsData.GetManagerContext(User.Identity.Name), User.Identity.Name);
+			var report = new SelsaRen.Comply.Reports.Common.CommonReport(SqlSettings.GetActiveDataSourceConnectionString(), ReportInfo, false, UserOptionsData.GetManagerContext(User.Identity.Name));
 			report.OrderBy_ColumnType = EnumHelper.ToEnum<ColumnType>(ddlOrderByColumn.SelectedValue);
 			report.OrderBy_Descending = bool.Parse(rblOrderByDescending.SelectedValue);
 			report.Parameters = parameters.GetValues();
 
 			reportViewer.Visible = true;
 
-			report.ShowInViewer(reportViewer.ReportViewer, reportViewer.GetPager(), false, false);
+			report.ShowInViewer(reportViewer.ReportViewer, reportViewer.GetPager(), false);
 			if (report.Pager.NavigationRequired)
 			{
 				reportViewer.GoToPage(report.Pager.CurrentPage);
@@ -317,7 +317,7 @@ namespace SelsaRen.Comply.WebForms.Reports
 
 		Pager GetPagerWithTotalRows()
 		{
-			var report = new SelsaRen.Comply.Reports.Common.CommonReport(ReportInfo, false, UserOptionsData.GetManagerContext(User.Identity.Name), User.Identity.Name);
+			var report = new SelsaRen.Comply.Reports.Common.CommonReport(SqlSettings.GetActiveDataSourceConnectionString(), ReportInfo, false, UserOptionsData.GetManagerContext(User.Identity.Name));
 			report.OrderBy_ColumnType = EnumHelper.ToEnum<ColumnType>(ddlOrderByColumn.SelectedValue);
 			report.OrderBy_Descending = bool.Parse(rblOrderByDescending.SelectedValue);
 			report.Parameters = parameters.GetValues();

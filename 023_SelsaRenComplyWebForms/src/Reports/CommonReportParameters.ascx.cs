@@ -67,9 +67,9 @@ namespace SelsaRen.Comply.WebForms.Reports
 
 			switch(parameterType)
 			{
-				case ParameterType.Dates:
+				case ParameterType.StartTime:
 					bool badFormat = false;
-					var control = m_parameterControls[ParameterType.Dates];
+					var control = m_parameterControls[ParameterType.StartTime];
 
 					// The dictionary only holds the dates that parsed, so an empty start or end
 					// just skips the range check below.
@@ -180,11 +180,11 @@ namespace SelsaRen.Comply.WebForms.Reports
 				int parameters = 0;
 
 				// Get all the parameters except the operation type.
-				var range = ReportInfo.Parameters.Where(p => p.ParameterType != ParameterType.OperationType);
+				var range = ReportInfo.Parameters.Where(p => p.ParameterType != ParameterType.Operation);
 				// Dates takes two slots in the layout (presumably start and end rows), so it is
 				// counted twice here and in the loop below.
 				int parameterControlCount = range.Count();
-				if (ReportInfo.Parameters.Any(p => p.ParameterType == ParameterType.Dates))
+				if (ReportInfo.Parameters.Any(p => p.ParameterType == ParameterType.StartTime))
 				{
 					parameterControlCount++;
 				}
@@ -200,10 +200,10 @@ namespace SelsaRen.Comply.WebForms.Reports
 					m_parameterControls.Add(item.ParameterType, newControl);
 
 					// Always true, because range already excludes OperationType.
-					if (item.ParameterType != ParameterType.OperationType)
+					if (item.ParameterType != ParameterType.Operation)
 					{
 						parameters++;
-						if (item.ParameterType == ParameterType.Dates)
+						if (item.ParameterType == ParameterType.StartTime)
 						{
 							parameters++;
 						}
@@ -226,11 +226,11 @@ namespace SelsaRen.Comply.WebForms.Reports
 					ParametersContainer.Cells.Add(nextCell);
 				}
 
-				if (ReportInfo.Parameters.Any(p => p.ParameterType == ParameterType.OperationType))
+				if (ReportInfo.Parameters.Any(p => p.ParameterType == ParameterType.Operation))
 				{
 					// The operation filter is declared in the markup rather than created, but it
 					// is registered here so GetValues reports it like the other parameters.
-					m_parameterControls.Add(ParameterType.OperationType, operationFilter);
+					m_parameterControls.Add(ParameterType.Operation, operationFilter);
 				}
 				else
 				{
@@ -252,7 +252,7 @@ namespace SelsaRen.Comply.WebForms.Reports
 				{
 					ParameterType = ctl.Key,
 					Value = GetControlValue(ctl.Value, ctl.Key),
-					SelectedOperations = (ctl.Key == ParameterType.OperationType) ? 
+					SelectedOperations = (ctl.Key == ParameterType.Operation) ? 
 						((OperationFilter)ctl.Value).SelectedOperations.ToList() : 
 						null
 				}).ToList();
@@ -279,24 +279,23 @@ namespace SelsaRen.Comply.WebForms.Reports
 			{
 				return ((DropDownList)control).SelectedValue;
 			}
-			else if (parameterType == ParameterType.Dates)
+			else if (parameterType == ParameterType.StartTime)
 			{
 				bool badFormat = false;
 				// The format flag is dropped here; GetErrorMessages is where bad formats are
 				// reported.
 				return GetStartEndDateValues(control, out badFormat);
 			}
-			else if (parameterType == ParameterType.OperationType)
+			else if (parameterType == ParameterType.Operation)
 			{
 				return ((OperationFilter)control).SelectedOperations;
 			}
-			else if(parameterType == ParameterType.EventSources)
+			else if(parameterType == ParameterType.EventSource)
 			{
 				var cbl = (CheckBoxList)control;
-				var eventSourceParameterValue = new EventSourceParameterValue();
-				// AtAGlance reports pass true to the event source list's initialisation, unlike
+				// The reports that show internal events pass true to the event source list, unlike
 				// other reports.
-				eventSourceParameterValue.InitEventSourceParameterValue(ReportInfo.Report == ReportType.AtAGlance);
+				var eventSourceParameterValue = new EventSourceParameterValue((ReportInfo.Report == ReportType.AuditIntegrityChecks || ReportInfo.Report == ReportType.AuditSettingsHistory));
 
 				foreach(ListItem item in cbl.Items)
 				{

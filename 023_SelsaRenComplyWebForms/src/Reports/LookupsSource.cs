@@ -29,7 +29,7 @@ namespace SelsaRen.Comply.WebForms.Reports
 				if (typeof window.Lookups === 'undefined') {{
 					window.Lookups = new Object();
 				}};
-				window.Lookups.{0} = [{1}];".With(columnType, string.Join(",", data.Select(d => "'{0}'".With(HttpUtility.JavaScriptStringEncode(d))).ToArray()));
+				window.Lookups.{0} = [{1}];".FormatWith(columnType, string.Join(",", data.Select(d => "'{0}'".FormatWith(HttpUtility.JavaScriptStringEncode(d))).ToArray()));
         }
 
         ColumnType GetColumnType(HttpContext context)
@@ -46,7 +46,7 @@ namespace SelsaRen.Comply.WebForms.Reports
             }
             if (!Column.Columns[columnType].IsAutocomplete)
             {
-                throw new System.ApplicationException("ColumnType {0} is not supported as a lookup".With(columnType));
+                throw new System.ApplicationException("ColumnType {0} is not supported as a lookup".FormatWith(columnType));
             }
             return columnType;
         }

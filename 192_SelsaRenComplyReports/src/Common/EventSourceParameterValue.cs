@@ -36,6 +36,11 @@ namespace SelsaRen.Comply.Reports.Common
 
         public List<EventSourceParameterItem> EventSourceItems { get; set; }
 
+        public IEnumerable<EventSources> SelectedEventSources
+        {
+            get { return EventSourceItems.Where(i => i.IsSelected).Select(i => i.EventSource); }
+        }
+
         /// <summary>
         /// The source named eventSourceText (as EventSourceName shows it).
         /// </summary>

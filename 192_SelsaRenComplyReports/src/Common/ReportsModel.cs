@@ -188,7 +188,7 @@ namespace SelsaRen.Comply.Reports.Common
         {
             if (m_userOptionsLoaded == false)
             {
-                UserOptions = new UserOptionsViewModel(UserOptionsData.Load(null));
+                UserOptions = new UserOptionsViewModel(UserOptionsData.Load());
                 m_userOptionsLoaded = true;
             }
         }

@@ -13,6 +13,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
     using SelsaRen.Comply.Reports.Common.Resources;
     using SelsaRen.Comply.Shared.Helpers;
     using SelsaRen.Comply.Reports.Custom;
+    using SelsaRen.Comply.Reports;
     using SelsaRen.Comply.Reports.Exporting;
     using SelsaRen.Comply.Reports.Shared.Columns;
     using SelsaRen.Comply.Shared.Types.Entities;
@@ -50,7 +51,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
                 ddlOrderByColumn.DataBind();
                 // Default order is newest server time first, matching the "true" descending choice
                 // below.
-                ddlOrderByColumn.SelectedValue = Column.Columns[ColumnType.ServerDateTime].Name;
+                ddlOrderByColumn.SelectedValue = Column.Columns[ColumnType.StartTime].Name;
                 rblOrderByDescending.SelectedValue = "true";
             }
 
@@ -101,9 +102,9 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
       
         private void LoadReport()
         {
-            var customReport = new SelsaRen.Comply.Reports.Custom.CustomReport(GetDefinition(), false, UserOptionsData.GetManagerContext(User.Identity.Name), User.Identity.Name);
+            var customReport = new SelsaRen.Comply.Reports.Custom.CustomReport(SqlSettings.GetActiveDataSourceConnectionString(), GetDefinition(), false, UserOptionsData.GetManagerContext(User.Identity.Name));
             reportViewer.Visible = true;          
-            customReport.ShowInViewer(reportViewer.ReportViewer, reportViewer.GetPager(), false, false);
+            customReport.ShowInViewer(reportViewer.ReportViewer, reportViewer.GetPager(), false);
             
             // The report may move the pager, for example when the requested page is past the end,
             // so the viewer is synced to the page actually shown.
@@ -145,26 +146,23 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
         {
             // Export runs with a fresh id that the viewer gets back through the event args to
             // follow the exported document.
-            var entity = new ExportedReportEntity
+            var exportRequest = new ExportRequest
             {
-                Id = Guid.NewGuid(),
-                FileFormat = e.Format,
-                UserName = User.Identity.Name,
-                RequestedDate = DateTime.Now,
-                IsCustom = true,
-                ReportName = SelsaRen.Comply.Reports.Common.Resources.Titles.Custom,
+                Identity = new ExportedReportIdentity
+                {
+                    Format = e.Format,
+                    Username = User.Identity.Name,
+                    RequestedOn = DateTime.Now,
+                    IsCustom = true
+                }
             };
 
-            entity.DocumentFilename =
-                SelsaRen.Comply.Shared.Reports.StartExportReportRequest.GetDocumentFilenameStatic(
-                    entity.GetBaseName(), entity.RequestedDate, entity.Extension);
+            e.UniqueExportingKey = exportRequest.Identity.ToString();
 
-            e.Id = entity.Id;
-
-            // The second argument is true here and false for on-screen viewing.
-            var customReport = new SelsaRen.Comply.Reports.Custom.CustomReport(GetDefinition(), true, UserOptionsData.GetManagerContext(User.Identity.Name), User.Identity.Name);
-            var exportModel = new ExportModelWeb(User.Identity.Name);
-            exportModel.ExportReport(entity, customReport);
+            // The third argument is true here and false for on-screen viewing.
+            var customReport = new SelsaRen.Comply.Reports.Custom.CustomReport(SqlSettings.GetActiveDataSourceConnectionString(), GetDefinition(), true, UserOptionsData.GetManagerContext(User.Identity.Name));
+            exportRequest.LocalReport = customReport.ShowInViewer(new Microsoft.Reporting.WebForms.ReportViewer(), reportViewer.GetPager(), true);
+            ExportProcessor.BeginExporting(exportRequest);
         }
 
         public Stream GetUploadedFile()
@@ -311,7 +309,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
         /// </summary>
         private Pager GetPagerWithTotalRows() 
         {
-            var customReport = new SelsaRen.Comply.Reports.Custom.CustomReport(GetDefinition(), false, UserOptionsData.GetManagerContext(User.Identity.Name), User.Identity.Name);
+            var customReport = new SelsaRen.Comply.Reports.Custom.CustomReport(SqlSettings.GetActiveDataSourceConnectionString(), GetDefinition(), false, UserOptionsData.GetManagerContext(User.Identity.Name));
             customReport.UpdateTotalRows(reportViewer.GetPager());
             return customReport.Pager;
         }

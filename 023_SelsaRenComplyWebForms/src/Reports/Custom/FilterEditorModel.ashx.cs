@@ -82,8 +82,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
 					return null;
 				case ColumnType.EventSource:
 					{
-						var eventSources = new EventSourceParameterValue();
-						eventSources.InitEventSourceParameterValue(true);
+						var eventSources = new EventSourceParameterValue(true);
 
 						// The doubled braces are there because string.Format is not applied to
 						// defString, so they are written out as "{{" and "}}" in the script.

@@ -16,6 +16,7 @@ namespace SelsaRen.Comply.Reports.Common.Enums
       ObjectName,
       TextData,
       Operation,
-      ExtendedProperty
+      ExtendedProperty,
+      EventSource
    }
 }

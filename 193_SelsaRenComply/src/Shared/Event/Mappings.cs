@@ -202,6 +202,7 @@ namespace SelsaRen.Comply.Shared.Event
 
 			AllOperationTypes = new HashSet<OperationType>(OperationMapList.Select(m => m.Operation));
 			OperationTypeFriendlyName = AllOperationTypes.ToDictionary(o => o, o => o.ToString().AddSpaceBetweenWords());
+			OperationCategoryFriendlyName = Enum.GetValues(typeof(OperationCategory)).Cast<OperationCategory>().ToDictionary(c => c, c => c.ToString().AddSpaceBetweenWords());
 			ServerOperationTypes = new HashSet<OperationType>(OperationMapList.Where(m => m.IsServerOperation).Select(m => m.Operation));
 			DatabaseOperationTypes = new HashSet<OperationType>(OperationMapList.Where(m => m.IsDatabaseOperation).Select(m => m.Operation));
 			DatabaseOperationTypesBA = new HashSet<OperationType> { OperationType.Insert, OperationType.Update, OperationType.Delete };
@@ -220,6 +221,11 @@ namespace SelsaRen.Comply.Shared.Event
 				{
 					OperationTypePerSubCategory[subCategory] = new HashSet<OperationType>(OperationMapList.Where(m => m.SubCategory == subCategory).Select(m => m.Operation));
 				}
+			}
+			SubCategoryPerOperationType = new Dictionary<OperationType, OperationSubCategory>();
+			foreach (var map in OperationMapList.Where(m => m.SubCategory != OperationSubCategory.None))
+			{
+				SubCategoryPerOperationType[map.Operation] = map.SubCategory;
 			}
 
 			// The ObjectType column of SQL Trace: the two characters of the sys.objects type code,

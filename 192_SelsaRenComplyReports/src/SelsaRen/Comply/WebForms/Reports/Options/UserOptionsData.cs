@@ -75,13 +75,14 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 		}
 
         
-		private static void SaveToDatabase(UserOptionsData instance, ComplyDbManager manager = null)
+		private static void SaveToDatabase(UserOptionsData instance, ComplyDbManager manager = null, string username = null)
 		{
             manager = manager ?? SqlSettings.GetNewDbManager();
+            username = username ?? Shared.Helpers.Utils.GetCurrentUsername();
 			// Reset clears filters left on this shared manager before the per-user filter is
 			// added.
 			manager.UserOptions.Reset();
-            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Shared.Helpers.Utils.GetCurrentUsername());
+            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, username);
 			var user_options_db = manager.UserOptions.FirstOrDefault();
 
 
@@ -90,7 +91,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 			if(user_options_db == null) {
 				user_options_db = new UserOptionsEntity();
                 user_options_db.Id = System.Guid.NewGuid();
-                user_options_db.UserName = Shared.Helpers.Utils.GetCurrentUsername();
+                user_options_db.UserName = username;
 				manager.UserOptions.Add(user_options_db);
 			}
 
@@ -102,9 +103,22 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 
 		public static UserOptionsData LoadFromDatabase(ComplyDbManager manager = null)
 		{
+			return LoadFromDatabase(manager, Shared.Helpers.Utils.GetCurrentUsername());
+		}
+
+		/// <summary>
+		/// The options of the user named (the web reports' signed-in user); the first read writes the defaults for them.
+		/// </summary>
+		public static UserOptionsData Load(string username)
+		{
+			return LoadFromDatabase(null, username);
+		}
+
+		private static UserOptionsData LoadFromDatabase(ComplyDbManager manager, string username)
+		{
             manager = manager ?? SqlSettings.GetNewDbManager();
 			manager.UserOptions.Reset();
-            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, Shared.Helpers.Utils.GetCurrentUsername());
+            manager.UserOptions.AppendFilter(uo => uo.UserName, EntitySetFilterConstants.Equal, username);
 			var user_options_db = manager.UserOptions.FirstOrDefault();
 
 			if (user_options_db == null)
@@ -112,7 +126,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 				// Two separate default objects are built, so the data source is looked up twice
 				// and the saved one is not the returned one.
 				var uo = GetDefaultUserOptions();
-				SaveToDatabase(GetDefaultUserOptions(), manager);
+				SaveToDatabase(GetDefaultUserOptions(), manager, username);
 				LogHelper.Log("Written a new user options record with default values.");
 				return uo;
 			}
@@ -134,11 +148,26 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
             SaveToDatabase(this, manager);
         }
 
+        public void Save(string username)
+        {
+            SaveToDatabase(this, null, username);
+        }
+
 		public static ManagerContext GetManagerContext()
 		{
-			var manager = SqlSettings.GetNewDbManager();
-			var user_options = Load(manager);
+			return GetManagerContext(Load(SqlSettings.GetNewDbManager()));
+		}
 
+		/// <summary>
+		/// The report context (time zone, date format, case) of the options of the user named.
+		/// </summary>
+		public static ManagerContext GetManagerContext(string username)
+		{
+			return GetManagerContext(Load(username));
+		}
+
+		private static ManagerContext GetManagerContext(UserOptionsData user_options)
+		{
 			return new ManagerContext
 			{
 				ShowTimeAsUtc = user_options.ShowTimeAsUtc,
