@@ -126,5 +126,41 @@ namespace ComplyReports.Tests
             Assert.Contains("Please specify a name.", answer);
             Assert.DoesNotContain("Please specify a server", answer);
         }
+
+        // The start page's redirect, followed, reaches the common reports listed by category (the repository unread here:
+        // the master page says so).
+        [Fact]
+        public void StartPage_LeadsToTheCommonReportsListedByCategory()
+        {
+            Assert.Equal(302, m_site.Send("/Default.aspx", out _, out string location));
+            Assert.Equal(200, m_site.Send(location, out string page, out _));
+
+            Assert.Contains("Error: Can't read SelsaRen Audit configuration.", page);
+            Assert.Matches("<h3>Change and Activity Auditing</h3>\\s*<div><a href='/Reports/Common/CommonReport.aspx\\?Report=DMLHistory'>DML history</a>", page);
+        }
+
+        // A report's page renders its parameters: the period's date and time boxes, a text box per name and the operation tree.
+        [Fact]
+        public void CommonReport_RendersTheParameterControlsOfTheReport()
+        {
+            Assert.Equal(200, m_site.Send("/Reports/Common/CommonReport.aspx?Report=DDLHistory", out string page, out _));
+
+            Assert.Contains("<h2>DDL history</h2>", page);
+            Assert.Contains("value=\"00:00:00.000\" name=\"ctl00$cphMain$parameters$Param0StartTime\"", page);
+            Assert.Contains("class=\"ParametersTextBox servername autocomplete\"", page);
+            Assert.Contains("Create Table", page);
+            Assert.DoesNotContain("Choose a report from the list.", page);
+        }
+
+        // The user options page reads the signed-in user's options through the repository API: here it stops at the connection.
+        [Fact]
+        public void UserOptions_ReadsTheUsersOptionsFromTheRepository()
+        {
+            Assert.Equal(500, m_site.Send("/Reports/Options/UserOptions.aspx", out string page, out _));
+
+            Assert.Contains("SqlException", page);
+            Assert.Contains("UserOptionsData.Load (System.String username)", page);
+            Assert.Contains("UserOptions.LoadOptions ()", page);
+        }
     }
 }
