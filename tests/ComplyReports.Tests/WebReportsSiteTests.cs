@@ -139,7 +139,8 @@ namespace ComplyReports.Tests
             Assert.Matches("<h3>Change and Activity Auditing</h3>\\s*<div><a href='/Reports/Common/CommonReport.aspx\\?Report=DMLHistory'>DML history</a>", page);
         }
 
-        // A report's page renders its parameters: the period's date and time boxes, a text box per name and the operation tree.
+        // A report's page renders its parameters: the period's date and time boxes, a text box per name and the operation tree;
+        // a period that ends before it starts is refused.
         [Fact]
         public void CommonReport_RendersTheParameterControlsOfTheReport()
         {
@@ -150,6 +151,13 @@ namespace ComplyReports.Tests
             Assert.Contains("class=\"ParametersTextBox servername autocomplete\"", page);
             Assert.Contains("Create Table", page);
             Assert.DoesNotContain("Choose a report from the list.", page);
+
+            // generated with the period's end before its start: the page's check answers before any query
+            Assert.Equal(200, m_site.Send("/Reports/Common/CommonReport.aspx?Report=DDLHistory", out string answer, out _, page,
+                "ctl00$cphMain$parameters$Param0StartDate", "12/15/2026", "ctl00$cphMain$parameters$Param0StartTime", "10:00:00",
+                "ctl00$cphMain$parameters$Param0EndDate", "12/14/2026", "ctl00$cphMain$parameters$Param0EndTime", "10:00:00",
+                "ctl00$cphMain$ddlOrderByColumn", "StartTime", "ctl00$cphMain$rblOrderByDescending", "true", "ctl00$cphMain$btnGenerate", "Generate"));
+            Assert.Contains("<div class=\"error\">Date range is invalid. Start date is after end date.</div>", answer);
         }
 
         // The user options page reads the signed-in user's options through the repository API: here it stops at the connection.
