@@ -16,7 +16,7 @@ namespace ComplyReports.Tests
     {
         private readonly Process m_host;
         private readonly string m_site;
-        private readonly CookieContainer m_cookies = new CookieContainer();
+        public readonly CookieContainer Cookies = new CookieContainer();
         public readonly string Root;
 
         public WebReportsSite()
@@ -54,7 +54,7 @@ namespace ComplyReports.Tests
             var request = (HttpWebRequest)WebRequest.Create(url.StartsWith("http") ? url : Root + url);
             request.AllowAutoRedirect = false;
             request.Timeout = 60000;
-            request.CookieContainer = m_cookies;
+            request.CookieContainer = Cookies;
             if (page != null)
             {
                 var form = new List<string>();
@@ -110,13 +110,14 @@ namespace ComplyReports.Tests
             m_site = site;
         }
 
-        // A POST reaches the page as a postback: testing the connection of a data source with no name is answered with the
+        // The session cookie comes back, and a POST reaches the page as a postback: testing the connection of a data source with no name is answered with the
         // check's message (the request signs in no one, the account web.config's empty Admin names).
         [Fact]
         public void DataSourceEdit_PostWithAnEmptyName_AnswersWithItsValidationMessage()
         {
             Assert.Equal(200, m_site.Send("/Reports/Options/DataSourceEdit.aspx", out string page, out _));
             Assert.DoesNotContain("does not have administrator privileges", page);
+            Assert.NotNull(m_site.Cookies.GetCookies(new Uri(m_site.Root))["ASP.NET_SessionId"]);
 
             Assert.Equal(200, m_site.Send("/Reports/Options/DataSourceEdit.aspx", out string answer, out _, page,
                 "__EVENTTARGET", WebReportsSite.FieldName(page, "btnTestConnection"),
