@@ -66,7 +66,7 @@ namespace SelsaRen.Comply.Reports.Exporting
             {
                 var request = Message.StartExportReportRequest;
                 var definition = Serialization.FromXmlString<CliReportDefinition>(request.ReportDefinitionXml);
-                var context = definition.UserOptions.GetManagerContextData();
+                var context = SelsaRen.Comply.WebForms.Reports.Options.UserOptionsData.GetManagerContext(definition.UserOptions);
 
                 if (definition.IsCustom)
                 {

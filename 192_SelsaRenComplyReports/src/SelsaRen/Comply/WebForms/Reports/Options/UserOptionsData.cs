@@ -166,7 +166,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
 			return GetManagerContext(Load(username));
 		}
 
-		private static ManagerContext GetManagerContext(UserOptionsData user_options)
+		internal static ManagerContext GetManagerContext(UserOptionsData user_options)
 		{
 			return new ManagerContext
 			{
