@@ -13,6 +13,7 @@ namespace SelsaRen.Common.DocumenterConsole
         private static int Main(string[] args)
         {
             ProductInfo.Instance.Initialize(SelsaRenProductId.Doc, Assembly.GetExecutingAssembly().GetName().Version);
+            DocCommon.GuiMode = false;
             return new DocConsole(new DocProject()).Process(args);
         }
     }

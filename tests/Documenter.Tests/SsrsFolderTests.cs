@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using SelsaRen.Common.Documenter.Classes;
+using SelsaRen.Common.Documenter.Classes.DataSources;
 using SelsaRen.Common.Documenter.Classes.Objects.Ssrs;
 using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems;
 using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems.Base;
@@ -10,6 +12,7 @@ using SelsaRen.Common.Documenter.SsrsGenerators;
 using SSRSLoader;
 using SSRSLoader.Factories;
 using SSRSLoader.Interfaces.CatalogItems;
+using SelsaRen.Common.Misc;
 using Xunit;
 
 namespace Documenter.Tests
@@ -77,6 +80,32 @@ namespace Documenter.Tests
 			Assert.Contains("Orders by customer", html);
 			Assert.Contains("SELECT OrderId FROM dbo.Orders", html);
 			Assert.Contains("Title", html);
+		}
+
+		[Fact]
+		public void AProjectNamingAFolderOfReportsDocumentsEachOfThem()
+		{
+			ProductInfo.Instance.Initialize(SelsaRenProductId.Test, new Version(1, 0));
+			var instance = new LocalInstance { SsrsItems = new System.Collections.Generic.List<SsrsItem>() };
+			var source = new DataSourceSsrsLocal(new System.Collections.Generic.List<SsrsItem> { instance.AddItemByPath(m_folder) }, new DocConnectionInfo { Type = SourceType.SsrsLocal });
+			string projectFile = m_folder + ".axdoc";
+			var project = new DocProject();
+			source.Initialize(project);
+			DataSourceManager.Instance.AddDataSource(source);
+			try
+			{
+				project.Save(projectFile);
+				var generator = new DocumentGenerator(m_folder + ".out") { FullProgressInfo = new DocProgress() };
+				Assert.True(generator.GenerateDocumentation(projectFile));
+				Assert.Empty(DocumentGenerator.Errors);
+				Assert.Equal(new[] { "Customers", "Orders" }, DocumentGenerator.Reports.Select(r => r.Name).OrderBy(n => n));
+				Assert.Contains("Customers", generator.ToHtml());
+			}
+			finally
+			{
+				DataSourceManager.Instance.RemoveDataSource(source);
+				File.Delete(projectFile);
+			}
 		}
 	}
 }

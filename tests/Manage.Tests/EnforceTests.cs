@@ -52,6 +52,9 @@ namespace Manage.Tests
 				Assert.True(c.CanCompile(loaded, loaded.Condition, ConditionLanguage.CSharp, SqlObjectTypeScope.Database, out errors));
 				Assert.False(c.CanCompile(loaded, "ActiveObject.NoSuchMember();", ConditionLanguage.CSharp, SqlObjectTypeScope.Database, out errors));
 				Assert.NotEmpty(errors);
+				// a VB condition with an error is refused with the compiler's message, whether the compiler ran or failed to start
+				EnforceRulePrincipal vb = c.Rules.Cast<EnforceRulePrincipal>().Single(r => r.Name == "No xp_ prefix");
+				Assert.Throws<EnforceException>(() => vb.SetCondition("If Then RaiseViolation(", true));
 			}
 			finally
 			{

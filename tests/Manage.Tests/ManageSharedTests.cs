@@ -188,5 +188,14 @@ namespace Manage.Tests
             var error = Assert.Throws<ServerInstanceException>(() => ConnectionHelper.Connect(new ServerInstance { Type = InstanceType.Undefined }));
             Assert.Equal(ServerStatus.Unknown, ServerInstanceHelper.GetServerStatus(error));
         }
+
+        [Fact]
+        public void JobForADefaultInstanceConnectsToTheMachineAlone()
+        {
+            // as the add-server form stores a plain server name: no instance part
+            var info = new SqlConnectionInfo(new SqlInstanceAddressInfo("127.0.0.1"), "master", new SqlConnectionParams(SqlServerAuthenticationEnum.Windows, new LoginInfo()));
+            var builder = new System.Data.SqlClient.SqlConnectionStringBuilder(DatabaseConnection.GetConnectionString(info));
+            Assert.Equal("127.0.0.1", builder.DataSource);
+        }
     }
 }

@@ -120,7 +120,19 @@ namespace SelsaRen.Common.Documenter.Helpers
                     Run(new SsasServerGenerator { Server = ssasDatasources[i] });
                 }
 
-                // the report servers' items were read into the writer's lists while the project file was loaded
+                // the report servers' items were read into the writer's lists while the project file was loaded; the
+                // local report folders' and files' are read here
+                foreach (SsrsDataSource local in ssrsDatasources)
+                {
+                    try
+                    {
+                        local.InitializeDatasource(this);
+                    }
+                    catch (Exception ex)
+                    {
+                        AddError(ex);
+                    }
+                }
                 Run(new ReportsGenerator(Reports), Reports.Count > 0);
                 Run(new SharedDataSourcesGenerator(DataSources), Options.SsrsOptions.SharedDataSources && DataSources.Count > 0);
                 Run(new SharedDataSetsGenerator(SharedDataSets), Options.SsrsOptions.SharedDatasets && SharedDataSets.Count > 0);

@@ -103,8 +103,7 @@ namespace SelsaRen.Manage.Shared.Info
         {
             get
             {
-                // Unlike FullAddress, only "(local)" leaves out the instance part here.
-                if (InstanceName == "(local)") return MachineAddress;
+                if (string.IsNullOrEmpty(InstanceName) || InstanceName == "(local)") return MachineAddress;
 
                 return $"{MachineAddress}\\{InstanceName}";
             }

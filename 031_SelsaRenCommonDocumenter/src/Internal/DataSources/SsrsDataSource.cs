@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using SelsaRen.Common.Documenter.Helpers;
+using SSRSLoader;
+using SSRSLoader.Factories;
+using SSRSLoader.Interfaces.CatalogItems.Base;
 
 namespace SelsaRen.Common.Documenter.Internal.DataSources
 {
@@ -16,6 +21,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
         private static List<string> m_servers = new List<string>();
 
         private string m_server;
+        private readonly List<string> m_paths = new List<string>();
 
         internal override GetConnectionOptions GetConnectionOptionsEvent { get; set; }
 
@@ -61,8 +67,21 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
         {
         }
 
+        /// <summary>
+        /// Reads the report files of this node's folders and items through the local agent into the
+        /// writer's lists, as the server sources do with a server's catalog.
+        /// </summary>
         internal override void InitializeDatasource(DocumentGenerator generator)
         {
+            foreach (string path in m_paths)
+            {
+                bool folder = IsFolder(path);
+                var agent = AgentFactory.Construct(new AgentConfiguration() { Uri = folder ? path : Path.GetDirectoryName(path) });
+                foreach (ICatalogItem item in agent.RootCatalogItems.Where(i => folder || string.Equals(Path.GetFullPath(i.Path), Path.GetFullPath(path), StringComparison.OrdinalIgnoreCase)))
+                {
+                    SsrsNativeDataSource.FillCatalogItemLists(item);
+                }
+            }
         }
 
         /*
@@ -94,6 +113,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
                     case XmlTags.ITEM:
 
                         string name = opt.Attributes[XmlTags.PATH].Value;
+                        m_paths.Add(name);
 
                         // Every item also goes into m_allItemsSelection. That list keeps the file
                         // order across folders and items combined.

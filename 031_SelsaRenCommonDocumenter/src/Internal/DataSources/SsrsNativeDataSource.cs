@@ -69,7 +69,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
         /// walks its children. Because the walk is recursive, deep trees use a deep call stack.
         /// Items that match none of the types are still descended into.
         /// </summary>
-        private static void FillCatalogItemLists(ICatalogItem catalogItem)
+        internal static void FillCatalogItemLists(ICatalogItem catalogItem)
         {
             if (catalogItem is IFolder)
             {

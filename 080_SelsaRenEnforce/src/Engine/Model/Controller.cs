@@ -1468,8 +1468,8 @@ namespace SelsaRen.Enforce.Engine.Model
         /// <summary>
         /// Compiles the script with the rule's cached per-language host and reports whether the
         /// compiler returned 0. Multi rules compile against the type of their first MultiObjects
-        /// entry. Any exception, including one from an empty MultiObjects, gives false with errors
-        /// left null.
+        /// entry. Any exception, including one from an empty MultiObjects, gives false with the
+        /// exception's message as the one error.
         /// </summary>
         public bool CanCompile(EnforceRulePrincipal aRule, string aScript, ConditionLanguage aLanguage, SqlObjectTypeScope anObjTypeValue, out CompilerErrorCollection errors)
         {
@@ -1485,9 +1485,10 @@ namespace SelsaRen.Enforce.Engine.Model
                 result = compiler.NativeCompilerReturnValue == 0;
                 errors = compiler.Errors;
             }
-            catch
+            catch (Exception ex)
             {
                 result = false;
+                errors = new CompilerErrorCollection { new CompilerError { ErrorText = ex.Message } };
             }
             return result;
         }
