@@ -14,7 +14,9 @@ namespace SelsaRen.Common.DocumenterConsole
         {
             ProductInfo.Instance.Initialize(SelsaRenProductId.Doc, Assembly.GetExecutingAssembly().GetName().Version);
             DocCommon.GuiMode = false;
-            return new DocConsole(new DocProject()).Process(args);
+            // the console the run's progress lines are written through
+            DocCommon.AppConsole = new DocConsole(new DocProject());
+            return DocCommon.AppConsole.Process(args);
         }
     }
 }

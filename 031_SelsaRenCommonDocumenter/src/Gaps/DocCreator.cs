@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using SelsaRen.Common.Documenter.Classes.DbSnapshots;
@@ -50,24 +51,48 @@ namespace SelsaRen.Common.Documenter.Classes
             var hhp = new ChmHhp(files, options, m_project);
             try
             {
+                // the pages are written into the intermediary folder (its folders made, the style, script and images
+                // copied from the templates), each server's and database's pages into folders of their own
+                if (!files.InitOutputDirectory())
+                    return false;
                 index.Init();
                 m_status.StartStep(options.Title, m_project.Servers.Count + m_project.Snapshots.Count, false);
                 foreach (Instance server in m_project.Servers)
                 {
                     Check();
                     server.Reload(m_status);
+                    if (!files.InitDbEngineOutputDirectory(server.ServerName))
+                        return false;
                     server.DocumentServerObjects(toc, hhp, files, index, m_status);
-                    foreach (LiveDatabase database in server.Databases.Values)
-                        DocumentDatabase(database, options, files, toc, index, glossary);
+                    foreach (KeyValuePair<string, LiveDatabase> database in server.Databases)
+                    {
+                        if (!files.InitDbOutputDirectory(database.Key))
+                            return false;
+                        DocumentDatabase(database.Value, options, files, toc, index, glossary);
+                        hhp.AddDb();
+                    }
                 }
+                var snapshotIndex = new ChmPageIndex(files, options);
                 foreach (DbSnapshot snapshot in m_project.Snapshots)
                 {
                     Check();
                     snapshot.Reload(m_status);
+                    // a snapshot's objects name the server and database it was taken from, and their pages go there
+                    if (!files.InitDbEngineOutputDirectory(snapshot.DatabaseInfo.ServerName) || !files.InitDbOutputDirectory(snapshot.DatabaseInfo.DatabaseName))
+                        return false;
                     DocumentDatabase(snapshot, options, files, toc, index, glossary);
+                    hhp.AddDb();
+                    snapshotIndex.AddDbSnapshot(snapshot);
                 }
+                if (m_project.Snapshots.Count > 0)
+                    snapshotIndex.PrepareSnapshots();
                 index.Prepare();
+                hhp.Prepare(m_project.Servers.Count > 0 ? SourceType.DbEngine : SourceType.DbSnapshot);
                 StatusReporting.FinishStep();
+                // HTML output is the intermediary folder copied to the output folder; a help file would be compiled
+                // from it by the Windows help compiler (hhc.exe), which is not part of the program
+                if (options.OutputOptions.Options == OutputFormatEnum.Html)
+                    DocFiles.CopyDirectory(files.ResultPath, options.HtmlPath);
                 return true;
             }
             catch (UserBrokenProcessException ex)
