@@ -12,7 +12,8 @@ namespace Documenter.Tests
 {
 	/// <summary>
 	/// The documenter's command line run as a user runs it (the program in the output folder, its page templates beside
-	/// it): an HTML run over a database snapshot, and a run that meets an error.
+	/// it): an HTML run over a database snapshot, a run that meets an error, and a compiled-help run, which needs the
+	/// Windows help compiler.
 	/// </summary>
 	public class HtmlRunTests : IDisposable
 	{
@@ -46,11 +47,11 @@ namespace Documenter.Tests
 			Directory.Delete(m_folder, true);
 		}
 
-		private int Run(out string output)
+		private int Run(out string output, string type = "Html")
 		{
 			string program = Path.Combine(Path.GetDirectoryName(typeof(DocConsole).Assembly.Location), "SelsaRen.Common.DocumenterConsole.exe");
-			var start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"/pr:{4}\" \"/dbsnp:{1}\" /ot:Html /on:Sales \"/od:{2}\" \"/ifl:{3}\"", program,
-				Path.Combine(m_folder, "Sales.axsnp"), Path.Combine(m_folder, "out"), Path.Combine(m_folder, "work"), Path.Combine(m_folder, "Sales.axdoc")))
+			var start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"/pr:{4}\" \"/dbsnp:{1}\" /ot:{5} /on:Sales \"/od:{2}\" \"/ifl:{3}\"", program,
+				Path.Combine(m_folder, "Sales.axsnp"), Path.Combine(m_folder, "out"), Path.Combine(m_folder, "work"), Path.Combine(m_folder, "Sales.axdoc"), type))
 			{
 				UseShellExecute = false,
 				RedirectStandardOutput = true,
@@ -89,6 +90,13 @@ namespace Documenter.Tests
 
 			Assert.Equal((int) ReturnValues.GENERAL_ERROR, Run(out string output));
 			Assert.Contains("Error.", output);
+		}
+
+		[Fact]
+		public void ACompiledHelpRunStopsWithoutTheHelpCompiler()
+		{
+			Assert.Equal((int) ReturnValues.GENERAL_ERROR, Run(out string output, "Chm"));
+			Assert.Contains("hhc.exe", output);
 		}
 	}
 }

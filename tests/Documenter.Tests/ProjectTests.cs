@@ -42,5 +42,27 @@ namespace Documenter.Tests
 				File.Delete(file);
 			}
 		}
+
+		[Fact]
+		public void AProjectOfThisVersionIsReadInItsOwnFormat()
+		{
+			// a file of a version before 2015 stores the page size by name; a newer one by its number
+			ProductInfo.Instance.Initialize(SelsaRenProductId.Test, new Version(2020, 1));
+			string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".axdoc");
+			try
+			{
+				var project = new DocProject();
+				project.Options.PageSize = SelsaRen.Common.Documenter.PageSize.Letter;
+				project.Save(file);
+
+				var loaded = new DocProject();
+				Assert.True(loaded.LoadFromFile(file));
+				Assert.Equal(SelsaRen.Common.Documenter.PageSize.Letter, loaded.Options.PageSize);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
 	}
 }

@@ -379,7 +379,7 @@ namespace SelsaRen.Common.Documenter.Classes
 			node.AppendChild(root);
 			root.InnerXml = xml.InnerXml;
 			return ImportProfileFromXml(node, PartForLoad.All, ObjectType.Assembly,
-				GetParsingVersion(root));
+				GetParsingVersion(xml));
 		}
 
 		public string ImportProfileFromXml(XmlDocument xml, PartForLoad loading, ObjectType ot, int version)

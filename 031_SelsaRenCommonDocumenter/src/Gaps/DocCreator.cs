@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using SelsaRen.Common.Documenter.Classes.DbSnapshots;
 using SelsaRen.Common.Documenter.Classes.Objects;
 using SelsaRen.Common.Documenter.Classes.Options;
+using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Scripting;
 
@@ -89,10 +93,23 @@ namespace SelsaRen.Common.Documenter.Classes
                 index.Prepare();
                 hhp.Prepare(m_project.Servers.Count > 0 ? SourceType.DbEngine : SourceType.DbSnapshot);
                 StatusReporting.FinishStep();
-                // HTML output is the intermediary folder copied to the output folder; a help file would be compiled
-                // from it by the Windows help compiler (hhc.exe), which is not part of the program
+                // HTML output is the intermediary folder copied to the output folder; a help file is compiled from it by
+                // the Windows help compiler (hhc.exe) beside the program
                 if (options.OutputOptions.Options == OutputFormatEnum.Html)
                     DocFiles.CopyDirectory(files.ResultPath, options.HtmlPath);
+                if (options.OutputOptions.Options == OutputFormatEnum.Chm)
+                {
+                    string compiler = Path.Combine(Application.StartupPath, RequiredFiles.HHC_EXE);
+                    if (!File.Exists(compiler))
+                    {
+                        StatusReporting.ReportError(GuiStrings.MissingFile, string.Format(CultureInfo.CurrentCulture,
+                            DocCommon.UpdateStrings(strings.PrereqFileNotFound), RequiredFiles.HHC_EXE, Application.StartupPath));
+                        return false;
+                    }
+                    using (Process compile = Process.Start(new ProcessStartInfo(compiler, "apexdoc.hhp") { WorkingDirectory = files.ResultPath, UseShellExecute = false, CreateNoWindow = true }))
+                        compile.WaitForExit();
+                    File.Copy(files.ChmPath, options.ChmFilePath, true);
+                }
                 return true;
             }
             catch (UserBrokenProcessException ex)
