@@ -72,6 +72,11 @@ namespace SelsaRen.Common.Documenter.Helpers
         /// </summary>
         public bool GenerateDocumentation(string projectFile)
         {
+            // the report lists are the run's own: the report servers' items are read into them while the project loads
+            Folders.Clear();
+            Reports.Clear();
+            SharedDataSets.Clear();
+            DataSources.Clear();
             GeneralHelper.LoadOptions(projectFile, out DocOptions options, out List<ServerDataSource> dbDatasources, out List<SsisDataSource> ssisDatasources,
                 out List<SsasServerDatasource> ssasDatasources, out List<SsrsDataSource> ssrsDatasources, out List<SsrsSharePointDataSource> ssrsSharePointDatasources,
                 out List<SsrsNativeDataSource> ssrsNativeDatasources, out List<DbSnapshotContainerDataSource> dbSnpDatasources, out List<TableauServerDatasource> tableauDatasources,
