@@ -13,7 +13,10 @@ namespace SelsaRen.Common.DocumenterConsole
         private static int Main(string[] args)
         {
             ProductInfo.Instance.Initialize(SelsaRenProductId.Doc, Assembly.GetExecutingAssembly().GetName().Version);
-            return new DocConsole(new DocProject()).Process(args);
+            DocCommon.GuiMode = false;
+            // the console the run's progress lines are written through
+            DocCommon.AppConsole = new DocConsole(new DocProject());
+            return DocCommon.AppConsole.Process(args);
         }
     }
 }

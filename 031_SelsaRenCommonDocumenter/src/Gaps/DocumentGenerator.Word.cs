@@ -72,6 +72,11 @@ namespace SelsaRen.Common.Documenter.Helpers
         /// </summary>
         public bool GenerateDocumentation(string projectFile)
         {
+            // the report lists are the run's own: the report servers' items are read into them while the project loads
+            Folders.Clear();
+            Reports.Clear();
+            SharedDataSets.Clear();
+            DataSources.Clear();
             GeneralHelper.LoadOptions(projectFile, out DocOptions options, out List<ServerDataSource> dbDatasources, out List<SsisDataSource> ssisDatasources,
                 out List<SsasServerDatasource> ssasDatasources, out List<SsrsDataSource> ssrsDatasources, out List<SsrsSharePointDataSource> ssrsSharePointDatasources,
                 out List<SsrsNativeDataSource> ssrsNativeDatasources, out List<DbSnapshotContainerDataSource> dbSnpDatasources, out List<TableauServerDatasource> tableauDatasources,
@@ -120,7 +125,19 @@ namespace SelsaRen.Common.Documenter.Helpers
                     Run(new SsasServerGenerator { Server = ssasDatasources[i] });
                 }
 
-                // the report servers' items were read into the writer's lists while the project file was loaded
+                // the report servers' items were read into the writer's lists while the project file was loaded; the
+                // local report folders' and files' are read here
+                foreach (SsrsDataSource local in ssrsDatasources)
+                {
+                    try
+                    {
+                        local.InitializeDatasource(this);
+                    }
+                    catch (Exception ex)
+                    {
+                        AddError(ex);
+                    }
+                }
                 Run(new ReportsGenerator(Reports), Reports.Count > 0);
                 Run(new SharedDataSourcesGenerator(DataSources), Options.SsrsOptions.SharedDataSources && DataSources.Count > 0);
                 Run(new SharedDataSetsGenerator(SharedDataSets), Options.SsrsOptions.SharedDatasets && SharedDataSets.Count > 0);
