@@ -405,7 +405,8 @@ namespace SelsaRen.Comply.Crd.Api
 
                 var sqlFiles = new[]
                                    {
-                                       "SelsaRen.Comply.Crd.Api.DatabaseUpgrade.2013.01.1100.sql"
+                                       "SelsaRen.Comply.Crd.Api.DatabaseUpgrade.2013.01.1100.sql",
+                                       "SelsaRen.Comply.Crd.Api.CrdSchema.BeforeAfterChangeView.sql"
                                    };
 
                 // The upgrade scripts run from master, so they must select the CRD database
