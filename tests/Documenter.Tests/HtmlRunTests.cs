@@ -96,7 +96,7 @@ namespace Documenter.Tests
 		public void ACompiledHelpRunStopsWithoutTheHelpCompiler()
 		{
 			Assert.Equal((int) ReturnValues.GENERAL_ERROR, Run(out string output, "Chm"));
-			Assert.Contains("hhc.exe", output);
+			Assert.Contains("Prereq file hha.dll not found", output);
 		}
 	}
 }

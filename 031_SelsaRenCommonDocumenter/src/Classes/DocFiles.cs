@@ -2367,7 +2367,7 @@ namespace SelsaRen.Common.Documenter.Classes
         /// <param name="type">Type</param>
         /// <param name="directory">Destination path where files should be present</param>
         /// <returns>True if file is present, otherwise false</returns>
-        private static bool CheckFilesDeclaredInClassPresence(Type type, string directory)
+        internal static bool CheckFilesDeclaredInClassPresence(Type type, string directory)
         {
             var file = string.Empty;
 

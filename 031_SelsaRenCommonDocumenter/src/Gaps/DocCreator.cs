@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using SelsaRen.Common.Documenter.Classes.DbSnapshots;
 using SelsaRen.Common.Documenter.Classes.Objects;
 using SelsaRen.Common.Documenter.Classes.Options;
-using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Scripting;
 
@@ -99,13 +97,9 @@ namespace SelsaRen.Common.Documenter.Classes
                     DocFiles.CopyDirectory(files.ResultPath, options.HtmlPath);
                 if (options.OutputOptions.Options == OutputFormatEnum.Chm)
                 {
-                    string compiler = Path.Combine(Application.StartupPath, RequiredFiles.HHC_EXE);
-                    if (!File.Exists(compiler))
-                    {
-                        StatusReporting.ReportError(GuiStrings.MissingFile, string.Format(CultureInfo.CurrentCulture,
-                            DocCommon.UpdateStrings(strings.PrereqFileNotFound), RequiredFiles.HHC_EXE, Application.StartupPath));
+                    if (!DocFiles.CheckFilesDeclaredInClassPresence(typeof(RequiredFiles), Application.StartupPath))
                         return false;
-                    }
+                    string compiler = Path.Combine(Application.StartupPath, RequiredFiles.HHC_EXE);
                     using (Process compile = Process.Start(new ProcessStartInfo(compiler, "apexdoc.hhp") { WorkingDirectory = files.ResultPath, UseShellExecute = false, CreateNoWindow = true }))
                         compile.WaitForExit();
                     File.Copy(files.ChmPath, options.ChmFilePath, true);
