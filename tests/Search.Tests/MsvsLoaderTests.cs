@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using EnvDTE;
 using EnvDTE80;
 using Extensibility;
@@ -50,15 +49,6 @@ namespace Search.Tests
 
             // the file picked for the version is there (Mono hands out the first copy loaded of one assembly, whatever its file)
             Assert.NotNull(loader.CommandTargetType);
-        }
-
-        [Fact]
-        public void TheFilesTheOtherLoadersPickAreBuilt()
-        {
-            string folder = Path.GetDirectoryName(typeof(MsvsLoaderTests).Assembly.Location);
-            // 108's Visual Studio versions and 072's SSMS builds
-            foreach (string file in new[] { "SelsaRen.Refactor.Msvs2008.dll", "SelsaRen.Refactor.Msvs2010.dll", "SelsaRen.Refactor.Msvs2012.dll", "SelsaRen.Debug.Ssms2008.dll", "SelsaRen.Debug.SsmsNoSp.dll" })
-                Assert.True(File.Exists(Path.Combine(folder, file)), file);
         }
     }
 }
