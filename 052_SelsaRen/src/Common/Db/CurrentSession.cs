@@ -387,8 +387,7 @@ namespace SelsaRen.Common.Db
             return connBuilder.ToString();
         }
 
-        // Kept out of BuildConnectionString: Mono's System.Data lacks SqlAuthenticationProvider, and
-        // naming it there stopped every connection string from being built.
+        // Kept out of BuildConnectionString: Mono's System.Data lacks SqlAuthenticationProvider.
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SetInteractiveProvider()
         {
