@@ -14,7 +14,7 @@ namespace ComplyReports.Tests
     // The custom report page's own handlers, below the repository connection its rendering opens (no SQL Server here).
     public class CustomReportPageTests
     {
-        private static T Field<T>(object owner, string name, T value)
+        internal static T Field<T>(object owner, string name, T value)
         {
             owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(owner, value);
             return value;

@@ -9,6 +9,7 @@ using SelsaRen.Comply.Reports;
 using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.WebForms.Reports.Options;
 using Xunit;
+using static ComplyReports.Tests.CustomReportPageTests;
 
 namespace ComplyReports.Tests
 {
@@ -16,12 +17,6 @@ namespace ComplyReports.Tests
     // here: it stops at the connection).
     public class UserOptionsPageTests
     {
-        private static T Field<T>(object owner, string name, T value)
-        {
-            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(owner, value);
-            return value;
-        }
-
         [Fact]
         public void Save_ChecksTheFormatThenGoesToTheRepositoryForTheSignedInUser()
         {
