@@ -38,6 +38,7 @@ namespace Common.Tests
         public void LogBundleIsPackedFromTheDefaultLogFolder()
         {
             typeof(Logger).TypeInitializer.Invoke(null, null); // the log settings a program starts with
+            SelsaRen.Common.Misc.ProductInfo.Instance.Initialize(SelsaRen.Common.Misc.SelsaRenProductId.Test, new Version(1, 0));
             string zip = null;
             try
             {
