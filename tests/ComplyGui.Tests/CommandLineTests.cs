@@ -1,4 +1,9 @@
 using System.IO;
+using Microsoft.Win32;
+using SelsaRen.Comply;
+using SelsaRen.Comply.Shared;
+using SelsaRen.Comply.Shared.Communication;
+using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Common.Cli;
 using SelsaRen.Comply.Gui.CommandLine;
 using SelsaRen.Comply.Shared.Helpers;
@@ -54,6 +59,54 @@ namespace ComplyGui.Tests
 
             Assert.Equal(2, code);
             Assert.Contains("Please specify a single command.", output.ToString());
+        }
+    
+
+        [Fact]
+        public void StartInstanceIsSentToTheCentralAndItsAnswerPrinted()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            const string key = @"System\CurrentControlSet\services\SelsaRenComply";
+            object saved;
+            using (var reg = Registry.LocalMachine.CreateSubKey(key))
+                saved = reg.GetValue("SystemConfig");
+            new SystemConfig { CentralHostName = "localhost", CentralPort = port, Folder = Path.GetTempPath(), Version = "test" }.Save();
+            // the central's end: answers the start request
+            CommInstanceStartStopMessage received = null;
+            var central = new ServerCommunicationManager(new CentralCommunicationId("localhost", port));
+            central.MessageReceived += (sender, e) =>
+            {
+                var request = e.Message as CommInstanceStartStopMessage;
+                if (request == null)
+                    return;
+                received = request;
+                e.ResponseMessage = new ReplyMessage<CommInstanceStartStopMessage>(request).ConvertToBase();
+            };
+            central.Start();
+            try
+            {
+                var output = new StringWriter();
+                int code = Run(output, "/start_instance:SQL1");
+
+                Assert.True(code == 0, output.ToString());
+                Assert.False(received.Stop);
+                Assert.Equal("SQL1", received.Instance.Name.FullName);
+                Assert.Contains("Instance started successfully.", output.ToString());
+            }
+            finally
+            {
+                central.Stop();
+                using (var reg = Registry.LocalMachine.CreateSubKey(key))
+                {
+                    if (saved == null)
+                        reg.DeleteValue("SystemConfig", false);
+                    else
+                        reg.SetValue("SystemConfig", saved);
+                }
+            }
         }
     }
 }

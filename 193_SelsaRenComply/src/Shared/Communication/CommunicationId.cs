@@ -10,6 +10,7 @@ namespace SelsaRen.Comply.Shared.Communication
     [KnownType(typeof(AuditingCommunicationId))]
     [KnownType(typeof(CentralCommunicationId))]
     [KnownType(typeof(InstanceManagerCommunicationId))]
+    [KnownType(typeof(CliCommunicatonId))]
 	[Serializable]
     public class CommunicationId
     {

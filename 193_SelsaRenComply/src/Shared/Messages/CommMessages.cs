@@ -32,6 +32,7 @@ namespace SelsaRen.Comply.Shared.Messages
     [KnownType(typeof (CommInstanceConfigurationRequest))]
     [KnownType(typeof (CommStartIntegrityCheckMessage))]
     [KnownType(typeof (CommStartArchiving))]
+    [KnownType(typeof (CommInstanceStartStopMessage))]
     [KnownType(typeof (CommStopIntegrityCheckMessage))]
     [KnownType(typeof (CommSystemSettingsChangedMessage))]
     [KnownType(typeof (CommComplyAddMessage))]
