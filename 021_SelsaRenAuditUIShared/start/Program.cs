@@ -12,6 +12,7 @@ namespace SelsaRen.Audit.UI
         [STAThread]
         private static int Main(string[] args)
         {
+            SelsaRen.Comply.Shared.Helpers.ProductUrl.InitializeProductInfo(typeof(Program).Assembly);
             return ApplicationInitialization.RunApplication<MainForm>(args, "SelsaRen Audit");
         }
     }

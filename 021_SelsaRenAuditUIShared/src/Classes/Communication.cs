@@ -45,14 +45,19 @@ namespace SelsaRen.Audit.UI.Shared.Classes
 
 		/// <summary>
 		/// With reinitialize false an existing manager is reused. With true a new one is built from
-		/// the current CentralConfig, for use after the address changes; the old manager is not
-		/// stopped here.
+		/// the current CentralConfig, for use after the address changes; the old manager is stopped
+		/// and no longer reports its connection.
 		/// </summary>
 		public void InitializeConnection(bool reinitialize)
 		{
 			if (!reinitialize && CommunicationManager != null)
 				return;
 
+			if (CommunicationManager != null)
+			{
+				CommunicationManager.OnConnection -= CommunicationManager_OnStart;
+				StopCommunication();
+			}
 			CommunicationManager = new ClientCommunicationManager(
 				new ManagerCommunicatonId(Environment.MachineName),
 				new CentralCommunicationId(CentralConfig.Instance.CentralHostName, CentralConfig.Instance.CentralPort));

@@ -22,6 +22,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls
         private readonly FixServer m_retry = new FixServer { Location = new Point(24, 56), Visible = false };
         private AuditApplicationType m_applicationType;
         private bool m_subscribed;
+        private bool? m_connected;
 
         /// <summary>Raised on the connection's outcome: true once connected and up to date.</summary>
         public event Action<bool> OnConnected;
@@ -56,6 +57,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls
                 m_subscribed = true;
             }
 
+            m_connected = null;
             ShowStatus(string.Format("Connecting to the central server {0}:{1}...", CentralConfig.Instance.CentralHostName, CentralConfig.Instance.CentralPort), false);
             Task.Run(() =>
             {
@@ -73,6 +75,11 @@ namespace SelsaRen.Audit.UI.Shared.Controls
 
         private void Communication_OnCentralConnect(bool success)
         {
+            // the manager reports its connection after every keep-alive: only a change is acted on
+            if (m_connected == success)
+                return;
+            m_connected = success;
+
             if (!success)
             {
                 ShowStatus(string.Format("The central server {0}:{1} cannot be reached.", CentralConfig.Instance.CentralHostName, CentralConfig.Instance.CentralPort), true);

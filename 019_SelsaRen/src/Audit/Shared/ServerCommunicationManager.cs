@@ -225,9 +225,13 @@ namespace SelsaRen.Audit.Shared
                     m_selfHost.AddServiceEndpoint(typeof(IService), binding, baseAddress);
                     m_selfHost.Faulted += m_selfHost_Faulted;
                     m_selfHost.Description.Behaviors.Add(errorHandler);
-                    m_selfHost.Description.Behaviors.Add(new ServiceDiscoveryBehavior());
-                    //this autodiscovery is useful when you don't know exatly the address of server to connect - it listens for udp about when it starts/stops
-                    m_selfHost.AddServiceEndpoint(new UdpDiscoveryEndpoint());
+                    // Mono's ServiceHost refuses the discovery endpoint (its contract is not the service's), and the host would not open
+                    if (Type.GetType("Mono.Runtime") == null)
+                    {
+                        m_selfHost.Description.Behaviors.Add(new ServiceDiscoveryBehavior());
+                        //this autodiscovery is useful when you don't know exatly the address of server to connect - it listens for udp about when it starts/stops
+                        m_selfHost.AddServiceEndpoint(new UdpDiscoveryEndpoint());
+                    }
                     m_selfHost.Open();
                 }
 
