@@ -1,4 +1,4 @@
-// Stand-in for the ReportViewer local report (WinForms and WebForms builds): no RDLC layout engine; Render writes the title, the parameters and the data sources given as plain CSV, HTML or text tables.
+// Stand-in for the ReportViewer local report (WinForms and WebForms builds): no RDLC layout engine; Render writes the title, the parameters and the data sources given as plain CSV, HTML, text or PDF (the text's lines) tables.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -149,6 +149,15 @@ namespace Microsoft.Reporting.WinForms
 				mimeType = "text/html";
 				fileNameExtension = "html";
 			}
+			else if (kind == "PDF")
+			{
+				encoding = "utf-8";
+				streams = new string[0];
+				warnings = new Warning[0];
+				mimeType = "application/pdf";
+				fileNameExtension = "pdf";
+				return RenderPdf(RenderText(sources));
+			}
 			else
 			{
 				text = RenderText(sources);
@@ -159,6 +168,49 @@ namespace Microsoft.Reporting.WinForms
 			streams = new string[0];
 			warnings = new Warning[0];
 			return new UTF8Encoding(false).GetBytes(text);
+		}
+
+		/// <summary>The text rendering's lines on landscape letter pages (Courier 8pt, 60 lines a page), one PDF 1.4 file.</summary>
+		static byte[] RenderPdf(string text)
+		{
+			var lines = text.Replace("\r", "").TrimEnd('\n').Split('\n');
+			var pages = new List<string[]>();
+			for (int i = 0; i < lines.Length; i += 60)
+			{
+				pages.Add(lines.Skip(i).Take(60).ToArray());
+			}
+			// objects: 1 catalog, 2 page tree, 3 font, then each page and its content stream
+			var objects = new List<string>();
+			objects.Add("<< /Type /Catalog /Pages 2 0 R >>");
+			objects.Add("<< /Type /Pages /Kids [" + String.Join(" ", pages.Select((p, i) => (4 + 2 * i) + " 0 R").ToArray()) + "] /Count " + pages.Count + " >>");
+			objects.Add("<< /Type /Font /Subtype /Type1 /BaseFont /Courier >>");
+			foreach (var page in pages)
+			{
+				var content = new StringBuilder("BT /F1 8 Tf 10 TL 36 576 Td");
+				foreach (var line in page)
+				{
+					var escaped = new string(line.Select(c => c == '\t' ? ' ' : c < 32 || c > 126 ? '?' : c).ToArray()).Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
+					content.Append(" (" + escaped + ") Tj T*");
+				}
+				content.Append(" ET");
+				objects.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 792 612] /Resources << /Font << /F1 3 0 R >> >> /Contents " + (objects.Count + 2) + " 0 R >>");
+				objects.Add("<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream");
+			}
+			var pdf = new StringBuilder("%PDF-1.4\n");
+			var offsets = new List<int>();
+			for (int i = 0; i < objects.Count; i++)
+			{
+				offsets.Add(pdf.Length);
+				pdf.Append((i + 1) + " 0 obj\n" + objects[i] + "\nendobj\n");
+			}
+			int xref = pdf.Length;
+			pdf.Append("xref\n0 " + (objects.Count + 1) + "\n0000000000 65535 f \n");
+			foreach (var offset in offsets)
+			{
+				pdf.Append(offset.ToString("D10") + " 00000 n \n");
+			}
+			pdf.Append("trailer\n<< /Size " + (objects.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
+			return Encoding.ASCII.GetBytes(pdf.ToString());
 		}
 
 		internal string RenderText()

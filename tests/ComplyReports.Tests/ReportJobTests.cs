@@ -86,19 +86,12 @@ namespace ComplyReports.Tests
 			Assert.Equal("SHOP\\ann \"x\"", readBack.Filter.Filter.Expressions.Single().Value);
 		}
 
-		// The content template's tablix skeleton, as the report templates (missing here) hold it
-		const string ContentTemplate =
-			"<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition\"><Body><ReportItems>" +
-			"<Tablix Name=\"Content\"><TablixBody><TablixColumns /><TablixRows /></TablixBody>" +
-			"<TablixColumnHierarchy><TablixMembers /></TablixColumnHierarchy><TablixRowHierarchy><TablixMembers /></TablixRowHierarchy>" +
-			"<DataSetName>EventSource</DataSetName></Tablix></ReportItems></Body><Page /></Report>";
-
 		[Fact]
 		public void CustomReportLayoutExportsTheEventsInItsGroupAndDisplayColumns()
 		{
 			var definition = new JsonSerializer().Deserialize(FilterJson, "[[\"ServerName\"],[\"LoginName\",\"ObjectName\",\"Success\"]]");
 			var template = new RdlDocument();
-			template.LoadXml(ContentTemplate);
+			template.Load(typeof(CustomReport).Assembly.GetManifestResourceStream("SelsaRen.Comply.Reports.Shared.Templates.ContentReport.rdlc"));
 			var processor = new TemplateProcessor(template, definition, true) { GetColumnWidth = c => c.Column.Width };
 			processor.Process();
 
@@ -129,6 +122,51 @@ namespace ComplyReports.Tests
 			Assert.Equal(standard, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", standard.ToFilename()));
 			Assert.Equal(custom, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", custom.ToFilename()));
 			Assert.NotEqual(standard, ExportedReportIdentity.FromUsernameAndFilename(@"CORP\jsmith", custom.ToFilename()));
+			Assert.Equal(custom, ExportedReportIdentity.FromUniqueInternalKey(custom.ToUniqueInternalKey()));
+		}
+
+		// a common report whose rows are given (the repository's event view needs a server)
+		class GivenEventsReport : CommonReport
+		{
+			readonly EventView[] m_events;
+
+			public GivenEventsReport(CommonDefinition definition, params EventView[] events) : base(definition)
+			{
+				m_events = events;
+				Manager = new SelsaRen.Comply.Crd.Api.ComplyDbManager("Server=.", false, new SelsaRen.Comply.Shared.Types.ManagerContext());
+			}
+
+			protected override object GetDataSource()
+			{
+				return m_events;
+			}
+		}
+
+		static string Render(Microsoft.Reporting.WebForms.LocalReport report, string format)
+		{
+			string mimeType, encoding, extension;
+			string[] streams;
+			Microsoft.Reporting.WebForms.Warning[] warnings;
+			return Encoding.ASCII.GetString(report.Render(format, "", Microsoft.Reporting.WebForms.PageCountMode.Actual, out mimeType, out encoding, out extension, out streams, out warnings));
+		}
+
+		[Fact]
+		public void ACommonReportIsExportedThroughItsTemplatesToCsvAndPdf()
+		{
+			ProductUrl.InitializeProductInfo(typeof(Export).Assembly);
+			var report = new GivenEventsReport(CommonDefinition.Reports.Single(r => r.Report == ReportType.DDLHistory),
+				new EventView { RowNumber = 1, ServerName = "SQL1", LoginName = "sa", DatabaseName = "Shop", ObjectName = "Orders", Operation = (int)OperationType.CreateTable });
+			var local = (Microsoft.Reporting.WebForms.LocalReport)report.GetLocalReportForExport();
+
+			var csv = Render(local, "CSV");
+			var pdf = Render(local, "PDF");
+
+			var lines = csv.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+			Assert.Contains("RowNumber,StartTime,ServerName,DatabaseName,LoginName,ApplicationName,ClientHostName,SchemaName,ObjectName,OperationText,SuccessText,TextData,AccessedObjectsListText", lines);
+			Assert.Contains("1,01/01/0001 00:00:00 +00:00,SQL1,Shop,sa,,,,Orders,Create table,N/A,,", lines);
+			Assert.StartsWith("%PDF-1.4", pdf);
+			Assert.Contains("(ReportTitle: DDL history)", pdf);
+			Assert.Contains("(1 01/01/0001 00:00:00 +00:00 SQL1 Shop sa    Orders Create table N/A  )", pdf);
 		}
 
 		[Fact]

@@ -42,8 +42,8 @@ namespace SelsaRen.Comply.Reports.Exporting
 		public string ToUniqueInternalKey()
 		{
 			// Gives "user.name\\Report_date.ext": the backslash in a domain user name becomes a
-			// dot so the name is a single folder level.
-			return Path.Combine(GetUsernameAsSubfolderName(Username), ToFilename());
+			// dot so the name is a single folder level; joined with the backslash FromUniqueInternalKey splits on.
+			return GetUsernameAsSubfolderName(Username) + "\\" + ToFilename();
 		}
 
 		public string ToFilename()
