@@ -80,7 +80,9 @@ namespace AuditUI.Tests
             }
             finally
             {
-                Communication.Instance.StopCommunication();
+                // the console's one connection is left as a start without a central server leaves it
+                CentralConfig.Instance.CentralPort = FreePort();
+                Communication.Instance.InitializeConnection(true);
                 central.Stop();
             }
         }

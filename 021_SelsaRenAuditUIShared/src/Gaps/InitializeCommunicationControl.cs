@@ -98,6 +98,17 @@ namespace SelsaRen.Audit.UI.Shared.Controls
             OnConnected?.Invoke(true);
         }
 
+        /// <summary>A closed window's page stops listening to the one connection (its handlers would run on a disposed window).</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && m_subscribed)
+            {
+                Communication.Instance.OnCentralConnect -= Communication_OnCentralConnect;
+                m_subscribed = false;
+            }
+            base.Dispose(disposing);
+        }
+
         private void ShowStatus(string text, bool offerRetry)
         {
             if (IsDisposed)
