@@ -1,4 +1,4 @@
-// Stand-in for WPF's PresentationFramework at run time under Mono (which has no WPF): value converters and the element base types, without layout or drawing.
+// Stand-in for WPF's PresentationFramework at run time under Mono (which has no WPF): value converters, the element base types and the application (no application runs here), without layout or drawing.
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -31,6 +31,22 @@ namespace System.Windows
 
     public class FrameworkElement : UIElement
     {
+    }
+
+    public class Window : FrameworkElement
+    {
+    }
+
+    public class Application
+    {
+        public Application()
+        {
+            Current = this;
+        }
+
+        public static Application Current { get; private set; }
+
+        public Window MainWindow { get; set; }
     }
 
     [Flags]

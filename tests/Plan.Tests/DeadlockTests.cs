@@ -148,6 +148,17 @@ namespace Plan.Tests
         }
 
         [Fact]
+        public void Lock_names_join_only_the_parts_there_are()
+        {
+            var victim = DeadlocksParser.Parse(new StringReader(Graph)).Single();
+
+            Assert.Equal("db.dbo.T2.PK_T2", victim.Keylocks[0].Name);
+            // the page lock has no index name
+            Assert.Equal("db.dbo.T1", victim.Keylocks[1].Name);
+            Assert.EndsWith(": db.dbo.T1", victim.Keylocks[1].KeyLockName);
+        }
+
+        [Fact]
         public void Input_without_a_deadlock_is_refused()
         {
             Assert.ThrowsAny<System.Exception>(() => DeadlocksParser.Parse(new StringReader("<deadlock-list/>")));

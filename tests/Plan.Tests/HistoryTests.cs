@@ -96,6 +96,16 @@ namespace Plan.Tests
         }
 
         [Fact]
+        public void Query_history_takes_its_title_and_ranking_columns_from_the_view_model_texts()
+        {
+            var queryHistory = new QueryHistoryViewModel();
+
+            Assert.Equal("Query Performance", queryHistory.Title);
+            Assert.Equal("Execution count", queryHistory.SelectedCategory.Caption);
+            Assert.Equal(8, queryHistory.FilterCategories.Count);
+        }
+
+        [Fact]
         public void The_plan_viewer_has_no_licensed_product_and_is_refused()
         {
             var error = Assert.Throws<TypeInitializationException>(() => PlanProductInfo.Instance);

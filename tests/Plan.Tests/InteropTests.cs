@@ -34,6 +34,28 @@ namespace Plan.Tests
         }
 
         [Fact]
+        public void Three_process_deadlock_is_laid_out_without_a_window()
+        {
+            // process 2 now waits on a page lock held by a third process, which waits on a key lock held by process 1
+            string graph = DeadlockTests.Graph.Replace(@"<owner id=""process1"" mode=""IX""/>", @"<owner id=""process3"" mode=""IX""/>")
+                .Replace(" </process-list>", @"  <process id=""process3"" taskpriority=""0"" logused=""100"" waitresource=""KEY: 5:1 (b1)"" waittime=""2000"" ownerId=""1003"" XDES=""0x3"" lockMode=""U"" status=""suspended"" spid=""55"" sbid=""0"" ecid=""0"" priority=""0"" clientapp=""AppC"" hostname=""HOST3"" loginname=""sa"" isolationlevel=""read committed (2)"" currentdb=""5"">
+   <executionStack><frame procname=""adhoc"" line=""1"">UPDATE dbo.T3 SET c = 1</frame></executionStack>
+   <inputbuf>UPDATE dbo.T3 SET c = 1</inputbuf>
+  </process>
+ </process-list>")
+                .Replace(" </resource-list>", @"  <keylock hobtid=""1"" dbid=""5"" objectname=""db.dbo.T3"" indexname=""PK_T3"" id=""lock3"" mode=""X"" associatedObjectId=""1"">
+   <owner-list><owner id=""process1"" mode=""X""/></owner-list>
+   <waiter-list><waiter id=""process3"" mode=""U"" requestType=""wait""/></waiter-list>
+  </keylock>
+ </resource-list>");
+
+            var objects = (JArray)JObject.Parse(Diagram.GenerateDeadlockJson(graph))["objects"];
+
+            Assert.Equal(6, objects.Count);
+            Assert.Equal(6, objects.Select(o => ((double)o["coordinates"]["x"], (double)o["coordinates"]["y"])).Distinct().Count());
+        }
+
+        [Fact]
         public void Deadlock_lock_types_are_combined()
         {
             Assert.Equal(SelsaRen.QueryExecutionPlan.Deadlocks.LockType.KeyLock | SelsaRen.QueryExecutionPlan.Deadlocks.LockType.PageLock, Diagram.GetDeadlockLockType(DeadlockTests.Graph));

@@ -146,7 +146,7 @@ namespace SelsaRen.QueryExecutionPlan.Deadlocks.Model
                 switch (_dto.LockType)
                 {
                     case LockType.PageLock:
-                        return $"{DeadlockColumnNames.PageLock}: {_dto.objectname} {_dto.indexname}";
+                        return $"{DeadlockColumnNames.PageLock}: {String.Join(" ", _dto.objectname, _dto.indexname).Trim()}";
                     case LockType.RidLock:
                         return $"{DeadlockColumnNames.RidLock}: {_dto.objectname}";
                     case LockType.KeyLock:
@@ -174,9 +174,9 @@ namespace SelsaRen.QueryExecutionPlan.Deadlocks.Model
         {
             get
             {
-                // A null part counts as empty, but the separator stays. Object "Orders" with index
-                // "IX_Date" gives "Orders.IX_Date", and with no index it gives "Orders.".
-                return String.Join(".", objectname, indexname);
+                // Only the parts that are there are joined: object "Orders" with index "IX_Date"
+                // gives "Orders.IX_Date", and with no index it gives "Orders".
+                return String.IsNullOrEmpty(indexname) ? objectname : String.Join(".", objectname, indexname);
             }
         }
 

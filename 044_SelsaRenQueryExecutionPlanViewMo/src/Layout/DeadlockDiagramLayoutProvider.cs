@@ -482,9 +482,24 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.Layout
 		/// <returns>Text width</returns>
 		private static double GetTextWidth(string text)
 		{
-			// Application.Current.MainWindow must exist. The DPI scale makes the measured width
-			// match the rendered width.
-			var dpiInfo = VisualTreeHelper.GetDpi(Application.Current.MainWindow);
+			// Without a WPF main window (the monitor's deadlock route has no WPF application) the
+			// text is measured through GDI+ in the same font and size.
+			var mainWindow = Application.Current?.MainWindow;
+			return mainWindow == null ? GetTextWidthWithoutWindow(text) : GetTextWidth(text, mainWindow);
+		}
+
+		private static double GetTextWidthWithoutWindow(string text)
+		{
+			using (var font = new System.Drawing.Font("Segoe UI", 12.0f, System.Drawing.GraphicsUnit.Pixel))
+			{
+				return System.Windows.Forms.TextRenderer.MeasureText(text, font).Width;
+			}
+		}
+
+		private static double GetTextWidth(string text, Visual mainWindow)
+		{
+			// The DPI scale makes the measured width match the rendered width.
+			var dpiInfo = VisualTreeHelper.GetDpi(mainWindow);
 			var formattedTextElement = new FormattedText(text, CultureInfo.InvariantCulture, System.Windows.FlowDirection.LeftToRight, new Typeface("SegoeUI"), 12.0, Brushes.Black, dpiInfo.PixelsPerDip)
 			{
 				Trimming = TextTrimming.None
