@@ -46,6 +46,8 @@ namespace Diff.Tests
                 Assert.Contains("CREATE TABLE [dbo].[Orders]", script);
                 Assert.Contains("[nvarchar](max)", script);
                 Assert.DoesNotContain("ntext", script);
+                // a snapshot has no database name: no USE line
+                Assert.DoesNotContain("USE [", script);
             }
             finally
             {

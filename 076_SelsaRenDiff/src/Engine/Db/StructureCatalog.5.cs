@@ -157,11 +157,12 @@ namespace SelsaRen.Diff.Engine.Db
                     // statement can still be written for it.
                     if (!(currentProject.DestinationDatabase.DatabaseInfo.DiffSourceType == DiffDataSourceType.Database && (currentProject.DestinationDatabase.DbVersion == -110 || currentProject.DestinationDatabase.DbVersion == -120)))
                     {
-                        if (currentProject.Options.StructureSynchronization.ScriptUseForDatabase)
+                        string useDatabase = (isRollback == false) ? currentProject.DestinationDatabase.DatabaseInfo.DatabaseName : currentProject.SourceDatabase.DatabaseInfo.DatabaseName;
+                        // A snapshot has no database name to use.
+                        if (currentProject.Options.StructureSynchronization.ScriptUseForDatabase && !String.IsNullOrEmpty(useDatabase))
                         {
                             sw.Write("USE {0}\r\n{1}",
-                                SqlHelper.SquareQuoted(
-                                (isRollback == false) ? currentProject.DestinationDatabase.DatabaseInfo.DatabaseName : currentProject.SourceDatabase.DatabaseInfo.DatabaseName),
+                                SqlHelper.SquareQuoted(useDatabase),
                                 "GO\r\n");
                         }
                     }
