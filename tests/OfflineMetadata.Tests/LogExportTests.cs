@@ -75,6 +75,15 @@ namespace OfflineMetadata.Tests
 			Assert.Equal(2, evaluation.Split('\n').Count(l => l.StartsWith("-- ")));
 		}
 
+		[Fact]
+		public void An_unchanged_binary_column_is_left_out_of_the_update()
+		{
+			var files = new KeyedTable("dbo", "Files", ("Id", DatabaseFieldType.Int, true), ("Data", DatabaseFieldType.VarBinary, false), ("Note", DatabaseFieldType.VarChar, false));
+			Row Row(string note) => new Row(files, new[] { new Field(files[1], 1), new Field(files[2], new byte[] { 1, 2, 3 }), new Field(files[3], note) });
+
+			Assert.Contains("UPDATE [dbo].[Files] SET [Note] = 'b' WHERE [Id] = 1", Export(false, null, new UpdateRowOperation(files, Row("a"), Row("b"))));
+		}
+
 		private sealed class KeyedTable : ITable
 		{
 			private readonly Dictionary<int, IColumn> m_columns = new Dictionary<int, IColumn>();

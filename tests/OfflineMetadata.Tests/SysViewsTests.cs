@@ -49,6 +49,14 @@ namespace OfflineMetadata.Tests
 			Assert.Equal("MS_Description", properties.Rows[0]["property_name"]);
 		}
 
+		[Fact]
+		public void A_source_without_tables_is_refused_with_the_reason()
+		{
+			var error = Assert.Throws<System.NotSupportedException>(() => new SelsaRen.Common.BackupMetadata.BackupMetadataSource(new MemoryDataSource()).TryConnect());
+
+			Assert.Equal("Data cannot be loaded from data source. Error message: it holds no tables", error.Message);
+		}
+
 		private static SqlBytes Text(string text) => new SqlBytes(Encoding.Unicode.GetBytes(text));
 	}
 }

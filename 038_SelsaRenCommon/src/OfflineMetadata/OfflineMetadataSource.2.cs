@@ -258,17 +258,18 @@ namespace SelsaRen.Common.OfflineMetadata
             }
 
             // Sql70 and unknown versions are refused before any reader is built. The version is
-            // formatted into the message with the invariant culture.
+            // added to the message with the invariant culture.
             if (m_dataSource.Version == SelsaRen.Engine.SqlServerVersion.Sql7 || m_dataSource.Version == SelsaRen.Engine.SqlServerVersion.Unknown)
             {
-                throw new NotSupportedException(string.Format(CultureInfo.InvariantCulture,
+                throw new NotSupportedException(string.Format(CultureInfo.InvariantCulture, "{0} ({1})",
                                                                 SelsaRen.Common.OfflineMetadata.Properties.Resources.BackupVersionNotSupported, m_dataSource.Version));
             }
 
             // A source with no tables is treated as unreadable and refused.
             if (m_dataSource.TablesCollection.Count == 0)
             {
-                throw new NotSupportedException(Common.OfflineMetadata.Properties.Resources.CantLoadDataFromDataSource);
+                throw new NotSupportedException(string.Format(CultureInfo.InvariantCulture,
+                                                                Common.OfflineMetadata.Properties.Resources.CantLoadDataFromDataSource, "it holds no tables"));
             }
         }
 

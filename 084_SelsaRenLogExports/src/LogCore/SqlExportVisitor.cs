@@ -90,7 +90,7 @@ namespace SelsaRen.LogCore
             WriteColumns(operation, operation.RowAfter);
             Dictionary<int, Field> before = ExportVisitorHelpers.GetFields(operation.RowBefore).ToDictionary(f => f.ColumnId);
             List<Field> changed = ExportVisitorHelpers.GetFields(operation.RowAfter)
-                .Where(f => !before.TryGetValue(f.ColumnId, out Field old) || !Equals(old.GetValue(), f.GetValue()))
+                .Where(f => !before.TryGetValue(f.ColumnId, out Field old) || !(Equals(old.GetValue(), f.GetValue()) || old.GetValue() is byte[] oldBytes && f.GetValue() is byte[] newBytes && oldBytes.SequenceEqual(newBytes)))
                 .ToList();
             WriteLine(string.Format("UPDATE {0} SET {1} WHERE {2}",
                 operation.Table.FullName,
