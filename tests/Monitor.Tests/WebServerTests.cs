@@ -35,8 +35,11 @@ namespace Monitor.Tests
 
             var reader = new MonitorUser { Id = Guid.NewGuid(), Username = "reader", Password = "secret".EncryptPassword(), ParentUser = "admin", Role = UserRole.LimitedUser };
             reader.HashCode = reader.UserHashCode();
+            var admin = new MonitorUser { Id = Guid.NewGuid(), Username = "admin", Password = "secret".EncryptPassword(), Role = UserRole.Administrator };
+            admin.HashCode = admin.UserHashCode();
             var users = new ConcurrentDictionary<Guid, MonitorUser>();
             users[reader.Id] = reader;
+            users[admin.Id] = admin;
             m_cacheCollections = (ConcurrentDictionary<Dirty, object>)typeof(MonitorCache).GetField("m_cacheCollections", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MonitorCache.Cache);
             m_cacheCollections[Dirty.User] = users;
 
@@ -46,6 +49,7 @@ namespace Monitor.Tests
             info.WebPort = m_port;
             info.HttpHostNames = ExternalInfo.DEFULT_WEB_HTTP_HOSTS.Split(',').ToList();
             WebServer.StartWebServer();
+            SelsaRen.Monitor.Communication.Communication.Invoke.Initialize(SelsaRen.Monitor.Scheduler.Scheduler.Instance);
         }
 
         public void Dispose()
@@ -121,6 +125,33 @@ namespace Monitor.Tests
             finally
             {
                 m_cacheCollections.TryRemove(Dirty.Server, out _);
+            }
+        }
+
+        // A custom metric tested on a server at a closed loopback port (the route runs the query through the scheduler)
+        // answers the connection error.
+        [Fact]
+        public void CustomMetricTestAnswersTheConnectionError()
+        {
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            var port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            var server = new MonitorServer { Id = Guid.NewGuid(), UserEnteredServerFullName = "localhost," + port, ServerName = "localhost," + port, AuthenticationType = ServerAuthenticationType.SqlAuth, Username = "monitor", Password = "secret".EncryptPassword(), ConnectionTimeout = 2 };
+            m_cacheCollections[Dirty.Server] = new ConcurrentDictionary<Guid, MonitorServer>(new[] { new KeyValuePair<Guid, MonitorServer>(server.Id, server) });
+            m_cacheCollections[Dirty.Machine] = new ConcurrentDictionary<Guid, MonitorMachine>();
+            try
+            {
+                using (var client = Client("localhost", "admin", "secret"))
+                {
+                    var body = new StringContent("{\"QueryText\":\"SELECT 1\",\"TestServerId\":\"" + server.Id + "\"}", Encoding.UTF8, "application/json");
+                    Assert.Contains("localhost," + port + " could not be established", client.PostAsync("api/custom-metrics/testCustomMetric", body).Result.Content.ReadAsStringAsync().Result);
+                }
+            }
+            finally
+            {
+                m_cacheCollections.TryRemove(Dirty.Server, out _);
+                m_cacheCollections.TryRemove(Dirty.Machine, out _);
             }
         }
 

@@ -46,6 +46,10 @@ namespace SelsaRen.Monitor.Communication
                 IEnumerable<object> param = null;
                 using (ServerConnection cn = SharedHelpers.OpenNewServerConnection(server))
                 {
+                    if (cn == null)
+                    {
+                        return new HubActionResult(HubActionResultCode.Error, $"Connection to the server {SharedHelpers.GetServerFullName(server)} could not be established.\nThe server does not exist or is not accessible or entered username or password is not correct");
+                    }
                     using (var transactionScope = cn.BeginTransaction())
                     {
                         param = cn.Query<object>(query, null, transactionScope);

@@ -276,6 +276,10 @@ namespace SelsaRen.Monitor.Communication
             {
                 using (var c = SharedHelpers.OpenNewServerConnection(server))
                 {
+                    if (c == null)
+                    {
+                        throw new InvalidOperationException("the connection could not be established");
+                    }
                     // FirstOrDefault can yield null here, and the method still returns true.
                     machineName = c.Query<string>("SELECT SERVERPROPERTY('MachineName')").FirstOrDefault();
                 }

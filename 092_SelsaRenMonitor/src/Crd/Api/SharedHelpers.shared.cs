@@ -296,9 +296,9 @@ WHERE
         public static ServerConnection OpenNewServerConnection(MonitorServer server, bool silent = false)
         {
             var serverName = server.UserEnteredServerFullName;
-            // Returns null for stand-alone servers, so only clustered servers get a new connection
-            // here.
-            if (server.IsClustered == ClusterType.NoCluster)
+            // Returns null for failover cluster nodes (machines, which the callers don't connect
+            // to); every other server gets a new connection here.
+            if (server.IsClustered == ClusterType.FailoverNode)
             {
                 return null;
             }
