@@ -41,6 +41,47 @@ namespace Monitor.Tests
             }
         }
 
+        // The alert settings' "test mail" button: the mail goes out through the configured SMTP server (a loopback sink here).
+        [Fact]
+        public void TestMailFromTheSettingsReachesTheSmtpServer()
+        {
+            var sink = new TcpListener(IPAddress.Loopback, 0);
+            sink.Start();
+            var received = new System.Text.StringBuilder();
+            var session = System.Threading.Tasks.Task.Run(() =>
+            {
+                using (var client = sink.AcceptTcpClient())
+                {
+                    var reader = new System.IO.StreamReader(client.GetStream());
+                    var writer = new System.IO.StreamWriter(client.GetStream()) { NewLine = "\r\n", AutoFlush = true };
+                    writer.WriteLine("220 sink");
+                    bool data = false;
+                    for (string line; (line = reader.ReadLine()) != null; received.AppendLine(line))
+                    {
+                        if (data) { if (line == ".") { data = false; writer.WriteLine("250 queued"); } }
+                        else if (line == "DATA") { data = true; writer.WriteLine("354 go on"); }
+                        else if (line == "QUIT") { writer.WriteLine("221 bye"); break; }
+                        else writer.WriteLine("250 ok");
+                    }
+                }
+            });
+            try
+            {
+                var settings = new MonitorSmtpSettings { Id = Guid.NewGuid(), Host = "127.0.0.1", Port = ((IPEndPoint)sink.LocalEndpoint).Port, SenderAddress = "monitor@shop.example" };
+
+                var result = SelsaRen.Monitor.Communication.Communication.Invoke.TestSmtpSettings(settings, "dba@shop.example", null);
+
+                Assert.Equal(HubActionResultCode.Ok, result.ResultCode);
+                Assert.True(session.Wait(10000));
+                Assert.Contains("RCPT TO:<dba@shop.example>", received.ToString());
+                Assert.Contains("Subject: SelsaRen Monitor test message", received.ToString());
+            }
+            finally
+            {
+                sink.Stop();
+            }
+        }
+
         // An alert action's command gets every action tag replaced by its value, and runs as one line.
         [Fact]
         public void ActionCommandGetsTagValuesOnOneLine()

@@ -29,12 +29,16 @@ namespace SelsaRen.Monitor.Crd.Api
       // Timeout is in milliseconds: 100000 ms is 100 seconds per Send call.
       m_sendMailClient.Timeout = 100000;
       m_sendMailClient.DeliveryMethod = SmtpDeliveryMethod.Network;
-      // ServicePoint.MaxIdleTime is in milliseconds, so an idle SMTP connection is released after
-      // 2 ms and each send effectively opens a new connection.
-      m_sendMailClient.ServicePoint.MaxIdleTime = 2;
-      // Only one connection to the SMTP host is allowed, so concurrent sends through this client
-      // queue behind each other.
-      m_sendMailClient.ServicePoint.ConnectionLimit = 1;
+      // Mono's SmtpClient has no ServicePoint.
+      if (Type.GetType("Mono.Runtime") == null)
+      {
+        // ServicePoint.MaxIdleTime is in milliseconds, so an idle SMTP connection is released after
+        // 2 ms and each send effectively opens a new connection.
+        m_sendMailClient.ServicePoint.MaxIdleTime = 2;
+        // Only one connection to the SMTP host is allowed, so concurrent sends through this client
+        // queue behind each other.
+        m_sendMailClient.ServicePoint.ConnectionLimit = 1;
+      }
     }
 
     private void SetMailCredentials()
