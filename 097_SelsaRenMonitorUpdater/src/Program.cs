@@ -1,4 +1,5 @@
 using SelsaRen.Common.Logging;
+using SelsaRen.Common.Misc;
 using SelsaRen.Common.UI;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Updater;
@@ -20,6 +21,8 @@ namespace SelsaRen.Monitor.Updater
 			try
 			{
 				InitLogging("SelsaRenMonitorUpdater.log");
+				// The monitor's product (its activation product's id), so that the check asks for the monitor's key.
+				ProductInfo.Instance.Initialize(SelsaRenProductId.Monitor, Assembly.GetExecutingAssembly().GetName().Version);
 
 				Application.EnableVisualStyles();
 

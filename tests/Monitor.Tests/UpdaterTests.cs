@@ -9,10 +9,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using SelsaRen.Common.Misc;
-using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Updater;
-using SelsaRen.Updater;
 using Xunit;
 
 namespace Monitor.Tests
@@ -22,9 +19,9 @@ namespace Monitor.Tests
     public class UpdaterTests : IDisposable
     {
         private const string UPDATE_LIST =
-            "<?xml version=\"1.0\"?><ArrayOfUpdateInfo><UpdateInfo><Key>selsarenupdater</Key>" +
-            "<Release><DownloadSizeInMb>5</DownloadSizeInMb><DownloadURL>http://updates.example/SelsaRenUpdater.exe</DownloadURL>" +
-            "<ProductName>SelsaRen Updater</ProductName><PublishDate>2020-01-01T00:00:00</PublishDate><Version>9.1.2.3</Version></Release>" +
+            "<?xml version=\"1.0\"?><ArrayOfUpdateInfo><UpdateInfo><Key>selsarenmonitor</Key>" +
+            "<Release><DownloadSizeInMb>5</DownloadSizeInMb><DownloadURL>http://updates.example/SelsaRenMonitor.exe</DownloadURL>" +
+            "<ProductName>SelsaRen Monitor</ProductName><PublishDate>2020-01-01T00:00:00</PublishDate><Version>9.1.2.3</Version></Release>" +
             "</UpdateInfo></ArrayOfUpdateInfo>";
 
         private readonly string m_site;
@@ -70,8 +67,6 @@ namespace Monitor.Tests
         [Fact]
         public void CheckForUpdates_ReachesTheUpdateSiteAndShowsTheAvailableVersion()
         {
-            // The updater program sets no product; the check is made as the updater product, which the site lists.
-            ProductInfo.Instance.Initialize(SelsaRenProductId.Updater, new Version(1, 0));
             var relay = new TcpListener(IPAddress.Loopback, 0);
             relay.Start();
             IWebProxy oldProxy = WebRequest.DefaultWebProxy;
@@ -80,7 +75,7 @@ namespace Monitor.Tests
             var shown = new List<string>();
             try
             {
-                // The updater program's own call: the dialog checks, shows what it found, and is closed here.
+                // The updater program's own start: the dialog checks, shows what it found, and is closed here.
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
                 var watch = Stopwatch.StartNew();
                 timer.Tick += (s, e) =>
@@ -97,11 +92,13 @@ namespace Monitor.Tests
                     }
                 };
                 timer.Start();
-                ProductUpdater.CheckForUpdates(null, UpdateOptions.Instance, MonitorActivation.Instance.Manager);
+                typeof(UpdateOptions).Assembly.GetType("SelsaRen.Monitor.Updater.Program").GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
                 timer.Dispose();
+                foreach (Form owner in Application.OpenForms.Cast<Form>().ToList())
+                    owner.Close();
 
-                Assert.Contains(shown, t => t.Contains("SelsaRen Updater 9.1.2.3"));
-                Assert.StartsWith("GET http://updates.example/Updater/Update.aspx?ProductName=selsarenupdater&Version=1.0", relayed.Result);
+                Assert.Contains(shown, t => t.Contains("SelsaRen Monitor 9.1.2.3"));
+                Assert.StartsWith("GET http://updates.example/Updater/Update.aspx?ProductName=selsarenmonitor&Version=" + typeof(UpdateOptions).Assembly.GetName().Version, relayed.Result);
             }
             finally
             {

@@ -400,6 +400,11 @@ namespace SelsaRen.Common.Misc
                     m_telemetrySubIdDevelopment = new Guid("00000000-0000-0000-0000-000000000000");
                     IsFreeProduct = true;
                     break;
+                case SelsaRenProductId.Monitor:
+                    TelemetryId = new Guid("00000000-0000-0000-0000-000000000000");
+                    m_telemetrySubIdRelease = new Guid("00000000-0000-0000-0000-000000000000");
+                    m_telemetrySubIdDevelopment = new Guid("00000000-0000-0000-0000-000000000000");
+                    break;
                 // New enum members need a case here or Initialize fails with this exception.
                 default:
                     throw new ArgumentOutOfRangeException();

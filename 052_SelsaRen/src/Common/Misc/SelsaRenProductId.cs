@@ -119,7 +119,9 @@ namespace SelsaRen.Common.Misc
         [Description("SelsaRen QuestID Setup")]
         QuestIDInnoSetup = 19,
         [Description("SelsaRen Updater")]
-        Updater = 300661007L
+        Updater = 300661007L,
+        [Description("SelsaRen Monitor")]
+        Monitor = 300101515L
     }
 
     public enum SelsaRenBundleId
