@@ -74,12 +74,11 @@ namespace SelsaRen.Comply.Shared.Alerts
         #region Constructors (+ needed for WCF serialization)
         public Condition()
         {
-            // Starting with an empty list lets ToString read NextConditions.Count. The copy
-            // constructor skips this, so a copy of a leaf can keep NextConditions as null.
+            // Starting with an empty list lets ToString read NextConditions.Count.
             NextConditions = new List<Condition>();
         }
 
-        public Condition(Condition copy)
+        public Condition(Condition copy) : this()
         {
             copy.CopyTo(this);
         }
