@@ -19,6 +19,7 @@ namespace SelsaRen.Comply.Processor.Console
         {
             try
             {
+                SelsaRen.Comply.Shared.Helpers.ProductUrl.InitializeProductInfo(typeof(Program).Assembly);
                 if (args.Length < 4)
                 {
                     throw new ArgumentException("Expected instanceName parameters (e.g. 'true MACHINENAME\\SQL2005 centralAddress port')");

@@ -20,6 +20,7 @@ namespace SelsaRen.Comply.Processor.Console
 
             try
             {
+                SelsaRen.Comply.Shared.Helpers.ProductUrl.InitializeProductInfo(typeof(Program).Assembly);
                 // All five positional arguments are required: isCentral, instanceName, folder,
                 // central host and central port. Extra arguments are ignored.
                 if (args.Length < 5)

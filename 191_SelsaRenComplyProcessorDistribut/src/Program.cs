@@ -26,6 +26,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Console
         /// <returns>Int32 status code: success=0, failure=non zero</returns>
         static int Main(string[] args)
         {
+            SelsaRen.Comply.Shared.Helpers.ProductUrl.InitializeProductInfo(typeof(Program).Assembly);
             if (args.Length == 1 && args[0] == "--uninstall2016")
             {
                 SelsaRen.Audit.Shared.Logging.LoggerController.InitializeLogging("UNINSTALL", false);
