@@ -28,12 +28,12 @@ namespace SelsaRen.Comply.Shared.Service
 
             try
             {
-                if (GenericServiceInstaller.IsServiceInstalled("SelsaRenAudit"))
+                if (GenericServiceInstaller.IsServiceInstalled(ServiceConstants.SERVICE_NAME))
                 {
                     LogHelper.Log("Uninstalling previous version of " , "SelsaRen Audit");
                     // This removal passes a zero timeout and no process names, unlike
                     // UninstallService.
-                    GenericServiceInstaller.UninstallService("SelsaRenAudit", 0, null, null);
+                    GenericServiceInstaller.UninstallService(ServiceConstants.SERVICE_NAME, 0, null, null);
                 }
 
                 DisplayServiceVersion();
@@ -42,7 +42,7 @@ namespace SelsaRen.Comply.Shared.Service
                 // when it starts the executable.
                 var pathExe = string.Format("\"{0}\"", serviceExeLocation);
 
-                NativeServiceApiWrapper.Install("SelsaRenAudit", "SelsaRen Audit", pathExe, username, password);
+                NativeServiceApiWrapper.Install(ServiceConstants.SERVICE_NAME, "SelsaRen Audit", pathExe, username, password);
 
                 LogHelper.Log("{0} installed successfully.", "SelsaRen Audit");
             }
@@ -64,7 +64,7 @@ namespace SelsaRen.Comply.Shared.Service
         {
             // Uses the 30-second timeout and names the service executable plus the other related
             // processes.
-            GenericServiceInstaller.UninstallService("SelsaRenAudit", SERVICE_STARTSTOP_TIMEOUT_MILLISECONDS, "SelsaRen.Audit.Service.exe", ServiceConstants.OTHER_PROCESS_NAMES);            
+            GenericServiceInstaller.UninstallService(ServiceConstants.SERVICE_NAME, SERVICE_STARTSTOP_TIMEOUT_MILLISECONDS, ServiceConstants.SERVICE_FILENAME, ServiceConstants.OTHER_PROCESS_NAMES);            
         }
 
         private static void DisplayServiceVersion()
@@ -83,7 +83,7 @@ namespace SelsaRen.Comply.Shared.Service
         public static void Start()
         {
             LogHelper.Log("Starting service");
-            GenericServiceInstaller.StartService("SelsaRenAudit");
+            GenericServiceInstaller.StartService(ServiceConstants.SERVICE_NAME);
         }
 
         /// <summary>
@@ -97,9 +97,9 @@ namespace SelsaRen.Comply.Shared.Service
 
             if (service != null && service.Status == ServiceControllerStatus.Running)
             {
-                return ServiceStoppingUtility.StopServiceAndWaitForExit("SelsaRenAudit", timeoutInMilliseconds);
+                return ServiceStoppingUtility.StopServiceAndWaitForExit(ServiceConstants.SERVICE_NAME, timeoutInMilliseconds);
             }
-            LogHelper.Error("Can't stop {0}, it isn't in running state or it doesn't exist.", "SelsaRenAudit");
+            LogHelper.Error("Can't stop {0}, it isn't in running state or it doesn't exist.", ServiceConstants.SERVICE_NAME);
             return false;
         }
 
@@ -109,7 +109,7 @@ namespace SelsaRen.Comply.Shared.Service
         /// <returns>Comply service is installed or not</returns>
         public static bool IsComplyServiceInstalled()
         {
-            return GenericServiceInstaller.IsServiceInstalled("SelsaRenAudit");
+            return GenericServiceInstaller.IsServiceInstalled(ServiceConstants.SERVICE_NAME);
         }
 
         /// <summary>
@@ -118,7 +118,6 @@ namespace SelsaRen.Comply.Shared.Service
         /// <returns>Comply service EX is installed or not</returns>
         public static bool IsComplyServiceInstalled_Ex()
         {
-            // Checks a different service name, "SelsaRenComply", from IsComplyServiceInstalled.
             return (GetComplyService_Ex() != null);
         }
 
@@ -128,7 +127,7 @@ namespace SelsaRen.Comply.Shared.Service
         /// <returns>Comply service if installed, otherwise null</returns>
         private static ServiceController GetComplyService()
         {
-            return GenericServiceInstaller.GetService("SelsaRenAudit");
+            return GenericServiceInstaller.GetService(ServiceConstants.SERVICE_NAME);
         }
 
         /// <summary>
@@ -157,7 +156,7 @@ namespace SelsaRen.Comply.Shared.Service
         /// <returns>Comply service location</returns>
         public static string GetServiceExeLocation(string applicationFilesFolder)
         {
-            return System.IO.Path.Combine(applicationFilesFolder, "SelsaRen.Audit.Service.exe");
+            return System.IO.Path.Combine(applicationFilesFolder, ServiceConstants.SERVICE_FILENAME);
         }
 
         public static void StopProcessorConsoles()
@@ -217,7 +216,7 @@ namespace SelsaRen.Comply.Shared.Service
         /// </summary>
         static void StopServiceWaitForExitOrKillProcesses()
         {
-             GenericServiceInstaller.StopServiceWaitForExitKillProcesses("SelsaRenAudit", SERVICE_STARTSTOP_TIMEOUT_MILLISECONDS, "SelsaRen.Audit.Service.exe", ServiceConstants.OTHER_PROCESS_NAMES);
+             GenericServiceInstaller.StopServiceWaitForExitKillProcesses(ServiceConstants.SERVICE_NAME, SERVICE_STARTSTOP_TIMEOUT_MILLISECONDS, ServiceConstants.SERVICE_FILENAME, ServiceConstants.OTHER_PROCESS_NAMES);
         }
 
         /// <summary>
@@ -225,8 +224,6 @@ namespace SelsaRen.Comply.Shared.Service
         /// </summary>
         public static void UninstallService_Ex()
         {
-            // Removes the "SelsaRenComply" service rather than "SelsaRenAudit", using its own
-            // executable name.
             GenericServiceInstaller.UninstallService("SelsaRenComply", SERVICE_STARTSTOP_TIMEOUT_MILLISECONDS, "SelsaRen.Comply.Service.exe", ServiceConstants.OTHER_PROCESS_NAMES);
         }    
     }
