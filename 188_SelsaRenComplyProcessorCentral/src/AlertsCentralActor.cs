@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using SelsaRen.Comply.Processor.Core;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
+using SelsaRen.Comply.Shared.Alerts.Monitors;
 using SelsaRen.Comply.Shared.Communication;
 using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Comply.Shared.Types.Entities;
@@ -152,6 +153,14 @@ namespace SelsaRen.Comply.Processor.Central
                                                 // Check the real crd size. 
                                                 // CrdSizeAlert will be called from  crd actor if it should be processed. 
                                                 ManagerActor.AlertsCrdActor.CheckCrdSize();
+                                            }
+                                            else
+                                            {
+                                                var sqlConnectivityMonitor = monitor as SqlConnectivityMonitor;
+                                                if (sqlConnectivityMonitor != null)
+                                                {
+                                                    this.TriggeredAlertReports.AddRange(CheckSqlConnectivity(sqlConnectivityMonitor, ManagerActor.CrdConnectionString));
+                                                }
                                             }
                                         }
                                     }

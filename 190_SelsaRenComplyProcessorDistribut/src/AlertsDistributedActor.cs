@@ -3,10 +3,12 @@ using System.Threading.Tasks;
 using SelsaRen.Comply.Processor.Core;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
+using SelsaRen.Comply.Shared.Alerts.Monitors;
 using SelsaRen.Comply.Shared.Messages;
 
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 
 using SelsaRen.Comply.Shared.Packages;
 using SelsaRen.Common.Logging;
@@ -131,6 +133,19 @@ namespace SelsaRen.Comply.Processor.Distributed
                                     m_totalReportsThrottle.RegisterActivity();
                                 }
                             }
+
+                            var sqlConnectivityMonitor = monitor as SqlConnectivityMonitor;
+                            if (sqlConnectivityMonitor != null)
+                            {
+                                PendingAlertReports.AddRange(CheckSqlConnectivity(sqlConnectivityMonitor, ManagerActor.AuditingConnectionString));
+                            }
+
+                            // A script that failed is reported once and then left alone until the processor restarts.
+                            var customSqlMonitor = monitor as CustomSqlAlertMonitor;
+                            if (customSqlMonitor != null && !customSqlMonitor.IsTooggled)
+                            {
+                                CheckCustomSqlAlert(customSqlMonitor);
+                            }
                         }
                     }
                 }
@@ -140,6 +155,43 @@ namespace SelsaRen.Comply.Processor.Distributed
                 }
 
             });
+        }
+
+        /// <summary>
+        /// Runs the alert's script on this instance's server; each row at or above its limit gives a report, and a script
+        /// that fails gives its error report.
+        /// </summary>
+        private void CheckCustomSqlAlert(CustomSqlAlertMonitor customAlert)
+        {
+            using (var conn = new SqlConnection(ManagerActor.AuditingConnectionString))
+            {
+                try
+                {
+                    conn.Open();
+                    using (var comm = conn.CreateCommand())
+                    {
+                        comm.CommandTimeout = 200;
+                        comm.CommandText = customAlert.CustomSql;
+                        using (var reader = comm.ExecuteReader())
+                        {
+                            while (reader.Read())
+                            {
+                                if (customAlert.CheckAlertSpecificCondition(reader))
+                                {
+                                    PendingAlertReports.AddRange(customAlert.PrepareReports(reader));
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (Exception exc)
+                {
+                    AlertsLogger.Exception(exc);
+                    customAlert.ScriptErrorMessage = exc.Message;
+                    PendingAlertReports.AddRange(customAlert.PrepareReports(exc));
+                    customAlert.IsTooggled = true;
+                }
+            }
         }
 
         public override Task PerformRegularAlertingTasks()

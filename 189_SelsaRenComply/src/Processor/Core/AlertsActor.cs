@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using System.Timers;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Alerts;
+using SelsaRen.Comply.Shared.Alerts.Monitors;
+using SelsaRen.Comply.Shared.SystemStatus.StatusTypes;
 using Timer = System.Timers.Timer;
 
 namespace SelsaRen.Comply.Processor.Core
@@ -175,6 +177,24 @@ namespace SelsaRen.Comply.Processor.Core
                 LogHelper.Log(e);
                 throw;
             }
+        }
+
+        /// <summary>
+        /// As the disk space check, edge-triggered: one report when the server can't be reached, one when it can again.
+        /// </summary>
+        protected List<AlertReport> CheckSqlConnectivity(SqlConnectivityMonitor sqlConnectivityMonitor, string connectionString)
+        {
+            var sqlServerStatus = new SqlServerStatus(connectionString);
+            sqlServerStatus.Refresh();
+            if (!sqlConnectivityMonitor.CheckAlertSpecificCondition(sqlServerStatus.IsConnectable))
+            {
+                return new List<AlertReport>();
+            }
+
+            AlertsLogger.Debug("SQL Server connectivity changed: {0}.", sqlServerStatus.IsConnectable);
+            var reports = sqlConnectivityMonitor.PrepareReports(sqlServerStatus.IsConnectable);
+            sqlConnectivityMonitor.IsTooggled = !sqlConnectivityMonitor.IsTooggled;
+            return reports;
         }
 
         protected AlertReport CheckDiskSpace(DiskSpaceMonitor lowDiskSpaceMonitor, string path)

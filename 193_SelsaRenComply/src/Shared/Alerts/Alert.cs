@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Comply.Shared.Alerts;
+using SelsaRen.Comply.Shared.Alerts.Monitors;
 using SelsaRen.Comply.Shared.Event;
 using SelsaRen.Comply.Shared.Packages;
 
@@ -88,6 +89,14 @@ namespace SelsaRen.Comply.Shared.Alerts
             else if (type == AlertType.SystemConnectivityCentral)
             {
                 monitor = new ConnectivityMonitorCentral();
+            }
+            else if (type == AlertType.SystemConnectivitySql)
+            {
+                monitor = new SqlConnectivityMonitor();
+            }
+            else if (type == AlertType.CustomSql)
+            {
+                monitor = new CustomSqlAlertMonitor();
             }
 			// Any type not covered above leaves monitor null, so this line throws
 			// NullReferenceException.

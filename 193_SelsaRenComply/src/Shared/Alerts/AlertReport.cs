@@ -13,6 +13,8 @@ namespace SelsaRen.Comply.Shared.Alerts
     [KnownType(typeof(TamperingDetectedReport))]
     [KnownType(typeof(AuditEventReport))]
     [KnownType(typeof(DiskSpaceReport))]
+    [KnownType(typeof(SqlConnectivityReport))]
+    [KnownType(typeof(CustomSqlReport))]
     public abstract class AlertReport
     {
         /// <summary>

@@ -21,6 +21,8 @@ namespace SelsaRen.Comply.Shared.Alerts
     [KnownType(typeof(CrdTamperingMonitor))]
     [KnownType(typeof(AuditEventMonitor))]
     [KnownType(typeof(BeforeAfterAuditEventMonitor))]
+    [KnownType(typeof(Monitors.SqlConnectivityMonitor))]
+    [KnownType(typeof(Monitors.CustomSqlAlertMonitor))]
     abstract public class AlertsMonitor
     {
         #region Constructors

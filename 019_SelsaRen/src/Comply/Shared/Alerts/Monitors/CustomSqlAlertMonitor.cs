@@ -15,7 +15,7 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
     [DataContract]
     public class CustomSqlAlertMonitor : SystemMonitor, IToggleableMonitor
     {
-        public CustomSqlAlertMonitor()
+        public CustomSqlAlertMonitor() : base(DateTimeOffset.Now, TimeSpan.FromSeconds(30))
         {
             // ToggledReportOptions is filled before the two Prepare calls because
             // PrepareToggledReportOptions reads its UserTitle and UserSummary and would throw on a
@@ -99,7 +99,7 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
         /// Reads the current row of the reader; a non-reader argument, such as an exception, never
         /// triggers the alert.
         /// </summary>
-        public override bool CheckAlertSpecificCondition(object observedData)
+        public bool CheckAlertSpecificCondition(object observedData)
         {
             var customSql = observedData as SqlDataReader;
 
@@ -149,33 +149,22 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
         /// A reader gives the normal report and an exception gives an error report, both built from
         /// ReportOptions; any other input gives an empty list.
         /// </summary>
-        public override List<AlertReport> PrepareReports(object observedData)
+        public List<AlertReport> PrepareReports(object observedData)
         {
             var reports = new List<AlertReport>();
             var customSqlReader = observedData as SqlDataReader;
 
             if (customSqlReader != null)
             {
-                reports.Add(new AlertReport()
-                {
-                    AlertId = Id,
-                    AlertName = Name,
-                    InstanceId = InstanceId,
-                    Options = FillOptions(ReportOptions, customSqlReader)
-                });
+                ScriptErrorMessage = null;
+                reports.Add(new CustomSqlReport(this));
             }
             else
             {
                 var error = observedData as Exception;
                 if (error != null)
                 {
-                    reports.Add(new AlertReport()
-                    {
-                        AlertId = Id,
-                        AlertName = Name,
-                        InstanceId = InstanceId,
-                        Options = FillOptions(ReportOptions, error)
-                    });
+                    reports.Add(new CustomSqlReport(this));
                 }
             }
             return reports;
@@ -219,82 +208,16 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
             return sb.ToString();
         }
 
-        internal override List<AlertingVariable> CreateAlertSpecificVariables()
-        {
-            var variables = new List<AlertingVariable>()
-            {
-                new AlertingVariable(AlertingVariableType.CustomSqlMonitorQuery),
-                new AlertingVariable(AlertingVariableType.CustomSqlMonitorScriptResult),
-                new AlertingVariable(AlertingVariableType.CustomSqlMonitorTriggerLimit),
-                new AlertingVariable(AlertingVariableType.CustomSqlMonitorScriptResultMessage)
-            };
-
-            return variables;
-        }
-
         /// <summary>
-        /// Values are taken from the properties stored by CheckAlertSpecificCondition, not from the
-        /// reader, so that call has to come first.
+        /// The values are the ones CheckAlertSpecificCondition stored; a report made on a script
+        /// error has no result or message.
         /// </summary>
-        internal override Dictionary<AlertingVariableType, string> MapAlertSpecificLiveValuesToVariables(object observedData)
+        internal override void AddAlertSpecificFieldsToMap(ref Dictionary<string, string> input)
         {
-            var sqlReader = observedData as SqlDataReader;
-
-            if (sqlReader != null)
-            {
-                var values = new Dictionary<AlertingVariableType, string>()
-                {
-                    { AlertingVariableType.CustomSqlMonitorQuery, GetStringValue(CustomSql) },
-                    { AlertingVariableType.CustomSqlMonitorScriptResult, GetStringValue(ScriptResult) },
-                    { AlertingVariableType.CustomSqlMonitorTriggerLimit, GetStringValue(TriggerLimit) },
-                    { AlertingVariableType.CustomSqlMonitorScriptResultMessage, GetStringValue(ScriptResultMessage) }
-                };
-
-                return values;
-            }
-            else
-            {
-                // The sample reader supplies its own result and message, so previews need no real
-                // script run.
-                var fakeSqlReader = observedData as SampleAlertsFactory.FakeSqlDataReader;
-
-                if (fakeSqlReader != null)
-                {
-                    var values = new Dictionary<AlertingVariableType, string>()
-                    {
-                        { AlertingVariableType.CustomSqlMonitorQuery, GetStringValue(CustomSql) },
-                        { AlertingVariableType.CustomSqlMonitorScriptResult, GetStringValue(fakeSqlReader.Result) },
-                        { AlertingVariableType.CustomSqlMonitorTriggerLimit, GetStringValue(TriggerLimit) },
-                        { AlertingVariableType.CustomSqlMonitorScriptResultMessage, GetStringValue(fakeSqlReader.Message) }
-                    };
-
-                    return values;
-                }
-                else
-                {
-                    // On an exception the query and limit are still reported, but the result and
-                    // message are replaced by fixed text.
-                    var exception = observedData as Exception;
-
-                    if (exception != null)
-                    {
-                        var values = new Dictionary<AlertingVariableType, string>()
-                        {
-                            { AlertingVariableType.CustomSqlMonitorQuery, GetStringValue(CustomSql) },
-                            { AlertingVariableType.CustomSqlMonitorScriptResult, "Not available because exception occured" },
-                            { AlertingVariableType.CustomSqlMonitorTriggerLimit, GetStringValue(TriggerLimit) },
-                            { AlertingVariableType.CustomSqlMonitorScriptResultMessage, "Not available because exception occured" }
-                        };
-
-                        return values;
-                    }
-                    else
-                    {
-                        // Unknown input yields an empty map, so no variable gets substituted.
-                        return new Dictionary<AlertingVariableType, string>();
-                    }
-                }
-            }
+            input.Add("%CustomSql%", GetStringValue(CustomSql));
+            input.Add("%TriggerLimit%", GetStringValue(TriggerLimit));
+            input.Add("%ScriptResult%", ScriptErrorMessage == null ? GetStringValue(ScriptResult) : "Not available because exception occured");
+            input.Add("%ScriptResultMessage%", ScriptErrorMessage == null ? GetStringValue(ScriptResultMessage) : "Not available because exception occured");
         }
     }
 }

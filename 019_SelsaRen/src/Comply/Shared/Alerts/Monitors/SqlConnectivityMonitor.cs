@@ -27,7 +27,7 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
         /// </summary>
         /// <param name="period">Time tolerance for lost connection between Comply server and SQL Server</param>
         /// <param name="timeUnit">Time unit for lost connection between Comply server and SQL Server</param>
-        public SqlConnectivityMonitor(int period, TimeUnit timeUnit) : base(DateTimeOffset.Now, 30, TimeUnit.Second)
+        public SqlConnectivityMonitor(int period, TimeUnit timeUnit) : base(DateTimeOffset.Now, TimeSpan.FromSeconds(30))
         {
             // Identifies this monitor's alert kind; it is set before the report options are
             // prepared so the defaults are built for the right type.
@@ -144,7 +144,7 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
         /// </summary>
         /// <param name="observedData">An object that might have raised an alert</param>
         /// <returns>True if an alert should be raised for the associated monitor</returns>
-        public override bool CheckAlertSpecificCondition(object observedData)
+        public bool CheckAlertSpecificCondition(object observedData)
         {
             // The observed data must be a boxed bool; any other type or null throws here.
             bool sqlServerConnected = (bool)observedData;
@@ -175,7 +175,7 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
         /// </summary>
         /// <param name="observedData">An object that might have raised an alert</param>
         /// <returns>A list of reports for each raised alert</returns>
-        public override List<AlertReport> PrepareReports(object observedData)
+        public List<AlertReport> PrepareReports(object observedData)
         {
             // Exactly one report is returned on every call; the condition check decides whether
             // this is called at all.
@@ -187,12 +187,12 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
             // used instead of the 'could not connect' ones.
             if (!IsTooggled)
             {
-                reports.Add(new AlertReport { AlertId = Id, AlertName = Name, InstanceId = InstanceId, Options = FillOptions(ReportOptions, sqlServerConnected) });
+                reports.Add(new SqlConnectivityReport(this, false));
                 return reports;
             }
             else
             {
-                reports.Add(new AlertReport { AlertId = Id, AlertName = Name, InstanceId = InstanceId, Options = FillOptions(ToggledReportOptions, sqlServerConnected) });
+                reports.Add(new SqlConnectivityReport(this, true));
                 return reports;
             }          
         }
@@ -234,32 +234,9 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
             return sb.ToString();
         }
 
-        /// <summary>
-        /// Creates alert-specific supported variables and pushes to relay (originally implemented in <see cref="AlertPackage"/> class)
-        /// </summary>
-        /// <returns>A list of all supported variables</returns>
-        internal override List<AlertingVariable> CreateAlertSpecificVariables()
+        internal override void AddAlertSpecificFieldsToMap(ref Dictionary<string, string> input)
         {
-            List<AlertingVariable> supportedVariables = new List<AlertingVariable>
-            {
-                new AlertingVariable(AlertingVariableType.SqlConnectivityMonitorTolerancePeriod),
-            };
-
-            return supportedVariables;
-        }
-
-        /// <summary>
-        /// Maps alert-specific variable to defined variables (originally implemented in <see cref="AlertPackage"/> class)
-        /// </summary>
-        /// <param name="observedData"></param>
-        internal override Dictionary<AlertingVariableType, string> MapAlertSpecificLiveValuesToVariables(object observedData)
-        {
-            Dictionary<AlertingVariableType, string> variables = new Dictionary<AlertingVariableType, string>
-            {
-                { AlertingVariableType.SqlConnectivityMonitorTolerancePeriod, $"{GetStringValue(TolerancePeriod)} {GetStringValue(ToleranceUnit.GetDescriptionFromEnum())}" },
-            };
-
-            return variables;
+            input.Add("%Tolerance%", $"{GetStringValue(TolerancePeriod)} {GetStringValue(ToleranceUnit.GetDescriptionFromEnum())}");
         }
     }
 }
