@@ -1,6 +1,7 @@
 using System;
 using SelsaRen.Comply.Gui.Alerting.Models;
 using SelsaRen.Comply.Shared.Alerts;
+using SelsaRen.Comply.Shared.Alerts.Monitors;
 
 namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions
 {
@@ -161,40 +162,76 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions
     }
 
     /// <summary>
-    /// The SQL Server connectivity alert's page: 193's alerts hold no monitor of this kind (CreateAlert makes none), so it has
-    /// no setting to edit and shows the alert.
+    /// The SQL Server connectivity alert's page: how long a server may stay unreachable (the tolerance its report names).
     /// </summary>
-    public class SqlConnectivityConditionsViewModel : AlertEditorBaseViewModel
+    public class SqlConnectivityConditionsViewModel : SystemConditionsViewModel<SqlConnectivityMonitor>
     {
-        public SqlConnectivityConditionsViewModel(AlertViewModel model)
+        private const string PeriodError = "Enter a period above zero.";
+
+        public SqlConnectivityConditionsViewModel(AlertViewModel model) : base(model)
         {
-            Model = model;
         }
 
-        public AlertViewModel Model { get; set; }
+        public long TolerancePeriod
+        {
+            get { return Monitor.TolerancePeriod; }
+            set
+            {
+                Monitor.TolerancePeriod = value;
+                Changed("TolerancePeriod");
+            }
+        }
+
+        public TimeUnit ToleranceUnit
+        {
+            get { return Monitor.ToleranceUnit; }
+            set
+            {
+                Monitor.ToleranceUnit = value;
+                Changed("ToleranceUnit");
+            }
+        }
 
         public override bool IsValid
         {
-            get { return true; }
+            get { return Check(Monitor.TolerancePeriod > 0, "TolerancePeriod", PeriodError); }
         }
     }
 
     /// <summary>
-    /// The custom SQL alert's page: 193's alerts hold no monitor of this kind (CreateAlert makes none), so it has no setting
-    /// to edit and shows the alert.
+    /// The custom SQL alert's page: the script run on the audited servers and the result at or above which it triggers.
     /// </summary>
-    public class CustomSQLConditionsViewModel : AlertEditorBaseViewModel
+    public class CustomSQLConditionsViewModel : SystemConditionsViewModel<CustomSqlAlertMonitor>
     {
-        public CustomSQLConditionsViewModel(AlertViewModel model)
+        private const string ScriptError = "Enter the SQL script to run.";
+
+        public CustomSQLConditionsViewModel(AlertViewModel model) : base(model)
         {
-            Model = model;
         }
 
-        public AlertViewModel Model { get; set; }
+        public string CustomSql
+        {
+            get { return Monitor.CustomSql; }
+            set
+            {
+                Monitor.CustomSql = value;
+                Changed("CustomSql");
+            }
+        }
+
+        public long TriggerLimit
+        {
+            get { return Monitor.TriggerLimit; }
+            set
+            {
+                Monitor.TriggerLimit = value;
+                Changed("TriggerLimit");
+            }
+        }
 
         public override bool IsValid
         {
-            get { return true; }
+            get { return Check(!string.IsNullOrWhiteSpace(Monitor.CustomSql), "CustomSql", ScriptError); }
         }
     }
 }
