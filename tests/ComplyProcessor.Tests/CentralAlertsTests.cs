@@ -1,0 +1,43 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using SelsaRen.Comply;
+using SelsaRen.Comply.Processor.Central;
+using SelsaRen.Comply.Shared.Alerts;
+using SelsaRen.Comply.Shared.Alerts.Monitors;
+using Xunit;
+
+namespace ComplyProcessor.Tests
+{
+    public class CentralAlertsTests
+    {
+        // The manager's own constructor opens a package, whose hash needs key material missing from the sources; the alerts
+        // actor needs only the repository's connection string. Port 1 on this machine's loopback is closed.
+        [Fact]
+        public void SqlConnectivityAlertIsRaisedWhenTheRepositoryServerCantBeReached()
+        {
+            var manager = (CentralManagerActor)FormatterServices.GetUninitializedObject(typeof(CentralManagerActor));
+            typeof(CentralManagerActor).GetField("m_crdConnectionString", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(manager, "Data Source=tcp:127.0.0.1,1;Initial Catalog=SelsaRenCrd;Integrated Security=false;User ID=a;Password=a;Connect Timeout=5");
+            var monitor = (SqlConnectivityMonitor)AlertType.SystemConnectivitySql.CreateAlert();
+            monitor.Enabled = true;
+            // As the actor's configuration update marks each alert with the instance it runs on.
+            monitor.InstanceId = new InstanceId(new InstanceName("CENTRAL", false, null), true);
+            var actor = new AlertsCentralActor(manager) { Alerts = new AlertsMonitor[] { monitor } };
+
+            actor.CheckSystemAlerts().Wait();
+
+            var report = Assert.IsType<SqlConnectivityReport>(actor.TriggeredAlertReports.Single());
+            Assert.Equal(monitor.Id, report.AlertId);
+            Assert.Equal("SelsaRen Audit could not connect to SQL Server", report.Options.UserTitle);
+            Assert.Contains("tolerance for connection interruption is 30 ", report.Options.UserSummary);
+            Assert.True(monitor.IsTooggled);
+
+            // Still unreachable on the next check: no second report until the connection is back.
+            monitor.Timer.TargetTime = DateTimeOffset.Now.AddSeconds(-1);
+            actor.CheckSystemAlerts().Wait();
+            Assert.Single(actor.TriggeredAlertReports);
+        }
+    }
+}
