@@ -70,6 +70,16 @@ namespace ComplyApps.Tests
 			Assert.Contains("Instance Manager started.", written);
 		}
 
+		// The installer registers the service file the chain builds (the service control manager, which takes its name, is
+		// Windows-only: Mono's ServiceController lists no services).
+		[Fact]
+		public void InstallerRegistersTheComplyServiceFile()
+		{
+			string exe = SelsaRen.Comply.Shared.Service.ServiceInstaller.GetServiceExeLocation(AppDomain.CurrentDomain.BaseDirectory);
+
+			Assert.Equal(Path.GetFullPath(typeof(SelsaRen.Comply.Service.ComplyService).Assembly.Location), Path.GetFullPath(exe));
+		}
+
 		[Fact]
 		public void ServiceStartRefusesAVersionWithoutLoader()
 		{
