@@ -80,10 +80,23 @@ namespace Defrag.Tests
 		}
 
 		// The schedule tab fills its editor half a second after it is given the view model.
+		// The screens' thread as the test stands for it: what is posted to it runs when the wait below pumps it.
+		private sealed class ScreenThreadContext : SynchronizationContext
+		{
+			public readonly System.Collections.Concurrent.ConcurrentQueue<Action> Posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+			public override void Post(SendOrPostCallback d, object state) => Posted.Enqueue(() => d(state));
+		}
+
 		private static void WaitForScheduleTab(Func<bool> shown = null)
 		{
+			var context = SynchronizationContext.Current as ScreenThreadContext;
 			for (var until = DateTime.Now.AddSeconds(1.5); DateTime.Now < until || (shown != null && !shown() && DateTime.Now < until.AddSeconds(20)); Thread.Sleep(20))
+			{
+				while (context != null && context.Posted.TryDequeue(out Action posted))
+					posted();
 				Application.DoEvents();
+			}
 		}
 
 		// MainForm's "From template" menu item opens PolicyForm(template), which builds its policy through this view model.
@@ -129,10 +142,10 @@ namespace Defrag.Tests
 		[Fact]
 		public async Task NewPolicy_TabsWriteThresholdsAndScheduleToThePolicyAndShowThemAgain()
 		{
-			// The console's screens run on a WinForms thread: the schedule tab's delayed fill is posted to its message loop,
-			// which WaitForScheduleTab pumps (without that context it ran on a pool thread and now and then never showed).
+			// The console's screens run on one thread: the schedule tab's delayed fill is posted to it, and WaitForScheduleTab
+			// runs it there (without a context it ran on a pool thread; posted to the WinForms context Mono installs with each
+			// new control, it was now and then never delivered). Set after the controls are made, which replace it.
 			SynchronizationContext previousContext = SynchronizationContext.Current;
-			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			try
 			{
 				SetProgramServices(new RepositoryConnection { ConnectionString = "Data Source=localhost;Initial Catalog=SelsaRenDefragTests;Integrated Security=True" });
@@ -174,6 +187,7 @@ namespace Defrag.Tests
 				using (var schedule = new ScheduleTab())
 				{
 					var stored = new PolicyViewModel(policy);
+					SynchronizationContext.SetSynchronizationContext(new ScreenThreadContext());
 					thresholds.SetViewModel(stored);
 					schedule.SetViewModel(stored);
 					WaitForScheduleTab(() => schedule.Controls.OfType<AxSchedule>().Single().GetSchedule() is WeeklySchedule);
