@@ -267,7 +267,7 @@ namespace SelsaRen.SourceControl.Mercurial
 
         protected override string GetLocalPath()
         {
-            return string.Format("{0}\\{1}", Parent.LocalPath, Name);
+            return string.Format("{0}{1}{2}", Parent.LocalPath, Path.DirectorySeparatorChar, Name);
         }
 
         protected override bool CopyItems(bool recursive, bool overwrite, string localPath, string tempStorageFolder)

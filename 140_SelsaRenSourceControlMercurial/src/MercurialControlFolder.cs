@@ -286,9 +286,13 @@ namespace SelsaRen.SourceControl.Mercurial
         /// <returns>Error response</returns>
         public ISourceControlResponse GetLatestVersion(string localPath, bool recursive, bool overwrite)
         {
+            // What others pushed is pulled first, unless local changesets are still unpushed (as the checkout does).
+            var repo = MercurialImplementor.CreateRepository();
+            if (!repo.Outgoing((OutgoingCommand)MercurialImplementor.AuthenticateCommand(new OutgoingCommand())).Any())
+                repo.Execute(MercurialImplementor.AuthenticateCommand(new PullCommand().WithTimeout(300).WithSource(MercurialImplementor.RemoteUrl)));
             // The first log entry is the newest changeset, with removed files included, so this
             // updates to the repository tip.
-            var changeset = MercurialImplementor.CreateRepository().Log(new LogCommand().WithDisplayRemoved()).First();
+            var changeset = repo.Log(new LogCommand().WithDisplayRemoved()).First();
             return GetByVersion(changeset.RevisionNumber.ToString(CultureInfo.InvariantCulture), localPath, recursive, overwrite);
         }
 
@@ -733,7 +737,7 @@ namespace SelsaRen.SourceControl.Mercurial
             if (!SourceControlHelper.IsRoot(this))
             {
                 // Example: parent "C:\repo" and Name "Tables" give "C:\repo\Tables".
-                return string.Format("{0}\\{1}", Parent.LocalPath, Name);
+                return string.Format("{0}{1}{2}", Parent.LocalPath, Path.DirectorySeparatorChar, Name);
             }
 
             return m_rootlocalPath;

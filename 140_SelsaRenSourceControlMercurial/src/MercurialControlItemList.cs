@@ -35,7 +35,7 @@ namespace SelsaRen.SourceControl.Mercurial
                 // RegisteredFileNames; for example "C:\repo\db\a.sql" under root "C:\repo" becomes
                 // "db\a.sql". The comparison is exact, so the root must match the file path's case
                 // and separators.
-                string relativePath = file.Replace($"{MercurialFolder.MercurialImplementor.LocalPath}\\", string.Empty);
+                string relativePath = file.Replace($"{MercurialFolder.MercurialImplementor.LocalPath}{Path.DirectorySeparatorChar}", string.Empty);
 
                 if (!MercurialFolder.MercurialImplementor.RegisteredFileNames.Contains(relativePath)) continue;
 
@@ -52,9 +52,9 @@ namespace SelsaRen.SourceControl.Mercurial
                 // folder of that name is still listed when it holds tracked files.
                 if (SourceControlHelper.IsRoot(MercurialFolder) && folderName.Equals(".hg")) continue;
 
-                // The trailing backslash keeps prefix matching to whole folder names, so "db\"
+                // The trailing separator keeps prefix matching to whole folder names, so "db\"
                 // does not match a tracked file under "dbx\".
-                var relativePath = $"{folder.Replace($"{MercurialFolder.MercurialImplementor.LocalPath}\\", string.Empty)}\\";
+                var relativePath = $"{folder.Replace($"{MercurialFolder.MercurialImplementor.LocalPath}{Path.DirectorySeparatorChar}", string.Empty)}{Path.DirectorySeparatorChar}";
 
                 if (!MercurialFolder.MercurialImplementor.RegisteredFileNames
                                     .Any(f => f.StartsWith(relativePath))) continue;

@@ -114,6 +114,41 @@ namespace SourceControl.Tests
         }
 
         [Fact]
+        public void GetLatestVersionBringsWhatAnotherClonePushed()
+        {
+            Assert.False(Add("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            var other = Path.Combine(m_root, "other");
+            RunHg(m_root, "clone", m_remote, other);
+            File.WriteAllText(Path.Combine(other, "Table1.sql"), "CREATE TABLE t1 (a int, b int)");
+            RunHg(other, "commit", "-m", "add b");
+            RunHg(other, "push");
+
+            var response = m_implementor.Root.GetLatestVersion(m_local, true, true);
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.Equal("CREATE TABLE t1 (a int, b int)", File.ReadAllText(Path.Combine(m_local, "Table1.sql")));
+        }
+
+        [Fact]
+        public void TheRootListsTheCommittedFolderAndItsFile()
+        {
+            var other = Path.Combine(m_root, "other");
+            RunHg(m_root, "clone", m_remote, other);
+            Directory.CreateDirectory(Path.Combine(other, "Tables"));
+            File.WriteAllText(Path.Combine(other, "Tables", "Table1.sql"), "CREATE TABLE t1 (a int)");
+            RunHg(other, "add", Path.Combine("Tables", "Table1.sql"));
+            RunHg(other, "commit", "-m", "add t1");
+            RunHg(other, "push");
+            Assert.False(m_implementor.Root.CheckOut(false, true, string.Empty, true).IsError);
+
+            m_implementor.Root.Refresh(true);
+
+            var folder = (ISourceControlFolder)m_implementor.Root.Items.Single();
+            Assert.Equal("Tables", folder.Name);
+            Assert.Equal("Table1.sql", folder.Items.Single().Name);
+        }
+
+        [Fact]
         public void LoginRefusesAWorkingFolderClonedFromAnotherRemote()
         {
             var otherRemote = Path.Combine(m_root, "other-remote");
