@@ -547,6 +547,13 @@ namespace SelsaRen.SourceControl.Git
                 return hasConflict;
             }
 
+            // What others pushed is fetched and merged first, through the checkout's pull.
+            hasConflict = CheckOut(false, recursive, string.Empty, overwrite);
+            if (hasConflict.IsError)
+            {
+                return hasConflict;
+            }
+
             // The latest version is the commit that the local active branch ref points to. If that
             // ref is missing, GetRef returns null and this line throws.
             hasConflict = GetByVersion(

@@ -659,8 +659,12 @@ namespace SelsaRen.SourceControl.Git
       // This check rewrites m_url into a plain path as a side effect. That is why it is only
       // reached after the HTTP check has failed.
       this.m_url = this.m_url.Replace(LOCAL_CONNECTION_PROTOCOL, string.Empty);
+      bool rooted = this.m_url.StartsWith("/");
       while (this.m_url.StartsWith("/"))
         this.m_url = this.m_url.Remove(0, 1);
+      // Where paths are rooted at "/", the full path keeps its root.
+      if (rooted && Path.DirectorySeparatorChar == '/')
+        this.m_url = "/" + this.m_url;
       if (!string.IsNullOrEmpty(this.m_repository))
         this.m_url = PathHelper.Combine(this.m_url, this.m_repository, PathNormalizeType.RemoteDelimiter);
       return true;

@@ -85,13 +85,10 @@ namespace SourceControl.Tests
         {
             var remote = Path.Combine(m_root, "remote.git");
             Git(m_root, "init --bare --initial-branch=master \"" + remote + "\"");
-            // the driver drops the slashes after file:, so the remote is named relative to the current folder
-            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
-            var remoteUrl = Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(remote)).ToString());
             var local = Path.Combine(m_root, "local");
             var link = new ScConnectionInfo
             {
-                IsNative = true, SourceControlType = "Git", Server = "file:" + remoteUrl, UserName = "tester", Password = string.Empty,
+                IsNative = true, SourceControlType = "Git", Server = "file://" + remote, UserName = "tester", Password = string.Empty,
                 Repository = string.Empty, Branch = "master", ProjectPath = "$", SourceControlFolder = local,
                 LastChangesFolder = Path.Combine(m_root, "lastchanges"), DatabaseModel = DatabaseModel.DedicatedDatabaseModel
             };

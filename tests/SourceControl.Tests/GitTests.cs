@@ -21,11 +21,8 @@ namespace SourceControl.Tests
             m_local = Path.Combine(m_root, "local");
             Directory.CreateDirectory(m_root);
             RunGit(m_root, "init", "--bare", "--initial-branch=master", m_remote);
-            // The driver drops the slashes after file:, so the remote is named relative to the current folder.
-            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
-            var remoteUrl = Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(m_remote)).ToString());
             m_implementor = new GitControlImplementorDescriptor().ImplementorInstance();
-            m_implementor.Login("login=tester;password=;branch=master;repository=;url=file:" + remoteUrl, m_local, false);
+            m_implementor.Login("login=tester;password=;branch=master;repository=;url=file://" + m_remote, m_local, false);
         }
 
         public void Dispose()
@@ -123,17 +120,25 @@ namespace SourceControl.Tests
         }
 
         [Fact]
+        public void ALocalLinkIsOpenedAgainOnItsWorkingFolder()
+        {
+            var again = new GitControlImplementorDescriptor().ImplementorInstance();
+
+            again.Login("login=tester;password=;branch=master;repository=;url=file://" + m_remote, m_local, true);
+
+            again.Logout();
+        }
+
+        [Fact]
         public void LoginRefusesARemoteThatIsNotABareRepository()
         {
             var plain = Path.Combine(m_root, "plain");
             Directory.CreateDirectory(plain);
             RunGit(plain, "init");
-            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
-            var plainUrl = Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(plain)).ToString());
             var implementor = new GitControlImplementorDescriptor().ImplementorInstance();
 
             var error = Assert.ThrowsAny<Exception>(() =>
-                implementor.Login("login=tester;password=;branch=master;repository=;url=file:" + plainUrl, Path.Combine(m_root, "local2"), false));
+                implementor.Login("login=tester;password=;branch=master;repository=;url=file://" + plain, Path.Combine(m_root, "local2"), false));
 
             Assert.Matches(@"^Repository '[^']*/plain' is not a bare repository\.$", error.Message);
         }

@@ -46,10 +46,7 @@ namespace SourceControl.Tests
 
         private NativeSCControl Open(string branch, string local)
         {
-            // The driver drops the slashes after file:, so the remote is named relative to the current folder.
-            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
-            var remoteUrl = Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(m_remote)).ToString());
-            var info = new ScConnectionInfo { SourceControlType = "Git", Server = "file:" + remoteUrl, UserName = "tester", Password = string.Empty, Repository = string.Empty, Branch = branch, SourceControlFolder = local };
+            var info = new ScConnectionInfo { SourceControlType = "Git", Server = "file://" + m_remote, UserName = "tester", Password = string.Empty, Repository = string.Empty, Branch = branch, SourceControlFolder = local };
             var link = new NativeSCControl(info.SourceControlType);
             link.Open(info);
             m_links.Add(link);
@@ -93,6 +90,21 @@ namespace SourceControl.Tests
 
             Assert.Contains(root.Versions.Cast<ISCVersion>(), v => v.Comment.Trim() == "add t1");
             Assert.Contains(root.Labels.Cast<ISCVersion>(), l => l.Label == "release-1");
+        }
+
+        [Fact]
+        public void GetLatestBringsAChangePushedFromAnotherClone()
+        {
+            Commit(m_link, m_local, "Table1.sql", "CREATE TABLE t1 (a int)", "add t1");
+            var other = Path.Combine(m_root, "other");
+            RunGit(m_root, "clone", m_remote, other);
+            File.WriteAllText(Path.Combine(other, "Table1.sql"), "CREATE TABLE t1 (a int, b int)");
+            RunGit(other, "-c", "user.name=other", "-c", "user.email=other@example.org", "commit", "-am", "add b");
+            RunGit(other, "push");
+
+            Assert.True(m_link.GetLatestFromSourceControl(true, null));
+
+            Assert.Equal("CREATE TABLE t1 (a int, b int)", File.ReadAllText(Path.Combine(m_local, "Table1.sql")));
         }
 
         [Fact]

@@ -63,15 +63,13 @@ namespace SourceControl.Tests
         {
             string remote = Path.Combine(m_root, "remote.git");
             RunGit(m_root, "init", "--bare", "--initial-branch=master", remote);
-            // The driver drops the slashes after file:, so the remote is named relative to the current folder.
-            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
             var link = new LinkDatabaseInfo
             {
                 DatabaseInfo = new DatabaseInfo { ServerAndDb = new ServerAndDb("srv", "Sales") },
                 SourceControlConnectionInfo = new SourceControlConnectionInfo
                 {
                     SourceControlType = SCNativeType.GIT,
-                    RepositoryPath = "file:" + Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(remote)).ToString()),
+                    RepositoryPath = "file://" + remote,
                     Username = "tester",
                     Password = string.Empty,
                     ActiveBranch = "master",
