@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl;
+using SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions;
 using SelsaRen.Common.SourceControl.UI.Core;
+using SelsaRen.Common.SourceControl.UI.Forms;
 using Xunit;
 
 namespace SourceControl.Tests
@@ -50,15 +53,37 @@ namespace SourceControl.Tests
             var init = Process.Start(new ProcessStartInfo("git", "init --bare --initial-branch=master \"" + remote + "\"") { UseShellExecute = false });
             init.WaitForExit();
             Assert.Equal(0, init.ExitCode);
-            var current = new Uri(Environment.CurrentDirectory.TrimEnd('/') + "/");
-            var remoteUrl = Uri.UnescapeDataString(current.MakeRelativeUri(new Uri(remote)).ToString());
             var driver = SourceControlDriverCollection.GetDrivers().Single(d => d.Descriptor.SourceControlType == SCNativeType.GIT);
             var wrapper = new SrcControlWrapper();
-            var linked = new ScConnectionInfo { IsNative = true, SourceControlType = driver.Descriptor.UniqueName, Server = "file:" + remoteUrl, UserName = "tester", Branch = "master", WorkingFolder = Path.Combine(m_root, "local") };
+            var linked = new ScConnectionInfo { IsNative = true, SourceControlType = driver.Descriptor.UniqueName, Server = "file://" + remote, UserName = "tester", Branch = "master", WorkingFolder = Path.Combine(m_root, "local") };
 
             Assert.True(wrapper.Connect(driver, linked), wrapper.ErrorMessage);
             Assert.True(wrapper.IsConnected);
             Assert.NotNull(wrapper.RootFolder);
+        }
+
+        [Fact]
+        public void TheLinkingWizardIsBuiltAsTheLinkCommandBuildsIt()
+        {
+            // without the database: its objects are listed from SQL Server once the wizard has a connection
+            var parameters = new WizardParameters("SelsaRen Source Control", null, new DbTypeToFileNameMap(), new ComparisonOptions());
+
+            using (var wizard = new SourceControlWizard(parameters, new SourceControlParams(new List<string> { "Sales" }, default)))
+            {
+                Assert.Equal("SelsaRen Source Control", ProductInfoInternal.ProductName);
+            }
+        }
+
+        [Fact]
+        public void AFolderThatIsNoRepositoryIsRefusedWithTheDriversMessage()
+        {
+            var driver = SourceControlDriverCollection.GetDrivers().Single(d => d.Descriptor.SourceControlType == SCNativeType.GIT);
+            var wrapper = new SrcControlWrapper();
+            var linked = new ScConnectionInfo { IsNative = true, SourceControlType = driver.Descriptor.UniqueName, Server = "file://" + Path.Combine(m_root, "scripts"), UserName = "tester", Branch = "master", WorkingFolder = Path.Combine(m_root, "local") };
+
+            Assert.False(wrapper.Connect(driver, linked));
+
+            Assert.StartsWith("Directory '" + Path.Combine(m_root, "scripts") + "' doesn't contain a Git repository.", wrapper.ErrorMessage);
         }
     }
 }

@@ -54,32 +54,32 @@ namespace SelsaRen.Common.SourceControl.UI.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized bitmap resource.
+        ///   The wizard page's image (missing: a blank 16x16 placeholder).
         /// </summary>
         internal static System.Drawing.Bitmap Configure_Mappings_16x16 {
             get {
                 object obj = ResourceManager.GetObject("Configure_Mappings_16x16", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ((System.Drawing.Bitmap)(obj)) ?? new System.Drawing.Bitmap(16, 16);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized bitmap resource.
+        ///   The wizard page's image (missing: a blank 16x16 placeholder).
         /// </summary>
         internal static System.Drawing.Bitmap Confirm_Mappings_16x16 {
             get {
                 object obj = ResourceManager.GetObject("Confirm_Mappings_16x16", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ((System.Drawing.Bitmap)(obj)) ?? new System.Drawing.Bitmap(16, 16);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized bitmap resource.
+        ///   The wizard page's image (missing: a blank 16x16 placeholder).
         /// </summary>
         internal static System.Drawing.Bitmap EDIT_QUERY_MGR {
             get {
                 object obj = ResourceManager.GetObject("EDIT_QUERY_MGR", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ((System.Drawing.Bitmap)(obj)) ?? new System.Drawing.Bitmap(16, 16);
             }
         }
         
@@ -180,22 +180,22 @@ namespace SelsaRen.Common.SourceControl.UI.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized bitmap resource.
+        ///   The wizard page's image (missing: a blank 16x16 placeholder).
         /// </summary>
         internal static System.Drawing.Bitmap Source_Control_Login_16x16 {
             get {
                 object obj = ResourceManager.GetObject("Source_Control_Login_16x16", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ((System.Drawing.Bitmap)(obj)) ?? new System.Drawing.Bitmap(16, 16);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized bitmap resource.
+        ///   The wizard page's image (missing: a blank 16x16 placeholder).
         /// </summary>
         internal static System.Drawing.Bitmap Source_Control_Selection_16x16 {
             get {
                 object obj = ResourceManager.GetObject("Source_Control_Selection_16x16", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
+                return ((System.Drawing.Bitmap)(obj)) ?? new System.Drawing.Bitmap(16, 16);
             }
         }
         
