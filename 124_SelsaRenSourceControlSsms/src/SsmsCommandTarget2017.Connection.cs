@@ -1,4 +1,4 @@
-// Missing from the first commit: the command target's IDTExtensibility2 connection half, written from what nothing else does: the fields only it can set (DTE, add-in, commit page, monitor, commands, dialog providers, command and window events, main-window subclass) and the handlers only it can wire; the package starts it through VSPackageInit and ends it at shutdown.
+// Missing from the first commit: the command target's IDTExtensibility2 connection half, written from what nothing else does: the fields only it can set (DTE, add-in, commit page, status cache, monitor, commands, dialog providers, command and window events, main-window subclass) and the handlers only it can wire; the package starts it through VSPackageInit and ends it at shutdown.
 namespace SelsaRen.SourceControl.Ssms
 {
     using System;
@@ -35,6 +35,7 @@ namespace SelsaRen.SourceControl.Ssms
                     ? new CommitPageFunctionality(s_dte, m_showActionCenter)
                     : new CommitPageFunctionality(s_dte, m_addInInst);
                 m_commands = new SsmsCommands(m_addInInst, s_dte);
+                Utility.CacheCore = new CacheWrapper();
                 s_monitorObjects = new DedicatedMonitor(RemoveRowsRelatedToThisDatabaseFromMonitoredTable, s_monitoredTableCollection, SetDatabaseChangesDetected);
 
                 AddToMainMenu(m_addInInst);

@@ -130,6 +130,7 @@ namespace SelsaRen.SourceControl.Ssms
             // EnableActionCenterToolbarBtn route through this field, so the most recently
             // constructed instance receives those calls.
             s_activeSsmsCommandTarget = this;
+            SelsaRen.Common.Misc.ProductInfo.Instance.Initialize(SelsaRen.Common.Misc.SelsaRenProductId.SourceControl, typeof(SsmsCommandTarget).Assembly.GetName().Version);
             m_changesListener = new ChangesListener();
             Theming();
         }

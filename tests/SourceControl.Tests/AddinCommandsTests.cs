@@ -4,6 +4,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Windows.Forms;
+using EnvDTE80;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using SelsaRen.Common.SC;
@@ -12,9 +16,13 @@ using SelsaRen.Common.SourceControl.Interfaces.Types;
 using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.SC.Cache;
 using SelsaRen.SourceControl.SC.Interfaces;
+using SelsaRen.SourceControl.Ssms;
 using SelsaRen.SourceControl.Ssms.SsmsLibrary;
 using SelsaRen.SourceControl.Ssms.WrapperClasses;
+using SelsaRen.Common.Misc;
 using SelsaRen.SourceControlTool.Options;
+using SelsaRen.SourceControlUI.UI.Forms;
+using DevExpress.XtraEditors;
 using Xunit;
 
 namespace SourceControl.Tests
@@ -70,6 +78,18 @@ namespace SourceControl.Tests
             public override string ConnectionString => "Data Source=SRV1;User ID=tester;Password=secret";
         }
 
+        /// <summary>A test-side host object (SSMS's DTE): every call answers nothing, so the parts of SSMS the start wires stay absent.</summary>
+        private sealed class NoHost : RealProxy
+        {
+            private NoHost(Type type) : base(type)
+            {
+            }
+
+            public static T Of<T>() => (T)new NoHost(typeof(T)).GetTransparentProxy();
+
+            public override IMessage Invoke(IMessage message) => new ReturnMessage(null, null, 0, null, (IMethodCallMessage)message);
+        }
+
         private static void Git(string folder, string args)
         {
             var info = new ProcessStartInfo("git", args) { WorkingDirectory = folder, UseShellExecute = false };
@@ -80,8 +100,8 @@ namespace SourceControl.Tests
             }
         }
 
-        [Fact]
-        public void TwoScriptsCommittedThroughALinkFromTheOptionsFileAreInTheProjectHistory()
+        /// <summary>The database Sales on SRV1 linked to a new bare Git repository, as the node tracker maps it.</summary>
+        private DatabaseMappingInfo LinkSales()
         {
             var remote = Path.Combine(m_root, "remote.git");
             Git(m_root, "init --bare --initial-branch=master \"" + remote + "\"");
@@ -106,6 +126,13 @@ namespace SourceControl.Tests
             Assert.NotNull(dmi);
             Assert.Equal(local, dmi.SourceControlPath);
             Assert.NotNull(dmi.SourceControlSystemForDB);
+            return dmi;
+        }
+
+        [Fact]
+        public void TwoScriptsCommittedThroughALinkFromTheOptionsFileAreInTheProjectHistory()
+        {
+            DatabaseMappingInfo dmi = LinkSales();
 
             // the repository calls of the dedicated commit (CommitChangesToSourceControlDedicated): each script
             // from the last-changes folder into the source-control folder, then one commit of that folder; made, as
@@ -145,5 +172,83 @@ namespace SourceControl.Tests
             Assert.Contains(changed, c => c.Contains("dbo.Orders.sql"));
             Assert.Contains(changed, c => c.Contains("dbo.OpenOrders.sql"));
         }
+
+        [Fact]
+        public void ANodeCommandOnALinkedDatabaseRunsWithoutEndingTheHost()
+        {
+            DatabaseMappingInfo dmi = LinkSales();
+            var script = Path.Combine(dmi.LastChangesPath, "dbo.Orders.sql");
+            Directory.CreateDirectory(dmi.LastChangesPath);
+            File.WriteAllText(script, "CREATE TABLE dbo.Orders (id int)");
+            ISourceControlSystem nsc = dmi.SCSystemForDBWithoutConnection;
+            Assert.False(nsc.AddChangeForCommitting(script, Path.Combine(dmi.SourceControlPath, "dbo.Orders.sql"), CommitChangeType.Add, null).IsError);
+            Assert.False(nsc.CommitChanges(dmi.SourceControlPath, "orders", true, false).IsError);
+            // the package creates the command target and starts it on SSMS's DTE
+            var target = new SsmsCommandTarget();
+            target.VSPackageInit(NoHost.Of<DTE2>(), null, null, null);
+
+            // the user declines the evaluation's offer to activate, names the label and confirms it
+            var messages = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                {
+                    if (form is AddLabelForm labelForm)
+                    {
+                        Controls(labelForm).OfType<TextBox>().First().Text = "release-1";
+                        Controls(labelForm).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    }
+                    else if (form is XtraMessageBox.MessageBoxForm box)
+                    {
+                        messages.Add(box.MessageLabel.Text);
+                        box.Close();
+                    }
+                }
+            };
+            timer.Start();
+            // the node's context menu item, clicked: the handler OnConnection hooks to the Object Explorer menu (its
+            // DTE here has no menus or toolbars, so the start ends before it hooks the handler)
+            var item = new SsmsMenuItem("Create label...", false, null, null, false, null, true);
+            var node = new Node { Name = "Sales", Context = "Server[@Name='SRV1']/Database[@Name='Sales']", Connection = new NodeConnection() };
+            typeof(SsmsCommandTarget).GetMethod("SsmsManagerMenuItemClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(target, new object[] { item, new SsmsMenuClickEventArgs(new SsmsNodeContext(node), item) });
+            timer.Dispose();
+            target.OnDisconnection(Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref s_none);
+
+            // the evaluation notice is the only message: the command paused and resumed the change listener and ended
+            Assert.StartsWith("Evaluation:", Assert.Single(messages));
+        }
+
+        [Fact]
+        public void AboutShowsTheProductAndItsVersion()
+        {
+            var target = new SsmsCommandTarget();
+            target.VSPackageInit(NoHost.Of<DTE2>(), null, null, null);
+            string shown = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var about = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "AboutForm");
+                if (about == null)
+                    return;
+                timer.Stop();
+                shown = Controls(about).OfType<LabelControl>().Select(l => l.Text).FirstOrDefault(t => t != null && t.StartsWith("SelsaRen")) + " " + Controls(about).OfType<LabelControl>().Count(l => l.Text == ProductInfo.Instance.FormatVersion);
+                about.Close();
+            };
+            timer.Start();
+            object none = null;
+            bool handled = false;
+            target.Exec("SelsaRen.SourceControl.Ssms.SsmsCommandTarget.About", EnvDTE.vsCommandExecOption.vsCommandExecOptionDoDefault, ref none, ref none, ref handled);
+            timer.Dispose();
+            target.OnDisconnection(Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref s_none);
+
+            Assert.True(handled);
+            Assert.Equal("SelsaRen Source Control 1", shown);
+        }
+
+        private static IEnumerable<Control> Controls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
+        private static Array s_none;
     }
 }
