@@ -173,16 +173,43 @@ namespace SourceControl.Tests
             Assert.Contains(changed, c => c.Contains("dbo.OpenOrders.sql"));
         }
 
-        [Fact]
-        public void ANodeCommandOnALinkedDatabaseRunsWithoutEndingTheHost()
+        /// <summary>One script committed through the link, as the dedicated commit makes it.</summary>
+        private static void CommitOrders(DatabaseMappingInfo dmi)
         {
-            DatabaseMappingInfo dmi = LinkSales();
             var script = Path.Combine(dmi.LastChangesPath, "dbo.Orders.sql");
             Directory.CreateDirectory(dmi.LastChangesPath);
             File.WriteAllText(script, "CREATE TABLE dbo.Orders (id int)");
             ISourceControlSystem nsc = dmi.SCSystemForDBWithoutConnection;
             Assert.False(nsc.AddChangeForCommitting(script, Path.Combine(dmi.SourceControlPath, "dbo.Orders.sql"), CommitChangeType.Add, null).IsError);
             Assert.False(nsc.CommitChanges(dmi.SourceControlPath, "orders", true, false).IsError);
+        }
+
+        [Fact]
+        public void TheProjectHistoryWindowOpensOnTheLinkedFolder()
+        {
+            // in SSMS the add-in's libraries are loaded (some of their types need WPF, which Mono lacks)
+            foreach (var library in typeof(SsmsCommandTarget).Assembly.GetReferencedAssemblies())
+                Assembly.Load(library);
+            DatabaseMappingInfo dmi = LinkSales();
+            CommitOrders(dmi);
+            var node = new Node { Name = "Sales", Context = "Server[@Name='SRV1']/Database[@Name='Sales']", Connection = new NodeConnection() };
+            var folder = (NativeSCItem)WrapperContainer.GetSourceControlFolder(new SsmsNodeContext(node));
+            folder.Item.Refresh(false);
+
+            // as "Project history..." opens it (the command itself first asks SSMS's shell for the commit page window)
+            using (var window = new ViewAllHistoryForm(dmi.ScConnectionInfo.ScConnectionInfo.Server, dmi.ScConnectionInfo.ScConnectionInfo.Repository, folder, dmi))
+            {
+                window.Show();
+                Assert.True(window.Visible);
+                window.Close();
+            }
+        }
+
+        [Fact]
+        public void ANodeCommandOnALinkedDatabaseRunsWithoutEndingTheHost()
+        {
+            DatabaseMappingInfo dmi = LinkSales();
+            CommitOrders(dmi);
             // the package creates the command target and starts it on SSMS's DTE
             var target = new SsmsCommandTarget();
             target.VSPackageInit(NoHost.Of<DTE2>(), null, null, null);

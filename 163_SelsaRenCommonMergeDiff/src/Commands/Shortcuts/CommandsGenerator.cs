@@ -36,8 +36,7 @@ namespace SelsaRen.Common.MergeDiff.Commands.Shortcuts
                     {
                         // Search for the class CommandsGenerator
                         IEnumerable<Type> commandsGenerators = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => LoadableTypes(a))
-                                                       .Where(t => typeof(CommandsGeneratorBase).IsAssignableFrom(t) &&
-                                                                                                    t != typeof(CommandsGeneratorBase));
+                                                       .Where(IsGenerator);
                         if (commandsGenerators.Count() == 0) { throw new Exception("Cannot find an Commands Generator. Consider implementing the CommandsGeneratorBase class"); }
 
                         // Takes the first match, which needs a public parameterless constructor.
@@ -72,6 +71,23 @@ namespace SelsaRen.Common.MergeDiff.Commands.Shortcuts
             catch (ReflectionTypeLoadException exception)
             {
                 return exception.Types.Where(t => t != null);
+            }
+        }
+
+        /// <summary>
+        /// A type of a partly loadable assembly can fail to load when it is checked (a field's type the runtime
+        /// lacks); it is no generator, and the search goes on (else no generator is found and the viewer registers
+        /// its undo and redo shortcuts without ids).
+        /// </summary>
+        private static bool IsGenerator(Type type)
+        {
+            try
+            {
+                return typeof(CommandsGeneratorBase).IsAssignableFrom(type) && type != typeof(CommandsGeneratorBase);
+            }
+            catch (TypeLoadException)
+            {
+                return false;
             }
         }
 
