@@ -126,12 +126,6 @@ namespace SelsaRen.Comply.Reports.Common
             return reportViewer.LocalReport;
         }
 
-        public void Load()
-        {
-            InitializeDbManager();
-            PrepareFiltersAndData(false, false);
-        }
-
 
 
         public IEnumerable<ReportParameter> GetParameters_WinForms()

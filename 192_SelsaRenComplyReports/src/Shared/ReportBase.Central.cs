@@ -5,11 +5,20 @@ namespace SelsaRen.Comply.Reports.Shared
     using System.Linq;
 
     /// <summary>
-    /// The central's reports handler (011's ReportsActor) sends a page of events with their before/after changes and the
-    /// report's total.
+    /// The central's reports handler (011's ReportsActor) loads a page of events and sends it with their before/after changes
+    /// and the report's total.
     /// </summary>
     public abstract partial class ReportBase<T>
     {
+        /// <summary>
+        /// Loads the report's page (the common and the custom report alike).
+        /// </summary>
+        public void Load()
+        {
+            InitializeDbManager();
+            PrepareFiltersAndData(false, false);
+        }
+
         public long GetTotalRows()
         {
             UpdateTotalRows();
