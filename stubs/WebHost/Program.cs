@@ -177,23 +177,23 @@ namespace WebHost
 
             public override void SendKnownResponseHeader(int index, string value)
             {
-                if (index == HeaderContentType || index == HeaderLocation || index == HeaderSetCookie)
-                {
-                    ResponseHeaders.Add(GetKnownResponseHeaderName(index));
-                    ResponseHeaders.Add(value);
-                }
+                KeepResponseHeader(index, value);
                 base.SendKnownResponseHeader(index, value);
             }
 
             public override void SendUnknownResponseHeader(string name, string value)
             {
-                int index = GetKnownResponseHeaderIndex(name);
+                KeepResponseHeader(GetKnownResponseHeaderIndex(name), value);
+                base.SendUnknownResponseHeader(name, value);
+            }
+
+            private void KeepResponseHeader(int index, string value)
+            {
                 if (index == HeaderContentType || index == HeaderLocation || index == HeaderSetCookie)
                 {
                     ResponseHeaders.Add(GetKnownResponseHeaderName(index));
                     ResponseHeaders.Add(value);
                 }
-                base.SendUnknownResponseHeader(name, value);
             }
 
             public override void EndOfRequest()
