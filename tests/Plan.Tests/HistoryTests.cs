@@ -58,6 +58,24 @@ namespace Plan.Tests
         }
 
         [Fact]
+        public void Plan_comparison_opens_both_plans_and_pairs_the_operators_on_the_same_object()
+        {
+            // the second plan reads the orders through another index
+            var comparison = new PlanComparisonViewModel(HashJoinPlan, HashJoinPlan.Replace("[PK_Orders]", "[IX_Orders_Customer]"));
+
+            Assert.True(comparison.Initialize());
+            comparison.HighlightNodes(true);
+
+            var top = comparison.TopHistoryViewModel.SelectedStatment.QueryPlanUserControlVM.ExecutionPlan.Nodes.Where(n => n.Name == "Clustered Index Scan").ToList();
+            var bottom = comparison.BottomHistoryViewModel.SelectedStatment.QueryPlanUserControlVM.ExecutionPlan.Nodes.Where(n => n.Name == "Clustered Index Scan").ToList();
+            Assert.Equal(2, bottom.Count);
+            Assert.Same(bottom[0], top[0].SimilarNode);
+            Assert.Null(top[1].SimilarNode);
+            Assert.Null(bottom[1].SimilarNode);
+            Assert.True(top[0].HighlightSimilar);
+        }
+
+        [Fact]
         public void Unreadable_plan_is_not_loaded()
         {
             var history = new HistoryViewModel { SqlPlanXml = "<ShowPlanXML" };

@@ -34,7 +34,7 @@ namespace Plan.Tests
         }
 
         [Fact]
-        public void Three_process_deadlock_is_laid_out_without_a_window()
+        public void Three_process_deadlock_is_laid_out_without_a_display()
         {
             // process 2 now waits on a page lock held by a third process, which waits on a key lock held by process 1
             string graph = DeadlockTests.Graph.Replace(@"<owner id=""process1"" mode=""IX""/>", @"<owner id=""process3"" mode=""IX""/>")
@@ -49,10 +49,32 @@ namespace Plan.Tests
   </keylock>
  </resource-list>");
 
-            var objects = (JArray)JObject.Parse(Diagram.GenerateDeadlockJson(graph))["objects"];
+            // the monitor's web API runs without an X display: the layout runs with DISPLAY unset, in a domain
+            // of its own, whose drawing libraries have opened no display yet
+            var display = System.Environment.GetEnvironmentVariable("DISPLAY");
+            System.Environment.SetEnvironmentVariable("DISPLAY", null);
+            var domain = System.AppDomain.CreateDomain("no display", null, System.AppDomain.CurrentDomain.SetupInformation);
+            string json;
+            try
+            {
+                json = ((DeadlockRoute)domain.CreateInstanceAndUnwrap(typeof(DeadlockRoute).Assembly.FullName, typeof(DeadlockRoute).FullName)).Json(graph);
+            }
+            finally
+            {
+                System.AppDomain.Unload(domain);
+                System.Environment.SetEnvironmentVariable("DISPLAY", display);
+            }
+            var objects = (JArray)JObject.Parse(json)["objects"];
 
             Assert.Equal(6, objects.Count);
             Assert.Equal(6, objects.Select(o => ((double)o["coordinates"]["x"], (double)o["coordinates"]["y"])).Distinct().Count());
+            Assert.Equal(1, objects.Count(o => (bool)o["victim"]));
+            Assert.Equal(6, objects.Sum(o => o["arrows"].Count()));
+        }
+
+        public class DeadlockRoute : System.MarshalByRefObject
+        {
+            public string Json(string graph) => Diagram.GenerateDeadlockJson(graph);
         }
 
         [Fact]

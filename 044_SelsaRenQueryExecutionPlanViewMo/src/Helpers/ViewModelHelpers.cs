@@ -5,6 +5,7 @@ using System.Data.Sql;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Threading;
 using SelsaRen.QueryExecutionPlan.DataModel.QueryExecution;
 using SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model;
 using SelsaRen.QueryExecutionPlan.ExecutionPlanModel.ViewModel;
@@ -28,7 +29,7 @@ namespace SelsaRen.QueryExecutionPlan.Helpers
             }
             else
             {
-                dispatcher.Invoke(action);
+                dispatcher.Invoke(DispatcherPriority.Send, action);
             }
         }
     }

@@ -491,8 +491,10 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.Layout
 		private static double GetTextWidthWithoutWindow(string text)
 		{
 			using (var font = new System.Drawing.Font("Segoe UI", 12.0f, System.Drawing.GraphicsUnit.Pixel))
+			using (var bitmap = new System.Drawing.Bitmap(1, 1))
+			using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
 			{
-				return System.Windows.Forms.TextRenderer.MeasureText(text, font).Width;
+				return graphics.MeasureString(text, font).Width;
 			}
 		}
 
