@@ -529,12 +529,14 @@ namespace SelsaRen.DataDiff.Common
 
                     // Sections always appear in the order different, missing, additional, and only
                     // when they have rows.
+                    data.Store.BeginRead();
                     if (data.DifferentRowCount > 0)
                         WriteDataTable(data, m_columns, DataStoreType.Different);
                     if (data.MasterOnlyRowCount > 0)
                         WriteDataTable(data, m_columns, DataStoreType.InSource);                    
 					if (data.TargetOnlyRowCount > 0)
                         WriteDataTable(data, m_columns, DataStoreType.InDestination);
+                    data.Store.EndRead();
                     
                     if (interactive)
                         Write("\"");
