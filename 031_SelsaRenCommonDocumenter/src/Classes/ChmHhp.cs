@@ -308,6 +308,7 @@ namespace SelsaRen.Common.Documenter.Classes
             // The language line is written only when the default code page is 1252; for any other
             // code page the placeholder becomes empty.
             content.Replace("<!--LANGUAGE-->", Encoding.Default.CodePage == 1252 ? "Language=0x409 English (United States)" : string.Empty);
+            content.Replace("<!--FILES-->", m_filesSection.ToString());
         }
 
         #endregion Methods

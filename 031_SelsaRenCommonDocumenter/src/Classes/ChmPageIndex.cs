@@ -76,9 +76,9 @@ namespace SelsaRen.Common.Documenter.Classes
             m_count++;
             m_content.Append(HtmlHelper.MakeRow(new[]{
                     HtmlHelper.MakeImageString(SourceTypeUtils.GetSourceTypeImageString(SourceType.DbEngine)),
-                    HtmlHelper.MakeHref(m_files.GetDbSnapshotObjectIndexPagePath(snp.SnapshotName), snp.SnapshotName),
+                    HtmlHelper.MakeHref(m_files.GetDbSnapshotObjectIndexPagePath(m_files.DbDirName), snp.SnapshotName),
                     snp.Info.CreationDate.ToString(CultureInfo.CurrentCulture),
-                    HtmlHelper.MakeHref(m_files.GetDbSnapshotDbOverviewPagePath(snp.SnapshotName), snp.Info.DatabaseName),
+                    HtmlHelper.MakeHref(m_files.GetDbSnapshotDbOverviewPagePath(m_files.DbDirName), snp.Info.DatabaseName),
                     snp.Info.ServerName}));
         }
 

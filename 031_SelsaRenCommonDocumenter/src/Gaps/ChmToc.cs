@@ -1,11 +1,15 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using SelsaRen.Common.Documenter.Classes.DbSnapshots;
+using SelsaRen.Common.Documenter.Classes.Options;
 
 namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
     /// The table of contents of a documentation run (written from its callers): one tree per database object type,
-    /// each grown below its root by adding objects to the node last opened for the type, and the server's tree,
-    /// grown level by level.
+    /// grown by adding objects to the node last opened for the type and closed below its root, each database's
+    /// roots below an entry of its own, and the server's tree, grown level by level.
     /// </summary>
     public class ChmToc
     {
@@ -17,18 +21,48 @@ namespace SelsaRen.Common.Documenter.Classes
 
         private readonly List<ChmTocNode> m_serverLevels = new List<ChmTocNode>();
 
+        private readonly ChmTocNode m_databases = new ChmTocNode(string.Empty, string.Empty);
+
         internal DatabaseToc DatabaseToc => m_databaseToc;
 
         public ChmTocNode ServerToc => m_serverToc;
 
         /// <summary>
-        /// Starts the type's tree: its root node, which objects of the type are added below.
+        /// Closes the type's tree: its root node, which takes the objects of the type added so far (a collection
+        /// makes its root once its objects are documented); the next objects of the type start a new tree.
         /// </summary>
         public void MakeRoot(string name, string nameForKey, string file, ObjectType type)
         {
             var root = new ChmTocNode(name, nameForKey, string.Empty) { File = file };
-            m_databaseToc.GetTocElem(type).AddChildNode(root);
-            m_current[type] = root;
+            ChmTocNode elem = m_databaseToc.GetTocElem(type);
+            foreach (ChmTocNode child in elem.Childs.Values.Cast<ChmTocNode>().ToList())
+                root.AddChildNode(child);
+            elem.AddChildNode(root);
+            m_current.Remove(type);
+        }
+
+        /// <summary>
+        /// Ends a documented database: the roots of its types' trees go below an entry of its own (its object
+        /// index page), which the contents list; returns the entry.
+        /// </summary>
+        public ChmTocNode AddDatabase(string name, string file, DocOptions options, BaseDocDatabase database)
+        {
+            ChmTocNode entry = m_databaseToc.Dump(options, database);
+            entry.Name = name;
+            entry.NameForKey = name;
+            entry.File = file;
+            m_databases.AddChildNode(entry);
+            return entry;
+        }
+
+        /// <summary>
+        /// Writes the contents' entries, the server's and then each database's, as help contents items (writer) and
+        /// Help 2 nodes (writerH2).
+        /// </summary>
+        public void AppendToFileHhc(TextWriter writer, TextWriter writerH2)
+        {
+            foreach (ChmTocNode node in m_serverToc.Childs.Values.Cast<ChmTocNode>().Concat(m_databases.Childs.Values.Cast<ChmTocNode>()))
+                node.AppendToFileHhc(writer, writerH2);
         }
 
         /// <summary>

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using SelsaRen.Common.Documenter.Classes.DbSnapshots;
@@ -70,8 +73,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     {
                         if (!files.InitDbOutputDirectory(database.Key))
                             return false;
-                        DocumentDatabase(database.Value, options, files, toc, index, glossary);
-                        hhp.AddDb();
+                        DocumentDatabase(database.Value, options, files, toc, index, glossary, hhp);
                     }
                 }
                 var snapshotIndex = new ChmPageIndex(files, options);
@@ -82,13 +84,13 @@ namespace SelsaRen.Common.Documenter.Classes
                     // a snapshot's objects name the server and database it was taken from, and their pages go there
                     if (!files.InitDbEngineOutputDirectory(snapshot.DatabaseInfo.ServerName) || !files.InitDbOutputDirectory(snapshot.DatabaseInfo.DatabaseName))
                         return false;
-                    DocumentDatabase(snapshot, options, files, toc, index, glossary);
-                    hhp.AddDb();
+                    DocumentDatabase(snapshot, options, files, toc, index, glossary, hhp);
                     snapshotIndex.AddDbSnapshot(snapshot);
                 }
                 if (m_project.Snapshots.Count > 0)
                     snapshotIndex.PrepareSnapshots();
                 index.Prepare();
+                WriteContents(toc, files);
                 hhp.Prepare(m_project.Servers.Count > 0 ? SourceType.DbEngine : SourceType.DbSnapshot);
                 StatusReporting.FinishStep();
                 // HTML output is the intermediary folder copied to the output folder; a help file is compiled from it by
@@ -123,14 +125,87 @@ namespace SelsaRen.Common.Documenter.Classes
             }
         }
 
-        private void DocumentDatabase(BaseDocDatabase database, DocOptions options, DocFiles files, ChmToc toc, ChmIndex index, Glossary glossary)
+        private void DocumentDatabase(BaseDocDatabase database, DocOptions options, DocFiles files, ChmToc toc, ChmIndex index, Glossary glossary, ChmHhp hhp)
         {
-            foreach (IBaseCollection collection in database.ObjectCollections.Values)
+            // the database's pages sit three folders down (DbEngine/<server>/<database>/): their links and images
+            // climb as many
+            DirNestingLevel nesting = HtmlFilesRelations.Instance.DirNesting;
+            HtmlFilesRelations.Instance.DirNesting = DirNestingLevel.Database;
+            try
             {
-                Check();
-                if (database.Objects.IsAnalyzableType[collection.Type] && database.DocumentingCompatibilityLevel >= collection.StartCompatibility)
-                    collection.Documenting(options, files, m_status, toc, index, glossary);
+                foreach (IBaseCollection collection in database.ObjectCollections.Values)
+                {
+                    Check();
+                    if (database.Objects.IsAnalyzableType[collection.Type] && database.DocumentingCompatibilityLevel >= collection.StartCompatibility)
+                        collection.Documenting(options, files, m_status, toc, index, glossary);
+                }
+                ChmTocNode entry = toc.AddDatabase(database.DatabaseInfo.DatabaseName, files.GetDbUrl(TemplateFiles.DB_OBJECT_INDEX), options, database);
+                WriteObjectIndex(database, entry, options, files);
+                WriteOverview(database, options, files);
+                // the help project lists the pages written (its contents file reaches the objects' pages)
+                hhp.AddFile(files.GetDbUrl(TemplateFiles.DB_OBJECT_INDEX));
+                hhp.AddFile(files.GetDbUrl(TemplateFiles.DB_OVERVIEW));
+                foreach (ChmTocNode root in entry.Childs.Values.Cast<ChmTocNode>())
+                    hhp.AddFile(root.File);
             }
+            finally
+            {
+                HtmlFilesRelations.Instance.DirNesting = nesting;
+            }
+        }
+
+        /// <summary>
+        /// The database's object index: a link to each object type's page that was written (the roots of its
+        /// contents entry), in the plainest form of its template.
+        /// </summary>
+        private static void WriteObjectIndex(BaseDocDatabase database, ChmTocNode entry, DocOptions options, DocFiles files)
+        {
+            string folder = files.GetDbUrl(string.Empty);
+            var rows = new StringBuilder();
+            foreach (ChmTocNode root in entry.Childs.Values.Cast<ChmTocNode>())
+                rows.Append(HtmlHelper.MakeRow(HtmlHelper.MakeOptionalHref(root.File.Substring(folder.Length), root.Name, options)));
+            var page = new StringBuilder(Templates.Instance[TemplateFiles.DB_OBJECT_INDEX]);
+            page.Replace("<!--TITLE-->", "Database Object Index");
+            page.Replace("<!--DBNAME-->", DocCommon.HtmlEncode(database.DatabaseInfo.DatabaseName));
+            page.Replace(HtmlHelper.TemplateHrefDbOverview, HtmlHelper.MakeOptionalHref(HtmlHelper.DboverviewFile, "Database overview", options));
+            page.Replace("<!--CONTENT-->", rows.ToString());
+            files.WriteResultFile(files.GetDbPath(TemplateFiles.DB_OBJECT_INDEX), page.ToString(),
+                new TopBottomContent(database.DatabaseInfo.ServerName, database.DatabaseInfo.DatabaseName, string.Empty, string.Empty, string.Empty));
+        }
+
+        /// <summary>
+        /// The database overview: the database's properties its source holds, in the plainest form of its template.
+        /// </summary>
+        private static void WriteOverview(BaseDocDatabase database, DocOptions options, DocFiles files)
+        {
+            var rows = new StringBuilder();
+            rows.Append(HtmlHelper.MakeRow("Name", DocCommon.HtmlEncode(database.DatabaseInfo.DatabaseName)));
+            rows.Append(HtmlHelper.MakeRow("Server", DocCommon.HtmlEncode(database.DatabaseInfo.ServerName)));
+            rows.Append(HtmlHelper.MakeRow("Owner", DocCommon.HtmlEncode(database.Owner ?? string.Empty)));
+            rows.Append(HtmlHelper.MakeRow("Collation", DocCommon.HtmlEncode(database.CollationInfo ?? string.Empty)));
+            rows.Append(HtmlHelper.MakeRow("Created", database.CreationDate == DateTime.MinValue ? string.Empty : DocAppOptions.Instance.FormatDate(database.CreationDate)));
+            rows.Append(HtmlHelper.MakeRow("Compatibility level", ((int) database.DatabaseCompatibilityLevel).ToString(CultureInfo.InvariantCulture)));
+            var snapshot = database as DbSnapshot;
+            if (snapshot != null)
+                rows.Append(HtmlHelper.MakeRow("Snapshot taken", DocAppOptions.Instance.FormatDate(snapshot.Info.CreationDate)));
+            var page = new StringBuilder(Templates.Instance[TemplateFiles.DB_OVERVIEW]);
+            page.Replace("<!--DBNAME-->", DocCommon.HtmlEncode(database.DatabaseInfo.DatabaseName));
+            page.Replace("<!--HREF_DBOBJECTINDEX-->", HtmlHelper.MakeOptionalHref(TemplateFiles.DB_OBJECT_INDEX, "Database object index", options));
+            page.Replace("<!--PROPERTIES-->", rows.ToString());
+            files.WriteResultFile(files.GetDbPath(TemplateFiles.DB_OVERVIEW), page.ToString(),
+                new TopBottomContent(database.DatabaseInfo.ServerName, database.DatabaseInfo.DatabaseName, string.Empty, string.Empty, string.Empty));
+        }
+
+        /// <summary>
+        /// The help project's contents file (the one the help project names), from the run's table of contents.
+        /// </summary>
+        private static void WriteContents(ChmToc toc, DocFiles files)
+        {
+            var entries = new StringWriter(CultureInfo.InvariantCulture);
+            toc.AppendToFileHhc(entries, TextWriter.Null);
+            var contents = new StringBuilder(Templates.Instance[TemplateFiles.TOC_MULTIPLE]);
+            contents.Replace("<!--CONTENT-->", entries.ToString());
+            files.WriteResultFile(ResultFiles.TOC, contents.ToString(), new TopBottomContent(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty), Encoding.Default);
         }
 
         private void Check()

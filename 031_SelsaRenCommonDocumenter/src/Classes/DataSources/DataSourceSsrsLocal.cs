@@ -245,7 +245,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
             // Matches a drive-letter path up to the nearest supported extension, so several paths
             // can be concatenated in one string. Lazy matching stops at the first extension, so
             // "C:\a.rdl.bak" yields "C:\a.rdl".
-            Regex reg = new Regex(@".:\\[\s\S]+?\.(rds|rdl|rsd|rptproj)");
+            Regex reg = new Regex((Path.DirectorySeparatorChar == '/' ? @"(.:\\|/)" : @".:\\") + @"[\s\S]+?\.(rds|rdl|rsd|rptproj)");
             foreach (string path in reg.Matches(dbInfo.SsrsItemPath).OfType<Match>().Select(v => v.Value))
             {
                 var extension = Path.GetExtension(path);
