@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using SelsaRen.Common.Documenter.Classes;
 using SelsaRen.Common.Documenter.Classes.Console;
@@ -26,6 +29,8 @@ namespace Documenter.Tests
 			var scripting = new Scripting();
 			scripting.Description.Name = "Sales";
 			scripting.Description.ServerName = "localhost";
+			scripting.Description.Owner = "sa";
+			scripting.Description.Collation = "Latin1_General_CI_AS";
 			scripting.FormatProvider.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2016;
 			var table = new Sql2005Table { Formater = scripting.FormatProvider, Name = "Invoices", SchemaName = "dbo", Id = 201 };
 			table.AddColumn(new Sql2005Column { Formater = scripting.FormatProvider, Name = "InvoiceTotal", ColumnId = 1, NativeTypeName = "decimal", Precision = 18, Scale = 2 });
@@ -47,11 +52,16 @@ namespace Documenter.Tests
 			Directory.Delete(m_folder, true);
 		}
 
-		private int Run(out string output, string type = "Html")
+		private int Run(out string output, string type = "Html", string snapshot = "Sales.axsnp")
+		{
+			return Start(out output, string.Format("\"/pr:{3}\" \"/dbsnp:{0}\" /ot:{4} /on:Sales \"/od:{1}\" \"/ifl:{2}\"",
+				Path.Combine(m_folder, snapshot), Path.Combine(m_folder, "out"), Path.Combine(m_folder, "work"), Path.Combine(m_folder, "Sales.axdoc"), type));
+		}
+
+		private static int Start(out string output, string arguments)
 		{
 			string program = Path.Combine(Path.GetDirectoryName(typeof(DocConsole).Assembly.Location), "SelsaRen.Common.DocumenterConsole.exe");
-			var start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"/pr:{4}\" \"/dbsnp:{1}\" /ot:{5} /on:Sales \"/od:{2}\" \"/ifl:{3}\"", program,
-				Path.Combine(m_folder, "Sales.axsnp"), Path.Combine(m_folder, "out"), Path.Combine(m_folder, "work"), Path.Combine(m_folder, "Sales.axdoc"), type))
+			var start = new ProcessStartInfo("mono", "\"" + program + "\" " + arguments)
 			{
 				UseShellExecute = false,
 				RedirectStandardOutput = true,
@@ -80,6 +90,77 @@ namespace Documenter.Tests
 			string tables = File.ReadAllText(Assert.Single(pages, p => Path.GetFileName(p) == "tables.htm"));
 			Assert.Contains("Invoices", tables);
 			Assert.Contains(pages, p => File.ReadAllText(p).Contains("InvoiceTotal"));
+		}
+
+		/// <summary>
+		/// The files a page's links and images lead to, as a browser finds them (a backslash taken as a slash).
+		/// </summary>
+		private static IEnumerable<string> Targets(string page)
+		{
+			return Regex.Matches(File.ReadAllText(page), "(?:HREF|SRC)=\"([^\"#]+)\"", RegexOptions.IgnoreCase).Cast<Match>()
+				.Select(m => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(page), m.Groups[1].Value.Replace('\\', '/'))));
+		}
+
+		[Fact]
+		public void TheDatabasesPagesReachEachOtherAndTheirImagesAndTheIndexReachesATable()
+		{
+			// a snapshot file named apart from its database
+			File.Copy(Path.Combine(m_folder, "Sales.axsnp"), Path.Combine(m_folder, "Sales-2026.axsnp"));
+			Assert.True(Run(out string output, snapshot: "Sales-2026.axsnp") == 0, output);
+
+			string root = Path.Combine(m_folder, "out", "Sales");
+			string database = Path.Combine(root, "DbEngine", "localhost", "Sales");
+			foreach (string page in Directory.GetFiles(database, "*.htm", SearchOption.AllDirectories))
+				foreach (string target in Targets(page))
+					Assert.True(File.Exists(target), page + " leads to " + target);
+			Assert.Contains(Targets(Path.Combine(database, "Tables", "dbo.Invoices.htm")), t => t.Contains("/Images/"));
+
+			string objectIndex = Assert.Single(Targets(Path.Combine(root, "snp_index.htm")), t => Path.GetFileName(t) == "db_object_index.htm");
+			string tables = Assert.Single(Targets(objectIndex), t => Path.GetFileName(t) == "tables.htm");
+			Assert.Equal(Path.Combine(database, "Tables", "dbo.Invoices.htm"), Assert.Single(Targets(tables), t => t.Contains("Invoices")));
+		}
+
+		[Fact]
+		public void TheDatabaseOverviewHoldsTheSnapshotsProperties()
+		{
+			Assert.True(Run(out string output) == 0, output);
+
+			string overview = File.ReadAllText(Path.Combine(m_folder, "out", "Sales", "DbEngine", "localhost", "Sales", "dboverview.htm"));
+			Assert.Contains("<TD>Owner</TD>\n  <TD>sa</TD>", overview);
+			Assert.Contains("<TD>Collation</TD>\n  <TD>Latin1_General_CI_AS</TD>", overview);
+			Assert.Contains("<TD>Server</TD>\n  <TD>localhost</TD>", overview);
+		}
+
+		[Fact]
+		public void TheHelpProjectListsItsPagesAndItsContentsNameTheTablesPage()
+		{
+			Run(out string output, "Chm");
+
+			string work = Path.Combine(m_folder, "work", "Temp");
+			string[] files = File.ReadAllText(Path.Combine(work, "apexdoc.hhp")).Split(new[] { "[FILES]" }, StringSplitOptions.None)[1]
+				.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			Assert.Contains("DbEngine/localhost/Sales/tables.htm", files);
+			Assert.Contains("DbEngine/localhost/Sales/db_object_index.htm", files);
+			Assert.All(files, f => Assert.True(File.Exists(Path.Combine(work, f)), f));
+			string contents = File.ReadAllText(Path.Combine(work, "apexdoc.hhc"));
+			Assert.Contains("<param name=\"Local\" value=\"DbEngine/localhost/Sales/tables.htm\">", contents);
+			Assert.Contains("<param name=\"Name\" value=\"Invoices\">", contents);
+		}
+
+		[Fact]
+		public void AReportFileNamedByARootedPathIsDocumentedIntoAWordFile()
+		{
+			string report = Path.Combine(m_folder, "reports", "Invoices.rdl");
+			Directory.CreateDirectory(Path.GetDirectoryName(report));
+			File.WriteAllText(report, "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
+				"<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2010/01/reportdefinition\"><Description>Invoices by month</Description>" +
+				"<ReportSections><ReportSection><Body><ReportItems /><Height>2in</Height></Body><Width>6.5in</Width><Page /></ReportSection></ReportSections></Report>");
+
+			Assert.True(Start(out string output, string.Format("\"/rsff:{0}\" /ot:Docx /on:Reports \"/od:{1}\"", report, Path.Combine(m_folder, "out"))) == 0, output);
+
+			using (var archive = System.IO.Compression.ZipFile.OpenRead(Path.Combine(m_folder, "out", "Reports.docx")))
+			using (var page = new StreamReader(archive.GetEntry("word/afchunk.htm").Open()))
+				Assert.Contains("Invoices by month", page.ReadToEnd());
 		}
 
 		[Fact]

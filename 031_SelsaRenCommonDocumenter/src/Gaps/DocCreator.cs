@@ -174,17 +174,19 @@ namespace SelsaRen.Common.Documenter.Classes
         }
 
         /// <summary>
-        /// The database overview: the database's properties its source holds, in the plainest form of its template.
+        /// The database overview: the database's properties its description holds (a snapshot's as it was taken), in
+        /// the plainest form of its template.
         /// </summary>
         private static void WriteOverview(BaseDocDatabase database, DocOptions options, DocFiles files)
         {
+            DbDescription description = database.DbScripting.Description;
             var rows = new StringBuilder();
             rows.Append(HtmlHelper.MakeRow("Name", DocCommon.HtmlEncode(database.DatabaseInfo.DatabaseName)));
             rows.Append(HtmlHelper.MakeRow("Server", DocCommon.HtmlEncode(database.DatabaseInfo.ServerName)));
-            rows.Append(HtmlHelper.MakeRow("Owner", DocCommon.HtmlEncode(database.Owner ?? string.Empty)));
-            rows.Append(HtmlHelper.MakeRow("Collation", DocCommon.HtmlEncode(database.CollationInfo ?? string.Empty)));
-            rows.Append(HtmlHelper.MakeRow("Created", database.CreationDate == DateTime.MinValue ? string.Empty : DocAppOptions.Instance.FormatDate(database.CreationDate)));
-            rows.Append(HtmlHelper.MakeRow("Compatibility level", ((int) database.DatabaseCompatibilityLevel).ToString(CultureInfo.InvariantCulture)));
+            rows.Append(HtmlHelper.MakeRow("Owner", DocCommon.HtmlEncode(description.Owner ?? string.Empty)));
+            rows.Append(HtmlHelper.MakeRow("Collation", DocCommon.HtmlEncode(description.Collation ?? string.Empty)));
+            rows.Append(HtmlHelper.MakeRow("Created", description.DateCreated == DateTime.MinValue ? string.Empty : DocAppOptions.Instance.FormatDate(description.DateCreated)));
+            rows.Append(HtmlHelper.MakeRow("Compatibility level", description.Version.ToString(CultureInfo.InvariantCulture)));
             var snapshot = database as DbSnapshot;
             if (snapshot != null)
                 rows.Append(HtmlHelper.MakeRow("Snapshot taken", DocAppOptions.Instance.FormatDate(snapshot.Info.CreationDate)));
