@@ -128,7 +128,7 @@ namespace DevExpress.XtraGrid
             get => m_dataSource;
             set
             {
-                m_dataSource = value;
+                m_dataSource = value is DBNull ? null : value;
                 EnsureMainView();
                 (m_mainView as ColumnView)?.Bind();
                 (m_mainView as ColumnView)?.RaiseDataSourceChanged();

@@ -3,13 +3,20 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.SourceControl.Interfaces.NewImplementation;
+using DevExpress.XtraEditors;
+using SelsaRen.Common.MsSQL.Db;
+using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
+using SelsaRen.SourceControl.Domain.Common;
 using SelsaRen.SourceControl.Domain.DatabaseLayer;
 using SelsaRen.SourceControl.Domain.Options;
 using SelsaRen.SourceControl.Presentation;
+using SelsaRen.SourceControl.Presentation.Database;
+using SelsaRen.SourceControl.Presentation.History;
 using Xunit;
 
 namespace SourceControl.Tests
@@ -90,6 +97,62 @@ namespace SourceControl.Tests
             var viewHistory = HistoryOf(link, "Views/dbo.OrderList.sql");
             Assert.Equal("add order list", Assert.Single(viewHistory).CommitMessage.Trim());
         }
+
+        /// <summary>
+        /// The object history window ("View history..." on an object of a Git link) lists the object's two commits,
+        /// newest first, with the focused commit's changed script and its action. It is built as the command builds it,
+        /// without the command's wait window: under Mono that window, made on its own thread while the history window
+        /// makes its controls, can crash libgdiplus. The diff pane's database side is scripted from SQL Server, which is
+        /// not here: its messages are closed.
+        /// </summary>
+        [Fact]
+        public void TheObjectHistoryWindowListsTheObjectsTwoCommits()
+        {
+            string remote = Path.Combine(m_root, "remote.git");
+            RunGit(m_root, "init", "--bare", "--initial-branch=master", remote);
+            var link = new LinkDatabaseInfo
+            {
+                DatabaseInfo = new DatabaseInfo { ServerAndDb = new ServerAndDb("srv", "Sales"), CurrentSession = new MsSQLConnectionInfo("srv", "Sales", true, null, null) },
+                SourceControlConnectionInfo = new SourceControlConnectionInfo
+                {
+                    SourceControlType = SCNativeType.GIT,
+                    RepositoryPath = "file://" + remote,
+                    Username = "tester",
+                    Password = string.Empty,
+                    ActiveBranch = "master",
+                    LocalRootPath = Path.Combine(m_root, "workingcopy"),
+                    RelativeProjectPath = string.Empty
+                }
+            };
+            Assert.True(SourceControlDriver.Driver(link.SourceControlConnectionInfo).MapRepository());
+            Commit(link, Path.Combine("Tables", "dbo.Orders.sql"), "CREATE TABLE dbo.Orders (a int)", "add orders");
+            Commit(link, Path.Combine("Tables", "dbo.Orders.sql"), "CREATE TABLE dbo.Orders (a int, b int)", "add column b");
+
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.OfType<XtraMessageBox.MessageBoxForm>().Where(f => f.Visible).ToList())
+                    box.Close();
+            };
+            timer.Start();
+            List<object> rows;
+            using (var window = new HistoryForm(link, new ObjectHistoryInfo { Type = SqlObjClass.Table, Schema = "dbo", Name = "Orders", Server = "srv" }))
+            {
+                window.Show();
+                rows = Controls(window).OfType<DataGridView>().SelectMany(g => g.Rows.Cast<DataGridViewRow>()).Select(r => r.DataBoundItem).ToList();
+                window.Close();
+            }
+            timer.Dispose();
+
+            var listed = rows.OfType<Changeset>().ToList();
+            Assert.Equal(new[] { "add column b", "add orders" }, listed.Select(c => c.CommitMessage.Trim()));
+            Assert.All(listed, c => Assert.False(string.IsNullOrEmpty(c.Version) || string.IsNullOrEmpty(c.User)));
+            var changed = Assert.Single(rows.OfType<ChangesetDetails>());
+            Assert.Equal("Tables/dbo.Orders.sql", changed.Path);
+            Assert.Equal("Modified", changed.Status);
+        }
+
+        private static IEnumerable<Control> Controls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
         private static void Commit(LinkDatabaseInfo link, string relativePath, string script, string comment)
         {
@@ -194,10 +257,10 @@ namespace SourceControl.Tests
             var link = new LinkDatabaseInfo();
             link.SourceControlConnectionInfo.SourceControlType = SCNativeType.GIT;
 
-            SelsaRen.SourceControl.Presentation.Database.PresentationLayer.InvokeMenuCommand(MenuEnum.GoOnline, null, link, true, null, null, null);
+            PresentationLayer.InvokeMenuCommand(MenuEnum.GoOnline, null, link, true, null, null, null);
             Assert.True(link.IsLinkedInOffline);
 
-            SelsaRen.SourceControl.Presentation.Database.PresentationLayer.InvokeMenuCommand(MenuEnum.GoOnline, null, link, true, null, null, null);
+            PresentationLayer.InvokeMenuCommand(MenuEnum.GoOnline, null, link, true, null, null, null);
             Assert.False(link.IsLinkedInOffline);
         }
     }
