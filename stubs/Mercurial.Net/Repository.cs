@@ -108,6 +108,11 @@ namespace Mercurial
 		public int RightParentRevision { get; set; }
 		public string CommitMessage { get; set; }
 		public IEnumerable<ChangesetPathAction> PathActions { get; set; }
+
+		/// <summary>A changeset is the one its hash names, whichever log it was read from.</summary>
+		public override bool Equals(object obj) => obj is Changeset other && string.Equals(Hash, other.Hash, StringComparison.OrdinalIgnoreCase);
+
+		public override int GetHashCode() => StringComparer.OrdinalIgnoreCase.GetHashCode(Hash ?? string.Empty);
 	}
 
 	public enum ChangesetPathActionType

@@ -149,6 +149,23 @@ namespace SourceControl.Tests
         }
 
         [Fact]
+        public void AFileWithTwoChangesetsHasTwoVersions()
+        {
+            Assert.False(Add("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            var other = Path.Combine(m_root, "other");
+            RunHg(m_root, "clone", m_remote, other);
+            File.WriteAllText(Path.Combine(other, "Table1.sql"), "CREATE TABLE t1 (a int, b int)");
+            RunHg(other, "commit", "-m", "add b");
+            RunHg(other, "push");
+            Assert.False(m_implementor.Root.CheckOut(false, true, string.Empty, true).IsError);
+            m_implementor.Root.Refresh(true);
+
+            var file = m_implementor.Root.Items.Single(i => i.Name == "Table1.sql");
+
+            Assert.Equal(new[] { "add b", "add t1" }, file.Versions.Select(v => v.Comment.Trim()));
+        }
+
+        [Fact]
         public void LoginRefusesAWorkingFolderClonedFromAnotherRemote()
         {
             var otherRemote = Path.Combine(m_root, "other-remote");
