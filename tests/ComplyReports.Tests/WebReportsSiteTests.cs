@@ -140,6 +140,27 @@ namespace ComplyReports.Tests
             Assert.Matches("<h3>Change and Activity Auditing</h3>\\s*<div><a href='/Reports/Common/CommonReport.aspx\\?Report=DMLHistory'>DML history</a>", page);
         }
 
+        // The category page lists the security reports by their titles, and every report it links to opens with its title and
+        // a description.
+        [Fact]
+        public void CategoryPage_ListsTheSecurityReportsAndEachReportOpensWithItsDescription()
+        {
+            Assert.Equal(200, m_site.Send("/Reports/Common/CommonReport.aspx", out string page, out _));
+
+            Assert.Matches("<h3>Security</h3>\\s*" +
+                "<div><a href='/Reports/Common/CommonReport.aspx\\?Report=LogExport'>Log export</a></div>\\s*" +
+                "<div><a href='/Reports/Common/CommonReport.aspx\\?Report=SuccessfulSqlLogins'>Successful SQL logins</a></div>\\s*" +
+                "<div><a href='/Reports/Common/CommonReport.aspx\\?Report=SuccessfulSelectsExecutesAndAccess'>Successful selects, executes and access</a></div>\\s*" +
+                "<div><a href='/Reports/Common/CommonReport.aspx\\?Report=ViewSensitiveData'>View sensitive data</a></div>", page);
+            MatchCollection links = Regex.Matches(page, "<div><a href='(/Reports/Common/CommonReport.aspx\\?Report=\\w+)'>([^<]+)</a></div>");
+            Assert.Equal(11, links.Count);
+            foreach (Match link in links)
+            {
+                Assert.Equal(200, m_site.Send(link.Groups[1].Value, out string report, out _));
+                Assert.Matches("<h2>" + Regex.Escape(link.Groups[2].Value) + "</h2>\\s*<p>Shows [^<]+</p>", report);
+            }
+        }
+
         // A report's page renders its parameters: the period's date and time boxes, a text box per name and the operation tree;
         // a period that ends before it starts is refused.
         [Fact]

@@ -48,6 +48,15 @@ namespace SelsaRen.Comply.Reports.Common.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Shows the select statements and procedure executions, with the server, database, login, application, host, object and statement text of each.
+        /// </summary>
+        internal static string AccessHistory {
+            get {
+                return ResourceManager.GetString("AccessHistory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Shows the sql select, insert, update and delete statements executed per application.
         /// </summary>
         internal static string AccessHistoryPerApplication {
@@ -246,6 +255,15 @@ namespace SelsaRen.Comply.Reports.Common.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Shows the CREATE, ALTER and DROP statements executed over database objects, with the server, database, login, application, host, object and statement text of each.
+        /// </summary>
+        internal static string DDLHistory {
+            get {
+                return ResourceManager.GetString("DDLHistory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Shows all deleted logins.
         /// </summary>
         internal static string DeletedLogins {
@@ -264,6 +282,24 @@ namespace SelsaRen.Comply.Reports.Common.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Shows the insert, update, delete, merge, bulk insert and select into statements executed, with the server, database, login, application, host, object and statement text of each.
+        /// </summary>
+        internal static string DMLHistory {
+            get {
+                return ResourceManager.GetString("DMLHistory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Shows the audited select statements with every event column (server, database, login, application, host, object, statement text and success), to be exported as a log.
+        /// </summary>
+        internal static string LogExport {
+            get {
+                return ResourceManager.GetString("LogExport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Shows all created logins, deleted logins, enabled logins and disabled logins attempted by users per day.
         /// </summary>
         internal static string LoginHistory {
@@ -278,6 +314,15 @@ namespace SelsaRen.Comply.Reports.Common.Resources {
         internal static string LogonActivityHistory {
             get {
                 return ResourceManager.GetString("LogonActivityHistory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Shows granted and revoked permissions, ownership changes and the other security operations, with the server, database, login, application, host and object of each.
+        /// </summary>
+        internal static string PermissionChanges {
+            get {
+                return ResourceManager.GetString("PermissionChanges", resourceCulture);
             }
         }
         
@@ -336,6 +381,24 @@ namespace SelsaRen.Comply.Reports.Common.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Shows the select, select into and execute statements run on database objects, with the server, database, schema and object of each.
+        /// </summary>
+        internal static string SuccessfulSelectsExecutesAndAccess {
+            get {
+                return ResourceManager.GetString("SuccessfulSelectsExecutesAndAccess", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Shows logins to SQL Server, logouts and login changes, with the server, login, application and client host of each.
+        /// </summary>
+        internal static string SuccessfulSqlLogins {
+            get {
+                return ResourceManager.GetString("SuccessfulSqlLogins", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Lists all insert, update and delete operations performed on a per column basis.
         /// </summary>
         internal static string TableDataHistory {
@@ -359,6 +422,15 @@ namespace SelsaRen.Comply.Reports.Common.Resources {
         internal static string UserHistory {
             get {
                 return ResourceManager.GetString("UserHistory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Shows the sessions that could view sensitive data: each logout with its server, database, login, application and client host.
+        /// </summary>
+        internal static string ViewSensitiveData {
+            get {
+                return ResourceManager.GetString("ViewSensitiveData", resourceCulture);
             }
         }
     }

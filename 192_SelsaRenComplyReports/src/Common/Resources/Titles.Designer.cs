@@ -120,6 +120,15 @@ namespace SelsaRen.Comply.Reports.Common.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Log export.
+        /// </summary>
+        public static string LogExport {
+            get {
+                return ResourceManager.GetString("LogExport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Logon activity.
         /// </summary>
         public static string LogonActivityHistory {
@@ -174,11 +183,38 @@ namespace SelsaRen.Comply.Reports.Common.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Successful selects, executes and access.
+        /// </summary>
+        public static string SuccessfulSelectsExecutesAndAccess {
+            get {
+                return ResourceManager.GetString("SuccessfulSelectsExecutesAndAccess", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Successful SQL logins.
+        /// </summary>
+        public static string SuccessfulSqlLogins {
+            get {
+                return ResourceManager.GetString("SuccessfulSqlLogins", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Unauthorized access.
         /// </summary>
         public static string UnauthorizedAccess {
             get {
                 return ResourceManager.GetString("UnauthorizedAccess", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to View sensitive data.
+        /// </summary>
+        public static string ViewSensitiveData {
+            get {
+                return ResourceManager.GetString("ViewSensitiveData", resourceCulture);
             }
         }
     }
