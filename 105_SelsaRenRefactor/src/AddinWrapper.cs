@@ -1046,6 +1046,7 @@ MessageBoxButtons.OK);
         public static DialogResult ShowOptions(string activeCode)
         {
             FormattingOptionsSecond.Instance.SetUserExampleSource(activeCode);
+            FormattingOptionsSecond.Instance.Init();
             DialogResult dr = FormattingOptionsSecond.Instance.ShowDialog();
             if (dr == DialogResult.Cancel)
             {

@@ -207,6 +207,7 @@ namespace SelsaRen.Refactor.Msvs
 				{
 				    FormattingOptionsSecond roForm = new FormattingOptionsSecond();
 				    roForm.ShortcutOptions.IsShortcutAvilable = shortcut => CheckShortcuts(shortcut).Length == 0;
+				    roForm.Init();
 			        if (roForm.ShowDialog() == DialogResult.OK)
 			        {
 			            UpdateShortcuts();

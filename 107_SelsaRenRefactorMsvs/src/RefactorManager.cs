@@ -449,6 +449,7 @@ namespace SelsaRen.Refactor.Msvs
             // affects CurrentOptions directly.
             formatting.FormattingOptions = RefactorManager.currentOptions;
             formatting.SetUserExampleSource(txt);
+            formatting.Init();
 
             Cursor.Current = Cursors.Default;
         }

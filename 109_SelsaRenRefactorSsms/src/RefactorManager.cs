@@ -506,6 +506,7 @@ namespace SelsaRen.Refactor.Ssms
             // affect every later format call.
             formatting.FormattingOptions = s_currentOptions;
             formatting.SetUserExampleSource(selectedText);
+            formatting.Init();
 
 
             Cursor.Current = Cursors.Default;
