@@ -304,6 +304,9 @@ namespace SelsaRen.Common.Formatting.UI.Controls
 
         public static int GetDPI()
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
+                    return (int)graphics.DpiX;
             // GetDC with a zero handle asks for the device context of the whole screen.
             return GetDeviceCaps(GetDC(IntPtr.Zero));
         }
