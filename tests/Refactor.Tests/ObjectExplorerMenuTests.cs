@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.SqlServer.Management.Common;
+using Microsoft.SqlServer.Management.Smo.RegSvrEnum;
+using Microsoft.SqlServer.Management.UI.VSIntegration;
+using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
+using SelsaRen.Refactor.Ssms.SsmsLibrary;
+using Xunit;
+
+namespace Refactor.Tests
+{
+    /// <summary>The older SSMS add-in's (109) Object Explorer context menus, added to a node as the host selects it.</summary>
+    public class ObjectExplorerMenuTests
+    {
+        /// <summary>A node's menu as the host keeps it: the children added to it, shown as their menu items.</summary>
+        private sealed class NodeMenu : HierarchyObject, IWinformsMenuHandler
+        {
+            public readonly List<object> Children = new List<object>();
+
+            public override void AddChild(string name, object value) { Children.Add(value); }
+
+            public ToolStripItem[] GetMenuItems()
+            {
+                return Children.OfType<IWinformsMenuHandler>().SelectMany(c => c.GetMenuItems()).ToArray();
+            }
+        }
+
+        private sealed class Node : INodeInformation
+        {
+            public Node(string context) { Context = context; }
+            public readonly NodeMenu Menu = new NodeMenu();
+            public string Context { get; }
+            public SqlOlapConnectionInfoBase Connection => null;
+            public string Name => Context;
+            public INodeInformation Parent => null;
+            public string UrnPath => Context;
+            public object this[string name] => null;
+            public object GetService(Type serviceType) => serviceType == typeof(IMenuHandler) ? Menu : null;
+        }
+
+        /// <summary>The host's Object Explorer: its tree sits in the private field the add-in reads by reflection.</summary>
+        private sealed class ObjectExplorer : IObjectExplorerService
+        {
+            private readonly TreeView tree;
+            public ObjectExplorer(TreeView treeView) { tree = treeView; }
+
+            public void GetSelectedNodes(out int arraySize, out INodeInformation[] nodes)
+            {
+                var selected = tree.SelectedNode as HierarchyTreeNode;
+                nodes = selected == null ? new INodeInformation[0] : new[] { selected.NodeInformation };
+                arraySize = nodes.Length;
+            }
+
+            public void ConnectToServer(UIConnectionInfo connectionInfo) { }
+            public void NewConnection() { }
+            public INodeInformation FindNode(string context) => null;
+            public void SynchronizeTree(INodeInformation node) { }
+        }
+
+        [Fact]
+        public void ATableNodeGetsTheTableRefactoringsOnceAndADatabaseNodeGetsNone()
+        {
+            var table = new Node("Server[@Name='srv']/Database[@Name='Sales']/Table[@Name='Orders' and @Schema='dbo']");
+            var database = new Node("Server[@Name='srv']/Database[@Name='Sales']");
+            var tableNode = new HierarchyTreeNode { Text = "dbo.Orders", NodeInformation = table };
+            var databaseNode = new HierarchyTreeNode { Text = "Sales", NodeInformation = database };
+            var treeView = new TreeView();
+            treeView.Nodes.Add(databaseNode);
+            databaseNode.Nodes.Add(tableNode);
+            ServiceCache.ServiceProvider = new HostServiceProvider();
+            ServiceCache.ServiceProvider.AddService(typeof(IObjectExplorerService), new ObjectExplorer(treeView));
+
+            using (var host = new Form())
+            {
+                host.Controls.Add(treeView);
+                host.Show();
+                SsmsManager.NodeSelected(null, null);
+                treeView.SelectedNode = tableNode;
+                treeView.SelectedNode = databaseNode;
+                treeView.SelectedNode = tableNode;
+                Application.DoEvents();
+            }
+
+            var menu = (ToolStripMenuItem)table.Menu.GetMenuItems().Single();
+            Assert.Equal("SelsaRen Refactor", menu.Text);
+            Assert.Equal(new[] { "Safe rename", "Split table", "Add surrogate key", "Replace one-to-many relationship" },
+                menu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            Assert.Empty(database.Menu.Children);
+        }
+    }
+}
