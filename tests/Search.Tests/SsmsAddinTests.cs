@@ -31,13 +31,30 @@ namespace Search.Tests
         {
             public Node(string name, string context) { Name = name; Context = context; }
             public string Context { get; }
-            public SqlOlapConnectionInfoBase Connection => null;
+            public SqlOlapConnectionInfoBase Connection { get; set; }
+            public NodeMenu Menu { get; set; }
             public string Name { get; }
             public INodeInformation Parent => null;
             public string UrnPath => Context;
             public object this[string name] => null;
-            public object GetService(Type serviceType) => null;
+            public object GetService(Type serviceType) => serviceType == typeof(IMenuHandler) ? Menu : null;
         }
+
+        /// <summary>A node's menu as the host keeps it: the children added to it, shown as their menu items.</summary>
+        private sealed class NodeMenu : HierarchyObject, IWinformsMenuHandler
+        {
+            public readonly List<object> Children = new List<object>();
+
+            public override void AddChild(string name, object value) { Children.Add(value); }
+
+            public ToolStripItem[] GetMenuItems()
+            {
+                return Children.OfType<IWinformsMenuHandler>().SelectMany(c => c.GetMenuItems()).ToArray();
+            }
+        }
+
+        /// <summary>The host's Object Explorer tree: the add-in's manager follows the first tree it is given for the whole process.</summary>
+        private static readonly TreeView ObjectExplorerTree = new TreeView();
 
         /// <summary>The host's Object Explorer: its tree sits in the private field the add-in reads by reflection.</summary>
         private sealed class ObjectExplorer : IObjectExplorerService
@@ -85,7 +102,8 @@ namespace Search.Tests
         {
             // no Search product is held by the activation manager: the check refuses, the add-in reports it
             ErrorHandlingSupport.AllowTerminateApplication = false;
-            var treeView = new TreeView();
+            var treeView = ObjectExplorerTree;
+            treeView.Nodes.Clear();
             var serverNode = new HierarchyTreeNode { Text = "srv", NodeInformation = new Node("srv", "Server[@Name='srv']") };
             var databaseNode = new HierarchyTreeNode { Text = "Sales", NodeInformation = new Node("Sales", "Server[@Name='srv']/Database[@Name='Sales']") };
             serverNode.Nodes.Add(databaseNode);
@@ -114,7 +132,43 @@ namespace Search.Tests
                 Assert.True(handled);
                 // the session is handed to the search window only once the licence check lets the search run
                 Assert.Null(Helper.CSession);
+                host.Controls.Remove(treeView);
             }
+        }
+
+        [Fact]
+        public void ObjectExplorerMenusOfATableAndADatabaseHoldTheSearchCommandsForEach()
+        {
+            var connection = new SqlConnectionInfo("srv");
+            var table = new Node("Orders", "Server[@Name='srv']/Database[@Name='Sales']/Table[@Name='Orders' and @Schema='dbo']") { Connection = connection, Menu = new NodeMenu() };
+            var database = new Node("Sales", "Server[@Name='srv']/Database[@Name='Sales']") { Connection = connection, Menu = new NodeMenu() };
+            var databaseNode = new HierarchyTreeNode { Text = "Sales", NodeInformation = database };
+            var tableNode = new HierarchyTreeNode { Text = "dbo.Orders", NodeInformation = table };
+            databaseNode.Nodes.Add(tableNode);
+            var treeView = ObjectExplorerTree;
+            treeView.Nodes.Clear();
+            treeView.Nodes.Add(databaseNode);
+            ServiceCache.ServiceProvider = new HostServiceProvider();
+            ServiceCache.ServiceProvider.AddService(typeof(IObjectExplorerService), new ObjectExplorer(treeView));
+            using (var host = new Form())
+            {
+                host.Controls.Add(treeView);
+                host.Show();
+                SsmsManager.NodeSelected(null, null);
+                treeView.SelectedNode = tableNode;
+                treeView.SelectedNode = databaseNode;
+                Application.DoEvents();
+                host.Controls.Remove(treeView);
+            }
+
+            // the host shows a separator and the add-in's submenu
+            var tableMenu = (ToolStripMenuItem)table.Menu.GetMenuItems().Last();
+            var databaseMenu = (ToolStripMenuItem)database.Menu.GetMenuItems().Last();
+            Assert.Equal("SelsaRen Search", tableMenu.Text);
+            Assert.Equal(new[] { "Database object search...", "Database text search...", "View dependencies...", "Safe rename...", "Edit extended properties..." },
+                tableMenu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            Assert.Equal(new[] { "Database object search...", "Database text search...", "View dependencies...", "Edit extended properties..." },
+                databaseMenu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
         }
 
         [Fact]
