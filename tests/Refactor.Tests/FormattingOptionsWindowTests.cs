@@ -104,7 +104,8 @@ namespace Refactor.Tests
                             var window = open as FormattingOptionsSecond;
                             if (window == null)
                             {
-                                seen.OtherWindows.Add(open.GetType().Name + ": " + open.Text);
+                                var message = open.Controls.Find("lblMessage", true).FirstOrDefault();
+                                seen.OtherWindows.Add(open.Text + ": " + (message != null ? message.Text : open.GetType().Name));
                                 open.Close();
                                 continue;
                             }
