@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using EnvDTE;
@@ -16,6 +15,7 @@ namespace Refactor.Tests
     /// <summary>The formatting options window, opened by the older add-ins' Options command as the host runs it.</summary>
     public class FormattingOptionsWindowTests
     {
+        [Serializable]
         private sealed class Seen
         {
             public string[] Pages;
@@ -28,27 +28,13 @@ namespace Refactor.Tests
         [Fact]
         public void OlderSsmsAddinsOptionsCommandOpensTheWindowWithItsPagesAndProfiles()
         {
-            var target = new SelsaRen.Refactor.Ssms.SsmsCommandTarget();
-            var seen = Open((dte, addIn) =>
-            {
-                Array custom = null;
-                target.OnConnection(dte, ext_ConnectMode.ext_cm_CommandLine, addIn, ref custom);
-                return addIn.ProgID;
-            }, command => Exec(target, command));
-            AssertShown(seen);
+            AssertShown(AddinDomain.Run(() => Open(new SelsaRen.Refactor.Ssms.SsmsCommandTarget())));
         }
 
         [Fact]
         public void OlderVisualStudioAddinsOptionsCommandOpensTheWindowWithItsPagesAndProfiles()
         {
-            var target = new SelsaRen.Refactor.Msvs.MsvsCommandTarget();
-            var seen = Open((dte, addIn) =>
-            {
-                Array custom = null;
-                target.OnConnection(dte, ext_ConnectMode.ext_cm_CommandLine, addIn, ref custom);
-                return addIn.ProgID;
-            }, command => Exec(target, command));
-            AssertShown(seen);
+            AssertShown(AddinDomain.Run(() => Open(new SelsaRen.Refactor.Msvs.MsvsCommandTarget())));
         }
 
         private static void AssertShown(Seen seen)
@@ -61,73 +47,57 @@ namespace Refactor.Tests
             Assert.Equal("SelsaRen", seen.SelectedProfile);
         }
 
-        private static void Exec(IDTCommandTarget target, string command)
-        {
-            object variantIn = null, variantOut = null;
-            bool handled = false;
-            target.Exec(command, vsCommandExecOption.vsCommandExecOptionDoDefault, ref variantIn, ref variantOut, ref handled);
-            Assert.True(handled);
-        }
-
         /// <summary>
-        /// Connects the add-in to a host with no document open (settings kept in a folder of the test's own), runs its
-        /// Options command and, once the window is shown, reads its pages and profiles and closes it with Cancel; any
-        /// other window that opens (an error report) is noted and closed.
+        /// Connects the add-in to a host with no document open, runs its Options command and, once the window is shown,
+        /// reads its pages and profiles and closes it with Cancel; any other window that opens (an error box) is noted
+        /// and closed.
         /// </summary>
-        private static Seen Open(Func<DTE2, AddIn, string> connect, Action<string> exec)
+        private static Seen Open(object target)
         {
-            string dataHome = Path.Combine(Path.GetTempPath(), "refactor-tests-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
-            Environment.SetEnvironmentVariable("LOCALAPPDATA", dataHome);
             ErrorHandlingSupport.AllowTerminateApplication = false;
             var seen = new Seen();
             var dte = FakeHost.Of<DTE2>(h => h.Set("get_ActiveDocument", null));
             var addIn = FakeHost.Of<AddIn>(h => h.Set("get_ProgID", "SelsaRen.Refactor.Connect"));
+            Array custom = null;
+            ((IDTExtensibility2)target).OnConnection(dte, ext_ConnectMode.ext_cm_CommandLine, addIn, ref custom);
             // a window that waits in its Shown handler blocks this thread: after a minute it is let go, and the test fails
-            var watchdog = new System.Threading.Timer(state =>
+            using (new System.Threading.Timer(state =>
             {
                 foreach (var window in Application.OpenForms.OfType<FormattingOptionsSecond>().Where(w => !w.Initialized).ToList())
                 {
                     seen.Waited = true;
                     window.Initialized = true;
                 }
-            }, null, 60000, System.Threading.Timeout.Infinite);
-            try
+            }, null, 60000, System.Threading.Timeout.Infinite))
+            using (var closer = new Timer { Interval = 100 })
             {
-                string progId = connect(dte, addIn);
-                using (var closer = new Timer { Interval = 100 })
+                closer.Tick += (s, e) =>
                 {
-                    closer.Tick += (s, e) =>
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
                     {
-                        foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                        var window = open as FormattingOptionsSecond;
+                        if (window == null)
                         {
-                            var window = open as FormattingOptionsSecond;
-                            if (window == null)
-                            {
-                                var message = open.Controls.Find("lblMessage", true).FirstOrDefault();
-                                seen.OtherWindows.Add(open.Text + ": " + (message != null ? message.Text : open.GetType().Name));
-                                open.Close();
-                                continue;
-                            }
-                            var tabs = (TabControl)window.Controls.Find("tabsFormattingOptions", true).Single();
-                            if (!tabs.Visible)
-                                continue;
-                            var profiles = (ComboBox)window.Controls.Find("cmbTemplates", true).Single();
-                            seen.Pages = tabs.TabPages.Cast<TabPage>().Select(p => p.Name).ToArray();
-                            seen.Profiles = profiles.Items.Cast<object>().Select(profiles.GetItemText).ToArray();
-                            seen.SelectedProfile = profiles.Text;
-                            window.DialogResult = DialogResult.Cancel;
+                            var message = open.Controls.Find("lblMessage", true).FirstOrDefault();
+                            seen.OtherWindows.Add(open.Text + ": " + (message != null ? message.Text : open.GetType().Name));
+                            open.Close();
+                            continue;
                         }
-                    };
-                    closer.Start();
-                    exec(progId + ".Options");
-                }
-            }
-            finally
-            {
-                watchdog.Dispose();
-                if (Directory.Exists(dataHome))
-                    Directory.Delete(dataHome, true);
+                        var tabs = (TabControl)window.Controls.Find("tabsFormattingOptions", true).Single();
+                        if (!tabs.Visible)
+                            continue;
+                        var profiles = (ComboBox)window.Controls.Find("cmbTemplates", true).Single();
+                        seen.Pages = tabs.TabPages.Cast<TabPage>().Select(p => p.Name).ToArray();
+                        seen.Profiles = profiles.Items.Cast<object>().Select(profiles.GetItemText).ToArray();
+                        seen.SelectedProfile = profiles.Text;
+                        window.DialogResult = DialogResult.Cancel;
+                    }
+                };
+                closer.Start();
+                object variantIn = null, variantOut = null;
+                bool handled = false;
+                ((IDTCommandTarget)target).Exec(addIn.ProgID + ".Options", vsCommandExecOption.vsCommandExecOptionDoDefault, ref variantIn, ref variantOut, ref handled);
+                Assert.True(handled);
             }
             return seen;
         }

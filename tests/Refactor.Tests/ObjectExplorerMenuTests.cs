@@ -62,6 +62,15 @@ namespace Refactor.Tests
         [Fact]
         public void ATableNodeGetsTheTableRefactoringsOnceAndADatabaseNodeGetsNone()
         {
+            string[][] menus = AddinDomain.Run(SelectATableAndItsDatabase);
+
+            Assert.Equal(new[] { "SelsaRen Refactor", "Safe rename", "Split table", "Add surrogate key", "Replace one-to-many relationship" }, menus[0]);
+            Assert.Empty(menus[1]);
+        }
+
+        /// <summary>The menus each node holds once selected (the table twice): the add-in's submenu and its items.</summary>
+        private static string[][] SelectATableAndItsDatabase()
+        {
             var table = new Node("Server[@Name='srv']/Database[@Name='Sales']/Table[@Name='Orders' and @Schema='dbo']");
             var database = new Node("Server[@Name='srv']/Database[@Name='Sales']");
             var tableNode = new HierarchyTreeNode { Text = "dbo.Orders", NodeInformation = table };
@@ -83,11 +92,8 @@ namespace Refactor.Tests
                 Application.DoEvents();
             }
 
-            var menu = (ToolStripMenuItem)table.Menu.GetMenuItems().Single();
-            Assert.Equal("SelsaRen Refactor", menu.Text);
-            Assert.Equal(new[] { "Safe rename", "Split table", "Add surrogate key", "Replace one-to-many relationship" },
-                menu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
-            Assert.Empty(database.Menu.Children);
+            return new[] { table, database }.Select(node => node.Menu.GetMenuItems().OfType<ToolStripMenuItem>()
+                .SelectMany(menu => new[] { menu.Text }.Concat(menu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text))).ToArray()).ToArray();
         }
     }
 }
