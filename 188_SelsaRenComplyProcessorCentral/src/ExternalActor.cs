@@ -129,6 +129,12 @@ namespace SelsaRen.Comply.Processor.Central
             {
                 return Process(message as CommStartStopComply).ConvertToBase();
             }
+            if (message is CommInstanceStartStopMessage)
+            {
+                var startStop = message as CommInstanceStartStopMessage;
+                Process(new CommStartStopComply(startStop.Instance, startStop.Stop));
+                return new ReplyMessage<CommInstanceStartStopMessage>(startStop).ConvertToBase();
+            }
             if (message is CommComplyIdMessage)
             {
                 return Process(message as CommComplyIdMessage).ConvertToBase();

@@ -36,9 +36,27 @@ namespace Comply.Processor.Distributed.Tests
 
             var report = Assert.IsType<CustomSqlReport>(actor.PendingAlertReports.Single());
             Assert.Equal(monitor.Id, report.AlertId);
-            Assert.Contains("Trigger limit was 1 and the script returned Not available because exception occured", report.Options.UserSummary);
             Assert.True(monitor.IsTooggled);
-            Assert.NotNull(monitor.ScriptErrorMessage);
+            Assert.False(string.IsNullOrEmpty(monitor.ScriptErrorMessage));
+            // the toggled (error) report: the raised title and the SQL error
+            Assert.Equal("Custom SQL query value equals or above limit value.", report.Options.UserTitle);
+            Assert.Contains("The custom SQL query returned error: " + monitor.ScriptErrorMessage, report.Options.UserSummary);
+            Assert.DoesNotContain("{0}", report.Options.UserSummary);
+        }
+
+        // A row at or above the limit (the values CheckAlertSpecificCondition stores from it; no server here to read one from).
+        [Fact]
+        public void CustomSqlReportOverTheLimitCarriesTheRaisedTitleAndItsValues()
+        {
+            var monitor = (CustomSqlAlertMonitor)AlertType.CustomSql.CreateAlert();
+            monitor.TriggerLimit = 10;
+            monitor.ScriptResult = 12;
+            monitor.InstanceId = new InstanceId(new InstanceName("AUDITED", false, null), false);
+
+            var report = new CustomSqlReport(monitor);
+
+            Assert.Equal("Custom SQL query value equals or above limit value.", report.Options.UserTitle);
+            Assert.Contains("The custom query returned result 12 = but alerting should trigger if it is >= to 10.", report.Options.UserSummary);
         }
     }
 }

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Microsoft.Win32;
 using SelsaRen.Comply;
 using SelsaRen.Comply.Shared;
@@ -7,6 +9,7 @@ using SelsaRen.Comply.Shared.Messages;
 using SelsaRen.Common.Cli;
 using SelsaRen.Comply.Gui.CommandLine;
 using SelsaRen.Comply.Shared.Helpers;
+using SelsaRen.Comply.Processor.Central;
 using Xunit;
 
 namespace ComplyGui.Tests
@@ -95,6 +98,53 @@ namespace ComplyGui.Tests
                 Assert.False(received.Stop);
                 Assert.Equal("SQL1", received.Instance.Name.FullName);
                 Assert.Contains("Instance started successfully.", output.ToString());
+            }
+            finally
+            {
+                central.Stop();
+                using (var reg = Registry.LocalMachine.CreateSubKey(key))
+                {
+                    if (saved == null)
+                        reg.DeleteValue("SystemConfig", false);
+                    else
+                        reg.SetValue("SystemConfig", saved);
+                }
+            }
+        }
+
+        // The central's own external actor on loopback. No SQL Server here: the repository is this machine over named pipes,
+        // which SqlClient can't open on this platform, so the start/stop answers with the repository's error.
+        [Fact]
+        public void StopInstanceIsAnsweredByTheCentralsStartStop()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            const string key = @"System\CurrentControlSet\services\SelsaRenComply";
+            object saved;
+            using (var reg = Registry.LocalMachine.CreateSubKey(key))
+                saved = reg.GetValue("SystemConfig");
+            new SystemConfig { CentralHostName = "localhost", CentralPort = port, Folder = Path.GetTempPath(), Version = "test" }.Save();
+            // The manager's own constructor opens a package, whose hash needs the key material missing from the sources;
+            // the external actor needs only its communication manager and repository.
+            var manager = (CentralManagerActor)FormatterServices.GetUninitializedObject(typeof(CentralManagerActor));
+            var central = new ServerCommunicationManager(new CentralCommunicationId("localhost", port));
+            typeof(CentralManagerActor).GetProperty("CommunicationManager").SetValue(manager, central);
+            typeof(CentralManagerActor).GetField("m_crdConnectionString", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(manager, "Data Source=np:localhost;Initial Catalog=SelsaRenCrd;User ID=audit;Password=audit");
+            new ExternalActor(manager);
+            central.Start();
+            try
+            {
+                var output = new StringWriter();
+                int code = Run(output, "/stop_instance:SQL1");
+
+                string text = output.ToString();
+                Assert.Equal(1, code);
+                Assert.DoesNotContain("Cannot find process method", text);
+                Assert.Contains("Process (SelsaRen.Comply.Shared.Messages.CommStartStopComply message)", text);
+                Assert.Contains("System.Data.SqlClient", text);
             }
             finally
             {

@@ -15,23 +15,33 @@ namespace ComplyProcessor.Tests
         // The manager's own constructor opens a package, whose hash needs key material missing from the sources; the alerts
         // actor needs only the repository's connection string. Port 1 on this machine's loopback is closed.
         [Fact]
-        public void SqlConnectivityAlertIsRaisedWhenTheRepositoryServerCantBeReached()
+        public void SqlConnectivityAlertIsRaisedOnceTheRepositoryServerIsOutLongerThanItsTolerance()
         {
             var manager = (CentralManagerActor)FormatterServices.GetUninitializedObject(typeof(CentralManagerActor));
             typeof(CentralManagerActor).GetField("m_crdConnectionString", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(manager, "Data Source=tcp:127.0.0.1,1;Initial Catalog=SelsaRenCrd;Integrated Security=false;User ID=a;Password=a;Connect Timeout=5");
             var monitor = (SqlConnectivityMonitor)AlertType.SystemConnectivitySql.CreateAlert();
             monitor.Enabled = true;
+            // the outage tolerated, as 006's condition page saves it
+            monitor.TolerancePeriod = 3;
+            monitor.ToleranceUnit = TimeUnit.Second;
             // As the actor's configuration update marks each alert with the instance it runs on.
             monitor.InstanceId = new InstanceId(new InstanceName("CENTRAL", false, null), true);
             var actor = new AlertsCentralActor(manager) { Alerts = new AlertsMonitor[] { monitor } };
 
             actor.CheckSystemAlerts().Wait();
+            // within the tolerance: not raised
+            Assert.Empty(actor.TriggeredAlertReports);
+            Assert.False(monitor.IsTooggled);
+
+            System.Threading.Thread.Sleep(3500);
+            monitor.Timer.TargetTime = DateTimeOffset.Now.AddSeconds(-1);
+            actor.CheckSystemAlerts().Wait();
 
             var report = Assert.IsType<SqlConnectivityReport>(actor.TriggeredAlertReports.Single());
             Assert.Equal(monitor.Id, report.AlertId);
             Assert.Equal("SelsaRen Audit could not connect to SQL Server", report.Options.UserTitle);
-            Assert.Contains("tolerance for connection interruption is 30 ", report.Options.UserSummary);
+            Assert.Contains("tolerance for connection interruption is 3 ", report.Options.UserSummary);
             Assert.True(monitor.IsTooggled);
 
             // Still unreachable on the next check: no second report until the connection is back.

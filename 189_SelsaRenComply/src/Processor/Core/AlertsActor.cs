@@ -25,6 +25,7 @@ namespace SelsaRen.Comply.Processor.Core
         /// 0 = idle, 1 = a TimerBeat pass is in progress. Only Interlocked operations touch it.
         /// </summary>
         private int m_threadSemaphore;
+        private readonly Dictionary<Guid, DateTime> m_sqlOutageStarts = new Dictionary<Guid, DateTime>();
 
         public abstract bool AuditingIsRunningOnThisInstance { get; }
         public abstract Task PerformRegularAlertingTasks();
@@ -180,13 +181,18 @@ namespace SelsaRen.Comply.Processor.Core
         }
 
         /// <summary>
-        /// As the disk space check, edge-triggered: one report when the server can't be reached, one when it can again.
+        /// As the disk space check, edge-triggered: one report once the server has been out of reach for the alert's tolerated outage, one when it can be reached again.
         /// </summary>
         protected List<AlertReport> CheckSqlConnectivity(SqlConnectivityMonitor sqlConnectivityMonitor, string connectionString)
         {
             var sqlServerStatus = new SqlServerStatus(connectionString);
             sqlServerStatus.Refresh();
-            if (!sqlConnectivityMonitor.CheckAlertSpecificCondition(sqlServerStatus.IsConnectable))
+            if (sqlServerStatus.IsConnectable)
+                m_sqlOutageStarts.Remove(sqlConnectivityMonitor.Id);
+            else if (!m_sqlOutageStarts.ContainsKey(sqlConnectivityMonitor.Id))
+                m_sqlOutageStarts[sqlConnectivityMonitor.Id] = DateTime.UtcNow;
+            if (!sqlConnectivityMonitor.CheckAlertSpecificCondition(sqlServerStatus.IsConnectable)
+                || !sqlServerStatus.IsConnectable && DateTime.UtcNow - m_sqlOutageStarts[sqlConnectivityMonitor.Id] < sqlConnectivityMonitor.ToleranceTimeSpan)
             {
                 return new List<AlertReport>();
             }

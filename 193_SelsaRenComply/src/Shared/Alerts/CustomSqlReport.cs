@@ -17,7 +17,7 @@ namespace SelsaRen.Comply.Shared.Alerts
             AlertId = monitor.Id;
             AlertName = monitor.Name;
             InstanceId = monitor.InstanceId;
-            Options = monitor.ReportOptions.Clone();
+            Options = (monitor.ScriptErrorMessage != null ? monitor.ToggledReportOptions : monitor.ReportOptions).Clone();
 
             Options.FillInTheReport(monitor);
         }

@@ -64,7 +64,7 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
             if (!toggled)
             {
                 var sb = new StringBuilder();
-                sb.AppendLine(AlertingResources.CustomSqlAlert_DefaultBody_Line1);
+                sb.AppendLine(string.Format(AlertingResources.CustomSqlAlert_DefaultBody_Line1, "%ScriptResult%", "%TriggerLimit%"));
                 sb.Append(Environment.NewLine);
                 sb.AppendLine(@"Trigger limit was %TriggerLimit% and the script returned %ScriptResult%");
                 sb.Append(Environment.NewLine);
@@ -74,10 +74,10 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
             }
 
             var sb1 = new StringBuilder();
-            sb1.AppendLine(AlertingResources.CustomSqlAlert_DefaultBody_ErrorLine1);
-            sb1.AppendLine(AlertingResources.CustomSqlAlert_DefaultBody_ErrorLine2);
+            sb1.AppendLine(string.Format(AlertingResources.CustomSqlAlert_DefaultBody_ErrorLine1, "%ScriptErrorMessage%"));
+            sb1.AppendLine(string.Format(AlertingResources.CustomSqlAlert_DefaultBody_ErrorLine2, "%ScriptResultMessage%"));
             sb1.AppendLine();
-            sb1.AppendLine(AlertingResources.CustomSqlAlert_DefaultBody_ErrorLine3);
+            sb1.AppendLine(string.Format(AlertingResources.CustomSqlAlert_DefaultBody_ErrorLine3, "$AlertName$"));
             sb1.AppendLine();
 
             return sb1.ToString();
@@ -87,7 +87,7 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
         {
             if (!toggled)
             {
-                return AlertingResources.CustomSqlAlert_DefaultSubject_Ok;
+                return AlertingResources.CustomSqlAlert_DefaultSubject_NotOk;
             }
             else
             {
@@ -218,6 +218,7 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
             input.Add("%TriggerLimit%", GetStringValue(TriggerLimit));
             input.Add("%ScriptResult%", ScriptErrorMessage == null ? GetStringValue(ScriptResult) : "Not available because exception occured");
             input.Add("%ScriptResultMessage%", ScriptErrorMessage == null ? GetStringValue(ScriptResultMessage) : "Not available because exception occured");
+            input.Add("%ScriptErrorMessage%", ScriptErrorMessage ?? string.Empty);
         }
     }
 }
