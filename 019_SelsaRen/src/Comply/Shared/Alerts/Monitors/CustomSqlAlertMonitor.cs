@@ -56,8 +56,8 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
 
         /// <summary>
         /// The untoggled body is the normal trigger text with %TriggerLimit%, %ScriptResult% and
-        /// %ScriptResultMessage% placeholders; the toggled body is the error text, which carries no
-        /// placeholders.
+        /// %ScriptResultMessage% placeholders; the toggled body is the error text, with the
+        /// %ScriptErrorMessage%, %ScriptResultMessage% and $AlertName$ placeholders.
         /// </summary>
         public override string BuildDefaultReportBody(bool toggled = false)
         {
@@ -146,8 +146,8 @@ namespace SelsaRen.Comply.Shared.Alerts.Monitors
         }
 
         /// <summary>
-        /// A reader gives the normal report and an exception gives an error report, both built from
-        /// ReportOptions; any other input gives an empty list.
+        /// A reader gives the normal report (ReportOptions) and an exception gives an error report
+        /// (ToggledReportOptions); any other input gives an empty list.
         /// </summary>
         public List<AlertReport> PrepareReports(object observedData)
         {
