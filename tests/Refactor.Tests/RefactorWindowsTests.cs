@@ -35,10 +35,11 @@ namespace Refactor.Tests
                 }
             }
 
-            // 109's command target finds its batch formatting command by the name the menu registers
+            // 109's and 107's command targets find their batch formatting command by the name the menu registers
             var batchFormatting = new BatchFormattingMenu(null, null, false, string.Empty);
             Assert.False(string.IsNullOrEmpty(batchFormatting.ShortName));
             Assert.False(string.IsNullOrEmpty(batchFormatting.ButtonText));
+            Assert.Equal(batchFormatting.ShortName, new SelsaRen.Refactor.Msvs.MenuItems.BatchFormattingMenu(null, null, false, string.Empty).ShortName);
         }
 
         // Each holds the refactor preview, whose warnings list sits in a Janus group box: the stand-in
