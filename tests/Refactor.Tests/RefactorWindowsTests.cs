@@ -21,19 +21,7 @@ namespace Refactor.Tests
         [Fact]
         public void TheEncapsulateErrorAndLanguageWindowsAreMadeFromTheirResources()
         {
-            // as AddinWrapper.EncapsulateAs makes it (not shown: its Shown handler asks the server for the schemas)
-            var storedProcedure = Enum.ToObject(typeof(AddinWrapper).Assembly.GetType("SelsaRen.Refactor.EncapsulateType"), 2);
-            Internal("EncapsulationForm", "SELECT 1", null, "SELECT 1", Point.Empty, Point.Empty, "server", "database", "", "", storedProcedure).Dispose();
-
-            // Format SQL's parser errors (AddinWrapper.FormatSql) and the copy-as languages (107's and 109's Languages command)
-            foreach (var window in new Form[] { new SqlErrorsForm(new List<SyntaxError>(), 0), new LanguageOptions() })
-            {
-                using (window)
-                {
-                    window.Show();
-                    window.Close();
-                }
-            }
+            Assert.Equal(new[] { "EncapsulationForm", "SqlErrorsForm", "LanguageOptions" }, AddinDomain.Run(OpenTheEncapsulateErrorAndLanguageWindows));
 
             // 109's and 107's command targets find their batch formatting command by the name the menu registers
             var batchFormatting = new BatchFormattingMenu(null, null, false, string.Empty);
@@ -47,6 +35,33 @@ namespace Refactor.Tests
         [Fact(Skip = "needs ISupportInitialize on the Janus UIGroupBox stand-in")]
         public void TheObjectRefactorDialogsAreMadeFromTheirResources()
         {
+            // each dialog with the buttons that show an image and have none
+            Assert.Equal(new[] { "AddSurrogateKeyForm:", "RemoveParametersForm:", "SplitTableForm:", "SafeRenameFormDX:" }, AddinDomain.Run(OpenTheObjectRefactorDialogs));
+        }
+
+        private static string[] OpenTheEncapsulateErrorAndLanguageWindows()
+        {
+            var opened = new List<string>();
+            // as AddinWrapper.EncapsulateAs makes it (not shown: its Shown handler asks the server for the schemas)
+            var storedProcedure = Enum.ToObject(typeof(AddinWrapper).Assembly.GetType("SelsaRen.Refactor.EncapsulateType"), 2);
+            using (var encapsulation = Internal("EncapsulationForm", "SELECT 1", null, "SELECT 1", Point.Empty, Point.Empty, "server", "database", "", "", storedProcedure))
+                opened.Add(encapsulation.GetType().Name);
+
+            // Format SQL's parser errors (AddinWrapper.FormatSql) and the copy-as languages (107's and 109's Languages command)
+            foreach (var window in new Form[] { new SqlErrorsForm(new List<SyntaxError>(), 0), new LanguageOptions() })
+            {
+                using (window)
+                {
+                    window.Show();
+                    window.Close();
+                    opened.Add(window.GetType().Name);
+                }
+            }
+            return opened.ToArray();
+        }
+
+        private static string[] OpenTheObjectRefactorDialogs()
+        {
             var addin = new AddinWrapper();
             var dialogs = new Form[]
             {
@@ -55,15 +70,18 @@ namespace Refactor.Tests
                 Internal("SplitTableForm"),
                 new SafeRenameFormDX(addin, null, null, null),
             };
+            var opened = new List<string>();
             foreach (var dialog in dialogs)
             {
                 using (dialog)
                 {
                     dialog.Show();
-                    Assert.All(Descendants(dialog).OfType<AxMetroButton>().Where(b => b.ShowImage), b => Assert.NotNull(b.TitleImage));
+                    var withoutImage = Descendants(dialog).OfType<AxMetroButton>().Where(b => b.ShowImage && b.TitleImage == null).Select(b => b.Name);
+                    opened.Add(dialog.GetType().Name + ":" + string.Join(",", withoutImage));
                     dialog.Close();
                 }
             }
+            return opened.ToArray();
         }
 
         private static Form Internal(string name, params object[] arguments)
