@@ -10,8 +10,16 @@ namespace Janus.Windows.EditControls
 		Frame
 	}
 
-	public class UIGroupBox : GroupBox
+	public class UIGroupBox : GroupBox, System.ComponentModel.ISupportInitialize
 	{
 		public FrameStyle FrameStyle { get; set; }
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
 	}
 }

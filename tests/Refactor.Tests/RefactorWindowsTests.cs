@@ -29,10 +29,8 @@ namespace Refactor.Tests
             Assert.False(string.IsNullOrEmpty(batchFormatting.ButtonText));
             Assert.Equal(batchFormatting.ShortName, new SelsaRen.Refactor.Msvs.MenuItems.BatchFormattingMenu(null, null, false, string.Empty).ShortName);
         }
-
-        // Each holds the refactor preview, whose warnings list sits in a Janus group box: the stand-in
         // (stubs/Janus.Windows.UI/UIGroupBox.cs) needs ISupportInitialize (BeginInit/EndInit, as UIRebar has) for the designer's cast.
-        [Fact(Skip = "needs ISupportInitialize on the Janus UIGroupBox stand-in")]
+        [Fact]
         public void TheObjectRefactorDialogsAreMadeFromTheirResources()
         {
             // each dialog with the buttons that show an image and have none
