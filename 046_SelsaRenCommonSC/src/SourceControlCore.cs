@@ -139,6 +139,7 @@ namespace SelsaRen.Common.SourceControl.SourceControlCore
                 return null;
 
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
             return Implementor.Root.GetByVersion(sourceVersion, folder, true, true).IsError ? null : folder;
         }
 

@@ -528,7 +528,7 @@ namespace SelsaRen.SourceControl.Git
 
             if (!IOHelper.IsExistFileSystemObject(destinationPath))
             {
-                response.AddError(Resources.VALIDATE_DESTINATION_FOLDER_DOESNT_EXIST);
+                response.AddError(Resources.VALIDATE_DESTINATION_FOLDER_DOESNT_EXIST, destinationPath);
                 return response;
             }
 

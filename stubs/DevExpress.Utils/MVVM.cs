@@ -40,7 +40,8 @@ namespace DevExpress.Utils.MVVM
 
         /// <summary>
         /// Binds the target's property to the view model's property path both ways (WinForms data
-        /// binding where the target is a control).
+        /// binding where the target is a control; the control reads the value again when the view
+        /// model raises PropertyChanged for the path's first member).
         /// </summary>
         public void SetBinding<TTarget, TValue>(TTarget target, Expression<Func<TTarget, TValue>> targetProperty,
             Expression<Func<TViewModel, TValue>> viewModelProperty) where TTarget : class
@@ -49,7 +50,7 @@ namespace DevExpress.Utils.MVVM
             string path = MemberPath.Of(viewModelProperty.Body);
             if (target is Control control)
             {
-                control.DataBindings.Add(propertyName, ViewModel, path, true, DataSourceUpdateMode.OnPropertyChanged);
+                ReadOnChange(control.DataBindings.Add(propertyName, ViewModel, path, true, DataSourceUpdateMode.OnPropertyChanged), path);
                 return;
             }
             typeof(TTarget).GetProperty(propertyName).SetValue(target, viewModelProperty.Compile()(ViewModel));
@@ -72,6 +73,7 @@ namespace DevExpress.Utils.MVVM
                 binding.Format += (s, e) => e.Value = convert((TValue)e.Value);
                 binding.Parse += (s, e) => e.Value = convertBack((TTargetValue)e.Value);
                 control.DataBindings.Add(binding);
+                ReadOnChange(binding, path);
                 return;
             }
             typeof(TTarget).GetProperty(propertyName).SetValue(target, convert(viewModelProperty.Compile()(ViewModel)));
@@ -81,6 +83,23 @@ namespace DevExpress.Utils.MVVM
             where TSource : class where TEventArgs : EventArgs
         {
             return new EventBinding<TSource, TEventArgs>(ViewModel, source, eventName);
+        }
+
+        /// <summary>
+        /// Mono's WinForms binding reads the view model only when the control is bound, so a change
+        /// the view model raises for the bound member (or for all, with no name) is read again here.
+        /// </summary>
+        private void ReadOnChange(Binding binding, string path)
+        {
+            string member = path.Split('.')[0];
+            if (ViewModel is INotifyPropertyChanged notifying)
+            {
+                notifying.PropertyChanged += (sender, e) =>
+                {
+                    if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == member)
+                        binding.ReadValue();
+                };
+            }
         }
 
         private static Expression StripConvert(Expression expression)

@@ -8,6 +8,7 @@ using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.SourceControl.Interfaces.NewImplementation;
 using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
@@ -17,6 +18,8 @@ using SelsaRen.SourceControl.Domain.Options;
 using SelsaRen.SourceControl.Presentation;
 using SelsaRen.SourceControl.Presentation.Database;
 using SelsaRen.SourceControl.Presentation.History;
+using SelsaRen.SourceControl.Presentation.History.ViewModels;
+using SelsaRen.SourceControlUI.UI.Controls;
 using Xunit;
 
 namespace SourceControl.Tests
@@ -100,7 +103,9 @@ namespace SourceControl.Tests
 
         /// <summary>
         /// The object history window ("View history..." on an object of a Git link) lists the object's two commits,
-        /// newest first, with the focused commit's changed script and its action. It is built as the command builds it,
+        /// newest first, with the focused commit's changed script and its action; focusing the older commit shows its
+        /// details, and compared with the newer commit the diff's repository side holds the script the older commit
+        /// left. It is built as the command builds it,
         /// without the command's wait window: under Mono that window, made on its own thread while the history window
         /// makes its controls, can crash libgdiplus. The diff pane's database side is scripted from SQL Server, which is
         /// not here: its messages are closed.
@@ -135,11 +140,21 @@ namespace SourceControl.Tests
                     box.Close();
             };
             timer.Start();
-            List<object> rows;
+            List<object> rows, olderRows;
+            string newerScript, olderScript;
             using (var window = new HistoryForm(link, new ObjectHistoryInfo { Type = SqlObjClass.Table, Schema = "dbo", Name = "Orders", Server = "srv" }))
             {
                 window.Show();
-                rows = Controls(window).OfType<DataGridView>().SelectMany(g => g.Rows.Cast<DataGridViewRow>()).Select(r => r.DataBoundItem).ToList();
+                rows = Rows(window);
+                // the user focuses the older commit, then compares it with the newer one instead of the database
+                var history = Controls(window).OfType<GridControl>().First(g => g.Rows.Cast<DataGridViewRow>().Any(r => r.DataBoundItem is Changeset));
+                history.CurrentCell = history.Rows[1].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                olderRows = Rows(window);
+                var compareWith = Controls(window).OfType<ComboBoxEdit>().Single(c => c.Properties.Items.OfType<ChangesetsAsSource>().Any());
+                compareWith.SelectedItem = compareWith.Properties.Items.OfType<ChangesetsAsSource>().First();
+                var diff = Controls(window).OfType<MergeDiffTool>().Single().MergedSessionUI1.TextDifferenceUI;
+                newerScript = diff.LeftTextViewer.TextContent;
+                olderScript = diff.RightTextViewer.TextContent;
                 window.Close();
             }
             timer.Dispose();
@@ -150,9 +165,17 @@ namespace SourceControl.Tests
             var changed = Assert.Single(rows.OfType<ChangesetDetails>());
             Assert.Equal("Tables/dbo.Orders.sql", changed.Path);
             Assert.Equal("Modified", changed.Status);
+            // the older commit's details; the repository side holds the object's script as that commit left it
+            var added = Assert.Single(olderRows.OfType<ChangesetDetails>());
+            Assert.Equal("Tables/dbo.Orders.sql", added.Path);
+            Assert.Equal("Added", added.Status);
+            Assert.Equal("CREATE TABLE dbo.Orders (a int)", olderScript.Trim());
+            Assert.Equal("CREATE TABLE dbo.Orders (a int, b int)", newerScript.Trim());
         }
 
         private static IEnumerable<Control> Controls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
+        private static List<object> Rows(Control window) => Controls(window).OfType<DataGridView>().SelectMany(g => g.Rows.Cast<DataGridViewRow>()).Select(r => r.DataBoundItem).ToList();
 
         private static void Commit(LinkDatabaseInfo link, string relativePath, string script, string comment)
         {
