@@ -536,7 +536,7 @@ namespace SelsaRen.SourceControl.Git
 
             if (IOHelper.IsExistFileSystemObject(itemLocalPath) && !overwrite)
             {
-                response.AddError(Resources.VALIDATE_DESTINATION_WHEN_ITEM_ALREADY_EXISTS_FAILED);
+                response.AddError(Resources.VALIDATE_DESTINATION_WHEN_ITEM_ALREADY_EXISTS_FAILED, destinationPath);
                 return response;
             }
 

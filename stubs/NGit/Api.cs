@@ -496,7 +496,7 @@ namespace NGit.Api
 			var filter = new Lg.CommitFilter
 			{
 				IncludeReachableFrom = m_until == null ? (object)Repo.Head : m_until.Oid,
-				SortBy = Lg.CommitSortStrategies.Time
+				SortBy = Lg.CommitSortStrategies.Topological | Lg.CommitSortStrategies.Time
 			};
 			if (m_since != null)
 			{
