@@ -106,6 +106,8 @@ namespace SelsaRen.Trigger.Core
             {
                 connectionError = string.Empty;
                 SqlConnection conn = SQLServer.Server.Connection;
+                if (conn == null)
+                    connectionError = string.Format(Properties.strings.NotConnected, SQLServer.Server.ServerName);
                 SetConnection(conn);
                 return conn;
             }

@@ -40,6 +40,7 @@ namespace SelsaRen.Trigger.Core
         public static string CreateTriggers(IProgressInfo info)
         {
             string error;
+            TriggerInfo.Audit.CreateTriggerFilePath();
             if (ScriptHelper.ProcessTemplateBatch(true, out error) != (int)TemplateError.TempalteErrorNoError)
                 return error;
 

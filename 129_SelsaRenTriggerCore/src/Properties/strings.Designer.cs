@@ -234,6 +234,15 @@ namespace SelsaRen.Trigger.Core.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Not connected to {0}..
+        /// </summary>
+        internal static string NotConnected {
+            get {
+                return ResourceManager.GetString("NotConnected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to This field cannot be selected: custom rule..
         /// </summary>
         internal static string PreventCheckCustom {

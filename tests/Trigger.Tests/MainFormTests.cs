@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using SelsaRen.Common.Db;
+using SelsaRen.Common.Misc;
+using SelsaRen.Trigger.Core;
+using SelsaRen.Trigger.Gui.Forms;
+using SelsaRen.Trigger.Helpers;
+using SelsaRen.Trigger.TriggerReports;
+using SharedUI;
+using Xunit;
+
+namespace Trigger.Tests
+{
+    /// <summary>
+    /// The main window as Startup makes it, on a project whose server is a closed loopback port: each command ends at the
+    /// connection's error shown to the user
+    /// </summary>
+    public sealed class MainFormTests : IDisposable
+    {
+        private readonly int m_timeout = CoreOptions.ConnectionTimeout;
+        private readonly string m_file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".axap");
+        private readonly CurrentSession m_session;
+
+        public MainFormTests()
+        {
+            ProductInfo.Instance.Initialize(SelsaRenProductId.Trigger);
+            // the program's connect timeout is 600 seconds, which Mono's client waits out even on a refused port
+            CoreOptions.ConnectionTimeout = 2;
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            m_session = new CurrentSession("127.0.0.1," + port, "Sales", false, "auditor", "Secret#1", true) { Timeout = 2 };
+            new TriggerProject(m_session).Save(m_file);
+        }
+
+        public void Dispose()
+        {
+            CoreOptions.ConnectionTimeout = m_timeout;
+            File.Delete(m_file);
+        }
+
+        private string ConnectionError()
+        {
+            try
+            {
+                using (var connection = new SqlConnection(m_session.ConnectionString))
+                    connection.Open();
+            }
+            catch (SqlException ex)
+            {
+                return ex.Message;
+            }
+            throw new InvalidOperationException("the port answered");
+        }
+
+        // as Startup makes it
+        private MainForm MakeMainForm()
+        {
+            TriggerCommon.RunMode = true;
+            var form = new MainForm(ProjectHelper.OpenProject(m_file));
+            form.Show();
+            return form;
+        }
+
+        // Runs the job on the UI thread, answering each window it opens: message boxes with the given button, the results and
+        // report windows closed. Returns what each showed.
+        private static List<string> Drive(Action job, DialogResult answer = DialogResult.OK)
+        {
+            var shown = new List<string>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToArray())
+                {
+                    if (open is XtraMessageBox.MessageBoxForm box)
+                    {
+                        shown.Add(box.MessageLabel.Text);
+                        box.DialogResult = answer;
+                    }
+                    else if (open is ResultForm || open is MainReportForm)
+                    {
+                        shown.Add(open.Text + ": " + string.Join("\n", open.Controls.OfType<TextBox>().Select(t => t.Text)));
+                        open.DialogResult = DialogResult.OK;
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                job();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return shown;
+        }
+
+        private static BarItem Command(MainForm form, string caption)
+        {
+            return form.Ribbon.Items.Single(i => i.Caption == caption);
+        }
+
+        [Theory]
+        [InlineData("Generate script")]
+        public void EachServerCommand_EndsAtTheConnectionsError(string caption)
+        {
+            string error = ConnectionError();
+            using (MainForm form = MakeMainForm())
+            {
+                List<string> shown = Drive(() => Command(form, caption).PerformClick());
+                Assert.Equal(new[] { error }, shown);
+            }
+        }
+    }
+}
