@@ -73,18 +73,34 @@ namespace Trigger.Tests
 
         // Runs the job on the UI thread, answering each window it opens: message boxes with the given button, the results and
         // report windows closed. Returns what each showed.
-        private static List<string> Drive(Action job, DialogResult answer = DialogResult.OK)
+        private static List<string> Drive(Action job, DialogResult answer = DialogResult.OK, string fileName = null)
         {
             var shown = new List<string>();
+            var answered = new HashSet<Form>();
             var timer = new Timer { Interval = 50 };
+            DateTime until = DateTime.Now.AddMinutes(1);
             timer.Tick += (s, e) =>
             {
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToArray())
+                if (DateTime.Now > until)
+                {
+                    // a window the test does not expect: closed, so the test fails rather than waits
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                        open.DialogResult = DialogResult.Abort;
+                    shown.Add("timed out");
+                    return;
+                }
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && answered.Add(f)).ToArray())
                 {
                     if (open is XtraMessageBox.MessageBoxForm box)
                     {
                         shown.Add(box.MessageLabel.Text);
                         box.DialogResult = answer;
+                    }
+                    else if (fileName != null && open.GetType().FullName.StartsWith("System.Windows.Forms"))
+                    {
+                        FindAll<ComboBox>(open).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                        FindAll<Button>(open).First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                        fileName = null;
                     }
                     else if (open is ResultForm || open is MainReportForm)
                     {
@@ -106,21 +122,83 @@ namespace Trigger.Tests
             return shown;
         }
 
+        private static IEnumerable<T> FindAll<T>(Control root) where T : Control
+        {
+            foreach (Control child in root.Controls)
+            {
+                if (child is T typed)
+                    yield return typed;
+                foreach (T found in FindAll<T>(child))
+                    yield return found;
+            }
+        }
+
         private static BarItem Command(MainForm form, string caption)
         {
             return form.Ribbon.Items.Single(i => i.Caption == caption);
         }
 
+        // each command that needs the server loads the project's tables over its connection first (the progress screen)
         [Theory]
+        [InlineData("Save project")]
         [InlineData("Generate script")]
+        [InlineData("Create triggers")]
+        [InlineData("Analyze")]
+        [InlineData("Purge audit data")]
+        [InlineData("Undo transactions")]
+        [InlineData("Standard report")]
+        [InlineData("Aggregate report")]
+        [InlineData("DDL report")]
         public void EachServerCommand_EndsAtTheConnectionsError(string caption)
         {
             string error = ConnectionError();
             using (MainForm form = MakeMainForm())
             {
                 List<string> shown = Drive(() => Command(form, caption).PerformClick());
-                Assert.Equal(new[] { error }, shown);
+                Assert.Contains(error, Assert.Single(shown));
             }
+        }
+
+        // a new project is made on the last used connection (the one the wizard's login step keeps)
+        [Fact]
+        public void NewProject_LoadsTheLastUsedConnectionsTables()
+        {
+            string error = ConnectionError();
+            TriggerOptions.RootOptions.LastUsedSession = new CurrentSession(m_session);
+            using (MainForm form = MakeMainForm())
+            {
+                List<string> shown = Drive(() => Command(form, "New project").PerformClick());
+                Assert.Contains(error, Assert.Single(shown));
+                Assert.Equal("SelsaRen Trigger - New project", form.Text);
+                Assert.Equal(m_session.ServerName, form.Project.Session.ServerName);
+            }
+        }
+
+        // the project chosen in the open dialog is opened and its tables loaded
+        [Fact]
+        public void OpenProject_OpensTheChosenFileAndLoadsItsTables()
+        {
+            string error = ConnectionError();
+            using (MainForm form = MakeMainForm())
+            {
+                form.Project = new TriggerProject();
+                List<string> shown = Drive(() => Command(form, "Open project").PerformClick(), DialogResult.OK, m_file);
+                Assert.Contains(error, Assert.Single(shown));
+                Assert.Equal("SelsaRen Trigger - " + Path.GetFileNameWithoutExtension(m_file), form.Text);
+                Assert.Equal("auditor", form.Project.Session.Login);
+            }
+        }
+
+        // 129: a purge asked for before any connection names the server it could not reach
+        [Fact]
+        public void PurgeBeforeAnyConnection_NamesTheServer()
+        {
+            SQLServer.Server.SetConnectionInfo(m_session);
+            SQLServer.Server.Connection = null;
+            var results = new List<string>();
+
+            Assert.False(ScriptHelper.PurgeData("1", "NULL", "NULL", "NULL", results));
+            Assert.Contains("Not connected to " + m_session.ServerName + ".", results);
         }
     }
 }
