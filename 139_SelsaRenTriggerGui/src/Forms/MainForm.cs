@@ -39,8 +39,8 @@ namespace SelsaRen.Trigger.Gui.Forms
             Controls.Add(m_schemaChanges);
 
             Ribbon = new RibbonControl();
-            RibbonPage page = new RibbonPage { Text = GuiStrings.RibbonPageHome };
-            page.Groups.AddRange(new[]
+            RibbonPage home = new RibbonPage { Text = GuiStrings.RibbonPageHome };
+            home.Groups.AddRange(new[]
             {
                 AddGroup(GuiStrings.GroupProject,
                     AddCommand(GuiStrings.CommandNewProject, NewProject),
@@ -49,7 +49,11 @@ namespace SelsaRen.Trigger.Gui.Forms
                 AddGroup(GuiStrings.GroupTriggers,
                     AddCommand(GuiStrings.CommandGenerateScript, GenerateScript),
                     AddCommand(GuiStrings.CommandCreateTriggers, CreateTriggers),
-                    AddCommand(GuiStrings.CommandAnalyze, Analyze)),
+                    AddCommand(GuiStrings.CommandAnalyze, Analyze))
+            });
+            RibbonPage auditData = new RibbonPage { Text = GuiStrings.GroupAuditData };
+            auditData.Groups.AddRange(new[]
+            {
                 AddGroup(GuiStrings.GroupAuditData,
                     AddCommand(GuiStrings.CommandPurge, Purge),
                     AddCommand(GuiStrings.CommandUndo, Undo)),
@@ -58,10 +62,11 @@ namespace SelsaRen.Trigger.Gui.Forms
                     AddCommand(GuiStrings.CommandAggregateReport, () => ShowReport(ReportType.Aggregate)),
                     AddCommand(GuiStrings.CommandDdlReport, () => ShowReport(ReportType.Ddl)))
             });
-            Ribbon.Pages.Add(page);
+            Ribbon.Pages.Add(home);
+            Ribbon.Pages.Add(auditData);
             Controls.Add(Ribbon);
 
-            ClientSize = new Size(720, 300);
+            ClientSize = new Size(840, 320);
             StartPosition = FormStartPosition.CenterScreen;
             Project = project;
         }
