@@ -38,5 +38,19 @@ namespace Comply.Tests
                 operation.TriggersTouched.Select(t => t.TriggerName));
             Assert.All(operation.TriggersTouched, t => Assert.Equal("Sales", t.DatabaseName));
         }
+    
+        [Fact]
+        public void ValidationAndInstallMessages_AreEmbeddedAndTakeTheirCallersValues()
+        {
+            // the texts the validation operations and install jobs format (internal Properties.Messages, read as they read it)
+            var messages = typeof(AuditConfig).Assembly.GetType("SelsaRen.Audit.BeforeAfter.AppLogic.Properties.Messages", true);
+            System.Func<string, string> text = name => (string)messages.GetProperty(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null, null);
+
+            Assert.Equal("Trigger OrdersSelsaRen AuditUpdTrig on table Orders is not in its required firing order.",
+                string.Format(text("TriggerOrderError"), "OrdersSelsaRen AuditUpdTrig", "Orders"));
+            Assert.Equal("Column Amount of table dbo.Orders does not exist; it is left out of before-after auditing.",
+                string.Format(text("InvalidConfigItem"), "Amount", "Orders", "dbo"));
+            Assert.Contains("Sales", string.Format(text("ErrorDuringInstallExecution"), "Sales", "failed", "at ..."));
+        }
     }
 }
