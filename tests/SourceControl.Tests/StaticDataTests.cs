@@ -45,5 +45,57 @@ namespace SourceControl.Tests
                 Directory.Delete(folder, true);
             }
         }
+    
+        private class Adapter : IDataTableSqlAdapter
+        {
+            public readonly List<string> Queries = new List<string>();
+            public string Executed;
+            public DataTable OriginalTable { get; } = new DataTable("Colors");
+            public string SchemaName => "dbo";
+            public void LoadOriginalDataTable() { }
+            public void Update() { }
+            public void CommitTransaction() { }
+            public void RollbackTransaction() { }
+            public void BulkCopy(IEnumerable<string> computedColumnsList) { }
+            public void ExecuteNonQuery(string cmdText) { Executed = cmdText; }
+            public void Dispose() { }
+
+            public DataTable GetTable(string commandText)
+            {
+                Queries.Add(commandText);
+                var result = new DataTable();
+                if (Queries.Count == 1)
+                {
+                    // the table's own foreign keys (the embedded FKResults script)
+                    foreach (var c in new[] { "ForeignKeyConstraintTableSchema", "ForeignKeyConstraintTableName", "ForeignKeyConstraintName" })
+                        result.Columns.Add(c);
+                    result.Rows.Add("dbo", "Colors", "FK_Colors_Palette");
+                }
+                else
+                {
+                    // the keys of other tables that reference it
+                    foreach (var c in new[] { "Schema", "Table", "FK" })
+                        result.Columns.Add(c);
+                    result.Rows.Add("dbo", "Cars", "FK_Cars_Colors");
+                }
+                return result;
+            }
+        }
+
+        [Fact]
+        public void ReloadingATableDisablesItsOwnAndItsReferencingForeignKeys()
+        {
+            // the step of applying static data that reads the embedded FKResults script (below the server connection)
+            var adapter = new Adapter();
+            var updater = new StaticDataUpdater(new List<Tuple<string, string, string>>());
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            typeof(StaticDataUpdater).GetMethod("SetTableSqlAdapter", flags).Invoke(updater, new object[] { adapter });
+
+            var disabled = (IEnumerable<ForeignKeyConstraintHelper>)typeof(StaticDataUpdater).GetMethod("RemoveForeignKeyConstraints", flags).Invoke(updater, null);
+
+            Assert.Contains("QUOTENAME(N'dbo') + N'.' + QUOTENAME(N'Colors')", adapter.Queries[0]);
+            Assert.Equal(new[] { "FK_Colors_Palette", "FK_Cars_Colors" }, System.Linq.Enumerable.Select(disabled, f => f.FkName));
+            Assert.Contains("NOCHECK CONSTRAINT [FK_Colors_Palette]", adapter.Executed);
+        }
     }
 }
