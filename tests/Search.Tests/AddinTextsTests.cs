@@ -13,11 +13,14 @@ namespace Search.Tests
         }
 
         [Fact]
-        public void HelpPagesAndVsMessagesAreEmbedded()
+        public void HelpPagesSplashAndVsMessagesAreEmbedded()
         {
             // F1 in the object search window and the options form's help button (110's HelpLinks)
             Assert.EndsWith(".htm#step_2", Read(typeof(SelsaRen.Search.Forms.SearchOptionsForm).Assembly, "SelsaRen.Search.Properties.HelpLinks", "HELP_OBJECT_SEARCH"));
             Assert.EndsWith(".htm", Read(typeof(SelsaRen.Search.Forms.SearchOptionsForm).Assembly, "SelsaRen.Search.Properties.HelpLinks", "HELP_OPTIONS_FORM"));
+            // the progress splash the search windows show while loading, made from its designer
+            using (var splash = new SelsaRen.Search.Forms.ProgressSplashScreen())
+                Assert.NotEmpty(splash.Controls);
             // the VS add-in's warning (112, which the loader 113 loads from beside itself)
             var vsAddin = Assembly.LoadFrom(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(SelsaRen.Search.Msvs.MsvsCommandTarget).Assembly.Location), "SelsaRen.Search.Msvs.dll"));
             // when no database is selected in Server Explorer (112's GuiStrings)
