@@ -184,5 +184,18 @@ namespace Documenter.Tests
 				collection.Add(element);
 			return collection;
 		}
+
+		[Fact]
+		public void APackagesSourceIsShownAsHtmlInThePiecesTheSourceGeneratorCuts()
+		{
+			// the "Package source" section converts the root and each child of the package XML with the embedded stylesheet
+			var generator = (PackageSourceGenerator)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(PackageSourceGenerator));
+			var convert = typeof(PackageSourceGenerator).GetMethod("ConvertPackageSourceToHtml", BindingFlags.Instance | BindingFlags.NonPublic);
+
+			string child = (string)convert.Invoke(generator, new object[] { "<temp><Variable Name=\"Rows\">0</Variable></temp>" });
+			int start = child.IndexOf("&gt;", StringComparison.Ordinal) + "&gt;".Length;
+			int end = child.LastIndexOf("&lt;", StringComparison.Ordinal) - "<br />".Length;
+			Assert.Equal("<br />\u00a0\u00a0&lt;<b>Variable</b> Name=\"Rows\"&gt;0<br />\u00a0\u00a0&lt;/<b>Variable</b>&gt;", child.Substring(start, end - start));
+		}
 	}
 }
