@@ -57,6 +57,16 @@ namespace OfflineMetadata.Tests
 			Assert.Equal("Data cannot be loaded from data source. Error message: it holds no tables", error.Message);
 		}
 
+		[Fact]
+		public void Event_notification_types_of_an_offline_source_come_from_the_embedded_list()
+		{
+			// sys.event_notification_event_types of a 2008 source (the memory source's version)
+			var types = new SysViews<IOfflineDataSource>(m_source).SysEventNotificationEventTypes;
+
+			var createTable = types.Rows.Cast<SimpleDataRow>().Single(r => "CREATE_TABLE".Equals(r["type_name"]));
+			Assert.Equal(21, createTable["type"]);
+		}
+
 		private static SqlBytes Text(string text) => new SqlBytes(Encoding.Unicode.GetBytes(text));
 	}
 }
