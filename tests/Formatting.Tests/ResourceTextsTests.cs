@@ -27,6 +27,14 @@ namespace Formatting.Tests
                 .Select(h => (string)h.GetType().GetProperty("DisplayName").GetValue(h, null)).ToList();
             Assert.Contains("SUM", names);
             Assert.Contains("GETDATE", names);
+
+            // the extended procedures the highlighting checks take as existing on a 2012 server
+            var loader = typeof(FormattingOptions).Assembly.GetType("SelsaRen.Common.Formatting.SyntaxHighlighting.SystemObjectsLoader", true);
+            object metadata = loader.GetMethod("GetSystemObjectMetadata", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { 110 });
+            var procedures = ((IEnumerable)metadata.GetType().GetMethod("FindObjects", new[] { typeof(SelsaRen.Common.Refactoring.Enums.SqlTypes) })
+                .Invoke(metadata, new object[] { SelsaRen.Common.Refactoring.Enums.SqlTypes.Procedure })).Cast<object>()
+                .Select(o => (string)o.GetType().GetProperty("Name").GetValue(o, null)).ToList();
+            Assert.Contains("xp_cmdshell", procedures);
         }
     }
 }
