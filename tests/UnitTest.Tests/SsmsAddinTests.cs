@@ -159,5 +159,21 @@ namespace SelsaRen.UnitTest.Tests
             Assert.Equal(ObjectType.TestClass, classNode.NodeType);
             Assert.Equal("Orders", classNode.ConvertToClass().Name);
         }
+    
+        [Fact]
+        public void A_tests_context_menu_is_read_from_the_embedded_menu_configuration()
+        {
+            // the unit test menu SsmsManager adds to a test's node in Object Explorer, with the texts the click handler matches
+            TestObject test = LoadedDatabase().TestClasses.First().Tests.Last();
+            var node = new SsmsNodeContext(new Node { Context = NodeContextBuilder.BuildContext(new Explorer(), test) });
+            var menus = new List<SsmsMenuDescription>();
+
+            typeof(SsmsMenuDescription).Assembly.GetType("SelsaRen.UnitTest.Ssms.SsmsLibrary.SsmsManager", true).GetMethod("ParsingMenu", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(null, new object[] { node, ObjectType.Test, menus });
+
+            SsmsMenuDescription menu = Assert.Single(menus);
+            Assert.Equal("menuUnitTestTest", menu.Name);
+            Assert.Equal(new[] { "Run", "Edit", "Delete" }, menu.MenuItemDescriptions.Select(i => i.Text));
+        }
     }
 }
