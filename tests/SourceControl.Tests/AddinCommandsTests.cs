@@ -248,6 +248,24 @@ namespace SourceControl.Tests
         }
 
         [Fact]
+        public void ADatabaseNodesMenuIsReadFromTheEmbeddedMenuConfiguration()
+        {
+            // the source control menu SSMSManager adds to a database's node in Object Explorer, with the texts the click
+            // handler matches
+            var node = new Node { Name = "Sales", Context = "Server[@Name='SRV1']/Database[@Name='Sales']", Connection = new NodeConnection() };
+            var menus = new List<SsmsMenuDescription>();
+
+            typeof(SsmsMenuDescription).Assembly.GetType("SelsaRen.SourceControl.Ssms.SsmsLibrary.SsmsManager", true)
+                .GetMethod("ParsingMenu", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new SsmsNodeContext(node), "Database", menus });
+
+            SsmsMenuDescription menu = Assert.Single(menus);
+            Assert.Equal("More source control options", menu.Text);
+            Assert.Contains(menu.MenuItemDescriptions, i => i.Name == "menuLinkDatabaseToSourceControl" && i.Text == "Link database to source control...");
+            Assert.Equal(new[] { "Create branch...", "Merge branches..." },
+                menu.MenuItemDescriptions.Single(i => i.IsPopup).Children.Select(c => c.Text));
+        }
+
+        [Fact]
         public void AboutShowsTheProductAndItsVersion()
         {
             var target = new SsmsCommandTarget();
