@@ -236,7 +236,7 @@ namespace SelsaRen.Common.Metro
 
         private void lblTitle_MouseDown(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left)
+            if (e.Button == MouseButtons.Left && Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 // The label holds mouse capture after MouseDown. Capture is released so Windows
                 // treats the click as a caption press and moves the window.

@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Serialization;
+using DevExpress.XtraEditors;
 using Newtonsoft.Json;
+using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SourceControl.Enums;
@@ -35,6 +38,33 @@ namespace SourceControl.Tests
         public void Dispose()
         {
             Directory.Delete(m_root, true);
+        }
+
+        /// <summary>
+        /// The action center's "apply to database" runs its sync script through ExecuteScript, which shows a failure
+        /// over the active window and answers false (under Mono, finding the foreground window threw from user32
+        /// instead). Nothing listens on the server's port here, so the script fails as a refused one does.
+        /// </summary>
+        [Fact]
+        public void ASyncScriptThatFailsIsShownInAMessageAndAnsweredFalse()
+        {
+            var session = new MsSQLConnectionInfo("127.0.0.1,1", "Sales", true, null, null);
+            string shown = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.OfType<XtraMessageBox.MessageBoxForm>().Where(f => f.Visible).ToList())
+                {
+                    shown = box.MessageLabel.Text;
+                    box.Close();
+                }
+            };
+            timer.Start();
+            bool applied = session.ExecuteScript("UPDATE dbo.Orders SET a = 1", false, true);
+            timer.Dispose();
+
+            Assert.False(applied);
+            Assert.False(string.IsNullOrEmpty(shown));
         }
 
         private LinkDatabaseInfo WorkingFolderLink()

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl;
@@ -73,6 +75,40 @@ namespace SourceControl.Tests
                 Assert.Equal("SelsaRen Source Control", ProductInfoInternal.ProductName);
             }
         }
+
+        /// <summary>
+        /// The login step validates behind the progress window; its Close button asks the running step to stop
+        /// (under Mono, greying the window's system-menu close item threw from user32 and the step ran on).
+        /// </summary>
+        [Fact]
+        public void TheProgressWindowsCloseButtonCancelsTheRunningValidation()
+        {
+            bool cancelled = false;
+            using (var progress = new ProgressFormInternal())
+            {
+                progress.ProgressFunction += form =>
+                {
+                    DateTime until = DateTime.Now.AddSeconds(10);
+                    while (!form.IsCanceled() && DateTime.Now < until)
+                        Thread.Sleep(20);
+                    cancelled = form.IsCanceled();
+                };
+                progress.UpdateProgressText("Validating the project path...");
+                var timer = new System.Windows.Forms.Timer { Interval = 300 };
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    Find(progress).OfType<Button>().Single(b => b.Visible).PerformClick();
+                };
+                timer.Start();
+                progress.ShowDialog();
+                timer.Dispose();
+            }
+
+            Assert.True(cancelled);
+        }
+
+        private static IEnumerable<Control> Find(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Find(c)));
 
         [Fact]
         public void AFolderThatIsNoRepositoryIsRefusedWithTheDriversMessage()

@@ -399,7 +399,8 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
         {
             // Grays out the title-bar close item so the user cannot repeat the cancel request
             // while the worker finishes.
-            EnableMenuItem(GetSystemMenu(Handle, false), SC_CLOSE, MF_GRAYED);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                EnableMenuItem(GetSystemMenu(Handle, false), SC_CLOSE, MF_GRAYED);
             lblStatus.Text = ATTEMPTIING_TO_CANCEL;
             // The worker only sees this once it polls IsCanceled, so cancellation is cooperative
             // and the task keeps running until then.

@@ -126,7 +126,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer
             catch (Exception ex)
             {
                 if(!silent)
-                    SelsaRen.Common.UI.Forms.MetroMessage.Info(Control.FromHandle(GetForegroundWindow()), ex.Message);
+                    SelsaRen.Common.UI.Forms.MetroMessage.Info(Environment.OSVersion.Platform == PlatformID.Win32NT ? Control.FromHandle(GetForegroundWindow()) : Form.ActiveForm, ex.Message);
 
                 AddinLogger.Instance.Error(ex.Message);
                 return false;
