@@ -38,8 +38,8 @@ namespace SelsaRen.Defrag.Agent
 			}
 			catch (Exception ex)
 			{
-				Logger.Error(Resources.ErrorGettingEnviromentResources);
-				throw new DefragAgentException(Resources.ErrorGettingEnviromentResources, ex);
+				Logger.Error(Resources.ErrorGettingEnviromentResources, server?.Name);
+				throw new DefragAgentException(string.Format(Resources.ErrorGettingEnviromentResources, server?.Name), ex);
 			}
 		}
 
@@ -55,8 +55,8 @@ namespace SelsaRen.Defrag.Agent
 			}
 			catch (Exception ex)
 			{
-				Logger.Error(Resources.ErrorGettingEnviromentResources);
-				throw new DefragAgentException(Resources.ErrorGettingEnviromentResources, ex);
+				Logger.Error(Resources.ErrorGettingEnviromentResources, server?.Name);
+				throw new DefragAgentException(string.Format(Resources.ErrorGettingEnviromentResources, server?.Name), ex);
 			}
 		}
 
@@ -68,8 +68,8 @@ namespace SelsaRen.Defrag.Agent
 			}
 			catch (Exception ex)
 			{
-				Logger.Error(Resources.ErrorGettingEnviromentResources);
-				throw new DefragAgentException(Resources.ErrorGettingEnviromentResources, ex);
+				Logger.Error(Resources.ErrorGettingEnviromentResources, server?.Name);
+				throw new DefragAgentException(string.Format(Resources.ErrorGettingEnviromentResources, server?.Name), ex);
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace SelsaRen.Defrag.Agent
             catch (Exception ex)
             {
                 Logger.Error(Resources.ErrorGettingEnviromentResources, ex);
-                throw new DefragAgentException(Resources.ErrorGettingEnviromentResources);
+                throw new DefragAgentException(string.Format(Resources.ErrorGettingEnviromentResources, server?.Name));
             }
         }
 

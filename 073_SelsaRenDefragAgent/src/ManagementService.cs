@@ -142,7 +142,7 @@ namespace SelsaRen.Defrag.Agent
 		{
 			Task task = m_sqlObjectInfoProvider.RefreshServerAsync(serverId, recursive, m_cts.Token, scanDensity);
 
-			return AddTask(task, Resources.CannotRefreshServer);
+			return AddTask(task, string.Format(Resources.CannotRefreshServer, serverId));
 		}
 
 		public Task<Guid> RefreshDatabasesAsync(int serverId, bool recursive, ScanDensity scanDensity)

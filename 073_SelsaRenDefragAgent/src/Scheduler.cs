@@ -74,8 +74,8 @@ namespace SelsaRen.Defrag.Agent
             var policyTask = m_policyTasks.Find(t => t.PolicyId == policyId);
             if (policyTask == null)
             {
-                Logger.Error(Resources.PolicyNotFound);
-                throw new ItemNotFoundException(Resources.PolicyNotFound);
+                Logger.Error(Resources.PolicyNotFound, policyId);
+                throw new ItemNotFoundException(string.Format(Resources.PolicyNotFound, policyId));
             }
 
             policyTask.Run();
@@ -87,8 +87,8 @@ namespace SelsaRen.Defrag.Agent
             var policyTask = m_policyTasks.Find(t => t.PolicyId == policyId);
             if (policyTask == null)
             {
-                Logger.Error(Resources.PolicyNotFound);
-                throw new ItemNotFoundException(Resources.PolicyNotFound);
+                Logger.Error(Resources.PolicyNotFound, policyId);
+                throw new ItemNotFoundException(string.Format(Resources.PolicyNotFound, policyId));
             }
 
             policyTask.Cancel();

@@ -69,8 +69,8 @@ namespace SelsaRen.Defrag.Agent
 
                 if (server == null)
                 {
-                    Logger.Error(Resources.ServerNotFound);
-                    throw new ItemNotFoundException(Resources.ServerNotFound);
+                    Logger.Error(Resources.ServerNotFound, serverId);
+                    throw new ItemNotFoundException(string.Format(Resources.ServerNotFound, serverId));
                 }
 
                 try
@@ -109,8 +109,8 @@ namespace SelsaRen.Defrag.Agent
 
                 if (server == null)
                 {
-                    Logger.Error(Resources.ServerNotFound);
-                    throw new ItemNotFoundException(Resources.ServerNotFound);
+                    Logger.Error(Resources.ServerNotFound, serverId);
+                    throw new ItemNotFoundException(string.Format(Resources.ServerNotFound, serverId));
                 }
 
                 // System databases are hidden unless the setting is present and parses as true.
@@ -235,8 +235,8 @@ namespace SelsaRen.Defrag.Agent
 
                 if (database == null)
                 {
-                    Logger.Error(Resources.DatabaseNotFound);
-                    throw new ItemNotFoundException(Resources.DatabaseNotFound);
+                    Logger.Error(Resources.DatabaseNotFound, databaseId);
+                    throw new ItemNotFoundException(string.Format(Resources.DatabaseNotFound, databaseId));
                 }
 
                 List<Table> tables;
@@ -331,8 +331,8 @@ namespace SelsaRen.Defrag.Agent
 
                 if (table == null)
                 {
-                    Logger.Error(Resources.TableNotFound);
-                    throw new ItemNotFoundException(Resources.TableNotFound);
+                    Logger.Error(Resources.TableNotFound, tableId);
+                    throw new ItemNotFoundException(string.Format(Resources.TableNotFound, tableId));
                 }
 
                 List<Index> indexes;

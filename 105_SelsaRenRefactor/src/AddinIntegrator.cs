@@ -290,7 +290,7 @@ namespace SelsaRen.Refactor
             catch (Exception ex)
             {
                 RefactorLogger.Instance.Exception(ex);
-                MetroMessage.Warning(MainWindow, GuiStrings.ERROR_OPENING_WEB_BROWSER);
+                MetroMessage.Warning(MainWindow, string.Format(GuiStrings.ERROR_OPENING_WEB_BROWSER, ex.Message));
             }
         }
 
@@ -559,7 +559,7 @@ namespace SelsaRen.Refactor
             catch (Exception ex)
             {
                 RefactorLogger.Instance.Exception(ex);
-                MetroMessage.Warning(MainWindow, GuiStrings.ERROR_OPENING_WEB_BROWSER);
+                MetroMessage.Warning(MainWindow, string.Format(GuiStrings.ERROR_OPENING_WEB_BROWSER, ex.Message));
             }
         }
 
@@ -613,7 +613,7 @@ namespace SelsaRen.Refactor
             catch (Exception ex)
             {
                 RefactorLogger.Instance.Exception(ex);
-                MetroMessage.Warning(MainWindow, GuiStrings.ERROR_OPENING_WEB_BROWSER);
+                MetroMessage.Warning(MainWindow, string.Format(GuiStrings.ERROR_OPENING_WEB_BROWSER, ex.Message));
             }
         }
 
@@ -731,7 +731,7 @@ namespace SelsaRen.Refactor
             catch (Exception ex)
             {
                 RefactorLogger.Instance.Exception(ex);
-                MetroMessage.Warning(MainWindow, GuiStrings.ERROR_OPENING_WEB_BROWSER);
+                MetroMessage.Warning(MainWindow, string.Format(GuiStrings.ERROR_OPENING_WEB_BROWSER, ex.Message));
             }
         }
 

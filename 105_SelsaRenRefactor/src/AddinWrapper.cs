@@ -251,7 +251,7 @@ namespace SelsaRen.Refactor
                         return null;
                     }
                     SelsaRen.Common.UI.Forms.MetroMessage
-                    .Info(owner, GuiStrings.OBJECT_NOT_FOUND);
+                    .Info(owner, string.Format(GuiStrings.OBJECT_NOT_FOUND, node.ObjectName));
                     return null;
                 }
 
@@ -304,7 +304,7 @@ namespace SelsaRen.Refactor
                 if (keyList != null && count == 0)
                 {
                     var naturalColumnsWarning = SelsaRen.Common.UI.Forms.MetroMessage
-                        .Warning(owner, GuiStrings.GUI_ADD_SURROGATE_KEY_NO_NATURAL_COLUMNS,
+                        .Warning(owner, string.Format(GuiStrings.GUI_ADD_SURROGATE_KEY_NO_NATURAL_COLUMNS, node.ObjectName),
                             MessageBoxButtons.OK);
                     return null;
                 }
@@ -312,7 +312,7 @@ namespace SelsaRen.Refactor
                 if (keyList == null)
                 {
                     var primaryKeyWarning = SelsaRen.Common.UI.Forms.MetroMessage
-                        .Warning(owner, GuiStrings.GUI_ADD_SURROGATE_KEY_NO_PK,
+                        .Warning(owner, string.Format(GuiStrings.GUI_ADD_SURROGATE_KEY_NO_PK, node.ObjectName),
                             MessageBoxButtons.OK);
                     return null;
                 }
@@ -652,7 +652,7 @@ namespace SelsaRen.Refactor
                 if (SqlHelper.IsSystemDatabase(node.Database))
                 {
                     var systemObjectInfo = SelsaRen.Common.UI.Forms.MetroMessage
-                        .Info(owner, GuiStrings.USER_SELECTED_SYSTEM_DATABASE);
+                        .Info(owner, string.Format(GuiStrings.USER_SELECTED_SYSTEM_DATABASE, node.Database));
                     return null;
                 }
 
@@ -1105,7 +1105,7 @@ MessageBoxButtons.OK);
                         return null;
                     }
                     var missingInformationInfo = SelsaRen.Common.UI.Forms.MetroMessage
-                        .Warning(owner, GuiStrings.OBJECT_NOT_FOUND1,
+                        .Warning(owner, string.Format(GuiStrings.OBJECT_NOT_FOUND1, node.SchemaName, node.ObjectName),
                             MessageBoxButtons.OK);
                     return null;
                 }
@@ -2257,7 +2257,7 @@ MessageBoxButtons.OK);
             {
                 RefactorLogger.Instance.Exception(exc);
                 var warningShowingUpdater = SelsaRen.Common.UI.Forms.MetroMessage
-.Warning(parentForm, GuiStrings.ERROR_SHOW_UPDATER,
+.Warning(parentForm, string.Format(GuiStrings.ERROR_SHOW_UPDATER, exc.Message),
 MessageBoxButtons.OK);
             }
         }
@@ -2688,7 +2688,7 @@ MessageBoxButtons.OK);
             {
                 RefactorLogger.Instance.Exception(exc);
                 var warningManageUpdates = SelsaRen.Common.UI.Forms.MetroMessage
-.Warning(parentForm, GuiStrings.ERROR_MANAGE_UPDATES,
+.Warning(parentForm, string.Format(GuiStrings.ERROR_MANAGE_UPDATES, exc.Message),
 MessageBoxButtons.OK);
             }
         }

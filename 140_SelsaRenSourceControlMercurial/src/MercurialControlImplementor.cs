@@ -545,7 +545,7 @@ using SelsaRen.SourceControl.Mercurial.Properties;
                             {
                                 if (!string.IsNullOrEmpty(errorsStr as String))
                                 {
-                                    Logger.Info(string.Format(Resources.EXECUTE_PROCESS_FAILED_WITH_EXIT_CODE_AND_ERROR, process.ExitCode, error));
+                                    Logger.Info(string.Format(Resources.EXECUTE_PROCESS_FAILED_WITH_EXIT_CODE_AND_ERROR, exePath, args, process.ExitCode, error));
                                     process.Close();
 
                                     return false;
@@ -555,7 +555,7 @@ using SelsaRen.SourceControl.Mercurial.Properties;
 
                             if (!string.IsNullOrEmpty(errorsStr as String))
                             {
-                                Logger.Warning(string.Format(Resources.EXECUTE_PROCESS_FAILED_WITH_ERROR, error));
+                                Logger.Warning(string.Format(Resources.EXECUTE_PROCESS_FAILED_WITH_ERROR, exePath, args, error));
                             }
                         }
                         else

@@ -647,7 +647,7 @@ namespace SelsaRen.SourceControl.Mercurial
             }
             catch (Exception exception)
             {
-                response.AddError(Resources.UNDO_CHECKOUT_ERROR, exception.Message);
+                response.AddError(Resources.UNDO_CHECKOUT_ERROR, LocalPath, exception.Message);
             }
 
             return response;
@@ -683,7 +683,7 @@ namespace SelsaRen.SourceControl.Mercurial
             }
             catch (Exception exception)
             {
-                response.AddError(Resources.UNDO_CHECKOUT_ERROR, exception.Message);
+                response.AddError(Resources.UNDO_CHECKOUT_ERROR, LocalPath, exception.Message);
             }
             return response;
         }

@@ -70,7 +70,7 @@ namespace SelsaRen.Common.Dependency
           {
             return "*";
           }
-          return Resources.NOTCONVERTCOLUMN;
+          return string.Format(Resources.NOTCONVERTCOLUMN, Type);
       }
     }
 

@@ -99,7 +99,7 @@ namespace SelsaRen.SourceControl.Git
                 .SetName(m_implementator.Activebranch)
                 .Call();
 
-                response.AddSuccess(Resources.BRANCH_WAS_CREATED);
+                response.AddSuccess(Resources.BRANCH_WAS_CREATED, target);
             }
             catch (NGit.Api.Errors.RefAlreadyExistsException ex)
             {

@@ -260,7 +260,7 @@ namespace SelsaRen.SourceControl.Git
             catch (InvalidConfigurationException ex)
             {
                 Logger.Exception(ex);
-                hasConflicts.AddError(Resources.CHCKOUT_WITH_EMPTY_REMOTE_REPOSITORY_FAILED);
+                hasConflicts.AddError(Resources.CHCKOUT_WITH_EMPTY_REMOTE_REPOSITORY_FAILED, LocalPath);
                 return hasConflicts;
             }
 

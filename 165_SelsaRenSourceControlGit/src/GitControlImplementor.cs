@@ -165,7 +165,7 @@ namespace SelsaRen.SourceControl.Git
             }
             else
             {
-              throw new AuthenticationException(Resources.AUTH_VSO_DENIED);
+              throw new AuthenticationException(string.Format(Resources.AUTH_VSO_DENIED, this.m_url));
             }
           }
           if (!string.IsNullOrEmpty(this.m_repository))

@@ -233,7 +233,7 @@ namespace SelsaRen.SourceControl.Git
                 return response;
             }
 
-            response.AddSuccess(Resources.ADDLABEL_SUCCESS);
+            response.AddSuccess(Resources.ADDLABEL_SUCCESS, labelName);
             return response;
         }
 
@@ -319,7 +319,7 @@ namespace SelsaRen.SourceControl.Git
                     bool isChanged = !IsRepositoryClean();
                     if (isChanged && !overwrite)
                     {
-                        response.AddError(Resources.GET_BY_VERSION_WITHOUT_OVERWRITE_FAILED);
+                        response.AddError(Resources.GET_BY_VERSION_WITHOUT_OVERWRITE_FAILED, localPath);
                         return response;
                     }
 
@@ -596,7 +596,7 @@ namespace SelsaRen.SourceControl.Git
 
             if (!recursive)
             {
-                response.AddError(Resources.CHECKIN_WITHOUT_RECURSIVE_FAILED);
+                response.AddError(Resources.CHECKIN_WITHOUT_RECURSIVE_FAILED, LocalPath);
                 return response;
             }
 
@@ -612,7 +612,7 @@ namespace SelsaRen.SourceControl.Git
             if (!GitImplementor.Client.GetRepository().GetBranch().Equals(GitImplementor.Activebranch) &&
                 !FromDetachedToMaster())
             {
-                response.AddError(Resources.FROMDETACHEDTOMASTER_FAILED);
+                response.AddError(Resources.FROMDETACHEDTOMASTER_FAILED, GitImplementor.Activebranch);
                 return response;
             }
 

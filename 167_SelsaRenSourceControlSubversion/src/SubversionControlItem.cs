@@ -224,7 +224,7 @@ namespace SelsaRen.SourceControl.Subversion
 
             // The root has no parent folder to rename within, so this is rejected outside the try
             // and thrown rather than returned as an error.
-            if (SourceControlHelper.IsRoot(this)) throw new Exception(Resources.SVNCOULDNTRENAMEROOT);
+            if (SourceControlHelper.IsRoot(this)) throw new Exception(string.Format(Resources.SVNCOULDNTRENAMEROOT, RepositoryPath));
             try
             {
                 string localPath = GetLocalPath();

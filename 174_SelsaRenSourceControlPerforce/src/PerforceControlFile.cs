@@ -153,7 +153,7 @@ namespace SelsaRen.SourceControl.Perforce
 			catch (Exception ex)
 			{
 				PerforceImplementor.ServerRepository.DeleteChangelist(moveChangelist, new ChangeCmdOptions(ChangeCmdFlags.Unknown));
-				response.AddError(Properties.Resources.RENAME_ERROR, ex.Message);
+				response.AddError(string.Format(Properties.Resources.RENAME_ERROR, Name, newName) + " " + ex.Message);
 				return response;
 			}
 

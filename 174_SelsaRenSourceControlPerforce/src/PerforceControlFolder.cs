@@ -388,7 +388,7 @@ namespace SelsaRen.SourceControl.Perforce
                 // A failed edit or move discards the empty changelist so that no pending change is
                 // left behind.
                 PerforceImplementor.ServerRepository.DeleteChangelist(changelist, new ChangeCmdOptions(ChangeCmdFlags.Delete));
-                response.AddError(Resources.RENAME_ERROR, exception.Message);
+                response.AddError(string.Format(Resources.RENAME_ERROR, Name, newName) + " " + exception.Message);
                 return response;
             }
 

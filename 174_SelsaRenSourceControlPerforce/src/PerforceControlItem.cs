@@ -207,7 +207,7 @@ namespace SelsaRen.SourceControl.Perforce
             // is created so no empty label is left on the server.
             if (files == null || !files.Any())
             {
-                response.AddError(Resources.ADD_LABEL_EMPTY_ITEM_ERROR);
+                response.AddError(Resources.ADD_LABEL_EMPTY_ITEM_ERROR, Name);
                 return response;
             }
 

@@ -99,6 +99,16 @@ namespace Defrag.Tests
 				await Assert.ThrowsAsync<AgentConnectionException>(() => service.CheckConnectionAsync(new Repository().ConnectionString));
 			}
 		}
+
+		[Fact]
+		public async Task AnUnknownPolicyIsNamedByItsIdInTheMessage()
+		{
+			using (var service = new AgentManagementService(new DataContextFactory(new Repository())))
+			{
+				var run = await Assert.ThrowsAsync<DefragAgentException>(() => service.RunPolicyAsync(42));
+				Assert.Equal("Policy with ID '42' wasn't found.", run.InnerException.Message);
+			}
+		}
 	}
 
 	public class AgentConfigurationTests

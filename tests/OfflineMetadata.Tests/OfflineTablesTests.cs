@@ -126,5 +126,14 @@ namespace OfflineMetadata.Tests
 			Assert.IsType<ArgumentException>(error);
 			Assert.Contains("Column not found", error.Message);
 		}
+
+		[Fact]
+		public void ConvertExpression_OfABitToADate_FailsNamingTheValueAndBothTypes()
+		{
+			Exception error = Record.Exception(() => new ConvertExpression(ColumnType.DateTimeColumn, new ConstExpression(true)).Evaluate(null));
+
+			Assert.IsType<ArgumentException>(error);
+			Assert.Equal("Couldn't convert value \"True\" (BoolColumn) to type \"DateTimeColumn\"", error.Message);
+		}
 	}
 }

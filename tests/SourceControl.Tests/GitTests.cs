@@ -107,6 +107,20 @@ namespace SourceControl.Tests
         }
 
         [Fact]
+        public void MessagesNameTheLabelAndTheFolderTheyAreAbout()
+        {
+            Assert.False(AddAndCheckIn("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            m_implementor.Root.Refresh(true);
+
+            var label = m_implementor.Root.AddLabel("release-1", m_implementor.Root.Versions.First(), "first release");
+            var notRecursive = m_implementor.Root.CheckIn(false, false, "not recursive");
+
+            Assert.Contains("The label 'release-1' was created.", label.ToString());
+            Assert.True(notRecursive.IsError);
+            Assert.Contains("Cannot checkin file '" + m_implementor.Root.LocalPath + "'", notRecursive.ErrorMessage);
+        }
+
+        [Fact]
         public void GetLatestVersionWritesTheCommittedFilesToAnotherFolder()
         {
             Assert.False(AddAndCheckIn("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);

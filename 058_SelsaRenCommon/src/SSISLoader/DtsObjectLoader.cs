@@ -227,7 +227,7 @@ namespace SelsaRen.Common.SsisLoader
             }
             catch (Exception ex)
             {
-                throw new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error, string.Format(CultureInfo.InvariantCulture, Resources.PROPERTYLOADERROR, nameVal), ex) { PropertyName = nameVal.ToString() };
+                throw new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error, string.Format(CultureInfo.InvariantCulture, Resources.PROPERTYLOADERROR, nameVal, ex.Message), ex) { PropertyName = nameVal.ToString() };
             }
         }
 

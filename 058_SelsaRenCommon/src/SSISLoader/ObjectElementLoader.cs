@@ -276,7 +276,7 @@ namespace SelsaRen.Common.SsisLoader
                 // Any other failure, such as from AddProperty, becomes a loading fault that names
                 // the property.
                 throw new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-                    string.Format(CultureInfo.InvariantCulture, SSISLoader.Properties.Resources.PROPERTYLOADERROR, info.Name), e)
+                    string.Format(CultureInfo.InvariantCulture, SSISLoader.Properties.Resources.PROPERTYLOADERROR, info.Name, e.Message), e)
                 {
                     PropertyName = info.Name
                 };

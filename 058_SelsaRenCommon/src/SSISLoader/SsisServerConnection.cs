@@ -230,7 +230,7 @@ namespace SelsaRen.Common.SsisLoader
                        ExceptionType.LoadingFault,
                        ExceptionSeverity.Error,
                        string.Format(Resources.PACKAGELOADERROR,
-                       package.PackagePath),
+                       package.PackagePath, exception?.Message),
                        exception);
                     ex.DataSource = GetDataSource();
                     ex.PackageName = package.PackagePath;
@@ -260,7 +260,7 @@ namespace SelsaRen.Common.SsisLoader
                        ExceptionType.LoadingFault,
                        ExceptionSeverity.Error,
                        string.Format(Resources.PACKAGELOADERROR,
-                       package.PackagePath),
+                       package.PackagePath, exception?.Message),
                        exception);
                     ex.DataSource = GetDataSource();
                     ex.PackageName = package.PackagePath;
@@ -273,7 +273,7 @@ namespace SelsaRen.Common.SsisLoader
                 SsisPackageComparisonEngineException ex = new SsisPackageComparisonEngineException(
                         ExceptionType.LoadingFault,
                         ExceptionSeverity.Error,
-                        string.Format(Resources.PACKAGELOADERROR, package.PackagePath),
+                        string.Format(Resources.PACKAGELOADERROR, package.PackagePath, exception?.Message),
                         exception);
                 ex.DataSource = GetDataSource();
                 ex.PackageName = package.PackagePath;
@@ -325,7 +325,7 @@ namespace SelsaRen.Common.SsisLoader
                 else
                     throw new SsisPackageComparisonEngineException(ExceptionType.LoadingFault,
                          ExceptionSeverity.Error,
-                         string.Format(Resources.PACKAGELOADERROR, package.PackagePath),
+                         string.Format(Resources.PACKAGELOADERROR, package.PackagePath, ex?.Message),
                          ex)
                     {
                         DataSource = GetDataSource(),

@@ -84,7 +84,7 @@ namespace SelsaRen.Common.SsisLoader
                 {
                     SsisPackageComparisonEngineException ssisException = new SsisPackageComparisonEngineException(
                         ExceptionType.LoadingFault, ExceptionSeverity.Error,
-                        string.Format(Resources.PACKAGELOADERROR, package.PackagePath), exception);
+                        string.Format(Resources.PACKAGELOADERROR, package.PackagePath, exception?.Message), exception);
 
                     ssisException.DataSource = GetDataSource();
                     ssisException.PackageName = package.PackagePath;
@@ -119,7 +119,7 @@ namespace SelsaRen.Common.SsisLoader
                 {
                     SsisPackageComparisonEngineException ssisException = new SsisPackageComparisonEngineException(
                         ExceptionType.LoadingFault, ExceptionSeverity.Error,
-                        string.Format(Resources.PACKAGELOADERROR, package.PackagePath), exception);
+                        string.Format(Resources.PACKAGELOADERROR, package.PackagePath, exception?.Message), exception);
 
                     ssisException.DataSource = GetDataSource();
                     ssisException.PackageName = package.PackagePath;
@@ -134,7 +134,7 @@ namespace SelsaRen.Common.SsisLoader
             {
                 SsisPackageComparisonEngineException ssisException = new SsisPackageComparisonEngineException(
                     ExceptionType.LoadingFault, ExceptionSeverity.Error,
-                    string.Format(Resources.PACKAGELOADERROR, package.PackagePath), exception);
+                    string.Format(Resources.PACKAGELOADERROR, package.PackagePath, exception?.Message), exception);
 
                 ssisException.DataSource = GetDataSource();
                 ssisException.PackageName = package.PackagePath;
@@ -282,7 +282,7 @@ namespace SelsaRen.Common.SsisLoader
                         // loading fault carrying this data source.
                         SsisPackageComparisonEngineException ssisException = new SsisPackageComparisonEngineException(
                             ExceptionType.LoadingFault, ExceptionSeverity.Error,
-                            string.Format(Resources.PACKAGELOADERROR, info.PackagePath), e);
+                            string.Format(Resources.PACKAGELOADERROR, info.PackagePath, e?.Message), e);
 
                         ssisException.DataSource = GetDataSource();
                         ssisException.PackageName = info.PackagePath;

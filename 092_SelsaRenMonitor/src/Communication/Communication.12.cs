@@ -27,7 +27,7 @@ namespace SelsaRen.Monitor.Communication
                 if (oldServer == null)
                 {
                     Logger.Error("Server not found :{0}", SharedHelpers.GetServerFullName(server));
-                    Logger.Error("Server with id {0} not found in dictionary with specified keys: {1} and values {2}", server.Id, MonitorCache.Cache.Servers.Keys);
+                    Logger.Error("Server with id {0} not found in dictionary with specified keys: {1} and values {2}", server.Id, MonitorCache.Cache.Servers.Keys, MonitorCache.Cache.Servers.Values);
                     return new HubActionResult(HubActionResultCode.NotFound, string.Format("An error occured when updating server {0}.", SharedHelpers.GetServerFullName(server)));
                 }
 

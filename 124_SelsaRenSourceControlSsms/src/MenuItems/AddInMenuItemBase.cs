@@ -300,7 +300,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuItems
                 if (exc.InnerException != null && exc.InnerException.Message == "A Command with that name already exists.")
                     DeleteCommand();
                 else
-                    LogHelper.LogException(StringUtility.Format("MenuItems: Problem registering {0} command: {1}", FullName), exc);
+                    LogHelper.LogException(StringUtility.Format("MenuItems: Problem registering {0} command: {1}", FullName, exc.Message), exc);
             }
         }
 

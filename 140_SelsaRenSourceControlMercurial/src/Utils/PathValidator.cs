@@ -43,7 +43,7 @@ namespace SelsaRen.SourceControl.Mercurial.Utils
 
             if (!PathHelper.IsValidPath(destinationPath))
             {
-                sourceControlResponse.AddError(Resources.VALIDATE_DESTINATION_FAILED);
+                sourceControlResponse.AddError(Resources.VALIDATE_DESTINATION_FAILED, destinationPath);
                 return sourceControlResponse;
             }
 

@@ -422,7 +422,7 @@ namespace SelsaRen.Common.Dependency.Helpers
 			else if (symbolName == alterStatement)
 				type = ParsedObjectUseType.alter;
 			else
-				throw new Exception(Resources.CANNOTDETERMINETYPE);
+				throw new Exception(string.Format(Resources.CANNOTDETERMINETYPE, symbolName));
 			return type;
 		}
 		/// <summary>

@@ -19,7 +19,7 @@ namespace SelsaRen.Comply.Processor.Helpers
             }
             catch (Exception eventLogWriteError)
             {
-                LogHelper.Log(eventLogWriteError, Resources.EVENT_LOG_WRITE_ENTRY_ERROR);
+                LogHelper.Log(eventLogWriteError, Resources.EVENT_LOG_WRITE_ENTRY_ERROR, eventLogWriteError.Message);
                 LogHelper.Log(Resources.EVENT_LOG_WRITE_ENTRY_MESSAGE, message);
             }
         }
@@ -32,7 +32,7 @@ namespace SelsaRen.Comply.Processor.Helpers
             }
             catch (Exception eventLogWriteError)
             {
-                LogHelper.Log(eventLogWriteError, Resources.EVENT_LOG_WRITE_ENTRY_ERROR);
+                LogHelper.Log(eventLogWriteError, Resources.EVENT_LOG_WRITE_ENTRY_ERROR, eventLogWriteError.Message);
                 LogHelper.Log(Resources.EVENT_LOG_WRITE_ENTRY_MESSAGE, message);
             }
         }
@@ -47,7 +47,7 @@ namespace SelsaRen.Comply.Processor.Helpers
             }
             catch (Exception eventLogWriteError)
             {
-                LogHelper.Log(eventLogWriteError, Resources.EVENT_LOG_WRITE_ENTRY_ERROR);
+                LogHelper.Log(eventLogWriteError, Resources.EVENT_LOG_WRITE_ENTRY_ERROR, eventLogWriteError.Message);
                 LogHelper.Log(Resources.EVENT_LOG_WRITE_ENTRY_MESSAGE, format);
             }
         }

@@ -133,7 +133,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Options
                 {
                     ClearErrors();
                     ClearMessages();
-                    ShowErrors(new List<string>() { Messages.ErrorSavingDataSource });
+                    ShowErrors(new List<string>() { string.Format(Messages.ErrorSavingDataSource, ex.Message) });
                     SelsaRen.Comply.LogHelper.Log(ex, "Error saving data source:");
                 }
             }

@@ -90,7 +90,7 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
             // Reached only when bool was involved and the other type could not be converted
             // through Int64.
             throw new ArgumentException(string.Format(CultureInfo.InvariantCulture,
-                                                      Resources.CouldntConvertValue, sourceOperandType, m_convertType));
+                                                      Resources.CouldntConvertValue, operand, m_convertType, sourceOperandType));
         }
 
         public override ColumnType GetExpressionType(SimpleDataRow sourceRow)

@@ -116,7 +116,7 @@ namespace SelsaRen.Common.SsisLoader.Connections
                 }
 
                 var exception1 = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, 
-                    ExceptionSeverity.Error, string.Format(SelsaRen.Common.SSISLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception); 
+                    ExceptionSeverity.Error, string.Format(SelsaRen.Common.SSISLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception?.Message), exception); 
                 exception1.DataSource = GetDataSource();
                 exception1.PackageName = package.PackagePath;
 
@@ -148,7 +148,7 @@ namespace SelsaRen.Common.SsisLoader.Connections
                 }
 
                 var exception1 = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, 
-                    ExceptionSeverity.Error, string.Format(SelsaRen.Common.SSISLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception); 
+                    ExceptionSeverity.Error, string.Format(SelsaRen.Common.SSISLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception?.Message), exception); 
                 exception1.DataSource = GetDataSource();
                 exception1.PackageName = package.PackagePath;
 
@@ -163,7 +163,7 @@ namespace SelsaRen.Common.SsisLoader.Connections
             // Any exception not raised by the package runtime ends up here and is always reported
             // as a loading fault.
             var defaultException = new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, 
-                ExceptionSeverity.Error, string.Format(SelsaRen.Common.SSISLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath), exception); 
+                ExceptionSeverity.Error, string.Format(SelsaRen.Common.SSISLoader.Properties.Resources.PACKAGELOADERROR, package.PackagePath, exception?.Message), exception); 
             defaultException.DataSource = GetDataSource();
             defaultException.PackageName = package.PackagePath;
 
@@ -189,7 +189,7 @@ namespace SelsaRen.Common.SsisLoader.Connections
             if (package.PackageFormatVersion == PackageFormatVersionType.Ssis2008 && Version == SsisVersion.MsSql2005)
             {
                 throw new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-                    SelsaRen.Common.SSISLoader.Properties.Resources.UNSUPPORTEDPACKAGEFORMATVERSION);
+                    string.Format(SelsaRen.Common.SSISLoader.Properties.Resources.UNSUPPORTEDPACKAGEFORMATVERSION, package.PackagePath, package.PackageFormatVersion));
             }
 
             // WrongVersion is set by LoadAdditionalProperties when the format version attribute
@@ -197,7 +197,7 @@ namespace SelsaRen.Common.SsisLoader.Connections
             if (package.PackageFormatVersion == PackageFormatVersionType.WrongVersion)
             {
                 throw new SsisPackageComparisonEngineException(ExceptionType.LoadingFault, ExceptionSeverity.Error,
-                        SelsaRen.Common.SSISLoader.Properties.Resources.WRONGPACKAGEFORMATVERSION);
+                        string.Format(SelsaRen.Common.SSISLoader.Properties.Resources.WRONGPACKAGEFORMATVERSION, package.PackagePath, package.PackageFormatVersion));
             }
 
             // Catalog packages are loaded from their extracted local copy, while PackagePath keeps

@@ -296,7 +296,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
                 }
             }
 
-            InitProgress(strings.ReloadingFolder + FolderPath, 0, FilesToParse.Count);
+            InitProgress(string.Format(strings.ReloadingFolder, FolderPath), 0, FilesToParse.Count);
             try
             {
                 metadataSource = new MetadataSource(FilesToParse);

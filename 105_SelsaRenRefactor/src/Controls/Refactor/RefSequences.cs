@@ -129,7 +129,7 @@ namespace SelsaRen.Refactor.Controls.Refactor
             }
             catch (Exception ex)
             {
-                RefactorLogger.Instance.Info(GuiStrings.GUI_ALL_REFACTORS_CONTEXT_COMMAND_ERROR_GENERAL);
+                RefactorLogger.Instance.Info(GuiStrings.GUI_ALL_REFACTORS_CONTEXT_COMMAND_ERROR_GENERAL, ex.Message);
                 RefactorLogger.Instance.Exception(ex);
                 // Rethrown after logging, so the error still reaches the caller.
                 throw;

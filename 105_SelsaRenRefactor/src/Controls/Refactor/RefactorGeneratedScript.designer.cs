@@ -72,7 +72,7 @@ namespace SelsaRen.Refactor.Controls.Refactor
             }
             catch (System.Exception ex)
             {
-                RefactorLogger.Instance.Info(GuiStrings.GUI_ALL_REFACTORS_CONTEXT_COMMAND_ERROR_GENERAL);
+                RefactorLogger.Instance.Info(GuiStrings.GUI_ALL_REFACTORS_CONTEXT_COMMAND_ERROR_GENERAL, ex.Message);
                 RefactorLogger.Instance.Exception(ex);
                 throw;
             }

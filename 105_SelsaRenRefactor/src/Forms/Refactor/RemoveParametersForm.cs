@@ -632,7 +632,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception exc)
             {
-                RefactorLogger.Instance.Info(GuiStrings.removeParameterErrorGeneral);
+                RefactorLogger.Instance.Info(GuiStrings.removeParameterErrorGeneral, exc.Message);
                 RefactorLogger.Instance.Exception(exc);
                 // When called from the UI, an error cancels the dialog. Other callers get the
                 // exception rethrown.
@@ -1201,7 +1201,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception exc)
             {
-                RefactorLogger.Instance.Info(GuiStrings.removeParameterErrorGeneral);
+                RefactorLogger.Instance.Info(GuiStrings.removeParameterErrorGeneral, exc.Message);
                 RefactorLogger.Instance.Exception(exc);
             }
         }

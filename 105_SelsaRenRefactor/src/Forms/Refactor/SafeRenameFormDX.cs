@@ -434,7 +434,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
             catch (Exception ex)
             {
                 var description = ex.Message;
-                RefactorLogger.Instance.Info(GuiStrings.smartRenameErrorGeneral);
+                RefactorLogger.Instance.Info(GuiStrings.smartRenameErrorGeneral, ex.Message);
                 RefactorLogger.Instance.Exception(ex);
                 if (description.Contains("the new name is a system variable name"))
                 {
@@ -475,7 +475,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
             catch (Exception ex)
             {
                 var description = ex.Message;
-                RefactorLogger.Instance.Info(GuiStrings.smartRenameErrorGeneral);
+                RefactorLogger.Instance.Info(GuiStrings.smartRenameErrorGeneral, ex.Message);
                 RefactorLogger.Instance.Exception(ex);
                 if (description.Contains("the new name is a system variable name"))
                 {
@@ -576,7 +576,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
             }
             catch (Exception ex)
             {
-                RefactorLogger.Instance.Info(GuiStrings.smartRenameErrorGeneral);
+                RefactorLogger.Instance.Info(GuiStrings.smartRenameErrorGeneral, ex.Message);
                 RefactorLogger.Instance.Exception(ex);
                 throw;
             }

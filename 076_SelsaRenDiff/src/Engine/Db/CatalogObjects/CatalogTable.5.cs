@@ -151,7 +151,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             }
             else
             {
-                script.Write(CommentsHelper.GetPrint(CurrentProject.Options, String.Format(GuiStrings.TableDoesnotHaveMatchedColumns, TableSource.QualifiedName)) + "GO\r\n");
+                script.Write(CommentsHelper.GetPrint(CurrentProject.Options, String.Format(GuiStrings.TableDoesnotHaveMatchedColumns, TableSource.QualifiedName, TableDestination?.QualifiedName)) + "GO\r\n");
                 CurrentProject.Warnings.Add(WarningType.TableHaveNoMatchedColumns, TableSource.QualifiedName, TableSource);
             }
 

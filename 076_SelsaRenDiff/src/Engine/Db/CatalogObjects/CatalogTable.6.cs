@@ -485,7 +485,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     else
                     {
                         scriptAfter.Write(CommentsHelper.GetPrint(CurrentProject.Options,
-                                                                   String.Format(GuiStrings.TableDoesnotHaveMatchedColumns,TableSource.QualifiedName)) + 
+                                                                   String.Format(GuiStrings.TableDoesnotHaveMatchedColumns,TableSource.QualifiedName, TableDestination?.QualifiedName)) + 
                                                                    "GO" + Environment.NewLine);
                         CurrentProject.Warnings.Add(WarningType.TableHaveNoMatchedColumns, TableSource.QualifiedName, TableSource);
                     }
