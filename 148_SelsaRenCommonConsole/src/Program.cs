@@ -32,7 +32,8 @@ namespace SelsaRen.Common.Console
             // Held in a static field so the delegate passed to native code stays reachable for the
             // process lifetime; a collected delegate would crash when Windows calls the handler.
             m_ctrlHandler = CtrlHandler;
-            SetConsoleCtrlHandler(m_ctrlHandler, true);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                SetConsoleCtrlHandler(m_ctrlHandler, true);
             // The child is expected to carry this wrapper's own file name with an .exe extension
             // and sit in the same folder.
             string exeName = string.Format("{0}.exe", Path.GetFileNameWithoutExtension(Assembly.GetExecutingAssembly().Location));

@@ -89,6 +89,23 @@ namespace ComplyApps.Tests
 
 			Assert.Contains("Loader assembly doesn't exists", ex.Message);
 		}
+
+		// The service core's own log: each line's header names the thread (kernel32's id on Windows only; under Mono the
+		// call threw and every line stopped after its time).
+		[Fact]
+		public void ServiceStartLogsTheLoaderItLooksFor()
+		{
+			string version = "logged-version-" + Guid.NewGuid().ToString("N");
+			SetCurrentVersion(version);
+
+			Assert.Throws<Exception>(() => new MainApplicationProxy().OnStart());
+
+			string log = Path.Combine(Constants.DefaultFolder, "SelsaRen.Comply.Service.Core.log");
+			string text;
+			using (var stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+				text = new StreamReader(stream).ReadToEnd();
+			Assert.Matches(@"\d INFO: Loading assembly from [^\n]*" + version, text);
+		}
 			[Fact]
 		public void InstanceManagerStartsTheProcessorConsoleOfEachInstanceAndStopsItThroughTheStopFile()
 		{

@@ -29,5 +29,32 @@ namespace ComplyGui.Tests
             Assert.StartsWith("SelsaRen Audit ", output.ToString());
             Assert.Contains("verify_repository_integrity: True", output.ToString());
         }
+
+        [Fact]
+        public void CommandLineRunsThroughTheConsoleFrontEndNamedAfterTheProgram()
+        {
+            // the front end (148) copied as SelsaRen.Audit.Gui.com starts SelsaRen.Audit.Gui.exe /console_mode beside it and relays
+            // its output and exit code (its Ctrl+C handler, kernel32's, stopped it at once under Mono)
+            string folder = System.AppDomain.CurrentDomain.BaseDirectory;
+            string frontEnd = Path.Combine(folder, "SelsaRen.Audit.Gui.com");
+            File.Copy(Path.Combine(folder, "SelsaRen.Common.Console.exe"), frontEnd, true);
+            try
+            {
+                var start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + frontEnd + "\" /verify_repository_integrity /test") { UseShellExecute = false, RedirectStandardOutput = true };
+                using (var process = System.Diagnostics.Process.Start(start))
+                {
+                    string output = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+
+                    Assert.Equal(0, process.ExitCode);
+                    Assert.StartsWith("SelsaRen Audit ", output);
+                    Assert.Contains("verify_repository_integrity: True", output);
+                }
+            }
+            finally
+            {
+                File.Delete(frontEnd);
+            }
+        }
     }
 }

@@ -42,6 +42,24 @@ namespace ComplySetup.Tests
 			Assert.Equal(0, RunProgram("SelsaRen.Comply.Install.Helper.exe"));
 		}
 
+		// the helper's log lines carry their level and text after the header (the header's thread id, kernel32's on
+		// Windows, threw under Mono and left each line at its time)
+		[Fact]
+		public void InstallHelperLogsWhatItDetects()
+		{
+			RunProgram("SelsaRen.Comply.Install.Helper.exe");
+			string log = Path.Combine(SelsaRen.Comply.Install.Helper.Logging.Logger.LogFolder, SelsaRen.Comply.Install.Helper.Logging.Logger.LogFileName);
+			long before = new FileInfo(log).Length;
+
+			Assert.Equal(0, RunProgram("SelsaRen.Comply.Install.Helper.exe"));
+
+			using (var stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+			{
+				stream.Seek(before, SeekOrigin.Begin);
+				Assert.Contains("INFO: Detecting installation status.", new StreamReader(stream).ReadToEnd());
+			}
+		}
+
 		[Fact]
 		public void PostProcessorRunsTheInstallerConsoleOfTheUpdateFolder()
 		{

@@ -399,7 +399,7 @@ namespace SelsaRen.Comply.Service.Core.Logging
             DateTime _now = DateTime.Now;
 
    			writer.Write(_now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
-			writer.Write(" {0, 6} {1, 6} {2}: ", s_processID, GetCurrentThreadId(), level);
+			writer.Write(" {0, 6} {1, 6} {2}: ", s_processID, Environment.OSVersion.Platform == PlatformID.Win32NT ? GetCurrentThreadId() : (uint)Thread.CurrentThread.ManagedThreadId, level);
 		}
 
 		private static void WriteInnerException(IndentedTextWriter w, Exception exception, int i)

@@ -585,7 +585,7 @@ namespace SelsaRen.Comply.Install.Helper.Logging
             writer.Write(time.ToString("yyyy-MM-dd HH:mm:ss.fff"));
 
             // write header
-            writer.Write(" {0, 6} {1, 6} {2}: ", s_processID, GetCurrentThreadId(), level);
+            writer.Write(" {0, 6} {1, 6} {2}: ", s_processID, Environment.OSVersion.Platform == PlatformID.Win32NT ? GetCurrentThreadId() : (uint)Thread.CurrentThread.ManagedThreadId, level);
         }
 
         /// <summary>
