@@ -67,6 +67,7 @@ namespace Documenter.Tests
 				RedirectStandardOutput = true,
 			};
 			start.EnvironmentVariables["MONO_IOMAP"] = "all";
+			start.EnvironmentVariables.Remove("DISPLAY"); // a command line, run without a display as its README start
 			using (Process process = Process.Start(start))
 			{
 				Task<string> read = process.StandardOutput.ReadToEndAsync();
@@ -161,6 +162,18 @@ namespace Documenter.Tests
 			using (var archive = System.IO.Compression.ZipFile.OpenRead(Path.Combine(m_folder, "out", "Reports.docx")))
 			using (var page = new StreamReader(archive.GetEntry("word/afchunk.htm").Open()))
 				Assert.Contains("Invoices by month", page.ReadToEnd());
+		}
+
+		// the Word and PDF runs keep their progress without the progress window (it made a WinForms control, which needs a
+		// display under Mono)
+		[Fact]
+		public void ASnapshotIsDocumentedIntoAPdfFile()
+		{
+			Assert.True(Run(out string output, "Pdf") == 0, output);
+
+			byte[] pdf = File.ReadAllBytes(Path.Combine(m_folder, "out", "Sales.pdf"));
+			Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
+			Assert.Contains("(Invoices) Tj", System.Text.Encoding.ASCII.GetString(pdf));
 		}
 
 		[Fact]

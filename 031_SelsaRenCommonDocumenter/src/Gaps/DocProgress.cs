@@ -7,26 +7,28 @@ namespace SelsaRen.Common.Documenter.Classes
     /// <summary>
     /// The documentation run's progress window (written from its callers): a step text, a bar over the whole run
     /// (each overall step spans 100 units) and the errors reported while it runs. Status is the run's step counter
-    /// that the generators advance.
+    /// that the generators advance. The window is made only when shown: the command line's Word and PDF runs keep their
+    /// progress here without one (a WinForms control needs a display under Mono).
     /// </summary>
-    public class DocProgress : Form
+    public class DocProgress
     {
-        private readonly Label m_step = new Label();
-        private readonly ProgressBar m_bar = new ProgressBar();
-        private readonly ListBox m_errors = new ListBox();
+        private Form m_window;
+        private Label m_step;
+        private ProgressBar m_bar;
+        private ListBox m_errors;
 
         public StatusReporting Status { get; set; } = new StatusReporting();
 
-        public DocProgress()
+        private void CreateWindow()
         {
-            Text = Application.ProductName;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(460, 200);
+            m_window = new Form { Text = Application.ProductName, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterScreen, ClientSize = new Size(460, 200) };
+            m_step = new Label();
+            m_bar = new ProgressBar();
+            m_errors = new ListBox();
             m_step.SetBounds(12, 12, 436, 20);
             m_bar.SetBounds(12, 36, 436, 20);
             m_errors.SetBounds(12, 64, 436, 124);
-            Controls.AddRange(new Control[] { m_step, m_bar, m_errors });
+            m_window.Controls.AddRange(new Control[] { m_step, m_bar, m_errors });
         }
 
         /// <summary>
@@ -34,16 +36,18 @@ namespace SelsaRen.Common.Documenter.Classes
         /// </summary>
         public static bool Show(DocProject project, IWin32Window owner)
         {
-            using (var progress = new DocProgress())
+            var progress = new DocProgress();
+            progress.CreateWindow();
+            using (Form window = progress.m_window)
             {
                 bool result = false;
                 StatusReporting.Progress = progress;
-                progress.Shown += (sender, e) => ThreadPool.QueueUserWorkItem(state =>
+                window.Shown += (sender, e) => ThreadPool.QueueUserWorkItem(state =>
                 {
-                    result = new DocCreator(project, progress.Status, CancellationToken.None).MakeHhp(progress);
-                    progress.BeginInvoke(new MethodInvoker(progress.Close));
+                    result = new DocCreator(project, progress.Status, CancellationToken.None).MakeHhp(window);
+                    window.BeginInvoke(new MethodInvoker(window.Close));
                 });
-                progress.ShowDialog(owner);
+                window.ShowDialog(owner);
                 StatusReporting.Progress = null;
                 return result;
             }
@@ -51,6 +55,7 @@ namespace SelsaRen.Common.Documenter.Classes
 
         public void StartStep(string stepInfo, int maximum, bool useWaitingControl)
         {
+            if (m_window == null) return;
             m_step.Text = stepInfo;
             m_bar.Style = useWaitingControl ? ProgressBarStyle.Marquee : ProgressBarStyle.Continuous;
             m_bar.Maximum = maximum;
@@ -59,22 +64,26 @@ namespace SelsaRen.Common.Documenter.Classes
 
         public void SetStepProgress(int value)
         {
+            if (m_window == null) return;
             m_bar.Value = System.Math.Min(System.Math.Max(value, 0), m_bar.Maximum);
         }
 
         public void SetStepProgress(string text, int value)
         {
+            if (m_window == null) return;
             m_step.Text = text;
             SetStepProgress(value);
         }
 
         public void FinishStep()
         {
+            if (m_window == null) return;
             m_bar.Value = m_bar.Maximum;
         }
 
         public void ReportError(string errorHeader, string errorDetails)
         {
+            if (m_window == null) return;
             m_errors.Items.Add(errorHeader + " " + errorDetails);
         }
     }
