@@ -198,6 +198,38 @@ namespace Search.Tests
         }
 
         [Fact]
+        public void AFoundObjectMissingFromTheHostsObjectExplorerIsReportedInAWarning()
+        {
+            var tables = new HierarchyTreeNode { Text = "Tables", Populate = n => n.Nodes.Add(new HierarchyTreeNode { Text = "dbo.Customers" }) };
+            var sales = new HierarchyTreeNode { Text = "Sales", Populate = n => n.Nodes.Add(tables) };
+            var databases = new HierarchyTreeNode { Text = "Databases", Populate = n => n.Nodes.Add(sales) };
+            var treeView = new TreeView();
+            treeView.Nodes.Add(new HierarchyTreeNode { Text = "SRV", Populate = n => n.Nodes.Add(databases) });
+            ServiceCache.ServiceProvider = new HostServiceProvider();
+            ServiceCache.ServiceProvider.AddService(typeof(IObjectExplorerService), new ObjectExplorer(treeView));
+
+            ObjectExplorerManager.Initialize();
+            string warning = null;
+            using (var reader = new Timer { Interval = 50 })
+            {
+                reader.Tick += (s, e) =>
+                {
+                    // Mono's message box keeps its text in this field
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (box == null)
+                        return;
+                    warning = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box);
+                    box.Close();
+                };
+                reader.Start();
+                SelsaRen.Search.Contracts.ContractsManager.ObjectExplorerManager.InvokeNavigateToNode(
+                    new CurrentSession("SRV", "Sales", true, null, null), "Table", "dbo", "Orders", null);
+            }
+
+            Assert.Equal("Unable to navigate to selected object. Selected object was not found in a Database Object explorer tree.", warning);
+        }
+
+        [Fact]
         public void ObjectSearchWindowHoldsTheSearchScreenForTheNodesServerWithThatServersSavedSearches()
         {
             // no server answers here (port 1 of this machine): the screen's database lists fail and it goes on
