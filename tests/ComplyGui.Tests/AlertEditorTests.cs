@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Comply.Gui;
+using SelsaRen.Comply;
+using SelsaRen.Comply.Gui.Alerting.AlertEditor;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Actions;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Basic;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Conditions;
 using SelsaRen.Comply.Gui.Alerting.AlertEditor.Interval;
+using SelsaRen.Comply.Gui.Alerting.AlertEditor.Servers;
 using SelsaRen.Comply.Gui.Alerting.Models;
 using SelsaRen.Comply.Gui.Alerting.Shared;
 using SelsaRen.Comply.Shared;
@@ -99,6 +102,24 @@ namespace ComplyGui.Tests
 
             basic.Name = " ";
             Assert.False(basic.IsValid);
+        }
+
+        [Fact]
+        public void TheAlertEditorsTitlesItsServersPageAndTheCentralServerShowTheAlertingTexts()
+        {
+            // The management tab's new and edit commands make the editor so; the editor's title is read from the texts first.
+            Assert.Equal("New auditing alert", new AlertEditorViewModel(AlertType.Data, null).Title);
+            var alert = new AlertViewModel(AlertType.Data.CreateAlert()) { Name = "Admin logins" };
+            Assert.Equal("Edit alert ", new AlertEditorViewModel(alert, null).Title);
+
+            // The servers page refuses an alert on no server.
+            var servers = new ServersViewModel(alert);
+            Assert.False(servers.IsValid);
+            Assert.Equal("Please select at least one server ", servers.GetErrorsString("PotentialServers"));
+
+            // The server lists name the repository's host by its role.
+            var central = new AlertServerViewModel(new InstanceId(new InstanceName("SQLHOST", "CRD"), true), null);
+            Assert.Equal("Central repository database", central.Description);
         }
     }
 }
