@@ -15,6 +15,7 @@ using SelsaRen.Trigger.Gui.Forms;
 using SelsaRen.Trigger.Helpers;
 using SelsaRen.Trigger.TriggerReports;
 using SharedUI;
+using SharedUI.ProjectWizard;
 using Xunit;
 
 namespace Trigger.Tests
@@ -102,6 +103,19 @@ namespace Trigger.Tests
                         FindAll<Button>(open).First(b => b.Text.Replace("&", "") == "Open").PerformClick();
                         fileName = null;
                     }
+                    else if (open is ProjectWizardForm wizard)
+                    {
+                        // its step's header, then Finish (run from the window's own loop, as a click is); a step that did
+                        // not complete leaves the wizard open, which is then cancelled
+                        shown.Add(open.Text + ": " + string.Join("\n", open.Controls.OfType<Label>().Select(l => l.Text).Reverse()));
+                        Button finish = FindAll<Button>(wizard).Single(b => b.Text == "Finish");
+                        wizard.BeginInvoke((Action)(() =>
+                        {
+                            finish.PerformClick();
+                            if (wizard.DialogResult == DialogResult.None)
+                                wizard.DialogResult = DialogResult.Cancel;
+                        }));
+                    }
                     else if (open is ResultForm || open is MainReportForm)
                     {
                         shown.Add(open.Text + ": " + string.Join("\n", open.Controls.OfType<TextBox>().Select(t => t.Text)));
@@ -159,18 +173,23 @@ namespace Trigger.Tests
             }
         }
 
-        // a new project is made on the last used connection (the one the wizard's login step keeps)
+        // New project runs the project wizard: its login step shows the last used connection and, on Finish, checks it and
+        // shows the connection's error; the wizard stays on the step, and cancelled it leaves the open project as it was
         [Fact]
-        public void NewProject_LoadsTheLastUsedConnectionsTables()
+        public void NewProject_WizardsLoginStepEndsAtTheConnectionsError()
         {
             string error = ConnectionError();
             TriggerOptions.RootOptions.LastUsedSession = new CurrentSession(m_session);
             using (MainForm form = MakeMainForm())
             {
+                string title = form.Text;
                 List<string> shown = Drive(() => Command(form, "New project").PerformClick());
-                Assert.Contains(error, Assert.Single(shown));
-                Assert.Equal("SelsaRen Trigger - New project", form.Text);
-                Assert.Equal(m_session.ServerName, form.Project.Session.ServerName);
+                Assert.Equal(2, shown.Count);
+                Assert.StartsWith("Project wizard: Audited database selection\nSelect the database you want to audit.", shown[0]);
+                Assert.StartsWith("Cannot connect to database 'Sales' on server '" + m_session.ServerName + "'.", shown[1]);
+                Assert.Contains(error, shown[1]);
+                Assert.Equal(title, form.Text);
+                Assert.Equal(m_file, form.Project.FileName);
             }
         }
 

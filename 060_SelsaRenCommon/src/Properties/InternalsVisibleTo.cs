@@ -4,3 +4,5 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("SelsaRen.Common.MsSQL.UI")]
 // the Defrag console's connection dialog shows 028's SQL Server data source editor
 [assembly: InternalsVisibleTo("SelsaRen.Defrag.UI")]
+// the Trigger project wizard's login step (130) holds 028's SQL Server data source editor
+[assembly: InternalsVisibleTo("SharedUI")]

@@ -6,6 +6,7 @@ using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.Model.Utils;
 using SelsaRen.Trigger.Core;
+using Database = SelsaRen.Common.Db.Database;
 
 namespace SharedUI.ProjectWizard
 {

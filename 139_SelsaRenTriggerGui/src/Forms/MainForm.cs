@@ -16,6 +16,7 @@ using SelsaRen.Trigger.Helpers;
 using SelsaRen.Trigger.Properties;
 using SelsaRen.Trigger.TriggerReports;
 using SharedUI;
+using SharedUI.ProjectWizard;
 
 namespace SelsaRen.Trigger.Gui.Forms
 {
@@ -172,11 +173,17 @@ namespace SelsaRen.Trigger.Gui.Forms
         }
 
         /// <summary>
-        /// A new project on the last used connection (the wizard's login step is not in the build)
+        /// A new project through the project wizard, whose login step starts from the last used connection
         /// </summary>
         private void NewProject()
         {
-            Project = new TriggerProject(new CurrentSession(TriggerOptions.RootOptions.LastUsedSession));
+            TriggerProject project = new TriggerProject(new CurrentSession(TriggerOptions.RootOptions.LastUsedSession));
+            using (ProjectWizardForm wizard = new ProjectWizardForm(new BaseTriggerProjectViewModel(project)))
+            {
+                if (wizard.ShowDialog(this) != DialogResult.OK)
+                    return;
+            }
+            Project = project;
             LoadTables();
         }
 
