@@ -115,6 +115,36 @@ namespace ComplyGui.Tests
         // The central's own external actor on loopback. No SQL Server here: the repository is this machine over named pipes,
         // which SqlClient can't open on this platform, so the start/stop answers with the repository's error.
         [Fact]
+        public void AnIntegrityCheckTheCentralDoesNotStartEndsWithMinusOne()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            const string key = @"System\CurrentControlSet\services\SelsaRenComply";
+            object saved;
+            using (var reg = Registry.LocalMachine.CreateSubKey(key))
+                saved = reg.GetValue("SystemConfig");
+            // no central listens on the port
+            new SystemConfig { CentralHostName = "localhost", CentralPort = port, Folder = Path.GetTempPath(), Version = "test" }.Save();
+            try
+            {
+                var output = new StringWriter();
+                Assert.Equal(-1, Run(output, "/verify_repository_integrity"));
+            }
+            finally
+            {
+                using (var reg = Registry.LocalMachine.CreateSubKey(key))
+                {
+                    if (saved == null)
+                        reg.DeleteValue("SystemConfig", false);
+                    else
+                        reg.SetValue("SystemConfig", saved);
+                }
+            }
+        }
+
+        [Fact]
         public void StopInstanceIsAnsweredByTheCentralsStartStop()
         {
             var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);

@@ -187,9 +187,8 @@ namespace SelsaRen.Comply.Gui.CommandLine
                     }
                     else
                     {
-                        // This branch sets the process exit code directly to -1 and leaves rc at
-                        // 0, unlike the other commands, which return 1.
-                        Environment.ExitCode = -1;
+                        // This branch returns -1, unlike the other commands, which return 1.
+                        rc = -1;
                     }
                 }
                 else if (Switches.ExportReportCommand.IsApplied)
