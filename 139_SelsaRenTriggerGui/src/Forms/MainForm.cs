@@ -247,9 +247,10 @@ namespace SelsaRen.Trigger.Gui.Forms
             foreach (DataRow row in report.Rows)
                 lines.Add(string.Join("\t", row.ItemArray));
             UiUtils.ShowScriptResults(this, lines);
-            if (MetroMessage.Question(this, GuiStrings.UndoQuestion, MessageBoxButtons.YesNo) != DialogResult.Yes)
-                return;
-            Transactions.RollbackUndo(false);
+            if (MetroMessage.Question(this, GuiStrings.UndoQuestion, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                Transactions.CommitUndo(false);
+            else
+                Transactions.RollbackUndo(false);
             ShowDataLayerErrors();
         }
 
