@@ -66,6 +66,15 @@ namespace SelsaRen.Common.Documenter.Classes
         }
 
         /// <summary>
+        /// Writes the same entries as the HTML contents page's list items.
+        /// </summary>
+        public void AppendToFileHtml(TextWriter writer, DocOptions options)
+        {
+            foreach (ChmTocNode node in m_serverToc.Childs.Values.Cast<ChmTocNode>().Concat(m_databases.Childs.Values.Cast<ChmTocNode>()))
+                node.AppendToFileHtml(writer, options);
+        }
+
+        /// <summary>
         /// Adds an object below the node open for its type; returns the new node's key (to open it).
         /// </summary>
         public string AddObject(string name, string file, string fileGroup, string partitionScheme, string owner, ObjectType type, string tableRow = "")

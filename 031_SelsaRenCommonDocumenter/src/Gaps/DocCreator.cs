@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using SelsaRen.Common.Documenter.Classes.DbSnapshots;
 using SelsaRen.Common.Documenter.Classes.Objects;
 using SelsaRen.Common.Documenter.Classes.Options;
+using SelsaRen.Common.Documenter.Properties;
+using SelsaRen.Common.HtmlToMarkdownConverter;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Scripting;
 
@@ -94,9 +96,18 @@ namespace SelsaRen.Common.Documenter.Classes
                 hhp.Prepare(m_project.Servers.Count > 0 ? SourceType.DbEngine : SourceType.DbSnapshot);
                 StatusReporting.FinishStep();
                 // HTML output is the intermediary folder copied to the output folder; a help file is compiled from it by
-                // the Windows help compiler (hhc.exe) beside the program
-                if (options.OutputOptions.Options == OutputFormatEnum.Html)
+                // the Windows help compiler (hhc.exe) beside the program; Markdown output is the HTML output, with its
+                // contents page and index, converted in place
+                if (options.OutputOptions.Options == OutputFormatEnum.Markdown)
+                    WriteNavigation(toc, files, options);
+                if (options.OutputOptions.Options == OutputFormatEnum.Html || options.OutputOptions.Options == OutputFormatEnum.Markdown)
                     DocFiles.CopyDirectory(files.ResultPath, options.HtmlPath);
+                if (options.OutputOptions.Options == OutputFormatEnum.Markdown)
+                {
+                    m_status.NextOverall(GuiStrings.ConvertingHtmlToMarkdown);
+                    if (!MarkdownConverter.Convert(options.HtmlPath))
+                        return false;
+                }
                 if (options.OutputOptions.Options == OutputFormatEnum.Chm)
                 {
                     if (!DocFiles.CheckFilesDeclaredInClassPresence(typeof(RequiredFiles), Application.StartupPath))
@@ -208,6 +219,21 @@ namespace SelsaRen.Common.Documenter.Classes
             var contents = new StringBuilder(Templates.Instance[TemplateFiles.TOC_MULTIPLE]);
             contents.Replace("<!--CONTENT-->", entries.ToString());
             files.WriteResultFile(ResultFiles.TOC, contents.ToString(), new TopBottomContent(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty), Encoding.Default);
+        }
+
+        /// <summary>
+        /// The HTML contents page (the navigation the Markdown converter reads) and the index page the converter
+        /// replaces with the contents, in the plainest form of their templates.
+        /// </summary>
+        private static void WriteNavigation(ChmToc toc, DocFiles files, DocOptions options)
+        {
+            var entries = new StringWriter(CultureInfo.InvariantCulture);
+            toc.AppendToFileHtml(entries, options);
+            var navigation = new StringBuilder(Templates.Instance[TemplateFiles.TOC_MULTIPLE_HTML]);
+            navigation.Replace("<!--CONTENT-->", entries.ToString());
+            var content = new TopBottomContent(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+            files.WriteResultFile(ResultFiles.TOC_HTML, navigation.ToString(), content);
+            files.WriteResultFile(TemplateFiles.TEMPLATE_IDX_HTML, Templates.Instance[TemplateFiles.TEMPLATE_IDX_HTML], content);
         }
 
         private void Check()
