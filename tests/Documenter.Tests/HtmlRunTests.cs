@@ -149,6 +149,25 @@ namespace Documenter.Tests
 		}
 
 		[Fact]
+		public void ASnapshotIsDocumentedIntoMarkdownPagesWhoseLinksResolve()
+		{
+			Assert.True(Run(out string output, "Markdown") == 0, output);
+
+			string root = Path.Combine(m_folder, "out", "Sales");
+			Assert.Empty(Directory.GetFiles(root, "*.htm", SearchOption.AllDirectories));
+			string table = Path.Combine(root, "DbEngine", "localhost", "Sales", "Tables", "dbo.Invoices.md");
+			string page = File.ReadAllText(table);
+			Assert.StartsWith("## Invoices", page);
+			Assert.Contains("|InvoiceTotal|", page);
+			List<string> links = Regex.Matches(page, @"\]\(([^)]+\.md)\)").Cast<Match>()
+				.Select(m => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(table), m.Groups[1].Value))).ToList();
+			Assert.Contains(Path.Combine(root, "index.md"), links);
+			Assert.Contains(Path.Combine(root, "DbEngine", "localhost", "Sales", "tables.md"), links);
+			Assert.All(links, link => Assert.True(File.Exists(link), link));
+			Assert.Contains("[Invoices](../../../DbEngine/localhost/Sales/Tables/dbo.Invoices.md)", File.ReadAllText(Path.Combine(root, "DbEngine", "localhost", "Sales", "tables.md")));
+		}
+
+		[Fact]
 		public void AReportFileNamedByARootedPathIsDocumentedIntoAWordFile()
 		{
 			string report = Path.Combine(m_folder, "reports", "Invoices.rdl");
