@@ -52,10 +52,10 @@ namespace Documenter.Tests
 			Directory.Delete(m_folder, true);
 		}
 
-		private int Run(out string output, string type = "Html", string snapshot = "Sales.axsnp")
+		private int Run(out string output, string type = "Html", string snapshot = "Sales.axsnp", string more = "")
 		{
-			return Start(out output, string.Format("\"/pr:{3}\" \"/dbsnp:{0}\" /ot:{4} /on:Sales \"/od:{1}\" \"/ifl:{2}\"",
-				Path.Combine(m_folder, snapshot), Path.Combine(m_folder, "out"), Path.Combine(m_folder, "work"), Path.Combine(m_folder, "Sales.axdoc"), type));
+			return Start(out output, string.Format("\"/pr:{3}\" \"/dbsnp:{0}\" /ot:{4} /on:Sales \"/od:{1}\" \"/ifl:{2}\"{5}",
+				Path.Combine(m_folder, snapshot), Path.Combine(m_folder, "out"), Path.Combine(m_folder, "work"), Path.Combine(m_folder, "Sales.axdoc"), type, more));
 		}
 
 		private static int Start(out string output, string arguments)
@@ -107,7 +107,8 @@ namespace Documenter.Tests
 		{
 			// a snapshot file named apart from its database
 			File.Copy(Path.Combine(m_folder, "Sales.axsnp"), Path.Combine(m_folder, "Sales-2026.axsnp"));
-			Assert.True(Run(out string output, snapshot: "Sales-2026.axsnp") == 0, output);
+			// balanced: with each table's data model page and picture
+			Assert.True(Run(out string output, snapshot: "Sales-2026.axsnp", more: " /op:balanced") == 0, output);
 
 			string root = Path.Combine(m_folder, "out", "Sales");
 			string database = Path.Combine(root, "DbEngine", "localhost", "Sales");
@@ -115,6 +116,7 @@ namespace Documenter.Tests
 				foreach (string target in Targets(page))
 					Assert.True(File.Exists(target), page + " leads to " + target);
 			Assert.Contains(Targets(Path.Combine(database, "Tables", "dbo.Invoices.htm")), t => t.Contains("/Images/"));
+			Assert.Contains(Targets(Path.Combine(database, "Tables", "dbo.Invoices_dm.htm")), t => t.EndsWith("dbo.Invoices_dm.png"));
 
 			string objectIndex = Assert.Single(Targets(Path.Combine(root, "snp_index.htm")), t => Path.GetFileName(t) == "db_object_index.htm");
 			string tables = Assert.Single(Targets(objectIndex), t => Path.GetFileName(t) == "tables.htm");

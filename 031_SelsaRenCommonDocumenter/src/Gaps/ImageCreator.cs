@@ -22,7 +22,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         {
             if (table == null)
                 return;
-            string imageFile = Path.Combine(resultPath, path + ".png");
+            string imageFile = Path.Combine(resultPath, path + ".png").Replace('\\', Path.DirectorySeparatorChar);
             Directory.CreateDirectory(Path.GetDirectoryName(imageFile));
             CreateImage(table, imageFile);
 
