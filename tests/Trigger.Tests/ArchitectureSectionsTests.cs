@@ -68,15 +68,68 @@ namespace Trigger.Tests
             AssertUsesOnlyTemplateTables(template, template.DeleteDataProceduresText);
         }
 
+        // TRG-11: the analyze section (Analyze) creates the procedure TriggerSQLArch.RunAnalyze EXECs with ten NULLs and
+        // ExecuteAuditProcessAnalyze calls with ten bit outputs, sets each output it reads, and returns no result set (the
+        // outputs are read with the reader open; RunAnalyze shows the server's messages); the procedures it looks for are
+        // those the template's sections create.
+        [Fact]
+        public void AnalyzeSection_CreatesTheAnalyzeProcedure_WithTheOutputsItsCallersRead()
+        {
+            var template = new AATemplate();
+            var procedures = Procedures(template.ScriptAnalyzeText);
+
+            Assert.Equal(new[] { "AUDIT_prc_Analyze" }, procedures.Keys.ToArray());
+            var analyze = procedures["AUDIT_prc_Analyze"];
+            Assert.Equal(new[] { "@DDL", "@Identity", "@View", "@standard", "@aggregate", "@ddl_report", "@purge", "@undo", "@Delete", "@Analyze" }
+                .Select(p => p + " OUTPUT"), ParameterNames(analyze));
+            Assert.All(analyze.Parameters, p => Assert.Equal("bit", p.DataType.Name.BaseIdentifier.Value));
+            Assert.Equal(10, ArgumentCount("EXEC [dbo].[AUDIT_prc_Analyze] NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL "));
+
+            var statements = ((BeginEndBlockStatement)analyze.StatementList.Statements.Single()).StatementList.Statements;
+            Assert.Empty(statements.OfType<SelectStatement>());
+            var set = statements.OfType<SetVariableStatement>().ToDictionary(s => s.Variable.Name);
+            Assert.All(new[] { "@DDL", "@aggregate", "@Analyze", "@Delete", "@purge", "@standard", "@ddl_report", "@View" },
+                p => Assert.IsType<SearchedCaseExpression>(set[p].Expression));
+            Assert.All(set.Values, s => Assert.Equal("0", ((IntegerLiteral)((SearchedCaseExpression)s.Expression).ElseExpression).Value));
+            Assert.Equal(10, statements.OfType<PrintStatement>().Count());
+
+            var sought = new Dictionary<string, string>
+            {
+                { "@purge", template.DeleteDataProceduresText }, { "@undo", template.UndoSPsText }, { "@DDL", template.ScriptDDLText }
+            };
+            foreach (var part in sought)
+            {
+                var created = new TableVisitor();
+                Parse(part.Value).Accept(created);
+                var names = new ObjectIdVisitor();
+                set[part.Key].Accept(names);
+                Assert.Equal((created.Procedures.Count > 0 ? created.Procedures : created.Created).OrderBy(n => n), names.Names.OrderBy(n => n));
+            }
+        }
+
+        private class ObjectIdVisitor : TSqlFragmentVisitor
+        {
+            public List<string> Names = new List<string>();
+
+            public override void Visit(FunctionCall node)
+            {
+                if (node.FunctionName.Value == "OBJECT_ID" && node.Parameters.Count == 2)
+                    Names.Add(((StringLiteral)node.Parameters[0]).Value.Replace("[dbo].[", "").TrimEnd(']'));
+            }
+        }
+
         private class TableVisitor : TSqlFragmentVisitor
         {
             public List<string> Created = new List<string>();
             public List<string> Named = new List<string>();
             public List<string> Deleted = new List<string>();
+            public List<string> Procedures = new List<string>();
 
             public override void Visit(CreateTableStatement node) { Created.Add(node.SchemaObjectName.BaseIdentifier.Value); }
 
             public override void Visit(CreateViewStatement node) { Created.Add(node.SchemaObjectName.BaseIdentifier.Value); }
+
+            public override void Visit(CreateProcedureStatement node) { Procedures.Add(node.ProcedureReference.Name.BaseIdentifier.Value); }
 
             public override void Visit(NamedTableReference node) { Named.Add(node.SchemaObject.BaseIdentifier.Value); }
 
