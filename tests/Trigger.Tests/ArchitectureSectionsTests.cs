@@ -95,7 +95,8 @@ namespace Trigger.Tests
 
             var sought = new Dictionary<string, string>
             {
-                { "@purge", template.DeleteDataProceduresText }, { "@undo", template.UndoSPsText }, { "@DDL", template.ScriptDDLText }
+                { "@purge", template.DeleteDataProceduresText }, { "@undo", template.UndoSPsText }, { "@DDL", template.ScriptDDLText },
+                { "@standard", template.ScriptReportingStandardText }, { "@View", template.ScriptViewsText }
             };
             foreach (var part in sought)
             {
@@ -104,6 +105,83 @@ namespace Trigger.Tests
                 var names = new ObjectIdVisitor();
                 set[part.Key].Accept(names);
                 Assert.Equal((created.Procedures.Count > 0 ? created.Procedures : created.Created).OrderBy(n => n), names.Names.OrderBy(n => n));
+            }
+        }
+
+        // TRG-12: the views (Views) and the standard report's procedures (ReportingSPStandard) and filter queries
+        // (StdFilter*): Reporting.GetStandardReportData's calls (start, a value per filter it fills, the report with its
+        // six values, end) reach procedures taking them, the report reading every filter name it fills and returning the
+        // date column the report definition sizes; each filter query, joined to its filters as ReportFilterManager joins
+        // them, parses and reads the view's columns.
+        [Fact]
+        public void StandardReportSections_CreateTheViewProceduresAndFilterQueries_TheReportReads()
+        {
+            var template = new AATemplate();
+            var view = Parse(template.ScriptViewsText).Batches.SelectMany(b => b.Statements).OfType<CreateViewStatement>().Single();
+            Assert.Equal("AUDIT_VIEW", view.SchemaObjectName.BaseIdentifier.Value);
+            var viewColumns = ((QuerySpecification)view.SelectStatement.QueryExpression).SelectElements.Cast<SelectScalarExpression>()
+                .Select(e => e.ColumnName != null ? e.ColumnName.Value : ((ColumnReferenceExpression)e.Expression).MultiPartIdentifier.Identifiers.Last().Value)
+                .ToList();
+            AssertUsesOnlyTemplateTables(template, template.ScriptViewsText);
+
+            var procedures = Procedures(template.ScriptReportingStandardText);
+            Assert.Equal(new[] { "AUDIT_prc_ReportingAddFilterValue", "AUDIT_prc_ReportingEnd", "AUDIT_prc_ReportingStart", "AUDIT_prc_StandardReport" },
+                procedures.Keys.OrderBy(k => k).ToArray());
+            Assert.Equal(new[] { "@filterName", "@filterValue" }, ParameterNames(procedures["AUDIT_prc_ReportingAddFilterValue"]));
+            Assert.Empty(procedures["AUDIT_prc_ReportingStart"].Parameters);
+            Assert.Empty(procedures["AUDIT_prc_ReportingEnd"].Parameters);
+            var report = procedures["AUDIT_prc_StandardReport"];
+            Assert.Equal(new[] { "@START_DATE", "@END_DATE", "@OLD_VALUE", "@NEW_VALUE", "@WHERE_CLAUSE", "@ROWS" }, ParameterNames(report));
+            Assert.Equal(6, ArgumentCount("exec [dbo].[AUDIT_prc_StandardReport] '20261201', '20261216', NULL, 'x%', NULL, 10000"));
+            AssertUsesOnlyTemplateTables(template, template.ScriptReportingStandardText);
+
+            var literals = new LiteralVisitor();
+            report.Accept(literals);
+            Assert.Subset(new HashSet<string>(literals.Values),
+                new HashSet<string> { "DATABASE", "TABLE_NAME", "TABLE_OWNER", "FIELD_NAME", "USER_NAME", "ACTION_ID", "HOST_NAME", "APP_NAME" });
+            var columns = new ColumnVisitor();
+            report.Accept(columns);
+            Assert.Subset(new HashSet<string>(viewColumns.Concat(new[] { "REPORT_ROW", "SPID", "FILTER_NAME", "FILTER_VALUE" })),
+                new HashSet<string>(columns.Names));
+            var output = report.StatementList.Statements.OfType<BeginEndBlockStatement>().Single().StatementList.Statements.OfType<SelectStatement>().Last();
+            Assert.Contains("MODIFIED DATE", ((QuerySpecification)output.QueryExpression).SelectElements.Cast<SelectScalarExpression>()
+                .Where(e => e.ColumnName != null).Select(e => e.ColumnName.Value));
+
+            TriggerInfo.Audit.NewTemplate();
+            var filters = new SelsaRen.Trigger.TriggerReports.StandardReportFilterConfiguration().ToList();
+            Assert.Equal(7, filters.Count);
+            var manager = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(SelsaRen.Trigger.TriggerReports.ReportFilterManager));
+            var buildSql = typeof(SelsaRen.Trigger.TriggerReports.ReportFilterManager).GetMethod("UpdateFilterSqlString",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            foreach (var filter in filters)
+            {
+                buildSql.Invoke(manager, new object[] { filter, false });
+                var select = (SelectStatement)Parse(filter.Sql).Batches.Single().Statements.Single();
+                Assert.Equal(filter.Dependencies.Count, Enumerable.Range(0, 10).Count(i => filter.Sql.Contains("#Filter f" + i + " ")));
+                var read = new ColumnVisitor();
+                select.Accept(read);
+                Assert.Subset(new HashSet<string>(viewColumns.Concat(new[] { "index", "value" })), new HashSet<string>(read.Names));
+                var from = new TableVisitor();
+                select.Accept(from);
+                Assert.Equal("AUDIT_VIEW", from.Named.First());
+            }
+        }
+
+        private class LiteralVisitor : TSqlFragmentVisitor
+        {
+            public List<string> Values = new List<string>();
+
+            public override void Visit(StringLiteral node) { Values.Add(node.Value); }
+        }
+
+        private class ColumnVisitor : TSqlFragmentVisitor
+        {
+            public List<string> Names = new List<string>();
+
+            public override void Visit(ColumnReferenceExpression node)
+            {
+                if (node.ColumnType != ColumnType.Wildcard && node.MultiPartIdentifier != null)
+                    Names.Add(node.MultiPartIdentifier.Identifiers.Last().Value);
             }
         }
 
