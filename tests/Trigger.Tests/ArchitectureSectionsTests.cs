@@ -31,11 +31,12 @@ namespace Trigger.Tests
             return procedure.Parameters.Select(p => p.VariableName.Value + (p.Modifier == ParameterModifier.Output ? " OUTPUT" : "")).ToArray();
         }
 
-        // The tables a section reads or writes that it does not create itself are the DDL section's log tables and the views.
+        // The tables a section reads or writes that it does not create itself are the DDL section's log tables, the views and
+        // the reports' session filter table.
         private static void AssertUsesOnlyTemplateTables(AATemplate template, string text)
         {
             var created = new TableVisitor();
-            Parse(template.ScriptDDLText + "\nGO\n" + template.ScriptViewsText).Accept(created);
+            Parse(template.ScriptDDLText + "\nGO\n" + template.ScriptViewsText + "\nGO\n" + template.ScriptReportingStandardText).Accept(created);
             var sectionCreates = new TableVisitor();
             Parse(text).Accept(sectionCreates);
             Assert.All(sectionCreates.Named.Where(t => t.StartsWith("AUDIT_")),
@@ -96,7 +97,8 @@ namespace Trigger.Tests
             var sought = new Dictionary<string, string>
             {
                 { "@purge", template.DeleteDataProceduresText }, { "@undo", template.UndoSPsText }, { "@DDL", template.ScriptDDLText },
-                { "@standard", template.ScriptReportingStandardText }, { "@View", template.ScriptViewsText }
+                { "@standard", template.ScriptReportingStandardText }, { "@View", template.ScriptViewsText },
+                { "@aggregate", template.ScriptReportingAggregateText }
             };
             foreach (var part in sought)
             {
@@ -119,9 +121,7 @@ namespace Trigger.Tests
             var template = new AATemplate();
             var view = Parse(template.ScriptViewsText).Batches.SelectMany(b => b.Statements).OfType<CreateViewStatement>().Single();
             Assert.Equal("AUDIT_VIEW", view.SchemaObjectName.BaseIdentifier.Value);
-            var viewColumns = ((QuerySpecification)view.SelectStatement.QueryExpression).SelectElements.Cast<SelectScalarExpression>()
-                .Select(e => e.ColumnName != null ? e.ColumnName.Value : ((ColumnReferenceExpression)e.Expression).MultiPartIdentifier.Identifiers.Last().Value)
-                .ToList();
+            var viewColumns = ViewColumns(template);
             AssertUsesOnlyTemplateTables(template, template.ScriptViewsText);
 
             var procedures = Procedures(template.ScriptReportingStandardText);
@@ -148,8 +148,54 @@ namespace Trigger.Tests
                 .Where(e => e.ColumnName != null).Select(e => e.ColumnName.Value));
 
             TriggerInfo.Audit.NewTemplate();
-            var filters = new SelsaRen.Trigger.TriggerReports.StandardReportFilterConfiguration().ToList();
-            Assert.Equal(7, filters.Count);
+            AssertFilterQueries(new SelsaRen.Trigger.TriggerReports.StandardReportFilterConfiguration().ToList(), 7, viewColumns);
+        }
+
+        // TRG-13: the aggregate report (ReportingSPAggregate, AggFilter*): Reporting.GetAggregateReportData's call reaches a
+        // procedure taking its ten values in order, reading every filter name it fills, naming the date columns the view
+        // model's column check knows (Hour, Date, Month, Year), and running its grouping through sp_executesql with the row
+        // count as a parameter; its filter queries, joined by ReportFilterManager, read the view's columns.
+        [Fact]
+        public void AggregateReportSection_CreatesTheProcedureAndFilterQueries_TheReportReads()
+        {
+            var template = new AATemplate();
+            var viewColumns = ViewColumns(template);
+            var report = Procedures(template.ScriptReportingAggregateText).Values.Single();
+            Assert.Equal("AUDIT_prc_AggregateReport", report.ProcedureReference.Name.BaseIdentifier.Value);
+            Assert.Equal(new[] { "@START_DATE", "@END_DATE", "@WHERE_CLAUSE", "@ROWS", "@GROUP_BY_DATE", "@GROUP_BY_TABLE", "@GROUP_BY_MODIFIED_BY",
+                "@GROUP_BY_ACTION", "@GROUP_BY_APPLICATION", "@GROUP_BY_COMPUTER" }, ParameterNames(report));
+            Assert.Equal(10, ArgumentCount("exec [dbo].[AUDIT_prc_AggregateReport] NULL, '20261216', NULL, 10000, 1, 1, 1, 1, 1, 1"));
+            AssertUsesOnlyTemplateTables(template, template.ScriptReportingAggregateText);
+
+            var literals = new LiteralVisitor();
+            report.Accept(literals);
+            Assert.Subset(new HashSet<string>(literals.Values),
+                new HashSet<string> { "DATABASE", "TABLE_NAME", "USER_NAME", "ACTION_ID", "HOST_NAME", "APP_NAME" });
+            foreach (var column in new[] { "Hour", "Date", "Month", "Year" })
+                Assert.Contains(literals.Values, v => v.Contains("AS [" + column + "]"));
+            var calls = new ExecuteVisitor();
+            report.Accept(calls);
+            Assert.Empty(calls.Strings);
+            Assert.All(calls.Procedures, c => Assert.Equal("sp_executesql", ((ProcedureReferenceName)c.ProcedureReference).ProcedureReference.Name.BaseIdentifier.Value));
+            Assert.Equal("@ROWS int", ((StringLiteral)calls.Procedures.Last().Parameters[1].ParameterValue).Value);
+
+            TriggerInfo.Audit.NewTemplate();
+            AssertFilterQueries(new SelsaRen.Trigger.TriggerReports.AggregateReportFilterConfiguration().ToList(), 5, viewColumns);
+        }
+
+        private static List<string> ViewColumns(AATemplate template)
+        {
+            var view = Parse(template.ScriptViewsText).Batches.SelectMany(b => b.Statements).OfType<CreateViewStatement>().Single();
+            return ((QuerySpecification)view.SelectStatement.QueryExpression).SelectElements.Cast<SelectScalarExpression>()
+                .Select(e => e.ColumnName != null ? e.ColumnName.Value : ((ColumnReferenceExpression)e.Expression).MultiPartIdentifier.Identifiers.Last().Value)
+                .ToList();
+        }
+
+        // Each filter's query as ReportFilterManager builds it (its own code, joined to the filters it depends on) parses and
+        // reads the view's columns.
+        private static void AssertFilterQueries(List<SelsaRen.Trigger.TriggerReports.ReportFilter> filters, int count, List<string> viewColumns)
+        {
+            Assert.Equal(count, filters.Count);
             var manager = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(SelsaRen.Trigger.TriggerReports.ReportFilterManager));
             var buildSql = typeof(SelsaRen.Trigger.TriggerReports.ReportFilterManager).GetMethod("UpdateFilterSqlString",
                 System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
@@ -165,6 +211,16 @@ namespace Trigger.Tests
                 select.Accept(from);
                 Assert.Equal("AUDIT_VIEW", from.Named.First());
             }
+        }
+
+        private class ExecuteVisitor : TSqlFragmentVisitor
+        {
+            public List<ExecutableStringList> Strings = new List<ExecutableStringList>();
+            public List<ExecutableProcedureReference> Procedures = new List<ExecutableProcedureReference>();
+
+            public override void Visit(ExecutableStringList node) { Strings.Add(node); }
+
+            public override void Visit(ExecutableProcedureReference node) { Procedures.Add(node); }
         }
 
         private class LiteralVisitor : TSqlFragmentVisitor
