@@ -31,12 +31,13 @@ namespace Trigger.Tests
             return procedure.Parameters.Select(p => p.VariableName.Value + (p.Modifier == ParameterModifier.Output ? " OUTPUT" : "")).ToArray();
         }
 
-        // The tables a section reads or writes that it does not create itself are the DDL section's log tables, the views and
-        // the reports' session filter table.
+        // The tables a section reads or writes that it does not create itself are the DDL section's log tables (the DDL log
+        // too), the views and the reports' session filter table.
         private static void AssertUsesOnlyTemplateTables(AATemplate template, string text)
         {
             var created = new TableVisitor();
-            Parse(template.ScriptDDLText + "\nGO\n" + template.ScriptViewsText + "\nGO\n" + template.ScriptReportingStandardText).Accept(created);
+            Parse(template.ScriptDDLText + "\nGO\n" + template.ScriptViewsText + "\nGO\n" + template.ScriptReportingStandardText + "\nGO\n" + template.ScriptDDLAuditingText)
+                .Accept(created);
             var sectionCreates = new TableVisitor();
             Parse(text).Accept(sectionCreates);
             Assert.All(sectionCreates.Named.Where(t => t.StartsWith("AUDIT_")),
@@ -98,7 +99,8 @@ namespace Trigger.Tests
             {
                 { "@purge", template.DeleteDataProceduresText }, { "@undo", template.UndoSPsText }, { "@DDL", template.ScriptDDLText },
                 { "@standard", template.ScriptReportingStandardText }, { "@View", template.ScriptViewsText },
-                { "@aggregate", template.ScriptReportingAggregateText }
+                { "@aggregate", template.ScriptReportingAggregateText },
+                { "@ddl_report", template.ScriptDDLReportText.Replace("{%AUDIT_LOG_DDL%}", "AUDIT_LOG_DDL") }
             };
             foreach (var part in sought)
             {
@@ -183,6 +185,46 @@ namespace Trigger.Tests
             AssertFilterQueries(new SelsaRen.Trigger.TriggerReports.AggregateReportFilterConfiguration().ToList(), 5, viewColumns);
         }
 
+        // TRG-14: the DDL report: DDL auditing (DDLAuditing) creates the DDL log table and a database trigger carrying the
+        // generated-trigger tag; the DDL report section (DDLReport), with the log's name put in as TriggerSQLArch puts it
+        // (local or the repository's), creates the procedure Reporting.GetDDLReportData calls with its six values, reading
+        // every filter name it fills and the log's columns; its filter queries, joined by ReportFilterManager, read the log.
+        [Fact]
+        public void DdlReportSections_CreateTheLogProcedureAndFilterQueries_TheReportReads()
+        {
+            var template = new AATemplate();
+            var auditing = Parse(template.ScriptDDLAuditingText).Batches.SelectMany(b => b.Statements).ToList();
+            var log = auditing.OfType<IfStatement>().Select(i => i.ThenStatement).OfType<CreateTableStatement>().Single();
+            Assert.Equal("AUDIT_LOG_DDL", log.SchemaObjectName.BaseIdentifier.Value);
+            var logColumns = log.Definition.ColumnDefinitions.Select(c => c.ColumnIdentifier.Value).ToList();
+            var trigger = auditing.OfType<CreateTriggerStatement>().Single();
+            Assert.Equal(TriggerScope.Database, trigger.TriggerObject.TriggerScope);
+            Assert.Contains("-- <TAG>SQLAUDIT GENERATED - DO NOT REMOVE</TAG>", template.ScriptDDLAuditingText);
+
+            foreach (var name in new[] { "AUDIT_LOG_DDL", "AuditRepo.dbo.AUDIT_LOG_DDL" })
+            {
+                var report = Procedures(template.ScriptDDLReportText.Replace("{%AUDIT_LOG_DDL%}", name)).Values.Single();
+                Assert.Equal("AUDIT_prc_DDLReport", report.ProcedureReference.Name.BaseIdentifier.Value);
+                Assert.Equal(new[] { "@START_DATE", "@END_DATE", "@OLD_VALUE", "@NEW_VALUE", "@WHERE_CLAUSE", "@ROWS" }, ParameterNames(report));
+                var literals = new LiteralVisitor();
+                report.Accept(literals);
+                Assert.Subset(new HashSet<string>(literals.Values),
+                    new HashSet<string> { "DATABASE", "SCHEMA", "USER_NAME", "ACTION_ID", "HOST_NAME", "APP_NAME" });
+                var columns = new ColumnVisitor();
+                report.Accept(columns);
+                Assert.Subset(new HashSet<string>(logColumns.Concat(new[] { "REPORT_ROW", "ACTION_ID", "SPID", "FILTER_NAME", "FILTER_VALUE" })),
+                    new HashSet<string>(columns.Names));
+                var output = report.StatementList.Statements.OfType<BeginEndBlockStatement>().Single().StatementList.Statements.OfType<SelectStatement>().Last();
+                Assert.Contains("MODIFIED DATE", ((QuerySpecification)output.QueryExpression).SelectElements.Cast<SelectScalarExpression>()
+                    .Where(e => e.ColumnName != null).Select(e => e.ColumnName.Value));
+            }
+            Assert.Equal(6, ArgumentCount("exec [dbo].[AUDIT_prc_DDLReport] NULL, NULL, NULL, 'CREATE TABLE%', NULL, 10000"));
+            AssertUsesOnlyTemplateTables(template, template.ScriptDDLReportText.Replace("{%AUDIT_LOG_DDL%}", "AUDIT_LOG_DDL"));
+
+            TriggerInfo.Audit.NewTemplate();
+            AssertFilterQueries(new SelsaRen.Trigger.TriggerReports.DdlReportFilterConfiguration().ToList(), 5, logColumns, "AUDIT_LOG_DDL");
+        }
+
         private static List<string> ViewColumns(AATemplate template)
         {
             var view = Parse(template.ScriptViewsText).Batches.SelectMany(b => b.Statements).OfType<CreateViewStatement>().Single();
@@ -192,8 +234,9 @@ namespace Trigger.Tests
         }
 
         // Each filter's query as ReportFilterManager builds it (its own code, joined to the filters it depends on) parses and
-        // reads the view's columns.
-        private static void AssertFilterQueries(List<SelsaRen.Trigger.TriggerReports.ReportFilter> filters, int count, List<string> viewColumns)
+        // reads the view's (or the log's) columns.
+        private static void AssertFilterQueries(List<SelsaRen.Trigger.TriggerReports.ReportFilter> filters, int count, List<string> viewColumns,
+            string table = "AUDIT_VIEW")
         {
             Assert.Equal(count, filters.Count);
             var manager = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(SelsaRen.Trigger.TriggerReports.ReportFilterManager));
@@ -209,7 +252,7 @@ namespace Trigger.Tests
                 Assert.Subset(new HashSet<string>(viewColumns.Concat(new[] { "index", "value" })), new HashSet<string>(read.Names));
                 var from = new TableVisitor();
                 select.Accept(from);
-                Assert.Equal("AUDIT_VIEW", from.Named.First());
+                Assert.Equal(table, from.Named.First());
             }
         }
 
