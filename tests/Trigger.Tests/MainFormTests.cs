@@ -156,6 +156,7 @@ namespace Trigger.Tests
         [Theory]
         [InlineData("Save project")]
         [InlineData("Generate script")]
+        [InlineData("Install architecture")]
         [InlineData("Create triggers")]
         [InlineData("Analyze")]
         [InlineData("Purge audit data")]

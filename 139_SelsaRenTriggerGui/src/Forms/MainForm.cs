@@ -49,6 +49,7 @@ namespace SelsaRen.Trigger.Gui.Forms
                     AddCommand(GuiStrings.CommandSaveProject, SaveProject)),
                 AddGroup(GuiStrings.GroupTriggers,
                     AddCommand(GuiStrings.CommandGenerateScript, GenerateScript),
+                    AddCommand(GuiStrings.CommandInstallArchitecture, InstallArchitecture),
                     AddCommand(GuiStrings.CommandCreateTriggers, CreateTriggers),
                     AddCommand(GuiStrings.CommandAnalyze, Analyze))
             });
@@ -210,6 +211,12 @@ namespace SelsaRen.Trigger.Gui.Forms
             string script;
             ScriptHelper.ProcessTemplate(out script);
             UiUtils.ShowScriptResults(this, script);
+        }
+
+        private void InstallArchitecture()
+        {
+            if (LoadTables())
+                UiUtils.AddScriptsWindowed(new TriggerSQLArch(), this, true, true, true, true, true, true, true, false, false, true);
         }
 
         private void CreateTriggers()

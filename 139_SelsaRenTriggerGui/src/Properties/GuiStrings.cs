@@ -21,6 +21,7 @@ namespace SelsaRen.Trigger.Properties
         internal static string CommandOpenProject { get { return "Open project"; } }
         internal static string CommandSaveProject { get { return "Save project"; } }
         internal static string CommandGenerateScript { get { return "Generate script"; } }
+        internal static string CommandInstallArchitecture { get { return "Install architecture"; } }
         internal static string CommandCreateTriggers { get { return "Create triggers"; } }
         internal static string CommandAnalyze { get { return "Analyze"; } }
         internal static string CommandPurge { get { return "Purge audit data"; } }
