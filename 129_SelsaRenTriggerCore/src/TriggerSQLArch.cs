@@ -134,6 +134,13 @@ namespace SelsaRen.Trigger.Core
                 factError = factError || error;
             }
 
+            if (ddlAuditing)
+            {
+                string descriptionDDLAuditing = SelsaRen.Trigger.Core.Properties.strings.ArchitectureDDLAuditing;
+                result = MergeArrays(result, Scripts.ProcessScript(TriggerInfo.Audit.TriggerTemplate.ScriptDDLAuditingText, descriptionDDLAuditing, false, out error, false));
+                factError = factError || error;
+            }
+
             if (purgeData)
             {
                 string procedureDeleteText = TriggerInfo.Audit.TriggerTemplate.DeleteDataProceduresText;

@@ -17,5 +17,16 @@ namespace Trigger.Tests
             Assert.Contains("Script operation completed with errors.", results);
             Assert.DoesNotContain("Script operation completed.", results);
         }
+
+        // The DDL auditing flag runs the template's DDL auditing section (it was passed and never read).
+        [Fact]
+        public void AddScriptsRunsTheDdlAuditingSectionWhenAsked()
+        {
+            bool factError;
+            var results = new List<string>(new TriggerSQLArch().AddScripts(false, false, false, false, false, false, false, false, false, true, out factError));
+
+            Assert.Contains("Running script Creating the DDL auditing trigger", results);
+            Assert.True(factError);
+        }
     }
 }

@@ -63,6 +63,15 @@ namespace SelsaRen.Trigger.Core.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Creating the DDL auditing trigger.
+        /// </summary>
+        internal static string ArchitectureDDLAuditing {
+            get {
+                return ResourceManager.GetString("ArchitectureDDLAuditing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Creating the DDL report procedures.
         /// </summary>
         internal static string ArchitectureDDLReport {
