@@ -28,6 +28,11 @@ namespace SelsaRen.Common.Documenter.Classes
         public ChmTocNode ServerToc => m_serverToc;
 
         /// <summary>
+        /// The contents' entries: the server's, then each database's.
+        /// </summary>
+        private IEnumerable<ChmTocNode> Entries => m_serverToc.Childs.Values.Cast<ChmTocNode>().Concat(m_databases.Childs.Values.Cast<ChmTocNode>());
+
+        /// <summary>
         /// Closes the type's tree: its root node, which takes the objects of the type added so far (a collection
         /// makes its root once its objects are documented); the next objects of the type start a new tree.
         /// </summary>
@@ -61,7 +66,7 @@ namespace SelsaRen.Common.Documenter.Classes
         /// </summary>
         public void AppendToFileHhc(TextWriter writer, TextWriter writerH2)
         {
-            foreach (ChmTocNode node in m_serverToc.Childs.Values.Cast<ChmTocNode>().Concat(m_databases.Childs.Values.Cast<ChmTocNode>()))
+            foreach (ChmTocNode node in Entries)
                 node.AppendToFileHhc(writer, writerH2);
         }
 
@@ -70,7 +75,7 @@ namespace SelsaRen.Common.Documenter.Classes
         /// </summary>
         public void AppendToFileHtml(TextWriter writer, DocOptions options)
         {
-            foreach (ChmTocNode node in m_serverToc.Childs.Values.Cast<ChmTocNode>().Concat(m_databases.Childs.Values.Cast<ChmTocNode>()))
+            foreach (ChmTocNode node in Entries)
                 node.AppendToFileHtml(writer, options);
         }
 

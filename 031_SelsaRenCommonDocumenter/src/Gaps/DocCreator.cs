@@ -150,11 +150,12 @@ namespace SelsaRen.Common.Documenter.Classes
                     if (database.Objects.IsAnalyzableType[collection.Type] && database.DocumentingCompatibilityLevel >= collection.StartCompatibility)
                         collection.Documenting(options, files, m_status, toc, index, glossary);
                 }
-                ChmTocNode entry = toc.AddDatabase(database.DatabaseInfo.DatabaseName, files.GetDbUrl(TemplateFiles.DB_OBJECT_INDEX), options, database);
+                string objectIndex = files.GetDbUrl(TemplateFiles.DB_OBJECT_INDEX);
+                ChmTocNode entry = toc.AddDatabase(database.DatabaseInfo.DatabaseName, objectIndex, options, database);
                 WriteObjectIndex(database, entry, options, files);
                 WriteOverview(database, options, files);
                 // the help project lists the pages written (its contents file reaches the objects' pages)
-                hhp.AddFile(files.GetDbUrl(TemplateFiles.DB_OBJECT_INDEX));
+                hhp.AddFile(objectIndex);
                 hhp.AddFile(files.GetDbUrl(TemplateFiles.DB_OVERVIEW));
                 foreach (ChmTocNode root in entry.Childs.Values.Cast<ChmTocNode>())
                     hhp.AddFile(root.File);
