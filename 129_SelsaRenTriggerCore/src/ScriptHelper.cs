@@ -268,7 +268,7 @@ namespace SelsaRen.Trigger.Core
             var result = 0;
             var include = string.Empty;
             //Get directory path from template file
-            string directoryPath = Path.GetDirectoryName(TriggerInfo.Audit.TemplatePath);
+            string directoryPath = string.IsNullOrEmpty(TriggerInfo.Audit.TemplatePath) ? null : Path.GetDirectoryName(TriggerInfo.Audit.TemplatePath);
             if (string.IsNullOrEmpty(directoryPath))
             {
                 directoryPath = FileSystem.Instance.AppMyDocuments;

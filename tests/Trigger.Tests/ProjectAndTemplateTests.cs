@@ -68,10 +68,20 @@ namespace Trigger.Tests
             Assert.Contains("-- <TAG>SQLAUDIT GENERATED - DO NOT REMOVE</TAG>", script);
             Assert.EndsWith("End Function", script);
 
-            // the script control's interop library is looked up beside the program (a test host has none)
-            string result;
-            var stop = Record.Exception(() => ScriptHelper.ProcessTemplate(out result));
-            Assert.Contains("GetScriptControlInstance", stop.StackTrace);
+            // the template saved is the one opened; the script control's interop library is looked up beside the
+            // program (a test host has none)
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                template.Save(file);
+                string result;
+                var stop = Record.Exception(() => ScriptHelper.ProcessTemplate(out result));
+                Assert.Contains("GetScriptControlInstance", stop.StackTrace);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }
