@@ -97,6 +97,7 @@ namespace ComplyGui.Tests
                 Assert.True(code == 0, output.ToString());
                 Assert.False(received.Stop);
                 Assert.Equal("SQL1", received.Instance.Name.FullName);
+                Assert.Contains("Starting instance SQL1", output.ToString());
                 Assert.Contains("Instance started successfully.", output.ToString());
             }
             finally

@@ -115,7 +115,7 @@ namespace SelsaRen.Comply.Gui.CommandLine
 
                 if (Switches.StartInstanceCommand.IsApplied)
                 {
-                    WriteLine(CliStrings.StartingInstance + Switches.StartInstanceCommand.StringValue);
+                    WriteLine(CliStrings.StartingInstance + " " + Switches.StartInstanceCommand.StringValue);
                     var reply = SendMessage(new CommInstanceStartStopMessage(new InstanceId(new InstanceName(Switches.StartInstanceCommand.StringValue, false, null), false), false));
                     if (IsSuccess(reply))
                     {
@@ -128,7 +128,7 @@ namespace SelsaRen.Comply.Gui.CommandLine
                 }
                 else if (Switches.StopInstanceCommand.IsApplied)
                 {
-                    WriteLine(CliStrings.StoppingInstance + Switches.StopInstanceCommand.StringValue);
+                    WriteLine(CliStrings.StoppingInstance + " " + Switches.StopInstanceCommand.StringValue);
                     var reply = SendMessage(new CommInstanceStartStopMessage(new InstanceId(new InstanceName(Switches.StopInstanceCommand.StringValue, false, null), false), true));
                     if (IsSuccess(reply))
                     {
