@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using EnvDTE;
 using EnvDTE80;
 using Extensibility;
 using SelsaRen.Common.UI;
 using SelsaRen.Refactor.Forms.Options;
+using SelsaRen.Refactor.Properties;
 using Search.Tests;
 using Xunit;
 
@@ -21,6 +23,7 @@ namespace Refactor.Tests
             public string[] Pages;
             public string[] Profiles;
             public string SelectedProfile;
+            public string GeneralPreview, JoinsPreview;
             public bool Waited;
             public readonly List<string> OtherWindows = new List<string>();
         }
@@ -45,6 +48,11 @@ namespace Refactor.Tests
             Assert.Contains("tabStatements", seen.Pages);
             Assert.Contains("SelsaRen", seen.Profiles);
             Assert.Equal("SelsaRen", seen.SelectedProfile);
+            // each page previews its own T-SQL example (shown unformatted: the grammar tables are missing)
+            Assert.Equal(FormattingTooltips.EXAMPLES_GENERAL, seen.GeneralPreview);
+            Assert.Equal(FormattingTooltips.EXAMPLES_JOINS, seen.JoinsPreview);
+            Assert.Contains("SELECT ", seen.GeneralPreview);
+            Assert.Contains(" INNER JOIN ", seen.JoinsPreview);
         }
 
         /// <summary>
@@ -90,6 +98,11 @@ namespace Refactor.Tests
                         seen.Pages = tabs.TabPages.Cast<TabPage>().Select(p => p.Name).ToArray();
                         seen.Profiles = profiles.Items.Cast<object>().Select(profiles.GetItemText).ToArray();
                         seen.SelectedProfile = profiles.Text;
+                        var preview = (SelsaRen.Common.MergeDiff.UI.DifferenceViewerUI)window.Controls.Find("edtExample", true).Single();
+                        seen.GeneralPreview = preview.CurrentText;
+                        typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(window.Controls.Find("btnJoins", true).Single(), new object[] { EventArgs.Empty });
+                        seen.JoinsPreview = preview.CurrentText;
                         window.DialogResult = DialogResult.Cancel;
                     }
                 };

@@ -769,7 +769,7 @@ namespace SelsaRen.Manage.Shared.Properties {
         /// </summary>
         public static string PerformingQuickHealthcheck {
             get {
-                return ResourceManager.GetString("PerformingQuickHealthcheck", resourceCulture);
+                return ResourceManager.GetString("PerformingQuickHealthCheck", resourceCulture);
             }
         }
         

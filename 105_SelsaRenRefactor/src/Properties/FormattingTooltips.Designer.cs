@@ -745,7 +745,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * {Capitalization-styles}.sql.
+        ///   Looks up a localized string similar to declare @LastOrder DATETIME, @customerName NVarChar(100)...
         /// </summary>
         public static string EXAMPLES_CAPITALIZATION {
             get {
@@ -754,7 +754,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * {Block-comments,Line-comments}.sql.
+        ///   Looks up a localized string similar to /* Orders of one customer...
         /// </summary>
         public static string EXAMPLES_COMMENTS {
             get {
@@ -763,7 +763,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * {Arithmetic-operations,Conditional-operations,Logical-operations}.sql.
+        ///   Looks up a localized string similar to SELECT OrderID, (Quantity * UnitPrice) - (Quantity * UnitPrice * Discount / 100) + Freight AS Total...
         /// </summary>
         public static string EXAMPLES_EXPRESSIONS {
             get {
@@ -772,7 +772,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * Flow-control.sql.
+        ///   Looks up a localized string similar to CREATE PROCEDURE dbo.SetPriority @OrderID int AS...
         /// </summary>
         public static string EXAMPLES_FLOW_CONTROL {
             get {
@@ -781,7 +781,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * General-{options-formatting,syntax}.sql.
+        ///   Looks up a localized string similar to /* Order totals */...
         /// </summary>
         public static string EXAMPLES_GENERAL {
             get {
@@ -790,7 +790,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * Joins.sql.
+        ///   Looks up a localized string similar to SELECT c.Name, o.OrderID, p.ProductName...
         /// </summary>
         public static string EXAMPLES_JOINS {
             get {
@@ -799,7 +799,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * Assignments.sql.
+        ///   Looks up a localized string similar to DECLARE @MinPrice money, @MaxPrice money, @Count int...
         /// </summary>
         public static string EXAMPLES_LISTS_ASSIGNMENTS {
             get {
@@ -808,7 +808,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * Column-list .sql.
+        ///   Looks up a localized string similar to SELECT CustomerID, FirstName, LastName, City, Country, Phone FROM dbo.Customers...
         /// </summary>
         public static string EXAMPLES_LISTS_COLUMNS {
             get {
@@ -817,7 +817,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * Parameters.sql.
+        ///   Looks up a localized string similar to CREATE PROCEDURE dbo.GetOrders @CustomerID int, @From datetime, @To datetime = NULL, @Top int = 10...
         /// </summary>
         public static string EXAMPLES_LISTS_PARAMETERS {
             get {
@@ -826,7 +826,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * Table-list.sql.
+        ///   Looks up a localized string similar to SELECT c.Name, o.OrderDate, p.ProductName...
         /// </summary>
         public static string EXAMPLES_LISTS_TABLES {
             get {
@@ -835,7 +835,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * Value-lists.sql.
+        ///   Looks up a localized string similar to INSERT INTO dbo.Products (ProductID, ProductName, UnitPrice) VALUES (1, N'Chai', 18.00)...
         /// </summary>
         public static string EXAMPLES_LISTS_VALUES {
             get {
@@ -844,7 +844,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * Declarations.sql.
+        ///   Looks up a localized string similar to DECLARE @CustomerID int, @FirstName nvarchar(50), @LastName nvarchar(50), @Total money = 0...
         /// </summary>
         public static string EXAMPLES_LISTS_VARIABLES {
             get {
@@ -853,7 +853,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * Where-IN-values.sql.
+        ///   Looks up a localized string similar to SELECT ProductID, ProductName FROM dbo.Products WHERE CategoryID IN (1, 2, 5, 7, 8)...
         /// </summary>
         public static string EXAMPLES_LISTS_WHERE_IN_VALUES {
             get {
@@ -871,7 +871,7 @@ namespace SelsaRen.Refactor.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to * Statements-syntax.sql.
+        ///   Looks up a localized string similar to CREATE PROCEDURE dbo.RenameCustomer @CustomerID int, @Name nvarchar(100) AS...
         /// </summary>
         public static string EXAMPLES_STATEMENTS {
             get {
