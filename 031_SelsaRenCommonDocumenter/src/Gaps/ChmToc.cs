@@ -9,7 +9,8 @@ namespace SelsaRen.Common.Documenter.Classes
     /// <summary>
     /// The table of contents of a documentation run (written from its callers): one tree per database object type,
     /// grown by adding objects to the node last opened for the type and closed below its root, each database's
-    /// roots below an entry of its own, and the server's tree, grown level by level.
+    /// roots below an entry of its own, each other source's pages below its entry, and the server's tree, grown level
+    /// by level.
     /// </summary>
     public class ChmToc
     {
@@ -28,7 +29,7 @@ namespace SelsaRen.Common.Documenter.Classes
         public ChmTocNode ServerToc => m_serverToc;
 
         /// <summary>
-        /// The contents' entries: the server's, then each database's.
+        /// The contents' entries: the server's, then each database's and source's, in the order they were added.
         /// </summary>
         private IEnumerable<ChmTocNode> Entries => m_serverToc.Childs.Values.Cast<ChmTocNode>().Concat(m_databases.Childs.Values.Cast<ChmTocNode>());
 
@@ -61,8 +62,17 @@ namespace SelsaRen.Common.Documenter.Classes
         }
 
         /// <summary>
-        /// Writes the contents' entries, the server's and then each database's, as help contents items (writer) and
-        /// Help 2 nodes (writerH2).
+        /// Adds the entry of a source that is not a database (its index page), after the entries added before it; the
+        /// source's pages go below it. Returns the entry.
+        /// </summary>
+        public ChmTocNode AddSource(string name, string file)
+        {
+            return m_databases.AddChild(name, file);
+        }
+
+        /// <summary>
+        /// Writes the contents' entries, the server's and then each database's and source's, as help contents items
+        /// (writer) and Help 2 nodes (writerH2).
         /// </summary>
         public void AppendToFileHhc(TextWriter writer, TextWriter writerH2)
         {

@@ -9,6 +9,10 @@ using System.Threading;
 using System.Windows.Forms;
 using SelsaRen.Common.Documenter.Classes.DbSnapshots;
 using SelsaRen.Common.Documenter.Classes.Objects;
+using SelsaRen.Common.Documenter.Classes.Objects.SqlServer;
+using SelsaRen.Common.Documenter.Classes.Objects.Ssas;
+using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems.Base;
+using SelsaRen.Common.Documenter.Classes.Objects.TableauServer;
 using SelsaRen.Common.Documenter.Classes.Options;
 using SelsaRen.Common.Documenter.Properties;
 using SelsaRen.Common.HtmlToMarkdownConverter;
@@ -19,8 +23,9 @@ namespace SelsaRen.Common.Documenter.Classes
 {
     /// <summary>
     /// The driver of an HTML documentation run over the project's object model (written from its callers): each
-    /// server's objects and each chosen database's objects (live or snapshot) are read and documented, page by page,
-    /// into the output folder, with the table of contents, index and glossary they add to.
+    /// server's objects and each chosen database's objects (live or snapshot), each analysis server, the reporting
+    /// items, each Tableau server and each server of the server loader are read and documented, page by page, into the
+    /// output folder, with the table of contents, index and glossary they add to, in the order of the Word run.
     /// </summary>
     public class DocCreator
     {
@@ -62,8 +67,10 @@ namespace SelsaRen.Common.Documenter.Classes
                 // copied from the templates), each server's and database's pages into folders of their own
                 if (!files.InitOutputDirectory())
                     return false;
+                files.PrepareCopyrightText(m_project);
                 index.Init();
-                m_status.StartStep(options.Title, m_project.Servers.Count + m_project.Snapshots.Count, false);
+                m_status.StartStep(options.Title, m_project.Servers.Count + m_project.SsasServers.Count + m_project.SsrsInstances.Count +
+                    m_project.Snapshots.Count + m_project.TableauServers.Count + m_project.SqlServers.Count, false);
                 foreach (Instance server in m_project.Servers)
                 {
                     Check();
@@ -78,6 +85,8 @@ namespace SelsaRen.Common.Documenter.Classes
                         DocumentDatabase(database.Value, options, files, toc, index, glossary, hhp);
                     }
                 }
+                if (!DocumentSsasServers(options, files, toc, index, hhp) || !DocumentReportingItems(options, files, toc, index, hhp))
+                    return false;
                 var snapshotIndex = new ChmPageIndex(files, options);
                 foreach (DbSnapshot snapshot in m_project.Snapshots)
                 {
@@ -91,9 +100,13 @@ namespace SelsaRen.Common.Documenter.Classes
                 }
                 if (m_project.Snapshots.Count > 0)
                     snapshotIndex.PrepareSnapshots();
+                if (!DocumentTableauServers(options, files, toc, index, hhp) || !DocumentSqlServers(options, files, toc, index, hhp))
+                    return false;
                 index.Prepare();
                 WriteContents(toc, files);
-                hhp.Prepare(m_project.Servers.Count > 0 ? SourceType.DbEngine : SourceType.DbSnapshot);
+                // the help file opens on the index page of the first source documented
+                hhp.Prepare(m_project.Servers.Count > 0 ? SourceType.DbEngine : m_project.SsasServers.Count > 0 ? SourceType.Ssas : ReportingItems().Count > 0 ? SourceType.Ssrs :
+                    m_project.Snapshots.Count > 0 ? SourceType.DbSnapshot : m_project.TableauServers.Count > 0 ? SourceType.Tableau : m_project.SqlServers.Count > 0 ? SourceType.ServerEngine : SourceType.DbSnapshot);
                 StatusReporting.FinishStep();
                 // HTML output is the intermediary folder copied to the output folder; a help file is compiled from it by
                 // the Windows help compiler (hhc.exe) beside the program; Markdown output is the HTML output, with its
@@ -164,6 +177,138 @@ namespace SelsaRen.Common.Documenter.Classes
             {
                 HtmlFilesRelations.Instance.DirNesting = nesting;
             }
+        }
+
+        /// <summary>
+        /// Each analysis server: its properties page and its chosen databases' pages below its entry, the server's
+        /// overview listing the databases, and the index of the servers (the help project's start page for them).
+        /// </summary>
+        private bool DocumentSsasServers(DocOptions options, DocFiles files, ChmToc toc, ChmIndex index, ChmHhp hhp)
+        {
+            if (m_project.SsasServers.Count == 0)
+                return true;
+            ChmTocNode entry = toc.AddSource("SSAS servers", TemplateFiles.SSAS_INDEX);
+            var serversIndex = new ChmPageIndex(files, options);
+            foreach (SsasInstance server in m_project.SsasServers)
+            {
+                Check();
+                server.ReloadCheckedDatabases();
+                if (!files.InitSsasServerOutputDirectory(server.NameFromMetadata))
+                    return false;
+                ChmTocNode serverEntry = entry.AddChild(server.ServerName, files.GetServerUrl(TemplateFiles.SERVER_OVERVIEW));
+                server.DocumentServerProperties(files, options, serverEntry, index);
+                var databasesIndex = new ChmPageIndex(files, options);
+                foreach (SsasDatabase database in server.CheckedDatabases)
+                {
+                    Check();
+                    database.Document(files, options, m_status, serverEntry, index);
+                    databasesIndex.AddSsasDatabase(database);
+                }
+                databasesIndex.PrepareSsasDb(server.ServerName, server.ServerMode);
+                serversIndex.AddSsasServer(server);
+            }
+            serversIndex.PrepareSsas(TemplateFiles.SSAS_INDEX, entry.Name);
+            AddFiles(hhp, entry);
+            return true;
+        }
+
+        /// <summary>
+        /// The reporting items the project's report sources chose (report files and folders, shared data sources and
+        /// data sets, report projects, report server folders), each page below the entry of the items' index.
+        /// </summary>
+        private bool DocumentReportingItems(DocOptions options, DocFiles files, ChmToc toc, ChmIndex index, ChmHhp hhp)
+        {
+            List<SsrsItem> items = ReportingItems();
+            if (items.Count == 0)
+                return true;
+            if (!files.InitSsrsInstanceOutputDirectory())
+                return false;
+            string title = string.Join(", ", m_project.SsrsInstances.Select(instance => instance.InstanceName).Distinct());
+            ChmTocNode entry = toc.AddSource(title, TemplateFiles.SSRS_INDEX);
+            var itemsIndex = new ChmPageIndex(files, options);
+            foreach (SsrsItem item in items)
+            {
+                Check();
+                item.Document(files, options, m_status, entry, index);
+                itemsIndex.AddSsrsItem(item);
+            }
+            itemsIndex.PrepareSsrs(TemplateFiles.SSRS_INDEX, title);
+            AddFiles(hhp, entry);
+            return true;
+        }
+
+        /// <summary>
+        /// The reporting items chosen in the project's report sources.
+        /// </summary>
+        private List<SsrsItem> ReportingItems()
+        {
+            return m_project.SsrsInstances.SelectMany(instance => instance.ItemSelection.Databases.Values).ToList();
+        }
+
+        /// <summary>
+        /// Each Tableau server: its chosen sites' pages below its entry, the server's overview listing the sites, and
+        /// the index of the servers.
+        /// </summary>
+        private bool DocumentTableauServers(DocOptions options, DocFiles files, ChmToc toc, ChmIndex index, ChmHhp hhp)
+        {
+            if (m_project.TableauServers.Count == 0)
+                return true;
+            ChmTocNode entry = toc.AddSource("Tableau servers", TemplateFiles.TABLEAU_INDEX);
+            var serversIndex = new ChmPageIndex(files, options);
+            foreach (TableauInstance server in m_project.TableauServers)
+            {
+                Check();
+                server.ReloadCheckedSites();
+                if (!files.InitTableauServerOutputDirectory(server.ServerName))
+                    return false;
+                ChmTocNode serverEntry = entry.AddChild(server.ServerName, files.GetServerUrl(TemplateFiles.SERVER_OVERVIEW));
+                var sitesIndex = new ChmPageIndex(files, options);
+                foreach (TableauSites site in server.CheckedSites)
+                {
+                    Check();
+                    site.Document(files, options, m_status, serverEntry, index);
+                    sitesIndex.AddTableauSite(site);
+                }
+                sitesIndex.PrepareTableauSite(server.ServerName);
+                serversIndex.AddTableauServer(server);
+            }
+            serversIndex.PrepareTableau(TemplateFiles.TABLEAU_INDEX, entry.Name);
+            AddFiles(hhp, entry);
+            return true;
+        }
+
+        /// <summary>
+        /// Each server of the server loader: its overview, and its information, settings and objects pages below it,
+        /// and the index of the servers.
+        /// </summary>
+        private bool DocumentSqlServers(DocOptions options, DocFiles files, ChmToc toc, ChmIndex index, ChmHhp hhp)
+        {
+            if (m_project.SqlServers.Count == 0)
+                return true;
+            ChmTocNode entry = toc.AddSource("SQL Servers", TemplateFiles.SQLSERVER_INDEX);
+            var serversIndex = new ChmPageIndex(files, options);
+            foreach (SqlServerInstance server in m_project.SqlServers)
+            {
+                Check();
+                server.RefreshConnection();
+                if (!files.InitSQLServerOutputDirectory(server.ServerInfo.ServerName))
+                    return false;
+                server.DocumentSQLServer(files, options, server.PrepareSQLServer(files, options, entry, index), index);
+                serversIndex.AddSqlServer(server);
+            }
+            serversIndex.PrepareSQLServer(TemplateFiles.SQLSERVER_INDEX, entry.Name);
+            AddFiles(hhp, entry);
+            return true;
+        }
+
+        /// <summary>
+        /// Lists an entry's page and the pages below it in the help project.
+        /// </summary>
+        private static void AddFiles(ChmHhp hhp, ChmTocNode entry)
+        {
+            hhp.AddFile(entry.File);
+            foreach (ChmTocNode child in entry.Childs.Values.Cast<ChmTocNode>())
+                AddFiles(hhp, child);
         }
 
         /// <summary>

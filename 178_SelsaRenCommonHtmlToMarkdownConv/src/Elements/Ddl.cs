@@ -11,7 +11,8 @@ namespace SelsaRen.Common.HtmlToMarkdownConverter.Elements
 
         /// <summary>
         /// Collects the span texts of the preformatted block; if that path through row, cell and
-        /// pre is missing, the indexer lookups throw and the font text is used instead.
+        /// pre is missing, the indexer lookups throw and the font text, or the cell's text, is used
+        /// instead.
         /// </summary>
         public Ddl(HtmlNode node)
         {
@@ -25,9 +26,11 @@ namespace SelsaRen.Common.HtmlToMarkdownConverter.Elements
             }
             catch (Exception)
             {
-                // This fallback path is not guarded, so a node lacking row, cell or font here
-                // makes the constructor throw.
-                m_text = new Text(node.ChildNodes[Html.TableRow].ChildNodes[Html.TableCell].ChildNodes[Html.Font])?.ToString();
+                // Without a preformatted block the font text is used, else the cell's own text (highlighted code
+                // whose lines end in breaks), a new line for each break.
+                HtmlNode cell = node.ChildNodes[Html.TableRow].ChildNodes[Html.TableCell];
+                m_text = cell.ChildNodes[Html.Font] != null ? new Text(cell.ChildNodes[Html.Font]).ToString()
+                    : string.Concat(cell.ChildNodes.Select(child => child.Name.Equals(Html.Br) ? Markdown.NewLine : HtmlEntity.DeEntitize(child.InnerText)));
             }
             AdjustText();
         }
