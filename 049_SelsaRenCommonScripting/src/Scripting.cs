@@ -687,7 +687,7 @@ namespace SelsaRen.Common.Scripting
         {
             return Array.FindAll(typeof(DbDescription).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance),
                 p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 &&
-                     (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string)));
+                     (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime)));
         }
 
         private Dictionary<string, ObjectsCollection> GetXmlCollections()

@@ -109,12 +109,12 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         }
 
         /// <summary>
-        /// The extended properties of the object as table rows of the page's section; empty when the section is
-        /// not chosen.
+        /// The object's description, as the overload without the flag gives it; empty when the page's extended
+        /// properties are not chosen.
         /// </summary>
         public string GetExtPropSqlObject(string extPropName, bool show)
         {
-            return show ? GetExtPropRows(m_obj, null, null) : string.Empty;
+            return show ? GetExtPropValue(m_obj, extPropName, null, null) : string.Empty;
         }
 
         /// <summary>
