@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using DevExpress.XtraEditors;
 using Newtonsoft.Json;
+using SelsaRen.Common.Logging;
+using SelsaRen.Common.Misc;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;
@@ -13,6 +15,7 @@ using SelsaRen.Common.SourceControl.Enums;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
 using SelsaRen.SourceControl.Domain;
 using SelsaRen.SourceControl.Domain.ActionCenter;
+using SelsaRen.SourceControl.Domain.Core;
 using SelsaRen.SourceControl.Domain.DatabaseLayer;
 using SelsaRen.SourceControl.Domain.Options;
 using SelsaRen.SourceControl.Domain.Options.ConvertOldOptions;
@@ -65,6 +68,32 @@ namespace SourceControl.Tests
 
             Assert.False(applied);
             Assert.False(string.IsNullOrEmpty(shown));
+        }
+
+        /// <summary>
+        /// The scripter opens the session's connection string, as 036 builds it (its "Trust Server Certificate" was
+        /// refused as a keyword before any connection): nothing listens on the server's port, so the failure it logs
+        /// is the server's, and no scripter comes back.
+        /// </summary>
+        [Fact]
+        public void TheScripterConnectsWithTheSessionsConnectionString()
+        {
+            ProductInfo.Instance.Initialize(SelsaRenProductId.SourceControl, new Version(1, 0));
+            var session = new MsSQLConnectionInfo("127.0.0.1,1", "Sales", true, null, null) { Timeout = 1 };
+            var logged = new List<string>();
+            Logger.MessageLoggedEventHandler log = (level, message) => logged.Add(message);
+            Logger.MessageLogged += log;
+            try
+            {
+                Assert.Null(Scripter.Instance.Get(session.ConnectionString));
+            }
+            finally
+            {
+                Logger.MessageLogged -= log;
+            }
+
+            Assert.Contains(logged, m => m.Contains("Type: System.Data.SqlClient.SqlException"));
+            Assert.DoesNotContain(logged, m => m.Contains("Keyword not supported"));
         }
 
         private LinkDatabaseInfo WorkingFolderLink()

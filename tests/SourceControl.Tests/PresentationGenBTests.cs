@@ -9,6 +9,7 @@ using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.SourceControl.Interfaces.NewImplementation;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
+using SelsaRen.Common.Misc;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SourceControl.Interfaces.Types;
@@ -107,8 +108,8 @@ namespace SourceControl.Tests
         /// details, and compared with the newer commit the diff's repository side holds the script the older commit
         /// left. It is built as the command builds it,
         /// without the command's wait window: under Mono that window, made on its own thread while the history window
-        /// makes its controls, can crash libgdiplus. The diff pane's database side is scripted from SQL Server, which is
-        /// not here: its messages are closed.
+        /// makes its controls, can crash libgdiplus. The diff pane's database side is scripted from SQL Server, which
+        /// nothing serves here: the pane has no database script, and no message is shown.
         /// </summary>
         [Fact]
         public void TheObjectHistoryWindowListsTheObjectsTwoCommits()
@@ -117,7 +118,7 @@ namespace SourceControl.Tests
             RunGit(m_root, "init", "--bare", "--initial-branch=master", remote);
             var link = new LinkDatabaseInfo
             {
-                DatabaseInfo = new DatabaseInfo { ServerAndDb = new ServerAndDb("srv", "Sales"), CurrentSession = new MsSQLConnectionInfo("srv", "Sales", true, null, null) },
+                DatabaseInfo = new DatabaseInfo { ServerAndDb = new ServerAndDb("srv", "Sales"), CurrentSession = new MsSQLConnectionInfo("127.0.0.1,1", "Sales", true, null, null) { Timeout = 1 } },
                 SourceControlConnectionInfo = new SourceControlConnectionInfo
                 {
                     SourceControlType = SCNativeType.GIT,
@@ -132,12 +133,17 @@ namespace SourceControl.Tests
             Assert.True(SourceControlDriver.Driver(link.SourceControlConnectionInfo).MapRepository());
             Commit(link, Path.Combine("Tables", "dbo.Orders.sql"), "CREATE TABLE dbo.Orders (a int)", "add orders");
             Commit(link, Path.Combine("Tables", "dbo.Orders.sql"), "CREATE TABLE dbo.Orders (a int, b int)", "add column b");
+            ProductInfo.Instance.Initialize(SelsaRenProductId.SourceControl, new Version(1, 0));
 
+            var shown = new List<string>();
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 foreach (var box in Application.OpenForms.OfType<XtraMessageBox.MessageBoxForm>().Where(f => f.Visible).ToList())
+                {
+                    shown.Add(box.MessageLabel.Text);
                     box.Close();
+                }
             };
             timer.Start();
             List<object> rows, olderRows;
@@ -159,6 +165,7 @@ namespace SourceControl.Tests
             }
             timer.Dispose();
 
+            Assert.Empty(shown);
             var listed = rows.OfType<Changeset>().ToList();
             Assert.Equal(new[] { "add column b", "add orders" }, listed.Select(c => c.CommitMessage.Trim()));
             Assert.All(listed, c => Assert.False(string.IsNullOrEmpty(c.Version) || string.IsNullOrEmpty(c.User)));

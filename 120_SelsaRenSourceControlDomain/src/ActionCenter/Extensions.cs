@@ -20,7 +20,7 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
         /// </summary>
         public static void FullReload(this Scripting scripter, string connectionString)
         {
-            using (var cn = new SqlConnection(connectionString))
+            using (var cn = new SqlConnection(ScripterUtility.ToScripterConnectionString(connectionString)))
             {
                 scripter.Init(cn);
                 scripter.Free();
@@ -38,7 +38,7 @@ namespace SelsaRen.SourceControl.Domain.ActionCenter
         /// </summary>
         public static void PartialReload(this Scripting scripter, string connectionString, IEnumerable<ISqlObject> objects)
         {
-            using (var cn = new SqlConnection(connectionString))
+            using (var cn = new SqlConnection(ScripterUtility.ToScripterConnectionString(connectionString)))
             {
                 scripter.Init(cn);
                 scripter.Free();

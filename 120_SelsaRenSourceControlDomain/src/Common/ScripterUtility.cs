@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
 using SelsaRen.Common.MsSQL.Db;
@@ -41,7 +42,7 @@ namespace SelsaRen.SourceControl.Domain.Common
         public static List<SQLObject> GetScripterObjectsList(MsSQLConnectionInfo session)
         {
             var scripter = new Scripting();
-            using (var connection = new SqlConnection(session.ConnectionString))
+            using (var connection = new SqlConnection(ToScripterConnectionString(session.ConnectionString)))
             {
                 scripter.Init(connection);
                 scripter.ReloadObjectsListLight();
@@ -51,6 +52,23 @@ namespace SelsaRen.SourceControl.Domain.Common
                 .Where(o => !o.IsSystemObject && !Framework.IsFrameworkObject(o.Owner, o.Name))
                 .Select(o => new SQLObject(o.ObjectClass, o.Owner ?? string.Empty, o.Name))
                 .ToList();
+        }
+
+        /// <summary>
+        /// The scripter reads over System.Data.SqlClient, which refuses the spaced keywords that 036's
+        /// Microsoft.Data.SqlClient builder writes (e.g. "Trust Server Certificate"); they go by the unspaced
+        /// names both clients read.
+        /// </summary>
+        public static string ToScripterConnectionString(string connectionString)
+        {
+            var built = new DbConnectionStringBuilder { ConnectionString = connectionString };
+            var builder = new SqlConnectionStringBuilder();
+            foreach (string key in built.Keys)
+            {
+                builder[builder.ContainsKey(key) ? key : key.Replace(" ", string.Empty)] = built[key];
+            }
+
+            return builder.ConnectionString;
         }
     }
 }

@@ -88,7 +88,7 @@ namespace SelsaRen.SourceControl.Domain.Core
 
         private Scripting CreateScripter(string connectionString)
         {
-            using (var connection = new SqlConnection(connectionString))
+            using (var connection = new SqlConnection(ScripterUtility.ToScripterConnectionString(connectionString)))
             {
                 try
                 {
@@ -113,7 +113,7 @@ namespace SelsaRen.SourceControl.Domain.Core
 
         /// <summary>
         /// Returns a path to a script file for the object at path: the newest static data file if
-        /// one exists, otherwise a freshly scripted temp file.
+        /// one exists, otherwise a freshly scripted temp file (null when the database cannot be scripted).
         /// </summary>
         public static string ScriptDbObject(string path, LinkDatabaseInfo databaseInfo, string connectionString)
         {
@@ -139,6 +139,11 @@ namespace SelsaRen.SourceControl.Domain.Core
                 {
                     return lastStaticFile;
                 }
+            }
+
+            if (scripter == null)
+            {
+                return null;
             }
 
             // Always the same file name, so each call overwrites the previous script.
