@@ -187,6 +187,11 @@ namespace SelsaRen.Common.Scripting
         public bool Init(IMetadataSource metadataSource)
         {
             Free();
+            if (m_metadataSource != null)
+            {
+                m_metadataSource.OnCheckCancel -= CheckCancel;
+                m_metadataSource.CloseConnection();
+            }
             m_metadataSource = metadataSource;
             m_metadataSource.FormatProvider = m_formatProvider;
             m_metadataSource.UseDecrypt = m_useDecry;
@@ -216,13 +221,6 @@ namespace SelsaRen.Common.Scripting
                 rowSubObjects, objectsById, members, types, externalDataSourcesById, externalFileFormatsById })
                 collection.Clear();
             m_errors.Clear();
-            if (m_metadataSource != null)
-            {
-                m_metadataSource.OnCheckCancel -= CheckCancel;
-                m_metadataSource.CloseConnection();
-            }
-            m_metadataSource = null;
-            m_loader = null;
         }
 
         public bool ReloadObjectsList()

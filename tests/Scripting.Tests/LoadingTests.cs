@@ -44,6 +44,18 @@ namespace Scripting.Tests
         }
 
         [Fact]
+        public void FreeEmptiesTheModelAndAReloadFillsItAgainFromTheSameSource()
+        {
+            // 120's action center and 181's live database call Init, then Free, then Reload
+            var scripting = Load(130);
+            scripting.Free();
+            Assert.Null(scripting.GetObject(SqlObjClass.Table, "dbo", "Orders"));
+
+            scripting.Reload();
+            Assert.NotNull(scripting.GetObject(SqlObjClass.Table, "dbo", "Orders"));
+        }
+
+        [Fact]
         public void MetadataOfAnEmptyCatalogLoadsForEachVersion()
         {
             foreach (int version in new[] { 90, 100, 110, 120, 130 })
