@@ -680,6 +680,26 @@ namespace SelsaRen.Common.Scripting
                         objects[obj.Key] = obj;
                     }
                 }
+                // the other table of a key and of its reference, and a full-text index's key index, are stored by id only; a
+                // reference is keyed by its referencing table, so it enters References once that is known
+                foreach (SqlObject obj in topObjects)
+                {
+                    SqlTable table = obj as SqlTable;
+                    if (table != null)
+                    {
+                        foreach (SqlForeignKey key in table.ForeignKeys)
+                            key.RefTable = GetTopObjectById(key.RefTableId);
+                        foreach (SqlReference reference in table.ReferencesById)
+                        {
+                            reference.FKTable = GetTopObjectById(reference.FKTableId);
+                            reference.RebuildKey();
+                            table.References.Add(reference);
+                        }
+                    }
+                    IFulltextIndexedObject indexed = obj as IFulltextIndexedObject;
+                    if (indexed != null && indexed.FulltextIndex != null && obj is IIndexedObject)
+                        indexed.FulltextIndex.UniqueIndex = ((IIndexedObject)obj).GetIndexedMemberById(indexed.FulltextIndex.UniqueIndexId);
+                }
             }
         }
 

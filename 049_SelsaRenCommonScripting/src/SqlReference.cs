@@ -9,7 +9,7 @@ namespace SelsaRen.Common.Scripting
 
 	/// <summary>
 	/// Foreign key constraint. RefTable is the owning Parent; FKTable is the referencing table,
-	/// held here or known only by FKTableId after loading.
+	/// held here (a snapshot's load looks it up by FKTableId).
 	/// </summary>
 	public class SqlReference : SqlConstraint
 	{

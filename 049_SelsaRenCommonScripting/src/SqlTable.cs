@@ -190,8 +190,8 @@ namespace SelsaRen.Common.Scripting
 			result.Formater = Formater;
 			result.Parent = this;
 			result.FromXml(xmlReader);
-			// Unlike the other loaders, this adds only to referencesById, not to References, which
-			// the XML reader itself fills.
+			// Unlike the other loaders, this adds only to referencesById: the key in References holds
+			// the referencing table, which Scripting.AsXml looks up once the snapshot is loaded.
 			referencesById.Add(result.Id, result);
 			return result;
 		}
