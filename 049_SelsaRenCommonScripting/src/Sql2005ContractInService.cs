@@ -5,7 +5,7 @@ namespace SelsaRen.Common.Scripting
    /// <summary>
    /// One contract in a service, serialized through the column-style IndexColumn element.
    /// </summary>
-   public class Sql2005ContractInService : ITopObjectColumn
+   public class Sql2005ContractInService : ITopObjectColumn, IXmlSerializable
    {
       #region Internal fields
 

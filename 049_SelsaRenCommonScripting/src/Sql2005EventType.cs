@@ -7,7 +7,7 @@ namespace SelsaRen.Common.Scripting
    /// One event type in an event notification list; the first and last flags are written out for
    /// XML round-tripping.
    /// </summary>
-   public class Sql2005EventType : ITopObjectColumn
+   public class Sql2005EventType : ITopObjectColumn, IXmlSerializable
    {
       #region Properties
       private int m_columnId = 0;

@@ -4,7 +4,7 @@ using System.Xml;
 
 namespace SelsaRen.Common.Scripting {
     /// <summary> Sql2005MessageTypeInContract </summary>
-    public class Sql2005MessageTypeInContract : IColumn {
+    public class Sql2005MessageTypeInContract : IColumn, IXmlSerializable {
         #region Constructors
 
         /// <summary>

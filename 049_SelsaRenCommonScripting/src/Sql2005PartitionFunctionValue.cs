@@ -3,7 +3,7 @@ using System.Xml;
 
 namespace SelsaRen.Common.Scripting {
     /// <summary> The definition of the partition parameter for SQL 2005 </summary>
-    public class Sql2005PartitionFunctionValue : IColumn {
+    public class Sql2005PartitionFunctionValue : IColumn, IXmlSerializable {
         #region Constructors
 
         /// <summary>

@@ -6,7 +6,7 @@ namespace SelsaRen.Common.Scripting
 	/// One column of an index, with its position (KeyNo) and sort order; persisted as an XML
 	/// element with attributes.
 	/// </summary>
-	public class SqlIndexColumn : ISqlIndexColumn
+	public class SqlIndexColumn : ISqlIndexColumn, IXmlSerializable
     {
         private int columnId;
         private int keyNo;
