@@ -152,7 +152,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 
 			// Passes whether the list is empty, so the template can pick between the list block
 			// and the empty-list block.
-			HtmlHelper.SelectBlock(content, "SQL_AGENTS", total == 0);
+			HtmlHelper.SelectBlock(content, "SQL AGENTS", total == 0);
 
 			content.Replace("<!--SQL_AGENTS_LIST-->", logins.ToString());
 			content.Replace("<!--TOTAL_ROWS-->", total.ToString());
@@ -325,8 +325,6 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 				total++;
 			}
 
-			// This block name has a space while Documenting uses "SQL_AGENTS", so the two methods
-			// select different template blocks.
 			HtmlHelper.SelectBlock(content, "SQL AGENTS", total == 0);
 
 			content.Replace("<!--SQL_AGENTS_LIST-->", ssrsRows.ToString());
