@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
 using SelsaRen.Common.Documenter.Classes;
-using SelsaRen.Common.Documenter.Classes.Console;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Scripting;
 using Xunit;
@@ -51,15 +49,9 @@ namespace Documenter.Tests
 			project.Save(Path.Combine(m_folder, "Sales.axdoc"));
 
 			// balanced: with extended properties and data models
-			string program = Path.Combine(Path.GetDirectoryName(typeof(DocConsole).Assembly.Location), "SelsaRen.Common.DocumenterConsole.exe");
-			var start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"/pr:{1}\" \"/dbsnp:{2}\" /ot:Html /on:Sales \"/od:{3}\" /op:balanced", program,
-				Path.Combine(m_folder, "Sales.axdoc"), Path.Combine(m_folder, "Sales.axsnp"), Path.Combine(m_folder, "out"))) { UseShellExecute = false, RedirectStandardOutput = true };
-			start.EnvironmentVariables["MONO_IOMAP"] = "all";
-			using (Process process = Process.Start(start))
-			{
-				string output = process.StandardOutput.ReadToEnd();
-				Assert.True(process.WaitForExit(120000) && process.ExitCode == 0, output);
-			}
+			int code = HtmlRunTests.Start(out string output, string.Format("\"/pr:{0}\" \"/dbsnp:{1}\" /ot:Html /on:Sales \"/od:{2}\" /op:balanced",
+				Path.Combine(m_folder, "Sales.axdoc"), Path.Combine(m_folder, "Sales.axsnp"), Path.Combine(m_folder, "out")));
+			Assert.True(code == 0, output);
 
 			string database = Path.Combine(m_folder, "out", "Sales", "DbEngine", "localhost", "Sales");
 			string page = File.ReadAllText(Path.Combine(database, "Tables", "dbo.Invoices.htm"));

@@ -58,7 +58,10 @@ namespace Documenter.Tests
 				Path.Combine(m_folder, snapshot), Path.Combine(m_folder, "out"), Path.Combine(m_folder, "work"), Path.Combine(m_folder, "Sales.axdoc"), type, more));
 		}
 
-		private static int Start(out string output, string arguments)
+		/// <summary>
+		/// Runs the console program, as its README start runs it, with the given switches.
+		/// </summary>
+		internal static int Start(out string output, string arguments)
 		{
 			string program = Path.Combine(Path.GetDirectoryName(typeof(DocConsole).Assembly.Location), "SelsaRen.Common.DocumenterConsole.exe");
 			var start = new ProcessStartInfo("mono", "\"" + program + "\" " + arguments)

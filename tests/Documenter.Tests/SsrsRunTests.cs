@@ -1,10 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
-using SelsaRen.Common.Documenter.Classes.Console;
 using Xunit;
 
 namespace Documenter.Tests
@@ -41,21 +38,9 @@ namespace Documenter.Tests
 
 		private string Run(string type)
 		{
-			string program = Path.Combine(Path.GetDirectoryName(typeof(DocConsole).Assembly.Location), "SelsaRen.Common.DocumenterConsole.exe");
-			var start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"/rsff:{1}\" \"/rsff:{2}\" /rsd:Default /ot:{3} /on:Reports \"/od:{4}\"", program,
-				Path.Combine(m_folder, "StockReport.rdl"), Path.Combine(m_folder, "SalesReport.rdl"), type, Path.Combine(m_folder, "out")))
-			{
-				UseShellExecute = false,
-				RedirectStandardOutput = true,
-			};
-			start.EnvironmentVariables["MONO_IOMAP"] = "all";
-			start.EnvironmentVariables.Remove("DISPLAY");
-			using (Process process = Process.Start(start))
-			{
-				Task<string> read = process.StandardOutput.ReadToEndAsync();
-				Assert.True(process.WaitForExit(120000), read.Result);
-				Assert.True(process.ExitCode == 0, read.Result);
-			}
+			int code = HtmlRunTests.Start(out string output, string.Format("\"/rsff:{0}\" \"/rsff:{1}\" /rsd:Default /ot:{2} /on:Reports \"/od:{3}\"",
+				Path.Combine(m_folder, "StockReport.rdl"), Path.Combine(m_folder, "SalesReport.rdl"), type, Path.Combine(m_folder, "out")));
+			Assert.True(code == 0, output);
 			return Path.Combine(m_folder, "out", "Reports");
 		}
 

@@ -114,7 +114,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         /// </summary>
         public string GetExtPropSqlObject(string extPropName, bool show)
         {
-            return show ? GetExtPropValue(m_obj, extPropName, null, null) : string.Empty;
+            return show ? GetExtPropSqlObject(extPropName) : string.Empty;
         }
 
         /// <summary>
