@@ -143,8 +143,9 @@ namespace Defrag.Tests
 		public async Task NewPolicy_TabsWriteThresholdsAndScheduleToThePolicyAndShowThemAgain()
 		{
 			// The console's screens run on one thread: the schedule tab's delayed fill is posted to it, and WaitForScheduleTab
-			// runs it there (without a context it ran on a pool thread; posted to the WinForms context Mono installs with each
-			// new control, it was now and then never delivered). Set after the controls are made, which replace it.
+			// runs it there (without a context it ran on a pool thread; Mono installs a WinForms context with each new control,
+			// and that context posts to the thread that first used it, which may be another test's). Set after the last
+			// control is made (the thresholds tab makes some when given the view model), which would replace it.
 			SynchronizationContext previousContext = SynchronizationContext.Current;
 			try
 			{
@@ -187,8 +188,8 @@ namespace Defrag.Tests
 				using (var schedule = new ScheduleTab())
 				{
 					var stored = new PolicyViewModel(policy);
-					SynchronizationContext.SetSynchronizationContext(new ScreenThreadContext());
 					thresholds.SetViewModel(stored);
+					SynchronizationContext.SetSynchronizationContext(new ScreenThreadContext());
 					schedule.SetViewModel(stored);
 					WaitForScheduleTab(() => schedule.Controls.OfType<AxSchedule>().Single().GetSchedule() is WeeklySchedule);
 
