@@ -127,6 +127,41 @@ namespace Documenter.Tests
 		}
 
 		[Fact]
+		public void PagesAtEveryDepthLoadTheUsersStyleSheetAndTheScriptFromTheOutputRoot()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "mine.css"), "body { color: teal; }");
+			string report = Path.Combine(m_folder, "Invoices.rdl");
+			File.WriteAllText(report, "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
+				"<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2010/01/reportdefinition\">" +
+				"<ReportSections><ReportSection><Body><ReportItems /><Height>2in</Height></Body><Width>6.5in</Width><Page /></ReportSection></ReportSections></Report>");
+			Assert.True(Run(out string output, more: string.Format(" \"/sf:{0}\" \"/rsff:{1}\"", Path.Combine(m_folder, "mine.css"), report)) == 0, output);
+
+			string root = Path.Combine(m_folder, "out", "Sales");
+			Assert.Equal("body { color: teal; }", File.ReadAllText(Path.Combine(root, "style.css")));
+			foreach (string page in new[] { Path.Combine(root, "snp_index.htm"), Path.Combine(root, "DbEngine", "localhost", "Sales", "Tables", "dbo.Invoices.htm"),
+				Path.Combine(root, "SSRS", "0.Invoices.rdl.htm") })
+			{
+				Assert.Contains(Path.Combine(root, "style.css"), Targets(page));
+				Assert.Contains(Path.Combine(root, "script.js"), Targets(page));
+			}
+		}
+
+		[Fact]
+		public void CollapsibleSectionsOfATablePageAreCollapsedByTheRootScript()
+		{
+			Assert.True(Run(out string output, more: " /cs:Default /sc:Default") == 0, output);
+
+			string root = Path.Combine(m_folder, "out", "Sales");
+			string table = Path.Combine(root, "DbEngine", "localhost", "Sales", "Tables", "dbo.Invoices.htm");
+			string page = File.ReadAllText(table);
+			Assert.Contains("<a href=\"#\" onclick=\"return ExpandCollapse(this, 'columns');\">", page);
+			Assert.Contains("<div class=\"Section\" id=\"columns\">\n<div class=\"section\"><table class=\"Table\">", page);
+			Assert.Contains("<img id=\"collapseImage\"", page);
+			Assert.Contains(Path.Combine(root, "script.js"), Targets(table));
+			Assert.Contains("ExpandCollapseAll(collapseImage.src);", File.ReadAllText(Path.Combine(root, "script.js")));
+		}
+
+		[Fact]
 		public void TheDatabaseOverviewHoldsTheSnapshotsProperties()
 		{
 			Assert.True(Run(out string output) == 0, output);

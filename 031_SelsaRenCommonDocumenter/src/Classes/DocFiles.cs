@@ -2281,6 +2281,8 @@ namespace SelsaRen.Common.Documenter.Classes
                 content = content.Replace(@"<!--TOPCONTENT-->", GetTopBottomContent(m_options.CopyrightAuthor, m_options.TopContent, tagsValues));
                 content = content.Replace(@"<!--BOTTOMCONTENT-->", GetTopBottomContent(m_options.CopyrightAuthor, m_options.BottomContent, tagsValues));
                 content = content.Replace(@"<!--COPYRIGHT-->", m_copyright);
+                // the style sheet, script and images lie in the output root: one level up for each folder the page is in
+                content = content.Replace(@"<!--PATH_ROOT-->", string.Concat(Enumerable.Repeat("../", CleanFileNameOfSpecialChars(fileName).Trim('\\').Count(c => c == '\\'))));
 
                 wrkFile.Write(content);
                 wrkFile.Close();

@@ -57,6 +57,8 @@ namespace SelsaRen.Common.Documenter.Classes
         {
             DocOptions options = m_project.Options;
             var files = new DocFiles(options);
+            // the page templates are read with the run's options (their sections made collapsible or not)
+            Templates.Files = files;
             var index = new ChmIndex(files);
             var glossary = new Glossary(files, options);
             var toc = new ChmToc();
