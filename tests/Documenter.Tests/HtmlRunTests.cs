@@ -127,6 +127,17 @@ namespace Documenter.Tests
 		}
 
 		[Fact]
+		public void TheDataModelPageCarriesThePageFrameAndTheCopyright()
+		{
+			Assert.True(Run(out string output, more: " /op:balanced \"/ct:Written by the stock office\"") == 0, output);
+
+			string page = File.ReadAllText(Path.Combine(m_folder, "out", "Sales", "DbEngine", "localhost", "Sales", "Tables", "dbo.Invoices_dm.htm"));
+			Assert.Contains("Written by the stock office", page);
+			Assert.DoesNotContain("<!--COPYRIGHT-->", page);
+			Assert.DoesNotContain("<!--TOPCONTENT-->", page);
+		}
+
+		[Fact]
 		public void TheDatabaseOverviewHoldsTheSnapshotsProperties()
 		{
 			Assert.True(Run(out string output) == 0, output);

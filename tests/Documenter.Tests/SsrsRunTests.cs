@@ -72,6 +72,21 @@ namespace Documenter.Tests
 		}
 
 		[Fact]
+		public void AReportPageLinksItsDataSetsAndItsDataSources()
+		{
+			string report = Assert.Single(Directory.GetFiles(Path.Combine(Run("Html"), "SSRS"), "*.StockReport.rdl.htm"));
+
+			string Follow(string label)
+			{
+				Match link = Regex.Match(File.ReadAllText(report), "<a href=\"([^\"]+)\">" + label + "</a>: 1<");
+				Assert.True(link.Success, label + " in " + report);
+				return File.ReadAllText(Path.Combine(Path.GetDirectoryName(report), link.Groups[1].Value));
+			}
+			Assert.Contains(">Stock</A>", Follow("Data sets"));
+			Assert.Contains(">Main</A>", Follow("Data sources"));
+		}
+
+		[Fact]
 		public void TheMarkdownRunConvertsTheReportsPages()
 		{
 			string root = Run("Markdown");

@@ -18,17 +18,17 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
         private const int LineHeight = 16;
         private const int Gap = 40;
 
-        public static void CreateImage(SqlTable table, string resultPath, string path, string url, StringBuilder template)
+        public static void CreateImage(SqlTable table, DocFiles files, string path, string url, StringBuilder template, TopBottomContent topBottomContent)
         {
             if (table == null)
                 return;
-            string imageFile = Path.Combine(resultPath, path + ".png").Replace('\\', Path.DirectorySeparatorChar);
+            string imageFile = Path.Combine(files.ResultPath, path + ".png").Replace('\\', Path.DirectorySeparatorChar);
             Directory.CreateDirectory(Path.GetDirectoryName(imageFile));
             CreateImage(table, imageFile);
 
             template.Replace("<!--TABLE_NAME-->", table.Name);
             template.Replace("<!--DATA_MODEL_IMAGE-->", "<img src=\"" + Path.GetFileName(url) + ".png\" alt=\"" + table.Name + "\">");
-            File.WriteAllText(Path.Combine(resultPath, path + ".htm"), template.ToString(), Encoding.UTF8);
+            files.WriteResultFile(path + ".htm", template.ToString(), topBottomContent);
         }
 
         /// <summary>The picture alone, as a PNG in the given file; false when there is no table.</summary>

@@ -1088,7 +1088,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             string refer = GetRefer(true, "_dm");
             string returnPath = "../../../../" + GetRefer(true, "_dm") + ".htm";
             StringBuilder template = new StringBuilder(Templates.Instance["dm.htm"]);
-            ImageCreator.CreateImage(table, files.ResultPath, xmlPath, refer, template);
+            ImageCreator.CreateImage(table, files, xmlPath, refer, template, new TopBottomContent(m_database.DatabaseInfo.ServerName,
+                m_database.DatabaseInfo.DatabaseName, SqlObjectUtil.GetObjectTypeString(Type), Owner, Name));
             content.Replace("<!--DATA_MODEL_REF-->", returnPath);
         }
 

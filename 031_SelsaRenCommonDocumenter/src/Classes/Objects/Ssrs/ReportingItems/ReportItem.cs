@@ -78,8 +78,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems
         public override void Document(DocFiles files, DocOptions docOptions,
             StatusReporting statusReporting, ChmTocNode parentNode, ChmIndex index)
         {
-            // The template's <!--...--> markers are replaced one by one. Any marker whose section
-            // is switched off in the options is left in the output as an HTML comment.
+            // The template's <!--...--> markers are replaced one by one. A part whose section is
+            // switched off in the options writes no page, so its link is cut from the report page.
             StringBuilder content = new StringBuilder(Templates.Instance["ssrs_report.htm"]);
 
             //images folder
@@ -145,6 +145,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems
                 content.Replace("<!--HREF_FOOTERITEMS-->", PageFooter.Url.Split('/')[1]);
                 content.Replace("<!--TOTAL_FOOTERITEMS-->", "1");
             }
+
+            foreach (string part in new[] { "PARAMETERS", "EMBEDEDIMAGES", "DATASOURCES", "DATASETS", "HEADERITEMS", "BODYITEMS", "FOOTERITEMS" })
+                HtmlHelper.DisableBlock(content, part, content.ToString().Contains("<!--HREF_" + part + "-->"));
 
             // All five top and bottom fragments are empty, so the page is written with no extra
             // content above or below the template.
@@ -342,7 +345,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems
             StatusReporting statusReporting, ChmTocNode parentNode, ChmIndex index)
         {
             // The option is spelled Parametars. When it is off, no parameters index is written and
-            // the report page's HREF/TOTAL_PARAMETERS markers stay in place.
+            // the report page's parameters link is cut.
             if (!docOptions.SsrsOptions.Parametars)
                 return;
 
