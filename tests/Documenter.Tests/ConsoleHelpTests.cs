@@ -16,5 +16,12 @@ namespace Documenter.Tests
 			Assert.NotEqual(0, HtmlRunTests.Start(out string output, "\"/sf:" + sheet + "\" /ot:Html"));
 			Assert.Contains(sheet, output);
 		}
+
+		[Fact]
+		public void AServerEngineTypeSumThatIsNoNumberNamesItsOwnSwitch()
+		{
+			Assert.NotEqual(0, HtmlRunTests.Start(out string output, "/set:abc /ot:Html \"/od:" + Path.GetTempPath() + "\""));
+			Assert.Contains("bitwise constant /set ", output);
+		}
 	}
 }

@@ -203,7 +203,7 @@ namespace SelsaRen.Common.Documenter.Classes.Console.CliProcess
                 {
                     throw new CliException((int)DocConsoleExitCodes.InvalidSwitchValue,
                                                             String.Format(CultureInfo.CurrentCulture,
-                                                            Properties.CliStrings.SwitchValueShouldBeBitwiseConstant, m_cliSwitches.SwitchBitwise.DisplayName));
+                                                            Properties.CliStrings.SwitchValueShouldBeBitwiseConstant, m_cliSwitches.SwitchBitwiseSqlServerEngine.DisplayName));
                 }
 
                 m_project.LoadServerEngineBitwise(engineBitwise);
