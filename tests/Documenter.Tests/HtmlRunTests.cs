@@ -131,9 +131,7 @@ namespace Documenter.Tests
 		{
 			File.WriteAllText(Path.Combine(m_folder, "mine.css"), "body { color: teal; }");
 			string report = Path.Combine(m_folder, "Invoices.rdl");
-			File.WriteAllText(report, "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
-				"<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2010/01/reportdefinition\">" +
-				"<ReportSections><ReportSection><Body><ReportItems /><Height>2in</Height></Body><Width>6.5in</Width><Page /></ReportSection></ReportSections></Report>");
+			File.WriteAllText(report, string.Format(SsrsRunTests.Rdl, "Invoices", "Total"));
 			Assert.True(Run(out string output, more: string.Format(" \"/sf:{0}\" \"/rsff:{1}\"", Path.Combine(m_folder, "mine.css"), report)) == 0, output);
 
 			string root = Path.Combine(m_folder, "out", "Sales");

@@ -12,7 +12,7 @@ namespace Documenter.Tests
 	/// </summary>
 	public class SsrsRunTests : IDisposable
 	{
-		private const string Rdl =
+		internal const string Rdl =
 			"<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
 			"<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2010/01/reportdefinition\"><Description>{0} by warehouse</Description>" +
 			"<DataSources><DataSource Name=\"Main\"><DataSourceReference>Main</DataSourceReference></DataSource></DataSources>" +
