@@ -2270,7 +2270,8 @@ namespace SelsaRen.Common.Documenter.Classes
         {
             // Only '/', ':', '|', '?' and '*' are stripped. Backslashes are kept so that fileName
             // can hold subfolders under ResultPath.
-            var path = ResultPath + @"\" + CleanFileNameOfSpecialChars(fileName);
+            var cleanName = CleanFileNameOfSpecialChars(fileName);
+            var path = ResultPath + @"\" + cleanName;
 
             try
             {
@@ -2282,7 +2283,7 @@ namespace SelsaRen.Common.Documenter.Classes
                 content = content.Replace(@"<!--BOTTOMCONTENT-->", GetTopBottomContent(m_options.CopyrightAuthor, m_options.BottomContent, tagsValues));
                 content = content.Replace(@"<!--COPYRIGHT-->", m_copyright);
                 // the style sheet, script and images lie in the output root: one level up for each folder the page is in
-                content = content.Replace(@"<!--PATH_ROOT-->", string.Concat(Enumerable.Repeat("../", CleanFileNameOfSpecialChars(fileName).Trim('\\').Count(c => c == '\\'))));
+                content = content.Replace(@"<!--PATH_ROOT-->", string.Concat(Enumerable.Repeat("../", cleanName.Trim('\\').Count(c => c == '\\'))));
 
                 wrkFile.Write(content);
                 wrkFile.Close();

@@ -146,8 +146,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems
                 content.Replace("<!--TOTAL_FOOTERITEMS-->", "1");
             }
 
+            string page = content.ToString();
             foreach (string part in new[] { "PARAMETERS", "EMBEDEDIMAGES", "DATASOURCES", "DATASETS", "HEADERITEMS", "BODYITEMS", "FOOTERITEMS" })
-                HtmlHelper.DisableBlock(content, part, content.ToString().Contains("<!--HREF_" + part + "-->"));
+                HtmlHelper.DisableBlock(content, part, page.Contains("<!--HREF_" + part + "-->"));
 
             // All five top and bottom fragments are empty, so the page is written with no extra
             // content above or below the template.
