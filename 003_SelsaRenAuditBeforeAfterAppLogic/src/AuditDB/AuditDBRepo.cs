@@ -63,11 +63,13 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic.AuditDB
                     m_AuditDB.Database.ExecuteSqlCommand(
                         "exec AddTriggerChangeTracking @DatabaseName, @TriggerName, @TriggerSchema, @TriggerLastChanged",
                         paramDatabaseName, paramTriggerName, paramTriggerSchema, paramTriggerLastChanged);
+                    dbContextTransaction.Commit();
                 }
 
-                finally
+                catch
                 {
-                    dbContextTransaction.Commit();
+                    dbContextTransaction.Rollback();
+                    throw;
                 }
             }
 
@@ -188,11 +190,13 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic.AuditDB
                     m_AuditDB.Database.ExecuteSqlCommand(
                        "exec RemoveTriggerChangeTracking @DatabaseName, @TriggerName, @TriggerSchema",
                        paramDatabaseName, paramTriggerName, paramTriggerSchema);
+                    dbContextTransaction.Commit();
                 }
 
-                finally
+                catch
                 {
-                    dbContextTransaction.Commit();
+                    dbContextTransaction.Rollback();
+                    throw;
                 }
             }
         }
