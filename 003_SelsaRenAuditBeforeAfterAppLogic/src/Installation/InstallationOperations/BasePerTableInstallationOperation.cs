@@ -23,9 +23,9 @@ namespace SelsaRen.Audit.BeforeAfter.AppLogic.Installation.InstallationOperation
             // One pass for each distinct table and schema pair in this database.
             foreach (var tab in auditConfigs.Where(ac => ac.DBName == m_databaseName).Select(ac => new { ac.TableName, ac.Schema }).Distinct())
             {
-                // Change types are not filtered by database, so same-named tables in other
-                // databases add their types here.
-                var rawChangeTypes = auditConfigs.Where(op => op.TableName == tab.TableName && op.Schema == tab.Schema).Select(op => op.ChangeType);
+                // Change types are filtered by database, so same-named tables in other
+                // databases do not add their types here.
+                var rawChangeTypes = auditConfigs.Where(op => op.DBName == m_databaseName && op.TableName == tab.TableName && op.Schema == tab.Schema).Select(op => op.ChangeType);
                 List<TableChangeType> operationsToAudit = new List<TableChangeType>();
                 foreach (string dbOper in rawChangeTypes.Distinct())
                 {
