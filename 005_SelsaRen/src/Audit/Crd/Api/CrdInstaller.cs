@@ -98,7 +98,14 @@ namespace SelsaRen.Audit.Crd.Api
             // newest schema step.
             if (UpgradeDatabase(connectionString, true))
             {
-              UpgradeAllArchives(connectionString);
+              try
+              {
+                UpgradeAllArchives(connectionString);
+              }
+              catch (Exception ex)
+              {
+                Logger.Exception(ex);
+              }
               return CrdInstallationStatus.UpgradedInPlace;
             }
             else
