@@ -205,7 +205,7 @@ namespace SelsaRen.Audit.Crd.Api.FluentApi
 
             return ExecuteCommand<IEnumerable<T>>(cmd, (command) =>
             {
-                return this.ReadEntites(command);
+                return this.ReadEntites(command).ToList();
             });
         }
 
@@ -446,6 +446,10 @@ namespace SelsaRen.Audit.Crd.Api.FluentApi
             // includes SurrogateId, and Id is always placed first.
             if (OutputColumns == null || OutputColumns.Count() == 0)
             {
+                if (justId)
+                {
+                    return IdKey;
+                }
                 StringBuilder columns = new StringBuilder();
 
                 if (m_complyTable.IsUpdatable)
@@ -464,7 +468,7 @@ namespace SelsaRen.Audit.Crd.Api.FluentApi
                     {
                         columns.Append(", ");
 
-                        if (column.IsEncrypted)
+                        if (column.IsEncrypted && isInnerQuery)
                         {
                             // Decrypted values are aliased back to the plain column name so they
                             // map to the property.
@@ -530,9 +534,9 @@ namespace SelsaRen.Audit.Crd.Api.FluentApi
             }
             else if (m_complyTable.IsDeletable)
             {
-                // A non-updatable table has one row per Id, so filtering out rows whose Deleted
-                // flag is set is enough.
-                query.Append(String.Format(" INNER JOIN (SELECT Id AS CID FROM {0} WHERE Deleted = 0) AS deleted ON deleted.CID = source.ID", table));
+                // A delete on a non-updatable table adds a row with the same Id, so an Id is
+                // dropped once any of its rows has Deleted = 1.
+                query.Append(String.Format(" INNER JOIN (SELECT Id AS CID FROM {0} GROUP BY Id HAVING MAX(CASE WHEN Deleted = 1 THEN 1 ELSE 0 END) = 0) AS deleted ON deleted.CID = source.ID", table));
             }
 
             return query.ToString();
@@ -879,7 +883,10 @@ namespace SelsaRen.Audit.Crd.Api.FluentApi
                     // The scalar is either the Id returned by OUTPUT inserted.Id or the value of
                     // SCOPE_IDENTITY(), depending on the identity column type.
                     var id = cmd.ExecuteScalar();
-                    item.Item.ObjectID = Convert.ToInt64(id);
+                    if (!(id is Guid))
+                    {
+                        item.Item.ObjectID = Convert.ToInt64(id);
+                    }
                 }
                 else
                 {
@@ -1048,6 +1055,7 @@ namespace SelsaRen.Audit.Crd.Api.FluentApi
         public void Reset()
         {
             m_filters.Clear();
+            m_needsReset = true;
         }
 
         #endregion
@@ -1144,6 +1152,7 @@ namespace SelsaRen.Audit.Crd.Api.FluentApi
             m_entityTableFilter = new EntitySetTableFilter();
             m_entityTableFilter.From = from;
             m_entityTableFilter.To = to;
+            m_needsReset = true;
         }
 
         public void Clear()
