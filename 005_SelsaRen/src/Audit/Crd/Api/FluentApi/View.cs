@@ -157,6 +157,11 @@ namespace SelsaRen.Audit.Crd.Api.FluentApi
         /// <returns> Collection of entities</returns>
         public IEnumerable<T> GetReader()
         {
+            if (!m_initialized)
+            {
+                ((IEntitySet)m_entites).InitializeEntitySet(m_connection, m_transaction, m_connectionString);
+                m_initialized = true;
+            }
             return m_entites.GetReader();
         }
 
