@@ -100,6 +100,9 @@ namespace SelsaRen.Comply.Gui.Alerting.AlertEditor
             {
                 m_selectedIndex = value;
                 OnPropertyChanged(p => p.SelectedIndex);
+                OnPropertyChanged(p => p.VisibilityNextButton);
+                OnPropertyChanged(p => p.VisibilityOkButton);
+                OnPropertyChanged(p => p.VisibilityPreviousButton);
             }
         }
 
