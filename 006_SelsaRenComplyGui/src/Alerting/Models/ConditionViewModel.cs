@@ -90,7 +90,15 @@ namespace SelsaRen.Comply.Gui.Alerting.Models
             get { return m_values; }
             set
             {
+                if (m_values != null)
+                {
+                    m_values.CollectionChanged -= ValuesOnCollectionChanged;
+                }
                 m_values = value; 
+                if (m_values != null)
+                {
+                    m_values.CollectionChanged += ValuesOnCollectionChanged;
+                }
                 Condition.Values = Values.ToList();
                 ValidateCondition();
 
