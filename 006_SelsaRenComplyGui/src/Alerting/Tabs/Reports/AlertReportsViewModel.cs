@@ -31,6 +31,7 @@ namespace SelsaRen.Comply.Gui.Alerting.Tabs.Reports
         /// </summary>
         private static readonly object collectionLocker = new object();
         private bool m_isFetchingFromDatabase;
+        private int m_fetchVersion;
         /// <summary>
         /// Pages are 1-based; the pager buttons and the setter's lower bound both assume page 1 is
         /// first.
@@ -350,9 +351,16 @@ namespace SelsaRen.Comply.Gui.Alerting.Tabs.Reports
         {
             IsFetchingFromDatabase = true;
 
+            int fetchVersion = System.Threading.Interlocked.Increment(ref m_fetchVersion);
+
             // The blocking send runs on a worker thread so the UI stays responsive; the server
             // filter is read when that lambda runs.
             var response = await Task.Run(() => CommunicationModel.SendMessage(new CommRequestAlertReports(pageIndex, pageSize, SelectedServers.Select(p => p.InstanceId)), 30000));
+
+            if (fetchVersion != System.Threading.Volatile.Read(ref m_fetchVersion))
+            {
+                return;
+            }
 
             if (response.Success)
             {
@@ -428,7 +436,7 @@ namespace SelsaRen.Comply.Gui.Alerting.Tabs.Reports
             // too, but HasReports is then false.
             if (HasReports && SelectionType == SelectionType.None)
             {
-                SelectedReports.Add(m_alertReports[0]);
+                SelectedReports = new ObservableCollection<AlertReportViewModel> { m_alertReports[0] };
             }
         }
 
