@@ -176,9 +176,8 @@ namespace SelsaRen.Comply.Gui
 
                 singleSelectionListView.ItemsSource = _source;
 
-                // Compared with ==, so for object-typed values this is reference equality and
-                // boxed value types will not match an equal item.
-                var wrapper = _source.FirstOrDefault(p => p.Value == tempValue);
+                // Compared with Equals, so boxed value types match an equal item.
+                var wrapper = _source.FirstOrDefault(p => Equals(p.Value, tempValue));
 
                 if (wrapper != null)
                     singleSelectionListView.SelectedItem = wrapper;
@@ -195,23 +194,26 @@ namespace SelsaRen.Comply.Gui
 
         private void singleSelectionListView_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Every text change reports the raw text as the single value, whether or not it names
-            // an item.
-            OnValueChanged(new object[] { singleSelectionListView.Text });
+            // Text naming an item reports that item's value; any other text is reported raw as
+            // the single value.
+            var text = singleSelectionListView.Text;
+            var match = _source.FirstOrDefault(p => p.Name == text);
+            OnValueChanged(new object[] { match != null ? match.Value : text });
         }
 
         private void multiSelectionListView_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (!string.IsNullOrWhiteSpace(multiSelectionListView.Text))
             {
-                // Splits on commas without trimming, so "A, B" yields " B", and each piece is
-                // compared to the item value, not its name.
-                string[] values = multiSelectionListView.Text.Split(",".ToCharArray());
+                // Splits on commas and trims each piece, and each piece is compared to the item
+                // name.
+                string[] values = multiSelectionListView.Text.Split(",".ToCharArray())
+                    .Select(s => s.Trim()).ToArray();
                 var source = (List<Wrapper>)multiSelectionListView.ItemsSource;
 
                 source.ForEach((v) =>
                 {
-                    v.Check = values.Contains(v.Value);
+                    v.Check = values.Contains(v.Name);
                 });
             }
 
@@ -244,7 +246,8 @@ namespace SelsaRen.Comply.Gui
                 // ContainerFromIndex returns null when the item's container has not been
                 // generated, as when the drop-down is closed.
                 var container = (ComboBoxItem)source.ItemContainerGenerator.ContainerFromIndex(index);
-                container.Focus();
+                if (container != null)
+                    container.Focus();
             }
         }
 
