@@ -25,9 +25,9 @@ namespace SelsaRen.Comply.Gui
             };
             IsKeyboardFocusWithinChanged += (s, e) =>
             {
-                // Only losing focus clears the flag; gaining focus while hovered leaves it set
-                // until the mouse leaves.
-                if (!IsKeyboardFocusWithin) IsMouseOverWhenNotFocused = false;
+                // Gaining or losing focus clears the flag, so a focused picker never shows
+                // the hover state.
+                IsMouseOverWhenNotFocused = false;
             };
         }
         public bool IsMouseOverWhenNotFocused
