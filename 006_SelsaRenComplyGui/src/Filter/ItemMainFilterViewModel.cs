@@ -91,6 +91,7 @@ namespace SelsaRen.Comply.Gui.Filter
 
 			AdvancedFilter.RollbackState();
 			SimpleFilter.RollbackState();
+			IsDirty = false;
 		}
 
 		#endregion
