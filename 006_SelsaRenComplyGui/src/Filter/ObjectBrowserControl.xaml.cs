@@ -34,6 +34,8 @@ namespace SelsaRen.Comply.Gui.Filter
             {
                 // We need a timeout because we don't know remote server's response speed
                 // It will be canceled from the ObjectNames HashSetChanged handler, before the timeout
+                if (cancelSource != null)
+                    cancelSource.Cancel();
                 cancelSource = Helper.CallTimeout(1000, () => notifyControl.ShowProgress("Getting objects list form the server"));
             }, false);
 
