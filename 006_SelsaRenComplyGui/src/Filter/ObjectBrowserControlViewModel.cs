@@ -143,7 +143,13 @@ namespace SelsaRen.Comply.Gui.Filter
             }
             else
             {
-                var objectsReply = await Task.Factory.StartNew(() => SendMessage(new CommGetObjectsMessage {Id = new InstanceId(CurrentServerId), DatabaseName = CurrentDatabaseName}, 30000));
+                var serverId = CurrentServerId;
+                var databaseName = CurrentDatabaseName;
+                var objectsReply = await Task.Factory.StartNew(() => SendMessage(new CommGetObjectsMessage {Id = new InstanceId(serverId), DatabaseName = databaseName}, 30000));
+                if (!Equals(serverId, CurrentServerId) || databaseName != CurrentDatabaseName)
+                {
+                    return;
+                }
                 if (objectsReply.Success)
                 {
                     ObjectNames.Clear();
