@@ -85,8 +85,8 @@ namespace SelsaRen.Comply.Gui
                                                             
                                                             // The enumerator takes a snapshot of the values, so
                                                             // later changes to the source collection are not
-                                                            // seen. An empty Source throws ArgumentException
-                                                            // here.
+                                                            // seen. An empty Source gives an enumerator with no
+                                                            // current value.
                                                             _valueEnumerator = new ValueEnumerator(Source);
 
                                                             // With no prior value, the first element of the new
@@ -158,7 +158,6 @@ namespace SelsaRen.Comply.Gui
 
             public ValueEnumerator(IEnumerable values)
             {
-                if (values.CastToBase<object>().Count() == 0) throw new ArgumentException("'values' parameter must have at least one value");
                 _values.AddRange(values.CastToBase<object>());
             }
             public object GetNextValue()
@@ -172,7 +171,7 @@ namespace SelsaRen.Comply.Gui
             }
             public object CurrentValue
             {
-                get { return _values[_index]; }
+                get { return _values.Count == 0 ? null : _values[_index]; }
                 // IndexOf gives -1 for an item not in the list, so the next GetNextValue returns
                 // the first value.
                 set { _index = _values.IndexOf(value); }
