@@ -80,11 +80,12 @@ namespace SelsaRen.Comply.Gui
             SelsaRen.Common.UpdaterService.AutoUpdater.CheckForUpdatesAtStart(3000);
 
             bool success = await MainProgram.Initialize();
-            // Close() does not return from this method, so the main control is still created and
-            // faded in after a failed start.
+            // Close() does not return from this method, so it returns explicitly after a failed
+            // start.
             if (!success)
             {
                 Close();
+                return;
             }
 
             m_mainControl = new MainControl();
