@@ -60,14 +60,15 @@ namespace SelsaRen.Comply.Gui.Manage
 
 		/// <summary>
 		/// Shows Updating until the reply arrives; the timeout passed is 30000 ms. The stopped flag
-		/// is then set from the request, not from the response.
+		/// is then set from the request, only when the response reports success.
 		/// </summary>
 		internal async Task<bool> StartStopInstance(bool start)
 		{
 			IsUpdating = true;
 			// The message carries a stop flag, so start is negated here.
 			var response = await SendMessageAsync(new CommInstanceStartStopMessage(ServerId, !start), 30000);
-			Configuration.IsStopped = !start;
+			if (response.Success)
+				Configuration.IsStopped = !start;
 			IsUpdating = false;
 
 			return response.Success;
