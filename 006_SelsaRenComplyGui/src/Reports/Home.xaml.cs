@@ -388,6 +388,14 @@ namespace SelsaRen.Comply.Gui.Reports
 				if (!reply.Success)
 				{
 					ShowError(reply.Error);
+					if (Model.DataSources == null)
+					{
+						Model.DataSources = new ObservableCollection<DataSource>();
+					}
+					if (afterLoad != null)
+					{
+						afterLoad();
+					}
 					return;
 				}
 
@@ -413,8 +421,8 @@ namespace SelsaRen.Comply.Gui.Reports
 				{
 					Model.UserOptions.DataSourcesChanged();
 				}
-				// afterLoad runs only on success; on failure LoadOptions' continuation, which
-				// enables the tabs, never runs.
+				// afterLoad also runs on failure, so LoadOptions' continuation, which enables the
+				// tabs, always runs.
 				if (afterLoad != null)
 				{
 					afterLoad();
