@@ -47,6 +47,7 @@ namespace System.Drawing
             using (MemoryStream stream = new MemoryStream())
             {
                 image.Save(stream, format);
+                stream.Position = 0;
 
                 result.BeginInit();
                 result.CacheOption = BitmapCacheOption.OnLoad;
