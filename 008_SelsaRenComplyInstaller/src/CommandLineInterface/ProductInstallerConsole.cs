@@ -138,7 +138,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface
                     ProcessNonUICommands(parsedArguments);
                 }
 
-                return DefaultExitCodeSuccess;
+                return Environment.ExitCode;
             }
             catch (Exception ex)
             {
