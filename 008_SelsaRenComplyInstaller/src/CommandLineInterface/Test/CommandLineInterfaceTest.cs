@@ -20,7 +20,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Test
             // installed.
             ProductInstallerConsole.ConfigureLogging();
             TestSetupHelper.UninstallBySetupAndClean();
-            TestSetupHelper.CopyToProgramData(isInstaller: false);
+            TestSetupHelper.CopyToProgramData(false);
 
             // Anonymous object whose property names fill the {Name} placeholders in the command
             // templates below.
@@ -80,7 +80,7 @@ namespace SelsaRen.Comply.Installer.CommandLineInterface.Test
                 TestSetupHelper.PreserveLogFile();
                 TestSetupHelper.UninstallbyInstaller();
                 TestSetupHelper.Clean();
-                TestSetupHelper.CopyToProgramData(isInstaller: false);
+                TestSetupHelper.CopyToProgramData(false);
             }
         }
     }
