@@ -97,6 +97,7 @@ namespace SelsaRen.Comply.Installer.Installation.Model {
       var config = SystemConfig.Read();
       if (config == null) {
         LogHelper.Error("System config not found in registry.");
+        throw new System.InvalidOperationException("System config not found in registry.");
       }
       InstanceName cInstanceName = config.CentralData.Instance.Name;
       string connection = Helper.GetDefaultCrdConnectionString(cInstanceName.AccessName);
