@@ -36,11 +36,20 @@ namespace SelsaRen.Comply.Installer.Installation.WebConsole.Tools
         /// </summary>
         public void Save()
         {
+            if (m_xml == null)
+            {
+                return;
+            }
+            string tempPath = m_webConfigPath + ".tmp";
+            m_xml.Save(tempPath);
             if (File.Exists(m_webConfigPath))
             {
-                File.Delete(m_webConfigPath);
+                File.Replace(tempPath, m_webConfigPath, null);
             }
-            m_xml.Save(m_webConfigPath);
+            else
+            {
+                File.Move(tempPath, m_webConfigPath);
+            }
         }
 
         /// <summary>
