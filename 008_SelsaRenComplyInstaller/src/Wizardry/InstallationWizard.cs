@@ -48,12 +48,12 @@ namespace SelsaRen.Comply.Installer.Wizardry
 
 			using (WizardForm<InstallStep> wizard = new WizardForm<InstallStep>(wizardList, f))
 			{
-				// Closing is cancelled only when the user answers No; Yes and Cancel both let the
-				// wizard close.
+				// Closing is cancelled unless the user answers Yes; No and Cancel both keep the
+				// wizard open.
 				wizard.ClosingWizard +=
 					(object o, CancelEventArgs e) => e.Cancel =
-					MetroMessage.Question(InstallerStrings.ExitComplyInstallation, MessageBoxButtons.YesNoCancel) ==
-					DialogResult.No;
+					MetroMessage.Question(InstallerStrings.ExitComplyInstallation, MessageBoxButtons.YesNoCancel) !=
+					DialogResult.Yes;
 
 				wizard.Text = GetFormTitle(options);
 				wizard.Icon = InstallerImages.SelsaRen_Comply;
