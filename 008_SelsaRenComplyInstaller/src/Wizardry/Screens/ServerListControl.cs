@@ -119,9 +119,10 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
                 return false;
             }
 
-            // This only requires that the text parses as an integer. The range rule applies in the
-            // PortAsString setter.
-            if (m_portAsString.IsNullOrWhiteSpace() || !int.TryParse(m_portAsString, out m_portAsInt))
+            // This requires that the text parses as an integer in the same range that the
+            // PortAsString setter accepts.
+            if (m_portAsString.IsNullOrWhiteSpace() || !int.TryParse(m_portAsString, out m_portAsInt)
+                || m_portAsInt < 1024 || m_portAsInt > 65535)
             {
                 MetroMessage.Warning(InstallerStrings.CaPortMustBeANumber.With(64561), MessageBoxButtons.OK);
                 txtCentralInstancePort.Focus();
@@ -180,8 +181,8 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
                 }
                 else
                 {
-                    cboSqlServerInstance.SelectedValue = Model.Servers.FirstOrDefault(
-                        s => s.ServerName == cboSqlServerInstance.SelectedValue.ToString()).ServerName;
+                    cboSqlServerInstance.SelectedValue = (Model.Servers.FirstOrDefault(
+                        s => s.ServerName == cboSqlServerInstance.SelectedValue.ToString()) ?? Model.Servers.First()).ServerName;
                 }
             }
         }
