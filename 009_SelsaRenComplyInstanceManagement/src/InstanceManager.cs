@@ -312,14 +312,20 @@ namespace SelsaRen.Comply.InstanceManagement
         {
             LogHelper.Log("Starting instance: {0}", instance.Instance);
             var process = new InstanceProcess(instance, Config);
-            m_proceses.Add(process);
+            lock (m_proceses)
+            {
+                m_proceses.Add(process);
+            }
             process.Start();
         }
 
         public void StopInstance(ProcessBase process)
         {
             LogHelper.Log("Stopping SelsaRen Audit {1} '{0}'", process.Instance.Instance, process is InstanceProcess? "Instance" : "BeforeAfter");
-            m_proceses.Remove(process);
+            lock (m_proceses)
+            {
+                m_proceses.Remove(process);
+            }
             process.Stop();
         }
 
