@@ -107,6 +107,11 @@ namespace SelsaRen.Comply.InstanceManagement
                         m_currentProcess.Kill();
                     }
                     catch { }
+
+                    if (!m_isStopping)
+                    {
+                        Thread.Sleep(2000);
+                    }
                 }
             }
 
