@@ -515,7 +515,7 @@ namespace SelsaRen.Audit.Processor.Central
             // Send results are not checked here. A failed push does not fail the start or stop.
             foreach (var item in instances) 
             {
-                SendConfigurationToRemoteServer(new ConfigurationInfo(instanceId, item.GetConfiguration()));
+                SendConfigurationToRemoteServer(new ConfigurationInfo(item.AsInstanceId(), item.GetConfiguration()));
             }            
         }
 
