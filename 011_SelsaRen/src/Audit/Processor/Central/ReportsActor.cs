@@ -438,7 +438,8 @@ namespace SelsaRen.Audit.Processor.Central
 				{
 					var dstempCsBuilder = new SqlConnectionParameters(dataSourceEntity.GetDataSourceData().ConnectionString);
 
-					if (SqlServerName.ServersAreTheSame(dstempCsBuilder.Server, csBuilder.Server) &&
+					if (!Equals(dataSourceEntity.Id, message.DataSource.Id) &&
+					    SqlServerName.ServersAreTheSame(dstempCsBuilder.Server, csBuilder.Server) &&
 					    string.Compare(dstempCsBuilder.Database, csBuilder.Database, StringComparison.CurrentCultureIgnoreCase) == 0)
 					{
 						return new ReplyMessage<CommReportDataSourceSaveMessage>("Datasource already exists");
