@@ -35,13 +35,14 @@ namespace SelsaRen.Comply.Processor.Central
 		{
 			return Invoke(async () =>
 			{
+				// A second collection pass arriving while one is still awaiting instance
+				// replies returns at once; the flag is reset in the finally block, so an early
+				// return or an exception never leaves it stuck at 1.
+				if (Interlocked.CompareExchange(ref m_connectivityBeingChecked, 1, 0) != 0)
+					return;
+
 				try
 				{
-					// A second collection pass arriving while one is still awaiting instance
-					// replies returns at once; the flag is reset in the finally block, so an early
-					// return or an exception never leaves it stuck at 1.
-					if (Interlocked.CompareExchange(ref m_connectivityBeingChecked, 1, 0) != 0)
-						return;
 
 					AlertsLogger.Debug("Retrieving the list of all instances from the central repository database...");
 
@@ -304,9 +305,13 @@ namespace SelsaRen.Comply.Processor.Central
 			}
 			catch(Exception e)
 			{
-				// On an exception the status is still returned, possibly without problems, so one
+				// On an exception the status is still returned, marked unreachable, so one
 				// failing instance never fails the whole WhenAll.
 				AlertsLogger.Exception(e);
+				var exceptionProblem = new StatusProblem(ProblemId.COULD_NOT_CONTACT_INSTANCE);
+				exceptionProblem.ProblemCause = e.Message;
+				exceptionProblem.ProblemDescription = "Instance is not connectable";
+				status.TryToAddProblem(exceptionProblem);
 			}
 
 			return status;
