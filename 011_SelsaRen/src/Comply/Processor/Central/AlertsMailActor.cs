@@ -226,6 +226,15 @@ namespace SelsaRen.Comply.Processor.Central
                         }
 
                         LogHelper.Warn(message);
+
+                        m_resendCounter++;
+                        if (m_resendCounter > 5)
+                        {
+                            MailQueue.Dequeue();
+                            m_resendCounter = 0;
+                        }
+
+                        m_timer.Enabled = true;
                     }
                     catch (Exception ex)
                     {
