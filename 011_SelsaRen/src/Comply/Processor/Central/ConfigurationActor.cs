@@ -250,9 +250,9 @@ namespace SelsaRen.Comply.Processor.Central
                 List<InstanceId> instances = new List<InstanceId> ();
                 if (instance.Name.IsCluster)
                 {
-                    // For a cluster, every member with a matching name, ignoring case under the
-                    // invariant culture, is removed. No central-instance filter is applied here.
-                    instances = db.ComplyInstances.Where(s => s.IsCluster && 
+                    // For a cluster, every non-central member with a matching name, ignoring case
+                    // under the invariant culture, is removed.
+                    instances = db.ComplyInstances.Where(s => !s.IsCentralInstance && s.IsCluster && 
                                 s.ClusterName.Equals(instance.Name.ClusterName, StringComparison.InvariantCultureIgnoreCase))
                         .Select(s => s.AsInstanceId()).ToList();
                 }
@@ -371,11 +371,11 @@ namespace SelsaRen.Comply.Processor.Central
             db.Save();
 
             // Send results are ignored here, so unreachable members still count as updated. Each
-            // push carries the requested instanceId, not the member's own id.
+            // push carries the member's own id.
             foreach (var complyInstance in complyInstances)
             {
                 SendConfigurationToRemoteServer(
-                    new ConfigurationInfo(instanceId, complyInstance.GetConfiguration(), ""));
+                    new ConfigurationInfo(complyInstance.AsInstanceId(), complyInstance.GetConfiguration(), ""));
             }
         }
 
