@@ -29,6 +29,7 @@ namespace SelsaRen.Comply.Processor.Central
 
         private List<TamperedEntity> m_tamperedEnteties = new List<TamperedEntity>();
         private List<TamperedEntity> m_oldTamperedEnteties = new List<TamperedEntity>();
+        private List<TamperedEntity> m_runTamperedEnteties = new List<TamperedEntity>();
 
         private bool m_ignoreOld;
         private bool m_raiseAlert;
@@ -112,6 +113,10 @@ namespace SelsaRen.Comply.Processor.Central
             m_ignoreOld = ignoreOld;
 
             m_tamperedEnteties.Clear();
+            lock (m_tamperedEnteties)
+            {
+                m_runTamperedEnteties.Clear();
+            }
             m_totalTamperedEntites = 0;
 
             m_progressDispatcher = new ProgressDispatcher();
@@ -169,6 +174,7 @@ namespace SelsaRen.Comply.Processor.Central
             lock (m_tamperedEnteties)
             {
                 m_tamperedEnteties.Add(e.Entity);
+                m_runTamperedEnteties.Add(e.Entity);
             }
         }
 
@@ -178,20 +184,20 @@ namespace SelsaRen.Comply.Processor.Central
         /// </summary>
         void m_progressDispatcher_ProcessingFinished(object sender, EventArgs e)
         {
-            if (m_raiseAlert && m_tamperedEnteties.Count > 0)
+            if (m_raiseAlert && m_runTamperedEnteties.Count > 0)
             {
                 // Walks backwards so removal does not skip items; entities that are no longer
                 // tampered are forgotten and would count as new if they appear again.
                 for (int i = m_oldTamperedEnteties.Count - 1; i >= 0; i--)
                 {
-                    if (!m_tamperedEnteties.Any(te => te.RowHash.SequenceEqual(m_oldTamperedEnteties[i].RowHash)))
+                    if (!m_runTamperedEnteties.Any(te => te.RowHash.SequenceEqual(m_oldTamperedEnteties[i].RowHash)))
                     {
                         m_oldTamperedEnteties.Remove(m_oldTamperedEnteties[i]);
                     }
                 }
 
                 bool newTamperedEntitesDetected = false;
-                foreach (TamperedEntity te in m_tamperedEnteties)
+                foreach (TamperedEntity te in m_runTamperedEnteties)
                 {
                     if (!m_oldTamperedEnteties.Any(te2 => te2.RowHash.SequenceEqual(te.RowHash)))
                     {
