@@ -227,7 +227,7 @@ namespace SelsaRen.Comply.Processor.Central
 				var t = Task.Factory.StartNew(() =>
 				{
 					var reply = ManagerActor.CommunicationManager.SendMessage(new CommUpgradeRequest(), temp.FullInstanceName.ToCommunicationId(), 3600000);
-					if (reply.Success)
+					if (!reply.Success)
 					{
 						return ReplyMessage<CommUpgradeRequest>.Failure(MiscFormatting.With("Failed to stop auditing instance {0}", temp.FullInstanceName));
 					}
@@ -245,7 +245,8 @@ namespace SelsaRen.Comply.Processor.Central
 				var failureMessage = string.Empty;
 				failedTasks
 					.Select(s => s.Result.FailureReason)
-					.Foreach(s => { failureMessage = s + Environment.NewLine; });
+					.Foreach(s => { failureMessage += s + Environment.NewLine; });
+				return ReplyMessage<CommUpgradeRequest>.Failure(failureMessage);
 			}
 
 			var watch = new Stopwatch();
@@ -436,13 +437,16 @@ namespace SelsaRen.Comply.Processor.Central
 				if (message.SelectedServerIds != null && message.SelectedServerIds.Any())
 				{
 					var instancesSelected = string.Join(", ", message.SelectedServerIds.Select(p => "'" + p.Name.ToString().Replace("'", "''") + "'"));
-					filterByInstance = string.Format("AND ComplyInstanceName IN ( {0} )", instancesSelected);
+					filterByInstance = string.Format("WHERE ComplyInstanceName IN ( {0} )", instancesSelected);
+					message.TotalRows = ManagerActor.CrdConnectionString
+						.GetData("SELECT COUNT(*) FROM [SelsaRenCrd].[SelsaRen].[AlertReports] " + filterByInstance, r => r.GetInt32(0))
+						.First();
 				}
 
 				var queryString = string.Format(@"WITH Results AS (SELECT ROW_NUMBER() OVER (ORDER BY TriggeredOn DESC) as 
-								RowNumber, * from [SelsaRenCrd].[SelsaRen].[AlertReports] ) SELECT 
+								RowNumber, * from [SelsaRenCrd].[SelsaRen].[AlertReports] {2} ) SELECT 
 								RowNumber,Id,AlertName,Severity,TriggeredOn,ComplyInstanceName,Summary,UserTitle,UserSummary,AlertId,EventId					  
-								FROM Results WHERE RowNumber BETWEEN {0} AND {1} {2} ORDER BY TriggeredOn DESC", message.FirstRow, message.LastRow, filterByInstance);
+								FROM Results WHERE RowNumber BETWEEN {0} AND {1} ORDER BY TriggeredOn DESC", message.FirstRow, message.LastRow, filterByInstance);
 
 
 				var alertReports = ManagerActor.CrdConnectionString.GetData(queryString, s =>
