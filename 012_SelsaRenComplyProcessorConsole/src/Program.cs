@@ -15,6 +15,11 @@ namespace SelsaRen.Comply.Processor.Console
         /// </summary>
         static CentralManagerActor m_processor;
 
+        /// <summary>
+        /// Holds the stop-signal watcher for the life of the process.
+        /// </summary>
+        static FileSystemWatcher m_stopWatcher;
+
         static int Main(string[] args)
         {
             try
@@ -118,7 +123,7 @@ namespace SelsaRen.Comply.Processor.Console
             String stopFilePath = ComplyFileSystem.GetWatchedStopFile(instanceId);
             // The watcher covers the whole folder that holds the stop file, so every file created
             // there raises the event; the handler below filters on the file name.
-            FileSystemWatcher watcher = new FileSystemWatcher(Path.GetDirectoryName(stopFilePath));
+            FileSystemWatcher watcher = m_stopWatcher = new FileSystemWatcher(Path.GetDirectoryName(stopFilePath));
             watcher.EnableRaisingEvents = true;
             // Only creation is handled: a stop file already present before this subscription, or
             // one that is renamed or overwritten, does not stop the processor.
