@@ -365,10 +365,9 @@ namespace SelsaRen.Audit.Processor.Distributed
 					SqlConnectivityMonitor;
 			if (alert != null && alert.Enabled)
 			{
-				// The result is ignored and the reports are queued on every pass, whether or not
-				// the condition held.
-				alert.CheckCondition(sqlServerStatus.IsConnectable);
-				AddReports(alert.Reports);
+				// The reports are queued only when the condition held.
+				if (alert.CheckCondition(sqlServerStatus.IsConnectable))
+					AddReports(alert.Reports);
 			}
 		}
 
