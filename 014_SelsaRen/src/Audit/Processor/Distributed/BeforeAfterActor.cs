@@ -148,7 +148,14 @@ namespace SelsaRen.Audit.Processor.Distributed
 				// We can spin a few times, just need to have one update configuration call per db at a time
 				lock (this.m_lock)
 				{
-					this.UpdateConfiguration();
+					try
+					{
+						this.UpdateConfiguration();
+					}
+					catch (Exception ex)
+					{
+						Logger.Exception(ex);
+					}
 				}
 			});
 		}
