@@ -226,9 +226,11 @@ namespace SelsaRen.Audit.Processor.Distributed
                     else
                     {
                         obj.Previous.Next = obj.Next;
+                        obj.Next.Previous = obj.Previous;
                     }
-                    // The node is moved to the end of the list. Its Previous link is not updated
-                    // here.
+                    // The node is moved to the end of the list. Its Previous link now points at
+                    // the old tail.
+                    obj.Previous = m_last;
                     m_last.Next = obj;
                     m_last = obj;
                     obj.Next = null;
