@@ -175,6 +175,7 @@ namespace SelsaRen.Audit.Processor.Distributed
                     try
                     {
                         package = Package.LoadFromFile(fileName);
+                        m_scheduledPackages[package.FileName] = true;
                         // The send is queued and not awaited here; only a load failure is handled
                         // by this catch.
                         SendPackageToCentral(package);
