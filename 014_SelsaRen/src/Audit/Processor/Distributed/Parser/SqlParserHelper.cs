@@ -77,6 +77,7 @@ namespace SelsaRen.Audit.Processor.Distributed.Parser
                 else
                 {
                     OperationType op = HandleSpecialCases(sql);
+                    result.Operation = op;
                     if (op == OperationType.Undefined && m_parser.SqlStatements.Count() > 0)
                     {
                         CollectMetadata(m_parser.SqlStatements[0], result);
@@ -226,7 +227,8 @@ namespace SelsaRen.Audit.Processor.Distributed.Parser
                 else
                 {
                     var parentNames = GetObjectParentNames(sqlstmt.Table.TablePrefix);
-                    parsingObject.ObjectName = parentNames.Item1;
+                    parsingObject.ObjectName = sqlstmt.Table.Name;
+                    parsingObject.DatabaseName = parentNames.Item1;
                     parsingObject.SchemaName = parentNames.Item2;
                 }
                 // When the UPDATE ... FROM flag was raised, the first collected table overrides
