@@ -182,11 +182,9 @@ namespace SelsaRen.Comply.Processor.Distributed
 								{
                                     if (alert.AlertType == AlertType.SqlServerConnectivityMonitor)
                                     {
-                                        // This method is async void and is not awaited, so the
-                                        // loop moves on before the connectivity refresh and status
-                                        // update finish, and exceptions thrown after its first
-                                        // await do not reach the catch below.
-                                        CheckSqlServerConnectivity();
+                                        // Awaited, so the check runs inside the guard and its
+                                        // exceptions reach the catch below.
+                                        await CheckSqlServerConnectivity();
                                     }
 								}
 							}
@@ -250,29 +248,36 @@ namespace SelsaRen.Comply.Processor.Distributed
             }
         }
 
-        private async void CheckSqlServerConnectivity()
+        private async Task CheckSqlServerConnectivity()
         {
-            await Task.Run(ForceRefreshConnectivityStatus);
-            SqlServerStatus statusInfo = ManagerActor.AlertsDistributedStatusActor.GetSqlServerStatusInfo();
-            bool success = statusInfo.IsConnectable;
-            if (!success)
+            try
             {
-                var problem = new StatusProblem(ProblemId.CouldNotEstablishDbConnection);
-                problem.ProblemCause = statusInfo.ExceptionMessage;
-                problem.ProblemDescription = "Could not establish connection with SQL Server";
-                await ManagerActor.AlertsDistributedStatusActor.TryToAddProblem(problem);
+                await Task.Run(ForceRefreshConnectivityStatus);
+                SqlServerStatus statusInfo = ManagerActor.AlertsDistributedStatusActor.GetSqlServerStatusInfo();
+                bool success = statusInfo.IsConnectable;
+                if (!success)
+                {
+                    var problem = new StatusProblem(ProblemId.CouldNotEstablishDbConnection);
+                    problem.ProblemCause = statusInfo.ExceptionMessage;
+                    problem.ProblemDescription = "Could not establish connection with SQL Server";
+                    await ManagerActor.AlertsDistributedStatusActor.TryToAddProblem(problem);
+                }
+                else
+                {
+                    await ManagerActor.AlertsDistributedStatusActor.TryToRemoveProblem(ProblemId.CouldNotEstablishDbConnection);
+                }
+                // Only the first connectivity monitor in the cache is evaluated, whichever alert
+                // triggered this call.
+                var sqlConnectivityAlert = CachedSystemAlerts.FirstOrDefault(alert => alert.AlertType == AlertType.SqlServerConnectivityMonitor) as SqlConnectivityMonitor;
+                if (sqlConnectivityAlert != null && sqlConnectivityAlert.Enabled)
+                {
+                    sqlConnectivityAlert.CheckCondition(success);
+                    AddReports(sqlConnectivityAlert.Reports);
+                }
             }
-            else
+            catch (Exception exc)
             {
-                await ManagerActor.AlertsDistributedStatusActor.TryToRemoveProblem(ProblemId.CouldNotEstablishDbConnection);
-            }
-            // Only the first connectivity monitor in the cache is evaluated, whichever alert
-            // triggered this call.
-            var sqlConnectivityAlert = CachedSystemAlerts.FirstOrDefault(alert => alert.AlertType == AlertType.SqlServerConnectivityMonitor) as SqlConnectivityMonitor;
-            if (sqlConnectivityAlert != null && sqlConnectivityAlert.Enabled)
-            {
-                sqlConnectivityAlert.CheckCondition(success);
-                AddReports(sqlConnectivityAlert.Reports);
+                AlertsLogger.Exception(exc);
             }
         }
 
