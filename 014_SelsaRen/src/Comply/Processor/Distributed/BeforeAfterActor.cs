@@ -180,8 +180,14 @@ namespace SelsaRen.Comply.Processor.Distributed
         /// </summary>
         private void StartProcessingTimers()
         {
-            // These are created fresh on every state start. The fields are static, so they are
-            // shared by all instances of this class.
+            // These are created fresh on every state start, and the previous ones are disposed
+            // first. The fields are static, so they are shared by all instances of this class.
+            if (m_UploadCapturedLogsTimer != null)
+                m_UploadCapturedLogsTimer.Dispose();
+            if (m_ProcessLoggingErrorsTimer != null)
+                m_ProcessLoggingErrorsTimer.Dispose();
+            if (m_ValidationTimer != null)
+                m_ValidationTimer.Dispose();
             m_UploadCapturedLogsTimer = new Timer(UploadCapturedLogs, null, 5000, 5000);
             m_ProcessLoggingErrorsTimer = new Timer(ProcessErrors, null, 4000, 5000);
             m_ValidationTimer = new Timer(ValidateDBs, null, 4000, 60000);
