@@ -86,15 +86,14 @@ namespace SelsaRen.Comply.Processor.Distributed
         private IEnumerable<Condition> FilterConditionsToApexLogic(AuditingConfiguration config, AuditType type)
         {
             var conditions = config.FilterConditions;
-            // Only BasicAuditing with at least one condition is rewritten; other audit types get
+            // Only BasicAuditing with at least two conditions is rewritten; other audit types get
             // the configured conditions unchanged.
-            if (type != AuditType.BasicAuditing || conditions.Count() == 0)
+            if (type != AuditType.BasicAuditing || conditions.Count() < 2)
                 return conditions;
 
             //We are entering into hack here.
             var allCon = conditions.FirstOrDefault();
-            // Assumes at least two top-level conditions; with only one, firstCond is null and the
-            // next line throws.
+            // At least two top-level conditions are present here, so firstCond is not null.
             var firstCond = conditions.Skip(1).FirstOrDefault();
             var firstChild = firstCond.NextConditions.FirstOrDefault();
             var similarConditions = firstCond.NextConditions.Skip(1).Where(c => IsAuditEventProperty(c, p => p.DatabaseName)).ToList();
