@@ -54,7 +54,7 @@ namespace SelsaRen.Comply.Processor.Distributed
             }
             public int GetHashCode(CacheKey obj)
             {
-                return m_hashCode;
+                return obj.m_hashCode;
             }
         }
 
@@ -581,7 +581,7 @@ namespace SelsaRen.Comply.Processor.Distributed
 
             static readonly object m_lock = new object();
 
-            readonly ConcurrentDictionary<CacheKey, CacheObject> m_cache = new ConcurrentDictionary<CacheKey, CacheObject>();
+            readonly ConcurrentDictionary<CacheKey, CacheObject> m_cache = new ConcurrentDictionary<CacheKey, CacheObject>(new CacheKey(string.Empty));
 
             CacheObject m_first;
 
@@ -659,14 +659,14 @@ namespace SelsaRen.Comply.Processor.Distributed
 
             private void UpdateAccess(CacheObject obj)
             {
-                // Returns without a lock when the object is already last.
-                if (m_last == obj)
-                {
-                    return;
-                }
-
                 lock (m_lock)
                 {
+                    // Returns early when the object is already last.
+                    if (m_last == obj)
+                    {
+                        return;
+                    }
+
                     if (m_first == obj)
                     {
                         m_first = m_first.Next;
@@ -675,9 +675,11 @@ namespace SelsaRen.Comply.Processor.Distributed
                     else
                     {
                         obj.Previous.Next = obj.Next;
+                        obj.Next.Previous = obj.Previous;
                     }
 
                     m_last.Next = obj;
+                    obj.Previous = m_last;
                     m_last = obj;
                     obj.Next = null;
                 }
