@@ -125,11 +125,16 @@ namespace SelsaRen.Comply.Processor.Distributed
                     Package package = null;
 
                     var fullFileName = Path.Combine(ManagerActor.Data.PackagesFolder, nextFile);
+                    m_scheduledPackages[nextFile] = true;
 
                     try
                     {
                         package = Package.LoadFromFile(fullFileName);
-                        SendPackageToCentral(package);
+                        SendPackageToCentral(package).ContinueWith(t =>
+                        {
+                            MoveToQuarantine(fullFileName, t.Exception.GetBaseException().Message);
+                            ForceInvoke(() => ProcessNextPackage());
+                        }, TaskContinuationOptions.OnlyOnFaulted);
                     }
                     catch (Exception exc)
                     {
