@@ -136,6 +136,7 @@ namespace SelsaRen.Comply.Processor.Distributed
         {
             try
             {
+                traceFileInfo.OldLastRowCount = traceFileInfo.LastRowCount;
                 var allEvents = TraceCollectingManger.GetEventsFromTrace(
                     traceFileInfo.FileName,
                     ManagerActor.AuditingConnectionString,
