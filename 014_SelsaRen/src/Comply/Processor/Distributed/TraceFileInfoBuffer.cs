@@ -28,7 +28,11 @@ namespace SelsaRen.Comply.Processor.Distributed
                 var removeStepNumber = currentStep - NUM_OF_ADDS_TO_SAVE;
                 var valuesToRemove = step[removeStepNumber];
 
-                valuesToRemove.Foreach(p => { traces.Remove(p); });
+                valuesToRemove.Foreach(p =>
+                {
+                    if (!Enumerable.Range(removeStepNumber + 1, NUM_OF_ADDS_TO_SAVE).Any(s => step[s].Contains(p)))
+                        traces.Remove(p);
+                });
             }
 
             // Added after the removal, so a name present in both the old and the new batch stays
