@@ -295,7 +295,8 @@ namespace SelsaRen.Comply.Reports.Common
                 var eventSource = (EventSourceParameterValue)eventSourceParameter.Value;
                 var selectedEventServers = eventSource.SelectedEventSources;
 
-                manager.EventsView.AppendFilterRaw(GetSqlForEventSourceFilter(selectedEventServers), null);
+                // With no sources selected, no events match.
+                manager.EventsView.AppendFilterRaw(selectedEventServers.Count == 0 ? "(1 = 0)" : GetSqlForEventSourceFilter(selectedEventServers), null);
             }
         }
 
