@@ -56,6 +56,11 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering.Expressions
 		{
 			// The value is inlined as a quoted literal with single quotes doubled, e.g. O'Neil
 			// becomes 'O''Neil'.
+			if (OperatorType == OperatorTypes.Between)
+			{
+				var parts = Value.Split(DATETIME_PAIR_SEPARATOR.ToCharArray(), 2);
+				return string.Format(Operator.SqlFormatString, parameterName, AsSqlStringLiteral(parts[0]), AsSqlStringLiteral(parts.ElementAtOrDefault(1) ?? string.Empty));
+			}
 			return string.Format(Operator.SqlFormatString, parameterName, AsSqlStringLiteral(Value));
 		}
 
@@ -116,8 +121,8 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering.Expressions
 
 		public static string FormatDateTimePairAsExpressionValue(DateTime dateTime, DateTime dateTime_2)
 		{
-			// Current culture is used for formatting while parsing uses the invariant culture.
-			return dateTime.ToString(DATETIME_PACKING_FORMAT) + DATETIME_PAIR_SEPARATOR + dateTime_2.ToString(DATETIME_PACKING_FORMAT);
+			// The invariant culture is used for formatting, matching parsing.
+			return dateTime.ToString(DATETIME_PACKING_FORMAT, CultureInfo.InvariantCulture) + DATETIME_PAIR_SEPARATOR + dateTime_2.ToString(DATETIME_PACKING_FORMAT, CultureInfo.InvariantCulture);
 		}
 
 		public object CustomValue { get; set; }
