@@ -54,6 +54,10 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering
                 // Children that give null are dropped, so an empty group does not leave a stray
                 // AND or OR in the text.
                 var childExpressions = node.Children.Select(child => GetExpression(child)).Where(expression => expression != null).ToArray();
+                if (childExpressions.Length == 0)
+                {
+                    return null;
+                }
                 return string.Format(node.Operator == BooleanOperators.OR ? "({0})" : "{0}", string.Join(string.Format(" {0} ", node.Operator), childExpressions));
             }
             return null;
@@ -136,17 +140,17 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering
                 switch (node.Filter.ColumnType)
                 {
                     case ColumnType.Operation:
-                        expressionList.Add(WrapInNot(node, GetExpressionStringForOperation(expression, node)));
+                        expressionList.Add(GetExpressionStringForOperation(expression, node));
                         break;
                     default:
-                        expressionList.Add(WrapInNot(node, GetExpressionPerValueType(expression, node)));
+                        expressionList.Add(GetExpressionPerValueType(expression, node));
                         break;
                 }
             }
 
-            // Several expressions on one column are joined with OR, and each one is inverted on
-            // its own. So for an inverted filter the result is NOT a OR NOT b.
-            return string.Format("({0})", string.Join(" OR ", expressionList.ToArray()));
+            // Several expressions on one column are joined with OR, and an inverted filter negates
+            // the whole group. So for an inverted filter the result is NOT (a OR b).
+            return string.Format("({0})", WrapInNot(node, string.Join(" OR ", expressionList.ToArray())));
         }
         private string GetExpressionStringForOperation(FilterExpression expression, Node node)
         {
