@@ -125,6 +125,10 @@ namespace SelsaRen.Comply.Reports.Custom
 
         public string GetFilterAsJson(ReportDefinition definition)
         {
+            if (definition.Filter == null)
+            {
+                return "null";
+            }
             return NodeToJson(definition.Filter);
         }
 
@@ -144,14 +148,15 @@ namespace SelsaRen.Comply.Reports.Custom
         }
 
         /// <summary>
-        /// Values are inserted without JSON escaping, so a quote or backslash in a value gives
-        /// invalid JSON.
+        /// Values are written as JSON strings through JavaScriptSerializer, so quotes and
+        /// backslashes in a value are escaped.
         /// </summary>
         public string FilterToJson(Filter filter)
         {
+            var serializer = new JavaScriptSerializer();
             var expressions = filter.Expressions
-                                    .Select(expression => string.Format("{{\"Operator\":\"{0}\", \"Value\": \"{1}\", \"ValueType\": \"{2}\"}}",
-                                                                        expression.Operator.Type, expression.Value, filter.Column.ValueType))
+                                    .Select(expression => string.Format("{{\"Operator\":\"{0}\", \"Value\": {1}, \"ValueType\": \"{2}\"}}",
+                                                                        expression.Operator.Type, serializer.Serialize(string.Format("{0}", expression.Value)), filter.Column.ValueType))
                                     .ToArray();
             return string.Format("{{\"ColumnType\":\"{0}\", \"IsInverted\": {1}, \"ExpressionList\":[{2}]}}",
                                     filter.ColumnType, filter.IsInverted.ToString().ToLower(), string.Join(",", expressions));
