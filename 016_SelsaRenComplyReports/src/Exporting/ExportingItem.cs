@@ -93,16 +93,18 @@ namespace SelsaRen.Comply.Reports.Exporting
             if (Message.StartExportReportRequest.FileFormat.ToLowerInvariant() != "csv")
             {
                 var report = GetReportModel();
-                var localReport = GetLocalReport(report);
+                Microsoft.Reporting.WinForms.LocalReport localReport = null;
 
                 // The sandbox domain and SQL connection are released even if rendering fails.
                 try
                 {
+                    localReport = GetLocalReport(report);
                     GenerateReportBytes(localReport);
                 }
                 finally
                 {
-                    localReport.ReleaseSandboxAppDomain();
+                    if (localReport != null)
+                        localReport.ReleaseSandboxAppDomain();
                     report.CloseSqlConnection();
                 }
             }
@@ -184,6 +186,8 @@ namespace SelsaRen.Comply.Reports.Exporting
 
                 CliReportDefinition reportDefinition = request.ReportDefinitionXml.FromXmlString<CliReportDefinition>();
 
+                try
+                {
                 if (reportDefinition.IsCustom)
                 {
                     // Only the first display-column set is exported; header names and value
@@ -194,10 +198,10 @@ namespace SelsaRen.Comply.Reports.Exporting
                     CustomReportModel customReport = new CustomReportModel(reportDefinition.CustomDefinition, true, reportDefinition.UserOptions.GetManagerContextData(), request.UserName);
                     customReport.InitializeDbManager(true);
                     customReport.OpenSqlConnection();
+                    report = customReport;
 
                     customReport.PrepareFiltersAndData(true, false, customReport.Manager);
                     eventsRows = customReport.GetEventsReader();
-                    report = customReport;
                 }
                 else
                 {
@@ -215,10 +219,10 @@ namespace SelsaRen.Comply.Reports.Exporting
                     CommonReportModel commonReport = new CommonReportModel(reportDefinition.CommonDefinition, true, reportDefinition.UserOptions.GetManagerContextData(), request.UserName);
                     commonReport.InitializeDbManager(true);
                     commonReport.OpenSqlConnection();
+                    report = commonReport;
 
                     commonReport.PrepareFiltersAndData(true, false, commonReport.Manager);
                     eventsRows = commonReport.GetEventsReader();
-                    report = commonReport;
                 }
                 writer.WriteRow(displayColumnNames);
                 foreach (var eventRow in eventsRows)
@@ -226,9 +230,13 @@ namespace SelsaRen.Comply.Reports.Exporting
                     // Null cell values are written as empty strings.
                     writer.WriteRow(displayColumnDelegates.Select(displayColumnDelegate => GetStringNotNull(displayColumnDelegate.Invoke(eventRow))));
                 }
-                // Runs only if writing finishes; when an exception is thrown, only the writer is
-                // disposed.
-                report.CloseSqlConnection();
+                }
+                finally
+                {
+                    // Runs whether or not writing finishes, before the writer is disposed.
+                    if (report != null)
+                        report.CloseSqlConnection();
+                }
             }
         }
 
