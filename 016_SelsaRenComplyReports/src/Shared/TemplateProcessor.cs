@@ -205,6 +205,18 @@ namespace SelsaRen.Comply.Reports.Shared
                 AddCell(attributeRowCells, outputColumn, false, GetTextBoxName(outputColumn, false), 1, false);
             }
 
+            // An upper group wider than the bottom group's visible columns gets empty body columns,
+            // so every row holds ColumnCount cells.
+            for (int columnIndex = bottomColumnGroup.Count(c => !c.IsSubDetail); columnIndex < ColumnCount; columnIndex++)
+            {
+                var widerColumn = Definition.DisplayColumns.Select(g => g.Where(c => !c.IsSubDetail).ElementAtOrDefault(columnIndex)).First(c => c != null);
+                AddElement(ColumnHierarchyMembers, "TablixMember", null);
+                AddElement(AddElement(BodyColumns, "TablixColumn", null), "Width", string.Format("{0}in", GetColumnWidth(widerColumn)));
+
+                AddCell(hedderRowCells5, null, true, GetTextBoxName(null, true), 1, false);
+                AddCell(attributeRowCells, null, false, GetTextBoxName(null, false), 1, false);
+            }
+
             // changed row
             if (deltaColumns.Any())
             {
