@@ -284,7 +284,7 @@ namespace SelsaRen.Audit.Reports.Shared
                 {
                     propertyName = Column.Columns[ColumnType.ObjectName].NameForReport;
 
-                    format = string.Format(UserFriendlyFilterOperatorFormats[condition.MatchingOperation], propertyName, v);
+                    format = string.Format(UserFriendlyFilterOperatorFormats[condition.MatchingOperation == MatchingOperation.NotContains ? MatchingOperation.Contains : condition.MatchingOperation == MatchingOperation.NotEquals ? MatchingOperation.Equals : condition.MatchingOperation], propertyName, v);
                     formatAccObj = string.Format(UserFriendlyFilterOperatorFormats[MatchingOperation.Contains],
                         Column.Columns[ColumnType.AccessedObjectsList].SourceExpressionAsString, v);
 
