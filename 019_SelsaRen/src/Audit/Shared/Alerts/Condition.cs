@@ -173,7 +173,7 @@ namespace SelsaRen.Audit.Shared.Alerts
             if (string.IsNullOrWhiteSpace(PropertyName))
                 return "";
 
-            return $"{LogicalOperator} {AuditEventProperty.Name} {MatchingOperation} {(Values == null ? "" : string.Join(",", Values.Select(v=>v.ToString())))} {(NextConditions.Count > 0 ? $"{Environment.NewLine} ({string.Join(" ", NextConditions.Select(c => c.ToString()))})" : "")}";
+            return $"{LogicalOperator} {PropertyName} {MatchingOperation} {(Values == null ? "" : string.Join(",", Values.Select(v=>v.ToString())))} {(NextConditions.Count > 0 ? $"{Environment.NewLine} ({string.Join(" ", NextConditions.Select(c => c.ToString()))})" : "")}";
         }
     }
 }
