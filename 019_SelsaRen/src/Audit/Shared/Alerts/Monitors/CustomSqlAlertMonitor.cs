@@ -138,8 +138,8 @@ namespace SelsaRen.Audit.Shared.Alerts.Monitors
         }
 
         /// <summary>
-        /// Both the reader case and the exception case use ReportOptions. Other inputs yield an
-        /// empty list.
+        /// The reader case uses ReportOptions and the exception case uses ToggledReportOptions.
+        /// Other inputs yield an empty list.
         /// </summary>
         public override List<AlertReport> PrepareReports(object observedData)
         {
@@ -162,7 +162,7 @@ namespace SelsaRen.Audit.Shared.Alerts.Monitors
                     AlertId = this.Id,
                     AlertName = this.Name,
                     InstanceId = InstanceId,
-                    Options = FillOptions(ReportOptions, observedData as Exception)
+                    Options = FillOptions(ToggledReportOptions, observedData as Exception)
                 });
             }
             return reports;
