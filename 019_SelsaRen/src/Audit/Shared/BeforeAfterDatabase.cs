@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.Serialization;
 using SelsaRen.Audit.Shared.Alerts;
 
 namespace SelsaRen.Audit.Shared
@@ -5,10 +7,14 @@ namespace SelsaRen.Audit.Shared
     /// <summary>
     /// Tables stays null until assigned; nothing here creates it.
     /// </summary>
+    [Serializable]
+    [DataContract]
     public class BeforeAfterDatabase
     {
+        [DataMember]
         public string Name { get; set; }
 
+        [DataMember]
         public BeforeAfterTable[] Tables { get; set; }
     }
 }
