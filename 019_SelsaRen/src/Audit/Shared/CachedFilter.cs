@@ -41,7 +41,7 @@ namespace SelsaRen.Audit.Shared
                 m_resultFunction = filter.Compile();
             }
 
-            return expression.ToString();
+            return expression != null ? expression.ToString() : string.Empty;
         }
 
         private static Expression BuildExpression(Expression auditEventParameter, Expression listParameterExpression, IEnumerable<Condition> conditions, CustomDictionary<string, object> generalList)
@@ -113,13 +113,13 @@ namespace SelsaRen.Audit.Shared
             }
             else if (condition.MatchingOperation == MatchingOperation.LessThan)
             {
-                MethodInfo mi6 = genericHash.GetMethod("LessThan", new[] { condition.AuditEventProperty.PropertyType });
-                return Expression.Not(Expression.Call(inputExpression, mi6, propertyExpression));
+                MethodInfo mi6 = genericHash.GetMethod("GreaterThan", new[] { condition.AuditEventProperty.PropertyType });
+                return Expression.Call(inputExpression, mi6, propertyExpression);
             }
             else if (condition.MatchingOperation == MatchingOperation.GreaterThan)
             {
-                MethodInfo mi7 = genericHash.GetMethod("GreaterThan", new[] { condition.AuditEventProperty.PropertyType });
-                return Expression.Not(Expression.Call(inputExpression, mi7, propertyExpression));
+                MethodInfo mi7 = genericHash.GetMethod("LessThan", new[] { condition.AuditEventProperty.PropertyType });
+                return Expression.Call(inputExpression, mi7, propertyExpression);
             }
 
             throw new Exception("BuildHashSetMatchExpression: Not supported matching operation");
