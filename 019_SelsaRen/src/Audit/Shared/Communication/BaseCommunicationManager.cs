@@ -72,7 +72,7 @@ namespace SelsaRen.Audit.Shared.Communication
 		/// </summary>
 		public void Start()
 		{
-			if (m_messageLoopThread == null)
+			if (m_messageLoopThread == null || (m_messageLoopThread.ThreadState & ThreadState.Stopped) != 0)
 				m_messageLoopThread = new Thread(RunMessageLoop);
 
 			if (m_messageLoopThread.ThreadState == ThreadState.Unstarted)
