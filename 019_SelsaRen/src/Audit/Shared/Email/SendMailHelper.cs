@@ -73,21 +73,32 @@ namespace SelsaRen.Audit.Shared.Email
 					Logger.Warning("Received null message to send. Aborting.");
 					return;
 				}
+				EnsureConfigured();
 				m_sendMailClient.Send(message);
 			}
-			catch (SmtpFailedRecipientsException)
+			catch (SmtpFailedRecipientsException ex)
 			{
-
+				Logger.Warning("Mail could not be delivered to one or more recipients: {0}", ex.Message);
+				if (ex.InnerExceptions.Length >= message.To.Count + message.CC.Count + message.Bcc.Count)
+					throw;
 			}
+		}
+
+		private void EnsureConfigured()
+		{
+			if (m_sendMailClient == null || m_settings == null)
+				throw new InvalidOperationException("Smtp settings are not valid; mail can not be sent.");
 		}
 
 		public void SendTestMessage()
 		{
+			EnsureConfigured();
 			SendTestMessage(m_settings.EmailFrom);
 		}
 
 		public void SendTestMessage(string toAddress)
 		{
+			EnsureConfigured();
 			var messageSubject = "SelsaRen Audit Test Message";
 			var messageBody = string.Format("This is an e-mail message sent by SelsaRen Audit to validate your SMTP settings. {0}Everything seems to be in order.", Environment.NewLine);
 			var message = new System.Net.Mail.MailMessage(m_settings.EmailFrom, toAddress, messageSubject, messageBody);
