@@ -36,7 +36,7 @@ namespace SelsaRen.Audit.Shared.Logging
             MemoryStream memoryStream = new MemoryStream();
             DirectoryInfo dirInfo = new DirectoryInfo(LoggingFolder);
 
-            using (ZipArchive archive = new ZipArchive(memoryStream, ZipArchiveMode.Create))
+            using (ZipArchive archive = new ZipArchive(memoryStream, ZipArchiveMode.Create, true))
             {
                 // Only .log files directly in the folder are packed; subfolders are skipped, and
                 // entries use the bare file name.
@@ -48,6 +48,7 @@ namespace SelsaRen.Audit.Shared.Logging
                 }
             }
 
+            memoryStream.Position = 0;
             return memoryStream;
         }
 
