@@ -58,7 +58,7 @@ namespace SelsaRen.Audit.Shared
         {
             lock (m_sync)
             {
-                return m_clientCallbacks.Keys.Where(id => id is AuditingCommunicationId).Cast<AuditingCommunicationId>();
+                return m_clientCallbacks.Keys.Where(id => id is AuditingCommunicationId).Cast<AuditingCommunicationId>().ToList();
             }
         }
 
@@ -66,7 +66,7 @@ namespace SelsaRen.Audit.Shared
         {
             lock (m_sync)
             {
-                return m_clientCallbacks.Keys.Where(id => id is ManagerCommunicatonId).Select(id => id as ManagerCommunicatonId);
+                return m_clientCallbacks.Keys.Where(id => id is ManagerCommunicatonId).Select(id => id as ManagerCommunicatonId).ToList();
             }
         }
 
