@@ -37,6 +37,7 @@ namespace SelsaRen.Audit.Shared.Types.Entities
 
         #region Public events
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         #endregion
