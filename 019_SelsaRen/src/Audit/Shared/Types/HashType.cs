@@ -28,7 +28,7 @@ namespace SelsaRen.Audit.Shared.Types
         /// <param name="value">The value.</param>
         public HashType(byte[] value)
         {
-            if (value == null && (value.Length != HASH_LENGTH))
+            if (value == null || (value.Length != HASH_LENGTH))
                 throw new ArgumentException(String.Format("value must be length of {0}", HASH_LENGTH));
 
             m_value = value;
@@ -92,8 +92,8 @@ namespace SelsaRen.Audit.Shared.Types
         /// </returns>
         public static implicit operator string(HashType hash)
         {
-            // Array.ToString returns the type name, not the hash bytes.
-            return hash.Value.ToString();
+            // Returns the hash bytes as a hexadecimal string.
+            return BitConverter.ToString(hash.Value).Replace("-", String.Empty);
         }
 
         /// <summary>Returns an enumerator that iterates through the collection.</summary>
