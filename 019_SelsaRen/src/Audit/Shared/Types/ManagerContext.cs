@@ -86,9 +86,8 @@ namespace SelsaRen.Audit.Shared.Types
             }
             else
             {
-                // DateTime keeps the offset's own clock time without converting it to the
-                // machine's local zone.
-                return dateTimeOffsetValue.DateTime.ToString(DateTimeFormatString);
+                // Converts to the machine's local zone before formatting.
+                return dateTimeOffsetValue.LocalDateTime.ToString(DateTimeFormatString);
             }
         }
 
