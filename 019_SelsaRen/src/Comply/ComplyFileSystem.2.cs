@@ -62,18 +62,19 @@ namespace SelsaRen.Comply
         /// </summary>
         public static string ComplyConfiguration(InstanceId instance)
         {
-            // Between the two assignments the field holds the folder, not the file path. The
-            // folder is created before the file name is appended and cached.
-            if (s_complyConfiguration == null)
+            // The folder is created before the file name is appended and cached for the instance.
+            var configuration = s_complyConfiguration;
+            if (configuration == null || !Equals(configuration.Item1, instance))
             {
-                s_complyConfiguration = instance.GetInternalFolder(CONFIG_FOLDER);
-                FileSystemTester.TryCreateDirectory(s_complyConfiguration);
-                s_complyConfiguration = Path.Combine(s_complyConfiguration, COMPLY_AUDIT_CONFIGURATION);
+                string folder = instance.GetInternalFolder(CONFIG_FOLDER);
+                FileSystemTester.TryCreateDirectory(folder);
+                configuration = Tuple.Create(instance, Path.Combine(folder, COMPLY_AUDIT_CONFIGURATION));
+                s_complyConfiguration = configuration;
             }
 
-            return s_complyConfiguration;
+            return configuration.Item2;
         }
-        private static string s_complyConfiguration;
+        private static Tuple<InstanceId, string> s_complyConfiguration;
 
         public static string ComplyExternalInfoFile
         {
