@@ -34,12 +34,13 @@ namespace SelsaRen.Comply
 		{
 			get
 			{
-				// The path is relative, so the folder is created under the process's current
-				// working directory.
+				// The path is relative; the folder is created under the local application data
+				// folder.
 				string path = COMMON_APP_DATA_SUBFOLDER.TrimEnd("\\".ToCharArray());
-				if (!System.IO.Directory.Exists(path))
+				string fullPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), path);
+				if (!System.IO.Directory.Exists(fullPath))
 				{
-					System.IO.Directory.CreateDirectory(path);					
+					System.IO.Directory.CreateDirectory(fullPath);					
 				}
 
 				return path;				
@@ -50,8 +51,8 @@ namespace SelsaRen.Comply
 		{
 			get
 			{
-				// Reading LocalAppDataSubfolder also creates that relative folder as a side effect
-				// before it is combined here.
+				// Reading LocalAppDataSubfolder also creates that folder under the local application
+				// data folder as a side effect before it is combined here.
 				string locAppPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), LocalAppDataSubfolder);
 				if (!System.IO.Directory.Exists(locAppPath))
 				{
