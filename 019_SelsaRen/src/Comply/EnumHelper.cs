@@ -69,7 +69,7 @@ namespace SelsaRen.Comply
             var enumType = value.GetType();
             var fieldInfo = enumType.GetField(value.ToString());
 
-            var attributes = fieldInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
+            var attributes = fieldInfo?.GetCustomAttributes(typeof(DescriptionAttribute), false) ?? new object[0];
 
             // Falls back to the member name when there is no Description.
             return attributes.Cast<DescriptionAttribute>().SingleOrDefault() is DescriptionAttribute attribute ? attribute.Description : value.ToString();
