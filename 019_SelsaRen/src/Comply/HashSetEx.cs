@@ -27,6 +27,7 @@ namespace SelsaRen.Comply
         /// Maps each item to its insertion number and exists only when order is preserved.
         /// </summary>
         private Dictionary<T, int> m_innerList;
+        private int m_nextOrder;
         private bool m_susspend = false;
         private object m_sync = new object();
 
@@ -48,7 +49,7 @@ namespace SelsaRen.Comply
             // Order tracking is chosen only in the constructor and cannot be turned on later.
             if (preserveOrder)
             {
-                m_innerList = new Dictionary<T, int>();
+                m_innerList = new Dictionary<T, int>(m_innerHashSet.Comparer);
             }
 
             if (other != null)
@@ -79,17 +80,18 @@ namespace SelsaRen.Comply
         #region ISet<T> members
 
         /// <summary>
-        /// The ISet operations change only the inner hash set; they raise no events and leave the
-        /// order dictionary out of step.
+        /// The ISet operations change the inner hash set and the order dictionary; they raise no events.
         /// </summary>
         public void ExceptWith(IEnumerable<T> other)
         {
             m_innerHashSet.ExceptWith(other);
+            SyncOrder(Enumerable.Empty<T>());
         }
 
         public void IntersectWith(IEnumerable<T> other)
         {
             m_innerHashSet.IntersectWith(other);
+            SyncOrder(Enumerable.Empty<T>());
         }
 
         public bool IsProperSubsetOf(IEnumerable<T> other)
@@ -124,12 +126,35 @@ namespace SelsaRen.Comply
 
         public void SymmetricExceptWith(IEnumerable<T> other)
         {
-            m_innerHashSet.SymmetricExceptWith(other);
+            var items = other.ToList();
+            m_innerHashSet.SymmetricExceptWith(items);
+            SyncOrder(items);
         }
 
         public void UnionWith(IEnumerable<T> other)
         {
-            m_innerHashSet.UnionWith(other);
+            var items = other.ToList();
+            m_innerHashSet.UnionWith(items);
+            SyncOrder(items);
+        }
+
+        private void SyncOrder(IEnumerable<T> added)
+        {
+            if (m_innerList == null)
+            {
+                return;
+            }
+            foreach (var key in m_innerList.Keys.Where(k => !m_innerHashSet.Contains(k)).ToList())
+            {
+                m_innerList.Remove(key);
+            }
+            foreach (var item in added)
+            {
+                if (m_innerHashSet.Contains(item) && !m_innerList.ContainsKey(item))
+                {
+                    m_innerList.Add(item, ++m_nextOrder);
+                }
+            }
         }
 
         #endregion        
@@ -208,10 +233,8 @@ namespace SelsaRen.Comply
                 other.Foreach(i => m_innerHashSet.Add(i));
                 if (m_innerList != null)
                 {
-                    // Numbers come from Count + 1, so after removals numbers can repeat; with
-                    // items numbered 1,2,3, removing 1 then adding gives 3 again, and the tie
-                    // order is not defined.
-                    other.Foreach(i => { if (!m_innerList.ContainsKey(i)) m_innerList.Add(i, m_innerList.Count + 1); });
+                    // Numbers come from a running counter, so they keep increasing after removals.
+                    other.Foreach(i => { if (!m_innerList.ContainsKey(i)) m_innerList.Add(i, ++m_nextOrder); });
                 }
                 
                 OnListChanged(HashSetChangedReason.AddedRange, other);
@@ -226,7 +249,7 @@ namespace SelsaRen.Comply
                 var result = m_innerHashSet.Add(item);
                 if (result && m_innerList != null)
                 {
-                    m_innerList.Add(item, m_innerList.Count + 1);
+                    m_innerList.Add(item, ++m_nextOrder);
                 }
                 
                 OnListChanged(HashSetChangedReason.Added, item);
@@ -245,7 +268,7 @@ namespace SelsaRen.Comply
                 var result = m_innerHashSet.Add(item);
                 if (result && m_innerList != null)
                 {
-                    m_innerList.Add(item, m_innerList.Count + 1);
+                    m_innerList.Add(item, ++m_nextOrder);
                 }
 
                 OnListChanged(HashSetChangedReason.Added, item);                
