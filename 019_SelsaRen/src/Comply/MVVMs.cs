@@ -149,7 +149,7 @@ namespace SelsaRen.Comply
 
                 // Continue recursion
                 if (PreviousChain != null)
-                    PreviousChain.WhenChangedExecute(action);
+                    PreviousChain.WhenChangedExecute(action, ignoreIfExists);
             }
         }
 
