@@ -129,6 +129,11 @@ namespace SelsaRen.Comply
 				return GetName(((LambdaExpression)expression).Body);
 			}
 
+			if (expression is ParameterExpression)
+			{
+				return ((ParameterExpression)expression).Name;
+			}
+
 			if (expression is MemberExpression)
 			{
 				var memberExpression = (MemberExpression)expression;
