@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Reflection;
 using System.Xml.Serialization;
@@ -7,6 +8,7 @@ namespace SelsaRen.Comply
 {
 	public static class Serialization
 	{
+		private static readonly ConcurrentDictionary<string, XmlSerializer> serializerCache = new ConcurrentDictionary<string, XmlSerializer>();
 		public static byte[] CryptoSerialize(object value)
 		{
 			return Shared.Helpers.Serialization.CryptoSerialize(value);
@@ -34,7 +36,7 @@ namespace SelsaRen.Comply
 		{
 			using (StringWriter sw = new StringWriter())
 			{
-				var xs = new XmlSerializer(instance.GetType(), extraTypes);
+				var xs = GetSerializer(instance.GetType(), extraTypes);
 				xs.Serialize(sw, instance);
 
 				return sw.ToString();
@@ -68,7 +70,7 @@ namespace SelsaRen.Comply
 		{
 			try
 			{
-				var xs = new XmlSerializer(typeof(T), extraTypes);
+				var xs = GetSerializer(typeof(T), extraTypes);
 
 				using (StringReader sr = new StringReader(content))
 				{
@@ -132,6 +134,15 @@ namespace SelsaRen.Comply
 		public static string GetFullPathTo(this string localPath)
 		{
 			return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), localPath);
+		}
+
+		private static XmlSerializer GetSerializer(Type type, Type[] extraTypes)
+		{
+			string key = type.AssemblyQualifiedName;
+			if (extraTypes != null)
+				foreach (Type t in extraTypes)
+					key += "|" + (t == null ? "" : t.AssemblyQualifiedName);
+			return serializerCache.GetOrAdd(key, _ => new XmlSerializer(type, extraTypes));
 		}
 	}
 }
