@@ -185,8 +185,9 @@ namespace SelsaRen.Comply.Shared
                 return null;
             }
 
-            // The filter text is built once and cached; later changes to the filter conditions or
-            // the audit type do not rebuild it.
+            // The filter text is rebuilt on each call, so changes to the filter conditions or
+            // the audit type are reflected.
+            m_auditingFilter = null;
             if (m_auditingFilter == null)
             {
                 StringBuilder sb = new StringBuilder();
