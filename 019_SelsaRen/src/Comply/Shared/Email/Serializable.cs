@@ -60,9 +60,10 @@ namespace SelsaRen.Comply.Shared.Email
                 // The content is copied into a MemoryStream so that a source stream that is not
                 // serializable is not kept. Reading starts at the source stream's current
                 // position.
-                var bytes = new byte[linkedResource.ContentStream.Length];
-                linkedResource.ContentStream.Read(bytes, 0, bytes.Length);
-                ContentStream = new MemoryStream(bytes);
+                var copy = new MemoryStream();
+                linkedResource.ContentStream.CopyTo(copy);
+                copy.Position = 0;
+                ContentStream = copy;
             }
         }
 
