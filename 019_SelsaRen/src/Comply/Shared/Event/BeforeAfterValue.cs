@@ -18,10 +18,10 @@ namespace SelsaRen.Comply.Shared.Event
 
         public string BeforeValueString
         {
-            // Throws when BeforeValue is null, for example when there is no previous value.
+            // Empty when BeforeValue is null, for example when there is no previous value.
             get
             {
-                return BeforeValue.ToString();
+                return BeforeValue == null ? string.Empty : BeforeValue.ToString();
             }
         }
 
@@ -29,7 +29,7 @@ namespace SelsaRen.Comply.Shared.Event
         {
             get
             {
-                return Value.ToString();
+                return Value == null ? string.Empty : Value.ToString();
             }
         }
 
