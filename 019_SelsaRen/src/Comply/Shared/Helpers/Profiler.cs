@@ -38,16 +38,9 @@ namespace SelsaRen.Comply.Shared.Helpers
 		{
 			m_currentLevel = 0;
 
-			// Reset stops a running stopwatch and zeroes it, and it is not restarted here. So
-			// calling StartProfiling twice in a row leaves the stopwatch stopped.
-			if (Stopwatch.IsRunning)
-			{
-				Stopwatch.Reset();
-			}
-			else
-			{
-				Stopwatch.Start();
-			}
+			// Restart zeroes the stopwatch and starts it again, whether or not it was running,
+			// so every series begins at zero.
+			Stopwatch.Restart();
 
 			CurrentSeriesKey = seriesKey;
 			// A repeated series key replaces the earlier marks for that key.
