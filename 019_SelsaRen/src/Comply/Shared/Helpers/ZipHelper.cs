@@ -249,8 +249,12 @@ namespace SelsaRen.Comply.Shared.Helpers
                 zos.Finish();
                 zos.Close();
             }
-            // The returned stream is positioned at its end. Callers must rewind it or use ToArray.
-            return stream;
+            // Closing the zip stream also closed the memory stream, so its bytes are copied into
+            // an open one. The returned stream is positioned at its end. Callers must rewind it or use ToArray.
+            var result = new MemoryStream();
+            byte[] zipped = stream.ToArray();
+            result.Write(zipped, 0, zipped.Length);
+            return result;
         }
     }
 }
