@@ -153,7 +153,13 @@ namespace SelsaRen.Comply.Shared
 				{
 					foreach (IClientCallback cb in m_clientCallbacks.Values)
 					{
-						cb.Close();
+						try
+						{
+							cb.Close();
+						}
+						catch
+						{
+						}
 					}
 
 					m_selfHost.Close();
@@ -337,7 +343,7 @@ namespace SelsaRen.Comply.Shared
 		{
 			lock (m_sync)
 			{
-				return m_clientCallbacks.Keys.Where(id => id is AuditingCommunicationId).Cast<AuditingCommunicationId>();
+				return m_clientCallbacks.Keys.Where(id => id is AuditingCommunicationId).Cast<AuditingCommunicationId>().ToList();
 			}
 		}
 		public IEnumerable<string> GetConnectedServers()
