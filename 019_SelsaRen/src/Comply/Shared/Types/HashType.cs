@@ -45,9 +45,8 @@ namespace SelsaRen.Comply.Shared.Types
 
         public HashType(byte[] value)
         {
-            // With &&, this throws NullReferenceException for null and never rejects a wrong
-            // length, so any length is stored.
-            if (value == null && value.Length != HASH_LENGTH)
+            // Rejects null and any length other than HASH_LENGTH.
+            if (value == null || value.Length != HASH_LENGTH)
             {
                 throw new ArgumentException(string.Format("value must be length of {0}", HASH_LENGTH));
             }
@@ -91,8 +90,8 @@ namespace SelsaRen.Comply.Shared.Types
 
         public static implicit operator string(HashType hash)
         {
-            // This is the array's ToString, which gives the type name, not the hash bytes.
-            return hash.Value.ToString();
+            // Encodes the hash bytes as a Base64 string.
+            return Convert.ToBase64String(hash.Value);
         }
         #endregion
     }
