@@ -69,6 +69,7 @@ namespace SelsaRen.Comply
             {
                 // Always writes to the newer service key. OpenSubKey returns null if it is absent,
                 // so call EnsureServiceKeyExists first, as Create does.
+                EnsureServiceKeyExists();
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(@"System\CurrentControlSet\services\SelsaRenAudit", true);
                 key.SetValue("SystemConfig", Serialization.ToXmlString(this));
                 key.SetValue("CurrentVersion", Version);
