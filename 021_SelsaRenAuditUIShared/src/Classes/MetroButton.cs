@@ -99,6 +99,13 @@ namespace SelsaRen.Audit.UI.Shared.Classes
                     break;
             }
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                UserLookAndFeel.Default.StyleChanged -= new EventHandler(SkinChanged);
+            base.Dispose(disposing);
+        }
         #endregion
 
         #region Events
