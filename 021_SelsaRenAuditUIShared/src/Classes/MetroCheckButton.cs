@@ -67,6 +67,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes
         {
             UserLookAndFeel.Default.StyleChanged += new EventHandler(SkinChanged);
             CheckedChanged += MetroCheckButton_CheckedChanged;
+            base.CheckedChanged += (s, e) => MetroCheckButton_CheckedChanged();
 
             AllowFocus = false;
             ShowFocusRectangle = DefaultBoolean.False;
@@ -129,6 +130,14 @@ namespace SelsaRen.Audit.UI.Shared.Classes
                     break;
             }
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                UserLookAndFeel.Default.StyleChanged -= SkinChanged;
+            }
+            base.Dispose(disposing);
+        }
         #endregion
 
         #region Events
@@ -141,10 +150,10 @@ namespace SelsaRen.Audit.UI.Shared.Classes
                 Invoke(new Action<object, EventArgs>(SkinChanged), sender, e);
                 return;
             }
-            // Runs the checked-state colouring first, then SetMetroButton reapplies the skin's
-            // base colours.
-            CheckedChanged?.Invoke();
+            // SetMetroButton reapplies the skin's base colours first, then the checked-state
+            // colouring runs.
             SetMetroButton();
+            CheckedChanged?.Invoke();
         }
 
         #endregion
