@@ -365,7 +365,7 @@ namespace SelsaRen.Audit.UI.Shared.Classes
                 }
 
                 // The early returns here and after the server check skip the ShowProgress(false)
-                // below, so the please-wait window stays open on those paths.
+                // below; the finally block hides the please-wait window on those paths.
                 if (logs.Length == 0)
                 {
                     MetroMessage.Info(m_ribbonOwner, GuiStrings.NoLogsFound);
@@ -391,6 +391,10 @@ namespace SelsaRen.Audit.UI.Shared.Classes
             {
                 Logger.Exception(ex);
                 MetroMessage.Exception(m_ribbonOwner, ex);
+            }
+            finally
+            {
+                ShowProgress(false);
             }
         }
         /// <summary>
