@@ -258,10 +258,11 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
             var profile = m_emailRecipientsProfilesViewModel.EmailRecipientList.Find(p => p.Id.Equals(Guid.Parse(selectedVariable.Value)));
             // Any entry with the same profile Id is removed before the profile is added again, so
             // one check toggle never leaves the same Id in the sending list twice. The profile is
-            // added whether the item was checked or unchecked; the list is rebuilt from the
+            // added only when the item was checked; the list is rebuilt from the
             // checked items in SendViaEmail.
             m_alertSetupViewModel.EmailRecipientListForSending.RemoveAll(p => p.Id.Equals(Guid.Parse(selectedVariable.Value)));
-            m_alertSetupViewModel.EmailRecipientListForSending.Add(profile);
+            if (e.State == CheckState.Checked)
+                m_alertSetupViewModel.EmailRecipientListForSending.Add(profile);
             SortVariables();
         }
 
