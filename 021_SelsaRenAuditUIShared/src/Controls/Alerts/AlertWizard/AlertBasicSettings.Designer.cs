@@ -122,7 +122,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
             this.ieSeverityLevel.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.ImageComboBoxItem[] {
             new DevExpress.XtraEditors.Controls.ImageComboBoxItem("Low ", ((short)(0)), 0),
             new DevExpress.XtraEditors.Controls.ImageComboBoxItem("Medium", ((short)(1)), 1),
-            new DevExpress.XtraEditors.Controls.ImageComboBoxItem("High", "2", 2)});
+            new DevExpress.XtraEditors.Controls.ImageComboBoxItem("High", ((short)(2)), 2)});
             this.ieSeverityLevel.Properties.SmallImages = this.icSeverityLevel;
             this.ieSeverityLevel.Size = new System.Drawing.Size(92, 20);
             this.ieSeverityLevel.StyleController = this.lcAlertBasicSettings;
