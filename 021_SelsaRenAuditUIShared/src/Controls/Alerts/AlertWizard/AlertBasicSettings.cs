@@ -83,10 +83,9 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
             this.m_alertSetupViewModel.AlertSaved += this.AlertViewModel_AlertSaving;
             this.m_alertSetupViewModel.LoadCurrentAlertSettings += this.AlertSetupViewModel_LoadCurrentAlertSettings;
 
-            // LoadAlertingVariables runs on a worker thread while InitializeControls goes on at
-            // once, and InitializeVariables reads m_alertingVariables; if the task has not
-            // finished, SetVariables is handed a null collection.
-            Task.Run(() => { this.LoadAlertingVariables(); });
+            // LoadAlertingVariables has to finish before InitializeControls, because
+            // InitializeVariables reads m_alertingVariables and hands it to SetVariables.
+            this.LoadAlertingVariables();
             this.InitializeControls();
         }
         public void SetMetroButtons()
