@@ -324,6 +324,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertWizard
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                UserLookAndFeel.Default.StyleChanged -= SkinChanged;
             if (disposing && components != null)
             {
                 components.Dispose();
