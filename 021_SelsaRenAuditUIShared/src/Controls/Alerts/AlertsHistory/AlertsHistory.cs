@@ -82,10 +82,10 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsHistory
             m_wait.ShowWait(() =>
             {
                 m_historyViewModel.ChangeServer(server);
-                RefreshAlerts();
-                // m_server is assigned after RefreshAlerts has started, so the background refresh
-                // can run before the new server is set.
+                // m_server is assigned before RefreshAlerts starts, so the background refresh
+                // always sees the new server.
                 m_server = server;
+                RefreshAlerts();
             }, GuiStrings.Loading, "");
         }
 
@@ -326,7 +326,12 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsHistory
 
             // On an empty list the grid keeps its old data source. Only the empty page, with the
             // pager and buttons hidden, is shown.
-            if (m_alertReportsListEmpty) return;
+            if (m_alertReportsListEmpty)
+            {
+                lblTotalAlerts.Text = string.Format(GuiStrings.TotalAlerts, m_historyViewModel.TotalReports);
+                FireHighestSeverityChange();
+                return;
+            }
 
             // Grouping is set before binding, so the grid groups the new rows as it loads them.
             SetGroupIndexes();
@@ -385,8 +390,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsHistory
                 if (!m_historyViewModel.RemoveAlertReportFromDatabase(reports, m_clearAllReportsClicked))
                 {
                     m_clearAllReportsClicked = false;
-                    // This message is shown from the pool thread, not through Invoke.
-                    MetroMessage.Message(this, GuiStrings.AlertsRemovingError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    // This message is shown on the UI thread through Invoke.
+                    Invoke((Action)(() => MetroMessage.Message(this, GuiStrings.AlertsRemovingError, MessageBoxButtons.OK, MessageBoxIcon.Error)));
                     return;
                 }
                 m_clearAllReportsClicked = false;
