@@ -180,8 +180,16 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsManagement
             // touching the grid.
             Task.Run(() =>
             {
-                m_alertsViewModel.AddOrUpdateAlert(wrapper);
-                AlertsRefreshed();
+                try
+                {
+                    m_alertsViewModel.AddOrUpdateAlert(wrapper);
+                    AlertsRefreshed();
+                }
+                catch (Exception ex)
+                {
+                    Logger.Exception(ex);
+                    BeginInvoke(new Action(() => MetroMessage.Exception(FindForm(), ex)));
+                }
             });
 
             // The wizard is hidden at once, before the background save has finished.
