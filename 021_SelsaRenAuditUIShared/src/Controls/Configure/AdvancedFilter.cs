@@ -440,13 +440,15 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
             var lastNode = GetLastAncestor(node);
             // Cells[5] is the Remove column: LogicalOperator, FieldType, MatchingOperation, Values
             // and Add come first. The box therefore spans from the operator of the group's first
-            // row to the Remove cell of its deepest last descendant.
-            var lastCell = tlMain.ViewInfo.RowsInfo[lastNode].Cells[5] as CellInfo;
+            // row to the Remove cell of its deepest last descendant, or to the bottom of the view
+            // when that row is scrolled out.
+            RowInfo lastNodeRow = tlMain.ViewInfo.RowsInfo[lastNode];
+            var lastCell = (lastNodeRow ?? firstNodeRow).Cells[5] as CellInfo;
 
             int left = firstCell.Bounds.Left;
             int top = firstCell.Bounds.Top;
             int right = lastCell.Bounds.Right;
-            int bottom = lastCell.Bounds.Bottom;
+            int bottom = lastNodeRow == null ? tlMain.ClientSize.Height : lastCell.Bounds.Bottom;
 
             tlMainGraphic.DrawRectangle(pen, left, top, right - left, bottom - top);
 
@@ -803,6 +805,9 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
         {
             try
             {
+                // The trailing add row is never moved.
+                if (tlDrag.Nodes.Count > 0 && tlDrag.FocusedNode == tlDrag.Nodes[tlDrag.Nodes.Count - 1]) return;
+
                 if (m_hoveredColumn == colLeft)
                 {
                     MoveLeft();
@@ -1400,6 +1405,10 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                UserLookAndFeel.Default.StyleChanged -= SkinChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
