@@ -582,10 +582,10 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                 return cfg;
             }
 
-            // Under the login condition, the first child is the server operation condition and the
-            // database conditions follow it. This converts only when a login condition exists.
+            // Under the login condition, the database conditions sit beside the optional server
+            // operation condition. This converts only when a login condition exists.
             // Without one, the simple filter is returned unchanged.
-            var conditions = login.NextConditions.Skip(1);
+            var conditions = login.NextConditions.Where(c => c.PropertyName == DATABASE_NAME);
             if (!conditions.Any())
             {
                 return cfg;
@@ -1450,7 +1450,10 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
 
             // The current configuration is stashed before either import path overwrites it, so
             // Refresh can restore it if the import is never saved.
-            m_tempFilterConfiguration = m_server.ConfigurationInfo.Config.AuditingConfiguration;
+            if (!m_isImportFilterShown)
+            {
+                m_tempFilterConfiguration = m_server.ConfigurationInfo.Config.AuditingConfiguration;
+            }
 
             if (AuditType == AuditType.Advanced)
             {
@@ -1464,6 +1467,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
             // Refresh runs before the flag is set so it shows the imported configuration rather
             // than restoring the saved one. The next Refresh, unless Save runs first, puts back
             // the configuration stashed in m_tempFilterConfiguration.
+            m_isImportFilterShown = false;
             Refresh();
             // While this flag is true, the server's configuration holds the imported filter only
             // as a preview. Save clears the flag to keep it, and Refresh clears it to discard it.
