@@ -551,7 +551,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
             tlMain.RefreshDataSource();
             tlMain.ExpandAll();
             RefreshColumnCheckBoxes();
-            ViewModel.RefreshAdvancedFilter();
+            if (m_isLoading)
+                ViewModel.RefreshAdvancedFilter();
             chkAdvancedFilter.EditValue = ViewModel.AdvancedFilterEnabled;
             advancedFilter.Enabled = (bool)chkAdvancedFilter.EditValue;
             advancedFilter.SetModelView(ViewModel.AdvancedFilter, ViewModel.ServerItem.ConfigurationInfo);
