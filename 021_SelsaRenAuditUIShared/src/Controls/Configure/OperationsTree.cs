@@ -382,7 +382,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
                     // Only child nodes are added, so ticking a category records its operations
                     // through their own nodes (recursive checking is on) and not through the
                     // category's wrapper.
-                    if (node.Checked && node.ParentNode != null)
+                    if (node.Checked && node.ParentNode != null && wrapper.Operation != OperationType.None)
                     {
                         if (!m_dataSource.Contains(wrapper.Operation))
                         {
