@@ -15,8 +15,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
         {
             get
             {
-                // Empty when the source has no connection parameters; Database and Server do not
-                // check for null.
+                // Empty when the source has no connection parameters; Database and Server do the
+                // same.
                 if (this.DataSource.ConnectionParameters != null)
                 {
                     // Maps the Windows-authentication flag to the sign-in type label shown to the
@@ -36,7 +36,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
         {
             get
             {
-                return this.DataSource.ConnectionParameters.Database;
+                return this.DataSource.ConnectionParameters != null ? this.DataSource.ConnectionParameters.Database : string.Empty;
             }
         }
 
@@ -46,7 +46,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
         {
             get
             {
-                return this.DataSource.ConnectionParameters.Server;
+                return this.DataSource.ConnectionParameters != null ? this.DataSource.ConnectionParameters.Server : string.Empty;
             }
         }
     }
