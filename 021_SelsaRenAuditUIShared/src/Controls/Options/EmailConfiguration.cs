@@ -113,9 +113,14 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
         //Save configuration settings on Form Option close
         public void Save()
         {
-            // Invalid input is never saved. The last painted field decides this.
-            if (m_emailConfigurationViewModel == null ||
-                !m_isValidField)
+            // Invalid input is never saved. Every field is validated before saving.
+            if (m_emailConfigurationViewModel == null)
+            {
+                return;
+            }
+
+            m_emailConfigurationViewModel.ValidateEmailConfiguration();
+            if (m_emailConfigurationViewModel.InvalidFieldsCount != 0)
             {
                 return;
             }
@@ -399,7 +404,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
         
         /// <summary>
         /// Validation runs from Paint, so m_isValidField reflects the field painted most recently,
-        /// not the whole form. Save and SaveUnsavedSettings rely on that flag.
+        /// not the whole form. SaveUnsavedSettings relies on that flag.
         /// </summary>
         private void TextField_Validation(object sender, PaintEventArgs e)
         {
