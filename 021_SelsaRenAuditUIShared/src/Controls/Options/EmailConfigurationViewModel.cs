@@ -68,7 +68,10 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
                 // Reading this property raises UpdateEmailConfiguration and makes a 30-second
                 // service request, so it has side effects and can block.
                 LoadCurrentEmailSettings();
-                var savedEmailConfig = GetSystemSettings().SmtpSettings;
+                SystemSettings systemSettings = GetSystemSettings();
+                if (systemSettings == null)
+                    return false;
+                var savedEmailConfig = systemSettings.SmtpSettings;
 
                 // No saved SMTP settings at all counts as saved.
                 if (savedEmailConfig == null)
@@ -77,14 +80,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
                     savedEmailConfig.Host == null && savedEmailConfig.Password == null &&
                     savedEmailConfig.UserName == null && !IsNewEmailConfig)
                     return false;
-                // Both saved and current values are compared with Equals on the saved instance, so
-                // a null Password, UserName, Host, From, Email or EmailFrom in the saved settings
-                // throws here. The earlier all-null check only covers the case where every field
-                // is null.
-                if (savedEmailConfig.EnableSSL.Equals(m_smtpSettings.EnableSSL) && savedEmailConfig.Password.Equals(m_smtpSettings.Password))
-                    if (savedEmailConfig.Port.Equals(m_smtpSettings.Port) && savedEmailConfig.UserName.Equals(m_smtpSettings.UserName) &&
-                        savedEmailConfig.Host.Equals(m_smtpSettings.Host) && savedEmailConfig.From.Equals(m_smtpSettings.From) &&
-                        savedEmailConfig.Email.Equals(m_smtpSettings.Email) && savedEmailConfig.EmailFrom.Equals(m_smtpSettings.EmailFrom))
+                // String fields are compared with String.Equals, so a null Password, UserName,
+                // Host, From, Email or EmailFrom in the saved settings compares without throwing.
+                // The earlier all-null check only covers the case where every field is null.
+                if (savedEmailConfig.EnableSSL.Equals(m_smtpSettings.EnableSSL) && String.Equals(savedEmailConfig.Password, m_smtpSettings.Password))
+                    if (savedEmailConfig.Port.Equals(m_smtpSettings.Port) && String.Equals(savedEmailConfig.UserName, m_smtpSettings.UserName) &&
+                        String.Equals(savedEmailConfig.Host, m_smtpSettings.Host) && String.Equals(savedEmailConfig.From, m_smtpSettings.From) &&
+                        String.Equals(savedEmailConfig.Email, m_smtpSettings.Email) && String.Equals(savedEmailConfig.EmailFrom, m_smtpSettings.EmailFrom))
                         return m_invalidFieldsCount == 0;
 
                 return false;
@@ -181,8 +183,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
                 return;
 
             // This replaces the working instance with the service's object. A null SmtpSettings in
-            // the reply would make the property getters throw.
-            m_smtpSettings = systemSettings.SmtpSettings;
+            // the reply is replaced with an empty instance.
+            m_smtpSettings = systemSettings.SmtpSettings ?? new SmtpSettings();
 
             if (EmailConfigurationLoaded != null)
                 EmailConfigurationLoaded();
