@@ -174,7 +174,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
                 // grid row. An unsaved new profile is removed from the list instead.
                 if (CheckProfileState(ProfileState.ExistingUnsaved))
                     UpdateTextFields();
-                else
+                else if (CheckProfileState(ProfileState.NewUnsaved))
                 {
                     if (SelectedEmailRecipient == null)
                         return;
@@ -377,6 +377,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
                 {
                     PerformFieldsValidation(false);
                     UpdateProfileToList();
+                    if (createNewProfile)
+                        CreateNewDefaultProfile();
                     return;
                 }
                 // A new profile starts either from a clean saved new state, or after a valid edit
@@ -438,9 +440,11 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
         /// <param name="e">Provides event args.</param>
         private void btnNew_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            // Sets the new-profile flag before the call. Even if AddOrEditProfile refuses, the
-            // flag stays set.
-            AddOrEditProfile(m_isNewProfile = true);
+            // Sets the new-profile flag before the call, unless an existing profile has unsaved
+            // edits. Even if AddOrEditProfile refuses, the flag stays set.
+            if (!CheckProfileState(ProfileState.ExistingUnsaved))
+                m_isNewProfile = true;
+            AddOrEditProfile(true);
         }
 
         /// <summary>
