@@ -219,9 +219,12 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Options
                 return false;
             }
 
-            // The result is ignored: if data sources fail to load, Init still runs on whatever
-            // m_dataSources holds.
-            LoadDataSources();
+            // If data sources fail to load, Init still runs on whatever m_dataSources holds,
+            // unless no data sources have been loaded yet.
+            if (!LoadDataSources() && m_dataSources == null)
+            {
+                return false;
+            }
 
             Init(message.Message.UserOptionsXml.FromXmlString<UserOptionsData>(), m_dataSources, CentralInstance);
             return true;
