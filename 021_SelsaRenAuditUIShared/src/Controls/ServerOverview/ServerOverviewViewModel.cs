@@ -164,11 +164,11 @@ namespace SelsaRen.Audit.UI.Shared.Controls.ServerOverview
                 if (server.IsCentral)
                 {
                     LoadDataGlobalInstance(reply.Message);
-                    LoadDataCentralInstance(reply.Message.Statuses.FirstOrDefault(s => s.InstanceId == server.ConfigurationInfo.SessionInfo));
+                    LoadDataCentralInstance(reply.Message.Statuses?.FirstOrDefault(s => s.InstanceId == server.ConfigurationInfo.SessionInfo));
                 }
                 else
                 {
-                    LoadDataAuditedInstance(reply.Message.Statuses.FirstOrDefault(s => s.InstanceId == server.ConfigurationInfo.SessionInfo));
+                    LoadDataAuditedInstance(reply.Message.Statuses?.FirstOrDefault(s => s.InstanceId == server.ConfigurationInfo.SessionInfo));
                 }
             }
             else
@@ -369,7 +369,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.ServerOverview
 
             // HasProblem can already be set by SearchForProblemsInServers. The per-server problem
             // text then replaces the summary status.
-            if (HasProblem)
+            if (HasProblem && !string.IsNullOrEmpty(ProblemsStatus))
             {
                 Image = Images.Problems;
                 Status = ProblemsStatus;
