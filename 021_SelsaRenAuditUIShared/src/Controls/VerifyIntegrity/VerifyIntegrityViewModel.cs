@@ -33,6 +33,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.VerifyIntegrity
 
         private const int PAUSE_TIME_BETWEEEN_PROGRESS_CHECK = 1000;
 
+        private volatile bool cancelRequested;
+
         /// <summary>
         /// One row of the tampering result grid, built from a tampered entity and the name of the
         /// data source it was found in.
@@ -107,6 +109,7 @@ namespace SelsaRen.Audit.UI.Shared.Controls.VerifyIntegrity
         public void CancelWork()
         {
             WorkInProgress = false; 
+            cancelRequested = true;
             // No second stop request is sent once a cancel has been confirmed.
             if (!Canceled)
             {
@@ -271,10 +274,13 @@ namespace SelsaRen.Audit.UI.Shared.Controls.VerifyIntegrity
 
         private bool VerifyDatabaseIntegrity()
         {
+            cancelRequested = false;
             foreach (DataSource source in SelectedDatabasesList)
             {
                 // The result of each check is ignored, so later data sources are still attempted
-                // after a failure or cancel.
+                // after a failure. A cancel request stops the remaining data sources.
+                if (cancelRequested)
+                    break;
                 CheckDatabaseIntegrity(source);
             }
             return true;
