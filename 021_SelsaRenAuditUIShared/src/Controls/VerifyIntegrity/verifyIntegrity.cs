@@ -112,7 +112,9 @@ namespace SelsaRen.Audit.UI.Shared.Controls.VerifyIntegrity
         /// <param name="e">Event arguments</param>
         private void bbiCopy_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            Clipboard.SetText(gvSuspectedTampering.GetFocusedDisplayText());
+            string focusedText = gvSuspectedTampering.GetFocusedDisplayText();
+            if (!String.IsNullOrEmpty(focusedText))
+                Clipboard.SetText(focusedText);
         }
 
         /// <summary>
@@ -215,7 +217,9 @@ namespace SelsaRen.Audit.UI.Shared.Controls.VerifyIntegrity
         {
             if (e.Control && e.KeyCode == Keys.C)
             {
-                Clipboard.SetText(gvSuspectedTampering.GetFocusedDisplayText());
+                string focusedText = gvSuspectedTampering.GetFocusedDisplayText();
+                if (!String.IsNullOrEmpty(focusedText))
+                    Clipboard.SetText(focusedText);
                 // Marking the key as handled stops the grid's own copy handling from also running.
                 e.Handled = true;
             }
