@@ -149,7 +149,7 @@ namespace SelsaRen.Audit.UI.Shared.Reports
 
                     // Only the model's order-by column is marked as sorted, so GetOrderByColumn
                     // can find it again after the user sorts.
-                    if (column.Column.ColumnType == orderByColumn.ColumnType)
+                    if (orderByColumn != null && column.Column.ColumnType == orderByColumn.ColumnType)
                     {
                         currentColumn.SortIndex = 1;
                         currentColumn.SortMode = DevExpress.XtraGrid.ColumnSortMode.Value;
@@ -557,12 +557,14 @@ namespace SelsaRen.Audit.UI.Shared.Reports
         }
 
         /// <summary>
-        /// Every column is stored back into the model as checked, in its visible order, so the next
-        /// query uses the order the user set.
+        /// The shown columns are stored back into the model as checked, in their visible order, and
+        /// the other columns keep their places, so the next query uses the order the user set.
         /// </summary>
         private void gridViewPreviewMain_ColumnPositionChanged(object sender, EventArgs e)
         {
-            m_reportsModel.Columns = GetColumnsOrder().Select(c => new ColumnWrapper(c, true)).ToList();
+            var order = GetColumnsOrder();
+            var next = 0;
+            m_reportsModel.Columns = m_reportsModel.Columns.Select(c => order.Contains(c.Column) ? new ColumnWrapper(order[next++], true) : c).ToList();
             ColumnsOrderChanged?.Invoke();
         }
 
@@ -758,9 +760,9 @@ namespace SelsaRen.Audit.UI.Shared.Reports
                 return input;
             }
 
-            // The four offset lines start with empty values and are filled in below, once the
-            // markers are in place.
-            input = "Version:0.9\r\nStartHTML:\r\nEndHTML:\r\nStartFragment:\r\nEndFragment:\r\n<!DOCTYPE html>\r\n" + input;
+            // The four offset lines start with zero values of fixed width and are filled in below,
+            // once the markers are in place.
+            input = "Version:0.9\r\nStartHTML:0000000000\r\nEndHTML:0000000000\r\nStartFragment:0000000000\r\nEndFragment:0000000000\r\n<!DOCTYPE html>\r\n" + input;
             // Only the first body tag and the last closing body tag get a marker, so exactly one
             // fragment is marked.
             input = ReplaceFirstOccurrence(input, "<body>", "<body>\r\n<!--StartFragment-->");
@@ -769,18 +771,18 @@ namespace SelsaRen.Audit.UI.Shared.Reports
             // Each offset is taken from the current string and written as a fixed 10-digit number
             // into the matching header line.
             var temp = input.IndexOf("<!DOCTYPE");
-            // The pattern matches the whole header line, so its old value is replaced rather than
-            // added to.
-            input = Regex.Replace(input, $".*{"StartHTML:"}.*", $"{"StartHTML:"}{CopyHTMLGetByteCountString(temp)}");
+            // The pattern matches the header name and its digits, so its old value is replaced
+            // rather than added to.
+            input = Regex.Replace(input, $"{"StartHTML:"}[0-9]*", $"{"StartHTML:"}{CopyHTMLGetByteCountString(temp)}");
 
             temp = input.IndexOf("</html>") + "</html>".Length;
-            input = Regex.Replace(input, $".*{"EndHTML:"}.*", $"{"EndHTML:"}{CopyHTMLGetByteCountString(temp)}");
+            input = Regex.Replace(input, $"{"EndHTML:"}[0-9]*", $"{"EndHTML:"}{CopyHTMLGetByteCountString(temp)}");
 
             temp = input.IndexOf("<!--StartFragment-->") + "<!--StartFragment-->".Length;
-            input = Regex.Replace(input, $".*{"StartFragment:"}.*", $"{"StartFragment:"}{CopyHTMLGetByteCountString(temp)}");
+            input = Regex.Replace(input, $"{"StartFragment:"}[0-9]*", $"{"StartFragment:"}{CopyHTMLGetByteCountString(temp)}");
 
             temp = input.IndexOf("<!--EndFragment-->");
-            input = Regex.Replace(input, $".*{"EndFragment:"}.*", $"{"EndFragment:"}{CopyHTMLGetByteCountString(temp)}");
+            input = Regex.Replace(input, $"{"EndFragment:"}[0-9]*", $"{"EndFragment:"}{CopyHTMLGetByteCountString(temp)}");
 
             return input;
         }
@@ -877,6 +879,10 @@ namespace SelsaRen.Audit.UI.Shared.Reports
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                DevExpress.LookAndFeel.UserLookAndFeel.Default.StyleChanged -= Default_StyleChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
