@@ -157,7 +157,7 @@ namespace SelsaRen.Audit.UI.Shared.Reports
                     LoadReportPreviewDataToGrid();
                 }
                 else
-                    MetroMessage.Warning(FindForm(), checkSimpleFilterConditions, MessageBoxButtons.OK);
+                    Invoke(new Action(() => MetroMessage.Warning(FindForm(), checkSimpleFilterConditions, MessageBoxButtons.OK)));
             }
 
             // Returns false whenever CancelWork ran during this call, even if the work itself
@@ -909,13 +909,10 @@ namespace SelsaRen.Audit.UI.Shared.Reports
             else
             {
                 // Re-loading reports to populate the report list with the new report           
-                Task.Run(() =>
-                  {
-                      // Reselects by the saved name once the background reload ends. This may
-                      // finish after the discard and preview below have already run.
-                      m_reportsModel.LoadReportsAndTemplates();
-                      LoadReports(m_reportsModel.ReportName);
-                  });
+                // Reselects by the saved name once the reload ends. This finishes before the
+                // discard and preview below run.
+                m_reportsModel.LoadReportsAndTemplates();
+                LoadReports(m_reportsModel.ReportName);
 
                 // Clears the edited state, so the Save/Discard buttons hide and the GUI is
                 // reloaded from the stored report.
