@@ -167,12 +167,12 @@ namespace SelsaRen.Audit.UI.Shared.Reports.UserOptions
 
       // A test status is copied onto the connection parameters, and the reply's error, possibly
       // null, is returned.
-      if (!string.IsNullOrWhiteSpace(reply.Message.TestStatus))
+      if (!string.IsNullOrWhiteSpace(reply.Message?.TestStatus))
       {
         ConnectionParameters.TestStatus = reply.Message.TestStatus;
         return reply.Error;
       }
-      return null;
+      return reply.Success ? null : "Failed to save the data source.";
     }
   }
 }
