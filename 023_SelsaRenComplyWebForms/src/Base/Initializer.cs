@@ -35,8 +35,8 @@ namespace SelsaRen.Comply.WebForms.Base
             builder.DataSource = WebConfigurationManager.AppSettings["Server"];
             builder.InitialCatalog = WebConfigurationManager.AppSettings["Database"];
 
-            // If the setting is missing or not a boolean, parsing fails and leaves false, so SQL
-            // credentials are set even though integrated security stays on.
+            // If the setting is missing or not a boolean, parsing fails and leaves false, and
+            // integrated security stays on.
             bool isIntegratedSecurity = false;
             if (bool.TryParse(
                     WebConfigurationManager.AppSettings["IntegratedSecurity"],
@@ -45,7 +45,7 @@ namespace SelsaRen.Comply.WebForms.Base
                 builder.IntegratedSecurity = isIntegratedSecurity;
             }
 
-            if (!isIntegratedSecurity)
+            if (!builder.IntegratedSecurity)
             {
                 builder.UserID = WebConfigurationManager.AppSettings["UserID"];
                 builder.Password = WebConfigurationManager.AppSettings["Password"];
