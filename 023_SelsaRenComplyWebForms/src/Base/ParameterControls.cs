@@ -16,8 +16,8 @@ namespace SelsaRen.Comply.WebForms.Base
 	public class ParameterControls
 	{
 		/// <summary>
-		/// {0} is the value container's ClientID; since the TextBoxes are its children, their
-		/// generated IDs and CSS classes begin with it. unbind clears old handlers before the
+		/// {0} is the value container's ID; the TextBoxes' CSS classes
+		/// begin with it. unbind clears old handlers before the
 		/// pickers are attached again.
 		/// </summary>
 		private const string DATE_TIME_PICKER = "$('.{0}StartDate, .{0}EndDate, .{0}StartTime, .{0}EndTime').unbind();\n" +
@@ -235,7 +235,7 @@ namespace SelsaRen.Comply.WebForms.Base
 			// request takes effect.
 			if (pType == ParameterType.StartTime)
 			{	userControl.RegisterStartupScript("StartEndDateTimePickers", 
-				string.Format(DATE_TIME_PICKER, valueControl.ClientID));
+				string.Format(DATE_TIME_PICKER, valueControl.ID));
 			}
 
 			return valueControl;
