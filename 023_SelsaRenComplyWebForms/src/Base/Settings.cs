@@ -52,7 +52,8 @@ namespace SelsaRen.Comply.WebForms.Base
         public static bool UserHasManageDataSourcesPrivilege()
         {
             // Case-insensitive compare of one configured name against the current user.
-            return string.Compare(Settings.Default.Admin, HttpContext.Current.User.Identity.Name, true) == 0;
+            string admin = Settings.Default.Admin;
+            return !string.IsNullOrEmpty(admin) && string.Compare(admin, HttpContext.Current.User.Identity.Name, true) == 0;
 
 
         }
