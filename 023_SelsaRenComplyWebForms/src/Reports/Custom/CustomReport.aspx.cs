@@ -64,7 +64,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
         }
 
         /// <summary>
-        /// Runs after all postback handlers, so the definition cached in session by Generate
+        /// Runs after all postback handlers, so the definition cached in session by Generate or Browse
         /// overwrites whatever the hidden fields posted.
         /// </summary>
         protected void Page_LoadComplete(object sender, EventArgs e)
@@ -187,6 +187,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
                     try
                     {
                         LoadDefinitionFromFile();
+                        SaveDefinitionToCache();
                     }
                     catch (Exception ex)
                     {
