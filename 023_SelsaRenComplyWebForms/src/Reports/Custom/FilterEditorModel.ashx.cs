@@ -89,7 +89,8 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
 						var defString = "function CustomEditor_EventSource(value, text)\n{{ this.Value = value; this.Text = text; }}\n";
 						var eventSourceItems = eventSources.EventSourceItems.Select(
 							eventSource => string.Format("new CustomEditor_EventSource('{0}', '{1}')",
-								eventSource.EventSource, eventSource.EventSourceName));
+								HttpUtility.JavaScriptStringEncode(Convert.ToString(eventSource.EventSource)),
+								HttpUtility.JavaScriptStringEncode(Convert.ToString(eventSource.EventSourceName))));
 
 						// Event sources form a JS array, while other custom editors below form an
 						// object keyed by item key.
