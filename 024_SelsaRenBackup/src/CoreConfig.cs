@@ -161,10 +161,10 @@ namespace SelsaRen.Backup
                             // Class derived from CoreConfig found; initialize it explicitly
                             if (typeToInitialize.TypeInitializer != null)
                             {
-                                // Runs the derived class's static constructor directly through
-                                // reflection, so its static setup happens without any code
+                                // Runs the derived class's static constructor once through the
+                                // runtime, so its static setup happens without any code
                                 // touching that class first.
-                                typeToInitialize.TypeInitializer.Invoke(null, null);
+                                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeToInitialize.TypeHandle);
                             }
                         }
                     }
