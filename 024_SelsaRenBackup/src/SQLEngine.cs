@@ -384,7 +384,10 @@ namespace SelsaRen.Backup
           }
           finally
           {
-            m_coreOperation.Dispose();
+            if( m_coreOperation != null )
+            {
+              m_coreOperation.Dispose();
+            }
           }
         }
       }
