@@ -1371,9 +1371,13 @@ namespace SelsaRen.BusinessLayer.Managers
                         group.GroupId = groupForDelete.GroupId;
                         }
 
-                    // The result of this update is not checked, so the delete below runs whether
-                    // or not the children were reattached.
-                    MonitorCommunication.Invoke.UpdateGroups(groups);
+                    // A failed update of the child groups stops the delete, so no child group is
+                    // left pointing at a removed parent.
+                    result = MonitorCommunication.Invoke.UpdateGroups(groups);
+                    if (groups.Any() && result.ResultCode != HubActionResultCode.Success)
+                        {
+                        throw new Exception($"Error in update groups - {result.Result}");
+                        }
 
                     // Delete group
                     result = MonitorCommunication.Invoke.DeleteGroups(new List<MonitorGroup> { groupForDelete });
