@@ -232,11 +232,10 @@ namespace SelsaRen.BusinessLayer.Managers
                     Communication.Invoke.GetAllSubCategoriesConfigsForMetric(measurmentConfig.MeasurementId, measurmentConfig.SourceId)
                     .ToList();
 
-                // Rows that fail to build come back as null and remain in the list; OrderBy then
-                // sorts them by a null Name.
-                metricsTemp.AddRange(configs.Select(x => GenerateSubMetricsViewModel(x, measurmentConfigId, sources)));
+                // Rows that fail to build come back as null and are left out of the list.
+                metricsTemp.AddRange(configs.Select(x => GenerateSubMetricsViewModel(x, measurmentConfigId, sources)).Where(m => m != null));
 
-                return metricsTemp.OrderBy(i => i.Name);
+                return metricsTemp.OrderBy(i => i.Name).ToList();
             }
             catch (Exception ex)
             {
@@ -290,7 +289,7 @@ namespace SelsaRen.BusinessLayer.Managers
                     return null;
                 }
 
-                MonitorMachine machine = Communication.Invoke.GetMachineById(source.ParentId);
+                MonitorMachine machine = source == null ? null : Communication.Invoke.GetMachineById(source.ParentId);
 
                 // Logical devices on a cluster node are prefixed with the machine name so that
                 // devices with the same name on different nodes can be told apart.
@@ -1486,9 +1485,9 @@ namespace SelsaRen.BusinessLayer.Managers
                     DateTime lineDateTime = new DateTime(now.Year, now.Month, now.Day, now.Hour, 0, 0);
 
                     // Moves the hour-truncated "now" back to the Monday of the current week:
-                    // DayOfWeek is 0 for Sunday, so a Wednesday (3) goes back 2 days, while a
-                    // Sunday goes forward 1 day to the following Monday.
-                    lineDateTime = lineDateTime.AddDays(-(int)now.DayOfWeek + 1);
+                    // DayOfWeek is 0 for Sunday, so a Wednesday (3) goes back 2 days and a
+                    // Sunday goes back 6 days.
+                    lineDateTime = lineDateTime.AddDays(-(((int)now.DayOfWeek + 6) % 7));
 
                     if (baselineValue.DayOfWeek != null)
                     {
