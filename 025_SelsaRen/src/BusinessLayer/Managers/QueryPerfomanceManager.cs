@@ -76,11 +76,11 @@ namespace SelsaRen.BusinessLayer.Managers
 
         private double RoundWaitTime(long waitTime)
         {
-            if (waitTime / 1000 != 0)
+            if (waitTime / 1000d != 0)
             {
-                return waitTime / 1000;
+                return waitTime / 1000d;
             }
-            return 0.1;
+            return 0;
         }
     }
 }
