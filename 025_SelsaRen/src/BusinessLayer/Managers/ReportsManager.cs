@@ -38,7 +38,7 @@ namespace SelsaRen.BusinessLayer.Managers
 
                 List<MonitorReport> allReports = Invoke.GetAllReports().ToList();
 
-                // Only reports that still carry JsonMetadata take the old format; each one is
+                // Only reports that still carry JsonMetadata take the old format; each readable one is
                 // rewritten and saved through AddOrUpdateCustomReport before the list is grouped.
                 // The grouped items are built from the reports fetched above, so they do not
                 // reflect this rewrite.
@@ -105,11 +105,20 @@ namespace SelsaRen.BusinessLayer.Managers
         private void ConvertOldCustomReports(IEnumerable<MonitorReport> oldCustomReports)
         {
             // Each old report keeps its Id, Name and CategoryId, so the save replaces it rather
-            // than adding a copy. A report whose JSON cannot be deserialized throws here and stops
-            // the conversion of every report after it.
+            // than adding a copy. A report whose JSON cannot be deserialized is logged and skipped,
+            // and the conversion goes on with the reports after it.
             foreach (MonitorReport oldReport in oldCustomReports)
             {
-                OldCustomReportModel oldReportModel = JsonConvert.DeserializeObject<OldCustomReportModel>(oldReport.JsonMetadata);
+                OldCustomReportModel oldReportModel;
+                try
+                {
+                    oldReportModel = JsonConvert.DeserializeObject<OldCustomReportModel>(oldReport.JsonMetadata);
+                }
+                catch (JsonException e)
+                {
+                    Logger.Error("Error while reading old custom report {0}: {1}", oldReport.Id, e.Message);
+                    continue;
+                }
 
                 CustomReportModel newReportModel = new CustomReportModel()
                 {
