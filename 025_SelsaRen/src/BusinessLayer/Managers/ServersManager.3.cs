@@ -259,9 +259,9 @@ namespace SelsaRen.BusinessLayer.Managers
             // totals.
             List<MeasurementType> measurementTypes = new List<MeasurementType> { MeasurementType.ClusterInstance, MeasurementType.PerformanceCounter };
 
-            // A server listed more than once in statusAlerts has its subtraction applied again on
-            // each pass. Each pass uses the first matching status summary.
-            foreach (Guid serverId in statusAlerts.Select(o => o.ServerId))
+            // A server listed more than once in statusAlerts is handled only once. Each pass uses
+            // the first matching status summary.
+            foreach (Guid serverId in statusAlerts.Select(o => o.ServerId).Distinct())
             {
                 foreach (MeasurementType type in measurementTypes)
                 {
