@@ -206,7 +206,7 @@ namespace SelsaRen.BusinessLayer.Managers
                 var clusterName = httpServer.MachineName.Split(',').First();
                 if (!System.Net.IPAddress.TryParse(clusterName, out _))
                 {
-                    clusterName = ResolveIp(httpServer, httpServer.MachineName);
+                    clusterName = ResolveIp(httpServer, clusterName);
                 }
                 //get Always On server tuple
                 var availabilityTuple = Monitor.Communication.Communication.Invoke.GetAlwaysOnTuple(httpServer, clusterName);
