@@ -320,6 +320,9 @@ namespace SelsaRen.BusinessLayer.Managers
                         foreach (var avgServer in Invoke.GetServersByAvailabilityGroupId((Guid)monitorGroup.AvailabilityGroupId))
                         {
                             avgServer.ConnectionTimeout = serverCredentials.ConnectionTimeout;
+                            avgServer.ExecutionTimeout = serverCredentials.ExecutionTimeout;
+                            avgServer.Encrypted = serverCredentials.EncryptedConnection;
+                            result = Invoke.UpdateServer(avgServer);
                         }
                     }
                     else
@@ -333,6 +336,7 @@ namespace SelsaRen.BusinessLayer.Managers
                     monitorServer.ConnectionTimeout = serverCredentials.ConnectionTimeout;
                     monitorServer.ExecutionTimeout = serverCredentials.ExecutionTimeout;
                     monitorServer.Encrypted = serverCredentials.EncryptedConnection;
+                    result = Invoke.UpdateServer(monitorServer);
                 }
 
                 return result;
