@@ -427,6 +427,13 @@ namespace SelsaRen.BusinessLayer.Managers
                 // group takes the highest status value among its members, which depends on the
                 // numeric order of ServerStatusEnum.
                 groupModel.ServerStatus = servers.Any(i => i.ServerStatus == ServerStatusEnum.Offline) ? ServerStatusEnum.Offline : servers.Max(i => i.ServerStatus);
+                groupModel.HasAlerts = servers.Any(i => i.HasAlerts);
+                groupModel.AlertsCount = new AlertsCount()
+                {
+                    HighAlertCount = servers.Sum(i => i.AlertsCount.HighAlertCount),
+                    MediumAlertCount = servers.Sum(i => i.AlertsCount.MediumAlertCount),
+                    LowAlertCount = servers.Sum(i => i.AlertsCount.LowAlertCount),
+                };
                 
                 if (optionsModel != null)
                 {
