@@ -139,6 +139,8 @@ namespace SelsaRen.Common.AutocompleteUI
                             depthCounter++;
                             reader.SkipChar();
                         }
+                        else if (depthCounter == 0)
+                            return;
                         break;
 
                     default:
@@ -175,9 +177,8 @@ namespace SelsaRen.Common.AutocompleteUI
                 char c = reader.PeekChar();
                 if (c == '\n' || c == '\r')
                 {
-                    // The newline is consumed; for "\r\n" the '\n' is then skipped by the caller's
-                    // SkipChar.
-                    reader.SkipChar();
+                    // The newline is left for the caller's SkipChar; for "\r\n" the '\n' is then
+                    // ignored by the main loop.
                     return;
                 }
 
