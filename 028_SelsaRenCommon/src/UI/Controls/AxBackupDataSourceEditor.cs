@@ -318,10 +318,11 @@ namespace SelsaRen.Common.UI.Controls
             Janus.Windows.GridEX.GridEXRow row = gexBackupInfo.GetRow();
             if (row.RowType == Janus.Windows.GridEX.RowType.Record)
             {
-                IBackupsetInfo b = (IBackupsetInfo)row.DataRow;
-                // Editing is blocked on any record whose status is not OK, so such a set cannot be
-                // ticked by hand. The cast assumes the current row holds a set.
-                e.Cancel = (BackupsetStatus.OK != b.Status);
+                IBackupsetInfo b = row.DataRow as IBackupsetInfo;
+                // Editing is blocked on any set record whose status is not OK, so such a set cannot
+                // be ticked by hand. File rows are left editable.
+                if (b != null)
+                    e.Cancel = (BackupsetStatus.OK != b.Status);
             }
         }
 
