@@ -336,6 +336,8 @@ namespace SelsaRen.Common.UI.Controls
                 gexPatterns.DataSource = null;
                 tblPatterns.Clear();
                 gexPatterns.DataSource = tblPatterns;
+                SetButtonsEnabled();
+                DoApplyFilter();
             }
         }
 
