@@ -927,6 +927,7 @@ namespace SelsaRen.Common.UI.Controls
 
 				this.edtPassword.TextChanged -= new EventHandler( this.edtPassword_TextChanged );
 				this.edtPassword.Text = String.Empty;
+				this.password = String.Empty;
 				this.edtPassword.TextChanged += new EventHandler( this.edtPassword_TextChanged );
 
 				this.DatabaseName = null;
