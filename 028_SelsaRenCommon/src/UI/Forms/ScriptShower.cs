@@ -417,7 +417,7 @@ namespace SelsaRen.Common.UI.Forms
             // m_scriptText into the editor.
             m_scriptText = scriptText;
 
-            this.SetDetails(filePath, doNotExecute, type, doNotCheckSyntax, isMemoryMode);
+            this.SetDetails(filePath, doNotExecute, type, !doNotCheckSyntax, isMemoryMode);
         }
 
         /// <summary>
