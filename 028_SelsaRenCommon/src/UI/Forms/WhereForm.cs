@@ -280,9 +280,9 @@ namespace SelsaRen.Common.UI.Forms
             }
             else
             {
-                // With one editor, every column after the first is set to zero percent, so the
-                // second object's columns take no width.
-                for (int i = 1; i < pnlLayout.ColumnStyles.Count; i++)
+                // With one editor, every column after the first object's two columns is set to
+                // zero percent, so the second object's columns take no width.
+                for (int i = 2; i < pnlLayout.ColumnStyles.Count; i++)
                 {
                     ColumnStyle colstyle = pnlLayout.ColumnStyles[i];
                     colstyle.SizeType = SizeType.Percent;
@@ -1734,7 +1734,8 @@ namespace SelsaRen.Common.UI.Forms
                         sql.Append(objectName);
                         if (whereClause != null && whereClause.Trim().Length > 0)
                         {
-                            sql.AppendFormat(" WHERE {0}", whereClause);
+                            sql.AppendFormat(whereClause.ToLower().StartsWith("where") ? " {0}" : " WHERE {0}",
+                                whereClause);
                         }
 
                         cmd.CommandText = sql.ToString();
