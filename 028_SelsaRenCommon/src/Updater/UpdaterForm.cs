@@ -160,7 +160,12 @@ namespace SelsaRen.Common.Updater
 		{
 			if (InvokeRequired)
 			{
-				Invoke(new Action<string>(ShowError), error);
+				// After the form is closed the handle is gone and Invoke would throw, so the
+				// error is dropped.
+				if (IsHandleCreated && !IsDisposed)
+				{
+					Invoke(new Action<string>(ShowError), error);
+				}
 				return;
 			}
 
@@ -221,17 +226,18 @@ namespace SelsaRen.Common.Updater
 		{
 			// The lock makes this check and the worker's clearing of m_downloadInProgress
 			// exclusive, so a download finishing during the prompt cannot start the installer
-			// until the answer is in. Only Yes lets the form close; No and Cancel both cancel the
-			// download and keep the form open.
+			// until the answer is in. Yes cancels the download and lets the form close; No and
+			// Cancel keep the download running and the form open.
 			lock (m_lock)
 			{
 				//If download is in progress but user closes form
 				//ask for confirmation and cancel download
-				if (m_downloadInProgress &&
-					MetroMessage.Question(this, GuiStrings.CancelDownload, MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
+				if (m_downloadInProgress)
 				{
-					m_updater.CancelDownload();
-					e.Cancel = true;
+					if (MetroMessage.Question(this, GuiStrings.CancelDownload, MessageBoxButtons.YesNoCancel) == DialogResult.Yes)
+						m_updater.CancelDownload();
+					else
+						e.Cancel = true;
 				}
 			}
 		}
