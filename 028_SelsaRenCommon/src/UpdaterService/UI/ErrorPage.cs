@@ -113,6 +113,7 @@ namespace SelsaRen.Common.UpdaterService.UI
             this.lblDownload.TabStop = true;
             this.lblDownload.Text = "You can visit the SelsaRen Downloads page  to download the latest version manually.";
             this.lblDownload.UseCompatibleTextRendering = true;
+            this.lblDownload.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lblInfo_LinkClicked);
             // 
             // txtError
             // 
