@@ -215,6 +215,7 @@ namespace SelsaRen.Common.DependencyViewer.Helpers
 
                 doc.AppendChild(rootEl);
                 doc.Save(filePath);
+                return (true);
             }
             catch
             {
