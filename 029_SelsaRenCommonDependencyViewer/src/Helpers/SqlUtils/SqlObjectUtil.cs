@@ -308,6 +308,8 @@ namespace SelsaRen.Common.DependencyViewer.Helpers.SqlUtils
             // "assembly" before the name lookup.
             if (type.ToLower(CultureInfo.CurrentCulture) == "assemblie")
                 type = "assembly";
+            else if (type.ToLower(CultureInfo.CurrentCulture) == "indexe")
+                type = "index";
 
             return GetObjectTypeByName(type);
         }
