@@ -179,8 +179,10 @@ namespace SelsaRen.Common.DependencyViewer.UI.Controls
                 this.overview.Update();
                 // Graphics from the window handle lets the outline be drawn outside a normal paint
                 // cycle.
-                Graphics gfx = Graphics.FromHwnd(this.overview.Handle);
-                this.overview_Paint(this.overview, new PaintEventArgs(gfx, this.overview.ClientRectangle));
+                using (Graphics gfx = Graphics.FromHwnd(this.overview.Handle))
+                {
+                    this.overview_Paint(this.overview, new PaintEventArgs(gfx, this.overview.ClientRectangle));
+                }
             }
             catch(ObjectDisposedException)
             {
@@ -264,8 +266,10 @@ namespace SelsaRen.Common.DependencyViewer.UI.Controls
                     this._flowChart.AutoScrollPosition = new Point((int)x, (int)y);
 
                     this.overview.Update();
-                    Graphics gfx = Graphics.FromHwnd(this.overview.Handle);
-                    this.overview_Paint(this.overview, new PaintEventArgs(gfx, this.overview.ClientRectangle));
+                    using (Graphics gfx = Graphics.FromHwnd(this.overview.Handle))
+                    {
+                        this.overview_Paint(this.overview, new PaintEventArgs(gfx, this.overview.ClientRectangle));
+                    }
                 }
             }
         }
@@ -300,8 +304,10 @@ namespace SelsaRen.Common.DependencyViewer.UI.Controls
                     this._flowChart.AutoScrollPosition = new Point((int)x, (int)y);
 
                     this.overview.Update();
-                    Graphics gfx = Graphics.FromHwnd(this.overview.Handle);
-                    this.overview_Paint(this.overview, new PaintEventArgs(gfx, this.overview.ClientRectangle));
+                    using (Graphics gfx = Graphics.FromHwnd(this.overview.Handle))
+                    {
+                        this.overview_Paint(this.overview, new PaintEventArgs(gfx, this.overview.ClientRectangle));
+                    }
                 }
             }
         }        
