@@ -2385,7 +2385,7 @@ namespace SelsaRen.Common.DependencyViewer.UI.Controls
                         AddSchemaItemShape(itm, g);
                         foreach (DependencyItem parent in itm.Parents)
                         {
-                            if (ItemInFilterArray(parent.SchemaItem, _filters.Values, true))
+                            if (parent.SchemaItem != null && ItemInFilterArray(parent.SchemaItem, _filters.Values, true))
                             {
                                 // Here only OD parents and user-defined types get shapes. Any
                                 // other parent gets one only when the outer loop reaches it as an
