@@ -56,9 +56,13 @@ namespace SelsaRen.Common.Discovery
 
             foreach (var info in _PropertyInfos)
             {
-                // Null properties print as "(null)". Password is a public property, so it is
-                // written out as well.
+                // Null properties print as "(null)". A set Password is masked rather than
+                // written out.
                 var value = info.GetValue(this, null) ?? "(null)";
+                if (info.Name == nameof(Password) && Password != null)
+                {
+                    value = "****";
+                }
                 // Each pair ends with a comma, so the result always has a trailing comma, for
                 // example "Instance:srv1,Password:(null),".
                 sb.Append($"{info.Name}:{value},");
