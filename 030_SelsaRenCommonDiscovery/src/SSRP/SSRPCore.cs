@@ -215,8 +215,8 @@ namespace SelsaRen.Common.Discovery.SSRP
 
                 UdpClient udpClient = new UdpClient();
                 IPEndPoint endPoint = new IPEndPoint(ipAddress, m_SSRPPort);
-                // Receive blocks for up to 10 seconds. A timeout throws, is logged as a warning,
-                // and no results are added.
+                // Receive blocks for up to 10 seconds. A timeout on the first reply throws, is
+                // logged as a warning, and no results are added.
                 udpClient.Client.ReceiveTimeout = SSRP_TIMEOUT;
 
                 byte[] buf = new byte[] { CLNT_BCAST_EX };
@@ -228,13 +228,28 @@ namespace SelsaRen.Common.Discovery.SSRP
                     cancel.ThrowIfCancellationRequested();
 
                     udpClient.Send(buf, buf.Length, endPoint);
-                    // Only the first reply is read. In broadcast mode, any further servers that
-                    // answer the same request are not read.
+                    // The first reply is read. In broadcast mode, further replies from other
+                    // servers are read until the receive times out.
                     byte[] replyData = udpClient.Receive(ref remoteEndPoint);
 
-                    ProcessResult(replyData, res, remoteEndPoint);
+                    while (true)
+                    {
+                        ProcessResult(replyData, res, remoteEndPoint);
 
-                    Logger.Info("SSRP: From:{0} {1}", remoteEndPoint.ToString(), Encoding.UTF8.GetString(replyData));
+                        Logger.Info("SSRP: From:{0} {1}", remoteEndPoint.ToString(), Encoding.UTF8.GetString(replyData));
+
+                        if (!s_isBroadcastMode)
+                            break;
+
+                        try
+                        {
+                            replyData = udpClient.Receive(ref remoteEndPoint);
+                        }
+                        catch (SocketException timeout) when (timeout.SocketErrorCode == SocketError.TimedOut)
+                        {
+                            break;
+                        }
+                    }
                 }
                 catch (Exception ex)
                 {
