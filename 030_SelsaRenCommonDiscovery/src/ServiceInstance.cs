@@ -568,7 +568,7 @@ namespace SelsaRen.Common.Discovery
 
             foreach (var info in _PropertyInfos)
             {
-                var value = info.GetValue(this, null) ?? "(null)";
+                var value = info.Name == nameof(Password) ? "***" : info.GetValue(this, null) ?? "(null)";
                 sb.Append($"{info.Name}:{value},");
 
             }
