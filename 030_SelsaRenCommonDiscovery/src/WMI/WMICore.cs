@@ -30,6 +30,8 @@ namespace SelsaRen.Common.Discovery.WMI
                     {
                         options.Username = user;
                         options.Password = password;
+                        if (!string.IsNullOrEmpty(domain))
+                            options.Authority = "ntlmdomain:" + domain;
                         options.Impersonation = ImpersonationLevel.Impersonate;
                         options.EnablePrivileges = true;
                         options.Authentication = AuthenticationLevel.Packet;
