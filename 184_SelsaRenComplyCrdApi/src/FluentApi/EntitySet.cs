@@ -827,6 +827,7 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi
     public void Reset()
     {
       m_filters.Clear();
+      m_needsReset = true;
     }
 
     /// <summary>
@@ -981,6 +982,7 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi
       m_entityTableFilter = new EntitySetTableFilter();
       m_entityTableFilter.From = from;
       m_entityTableFilter.To = to;
+      m_needsReset = true;
     }
 
     public void Clear()
