@@ -131,6 +131,10 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi {
         }
 
         public IEnumerable<T> GetReader() {
+            if (!m_initialized) {
+                ((IEntitySet)m_entites).InitializeEntitySet(m_connection, m_transaction, m_connectionString);
+                m_initialized = true;
+            }
             return m_entites.GetReader();
         }
 
