@@ -38,6 +38,24 @@ namespace Comply.Tests
                 operation.TriggersTouched.Select(t => t.TriggerName));
             Assert.All(operation.TriggersTouched, t => Assert.Equal("Sales", t.DatabaseName));
         }
+
+        [Fact]
+        public void TriggerOrder_TakesOnlyTheChangesAuditedInItsOwnDatabaseForASameNamedTable()
+        {
+            var configs = new List<AuditConfig>
+            {
+                Config("Sales", "Orders", "Amount", "Update"),
+                Config("Archive", "Orders", "Amount", "Delete"),
+            };
+
+            var sql = new SetTriggerOrderOperation("Sales").InstallationCommand(configs).Select(c => c.InstallationSQL).ToList();
+
+            Assert.Equal(new[]
+            {
+                "EXEC sp_settriggerorder @triggername=N'[dbo].[OrdersSelsaRen AuditBeforeTrig]', @order=N'First', @stmttype=N'UPDATE'",
+                "EXEC sp_settriggerorder @triggername=N'[dbo].[OrdersSelsaRen AuditUpdTrig]', @order=N'Last', @stmttype=N'UPDATE'",
+            }, sql);
+        }
     
         [Fact]
         public void ValidationAndInstallMessages_AreEmbeddedAndTakeTheirCallersValues()
