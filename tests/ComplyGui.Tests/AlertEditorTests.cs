@@ -121,5 +121,18 @@ namespace ComplyGui.Tests
             var central = new AlertServerViewModel(new InstanceId(new InstanceName("SQLHOST", "CRD"), true), null);
             Assert.Equal("Central repository database", central.Description);
         }
+
+        [Fact]
+        public void AValueAddedToAConditionRowAfterItsValuesWereRetypedIsSavedOnTheCondition()
+        {
+            var condition = new Condition { PropertyName = "LoginName", MatchingOperation = MatchingOperation.Equals, Values = new List<object> { "sa" } };
+            var row = new ConditionViewModel(condition);
+
+            row.ValuesAsString = "admin" + Environment.NewLine + "sa";
+            row.Values.Add("backup");
+            row.Values.Remove("sa");
+
+            Assert.Equal(new object[] { "admin", "backup" }, condition.Values);
+        }
     }
 }
