@@ -259,7 +259,7 @@ namespace SelsaRen.Comply.Reports.Shared
                 else
                 {
                     objectNameColumnExpression = Column.Columns[ColumnType.ObjectName].NameForReport;
-                    objectNameColumnParameterValue = UserFriendlyFilterOperatorFormats[condition.MatchingOperation].With(objectNameColumnExpression, item);
+                    objectNameColumnParameterValue = UserFriendlyFilterOperatorFormats[condition.MatchingOperation == MatchingOperation.NotContains ? MatchingOperation.Contains : condition.MatchingOperation == MatchingOperation.NotEquals ? MatchingOperation.Equals : condition.MatchingOperation].With(objectNameColumnExpression, item);
 
                     accessedObjectColumnExpression = UserFriendlyFilterOperatorFormats[MatchingOperation.Contains].With(Column.Columns[ColumnType.AccessedObjectsList].SourceExpressionAsString, item);
                 }
