@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace SelsaRen.Audit.Processor.Distributed
 {
@@ -26,7 +27,8 @@ namespace SelsaRen.Audit.Processor.Distributed
                 // the new names go in.
                 int removeCollectionKey = m_currentStep - NUM_OF_ADDS_TO_SAVE;
                 foreach (var key in m_step[removeCollectionKey])
-                    m_traces.Remove(key);
+                    if (!m_step.Any(s => s.Key > removeCollectionKey && s.Value.Contains(key)))
+                        m_traces.Remove(key);
 
                 m_step.Remove(removeCollectionKey);
             }
