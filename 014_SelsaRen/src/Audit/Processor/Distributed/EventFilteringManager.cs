@@ -68,7 +68,7 @@ namespace SelsaRen.Audit.Processor.Distributed
 
             public int GetHashCode(CacheKey obj)
             {
-                return m_hashCode;
+                return obj.m_hashCode;
             }
 
             #endregion
@@ -91,7 +91,7 @@ namespace SelsaRen.Audit.Processor.Distributed
 
             #region Private
 
-            private ConcurrentDictionary<CacheKey, CacheObject> m_cache = new ConcurrentDictionary<CacheKey, CacheObject>();
+            private ConcurrentDictionary<CacheKey, CacheObject> m_cache = new ConcurrentDictionary<CacheKey, CacheObject>(new CacheKey(string.Empty));
 
             private CacheObject m_first;
 
@@ -210,14 +210,14 @@ namespace SelsaRen.Audit.Processor.Distributed
 
             private void UpdateAccess(CacheObject obj)
             {
-                // The tail is already the most recently used entry, so no relinking is needed and
-                // the lock is skipped.
-                if (m_last == obj)
-                {
-                    return;
-                }
                 lock (m_lock)
                 {
+                    // The tail is already the most recently used entry, so no relinking is
+                    // needed.
+                    if (m_last == obj)
+                    {
+                        return;
+                    }
                     if (m_first == obj)
                     {
                         m_first = m_first.Next;
