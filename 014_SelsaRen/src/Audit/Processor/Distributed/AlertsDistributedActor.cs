@@ -160,7 +160,7 @@ namespace SelsaRen.Audit.Processor.Distributed
 								else if (sysMonitor.AlertType == AlertType.SqlServerNotAccessible)
 								{
 									// check for SQL connectivity
-									CheckSqlServerConnectivity();
+									await CheckSqlServerConnectivity();
 								}
 							}
 						} //end foreach alert checking
@@ -334,7 +334,7 @@ namespace SelsaRen.Audit.Processor.Distributed
 			} //end using connection
 		} //end custom sql alert checking
 
-		private async void CheckSqlServerConnectivity()
+		private async Task CheckSqlServerConnectivity()
 		{
 			// The lambda returns the refresh task, and Task.Run unwraps it, so the status is read
 			// only after the refresh completes.
@@ -441,7 +441,7 @@ namespace SelsaRen.Audit.Processor.Distributed
 							else if (sysMonitor.AlertType == AlertType.SqlServerNotAccessible)
 							{
 								// check for SQL connectivity
-								CheckSqlServerConnectivity();
+								await CheckSqlServerConnectivity();
 							}
 						}
 					} //end foreach alert checking
