@@ -54,6 +54,11 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering.Expressions
         public string ToSqlExpression(string parameterName)
         {
             // The value is inlined as a quoted literal, not passed as a parameter.
+            if (OperatorType == OperatorTypes.Between)
+            {
+                var parts = this.Value.Split(DATETIME_PAIR_SEPARATOR.ToCharArray(), 2);
+                return String.Format(Operator.SqlFormatString, parameterName, AsSqlStringLiteral(parts[0]), AsSqlStringLiteral(parts.ElementAtOrDefault(1) ?? string.Empty));
+            }
             return String.Format(Operator.SqlFormatString, parameterName, AsSqlStringLiteral(this.Value));
         }
 
@@ -124,9 +129,8 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering.Expressions
 
         public static string FormatDateTimePairAsExpressionValue(DateTime dateTime, DateTime dateTime_2)
         {
-            // Uses the current culture, while parsing uses the invariant culture; they can differ
-            // under calendars or separators that are not Gregorian.
-            return dateTime.ToString(DATETIME_PACKING_FORMAT) + DATETIME_PAIR_SEPARATOR + dateTime_2.ToString(DATETIME_PACKING_FORMAT);
+            // The invariant culture is used for formatting, matching parsing.
+            return dateTime.ToString(DATETIME_PACKING_FORMAT, CultureInfo.InvariantCulture) + DATETIME_PAIR_SEPARATOR + dateTime_2.ToString(DATETIME_PACKING_FORMAT, CultureInfo.InvariantCulture);
         }
 
         public object CustomValue { get; set; }
