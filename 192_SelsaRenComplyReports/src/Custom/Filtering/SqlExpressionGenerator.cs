@@ -57,6 +57,8 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering
                     .Select(child => GetExpression(child))
                     .Where(expression => expression!=null)
                     .ToArray();
+                if (expressions.Length == 0)
+                    return null;
 
                 return node.Operator == BooleanOperators.OR
                     ? string.Format("({0})", string.Join(string.Format(" {0} ", node.Operator.ToString()), expressions))
@@ -143,22 +145,22 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering
                 switch (node.Filter.ColumnType)
                 {
                     case ColumnType.Operation:
-                        expressions.Add(WrapInNot(node, GetExpressionStringForOperation(expr, node)));
+                        expressions.Add(GetExpressionStringForOperation(expr, node));
                         break;
 
                     case ColumnType.AccessedObjectsList:
-                        expressions.Add(WrapInNot(node, GetAccessListExpression(expr, node)));
+                        expressions.Add(GetAccessListExpression(expr, node));
                         break;
 
                     default:
-                        expressions.Add(WrapInNot(node, GetExpressionPerValueType(expr, node)));
+                        expressions.Add(GetExpressionPerValueType(expr, node));
                         break;
                 };
             }
 
-            // Expressions within one filter are ORed, and each is negated on its own when
-            // inverted, giving NOT (a) OR NOT (b).
-            return string.Format("({0})", string.Join(" OR ", expressions.ToArray()));
+            // Expressions within one filter are ORed, and an inverted filter negates the whole
+            // group, giving NOT (a OR b).
+            return string.Format("({0})", WrapInNot(node, string.Join(" OR ", expressions.ToArray())));
         }
 
         private string GetExpressionStringForOperation(FilterExpression expression, Node node)
