@@ -133,6 +133,8 @@ namespace SelsaRen.Comply.Reports.Custom
         /// <returns>JSON string</returns>
         public string GetFilterAsJson(ReportDefinition definition)
         {
+            if (definition.Filter == null)
+                return "null";
             return NodeToJson(definition.Filter);
         }
 
