@@ -265,8 +265,7 @@ namespace SelsaRen.Comply.Reports.Shared
             var bodyRow2Cell = AddElement(bodyRow2, "TablixCells", null);
 
             // Column hierarchy members and TablixColumn widths are added only for non-sub-detail
-            // columns. Their count therefore equals ColumnCount only when the last group has the
-            // widest column set.
+            // columns; the padding below brings their count up to ColumnCount.
             for (int i = 0; i < lastRowGroup.Length; i++)
             {
                 var column = lastRowGroup[i];
@@ -279,6 +278,18 @@ namespace SelsaRen.Comply.Reports.Shared
 
                 AddCell(bodyRow1Cell, column, true, GetTextBoxName(column, true));
                 AddCell(bodyRow2Cell, column, false, GetTextBoxName(column, false));
+            }
+
+            // An upper group wider than the last group's visible columns gets empty body columns,
+            // so every row holds ColumnCount cells.
+            for (int i = lastRowGroup.Count(c => !c.IsSubDetail); i < ColumnCount; i++)
+            {
+                var widerColumn = Definition.DisplayColumns.Select(g => g.Where(c => !c.IsSubDetail).ElementAtOrDefault(i)).First(c => c != null);
+                AddElement(ColumnHierarchyMembers, "TablixMember", null);
+                AddElement(AddElement(BodyColumns, "TablixColumn", null), "Width", String.Format("{0}in", GetColumnWidth(widerColumn)));
+
+                AddCell(bodyRow1Cell, null, true, GetTextBoxName(null, true));
+                AddCell(bodyRow2Cell, null, false, GetTextBoxName(null, false));
             }
 
             // A single cell spans ColumnCount columns, and the sub-detail values are stacked
