@@ -176,9 +176,13 @@ namespace SelsaRen.Audit.Processor.Distributed
                     {
                         package = Package.LoadFromFile(fileName);
                         m_scheduledPackages[package.FileName] = true;
-                        // The send is queued and not awaited here; only a load failure is handled
-                        // by this catch.
-                        SendPackageToCentral(package);
+                        // A load failure is handled by this catch, a send failure by the
+                        // continuation.
+                        SendPackageToCentral(package).ContinueWith(t =>
+                        {
+                            MoveToQuarantine(fileName, t.Exception.GetBaseException().Message);
+                            ForceInvoke(() => ProcessNextPackage());
+                        }, TaskContinuationOptions.OnlyOnFaulted);
                     }
                     catch (Exception ex)
                     {
