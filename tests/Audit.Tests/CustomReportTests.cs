@@ -35,6 +35,18 @@ namespace Audit.Tests
             Assert.Contains("Login name is one of (\"sa\", \"o'brien\")", text);
         }
 
+        // A negated object-name condition is described with one negation, as its SQL is built.
+        [Fact]
+        public void NegatedObjectNameConditionReadsAsOneNegation()
+        {
+            var condition = new Condition { PropertyName = "ObjectName", MatchingOperation = MatchingOperation.NotContains, Values = new List<object> { "tmp" } };
+
+            string text = new List<Condition> { condition }.ToSql(null, true);
+
+            Assert.StartsWith("(NOT (" + Column.Columns[ColumnType.ObjectName].NameForReport + " contains tmp OR ", text);
+            Assert.DoesNotContain("doesn't", text);
+        }
+
         // Report rows exported as CSV: fields with a delimiter, quote or line break are quoted.
         [Fact]
         public void CsvExportQuotesSpecialFields()
