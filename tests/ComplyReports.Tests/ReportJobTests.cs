@@ -38,6 +38,19 @@ namespace ComplyReports.Tests
 		}
 
 		[Fact]
+		public void AnInvertedFilterWithSeveralValuesExcludesEachOfThem()
+		{
+			var definition = new JsonSerializer().Deserialize(
+				"{\"ColumnType\":\"DatabaseName\",\"IsInverted\":true,\"ExpressionList\":[{\"Operator\":\"Like\",\"Value\":\"tempdb%\"}," +
+				"{\"Operator\":\"Like\",\"Value\":\"model%\"}]}",
+				"[[\"StartTime\"]]");
+
+			var generator = new SqlExpressionGenerator(definition.Filter, true, false);
+
+			Assert.Equal("(NOT (DatabaseName LIKE @DatabaseName_0 OR DatabaseName LIKE @DatabaseName_1))", generator.Expression.Trim());
+		}
+
+		[Fact]
 		public void DateConditionsOfACustomReportBecomeDateTimeOffsetParameters()
 		{
 			var definition = new JsonSerializer().Deserialize(
@@ -110,6 +123,24 @@ namespace ComplyReports.Tests
 			Assert.Equal("text/csv", mimeType);
 			Assert.Equal(new[] { "ServerName,LoginName,ObjectName,SuccessText", "SQL1,sa,Orders,Success", "SQL2,\"app, reader\",Items,Failure" },
 				text.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+		}
+
+		[Fact]
+		public void AGroupWiderThanTheDisplayColumnsGivesEveryRowOneCellPerColumn()
+		{
+			var definition = new JsonSerializer().Deserialize(FilterJson, "[[\"ServerName\",\"LoginName\",\"Success\"],[\"ObjectName\"]]");
+			var template = new RdlDocument();
+			template.Load(typeof(CustomReport).Assembly.GetManifestResourceStream("SelsaRen.Comply.Reports.Shared.Templates.ContentReport.rdlc"));
+			var processor = new TemplateProcessor(template, definition, true) { GetColumnWidth = c => c.Column.Width };
+			processor.Process();
+
+			var tablix = template.SelectSingleNode("//x:Body/x:ReportItems/x:Tablix", template.NamespaceManager);
+			int columns = tablix.SelectNodes("x:TablixBody/x:TablixColumns/x:TablixColumn", template.NamespaceManager).Count;
+			Assert.Equal(3, columns);
+			Assert.Equal(columns, tablix.SelectNodes("x:TablixColumnHierarchy/x:TablixMembers/x:TablixMember", template.NamespaceManager).Count);
+			foreach (System.Xml.XmlNode row in tablix.SelectNodes("x:TablixBody/x:TablixRows/x:TablixRow", template.NamespaceManager))
+				Assert.Equal(columns, row.SelectNodes("x:TablixCells/x:TablixCell", template.NamespaceManager).Count);
+			Assert.Equal(3, tablix.SelectNodes("x:TablixRowHierarchy//x:GroupExpression", template.NamespaceManager).Count);
 		}
 
 		[Fact]
