@@ -370,19 +370,15 @@ namespace SelsaRen.Comply.Shared
             }
             else if (condition.MatchingOperation == MatchingOperation.LessThan)
             {
-                var ltMethodInfo = genericHashSetType.GetMethod("LessThan", new Type[] { condition.AuditEventProperty.PropertyType });
+                var ltMethodInfo = genericHashSetType.GetMethod("GreaterThan", new Type[] { condition.AuditEventProperty.PropertyType });
 
-                // The hash set result for LessThan is inverted, unlike the inline path which
-                // compares the property directly.
-                return Expression.Not(Expression.Call(methodExpression2, ltMethodInfo, propertyExpression));
+                return Expression.Call(methodExpression2, ltMethodInfo, propertyExpression);
             }
             else if (condition.MatchingOperation == MatchingOperation.GreaterThan)
             {
-                var gtMethodInfo = genericHashSetType.GetMethod("GreaterThan", new Type[] { condition.AuditEventProperty.PropertyType });
+                var gtMethodInfo = genericHashSetType.GetMethod("LessThan", new Type[] { condition.AuditEventProperty.PropertyType });
 
-                // The hash set result for GreaterThan is inverted, unlike the inline path which
-                // compares the property directly.
-                return Expression.Not(Expression.Call(methodExpression2, gtMethodInfo, propertyExpression));
+                return Expression.Call(methodExpression2, gtMethodInfo, propertyExpression);
             }
 
             // Any other matching operation fails the whole filter build.
