@@ -224,11 +224,11 @@ namespace SelsaRen.Comply.Shared.Alerts
 
         public override string ToString()
         {
-            // Assumes Values and NextConditions are not null and PropertyName resolves on
-            // AuditEvent. Example: "And DatabaseName Equals a,b " with no children.
+            // Assumes Values and NextConditions are not null. Example: "And DatabaseName Equals
+            // a,b " with no children.
             return "{0} {1} {2} {3} {4}".FormatWith(
                 LogicalOperator,
-                AuditEventProperty.Name,
+                PropertyName,
                 MatchingOperation,
                 String.Join(",", Values.Select(v => v.ToString())),
                 NextConditions.Count > 0 ? " And ({0})".FormatWith(String.Join(" ", NextConditions.Select(c => c.ToString()))) : "");
