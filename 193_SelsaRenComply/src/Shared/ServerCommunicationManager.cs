@@ -303,9 +303,9 @@ namespace SelsaRen.Comply.Shared
         {
             lock (m_sync)
             {
-                return from id in m_clientCallbacks.Keys
+                return (from id in m_clientCallbacks.Keys
                        where id is AuditingCommunicationId
-                       select (AuditingCommunicationId)id;
+                       select (AuditingCommunicationId)id).ToList();
             }
         }
 
@@ -314,7 +314,7 @@ namespace SelsaRen.Comply.Shared
             lock (m_sync)
             {
                 return (from id in m_clientCallbacks.Keys
-                        select id.ServerName).Distinct();
+                        select id.ServerName).Distinct().ToList();
             }
         }
 
@@ -322,9 +322,9 @@ namespace SelsaRen.Comply.Shared
         {
             lock (m_sync)
             {
-                return from id in m_clientCallbacks.Keys
+                return (from id in m_clientCallbacks.Keys
                        where id is InstanceManagerCommunicationId
-                       select (InstanceManagerCommunicationId)id;
+                       select (InstanceManagerCommunicationId)id).ToList();
             }
         }
 
