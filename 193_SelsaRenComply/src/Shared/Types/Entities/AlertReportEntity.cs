@@ -34,6 +34,7 @@ namespace SelsaRen.Comply.Shared.Types.Entities
 		/// Raised by SetField after each actual change. Base-class properties such as Deleted and
 		/// RowTime do not raise it.
 		/// </summary>
+		[field: NonSerialized]
 		public event PropertyChangedEventHandler PropertyChanged;
 
 		[Obfuscation(Exclude = true)]
