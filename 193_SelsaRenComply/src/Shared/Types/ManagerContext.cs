@@ -98,9 +98,8 @@ namespace SelsaRen.Comply.Shared.Types
                 return dateTime.ToString(DateTimeFormatString);
             }
 
-            // DateTime returns the wall-clock time at the value's own offset. It is not converted
-            // to this machine's time zone.
-            return dateTimeOffsetValue.DateTime.ToString(DateTimeFormatString);
+            // Converts to the machine's local zone before formatting.
+            return dateTimeOffsetValue.LocalDateTime.ToString(DateTimeFormatString);
         }
 
         /// <summary>
