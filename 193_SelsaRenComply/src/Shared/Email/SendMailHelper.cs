@@ -116,9 +116,12 @@ namespace SelsaRen.Comply.Shared.Email
 				// propagate.
 				m_sendMailClient.Send(message);
 			}
-			catch (SmtpFailedRecipientsException)
+			catch (SmtpFailedRecipientsException ex)
 			{
 				//nothing to do, one of recipients failed, but other might went through
+				Logger.Warning("Mail could not be delivered to one or more recipients: {0}", ex.Message);
+				if (ex.InnerExceptions.Length >= message.To.Count + message.CC.Count + message.Bcc.Count)
+					throw;
 			}
 		}
 
