@@ -23,5 +23,26 @@ namespace Audit.Tests
             Assert.False(filter.PassesFilter(new AuditEvent { LoginName = "sa", DatabaseName = "Hr" }));
             Assert.False(filter.PassesFilter(new AuditEvent { LoginName = "bob", DatabaseName = "Sales" }));
         }
+
+        // Over five values the filter looks them up in a set: "greater than" still means greater
+        // than any of the values, "less than" less than any of them.
+        [Fact]
+        public void GreaterAndLessThanOverMoreThanFiveValues_MatchWhenAnyValueDoes()
+        {
+            var values = new List<object> { "b", "c", "e", "f", "g", "h" };
+            var greater = new CachedFilter(new List<Condition> { new Condition { PropertyName = "LoginName", MatchingOperation = MatchingOperation.GreaterThan, Values = values } });
+            var less = new CachedFilter(new List<Condition> { new Condition { PropertyName = "LoginName", MatchingOperation = MatchingOperation.LessThan, Values = values } });
+
+            Assert.True(greater.PassesFilter(new AuditEvent { LoginName = "d" }));
+            Assert.False(greater.PassesFilter(new AuditEvent { LoginName = "a" }));
+            Assert.True(less.PassesFilter(new AuditEvent { LoginName = "d" }));
+            Assert.False(less.PassesFilter(new AuditEvent { LoginName = "z" }));
+        }
+
+        [Fact]
+        public void FilterWithoutConditions_IsDescribedAsEmpty()
+        {
+            Assert.Equal(string.Empty, new CachedFilter(new List<Condition>()).ToString());
+        }
     }
 }
