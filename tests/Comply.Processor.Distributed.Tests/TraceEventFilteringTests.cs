@@ -43,6 +43,21 @@ namespace Comply.Processor.Distributed.Tests
             Assert.True(audited.Success);
         }
 
+        // Over five values the filter looks them up in a set: "greater than" still means greater
+        // than any of the values, "less than" less than any of them.
+        [Fact]
+        public void GreaterAndLessThanOverMoreThanFiveValues_MatchWhenAnyValueDoes()
+        {
+            var values = new List<object> { "b", "c", "e", "f", "g", "h" };
+            var greater = new CachedFilter(new List<Condition> { new Condition { PropertyName = "LoginName", MatchingOperation = MatchingOperation.GreaterThan, Values = values } });
+            var less = new CachedFilter(new List<Condition> { new Condition { PropertyName = "LoginName", MatchingOperation = MatchingOperation.LessThan, Values = values } });
+
+            Assert.True(greater.PassesFilter(new SelsaRen.Comply.Shared.Packages.AuditEvent { LoginName = "d" }));
+            Assert.False(greater.PassesFilter(new SelsaRen.Comply.Shared.Packages.AuditEvent { LoginName = "a" }));
+            Assert.True(less.PassesFilter(new SelsaRen.Comply.Shared.Packages.AuditEvent { LoginName = "d" }));
+            Assert.False(less.PassesFilter(new SelsaRen.Comply.Shared.Packages.AuditEvent { LoginName = "z" }));
+        }
+
         [Fact]
         public void RolledBackStatement_IsAuditedAsFailed()
         {
