@@ -172,15 +172,15 @@ namespace SelsaRen.Comply
 
 		/// <summary>
 		/// Meant for enum values: ToString gives the field name, whose Description is returned if
-		/// present. A non-enum value, or a combined flags value, finds no field and fails on the
-		/// null FieldInfo.
+		/// present. A non-enum value, or a combined flags value, finds no field and falls back to
+		/// ToString.
 		/// </summary>
 		public static string GetDescriptionFromObject(this object value)
 		{
 			Type type = value.GetType();
 			FieldInfo fieldInfo = type.GetField(value.ToString());
 			var attribs =
-				 fieldInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
+				 fieldInfo?.GetCustomAttributes(typeof(DescriptionAttribute), false) ?? new object[0];
 			// SingleOrDefault throws if more than one DescriptionAttribute is found.
 			var attrib = attribs.SingleOrDefault() as DescriptionAttribute;
 			if (attrib != null)
