@@ -75,7 +75,7 @@ namespace SelsaRen.Comply
                 }
 
                 if (PreviousChain != null)
-                    PreviousChain.WhenChangedExecute(action);
+                    PreviousChain.WhenChangedExecute(action, ignoreIfExists);
             }
         }
 
