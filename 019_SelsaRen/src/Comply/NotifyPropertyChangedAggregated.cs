@@ -126,8 +126,7 @@ namespace SelsaRen.Comply
                     Parent.m_propertyChangedListeners[this.PropertyName] = actions;
                 }
 
-                // The duplicate check applies only to this link; earlier links are always passed
-                // false and may receive duplicates.
+                // The duplicate check applies to this link and is passed on to earlier links.
                 if (ignoreIfExists && actions.Any(d => d == action))
                 {
                     // no need to insert it
@@ -139,7 +138,7 @@ namespace SelsaRen.Comply
 
                 if (PreviousChain != null)
                 {
-                    PreviousChain.WhenChangedExecute(action, false);
+                    PreviousChain.WhenChangedExecute(action, ignoreIfExists);
                 }
             }
         }
