@@ -28,13 +28,14 @@ namespace SelsaRen.Comply.Shared.Communication
 
         public void Start()
         {
-            if (m_messageLoopThread == null)
+            if (m_messageLoopThread != null && m_messageLoopThread.IsAlive && m_closeCommunicationEvent.WaitOne(0))
             {
-                m_messageLoopThread = new Thread(RunMessageLoop);
+                m_messageLoopThread.Join();
             }
 
-            if (m_messageLoopThread.ThreadState != System.Threading.ThreadState.Running)
+            if (m_messageLoopThread == null || !m_messageLoopThread.IsAlive)
             {
+                m_messageLoopThread = new Thread(RunMessageLoop);
                 m_closeCommunicationEvent.Reset();
                 m_messageLoopThread.Start();
             }
