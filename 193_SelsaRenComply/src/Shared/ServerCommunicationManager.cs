@@ -158,7 +158,13 @@ namespace SelsaRen.Comply.Shared
                 {
                     foreach (var client in m_clientCallbacks.Values)
                     {
-                        ((ICommunicationObject)client).Close();
+                        try
+                        {
+                            ((ICommunicationObject)client).Close();
+                        }
+                        catch
+                        {
+                        }
                     }
 
                     m_selfHost.Close();
