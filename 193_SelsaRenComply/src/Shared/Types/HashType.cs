@@ -50,7 +50,7 @@ namespace SelsaRen.Comply.Shared.Types
         /// <param name="value">Value to create a hash from</param>
         public HashType(byte[] value)
         {
-            if (value == null && value.Length != HASH_LENGTH)
+            if (value == null || value.Length != HASH_LENGTH)
                 throw new ArgumentException(string.Format("value must be length of {0}", HASH_LENGTH));
 
             m_value = value;
@@ -98,7 +98,7 @@ namespace SelsaRen.Comply.Shared.Types
         /// <returns>String</returns>
         public static implicit operator string(HashType hash)
         {
-            return hash.Value.ToString();
+            return Convert.ToBase64String(hash.Value);
         }
     }
 }
