@@ -26,11 +26,11 @@ namespace SelsaRen.Comply.Shared.Email
 
             if (linkedResource.ContentStream != null)
             {
-                // The buffer is sized from Length, so the source stream must report its length.
                 // Reading starts at the stream's current position.
-                byte[] buffer = new byte[linkedResource.ContentStream.Length];
-                linkedResource.ContentStream.Read(buffer, 0, buffer.Length);
-                ContentStream = new MemoryStream(buffer);
+                var copy = new MemoryStream();
+                linkedResource.ContentStream.CopyTo(copy);
+                copy.Position = 0;
+                ContentStream = copy;
             }
         }
 
