@@ -32,6 +32,7 @@ namespace SelsaRen.Comply
         /// number that is used solely for enumeration order.
         /// </summary>
         Dictionary<T, int> m_innerList;
+        int m_nextOrder;
         
         object m_sync = new object();
 
@@ -50,7 +51,7 @@ namespace SelsaRen.Comply
                 m_innerHashSet = new HashSet<T>();
 
             if (preserveOrder)
-                m_innerList = new Dictionary<T, int>();
+                m_innerList = new Dictionary<T, int>(m_innerHashSet.Comparer);
 
             if (other != null)
             {
@@ -75,17 +76,19 @@ namespace SelsaRen.Comply
 
 
         /// <summary>
-        /// The ISet operations below go straight to the inner set. They take no lock and raise no
-        /// events.
+        /// The ISet operations below change the inner set and the order dictionary. They take no
+        /// lock and raise no events.
         /// </summary>
         public void ExceptWith(IEnumerable<T> other)
         {
             this.m_innerHashSet.ExceptWith(other);
+            SyncOrder(Enumerable.Empty<T>());
         }
 
         public void IntersectWith(IEnumerable<T> other)
         {
             this.m_innerHashSet.IntersectWith(other);
+            SyncOrder(Enumerable.Empty<T>());
         }
 
         public bool IsProperSubsetOf(IEnumerable<T> other)
@@ -120,12 +123,31 @@ namespace SelsaRen.Comply
 
         public void SymmetricExceptWith(IEnumerable<T> other)
         {
-            this.m_innerHashSet.SymmetricExceptWith(other);
+            var items = other.ToList();
+            this.m_innerHashSet.SymmetricExceptWith(items);
+            SyncOrder(items);
         }
 
         public void UnionWith(IEnumerable<T> other)
         {
-            this.m_innerHashSet.UnionWith(other);
+            var items = other.ToList();
+            this.m_innerHashSet.UnionWith(items);
+            SyncOrder(items);
+        }
+
+        void SyncOrder(IEnumerable<T> added)
+        {
+            if (m_innerList == null)
+                return;
+
+            foreach (var key in m_innerList.Keys.Where(k => !this.m_innerHashSet.Contains(k)).ToList())
+                m_innerList.Remove(key);
+
+            foreach (var item in added)
+            {
+                if (this.m_innerHashSet.Contains(item) && !m_innerList.ContainsKey(item))
+                    m_innerList.Add(item, ++m_nextOrder);
+            }
         }
 
          
@@ -198,7 +220,7 @@ namespace SelsaRen.Comply
                         // Dictionary.Add throws on a duplicate key, and other may repeat items or
                         // contain items already present.
                         if (!m_innerList.ContainsKey(i))
-                            m_innerList.Add(i, m_innerList.Count + 1);
+                            m_innerList.Add(i, ++m_nextOrder);
                     });
 
                 OnListChanged(new HashSetChangedEventArgs<T>(HashSetChangedReason.AddedRange, other.ToList()));
@@ -218,7 +240,7 @@ namespace SelsaRen.Comply
                 result = this.m_innerHashSet.Add(item);
                 // Only items that were newly added get a sequence number.
                 if (result && m_innerList != null)
-                    m_innerList.Add(item, m_innerList.Count + 1);
+                    m_innerList.Add(item, ++m_nextOrder);
 
                 OnListChanged(HashSetChangedReason.Added, item);
             }
@@ -234,7 +256,7 @@ namespace SelsaRen.Comply
 
                 var result = this.m_innerHashSet.Add(item);
                 if (result && m_innerList != null)
-                    m_innerList.Add(item, m_innerList.Count + 1);
+                    m_innerList.Add(item, ++m_nextOrder);
 
                 OnListChanged(HashSetChangedReason.Added, item);
             }
