@@ -22,6 +22,7 @@ namespace SelsaRen.Comply.Processor.Actors
             // The returned stream holds a complete archive once Finish has written the central
             // directory. Any position reset before reading is left to the caller.
             ZipOutputStream zipStream = new ZipOutputStream(pkgStream);
+            zipStream.IsStreamOwner = false;
             try
             {
                 zipStream.SetLevel(5);
