@@ -44,6 +44,22 @@ namespace Comply.Tests
         }
 
         [Fact]
+        public void LogFiles_ZippedStreamCanBeRewoundAndRead()
+        {
+            var logs = Directory.CreateDirectory(Path.Combine(m_root, "logs"));
+            File.WriteAllText(Path.Combine(logs.FullName, "Service.log"), "service started");
+
+            using (var zipped = ZipHelper.ZipLogFiles(new[] { logs }))
+            {
+                zipped.Position = 0;
+                using (var zip = new ZipFile(zipped))
+                {
+                    Assert.NotNull(zip.GetEntry("Service.log"));
+                }
+            }
+        }
+
+        [Fact]
         public void Unzip_RefusesEntryOutsideTheTargetFolder()
         {
             var zipFile = Path.Combine(m_root, "evil.zip");
