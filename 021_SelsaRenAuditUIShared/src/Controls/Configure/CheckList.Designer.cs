@@ -13,6 +13,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Configure
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                DevExpress.LookAndFeel.UserLookAndFeel.Default.StyleChanged -= SkinChanged;
             if (disposing && (components != null))
             {
                 components.Dispose();
