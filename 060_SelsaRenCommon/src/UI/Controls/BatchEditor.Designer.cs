@@ -7,6 +7,8 @@ namespace SelsaRen.Common.UI.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                DevExpress.LookAndFeel.UserLookAndFeel.Default.StyleChanged -= SkinChanged;
             if (disposing && components != null)
             {
                 components.Dispose();

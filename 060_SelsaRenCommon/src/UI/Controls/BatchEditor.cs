@@ -24,8 +24,8 @@ namespace SelsaRen.Common.UI.Controls
         {
             InitializeComponent();
             SetRichTextEditorGui();
-            // Subscribes to the process-wide default look and feel. Nothing shown unsubscribes, so
-            // the static event keeps this control referenced.
+            // Subscribes to the process-wide default look and feel. Dispose unsubscribes, so the
+            // static event does not keep a disposed editor referenced.
             UserLookAndFeel.Default.StyleChanged += SkinChanged;
         }
 
