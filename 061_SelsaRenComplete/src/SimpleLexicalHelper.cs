@@ -284,6 +284,10 @@ namespace SelsaRen.Complete
                             nesting++;
                             reader.SkipChar();
                         }
+                        else if (nesting == 0)
+                        {
+                            return;
+                        }
 
                         break;
                     default:
@@ -294,8 +298,8 @@ namespace SelsaRen.Complete
         }
 
         /// <summary>
-        /// Requires two dashes. It consumes up to and including the first CR or LF, so for "\r\n"
-        /// the main loop's skip consumes the '\n'.
+        /// Requires two dashes. It stops on the first CR or LF, which the main loop's skip consumes;
+        /// for "\r\n" the '\n' is then ignored by the main loop.
         /// </summary>
         private static void ProcessLineComment(CharReader reader)
         {
@@ -328,7 +332,6 @@ namespace SelsaRen.Complete
                 char c = reader.PeekChar();
                 if (c == '\n' || c == '\r')
                 {
-                    reader.SkipChar();
                     break;
                 }
 
