@@ -42,5 +42,22 @@ namespace Complete.Tests
             Assert.Equal(1, Rank(ParserContext.ExecuteModuleName, HintType.SystemProcedure));
             Assert.True(Rank(ParserContext.SelectList, HintType.ScalarFunction) < Rank(ParserContext.SelectList, HintType.Column));
         }
+
+        private static string LastStatementType(string text)
+        {
+            Type lexer = typeof(AutocompleteHelper).Assembly.GetType("SelsaRen.Complete.SimpleLexicalHelper", true);
+            MethodInfo method = lexer.GetMethod("GetLastStatementType", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            return method.Invoke(null, new object[] { text }).ToString();
+        }
+
+        [Fact]
+        public void TheLastStatementIsReadPastADivisionAndPastALineComment()
+        {
+            // The helper asks whether the caret's statement is an EXEC from the kind of the last statement typed.
+            Assert.Equal("Execute", LastStatementType("SELECT a / 2 FROM t\nEXEC p"));
+            Assert.Equal("Execute", LastStatementType("SELECT a FROM t -- all rows\nEXEC p"));
+            Assert.Equal("Execute", LastStatementType("SELECT a FROM t -- all rows\r\nEXEC p"));
+            Assert.Equal("Select", LastStatementType("EXEC p /* a comment */ SELECT a FROM t"));
+        }
     }
 }
