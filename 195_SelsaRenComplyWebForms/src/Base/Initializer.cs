@@ -53,10 +53,9 @@ namespace SelsaRen.Comply.WebForms.Base
                 b.IntegratedSecurity = isIntegratedSecurity;
             }
 
-            // A missing or unparseable "IntegratedSecurity" setting leaves this false, so UserID
-            // and Password are applied on top of IntegratedSecurity=true; an explicit "true" skips
-            // them.
-            if (!isIntegratedSecurity)
+            // A missing or unparseable "IntegratedSecurity" setting leaves integrated security on,
+            // so UserID and Password are applied only for an explicit "false".
+            if (!b.IntegratedSecurity)
             {
                 // Not using integrated security
                 b.UserID = WebConfigurationManager.AppSettings["UserID"];
