@@ -19,11 +19,21 @@ namespace ComplyReports.Tests
         public readonly CookieContainer Cookies = new CookieContainer();
         public readonly string Root;
 
-        public WebReportsSite()
+        public WebReportsSite() : this(null)
+        {
+        }
+
+        // editConfig: the site's web.config text as the test wants it
+        internal WebReportsSite(Func<string, string> editConfig)
         {
             string outDir = AppDomain.CurrentDomain.BaseDirectory;
             m_site = Path.Combine(Path.GetTempPath(), "web-reports-" + Guid.NewGuid().ToString("N"));
             CopyTree(Path.Combine(outDir, "ComplyWebReports"), m_site);
+            if (editConfig != null)
+            {
+                string config = Path.Combine(m_site, "web.config");
+                File.WriteAllText(config, editConfig(File.ReadAllText(config)));
+            }
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -191,6 +201,26 @@ namespace ComplyReports.Tests
             Assert.Contains("SqlException", page);
             Assert.Contains("UserOptionsData.Load (System.String username)", page);
             Assert.Contains("UserOptions.LoadOptions ()", page);
+        }
+    }
+
+    public class WebReportsSiteSettingsTests
+    {
+        // A web.config that names neither IntegratedSecurity nor a UserID: the site signs in with integrated security and
+        // starts (the start page sends on to the common reports).
+        [Fact]
+        public void StartPage_WithoutTheSecuritySettings_LeadsToTheCommonReports()
+        {
+            const string integratedSecurity = "<add key=\"IntegratedSecurity\" value=\"true\" />";
+            using (var site = new WebReportsSite(config =>
+            {
+                Assert.Contains(integratedSecurity, config);
+                return config.Replace(integratedSecurity, "");
+            }))
+            {
+                Assert.Equal(302, site.Send("/Default.aspx", out _, out string location));
+                Assert.Contains("/Reports/Common/CommonReport.aspx", location);
+            }
         }
     }
 }
