@@ -247,13 +247,14 @@ namespace SelsaRen.Updater.Forms
         {
             lock (s_lock)
             {
-                // If a download is running, the user is asked to confirm closing. The download is
-                // cancelled and the close is blocked only when the answer is not Yes. A Yes closes
-                // the form and leaves the download running.
-                if (m_downloadInProgress && MetroMessage.Question(this, GuiStrings.CancelDownload, MessageBoxButtons.YesNo) != DialogResult.Yes)
+                // If a download is running, the user is asked whether to cancel it. A Yes cancels
+                // the download and closes the form; any other answer keeps both.
+                if (m_downloadInProgress)
                 {
-                    m_updater.CancelDownload();
-                    e.Cancel = true;
+                    if (MetroMessage.Question(this, GuiStrings.CancelDownload, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                        m_updater.CancelDownload();
+                    else
+                        e.Cancel = true;
                 }
             }
         }
