@@ -167,6 +167,7 @@ namespace SelsaRen.Updater
         /// </summary>
         public void CancelDownload()
         {
+            m_downloadCancelled = true;
             m_downloader.CancelDownload();
         }
 
