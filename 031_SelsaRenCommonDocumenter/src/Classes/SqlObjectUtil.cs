@@ -1373,6 +1373,8 @@ namespace SelsaRen.Common.Documenter.Classes
             //Special case: "Assemblie"
             if (type.ToLower(CultureInfo.CurrentCulture) == "assemblie")
                 type = "assembly";
+            else if (type.ToLower(CultureInfo.CurrentCulture) == "indexe")
+                type = "index";
 
             return GetObjectTypeByName(type);
         }
