@@ -115,6 +115,24 @@ namespace DependencyExplorer.Tests
         }
 
         /// <summary>
+        /// An item whose parent dependency names an unresolved item (no schema item) is drawn with the rest: the
+        /// whole collection still reaches the layout, and the unresolved parent gets no line.
+        /// </summary>
+        [Fact]
+        public void DrawsTheCollectionPastAnUnresolvedParent()
+        {
+            WithViewer(viewer =>
+            {
+                SchemaItemCollection items = Sales();
+                items["vOrders"].Parents.Add(new DependencyItem(null, DependencyType.select));
+                Assert.Throws<GraphException>(() => viewer.Initialize(items));
+
+                Assert.Equal(items.Select(i => i.Key).OrderBy(k => k), viewer.DependencyViewerDiagram.Shapes.Keys.Cast<string>().OrderBy(k => k));
+                Assert.Equal(3, viewer.DependencyViewerDiagram.Lines.Count);
+            });
+        }
+
+        /// <summary>
         /// The filter keeps the types it names: with views only, the tables' shapes and every line touching them are
         /// hidden; with tables back, they show again.
         /// </summary>
