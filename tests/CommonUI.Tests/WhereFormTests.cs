@@ -31,5 +31,26 @@ namespace CommonUI.Tests
                 Assert.Equal("name LIKE 'a%' -- open\r\nAND id IN (1, 2)", form.WhereClause);
             }
         }
+
+        [Fact]
+        public void WithOneObject_ItsEditorTakesTheFormsWidth()
+        {
+            using (var form = new WhereForm(false) { CheckWhereClause = false, WhereClause = "id = 1", FullQualifiedName = "dbo.Orders" })
+            {
+                int editorWidth = 0;
+                int layoutWidth = 0;
+                UiDriver.WhenFormOpens<WhereForm>(where =>
+                {
+                    SyntaxEditor editor = UiDriver.Find<SyntaxEditor>(where, e => e.Name == "sqlEditor");
+                    editorWidth = editor.Width;
+                    layoutWidth = editor.Parent.ClientSize.Width;
+                    where.Close();
+                });
+
+                form.ShowDialog();
+
+                Assert.True(editorWidth > layoutWidth / 2, editorWidth + " of " + layoutWidth);
+            }
+        }
     }
 }
