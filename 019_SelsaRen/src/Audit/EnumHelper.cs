@@ -29,10 +29,10 @@ namespace SelsaRen.Audit
         public static string GetDescriptionFromEnum(this Enum value)
         {
             // GetField returns null for values that are not defined names, such as combined flags
-            // or numbers that were cast, and that makes this throw.
+            // or numbers that were cast; those fall back to the name below.
             DescriptionAttribute attribute = value.GetType()
                 .GetField(value.ToString())
-                .GetCustomAttributes(typeof(DescriptionAttribute), false)
+                ?.GetCustomAttributes(typeof(DescriptionAttribute), false)
                 .SingleOrDefault() as DescriptionAttribute;
 
             if (attribute != null)
