@@ -103,19 +103,20 @@ namespace SelsaRen.Audit
         }
 
         /// <summary>
-        /// Computed once from the first instance passed; every later call returns that path,
-        /// whatever instance is given.
+        /// Computed for the instance passed and cached until another instance is given.
         /// </summary>
-        static string s_complyConfiguration = null;
+        static System.Tuple<InstanceId, string> s_complyConfiguration = null;
         public static string ComplyConfiguration(InstanceId instance)
         {
-            if (s_complyConfiguration == null)
+            var configuration = s_complyConfiguration;
+            if (configuration == null || !Equals(configuration.Item1, instance))
             {
-                s_complyConfiguration = instance.GetInternalFolder(CONFIG_FOLDER);
-                FileSystemTester.TryCreateDirectory(s_complyConfiguration);
-                s_complyConfiguration = Path.Combine(s_complyConfiguration, COMPLY_AUDIT_CONFIGURATION);
+                string folder = instance.GetInternalFolder(CONFIG_FOLDER);
+                FileSystemTester.TryCreateDirectory(folder);
+                configuration = System.Tuple.Create(instance, Path.Combine(folder, COMPLY_AUDIT_CONFIGURATION));
+                s_complyConfiguration = configuration;
             }
-            return s_complyConfiguration;
+            return configuration.Item2;
         } 
         #endregion Properties
 
