@@ -46,8 +46,14 @@ namespace SelsaRen.Comply.Shared.SystemStatus.StatusTypes
         /// Fixed per type so consumers can tell status kinds apart without checking the runtime
         /// type.
         /// </summary>
-        [DataMember]
         public override StatusType Type => StatusType.AuditingApplication;
+
+        [DataMember(Name = "Type")]
+        private StatusType TypeData
+        {
+            get { return this.Type; }
+            set { }
+        }
 
         [DataMember]
         public string Version { get; set; }
