@@ -37,11 +37,17 @@ namespace SelsaRen.Comply.Shared.SystemStatus.StatusTypes
         public int NumberOfLicenses { get; set; }
 
         /// <summary>
-        /// A get-only member is still marked DataMember so the type travels with the data; the
-        /// serializer needs a setter to read it back.
+        /// The type travels with the data through the TypeData member below, which gives the
+        /// serializer the setter it needs to read it back.
         /// </summary>
-        [DataMember]
         public override StatusType Type => StatusType.CentralApplication;
+
+        [DataMember(Name = "Type")]
+        private StatusType TypeData
+        {
+            get { return this.Type; }
+            set { }
+        }
 
         [DataMember]
         public string Version { get; set; }
