@@ -45,8 +45,14 @@ namespace SelsaRen.Comply.Shared.SystemStatus.StatusTypes
         [DataMember]
         public long TotalSize { get; set; }
 
-        [DataMember]
         public override StatusType Type => StatusType.DiskSpace;
+
+        [DataMember(Name = "Type")]
+        private StatusType TypeData
+        {
+            get { return this.Type; }
+            set { }
+        }
 
         [DataMember]
         public string VolumeLabel { get; set; }
