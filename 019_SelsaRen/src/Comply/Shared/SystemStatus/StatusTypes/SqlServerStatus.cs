@@ -38,8 +38,14 @@ namespace SelsaRen.Comply.Shared.SystemStatus.StatusTypes
         [DataMember]
         public bool IsConnectable { get; set; }
 
-        [DataMember]
         public override StatusType Type => StatusType.SqlServerConnectivity;
+
+        [DataMember(Name = "Type")]
+        private StatusType TypeData
+        {
+            get { return this.Type; }
+            set { }
+        }
 
         [DataMember]
         public string VersionString { get; set; }
@@ -70,9 +76,7 @@ namespace SelsaRen.Comply.Shared.SystemStatus.StatusTypes
             this.VersionString = info.VersionString;
             this.IsClustered = info.IsClustered;
             this.ClusterName = info.ClusterName;
-            // Assigns ExceptionMessage to itself, so it keeps its previous value rather than
-            // taking one from info.
-            this.ExceptionMessage = this.ExceptionMessage;
+            this.ExceptionMessage = info.ExceptionMessage;
         }
 
         #endregion Methods
