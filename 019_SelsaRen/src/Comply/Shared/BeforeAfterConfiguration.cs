@@ -1,6 +1,7 @@
 using SelsaRen.Comply.Shared.Alerts;
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace SelsaRen.Comply.Shared
 {
@@ -39,14 +40,18 @@ namespace SelsaRen.Comply.Shared
         }
     }
 
+    [Serializable]
+    [DataContract]
     public class BeforeAfterDatabase
     {
+        [DataMember]
         public string Name
         {
             get;
             set;
         }
 
+        [DataMember]
         public BeforeAfterTable[] Tables
         {
             get;
