@@ -290,9 +290,10 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
                 return false;
             }
 
-            // This only checks that the text parses as an int. The 1024–65535 range is applied in
-            // the PortAsString setter, which decides whether the model port changes.
-            if (StringHelper.IsNullOrWhiteSpace(m_portAsString) || !int.TryParse(m_portAsString, out m_portAsInt))
+            // This requires that the text parses as an int in the same 1024–65535 range that the
+            // PortAsString setter accepts.
+            if (StringHelper.IsNullOrWhiteSpace(m_portAsString) || !int.TryParse(m_portAsString, out m_portAsInt)
+                || m_portAsInt < 1024 || m_portAsInt > 65535)
             {
                 Messages.ShowWarning(MiscFormatting.FormatWith(InstallerStrings.CaPortMustBeANumber, new object[] { 64561 }));
                 txtCentralInstancePort.Focus();
