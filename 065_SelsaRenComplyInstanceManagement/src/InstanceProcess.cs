@@ -103,6 +103,7 @@ namespace SelsaRen.Comply.InstanceManagement
                     catch
                     {
                     }
+                    if (!m_isStopping) Thread.Sleep(2000);
                 }
             }
             m_event.Set();
