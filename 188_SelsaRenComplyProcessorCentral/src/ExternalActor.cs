@@ -645,7 +645,7 @@ namespace SelsaRen.Comply.Processor.Central
             //Update the local server config file
             foreach (var entity in entities)
             {
-                SendConfigurationToRemoteServer(new ConfigurationInfo(message.CurrentComplyInstance, entity.GetConfiguration()));
+                SendConfigurationToRemoteServer(new ConfigurationInfo(entity.AsInstanceId(), entity.GetConfiguration()));
             }
 
             return new ReplyMessage<CommStartStopComply>();
@@ -686,7 +686,7 @@ namespace SelsaRen.Comply.Processor.Central
             if (instance.Name.IsCluster)
             {
                 instances = manager.ComplyInstances
-                                   .Where(s => s.IsCluster && s.ClusterName.Equals(
+                                   .Where(s => !s.IsCentralInstance && s.IsCluster && s.ClusterName.Equals(
                                        instance.Name.ClusterName, StringComparison.InvariantCultureIgnoreCase))
                                    .Select(s => s.AsInstanceId())
                                    .ToList();
