@@ -299,7 +299,8 @@ namespace SelsaRen.Comply.Processor.Central
             if (failures.Count() > 0)
             {
                 string failureMessage = string.Empty;
-                failures.Select(s => s.Result.FailureReason).Foreach(s => failureMessage = s + Environment.NewLine);
+                failures.Select(s => s.Result.FailureReason).Foreach(s => failureMessage += s + Environment.NewLine);
+                return ReplyMessage<CommUpgradeRequest>.Failure(failureMessage);
             }
 
             var watch = new Stopwatch();
