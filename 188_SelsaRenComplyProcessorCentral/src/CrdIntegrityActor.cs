@@ -114,12 +114,12 @@ namespace SelsaRen.Comply.Processor.Central
         }
 
         /// <summary>
-        /// The total grows only as polls drain the list, so records not yet polled when this fires
-        /// do not count toward the alert.
+        /// Records already drained by polls and records not yet polled when this fires both count
+        /// toward the alert.
         /// </summary>
         void m_progressDispatcher_ProcessingFinished(object sender, EventArgs e)
         {
-            if (m_totalTamperedEntites > 0)
+            if (m_totalTamperedEntites > 0 || m_tamperedEnteties.Count > 0)
             {
                 ManagerActor.AlertsCentralActor.TamperingDetected();
             }
