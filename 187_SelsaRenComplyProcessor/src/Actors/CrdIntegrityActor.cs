@@ -208,7 +208,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
         void m_progressDispatcher_ProcessingFinished(object sender, EventArgs e)
         {
-            if (m_tamperedEnteties.Count > 0)
+            if (m_totalTamperedEntites > 0 || m_tamperedEnteties.Count > 0)
             {
                 // The list is read here without the lock, and entities already collected by a poll
                 // will be missing from it.
