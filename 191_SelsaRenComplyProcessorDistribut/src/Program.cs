@@ -15,6 +15,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Console
     class Program
     {
         private static DistributedMangerActor m_processor;
+        private static FileSystemWatcher m_stopWatcher;
 
         /// <summary>
         /// Performs the processing operation based on the application arguments
@@ -137,7 +138,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Console
         private static void WatchForStopSignal(InstanceId instanceId)
         {
             string watchedStopFile = ComplyFileSystem.GetWatchedStopFile(instanceId);
-            FileSystemWatcher watcher = new FileSystemWatcher(
+            FileSystemWatcher watcher = m_stopWatcher = new FileSystemWatcher(
                 Path.GetDirectoryName(watchedStopFile)
                 );
             watcher.EnableRaisingEvents = true;
