@@ -8,6 +8,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Console
 	internal class Program
     {
         private static DistributedMangerActor m_processor;
+        private static FileSystemWatcher m_stopWatcher;
         private static int Main(string[] args)
         {
             try
@@ -121,7 +122,7 @@ namespace SelsaRen.Comply.Processor.Distributed.Console
         {
             string stopFileName = ComplyFileSystem.GetWatchedStopFile(instanceId);
 
-            FileSystemWatcher watcher = new FileSystemWatcher(Path.GetDirectoryName(stopFileName));
+            FileSystemWatcher watcher = m_stopWatcher = new FileSystemWatcher(Path.GetDirectoryName(stopFileName));
             watcher.EnableRaisingEvents = true;
 
             watcher.Created +=
