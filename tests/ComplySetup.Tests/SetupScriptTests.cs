@@ -14,6 +14,7 @@ using SelsaRen.Comply.Installer.CommandLineInterface;
 using SelsaRen.Comply.Installer.Installation;
 using SelsaRen.Comply.Installer.Installation.Enums;
 using SelsaRen.Comply.Installer.Installation.Model;
+using SelsaRen.Comply.Installer.Installation.WebConsole.Tools;
 using SelsaRen.Comply.Installer.Wizardry.Screens;
 using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.Shared.Types;
@@ -154,6 +155,25 @@ namespace ComplySetup.Tests
 				File.Delete(hostFile);
 				if (madeSiteFolder)
 					Directory.Delete(siteFolder, true);
+			}
+		}
+
+		// Saving a site's web.config before any key is updated leaves the file as it was.
+		[Fact]
+		public void SavingTheWebConfigBeforeAnyUpdateKeepsTheFile()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "ComplySetupTests" + Guid.NewGuid().ToString("N") + ".config");
+			const string config = "<configuration><appSettings><add key=\"Server\" value=\"localhost\" /></appSettings></configuration>";
+			File.WriteAllText(path, config);
+			try
+			{
+				new WebConfigUpdater(path).Save();
+
+				Assert.Equal(config, File.ReadAllText(path));
+			}
+			finally
+			{
+				File.Delete(path);
 			}
 		}
 
