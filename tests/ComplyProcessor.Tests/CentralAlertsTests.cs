@@ -3,9 +3,11 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using SelsaRen.Comply;
+using SelsaRen.Comply.Crd.Api;
 using SelsaRen.Comply.Processor.Central;
 using SelsaRen.Comply.Shared.Alerts;
 using SelsaRen.Comply.Shared.Alerts.Monitors;
+using SelsaRen.Comply.Shared.Types.Entities;
 using Xunit;
 
 namespace ComplyProcessor.Tests
@@ -48,6 +50,30 @@ namespace ComplyProcessor.Tests
             monitor.Timer.TargetTime = DateTimeOffset.Now.AddSeconds(-1);
             actor.CheckSystemAlerts().Wait();
             Assert.Single(actor.TriggeredAlertReports);
+        }
+
+        // The check the tampering monitor starts has no console polling its results: a tampered row it finds raises the
+        // tampering alert when the check ends.
+        [Fact]
+        public void TamperingFoundByTheMonitorsCheckRaisesTheTamperingAlert()
+        {
+            var manager = (CentralManagerActor)FormatterServices.GetUninitializedObject(typeof(CentralManagerActor));
+            typeof(CentralManagerActor).GetField("m_crdConnectionString", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(manager, "Data Source=tcp:127.0.0.1,1;Initial Catalog=SelsaRenCrd;Integrated Security=false;User ID=a;Password=a;Connect Timeout=5");
+            var monitor = (CrdTamperingMonitor)AlertType.SystemDataTampering.CreateAlert();
+            monitor.Enabled = true;
+            monitor.InstanceId = new InstanceId(new InstanceName("CENTRAL", false, null), true);
+            var alerts = new AlertsCentralActor(manager) { Alerts = new AlertsMonitor[] { monitor } };
+            typeof(CentralManagerActor).GetProperty("AlertsCentralActor").SetValue(manager, alerts);
+            var integrity = new CrdIntegrityActor(manager);
+
+            // As the repository's check reports a tampered row and then its end.
+            typeof(CrdIntegrityActor).GetMethod("progressDispatcher_TamperedEntityDetected", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(integrity, new object[] { null, new TamparedEntityEventArgs(new TamperedEntity()) });
+            typeof(CrdIntegrityActor).GetMethod("m_progressDispatcher_ProcessingFinished", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(integrity, new object[] { null, EventArgs.Empty });
+
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => alerts.TriggeredAlertReports.OfType<TamperingDetectedReport>().Any(), 10000));
         }
     }
 }
