@@ -222,6 +222,7 @@ namespace SelsaRen.Comply.Shared.Helpers
         {
             var stream = new MemoryStream();
             var zos = new ZipOutputStream(stream);
+            zos.IsStreamOwner = false;
             try
             {
                 foreach (var dir in complyDirs)
@@ -249,12 +250,9 @@ namespace SelsaRen.Comply.Shared.Helpers
                 zos.Finish();
                 zos.Close();
             }
-            // Closing the zip stream also closed the memory stream, so its bytes are copied into
-            // an open one. The returned stream is positioned at its end. Callers must rewind it or use ToArray.
-            var result = new MemoryStream();
-            byte[] zipped = stream.ToArray();
-            result.Write(zipped, 0, zipped.Length);
-            return result;
+            // The zip stream does not own the memory stream, so closing it leaves the memory
+            // stream open. The returned stream is positioned at its end. Callers must rewind it or use ToArray.
+            return stream;
         }
     }
 }
