@@ -34,14 +34,9 @@ namespace SelsaRen.Comply
 		{
 			get
 			{
-				// The path is relative; the folder is created under the local application data
-				// folder.
+				// The path is relative; callers combine it with the local application data folder
+				// and create the folder there.
 				string path = COMMON_APP_DATA_SUBFOLDER.TrimEnd("\\".ToCharArray());
-				string fullPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), path);
-				if (!System.IO.Directory.Exists(fullPath))
-				{
-					System.IO.Directory.CreateDirectory(fullPath);					
-				}
 
 				return path;				
 			}
@@ -51,8 +46,6 @@ namespace SelsaRen.Comply
 		{
 			get
 			{
-				// Reading LocalAppDataSubfolder also creates that folder under the local application
-				// data folder as a side effect before it is combined here.
 				string locAppPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), LocalAppDataSubfolder);
 				if (!System.IO.Directory.Exists(locAppPath))
 				{
