@@ -439,6 +439,9 @@ namespace SelsaRen.BusinessLayer.Managers
                 {
                     filtered = IsFiltered(optionsModel, groupModel);
                 }
+                // The members' counts serve the filter only: setAlertsCount adds them to the
+                // group later, so the group's own count is left empty, as for other groups.
+                groupModel.AlertsCount = null;
 
                 // Here filtered still holds the result for the last server of the loop when no
                 // options are loaded, so the group is kept only if that server passed; with
