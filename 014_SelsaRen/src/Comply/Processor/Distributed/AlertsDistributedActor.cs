@@ -182,8 +182,8 @@ namespace SelsaRen.Comply.Processor.Distributed
 								{
                                     if (alert.AlertType == AlertType.SqlServerConnectivityMonitor)
                                     {
-                                        // Awaited, so the check runs inside the guard and its
-                                        // exceptions reach the catch below.
+                                        // Awaited, so the check runs inside the guard; it logs
+                                        // its own exceptions.
                                         await CheckSqlServerConnectivity();
                                     }
 								}
