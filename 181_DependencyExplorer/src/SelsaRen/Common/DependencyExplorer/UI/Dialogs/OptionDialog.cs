@@ -246,9 +246,9 @@ namespace SelsaRen.Common.DependencyExplorer.UI.Dialogs
             AppSettings.Instance.SelectedDepth = Convert.ToInt32(generalOptions.DependencyDepth);
 
             m_view.Graph.InvalidateDisplays();
-            // Relayout only when the style changed and a layout exists; TimeSpan.Zero applies it
+            // Relayout only when node sizes were recalculated and a layout exists; TimeSpan.Zero applies it
             // without animation.
-            if (refreshLayout && m_view.Model.Layout != null)
+            if ((refreshLayout || nullableChanged || othercolumnchanges) && m_view.Model.Layout != null)
             {
                 m_view.GraphControl.MorphLayout(m_view.Model.Layout, TimeSpan.Zero);
             }
