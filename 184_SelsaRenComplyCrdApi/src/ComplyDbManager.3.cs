@@ -329,6 +329,9 @@ namespace SelsaRen.Comply.Crd.Api
         public void RemoveInstance(InstanceId instanceToRemove)
         {
             LogHelper.Log("Removing instance {0} from CRD.", instanceToRemove.Name.FullName);
+            // ComplyInstances is shared state; clearing it drops any earlier filter so only this
+            // instance is matched.
+            ComplyInstances.Clear();
             // For a cluster every node sharing the cluster name is matched, so the whole cluster
             // is removed.
             if (instanceToRemove.Name.IsCluster)            
@@ -354,6 +357,7 @@ namespace SelsaRen.Comply.Crd.Api
                 }
                 Save();
             }
+            ComplyInstances.Clear();
             // Also logged when nothing was found, after the error above.
             LogHelper.Log("Instance removed.");
         }
