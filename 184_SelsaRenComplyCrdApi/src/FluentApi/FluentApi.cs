@@ -62,13 +62,12 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi
         }
 
         /// <summary>
-        /// The isIdentity default is false, not null, so every call without it resets IsIdentity to
-        /// false.
+        /// The isIdentity default is null, so a call without it keeps the current IsIdentity.
         /// </summary>
         public ComplyColumn Set(string columnName = null,
             SqlDbType? dbType = null,
             int? size = null,
-            bool? isIdentity = false,
+            bool? isIdentity = null,
             int? oridinalNum = null,
             bool? isNullable = null)
         {
@@ -84,7 +83,7 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi
             if (size != null)
                 Size = size.Value;
 
-            // Only an explicit null keeps the current identity flag.
+            // A null keeps the current identity flag.
             if (isIdentity != null)
                 IsIdentity = isIdentity.Value;
 
