@@ -153,6 +153,7 @@ namespace SelsaRen.Comply.Crd.Api
         {
             LogHelper.Log("Loading all lookup values for ", m_entitySetName);
             var es = (EntitySet<TLookupEntity>)(m_manager[m_entitySetName]);
+            es.Reset();
 
             // Cached values are overwritten from the database, and MAX_CACHE_SIZE is not applied
             // while loading.
