@@ -255,10 +255,13 @@ namespace SelsaRen.Comply.Install.Helper
 
         private static InstalledVersionStatus GetVersionStatus(string existingVersion, string newVersion)
         {
-            // This is an ordinal string comparison, not a numeric version comparison, so it orders
-            // correctly only while both strings use the same fixed-width format. For example,
-            // "0002.10.0003" sorts after "0002.09.0003".
-            int result = newVersion.CompareTo(existingVersion);
+            // Strings that parse as versions are compared numerically; otherwise this falls back to
+            // a string comparison, which orders correctly only while both strings use the same
+            // fixed-width format. For example, "0002.10.0003" sorts after "0002.09.0003".
+            Version existingParsed, newParsed;
+            int result = Version.TryParse(existingVersion, out existingParsed) && Version.TryParse(newVersion, out newParsed)
+                ? newParsed.CompareTo(existingParsed)
+                : newVersion.CompareTo(existingVersion);
             if (result < 0)
             {
                 return InstalledVersionStatus.NewerInstalled;
