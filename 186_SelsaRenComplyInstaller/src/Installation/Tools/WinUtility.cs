@@ -65,11 +65,11 @@ namespace SelsaRen.Comply.Installer.Installation.Tools
         );
 
         [DllImport("advapi32.dll", PreserveSig = true, SetLastError = true)]
-        private static extern Int64 LsaAddAccountRights(
+        private static extern UInt32 LsaAddAccountRights(
             IntPtr PolicyHandle,
             IntPtr AccountSid,
             LSA_UNICODE_STRING[] UserRights,
-            long CountOfRights
+            uint CountOfRights
         );
 
         [DllImport("advapi32")]
@@ -187,7 +187,7 @@ namespace SelsaRen.Comply.Installer.Installation.Tools
                 }
             }
 
-            FreeSid(sid);
+            Marshal.FreeHGlobal(sid);
 
             return winErrorCode;
         }
@@ -203,7 +203,7 @@ namespace SelsaRen.Comply.Installer.Installation.Tools
             {
                 case PrivilegeType.SeDebugName:
                     {
-                        return "SeDebugName";
+                        return "SeDebugPrivilege";
                     }
                 case PrivilegeType.SeServiceLogonRight:
                     {
@@ -215,7 +215,7 @@ namespace SelsaRen.Comply.Installer.Installation.Tools
                     }
                 case PrivilegeType.SeTcbName:
                     {
-                        return "SeTcbName";
+                        return "SeTcbPrivilege";
                     }
                 case PrivilegeType.SeBatchLogonRight:
                     {
