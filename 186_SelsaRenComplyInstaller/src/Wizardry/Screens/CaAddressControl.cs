@@ -73,9 +73,9 @@ namespace SelsaRen.Comply.Installer.Wizardry.Screens
                 return false;
             }
 
-            // This checks only that the text is a number. A number outside 1024 to 65535 passes
-            // here, but the model keeps its earlier port because the setter never stored it.
-            if(m_portAsString.IsNullOrWhiteSpace() || !int.TryParse(m_portAsString, out m_portAsInt))
+            // This checks that the text is a number from 1024 to 65535, the same range the
+            // setter requires before it stores the port in the model.
+            if(m_portAsString.IsNullOrWhiteSpace() || !int.TryParse(m_portAsString, out m_portAsInt) || m_portAsInt < 1024 || m_portAsInt > 65535)
             {
                 // The warning text is filled in with 64561 through FormatWith.
                 SelsaRen.Common.UI.Forms.Messages.ShowWarning(InstallerStrings.CaPortMustBeANumber.FormatWith(64561));
