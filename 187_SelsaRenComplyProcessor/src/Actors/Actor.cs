@@ -495,9 +495,9 @@ namespace SelsaRen.Comply.Processor.Actors
         {
             if (m_thread == null) return;
             m_signaledToStop = true;
-            // Resetting the event lets the pump wake only on the next enqueue, when it sees the
-            // stop flag and exits. Messages still queued are not processed.
-            m_messageAddedEvent.Reset();
+            // Setting the event wakes the pump so it sees the stop flag and exits. Messages still
+            // queued are not processed.
+            m_messageAddedEvent.Set();
         }
 
         private void MessagePump()
