@@ -154,13 +154,13 @@ namespace SelsaRen.Comply.Processor.Actors
 
                     if(diskSpaceMonitor != null)
                     {
-                        // Disk reports go straight into the list without the e-mail, console or
-                        // repository fan-out of incoming reports.
+                        // Disk reports are queued as incoming so they take the normal e-mail,
+                        // console and repository path.
                         var diskReport = CheckDiskSpace(diskSpaceMonitor);
 
                         if (diskReport != null)
                         {
-                            TriggeredAlertReports.Add(diskReport);
+                            EnqueueMessage(new IncomingAlertReportsMessage(new List<AlertReport> { diskReport }));
                         }
 
                         continue;
