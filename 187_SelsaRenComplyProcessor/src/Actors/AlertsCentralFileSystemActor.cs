@@ -66,6 +66,8 @@ namespace SelsaRen.Comply.Processor.Actors
             // never answer.
             m_timer.Start();
 
+            ServersThatNeedToSendLogs.Clear();
+
             //central needs to know about all servers that have auditing active
 
             if (visited.AuditingInstances != null)
