@@ -54,6 +54,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
             try
             {
+                bool operationMapped = false;
                 foreach (var monitor in this.CachedDataAlerts)
                 {
                     if (monitor.Enabled)
@@ -68,10 +69,14 @@ namespace SelsaRen.Comply.Processor.Actors
                                 // The parser statement type is mapped to a SqlOperation in place
                                 // on the event; if the mapping throws, the value is left
                                 // unchanged.
-                                TSqlStatementType source = (TSqlStatementType)visited.SQLEvent.Operation.Value;
-                                // The value is overwritten on the shared event, so later monitors
-                                // in the loop see the mapped value and map it again.
-                                visited.SQLEvent.Operation = (int)StatementType.ToSqlOperation(source);
+                                if (!operationMapped)
+                                {
+                                    TSqlStatementType source = (TSqlStatementType)visited.SQLEvent.Operation.Value;
+                                    // The value is overwritten on the shared event once, so later
+                                    // monitors in the loop see the already mapped value.
+                                    visited.SQLEvent.Operation = (int)StatementType.ToSqlOperation(source);
+                                    operationMapped = true;
+                                }
                             }
                             catch
                             {
