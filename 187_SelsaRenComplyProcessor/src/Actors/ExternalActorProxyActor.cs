@@ -462,11 +462,15 @@ namespace SelsaRen.Comply.Processor.Actors
                 var currentConfigBuilder = new ConfigurationBuilder(Configuration.CryptoDeserializeConfiguration(config.Data));
                 var newConfigBuilder = new ConfigurationBuilder(configInfo.Config);
 
-                // configDifference keeps only the last instance's text, and differenceFound is
-                // overwritten each pass. The audit event after Save therefore reflects the last
-                // instance processed, not any instance.
-                configDifference = Configuration.GenerateDifference(thisComplyInstance.ServerName, currentConfigBuilder.BuildConfiguration(), newConfigBuilder.BuildConfiguration());
-                differenceFound = !string.IsNullOrWhiteSpace(configDifference);
+                // configDifference collects the text of every instance, and differenceFound is set
+                // when any instance differs. The audit event after Save therefore reflects every
+                // instance processed.
+                string instanceDifference = Configuration.GenerateDifference(thisComplyInstance.ServerName, currentConfigBuilder.BuildConfiguration(), newConfigBuilder.BuildConfiguration());
+                if (!string.IsNullOrWhiteSpace(instanceDifference))
+                {
+                    configDifference += instanceDifference + Environment.NewLine;
+                    differenceFound = true;
+                }
 
                 // Only these server-level fields and the per-database entries are merged into the
                 // stored configuration. Every other stored setting is kept. Databases absent from
