@@ -81,8 +81,6 @@ namespace SelsaRen.Comply.Processor.Actors
             string appWithVersion = SelsaRenProductId.Audit.ProductName() + VersionHistory.Current.GetVersionString();
             SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(ConfiguredConnectionString);
             csb.ApplicationName = appWithVersion;
-            // A connect timeout of 0 makes Open wait without limit for the server.
-            csb.ConnectTimeout = 0;
 
             SqlConnection connection = new SqlConnection(csb.ConnectionString);
             connection.Open();
