@@ -54,7 +54,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
         /// <summary>
         /// Drive root of the instance folder, for example a folder on drive C gives "C:\", which
-        /// must match a DriveInfo.Name exactly.
+        /// is matched against a DriveInfo.Name ignoring case.
         /// </summary>
         public string ComplyProcessorDirectoryPathRoot
         {
@@ -122,8 +122,12 @@ namespace SelsaRen.Comply.Processor.Actors
             try
             {
                 // If no drive name equals the root, for example a UNC path, FirstOrDefault returns
-                // null and the next line throws.
-                var drive = DriveInfo.GetDrives().FirstOrDefault(di => di.Name == pathRoot);
+                // null and free space cannot be read, so the check passes.
+                var drive = DriveInfo.GetDrives().FirstOrDefault(di => string.Equals(di.Name, pathRoot, StringComparison.OrdinalIgnoreCase));
+                if (drive == null)
+                {
+                    return true;
+                }
                 // The setting is in megabytes; 500 gives 524,288,000 bytes. Free space equal to
                 // the limit already counts as too little. The multiplication is done in the
                 // setting's own type, so a large int value can overflow before the comparison.
