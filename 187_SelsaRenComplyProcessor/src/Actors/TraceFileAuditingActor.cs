@@ -267,8 +267,9 @@ SELECT @rc;
                                                                                 ? "Starting TraceFileAuditing Actor."
                                                                                 : "Restarting trace after configuration update.";
 
-            if (currentIsStopped && !IsInternalStopped ||
-                !currentIsStopped && IsInternalStopped)
+            var newIsStopped = message.NewConfiguration.GetIsStopped();
+            if (currentIsStopped && !newIsStopped ||
+                !currentIsStopped && newIsStopped)
             {
                 WriteWarningEvent(eventText);
             }
