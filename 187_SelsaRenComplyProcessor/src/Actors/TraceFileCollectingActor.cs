@@ -242,6 +242,7 @@ namespace SelsaRen.Comply.Processor.Actors
         {
             // This runs before filtering, so Success is set from the events' true neighbours
             // rather than from the filtered list.
+            events = events.ToList();
             MarkUnsuccessfulStatements(events);
 
             var indexedEvents = new ConcurrentBag<IndexedAuditEvent>();
