@@ -128,9 +128,9 @@ namespace SelsaRen.Comply.Processor.Central
                                         var report = this.CheckDiskSpace(diskMonitor, this.ManagerActor.Data.ReceivedPackagesFolder);
                                         if (report != null)
                                         {
-                                            // The disk report is only queued here; it is not sent
-                                            // until the next ProcessAlertReports call.
-                                            this.TriggeredAlertReports.Add(report);
+                                            // The disk report is handed to ProcessAlertReports, which
+                                            // stores, mails and shows it at once.
+                                            this.ProcessAlertReports(new List<AlertReport> { report });
                                         }
                                     }
                                     else
