@@ -139,7 +139,9 @@ namespace SelsaRen.Comply.Processor.Central
 
                     // The summary is built from the list before SendMail is queued. Clear then
                     // runs in this invocation, so the next send starts with an empty list.
-                    MailQueue.Enqueue( BuildAggregateMesssage( AggregateAlertReports ) );
+                    var aggregateMail = BuildAggregateMesssage( AggregateAlertReports );
+                    if ( aggregateMail != null )
+                        MailQueue.Enqueue( aggregateMail );
 
                     // The returned task is not awaited. SendMail is queued to run after this
                     // invocation finishes.
@@ -297,6 +299,12 @@ namespace SelsaRen.Comply.Processor.Central
             content.Append( "--------------------------------------------------------------------------" );
             content.Append( Environment.NewLine );
             content.Append( summary );
+
+            if ( Settings == null )
+            {
+                AlertsLogger.Warning( "SMTP settings are not set." );
+                return null;
+            }
 
             return new MailMessage( Settings.EmailFrom, AggregateEmailTo, subject, content.ToString( ) );
         }
