@@ -234,10 +234,11 @@ namespace SelsaRen.Comply.Processor.Core
                     report = new DiskSpaceReport(lowDiskSpaceMonitor, true);
                     lowDiskSpaceMonitor.IsTooggled = false;
 
-                    // Resumes even if other alerts are still in AlertsThatStoppedThisInstance.
+                    // Resumes only when no other alert remains in AlertsThatStoppedThisInstance.
                     AlertsThatStoppedThisInstance.Remove(lowDiskSpaceMonitor.Id);
 
-                    Invoke(ResumeAuditingProcess);
+                    if (AlertsThatStoppedThisInstance.Count == 0)
+                        Invoke(ResumeAuditingProcess);
                 }
             }
             return report;
