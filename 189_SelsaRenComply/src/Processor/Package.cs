@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Event;
@@ -61,9 +62,12 @@ namespace SelsaRen.Comply.Processor
                 {
                     result.SystemEvents.Add(SystemEventData.Unpack(br));
                 }
+                var dataLength = (int)ms.Position;
                 var hash = br.ReadVariableBytes();
 
-                result.m_hasher.CalculateHash(TrimEndBytes(packageBytes, hash.Length));
+                var expected = result.m_hasher.CalculateHash(TrimEndBytes(packageBytes, packageBytes.Length - dataLength));
+                if (hash == null || expected == null || !expected.SequenceEqual(hash))
+                    throw new InvalidDataException("Package hash does not match its contents.");
                 
             }
             return result;
