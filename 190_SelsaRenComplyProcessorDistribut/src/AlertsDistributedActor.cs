@@ -81,6 +81,9 @@ namespace SelsaRen.Comply.Processor.Distributed
                             {
                                 if (monitor.CheckCondition(auditEvent))
                                 {
+                                    if (m_totalReportsThrottle.ShouldSlowDown)
+                                        return;
+
                                     // Every matching event yields its own report and counts toward
                                     // both throttles, so one batch can add many reports for one
                                     // monitor.
