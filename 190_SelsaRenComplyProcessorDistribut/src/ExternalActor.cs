@@ -86,6 +86,8 @@ namespace SelsaRen.Comply.Processor.Distributed
                 if (stopWatch.ElapsedMilliseconds > 3600000)
                 {
                     stopWatch.Stop();
+                    if (!ManagerActor.Configuration.IsStopped)
+                        ManagerActor.TraceManagerActor.Start();
                     return ReplyMessage<CommUpgradeRequest>.Failure("Cannot stop the instance due to trace processing");
                 }
                 Thread.Sleep(5000);
