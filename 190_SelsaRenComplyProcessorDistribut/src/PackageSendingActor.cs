@@ -44,7 +44,7 @@ namespace SelsaRen.Comply.Processor.Distributed
             if (m_scheduledPackages.Count < MAXIMUM_NUMBER_OF_PACKAGES_BUFFERED)
             {
                 // Marked as scheduled before sending, so ProcessNextPackage does not pick the same
-                // file. Only RemovePackage clears the mark.
+                // file. RemovePackage or a failed send clears the mark.
                 m_scheduledPackages[package.FileName] = true;
                 return SendPackageToCentral(package);                
             }
@@ -103,7 +103,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                         .OrderBy(a => a.a.creationTime).Select(a => a.fileName)
                         .Foreach(file =>
                             {
-                                if (FileSystemTester.CanOpenFile(file))
+                                if (FileSystemTester.CanOpenFile(Path.Combine(ManagerActor.Data.PackagesFolder, file)))
                                     m_availablePackages[file] = true;
                             });
                     // ForceInvoke queues the next send from inside the running Invoke.
@@ -131,9 +131,8 @@ namespace SelsaRen.Comply.Processor.Distributed
                     Boolean result = false;
                     var canSendResult = ManagerActor.CommunicationManager.SendMessage(new CommCanSendPackageMessagecs());
                     // If the central server declines (CanSend false) after a successful query,
-                    // result stays true. The package is then neither saved nor removed, and its
-                    // scheduled mark stays.
-                    result = canSendResult.Success;
+                    // result is false and the package is saved to disk below.
+                    result = canSendResult.Success && canSendResult.Message.CanSend;
                     if (canSendResult.Success && canSendResult.Message.CanSend)
                     {
 
@@ -147,6 +146,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                     }
                     if (!result)
                     {
+                        m_scheduledPackages.TryRemove(package.FileName);
                         try
                         {
                             LogHelper.Warn("Failed to send package over communication to Central Instance. Attempting to save package in folder: {0}", ManagerActor.Data.PackagesFolder);
@@ -158,9 +158,10 @@ namespace SelsaRen.Comply.Processor.Distributed
                             return false;
                         }
                     }
-                    // Each finished send, successful or saved to disk, starts the next pending
-                    // package, so the backlog drains one package at a time.
-                    ForceInvoke(() => ProcessNextPackage());
+                    // Each successful send starts the next pending package, so the backlog drains
+                    // one package at a time. After a failure the periodic scan retries later.
+                    if (result)
+                        ForceInvoke(() => ProcessNextPackage());
                     return true;
                 });
         }
