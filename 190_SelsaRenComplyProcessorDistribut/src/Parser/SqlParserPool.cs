@@ -22,8 +22,8 @@ namespace SelsaRen.Comply.Processor.Distributed.Parser
 		/// <param name="parseNames"></param>
 		public static SqlParsedObject GetParsedObject(string sql, bool parseNames = true)
 		{
-			// A cached entry is returned as is, whatever parseNames is now, so a statement first
-			// cached without names comes back without names later.
+			// A cached entry is returned as is, whatever parseNames is now; only entries parsed
+			// with names are cached, so a cached entry always carries names.
 			SqlParsedObject parsed = GetParsedObject(sql);
 
 			if (parsed != null)
@@ -49,7 +49,10 @@ namespace SelsaRen.Comply.Processor.Distributed.Parser
 			// The parser goes back to the pool only when parsing returns; if parsing throws, that
 			// parser is dropped.
 			SetParser(parser);
-			SetParsedObject(sql, parsed);
+			if (parseNames)
+			{
+				SetParsedObject(sql, parsed);
+			}
 
 			return parsed;
 		}
