@@ -67,10 +67,9 @@ namespace SelsaRen.Comply.Processor.Distributed.Trace
 		/// <returns></returns>
 		public override int GetHashCode()
 		{
-			// The hash is case-sensitive while Equals is not, so names differing only in case may
-			// hash differently and be treated as different keys in hashed collections. A null
+			// The hash ignores case like Equals, so names differing only in case hash alike. A null
 			// FileName throws here.
-			return this.FileName.GetHashCode();
+			return System.StringComparer.InvariantCultureIgnoreCase.GetHashCode(this.FileName);
 		}
 
 		/// <summary>
