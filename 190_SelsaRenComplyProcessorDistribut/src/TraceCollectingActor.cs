@@ -257,10 +257,10 @@ namespace SelsaRen.Comply.Processor.Distributed
                 catch (Exception exc)
                 {
                     LogHelper.Log("Failed to filter the trace file: {0}. Message: {1}. Rolling back. Trace file will be processed again.", traceFileInfo.FileName, exc.Message);
-                    // Removing the entry lets the next collection pass reschedule the file, and
-                    // the restored count is no longer held by any scheduled entry.
-                    m_scheduledTraces.TryRemove(traceFileInfo.FileName);
+                    // The entry stays scheduled with its restored count and is released, so a
+                    // later pickup reads only the rows not yet sent.
                     traceFileInfo.LastRowCount = traceFileInfo.OldLastRowCount;
+                    traceFileInfo.Processing = false;
                 }
             });
         }
