@@ -116,7 +116,7 @@ namespace SelsaRen.Comply.Reports.Common
                     }
                     else
                     {
-                        return !SelectedOperations.Any();
+                        return !(SelectedOperations ?? VisibleOperations).Any();
                     }
 
                 default:
