@@ -39,13 +39,22 @@ namespace SelsaRen.Comply.Reports.Exporting
                 // object is captured by the lambda.
                 System.Threading.Thread t = new System.Threading.Thread(p =>
                 {
-                    exportRequest.ExportReport();
+                    try
+                    {
+                        exportRequest.ExportReport();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 });
 
                 // Add throws if this identity is already tracked, so the same user and file cannot
                 // be exported twice while its entry remains.
-                ExportThreads.Add(exportRequest.Identity, t);
-                t.Start();
+                lock (ExportThreads)
+                {
+                    ExportThreads.Add(exportRequest.Identity, t);
+                    t.Start();
+                }
             }
             else
             {
@@ -69,10 +78,13 @@ namespace SelsaRen.Comply.Reports.Exporting
             // own exports.
             var identity = ExportedReportIdentity.FromUsernameAndFilename(Comply.Shared.Helpers.Utils.GetCurrentUsername(), uniqueInternalKey);
 
-            if (ExportThreads.ContainsKey(identity))
+            lock (ExportThreads)
             {
-                ExportThreads[identity].Abort();
-                ExportThreads.Remove(identity);
+                if (ExportThreads.ContainsKey(identity))
+                {
+                    ExportThreads[identity].Abort();
+                    ExportThreads.Remove(identity);
+                }
             }
         }
         public static void DeleteInCrd(string uniqueInternalKey)
