@@ -29,6 +29,10 @@ namespace SelsaRen.Comply
                 // propagate past the worker.
                 Thread.ResetAbort(); //Prevents ThreadAbortException propagation
             }
+            finally
+            {
+                workerThread = null;
+            }
         }
 
         public void Abort()
