@@ -15,6 +15,11 @@ namespace SelsaRen.Comply.Shared.Communication
             : base(context, binding, endPointAddress)
         {
             this.LocalId = localId;
+            // Mono's CallbackBehaviorAttribute throws NotImplementedException when the channel is made.
+            if (Type.GetType("Mono.Runtime") == null && this.Endpoint.Behaviors.Find<CallbackBehaviorAttribute>() == null)
+            {
+                this.Endpoint.Behaviors.Add(new CallbackBehaviorAttribute { ConcurrencyMode = ConcurrencyMode.Multiple, MaxItemsInObjectGraph = Int32.MaxValue });
+            }
         }
 
         public CommunicationId LocalId { get; private set; }
