@@ -81,6 +81,7 @@ namespace SelsaRen.Comply.Shared
 
             IsStopped = config.IsStopped;
             IsActivated = config.IsActivated;
+            ShutdownOnErrorTracing = config.ShutdownOnErrorTracing;
             AuditAllNewDatabasesDetected = config.AuditAllNewDatabasesDetected;
             AuditAllNewObjectsDetected = config.AuditAllNewObjectsDetected;
             // ExcludeSystemObjects is copied here but never set by the InstanceData constructor,
