@@ -103,7 +103,7 @@ namespace SelsaRen.Comply.Shared.Event
                 TraceEventId.AuditDatabaseMirroringLogin,
                 TraceEventId.AuditDatabaseObjectAccessEvent,
                 TraceEventId.AuditDatabaseObjectGdrEvent,
-                TraceEventId.AuditServerObjectManagementEvent,
+                TraceEventId.AuditDatabaseObjectManagementEvent,
                 TraceEventId.AuditDatabaseObjectTakeOwnershipEvent,
                 TraceEventId.AuditDatabaseOperationEvent,
                 TraceEventId.AuditDatabasePrincipalImpersonationEvent,
