@@ -35,7 +35,7 @@ namespace SelsaRen.Comply.Shared.Helpers
             Directory.SetCurrentDirectory(Path.GetDirectoryName(zipFileName));
 
             using (ZipOutputStream zipStream = new ZipOutputStream(
-                new FileStream(zipFileName, FileMode.OpenOrCreate, FileAccess.Write)))
+                new FileStream(zipFileName, FileMode.Create, FileAccess.Write)))
             {
                 zipStream.SetLevel(5);
                 foreach (var logFile in logFiles)
