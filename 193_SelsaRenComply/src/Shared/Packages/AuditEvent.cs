@@ -373,7 +373,7 @@ namespace SelsaRen.Comply.Shared.Packages
 
             const string Root = "Objects";
             const string AccessedObject = "Object";
-            const string SchemaName = "Objects";
+            const string SchemaName = "Schema";
             const string Name = "Name";
 
             using (MemoryStream memoryStream = new MemoryStream())
