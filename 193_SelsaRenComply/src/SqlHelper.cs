@@ -223,7 +223,7 @@ namespace SelsaRen.Comply
 		/// <returns>The SQL query.</returns>
 		public static string GetSqlQuery(string resourceName, Assembly source)
 		{
-			return GetSqlQueries(resourceName, source).FirstOrDefault();
+			return GetSqlQueries(resourceName, source ?? Assembly.GetCallingAssembly()).FirstOrDefault();
 		}
 
 		/// <summary>
