@@ -67,7 +67,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
 
         /// <summary>
         /// Runs after postback data is loaded, so definitions saved to Session by the last Generate
-        /// replace whatever the hidden fields posted back.
+        /// or file load replace whatever the hidden fields posted back.
         /// </summary>
         protected void Page_LoadComplete(object sender, EventArgs e)
         {
@@ -258,6 +258,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
                 var serializer2 = new JsonSerializer();
                 filterEditor.FilterExpressionJson = serializer2.GetFilterAsJson(definition);
                 displaySelector.DisplayColumnsJson = serializer2.GetDisplayColumnsAsJson(definition);
+                SaveDefinitionToCache();
             }
         }
 
