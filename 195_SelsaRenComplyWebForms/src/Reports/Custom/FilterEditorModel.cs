@@ -151,12 +151,12 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
                     // Braces are doubled because this text goes through string.Format. A column
                     // named "Foo" yields function CustomEditor_Foo(value, text) { ... }.
                     var jsObjectTemplates = string.Format("function CustomEditor_{0}(value, text) {{ this.Value = value; this.Text = text; }}\n", column.Name);
-                    // Each key is written both as the bare property name and as the quoted value.
-                    // A key "1" with text "Open" on column "Foo" gives 1: new
+                    // Each key is written both as the quoted property name and as the quoted value.
+                    // A key "1" with text "Open" on column "Foo" gives '1': new
                     // CustomEditor_Foo('1', 'Open').
                     var jsItems = string.Join(",\n", (from item in dataSource
                                                       select
-                                                            string.Format("{1}: new CustomEditor_{0}('{1}', '{2}')", column.Name, item.Key.ToString(), item.Value)).ToArray());
+                                                            string.Format("'{1}': new CustomEditor_{0}('{1}', '{2}')", column.Name, HttpUtility.JavaScriptStringEncode(item.Key.ToString()), HttpUtility.JavaScriptStringEncode(item.Value))).ToArray());
 
                     // The column name keeps each list's global separate, for example
                     // window.CustomEditor_FooList.
