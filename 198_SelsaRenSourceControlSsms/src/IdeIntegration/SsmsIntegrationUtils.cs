@@ -39,8 +39,12 @@ namespace SelsaRen.SourceControl.Ssms.IdeIntegration
             if (mdiClientWindowHandle == IntPtr.Zero)
                 return IntPtr.Zero;
 
+            IntPtr sinkHwndWrapperWindowHandle = NativeMethods.FindWindowEx(mdiClientWindowHandle, IntPtr.Zero, "SinkHwndWrapper", null);
+            if (sinkHwndWrapperWindowHandle == IntPtr.Zero)
+                sinkHwndWrapperWindowHandle = mdiClientWindowHandle;
+
             // Several EzMdiContainer windows may exist, so each one is searched in turn.
-            return FindScriptEditorHandle(FindChildWindowHandles(mdiClientWindowHandle, "EzMdiContainer"), scriptWindowCaption);
+            return FindScriptEditorHandle(FindChildWindowHandles(sinkHwndWrapperWindowHandle, "EzMdiContainer"), scriptWindowCaption);
         }
         private static IntPtr FindScriptEditorHandle(IEnumerable<IntPtr> ezMdiContainerWindowHandles, string scriptWindowCaption)
         {
