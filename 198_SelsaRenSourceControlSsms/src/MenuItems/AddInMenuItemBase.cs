@@ -211,7 +211,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuItems
                 }
                 else
                 {
-                    LogHelper.LogException(StringUtility.Format("MenuItems: Problem registering {0} command: {1}", FullName), ex);
+                    LogHelper.LogException(StringUtility.Format("MenuItems: Problem registering {0} command: {1}", FullName, ex.Message), ex);
                 }
             }
         }
