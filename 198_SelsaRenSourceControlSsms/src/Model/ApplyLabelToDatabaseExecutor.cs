@@ -379,8 +379,9 @@ namespace SelsaRen.SourceControl.Ssms.Model
             }
             catch (System.Exception Ex)
             {
-                // Any other failure is only logged, so the caller gets no sign that it happened.
+                // Any other failure is logged and reported to the user.
                 LogHelper.LogException(Ex);
+                m_progressBar.ReportError("Error", Ex.Message);
             }
             finally
             {
