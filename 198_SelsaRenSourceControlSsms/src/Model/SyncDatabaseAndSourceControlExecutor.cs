@@ -352,10 +352,9 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 if (m_changesForDatabase.Any(cpo => tablesWithStatic.Contains(cpo.Schema + '.' + cpo.Name)))
                     m_tableIsOnAcAndChecked = true;
 
-                // The Where lambda ignores its argument, so it lets everything through when the
-                // table is not checked and nothing when it is; m_tableIsOnAc can therefore only be
-                // set when m_tableIsOnAcAndChecked is false.
-                if (m_dmi.CommitPageDatasource.Where(cpo => !m_tableIsOnAcAndChecked).Any(cpo => tablesWithStatic.Contains(cpo.Schema + '.' + cpo.Name)))
+                // Only unchecked entries are looked at, so a checked schema change on one table
+                // does not hide an unchecked one on another.
+                if (m_dmi.CommitPageDatasource.Where(cpo => !cpo.CheckedForProcessing).Any(cpo => tablesWithStatic.Contains(cpo.Schema + '.' + cpo.Name)))
                     m_tableIsOnAc = true;
 
                 m_isEmptyScript = helper.SyncScript.Length == 0;
@@ -632,16 +631,16 @@ namespace SelsaRen.SourceControl.Ssms.Model
             {
                 // Do the actual commit to the local repository
                 m_progressBar.SetStepProgress(GuiStrings.SYNC_SC_DATABASE_PERFORMING_COMMIT);
-                // One commit of everything queued. On an error or warning only the backups are
-                // deleted here; StartWork then runs the LastChanges undo, which finds its backup
-                // folder already gone.
+                // One commit of everything queued. On an error or warning only the source-control
+                // backup is deleted here; StartWork then runs the LastChanges undo, which restores
+                // from its backup folder and then removes it.
                 response = m_dmi.SourceControlSystemForDB.CommitChanges(m_dmi.SourceControlPath, m_comment, m_repoConnectionAvailable);
                 m_progressBar.FinishStep();
 
 
                 if (response == null || response.IsError || response.IsWarning)
                 {
-                    DeleteTemporaryBackups();
+                    DeleteTempDir(m_temporaryBackupForSourceControlPath);
 
                     return response;
                 }
@@ -1136,7 +1135,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
         /// <summary>
         /// Puts LastChanges back as it was before the commit: deleted-file entries are removed, and
         /// modified or new entries are restored from the backup, or removed when there was no
-        /// earlier file. Conflict entries are not handled in this switch.
+        /// earlier file. Conflict entries are restored from the backup like new-in-source-control ones.
         /// </summary>
         private void UndoLastChangesFolderOnFailedCommit()
         {
@@ -1163,6 +1162,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                                 File.Delete(objPath);
                         break;
                     case DedicatedModelChangeType.NewInSourceControl:
+                    case DedicatedModelChangeType.Conflict:
                         if (File.Exists(objTempPath))
                             File.Copy(objTempPath, objPath, true);
                         break;
