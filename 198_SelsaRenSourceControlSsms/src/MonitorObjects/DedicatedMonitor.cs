@@ -44,6 +44,7 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
         private IObjectExplorerService m_objectExplorer;
         private readonly Action<DatabaseMappingInfo, string> m_removeRowsRelatedToThisDatabaseFromMonitoredTable;
         private readonly Action<ObjectMappingInfo> m_showRefreshInfo;
+        private readonly object m_passLock = new object();
 
         // reset event controlling thread synchronization...
         private static readonly ManualResetEventSlim s_resetEvent = new ManualResetEventSlim(true);
@@ -104,39 +105,55 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                 // already in progress still runs to its end.
                 ResetEvent.Wait();
 
-                // Cleared at the start of each pass and set again at every exit point, so a caller
-                // that is pausing can see when a pass has finished.
-                m_reachedAtTheEnd = false;
+                lock (m_passLock)
+                {
+                    // Paused after Wait returned: this pass is skipped and the loop blocks again.
+                    if (!ResetEvent.IsSet)
+                    {
+                        continue;
+                    }
 
-                SqlConnectionStringBuilder connectionStringBuilder =
-                    new SqlConnectionStringBuilder(SsmsManager.InitialConnection)
+                    // Cleared at the start of each pass and set again at every exit point, so a caller
+                    // that is pausing can see when a pass has finished.
+                    m_reachedAtTheEnd = false;
+                }
+
+                try
+                {
+                    SqlConnectionStringBuilder connectionStringBuilder =
+                        new SqlConnectionStringBuilder(SsmsManager.InitialConnection)
+                            {
+                                InitialCatalog = Resource.INIT_CATALOG_FOR_MONITORED_TABLE
+                            };
+
+
+                    // With no connection there is nothing to poll. The end flag is still set, so a
+                    // caller waiting to pause is released, and the loop retries after 5 seconds.
+                    if (String.IsNullOrEmpty(SsmsManager.InitialConnection))
+                    {
+                        m_reachedAtTheEnd = true;
+                        Thread.Sleep(Convert.ToInt32(5000));
+                        continue;
+                    }
+
+                    m_listOfModifiedObjects = this.GetListOfModifiedObjects(connectionStringBuilder);
+
+                    if(m_listOfModifiedObjects != null)
+                    {
+                        foreach (NamedObject modifiedObject in m_listOfModifiedObjects)
                         {
-                            InitialCatalog = Resource.INIT_CATALOG_FOR_MONITORED_TABLE
-                        };
-
-
-                // With no connection there is nothing to poll. The end flag is still set, so a
-                // caller waiting to pause is released, and the loop retries after 5 seconds.
-                if (String.IsNullOrEmpty(SsmsManager.InitialConnection))
+                            // Runs on the monitor thread; the update logs its own exceptions, so
+                            // one failed object does not end this loop.
+                            UpdateImageObjectInTreeNode(connectionStringBuilder, modifiedObject);
+                        }
+                    }
+                    
+                    m_reachedAtTheEnd = true;
+                }
+                finally
                 {
                     m_reachedAtTheEnd = true;
-                    Thread.Sleep(Convert.ToInt32(5000));
-                    continue;
                 }
-
-                m_listOfModifiedObjects = this.GetListOfModifiedObjects(connectionStringBuilder);
-
-                if(m_listOfModifiedObjects != null)
-                {
-                    foreach (NamedObject modifiedObject in m_listOfModifiedObjects)
-                    {
-                        // Runs on the monitor thread, and an exception rethrown from the update
-                        // ends this loop.
-                        UpdateImageObjectInTreeNode(connectionStringBuilder, modifiedObject);
-                    }
-                }
-                
-                m_reachedAtTheEnd = true;
 
                 Thread.Sleep(Convert.ToInt32(5000));
             }
@@ -300,9 +317,12 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                 // messages while it waits.
                 while (IsMonitoredThreadPaused)
                 {
-                    if (ReachedAtTheEnd)
+                    lock (m_passLock)
                     {
-                        return;
+                        if (ReachedAtTheEnd)
+                        {
+                            return;
+                        }
                     }
 
                     Application.DoEvents();
@@ -356,48 +376,64 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
         /// <param name="list">List of dmiEventArgs</param>
         internal void UpdateIconsOnFilteringChanged(IEnumerable<SourceControlOptionsInternal.DmiEventArgs> list)
         {
-            // Pauses polling so the tree is not updated from two threads while it refreshes. The
-            // early returns inside the loop skip the matching resume.
+            // Pauses polling so the tree is not updated from two threads while it refreshes, and
+            // resumes it once all items are handled, including after an early return.
             SetChangesListenerState(false);
 
-            foreach (SourceControlOptionsInternal.DmiEventArgs args in list)
+            try
             {
-                DatabaseMappingInfo dmi = WrapperContainer.GetDatabaseMapping(args.ServerName, args.DatabaseName);
-
-                // Call object explorer refresh
-                TreeView treeView;
-
-                // refresh might be faster then updating...
-                if (
-                    GetObjectExplorer(out treeView))
-                    return;
-                // Reads the private "nodeTable" field of the Object Explorer TreeView through
-                // reflection. If the field is not found, the method logs a warning and stops.
-                FieldInfo nodeTableFieldInfo = treeView.GetType().GetField("nodeTable",
-                                                                           BindingFlags.Instance | BindingFlags.NonPublic);
-
-                if (nodeTableFieldInfo == null)
+                foreach (SourceControlOptionsInternal.DmiEventArgs args in list)
                 {
-                    LogHelper.LogWarning("!!!!Getting nodeTableFieldInfo failed!!!!");
-                    return;
+                    DatabaseMappingInfo dmi = WrapperContainer.GetDatabaseMapping(args.ServerName, args.DatabaseName);
+
+                    if (dmi == null)
+                    {
+                        LogHelper.LogWarning("!!!!Get database mapping failed for :" + args.DatabaseName);
+                        continue;
+                    }
+
+                    // Call object explorer refresh
+                    TreeView treeView;
+
+                    // refresh might be faster then updating...
+                    if (
+                        GetObjectExplorer(out treeView))
+                        return;
+                    // Reads the private "nodeTable" field of the Object Explorer TreeView through
+                    // reflection. If the field is not found, the method logs a warning and stops.
+                    FieldInfo nodeTableFieldInfo = treeView.GetType().GetField("nodeTable",
+                                                                               BindingFlags.Instance | BindingFlags.NonPublic);
+
+                    if (nodeTableFieldInfo == null)
+                    {
+                        LogHelper.LogWarning("!!!!Getting nodeTableFieldInfo failed!!!!");
+                        return;
+                    }
+
+                    var nodeTable = nodeTableFieldInfo.GetValue(treeView) as Hashtable;
+
+                    if (nodeTable == null)
+                    {
+                        LogHelper.LogWarning("!!!!Getting nodeTable failed!!!!");
+                        return;
+                    }
+
+                    // The database node is found by matching its text against the database name, and
+                    // the first match is refreshed.
+                    List<TreeNode> node = treeView.FlattenTree().Where(n => n.Text == dmi.DatabaseName).ToList();
+
+                    if (node.Count == 0)
+                    {
+                        continue;
+                    }
+
+                    INodeInformation nodeInformation = Utility.GetService<INodeInformation>(node[0]);
+                    object obj = ((IServiceProvider)nodeInformation).GetService(typeof(IAutoRefreshableItem));
+                    ((IAutoRefreshableItem)obj).AutoRefresh();
                 }
-
-                var nodeTable = nodeTableFieldInfo.GetValue(treeView) as Hashtable;
-
-                if (nodeTable == null)
-                {
-                    LogHelper.LogWarning("!!!!Getting nodeTable failed!!!!");
-                    return;
-                }
-
-                // The database node is found by matching its text against the database name, and
-                // the first match is refreshed.
-                List<TreeNode> node = treeView.FlattenTree().Where(n => n.Text == dmi.DatabaseName).ToList();
-
-                INodeInformation nodeInformation = Utility.GetService<INodeInformation>(node[0]);
-                object obj = ((IServiceProvider)nodeInformation).GetService(typeof(IAutoRefreshableItem));
-                ((IAutoRefreshableItem)obj).AutoRefresh();
-
+            }
+            finally
+            {
                 SetChangesListenerState(true);
             }
         }
@@ -446,8 +482,8 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
             {
                 LogHelper.LogException("SsmsCT::SetObjectAsModifiedInDatabaseMappingInfo: ", ex);
                 LogHelper.LogWarning(ex.StackTrace);
-                // Rethrown after logging, so the failure reaches UpdateImageObjectInTreeNode and
-                // from there the polling loop.
+                // Rethrown after logging, so the failure reaches UpdateImageObjectInTreeNode, which
+                // logs it.
                 throw;
             }
 
@@ -709,7 +745,6 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
             {
                 LogHelper.LogException("SsmsCT::UImgObjInTN: ", ex);
                 LogHelper.LogWarning(ex.StackTrace);
-                throw;
             }
         }
 
