@@ -388,9 +388,8 @@ namespace SelsaRen.SourceControl.Ssms
         public string ExtractStoredProcedureOrFunction()
         {
             var regex = String.Empty;
-            // This checks m_contextString only, which is empty when the parser was built from a
-            // node. In that case the function pattern is always used.
-            if(m_contextString.Contains("/StoredProcedure"))
+            // This checks the context string from the node or the constructor, whichever applies.
+            if(GetContextString().Contains("/StoredProcedure"))
             {
                 regex = REGEX_STORED_PROCEDURE; 
             }
