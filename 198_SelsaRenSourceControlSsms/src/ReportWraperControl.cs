@@ -61,8 +61,9 @@ namespace SelsaRen.SourceControl.Ssms
             // The name has to match the dataset name inside the embedded report definition, or the
             // viewer cannot bind the data.
             rptDSize.Name = "SelsaRen_Edit_Schema_DataSets_ItemsDataTable";
-            // Each click adds a data source without clearing the earlier ones, so repeated loads
-            // add to LocalReport.DataSources.
+            // Each click clears the earlier data sources before adding the new one, so repeated
+            // loads bind only the latest data.
+            repViewer.LocalReport.DataSources.Clear();
             repViewer.LocalReport.DataSources.Add(rptDSize);
 
             // Value is set after Add, and this works because the collection holds the same
@@ -77,6 +78,7 @@ namespace SelsaRen.SourceControl.Ssms
 
             // Must match the dataset name declared in the mapped-objects report definition.
             rptDSize.Name = "SelsaRen_Edit_Schema_DataSets_MappedItemsDataTable";
+            repViewer.LocalReport.DataSources.Clear();
             repViewer.LocalReport.DataSources.Add(rptDSize);
 
             rptDSize.Value = tableData;
