@@ -280,7 +280,7 @@ namespace SelsaRen.SourceControl.Ssms
             }
 
             // Change listening is turned off while the link and its monitor objects are removed.
-            // It is turned back on near the end of the try block.
+            // It is turned back on near the end of the try block, or in the catch block on failure.
             s_monitorObjects.SetChangesListenerState(false);
 
             Cursor.Current = Cursors.WaitCursor;
@@ -410,6 +410,7 @@ namespace SelsaRen.SourceControl.Ssms
             catch (Exception e)
             {
                 LogHelper.LogException("SsmsCT::IRmvLToSC: ", e);
+                SetChangesListenerState(true);
             }
             finally
             {
