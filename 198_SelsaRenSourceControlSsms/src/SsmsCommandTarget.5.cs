@@ -361,8 +361,8 @@ namespace SelsaRen.SourceControl.Ssms
                             break;
                     }
 
-                    m_actionCenter.SetCommentLenght(getDataTask.Result.GetMaxCommentLength);
-                    m_actionCenter.SetWorkingOfflineLabel(getDataTask.Result.RepoConnectionChecker.RepositoryConnectionAvailable, Utility.IsCurrentSCSystemDistributed(getDataTask.Result));
+                    m_actionCenter.SetCommentLenght(dmi.GetMaxCommentLength);
+                    m_actionCenter.SetWorkingOfflineLabel(dmi.RepoConnectionChecker.RepositoryConnectionAvailable, Utility.IsCurrentSCSystemDistributed(dmi));
                     // Clearing the source marks that no commit page load is running any more.
                     m_cancellationTokenSource = null;
                 }, CancellationToken.None);
