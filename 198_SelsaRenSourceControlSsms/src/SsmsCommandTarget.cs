@@ -328,10 +328,10 @@ namespace SelsaRen.SourceControl.Ssms
                     var service = (IObjectExplorerService)ServiceCache.ServiceProvider.GetService(typeof(IObjectExplorerService));
 
                     var trv = GetTreeView(service);
-                    // Without the Object Explorer tree, this returns false, which cancels the
-                    // exit.
+                    // Without the Object Explorer tree, there is nothing to check, so exit is
+                    // allowed.
                     if (trv == null)
-                        return false;
+                        return true;
                     foreach (TreeNode serverNode in trv.Nodes)
                     {
                         var nodeInfo = Utility.GetService<INodeInformation>(serverNode);
