@@ -132,8 +132,8 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 
                                 });
 
-            // The connections cached before Load become the current list.
-            SourceControlExtHelper.ScConnections = cachedScConnections;
+            // The connections reloaded by Load become the current list.
+            SourceControlExtHelper.ScConnections = new List<ScInfoWrapper>(ApplicationOptions.Instance.ScConnections);
 
             List<DatabaseMappingInfo> currentSettingsList = new List<DatabaseMappingInfo>();
 
