@@ -664,7 +664,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 		/// <summary>
 		/// Optional arguments left null are not added to the command, so the stored procedure's own
 		/// defaults apply to them. Any failure, including an unmapped database, is logged and
-		/// swallowed, so callers cannot tell whether the update happened.
+		/// then passed on to the caller.
 		/// </summary>
 		private static void RunUpdateObjectsTableProcedure(string connString, string actionType, string objectName,
 			 string schema, string databaseName, string objectType, string databaseUser = null, string isCheckedOut = null, string isLocked = null, string isEdited = null)
@@ -714,6 +714,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 			catch (System.Exception ex)
 			{
 				LogHelper.LogException("Failed to run RunUpdateObjectsTableProcedure with exception :", ex);
+				throw;
 			}
 		}
 		#endregion Helper
