@@ -362,15 +362,16 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 
                 }, token);
 
-                // The continuation runs on a thread-pool thread, not the UI thread, so
-                // UpdateChildNodes touches tree nodes from outside the thread that owns the tree
-                // view.
+                // The continuation runs on the UI thread that raised AfterExpand, so
+                // UpdateChildNodes touches tree nodes from the thread that owns the tree view.
                 t.ContinueWith(
                     (antecedent) =>
                     {
                         UpdateChildNodes(lln as TreeNode);
                     },
-                    token);
+                    token,
+                    TaskContinuationOptions.None,
+                    TaskScheduler.FromCurrentSynchronizationContext());
 
                 t.Start();
             }
