@@ -180,13 +180,13 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             // The clone re-registers every item, so command IDs are numbered again from the
             // clone's own counter. The items themselves are shared with the original, not copied.
             SsmsMenu clone = new SsmsMenu(m_name, m_text, m_nodeType, m_breakBefore, m_img, m_shortcut, m_isEnabled);
+            // Set before the items are added, so each shared item keeps this menu's parent and
+            // the selection is kept even when there are no submenu items.
+            clone.Parent = Parent;
+            clone.Parents = Parents;
             foreach (var menuItem in m_menuItems)
             {
                 clone.AddMenuItem(menuItem.Key, menuItem.Value);
-                // Set inside the loop, so a menu with no submenu items yields a clone with no
-                // parent or selection.
-                clone.Parent = Parent;
-                clone.Parents = Parents;
             }
 
             return clone;
@@ -282,12 +282,10 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                     UpdateMenuCommandsStatus(menuCommand);
                 }
 
-                // This return leaves the menu hidden, so a root with BreakBefore shows only its
-                // separator.
+                menu.Visible = true;
+                // A root with BreakBefore is returned after its own separator.
                 if (m_rootMenuItem.BreakBefore)
                     return new ToolStripItem[] { new ToolStripSeparator(), menu };
-
-                menu.Visible = true;
             }
 
             return new ToolStripItem[] { menu };
@@ -450,12 +448,13 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 
         private void UpdateCommandsShared(ToolStripItem item)
         {
-            // When the addin is disabled, a warning dialog opens for every item updated, so one
-            // drop-down can raise several dialogs.
+            // When the addin is disabled, every item is disabled and the warning dialog opens
+            // once per drop-down, for the root item.
             if (SsmsManager.IsAddinDisable)
             {
                 item.Enabled = false;
-                Messages.ShowWarning(ServiceCache.MainShellWindow, "Failed to update the framework. You won't be able to use SourceControl addin. Please relink your databases", Properties.GuiStrings.ADDIN_NAME, MessageBoxButtons.OK);
+                if (item.Name == m_name)
+                    Messages.ShowWarning(ServiceCache.MainShellWindow, "Failed to update the framework. You won't be able to use SourceControl addin. Please relink your databases", Properties.GuiStrings.ADDIN_NAME, MessageBoxButtons.OK);
                 return;
             }
             switch (item.Name)
