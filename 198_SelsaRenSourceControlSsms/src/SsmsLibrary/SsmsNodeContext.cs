@@ -188,7 +188,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                 {
                     return false;
                 }
-                if(m_queryHint != null && m_queryHint.Contains("[@IsSystemObject")) return true;
+                if(SsmsNodeContext.HasSystemObjectFilter(m_queryHint)) return true;
                 if(m_nodeName != null && m_nodeName.StartsWith("System")) return true;
                 return false;
             }
@@ -209,12 +209,24 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                     if (parent != null)
                     {
                         string temp = parent["QueryHint"] as string;
-                        return (temp != null && temp.Contains("[@IsSystemObject"));
+                        return SsmsNodeContext.HasSystemObjectFilter(temp);
                     }
 
                 }
                 return false;
             }
+        }
+
+        private static bool HasSystemObjectFilter(string hint)
+        {
+            if(hint == null) return false;
+            const string attribute = "[@IsSystemObject";
+            int index = hint.IndexOf(attribute, StringComparison.Ordinal);
+            if(index < 0) return false;
+            string rest = hint.Substring(index + attribute.Length).TrimStart();
+            if(!rest.StartsWith("=", StringComparison.Ordinal)) return true;
+            rest = rest.Substring(1).TrimStart();
+            return !(rest.StartsWith("0", StringComparison.Ordinal) || rest.StartsWith("false", StringComparison.OrdinalIgnoreCase));
         }
 
         public IServiceProvider ServiceProvider
