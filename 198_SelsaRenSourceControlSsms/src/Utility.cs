@@ -361,7 +361,7 @@ namespace SelsaRen.SourceControl.Ssms
 				// Unparseable paths yield null and are silently dropped from the commit page.
 				if ((name != null) && (schema != null) && (type != null))
 				{
-					bool hasInsertScript = (type == "Static data");
+					bool hasInsertScript = (type == "StaticData");
 
 					return new CommitPageObject(markForProcessing, path, name, schema, GetSqlObjType(type), changeType, databaseModel == DatabaseModel.Shared, hasInsertScript);
 				}
@@ -1283,7 +1283,7 @@ namespace SelsaRen.SourceControl.Ssms
 		{
 			if (cpo != null && cpo.ObjectType == SqlObjClass.DbRole)
 			{
-				ISqlObject objToUse = GetAppRoleSqlObject(String.Format("{0}", cpo.ObjectType), onlyInSC, cpo.Name, dmi.ScConnectionInfo.ScConnectionInfo.SourceControlFolder);
+				ISqlObject objToUse = GetAppRoleSqlObject("Role", onlyInSC, cpo.Name, dmi.ScConnectionInfo.ScConnectionInfo.SourceControlFolder);
 				if (objToUse != null)
 				{
 					Sql2005Role tempObj = objToUse as Sql2005Role;
@@ -2062,6 +2062,10 @@ namespace SelsaRen.SourceControl.Ssms
 				{
 					LogHelper.LogException("(Native.cs): Error opening Native SC driver; ", ex);
 					SourceControlExtHelper.SCfaultlogon = false;
+					if (initializerNotStartedBefore)
+					{
+						Initializer.Initializer.Start();
+					}
 					return true;
 				}
 
