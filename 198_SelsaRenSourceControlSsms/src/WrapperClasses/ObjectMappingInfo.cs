@@ -268,10 +268,14 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                                 {
                                     ((NativeSCControl)SourceControlSystemForSCE).Disconnect(m_database.DatabaseSCConnectionInfo);
                                     ((NativeSCControl)SourceControlSystemForSCE).Open(m_database.DatabaseSCConnectionInfo);
-                                    // After reconnecting, the getter calls itself once more; if
-                                    // the message keeps matching, the reconnect is retried on
-                                    // every call.
-                                    return SourceControlItemForSCE;
+                                    // After reconnecting, the item is fetched once more; a
+                                    // further failure is logged and null is returned.
+                                    m_sourceControlItem = SourceControlSystemForSCE.GetItem(RepositoryPath);
+                                    if (m_sourceControlItem != null && string.IsNullOrEmpty(m_sourceControlItem.Location))
+                                    {
+                                        m_sourceControlItem.Location = LocalPath;
+                                    }
+                                    return m_sourceControlItem;
                                 }
                                 catch (Exception excep)
                                 {
@@ -510,8 +514,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         public Image GetNodeImage()
         {
             var status = Utility.CacheCore[this.NamedObject];
-            // Returns null when uncached; GetNodeImageAsIcon then passes null to the Bitmap
-            // constructor.
+            // Returns null when uncached; GetNodeImageAsIcon then returns null as well.
             return status == null ? null : GetNodeImage(true);
         }
 
@@ -521,7 +524,10 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         /// <returns>Icon representing the item status.</returns>
         public Icon GetNodeImageAsIcon()
         {
-            var bitmap = new Bitmap(GetNodeImage());
+            var image = GetNodeImage();
+            if (image == null)
+                return null;
+            var bitmap = new Bitmap(image);
             // The icon wraps an HICON from GetHicon; the handle and the bitmap are not released
             // here.
             return Icon.FromHandle(bitmap.GetHicon());
