@@ -29,10 +29,10 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             if (oles == null)
                 return;
 
-            // ToDictionary throws on duplicate keys, e.g. "." and the machine name both mapping to
-            // the same server.
+            // Connections are grouped by server name first, since keys can repeat, e.g. "." and the
+            // machine name both mapping to the same server; the first connection of each is kept.
             ApplicationOptions.Instance.Internal.SourceControlInternal.SrvCurrentSessions =
-                oles.ToDictionary(connection => { 
+                oles.GroupBy(connection => { 
                     // ObjCSlnExplorer::GetServers returns server name with a dot '.' as the prefix. This is not a useful server name, especially for HMTL reports.
                     string dummyString = connection.ServerName;
                     // Example: ".\SQLEXPRESS" on machine PC1 becomes "PC1\SQLEXPRESS".
@@ -42,7 +42,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                         dummyString = string.Format("{0}{1}", Environment.MachineName, toRemove);
                     }
                     return dummyString;
-                }, ConvertOlapToCs);
+                }).ToDictionary(group => group.Key, group => ConvertOlapToCs(group.First()));
         }
 
         /// <summary>
