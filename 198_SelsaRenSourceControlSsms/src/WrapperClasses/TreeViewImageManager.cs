@@ -162,9 +162,11 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 		{
 			try
 			{
-				// A queued call can run after the tree has been disposed.
-				if (node.TreeView != null && node.TreeView.IsDisposed)
+				// A queued call can run after the node was detached or the tree has been disposed.
+				if (node.TreeView == null || node.TreeView.IsDisposed)
 					return;
+				// Another tree may have been set since this call was queued.
+				Tree = node.TreeView;
 				Dictionary<int, int> dic;
 				switch (status)
 				{
