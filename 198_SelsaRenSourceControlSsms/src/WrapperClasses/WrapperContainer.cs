@@ -368,14 +368,15 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             catch (SqlException ex)
             {
                 SelsaRen.SourceControl.SC.LogHelper.LogException("Error while retrieving static data.", ex);
-
+                throw;
             }
             catch (Exception ex)
             {
                 SelsaRen.SourceControl.SC.LogHelper.LogException("Unexpected error occured while retrieving static data.", ex);
+                throw;
             }
 
-            // On error the returned table is empty, not null.
+            // Errors are logged and passed on to the caller, so no empty table stands in for a failed query.
             return dt;
         }
         #endregion
