@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using SelsaRen.Common.SC.Properties;
@@ -50,7 +51,7 @@ namespace SelsaRen.SourceControlTool.Framework
             // The template is read once into this string and then formatted.
             string Sql = reader.ReadToEnd();
             //Execute commands on database-object level
-            commands.Add(OBJECTS_TABLE, string.Format(Sql,
+            commands.Add(OBJECTS_TABLE, string.Format(CultureInfo.InvariantCulture, Sql,
                Info.TargetDatabase,
                Resource.SHARED_SCHEMA_NAME,
                Resource.SHARED_OBJECTS_TABLE_NAME,
