@@ -190,9 +190,9 @@ namespace SelsaRen.SourceControlTool.Framework
             try
             {
                 // The script returns nothing when object_id is null, so ExecuteScalar gives null,
-                // and Convert.ToInt32(null) turns that into 0. Zero therefore means no log table
-                // and is treated as "keep".
-                data = Convert.ToInt32(sqlContext.ExecuteScalar(cmdHasData));
+                // which is mapped to -1. No log table therefore means the schema can be dropped.
+                object result = sqlContext.ExecuteScalar(cmdHasData);
+                data = result == null ? -1 : Convert.ToInt32(result);
             }
             catch (System.Data.SqlClient.SqlException sqlx)
             {
