@@ -399,8 +399,8 @@ namespace SelsaRen.SourceControlTool.Framework
         /// </summary>
         private void FindSharedDatabasesForUpgrade()
         {
-            // frVersion is declared outside the loop, so a database with an empty version value
-            // reuses the previous database's version, or zero for the first one.
+            // frVersion is reset for each database, so a database with an empty version value
+            // gets zero.
             decimal frVersion;
             frVersion = default(decimal);
 
@@ -408,6 +408,7 @@ namespace SelsaRen.SourceControlTool.Framework
             ////<<!--If that version is not the same as installed version of framework, than database will be stored in list for upgrade--!>>
             foreach (IScInfoWrapper db in m_linkedDatabases)
             {
+                frVersion = default(decimal);
                 // Dedicated databases never take part in the shared upgrade.
                 if (db.SCInfo.ScConnectionInfo.DatabaseModel != DatabaseModel.DedicatedDatabaseModel)
                 {
