@@ -90,7 +90,7 @@ namespace SelsaRen.SourceControlTool.Options.Internal
 			/// <returns>Base hash sof both strings</returns>
 			public int GetHashCode(DmiEventArgs obj)
 			{
-				return (m_srvName.GetHashCode() ^ m_dbName.GetHashCode()).GetHashCode();
+				return (obj.ServerName == null ? 0 : obj.ServerName.GetHashCode()) ^ (obj.DatabaseName == null ? 0 : obj.DatabaseName.GetHashCode());
 			}
 		}//class
 		#endregion
