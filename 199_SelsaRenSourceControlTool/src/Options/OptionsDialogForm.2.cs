@@ -239,11 +239,11 @@ namespace SelsaRen.SourceControlTool.Options
 
         private void SetPolicyForDB(string database)
         {
-            // This matches on the raw Server value against the selected combo text and requires a
+            // This matches on the formatted Server value against the selected combo text and requires a
             // server to be selected. If no connection matches, the checkbox is left unchanged.
             ScInfoWrapper scItem =
                 ApplicationOptions.Instance.ScConnections.FirstOrDefault(
-                    s => s.Database == database && s.Server == cmbServerPolicy.SelectedItem.ToString());
+                    s => s.Database == database && FormatServerName(s.Server) == cmbServerPolicy.SelectedItem.ToString());
 
             if (scItem != null)
             {
@@ -263,7 +263,7 @@ namespace SelsaRen.SourceControlTool.Options
                 ScInfoWrapper scItem =
                     ApplicationOptions.Instance.ScConnections.FirstOrDefault(
                         s => s.Database == cbDatabasesPolicy.SelectedItem.ToString()
-                             && s.Server == cmbServerPolicy.SelectedItem.ToString());
+                             && FormatServerName(s.Server) == cmbServerPolicy.SelectedItem.ToString());
 
                 if (scItem != null)
                 {
