@@ -136,7 +136,7 @@ namespace SelsaRen.SourceControlTool.Options
                 }
 
                 var externalConnections = new List<ScInfoWrapper>();
-                var connectionStringToMap = new Dictionary<string, string>();
+                var connectionStringToMap = new List<KeyValuePair<string, string>>();
                 var appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                 for (int i=0; i<gridViewDatabases.RowCount; i++)
                 {
@@ -204,10 +204,9 @@ namespace SelsaRen.SourceControlTool.Options
                         //after the connection has passed the required tests we save it
                         selectedRow.FrameworkVersion = 1.4m;
                         externalConnections.Add(selectedRow);
-                        // Database names are the keys here, so two linked rows with the same
-                        // database name make Add throw. The catch below then reports it, and
-                        // nothing from this run reaches ApplicationOptions.
-                        connectionStringToMap.Add(selectedRow.Database, currentSession.ConnectionString);
+                        // Each linked row gets its own entry, so the same database name on two
+                        // servers is mapped on both.
+                        connectionStringToMap.Add(new KeyValuePair<string, string>(selectedRow.Database, currentSession.ConnectionString));
                     }
                 }
 
@@ -248,7 +247,7 @@ namespace SelsaRen.SourceControlTool.Options
             }
             return false;
         }
-        private bool UpdateUserMappings(Dictionary<string,string> userMappingsTargets )
+        private bool UpdateUserMappings(List<KeyValuePair<string,string>> userMappingsTargets )
         {
             var insertFailed = false;
             var statementErrorList = new List<string>();
