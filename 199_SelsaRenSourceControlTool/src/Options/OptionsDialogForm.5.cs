@@ -87,17 +87,20 @@ namespace SelsaRen.SourceControlTool.Options
                 Help.ShowHelp(this, HelpStrings.OBJECT_FILTERING);
             }
 
-            if (navigationFrame.SelectedPage == npAction)
+            else if (navigationFrame.SelectedPage == npAction)
             {
                 Help.ShowHelp(this, HelpStrings.ACTION_CENTER);
             }
 
-            if (navigationFrame.SelectedPage == npAdmin)
+            else if (navigationFrame.SelectedPage == npAdmin)
             {
                 Help.ShowHelp(this, HelpStrings.ADMIN_PAGE);
             }
 
-            Help.ShowHelp(this, HelpStrings.PRODUCT_PAGE_URL);
+            else
+            {
+                Help.ShowHelp(this, HelpStrings.PRODUCT_PAGE_URL);
+            }
         }
 
         /// <summary>
