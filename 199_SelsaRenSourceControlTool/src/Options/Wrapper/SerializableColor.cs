@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace SelsaRen.SourceControlTool.Options.Wrapper
@@ -30,8 +31,17 @@ namespace SelsaRen.SourceControlTool.Options.Wrapper
 		public Color ToColor()
 		{
 			// Color.FromName round-trips named colours such as Orchid.
-			return Color.FromName(m_argbColor);
+			return ParseColor(m_argbColor);
 		}//ToColor
+
+		private static Color ParseColor(string name)
+		{
+			Color named = Color.FromName(name);
+			int argb;
+			if (!named.IsKnownColor && int.TryParse(name, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out argb))
+				return Color.FromArgb(argb);
+			return named;
+		}
 
 		///Convert from color
 		public void FromColor(Color value)
@@ -61,7 +71,7 @@ namespace SelsaRen.SourceControlTool.Options.Wrapper
 		{
 			get
 			{
-				return Color.FromName(m_argbColor);
+				return ParseColor(m_argbColor);
 			}//get
 			set
 			{
