@@ -318,7 +318,7 @@ namespace SelsaRen.SourceControlUI
             }
             else
             {
-                repPath = string.IsNullOrEmpty(path) ? repository : $"{repository}{delimiter}{path}";
+                repPath = string.IsNullOrEmpty(path) ? repository : $"{repository}{(server.Contains(@"\") ? @"\" : "/")}{path}";
             }
 
             // The resource format receives server, delimiter and combined path as placeholders 0,
