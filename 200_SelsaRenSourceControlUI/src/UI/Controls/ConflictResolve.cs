@@ -866,7 +866,7 @@ namespace SelsaRen.SourceControlUI.UI.Controls
         private void BtnFinishMergeClick(object sender, EventArgs e)
         {            
             // An empty list passes this check, so Finish proceeds with no objects.
-            if (DataSource.All(c => c.Status != DedicatedModelConflictActionType.Conflict))
+            if (DataSource != null && DataSource.All(c => c.Status != DedicatedModelConflictActionType.Conflict))
             {                
                 pnlLoading.Visible = true;
                 SetLoadingMessage(ResourceHelper.MergePrepering);
