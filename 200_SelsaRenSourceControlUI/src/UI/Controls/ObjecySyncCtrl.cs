@@ -135,7 +135,7 @@ namespace SelsaRen.SourceControlUI.UI.Controls
             repositoryItemImageComboBoxCaption.SmallImages = UIHelper.Instance.GetWarningImageCollection();
             foreach (WarningGrid warningItem in gridControlWarnings.DataSource as List<WarningGrid>)
             {
-                repositoryItemImageComboBoxCaption.Items.Add(new ImageComboBoxItem(warningItem.Caption));
+                repositoryItemImageComboBoxCaption.Items.Add(new ImageComboBoxItem(warningItem.Caption, warningItem.ImageIndex));
             }
 
             // Runs after both data sources are set, so widths fit the loaded rows.
