@@ -300,7 +300,7 @@ namespace SelsaRen.Refactor.Cli.Console
                             string outputsubfoldel = string.Empty;
 
                             string full_path_to_file = Path.GetDirectoryName(file);
-                            if (path != full_path_to_file && full_path_to_file != null)
+                            if (full_path_to_file != null && path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) != full_path_to_file.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar))
                             {
                                 // This gives the same relative-subfolder computation as
                                 // formatting. For example, root C:\s and a file in C:\s\x give
