@@ -872,9 +872,10 @@ namespace SelsaRen.Audit.Crd.Api
         /// <param name="instanceToRemove">The instance to remove</param>
         public void RemoveInstance(InstanceId instanceToRemove)
         {
-            // Each call appends filters to the shared ComplyInstances set. Any filter already on
-            // that set stays and narrows the match further.
+            // ComplyInstances is shared state; it is cleared first so only this instance is
+            // matched, and again at the end so later queries are not restricted to it.
             Logger.Info("Removing instance {0} from CRD", instanceToRemove.Name.FullName);
+            ComplyInstances.Clear();
 
             // A clustered instance is matched by cluster name, so every node row of that cluster
             // is removed. A standalone instance is matched by full server name.
@@ -891,11 +892,11 @@ namespace SelsaRen.Audit.Crd.Api
             // name apart.
             ComplyInstances.AppendFilter(i => i.IsCentralInstance, EntitySetFilterConstants.Equal, instanceToRemove.IsCentral);
                 
-            // When nothing matches, only an error is logged and nothing is saved. The filters stay
-            // appended to ComplyInstances.
+            // When nothing matches, only an error is logged and nothing is saved.
             if (ComplyInstances.Count == 0)
             {
                 Logger.Error("Instance wasn't found in CRD.");
+                ComplyInstances.Clear();
                 return;
             }
 
@@ -913,6 +914,7 @@ namespace SelsaRen.Audit.Crd.Api
             // Save() writes every registered entity set. Pending changes in other sets are saved
             // together with the removal.
             Save();
+            ComplyInstances.Clear();
         }
         
         #region Data loading/saving operations
