@@ -504,7 +504,7 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi
         {
           sb.Append(" AND ");
         }
-        sb.Append(m_RawFilterExpression);
+        sb.Append("(").Append(m_RawFilterExpression).Append(")");
 
         if (m_RawFilterExpressionParameters != null)
         {
@@ -625,7 +625,7 @@ namespace SelsaRen.Comply.Crd.Api.FluentApi
       // put query property in output columns when doing the inner query (result query we get from navigating by index
       // which is ROW_NUMBER function in above query implementation)
       IEnumerable<Expression<Func<T, object>>> outputSelect =
-      OutputColumns.Union(OrderByColumns.Where(c => isInnerQuery).Select(c => c.PropertyName));
+      OutputColumns.Union((OrderByColumns ?? Enumerable.Empty<EntitySetOrderByColumn<T>>()).Where(c => isInnerQuery).Select(c => c.PropertyName));
 
       // remove all ROW_NUMBER query properties on outer query
       outputSelect = outputSelect.Where(c => !isInnerQuery || m_complyTable.Column(c).ColumnName != ROW_NUMBER_COLUMN_NAME);
