@@ -630,7 +630,7 @@ namespace SelsaRen.Audit.Crd.Api.FluentApi
                 {
                     query.Append(" AND ");
                 }
-                query.Append(m_RawFilterExpression);
+                query.Append("(").Append(m_RawFilterExpression).Append(")");
                 if (m_RawFilterExpressionParameters != null)
                 {
                     foreach (SqlParameter param in m_RawFilterExpressionParameters)
