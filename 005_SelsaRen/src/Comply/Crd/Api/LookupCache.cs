@@ -149,6 +149,7 @@ namespace SelsaRen.Comply.Crd.Api {
         public void LoadAll() {
             LogHelper.Debug("Loading all lookup values for ", m_entitySetName);
             var entitySet = (FluentApi.EntitySet<TLookupEntity>)m_manager[m_entitySetName];
+            entitySet.Reset();
             foreach (var result in entitySet) {
                 m_cache[result.LookupValue] = (TId)(object)result.ObjectID;
             }
