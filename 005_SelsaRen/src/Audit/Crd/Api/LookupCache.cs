@@ -143,6 +143,7 @@ namespace SelsaRen.Audit.Crd.Api
     public void LoadAll()
     {
       var items = (EntitySet<TLookupEntity>)m_manager[m_entitySetName];
+      items.Reset();
 
       // Indexer assignment means duplicate values in the table overwrite earlier ones instead of
       // throwing.
