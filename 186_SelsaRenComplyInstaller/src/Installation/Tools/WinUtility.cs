@@ -92,7 +92,7 @@ namespace SelsaRen.Comply.Installer.Installation.Tools
         private static extern Int32 GetLastError();
 
         [DllImport("advapi32.dll", PreserveSig = true)]
-        private static extern Int64 LsaNtStatusToWinError(long status);
+        private static extern UInt32 LsaNtStatusToWinError(UInt32 status);
 
         #endregion
 
@@ -178,7 +178,7 @@ namespace SelsaRen.Comply.Installer.Installation.Tools
                 userRights[0].MaximumLength = (ushort)((typeName.Length + 1) * sizeof(char));
 
                 // Add privilege for account
-                long status = LsaAddAccountRights(policyHandle, sid, userRights, 1);
+                UInt32 status = LsaAddAccountRights(policyHandle, sid, userRights, 1);
                 winErrorCode = LsaNtStatusToWinError(status);
                 if (winErrorCode == 0)
                 {
