@@ -60,6 +60,21 @@ namespace ComplySetup.Tests
 			}
 		}
 
+		// a version 2 install is compared with the setup's four-part assembly version: a part that grows from one digit
+		// to two (minor 9 to 10) is newer, not older
+		[Theory]
+		[InlineData("2.9.0.0", "2.10.0.0", 4)]
+		[InlineData("2.10.0.0", "2.9.0.0", 2)]
+		[InlineData("0002.09.0003", "0002.10.0003", 4)]
+		[InlineData("2.10.0.0", "2.10.0.0", 1)]
+		public void InstallHelperComparesVersionsByNumber(string existing, string setup, int status)
+		{
+			var getVersionStatus = typeof(SelsaRen.Comply.Install.Helper.Logging.Logger).Assembly.GetType("SelsaRen.Comply.Install.Helper.InstallationInfo")
+				.GetMethod("GetVersionStatus", BindingFlags.NonPublic | BindingFlags.Static);
+
+			Assert.Equal(status, (int)getVersionStatus.Invoke(null, new object[] { existing, setup }));
+		}
+
 		[Fact]
 		public void PostProcessorRunsTheInstallerConsoleOfTheUpdateFolder()
 		{
