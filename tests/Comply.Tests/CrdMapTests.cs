@@ -1,9 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
 using SelsaRen.Comply.Crd.Api;
 using SelsaRen.Common.Misc;
 using SelsaRen.Comply.Crd.Api.Mappings;
+using SelsaRen.Comply.Crd.Api.FluentApi;
+using SelsaRen.Comply.Shared.Types;
 using Xunit;
 
 namespace Comply.Tests
@@ -49,6 +55,32 @@ namespace Comply.Tests
             Assert.Equal(" LIKE ", EntitySetFilterConstants.Like.GetSqlOperator(null));
             Assert.Equal(" = ", EntitySetFilterConstants.Equal.GetSqlOperator(true));
             Assert.Equal(" COLLATE SQL_Latin1_General_CP1_CI_AS <> ", EntitySetFilterConstants.NotEqual.GetSqlOperator(false));
+        }
+
+        private static string SelectText(EntitySet<ComplyInstanceEntity> set)
+        {
+            var select = typeof(EntitySet<ComplyInstanceEntity>).GetMethod("CreateSelectStatement", BindingFlags.NonPublic | BindingFlags.Instance);
+            return ((SqlCommand)select.Invoke(set, null)).CommandText;
+        }
+
+        // A raw filter with an OR (as a custom report's WHERE text) stays inside the column filters' AND chain.
+        [Fact]
+        public void SelectStatement_KeepsARawOrFilterWithinTheColumnFilters()
+        {
+            var set = CreateManager().ComplyInstances;
+            set.AppendFilter(i => i.IsCentralInstance, EntitySetFilterConstants.Equal, false);
+            set.AppendFilterRaw("ServerName = @a OR ServerName = @b", new List<SqlParameter> { new SqlParameter("@a", "x"), new SqlParameter("@b", "y") });
+
+            Assert.EndsWith(" AND (ServerName = @a OR ServerName = @b)", SelectText(set));
+        }
+
+        [Fact]
+        public void SelectStatement_TakesOutputColumnsWithoutOrderByColumns()
+        {
+            var set = CreateManager().ComplyInstances;
+            set.OutputColumns = new Expression<Func<ComplyInstanceEntity, object>>[] { i => i.ServerName };
+
+            Assert.StartsWith("SELECT  [ServerName] FROM ", SelectText(set));
         }
     }
 }
