@@ -35,6 +35,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
         private ProgressDispatcher m_progressDispatcher;
         private List<TamperedEntity> m_tamperedEnteties = new List<TamperedEntity>();
+        private List<TamperedEntity> m_runTamperedEnteties = new List<TamperedEntity>();
         private long m_totalTamperedEntites;
 
         #endregion // Instance Fields
@@ -141,7 +142,10 @@ namespace SelsaRen.Comply.Processor.Actors
             TamparedEntityEventArgs e)
         {
             lock (this.m_tamperedEnteties)
+            {
                 this.m_tamperedEnteties.Add(e.Entity);
+                this.m_runTamperedEnteties.Add(e.Entity);
+            }
         }
 
         #endregion // TamperedEntityDetected event handler
@@ -192,6 +196,7 @@ namespace SelsaRen.Comply.Processor.Actors
             // Reset comes before the new dispatcher is wired up so that findings from the
             // cancelled run are not mixed in.
             this.m_tamperedEnteties.Clear();
+            this.m_runTamperedEnteties.Clear();
             this.m_totalTamperedEntites = 0;
 
             this.m_progressDispatcher = new ProgressDispatcher();
@@ -208,11 +213,14 @@ namespace SelsaRen.Comply.Processor.Actors
 
         void m_progressDispatcher_ProcessingFinished(object sender, EventArgs e)
         {
-            if (m_totalTamperedEntites > 0 || m_tamperedEnteties.Count > 0)
+            List<TamperedEntity> found;
+            lock (this.m_tamperedEnteties)
+                found = new List<TamperedEntity>(this.m_runTamperedEnteties);
+
+            if (found.Count > 0)
             {
-                // The list is read here without the lock, and entities already collected by a poll
-                // will be missing from it.
-                SendMessage(new TamperingDetectedMessage(m_tamperedEnteties));
+                // A copy of every entity found over the whole run is read under the lock.
+                SendMessage(new TamperingDetectedMessage(found));
             }
         }
 
