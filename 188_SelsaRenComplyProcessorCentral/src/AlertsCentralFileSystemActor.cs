@@ -97,6 +97,8 @@ namespace SelsaRen.Comply.Processor.Central
                 // reports progress after one minute.
                 m_timer.Start();
 
+                ServersThatNeedToSendLogs.Clear();
+
                 var hostsVisited = new List<string>();
 
                 // The central instance is always expected to send logs. Hosts are deduplicated by
