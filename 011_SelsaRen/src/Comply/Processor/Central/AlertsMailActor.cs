@@ -147,7 +147,11 @@ namespace SelsaRen.Comply.Processor.Central
                         return;
                     }
 
-                    MailQueue.Enqueue(BuildAggregateMesssage(AggregateAlertReports));
+                    var aggregateMail = BuildAggregateMesssage(AggregateAlertReports);
+                    if (aggregateMail != null)
+                    {
+                        MailQueue.Enqueue(aggregateMail);
+                    }
                     // SendMail only queues more work on this actor, so the list is cleared before
                     // the send runs; the message was already built, so this is harmless.
                     SendMail();
@@ -288,6 +292,12 @@ namespace SelsaRen.Comply.Processor.Central
             bodyMessage.Append("--------------------------------------------------------------------------");
             bodyMessage.Append(Environment.NewLine);
             bodyMessage.Append(msgBuilder);
+
+            if (Settings == null)
+            {
+                AlertsLogger.Warning("SMTP settings are not set.");
+                return null;
+            }
 
             return new MailMessage(Settings.EmailFrom, AggregateEmailTo, subject, bodyMessage.ToString());
         }
