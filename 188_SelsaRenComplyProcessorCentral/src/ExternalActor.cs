@@ -496,6 +496,7 @@ namespace SelsaRen.Comply.Processor.Central
                 ManagerActor.WriteEvent(
                     AuditEventType.Error,
                     "Configuration update failed:".FormatAuto(ex));
+                return ReplyMessage<CommUpdateConfigurationMessage>.Failure(ex);
             }
 
 
@@ -662,14 +663,19 @@ namespace SelsaRen.Comply.Processor.Central
             //first we stop the actor
             this.ManagerActor.PackageLoadingActor.Stop();
 
-            // we perform our magic
-            CrdArchive.ArchiveDatabase(this.ManagerActor.CrdConnectionString);
+            try
+            {
+                // we perform our magic
+                CrdArchive.ArchiveDatabase(this.ManagerActor.CrdConnectionString);
 
-            //clean up lookup cache
-            Lookups.Instance.Clear();
-
-            //next start the actor
-            this.ManagerActor.PackageLoadingActor.Start();
+                //clean up lookup cache
+                Lookups.Instance.Clear();
+            }
+            finally
+            {
+                //next start the actor
+                this.ManagerActor.PackageLoadingActor.Start();
+            }
 
             LogHelper.Log("Archiving finished successfully");
 
