@@ -109,6 +109,8 @@ namespace SelsaRen.Comply.Processor.Distributed
                     if (watch.ElapsedMilliseconds > 3600000)
                     {
                         watch.Stop();
+                        if (!base.ManagerActor.Configuration.IsStopped)
+                            base.ManagerActor.TraceManagerActor.Start();
                         return ReplyMessage<CommUpgradeRequest>.Failure("Cannot stop the instance due to trace processing");
                     }
                     else
