@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using SelsaRen.Comply;
@@ -104,6 +105,45 @@ namespace Comply.Tests
             Assert.False(monitor.IsTooggled);
             Assert.Equal(1, actor.Resumes);
             Assert.Empty(actor.AlertsThatStoppedThisInstance);
+        }
+
+        [Fact]
+        public void DiskSpaceAlert_WhenSpaceIsBackWhileAnotherAlertStillHoldsAuditingStopped_DoesNotResume()
+        {
+            var actor = new TestAlertsActor();
+            var monitor = Monitor();
+            actor.Check(monitor);
+            var otherBlocker = Guid.NewGuid();
+            actor.AlertsThatStoppedThisInstance.Add(otherBlocker);
+
+            monitor.MinimumSpace = 0;
+            actor.Check(monitor);
+
+            Assert.Equal(0, actor.Resumes);
+            Assert.Equal(new[] { otherBlocker }, actor.AlertsThatStoppedThisInstance);
+        }
+
+        [Fact]
+        public void Package_WhoseBytesWereChangedAfterSaving_IsRefused()
+        {
+            // The key material is missing from the sources; any salt does for a round trip.
+            var key = typeof(SelsaRen.Comply.Shared.ComplyKey).GetField("m_cachedDecodedKey", BindingFlags.NonPublic | BindingFlags.Static);
+            var savedKey = key.GetValue(null);
+            key.SetValue(null, new byte[] { 7, 1, 9, 3 });
+            try
+            {
+                var package = new SelsaRen.Comply.Processor.Package { ServerName = "SQLHOST" };
+                var bytes = package.SaveToByteArry();
+
+                Assert.Equal(package.Id, SelsaRen.Comply.Processor.Package.LoadFromByteArray(bytes).Id);
+
+                bytes[System.Text.Encoding.ASCII.GetString(bytes).IndexOf("SQLHOST")] = (byte)'T';
+                Assert.Throws<InvalidDataException>(() => SelsaRen.Comply.Processor.Package.LoadFromByteArray(bytes));
+            }
+            finally
+            {
+                key.SetValue(null, savedKey);
+            }
         }
 
         [Fact]
