@@ -33,6 +33,19 @@ namespace Comply.Processor.Distributed.Tests
         }
 
         [Fact]
+        public void Statement_FirstParsedForItsOperationOnly_IsNamedWhenAskedWithNames()
+        {
+            const string sql = "DELETE FROM Billing.dbo.Invoices WHERE Id = 4";
+            Assert.Equal(OperationType.Delete, SqlParserPool.GetParsedObject(sql, false).Operation);
+
+            var parsed = SqlParserPool.GetParsedObject(sql);
+
+            Assert.Equal(OperationType.Delete, parsed.Operation);
+            Assert.Equal("Billing", parsed.DatabaseName);
+            Assert.Equal("dbo", parsed.SchemaName);
+        }
+
+        [Fact]
         public void TextThatDoesNotParse_FallsBackToItsLeadingComment()
         {
             Assert.Equal(OperationType.CreateMasterKey, SqlParserPool.GetParsedObject("-- CREATE MASTER KEY ENCRYPTION BY PASSWORD = '***'", false).Operation);
