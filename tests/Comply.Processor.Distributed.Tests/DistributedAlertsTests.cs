@@ -44,6 +44,20 @@ namespace Comply.Processor.Distributed.Tests
             Assert.DoesNotContain("{0}", report.Options.UserSummary);
         }
 
+        [Fact]
+        public void ABurstOfMatchingEventsGivesNoMoreReportsThanTheTotalCapOfSixtyAMinute()
+        {
+            var manager = (DistributedMangerActor)FormatterServices.GetUninitializedObject(typeof(DistributedMangerActor));
+            typeof(DistributedMangerActor).GetField("m_configuration", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, new Configuration());
+            var monitor = new AuditEventMonitor(e => true) { Enabled = true, Throttle = new Throttle(1000, System.TimeSpan.FromMinutes(1)) };
+            monitor.InstanceId = new InstanceId(new InstanceName("AUDITED", false, null), false);
+            var actor = new AlertsDistributedActor(manager) { Alerts = new AlertsMonitor[] { monitor } };
+
+            actor.CheckDataAlerts(Enumerable.Range(0, 61).Select(i => new SelsaRen.Comply.Shared.Packages.AuditEvent())).Wait();
+
+            Assert.Equal(60, actor.PendingAlertReports.Count);
+        }
+
         // A row at or above the limit (the values CheckAlertSpecificCondition stores from it; no server here to read one from).
         [Fact]
         public void CustomSqlReportOverTheLimitCarriesTheRaisedTitleAndItsValues()
