@@ -179,7 +179,9 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering
             var matchingOps = allOps.Where(o => String.Compare(expression.Value, o.Name, true) == 0);
             var flatSqlTypes = matchingOps.SelectMany(o => o.SqlStatementType.Select(t => (int)t)).ToArray();
 
-            var operationConditionList = string.Format("Operation IN ({0})", String.Join<int>(",", flatSqlTypes));
+            var operationConditionList = flatSqlTypes.Length == 0
+                ? "1 = 0"
+                : string.Format("Operation IN ({0})", String.Join<int>(",", flatSqlTypes));
             
             return operationConditionList;
         }
