@@ -615,8 +615,10 @@ namespace SelsaRen.Comply.Reports
                     dataSourceEntity.Data = Serialization.CryptoSerialize(GetDataSource());
                     crdDbManager.Save();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    LogHelper.Error("Could not save data source: {0}", ex.Message);
+                    throw;
                 }
             }
         }
