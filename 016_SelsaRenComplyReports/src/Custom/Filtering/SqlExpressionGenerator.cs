@@ -163,8 +163,8 @@ namespace SelsaRen.Comply.Reports.Custom.Filtering
             }
             var operations = Mappings.AllOperationTypes;
             var operationCodes = operations.Where(o => string.Compare(expression.Value, GetFriendlyName(o), true) == 0).Select(o => (int)o).ToArray();
-            // When no friendly name matches, this produces "Operation IN ()".
-            var codes = string.Format("Operation IN ({0})", string.Join<int>(",", operationCodes));
+            // When no friendly name matches, no row matches.
+            var codes = operationCodes.Length == 0 ? "1 = 0" : string.Format("Operation IN ({0})", string.Join<int>(",", operationCodes));
             return codes;
         }
 
