@@ -94,7 +94,7 @@ namespace SelsaRen.Comply.Reports.Common
                             // int array; any other type throws on the cast.
                             return ((int[])Value).Length == 0;
                         }
-                        return !SelectedOperations.Any();
+                        return SelectedOperations == null || !SelectedOperations.Any();
                     }
             }
             // All other parameter types are assumed to hold strings; a non-string Value throws on
