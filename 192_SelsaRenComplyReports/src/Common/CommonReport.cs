@@ -196,11 +196,11 @@ namespace SelsaRen.Comply.Reports.Common
         private void ApplyOperationFilter(bool isExclusive)
         {
             ParameterValue pair = Parameters.Where(p => p.ParameterType == ParameterType.Operation).FirstOrDefault();
-            if (pair != null && pair.SelectedOperations.Any())
+            if (pair != null && (pair.SelectedOperations ?? pair.VisibleOperations).Any())
             {
                 // Selected operations become integer literals, e.g. values 1 and 4 give "Operation
                 // IN (1,4)".
-                string expression = string.Format("Operation IN ({0})", string.Join(",", pair.SelectedOperations.Select(t => ((int)t).ToString())));
+                string expression = string.Format("Operation IN ({0})", string.Join(",", (pair.SelectedOperations ?? pair.VisibleOperations).Select(t => ((int)t).ToString())));
                 Manager.EventsView.AppendFilterRaw(expression, null);
             }
             else if (pair != null)
