@@ -103,9 +103,7 @@ namespace SelsaRen.Comply.WebForms.Reports.Custom
 					// any other type throws.
 					var dataSource = (System.Collections.Generic.Dictionary<string, string>)column.Editor.GetItemsSource();
 					var functionDef = string.Format("function CustomEditor_{0}(value, text) {{ this.Value = value; this.Text = text; }}\n", column.Name);
-					// Keys and texts are put into the script as is, so a quote in a value would
-					// break the generated JavaScript.
-					var list = string.Join(",\n", dataSource.Select(item => string.Format("{1}: new CustomEditor_{0}('{1}', '{2}')", column.Name, item.Key, item.Value)).ToArray());
+					var list = string.Join(",\n", dataSource.Select(item => string.Format("'{1}': new CustomEditor_{0}('{1}', '{2}')", column.Name, HttpUtility.JavaScriptStringEncode(item.Key), HttpUtility.JavaScriptStringEncode(item.Value))).ToArray());
 
 					return functionDef + string.Format(@"window.CustomEditor_{0}List = {{
 {1}
