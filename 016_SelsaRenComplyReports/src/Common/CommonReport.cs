@@ -212,7 +212,7 @@ namespace SelsaRen.Comply.Reports.Common
             var parameterValue = Parameters.Where(p => p.ParameterType == ParameterType.Operation).FirstOrDefault();
             if (parameterValue != null)
             {
-                if (parameterValue.SelectedOperations.Any())
+                if (parameterValue.SelectedOperations != null && parameterValue.SelectedOperations.Any())
                 {
                     // Operations are written into the SQL as their integer values, so the IN list
                     // holds only numbers built from enum members.
