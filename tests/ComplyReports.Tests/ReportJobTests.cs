@@ -51,6 +51,37 @@ namespace ComplyReports.Tests
 		}
 
 		[Fact]
+		public void AnOperationNameThatMatchesNoOperationMatchesNoEvent()
+		{
+			var definition = new JsonSerializer().Deserialize(
+				"{\"ColumnType\":\"Operation\",\"IsInverted\":false,\"ExpressionList\":[{\"Operator\":\"Equal\",\"Value\":\"Backup log\"}]}",
+				"[[\"StartTime\"]]");
+
+			var generator = new SqlExpressionGenerator(definition.Filter, true, false);
+
+			Assert.Equal("(1 = 0)", generator.Expression.Trim());
+		}
+
+		// An operation parameter whose operations are shown but none chosen yet stands for the operations shown.
+		[Fact]
+		public void AnOperationParameterWithNoChoiceYetFiltersOnTheOperationsShown()
+		{
+			ProductUrl.InitializeProductInfo(typeof(Export).Assembly);
+			var ddlHistory = CommonDefinition.Copy(CommonDefinition.Reports.Single(r => r.Report == ReportType.DDLHistory));
+			var operation = ddlHistory.Parameters.Single(p => p.ParameterType == ParameterType.Operation);
+			operation.SelectedOperations = null;
+
+			Assert.False(operation.IsEmpty());
+
+			var report = new CommonReport(ddlHistory) { Manager = new SelsaRen.Comply.Crd.Api.ComplyDbManager("Data Source=np:localhost;Initial Catalog=SelsaRenCrd", false, new SelsaRen.Comply.Shared.Types.ManagerContext()) };
+			report.PrepareFiltersAndData(true, true);
+
+			var events = typeof(SelsaRen.Comply.Crd.Api.FluentApi.View<EventView>).GetField("m_entites", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(report.Manager.EventsView);
+			var filter = (string)events.GetType().GetField("m_RawFilterExpression", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(events);
+			Assert.Contains("Operation IN (" + string.Join(",", ddlHistory.VisibleOperations.Select(o => ((int)o).ToString())) + ")", filter);
+		}
+
+		[Fact]
 		public void DateConditionsOfACustomReportBecomeDateTimeOffsetParameters()
 		{
 			var definition = new JsonSerializer().Deserialize(
