@@ -803,11 +803,11 @@ namespace SelsaRen.SourceControl.Ssms
             {
                 if (ApplicationOptions.Instance.Public.SourceControlPublic.WarnAboutPendChanges)
                 {
-                    // Without an Object Explorer tree this returns false, which also cancels exit.
+                    // Without an Object Explorer tree there is nothing to check, so exit is allowed.
                     TreeView tv = Utility.GetTreeView(GetObjectExplorerService());
                     if (tv == null)
                     {
-                        return false;
+                        return true;
                     }
                     // Only the top-level server nodes are checked. The first node with pending
                     // changes triggers a single question.
