@@ -267,25 +267,29 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
         internal void UpdateIconsOnFilteringChanged(IEnumerable<SourceControlOptionsInternal.DmiEventArgs> list)
         {
             // The loop is paused so it does not update icons while the tree is being refreshed; an
-            // early return below leaves it paused.
+            // early break below still resumes it.
             SetChangesListenerState(false);
 
             foreach (SourceControlOptionsInternal.DmiEventArgs changedDmi in list)
             {
                 var dmi = WrapperContainer.GetDatabaseMapping(changedDmi.ServerName, changedDmi.DatabaseName);
+                if (dmi == null)
+                {
+                    continue;
+                }
                 
                 // GetObjectExplorer returns true when the tree view is not available, so the whole
                 // update is abandoned.
                 if (Utility.GetObjectExplorer(out var treeview))
                 {
-                    return;
+                    break;
                 }
 
                 var field = treeview.GetType().GetField("nodeTable", BindingFlags.Instance | BindingFlags.NonPublic);
                 if (field == null)
                 {
                     LogHelper.LogWarning("!!!!Getting nodeTableFieldInfo failed!!!!");
-                    return;
+                    break;
                 }
 
                 // The private nodeTable field of the tree control is read only to confirm that its
@@ -293,7 +297,7 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                 if (!(field.GetValue(treeview) is Hashtable))
                 {
                     LogHelper.LogWarning("!!!!Getting nodeTable failed!!!!");
-                    return;
+                    break;
                 }
 
                 // Matches on node text alone, so the first node showing the database name is
@@ -395,7 +399,6 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
             {
                 LogHelper.LogException("DedicatedMonitor::UImgObjInTN: ", exc);
                 LogHelper.LogWarning(exc.StackTrace);
-                throw;
             }
         }
 
