@@ -209,8 +209,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
         }
         
         /// <summary>
-        /// Deleted objects have no case here, so their deleted last-changes files are not brought
-        /// back.
+        /// Deleted objects get their deleted last-changes files back from the backup.
         /// </summary>
         private void UndoLastChangesFolderOnFailedCommit()
         {
@@ -241,6 +240,7 @@ namespace SelsaRen.SourceControl.Ssms.Model
                             File.Delete(lastChangesFile);
                         }
                         break;
+                    case ChangeType.Deleted:
                     case ChangeType.BrokenReferences:
                         if (File.Exists(backupLastChangesFile))
                         {
