@@ -324,7 +324,7 @@ namespace SelsaRen.UnitTest.Ssms.MenuItems
                 else
                 {
                     LogHelper.LogException(StringUtility.Format("MenuItems: Problem registering {0} command: {1}",
-                        FullName), ex);
+                        FullName, ex.Message), ex);
                 }
             }
         }
