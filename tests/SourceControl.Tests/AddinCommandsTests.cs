@@ -17,10 +17,14 @@ using SelsaRen.SourceControl.SC;
 using SelsaRen.SourceControl.SC.Cache;
 using SelsaRen.SourceControl.SC.Interfaces;
 using SelsaRen.SourceControl.Ssms;
+using SelsaRen.SourceControl.Ssms.Model;
 using SelsaRen.SourceControl.Ssms.SsmsLibrary;
 using SelsaRen.SourceControl.Ssms.WrapperClasses;
 using SelsaRen.Common.Misc;
+using SelsaRen.Common.Scripting;
+using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.Options;
+using SelsaRen.SourceControlUI;
 using SelsaRen.SourceControlUI.UI.Forms;
 using DevExpress.XtraEditors;
 using Xunit;
@@ -290,6 +294,40 @@ namespace SourceControl.Tests
 
             Assert.True(handled);
             Assert.Equal("SelsaRen Source Control 1", shown);
+        }
+
+        /// <summary>The commit's progress: the first object goes through, then the user cancels.</summary>
+        private sealed class CancelAfterFirst : ISetProgress2
+        {
+            private int m_asked;
+            public IEnumerable<string> Steps => new string[0];
+            public void SetStepProgress(int currentPercent, int totalProgress, string name) { }
+            public void SetStepProgress(string stepName) { }
+            public void SetStepProgress(int currentPercent) { }
+            public void SetStepProgress(string stepName, int totalCount, bool useWaitingControl) { }
+            public bool IfCanceling() => m_asked++ == 0;
+            public void SetStepWithCancellation() { }
+            public void FinishStepWithCancellation() { }
+            public void SetFinishStep() { }
+            public void Increment() { }
+        }
+
+        [Fact]
+        public void ACancelledCommitPutsTheLastChangesScriptOfADeletedObjectBack()
+        {
+            DatabaseMappingInfo dmi = LinkSales();
+            CommitOrders(dmi);
+            // the dedicated commit of two objects deleted from the database, cancelled after the first
+            var changes = new List<ICommitPageObject>
+            {
+                new CommitPageObject(true, "dbo.Orders.sql", "Orders", "dbo", SqlObjClass.All, ChangeType.Deleted),
+                new CommitPageObject(true, "dbo.Customers.sql", "Customers", "dbo", SqlObjClass.All, ChangeType.Deleted)
+            };
+            var commit = new CommitChangesToSourceControlDedicated("orders dropped", changes, dmi, null, new SourceControlOperation());
+
+            Assert.Throws<CanceledByUserException>(() => commit.CommitChanges(new CancelAfterFirst(), changes.Count));
+
+            Assert.Equal("CREATE TABLE dbo.Orders (id int)", File.ReadAllText(Path.Combine(dmi.LastChangesPath, "dbo.Orders.sql")));
         }
 
         private static IEnumerable<Control> Controls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
