@@ -330,6 +330,37 @@ namespace SourceControl.Tests
             Assert.Equal("CREATE TABLE dbo.Orders (id int)", File.ReadAllText(Path.Combine(dmi.LastChangesPath, "dbo.Orders.sql")));
         }
 
+        /// <summary>An Object Explorer service whose tree cannot be reached.</summary>
+        private sealed class NoTreeExplorer : IObjectExplorerService
+        {
+            public void ConnectToServer(Microsoft.SqlServer.Management.Smo.RegSvrEnum.UIConnectionInfo connectionInfo) { }
+            public void NewConnection() { }
+            public void GetSelectedNodes(out int arraySize, out INodeInformation[] nodes) { arraySize = 0; nodes = null; }
+            public INodeInformation FindNode(string context) => null;
+            public void SynchronizeTree(INodeInformation node) { }
+        }
+
+        [Fact]
+        public void ExitIsAllowedWhenTheObjectExplorerTreeCannotBeReached()
+        {
+            FieldInfo explorer = typeof(SsmsCommandTarget).GetField("s_objectExplorerService", BindingFlags.Static | BindingFlags.NonPublic);
+            var options = ApplicationOptions.Instance.Public.SourceControlPublic;
+            bool warn = options.WarnAboutPendChanges;
+            explorer.SetValue(null, new NoTreeExplorer());
+            options.WarnAboutPendChanges = true;
+            try
+            {
+                // File > Exit with the pending-changes warning on: nothing to check, so SSMS may close
+                var target = new SsmsCommandTarget();
+                Assert.True((bool)typeof(SsmsCommandTarget).GetMethod("CheckPendingChangesAndPromptUserForExit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null));
+            }
+            finally
+            {
+                explorer.SetValue(null, null);
+                options.WarnAboutPendChanges = warn;
+            }
+        }
+
         private static IEnumerable<Control> Controls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
         private static Array s_none;
