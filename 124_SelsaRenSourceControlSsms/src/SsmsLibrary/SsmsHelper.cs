@@ -1029,9 +1029,9 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 			}
 			catch (Exception ex)
 			{
-				// A failed update is only logged, and the caller is not told the status was not
-				// written.
+				// A failed update is logged and then passed on to the caller.
 				LogHelper.LogException("Failed to run RunUpdateObjectsTableProcedure with exception :", ex);
+				throw;
 			}
 		}
 
