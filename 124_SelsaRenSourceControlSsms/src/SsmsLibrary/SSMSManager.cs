@@ -295,9 +295,9 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                     }
                 }, token);
 
-                // The continuation runs only after the polling loop ends, and it runs on a task
-                // scheduler thread.
-                tsk.ContinueWith(antecedent => UpdateChildNodes(lln as TreeNode), token);
+                // The continuation runs only after the polling loop ends, and it runs on the UI
+                // thread that raised AfterExpand, which owns the tree view.
+                tsk.ContinueWith(antecedent => UpdateChildNodes(lln as TreeNode), token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
                 tsk.Start();
             }
         }
