@@ -248,14 +248,15 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 			// that the source menu still holds.
 			var rm = new SsmsMenu(m_name, m_text, m_nodeType, m_breakBefore, m_img, m_shortcut, m_isEnabled);
 
+			// Parents is assigned after Parent, so the copy ends up with the full selection
+			// array; both are set before the items are added, so each shared item keeps this
+			// menu's parent.
+			rm.Parent = this.Parent;
+			rm.Parents = this.Parents;
+
 			foreach (var key in this.m_menuItems)
 			{
 				rm.AddMenuItem(key.Key, key.Value);
-
-				// Parents is assigned after Parent, so the copy ends up with the full selection
-				// array.
-				rm.Parent = this.Parent;
-				rm.Parents = this.Parents;
 			}
 			
 			return rm;
@@ -370,9 +371,10 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                 }
 
                 // A root that breaks before returns early, so its item states are updated only
-                // when the dropdown opens.
+                // when the dropdown opens; it is shown as the root below would be.
                 if (m_rootMenuItem.BreakBefore)
                 {
+                    topWinformsMenuItem.Visible = m_rootMenuItem.Text.Equals("More source control options");
                     var separator = new ToolStripSeparator();
                     return new ToolStripItem[] { separator, topWinformsMenuItem };
                 }
