@@ -150,7 +150,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                 {
                     return false;
                 }
-                if (m_queryHint != null && m_queryHint.Contains("[@IsSystemObject"))
+                if (HasSystemObjectFilter(m_queryHint))
                 {
                     return true;
                 }
@@ -177,7 +177,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                     if (parentNode != null)
                     {
                         var queryHint = parentNode["QueryHint"] as string;
-                        if (queryHint != null && queryHint.Contains("[@IsSystemObject"))
+                        if (HasSystemObjectFilter(queryHint))
                         {
                             return true;
                         }
@@ -185,6 +185,27 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                 }
                 return false;
             }
+        }
+
+        private static bool HasSystemObjectFilter(string queryHint)
+        {
+            if (queryHint == null)
+            {
+                return false;
+            }
+            const string attribute = "[@IsSystemObject";
+            int index = queryHint.IndexOf(attribute, StringComparison.Ordinal);
+            if (index < 0)
+            {
+                return false;
+            }
+            string rest = queryHint.Substring(index + attribute.Length).TrimStart();
+            if (!rest.StartsWith("=", StringComparison.Ordinal))
+            {
+                return true;
+            }
+            rest = rest.Substring(1).TrimStart();
+            return !(rest.StartsWith("0", StringComparison.Ordinal) || rest.StartsWith("false", StringComparison.OrdinalIgnoreCase));
         }
 
         public System.IServiceProvider ServiceProvider
