@@ -159,7 +159,7 @@ namespace SelsaRen.SourceControl.Ssms
                 bool splashScreenStarted = false;
                 
                 // The splash screen is stopped while the modal logon dialog is open and restarted
-                // afterwards, unless the dialog was cancelled.
+                // afterwards.
                 if (Initializer.Started)
                 {
                     Initializer.Stop();
@@ -177,6 +177,10 @@ namespace SelsaRen.SourceControl.Ssms
                 {
                     LogHelper.LogException("(Native.cs): Error opening Native SC driver; ", ex);
                     SourceControlExtHelper.Faultlogon = false;
+                    if (splashScreenStarted)
+                    {
+                        Initializer.Start();
+                    }
                     return true;
                 }
                 if (splashScreenStarted)
@@ -359,9 +363,8 @@ namespace SelsaRen.SourceControl.Ssms
 
                 if ((name != null) && (schema != null) && (type != null))
                 {
-                    // The parser returns "StaticData" for static data paths, so this flag is true
-                    // only if a caller passes the spaced form.
-                    var isStatic = type == "Static data";
+                    // The parser returns "StaticData" for static data paths.
+                    var isStatic = type == "StaticData";
 
                     return new CommitPageObject(markForProcessing, path, name, schema, GetSqlObjType(type),
                         changeType, databaseModel == DatabaseModel.SharedDatabaseModel, isStatic, CurrentUser(name, schema, type));
