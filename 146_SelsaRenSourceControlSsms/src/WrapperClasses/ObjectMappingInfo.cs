@@ -273,8 +273,8 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                     else if (ex.Message.ToLower(System.Globalization.CultureInfo.InvariantCulture) == "invalid password" ||
                              ex.Message.ToLowerInvariant().Contains("authorization failed")) 
                     {
-                        // For a native connection the system is reconnected once and the property
-                        // is read again. If that read fails, the error is logged and the method
+                        // For a native connection the system is reconnected once and the item is
+                        // fetched again. If that fetch fails, the error is logged and the method
                         // falls through to return null.
                         if (m_database.DatabaseSCConnectionInfo != null && m_database.DatabaseSCConnectionInfo.IsNative)
                         {
@@ -285,7 +285,12 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 
                                 // At this point mapping object exists.
                                 // We cannot do Execute as it will overwrite the SourceControlItem of this (ObjectMappingInfo) instance with requested operation.
-                                    return SourceControlItemForSCE;
+                                m_sourceControlItem = SourceControlSystemForSCE.GetItem(RepositoryPath);
+                                if (m_sourceControlItem != null && string.IsNullOrEmpty(m_sourceControlItem.Location))
+                                {
+                                    m_sourceControlItem.Location = LocalPath;
+                                }
+                                return m_sourceControlItem;
                             }
                             catch(Exception e)
                             {
@@ -587,9 +592,14 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         /// <returns></returns>
         public Icon GetNodeImageAsIcon()
         {
-            // GetNodeImage returns null when the object is not cached, and new Bitmap(null) then
-            // throws. The HICON from GetHicon is not destroyed here.
-            Bitmap b = new Bitmap(GetNodeImage());
+            // GetNodeImage returns null when the object is not cached, and so does this. The
+            // HICON from GetHicon is not destroyed here.
+            Image image = GetNodeImage();
+            if (image == null)
+            {
+                return null;
+            }
+            Bitmap b = new Bitmap(image);
             return Icon.FromHandle(b.GetHicon());
         }
 
