@@ -72,10 +72,12 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         {
             try
             {
-                if (node.TreeView!=null && node.TreeView.IsDisposed)
+                if (node.TreeView==null || node.TreeView.IsDisposed)
                 {
                     return;
                 }
+                // A call queued from another thread runs after later calls may have set another tree.
+                Tree = node.TreeView;
                 Dictionary<int, int> dic;
                 switch (status)
                 {
