@@ -715,8 +715,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         }
 
         /// <summary>
-        /// If reading the table failed, GetStaticData returns an empty DataTable, so an empty table
-        /// is serialised. Serialisation errors are logged and rethrown.
+        /// Errors reading the table or serialising it are logged and rethrown.
         /// </summary>
         public static void CreateXmlFileForStaticData(string schema, string name, string filePath, IDatabaseMappingInfo dmi)
         {
@@ -817,12 +816,13 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             catch (SqlException sqlException)
             {
                 LogHelper.LogException("Error while retrieving static data.", sqlException);
+                throw;
             }
             catch (Exception ex)
             {
                 LogHelper.LogException("Unexpected error occurred while retrieving static data.", ex);
+                throw;
             }
-            return dt;
         }
     }
 }
