@@ -91,6 +91,56 @@ namespace SourceControl.Tests
             Assert.DoesNotContain(scripts, s => Regex.IsMatch(s, @"\{\d+\}"));
         }
 
+        [Fact]
+        public void SharedDatabaseWithAnEmptyVersionIsUpgradedFromZero()
+        {
+            var linked = new[] { "db1", "db2" }.Select(name => new ScInfoWrapper { Server = "srv", Database = name, FrameworkVersion = 1.2m, SCInfo = new ScConnectionInfoEx { ScConnectionInfo = new ScConnectionInfo { DatabaseModel = DatabaseModel.SharedDatabaseModel } } });
+            var context = new VersionContext();
+
+            var upgrade = new UpgradeSharedDatabases(linked, context).GetDatabasesForUpgrade();
+
+            Assert.Equal(new[] { "db1", "db2" }, upgrade.Select(db => db.Database));
+            Assert.Equal(1.2m, upgrade[0].FrameworkVersion);
+            Assert.Equal(0m, upgrade[1].FrameworkVersion);
+        }
+
+        /// <summary>
+        /// Each linked database's framework lies in FW + its name; db1's holds version 1.2, db2's no version.
+        /// </summary>
+        private sealed class VersionContext : ISqlDataContext
+        {
+            public object ExecuteScalar(string cmdText)
+            {
+                var location = Regex.Match(cmdText, @"^USE \[(db\d)\]; SELECT value FROM fn_listextendedproperty");
+                if (location.Success)
+                {
+                    return "[FW" + location.Groups[1].Value + "]";
+                }
+                return cmdText.StartsWith("USE [FWdb1] ") ? "1.2" : null;
+            }
+
+            public void ExecuteNonQuery(IEnumerable<string> scriptsToExecute, bool useTransaction)
+            {
+            }
+
+            public void ExecuteNonQuery(string cmdText, IEnumerable<string> cmdParameters)
+            {
+            }
+
+            public void WriteData(IEnumerable<ObjectTableDataHelper> insertObjectsData, string foDatabase)
+            {
+            }
+
+            public void SetColumnsList(IEnumerable<string> columnsList)
+            {
+            }
+
+            public DataTable GetTable(string commandText, string srvNameDbName)
+            {
+                return new DataTable();
+            }
+        }
+
         private sealed class StorageInfo : IFrameworkStorageInfo
         {
             public StorageInfo(DatabaseModel model, int serverVersion)
