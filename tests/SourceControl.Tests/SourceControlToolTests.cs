@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -10,6 +11,7 @@ using SelsaRen.SourceControl.SC.Cache;
 using SelsaRen.SourceControlTool;
 using SelsaRen.SourceControlTool.Framework;
 using SelsaRen.SourceControlTool.Options;
+using SelsaRen.SourceControlTool.Options.Wrapper;
 using Xunit;
 
 namespace SourceControl.Tests
@@ -102,6 +104,16 @@ namespace SourceControl.Tests
             Assert.Equal(new[] { "db1", "db2" }, upgrade.Select(db => db.Database));
             Assert.Equal(1.2m, upgrade[0].FrameworkVersion);
             Assert.Equal(0m, upgrade[1].FrameworkVersion);
+        }
+
+        [Fact]
+        public void CustomColourIsReadBackAsSaved()
+        {
+            var colour = Color.FromArgb(255, 18, 52, 86);
+            var stored = new SerializableColor(colour).ArgbColor;
+
+            Assert.Equal(colour.ToArgb(), new SerializableColor { ArgbColor = stored }.ToColor().ToArgb());
+            Assert.Equal(Color.Orchid, new SerializableColor(Color.Orchid).ToColor());
         }
 
         /// <summary>
