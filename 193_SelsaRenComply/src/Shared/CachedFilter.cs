@@ -45,7 +45,7 @@ namespace SelsaRen.Comply.Shared
             {
                 // Only meaningful for string sets; s as string yields null for other types, and
                 // IndexOf on null then throws.
-                return this.Any(s => StringHelper.Contains(s as string, (string)value, StringComparison.CurrentCultureIgnoreCase));
+                return value != null && this.Any(s => StringHelper.Contains(s as string, (string)value, StringComparison.CurrentCultureIgnoreCase));
             }
 
             public bool LessThan(object value)
@@ -194,7 +194,7 @@ namespace SelsaRen.Comply.Shared
                     // More than 5 values go into a hash set held in the dictionary; 5 or fewer are
                     // compared inline.
                     conditionMatchingExpression = BuildHashSetMatchExpression(auditEventPropertyExpression,
-                        listParameterExpression, condition, generalList, id);
+                        listParameterExpression, condition, generalList, id++);
                 }
                 else
                 {
