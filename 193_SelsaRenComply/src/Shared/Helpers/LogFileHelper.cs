@@ -76,7 +76,7 @@ namespace SelsaRen.Comply.Shared.Helpers
 
             {
                 using (ZipOutputStream zipStream = new ZipOutputStream(
-                    new FileStream(zipFileName, FileMode.OpenOrCreate, FileAccess.Write)))
+                    new FileStream(zipFileName, FileMode.Create, FileAccess.Write)))
                 {
                     zipStream.SetLevel(5);
 
