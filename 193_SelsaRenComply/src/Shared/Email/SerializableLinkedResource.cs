@@ -26,7 +26,9 @@ namespace SelsaRen.Comply.Shared.Email
 
             if (linkedResource.ContentStream != null)
             {
-                // Reading starts at the stream's current position.
+                // Reading starts at the beginning of a seekable stream.
+                if (linkedResource.ContentStream.CanSeek)
+                    linkedResource.ContentStream.Position = 0;
                 var copy = new MemoryStream();
                 linkedResource.ContentStream.CopyTo(copy);
                 copy.Position = 0;
