@@ -58,8 +58,10 @@ namespace SelsaRen.Comply.Shared.Email
             if (linkedResource.ContentStream != null)
             {
                 // The content is copied into a MemoryStream so that a source stream that is not
-                // serializable is not kept. Reading starts at the source stream's current
-                // position.
+                // serializable is not kept. Reading starts at the beginning of a seekable
+                // source stream.
+                if (linkedResource.ContentStream.CanSeek)
+                    linkedResource.ContentStream.Position = 0;
                 var copy = new MemoryStream();
                 linkedResource.ContentStream.CopyTo(copy);
                 copy.Position = 0;
