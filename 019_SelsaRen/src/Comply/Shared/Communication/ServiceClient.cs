@@ -14,6 +14,11 @@ namespace SelsaRen.Comply.Shared.Communication
 			: base(context, binding, endPointAddress)
 		{
 			LocalId = localId;
+			// Mono's CallbackBehaviorAttribute throws NotImplementedException when the channel is made.
+			if (System.Type.GetType("Mono.Runtime") == null && Endpoint.Behaviors.Find<CallbackBehaviorAttribute>() == null)
+			{
+				Endpoint.Behaviors.Add(new CallbackBehaviorAttribute { ConcurrencyMode = ConcurrencyMode.Multiple, MaxItemsInObjectGraph = int.MaxValue });
+			}
 		}
 
 		public void ServerProcessMessage(CommMessageBase msg)
