@@ -110,5 +110,28 @@ namespace Comply.Processor.Distributed.Tests
             Assert.Contains(TraceEventId.SqlTransaction, eventIds);
             Assert.Contains(TraceEventId.AuditLogin, eventIds);
         }
+
+        // Over five values each condition's set gets its own key, also when a child condition
+        // names the same property as its parent; an event whose text is missing matches no
+        // "contains" value, as with five values or fewer.
+        [Fact]
+        public void SetsOverFiveValues_OnAParentAndItsChild_AndAMissingTextAgainstContains()
+        {
+            var logins = new List<object> { "sa", "app", "web", "batch", "report", "etl" };
+            var parent = new Condition { PropertyName = "LoginName", MatchingOperation = MatchingOperation.Equals, Values = logins };
+            parent.NextConditions.Add(new Condition { PropertyName = "LoginName", MatchingOperation = MatchingOperation.NotEquals, Values = new List<object> { "u1", "u2", "u3", "u4", "u5", "u6" } });
+            var nested = new CachedFilter(new List<Condition> { parent });
+
+            Assert.True(nested.PassesFilter(new SelsaRen.Comply.Shared.Packages.AuditEvent { LoginName = "sa" }));
+            Assert.False(nested.PassesFilter(new SelsaRen.Comply.Shared.Packages.AuditEvent { LoginName = "u1" }));
+
+            var applications = new List<object> { "SSMS", "sqlcmd", "Excel", "Agent", "Report", "Backup" };
+            var contains = new CachedFilter(new List<Condition> { new Condition { PropertyName = "ApplicationName", MatchingOperation = MatchingOperation.Contains, Values = applications } });
+            var notContains = new CachedFilter(new List<Condition> { new Condition { PropertyName = "ApplicationName", MatchingOperation = MatchingOperation.NotContains, Values = applications } });
+
+            Assert.False(contains.PassesFilter(new SelsaRen.Comply.Shared.Packages.AuditEvent { ApplicationName = null }));
+            Assert.True(notContains.PassesFilter(new SelsaRen.Comply.Shared.Packages.AuditEvent { ApplicationName = null }));
+            Assert.True(contains.PassesFilter(new SelsaRen.Comply.Shared.Packages.AuditEvent { ApplicationName = "SSMS" }));
+        }
     }
 }
