@@ -43,5 +43,26 @@ namespace Comply.Tests
                 }
             }
         }
+
+        // A configuration edited through a builder keeps its "stop the trace on error" setting.
+        [Fact]
+        public void Builder_FromAConfiguration_KeepsShutdownOnTraceError()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "ComplyConfig" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var configuration = ConfigurationBuilder.BuildDefaultTamperProofConfiguration(new InstanceData("HOST\\SQL1", false, folder), true);
+                Assert.True(configuration.ShutdownOnErrorTracing);
+
+                Assert.True(new ConfigurationBuilder(configuration).BuildConfiguration().ShutdownOnErrorTracing);
+            }
+            finally
+            {
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
     }
 }
