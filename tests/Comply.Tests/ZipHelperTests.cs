@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 using SelsaRen.Comply.Shared.Helpers;
 using Xunit;
@@ -74,6 +75,24 @@ namespace Comply.Tests
             var target = Path.Combine(m_root, "out");
             Assert.Throws<IOException>(() => ZipHelper.UnzipFile(zipFile, target));
             Assert.False(File.Exists(Path.Combine(m_root, "escaped.txt")));
+        }
+
+        // The server's log zip is made again over an older, larger file of the same name.
+        [Fact]
+        public void ServerLogZip_MadeAgainOverALargerFile_HoldsOnlyTheNewLogs()
+        {
+            var log = Path.Combine(m_root, "Service.log");
+            File.WriteAllText(log, "service started");
+            var zipFile = Path.Combine(m_root, "SelsaRenLogsServer.zip");
+            File.WriteAllBytes(zipFile, new byte[200000]);
+
+            Assert.True(LogFileHelper.ZippFileCollection(zipFile, new[] { log }));
+
+            using (var zip = new ZipFile(zipFile))
+            {
+                var entry = Assert.Single(zip.Cast<ZipEntry>());
+                Assert.Equal("Service.log", entry.Name);
+            }
         }
     }
 }
