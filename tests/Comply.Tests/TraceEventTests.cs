@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using System.Xml;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Event;
+using SelsaRen.Comply.Shared.Packages;
 using Xunit;
 
 namespace Comply.Tests
@@ -40,6 +43,21 @@ namespace Comply.Tests
 
             Assert.NotEqual(value, encoded);
             Assert.Equal(value, EncoderDecoder.Decode(encoded));
+        }
+
+        // The access list XML names each object's schema in a Schema element, where the central's
+        // package loading reads it.
+        [Fact]
+        public void AccessListXml_NamesTheSchemaInASchemaElement()
+        {
+            var auditEvent = new AuditEvent { AccessListTyped = new List<SqlObjectName> { new SqlObjectName("sales", "Orders") } };
+
+            var xml = new XmlDocument();
+            xml.LoadXml(auditEvent.GetAccessListAsXml());
+
+            var accessed = xml.SelectSingleNode("/Objects/Object");
+            Assert.Equal("sales", accessed.SelectSingleNode("Schema").InnerText);
+            Assert.Equal("Orders", accessed.SelectSingleNode("Name").InnerText);
         }
     }
 }
