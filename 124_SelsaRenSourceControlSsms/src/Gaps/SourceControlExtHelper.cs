@@ -125,13 +125,14 @@ namespace SelsaRen.SourceControl.SC
         }
 
         /// <summary>
-        /// True when the system is open on a repository other than the one the folder belongs to.
+        /// True while the system is still open on the repository the folder belongs to, or when that
+        /// can't be told: every caller drops its cached system when this is false.
         /// </summary>
         public static bool SCSystemIsRepositoryChanged(ISourceControlSystem system, string sourceControlFolder)
         {
             var native = system as NativeSCControl;
             if (native == null || string.IsNullOrEmpty(sourceControlFolder))
-                return false;
+                return true;
             string root;
             try
             {
@@ -139,11 +140,11 @@ namespace SelsaRen.SourceControl.SC
             }
             catch (Exception)
             {
-                return false;
+                return true;
             }
             if (string.IsNullOrEmpty(root))
-                return false;
-            return !sourceControlFolder.TrimEnd('/', '\\').StartsWith(root.TrimEnd('/', '\\'), StringComparison.OrdinalIgnoreCase);
+                return true;
+            return sourceControlFolder.TrimEnd('/', '\\').StartsWith(root.TrimEnd('/', '\\'), StringComparison.OrdinalIgnoreCase);
         }
 
         static bool ContainsAny(string message, string[] words)
