@@ -102,9 +102,6 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
 
         protected void CheckForNewLinkedOrUnlinkedDatabases()
         {
-            List<ScInfoWrapper> cachedScConnections = new List<ScInfoWrapper>(ApplicationOptions.Instance.ScConnections);
-            // The connection list is copied before Load so that it can be compared with the
-            // reloaded settings.
             ApplicationOptions.Instance.Load();
 
             // Event handlers are added on every call, after Load.

@@ -375,9 +375,6 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 SelsaRen.SourceControl.SC.LogHelper.LogException("Unexpected error occured while retrieving static data.", ex);
                 throw;
             }
-
-            // Errors are logged and passed on to the caller, so no empty table stands in for a failed query.
-            return dt;
         }
         #endregion
     }
