@@ -136,6 +136,8 @@ namespace SelsaRen.Comply.Processor.Distributed
         {
             try
             {
+                // The previous count is kept so a failed read of an unfinished trace can be rolled
+                // back and the same rows read again.
                 traceFileInfo.OldLastRowCount = traceFileInfo.LastRowCount;
                 var allEvents = TraceCollectingManger.GetEventsFromTrace(
                     traceFileInfo.FileName,
@@ -146,9 +148,6 @@ namespace SelsaRen.Comply.Processor.Distributed
                 // LastRowCount 100, rows 101 to 120 are taken.
                 var events = allEvents.Skip(traceFileInfo.LastRowCount).ToList();
 
-                // The previous count is kept so a failed read of an unfinished trace can be rolled
-                // back and the same rows read again.
-                traceFileInfo.OldLastRowCount = traceFileInfo.LastRowCount;
                 traceFileInfo.LastRowCount = allEvents.Count;
 
                 if (events.Count > 0)
