@@ -390,8 +390,8 @@ namespace SelsaRen.Audit.UI.Shared.Controls.Alerts.AlertsHistory
                 if (!m_historyViewModel.RemoveAlertReportFromDatabase(reports, m_clearAllReportsClicked))
                 {
                     m_clearAllReportsClicked = false;
-                    // This message is shown on the UI thread through Invoke.
-                    Invoke((Action)(() => MetroMessage.Message(this, GuiStrings.AlertsRemovingError, MessageBoxButtons.OK, MessageBoxIcon.Error)));
+                    // MetroMessage shows this message on the control's UI thread.
+                    MetroMessage.Message(this, GuiStrings.AlertsRemovingError, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 m_clearAllReportsClicked = false;
