@@ -187,22 +187,16 @@ namespace SelsaRen.Comply.Shared
 
             // The filter text is rebuilt on each call, so changes to the filter conditions or
             // the audit type are reflected.
-            m_auditingFilter = null;
-            if (m_auditingFilter == null)
+            StringBuilder sb = new StringBuilder();
+            foreach (var cond in ActiveAuditingConfiguration.FilterConditions)
             {
-                StringBuilder sb = new StringBuilder();
-                foreach (var cond in ActiveAuditingConfiguration.FilterConditions)
-                {
-                    sb.Append(cond);
-                    sb.Append(Environment.NewLine);
-                }
-
-                // Each condition goes on its own line; Trim drops the trailing newline, so two
-                // conditions give "a" newline "b".
-                m_auditingFilter = sb.ToString().Trim();
+                sb.Append(cond);
+                sb.Append(Environment.NewLine);
             }
 
-            return m_auditingFilter;
+            // Each condition goes on its own line; Trim drops the trailing newline, so two
+            // conditions give "a" newline "b".
+            return sb.ToString().Trim();
         }
     }
 }
