@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Threading.Tasks;
 using SelsaRen.Comply.Shared;
 using SelsaRen.Comply.Shared.Event;
+using SelsaRen.Comply.Shared.Helpers;
 using SelsaRen.Comply.Shared.Packages;
 
 namespace SelsaRen.Comply.Processor
@@ -66,7 +66,7 @@ namespace SelsaRen.Comply.Processor
                 var hash = br.ReadVariableBytes();
 
                 var expected = result.m_hasher.CalculateHash(TrimEndBytes(packageBytes, packageBytes.Length - dataLength));
-                if (hash == null || expected == null || !expected.SequenceEqual(hash))
+                if (!FileSystemTester.CompareHashs(expected, hash))
                     throw new InvalidDataException("Package hash does not match its contents.");
                 
             }
