@@ -399,16 +399,13 @@ namespace SelsaRen.SourceControlTool.Framework
         /// </summary>
         private void FindSharedDatabasesForUpgrade()
         {
-            // frVersion is reset for each database, so a database with an empty version value
-            // gets zero.
-            decimal frVersion;
-            frVersion = default(decimal);
-
             ////<<!--For each linked database with source control will be extract framework version--!>>
             ////<<!--If that version is not the same as installed version of framework, than database will be stored in list for upgrade--!>>
             foreach (IScInfoWrapper db in m_linkedDatabases)
             {
-                frVersion = default(decimal);
+                // frVersion starts at zero for each database, so a database with an empty version
+                // value gets zero.
+                decimal frVersion = default(decimal);
                 // Dedicated databases never take part in the shared upgrade.
                 if (db.SCInfo.ScConnectionInfo.DatabaseModel != DatabaseModel.DedicatedDatabaseModel)
                 {
