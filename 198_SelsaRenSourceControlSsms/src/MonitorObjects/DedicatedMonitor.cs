@@ -147,8 +147,6 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                             UpdateImageObjectInTreeNode(connectionStringBuilder, modifiedObject);
                         }
                     }
-                    
-                    m_reachedAtTheEnd = true;
                 }
                 finally
                 {
