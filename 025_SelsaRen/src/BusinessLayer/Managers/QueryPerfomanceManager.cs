@@ -76,11 +76,7 @@ namespace SelsaRen.BusinessLayer.Managers
 
         private double RoundWaitTime(long waitTime)
         {
-            if (waitTime / 1000d != 0)
-            {
-                return waitTime / 1000d;
-            }
-            return 0;
+            return waitTime / 1000d;
         }
     }
 }
