@@ -221,9 +221,6 @@ namespace SelsaRen.Common.DependencyViewer.Helpers
             {
                 throw;
             }
-            Console.WriteLine("[DV] Saving options...FAILED " +
-                "(Reason: Options are not set)");
-            return (false);
         }
 
         /// <summary>
