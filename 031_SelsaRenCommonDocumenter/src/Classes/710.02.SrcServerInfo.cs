@@ -341,7 +341,7 @@ namespace SelsaRen.Common.Documenter.Classes
 				result.AppendFormat("ServerName=\"{0}\" ", StrUtils.XmlEncode(ServerName));
 				result.AppendFormat("Login=\"{0}\" ", StrUtils.XmlEncode(Login));
 				result.AppendFormat("DatabaseName=\"{0}\" ", StrUtils.XmlEncode(DatabaseName));
-				result.AppendFormat("SnapshotName=\"{0}\" ", SnapshotFilename);
+				result.AppendFormat("SnapshotName=\"{0}\" ", StrUtils.XmlEncode(SnapshotFilename));
 				result.AppendFormat("TrustedConnection=\"{0}\" ", TrustedConnection ? "1" : "0");
 				result.AppendFormat("StoreEncryptedPassword=\"{0}\" ", StoreEncryptedPassword ? "1" : "0");
 				if(StoreEncryptedPassword)
