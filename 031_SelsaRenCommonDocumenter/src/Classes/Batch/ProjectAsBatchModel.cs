@@ -482,22 +482,30 @@ namespace SelsaRen.Common.Documenter.Classes.Batch
                 fileDialog.Title = Properties.GuiStrings.SaveAs;
                 if (fileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    using (StreamWriter BatchFile = new StreamWriter(fileDialog.FileName))
+                    try
                     {
-                        try
+                        using (StreamWriter BatchFile = new StreamWriter(fileDialog.FileName))
                         {
-                            BatchFile.Write(BatchCommand);
+                            try
+                            {
+                                BatchFile.Write(BatchCommand);
+                            }
+                            catch (Exception ex)
+                            {
+                                MetroMessage.Warning(null, "Error writing batch file:" + "\r\n" + "\r\n" +
+                                                     ex.Message, MessageBoxButtons.OK);
+                            }
+                            finally
+                            {
+                                BatchFile.Flush();
+                                BatchFile.Close();
+                            }
                         }
-                        catch (Exception ex)
-                        {
-                            MetroMessage.Warning(null, "Error writing batch file:" + "\r\n" + "\r\n" +
-                                                 ex.Message, MessageBoxButtons.OK);
-                        }
-                        finally
-                        {
-                            BatchFile.Flush();
-                            BatchFile.Close();
-                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        MetroMessage.Warning(null, "Error writing batch file:" + "\r\n" + "\r\n" +
+                                             ex.Message, MessageBoxButtons.OK);
                     }
                 }
             }
@@ -706,9 +714,8 @@ namespace SelsaRen.Common.Documenter.Classes.Batch
         {
             StringBuilder sb = new StringBuilder();
 
-            // With a project file, only the /pr switch is emitted, and every source and option
-            // switch below is left out. The console tool then reads those settings from the
-            // project file.
+            // With a project file, the /pr switch replaces every source and option switch
+            // below. The console tool then reads those settings from the project file.
             if (!UseProjectFile)
             {
                 //  Order is by GUI dialog layout
@@ -752,6 +759,9 @@ namespace SelsaRen.Common.Documenter.Classes.Batch
                 sb.Append(GetProjectFile());
             }
 
+            //  Console options
+            sb.Append(GetConsoleOptions());
+
             // Every fragment starts with a space so that fragments can be joined in any order. The
             // one space at the very front is dropped so the command does not begin with a blank.
             if (sb.Length > 0 & sb[0] == ' ')
@@ -759,6 +769,7 @@ namespace SelsaRen.Common.Documenter.Classes.Batch
                 sb.Remove(0,1);
             }
 
+            sb.Insert(0, GetEcho() + Environment.NewLine);
             return sb.ToString();
         }
 
