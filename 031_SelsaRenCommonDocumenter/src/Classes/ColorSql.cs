@@ -133,8 +133,8 @@ namespace SelsaRen.Common.Documenter.Classes
 						i = 0;
 					}
 					data = data.Insert(lastLineDrop + MAX_LENGTH + i, Environment.NewLine + "\t");
-					lastLineDrop = lastLineDrop + MAX_LENGTH;
-					index = lastLineDrop + MAX_LENGTH + 1;
+					lastLineDrop = lastLineDrop + MAX_LENGTH + i + Environment.NewLine.Length - 1;
+					index = lastLineDrop + 1;
 				}
 				else
 				{
