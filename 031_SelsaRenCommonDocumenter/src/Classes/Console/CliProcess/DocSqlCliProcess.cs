@@ -175,7 +175,7 @@ namespace SelsaRen.Common.Documenter.Classes.Console.CliProcess
                 ParseSsrsFromFileSources(m_cliSwitches.SwitchIncludeSsrsItemsFromFile, m_project, true);
 
             if (m_cliSwitches.SwitchExcludeSsrsItemsFromFile.IsApplied)
-                ParseSsrsFromFileSources(m_cliSwitches.SwitchIncludeSsrsItemsFromFile, m_project, false);
+                ParseSsrsFromFileSources(m_cliSwitches.SwitchExcludeSsrsItemsFromFile, m_project, false);
 
             if (m_cliSwitches.SwitchIncludeSsrsItemsFromNative.IsApplied)
                 ParseSsrsFromNativeSources(m_cliSwitches.SwitchIncludeSsrsItemsFromNative, m_project, true);
@@ -187,7 +187,7 @@ namespace SelsaRen.Common.Documenter.Classes.Console.CliProcess
                 ParseSsrsFromSharepointSources(m_cliSwitches.SwitchIncludeSsrsItemsFromSharepoint, m_project, true);
 
             if (m_cliSwitches.SwitchExcludeSsrsItemsFromSharepoint.IsApplied)
-                ParseSsrsFromSharepointSources(m_cliSwitches.SwitchIncludeSsrsItemsFromSharepoint, m_project, false);
+                ParseSsrsFromSharepointSources(m_cliSwitches.SwitchExcludeSsrsItemsFromSharepoint, m_project, false);
 
             if (m_cliSwitches.SwitchBitwiseSqlServerEngine.IsApplied)
             {
@@ -698,7 +698,7 @@ namespace SelsaRen.Common.Documenter.Classes.Console.CliProcess
             // The first two colon-separated parts are joined again because a path with a drive
             // letter contains a colon. For example, "C:\p\x.ispac:a.b" gives path "C:\p\x.ispac"
             // and packages "a.dtsx" and "b.dtsx".
-            var connectionString = connectionProperties[0] + ":" + connectionProperties[1];
+            var connectionString = connectionProperties.Length > 1 ? connectionProperties[0] + ":" + connectionProperties[1] : connectionProperties[0];
            
 
             string[] optionalSelectedPackages = null;
