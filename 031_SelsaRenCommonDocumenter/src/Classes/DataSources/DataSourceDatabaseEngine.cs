@@ -558,15 +558,17 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
             {
                 project.ApplyDatabaseSelectionTemplate(Server);
             }
-
-            // The checked set is rebuilt as the loaded names that still exist on the server.
-            // Loaded names the server no longer has are dropped without a report.
-            Server.DbSelection.CheckedDatabases.Clear();
-            foreach (String db in Server.DbSelection.AllDatabases.Keys)
+            else
             {
-                if (m_checkedDatabasesOnLoad.Contains(db) && !Server.DbSelection.CheckedDatabases.ContainsKey(db))
+                // The checked set is rebuilt as the loaded names that still exist on the server.
+                // Loaded names the server no longer has are dropped without a report.
+                Server.DbSelection.CheckedDatabases.Clear();
+                foreach (String db in Server.DbSelection.AllDatabases.Keys)
                 {
-                    Server.DbSelection.CheckedDatabases.Add(db, Server.DbSelection.AllDatabases[db]);
+                    if (m_checkedDatabasesOnLoad.Contains(db) && !Server.DbSelection.CheckedDatabases.ContainsKey(db))
+                    {
+                        Server.DbSelection.CheckedDatabases.Add(db, Server.DbSelection.AllDatabases[db]);
+                    }
                 }
             }
             Server.ReloadMainDatabaseList(Server.DbSelection.Databases);
