@@ -76,8 +76,8 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
             // parts, an even count.
             dbInfoPackagePath = dbInfoPackagePath.Remove(dbInfoPackagePath.Length - 1, 1);
 
-            DbInfo.PackagePath = dbInfoPackagePath;
-            ConvertToListOfPackages(DbInfo, false);
+            base.DbInfo.PackagePath = dbInfoPackagePath;
+            ConvertToListOfPackages(base.DbInfo, false);
 	    }
 
         public DataSourcePackageFiles() { }
@@ -228,10 +228,11 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
                         break;
                 }
 
-                // The password is kept only for the two "encrypt sensitive" levels and cleared for
-                // all others, so Save does not write it for them.
+                // The password is kept only for the two "encrypt sensitive" levels and full password
+                // encryption, and cleared for all others, so Save does not write it for them.
                 if (package.Encryption != PackageProtection.EncryptSensitiveWithUserKey &&
-                    package.Encryption != PackageProtection.EncryptSensitiveWithPassword)
+                    package.Encryption != PackageProtection.EncryptSensitiveWithPassword &&
+                    package.Encryption != PackageProtection.EncryptAllWithPassword)
                 {
                     package.ServerInfo.Password = string.Empty;
                 }
