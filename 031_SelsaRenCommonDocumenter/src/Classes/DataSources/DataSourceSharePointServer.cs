@@ -249,7 +249,8 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
 
             Initialized = false;
             // Clearing Server forces InitializeDataSource to build a new instance from the updated
-            // DbInfo; the old instance is not removed from project.SharePoint here.
+            // DbInfo; the old instance is removed from project.SharePoint first.
+            Project.SharePoint.Remove(Server);
             Server = null;
             InitializeDataSource(Project);
         }
