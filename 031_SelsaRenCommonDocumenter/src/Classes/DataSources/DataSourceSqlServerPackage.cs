@@ -585,7 +585,10 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
 
             // Checked state is rebuilt only from m_checkedPackagesOnLoad, so when that list is
             // non-empty, checks present before this point are dropped.
-            SsisPackageContainer.Packages.CheckedDatabases.Clear();
+            if (m_checkedPackagesOnLoad.Count != 0)
+            {
+                SsisPackageContainer.Packages.CheckedDatabases.Clear();
+            }
 
             foreach (string name in SsisPackageContainer.Packages.AllDatabases.Keys)
             {
