@@ -326,6 +326,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
             Initialized = false;
             // The server is cleared so that InitializeDataSource creates a new instance for the
             // new connection settings.
+            this.Project.SsasServers.Remove(this.Server);
             this.Server = null;
 
             InitializeDataSource(this.Project);
