@@ -81,7 +81,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
         /// <summary>
         /// Data source name
         /// </summary>
-        public override string Name => m_projectMetadata.Name;
+        public override string Name => m_projectMetadata?.Name ?? Path.GetFileNameWithoutExtension(ProjectPath);
 
         /// <summary>
         /// File path
@@ -176,13 +176,15 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
             // attribute read in Load needs to be present in the saved XML.
             ProjectPath = ssisPropsNode.Attributes[XML_PROJECT_PATH].Value;
             // A missing file only raises a warning; loading goes on and ConnectAndReadProjectFile
-            // below still runs against the missing path.
+            // runs only when the file exists.
             if (!File.Exists(ProjectPath))
             {
                 MetroMessage.Warning(null, "SSIS project file " + ProjectPath + " could not be found");
             }
-
-            ConnectAndReadProjectFile();
+            else
+            {
+                ConnectAndReadProjectFile();
+            }
 
             SsisPackageContainer = new PackageContainer(project.Options, SourceType.SsisProjectFile);
             // StorePackagePasswords holds the per-package flag, while the StoreEncryptedPassword
