@@ -245,6 +245,7 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
 
             DbInfo.CopyFrom(dbInfo);
             Initialized = false;
+            Project.TableauServers.Remove(Server);
             Server = null;
 
             InitializeDataSource(Project);
