@@ -130,8 +130,7 @@ namespace SelsaRen.Common.Documenter.Classes
 			m_remoteServiceBindingsToc = new ChmTocNode("Remote Service Bindings", "2005Remote Service Bindings", string.Empty);
 			m_eventNotificationsToc = new ChmTocNode("Event Notifications", "2005Event Notifications", string.Empty);
 			m_asymmetricKeysToc = new ChmTocNode("Asymmetric Keys", "2005Asymmetric Keys", string.Empty);
-			// This node has the same name and key text as the asymmetric keys node.
-			m_symmetricKeysToc = new ChmTocNode("Asymmetric Keys", "2005Asymmetric Keys", string.Empty);
+			m_symmetricKeysToc = new ChmTocNode("Symmetric Keys", "2005Symmetric Keys", string.Empty);
 			m_certificatesToc = new ChmTocNode("Certificates", "2005Certificates", string.Empty);
 
 		}
