@@ -1772,9 +1772,9 @@ namespace SelsaRen.Common.Documenter.Classes
                 // ".", and formats with neither end up using "-".
                 if (DateFormat.Contains("/"))
                 {
-                    // The invariant string of any DateTime uses "/" and ":" only, so these checks
-                    // for "." and "-" test the invariant rendering, not the configured format.
-                    if (date.ToString(CultureInfo.InvariantCulture).Contains("."))
+                    // These checks for "." and "-" test the current culture's date separator, not
+                    // the configured format.
+                    if (CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.Contains("."))
                     {
                         // date.ToString(DateFormat) uses the current culture, whose "/" date
                         // separator may render as "." or "-"; the Replace maps that back to the
@@ -1782,7 +1782,7 @@ namespace SelsaRen.Common.Documenter.Classes
                         return date.ToString(DateFormat).Replace(".", "/");
                     }
 
-                    if (date.ToString(CultureInfo.InvariantCulture).Contains("-"))
+                    if (CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.Contains("-"))
                     {
                         return date.ToString(DateFormat).Replace("-", "/");
                     }
@@ -1791,24 +1791,24 @@ namespace SelsaRen.Common.Documenter.Classes
                 }
                 if (DateFormat.Contains("."))
                 {
-                    if (date.ToString(CultureInfo.InvariantCulture).Contains("."))
+                    if (CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.Contains("."))
                     {
                         return date.ToString(DateFormat).Replace(".", ".");
                     }
 
-                    if (date.ToString(CultureInfo.InvariantCulture).Contains("-"))
+                    if (CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.Contains("-"))
                     {
                         return date.ToString(DateFormat).Replace("-", ".");
                     }
 
                     return date.ToString(DateFormat).Replace("/", ".");
                 }
-                if (date.ToString(CultureInfo.InvariantCulture).Contains("."))
+                if (CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.Contains("."))
                 {
                     return date.ToString(DateFormat).Replace(".", "-");
                 }
 
-                if (date.ToString(CultureInfo.InvariantCulture).Contains("-"))
+                if (CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.Contains("-"))
                 {
                     return date.ToString(DateFormat).Replace("-", "-");
                 }
