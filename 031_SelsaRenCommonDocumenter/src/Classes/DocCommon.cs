@@ -100,8 +100,6 @@ namespace SelsaRen.Common.Documenter.Classes
                 return;
             while (DocAppOptions.Instance.RecentFiles.Count > DocAppOptions.Instance.MaximumRecentFiles)
                 DocAppOptions.Instance.RecentFiles.RemoveAt(DocAppOptions.Instance.RecentFiles.Count - 1);
-            DocAppOptions.Instance.RecentFiles.Clear();
-            DocAppOptions.Instance.RecentFiles.AddRange(DocAppOptions.Instance.RecentFiles);
         }
 
         /// <summary>
@@ -162,6 +160,8 @@ namespace SelsaRen.Common.Documenter.Classes
             }
 
             int secondStart = string.IsNullOrEmpty(second) ? content.Length : content.IndexOf(second, StringComparison.CurrentCultureIgnoreCase);
+            if (secondStart == -1)
+                secondStart = content.Length;
             if (secondStart <= firstStart)
                 return content.Substring(secondStart, firstStart - secondStart);
 
