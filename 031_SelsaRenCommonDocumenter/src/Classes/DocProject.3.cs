@@ -776,9 +776,12 @@ namespace SelsaRen.Common.Documenter.Classes
             // Objects
             if (loading == LoadingPartSelectionObject.All || loading == LoadingPartSelectionObject.Object)
             {
-                // The collection is replaced as a whole here, so the per-type clearing done above
-                // for an Object-only load has no effect on what follows.
-                m_dbSelectedTemplateColl = new Dictionary<string, Dictionary<string, ObjectSelection>>();
+                // The collection is replaced as a whole only for a full load, so the per-type
+                // clearing done above for an Object-only load is kept.
+                if (loading == LoadingPartSelectionObject.All)
+                {
+                    m_dbSelectedTemplateColl = new Dictionary<string, Dictionary<string, ObjectSelection>>();
+                }
                 // The newer format is recognised by the presence of SelectedDBOptions. Only when
                 // it is absent are the older Server/Database elements read.
                 bool tagAppearance = node.SelectSingleNode("SelectedDBOptions") != null;
