@@ -24,9 +24,9 @@ namespace SelsaRen.Common.Documenter.Classes.NewDataSources
 			{
 				try
 				{
-					// The getter passes the stored value through Crypto.Encrypt, the same call the
-					// setter uses; any failure returns an empty string.
-					return Crypto.Encrypt(EncryptedPassword);
+					// The getter passes the stored value through Crypto.Decrypt, reversing the
+					// setter's Crypto.Encrypt; any failure returns an empty string.
+					return Crypto.Decrypt(EncryptedPassword);
 				}
 				catch
 				{
