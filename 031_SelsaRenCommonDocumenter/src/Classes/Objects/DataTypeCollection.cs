@@ -202,7 +202,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             // during Documenting.
             Utilities.MakeContentTable(sDatatypeFile, tree, "DATATYPES");
 
-            sDatatypeFile.Replace(Constants.HTML_HREF_DATATYPES, HtmlHelper.MakeOptionalHref("defaults.htm", "Defaults", options));
+            sDatatypeFile.Replace(Constants.HTML_HREF_DEFAULTS, HtmlHelper.MakeOptionalHref("defaults.htm", "Defaults", options));
             sDatatypeFile.Replace(Constants.HTML_HREF_RULES, HtmlHelper.MakeOptionalHref("rules.htm", "Rules", options));
             sDatatypeFile.Replace(Constants.HTML_HREF_DBOVERVIEW, HtmlHelper.MakeOptionalHref("dboverview.htm", "Database overview", options));
 
