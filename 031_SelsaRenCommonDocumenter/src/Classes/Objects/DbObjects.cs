@@ -537,8 +537,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 						try
 						{
 							// IsFixed was reset to false above and is only set for "public", so
-							// this branch is not reached on this path.
-							if (role.IsFixed)
+							// the fixed-role lookup runs on this path.
+							if (!role.IsFixed)
 							{
 								lock (DbMutex.Mutex)
 								{
