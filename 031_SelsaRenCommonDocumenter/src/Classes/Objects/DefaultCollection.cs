@@ -256,9 +256,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 
                                     bc.Length = Convert.ToUInt32(row["length"], CultureInfo.InvariantCulture);
                                     bc.Type = row["tname"].ToString();
-                                    if (!string.IsNullOrEmpty(bc.Type) && string.Compare(bc.Type, "nchar", StringComparison.OrdinalIgnoreCase) == 0)
+                                    if (!string.IsNullOrEmpty(bc.Type) && (string.Compare(bc.Type, "nchar", StringComparison.OrdinalIgnoreCase) == 0 || string.Compare(bc.Type, "nvarchar", StringComparison.OrdinalIgnoreCase) == 0))
                                     {
-                                        // nchar lengths are stored in bytes, two per character, so
+                                        // nchar and nvarchar lengths are stored in bytes, two per character, so
                                         // a stored length of 20 is shown as 10.
                                         bc.Length /= 2;
                                     }
