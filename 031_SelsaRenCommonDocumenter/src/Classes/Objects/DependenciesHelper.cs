@@ -459,6 +459,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     newTreeItem.Children.Add(dependenciesTree);
                 }
             }
+            newTreeItem.FullyProcessed = true;
             return newTreeItem;
         }
 
