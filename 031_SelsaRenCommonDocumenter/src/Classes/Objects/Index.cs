@@ -206,7 +206,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     "d/MM/yyyy hh:mm:ss tt", "d/M/yyyy h:mm:ss tt", "d/MM/yyyy h:mm:ss tt",
                     "M/d/yyyy h:mm:ss tt", "MM/dd/yyyy h:mm:ss tt",
                     "yyyy-MM-dd hh:mm:ss tt", "yyyy-M-d hh:mm:ss tt", "MMMM-dd-yy hh:mm:ss tt", "MMMM d, yyyy hh:mm:ss tt",
-                    "MMMM dd, yyyy hh:mm:ss tt", "yyyy.MM.dd hh:mm:ss tt", "yyyy.M.d hh:mm:ss tt", "MMM dd yyyy hh:mmtt"
+                    "MMMM dd, yyyy hh:mm:ss tt", "yyyy.MM.dd hh:mm:ss tt", "yyyy.M.d hh:mm:ss tt", "MMM dd yyyy hh:mmtt",
+                    "MMM d yyyy h:mmtt"
                 };
 
             // Full-text indexes are skipped because they have no statistics object to show.
