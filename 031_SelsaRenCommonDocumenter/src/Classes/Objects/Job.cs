@@ -89,8 +89,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
 			strbProps.Append(HtmlHelper.MakeRow(new []{"Delete on completion" ,SqlObjectUtil.JobDeleteLevelString(JobObject.DeleteLevel)}));
 			strbProps.Append(HtmlHelper.MakeRow(new []{"E-mail notification on completion" ,SqlObjectUtil.JobEmailLevelString(JobObject.EmailLevel)}));
 			strbProps.Append(HtmlHelper.MakeRow(new []{"Log entry on completion" ,SqlObjectUtil.JobLogEntryString(JobObject.EventLogNotifyLevel)}));
-			strbProps.Append(HtmlHelper.MakeRow(new []{"Network message notification on completion" ,SqlObjectUtil.JobPageLevelString(JobObject.EmailLevel)}));
-			strbProps.Append(HtmlHelper.MakeRow(new []{"Page notification on completion" ,SqlObjectUtil.JobNetSendLevelString(JobObject.NetsendLevel)}));
+			strbProps.Append(HtmlHelper.MakeRow(new []{"Network message notification on completion" ,SqlObjectUtil.JobNetSendLevelString(JobObject.NetsendLevel)}));
+			strbProps.Append(HtmlHelper.MakeRow(new []{"Page notification on completion" ,SqlObjectUtil.JobPageLevelString(JobObject.PageLevel)}));
 
 			// Each operator name is resolved against the server's operator collection, with an
 			// empty string as the final argument.
