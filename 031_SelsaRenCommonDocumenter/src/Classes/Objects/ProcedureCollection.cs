@@ -80,12 +80,11 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                     throw new UserBrokenProcessException();
                 }
 
-                // The output count comes from the scripting object's parameters, but the input
-                // count subtracts it from item.Parameters. Item.Parameters is only filled when the
-                // Parameters option is on. With that option off, the input count can therefore go
-                // negative, for example 0 - 2 = -2.
+                // Both the output count and the input count come from the scripting object's
+                // parameters, so they do not depend on the Parameters option that fills
+                // item.Parameters.
                 num = Enumerable.Count(Enumerable.Cast<SqlParameter>(sqlProcedure.Parameters), (SqlParameter param) => param.IsOutput);
-                num2 = item.Parameters.Count - num;
+                num2 = sqlProcedure.Parameters.Count - num;
                 bool flag = false;
                 // A procedure without a body is reported as not encrypted.
                 if (sqlProcedure.Body != null)
