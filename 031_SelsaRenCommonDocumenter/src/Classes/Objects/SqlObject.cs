@@ -175,11 +175,10 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             if (objects.ObjectsByType.ContainsKey(obj.Type) && objects.IsAnalyzableType[obj.Type])
             {
                 ObjectIdent indent = new ObjectIdent(obj.Key, obj.Name, obj.Owner);
-                // With select-all set, the indexer below runs even when the object is not in the
-                // list, and then throws KeyNotFoundException.
+                // With select-all set, an object that is not in the list counts as checked.
                 if (objects.IsSelectAllType[obj.Type] || objects.ObjectsByType[obj.Type].Objects.ContainsKey(indent))
                 {
-                    if (objects.ObjectsByType[obj.Type].Objects[indent])
+                    if (!objects.ObjectsByType[obj.Type].Objects.ContainsKey(indent) || objects.ObjectsByType[obj.Type].Objects[indent])
                     {
                         result = true;
                     }
