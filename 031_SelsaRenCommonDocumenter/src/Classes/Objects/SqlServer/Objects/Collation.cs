@@ -13,7 +13,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
     public class Collation : SqlServerObject<SqlServerInstance>
     {
         /// <summary>
-        /// Loader object for the collation. Id, and through it PageName, are read from it.
+        /// Loader object for the collation. Id and PageName are read from it.
         /// </summary>
         private readonly ServerLoader.Collation m_collation;
 
@@ -41,9 +41,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         /// </summary>
         public override string PageName
         {
-            // The page name is the locale ID as a number, for example 1033 gives "1033".
-            // Collations that share a locale ID therefore get the same page name.
-            get { return Id.ToString(CultureInfo.CurrentCulture); }
+            // The page name is the collation name, which is unique on the server.
+            // Collations that share a locale ID therefore still get distinct page names.
+            get { return m_collation.Name; }
         }
 
         /// <summary>
