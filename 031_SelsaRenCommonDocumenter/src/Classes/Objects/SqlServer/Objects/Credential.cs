@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             // The TOC node and index entry use the URL form of the refer. The file itself is
             // written with the path form below, so both must come from the same GetRefer call
             // pattern.
-            node.File = GetRefer(true, this.Name + ".htm"); ;
+            node.File = GetRefer(true, DocFiles.EncodeFileName(this.Name) + ".htm"); ;
             // Index entries use the credential name as the keyword, so credentials sharing a name
             // would produce duplicate keywords.
             index.AddElement(Name, node.File);
@@ -144,7 +144,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             // in the output.
             this.DumpProperties(content);
             tbc = new TopBottomContent(Name, string.Empty, string.Empty, string.Empty, string.Empty);
-            files.WriteResultFile(GetRefer(false, this.Name + ".htm"), content.ToString(), tbc);
+            files.WriteResultFile(GetRefer(false, DocFiles.EncodeFileName(this.Name) + ".htm"), content.ToString(), tbc);
         }
 
         /// <summary>
