@@ -138,9 +138,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
 			{
 				var row = new StringBuilder();
 				row.Append("<TR>\n");
-				// Every row links to the same fixed page name instead of a page derived from the
-				// agent.
-				row.Append(HtmlHelper.TableCell(HtmlHelper.MakeHref("asdf.htm", sa.Name)));
+				// Each row links to a page name derived from the agent name.
+				row.Append(HtmlHelper.TableCell(HtmlHelper.MakeHref(sa.Name.Replace("\\", "") + ".htm", sa.Name)));
 				row.Append("</TR>\n");
 
 				logins.Append(row);
