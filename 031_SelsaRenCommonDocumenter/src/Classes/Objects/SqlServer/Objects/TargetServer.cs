@@ -93,7 +93,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             // chm
             var toc = new ChmTocNode(Name, string.Empty)
                       {
-                          File = GetRefer(true, Name + ".htm")
+                          File = GetRefer(true, Name.Replace("\\", "-") + ".htm")
                       };
             // The index entry and the table of contents node share one URL, so both open the same
             // page.
