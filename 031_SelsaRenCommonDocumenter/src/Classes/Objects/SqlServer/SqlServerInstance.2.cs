@@ -496,7 +496,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
         internal void Document(DocFiles files, DocOptions docOptions, ChmTocNode serverObjectsNode, ChmIndex index,
             StringBuilder content, TopBottomContent tbc)
         {
-            content = new StringBuilder(Templates.Instance["server_alert.htm"]);
+            content = new StringBuilder(Templates.Instance["server_alerts.htm"]);
             content.Replace("<!--IMAGE_DIR-->", HtmlHelper.GetImageDir(docOptions));
             content.Replace("<!--IMAGE_DIR_32-->", HtmlHelper.GetImageDir32(docOptions));
 
