@@ -129,7 +129,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas
         /// <summary>
         /// Parent database
         /// </summary>
-        public string ParentDatabase => Metadata.Name;
+        public string ParentDatabase => Database.Name;
 
         /// <summary>
         /// Parent server
@@ -292,7 +292,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas
             sb.Append(HtmlHelper.MakeRow("Is loaded", IsLoaded.ToString(), true));
             sb.Append(HtmlHelper.MakeRow("Last schema update", LastSchemaUpdate.ToLongDateString(), true));
             sb.Append(HtmlHelper.MakeRow("Name", Name, true));
-            // This value comes from the role metadata's own Name, not from the parent database.
+            // This value comes from the parent database's name.
             sb.Append(HtmlHelper.MakeRow("ParentDatabase", ParentDatabase, true));
             sb.Append(HtmlHelper.MakeRow("ParentServer", ParentServer, true));
             sb.Append(HtmlHelper.MakeRow("RolePermissions", RolePermissions, true));
