@@ -33,9 +33,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas.Tabular
         /// </summary>
         public string TotalPerspectives => Metadata.Cubes != null && Metadata.Cubes.Count > 0 && Metadata.Cubes[0].Perspectives != null ? Metadata.Cubes[0].Perspectives.Count.ToString() : "0";
         /// <summary>
-        /// This count is taken from DataSources, the same source as TotalConnections.
+        /// This count is taken from the role collection of the database.
         /// </summary>
-        public string TotalRoles => Metadata.DataSources?.Count.ToString() ?? "0";
+        public string TotalRoles => ((IEnumerable)DatabaseObjects[SsasObjectType.Role]).Cast<object>().Count().ToString();
         /// <summary>
         /// Tables are counted from the metadata Dimensions.
         /// </summary>
