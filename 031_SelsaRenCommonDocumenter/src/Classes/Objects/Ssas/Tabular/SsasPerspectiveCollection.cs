@@ -93,8 +93,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssas.Tabular
 
             content.Replace("<!--TOTAL_ROWS-->", totaldata.ToString());
 
-            // The header and footer use the Connection type label.
-            var topBottomShape = new TopBottomContent(Database.Server.NameFromMetadata, Database.Name, SsasObjectUtil.GetSsasObjectTypeString(SsasObjectType.Connection));
+            // The header and footer use the Perspective type label.
+            var topBottomShape = new TopBottomContent(Database.Server.NameFromMetadata, Database.Name, SsasObjectUtil.GetSsasObjectTypeString(SsasObjectType.Perspective));
             files.WriteResultFile(Path, content.ToString(), topBottomShape);
         }
 
