@@ -70,7 +70,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems.Base
 
         public string Path => GetRefer(false);
 
-        public string Url => GetRefer(false);
+        public string Url => GetRefer(true);
 
         public IReportingItem<ICatalogItem> Parent { get; }
 
