@@ -447,7 +447,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.ReportingItems.ReportI
         private void DumpProperties(StringBuilder content)
         {
             var properties = new StringBuilder();
-            properties.Append(HtmlHelper.MakeRow("Action type", string.Empty, true));
+            properties.Append(HtmlHelper.MakeRow("Action type", ActionType, true));
             properties.Append(HtmlHelper.MakeRow("Border style default", BorderStyleDefault, true));
 
             content.Replace("<!--PROPERTY_LIST-->", properties.ToString());
