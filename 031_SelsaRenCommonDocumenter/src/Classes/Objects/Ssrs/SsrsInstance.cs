@@ -51,7 +51,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs
                     break;
             }
             
-            SsrsItems.Add(toReturn);
+            if (toReturn != null)
+                SsrsItems.Add(toReturn);
            
             return toReturn;
         }
