@@ -294,9 +294,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems
             content.Replace("<!--TOTAL_DATASOURCES-->", dataSourcesCount.ToString());
         }
         /// <summary>
-        /// Returns the catalog items whose names appear in the project file, with the file
-        /// extension cut at the first dot. A name such as "Sales.Monthly.rdl" becomes "Sales", so
-        /// it will only match an item named "Sales".
+        /// Returns the catalog items whose file names appear in the project file. A name such as
+        /// "Sales.Monthly.rdl" matches the report "Sales.Monthly" and no data source of that name.
         /// </summary>
         private static List<ICatalogItem> ReadFromProject(string fullPath, IEnumerable<ICatalogItem> items)
         {
@@ -319,8 +318,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems
             {
                 foreach (XmlNode node in dataSourceNames)
                 {
-                    // A name with no dot makes IndexOf return -1, and Substring then throws.
-                    var name = node.InnerText.Substring(0, node.InnerText.IndexOf(".", StringComparison.Ordinal));
+                    // A name with no dot is kept whole.
+                    var name = System.IO.Path.GetFileName(node.InnerText);
                     dataSources.Add(name);
                 }
             }
@@ -328,7 +327,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems
             {
                 foreach (XmlNode node in datasetNames)
                 {
-                    var name = node.InnerText.Substring(0, node.InnerText.IndexOf(".", StringComparison.Ordinal));
+                    var name = System.IO.Path.GetFileName(node.InnerText);
                     datasets.Add(name);
                 }
             }
@@ -336,24 +335,24 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems
             {
                 foreach (XmlNode node in reportNames)
                 {
-                    var name = node.InnerText.Substring(0, node.InnerText.IndexOf(".", StringComparison.Ordinal));
+                    var name = System.IO.Path.GetFileName(node.InnerText);
                     reports.Add(name);
                 }
             }
 
             var allItems = dataSources.Concat(datasets).Concat(reports).ToList();
-            // ToDictionary throws if the same name is listed twice, e.g. a data source and a
-            // report both named "Sales".
-            var uniqueNames = allItems.ToDictionary(e => e, e => false);
+            // A file listed twice is kept once; a data source and a report both named "Sales"
+            // differ by their extensions.
+            var uniqueNames = allItems.Distinct().ToDictionary(e => e, e => false);
 
             foreach (var item in items)
             {
                 // The flag lets only the first catalog item with a listed name through; later
                 // items with the same name are skipped.
-                if (uniqueNames.ContainsKey(item.Name) && uniqueNames[item.Name] == false)
+                if (uniqueNames.ContainsKey(item.Name + item.FileExtension) && uniqueNames[item.Name + item.FileExtension] == false)
                 {
                     newItems.Add(item);
-                    uniqueNames[item.Name] = true;
+                    uniqueNames[item.Name + item.FileExtension] = true;
                 }
             }
             return newItems;
