@@ -20,7 +20,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems
         }
         public override void Document(DocFiles files, DocOptions docOptions, StatusReporting statusReporting, ChmTocNode parentNode, ChmIndex index)
         {
-            ReportingItem.Document(files, docOptions, statusReporting, parentNode, index);
+            ReportingItem?.Document(files, docOptions, statusReporting, parentNode, index);
         }
         protected override void InitReportingItem(IAgent agent)
         {
