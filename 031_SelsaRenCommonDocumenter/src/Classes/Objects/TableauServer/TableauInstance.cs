@@ -263,7 +263,10 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
             // Clears the selectable names before loading, so after a failed load the list is
             // empty.
             this.SiteSelection.AllDatabases.Clear();
-            ReloadAllTableauMetadata(this.ServerInfo.Type);
+            if (!ReloadAllTableauMetadata(this.ServerInfo.Type))
+            {
+                return;
+            }
 
             // Sites is replaced by the full site list with every value null, which clears earlier
             // checks and loaded sites.
