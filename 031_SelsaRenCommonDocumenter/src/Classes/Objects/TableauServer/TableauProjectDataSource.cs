@@ -244,10 +244,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
             Parent = parent;
             Metadata = metadata;
             Name = Metadata.Name;
-            // This key is built from the data source name and the "Tables" segment but leaves out
-            // the project name; two projects with a data source and table of the same names
-            // produce the same key.
-            DictKey = $"{parent.Parent.Site.Name}.Projects.{parent.Name}.Tables.{Name}";
+            // This key is built from the data source key and the "Tables" segment, so it nests
+            // the table under its data source, project and site.
+            DictKey = $"{parent.DictKey}.Tables.{Name}";
             PageName = parent.Parent.Site.Server.GetObjectPageName(DictKey, Name);
         }
 
