@@ -47,9 +47,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
             Metadata = metadata;
             Name = Metadata.Name;
 
-            // The key leaves out the workbook, for example "Site1.Projects.Sales.Views.Map". Views
-            // with the same name in different workbooks of one project therefore share a key.
-            DictKey = parent.Parent.Site.Name + ".Projects." + parent.Name + ".Views." + Name;
+            // The key holds the project and the workbook, for example
+            // "Site1.Projects.Sales.Workbooks.Q1.Views.Map".
+            DictKey = parent.Parent.Site.Name + ".Projects." + parent.Parent.Name + ".Workbooks." + parent.Name + ".Views." + Name;
             PageName = parent.Parent.Site.Server.GetObjectPageName(DictKey, Name);
         }
 
