@@ -19,10 +19,10 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
         public string ContentId => Metadata.ContentId;
         public string ContentName => Metadata.ContentName;
         /// <summary>
-        /// Built from the subject, so two subscriptions with the same subject in one site share
-        /// this key and therefore one page name.
+        /// Built from the subscription id, so each subscription in one site has its own key even
+        /// when subjects repeat.
         /// </summary>
-        public override string DictKey => Site.Name + ".Subscriptions." + Name;
+        public override string DictKey => Site.Name + ".Subscriptions." + Metadata.Id;
         public override TableauObjectType ObjectType => TableauObjectType.Subscription;
         public override string PageName
         {
