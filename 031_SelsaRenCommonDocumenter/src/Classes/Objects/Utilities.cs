@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.Documenter.Classes.DbSnapshots;
@@ -206,10 +207,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                 // Removes a batch terminator only when it is preceded by a space. When newlines
                 // are kept, a "GO" at the start of a line has no leading space and stays in the
                 // text.
-                returnScript = returnScript.Replace(" go", string.Empty)
-                    .Replace(" Go", string.Empty)
-                    .Replace(" gO", string.Empty)
-                    .Replace(" GO", string.Empty);
+                returnScript = Regex.Replace(returnScript, @" go\b", string.Empty,
+                    RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
 
                 // Only one trailing semicolon is removed, and only when it is the very last
                 // character.
