@@ -287,7 +287,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     // Only a child whose name exactly matches a type's plural name is counted and
                     // linked, and the break stops after the first matching type. A child that
                     // matches no type gets no page and no link.
-                    if (((db.ObjectCollections[type] as IGroupedCollection).GroupedByFg) && (child.Name == SqlObjectUtil.GetObjectTypeStringPlural(type)))
+                    if (((db.ObjectCollections[type] as IGroupedCollection).GroupedByPs) && (child.Name == SqlObjectUtil.GetObjectTypeStringPlural(type)))
                     {
                         // This indexer only finds a type that was given an entry above. A type
                         // added elsewhere would throw KeyNotFoundException.
