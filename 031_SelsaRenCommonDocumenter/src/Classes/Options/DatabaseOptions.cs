@@ -96,6 +96,9 @@ public class DatabaseOptions : PropertyChangedBase
         RemoteServiceBindingOptions.PropertyChanged += ChildOptions_PropertyChanged;
         PerformanceIntensive.PropertyChanged += ChildOptions_PropertyChanged;
         DbDetails.PropertyChanged += ChildOptions_PropertyChanged;
+        FullTextStoplistOptions.PropertyChanged += ChildOptions_PropertyChanged;
+        SearchPropertyOptions.PropertyChanged += ChildOptions_PropertyChanged;
+        SequenceOptions.PropertyChanged += ChildOptions_PropertyChanged;
     }
 
     /// <summary>
