@@ -138,10 +138,9 @@ public static class DbObjectOptionCollection
                 // A bool is stored as "1" or "0", which is the form FromXml parses back with
                 // short.Parse.
                 string check = Convert.ToInt16(objOpt.Checked, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
-                // Display is written without XmlEncode, unlike id. A display text containing
-                // quotes, '<' or '&' produces malformed XML.
+                // Display is written with XmlEncode, like id.
                 xml.Append(string.Format(CultureInfo.CurrentCulture, "<ObjectOption id=\"{0}\" val=\"{1}\" display=\"{2}\" />", StrUtils.XmlEncode(objOpt.Name), check,
-                                         objOpt.Display));
+                                         StrUtils.XmlEncode(objOpt.Display)));
             }
             xml.Append("</ObjectOptions>");
         }
