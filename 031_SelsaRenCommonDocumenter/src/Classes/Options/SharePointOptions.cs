@@ -854,6 +854,8 @@ namespace SelsaRen.Common.Documenter.Classes.Options
             xml.Append(comma);
             xml.Append(DocCommon.FormatXmlOption("ContentDatabases", Convert.ToInt16(ContentDatabases, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture)));
             xml.Append(comma);
+            xml.Append(DocCommon.FormatXmlOption("ContentDeployment", Convert.ToInt16(ContentDeployment, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture)));
+            xml.Append(comma);
             xml.Append(DocCommon.FormatXmlOption("ServersInFarm", Convert.ToInt16(ServersInFarm, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture)));
             xml.Append(comma);
             xml.Append(DocCommon.FormatXmlOption("WebApplicationsAndSiteCollections", Convert.ToInt16(WebApplicationsAndSiteCollections, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture)));
@@ -959,6 +961,9 @@ namespace SelsaRen.Common.Documenter.Classes.Options
                         break;
                     case "ContentDatabases":
                         ContentDatabases = Convert.ToBoolean(Int16.Parse(valAttribute.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+                        break;
+                    case "ContentDeployment":
+                        ContentDeployment = Convert.ToBoolean(Int16.Parse(valAttribute.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                         break;
                     case "ServersInFarm":
                         ServersInFarm = Convert.ToBoolean(Int16.Parse(valAttribute.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
