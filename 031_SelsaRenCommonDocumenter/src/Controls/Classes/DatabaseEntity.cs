@@ -189,6 +189,7 @@ namespace SelsaRen.Common.Documenter.Controls.Classes
             // Properties are copied one by one. A property added to the class keeps its value in a
             // copy only if a line for it is added here.
             Checked = original.Checked;
+            DatabaseType = original.DatabaseType;
             Name = original.Name;
             Path = original.Path;
             Password = original.Password;
