@@ -642,15 +642,15 @@ namespace SelsaRen.Common.Documenter.Controls.Wizard
                     break;
                 case WizardStep.AdditionalGroupings:
                     {
-                        // The three grouping paths here sit under CertificateOptions, as written.
+                        // The three grouping paths here sit at the DbOptions level.
                         list.AddRange(new[]
                                           {
                                               CreateItem(GuiStrings.GroupOwner,
-                                                         "Project.Options.DbOptions.CertificateOptions.GroupOwner"),
+                                                         "Project.Options.DbOptions.GroupOwner"),
                                               CreateItem(GuiStrings.GroupFilegroup,
-                                                         "Project.Options.DbOptions.CertificateOptions.GroupFilegroup"),
+                                                         "Project.Options.DbOptions.GroupFilegroup"),
                                               CreateItem(GuiStrings.GroupPartitionScheme,
-                                                         "Project.Options.DbOptions.CertificateOptions.GroupPartitionScheme")
+                                                         "Project.Options.DbOptions.GroupPartitionScheme")
                                           });
                     }
                     break;
