@@ -22,21 +22,24 @@ namespace SelsaRen.Common.Documenter.Dialogs.ReportTabs
 		}
 
 		/// <summary>
-		/// Builds options from fixed values rather than the checkboxes: reports and shared datasets
-		/// are always on, and shared data sources follow whether either of those two boxes is
-		/// ticked.
+		/// Builds options from the checkboxes; shared data sources are only on while their own box
+		/// and either reports or shared datasets is ticked.
 		/// </summary>
 		public object GetOptions()
 		{
 			SsrsDocOptions docOptions = new SsrsDocOptions();
 
 			//Reports - don't check if separted folder is chcked
-			docOptions.Reports = true;
+			docOptions.Reports = checkBoxObjects_Reports.Checked;
 			//Datasets - don't check if separated folder is chcked
-			docOptions.SharedDatasets = true;
+			docOptions.SharedDatasets = checkBoxObjects_SharedDataSets.Checked;
 			//Datasources - don't check if separted folder is chcked
 			docOptions.SharedDataSources =
-				(checkBoxObjects_SharedDataSets.Checked || checkBoxObjects_Reports.Checked);
+				(checkBoxObjects_SharedDataSets.Checked || checkBoxObjects_Reports.Checked) && checkBoxObjects_SharedDataSources.Checked;
+			//Folders
+			docOptions.Folders = checkBoxObjects_Folders.Checked;
+			//Data source
+			docOptions.DataSources = checkBoxObjects_DataSources.Checked;
 			return docOptions;
 		}
 
