@@ -438,7 +438,8 @@ namespace SelsaRen.Common.Documenter
 
     /// <summary>
     /// Reports whether a single database-level object is selected. Server-level types always give
-    /// false. An object counts only if its type is analyzable and its entry is present and true.
+    /// false. An object counts only if its type is analyzable and its entry is true, or it has no
+    /// entry and its type is select-all.
     /// </summary>
     public bool GetDatabaseObjectObjectInclude(DataSourceDatabaseEngine db, 
       ObjectType type, string name, string owner)
@@ -465,12 +466,12 @@ namespace SelsaRen.Common.Documenter
       {
         ObjectIdent oi = new ObjectIdent(s, name, owner);
 
-        // With select-all set, the indexer still runs, so an object missing from the dictionary
-        // throws KeyNotFoundException instead of returning false.
+        // With select-all set, an object missing from the dictionary counts as selected.
         if (selectionData.IsSelectAllType[type] ||
             selectionData.ObjectsByType[type].Objects.ContainsKey(oi))
         {
-          if (selectionData.ObjectsByType[type].Objects[oi])
+          if (!selectionData.ObjectsByType[type].Objects.ContainsKey(oi) ||
+              selectionData.ObjectsByType[type].Objects[oi])
           {
             result = true;
           }
@@ -557,7 +558,8 @@ namespace SelsaRen.Common.Documenter
         if (objectSelectionData.IsSelectAllType[type] ||
             objectSelectionData.ObjectsByType[type].Objects.ContainsKey(oi))
         {
-          if (objectSelectionData.ObjectsByType[type].Objects[oi])
+          if (!objectSelectionData.ObjectsByType[type].Objects.ContainsKey(oi) ||
+              objectSelectionData.ObjectsByType[type].Objects[oi])
           {
             result = true;
           }
@@ -598,7 +600,8 @@ namespace SelsaRen.Common.Documenter
         if (selectionData.IsSelectAllType[type] ||
             selectionData.ObjectsByType[type].Objects.ContainsKey(oi))
         {
-          if (selectionData.ObjectsByType[type].Objects[oi])
+          if (!selectionData.ObjectsByType[type].Objects.ContainsKey(oi) ||
+              selectionData.ObjectsByType[type].Objects[oi])
           {
             result = true;
           }
