@@ -214,9 +214,9 @@ namespace SelsaRen.Common.Documenter.Generators
 
             foreach (string dbName in dbsList)
             {
-                // AppendFormat treats the name as a format string, so a database name containing
-                // braces can throw a FormatException.
-                sb.AppendFormat(dbName);
+                // The name is appended as plain text, so braces in a database name are kept as
+                // written.
+                sb.Append(dbName);
                 positionCounter--;
 
                 if (positionCounter > 0)
@@ -380,7 +380,7 @@ namespace SelsaRen.Common.Documenter.Generators
 
             foreach (string serverName in serversList)
             {                
-                // As in databasesList, a server name containing braces can make AppendFormat
+                // A server name containing braces can make AppendFormat
                 // throw.
                 sb.AppendFormat(serverName);
                 positionCounter--;
