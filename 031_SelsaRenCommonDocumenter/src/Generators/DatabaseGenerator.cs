@@ -768,8 +768,14 @@ namespace SelsaRen.Common.Documenter.Generators
                 }
             }
             
-            // The header table built above is never rendered here. Only the options table is
-            // passed to GeneratePropertyTable, and only for online contexts.
+            // The header and options tables are passed to GeneratePropertyTable only for online
+            // contexts.
+            if (Context is OnlineDatabaseContext onlineContext)
+            {
+                TableGenerator<ServerContext, DatabaseProperties>.GeneratePropertyTable(
+                    generator, new ServerContext(onlineContext.Server), prop, header);
+            }
+
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.WriteLine("Database options");
 
