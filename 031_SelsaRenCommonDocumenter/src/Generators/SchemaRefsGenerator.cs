@@ -69,6 +69,7 @@ namespace SelsaRen.Common.Documenter.Generators
             generator.InsertCell();
             generator.RestoreStyle();
 
+            generator.InsertCell();
             generator.InsertHyperlink(listName, Context, CombineLinkSuffix(linkSuffix));
             generator.InsertCell();
             // Invariant culture keeps the count free of culture-specific digit grouping.
