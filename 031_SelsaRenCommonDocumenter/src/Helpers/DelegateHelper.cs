@@ -2245,13 +2245,17 @@ namespace SelsaRen.Common.Documenter.Helpers
             return obj.LinkedServer.UseRemoteCollation;
         }
         /// <summary>
-        /// Copies the members into a typed list. Each item is cast to SqlObject, and the loop
-        /// throws if the collection is null.
+        /// Copies the members into a typed list. Each item is cast to SqlObject, and a null
+        /// collection gives an empty list.
         /// </summary>
         internal static IEnumerable<SqlObject> GetListRoleDependencies(IDatabaseDatasource database, SqlObject obj)
         {
             ICollection collection = GetRoleDependencies(database, obj);
             List<SqlObject> result = new List<SqlObject>();
+            if (collection == null)
+            {
+                return result;
+            }
             foreach (SqlObject item in collection)
             {
                 result.Add(item);
