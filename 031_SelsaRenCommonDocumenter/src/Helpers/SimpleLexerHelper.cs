@@ -59,16 +59,15 @@ namespace SelsaRen.Common.Documenter.Helpers
                 switch (c)
                 {
                     case '/':
-                        // Called for any '/', even one not followed by '*'. That helper then moves
-                        // on without adjusting level, so the outer SkipChar skips one more
-                        // character.
+                        // Called for any '/', even one not followed by '*'. That helper moves past
+                        // the lone '/' or the whole comment, so the loop continues from there.
                         ProcessMultyLineComment(reader);
-                        break;
+                        continue;
                     case '-':
-                        // A single '-' is left in place here, and the SkipChar at the end of the
-                        // loop moves past it.
+                        // The helper moves past a single '-' or the whole comment, so the loop
+                        // continues from there.
                         ProcessLineComment(reader);
-                        break;
+                        continue;
                     case '[':
                         isSpExecuteSql = false;
                         ProcessIdentifier(reader, ']');
@@ -111,6 +110,8 @@ namespace SelsaRen.Common.Documenter.Helpers
                                 // SQL, and any other token clears the flag.
                                 case KeyWordType.SpExecuteSql: isSpExecuteSql = true; break;
                             }
+
+                            continue;
                         }
 
                         break;
@@ -217,9 +218,8 @@ namespace SelsaRen.Common.Documenter.Helpers
                     case '*':
                         {
                             reader.SkipChar();
-                            // PeekChar is called right after SkipChar with no end-of-text check,
-                            // so a trailing '*' or '/' throws IndexOutOfRangeException.
-                            if (reader.PeekChar() == '/')
+                            // The end of text is checked before PeekChar is called.
+                            if (!reader.IsEof && reader.PeekChar() == '/')
                             {
                                 reader.SkipChar();
                                 level--;
@@ -231,10 +231,14 @@ namespace SelsaRen.Common.Documenter.Helpers
                     case '/':
                         {
                             reader.SkipChar();
-                            if (reader.PeekChar() == '*')
+                            if (!reader.IsEof && reader.PeekChar() == '*')
                             {
                                 level++;
                                 reader.SkipChar();
+                            }
+                            else if (level == 0)
+                            {
+                                return;
                             }
                             continue;
                         }
