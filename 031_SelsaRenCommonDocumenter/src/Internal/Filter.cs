@@ -151,7 +151,8 @@ namespace SelsaRen.Common.Documenter.Internal
 
                 // Server role names are bracketed in FilterKey, while stored ids may lack
                 // brackets; e.g. a role "x" has key "<id>..[x]" and is retried as "<id>..x".
-                if (!result && objectType == ObjectType.ServerRole)
+                if (result == treatAsExcludeServerObjects && !GetOptionValue(selectedAll, objectType) &&
+                    objectType == ObjectType.ServerRole)
                 {
                     // check also id without enclosing brackets
                     result = treatAsExcludeServerObjects ^ selectedServer.ServerObjects.IsFilteredObject(objectType,
