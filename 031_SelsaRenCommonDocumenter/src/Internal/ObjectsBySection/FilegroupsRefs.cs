@@ -123,7 +123,7 @@ namespace SelsaRen.Common.Documenter.Internal.ObjectsBySection
 
 		private static int CompareGroups(FilegroupRefs x, FilegroupRefs y)
 		{
-			return string.Compare(x.SqlFileGroup.Name, y.SqlFileGroup.Name, System.StringComparison.InvariantCulture);
+			return string.Compare(x.SqlFileGroup?.Name, y.SqlFileGroup?.Name, System.StringComparison.InvariantCulture);
 		}
 
 		private static FilegroupRefs FindGroup(SqlFileGroup sqlFileGroup, IEnumerable<FilegroupRefs> groups)
