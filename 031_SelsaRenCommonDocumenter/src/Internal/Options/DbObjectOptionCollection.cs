@@ -136,10 +136,10 @@ namespace SelsaRen.Common.Documenter.Internal.Options
                 {
                     // Writes 1 or 0, the same form FromXml reads back.
                     string val = Convert.ToInt16(option.Checked, NumberFormatInfo.InvariantInfo).ToString(CultureInfo.InvariantCulture);
-                    // Display is written without XML encoding, so quotes or ampersands in it
-                    // produce malformed XML.
+                    // Display is written with XML encoding, so quotes or ampersands in it
+                    // are escaped.
                     xml.Append(string.Format(CultureInfo.CurrentCulture, "<ObjectOption id=\"{0}\" val=\"{1}\" display=\"{2}\" />",
-                        StrUtils.XmlEncode(option.Name), val, option.Display));
+                        StrUtils.XmlEncode(option.Name), val, StrUtils.XmlEncode(option.Display)));
                 }
 
                 xml.Append("</ObjectOptions>");
