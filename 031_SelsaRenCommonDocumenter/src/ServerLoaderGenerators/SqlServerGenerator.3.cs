@@ -277,11 +277,11 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
                     generator.EndRow();
                     generator.SetStyle(StyleTypes.Table);
                     AddPropertyRow(generator, "Description", item.Description);
-                    // These rows reuse the labels "Value" and "Description" for the ID and for the
-                    // two flag values, so the printed labels do not match the data in those rows.
-                    AddPropertyRow(generator, "Value", item.ID.ToString());
-                    AddPropertyRow(generator, "Description", item.ForceDeleteForActiveProfiles.ToString());
-                    AddPropertyRow(generator, "Value", item.IsBusyProfile.ToString());
+                    // These rows show the ID and the two flag values of the profile, each under
+                    // its own label.
+                    AddPropertyRow(generator, "ID", item.ID.ToString());
+                    AddPropertyRow(generator, "Force delete for active profiles", item.ForceDeleteForActiveProfiles.ToString());
+                    AddPropertyRow(generator, "Is busy profile", item.IsBusyProfile.ToString());
                     generator.EndTable();
                     if (item.Script().Count > 0)
                     {
