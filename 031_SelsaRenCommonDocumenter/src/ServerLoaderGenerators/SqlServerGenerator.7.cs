@@ -23,9 +23,9 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
     /// <param name="generator">Document generator</param>
     private void DocumentSettings(DocumentGenerator generator)
     {
-      // A null property collection passes this check because `?.Count` yields null, not 0. Only an
-      // empty collection skips the section.
-      if (Loader.Settings.Properties?.Count == 0)
+      // A null property collection counts as empty here, so a null or empty collection skips the
+      // section.
+      if ((Loader.Settings.Properties?.Count ?? 0) == 0)
         return;
 
       generator.InsertHtml("<h3>Server settings</h3>");
@@ -378,9 +378,8 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
     /// <param name="generator">Document generator</param>
     private void DocumentUserSettings(DocumentGenerator generator)
     {
-      // Same rule as server settings: only an empty collection returns early, and null falls
-      // through.
-      if (Loader.UserOptions.Properties?.Count == 0)
+      // Same rule as server settings: a null or empty collection returns early.
+      if ((Loader.UserOptions.Properties?.Count ?? 0) == 0)
         return;
 
       generator.InsertHtml("<h3>User options</h3>");
