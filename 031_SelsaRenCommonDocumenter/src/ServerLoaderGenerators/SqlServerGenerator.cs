@@ -56,17 +56,17 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
             generator.RestoreStyle();
             // When NetName is empty, only the service name is shown. Otherwise the link text is
             // "NetName/ServiceName", for example "HOST01/MSSQLSERVER".
-            if (!string.IsNullOrEmpty(Loader.Information.NetName))
+            if (!string.IsNullOrEmpty(Loader.Information?.NetName))
                 generator.InsertHyperlink(Loader.Information.NetName + "/" + Loader.Information.ServiceName);
             else
-                generator.InsertHyperlink(Loader.Information.ServiceName);
+                generator.InsertHyperlink(Loader.Information?.ServiceName ?? string.Empty);
             generator.InsertCell();
             // When Product is empty, only the version string is shown. Otherwise the product name
             // and version are joined by a single space.
-            if (!string.IsNullOrEmpty(Loader.Information.Product))
+            if (!string.IsNullOrEmpty(Loader.Information?.Product))
                 generator.InsertHyperlink(Loader.Information.Product + " " + Loader.Information.VersionString);
             else
-                generator.InsertHyperlink(Loader.Information.VersionString);
+                generator.InsertHyperlink(Loader.Information?.VersionString ?? string.Empty);
 
             generator.EndRow();
             generator.EndTable();
