@@ -404,6 +404,9 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                 if (service.TypeName == "Central Administration" || service.TypeName == "Microsoft SharePoint Foundation Web Application")
                     continue;
 
+                if (service.Applications == null)
+                    continue;
+
                 foreach (var application in service.Applications)
                 {
                     // Applications with no administrators add no rows.
@@ -1645,6 +1648,9 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                 // The same two services are excluded from the permissions table as from the
                 // administrators table.
                 if (service.TypeName == "Central Administration" || service.TypeName == "Microsoft SharePoint Foundation Web Application")
+                    continue;
+
+                if (service.Applications == null)
                     continue;
 
                 foreach (var application in service.Applications)
