@@ -394,7 +394,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                 generator.EndRow();
                 generator.SetStyle(StyleTypes.Table);
 
-                // AlternateUrls is searched for every zone here without a null check, unlike the
+                // AlternateUrls is searched for every zone here and may be null, as in the
                 // alternate access mapping section.
                 foreach (var iis in webApplication.IisSettings)
                 {
@@ -402,7 +402,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators.ApplicationManagement
                     // A zone present in IisSettings may have no alternate URL, so alt can be null;
                     // the port and path cells then fall back to an empty string instead of
                     // throwing.
-                    var alt = webApplication.AlternateUrls.
+                    var alt = webApplication.AlternateUrls?.
                         FirstOrDefault(x => x.UrlZone == iis.Key);
 
                     generator.SaveStyle();
