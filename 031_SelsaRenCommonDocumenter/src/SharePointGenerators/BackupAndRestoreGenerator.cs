@@ -185,7 +185,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
                 // Each value is turned into text here, because AddPropertyRow only takes strings.
                 // A null string value leaves its cell empty or fails, depending on Write.
                 AddPropertyRow(generator, SharePointStrings.BACKUP_THREADS, FarmHelper.FarmMetadata.BackupRestoreConfigurationSettings.BackupThreads.ToString());
-                AddPropertyRow(generator, SharePointStrings.PATH, FarmHelper.FarmMetadata.BackupRestoreConfigurationSettings.RestoreThreads.ToString());
+                AddPropertyRow(generator, SharePointStrings.RESTORE_THREADS, FarmHelper.FarmMetadata.BackupRestoreConfigurationSettings.RestoreThreads.ToString());
                 AddPropertyRow(generator, SharePointStrings.DAYS_TO_KEEP, FarmHelper.FarmMetadata.BackupRestoreConfigurationSettings.PreviousBackupLocation);
 
                 generator.EndTable();
