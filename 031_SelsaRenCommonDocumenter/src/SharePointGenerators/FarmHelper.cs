@@ -101,9 +101,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
             {
                 if (s_farmMetadata == null)
                 {
-                    // Only this getter re-creates the loader after ClearStaticFields sets it to
-                    // null. Every other getter dereferences s_loader directly, so after a clear
-                    // FarmMetadata must be read first or they throw NullReferenceException.
+                    // If the loader is missing, it is created here before the farm is fetched.
                     if(s_loader == null)
                     {
                         s_loader = new SharePointLoader.Code.Implementation.SharePointLoader();
@@ -379,10 +377,9 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
         /// </summary>
         public static void ClearStaticFields()
         {
-            // After this call only FarmMetadata re-creates the loader, and the other getters throw
-            // until it has been read. All cache fields are reset to null, so the next reads fetch
-            // fresh data.
-            s_loader = null;
+            // A fresh loader is created here, so every getter can be read after this call. All
+            // cache fields are reset to null, so the next reads fetch fresh data.
+            s_loader = new SelsaRen.Common.SharePointLoader.Code.Implementation.SharePointLoader();
             s_farmMetadata = null;
             s_servers = null;
             s_webApps = null;
