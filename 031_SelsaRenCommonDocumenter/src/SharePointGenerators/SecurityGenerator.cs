@@ -121,10 +121,9 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
             // This guards the lazy start of the table. The heading and header row are written on
             // the first zone found, so web applications with no IIS settings add nothing.
             bool sectionGenerated = false;
-            // This section is gated on ServiceAccounts being non-null, although it reads only
-            // WebApps and their IisSettings. If ServiceAccounts is null, the per-zone
-            // authentication table is dropped even when web applications exist.
-            if (FarmHelper.FarmMetadata != null && FarmHelper.FarmMetadata.ServiceAccounts != null)
+            // This section is gated on WebApps being non-null, since it reads only WebApps and
+            // their IisSettings.
+            if (FarmHelper.WebApps != null)
             {
                 foreach (var webApp in FarmHelper.WebApps)
                 {
@@ -134,10 +133,9 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
                         if (!sectionGenerated)
                         {
                             generator.SetStyle(StyleTypes.Header);
-                            // The heading reuses the SERVICE_ACCOUNTS string, so this table is
-                            // titled the same as the service-accounts table written just before
-                            // it.
-                            generator.InsertHtml("<h4>" + SharePointStrings.SERVICE_ACCOUNTS + "</h4>");
+                            // The heading uses the AUTHENTICATION_PROVIDERS string, so this table
+                            // is titled apart from the service-accounts table written just before it.
+                            generator.InsertHtml("<h4>" + SharePointStrings.AUTHENTICATION_PROVIDERS + "</h4>");
                             generator.SetStyle(StyleTypes.SecondaryHeader);
                             generator.SetStyle(StyleTypes.TableCaption);
                             // There are ten columns at 10% each, and the table is 95% wide. The
@@ -285,10 +283,8 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
             bool sectionGenerated = false;
             if (FarmHelper.FarmMetadata != null)
             {
-                // The null check is on FarmAdministrators, but the loop enumerates
-                // ManagedAccounts. If ManagedAccounts is null while FarmAdministrators is not,
-                // enumeration throws.
-                if (FarmHelper.FarmMetadata.FarmAdministrators != null)
+                // The null check is on ManagedAccounts, the collection the loop enumerates.
+                if (FarmHelper.FarmMetadata.ManagedAccounts != null)
                 {
                     foreach (var managedAccount in FarmHelper.FarmMetadata.ManagedAccounts)
                     {
