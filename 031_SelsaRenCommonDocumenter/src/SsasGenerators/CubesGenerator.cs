@@ -141,14 +141,8 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                     continue;
                 }
 
-                // Only one table is started for all actions, but EndTable is called once per
-                // action inside the loop. The number of StartTable calls therefore differs from
-                // the number of EndTable calls whenever a cube has other than exactly one action.
+                // One table is started and ended for each action inside the loop.
                 generator.SetStyle(StyleTypes.TableCaption);
-                //this starts the 2 column table and sets the width of the table with 50% width for
-                //each column
-
-                generator.StartTable(new WidthDescription[] { new WidthDescription(50, true), new WidthDescription(50, true) }, new WidthDescription(95, true));
                 // The style saved here is the caption style that the first RestoreStyle inside the
                 // loop brings back.
                 generator.SaveStyle();
@@ -161,6 +155,11 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 
                     foreach (var action in cube.Actions)
                     {
+                        generator.SetStyle(StyleTypes.TableCaption);
+                        //this starts the 2 column table and sets the width of the table with 50% width for
+                        //each column
+
+                        generator.StartTable(new WidthDescription[] { new WidthDescription(50, true), new WidthDescription(50, true) }, new WidthDescription(95, true));
                         generator.SetStyle(StyleTypes.Header);
                         generator.InsertHtml("<h6>" + action.Name + "</h6>");
                         generator.InsertCell();//moves to the next cell (or column in one row)
@@ -351,17 +350,16 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                     continue;
                 }
 
-                // The table is started once before the cube loop but ended once per cube inside
-                // it. With more than one cube, the number of StartTable calls differs from the
-                // number of EndTable calls.
+                // One table is started and ended for each cube inside the loop.
                 generator.SetStyle(StyleTypes.TableCaption);
-                //this starts the 2 column table and sets the width of the table with 50% width for
-                //each column
-
-                generator.StartTable(new WidthDescription[] { new WidthDescription(50, true), new WidthDescription(50, true) }, new WidthDescription(95, true));
                 generator.SaveStyle();
                 foreach (var cube in db.Cubes)
                 {
+                    generator.SetStyle(StyleTypes.TableCaption);
+                    //this starts the 2 column table and sets the width of the table with 50% width for
+                    //each column
+
+                    generator.StartTable(new WidthDescription[] { new WidthDescription(50, true), new WidthDescription(50, true) }, new WidthDescription(95, true));
                     generator.SetStyle(StyleTypes.Header);
                     generator.InsertHtml("<h4>" + cube.Name + "</h4>");
                     generator.InsertCell(); //moves to the next cell (or column in one row)
