@@ -97,15 +97,11 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             generator.EndRow();
         }
         /// <summary>
-        /// Opens one two-column table before the loop, but each view ends a table after its
-        /// property rows, so from the second view on the rows rely on how the generator handles
-        /// cells with no open StartTable.
+        /// Opens one two-column table per view and ends it after that view's property rows.
         /// </summary>
         private void GenerateDataSourceViewsProperties(DocumentGenerator generator, string dbName)
         {
             generator.SetStyle(StyleTypes.TableCaption);
-            generator.StartTable(new WidthDescription[] { new WidthDescription(50, true),
-                new WidthDescription(50, true) }, new WidthDescription(95, true));
             generator.SaveStyle();
             foreach (var server in m_serverMetadata.Databases)
             {
@@ -115,6 +111,9 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 {
                     foreach (var dsv in server.DataSourceViews)
                     {
+                        generator.SetStyle(StyleTypes.TableCaption);
+                        generator.StartTable(new WidthDescription[] { new WidthDescription(50, true),
+                            new WidthDescription(50, true) }, new WidthDescription(95, true));
                         generator.SetStyle(StyleTypes.Header);
                         // The view name goes into the HTML unescaped, so characters such as '<' or
                         // '&' in a name change the markup.
@@ -232,9 +231,8 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                                     generator.InsertCell();
                                     generator.Write(dr.ParentTable);
                                     generator.InsertCell();
-                                    // This is the type of the current table, not of the parent
-                                    // table, so every row shows the same value.
-                                    generator.Write(tableType != null ? tableType.ToString() : string.Empty);
+                                    // This is the type of the parent table.
+                                    generator.Write(dsv.Schema[dr.ParentTable].ExtendedProperties["TableType"]?.ToString() ?? string.Empty);
                                     generator.InsertCell();
                                     // Same single-column rule as above for the parent side.
                                     generator.Write(dr.ParentColumns[0]);
@@ -283,9 +281,9 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                                     generator.InsertCell();
                                     generator.Write(dr.ChildTable);
                                     generator.InsertCell();
-                                    // As in the parent table, this shows the current table's type,
-                                    // not the child table's.
-                                    generator.Write(tableType != null ? tableType.ToString() : string.Empty);
+                                    // As in the parent table, this shows the related table's type,
+                                    // here the child table's.
+                                    generator.Write(dsv.Schema[dr.ChildTable].ExtendedProperties["TableType"]?.ToString() ?? string.Empty);
                                     generator.InsertCell();
                                     generator.Write(dr.ChildColumns[0]);
                                     generator.EndRow();
@@ -383,7 +381,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                     foreach (var dt in dsv.Schema.ToDataTableList())
                     {
                         var databaseTableName = dt.ExtendedProperties["DbTableName"];
-                        var friendlyName = dt.ExtendedProperties["FriendlyName"];
+                        var tableType = dt.ExtendedProperties["TableType"];
                         
                         generator.SaveStyle();
                         generator.SetStyle(StyleTypes.Table);
@@ -395,10 +393,10 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                         // headings in GenerateTable, so the list and the detail headings match.
                         generator.Write(databaseTableName != null ? databaseTableName.ToString() : dt.TableName);//name of table
                         generator.InsertCell();
-                        // The Type column shows the FriendlyName property, with "Named query" when
-                        // it is missing; this differs from the TableType rule used in the detail
+                        // The Type column shows the TableType property, with "Named query" when
+                        // it is missing; this matches the TableType rule used in the detail
                         // table.
-                        generator.Write(friendlyName != null ? friendlyName.ToString() : "Named query");
+                        generator.Write(tableType != null ? tableType.ToString() : "Named query");
                         generator.InsertCell();
                         // Counts include multi-column relations as one each, unlike the detail
                         // tables, which show only the first key column.
