@@ -103,17 +103,12 @@ internal class DataSourcesGenerator : ObjectsGenerator
 	}
 
 	/// <summary>
-	/// Every data source of each database whose name equals dbName, case-sensitively, goes into one
-	/// table opened here. If no database matches, an empty table is started and then ended.
+	/// Every data source of each database whose name equals dbName, case-sensitively, gets its own
+	/// table opened here after its heading. If no database matches, no table is written.
 	/// </summary>
 	private void GenerateDataSourcesProperties(DocumentGenerator generator, string dbName)
 	{
 		generator.SetStyle(StyleTypes.TableCaption);
-		generator.StartTable(new[]
-		{
-			new WidthDescription(50, true),
-			new WidthDescription(50, true)
-		}, new WidthDescription(95, true));
 		generator.SaveStyle();
 
 		foreach (DatabaseMetadata db in m_serverMetadata.Databases)
@@ -122,12 +117,19 @@ internal class DataSourcesGenerator : ObjectsGenerator
 			{
 				foreach (DataSourceMetadata dataSource in db.DataSources)
 				{
-					// The heading, the name line and the header row are written inside the open
-					// table for each data source, between its rows.
+					// The heading and the name line are written before the data source's own
+					// table is opened.
 					generator.SetStyle(StyleTypes.SecondaryHeader);
 					generator.InsertHtml("<h4>" + dataSource.Name + "</h4>");
 
 					generator.WriteLine(dataSource.Name);
+
+					generator.SetStyle(StyleTypes.TableCaption);
+					generator.StartTable(new[]
+					{
+						new WidthDescription(50, true),
+						new WidthDescription(50, true)
+					}, new WidthDescription(95, true));
 
 					generator.InsertCell();
 					// This restores the caption style saved before the loop on the first pass. On
@@ -152,11 +154,10 @@ internal class DataSourcesGenerator : ObjectsGenerator
 					AddPropertyRow(generator, "Last schema update", dataSource.LastSchemaUpdate.ToLongDateString());
 					AddPropertyRow(generator, "Maximum active connections", dataSource.MaxActiveConnections.ToString());
 					AddPropertyRow(generator, "Timeout", dataSource.Timeout.ToString());
+					generator.EndTable();
 				}
 			}
 		}
-
-		generator.EndTable();
 	}
 }
 }
