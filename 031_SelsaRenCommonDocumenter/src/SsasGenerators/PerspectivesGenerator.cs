@@ -83,6 +83,9 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 generator.EndRow();
             }
 
+            generator.EndTable();
+            generator.RestoreStyle();
+
             generator.WriteLine(" ");
 
             // One generator is reused; SetPerspective must precede each Generate call.
