@@ -68,8 +68,9 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 generator.EndRow();
             }
 
-            // The summary table is not closed with EndTable here, unlike the tables in
+            // The summary table is closed with EndTable here, like the tables in
             // RoleGenerator.
+            generator.EndTable();
             generator.WriteLine(" ");
             // One generator is reused for all roles; SetRole swaps in each role before Generate.
             var roleGenerator = new RoleGenerator(Context);
