@@ -159,6 +159,8 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 InsertHyperlinkIfNotNullOrEmpty(generator, level.Description);
                 generator.EndRow();
             }
+            generator.EndTable();
+            generator.RestoreStyle();
             generator.WriteLine(" ");
         }
 
