@@ -209,8 +209,10 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
                 {
                     stringReader = null;
                     reader.XmlResolver = null;
-                    while (reader.Read())
+                    bool skipRead = false;
+                    while (skipRead || reader.Read())
                     {
+                        skipRead = false;
                         if (reader.NodeType != XmlNodeType.Element)
                         {
                             continue;
@@ -236,6 +238,7 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
                                 // ReadOuterXml moves the reader past the child, so the deeper
                                 // elements of that child are never visited.
                                 sourceElements.Add(reader.ReadOuterXml());
+                                skipRead = true;
                                 continue;
                         }
 
