@@ -218,6 +218,8 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
                     generator.EndRow();
                 }
             }
+
+            generator.EndTable();
         }
         
         /// <summary>
@@ -318,6 +320,8 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
                     generator.EndRow();
                 }
             }
+
+            generator.EndTable();
         }
 
         private void GeneratePrecedenceConstraintsTable(DocumentGenerator generator)
