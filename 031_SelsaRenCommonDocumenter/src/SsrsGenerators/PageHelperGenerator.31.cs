@@ -214,6 +214,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.Write(textRun.Style.Color);
                 generator.EndRow();
             }
+
+            generator.EndTable();
+            generator.RestoreStyle();
         }
 
         /// <summary>
