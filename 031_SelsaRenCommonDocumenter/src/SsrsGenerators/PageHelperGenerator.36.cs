@@ -24,7 +24,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.WriteLine(" ");
 
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             // The flag names are inverted relative to what they guard: the sections below print
             // only when the "Null" flags are true, and they dereference the guarded objects. The
