@@ -114,6 +114,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.EndRow();
             }
 
+            generator.EndTable();
+            generator.RestoreStyle();
+
             generator.WriteLine(" ");
         }
     }
