@@ -78,7 +78,7 @@ namespace SelsaRen.Common.Extensibility
 
 		/// <summary>
 		/// Settings are read by property name through reflection. A missing property or a value of
-		/// the wrong type is swallowed, which can leave Session null and the other members at their
+		/// the wrong type is logged and swallowed, which can leave Session null and the other members at their
 		/// defaults.
 		/// </summary>
 		internal EFCurrentSession(object olap, bool needProviderMfa)
@@ -141,8 +141,9 @@ namespace SelsaRen.Common.Extensibility
 					SqlAuthenticationProvider.GetProvider(SqlAuthenticationMethod.ActiveDirectoryInteractive);
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				ExtensibilityLogger.Instance.Exception(e);
 			}
 		}
 	}
