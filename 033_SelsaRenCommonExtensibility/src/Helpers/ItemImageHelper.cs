@@ -59,7 +59,7 @@ namespace SelsaRen.Common.Extensibility.Helpers
             // Always 16x16. Larger images are cropped to the top-left, and smaller ones are padded
             // with the guessed background.
             Bitmap res = new Bitmap(16, 16, PixelFormat.Format32bppRgb);
-            Color guessedTransparent = GuessTransparentColor(bmp);
+            Color guessedTransparent = Color.FromArgb(255, GuessTransparentColor(bmp));
 
             for (int width = 0; width < res.Width; width++)
             {
