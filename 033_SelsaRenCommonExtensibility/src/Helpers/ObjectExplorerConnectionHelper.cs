@@ -151,7 +151,15 @@ namespace SelsaRen.Common.Extensibility.Helpers
                 IVsDataExplorerConnection ec = dataConnectionService.GetConnectionHierarchy(i) as IVsDataExplorerConnection;
                 if (ec != null)
                 {
-                    SqlConnectionStringBuilder connBuilder = new SqlConnectionStringBuilder(ec.Connection.DisplayConnectionString);
+                    SqlConnectionStringBuilder connBuilder;
+                    try
+                    {
+                        connBuilder = new SqlConnectionStringBuilder(ec.Connection.DisplayConnectionString);
+                    }
+                    catch (ArgumentException)
+                    {
+                        continue;
+                    }
                     if ((cs.Session.ServerName.Equals(connBuilder.DataSource)) && (cs.Session.DatabaseName.Equals(connBuilder.InitialCatalog)))
                     {
                         return ec;
