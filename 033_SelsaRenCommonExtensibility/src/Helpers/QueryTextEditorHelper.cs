@@ -65,9 +65,10 @@ namespace SelsaRen.Common.Extensibility.Helpers
       {
         IVsTextLineMarker[] markers = new IVsTextLineMarker[1];
 
-        // The buffer is reloaded before the marker is placed, so the marker positions refer to the
-        // current contents.
-        textLines.Reload(0);
+        // When the document has no unsaved edits, the buffer is reloaded before the marker is
+        // placed, so the marker positions refer to the current contents.
+        if (window.Document.Saved)
+          textLines.Reload(0);
 
         textLines.CreateLineMarker(
           (int) style
@@ -798,7 +799,7 @@ namespace SelsaRen.Common.Extensibility.Helpers
         {
           UpdateTabColorData(tabBorders, tabLabels, window, wrapper, tabColor, tabLabelColor);
 
-          if (tabBorders.Count > 0)
+          if (tabBorders.Count > 0 || tabLabels.Count > 0)
           {
             tabBorderTimew.Stop();
             tabBorderTimew.Dispose();
