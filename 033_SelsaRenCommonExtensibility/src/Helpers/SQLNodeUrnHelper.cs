@@ -39,9 +39,14 @@ namespace SelsaRen.Common.Extensibility.Helpers
             if (m_urnCache.ContainsKey(cacheKey))
             {
                 // On a cache hit temp stays null, so the block after the else does not run and the
-                // cached values are never copied onto the node.
+                // cached values are copied onto the node here.
                 urn = m_urnCache[cacheKey].Item1;
                 parentUrn = m_urnCache[cacheKey].Item2;
+                node.Urn = urn;
+                if (!String.IsNullOrEmpty(parentUrn))
+                    node.ParentUrn = parentUrn;
+                if (node.SsmsDataNode == null && !String.IsNullOrEmpty(node.Urn) && node.Owner != null)
+                    node.SsmsDataNode = node.Owner.FindSSMSNodeByUrn(node.Urn);
             }
             else
             {
