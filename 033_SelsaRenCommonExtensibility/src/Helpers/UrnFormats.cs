@@ -271,13 +271,12 @@ namespace SelsaRen.Common.Extensibility.Helpers
             "{0}\\Databases\\System Databases\\{1}\\Programmability\\Functions\\Aggregate Functions\\{2}",
         };
         /// <summary>
-        /// The second entry sits under "Views\SystemTables", while the system-database twin uses
-        /// "System Views".
+        /// The second entry sits under "Views\System Views", as does its system-database twin.
         /// </summary>
         private static readonly string[] s_viewUrnFormats = new string[4]
         {
             "{0}\\Databases\\{1}\\Views\\{2}",
-            "{0}\\Databases\\{1}\\Views\\SystemTables\\{2}",
+            "{0}\\Databases\\{1}\\Views\\System Views\\{2}",
             "{0}\\Databases\\System Databases\\{1}\\Views\\{2}",
             "{0}\\Databases\\System Databases\\{1}\\Views\\System Views\\{2}"
         };
