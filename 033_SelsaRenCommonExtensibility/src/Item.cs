@@ -227,7 +227,7 @@ namespace SelsaRen.Common.Extensibility
         /// <summary>
         /// Number of command IDs one item occupies: 3 for node context, 5 for solution context,
         /// otherwise 1. CreateMenuItemVSPackage registers this many consecutive IDs, and
-        /// CreateMenuItems makes this many extra copies for the solution context.
+        /// CreateMenuItems makes one fewer extra copies for the solution context.
         /// </summary>
         public int ItemCommandCount
         {
@@ -651,16 +651,16 @@ namespace SelsaRen.Common.Extensibility
                 if (wrapper.IDE == IDE.SSMS && wrapper.Version <= 2014)
                 {
                     // A top-level solution context item is added once for its own bar and then
-                    // once per copy, with m_solutionContexMenuIdx values 1 to 5 selecting entries
+                    // once per copy, with m_solutionContexMenuIdx values 1 to 4 selecting entries
                     // of SOLUION_CONTEXT_MENU_IDS.
                     if ((ItemType == MenuItemType.MENU_TYPE_CONTEXT_SOLUTION) && ParentItem == null)
                     {
                         CreateMenuItemAddin(dte, serviceProvider, wrapper, parent);
-                        for (int i = 0; i < ItemCommandCount; i++)
+                        for (int i = 0; i < ItemCommandCount - 1; i++)
                         {
                             Item newItem = Copy();
                             // The index starts at 1, so the copy loop uses entries 1 to 4 of
-                            // SOLUION_CONTEXT_MENU_IDS and then index 5. The original item keeps
+                            // SOLUION_CONTEXT_MENU_IDS. The original item keeps
                             // index 0.
                             newItem.m_solutionContexMenuIdx = i + 1;
                             newItem.ItemType = ItemType;
