@@ -129,7 +129,13 @@ namespace SelsaRen.Common.Extensibility
         {
             // FirstOrDefault stops at the first capture, so that key does not advance sequences
             // later in s_list.
-            return s_list.FirstOrDefault(x => x.Captures(keyValue));
+            KeySequence captured = s_list.FirstOrDefault(x => x.Captures(keyValue));
+            if (captured != null)
+            {
+                // After a capture every sequence starts over on the next key.
+                s_list.ForEach(x => x.Count = 0);
+            }
+            return captured;
         }
     }
 }
