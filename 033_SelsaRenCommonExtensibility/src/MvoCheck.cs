@@ -82,14 +82,9 @@ namespace SelsaRen.Common.Extensibility
 				MsSQLConnection connection = new MsSQLConnection(bc);
 				connection.Connect();
 
-				// Azure SQL results are cached per database under "server-database", e.g.
-				// "srv-db".
-				if (connection.IsSQLAzure)
-				{
-					key = $"{key}-{bc.DatabaseName}";
-				}
-
-				m_mvoCheck[key] = string.Empty;
+				// Success is cached per database under "server-database", e.g. "srv-db", so a
+				// server-wide entry never answers for a database not yet checked.
+				m_mvoCheck[$"{key}-{bc.DatabaseName}"] = string.Empty;
 				return true;
 			}
 			catch (SelsaRen.Common.Db.UnsupportedSqlServerException ex)
