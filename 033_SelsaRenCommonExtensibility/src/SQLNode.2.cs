@@ -436,7 +436,7 @@ namespace SelsaRen.Common.Extensibility
 
                     // When a session was passed in, it is used as given and its database name is
                     // not filled in here.
-                    if (string.IsNullOrEmpty(session.Session.DatabaseName))
+                    if (session != null && string.IsNullOrEmpty(session.Session.DatabaseName))
                     {
                         if (!string.IsNullOrEmpty(nip.Database))
                             session.Session.DatabaseName = nip.Database;
@@ -583,7 +583,7 @@ namespace SelsaRen.Common.Extensibility
                     m_parent = FromSSMSObject(pn, Session, Owner);
                     //for some reason SMO don't have valid URN for this node,
                     //but it can be changed
-                    if (m_parent.Urn == null)
+                    if (m_parent != null && m_parent.Urn == null)
                     {
                         m_parent.Urn = m_parentUrn;
                     }
