@@ -692,8 +692,8 @@ namespace SelsaRen.Common.Extensibility
                 {
                     object parent = m_owner.FindSSMSNodeByUrn(m_parentUrn);
                     m_parent = SQLNode.FromSSMSObject(parent, this.Session, this.Owner);
-                    // This throws if FromSSMSObject returned null for the URN's node.
-                    if (m_parent.Urn == null)
+                    // FromSSMSObject may return null for the URN's node; the parent then stays null.
+                    if (m_parent != null && m_parent.Urn == null)
                     {
                         m_parent.Urn = m_parentUrn;
                     }
