@@ -127,7 +127,7 @@ namespace SelsaRen.Common.Extensibility.Utils
                     }
                     else if (!stopText.EndsWith("TRANSACTION"))
                     {
-                        while (!stopEditPoint.GetText(curEditPoint2).EndsWith("TRANSACTION"))
+                        while (stopEditPoint.GreaterThan(curEditPoint2) && !stopEditPoint.GetText(curEditPoint2).EndsWith("TRANSACTION"))
                             stopEditPoint.CharRight(-1);
                     }
                 }
