@@ -257,26 +257,33 @@ namespace SelsaRen.Common.Extensibility.Utils
             // The window DC uses whole-window coordinates including the non-client area, so
             // rectangles must be given relative to the window's top-left corner.
             IntPtr hdc = NativeMethods.GetWindowDC(Handle);
-            Graphics graphics = Graphics.FromHdc(hdc);
-            SolidBrush brush1 = new SolidBrush(System.Drawing.Color.FromArgb(HighlightColor.A, HighlightColor.R, HighlightColor.G,HighlightColor.B));
-             
-            foreach (RectanglePaint rectanglePaint in m_highlightPixelsRectangles)
+            try
             {
-                if (rectanglePaint.Draw) continue;
-
-                NativeMethods.RECT r = rectanglePaint.Rectangle;
-                // Rectangles with any negative edge are skipped but still marked as drawn, so they
-                // are never tried again.
-                if (r.Left >= 0 && r.Top >= 0 && r.Right >= 0 && r.Bottom >= 0)
+                using (Graphics graphics = Graphics.FromHdc(hdc))
+                using (SolidBrush brush1 = new SolidBrush(System.Drawing.Color.FromArgb(HighlightColor.A, HighlightColor.R, HighlightColor.G,HighlightColor.B)))
                 {
-                    int width = r.Right - r.Left;
-                    int height = r.Bottom - r.Top;
-                    graphics.FillRectangle(brush1 , r.Left, r.Top, width, height);
-                }
-                rectanglePaint.Draw = true;
-            }
+             
+                    foreach (RectanglePaint rectanglePaint in m_highlightPixelsRectangles)
+                    {
+                        if (rectanglePaint.Draw) continue;
 
-            NativeMethods.ReleaseDC(Handle, hdc);
+                        NativeMethods.RECT r = rectanglePaint.Rectangle;
+                        // Rectangles with any negative edge are skipped but still marked as drawn, so they
+                        // are never tried again.
+                        if (r.Left >= 0 && r.Top >= 0 && r.Right >= 0 && r.Bottom >= 0)
+                        {
+                            int width = r.Right - r.Left;
+                            int height = r.Bottom - r.Top;
+                            graphics.FillRectangle(brush1 , r.Left, r.Top, width, height);
+                        }
+                        rectanglePaint.Draw = true;
+                    }
+                }
+            }
+            finally
+            {
+                NativeMethods.ReleaseDC(Handle, hdc);
+            }
         }
 
         private void ProcessActivateMessage(Message m)
