@@ -33,10 +33,10 @@ namespace SelsaRen.Common.Extensibility.Utils
         #region Properties
 
         /// <summary>
-        /// Static, so each new hook replaces the delegate for every instance. Storing it also keeps
+        /// Held per instance, so each hook keeps its own delegate. Storing it also keeps
         /// the delegate referenced while native code may call it.
         /// </summary>
-        protected static HookProc FilterFunc { get; set; }
+        protected HookProc FilterFunc { get; set; }
 
         protected System.IntPtr HHook
         {

@@ -30,7 +30,7 @@ namespace SelsaRen.Common.Extensibility.Utils
         {
             // Replaces the filter the base constructor set, so Install hooks MouseProc instead of
             // CoreHookProc. Must run before Install.
-            LocalWindowsHook.FilterFunc = new HookProc(this.MouseProc);
+            this.FilterFunc = new HookProc(this.MouseProc);
             m_trackMouseEvent = new TRACKMOUSEEVENT();
         }
 
