@@ -97,10 +97,10 @@ namespace SelsaRen.Common.Extensibility.Utils
             Win32Methods.POINT p = new Win32Methods.POINT();
 
             //Get X and Y from lParam
-            p.X = (short)value.ToInt32();
+            p.X = unchecked((short)value.ToInt64());
             // X is the signed low 16 bits and Y is the high bits. Example: lParam 0x00C80064 gives
             // X 100, Y 200.
-            p.Y = value.ToInt32() >> 16;
+            p.Y = unchecked((int)value.ToInt64()) >> 16;
 
             return p;
         }
