@@ -305,7 +305,7 @@ namespace SelsaRen.Common.Extensibility.Utils
         {
             string regex = string.Empty;
 
-            if (m_contextString.Contains("/StoredProcedure"))
+            if (GetContextString().Contains("/StoredProcedure"))
             {
                 regex = REGEX_STORED_PROCEDURE;
             }
@@ -439,6 +439,7 @@ namespace SelsaRen.Common.Extensibility.Utils
                     regularExpression = REGEX_USER_DEFINED_FUNCTION;
                     break;
                 case "AggregateFunction":
+                case "UserDefinedAggregate":
                 case "Aggregate":
                     regularExpression = REGEX_USER_DEFINED_AGGREGATE;
                     break;
