@@ -119,7 +119,7 @@ namespace SelsaRen.Common.Extensibility.Utils
 					var editor = window.Collection.Cast<Window>()
 						.Where(tempWindow => !tempWindow.Caption.Contains("Team Explorer") && tempWindow.Object != null)
 						.Where(tempWindow => tempWindow.Object.ToString() == "Microsoft.VisualStudio.Data.Tools.SqlEditor.UI.TabbedEditor.SqlEditorTabbedEditorPane")
-						.Where(tempWindow => tempWindow.Document != null ? tempWindow.Document.FullName == window.Document.FullName : tempWindow.Caption.Trim() == window.Caption.Trim()).Select(tempWindow => tempWindow.Object).FirstOrDefault();
+						.Where(tempWindow => tempWindow.Document != null && window.Document != null ? tempWindow.Document.FullName == window.Document.FullName : tempWindow.Caption.Trim() == window.Caption.Trim()).Select(tempWindow => tempWindow.Object).FirstOrDefault();
 					return editor;
 				}
 				else if (wrapper.Version == 10)
