@@ -84,6 +84,18 @@ namespace SelsaRen.Common.Extensibility.Utils
             return enumValue;
         }
 
+        private static object ConvertFirstParamToEnum(Type methodParam0Type, object param0)
+        {
+            object[] args = param0 as object[];
+            if (args == null)
+                return GetEnumValue(methodParam0Type, param0);
+            if (args[0] == null || args[0].GetType() == methodParam0Type)
+                return args;
+            object[] converted = (object[])args.Clone();
+            converted[0] = GetEnumValue(methodParam0Type, args[0]);
+            return converted;
+        }
+
         /// <summary>
         /// Lookup order is non-public instance, public instance, then public static. Returns null
         /// both when no field is found and when its value is null.
@@ -228,7 +240,7 @@ namespace SelsaRen.Common.Extensibility.Utils
                         // Only the first parameter is considered for enum conversion, e.g. an int
                         // 2 passed to an enum parameter becomes that enum's value 2.
                         if (enumConvertion && methodParam0Type != param0.GetType() && methodParam0Type.IsEnum)
-                            param0Converted = GetEnumValue(methodParam0Type, param0);
+                            param0Converted = ConvertFirstParamToEnum(methodParam0Type, param0);
 
                         if (param0Converted is object[])
                             mi.Invoke(null, param0Converted as object[]);
@@ -270,7 +282,7 @@ namespace SelsaRen.Common.Extensibility.Utils
                         Type methodParam0Type = mi.GetParameters()[0].ParameterType;
                         object param0Converted = param0;
                         if (enumConvertion && methodParam0Type != param0.GetType() && methodParam0Type.IsEnum)
-                            param0Converted = GetEnumValue(methodParam0Type, param0);
+                            param0Converted = ConvertFirstParamToEnum(methodParam0Type, param0);
 
                         if (param0Converted is object[])
                             mi.Invoke(obj, param0Converted as object[]);
@@ -309,7 +321,7 @@ namespace SelsaRen.Common.Extensibility.Utils
                     Type methodParam0Type = mi.GetParameters()[0].ParameterType;
                     object param0Converted = param0;
                     if (methodParam0Type != param0.GetType() && methodParam0Type.IsEnum)
-                        param0Converted = GetEnumValue(methodParam0Type, param0);
+                        param0Converted = ConvertFirstParamToEnum(methodParam0Type, param0);
 
                     if (param0Converted is object[])
                         return mi.Invoke(obj, param0Converted as object[]);
