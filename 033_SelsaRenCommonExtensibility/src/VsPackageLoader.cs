@@ -162,7 +162,7 @@ namespace SelsaRen.Common.Extensibility
                             StatusOption = vsCommandStatus.vsCommandStatusSupported | vsCommandStatus.vsCommandStatusEnabled;
                         }
                     }
-                    else if (m_wrapper.Version < 2010)
+                    else if (m_wrapper.IDE == IDE.SSMS && m_wrapper.Version < 2010)
                     {
                         StatusOption = vsCommandStatus.vsCommandStatusSupported | vsCommandStatus.vsCommandStatusEnabled;
                     }
