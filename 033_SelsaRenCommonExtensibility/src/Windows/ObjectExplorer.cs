@@ -356,7 +356,10 @@ namespace SelsaRen.Common.Extensibility.Windows
         // URN formats for needed type of object
         string[] m_systemTableKeyUrnFormats = new string[] {@"{0}\Databases\{1}\Tables\SystemTables\{2}", @"{0}\Databases\{1}\Tables\System Tables\{2}", @"{0}\Databases\System Databases\{1}\Tables\System Tables\{2}"};
 
-        private static readonly System.Threading.ManualResetEventSlim s_resetEvent = new System.Threading.ManualResetEventSlim(false);
+        private static readonly System.Threading.ManualResetEventSlim s_resetEvent = new System.Threading.ManualResetEventSlim(true);
+
+        private object m_selectionChangedSource;
+        private Delegate m_selectionChangedDelegate;
 
         /// <summary>
         /// Delegate for set node image.
@@ -584,8 +587,8 @@ namespace SelsaRen.Common.Extensibility.Windows
                 }
             }
 
-            //Reset so other threads can continue executing above code.
-            s_resetEvent.Reset();
+            //Set so other threads can continue executing above code.
+            s_resetEvent.Set();
         }
 
         /// <summary>
@@ -941,8 +944,14 @@ namespace SelsaRen.Common.Extensibility.Windows
                         // fills the session list once.
                         try
                         {
+                            if (m_selectionChangedDelegate != null)
+                            {
+                                selectionChangedEvent.RemoveEventHandler(m_selectionChangedSource, m_selectionChangedDelegate);
+                            }
                             //Subscribe to event
                             selectionChangedEvent.AddEventHandler(m_SQLServerExplorer, @delegate);
+                            m_selectionChangedSource = m_SQLServerExplorer;
+                            m_selectionChangedDelegate = @delegate;
                         }
                         catch (Exception) {}
 
@@ -1598,7 +1607,7 @@ namespace SelsaRen.Common.Extensibility.Windows
                     task.ContinueWith(antecedent =>
                     {
                         UpdateChildNodes(node);
-                    }, token);
+                    }, token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
 
                     task.Start();
                 }
