@@ -388,19 +388,11 @@ namespace SelsaRen.Common.Extensibility.Windows
 
                 Point pointInBuffer = default;
                 pointInBuffer = new Point(m_lastMousePos.X, m_lastMousePos.Y);
-                QueryTextEditorHelper.GetPointByMouseForActiveView(pointInBuffer, m_window, m_serviceProvider, m_activeView);
+                pointInBuffer = QueryTextEditorHelper.GetPointByMouseForActiveView(pointInBuffer, m_window, m_serviceProvider, m_activeView);
 
                 Point point = pointInBuffer;
-                int yLocation = 0;
-                int lineHeight = 0;
-
-                // A line height of zero would make the division below throw.
-                m_activeView.GetLineHeight(out lineHeight);
-
-                yLocation = point.X;
-
-                int x = (yLocation - 30) / 7;
-                int y = point.Y / lineHeight;
+                int x = point.X;
+                int y = point.Y;
 
                 // Negative positions above the first line are clamped to line 0.
                 if (y < 0)
@@ -977,7 +969,7 @@ namespace SelsaRen.Common.Extensibility.Windows
                 // The conversion from 0-based Point to 1-based line and offset is required by
                 // MoveToLineAndOffset.
                 startPoint.MoveToLineAndOffset(startLocation.Y + 1, startLocation.X + 1);
-                EditPoint endPoint = documentWithText.EndPoint.CreateEditPoint();
+                EditPoint endPoint = LocationToEndPoint(endLocation + new System.Drawing.Size(1, 1));
                 return startPoint.GetText(endPoint);
             }
             catch (System.Exception e)
