@@ -127,9 +127,9 @@ namespace SelsaRen.Common.Extensibility.Windows
         {
             get
             {
-                // IsVisible returns S_OK only when the frame is shown. This throws if the window
-                // was never created.
-                if (m_windowFrame.IsVisible() == VSConstants.S_OK)
+                // IsVisible returns S_OK only when the frame is shown. A window that was never
+                // created reports false.
+                if (m_windowFrame != null && m_windowFrame.IsVisible() == VSConstants.S_OK)
                 {
                     return true;
                 }
@@ -160,9 +160,9 @@ namespace SelsaRen.Common.Extensibility.Windows
             get
             {
                 // Once a listener is attached, the cached size is kept current by frame
-                // notifications, so the frame is queried only before subscription. That query
-                // requires m_windowFrame to be non-null.
-                if (m_winListener == null)
+                // notifications, so the frame is queried only before subscription. Before the
+                // frame exists, the cached size is returned.
+                if (m_winListener == null && m_windowFrame != null)
                 {
                     var guid = System.Guid.Empty;
                     var arrsets = new VSSETFRAMEPOS[1];
@@ -192,7 +192,7 @@ namespace SelsaRen.Common.Extensibility.Windows
             {
                 // Works the same way as Size: the cached position is used once the listener feeds
                 // it.
-                if (m_winListener == null)
+                if (m_winListener == null && m_windowFrame != null)
                 {
                     var guid = System.Guid.Empty;
                     var arrsets = new VSSETFRAMEPOS[1];
@@ -951,10 +951,9 @@ namespace SelsaRen.Common.Extensibility.Windows
                 PropertyInfo prop = m_windowFrame.GetType().GetProperty("ToolTip", BindingFlags.Instance | BindingFlags.Public);
                 if (prop != null && prop.CanWrite)
                 {
-                    // The setter is repeated until the read-back text matches. If the frame keeps
-                    // changing or ignores the value, this loop does not end. GetValue returning
-                    // null would throw here.
-                    while (prop.GetValue(m_windowFrame).ToString() != m_windowTooltip)
+                    // The setter is applied once when the read-back text differs; the frame may
+                    // normalize or ignore the value.
+                    if (prop.GetValue(m_windowFrame)?.ToString() != m_windowTooltip)
                     {
                         prop.SetValue(m_windowFrame, m_windowTooltip, null);
                     }
