@@ -539,7 +539,7 @@ namespace SelsaRen.Common.Extensibility
 				// resolved. Requests from elsewhere in the host return null so other resolvers can
 				// answer. If the caller's location cannot be read, the error is logged and
 				// resolving goes on.
-				if (string.Compare(Path.GetDirectoryName(Assembly.GetCallingAssembly().Location), m_extensibilityPath, StringComparison.InvariantCultureIgnoreCase) != 0)
+				if (string.Compare(Path.GetDirectoryName(args.RequestingAssembly.Location), m_extensibilityPath, StringComparison.InvariantCultureIgnoreCase) != 0)
 				{
 					return null;
 				}
