@@ -42,7 +42,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             int width = CheckBoxManualWidth;
 
             // Reset
-            CheckBoxManualWidth = (int) (width * GetDPIRatio());
+            CheckBoxManualWidth = width;
         }
 
         /// <summary>
@@ -143,8 +143,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
 
         private void m_checkBox_TextChanged(object sender, EventArgs e)
         {
-            // The current width is multiplied by the DPI ratio and truncated, e.g. 71 at a ratio
-            // of 1.25 becomes 88.
+            // The current width is assigned again, so the checkbox keeps the same size.
             CorrectCheckBoxSize();
         }
 
