@@ -72,7 +72,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             int width = CheckBoxManualWidth;
 
             // Reset
-            CheckBoxManualWidth = (int)(width * GetDPIRatio());
+            CheckBoxManualWidth = width;
         }
 
         /// <summary>
