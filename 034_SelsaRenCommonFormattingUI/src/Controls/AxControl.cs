@@ -302,13 +302,24 @@ namespace SelsaRen.Common.Formatting.UI.Controls
         [DllImport("user32.dll")]
         static extern IntPtr GetDC(IntPtr hWnd);
 
+        [DllImport("user32.dll")]
+        static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
         public static int GetDPI()
         {
             if (Environment.OSVersion.Platform != PlatformID.Win32NT)
                 using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
                     return (int)graphics.DpiX;
             // GetDC with a zero handle asks for the device context of the whole screen.
-            return GetDeviceCaps(GetDC(IntPtr.Zero));
+            IntPtr hdc = GetDC(IntPtr.Zero);
+            try
+            {
+                return GetDeviceCaps(hdc);
+            }
+            finally
+            {
+                ReleaseDC(IntPtr.Zero, hdc);
+            }
         }
 
         public static double GetDPIRatio()
