@@ -116,8 +116,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
 		{
 			get
 			{
-				// The user can type at most one character, since InitializeComponent sets
-				// MaxLength to 1.
+				// The user can type at most MaxLength characters, as set in InitializeComponent.
 				return m_editBox.Text;
 			}
 			set
@@ -210,7 +209,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
 			this.m_editBox.ForeColor = System.Drawing.Color.FromArgb(38, 38, 38);
 			this.m_editBox.Location = new System.Drawing.Point(32, 0);
 			this.m_editBox.Margin = new System.Windows.Forms.Padding(3, 0, 3, 0);
-			this.m_editBox.MaxLength = 1;
+			this.m_editBox.MaxLength = 32767;
 			this.m_editBox.Name = "m_editBox";
 			this.m_editBox.Size = new System.Drawing.Size(0, 22);
 			this.m_editBox.TabIndex = 258;
