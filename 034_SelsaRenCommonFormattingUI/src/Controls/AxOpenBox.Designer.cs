@@ -99,7 +99,7 @@ namespace SelsaRen.Common.Formatting.UI.Controls
             this.m_editBox.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(38)))), ((int)(((byte)(38)))), ((int)(((byte)(38)))));
             this.m_editBox.Location = new System.Drawing.Point(37, 0);
             this.m_editBox.Margin = new System.Windows.Forms.Padding(0, 0, 27, 0);
-            this.m_editBox.MaxLength = 1;
+            this.m_editBox.MaxLength = 32767;
             this.m_editBox.Name = "m_editBox";
             this.m_editBox.Size = new System.Drawing.Size(278, 26);
             this.m_editBox.TabIndex = 343;
