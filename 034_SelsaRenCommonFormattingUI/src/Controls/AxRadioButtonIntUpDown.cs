@@ -126,7 +126,6 @@ namespace SelsaRen.Common.Formatting.UI.Controls
                 if (m_radioButton.Checked != value)
                 {
                     m_radioButton.Checked = value;
-                    OnCheckedChanged(this, new EventArgs());
                 }
             }
         }
