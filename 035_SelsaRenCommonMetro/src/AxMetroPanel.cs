@@ -19,7 +19,7 @@ namespace SelsaRen.Common.Metro
         /// Hidden from the designer because SetColors supplies the value.
         /// </summary>
         [Browsable(false)]
-        public override Color BackColor { get; set; }
+        public override Color BackColor { get { return base.BackColor; } set { base.BackColor = value; } }
 
         /// <summary>
         /// Internal, so only this assembly can switch the panel to the dark scheme.
@@ -36,7 +36,7 @@ namespace SelsaRen.Common.Metro
         }
 
         [Browsable(false)]
-        public override Color ForeColor { get; set; }
+        public override Color ForeColor { get { return base.ForeColor; } set { base.ForeColor = value; } }
 
         private void SetColors()
         {
