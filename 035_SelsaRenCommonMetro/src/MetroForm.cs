@@ -149,7 +149,7 @@ namespace SelsaRen.Common.Metro
             {
                 Size formSize = Size;
                 // Point(int) takes x from the low word and y from the high word of lParam.
-                Point screenPoint = new Point(message.LParam.ToInt32());
+                Point screenPoint = new Point(unchecked((int)message.LParam.ToInt64()));
                 Point clientPoint = PointToClient(screenPoint);
 
                 Dictionary<uint, Rectangle> boxes = new Dictionary<uint, Rectangle>();
