@@ -23,14 +23,19 @@ namespace SelsaRen.Common.MsSQL.Db
         private string AzureInteractiveOptionsFileName => m_azureInteractiveOptionsFileName ??= Path.Combine(ProductInfo.Instance.ApplicationAppDataFolder, "AzureInteractiveOptions.xml");
 
         /// <summary>
-        /// A client whose ServerName is already present is not added; the existing entry stays
-        /// unchanged, and the whole list is still rewritten to the file.
+        /// A client whose ServerName is already present replaces the existing entry, and the
+        /// whole list is rewritten to the file.
         /// </summary>
         public void AddOrUpdate(AzureInteractiveClient azureInteractiveClient)
         {
-            if (FindAzureOptionsByServerName(azureInteractiveClient.ServerName) == null)
+            int index = FindIndex(p => p.ServerName == azureInteractiveClient.ServerName);
+            if (index < 0)
             {
                 Add(azureInteractiveClient);
+            }
+            else
+            {
+                this[index] = azureInteractiveClient;
             }
 
             // The writer is opened before the try, so failing to open the file is not caught here;

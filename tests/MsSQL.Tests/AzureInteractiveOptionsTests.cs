@@ -26,9 +26,9 @@ namespace MsSQL.Tests
 
                 Assert.Single(loaded);
                 AzureInteractiveClient client = loaded.FindAzureOptionsByServerName("srv1");
-                Assert.Equal("client-1", client.ClientId);
-                Assert.Equal("http://localhost", client.RedirectUrl);
-                Assert.False(client.UseProvider);
+                Assert.Equal("client-2", client.ClientId);
+                Assert.Equal("", client.RedirectUrl);
+                Assert.True(client.UseProvider);
                 Assert.Null(loaded.FindAzureOptionsByServerName("srv2"));
             }
             finally
