@@ -220,7 +220,18 @@ namespace SelsaRen.Common.MsSQL.UI.Controls
 		/// </summary>
 		internal MsSQLConnectionInfo SelectedServer
 		{
-			get { return cmbServers.SelectedItem as MsSQLConnectionInfo; }
+			get
+			{
+				string selectedName = GetServerName();
+				foreach (MsSQLConnectionInfo storedConnection in MsSQLStoredConnections.Instance)
+				{
+					if (storedConnection.ConnectionName == selectedName)
+					{
+						return storedConnection;
+					}
+				}
+				return null;
+			}
 		}
 		/// <summary>
 		/// Gets or sets whether the server field and the browse button are enabled.
@@ -531,10 +542,13 @@ namespace SelsaRen.Common.MsSQL.UI.Controls
 			}
 			if (IsSelectedAuthentication(AuthenticationType.SqlServer) || IsSelectedAuthentication(AuthenticationType.ADPassword) || IsSelectedAuthentication(AuthenticationType.ADInteractive))
 			{
-				if (!silentMode && string.IsNullOrEmpty(Session.Login))
+				if (string.IsNullOrEmpty(Session.Login))
 				{
-					MetroMessage.Warning(this, GuiStrings.InputUserName, MessageBoxButtons.OK);
-					edtUser.Focus();
+					if (!silentMode)
+					{
+						MetroMessage.Warning(this, GuiStrings.InputUserName, MessageBoxButtons.OK);
+						edtUser.Focus();
+					}
 					return false;
 				}
 				if (!IsSelectedAuthentication(AuthenticationType.ADInteractive) && string.IsNullOrEmpty(Session.Password))
@@ -812,6 +826,7 @@ namespace SelsaRen.Common.MsSQL.UI.Controls
 			var popup = sender as IPopupControl;
 			var window = popup.PopupWindow as PopupListBoxForm;
 
+			window.ListBox.MouseClick -= ListBox_MouseClick;
 			window.ListBox.MouseClick += ListBox_MouseClick;
 		}
 		/// <exclude />
