@@ -149,11 +149,13 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 						minValue = double.MaxValue;
 					}
 
+					bool hasMinValue = false;
 					foreach (SimpleDataRow row in aggregateData)
 					{
-						if (TypeHelper.CompareValues(minSumType, minValue, row[m_columnIndex]) > 0)
+						if (!hasMinValue || TypeHelper.CompareValues(minSumType, minValue, row[m_columnIndex]) > 0)
 						{
 							minValue = row[m_columnIndex];
+							hasMinValue = true;
 						}
 					}
 					return minValue;
