@@ -51,23 +51,23 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -shortValue;
                     return Math.Abs(shortValue);
                 case ColumnType.IntColumn:
-                    short intValue = TypeHelper.GetShortValue(operandType, operandValue);
+                    int intValue = Convert.ToInt32(operandValue, CultureInfo.InvariantCulture);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -intValue;
                     return Math.Abs(intValue);
                 case ColumnType.LongColumn:
-                    short longValue = TypeHelper.GetShortValue(operandType, operandValue);
+                    long longValue = Convert.ToInt64(operandValue, CultureInfo.InvariantCulture);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -longValue;
                     return Math.Abs(longValue);
                 case ColumnType.DecimalColumn:
-                    short decimalValue = TypeHelper.GetShortValue(operandType, operandValue);
+                    decimal decimalValue = Convert.ToDecimal(operandValue, CultureInfo.InvariantCulture);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -decimalValue;
                     return Math.Abs(decimalValue);
                 case ColumnType.FloatColumn:
-                    short singleValue = TypeHelper.GetShortValue(operandType, operandValue);
+                    float singleValue = Convert.ToSingle(operandValue, CultureInfo.InvariantCulture);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -singleValue;
                     return Math.Abs(singleValue);
                 case ColumnType.DoubleColumn:
-                    short doubleValue = TypeHelper.GetShortValue(operandType, operandValue);
+                    double doubleValue = Convert.ToDouble(operandValue, CultureInfo.InvariantCulture);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -doubleValue;
                     return Math.Abs(doubleValue);
                 // Non-numeric values such as strings or bools end up here.
