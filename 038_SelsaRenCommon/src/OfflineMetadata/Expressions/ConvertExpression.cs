@@ -64,8 +64,7 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
                     if (val <= 1)
                         return val > 0;
 
-                    val++;
-                    return ((val & 1) == 1);
+                    return true;
                 }
             }
             else if (sourceOperandType == ColumnType.BoolColumn)
