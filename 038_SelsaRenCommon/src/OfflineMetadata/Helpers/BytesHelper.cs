@@ -165,10 +165,10 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
 
         public static byte[] Shl(byte[] x)
         {
-            // x must be non-null and non-empty, because x[0] is read unconditionally.
+            // x must be non-null and non-empty, because x[x.Length - 1] is read unconditionally.
             int newLength = x.Length;
 
-            if ((x[0] & 0x80) > 0)
+            if ((x[x.Length - 1] & 0x80) > 0)
             {
                 newLength++;
             }
