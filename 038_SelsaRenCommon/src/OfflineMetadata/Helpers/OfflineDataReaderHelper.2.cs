@@ -50,9 +50,9 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
                     int idx = 0;
                     foreach (IField field in row)
                     {
-                        // Values are stored as the field returns them, without the SQL-type
-                        // unwrapping done by GetValue(object).
-                        newRow[idx] = field.GetValue();
+                        // Values are unwrapped from their SQL types, with nulls as DBNull and
+                        // blobs read from their streams.
+                        newRow[idx] = GetValue(field);
                         idx++;
                     }
                     offlineTable.Rows.Add(newRow);
@@ -333,14 +333,23 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
         #region Private Methods
 
         /// <summary>
-        /// Reads from the start of the stream whatever its position; a single Read call is trusted
-        /// to fill the whole buffer.
+        /// Reads from the start of the stream whatever its position; Read is called until the
+        /// buffer is full or the stream ends.
         /// </summary>
         private static byte[] ReadBytes(Stream stream)
         {
             byte[] bytes = new byte[stream.Length];
             stream.Seek(0, SeekOrigin.Begin);
-            stream.Read(bytes, 0, (int)stream.Length);
+            int offset = 0;
+            while (offset < bytes.Length)
+            {
+                int read = stream.Read(bytes, offset, bytes.Length - offset);
+                if (read <= 0)
+                {
+                    break;
+                }
+                offset += read;
+            }
             return bytes;
         }
 
