@@ -38,9 +38,9 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
                     int column = 0;
                     foreach (IField field in row)
                     {
-                        // The raw field value is stored as is, without the DBNull and SqlTypes
+                        // The field value is stored after the DBNull, blob and SqlTypes
                         // unwrapping that GetValue(IField) does.
-                        dataRow[column] = field.GetValue ();
+                        dataRow[column] = GetValue(field);
                         column++;
                     }
 
@@ -362,11 +362,18 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
 
         private static byte[] ReadBytes(Stream stream)
         {
-            // A single Read call over stream.Length bytes, starting from the stream's beginning;
+            // Reads up to stream.Length bytes, starting from the stream's beginning;
             // the stream must be seekable and report its length.
             byte[] bytes = new byte[stream.Length];
             stream.Seek(0, SeekOrigin.Begin);
-            stream.Read(bytes, 0, (int)stream.Length);
+            int offset = 0;
+            while (offset < bytes.Length)
+            {
+                int read = stream.Read(bytes, offset, bytes.Length - offset);
+                if (read <= 0)
+                    break;
+                offset += read;
+            }
             return bytes;
         }
     }
