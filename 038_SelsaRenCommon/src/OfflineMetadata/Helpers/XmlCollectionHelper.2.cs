@@ -754,7 +754,7 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
                         string baseName = GetBaseName(xmlComponentId, row);
                         if (!String.IsNullOrEmpty(baseName))
                         {
-                            xmlWriter.WriteStartElement("element", DEFAULT_URI);
+                            xmlWriter.WriteStartElement(kind2 == ATTRIBUTE ? "attribute" : kind2 == ATTRIBUTE_GROUP ? "attributeGroup" : "element", DEFAULT_URI);
                             xmlWriter.WriteAttributeString("ref", baseName);
                             WritePlacementAttribute(xmlWriter, kind2, item);
                             xmlWriter.WriteEndElement();
