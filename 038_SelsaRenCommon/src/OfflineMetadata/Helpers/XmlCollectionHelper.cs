@@ -1158,9 +1158,15 @@ namespace SelsaRen.Common.OfflineMetadata.Helpers
                         
                         if (!string.IsNullOrEmpty(baseName))
                         {
-                            xmlWriter.WriteStartElement("element", DEFAULT_URI);
+                            string refElement = placedKind == ATTRIBUTE ? "attribute"
+                                : placedKind == ATTRIBUTE_GROUP ? "attributeGroup"
+                                : placedKind == MODEL_GROUP ? "group" : "element";
+                            xmlWriter.WriteStartElement(refElement, DEFAULT_URI);
                             xmlWriter.WriteAttributeString("ref", baseName);
-                            WritePlacementAttribute(xmlWriter, placedKind, placementRow);
+                            if (placedKind != ATTRIBUTE_GROUP)
+                            {
+                                WritePlacementAttribute(xmlWriter, placedKind, placementRow);
+                            }
                             xmlWriter.WriteEndElement();
                         }
                     }
