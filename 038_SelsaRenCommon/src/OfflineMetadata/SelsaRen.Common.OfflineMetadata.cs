@@ -230,19 +230,19 @@ namespace SelsaRen.Common.OfflineMetadata {
 						byte[] sourceSid = new byte[]{1, 3, 0, 0, 0, 0, 0, 9, 2, 0, 0, 0};
 						byte[] sidBuffer = new byte[20];
 						sourceSid.CopyTo(sidBuffer, 0);
-						// Here the buffer is 20 bytes, so the thumbprint may be at most 8 bytes.
-						// The string_sid code below also reads indexes 0 to 7, so exactly 8 bytes
+						// Here the buffer is 20 bytes, so only the first 8 thumbprint bytes are copied.
+						// The string_sid code below also reads indexes 0 to 7, so at least 8 bytes
 						// are required.
-						thumbprint.CopyTo(sidBuffer, 12);
+						Array.Copy(thumbprint, 0, sidBuffer, 12, 8);
 						row["sid"] = sidBuffer;
 
 						// Each group takes four thumbprint bytes in reverse order, reads them as
 						// hex and prints the result as a decimal number. For example, bytes
 						// 0x10,0x20,0x30,0x40 give "40302010", which prints as 1076895760. Parsing
 						// into long keeps values above int.MaxValue positive.
-						string strSidPart1 = string.Format(CultureInfo.InvariantCulture, "{0:X}{1:X}{2:X}{3:X}", thumbprint[3],
+						string strSidPart1 = string.Format(CultureInfo.InvariantCulture, "{0:X2}{1:X2}{2:X2}{3:X2}", thumbprint[3],
 							thumbprint[2], thumbprint[1], thumbprint[0]);
-						string strSidPart2 = string.Format(CultureInfo.InvariantCulture, "{0:X}{1:X}{2:X}{3:X}", thumbprint[7],
+						string strSidPart2 = string.Format(CultureInfo.InvariantCulture, "{0:X2}{1:X2}{2:X2}{3:X2}", thumbprint[7],
 							thumbprint[6], thumbprint[5], thumbprint[4]);
 						row["string_sid"] = string.Format(CultureInfo.InvariantCulture, "S-1-9-2-{0}-{1}",
 							long.Parse(strSidPart1, NumberStyles.HexNumber, CultureInfo.InvariantCulture),
