@@ -1141,7 +1141,8 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
 			"yyyy-MM-dd hh:mm:ss tt",  "yyyy-M-d hh:mm:ss tt",
 			"MMMM-dd-yy hh:mm:ss tt",  "MMMM d, yyyy hh:mm:ss tt",
 			"MMMM dd, yyyy hh:mm:ss tt", "yyyy.MM.dd hh:mm:ss tt",
-			"yyyy.M.d hh:mm:ss tt",      "MMM dd yyyy hh:mmtt"};
+			"yyyy.M.d hh:mm:ss tt",      "MMM dd yyyy hh:mmtt",
+			"MMM d yyyy h:mmtt"};
 			object update = reader["Updated"];
 			DateTime updated;
 			object averageKeyLength = reader["Average Key Length"];
