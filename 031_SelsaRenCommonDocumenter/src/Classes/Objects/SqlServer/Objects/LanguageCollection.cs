@@ -160,9 +160,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
             {
                 StringBuilder row = new StringBuilder();
                 row.Append("<TR>\n");
-                // The link target in this list is a fixed name, unlike the alias-based links that
-                // Document writes.
-                row.Append(HtmlHelper.TableCell(HtmlHelper.MakeHref("asdf.htm", l.Name)));
+                // The link uses the same alias-based file name that Language.Document writes.
+                row.Append(HtmlHelper.TableCell(HtmlHelper.MakeHref(l.Alias + ".htm", l.Name)));
                 row.Append("</TR>\n");
 
                 strContent.Append(row);
