@@ -274,9 +274,9 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.SqlServer.Objects
                 {
                     StringBuilder content1 = new StringBuilder();
                     content1.Append("<TR>\n");
-                    // The link is relative, the bare name plus ".htm". It matches the file name
+                    // The link is relative, the encoded name plus ".htm". It matches the file name
                     // given in Credential.Document when both pages sit in the same folder.
-                    content1.Append(HtmlHelper.TableCell(HtmlHelper.MakeHref(item.Name + ".htm", item.Name)));
+                    content1.Append(HtmlHelper.TableCell(HtmlHelper.MakeHref(DocFiles.EncodeFileName(item.Name) + ".htm", item.Name)));
                     content1.Append("</TR>\n");
 
                     credentialsString.Append(content1);
