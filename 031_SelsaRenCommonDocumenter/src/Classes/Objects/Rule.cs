@@ -636,6 +636,8 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
                                         column.Name = "@Return";
                                     column.Length = Convert.ToUInt32(row["length"], CultureInfo.InvariantCulture);
                                     column.Type = row["tname"].ToString();
+                                    if (String.Compare(column.Type, "nchar", StringComparison.OrdinalIgnoreCase) == 0 || String.Compare(column.Type, "nvarchar", StringComparison.OrdinalIgnoreCase) == 0)
+                                        column.Length /= 2;
                                 }
                                 catch (Exception ex)
                                 {
