@@ -130,9 +130,16 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
 
             IAgent agent = null;
 
-            // The user domain is always "sharepoint". The Domain attribute in the project is not
-            // read.
-            agent = AgentFactory.Construct(new AgentConfiguration() { Uri = pathToServer, WindowsCredential = { AuthMethod = AuthMethod.DefaultCredential, UserDomain = "sharepoint", UserName = userName, UserPassword = password } });
+            // The user domain is "sharepoint" unless the user name holds one ("DOMAIN\user"). The
+            // Domain attribute in the project is not read.
+            string userDomain = "sharepoint";
+            int domainSeparator = userName?.IndexOf('\\') ?? -1;
+            if (domainSeparator >= 0)
+            {
+                userDomain = userName.Substring(0, domainSeparator);
+                userName = userName.Substring(domainSeparator + 1);
+            }
+            agent = AgentFactory.Construct(new AgentConfiguration() { Uri = pathToServer, WindowsCredential = { AuthMethod = AuthMethod.DefaultCredential, UserDomain = userDomain, UserName = userName, UserPassword = password } });
 
             // Reads the root catalog once, so a connection or login failure is raised before the
             // folder lookup.
