@@ -30,7 +30,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems
             {
                 return;
             }
-            ReportingItem.Document(files, docOptions, statusReporting, parentNode, index);
+            ReportingItem?.Document(files, docOptions, statusReporting, parentNode, index);
         }
 
         /// <inheritdoc />
