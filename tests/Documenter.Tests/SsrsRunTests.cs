@@ -87,6 +87,25 @@ namespace Documenter.Tests
 		}
 
 		[Fact]
+		public void AProjectDocumentsEachFileItListsAlsoWithDotsOrASharedName()
+		{
+			File.WriteAllText(Path.Combine(m_folder, "Stock.Daily.rdl"), string.Format(Rdl, "Stock", "Quantity"));
+			File.WriteAllText(Path.Combine(m_folder, "Sales.rdl"), string.Format(Rdl, "Sales", "Amount"));
+			File.WriteAllText(Path.Combine(m_folder, "Sales.rds"), "<?xml version=\"1.0\" encoding=\"utf-8\"?><RptDataSource Name=\"Sales\"><ConnectionProperties>" +
+				"<Extension>SQL</Extension><ConnectString>Data Source=.;Initial Catalog=Sales</ConnectString></ConnectionProperties></RptDataSource>");
+			File.WriteAllText(Path.Combine(m_folder, "Reports.rptproj"), "<Project><DataSources><ProjectItem><Name>Sales.rds</Name></ProjectItem></DataSources>" +
+				"<Reports><ProjectItem><Name>Sales.rdl</Name></ProjectItem><ProjectItem><Name>Stock.Daily.rdl</Name></ProjectItem></Reports></Project>");
+
+			int code = HtmlRunTests.Start(out string output, string.Format("\"/rsff:{0}\" /rsd:Default /ot:Html /on:Reports \"/od:{1}\"",
+				Path.Combine(m_folder, "Reports.rptproj"), Path.Combine(m_folder, "out")));
+			Assert.True(code == 0, output);
+			string root = Path.Combine(m_folder, "out", "Reports");
+			Assert.Contains("Stock by warehouse", Entry(root, "apexdoc.hhc", "Stock.Daily.rdl"));
+			Assert.Contains("Sales by warehouse", Entry(root, "apexdoc.hhc", "Sales.rdl"));
+			Assert.Contains("Initial Catalog=Sales", Entry(root, "apexdoc.hhc", "Sales.rds"));
+		}
+
+		[Fact]
 		public void TheMarkdownRunConvertsTheReportsPages()
 		{
 			string root = Run("Markdown");
