@@ -56,11 +56,10 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.TableauServer
         public string Description => Metadata.Description;
 
         /// <summary>
-        /// The key uses the segment "Schedules", while data sources build their keys from the
-        /// segment "Projects" and a project name; GetObjectPageName receives this string, so
-        /// changing it may change which page name a project gets.
+        /// The key uses the segment "Projects", as data sources build their keys from it and a
+        /// project name, so a schedule of the same name keeps its own key and page.
         /// </summary>
-        public override string DictKey => $"{Site.Name}.Schedules.{Name}";
+        public override string DictKey => $"{Site.Name}.Projects.{Name}";
 
         public override TableauObjectType ObjectType => TableauObjectType.Project;
 
