@@ -144,10 +144,13 @@ namespace SelsaRen.Common.Documenter.Classes
 			{
 				case LoadingPartSelectionObject.All:
 				case LoadingPartSelectionObject.Object:
-					// The collection is replaced here, so the per-instance reset done at the top
-					// of the method for Object loading does not survive; only servers named in
-					// this node end up present.
-					m_srvSelectedTemplateColl = new Dictionary<string, ObjectSelection>();
+					// The collection is replaced only for a full load, so the per-instance reset done
+					// at the top of the method for Object loading stands and other types and servers
+					// are kept.
+					if (loading == LoadingPartSelectionObject.All)
+					{
+						m_srvSelectedTemplateColl = new Dictionary<string, ObjectSelection>();
+					}
 					XmlNodeList selectNodes = node.SelectNodes("SqlServer");
 					if (selectNodes == null) break;
 					enumerator = selectNodes.GetEnumerator();
