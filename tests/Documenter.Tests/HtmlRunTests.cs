@@ -260,5 +260,13 @@ namespace Documenter.Tests
 			Assert.Equal((int) ReturnValues.GENERAL_ERROR, Run(out string output, "Chm"));
 			Assert.Contains("Prereq file hha.dll not found", output);
 		}
+
+		[Fact]
+		public void AWordRunThatWritesNoDocumentEndsWithAnErrorCode()
+		{
+			// Word 97 documents are refused here (no served package writes them)
+			Assert.Equal((int) ReturnValues.GENERAL_ERROR, Run(out string output, "Doc"));
+			Assert.False(File.Exists(Path.Combine(m_folder, "out", "Sales.doc")), output);
+		}
 	}
 }
