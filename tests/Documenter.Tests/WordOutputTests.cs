@@ -42,6 +42,14 @@ namespace Documenter.Tests
 			var table = new Sql2005Table { Formater = scripting.FormatProvider, Name = "Invoices", SchemaName = "dbo", Id = 201 };
 			table.AddColumn(new Sql2005Column { Formater = scripting.FormatProvider, Name = "InvoiceTotal", ColumnId = 1, NativeTypeName = "decimal", Precision = 18, Scale = 2 });
 			scripting.Tables.Add(table.Id, table);
+			// a rule whose definition has a comment line before its AS
+			var rule = (Sql2005Rule) Activator.CreateInstance(typeof(Sql2005Rule), true);
+			rule.Formater = scripting.FormatProvider;
+			rule.Name = "PositiveAmount";
+			rule.SchemaName = "dbo";
+			rule.Id = 301;
+			rule.Bodies.Add(0, new SqlBody { Body = "CREATE RULE dbo.PositiveAmount -- amounts above zero\nAS @amount > 0" });
+			scripting.Rules.Add(rule.Id, rule);
 			using (Stream stream = File.Create(m_snapshot))
 				scripting.CreateSnapshot2(stream);
 
@@ -54,6 +62,8 @@ namespace Documenter.Tests
 			DataSourceManager.Instance.AddDataSource(m_source);
 			project.Options.DbObjectTypeSelection.IsAnalyzableType[ObjectType.Table] = true;
 			project.Options.DbObjectTypeSelection.IsSelectAllType[ObjectType.Table] = true;
+			project.Options.DbObjectTypeSelection.IsAnalyzableType[ObjectType.Rule] = true;
+			project.Options.DbObjectTypeSelection.IsSelectAllType[ObjectType.Rule] = true;
 			project.ExportFiltersFlag = false;
 			project.Save(m_projectFile);
 			project.ExportFiltersFlag = true;
@@ -100,6 +110,20 @@ namespace Documenter.Tests
 					Assert.Contains("Invoices", page);
 					Assert.Contains("InvoiceTotal", page);
 				}
+			}
+		}
+
+		[Fact]
+		public void ARulesExpressionAfterACommentLineIsDocumented()
+		{
+			Document().SaveAsDocX();
+
+			using (WordprocessingDocument document = WordprocessingDocument.Open(m_outputFile, false))
+			{
+				MainDocumentPart main = document.MainDocumentPart;
+				W.AltChunk chunk = Assert.Single(main.Document.Body.Elements<W.AltChunk>());
+				using (var reader = new StreamReader(main.GetPartById(chunk.Id).GetStream()))
+					Assert.Contains("<td class=\"Table\">@amount &gt; 0</td>", reader.ReadToEnd());
 			}
 		}
 
