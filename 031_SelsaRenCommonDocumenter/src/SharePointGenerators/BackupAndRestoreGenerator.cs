@@ -186,7 +186,7 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
                 // A null string value leaves its cell empty or fails, depending on Write.
                 AddPropertyRow(generator, SharePointStrings.BACKUP_THREADS, FarmHelper.FarmMetadata.BackupRestoreConfigurationSettings.BackupThreads.ToString());
                 AddPropertyRow(generator, SharePointStrings.RESTORE_THREADS, FarmHelper.FarmMetadata.BackupRestoreConfigurationSettings.RestoreThreads.ToString());
-                AddPropertyRow(generator, SharePointStrings.DAYS_TO_KEEP, FarmHelper.FarmMetadata.BackupRestoreConfigurationSettings.PreviousBackupLocation);
+                AddPropertyRow(generator, SharePointStrings.PATH, FarmHelper.FarmMetadata.BackupRestoreConfigurationSettings.PreviousBackupLocation);
 
                 generator.EndTable();
             }
