@@ -150,6 +150,8 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
                 generator.InsertHyperlink(attachedAnnotation);
                 generator.EndRow();
             }
+
+            generator.EndTable();
         }
 
         private void GenerateExecutablesTable(DocumentGenerator generator)
@@ -614,6 +616,8 @@ namespace SelsaRen.Common.Documenter.SsisGenerators
                     }
                 }
             }
+
+            generator.EndTable();
         }
 
 
