@@ -136,8 +136,8 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 return;
             }
             
-            // The table is never explicitly ended here; the blank line only separates it from the
-            // next table's heading.
+            // The table is ended here; the blank line separates it from the next table's heading.
+            generator.EndTable();
             generator.WriteLine(" ");
         }
 
