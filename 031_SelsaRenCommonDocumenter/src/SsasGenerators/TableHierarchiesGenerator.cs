@@ -103,7 +103,8 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 
                 generator.EndRow();
             }
-            // The blank line closes the overview table before the detail sections begin.
+            // The overview table is closed before the detail sections begin.
+            generator.EndTable();
             generator.WriteLine(" ");
 
             //Hierarchies generation
