@@ -310,7 +310,8 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 
                 generator.EndRow();
             }
-            // Ends the table with a blank line before the query section.
+            // Ends the table, then a blank line before the query section.
+            generator.EndTable();
             generator.WriteLine(" ");
         }
 
