@@ -114,6 +114,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 				generator.EndRow();
 			}
 			
+			generator.EndTable();
 			generator.WriteLine(" ");
 
 			// One generator is reused for every column, with SetColumn switching it to each column
