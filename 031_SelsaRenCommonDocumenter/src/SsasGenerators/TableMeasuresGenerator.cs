@@ -90,6 +90,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 generator.EndRow();
             }
 
+            generator.EndTable();
             generator.WriteLine(" ");
 
             // One generator serves all measures; SetMeasure replaces its measure before each
