@@ -83,6 +83,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 generator.EndRow();
             }
 
+            generator.EndTable();
             //created paragraph after table
             generator.WriteLine(" ");
 
