@@ -75,6 +75,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 generator.EndRow();
             }
 
+            generator.EndTable();
             generator.WriteLine(" ");
 
             // One generator instance is reused, so SetConnection must be called before each
