@@ -78,6 +78,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.InsertHyperlink(report.Definition.Description);
                 generator.EndRow();
             }
+            generator.EndTable();
             generator.WriteLine(" ");
         }
     }
