@@ -99,6 +99,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.InsertHyperlink(parameter.HasDefaultValue.ToString());
                 generator.EndRow();
             }
+            generator.EndTable();
             generator.WriteLine(" ");
         }
     }
