@@ -89,6 +89,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
 
                 generator.EndRow();
             }
+            generator.EndTable();
             generator.WriteLine(" ");
         }
         #endregion
