@@ -146,6 +146,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.EndRow();
             }
 
+            generator.EndTable();
             //Write extra white space at the end of the table
             generator.WriteLine(" ");
         }
