@@ -89,6 +89,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.InsertHyperlink(item.Definition.DataSet.Query.DataSourceName);
                 generator.EndRow();
             }
+            generator.EndTable();
             generator.WriteLine(" ");
         }
     }
