@@ -155,6 +155,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.EndRow();
             }
 
+            generator.EndTable();
             generator.WriteLine(" ");
         }
 
@@ -201,6 +202,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.EndRow();
             }
 
+            generator.EndTable();
             generator.WriteLine(" ");
         }
 
