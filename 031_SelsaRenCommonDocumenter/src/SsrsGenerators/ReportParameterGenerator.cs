@@ -139,6 +139,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.InsertHyperlink(item);
                 generator.EndRow();
             }
+            generator.EndTable();
             generator.WriteLine(" ");
         }
 
