@@ -292,6 +292,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.EndRow();
             }
 
+            generator.EndTable();
             generator.WriteLine(" ");
         }
 
