@@ -100,6 +100,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.InsertHyperlink(item.TypeName);
                 generator.EndRow();
             }
+            generator.EndTable();
             generator.WriteLine(" ");
         }
 
@@ -147,6 +148,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.InsertHyperlink(item.ReadOnly.ToString());
                 generator.EndRow();
             }
+            generator.EndTable();
             generator.WriteLine(" ");
         }
 
