@@ -29,7 +29,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.SetStyle(StyleTypes.Header);
             // The item name is concatenated into the HTML string as is, with no escaping, so any
             // markup characters in the name are parsed as HTML by InsertHtml.
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             // Each section keeps the same order: secondary header style, heading text,
             // GeneratePropertiesStructure, then its rows. The rows are written after the structure
