@@ -25,7 +25,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.SetStyle(StyleTypes.Header);
             // The line's name becomes the entry heading. A null name concatenates as an empty
             // string, so the heading is still written.
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             // The style is set before the title text so that the heading picks it up. Each of the
             // four sections repeats this pattern: style, title, properties structure, then rows.
@@ -140,7 +140,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         {
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.Write("Background image");
