@@ -20,7 +20,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // line at the end does the same for what follows.
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.Write("Background image");
