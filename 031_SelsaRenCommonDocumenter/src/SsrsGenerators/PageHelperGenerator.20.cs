@@ -24,7 +24,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.SetStyle(StyleTypes.Header);
             // The item name is concatenated straight into the HTML heading. Any markup characters
             // in the name become part of the inserted HTML.
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             //Background image
             generator.SetStyle(StyleTypes.SecondaryHeader);
@@ -151,7 +151,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.SetStyle(StyleTypes.Header);
             // Same heading as the Matrix2008 overload, with the name placed directly into the
             // HTML.
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             //Background image
             generator.SetStyle(StyleTypes.SecondaryHeader);
