@@ -28,7 +28,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.SetStyle(StyleTypes.Header);
             // The item name is joined straight into the HTML snippet. That makes it the heading
             // that separates one rectangle from the next in the output.
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             //  Background image
             generator.SetStyle(StyleTypes.SecondaryHeader);
@@ -127,7 +127,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
 
             //  Item name
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             //  Background image
             generator.SetStyle(StyleTypes.SecondaryHeader);
@@ -215,7 +215,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
 
             //  Item name
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             // CheckNullForProperties fills every flag in one call. In this method only
             // imageNotNull and styleNotNull decide whether a section is written.
