@@ -20,7 +20,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // wrote.
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
             ///BackgroundImage
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.Write("Background image");
@@ -149,7 +149,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // wrote.
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
             ///Background image
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.Write("Background image");
