@@ -15,7 +15,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // The blank line separates this item's section from whatever was written before it.
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.Write("Background image");
@@ -173,7 +173,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // The blank line separates this item's section from whatever was written before it.
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             // The newer schema can leave whole groups out, so each flag marks whether a group is
             // present. Every read of an optional group below is guarded by its flag, so a new row
