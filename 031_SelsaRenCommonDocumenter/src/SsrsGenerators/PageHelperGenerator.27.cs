@@ -26,7 +26,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // line at the end separates it from the next item.
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>"+i.Name+"<h6>");
+            generator.InsertHtml("<h6>"+i.Name+"</h6>");
             /*Background image*/
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.Write("Background image");
@@ -103,7 +103,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         {
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
             /*Background image*/
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.Write("Background image");
