@@ -35,7 +35,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // The header style has to be set before the item name is inserted, or the name takes
             // the style of the previous item's last table.
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
             // Each section follows the same three steps: set the secondary header style, write the
             // caption, then open a fresh properties table. The rows that follow go into that
             // table, so the caption must come before GeneratePropertiesStructure.
@@ -141,7 +141,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         {
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
             // The flags are computed once, before anything is written. Every later guard reads
             // only these flags, so a part the check does not cover is dereferenced without a
             // guard.
