@@ -36,7 +36,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.SetStyle(StyleTypes.Header);
             // The chart name is HTML-encoded so that characters such as < or & in it appear as
             // text in the heading instead of being read as markup by InsertHtml.
-            generator.InsertHtml("<h6>" + WebUtility.HtmlEncode(i.Name) + "<h6>"); 
+            generator.InsertHtml("<h6>" + WebUtility.HtmlEncode(i.Name) + "</h6>"); 
 
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.Write("Background image");
