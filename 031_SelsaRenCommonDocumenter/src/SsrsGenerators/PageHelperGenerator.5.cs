@@ -24,7 +24,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // before it.
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
             // Each section follows the same order: secondary-header style, then the title, then
             // GeneratePropertiesStructure. The rows that follow land in the structure just
             // created, so every group of rows must come after its own GeneratePropertiesStructure
@@ -137,7 +137,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // Same blank separator as in the older overload, placed before the heading.
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
             // Same section order as above: style, title, then GeneratePropertiesStructure before
             // that section's rows.
             generator.SetStyle(StyleTypes.SecondaryHeader);
