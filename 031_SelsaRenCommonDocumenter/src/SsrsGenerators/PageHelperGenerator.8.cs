@@ -28,7 +28,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // The style is set before the title is inserted so the title takes the header style
             // rather than the previous table's.
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + (i).Name + "<h6>");
+            generator.InsertHtml("<h6>" + (i).Name + "</h6>");
             // Each section follows the same pattern: set the secondary header style, write the
             // section name, open a properties table, then add its rows. Switching the style back
             // before each name matters because the previous section ended inside a table.
