@@ -163,7 +163,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.SetStyle(StyleTypes.Header);
             // The name is concatenated into HTML without encoding, so markup characters in a name
             // reach the document as is.
-            generator.InsertHtml("<h6>" + m_dataSource.Name + "<h6>");
+            generator.InsertHtml("<h6>" + m_dataSource.Name + "</h6>");
 
             // The properties come after the header, so the table sits under this data source's
             // heading.
