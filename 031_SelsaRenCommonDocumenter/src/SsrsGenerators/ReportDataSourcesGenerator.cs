@@ -33,7 +33,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             //Generate header
             generator.SetStyle(StyleTypes.Header);
             // This h5 sits one level above the h6 used for each data source subsection.
-            generator.InsertHtml("<h5>Data sources<h5>");
+            generator.InsertHtml("<h5>Data sources</h5>");
 
             //Generate secondary header
             generator.SetStyle(StyleTypes.SecondaryHeader);
