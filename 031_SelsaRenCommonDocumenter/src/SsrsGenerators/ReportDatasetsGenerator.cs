@@ -43,7 +43,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         void GenerateProperties(DocumentGenerator generator)
         {
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h5>Datasets<h5>");
+            generator.InsertHtml("<h5>Datasets</h5>");
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.WriteLine("Datasets");
 
