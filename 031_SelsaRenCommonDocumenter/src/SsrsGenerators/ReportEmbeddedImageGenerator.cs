@@ -216,7 +216,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             //Generate header
             generator.SetStyle(StyleTypes.Header);
             // The name goes into the HTML without encoding.
-            generator.InsertHtml("<h6>" + m_embeddedImage.Name + "<h6>");
+            generator.InsertHtml("<h6>" + m_embeddedImage.Name + "</h6>");
             // The image comes first and the properties follow under the same h6 heading.
             GenerateImage(generator);
             GenerateProperties(generator);
