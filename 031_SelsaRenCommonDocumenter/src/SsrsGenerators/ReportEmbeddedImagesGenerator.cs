@@ -32,7 +32,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             //Generate header
             generator.SetStyle(StyleTypes.Header);
             // This h5 groups the h6 subsections written for each image.
-            generator.InsertHtml("<h5>Embedded images<h5>");
+            generator.InsertHtml("<h5>Embedded images</h5>");
 
             //Generate secondary header
             generator.SetStyle(StyleTypes.SecondaryHeader);
