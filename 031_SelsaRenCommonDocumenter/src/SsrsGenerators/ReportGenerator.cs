@@ -36,7 +36,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
 
             generator.SetStyle(StyleTypes.Header);
             // The heading text is the raw report name, formatted into HTML without escaping.
-            generator.InsertHtml(string.Format("<h4>{0}<h4>", m_report.Name));
+            generator.InsertHtml(string.Format("<h4>{0}</h4>", m_report.Name));
             GenerateProperties(generator);
             GenerateReportElements(generator);
             GenerateVariables(generator);
@@ -130,7 +130,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         private void GeneratePageInformation(DocumentGenerator generator)
         {
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml(string.Format("<h5>{0}<h5>", "Page information"));
+            generator.InsertHtml(string.Format("<h5>{0}</h5>", "Page information"));
 
             var description = new TableDescription<IReport, IReport>();
 
@@ -258,7 +258,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         private void GenerateVariables(DocumentGenerator generator)
         {
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h5>Variables<h5>");
+            generator.InsertHtml("<h5>Variables</h5>");
             generator.SetStyle(StyleTypes.TableCaption);
             // The three column widths add up to 100 (25 + 55 + 20), and the whole table is given a
             // width of 95.
