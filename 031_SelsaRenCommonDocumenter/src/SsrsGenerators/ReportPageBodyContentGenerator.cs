@@ -24,7 +24,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             Logger.Info("Report page body generation started");
 
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h5>Page body<h5>");
+            generator.InsertHtml("<h5>Page body</h5>");
             generator.WriteLine(" ");
 
             // The height table comes before the contents table, so the body's size appears above
