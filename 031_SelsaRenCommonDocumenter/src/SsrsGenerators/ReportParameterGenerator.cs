@@ -38,7 +38,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.SetStyle(StyleTypes.Header);
             // The heading text is the raw parameter name placed inside HTML markup, so characters
             // such as '<' or '&' in the name are read as markup.
-            generator.InsertHtml("<h6>" + m_parameter.Name + "<h6>");
+            generator.InsertHtml("<h6>" + m_parameter.Name + "</h6>");
             // The properties table comes before the default-value table, which gives every
             // parameter the same section order.
             GenerateProperties(generator);
