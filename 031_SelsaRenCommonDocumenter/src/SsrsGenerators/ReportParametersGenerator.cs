@@ -43,7 +43,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         private void GenerateProperties(DocumentGenerator generator)
         {
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml(string.Format("<h5>Parameters<h5>"));
+            generator.InsertHtml(string.Format("<h5>Parameters</h5>"));
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.WriteLine("Parameters");
             generator.SetStyle(StyleTypes.TableCaption);
