@@ -36,7 +36,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.SetStyle(StyleTypes.Header);
             // The heading text is the raw dataset name inside HTML markup, so markup characters in
             // the name are not escaped.
-            generator.InsertHtml("<h4>" + m_sharedDataset.Name + "<h4>");
+            generator.InsertHtml("<h4>" + m_sharedDataset.Name + "</h4>");
             // Section order: properties, parameters, fields, then query text.
             GenerateProperties(generator);
             GenerateParametersTable(generator);
@@ -68,7 +68,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // The heading and table are written even when the dataset has no fields, which leaves
             // a header-only table.
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml(string.Format("<h5>Fields<h5>"));
+            generator.InsertHtml(string.Format("<h5>Fields</h5>"));
             generator.SetStyle(StyleTypes.TableCaption);
             // Three widths in percent that add up to 100, matching the three header cells below.
             generator.StartTable(new[]
@@ -108,7 +108,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         {
             // Written even with no query parameters, which gives a header-only table.
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml(string.Format("<h5>Parameters<h5>"));
+            generator.InsertHtml(string.Format("<h5>Parameters</h5>"));
             generator.SetStyle(StyleTypes.TableCaption);
             // Five equal widths of 20 percent, one for each header cell below.
             generator.StartTable(new[] {
@@ -168,7 +168,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         private void GenerateQuery(DocumentGenerator generator)
         {
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml(string.Format("<h5>Query<h5>"));
+            generator.InsertHtml(string.Format("<h5>Query</h5>"));
             // The command text is handed to the shared script writer from the base class.
             GenerateSqlScript(generator, m_sharedDataset.Definition.DataSet.Query.CommandText);
         }
