@@ -49,7 +49,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         private void GenerateProperties(DocumentGenerator generator)
         {
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h3>Shared datasets<h3>");
+            generator.InsertHtml("<h3>Shared datasets</h3>");
             generator.WriteLine("List of all shared datasets");
             generator.SetStyle(StyleTypes.SecondaryHeader);
             generator.WriteLine("Shared datasets");
