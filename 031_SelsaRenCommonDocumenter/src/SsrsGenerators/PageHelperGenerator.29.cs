@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // go into that section's table.
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml($"<h6>{i.Name}<h6>");
+            generator.InsertHtml($"<h6>{i.Name}</h6>");
 
             // The background image section appears only when the box has one. Without it, no
             // header or table is written for the image.
@@ -129,7 +129,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // tables it writes a table of text runs.
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml($"<h6>{i.Name}<h6>");
+            generator.InsertHtml($"<h6>{i.Name}</h6>");
 
             if (i.BackgroundImage != null)
             {
