@@ -41,7 +41,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
 
             generator.SetStyle(StyleTypes.Header);
 
-            generator.InsertHtml($"<h6>{m_dataset.Name}<h6>");
+            generator.InsertHtml($"<h6>{m_dataset.Name}</h6>");
 
             // The order of these calls sets the order of the sections in the document.
             GenerateProperties(generator);
