@@ -197,5 +197,20 @@ namespace Documenter.Tests
 			int end = child.LastIndexOf("&lt;", StringComparison.Ordinal) - "<br />".Length;
 			Assert.Equal("<br />\u00a0\u00a0&lt;<b>Variable</b> Name=\"Rows\"&gt;0<br />\u00a0\u00a0&lt;/<b>Variable</b>&gt;", child.Substring(start, end - start));
 		}
+
+		[Fact]
+		public void EveryChildOfAPackageWrittenOnOneLineIsShownInItsSource()
+		{
+			var package = new SsisPackage(PackageFile(), "1");
+			package.Source = "<Package><Variable Name=\"Rows\">0</Variable><Variable Name=\"Errors\">0</Variable><Variable Name=\"Skipped\">0</Variable></Package>";
+			var generator = new DocumentGenerator(new DocOptions());
+
+			new PackageSourceGenerator(new SsisPackageContext(new SsisDataSourceFileSystem(), package)).Generate(generator);
+
+			string html = generator.ToHtml();
+			Assert.Contains("Rows", html);
+			Assert.Contains("Errors", html);
+			Assert.Contains("Skipped", html);
+		}
 	}
 }
