@@ -83,6 +83,24 @@ namespace Documenter.Tests
 		}
 
 		[Fact]
+		public void AReportsDatasetsTableEndsBeforeTheSectionsOfItsDatasets()
+		{
+			var reports = AgentFactory.Construct(new AgentConfiguration { Uri = m_folder }).AllCatalogItems.OfType<IReport>().ToList();
+			var options = new DocOptions();
+			var ssrsOptions = new System.Xml.XmlDocument();
+			ssrsOptions.LoadXml("<Ssrs><Option id=\"Datasets\" val=\"1\"/></Ssrs>");
+			options.SsrsOptions.ImportFromXml(ssrsOptions.DocumentElement);
+			var generator = new DocumentGenerator(options);
+
+			new ReportsGenerator(reports).Generate(generator);
+
+			string html = generator.ToHtml();
+			int table = html.IndexOf("Filter count", StringComparison.Ordinal);
+			int section = html.IndexOf("<h6>Orders", table, StringComparison.Ordinal);
+			Assert.InRange(html.IndexOf("</table>", table, StringComparison.Ordinal), table, section);
+		}
+
+		[Fact]
 		public void AProjectNamingAFolderOfReportsDocumentsEachOfThem()
 		{
 			ProductInfo.Instance.Initialize(SelsaRenProductId.Test, new Version(1, 0));
