@@ -441,18 +441,19 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             foreach (var item5 in m_serverMetadata.Databases)
             {
                 if (item5.Name != dbName) continue;
-                //set table
                 generator.SetStyle(StyleTypes.TableCaption);
-                generator.StartTable(
-                    new[]
-                    {
-                        new WidthDescription(50, true),
-                        new WidthDescription(50, true)
-                    },
-                    new WidthDescription(95, true));
                 generator.SaveStyle();
                 foreach (var item6 in item5.Dimensions)
                 {
+                    //set table
+                    generator.SetStyle(StyleTypes.TableCaption);
+                    generator.StartTable(
+                        new[]
+                        {
+                            new WidthDescription(50, true),
+                            new WidthDescription(50, true)
+                        },
+                        new WidthDescription(95, true));
                     //add the dimension name
                     generator.SetStyle(StyleTypes.Header);
                     // The dimension name is concatenated into the markup as is, so any characters
