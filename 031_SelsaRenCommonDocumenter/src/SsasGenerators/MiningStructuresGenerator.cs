@@ -331,22 +331,22 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
                 {
                     generator.SetStyle(StyleTypes.TableCaption);
 
-                    generator.StartTable(
-                        new[]
-                        {
-                            new WidthDescription(50, true),
-                            new WidthDescription(50, true),
-
-                        },
-                        new WidthDescription(95, true));
-
                     //Caption row
                     generator.SaveStyle();
 
-                    // A single table is started before the loop, but EndTable runs inside it, so
-                    // from the second structure on the rows come after that table is closed.
+                    // One table is started and ended for each structure inside the loop.
                     foreach (var miningStructure in database.MiningStructures)
                     {
+                        generator.SetStyle(StyleTypes.TableCaption);
+                        generator.StartTable(
+                            new[]
+                            {
+                                new WidthDescription(50, true),
+                                new WidthDescription(50, true),
+
+                            },
+                            new WidthDescription(95, true));
+
                         generator.SetStyle(StyleTypes.Header);
                         generator.InsertHtml("<h4>" + miningStructure.Name + "</h4>");
                         generator.InsertCell();
