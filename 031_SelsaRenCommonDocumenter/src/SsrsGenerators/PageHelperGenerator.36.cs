@@ -339,6 +339,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             //Inserting Report items content in table
             foreach (IItem i in items)
                 PrintReportItemInTableRow(i, generator);
+            generator.EndTable();
 
             //Go through all items that need additional separation
             foreach (IItem i in items)
