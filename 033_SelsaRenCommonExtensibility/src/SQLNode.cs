@@ -493,9 +493,7 @@ namespace SelsaRen.Common.Extensibility
                         if (ReflectionHelper.GetProperty(sqlConnection, "AccessToken") != null)
                             session.Session.AuthenticationMethod = SqlAuthenticationMethod.ActiveDirectoryInteractive;
                     }
-                    // If no connection was found, the session is still null here, so this line
-                    // throws; the outer catch then logs the error and returns null.
-                    if (string.IsNullOrEmpty(session.Session.DatabaseName) && !string.IsNullOrEmpty(nodeParser.Database))
+                    if (session != null && string.IsNullOrEmpty(session.Session.DatabaseName) && !string.IsNullOrEmpty(nodeParser.Database))
                     {
                         session.Session.DatabaseName = nodeParser.Database;
                     }
