@@ -171,7 +171,15 @@ namespace SelsaRen.Common.Extensibility.Helpers
                 IVsDataExplorerConnection dataExConnection = connectionsService.GetConnectionHierarchy(i) as IVsDataExplorerConnection;
                 if (dataExConnection != null)
                 {
-                    SqlConnectionStringBuilder connectionString = new SqlConnectionStringBuilder(dataExConnection.Connection.DisplayConnectionString);
+                    SqlConnectionStringBuilder connectionString;
+                    try
+                    {
+                        connectionString = new SqlConnectionStringBuilder(dataExConnection.Connection.DisplayConnectionString);
+                    }
+                    catch (ArgumentException)
+                    {
+                        continue;
+                    }
                     // A connection matches only when both the server and the database are equal,
                     // compared case-sensitively with string.Equals. Only the first match in
                     // service order is returned. A null server or database name on the session
