@@ -35,5 +35,16 @@ namespace Extensibility.Tests
             Assert.Equal("Database_Folder_StoredProcedures",
                 NodeInformationParser.GetNodeType("Server[@Name='S']/Database[@Name='D']/Folder[@Name='Programmability' and @Type='StoredProcedures']"));
         }
+
+        [Fact]
+        public void AnAggregateNodeGivesItsName()
+        {
+            var parser = new NodeInformationParser(new ExplorerNode(
+                "Server[@Name='S']/Database[@Name='D']/UserDefinedAggregate[@Name='Concat' and @Schema='dbo']"));
+
+            Assert.True(parser.ExtractBasicNodeData());
+
+            Assert.Equal("Concat", parser.Name);
+        }
     }
 }
