@@ -76,6 +76,29 @@ namespace MsSQLUI.Tests
             }
         }
 
+        [Fact]
+        public void ConnectionControl_PickingAStoredServer_TakesItsStoredOptions()
+        {
+            MsSQLStoredConnections.Instance.AddOrUpdate(new MsSQLConnectionInfo("srv1", "", true, "", "") { Timeout = 45, Encrypt = true });
+            using (var form = new Form())
+            using (var control = new MsSQLConnectionControl { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(control);
+                form.Show();
+                control.Initialize(new MsSQLConnectionInfo("srv9", "db1", false, "sa", "secret"));
+
+                ((ComboBox)Find(control, "cmbServers")).SelectedItem = "srv1";
+                Assert.Equal(45u, control.Session.Timeout);
+                Assert.True(control.Session.Encrypt);
+
+                Find(control, "cmbServers").Text = "srv3";
+                Find(control, "cmbDatabase").Text = "db1";
+                Assert.True(control.ValidateUserInput(true));
+                Assert.Equal("srv3", control.Session.ServerName);
+                form.Close();
+            }
+        }
+
         private static Control Find(Control parent, string name)
         {
             return parent.Controls.Find(name, true).Single();
