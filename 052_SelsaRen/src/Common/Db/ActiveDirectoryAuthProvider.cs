@@ -14,7 +14,6 @@ namespace SelsaRen.Common.Db
     {
         private readonly string m_clientId;
         private readonly Uri m_redirectUri;
-        private readonly string[] m_scopes = new string[] { "user.read", "https://sql.azuresynapse-dogfood.net/user_impersonation" };
 
         public ActiveDirectoryAuthProvider(string clientId, Uri redirectUri = null)
         {
@@ -38,16 +37,17 @@ namespace SelsaRen.Common.Db
             if (parameters.AuthenticationMethod == SqlAuthenticationMethod.ActiveDirectoryInteractive)
             {
                 var accounts = await app.GetAccountsAsync();
+                string[] scopes = new string[] { parameters.Resource.EndsWith("/.default") ? parameters.Resource : parameters.Resource + "/.default" };
 
                 AuthenticationResult result;
 
                 try
                 {
-                    result = await app.AcquireTokenSilent(m_scopes, accounts.FirstOrDefault()).ExecuteAsync();
+                    result = await app.AcquireTokenSilent(scopes, accounts.FirstOrDefault()).ExecuteAsync();
                 }
                 catch
                 {
-                    result = await app.AcquireTokenInteractive(m_scopes).ExecuteAsync();
+                    result = await app.AcquireTokenInteractive(scopes).ExecuteAsync();
                 }
 
                 if (result != null)
