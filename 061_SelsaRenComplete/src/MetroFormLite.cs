@@ -82,7 +82,7 @@ namespace SelsaRen.Complete
                 var p_formSize = this.Size;
                 // The Point(int) constructor takes x from the low 16 bits and y from the high 16
                 // bits of the packed screen position.
-                var p_screenLocation = new Point(message.LParam.ToInt32());
+                var p_screenLocation = new Point(unchecked((int)message.LParam.ToInt64()));
                 var p_formLocation = this.PointToClient(p_screenLocation);
 
                 var p_graber = new Dictionary<uint, Rectangle>();
