@@ -110,7 +110,6 @@ namespace SelsaRen.Common.Formatting.UI.Controls
                 if (m_checkBox.Checked != value)
                 {
                     m_checkBox.Checked = value;
-                    OnCheckedChanged(this, new EventArgs());
                 }
             }
         }
