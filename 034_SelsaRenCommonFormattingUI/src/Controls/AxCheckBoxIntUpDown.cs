@@ -144,7 +144,6 @@ namespace SelsaRen.Common.Formatting.UI.Controls
                 if (m_checkBox.Checked != value)
                 {
                     m_checkBox.Checked = value;
-                    OnCheckedChanged(this, new EventArgs());
                 }
             }
         }
