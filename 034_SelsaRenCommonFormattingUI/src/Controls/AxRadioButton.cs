@@ -99,7 +99,6 @@ namespace SelsaRen.Common.Formatting.UI.Controls
                 if (m_radioButton.Checked != value)
                 {
                     m_radioButton.Checked = value;
-                    OnCheckedChanged(this, new EventArgs());
                 }
             }
         }
