@@ -153,9 +153,6 @@ namespace SelsaRen.Common.Formatting.UI.Controls
 				if (m_radioButton.Checked != value)
 				{
 					m_radioButton.Checked = value;
-					// The radio button's CheckedChanged is also wired to OnCheckedChanged, so a
-					// change made here reaches it through that handler as well.
-					OnCheckedChanged(this, new EventArgs());
 				}
 			}
 		}
