@@ -134,8 +134,6 @@ namespace SelsaRen.Common.Formatting.UI.Controls
 				if (m_radioButton.Checked != value)
 				{
 					m_radioButton.Checked = value;
-					// The radio button's CheckedChanged is also wired to OnCheckedChanged.
-					OnCheckedChanged(this, new EventArgs());
 				}
 			}
 		}
