@@ -40,5 +40,18 @@ namespace FormattingUI.Tests
             Assert.True(changes > changesWhenUnchecked);
             Assert.True(dependent.Enabled);
         }
+
+        [Fact]
+        public void SwitchingAnOptionInCode_RaisesCheckedChangedOnce()
+        {
+            var options = new AxControl[] { new AxCheckBoxEditBox(), new AxCheckBoxIntUpDown(), new AxRadioButton(), new AxRadioButtonComboBox(), new AxRadioButtonEditBox(), new AxRadioButtonIntUpDown() };
+            foreach (AxControl option in options)
+            {
+                int raised = 0;
+                option.CheckedChanged += (sender, e) => raised++;
+                option.Checked = !option.Checked;
+                Assert.Equal(1, raised);
+            }
+        }
     }
 }
