@@ -34,7 +34,7 @@ namespace OfflineMetadata.Tests
 		public string Name => "Sales";
 		public ISystemProperties SystemProperties => null;
 		public ReadOnlyCollection<ITable> TablesCollection => m_tables.AsReadOnly();
-		public SqlServerVersion Version => SqlServerVersion.Sql2008;
+		public SqlServerVersion Version { get; set; } = SqlServerVersion.Sql2008;
 		public void Dispose() { }
 	}
 

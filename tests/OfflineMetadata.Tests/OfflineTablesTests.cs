@@ -95,6 +95,17 @@ namespace OfflineMetadata.Tests
 		}
 
 		[Fact]
+		public void GroupBy_Min_GivesTheLeastNameOfEachObjectType()
+		{
+			var first = new AggregateExpression(AggregateExpression.AggregateType.Min, "name", "first_name");
+			var grouped = new GroupByEvaluator(Load("sys.sysschobjs"), "type", new[] { first });
+
+			var rows = grouped.GetResult().Rows.Cast<SimpleDataRow>().Select(r => r["type"] + ":" + r["first_name"]).OrderBy(s => s);
+
+			Assert.Equal(new[] { "U:Audit", "V:vOrders" }, rows);
+		}
+
+		[Fact]
 		public void Select_ComputesFlagsFromTheStatusColumn()
 		{
 			var select = new SelectEvaluator(Load("sys.sysschobjs"), new[]

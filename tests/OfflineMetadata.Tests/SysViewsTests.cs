@@ -67,6 +67,38 @@ namespace OfflineMetadata.Tests
 			Assert.Equal(21, createTable["type"]);
 		}
 
+		[Fact]
+		public void Asymmetric_keys_take_their_sid_from_the_first_eight_bytes_of_the_thumbprint()
+		{
+			var keys = m_source.AddTable("[sys]", "[sysasymkeys]", ("id", DatabaseFieldType.Int), ("name", DatabaseFieldType.SysName), ("thumbprint", DatabaseFieldType.VarBinary),
+				("bitlength", DatabaseFieldType.Int), ("algorithm", DatabaseFieldType.Char), ("modified", DatabaseFieldType.DateTime), ("pkey", DatabaseFieldType.VarBinary),
+				("encrtype", DatabaseFieldType.Char), ("pukey", DatabaseFieldType.VarBinary));
+			m_source.AddTable("[sys]", "[syssingleobjrefs]", ("class", DatabaseFieldType.TinyInt), ("depid", DatabaseFieldType.Int), ("depsubid", DatabaseFieldType.Int),
+				("indepid", DatabaseFieldType.Int), ("indepsubid", DatabaseFieldType.Int), ("status", DatabaseFieldType.Int));
+			byte[] thumbprint = Enumerable.Range(1, 20).Select(b => (byte)b).ToArray();
+			m_source.AddRow(keys, new SqlInt32(256), new SqlString("SalesKey"), new SqlBytes(thumbprint), new SqlInt32(2048), new SqlString("3R"), null, null, new SqlString("MK"), new SqlBytes(new byte[] { 1 }));
+
+			var key = Assert.Single(new SysViews<IOfflineDataSource>(m_source).SysAsymmetricKeys2005.Rows.Cast<SimpleDataRow>());
+
+			Assert.Equal(new byte[] { 1, 3, 0, 0, 0, 0, 0, 9, 2, 0, 0, 0, 1, 2, 3, 4, 5, 6, 7, 8 }, key["sid"]);
+			Assert.Equal("S-1-9-2-67305985-134678021", key["string_sid"]);
+		}
+
+		[Fact]
+		public void Column_permissions_of_a_2000_source_carry_a_column_past_the_first_byte()
+		{
+			m_source.Version = SqlServerVersion.Sql2000;
+			var permissions = m_source.AddTable("[dbo]", "[syspermissions]", ("id", DatabaseFieldType.Int), ("grantee", DatabaseFieldType.SmallInt), ("grantor", DatabaseFieldType.SmallInt),
+				("actadd", DatabaseFieldType.SmallInt), ("actmod", DatabaseFieldType.SmallInt), ("seladd", DatabaseFieldType.VarBinary), ("selmod", DatabaseFieldType.VarBinary),
+				("updadd", DatabaseFieldType.VarBinary), ("updmod", DatabaseFieldType.VarBinary), ("refadd", DatabaseFieldType.VarBinary), ("refmod", DatabaseFieldType.VarBinary));
+			// a grant on the column whose bit is the top one of the bitmap's second byte
+			m_source.AddRow(permissions, new SqlInt32(101), new SqlInt16(5), new SqlInt16(1), new SqlInt16(0), new SqlInt16(0), new SqlBytes(new byte[] { 0x00, 0x80 }), null, null, null, null, null);
+
+			var permission = Assert.Single(new SysViews<IOfflineDataSource>(m_source).SysPermissions.Rows.Cast<SimpleDataRow>());
+
+			Assert.Equal(new byte[] { 0x00, 0x00, 0x01 }, permission["columns"]);
+		}
+
 		private static SqlBytes Text(string text) => new SqlBytes(Encoding.Unicode.GetBytes(text));
 	}
 }
