@@ -973,8 +973,8 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
 
                 case AggregateType.Min:
                     // Min starts from Int32.MaxValue, or from Double.MaxValue when the value type
-                    // is Float8, and a row replaces it only when it compares as smaller. An empty
-                    // input therefore returns that starting constant, not DBNull.
+                    // is Float8; the first row replaces it, a later row only when it compares as
+                    // smaller. An empty input therefore returns that starting constant, not DBNull.
                     object min = System.Int32.MaxValue;
                     ColumnType valueType = m_columnType;
                     // For a Variant column the declared type gives no usable comparison type, so
@@ -992,11 +992,13 @@ namespace SelsaRen.Common.OfflineMetadata.Evaluators
                         min = System.Double.MaxValue;
                     }
 
+                    bool hasMin = false;
                     foreach (SimpleDataRow sourceRow in aggregateData)
                     {
-                        if (TypeHelper.CompareValues(valueType, min, sourceRow[m_columnIndex]) > 0)
+                        if (!hasMin || TypeHelper.CompareValues(valueType, min, sourceRow[m_columnIndex]) > 0)
                         {
                             min = sourceRow[m_columnIndex];
+                            hasMin = true;
                         }
                     }
                     return min;
