@@ -524,10 +524,7 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
                     if( value <= 1) {
                         return value > 0;
                     }
-                    value++;
-
-                    //odd values are true, even false value
-                    return (value & 1) == 1;
+                    return true;
                 }
             } else if( srcColumnType == ColumnType.BoolColumn )
             {
