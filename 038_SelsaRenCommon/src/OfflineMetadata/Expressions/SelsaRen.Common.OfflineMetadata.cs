@@ -107,33 +107,33 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
             }
             ColumnType columnType = TypeHelper.GetColumnTypeByValue(value);
 
-            // Every branch reads the operand through GetShortValue, so the result object is
-            // whatever that helper returns, negated or passed through Math.Abs.
+            // Every branch reads the operand at its own width (ULong as a long), so the result
+            // object is that value negated or passed through Math.Abs.
             switch (columnType)
             {
                 case ColumnType.IntColumn: return (m_operation == ArithmeticUnaryOperation.Negative)
-                                                ? (object)-TypeHelper.GetShortValue(columnType, value)
-                                                : Math.Abs(TypeHelper.GetShortValue(columnType, value));
+                                                ? (object)-TypeHelper.GetIntValue(columnType, value)
+                                                : Math.Abs(TypeHelper.GetIntValue(columnType, value));
 
                 case ColumnType.LongColumn: return (m_operation == ArithmeticUnaryOperation.Negative)
-                                                ? (object)-TypeHelper.GetShortValue(columnType, value)
-                                                : Math.Abs(TypeHelper.GetShortValue(columnType, value));
+                                                ? (object)-TypeHelper.GetLongValue(columnType, value)
+                                                : Math.Abs(TypeHelper.GetLongValue(columnType, value));
 
                 case ColumnType.ShortColumn: return (m_operation == ArithmeticUnaryOperation.Negative)
                                                 ? (object)-TypeHelper.GetShortValue(columnType, value)
                                                 : Math.Abs(TypeHelper.GetShortValue(columnType, value));
 
                 case ColumnType.IntColumn: return (m_operation == ArithmeticUnaryOperation.Negative)
-                                                ? (object)-TypeHelper.GetShortValue(columnType, value)
-                                                : Math.Abs(TypeHelper.GetShortValue(columnType, value));
+                                                ? (object)-TypeHelper.GetIntValue(columnType, value)
+                                                : Math.Abs(TypeHelper.GetIntValue(columnType, value));
 
                 case ColumnType.ULong: return (m_operation == ArithmeticUnaryOperation.Negative)
-                                                ? (object)-TypeHelper.GetShortValue(columnType, value)
-                                                : Math.Abs(TypeHelper.GetShortValue(columnType, value));
+                                                ? (object)-TypeHelper.GetLongValue(columnType, value)
+                                                : Math.Abs(TypeHelper.GetLongValue(columnType, value));
 
                 case ColumnType.DoubleColumn: return (m_operation == ArithmeticUnaryOperation.Negative)
-                                                ? (object)-TypeHelper.GetShortValue(columnType, value)
-                                                : Math.Abs(TypeHelper.GetShortValue(columnType, value));
+                                                ? (object)-TypeHelper.GetDoubleValue(columnType, value)
+                                                : Math.Abs(TypeHelper.GetDoubleValue(columnType, value));
 
                 default: throw new ArgumentException(string.Format("Couldn't evaluate unary arithmetic expression for argument type {0}", columnType));
             }
