@@ -251,6 +251,7 @@ namespace SelsaRen.Refactor.Ssms
                     regexForElement = REGEX_USER_DEFINED_FUNCTION;
                     break;
                 case "AggregateFunction":
+                case "UserDefinedAggregate":
                 case "Aggregate":
                     regexForElement = REGEX_USER_DEFINED_AGGREGATE;
                     break;
