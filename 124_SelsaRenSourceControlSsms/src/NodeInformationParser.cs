@@ -233,6 +233,7 @@ namespace SelsaRen.SourceControl.Ssms
                 case "UserDefinedFunction": REGEX_FOR_ELEMENT = REGEX_USER_DEFINED_FUNCTION;
                     break;
                 case "AggregateFunction":
+                case "UserDefinedAggregate":
                 case "Aggregate": REGEX_FOR_ELEMENT = REGEX_USER_DEFINED_AGGREGATE;
                     break;
             }
