@@ -195,6 +195,7 @@ namespace SelsaRen.SourceControl.Ssms
                     regex = REGEX_USER_DEFINED_FUNCTION;
                     break;
                 case "AggregateFunction":
+                case "UserDefinedAggregate":
                 case "Aggregate":
                     regex = REGEX_USER_DEFINED_AGGREGATE;
                     break;
