@@ -226,7 +226,7 @@ namespace SelsaRen.Complete.Ssms
         //View
         private string[] m_viewUrnFormats = new[]
         {"{0}\\Databases\\{1}\\Views\\{2}",
-        "{0}\\Databases\\{1}\\Views\\SystemTables\\{2}",
+        "{0}\\Databases\\{1}\\Views\\System Views\\{2}",
         "{0}\\Databases\\System Databases\\{1}\\Views\\{2}",
         "{0}\\Databases\\System Databases\\{1}\\Views\\System Views\\{2}"};
 
