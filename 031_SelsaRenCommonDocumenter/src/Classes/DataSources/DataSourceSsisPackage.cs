@@ -642,7 +642,10 @@ namespace SelsaRen.Common.Documenter.Classes.DataSources
             }
 
             //Load values 
-            SsisPackageContainer.Packages.CheckedDatabases.Clear();
+            if (m_checkedPackagesOnLoad.Count != 0)
+            {
+                SsisPackageContainer.Packages.CheckedDatabases.Clear();
+            }
             foreach (string packageName in SsisPackageContainer.Packages.AllDatabases.Keys)
             {
                 foreach (LoadedIntegrationPackage integrationPackage in m_checkedPackagesOnLoad)
