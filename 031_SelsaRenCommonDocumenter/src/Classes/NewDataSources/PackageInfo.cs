@@ -36,9 +36,9 @@ namespace SelsaRen.Common.Documenter.Classes.NewDataSources
 			{
 				try
 				{
-					// The getter passes the stored value through Crypto.Encrypt, the same call the
-					// setter uses; a failure yields an empty string rather than an exception.
-					return Crypto.Encrypt(EncryptedPassword);
+					// The getter passes the stored value through Crypto.Decrypt, reversing the
+					// setter's Crypto.Encrypt; a failure yields an empty string rather than an exception.
+					return Crypto.Decrypt(EncryptedPassword);
 				}
 				catch
 				{
