@@ -64,6 +64,7 @@ namespace SelsaRen.Common.Documenter.Generators
             if (!generator.Options.ShowEmptyNodes && count == 0)
                 return;
             generator.InsertCell();
+            generator.InsertCell();
             generator.InsertHyperlink(listName, Context, CombineLinkSuffix(linkSuffix));
             generator.InsertCell();
             generator.Write(count.ToString(CultureInfo.InvariantCulture));
