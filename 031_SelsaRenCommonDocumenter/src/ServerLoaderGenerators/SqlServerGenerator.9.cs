@@ -26,9 +26,9 @@ namespace SelsaRen.Common.Documenter.ServerLoaderGenerators
             // becomes "password=REMOVED". Quoted values are matched whole, so a ";" inside the
             // quotes does not leave part of the password visible.
             Logger.Info("ConnectionString - '{0}'", System.Text.RegularExpressions.Regex.Replace(Loader.ConnectionString, "(password|pwd)\\s*=\\s*(\"[^\"]*\"|'[^']*'|[^;]*)", "password=REMOVED", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
-            Logger.Info("Edition - '{0}'", Loader.Information.Edition);
-            Logger.Info("ProductLevel - '{0}'", Loader.Information.ProductLevel);
-            Logger.Info("Version - '{0}'", Loader.Information.Version);
+            Logger.Info("Edition - '{0}'", Loader.Information?.Edition);
+            Logger.Info("ProductLevel - '{0}'", Loader.Information?.ProductLevel);
+            Logger.Info("Version - '{0}'", Loader.Information?.Version);
             Logger.Info("--------------------------------------------");
         }
     }
