@@ -380,9 +380,9 @@ namespace SelsaRen.Common.Documenter.Generators
 
             foreach (string serverName in serversList)
             {                
-                // A server name containing braces can make AppendFormat
-                // throw.
-                sb.AppendFormat(serverName);
+                // The name is appended as plain text, so braces in a server name are kept as
+                // written.
+                sb.Append(serverName);
                 positionCounter--;
 
                 if (positionCounter > 0)
