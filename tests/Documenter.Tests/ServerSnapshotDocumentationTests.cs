@@ -65,5 +65,32 @@ namespace Documenter.Tests
 				File.Delete(file);
 			}
 		}
+
+		[Fact]
+		public void AServerSnapshotWithoutInformationIsDocumented()
+		{
+			string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".snap");
+			File.WriteAllLines(file, new[]
+			{
+				"<?xml version=\"1.0\" encoding=\"utf-8\"?>",
+				"<SnapRoot>",
+				"<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV2") + "\" ConnectionString=\"" + B("Data Source=SRV2") + "\" State=\"" + B("Existing") + "\" />",
+				"</SnapRoot>"
+			});
+			try
+			{
+				var generator = new DocumentGenerator(new DocOptions()) { Filter = new Filter() };
+				StatusReporting.Progress = new DocProgress();
+
+				new SqlServerGenerator { Server = new ServerLoaderDatasource { Server = "SRV2", SnapshotFileName = file } }.Generate(generator);
+
+				Assert.Contains("Server: SRV2", generator.ToHtml());
+			}
+			finally
+			{
+				StatusReporting.Progress = null;
+				File.Delete(file);
+			}
+		}
 	}
 }
