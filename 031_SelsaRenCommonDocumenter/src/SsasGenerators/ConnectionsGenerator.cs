@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
         {
             Logger.Info("Connections generation started");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h3>Connections<h3>");
+            generator.InsertHtml("<h3>Connections</h3>");
             generator.WriteLine("List of connections");
 
             generator.SetStyle(StyleTypes.SecondaryHeader);
