@@ -56,7 +56,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 			// The heading carries the column name, and its property table follows directly beneath
 			// it.
 			generator.SetStyle(StyleTypes.Header);
-			generator.InsertHtml($"<h6>{this.m_column.Name}<h6>");
+			generator.InsertHtml($"<h6>{this.m_column.Name}</h6>");
 
 			// Properties are written after the heading so each property table sits under its own
 			// column name.
