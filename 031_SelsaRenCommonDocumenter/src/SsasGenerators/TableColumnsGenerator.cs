@@ -53,7 +53,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 		internal override void Generate(DocumentGenerator generator)
 		{
 			generator.SetStyle(StyleTypes.Header);
-			generator.InsertHtml("<h5>Columns<h5>");
+			generator.InsertHtml("<h5>Columns</h5>");
 			generator.WriteLine("List of columns");
 
 			generator.SetStyle(StyleTypes.TableCaption);
