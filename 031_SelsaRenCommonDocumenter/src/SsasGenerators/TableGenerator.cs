@@ -58,7 +58,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
 
             //Table header
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h4>" + m_table.Name + "<h4>");
+            generator.InsertHtml("<h4>" + m_table.Name + "</h4>");
 
             //Table properties
             GenerateProperties(generator);
