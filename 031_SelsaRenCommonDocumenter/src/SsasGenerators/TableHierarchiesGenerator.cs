@@ -47,7 +47,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
         {
             //Title
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h5>Hierarchies<h5>");
+            generator.InsertHtml("<h5>Hierarchies</h5>");
 
             //List of
             generator.WriteLine("List of hierarchies");
