@@ -51,7 +51,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             generator.SetStyle(StyleTypes.Header);
             // Properties come before levels so each level table follows its own hierarchy's
             // properties.
-            generator.InsertHtml("<h6>" + m_hierarchy.Name + "<h6>");
+            generator.InsertHtml("<h6>" + m_hierarchy.Name + "</h6>");
 
             GenerateProperties(generator);
             GenerateLevelProperties(generator);
