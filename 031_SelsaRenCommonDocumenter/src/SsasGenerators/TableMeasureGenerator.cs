@@ -50,7 +50,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             generator.SetStyle(StyleTypes.Header);
             // The measure name is concatenated into the HTML as it stands, so characters such as
             // "<" or "&" in a name are read as markup.
-            generator.InsertHtml("<h6>" + m_measure.Name + "<h6>");
+            generator.InsertHtml("<h6>" + m_measure.Name + "</h6>");
 
             // Properties come after the heading so each measure's table and script sit under its
             // own name.
