@@ -46,7 +46,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
         internal override void Generate(DocumentGenerator generator)
         {
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h5>Measures<h5>");
+            generator.InsertHtml("<h5>Measures</h5>");
 
             generator.WriteLine("List of measures");
 
