@@ -47,7 +47,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             generator.SetStyle(StyleTypes.Header);
             // The partition name is placed into the HTML without escaping, so markup characters in
             // it are read as HTML.
-            generator.InsertHtml("<h6>" + m_partition.Name + "<h6>");
+            generator.InsertHtml("<h6>" + m_partition.Name + "</h6>");
 
             GenerateProperties(generator);
 
