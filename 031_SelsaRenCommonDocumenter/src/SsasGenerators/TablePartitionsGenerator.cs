@@ -29,7 +29,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
         internal override void Generate(DocumentGenerator generator)
         {
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h5>Partitions<h5>");
+            generator.InsertHtml("<h5>Partitions</h5>");
             generator.WriteLine("List of partitions");
 
             //create header for keys
