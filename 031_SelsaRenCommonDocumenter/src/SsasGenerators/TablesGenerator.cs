@@ -21,7 +21,7 @@ namespace SelsaRen.Common.Documenter.SsasGenerators
             Logger.Info("Tables generation started");
 
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h3>Tables<h3>");
+            generator.InsertHtml("<h3>Tables</h3>");
             generator.WriteLine("List of tables");
 
             generator.SetStyle(StyleTypes.SecondaryHeader);
