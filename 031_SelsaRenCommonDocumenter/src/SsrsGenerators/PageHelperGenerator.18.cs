@@ -30,7 +30,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.SetStyle(StyleTypes.Header);
             // The item name is inserted as raw HTML, so any markup characters in the name reach
             // the document as they stand.
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
             // Each flag below guards a nested object that is read only when the flag is true, so
             // the null check has to run before any section is written. The fourth result is
             // discarded because this method does not use it.
@@ -171,7 +171,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
 
             generator.WriteLine(" ");
             generator.SetStyle(StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
                 // Unlike the list, these sections are written unconditionally. A map therefore
                 // always produces the Background image, Border and Style tables.
                 generator.SetStyle(StyleTypes.SecondaryHeader);
