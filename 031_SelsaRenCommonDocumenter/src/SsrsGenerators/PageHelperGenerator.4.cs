@@ -24,7 +24,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
         {
             generator.WriteLine(" ");
             generator.SetStyle(Helpers.StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
 
             //grouping. General, conditional and style
             CheckNullForProperties(i, out bool background, out bool border, out bool actions, out bool visibility, out bool defaultBorder, out bool bottom, out bool top, out bool left, out bool right);
@@ -261,7 +261,7 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             // The heading is written through InsertHtml in the Header style, the same way as for
             // charts, so both kinds of item look alike in the output.
             generator.SetStyle(Helpers.StyleTypes.Header);
-            generator.InsertHtml("<h6>" + i.Name + "<h6>");
+            generator.InsertHtml("<h6>" + i.Name + "</h6>");
             // The Background image table is always written for data bars, even when every value in
             // it is empty.
             generator.SetStyle(Helpers.StyleTypes.SecondaryHeader);
