@@ -174,6 +174,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                     generator.Write(title.TextOrientation);
                     generator.EndRow();
                 }
+
+                generator.EndTable();
+                generator.RestoreStyle();
             }
 
             // Same rule as the titles: the legends section appears only when the chart has at
@@ -221,6 +224,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                     generator.Write(legend.Layout);
                     generator.EndRow();
                 }
+
+                generator.EndTable();
+                generator.RestoreStyle();
             }
 
             generator.WriteLine(" ");
