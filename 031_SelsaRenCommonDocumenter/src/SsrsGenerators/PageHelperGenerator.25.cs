@@ -136,6 +136,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.Write(parameter.Value);
                 generator.EndRow();
             }
+
+            generator.EndTable();
+            generator.RestoreStyle();
         }
         /// <summary>
         /// Writes one 2008-format sub-report. It follows the same order as the 2005 overload, but
@@ -293,6 +296,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.Write(parameter.Value);
                 generator.EndRow();
             }
+
+            generator.EndTable();
+            generator.RestoreStyle();
         }
     }
 }
