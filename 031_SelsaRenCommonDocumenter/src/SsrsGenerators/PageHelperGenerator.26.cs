@@ -160,6 +160,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                     generator.Write(p.Value);
                     generator.EndRow();
                 }
+
+                generator.EndTable();
+                generator.RestoreStyle();
             }
         }
 
@@ -328,6 +331,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                     generator.Write(p.Value);
                     generator.EndRow();
                 }
+
+                generator.EndTable();
+                generator.RestoreStyle();
             }
         }
     }
