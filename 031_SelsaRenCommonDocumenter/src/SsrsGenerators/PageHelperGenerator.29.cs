@@ -329,6 +329,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 // this one.
                 generator.EndRow();
             }
+
+            generator.EndTable();
+            generator.RestoreStyle();
         }
     }
 }
