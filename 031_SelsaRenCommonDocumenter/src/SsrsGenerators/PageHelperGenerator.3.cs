@@ -174,6 +174,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                     generator.Write(chartTitle.TextOrientation);
                     generator.EndRow();
                 }
+
+                generator.EndTable();
+                generator.RestoreStyle();
             }
 
             // Same rule as for titles: ChartLegends must not be null, and an empty collection
@@ -224,6 +227,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                     generator.Write(chartLegend.Layout);
                     generator.EndRow();
                 }
+
+                generator.EndTable();
+                generator.RestoreStyle();
             }
 
             // Closing blank line so whatever follows is separated from this chart's last table or
