@@ -184,9 +184,8 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
             generator.InsertCell();
             generator.Write("Color");
             generator.EndRow();
-            // The caption style is saved before switching to Table style for the data rows.
-            // Nothing in this method restores it, so the caller receives Table style as the
-            // current style.
+            // The caption style is saved before switching to Table style for the data rows, and
+            // restored once the table is ended.
             generator.SaveStyle();
             generator.SetStyle(StyleTypes.Table);
             // Runs from every paragraph are flattened into one list in document order. Paragraphs
@@ -212,6 +211,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                 generator.Write(part.Style.Color);
                 generator.EndRow();
             }
+
+            generator.EndTable();
+            generator.RestoreStyle();
         }
     }
 }
