@@ -186,6 +186,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                     generator.Write(item.TextOrientation);
                     generator.EndRow();
                 }
+
+                generator.EndTable();
+                generator.RestoreStyle();
                 #endregion
             }
             #endregion
@@ -240,6 +243,9 @@ namespace SelsaRen.Common.Documenter.SsrsGenerators
                     generator.Write(item.Layout);
                     generator.EndRow();
                 }
+
+                generator.EndTable();
+                generator.RestoreStyle();
                 #endregion
             }
             #endregion
