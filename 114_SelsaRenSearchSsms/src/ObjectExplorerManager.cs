@@ -285,7 +285,7 @@ namespace SelsaRen.Search.Ssms
         string[] viewUrnFormats = new[]
         {
             @"{0}\Databases\{1}\Views\{2}",
-            @"{0}\Databases\{1}\Views\SystemTables\{2}",
+            @"{0}\Databases\{1}\Views\System Views\{2}",
             @"{0}\Databases\System Databases\{1}\Views\{2}",
             @"{0}\Databases\System Databases\{1}\Views\System Views\{2}"
         };
