@@ -194,6 +194,7 @@ namespace SelsaRen.Search.Ssms
                     regex = REGEX_USER_DEFINED_FUNCTION;
                     break;
                 case "AggregateFunction":
+                case "UserDefinedAggregate":
                 case "Aggregate":
                     regex = REGEX_USER_DEFINED_AGGREGATE;
                     break;
