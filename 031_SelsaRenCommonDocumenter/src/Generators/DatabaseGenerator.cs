@@ -97,13 +97,13 @@ namespace SelsaRen.Common.Documenter.Generators
             generator.StartBookmark(Context);
             string headerIndex;
             if (Context.IsOnline())
-                headerIndex = "<h2>Database: " + Database.Name + "<h2>";
+                headerIndex = "<h2>Database: " + Database.Name + "</h2>";
             else
             {
                 // Offline contexts are cast straight to OfflineDatabaseDataSource to get the
                 // snapshot name. Any other offline data source type would throw here.
                 headerIndex = "<h2>Database snapshot: " +
-                    ((OfflineDatabaseDataSource)Database).SnapshotInfo.SnpName + "<h2>";
+                    ((OfflineDatabaseDataSource)Database).SnapshotInfo.SnpName + "</h2>";
             }
             generator.InsertHtml(headerIndex);
             generator.EndBookmark();
