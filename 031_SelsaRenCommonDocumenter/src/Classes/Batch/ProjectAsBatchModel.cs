@@ -486,20 +486,7 @@ namespace SelsaRen.Common.Documenter.Classes.Batch
                     {
                         using (StreamWriter BatchFile = new StreamWriter(fileDialog.FileName))
                         {
-                            try
-                            {
-                                BatchFile.Write(BatchCommand);
-                            }
-                            catch (Exception ex)
-                            {
-                                MetroMessage.Warning(null, "Error writing batch file:" + "\r\n" + "\r\n" +
-                                                     ex.Message, MessageBoxButtons.OK);
-                            }
-                            finally
-                            {
-                                BatchFile.Flush();
-                                BatchFile.Close();
-                            }
+                            BatchFile.Write(BatchCommand);
                         }
                     }
                     catch (Exception ex)
