@@ -467,15 +467,7 @@ namespace SelsaRen.Common.Documenter
         ObjectIdent oi = new ObjectIdent(s, name, owner);
 
         // With select-all set, an object missing from the dictionary counts as selected.
-        if (selectionData.IsSelectAllType[type] ||
-            selectionData.ObjectsByType[type].Objects.ContainsKey(oi))
-        {
-          if (!selectionData.ObjectsByType[type].Objects.ContainsKey(oi) ||
-              selectionData.ObjectsByType[type].Objects[oi])
-          {
-            result = true;
-          }
-        }
+        result = selectionData.IsObjectSelected(type, oi);
       }
 
       return result;
@@ -555,15 +547,7 @@ namespace SelsaRen.Common.Documenter
       {
         ObjectIdent oi = new ObjectIdent(s, name, owner);
 
-        if (objectSelectionData.IsSelectAllType[type] ||
-            objectSelectionData.ObjectsByType[type].Objects.ContainsKey(oi))
-        {
-          if (!objectSelectionData.ObjectsByType[type].Objects.ContainsKey(oi) ||
-              objectSelectionData.ObjectsByType[type].Objects[oi])
-          {
-            result = true;
-          }
-        }
+        result = objectSelectionData.IsObjectSelected(type, oi);
       }
 
       return result;
@@ -597,15 +581,7 @@ namespace SelsaRen.Common.Documenter
       {
         ObjectIdent oi = new ObjectIdent(s, name, owner);
 
-        if (selectionData.IsSelectAllType[type] ||
-            selectionData.ObjectsByType[type].Objects.ContainsKey(oi))
-        {
-          if (!selectionData.ObjectsByType[type].Objects.ContainsKey(oi) ||
-              selectionData.ObjectsByType[type].Objects[oi])
-          {
-            result = true;
-          }
-        }
+        result = selectionData.IsObjectSelected(type, oi);
       }
 
       return result;

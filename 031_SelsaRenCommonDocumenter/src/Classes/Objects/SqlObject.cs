@@ -176,13 +176,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects
             {
                 ObjectIdent indent = new ObjectIdent(obj.Key, obj.Name, obj.Owner);
                 // With select-all set, an object that is not in the list counts as checked.
-                if (objects.IsSelectAllType[obj.Type] || objects.ObjectsByType[obj.Type].Objects.ContainsKey(indent))
-                {
-                    if (!objects.ObjectsByType[obj.Type].Objects.ContainsKey(indent) || objects.ObjectsByType[obj.Type].Objects[indent])
-                    {
-                        result = true;
-                    }
-                }
+                result = objects.IsObjectSelected(obj.Type, indent);
             }
             return result;
         }

@@ -38,5 +38,16 @@ namespace SelsaRen.Common.Documenter.Classes.Options
             get { return m_typeSelection.TreatAsExclude; }
             set { m_typeSelection.TreatAsExclude = value; }
         }
+
+        /// <summary>
+        /// Whether one object of the type is selected: its own entry decides, and an object with
+        /// no entry is selected only when its type is select-all.
+        /// </summary>
+        public bool IsObjectSelected(ObjectType type, ObjectIdent ident)
+        {
+            bool selectAll = IsSelectAllType[type];
+            bool isChecked;
+            return m_objectsByType[type].Objects.TryGetValue(ident, out isChecked) ? isChecked : selectAll;
+        }
     }
 }
