@@ -1,3 +1,4 @@
+using SelsaRen.Common.Documenter.Classes.Objects.Ssrs.Helpers;
 using SelsaRen.Common.Documenter.Helpers;
 using SelsaRen.Common.Misc;
 using SSRSLoader;
@@ -132,13 +133,7 @@ namespace SelsaRen.Common.Documenter.Internal.DataSources
 
             // The user domain is "sharepoint" unless the user name holds one ("DOMAIN\user"). The
             // Domain attribute in the project is not read.
-            string userDomain = "sharepoint";
-            int domainSeparator = userName?.IndexOf('\\') ?? -1;
-            if (domainSeparator >= 0)
-            {
-                userDomain = userName.Substring(0, domainSeparator);
-                userName = userName.Substring(domainSeparator + 1);
-            }
+            SsrsItemUtil.SplitSharePointLogin(userName, out string userDomain, out userName);
             agent = AgentFactory.Construct(new AgentConfiguration() { Uri = pathToServer, WindowsCredential = { AuthMethod = AuthMethod.DefaultCredential, UserDomain = userDomain, UserName = userName, UserPassword = password } });
 
             // Reads the root catalog once, so a connection or login failure is raised before the

@@ -26,6 +26,22 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.Helpers
         }
 
         /// <summary>
+        /// Splits a SharePoint login "DOMAIN\user" into its domain and user name. A login with no
+        /// domain keeps the whole name and the domain "sharepoint".
+        /// </summary>
+        public static void SplitSharePointLogin(string login, out string userDomain, out string userName)
+        {
+            userDomain = "sharepoint";
+            userName = login;
+            int domainSeparator = login?.IndexOf('\\') ?? -1;
+            if (domainSeparator >= 0)
+            {
+                userDomain = login.Substring(0, domainSeparator);
+                userName = login.Substring(domainSeparator + 1);
+            }
+        }
+
+        /// <summary>
         /// Folder and Project add no extension, so their Name equals the metadata name. Any other
         /// unlisted type, ServerFolder included, has "Unknown" appended directly: "X" becomes
         /// "XUnknown".

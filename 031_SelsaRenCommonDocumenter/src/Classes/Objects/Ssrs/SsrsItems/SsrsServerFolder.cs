@@ -45,13 +45,7 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems
 
 			Name = uri.Host;
 
-			string userDomain = "sharepoint";
-			int domainSeparator = userName?.IndexOf('\\') ?? -1;
-			if (domainSeparator >= 0)
-			{
-				userDomain = userName.Substring(0, domainSeparator);
-				userName = userName.Substring(domainSeparator + 1);
-			}
+			SsrsItemUtil.SplitSharePointLogin(userName, out string userDomain, out userName);
 
 			IAgent client = AgentFactory.Construct(new AgentConfiguration
 			{
