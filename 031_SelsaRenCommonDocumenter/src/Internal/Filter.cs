@@ -146,12 +146,13 @@ namespace SelsaRen.Common.Documenter.Internal
                     return false;
                 }
 
-                bool result = GetOptionValue(selectedAll, objectType) ||
+                bool allOfType = GetOptionValue(selectedAll, objectType);
+                bool result = allOfType ||
                     treatAsExcludeServerObjects ^ selectedServer.ServerObjects.IsFilteredObject(objectType, obj.FilterKey);
 
                 // Server role names are bracketed in FilterKey, while stored ids may lack
                 // brackets; e.g. a role "x" has key "<id>..[x]" and is retried as "<id>..x".
-                if (result == treatAsExcludeServerObjects && !GetOptionValue(selectedAll, objectType) &&
+                if (!allOfType && result == treatAsExcludeServerObjects &&
                     objectType == ObjectType.ServerRole)
                 {
                     // check also id without enclosing brackets
