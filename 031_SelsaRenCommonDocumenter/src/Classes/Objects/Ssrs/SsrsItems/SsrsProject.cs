@@ -340,19 +340,17 @@ namespace SelsaRen.Common.Documenter.Classes.Objects.Ssrs.SsrsItems
                 }
             }
 
-            var allItems = dataSources.Concat(datasets).Concat(reports).ToList();
             // A file listed twice is kept once; a data source and a report both named "Sales"
             // differ by their extensions.
-            var uniqueNames = allItems.Distinct().ToDictionary(e => e, e => false);
+            var listedNames = new HashSet<string>(dataSources.Concat(datasets).Concat(reports));
 
             foreach (var item in items)
             {
-                // The flag lets only the first catalog item with a listed name through; later
+                // A listed name is taken out when its first catalog item goes through, so later
                 // items with the same name are skipped.
-                if (uniqueNames.ContainsKey(item.Name + item.FileExtension) && uniqueNames[item.Name + item.FileExtension] == false)
+                if (listedNames.Remove(item.Name + item.FileExtension))
                 {
                     newItems.Add(item);
-                    uniqueNames[item.Name + item.FileExtension] = true;
                 }
             }
             return newItems;
