@@ -101,11 +101,6 @@ namespace SelsaRen.Common.Documenter.SharePointGenerators
             {
                 if (s_farmMetadata == null)
                 {
-                    // If the loader is missing, it is created here before the farm is fetched.
-                    if(s_loader == null)
-                    {
-                        s_loader = new SharePointLoader.Code.Implementation.SharePointLoader();
-                    }
                     // The farm's topology is loaded once, when the farm is first fetched. Every
                     // later read returns the same cached instance without reloading it.
                     s_farmMetadata = s_loader.GetFarm();
