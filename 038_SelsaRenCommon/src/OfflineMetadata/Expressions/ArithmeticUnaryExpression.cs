@@ -51,23 +51,23 @@ namespace SelsaRen.Common.OfflineMetadata.Expressions
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -shortValue;
                     return Math.Abs(shortValue);
                 case ColumnType.IntColumn:
-                    int intValue = Convert.ToInt32(operandValue, CultureInfo.InvariantCulture);
+                    int intValue = TypeHelper.GetIntValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -intValue;
                     return Math.Abs(intValue);
                 case ColumnType.LongColumn:
-                    long longValue = Convert.ToInt64(operandValue, CultureInfo.InvariantCulture);
+                    long longValue = TypeHelper.GetLongValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -longValue;
                     return Math.Abs(longValue);
                 case ColumnType.DecimalColumn:
-                    decimal decimalValue = Convert.ToDecimal(operandValue, CultureInfo.InvariantCulture);
+                    decimal decimalValue = TypeHelper.GetDecimalValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -decimalValue;
                     return Math.Abs(decimalValue);
                 case ColumnType.FloatColumn:
-                    float singleValue = Convert.ToSingle(operandValue, CultureInfo.InvariantCulture);
+                    float singleValue = TypeHelper.GetFloatValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -singleValue;
                     return Math.Abs(singleValue);
                 case ColumnType.DoubleColumn:
-                    double doubleValue = Convert.ToDouble(operandValue, CultureInfo.InvariantCulture);
+                    double doubleValue = TypeHelper.GetDoubleValue(operandType, operandValue);
                     if (m_operation == ArithmeticUnaryOperation.Negative) return -doubleValue;
                     return Math.Abs(doubleValue);
                 // Non-numeric values such as strings or bools end up here.
