@@ -38,15 +38,10 @@ namespace SelsaRen.Common.Extensibility.Helpers
             UrnCacheKey cacheKey = new UrnCacheKey(cs.ConnectionStringOriginal, type, schema, name, parentName);
             if (m_urnCache.ContainsKey(cacheKey))
             {
-                // On a cache hit temp stays null, so the block after the else does not run and the
-                // cached values are copied onto the node here.
+                // On a cache hit temp stays null, so only the last block below runs and copies the
+                // cached values onto the node.
                 urn = m_urnCache[cacheKey].Item1;
                 parentUrn = m_urnCache[cacheKey].Item2;
-                node.Urn = urn;
-                if (!String.IsNullOrEmpty(parentUrn))
-                    node.ParentUrn = parentUrn;
-                if (node.SsmsDataNode == null && !String.IsNullOrEmpty(node.Urn) && node.Owner != null)
-                    node.SsmsDataNode = node.Owner.FindSSMSNodeByUrn(node.Urn);
             }
             else
             {
@@ -267,10 +262,10 @@ namespace SelsaRen.Common.Extensibility.Helpers
                 }
             }
 
+            // temp is only set on a cache miss, so the new values are cached here.
             if (temp != null)
             {
                 urn = temp.ToString();
-                node.Urn = urn;
 
                 // The parent is read from the Urn object, so its string form follows SMO's own Urn
                 // format.
@@ -278,21 +273,16 @@ namespace SelsaRen.Common.Extensibility.Helpers
                 if (uOperator != null)
                 {
                     parentUrn = uOperator.ToString();
-                    node.ParentUrn = parentUrn;
                 }
 
-                // This is always true when temp is set, because temp is only set on a cache miss,
-                // so the else branch never runs.
-                if (!m_urnCache.ContainsKey(cacheKey))
-                {
-                    m_urnCache.Add(cacheKey, new Tuple<string, string>(urn, parentUrn));
-                }
-                else
-                {
-                    node.Urn = urn;
-                    if (!String.IsNullOrEmpty(parentUrn))
-                        node.ParentUrn = parentUrn;
-                }
+                m_urnCache[cacheKey] = new Tuple<string, string>(urn, parentUrn);
+            }
+
+            if (urn != null)
+            {
+                node.Urn = urn;
+                if (!String.IsNullOrEmpty(parentUrn))
+                    node.ParentUrn = parentUrn;
 
                 // The explorer node is attached only once, and only when the node has an owner
                 // that can search by Urn.
