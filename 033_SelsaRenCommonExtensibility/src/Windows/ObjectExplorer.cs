@@ -356,8 +356,6 @@ namespace SelsaRen.Common.Extensibility.Windows
         // URN formats for needed type of object
         string[] m_systemTableKeyUrnFormats = new string[] {@"{0}\Databases\{1}\Tables\SystemTables\{2}", @"{0}\Databases\{1}\Tables\System Tables\{2}", @"{0}\Databases\System Databases\{1}\Tables\System Tables\{2}"};
 
-        private static readonly System.Threading.ManualResetEventSlim s_resetEvent = new System.Threading.ManualResetEventSlim(true);
-
         private object m_selectionChangedSource;
         private Delegate m_selectionChangedDelegate;
 
@@ -560,9 +558,6 @@ namespace SelsaRen.Common.Extensibility.Windows
         /// <param name="treeViewExpansionState">State of the tree view expansion.</param>
         public void PreserveTreeViewExpansionState(TreeNode node, TreeView treeView, List<string> treeViewExpansionState)
         {
-            // Waits for the ResetEvent to be triggered in case more than one object explorer started the dialog
-            s_resetEvent.Wait();
-
             treeView.Nodes.SetExpansionState(treeViewExpansionState);
             IServiceProvider srvProvider = node as IServiceProvider;
             if (srvProvider != null)
@@ -586,9 +581,6 @@ namespace SelsaRen.Common.Extensibility.Windows
                     orginalMethod.Invoke(oeService, new object[] { nodeInfo });
                 }
             }
-
-            //Set so other threads can continue executing above code.
-            s_resetEvent.Set();
         }
 
         /// <summary>
