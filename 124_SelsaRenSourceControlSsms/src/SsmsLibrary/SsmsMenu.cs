@@ -370,25 +370,18 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                     UpdateMenuCommandsStatus(menuCommand);
                 }
 
+                // Only this root text makes the top item visible; every other root stays hidden.
+                topWinformsMenuItem.Visible = m_rootMenuItem.Text.Equals("More source control options");
+
                 // A root that breaks before returns early, so its item states are updated only
-                // when the dropdown opens; it is shown as the root below would be.
+                // when the dropdown opens.
                 if (m_rootMenuItem.BreakBefore)
                 {
-                    topWinformsMenuItem.Visible = m_rootMenuItem.Text.Equals("More source control options");
                     var separator = new ToolStripSeparator();
                     return new ToolStripItem[] { separator, topWinformsMenuItem };
                 }
 
-                // Only this root text makes the top item visible; every other root stays hidden.
-                if (m_rootMenuItem.Text.Equals("More source control options"))
-                {
-                    topWinformsMenuItem.Visible = true;
-                    UpdateMenuItemsAndGetDBSettings(topWinformsMenuItem);
-                }
-                else
-                {
-                    UpdateMenuItemsAndGetDBSettings(topWinformsMenuItem);
-                }
+                UpdateMenuItemsAndGetDBSettings(topWinformsMenuItem);
 		    }
 		    return new ToolStripItem[] { topWinformsMenuItem };
 		}
