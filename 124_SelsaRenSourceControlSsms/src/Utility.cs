@@ -166,6 +166,10 @@ namespace SelsaRen.SourceControl.Ssms
                     splashScreenStarted = true;
                 }
                 DialogResult result = logon.ShowDialog(ServiceCache.MainShellWindow);
+                if (splashScreenStarted)
+                {
+                    Initializer.Start();
+                }
                 if (result == DialogResult.OK)
                 {
                     username = logon.Username;
@@ -177,15 +181,7 @@ namespace SelsaRen.SourceControl.Ssms
                 {
                     LogHelper.LogException("(Native.cs): Error opening Native SC driver; ", ex);
                     SourceControlExtHelper.Faultlogon = false;
-                    if (splashScreenStarted)
-                    {
-                        Initializer.Start();
-                    }
                     return true;
-                }
-                if (splashScreenStarted)
-                {
-                    Initializer.Start();
                 }
             }
             // The old user name is captured before it is overwritten, because the saved connection
