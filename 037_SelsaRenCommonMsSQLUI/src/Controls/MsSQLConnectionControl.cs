@@ -873,7 +873,7 @@ namespace SelsaRen.Common.MsSQL.UI.Controls
 
 			//Fetching data from stored list
 			var server = SelectedServer;
-			if (SelectedServer != null)
+			if (server != null)
 			{
 				Session.Timeout = server.Timeout;
 				Session.ExecutionTimeout = server.ExecutionTimeout;
