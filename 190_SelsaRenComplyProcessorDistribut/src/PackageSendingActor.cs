@@ -133,7 +133,7 @@ namespace SelsaRen.Comply.Processor.Distributed
                     // If the central server declines (CanSend false) after a successful query,
                     // result is false and the package is saved to disk below.
                     result = canSendResult.Success && canSendResult.Message.CanSend;
-                    if (canSendResult.Success && canSendResult.Message.CanSend)
+                    if (result)
                     {
 
                         CommPackageAvailableMessage message = new CommPackageAvailableMessage();
