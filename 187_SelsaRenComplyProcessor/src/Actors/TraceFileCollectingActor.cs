@@ -240,10 +240,13 @@ namespace SelsaRen.Comply.Processor.Actors
         /// </summary>
         private IEnumerable<AuditEvent> GetFilteredEvents(string traceFileName, TraceDataFilter filter, IEnumerable<AuditEvent> events, out bool hasActualTraceEventsOut)
         {
+            // The list is materialised once, so the reader query runs a single time and the index
+            // is the event's original position.
+            var eventList = events.ToList();
+
             // This runs before filtering, so Success is set from the events' true neighbours
             // rather than from the filtered list.
-            events = events.ToList();
-            MarkUnsuccessfulStatements(events);
+            MarkUnsuccessfulStatements(eventList);
 
             var indexedEvents = new ConcurrentBag<IndexedAuditEvent>();
 
@@ -251,9 +254,7 @@ namespace SelsaRen.Comply.Processor.Actors
 
             bool hasActualTraceEvents = false;
 
-            // The list is materialised once, so the reader query runs a single time and the index
-            // is the event's original position.
-            Parallel.ForEach(events.ToList(), parallelOptions, (auditEvent, state, index) =>
+            Parallel.ForEach(eventList, parallelOptions, (auditEvent, state, index) =>
             {
                 if (filter.PassesEventFilters(auditEvent))
                 {
