@@ -259,17 +259,16 @@ SELECT @rc;
         /// </summary>
         private void WriteStartStopEventWarningOnChange(Boolean currentIsStopped, UpdateConfigurationMessage message)
         {
+            var newIsStopped = message.NewConfiguration.GetIsStopped();
             var stoppedByUserText = message.NewConfiguration.IsStopped ? "Stopped by user." : !message.NewConfiguration.IsActivated ? "Not activated." : "";
-            var eventText = message.NewConfiguration.GetIsStopped() ? "Stopping auditing agent. "
+            var eventText = newIsStopped ? "Stopping auditing agent. "
                                                                           +
                                                                           stoppedByUserText
                                                                           : currentIsStopped
                                                                                 ? "Starting TraceFileAuditing Actor."
                                                                                 : "Restarting trace after configuration update.";
 
-            var newIsStopped = message.NewConfiguration.GetIsStopped();
-            if (currentIsStopped && !newIsStopped ||
-                !currentIsStopped && newIsStopped)
+            if (currentIsStopped != newIsStopped)
             {
                 WriteWarningEvent(eventText);
             }
