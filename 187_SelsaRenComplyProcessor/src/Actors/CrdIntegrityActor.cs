@@ -36,7 +36,6 @@ namespace SelsaRen.Comply.Processor.Actors
         private ProgressDispatcher m_progressDispatcher;
         private List<TamperedEntity> m_tamperedEnteties = new List<TamperedEntity>();
         private List<TamperedEntity> m_runTamperedEnteties = new List<TamperedEntity>();
-        private long m_totalTamperedEntites;
 
         #endregion // Instance Fields
 
@@ -112,16 +111,16 @@ namespace SelsaRen.Comply.Processor.Actors
                 visited.TamparedEntites = new List<TamperedEntity>(this.m_tamperedEnteties);
                 visited.ProcessedObjects = this.m_progressDispatcher.Processed;
                 visited.Finished = this.m_progressDispatcher.Done;
-                // The running total counts every entity across polls, since the list itself only
-                // holds the newest ones.
-                this.m_totalTamperedEntites += this.m_tamperedEnteties.Count;
 
                 if (this.m_progressDispatcher.Done)
                 {
-                    string allTampered = (m_totalTamperedEntites > 0) ? string.Format(DETECTED_TAMPERED_ENTITES_TEXT, this.m_totalTamperedEntites) : NO_TAMPERED_ENTITES_TEXT;
+                    // The run list holds every entity found across polls, since the polled list
+                    // only holds the newest ones.
+                    int totalTampered = this.m_runTamperedEnteties.Count;
+                    string allTampered = (totalTampered > 0) ? string.Format(DETECTED_TAMPERED_ENTITES_TEXT, totalTampered) : NO_TAMPERED_ENTITES_TEXT;
                     // The check counts as successful only when no tampered entities were found
                     // over the whole run.
-                    this.WriteEvent(AuditEventType.IntegrityCheckFinished, textData: allTampered, success: this.m_totalTamperedEntites == 0);
+                    this.WriteEvent(AuditEventType.IntegrityCheckFinished, textData: allTampered, success: totalTampered == 0);
                 }
 
                 this.m_tamperedEnteties.Clear();
@@ -197,7 +196,6 @@ namespace SelsaRen.Comply.Processor.Actors
             // cancelled run are not mixed in.
             this.m_tamperedEnteties.Clear();
             this.m_runTamperedEnteties.Clear();
-            this.m_totalTamperedEntites = 0;
 
             this.m_progressDispatcher = new ProgressDispatcher();
             this.m_progressDispatcher.TamperedEntityDetected += new EventHandler<TamparedEntityEventArgs>(this.progressDispatcher_TamperedEntityDetected);
