@@ -138,6 +138,7 @@ namespace SelsaRen.Common.OfflineMetadata
                             {
                                 var dataRow = (SimpleDataRow) dataTable.NewRow();
                                 dataRow["id"] = ((System.Data.SqlTypes.SqlInt32) schObjRow[1].GetValue()).Value;
+                                dataRow["type"] = typeField;
 
                                 var infoField = ((System.Data.SqlTypes.SqlInt32) schObjRow[5].GetValue()).Value;
                                 // Each flag is one bit of the int at ordinal 5, bits 16 through 22
