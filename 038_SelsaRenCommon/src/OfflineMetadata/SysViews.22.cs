@@ -63,7 +63,7 @@ namespace SelsaRen.Common.OfflineMetadata
 				// triggerRow collects the flags for the current trigger. Event rows that do not
 				// start a new group set their flags on it and are never added to the result
 				// themselves.
-				if ((previousRow == null) || ((previousRow["trigger_id"] != row["trigger_id"]) && (previousRow["parent_id"] != row["parent_id"])))
+				if ((previousRow == null) || !object.Equals(previousRow["trigger_id"], row["trigger_id"]) || !object.Equals(previousRow["parent_id"], row["parent_id"]))
 				{
 					triggerRow = row;
 
