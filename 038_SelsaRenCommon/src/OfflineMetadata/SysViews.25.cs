@@ -463,7 +463,7 @@ namespace SelsaRen.Common.OfflineMetadata
 					SimpleDataRow row = dt.NewRow();
 					row["name"] = r["name"] as string;
 					row["object_id"] = (int)r["id"];
-					row["principal_id"] = 0;
+					row["principal_id"] = r["principal_id"];
 					row["schema_id"] = (int)r["nsid"];
 
 					int status = (int)r["status"];
