@@ -78,7 +78,7 @@ namespace SelsaRen.Common.OfflineMetadata
                                 case 12:
                                     // rowcnt is the only column here that keeps a null as DBNull;
                                     // the others unwrap the Sql value directly.
-                                    dataRow["rowcnt"] = field.IsNull ? DBNull.Value : (object) (long) field.GetValue();
+                                    dataRow["rowcnt"] = field.IsNull ? DBNull.Value : (object) ((SqlInt64) field.GetValue()).Value;
                                     break;
                                 // name
                                 case 26:
