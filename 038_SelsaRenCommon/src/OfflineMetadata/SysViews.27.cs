@@ -282,7 +282,7 @@ namespace SelsaRen.Common.OfflineMetadata
                 new ColumnSelector(@"id", @"subobject_id"),
                 new ColumnSelector(@"name", @"subobject_name"),
                 new ColumnSelector(@"xtype", @"subobject_type"),
-                new ColumnSelector(@"parent_obj", @"parent._id"),
+                new ColumnSelector(@"parent_obj", @"parent_id"),
                 new ColumnSelector(new ConstExpression(string.Empty), @"parent_name", ColumnType.StringColumn),
                 new ColumnSelector(new ConstExpression(0), @"is_parent_table", ColumnType.IntColumn),
                 new ColumnSelector(new ConstExpression(@"dbo"), @"parent_owner_name", ColumnType.StringColumn)
