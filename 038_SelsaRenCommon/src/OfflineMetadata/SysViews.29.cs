@@ -15,8 +15,8 @@ namespace SelsaRen.Common.OfflineMetadata
     {
 
         /// <summary>
-        /// Builds view rows by inner-joining the filtered view objects to their indid 0/1
-        /// sysindexes rows. A view with no such row is left out.
+        /// Builds view rows by left-joining the filtered view objects to their indid 0/1
+        /// sysindexes rows. A view with no such row gets 0 for view_rows and file_group_id.
         /// </summary>
         private OfflineDataTable LoadViews2000()
         {
@@ -42,7 +42,7 @@ namespace SelsaRen.Common.OfflineMetadata
             // file_group_name is always an empty string; only the group id is recovered from
             // sysindexes.
             joinEvaluatorPredicates.Add(new ColumnSelector(new JoinExpression(JoinDataSource.Left, new ConstExpression(string.Empty)), "file_group_name", ColumnType.StringColumn));
-            return new JoinEvaluator(sysObjectsEvaluator, sysIndexesEvaluator, new JoinConfigurator(JoinType.Inner, "id", "id", "t1", "t2", joinEvaluatorPredicates)).GetResult();        
+            return new JoinEvaluator(sysObjectsEvaluator, sysIndexesEvaluator, new JoinConfigurator(JoinType.Left, "id", "id", "t1", "t2", joinEvaluatorPredicates)).GetResult();        
         
         }
 
@@ -113,7 +113,7 @@ namespace SelsaRen.Common.OfflineMetadata
             var syscObjectsPredicates = new List<Predicate>();
             // The xtype codes are two characters wide, so single-letter kinds carry a trailing
             // space ("C ", "F ", "D "); matching "C" alone would find nothing.
-            syscObjectsPredicates.Add(new InPredicate(new ColumnExpression("xtype"), new Expression[] { new ConstExpression("C "), new ConstExpression("F "), new ConstExpression("PK"), new ConstExpression("UK"), new ConstExpression("D ") }));
+            syscObjectsPredicates.Add(new InPredicate(new ColumnExpression("xtype"), new Expression[] { new ConstExpression("C "), new ConstExpression("F "), new ConstExpression("PK"), new ConstExpression("UQ"), new ConstExpression("D ") }));
             // Rows whose status has bit 64 set are dropped, so only rows with status & 64 == 0
             // count as constraints here.
             syscObjectsPredicates.Add(new ComparisonPredicate(ComparisonOperator.Equals, new BitwiseBinaryExpression(BitwiseBinaryOperation.And, new ColumnExpression("status"), new ConstExpression(64), ColumnType.IntColumn), new ConstExpression(0)));
