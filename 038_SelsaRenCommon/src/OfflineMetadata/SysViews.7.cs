@@ -182,10 +182,11 @@ namespace SelsaRen.Common.OfflineMetadata
 
                 localEvaluator = new Evaluators.JoinEvaluator(localEvaluator, SysIdentityColumns2008, joinConfigurator2008Ident);
 
-                // The left join leaves seed and increment null where no identity row matched. They
-                // become decimal zero, so a non-identity column reads as seed 0, increment 0.
-                columnSelectorsTemp.Add(IsNullExpression.CreateColumnSelector("identity_seed2008", "identity_seed", decimal.Zero, ColumnType.DecimalColumn));
-                columnSelectorsTemp.Add(IsNullExpression.CreateColumnSelector("identity_increment2008", "identity_increment", decimal.Zero, ColumnType.DecimalColumn));
+                // The identity row is matched on the table alone, so only the identity column takes
+                // its seed and increment; every other column, and one with no identity row, reads
+                // as seed 0, increment 0.
+                columnSelectorsTemp.Add(new ColumnSelector(new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new Expressions.ColumnExpression("is_identity"), new Expressions.ConstExpression(true)), new IsNullExpression(new Expressions.ColumnExpression("identity_seed2008"), decimal.Zero), new Expressions.ConstExpression(decimal.Zero)), "identity_seed", ColumnType.DecimalColumn));
+                columnSelectorsTemp.Add(new ColumnSelector(new SimpleCaseUnaryExpression(new ComparisonPredicate(ComparisonOperator.Equals, new Expressions.ColumnExpression("is_identity"), new Expressions.ConstExpression(true)), new IsNullExpression(new Expressions.ColumnExpression("identity_increment2008"), decimal.Zero), new Expressions.ConstExpression(decimal.Zero)), "identity_increment", ColumnType.DecimalColumn));
             }
 
             columnSelectorsTemp.Add(new ColumnSelector("default_object_id", "bound_default_id"));
