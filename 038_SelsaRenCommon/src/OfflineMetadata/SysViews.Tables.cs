@@ -459,9 +459,9 @@ namespace SelsaRen.Common.OfflineMetadata
             // map columns
             foreach (var mc in obj.Columns)
             {
-                // The column created here is never added, so the table receives columns only
-                // through row assignment by name.
+                // Each metadata column is added to the table before rows are read.
                 SimpleDataColumn sdc = new SimpleDataColumn(mc.Name, TypeHelper.GetColumnType(mc.DataType));
+                dt.Columns.Add(sdc);
             }
 
             // read the table
