@@ -113,10 +113,9 @@ namespace SelsaRen.QueryExecutionPlan.CustomControls
         }
 
         /// <summary>
-        /// No ComputePoints callback is registered here. A new RotateDegree takes effect only at
-        /// the next change of a hotspot, link style or thickness.
+        /// Changing the rotation recomputes the points, because the geometry depends on it.
         /// </summary>
-        public static readonly DependencyProperty RotateDegreeProperty = DependencyProperty.Register("RotateDegree", typeof(double), typeof(CurvedArrow), new FrameworkPropertyMetadata(0d, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty RotateDegreeProperty = DependencyProperty.Register("RotateDegree", typeof(double), typeof(CurvedArrow), new FrameworkPropertyMetadata(0d, FrameworkPropertyMetadataOptions.AffectsRender, ComputePoints));
 
         /// <summary>
         /// Gets or sets the rotation degree
@@ -320,9 +319,12 @@ namespace SelsaRen.QueryExecutionPlan.CustomControls
 
             // Compares this input's id distance from the destination with that of the first other
             // input that has an id. Example: destination 5, source 6, other input 9 gives 1 < 4,
-            // so the nodes count as out of order. If no other input has an id, First throws.
+            // so the nodes count as out of order. If no other input has an id, 0 is returned.
+            var otherInput = connectionDestination.NextItems.FirstOrDefault(n => n.NodeId.HasValue && n.NodeId.Value != connectionSource.NodeId.Value);
+            if (otherInput == null)
+                return 0;
             bool areNodesOutOfOrder = Math.Abs(connectionSource.NodeId.Value - connectionDestination.NodeId.Value)
-                < Math.Abs(connectionDestination.NodeId.Value - connectionDestination.NextItems.First(n => n.NodeId.HasValue && n.NodeId.Value != connectionSource.NodeId.Value).NodeId.Value);
+                < Math.Abs(connectionDestination.NodeId.Value - otherInput.NodeId.Value);
 
             // For the control the result is -1 or +1, which moves the two parallel inputs to
             // opposite sides. The interop path gets 0 or 1 instead.
