@@ -110,9 +110,12 @@ namespace SelsaRen.QueryExecutionPlan.CustomControls.Graph
             // Focus stays on the parent, which receives it on every press.
             Focusable = false;
 
-            // DataContext must be a NodeViewModel each time it changes, because a null or other
-            // value makes this cast throw. Every change adds another MoveView handler.
-            DataContextChanged += (sender, args) => { ((ExecutionPlanModel.NodeViewModel)DataContext).MoveView += OnMoveView; };
+            // The MoveView handler follows the DataContext; a null or other value is ignored.
+            DataContextChanged += (sender, args) =>
+            {
+                if (args.OldValue is ExecutionPlanModel.NodeViewModel oldNode) { oldNode.MoveView -= OnMoveView; }
+                if (args.NewValue is ExecutionPlanModel.NodeViewModel newNode) { newNode.MoveView += OnMoveView; }
+            };
         } 
         #endregion
 
