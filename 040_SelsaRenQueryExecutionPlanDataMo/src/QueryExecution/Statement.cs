@@ -74,7 +74,7 @@ namespace SelsaRen.QueryExecutionPlan.DataModel.QueryExecution
                     SubStatements.AddRange(storedProc.StoredProc.Statements.Items.Select(i => new Statement(new ShowPlanXML(plan, i))));
 
                 if (storedProc?.UDF?.Length > 0)
-                    SubStatements.AddRange(storedProc.UDF.SelectMany(f => f.Statements.Items.Select(i => new Statement(new ShowPlanXML(plan, i)))));
+                    SubStatements.AddRange(storedProc.UDF.SelectMany(f => f.Statements?.Items?.Select(i => new Statement(new ShowPlanXML(plan, i))) ?? Enumerable.Empty<Statement>()));
             }
         }
         #endregion
