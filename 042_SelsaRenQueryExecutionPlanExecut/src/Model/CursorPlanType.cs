@@ -49,7 +49,7 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
                 double dataSize = 0;
                 if (Operation != null)
                 {
-                    dataSize = Operation.Sum(s => s.QueryPlan.RelOp.EstimateDataSize);
+                    dataSize = Operation.Sum(s => s.EstimateDataSize);
                 }
 
                 return dataSize;
@@ -77,7 +77,7 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
                 double estimatedTotalSubtreeCost = 0;
                 if (Operation != null)
                 {
-                    estimatedTotalSubtreeCost = Operation.Sum(s => s.QueryPlan.RelOp.EstimatedTotalSubtreeCost);
+                    estimatedTotalSubtreeCost = Operation.Sum(s => s.EstimatedTotalSubtreeCost);
                 }
 
                 return estimatedTotalSubtreeCost;
