@@ -30,10 +30,6 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.Model
                         yield return relOp;
                     }
                 }
-                else
-                {
-                    yield return null;
-                }
             }
 
             if (Then != null)
