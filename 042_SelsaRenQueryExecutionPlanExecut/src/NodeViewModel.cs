@@ -49,9 +49,18 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel
             CollapseSubNodesCommand = new RelayCommand(CollapseSubNodes);
 
             // ColorScaleEnabled is read from the statement, so a change in the global colour-scale
-            // visibility is passed on here as a change of that property. The singleton keeps this
-            // node's handler for as long as the subscription exists.
-            PropertiesCollection.Instance.ColorScaleVisibilityChanged += Instance_ColorScaleVisibilityChanged;
+            // visibility is passed on here as a change of that property. The handler holds the node
+            // weakly, so the singleton does not keep it alive; it removes itself once the node is gone.
+            var weakNode = new WeakReference<NodeViewModel>(this);
+            EventHandler handler = null;
+            handler = (sender, e) =>
+            {
+                if (weakNode.TryGetTarget(out NodeViewModel node))
+                    node.Instance_ColorScaleVisibilityChanged(sender, e);
+                else
+                    PropertiesCollection.Instance.ColorScaleVisibilityChanged -= handler;
+            };
+            PropertiesCollection.Instance.ColorScaleVisibilityChanged += handler;
         }
 
         /// <summary>
