@@ -28,6 +28,8 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel
             m_mode = mode;
 
             m_PropertiesFromModel = propertiesFromModel;
+            //Used in case that Icon could not be determined for some operator
+            m_typeName = typeName;
 
             // Type name matching ignores case and takes the first entry; no match leaves every
             // property list empty. The setter also picks the icon and reads m_PropertiesFromModel,
@@ -35,9 +37,6 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel
             TooltipInfo = Instance.AllToolTipProperties.
                 FirstOrDefault(
                     p => p.Name.Equals(typeName, StringComparison.OrdinalIgnoreCase));
-
-            //Used in case that Icon could not be determined for some operator
-            m_typeName = typeName;
 
 
             if (TooltipInfo == null)
