@@ -40,9 +40,8 @@ namespace SelsaRen.QueryExecutionPlan.ExecutionPlanModel.ViewModel
             get
             {
                 var warnings = StmtSimple?.QueryPlan?.Warnings;
-                // When Items is null this reports no warnings, even if one of the Specified flags
-                // is set.
-                return warnings?.Items != null && (warnings.Items.Length > 0 || warnings.FullUpdateForOnlineIndexBuildSpecified 
+                // Items may be null while one of the Specified flags is still set.
+                return warnings != null && ((warnings.Items != null && warnings.Items.Length > 0) || warnings.FullUpdateForOnlineIndexBuildSpecified 
                     || warnings.NoJoinPredicateSpecified || warnings.UnmatchedIndexesSpecified || warnings.SpatialGuessSpecified);
             }
         }
