@@ -60,7 +60,7 @@ namespace SelsaRen.QueryExecutionPlan.Interop.Diagram
     {
       // Sets the state directly instead of flipping it, so calling twice with the same value
       // changes nothing.
-      ToggleFavoriteProperty(propertyName, (b) => enable);
+      ToggleFavoriteProperty(propertyName, (b) => !enable);
     }
 
     /// <summary>
