@@ -141,13 +141,15 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.Layout {
                 // its distance from the far edge, clamped so the offset never goes negative.
                 // Example: X=400, max_X=400, sOld=1 gives xw=300, and with sNew=2 the new X is
                 // 300+200=500.
-                double xw = Math.Max(0, (n.X - (STREATCH_FLATTEN_SCALE * sOld) * (n.X / max_X)));
-                double yw = Math.Max(0, (n.Y - (STREATCH_FLATTEN_SCALE * fOld) * (n.Y / max_Y)));
+                double rx = max_X == 0 ? 0 : n.X / max_X;
+                double ry = max_Y == 0 ? 0 : n.Y / max_Y;
+                double xw = Math.Max(0, (n.X - (STREATCH_FLATTEN_SCALE * sOld) * rx));
+                double yw = Math.Max(0, (n.Y - (STREATCH_FLATTEN_SCALE * fOld) * ry));
                 // A node at 0 stays at 0 and the farthest node moves by the full 100 times the
                 // factor change, so the plan grows or shrinks evenly from its origin. If every
-                // node sits at X=0 (or Y=0), max is 0 and n.X/max_X becomes NaN.
-                n.X = xw + STREATCH_FLATTEN_SCALE * sNew * (n.X / max_X);
-                n.Y = yw + STREATCH_FLATTEN_SCALE * fNew * (n.Y / max_Y);
+                // node sits at X=0 (or Y=0), max is 0 and the nodes stay on that axis.
+                n.X = xw + STREATCH_FLATTEN_SCALE * sNew * rx;
+                n.Y = yw + STREATCH_FLATTEN_SCALE * fNew * ry;
             }
         }
 
