@@ -571,6 +571,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
             // documents.
             string fullPath = Path.GetFullPath(path);
             var extension = Path.GetExtension(fullPath);
+            var documentsCount = Documents.Count;
             try
             {
                 if (extension.Equals(".xdl", StringComparison.OrdinalIgnoreCase))
@@ -611,7 +612,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
                 {
                     // reset title and file path
                     var lastOrDefault = Documents.LastOrDefault();
-                    if (lastOrDefault != null)
+                    if (lastOrDefault != null && Documents.Count > documentsCount)
                     {
                         lastOrDefault.FilePath = string.Empty;
                         lastOrDefault.Title = GetNewDocumentTitle();
