@@ -63,10 +63,11 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
             set
             {
 
-                // Replacing the collection does not raise ActiveCollection, so a view bound to it
-                // keeps the old instance until IsTreeMode changes.
+                // Replacing the collection also raises ActiveCollection, so a view bound to it
+                // picks up the new instance.
                 _planTreeCollection = value;
                 RaisePropertyChanged(() => PlanTreeCollection);
+                RaisePropertyChanged(() => ActiveCollection);
             }
         }
 
@@ -85,6 +86,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
             {
                 _topOperationsCollection = value;
                 RaisePropertyChanged(() => TopOperationsCollection);
+                RaisePropertyChanged(() => ActiveCollection);
             }
         }
     }
