@@ -254,13 +254,15 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
                                                                 {
                                                                     try
                                                                     {
-                                                                        // Load errors are swallowed here. Cancellation is
-                                                                        // then detected by checking the token after the
-                                                                        // await.
+                                                                        // Load errors are swallowed here only after
+                                                                        // cancellation, which is then detected by checking
+                                                                        // the token after the await.
                                                                         resultTable.Load(reader);
                                                                     }
                                                                     catch (Exception)
                                                                     {
+                                                                        if (!cancellationToken.IsCancellationRequested)
+                                                                            throw;
                                                                     }
                                                                     finally
                                                                     {
