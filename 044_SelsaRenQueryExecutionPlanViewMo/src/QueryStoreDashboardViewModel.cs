@@ -198,8 +198,11 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
             await RefreshResourcesDashboardData(connection, queriesProvider, executionTimeout);
             if(refreshWaits)
                 await RefreshWaitDashboardData(connection, queriesProvider, executionTimeout);
-            m_resourcesDashboardRefreshed = true;
-            m_waitDashboardRefreshed = true;
+            if (QueryStoreStarted)
+            {
+                m_resourcesDashboardRefreshed = true;
+                m_waitDashboardRefreshed = true;
+            }
         }
 
         /// <summary>
