@@ -770,9 +770,9 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
             object sender,
             ElapsedEventArgs elapsedEventArgs)
         {
-            // Runs on a timer thread; RefreshByTimer is async void, so this handler returns right
-            // after the first await.
-            RefreshByTimer();
+            // Runs on a timer thread; RefreshByTimer is started on the UI thread, so the bound
+            // collection is changed there.
+            DispatcherWrapper.Invoke(RefreshByTimer);
         }
 
         /// <summary>
