@@ -51,8 +51,8 @@ ORDER BY TimeDate";
 FROM oqs.queries as q GROUP BY q.query_hash HAVING COUNT(q.query_id) > 1;";
 
         /// <summary>
-        /// Neither ORDER BY nor an execution_count filter is present, so which ten queries come
-        /// back is left to the server.
+        /// No execution_count filter is present; the ten queries with the most total rows come
+        /// back first.
         /// </summary>
         public string QueryRowsQuery { get; } = @"SELECT TOP 10
   SUM(qrs.avg_rows), SUM(qrs.total_rows),
@@ -64,7 +64,8 @@ INNER JOIN oqs.Intervals AS i
 ON qrs.interval_id = i.Interval_Id
 WHERE (i.Interval_End >= DATEADD(hour, -{0}, GETDATE()))
 AND i.Interval_Id < (SELECT MAX(Interval_Id) FROM oqs.intervals)
-GROUP BY qrs.query_id;";
+GROUP BY qrs.query_id
+ORDER BY SUM(qrs.total_rows) DESC;";
 
         /// <summary>
         /// AVG over the per-interval averages weights every interval equally, whatever its
@@ -186,7 +187,7 @@ WHERE    ( [i].[interval_end] >= DATEADD(HOUR, -{0}, GETDATE()))
                                         )
              )
 GROUP BY [qws].[wait_type]
-ORDER BY 'Total wait time' DESC;";
+ORDER BY [Total wait time] DESC;";
 
         /// <summary>
         /// Reads sys.dm_os_wait_stats, which holds server-wide totals since startup, not oqs
@@ -199,10 +200,10 @@ from sys.dm_os_wait_stats ws
 ORDER BY ws.wait_time_ms DESC;";
 
         /// <summary>
-        /// TOP 10 with no ORDER BY keeps some ten of the interval buckets, not the latest ten, so
+        /// TOP 10 keeps the latest ten interval buckets and returns them oldest first, so
         /// the chart can show fewer points than the hour window holds.
         /// </summary>
-        public string TotalWaitTimeIntervalQuery { get; } = @"SELECT   TOP 10 CONVERT(datetimeoffset, [i].[interval_end], 108) AS [TimeDate] ,
+        public string TotalWaitTimeIntervalQuery { get; } = @"SELECT [t].[TimeDate], [t].[Total wait time] FROM (SELECT   TOP 10 CONVERT(datetimeoffset, [i].[interval_end], 108) AS [TimeDate] ,
          SUM([qws].[wait_time_ms]) AS [Total wait time]
 FROM     [oqs].[wait_stats] AS [qws]
          INNER JOIN [oqs].[intervals] AS [i] ON [qws].[interval_id] = [i].[interval_id]
@@ -266,7 +267,9 @@ WHERE    ( [i].[interval_end] >= DATEADD(HOUR, -{0}, GETDATE()))
                                         N'XE_DISPATCHER_JOIN' ,
                                         N'XE_DISPATCHER_WAIT' ,N'XE_TIMER_EVENT'
                                       )
-GROUP BY CONVERT(datetimeoffset, [i].[interval_end], 108);";
+GROUP BY CONVERT(datetimeoffset, [i].[interval_end], 108)
+ORDER BY [TimeDate] DESC) AS [t]
+ORDER BY [t].[TimeDate];";
 
         /// <summary>
         /// Buckets by last_execution_time, not by interval, so one row stands for each distinct
