@@ -32,13 +32,13 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.SelsaRenOpenQueryStore
 	   rs.query_id,
 	   MIN(Q.plan_id) as plan_id,
 	   MIN(creation_time) as interval_start_time,
-	   SUM(avg_elapsed_time) as avg_duration_microseconds,
+	   AVG(avg_elapsed_time) as avg_duration_microseconds,
 	   SUM(execution_count) as execution_count,
-	   SUM(avg_worker_time) as avg_cpu_time_microseconds,
-	   SUM(avg_logical_reads) as avg_logical_io_reads,
-	   SUM(avg_logical_writes) as avg_logical_io_writes,
-	   SUM(avg_physical_reads) as avg_physical_io_reads,
-	   SUM(avg_rows) as avg_rowcount,
+	   AVG(avg_worker_time) as avg_cpu_time_microseconds,
+	   AVG(avg_logical_reads) as avg_logical_io_reads,
+	   AVG(avg_logical_writes) as avg_logical_io_writes,
+	   AVG(avg_physical_reads) as avg_physical_io_reads,
+	   AVG(avg_rows) as avg_rowcount,
 	   MIN(CAST(p.plan_executionplan as varchar(max)))
 	   from oqs.query_runtime_stats as rs INNER JOIN oqs.queries as Q ON rs.query_id = Q.query_id
 	   INNER JOIN oqs.plans p ON Q.plan_id = p.plan_id
