@@ -74,7 +74,8 @@ JOIN sys.query_store_plan AS p
 JOIN sys.query_store_runtime_stats AS rs
     ON p.plan_id = rs.plan_id
 WHERE rs.last_execution_time >= DATEADD(hour, -{0}, GETUTCDATE())
-GROUP BY q.query_id, qt.query_text_id, qt.query_sql_text;";
+GROUP BY q.query_id, qt.query_text_id, qt.query_sql_text
+ORDER BY SUM(rs.avg_rowcount) DESC;";
 
         /// <summary>
         /// Durations are summed per query across plans and intervals. Averages of 40 and 60
