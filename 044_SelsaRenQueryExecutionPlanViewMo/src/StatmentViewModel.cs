@@ -398,7 +398,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
                     // The block pattern skips any comment that contains '>'. A "--" inside a
                     // string literal is removed too.
                     var withoutSimpleComments = Regex.Replace(value, @"--(.*?)$", "", RegexOptions.Multiline);
-                    _queryText = Regex.Replace(withoutSimpleComments, @"/\*([^\>]*)\*/", "", RegexOptions.Multiline);
+                    _queryText = Regex.Replace(withoutSimpleComments, @"/\*([^\>]*?)\*/", "", RegexOptions.Multiline);
                 }
                 RaisePropertyChanged(() => QueryText);
             }
