@@ -63,12 +63,12 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
                 string queryWithoutComments = RemoveComments(queryText.ToString(), dbConnection);
                 viewModel.ScriptViewModel.ScriptText = queryWithoutComments;
                 // The lazy "(.*?)" group always matches empty, so only the procedure name itself
-                // is replaced, at every position where it occurs in the text.
-                string selectPerformanceString = Regex.Replace(queryWithoutComments, procedureName + "(.*?)", tempProcedureName, RegexOptions.Singleline);
+                // is replaced, at its first occurrence, which is in the CREATE header.
+                string selectPerformanceString = new Regex(procedureName + "(.*?)", RegexOptions.Singleline).Replace(queryWithoutComments, tempProcedureName, 1);
                 // Only the first occurrence of the schema name is swapped for "dbo", which points
                 // the CREATE at the temporary copy's schema.
                 var match = Regex.Match(selectPerformanceString, schemaName + "(.*?)");
-                string queryPart = selectPerformanceString.Remove(match.Index, match.Length).Insert(match.Index, "dbo");
+                string queryPart = match.Success ? selectPerformanceString.Remove(match.Index, match.Length).Insert(match.Index, "dbo") : selectPerformanceString;
                 TSqlParser parser = SelectSqlParser(dbConnection);
                 IList<ParseError> errors;
                 TSqlScript script = (TSqlScript)parser.Parse(new StringReader(queryPart), out errors);
@@ -128,9 +128,9 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
                         {
                             transaction = connection.BeginTransaction();
                         }
-                        // The call text is pointed at the temporary copy by replacing every
-                        // occurrence of the procedure and schema names.
-                        command.CommandText = viewModel.ProcedureWithParametersQuery.Replace(procedureName, tempProcedureName).Replace(schemaName, "dbo");
+                        // The call text is pointed at the temporary copy by replacing the first
+                        // occurrence of the schema name and then of the procedure name.
+                        command.CommandText = ReplaceFirst(ReplaceFirst(viewModel.ProcedureWithParametersQuery, schemaName, "dbo"), procedureName, tempProcedureName);
                         command.Transaction = transaction;
                         Dictionary<string, string> parametersStartValues = new Dictionary<string, string>();
                         foreach (var parameter in viewModel.Parameters.ProcedureParameters)
@@ -211,6 +211,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
                                         // A row that lacks the expected columns, or fails
                                         // conversion, is skipped without recording details or
                                         // history.
+                                        nextResult = true;
                                         continue;
                                     }
                                 }
@@ -352,8 +353,8 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
         /// <summary>
         /// This flattens nested blocks into the statements that receive snapshots. An IF is
         /// expanded only when both branches are BEGIN/END blocks, so an IF without ELSE stays one
-        /// fragment. TRY statements are always expanded. The whole TRY/CATCH is also added when the
-        /// CATCH part is empty. An empty BEGIN/END block is kept as itself.
+        /// fragment. TRY statements are always expanded. The whole TRY/CATCH is added instead when
+        /// both parts are empty. An empty BEGIN/END block is kept as itself.
         /// </summary>
         private static List<TSqlFragment> FindIdentifiers(TSqlStatement sqlStatement)
         {
@@ -388,7 +389,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
                         fragments.AddRange(FindIdentifiers(statement));
                     }
                 }
-                else
+                else if (fragments.Count == 0)
                 {
                     fragments.Add(ifStatement);
                 }
@@ -430,6 +431,11 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
             builder.Append(" GETDATE() AS 'LanmeRiaTime',");
             builder.Append(" '" + statementBefore.Replace("'", "''") + "' AS 'StatementTextSelsaRenAdditional';\r\n");
             return builder.ToString();
+        }
+        private static string ReplaceFirst(string text, string oldValue, string newValue)
+        {
+            int index = text.IndexOf(oldValue, StringComparison.Ordinal);
+            return index < 0 ? text : text.Remove(index, oldValue.Length).Insert(index, newValue);
         }
         private static IList<TSqlFragment> GetSubstatements(CreateProcedureStatement createProcedureStatement)
         {
