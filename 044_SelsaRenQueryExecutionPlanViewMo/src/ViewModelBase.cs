@@ -8,6 +8,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 
@@ -28,6 +29,11 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
         private ObservableCollection<string> m_allErrors = new ObservableCollection<string>();
 
         private object _lock = new object();
+
+        //context and thread that created this instance, used to rebuild AllErrors on that thread
+        private readonly SynchronizationContext m_syncContext = SynchronizationContext.Current;
+
+        private readonly int m_ownerThreadId = Environment.CurrentManagedThreadId;
 
         private bool m_IsBusyIndicator = false;
 
@@ -170,8 +176,8 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
         /// </summary>
         public Task ValidateAsync()
         {
-            // ErrorsChanged and the AllErrors changes are then raised on the pool thread, not the
-            // caller's thread.
+            // ErrorsChanged is then raised on the pool thread, not the caller's thread. AllErrors is
+            // rebuilt on the thread that created this instance when it has a context.
             return Task.Run(() =>
             {
                 Validate();
@@ -187,6 +193,11 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
         /// </summary>
         private void FillAllErrors()
         {
+            if (m_syncContext != null && Environment.CurrentManagedThreadId != m_ownerThreadId)
+            {
+                m_syncContext.Post(_ => FillAllErrors(), null);
+                return;
+            }
             // Clear and re-add raise a collection change for each item on this observable
             // collection.
             AllErrors.Clear();
