@@ -20,10 +20,9 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
         #region Private fields
         
         /// <summary>
-        /// This field is static, so every instance shares the connection last passed to any
-        /// constructor.
+        /// The connection passed to this instance's constructor.
         /// </summary>
-        private static SqlConnection m_connection;
+        private SqlConnection m_connection;
         private readonly DataModel.QueryExecution.ExecutionContext m_context;
         private readonly bool m_isSqlServer;
         /// <summary>
@@ -67,7 +66,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
                     cn.Open();
 
                     // The IF EXISTS guard makes the drop a no-op when the session is already gone.
-                    using (var iCmd = new SqlCommand(string.Format(m_isSqlServer ? "IF EXISTS(SELECT * FROM sys.server_event_sessions (nolock) WHERE name='{0}')\nBEGIN\nDROP EVENT SESSION [{0}] ON SERVER\nEND" : "IF EXISTS(SELECT * FROM sys.server_event_sessions (nolock) WHERE name='{0}')\nBEGIN\nDROP EVENT SESSION [{0}] ON DATABASE\nEND", m_context.SessionUid()), cn))
+                    using (var iCmd = new SqlCommand(string.Format(m_isSqlServer ? "IF EXISTS(SELECT * FROM sys.server_event_sessions (nolock) WHERE name='{0}')\nBEGIN\nDROP EVENT SESSION [{0}] ON SERVER\nEND" : "IF EXISTS(SELECT * FROM sys.database_event_sessions (nolock) WHERE name='{0}')\nBEGIN\nDROP EVENT SESSION [{0}] ON DATABASE\nEND", m_context.SessionUid()), cn))
                     {
                         iCmd.CommandTimeout = m_context.CommandTimeout;
                         iCmd.ExecuteNonQuery();
@@ -94,11 +93,13 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
             // The ring buffer XML is copied into a temp table, shredded per event, grouped by wait
             // type and sorted by total duration descending. Column 2 holds the summed duration and
             // column 3 the summed signal duration.
+            string sessionTargetsView = m_isSqlServer ? "sys.dm_xe_session_targets" : "sys.dm_xe_database_session_targets";
+            string sessionsView = m_isSqlServer ? "sys.dm_xe_sessions" : "sys.dm_xe_database_sessions";
             string getWaitStatsCmd = $@"
 SELECT CAST(target_data as xml) AS targetdata
 INTO #SelsaRenTempTableForWaitStats
-FROM sys.dm_xe_session_targets xet
-JOIN sys.dm_xe_sessions xes
+FROM {sessionTargetsView} xet
+JOIN {sessionsView} xes
     ON xes.address = xet.event_session_address
 WHERE xes.name = '{m_context.SessionUid()}'
   AND xet.target_name = 'ring_buffer';
@@ -193,7 +194,7 @@ Drop Table #SelsaRenTempTableForWaitStats;";
 
             try
             {
-                using (var sc = new SqlCommand(string.Format(m_isSqlServer ? "IF EXISTS(SELECT * FROM sys.server_event_sessions (nolock) WHERE name='{0}')\nBEGIN\nALTER EVENT SESSION [{0}] ON SERVER STATE=STOP\nEND" : "IF EXISTS(SELECT * FROM sys.server_event_sessions (nolock) WHERE name='{0}')\nBEGIN\nALTER EVENT SESSION [{0}] ON DATABASE STATE=STOP\nEND", m_context.SessionUid()), m_connection))
+                using (var sc = new SqlCommand(string.Format(m_isSqlServer ? "IF EXISTS(SELECT * FROM sys.server_event_sessions (nolock) WHERE name='{0}')\nBEGIN\nALTER EVENT SESSION [{0}] ON SERVER STATE=STOP\nEND" : "IF EXISTS(SELECT * FROM sys.database_event_sessions (nolock) WHERE name='{0}')\nBEGIN\nALTER EVENT SESSION [{0}] ON DATABASE STATE=STOP\nEND", m_context.SessionUid()), m_connection))
                 {
                     sc.CommandTimeout = m_context.CommandTimeout;
                     sc.ExecuteNonQuery();
@@ -213,7 +214,7 @@ Drop Table #SelsaRenTempTableForWaitStats;";
                 m_connection.Open();
             }
 
-            using (var sqlCommand = new SqlCommand(m_isSqlServer ? "DECLARE ApexWaitsCursor CURSOR FAST_FORWARD\nFOR\nSELECT name FROM sys.dm_xe_sessions\nWHERE name LIKE 'ApexWaitTracker_%'\n\nOPEN ApexWaitsCursor\n\nDECLARE @name NVARCHAR(256)\nFETCH NEXT FROM ApexWaitsCursor INTO @name\nWHILE @@FETCH_STATUS = 0\nBEGIN\nIF EXISTS(SELECT * FROM sys.server_event_sessions (nolock) WHERE name=@name)\nBEGIN\nEXEC ('DROP EVENT SESSION [' + @name + '] ON SERVER')\nEND\nFETCH NEXT FROM ApexWaitsCursor INTO @name\nEND\n\nCLOSE ApexWaitsCursor\nDEALLOCATE ApexWaitsCursor" : "DECLARE ApexWaitsCursor CURSOR FAST_FORWARD\nFOR\nSELECT name FROM sys.dm_xe_sessions\nWHERE name LIKE 'ApexWaitTracker_%'\n\nOPEN ApexWaitsCursor\n\nDECLARE @name NVARCHAR(256)\nFETCH NEXT FROM ApexWaitsCursor INTO @name\nWHILE @@FETCH_STATUS = 0\nBEGIN\nIF EXISTS(SELECT * FROM sys.server_event_sessions (nolock) WHERE name=@name)\nBEGIN\nEXEC ('DROP EVENT SESSION [' + @name + '] ON DATABASE')\nEND\nFETCH NEXT FROM ApexWaitsCursor INTO @name\nEND\n\nCLOSE ApexWaitsCursor\nDEALLOCATE ApexWaitsCursor", m_connection))
+            using (var sqlCommand = new SqlCommand(m_isSqlServer ? "DECLARE ApexWaitsCursor CURSOR FAST_FORWARD\nFOR\nSELECT name FROM sys.dm_xe_sessions\nWHERE name LIKE 'ApexWaitTracker_%'\n\nOPEN ApexWaitsCursor\n\nDECLARE @name NVARCHAR(256)\nFETCH NEXT FROM ApexWaitsCursor INTO @name\nWHILE @@FETCH_STATUS = 0\nBEGIN\nIF EXISTS(SELECT * FROM sys.server_event_sessions (nolock) WHERE name=@name)\nBEGIN\nEXEC ('DROP EVENT SESSION [' + @name + '] ON SERVER')\nEND\nFETCH NEXT FROM ApexWaitsCursor INTO @name\nEND\n\nCLOSE ApexWaitsCursor\nDEALLOCATE ApexWaitsCursor" : "DECLARE ApexWaitsCursor CURSOR FAST_FORWARD\nFOR\nSELECT name FROM sys.dm_xe_database_sessions\nWHERE name LIKE 'ApexWaitTracker_%'\n\nOPEN ApexWaitsCursor\n\nDECLARE @name NVARCHAR(256)\nFETCH NEXT FROM ApexWaitsCursor INTO @name\nWHILE @@FETCH_STATUS = 0\nBEGIN\nIF EXISTS(SELECT * FROM sys.database_event_sessions (nolock) WHERE name=@name)\nBEGIN\nEXEC ('DROP EVENT SESSION [' + @name + '] ON DATABASE')\nEND\nFETCH NEXT FROM ApexWaitsCursor INTO @name\nEND\n\nCLOSE ApexWaitsCursor\nDEALLOCATE ApexWaitsCursor", m_connection))
             {
                 sqlCommand.ExecuteNonQuery();
             }
