@@ -25,11 +25,6 @@ namespace SelsaRen.Common.QuestIDInnoSetup
         if (string.IsNullOrEmpty(s_defaultInstallerFolder))
         {
           s_defaultInstallerFolder = "SelsaRen\\" + ProductInfo.Instance.ProductName;
-
-          if (!Directory.Exists(s_defaultInstallerFolder))
-          {
-            Directory.CreateDirectory(s_defaultInstallerFolder);
-          }
         }
         return s_defaultInstallerFolder;
       }
