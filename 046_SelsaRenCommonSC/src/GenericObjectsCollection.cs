@@ -25,7 +25,7 @@ namespace SelsaRen.Common.SC
         public ObjectItem<GenericClass>[] ToArray()
         {
             ObjectItem<GenericClass>[] items = new ObjectItem<GenericClass>[Count];
-            Dictionary.Values.CopyTo(items, 0);
+            CopyTo(items, 0);
             System.Array.Sort(items);
             return items;
 
