@@ -158,9 +158,9 @@ namespace SelsaRen.Common.SC
                 if (property.Name != "ExtensionData")
                 {
                     string first = string.Empty, second = string.Empty;
-                    if (type.GetProperty(property.Name).GetValue(Name, null) != null)
+                    if (GetType().GetProperty(property.Name)?.GetValue(this, null) != null)
                     {
-                        first = type.GetProperty(property.Name).GetValue(item, null).ToString();
+                        first = GetType().GetProperty(property.Name).GetValue(this, null).ToString();
                     }
                     if (type.GetProperty(property.Name).GetValue(item, null) != null)
                     {
