@@ -32,6 +32,7 @@ namespace SelsaRen.Common.SCC
         /// </summary>
         private static readonly Mutex s_sccLock = new Mutex(false);
         private static readonly Dictionary<string, SccProvider> s_providers = new Dictionary<string, SccProvider>();
+        private static readonly Dictionary<SccProvider, int> s_providerRefs = new Dictionary<SccProvider, int>();
 
         private string m_sccFileName;
         /// <summary>
@@ -127,6 +128,9 @@ namespace SelsaRen.Common.SCC
                     }
                     s_providers.Add(m_sccFileName, m_provider);
                 }
+                int refs;
+                s_providerRefs.TryGetValue(m_provider, out refs);
+                s_providerRefs[m_provider] = refs + 1;
             }
             finally
             {
@@ -706,8 +710,16 @@ namespace SelsaRen.Common.SCC
                     RealCurrent.IsValid = false;
                 }
                 // The reopen runs synchronously on the form's UI thread, because the provider may
-                // show dialogs. It runs while the calling thread still holds the mutex.
-                parentForm.Invoke(new EventHandler(InvokeOnForm), new object[] { this, EventArgs.Empty });
+                // show dialogs. The calling thread releases the mutex for the duration of the call.
+                s_sccLock.ReleaseMutex();
+                try
+                {
+                    parentForm.Invoke(new EventHandler(InvokeOnForm), new object[] { this, EventArgs.Empty });
+                }
+                finally
+                {
+                    s_sccLock.WaitOne();
+                }
             }
         }
 
@@ -764,11 +776,35 @@ namespace SelsaRen.Common.SCC
 
         protected virtual void Dispose(bool disposing)
         {
-            // Only the provider is disposed. It stays in the static cache, so other Project
-            // instances may still hold it.
+            // The provider is disposed and dropped from the static cache only when no other
+            // Project instance still holds it.
             if (m_provider != null)
             {
-                m_provider.Dispose();
+                s_sccLock.WaitOne();
+                try
+                {
+                    int refs;
+                    s_providerRefs.TryGetValue(m_provider, out refs);
+                    if (refs <= 1)
+                    {
+                        s_providerRefs.Remove(m_provider);
+                        SccProvider cached;
+                        if (s_providers.TryGetValue(m_sccFileName, out cached) && cached == m_provider)
+                        {
+                            s_providers.Remove(m_sccFileName);
+                        }
+                        m_provider.Dispose();
+                    }
+                    else
+                    {
+                        s_providerRefs[m_provider] = refs - 1;
+                    }
+                    m_provider = null;
+                }
+                finally
+                {
+                    s_sccLock.ReleaseMutex();
+                }
             }
         }
         #endregion IDisposable
