@@ -1927,10 +1927,10 @@ namespace SelsaRen.Common.DataScriptLoader
                             sm.Previous != null && (SQLState)sm.Previous.Value == SQLState.DELETE_LENGTH &&
                             e.Conditions.Any() == true)
                         {
-                            // Casts without a type check. The first condition here is expected to
-                            // be a keyword.
-                            if ((SQLKeyword)e.Conditions[0] == SQLKeyword.PREFIX_UNICODE_STRING
-                                || (SQLKeyword)e.Conditions[0] == SQLKeyword.APOSTROPHE)
+                            // The first condition is cast only when it is a keyword.
+                            if (e.Conditions[0] is SQLKeyword &&
+                                ((SQLKeyword)e.Conditions[0] == SQLKeyword.PREFIX_UNICODE_STRING
+                                || (SQLKeyword)e.Conditions[0] == SQLKeyword.APOSTROPHE))
                             {
                                 m_IsTextSectionStarted = true;
                             }
@@ -2274,8 +2274,8 @@ namespace SelsaRen.Common.DataScriptLoader
                     return;
                 }
 
-                // Stops after the line on which an insert was accepted. The rest of that line's
-                // tags have already been fed to the machine.
+                // Stops after an insert was accepted. Tags left on that line are put back for
+                // the next call.
                 if (m_IsSQLInsertAccepted ||
                     m_lines == null || (m_lines != null && m_lines.Count() == 0))
                 {
@@ -2452,6 +2452,12 @@ namespace SelsaRen.Common.DataScriptLoader
                                     if (sm.IsInAccepted && sm.Current != sm.StartState)
                                     {
                                         sm.Reset();
+                                    }
+                                    if (m_IsSQLInsertAccepted && tags.Any())
+                                    {
+                                        m_lines.Insert(0, m_line.Substring(m_column));
+                                        m_row = m_row - 1;
+                                        return;
                                     }
                                     if (sm.Current.Name == "InLineCommentSection")
                                     {
@@ -3206,11 +3212,11 @@ namespace SelsaRen.Common.DataScriptLoader
                 // 30.
                 ret = Math.Min(buffer.Length, length);
 
-                ret = Math.Min(ret, bufData.Length);
+                ret = Math.Min(ret, bufData.Length - fieldOffset);
 
-                // The copy happens only when the offset lies inside the data and the whole value
-                // would fit in the buffer. Otherwise -1 is returned.
-                if (fieldOffset < bufData.Length && fieldOffset + bufData.Length <= buffer.Length)
+                // The copy happens only when the offset lies inside the data. Otherwise -1 is
+                // returned.
+                if (fieldOffset < bufData.Length)
                     Array.Copy(bufData, fieldOffset, buffer, bufferoffset, ret);
                 else
                     ret = -1;
@@ -3319,10 +3325,9 @@ namespace SelsaRen.Common.DataScriptLoader
 
             long ret = Math.Min(buffer.Length, length);
 
-            ret = Math.Min(ret, bufData.Length);
+            ret = Math.Min(ret, bufData.Length - fieldoffset);
 
-            // The copy length is not reduced by fieldoffset, so a non-zero offset needs data that
-            // long beyond it.
+            // The copy length is reduced by fieldoffset, so the copy stays within the data.
             Array.Copy(bufData, fieldoffset, buffer, (long)bufferoffset, ret);
 
             return ret;
