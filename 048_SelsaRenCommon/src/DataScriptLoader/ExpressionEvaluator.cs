@@ -960,7 +960,7 @@ namespace SelsaRen.Common.DataScriptLoader
                   if (text.ToUpper().StartsWith("E"))
                   {
                     m_Exponent = "";
-                    m_ValueScientific = (Double)m_Value;
+                    m_ValueScientific = Convert.ToDouble(m_Value);
                   }
                   else if (m_Exponent == null)
                   {
@@ -1035,7 +1035,18 @@ namespace SelsaRen.Common.DataScriptLoader
                       }
                       else if (Decimal.TryParse(text, m_GeneralNumberStyles, m_GeneralCulture, out dv))
                       {
-                        m_Value = dv * m_sign;
+                        if (m_Value is Decimal)
+                        {
+                          for (int i = 0; i < text.Length; i++)
+                          {
+                            dv /= 10;
+                          }
+                          m_Value = (Decimal)m_Value + dv * m_sign;
+                        }
+                        else
+                        {
+                          m_Value = dv * m_sign;
+                        }
                       }
                       else if (Double.TryParse(text, m_GeneralNumberStyles, m_GeneralCulture, out dblVal))
                       {
