@@ -50,7 +50,7 @@ namespace SelsaRen.Common.DataScriptLoader
         /// </summary>
         public static bool IsStringHex(string text)
         {
-            string hexDigits = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz"; //plus a hyphen, which we don't want to match
+            string hexDigits = "0123456789ABCDEFabcdef"; //plus a hyphen, which we don't want to match
             // Any character outside ASCII is encoded as '?', which is not in hexDigits, so such
             // text returns false.
             var bytes = Encoding.ASCII.GetBytes(text);
