@@ -456,14 +456,8 @@ namespace SelsaRen.Common.DataScriptLoader
                 return;
             }
             //skip comment lines
-            if (line.Trim().StartsWith("--"))
+            if (!state.IsUnquotedTag && line.Trim().StartsWith("--"))
             {
-                if (state.IsUnquotedTag)
-                {
-                    state.Line = string.Format("{0}{1}{2}", state.Line, Environment.NewLine, lineFull);
-                    state.LineCount++;
-                    line = "";
-                }
                 return;
             }
             #region Check for odd number of ' in order to ...
@@ -764,7 +758,7 @@ namespace SelsaRen.Common.DataScriptLoader
             if (name.EndsWith(")"))
             {
                 //when parsing text a new state can start without a space char
-                var kw = KeywordsLookupData.FirstOrDefault(w => nameOnlyLow.StartsWith(w.Key));
+                var kw = KeywordsLookupData.OrderByDescending(w => w.Key.Length).FirstOrDefault(w => nameOnlyLow.StartsWith(w.Key));
                 if (kw.Value != SQLKeyword.None)
                     type = kw.Value;
             }
@@ -856,7 +850,7 @@ namespace SelsaRen.Common.DataScriptLoader
                         string str = (expression as string);
                         str = CleanAndTrim(str);
                         decimal result = 0;
-                        if (!decimal.TryParse(str, out result))
+                        if (!decimal.TryParse(str, NumberStyles.Number, CultureInfo.InvariantCulture, out result))
                         {
                             typeName = tragetDataType.ToString().Substring(DATA_TYPE_NAME_PREFIX.Length);
                             throw new ParserException(string.Format("Conversion failed when converting value '{0}' to data type {1}.", expression, typeName));
@@ -898,7 +892,7 @@ namespace SelsaRen.Common.DataScriptLoader
                         string str = expression as string;
                         str = CleanAndTrim(str);
                         double result = 0;
-                        if (!double.TryParse(str, out result))
+                        if (!double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
                         {
                             typeName = tragetDataType.ToString().Substring(DATA_TYPE_NAME_PREFIX.Length);
                             throw new ParserException(string.Format("Conversion failed when converting value '{0}' to data type {1}.", expression, typeName));
@@ -914,7 +908,7 @@ namespace SelsaRen.Common.DataScriptLoader
                         string str = expression as string;
                         str = CleanAndTrim(str);
                         float result = 0;
-                        if (!float.TryParse(str, out result))
+                        if (!float.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
                         {
                             typeName = tragetDataType.ToString().Substring(DATA_TYPE_NAME_PREFIX.Length);
                             throw new ParserException(string.Format("Conversion failed when converting value '{0}' to data type {1}.", expression, typeName));
@@ -1532,7 +1526,7 @@ namespace SelsaRen.Common.DataScriptLoader
             dateFormats.AddRange(GetAllPossibleFormats("/", yearFormats, singleCharFormats, singleDayCharFormats));
 
             // Every date pattern is paired with every time pattern, separated by a space.
-            var results = dateFormats.SelectMany(d => allTimeFormats, (d, t) => string.Format("{0} {1}", d, t)).ToList();
+            var results = dateFormats.SelectMany(d => allTimeFormats, (d, t) => string.Format("{0} {1}", d, t).Trim()).ToList();
 
             results.AddRange(new[] { "yyyy-MM-ddThh:mm:ss", "yyyy-MM-ddThh:mm:ss.fff", "yyyyMMdd", "yyyyMMddhh:mm:ss", "yyyyMMddhh:mm:ss.fff", "yyyyMMdd hh:mm:ss", "yyyyMMdd hh:mm:ss.fff", });
             results.AddRange(new[] { "yyyyMMddHH:mm:ss", "yyyyMMddHH:mm:ss.fff", "yyyyMMdd HH:mm:ss", "yyyyMMdd HH:mm:ss.fff" });
