@@ -155,6 +155,7 @@ namespace SelsaRen.Common.DataScriptLoader
 				long remainingLength = 0;
 				int chunkLength = 0;
 				MemoryStream stream = null;
+				bool hexData = data.StartsWith("0x");
 
 				// Each pass consumes at most one chunk's worth of text, either filling the last
 				// file up to MAX_CHUNK_SIZE or starting a new file.
@@ -173,7 +174,7 @@ namespace SelsaRen.Common.DataScriptLoader
 						// 40000 characters are appended to it.
 						long fileLength = new FileInfo(fileChunk).Length;
 						remainingLength = MAX_CHUNK_SIZE - fileLength;
-						createNewFile = remainingLength <= 0;
+						createNewFile = remainingLength <= (hexData ? 1 : 0);
 					}
 
 					try
@@ -193,9 +194,9 @@ namespace SelsaRen.Common.DataScriptLoader
 							// The limit counts characters of the script text, so a hex piece of
 							// 100000 characters becomes a file of about 50000 bytes.
 							chunk = data.Substring(0, chunkLength);
-							bool hexValue = false;
-							// Only a piece that starts with "0x" is decoded as hex; later pieces
-							// of the same literal lack the prefix and are written as text.
+							bool hexValue = hexData;
+							// Only the first piece of a hex literal starts with "0x"; later pieces
+							// of the same literal are decoded as hex as well.
 							if (chunk.StartsWith("0x"))
 							{
 								hexValue = true;
@@ -232,8 +233,11 @@ namespace SelsaRen.Common.DataScriptLoader
 
 						// Add data in the existing FileChunk
 						chunkLength = (int)Math.Min(remainingLength, data.Length);
+						// A hex piece keeps whole bytes, so it takes an even number of characters
+						if (hexData && chunkLength < data.Length)
+							chunkLength -= chunkLength % 2;
 						chunk = data.Substring(0, chunkLength);
-						bool hexValue2 = false;
+						bool hexValue2 = hexData;
 
 						if (chunk.StartsWith("0x"))
 						{
@@ -284,13 +288,13 @@ namespace SelsaRen.Common.DataScriptLoader
 				{
 					long relativeOffset;
 					// Get the chunkNo and Offset for the match
-					chunkNo = GetChunkNumber(offset, zeroChunk.Length, out relativeOffset);
+					chunkNo = GetChunkNumber(offset, GetChunkZero().Length, out relativeOffset);
 					// Delete the amount of data byte count
 					deleteLengthValue = TrimChunkFromPoint(chunkNo, relativeOffset, deleteLengthValue);
 
 					// Adjust insertation after the current offset in a next file chunk
 					if (deleteLengthValue > 0)
-						offset = (int)(GetTotalSizeBeforeChunk(chunkNo) + GetChunkSize(chunkNo) + deleteLengthValue);
+						offset = (int)(GetTotalSizeBeforeChunk(chunkNo) + GetChunkSize(chunkNo));
 
 					// Delete may or not empty the whole file chunk
 					if (deleteTypeNULL)
@@ -340,11 +344,11 @@ namespace SelsaRen.Common.DataScriptLoader
 					fileSizeToDelete = (fileTotalSize - relativeOffset - deleteSize);
 					// Remained data
 					if (fileSizeToDelete > 0)
-						fs.Read(chunkBuffer, pos, (int)fileSizeToDelete);
+						pos += fs.Read(chunkBuffer, pos, (int)fileSizeToDelete);
 
 					fs.Seek(0, SeekOrigin.Begin);
 					fs.SetLength(0);
-					fs.Write(chunkBuffer, 0, chunkBuffer.Length);
+					fs.Write(chunkBuffer, 0, pos);
 				}
 
 				fs.Close();
@@ -365,7 +369,9 @@ namespace SelsaRen.Common.DataScriptLoader
 		{
 			long relativeOffset;
 			byte[] chunkZero = GetChunkZero();
-			GetChunkNumber(offset, chunkZero.Length, out relativeOffset);
+			int chunkNo = GetChunkNumber(offset, chunkZero.Length, out relativeOffset);
+			// The found chunk holds the data after the offset; past the last chunk nothing follows
+			byte[] sourceChunk = (chunkNo <= m_DataFileChunks.Count) ? GetChunk(chunkNo) : new byte[0];
 
 			List<string> chunkPaths = new List<string>();
 
@@ -374,24 +380,31 @@ namespace SelsaRen.Common.DataScriptLoader
 			string fileChunk = string.Format("{0}-{1}.chk", GetValidFileNameFromColumn(Name.Trim().TrimStart('[').TrimEnd(']')), fileChunkNo);
 			fileChunk = Path.Combine(rootDir, fileChunk);
 
-			using (FileStream file = File.OpenWrite(fileChunk))
+			using (FileStream file = File.Create(fileChunk))
 			{
-				// Seek to the start of the inserting value
-				file.Seek(relativeOffset, SeekOrigin.Begin);
-				int streamLength = (int)(file.Length - relativeOffset);
+				// The new file starts with the inserting value
+				file.Seek(0, SeekOrigin.Begin);
+				int streamLength = (int)Math.Max(sourceChunk.Length - relativeOffset, 0);
 				Byte[] strBuffer = new byte[streamLength];
 
-				// Read the remaining data after the offset
-				file.Read(strBuffer, 0, streamLength);
-				// Return away to the data to insert it
-				file.Seek(relativeOffset, SeekOrigin.Begin);
+				// Read the remaining data after the offset from the found chunk
+				Array.Copy(sourceChunk, relativeOffset, strBuffer, 0, streamLength);
+				// Shorten the found chunk at the offset; its remaining data follows the inserted value
+				if (chunkNo == 0)
+					Value = (Value is string) ? (object)Encoding.ASCII.GetString(sourceChunk, 0, (int)relativeOffset) : sourceChunk.Take((int)relativeOffset).ToArray();
+				else if (chunkNo <= m_DataFileChunks.Count)
+					using (FileStream source = File.Open(m_DataFileChunks[chunkNo - 1], FileMode.Open))
+						source.SetLength(relativeOffset);
 				Byte[] insValue = new byte[data.Length];
 				// Strip the hex prefix and convert the hex string to bytes
 				if (data.StartsWith("0x"))
+				{
 					data = data.Substring(2);
-				// The inserted text is always decoded as hex, whether or not it had the "0x"
-				// prefix.
-				insValue = Helpers.HexStringToByteArray(data);
+					insValue = Helpers.HexStringToByteArray(data);
+				}
+				// Data that is not a hex constant is inserted as text
+				else
+					insValue = Encoding.ASCII.GetBytes(data);
 
 				// Insert given data to the chunk
 				file.Write(insValue, 0, insValue.Length);
@@ -400,6 +413,7 @@ namespace SelsaRen.Common.DataScriptLoader
 				file.Flush();
 				file.Close();
 			}
+			m_DataFileChunks.Insert(Math.Min(chunkNo, m_DataFileChunks.Count), fileChunk);
 			chunkPaths.Add(fileChunk);
 			return chunkPaths;
 		}
@@ -467,13 +481,15 @@ namespace SelsaRen.Common.DataScriptLoader
 			// The chunk zero holds the source value as bytes
 			byte[] chunkZero;
 
-			// Value must be a byte array or string; a null Value throws, so every size and offset
-			// call needs it set.
+			// Value must be a byte array or string; a null Value is an empty chunk zero.
 			if (Value is byte[])
 				chunkZero = (Value as byte[]);
 			else
 			if (Value is string)
 				chunkZero = Encoding.ASCII.GetBytes(Value as string);
+			else
+			if (Value == null)
+				chunkZero = new byte[0];
 			else
 				throw new Exception("Can't read the source value as bytes.");
 
