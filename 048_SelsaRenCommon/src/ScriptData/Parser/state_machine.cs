@@ -412,7 +412,7 @@ namespace SelsaRen.Common.ScriptData.Parser
             }
 
             // 3. Make successful transition
-            MoveToNextState(t.Target, name);
+            MoveToNextState(t.Target, sourceText);
             return true;
         }
 
