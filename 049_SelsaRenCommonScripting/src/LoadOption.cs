@@ -369,10 +369,17 @@ namespace SelsaRen.Common.Scripting
         /// <param name="reader">The XmlReader stream from which the object is deserialized</param>
         public void ReadXml(XmlReader reader)
         {
+            bool isEmpty = reader.IsEmptyElement;
+            reader.ReadStartElement();
+            if (isEmpty)
+            {
+                return;
+            }
             XmlSerializer s = new XmlSerializer(typeof(SqlObjClass[]));
             // A null array makes SetCheckedTypes throw.
             SqlObjClass[] checkedTypes = s.Deserialize(reader) as SqlObjClass[];
             SetCheckedTypes(checkedTypes);
+            reader.ReadEndElement();
         }
 
         /// <summary>
@@ -382,8 +389,8 @@ namespace SelsaRen.Common.Scripting
         public void WriteXml(XmlWriter writer)
         {
             XmlSerializer s = new XmlSerializer(typeof(SqlObjClass[]));
-            // This passes a List where an array serializer is expected.
-            s.Serialize(writer, GetCheckedTypes());
+            // The checked classes are written as an array, as the serializer expects.
+            s.Serialize(writer, GetCheckedTypes().ToArray());
         }
 
         #endregion
