@@ -105,9 +105,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 		public static string GetQuery(string id)
 		{
 			// The script must end without its own WHERE and use alias t1, as the clause is
-			// appended. The id goes into the SQL text unchanged, so only numeric strings produce a
-			// valid filter.
-			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.assembly_id={1}", GetQuery(), id);
+			// appended. The id is parsed as an integer before it goes into the SQL text, so only
+			// numeric strings are accepted.
+			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.assembly_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 	}
 }
