@@ -115,9 +115,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 		/// <returns></returns>
 		public static string GetQuery(string id)
 		{
-			// Filters on asymmetric_key_id by pasting the id string into the SQL; it must be
+			// Filters on asymmetric_key_id by pasting the parsed id into the SQL; it must be
 			// numeric text. The script must end without a WHERE and use alias t1.
-			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.asymmetric_key_id={1}", GetQuery(), id);
+			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.asymmetric_key_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 	}
 }
