@@ -118,9 +118,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 		/// <returns></returns>
 		public static string GetQuery(string id)
 		{
-			// The id string is inserted as is after "WHERE t1.asymmetric_key_id=", so it must be
-			// numeric and the script must end without its own WHERE.
-			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.asymmetric_key_id={1}", GetQuery(), id);
+			// The id string is parsed as an integer and inserted after "WHERE t1.asymmetric_key_id=",
+			// so it must be numeric and the script must end without its own WHERE.
+			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.asymmetric_key_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 	}
 }
