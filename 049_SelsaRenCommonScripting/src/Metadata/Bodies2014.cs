@@ -16,13 +16,13 @@ namespace SelsaRen.Common.Scripting.Metadata
 			columns.Add(new MetadataColumn(USES_NATIVE_COMPILATION, "uses_native_compilation", typeof(bool)));
 		}
 		/// <summary>
-		/// Reads the same resource and applies the same all_sql_modules rewrite as
-		/// AllBodies2014.GetQuery.
+		/// Reads the same resource and, when allBobies is true, applies the same all_sql_modules
+		/// rewrite as AllBodies2014.GetQuery.
 		/// </summary>
 		public static new string GetQuery(bool allBobies = false)
 		{
 			var reader = new StreamReader(Assembly.GetAssembly(typeof(Scripting)).GetManifestResourceStream("SelsaRen.Common.Scripting.Queries2014.bodies2014.sql"));
-			var result = reader.ReadToEnd().Replace("sql_modules", "all_sql_modules");
+			var result = allBobies ? reader.ReadToEnd().Replace("sql_modules", "all_sql_modules") : reader.ReadToEnd();
 			reader.Close();
 			return result;
 		}
