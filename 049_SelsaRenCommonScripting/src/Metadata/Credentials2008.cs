@@ -89,8 +89,8 @@ namespace SelsaRen.Common.Scripting.Metadata
             columns[CREDENTIAL_NAME] = new MetadataColumn(CREDENTIAL_NAME, "credential_name", typeof(string));
             columns[CREDENTIAL_IDENTITY] = new MetadataColumn(CREDENTIAL_IDENTITY, "credential_identity", typeof(string));
             columns[CREATE_DATE] = new MetadataColumn(CREATE_DATE, "create_date", typeof(DateTime));
-            columns[MODIFY_DATE] = new MetadataColumn(CREATE_DATE, "modify_date", typeof(DateTime));
-            columns[PROVIDER_NAME] = new MetadataColumn(CREATE_DATE, "provider_name", typeof(string));
+            columns[MODIFY_DATE] = new MetadataColumn(MODIFY_DATE, "modify_date", typeof(DateTime));
+            columns[PROVIDER_NAME] = new MetadataColumn(PROVIDER_NAME, "provider_name", typeof(string));
         }
 
         #endregion
