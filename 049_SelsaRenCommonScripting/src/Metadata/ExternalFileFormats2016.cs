@@ -44,9 +44,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 			columns[NAME] = new MetadataColumn(NAME, "name", typeof(String));
 			columns[FORMAT_TYPE] = new MetadataColumn(FORMAT_TYPE, "format_type", typeof(String));
 			columns[FIELD_TERMINATOR] = new MetadataColumn(FIELD_TERMINATOR, "field_terminator", typeof(String));
-			// string_delimiter is typed Int32 here and in CreateDataTable; both must change
+			// string_delimiter is typed String here and in CreateDataTable; both must change
 			// together.
-			columns[STRING_DELIMITER] = new MetadataColumn(STRING_DELIMITER, "string_delimiter", typeof(Int32));
+			columns[STRING_DELIMITER] = new MetadataColumn(STRING_DELIMITER, "string_delimiter", typeof(String));
 			columns[DATE_FORMAT] = new MetadataColumn(DATE_FORMAT, "date_format", typeof(String));
 			columns[USE_TYPE_DEFAULT] = new MetadataColumn(USE_TYPE_DEFAULT, "use_type_default", typeof(Boolean));
 			columns[SERDE_METHOD] = new MetadataColumn(SERDE_METHOD, "serde_method", typeof(String));
@@ -67,7 +67,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 					{ "name", typeof(String)},
 					{ "format_type", typeof(String)},
 					{ "field_terminator", typeof(String)},
-					{ "string_delimiter", typeof(Int32)},
+					{ "string_delimiter", typeof(String)},
 					{ "date_format", typeof(String)},
 					{ "use_type_default", typeof(Boolean)},
 					{ "serde_method", typeof(String)},
