@@ -62,10 +62,10 @@ namespace SelsaRen.Common.Scripting.Metadata
 		public static DataTable CreateDataTable()
 		{
             // Columns are added in the same order as the constructor list.
-            DataTable dt = new DataTable("FulltextStoplist2008");
+            DataTable dt = new DataTable(TABLE_NAME);
             dt.Columns.Add("stoplist_id", Type.GetType("System.Int32"));
             dt.Columns.Add("stopword", Type.GetType("System.String"));
-            dt.Columns.Add("langiage_id", Type.GetType("System.Int32"));
+            dt.Columns.Add("language_id", Type.GetType("System.Int32"));
 
             return dt;
         }
