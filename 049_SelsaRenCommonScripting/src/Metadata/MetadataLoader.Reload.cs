@@ -397,7 +397,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 							Sql2017Table sql2017Table = Table as Sql2017Table;
 							sql2017Table.IsNode = Reader.SafeGetBool(28);
 							sql2017Table.IsEdge = Reader.SafeGetBool(29);
-							sql2017Table.TemporalTypeDesc = Reader[31] != null ? (string)Reader[31] : null;
+							sql2017Table.TemporalTypeDesc = Reader[31] != null && !Reader.IsDBNull(31) ? (string)Reader[31] : null;
 							sql2017Table.TemporalType = Reader[30] != null ? (byte)Reader[30] : (byte)0;
 							int historyTableId = 0;
 
@@ -972,40 +972,48 @@ namespace SelsaRen.Common.Scripting.Metadata
 			PushLoadingOptions();
 			SetLoadingOption(objectClass);
 			bool lightLoadingWithoutScript = m_scripting.FormatProvider.Options.LightLoadingWithoutScript;
-			// Light loading is turned off for this call so the added object is loaded with its
-			// script; the caller's setting is put back before returning. Unlike
-			// ReloadObjectScript, this restore and PopLoadingOptions are not in a finally block.
-			m_scripting.FormatProvider.Options.LightLoadingWithoutScript = false;
-			SMS.FillObjectsList(objectId, false);
-			// The first pass loads only data types, so the type lookup below can find the object
-			// and its table type id.
-			m_reloadObjectListOptions = ReloadObjectListOptions.DataTypes;
-			ReloadObjectListMetadata();
 
-			ISqlObject sqlObject = m_scripting.FindObject(objectClass, schema, name, parent);
-			Sql2008Type type = sqlObject as Sql2008Type;
-
-			// A table type's columns and constraints live on a separate table type object with its
-			// own id, so that object is loaded in a second pass.
-			if(type != null && type.IsTableType)
+			try
 			{
-				m_reloadObjectListOptions = ReloadObjectListOptions.TableTypeObjects;
-				SMS.FillObjectsList(type.TypeTableObjectId.ToString(CultureInfo.InvariantCulture), false);
+				// Light loading is turned off for this call so the added object is loaded with its
+				// script; the caller's setting is put back before returning. As in
+				// ReloadObjectScript, this restore and PopLoadingOptions are in a finally block.
+				m_scripting.FormatProvider.Options.LightLoadingWithoutScript = false;
+				SMS.FillObjectsList(objectId, false);
+				// The first pass loads only data types, so the type lookup below can find the object
+				// and its table type id.
+				m_reloadObjectListOptions = ReloadObjectListOptions.DataTypes;
 				ReloadObjectListMetadata();
+
+				ISqlObject sqlObject = m_scripting.FindObject(objectClass, schema, name, parent);
+				Sql2008Type type = sqlObject as Sql2008Type;
+
+				// A table type's columns and constraints live on a separate table type object with its
+				// own id, so that object is loaded in a second pass.
+				if(type != null && type.IsTableType)
+				{
+					m_reloadObjectListOptions = ReloadObjectListOptions.TableTypeObjects;
+					SMS.FillObjectsList(type.TypeTableObjectId.ToString(CultureInfo.InvariantCulture), false);
+					ReloadObjectListMetadata();
+				}
+
+				// Reset to All so later reloads are not limited to the narrower option sets used
+				// above.
+				m_reloadObjectListOptions = ReloadObjectListOptions.All;
+
+				if(sqlObject != null)
+				{
+					ReloadObjectScript(SMS, sqlObject, new SqlObjectDescription(sqlObject));
+				}
+
+				return sqlObject;
 			}
-
-			// Reset to All so later reloads are not limited to the narrower option sets used
-			// above.
-			m_reloadObjectListOptions = ReloadObjectListOptions.All;
-
-			if(sqlObject != null)
+			finally
 			{
-				ReloadObjectScript(SMS, sqlObject, new SqlObjectDescription(sqlObject));
+				m_reloadObjectListOptions = ReloadObjectListOptions.All;
+				m_scripting.FormatProvider.Options.LightLoadingWithoutScript = lightLoadingWithoutScript;
+				PopLoadingOptions();
 			}
-
-			m_scripting.FormatProvider.Options.LightLoadingWithoutScript = lightLoadingWithoutScript;
-			PopLoadingOptions();
-			return sqlObject;
 		}
 
 		/// <summary>
@@ -1081,6 +1089,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 				m_scripting.FormatProvider.Options.LightLoadingWithoutScript = lightLoadingWithoutScript;
 				PopLoadingOptions();
 				m_addObjects = true;
+				m_createSqlObjectHandler = null;
 			}
 		}
 
