@@ -42,9 +42,9 @@ namespace SelsaRen.Common.Scripting.Metadata
             columns[SCHEMA_ID] = new MetadataColumn(SCHEMA_ID, "schema_id", typeof(int));
             columns[SCHEMA_NAME] = new MetadataColumn(SCHEMA_NAME, "schema_name", typeof(string));
             columns[OBJECT_TYPE] = new MetadataColumn(OBJECT_TYPE, "object_type", typeof(string));
-            // Index IS_SYSTEM_OBJECT is described here as "create_date" of type DateTime, while
-            // CreateDataTable names that position "is_system_object" as Int32.
-            columns[IS_SYSTEM_OBJECT] = new MetadataColumn(IS_SYSTEM_OBJECT, "create_date", typeof(DateTime));
+            // Index IS_SYSTEM_OBJECT is described here as "is_system_object" of type Int32, as
+            // CreateDataTable names that position.
+            columns[IS_SYSTEM_OBJECT] = new MetadataColumn(IS_SYSTEM_OBJECT, "is_system_object", typeof(int));
         }
 
         /// <summary>
