@@ -57,9 +57,9 @@ namespace SelsaRen.Common.Scripting.Metadata
             columns[SCHEMA_ID] = new MetadataColumn(SCHEMA_ID, "schema_id", typeof(Int32));
             columns[SCHEMA_NAME] = new MetadataColumn(SCHEMA_NAME, "schema_name", typeof(String));
             columns[OBJECT_TYPE] = new MetadataColumn(OBJECT_TYPE, "object_type", typeof(String));
-            // The slot named IS_SYSTEM_OBJECT is declared here as "create_date" of type DateTime,
-            // while CreateDataTable adds "is_system_object" as Int32.
-            columns[IS_SYSTEM_OBJECT] = new MetadataColumn(IS_SYSTEM_OBJECT, "create_date", typeof(DateTime));            
+            // The slot named IS_SYSTEM_OBJECT is declared here as "is_system_object" of type Int32,
+            // as CreateDataTable adds "is_system_object" as Int32.
+            columns[IS_SYSTEM_OBJECT] = new MetadataColumn(IS_SYSTEM_OBJECT, "is_system_object", typeof(Int32));            
             
         }
         #endregion
