@@ -41,9 +41,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 
 		public static System.Data.DataTable CreateDataTable()
 		{
-			// This table name differs from TABLE_NAME, so a lookup by TABLE_NAME will not find
+			// This table is named TABLE_NAME, so a lookup by TABLE_NAME finds
 			// this table by name.
-			System.Data.DataTable table = new System.Data.DataTable("SearchPropertyList2012");
+			System.Data.DataTable table = new System.Data.DataTable(TABLE_NAME);
 
 			table.Columns.Add("parent_id", typeof(int));
 			table.Columns.Add("id", typeof(int));
