@@ -105,9 +105,8 @@ namespace SelsaRen.Common.Scripting.Metadata
         {
             get
             {
-                // This returns the predicates catalog although the class describes
-                // sys.security_policies.
-                return "[sys].[security_predicates]";
+                // This returns the policies catalog, which the class describes.
+                return "[sys].[security_policies]";
             }
         }
 
