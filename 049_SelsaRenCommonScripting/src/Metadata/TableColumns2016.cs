@@ -188,9 +188,10 @@ namespace SelsaRen.Common.Scripting.Metadata
             table.Columns.Add("xml_collection_name", typeof(string));
             table.Columns.Add("is_masked", typeof(bool));
             table.Columns.Add("masking_function", typeof(string));
-            // generated_always_type_desc has no column here, so this table holds 43 columns
-            // against 44 metadata columns.
+            // generated_always_type_desc is the last column, so this table holds 44 columns
+            // matching 44 metadata columns.
             table.Columns.Add("generated_always_type", typeof(byte));
+            table.Columns.Add("generated_always_type_desc", typeof(string));
 
             return table;
         }
