@@ -29,9 +29,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 
 		public static string GetQuery(string id)
 		{
-			// Example: id "3" appends "\r\nWHERE t1.user_type_id=3"; the id is inserted as text,
+			// Example: id "3" appends "\r\nWHERE t1.user_type_id=3"; the id is inserted as an integer,
 			// and the script must end without a WHERE.
-			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.user_type_id={1}", GetQuery(), id);
+			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.user_type_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 	}
 }
