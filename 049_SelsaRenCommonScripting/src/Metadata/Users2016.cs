@@ -94,7 +94,7 @@ namespace SelsaRen.Common.Scripting.Metadata
         {
             // Wraps the query as a derived table, so it needs no trailing WHERE and the base SQL
             // can end in anything, ORDER BY excluded; id is pasted unquoted and must be numeric.
-            return String.Format(CultureInfo.InvariantCulture, "SELECT * FROM ({0}) t1\r\n WHERE t1.principal_id={1}", GetQuery(), id);
+            return String.Format(CultureInfo.InvariantCulture, "SELECT * FROM ({0}) t1\r\n WHERE t1.principal_id={1}", GetQuery(), Int32.Parse(id, CultureInfo.InvariantCulture));
         }
 
         /// <summary>
