@@ -97,7 +97,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 
 		public string SysTableName
 		{
-			get { return "[sys].[selective_xml_index_namespace]"; }
+			get { return "[sys].[selective_xml_index_namespaces]"; }
 		}
 		
 		public bool SaveData(object[] values, object data)
