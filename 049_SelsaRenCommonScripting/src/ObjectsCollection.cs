@@ -142,6 +142,8 @@ namespace SelsaRen.Common.Scripting
                             OnAddToCollection2(null, xmlReader);
                         }
                     }
+                    else if (originalDepth <= xmlReader.Depth - 1)
+                        xmlReader.Read();
                 }
                 while (originalDepth <= xmlReader.Depth - 1);
                 xmlReader.ReadEndElement();
