@@ -228,10 +228,9 @@ namespace SelsaRen.Common.Scripting
         {
             FormatProvider.Options.ScriptEncoding = encoding;
             MemoryStream memStr = new MemoryStream();
-            // This writer is created without an encoding, unlike the one for the whole database,
-            // so the bytes copied to the target stream follow the writer's default encoding rather
-            // than the one passed in.
-            StreamWriter outputWriter = new StreamWriter(memStr);
+            // This writer is created with the passed encoding, like the one for the whole database,
+            // so the bytes copied to the target stream follow the encoding passed in.
+            StreamWriter outputWriter = new StreamWriter(memStr, encoding);
             AddDataBaseCompatibility(outputWriter, m_description.Name);
             AddDataBaseOptions(outputWriter, m_description.Name);
             // Throws when the class has no entry in CollectionsByObjectClass, since the indexer is
@@ -296,7 +295,7 @@ namespace SelsaRen.Common.Scripting
 
             FormatProvider.Options.ScriptEncoding = encoding;
             MemoryStream memStr = new MemoryStream();
-            StreamWriter outputWriter = new StreamWriter(memStr);
+            StreamWriter outputWriter = new StreamWriter(memStr, encoding);
             AddDataBaseCompatibility(outputWriter, m_description.Name);
             AddDataBaseOptions(outputWriter, m_description.Name);
 
