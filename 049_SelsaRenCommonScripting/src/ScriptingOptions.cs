@@ -1722,9 +1722,9 @@ namespace SelsaRen.Common.Scripting
             // Strings are immutable, so sharing the reference with the target is enough.
             options.m_author = m_author;
             options.m_legal = m_legal;
-            options.m_suppressScriptHeader = m_suppressScriptHeader = true;
-            options.m_suppressComments = m_suppressComments = true;
-            options.m_suppressPrintStatements = m_suppressPrintStatements = true;
+            options.m_suppressScriptHeader = m_suppressScriptHeader;
+            options.m_suppressComments = m_suppressComments;
+            options.m_suppressPrintStatements = m_suppressPrintStatements;
             options.m_ignorePermissions = m_ignorePermissions;
             options.m_ignoreAnsiOptions = m_ignoreAnsiOptions;
             options.m_ignoreAnsiPadding = m_ignoreAnsiPadding;
@@ -1750,6 +1750,10 @@ namespace SelsaRen.Common.Scripting
             options.m_ignoreStatistics = m_ignoreStatistics;
             options.m_ignoreUniques = m_ignoreUniques;
             options.m_ignoreUserDefinedDataTypes = m_ignoreUserDefinedDataTypes;
+            options.m_ignoreXmlSchemaCollection = m_ignoreXmlSchemaCollection;
+            options.m_ignoreLockEscalation = m_ignoreLockEscalation;
+            options.m_ignoreDataCompression = m_ignoreDataCompression;
+            options.m_ignoreWithEncryption = m_ignoreWithEncryption;
             options.m_ignoreLoadingErrors = m_ignoreLoadingErrors;
             // WithNoObjects passes through unchanged; the enum notes that scripts built with it
             // cannot be used for synchronization.
