@@ -380,7 +380,7 @@ namespace SelsaRen.Common.ServerScripting
                             bset.RecoveryModel = Convert.IsDBNull(backupSetTable.Rows[i]["RecoveryModel"]) ? string.Empty : Convert.ToString(backupSetTable.Rows[i]["RecoveryModel"]);
                             bset.Server = Convert.IsDBNull(backupSetTable.Rows[i]["ServerName"]) ? string.Empty : Convert.ToString(backupSetTable.Rows[i]["ServerName"]);
                             bset.Database = Convert.IsDBNull(backupSetTable.Rows[i]["DatabaseName"]) ? string.Empty : Convert.ToString(backupSetTable.Rows[i]["DatabaseName"]);
-                            bset.Size = Convert.IsDBNull(backupSetTable.Rows[i]["BackupSize"]) ? 0 : Convert.ToInt32(backupSetTable.Rows[i]["BackupSize"]);
+                            bset.Size = Convert.IsDBNull(backupSetTable.Rows[i]["BackupSize"]) ? 0 : (int)Math.Min(Convert.ToInt64(backupSetTable.Rows[i]["BackupSize"]), int.MaxValue);
                             bset.User = Convert.IsDBNull(backupSetTable.Rows[i]["UserName"]) ? string.Empty : Convert.ToString(backupSetTable.Rows[i]["UserName"]);
                             bset.Type = "Unknown";
                             try
