@@ -578,7 +578,7 @@ namespace SelsaRen.Common.ServerScripting
                     this.lastRunOutcome = (JobRunStatus)((int)row["last_run_outcome"]);
                     this.currentRunRetryAttempt = (int)row["current_retry_attempt"];
                     this.lastRunDateTime = MetadataLoader.GetDateTime(row["last_run_date"].ToString(), row["last_run_time"].ToString());
-                    this.currentRunStatus = (ExecutionStatus)((int)row["current_retry_attempt"]);
+                    this.currentRunStatus = (ExecutionStatus)((int)row["current_execution_status"]);
                     this.currentRunStep = row["current_execution_step"].ToString();
                     this.CreateDate = (DateTime)row["date_created"];
                     this.dateLastModified = (DateTime)row["date_modified"];
