@@ -307,9 +307,10 @@ namespace SelsaRen.Common.ServerScripting
                 // run_date and run_time arrive as numbers, so ToString gives digits such as
                 // "20240105" and "93000"; MetadataLoader turns the pair into one DateTime.
                 runDateTime = MetadataLoader.GetDateTime(row["run_date"].ToString(), row["run_time"].ToString());
-                // run_duration is added as seconds to a base date built from fixed strings, so 125
-                // gives 00:02:05 on that date.
-                runDuration = MetadataLoader.GetDateTime("00010101", "000000").AddSeconds((int)row["run_duration"]);
+                // run_duration holds HHMMSS digits and is added to a base date built from fixed
+                // strings, so 125 gives 00:01:25 on that date.
+                int duration = (int)row["run_duration"];
+                runDuration = MetadataLoader.GetDateTime("00010101", "000000").AddHours(duration / 10000).AddMinutes(duration / 100 % 100).AddSeconds(duration % 100);
                 retriesAttempted = (int)row["retries_attempted"];
                 server = row["server"].ToString();
                 operatorEmailed = row["operator_emailed"].ToString();
