@@ -120,7 +120,7 @@ namespace SelsaRen.Common.ServerScripting
 
 		    if (this.DefaultDatabase != null) defaultDatabase = this.DefaultDatabase;
 		    // Quotes are doubled because this value is embedded in N'...' literals in the older
-		    // script; the bracketed Windows branches below use the raw defaultDatabase instead.
+		    // script; the bracketed branches below use the raw defaultDatabase instead.
 		    string dbName = defaultDatabase.Replace("'", "''");
 
             // On servers flagged as 2005 or later the CREATE LOGIN syntax is used; the else branch
@@ -174,10 +174,10 @@ namespace SelsaRen.Common.ServerScripting
                             CHECK_EXPIRATION = {4},
                             CHECK_POLICY = {5}
                         "
-                            , Name.Replace("'", "''")
+                            , Name
                             , Sid.Replace("-", string.Empty)
-                            , dbName
-                            , Language.Replace("'", "''")
+                            , defaultDatabase
+                            , Language
                             , this.IsExpirationChecked ? "ON" : "OFF"
                             , this.IsPolicyChecked ? "ON" : "OFF"
                         );
@@ -192,9 +192,9 @@ namespace SelsaRen.Common.ServerScripting
                                 CHECK_EXPIRATION = {3},
                                 CHECK_POLICY = {4}
                             "
-                            , Name.Replace("'", "''")
+                            , Name
                             , Sid.Replace("-", string.Empty)
-                            , dbName
+                            , defaultDatabase
                             , this.IsExpirationChecked ? "ON" : "OFF"
                             , this.IsPolicyChecked ? "ON" : "OFF"
                         );
