@@ -131,7 +131,7 @@ namespace SelsaRen.Common.Scripting
 			this.DropPermissions(script);
 			script.Write(this.Formater.ProcessSummary(ScriptActionType.Drop, this));
 			ScriptCheckBeforeDrop(script);
-			script.Write(string.Format(CultureInfo.InvariantCulture, "DROP AGGREGATE {0}", this.QualifiedName));
+			script.Write(string.Format(CultureInfo.InvariantCulture, "DROP {0} {1}", this.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2005 ? "FUNCTION" : "AGGREGATE", this.QualifiedName));
 			script.Write(this.Formater.Delimiter);
 			script.Flush();
 			return true;
