@@ -89,10 +89,9 @@ namespace SelsaRen.Common.Scripting
         /// <param name="column">SqlIndexColumn object to remove</param>
         public void RemoveIncludedColumn(SqlIndexColumn column)
         {
-            // Removal looks up by ColumnId, while AddIncludedColumn keys by IncludedColumnId, so
-            // the two only match when both ids are equal.
-            if (IncludedColumns.Contains(column.ColumnId))
-                IncludedColumns.Remove(column.ColumnId);
+            // Removal looks up by IncludedColumnId, the same key AddIncludedColumn uses.
+            if (IncludedColumns.Contains(column.IncludedColumnId))
+                IncludedColumns.Remove(column.IncludedColumnId);
         }
         /// <summary>
         /// Creation of Index column object
