@@ -88,10 +88,10 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                // Reads the stored field, not the property, so a schema name taken from an
-                // attached collection object is not used here.
-                if (!string.IsNullOrEmpty(xmlSchemaCollectionSchemaName))
-                    return Formater.BuildQualifiedName(xmlSchemaCollectionSchemaName, XmlSchemaCollectionName);
+                // Reads the property, so a schema name taken from an attached collection object
+                // is used here.
+                if (!string.IsNullOrEmpty(XmlSchemaCollectionSchemaName))
+                    return Formater.BuildQualifiedName(XmlSchemaCollectionSchemaName, XmlSchemaCollectionName);
                 else
                     return Formater.BuildQualifiedName(XmlSchemaCollectionName);
             }
