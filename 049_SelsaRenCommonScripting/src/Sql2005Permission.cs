@@ -462,6 +462,11 @@ namespace SelsaRen.Common.Scripting
             // added so the grants it passed on are revoked too.
             script.Write("REVOKE {0}\r\n", PermissionTypeText);
 
+            var columns = ColumnsList;
+
+            if (columns.Length > 0)
+                script.Write("{0}({1}){2}", Formater.Tab, columns, Formater.Cr);
+
             if (Parent != null)
                 script.Write("{0}ON {1}\r\n", Formater.Tab, ParentQualifiedName);
 
