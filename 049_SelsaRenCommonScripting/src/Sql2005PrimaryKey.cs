@@ -167,8 +167,8 @@ namespace SelsaRen.Common.Scripting
 
 		#region fields
 
-		private bool allowRowLocks = false;
-		private bool allowPageLocks = false;
+		private bool allowRowLocks = true;
+		private bool allowPageLocks = true;
 		private string partitionColumn = string.Empty;
 
 		#endregion
