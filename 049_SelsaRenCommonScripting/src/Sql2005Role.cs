@@ -276,9 +276,9 @@ namespace SelsaRen.Common.Scripting
                 if (ObjectClass != SqlObjClass.AppRole)
                     return base.ScriptDrop(script);
 
-                // On the pre-2005 path extended properties are scripted through CreateExProperties
+                // On the pre-2005 path extended properties are dropped through DropExProperties
                 // here, before sp_dropapprole.
-                CreateExProperties(script);
+                DropExProperties(script);
 
                 script.Write(Formater.ProcessSummary(ScriptActionType.Drop, this));
                 ScriptCheckBeforeDrop(script);
