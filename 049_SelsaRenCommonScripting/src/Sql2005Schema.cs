@@ -165,7 +165,8 @@ namespace SelsaRen.Common.Scripting
                 return true;
 
 			// System schemas already exist. A sync therefore only re-applies ownership, parser
-			// output skips them, and any other script type goes on to a full CREATE.
+			// output skips them, and any other script type goes on to a full CREATE only when it
+			// is guarded by an existence check.
 			if (IsSystemObject)
 			{
 				switch (Formater.Options.ScriptType)
@@ -176,6 +177,9 @@ namespace SelsaRen.Common.Scripting
 					case ObjectScriptType.Parser:
 						return true;
 				}
+
+				if (!Formater.Options.CheckForExistence)
+					return base.ScriptCreate(script);
 			}
 
 			script.Write(Formater.ProcessSummary(ScriptActionType.Create, this));
