@@ -81,9 +81,9 @@ namespace SelsaRen.Common.Scripting
          {
             script.Write(Formater.ProcessSummary(ScriptActionType.AlterAuthorization, this));
             script.Write("ALTER AUTHORIZATION");
-            // Uses the bare name, not the schema-qualified one, in the XML SCHEMA COLLECTION::
+            // Uses the schema-qualified name in the XML SCHEMA COLLECTION::
             // securable.
-            script.Write("{0}{1}ON XML SCHEMA COLLECTION::{2}", this.Formater.Cr, this.Formater.Tab, this.Formater.SquareQuoted(this.Name));
+            script.Write("{0}{1}ON XML SCHEMA COLLECTION::{2}", this.Formater.Cr, this.Formater.Tab, this.QualifiedName);
             script.Write("{0}{1}TO {2}", this.Formater.Cr, this.Formater.Tab, this.Formater.SquareQuoted(this.OwningPrincipalName));
             script.Write(this.Formater.Delimiter);
             script.Flush();
