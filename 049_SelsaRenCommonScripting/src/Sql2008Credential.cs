@@ -57,7 +57,7 @@ namespace SelsaRen.Common.Scripting
 				this.Formater.SqlQuoted(this.Identity));
 			
 			if(!string.IsNullOrEmpty(this.providerName))
-				script.Write("{0}{1}FOR CRYPTOGRAPHIC_PROVIDER {2}", this.Formater.Cr, 
+				script.Write("{0}{1}FOR CRYPTOGRAPHIC PROVIDER {2}", this.Formater.Cr, 
 					this.Formater.Tab, this.ProviderName);
 			
 			script.Write(this.Formater.Delimiter);
