@@ -157,9 +157,9 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         internal override void ScriptCreate_WithOption(StreamWriter script)
         {
-            // Levels above Sql2005 and below Sql2008 use the base WITH clause, which has no
+            // Levels above Sql2000 and below Sql2008 use the base WITH clause, which has no
             // STOPLIST.
-            if ((Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2008) && Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.Sql2005)
+            if ((Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2008) && Formater.Options.ScriptCompatibility > ScriptCompatibilityLevel.Sql2000)
             {
                 base.ScriptCreate_WithOption(script);
                 return;
