@@ -331,6 +331,8 @@ namespace SelsaRen.Common.Scripting
                             ColList));
                 }
 
+                script.Write(Formater.Delimiter);
+
                 if (this.ExProperties.Count > 0)
                 {
                     ExProperties.ScriptCreate(script);
@@ -532,9 +534,10 @@ namespace SelsaRen.Common.Scripting
                 sbSpatiallyOptions.Remove(0, 1);
 
             string sOpts = this.GetScriptIndexOptions();
-            if (sbSpatiallyOptions.Length > 0 && !string.IsNullOrEmpty(sOpts))
+            if (!string.IsNullOrEmpty(sOpts))
             {
-                sbSpatiallyOptions.Append("," + Formater.Cr + Formater.Tab);
+                if (sbSpatiallyOptions.Length > 0)
+                    sbSpatiallyOptions.Append("," + Formater.Cr + Formater.Tab);
                 sbSpatiallyOptions.Append(sOpts);
             }
     
@@ -543,9 +546,10 @@ namespace SelsaRen.Common.Scripting
             if (string.Compare(this.SpatialIndexType, "GEOMETRY") == 0)
             {
                 // The order is xmin, ymin, xmax, ymax, as BOUNDING_BOX expects.
-                script.Write("{0}{1}WITH ( BOUNDING_BOX = ({2}, {3}, {4}, {5})",
+                script.Write(string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                    "{0}{1}WITH ( BOUNDING_BOX = ({2}, {3}, {4}, {5})",
                     Formater.Cr, Formater.Tab, this.boundingBoxXMin, 
-                    this.boundingBoxYMin, this.BoundingBoxXMax, this.boundingBoxYMax);
+                    this.boundingBoxYMin, this.BoundingBoxXMax, this.boundingBoxYMax));
 
                 if (sbSpatiallyOptions.Length > 0)
                 {
