@@ -78,9 +78,10 @@ namespace SelsaRen.Common.Scripting
                         }
                     }
 
-                    // Partition lists appear only when at least two different compressions are
-                    // present; with a single one the setting is written for the whole index.
-                    if (needPartitionNumber && dataCompressionToPartitions.Count >= 2)
+                    // Partition lists appear when at least two different compressions are present
+                    // or some partitions stay uncompressed; otherwise the setting is written for the whole index.
+                    if (needPartitionNumber && (dataCompressionToPartitions.Count >= 2 ||
+                        kvp.Value.Count < this.objects.Count))
                     {
                         s.AppendFormat("{0}DATA_COMPRESSION = {1} ON PARTITIONS ({2})",
                             formater.Tab, kvp.Key, strpartitionNumbers);
