@@ -92,7 +92,7 @@ namespace SelsaRen.Common.Scripting
         override public bool ScriptCreate(StreamWriter script)
         {
             //if the SQL Server version is older than 2012 then do not script this object
-            if ((int)formater.Options.ScriptCompatibility < 110 && (int)formater.Options.ScriptCompatibility > -120)
+            if ((int)formater.Options.ScriptCompatibility < 110 && (int)formater.Options.ScriptCompatibility > -110)
                 return true;
 
             // The summary header goes first so that the existence check and the CREATE statement
