@@ -185,7 +185,7 @@ namespace SelsaRen.Common.Scripting
             if (!String.IsNullOrEmpty(m_filetableDirectory) && !String.IsNullOrEmpty(m_filetableCollation))
             {
                 builder.AppendFormat("{2}WITH{2}({2}FILETABLE_DIRECTORY = '{0}',{2}FILETABLE_COLLATE_FILENAME = {1}",
-                    m_filetableDirectory, m_filetableCollation, Formater.Cr);
+                    m_filetableDirectory.Replace("'", "''"), m_filetableCollation, Formater.Cr);
 
                 /// work-around for existing FileTable properties for names of primary key, stream_id and fullpath unique constraints.
                 /// we need to try to generate this property in more safe way, so in case if createScript is opened in other version of our apps
