@@ -73,8 +73,8 @@ namespace SelsaRen.Common.Scripting
             }
             if (Affinity != null)
             {
-                // A separator is added here even when neither affinity branch writes a value.
-                if (!string.IsNullOrEmpty(sWithOptions))
+                // A separator is added here only when one of the affinity branches writes a value.
+                if (!string.IsNullOrEmpty(sWithOptions) && (Affinity.CpuMask != 0 || Affinity.ProcessorGroup != 0))
                 {
                     sWithOptions += ", ";
                 }
