@@ -71,9 +71,12 @@ namespace SelsaRen.Common.Scripting
         /// <returns>Whether the operation ended successfully</returns>
         public override bool ScriptCreate(System.IO.StreamWriter script)
         {
-            // Writes "'uri' AS prefix". Quotes in the URI are doubled and a null URI becomes ''.
+            // Writes "'uri' AS prefix", or "DEFAULT 'uri'" for the default URI. Quotes in the URI are doubled and a null URI becomes ''.
             // The prefix is written unchanged.
-            script.Write("'{0}' AS {1}", (this.Uri ?? string.Empty).Replace("'", "''"), this.Prefix);
+            if (this.IsDefaultUri)
+                script.Write("DEFAULT '{0}'", (this.Uri ?? string.Empty).Replace("'", "''"));
+            else
+                script.Write("'{0}' AS {1}", (this.Uri ?? string.Empty).Replace("'", "''"), this.Prefix);
             return true;
         }
     }
