@@ -228,8 +228,8 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptCreate(StreamWriter script)
         {
-            // On create, DDL triggers are also skipped under DontScriptTriggersAndProcedures; on
-            // drop they are not.
+            // On create and on drop, DDL triggers are also skipped under
+            // DontScriptTriggersAndProcedures.
             if (StopScriptSystemObject || (this.Formater.Options.DontScriptTriggersAndProcedures && (ObjectClass == SqlObjClass.Trigger || ObjectClass == SqlObjClass.DDLTrigger || ObjectClass == SqlObjClass.Procedure)))
                 return true;
 
@@ -251,7 +251,7 @@ namespace SelsaRen.Common.Scripting
 
         public override bool ScriptDrop(StreamWriter script)
         {
-            if (StopScriptSystemObject || (this.Formater.Options.DontScriptTriggersAndProcedures && (ObjectClass == SqlObjClass.Trigger || ObjectClass == SqlObjClass.Procedure)))
+            if (StopScriptSystemObject || (this.Formater.Options.DontScriptTriggersAndProcedures && (ObjectClass == SqlObjClass.Trigger || ObjectClass == SqlObjClass.DDLTrigger || ObjectClass == SqlObjClass.Procedure)))
                 return true;
 
             if (IsScriptForAzureV11 && (ObjectClass == SqlObjClass.Rule || ObjectClass == SqlObjClass.Default))
