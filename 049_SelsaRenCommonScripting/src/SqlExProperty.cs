@@ -170,15 +170,15 @@ namespace SelsaRen.Common.Scripting
 				return false;
 			}
 
-			// The level fields are objects, so == compares references here, not string contents;
-			// Equals below uses value equality.
+			// The level fields are objects, so they are compared by value here, as Equals below
+			// also does.
 			return base.Matches(subObjectToMatch) &&
-				(Level0Type == typedSubObjectToMatch.Level0Type
-				&& Level0Name == typedSubObjectToMatch.Level0Name
-				&& Level1Type == typedSubObjectToMatch.Level1Type
-				&& Level1Name == typedSubObjectToMatch.Level1Name
-				&& Level2Type == typedSubObjectToMatch.Level2Type
-				&& Level2Name == typedSubObjectToMatch.Level2Name);
+				(CompareObject(Level0Type, typedSubObjectToMatch.Level0Type)
+				&& CompareObject(Level0Name, typedSubObjectToMatch.Level0Name)
+				&& CompareObject(Level1Type, typedSubObjectToMatch.Level1Type)
+				&& CompareObject(Level1Name, typedSubObjectToMatch.Level1Name)
+				&& CompareObject(Level2Type, typedSubObjectToMatch.Level2Type)
+				&& CompareObject(Level2Name, typedSubObjectToMatch.Level2Name));
 		}
 
 		/// <summary>
@@ -793,9 +793,10 @@ namespace SelsaRen.Common.Scripting
 					}
 					// Owner rules apply only when level 0 names an owner and the parent is not a
 					// user; in sync mode with ManageOwners the owner can be forced to dbo.
-					if ((level0NameToReturn == "USER" || level0NameToReturn == "SCHEMA")
+					if (((level0Type as String) == "USER" || (level0Type as String) == "SCHEMA")
 						&& Parent != null
-						&& Parent.ObjectClass != SqlObjClass.User)
+						&& Parent.ObjectClass != SqlObjClass.User
+						&& Parent.ObjectClass != SqlObjClass.DataType)
 					{
 						if (this.Formater.Options.ManageOwners
 							&& this.Formater.Options.ScriptType == ObjectScriptType.Sync)
