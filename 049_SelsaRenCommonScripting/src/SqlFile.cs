@@ -181,7 +181,7 @@ namespace SelsaRen.Common.Scripting
         {
             StringBuilder builder = new StringBuilder();
             builder.AppendLine("ALTER DATABASE " + Description);
-            builder.AppendLine("ADD FILE(");
+            builder.AppendLine(Type == LOG ? "ADD LOG FILE(" : "ADD FILE(");
             builder.AppendLine("\tNAME = " + Name + ",");
             // Single quotes in the path are doubled so the value stays inside the N'...' literal;
             // a null filename becomes an empty literal.
