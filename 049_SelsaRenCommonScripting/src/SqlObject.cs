@@ -48,7 +48,7 @@ namespace SelsaRen.Common.Scripting
 
             ExProperties.OnAddToCollection2 += AddToExProperties;
             Permissions.OnAddToCollection2 += AddToPermissions;
-
+            DetectObjectVersion();
             InitOrder();
             
         }
