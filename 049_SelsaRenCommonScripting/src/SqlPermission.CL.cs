@@ -330,9 +330,9 @@ namespace SelsaRen.Common.Scripting
 		{
 			get
 			{
-				// Only the first byte is tested as the quick "any columns" check, so a map whose
-				// first byte is zero yields an empty list even if later bytes have bits set.
-				if (ColumnsBitMap != null && ColumnsBitMap[0] > 0)
+				// Every byte of a non-empty map is considered, so columns whose bits are set are
+				// listed even when the first byte is zero.
+				if (ColumnsBitMap != null && ColumnsBitMap.Length > 0)
 				{
 					StringBuilder str = new StringBuilder();
 					ISecuredObject secObj = Parent as ISecuredObject;
