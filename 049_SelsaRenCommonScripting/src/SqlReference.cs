@@ -326,12 +326,12 @@ namespace SelsaRen.Common.Scripting
 			{
 				if(!Formater.Options.IgnoreForeignKeysActions || Formater.Options.IgnoreOptions)
 				{
-					if(DeleteCascade && (DeleteActionType != 1 && DeleteActionType != 2))
+					if(DeleteCascade && (DeleteActionType != 2 && DeleteActionType != 3))
 						script.AppendFormat(CultureInfo.InvariantCulture, "\r\n{0}\tON DELETE {1}", tabs, DeleteActionText);
 				}
 				if(!Formater.Options.IgnoreForeignKeysActions || Formater.Options.IgnoreOptions)
 				{
-					if(UpdateCascade && (UpdateActionType != 1 && UpdateActionType != 2))
+					if(UpdateCascade && (UpdateActionType != 2 && UpdateActionType != 3))
 						script.AppendFormat(CultureInfo.InvariantCulture, "\r\n{0}\tON UPDATE {1}", tabs, UpdateActionText);
 				}
 			}
