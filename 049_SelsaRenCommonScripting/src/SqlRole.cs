@@ -512,6 +512,10 @@ namespace SelsaRen.Common.Scripting
                     {
                         OnAddToCollection2(null, xmlReader);
                     }
+                    else if (d == (xmlReader.Depth - 1))
+                    {
+                        xmlReader.Read();
+                    }
                 } while (d <= xmlReader.Depth - 1);
 
                 xmlReader.ReadEndElement();
