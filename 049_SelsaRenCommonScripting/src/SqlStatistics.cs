@@ -108,8 +108,8 @@ namespace SelsaRen.Common.Scripting
 					Parent.QualifiedName,
 					Columns.ColList);
 
-				// Filtered statistics need compatibility 105 or more, or an Azure target.
-				if((int)Formater.Options.ScriptCompatibility>=105 || IsScriptForAzure)
+				// Filtered statistics need compatibility 100 or more, or an Azure target.
+				if((int)Formater.Options.ScriptCompatibility>=100 || IsScriptForAzure)
 				{
 					Sql2008Statistics sql2008stat = this as Sql2008Statistics;
 					if(sql2008stat!=null && !string.IsNullOrEmpty(sql2008stat.FilterDefinition))
