@@ -27,9 +27,8 @@ namespace SelsaRen.Common.Scripting
 		private readonly SubObjectsCollection exProperties = new SubObjectsCollection("ExtendedProperties");
 
 		/// <summary>
-		/// Only this constructor hooks the XML loader for extended properties, so objects built
-		/// with the parent and formatter constructor do not route loaded properties through
-		/// AddToExProperties.
+		/// Both constructors hook the XML loader for extended properties, so loaded properties
+		/// are routed through AddToExProperties.
 		/// </summary>
 		internal SqlSubObject()
 		{
@@ -39,6 +38,7 @@ namespace SelsaRen.Common.Scripting
 		{
 			this.parent = parent;
 			this.formater = formater;
+			ExProperties.OnAddToCollection2 += AddToExProperties;
 		}
 
 		/// <summary>
