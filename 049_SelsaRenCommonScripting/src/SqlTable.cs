@@ -1356,7 +1356,7 @@ namespace SelsaRen.Common.Scripting
 			else if (subObject is SqlFileGroup)
 			{
 				// Removing the matching file group also clears the image file group and both ids.
-				if (((SqlFileGroup) subObject).Key.Equals(fileGroup.Key))
+				if (fileGroup != null && ((SqlFileGroup) subObject).Key.Equals(fileGroup.Key))
 				{
 					fileGroup = null;
 					fileGroupId = 0;
