@@ -308,6 +308,8 @@ namespace SelsaRen.Common.Scripting
 			// rule to indexedById.
 			if(!indexes.Contains(index.Id))
 				indexes.Add(index.Id, index);
+			if(!indexesById.Contains(index.Id))
+				indexesById.Add(index.Id, index);
 			AddIndexed(index);
 		}
 
