@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace SelsaRen.Common.Scripting.Types
 {
@@ -549,16 +550,20 @@ namespace SelsaRen.Common.Scripting.Types
             // A class without an entry leaves typeFilter null, so %type stays in the template.
             // Only classes whose template contains %type have entries.
             FilterByTypes.TryGetValue(objectClass, out typeFilter);
-            // Placeholders are replaced by plain text substitution. A %name replaced first could
-            // therefore be rewritten again if the substituted value itself contains "%schema",
-            // "%parent" or "%type".
-            var query = GetQueryIdTemplate(serverVersion, objectClass).Replace("%name", objectNameParam);
-            if (!string.IsNullOrEmpty(schemaNameParam))
-                query = query.Replace("%schema",schemaNameParam);
-            if (!string.IsNullOrEmpty(parentQuery))
-                query = query.Replace("%parent", parentQuery);
-            if (!string.IsNullOrEmpty(typeFilter))
-                query = query.Replace("%type", typeFilter);
+            // Placeholders are replaced in a single pass over the template, so a substituted value
+            // is never scanned again for "%schema", "%parent" or "%type".
+            var query = Regex.Replace(GetQueryIdTemplate(serverVersion, objectClass), "%(name|schema|parent|type)", m =>
+            {
+                string value;
+                switch (m.Groups[1].Value)
+                {
+                    case "name": value = objectNameParam; break;
+                    case "schema": value = schemaNameParam; break;
+                    case "parent": value = parentQuery; break;
+                    default: value = typeFilter; break;
+                }
+                return string.IsNullOrEmpty(value) ? m.Value : value;
+            });
             // This is appended after the template text, so it works only because every template
             // ends with its WHERE clause.
             if (!string.IsNullOrEmpty(parentQuery1))
