@@ -101,10 +101,15 @@ namespace SelsaRen.Common.Scripting.Types
 
         public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length)
         {
-            // Copies exactly length bytes from dataOffset and throws if the source or buffer is
-            // too short; it never returns fewer than requested.
-            Array.Copy(TypeHelper.GetBytesValue(data.Columns[ordinal].Type, data.Rows[index][ordinal]), dataOffset, buffer, bufferOffset, length);
-            return length;
+            // Returns the data length when buffer is null; otherwise copies up to length bytes
+            // from dataOffset and returns the number of bytes actually copied.
+            byte[] bytes = TypeHelper.GetBytesValue(data.Columns[ordinal].Type, data.Rows[index][ordinal]);
+            if (buffer == null)
+                return bytes.Length;
+            int count = (int)Math.Max(0, Math.Min(length, bytes.Length - dataOffset));
+            if (count > 0)
+                Array.Copy(bytes, dataOffset, buffer, bufferOffset, count);
+            return count;
         }
 
         public override char GetChar(int ordinal)
