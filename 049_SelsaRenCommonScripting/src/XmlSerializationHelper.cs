@@ -26,11 +26,9 @@ namespace SelsaRen.Common.Scripting
         private static readonly Type xmlSerializableListAttributeType = typeof(XmlSerializableListAttribute);
         private static readonly Type xmlSerializableByteArrayAttributeType = typeof(XmlSerializableByteArrayAttribute);
         /// <summary>
-        /// Lists of reflected members per type, keyed by the type's metadata token. A token is only
-        /// unique within one module, so types from different assemblies can share a key and read
-        /// each other's list. Access is not synchronized.
+        /// Lists of reflected members per type, keyed by the type. Access is not synchronized.
         /// </summary>
-        private static readonly Dictionary<Int32, List<CacheItem>> cache = new Dictionary<Int32, List<CacheItem>>();
+        private static readonly Dictionary<Type, List<CacheItem>> cache = new Dictionary<Type, List<CacheItem>>();
 
         #endregion Xml_serialization_helper_fields
 
@@ -123,15 +121,19 @@ namespace SelsaRen.Common.Scripting
             {
                 if (property != null)
                 {
-                    // Enum values round-trip as their names, so they are parsed back here. Fields
-                    // skip this step and get the raw value.
+                    // Enum values round-trip as their names, so they are parsed back here, for
+                    // fields as well.
                     if (property.PropertyType.IsEnum)
                         value = Enum.Parse(property.PropertyType, value.ToString());
 
                     property.SetValue(obj, value, index);
                 }
                 if (field != null)
+                {
+                    if (field.FieldType.IsEnum && value != null)
+                        value = Enum.Parse(field.FieldType, value.ToString());
                     field.SetValue(obj, value);
+                }
             }
 
             #region IComparable<CacheItem> Members
@@ -633,6 +635,8 @@ namespace SelsaRen.Common.Scripting
                             LoadFromXmlList(obj, item, attribute, reader);
                         else if ((attribute.GetType() == xmlSerializableByteArrayAttributeType))
                             LoadFromXmlByteArray(obj, item, reader);
+                        else
+                            reader.Skip();
 
                     }
                     else {
@@ -662,7 +666,7 @@ namespace SelsaRen.Common.Scripting
 
             // Filled the first time a type is seen and then reused. The list order follows
             // reflection order and is not sorted.
-            if (!cache.TryGetValue(type.MetadataToken, out attributeList))
+            if (!cache.TryGetValue(type, out attributeList))
             {
                 attributeList = new List<CacheItem>();
 
@@ -691,7 +695,7 @@ namespace SelsaRen.Common.Scripting
                         }
                 }
 
-                cache.Add(type.MetadataToken, attributeList);
+                cache.Add(type, attributeList);
             }
 
             return attributeList;
@@ -708,7 +712,11 @@ namespace SelsaRen.Common.Scripting
             // GetFields with NonPublic does not return private fields declared on base types, so
             // the hierarchy is walked by hand, stopping before SqlObject.
             while (type != null && type != typeof(SqlObject)) {
-                list.AddRange(type.GetFields(bindingAttr));
+                foreach (FieldInfo f in type.GetFields(bindingAttr)) {
+                    FieldInfo current = f;
+                    if (!list.Exists(delegate(FieldInfo x) { return x.DeclaringType == current.DeclaringType && x.Name == current.Name; }))
+                        list.Add(current);
+                }
                 type = type.BaseType;
             }
 
