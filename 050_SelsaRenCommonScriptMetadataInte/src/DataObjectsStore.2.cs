@@ -1406,6 +1406,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             if (dataObject is Table)
             {
                 tables.Remove(dataObject);
+                tableAndViewById.Remove(dataObject);
                 objectsById.Remove(dataObject);
                 objectCollection.Remove(KeyHelper.GetObjectItem(dataObject));
                 return;
@@ -1477,6 +1478,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             if (dataObject is View)
             {
                 views.Remove(dataObject);
+                tableAndViewById.Remove(dataObject);
                 objectsById.Remove(dataObject);
                 objectCollection.Remove(KeyHelper.GetObjectItem(dataObject));
                 return;
@@ -1805,6 +1807,20 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
                 return;
             }
 
+            if (dataObject is ExternalDataSource)
+            {
+                externalDataSources.Remove(dataObject);
+                objectCollection.Remove(KeyHelper.GetObjectItem(dataObject));
+                return;
+            }
+
+            if (dataObject is ExternalFileFormat)
+            {
+                externalFileFormats.Remove(dataObject);
+                objectCollection.Remove(KeyHelper.GetObjectItem(dataObject));
+                return;
+            }
+
             if (dataObject is BaseScriptObject)
             {
                 var bb = dataObject as BaseScriptObject;
@@ -2005,7 +2021,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             // A parented-name object clashes if the same name exists under the same parent, using
             // the default schema when none is given. If none is found, the checks below still run.
             var parentedNameObject = dataObject as IParentedNameObject;
-            if (parentedNameObject != null)
+            if (parentedNameObject != null && parentedNameObject.ParentName != null)
             {
                 if (FindSubObjectWithDefaultParentSchema(dataObject.ObjectClass, parentedNameObject.ParentName, dataObject.Name, true) != null)
                 {
