@@ -1394,6 +1394,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             if(dataObject is Table)
             {
                 m_tables.Remove(dataObject);
+                m_tableAndViewById.Remove(dataObject);
                 m_objectsById.Remove(dataObject);
                 m_objectCollection.Remove(KeyHelper.GetObjectItem(dataObject));
                 return;
@@ -1455,6 +1456,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             if(dataObject is View)
             {
                 m_views.Remove(dataObject);
+                m_tableAndViewById.Remove(dataObject);
                 m_objectsById.Remove(dataObject);
                 m_objectCollection.Remove(KeyHelper.GetObjectItem(dataObject));
                 return;
@@ -1648,7 +1650,11 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             }
             if(dataObject is Permission)
             {
-                AddPermission(dataObject);
+                // A REVOKE brings a new record, so the stored one that matches it is removed.
+                (dataObject as Permission).EvaluateHashCode();
+                var p = m_permissions.FindItem(dataObject, PermissionComparer.Instance);
+                if(p != null)
+                    m_permissions.Remove(p);
                 return;
             }
             if(dataObject is FulltextStopList)
