@@ -148,7 +148,13 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Enums
 
         public override int GetHashCode()
         {
-            return m_data.GetHashCode();
+            int hash = 17;
+            for( int i = 0; i < m_data.Length; i++ )
+            {
+                if( m_data[i] )
+                    hash = unchecked( hash * 31 + i );
+            }
+            return hash;
         }
 
         /// <summary>
