@@ -141,10 +141,12 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                         List<int> tokensFromHelpers = new List<int>();
                         tokensFromHelpers.Add(SymbolTable.NonterminalIndex.ADD_ALTER_CLAUSE_FROM_EXISTING);
                         var tmpTokens = ParsedTreeHelper.FindTokens(fromToken.AsNonterminal, SymbolTable.NonterminalIndex.ADD_FILE, tokensFromHelpers, null);
+                        string mainFileName = scriptAssembly.AssemblyFileName;
                         foreach (Token helpToken in tmpTokens)
                         {
                             AddNewFile(scriptAssembly, helpToken);
                         }
+                        scriptAssembly.AssemblyFileName = mainFileName;
                     }
                     // Drop 
                     if (action.Symbol.Index == SymbolTable.TerminalIndex.DROP)
@@ -220,7 +222,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 assemblyFile.SetContent(new byte[0]);
             }
 
-            // The most recently added file becomes the main file, and ParseDropAllState and
+            // The most recently added file becomes the main file (the ADD FILE path restores the
+            // previous main name afterwards), and ParseDropAllState and
             // ParseDropSelectively then protect it.
             assembly.AssemblyFileName = assemblyFile.Name;
             Source.DataObjectsStore.AddDataObject(assemblyFile);
