@@ -231,6 +231,9 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                     case SymbolTable.TerminalIndex.DECRYPTION:
                         certificate.PvtKeyEncryptionType = ENC_BY_MASTER_KEY;
                         break;
+                    case SymbolTable.TerminalIndex.ENCRYPTION:
+                        certificate.PvtKeyEncryptionType = ENC_BY_USER_PSW;
+                        break;
                     case SymbolTable.TerminalIndex.REMOVE:
                         certificate.PvtKeyEncryptionType = NO_PRIVATE_KEY;
                         break;
