@@ -111,6 +111,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 type == SqlTypes.Queue ||
                 type == SqlTypes.RemoteServiceBinding ||
                 type == SqlTypes.Route ||
+                type == SqlTypes.Service ||
                 type == SqlTypes.FulltextStopList ||
                 type == SqlTypes.User ||
                 type == SqlTypes.AppRole ||
@@ -285,7 +286,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                     case (int)TSqlStatementsSymbols.route_name:
                         return SqlTypes.Route;
                     case (int)TSqlStatementsSymbols.service_name:
-                        return SqlTypes.Route;
+                        return SqlTypes.Service;
                     case (int)TSqlStatementsSymbols.stoplist_name:
                         return SqlTypes.FulltextStopList;
                     case (int)TSqlStatementsSymbols.sequence_name:
