@@ -522,7 +522,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 						{
 							try
 							{
-								objValue = Decimal.Parse(strValue, System.Globalization.NumberStyles.HexNumber);
+								objValue = (decimal)UInt64.Parse(strValue, System.Globalization.NumberStyles.HexNumber);
 							}
 							catch (ArgumentNullException)
 							{
