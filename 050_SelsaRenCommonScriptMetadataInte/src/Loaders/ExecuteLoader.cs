@@ -496,7 +496,11 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 {
                     // Any positive number enables net changes, and zero disables them. The text is
                     // parsed as a plain integer.
-                    capture.SupportsNetChanges = int.Parse(str) > 0;
+                    int netChanges;
+                    if (int.TryParse(StringHelper.ExtractQuoteString(str), out netChanges))
+                    {
+                        capture.SupportsNetChanges = netChanges > 0;
+                    }
                 }
             }
 
@@ -1347,7 +1351,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                         {
                             try
                             {
-                                result = decimal.Parse(str, NumberStyles.HexNumber);
+                                result = (decimal)ulong.Parse(str, NumberStyles.HexNumber);
                             }
                             catch (ArgumentNullException) { }
                             catch (FormatException) { }
