@@ -79,10 +79,10 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                         {
                             foreach (DataObject dataObject in m_source.DataObjectsStore.FindAllSubObjects(searchOptions, name, true))
                             {
-                                // This adds dataObject as Index. An IIndex object that is not an
-                                // Index becomes a null entry in the list.
+                                // This adds dataObject as IIndex, so an IIndex object that is not
+                                // an Index is kept in the list as well.
                                 if (dataObject is IIndex)
-                                    indexes.Add(dataObject as Index);
+                                    indexes.Add(dataObject as IIndex);
                             }
                         }
                         else if (indexName != null)
