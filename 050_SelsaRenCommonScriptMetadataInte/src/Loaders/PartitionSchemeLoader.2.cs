@@ -134,13 +134,21 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                     // partition function before it is used as an index.
                     item.ResolveLinks();
 
-                    // When the fanout is zero or less, the filegroup is still checked but the
-                    // scheme's filegroup list stays unchanged.
-                    if (item.FunctionFanout > 0)
+                    // When the fanout is zero or less, for an ALL TO scheme or a shorter list, the
+                    // filegroup is still checked but the scheme's filegroup list stays unchanged.
+                    if (item.FunctionFanout > 0 && !item.IsApplyToAll)
                     {
                         // The filegroup is written at position FunctionFanout, so a fanout of 3
-                        // stores the name in FilegroupNames[3].
-                        item.FilegroupNames[item.FunctionFanout] = fileGroupName;
+                        // stores the name in FilegroupNames[3]; a list of one filegroup per
+                        // partition is grown by that slot.
+                        ObjectName[] names = item.FilegroupNames;
+                        if (names.Length == item.FunctionFanout)
+                        {
+                            Array.Resize(ref names, item.FunctionFanout + 1);
+                            item.FilegroupNames = names;
+                        }
+                        if (names.Length > item.FunctionFanout)
+                            names[item.FunctionFanout] = fileGroupName;
                     }
                 }
             }
