@@ -88,10 +88,20 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 
             pScheme.ResolveLinks();
             // The filegroup goes in the slot at index FunctionFanout, one past what a zero-based
-            // list of FunctionFanout entries would hold, so FilegroupNames must be long enough for
-            // it. A fanout of zero or less skips the assignment.
-            if(pScheme.FunctionFanout > 0)
-                pScheme.FilegroupNames[pScheme.FunctionFanout] = fgName;
+            // list of FunctionFanout entries would hold, so FilegroupNames is grown by that slot
+            // when it holds one filegroup per partition. A fanout of zero or less, an ALL TO
+            // scheme or a shorter list skips the assignment.
+            if(pScheme.FunctionFanout > 0 && !pScheme.IsApplyToAll)
+            {
+                ObjectName[] names = pScheme.FilegroupNames;
+                if (names.Length == pScheme.FunctionFanout)
+                {
+                    System.Array.Resize(ref names, pScheme.FunctionFanout + 1);
+                    pScheme.FilegroupNames = names;
+                }
+                if (names.Length > pScheme.FunctionFanout)
+                    names[pScheme.FunctionFanout] = fgName;
+            }
         }
 
         private void CreateObject(NonterminalToken root)
