@@ -160,7 +160,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 {
                     // The store removes every permission of this object and class for the grantor
                     // and grantee pair, so the expanded name list is not needed for a revoke.
-                    source.DataObjectsStore.ExecRevokeAll(securableObjectInfo.ObjectId, GetClassType(securableObjectInfo.SqlType), 
+                    source.DataObjectsStore.ExecRevokeAll(securableObjectInfo == null ? 0 : securableObjectInfo.ObjectId,
+                        securableObjectInfo == null ? Permission.ClassType.Database : GetClassType(securableObjectInfo.SqlType),
                         grantorName, granteeName);
                 }
             }
