@@ -219,9 +219,9 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 				if (root.Tokens[i].Symbol.Index == (int)SqlNonTerminalType.OBJECT_NAME)
 				{
 					var name = ObjectName.GetObjectName(root.Tokens[i]);
-					// The lookup passes a null schema, so the default schema is used and any
-					// schema given in the alter statement is ignored for matching.
-					procedure = Source.DataObjectsStore.FindObjectWithDefaultSchema(SqlTypes.Procedure, null, name.Name) as SqlObject;
+					// The lookup passes the schema given in the alter statement, falling back to the
+					// default schema when none is given.
+					procedure = Source.DataObjectsStore.FindObjectWithDefaultSchema(SqlTypes.Procedure, name.SchemaName, name.Name) as SqlObject;
 					if (procedure == null)
 					{
 						Source.DataObjectsStore.SaveError(Resources.IgnoreAlterObjectWithSchema, SqlTypes.Procedure, name.SchemaName, name.Name);
