@@ -173,9 +173,9 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 if (root.Tokens[i].Symbol.Index == GrammarRuleIndex.COMPOSITE_PROCEDURE_NAME_COMPOSITE)
                 {
                     ObjectName objectName = ObjectName.GetObjectName(root.Tokens[i]);
-                    // The lookup passes a null schema, so the schema written in the ALTER
-                    // statement does not affect which procedure is found.
-                    procedure = Source.DataObjectsStore.FindObjectWithDefaultSchema(SqlTypes.Procedure, null, objectName.Name) as SqlObject;
+                    // The lookup passes the schema written in the ALTER statement, so it
+                    // decides which procedure is found.
+                    procedure = Source.DataObjectsStore.FindObjectWithDefaultSchema(SqlTypes.Procedure, objectName.SchemaName, objectName.Name) as SqlObject;
                     if (procedure == null)
                         Source.DataObjectsStore.SaveError(string.Format("Alter operation ignored for the object ({0}) ‘{1}.{2}’", SqlTypes.Procedure, objectName.SchemaName, objectName.Name));
                 }
