@@ -45,7 +45,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 ObjectName sequenceName = ObjectName.GetObjectName(sequenceNameToken);
 
                 sequence.Name = sequenceName.Name;
-                sequence.SchemaName = sequenceName.SchemaName;
+                sequence.SchemaName = string.IsNullOrEmpty(sequenceName.SchemaName) ? "dbo" : sequenceName.SchemaName;
             }
 
             // Option nodes are gathered and the search stops at signed integer values, so each
@@ -130,7 +130,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             {
                 // Defaults apply only when the statement has no option clauses at all; once any
                 // option is given, the others stay unset rather than taking these values.
-                sequence.SchemaName = "dbo";
+                sequence.SchemaName = string.IsNullOrEmpty(sequence.SchemaName) ? "dbo" : sequence.SchemaName;
                 sequence.IsCached = true;
                 // The defaults are the int range: start and minimum -2147483648, maximum
                 // 2147483647, step 1, with the type set to int to match.
