@@ -44,6 +44,9 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             // Option statements are read from inside the option lists only; each one is classified
             // by its first keyword.
             var tokens = root.FindTokens(new[] { TokenTypes.SequenceOptionStatement }, new[] { TokenTypes.SequenceOptionList }, new int[] { });
+            var hasDataType = false;
+            sequence.IsCached = true;
+            sequence.Increment = "1";
             if (tokens.Count > 0)
             {
                 foreach (NonterminalToken token in tokens)
@@ -55,7 +58,10 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                             // AS sets the data type; an unknown type is resolved by SqlDataType
                             // against this source.
                             if (valueToken != null)
+                            {
                                 sequence.SetSqlType(null, SqlDataType.GetSqlDataType(valueToken, this.Source));
+                                hasDataType = true;
+                            }
                             break;
 
                         case TokenTypes.Start:
@@ -111,12 +117,24 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             }
             else
             {
-                sequence.SchemaName = "dbo";
+                if (string.IsNullOrEmpty(sequence.SchemaName))
+                    sequence.SchemaName = "dbo";
                 sequence.IsCached = true;
                 sequence.StartValue = "-2147483648";
                 sequence.Increment = "1";
                 sequence.MinimumValue = "-2147483648";
                 sequence.MaximumValue = "2147483647";
+                sequence.SetSqlType(null, SqlDataType.GetSqlDataType("int", this.Source));
+            }
+
+            if (!hasDataType)
+            {
+                if (sequence.MinimumValue == null)
+                    sequence.MinimumValue = "-2147483648";
+                if (sequence.MaximumValue == null)
+                    sequence.MaximumValue = "2147483647";
+                if (sequence.StartValue == null)
+                    sequence.StartValue = sequence.Increment.StartsWith("-") ? sequence.MaximumValue : sequence.MinimumValue;
                 sequence.SetSqlType(null, SqlDataType.GetSqlDataType("int", this.Source));
             }
 
