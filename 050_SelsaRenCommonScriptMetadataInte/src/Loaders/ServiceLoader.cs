@@ -59,13 +59,13 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
         private void LoadAlter(NonterminalToken root)
         {
             Service service = null;
-            // The object being altered is located through a Contract_name token, not Service_name;
+            // The object being altered is located through its Service_name token;
             // if none is found the statement is dropped without an error.
-            Token objectToken = ParsedTreeHelper.FindToken(root, (int) SelsaRen.Common.GrammarParser.SqlSymbol.Contract_name, false);
+            Token objectToken = ParsedTreeHelper.FindToken(root, (int) SelsaRen.Common.GrammarParser.SqlSymbol.Service_name, false);
 
             if (objectToken != null)
             {
-                ObjectName name = ObjectName.GetObjectName(objectToken);
+                ObjectName name = ObjectName.GetObjectName(ParsedTreeHelper.GetNextToken(objectToken));
 
                 // The lookup passes no schema, so a match is made by name alone even though the
                 // error message below reports the schema.
