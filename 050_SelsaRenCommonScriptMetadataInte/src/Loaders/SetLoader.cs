@@ -47,13 +47,13 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 Token isOnToken = ParsedTreeHelper.FindToken(root, (int)SelsaRen.Common.GrammarParser.SqlSymbol.ON);
                 if (isOnToken != null)
                 {
-                    // Any token text other than exactly "ON" is read as off.
-                    bool isOn = isOnToken.Text == "ON";
+                    // Any token text other than "ON", in any case, is read as off.
+                    bool isOn = isOnToken.Text.ToUpperInvariant() == "ON";
 
                     foreach (Token t in tokens)
                     {
-                        // Matching is exact and case-sensitive; other option names are ignored.
-                        switch (t.Text)
+                        // Matching ignores case; other option names are ignored.
+                        switch (t.Text.ToUpperInvariant())
                         {
                             case ANSI_NULLS:
                                 source.DataObjectsStore.IsAnsiNullsOn = isOn;
