@@ -207,8 +207,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                         levelGridWasUsed = true;
                     }
 
-                    // This indexes element 0 with no count check, so an empty list throws here.
-                    if (!levelGridWasUsed && gridDensityValue[0].Symbol.Index == (int)SelsaRen.Common.GrammarParser.SqlSymbol.LEVEL_DENSITY)
+                    // This reads element 0 only when the list is not empty.
+                    if (!levelGridWasUsed && gridDensityValue.Count > 0 && gridDensityValue[0].Symbol.Index == (int)SelsaRen.Common.GrammarParser.SqlSymbol.LEVEL_DENSITY)
                     {
                         foreach (NonterminalToken densityToken in gridDensityValue)
                         {
