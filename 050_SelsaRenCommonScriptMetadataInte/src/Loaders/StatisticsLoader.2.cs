@@ -103,10 +103,10 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 
                     // Found by name with the default schema applied; if several names match, the
                     // last one found wins.
-                    statistics = Source.DataObjectsStore.FindObjectWithDefaultSchema(SqlTypes.Statistics, null, statisticsName.Name) as Statistics;
+                    statistics = statisticsName == null ? null : Source.DataObjectsStore.FindObjectWithDefaultSchema(SqlTypes.Statistics, null, statisticsName.Name) as Statistics;
                     if (statistics == null)
                     {
-                        Source.DataObjectsStore.SaveError(Properties.Resources.IgnoreAlterObject, SqlTypes.Statistics, statisticsToken.Text);
+                        Source.DataObjectsStore.SaveError(Properties.Resources.IgnoreAlterObject, SqlTypes.Statistics, statisticsToken?.Text);
                     }
                 }
             }
