@@ -96,15 +96,14 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 {
                     var nextToken = root.Tokens[i].GetNextToken();
                     ObjectName objName = ObjectName.GetObjectName(nextToken);
-                    // Looked up by name with the default schema; objName is dereferenced without a
-                    // null check.
-                    statistics = Source.DataObjectsStore.FindObjectWithDefaultSchema(SqlTypes.Statistics, null, objName.Name) as Statistics;
+                    // Looked up by name with the default schema; an unresolved name finds nothing.
+                    statistics = objName == null ? null : Source.DataObjectsStore.FindObjectWithDefaultSchema(SqlTypes.Statistics, null, objName.Name) as Statistics;
 
                     if (statistics == null)
                     {
                         // An unknown name is logged and its options are skipped, not applied to a
                         // new object.
-                        Source.DataObjectsStore.SaveError(String.Format("Alter operation was ignored for object ({0}) {1}", SqlTypes.Statistics, nextToken.Text));
+                        Source.DataObjectsStore.SaveError(String.Format("Alter operation was ignored for object ({0}) {1}", SqlTypes.Statistics, nextToken?.Text));
                     }
                 }
             }
