@@ -79,7 +79,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                                     else if (nextToken.Symbol.Index == (short)SqlGrammarMap.Persisted)
                                         column.IsPersisted = isAdd;
                                     else if (nextToken.Symbol.Index == (short)SqlGrammarMap.NOT)
-                                        column.IsIdentityNotForReplication = !isAdd;
+                                        column.IsIdentityNotForReplication = isAdd;
                                     //The SPARSE attribute is available for sql 2008 and above
                                     else if (nextToken.Symbol.Index == (short)SqlGrammarMap.SparsecolumnP)
                                         column.IsSparse = isAdd;
