@@ -71,6 +71,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             // Typed as object so it can hold either the initial false or the column's nullability
             // value read in the primary-key branch.
             object isIdentity = false;
+            hasExplicitColumnsList = false;
             IndexConstraint index = new IndexConstraint(Source.DataObjectsStore);
             index.ParentTableId = TableId;
             // IndexId must be assigned before ParseBody runs, because the IndexColumn rows created
@@ -122,8 +123,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             }
             // A PRIMARY KEY with an explicit column list constrains the listed columns, not the
             // column it is declared beside, so that column's nullability is restored;
-            // hasExplicitColumnsList is set in ParseBody and is never reset, so it stays true for
-            // later calls on this loader.
+            // hasExplicitColumnsList is set in ParseBody and cleared at the start of each call.
             if (hasExplicitColumnsList && Column!=null)
             {
                 Column.IsNullable = isIdentity;
