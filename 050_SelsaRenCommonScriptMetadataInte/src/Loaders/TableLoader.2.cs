@@ -54,7 +54,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 			ILoader loader;
 			// Constraint loading is held back while the columns of the new table are read, because
 			// relations cannot be resolved until the table exists. It must be resumed on every
-			// path. The early return on a missing name below leaves it suspended.
+			// path, including the early return on a missing name below.
 			Source.GetLoaderForToken(TypeDataDevice.SQLNonterminals.table_constraint_definition, out loader);
 			if(loader != null)
 				((TableConstraintLoader)loader).Suspended = true;
@@ -65,7 +65,11 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 			Token tableName = ParsedTreeHelper.FindToken(root, TypeDataDevice.SQLNonterminals.qualified_name, false);
 
 			if (tableName == null)
+			{
+				if (loader != null)
+					((TableConstraintLoader)loader).Suspended = false;
 				return;
+			}
 
 			int id = GetNextId();
 			ObjectName name = ObjectName.GetObjectName(tableName);
