@@ -414,9 +414,9 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                             table.DistributionType = valueToken.Text;
                             break;
                         case ExternalTableRejectOptionRule:
-                            // For a reject option the token two steps on is treated as the nested
-                            // reject option nonterminal.
-                            ParseExternalTableRejectOption(valueToken as NonterminalToken, table);
+                            // For a reject option the first child is the nested reject option
+                            // nonterminal.
+                            ParseExternalTableRejectOption(firstToken as NonterminalToken, table);
                             break;
                     }
 
