@@ -97,9 +97,9 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 if (root.Tokens[i].Symbol.Index == GrammarModifiedConstants.ID)
                 {
                     ObjectName viewName = ObjectName.GetObjectName(root.Tokens[i]);
-                    // The view is looked up under the default schema; the schema from the script
-                    // is used only in the error message.
-                    view = Source.DataObjectsStore.FindObjectWithDefaultSchema(SqlTypes.View, null, viewName.Name) as View;
+                    // The view is looked up under the schema from the script, or the default schema
+                    // when none is given.
+                    view = Source.DataObjectsStore.FindObjectWithDefaultSchema(SqlTypes.View, viewName.SchemaName, viewName.Name) as View;
 
                     if (view == null)
                         Source.DataObjectsStore.SaveError(string.Format("Alter operation ignored for the object ({0}) ‘{1}.{2}’",
