@@ -382,6 +382,11 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
                 }
             }
 
+            if (hasSeparatorSymbol)
+            {
+                splitList.Add(tmp1);
+            }
+
             return splitList;
         }
 
