@@ -128,9 +128,9 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
                     this.name = this.name.ToLower();
                 }
                 this.usageCount = 0;
-                // The hash uses the name as passed, before lower-casing, so for a case-insensitive
-                // source "Orders" and "orders" match in Equals but get different hashes.
-                hashCode = name.GetHashCode();
+                // The hash uses the normalised name, so for a case-insensitive source "Orders" and
+                // "orders" match in Equals and get the same hash.
+                hashCode = this.name.GetHashCode();
             }
 
             public SqlTypes Type { get { return type; } }
