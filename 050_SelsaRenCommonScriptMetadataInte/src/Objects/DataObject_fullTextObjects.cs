@@ -491,6 +491,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 		/// </summary>
 		private bool addedParentWords;
 		private bool addedAllParentsWords;
+		private List<FulltextStopWord> ancestorWordsInPostProcess = new List<FulltextStopWord>();
 
 		internal FulltextStopList(DataObjectsStore dataObjectsStore)
 			: base(dataObjectsStore, SqlTypes.FulltextStopList)
@@ -640,7 +641,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 			if (addedAllParentsWords)
 			{
 				if (requireOnlyParentWords)
-					return new List<FulltextStopWord>();
+					return ancestorWordsInPostProcess;
 				return words;
 			}
 
@@ -659,6 +660,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 				// The parent is asked for only its parent-chain words if its direct words were
 				// already copied here during parsing.
 				List<FulltextStopWord> parentWords = parentStopList.GetStopWordsInPostProcess(addedParentWords);
+				ancestorWordsInPostProcess = parentWords;
 
 				words.AddRange(CloneStopWords(parentWords));
 
