@@ -153,7 +153,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 		}
 
 		/// <summary>
-		/// This returns true for every SaveDataEnum value, but only the credentials row is filled.
+		/// This returns true only for the credentials row, which is the only row it fills.
 		/// </summary>
 		internal override bool SaveData(object[] values, SaveDataEnum saveDataEnum)
 		{
@@ -167,7 +167,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 				values[5] = ProviderName;
 				return true;
 			}
-			return true;
+			return false;
 		}
     }
 }
