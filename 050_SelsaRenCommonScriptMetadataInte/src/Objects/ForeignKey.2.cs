@@ -144,7 +144,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
                  return false;
 
             if (!generate)
-                return false;
+                return true;
 
             bool result = true;
             
