@@ -28,6 +28,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 		/// </summary>
 		bool addedParentWords;
 		bool addedAllParentsWords;
+		List<FulltextStopWord> ancestorWordsInPostProcess = new List<FulltextStopWord>();
 
 		internal FulltextStopList(DataObjectsStore dataObjectsStore) : base(dataObjectsStore, SqlTypes.FulltextStopList)
 		{
@@ -169,9 +170,9 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 				{
 					return this.words;
 				}
-				// When only parent words are wanted and all were already taken, nothing more is
-				// returned to avoid duplicates.
-				return new List<FulltextStopWord>();
+				// When only parent words are wanted and all were already taken, only the ancestor
+				// words added during post-processing are returned to avoid duplicates.
+				return this.ancestorWordsInPostProcess;
 			}
 
 			if (string.IsNullOrEmpty(this.parentStopListName) || (this.parentStopListId == 0))
@@ -188,6 +189,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 				// Passes addedParentWords so the parent returns only its ancestors' words when its
 				// own were already copied.
 				List<FulltextStopWord> parentStopList = this.parentStopList.GetStopWordsInPostProcess(this.addedParentWords);
+				this.ancestorWordsInPostProcess = parentStopList;
 				this.words.AddRange(CloneStopWords(parentStopList));
 				this.addedAllParentsWords = true;
 				if (!requireOnlyParentWords)
