@@ -500,7 +500,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 
 					// both objects target the same object
 					// and the grantee names must be the same
-					if (permission.ObjectName.Name == ObjectName.Name && permission.GranteeName == GranteeName &&
+					if (permission.ObjectName != null && ObjectName != null &&
+						permission.ObjectName.Name == ObjectName.Name && permission.GranteeName == GranteeName &&
 						permission.ColumnName == ColumnName)
 						return true;
 				}
