@@ -721,8 +721,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 
             if (!string.IsNullOrEmpty(m_shardingColumnName))
             {
-                // The sharding column is looked up in the store by its name alone.
-                DataObject shardingColumn = this.DataObjectsStore.FindObject(SqlTypes.TableColumn, m_shardingColumnName);
+                // The sharding column is looked up by name among the columns of this table.
+                DataObject shardingColumn = this.DataObjectsStore.FindSubObject(SqlTypes.TableColumn, this.Id, m_shardingColumnName);
                 if (shardingColumn != null)
                     m_shardingColumnId = shardingColumn.Id;
             }
