@@ -289,8 +289,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 
             if (!string.IsNullOrEmpty(ShardingColumnName))
             {
-                // The sharding column is looked up by name alone, without this table's id.
-                var dataobject = DataObjectsStore.FindObject(SqlTypes.TableColumn, ShardingColumnName);
+                // The sharding column is looked up by name among this table's own columns.
+                var dataobject = DataObjectsStore.FindSubObject(SqlTypes.TableColumn, Id, ShardingColumnName);
                 if (dataobject != null)
                     m_shardingColumnId = dataobject.Id;
             }
