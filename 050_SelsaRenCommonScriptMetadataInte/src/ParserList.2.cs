@@ -73,7 +73,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             parser.States = Parser.OptionStates.TemporalTables;
             parser.TokenAction = null;
             parser.StatementAction = statementActionHandler;
-            parser.Run(sql, Tokenizer.DataSource.File);
+            parser.Run(sql, Tokenizer.DataSource.String);
 
             return parser.Errors;
         }
@@ -90,7 +90,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
                 parserForFullProcess = new Parser(new Tokenizer(grammarMsSQL));
                 parserForFullProcess.Mode = Parser.TokenMode.Full;
             }
-            parserForFullProcess.Run(sql, Tokenizer.DataSource.File);
+            parserForFullProcess.Run(sql, Tokenizer.DataSource.String);
             root = parserForFullProcess.RootToken;
 
             return parserForFullProcess.Errors;
