@@ -85,9 +85,10 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 				var token = root.Tokens[i];
 				if (token.IsNonterminal) {
 					if (symbolIds.Contains(token.Symbol.Index)) {
-						resultTokens.Add(token);
 						if (includeSubItems) {
 							resultTokens.AddRange(FindTokens(token.AsNonterminal, symbolIds, true));
+						} else {
+							resultTokens.Add(token);
 						}
 					} else {
 						resultTokens.AddRange(FindTokens(token.AsNonterminal, symbolIds, includeSubItems));
