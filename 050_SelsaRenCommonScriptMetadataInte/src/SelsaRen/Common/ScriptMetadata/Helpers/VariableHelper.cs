@@ -150,8 +150,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 		}
 
 		/// <summary>
-		/// An unknown variable gives an empty string rather than null, so joins with unset
-		/// variables still go on.
+		/// An unknown variable gives null, so joins with unset variables give null.
 		/// </summary>
 		private string GetVariableValue(Token expression)
 		{
@@ -160,7 +159,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 				return value;
 			}
 
-			return string.Empty;
+			return null;
 		}
 
 		/// <summary>
@@ -301,8 +300,7 @@ namespace SelsaRen.Common.ScriptMetadata.Helpers
 									return null;
 								}
 								string functionResult = arguments[0];
-								// Replace needs a non-empty quote text; an empty one from an unset
-								// variable throws.
+								// Replace needs a non-empty quote text; an empty one throws.
 								functionResult = functionResult.Replace(arguments[1], arguments[1] + arguments[1]);
 								functionResult = String.Format(CultureInfo.InvariantCulture, "{0}{1}{0}", arguments[1], functionResult);
 								return functionResult;
