@@ -1238,7 +1238,7 @@ namespace SelsaRen.Common.ScriptMetadata
 		{
 			get
 			{
-				return new DataObjectReader(new Files2000().Columns, m_dataObjectsStore.Files, SaveDataEnum.filegroups);
+				return new DataObjectReader(new Files2000().Columns, m_dataObjectsStore.Files, SaveDataEnum.files);
 			}
 		}
 
