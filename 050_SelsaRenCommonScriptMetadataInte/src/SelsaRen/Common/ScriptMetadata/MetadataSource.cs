@@ -836,7 +836,7 @@ namespace SelsaRen.Common.ScriptMetadata
 							if (DataObjectsStore.LatestBodyObject != null)
 							{
 								DataObjectsStore.LatestBodyObject.Definition = string.Format(CultureInfo.InvariantCulture, "{0}{1}",
-									DataObjectsStore.LatestBodyObject.Definition, root.TextWithGarbage);
+									DataObjectsStore.LatestBodyObject.Definition, query.TextWithGarbage);
 							}
 						}
 						else
