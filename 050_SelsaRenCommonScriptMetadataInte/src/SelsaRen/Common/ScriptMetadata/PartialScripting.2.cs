@@ -27,6 +27,7 @@ namespace SelsaRen.Common.ScriptMetadata
 		public static IScripting GetScripter(ReadOnlyCollection<string> scriptPathArray, out string errors, string alternativeScriptFolderPath = null)
 		{
 			errors = string.Empty;
+			s_parseErrors = string.Empty;
 			// Set before the early returns so GetObjectScript uses the alternative folder passed
 			// to this call, even if it is null.
 			s_alternativeScriptFolderPath = alternativeScriptFolderPath;
