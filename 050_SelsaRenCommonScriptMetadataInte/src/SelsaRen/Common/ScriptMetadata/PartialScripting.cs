@@ -8,8 +8,8 @@ using SelsaRen.Common.Scripting.Types;
 namespace SelsaRen.Common.ScriptMetadata
 {
     /// <summary>
-    /// State is held in static fields and reset on each GetScripter call, so concurrent calls share
-    /// and overwrite each other's folders, resolver and error text.
+    /// Folders, resolver and error text are kept per GetScripter call; the static fields are only
+    /// set under a lock for the duration of a single object script lookup.
     /// </summary>
     public static class PartialScripting
     {
@@ -28,36 +28,49 @@ namespace SelsaRen.Common.ScriptMetadata
             errors = string.Empty;
             // Cleared before the early returns so errors from a previous call never leak into this
             // one's result.
-            s_parseErrors = string.Empty;
-            s_alternativeScriptFolderPath = alternativeScriptFolderPath;
-            ResolveFileNameFunc = resolveFileNameFunc;
+            string parseErrors = string.Empty;
             if (scriptPathArray == null || scriptPathArray.Count == 0)
             {
                 return null;
             }
 
             //get the first file folder to be used for dependent objects
-            s_scriptFolderPath = GetScriptFolderPath(scriptPathArray[0]);
+            string scriptFolderPath = GetScriptFolderPath(scriptPathArray[0]);
 
             // A missing folder or a path that cannot be parsed yields null; in the latter case the
             // message is added to the parse errors but never copied into the out parameter.
-            if (s_scriptFolderPath == null)
+            if (scriptFolderPath == null)
             {
                 return null;
             }
 
             MetadataSource source = new MetadataSource(scriptPathArray)
             {
-                OnParseError = ProcessParseErrors,
-                GetObjectScript = GetObjectScript,
+                OnParseError = error =>
+                {
+                    if (!string.IsNullOrEmpty(error))
+                    {
+                        parseErrors += "\n" + error;
+                    }
+                },
+                GetObjectScript = (objectClass, schema, name) =>
+                {
+                    lock (s_lock)
+                    {
+                        s_scriptFolderPath = scriptFolderPath;
+                        s_alternativeScriptFolderPath = alternativeScriptFolderPath;
+                        ResolveFileNameFunc = resolveFileNameFunc;
+                        return GetObjectScript(objectClass, schema, name);
+                    }
+                },
             };
 
             Scripting.Scripting scripter = new Scripting.Scripting();
             scripter.Init(source);
-            // Parse errors arrive through ProcessParseErrors during Reload, so errors must be read
+            // Parse errors arrive through OnParseError during Reload, so errors must be read
             // only after it returns.
             scripter.Reload();
-            errors = s_parseErrors;
+            errors = parseErrors;
 
             return scripter;
         }
@@ -159,6 +172,7 @@ namespace SelsaRen.Common.ScriptMetadata
         }
 
         private static string s_parseErrors = string.Empty;
+        private static readonly object s_lock = new object();
         private static Func<string, SqlObjClass, string, string, string> ResolveFileNameFunc = null;
     }
 }
