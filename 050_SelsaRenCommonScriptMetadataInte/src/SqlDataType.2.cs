@@ -316,8 +316,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
 
         private static void ProcessFloatSynonymType(SqlDataType type, MetadataSource source)
         {
-            // A float with a maximum length set becomes real.
-            if (type.maxLength > 0 && source.EqualsString(type.Name, "float"))
+            // A float with a maximum length of 1 to 24 becomes real.
+            if (type.maxLength > 0 && type.maxLength <= 24 && source.EqualsString(type.Name, "float"))
             {
                 type.Name = "real";
             }
@@ -393,7 +393,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
         internal void CalculatePropertiesForDateTime2(SqlType type)
         {
             // Storage grows with fractional precision: scale 0 to 2 gives 6 bytes, 3 to 4 gives 7,
-            // more gives 8; precision is 20 plus the scale, e.g. scale 7 gives 27.
+            // more gives 8; precision is 20 plus the scale (19 for scale 0), e.g. scale 7 gives 27.
             if (type.Scale < 3)
             {
                 type.MaxLength = 6;
@@ -406,7 +406,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             {
                 type.MaxLength = 8;
             }
-            type.Precision = 20 + type.Scale;
+            type.Precision = type.Scale == 0 ? 19 : 20 + type.Scale;
         }
 
         #region Properties
