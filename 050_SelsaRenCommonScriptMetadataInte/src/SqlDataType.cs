@@ -512,11 +512,11 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
         }
 
         /// <summary>
-        /// A float with a positive parsed length is stored as real.
+        /// A float with a parsed length from 1 to 24 is stored as real.
         /// </summary>
         private static void ProcessFloatSynonymType(SqlDataType type, MetadataSource source)
         {
-            if (type.maxLength > 0 && source.EqualsString(type.Name, "float"))
+            if (type.maxLength > 0 && type.maxLength <= 24 && source.EqualsString(type.Name, "float"))
             {
                 type.Name = "real";
             }
