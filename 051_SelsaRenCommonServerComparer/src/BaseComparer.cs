@@ -171,10 +171,10 @@ namespace SelsaRen.Common.ServerComparer
                 else if (typeof(PropertyType) == typeof(object[]))
                 {
                     // Each array is joined one element per line, so order matters: {"a","b"} and
-                    // {"b","a"} differ. A null array makes ToList throw, and the exception goes to
-                    // the handler.
+                    // {"b","a"} differ. A null array is treated as empty, so null and an empty
+                    // array compare equal.
                     string o1 = String.Join("\n",
-                        ((object)getter(master) as object[]).ToList().ConvertAll<String>(delegate (object el) {
+                        (((object)getter(master) as object[]) ?? new object[0]).ToList().ConvertAll<String>(delegate (object el) {
                             if (el == null)
                             {
                                 return null;
@@ -182,7 +182,7 @@ namespace SelsaRen.Common.ServerComparer
                             return el.ToString();
                         }));
                     string o2 = String.Join("\n",
-                        ((object)getter(target) as object[]).ToList().ConvertAll<String>(delegate (object el) {
+                        (((object)getter(target) as object[]) ?? new object[0]).ToList().ConvertAll<String>(delegate (object el) {
                             if (el == null)
                             {
                                 return null;
@@ -195,7 +195,7 @@ namespace SelsaRen.Common.ServerComparer
                         res.Result = ComparisonResult.Different;
                         res.Differences.Add(new PropertyDifference<T, string>(name, master, target, delegate (T obj) {
                             return String.Join("\n",
-                                ((object)getter(obj) as object[]).ToList().ConvertAll<String>(delegate (object el) {
+                                (((object)getter(obj) as object[]) ?? new object[0]).ToList().ConvertAll<String>(delegate (object el) {
                                     if (el == null)
                                     {
                                         return null;
