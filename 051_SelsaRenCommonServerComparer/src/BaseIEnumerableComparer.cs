@@ -49,6 +49,7 @@ namespace SelsaRen.Common.ServerComparer
                 // going throughs objects in master collection
                 // getting mapping object in target
                 // comparing objects (there are three available outcomes: master, target, equal)
+                if (master != null)
                 foreach (Src m in master)
                 {
                     Src o = default(Src);
@@ -56,7 +57,7 @@ namespace SelsaRen.Common.ServerComparer
                     string sSchema = GetSchema(m);
 
                     // getting mapping object from target collection
-                    o = GetMappingObj(target, sName, options, cacheMaster, sSchema);
+                    o = target == null ? default(Src) : GetMappingObj(target, sName, options, cacheMaster, sSchema);
                     
                     //if mapping object is null, master only
                     //else comparing
@@ -79,11 +80,12 @@ namespace SelsaRen.Common.ServerComparer
 
                 // going to target and looking for locatation of the object in master
                 // selecting only target objects
+                if (target != null)
                 foreach (Src t1 in target)
                 {
                     string sName = GetName(t1);
                     string sSchema = GetSchema(t1);
-                    Src m = GetMappingObj(master, sName, options, cacheTarget, sSchema);
+                    Src m = master == null ? default(Src) : GetMappingObj(master, sName, options, cacheTarget, sSchema);
                     if (m == null)
                     {
                         ComparedObject co1 = new ComparedObject();
