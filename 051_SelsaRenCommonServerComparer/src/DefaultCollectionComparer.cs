@@ -15,11 +15,11 @@ namespace SelsaRen.Common.ServerComparer
 
         public override Default GetMappingObj(DefaultCollection target, string name, ComparisonOptions options, Dictionary<string, Default> cache, string schema = null)
         {
-            // In case-insensitive mode the schema argument is not used, so two defaults with the
-            // same name in different schemas map to whichever is found first.
+            // In case-insensitive mode the schema argument, when given, is part of the match, so
+            // defaults with the same name in different schemas are kept apart.
             if (options.IgnoreTexCaseInName == true)
             {
-                var caseInsensitiveName = name.ToLower();
+                var caseInsensitiveName = schema == null ? name.ToLower() : (schema + "." + name).ToLower();
                 // search cache
                 if (cache.ContainsKey(caseInsensitiveName) == true)
                 {
@@ -30,7 +30,7 @@ namespace SelsaRen.Common.ServerComparer
                 // so far; a later miss rescans from the start and skips names already cached.
                 foreach (Default targetTable in target)
                 {
-                    string targetName = GetName(targetTable).ToLower();
+                    string targetName = schema == null ? GetName(targetTable).ToLower() : (GetSchema(targetTable) + "." + GetName(targetTable)).ToLower();
 
                     // fill cache
                     if (cache.ContainsKey(targetName) == false)
