@@ -7,7 +7,7 @@ namespace SelsaRen.Common.ServerComparer
 {
     /// <summary>
     /// Matches sequences by name, optionally ignoring case, with a caller-supplied cache of
-    /// lower-cased target names.
+    /// lower-cased schema-qualified target names.
     /// </summary>
     public class SequenceCollectionComparer : BaseCollectionComparer<Sequence, SequenceCollection>
     {
@@ -15,15 +15,15 @@ namespace SelsaRen.Common.ServerComparer
 
         public override Sequence GetMappingObj(SequenceCollection target, string name, ComparisonOptions options, Dictionary<string, Sequence> cache, string schema = null)
         {
-            // With case ignored, schema is not considered, so same-named sequences across schemas
-            // map to the first one cached.
+            // With case ignored, schema is compared case-insensitively when one is given.
             if (options.IgnoreTexCaseInName == true)
             {
                 var caseInsensitiveName = name.ToLower();
+                var cacheKey = schema == null ? null : schema.ToLower() + "." + caseInsensitiveName;
                 // search cache
-                if (cache.ContainsKey(caseInsensitiveName) == true)
+                if (cacheKey != null && cache.ContainsKey(cacheKey) == true)
                 {
-                    return cache[caseInsensitiveName];
+                    return cache[cacheKey];
                 }
 
                 // Stops on the first match; target names after it are cached only by a later
@@ -31,14 +31,16 @@ namespace SelsaRen.Common.ServerComparer
                 foreach (Sequence targetTable in target)
                 {
                     string targetName = GetName(targetTable).ToLower();
+                    string targetKey = GetSchema(targetTable).ToLower() + "." + targetName;
 
                     // fill cache
-                    if (cache.ContainsKey(targetName) == false)
+                    if (cache.ContainsKey(targetKey) == false)
                     {
-                        cache.Add(targetName, targetTable);
+                        cache.Add(targetKey, targetTable);
                     }
 
-                    if (string.Compare(caseInsensitiveName, targetName, true) == 0)
+                    if (string.Compare(caseInsensitiveName, targetName, true) == 0
+                        && (schema == null || string.Compare(schema, GetSchema(targetTable), true) == 0))
                     {
                         return targetTable;
                     }
