@@ -99,6 +99,32 @@ namespace OfflineMetadata.Tests
 			Assert.Equal(new byte[] { 0x00, 0x00, 0x01 }, permission["columns"]);
 		}
 
+		[Fact]
+		public void Objects_of_a_2000_source_keep_views_without_an_index_row_unique_constraints_and_row_counts()
+		{
+			m_source.Version = SqlServerVersion.Sql2000;
+			var objects = m_source.AddTable("[dbo]", "[sysobjects]", ("name", DatabaseFieldType.SysName), ("id", DatabaseFieldType.Int), ("xtype", DatabaseFieldType.Char),
+				("uid", DatabaseFieldType.SmallInt), ("info", DatabaseFieldType.SmallInt), ("status", DatabaseFieldType.Int), ("base_schema_ver", DatabaseFieldType.Int),
+				("replinfo", DatabaseFieldType.Int), ("parent_obj", DatabaseFieldType.Int), ("crdate", DatabaseFieldType.DateTime), ("ftcatid", DatabaseFieldType.SmallInt));
+			m_source.AddRow(objects, new SqlString("Orders"), new SqlInt32(101), new SqlString("U "), new SqlInt16(1), new SqlInt16(0), new SqlInt32(0), new SqlInt32(0), new SqlInt32(0), new SqlInt32(0), new SqlDateTime(2020, 1, 1), new SqlInt16(0));
+			m_source.AddRow(objects, new SqlString("OpenOrders"), new SqlInt32(102), new SqlString("V "), new SqlInt16(1), new SqlInt16(0), new SqlInt32(0), new SqlInt32(0), new SqlInt32(0), new SqlInt32(0), new SqlDateTime(2020, 1, 1), new SqlInt16(0));
+			m_source.AddRow(objects, new SqlString("UQ_Orders_Number"), new SqlInt32(103), new SqlString("UQ"), new SqlInt16(1), new SqlInt16(2), new SqlInt32(0), new SqlInt32(0), new SqlInt32(0), new SqlInt32(101), new SqlDateTime(2020, 1, 1), new SqlInt16(0));
+			// sysindexes: id, status, indid, groupid, rowcnt, OrigFillFactor and name at their positions (1, 2, 4, 8, 12, 18, 26)
+			var indexes = m_source.AddTable("[dbo]", "[sysindexes]", Enumerable.Range(1, 26).Select(i => ("c" + i, i == 12 ? DatabaseFieldType.BigInt : DatabaseFieldType.Int)).ToArray());
+			var heap = new object[26];
+			heap[0] = new SqlInt32(101); heap[1] = new SqlInt32(0); heap[3] = new SqlInt16(0); heap[7] = new SqlInt16(1); heap[11] = new SqlInt64(7); heap[17] = new SqlByte(0); heap[25] = new SqlString("Orders");
+			m_source.AddRow(indexes, heap);
+
+			var views = new SysViews<IOfflineDataSource>(m_source);
+
+			Assert.Equal(7L, Assert.Single(views.SysIndexes.Rows.Cast<SimpleDataRow>())["rowcnt"]);
+			var view = Assert.Single(views.Views.Rows.Cast<SimpleDataRow>());
+			Assert.Equal(102, view["view_id"]);
+			Assert.Equal(0, view["view_rows"]);
+			Assert.Equal(103, Assert.Single(views.SysConstraints2000.Rows.Cast<SimpleDataRow>())["constid"]);
+			Assert.Equal(101, Assert.Single(views.SubObjects.Rows.Cast<SimpleDataRow>())["parent_id"]);
+		}
+
 		private static SqlBytes Text(string text) => new SqlBytes(Encoding.Unicode.GetBytes(text));
 	}
 }
