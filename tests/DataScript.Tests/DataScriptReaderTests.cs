@@ -77,6 +77,52 @@ namespace DataScript.Tests
         }
 
         [Fact]
+        public void TwoInsertsOnOneLineAreReadAsTwoRecords()
+        {
+            string file = WriteScript("INSERT INTO [dbo].[People] ([Id], [Name]) VALUES (1, N'Ann'); INSERT INTO [dbo].[People] ([Id], [Name]) VALUES (2, N'Bob')\r\n");
+            using (var reader = new DataScriptReader(NewScripting(), file))
+            {
+                var errors = new System.Collections.Generic.List<string>();
+                reader.ParsingErrorDetected += e => errors.Add(e);
+                reader.InitReader(null, true, Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+
+                Assert.True(reader.Read(), string.Join("|", errors));
+                Assert.Equal(1, reader.GetInt32(0));
+                Assert.Equal("Ann", reader.GetString(1));
+                Assert.True(reader.Read(), string.Join("|", errors));
+                Assert.Equal(2, reader.GetInt32(0));
+                Assert.Equal("Bob", reader.GetString(1));
+                Assert.False(reader.Read());
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void LargeDecimalsExponentsAndConvertedDateTimesKeepTheirValues()
+        {
+            var scripting = new SelsaRen.Common.Scripting.Scripting();
+            scripting.FormatProvider.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2016;
+            var table = new Sql2005Table { Formater = scripting.FormatProvider, Name = "Measures", SchemaName = "dbo", Id = 12 };
+            table.AddColumn(new Sql2005Column { Formater = scripting.FormatProvider, Name = "Total", ColumnId = 1, NativeTypeName = "decimal", NativeTypeId = 106, Length = 17, Precision = 38, Scale = 1, IsNullable = true });
+            table.AddColumn(new Sql2005Column { Formater = scripting.FormatProvider, Name = "Rate", ColumnId = 2, NativeTypeName = "float", NativeTypeId = 62, Length = 8, IsNullable = true });
+            table.AddColumn(new Sql2005Column { Formater = scripting.FormatProvider, Name = "Taken", ColumnId = 3, NativeTypeName = "datetime2", NativeTypeId = 42, Length = 8, Scale = 7, IsNullable = true });
+            scripting.Tables.Add(table.Id, table);
+            string file = WriteScript("INSERT [dbo].[Measures] VALUES (12345678901234567890.5, CONVERT(float, 1E5), CONVERT(datetime2(7), '2020-01-31 10:11:12'))\r\n");
+            using (var reader = new DataScriptReader(scripting, file))
+            {
+                var errors = new System.Collections.Generic.List<string>();
+                reader.ParsingErrorDetected += e => errors.Add(e);
+                reader.InitReader(null, true, Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+
+                Assert.True(reader.Read(), string.Join("|", errors));
+                Assert.Equal(12345678901234567890.5m, reader.GetValue(0));
+                Assert.Equal(100000d, System.Convert.ToDouble(reader.GetValue(1)));
+                Assert.Equal(new System.DateTime(2020, 1, 31, 10, 11, 12), reader.GetValue(2));
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void AnInsertIntoATableTheModelLacksIsReportedAsAParsingError()
         {
             string file = WriteScript("INSERT INTO [dbo].[Pets] ([Id]) VALUES (1)\r\n");
