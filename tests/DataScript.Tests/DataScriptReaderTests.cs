@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text;
 using SelsaRen.Common.DataScriptLoader;
 using SelsaRen.Common.Scripting;
@@ -120,6 +121,25 @@ namespace DataScript.Tests
                 Assert.Equal(new System.DateTime(2020, 1, 31, 10, 11, 12), reader.GetValue(2));
             }
             File.Delete(file);
+        }
+
+        [Fact]
+        public void BinaryChunksLongerThanOneChunkFileAndAnInsertAtAnOffsetAreReadBack()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            byte[] data = Enumerable.Range(0, 80000).Select(i => (byte)(i % 251)).ToArray();
+            string hex = "0x" + System.BitConverter.ToString(data).Replace("-", "");
+            var column = new SQLTableColumn("[Data]", typeof(byte[]), "varbinary", "0x09", new byte[] { 9 });
+
+            column.CreateDataFileChunk(dir, hex, null, null);
+            column.CreateDataFileChunk(dir, hex, null, null);
+            column.CreateDataFileChunk(dir, "0xAABB", "3", "0");
+
+            var expected = new byte[] { 9 }.Concat(data.Take(2)).Concat(new byte[] { 0xAA, 0xBB }).Concat(data.Skip(2)).Concat(data).ToArray();
+            Assert.Equal(expected.Length, column.GetTotalSize());
+            Assert.Equal(expected, column.ReadData(0));
+            Directory.Delete(dir, true);
         }
 
         [Fact]
