@@ -278,8 +278,7 @@ namespace SelsaRen.Common.ScriptData.Parser
                 MoveToNextState(null, sourceText);
                 throw new Exception("The target state is missing. Bad structure.");
             }
-            // The event receives the name as its source text, not sourceText.
-            MoveToNextState(transition.Target, name);
+            MoveToNextState(transition.Target, sourceText);
             return true;
         }
         public bool MakeTransitionByResolver(string sourceText, params object[] resolverConditions)
