@@ -15,11 +15,11 @@ namespace SelsaRen.Common.ServerComparer
 
         public override ExtendedStoredProcedure GetMappingObj(ExtendedStoredProcedureCollection target, string name, ComparisonOptions options, Dictionary<string, ExtendedStoredProcedure> cache, string schema = null)
         {
-            // With case ignored, schema plays no part in matching, so same-named procedures in
-            // different schemas collapse to the first one cached.
+            // In case-insensitive mode the schema argument, when given, is part of the match, so
+            // same-named objects in different schemas are kept apart.
             if (options.IgnoreTexCaseInName == true)
             {
-                var caseInsensitiveName = name.ToLower();
+                var caseInsensitiveName = schema == null ? name.ToLower() : (schema + "." + name).ToLower();
                 // search cache
                 if (cache.ContainsKey(caseInsensitiveName) == true)
                 {
@@ -30,7 +30,7 @@ namespace SelsaRen.Common.ServerComparer
                 // duplicates are never returned from the cache.
                 foreach (ExtendedStoredProcedure targetTable in target)
                 {
-                    string targetName = GetName(targetTable).ToLower();
+                    string targetName = schema == null ? GetName(targetTable).ToLower() : (GetSchema(targetTable) + "." + GetName(targetTable)).ToLower();
 
                     // fill cache
                     if (cache.ContainsKey(targetName) == false)
