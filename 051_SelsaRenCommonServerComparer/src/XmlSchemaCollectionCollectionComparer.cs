@@ -15,11 +15,11 @@ namespace SelsaRen.Common.ServerComparer
 
         public override XmlSchemaCollection GetMappingObj(XmlSchemaCollectionCollection target, string name, ComparisonOptions options, Dictionary<string, XmlSchemaCollection> cache, string schema = null)
         {
-            // Case-insensitive matching ignores schema, so same-named collections across schemas
-            // map to the first one cached.
+            // In case-insensitive mode the schema argument, when given, is part of the match, so
+            // same-named objects in different schemas are kept apart.
             if (options.IgnoreTexCaseInName == true)
             {
-                var caseInsensitiveName = name.ToLower();
+                var caseInsensitiveName = schema == null ? name.ToLower() : (schema + "." + name).ToLower();
                 // search cache
                 if (cache.ContainsKey(caseInsensitiveName) == true)
                 {
@@ -30,7 +30,7 @@ namespace SelsaRen.Common.ServerComparer
                 // returned from the cache.
                 foreach (XmlSchemaCollection targetTable in target)
                 {
-                    string targetName = GetName(targetTable).ToLower();
+                    string targetName = schema == null ? GetName(targetTable).ToLower() : (GetSchema(targetTable) + "." + GetName(targetTable)).ToLower();
 
                     // fill cache
                     if (cache.ContainsKey(targetName) == false)
