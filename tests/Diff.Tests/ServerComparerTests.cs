@@ -87,5 +87,21 @@ namespace Diff.Tests
             Assert.Same(target.Databases["SALES"], pair.TargetObject);
             Assert.Equal(new[] { "Name" }, pair.Differences.Select(d => d.Name).ToArray());
         }
+        [Fact]
+        public void DatabasesOfTheTargetAreReportedWhenTheMasterSnapshotHoldsNone()
+        {
+            string file = Path.Combine(m_dir, "empty.snap");
+            File.WriteAllLines(file, new[] { "<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<SnapRoot>",
+                "<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV1") + "\" Language=\"" + B("us_english") + "\" />", "</SnapRoot>" });
+            Loader master = new Loader(file, SnapOptions.OptionsTemplateLazyLoad);
+            Loader target = Server("SRV2", "Sales:Latin1_General_CI_AS:Full");
+
+            var engine = new ServerComparerEngine(master, target);
+            engine.Compare();
+
+            ComparedObject database = engine.CompareResult.Single(r => r != null && r.Type == ObjectType.DATABASE);
+            Assert.Equal(ComparisonResult.Target, database.Result);
+            Assert.Equal("Sales", ((Database)database.TargetObject).Name);
+        }
     }
 }
