@@ -18,9 +18,7 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
         public ObjectItem<GenericClass>[] ToArray()
         {
             ObjectItem<GenericClass>[] destination = new ObjectItem<GenericClass>[this.Count];
-            // Copying from Dictionary needs at least one item, since KeyedCollection builds its
-            // dictionary only after the first item.
-            this.Dictionary.Values.CopyTo(destination, 0);
+            this.CopyTo(destination, 0);
             System.Array.Sort(destination);
             return destination;
         }
