@@ -54,10 +54,7 @@ namespace SelsaRen.Search.Types
         public ObjectTypeFilterItem[] ToArray()
         {
             ObjectTypeFilterItem[] clone = new ObjectTypeFilterItem[Count];
-            // Copies from the key dictionary, not the item list. KeyedCollection creates that
-            // dictionary only after its first insert, so this line depends on at least one item
-            // having been added.
-            Dictionary.Values.CopyTo(clone, 0);
+            CopyTo(clone, 0);
             Array.Sort(clone);
             return clone;
         }
