@@ -27,9 +27,7 @@ public class ObjectTypeFilterItemCollection : KeyedCollection<string, ObjectType
 	public ObjectTypeFilterItem[] ToArray()
 	{
 		ObjectTypeFilterItem[] array = new ObjectTypeFilterItem[Count];
-		// Dictionary is null until the collection creates its lookup table, so this line fails on
-		// an empty collection that has never had one.
-		Dictionary.Values.CopyTo(array, 0);
+		CopyTo(array, 0);
 		Array.Sort(array);
 		return array;
 	}
