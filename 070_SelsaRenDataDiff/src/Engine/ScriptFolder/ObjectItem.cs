@@ -98,8 +98,8 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
                 string propertyX = String.Empty;
                 string propertyY = String.Empty;
                 
-                if (objectType.GetProperty(p.Name).GetValue(this.Name, null) != null)
-                   propertyX = objectType.GetProperty(p.Name).GetValue(item, null).ToString();
+                if (GetType().GetProperty(p.Name)?.GetValue(this, null) != null)
+                   propertyX = GetType().GetProperty(p.Name).GetValue(this, null).ToString();
                 
                 if (objectType.GetProperty(p.Name).GetValue(item, null) != null)
                     propertyY = objectType.GetProperty(p.Name).GetValue(item, null).ToString();
