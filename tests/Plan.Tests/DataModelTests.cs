@@ -57,5 +57,19 @@ namespace Plan.Tests
             Assert.Equal(new[] { "SELECT 1", "SELECT 2", "SELECT 3" }, stmt.SubStatements.Select(s => s.Text));
             Assert.Equal(ItemChoiceType.ConstantScan, stmt.XmlPlan.Items[0].GetRelOps().Single().ItemElementName);
         }
+
+        [Fact]
+        public void Condition_without_a_plan_of_its_own_lists_only_the_operators_of_its_branches()
+        {
+            var xml = $@"<ShowPlanXML xmlns=""{NS}"" Version=""1.5"" Build=""15.0""><BatchSequence><Batch><Statements>
+ <StmtCond StatementText=""IF @a = 1"" StatementId=""1"">
+  <Condition/>
+  <Then><Statements><StmtSimple StatementText=""SELECT 1"" StatementId=""2""><QueryPlan><RelOp NodeId=""0"" PhysicalOp=""Constant Scan"" LogicalOp=""Constant Scan"" EstimateRows=""1""><ConstantScan/></RelOp></QueryPlan></StmtSimple></Statements></Then>
+ </StmtCond>
+</Statements></Batch></BatchSequence></ShowPlanXML>";
+            var plan = ShowPlanXmlParser.LoadXML<ShowPlanXML>(xml);
+
+            Assert.Equal(new[] { 0 }, plan.Items[0].GetRelOps().Select(o => o.NodeId));
+        }
     }
 }
