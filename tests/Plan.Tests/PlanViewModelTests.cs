@@ -90,5 +90,24 @@ namespace Plan.Tests
             Assert.True(thickness[2] > thickness[1]);
             Assert.True(thickness[1] > EexPlanConnectionViewModel.MinThickness);
         }
+
+        static StmtSimpleViewModel BuildStatement(string statementType, string queryPlan)
+        {
+            var xml = $@"<ShowPlanXML xmlns=""http://schemas.microsoft.com/sqlserver/2004/07/showplan"" Version=""1.5"" Build=""15.0""><BatchSequence><Batch><Statements>
+ <StmtSimple StatementText=""stmt"" StatementId=""1"" StatementType=""{statementType}"">{queryPlan}</StmtSimple>
+</Statements></Batch></BatchSequence></ShowPlanXML>";
+            var vm = new BaseStmtInfoViewModel(ShowPlanXmlParser.LoadXML<ShowPlanXML>(xml).Items[0], new ExecutionPlanOptions { Mode = ExecutionPlanMode.Actual });
+            return Assert.IsType<StmtSimpleViewModel>(vm.Root.FirstChild);
+        }
+
+        [Fact]
+        public void Statement_shows_a_warning_given_only_as_a_flag_and_a_catch_all_icon_by_its_type()
+        {
+            var stmt = BuildStatement("SELECT", @"<QueryPlan><Warnings NoJoinPredicate=""true""/><RelOp NodeId=""0"" PhysicalOp=""Constant Scan"" LogicalOp=""Constant Scan"" EstimateRows=""1""><ConstantScan/></RelOp></QueryPlan>");
+            Assert.True(stmt.HasWarnings);
+
+            Assert.Equal("Cursor_catch_all.png", BuildStatement("OPEN CURSOR", "").ToolTipViewModel.Icon);
+            Assert.Equal("Language_construct_catch_all.png", BuildStatement("SET ROWCOUNT", "").ToolTipViewModel.Icon);
+        }
     }
 }
