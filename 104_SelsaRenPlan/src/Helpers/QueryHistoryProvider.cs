@@ -49,7 +49,7 @@ namespace SelsaRen.Plan.Helpers
             1 as total_execution_time
          from sys.dm_exec_query_stats as qs cross apply 
 	     sys.dm_exec_sql_text(qs.sql_handle) as qt
-	     CROSS APPLY sys.dm_exec_plan_attributes(qs.plan_handle) AS qp";
+	     CROSS APPLY (select pa.value from sys.dm_exec_plan_attributes(qs.plan_handle) AS pa where pa.attribute = N'dbid') AS qp";
 
 
         public static List<QueryHistoryCategory> CATEGORIES
