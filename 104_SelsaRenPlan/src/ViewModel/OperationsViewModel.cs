@@ -35,6 +35,7 @@ namespace SelsaRen.Plan.ViewModel
             {
                 _planTreeCollection = value;
                 RaisePropertyChanged(() => PlanTreeCollection);
+                RaisePropertyChanged(() => ActiveCollection);
             }
         }
 
@@ -47,6 +48,7 @@ namespace SelsaRen.Plan.ViewModel
             {
                 _topOperationsCollection = value;
                 RaisePropertyChanged(() => TopOperationsCollection);
+                RaisePropertyChanged(() => ActiveCollection);
             }
         }
 
