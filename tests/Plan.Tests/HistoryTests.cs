@@ -76,6 +76,24 @@ namespace Plan.Tests
         }
 
         [Fact]
+        public void Stretching_a_plan_laid_out_on_one_row_keeps_its_nodes_on_that_row()
+        {
+            var history = new HistoryViewModel { SqlPlanXml = HashJoinPlan };
+            history.LoadSqlPlan(CancellationToken.None);
+            var nodes = history.SelectedStatment.QueryPlanUserControlVM.ExecutionPlan.Nodes;
+            for (int i = 0; i < nodes.Count; i++)
+            {
+                nodes[i].X = 150 * i;
+                nodes[i].Y = 0;
+            }
+
+            SelsaRen.QueryExecutionPlan.ViewModel.Layout.ExecutionPlanLayoutProvider.StreachFlaterNodes(nodes, history.SelectedStatment, 0, 1, 0, 1);
+
+            Assert.All(nodes, n => Assert.Equal(0, n.Y));
+            Assert.Equal(550, nodes.Last().X, 6);
+        }
+
+        [Fact]
         public void Unreadable_plan_is_not_loaded()
         {
             var history = new HistoryViewModel { SqlPlanXml = "<ShowPlanXML" };
