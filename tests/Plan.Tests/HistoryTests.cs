@@ -94,6 +94,18 @@ namespace Plan.Tests
         }
 
         [Fact]
+        public void Query_text_loses_its_comments_but_not_the_statement_between_them()
+        {
+            var history = new HistoryViewModel { SqlPlanXml = HashJoinPlan };
+            history.LoadSqlPlan(CancellationToken.None);
+            var statement = history.SelectedStatment;
+
+            statement.QueryText = "/* orders */ SELECT * FROM dbo.Orders /* all rows */";
+
+            Assert.Equal(" SELECT * FROM dbo.Orders ", statement.QueryText);
+        }
+
+        [Fact]
         public void Unreadable_plan_is_not_loaded()
         {
             var history = new HistoryViewModel { SqlPlanXml = "<ShowPlanXML" };
