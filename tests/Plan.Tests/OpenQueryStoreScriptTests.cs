@@ -127,5 +127,20 @@ namespace Plan.Tests
             }
             Assert.True(checkedQueries >= 10, checkedQueries + " queries checked");
         }
+
+        [Fact]
+        public void Every_ranking_column_of_the_query_list_is_selected_by_both_providers()
+        {
+            var builtIn = (string)typeof(QueryStoreProvider).GetField("m_selectQueryStore", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var open = Scripts("OpenQueryStoreQueries")["SelectQueryStore"];
+            foreach (var sql in new[] { string.Format(builtIn, 10), string.Format(open, 10, "query_id") })
+            {
+                var select = (QuerySpecification)((SelectStatement)Parse("SelectQueryStore", sql).Batches[0].Statements[0]).QueryExpression;
+                var names = new HashSet<string>(select.SelectElements.OfType<SelectScalarExpression>()
+                    .Select(e => e.ColumnName?.Value ?? (e.Expression as ColumnReferenceExpression)?.MultiPartIdentifier.Identifiers.Last().Value)
+                    .Where(n => n != null), StringComparer.OrdinalIgnoreCase);
+                Assert.All(QueryStoreProvider.CATEGORIES.Where(c => c.CanFilter), c => Assert.Contains(c.FieldName, names));
+            }
+        }
     }
 }
