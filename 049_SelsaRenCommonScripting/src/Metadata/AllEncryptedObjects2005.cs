@@ -30,9 +30,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 
         public static string GetQuery(string id)
         {
-            // The id string is pasted into the SQL text as it is. It must be a bare numeric object
+            // The id string is parsed as an integer before it goes into the SQL text, so it must be a numeric object
             // id, and the script must not already end in a WHERE clause.
-            return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.object_id={1}", GetQuery(), id);
+            return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.object_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
         }
     }
 }
