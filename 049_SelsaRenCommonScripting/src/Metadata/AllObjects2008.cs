@@ -73,8 +73,8 @@ namespace SelsaRen.Common.Scripting.Metadata
         public static string GetQuery(string id)
         {
             // Adds an "and" condition, so the script must end inside a WHERE clause. The id string
-            // is inserted as it is and must be a bare numeric object id.
-            return string.Format(CultureInfo.InvariantCulture, "{0}\r\n and t1.object_id={1}", GetQuery(), id);
+            // is parsed as an integer and must be a bare numeric object id.
+            return string.Format(CultureInfo.InvariantCulture, "{0}\r\n and t1.object_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
         }
     }
 }
