@@ -72,8 +72,8 @@ namespace SelsaRen.Common.Scripting.Metadata
         public static string GetQuery(string id)
         {
             // Adds an "and" condition, so the script must already end inside a WHERE clause. The
-            // id string is inserted unchecked and must be a bare numeric object id.
-            return string.Format(CultureInfo.InvariantCulture, "{0}\r\n and t1.object_id={1}", GetQuery(), id);
+            // id string is parsed as an integer and must be a bare numeric object id.
+            return string.Format(CultureInfo.InvariantCulture, "{0}\r\n and t1.object_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
         }
     }
 }
