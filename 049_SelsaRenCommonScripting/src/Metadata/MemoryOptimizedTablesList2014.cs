@@ -41,9 +41,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 		}
 		public static string GetQuery(string id)
 		{
-			// The id text goes in as given. Example: "5" yields "...\r\nWHERE t1.object_id=5", so
+			// The id text is parsed as an integer. Example: "5" yields "...\r\nWHERE t1.object_id=5", so
 			// the query must end without a WHERE.
-			return $"{GetQuery()}\r\nWHERE t1.object_id={id}";
+			return $"{GetQuery()}\r\nWHERE t1.object_id={int.Parse(id, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture)}";
 		}
 	}
 }
