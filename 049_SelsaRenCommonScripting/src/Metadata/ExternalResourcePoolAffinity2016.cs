@@ -41,7 +41,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 		internal static string GetQuery(string id)
 		{
 			// Filtering by pool id returns every affinity row of that pool, not a single row.
-			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.external_pool_id={1}", GetQuery(), id);
+			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.external_pool_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 		internal static string GetQuery(Int32 id)
 		{
