@@ -77,9 +77,9 @@ namespace SelsaRen.Common.Scripting.Metadata
         /// <param name="id">The view identifier.</param>
         internal static string GetQuery(string id)
         {
-            // The id goes into the SQL text unquoted and must be numeric; the query must accept a
+            // The id is parsed as an integer before it goes into the SQL text and must be numeric; the query must accept a
             // trailing WHERE on alias t1.
-            return String.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.object_id={1}", GetQuery(), id);
+            return String.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.object_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
         }
 
         /// <summary>
