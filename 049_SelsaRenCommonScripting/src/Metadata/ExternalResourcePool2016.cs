@@ -48,7 +48,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 		{
 			// Example: id "1" appends "\r\nWHERE t1.external_pool_id=1"; the resource query must
 			// end without a WHERE.
-			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.external_pool_id={1}", GetQuery(), id);
+			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.external_pool_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 		internal static string GetQuery(Int32 id)
 		{
