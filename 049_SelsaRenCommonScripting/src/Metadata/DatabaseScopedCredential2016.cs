@@ -78,7 +78,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 		{
 			// Example: id "7" appends "\r\nWHERE t1.credential_id=7"; the query must expose alias
 			// t1 and end without a WHERE.
-			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.credential_id={1}", GetQuery(), id);
+			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.credential_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 		internal static string GetQuery(Int32 id)
 		{
