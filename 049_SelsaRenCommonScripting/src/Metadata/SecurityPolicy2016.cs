@@ -82,9 +82,9 @@ namespace SelsaRen.Common.Scripting.Metadata
         /// <param name="id">The view identifier.</param>
         internal static string GetQuery(string id)
         {
-            // The id is pasted into the SQL text unquoted, so it must be a numeric object id; the
+            // The id is parsed as an integer before it goes into the SQL text, so it must be a numeric object id; the
             // loaded query must end where a WHERE clause may follow and alias the source as t1.
-            return String.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.object_id={1}", GetQuery(), id);
+            return String.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.object_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
         }
 
         /// <summary>
