@@ -114,8 +114,8 @@ namespace SelsaRen.Common.Scripting.Metadata
         {
             // Wraps the loaded query as derived table t1, so the filter applies whatever WHERE
             // clause that query already has. For example, id "5" ends the text with
-            // "t1.principal_id=5". The id is placed unquoted, exactly as given.
-            return String.Format(CultureInfo.InvariantCulture, "SELECT * FROM ({0}) t1\r\n WHERE t1.principal_id={1}", GetQuery(), id);
+            // "t1.principal_id=5". The id is parsed as an integer.
+            return String.Format(CultureInfo.InvariantCulture, "SELECT * FROM ({0}) t1\r\n WHERE t1.principal_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
         }
 
 		/// <summary>
