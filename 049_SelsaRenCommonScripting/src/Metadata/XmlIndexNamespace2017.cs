@@ -78,9 +78,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 		/// <returns></returns>
 		internal static string GetQuery(string id)
 		{
-			// Adds its own WHERE, so the loaded query must not have one. The id text is placed
-			// unquoted, exactly as given, so it has to be a numeric literal.
-			return String.Format( CultureInfo.InvariantCulture, "{0}\r\nWHERE object_id={1}", GetQuery(), id );
+			// Adds its own WHERE, so the loaded query must not have one. The id text is parsed
+			// as an integer, so it has to be a numeric literal.
+			return String.Format( CultureInfo.InvariantCulture, "{0}\r\nWHERE object_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture) );
 		}
 
 		/// <summary>
