@@ -88,7 +88,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 		{
 			// Example: id "4" appends "\r\nWHERE t1.file_format_id=4". The resource query must
 			// expose alias t1 and must not end in a WHERE.
-			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.file_format_id={1}", GetQuery(), id);
+			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.file_format_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 		internal static string GetQuery(Int32 id)
 		{
