@@ -104,9 +104,9 @@ namespace SelsaRen.Common.Scripting.Metadata
 		{
 			// Appends a WHERE clause after the script text, so the script must end with a query
 			// that has no WHERE, GROUP BY or ORDER BY of its own and exposes alias t1. The id is
-			// pasted in as text, not as a parameter, so it must be a numeric literal; for id "5"
+			// parsed as an integer, not passed as a parameter, so it must be a numeric literal; for id "5"
 			// the tail is "WHERE t1.assembly_id=5".
-			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.assembly_id={1}", GetQuery(), id);
+			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.assembly_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 	}
 }
