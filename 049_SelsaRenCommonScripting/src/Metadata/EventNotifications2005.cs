@@ -115,8 +115,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 		public static string GetQuery(string id)
 		{
 			// Adds a WHERE clause, so the embedded query must not have one. The id text is
-			// inserted into the SQL unchanged.
-			return String.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.object_id={1}", EventNotifications2005.GetQuery(), id);
+			// parsed as an integer before it goes into the SQL.
+			return String.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.object_id={1}", EventNotifications2005.GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 	}
 }
