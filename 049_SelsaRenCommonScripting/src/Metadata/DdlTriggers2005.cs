@@ -98,8 +98,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 		public static string GetQuery(string id)
 		{
 			// Adds an AND clause, so the embedded query must already end with a WHERE clause. The
-			// id text is inserted into the SQL as given.
-			return String.Format(CultureInfo.InvariantCulture, "{0}\r\nAND t1.object_id={1}", DdlTriggers2005.GetQuery(), id);
+			// id text is parsed as an integer before it goes into the SQL.
+			return String.Format(CultureInfo.InvariantCulture, "{0}\r\nAND t1.object_id={1}", DdlTriggers2005.GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 	}
 }
