@@ -38,8 +38,8 @@ namespace SelsaRen.Common.Scripting.Metadata
 		public static string GetQuery(string id)
 		{
 			// Adds a WHERE clause on t1.id, so the embedded query must not have one. The id text
-			// is inserted unchanged.
-			return String.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.id={1}", EncryptedObjects2000.GetQuery(), id);
+			// is parsed as an integer.
+			return String.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.id={1}", EncryptedObjects2000.GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 	}
 }
