@@ -61,7 +61,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 		{
 			// Adds AND, so the embedded query must already end with a WHERE clause; the 2000
 			// variant uses WHERE instead.
-			return String.Format(CultureInfo.InvariantCulture, "{0}\r\nAND t1.object_id={1}", EncryptedObjects2005.GetQuery(), id);
+			return String.Format(CultureInfo.InvariantCulture, "{0}\r\nAND t1.object_id={1}", EncryptedObjects2005.GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 	}
 }
