@@ -102,8 +102,8 @@ namespace SelsaRen.Common.Scripting.Metadata
         public static string GetQuery(string id)
         {
 		    // The appended "and" assumes the loaded query already ends inside a WHERE clause with
-		    // its table aliased t1. The id text is placed unquoted, exactly as given.
-		    return String.Format(CultureInfo.InvariantCulture, "{0}\r\n and t1.object_id={1}", GetQuery(), id);
+		    // its table aliased t1. The id text is parsed as an integer.
+		    return String.Format(CultureInfo.InvariantCulture, "{0}\r\n and t1.object_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
         }        
     }
 }
