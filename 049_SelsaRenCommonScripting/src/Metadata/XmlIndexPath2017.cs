@@ -113,7 +113,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 		{
 			// The WHERE filter assumes the loaded query has no WHERE clause of its own and aliases
 			// its table t1.
-			return String.Format( CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.object_id={1}", GetQuery(), id );
+			return String.Format( CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.object_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture) );
 		}
 
 		/// <summary>
