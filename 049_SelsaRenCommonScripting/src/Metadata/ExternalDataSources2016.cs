@@ -80,7 +80,7 @@ namespace SelsaRen.Common.Scripting.Metadata
 		{
 			// Example: id "2" appends "\r\nWHERE t1.data_source_id=2"; the query needs alias t1
 			// and no WHERE of its own.
-			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.data_source_id={1}", GetQuery(), id);
+			return string.Format(CultureInfo.InvariantCulture, "{0}\r\nWHERE t1.data_source_id={1}", GetQuery(), int.Parse(id, NumberStyles.Integer, CultureInfo.InvariantCulture));
 		}
 		internal static string GetQuery(Int32 id)
 		{
