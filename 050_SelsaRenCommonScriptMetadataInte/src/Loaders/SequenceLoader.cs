@@ -38,7 +38,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             {
                 var objectName = ObjectName.GetObjectName(sequenceNameToken);
                 sequence.Name = objectName.Name;
-                sequence.SchemaName = objectName.SchemaName;
+                if (!string.IsNullOrEmpty(objectName.SchemaName))
+                    sequence.SchemaName = objectName.SchemaName;
             }
 
             // Option statements are read from inside the option lists only; each one is classified
