@@ -1,5 +1,6 @@
 using System.Linq;
 using SelsaRen.Common.ScriptMetadata;
+using SelsaRen.Common.ScriptMetadata.Helpers;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Scripting.Metadata;
 using SelsaRen.Common.ScriptMetadata.Internal;
@@ -71,6 +72,43 @@ namespace Parser.Tests
 
             store.ResolvedLink();
             Assert.Null(store.FindObject(SqlTypes.Table, "archive", "Orders"));
+        }
+
+        [Fact]
+        public void RemoveDataObject_RemovedTableAndPermission_AreNoLongerFound()
+        {
+            var store = new DataObjectsStore(new MetadataSource(""));
+            var table = new Table(store) { Id = 101, Name = "Orders", SchemaName = "dbo" };
+            store.AddDataObject(table);
+            var permission = new Permission(store)
+            {
+                PermissionName = "SELECT",
+                GranteeName = "clerk",
+                ObjectName = new SelsaRen.Common.ScriptMetadata.Internal.ObjectName("dbo.Orders"),
+                State = Permission.StateType.Grant
+            };
+            store.AddDataObject(permission);
+
+            // What a DROP TABLE and a REVOKE (a new record for the same grant) do to the store.
+            store.RemoveDataObject(table);
+            store.RemoveDataObject(new Permission(store)
+            {
+                PermissionName = "SELECT",
+                GranteeName = "clerk",
+                ObjectName = new SelsaRen.Common.ScriptMetadata.Internal.ObjectName("dbo.Orders"),
+                State = Permission.StateType.Revoke
+            });
+
+            Assert.Null(store.FindTableOrViewById(101));
+            Assert.Empty(store.Permissions.Single());
+        }
+
+        [Fact]
+        public void TypeTransform_FindsAComputedKindEqualToAListedOne()
+        {
+            SqlObjClass objClass;
+            Assert.True(GeneralHelper.TypeTransform.TryGetValue((SqlTypes.Table | SqlTypes.View) & SqlTypes.Table, out objClass));
+            Assert.Equal(SqlObjClass.Table, objClass);
         }
     }
 }
