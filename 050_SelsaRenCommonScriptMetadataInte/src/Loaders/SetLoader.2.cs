@@ -32,14 +32,13 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 
                 if (valueToken != null)
                 {
-                    // The comparison is exact and case-sensitive, so any text other than "ON"
-                    // turns the listed flags off.
-                    bool setOn = valueToken.Text == "ON";
+                    // Any text other than "ON", in any case, turns the listed flags off.
+                    bool setOn = valueToken.Text.ToUpperInvariant() == "ON";
 
                     foreach (Token token in settings)
                     {
-                        // Setting names are matched case-sensitively; unknown names are skipped.
-                        switch (token.Text)
+                        // Setting names are matched ignoring case; unknown names are skipped.
+                        switch (token.Text.ToUpperInvariant())
                         {
                             case ANSI_NULLS:
                                 source.DataObjectsStore.IsAnsiNullsOn = setOn;
