@@ -1504,8 +1504,12 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 				if (!string.IsNullOrEmpty(str))
 				{
 					// Any integer above zero enables net changes, so 1 gives true and 0 gives
-					// false. The text is parsed with int.Parse directly.
-					cdcTable.Supports_net_changes = int.Parse(str) > 0;
+					// false. Text that is not an integer leaves the value unset.
+					int netChanges;
+					if (int.TryParse(StringHelper.ExtractQuoteString(str), out netChanges))
+					{
+						cdcTable.Supports_net_changes = netChanges > 0;
+					}
 				}
 			}
 
