@@ -270,7 +270,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                             {
                                 foreach (DataObject obj in source.DataObjectsStore.FindAllSubObjects(searchableSqlTypes, tableName, true))
                                     if (obj is IIndex)
-                                        indexes.Add(obj as Index);
+                                        indexes.Add(obj as IIndex);
                             }
                             // Case 1. Workaround when {index_name} is a single name
                             else
