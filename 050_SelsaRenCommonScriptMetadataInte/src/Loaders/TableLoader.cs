@@ -177,12 +177,12 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             var table = new Table(Source.DataObjectsStore);
             table.DefaultFileGroupName = Source.DataObjectsStore.GetDefaultFilegroup().Name;
             // The table name is the first SimpleIdRule in the statement. Without it the table is
-            // not created. The constraint loader is then left suspended, because this return
-            // happens before it is resumed.
+            // not created, and the constraint loader is resumed before returning.
             var simpleIdToken = ParsedTreeHelper.FindToken(root, SimpleIdRule, false);
             if (simpleIdToken == null)
             {
                 // if this happens it denotes a coding error
+                if (loader != null) ((TableConstraintLoader)loader).Suspended = false;
                 return;
             }
 
