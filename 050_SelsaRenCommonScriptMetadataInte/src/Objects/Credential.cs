@@ -62,8 +62,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
                 return true;
             }
 
-            // Returns true for every other save kind as well, even though nothing was written.
-            return true;
+            return false;
         }
     }
 }
