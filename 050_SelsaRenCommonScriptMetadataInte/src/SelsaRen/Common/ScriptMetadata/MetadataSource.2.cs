@@ -840,13 +840,13 @@ namespace SelsaRen.Common.ScriptMetadata
 							break;
 						case 2478:
 							// A query holding only comments and symbol 25 leaves the open body
-							// open and adds the root's text to its definition.
+							// open and adds the query's text to its definition.
 							if (IsSemicolonQuery(child))
 							{
 								if (m_dataObjectsStore.LatestBodyObject != null)
 								{
 									m_dataObjectsStore.LatestBodyObject.Definition = String.Format(CultureInfo.InvariantCulture, "{0}{1}",
-							m_dataObjectsStore.LatestBodyObject.Definition, root.TextWithGarbage);
+							m_dataObjectsStore.LatestBodyObject.Definition, child.TextWithGarbage);
 								}
 							}
 							else
