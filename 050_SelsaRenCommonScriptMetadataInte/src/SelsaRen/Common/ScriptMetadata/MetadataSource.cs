@@ -1401,7 +1401,7 @@ namespace SelsaRen.Common.ScriptMetadata
 		/// <summary>
 		/// Columns of Files table.
 		/// </summary>
-		public DbDataReader Files => new DataObjectReader((new Files2000()).Columns, DataObjectsStore.Files, SaveDataEnum.filegroups);
+		public DbDataReader Files => new DataObjectReader((new Files2000()).Columns, DataObjectsStore.Files, SaveDataEnum.files);
 
 		/// <summary>
 		/// Columns of FileTablesList table.
