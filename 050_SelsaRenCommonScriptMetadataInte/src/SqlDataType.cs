@@ -111,7 +111,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
 
         /// <summary>
         /// Derives storage length from scale: below 3 gives 6, 3 or 4 gives 7, higher gives 8;
-        /// precision is 20 + scale, so scale 7 gives precision 27.
+        /// precision is 20 + scale (19 for scale 0), so scale 7 gives precision 27.
         /// </summary>
         internal void CalculatePropertiesForDateTime2(SqlType type)
         {
@@ -127,7 +127,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
             {
                 type.MaxLength = 8;
             }
-            type.Precision = 20 + type.Scale;
+            type.Precision = type.Scale == 0 ? 19 : 20 + type.Scale;
         }
 
         public bool IsXmlDocument
