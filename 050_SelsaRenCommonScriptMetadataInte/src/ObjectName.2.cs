@@ -153,7 +153,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
         /// <summary>
         /// Joins again the pieces of a quoted identifier that contains dots, e.g. "[a.b].c" splits
         /// into "[a", "b]", "c" and is returned as "[a.b]" and "c". An identifier with an unclosed
-        /// quote has its last part dropped.
+        /// quote keeps the rest of the text as its last part.
         /// </summary>
         private static List<string> SplitNames(string id)
         {
@@ -200,6 +200,11 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
                         container.Add(element);
                     }
                 }
+            }
+
+            if (isConcatenate)
+            {
+                container.Add(concatenated);
             }
 
             return container;
