@@ -192,7 +192,7 @@ namespace SelsaRen.Common.Documenter.Internal
                     toAdd = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", toAdd, name);
                     // Only a closer of the same kind as the opener ends the joined part, with -1
                     // passed because the piece does not start the quote. If no closer ever comes,
-                    // the pending piece is never added to the list.
+                    // the pending piece is added after the loop.
                     if (numSeparator >= 0 && numSeparator == NumSeparateSymbolEnd(name, -1))
                     {
                         notesArray.Add(toAdd);
@@ -223,6 +223,10 @@ namespace SelsaRen.Common.Documenter.Internal
                         notesArray.Add(name);
                     }
                 }
+            }
+            if (wasBrokenByDot)
+            {
+                notesArray.Add(toAdd);
             }
             return notesArray;
         }
