@@ -500,7 +500,11 @@ namespace SelsaRen.Common.Formatting.Refactoring.Types
 				}
 			}
 
-			// An unclosed quoted name at the end is dropped and never added.
+			if (namesplit)
+			{
+				result.Add(nametmp);
+			}
+
 			return result;
 		}
 
