@@ -179,7 +179,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Types
         
         /// <summary>
         /// Splits on dots but joins pieces back together inside a quoted part. For example,
-        /// "[a.b].c" gives "[a.b]" and "c". An unclosed quote drops the rest of the text.
+        /// "[a.b].c" gives "[a.b]" and "c". An unclosed quote keeps the rest of the text as the
+        /// last part.
         /// </summary>
         private static List<string> SplitNames(string id)
         {
@@ -221,6 +222,10 @@ namespace SelsaRen.Common.Formatting.Refactoring.Types
                         res.Add(s);
                     }
                 }
+            }
+            if (isConnected)
+            {
+                res.Add(s2);
             }
             return res;
         }
