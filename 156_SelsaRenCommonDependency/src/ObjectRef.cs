@@ -649,7 +649,7 @@ namespace SelsaRen.Common.Dependency
                 {
                     current = string.Format(CultureInfo.InvariantCulture, "{0}.{1}", current, part);
                     // Only the opener's own closer ends the name, so a " inside [ ... does not
-                    // close it. A quoted name never closed is not returned.
+                    // close it. A quoted name never closed is added after the loop.
                     if ((openSeparator >= 0) && (openSeparator == NumSeparateSymbolEnd(part, -1)))
                     {
                         names.Add(current);
@@ -674,6 +674,10 @@ namespace SelsaRen.Common.Dependency
                     continue;
                 }
                 names.Add(part);
+            }
+            if (inQuotedName)
+            {
+                names.Add(current);
             }
             return names;
         }
