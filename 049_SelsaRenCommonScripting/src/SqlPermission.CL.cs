@@ -467,6 +467,12 @@ namespace SelsaRen.Common.Scripting
 
             script.Write(string.Format(CultureInfo.InvariantCulture, "REVOKE {0}\r\n", PermissionTypeText));
 
+            string list = ColumnsList;
+            if (list.Length > 0)
+            {
+                script.Write("{0}({1}){2}", Formater.Tab, list, Formater.Cr);
+            }
+
             if (Parent != null)
             {
                 script.Write(string.Format(CultureInfo.InvariantCulture, "{0}ON {1}\r\n", Formater.Tab, Parent.QualifiedName));
