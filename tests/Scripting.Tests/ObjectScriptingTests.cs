@@ -67,5 +67,28 @@ namespace Scripting.Tests
             Assert.Contains("PRIMARY KEY", script);
             Assert.DoesNotContain("LOCKS = OFF", script);
         }
+
+        [Fact]
+        public void ASpatialIndexIsScriptedWithItsBoundingBoxAndIndexOptionsInAnyCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var formater = TableScriptingTests.NewFormatProvider(ScriptCompatibilityLevel.Sql2016);
+                var table = NewTable(formater, "Shape");
+                var index = new Sql2008Index { Formater = formater, Name = "SX_Orders", Id = 2, Parent = table, IsSpatialIndex = true, SpatialIndexType = "GEOMETRY", FillFactor = 80,
+                    BoundingBoxXMin = 0.5, BoundingBoxYMin = 0, BoundingBoxXMax = 10.5, BoundingBoxYMax = 10 };
+                index.AddColumn(new Sql2008IndexColumn { Formater = formater, ColumnId = 1, Name = "Shape", KeyNo = 1 });
+
+                string script = ScriptCreate(index);
+                Assert.Contains("BOUNDING_BOX = (0.5, 0, 10.5, 10)", script);
+                Assert.Contains("FILLFACTOR = 80", script);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }
