@@ -13,8 +13,8 @@ namespace SelsaRen.Common.Scripting
 
         #region Private members
 
-        private bool allowRowLocks;
-        private bool allowPageLocks;
+        private bool allowRowLocks = true;
+        private bool allowPageLocks = true;
 
         private string partitionColumn = string.Empty;
         private readonly ColumnsCollection includedColumns = new ColumnsCollection();
