@@ -175,7 +175,7 @@ namespace SelsaRen.Common.DataScriptLoader
 		/// </summary>
 		public static bool IsStringHex(string text)
 		{
-			string hexDigits = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz";
+			string hexDigits = "0123456789ABCDEFabcdef";
 			return ((IEnumerable<byte>)Encoding.ASCII.GetBytes(text)).All<byte>((Func<byte, bool>)(a => ((IEnumerable<char>)hexDigits).Any<char>((Func<char, bool>)(d => (int)d == (int)a))));
 		}
 
