@@ -134,7 +134,8 @@ FROM sys.query_store_wait_stats ws
 JOIN sys.query_store_plan p ON ws.plan_id = p.plan_id
 JOIN sys.query_store_query q ON p.query_id = q.query_id
 where q.last_execution_time >= DATEADD(hour, -{0}, GETDATE())
-GROUP BY ws.wait_category_desc";
+GROUP BY ws.wait_category_desc
+ORDER BY SUM(ws.avg_query_wait_time_ms) DESC";
 
         /// <summary>
         /// Reads the server-wide wait statistics with no time window, so no placeholder. Integer
