@@ -477,6 +477,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                             {
                                 Sql2017XmlIndexNamespace ns = CreateXmlIndexNamespace();
 
+                                ns.IsDefaultUri = reader.SafeGetBool(2);
                                 ns.Uri = reader.SafeGetString(3);
                                 ns.Prefix = reader.SafeGetString(4);
 
