@@ -49,11 +49,7 @@ namespace SelsaRen.Common.Scripting
         private bool isClustered = false;
         private int fileGroupId = 0;
         private SqlFileGroup fileGroup = null;
-        /// <summary>
-        /// Defaults to true, unlike the other flags, so a new instance ignores duplicate keys until
-        /// told otherwise.
-        /// </summary>
-        private bool ignoreDupKeys = true;
+        private bool ignoreDupKeys = false;
 		private readonly ColumnsCollection columns = new ColumnsCollection();
         private bool isHashIndex = false;
         private int bucketCount = 0;
