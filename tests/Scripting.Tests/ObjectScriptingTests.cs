@@ -66,6 +66,7 @@ namespace Scripting.Tests
             string script = ScriptCreate(key);
             Assert.Contains("PRIMARY KEY", script);
             Assert.DoesNotContain("LOCKS = OFF", script);
+            Assert.DoesNotContain("IGNORE_DUP_KEY", script);
         }
 
         [Fact]
