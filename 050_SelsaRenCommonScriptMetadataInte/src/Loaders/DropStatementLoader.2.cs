@@ -175,7 +175,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                     case 1296:
                         return SqlTypes.Route;
                     case 1361:
-                        return SqlTypes.Route;
+                        return SqlTypes.Service;
                     case 1451:
                         return SqlTypes.FulltextStopList;
                     case 1347:
@@ -207,7 +207,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 || type == SqlTypes.Rule || type == SqlTypes.Table || type == SqlTypes.View || type == SqlTypes.DataType
                 || type == SqlTypes.XmlSchemaCollection || type == SqlTypes.Synonym || type == SqlTypes.Contract || type == SqlTypes.Certificate
                 || type == SqlTypes.Schema || type == SqlTypes.Credential || type == SqlTypes.Endpoint || type == SqlTypes.PartitionScheme
-                || type == SqlTypes.MessageType || type == SqlTypes.Queue || type == SqlTypes.RemoteServiceBinding || type == SqlTypes.Route
+                || type == SqlTypes.MessageType || type == SqlTypes.Queue || type == SqlTypes.RemoteServiceBinding || type == SqlTypes.Route || type == SqlTypes.Service
                 || type == SqlTypes.FulltextStopList || type == SqlTypes.User || type == SqlTypes.AppRole || type == SqlTypes.Role || type == SqlTypes.Assembly
                 || type == SqlTypes.DdlTrigger || type == SqlTypes.Trigger || type == SqlTypes.AsymmetricKey || type == SqlTypes.SymmetricKey
                 || type == SqlTypes.FulltextCatalog || type == SqlTypes.Sequence || type == SqlTypes.SearchPropertyList)
