@@ -168,7 +168,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                     }
                 case SymbolTable.TerminalIndex.BEGIN_DIALOG:
                     {
-                        // Only the exact upper-case text "ON" counts as true.
+                        // "ON", in any case, counts as true.
                         certificate.IsActiveForBeginDialog = ParseClause(parametrName);
                         break;
                     }
@@ -193,7 +193,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 
         private bool ParseClause(string clause)
         {
-            return clause == ON;
+            return string.Equals(clause, ON, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                     case SymbolTable.TerminalIndex.BEGIN_DIALOG:
                         // Skips BEGIN_DIALOG and "=" to read the ON/OFF value.
                         Token tokenBooleanvalue= ParsedTreeHelper.GetNextToken(ParsedTreeHelper.GetNextToken(tokens[0]));
-                        certificate.IsActiveForBeginDialog = tokenBooleanvalue.Text == ON;
+                        certificate.IsActiveForBeginDialog = ParseClause(tokenBooleanvalue.Text);
                         break;
                 }
             }
