@@ -1706,7 +1706,11 @@ namespace SelsaRen.Common.ScriptMetadata.Internal
 
             if (dataObject is Permission)
             {
-                permissions.Remove(dataObject);
+                // A REVOKE brings a new record, so the stored one that matches it is removed.
+                ((Permission)dataObject).EvaluateHashCode();
+                DataObject oldPermission = permissions.FindItem(dataObject, PermissionComparer.Instance);
+                if (oldPermission != null)
+                    permissions.Remove(oldPermission);
                 return;
             }
 
