@@ -51,6 +51,9 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             // Option nodes are gathered and the search stops at signed integer values, so each
             // entry is one option clause whose leading keyword picks the case below.
             List<Token> tokens = root.FindTokens(new[] {(int)CreateSection.sequenceOptions}, new[] {(int)CreateSection.decimal_integer_signed_value});
+            bool hasDataType = false;
+            sequence.IsCached = true;
+            sequence.Increment = "1";
 
             if (tokens.Count > 0)
             {
@@ -68,6 +71,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                                 // Passes null as the first argument and sets the type from the AS
                                 // data_type node.
                                 sequence.SetSqlType(null, SqlDataType.GetSqlDataType(value, Source));
+                                hasDataType = true;
                             }
                             break;
                         case (int)TokenTerminal.START:
@@ -128,8 +132,6 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             }
             else
             {
-                // Defaults apply only when the statement has no option clauses at all; once any
-                // option is given, the others stay unset rather than taking these values.
                 sequence.SchemaName = string.IsNullOrEmpty(sequence.SchemaName) ? "dbo" : sequence.SchemaName;
                 sequence.IsCached = true;
                 // The defaults are the int range: start and minimum -2147483648, maximum
@@ -138,6 +140,17 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 sequence.Increment = "1";
                 sequence.MinimumValue = "-2147483648";
                 sequence.MaximumValue = "2147483647";
+                sequence.SetSqlType(null, SqlDataType.GetSqlDataType("int", Source));
+            }
+
+            if (!hasDataType)
+            {
+                if (sequence.MinimumValue == null)
+                    sequence.MinimumValue = "-2147483648";
+                if (sequence.MaximumValue == null)
+                    sequence.MaximumValue = "2147483647";
+                if (sequence.StartValue == null)
+                    sequence.StartValue = sequence.Increment.StartsWith("-") ? sequence.MaximumValue : sequence.MinimumValue;
                 sequence.SetSqlType(null, SqlDataType.GetSqlDataType("int", Source));
             }
 
