@@ -108,6 +108,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             // be put back below. It stays false unless a PRIMARY KEY token is seen with a column
             // present.
             object columnNullable = false;
+            hasExplicitColumnsList = false;
             IndexConstraint index = new IndexConstraint(this.Source.DataObjectsStore);
             index.ParentTableId = TableId;
             // The index id is fixed before the body is parsed, because every IndexColumn created
@@ -149,9 +150,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
                 index.Id = base.GetNextId();
 
             // With an explicit column list the constraint does not sit on this column, so the
-            // column gets back the nullability saved before PRIMARY KEY. The flag is a field and
-            // is never reset, so once a body with a list has been parsed it stays true for later
-            // calls on the same loader.
+            // column gets back the nullability saved before PRIMARY KEY. The flag is set in
+            // ParseBody and cleared at the start of each call.
             if (this.hasExplicitColumnsList && Column != null)
             {
                 Column.IsNullable = columnNullable;
