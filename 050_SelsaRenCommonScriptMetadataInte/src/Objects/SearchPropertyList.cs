@@ -17,6 +17,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 		/// </summary>
 		private bool addedParentWords;
 		private bool addedAllParentsWords;
+		private List<SearchProperty> ancestorPropertiesInPostProcess = new List<SearchProperty>();
 		private readonly DateTime createDate = DateTime.Now;
 		private int principalId = 1;
 		private string principalName = string.Empty;
@@ -133,7 +134,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 		{
 			if (addedAllParentsWords)
 			{
-				return requireOnlyParentWords ? new List<SearchProperty>() : properties;
+				return requireOnlyParentWords ? ancestorPropertiesInPostProcess : properties;
 			}
 			if (string.IsNullOrEmpty(parentSearchPropertyListName)
 				|| parentSearchPropertyListId == 0)// a parent search property list is not defined
@@ -153,6 +154,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 				// Recurses up the parent chain. Each list marks itself complete, so each list is
 				// merged at most once.
 				var parentProperties = parentSearchPropertyList.GetPropertiesInPostProcess(addedParentWords);
+				ancestorPropertiesInPostProcess = parentProperties;
 				properties.AddRange(CloneProperties(parentProperties));
 				
 				addedAllParentsWords = true;
