@@ -74,8 +74,8 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 		#endregion ITableViewChild Members
 
 		/// <summary>
-		/// Column rows are only created when generate is true; a false base result or generate ==
-		/// false returns false without touching columns.
+		/// Column rows are only created when generate is true; a false base result returns false,
+		/// and generate == false returns true, without touching columns.
 		/// </summary>
 		internal override bool ResolveLinks(bool generate, List<DependentObject> dependentObjects)
 		{
@@ -85,7 +85,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Objects
 			}
 			if (!generate)
 			{
-				return false;
+				return true;
 			}
 			bool isValid = true;
 			// Takes the first unique index found on the referenced table, which need not be the
