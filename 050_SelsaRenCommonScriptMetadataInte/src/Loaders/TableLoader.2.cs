@@ -759,7 +759,7 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
 						table.DistributionType = value.Text;
 
 					else if (expression.Symbol.Index == TypeDataDevice.SQLNonterminals.external_table_reject_option)
-						ParseExternalTableRejectOption(value as NonterminalToken, table);
+						ParseExternalTableRejectOption(expression as NonterminalToken, table);
 				}
 			}
 		}
