@@ -288,7 +288,7 @@ namespace SelsaRen.Common.DataScriptLoader
 				{
 					long relativeOffset;
 					// Get the chunkNo and Offset for the match
-					chunkNo = GetChunkNumber(offset, GetChunkZero().Length, out relativeOffset);
+					chunkNo = GetChunkNumber(offset, zeroChunk.Length, out relativeOffset);
 					// Delete the amount of data byte count
 					deleteLengthValue = TrimChunkFromPoint(chunkNo, relativeOffset, deleteLengthValue);
 
