@@ -158,9 +158,10 @@ namespace SelsaRen.Common.SC
                 if (property.Name != "ExtensionData")
                 {
                     string first = string.Empty, second = string.Empty;
-                    if (GetType().GetProperty(property.Name)?.GetValue(this, null) != null)
+                    object value = GetType().GetProperty(property.Name)?.GetValue(this, null);
+                    if (value != null)
                     {
-                        first = GetType().GetProperty(property.Name).GetValue(this, null).ToString();
+                        first = value.ToString();
                     }
                     if (type.GetProperty(property.Name).GetValue(item, null) != null)
                     {
