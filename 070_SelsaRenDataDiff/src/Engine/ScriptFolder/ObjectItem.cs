@@ -98,8 +98,9 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
                 string propertyX = String.Empty;
                 string propertyY = String.Empty;
                 
-                if (GetType().GetProperty(p.Name)?.GetValue(this, null) != null)
-                   propertyX = GetType().GetProperty(p.Name).GetValue(this, null).ToString();
+                object valueX = GetType().GetProperty(p.Name)?.GetValue(this, null);
+                if (valueX != null)
+                   propertyX = valueX.ToString();
                 
                 if (objectType.GetProperty(p.Name).GetValue(item, null) != null)
                     propertyY = objectType.GetProperty(p.Name).GetValue(item, null).ToString();
