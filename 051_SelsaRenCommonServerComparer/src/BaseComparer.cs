@@ -173,36 +173,23 @@ namespace SelsaRen.Common.ServerComparer
                     // Each array is joined one element per line, so order matters: {"a","b"} and
                     // {"b","a"} differ. A null array is treated as empty, so null and an empty
                     // array compare equal.
-                    string o1 = String.Join("\n",
-                        (((object)getter(master) as object[]) ?? new object[0]).ToList().ConvertAll<String>(delegate (object el) {
-                            if (el == null)
-                            {
-                                return null;
-                            }
-                            return el.ToString();
-                        }));
-                    string o2 = String.Join("\n",
-                        (((object)getter(target) as object[]) ?? new object[0]).ToList().ConvertAll<String>(delegate (object el) {
-                            if (el == null)
-                            {
-                                return null;
-                            }
-                            return el.ToString();
-                        }));
+                    Func<T, string> joinLines = delegate (T obj) {
+                        return String.Join("\n",
+                            (((object)getter(obj) as object[]) ?? new object[0]).ToList().ConvertAll<String>(delegate (object el) {
+                                if (el == null)
+                                {
+                                    return null;
+                                }
+                                return el.ToString();
+                            }));
+                    };
+                    string o1 = joinLines(master);
+                    string o2 = joinLines(target);
 
                     if (!Object.Equals(o1, o2))
                     {
                         res.Result = ComparisonResult.Different;
-                        res.Differences.Add(new PropertyDifference<T, string>(name, master, target, delegate (T obj) {
-                            return String.Join("\n",
-                                (((object)getter(obj) as object[]) ?? new object[0]).ToList().ConvertAll<String>(delegate (object el) {
-                                    if (el == null)
-                                    {
-                                        return null;
-                                    }
-                                    return el.ToString();
-                                }));
-                        }));
+                        res.Differences.Add(new PropertyDifference<T, string>(name, master, target, joinLines));
                     }
                 }
                 else
