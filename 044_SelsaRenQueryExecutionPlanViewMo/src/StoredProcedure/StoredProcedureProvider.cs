@@ -67,8 +67,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.StoredProcedure
                 string selectPerformanceString = new Regex(procedureName + "(.*?)", RegexOptions.Singleline).Replace(queryWithoutComments, tempProcedureName, 1);
                 // Only the first occurrence of the schema name is swapped for "dbo", which points
                 // the CREATE at the temporary copy's schema.
-                var match = Regex.Match(selectPerformanceString, schemaName + "(.*?)");
-                string queryPart = match.Success ? selectPerformanceString.Remove(match.Index, match.Length).Insert(match.Index, "dbo") : selectPerformanceString;
+                string queryPart = new Regex(schemaName + "(.*?)").Replace(selectPerformanceString, "dbo", 1);
                 TSqlParser parser = SelectSqlParser(dbConnection);
                 IList<ParseError> errors;
                 TSqlScript script = (TSqlScript)parser.Parse(new StringReader(queryPart), out errors);
