@@ -149,8 +149,9 @@ public class Sql2005CLRTrigger : Sql2005Trigger, ISql2005AssemblyModule, ISql200
 			// This writes "AFTER" (or "INSTEAD OF") on one line, then the comma-joined events
 			// indented by two tabs on the next line.
 			script.Write("{0}{1}{3}{0}{0}{2}{3}", Formater.Tab, EventTime, EventsList, Formater.Cr);
-			script.Write("AS{0}-- Add CLR code replacement here{0}Print {1}Add CLR code replacement{1}{0}", Formater.Cr, (Formater.Options.ScriptType != ObjectScriptType.Parser && Formater.Options.CheckForExistence) ? "''" : "'");
-			if (Formater.Options.ScriptType != ObjectScriptType.Parser && Formater.Options.CheckForExistence)
+			bool inExecuteSql = Formater.Options.ScriptType != ObjectScriptType.Parser && Formater.Options.CheckForExistence;
+			script.Write("AS{0}-- Add CLR code replacement here{0}Print {1}Add CLR code replacement{1}{0}", Formater.Cr, inExecuteSql ? "''" : "'");
+			if (inExecuteSql)
 			{
 				script.Write("\r\n'");
 			}
