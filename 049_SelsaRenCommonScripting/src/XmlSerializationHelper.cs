@@ -713,9 +713,8 @@ namespace SelsaRen.Common.Scripting
             // the hierarchy is walked by hand, stopping before SqlObject.
             while (type != null && type != typeof(SqlObject)) {
                 foreach (FieldInfo f in type.GetFields(bindingAttr)) {
-                    FieldInfo current = f;
-                    if (!list.Exists(delegate(FieldInfo x) { return x.DeclaringType == current.DeclaringType && x.Name == current.Name; }))
-                        list.Add(current);
+                    if (!list.Exists(delegate(FieldInfo x) { return x.DeclaringType == f.DeclaringType && x.Name == f.Name; }))
+                        list.Add(f);
                 }
                 type = type.BaseType;
             }
