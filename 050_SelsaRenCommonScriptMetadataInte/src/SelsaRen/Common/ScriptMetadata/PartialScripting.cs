@@ -8,14 +8,11 @@ using SelsaRen.Common.Scripting.Types;
 namespace SelsaRen.Common.ScriptMetadata
 {
     /// <summary>
-    /// Folders, resolver and error text are kept per GetScripter call; the static fields are only
-    /// set under a lock for the duration of a single object script lookup.
+    /// Folders, resolver and error text are kept per GetScripter call and handed to each object
+    /// script lookup.
     /// </summary>
     public static class PartialScripting
     {
-        private static string s_scriptFolderPath;
-        private static string s_alternativeScriptFolderPath;
-
         /// <summary>
         /// Gets the @scripter instance based on the objects from the folders provided by scrpt paths list
         /// </summary>
@@ -54,15 +51,7 @@ namespace SelsaRen.Common.ScriptMetadata
                     }
                 },
                 GetObjectScript = (objectClass, schema, name) =>
-                {
-                    lock (s_lock)
-                    {
-                        s_scriptFolderPath = scriptFolderPath;
-                        s_alternativeScriptFolderPath = alternativeScriptFolderPath;
-                        ResolveFileNameFunc = resolveFileNameFunc;
-                        return GetObjectScript(objectClass, schema, name);
-                    }
-                },
+                    GetObjectScript(scriptFolderPath, alternativeScriptFolderPath, resolveFileNameFunc, objectClass, schema, name),
             };
 
             Scripting.Scripting scripter = new Scripting.Scripting();
@@ -137,10 +126,11 @@ namespace SelsaRen.Common.ScriptMetadata
         }
 
         /// <summary>
-        /// Tries to get an object script from the <see cref="s_scriptFolderPath"/> "s_alternativeScriptFolderPath" fodlers 
+        /// Tries to get an object script from the <paramref name="scriptFolderPath"/> <paramref name="alternativeScriptFolderPath"/> fodlers 
         /// or returns an empty string
         /// </summary>
-        private static string GetObjectScript(SqlObjClass objectClass, string schema, string name)
+        private static string GetObjectScript(string scriptFolderPath, string alternativeScriptFolderPath, Func<string, SqlObjClass, string, string, string> resolveFileNameFunc,
+            SqlObjClass objectClass, string schema, string name)
         {
             //try to find files with the scripts for the dependent types and return the file content in the current one is found
             List<SqlObjClass> dependentTypes = GetDependentTypes(objectClass);
@@ -148,9 +138,9 @@ namespace SelsaRen.Common.ScriptMetadata
             {
                 // For each type the main folder is tried before the fallback one, and the first
                 // existing file wins.
-                string filePath = ResolveFileNameFunc == null ?
-                    SqlObjNameHelper.GetObjectFilePath(s_scriptFolderPath, type, schema, name) :
-                    ResolveFileNameFunc(s_scriptFolderPath, type, schema, name);
+                string filePath = resolveFileNameFunc == null ?
+                    SqlObjNameHelper.GetObjectFilePath(scriptFolderPath, type, schema, name) :
+                    resolveFileNameFunc(scriptFolderPath, type, schema, name);
                 //try to get script from the first folder
                 if (File.Exists(filePath))
                 {
@@ -158,9 +148,9 @@ namespace SelsaRen.Common.ScriptMetadata
                 }
 
                 //try to get script from the alternnative folder
-                filePath = ResolveFileNameFunc == null ?
-                    SqlObjNameHelper.GetObjectFilePath(s_alternativeScriptFolderPath, type, schema, name) :
-                    ResolveFileNameFunc(s_alternativeScriptFolderPath, type, schema, name);
+                filePath = resolveFileNameFunc == null ?
+                    SqlObjNameHelper.GetObjectFilePath(alternativeScriptFolderPath, type, schema, name) :
+                    resolveFileNameFunc(alternativeScriptFolderPath, type, schema, name);
                 if (File.Exists(filePath))
                 {
                     return File.ReadAllText(filePath);
@@ -172,7 +162,5 @@ namespace SelsaRen.Common.ScriptMetadata
         }
 
         private static string s_parseErrors = string.Empty;
-        private static readonly object s_lock = new object();
-        private static Func<string, SqlObjClass, string, string, string> ResolveFileNameFunc = null;
     }
 }
