@@ -35,7 +35,7 @@ namespace SelsaRen.Common.ScriptMetadata
             string scriptFolderPath = GetScriptFolderPath(scriptPathArray[0]);
 
             // A missing folder or a path that cannot be parsed yields null; in the latter case the
-            // message is added to the parse errors but never copied into the out parameter.
+            // message is not copied into the out parameter.
             if (scriptFolderPath == null)
             {
                 return null;
@@ -77,24 +77,9 @@ namespace SelsaRen.Common.ScriptMetadata
                 string folderPath = Path.GetDirectoryName(Path.GetDirectoryName(scriptPath));
                 return !Directory.Exists(folderPath) ? null : folderPath;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ProcessParseErrors(ex.Message);
                 return null;
-            }
-        }
-
-        /// <summary>
-        /// Gets a combined parse errors string
-        /// </summary>
-        /// <param name="error">a parse error of a current script</param>
-        private static void ProcessParseErrors(string error)
-        {
-            if (!string.IsNullOrEmpty(error))
-            {
-                // Each error is prefixed with a newline, so a non-empty result always starts with
-                // "\n".
-                s_parseErrors += "\n" + error;
             }
         }
 
@@ -160,7 +145,5 @@ namespace SelsaRen.Common.ScriptMetadata
             // An empty string, not null, signals that no script was found in either folder.
             return string.Empty;
         }
-
-        private static string s_parseErrors = string.Empty;
     }
 }
