@@ -133,16 +133,11 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             else
             {
                 sequence.SchemaName = string.IsNullOrEmpty(sequence.SchemaName) ? "dbo" : sequence.SchemaName;
-                sequence.IsCached = true;
-                // The defaults are the int range: start and minimum -2147483648, maximum
-                // 2147483647, step 1, with the type set to int to match.
-                sequence.StartValue = "-2147483648";
-                sequence.Increment = "1";
-                sequence.MinimumValue = "-2147483648";
-                sequence.MaximumValue = "2147483647";
-                sequence.SetSqlType(null, SqlDataType.GetSqlDataType("int", Source));
             }
 
+            // Without a data type the defaults are the int range: minimum -2147483648, maximum
+            // 2147483647, start at the minimum (the maximum for a negative step), with the type set
+            // to int to match.
             if (!hasDataType)
             {
                 if (sequence.MinimumValue == null)

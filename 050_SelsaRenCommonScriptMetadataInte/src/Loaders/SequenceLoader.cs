@@ -120,12 +120,6 @@ namespace SelsaRen.Common.ScriptMetadata.Internal.Loaders
             {
                 if (string.IsNullOrEmpty(sequence.SchemaName))
                     sequence.SchemaName = "dbo";
-                sequence.IsCached = true;
-                sequence.StartValue = "-2147483648";
-                sequence.Increment = "1";
-                sequence.MinimumValue = "-2147483648";
-                sequence.MaximumValue = "2147483647";
-                sequence.SetSqlType(null, SqlDataType.GetSqlDataType("int", this.Source));
             }
 
             if (!hasDataType)
