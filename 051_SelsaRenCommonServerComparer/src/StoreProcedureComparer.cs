@@ -24,7 +24,7 @@ namespace SelsaRen.Common.ServerComparer
             {
                 CompareProps<DateTime>("CreateDate", comparedObject);
                 CompareProps<DateTime>("DateLastModified", comparedObject);
-                CompareProps<bool>("ImplementationType", comparedObject);
+                CompareProps("ImplementationType", comparedObject);
                 CompareProps<bool>("IsSystemObject", comparedObject);
                 CompareString("Schema", comparedObject, options);
                 CompareString("TextBody", comparedObject, options);
