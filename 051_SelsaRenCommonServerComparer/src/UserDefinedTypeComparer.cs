@@ -41,7 +41,7 @@ namespace SelsaRen.Common.ServerComparer
                 CompareProps<Guid>("Guid", comparedObject);
                 CompareProps<bool>("IsByteOrdered", comparedObject);
                 CompareProps<bool>("IsSystemObject", comparedObject);
-                CompareProps<bool>("ValidationMethodName", comparedObject);
+                CompareString("ValidationMethodName", comparedObject, options);
 
                 // The binding rule, binding default and default constraint are single child
                 // objects added with Add. Extended properties and rules are collections added with
