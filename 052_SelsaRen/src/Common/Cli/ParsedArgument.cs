@@ -106,9 +106,10 @@ namespace SelsaRen.Common.Cli
                 }
                 // Whitespace only splits tokens outside a quoted value, so a value in quotes may
                 // contain spaces.
-                if (char.IsWhiteSpace(c) && (!goingString || closingQuote) && buff.Length > 0)
+                if (char.IsWhiteSpace(c) && (!goingString || closingQuote))
                 {
-                    Values.Add(buff.ToString());
+                    if (buff.Length > 0)
+                        Values.Add(buff.ToString());
                     goingString = false;
                     closingQuote = false;
                     buff.Length = 0;
