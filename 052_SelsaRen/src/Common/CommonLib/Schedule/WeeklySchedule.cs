@@ -61,7 +61,7 @@ namespace SelsaRen.Common.CommonLib.Schedule
             // Jumps forward in whole periods until the current week of the year is reached. With
             // EveryCountWeeks = 2, a start in week 3 and today in week 8, the jumps land on weeks
             // 5, 7 and 9.
-            while (GetWeekOfYear(nextRun) < GetWeekOfYear(DateTime.Now))
+            while (GetFirstDayOfWeek(nextRun) < GetFirstDayOfWeek(DateTime.Now.Date))
             {
                 nextRun = nextRun + TimeSpan.FromDays(EveryCountWeeks * 7);
             }
@@ -165,16 +165,6 @@ namespace SelsaRen.Common.CommonLib.Schedule
             }
 
             return date;
-        }
-
-        /// <summary>
-        /// Week numbers follow the current culture's calendar rule and first day of week, the same
-        /// settings GetFirstDayOfWeek uses.
-        /// </summary>
-        private int GetWeekOfYear(DateTime dateTime)
-        {
-            var cul = System.Globalization.DateTimeFormatInfo.CurrentInfo;
-            return cul.Calendar.GetWeekOfYear(dateTime, cul.CalendarWeekRule, cul.FirstDayOfWeek);
         }
     }
 }
