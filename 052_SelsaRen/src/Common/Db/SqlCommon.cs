@@ -198,10 +198,10 @@ namespace SelsaRen.Common.Db
 					}
 
 					count = sock.Receive(buffer);
-					// Bytes 1-2 hold the payload length and the text starts at byte 3; a length
-					// longer than the received data throws an ArgumentException, which the catch
-					// below does not handle.
-					string info = Encoding.ASCII.GetString(buffer, 3, BitConverter.ToInt16(buffer, 1));
+					// Bytes 1-2 hold the payload length and the text starts at byte 3; the length
+					// is limited to the bytes actually received.
+					int length = Math.Min((int)BitConverter.ToInt16(buffer, 1), count - 3);
+					string info = Encoding.ASCII.GetString(buffer, 3, Math.Max(length, 0));
 
 					string serverName = string.Empty;
 					string instanceName = string.Empty;
