@@ -122,6 +122,8 @@ namespace SelsaRen.Common.Misc
                 if (DoLoad(fileName))
                 {
                     FileName = fileName;
+                    IsNew = false;
+                    IsExists = true;
                     if (FileOpen != null)
                         FileOpen(fileName);
                     return true;
