@@ -146,6 +146,11 @@ namespace SelsaRen.Engine
         {
             // A SHA-256 digest always has at least 4 bytes. Ids that compare equal have equal
             // digests, so they get equal codes.
+            if (this.m_hash == null)
+            {
+                return 0;
+            }
+
             return BitConverter.ToInt32(this.m_hash, 0);
         }
 
