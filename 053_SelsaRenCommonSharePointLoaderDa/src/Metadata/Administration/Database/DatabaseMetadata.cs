@@ -75,9 +75,17 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Database
                 }
 
 
-                // This call is outside any try block. A missing connection string throws
-                // NullReferenceException here, and the constructor is abandoned.
-                Files = DatabaseHelper.GetDatabaseFiles(spObjectConnectionString.Value.ToString(), Name);
+                // A failure to read the files, including one caused by a missing connection
+                // string, is logged and Files is then left empty.
+                try
+                {
+                    Files = DatabaseHelper.GetDatabaseFiles(spObjectConnectionString.Value.ToString(), Name);
+                }
+                catch (System.Exception exc)
+                {
+                    Logger.Exception(exc);
+                    Files = new List<DatabaseFile>();
+                }
 
                 // A ServerName already set through the base properties is kept; only an empty one
                 // falls back to NormalizedDataSource.
