@@ -90,7 +90,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services
                 // Parsed by name in the same way as AllowExternalData. If the value has no
                 // matching name in LocationType, WarnOnDataRefresh and the remaining reads below
                 // are skipped.
-                this.TheLocationType = (LocationType)Enum.Parse(typeof(LocationType), metadataType.GetProperty("TheLocationType", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(spObject, null).ToString(), true);
+                this.TheLocationType = (LocationType)Enum.Parse(typeof(LocationType), metadataType.GetProperty("LocationType", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(spObject, null).ToString(), true);
                 this.VolatileFunctionCacheLifetime = (int)metadataType.GetProperty("VolatileFunctionCacheLifetime", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(spObject, null);
                 this.WarnOnDataRefresh = (bool)metadataType.GetProperty("WarnOnDataRefresh", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(spObject, null);
                 // This read comes last, so a failure here loses only WorkbookCalcMode.
