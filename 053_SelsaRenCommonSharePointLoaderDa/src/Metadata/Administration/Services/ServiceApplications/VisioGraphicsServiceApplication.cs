@@ -42,9 +42,9 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services
                 object serviceSettings = configStoreType.GetMethod( "GetServiceSettings" , BindingFlags.Instance | BindingFlags.NonPublic )
                                                         .Invoke( configStore , null );
 
-                // ToString throws when the value is null; the whole block then stops, and any
-                // scalar settings not yet read keep their default values.
-                DefaultSecureStoreTargetApplicationId = serviceSettings.GetType().GetProperty( "DefaultSecureStoreTargetApplicationId" ).GetValue( serviceSettings , null ).ToString();
+                // A null value becomes an empty string; if any read below throws, the whole block
+                // stops, and any scalar settings not yet read keep their default values.
+                DefaultSecureStoreTargetApplicationId = Convert.ToString( serviceSettings.GetType().GetProperty( "DefaultSecureStoreTargetApplicationId" ).GetValue( serviceSettings , null ) );
 
                 MaxCacheSize = Convert.ToInt64 (serviceSettings.GetType().GetProperty( "MaxCacheSize").GetValue( serviceSettings , null ) );
 
