@@ -25,7 +25,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services
                 this.ADAttribute = prop.GetValue(spObject, null).ToString();
 
                 prop = upsMappingType.GetProperty("ConstantMappingValue", BindingFlags.Instance | BindingFlags.NonPublic);
-                this.ConstantMappingValue = prop.GetValue(spObject, null).ToString();
+                this.ConstantMappingValue = prop?.GetValue(spObject, null)?.ToString();
 
                 prop = upsMappingType.GetProperty("DcId", BindingFlags.Instance | BindingFlags.NonPublic);
                 // The id is rebuilt from its text form, so a value that does not parse as a Guid
