@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -472,8 +473,11 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata
 
                     if (spValue != null)
                     {
-                        // Each item must expose Key and Value properties, as KeyValuePair does;
-                        // otherwise GetProperty returns null and the next call throws.
+                        // A NameValueCollection yields its keys; any other source item must
+                        // expose Key and Value properties, as KeyValuePair does; otherwise
+                        // GetProperty returns null and the next call throws.
+                        NameValueCollection nameValues = spValue as NameValueCollection;
+
                         foreach (var item in (IEnumerable)spValue)
                         {
                             // Iterate thru the dictionary SP object and fill the 
@@ -484,8 +488,8 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata
                             PropertyInfo keyProperty = itemType.GetProperty("Key");
                             PropertyInfo valueProperty = itemType.GetProperty("Value");
 
-                            object propKeyValue = keyProperty.GetValue(item, null);
-                            object propValueValue = valueProperty.GetValue(item, null);
+                            object propKeyValue = nameValues != null ? item : keyProperty.GetValue(item, null);
+                            object propValueValue = nameValues != null ? nameValues[(string)item] : valueProperty.GetValue(item, null);
                             object keyValue = null;
                             object valueValue = null;
 
@@ -507,10 +511,20 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata
 
                     if (spValue != null)
                     {
-                        // Every entry must be a DictionaryEntry or the cast throws.
-                        foreach (DictionaryEntry entry in (IEnumerable)spValue)
+                        NameValueCollection nameValues = spValue as NameValueCollection;
+
+                        if (nameValues != null)
                         {
-                            dictionary.Add(entry.Key, entry.Value);
+                            foreach (string key in nameValues)
+                                dictionary.Add(key, nameValues[key]);
+                        }
+                        else
+                        {
+                            // Every entry must be a DictionaryEntry or the cast throws.
+                            foreach (DictionaryEntry entry in (IEnumerable)spValue)
+                            {
+                                dictionary.Add(entry.Key, entry.Value);
+                            }
                         }
                     }
 
