@@ -78,6 +78,8 @@ namespace Microsoft.SharePoint
     }
     public class SPGroup
     {
+        public dynamic Name { get; set; }
+        public dynamic Users { get; set; }
     }
     public class SPHourlySchedule : SPSchedule
     {

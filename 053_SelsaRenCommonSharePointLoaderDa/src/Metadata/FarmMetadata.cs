@@ -658,7 +658,7 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata
                 {
                     //work with the security configuration for the administartion site collection
                     var adminAppSite = webApp.Sites["/"] as SPSite;
-                    var adminGrp = adminAppSite.RootWeb.Groups["Farm Administrators"];
+                    var adminGrp = ((System.Collections.IEnumerable)adminAppSite.RootWeb.Groups).Cast<SPGroup>().FirstOrDefault(g => string.Equals(g.Name, "Farm Administrators", StringComparison.OrdinalIgnoreCase));
 
                     if (adminGrp != null)
                     {
