@@ -517,10 +517,10 @@ namespace SelsaRen.Common.SharePointLoader.Code.Extensions
 					{
 						foreach (SPList spList in spWeb.Lists)
 						{
-							// This is a substring test on the argument, so a list is kept when its
-							// title occurs inside listTitle, not the other way round.
+							// This is a substring test on the list title, so a list is kept when
+							// listTitle occurs inside its title.
 							if (string.IsNullOrEmpty(listTitle) ||
-								listTitle.Contains(spList.Title))
+								spList.Title.Contains(listTitle))
 							{
 								if (spList is SPDocumentLibrary || spList is SPPictureLibrary)
 								{
