@@ -82,7 +82,7 @@ namespace SelsaRen.Common.SharePointLoader.Code.Helper
                 }
 
                 //Cannot find builds
-                if(!bVersionFound)
+                if(!bVersionFound && foundBuildInfo != null)
                 {
                     sbResolvedVersion.Append(foundBuildInfo.Name);
                     sbResolvedVersion.AppendFormat(" ({0})", foundBuildInfo.Released.ToShortDateString());
