@@ -637,11 +637,13 @@ namespace SelsaRen.Common.SharePointLoader.Code.Implementation
                 var spWebApp = SPWebApplication.Lookup(webAppUrl);
 
                 // Lookup may return null for an unknown URL; the resulting exception is caught and
-                // the list comes back empty, not partial. The enumerated sites are not disposed
-                // here, unlike the name- and ID-based overloads.
+                // the list comes back empty, not partial. Each enumerated site is disposed once
+                // its metadata is built, as in the name- and ID-based overloads.
                 foreach (SPSite spSite in spWebApp.Sites)
                 {
                     sites.Add(new SiteMetadata(spSite));
+
+                    spSite.Dispose();
                 }
             }
             catch (Exception ex)
