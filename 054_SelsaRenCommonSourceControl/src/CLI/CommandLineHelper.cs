@@ -367,7 +367,7 @@ namespace SelsaRen.Common.SourceControl.CLI
             {
                 if (string.IsNullOrEmpty(commandLine)) continue;
 
-                file.WriteLine(commandLine.Insert(0, "git "));
+                file.WriteLine(commandLine.Insert(0, s_executableName + " "));
                 file.WriteLine("@echo pause");
 
                 //BUG 48614917 - after failed operation it runs in a loop towards it as it contains
@@ -379,7 +379,7 @@ namespace SelsaRen.Common.SourceControl.CLI
 
             try
             {                
-                Process process = Process.Start(new ProcessStartInfo
+                Process process = new Process { StartInfo = new ProcessStartInfo
                 {
                     UseShellExecute = false,
                     CreateNoWindow = true,
@@ -389,7 +389,7 @@ namespace SelsaRen.Common.SourceControl.CLI
                     RedirectStandardError = true,
                     RedirectStandardOutput = true,
                     RedirectStandardInput = true
-                });
+                }};
                 
                 StringBuilder output = new StringBuilder();
                 StringBuilder error = new StringBuilder();
