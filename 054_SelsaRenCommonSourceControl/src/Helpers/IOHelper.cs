@@ -4,6 +4,7 @@ using SelsaRen.Common.SourceControl.Helpers.Types;
 using SelsaRen.Common.SourceControl.Properties;
 using System;
 using System.IO;
+using System.Text;
 using NotSupportedException = System.NotSupportedException;
 
 namespace SelsaRen.Common.SourceControl.Helpers
@@ -490,8 +491,10 @@ namespace SelsaRen.Common.SourceControl.Helpers
                 using (FileStream fileStream = File.Create(path))
                 {
                     if (!string.IsNullOrEmpty(content))
-                        for (int i = 0; i < content.Length; ++i)
-                            fileStream.WriteByte((byte)content[i]);
+                    {
+                        byte[] bytes = new UTF8Encoding(false).GetBytes(content);
+                        fileStream.Write(bytes, 0, bytes.Length);
+                    }
                 }
             }
             catch (Exception ex)
@@ -636,6 +639,7 @@ namespace SelsaRen.Common.SourceControl.Helpers
                 CreateDirectory(destinationFolder);
 
             bool success = false;
+            bool destinationExisted = File.Exists(destination);
 
             try
             {
@@ -661,9 +665,10 @@ namespace SelsaRen.Common.SourceControl.Helpers
 
             if (!success)
             {
-                // Cleans up a partial copy. DeleteFile throws FileSystemException when nothing was
-                // written at the destination.
-                DeleteFile(destination);
+                // Cleans up a partial copy. Only a file this copy created at the destination is
+                // removed.
+                if (!destinationExisted && File.Exists(destination))
+                    DeleteFile(destination);
                 return false;
             }
             return true;
@@ -764,7 +769,7 @@ namespace SelsaRen.Common.SourceControl.Helpers
             try
             {
                 // File.ReadAllText detects the encoding from a byte order mark and otherwise reads
-                // UTF-8, which differs from the single byte writing in CreateFile.
+                // UTF-8, which matches the writing in CreateFile.
                 return File.ReadAllText(path);
             }
             catch (Exception ex)
