@@ -689,10 +689,10 @@ namespace SelsaRen.Common.SourceControl.Helpers
                 return false;
             }
 
-            if (hostEndIndex1 >= 0 && hostEndIndex2 >= 0)
+            if (hostEndIndex1 >= 0 || hostEndIndex2 >= 0)
             {
-                string pathSuffix1 = url1.Substring(hostEndIndex1 + 1);
-                string pathSuffix2 = url2.Substring(hostEndIndex2 + 1);
+                string pathSuffix1 = (hostEndIndex1 == -1) ? string.Empty : url1.Substring(hostEndIndex1 + 1);
+                string pathSuffix2 = (hostEndIndex2 == -1) ? string.Empty : url2.Substring(hostEndIndex2 + 1);
 
                 if(!pathSuffix1.Equals(pathSuffix2))
                 {
