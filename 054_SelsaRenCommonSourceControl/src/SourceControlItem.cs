@@ -1990,11 +1990,11 @@ namespace SelsaRen.Common.SourceControl
 
             // Release lock from folder
             var folderOwners = GetLockOwners(folder.m_lockedBy);
-            // The current login is added to the folder's owners even when it was not there, so the
-            // folder's owner string can name the current user after a release.
-            if (!folderOwners.Contains(folder.m_implementor.LoginName))
+            // The current login is removed from the folder's owners, so the folder's owner string
+            // no longer names the current user after a release.
+            if (folderOwners.Contains(folder.m_implementor.LoginName))
             {
-                folderOwners.Add(folder.m_implementor.LoginName);
+                folderOwners.Remove(folder.m_implementor.LoginName);
             }
 
             // Build result list of owners
