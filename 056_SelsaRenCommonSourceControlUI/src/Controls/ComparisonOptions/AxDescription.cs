@@ -18,7 +18,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
     [ProvideProperty("HTMLExample", typeof(Control))]
     [ProvideProperty("Title", typeof(Control))]
     [ProvideProperty("DefaultValue", typeof(AxDiffNumericUpDown))]
-    public class AxDescription : XtraUserControl
+    public class AxDescription : XtraUserControl, IExtenderProvider
     {
         /// <summary>
         /// The component
@@ -276,6 +276,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
         }
         private bool m_allowUpdateDoc;
         private int m_fontHeighInPixel;
+        private bool m_showTabs = true;
 
         /// <summary>
         /// Gets or sets a value indicating whether [show tabs].
@@ -285,9 +286,10 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
         /// </value>
         public bool ShowTabs
         {
-            get => tabsDescr.Visible;
+            get => m_showTabs;
             set
             {
+                m_showTabs = value;
                 tabsDescr.Visible = value;
                 // Moving the description group between the tab page and the outer group keeps it
                 // in view in both layouts.
