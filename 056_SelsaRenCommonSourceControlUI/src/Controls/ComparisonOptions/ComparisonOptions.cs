@@ -62,7 +62,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
         private readonly ArrayList m_allOptions = new ArrayList();
         /// <summary>
         /// Only groups in this list take part in OptionsFromXml and OptionsToXml. The constructor
-        /// adds groups to m_allOptions only.
+        /// adds every group from m_allOptions to it.
         /// </summary>
         private readonly ArrayList m_serializedOptions = new ArrayList();
         
@@ -80,6 +80,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
             m_allOptions.Add(StructureComparisonIgnoredTables);
             m_allOptions.Add(StructureSynchronization);
             m_allOptions.Add(StructureSynchronizationOwners);
+            m_serializedOptions.AddRange(m_allOptions);
         }
 
 # region Comparison Options constructs/desconstruct & serialization
