@@ -417,11 +417,15 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
                 //Get list of included objects
                 List<string> filteredList =
                     m_filteredByObjects.Select(item => item.Owner + "." + item.Name).ToList();
-                // In wizard mode every row is selected and no filter entries are added, so
-                // m_filteredByObjects keeps only what the map already had.
+                // In wizard mode every row is selected, and rows without a filter entry get one
+                // as checked.
                 if (m_checkAllObjects)
                 {
                     //check all objects on multiple objects select
+                    foreach (ObjectItem<GenericClass> row in m_currentObjectsList)
+                        if (!filteredList.Contains(row.Owner + "." + row.Name))
+                            m_filteredByObjects.Add(
+                                new ObjectItem<GenericClass>(row.Name, row.Type, row.Owner, true, false));
                     gridVObjects.SelectAll();
                 }
                 else
