@@ -104,7 +104,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
             // The null check covers the SSH page, which has no user name field. In that case the
             // result is an empty string.
             get => EdtUserName?.Text.Trim() ?? string.Empty;
-            set => EdtUserName.Text = value;
+            set => SetText(EdtUserName, value);
         }
 
         /// <summary>
@@ -344,7 +344,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
         /// <param name="enable">if set to <c>true</c> [enable].</param>
         internal override void SetCurrentEdtUserNameState(bool enable)
         {
-            EdtUserName.Enabled = enable;
+            SetEnabled(EdtUserName, enable);
         }
 
         /// <summary>
@@ -410,8 +410,6 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
         {
             var repository = Repository;
 
-            var projectPos = repository.LastIndexOf("/");
-
             repository = repository.TrimEnd('/');
 
             // The active page may rewrite the address through ref, so the split below works on the
@@ -423,6 +421,8 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
                 ShowInfo(CurrentSelectedPage.Message);
                 return false;
             }
+
+            var projectPos = repository.LastIndexOf("/");
 
             string url;
 
