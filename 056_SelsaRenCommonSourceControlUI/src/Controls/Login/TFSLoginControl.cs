@@ -268,11 +268,10 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.Login
 				{
 					if (Model.ConnectionInfo.Server.Contains(DEFAULT_TFS_COLLECTION))
 					{
-						// This cuts DefaultCollection's length off the end, which is only correct
-						// when the name is the last part of the address; Contains matches it
-						// anywhere.
+						// This cuts the address at the start of DefaultCollection, dropping the
+						// name and anything after it.
 						Model.ConnectionInfo.Server = Model.ConnectionInfo.Server.Substring(0,
-							Model.ConnectionInfo.Server.Length - DEFAULT_TFS_COLLECTION.Length);
+							Model.ConnectionInfo.Server.IndexOf(DEFAULT_TFS_COLLECTION, StringComparison.Ordinal));
 						edtServer.BeginInvoke(new MethodInvoker(() => edtServer.Text = Model.ConnectionInfo.Server));
 					}
 
