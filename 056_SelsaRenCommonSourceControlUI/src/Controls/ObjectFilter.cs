@@ -519,10 +519,11 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
         {
             gridCSCObjects.DataSource = null; //needed for reseting the grid view
             m_scCurrentObjectsList = new GenericObjectsCollection();
+            FillCurrentScObjectsList();
             gridCSCObjects.DataSource = m_scCurrentObjectsList;
             // Restores repository-grid selection from checked entries of m_filteredByScObjects,
-            // keyed as Owner + "." + Name. This list is built empty here and is not filled before
-            // binding, so the grid shows no rows until the Objects button refills it.
+            // keyed as Owner + "." + Name. The list is filled before binding, so the grid shows
+            // the current repository objects.
             var objectFilteredBySelectedSCObjects = (from obj in m_filteredByScObjects where obj.IsChecked select (obj.Owner + "." + obj.Name)).ToList();
             if (gridVSCObjects.RowCount > 0)
             {
@@ -951,10 +952,13 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
             // used.
             ObjectFilteringHelper.Instance.ImageCollectionIndexer.TryGetValue(objectItem.Type, out imageIndex);
 
-            // An image item keyed by object name is added on every cell draw, so the Object
+            // An image item keyed by object name is added once per name, so the Object
             // column's editor can show the type image next to the name.
-            repoImagedComboBox.Items.Add(new ImageComboBoxItem(objectItem.Name, imageIndex));
-            grid.RefreshRowCell(row.RowHandle, grid.Columns[OBJECT]);
+            if (!repoImagedComboBox.Items.Cast<ImageComboBoxItem>().Any(i => Equals(i.Value, objectItem.Name)))
+            {
+                repoImagedComboBox.Items.Add(new ImageComboBoxItem(objectItem.Name, imageIndex));
+                grid.RefreshRowCell(row.RowHandle, grid.Columns[OBJECT]);
+            }
         }
 
         #region Custom events
@@ -992,9 +996,10 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
             cbSchemas.Properties.DataSource = m_schemaList;
             cbSchemas.Enabled = true;
 
-            // The old collection is cleared before being replaced. That empties it for anything
-            // still holding a reference, including the map if it shares that instance.
-            m_filterBySchema.Clear();
+            // The old collection is cleared before being replaced, unless the map shares that
+            // instance, so the map's saved schema filter can still be read below.
+            if (!ReferenceEquals(m_filterBySchema, m_map.FilteredSchemaCollection))
+                m_filterBySchema.Clear();
 
             if (isWizard)
             {
@@ -1057,7 +1062,8 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
             // source.
             ManageObjectControls();
             m_objectsList = objectsList;
-            m_filteredByObjects.Clear();
+            if (!ReferenceEquals(m_filteredByObjects, m_map.FilteredObjectsCollection))
+                m_filteredByObjects.Clear();
 
             if (isWizard)
             {
@@ -1142,7 +1148,8 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
                 m_scObjectsList.Add(objectItem);
             }
 
-            m_filteredByScObjects.Clear();
+            if (!ReferenceEquals(m_filteredByScObjects, m_map.FilteredSCObjectsCollection))
+                m_filteredByScObjects.Clear();
 
             m_filteredByScObjects = new GenericObjectsCollection();
             foreach (var value in m_map.FilteredSCObjectsCollection)
@@ -1374,7 +1381,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
 
                     // Only schemas in the current data source can be matched. The source is
                     // m_schemaList, or the checked subset after ReloadSchemas.
-                    var schema = (cbSchemas.Properties.DataSource as GenericObjectsCollection).Where(o => o.Owner == item.Description).FirstOrDefault();
+                    var schema = (cbSchemas.Properties.DataSource as IEnumerable<ObjectItem<GenericClass>>).Where(o => o.Owner == item.Description).FirstOrDefault();
 
                     if (schema == null)
                         continue;
@@ -1427,7 +1434,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
                     if (item.CheckState == CheckState.Unchecked)
                         continue;
 
-                    var schema = (cbSchemas.Properties.DataSource as GenericObjectsCollection).Where(o => o.Owner == item.Description).FirstOrDefault();
+                    var schema = (cbSchemas.Properties.DataSource as IEnumerable<ObjectItem<GenericClass>>).Where(o => o.Owner == item.Description).FirstOrDefault();
 
                     if (schema != null)
                     {
