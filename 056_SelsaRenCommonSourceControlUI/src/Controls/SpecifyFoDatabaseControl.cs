@@ -20,6 +20,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
         public event EventHandler SelectedDatabaseChanged;
 
         private readonly BackgroundWorker m_worker = new BackgroundWorker();
+        private bool m_databasesLoaded;
         /// <summary>
         /// Initializes a new instance of the <see cref="SelsaRen.Common.SourceControl.UI.Controls.SpecifyFoDatabaseControl"/> class.
         /// </summary>
@@ -63,6 +64,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
 
             // The first entry is selected and the progress bar hidden. The drop-down is then
             // reopened so the loaded list shows without another click.
+            m_databasesLoaded = true;
             cmbObjectsLocation.SelectedIndex = 0;
             prgObjectLocation.Hide();
             cmbObjectsLocation.ShowPopup();
@@ -85,7 +87,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
         {
             // A load starts only when the list holds exactly one item. With zero or several items
             // the popup opens as it is.
-            if (cmbObjectsLocation.Properties.Items.Count != 1)
+            if (m_databasesLoaded || cmbObjectsLocation.Properties.Items.Count != 1)
             {
                 return;
             }
