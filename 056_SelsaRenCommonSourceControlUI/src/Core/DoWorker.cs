@@ -126,7 +126,7 @@ namespace SelsaRen.Common.SourceControl.UI.Core
             result.RunWorkerCompleted += (sender, args) =>
             {
                 if (workerCompleted != null)
-                    workerCompleted(new WorkerResult<TOut>((TOut)args.Result, args.Error, args.Cancelled));
+                    workerCompleted(new WorkerResult<TOut>(args.Error == null ? (TOut)args.Result : default(TOut), args.Error, args.Cancelled));
             };
 
             result.RunWorkerAsync(inputArgument);
@@ -157,8 +157,8 @@ namespace SelsaRen.Common.SourceControl.UI.Core
         /// <param name="reportProgress">Action, which should be called from ReportProgress method.</param>
         public void DoWork<TIn, TOut, TUserState>(TIn inputArgument, Func<DoWorkArgument<TIn>, TOut> doWork, Action<WorkerResult<TOut>> workerCompleted, Action<ReportProgressArguments<TUserState>> reportProgress)
         {
-            // Each call replaces the worker; the m_cancelled flag is not reset, so a later run
-            // still reports cancelled.
+            // Each call replaces the worker and resets the m_cancelled flag.
+            m_cancelled = false;
             m_backgroundWorker = new BackgroundWorker() { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
 
             m_backgroundWorker.ProgressChanged += (sender, args) =>
@@ -176,7 +176,7 @@ namespace SelsaRen.Common.SourceControl.UI.Core
             m_backgroundWorker.RunWorkerCompleted += (sender, args) =>
             {
                 if (workerCompleted != null)
-                    workerCompleted(new WorkerResult<TOut>((TOut)args.Result, args.Error, m_cancelled));
+                    workerCompleted(new WorkerResult<TOut>(args.Error == null ? (TOut)args.Result : default(TOut), args.Error, m_cancelled));
             };
 
             m_backgroundWorker.RunWorkerAsync(inputArgument);
