@@ -280,7 +280,7 @@ namespace SelsaRen.Common.SourceControl.UI.Core
                         {
                             // Leaves a leading backslash, e.g. "C:\repo\Tables" minus "C:\repo"
                             // gives "\Tables", which the StartsWith checks rely on.
-                            string folderName = content.Replace(connectionInfo.SourceControlFolder, string.Empty);
+                            string folderName = content.Replace(connectionInfo.SourceControlFolder.TrimEnd('\\', '/'), string.Empty);
                             if (!folderName.Contains(".svn") && !folderName.Contains(".hg")
                                 && !folderName.Contains(".git"))
                             {
@@ -671,7 +671,6 @@ namespace SelsaRen.Common.SourceControl.UI.Core
 
             if (string.Equals(Name, input.Name))
             {
-                string.Equals(SqlObject.Name, input.SqlObject.Name);
                 return string.CompareOrdinal(Name, input.Name);
             }
 
