@@ -364,6 +364,7 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
                 // ErrorMessageType can tell its severity from a plain Error.
                 ErrorMessageType = ome.MessageType;
                 m_errorMessage = ome.Message;
+                m_state = ProgressState.Error;
                 OnError();
             }
             catch (Exception err)
@@ -371,6 +372,7 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
                 // Any other exception is reported as a plain Error with its message text.
                 ErrorMessageType = MessageType.Error;
                 m_errorMessage = err.Message;
+                m_state = ProgressState.Error;
                 OnError();
             }
         }
@@ -397,6 +399,12 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
         /// <param name="e">EventArgs e</param>
         private void BtnCloseClick(object sender, EventArgs e)
         {
+            if (m_state == ProgressState.Error)
+            {
+                Close();
+                return;
+            }
+
             // Grays out the title-bar close item so the user cannot repeat the cancel request
             // while the worker finishes.
             if (Environment.OSVersion.Platform == PlatformID.Win32NT)
