@@ -53,6 +53,7 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.Forms.Initializer
             if (s_initForm.InvokeRequired)
             {
                 s_initForm.Invoke(new MethodInvoker(() => { SetCaption(caption); }));
+                return;
             }
 
             s_initForm?.SetCaption(caption);
