@@ -39,7 +39,7 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Contr
         {
             // Confirm ignores ThrowExceptionOnMessage and always shows a dialog, because it has to
             // return the user's answer.
-            return MetroMessage.Info(this, message);
+            return MetroMessage.Question(this, message, MessageBoxButtons.YesNo);
         }
         /// <summary>
         /// Shows <see cref="Exception"/> message to user or throws <see cref="OperationMessageException"/>
