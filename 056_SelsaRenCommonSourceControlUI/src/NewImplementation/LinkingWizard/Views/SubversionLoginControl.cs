@@ -54,13 +54,13 @@ namespace SelsaRen.Common.SourceControl.UI.NewImplementation.LinkingWizard.Views
         {
             if (tabPane1.SelectedPage == tabHttps)
             {
-                // The silent argument is not passed on; pages always validate with true.
-                return subversionLoginHttpPage1.Validate(true);
+                // The silent argument is passed on to the selected page.
+                return subversionLoginHttpPage1.Validate(silent);
             }
             
             if (tabPane1.SelectedPage == tabFile)
             {
-                return subversionLoginFilePage1.Validate(true);
+                return subversionLoginFilePage1.Validate(silent);
             }
 
             // Reached only when neither known tab is selected; that state never blocks the wizard.
