@@ -599,10 +599,10 @@ namespace SelsaRen.SourceControl.Presentation.UI.Forms
 
         private static SetupParameters SilentSetup(SetupParameters setupParameters)
         {
-            Link(setupParameters.SourceControlConnectionInfo);
-            // Silent setup ignores the result of Link and always returns the parameters. Without
+            var linked = Link(setupParameters.SourceControlConnectionInfo);
+            // Silent setup returns the parameters only when Link succeeds, and null otherwise. Without
             // an open form, the message owner is whatever form was stored last.
-            return setupParameters;
+            return linked ? setupParameters : null;
         }
 
         private bool IsRepositoryMapped()
