@@ -178,13 +178,14 @@ namespace SSASLoader.MetadataModels.Server.Database.Cube.CubeDimension
         {
             var m = new List<CubeAttributeMetadata>();
 
-            //Remove hierarchy attribute, built-in attribute
+            //Skip hierarchy attribute, built-in attribute
+            IEnumerable<Microsoft.AnalysisServices.Tabular.Column> columns = db.Model.Tables.Find(Name).Columns;
             if (ParentServer.ServerMode == ServerModeMetadata.Tabular && ParentServer.DefaultCompatibilityLevel >= 1200)
             {
-                db.Model.Tables.Find(Name).Columns.Remove(db.Model.Tables.Find(Name).Columns.First());
+                columns = columns.Skip(1);
             }
 
-            foreach (Microsoft.AnalysisServices.Tabular.Column column in db.Model.Tables.Find(Name).Columns)
+            foreach (Microsoft.AnalysisServices.Tabular.Column column in columns)
             {
                 var attribute = new CubeAttributeMetadata()
                 {
