@@ -329,9 +329,9 @@ namespace SSASLoader.MetadataModels.Server.Database
 
                 if (dataSource.GetPrivateMember("Timeout") != null)
                 {
-                    // The stored value is taken as ticks, so 300 becomes 300 ticks (30
-                    // microseconds), not 300 seconds. A missing value gives a zero timespan.
-                    dataSourceItem.Timeout = TimeSpan.FromTicks((int)dataSource.GetPrivateMember("Timeout"));
+                    // The stored value is taken as seconds, so 300 becomes 300 seconds. A missing
+                    // value gives a zero timespan.
+                    dataSourceItem.Timeout = TimeSpan.FromSeconds((int)dataSource.GetPrivateMember("Timeout"));
                 }
                 else
                 {
