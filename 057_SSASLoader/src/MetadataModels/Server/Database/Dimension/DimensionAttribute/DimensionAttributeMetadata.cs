@@ -374,9 +374,9 @@ namespace SSASLoader.MetadataModels.Server.Database.Dimension.DimensionAttribute
                 }
                 else if (DataColumn != null)
                 {
-                    // Every table constraint is cast to UniqueConstraint, so a table holding any
-                    // other constraint type makes this cast throw.
-                    return Parent.Table.Constraints.ToConstraintsList().Select(x => (UniqueConstraint)x).SelectMany(x => x.Columns).Any(x => x.ColumnName == DataColumn.ColumnName);
+                    // Only the table's unique constraints are considered; other constraint types
+                    // are skipped.
+                    return Parent.Table.Constraints.ToConstraintsList().OfType<UniqueConstraint>().SelectMany(x => x.Columns).Any(x => x.ColumnName == DataColumn.ColumnName);
                 }
 
                 return null;
