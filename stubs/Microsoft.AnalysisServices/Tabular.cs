@@ -246,4 +246,11 @@ namespace Microsoft.AnalysisServices.Tabular
 
         public Table ToTable { get; set; }
     }
+
+    public class SingleColumnRelationship : Relationship
+    {
+        public Column FromColumn { get; set; }
+
+        public Column ToColumn { get; set; }
+    }
 }

@@ -514,12 +514,12 @@ namespace SSASLoader.MetadataModels.Server.Database.Dimension
             List<Relationship.RelationshipMetadata> relationships = new List<Relationship.RelationshipMetadata>();
 
             // A relationship is included whether this table sits on the From side or the To side.
-            foreach (var r in db.Model.Relationships.Where(x => x.FromTable.Name == Name || x.ToTable.Name == Name))
+            foreach (Microsoft.AnalysisServices.Tabular.SingleColumnRelationship r in db.Model.Relationships.Where(x => x.FromTable.Name == Name || x.ToTable.Name == Name))
             {
                 Relationship.RelationshipMetadata rm = new Relationship.RelationshipMetadata()
                 {
-                    From = $"[{r.FromTable.Name}].[{r.FromTable.Columns.First().Name}]",
-                    To = $"[{r.ToTable.Name}].[{r.ToTable.Columns.First().Name}]"
+                    From = $"[{r.FromTable.Name}].[{r.FromColumn.Name}]",
+                    To = $"[{r.ToTable.Name}].[{r.ToColumn.Name}]"
                 };
                 relationships.Add(rm);
             }
