@@ -84,6 +84,11 @@ namespace SSASLoader.Worker
     public class SSASMetadataLoader : ISSASMetadataLoader, IDisposable
     {
         /// <summary>
+        /// Set while a converter maps the owners of an object, so nested converter calls skip them.
+        /// </summary>
+        [ThreadStatic]
+        private static bool mappingParents;
+        /// <summary>
         /// Instance of metadata loader using server name as constructor parameter.
         /// </summary>
         /// <param name="serverName">Name of the server.</param>
@@ -283,9 +288,21 @@ namespace SSASLoader.Worker
                 // Parent, database and server are mapped again through the configured maps, so
                 // each script carries its own mapped copies of its owners rather than references
                 // to objects already produced.
-                mdxScriptMetadata.Parent = Mapper.Map<Cube, CubeMetadata>(mdxScript.Parent);
-                mdxScriptMetadata.ParentDatabase = Mapper.Map<Database, DatabaseMetadata>(mdxScript.ParentDatabase);
-                mdxScriptMetadata.ParentServer = Mapper.Map<Server, ServerMetadata>(mdxScript.ParentServer);
+                // Owners are mapped only by the outermost converter call; nested calls leave them unset.
+                if (!mappingParents)
+                {
+                    mappingParents = true;
+                    try
+                    {
+                        mdxScriptMetadata.Parent = Mapper.Map<Cube, CubeMetadata>(mdxScript.Parent);
+                        mdxScriptMetadata.ParentDatabase = Mapper.Map<Database, DatabaseMetadata>(mdxScript.ParentDatabase);
+                        mdxScriptMetadata.ParentServer = Mapper.Map<Server, ServerMetadata>(mdxScript.ParentServer);
+                    }
+                    finally
+                    {
+                        mappingParents = false;
+                    }
+                }
                 mdxScriptMetadata.Name = mdxScript.Name;
                 mdxScriptMetadata.DefaultScript = mdxScript.DefaultScript;
             }
@@ -314,9 +331,21 @@ namespace SSASLoader.Worker
             {
                 // The related objects are mapped through the full configured maps. If one throws,
                 // the ones after it in this block stay unset.
-                perspectiveActionMetadata.Parent = Mapper.Map<Perspective, PerspectiveMetadata>(perspectiveAction.Parent);
-                perspectiveActionMetadata.ParentDatabase = Mapper.Map<Database, DatabaseMetadata>(perspectiveAction.ParentDatabase);
-                perspectiveActionMetadata.ParentCube = Mapper.Map<Cube, CubeMetadata>(perspectiveAction.ParentCube);
+                // Owners are mapped only by the outermost converter call; nested calls leave them unset.
+                if (!mappingParents)
+                {
+                    mappingParents = true;
+                    try
+                    {
+                        perspectiveActionMetadata.Parent = Mapper.Map<Perspective, PerspectiveMetadata>(perspectiveAction.Parent);
+                        perspectiveActionMetadata.ParentDatabase = Mapper.Map<Database, DatabaseMetadata>(perspectiveAction.ParentDatabase);
+                        perspectiveActionMetadata.ParentCube = Mapper.Map<Cube, CubeMetadata>(perspectiveAction.ParentCube);
+                    }
+                    finally
+                    {
+                        mappingParents = false;
+                    }
+                }
                 perspectiveActionMetadata.Action = Mapper.Map<Microsoft.AnalysisServices.Action, ActionMetadata>(perspectiveAction.Action);
             }
             catch (Exception ex)
