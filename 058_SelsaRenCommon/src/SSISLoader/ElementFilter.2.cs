@@ -22,7 +22,7 @@ namespace SelsaRen.Common.SsisLoader
         private string elementTypeName;
         private string name;
 
-        private readonly int elementTypeNameHash;
+        private int elementTypeNameHash;
         private readonly Dictionary<string, PropertyFilter> propertyFilters = new Dictionary<string, PropertyFilter>();
 
         private FilterValueType? filterValueCache;
@@ -38,7 +38,7 @@ namespace SelsaRen.Common.SsisLoader
         {
             elementTypeName = elementClassName;
             name = elementClassName;
-            // The hash is computed once here, so a null type name throws at construction time.
+            // The hash is computed here and again in ReadXml, so a null type name throws at construction time.
             // ElementTypeName is set only here and in ReadXml.
             elementTypeNameHash = elementClassName.GetHashCode();
         }
@@ -439,6 +439,7 @@ namespace SelsaRen.Common.SsisLoader
             // Load attributes
             name = reader.Name;
             elementTypeName = reader.GetAttribute("type");
+            elementTypeNameHash = elementTypeName.GetHashCode();
             Boolean noCache = Convert.ToBoolean(reader.GetAttribute("nocache"));
             // The stored value is applied first. When nocache is true it is discarded, so the
             // getter recomputes it from the children.
@@ -508,7 +509,7 @@ namespace SelsaRen.Common.SsisLoader
         private string propertyName;
         private string name;
 
-        private readonly int propertyNameHash;
+        private int propertyNameHash;
         private FilterValueType filterValue = FilterValueType.Load;
         internal ElementFilter parentFilter;
 
@@ -568,7 +569,7 @@ namespace SelsaRen.Common.SsisLoader
         /// </returns>
         public override int GetHashCode()
         {
-            // The name hash is cached in the constructor. The value part changes with FilterValue,
+            // The name hash is cached in the constructor and in ReadXml. The value part changes with FilterValue,
             // so the hash is not stable while the filter is being edited.
             return propertyNameHash ^ FilterValue.GetHashCode();
         }
@@ -697,6 +698,7 @@ namespace SelsaRen.Common.SsisLoader
 
             // Load attributes            
             propertyName = reader.Name;
+            propertyNameHash = propertyName.GetHashCode();
             name = reader.GetAttribute("name");
             filterValue = (FilterValueType)int.Parse(reader.GetAttribute("value"));
         }
