@@ -15,11 +15,6 @@ namespace SelsaRen.Common.SsisLoader
     {
         #region Fields
 
-        /// <summary>
-        /// The hash of the type name is stored at construction. ReadXml replaces ElementTypeName
-        /// but not this hash, so the hash always comes from the constructor argument.
-        /// </summary>
-        private readonly int elementTypeNameHash;
         private readonly Dictionary<string, PropertyFilter> propertyFilters = new Dictionary<string, PropertyFilter>();
         /// <summary>
         /// Holds the combined filter value of all property filters, or null when it must be
@@ -35,7 +30,6 @@ namespace SelsaRen.Common.SsisLoader
         {
             this.ElementTypeName = elementClassName;
             this.Name = elementClassName;
-            this.elementTypeNameHash = elementClassName.GetHashCode();
         }
         #endregion
 
@@ -312,7 +306,7 @@ namespace SelsaRen.Common.SsisLoader
         /// </summary>
         public override int GetHashCode()
         {
-            int hashCode = this.elementTypeNameHash;
+            int hashCode = this.ElementTypeName.GetHashCode();
 
             // XOR makes the hash independent of the order of the filters. It matches Equals, which
             // ignores Name.
