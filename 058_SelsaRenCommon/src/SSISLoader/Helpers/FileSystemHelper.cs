@@ -126,8 +126,14 @@ namespace SelsaRen.Common.SsisLoader.Helpers
                     {
                         throw new InvalidDataException(String.Format("Archive entry '{0}' lies outside the extraction folder.", entry.FullName));
                     }
-                    // Directory-only entries and entries in folders not yet created are not
-                    // handled here.
+                    // Directory-only entries only create their folder; parent folders are
+                    // created before a file is extracted.
+                    if (String.IsNullOrEmpty(entry.Name))
+                    {
+                        Directory.CreateDirectory(newFileName);
+                        continue;
+                    }
+                    Directory.CreateDirectory(Path.GetDirectoryName(newFileName));
                     entry.ExtractToFile(newFileName, true);
                 }
             }
