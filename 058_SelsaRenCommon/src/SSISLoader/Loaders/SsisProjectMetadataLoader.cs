@@ -77,8 +77,8 @@ namespace SelsaRen.Common.SsisLoader.Loaders
 
             if (asynchronous)
             {
-                // Runs on a pool thread; exceptions from reading stay inside the task and the
-                // completion event is then not raised.
+                // Runs on a pool thread; exceptions from reading stay inside the task, and the
+                // completion event is still raised.
                 Task.Factory.StartNew(DoProjectMetadataReload);
             }
             else
@@ -91,17 +91,23 @@ namespace SelsaRen.Common.SsisLoader.Loaders
         {
             // Volatile flag lets other threads poll progress while the loop runs.
             m_isLoadingInProgress = true;
-            // The list is never cleared, so each reload appends another copy of every project.
-            foreach (var filePath in Connection.FileNames)
+            try
             {
-                // A file that deserializes to another type adds a null entry.
-                ProjectMetadataList.Add(ReadProject(filePath));
+                // The list is never cleared, so each reload appends another copy of every project.
+                foreach (var filePath in Connection.FileNames)
+                {
+                    // A file that deserializes to another type adds a null entry.
+                    ProjectMetadataList.Add(ReadProject(filePath));
+                }
             }
-            m_isLoadingInProgress = false;
-            // Raised on the loading thread, which is a pool thread in asynchronous mode.
-            if (m_loadingCompleted != null)
+            finally
             {
-                m_loadingCompleted(this, new LoadingEventArgs());
+                m_isLoadingInProgress = false;
+                // Raised on the loading thread, which is a pool thread in asynchronous mode.
+                if (m_loadingCompleted != null)
+                {
+                    m_loadingCompleted(this, new LoadingEventArgs());
+                }
             }
         }
 
