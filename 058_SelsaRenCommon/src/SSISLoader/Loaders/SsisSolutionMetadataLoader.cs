@@ -139,7 +139,8 @@ namespace SelsaRen.Common.SsisLoader.Loaders
         private void DoSolutionMetadataReload()
         {
             m_isLoadingInProgress = true;
-            // Results are appended without clearing, so repeated reloads duplicate entries.
+            // Previous results are cleared so each reload starts from an empty list.
+            SolutionMetadataList.Clear();
             foreach (var solutionFileName in m_connection.FileNames)
             {
                 SolutionMetadataList.Add(ReadSolution(solutionFileName));
