@@ -261,7 +261,15 @@ namespace SelsaRen.Common.SsisLoader
             // without reading their value.
             if (info.CanRead && (info.GetIndexParameters().Length == 0) && (Type.GetTypeCode(info.PropertyType) == TypeCode.Object))
             {
-                object value = info.GetValue(obj, null);
+                object value;
+                try
+                {
+                    value = info.GetValue(obj, null);
+                }
+                catch (TargetInvocationException)
+                {
+                    return null;
+                }
                 if (value != null)
                 {
                     Type type = SsisElementLoadingEngine.FindCollectionType(value, Version);
