@@ -323,7 +323,16 @@ namespace SelsaRen.Common.SsisLoader
                 && info.GetIndexParameters().Length == 0
                 && Type.GetTypeCode(info.PropertyType) == TypeCode.Object)
             {
-                var valueObject = info.GetValue(obj, null);
+                object valueObject;
+                try
+                {
+                    valueObject = info.GetValue(obj, null);
+                }
+                catch (TargetInvocationException)
+                {
+                    return null;
+                }
+
                 if (valueObject != null)
                 {
                     var type = SsisElementLoadingEngine.FindCollectionType(valueObject, Version);
