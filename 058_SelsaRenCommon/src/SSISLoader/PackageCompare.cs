@@ -262,9 +262,9 @@ namespace SelsaRen.Common.SsisLoader
 			{
 				SetProgressTo(0);
 				SetProgressText(Properties.Resources.RELOADINGPACKAGE);
-				// Connection is dereferenced here, before the null check below. The null check
-				// only decides between loading and the INVALIDCONNECTION exception.
-				Connection.SsisEngine.LoadingEngine.IsProcessSystemVariables = isProcessSystemVariables;
+				// Without a Connection, the null check below raises the INVALIDCONNECTION exception.
+				if (Connection != null)
+					Connection.SsisEngine.LoadingEngine.IsProcessSystemVariables = isProcessSystemVariables;
 				// A running background load is stopped first because the list it iterates is
 				// cleared on the next line.
 				if (backgroundLoading && IsBackgroundLoadingRunning)
@@ -316,7 +316,7 @@ namespace SelsaRen.Common.SsisLoader
                                 
 								// Only catalog connections carry project parameters, and they are
 								// merged into each loaded package version.
-								if(Connection as SsisDbCatalogConnection != null)
+								if(Connection as SsisDbCatalogConnection != null && version != null)
 									CreateProjectLevelParameters((Connection as SsisDbCatalogConnection).ProjectParameters,item.PackageVersion, item.PackageVersion.Version);
 
 								// A null version means the package could not be opened, and it is
@@ -356,7 +356,7 @@ namespace SelsaRen.Common.SsisLoader
 			{
 				// An empty DataSource is filled from the connection so the log shows where the
 				// failure came from.
-				if (exception.DataSource.Length == 0)
+				if (exception.DataSource.Length == 0 && Connection != null)
 					exception.DataSource = Connection.GetDataSource();
 				if (WriteToLog(exception))
 				{
@@ -714,7 +714,17 @@ namespace SelsaRen.Common.SsisLoader
 				foreach (PackagesListItem item in BackgroundLoadingPackagesList)
 				{
 					if (cancelStateProvider != null && cancelStateProvider.GetLoadingState())
+					{
+						lock (commonTaskQueue)
+						{
+							commonTaskQueue.Clear();
+						}
+						lock (backgroundLoadingRunningLock)
+						{
+							backgroundLoadingRunning = false;
+						}
 						throw new Exception("Canceled");
+					}
 					AddToBackgroundLoadingQueue(item);
 				}
 				// The end marker must come after all items so that completion fires only once the
