@@ -71,7 +71,10 @@ namespace SelsaRen.Common.SsisLoader
                 // goes through Add, which moves the filter to the new parent.
                 if (value == null)
                 {
-                    this.parentFilter.Remove(this);
+                    if (this.parentFilter != null)
+                    {
+                        this.parentFilter.Remove(this);
+                    }
                     return;
                 }
 
