@@ -137,6 +137,12 @@ namespace SelsaRen.Common.SsisLoader
 
             // Order matters: elements must exist before bounds are computed, the bitmap is sized
             // from those bounds, and only then can elements be drawn onto it.
+            m_containers.Clear();
+            m_tasks.Clear();
+            m_pConstraints.Clear();
+            m_annotations.Clear();
+            m_boundX = 0;
+            m_boundY = 0;
             CreateElements();
             UpdateElementProperties();
             DrawImage();
@@ -832,7 +838,7 @@ namespace SelsaRen.Common.SsisLoader
         {
             Logger.Info("Start drawing image");
 
-            // Bounds grow by the margin on each call, since m_boundX and m_boundY are never reset.
+            // Bounds grow by the margin here; m_boundX and m_boundY are reset at the start of each DrawDiagram call.
             m_boundX += m_margin;
             m_boundY += m_margin;
 
