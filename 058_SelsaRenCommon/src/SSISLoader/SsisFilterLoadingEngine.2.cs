@@ -41,7 +41,7 @@ namespace SelsaRen.Common.SsisLoader
 
 		#region Main methods
 		/// <summary>
-		/// This one static field holds the cache for GetFilter and for every LoadFilter call,
+		/// This one static field holds the cache for GetFilter,
 		/// across all versions.
 		/// </summary>
 		private static ElementFilter filter;
@@ -120,9 +120,8 @@ namespace SelsaRen.Common.SsisLoader
 					}
 				}
 
-				// Because LoadFilter fills the same static field, after the first version loads,
-				// the remaining versions receive clones of that first filter instead of building
-				// their own.
+				// Each version builds its own filter from its package type, so the versions can
+				// be compared against each other.
 				filter = MergeFilters(filter2005, filter2008, filter2012, filter2014, filter2016, filter2017, filter2019);
 			}
 			if (filter == null)
@@ -143,19 +142,15 @@ namespace SelsaRen.Common.SsisLoader
 
 		private ElementFilter LoadFilter()
 		{
-			// The type is reflected only while the shared cache is empty and a package type
-			// exists; otherwise the cached filter is returned.
-			if (filter == null && PackageType != null)
-			{
-				ElementFilter elementFilter = new ElementFilter(PackageType.Name);
-				LoadElementFilter(elementFilter, PackageType);
-				filter = elementFilter;
-			}
-			if (filter == null)
+			// The type is reflected on every call when a package type exists; otherwise null is
+			// returned.
+			if (PackageType == null)
 			{
 				return null;
 			}
-			return filter.Clone();
+			ElementFilter elementFilter = new ElementFilter(PackageType.Name);
+			LoadElementFilter(elementFilter, PackageType);
+			return elementFilter;
 		}
 		#endregion
 
