@@ -102,8 +102,7 @@ namespace SelsaRen.Common.SsisLoader
 					}
 				}
 
-				// This overwrites the static field that LoadFilter also writes, so the field ends
-				// up holding the merged result.
+				// The static field holds the merged result.
 				filter = MergeFilters(filter2005, filter2008, filter2012, filter2014, filter2016, filter2017, filter2019);
 			}
 
@@ -166,16 +165,15 @@ namespace SelsaRen.Common.SsisLoader
 		/// <returns>Element filter for the type loaded</returns>
 		private ElementFilter LoadFilter()
 		{
-			// The result is cached in the shared static field. Once any engine has loaded a
-			// filter, later engines return a clone of that cached filter instead of reading their
-			// own PackageType.
-			if (filter == null && PackageType != null)
+			// Each engine builds its filter from its own PackageType, so every version is read
+			// separately.
+			if (PackageType != null)
 			{
 				var elementFilter = new ElementFilter(PackageType.Name);
 				LoadElementFilter(elementFilter, PackageType);
-				filter = elementFilter;
+				return elementFilter;
 			}
-			return filter?.Clone();
+			return null;
 		}
 
 		private static ElementFilter MergeFilters(ElementFilter filter2005,
