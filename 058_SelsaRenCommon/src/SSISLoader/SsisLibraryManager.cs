@@ -2829,10 +2829,9 @@ namespace SelsaRen.Common.SsisLoader
 				{
 					if (propertyInfo.Name == emumName)
 					{
-						// Returns the member name of the property's enum type that has the
-						// underlying value 1, regardless of enumValue. If no member has value 1,
-						// the result is null.
-						return Enum.GetName(propertyInfo.PropertyType, 1);
+						// Returns the member name of the property's enum type that matches
+						// enumValue, given either as a number or as a name.
+						return Enum.Parse(propertyInfo.PropertyType, enumValue).ToString();
 					}
 				}
 			}
