@@ -24,9 +24,9 @@ namespace SelsaRen.Common.SsisLoader
 
             var slm = SsisLibraryManager.GetInstance(version);
 
-            // From 2012 on the pipeline uses the 100-suffixed interfaces and earlier versions use
+            // From 2008 on the pipeline uses the 100-suffixed interfaces and earlier versions use
             // the 90-suffixed ones. Only one path collection type is registered per version.
-            if (version >= SsisVersion.MsSql2012)
+            if (version >= SsisVersion.MsSql2008)
             {
                 result.Add(new KeyValuePair<Type, string[]>(slm.IDtsPathCollection100Type, new string[] { "StartPoint", "EndPoint" }));
             }
@@ -61,7 +61,7 @@ namespace SelsaRen.Common.SsisLoader
 
             result.Add(new KeyValuePair<Type, Type>(slm.ForEachItemsType, slm.ForEachItemType));
 
-            if (version >= SsisVersion.MsSql2012)
+            if (version >= SsisVersion.MsSql2008)
             {
                 result.AddRange(new[]
                 {
@@ -96,8 +96,8 @@ namespace SelsaRen.Common.SsisLoader
                 });
             }
 
-            // Parameter assignment collections are registered only for 2014 and later versions.
-            if (version >= SsisVersion.MsSql2014)
+            // Parameter assignment collections are registered only for 2012 and later versions.
+            if (version >= SsisVersion.MsSql2012)
             {
                 result.Add(new KeyValuePair<Type, Type>(slm.IDtsParameterAssignments, slm.IDtsParameterAssignment));
             }
@@ -123,7 +123,7 @@ namespace SelsaRen.Common.SsisLoader
 
         /// <summary>
         /// Interfaces the loader treats as elements in their own right. The cache connection
-        /// manager interfaces are registered only for 2012 and later versions.
+        /// manager interfaces are registered only for 2008 and later versions.
         /// </summary>
         public static Type[] GetInterfaces(SsisVersion version)
         {
@@ -134,7 +134,7 @@ namespace SelsaRen.Common.SsisLoader
             result.Add(slm.MainPipeType);
             result.Add(slm.ExecutePackageTaskType);
 
-            if (version >= SsisVersion.MsSql2012)
+            if (version >= SsisVersion.MsSql2008)
             {
                 result.Add(slm.IDtsConnectionManagerFlatFile100Type);
                 result.Add(slm.IDTSConnectionManagerFlatFileColumn100Type);
@@ -199,7 +199,7 @@ namespace SelsaRen.Common.SsisLoader
 
             // The data profiling and cache loaders are added only in the 100 branch. The 90 branch
             // adds just the pipeline loaders.
-            if (version >= SsisVersion.MsSql2012)
+            if (version >= SsisVersion.MsSql2008)
             {
                 result.Add(new DtsInput100Loader(version));
                 result.Add(new DtsOutput100Loader(version));
