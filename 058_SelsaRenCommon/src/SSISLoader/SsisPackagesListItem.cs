@@ -171,7 +171,7 @@ namespace SelsaRen.Common.SsisLoader
             // is swapped for this item's VersionGUID. For example, a 38-character value found at
             // offset 500 plus the tag length is removed and the list's value is inserted there. A
             // null VersionGUID inserts nothing and leaves the property empty.
-            return source.Remove(startPosition, endPosition - startPosition).Insert(startPosition, VersionGUID); 
+            return source.Remove(startPosition, endPosition - startPosition).Insert(startPosition, VersionGUID ?? string.Empty); 
         }
 
         /// <summary>
