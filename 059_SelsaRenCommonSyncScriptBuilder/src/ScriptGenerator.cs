@@ -58,7 +58,7 @@ namespace SelsaRen.Common.SyncScriptBuilder
                 var parser = SqlHandlersFactory.CreateTSqlParser(options.RequiredSqlVersion);
 
                 var res = new List<ParseResult>();
-                var anyNameDependencies = new Dictionary<IObjectName, ParseResult>();
+                var anyNameDependencies = new List<KeyValuePair<IObjectName, ParseResult>>();
                 // parse source scripts
                 foreach (var scriptSource in collection.Sources)
                 {
@@ -69,13 +69,12 @@ namespace SelsaRen.Common.SyncScriptBuilder
                     // find resuls that has AnyName dependency
                     foreach (var resultWithAnyName in scriptResults)
                     {
-                        // Every AnyName dependency is keyed by its name object in one shared
-                        // dictionary. A repeated equal name, whether in the same or another
-                        // result, makes Add throw.
+                        // Every AnyName dependency is listed with its result, so an equal name
+                        // from another result is kept as well.
                         foreach (var anyNameExpr in resultWithAnyName.Dependencies
                             .Where(d => IsAnyName(d.Name)).Select(d => d.Name))
                         {
-                            anyNameDependencies.Add(anyNameExpr, resultWithAnyName);
+                            anyNameDependencies.Add(new KeyValuePair<IObjectName, ParseResult>(anyNameExpr, resultWithAnyName));
                         }
                     }
 
@@ -324,7 +323,7 @@ namespace SelsaRen.Common.SyncScriptBuilder
             return name is AnyFullTextIndexName;
         }
 
-        private List<ParseResult> ResolveAnyNameDependencies(List<ParseResult> parseResults, Dictionary<IObjectName, ParseResult> anyNameDict)
+        private List<ParseResult> ResolveAnyNameDependencies(List<ParseResult> parseResults, List<KeyValuePair<IObjectName, ParseResult>> anyNameDict)
         {
             foreach (var kvp in anyNameDict)
             {
