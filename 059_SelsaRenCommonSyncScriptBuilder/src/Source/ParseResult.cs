@@ -125,8 +125,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Source
             if (other == null)
                 return false;
 
-            // ConvertToAlter is left out here but used by GetHashCode, so equal results may hash
-            // differently.
+            // ConvertToAlter is left out here and in GetHashCode.
             return StatementType == other.StatementType && MainExpression.Equals(other.MainExpression);
         }
 
@@ -134,7 +133,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Source
         {
             unchecked
             {
-                return ((StatementType.GetHashCode() * 121)^(MainExpression != null ? MainExpression.GetHashCode() : 0))*321^ConvertToAlter.GetHashCode();
+                return ((StatementType.GetHashCode() * 121)^(MainExpression != null ? MainExpression.GetHashCode() : 0))*321;
             }
         }
 
@@ -248,7 +247,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Source
 
             if (FirstExpression is EmptyExpression)
             {
-                SecondExpression.EvalAdditionalDependencies(resolver, sqlGenerator, StatementType.Alter, null);
+                SecondExpression.EvalAdditionalDependencies(resolver, sqlGenerator, StatementType.Create, null);
                 return;
             }
 
