@@ -45,9 +45,9 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 
 			//mandatory identity parameter/alter statement
 		    alterStatement.Identity = identity ?? newStatement.Identity;
-		    // A null secret means the secret is left out of the statement because it did not
-		    // change.
-		    alterStatement.Secret = secret;
+		    // The current secret is always included, since leaving it out clears the stored
+		    // secret.
+		    alterStatement.Secret = secret ?? newStatement.Secret;
 
 			return new[] { alterStatement };
 	    }
