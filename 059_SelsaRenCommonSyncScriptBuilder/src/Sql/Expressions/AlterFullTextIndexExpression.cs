@@ -59,9 +59,10 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			if (oldAlterColumnAlterAction != null)
 			{
 				AlterColumnAlterFullTextIndexAction newAlterColumnAlterAction = (AlterColumnAlterFullTextIndexAction)m_statement.Action;
-				// Only the statistical semantics setting is compared; when it matches nothing is
-				// emitted.
-				if (oldAlterColumnAlterAction.Column.StatisticalSemantics == newAlterColumnAlterAction.Column.StatisticalSemantics)
+				// The column name and the statistical semantics setting are compared; when both match
+				// nothing is emitted.
+				if (string.Equals(oldAlterColumnAlterAction.Column.Name.Value, newAlterColumnAlterAction.Column.Name.Value, System.StringComparison.OrdinalIgnoreCase)
+					&& oldAlterColumnAlterAction.Column.StatisticalSemantics == newAlterColumnAlterAction.Column.StatisticalSemantics)
 				{
 					return null;
 				}
