@@ -727,10 +727,10 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
             if (!hasPartion)
             {
                 // When DATA_COMPRESSION changed but the partition did not, the new partition is
-                // still written so the compression applies to the same partitions as before. This
-                // reads newRebuild.Partition, which must be non-null whenever such an option
-                // changes.
-                if (result.IndexOptions.Any(o => o.OptionKind == IndexOptionKind.DataCompression))
+                // still written so the compression applies to the same partitions as before. When
+                // the new statement has no partition, none is written.
+                if (newRebuild.Partition != null &&
+                    result.IndexOptions.Any(o => o.OptionKind == IndexOptionKind.DataCompression))
                 {
                     result.Partition = new PartitionSpecifier
                     {
@@ -863,8 +863,9 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
                 var maxDur1 = (LowPriorityLockWaitMaxDurationOption)option1;
                 var maxDur2 = (LowPriorityLockWaitMaxDurationOption)option2;
 
-                if (maxDur1.MaxDuration != maxDur2.MaxDuration)
-                    return maxDur1.Unit == maxDur2.Unit;
+                if (maxDur1.MaxDuration.Value != maxDur2.MaxDuration.Value)
+                    return false;
+                return maxDur1.Unit == maxDur2.Unit;
             }
 
             return true;
