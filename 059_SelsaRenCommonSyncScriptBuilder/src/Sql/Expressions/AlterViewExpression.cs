@@ -49,6 +49,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			// ViewOptions has no setter, so the options are copied into the new statement's list
 			// rather than assigned.
 			AddToList(alterStatement.ViewOptions, statement.ViewOptions.ToArray());
+			AddToList(alterStatement.Columns, statement.Columns.ToArray());
 			return alterStatement;
 		}
 		#endregion
