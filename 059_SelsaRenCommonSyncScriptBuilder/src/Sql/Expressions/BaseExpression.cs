@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 using SelsaRen.Common.SyncScriptBuilder.Exceptions;
 using SelsaRen.Common.SyncScriptBuilder.Properties;
@@ -230,11 +231,13 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
             {
                 if(StringsEqual(oldExpression.OriginalScript, OriginalScript))
                     return null;
-                int i = OriginalScript.IndexOf("CREATE ", StringComparison.InvariantCultureIgnoreCase);
-                // Rewrites only the first "CREATE " (any case) into "ALTER ", keeping everything
-                // before it, such as leading comments, verbatim. 7 is the length of "CREATE ". If
-                // the script has no "CREATE ", IndexOf returns -1 and Substring(0, -1) throws.
-                var str = string.Format("{0}ALTER {1}", OriginalScript.Substring(0, i), OriginalScript.Substring(i + 7));
+                var createMatch = Regex.Match(OriginalScript, @"CREATE\s", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+                int i = createMatch.Success ? createMatch.Index : -1;
+                // Rewrites only the first "CREATE" (any case) followed by whitespace into "ALTER",
+                // keeping that whitespace and everything before it, such as leading comments,
+                // verbatim. 6 is the length of "CREATE". If the script has no such "CREATE", i is
+                // -1 and Substring(0, -1) throws.
+                var str = string.Format("{0}ALTER{1}", OriginalScript.Substring(0, i), OriginalScript.Substring(i + 6));
                 return new TSqlFragment[] { new TSqlStatementSnippet() { Script = str } };
             }
             var result = CreateAlterStatements(sqlGenerator, oldExpression, options);
