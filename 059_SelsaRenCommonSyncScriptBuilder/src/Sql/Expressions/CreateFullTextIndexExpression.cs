@@ -403,7 +403,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
             }
 
             /// <summary>
-            /// A removed option is reset explicitly: change tracking is set OFF, and property or
+            /// A removed option is reset explicitly: change tracking is set AUTO, and property or
             /// stop lists are set OFF, rather than left at their previous values.
             /// </summary>
             public void AddDropValues(FullTextIndexOption oldValue)
@@ -411,7 +411,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
                 switch (oldValue.OptionKind)
                 {
                     case FullTextIndexOptionKind.ChangeTracking:
-                        var statementChange = CreateAlterChangeTrackingStatement(m_name, ChangeTrackingOption.Off);
+                        var statementChange = CreateAlterChangeTrackingStatement(m_name, ChangeTrackingOption.Auto);
                         Statements.Add(statementChange);
                         break;
                     case FullTextIndexOptionKind.SearchPropertyList:
