@@ -53,14 +53,16 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
                 case StatementType.Alter:
                     {
                         // An alter with no old expression is treated as a create, so the columns
-                        // must exist first. When an old index is present, no column dependencies
-                        // are added.
+                        // must exist first. When an old index is present, column dependencies are
+                        // added only if the index is dropped and recreated.
                         if (oldExpression == null)
                         {
                             AddColumnsDependencies(resolver, StatementType.Create);
                             break;
                         }
 
+                        if (!CanBeUsedAsPair(sqlGenerator, oldExpression))
+                            AddColumnsDependencies(resolver, StatementType.Create);
                         break;
                     }
                 case StatementType.Drop:
