@@ -138,11 +138,11 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 		    var start = m_statement.SequenceOptions.FirstOrDefault(o => o.OptionKind == SequenceOptionKind.Start);
 		    if (start == null)
 		    {
-			    AddToList(alterStatement.SequenceOptions, m_statement.SequenceOptions);
+			    AddToList(alterStatement.SequenceOptions, m_statement.SequenceOptions.Where(o => o.OptionKind != SequenceOptionKind.As).ToList());
 		    }
 		    else
 		    {
-			    IList<SequenceOption> otherOptions = m_statement.SequenceOptions.Where(o => o.OptionKind != SequenceOptionKind.Start).ToList();
+			    IList<SequenceOption> otherOptions = m_statement.SequenceOptions.Where(o => o.OptionKind != SequenceOptionKind.Start && o.OptionKind != SequenceOptionKind.As).ToList();
 			    AddToList(alterStatement.SequenceOptions, otherOptions);
 				AddRestartOption(alterStatement, start);
 			}
