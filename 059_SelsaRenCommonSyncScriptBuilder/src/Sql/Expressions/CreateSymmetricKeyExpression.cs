@@ -24,7 +24,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
             List<TSqlFragment> statements = new List<TSqlFragment>();
             // The key already exists at this point, so only its encryption mechanisms are re-added
             // and the algorithm and other key options are not restated.
-            if (m_statement.KeyOptions.Count > 0)
+            if (m_statement.EncryptingMechanisms.Count > 0)
             {
                 AlterSymmetricKeyStatement alterStatement = new AlterSymmetricKeyStatement { Name = m_statement.Name, IsAdd = true };
                 AddToList(alterStatement.EncryptingMechanisms, m_statement.EncryptingMechanisms);
