@@ -569,7 +569,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 					string oldName = oldColumns[i].ColumnIdentifier.Value;
 					string newName = newColumns[i].ColumnIdentifier.Value;
 
-					if (!oldName.Equals(newName, StringComparison.CurrentCultureIgnoreCase))
+					if (!oldName.Equals(newName, StringComparison.Ordinal))
 					{
 						if (CanBeRenamed(sqlGenerator, oldColumns[i], newColumns[i]))
 						{
@@ -581,7 +581,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			}
 
 			// ToDictionary throws on duplicate column names. Lookups here are case-sensitive,
-			// unlike the rename check above.
+			// like the rename check above.
 			var oldDifferCols = oldColumns.ToDictionary(c => c.ColumnIdentifier.Value, v => v);
 			var newDifferCols = newColumns.ToDictionary(c => c.ColumnIdentifier.Value, v => v);
 
@@ -1043,13 +1043,13 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 
 			SchemaObjectName name = dataType.Name;
 
-			// Only an unqualified, exactly lower-case 'timestamp' is recognised.
+			// Only an unqualified 'timestamp', in any letter case, is recognised.
 			return
 				name.ServerIdentifier == null &&
 				name.DatabaseIdentifier == null &&
 				name.SchemaIdentifier == null &&
 				name.BaseIdentifier != null &&
-				name.BaseIdentifier.Value.Equals("timestamp");
+				name.BaseIdentifier.Value.Equals("timestamp", StringComparison.OrdinalIgnoreCase);
 		}
 
 		private static T SelectConstraintType<T>(IList<ConstraintDefinition> constraints) where T : ConstraintDefinition
@@ -1279,7 +1279,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			var addStatements = new List<TSqlStatement>();
 
 			bool ignoreRowGuidCol = false;
-			if (CanAlterColumn(oldColumn, true) && CanAlterColumn(oldColumn, true) && oldColumn.IsRowGuidCol != newColumn.IsRowGuidCol)
+			if (CanAlterColumn(oldColumn, true) && !IsTimeStamp(newColumn.DataType) && newColumn.ComputedColumnExpression == null && oldColumn.IsRowGuidCol != newColumn.IsRowGuidCol)
 			{
 				if (newColumn.IsRowGuidCol)
 				{
@@ -1300,7 +1300,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 			SparseColumnOption? oldSparse = GetSparse(oldColumn);
 			SparseColumnOption? newSparse = GetSparse(newColumn);
 
-			if (oldSparse != newSparse && CanAlterColumn(oldColumn, ignoreRowGuidCol, false) && CanAlterColumn(oldColumn, ignoreRowGuidCol, false))
+			if (oldSparse != newSparse && CanAlterColumn(oldColumn, ignoreRowGuidCol, false) && !IsTimeStamp(newColumn.DataType) && newColumn.ComputedColumnExpression == null)
 			{
 				if (newSparse != null && newSparse.Value == SparseColumnOption.Sparse)
 				{
@@ -1314,7 +1314,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 				}
 			}
 
-			if (oldColumn.IsPersisted != newColumn.IsPersisted && CanAlterColumn(oldColumn, ignoreRowGuidCol, true) && CanAlterColumn(oldColumn, ignoreRowGuidCol, true))
+			if (oldColumn.IsPersisted != newColumn.IsPersisted && CanAlterColumn(oldColumn, ignoreRowGuidCol, true) && !IsTimeStamp(newColumn.DataType))
 			{
 				if (newColumn.IsPersisted)
 				{
@@ -1348,7 +1348,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
 
 			// The plain ALTER COLUMN is only emitted when the data type, collation or explicit
 			// nullability differs.
-			if (!ValuesEqualPartial(sqlGenerator, oldColumn, newColumn) && CanAlterColumn(oldColumn, ignoreRowGuidCol, false) && CanAlterColumn(oldColumn, ignoreRowGuidCol, false))
+			if (!ValuesEqualPartial(sqlGenerator, oldColumn, newColumn) && CanAlterColumn(oldColumn, ignoreRowGuidCol, false) && !IsTimeStamp(newColumn.DataType) && newColumn.ComputedColumnExpression == null)
 			{
 				AlterTableAlterColumnStatement alter = BuildAlterColumnStatement(schemaObjectName, oldColumn, newColumn);
 				dropStatements.Add(alter);
