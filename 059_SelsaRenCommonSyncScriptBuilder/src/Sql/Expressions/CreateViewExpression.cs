@@ -58,7 +58,8 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
         {
             if (!ValuesEqual(sqlGenerator, statement1.ViewOptions, statement2.ViewOptions))
                 return false;
-            if (!ValuesEqual(sqlGenerator, statement1.Columns, statement2.Columns))
+            if (!statement1.Columns.Select(c => BuildSqlFragmentString(sqlGenerator, c))
+                    .SequenceEqual(statement2.Columns.Select(c => BuildSqlFragmentString(sqlGenerator, c))))
                 return false;
 
             if (!ValuesEqual(sqlGenerator, statement1.SelectStatement, statement2.SelectStatement))
