@@ -137,12 +137,12 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
                                 return;
                             }
 
-                            // When the diff holds the value entry, only the new object is added as
-                            // a dependency. Otherwise the old object is added for the drop and the
+                            // When the diff holds only the value entry, only the new object is added
+                            // as a dependency. Otherwise the old object is added for the drop and the
                             // new one for the create.
                             if (OnlyValueChanged(diff))
                             {
-                                newObjectParams = diff;
+                                newObjectParams = GetParameters(sqlGenerator, procReference.Parameters);
                             }
                             else
                             {
@@ -465,7 +465,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions
         /// </returns>
         private static bool OnlyValueChanged(List<KeyValuePair<string, string>> diff)
         {
-            var valueChanged = diff.Any(e => e.Key.Equals(PARAM_VALUE));
+            var valueChanged = diff.Count > 0 && diff.All(e => e.Key.Equals(PARAM_VALUE));
 
             return valueChanged;
         }
