@@ -100,9 +100,8 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions.ValuesHandlers
             // changes to the same lists.
             ProcessDefaultConstraintChange(m_sqlGenerator, oldValue, newValue);
 
-            // Dropped constraints alone do not flag a change here; only additions, a column delta
-            // or a default change do.
-            return m_evaluatedColumnValue != null || m_constraintsToAdd.Count > 0 ||
+            // Constraint additions or drops, a column delta or a default change flag a change here.
+            return m_evaluatedColumnValue != null || m_constraintsToAdd.Count > 0 || m_constraintsToDrop.Count > 0 ||
                    !BaseExpression.ValuesEqual(m_sqlGenerator, oldValue.DefaultConstraint, newValue.DefaultConstraint);
         }
 
@@ -160,7 +159,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.Expressions.ValuesHandlers
             {
                 // The identity options are copied into a new object instead of being shared with
                 // the new column.
-                result.IdentityOptions = new IdentityOptions
+                result.IdentityOptions = newColumn.IdentityOptions == null ? null : new IdentityOptions
                 {
                     IdentityIncrement = newColumn.IdentityOptions.IdentityIncrement,
                     IdentitySeed = newColumn.IdentityOptions.IdentitySeed,
