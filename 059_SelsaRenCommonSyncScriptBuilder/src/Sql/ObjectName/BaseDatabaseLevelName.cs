@@ -31,11 +31,10 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.ObjectName
 
         public override int GetHashCode()
         {
-            // Both enum hashes feed into the result. Because Equals accepts overlapping rather
-            // than identical flags, equal objects with different flags can still hash differently.
-            var hashOfType = ((long)ObjectType).GetHashCode();
+            // Equals accepts overlapping rather than identical flags, so the object type is left
+            // out and equal objects hash alike.
             var hashOfStatementType = ((long)StatementType).GetHashCode();
-            return hashOfType * 397 ^ hashOfStatementType * 297 ^ FullName.ToLower().GetHashCode();
+            return hashOfStatementType * 297 ^ System.StringComparer.InvariantCultureIgnoreCase.GetHashCode(GetFullNameWithoutType());
         }
     }
 }
