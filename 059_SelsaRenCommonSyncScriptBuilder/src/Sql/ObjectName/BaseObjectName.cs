@@ -68,7 +68,7 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.ObjectName
 
         public override int GetHashCode()
         {
-            return ObjectType.GetHashCode() * 397 ^ FullName.ToLower().GetHashCode();
+            return StatementType.GetHashCode() * 397 ^ StringComparer.InvariantCultureIgnoreCase.GetHashCode(GetFullNameWithoutType());
         }
 
         protected static string GetNamePart(ObjectType objectType)
