@@ -111,6 +111,7 @@ namespace SelsaRen.Updater
 
         public void CancelDownload()
         {
+            m_downloadCancelled = true;
             m_downloader.CancelDownload();
         }
 
