@@ -22,6 +22,7 @@ namespace SelsaRen.Common.Settings
         public ServerInfo2(ServerInfo2 another)
             : this((ServerInfo)another)
         {
+            Local = another.Local;
             Timeout = another.Timeout;
             ExecuptionTimeout = another.ExecuptionTimeout;
             EncryptConnection = another.EncryptConnection;
@@ -141,12 +142,11 @@ namespace SelsaRen.Common.Settings
         }
 
         /// <summary>
-        /// Hashes the display text, so two equal entries with different DisplayName values can hash
-        /// differently.
+        /// Hashes the ServerName ignoring case, so equal entries always hash the same.
         /// </summary>
         public override int GetHashCode()
         {
-            return ToString().GetHashCode();
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(ServerName);
         }
     }
 }
