@@ -124,10 +124,10 @@ namespace SelsaRen.Common.UI.Classes.SyntaxHighlight
         {
             int rangeStart = range.Start.ToInt();
             // The range end is made inclusive, so the last position is treated as inside the
-            // range. The token is still tested with a strict less-than against it.
+            // range. The token start is tested inclusively against it.
             int rangeEnd = range.End.ToInt() - 1;
             // If token start in range
-            if (token.Start >= rangeStart && token.Start < rangeEnd)
+            if (token.Start >= rangeStart && token.Start <= rangeEnd)
                 return true;
             // If token  end in range
             if (token.End >= rangeStart && token.End < rangeEnd)
@@ -203,6 +203,7 @@ namespace SelsaRen.Common.UI.Classes.SyntaxHighlight
                                 {
                                     //this token is duplicate of another
                                     tokens.Remove(tokens[i]);
+                                    i--;
                                 }
                                 else
                                 {
