@@ -148,8 +148,6 @@ namespace SelsaRen.Common.UI.Controls
         /// <returns></returns>
         public ScheduleInfo GetSchedule()
         {
-            // The built schedule is stored so that a later ValidateData call checks the same
-            // schedule the caller received.
             m_schedule = CreateScheduleFromUI();
             return m_schedule;
         }
@@ -241,7 +239,7 @@ namespace SelsaRen.Common.UI.Controls
             try
             {
                 //Check if next interval has some value, because it could be in the past.
-                var timeDifference = m_schedule.GetNextInterval();
+                var timeDifference = CreateScheduleFromUI().GetNextInterval();
                 // A zero interval counts as invalid too, so a start time equal to the current
                 // moment is rejected along with times in the past.
                 if (timeDifference.TotalMilliseconds < 0 || timeDifference.TotalMilliseconds == 0)
