@@ -155,6 +155,18 @@ namespace DevExpress.XtraRichEdit.API.Native
             m_box.SelectedText = string.Empty;
         }
 
+        public DocumentRange CreateRange(int start, int length)
+        {
+            return new DocumentRange(start, length);
+        }
+
+        /// <summary>Puts the text in place of the range's characters.</summary>
+        public void Replace(DocumentRange range, string text)
+        {
+            m_box.Select(range.Start.ToInt(), range.Length);
+            m_box.SelectedText = text;
+        }
+
         public CharacterProperties BeginUpdateCharacters(DocumentRange range)
         {
             return new CharacterProperties(m_box, range);

@@ -119,10 +119,9 @@ namespace SelsaRen.Common.UI.Controls
                               rtbBatch.Document.GetText(rtbBatch.Document.Selection).TrimEnd(Array.Empty<char>()).Length;
                 }
 
-                // The selection is removed and the new text inserted by rewriting Text twice. Each
-                // assignment raises TextChanged, so OnBatchTextChanged fires once per step.
-                rtbBatch.Text = rtbBatch.Text.Remove(start, length);
-                rtbBatch.Text = rtbBatch.Text.Insert(start, text);
+                // The selection is replaced by the new text in document positions, so paragraph
+                // marks are counted the same way as in the selection.
+                rtbBatch.Document.Replace(rtbBatch.Document.CreateRange(start, length), text);
             }
             else
             {
