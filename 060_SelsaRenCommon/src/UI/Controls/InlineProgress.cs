@@ -201,8 +201,15 @@ namespace SelsaRen.Common.UI.Controls
                 if (ProgressInfo != null)
                 {
                     // A false return from StartWork counts as failure, so OnFinish reports false;
-                    // this write is not under the lock.
-                    m_failed = !ProgressInfo.StartWork();
+                    // this write is made under the lock and never clears an earlier failure.
+                    bool succeeded = ProgressInfo.StartWork();
+                    lock (m_stepsGuardObject)
+                    {
+                        if (!succeeded)
+                        {
+                            m_failed = true;
+                        }
+                    }
                 }
             }
             catch (Exception x)
