@@ -795,7 +795,15 @@ namespace SelsaRen.Common.UI.Forms
             {
                 try
                 {
-                    m_editorConnection.Database.CloseConnection();
+                    try
+                    {
+                        m_editorConnection.Database.CloseConnection();
+                    }
+                    catch (Exception closeException)
+                    {
+                        Logger.Exception(closeException);
+                    }
+
                     // Success requires both no collected server errors and no exception. An error
                     // message alone marks the run as failed, with an empty detail line.
                     if (errorResults.Count == 0 && string.IsNullOrEmpty(exMessage))
