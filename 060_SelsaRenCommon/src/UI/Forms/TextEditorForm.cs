@@ -764,8 +764,12 @@ namespace SelsaRen.Common.UI.Forms
                     // execution was attempted.
                     IsScriptExecuted = true;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Logger.Exception(ex);
+                    MetroMessage.Exception(this, ex);
+                    ExecuteGuiSetup(false);
+                    IsScriptExecuted = true;
                 }
             }
         }
