@@ -516,15 +516,15 @@ namespace SelsaRen.Complete
 
                 if (m_autocompleteHelper != null)
                 {
-                    // The helper is disposed first and tabs are removed from it afterwards. Its
-                    // fields are not cleared, so m_autocompleteHelper still refers to the disposed
-                    // object.
-                    m_autocompleteHelper.Dispose();
-
+                    // Tabs are removed from the helper before it is disposed, and the field is
+                    // cleared afterwards, so the handlers see no helper.
                     foreach (var query in GetQueries())
                     {
                         m_autocompleteHelper.AutoCompleteCore.RemoveTab(query.Item1);
                     }
+
+                    m_autocompleteHelper.Dispose();
+                    m_autocompleteHelper = null;
 
                     if (AutcompleteDisabled != null)
                         AutcompleteDisabled();
@@ -2964,9 +2964,10 @@ namespace SelsaRen.Complete
 
         internal void DeactivateTabNavigation()
         {
-            // After Cancel, m_ctsTabNav stays cancelled. A later ActivateTabNavigation passes the
-            // same cancelled token to PeriodicTaskFactory.
+            // After Cancel, m_ctsTabNav is replaced with a fresh source, so a later
+            // ActivateTabNavigation passes an uncancelled token to PeriodicTaskFactory.
             m_ctsTabNav.Cancel();
+            m_ctsTabNav = new CancellationTokenSource();
             IsTabNavigationActivated = false;
             StopTabNavigationFileWatcher();
         }
@@ -3650,7 +3651,7 @@ namespace SelsaRen.Complete
                                     session.TrustedConnection, session.Authentication,
                                     session.TrustedConnection ? string.Empty : session.Login,
                                     session.TrustedConnection ? string.Empty : session.Password,
-                                    oldTabItem.ServerType,
+                                    oldTabItem != null ? oldTabItem.ServerType : session.ServerType,
                                     GetQueryCaption(queryWindow), GetQueryFullname(queryWindow), createdDate,
                                     GetQueryText(queryWindow));
 
@@ -3691,8 +3692,7 @@ namespace SelsaRen.Complete
         /// <summary>
         /// Waits until fewer threads than the processor count are serializing, polling every 50 ms.
         /// Then it writes under the shared file lock, so only one writer touches the XML files at a
-        /// time. The counter is decremented outside the lock. If SerializeFile throws, the
-        /// decrement is skipped and the slot is never released.
+        /// time. The counter is decremented outside the lock, also when SerializeFile throws.
         /// </summary>
         private void SerializeTabItem(object tabItem, TabInfo tabInfo, bool last)
         {
@@ -3711,18 +3711,24 @@ namespace SelsaRen.Complete
                 Thread.Sleep(50);
             }
             var element = tabItem as TabItem;
-            lock (s_fileSerialization)
+            try
             {
-                XmlHelperComplete.SerializeFile(element, tabInfo.PathToXml);
-                // Only the call marked last refreshes the navigation grids and the last-saved
-                // time, so a save of many tabs refreshes the UI once rather than once per tab.
-                if (last)
+                lock (s_fileSerialization)
                 {
-                    OnSerializationDone();
-                    m_lastSaveTimeForTabNavigation = DateTime.Now;
+                    XmlHelperComplete.SerializeFile(element, tabInfo.PathToXml);
+                    // Only the call marked last refreshes the navigation grids and the last-saved
+                    // time, so a save of many tabs refreshes the UI once rather than once per tab.
+                    if (last)
+                    {
+                        OnSerializationDone();
+                        m_lastSaveTimeForTabNavigation = DateTime.Now;
+                    }
                 }
             }
-            Interlocked.Decrement(ref s_numCurrentThreads);
+            finally
+            {
+                Interlocked.Decrement(ref s_numCurrentThreads);
+            }
         }
 
         private void StartTabNavigationFileWatcher()
