@@ -1306,7 +1306,8 @@ namespace SelsaRen.Complete
         {
             if (grid != null)
             {
-                ProcessHints(hints, m_autoCompleteHelper.HintCollection, grid);
+                int parentRow = GetRowHandleByHintId(hints.First().Parent.Id);
+                ProcessHints(hints, m_autoCompleteHelper.HintCollection, parentRow == Int32.MinValue ? null : grid.GetDetailView(parentRow, 0) as GridView);
             }
         }
 
@@ -1660,8 +1661,8 @@ namespace SelsaRen.Complete
         /// </summary>
         private GridColumn GetColumnForResize(MouseEventArgs e)
         {
-            var leftPoint = grid.GridControl.PointToClient(new Point(e.X-3, e.Y));
-            var rightPoint = grid.GridControl.PointToClient(new Point(e.X+3, e.Y));
+            var leftPoint = new Point(e.X-3, e.Y);
+            var rightPoint = new Point(e.X+3, e.Y);
             var leftHitInfo = grid.CalcHitInfo(leftPoint);
             var rightHitInfo = grid.CalcHitInfo(rightPoint);
             GridColumn leftColumn = leftHitInfo.Column;
@@ -1735,6 +1736,11 @@ namespace SelsaRen.Complete
 
         private void ProcessChildHints(IHint hint, GridView gridExTable)
         {
+            if (grid.GridControl.InvokeRequired)
+            {
+                grid.GridControl.Invoke(new ProcessChildHintsMethod(ProcessChildHints), hint, gridExTable);
+                return;
+            }
             IEnumerable<IHint> childHints;
             m_autoCompleteHelper.GetChildHints(hint, out childHints);
             lock(m_dataSetLock)
@@ -2323,7 +2329,7 @@ namespace SelsaRen.Complete
 
             if (info.HitTest == GridHitTest.EmptyRow )
                 return;
-            if ((currentGrid.FocusedColumn != null) && (currentGrid.FocusedColumn.ColumnType == typeof(CheckBox)))
+            if ((currentGrid.FocusedColumn != null) && (currentGrid.FocusedColumn.FieldName == FIELD_CHECK_BOX))
             {
                 return;
             }
@@ -2355,7 +2361,7 @@ namespace SelsaRen.Complete
                         var hint = GetHintFromRow(row);
                         if (hint!=null && !hint.HasChilds)
                         {
-                            SetRowExpanded(e.RowHandle, true);
+                            SetRowExpanded(hint.Id, true);
                         }
                     }
                  }
