@@ -70,11 +70,9 @@ namespace SelsaRen.Complete.AutoReplacement
                 }
                 else
                 {
-                    // The Find value is spliced into the XPath literal, so its quote style must
-                    // differ from any quote inside the keyword; a keyword wrapped in single quotes
-                    // uses double quotes instead. A keyword holding both kinds of quote makes the
-                    // expression invalid and lands in the XPathException handler.
-                    XmlNode node = doc.SelectSingleNode("//Replacement[@Find = '" + txtReplacement.Tag + "']");
+                    // The Find value is compared in code rather than spliced into an XPath literal,
+                    // so quotes inside the keyword do not break the lookup.
+                    XmlNode node = FindReplacement(doc, txtReplacement.Tag.ToString());
                     txtReplace.Text = node.InnerText;
                 }
             }
