@@ -59,14 +59,19 @@ namespace SelsaRen.Complete.AutoReplacement
             string findValue = find;
 
             XmlDocument doc = ReplacementDoc;
+            if (doc == null)
+            {
+                return false;
+            }
 
             XmlNode node = null;
             //Compatibility for old configuration files
             try
             {
-                // Documents may use either of two root names; the second path is tried only if the
-                // first query throws.
-                node = doc.SelectSingleNode("/SelsaRenEdit/WordReplacements/Replacement[@Find=" + ToXPathLiteral(findValue) + "]");
+                // Documents may use either of two root names; the second path is tried if the
+                // first query finds nothing.
+                node = doc.SelectSingleNode("/SelsaRenEdit/WordReplacements/Replacement[@Find=" + ToXPathLiteral(findValue) + "]")
+                    ?? doc.SelectSingleNode("/msSQLed/WordReplacements/Replacement[@Find=" + ToXPathLiteral(findValue) + "]");
             }
             catch
             {
@@ -110,11 +115,11 @@ namespace SelsaRen.Complete.AutoReplacement
             }
             else
             {
-                // Only Cancel aborts; both Yes and No overwrite the existing replacement.
+                // Only Yes overwrites the existing replacement; No and Cancel abort.
                 if (MetroMessage.Question(null,
                      "Replacement '" + find +
-                     "' is already assigned to '" + node.InnerText + "'. Would you like to overwrite replacement?", MessageBoxButtons.YesNoCancel) ==
-                     DialogResult.Cancel)
+                     "' is already assigned to '" + node.InnerText + "'. Would you like to overwrite replacement?", MessageBoxButtons.YesNoCancel) !=
+                     DialogResult.Yes)
                 {
                     return false;
                 }
@@ -135,9 +140,8 @@ namespace SelsaRen.Complete.AutoReplacement
             //Compatibility for old configuration files
             try
             {
-                // Looks for a Replace attribute, which AddReplacement never writes; the text is
-                // stored as CDATA.
-                node = doc.SelectSingleNode("/SelsaRenEdit/WordReplacements/Replacement[@Replace=" + ToXPathLiteral(replace) + "]");
+                // Matches the replacement text stored as CDATA, or a Replace attribute.
+                node = doc.SelectSingleNode("/SelsaRenEdit/WordReplacements/Replacement[@Replace=" + ToXPathLiteral(replace) + " or .=" + ToXPathLiteral(replace) + "]");
             }
             catch
             {
