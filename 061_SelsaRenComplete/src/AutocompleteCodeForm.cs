@@ -126,6 +126,7 @@ namespace SelsaRen.Complete {
                 this.TopLevel = true;
                 this.Visible = false;
                 this.Show(nativeParentWindow);
+                nativeParentWindow.ReleaseHandle();
             }
             this.BringToFront();
         }
@@ -287,7 +288,7 @@ namespace SelsaRen.Complete {
             var currentTab = tabControl.SelectedTab;
             if (currentTab == codePage) {
                 // When code view is selected
-                if (codeView.Document != null && !(codeView.Document.Text == null)) {
+                if (codeView.Document != null && !string.IsNullOrEmpty(codeView.Document.Text)) {
                     // With no selection the whole document is copied; otherwise only the
                     // selection. The description tab follows the same rule.
                     if (string.IsNullOrEmpty(codeView.SelectedView.SelectedText))
@@ -296,7 +297,7 @@ namespace SelsaRen.Complete {
                         Clipboard.SetText(codeView.SelectedView.SelectedText, TextDataFormat.UnicodeText);
                 }
             }
-            else if (currentTab == descriptionPage) {
+            else if (currentTab == descriptionPage && !string.IsNullOrEmpty(descriptionTextBox.Text)) {
                 // When description view is selected
                 if (string.IsNullOrEmpty(descriptionTextBox.SelectedText))
                     Clipboard.SetText(descriptionTextBox.Text, TextDataFormat.UnicodeText);
