@@ -1478,7 +1478,14 @@ namespace SelsaRen.Complete
 					// generation restarts for the new position, and this repeats for as long as
 					// the caret keeps moving.
 					m_newHintCollection.Dispose();
-					Deactivate();
+					if (m_autoCompleteGridExForm.InvokeRequired)
+					{
+						m_autoCompleteGridExForm.Invoke((Action) Deactivate);
+					}
+					else
+					{
+						Deactivate();
+					}
 					PopulateListBoxThreadDoWork(appliedContextsData);
 				}
 			}
