@@ -404,7 +404,7 @@ namespace SelsaRen.Complete.CodeStructure
 				/// since the 'm_documents' is cleared each time the code structure view is closed.
 				var key = m_documents.First().Key;
 				var data = m_documents[key];
-				if (data != null)
+				if (data != null && data.CodeStructureView != null)
 				{
 					// The key object is changed in place, which rebinds the single entry to the
 					// newly focused script. This lookup still works after the change only because
