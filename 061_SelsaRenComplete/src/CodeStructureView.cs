@@ -302,6 +302,7 @@ namespace SelsaRen.Complete
             this.autoRefreshCheckBox.TabIndex = 11;
             this.toolTip.SetToolTip(this.autoRefreshCheckBox, "Auto refresh");
             this.autoRefreshCheckBox.Click += new EventHandler(this.btnApplyImagesOK_Click);
+            this.autoRefreshCheckBox.CheckedChanged += new EventHandler(this.AutoRefreshCheckBoxCheckedChanged);
             // 
             // tableLayoutPanel1
             // 
