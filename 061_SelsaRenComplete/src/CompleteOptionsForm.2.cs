@@ -707,7 +707,12 @@ namespace SelsaRen.Complete
         {
             // Calls from other threads are marshalled to the grid's UI thread, and nothing is done
             // here once the grid is disposed.
-            if (dataGridCache.InvokeRequired && !dataGridCache.IsDisposed)
+            if (dataGridCache.IsDisposed)
+            {
+                return;
+            }
+
+            if (dataGridCache.InvokeRequired)
             {
                 dataGridCache.Invoke(new LoadSchemaCacheDelegate(LoadSchemaCache));
                 return;
@@ -947,8 +952,12 @@ namespace SelsaRen.Complete
             //deletes snippets that are not selected from the grid
             foreach (var snippetToDelete in m_listOfSnippets)
             {
-                DeleteSnippet(snippetToDelete);
+                if (!ExistsSnippet(snippetToDelete))
+                {
+                    File.Delete(m_autocomplete.SnippetsManager.XmlPath + snippetToDelete + ".xml");
+                }
             }
+            m_listOfSnippets.Clear();
 	    }
 
         /// <summary>
@@ -1027,13 +1036,13 @@ namespace SelsaRen.Complete
             {
                 EditSnippet(editSnippet.SnippetName, editSnippet.SnippetDescription,
                     editSnippet.SnippetText);
+                // After a rename, the old name is queued so that SaveSnippets deletes its file.
+                if(editSnippet.SnippetName != editSnippet.OldName)
+                {
+                    m_listOfSnippets.Add(editSnippet.OldName);
+                }
                 SaveSnippets();
                 UpdateTextSnippetViewer();
-            }
-            // After a rename, the old name is queued so that SaveSnippets deletes its file later.
-            if(editSnippet.SnippetName != editSnippet.OldName)
-            {
-                m_listOfSnippets.Add(editSnippet.OldName);
             }
         }
 
