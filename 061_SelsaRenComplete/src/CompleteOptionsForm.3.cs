@@ -201,9 +201,9 @@ namespace SelsaRen.Complete
 			if (IsServerFilterInAliases() && cbServerAliases.Text!=null)
 			{
                 // "." and "(local)" are treated as the same server, so either choice matches rows
-                // stored under either spelling. Any other server name is put inside quotes as it
-                // stands.
-                var filter = String.Compare(cbServerAliases.Text, ".", StringComparison.OrdinalIgnoreCase) == 0 || String.Compare(cbServerAliases.Text, "(local)", StringComparison.OrdinalIgnoreCase) == 0 ? "Server = '.' OR Server = '(local)'" : String.Format(CultureInfo.InvariantCulture, "Server = '{0}'", cbServerAliases.Text);
+                // stored under either spelling. Any other server name is put inside quotes, its
+                // own quotes doubled.
+                var filter = String.Compare(cbServerAliases.Text, ".", StringComparison.OrdinalIgnoreCase) == 0 || String.Compare(cbServerAliases.Text, "(local)", StringComparison.OrdinalIgnoreCase) == 0 ? "(Server = '.' OR Server = '(local)')" : String.Format(CultureInfo.InvariantCulture, "Server = '{0}'", cbServerAliases.Text.Replace("'", "''"));
 				sb.AppendFormat(CultureInfo.InvariantCulture, filter);
 			}
 
@@ -217,8 +217,10 @@ namespace SelsaRen.Complete
 
 				// The database filter is joined to the server filter with AND only when a server
 				// filter was written first.
-				sb.AppendFormat(CultureInfo.InvariantCulture, "DataBase = '{0}'", cbDbAliases.Text);
+				sb.AppendFormat(CultureInfo.InvariantCulture, "DataBase = '{0}'", cbDbAliases.Text.Replace("'", "''"));
 			}
+
+			bindingSourceAliases.Filter = sb.ToString();
 		}
 
 		private bool IsServerFilterInAliases()
