@@ -658,7 +658,7 @@ namespace SelsaRen.Complete
                         s.Finish();
                         s.Close();
                     }
-                    catch (CompleteException ex)
+                    catch (Exception ex)
                     {
                         AddinLogger.Instance.Exception(ex);
                         ShowWarning(GuiStrings.OPTIONS_EXPORT_ERROR);
@@ -684,9 +684,9 @@ namespace SelsaRen.Complete
                     try
                     {
                         byte[] buffer = new byte[2048];
-                        var stream = new ZipInputStream(new FileStream(openFileDialog.FileName, FileMode.Open));
                         var imported = false;
                         ZipEntry theEntry;
+                        using (var stream = new ZipInputStream(new FileStream(openFileDialog.FileName, FileMode.Open)))
                         while ((theEntry = stream.GetNextEntry()) != null)
                         {
                             // The entry name is appended directly, so this relies on XmlPath
