@@ -129,9 +129,8 @@ namespace SelsaRen.Complete
 				return;
 			}
 
-			// The grid row index is used directly as the DataTable row index, so this relies on
-			// the grid showing the table rows in their stored order.
-			DataRow row = dataSet1.Tables["GlobalAliases"].Rows[m_currentAliasRow.RowIndex];
+			// The bound DataRowView gives the DataTable row, whatever order the grid shows.
+			DataRow row = ((System.Data.DataRowView)m_currentAliasRow.DataRow).Row;
 			row["Server"] = cbServerAliases.Text;
 			row["DataBase"] = cbDbAliases.Text;
 			row["Object"] = txtBoxObjectName.Text;
@@ -336,7 +335,7 @@ namespace SelsaRen.Complete
 					}
 					if(m_currentColoringRow != null && !TabColoringExists(ServerColoring, DatabaseColoring, EnvironmentColoring, false))
 					{
-						DataRow row = dataSet1.Tables["GlobalColoring"].Rows[m_currentColoringRow.RowIndex];
+						DataRow row = ((System.Data.DataRowView)m_currentColoringRow.DataRow).Row;
 						row["Server"] = cbServersColoring.Text;
 						row["Database"] = cbDatabasesColoring.Text;
 						row["Environment"] = cbEnvironmentColoring.Text;
