@@ -489,6 +489,9 @@ namespace SelsaRen.Complete.Controls
 		/// <param name="e"></param>
 		private void RemovePlaceholderText(object sender, EventArgs e)
 		{
+			if (!m_placeholder)
+				return;
+
 			searchTextBox.Text = "";
 			searchTextBox.Foreground = System.Windows.Media.Brushes.Black;
 			m_placeholder = false;
