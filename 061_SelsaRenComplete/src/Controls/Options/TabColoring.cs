@@ -317,10 +317,9 @@ namespace SelsaRen.Complete.Controls.Options
                         // saving the same server and database with a new environment is allowed.
                         if (!TabColoringExists(ServerColoring, DatabaseColoring, EnvironmentColoring, false))
                         {
-                            // The row to update is taken from the focused grid row, mapped to its
-                            // data-source index. This index is only right when the focused row is
-                            // the one stored in m_currentColoringRow.
-                            DataRow existing = dataSet1.Tables["GlobalColoring"].Rows[dataGridColoring.GetDataSourceRowIndex(dataGridColoring.FocusedRowHandle)];
+                            // The row to update is the one stored in m_currentColoringRow, the
+                            // same row the duplicate check skipped.
+                            DataRow existing = m_currentColoringRow;
                             existing["Server"] = cbServersColoring.Text;
                             existing["Database"] = cbDatabasesColoring.Text;
                             existing["Environment"] = cbEnvironmentColoring.Text;
