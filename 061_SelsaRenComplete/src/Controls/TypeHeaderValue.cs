@@ -18,6 +18,7 @@ namespace SelsaRen.Complete.Controls
             set
             {
                 this.m_isChecked = value;
+                this.RasiePropertyChanged("IsChecked");
             }
         }
 
