@@ -443,7 +443,7 @@ namespace SelsaRen.Complete
 					{
 						if (!systemDatabases.Contains(database))
 						{
-							DbList.Add(new TreeNode(database, 1, 1));
+							DbList.Add(new TreeNode(database, 1, 1) { Name = database });
 						}
 					}
 					TreeNode node = new TreeNode(server.ServerName, DbList.ToArray());
@@ -788,7 +788,9 @@ namespace SelsaRen.Complete
                    e.Value = newRule;
                 }
                 else
-                    if (basicRule.Type == AlertType.CustomText)
+                    if (e.Column.Index == 0)
+                        e.Value = m_editComboBoxType.SelectedItem.DataRow;
+                    else if (e.Column.Index == 2 && basicRule.Type == AlertType.CustomText)
                         e.Value = m_editBox.Text;
                     else
                         e.Value = m_editComboBox.SelectedItem.DataRow;
