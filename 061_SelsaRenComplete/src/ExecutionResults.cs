@@ -107,16 +107,18 @@ namespace SelsaRen.Complete
         {
             var csv = new StringBuilder();
 
+            Func<string, string> quote = s => s.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0 ? "\"" + s.Replace("\"", "\"\"") + "\"" : s;
             int colnumber = 0;
             string[] columnNames = table.Columns.Cast<DataColumn>().
                                       Select(column => column.ColumnName.Remove(column.ColumnName.Length - colnumber.ToString().Length, colnumber++.ToString().Length)).
+                                      Select(quote).
                                       ToArray();
 
             csv.AppendLine(string.Join(",", columnNames));
 
             foreach (DataRow row in table.Rows)
             {
-                string[] fields = row.ItemArray.Select(field => field.ToString()).ToArray();
+                string[] fields = row.ItemArray.Select(field => quote(field.ToString())).ToArray();
                 csv.AppendLine(string.Join(",", fields));
             }
 
@@ -204,7 +206,7 @@ namespace SelsaRen.Complete
             var bodyTail = html.Substring(html.IndexOf("</body>", StringComparison.Ordinal));
 
             // Generate preamble based on all 0-filled numeric to integer constants.
-            int preambleLength = enc.GetByteCount("Version:0.9\r\nStartHTML:{0:000000}\r\nEndHTML:{1:000000}\r\nStartFragment:{2:000000}\r\nEndFragment:{3:000000}\r\n");
+            int preambleLength = enc.GetByteCount(StringUtility.Format("Version:0.9\r\nStartHTML:{0:000000}\r\nEndHTML:{1:000000}\r\nStartFragment:{2:000000}\r\nEndFragment:{3:000000}\r\n", 0, 0, 0, 0));
 
             int bodyHeaderLen = enc.GetByteCount(bodyHeader);
             int bodyTailLen = enc.GetByteCount(bodyTail);
