@@ -126,6 +126,7 @@ namespace SelsaRen.Complete.Forms
                 TopLevel = true;
                 Visible = false;
                 Show(n);
+                n.ReleaseHandle();
             }
 
             BringToFront();
@@ -305,7 +306,7 @@ namespace SelsaRen.Complete.Forms
             if (selectedPage == codePage)
             {
                 if (codeView.Scintilla != null &&
-                    codeView.Scintilla.Text != null)
+                    !string.IsNullOrEmpty(codeView.Scintilla.Text))
                 {
                     if (string.IsNullOrEmpty(codeView.Scintilla.SelectedText))
                     {
@@ -321,7 +322,7 @@ namespace SelsaRen.Complete.Forms
                     }
                 }
             }
-            else if (selectedPage == descriptionPage)
+            else if (selectedPage == descriptionPage && !string.IsNullOrEmpty(descriptionTextBox.Text))
             {
                 if (string.IsNullOrEmpty(descriptionTextBox.SelectedText))
                 {
