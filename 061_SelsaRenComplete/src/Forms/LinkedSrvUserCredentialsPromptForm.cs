@@ -60,6 +60,7 @@ namespace SelsaRen.Complete.Forms
 			// When the handle belongs to no .NET control, the form stays parentless and
 			// PromptForUserCredentials shows it modally.
 			if (parent != null) parent.Controls.Add(this);
+			else TopLevel = true;
 
 			InitializeComponent();
 
@@ -159,6 +160,7 @@ namespace SelsaRen.Complete.Forms
 		/// </summary>
 		protected override void OnClosing(CancelEventArgs e)
 		{
+			if (!Modal) e.Cancel = true;
 			Hide();
 			tbUserName.Text = string.Empty;
 			tbPassword.Text = string.Empty;
