@@ -1488,6 +1488,7 @@ namespace SelsaRen.Complete.Forms
             this.Text = "Options";
             this.HelpButtonClicked += new System.ComponentModel.CancelEventHandler(this.helpButtonClicked);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OptionsForm_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.CompleteOptionsFormFormClosing);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OptionsForm_KeyUp);
             ((System.ComponentModel.ISupportInitialize)(this.layoutControl1)).EndInit();
             this.layoutControl1.ResumeLayout(false);
