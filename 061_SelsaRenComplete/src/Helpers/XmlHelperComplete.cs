@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using SelsaRen.Complete.TabNavigation;
@@ -219,7 +220,7 @@ namespace SelsaRen.Complete.Helpers
                 else
                     return;
 
-                foreach (XmlNode node in rootNode.SelectNodes("//TabInfo"))
+                foreach (XmlNode node in rootNode.SelectNodes("//TabInfo").Cast<XmlNode>().ToList())
                 {
                     // Exact text match. XmlConvert writes booleans as lowercase "false", as
                     // UpdateSingleXmlNode does.
