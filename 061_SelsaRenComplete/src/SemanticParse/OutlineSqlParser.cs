@@ -675,8 +675,8 @@ namespace SelsaRen.Complete.SemanticParse
 
         /// <summary>
         /// Recursively returns the node with the greatest start offset below the given offset. Each
-        /// child is recursed with the original Current, so a deeper result can replace a better
-        /// sibling found earlier.
+        /// child is recursed with the best node found so far, so a deeper result replaces it only
+        /// when it starts later.
         /// </summary>
         private OutliningNode getLastOutlineNode(int offset, OutliningNode Node, OutliningNode Current)
         {
@@ -703,7 +703,7 @@ namespace SelsaRen.Complete.SemanticParse
                 }
                 if (childNode.Count > 0)
                 {
-                    node = getLastOutlineNode(offset, childNode, Current);
+                    node = getLastOutlineNode(offset, childNode, node);
                 }
             }
 
