@@ -51,6 +51,7 @@ namespace SelsaRen.Complete.SemanticParse
                             case "StartTagEndToken":
                                 if (doc.GetTokenText(toks[i]) == "/>")
                                 {
+                                    tokenAction = OutliningNodeAction.None;
                                     return;
                                 }
                                 break;
@@ -64,19 +65,43 @@ namespace SelsaRen.Complete.SemanticParse
                     break;
 
                 case "EndTagEndToken":
-                    // Looks back to the nearest start tag. A newline found on the way marks this
-                    // end tag as closing a StartTag node.
+                    // Looks back to the matching start tag, skipping nested elements. A newline between
+                    // that start tag and the next tag marks this end tag as closing a StartTag node.
+                    int depth = 0;
+                    bool selfClosing = false;
+                    bool newline = false;
                     for (int i = index - 1; i >= 0; i--)
                     {
                         check = toks[i].Key;
-                        if (check == "StartTagStartToken")
-                        {
-                            return;
-                        }
                         if (doc.GetTokenText(toks[i]) != null && doc.GetTokenText(toks[i]) == "\n")
                         {
-                            outliningKey = "StartTag";
-                            tokenAction = OutliningNodeAction.End;
+                            newline = true;
+                        }
+                        if (check == "StartTagEndToken" && doc.GetTokenText(toks[i]) == "/>")
+                        {
+                            selfClosing = true;
+                        }
+                        else if (check == "EndTagStartToken")
+                        {
+                            depth++;
+                            newline = false;
+                        }
+                        else if (check == "StartTagStartToken")
+                        {
+                            if (selfClosing)
+                            {
+                                selfClosing = false;
+                            }
+                            else if (--depth <= 0)
+                            {
+                                if (newline)
+                                {
+                                    outliningKey = "StartTag";
+                                    tokenAction = OutliningNodeAction.End;
+                                }
+                                return;
+                            }
+                            newline = false;
                         }
                     }
 
