@@ -57,12 +57,12 @@ namespace SelsaRen.Complete.SemanticParse
         #region constructors
 
         /// <summary>
-        /// The definition is loaded from the assembly by a name relative to the working directory,
-        /// not from COMMONLIB2_LOCATION. IsUpdating wraps the style and pattern changes so they are
+        /// The definition is loaded from the assembly at COMMONLIB2_LOCATION, in the startup
+        /// folder. IsUpdating wraps the style and pattern changes so they are
         /// applied together.
         /// </summary>
         public SemanticParser()
-            : base(System.Reflection.Assembly.LoadFrom("SelsaRen.Common.CommonLib2.dll"), SQL_LANGUAGE_DEFINITION_PATH)
+            : base(System.Reflection.Assembly.LoadFrom(COMMONLIB2_LOCATION), SQL_LANGUAGE_DEFINITION_PATH)
         {
             IsUpdating = true;
 
