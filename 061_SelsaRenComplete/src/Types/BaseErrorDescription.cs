@@ -94,9 +94,8 @@ namespace SelsaRen.Complete.Types
 
       public override int GetHashCode()
       {
-         // The hash comes from the error object, not from its location, so it may differ between
-         // items that Equals treats as equal.
-         return m_error.GetHashCode();
+         // The hash comes from the error's starting location, matching what Equals compares.
+         return Line ^ (Column << 16);
       }
 
       public override string ToString()
