@@ -266,9 +266,12 @@ namespace SelsaRen.Complete.Types
             // The window DC covers the whole window including its non-client area, so coordinates
             // are relative to the window's top-left corner.
             IntPtr hdc = NativeMethods.GetWindowDC(Handle);
-            Graphics gToDraw = Graphics.FromHdc(hdc);
+            try
+            {
+            using (Graphics gToDraw = Graphics.FromHdc(hdc))
             // Black at alpha 70 of 255 darkens the area while leaving the text readable.
-            SolidBrush drawBrush = new SolidBrush(Color.FromArgb(70, 0, 0, 0));
+            using (SolidBrush drawBrush = new SolidBrush(Color.FromArgb(70, 0, 0, 0)))
+            {
 
             foreach (RectanglePaint rectan in m_highlightPixelsRectangles)
             {
@@ -288,7 +291,12 @@ namespace SelsaRen.Complete.Types
                 }
 
             }
-            NativeMethods.ReleaseDC(Handle, hdc);
+            }
+            }
+            finally
+            {
+                NativeMethods.ReleaseDC(Handle, hdc);
+            }
         }
 
         private void ProcessActivateMessage(System.Windows.Forms.Message m)
