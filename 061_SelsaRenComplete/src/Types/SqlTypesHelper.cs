@@ -31,9 +31,9 @@ namespace SelsaRen.Complete.Types
             m_typesList.Add("System.Data.SqlTypes.SqlGuid", "string");
             m_typesList.Add("System.Data.SqlTypes.SqlInt16", "int");
             m_typesList.Add("System.Data.SqlTypes.SqlInt32", "int");
-            m_typesList.Add("System.Data.SqlTypes.SqlInt64", "int");
+            m_typesList.Add("System.Data.SqlTypes.SqlInt64", "long");
             m_typesList.Add("System.Data.SqlTypes.SqlMoney", "decimal");
-            m_typesList.Add("System.Data.SqlTypes.SqlSingle", "long");
+            m_typesList.Add("System.Data.SqlTypes.SqlSingle", "float");
             m_typesList.Add("System.Data.SqlTypes.SqlString", "string");
             m_typesList.Add("System.Data.SqlTypes.SqlXml", "string");
             m_typesList.Add("System.DateTime", "System.DateTime");
