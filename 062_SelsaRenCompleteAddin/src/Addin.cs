@@ -2762,10 +2762,10 @@ namespace SelsaRen.Complete.Addin
                 m_tabNavigationHostControl.Controls.Add(tabNavigationControl);
             }
 
-            // An existing window that is hidden, or was not restored by the host, gets fresh data
+            // An existing window that is hidden, or was restored by the host, gets fresh data
             // and is shown. A window that is visible and was not restored only gets an info
             // message. With no window, a new one is created and docked on the right.
-            if (m_tabNavWindow != null && (!m_tabNavWindow.Visible || !m_isTabNavVisible))
+            if (m_tabNavWindow != null && (!m_tabNavWindow.Visible || m_isTabNavVisible))
             {
                 tabNavigationControl.RefreshData(tabInfoList, tabItemManager.Values.ToList());
                 m_tabNavWindow.Control = m_tabNavigationHostControl;
