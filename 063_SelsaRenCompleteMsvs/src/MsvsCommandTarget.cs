@@ -621,9 +621,9 @@ namespace SelsaRen.Complete.Msvs
                                     {
                                         codeStructureView.Deactivate();
 
-                                        // Only MSVS2012 takes the WPF removal path here. Other
+                                        // Only MSVS2012 and MSVS2013 take the WPF removal path here. Other
                                         // versions go through RemoveCodeStructureFromScriptWindow.
-                                        if (CheckIsMsvs2012(m_dte as DTE))
+                                        if (CheckIsMsvs2012(m_dte as DTE) || CheckIsMsvs2013(m_dte as DTE))
                                             RemoveCodeStructureFromScriptWindowWpf(codeStructureView);
                                         else
                                             RemoveCodeStructureFromScriptWindow(codeStructureView);
@@ -644,9 +644,9 @@ namespace SelsaRen.Complete.Msvs
                                         if (codeStructureView != null)
                                         {
                                             m_autocompleteProvider.ActivateCodeStructureViewer();
-                                            ActivateCodeStructureTree();
-
                                             AddCodeStructureToActiveScriptWindow(codeStructureView); 
+
+                                            ActivateCodeStructureTree();
                                         }
                                     }
 
