@@ -1127,7 +1127,7 @@ namespace SelsaRen.DataDiff.Common
             // If no settings file can be loaded from the script folder, the action is an Add. If
             // the stored collation (compared case-insensitively) and the version both equal the
             // source, null means nothing needs to be written.
-            if (!di.Load(Database2.DatabaseInfo.LocalScriptPath))
+            if (!di.Load(DestinationDatabase.DatabaseInfo.LocalScriptPath))
             {
                 a = ScriptFileSyncAction.Add;
             }
