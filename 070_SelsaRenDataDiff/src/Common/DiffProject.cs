@@ -707,18 +707,18 @@ namespace SelsaRen.DataDiff.Common
         public void ClearObjectsSelection()
         {
             // old version
-            foreach (XmlNode n in Profile.ChildNodes)
+            XmlElement profile = Profile;
+            for (int i = profile.ChildNodes.Count - 1; i >= 0; i--)
             {
+                XmlNode n = profile.ChildNodes[i];
                 XmlAttribute attr = n.Attributes["Type"];
                 if (attr != null)
                 {
-                    Profile.RemoveChild(n);
-                    break;
+                    profile.RemoveChild(n);
                 }
                 else if(n.Name == "UsingFilters")
                 {
-                    Profile.RemoveChild(n);
-                    break;
+                    profile.RemoveChild(n);
                 }
             }
 
@@ -1126,9 +1126,9 @@ namespace SelsaRen.DataDiff.Common
         /// </summary>
         protected override string GetProjectAsXml()
         {
-            // Stamps the full assembly version of the caller and the product name before the
+            // Stamps the current format version and the product name before the
             // document is filled and returned.
-            Version = System.Reflection.Assembly.GetCallingAssembly().GetName().Version.ToString();
+            Version = CurrentVersion;
             AppName = ProductName;
             FillProjectDocument();
 
