@@ -71,7 +71,13 @@ namespace SelsaRen.DataDiff.Common
             }
         }
 
-        public ICoreProject CP { get; }
+        public ICoreProject CP
+        {
+            get
+            {
+                return ProjectCoordinator.ActiveProject;
+            }
+        }
 
         /// <summary>
         /// A missing DataMode attribute reads as structure mode (false); the value is stored in
@@ -188,7 +194,7 @@ namespace SelsaRen.DataDiff.Common
         }
 
         /// <summary>
-        /// Reads from CP, so CP must be set before this is called.
+        /// Reads from CP, the active project.
         /// </summary>
         public void FillCheckedProfile()
         {
