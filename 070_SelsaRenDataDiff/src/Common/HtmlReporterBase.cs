@@ -919,12 +919,15 @@ namespace SelsaRen.DataDiff.Common
 
             for (int i = 0; i < store.RowCount; i++)
             {
+                bool[] isNullMarks = store.Serializer.Read(ref row);
+
                 if (DO.CheckedRowsOnly && !store.Checks[i])
+                {
+                    row.Clear();
                     continue;
+                }
 
                 WriteLine("<tr>", interactive);
-
-                bool[] isNullMarks = store.Serializer.Read(ref row);
 
                 // Key columns come first in each row and are written once, even for Different
                 // rows.
