@@ -505,7 +505,8 @@ namespace SelsaRen.DataDiff.Common
         }
         protected void ValidationHandler(object sender, ValidationEventArgs args)
         {
-            new Exception("Invalid project format");
+            if (args.Severity == XmlSeverityType.Error)
+                throw new Exception("Invalid project format");
         }
 
         public delegate void FileActionEvent(string filename);
