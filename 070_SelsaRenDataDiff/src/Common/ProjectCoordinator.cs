@@ -93,13 +93,13 @@ namespace SelsaRen.DataDiff.Common
         /// Creates a comparison project.
         /// </summary>
         /// <returns>DataDiff project that is clone of the default DataDiff project.</returns>
-        public static DataDiff.Engine.ICoreProject CreateNewProject() => new DataDiffProject();
+        public static DataDiff.Engine.ICoreProject CreateNewProject() => new DataDiffProject(DefaultProjectSettings, true);
 
         /// <summary>
         /// Create a comparison project tmp.
         /// </summary>
         /// <returns>DataDiff project that is clone of the default DataDiff project.</returns>
-        public static DataDiff.Engine.ICoreProject CreateNewTempProject() => new DataDiffProject();
+        public static DataDiff.Engine.ICoreProject CreateNewTempProject() => new DataDiffProject(DefaultProjectSettings, true);
 
         /// <summary>
         /// Sets the specified project as an active project.
