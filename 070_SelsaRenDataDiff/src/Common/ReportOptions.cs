@@ -251,9 +251,12 @@ namespace SelsaRen.DataDiff.Common
 			dataExcel = (DataHtmlOptions)ro.DataExcel.Clone();
 			DataExcel = ro.DataExcel;
 
-			// Only the plain HTML, detailed HTML, Excel and first CSV options are copied; the "2"
-			// variants keep their current values.
+			// The CSV options and the "2" variants of all report options are copied as well.
 			DataCsv = ro.DataCsv;
+			DataCsv2 = ro.DataCsv2;
+			DataDetailedHtml2 = ro.DataDetailedHtml2;
+			DataExcel2 = ro.DataExcel2;
+			DataPlainHtml2 = ro.DataPlainHtml2;
         }
 
 		/// <summary>
