@@ -361,6 +361,7 @@ namespace SelsaRen.DataDiff.Common
 			finally
 			{
                 Database.ProgressChanged -= db_ProgressChanged;
+                Database.CloseConnection();
                 // Cleared so that Database is non-null only while a run is in progress.
                 Database = null;
 			}
