@@ -153,11 +153,13 @@ namespace SelsaRen.DataDiff.Common
             if (swo == null)
                 throw new ArgumentNullException("swo");
 
-            // Only AutoRecompare, CurrentOutputAction and ScriptPath are copied; SaveScript and
-            // the source control fields keep their current values after SetXml.
+            // All settings, including SaveScript and the source control fields, are copied.
             AutoRecompare = swo.AutoRecompare;
             CurrentOutputAction = swo.CurrentOutputAction;
             ScriptPath = swo.ScriptPath;
+            SaveScript = swo.SaveScript;
+            SourceControlComments = swo.SourceControlComments;
+            SourceControlLabelName = swo.SourceControlLabelName;
         }
 
         /// <summary>
