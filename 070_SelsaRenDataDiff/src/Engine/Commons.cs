@@ -133,7 +133,7 @@ namespace SelsaRen.DataDiff.Engine
 
         public static string GetQualifiedName(string owner, string name)
         {
-            string str1 = (Commons.IllegalName(owner) ? "[" + owner + "]" : owner) + ".";
+            string str1 = (owner != null && Commons.IllegalName(owner) ? "[" + owner + "]" : owner) + ".";
             string str2 = string.IsNullOrEmpty(owner) || SelsaRen.DataDiff.Common.StrUtilsEx.AreEqual(owner, "dbo") ? string.Empty : str1;
             return str2 + (Commons.IllegalName(name) ? "[" + name + "]" : name);
         }
