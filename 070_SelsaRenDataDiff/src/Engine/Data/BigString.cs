@@ -165,7 +165,7 @@ namespace SelsaRen.DataDiff.Engine.Data
             int charPosition = 0;
             foreach (char chr in value)
             {
-                int compareResult = handler(chr, provider[charPosition++]);
+                int compareResult = handler(provider[charPosition++], chr);
                 if (compareResult != 0)
                 {
                     return compareResult;
