@@ -455,12 +455,14 @@ namespace SelsaRen.DataDiff.Engine.Data
 				return 0;
 			}
 
-			// SqlDecimal is compared as invariant text with trailing zeros trimmed, so "1.50" and
+			// SqlDecimal is compared as invariant text with trailing fraction zeros trimmed, so "1.50" and
 			// "1.5" match. The comparison is ordinal on text, not numeric.
 			if (obj1 is SqlDecimal || obj2 is SqlDecimal)
 			{
-				string str1 = Convert.ToString(obj1, CultureInfo.InvariantCulture).TrimEnd('0');
-				string str2 = Convert.ToString(obj2, CultureInfo.InvariantCulture).TrimEnd('0');
+				string str1 = Convert.ToString(obj1, CultureInfo.InvariantCulture);
+				str1 = str1.Contains(".") ? str1.TrimEnd('0') : str1;
+				string str2 = Convert.ToString(obj2, CultureInfo.InvariantCulture);
+				str2 = str2.Contains(".") ? str2.TrimEnd('0') : str2;
 				return string.Compare(str1, str2, StringComparison.Ordinal);
 			}
 
