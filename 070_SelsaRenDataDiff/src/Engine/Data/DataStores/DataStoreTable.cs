@@ -67,6 +67,7 @@ namespace SelsaRen.DataDiff.Engine.Data.DataStores
 
                 Rows.Clear();
                 rows = DirectBatch(batch);
+                SetEventHandlers();
             }
         }
 
@@ -457,7 +458,7 @@ namespace SelsaRen.DataDiff.Engine.Data.DataStores
             // Only the check column at ordinal 0 affects Checks and CheckedRowCount.
             if (e.Column.Ordinal == 0 /* check column */)
             {
-                Checks.Set(rows.Rows.IndexOf(e.Row), (bool)e.ProposedValue);
+                Checks.Set(batch * DataStore.BatchSize + rows.Rows.IndexOf(e.Row), (bool)e.ProposedValue);
                 if ((bool)e.ProposedValue)
                     CheckedRowCount++;
                 else
