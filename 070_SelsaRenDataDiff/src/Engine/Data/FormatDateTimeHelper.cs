@@ -258,9 +258,9 @@ namespace SelsaRen.DataDiff.Engine.Data
         /// <returns>Formatted date time value</returns>
         public static string FormatDateTimeSpecific21(DateTime dt)
         {
-            // The cache is shared with the compact yyyyMMdd method, so the same ticks can return
-            // that layout instead.
-            if (dt.Ticks == lastTicks)
+            // The cache is shared with the other format methods, so a hit is used only when the
+            // cached text has this dashed layout.
+            if (dt.Ticks == lastTicks && lastFormattedValue.Length == 10 && lastFormattedValue[4] == '-')
             {
                 return lastFormattedValue;
             }
