@@ -76,12 +76,13 @@ namespace SelsaRen.DataDiff.Engine
             if (index1 <= strArray.Length - 2)
             {
                 stringBuilder.Append("...\\");
+                int insertIndex = stringBuilder.Length;
                 for (int index3 = strArray.Length - 2; index3 > index1; --index3)
                 {
                     if (stringBuilder.Length + strArray[index3].Length + 1 + length >= maxLength)
                         break;
-                    stringBuilder.Append(strArray[index3]);
-                    stringBuilder.Append('\\');
+                    stringBuilder.Insert(insertIndex, '\\');
+                    stringBuilder.Insert(insertIndex, strArray[index3]);
                 }
             }
             stringBuilder.Append(strArray[strArray.Length - 1]);
