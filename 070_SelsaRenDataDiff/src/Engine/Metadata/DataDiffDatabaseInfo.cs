@@ -220,6 +220,8 @@ namespace SelsaRen.DataDiff.Engine.Metadata
             AzureInteractive = dbInfo.AzureInteractive;
             // The backup set is cloned so the two objects do not share one mutable collection.
             BackupInfo = dbInfo.BackupInfo.Clone() as Backup.DiffBackupFileCollection;
+            SourceControlType = dbInfo.SourceControlType;
+            ProjectPath = dbInfo.ProjectPath;
             // This must run after DataDiffSourceType is assigned, because the setter branches on
             // the source type. It goes through the setter, so the value is trimmed or split again.
             LocalScriptPath = dbInfo.LocalScriptPath;
