@@ -86,15 +86,14 @@ namespace SelsaRen.DataDiff.Engine
                 }
                 else
                 {
-                    // While formatting is off the stored format is reset to the default, so a
-                    // value set before FormatDateTime is turned on is lost rather than kept for
-                    // later.
+                    // While formatting is off the actual format is the default, but a valid
+                    // format is still stored for when FormatDateTime is turned on later.
                     ActualDateTimeFormat = strings.DefaultDateFormatString;
                 }
 
-                // The stored option receives the chosen format, not the raw value, so reading
+                // The stored option receives the validated format, not the raw value, so reading
                 // DateTimeFormat back can differ from what was assigned.
-                GetOption("DateTimeFormat").AsString = ActualDateTimeFormat;
+                GetOption("DateTimeFormat").AsString = IsDateTimeFormatValid(value) ? value : strings.DefaultDateFormatString;
             }
         }
 
