@@ -64,6 +64,12 @@ namespace SelsaRen.DataDiff.Engine.Package
                 parameters.EmbeddedResources.Add(datFile);
             }
 
+            if (!string.IsNullOrEmpty(manifestFile))
+            {
+                sbRes.Append(string.Format(CultureInfo.CurrentCulture, "\"/win32manifest:{0}\"", manifestFile));
+                sbRes.Append(" ");
+            }
+
             // The /res switches come before the caller's options. A null compilerOptions still
             // leaves a trailing space, which csc tolerates.
             parameters.CompilerOptions = sbRes.ToString() + " " + (compilerOptions ?? string.Empty);
