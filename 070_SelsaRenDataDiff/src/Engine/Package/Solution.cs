@@ -294,8 +294,8 @@ namespace SelsaRen.DataDiff.Engine.Package
 
             m_comFile = tempPath + "\\" + Name + ".com";
             m_datFile = tempPath + "\\" + Name + ".dat";
-            // SaveScript appends in the compressed mode, so a dat left by an earlier run would
-            // keep its old blocks in front of the new ones.
+            // SaveScript appends in the compressed mode, after first removing a dat left by an
+            // earlier run.
             SaveScript(tempPath + "\\" + Name + ".dat");
 
             //Exe manifest
@@ -800,6 +800,7 @@ namespace SelsaRen.DataDiff.Engine.Package
                 if (m_proj.Options.Package.NetCompression)
                 {
                     LogHelper.ExtendedLoggingInfo("Extract file");
+                    File.Delete(pathToScript);
                     using (StreamReader reader = new StreamReader(PathSql))
                     {
                         while (!reader.EndOfStream)
