@@ -343,6 +343,7 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
             differentRowsStore.Select();
 
             DataTable storeTable = null;
+            bool keepDataFile = false;
             // FileMode.Create truncates an existing data file of the same name, so rows from an
             // earlier run never mix with this one.
             using (FileStream stream = new FileStream(filepath, FileMode.Create, FileAccess.ReadWrite))
@@ -827,6 +828,7 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
                     if (storeTable != null)
                     {
                         storeTable.WriteXml(filepath, XmlWriteMode.WriteSchema, false);
+                        keepDataFile = true;
                     }
                     storeTable.Dispose();
                 }
@@ -839,7 +841,10 @@ namespace SelsaRen.DataDiff.Engine.ScriptFolder
                 {
                     try
                     {
-                        File.Delete(filepath);
+                        if (!keepDataFile)
+                        {
+                            File.Delete(filepath);
+                        }
                     }
                     catch (Exception ex)
                     {
