@@ -137,7 +137,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         /// <summary>
         /// Advances the IDataReader to the next result, when reading the results of batch SQL statements.
         /// </summary>
-        public bool NextResult() => true;
+        public bool NextResult() => false;
 
         /// <summary>
         /// Advances the IDataReader to the next record.
@@ -425,7 +425,7 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         /// <summary>
         /// Dispose the reader
         /// </summary>
-        public void Dispose() => m_dss.Dispose();
+        public void Dispose() => m_dss?.Dispose();
 
         /// <summary>
         /// Gets value from data provider
