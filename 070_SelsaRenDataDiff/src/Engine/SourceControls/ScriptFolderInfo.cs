@@ -33,10 +33,10 @@ namespace SelsaRen.DataDiff.Engine.SourceControls
         private Boolean isParsingErrorDetected;
         private MetadataSource metadataSource;
         /// <summary>
-        /// Keyed by object key ignoring case, so two script objects whose keys differ only in case
-        /// make Add throw during reload.
+        /// Keyed by object key with case kept, so script objects whose keys differ only in case
+        /// are held apart.
         /// </summary>
-        private readonly Dictionary<String, SqlObject> scriptObjects = new Dictionary<string, SqlObject>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<String, SqlObject> scriptObjects = new Dictionary<string, SqlObject>(StringComparer.Ordinal);
         private StringBuilder lastErrors = new StringBuilder();
         private Boolean needReload = true;
         public Boolean NeedReload { set { needReload = value; } }
