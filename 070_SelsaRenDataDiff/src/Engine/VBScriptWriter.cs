@@ -32,8 +32,11 @@ namespace SelsaRen.DataDiff.Engine
                 // a comment is kept as SQL.
                 if (tok.ToUpper(CultureInfo.InvariantCulture) == "GO")
                 {
-                    lngCount++;
-                    sb.Append(RawVBScriptFromTSQLBatch(sbSql.ToString(), (int)lngCount));
+                    if (sbSql.Length > 0)
+                    {
+                        lngCount++;
+                        sb.Append(RawVBScriptFromTSQLBatch(sbSql.ToString(), (int)lngCount));
+                    }
                     sbSql.Length = 0;
                 }
                 else
@@ -53,7 +56,7 @@ namespace SelsaRen.DataDiff.Engine
             }
 
             // Text after the last GO becomes a final batch. A script ending in GO adds no empty
-            // batch, but two GO lines in a row emit an empty one.
+            // batch, and an empty batch between GO lines is skipped.
             if (sbSql.Length > 0)
             {
                 lngCount++;
