@@ -242,7 +242,7 @@ namespace SelsaRen.DataDiff.Engine
                         // Every readable property must return a non-null value, or ToString
                         // throws.
                         XmlElement node = AddElement(doc, root, property.Name, property.GetValue(value, null).ToString());
-                        AddAttribute(doc, node, "Type", property.GetType().Name);
+                        AddAttribute(doc, node, "Type", property.PropertyType.Name);
                     }
                 }
             }
@@ -320,7 +320,7 @@ namespace SelsaRen.DataDiff.Engine
         private static XmlElement AddElement(XmlDocument doc, XmlElement node, string name, string value)
         {
             XmlElement item = doc.CreateElement(name);
-            item.InnerText = XmlEncode(value).Trim();
+            item.InnerText = (value ?? string.Empty).Trim();
             node.AppendChild(item);
             return item;
         }
@@ -342,22 +342,24 @@ namespace SelsaRen.DataDiff.Engine
                     if (!map.TryGetValue(xn.Name, out nodeName))
                         nodeName = xn.Name;
                     
-                    // Text nodes are copied as text. Every other node kind becomes an element
-                    // named after the node, through the map.
+                    // Text nodes are copied as text. Elements are renamed through the map, and
+                    // other node kinds are imported as they are.
                     switch (xn.NodeType)
                     {
                         case XmlNodeType.Text:
                             x2.AppendChild(doc2.CreateTextNode(xn.InnerText));
                             break;
-                        default:
+                        case XmlNodeType.Element:
                             XmlNode item = doc2.CreateElement(nodeName);
                             
-                            // For a node that is not an element, the casts yield null and
-                            // CopyAttributesAndValue returns without doing anything.
+                            // Attributes and a childless value are copied onto the new element.
                             XmlHelper.CopyAttributesAndValue(xn as XmlElement, item as XmlElement);
 
                             x2.AppendChild(item);
                             CopyMapped(xn as XmlElement, doc2, item as XmlElement, map);
+                            break;
+                        default:
+                            x2.AppendChild(doc2.ImportNode(xn, true));
                             break;
                     }
                 }
