@@ -268,7 +268,7 @@ namespace SelsaRen.Debug.Ssms{
                 if (strAtt != "")
                     setting = settings.SelectSingleNode(Setting + strAtt);
                 else
-                    setting = settings[Setting];
+                    setting = settings.SelectSingleNode(Setting);
 
 
                 if (setting == null)
@@ -505,14 +505,14 @@ namespace SelsaRen.Debug.Ssms{
                         sr = new StreamReader(fs);
 
                         xmlString = sr.ReadToEnd();
-                        XmlName = xmlString;
 
                         retDoc.LoadXml(xmlString);
+                        XmlName = xmlString;
                     }
                     catch (Exception ex)
                     {
                         logMessage("Error loading settings on first try : " + ex.Message, true);
-                        if (XmlName.Length == 0)
+                        if (XmlName.Length != 0)
                             retDoc.LoadXml(XmlName);
                         return retDoc;
                     }
@@ -528,21 +528,21 @@ namespace SelsaRen.Debug.Ssms{
                 // If there is an invalidoperation exception then return an empty document
                 catch (InvalidOperationException)
                 {
-                    if (XmlName.Length == 0)
+                    if (XmlName.Length != 0)
                         retDoc.LoadXml(XmlName);
                     return retDoc;
                 }
                 catch (XmlException exml)
                 {
                     logMessage("Error in getting settings XmlException : " + exml.Message, true);
-                    if (XmlName.Length == 0)
+                    if (XmlName.Length != 0)
                         retDoc.LoadXml(XmlName);
                     return retDoc;
                 }
                 catch (Exception ex)
                 {
                     logMessage("Error in getting settings Exception : " + ex.Message, true);
-                    if (XmlName.Length == 0)
+                    if (XmlName.Length != 0)
                         retDoc.LoadXml(XmlName);
                     return retDoc;
                 }
