@@ -441,13 +441,13 @@ namespace SelsaRen.Defrag.Agent
                     exception = ex;
                 }
 
-                // This reset runs on success and on failure alike. It saves with the same
-                // cancellation token, so a cancellation that arrives during the SQL call can stop
-                // this save and leave the status and process id persisted from before.
+                // This reset runs on success and on failure alike. It saves without the
+                // cancellation token, so a cancellation that arrives during the SQL call does not
+                // stop this save.
                 indexEntity.IndexStatus = IndexStatus.Ready;
                 indexEntity.ProcessId = 0;
                 indexEntity.PercentComplete = null;
-                await db.SaveChangesAsync(cancellationToken);
+                await db.SaveChangesAsync(CancellationToken.None);
 
                 if (exception != null)
                 {
@@ -560,7 +560,7 @@ namespace SelsaRen.Defrag.Agent
                 indexEntity.IndexStatus = IndexStatus.Ready;
                 indexEntity.ProcessId = 0;
                 indexEntity.PercentComplete = null;
-                await db.SaveChangesAsync(cancellationToken);
+                await db.SaveChangesAsync(CancellationToken.None);
 
                 if (exception != null)
                 {
