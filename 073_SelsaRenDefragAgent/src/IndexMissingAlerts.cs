@@ -4,6 +4,7 @@ using System.Data.Entity.Core;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
+using SelsaRen.Common.Logging;
 using SelsaRen.Defrag.Agent.TSQL;
 using SelsaRen.Defrag.Shared;
 using SelsaRen.Defrag.Shared.Data;
@@ -56,19 +57,22 @@ namespace SelsaRen.Defrag.Agent
             try
             {
                 // Stopping first keeps a slow pass from overlapping the next Elapsed event; a pass
-                // that throws leaves the timer stopped, so no further passes run until StartAsync
-                // is called again.
+                // that throws is logged and the timer is started again for the next pass.
                 m_timer.Stop();
                 // ScanDensity is passed along but not read by the update; the token is None, so a
                 // pass cannot be cancelled.
                 await UpdateMissingAlertsAsync(CancellationToken.None, ScanDensity);
                 m_timer.Start();
             }
-            catch (DefragAgentException)
+            catch (DefragAgentException ex)
             {
+                Logger.Error(ex.ToString());
+                m_timer.Start();
             }
-            catch (EntityException)
+            catch (EntityException ex)
             {
+                Logger.Error(ex.ToString());
+                m_timer.Start();
             }
         }
 
@@ -78,8 +82,8 @@ namespace SelsaRen.Defrag.Agent
             {
                 var interval = await db.Settings.TryGetValueAsync("IndexStatisticsUpdateInterval",
                     int.TryParse, 86400, cancellationToken);
-                // Timer.Interval must be positive, so a stored zero or negative value throws here.
-                m_timer.Interval = TimeSpan.FromSeconds(interval).TotalMilliseconds;
+                // Timer.Interval must be positive, so a stored zero or negative value uses the default.
+                m_timer.Interval = TimeSpan.FromSeconds(interval > 0 ? interval : 86400).TotalMilliseconds;
             }
         }
 
