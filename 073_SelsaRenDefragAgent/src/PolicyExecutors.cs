@@ -308,7 +308,7 @@ namespace SelsaRen.Defrag.Agent
                                 await ActivityFactory.UpdateParentActivityStatus(parentActivity, ActivityResult.Cancel, "Time expired - Policy has been canceled");
                             }
                         }
-                        catch (Exception e)
+                        catch (Exception e) when (!(e is OperationCanceledException))
                         {
                             exceptions.Enqueue(e);
                         }
@@ -406,11 +406,11 @@ namespace SelsaRen.Defrag.Agent
                                         }
                                         reasyResources = reasyResources + "-" + message;
 
-                                        policy.LastRunMessage = string.Format(Properties.Resources.PolicyWarningsAlert + reasyResources);
+                                        policy.LastRunMessage = string.Format(Properties.Resources.PolicyWarningsAlert, policy.Name, finalList.Count, ex.InnerExceptions.Count, string.Empty) + reasyResources;
 
                                         #region Insert warning alert
 
-                                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyWarningsAlert, policy.Name), policy.Name, ex.Message + reasyResources, ServiceLogEntryLevel.Warning));
+                                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyWarningsAlert, policy.Name, finalList.Count, ex.InnerExceptions.Count, string.Empty), policy.Name, ex.Message + reasyResources, ServiceLogEntryLevel.Warning));
 
                                         #endregion
 
@@ -910,13 +910,16 @@ namespace SelsaRen.Defrag.Agent
                 }
                 #endregion
 
-                // Servers that completed this pass are not visited again. Any targets of theirs
-                // that failed then remain in finalList unprocessed.
+                // Servers that completed this pass with no target left in finalList are not
+                // visited again.
                 if (finishedServers.Count() != 0 && serversName.Count() != 0)
                 {
                     foreach (var server in finishedServers)
                     {
-                        serversName.Remove(server);
+                        if (!finalList.Any(t => t.ServerName == server))
+                        {
+                            serversName.Remove(server);
+                        }
                     }
                 }
                     
