@@ -27,7 +27,7 @@ namespace SelsaRen.Common.ServerComparer
                 CompareString("ExecutionContextPrincipal", comparedObject, options);
                 CompareProps<Guid>("Guid", comparedObject);
                 CompareProps<int>("ID", comparedObject);
-                CompareProps<bool>("ImplementationType", comparedObject);
+                CompareProps("ImplementationType", comparedObject);
                 CompareProps<bool>("IsDeterministic", comparedObject);
                 CompareProps<bool>("IsFederatedDistribution", comparedObject);
                 CompareProps<bool>("IsForReplication", comparedObject);
