@@ -102,9 +102,10 @@ namespace SelsaRen.Common.Cli
 						isEndQuote = false;
 				}
 				
-				if (Char.IsWhiteSpace(c) && (!isQuote || isEndQuote) && sb.Length > 0)
+				if (Char.IsWhiteSpace(c) && (!isQuote || isEndQuote))
 				{
-					r_values.Add(sb.ToString());
+					if (sb.Length > 0)
+						r_values.Add(sb.ToString());
 					isQuote = false;
 					isEndQuote = false;
 					sb.Length = 0;
