@@ -373,7 +373,8 @@ namespace SelsaRen.Common.Db
 					recv = socket.Receive(rcvbuf);
 
 					//Decode the text part of the received datagram
-					string rcvstr = Encoding.ASCII.GetString(rcvbuf,3,BitConverter.ToInt16(rcvbuf,1));
+					int length = Math.Min((int)BitConverter.ToInt16(rcvbuf,1), recv - 3);
+					string rcvstr = Encoding.ASCII.GetString(rcvbuf,3,Math.Max(length,0));
 
 					string serverName = string.Empty;
 					string instanceName = string.Empty;
