@@ -99,6 +99,8 @@ namespace SelsaRen.Common.Misc
 				if (DoLoad(fileName))
 				{
 					FileName = fileName;
+					IsNew = false;
+					IsExists = true;
 					if (FileOpen != null)
                     {
 						FileOpen(fileName);
