@@ -94,10 +94,14 @@ namespace SelsaRen.Engine
     }
 
     /// <summary>
-    /// Uses the first four hash bytes. A default instance has no hash and throws here.
+    /// Uses the first four hash bytes. A default instance has no hash and gets 0.
     /// </summary>
     public override int GetHashCode()
     {
+      if (m_hash == null)
+      {
+        return 0;
+      }
       return BitConverter.ToInt32(m_hash, 0);
     }
 
