@@ -13,12 +13,14 @@ namespace Common.Tests
             public readonly CliStringSwitch Name = new CliStringSwitch("n", "name", "object name");
             public readonly CliIntegerSwitch Count = new CliIntegerSwitch("c", "count", "how many");
             public readonly CliBooleanSwitch IpScan = new CliBooleanSwitch("ipse", "ipscnen", "scan the IP range (true/1 or false/0)", false);
+            public readonly CliMultiStringSwitch Tables = new CliMultiStringSwitch("tb", "tables", "table names");
 
             public ToolSwitches()
             {
                 Add(Name);
                 Add(Count);
                 Add(IpScan);
+                Add(Tables);
             }
         }
 
@@ -159,6 +161,23 @@ namespace Common.Tests
             Assert.True((bool)bare.Switches.IpScan.Value);
 
             Assert.Equal(ErrorCodes.InvalidSwitch, Run(new Tool(), new StringWriter(), "/ipse:maybe"));
+        }
+
+        [Fact]
+        public void ArgFile_ValuesOnIndentedLinesAreSplitWithoutTheirWhitespace()
+        {
+            var file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(file, "<args>\n  <tables>\n    Orders\n    Customers  Items\n  </tables>\n</args>");
+                var tool = new Tool();
+                Assert.Equal(0, Run(tool, new StringWriter(), "/af:" + file));
+                Assert.Equal(new[] { "Orders", "Customers", "Items" }, tool.Switches.Tables.StringArray);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }
