@@ -1,5 +1,9 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Linq;
 using SelsaRen.Common.SharePointLoader.Code.Implementation;
+using SelsaRen.Common.SharePointLoader.Data.Metadata;
 using SelsaRen.Common.SharePointLoader.Data.Metadata.Administration.Services.DiagnosticsService;
 using Xunit;
 
@@ -11,6 +15,19 @@ namespace Loaders.Tests
         {
             public string Name { get; set; }
             public int Hits { get; set; }
+        }
+
+        public class ServiceSettings
+        {
+            public NameValueCollection Settings { get; set; }
+            public NameValueCollection Table { get; set; }
+        }
+
+        public class SettingsMetadata : BaseMetadata
+        {
+            public SettingsMetadata(object spObject) : base(spObject) { }
+            public Dictionary<string, string> Settings { get; set; }
+            public Hashtable Table { get; set; }
         }
 
         [Fact]
@@ -28,6 +45,17 @@ namespace Loaders.Tests
             var hits = category.BaseProperties.Single(p => p.Name == "Hits");
             Assert.Equal(7, hits.Value);
             Assert.Empty(category.Errors);
+        }
+
+        [Fact]
+        public void Metadata_CopiesANameValueCollectionIntoADictionaryOrHashtable()
+        {
+            var values = new NameValueCollection { { "Mode", "Full" }, { "Days", "7" } };
+            var metadata = new SettingsMetadata(new ServiceSettings { Settings = values, Table = values });
+
+            Assert.Empty(metadata.Errors);
+            Assert.Equal("Full", metadata.Settings["Mode"]);
+            Assert.Equal("7", metadata.Table["Days"]);
         }
     }
 }
