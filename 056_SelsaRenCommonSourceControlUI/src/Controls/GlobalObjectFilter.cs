@@ -592,10 +592,13 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
             // If the type has no image entry, TryGetValue leaves imageIndex at 0, so the first
             // image is used.
             ObjectFilteringHelper.Instance.ImageCollectionIndexer.TryGetValue(objectItem.Type, out imageIndex);
-            // A new item is added on every draw of a Type cell, so the repository item list grows
+            // An item is added once per object name, so the repository item list does not grow
             // with each repaint.
-            repoImagedComboBox.Items.Add(new ImageComboBoxItem(objectItem.Name, imageIndex));
-            gridVObjects.RefreshRowCell(row.RowHandle, gridVObjects.Columns[NAME]);
+            if (!repoImagedComboBox.Items.Cast<ImageComboBoxItem>().Any(i => Equals(i.Value, objectItem.Name)))
+            {
+                repoImagedComboBox.Items.Add(new ImageComboBoxItem(objectItem.Name, imageIndex));
+                gridVObjects.RefreshRowCell(row.RowHandle, gridVObjects.Columns[NAME]);
+            }
         }
 
         /// <summary>
