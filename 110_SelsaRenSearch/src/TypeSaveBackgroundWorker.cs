@@ -39,7 +39,7 @@ namespace SelsaRen.Search
             backgroundWorker.RunWorkerCompleted += (sender, args) =>
             {
                 if (workerCompleted != null)
-                    workerCompleted(new WorkerResult<TOut>((TOut)args.Result, args.Error, args.Cancelled));
+                    workerCompleted(new WorkerResult<TOut>(args.Error == null ? (TOut)args.Result : default(TOut), args.Error, args.Cancelled));
             };
 
             backgroundWorker.RunWorkerAsync(inputArgument);
@@ -62,6 +62,7 @@ namespace SelsaRen.Search
         {
             // Each call replaces the wrapped worker, so CancelAsync and ReportProgress always act
             // on the most recent run only.
+            m_cancelled = false;
             m_backgoundWorker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
             m_backgoundWorker.ProgressChanged += (sender, args) =>
             {
@@ -76,7 +77,7 @@ namespace SelsaRen.Search
             m_backgoundWorker.RunWorkerCompleted += (sender, args) =>
             {
                 if (workerCompleted != null)
-                    workerCompleted(new WorkerResult<TOut>((TOut)args.Result, args.Error, m_cancelled));
+                    workerCompleted(new WorkerResult<TOut>(args.Error == null ? (TOut)args.Result : default(TOut), args.Error, m_cancelled));
             };
 
             m_backgoundWorker.RunWorkerAsync(inputArgument);
