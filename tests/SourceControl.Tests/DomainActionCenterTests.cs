@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SourceControl.Enums;
+using SelsaRen.Common.SourceControl.Helpers;
 using SelsaRen.SourceControl.Domain;
 using SelsaRen.SourceControl.Domain.ActionCenter;
+using SelsaRen.SourceControl.Domain.Common;
 using Xunit;
 
 namespace SourceControl.Tests
@@ -59,6 +61,20 @@ namespace SourceControl.Tests
             Assert.Equal("P", merged[1].Name);
             Assert.Equal(ChangeType.AddedInDatabase, merged[1].ChangeType);
             Assert.False(File.Exists(staleLocal));
+        }
+
+        /// <summary>
+        /// A resolved script is written with IOHelper.CreateFile; the Action Center reads scripts back as UTF-8.
+        /// </summary>
+        [Fact]
+        public void AResolvedScriptIsReadBackAsItWasWritten()
+        {
+            var path = Path.Combine(m_root, "dbo.Customers.sql");
+            const string script = "INSERT INTO dbo.Customers (Name) VALUES (N'M\u00fcller \u20ac')";
+
+            IOHelper.CreateFile(path, script);
+
+            Assert.Equal(script, IO.ReadFile(path));
         }
 
         private static ActionCenterObject Row(SqlObjClass type, string name, ChangeType change, string remote, string local = null)
