@@ -108,6 +108,44 @@ namespace SourceControl.Tests
             Assert.True(cancelled);
         }
 
+        /// <summary>
+        /// After the step failed (the connection test's message, or any other error) the button reads Close and closes the window.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void TheProgressWindowsCloseButtonClosesItAfterTheStepFailed(bool withMessage)
+        {
+            bool stuck = false;
+            using (var progress = new ProgressFormInternal())
+            {
+                progress.ProgressFunction += form =>
+                {
+                    if (withMessage)
+                        throw new OperationMessageException("Cannot connect to the repository.");
+                    throw new InvalidOperationException("Cannot connect to the repository.");
+                };
+                int ticks = 0;
+                var timer = new System.Windows.Forms.Timer { Interval = 500 };
+                timer.Tick += (s, e) =>
+                {
+                    if (ticks++ == 0)
+                    {
+                        Find(progress).OfType<Button>().Single(b => b.Visible).PerformClick();
+                        return;
+                    }
+                    timer.Stop();
+                    stuck = true;
+                    progress.Close();
+                };
+                timer.Start();
+                progress.ShowDialog();
+                timer.Dispose();
+            }
+
+            Assert.False(stuck);
+        }
+
         private static IEnumerable<Control> Find(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Find(c)));
 
         [Fact]
