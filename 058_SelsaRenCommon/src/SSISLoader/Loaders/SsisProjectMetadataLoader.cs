@@ -93,7 +93,8 @@ namespace SelsaRen.Common.SsisLoader.Loaders
             m_isLoadingInProgress = true;
             try
             {
-                // The list is never cleared, so each reload appends another copy of every project.
+                // Previous results are cleared so each reload starts from an empty list.
+                ProjectMetadataList.Clear();
                 foreach (var filePath in Connection.FileNames)
                 {
                     // A file that deserializes to another type adds a null entry.
