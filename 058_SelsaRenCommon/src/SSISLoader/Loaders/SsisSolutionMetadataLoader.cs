@@ -126,8 +126,8 @@ namespace SelsaRen.Common.SsisLoader.Loaders
 
             if (asynchronous)
             {
-                // Exceptions inside the task are not observed, and the completion event is then
-                // not raised.
+                // Exceptions inside the task are not observed, and the completion event is still
+                // raised.
                 Task.Factory.StartNew(DoSolutionMetadataReload);
             }
             else
@@ -139,16 +139,22 @@ namespace SelsaRen.Common.SsisLoader.Loaders
         private void DoSolutionMetadataReload()
         {
             m_isLoadingInProgress = true;
-            // Previous results are cleared so each reload starts from an empty list.
-            SolutionMetadataList.Clear();
-            foreach (var solutionFileName in m_connection.FileNames)
+            try
             {
-                SolutionMetadataList.Add(ReadSolution(solutionFileName));
+                // Previous results are cleared so each reload starts from an empty list.
+                SolutionMetadataList.Clear();
+                foreach (var solutionFileName in m_connection.FileNames)
+                {
+                    SolutionMetadataList.Add(ReadSolution(solutionFileName));
+                }
             }
-            m_isLoadingInProgress = false;
-            if (m_loadingCompleted != null)
+            finally
             {
-                m_loadingCompleted(this, new LoadingEventArgs());
+                m_isLoadingInProgress = false;
+                if (m_loadingCompleted != null)
+                {
+                    m_loadingCompleted(this, new LoadingEventArgs());
+                }
             }
         }
         
