@@ -74,15 +74,18 @@ namespace SelsaRen.Common.SsisLoader.Loaders {
         /// </summary>
         private void DoProjectMetadataReload() {
             m_isLoadingInProgress = true;
+            try {
+                // The list is cleared first, then gets one entry per file name, possibly null.
+                m_projectMetadataList.Clear();
+                foreach (string fileName in m_connection.FileNames)
+                    m_projectMetadataList.Add(ReadProject(fileName));
+            }
+            finally {
+                m_isLoadingInProgress = false;
 
-            // Results are appended to the existing list; one entry per file name, possibly null.
-            foreach (string fileName in m_connection.FileNames)
-                m_projectMetadataList.Add(ReadProject(fileName));
-
-            m_isLoadingInProgress = false;
-
-            //by notifying after the loop has completely executed to the end, we can ensure that this notification gets raised ONLY ONE TIME
-            if (m_loadingCompleted != null) { m_loadingCompleted(this, new LoadingEventArgs()); }
+                //by notifying after the loop has completely executed to the end, we can ensure that this notification gets raised ONLY ONE TIME
+                if (m_loadingCompleted != null) { m_loadingCompleted(this, new LoadingEventArgs()); }
+            }
         }
 
         /// <summary>
