@@ -113,15 +113,18 @@ namespace SelsaRen.Common.SsisLoader.Loaders {
         /// </summary>
         private void DoSolutionMetadataReload() {
             m_isLoadingInProgress = true;
+            try {
+                // The list is cleared first, then gets one entry per file name.
+                m_solutionMetadataList.Clear();
+                foreach (string fileName in m_connection.FileNames)
+                    m_solutionMetadataList.Add(ReadSolution(fileName));
+            }
+            finally {
+                m_isLoadingInProgress = false;
 
-            // Results are appended to the existing list, one entry per file name.
-            foreach (string fileName in m_connection.FileNames)
-                m_solutionMetadataList.Add(ReadSolution(fileName));
-
-            m_isLoadingInProgress = false;
-
-            //by notifying after the loop has completely executed to the end, we can ensure that this notification gets raised ONLY ONE TIME
-            if (m_loadingCompleted != null) { m_loadingCompleted(this, new LoadingEventArgs()); }
+                //by notifying after the loop has completely executed to the end, we can ensure that this notification gets raised ONLY ONE TIME
+                if (m_loadingCompleted != null) { m_loadingCompleted(this, new LoadingEventArgs()); }
+            }
         }
 
         /// <summary>
