@@ -11,7 +11,6 @@ namespace SelsaRen.Common.SsisLoader
     public class PropertyFilter : IXmlSerializable
     {
         #region Fields
-        private readonly int propertyNameHash;
         internal ElementFilter parentFilter;
         private FilterValueType filterValue = FilterValueType.Load;
         #endregion
@@ -22,7 +21,6 @@ namespace SelsaRen.Common.SsisLoader
         {
             this.PropertyName = propertyName;
             this.Name = propertyName;
-            this.propertyNameHash = propertyName.GetHashCode();
         }
         #endregion
 
@@ -170,7 +168,7 @@ namespace SelsaRen.Common.SsisLoader
         {
             // Name is not part of the hash, which matches Equals comparing only PropertyName and
             // FilterValue.
-            return this.propertyNameHash ^ this.FilterValue.GetHashCode();
+            return this.PropertyName.GetHashCode() ^ this.FilterValue.GetHashCode();
         }
 
         /// <summary>
