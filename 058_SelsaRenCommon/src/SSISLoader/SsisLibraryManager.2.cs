@@ -3581,7 +3581,7 @@ namespace SelsaRen.Common.SsisLoader
         #region Helper methods
 
         /// <summary>
-        /// Returns the enum name whose underlying value is 1, for the property named emumName on a
+        /// Returns the enum name that matches enumValue, for the property named emumName on a
         /// new instance of the type. If the type is missing, the property is absent, or
         /// construction throws, enumValue is returned instead. A type that no loaded assembly
         /// provides makes GetInstance return null. The catch then turns the resulting exception
@@ -3598,7 +3598,7 @@ namespace SelsaRen.Common.SsisLoader
                 {
                     if (property.Name == emumName)
                     {
-                        return Enum.GetName(property.PropertyType, 1);
+                        return Enum.Parse(property.PropertyType, enumValue).ToString();
                     }
                 }
             }
