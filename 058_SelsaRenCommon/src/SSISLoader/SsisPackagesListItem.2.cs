@@ -77,7 +77,7 @@ namespace SelsaRen.Common.SsisLoader
 			if (versionGuidEndIndex < 0) return source;
 
 			return source.Remove(versionGuidStartIndex, versionGuidEndIndex - versionGuidStartIndex).Insert(
-				versionGuidStartIndex, VersionGUID);
+				versionGuidStartIndex, VersionGUID ?? string.Empty);
 		}
 
 		#region public properties
