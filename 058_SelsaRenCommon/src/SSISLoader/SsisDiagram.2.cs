@@ -13,8 +13,7 @@ namespace SelsaRen.Common.SsisLoader
     /// <summary>
     /// Draws a package's control-flow or data-flow diagram as a PNG. Layout comes from the designer
     /// XML stored in the package's DTS:DesignTimeProperties, and element types and flags come from
-    /// the package XML. One instance keeps its element lists, bounds and bitmap between calls to
-    /// DrawDiagram, so each call adds to what earlier calls collected.
+    /// the package XML. Each call to DrawDiagram starts from empty element lists and bounds.
     /// </summary>
     public class SsisDiagram
     {
@@ -1109,8 +1108,8 @@ namespace SelsaRen.Common.SsisLoader
 
 
         /// <summary>
-        /// The margin is added to the bounds on every call, so each call on the same instance makes
-        /// the image larger. If the bitmap cannot be created, the error is only logged and m_bmp
+        /// The margin is added to the bounds on every call; DrawDiagram resets the bounds before
+        /// each diagram. If the bitmap cannot be created, the error is only logged and m_bmp
         /// keeps its earlier value, which stays null on a first call.
         /// </summary>
         private void DrawImage()
@@ -2009,7 +2008,7 @@ namespace SelsaRen.Common.SsisLoader
         /// <summary>
         /// Draws one diagram and returns the file name, not the full path. It returns an empty
         /// string when there is no designer layout or, for data flow, no matching TaskHost. The
-        /// lists and bounds are kept between calls, so one instance is meant for a single diagram.
+        /// lists and bounds are reset on each call.
         /// </summary>
         public string DrawDiagram(string imgDir, string elementName, string elementId, DiagramType diagramType,
             ElementCollection executables, ElementCollectionHashTable elementCollection)
@@ -2086,6 +2085,12 @@ namespace SelsaRen.Common.SsisLoader
 
             // The order is required: elements are read, then placed in image coordinates, which
             // sets the bounds, then the bitmap is sized from those bounds, then drawn on.
+            m_containers.Clear();
+            m_tasks.Clear();
+            m_pConstraints.Clear();
+            m_annotations.Clear();
+            m_boundX = 0;
+            m_boundY = 0;
             CreateElements();
 
             UpdateElementProperties();
