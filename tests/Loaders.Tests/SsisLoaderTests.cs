@@ -1,5 +1,9 @@
+using System;
 using System.IO;
+using System.IO.Compression;
+using System.Threading;
 using SelsaRen.Common.SsisLoader.Connections;
+using SelsaRen.Common.SsisLoader.Helpers;
 using SelsaRen.Common.SsisLoader.Loaders;
 using Xunit;
 
@@ -53,6 +57,60 @@ namespace Loaders.Tests
             finally
             {
                 Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void AReloadListsEachProjectOnceAndAFailedReloadStillCompletes()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                File.WriteAllText(Path.Combine(dir, "Sales.dtproj"), Project);
+                var connection = new SsisProjectFileSystemConnection(new[] { dir });
+                var loader = new SsisProjectMetadataLoader();
+                loader.ConnectToFileSystem(connection);
+                loader.ReloadProjectMetadata(false);
+                loader.ReloadProjectMetadata(false);
+                Assert.Equal("Sales.dtproj", Assert.Single(loader.ProjectMetadataList).Name);
+
+                connection.FileNames.Add(Path.Combine(dir, "Missing.dtproj"));
+                using (var completed = new ManualResetEventSlim())
+                {
+                    loader.LoadingCompleted += (sender, e) => completed.Set();
+                    loader.ReloadProjectMetadata(true);
+                    Assert.True(completed.Wait(TimeSpan.FromSeconds(30)));
+                    Assert.False(loader.IsLoadingInProgress);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void AnArchiveWithFoldersIsExtractedIntoThem()
+        {
+            string zip = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ispac");
+            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+            {
+                archive.CreateEntry("Project/");
+                using (var writer = new StreamWriter(archive.CreateEntry("Project/Sales.dtproj").Open()))
+                    writer.Write(Project);
+            }
+            string folder = null;
+            try
+            {
+                folder = FileSystemHelper.UzipFiles(zip);
+                Assert.Equal(Project, File.ReadAllText(Path.Combine(folder, "Project", "Sales.dtproj")));
+            }
+            finally
+            {
+                File.Delete(zip);
+                if (folder != null)
+                    Directory.Delete(folder, true);
             }
         }
     }
