@@ -213,5 +213,71 @@ namespace SyncScriptBuilder.Tests
                 "CREATE VIEW dbo.T AS SELECT Id FROM s2.X"
             }, batches);
         }
+
+        [Fact]
+        public void Parse_TwoProceduresSearchingOneTable_BothFollowItsFullTextIndex()
+        {
+            var batches = Sync(false, "dbo",
+                Src("CREATE PROCEDURE dbo.P1 AS SELECT Id FROM dbo.T WHERE CONTAINS(Name, 'a')"),
+                Src("CREATE PROCEDURE dbo.P2 AS SELECT Id FROM dbo.T WHERE CONTAINS(Name, 'b')"),
+                Src("CREATE FULLTEXT INDEX ON dbo.T(Name) KEY INDEX PK_T ON ftc"),
+                Src("CREATE TABLE dbo.T (Id int NOT NULL CONSTRAINT PK_T PRIMARY KEY, Name nvarchar(50))"));
+
+            Assert.Equal(new[]
+            {
+                "CREATE TABLE dbo.T (Id int NOT NULL CONSTRAINT PK_T PRIMARY KEY, Name nvarchar(50))",
+                "CREATE FULLTEXT INDEX ON dbo.T(Name) KEY INDEX PK_T ON ftc",
+                "CREATE PROCEDURE dbo.P1 AS SELECT Id FROM dbo.T WHERE CONTAINS(Name, 'a')",
+                "CREATE PROCEDURE dbo.P2 AS SELECT Id FROM dbo.T WHERE CONTAINS(Name, 'b')"
+            }, batches);
+        }
+
+        [Fact]
+        public void Build_ChangedColumns_RenameByCase_NoAlterToTimestamp_TypeChangeBesideNewDefault()
+        {
+            const string table = "CREATE TABLE dbo.T (Id int NOT NULL, {0})";
+
+            Assert.Equal(new[] { "EXECUTE sp_rename 'dbo.T.V', 'v', 'COLUMN'" },
+                Sync(false, "dbo", new ScriptSource(string.Format(table, "V int NULL"), string.Format(table, "v int NULL"))));
+            Assert.DoesNotContain(Sync(false, "dbo", new ScriptSource(string.Format(table, "V int NULL"), string.Format(table, "V TimeStamp"))),
+                b => b.Contains("ALTER COLUMN"));
+            Assert.StartsWith("ALTER TABLE dbo.T ALTER COLUMN V BIGINT NULL;",
+                Assert.Single(Sync(false, "dbo", new ScriptSource(string.Format(table, "V int NULL"), string.Format(table, "V bigint NULL CONSTRAINT DF_V DEFAULT 0")))));
+        }
+
+        [Fact]
+        public void Build_ChangedAlterTableStatements_GiveOnlyTheChange()
+        {
+            const string rebuild = "ALTER TABLE dbo.T REBUILD WITH (DATA_COMPRESSION = {0})";
+            const string switchTo = "ALTER TABLE dbo.T SWITCH PARTITION 1 TO dbo.T2 PARTITION 1 WITH (WAIT_AT_LOW_PRIORITY (MAX_DURATION = {0} MINUTES, ABORT_AFTER_WAIT = NONE))";
+
+            Assert.Equal(new[] { string.Format(rebuild, "PAGE") },
+                Sync(false, "dbo", new ScriptSource(string.Format(rebuild, "ROW"), string.Format(rebuild, "PAGE"))));
+            Assert.Empty(Sync(false, "dbo", new ScriptSource(string.Format(switchTo, 1), string.Format(switchTo, 1))));
+            Assert.Contains("MAX_DURATION = 5 MINUTES", Assert.Single(Sync(false, "dbo", new ScriptSource(string.Format(switchTo, 1), string.Format(switchTo, 5)))));
+            Assert.Equal(new[] { "ALTER TABLE dbo.T DROP CONSTRAINT CK_C" },
+                Sync(false, "dbo", new ScriptSource("ALTER TABLE dbo.T ADD C int NULL CONSTRAINT CK_C CHECK (C > 0)", "ALTER TABLE dbo.T ADD C int NULL")));
+        }
+
+        [Fact]
+        public void Build_ChangedCredentialViewAndTableType_GiveWorkingScripts()
+        {
+            Assert.Equal(new[] { "ALTER CREDENTIAL C" + Environment.NewLine + "    WITH IDENTITY = 'b', SECRET = 's'" },
+                Sync(false, "dbo", new ScriptSource("CREATE CREDENTIAL C WITH IDENTITY = 'a', SECRET = 's'", "CREATE CREDENTIAL C WITH IDENTITY = 'b', SECRET = 's'")));
+            Assert.Equal(new[] { "ALTER\nVIEW dbo.V AS SELECT 2 AS A" },
+                Sync(false, "dbo", new ScriptSource("CREATE VIEW dbo.V AS SELECT 1 AS A", "CREATE\nVIEW dbo.V AS SELECT 2 AS A")));
+            Assert.Equal(2, Sync(false, "dbo", new ScriptSource("CREATE TYPE dbo.TT AS TABLE (C int IDENTITY(1,1) NOT NULL)", "CREATE TYPE dbo.TT AS TABLE (C int NOT NULL)")).Length);
+        }
+
+        [Fact]
+        public void Build_SingleScriptsMarkedConvertToAlter_KeepViewColumns_LeaveOutSequenceType()
+        {
+            var nl = Environment.NewLine;
+
+            Assert.Equal(new[] { "ALTER VIEW dbo.V (" + nl + "    A" + nl + ")" + nl + "AS" + nl + "SELECT 1" },
+                Sync(false, "dbo", new ScriptSource("CREATE VIEW dbo.V (A) AS SELECT 1", true)));
+            Assert.Equal(new[] { "ALTER SEQUENCE dbo.S" + nl + "    INCREMENT BY 2" },
+                Sync(false, "dbo", new ScriptSource("CREATE SEQUENCE dbo.S AS bigint INCREMENT BY 2", true)));
+        }
     }
 }
