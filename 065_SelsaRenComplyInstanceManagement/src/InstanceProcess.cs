@@ -72,7 +72,7 @@ namespace SelsaRen.Comply.InstanceManagement
                     psi.Arguments = string.Format("\"{0}\" \"{1}\" \"{2}\" \"{3}\" \"{4}\"",
                                                   Instance.Instance.IsCentral,
                                                   Instance.Instance.Name,
-                                                  Instance.Folder,
+                                                  EscapeTrailingBackslashes(Instance.Folder),
                                                   Config.CentralHostName,
                                                   Config.CentralPort);
 
@@ -107,6 +107,14 @@ namespace SelsaRen.Comply.InstanceManagement
                 }
             }
             m_event.Set();
+        }
+
+        private static string EscapeTrailingBackslashes(string value)
+        {
+            if (value == null) return value;
+            int count = 0;
+            while (count < value.Length && value[value.Length - 1 - count] == '\\') count++;
+            return value + new string('\\', count);
         }
 
         private void RemoveStopSignal()
