@@ -74,7 +74,7 @@ namespace SelsaRen.Comply.InstanceManagement
                     info.CreateNoWindow = true;
                     info.WindowStyle = ProcessWindowStyle.Hidden;
                     info.UseShellExecute = true;
-                    info.Arguments = string.Format("\"{0}\" \"{1}\" \"{2}\" \"{3}\" \"{4}\"", Instance.Instance.Name, Instance.Folder, Config.CentralHostName, Config.CentralPort, Instance.Instance.Name.IsCluster ? Instance.Instance.Name.ClusterName : string.Empty);
+                    info.Arguments = string.Format("\"{0}\" \"{1}\" \"{2}\" \"{3}\" \"{4}\"", Instance.Instance.Name, EscapeTrailingBackslashes(Instance.Folder), Config.CentralHostName, Config.CentralPort, Instance.Instance.Name.IsCluster ? Instance.Instance.Name.ClusterName : string.Empty);
 
                     LogHelper.Log("Starting Processor:", info.Arguments);
 
@@ -116,6 +116,14 @@ namespace SelsaRen.Comply.InstanceManagement
             }
 
             m_event.Set();
+        }
+
+        private static string EscapeTrailingBackslashes(string value)
+        {
+            if (value == null) return value;
+            int count = 0;
+            while (count < value.Length && value[value.Length - 1 - count] == '\\') count++;
+            return value + new string('\\', count);
         }
 
         protected virtual void RemoveStopSignal()
