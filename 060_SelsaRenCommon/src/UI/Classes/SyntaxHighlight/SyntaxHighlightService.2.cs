@@ -123,7 +123,7 @@ namespace SelsaRen.Common.UI.Classes.SyntaxHighlight
             // character still counts.
             int documentRangeEnd = range.End.ToInt() - 1;
 
-            if (token.Start >= documentRangeStart && token.Start < documentRangeEnd)
+            if (token.Start >= documentRangeStart && token.Start <= documentRangeEnd)
             {
                 return true;
             }
@@ -197,12 +197,11 @@ namespace SelsaRen.Common.UI.Classes.SyntaxHighlight
                             if (IsContainToken(range, tokens[i]))
                             {
                                 // The first covered token is overwritten with this match and the
-                                // others are removed, so no overlapping tokens remain. Removing
-                                // shifts the list without decrementing i, so the next element is
-                                // skipped.
+                                // others are removed, so no overlapping tokens remain.
                                 if (isFirstTime)
                                 {
                                     tokens.Remove(tokens[i]);
+                                    i--;
                                 }
                                 else
                                 {
