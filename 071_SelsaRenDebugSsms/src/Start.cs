@@ -491,7 +491,7 @@ namespace SelsaRen.Debug.Ssms{
                         // wait till the file is finished loading up to 2 seconds.
                         if (iSec > 20)
                         {
-                            if (XmlName.Length == 0)
+                            if (XmlName.Length != 0)
                                 retDoc.LoadXml(XmlName);
                             return retDoc;
                         }
