@@ -135,7 +135,7 @@ namespace SelsaRen.Defrag.Agent
 							{
 								await ExecutePolicyTargetAsync(db, target, cancellationToken, parentActivity);
 							}
-							catch (Exception ex)
+							catch (Exception ex) when (!(ex is OperationCanceledException))
 							{
 								exceptions.Enqueue(ex);
 							}
