@@ -49,7 +49,7 @@ namespace SelsaRen.Defrag.Agent
             using (var dataContext = m_dataContextFactory.Create())
             {
                 var interval = await dataContext.Settings.TryGetValueAsync("IndexStatisticsUpdateInterval", int.TryParse, 86400, cancellationToken);
-                m_timer.Interval = TimeSpan.FromSeconds(interval).TotalMilliseconds;
+                m_timer.Interval = TimeSpan.FromSeconds(interval > 0 ? interval : 86400).TotalMilliseconds;
             }
         }
 
