@@ -55,7 +55,7 @@ namespace SelsaRen.Defrag.Agent
             {
                 // The setting is in seconds. The default 86400 becomes 86,400,000 ms, one day.
                 var interval = await dataContext.Settings.TryGetValueAsync("ServerStatisticsUpdateInterval", int.TryParse, 86400, cancellationToken);
-                m_timer.Interval = TimeSpan.FromSeconds(interval).TotalMilliseconds;
+                m_timer.Interval = TimeSpan.FromSeconds(interval > 0 ? interval : 86400).TotalMilliseconds;
             }
         }
 
