@@ -33,5 +33,26 @@ namespace CommonUI.Tests
                 Assert.Contains("\"&'C:\\Tools\\tool.com' $args\" | Invoke-Expression", control.BatchText);
             }
         }
+
+        [Fact]
+        public void BatchEditor_ColoursACommentedOutLineAsAComment_OverItsStringSwitchAndVariable()
+        {
+            using (var form = new Form { Width = 640, Height = 400 })
+            {
+                var editor = new BatchEditor { Dock = DockStyle.Fill };
+                form.Controls.Add(editor);
+                form.Show();
+                editor.InitializeSyntaxHighlighter<SelsaRen.Common.UI.Classes.SyntaxHighlight.BatchSyntaxHighlightService>();
+                editor.Text = "rem copy \"a b\" /y %TEMP%";
+                Application.DoEvents();
+
+                RichTextBox box = UiDriver.FindAll<RichTextBox>(editor).Single();
+                System.Func<int, System.Drawing.Color> colourAt = i => { box.Select(i, 1); return box.SelectionColor; };
+                // "rem" starts the comment; the string, the switch and the variable inside it take its colour.
+                Assert.Equal(colourAt(0), colourAt(10));
+                Assert.Equal(colourAt(0), colourAt(16));
+                Assert.Equal(colourAt(0), colourAt(20));
+            }
+        }
     }
 }
