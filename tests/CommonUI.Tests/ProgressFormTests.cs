@@ -44,5 +44,31 @@ namespace CommonUI.Tests
             DialogResult failed = ProgressForm.ShowProgress(null, new Job(false));
             Assert.Equal(DialogResult.Cancel, failed);
         }
+
+        private class StoppableJob : IProgressInfo
+        {
+            private readonly System.Threading.ManualResetEventSlim m_cancelled = new System.Threading.ManualResetEventSlim();
+            public IProgressUpdate ProgressUpdate { get; set; }
+            public List<string> InitializeSteps() { return new List<string> { "Copying" }; }
+
+            public bool StartWork()
+            {
+                ProgressUpdate.StartStep();
+                // Stops at the cancel and reports the part it did as done.
+                return m_cancelled.Wait(10000);
+            }
+
+            public void CancelWork() { m_cancelled.Set(); }
+        }
+
+        [Fact]
+        public void ShowProgress_ClosesAsCancelled_WhenTheUserStopsTheJob()
+        {
+            bool? finished = null;
+            UiDriver.WhenFormOpens<ProgressForm>(form => UiDriver.Find<Button>(form, b => b.Name == "btnStop").PerformClick());
+            DialogResult stopped = ProgressForm.ShowProgress(null, new StoppableJob(), true, success => finished = success);
+            Assert.Equal(DialogResult.Cancel, stopped);
+            Assert.False(finished);
+        }
     }
 }
