@@ -185,14 +185,18 @@ namespace SelsaRen.Complete
                             {
                                 lastStatementType = GetCurrentStatement(lastStatementType, currentStatementType);
                             }
+
+                            // The reader already rests on the character after the word.
+                            continue;
                         }
 
                         break;
                     }
                 }
 
-                // Every pass advances at least this one character, so the loop always ends. The
-                // character after a word or closed token is skipped as well.
+                // Every other pass advances at least this one character, and a word pass advances
+                // past the word, so the loop always ends. The character after a closed token is
+                // skipped as well.
                 reader.SkipChar();
             }
 
