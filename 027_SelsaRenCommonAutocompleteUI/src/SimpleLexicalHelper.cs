@@ -53,13 +53,14 @@ namespace SelsaRen.Common.AutocompleteUI
                             StatementType keywordStatementType = ProcessKeyWord(reader, data);
                             if (keywordStatementType != StatementType.None)
                                 type = GetCurrentStatement(type, keywordStatementType);
+                            continue;
                         }
                         break;
                 }
 
                 // This always advances one character after a helper, so the character right after
-                // a closing quote, comment end or keyword is never examined; "a--x" is read as "a"
-                // then "-x", not as a comment.
+                // a closing quote or comment end is never examined; a keyword continues above at
+                // the character after it.
                 reader.SkipChar();
             }
 
