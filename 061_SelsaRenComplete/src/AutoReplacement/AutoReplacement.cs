@@ -141,7 +141,8 @@ namespace SelsaRen.Complete.AutoReplacement
             try
             {
                 // Matches the replacement text stored as CDATA, or a Replace attribute.
-                node = doc.SelectSingleNode("/SelsaRenEdit/WordReplacements/Replacement[@Replace=" + ToXPathLiteral(replace) + " or .=" + ToXPathLiteral(replace) + "]");
+                node = doc.SelectSingleNode("/SelsaRenEdit/WordReplacements/Replacement[@Replace=" + ToXPathLiteral(replace) + " or .=" + ToXPathLiteral(replace) + "]")
+                    ?? doc.SelectSingleNode("/msSQLed/WordReplacements/Replacement[@Replace=" + ToXPathLiteral(replace) + " or .=" + ToXPathLiteral(replace) + "]");
             }
             catch
             {
