@@ -1435,7 +1435,14 @@ namespace SelsaRen.Complete
 
             if (m_isDbLoadingInProgress)
             {
-                Deactivate();
+                if (m_autoCompleteGridExForm.InvokeRequired)
+                {
+                    m_autoCompleteGridExForm.Invoke((Action) Deactivate);
+                }
+                else
+                {
+                    Deactivate();
+                }
                 return;
             }
 
