@@ -36,5 +36,28 @@ namespace Complete.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void EditingAKeywordWithAnApostropheShowsItsReplacement()
+        {
+            var field = typeof(FileHelper).GetField("s_replacementsFilePath", BindingFlags.Static | BindingFlags.NonPublic);
+            object old = field.GetValue(null);
+            string path = Path.Combine(Path.GetTempPath(), "Replacements-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(path, "<SelsaRenEdit><WordReplacements><Replacement Find=\"o'n\"><![CDATA[ORDER BY]]></Replacement></WordReplacements></SelsaRenEdit>");
+            field.SetValue(null, path);
+            try
+            {
+                using (var edit = new SelsaRen.Complete.AutoReplacement.AssignAutoReplacements("o'n"))
+                {
+                    var text = (System.Windows.Forms.Control)edit.GetType().GetField("txtReplace", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(edit);
+                    Assert.Equal("ORDER BY", text.Text);
+                }
+            }
+            finally
+            {
+                field.SetValue(null, old);
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -59,5 +59,11 @@ namespace Complete.Tests
             Assert.Equal("Execute", LastStatementType("SELECT a FROM t -- all rows\r\nEXEC p"));
             Assert.Equal("Select", LastStatementType("EXEC p /* a comment */ SELECT a FROM t"));
         }
+
+        [Fact]
+        public void TheLastStatementIsReadPastAUnicodeString()
+        {
+            Assert.Equal("Execute", LastStatementType("SELECT a FROM t WHERE b LIKE N'x%'\nEXEC p"));
+        }
     }
 }
