@@ -340,7 +340,7 @@ namespace SelsaRen.Complete.Helpers
         {
             try
             {
-                foreach (XmlNode node in parentNode.SelectNodes("//TabInfo"))
+                foreach (XmlNode node in parentNode.SelectNodes("//TabInfo").Cast<XmlNode>().ToList())
                 {
                     // Ordinal, case-sensitive comparison. Every entry with this key is removed.
                     if (node.SelectSingleNode("./UniqueTabKey").InnerText.Equals(uniqueTabKey))
