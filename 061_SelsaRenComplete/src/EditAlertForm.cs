@@ -468,8 +468,8 @@ namespace SelsaRen.Complete
 						// database or "*". For example, "srv1,Sales" gives x[0] = "srv1" and x[1]
 						// = "Sales".
 						string[] x = connection.Split(new Char[] { ',' });
-						// Matches on the node Name, which is set to the server name above. Nodes
-						// added later in this loop for unknown servers have no Name.
+						// Matches on the node Name, which is set to the server name above and on
+						// the nodes added later in this loop for unknown servers.
 						TreeNode[] nodes = allserver.Nodes.Find(x[0], false);
 						if (nodes.Count() > 0)
 						{
@@ -499,7 +499,7 @@ namespace SelsaRen.Complete
 						{
 							// A server that is not in the current server list is still shown, so
 							// its saved selection survives the edit.
-							TreeNode noveNodebase = new TreeNode(x[0]);
+							TreeNode noveNodebase = new TreeNode(x[0]) { Name = x[0] };
 							if (x[1].Equals("*"))
 							{
 								noveNodebase.Checked = true;
