@@ -29,6 +29,21 @@ namespace Complete.Tests
             Assert.Equal("Name,Qty\r\nO'Brien,12\r\nann,Null\r\nann,3\r\n", csv.Replace(Environment.NewLine, "\r\n"));
         }
 
+        // A column name or value holding the separator, a quote or a line break stays one field.
+        [Fact]
+        public void CopyAsCsvQuotesFieldsHoldingCommasQuotesOrLineBreaks()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name, Full0", typeof(object));
+            table.Columns.Add("Note1", typeof(object));
+            table.Rows.Add(new SqlString("Smith, John"), new SqlString("say \"hi\""));
+            table.Rows.Add(new SqlString("ann"), new SqlString("two\nlines"));
+
+            var csv = ExecutionResults.GetTableAsCsv(table);
+
+            Assert.Equal(string.Join(Environment.NewLine, "\"Name, Full\",Note", "\"Smith, John\",\"say \"\"hi\"\"\"", "ann,\"two\nlines\"", ""), csv);
+        }
+
         [Fact]
         public void CopyAsInClauseListsDistinctQuotedFirstColumnValues()
         {
