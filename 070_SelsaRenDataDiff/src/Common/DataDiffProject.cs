@@ -1080,7 +1080,7 @@ namespace SelsaRen.DataDiff.Common
                     // For other actions, the file is the one the destination object was parsed
                     // from. ScriptIndex is 1-based, and 0 or an out-of-range index leaves the name
                     // empty.
-                    if (Database2.ScriptFolderInfo.FilesToParse != null)
+                    if (DestinationDatabase.ScriptFolderInfo.FilesToParse != null)
                         if (item.DestinationObject.ScriptIndex > 0 && item.DestinationObject.ScriptIndex <= DestinationDatabase.ScriptFolderInfo.FilesToParse.Count)
                             fileName = DestinationDatabase.ScriptFolderInfo.FilesToParse[item.DestinationObject.ScriptIndex - 1];
                     break;
