@@ -459,19 +459,20 @@ namespace SelsaRen.Diff.Common
         /// </summary>
         public void ClearObjectsSelection()
         {
-            // Each loop removes at most one node and then breaks, because the collection changes
-            // under enumeration. One call does not remove every typed node.
-            foreach (XmlNode node in Profile.ChildNodes)
+            // The profile's children are walked backwards, so every typed node and the
+            // UsingFilters node are removed in one call.
+            XmlElement profile = Profile;
+            for (int i = profile.ChildNodes.Count - 1; i >= 0; i--)
             {
+                XmlNode node = profile.ChildNodes[i];
                 if (node.Attributes["Type"] != null)
                 {
-                    Profile.RemoveChild(node);
-                    break;
+                    profile.RemoveChild(node);
+                    continue;
                 }
                 if (node.Name == "UsingFilters")
                 {
-                    Profile.RemoveChild(node);
-                    break;
+                    profile.RemoveChild(node);
                 }
             }
             // Also drops the UsingFilters section from the project root, where older files keep
