@@ -123,6 +123,8 @@ namespace SelsaRen.Diff.Common
             StructureDetailedHtml = ro.StructureDetailedHtml;
             StructureHtml = ro.StructureHtml;
             Excel = ro.Excel;
+            SSIS = ro.SSIS;
+            Xml = ro.Xml;
         }
 
         public string GetAsXml()
