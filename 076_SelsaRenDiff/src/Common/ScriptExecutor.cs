@@ -314,7 +314,7 @@ namespace SelsaRen.Diff.Common
             {
                 // Unhooks the handler and drops the database on every exit path, including early
                 // returns and exceptions, then logs the elapsed time.
-                DB.ProgressChanged -= new ProgressChangedEventHandler(db_ProgressChanged); database = null;
+                DB.ProgressChanged -= new ProgressChangedEventHandler(db_ProgressChanged); DB.CloseConnection(); database = null;
                 SelsaRen.Diff.Engine.AppLog.Info(SelsaRen.Diff.Properties.strings.ScriptExecutionFinished);
                 TimeSpan finishTime = DateTime.Now.Subtract(startTime);
                 SelsaRen.Diff.Engine.AppLog.Info(string.Format( System.Globalization.CultureInfo.CurrentCulture, SelsaRen.Diff.Properties.strings.ScriptExecutionTime, finishTime.TotalMilliseconds));
