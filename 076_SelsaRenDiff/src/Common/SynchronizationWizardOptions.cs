@@ -110,14 +110,17 @@ namespace SelsaRen.Diff.Common
         }
 
         /// <summary>
-        /// Copies only AutoRecompare, CurrentOutputAction and ScriptPath. Every other setting keeps
-        /// its current value after SetXml.
+        /// Copies AutoRecompare, CurrentOutputAction, ScriptPath, SaveScript and the source control
+        /// fields. Every other setting keeps its current value after SetXml.
         /// </summary>
         public void Clone(SynchronizationWizardOptions swo)
         {
             AutoRecompare = swo.AutoRecompare;
             CurrentOutputAction = swo.CurrentOutputAction;
             ScriptPath = swo.ScriptPath;
+            SaveScript = swo.SaveScript;
+            SourceControlComments = swo.SourceControlComments;
+            SourceControlLabelName = swo.SourceControlLabelName;
         }
 
         public string GetAsXml()
