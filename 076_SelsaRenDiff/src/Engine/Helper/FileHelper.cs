@@ -135,6 +135,7 @@ namespace SelsaRen.Diff.Engine.Helper
       if( iterEnd <= parts.Length - 2 )
       {
         builder.Append( "...\\" );
+        int insertAt = builder.Length;
 
         // Fills from the folder nearest the file back toward the gap, so the deepest folders that
         // fit are kept.
@@ -142,8 +143,8 @@ namespace SelsaRen.Diff.Engine.Helper
         {
           if( builder.Length + parts[ i ].Length + 1 + sizeOfFile >= maxLength )
           break; 
-          builder.Append( parts[i] );
-          builder.Append( '\\' );
+          builder.Insert( insertAt, '\\' );
+          builder.Insert( insertAt, parts[i] );
         }
       }
 
