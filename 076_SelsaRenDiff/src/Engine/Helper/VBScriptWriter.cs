@@ -32,10 +32,13 @@ namespace SelsaRen.Diff.Engine.Helper
           }
         else
           {
-          intBatchNum++;
-          sbVbs.Append(RawVBScriptFromTSQLBatch(sbTsql.ToString(),intBatchNum));
-          // Clears the buffer so the next batch starts empty; two GO lines in a row emit an empty
-          // batch.
+          if(sbTsql.Length > 0)
+            {
+            intBatchNum++;
+            sbVbs.Append(RawVBScriptFromTSQLBatch(sbTsql.ToString(),intBatchNum));
+            }
+          // Clears the buffer so the next batch starts empty; an empty batch between two GO lines
+          // is skipped.
           sbTsql.Length=0;
           }
 
