@@ -43,8 +43,11 @@ namespace SelsaRen.Common.Misc
 						if (batch.IndexOf("COMMIT") > 0) bolTranMayBeHandled = true;
 						if (batch.Trim().ToUpper() == "GO")
 						{
-							lngBatchNum++;
-							vbscript.Append(RawVBScriptFromTSQLBatch(tsql.ToString(), lngBatchNum));
+							if (tsql.Length > 0)
+							{
+								lngBatchNum++;
+								vbscript.Append(RawVBScriptFromTSQLBatch(tsql.ToString(), lngBatchNum));
+							}
 							tsql.Length = 0;
 						}
 						else
