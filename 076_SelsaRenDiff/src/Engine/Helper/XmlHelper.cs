@@ -27,9 +27,8 @@ namespace SelsaRen.Diff.Engine.Helper
     {
 
       XmlElement element = doc.CreateElement(name);
-      // The value is entity-encoded and then assigned to InnerText, which encodes it again, so "&"
-      // is stored as "&amp;amp;".
-      element.InnerText = XmlEncode(value).Trim();
+      // InnerText encodes the value itself, so it is assigned as it is.
+      element.InnerText = (value ?? string.Empty).Trim();
       node.AppendChild(element);
       return element;
     }
@@ -78,15 +77,16 @@ namespace SelsaRen.Diff.Engine.Helper
 
           if (child1.NodeType == XmlNodeType.Text)
             x2.AppendChild(doc2.CreateTextNode(child1.InnerText));
-          else
+          else if (child1.NodeType == XmlNodeType.Element)
           {
             XmlNode newChild = doc2.CreateElement(element);
-            // A child that is neither text nor an element, such as a comment, makes this cast
-            // null.
             CopyAttributesAndValue(child1 as XmlElement, newChild as XmlElement);
             x2.AppendChild(newChild);
             CopyMapped(child1 as XmlElement, doc2, newChild as XmlElement, map);
           }
+          else
+            // Other node kinds, such as a comment or CDATA section, are imported as they are.
+            x2.AppendChild(doc2.ImportNode(child1, true));
         }
       }
     }
