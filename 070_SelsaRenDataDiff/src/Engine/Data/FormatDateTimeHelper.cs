@@ -87,8 +87,9 @@ namespace SelsaRen.DataDiff.Engine.Data
         /// <returns>Formatted date time value</returns>
         public static string FormatDateTimeSpecific11(DateTime dt)
         {
-            // A hit returns the cached string without rebuilding it, whichever format produced it.
-            if (dt.Ticks == lastTicks)
+            // A hit returns the cached string without rebuilding it, when it has this layout's
+            // length.
+            if (dt.Ticks == lastTicks && lastFormattedValue.Length == 8)
             {
                 return lastFormattedValue;
             }
@@ -133,9 +134,9 @@ namespace SelsaRen.DataDiff.Engine.Data
         /// <returns>Formatted date time value</returns>
         public static string FormatDateTimeSpecific12(DateTime dt)
         {
-            // A hit returns the cached string, which may come from a different format method if
-            // the ticks match.
-            if (dt.Ticks == lastTicks)
+            // A hit returns the cached string only when it has this layout's length, as the cache
+            // is shared with the other format methods.
+            if (dt.Ticks == lastTicks && lastFormattedValue.Length == 17)
             {
                 return lastFormattedValue;
             }
@@ -195,7 +196,7 @@ namespace SelsaRen.DataDiff.Engine.Data
         {
             // The cache compares full ticks, so values that differ only below a millisecond still
             // get formatted again.
-            if (dt.Ticks == lastTicks)
+            if (dt.Ticks == lastTicks && lastFormattedValue.Length == 21)
             {
                 return lastFormattedValue;
             }
