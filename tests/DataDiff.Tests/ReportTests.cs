@@ -73,5 +73,32 @@ namespace DataDiff.Tests
                 Directory.Delete(Path.GetDirectoryName(file), true);
             }
         }
+
+        /// <summary>
+        /// With only checked rows reported, an unchecked row is left out and the row after it shows its own values.
+        /// </summary>
+        [Fact]
+        public void OnlyCheckedRowsAreReportedEachWithItsOwnValues()
+        {
+            DataDiffProject project = DataScriptSource.NewProject(
+                "INSERT INTO [dbo].[T] ([Id], [Name]) VALUES (1, N'one')\r\nINSERT INTO [dbo].[T] ([Id], [Name]) VALUES (3, N'three')\r\n", "");
+            Assert.True(project.Data.FillCatalog());
+            Assert.True(project.Compare());
+            ((SelsaRen.DataDiff.Engine.Data.CatalogObjects.CatalogDataObject)project.Data.Tables[0]).Store.SourceOnlyRowsStore.ChangeRowCheckState(0, false);
+            string file = Path.Combine(Path.GetTempPath(), "datadiff-report-" + Guid.NewGuid().ToString("N"), "report.html");
+            try
+            {
+                using (HtmlReporterBase reporter = new HtmlReporter(project, new DataHtmlOptions { DataRows = true, CheckedRowsOnly = true }, null))
+                    reporter.Write(true, file);
+
+                string html = File.ReadAllText(file, Encoding.Unicode);
+                Assert.Matches("<td[^>]*>3</td>\\s*<td[^>]*>three</td>", html);
+                Assert.DoesNotContain(">one<", html);
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(file), true);
+            }
+        }
     }
 }
