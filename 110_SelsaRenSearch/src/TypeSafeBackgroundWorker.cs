@@ -56,9 +56,9 @@ public class TypeSafeBackgroundWorker
         {
             if (workerCompleted != null)
             {
-                // Reading Result after the work throws raises TargetInvocationException here, so a
-                // failed job breaks the completion callback before it runs.
-                workerCompleted(new((TOut)args.Result, args.Error, args.Cancelled));
+                // Result is read only when the work did not throw, so a failed job reaches the
+                // completion callback with its error.
+                workerCompleted(new(args.Error == null ? (TOut)args.Result : default(TOut), args.Error, args.Cancelled));
             }
         };
 
@@ -80,6 +80,7 @@ public class TypeSafeBackgroundWorker
     {
         // Each call replaces the inner worker, so CancelAsync and ReportProgress act on the most
         // recent run only.
+        m_cancelled = false;
         m_backgoundWorker = new BackgroundWorker
         {
             WorkerReportsProgress = true,
@@ -108,7 +109,7 @@ public class TypeSafeBackgroundWorker
         {
             if (workerCompleted != null)
             {
-                workerCompleted(new((TOut)args.Result, args.Error, m_cancelled));
+                workerCompleted(new(args.Error == null ? (TOut)args.Result : default(TOut), args.Error, m_cancelled));
             }
         };
             
