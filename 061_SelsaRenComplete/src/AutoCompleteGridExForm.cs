@@ -742,6 +742,7 @@ namespace SelsaRen.Complete
                 window.AssignHandle(m_parentHandle);
                 TopLevel = true;
                 this.Show(window);
+                window.ReleaseHandle();
             }
 
             this.Refresh();
