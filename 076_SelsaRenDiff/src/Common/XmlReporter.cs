@@ -334,13 +334,13 @@ namespace SelsaRen.Diff.Common
         private static XmlElement AddElement(XmlElement Node, string Name, string Value)
         {
             XmlElement ret = doc.CreateElement(Name);
-            ret.InnerText = StrUtils.XmlEncode(Value).Trim();
+            ret.InnerText = (Value ?? string.Empty).Trim();
             Node.AppendChild(ret);
             return ret;
         }
 
         /// <summary>
-        /// Unlike AddElement, the value is written without encoding or trimming.
+        /// Unlike AddElement, the value is written without trimming.
         /// </summary>
         private static XmlElement AddElementText(XmlElement Node, string Name, string Value)
         {
