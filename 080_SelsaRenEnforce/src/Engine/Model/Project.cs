@@ -519,9 +519,8 @@ namespace SelsaRen.Enforce.Engine.Model
         /// <param name="args">Arguments.</param>
         protected void ValidationHandler(object sender, ValidationEventArgs args)
         {
-            // The exception is created but not thrown, so validation messages do not stop the
-            // read.
-            new Exception("Invalid project format");
+            if (args.Severity == XmlSeverityType.Error)
+                throw new Exception("Invalid project format");
         }
 
         /// <summary>
