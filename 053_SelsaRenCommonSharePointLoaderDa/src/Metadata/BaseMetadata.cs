@@ -460,6 +460,13 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata
 
             try
             {
+                // A NameValueCollection yields only its keys, so it is first turned into key and
+                // value entries, which both branches below read.
+                NameValueCollection nameValues = spValue as NameValueCollection;
+
+                if (nameValues != null)
+                    spValue = nameValues.AllKeys.Select(key => new DictionaryEntry(key, nameValues[key])).ToList();
+
                 // We have a generic dictionary?
                 Type[] typeArgs = curTypeProperty.PropertyType.GetGenericArguments();
                 // The target property's generic arguments decide the shape; a
@@ -473,11 +480,8 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata
 
                     if (spValue != null)
                     {
-                        // A NameValueCollection yields its keys; any other source item must
-                        // expose Key and Value properties, as KeyValuePair does; otherwise
-                        // GetProperty returns null and the next call throws.
-                        NameValueCollection nameValues = spValue as NameValueCollection;
-
+                        // Each item must expose Key and Value properties, as KeyValuePair does;
+                        // otherwise GetProperty returns null and the next call throws.
                         foreach (var item in (IEnumerable)spValue)
                         {
                             // Iterate thru the dictionary SP object and fill the 
@@ -488,8 +492,8 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata
                             PropertyInfo keyProperty = itemType.GetProperty("Key");
                             PropertyInfo valueProperty = itemType.GetProperty("Value");
 
-                            object propKeyValue = nameValues != null ? item : keyProperty.GetValue(item, null);
-                            object propValueValue = nameValues != null ? nameValues[(string)item] : valueProperty.GetValue(item, null);
+                            object propKeyValue = keyProperty.GetValue(item, null);
+                            object propValueValue = valueProperty.GetValue(item, null);
                             object keyValue = null;
                             object valueValue = null;
 
@@ -511,20 +515,10 @@ namespace SelsaRen.Common.SharePointLoader.Data.Metadata
 
                     if (spValue != null)
                     {
-                        NameValueCollection nameValues = spValue as NameValueCollection;
-
-                        if (nameValues != null)
+                        // Every entry must be a DictionaryEntry or the cast throws.
+                        foreach (DictionaryEntry entry in (IEnumerable)spValue)
                         {
-                            foreach (string key in nameValues)
-                                dictionary.Add(key, nameValues[key]);
-                        }
-                        else
-                        {
-                            // Every entry must be a DictionaryEntry or the cast throws.
-                            foreach (DictionaryEntry entry in (IEnumerable)spValue)
-                            {
-                                dictionary.Add(entry.Key, entry.Value);
-                            }
+                            dictionary.Add(entry.Key, entry.Value);
                         }
                     }
 
