@@ -1992,10 +1992,7 @@ namespace SelsaRen.Common.SourceControl
             var folderOwners = GetLockOwners(folder.m_lockedBy);
             // The current login is removed from the folder's owners, so the folder's owner string
             // no longer names the current user after a release.
-            if (folderOwners.Contains(folder.m_implementor.LoginName))
-            {
-                folderOwners.Remove(folder.m_implementor.LoginName);
-            }
+            folderOwners.Remove(folder.m_implementor.LoginName);
 
             // Build result list of owners
             foreach (var owner in folderOwners)
