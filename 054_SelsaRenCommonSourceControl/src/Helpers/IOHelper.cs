@@ -631,7 +631,8 @@ namespace SelsaRen.Common.SourceControl.Helpers
             if (!File.Exists(source))
                 return false;
 
-            if (File.Exists(destination) && overwrite == false)
+            bool destinationExisted = File.Exists(destination);
+            if (destinationExisted && overwrite == false)
                 return false;
 
             string destinationFolder = Path.GetDirectoryName(destination);
@@ -639,7 +640,6 @@ namespace SelsaRen.Common.SourceControl.Helpers
                 CreateDirectory(destinationFolder);
 
             bool success = false;
-            bool destinationExisted = File.Exists(destination);
 
             try
             {
