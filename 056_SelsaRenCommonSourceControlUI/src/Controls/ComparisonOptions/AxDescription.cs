@@ -290,7 +290,6 @@ namespace SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions
             set
             {
                 m_showTabs = value;
-                tabsDescr.Visible = value;
                 // Moving the description group between the tab page and the outer group keeps it
                 // in view in both layouts.
                 CheckInterface();
