@@ -594,7 +594,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
             ObjectFilteringHelper.Instance.ImageCollectionIndexer.TryGetValue(objectItem.Type, out imageIndex);
             // An item is added once per object name, so the repository item list does not grow
             // with each repaint.
-            if (!repoImagedComboBox.Items.Cast<ImageComboBoxItem>().Any(i => Equals(i.Value, objectItem.Name)))
+            if (repoImagedComboBox.Items.GetItem(objectItem.Name) == null)
             {
                 repoImagedComboBox.Items.Add(new ImageComboBoxItem(objectItem.Name, imageIndex));
                 gridVObjects.RefreshRowCell(row.RowHandle, gridVObjects.Columns[NAME]);

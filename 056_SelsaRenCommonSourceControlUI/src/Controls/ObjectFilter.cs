@@ -954,7 +954,7 @@ namespace SelsaRen.Common.SourceControl.UI.Controls
 
             // An image item keyed by object name is added once per name, so the Object
             // column's editor can show the type image next to the name.
-            if (!repoImagedComboBox.Items.Cast<ImageComboBoxItem>().Any(i => Equals(i.Value, objectItem.Name)))
+            if (repoImagedComboBox.Items.GetItem(objectItem.Name) == null)
             {
                 repoImagedComboBox.Items.Add(new ImageComboBoxItem(objectItem.Name, imageIndex));
                 grid.RefreshRowCell(row.RowHandle, grid.Columns[OBJECT]);
