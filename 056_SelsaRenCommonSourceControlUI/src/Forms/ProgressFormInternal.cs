@@ -360,19 +360,16 @@ namespace SelsaRen.Common.SourceControl.UI.Forms
             }
             catch (OperationMessageException ome)
             {
+                ErrorMessage = ome.Message;
                 // Keeps the message type carried by the exception, so callers reading
                 // ErrorMessageType can tell its severity from a plain Error.
                 ErrorMessageType = ome.MessageType;
-                m_errorMessage = ome.Message;
-                m_state = ProgressState.Error;
                 OnError();
             }
             catch (Exception err)
             {
                 // Any other exception is reported as a plain Error with its message text.
-                ErrorMessageType = MessageType.Error;
-                m_errorMessage = err.Message;
-                m_state = ProgressState.Error;
+                ErrorMessage = err.Message;
                 OnError();
             }
         }
