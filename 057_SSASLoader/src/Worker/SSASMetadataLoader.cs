@@ -267,6 +267,29 @@ namespace SSASLoader.Worker
         }
 
         /// <summary>
+        /// Runs the owner mappings only in the outermost converter call; nested converter calls
+        /// leave the owners unset.
+        /// </summary>
+        /// <param name="mapOwners">The assignments of the owners.</param>
+        private static void MapOwners(System.Action mapOwners)
+        {
+            if (mappingParents)
+            {
+                return;
+            }
+
+            mappingParents = true;
+            try
+            {
+                mapOwners();
+            }
+            finally
+            {
+                mappingParents = false;
+            }
+        }
+
+        /// <summary>
         /// Maps the MDX script metadata.
         /// </summary>
         /// <param name="mdxScript">The mdx script.</param>
@@ -288,21 +311,12 @@ namespace SSASLoader.Worker
                 // Parent, database and server are mapped again through the configured maps, so
                 // each script carries its own mapped copies of its owners rather than references
                 // to objects already produced.
-                // Owners are mapped only by the outermost converter call; nested calls leave them unset.
-                if (!mappingParents)
+                MapOwners(() =>
                 {
-                    mappingParents = true;
-                    try
-                    {
-                        mdxScriptMetadata.Parent = Mapper.Map<Cube, CubeMetadata>(mdxScript.Parent);
-                        mdxScriptMetadata.ParentDatabase = Mapper.Map<Database, DatabaseMetadata>(mdxScript.ParentDatabase);
-                        mdxScriptMetadata.ParentServer = Mapper.Map<Server, ServerMetadata>(mdxScript.ParentServer);
-                    }
-                    finally
-                    {
-                        mappingParents = false;
-                    }
-                }
+                    mdxScriptMetadata.Parent = Mapper.Map<Cube, CubeMetadata>(mdxScript.Parent);
+                    mdxScriptMetadata.ParentDatabase = Mapper.Map<Database, DatabaseMetadata>(mdxScript.ParentDatabase);
+                    mdxScriptMetadata.ParentServer = Mapper.Map<Server, ServerMetadata>(mdxScript.ParentServer);
+                });
                 mdxScriptMetadata.Name = mdxScript.Name;
                 mdxScriptMetadata.DefaultScript = mdxScript.DefaultScript;
             }
@@ -331,21 +345,12 @@ namespace SSASLoader.Worker
             {
                 // The related objects are mapped through the full configured maps. If one throws,
                 // the ones after it in this block stay unset.
-                // Owners are mapped only by the outermost converter call; nested calls leave them unset.
-                if (!mappingParents)
+                MapOwners(() =>
                 {
-                    mappingParents = true;
-                    try
-                    {
-                        perspectiveActionMetadata.Parent = Mapper.Map<Perspective, PerspectiveMetadata>(perspectiveAction.Parent);
-                        perspectiveActionMetadata.ParentDatabase = Mapper.Map<Database, DatabaseMetadata>(perspectiveAction.ParentDatabase);
-                        perspectiveActionMetadata.ParentCube = Mapper.Map<Cube, CubeMetadata>(perspectiveAction.ParentCube);
-                    }
-                    finally
-                    {
-                        mappingParents = false;
-                    }
-                }
+                    perspectiveActionMetadata.Parent = Mapper.Map<Perspective, PerspectiveMetadata>(perspectiveAction.Parent);
+                    perspectiveActionMetadata.ParentDatabase = Mapper.Map<Database, DatabaseMetadata>(perspectiveAction.ParentDatabase);
+                    perspectiveActionMetadata.ParentCube = Mapper.Map<Cube, CubeMetadata>(perspectiveAction.ParentCube);
+                });
                 perspectiveActionMetadata.Action = Mapper.Map<Microsoft.AnalysisServices.Action, ActionMetadata>(perspectiveAction.Action);
             }
             catch (Exception ex)
