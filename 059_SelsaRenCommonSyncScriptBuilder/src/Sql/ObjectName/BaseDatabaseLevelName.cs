@@ -31,10 +31,9 @@ namespace SelsaRen.Common.SyncScriptBuilder.Sql.ObjectName
 
         public override int GetHashCode()
         {
-            // Equals accepts overlapping rather than identical flags, so the object type is left
-            // out and equal objects hash alike.
-            var hashOfStatementType = ((long)StatementType).GetHashCode();
-            return hashOfStatementType * 297 ^ System.StringComparer.InvariantCultureIgnoreCase.GetHashCode(GetFullNameWithoutType());
+            // Equals compares as the base does, so the base hash, which leaves the object type
+            // out, is used.
+            return base.GetHashCode();
         }
     }
 }
