@@ -753,6 +753,21 @@ namespace SelsaRen.Complete
 			}
 		}
 
+		/// <summary>
+		/// Runs Deactivate on the hint form's UI thread, for the hint worker thread.
+		/// </summary>
+		private void DeactivateOnFormThread()
+		{
+			if (m_autoCompleteGridExForm.InvokeRequired)
+			{
+				m_autoCompleteGridExForm.Invoke((Action) Deactivate);
+			}
+			else
+			{
+				Deactivate();
+			}
+		}
+
 		public void TemporaryHide(bool hide)
 		{
 			if (m_autoCompleteGridExForm != null && m_autoCompleteGridExForm.Visible)
@@ -1435,14 +1450,7 @@ namespace SelsaRen.Complete
 
             if (m_isDbLoadingInProgress)
             {
-                if (m_autoCompleteGridExForm.InvokeRequired)
-                {
-                    m_autoCompleteGridExForm.Invoke((Action) Deactivate);
-                }
-                else
-                {
-                    Deactivate();
-                }
+                DeactivateOnFormThread();
                 return;
             }
 
@@ -1485,14 +1493,7 @@ namespace SelsaRen.Complete
 					// generation restarts for the new position, and this repeats for as long as
 					// the caret keeps moving.
 					m_newHintCollection.Dispose();
-					if (m_autoCompleteGridExForm.InvokeRequired)
-					{
-						m_autoCompleteGridExForm.Invoke((Action) Deactivate);
-					}
-					else
-					{
-						Deactivate();
-					}
+					DeactivateOnFormThread();
 					PopulateListBoxThreadDoWork(appliedContextsData);
 				}
 			}
