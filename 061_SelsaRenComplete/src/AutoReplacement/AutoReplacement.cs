@@ -141,8 +141,9 @@ namespace SelsaRen.Complete.AutoReplacement
             try
             {
                 // Matches the replacement text stored as CDATA, or a Replace attribute.
-                node = doc.SelectSingleNode("/SelsaRenEdit/WordReplacements/Replacement[@Replace=" + ToXPathLiteral(replace) + " or .=" + ToXPathLiteral(replace) + "]")
-                    ?? doc.SelectSingleNode("/msSQLed/WordReplacements/Replacement[@Replace=" + ToXPathLiteral(replace) + " or .=" + ToXPathLiteral(replace) + "]");
+                string literal = ToXPathLiteral(replace);
+                node = doc.SelectSingleNode("/SelsaRenEdit/WordReplacements/Replacement[@Replace=" + literal + " or .=" + literal + "]")
+                    ?? doc.SelectSingleNode("/msSQLed/WordReplacements/Replacement[@Replace=" + literal + " or .=" + literal + "]");
             }
             catch
             {
