@@ -406,11 +406,12 @@ namespace SelsaRen.Defrag.Agent
                                         }
                                         reasyResources = reasyResources + "-" + message;
 
-                                        policy.LastRunMessage = string.Format(Properties.Resources.PolicyWarningsAlert, policy.Name, finalList.Count, ex.InnerExceptions.Count, string.Empty) + reasyResources;
+                                        string warningsAlert = string.Format(Properties.Resources.PolicyWarningsAlert, policy.Name, finalList.Count, ex.InnerExceptions.Count, string.Empty);
+                                        policy.LastRunMessage = warningsAlert + reasyResources;
 
                                         #region Insert warning alert
 
-                                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(string.Format(Properties.Resources.PolicyWarningsAlert, policy.Name, finalList.Count, ex.InnerExceptions.Count, string.Empty), policy.Name, ex.Message + reasyResources, ServiceLogEntryLevel.Warning));
+                                        db.ServiceLogEntries.Add(ServiceLogEntryFactory.Create(warningsAlert, policy.Name, ex.Message + reasyResources, ServiceLogEntryLevel.Warning));
 
                                         #endregion
 
