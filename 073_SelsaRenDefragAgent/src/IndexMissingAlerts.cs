@@ -64,12 +64,7 @@ namespace SelsaRen.Defrag.Agent
                 await UpdateMissingAlertsAsync(CancellationToken.None, ScanDensity);
                 m_timer.Start();
             }
-            catch (DefragAgentException ex)
-            {
-                Logger.Error(ex.ToString());
-                m_timer.Start();
-            }
-            catch (EntityException ex)
+            catch (Exception ex) when (ex is DefragAgentException || ex is EntityException)
             {
                 Logger.Error(ex.ToString());
                 m_timer.Start();
