@@ -202,10 +202,9 @@ namespace SelsaRen.Common.UI.Controls
                 {
                     // A false return from StartWork counts as failure, so OnFinish reports false;
                     // this write is made under the lock and never clears an earlier failure.
-                    bool succeeded = ProgressInfo.StartWork();
-                    lock (m_stepsGuardObject)
+                    if (!ProgressInfo.StartWork())
                     {
-                        if (!succeeded)
+                        lock (m_stepsGuardObject)
                         {
                             m_failed = true;
                         }
