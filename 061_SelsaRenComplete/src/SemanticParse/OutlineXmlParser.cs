@@ -73,11 +73,12 @@ namespace SelsaRen.Complete.SemanticParse
                     for (int i = index - 1; i >= 0; i--)
                     {
                         check = toks[i].Key;
-                        if (doc.GetTokenText(toks[i]) != null && doc.GetTokenText(toks[i]) == "\n")
+                        string text = doc.GetTokenText(toks[i]);
+                        if (text == "\n")
                         {
                             newline = true;
                         }
-                        if (check == "StartTagEndToken" && doc.GetTokenText(toks[i]) == "/>")
+                        if (check == "StartTagEndToken" && text == "/>")
                         {
                             selfClosing = true;
                         }
