@@ -78,11 +78,12 @@ namespace SelsaRen.DataDiff.Engine
             get => GetOptionAsString("DateTimeFormat");
             set
             {
+                // A format that fails to render the sample date is replaced by the default, so
+                // the stored option never holds an unusable format.
+                string validFormat = IsDateTimeFormatValid(value) ? value : strings.DefaultDateFormatString;
                 if (FormatDateTime)
                 {
-                    // A format that fails to render the sample date is replaced by the default, so
-                    // the stored option never holds an unusable format.
-                    ActualDateTimeFormat = IsDateTimeFormatValid(value) ? value : strings.DefaultDateFormatString;
+                    ActualDateTimeFormat = validFormat;
                 }
                 else
                 {
@@ -93,7 +94,7 @@ namespace SelsaRen.DataDiff.Engine
 
                 // The stored option receives the validated format, not the raw value, so reading
                 // DateTimeFormat back can differ from what was assigned.
-                GetOption("DateTimeFormat").AsString = IsDateTimeFormatValid(value) ? value : strings.DefaultDateFormatString;
+                GetOption("DateTimeFormat").AsString = validFormat;
             }
         }
 
