@@ -711,12 +711,7 @@ namespace SelsaRen.DataDiff.Common
             for (int i = profile.ChildNodes.Count - 1; i >= 0; i--)
             {
                 XmlNode n = profile.ChildNodes[i];
-                XmlAttribute attr = n.Attributes["Type"];
-                if (attr != null)
-                {
-                    profile.RemoveChild(n);
-                }
-                else if(n.Name == "UsingFilters")
+                if (n.Attributes["Type"] != null || n.Name == "UsingFilters")
                 {
                     profile.RemoveChild(n);
                 }
