@@ -465,12 +465,7 @@ namespace SelsaRen.Diff.Common
             for (int i = profile.ChildNodes.Count - 1; i >= 0; i--)
             {
                 XmlNode node = profile.ChildNodes[i];
-                if (node.Attributes["Type"] != null)
-                {
-                    profile.RemoveChild(node);
-                    continue;
-                }
-                if (node.Name == "UsingFilters")
+                if (node.Attributes["Type"] != null || node.Name == "UsingFilters")
                 {
                     profile.RemoveChild(node);
                 }
