@@ -919,13 +919,13 @@ namespace SelsaRen.DataDiff.Common
 
             for (int i = 0; i < store.RowCount; i++)
             {
+                // The same list is reused for every row and is emptied before each read, as Read
+                // appends to it.
+                row.Clear();
                 bool[] isNullMarks = store.Serializer.Read(ref row);
 
                 if (DO.CheckedRowsOnly && !store.Checks[i])
-                {
-                    row.Clear();
                     continue;
-                }
 
                 WriteLine("<tr>", interactive);
 
@@ -983,8 +983,6 @@ namespace SelsaRen.DataDiff.Common
                 }
 
                 WriteLine("</tr>", interactive);
-                // The same list is reused for every row and is emptied after each one.
-                row.Clear();
             }
             WriteLine("</table>", interactive);
         }
