@@ -46,7 +46,7 @@ namespace SelsaRen.Defrag.Agent
             // cancelling a finished chain.
             if (m_cts != null)
             {
-                if (!IsCompleted)
+                if (m_task != null && !IsCompleted)
                 {
                     m_cts.Cancel();
                 }
@@ -108,7 +108,10 @@ namespace SelsaRen.Defrag.Agent
             {
                 // Blocks until the chain stops so disposal does not leave it running; any
                 // exception is logged, not rethrown.
-                m_task.GetAwaiter().GetResult();
+                if (m_task != null)
+                {
+                    m_task.GetAwaiter().GetResult();
+                }
             }
             catch (Exception)
             {
