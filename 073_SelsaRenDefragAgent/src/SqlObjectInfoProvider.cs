@@ -631,7 +631,7 @@ namespace SelsaRen.Defrag.Agent
                     {
                         // Duplicate results are matched to stored indexes by name and SqlId, and
                         // only the duplicate-related flags are copied.
-                        var indice = db.Indices.Where(i => i.Name == index.Name && i.SqlId == index.SqlId).FirstOrDefault();
+                        var indice = db.Indices.Where(i => i.Name == index.Name && i.SqlId == index.SqlId && i.Table.DatabaseId == database.Id).FirstOrDefault();
                         if (indice != null)
                         {
                             indice.IsDuplicate = index.IsDuplicate;
@@ -706,7 +706,7 @@ namespace SelsaRen.Defrag.Agent
                 {
                     // The same matching and flag copying as in GetDuplicates, limited to one
                     // database.
-                    var indice = db.Indices.Where(i => i.Name == index.Name && i.SqlId == index.SqlId).FirstOrDefault();
+                    var indice = db.Indices.Where(i => i.Name == index.Name && i.SqlId == index.SqlId && i.Table.DatabaseId == database.Id).FirstOrDefault();
                     if (indice != null)
                     {
                         indice.IsDuplicate = index.IsDuplicate;
