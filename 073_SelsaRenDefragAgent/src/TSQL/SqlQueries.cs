@@ -351,7 +351,7 @@ namespace SelsaRen.Defrag.Agent.TSQL
                 " t2.indexId AS sqlId, " +
                 " t2.indexname AS IndexName, " +
                 " t1.indexId As OriginalId, " +
-                " t2.indexname AS originalName " +
+                " t1.indexname AS originalName " +
                 "FROM " +
                  "(SELECT DISTINCT " +
                     "object_name(i.object_id) tablename, " +
@@ -389,7 +389,7 @@ namespace SelsaRen.Defrag.Agent.TSQL
                     " AND i.index_id = ic.index_id INNER JOIN sys.objects o ON i.object_id = o.object_id WHERE o.is_ms_shipped= 0) t2 " +
                 " ON " +
                     " t1.tablename = t2.tablename " +
-                    " AND SUBSTRING(t2.columnlist,1, len(t1.columnlist)) = t1.columnlist " +
+                    " AND SUBSTRING(t2.columnlist + ',',1, len(t1.columnlist) + 1) = t1.columnlist + ',' " +
                     " AND (t1.columnlist<> t2.columnlist OR " +
                     " (t1.columnlist= t2.columnlist AND " +
                     " t1.indexname <> t2.indexname))" +
@@ -417,7 +417,7 @@ namespace SelsaRen.Defrag.Agent.TSQL
                      "[IdxSizeDetails] ON[sIdx].[object_id] = [IdxSizeDetails].[object_id] AND[sIdx].[index_id] = [IdxSizeDetails].[index_id] " +
                      "LEFT JOIN (" +
                      "(SELECT alloc_unit_type_desc, database_id, object_id, index_id, SUM(page_count) AS page_count, MAX(avg_fragmentation_in_percent) as avg_fragmentation_in_percent," +
-                     "SUM(fragment_count) AS fragment_count, SUM(avg_page_space_used_in_percent) AS avg_page_space_used_in_percent " +
+                     "SUM(fragment_count) AS fragment_count, AVG(avg_page_space_used_in_percent) AS avg_page_space_used_in_percent " +
                      $"FROM [sys].[dm_db_index_physical_stats] (DB_ID(),NULL,NULL,NULL,'{{0}}') GROUP BY index_id, object_id, database_id, alloc_unit_type_desc " +
                      ")) [sdmfIPS] ON [sIdx].[object_id] = [sdmfIPS].[object_id] AND [sIdx].[index_id] = [sdmfIPS].[index_id] AND [sdmfIPS].[database_id] = DB_ID() AND [sdmfIPS].alloc_unit_type_desc = 'IN_ROW_DATA' " +
                     "WHERE  [sObj].[type] IN ('U','V')  AND [sObj].[is_ms_shipped] = 0x0  and [sIdx].[index_id]  <> 0 " +
@@ -555,6 +555,6 @@ namespace SelsaRen.Defrag.Agent.TSQL
         public static readonly string LockedObjectsQuery =
             "SELECT OBJECT_NAME(p.[object_id]) BlockedObject FROM sys.dm_exec_connections AS blocking INNER JOIN sys.dm_exec_requests blocked " +
             "ON blocking.session_id = blocked.blocking_session_id INNER JOIN sys.dm_os_waiting_tasks waitstats ON waitstats.session_id = blocked.session_id " +
-            "INNER JOIN sys.partitions p ON SUBSTRING(resource_description, PATINDEX('%associatedObjectId%', resource_description) + 19, LEN(resource_description)) = p.partition_id";
+            "INNER JOIN sys.partitions p ON SUBSTRING(resource_description, PATINDEX('%associatedObjectId%', resource_description) + 19, LEN(resource_description)) = CONVERT(nvarchar(20), p.partition_id)";
     }
 }
