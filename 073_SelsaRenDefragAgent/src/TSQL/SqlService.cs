@@ -181,7 +181,7 @@ namespace SelsaRen.Defrag.Agent.TSQL
                                    
                                 };
 
-                                if (!resultList.Select(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId).FirstOrDefault())
+                                if (!resultList.Any(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId))
                                     resultList.Add(index);
                                 // Only the value from the last row read is kept; every row is
                                 // expected to carry the same version.
@@ -451,9 +451,9 @@ namespace SelsaRen.Defrag.Agent.TSQL
                         // result alone decides the return value.
                         if (GetVersionNumber(formatVersion) < 12)
                             return ret;
-                        // This query filters by table only, so each row it returns is copied onto
-                        // the same instance and the last row read wins.
-                        command.CommandText = string.Format(SqlQueries.GetColumnstoreIndiciesQuery, scanDensityString, $" AND [sIdx].[object_id] = {index.Table.SqlId}", "");
+                        // This query filters by table and index, so only rows of this index are
+                        // copied onto the instance.
+                        command.CommandText = string.Format(SqlQueries.GetColumnstoreIndiciesQuery, scanDensityString, $" AND [sIdx].[object_id] = {index.Table.SqlId}", $" AND [sIdx].[index_id] = {index.SqlId}");
                         command.CommandTimeout = index.Table.Database.Server.ExecutionTimeout;
                         using (var reader = await command.ExecuteReaderAsync(cancellationToken))
                             while (reader.Read())
