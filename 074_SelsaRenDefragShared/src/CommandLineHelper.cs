@@ -14,7 +14,7 @@ namespace SelsaRen.Defrag.Shared
         {
             m_args = (from arg in args
                     where arg.StartsWith("/")
-                    select arg.Split(new[] {'='}, System.StringSplitOptions.RemoveEmptyEntries))
+                    select arg.Split(new[] {'='}, 2, System.StringSplitOptions.None))
                 .ToDictionary(pair => pair[0].Remove(0, 1), pair => pair.Length > 1 ? pair[1] : string.Empty);
         }
 
