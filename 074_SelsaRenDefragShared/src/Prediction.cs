@@ -179,7 +179,7 @@ namespace SelsaRen.Defrag.Shared
             double g = totalX / MaxX;
             double h = totalY / MaxX;
 
-            double H = h - (f / a) * g;
+            double H = h + (f / a) * (MaxX - g);
             double F = f / a;
 
             switch (type)

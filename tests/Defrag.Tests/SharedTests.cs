@@ -21,11 +21,11 @@ namespace Defrag.Tests
 		[Fact]
 		public void SlowGrowthWarnsWhenThirtyPercentIsDaysAway()
 		{
-			// 10,15,20,25 % a day: 30% is reached on day 5, 100% only on day 19.
-			var prediction = new Prediction(new Index { Id = 7, Name = "IX_Orders" }, Days(10, 15, 20, 25));
+			// 16,18,20,22 % a day: from the last sample 30% is 4 days away, 100% 39 days.
+			var prediction = new Prediction(new Index { Id = 7, Name = "IX_Orders" }, Days(16, 18, 20, 22));
 
-			Assert.Equal(5, prediction.Fragmentation30, 6);
-			Assert.Equal(19, prediction.Fragmentation100, 6);
+			Assert.Equal(4, prediction.Fragmentation30, 6);
+			Assert.Equal(39, prediction.Fragmentation100, 6);
 			Assert.True(prediction.IsForAlert(PredictionType.Fragmentation));
 			var alert = prediction.GenerateAlert(PredictionType.Fragmentation);
 			Assert.Equal(ServiceLogEntryLevel.Warning, alert.Level);
