@@ -88,7 +88,7 @@ namespace SelsaRen.Defrag.UI
         /// Placeholders 0 to 2 take the account, the domain-qualified user name and the password,
         /// in that order.
         /// </summary>
-        const string AGENT_SETUP_ARGUMENTS = "/Control=Install /SP /VERYSILENT /NOCANCEL /NORESTART /Account={0} /Username={1} /Password={2}";
+        const string AGENT_SETUP_ARGUMENTS = "/Control=Install /SP /VERYSILENT /NOCANCEL /NORESTART /Account=\"{0}\" /Username=\"{1}\" /Password=\"{2}\"";
 
         /// <summary>
         /// The setup folder sits beside the program folder, named after it with " Agent" appended
