@@ -90,6 +90,10 @@ namespace SelsaRen.Defrag.UI.Clients
             {
                 throw CreateDefragAgentException(e);
             }
+            finally
+            {
+                taskRunning = false;
+            }
         }
 
         public async Task<Guid> RefreshServerAsync(int serverId, bool recursive, ScanDensity scanDensity)
@@ -109,6 +113,10 @@ namespace SelsaRen.Defrag.UI.Clients
             catch (FaultException e)
             {
                 throw CreateDefragAgentException(e);
+            }
+            finally
+            {
+                taskRunning = false;
             }
         }
 
@@ -130,6 +138,10 @@ namespace SelsaRen.Defrag.UI.Clients
             {
                 throw CreateDefragAgentException(e);
             }
+            finally
+            {
+                taskRunning = false;
+            }
         }
 
         public async Task<Guid> RefreshTablesAsync(ScanDensity scanDensity, int databaseId, bool recursive)
@@ -150,6 +162,10 @@ namespace SelsaRen.Defrag.UI.Clients
             {
                 throw CreateDefragAgentException(e);
             }
+            finally
+            {
+                taskRunning = false;
+            }
         }
 
         /// <summary>
@@ -163,8 +179,14 @@ namespace SelsaRen.Defrag.UI.Clients
                 if (!taskRunning)
                 {
                     taskRunning = true;
-                    await Channel.RefreshIndicesAsync(tableId, scanDensity);
-                    taskRunning = false;
+                    try
+                    {
+                        await Channel.RefreshIndicesAsync(tableId, scanDensity);
+                    }
+                    finally
+                    {
+                        taskRunning = false;
+                    }
                 } else
                     throw CreateDefragAgentException(new FaultException(@"Operation in progress, cannot start new one until the previous finishes"));
             }
@@ -181,8 +203,14 @@ namespace SelsaRen.Defrag.UI.Clients
                 if (!taskRunning)
                 {
                     taskRunning = true;
-                    await Channel.RefreshIndexAsync(indexId, scanDensity);
-                    taskRunning = false;
+                    try
+                    {
+                        await Channel.RefreshIndexAsync(indexId, scanDensity);
+                    }
+                    finally
+                    {
+                        taskRunning = false;
+                    }
                 } else
                     throw CreateDefragAgentException(new FaultException(@"Operation in progress, cannot start new one until the previous finishes"));
             }
@@ -202,8 +230,14 @@ namespace SelsaRen.Defrag.UI.Clients
                 if (!taskRunning)
                 {
                     taskRunning = true;
-                    await Channel.AnalyzeIndicesAsync(scanDensity, serverId, databaseId, tableId, indexId);
-                    taskRunning = false;
+                    try
+                    {
+                        await Channel.AnalyzeIndicesAsync(scanDensity, serverId, databaseId, tableId, indexId);
+                    }
+                    finally
+                    {
+                        taskRunning = false;
+                    }
                 } else
                     throw CreateDefragAgentException(new FaultException(@"Operation in progress, cannot start new one until the previous finishes"));
             }
@@ -220,8 +254,14 @@ namespace SelsaRen.Defrag.UI.Clients
                 if (!taskRunning)
                 {
                     taskRunning = true;
-                    await Channel.ReorganizeIndicesAsync(scanDensity, serverId, databaseId, tableId, indexId);
-                    taskRunning = false;
+                    try
+                    {
+                        await Channel.ReorganizeIndicesAsync(scanDensity, serverId, databaseId, tableId, indexId);
+                    }
+                    finally
+                    {
+                        taskRunning = false;
+                    }
                 } else
                     throw CreateDefragAgentException(new FaultException(@"Operation in progress, cannot start new one until the previous finishes"));
             }
@@ -241,8 +281,14 @@ namespace SelsaRen.Defrag.UI.Clients
                 if (!taskRunning)
                 {
                     taskRunning = true;
-                    await Channel.RebuildIndicesAsync(scanDensity, serverId, databaseId, tableId, indexId, fillFactor);
-                    taskRunning = false;
+                    try
+                    {
+                        await Channel.RebuildIndicesAsync(scanDensity, serverId, databaseId, tableId, indexId, fillFactor);
+                    }
+                    finally
+                    {
+                        taskRunning = false;
+                    }
                 } else
                     throw CreateDefragAgentException(new FaultException(@"Operation in progress, cannot start new one until the previous finishes"));
             }
@@ -259,8 +305,14 @@ namespace SelsaRen.Defrag.UI.Clients
                 if (!taskRunning)
                 {
                     taskRunning = true;
-                    await Channel.RebuildOnlineIndicesAsync(scanDensity, serverId, databaseId, tableId, indexId, fillFactor);
-                    taskRunning = false;
+                    try
+                    {
+                        await Channel.RebuildOnlineIndicesAsync(scanDensity, serverId, databaseId, tableId, indexId, fillFactor);
+                    }
+                    finally
+                    {
+                        taskRunning = false;
+                    }
                 } else
                     throw CreateDefragAgentException(new FaultException(@"Operation in progress, cannot start new one until the previous finishes"));
             }
@@ -277,8 +329,14 @@ namespace SelsaRen.Defrag.UI.Clients
                 if (!taskRunning)
                 {
                     taskRunning = true;
-                    await Channel.DeleteDuplicateAsync(scanDensity, serverId, databaseId, tableId, indexId);
-                    taskRunning = false;
+                    try
+                    {
+                        await Channel.DeleteDuplicateAsync(scanDensity, serverId, databaseId, tableId, indexId);
+                    }
+                    finally
+                    {
+                        taskRunning = false;
+                    }
                 }
                 else
                     throw CreateDefragAgentException(new FaultException(@"Operation in progress, cannot start new one until the previous finishes"));
