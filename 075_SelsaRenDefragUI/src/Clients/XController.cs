@@ -96,11 +96,16 @@ namespace SelsaRen.Defrag.UI.Clients
             // running now.
             tokenSource = new CancellationTokenSource();
 
-            OnActivityStarted("Analyzing...");
-            await AnalyzeAsync(indexes, tokenSource.Token, selectedOnly);
-            OnActivityFinished();
-
-            JobAlreadyRunning = false;
+            try
+            {
+                OnActivityStarted("Analyzing...");
+                await AnalyzeAsync(indexes, tokenSource.Token, selectedOnly);
+                OnActivityFinished();
+            }
+            finally
+            {
+                JobAlreadyRunning = false;
+            }
         }
         
         /// <summary>
@@ -121,11 +126,16 @@ namespace SelsaRen.Defrag.UI.Clients
             ResetPause();
             tokenSource = new CancellationTokenSource();
 
-            OnActivityStarted("Analyzing...");
-            await AnalyzeAsync(indexes, tokenSource.Token, false);
-            OnActivityFinished();
-
-            JobAlreadyRunning = false;
+            try
+            {
+                OnActivityStarted("Analyzing...");
+                await AnalyzeAsync(indexes, tokenSource.Token, false);
+                OnActivityFinished();
+            }
+            finally
+            {
+                JobAlreadyRunning = false;
+            }
         }
 
         /// <summary>
@@ -157,9 +167,14 @@ namespace SelsaRen.Defrag.UI.Clients
             ResetPause();
             tokenSource = new CancellationTokenSource();
 
-            await DeleteAsync(indexes, tokenSource.Token, selectedOnly);
-
-            JobAlreadyRunning = false;
+            try
+            {
+                await DeleteAsync(indexes, tokenSource.Token, selectedOnly);
+            }
+            finally
+            {
+                JobAlreadyRunning = false;
+            }
         }
 
         public async Task<ResourcesModel> GetResources(string server, List<int?> databaseId)
@@ -215,11 +230,16 @@ namespace SelsaRen.Defrag.UI.Clients
             ResetPause();
             tokenSource = new CancellationTokenSource();
 
-            OnActivityStarted("Rebuilding...");
-            await RebuildAsync(indexes, tokenSource.Token, selectedOnly, fillFactor);
-            OnActivityFinished();
-
-            JobAlreadyRunning = false;
+            try
+            {
+                OnActivityStarted("Rebuilding...");
+                await RebuildAsync(indexes, tokenSource.Token, selectedOnly, fillFactor);
+                OnActivityFinished();
+            }
+            finally
+            {
+                JobAlreadyRunning = false;
+            }
         }
         public async Task RebuildOnlineIndices(IndexViewModel[] indexes, ScanDensity density, bool selectedOnly = true, bool fillFactor = false)
         {
@@ -233,11 +253,16 @@ namespace SelsaRen.Defrag.UI.Clients
             ResetPause();
             tokenSource = new CancellationTokenSource();
 
-            OnActivityStarted("Rebuilding...");
-            await RebuildOnlineAsync(indexes, tokenSource.Token, selectedOnly, fillFactor);
-            OnActivityFinished();
-
-            JobAlreadyRunning = false;
+            try
+            {
+                OnActivityStarted("Rebuilding...");
+                await RebuildOnlineAsync(indexes, tokenSource.Token, selectedOnly, fillFactor);
+                OnActivityFinished();
+            }
+            finally
+            {
+                JobAlreadyRunning = false;
+            }
         }
 
         public async Task ReorganizeIndices(IndexViewModel[] indexes, ScanDensity density, bool selectedOnly = true)
@@ -252,11 +277,16 @@ namespace SelsaRen.Defrag.UI.Clients
             ResetPause();
             tokenSource = new CancellationTokenSource();
 
-            OnActivityStarted("Reorganizing...");
-            await ReorganizeAsync(indexes, tokenSource.Token, selectedOnly);
-            OnActivityFinished();
-
-            JobAlreadyRunning = false;
+            try
+            {
+                OnActivityStarted("Reorganizing...");
+                await ReorganizeAsync(indexes, tokenSource.Token, selectedOnly);
+                OnActivityFinished();
+            }
+            finally
+            {
+                JobAlreadyRunning = false;
+            }
         }
 
         /// <summary>
@@ -274,8 +304,14 @@ namespace SelsaRen.Defrag.UI.Clients
             ResetPause();
             tokenSource = new CancellationTokenSource();
 
-            await ResumeActivities(tokenSource.Token);
-            JobAlreadyRunning = false;
+            try
+            {
+                await ResumeActivities(tokenSource.Token);
+            }
+            finally
+            {
+                JobAlreadyRunning = false;
+            }
         }
 
         private async Task AnalyzeAsync(IndexViewModel[] indexes, CancellationToken ct, bool selected)
@@ -1099,6 +1135,7 @@ namespace SelsaRen.Defrag.UI.Clients
                                         // The After values come from the row loaded before the
                                         // call, so they show what the database held at lookup
                                         // time, not a fresh measurement.
+                                        hasSuccess = true;
                                         activity.Result = ActivityResult.Success;
                                         activity.EndTime = DateTimeOffset.UtcNow;
                                         activity.Message = "";
