@@ -269,6 +269,8 @@ namespace SelsaRen.Defrag.UI
 
                         // The overwrite prompt appears only on a fresh repository check, because
                         // the answer is tied to the database chosen at that moment.
+                        m_crdOverwrite = false;
+
                         if (m_crdExists)
                         {
                             lciProgress.Hide();
@@ -381,7 +383,7 @@ namespace SelsaRen.Defrag.UI
                             {
                                 Verb = "runas",
                                 CreateNoWindow = true,
-                                UseShellExecute = false
+                                UseShellExecute = true
                             });
 
                             if (process != null)

@@ -49,7 +49,7 @@ namespace SelsaRen.Defrag.UI.Properties
 		internal static string PolicyIsDisabled => "Policy is disabled";
 		internal static string PolicyIsCurrentlyRunning => "Policy is currently running";
 		internal static string PolicyIsCurrentlyBeingExecuted => "Policy is currently being executed";
-		internal static string OverwriteExistingDatabase => "Overwrite existing database: {0}";
+		internal static string OverwriteExistingDatabase => "Database {0} already exists. Keep it (Yes) or overwrite it (No)?";
 		internal static string NothingSelected => "Nothing selected";
 		internal static string NoStatisticEntries => "No statistic entries";
 		internal static string MustBeOfEnumType => "Must be of enum type";
