@@ -386,7 +386,8 @@ namespace SelsaRen.Defrag.UI
         /// <summary>
         /// Returns None only when the agent accepts the repository. Any error reported by the
         /// agent, or thrown in the loop, comes back as the last value read from
-        /// CheckConfigurationAsync, and that exception is only logged.
+        /// CheckConfigurationAsync, and that exception is only logged. An exception thrown before
+        /// any error was read is logged and rethrown.
         /// </summary>
         private async Task<AgentConfigurationError> ConfigureAgent(IConfigurationService configurationService)
         {
@@ -451,6 +452,11 @@ namespace SelsaRen.Defrag.UI
             catch (Exception ex)
             {
                 Logger.Exception(ex);
+
+                if (error == AgentConfigurationError.None)
+                {
+                    throw;
+                }
             }
 
             return error;
