@@ -405,17 +405,17 @@ namespace SelsaRen.Defrag.UI.Controls
             }
             if (e.Column.FieldName == "EndTime")
             {
-                DateTimeOffset? date = e.Value as DateTime? != null ? (DateTimeOffset)(e.Value as DateTime?) : (DateTimeOffset?)null;
-                // DateTime.MinValue is shown as an empty cell, both here and for StartTime.
-                if (date == DateTimeOffset.MinValue)
+                DateTime? date = e.Value as DateTime?;
+                // DateTimeOffset.MinValue in local time shows blank, both here and for StartTime.
+                if (date == DateTimeOffset.MinValue.LocalDateTime)
                 {
                     e.DisplayText = "";
                 }
             }
             else if (e.Column.FieldName == "StartTime")
             {
-                DateTimeOffset? date = e.Value as DateTime? != null ? (DateTimeOffset)(e.Value as DateTime?) : (DateTimeOffset?)null;
-                if (date == DateTimeOffset.MinValue)
+                DateTime? date = e.Value as DateTime?;
+                if (date == DateTimeOffset.MinValue.LocalDateTime)
                 {
                     e.DisplayText = "";
                 }
