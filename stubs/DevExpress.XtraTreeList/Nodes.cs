@@ -98,6 +98,8 @@ namespace DevExpress.XtraTreeList.Nodes
 
 		public void SetValue(string fieldName, object value) => SetValue(TreeList?.Columns[fieldName], value);
 
+		public void SetValue(int columnIndex, object value) => SetValue(TreeList?.Columns[columnIndex], value);
+
 		public void ExpandAll() => base.ExpandAll();
 
 		private bool m_visible = true;

@@ -340,6 +340,13 @@ namespace DevExpress.XtraTreeList
 
 		public void SetCellValue(TreeListNode node, TreeListColumn column, object value)
 		{
+			if (node?.UnboundValues != null && column != null && column.AbsoluteIndex >= 0 && column.AbsoluteIndex < node.UnboundValues.Length)
+			{
+				node.UnboundValues[column.AbsoluteIndex] = value;
+				CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, column, value));
+				RefreshNode(node);
+				return;
+			}
 			var record = node?.Tag;
 			if (record == null || column == null)
 				return;

@@ -889,7 +889,8 @@ namespace SelsaRen.Defrag.UI.Controls
             lock (nodes.SyncRoot)
             {
                 // Existing children are matched to fresh objects by Id. Matched nodes are kept and
-                // only get the new tag, so their expansion and check state survive a refresh.
+                // get the new tag, values, icon and visibility, so their expansion and check state
+                // survive a refresh.
                 var oldNodes = nodes.ToDictionary(n => ((SqlObjectInfo)n.Tag).Id, n => n);
                 BeginUpdate();
                 foreach (var info in objects)
@@ -898,6 +899,13 @@ namespace SelsaRen.Defrag.UI.Controls
                     if (oldNodes.TryGetValue(info.Id, out node))
                     {
                         node.Tag = info;
+                        var values = ((IEnumerable<object>)info).ToArray();
+                        for (int i = 0; i < values.Length && i < Columns.Count; i++)
+                        {
+                            node.SetValue(i, values[i]);
+                        }
+                        node.ImageIndex = node.SelectImageIndex = GetImageIndexByObject(info);
+                        node.Visible = IsVisibleByThreshold(info);
                         oldNodes.Remove(info.Id);
                     }
                     else
@@ -956,6 +964,14 @@ namespace SelsaRen.Defrag.UI.Controls
             m_low = low;
             m_settingsHigh = settingsHigh;
             m_settingsMedium = settingMedium;
+        }
+
+        private bool IsVisibleByThreshold(SqlObjectInfo info)
+        {
+            if (info.Type == SqlObjectType.Root || info.Type == SqlObjectType.Server) return true;
+            return (m_high && info.Fragmentation >= m_settingsHigh)
+                || (m_med && info.Fragmentation < m_settingsHigh && info.Fragmentation >= m_settingsMedium)
+                || (m_low && info.Fragmentation < m_settingsMedium);
         }
 
         private TreeListNode AddNode(TreeListNode parentNode, SqlObjectInfo sqlObject, bool nodeHasChildren)
