@@ -228,12 +228,19 @@ namespace SelsaRen.Defrag.UI.Controls
         /// </summary>
         private void UpdateDatasource(PolicyViewModel[] data)
         {
+            if (GridControl.InvokeRequired)
+            {
+                GridControl.Invoke(new Action(() => UpdateDatasource(data))); // sync wait
+                return;
+            }
+
             var v = ((BaseView)GridView).DataSource;
             foreach (var policy in data)
             {
                 var p = m_dataSource.FirstOrDefault(i => i.Id == policy.Id);
                 if (p !=  null)
                 {
+                    p.Enabled = policy.Enabled;
                     p.HardDiskUsageThreshold = policy.HardDiskUsageThreshold;
                     p.LastRun = policy.LastRun;
                     p.LastRunMessage = policy.LastRunMessage;
