@@ -148,7 +148,7 @@ namespace SelsaRen.Defrag.UI
 
             // Runs after the grid has moved focus, so FocusedRowHandle is already the new end of
             // the range.
-            if (e.KeyData.HasAnyFlag(Keys.Up, Keys.Down, Keys.PageUp, Keys.PageDown))
+            if (e.Shift && e.KeyData.HasAnyFlag(Keys.Up, Keys.Down, Keys.PageUp, Keys.PageDown))
             {
                 var selectedRowHandle = view.FocusedRowHandle;
 
