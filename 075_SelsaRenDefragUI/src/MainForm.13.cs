@@ -52,9 +52,9 @@ namespace SelsaRen.Defrag.UI {
 		#region Startup
 
 		/// <summary>
-		/// Returns false only when the repository check fails with an unexpected error. A cancelled
-		/// repository setup throws instead, and a cancelled agent wizard calls Application.Exit but
-		/// still runs on to the end.
+		/// Returns false when the repository check fails with an unexpected error or when the initial
+		/// agent wizard is cancelled. A cancelled repository setup throws instead, and a cancelled
+		/// agent wizard during the upgrade calls Application.Exit but still runs on to the end.
 		/// </summary>
 		public async Task<bool> StartServicesSetup() {
 			//if the service is not installed
@@ -64,6 +64,7 @@ namespace SelsaRen.Defrag.UI {
 				if(result == DialogResult.Cancel) {//the user clicked cancel, close the app
 					MetroMessage.Info(this, "SelsaRen Defrag will now close");
 					System.Windows.Forms.Application.Exit();
+					return false;
 				}
 			}
 
