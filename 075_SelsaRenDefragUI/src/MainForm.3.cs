@@ -348,14 +348,15 @@ namespace SelsaRen.Defrag.UI
 
 		private async Task<bool> Start()
 		{
-			// Any exception from verification, the agent check or the health handlers is logged
-			// and swallowed here, so the caller only sees ServerState; an
-			// ApplicationInitializationException therefore never reaches the catch in OnShown from
-			// this path.
+			// Any other exception from verification, the agent check or the health handlers is
+			// logged and swallowed here, so the caller only sees ServerState; an
+			// ApplicationInitializationException other than an outdated repository is passed on to
+			// the catch in OnShown.
 			try
 			{
 				VerifyAppConfiguration();
-				if (!CheckAgent())
+				m_managementServiceFactory = Program.Services.ManagementServiceFactory.Create();
+				if (CheckAgent())
 				{
 					throw new Exception("Agent service is not installed");
 				}
@@ -363,6 +364,10 @@ namespace SelsaRen.Defrag.UI
 				Program.Services.RepositoryExceptionHandler.Start();
 				ServerState = true;
 				
+			}
+			catch (ApplicationInitializationException ex) when (!(ex is OutdatedRepositoryException))
+			{
+				throw;
 			}
 			catch (Exception ex)
 			{
@@ -476,6 +481,7 @@ namespace SelsaRen.Defrag.UI
 			catch (ApplicationInitializationException ex)
 			{
 				Logger.Error(ex.Message);
+				ServerState = false;
 				HideProgress();
 				ShowStatus("Failed to connect to the central repository database");
 			}
