@@ -463,14 +463,22 @@ namespace SelsaRen.Defrag.UI
 				FragmentationView fragmentationView = m_selectedView as FragmentationView;
 				if (fragmentationView != null)
 				{
-					ShowProgress(Resources.Refreshing);
-					IndexViewModel[] indices = await GetIndicesForSelectedObject(sqlObjectReceiver.TargetObjectInfo);
-					// A null result leaves the grid as it was.
-					if (indices != null)
+					try
 					{
-						await fragmentationView.FragmentationControl.UpdateDatasourceAsync(indices, CancellationToken.None);
+						ShowProgress(Resources.Refreshing);
+						IndexViewModel[] indices = await GetIndicesForSelectedObject(sqlObjectReceiver.TargetObjectInfo);
+						// A null result leaves the grid as it was.
+						if (indices != null)
+						{
+							await fragmentationView.FragmentationControl.UpdateDatasourceAsync(indices, CancellationToken.None);
+						}
+						HideProgress();
 					}
-					HideProgress();
+					catch (Exception ex)
+					{
+						HideProgress();
+						Logger.Exception(ex);
+					}
 				}
 			}
 		}
