@@ -310,11 +310,11 @@ namespace SelsaRen.Defrag.UI
             try
             {
                 removedPolicies = await view.ClearAsync(CancellationToken.None);
-                // On failure the progress is not hidden here.
                 HideProgress();
             }
             catch (Exception ex)
             {
+                HideProgress();
                 var wrappedException = ex.WrapFrameworkException();
                 MetroMessage.Warning(this, wrappedException.Message.RemoveLastDot(), MessageBoxButtons.OK);
             }
@@ -365,14 +365,25 @@ namespace SelsaRen.Defrag.UI
             // Switching to the fragmentation page first lets the results show where the user will
             // look.
             ribbon.SelectedPage = rpFragmentation;
-            await RefreshTree(objectTreeView1.FocusedNode, ScanDensityType);
+            try
+            {
+                await RefreshTree(objectTreeView1.FocusedNode, ScanDensityType);
+            }
+            catch (Exception ex)
+            {
+                var wrappedException = ex.WrapFrameworkException();
+                MetroMessage.Warning(this, wrappedException.Message.RemoveLastDot(), MessageBoxButtons.OK);
+            }
         }
 
         private async void BtnAnalyzeFast_ItemClick(object sender, ItemClickEventArgs e)
         {
             ribbon.SelectedPage = rpFragmentation;
 
-            // Assumes a node is focused and that its Tag is a SqlObjectInfo. This line runs
+            if (objectTreeView1.FocusedNode == null)
+                return;
+
+            // Assumes the focused node's Tag is a SqlObjectInfo. This line runs
             // outside the try, so a failure here is not caught by the handler below.
             var objectName = ((SqlObjectInfo)objectTreeView1.FocusedNode.Tag).Name;
             ShowProgress(Resources.Analyzing);
