@@ -150,7 +150,7 @@ namespace SelsaRen.Defrag.UI
 									}
 								}
 								Guid rebuildOffline = Telemetry.Instance.FeatureEnter(TelemetryStrings.RebuildOnlineWithFillFactorStart, null);
-								await XController.Instance.RebuildIndices(indices, ScanDensityType, false, true);
+								await XController.Instance.RebuildOnlineIndices(indices, ScanDensityType, false, true);
 								Dictionary<string, string> properties = new Dictionary<string, string>
 								{
 									{ TelemetryStrings.IndexesNumber, indices.Length.ToString()}
