@@ -155,9 +155,9 @@ namespace SelsaRen.Defrag.UI
 			this.WindowState = m_settings.WindowState ?? 0;
 
 			// The saved screen is used only if its index still exists, e.g. ScreenId 1 needs at
-			// least two screens. A ScreenId of -1 (the screen was not found on close) passes this
-			// check and would index out of range.
-			if (m_settings.Width != null && m_settings.Height != null && Screen.AllScreens.Length >= m_settings.ScreenId + 1)
+			// least two screens. A ScreenId of -1 (the screen was not found on close) fails this
+			// check and the window is centred instead.
+			if (m_settings.Width != null && m_settings.Height != null && m_settings.ScreenId >= 0 && Screen.AllScreens.Length >= m_settings.ScreenId + 1)
 			{
 				var screen = Screen.AllScreens[m_settings.ScreenId];
 				// The saved location is kept only if it falls inside the saved screen's area;
