@@ -36,6 +36,8 @@ namespace SelsaRen.Defrag.UI
         /// </summary>
         private static string FilePath { get; set; }
 
+        private static bool LoadFailed { get; set; }
+
         public List<PolicyTemplate> Templates
         {
             // Every read reloads from disk and replaces m_templates, so the list Save writes is
@@ -62,6 +64,10 @@ namespace SelsaRen.Defrag.UI
 
             try
             {
+                // A file that could not be read is not written over, so its templates are kept.
+                if (LoadFailed)
+                    throw new InvalidDataException("Cannot read " + FilePath);
+
                 //write string to file
                 var dir = Path.GetDirectoryName(FilePath);
 
@@ -111,6 +117,7 @@ namespace SelsaRen.Defrag.UI
         {
             try
             {
+                LoadFailed = false;
                 if (!File.Exists(FilePath))
                 {
                     return new List<PolicyTemplate>();
@@ -126,9 +133,10 @@ namespace SelsaRen.Defrag.UI
             }
             catch (Exception ex)
             {
-                // Any read, decrypt or XML failure gives an empty list, and a later Save writes
-                // that list over the file.
+                // Any read, decrypt or XML failure gives an empty list, and Save then refuses to
+                // write that list over the file.
                 Common.Logging.Logger.Warning("Cannot load settings.\r\n{0}", ex);
+                LoadFailed = true;
                 return new List<PolicyTemplate>();
             }
         }
