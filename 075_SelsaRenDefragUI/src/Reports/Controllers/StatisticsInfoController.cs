@@ -76,9 +76,9 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
                 {
                     case SqlObjectType.Root:
                         // Every projected element carries the same counts, because none of them
-                        // depend on `x`. Only the first is kept, and it is null when `ind` is
-                        // empty.
-                        model.StatisticsInfo = ind.Select(x => new StatisticsInfoModel
+                        // depend on `x`. Only the first is kept, and an empty `ind` still yields
+                        // one element.
+                        model.StatisticsInfo = ind.DefaultIfEmpty().Select(x => new StatisticsInfoModel
                         {
                             ServerCount = db.Servers.Count(),
                             TableCount = db.Tables.Count(),
@@ -111,9 +111,9 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
                     case SqlObjectType.Server:
                         // The Server name is taken from the first index. All indexes come from one
                         // server because of the ServerId filter in CreateList.
-                        model.StatisticsInfo = ind.Select(x => new StatisticsInfoModel
+                        model.StatisticsInfo = ind.DefaultIfEmpty().Select(x => new StatisticsInfoModel
                         {
-                            ServerName = x.Server,
+                            ServerName = x?.Server,
                             TableCount = db.Tables.Count(t => t.Database.ServerId == ObjectInfo.Id),
                             DatabaseCount = db.Databases.Count(d => d.ServerId == ObjectInfo.Id),
                             IndexCount = ind.Count(),
@@ -183,12 +183,12 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
                     case SqlObjectType.Table:
                         // TableName comes from ObjectInfo, while the database and server names
                         // come from the first index.
-                        model.StatisticsInfo = ind.Select(x => new StatisticsInfoModel
+                        model.StatisticsInfo = ind.DefaultIfEmpty().Select(x => new StatisticsInfoModel
                         {
                             TableName = ObjectInfo.Name,
-                            TableIndexSize = (int)db.Indices.Where(i => i.TableId == ObjectInfo.Id).Sum(i => i.IndexSize),
-                            DatabaseName = x.Database,
-                            ServerName = x.Server,
+                            TableIndexSize = (int)ind.Sum(i => i.IndexSize),
+                            DatabaseName = x?.Database,
+                            ServerName = x?.Server,
                             IndexCount = ind.Count(),
                             IndexClusteredCount = ind.Count(i => i.IndexType == IndexType.Clustered),
                             IndexNonclusteredCount = ind.Count(i => i.IndexType == IndexType.NonClustered),
@@ -230,11 +230,19 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
                             Type = x.IndexType
                         }).SingleOrDefault();
 
+                        if (model.StatisticsInfo == null)
+                        {
+                            model.GridData = new List<GridDataModel>();
+                            model.SizeRatioStatistics = new List<SizeRatioEntryModel>();
+                            break;
+                        }
+
                         // Integer division, so 3000 becomes 2 and the remainder is dropped. Values
                         // up to 1024 keep the unit that StatisticsInfoModel starts with.
                         if (model.StatisticsInfo.IndexSize > 1024)
                         {
                             model.StatisticsInfo.IndexSize /= 1024;
+                            model.StatisticsInfo.TableIndexSize /= 1024;
                             model.StatisticsInfo.SpaceUsageUnit = Resources.Megabytes;
                         }
 
@@ -422,7 +430,7 @@ namespace SelsaRen.Defrag.UI.Reports.Controllers
             var report = base.CreateReport(format);
 
             var memoryUsageUnit = report.Parameters["memoryUsageUnit"];
-            if (memoryUsageUnit != null)
+            if (memoryUsageUnit != null && Model.StatisticsInfo != null)
             {
                 // This reads Model.StatisticsInfo, so it relies on CreateModelAsync having
                 // produced a model first.
