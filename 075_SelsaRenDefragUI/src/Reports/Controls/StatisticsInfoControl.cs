@@ -103,8 +103,9 @@ namespace SelsaRen.Defrag.UI.Reports.Controls
                 // Without this the Y axis always starts at zero, which flattens the line when
                 // values sit in a narrow band far from zero.
                 view.AxisY.WholeRange.AlwaysShowZeroLevel = false;
-                // Each assignment of the model adds another trend indicator; the ones added
-                // earlier stay on the view.
+                // Indicators from an earlier assignment of the model are removed before the new
+                // trend is added.
+                view.Indicators.Clear();
                 view.Indicators.Add(pageDensityTrend);
 
                 var fragmentTrend = new TrendLine("A Trend");
@@ -118,6 +119,7 @@ namespace SelsaRen.Defrag.UI.Reports.Controls
                 fragmentTrend.LineStyle.Thickness = 2;
                 LineSeriesView view1 = (LineSeriesView)chtIndexFragments.Series[0].View;
                 view1.AxisY.WholeRange.AlwaysShowZeroLevel = false;
+                view1.Indicators.Clear();
                 view1.Indicators.Add(fragmentTrend);
 
                 // The grid is rebuilt on every model assignment, so its columns always match the
@@ -149,10 +151,10 @@ namespace SelsaRen.Defrag.UI.Reports.Controls
             colHeaders.FieldName = "Name";
             colHeaders.OptionsColumn.ShowCaption = false;
             colHeaders.OptionsColumn.AllowSort = DevExpress.Utils.DefaultBoolean.False;
-            colHeaders.UnboundType = DevExpress.Data.UnboundColumnType.String;
+            colHeaders.UnboundType = DevExpress.Data.UnboundColumnType.Bound;
             colHeaders.FieldName = "Name";
             colData.FieldName = "Result";
-            colData.UnboundType = DevExpress.Data.UnboundColumnType.String;
+            colData.UnboundType = DevExpress.Data.UnboundColumnType.Bound;
             colData.FieldName = "Result";
             colData.OptionsColumn.ShowCaption = false;
             colData.OptionsColumn.AllowSort = DevExpress.Utils.DefaultBoolean.False;
