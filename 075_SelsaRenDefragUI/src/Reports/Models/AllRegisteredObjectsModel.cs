@@ -133,12 +133,17 @@ namespace SelsaRen.Defrag.UI.Reports.Models
                             }
                             else
                             {
-                                // A table without indexes still gets one row, and the server and
-                                // database names appear only on the first table of the first
-                                // database.
+                                // A table without indexes still gets one row, the server name
+                                // appears only on the first table of the first database, and the
+                                // database name on the first table of each database.
                                 if (k == 0 && j==0)
                                 {
                                     var reportModel = new AllRegisteredObjectsReportData { ServerName = serverName, DatabaseName = databaseName, TableName = tableName};
+                                    allRegisteredObjectsReportData.Add(reportModel);
+                                }
+                                else if (k == 0)
+                                {
+                                    var reportModel = new AllRegisteredObjectsReportData { DatabaseName = databaseName, TableName = tableName};
                                     allRegisteredObjectsReportData.Add(reportModel);
                                 }
                                else
