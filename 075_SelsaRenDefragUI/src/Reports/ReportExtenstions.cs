@@ -261,22 +261,21 @@ namespace SelsaRen.Defrag.UI.Reports
             Settings settings = Program.Services.Settings;
             Type SourceReport = report.GetType();
 
-            // Async has to be on for the *Async writer methods to be allowed. Those calls are
-            // never awaited, though, while the synchronous calls further down are mixed in with
-            // them.
+            // Async stays off, because every writer call below is synchronous and runs in
+            // order.
             var xmlCfg = new XmlWriterSettings
             { 
-                Async = true,
+                Async = false,
                 Indent = true,
             };
 
             using (XmlWriter xml = XmlWriter.Create(FileName, xmlCfg))
             {
-                xml.WriteStartDocumentAsync();
-                xml.WriteStartElementAsync(null, "Output", null);
-                xml.WriteAttributeStringAsync(null, "Name", null, "XML report" + " - " + HtmlTitle);
+                xml.WriteStartDocument();
+                xml.WriteStartElement(null, "Output", null);
+                xml.WriteAttributeString(null, "Name", null, "XML report" + " - " + HtmlTitle);
 
-                xml.WriteStartElementAsync(null, "Header", null);
+                xml.WriteStartElement(null, "Header", null);
                 var s_name = "";
                 var db_name = "";
                 var tbl_name = "";
@@ -312,16 +311,16 @@ namespace SelsaRen.Defrag.UI.Reports
                 // database or table in its header.
                 if (!SourceReport.Name.Equals("AllRegisteredObjectsReport"))
                 {
-                    xml.WriteElementStringAsync(null, "Server", null, s_name);
-                    xml.WriteElementStringAsync(null, "Database", null, db_name);
-                    xml.WriteElementStringAsync(null, "Table", null, tbl_name);
+                    xml.WriteElementString(null, "Server", null, s_name);
+                    xml.WriteElementString(null, "Database", null, db_name);
+                    xml.WriteElementString(null, "Table", null, tbl_name);
                 }
 
                 if (settings.Legal)
-                    xml.WriteElementStringAsync(null, "Legal", null, settings.LegalText);
+                    xml.WriteElementString(null, "Legal", null, settings.LegalText);
 
                 if (settings.Author)
-                    xml.WriteElementStringAsync(null, "Author", null, settings.AuthorText);
+                    xml.WriteElementString(null, "Author", null, settings.AuthorText);
 
                 if (settings.DateToHeader)
                 {
@@ -330,39 +329,39 @@ namespace SelsaRen.Defrag.UI.Reports
                     var formatString = HelpsArrays.DatesFormats[settings.DateFormatType1];
                     var date = DateTime.Now.ToString(formatString);
 
-                    xml.WriteElementStringAsync(null, "ReportDate", null, date);
+                    xml.WriteElementString(null, "ReportDate", null, date);
                 }
 
-                xml.WriteEndElementAsync();
+                xml.WriteEndElement();
 
                 if (SourceReport.Name.Equals("IndexContainerReport") || SourceReport.Name.Equals("ServerReport"))
                 {
 
-                    xml.WriteStartElementAsync(null, "Samples", null);
+                    xml.WriteStartElement(null, "Samples", null);
                     // The sample count comes from the first fragmentation group only. The other
                     // three groups and SpaceUsageStatistics must have at least as many entries, or
                     // indexing them throws.
                     var smpls = ((IndexContainerReportModel[])report.DataSource)[0].FirstFragmentationGroupStatistics.Count();
                     for (int i = 0; i < smpls; i++)
                     {
-                        xml.WriteStartElementAsync(null, "Sample", null);
-                        xml.WriteElementStringAsync(null, "DateTime", null, ((IndexContainerReportModel[])report.DataSource)[0].FirstFragmentationGroupStatistics[i].DateTime.ToString());
+                        xml.WriteStartElement(null, "Sample", null);
+                        xml.WriteElementString(null, "DateTime", null, ((IndexContainerReportModel[])report.DataSource)[0].FirstFragmentationGroupStatistics[i].DateTime.ToString());
 
-                        xml.WriteStartElementAsync(null, "IndicesWithFragmentation", null);
+                        xml.WriteStartElement(null, "IndicesWithFragmentation", null);
                         // "F" formats with two decimals by default and uses the current culture.
                         // For example, 12.5 becomes "12.50", or "12,50" under a comma-decimal
                         // culture.
-                        xml.WriteElementStringAsync(null, "Below10", null, ((IndexContainerReportModel[])report.DataSource)[0].FirstFragmentationGroupStatistics[i].Value.ToString("F"));
-                        xml.WriteElementStringAsync(null, "Between10and20", null, ((IndexContainerReportModel[])report.DataSource)[0].SecondFragmentationGroupStatistics[i].Value.ToString("F"));
-                        xml.WriteElementStringAsync(null, "Between20and30", null, ((IndexContainerReportModel[])report.DataSource)[0].ThirdFragmentationGroupStatistics[i].Value.ToString("F"));
-                        xml.WriteElementStringAsync(null, "Above30", null, ((IndexContainerReportModel[])report.DataSource)[0].FourthFragmentationGroupStatistics[i].Value.ToString("F"));
-                        xml.WriteEndElementAsync();
+                        xml.WriteElementString(null, "Below10", null, ((IndexContainerReportModel[])report.DataSource)[0].FirstFragmentationGroupStatistics[i].Value.ToString("F"));
+                        xml.WriteElementString(null, "Between10and20", null, ((IndexContainerReportModel[])report.DataSource)[0].SecondFragmentationGroupStatistics[i].Value.ToString("F"));
+                        xml.WriteElementString(null, "Between20and30", null, ((IndexContainerReportModel[])report.DataSource)[0].ThirdFragmentationGroupStatistics[i].Value.ToString("F"));
+                        xml.WriteElementString(null, "Above30", null, ((IndexContainerReportModel[])report.DataSource)[0].FourthFragmentationGroupStatistics[i].Value.ToString("F"));
+                        xml.WriteEndElement();
 
-                        xml.WriteElementStringAsync(null, "SpaceUsage", null, ((IndexContainerReportModel[])report.DataSource)[0].SpaceUsageStatistics[i].Value.ToString("F") + " MB");
-                        xml.WriteEndElementAsync();
+                        xml.WriteElementString(null, "SpaceUsage", null, ((IndexContainerReportModel[])report.DataSource)[0].SpaceUsageStatistics[i].Value.ToString("F") + " MB");
+                        xml.WriteEndElement();
 
                     }
-                    xml.WriteEndElementAsync();
+                    xml.WriteEndElement();
                 }
 
                 if (SourceReport.Name.Equals("Top_NExport"))
@@ -371,64 +370,64 @@ namespace SelsaRen.Defrag.UI.Reports
                     // FragmentStatClust at the same index. Both lists have to stay parallel and
                     // equally long.
                     var smplsC = ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesC.Count();
-                    xml.WriteStartElementAsync(null, "ClusteredIndices", null);
+                    xml.WriteStartElement(null, "ClusteredIndices", null);
                     for (int i = 0; i < smplsC; i++)
                     {
-                        xml.WriteStartElementAsync(null, "Index", null);
-                        xml.WriteElementStringAsync(null, "ServerName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatClust[i].ServerName);
-                        xml.WriteElementStringAsync(null, "DatabaseName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatClust[i].DBName);
-                        xml.WriteElementStringAsync(null, "TableName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatClust[i].TableName);
-                        xml.WriteElementStringAsync(null, "IndexName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatClust[i].IndexName);
-                        xml.WriteElementStringAsync(null, "IndexFragmentation", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesC[i].IndexFragmentation.ToString("F"));
-                        xml.WriteElementStringAsync(null, "IndexFillFactor", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesC[i].IndexFillFactor.ToString("F"));
-                        xml.WriteElementStringAsync(null, "IndexSize", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesC[i].IndexSize.ToString("F"));
-                        xml.WriteElementStringAsync(null, "IndexPages", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesC[i].IndexPages.ToString("F"));
-                        xml.WriteEndElementAsync();
+                        xml.WriteStartElement(null, "Index", null);
+                        xml.WriteElementString(null, "ServerName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatClust[i].ServerName);
+                        xml.WriteElementString(null, "DatabaseName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatClust[i].DBName);
+                        xml.WriteElementString(null, "TableName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatClust[i].TableName);
+                        xml.WriteElementString(null, "IndexName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatClust[i].IndexName);
+                        xml.WriteElementString(null, "IndexFragmentation", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesC[i].IndexFragmentation.ToString("F"));
+                        xml.WriteElementString(null, "IndexFillFactor", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesC[i].IndexFillFactor.ToString("F"));
+                        xml.WriteElementString(null, "IndexSize", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesC[i].IndexSize.ToString("F"));
+                        xml.WriteElementString(null, "IndexPages", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesC[i].IndexPages.ToString("F"));
+                        xml.WriteEndElement();
                     }
-                    xml.WriteEndElementAsync();
+                    xml.WriteEndElement();
 
                     var smplsN = ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesN.Count();
-                    xml.WriteStartElementAsync(null, "NonClusteredIndices", null);
+                    xml.WriteStartElement(null, "NonClusteredIndices", null);
                     for (int i = 0; i < smplsN; i++)
                     {
-                        xml.WriteStartElementAsync(null, "Index", null);
-                        xml.WriteElementStringAsync(null, "ServerName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatNonClust[i].ServerName);
-                        xml.WriteElementStringAsync(null, "DatabaseName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatNonClust[i].DBName);
-                        xml.WriteElementStringAsync(null, "TableName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatNonClust[i].TableName);
-                        xml.WriteElementStringAsync(null, "IndexName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatNonClust[i].IndexName);
-                        xml.WriteElementStringAsync(null, "IndexFragmentation", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesN[i].IndexFragmentation.ToString("F"));
-                        xml.WriteElementStringAsync(null, "IndexFillFactor", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesN[i].IndexFillFactor.ToString("F"));
-                        xml.WriteElementStringAsync(null, "IndexSize", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesN[i].IndexSize.ToString("F"));
-                        xml.WriteElementStringAsync(null, "IndexPages", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesN[i].IndexPages.ToString("F"));
-                        xml.WriteEndElementAsync();
+                        xml.WriteStartElement(null, "Index", null);
+                        xml.WriteElementString(null, "ServerName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatNonClust[i].ServerName);
+                        xml.WriteElementString(null, "DatabaseName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatNonClust[i].DBName);
+                        xml.WriteElementString(null, "TableName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatNonClust[i].TableName);
+                        xml.WriteElementString(null, "IndexName", null, ((TopN_ReportModel[])report.DataSource)[0].FragmentStatNonClust[i].IndexName);
+                        xml.WriteElementString(null, "IndexFragmentation", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesN[i].IndexFragmentation.ToString("F"));
+                        xml.WriteElementString(null, "IndexFillFactor", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesN[i].IndexFillFactor.ToString("F"));
+                        xml.WriteElementString(null, "IndexSize", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesN[i].IndexSize.ToString("F"));
+                        xml.WriteElementString(null, "IndexPages", null, ((TopN_ReportModel[])report.DataSource)[0].TopNIndexesN[i].IndexPages.ToString("F"));
+                        xml.WriteEndElement();
                     }
-                    xml.WriteEndElementAsync();
+                    xml.WriteEndElement();
                 }
 
                 if (SourceReport.Name.Equals("StatisticsInfoReport"))
                 {
                     var reportType = ((StatisticsInfoReportModel[])report.DataSource)[0].ReportType;
-                    xml.WriteStartElementAsync(null, "Statistics", null);
+                    xml.WriteStartElement(null, "Statistics", null);
                     // Statistics for an "Index" report type are written as fragments and page
                     // density. Any other type is written as fragmentation and size, with no
                     // IndexName element.
                     if (reportType.Equals("Index"))
                     {
                         var smpls = ((StatisticsInfoReportModel[])report.DataSource)[0].FragmentsStatistics.Count();
-                        xml.WriteElementStringAsync(null, "IndexName", null, ((StatisticsInfoReportModel[])report.DataSource)[0].IndexName);
+                        xml.WriteElementString(null, "IndexName", null, ((StatisticsInfoReportModel[])report.DataSource)[0].IndexName);
                         for (int i = 0; i < smpls; i++)
                         {
-                            xml.WriteStartElementAsync(null, "Statistic", null);
-                            xml.WriteElementStringAsync(null, "Date", null, ((StatisticsInfoReportModel[])report.DataSource)[0].FragmentsStatistics[i].DateTime.ToString());
-                            xml.WriteElementStringAsync(null, "IndexFragments", null, ((StatisticsInfoReportModel[])report.DataSource)[0].FragmentsStatistics[i].Value.ToString("F"));
+                            xml.WriteStartElement(null, "Statistic", null);
+                            xml.WriteElementString(null, "Date", null, ((StatisticsInfoReportModel[])report.DataSource)[0].FragmentsStatistics[i].DateTime.ToString());
+                            xml.WriteElementString(null, "IndexFragments", null, ((StatisticsInfoReportModel[])report.DataSource)[0].FragmentsStatistics[i].Value.ToString("F"));
                             // PageDensityStatistics must have at least as many entries as
                             // FragmentsStatistics.
-                            xml.WriteElementStringAsync(null, "PageDensity", null, ((StatisticsInfoReportModel[])report.DataSource)[0].PageDensityStatistics[i].Value.ToString("F"));
-                            xml.WriteEndElementAsync();
+                            xml.WriteElementString(null, "PageDensity", null, ((StatisticsInfoReportModel[])report.DataSource)[0].PageDensityStatistics[i].Value.ToString("F"));
+                            xml.WriteEndElement();
                         }
                         // This closes the <Statistics> element opened before the branch. Each
                         // branch closes it on its own.
-                        xml.WriteEndElementAsync();
+                        xml.WriteEndElement();
                     }
 
                     else
@@ -437,13 +436,13 @@ namespace SelsaRen.Defrag.UI.Reports
 
                         for (int i = 0; i < smpls; i++)
                         {
-                            xml.WriteStartElementAsync(null, "Statistic", null);
-                            xml.WriteElementStringAsync(null, "Date", null, ((StatisticsInfoReportModel[])report.DataSource)[0].FragmentationStatistics[i].DateTime.ToString());
-                            xml.WriteElementStringAsync(null, "IndexFragmentation", null, ((StatisticsInfoReportModel[])report.DataSource)[0].FragmentationStatistics[i].Value.ToString("F"));
-                            xml.WriteElementStringAsync(null, "IndexSize", null, ((StatisticsInfoReportModel[])report.DataSource)[0].SizeStatistics[i].Value.ToString("F"));
-                            xml.WriteEndElementAsync();
+                            xml.WriteStartElement(null, "Statistic", null);
+                            xml.WriteElementString(null, "Date", null, ((StatisticsInfoReportModel[])report.DataSource)[0].FragmentationStatistics[i].DateTime.ToString());
+                            xml.WriteElementString(null, "IndexFragmentation", null, ((StatisticsInfoReportModel[])report.DataSource)[0].FragmentationStatistics[i].Value.ToString("F"));
+                            xml.WriteElementString(null, "IndexSize", null, ((StatisticsInfoReportModel[])report.DataSource)[0].SizeStatistics[i].Value.ToString("F"));
+                            xml.WriteEndElement();
                         }
-                        xml.WriteEndElementAsync();
+                        xml.WriteEndElement();
                     }
                 }
 
@@ -451,18 +450,18 @@ namespace SelsaRen.Defrag.UI.Reports
                 {
                     var smpls = ((IndexReportModel[])report.DataSource)[0].FragmentationStatistics.Count();
                     // The registered-objects and index branches use synchronous writer calls,
-                    // unlike the rest of the method.
+                    // like the rest of the method.
                     xml.WriteStartElement(null, "Index", null);
                     xml.WriteAttributeString(null, "Name", null, ((IndexReportModel[])report.DataSource)[0].IndexName);
                     for (int i = 0; i < smpls; i++)
                     {
-                        xml.WriteStartElementAsync(null, "Statistic", null);
-                        xml.WriteElementStringAsync(null, "Date", null, ((IndexReportModel[])report.DataSource)[0].FragmentationStatistics[i].DateTime.ToString());
-                        xml.WriteElementStringAsync(null, "IndexFragmentation", null, ((IndexReportModel[])report.DataSource)[0].FragmentationStatistics[i].Value.ToString("F"));
-                        xml.WriteElementStringAsync(null, "SpaceUsage", null, ((IndexReportModel[])report.DataSource)[0].SpaceUsageStatistics[i].Value.ToString("F"));
-                        xml.WriteEndElementAsync();
+                        xml.WriteStartElement(null, "Statistic", null);
+                        xml.WriteElementString(null, "Date", null, ((IndexReportModel[])report.DataSource)[0].FragmentationStatistics[i].DateTime.ToString());
+                        xml.WriteElementString(null, "IndexFragmentation", null, ((IndexReportModel[])report.DataSource)[0].FragmentationStatistics[i].Value.ToString("F"));
+                        xml.WriteElementString(null, "SpaceUsage", null, ((IndexReportModel[])report.DataSource)[0].SpaceUsageStatistics[i].Value.ToString("F"));
+                        xml.WriteEndElement();
                     }
-                    xml.WriteEndElementAsync();
+                    xml.WriteEndElement();
                 }
 
                 if (SourceReport.Name.Equals("AllRegisteredObjectsReport"))
