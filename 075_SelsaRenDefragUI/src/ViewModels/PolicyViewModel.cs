@@ -348,7 +348,7 @@ namespace SelsaRen.Defrag.UI.ViewModels
             // These flags are derived from the stored count being above zero, so 0 means not
             // defined.
             get { return Policy.RetryPostponeMinutes > 0; }
-            set { Policy.RetryPostponeMinutes = value ? 0 : 0; }
+            set { Policy.RetryPostponeMinutes = value ? Math.Max(Policy.RetryPostponeMinutes, 1) : 0; }
         }
         public TimeSpan RetryInterval
         {
@@ -361,7 +361,7 @@ namespace SelsaRen.Defrag.UI.ViewModels
         public bool DefinesCancelInterval
         {
             get { return Policy.CancelInterval > 0; }
-            set { Policy.CancelInterval = value ? 0 : 0; }
+            set { Policy.CancelInterval = value ? Math.Max(Policy.CancelInterval, 1) : 0; }
         }
         public TimeSpan CancelInterval
         {
@@ -372,7 +372,7 @@ namespace SelsaRen.Defrag.UI.ViewModels
         public bool DefinesRetryAttempts
         {
             get { return Policy.MaxFailuresCount > 0; }
-            set { Policy.MaxFailuresCount = value ? 0 : 0; }
+            set { Policy.MaxFailuresCount = value ? Math.Max(Policy.MaxFailuresCount, 1) : 0; }
         }
         public int RetryAttempts
         {
