@@ -148,7 +148,7 @@ namespace SelsaRen.Defrag.UI.ViewModels
             this.AuthorText = Program.Services.Settings.AuthorText;
             this.LegalText = Program.Services.Settings.LegalText;
             this.DateFormatType1 = Program.Services.Settings.DateFormatType1;
-            Program.Services.Settings.DateFormatType = this.DateFormatType;
+            this.DateFormatType = Program.Services.Settings.DateFormatType;
             this.ShowSystemDatabases = false;
             this.PagesAbove = Program.Services.Settings.PagesAbove;
             this.ShowPages = Program.Services.Settings.ShowPages;
