@@ -215,9 +215,9 @@ namespace SelsaRen.Diff.Engine.Comments
 
             maxSummary++;
             maxTop++;
-            // A plain string goes into the same list as Summary objects. GetSummariesList and
-            // GetSummaryList cast every value to Summary, so they throw once a string is present.
-            Summaries.Add(maxSummary, summary);
+            // A plain string is wrapped in a Summary with no object, so GetSummariesList and
+            // GetSummaryList can read it like any other entry.
+            Summaries.Add(maxSummary, new Summary(0, summary, default(ScriptActionType), (SqlObject)null));
         }
 
         public long FindOrder(ScriptActionType action, SqlObject topObject)
