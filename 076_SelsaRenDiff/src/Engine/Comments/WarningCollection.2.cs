@@ -62,9 +62,9 @@ namespace SelsaRen.Diff.Engine.Comments
             xDoc.LoadXml(xmlContent);
             if (xDoc.DocumentElement.HasChildNodes)
             {
-                // The loop variable is typed XmlElement, so a comment or text node under the root
-                // causes an invalid cast.
-                foreach (XmlElement node in xDoc.DocumentElement.ChildNodes)
+                // Only element children are selected, so comment or text nodes under the root
+                // are skipped.
+                foreach (XmlElement node in xDoc.DocumentElement.SelectNodes("*"))
                 {
                     if (node.HasAttribute("Id") && node.HasAttribute("Caption"))
                     {
