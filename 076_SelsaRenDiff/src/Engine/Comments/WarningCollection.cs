@@ -323,9 +323,9 @@ namespace SelsaRen.Diff.Engine.Comments
             List<Warning> warnings = new List<Warning>();
             foreach (int key in newWarnings.GetKeyList())
             {
-                // Matches the stored ObjectName, which comes from QualifiedName, against Name.
+                // Matches the stored ObjectName, which comes from QualifiedName, against QualifiedName.
                 // Warnings without an object have an empty name.
-                if ((newWarnings[key] as Warning).ObjectName == sqlObject.Name)
+                if ((newWarnings[key] as Warning).ObjectName == sqlObject.QualifiedName)
                     warnings.Add((newWarnings[key] as Warning));
             }
             return warnings.ToArray();
