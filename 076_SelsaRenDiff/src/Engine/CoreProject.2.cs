@@ -828,8 +828,8 @@ namespace SelsaRen.Diff.Engine
 
 			if (path != null)
 			{
-                // The file is written only when it already exists in the folder.
-                if (File.Exists(Path.Combine(path, comparisonOptionsFileName)))
+                // The file is written only when the folder exists.
+                if (Directory.Exists(path))
                     xmlDoc.Save(Path.Combine(path, comparisonOptionsFileName));
 			}
 		}
