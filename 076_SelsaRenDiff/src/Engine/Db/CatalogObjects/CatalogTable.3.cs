@@ -330,9 +330,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
           }
           if (!processDependenciesInSynchronize)
           {
-            before = dependenciesBefore;
-            after = dependenciesAfter;
-            return true;
+            goto restoreDestination;
           }
         }
       }
@@ -472,6 +470,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
       // Restores the destination owner, mapped owner and name that were overwritten at the start.
       // The rest of the project still sees the destination table under its real name and schema,
       // and its key is rebuilt from those values.
+      restoreDestination:
       if (CurrentProject.Options.CheckDifferencesInNameOwner)
       {
         if (InBoth)
