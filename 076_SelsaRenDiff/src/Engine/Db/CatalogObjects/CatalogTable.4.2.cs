@@ -134,10 +134,10 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                     skip = true;
                                     break;
                                 }
-                                if (skip == false)
-                                {
-                                    matchedConstraints.SubObjDestination.ScriptCreate(swFKBefore);
-                                }
+                            }
+                            if (skip == false && matchedConstraints.InDestination)
+                            {
+                                matchedConstraints.SubObjDestination.ScriptCreate(swFKBefore);
                             }
                         }
                         bool savedIgnoreForeignKeys = TableDestination.Formater.Options.IgnoreForeignKeys;
@@ -332,7 +332,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                 if (tableSourceSql2016 != null)
                 {
-                    tableSourceSql2016.TemporalType = tempTemporalType;
+                    tableSourceSql2016.TemporalType = (byte)tempTemporalType;
                 }
 
                 // Defaults are re-enabled and scripted right after the table, ahead of the data
@@ -503,11 +503,11 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     swFKAfter.Write("IF OBJECT_ID({1}) IS NOT NULL DROP TABLE {0}{2}", qualifiedTempTable, SqlHelper.SqlQuoted(qualifiedTempTable), "\r\nGO\r\n\r\n");
                 }
                 CreateReferences(createFK);
-
-                // StreamWriter buffers output, so each writer is flushed before its stream is
-                // rewound and read. Close also closes the underlying MemoryStream.
-                swFKBefore.Flush();
             }
+
+            // StreamWriter buffers output, so each writer is flushed before its stream is
+            // rewound and read. Close also closes the underlying MemoryStream.
+            swFKBefore.Flush();
             msFKBefore.Seek(0, SeekOrigin.Begin);
             ScriptFormatProvider.MemoryStreamToString(msFKBefore, out before);
             swFKBefore.Close();
