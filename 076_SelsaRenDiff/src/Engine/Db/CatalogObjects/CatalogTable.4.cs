@@ -161,7 +161,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // Reference checks PK of destination table
             if (!CurrentProject.Options.IgnorePrimaryKeys &&
-                (dstTable != null && dstTable.PrimaryKey != null && ((SqlConstraint)dstTable.PrimaryKey).Id == destReference.RefKeyId) && mts.InDestination)
+                (dstTable != null && dstTable.PrimaryKey != null && ((SqlConstraint)dstTable.PrimaryKey).Id == destReference.RefKeyId) && (mts == null || mts.InDestination))
             {
 
                 // If reference is for dropped pk or pk is dropped
