@@ -453,9 +453,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 return;
             }
 
-            // sourceTable is dereferenced here even when only the destination is a file table, so
-            // this line needs the source to also be a Sql2012Table.
-            if (sourceTable.Formater.Options.ScriptCompatibility < SqlDbVersion.Sql11)
+            // TableSource is read here because the source may be an older table type when only
+            // the destination is a file table.
+            if (TableSource.Formater.Options.ScriptCompatibility < SqlDbVersion.Sql11)
             {
                 if (isFileTableInSource && !isFileTableInDestination)
                 {
