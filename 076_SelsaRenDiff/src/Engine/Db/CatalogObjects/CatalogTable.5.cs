@@ -172,6 +172,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             // References from other tables are re-created from the destination's definitions. They
             // are appended to fkPart so they run after the new table and its keys exist.
             TableDestination.ScriptCreateReferences(script2);
+            script2.Flush();
             newStream2.Seek(0, SeekOrigin.Begin);
             StreamReader streamReader = new StreamReader(newStream2);
             fkPart = fkPart + streamReader.ReadToEnd();
