@@ -165,11 +165,11 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                     isDropped = true;
                                     break;
                                 }
+                            }
 
-                                if (!isDropped)
-                                {
-                                    check.SubObjDestination.ScriptCreate(scriptBefore);
-                                }
+                            if (!isDropped && check.InDestination)
+                            {
+                                check.SubObjDestination.ScriptCreate(scriptBefore);
                             }
                         }
 
@@ -316,6 +316,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 bool oldIgnoreDefaults = TableSource.Formater.Options.IgnoreDefaults;
                 TableSource.Formater.Options.IgnoreDefaults = true;
                 bool oldIgnorePrimaryKey = TableSource.Formater.Options.IgnorePrimaryKeys;
+                if (TableSource.Formater.Options.ScriptCompatibility < ScriptCompatibilityLevel.Sql2014)
+                    TableSource.Formater.Options.IgnorePrimaryKeys = true;
                 bool oldIgnoreUniques = TableSource.Formater.Options.IgnoreUniques;
                 // Before Sql90, unique constraints are kept out of the CREATE and added later
                 // through ScriptCreateAdditional. From Sql90 on they stay inline.
