@@ -372,13 +372,12 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                 break;
                         }
                     }
-                    // Early exit when only dependent actions were needed. The warning detection,
-                    // history-table handling and owner/name restore below do not run on this path.
+                    // When only dependent actions were needed, the warning detection and the
+                    // table's own scripting are skipped. History-table handling and the owner/name
+                    // restore below still run on this path.
                     if (!genSyncScript)
                     {
-                        before = dropPart;
-                        after = createPart;
-                        return true;
+                        goto mergeParts;
                     }
                 }
 
@@ -399,7 +398,23 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 CurrentProject.DestinationDatabase.DbVersion == (int)SqlDbVersion.Sql2014)
             {
                 if (InSource && TableSource is Sql2012Table && (TableSource as Sql2012Table).IsFileTable)
+                {
+                    if (CurrentProject.Options.CheckDifferencesInNameOwner && InBoth)
+                    {
+                        SqlObjectDestination.MappedOwner = matchOwner;
+                        SqlObjectDestination.Owner = schemaOwner;
+                        SqlObjectDestination.Name = objectName;
+                        if ((int)CurrentProject.SynchronizeCompatibilityLevel > 80)
+                        {
+                            Sql2005Schema schemaForObject = CurrentProject.DestinationDatabase.Catalog.GetObject(SqlObjClass.Schema, schemaOwner, CurrentProject.Options.IgnoreCaseInNames) as Sql2005Schema;
+                            Sql2005Table sql2005Table = SqlObjectDestination as Sql2005Table;
+                            if (schemaForObject != null && sql2005Table != null)
+                                sql2005Table.Schema = schemaForObject as ISql2005Schema;
+                        }
+                        SqlObjectDestination.RebuildKey();
+                    }
                     return true;
+                }
             }
 
             if (Different && !EnforceDrop && !EnforceCreate)
@@ -514,6 +529,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             // History-table parts are merged around the main table's parts. History drops run
             // after the main table's drops, and history creates run before the main table's
             // creates, so the history table exists when versioning is switched back on.
+            mergeParts:
             before = before + beforeHistoryTable;
             after = afterHistoryTable + after;
             fkPart = fkPartHistoryTable + fkPart;
