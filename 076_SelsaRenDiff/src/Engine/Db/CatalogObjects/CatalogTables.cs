@@ -139,7 +139,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     TableDestination.Name,
                     mtc.ColumnDestination.Name,
                     TableDestination);
-                scriptBefore.Write(ColumnsAlterHelper.SyncScriptDrop(this.TableSource,
+                scriptBefore.Write(ColumnsAlterHelper.SyncScriptDrop(this.TableDestination,
                                                                     mtc.ColumnDestination));
             }
 
