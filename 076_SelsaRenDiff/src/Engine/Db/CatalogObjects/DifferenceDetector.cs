@@ -689,8 +689,10 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     // Each return parameter is given its function's formatter before the return
                     // type is read, so both are formatted under the same options as their
                     // functions.
-                    sourceObj.ReturnParameter.Formater = sourceObj.Formater;
-                    targetObj.ReturnParameter.Formater = targetObj.Formater;
+                    if (sourceObj.ReturnParameter != null)
+                        sourceObj.ReturnParameter.Formater = sourceObj.Formater;
+                    if (targetObj.ReturnParameter != null)
+                        targetObj.ReturnParameter.Formater = targetObj.Formater;
 
                     // A return type definition of "[]" on either side can't be compared as text,
                     // so the return parameters' native type ids are compared instead. If either
