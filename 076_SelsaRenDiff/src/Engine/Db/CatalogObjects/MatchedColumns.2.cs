@@ -109,11 +109,11 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     else
                     { 
                         var result = string.Compare(c1.MaskingFunction, c2.MaskingFunction, StringComparison.InvariantCultureIgnoreCase);
-                        return true;
+                        return result != 0;
                     }
                 }
                 else
-                    return true;
+                    return (c1 != null && c1.IsMasked) || (c2 != null && c2.IsMasked);
             }
         }
 
@@ -214,9 +214,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     return false;
 
                 // A side that is not Sql2005Column counts as a difference whenever the other side
-                // is one; two such columns differ only when both the document flag and the
-                // collection name differ.
-                return (xml1 == null) || (xml2 == null) || (((xml1.IsXmlDocument != xml2.IsXmlDocument) &&
+                // is one; two such columns differ when either the document flag or the
+                // collection name differs.
+                return (xml1 == null) || (xml2 == null) || (((xml1.IsXmlDocument != xml2.IsXmlDocument) ||
                     (xml1.XmlCollectionName != xml2.XmlCollectionName)));
             }
         }
@@ -243,7 +243,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 // Similar pairs get no change at all in TypeOfChanging even when Different is
                 // true, so every test here must also hold for a pair to be left untouched.
-                return (InBoth && NamesAreSimilar(Column1.Name, Column2.Name) &&
+                return (InBoth && !DifferInNames &&
                     ComparisonHelper.IsTypeDefsEqual(Column1, Column2) && !DifferInCollations && !DifferInRowGuid && !DifferInPersisted && 
                     !DifferInXml && !DifferInMasking);
             }
@@ -401,22 +401,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 return true;
 
             return false;
-        }
-
-        /// <summary>
-        /// Compares two object, using current options.
-        /// </summary>
-        /// <param name="name1">Object from master.</param>
-        /// <param name="name2">Object from target.</param>
-        /// <returns>True if it is similar or false if it is not true.</returns>
-        bool NamesAreSimilar(string Name1, string Name2)
-        {
-            // With AssociateSimilar on, names match when their similarity score reaches
-            // DegreeOfSimilarity; otherwise the project's case option decides exact equality.
-            if (CurrentProject.Options.AssociateSimilar)
-                return SimilarStrings.IndistinctMatching(Name1, Name2) >= CurrentProject.Options.DegreeOfSimilarity;
-            else
-                return CurrentProject.CaseOptedEqualNames(Name1, Name2);
         }
 
         /// <summary>
