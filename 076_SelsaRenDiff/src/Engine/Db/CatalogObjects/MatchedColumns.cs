@@ -135,19 +135,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 return Column1.IsRowGuidCol != Column2.IsRowGuidCol;
 			}
 		}
-	
-	    /// <summary>
-	    /// NamesAreSimilar.
-	    /// </summary>
-	    /// <param name="Name1">The name to compare 1.</param>
-	    /// <param name="Name2">The name to compare 2.</param>
-	    /// <returns>true or false.</returns>
-		private bool NamesAreSimilar(string Name1, string Name2)
-		{
-		    // With AssociateSimilar on, names are paired by a similarity score that must reach
-		    // DegreeOfSimilarity; otherwise only names equal under the case option qualify.
-		    return CurrentProject.Options.AssociateSimilar ? SimilarStrings.IndistinctMatching(Name1, Name2) >= CurrentProject.Options.DegreeOfSimilarity : CurrentProject.CaseOptedEqualNames(Name1, Name2);
-		}
 
 		/// <summary>
 		/// If columns are similar.
@@ -158,7 +145,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 			{
                 // InBoth is tested first, so Column1 and Column2 are dereferenced only when both
                 // sides exist.
-                return InBoth && NamesAreSimilar(Column1.Name, Column2.Name)	&& SelsaRen.Diff.Engine.Helper.ComparisonHelper.IsTypeDefsEqual(Column1, Column2)
+                return InBoth && !DifferInNames	&& SelsaRen.Diff.Engine.Helper.ComparisonHelper.IsTypeDefsEqual(Column1, Column2)
 					&& !DifferInCollations			
 					&& !DifferInRowGuid				
 					&& !DifferInPersisted	
@@ -220,9 +207,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 				if( SC1 == null || SC2 == null)
 					return true;
 				
-				// Both the document flag and the schema collection name must differ for this to
-				// count; a difference in just one of them is not reported here.
-				if( SC1.IsXmlDocument != SC2.IsXmlDocument && SC1.XmlCollectionName != SC2.XmlCollectionName)
+				// A difference in either the document flag or the schema collection name counts.
+				if( SC1.IsXmlDocument != SC2.IsXmlDocument || SC1.XmlCollectionName != SC2.XmlCollectionName)
 					return true;
 				return false;
 			}
@@ -249,7 +235,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 				}
                     
                 
-                return true;
+                return false;
 			}
 		}
 
