@@ -167,12 +167,12 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 				var key = BuildKeyForForeignReference(this.subObject);
 				if (string.IsNullOrEmpty(key))
 				{
-					// The bound object key carries three placeholders but four arguments, so the
-					// column name is never part of the text and the action type is also left out.
+					// The bound object key includes the column name and the action type, so
+					// bindings to different columns and a drop and a create stay separate.
 					var boundObject = SubObject as SqlBoundObject;
 					if (boundObject != null)
-						return string.Format(CultureInfo.InvariantCulture, "BO{0}-{1}-{2}", this.SqlScriptObject.QualifiedName,
-											 this.SubObject.ObjectClassName, this.SubObject.Key, boundObject.ColumnName);
+						return string.Format(CultureInfo.InvariantCulture, "BO{0}-{1}-{2}-{3}-{4}", this.SqlScriptObject.QualifiedName,
+											 this.SubObject.ObjectClassName, this.SubObject.Key, boundObject.ColumnName, this.ActionType);
 
 					// Other sub objects include the action type, so a drop and a create of the
 					// same sub object are kept as separate actions.
