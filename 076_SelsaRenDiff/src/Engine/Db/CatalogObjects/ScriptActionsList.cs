@@ -170,8 +170,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 {
                     var bo = SubObject as SqlBoundObject;
                     if (bo != null)
-                        return string.Format(CultureInfo.InvariantCulture, "BO{0}-{1}-{2}-{3}",
-                            SqlScriptObject.QualifiedName, SubObject.ObjectClassName, SubObject.Key, bo.ColumnName);
+                        return string.Format(CultureInfo.InvariantCulture, "BO{0}-{1}-{2}-{3}-{4}",
+                            SqlScriptObject.QualifiedName, SubObject.ObjectClassName, SubObject.Key, bo.ColumnName, ActionType);
 
                     return string.Format(CultureInfo.InvariantCulture, "{0}-{1}-{2}-{3}", SqlScriptObject.QualifiedName,
                         SubObject.ObjectClassName, SubObject.Key, ActionType);
