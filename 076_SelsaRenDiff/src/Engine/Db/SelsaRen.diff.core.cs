@@ -142,7 +142,7 @@ namespace SelsaRen.Diff.Engine.Db
 					stream.Seek(0, SeekOrigin.Begin);
 					StreamReader reader = new StreamReader(stream);
 					char[] cbuf = new char[BUFFER_SIZE / 2];
-					byte[] ubuf = new byte[BUFFER_SIZE];
+					byte[] ubuf = new byte[Encoding.UTF8.GetMaxByteCount(cbuf.Length)];
 					using(Stream tmp = CreateFileStream())
 					using(GZipOutputStream w = new GZipOutputStream(tmp))
 					{
@@ -280,8 +280,8 @@ namespace SelsaRen.Diff.Engine.Db
 						{
 							int sectionSize = BUFFER_SIZE;
 							byte[] ubuf = new byte[sectionSize];
-							char[] cbuf = new char[sectionSize];
-							byte[] buf2 = new byte[BUFFER_SIZE * 2];
+							char[] cbuf = new char[Encoding.UTF8.GetMaxCharCount(sectionSize)];
+							byte[] buf2 = new byte[Encoding.Unicode.GetMaxByteCount(cbuf.Length)];
 							// A stateful decoder keeps a multi-byte UTF-8 sequence that is split
 							// across reads. Those characters are then counted in the next block.
 							Decoder decoder = Encoding.UTF8.GetDecoder();
