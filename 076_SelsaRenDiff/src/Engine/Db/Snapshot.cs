@@ -150,10 +150,10 @@ namespace SelsaRen.Diff.Engine.Db
                     scripter.CreateSnapshot2(sqlPwStr);
                     sqlPwStr.Seek(0, SeekOrigin.Begin);
                     StreamReader reader = new StreamReader(sqlPwStr);
-                    // Half the buffer size in chars, because UTF-16 encoding of 2048 chars fills
-                    // the 4096-byte buffer exactly. UTF-8 can need up to 3 bytes per char, which
-                    // may exceed it.
-                    char[] charBuffer = new char[BUFFER_SIZE / 2];
+                    // A third of the buffer size in chars, because UTF-8 can need up to 3 bytes
+                    // per char, so 1365 chars always fit the 4096-byte buffer, as does their
+                    // UTF-16 form.
+                    char[] charBuffer = new char[BUFFER_SIZE / 3];
                     byte[] byteBuffer = new byte[BUFFER_SIZE];
                     using (Stream memStr = CreateFileStream())
                     {
