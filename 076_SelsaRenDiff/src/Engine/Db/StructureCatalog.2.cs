@@ -234,6 +234,11 @@ namespace SelsaRen.Diff.Engine.Db
 					if ((CurrentProject.Database1.DatabaseInfo.DiffSourceType == DiffDataSourceType.Database || CurrentProject.Database1.DatabaseInfo.DiffSourceType == DiffDataSourceType.Backup)
                         && (CurrentProject.Database2.DatabaseInfo.DiffSourceType == DiffDataSourceType.Database || CurrentProject.Database2.DatabaseInfo.DiffSourceType == DiffDataSourceType.Backup))
                     {
+						this.sourceReloadResult = true;
+						this.destinationReloadResult = true;
+						this.sourceReloadException = null;
+						this.destinationReloadException = null;
+
 						Thread sourceThread = new Thread(new ParameterizedThreadStart(ReloadSourceInThread));
 						sourceThread.Name = "ReloadSourceInThread";
 						sourceThread.Start(forceRefresh);
@@ -247,8 +252,8 @@ namespace SelsaRen.Diff.Engine.Db
 						//and we want to proceed with the remaining thread execution in case of error
 						while (sourceThread.IsAlive || destinationThread.IsAlive)
 						{
-							// The result fields keep their values between calls, so they are read
-							// as results of the current run only once a thread has written them.
+							// The result fields are reset before the threads start, so they hold
+							// results of the current run only.
 							if (this.sourceReloadResult == false)
 							{
 								destinationThread.Abort();
@@ -272,6 +277,19 @@ namespace SelsaRen.Diff.Engine.Db
 
 							//wait 100 milliseconds for each of threads
 							Thread.Sleep(100);
+						}
+
+						if (this.sourceReloadResult == false || this.destinationReloadResult == false)
+						{
+							return false;
+						}
+						if (this.sourceReloadException != null)
+						{
+							throw this.sourceReloadException;
+						}
+						if (this.destinationReloadException != null)
+						{
+							throw this.destinationReloadException;
 						}
 
 						
