@@ -557,12 +557,11 @@ namespace SelsaRen.Diff.Engine.Helper
                     continue;// C
                 bool isCreate = true;
                 string create = "CREATE";
-                // The check stops at the end of the string, so a trailing "CRE" still matches, and
-                // the Substring call below would then throw. A match inside a word such as
-                // RECREATE is also accepted.
-                for (int j = 1; j < create.Length && i + j - 1 < inputScriptLength; ++j)
+                // A partial match cut off by the end of the string is rejected. A match inside a
+                // word such as RECREATE is also accepted.
+                for (int j = 1; j < create.Length; ++j)
                 {
-                    if (char.ToUpper(inputScript[i + j - 1]) != char.ToUpper(create[j]))
+                    if (i + j - 1 >= inputScriptLength || char.ToUpper(inputScript[i + j - 1]) != char.ToUpper(create[j]))
                     {
                         isCreate = false;
                         break;
