@@ -611,7 +611,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
             s.Append(sfp.ProcessSummary(ScriptActionType.RenameTwice, ColumnSource));
 
-            string cond = CheckBeforeRenameStatement(TableDestination, ColumnSource, ColumnDestination);
+            string cond = CheckBeforeAlterStatement(TableDestination, ColumnDestination);
             // The guard covers both hops, so they go in one BEGIN...END block. Otherwise the
             // second rename would run unconditionally.
             if (cond.Length > 0)
