@@ -1554,10 +1554,9 @@ namespace SelsaRen.Diff.Engine.Helper
             }
             else
             {
-                // Check name
-                if (!fp.Options.IgnoreConstraintNames)
-                    if (fp.CompareStrings(un1.Name, un2.Name, fp.Options.IgnoreCaseInNames) != 0)
-                        return false;
+                // Check column names
+                if (fp.CompareStrings(un1.Columns.ColList, un2.Columns.ColList, fp.Options.IgnoreCaseInNames) != 0)
+                    return false;
             }
 
             // Compare properties
