@@ -48,8 +48,9 @@ namespace SelsaRen.Diff.Engine.Helper
         {
             if (fakeMax > 0)
             {
+                fakeCurrent = value;
                 // Scales the counted steps onto the real range, e.g. 30 of 120 steps with a max of
-                // 40 gives 10; the value passed in is ignored.
+                // 40 gives 10; the value passed in becomes the new step count.
                 actualCurrent = fakeCurrent * actualMax / fakeMax;
                 // because the next diff will start from 0 again it's ok if it exceeds here
                 if (actualCurrent <= actualMax)
