@@ -102,23 +102,26 @@ namespace SelsaRen.Diff.Engine.Helper
         }
         
         /// <summary>
-        /// Only string and SqlString values are quoted and escaped. Everything else goes through
-        /// Convert.ToString with the current culture, so a double may come out with a comma
-        /// separator.
+        /// Only string, SqlString and DateTime values are quoted. Everything else goes through
+        /// Convert.ToString with the invariant culture, so a double always uses a "." separator.
         /// </summary>
         public static string GetFormatedValue(object val)
         {
-            if (IsNull(val))
+            if (IsNull(val) || (val is SqlString && ((SqlString)val).IsNull))
             {
                 return "NULL";
             }
-            // A SqlString that holds NULL is caught by IsNull above only if Convert.IsDBNull
-            // reports it, so this branch relies on that check first.
+            // A SqlString that holds NULL is caught above by its own IsNull property, since
+            // Convert.IsDBNull does not report it.
             if (val is string || val is SqlString)
             {
                 return SqlQuoted(val.ToString());
             }
-            return Convert.ToString(val);
+            if (val is DateTime)
+            {
+                return SqlQuoted(ISOFormatedDateTime((DateTime)val, true, true));
+            }
+            return Convert.ToString(val, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
