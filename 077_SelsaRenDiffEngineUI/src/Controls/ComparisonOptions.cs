@@ -360,7 +360,7 @@ namespace SelsaRen.DiffEngine.UI.Controls
             document.LoadXml(Options.OptionsToXml());
 
             if (path != null)
-                if (File.Exists(Path.Combine(path, comparisonOptionsFileName)))
+                if (Directory.Exists(path))
                     document.Save(Path.Combine(path, comparisonOptionsFileName));
         }
 
