@@ -38,8 +38,8 @@ namespace SelsaRen.DiffEngine.UI.Controls
             System.Drawing.Point loc;
             if (m_options.Count == 1)
             {
-                loc = m_startingLocation;
-                opt.Location = new System.Drawing.Point(loc.X, Common.UI.Classes.HighDpi.GetSizeDpiScaled(loc.Y));
+                loc = new System.Drawing.Point(m_startingLocation.X, Common.UI.Classes.HighDpi.GetSizeDpiScaled(m_startingLocation.Y));
+                opt.Location = loc;
             }
             else
             {
