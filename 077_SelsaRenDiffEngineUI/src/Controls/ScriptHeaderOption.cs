@@ -157,7 +157,11 @@ namespace SelsaRen.DiffEngine.UI.Controls
             // This runs on every key release. For example, "Text (c) Owner" becomes "Text ©
             // Owner".
             if (edtLegal.Text.Contains("(c)"))
+            {
+                int tail = edtLegal.Text.Length - edtLegal.SelectionStart;
                 edtLegal.Text = edtLegal.Text.Replace("(c)", "©");
+                edtLegal.SelectionStart = Math.Max(0, edtLegal.Text.Length - tail);
+            }
         }
 
         #endregion
