@@ -474,6 +474,18 @@ namespace SelsaRen.Discover.UI.Classes
             }
         }
 
+        /// <summary>
+        /// Build month mask for every N months starting from the given month
+        /// </summary>
+        private short MonthsEvery(int startMonth, int count)
+        {
+            short mask = 0;
+            int step = count < 1 ? 1 : count;
+            for (int k = 0; k < 12; k += step)
+                mask |= MonthsShort((short)((startMonth - 1 + k) % 12 + 1));
+            return mask;
+        }
+
         #endregion Months
 
         /// <summary>
@@ -730,8 +742,8 @@ namespace SelsaRen.Discover.UI.Classes
                         if (monthly.EveryCountMonths > 12)
                             throw new Exception("Number of months must be equal or less than 12");
 
-                        //Month that trigger start to work
-                        newTrigger.MonthsOfYear = (short)MonthsShort(Convert.ToInt16(monthly.EveryCountMonths));
+                        //Months that trigger runs in, every N months from the start month
+                        newTrigger.MonthsOfYear = MonthsEvery(monthly.Duration.StartDate.Month, Convert.ToInt32(monthly.EveryCountMonths));
 
                         //Check if month occurence is reccuring or occurs once a day
                         if (monthly.DailyOccurance.OnceAt != null)
@@ -788,7 +800,7 @@ namespace SelsaRen.Discover.UI.Classes
                             throw new Exception("Number of months must be equal or less than 12");
 
                         //Month end type
-                        newTrigger.MonthsOfYear = (short)MonthsShort(Convert.ToInt16(monthly.EveryCountMonths));
+                        newTrigger.MonthsOfYear = MonthsEvery(monthly.Duration.StartDate.Month, Convert.ToInt32(monthly.EveryCountMonths));
 
                         //Days of week type
                         newTrigger.DaysOfWeek = (short)DaysString(monthly.OnMonthWeekDay.ToString());
