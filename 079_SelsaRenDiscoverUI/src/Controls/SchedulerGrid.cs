@@ -156,9 +156,11 @@ namespace SelsaRen.Discover.UI.Controls
                     // placeholder time the scheduler reports for tasks that have never run.
                     schedule.LastRun = task.LastRunTime > Convert.ToDateTime("2000/01/01") ? task.LastRunTime.ToString() : "Never";
                     schedule.Status = task.Enabled ? "Enabled" : "Disabled";
-                    // This one result code leaves Result empty. Zero means success, and every
-                    // other code is shown as "Failed".
-                    if (task.LastTaskResult == 267011)
+                    // The running code is shown as "Running", and the never-run code leaves Result
+                    // empty. Zero means success, and every other code is shown as "Failed".
+                    if (task.LastTaskResult == 267009)
+                        schedule.Result = "Running";
+                    else if (task.LastTaskResult == 267011)
                         schedule.Result = "";
                     else if (task.LastTaskResult == 0)
                         schedule.Result = "Success";
