@@ -159,7 +159,8 @@ namespace SelsaRen.Discover.UI.Controls
                             // status stays Connecting. Only ServerInstanceException is caught
                             // here; any other exception surfaces from Task.WhenAll.
                             if (showDialog)
-                                NeedLoginServers.Add(server);
+                                lock (NeedLoginServers)
+                                    NeedLoginServers.Add(server);
                             else
                                 server.Status = ServerInstanceHelper.GetServerStatus(e);
                         }
