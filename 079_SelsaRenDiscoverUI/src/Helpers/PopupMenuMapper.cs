@@ -15,8 +15,8 @@ namespace SelsaRen.Discover.UI.Helpers
         /// <param name="subMenu">The SubMenu</param>
         public static void CopyPopupMenuToSubMenu(PopupMenu menu, BarSubItem subMenu)
         {
-            var barItemLinks = GetAllItems(menu.ItemLinks);
-            foreach (var barItem in barItemLinks)
+            var barItemLinks = menu.ItemLinks;
+            foreach (BarItemLink barItem in barItemLinks)
                 subMenu.AddItem(barItem.Item);
         }
 
