@@ -102,6 +102,13 @@ namespace SelsaRen.Discover.UI.Helpers
         /// <param name="e">The e</param>        
         private static void Completed(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                if (e.Error != null)
+                    Logger.Exception(e.Error);
+                MetroMessage.Info(null, Resources.NotPossibleToVerify);
+                return;
+            }
             MetroMessage.Info(null, Resources.UpdateComplete);
         }
 
