@@ -396,7 +396,7 @@ namespace SelsaRen.Discover.UI
 			}
 
 			// Checker flags are cleared before saving, so checked rows are not stored.
-			ServerList.Instance.RegisteredInstances.ForEach(i => { i.Checker = false; });
+			ServerList.Instance.RegisteredInstances?.ForEach(i => { i.Checker = false; });
 			ServerList.Instance.Save();
 			if (serversGrid1 != null)
 			{
@@ -773,9 +773,9 @@ namespace SelsaRen.Discover.UI
 			}
 			catch (Exception ex)
 			{
-				// The user sees the message, and then the exception is rethrown to the caller.
+				// The user sees the message, and then the exception is logged.
 				MetroMessage.Warning(this, ex.Message.RemoveLastDot(), MessageBoxButtons.OK);
-				throw;
+				Logger.Exception(ex);
 			}
 		}
 
