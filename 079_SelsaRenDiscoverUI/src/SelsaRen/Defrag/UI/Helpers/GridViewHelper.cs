@@ -742,7 +742,7 @@ namespace SelsaRen.Defrag.UI.Helpers
 				}
 			}
 
-			if (menuType == GridMenuType.GroupRow || menuType == GridMenuType.User)
+			if (menuType == GridMenuType.GroupRow || menuType == GridMenuType.User || menuType == GridMenuType.Row)
 			{
 				if (menuType == GridMenuType.GroupRow && e.HitInfo.RowInfo.IsGroupRow)
 				{
