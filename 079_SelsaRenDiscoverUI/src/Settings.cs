@@ -30,6 +30,8 @@ namespace SelsaRen.Discover.UI
 
         private const string PASSPHRASE = "PASSPHRASE_PLACEHOLDER";
 
+        private bool m_lastSaveSucceeded;
+
         private static Lazy<Settings>
             m_instance = new Lazy<Settings>(() => new Settings().Load());
 
@@ -120,7 +122,8 @@ namespace SelsaRen.Discover.UI
                     // The migrated values are written encrypted before the old file is deleted, so
                     // a failed save keeps the legacy file for the next start.
                     Save(true);
-                    File.Delete(FilePathOld);
+                    if (m_lastSaveSucceeded)
+                        File.Delete(FilePathOld);
                 }
 
                 if (!File.Exists(FilePath))
@@ -128,7 +131,8 @@ namespace SelsaRen.Discover.UI
                     // SetDefaults saves when the file is missing. The recursive Load's result is
                     // discarded, and reading continues below from the file just written.
                     SetDefaults();
-                    Load();
+                    if (File.Exists(FilePath))
+                        Load();
                 }
 
                     using (var reader = new StringReader(StringCipher.Decrypt(File.ReadAllBytes(FilePath), PASSPHRASE)))
@@ -163,6 +167,7 @@ namespace SelsaRen.Discover.UI
 
                     var encrypted = StringCipher.Encrypt(sb.ToString(), PASSPHRASE);
                     File.WriteAllBytes(FilePath, encrypted);
+                    m_lastSaveSucceeded = true;
                     // Raised on every successful write, whether or not invokeOnChanged is set.
                     TelemetryOptionsChanged?.Invoke();
                 }
@@ -172,6 +177,7 @@ namespace SelsaRen.Discover.UI
             }
             catch (Exception ex)
             {
+                m_lastSaveSucceeded = false;
                 Logger.Error(SelsaRen.Discover.UI.Properties.Resources.CannotSaveSettingsExceptionMessage, ex);
             }
         }
