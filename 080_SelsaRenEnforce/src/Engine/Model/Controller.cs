@@ -1748,8 +1748,6 @@ namespace SelsaRen.Enforce.Engine.Model
 			CurrentResultsetItem.Put(m_curRule, m_curItemDatabase, m_curObject, RunResultScope.Pass, 0, null, string.Empty, m_curRule.Impact);
 			m_curRule.Result = CurrentResultsetItem;
 			m_localResultSet.Add(result);
-			curRunViolationsCount++;
-			curRunImpactScore += m_curRule.Impact;
 			RunInfoBase ri = null;
 			string db_name = string.Empty;
 			// Server-related rules and items without a database never touch a per-database
@@ -1768,8 +1766,6 @@ namespace SelsaRen.Enforce.Engine.Model
 						ri = new DatabaseRunInfo(db_name);
 						CurrentResultset.RunInfoNamed.Add(db_name, ri);
 					} // else
-					ri.Violations++;
-					ri.Impact += m_curRule.Impact;
 				}
 			} // if
 			// Once the counters mark the database Suspended, the reason is added to the current
@@ -1894,6 +1890,8 @@ namespace SelsaRen.Enforce.Engine.Model
 			// loops in RunRulesOnServer keep iterating.
 			if (State == EngineState.Idle)
 			{
+				aRule.OnPass -= new EventHandler<string>(OnPass);
+				aRule.OnViolation -= new EventHandler<ViolateEventArgs>(OnViolate);
 				return result;
 			} // if
 
@@ -1908,6 +1906,8 @@ namespace SelsaRen.Enforce.Engine.Model
 				{
 					if (CurrentResultset.RunInfoNamed[dbName].Suspended)
 					{
+						aRule.OnPass -= new EventHandler<string>(OnPass);
+						aRule.OnViolation -= new EventHandler<ViolateEventArgs>(OnViolate);
 						return RunResultScope.Ignore;
 					} // if
 				} // if
@@ -4133,11 +4133,11 @@ namespace SelsaRen.Enforce.Engine.Model
 		private string loggerFile=string.Empty;
 		private string logFilename=String.Empty;
 		/// <summary>
-		/// The C# and VB forms differ only in the trailing semicolon. SafeDataManipulation prepends
-		/// either one verbatim to rule conditions.
+		/// The C# and VB forms differ only in their terminator: a semicolon in C#, a line break in
+		/// VB. SafeDataManipulation prepends either one verbatim to rule conditions.
 		/// </summary>
 		private const string SafeDataManipulationC = "ConnectionExtensions.Execute(Enforce.Server.Connection,\"SET FMTONLY ON\");";
-		private const string SafeDataManipulationVB = "ConnectionExtensions.Execute(Enforce.Server.Connection,\"SET FMTONLY ON\")";
+		private const string SafeDataManipulationVB = "ConnectionExtensions.Execute(Enforce.Server.Connection,\"SET FMTONLY ON\")" + "\n";
 		#endregion
 
 		#region Tags for HTML template
@@ -4685,7 +4685,7 @@ namespace SelsaRen.Enforce.Engine.Model
 									int violationCount = row.ViolationStats[sev].ViolationCount + 1;
 									uint impact = anItem.Impact;
 									row.ViolationStats[sev].ViolationCount = violationCount;
-									row.ViolationStats[sev].Impact = impact;
+									row.ViolationStats[sev].Impact = row.ViolationStats[sev].Impact + impact;
 
 									this.TotalViolsByCat[sev].ViolationCount++;
 									this.TotalViolsByCat[sev].Impact = this.TotalViolsByCat[sev].Impact + impact;
@@ -4794,7 +4794,7 @@ namespace SelsaRen.Enforce.Engine.Model
 							int violationCount = row.ViolationStats[sev].ViolationCount + 1;
 							uint impact = anItem.Impact;
 							row.ViolationStats[sev].ViolationCount = violationCount;
-							row.ViolationStats[sev].Impact = impact;
+							row.ViolationStats[sev].Impact = row.ViolationStats[sev].Impact + impact;
 
 							this.TotalViolsByCat[sev].ViolationCount++;
 							this.TotalViolsByCat[sev].Impact = this.TotalViolsByCat[sev].Impact + impact;
