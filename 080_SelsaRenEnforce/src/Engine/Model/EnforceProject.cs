@@ -124,9 +124,13 @@ namespace SelsaRen.Enforce.Engine.Model
                 {
                     objectTypes = new SqlObjectTypes();
                     // The object types are written into the rulebase, and AcceptChanges then keeps
-                    // that seeding from making the rulebase look dirty.
+                    // that seeding from making a clean rulebase look dirty.
+                    bool hadChanges = Rulebase.IsDirty;
                     objectTypes.Save(Rulebase);
-                    Rulebase.AcceptChanges();
+                    if (!hadChanges)
+                    {
+                        Rulebase.AcceptChanges();
+                    }
                 }
                 return objectTypes;
             }
@@ -189,8 +193,11 @@ namespace SelsaRen.Enforce.Engine.Model
         public override bool ReadProjectDocument(bool firstTime)
         {
             // A fresh dataset replaces the old one. The categories, severities and object types
-            // already cached still refer to the previous dataset.
+            // caches are cleared so they are rebuilt from the new dataset.
             rulebase = new DsRulebase();
+            categories = null;
+            severities = null;
+            objectTypes = null;
             using (StringReader stringReader = new StringReader(RulebaseNode.InnerXml))
             {
                 Rulebase.ReadXml(stringReader);
@@ -267,6 +274,7 @@ namespace SelsaRen.Enforce.Engine.Model
                 Major = rulebase.VersionMajor;
                 Minor = rulebase.VersionMinor;
                 Revision = rulebase.VersionRevision;
+                AutoIncrement = rulebase.VersionAutoInc;
             }
 
             internal void Save(DsRulebase rulebase)
