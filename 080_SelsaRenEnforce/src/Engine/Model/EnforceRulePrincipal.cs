@@ -647,12 +647,12 @@ namespace SelsaRen.Enforce.Engine.Model
 		}
 
 		/// <summary>
-		/// The message argument is not used; the violation carries Result's notes.
+		/// The violation carries the message, or Result's notes when the message is empty.
 		/// </summary>
 		public void RaiseViolation(string message)
 		{
 			if (OnViolation != null)
-				OnViolation(this, new ViolateEventArgs(Result?.Notes));
+				OnViolation(this, new ViolateEventArgs(String.IsNullOrEmpty(message) ? Result?.Notes : message));
 		}
 
 		public void RaiseViolation(Object subObject, string message)
