@@ -128,8 +128,8 @@ namespace SelsaRen.Enforce.Engine.Model
             {
                 String errorMessage;
                 // An invalid template is silently dropped and the previous value stays; the error
-                // message is discarded. A null or empty value passes Validate and is stored.
-                if (Validate(value, out errorMessage))
+                // message is discarded. A null or empty value passes Validate but is not stored.
+                if (!String.IsNullOrEmpty(value) && Validate(value, out errorMessage))
                 {
                     this.currentValue = value;
                 }
