@@ -68,9 +68,8 @@ namespace SelsaRen.Enforce.Engine.Model
         }
 
         /// <summary>
-        /// This overload stores explicit paths in the m_ fields. The public path properties do not
-        /// read those fields and keep deriving paths from the special folders and the two
-        /// folder-name properties, which stay empty here.
+        /// This overload stores explicit paths in the m_ fields. The public path properties use
+        /// those fields in place of the default folder names.
         /// </summary>
         private FileSystem(string appData, string myDocs, string log)
         {
@@ -92,7 +91,8 @@ namespace SelsaRen.Enforce.Engine.Model
             {
                 // The path is recomputed on every call from the current user's
                 // LocalApplicationData folder.
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), LocalAppDataFolderName);
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+                    string.IsNullOrEmpty(m_localAppDataFolderPath) ? LocalAppDataFolderName : m_localAppDataFolderPath);
             }
         }
 
@@ -103,11 +103,11 @@ namespace SelsaRen.Enforce.Engine.Model
         {
             get
             {
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), MyDocumentsFolderName);
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
+                    string.IsNullOrEmpty(m_myDocumentsFolderPath) ? MyDocumentsFolderName : m_myDocumentsFolderPath);
             }
 
-            // The setter stores into m_myDocumentsFolderPath, but the getter always recomputes
-            // from the Personal folder, so the assigned value is not returned.
+            // The setter stores into m_myDocumentsFolderPath, which the getter uses when set.
             set
             {
                 m_myDocumentsFolderPath = value;
@@ -153,7 +153,7 @@ namespace SelsaRen.Enforce.Engine.Model
         {
             get
             {
-                return Path.Combine(AppLocalAppData, FileSystem.LogFolder);
+                return Path.Combine(AppLocalAppData, string.IsNullOrEmpty(m_logFolderPath) ? FileSystem.LogFolder : m_logFolderPath);
             }
         }
 
