@@ -138,9 +138,9 @@ namespace SelsaRen.Enforce.Engine.Model
                             throw new ViolationException("Trace file is read-only:\n" + this.GetFilename());
                         }
 
-                        // Appending a blank line checks write access and separates runs. Overwrite
-                        // mode is handled exactly like Append here.
-                        using (StreamWriter sw = file.AppendText())
+                        // Writing a blank line checks write access and separates runs. Overwrite
+                        // mode truncates the existing file first.
+                        using (StreamWriter sw = this.operationType == LoggerOperationType.Overwrite ? file.CreateText() : file.AppendText())
                         {
                             sw.WriteLine();
                             sw.Close();
