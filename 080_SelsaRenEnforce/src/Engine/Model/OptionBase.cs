@@ -44,7 +44,7 @@ namespace SelsaRen.Enforce.Engine.Model
             defaultValue = newDefaultValue;
             // Existing working and saved values win over the new default, so values read from XML
             // survive a later Initialize.
-            runningValue = runningValue == null ? newDefaultValue : runningValue;
+            runningValue = runningValue == null ? (configValue == null ? newDefaultValue : configValue) : runningValue;
             configValue = configValue == null ? newDefaultValue : configValue;
         }
 
