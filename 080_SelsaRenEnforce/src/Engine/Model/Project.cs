@@ -80,9 +80,9 @@ namespace SelsaRen.Enforce.Engine.Model
         {
             get
             {
-                // This returns the attribute node's ToString rather than its Value, and it throws
-                // if the Application attribute is absent.
-                return xe.Attributes["Application"].ToString();
+                // This returns the attribute's Value, and it throws if the Application attribute
+                // is absent.
+                return xe.Attributes["Application"].Value;
             }
             set
             {
