@@ -122,12 +122,12 @@ namespace SelsaRen.Enforce.Engine.Model
         /// <summary>
         /// Gets the object count for this result set
         /// </summary>
-        public uint ObjectCount { get; }
+        public uint ObjectCount { get { return (uint)SqlObjects.Count; } }
 
         /// <summary>
         /// Gets the number of Rules for this resultset
         /// </summary>
-        public uint RuleCount { get; }
+        public uint RuleCount { get { return (uint)Rules.Count; } }
 
         public DateTime TimeStarted
         {
