@@ -81,7 +81,7 @@ namespace SelsaRen.Enforce.ScriptingHost
 				string typeName = t.FullName;
 
 				// create a read-only field for the object
-				codeClass.Members.Add(CreateField(key, typeName));
+				codeClass.Members.Add(CreateField(key, provider.GetTypeOutput(new CodeTypeReference(t))));
 
 				// declare a constructor parameter to initialize the read-only object field
 				string constructorParameterName = string.Format("_p{0}", i);
