@@ -40,7 +40,7 @@ namespace SelsaRen.Enforce.SqlScript
                     return DBCC_COMMAND.CHECKCATALOG;
                 case "dbcc_checkconstraints_statement":
                     return DBCC_COMMAND.CHECKCONSTRAINTS;
-                case "dbcc_checkdb_statement text":
+                case "dbcc_checkdb_statement":
                     return DBCC_COMMAND.CHECKDB;
                 case "dbcc_checkfilegroup_statement":
                     return DBCC_COMMAND.CHECKFILEGROUP;
@@ -87,13 +87,13 @@ namespace SelsaRen.Enforce.SqlScript
                 case "dbcc_concurrencyviolation_statement":
                     return DBCC_COMMAND.CONCURRENCYVIOLATION;
                 case "dbcc_unified_statement":
-                    // The generic rule carries the command name in a child node; Enum.Parse throws
-                    // if that name is not a DBCC_COMMAND member.
-                    return (DBCC_COMMAND)Enum.Parse(typeof(DBCC_COMMAND), Stick.Text("dbcc_unified_name"), true);
+                    // The generic rule carries the command name in a child node; a name that is not
+                    // a DBCC_COMMAND member is reported as Unrecognized.
+                    DBCC_COMMAND unified_command;
+                    return Enum.TryParse(Stick.Text("dbcc_unified_name"), true, out unified_command) ? unified_command : DBCC_COMMAND.Unrecognized;
             } //switch (Stick.Name)
 
-            // Fallback for node names not listed above, including ones that differ from a listed
-            // name only slightly.
+            // Fallback for node names not listed above.
             return ParseCommand(Stick.Text());
         }
 
