@@ -165,7 +165,7 @@ namespace SelsaRen.Enforce.SqlScript
         /// NOT IN; the parent argument is null only on the outer call.
         /// </summary>
         private bool LazyLoadedHasNotIn(Expression parent = null) {
-            if (ExpressionKind == ExpressionKind.NotIn)
+            if ((parent ?? this).ExpressionKind == ExpressionKind.NotIn)
                 return true;
             if (parent == null)
                 parent = this;
