@@ -63,14 +63,17 @@ namespace SelsaRen.Enforce.SqlScript
 
 
         /// <summary>
-        /// ByNumber looks up the selected column whose Number equals this column's own position,
-        /// not the number written in the ORDER BY; a miss, or a constant, gives an empty string.
+        /// ByNumber looks up the selected column whose Number equals the number written in the
+        /// ORDER BY, not this column's own position; a miss, or a constant, gives an empty string.
         /// </summary>
         private string LazyLoadedColumnName() {
             switch (OrderedColumnKind) {
                 case OrderedColumnKind.ByNumber:
+                    int ordinal;
+                    if (!int.TryParse(Stick.Text(".//constant/any_number").Trim(), out ordinal))
+                        return "";
                     foreach (var itm in (Statement as SelectStatement).SelectedColumns)
-                        if (itm.Number == Number)
+                        if (itm.Number == ordinal)
                             return itm.TargetColumnName;
                     return "";
                 case OrderedColumnKind.ByColumnName:
