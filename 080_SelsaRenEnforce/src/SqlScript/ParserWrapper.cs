@@ -354,7 +354,7 @@ namespace SelsaRen.Enforce.SqlScript
 			int start = batch_el.GetIntAttribute("position").Value - 1;
 			// The length stops one character before the delimiter. Without a delimiter it runs to
 			// the end of the script.
-			int len = (go_el == null ? script.Length : go_el.GetIntAttribute("position").Value - 1) - start - 1;
+			int len = (go_el == null ? script.Length + 1 : go_el.GetIntAttribute("position").Value - 1) - start - 1;
 			batch_el.SetAttribute("length", len.ToString());
 			// An empty or negative span gets no text attribute.
 			if (len > 0)
