@@ -25,8 +25,8 @@ namespace SelsaRen.Enforce.SqlScript {
                 // Multiword STATISTICS options become underscore names to match enum members, for
                 // example "STATISTICS IO" becomes STATISTICS_IO.
                 if (s.StartsWith("STATISTICS")) s = s.Replace(" ", "_");
-                // Throws for an option name with no matching SetStatementType member.
-                SetStatementType = (SetStatementType) Enum.Parse(typeof(SetStatementType), s, true);
+                // An option name with no matching SetStatementType member becomes Other.
+                SetStatementType = Enum.TryParse(s, true, out SetStatementType parsed) ? parsed : SetStatementType.Other;
             }
             else
             {
