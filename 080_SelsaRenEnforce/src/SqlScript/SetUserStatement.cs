@@ -7,8 +7,13 @@ namespace SelsaRen.Enforce.SqlScript {
 
         /// <summary>
         /// Drops the first eight characters, "SETUSER " after normalizing spaces; shorter text
-        /// makes Substring throw.
+        /// yields an empty string.
         /// </summary>
-        public string ToLogin => Stick.Text().NormalizeSpaces().Substring(8);
+        public string ToLogin {
+            get {
+                string text = Stick.Text().NormalizeSpaces();
+                return text.Length > 8 ? text.Substring(8) : string.Empty;
+            }
+        }
 	} //class SetUserStatement
 } //namespace SelsaRen.Enforce.SqlScript
