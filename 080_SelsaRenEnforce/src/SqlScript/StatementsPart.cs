@@ -70,7 +70,7 @@ namespace SelsaRen.Enforce.SqlScript
                 lstAppearances = new List<Statement>();
                 foreach (Statement stmt in Batch.Statements)
                     if (stmt is DMLStatement || stmt is ConditionalStatement)
-                        stmt.ToString().ForEachWord(wrd => { if (Name.IsEqual(wrd)) lstAppearances.Add(stmt); });
+                        stmt.ToString().ForEachWord(wrd => { if (Name.IsEqual(wrd) && !lstAppearances.Contains(stmt)) lstAppearances.Add(stmt); });
             }
             return lstAppearances;
         }
