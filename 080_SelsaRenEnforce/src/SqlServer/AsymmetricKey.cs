@@ -32,6 +32,14 @@ namespace SelsaRen.Enforce.SqlServer
                     this.KeyEncryptionAlgorithm = AsymmetricKeyEncryptionAlgorithm.Rsa2048;
                     break;
 
+                case "RSA_3072":
+                    this.KeyEncryptionAlgorithm = AsymmetricKeyEncryptionAlgorithm.Rsa3072;
+                    break;
+
+                case "RSA_4096":
+                    this.KeyEncryptionAlgorithm = AsymmetricKeyEncryptionAlgorithm.Rsa4096;
+                    break;
+
                 default:
                     this.KeyEncryptionAlgorithm = AsymmetricKeyEncryptionAlgorithm.Unknown;
                     break;
