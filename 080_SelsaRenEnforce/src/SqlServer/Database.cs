@@ -512,7 +512,9 @@ ORDER BY
             {
                 Dictionary<string, string> maskedColumns = new Dictionary<string, string>();
 
-                using (SqlConnection con = new SqlConnection(Parent.ConnectionString))
+                using (SqlConnection con = new SqlConnection(
+                  new SqlConnectionStringBuilder(Parent.ConnectionString)
+                  { InitialCatalog = SmoDatabase.Name }.ConnectionString))
                 {
                     // Keyed by column name, value is the owning table name; the masking function
                     // is selected but not stored.
@@ -526,7 +528,7 @@ ORDER BY
                     {
                         while (reader.Read())
                         {
-                            maskedColumns.Add(reader[0].ToString(), reader[1].ToString());
+                            maskedColumns[reader[0].ToString()] = reader[1].ToString();
                         }
                     }
                 }
@@ -987,10 +989,12 @@ ORDER BY
         {
             get
             {
-                using (SqlConnection con = new SqlConnection(Parent.ConnectionString))
+                using (SqlConnection con = new SqlConnection(
+                  new SqlConnectionStringBuilder(Parent.ConnectionString)
+                  { InitialCatalog = SmoDatabase.Name }.ConnectionString))
                 {
                     // DBCC LOGINFO returns one row per virtual log file, so the row count is the
-                    // VLF count. It runs in the server connection's database, not through a USE.
+                    // VLF count. It runs in this database, selected through InitialCatalog.
                     string procedureText = "EXEC('DBCC LOGINFO')";
 
                     con.Open();
