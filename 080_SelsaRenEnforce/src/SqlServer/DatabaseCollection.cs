@@ -92,8 +92,8 @@ namespace SelsaRen.Enforce.SqlServer
                                 // database_id 2 is tempdb. Multiplying by 1.0 avoids integer
                                 // division: 500 ms stalled over 200 writes gives 2.5 rather than
                                 // 2.
-                                string procedureText = "SELECT TOP 1 (1.0 * stats.io_stall_write_ms / stats.num_of_writes) AS avg_write_stall_ms,\r\n" +
-                                                            "                                                (1.0 * stats.io_stall_read_ms / stats.num_of_reads) AS avg_read_stall_ms\r\n" +
+                                string procedureText = "SELECT TOP 1 (1.0 * stats.io_stall_write_ms / NULLIF(stats.num_of_writes, 0)) AS avg_write_stall_ms,\r\n" +
+                                                            "                                                (1.0 * stats.io_stall_read_ms / NULLIF(stats.num_of_reads, 0)) AS avg_read_stall_ms\r\n" +
                                                             "                                                FROM sys.dm_io_virtual_file_stats(2, NULL) as stats\r\n" +
                                                             "                                                INNER JOIN master.sys.master_files AS files\r\n" +
                                                             "                                                ON stats.database_id = files.database_id\r\n" +
@@ -112,8 +112,10 @@ namespace SelsaRen.Enforce.SqlServer
                                 // leaves AvgResponseTime as an empty dictionary.
                                 while (reader.Read())
                                 {
-                                    tempdbAvg.Add("Write", Convert.ToDouble(reader[0]));
-                                    tempdbAvg.Add("Read", Convert.ToDouble(reader[1]));
+                                    if (!reader.IsDBNull(0))
+                                        tempdbAvg.Add("Write", Convert.ToDouble(reader[0]));
+                                    if (!reader.IsDBNull(1))
+                                        tempdbAvg.Add("Read", Convert.ToDouble(reader[1]));
                                 }
 
                                 tempdb.AvgResponseTime = tempdbAvg;
