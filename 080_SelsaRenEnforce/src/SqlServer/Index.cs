@@ -137,9 +137,8 @@ namespace SelsaRen.Enforce.SqlServer
 		{
 			get
 			{
-				// Unlike most properties here this one has no version guard, so it always reads
-				// the SMO index.
-				return SmoIndex.HasCompressedPartitions;
+				// On servers older than 2008 this is false without touching the SMO index.
+				return Parent.Parent.Parent.IsSql2008OrGreater && SmoIndex.HasCompressedPartitions;
 			}
 		}
 		public bool HasFilter
