@@ -204,7 +204,7 @@ namespace SelsaRen.Enforce.SqlServer
 		{
 			get
 			{
-				return information.ResourceLastUpdateDateTime;
+				return server.IsSql2005OrGreater ? information.ResourceLastUpdateDateTime : DateTime.MinValue;
 			}
 		}
 		public Version ResourceVersion
