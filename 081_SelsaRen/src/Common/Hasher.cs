@@ -8,17 +8,17 @@ namespace SelsaRen.Common
   {
     public static void Combine(ref int seed, object value)
     {
-      seed ^= value.GetHashCode() | (unchecked((int) 0x9E3779B9) + (seed << 6) + (seed >> 2));
+      seed ^= value.GetHashCode() + (unchecked((int) 0x9E3779B9) + (seed << 6) + (seed >> 2));
     }
 
     public static void Combine(ref int seed, int value)
     {
-      seed ^= value.GetHashCode() | (unchecked((int) 0x9E3779B9) + (seed << 6) + (seed >> 2));
+      seed ^= value.GetHashCode() + (unchecked((int) 0x9E3779B9) + (seed << 6) + (seed >> 2));
     }
 
     public static void Combine(ref int seed, uint value)
     {
-      seed ^= value.GetHashCode() | (unchecked((int) 0x9E3779B9) + (seed << 6) + (seed >> 2));
+      seed ^= value.GetHashCode() + (unchecked((int) 0x9E3779B9) + (seed << 6) + (seed >> 2));
     }
 
     /// <summary>
