@@ -346,11 +346,11 @@ internal partial class Module1
     {
       if (op == LogOperationType.InsertRows)
         return DmlOperation.Insert;
-      if (op == LogOperationType.UpdateRows)
+      if (op == LogOperationType.UpdateRows || op == LogOperationType.UpdateBytes)
         return DmlOperation.Update;
-      // UpdateBytes is reported as Delete here, while IsDataModificationOperation lists it among
+      // UpdateBytes is reported as Update here, and IsDataModificationOperation lists it among
       // the data changes.
-      return op == LogOperationType.DeleteRows || op == LogOperationType.UpdateBytes ? DmlOperation.Delete : DmlOperation.None;
+      return op == LogOperationType.DeleteRows ? DmlOperation.Delete : DmlOperation.None;
     }
 
     internal unsafe static uint ReadTransactionIdValue(TransactionId* self)
