@@ -9,15 +9,15 @@ namespace SelsaRen.Common
         /// <summary>
         /// Walks the buffer by taking items out of it, so each item is seen by one walk only.
         /// </summary>
-        private class BufferEnumerator<T> : IEnumerator<T>
+        private partial class BufferEnumerator<T1> : IEnumerator<T1>
         {
-            OneOnOneBoundedBuffer<T> buffer_;
+            OneOnOneBoundedBuffer<T1> buffer_;
 
-            T current_;
+            T1 current_;
             public object Current { get { return current_; } }
 
-            public T GenericCurrent {get {return current_; } }
-            public BufferEnumerator(OneOnOneBoundedBuffer<T> buffer)
+            public T1 GenericCurrent {get {return current_; } }
+            public BufferEnumerator(OneOnOneBoundedBuffer<T1> buffer)
             {
                 buffer_ = buffer;
             }
@@ -45,7 +45,7 @@ namespace SelsaRen.Common
                 GC.SuppressFinalize(this);
             }
 
-            T IEnumerator<T>.Current {
+            T1 IEnumerator<T1>.Current {
                 get { return GenericCurrent; }
             }
         }
