@@ -10,7 +10,7 @@ namespace SelsaRen.Common
         /// Enumerator over the buffer; each MoveNext consumes an item, so the buffer can only be
         /// walked once and only by the single consumer.
         /// </summary>
-        class BufferEnumerator<T1> : IEnumerator<T1>
+        partial class BufferEnumerator<T1> : IEnumerator<T1>
         {
             T1 m_current;
             OneOnOneBoundedBuffer<T1> m_buffer;
