@@ -9,7 +9,7 @@ namespace SelsaRen.Common
 	{
 		/// <summary>
 		/// Read and drained by the consumer thread without the lock. It is replaced only under the
-		/// lock, by the swap with the producer queue or by handing the whole queue out.
+		/// lock, by the swap with the producer queue, by handing the whole queue out, or by Abort.
 		/// </summary>
 		private Queue<T> m_consumerQueue;
 		private volatile bool m_endIsDequeued;
@@ -56,12 +56,13 @@ namespace SelsaRen.Common
 		/// <summary>Cancels the buffer and causes the enumerators to stop.  Once the buffer is aborted the enumerators terminate immediately, queued objects may not be dequeued, doing so is dependent on the enumerator implementation.</summary>
 		public void Abort()
 		{
-			Lock @lock = new Lock(m_monitor, Lock.LockState.TryLocked);
+			Lock @lock = new Lock(m_monitor);
 			try
 			{
-				// Abort empties both queues but sets neither end flag.
+				// Abort empties both queues and marks end as enqueued, so a woken consumer stops.
+				m_endIsEnqueued = true;
 				m_producerQueue.Clear();
-				m_consumerQueue.Clear();
+				m_consumerQueue = new Queue<T>();
 				if (m_producerWaiting)
 				{
 					@lock.Pulse();
@@ -180,9 +181,10 @@ namespace SelsaRen.Common
 			{
 				return default(T);
 			}
+			Queue<T> consumerQueue = m_consumerQueue;
 			// The lock is taken only when the consumer queue must be refilled from the producer
 			// queue.
-			if (m_consumerQueue.Count == 0)
+			if (consumerQueue.Count == 0)
 			{
 				Lock @lock = new Lock(m_monitor);
 				try
@@ -192,6 +194,7 @@ namespace SelsaRen.Common
 					{
 						return default(T);
 					}
+					consumerQueue = m_consumerQueue;
 				}
 				finally
 				{
@@ -200,7 +203,7 @@ namespace SelsaRen.Common
 			}
 			// For a value type T, the default(T) returned at end cannot be told from a real item.
 			// Check EndIsDequeued instead.
-			return m_consumerQueue.Dequeue();
+			return consumerQueue.Dequeue();
 		}
 
 		/// <summary>Dequeues objects off the buffer.</summary>
@@ -308,11 +311,12 @@ namespace SelsaRen.Common
 			// count makes the List constructor throw ArgumentOutOfRangeException. A count of zero
 			// yields an empty result with dequeuedCount 0.
 			List<T> result = new List<T>(count);
+			Queue<T> consumerQueue = m_consumerQueue;
 			if (count > 0)
 			{
-				while (m_consumerQueue.Count > 0)
+				while (consumerQueue.Count > 0)
 				{
-					result.Add(m_consumerQueue.Dequeue());
+					result.Add(consumerQueue.Dequeue());
 					count--;
 					if (count <= 0)
 					{
@@ -328,9 +332,8 @@ namespace SelsaRen.Common
 		{
 			m_producerQueue.Enqueue(obj);
 			// The consumer waits only while the producer queue is empty, so only the first item
-			// needs a wake-up. At bufferSize items the producer waits once, until the consumer
-			// swaps the queues. With bufferSize 1 the first branch always wins, so Enqueue never
-			// waits.
+			// needs a wake-up. Any later item that brings the count to bufferSize or more makes the
+			// producer wait until the consumer swaps the queues.
 			if (m_producerQueue.Count == 1)
 			{
 				if (m_consumerWaiting)
@@ -338,7 +341,7 @@ namespace SelsaRen.Common
 					@lock.Pulse();
 				}
 			}
-			else if (m_producerQueue.Count == m_bufferSize)
+			else if (m_producerQueue.Count >= m_bufferSize)
 			{
 				m_producerWaiting = true;
 				@lock.Wait();
