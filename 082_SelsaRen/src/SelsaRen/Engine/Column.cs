@@ -59,9 +59,10 @@ namespace SelsaRen.Engine
         {
             get
             {
-                // A user type id that differs from the system type id takes precedence, so alias
-                // types report their own DatabaseFieldType rather than the base type.
-                return m_xtype != m_xusertype
+                // A user type id that differs from the system type id takes precedence where it
+                // names a DatabaseFieldType (sysname, the CLR system types); alias types report
+                // their base DatabaseFieldType.
+                return m_xtype != m_xusertype && Enum.IsDefined(typeof(DatabaseFieldType), m_xusertype)
                     ? (DatabaseFieldType)m_xusertype
                     : (DatabaseFieldType)m_xtype;
             }
