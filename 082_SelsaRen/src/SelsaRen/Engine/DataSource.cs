@@ -83,7 +83,7 @@ namespace SelsaRen.Engine
         /// Returns collection of tables per schema
         /// </summary>
         /// <param name="schemaName">Name of the schema</param>
-        [global::System.Runtime.CompilerServices.IndexerName("Tables")]
+        [global::System.Runtime.CompilerServices.IndexerName("SchemaTables")]
         public Dictionary<string, Table> this[string schemaName]
         {
             get
