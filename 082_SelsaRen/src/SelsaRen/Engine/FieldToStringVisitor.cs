@@ -41,8 +41,12 @@ namespace SelsaRen.Engine
         }
         public virtual object Visit(IncomparableFieldImplementation<SqlBytes> field)
         {
-            // Reading Value on a null SqlBytes throws SqlNullValueException, so this path needs a
-            // non-null value.
+            // Reading Value on a null SqlBytes throws SqlNullValueException, so a null value
+            // gives the null text instead.
+            if (field.Value.IsNull)
+            {
+                return EngineUtility.NULL_STRING;
+            }
             return Utility.ConvertBytesToHexString(field.Value.Value);
         }
         public virtual object Visit(ComparableFieldImplementation<SqlGuid> field)
