@@ -48,6 +48,11 @@ namespace SelsaRen.Engine
         /// <param name="bDisposing"><c>true</c> to release both managed and unmanaged resources; <c>false</c> to release only unmanaged resources.</param>
         protected void Dispose(bool bDisposing)
         {
+            if (bDisposing && m_coreReader != null)
+            {
+                m_coreReader.Dispose();
+                m_coreReader = null;
+            }
         }
 
         /// <summary>
