@@ -37,10 +37,10 @@ namespace SelsaRen.Engine
         public ITable Table { get { return m_table; } }
 
         /// <summary>
-        /// Valid only while a row is current, since m_currentRow is null before the first Read and
-        /// after the end.
+        /// Taken from the current row when there is one, and otherwise from the column ordinal map,
+        /// since m_currentRow is null before the first Read and after the end.
         /// </summary>
-        public int FieldCount { get { return m_currentRow.Count; } }
+        public int FieldCount { get { return m_currentRow != null ? m_currentRow.Count : m_ordinalToColumnId.Count; } }
 
         public object this[string columnName] { get { return GetField(columnName); } }
 
