@@ -15,16 +15,15 @@ namespace SelsaRen.Manage.Agent.Classes
 	{
 		private static bool m_jobCompleted;
 		private static JobInfo m_jobInfo;
-		private static Timer m_timer;
 
 		public static void ExecuteCommand(Guid jobId, JobInfo jobInfo)
 		{
 			m_jobInfo = jobInfo;
 
 			// Restarts every 2 ms until the job sets m_jobCompleted; the fields are static, so a
-			// second call replaces the timer and job info of the first.
-			m_timer = new Timer(2);
-			m_timer.Elapsed += M_timer_Elapsed;
+			// second call replaces the job info of the first.
+			Timer timer = new Timer(2);
+			timer.Elapsed += M_timer_Elapsed;
 
 			Task.Run(() =>
 			{
@@ -35,7 +34,7 @@ namespace SelsaRen.Manage.Agent.Classes
 				try
 				{
 					m_jobCompleted = false;
-					m_timer.Start();
+					timer.Start();
 					
 					// Exceptions from Execute are logged and leave result as UnSpecified, so an
 					// alert and email are still sent for the failed job.
@@ -49,6 +48,8 @@ namespace SelsaRen.Manage.Agent.Classes
 				{
 					jobEndTime = DateTime.Now;
 					m_jobCompleted = true;
+					timer.Elapsed -= M_timer_Elapsed;
+					timer.Dispose();
 				}
 
 				try
@@ -168,12 +169,13 @@ namespace SelsaRen.Manage.Agent.Classes
 			{
 				// Stopped first so ticks do not overlap, then restarted only while the job is
 				// still running.
-				m_timer.Stop();
+				Timer timer = (Timer)sender;
+				timer.Stop();
 
 				if (m_jobCompleted)
 					return;
 
-				m_timer.Start();
+				timer.Start();
 			}
 			catch (Exception ex)
 			{
