@@ -62,9 +62,13 @@ namespace SelsaRen.Manage.Agent.Classes
 			if (!isAudit)
 			{
 				List<ServerInstance> serversToAdd = new List<ServerInstance>();
-				// GetAllServers returns null after a repository failure, and the calls below would
-				// then fail on it.
+				// GetAllServers returns null after a repository failure; the job then stops, as the
+				// calls below need the list.
 				List<SqlServerInfo> allServers = Instance.GetAllServers();
+				if (allServers == null)
+				{
+					return;
+				}
 				DiscoveryCommand discovery = discoveryCommand as DiscoveryCommand;
 				serversToAdd = discovery.GetResults(allServers, discovery.DiscoverySchedulerFolder);
 				// Servers are saved to the repository only when enabled and the licence check
