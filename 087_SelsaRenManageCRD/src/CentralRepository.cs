@@ -391,7 +391,7 @@ namespace SelsaRen.Manage.CRD
                 }
 
                 // All collected activities are removed in a single SaveChanges.
-                container.activitiesSQLs.RemoveRange(listToDelete);
+                container.activitiesSQLs.RemoveRange(listToDelete.Where(x => x != null));
                 container.SaveChanges();
             }
         }
@@ -733,7 +733,7 @@ namespace SelsaRen.Manage.CRD
                     }
                 }
 
-                container.alertSQLs.RemoveRange(listToDelete);
+                container.alertSQLs.RemoveRange(listToDelete.Where(x => x != null));
                 container.SaveChanges();
             }
         }
