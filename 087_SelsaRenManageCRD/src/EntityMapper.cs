@@ -12,6 +12,7 @@ namespace SelsaRen.Manage.CRD
       {
         status = (short)activity.Status,
         date_started = activity.DateStarted,
+        date_finished = activity.DateFinished,
         message = activity.Message,
         action = (short)activity.Action,
         arguments = activity.Arguments.Count > 0 ? activity.Arguments.Aggregate((a, b) => a + "," + b) : string.Empty,
