@@ -83,7 +83,7 @@ namespace Manage.Tests
         public void AlertRowsAndActivitiesNameTheirResultAndAction()
         {
             var alert = new Alert { Result = JobResultEnum.Fail, Action = "Health check", ServerInstance = "srv1", Time = new DateTime(2026, 1, 2), Message = "Login failed\r\nfor sa" };
-            Assert.StartsWith("Fail,Health check,srv1,", alert.ToCsv());
+            Assert.StartsWith("Fail,,Health check,srv1,", alert.ToCsv());
             Assert.EndsWith(",Login failed for sa", alert.ToCsv());
 
             Assert.Equal("Server discovery : 3", new SelsaRen.Manage.Shared.Activities.Activity { Action = SelsaRen.Manage.Shared.Activities.ActionType.ServerDiscovery, Id = 3 }.ToString());

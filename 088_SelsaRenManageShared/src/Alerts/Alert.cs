@@ -95,12 +95,14 @@ namespace SelsaRen.Manage.Shared.Alerts
       // The column order here must match CSV_HEADER. Values are not quoted, so a comma inside any
       // field shifts the columns.
       sb.AppendFormat("{0},", Result.ToString());
+      sb.Append(",");
       sb.AppendFormat("{0},", Action.ToString());
       sb.AppendFormat("{0},", ServerInstance.ToString());
       sb.AppendFormat("{0},", Time.ToString());
       // A null Duration gives an empty field. A null Action, ServerInstance or Message throws
       // here.
       sb.AppendFormat("{0},", Duration.ToString());
+      sb.AppendFormat("{0},", User);
       // CRLF is collapsed to a space so each alert stays on one CSV row. Lone LF or CR characters
       // are kept.
       sb.AppendFormat("{0}", Message.Replace("\r\n", " ").ToString());
