@@ -141,9 +141,13 @@ namespace SelsaRen.Manage.Shared.Classes.Helpers
             }
           }
         }
+        catch (ServerInstanceException)
+        {
+          throw;
+        }
         catch(Exception ex)
         {
-          // Every failure, including the exceptions thrown just above, is rewrapped with the
+          // Every other failure is rewrapped with the
           // server name as the message and only the original message text kept.
           throw new ServerInstanceException(server.ServerName, LoginExceptionStatusEnum.Unknown, new Exception(ex.Message));
         }
