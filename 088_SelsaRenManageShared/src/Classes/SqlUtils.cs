@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Text.RegularExpressions;
 using SelsaRen.Common.Logging;
 using SelsaRen.Manage.Shared.Info;
 
@@ -19,8 +20,15 @@ namespace SelsaRen.Manage.Shared.Classes
         public static bool AddColumn(SqlConnectionInfo sqlConnectionInfo, string database, string table,
             string column, string type)
         {
-            string query = "use " + database + " " + "ALTER TABLE" + " " + table + " " + "ALTER COLUMN" + " " +
-                           column + " " + type;
+            string name = @"(\w+|\[([^\]]|\]\])+\])";
+            if (!Regex.IsMatch(type ?? "", @"^\s*(" + name + @"\s*\.\s*)?(national\s+)?" + name + @"(\s+(varying|precision))?(\s*\(\s*((content|document)\s+)?(" + name +
+                                           @"\s*\.\s*)?" + name + @"(\s*,\s*\d+)?\s*\))?(\s+collate\s+\w+)?(\s+(not\s+)?null)?(\s+sparse)?\s*$", RegexOptions.IgnoreCase))
+            {
+                return false;
+            }
+            string query = "use " + QuoteName(database) + " " + "ALTER TABLE" + " " +
+                           string.Join(".", Array.ConvertAll((table ?? "").Split('.'), QuoteName)) + " " + "ALTER COLUMN" + " " +
+                           QuoteName(column) + " " + type;
             using (DatabaseConnection connection = new DatabaseConnection(sqlConnectionInfo))
             {
                 connection.Connect();
@@ -35,6 +43,11 @@ namespace SelsaRen.Manage.Shared.Classes
                     return false;
                 }
             }
+        }
+
+        private static string QuoteName(string name)
+        {
+            return "[" + (name ?? "").Replace("]", "]]") + "]";
         }
 
         /// <summary>
