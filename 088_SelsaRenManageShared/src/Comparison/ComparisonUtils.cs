@@ -155,7 +155,7 @@ namespace SelsaRen.Manage.Shared.Comparison
 				File.Delete(filepath);
 			}
 
-			snapshot?.SaveToXml(filepath, SnapOptions.OptionsTemplateDefault);
+			snapshot?.SaveToXml(filepath, snapOptions);
 		}
 
 		/// <summary>
