@@ -18,7 +18,7 @@ namespace SelsaRen.Manage.Shared.Info.Commands
             // The target is always derived from InstanceAddress, so InstanceAddress must be set
             // before this is read.
             get { return InstanceAddress.FullAddress; }
-            set { CommandTargetInfo = value; }
+            set { }
         }
 
         [DataMember(EmitDefaultValue = false)]
