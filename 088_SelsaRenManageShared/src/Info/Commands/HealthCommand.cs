@@ -39,7 +39,7 @@ namespace SelsaRen.Manage.Shared.Info.Commands
         /// <summary>
         /// Returns the last table built by CreateMassage, and an empty string before the first run.
         /// </summary>
-        public override string Description => m_stringBuilder.ToString();
+        public override string Description => m_stringBuilder?.ToString() ?? string.Empty;
 
         /// <summary>
         /// Health command results
