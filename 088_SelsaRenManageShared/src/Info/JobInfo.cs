@@ -223,8 +223,8 @@ namespace SelsaRen.Manage.Shared.Info
                 foreach (string rules in healthCommand.ListRules)
                 {
                     var result = allRules.Where(i => i.ID == Convert.ToInt16(rules));
-                    // Takes the first rule whose ID matches.
-                    collector.AppendLine(result.FirstOrDefault().Name);
+                    // Takes the first rule whose ID matches, or shows the ID when no rule matches.
+                    collector.AppendLine(result.FirstOrDefault()?.Name ?? rules);
                 }
                 properties.Add(new Property("Rules", collector.ToString(), false));
                 collector.Clear();
@@ -385,7 +385,10 @@ namespace SelsaRen.Manage.Shared.Info
                 }
 
                 // Drops the final line break of the filter list.
-                filtersBuilder = filtersBuilder.Remove(filtersBuilder.Length - 2, 2);
+                if (filtersBuilder.Length > 1)
+                {
+                    filtersBuilder = filtersBuilder.Remove(filtersBuilder.Length - 2, 2);
+                }
                 properties.Add(new Property("Filters", filtersBuilder.ToString(), false));
                 filtersBuilder.Clear();
                 properties.Add(new Property("Data sources", "", false));
