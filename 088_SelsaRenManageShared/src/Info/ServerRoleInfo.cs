@@ -33,5 +33,10 @@ namespace SelsaRen.Manage.Shared.Info
         {
             return obj.ServerRoleName.GetHashCode();
         }
+
+        public override int GetHashCode()
+        {
+            return this.ServerRoleName.GetHashCode();
+        }
     }
 }
