@@ -172,6 +172,7 @@ namespace SelsaRen.Manage.Shared.RunRules
                     controller.Resultsets.Clear();
                     controller.AddNewResultset(resultsetCapacity);
 
+                    violationCounter = 0;
                     controller.RunRules(rules);
                     controller.CurrentResultset.ComputeStatistics();
 
