@@ -35,24 +35,23 @@ namespace SelsaRen.Manage.Shared.ViewModels
         /// <summary>
         /// Writes the fields in a fixed order, each followed by a comma, so the line ends with a
         /// trailing comma. Values are neither quoted nor escaped, so a value that contains a comma
-        /// shifts the columns after it. Any null field throws NullReferenceException at its
-        /// ToString call.
+        /// shifts the columns after it. Any null field is written as an empty column.
         /// </summary>
         public string ToCsv()
         {
             var csvBuilder = new StringBuilder();
 
-            csvBuilder.AppendFormat("{0},", Server.ToString());
-            csvBuilder.AppendFormat("{0},", Type.ToString());
-            csvBuilder.AppendFormat("{0},", Version.ToString());
-            csvBuilder.AppendFormat("{0},", Edition.ToString());
-            csvBuilder.AppendFormat("{0},", Ip.ToString());
-            csvBuilder.AppendFormat("{0},", Port.ToString());
-            csvBuilder.AppendFormat("{0},", VersionNumber.ToString());
-            csvBuilder.AppendFormat("{0},", LatestUpdate.ToString());
-            csvBuilder.AppendFormat("{0},", FQDN.ToString());
-            csvBuilder.AppendFormat("{0},", Status.ToString());
-            csvBuilder.AppendFormat("{0},", Maintenance.ToString());
+            csvBuilder.AppendFormat("{0},", Server?.ToString());
+            csvBuilder.AppendFormat("{0},", Type?.ToString());
+            csvBuilder.AppendFormat("{0},", Version?.ToString());
+            csvBuilder.AppendFormat("{0},", Edition?.ToString());
+            csvBuilder.AppendFormat("{0},", Ip?.ToString());
+            csvBuilder.AppendFormat("{0},", Port?.ToString());
+            csvBuilder.AppendFormat("{0},", VersionNumber?.ToString());
+            csvBuilder.AppendFormat("{0},", LatestUpdate?.ToString());
+            csvBuilder.AppendFormat("{0},", FQDN?.ToString());
+            csvBuilder.AppendFormat("{0},", Status?.ToString());
+            csvBuilder.AppendFormat("{0},", Maintenance?.ToString());
 
             return csvBuilder.ToString();
         }
