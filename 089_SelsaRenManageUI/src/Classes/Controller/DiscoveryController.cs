@@ -414,8 +414,8 @@ namespace SelsaRen.Manage.UI.Classes.Controller
             // after it, with the server list last.
             CreateNewCancellationToken();
             SendNotification(NotificationEvent.ScanStarted, schedule);
-            // Scheduled runs pass false for isScheduledScan, and IsScanned is not set.
-            await Manager.Scan(m_cts.Token, false);
+            // Scheduled runs pass true for isScheduledScan, and IsScanned is not set.
+            await Manager.Scan(m_cts.Token, true);
             SendNotification(NotificationEvent.ScanFinished, schedule);
 
             if (schedule.NotificationInfo != null)
