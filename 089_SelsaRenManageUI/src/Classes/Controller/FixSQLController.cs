@@ -78,10 +78,10 @@ namespace SelsaRen.Manage.UI.Classes.Controller
             }
             catch (Exception oEx)
             {
-                // A failed write is logged but not reported, and the editor is still opened on
-                // whatever FixSQL.txt holds.
+                // A failed write is logged and reported, and the editor is not opened.
                 Telemetry.Instance.Exception(oEx);
                 Logger.Exception(oEx);
+                return Tuple.Create(oEx.Message, false);
             }
 
             // Checked only after the file is written, so an unmatched server still overwrites
