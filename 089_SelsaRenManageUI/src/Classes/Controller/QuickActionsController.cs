@@ -35,8 +35,8 @@ namespace SelsaRen.Manage.UI.Classes.Controller
         static readonly Lazy<QuickActionsController> s_instance = new Lazy<QuickActionsController>(() => new QuickActionsController());
 
         /// <summary>
-        /// Flags are only ever set to true here and never reset, so filters chosen on earlier
-        /// documentation runs stay on for later ones.
+        /// Flags are only ever set to true here; PerformQuickDocumentation resets them before
+        /// each documentation run.
         /// </summary>
         DocumentationFilters m_checkedFilters = new DocumentationFilters();
 
@@ -159,8 +159,8 @@ namespace SelsaRen.Manage.UI.Classes.Controller
                 List<HealthCheckViewModel> healthCheckResults = RunRulesUtils.Instance.RunRules(HealthCheckController,
                     includedServers, GetCheckedRules());
 
-                // GetCheckedRules is called a second time here; entries whose rule id matched no
-                // rule are null, and x.Name would throw on them.
+                // GetCheckedRules is called a second time here; it returns only rows whose rule id
+                // matched a rule.
                 XController.Repository.LogHealthcheckActivity(new List<SqlServerInfo> {selectedServer}, GetCheckedRules().Select(x => x.Name).ToList(), InitializationType.QuickAction);
 
                 PleaseWait.Hide();
@@ -248,6 +248,8 @@ namespace SelsaRen.Manage.UI.Classes.Controller
         public async Task PerformQuickDocumentation(SqlServerInfo selectedServer)
         {
             List<SqlServerInfo> selectedServerList = new List<SqlServerInfo> { selectedServer };
+
+            m_checkedFilters = new DocumentationFilters();
 
             List<string> filters = ManageOptions.Instance.QuickDocumentationOptions.QuickActionFilterNodes.ToList();
             foreach (var filter in filters)
@@ -379,10 +381,12 @@ namespace SelsaRen.Manage.UI.Classes.Controller
 
             foreach (HealthCheckMyDefaultViewModel row in quickHealthCheckOptions)
             {
-                // Rule ids are compared as strings. A row with no matching rule adds null to the
-                // list.
+                // Rule ids are compared as strings. A row with no matching rule is skipped.
                 EnforceRulePrincipal result = RunRulesUtils.Instance.GetAllHealthCheckRules().FirstOrDefault(x => x.ID.ToString().Equals(row.RuleId));
-                checkedRules.Add(result);
+                if (result != null)
+                {
+                    checkedRules.Add(result);
+                }
             }
 
             return checkedRules;
