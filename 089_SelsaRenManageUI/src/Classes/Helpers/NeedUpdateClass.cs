@@ -48,7 +48,7 @@ namespace SelsaRen.Manage.UI.Classes.Helpers
                             // lines that share major 10 can be kept apart.
                             if (Instance[0].Equals("10"))
                             {
-                                if (Instance[0].Equals(temp[0]) && (Convert.ToInt16(Instance[1]) <= Convert.ToInt16(temp[1] + 5)) && (Convert.ToInt16(Instance[2]) < Convert.ToInt16(temp[2])))
+                                if (Instance[0].Equals(temp[0]) && (Math.Abs(Convert.ToInt16(Instance[1]) - Convert.ToInt16(temp[1])) <= 5) && (Convert.ToInt16(Instance[2]) < Convert.ToInt16(temp[2])))
                                 {
                                     // Child order is fixed: [0] is the version to compare, [1] the
                                     // build to report, and [2] the download text.
