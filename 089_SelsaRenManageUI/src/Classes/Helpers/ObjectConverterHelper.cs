@@ -122,7 +122,7 @@ namespace SelsaRen.Manage.UI.Classes.Helpers
                 // Uses the host name only when DNS resolves it, and otherwise the IP; each call
                 // does a blocking lookup.
                 if (DoGetHostEntry(server.Server))
-                    connString.DataSource = string.IsNullOrEmpty(server.Instance) ? $"{server.Server},{server.Port}":$"{server.ServerName}\\{ server.Instance},{server.Port}";
+                    connString.DataSource = string.IsNullOrEmpty(server.Instance) ? $"{server.Server},{server.Port}":$"{server.Server}\\{ server.Instance},{server.Port}";
                 else
                     connString.DataSource = string.IsNullOrEmpty(server.Instance) ? $"{server.IP},{server.Port}" : $"{server.IP}\\{server.Instance},{server.Port}";
             }
