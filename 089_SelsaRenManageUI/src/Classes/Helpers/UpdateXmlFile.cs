@@ -98,6 +98,15 @@ namespace SelsaRen.Manage.UI.Classes.Helpers
         }
         static void Completed(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                if (e.Error != null)
+                {
+                    Logger.Exception(e.Error);
+                }
+                MetroMessage.Info(null, Resources.NotPossibleToVerify);
+                return;
+            }
             MetroMessage.Info(null,Resources.UpdateComplete);
         }
         /// <summary>
