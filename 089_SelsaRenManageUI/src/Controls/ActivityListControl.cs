@@ -245,9 +245,9 @@ namespace SelsaRen.Manage.UI.Controls
                 Manage.Shared.Activities.Activity activity;
                 if ((activity = view.GetRow(hitInfo.RowHandle) as Manage.Shared.Activities.Activity) != null)
                 {
-                    // Aggregate without a seed needs at least one argument here; for a, b and c
+                    // An empty arguments list gives an empty text; for a, b and c
                     // the text is "a, b, c".
-                    string text = activity.Arguments.Aggregate((a, b) => a + ", " + b);
+                    string text = string.Join(", ", activity.Arguments);
                     toolTip = new DevExpress.Utils.ToolTipControlInfo(key, text);
                     DevExpress.Utils.SuperToolTip stt = new DevExpress.Utils.SuperToolTip();
                     DevExpress.Utils.SuperToolTipSetupArgs args = new DevExpress.Utils.SuperToolTipSetupArgs();
