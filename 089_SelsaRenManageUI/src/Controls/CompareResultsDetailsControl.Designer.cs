@@ -185,13 +185,13 @@ namespace SelsaRen.Manage.UI.Controls
         }
 
         /// <summary>
-        /// Best fit grid columns to their content
+        /// Best fit grid columns to their content and fit them to the available width
         /// </summary>
         /// <param name="sender">Object that invoked this event</param>
         /// <param name="e">Event arguments associated with the event</param>
         private void bbiFitToScreen_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            gridViewAll.BestFitColumns();
+            gridViewAll.BestFitColumns(true);
         }
 
         /// <summary>
