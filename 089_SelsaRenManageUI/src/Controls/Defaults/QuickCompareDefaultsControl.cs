@@ -108,6 +108,7 @@ namespace SelsaRen.Manage.UI.Controls.Defaults
             try
             {
                 this.serverName ="";
+                this.cbDestinationName.EditValue = null;
                 this.cbDestinationType.SelectedIndex = 0;
             }
             catch (Exception e)
