@@ -188,67 +188,67 @@ namespace SelsaRen.Manage.UI.Controls
                         node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.UserOptions;
                         break;
                     case "SqlAgent":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.SqlAgent;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeSqlAgent : df.SqlAgent;
                         break;
                     case "Database":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.Database;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeDatabase : df.Database;
                         break;
                     case "DatabaseMail":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.DatabaseMail;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeDatabaseMail : df.DatabaseMail;
                         break;
                     case "AvailabilityGroup":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.AvailabilityGroup;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeAvailabilityGroup : df.AvailabilityGroup;
                         break;
                     case "SystemDataType":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.SystemDataType;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeSystemDataType : df.SystemDataType;
                         break;
                     case "SystemMessage":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.SystemMessage;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeSystemMessage : df.SystemMessage;
                         break;
                     case "UserDefinedMessage":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.UserDefinedMessage;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserDefinedMessage : df.UserDefinedMessage;
                         break;
                     case "ServiceMasterKey":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.ServiceMasterKey;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeServiceMasterKey : df.ServiceMasterKey;
                         break;
                     case "EndPoint":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.EndPoint;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeEndPoint : df.EndPoint;
                         break;
                     case "Collation":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.Collation;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeCollation : df.Collation;
                         break;
                     case "Audit":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.Audit;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeAudit : df.Audit;
                         break;
                     case "ServerAuditSpecification":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.ServerAuditSpecification;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeServerAuditSpecification : df.ServerAuditSpecification;
                         break;
                     case "CryptographicProvider":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.CryptographicProvider;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeCryptographicProvider : df.CryptographicProvider;
                         break;
                     case "Language":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.Language;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeLanguage : df.Language;
                         break;
                     case "FullTextService":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.FullTextService;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeFullTextService : df.FullTextService;
                         break;
                     case "ServerTrigger":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.ServerTrigger;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeServerTrigger : df.ServerTrigger;
                         break;
                     case "SqlServerEngineServerRole":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.SqlServerEngineServerRole;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeSqlServerEngineServerRole : df.SqlServerEngineServerRole;
                         break;
                     case "SqlServerEngineBackupDevice":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.SqlServerEngineBackupDevice;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeSqlServerEngineBackupDevice : df.SqlServerEngineBackupDevice;
                         break;
                     case "SqlServerEngineCredential":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.SqlServerEngineCredential;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeSqlServerEngineCredential : df.SqlServerEngineCredential;
                         break;
                     case "SqlServerEngineLinkedServer":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.SqlServerEngineLinkedServer;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeSqlServerEngineLinkedServer : df.SqlServerEngineLinkedServer;
                         break;
                     case "SqlServerEngineLogin":
-                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions : df.SqlServerEngineLogin;
+                        node.Checked = df == default(DocumentationFilters) ? SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeSqlServerEngineLogin : df.SqlServerEngineLogin;
                         break;
                 }
             }
@@ -262,6 +262,10 @@ namespace SelsaRen.Manage.UI.Controls
             DocumentationFilters filters = GetCheckedFilters();
 
             SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeServer = filters.Server;
+            SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeInformation = filters.Information;
+            SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeConfiguration = filters.Configuration;
+            SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeUserOptions = filters.UserOptions;
+            SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeSettings = filters.Settings;
             
             SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeSqlAgent = filters.SqlAgent;
             SelsaRen.Manage.Shared.ManageOptions.Instance.DocumentationOutput.nodeDatabase = filters.Database;
