@@ -171,10 +171,12 @@ namespace SelsaRen.Manage.UI.Controls
             if (m_selectedTextPosition == CustomTextPosition.Header)
             {
                 this.txtText.Text = m_textHeader;
+                this.cmbFont.SelectedIndex = m_textHeaderFontIndex;
             }
             else
             {
                 this.txtText.Text = m_textFooter;
+                this.cmbFont.SelectedIndex = m_textFooterFontIndex;
             }
 
             m_setPreview = true;
@@ -521,6 +523,8 @@ namespace SelsaRen.Manage.UI.Controls
             m_textHeader = Resources.SampleHeaderText;
             m_textFooterFontIndex = 4;
             m_textHeaderFontIndex = 4;
+            ManageOptions.Instance.DocumentationOutput.CustomTextFontFamilyHeader = CustomTextFont.SegoeUI;
+            ManageOptions.Instance.DocumentationOutput.CustomTextFontFamilyFooter = CustomTextFont.SegoeUI;
 
             // Assigned after m_textHeader, and the position is Header after index 0 is selected.
             // The text handler therefore writes the same value back.
@@ -555,6 +559,17 @@ namespace SelsaRen.Manage.UI.Controls
             this.m_textHeader = documentationOutputViewModel.txtTextHeader ;
             this.m_textFooterFontIndex = documentationOutputViewModel.txtFooterFontIndex;
             this.m_textHeaderFontIndex = documentationOutputViewModel.txtHeaderFontIndex;
+
+            if (m_selectedTextPosition == CustomTextPosition.Header)
+            {
+                this.txtText.Text = m_textHeader;
+                this.cmbFont.SelectedIndex = m_textHeaderFontIndex;
+            }
+            else
+            {
+                this.txtText.Text = m_textFooter;
+                this.cmbFont.SelectedIndex = m_textFooterFontIndex;
+            }
 
             m_setPreview = true;
             SetPreview();
