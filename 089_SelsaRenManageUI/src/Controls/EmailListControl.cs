@@ -115,7 +115,7 @@ namespace SelsaRen.Manage.UI.Controls
         {
             var form = new EmailAddressForm();
             if (form.ShowDialog() == DialogResult.OK)
-                m_emails.Add(form.EmailAddress);
+                ((BindingList<string>)lbcEmails.DataSource).Add(form.EmailAddress);
         }
 
         private void btnEditEmail_ItemClick(object sender, ItemClickEventArgs e)
@@ -132,7 +132,7 @@ namespace SelsaRen.Manage.UI.Controls
             // Writes back by SelectedIndex, which matches the position in m_emails because the
             // list box is bound to that list.
             if (form.ShowDialog() == DialogResult.OK)
-                m_emails[lbcEmails.SelectedIndex] = form.EmailAddress;
+                ((BindingList<string>)lbcEmails.DataSource)[lbcEmails.SelectedIndex] = form.EmailAddress;
         }
 
         private void btnRemoveEmail_ItemClick(object sender, ItemClickEventArgs e)
@@ -142,7 +142,7 @@ namespace SelsaRen.Manage.UI.Controls
             if (lbcEmails.SelectedIndex < 0)
                 return;
             if (MetroMessage.Question(this, SelsaRen.Manage.Shared.Properties.Resources.DoYouWantToRemoveSelectedEmail, MessageBoxButtons.YesNo) == DialogResult.Yes)
-                m_emails.RemoveAt(lbcEmails.SelectedIndex);
+                ((BindingList<string>)lbcEmails.DataSource).RemoveAt(lbcEmails.SelectedIndex);
         }
 
 
