@@ -112,7 +112,7 @@ namespace SelsaRen.Manage.UI.Controls
             {
                 var folder = (FolderInfo)selectedNode;
                 // Snapshot servers in the folder are left out.
-                serverList.AddRange(folder.Servers.Where(server => !server.IsSnapshot).Select(server => server.Id));
+                serverList.AddRange(folder.Servers.Where(server => !server.IsSnapshot && server.Id.HasValue).Select(server => server.Id));
             }
             else
             {
