@@ -113,11 +113,28 @@ namespace SelsaRen.Manage.UI.Controls
             InitialAddNodes();
 
             splashScreenManager1.ShowWaitForm();
-            Loader = new Loader(new Microsoft.SqlServer.Management.Smo.Server(new ServerConnection(new SqlConnection(connectionString))),
-                DefaultInitFieldsBehaviour.IncludeNonDefaultComparisonProperties);
+            try
+            {
+                Loader = new Loader(new Microsoft.SqlServer.Management.Smo.Server(new ServerConnection(new SqlConnection(connectionString))),
+                    DefaultInitFieldsBehaviour.IncludeNonDefaultComparisonProperties);
+            }
+            catch
+            {
+                splashScreenManager1.CloseWaitForm();
+                throw;
+            }
 
-            // If one load throws, that list and every list after it in this block stay as they
-            // were. AddNodes skips a null list, so its category just has no children.
+            Databases = null;
+            Logins = null;
+            Roles = null;
+            Credentials = null;
+            ProxyAccounts = null;
+            Jobs = null;
+            Alerts = null;
+            Operators = null;
+
+            // If one load throws, that list and every list after it in this block stay null.
+            // AddNodes skips a null list, so its category just has no children.
             try
             {
                 Databases = Loader.Databases.ToList();
