@@ -200,7 +200,10 @@ namespace SelsaRen.Manage.UI.Controls
                         // and is collected for login instead.
                         if (showDialog)
                         {
-                            NeedLoginServers.Add(server);
+                            lock (NeedLoginServers)
+                            {
+                                NeedLoginServers.Add(server);
+                            }
                         }
                         else
                         {
