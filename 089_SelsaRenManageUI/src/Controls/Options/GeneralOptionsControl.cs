@@ -168,6 +168,8 @@ namespace SelsaRen.Manage.UI.Controls.Options
             // Each value is copied into both the model and the shared options instance.
             generalSettings.DontShowRenewal = updateOptions.UpdaterOptions.DontShowRenewal;
             ManageOptions.Instance.DontShowRenewal = updateOptions.UpdaterOptions.DontShowRenewal;
+            generalSettings.CheckForUpdatesAtStartup = ManageOptions.Instance.CheckForUpdatesAtStartup;
+            generalSettings.ShowPatches = ManageOptions.Instance.ShowPatches;
             generalSettings.Theme = themeChooser.ThemeOptions.Theme;
             ManageOptions.Instance.Theme = themeChooser.ThemeOptions.Theme;
             generalSettings.TelemetryOn = usageStatistics.TelemetryOption.TelemetryOn;
