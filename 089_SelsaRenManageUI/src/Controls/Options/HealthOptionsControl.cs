@@ -89,8 +89,8 @@ namespace SelsaRen.Manage.UI.Controls.Options
             settingsView.IsViolations = ceViolations.Checked;
             if (ceViolations.Checked)
             {
-                ManageOptions.Instance.HealthSettingsViewModel.IsViolationsValue = Convert.ToInt32(txtViolationsAbort.Text);
-                ManageOptions.Instance.HealthSettingsViewModel.IsViolationType = (SeverityRulesEnum)cbViolationsAbort.SelectedIndex;
+                settingsView.IsViolationsValue = Convert.ToInt32(txtViolationsAbort.Text);
+                settingsView.IsViolationType = (SeverityRulesEnum)cbViolationsAbort.SelectedIndex;
             }
 
             settingsView.IsImpactScore = ceImpactScore.Checked;
@@ -103,6 +103,9 @@ namespace SelsaRen.Manage.UI.Controls.Options
             settingsView.ShowFail = ceFail.Checked;
             settingsView.ShowIgnore = ceIgnore.Checked;
             settingsView.ShowPass = cePass.Checked;
+            settingsView.IncludeTransactionCode = ceIncludeTransactionHandling.Checked;
+            settingsView.ShowSummaryReport = ceShowSummary.Checked;
+            settingsView.PromptForReason = cePromptForReason.Checked;
             settingsView.ShowResults = chkShowSummary.Checked;
 
             settingsView.LowSeverity = (int)txtLow.Value;
