@@ -222,7 +222,7 @@ namespace SelsaRen.Manage.UI.Controls
                 cbDomain.Checked = true;
                 chOther.Checked = false;
 
-                cmbCredentials.SelectedText = quickScanSettings.DomainDisplyName?.DisplayName;
+                cmbCredentials.SelectedItem = quickScanSettings.DomainDisplyName?.DisplayName;
                 teDomainName.Text = quickScanSettings.DomainDisplyName?.DNS;
                 teUser.Text = quickScanSettings.DomainDisplyName?.Username;
                 tePassword.Text = quickScanSettings.DomainDisplyName?.Password;
