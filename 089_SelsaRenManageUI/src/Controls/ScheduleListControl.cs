@@ -325,7 +325,7 @@ namespace SelsaRen.Manage.UI.Controls
                     DateTime dtStart = DateTime.Now;
                     bool loop = true;
                     // Polls every 3 seconds. The loop ends when the job's first alert is newer
-                    // than dtStart, or, once any alert exists, after the 11th poll, which is about
+                    // than dtStart, or after the 11th poll, which is about
                     // 33 seconds.
                     while (loop)
                     {
@@ -334,7 +334,7 @@ namespace SelsaRen.Manage.UI.Controls
                         AlertFilter alertFilter = new AlertFilter();
                         alertFilter.JobInfoId = schedule.JobId;
                         Alert alert = Classes.Controller.XController.Instance.GetAlerts(alertFilter).FirstOrDefault();
-                        if (alert != null && (alert.Time > dtStart || loopCounter > 10))
+                        if ((alert != null && alert.Time > dtStart) || loopCounter > 10)
                         {
                             loop = false;
                         }
