@@ -219,7 +219,11 @@ namespace SelsaRen.Manage.UI.Forms
             // The editor's own connection check must pass before anything else happens.
             sqlServerDatasourceEditor.ValidateUserInput(false);
             
-            if (!sqlServerDatasourceEditor.CheckConnection()) return;
+            if (!sqlServerDatasourceEditor.CheckConnection())
+            {
+                PleaseWait.Hide();
+                return;
+            }
             sqlServerDatasourceEditor.SaveOptions();
 
             // The cast maps by underlying value. For NotSpecified it is replaced below: Windows
@@ -279,7 +283,16 @@ namespace SelsaRen.Manage.UI.Forms
                     int portNumber = 0;
                     using (var sqlConnection = new SqlConnection(sqlServerDatasourceEditor.Session.ConnectionString))
                     {
-                        sqlConnection.Open();
+                        try
+                        {
+                            sqlConnection.Open();
+                        }
+                        catch (SqlException)
+                        {
+                            PleaseWait.Hide();
+                            MetroMessage.Info(this, Resources.CantConnectToServer);
+                            return;
+                        }
 
                         // Reads the current SQL Server error log (0, 1), keeping lines that
                         // contain both search strings, newest first.
@@ -287,16 +300,23 @@ namespace SelsaRen.Manage.UI.Forms
 
                         var command = new SqlCommand(commandText, sqlConnection);
 
-                        var reader = command.ExecuteReader();
-
-                        while (reader.Read())
+                        try
                         {
-                            // Takes the text after the last '>' and strips "]." so that "...
-                            // <ipv4> 1433]." yields "1433". Every row overwrites portNumber, so
-                            // the last row read wins, and a row that does not parse resets it to
-                            // 0.
-                            portNo = reader[2].ToString().Split('>').LastOrDefault()?.Replace("].", "").Trim();
-                            int.TryParse(portNo, out portNumber);
+                            var reader = command.ExecuteReader();
+
+                            while (reader.Read())
+                            {
+                                // Takes the text after the last '>' and strips "]." so that "...
+                                // <ipv4> 1433]." yields "1433". Every row overwrites portNumber, so
+                                // the last row read wins, and a row that does not parse resets it to
+                                // 0.
+                                portNo = reader[2].ToString().Split('>').LastOrDefault()?.Replace("].", "").Trim();
+                                int.TryParse(portNo, out portNumber);
+                            }
+                        }
+                        catch (SqlException ex)
+                        {
+                            SelsaRen.Common.Logging.Logger.Exception(ex);
                         }
 
                         // From here portNo holds the server version string, not the port; it feeds
@@ -328,7 +348,7 @@ namespace SelsaRen.Manage.UI.Forms
                     }
                     var serverInstance = new Manage.Shared.Info.ServerInstance(si)
                     {
-                        RememberPassword = sqlServerDatasourceEditor.RememberPasswordVisible
+                        RememberPassword = sqlServerDatasourceEditor.Session.StoreEncryptedPassword
                     };
                     var folder = string.Empty;
                     string[] folders = ManageOptions.Instance.Folders.ToArray();
@@ -340,7 +360,11 @@ namespace SelsaRen.Manage.UI.Forms
                         {
                             folder = editFolderName.FolderName;
                         }
-                        else return;
+                        else
+                        {
+                            PleaseWait.Hide();
+                            return;
+                        }
                     }
                     instanceToAdd = new SqlServerInfo(instanceAddress)
                     {
@@ -376,6 +400,11 @@ namespace SelsaRen.Manage.UI.Forms
                             // before the record is stored.
                             instanceToAdd.ConnectionInfo.ConnectionString = sqlServerDatasourceEditor.Session.ConnectionString;
                             await AddServer(instanceToAdd);
+                            if (DialogResult != DialogResult.OK)
+                            {
+                                PleaseWait.Hide();
+                                return;
+                            }
                             // Runs after the add has completed; the health check and the snapshot
                             // each run only when their option is on.
                             if (ManageOptions.Instance.GeneralSettings.runQuickHealth)
@@ -408,7 +437,7 @@ namespace SelsaRen.Manage.UI.Forms
             }
 
             // Runs for both install and edit. The repository's connection info is updated only
-            // when a repository exists.
+            // when the install succeeds and a repository exists.
             if (ConnectionMode == ConnectionMode.Crd || ConnectionMode == ConnectionMode.EditCrd)
             {
                 SqlConnectionInfo connectionInfo = new SqlConnectionInfo(instanceAddress, string.Empty,
@@ -418,7 +447,7 @@ namespace SelsaRen.Manage.UI.Forms
 
                 bool response = await InstallCrd(connectionInfo);
 
-                if (XController.Repository != null)
+                if (response && XController.Repository != null)
                 {
                     XController.Repository.ConnectionInfo = connectionInfo;
                 }
@@ -442,13 +471,13 @@ namespace SelsaRen.Manage.UI.Forms
                 if (await Task.Run(() => !database.Connect()))
                 {
                     MetroMessage.Info(this, Resources.InvalidConnectionToSqlServer);
-                    return true;
+                    return false;
                 }
                 UpdateStatus(Resources.CheckingIsSysadmin);
                 if (await Task.Run(() => !database.IsSysadmin()))
                 {
                     MetroMessage.Info(this, Resources.SysadminCredentialsRequired);
-                    return true;
+                    return false;
                 }
                 var CrdExists = await Task.Run(() => database.DatabaseExists("SelsaRenManageCentralRepository"));
                 if (CrdExists)
@@ -490,7 +519,7 @@ namespace SelsaRen.Manage.UI.Forms
                     return false;
                 }
                 DialogResult = DialogResult.OK;
-                return false;
+                return true;
             }
         }
 
