@@ -202,6 +202,7 @@ namespace SelsaRen.Manage.UI.Forms
                     catch (Exception)
                     {
                         MetroMessage.Info(this, Resources.ProblemSavingRule);
+                        return false;
                     }
                 }
                 else
@@ -280,7 +281,9 @@ namespace SelsaRen.Manage.UI.Forms
                     }
                     catch (Exception ex)
                     {
+                        element.Remove();
                         MetroMessage.Info(this, Resources.ProblemSavingRule + ex.Message);
+                        return false;
                     }
                 }
                 else
