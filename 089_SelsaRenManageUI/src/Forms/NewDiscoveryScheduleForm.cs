@@ -1096,9 +1096,12 @@ namespace SelsaRen.Manage.UI.Forms
             /// Global discovery valid domain
             if (scanControl1.DomainScanEnabled && string.IsNullOrEmpty(scanControl1.DomainName))
             {
-                // With domain scan on and no domain name, the local computer's domain membership
-                // decides the result here. IsDomain shows its own message when it fails.
-                return IsDomain();
+                // With domain scan on and no domain name, the local computer must be on a domain.
+                // IsDomain shows its own message when it fails.
+                if (!IsDomain())
+                {
+                    return false;
+                }
             }
             ///ip valid range
             if (scanControl1.IpScanEnabled)
