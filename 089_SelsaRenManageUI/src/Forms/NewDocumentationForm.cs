@@ -412,11 +412,11 @@ namespace SelsaRen.Manage.UI.Forms
                 documentationOutputControl1.SizeIndex = ((SelsaRen.Manage.Shared.Info.Commands.DocumentCommand)m_oldScheduleJobInfo.Command).SizeIndex;
                 documentationOutputControl1.CustomTextIndex = ((SelsaRen.Manage.Shared.Info.Commands.DocumentCommand)m_oldScheduleJobInfo.Command).CustomTextIndex;
                 serverPropertiesControl1.LoadDocumentationFiltersSettings(((SelsaRen.Manage.Shared.Info.Commands.DocumentCommand)m_oldScheduleJobInfo.Command).DocumentationFilters);
-                // Runs on a thread-pool thread one second after the form is shown, then checks the
+                // Runs on the UI thread one second after the form is shown, then checks the
                 // edited job's servers in the explorer tree. DocCommand is set only by the edit
                 // constructor, and this branch is reached only when that constructor supplied a
                 // job.
-                Task.Run(new Action(() => { Thread.Sleep(1000); serverExplorerControl.CheckServers(DocCommand.Servers); }));
+                Task.Delay(1000).ContinueWith(t => serverExplorerControl.CheckServers(DocCommand.Servers), TaskScheduler.FromCurrentSynchronizationContext());
                 notificationControl.NotificationInfo = m_oldScheduleJobInfo.Notification;
 
             }
