@@ -430,8 +430,10 @@ namespace SelsaRen.Manage.UI.Forms
 			lblServerResult.Text = "[" + dc.Server.Name + "]";
 			lblDatabaseResult.Text = "[" + dc.Server.Databases.Selected[0].Name + "]";
 			// Drops everything from the last '.', e.g. "Core.rules" gives "Core". A name without a
-			// '.' makes Substring throw.
-			lblRulabseResult.Text = ((Project)dc.Project).ProjectName.Substring(0, ((Project)dc.Project).ProjectName.LastIndexOf('.'));
+			// '.' is shown whole.
+			string projectName = ((Project)dc.Project).ProjectName;
+			int dotIndex = projectName.LastIndexOf('.');
+			lblRulabseResult.Text = dotIndex >= 0 ? projectName.Substring(0, dotIndex) : projectName;
 			lblResultScore.Text = SummaryResultset.GetRunResultByDatabase(dc.Server.Databases.Selected[0].Name, SummaryResultset.GetAllResults()).ToString();
 			// The icon is chosen from the unmodified result. An abort set below changes the text
 			// only.
