@@ -135,6 +135,8 @@ namespace SelsaRen.Manage.UI
             await ServerExplorer.RefreshObjects();
 
             SqlServerInfo server = servers.FirstOrDefault(x => x.Id == selectedServers[0].ParameterID);
+            if (server == null)
+                return;
 
             // A server without ConnectionInfo gets one built from its discovery parameters, so the
             // connection test and LoginsForm have a connection string to use.
@@ -292,11 +294,19 @@ namespace SelsaRen.Manage.UI
                 PleaseWait.Show(Resources.PleaseWait, Resources.PerformingQuickCompare);
                 // The comparison grid is refreshed and the comparison page selected only after the
                 // comparison finishes. The wait dialog is hidden last.
-                await QuickActionsController.Instance.PerformQuickComparison(ServerExplorer.SelectedServer);
-                RefreshComparisonGrid();
-                ribbon.SelectedPage = rpComparation;
-                transitionManager.EndTransition();
-                PleaseWait.Hide();
+                try
+                {
+                    await QuickActionsController.Instance.PerformQuickComparison(ServerExplorer.SelectedServer);
+                    RefreshComparisonGrid();
+                    ribbon.SelectedPage = rpComparation;
+                    transitionManager.EndTransition();
+                    PleaseWait.Hide();
+                }
+                catch (Exception ex)
+                {
+                    PleaseWait.Hide();
+                    MetroMessage.Info(this, ex.Message);
+                }
             }
             else
             {
