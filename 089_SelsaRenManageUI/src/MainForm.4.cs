@@ -250,9 +250,12 @@ namespace SelsaRen.Manage.UI
                 dashboardControl.BringToFront();
                 scMain.PanelVisibility = SplitPanelVisibility.Both;
 
+                ServerExplorer.SelectionChanged -= dashboardControl.ServerManager_SelectionChanged;
                 ServerExplorer.SelectionChanged += dashboardControl.ServerManager_SelectionChanged;
 
+                dashboardControl.DetailsClick -= HandleDashboardDetailsClick;
                 dashboardControl.DetailsClick += HandleDashboardDetailsClick;
+                dashboardControl.CommonInfoClick -= HandleDashboardCommonInfoClick;
                 dashboardControl.CommonInfoClick += HandleDashboardCommonInfoClick;
 
                 dashboardControl.LoadedServers = ServerExplorer.LoadedServers;
@@ -283,6 +286,7 @@ namespace SelsaRen.Manage.UI
                 healthControl.Filtering(bciPassedResults.Checked, bciIssuesResults.Checked, bciIgnoredResults.Checked);
 
 
+                ServerExplorer.SelectionChanged -= healthControl.ServerManager_SelectionChanged;
                 ServerExplorer.SelectionChanged += healthControl.ServerManager_SelectionChanged;
 
                 healthControl.ServerManager_SelectionChanged(ServerExplorer.TreeList.GetFocusedRow());
@@ -356,6 +360,7 @@ namespace SelsaRen.Manage.UI
 
                 await inventoryGridControl.RefreshServers(false);
 
+                ServerExplorer.SelectionChanged -= inventoryGridControl.gvInventoryGrid_SelectionChanged;
                 ServerExplorer.SelectionChanged += inventoryGridControl.gvInventoryGrid_SelectionChanged;
             }
 
