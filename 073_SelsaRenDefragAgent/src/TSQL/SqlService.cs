@@ -221,7 +221,7 @@ namespace SelsaRen.Defrag.Agent.TSQL
                                     IsPadded = reader.GetBoolean(18)
                                 };
 
-                                if (!resultList.Select(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId).FirstOrDefault())
+                                if (!resultList.Any(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId))
                                     resultList.Add(index);
                             }
                     }
@@ -555,7 +555,7 @@ namespace SelsaRen.Defrag.Agent.TSQL
                                    
                                 };
 
-                                if (!resultList.Select(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId).FirstOrDefault())
+                                if (!resultList.Any(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId))
                                     resultList.Add(index);
 
                                 formatVersion = reader.IsDBNull(17) ? "00" : reader.GetString(17);
@@ -610,7 +610,7 @@ namespace SelsaRen.Defrag.Agent.TSQL
 
                                 };
 
-                                if (!resultList.Select(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId).FirstOrDefault())
+                                if (!resultList.Any(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId))
                                     resultList.Add(index);
                             }
                     }
@@ -1135,7 +1135,7 @@ namespace SelsaRen.Defrag.Agent.TSQL
                                    
                                 };
 
-                                if (!resultList.Select(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId).FirstOrDefault())
+                                if (!resultList.Any(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId))
                                     resultList.Add(index);
 
                                 formatVersion = reader.IsDBNull(17) ? "00" : reader.GetString(17);
@@ -1190,7 +1190,7 @@ namespace SelsaRen.Defrag.Agent.TSQL
 
                                 };
 
-                                if (!resultList.Select(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId).FirstOrDefault())
+                                if (!resultList.Any(i => i.SqlId == index.SqlId && i.Table.SqlId == index.Table.SqlId))
                                     resultList.Add(index);
                             }
                     }
