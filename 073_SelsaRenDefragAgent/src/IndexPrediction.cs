@@ -5,7 +5,6 @@ using SelsaRen.Defrag.Shared.Data.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
-using System.Data.Entity.Core;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -21,6 +20,8 @@ namespace SelsaRen.Defrag.Agent
     class IndexPrediction : IDisposable, IStatisticsUpdater
     {
         private readonly Timer m_timer;
+        private readonly object m_stateLock = new object();
+        private bool m_stopped = true;
         private readonly IDataContextFactory m_dataContextFactory;
         private readonly ISqlService m_sqlService;
 
@@ -36,12 +37,20 @@ namespace SelsaRen.Defrag.Agent
         public async Task StartAsync(CancellationToken cancellationToken)
         {
             await UpdateIntervalAsync(cancellationToken);
-            m_timer.Start();
+            lock (m_stateLock)
+            {
+                m_stopped = false;
+                m_timer.Start();
+            }
         }
 
         public void Stop()
         {
-            m_timer.Stop();
+            lock (m_stateLock)
+            {
+                m_stopped = true;
+                m_timer.Stop();
+            }
         }
 
         private async Task UpdateIntervalAsync(CancellationToken cancellationToken)
@@ -60,10 +69,16 @@ namespace SelsaRen.Defrag.Agent
             {
                 await PredictAsync(CancellationToken.None);
             }
-            catch (EntityException)
+            catch (Exception)
             {
             }
-            m_timer.Start();
+            lock (m_stateLock)
+            {
+                if (!m_stopped)
+                {
+                    m_timer.Start();
+                }
+            }
         }
 
         private async Task PredictAsync(CancellationToken cancellationToken)
@@ -112,7 +127,11 @@ namespace SelsaRen.Defrag.Agent
         public void Dispose()
         {
             this.m_timer.Elapsed -= this.UpdateAsync;
-            this.m_timer.Dispose();
+            lock (m_stateLock)
+            {
+                m_stopped = true;
+                this.m_timer.Dispose();
+            }
         }
     }
 }
