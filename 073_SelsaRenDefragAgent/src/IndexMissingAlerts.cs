@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Entity.Core;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
@@ -9,13 +8,14 @@ using SelsaRen.Defrag.Agent.TSQL;
 using SelsaRen.Defrag.Shared;
 using SelsaRen.Defrag.Shared.Data;
 using SelsaRen.Defrag.Shared.Data.Extensions;
-using SelsaRen.Defrag.Shared.Exceptions;
 
 namespace SelsaRen.Defrag.Agent
 {
     public class IndexMissingAlerts : IStatisticsUpdater, IDisposable
     {
         private readonly System.Timers.Timer m_timer;
+        private readonly object m_stateLock = new object();
+        private bool m_stopped = true;
         private readonly IDataContextFactory m_dataContextFactory;
         private readonly ISqlObjectInfoProvider m_sqlObjectInfoProvider;
 
@@ -38,18 +38,30 @@ namespace SelsaRen.Defrag.Agent
             // The interval is loaded before starting so the first tick uses the stored value
             // rather than the timer default.
             await UpdateTimerIntervalAsync(cancellationToken);
-            m_timer.Start();
+            lock (m_stateLock)
+            {
+                m_stopped = false;
+                m_timer.Start();
+            }
         }
 
         public void Stop()
         {
-            m_timer.Stop();
+            lock (m_stateLock)
+            {
+                m_stopped = true;
+                m_timer.Stop();
+            }
         }
 
         public void Dispose()
         {
             m_timer.Elapsed -= UpdateAsync;
-            m_timer.Dispose();
+            lock (m_stateLock)
+            {
+                m_stopped = true;
+                m_timer.Dispose();
+            }
         }
 
         private async void UpdateAsync(object source, ElapsedEventArgs e)
@@ -62,12 +74,17 @@ namespace SelsaRen.Defrag.Agent
                 // ScanDensity is passed along but not read by the update; the token is None, so a
                 // pass cannot be cancelled.
                 await UpdateMissingAlertsAsync(CancellationToken.None, ScanDensity);
-                m_timer.Start();
             }
-            catch (Exception ex) when (ex is DefragAgentException || ex is EntityException)
+            catch (Exception ex)
             {
                 Logger.Error(ex.ToString());
-                m_timer.Start();
+            }
+            lock (m_stateLock)
+            {
+                if (!m_stopped)
+                {
+                    m_timer.Start();
+                }
             }
         }
 
