@@ -27,8 +27,8 @@ namespace SelsaRen.Discover.UI.Helpers
         /// <param name="subMenuTo">The menu to copy to</param>
         public static void CopyPopupMenuToSubMenu(BarSubItem subMenuFrom, BarSubItem subMenuTo)
         {
-            var barItemLinks = GetAllItems(subMenuFrom.ItemLinks);
-            foreach (var barItem in barItemLinks)
+            var barItemLinks = subMenuFrom.ItemLinks;
+            foreach (BarItemLink barItem in barItemLinks)
                 subMenuTo.AddItem(barItem.Item);
         }
 
