@@ -85,6 +85,28 @@ namespace Discover.Tests
         }
 
         [Fact]
+        public void MonthlySchedule_TaskRunsEveryNMonthsFromItsStartMonth()
+        {
+            // Every 3 months on day 5, from February: February, May, August and November.
+            var schedule = new MonthlySchedule(5, 3, new DailyOccurance(new Time(2, 0, 0)), new Duration(new DateTime(2031, 2, 1)));
+            var tasks = new TaskSchedulerClass();
+            try
+            {
+                tasks.Scheduler("Discover.Tests", "Quarterly scan", DateTime.Now, "DiscoverTestsMonthlySchedule", schedule);
+
+                // The Task Scheduler types are not handed on by 079, so the trigger is read by name.
+                object definition = typeof(TaskSchedulerClass).GetField("taskDefinition").GetValue(tasks);
+                var triggers = (System.Collections.IEnumerable)definition.GetType().GetProperty("Triggers").GetValue(definition);
+                object trigger = Assert.Single(triggers.Cast<object>());
+                Assert.Equal((short)(2 | 16 | 128 | 1024), trigger.GetType().GetProperty("MonthsOfYear").GetValue(trigger));
+            }
+            finally
+            {
+                tasks.DeleteScheduler("DiscoverTestsMonthlySchedule");
+            }
+        }
+
+        [Fact]
         public void Statistics_AreExportedToCsvHtmlAndExcelXmlFiles()
         {
             string folder = Path.Combine(Path.GetTempPath(), "discover-export-" + Guid.NewGuid().ToString("N"));
