@@ -132,7 +132,7 @@ namespace SelsaRen.Defrag.UI
                     {
                         Process process = Process.Start(new ProcessStartInfo(Path.Combine(Program.ProgramFolder, "SelsaRenDefragAgent.exe"), string.Format(AGENT_SETUP_ARGUMENTS, account, username,
                             password))
-                        { Verb = "runas", CreateNoWindow = true, UseShellExecute = false });
+                        { Verb = "runas", CreateNoWindow = true, UseShellExecute = true });
                         if (process != null)
                         {
                             process.WaitForExit();
