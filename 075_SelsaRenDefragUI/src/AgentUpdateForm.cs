@@ -43,7 +43,7 @@ namespace SelsaRen.Defrag.UI
                     {
                         Verb = "runas",
                         CreateNoWindow = true,
-                        UseShellExecute = false
+                        UseShellExecute = true
                     });
                     if (process == null)
                         return false;
