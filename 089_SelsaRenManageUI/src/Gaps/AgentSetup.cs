@@ -39,7 +39,7 @@ namespace SelsaRen.Manage.UI.Forms
             {
                 Verb = "runas",
                 CreateNoWindow = true,
-                UseShellExecute = false
+                UseShellExecute = true
             });
             if (process == null)
                 return false;
