@@ -70,6 +70,30 @@ namespace Defrag.Tests
 			}
 		}
 
+		[Fact]
+		public void UnreadableTemplatesFile_IsNotWrittenOver()
+		{
+			string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SelsaRen", "SelsaRenDefrag", "templates.dat");
+			byte[] kept = File.Exists(file) ? File.ReadAllBytes(file) : null;
+			byte[] unreadable = System.Text.Encoding.ASCII.GetBytes("not a templates file");
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllBytes(file, unreadable);
+			try
+			{
+				var factory = new PolicyTemplateFactory();
+				Assert.Empty(factory.Templates);
+				Assert.Throws<ApplicationException>(() => factory.Save(new PolicyTemplate { Name = "DefragTests " + Guid.NewGuid().ToString("N"), RebuildType = RebuildStat.Online }));
+				Assert.Equal(unreadable, File.ReadAllBytes(file));
+			}
+			finally
+			{
+				if (kept != null)
+					File.WriteAllBytes(file, kept);
+				else
+					File.Delete(file);
+			}
+		}
+
 		// Program.Main sets its service locator after the licence check; the view model reads its factories from it.
 		private static void SetProgramServices(RepositoryConnection repository = null)
 		{
