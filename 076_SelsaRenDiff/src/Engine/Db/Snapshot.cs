@@ -325,8 +325,8 @@ namespace SelsaRen.Diff.Engine.Db
                             int cnt = BUFFER_SIZE;
                             byte[] data = new byte[cnt];
 
-                            char[] chars2 = new char[cnt];
-                            byte[] bs = new byte[8192];
+                            char[] chars2 = new char[Encoding.UTF8.GetMaxCharCount(cnt)];
+                            byte[] bs = new byte[Encoding.Unicode.GetMaxByteCount(chars2.Length)];
 
                             Decoder utf8Decoder = Encoding.UTF8.GetDecoder();
                             Encoding sqlDecoder = Encoding.Unicode;
