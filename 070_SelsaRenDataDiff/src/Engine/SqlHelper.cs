@@ -319,11 +319,11 @@ namespace SelsaRen.DataDiff.Engine
         }
 
         /// <summary>
-        /// Strings are quoted as SQL literals. Every other non-null value is emitted unquoted.
+        /// Strings and dates are quoted as SQL literals. Every other non-null value is emitted unquoted.
         /// </summary>
         public static string GetFormatedValue(object value)
         {
-            if (IsNull(value))
+            if (IsNull(value) || (value is SqlString && ((SqlString)value).IsNull))
             {
                 return "NULL";
             }
@@ -331,6 +331,11 @@ namespace SelsaRen.DataDiff.Engine
             if (value is string || value is SqlString)
             {
                 return SqlQuoted(value.ToString());
+            }
+
+            if (value is DateTime)
+            {
+                return SqlQuoted(ISOFormatedDateTime((DateTime)value, true, true));
             }
 
             return Convert.ToString(value, CultureInfo.InvariantCulture);
