@@ -592,7 +592,7 @@ namespace SelsaRen.Common.Scripting
 		}
 		public string GetFormatedValue(object obj)
 		{
-			if (IsNull(obj))
+			if (IsNull(obj) || (obj is SqlString && ((SqlString)obj).IsNull))
 			{
 				return "NULL";
 			}
