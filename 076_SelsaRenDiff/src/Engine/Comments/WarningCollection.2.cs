@@ -386,9 +386,9 @@ namespace SelsaRen.Diff.Engine.Comments
             foreach (var key in newWarnings.GetKeyList())
             {
                 Warning warning = newWarnings[key] as Warning;
-                // Matches ObjectName, which holds the qualified name, against the object's Name;
-                // the two agree only when they are the same string.
-                if (warning.ObjectName == sqlObject.Name)
+                // Matches ObjectName, which holds the qualified name, against the object's
+                // QualifiedName.
+                if (warning.ObjectName == sqlObject.QualifiedName)
                 {
                     warnings.Add((newWarnings[key] as Warning));
                 }
