@@ -351,7 +351,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
           Sql2012Table selectedFileStreamTable = this.TableSource as Sql2012Table;
           if (selectedFileStreamTable != null && selectedFileStreamTable.IsFileTable)
           {
-            return true;
+            ownerBefore = dependenciesBefore = dependenciesAfter = lastScriptBefore = "";
+            goto restoreDestination;
           }
         }
       }
