@@ -110,8 +110,7 @@ namespace SelsaRen.Diff.Common
         }
 
         /// <summary>
-        /// Copies AutoRecompare, CurrentOutputAction, ScriptPath, SaveScript and the source control
-        /// fields. Every other setting keeps its current value after SetXml.
+        /// Copies every serialized setting from swo.
         /// </summary>
         public void Clone(SynchronizationWizardOptions swo)
         {
@@ -121,6 +120,9 @@ namespace SelsaRen.Diff.Common
             SaveScript = swo.SaveScript;
             SourceControlComments = swo.SourceControlComments;
             SourceControlLabelName = swo.SourceControlLabelName;
+            OpenScriptFolderAfterSynchronization = swo.OpenScriptFolderAfterSynchronization;
+            BackupScriptsBeforeSynchronization = swo.BackupScriptsBeforeSynchronization;
+            BackupScriptsSnapshotFilePath = swo.BackupScriptsSnapshotFilePath;
         }
 
         public string GetAsXml()
