@@ -245,10 +245,9 @@ namespace SelsaRen.Diff.Engine.Helper
       {
         foreach (System.Reflection.PropertyInfo pi in props)
         {
-          if (pi.CanRead)
+          if (pi.CanRead && pi.GetIndexParameters().Length == 0)
           {
-            // A property whose value is null throws here.
-            XmlElement node = AddElement(doc, root, pi.Name, pi.GetValue(obj, null).ToString());
+            XmlElement node = AddElement(doc, root, pi.Name, Convert.ToString(pi.GetValue(obj, null)));
             AddAttribute(doc, node, "Type", pi.PropertyType.Name);
           }
         }
