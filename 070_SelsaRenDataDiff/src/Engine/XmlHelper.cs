@@ -237,11 +237,9 @@ namespace SelsaRen.DataDiff.Engine
             {
                 foreach (PropertyInfo property in properties)
                 {
-                    if (property.CanRead)
+                    if (property.CanRead && property.GetIndexParameters().Length == 0)
                     {
-                        // Every readable property must return a non-null value, or ToString
-                        // throws.
-                        XmlElement node = AddElement(doc, root, property.Name, property.GetValue(value, null).ToString());
+                        XmlElement node = AddElement(doc, root, property.Name, Convert.ToString(property.GetValue(value, null)));
                         AddAttribute(doc, node, "Type", property.PropertyType.Name);
                     }
                 }
