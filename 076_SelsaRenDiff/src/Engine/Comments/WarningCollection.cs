@@ -69,7 +69,7 @@ namespace SelsaRen.Diff.Engine.Comments
 
         /// <summary>
         /// Loads templates from XML children carrying Id and Caption; other children are skipped. A
-        /// non-element child, a repeated Id or a non-numeric Id or Priority throws.
+        /// repeated Id or a non-numeric Id or Priority throws.
         /// </summary>
         internal WarningCollection(string xmlContent)
         {
@@ -80,7 +80,7 @@ namespace SelsaRen.Diff.Engine.Comments
 
             if (xmlWarnings.DocumentElement.HasChildNodes)
             {
-                foreach (XmlElement xmlWarning in xmlWarnings.DocumentElement.ChildNodes)
+                foreach (XmlElement xmlWarning in xmlWarnings.DocumentElement.SelectNodes("*"))
                 {
                     if (xmlWarning.HasAttribute("Id") && xmlWarning.HasAttribute("Caption"))
                     {
