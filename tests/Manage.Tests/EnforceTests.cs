@@ -142,5 +142,75 @@ namespace Manage.Tests
 				typeof(Controller).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, null);
 			}
 		}
+
+		[Fact]
+		public void HtmlExportSumsTheImpactOfEachCategoryCell()
+		{
+			ProductInfo.Instance.Initialize(SelsaRenProductId.Manage, new Version(1, 0, 0, 0));
+			Controller c = Controller.Instance;
+			c.Application = Controller.EngineApplication.SelsaRenManage;
+			c.StartNewProject();
+			SeverityModel high = c.Update((SeverityModel)null, "High", 0, "Fix first", 10);
+			Category naming = c.Update((Category)null, "Naming", "Object names");
+			EnforceRulePrincipal serverRule = c.Rules.NewItem;
+			c.Update(serverRule, "Server rule", c.ObjectTypes.GetByID((int)SqlObjectTypeScope.Server), naming, high, 5, true, "", "",
+				"RaiseViolation(\"x\");", ConditionLanguage.CSharp, false, false, true, true, true, true, true, true, true, true, string.Empty);
+			EnforceRulePrincipal dbRule = c.Rules.NewItem;
+			c.Update(dbRule, "Database rule", c.ObjectTypes.GetByID((int)SqlObjectTypeScope.Database), naming, high, 5, true, "", "",
+				"RaiseViolation(\"x\");", ConditionLanguage.CSharp, false, false, true, true, true, true, true, true, true, true, string.Empty);
+
+			var server = (SelsaRen.Enforce.SqlServer.Server)Activator.CreateInstance(typeof(SelsaRen.Enforce.SqlServer.Server),
+				BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { "Data Source=enforce-srv;Integrated Security=true" }, null);
+			typeof(Controller).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, server);
+			var database = new SelsaRen.Enforce.SqlServer.Database(new Microsoft.SqlServer.Management.Smo.Database(server.SmoServer, "Sales"), server);
+			Resultset rs = c.Resultsets[c.AddNewResultset(4)];
+			MethodInfo put = typeof(ResultsetItem).GetMethod("Put", BindingFlags.NonPublic | BindingFlags.Instance);
+			// two failures of one category and severity on the server, two in the database
+			foreach (EnforceRulePrincipal rule in new[] { serverRule, serverRule, dbRule, dbRule })
+			{
+				ResultsetItem item = rs.NewItem;
+				put.Invoke(item, new object[] { rule, rule == dbRule ? database : null, rule == dbRule ? (object)database : server, RunResultScope.Fail, 0UL, null, "violated", 10u });
+				rs.Add(item);
+			}
+
+			string file = Path.Combine(Path.GetTempPath(), "enforce-" + Guid.NewGuid().ToString("N") + ".html");
+			string project = Path.ChangeExtension(file, c.Project.CurrentExt);
+			try
+			{
+				c.Project.Save(project);
+				c.ExportResultsetToHTML(rs.ID, rs.GetAllResults(), file);
+				Assert.Equal(2, Regex.Matches(File.ReadAllText(file), Regex.Escape("<tr><td>Naming</td><td>2/20</td>")).Count);
+			}
+			finally
+			{
+				File.Delete(file);
+				File.Delete(project);
+				typeof(Controller).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, null);
+			}
+		}
+
+		[Fact]
+		public void RuleBaseSavedWithoutAutoIncrementKeepsItsVersionWhenSavedAgain()
+		{
+			ProductInfo.Instance.Initialize(SelsaRenProductId.Manage, new Version(1, 0, 0, 0));
+			Controller c = Controller.Instance;
+			c.Application = Controller.EngineApplication.SelsaRenManage;
+			c.StartNewProject();
+			c.Project.Version.AutoIncrement = false;
+
+			string file = Path.Combine(Path.GetTempPath(), "enforce-" + Guid.NewGuid().ToString("N") + "." + c.Project.CurrentExt);
+			try
+			{
+				c.Project.Save(file);
+				Assert.True(c.LoadProject(file));
+				Assert.False(c.Project.Version.AutoIncrement);
+				c.Project.Save(file);
+				Assert.Equal("1.0.0", c.Project.Version.ToString());
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
 	}
 }
