@@ -210,7 +210,7 @@ namespace SelsaRen.Common
                 {
                     monitorLock.Pulse();
                 }
-                else if (m_producerContainer.Count == m_limit)
+                else if (m_producerContainer.Count >= m_limit)
                 {
                     // The producer waits at the limit until the consumer swaps or takes the queue.
                     // The consumer can hold a full batch meanwhile, so a limit of 5000 can keep up
