@@ -102,11 +102,10 @@ namespace SelsaRen.Common
 	                Monitor.Pulse(this.syncRoot); 
 	            }
 	            // If the maximum count of objects has been reached, the producer thread will wait.
-	            else if (this.queue.Count == this.maxCount)
+	            else if (this.queue.Count >= this.maxCount)
 	            {
 	                // Only the swap in Dequeue pulses the producer awake; the item is already
-	                // queued when Wait returns. With maxCount 1, the Count == 1 branch runs
-	                // instead, so the producer does not wait.
+	                // queued when Wait returns.
 	                Monitor.Wait(this.syncRoot);
 	            }
             }
