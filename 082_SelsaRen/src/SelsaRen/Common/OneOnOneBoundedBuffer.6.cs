@@ -11,11 +11,11 @@ namespace SelsaRen.Common
         /// Enumerates by consuming: every MoveNext takes an item off the shared buffer, so items
         /// seen here are gone for any other reader and the walk cannot be repeated.
         /// </summary>
-        private class BufferEnumerator<T> : IEnumerator<T>
+        private partial class BufferEnumerator<T1> : IEnumerator<T1>
         {
             #region IEnumerator<T> Members
-            T m_current;
-            public T Current
+            T1 m_current;
+            public T1 Current
             {
                 get { return m_current; }
             }
@@ -27,9 +27,9 @@ namespace SelsaRen.Common
                 get { return m_current; }
             }
 
-            OneOnOneBoundedBuffer<T> m_buffer;
+            OneOnOneBoundedBuffer<T1> m_buffer;
 
-            public BufferEnumerator(OneOnOneBoundedBuffer<T> buffer)
+            public BufferEnumerator(OneOnOneBoundedBuffer<T1> buffer)
             {
                 m_buffer = buffer;
             }
