@@ -8,11 +8,11 @@ namespace SelsaRen.Common
     {
         #region IEnumerable<T>
 
-        private partial class BufferEnumerator<T> : IEnumerator<T>
+        private partial class BufferEnumerator<T1> : IEnumerator<T1>
         {
             #region IEnumerator<T>
 
-            public T Current
+            public T1 Current
             {
                 get { return m_current; }
             }
@@ -34,7 +34,7 @@ namespace SelsaRen.Common
             /// Holds the buffer itself rather than a snapshot, so items are read as the producer
             /// adds them.
             /// </summary>
-            public BufferEnumerator(OneOnOneBoundedBuffer<T> buffer)
+            public BufferEnumerator(OneOnOneBoundedBuffer<T1> buffer)
             {
                 m_buffer = buffer;
             }
