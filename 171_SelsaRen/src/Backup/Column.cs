@@ -78,10 +78,10 @@ namespace SelsaRen.Backup
 				// The byte xtype is widened to int before being compared with xusertype.
 				byte xtype = m_xtype;
 				int xusertype = m_xusertype;
-				// A mismatch means a user-defined type, so the user type id is reported. For
-				// example, xtype 10 with xusertype 300 gives type 300, while equal ids give the
-				// system type.
-				if (xtype != xusertype)
+				// A mismatch with a user type id that names a DatabaseFieldType (sysname, the CLR
+				// system types) reports that id. An alias type reports its system type: xtype 167
+				// with xusertype 300 gives VarChar, and equal ids give the system type.
+				if (xtype != xusertype && Enum.IsDefined(typeof(DatabaseFieldType), xusertype))
 				{
 					// User data type
 					return (DatabaseFieldType)xusertype;
