@@ -247,8 +247,9 @@ namespace SelsaRen.Backup
         {
             get
             {
-                // This reads the current row, so it throws before the first successful Read.
-                return m_currentRow.Count;
+                // The column ordinal map gives the count while no row is current, before the
+                // first Read and after the end.
+                return m_currentRow != null ? m_currentRow.Count : m_ordinalToColumnId.Count;
             }
         }
 
