@@ -29,5 +29,11 @@ namespace SmallParts.Tests
 			Assert.True(Lsn.Parse("2A:XYZ:1").IsZero);
 			Assert.True(Lsn.Parse("2A:10:10000").IsZero);
 		}
+
+		[Fact]
+		public void GetHashCode_LsnsDifferingInSlotOnly_Differ()
+		{
+			Assert.NotEqual(Lsn.Parse("2A:10:0").GetHashCode(), Lsn.Parse("2A:10:1").GetHashCode());
+		}
 	}
 }
