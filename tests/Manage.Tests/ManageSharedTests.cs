@@ -168,6 +168,21 @@ namespace Manage.Tests
         }
 
         [Fact]
+        public void JobSummaryOfADocumentationJobWithNoFiltersHasAnEmptyFiltersRow()
+        {
+            var documentation = new JobInfo(8)
+            {
+                Command = new DocumentCommand { ScheduleName = "docs", Filters = new List<string>(), Servers = new List<SqlServerInfo>() },
+                Schedule = new OneTimeSchedule(new DateTime(2026, 1, 2)),
+                Notification = new NotificationInfo(new List<NotifyEvents>(), 0, new List<EmailAddress>())
+            };
+
+            var rows = JobInfo.ExtractProperties(documentation).ToDictionary(p => p.Name, p => p.Value);
+
+            Assert.Equal("", rows["Filters"]);
+        }
+
+        [Fact]
         public void SqlConnectionStringOfAServerFollowsItsPortInstanceAndLogin()
         {
             var named = new ServerInstance { Server = "localhost", Instance = "SQL1", Port = 1433, Authentication = AuthenticationType.CustomCredential, Login = "auditor", Password = "pw", ConnectionTimeout = 7 };
