@@ -421,10 +421,13 @@ namespace SelsaRen.Manage.Agent.Classes
 			EnforceRulePrincipal principal;
 			foreach (var row in list)
 			{
-				// Rule ids are compared as strings against ID.ToString(); when nothing matches,
-				// null is still added to the list.
+				// Rule ids are compared as strings against ID.ToString(); a row with no matching
+				// rule is skipped.
 				principal = RunRulesUtils.Instance.GetAllHealthCheckRules().FirstOrDefault(x => x.ID.ToString().Equals(row.RuleId));
-				enforceRulePrincipals.Add(principal);
+				if (principal != null)
+				{
+					enforceRulePrincipals.Add(principal);
+				}
 			}
 			List<EnforceRulePrincipal> rulesPrincipal = enforceRulePrincipals;
 			return rulesPrincipal;
