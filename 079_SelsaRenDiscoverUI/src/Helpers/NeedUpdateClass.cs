@@ -34,7 +34,7 @@ namespace SelsaRen.Discover.UI.Helpers
 
                             if (ver[0].Equals("10"))
                             {
-                                if (ver[0].Equals(xmlVersion[0]) && (Convert.ToInt16(ver[1]) <= Convert.ToInt16(xmlVersion[1] + "5"))
+                                if (ver[0].Equals(xmlVersion[0]) && (Math.Abs(Convert.ToInt16(ver[1]) - Convert.ToInt16(xmlVersion[1])) <= 5)
                                 && Convert.ToInt16(ver[2]) < Convert.ToInt16(xmlVersion[2]))
                                 {
                                     string webLink = item.ChildNodes[1].InnerText;
