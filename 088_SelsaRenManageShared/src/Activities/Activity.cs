@@ -36,12 +36,12 @@ namespace SelsaRen.Manage.Shared.Activities
         [DataMember(EmitDefaultValue = false)]
         public List<string> Arguments { get; set; }
         /// <summary>
-        /// Aggregate without a seed throws on an empty list, and dereferencing throws on null; one
-        /// item yields that item alone.
+        /// An empty list gives an empty text, and a null list throws; one item yields that item
+        /// alone.
         /// </summary>
-        public string ArgumentsDisplay => Arguments.Aggregate((a, b) => a + ", " + b);
+        public string ArgumentsDisplay => string.Join(", ", Arguments);
         /// <summary>
-        /// Same rule as ArgumentsDisplay: Instances must hold at least one entry.
+        /// Instances must hold at least one entry: Aggregate without a seed throws on an empty list.
         /// </summary>
         public string InstancesDisplay => Instances.Aggregate((a, b) => a + ", " + b);
 
