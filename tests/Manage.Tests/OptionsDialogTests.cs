@@ -2,8 +2,11 @@ using System;
 using System.IO;
 using System.Reflection;
 using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList.Nodes;
 using SelsaRen.Common.Documenter.Classes;
 using SelsaRen.Manage.Shared;
+using SelsaRen.Manage.Shared.Info.Utils;
+using SelsaRen.Manage.UI.Controls;
 using SelsaRen.Manage.UI.Forms;
 using Xunit;
 
@@ -40,6 +43,30 @@ namespace Manage.Tests
             Assert.Equal("Dana Admin", read.GeneralSettings.txtAuthor);
             Assert.Equal(42, read.HealthSettingsViewModel.ImpactScore);
             Assert.Equal(CustomTextPosition.Header, read.DocumentationOutput.cmbCustomText);
+        }
+
+        [Fact]
+        public void DocumentationFiltersSavedAreReadBackNodeByNode()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "manage-tests-" + Guid.NewGuid().ToString("N")));
+            ManageOptions.Instance.Load();
+
+            using (var saved = new DocumentationFiltersControl())
+            {
+                foreach (TreeListNode node in saved.treeList.GetNodeList())
+                    node.Checked = (node.Tag as string) == "Information" || (node.Tag as string) == "SqlAgent";
+                saved.SaveSettings();
+            }
+
+            using (var loaded = new DocumentationFiltersControl())
+            {
+                loaded.LoadDocumentationFiltersSettings();
+                DocumentationFilters filters = loaded.GetCheckedFilters();
+                Assert.True(filters.Information);
+                Assert.True(filters.SqlAgent);
+                Assert.False(filters.UserOptions);
+                Assert.False(filters.Database);
+            }
         }
     }
 }
