@@ -68,5 +68,29 @@ namespace Manage.Tests
                 Assert.False(filters.Database);
             }
         }
+
+        [Fact]
+        public void SaveMyDefaultsKeepsTheHealthChoicesAndTheUpdateCheck()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "manage-tests-" + Guid.NewGuid().ToString("N")));
+            ManageOptions.Instance.Load();
+
+            using (var form = new OptionsForm())
+            {
+                form.Show();
+                var health = Field<object>(form, "healthOptionsControl1");
+                Field<TextEdit>(health, "txtImpactScoreFailure").Text = "3";
+                Field<CheckEdit>(health, "ceViolations").Checked = true;
+                Field<TextEdit>(health, "txtViolationsAbort").Text = "7";
+                Field<CheckEdit>(health, "cePromptForReason").Checked = true;
+
+                Field<SimpleButton>(form, "btnSaveMyDefaults").PerformClick();
+            }
+
+            Assert.Equal(7, ManageOptions.Instance.MyHealthSettingViewModel.IsViolationsValue);
+            Assert.True(ManageOptions.Instance.MyHealthSettingViewModel.PromptForReason);
+            Assert.NotEqual(7, ManageOptions.Instance.HealthSettingsViewModel.IsViolationsValue);
+            Assert.True(ManageOptions.Instance.MyGeneralSettings.CheckForUpdatesAtStartup);
+        }
     }
 }
