@@ -508,16 +508,16 @@ namespace SelsaRen.Defrag.UI.Controls
             }
             else if (e.Column.FieldName == "EndTime")
             {
-                var endTime = (DateTimeOffset?)(e.Value as DateTime?);
-                if (endTime == DateTimeOffset.MinValue)
+                var endTime = e.Value as DateTime?;
+                if (endTime == DateTimeOffset.MinValue.LocalDateTime)
                 {
                     e.DisplayText = "";
                 }
             }
             else if (e.Column.FieldName == "StartTime")
             {
-                var startTime = (DateTimeOffset?)(e.Value as DateTime?);
-                if (startTime == DateTimeOffset.MinValue)
+                var startTime = e.Value as DateTime?;
+                if (startTime == DateTimeOffset.MinValue.LocalDateTime)
                 {
                     e.DisplayText = "";
                 }
