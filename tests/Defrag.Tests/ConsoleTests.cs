@@ -284,4 +284,18 @@ namespace Defrag.Tests
 			}
 		}
 	}
+
+	public class ConsoleAgentClientTests
+	{
+		[Fact]
+		public async Task AFailedRefreshLeavesTheClientFreeForTheNextOne()
+		{
+			// Nothing listens on port 1, so every call to the agent fails.
+			Type client = typeof(PolicyTemplate).Assembly.GetType("SelsaRen.Defrag.UI.Clients.ManagementServiceClient");
+			var service = (SelsaRen.Defrag.Shared.Services.IManagementService)Activator.CreateInstance(client, "net.tcp://127.0.0.1:1/ManagementService");
+			await Assert.ThrowsAnyAsync<Exception>(() => service.RefreshServersAsync(false, ScanDensity.Limited));
+			// The failed call leaves the client free: the next one asks the agent again instead of returning at once.
+			await Assert.ThrowsAnyAsync<Exception>(() => service.RefreshServersAsync(false, ScanDensity.Limited));
+		}
+	}
 }
