@@ -105,6 +105,22 @@ namespace Diff.Tests
         }
 
         [Fact]
+        public void ColumnRenamedToASimilarNameIsRenamed()
+        {
+            var database = Model(Table(1, "Orders", Column(1, "Id", "int", false), Column(2, "CustomerNam", "int", true)));
+            var repository = Model(Table(11, "Orders", Column(1, "Id", "int", false), Column(2, "CustomerName", "int", true)));
+            var keys = new ReadOnlyCollection<string>(new[] { MatchedObjectsCollection.BuildCollectionKey(SqlObjClass.Table, "dbo", "Orders") });
+            var options = new SelsaRen.Diff.Engine.Options.Options { ReloadObjectsToScripter = false, IncludeDependentObjects = false, ManageOwners = false, AssociateSimilar = true };
+
+            SummaryCollection summaries;
+            WarningCollection warnings;
+            string script = CoreProject.GenerateSyncScript(database, repository, keys, options, out summaries, out warnings);
+
+            // The similar names are paired, so the column is renamed rather than left as it is.
+            Assert.Contains("EXEC sp_rename N'[dbo].[Orders].[CustomerNam]', N'CustomerName', 'COLUMN'", script);
+        }
+
+        [Fact]
         public void HtmlReportListsTheComparedObjects()
         {
             var source = Model(Table(1, "Orders", Column(1, "Id", "int", false)), Table(2, "Customers", Column(1, "Id", "int", false)));
