@@ -69,6 +69,10 @@ namespace SelsaRen.Enforce.SqlServer
         {
             get
             {
+                if (Parent.Parent.IsSql2008OrGreater == false)
+                {
+                    return false;
+                }
                 return SmoTable.ChangeTrackingEnabled;
             }
         }
