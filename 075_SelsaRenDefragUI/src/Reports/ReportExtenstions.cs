@@ -261,11 +261,8 @@ namespace SelsaRen.Defrag.UI.Reports
             Settings settings = Program.Services.Settings;
             Type SourceReport = report.GetType();
 
-            // Async stays off, because every writer call below is synchronous and runs in
-            // order.
             var xmlCfg = new XmlWriterSettings
             { 
-                Async = false,
                 Indent = true,
             };
 
