@@ -446,8 +446,6 @@ namespace SelsaRen.Defrag.UI.Reports
                 if (SourceReport.Name.Equals("IndexReport"))
                 {
                     var smpls = ((IndexReportModel[])report.DataSource)[0].FragmentationStatistics.Count();
-                    // The registered-objects and index branches use synchronous writer calls,
-                    // like the rest of the method.
                     xml.WriteStartElement(null, "Index", null);
                     xml.WriteAttributeString(null, "Name", null, ((IndexReportModel[])report.DataSource)[0].IndexName);
                     for (int i = 0; i < smpls; i++)
