@@ -83,7 +83,6 @@ namespace SelsaRen.Defrag.UI.Clients
                 // The flag is cleared only after polling reports the operation finished, not when
                 // the agent merely accepts the request.
                 await WaitResultAsync(operationId);
-                taskRunning = false;
                 return Guid.Empty;
             }
             catch (FaultException e)
@@ -107,7 +106,6 @@ namespace SelsaRen.Defrag.UI.Clients
                 taskRunning = true;
                 var operationId = await Channel.RefreshServerAsync(serverId, recursive, scanDensity);
                 await WaitResultAsync(operationId);
-                taskRunning = false;
                 return Guid.Empty;
             }
             catch (FaultException e)
@@ -131,7 +129,6 @@ namespace SelsaRen.Defrag.UI.Clients
                 taskRunning = true;
                 var operationId = await Channel.RefreshDatabasesAsync(serverId, recursive, scanDensity);
                 await WaitResultAsync(operationId);
-                taskRunning = false;
                 return Guid.Empty;
             }
             catch (FaultException e)
@@ -155,7 +152,6 @@ namespace SelsaRen.Defrag.UI.Clients
                 taskRunning = true;
                 var operationId = await Channel.RefreshTablesAsync(scanDensity, databaseId, recursive);
                 await WaitResultAsync(operationId);
-                taskRunning = false;
                 return Guid.Empty;
             }
             catch (FaultException e)
