@@ -212,7 +212,7 @@ namespace SelsaRen.Defrag.UI
 
                 // The grid is changed only after the database call has returned. If that call
                 // throws, the grid keeps the rows.
-                foreach (int rowHandle in m_control.Selection.Cast<int>().Where(h => h >= 0 && (m_control.GridView.GetRow(h) as ActivityViewModel)?.Checker == true).OrderByDescending(h => h).ToList())
+                foreach (int rowHandle in m_control.Selection.Where(h => (m_control.GridView.GetRow(h) as ActivityViewModel)?.Checker == true).OrderByDescending(h => h).ToList())
                     m_control.GridView.DeleteRow(rowHandle);
 
                 return rows;
