@@ -399,21 +399,8 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 if (InSource && TableSource is Sql2012Table && (TableSource as Sql2012Table).IsFileTable)
                 {
-                    if (CurrentProject.Options.CheckDifferencesInNameOwner && InBoth)
-                    {
-                        SqlObjectDestination.MappedOwner = matchOwner;
-                        SqlObjectDestination.Owner = schemaOwner;
-                        SqlObjectDestination.Name = objectName;
-                        if ((int)CurrentProject.SynchronizeCompatibilityLevel > 80)
-                        {
-                            Sql2005Schema schemaForObject = CurrentProject.DestinationDatabase.Catalog.GetObject(SqlObjClass.Schema, schemaOwner, CurrentProject.Options.IgnoreCaseInNames) as Sql2005Schema;
-                            Sql2005Table sql2005Table = SqlObjectDestination as Sql2005Table;
-                            if (schemaForObject != null && sql2005Table != null)
-                                sql2005Table.Schema = schemaForObject as ISql2005Schema;
-                        }
-                        SqlObjectDestination.RebuildKey();
-                    }
-                    return true;
+                    preProcess = dropPart = createPart = beforeFixDependedObjects = "";
+                    goto restoreDestination;
                 }
             }
 
@@ -581,6 +568,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             // Restores the destination owner, mapped owner and name saved earlier. Above level 80
             // the schema object is fetched again as well. RebuildKey must follow any change to
             // name or owner.
+            restoreDestination:
             if (CurrentProject.Options.CheckDifferencesInNameOwner)
             {
                 if (InBoth)
