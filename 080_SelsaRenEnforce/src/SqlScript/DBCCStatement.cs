@@ -89,8 +89,7 @@ namespace SelsaRen.Enforce.SqlScript
                 case "dbcc_unified_statement":
                     // The generic rule carries the command name in a child node; a name that is not
                     // a DBCC_COMMAND member is reported as Unrecognized.
-                    DBCC_COMMAND unified_command;
-                    return Enum.TryParse(Stick.Text("dbcc_unified_name"), true, out unified_command) ? unified_command : DBCC_COMMAND.Unrecognized;
+                    return Enum.TryParse(Stick.Text("dbcc_unified_name"), true, out DBCC_COMMAND unified_command) ? unified_command : DBCC_COMMAND.Unrecognized;
             } //switch (Stick.Name)
 
             // Fallback for node names not listed above.
