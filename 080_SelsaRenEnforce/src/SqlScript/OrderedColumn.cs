@@ -69,8 +69,7 @@ namespace SelsaRen.Enforce.SqlScript
         private string LazyLoadedColumnName() {
             switch (OrderedColumnKind) {
                 case OrderedColumnKind.ByNumber:
-                    int ordinal;
-                    if (!int.TryParse(Stick.Text(".//constant/any_number").Trim(), out ordinal))
+                    if (!int.TryParse(Stick.Text(".//constant/any_number").Trim(), out int ordinal))
                         return "";
                     foreach (var itm in (Statement as SelectStatement).SelectedColumns)
                         if (itm.Number == ordinal)
