@@ -57,11 +57,8 @@ namespace SelsaRen.Defrag.Agent
         public void Dispose()
         {
             m_timer.Elapsed -= UpdateAsync;
-            lock (m_stateLock)
-            {
-                m_stopped = true;
-                m_timer.Dispose();
-            }
+            Stop();
+            m_timer.Dispose();
         }
 
         private async void UpdateAsync(object source, ElapsedEventArgs e)
