@@ -133,11 +133,8 @@ namespace SelsaRen.Defrag.Agent
         public void Dispose()
         {
             this.m_timer.Elapsed -= this.UpdateAsync;
-            lock (m_stateLock)
-            {
-                m_stopped = true;
-                this.m_timer.Dispose();
-            }
+            this.Stop();
+            this.m_timer.Dispose();
         }
     }
 }
