@@ -108,10 +108,7 @@ namespace SelsaRen.Defrag.Agent
             {
                 // Blocks until the chain stops so disposal does not leave it running; any
                 // exception is logged, not rethrown.
-                if (m_task != null)
-                {
-                    m_task.GetAwaiter().GetResult();
-                }
+                m_task?.GetAwaiter().GetResult();
             }
             catch (Exception)
             {
