@@ -743,7 +743,7 @@ namespace SelsaRen.Discover.UI.Classes
                             throw new Exception("Number of months must be equal or less than 12");
 
                         //Months that trigger runs in, every N months from the start month
-                        newTrigger.MonthsOfYear = MonthsEvery(monthly.Duration.StartDate.Month, Convert.ToInt32(monthly.EveryCountMonths));
+                        newTrigger.MonthsOfYear = MonthsEvery(monthly.Duration.StartDate.Month, monthly.EveryCountMonths);
 
                         //Check if month occurence is reccuring or occurs once a day
                         if (monthly.DailyOccurance.OnceAt != null)
@@ -800,7 +800,7 @@ namespace SelsaRen.Discover.UI.Classes
                             throw new Exception("Number of months must be equal or less than 12");
 
                         //Month end type
-                        newTrigger.MonthsOfYear = MonthsEvery(monthly.Duration.StartDate.Month, Convert.ToInt32(monthly.EveryCountMonths));
+                        newTrigger.MonthsOfYear = MonthsEvery(monthly.Duration.StartDate.Month, monthly.EveryCountMonths);
 
                         //Days of week type
                         newTrigger.DaysOfWeek = (short)DaysString(monthly.OnMonthWeekDay.ToString());
