@@ -966,6 +966,10 @@ namespace SelsaRen.Defrag.UI.Controls
             m_settingsMedium = settingMedium;
         }
 
+        // Root and server nodes are always visible; any other node is shown if any enabled band
+        // contains it. Bands: high is >= m_settingsHigh, medium is [m_settingsMedium,
+        // m_settingsHigh), low is < m_settingsMedium. For example, with thresholds 30 and 70, a
+        // value of 50 is visible only when m_med is set.
         private bool IsVisibleByThreshold(SqlObjectInfo info)
         {
             if (info.Type == SqlObjectType.Root || info.Type == SqlObjectType.Server) return true;
@@ -1015,40 +1019,7 @@ namespace SelsaRen.Defrag.UI.Controls
                 }
             }
             
-            // The root node is never filtered out.
-            if (sqlObject.Type == SqlObjectType.Root) return node;
-
-            // The node starts hidden and is shown if any enabled band contains it. Bands: high is
-            // >= m_settingsHigh, medium is [m_settingsMedium, m_settingsHigh), low is <
-            // m_settingsMedium. For example, with thresholds 30 and 70, a value of 50 is visible
-            // only when m_med is set. With all three flags off, only server nodes stay visible.
-            node.Visible = false;
-            if (m_high)
-            {
-                if (sqlObject.Fragmentation >= m_settingsHigh)
-                {
-                    node.Visible = true;
-                }
-            }
-            if (m_med)
-            {
-                if (sqlObject.Fragmentation < m_settingsHigh && sqlObject.Fragmentation >= m_settingsMedium)
-                {
-                    node.Visible = true;
-                }
-            }
-            if (m_low)
-            {
-                if (sqlObject.Fragmentation < m_settingsMedium)
-                {
-                    node.Visible = true;
-                }
-            }
-            // Servers stay visible whatever their fragmentation.
-            if (((SqlObjectInfo)node.Tag).Type == SqlObjectType.Server)
-            {
-                node.Visible = true;
-            }
+            node.Visible = IsVisibleByThreshold(sqlObject);
             return node;
         }
 
