@@ -472,6 +472,12 @@ namespace SelsaRen.Manage.UI
 
             bool success = await Start();
 
+            // Declining the agent steps or the upgrade closes the form: startup ends there.
+            if (IsDisposed || Application.OpenForms.Count == 0)
+            {
+                return;
+            }
+
             rpHome.Visible = success;
             rpComparation.Visible = success;
             rpDocumentation.Visible = success;

@@ -105,9 +105,10 @@ namespace SelsaRen.Manage.UI
                 if (installAgentLocally.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 {
                     MetroMessage.Warning(this, Shared.Properties.Resources.AgentNotInstalled, MessageBoxButtons.OK);
-                    // Application.Exit does not return from this method, so the steps below still
-                    // run after the user declines.
+                    // Application.Exit does not return from this method, so startup returns here
+                    // after the user declines.
                     Application.Exit();
+                    return false;
                 }
             }
 
@@ -145,11 +146,13 @@ namespace SelsaRen.Manage.UI
                     {
                         MetroMessage.Warning(this, Shared.Properties.Resources.AgentCannotBeStarted, MessageBoxButtons.OK);
                         Application.Exit();
+                        return false;
                     }
                 }
                 else
                 {
                     Application.Exit();
+                    return false;
                 }
             }
 
@@ -179,8 +182,9 @@ namespace SelsaRen.Manage.UI
                 AutomaticUpgradeForm autoUpgrade = new AutomaticUpgradeForm();
                 if (autoUpgrade.ShowDialog() != DialogResult.OK)
                 {
-                    // A cancelled upgrade closes the form but startup goes on to the steps below.
+                    // A cancelled upgrade closes the form and ends startup.
                     Close();
+                    return false;
                 }
             }
 
