@@ -78,6 +78,7 @@ namespace TestApp.Helpers
                     }
                     else
                     {
+                        indexOfSpace = 0;
                         for (int i = 51; i <= description.Length - 1; i++)
                         {
                             if (description[i].Equals(' '))
@@ -105,10 +106,26 @@ namespace TestApp.Helpers
                                 }
                             }
                         }
+
+                        // No space from 51 on: take the last space before 50, else cut at 50.
+                        for (int j = 50; indexOfSpace == 0 && 0 < j; j--)
+                        {
+                            if (description[j].Equals(' '))
+                            {
+                                line = description.Substring(0, j);
+                                indexOfSpace = j;
+                            }
+                        }
+
+                        if (indexOfSpace == 0)
+                        {
+                            line = description.Substring(0, 50);
+                            indexOfSpace = 49;
+                        }
                     }
 
-                    // Drops the line and the space that ended it. With no space found after 50,
-                    // indexOfSpace keeps its previous value.
+                    // Drops the line and the space that ended it; a line cut at 50 drops no
+                    // character.
                     description = description.Substring(indexOfSpace + 1);
 
                     // The first line gets only indentation; later lines start a new "//" comment
