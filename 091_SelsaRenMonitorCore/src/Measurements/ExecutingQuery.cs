@@ -211,9 +211,9 @@ namespace SelsaRen.Monitor.Core.Measurements
                         thread.WaitTime = currentWaitTime;
                     }
 
-                    // CPU time is taken off again and clamped at zero, then the entries are summed
+                    // Wait times are clamped at zero, then the entries are summed
                     // per wait type.
-                    wait.Value.Foreach((x) => x.WaitTime = Math.Max(0, x.WaitTime - x.CPUTime));
+                    wait.Value.Foreach((x) => x.WaitTime = Math.Max(0, x.WaitTime));
                     result = wait.Value.
                         GroupBy(x => x.WaitTypeName).
                         Select(g => new MonitorQuerySingle { WaitTypeName = g.Key, WaitTime = g.Sum(x => x.WaitTime) }).
