@@ -3,6 +3,7 @@ using SelsaRen.Monitor.Core.Sources;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.CRD.Types;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 
@@ -71,7 +72,7 @@ namespace SelsaRen.Monitor.Core.Measurements
         {
             // With no previous result the period is "1" second; otherwise it is the seconds
             // between the two measurement times, e.g. 60 for results a minute apart.
-            return Desc.Tag.Replace("%Period%", PreviousResult != null ? (MeasuredAt - PreviousResult.MeasuredAt).TotalSeconds.ToString() : "1");
+            return Desc.Tag.Replace("%Period%", PreviousResult != null ? (MeasuredAt - PreviousResult.MeasuredAt).TotalSeconds.ToString(CultureInfo.InvariantCulture) : "1");
         }
 
         public void DelayAfterCreation()
