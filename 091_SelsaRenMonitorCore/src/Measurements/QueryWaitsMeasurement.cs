@@ -59,13 +59,13 @@ namespace SelsaRen.Monitor.Core.Measurements
             {
                 try
                 {
-                    // ROW_NUMBER keeps one row per SourceId and Type, which does not make (Name,
-                    // Type) unique; a repeated pair would make ToDictionary throw and the catch
-                    // below would leave the remaining caches as they were.
+                    // ROW_NUMBER keeps one row per SourceId, Name and Type, which makes (Name,
+                    // Type) unique for the source, so ToDictionary does not throw on a repeated
+                    // pair.
                     m_info = connection.Query<MonitorQueryLookupInfo>(
                                                                             @"WITH CTE AS(
                                                                   SELECT [Id], [SourceId], [Name], [Type], [Enabled],
-  	                                                              RN = ROW_NUMBER() OVER(PARTITION BY [SourceId],[Type] ORDER BY [SourceId]) 
+  	                                                              RN = ROW_NUMBER() OVER(PARTITION BY [SourceId],[Name],[Type] ORDER BY [SourceId]) 
                                                                   FROM [SelsaRen].[MonitorQueryLookupInfo] WITH(NOLOCK) 
                                                                   WHERE [SourceId] = @SourceId
                                                                 )
@@ -182,14 +182,14 @@ namespace SelsaRen.Monitor.Core.Measurements
                 // Resets the per-poll flag so the head-blocker check runs again on the next poll.
                 runningQueries.Values.Foreach(q => q.HeadBlockerChecked = false);
 
+                processed.Foreach((q)=> m_processingQueries.Remove(q));
+
                 if (completeQueries.Count == 0)
                 {
-                    // Returning here skips the removal below, so finished entries stay tracked
-                    // until a poll produces at least one complete query.
+                    // Finished entries are already removed above, so nothing is reported
+                    // for this poll.
                     return null;
                 }
-
-                processed.Foreach((q)=> m_processingQueries.Remove(q));
 
                 var result = new QueryWaitsResult(Config)
                              {
