@@ -91,9 +91,9 @@ namespace SelsaRen.Monitor.Core.Sql
 
             foreach (var property in typeof(T).GetProperties())
             {
-                // Func<string> demands that every property be of type string; any other type makes
-                // Lambda throw.
-                var value = Expression.Lambda<Func<string>>(Expression.Property(Expression.Constant(obj), property)).Compile().Invoke();
+                // Each property value is converted to object, so properties of any type can be
+                // read.
+                var value = Expression.Lambda<Func<object>>(Expression.Convert(Expression.Property(Expression.Constant(obj), property), typeof(object))).Compile().Invoke();
                 // Keys are lowercased; FromDynamic matches them regardless of case.
                 ret.Add(property.Name.ToLower(), value);
             }
