@@ -48,7 +48,7 @@ namespace Monitor.Tests
 			{
 				string sql = DatabaseSql.ResourceManager.GetString(script);
 				Parse(script, sql).Accept(created);
-				// SqlServerConnection.ExecuteScript runs a batch when it meets its GO line and drops the text after the last one
+				// SqlServerConnection.ExecuteScript runs a batch when it meets its GO line: every batch ends with one
 				string[] lines = sql.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
 				int lastGo = Array.FindLastIndex(lines, l => l.Trim().ToUpperInvariant() == "GO");
 				Assert.True(lines.Skip(lastGo + 1).All(l => l.Trim().Length == 0), script + " has text after its last GO");

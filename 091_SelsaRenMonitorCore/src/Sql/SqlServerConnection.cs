@@ -50,8 +50,16 @@ namespace SelsaRen.Monitor.Core.Sql
                 InitializeImpersonation(sqlParams);
             }
             // Unlike the other constructor, open failures here propagate to the caller.
-            m_conn = new SqlConnection(sqlParams.GetConnectionStringWithTimeout(timeout));
-            m_conn.Open();
+            try
+            {
+                m_conn = new SqlConnection(sqlParams.GetConnectionStringWithTimeout(timeout));
+                m_conn.Open();
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
 
         public static bool TestConnection(SqlConnectionParams sqlParams)
@@ -89,6 +97,7 @@ namespace SelsaRen.Monitor.Core.Sql
                 m_conn.Dispose();
             }
             m_conn = null;
+            base.Dispose();
         }
 
         public virtual int ExecuteScript(string sqlScript, object param = null, bool isUpgrade = false)
@@ -103,8 +112,8 @@ namespace SelsaRen.Monitor.Core.Sql
                 var sb = new StringBuilder();
                 foreach (var line in lines)
                 {
-                    // A line holding only GO, in any case, ends a batch. Text after the last GO is
-                    // never executed.
+                    // A line holding only GO, in any case, ends a batch. Text after the last GO
+                    // runs as a final batch.
                     if (line.Trim().ToUpper() == "GO")
                     {
                         // Kept so the log can show which batch failed.
@@ -116,6 +125,11 @@ namespace SelsaRen.Monitor.Core.Sql
                     {
                         sb.AppendLine(line);
                     }
+                }
+                if (sb.ToString().Trim().Length > 0)
+                {
+                    lastExecutedLine = sb.ToString();
+                    SqlMapper.Execute(m_conn, sb.ToString(), param, commandTimeout: commandTimeout);
                 }
                 // Returns 0 on success and -1 on any failure; earlier batches that ran are not
                 // undone.
@@ -172,6 +186,7 @@ namespace SelsaRen.Monitor.Core.Sql
         {
             SqlConnection cnn = m_conn as SqlConnection;
             cnn.StatisticsEnabled = true;
+            cnn.ResetStatistics();
             SqlMapper.Query<object>(m_conn, sql, param);
             var summary = Convert.ToDouble(cnn.RetrieveStatistics()["ExecutionTime"]);
 
