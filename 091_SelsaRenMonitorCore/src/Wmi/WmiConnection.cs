@@ -57,6 +57,8 @@ namespace SelsaRen.Monitor.Core.Wmi
                                  connectionParams.MachineName.GetValueWithNullCheck(), connectionParams.IP.GetValueWithNullCheck(),
                                  ex.Message, ex1.Message);
 
+                    base.Dispose();
+
                     // Rethrows the exception from the machine-name attempt; the IP failure
                     // survives only in the log.
                     throw;
