@@ -110,12 +110,11 @@ namespace SelsaRen.Monitor.Communication
 
                     if (nodeOld.Equals(node))
                     {
-                        return new HubActionResult(HubActionResultCode.Warning, $"Node {node.IP} doesn't require update.");
+                        continue;
                     }
 
                     MonitorCache.Cache.Machines.Update(node);
                     RefreshCache(Dirty.Machines | Dirty.Credentials);
-                    return new HubActionResult(HubActionResultCode.OK);
                 }
                 catch (Exception ex)
                 {
