@@ -190,6 +190,7 @@ namespace SelsaRen.Monitor.Communication
                 using (var scope = new TransactionScope())
                 {
                     var activeAlertsConfigsWithTheProfile = MonitorCache.Cache.Configs.Where(i => i.Value.AlertEnabled == true && i.Value.AlertActionProfileId == profileId).ToList().Select(i => i.Value).ToList();
+                    activeAlertsConfigsWithTheProfile.ForEach(c => c.AlertActionProfileId = null);
                     MonitorCache.Cache.Configs.Update(activeAlertsConfigsWithTheProfile);
 
                     //Delete Actions from the memory
@@ -381,7 +382,7 @@ namespace SelsaRen.Monitor.Communication
                 }
             }
 
-            return allUpdatedConfigs;
+            return new List<MonitorMeasurementConfig>();
         }
 
         private void UpdateConfigValues(List<Tuple<string, object>> parentChangedValues, MonitorMeasurementConfig config)
