@@ -138,14 +138,13 @@ namespace SelsaRen.Monitor.Communication
                     //get all indexes from db side for all databases for that server
                     allIndexes = MonitorDataManager.QueryDatabaseIndexes(sr, localDbs).ToList();
 
-                    // Only enabled cached databases are queried, but the existing set covers every
-                    // database in serverDatabases. Cached indexes of a database that was not
-                    // queried therefore land in toDelete. Matching uses the DatabaseId, TableId
-                    // and IndexId triple.
+                    // Only enabled cached databases are queried, and the existing set covers only
+                    // those databases, so cached indexes of a database that was not queried are
+                    // left alone. Matching uses the DatabaseId, TableId and IndexId triple.
                     allIndexes = MonitorDataManager.QueryIndexParentDatabases(serverDatabases, allIndexes).ToList();
 
-                    //get all indexes from local side for all databases from that server
-                    var existing = MonitorCache.Cache.Indexes.Values.Where(i => serverDatabases.Select(j => j.Id).Contains(i.ParentId)).ToList();
+                    //get all indexes from local side for all queried databases from that server
+                    var existing = MonitorCache.Cache.Indexes.Values.Where(i => localDbs.Select(j => j.Id).Contains(i.ParentId)).ToList();
 
                     //get all indexes from that server that exist in server and not in local
                     toAdd = allIndexes.Where(i => !existing.Any(e => e.DatabaseId == i.DatabaseId
