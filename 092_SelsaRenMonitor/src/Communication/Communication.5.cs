@@ -127,10 +127,6 @@ namespace SelsaRen.Monitor.Communication
                         insertList.Add(baselineValue);
                 }
 
-                //update existing one by one
-                if (!updateList.IsNullOrEmpty())
-                    MonitorCache.Cache.BaselineValues.Update(updateList);
-
                 //just delete everything for measurement and source if there is anything new
                 if (!insertList.IsNullOrEmpty())
                 {
@@ -142,8 +138,17 @@ namespace SelsaRen.Monitor.Communication
                     // The delete runs before the insert so that old rows for this pair do not stay
                     // next to the new ones.
                     MonitorDataManager.DeleteBaselinesBySourceAndMeasurementId(key.SourceId, key.MeasurementId);
-                    MonitorCache.Cache.BaselineValues.InsertInto(insertList);
+                    // Existing values of the cleared pair are written again together with the new ones.
+                    var reinsertList = updateList
+                        .Where(i => i.SourceId == key.SourceId && i.MeasurementId == key.MeasurementId)
+                        .ToList();
+                    updateList = updateList.Except(reinsertList).ToList();
+                    MonitorCache.Cache.BaselineValues.InsertInto(insertList.Concat(reinsertList).ToList());
                 }
+
+                //update existing one by one
+                if (!updateList.IsNullOrEmpty())
+                    MonitorCache.Cache.BaselineValues.Update(updateList);
 
                 // This runs on every successful call, including when the list is empty.
                 this.RefreshCache(Dirty.BaselineValues);
