@@ -56,7 +56,7 @@ namespace SelsaRen.Monitor.Communication
 
                 // Falls back to the cached cluster by name; if neither the fetched nor the cached
                 // list has that cluster, dbWsfcCluster is null and this throws.
-                node.WsfcClusterParent = wsfcCluster != null ? wsfcCluster.Id : dbWsfcCluster.Id;
+                node.WsfcClusterParent = wsfcCluster != null && wsfcCluster.Id != Guid.Empty ? wsfcCluster.Id : dbWsfcCluster.Id;
 
                 //nodes should be inherited from the machines
                 var wsfcMachine = machines.FirstOrDefault(x => x.MachineName.ToLower() == node.Name.ToLower());
@@ -104,7 +104,7 @@ namespace SelsaRen.Monitor.Communication
 
                 // Same fallback as for nodes: a group whose cluster is in neither list throws
                 // here.
-                group.WsfcClusterParent = wsfcCluster != null ? wsfcCluster.Id : dbWsfcCluster.Id;
+                group.WsfcClusterParent = wsfcCluster != null && wsfcCluster.Id != Guid.Empty ? wsfcCluster.Id : dbWsfcCluster.Id;
 
                 var existingGroup = MonitorCache.Cache.AvailabilityGroups.Values.FirstOrDefault(x => x.Equals(group));
                 if (existingGroup == null) //add, generate Id and make Enabled if metadata matches
