@@ -249,8 +249,11 @@ namespace SelsaRen.Monitor.Communication
                 MonitorAvailabilityGroup availabilitygroup = Cache.AvailabilityGroups.Values
                                                       .FirstOrDefault(x => x.ParentAvailabilityGroupId == groupId);
 
-                availabilitygroup.Enabled = false;
-                Cache.AvailabilityGroups.Update(availabilitygroup);
+                if (availabilitygroup != null)
+                {
+                    availabilitygroup.Enabled = false;
+                    Cache.AvailabilityGroups.Update(availabilitygroup);
+                }
             }
 
             // Delete availability databases
