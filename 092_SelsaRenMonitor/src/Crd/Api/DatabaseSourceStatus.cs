@@ -24,10 +24,8 @@ namespace SelsaRen.Monitor.Crd.Api
 					try
 					{
 
-						// The returned state is ignored. The database counts as reachable when the
-						// query runs without throwing, and an unknown name still returns true.
-						conn.Query<byte>("SELECT state FROM sys.databases WHERE name = @DatabaseName", new { DatabaseName = m_database.Name }).FirstOrDefault();
-						return true;
+						// The database counts as reachable only when it exists and its state is ONLINE (0).
+						return conn.Query<byte?>("SELECT state FROM sys.databases WHERE name = @DatabaseName", new { DatabaseName = m_database.Name }).FirstOrDefault() == 0;
 					}
 					catch
 					{
