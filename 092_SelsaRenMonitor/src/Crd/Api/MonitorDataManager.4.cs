@@ -175,6 +175,7 @@ namespace SelsaRen.Monitor.Crd.Api
                 // from the two dates. Results come back in time order.
                 return connection.Query<MonitorMeasuredValue>(
                     @"SELECT * FROM [SelsaRen].[fnGetWaitstatsCumulative] ( @SourceId, @StartDate, @EndDate , SelsaRen.fnCalculateInterval(@StartDate,@EndDate) )
+                        " + (waitTypeIds == null ? "" : "WHERE [WaitTypeId] IN @WaitTypeIds") + @"
                         ORDER BY MeasuredAt",
                     new { SourceId = sourceId, MeasurementId = MeasurementGuid.SqlWaitStats, WaitTypeIds = waitTypeIds, filter.StartDate, filter.EndDate});
             }
