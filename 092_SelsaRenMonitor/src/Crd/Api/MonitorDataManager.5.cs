@@ -31,11 +31,11 @@ namespace SelsaRen.Monitor.Crd.Api
 				// see uncommitted rows.
 				var firstDate = conn.Query<DateTimeOffset>(@"WITH mv AS
                       (
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK) 
-                          WHERE [SourceId] IN @SourceId ORDER BY [MeasuredAt]
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK) 
+                          WHERE [SourceId] IN @SourceId ORDER BY [MeasuredAt]) a
                           UNION ALL
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK) 
-                          WHERE [SourceId] IN @SourceId ORDER BY [MeasuredAt]
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK) 
+                          WHERE [SourceId] IN @SourceId ORDER BY [MeasuredAt]) b
                       )
                       SELECT TOP 1 * FROM mv ORDER BY [MeasuredAt]", new {SourceId = serverIds}).FirstOrDefault();
 
@@ -43,11 +43,11 @@ namespace SelsaRen.Monitor.Crd.Api
 				// tables.
 				var lastDate = conn.Query<DateTimeOffset>(@"WITH mv AS
                       (
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK) 
-                          WHERE [SourceId] IN @SourceId ORDER BY [MeasuredAt] DESC
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK) 
+                          WHERE [SourceId] IN @SourceId ORDER BY [MeasuredAt] DESC) a
                           UNION ALL
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK) 
-                          WHERE [SourceId] IN @SourceId ORDER BY [MeasuredAt] DESC
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK) 
+                          WHERE [SourceId] IN @SourceId ORDER BY [MeasuredAt] DESC) b
                       )
                       SELECT TOP 1 [MeasuredAt] FROM mv ORDER BY [MeasuredAt] DESC", new {SourceId = serverIds}).FirstOrDefault();
 				
@@ -70,7 +70,7 @@ namespace SelsaRen.Monitor.Crd.Api
 					return conn.Query<int>(
 							 @"SELECT DATEDIFF(MINUTE, DATEADD(HOUR, -1, MIN([MeasuredAt])), DATEADD(HOUR, 1, MAX([MeasuredAt])))
 						  FROM [SelsaRen].[fnMeasuredValues](@StartDate, @EndDate, @SourceId, 'A5BFFAAE-CC3E-48C4-9EEC-80CB8F2354B6')",
-								new { StartDate = filter.StartDate, EndDate = filter.EndDate, SourceId = serverId }).FirstOrDefault();
+								new { StartDate = filter?.StartDate, EndDate = filter?.EndDate, SourceId = serverId }).FirstOrDefault();
 				}
 				catch (Exception ex)
 				{
@@ -433,7 +433,7 @@ namespace SelsaRen.Monitor.Crd.Api
 					devices.Foreach(d => { rowCounter += CountRows(MonitorAlert.TABLE_NAME, d.Value.Id, conn); });
 
 					// Get the record size and calculate the data size for alerts table 
-					calc.Add((GetAverageRecordSize(MonitorAlert.TABLE_NAME) * rowCounter) / 1024);
+					calc.Add((int)(((long)GetAverageRecordSize(MonitorAlert.TABLE_NAME) * rowCounter) / 1024));
 
 					// Archived Measured values table
 					var archivedTableName = "[SelsaRen].[MonitorMeasuredValuesArchive]";
@@ -442,21 +442,21 @@ namespace SelsaRen.Monitor.Crd.Api
 					rowCounter += CountRows(archivedTableName, parentMachine, conn);
 					dbs.Foreach(d => { rowCounter += CountRows(archivedTableName, d.Value.Id, conn); });
 					devices.Foreach(d => { rowCounter += CountRows(archivedTableName, d.Value.Id, conn); });
-					calc.Add((GetAverageRecordSize(archivedTableName) * rowCounter) / 1024);
+					calc.Add((int)(((long)GetAverageRecordSize(archivedTableName) * rowCounter) / 1024));
 
 					// Deadlocks table
 					rowCounter = CountRows(MonitorDeadlock.TABLE_NAME, idServer, conn);
 					rowCounter += CountRows(MonitorDeadlock.TABLE_NAME, parentMachine, conn);
 					dbs.Foreach(d => { rowCounter += CountRows(MonitorDeadlock.TABLE_NAME, d.Value.Id, conn); });
 					devices.Foreach(d => { rowCounter += CountRows(MonitorDeadlock.TABLE_NAME, d.Value.Id, conn); });
-					calc.Add((GetAverageRecordSize(MonitorDeadlock.TABLE_NAME) * rowCounter) / 1024);
+					calc.Add((int)(((long)GetAverageRecordSize(MonitorDeadlock.TABLE_NAME) * rowCounter) / 1024));
 
 					// Query waits table
 					rowCounter = CountRows(MonitorQueryWaits.TABLE_NAME, idServer, conn);
 					rowCounter += CountRows(MonitorQueryWaits.TABLE_NAME, parentMachine, conn);
 					dbs.Foreach(d => { rowCounter += CountRows(MonitorQueryWaits.TABLE_NAME, d.Value.Id, conn); });
 					devices.Foreach(d => { rowCounter += CountRows(MonitorQueryWaits.TABLE_NAME, d.Value.Id, conn); });
-					calc.Add((GetAverageRecordSize(MonitorQueryWaits.TABLE_NAME) * rowCounter) / 1024);
+					calc.Add((int)(((long)GetAverageRecordSize(MonitorQueryWaits.TABLE_NAME) * rowCounter) / 1024));
 
 					return calc;
 				}
