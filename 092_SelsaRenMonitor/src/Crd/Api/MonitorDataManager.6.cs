@@ -36,7 +36,7 @@ namespace SelsaRen.Monitor.Crd.Api
 
 					if (purge.AlertsPeriodOn)
 					{
-						if (purge.AlertsPeriodValue > 0)
+						if (purge.AlertsPeriodValue >= 0)
 						{
 							databases.Foreach(d =>
 								ExecutePurgeLoop(conn, 
@@ -72,7 +72,7 @@ namespace SelsaRen.Monitor.Crd.Api
 
 					if (purge.MeasuredValuesPeriodOn)
 					{
-						if (purge.MeasuredValuesPeriodValue > 0)
+						if (purge.MeasuredValuesPeriodValue >= 0)
 						{
 							databases.Foreach(d =>
 							{
@@ -136,7 +136,7 @@ namespace SelsaRen.Monitor.Crd.Api
 					if (purge.QueryWaitsPeriodOn)
 					{
 						//dependent on server/instance
-						if (purge.QueryWaitsPeriodValue > 0)
+						if (purge.QueryWaitsPeriodValue >= 0)
 						{
 							var q1 = string.Format(DELETE_BATCH,
 									"MonitorQueryWaits", "MeasuredAt", purge.QueryWaitsPeriodValue,
@@ -156,7 +156,7 @@ namespace SelsaRen.Monitor.Crd.Api
 
 					if(purge.DeadlocksPeriodOn)
 					{
-						if (purge.DeadlocksPeriodValue > 0)
+						if (purge.DeadlocksPeriodValue >= 0)
 						{
 							var q1 = string.Format(DELETE_BATCH,
 									"MonitorDeadlocks", "TimeRaised", purge.DeadlocksPeriodValue,
