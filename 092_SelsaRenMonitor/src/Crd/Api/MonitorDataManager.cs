@@ -321,6 +321,11 @@ namespace SelsaRen.Monitor.Crd.Api
                     }
 
                     #endregion
+
+                    using (var reader = new PocoToDataReaderAdapter<ValueType>(dtoToSave))
+                    {
+                        bc.WriteToServer(reader);
+                    }
                 }
                 catch (Exception ex)
                 {
