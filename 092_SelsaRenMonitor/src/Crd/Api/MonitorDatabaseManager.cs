@@ -400,11 +400,15 @@ namespace SelsaRen.Monitor.Crd.Api
                     return;
                 }
 
-                // With no results, this returns here, and the alerts that were already swapped out
-                // are discarded without being written. Purging and hourly logging are also skipped
-                // on this pass.
+                // With no results, only the alerts that were already swapped out are written, and
+                // the pass returns here. Purging and hourly logging are also skipped on this pass.
                 if (results.IsNullOrEmpty())
                 {
+                    using (var crdConnection = SharedHelpers.GetOpenSelsaRenMonitorConnection())
+                    {
+                        MassInsertData(crdConnection, MonitorAlert.TABLE_NAME, alerts);
+                    }
+                    m_dbstats.Alerts += alerts.Count;
                     return;
                 }
 
