@@ -94,9 +94,9 @@ namespace SelsaRen.Monitor.Crd.Api
 				return false;
 
 			if (source.SourceId != rhs_source.SourceId ||
-				source.DeviceId.IsEqual(rhs_source.DeviceId) ||
-				source.DatabaseId.IsEqual(rhs_source.DatabaseId) ||
-				source.ServerId.IsEqual(rhs_source.ServerId) ||
+				!source.DeviceId.IsEqual(rhs_source.DeviceId) ||
+				!source.DatabaseId.IsEqual(rhs_source.DatabaseId) ||
+				!source.ServerId.IsEqual(rhs_source.ServerId) ||
 				source.MachineId != rhs_source.MachineId)
 				return false;
 
