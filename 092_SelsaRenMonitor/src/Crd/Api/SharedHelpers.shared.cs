@@ -443,7 +443,7 @@ WHERE
                 {
                     var group = GroupPrincipal.FindByIdentity(domainContext, groups);
                     //if user is not member of a group, add an error message to queryResult list
-                    if (!(userClass.IsMemberOf(group)))
+                    if (userClass == null || group == null || !(userClass.IsMemberOf(group)))
                     {
                         // Each returned entry is the name of a group the user is NOT a member of.
                         // An empty list means the user belongs to every group.
@@ -789,12 +789,12 @@ WHERE
                 enuR.Reset();
                 foreach (var valueL in left as IEnumerable)
                 {
-                    // Only checks that the right side has at least as many items as the left.
-                    // Extra items on the right are not detected, so a shorter left collection
-                    // compares as equal.
+                    // Checks that the right side has at least as many items as the left.
+                    // Extra items on the right are checked after the loop.
                     if (!enuR.MoveNext()) return false; // if right does not have more items
                     if (!MemberCompare(valueL, enuR.Current)) return false; // see if items are the same
                 }
+                if (enuR.MoveNext()) return false; // if right has more items
             }
             else
             {
@@ -859,14 +859,19 @@ WHERE
                 case ServerAuthenticationType.NtAuth:
                     return string.Format(CONNECTION_STRING_DATABASE_FORMAT, serverName, dbName, timeout, server.Encrypted);
                 case ServerAuthenticationType.SqlAuth:
-                    return string.Format(CONNECTION_STRING_SQL_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName, server.Username, server.Password.DecryptPassword(), timeout, server.Encrypted);
+                    return string.Format(CONNECTION_STRING_SQL_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName, server.Username, QuoteConnectionStringValue(server.Password.DecryptPassword()), timeout, server.Encrypted);
                 case ServerAuthenticationType.AzureADWithPassword:
-                    return string.Format(CONNECTION_STRING_AZURE_AD_PASS_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName, server.Username, server.Password.DecryptPassword(), timeout, server.Encrypted);
+                    return string.Format(CONNECTION_STRING_AZURE_AD_PASS_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName, server.Username, QuoteConnectionStringValue(server.Password.DecryptPassword()), timeout, server.Encrypted);
                 case ServerAuthenticationType.AzureADIntegrated:
                     return string.Format(CONNECTION_STRING_AZURE_AD_INTEGRATED_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName , timeout, server.Encrypted);
                 default:
                     throw new InvalidOperationException();
             }
+        }
+
+        private static string QuoteConnectionStringValue(string value)
+        {
+            return value == null ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }
