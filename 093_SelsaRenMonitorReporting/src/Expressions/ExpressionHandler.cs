@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 
@@ -322,6 +323,14 @@ namespace SelsaRen.Monitor.Reporting.Expressions
         /// <returns>Expression value</returns>
         private static object EvaluateParameterValue(string parameterEntry, Dictionary<string, object> parameters)
         {
+            // A numeric literal with a decimal part such as "{5.5}" is returned whole before the
+            // entry is split at the dot.
+            double literalValue;
+            if (parameterEntry.IndexOf('.') != -1 &&
+                double.TryParse(parameterEntry, NumberStyles.Float, CultureInfo.InvariantCulture, out literalValue))
+            {
+                return literalValue;
+            }
             // Only "name" or "name.property" are accepted; for example "server.Id.Name" splits
             // into three parts and is rejected.
             string[] pair = parameterEntry.Split('.');
