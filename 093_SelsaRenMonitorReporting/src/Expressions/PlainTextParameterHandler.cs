@@ -13,12 +13,13 @@ namespace SelsaRen.Monitor.Reporting.Expressions
     public static class PlainTextParameterHandler
     {
         /// <summary>
-        /// evaluatedValue.ToString() throws when the parameter or property value is null.
+        /// A null parameter or property value evaluates to an empty string.
         /// </summary>
         private static EvaluatedParameterEntry Evaluate(ParameterExpression expression,
             string parameterEntry, object evaluatedValue, int openingIndex, int closingIndex)
         {
-            return new EvaluatedParameterEntry(evaluatedValue, evaluatedValue.ToString());
+            return new EvaluatedParameterEntry(evaluatedValue,
+                evaluatedValue == null ? string.Empty : evaluatedValue.ToString());
         }
 
         /// <summary>
