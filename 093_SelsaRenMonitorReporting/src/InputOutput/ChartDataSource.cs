@@ -24,8 +24,8 @@ namespace SelsaRen.Monitor.Reporting.InputOutput
                 }
             }
 
-            // An empty or null result is not filtered above; a null result would fail here.
-            return rows.Select( record => new ChartPoint( record ) ).ToArray();
+            // An empty or null result is not filtered above; a null result returns null here.
+            return rows == null ? null : rows.Select( record => new ChartPoint( record ) ).ToArray();
         }
     }
 }
