@@ -83,9 +83,9 @@ namespace SelsaRen.Monitor.Reporting.InputOutput
             GraphAxis graphAxis = Axis();
             graphAxis.Style.Font.Size = Unit.Point( 11 );
 
-            // Hiding Y labels only sets the placement to NextToAxis.
+            // Hiding Y labels only sets the placement to None.
             if( !chartNode.ShowYLabels )
-                graphAxis.LabelPlacement = GraphAxisLabelPlacement.NextToAxis;
+                graphAxis.LabelPlacement = GraphAxisLabelPlacement.None;
 
             //Add axis scale with no min or max
             var scale = new NumericalScale();
