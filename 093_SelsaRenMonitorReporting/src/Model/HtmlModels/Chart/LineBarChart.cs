@@ -99,7 +99,9 @@ namespace SelsaRen.Monitor.Reporting.Model.HtmlModels.Chart
                 var nonTemplateName = serie.Key.ToString();
                 var metricName = serie.ToList().FirstOrDefault()?.MetricName;
                 var tempSerie = serie.ToList();
-                var metricProps = Metrics.FirstOrDefault(m => m.Name == metricName).JsonClone();
+                var metricProps = Metrics.FirstOrDefault(m => m.Name == metricName)?.JsonClone();
+                if (metricProps == null)
+                    continue;
 
                 CheckLogarithmicValues(metricProps, tempSerie);
 
@@ -120,12 +122,12 @@ namespace SelsaRen.Monitor.Reporting.Model.HtmlModels.Chart
         }
 
         /// <summary>
-        /// This only applies when the metric's Type is "logarithmic". Points are changed in place,
+        /// This only applies when the metric's AxisType is "logarithmic". Points are changed in place,
         /// and every Y becomes a double: 0 turns into 0.00001 and 3 into 3.0.
         /// </summary>
         protected void CheckLogarithmicValues(MetricProps metricProps, IEnumerable<ChartPoint> serie)
         {
-            if(metricProps.Type != "logarithmic")
+            if(metricProps.AxisType != "logarithmic")
                 return;
 
             //Logarithmic axis does not work with 0 values
