@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Telerik.Reporting.Drawing;
@@ -59,12 +60,11 @@ namespace SelsaRen.Monitor.Reporting.Model
 
             try
             {
-                // float.Parse follows the current culture, so where comma is the decimal separator
-                // a value like "1.5" is read differently; the comma is already taken as the list
-                // separator.
+                // Sizes are parsed with the invariant culture, so the decimal separator is always
+                // a dot; the comma is already taken as the list separator.
                 Sizes = szs
                             .Split(',')
-                            .Select(sz => new Unit(float.Parse(sz), unit))
+                            .Select(sz => new Unit(float.Parse(sz, CultureInfo.InvariantCulture), unit))
                             .ToArray();
             }
             catch (FormatException exc)
@@ -91,7 +91,7 @@ namespace SelsaRen.Monitor.Reporting.Model
                 {
                     spec.Append(',');
                 }
-                spec.Append(Sizes[i].Value);
+                spec.Append(Sizes[i].Value.ToString(CultureInfo.InvariantCulture));
             }
             // Only the first size's unit is written, so ToString round-trips only when all sizes
             // share one unit, which is always so for parsed specs.
