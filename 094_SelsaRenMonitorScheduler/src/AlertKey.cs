@@ -44,7 +44,7 @@ namespace SelsaRen.Monitor.Scheduler
 		{
 			// A null Key and an empty Key both add 0 here, but Equals treats them as different
 			// keys.
-			return (this.Result != null ? this.Result.Config.Id.GetHashCode() : 0) +
+			return (this.Result != null && this.Result.Config != null ? this.Result.Config.Id.GetHashCode() : 0) +
 				(string.IsNullOrEmpty(this.Key) ? 0 : this.Key.GetHashCode());
 		}
 	}
