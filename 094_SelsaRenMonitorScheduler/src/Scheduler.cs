@@ -441,12 +441,12 @@ namespace SelsaRen.Monitor.Scheduler
 
         private void ParseContent(string content)
         {
-            // For the line "x[Src] for Metric[Metric] [1 2]", splitting on both brackets gives 9
-            // parts: the source is at index 1, the metric at index 4 and the values at index 7.
+            // For the line "x[Src] for Metric[Metric] [1 2]", splitting on both brackets gives 7
+            // parts: the source is at index 1, the metric after "for" at index 2 and the values at index 5.
             var values = content.Split('[', ']');
             // This only logs. Parsing still goes on, and a short array makes the indexing below
             // throw, which the catch logs.
-            if (values == null || values.Length != 9)
+            if (values == null || values.Length != 7)
             {
                 Logger.Error("Failed to load test : {0}", content);
             }
@@ -457,8 +457,8 @@ namespace SelsaRen.Monitor.Scheduler
             try
             {
                 var sourceName = values[1];
-                var metricName = values[4];
-                var testValues = values[7].Split(' ');
+                var metricName = values[2].Trim().Substring("for ".Length).Trim();
+                var testValues = values[5].Split(' ');
                 var seq = testValues.ToList();
                 AddTest(sourceName, metricName, seq);
             }
