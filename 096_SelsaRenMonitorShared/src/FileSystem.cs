@@ -530,13 +530,38 @@ namespace SelsaRen.Monitor.Shared
 					serializer.Serialize(file, instance);
 				}
 
-                SetAllAccess(path);
+                // The updater runs as the user, so its options file stays writable for all users.
+                if (path == MonitorUpdaterOptions)
+                    SetAllAccess(path);
+                else
+                    SetReadAccess(path);
                 return true;
 			}
 			catch (Exception e)
 			{
 				Logger.Exception(e);
                 return false;
+			}
+		}
+
+		/// <summary>
+		/// Set read access for local users to the specified file
+		/// </summary>
+		/// <param name="path">The path.</param>
+		private static void SetReadAccess(string path)
+		{
+			try
+			{
+				var info = new FileInfo(path);
+				var infoAcl = info.GetAccessControl();
+				bool modified;
+				var rule = new FileSystemAccessRule( new SecurityIdentifier( WellKnownSidType.BuiltinUsersSid, null ), FileSystemRights.Read, AccessControlType.Allow );
+				infoAcl.ModifyAccessRule(AccessControlModification.Set, rule, out modified);
+				info.SetAccessControl(infoAcl);
+			}
+			catch (Exception e)
+			{
+				Logger.Error("Failed to set read access {0}", e.Message);
 			}
 		}
 
