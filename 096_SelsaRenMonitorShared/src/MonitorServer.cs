@@ -216,7 +216,7 @@ namespace SelsaRen.Monitor.Shared
 	        // character Substring.
 	        get
 	        {
-		        if (ServerVersion.EndsWith(".0."))
+		        if (ServerVersion.IndexOf('.') == 1)
 			        return ServerVersion.Substring(0, 1);
 		        return ServerVersion.Substring(0, 2);
 	        }
