@@ -499,6 +499,9 @@ namespace SelsaRen.Monitor.Shared.Scheduler
                 case DbMeasurementType.LogGrowths:
                     return MeasurementGuid.DbLogGrowths;
 
+                case DbMeasurementType.DatabaseStatus:
+                    return MeasurementGuid.DbDatabaseStatus;
+
                 case DbMeasurementType.TransactionsPerSec:
                     return MeasurementGuid.DbTransactionsPerSec; 
 
