@@ -214,9 +214,9 @@ namespace SelsaRen.Monitor.Shared {
         public int CalculateDaysToAdd(DateTimeOffset date) {
             int _daysInMonth = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetDaysInMonth(date.Year, date.Month);
             int _weekOfMonth = 1;
-            for(int i = 1; i <= _daysInMonth; i++) {
+            for(int i = 0; i < _daysInMonth; i++) {
                 System.DayOfWeek _dayOfWeek = date.AddDays(i).DayOfWeek;
-                if(_dayOfWeek == System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek) {
+                if(i > 0 && _dayOfWeek == System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek) {
                     _weekOfMonth++;
                 }
                 if(_weekOfMonth == WeekOfMonth && _dayOfWeek == IntToDayOfWeek(DayOfWeekOfMonth.Value)) {
@@ -346,7 +346,7 @@ namespace SelsaRen.Monitor.Shared {
         public bool IsCurrentlyActive(DateTimeOffset now, DateTimeOffset startDateTime) {
             DateTimeOffset _endTime = new DateTimeOffset(now.Year, now.Month, now.Day, EndTime.Hour, EndTime.Minute, EndTime.Second, EndTime.Offset);
             if(startDateTime <= now && EndTime.Date == DateTime.MinValue && _endTime >= now ||
-              (startDateTime <= now) && EndTime.Date != DateTime.MinValue && EndTime >= now && 
+              (startDateTime <= now) && EndTime.Date != DateTime.MinValue && _endTime >= now && 
                EndTime.Date >= now.Date) {
                 return true;
             }
@@ -410,7 +410,8 @@ namespace SelsaRen.Monitor.Shared {
         private DateTimeOffset CalculateNextMonthlyOccurrence(DateTimeOffset startDateTime, ref bool currentlyActive) {
             DateTimeOffset _now = DateTimeOffset.Now;
             DateTimeOffset _startTime = DateTimeOffset.Now;
-            _startTime = new DateTimeOffset(_startTime.AddMonths(FrequencyInterval).Year, _startTime.AddMonths(FrequencyInterval).Month, DayOfMonth,
+            _startTime = new DateTimeOffset(_startTime.AddMonths(FrequencyInterval).Year, _startTime.AddMonths(FrequencyInterval).Month,
+                                                                        Math.Min(DayOfMonth, DateTime.DaysInMonth(_startTime.AddMonths(FrequencyInterval).Year, _startTime.AddMonths(FrequencyInterval).Month)),
                                                                         StartTime.Hour, StartTime.Minute, StartTime.Second, StartTime.Offset);
            
             if(StartTime.Date <= _now.Date) {
