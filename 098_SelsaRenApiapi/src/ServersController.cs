@@ -216,7 +216,7 @@ namespace SelsaRen.Api.api
         [Route("renameQuery")]
         public HttpResponseMessage RenameQuery(QuerySingleDetails request)
         {
-            var result = _queryWaitsManager.RenameQuery(Guid.Parse(request.QueryTextId), request.LocalId);
+            var result = isReader ? noAdminRights : _queryWaitsManager.RenameQuery(Guid.Parse(request.QueryTextId), request.LocalId);
             return CreateResponse(result);
         }
 
@@ -224,7 +224,7 @@ namespace SelsaRen.Api.api
         [Route("excludeQuery/{waitsId}")]
         public HttpResponseMessage ExcludeQuery(Guid waitsId)
         {
-            var result = _queryWaitsManager.ExcludeQuery(waitsId);
+            var result = isReader ? noAdminRights : _queryWaitsManager.ExcludeQuery(waitsId);
             return CreateResponse(result);
         }
 
