@@ -99,7 +99,8 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Reports
             // Day numbers come from MonitorMaintenancePeriod's mapping; both values must use the
             // same scale for the subtraction to work.
             int currentDay = MonitorMaintenancePeriod.StringDayOfWeekToInt(current.DayOfWeek.ToString());
-            int firstScheduledDay = MonitorMaintenancePeriod.StringDayOfWeekToInt(days.First());
+            List<int> scheduledDays = days.Select(d => MonitorMaintenancePeriod.StringDayOfWeekToInt(d)).ToList();
+            int firstScheduledDay = scheduledDays.Any(d => d >= currentDay) ? scheduledDays.Where(d => d >= currentDay).Min() : scheduledDays.Min();
             int daysUntilFirstScheduledDay = 0;
             if (currentDay < firstScheduledDay)
             {
