@@ -68,10 +68,10 @@ namespace SelsaRen.ExecutionPlanModel.Props
                     if (!File.Exists(DefaultPath))
                     {
                         Directory.CreateDirectory(Path.GetDirectoryName(DefaultPath));
-                        // The bundled default is a relative path, so it resolves against the
-                        // process's current directory, not the assembly location. The copy runs
-                        // only when no per-user file exists, so user edits are never overwritten.
-                        File.Copy(LOCAL_CONFIG_FILE_NAME, DefaultPath);
+                        // The bundled default is a relative path, resolved against the application
+                        // base directory. The copy runs only when no per-user file exists, so user
+                        // edits are never overwritten.
+                        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, LOCAL_CONFIG_FILE_NAME), DefaultPath);
                     }
                     instance = Load(DefaultPath);
                 }
