@@ -164,7 +164,7 @@ namespace SelsaRen.Plan.Helpers.LayoutProviders
                     {
                         foreach (var conn in inputConnector.AttachedConnections) { sumY += (int)conn.SourceConnector.ParentNode.TempY; count++; }
                     }
-                    node.TempY = sumY / count;
+                    node.TempY = count > 0 ? sumY / count : y;
                 }
                 else
                 {
