@@ -1099,7 +1099,7 @@ END", connection))
                 batches.AddRange(
                     Regex.Split(
                         query,
-                        string.Format(@"\s{0}\s", "GO"),
+                        string.Format(@"^\s*{0}\s*$", "GO"),
                         RegexOptions.Multiline |
                         RegexOptions.IgnoreCase |
                         RegexOptions.IgnorePatternWhitespace)
@@ -1585,14 +1585,15 @@ exec sp_trace_setstatus @TraceID, 2",
                         {
                             return;
                         }
-                        OnStatementCompleted(stmt);
                         // Statements at a deeper nest level whose own completion never arrived are
                         // popped until the stack reaches the completed level, then the completed
                         // statement itself is popped.
                         while (stmt.NestLevel > e.Arg.NestLevel)
                         {
-                            stmt = _stmtTree.Pop();
+                            _stmtTree.Pop();
+                            stmt = _stmtTree.Peek();
                         }
+                        OnStatementCompleted(stmt);
                         _stmtTree.Pop();
                         break;
                 }
@@ -1686,9 +1687,9 @@ exec sp_trace_setstatus @TraceID, 2",
                         // the statement queue.
                         do
                         {
-                            // Blocks until the trace delivers a statement; CompleteAdding is only
-                            // called on the plan queue, so this wait ends on a matched hash or on
-                            // cancellation.
+                            // Blocks until the trace delivers a statement; this wait ends on a
+                            // matched hash, on cancellation, or when the statement queue is
+                            // completed and empty.
                             var stmt = _statements.Take(cancellationToken);
                             // Only the first statement of each plan is compared, so a
                             // multi-statement plan matches on its first statement's hash alone.
@@ -1731,6 +1732,7 @@ exec sp_trace_setstatus @TraceID, 2",
             public void Complete()
             {
                 _plans.CompleteAdding();
+                _statements.CompleteAdding();
                 try
                 {
                     _task.Wait();
