@@ -45,13 +45,13 @@ namespace SelsaRen.Plan.Helpers
         }
 
         /// <summary>
-        /// GetStoredQueries reads these columns by position. Column 1 is a literal 0 that the
+        /// GetStoredQueries reads these columns by position. Column 1 is the containing object that the
         /// reader skips, and it keeps the later positions fixed. The LEFT JOINs keep queries that
         /// have no plan or runtime stats yet, so every column after the text can be NULL.
         /// </summary>
         private static string SELECT_QUERY_STORE = @"SELECT TOP {0} 
 query_store_query_text.query_sql_text,
-0,
+OBJECT_NAME(query_store_query.object_id) AS containing_object,
 query_store_runtime_stats.first_execution_time,
 query_store_runtime_stats.last_execution_time,
 query_store_runtime_stats.count_executions,
@@ -73,7 +73,8 @@ query_store_plan.plan_id,
 query_store_plan.is_forced_plan, 
 query_store_runtime_stats.avg_logical_io_writes,
 query_store_runtime_stats.avg_physical_io_reads,
-query_store_runtime_stats.avg_query_max_used_memory
+query_store_runtime_stats.avg_query_max_used_memory,
+query_store_plan.query_plan AS query_plan_xml
 FROM sys.query_store_query
 LEFT JOIN sys.query_store_query_text
 ON query_store_query.query_text_id = query_store_query_text.query_text_id
