@@ -71,11 +71,9 @@ namespace SelsaRen.Plan.ViewModel.Join
                 {
                     if (indexScan.SeekPredicates != null && indexScan.SeekPredicates.Items !=null)
                     {
-                        foreach (var item in indexScan.SeekPredicates.Items)
+                        foreach (var item in indexScan.SeekPredicates.Items.OfType<SeekPredicateNewType>())
                         {
-                            // The cast throws InvalidCastException if a seek predicate item is any
-                            // other type.
-                            foreach (var pe in ((SeekPredicateNewType)item).SeekKeys)
+                            foreach (var pe in item.SeekKeys)
                             {
                                 // A seek takes its join kind from its own operator if it is a
                                 // join, otherwise from the parent passed in. Because children
