@@ -14,7 +14,7 @@ namespace SelsaRen.Plan.ViewModel.Options
 		{
 			get
 			{
-				return ColorScalingOptions.AvailableThemes[SelectedThemeIndex];
+				return SelectedThemeIndex >= 0 && SelectedThemeIndex < ColorScalingOptions.AvailableThemes.Count ? ColorScalingOptions.AvailableThemes[SelectedThemeIndex] : null;
 			}
 			set
 			{
