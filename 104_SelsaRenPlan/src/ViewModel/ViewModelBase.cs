@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 
@@ -22,6 +23,7 @@ namespace SelsaRen.Plan.ViewModel
 		private bool m_IsBusyIndicator;
 		private ObservableCollection<string> m_allErrors = new ObservableCollection<string>();
 		private readonly object _lock = new object();
+		private readonly SynchronizationContext m_syncContext = SynchronizationContext.Current;
 
 		public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
 
@@ -39,14 +41,22 @@ namespace SelsaRen.Plan.ViewModel
 
 		private void FillAllErrors()
 		{
-			AllErrors.Clear();
-			m_errors.Values.ToList().ForEach(strList =>
-				{
-					foreach (var err in strList)
+			var snapshot = m_errors.Values.ToList();
+			Action fill = () =>
+			{
+				AllErrors.Clear();
+				snapshot.ForEach(strList =>
 					{
-						AllErrors.Add(err);
-					}
-				});
+						foreach (var err in strList)
+						{
+							AllErrors.Add(err);
+						}
+					});
+			};
+			if (m_syncContext != null && SynchronizationContext.Current != m_syncContext)
+				m_syncContext.Post(_ => fill(), null);
+			else
+				fill();
 		}
 
 		[XmlIgnore]
