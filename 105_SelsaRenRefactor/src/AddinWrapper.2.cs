@@ -1489,7 +1489,7 @@ namespace SelsaRen.Refactor
                     schemas.Add(schema.Name);
                 }
             }
-            else if (m_scripting.Description.ServerVersion >= -120)
+            else if (m_scripting.Description.ServerVersion < 0 && m_scripting.Description.ServerVersion >= -120)
             {
                 foreach (Sql2008Schema schema in m_scripting.Schemas)
                 {
