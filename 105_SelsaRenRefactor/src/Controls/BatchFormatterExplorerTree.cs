@@ -347,9 +347,11 @@ namespace SelsaRen.Refactor.Controls
             	return;
             }
 
-            // Folder listing is read on each expand, so access errors from GetDirectories or
-            // GetFiles surface here.
+            // Folder listing is read on each expand; a folder the user may not read is left
+            // without children.
             DirectoryInfo directory = new DirectoryInfo(BuildPathForTreeNode(treeNode));
+            try
+            {
 
             // Hidden folders are skipped; each folder gets a placeholder so it can be expanded
             // lazily.
@@ -370,6 +372,10 @@ namespace SelsaRen.Refactor.Controls
 				SetNodeImage(fileNode, TreeNodeImageIndex.SqlFile);
 				treeNode.Nodes.Add(fileNode);
 			});
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
 		}
 
 		/// <summary>
@@ -442,11 +448,8 @@ namespace SelsaRen.Refactor.Controls
 				return;
 			}
 
-			// Colours are taken from the owning tree through the first selected node, so the list
-			// must hold nodes attached to a tree.
-			TreeNode nodehelp = (TreeNode) m_coll[0];
-			Color c = nodehelp.TreeView.BackColor;
-			Color c2 = nodehelp.TreeView.ForeColor;
+			Color c = this.BackColor;
+			Color c2 = this.ForeColor;
 
 			foreach (TreeNode treeNode in m_coll)
 			{
