@@ -295,7 +295,11 @@ namespace SelsaRen.Refactor.Controls
       catch { }
 
       //show files
-      this.InitFiles(path, pNode);
+      try
+      {
+        this.InitFiles(path, pNode);
+      }
+      catch { }
 
       this.treeList1.EndUnboundLoad();
     }
