@@ -36,7 +36,7 @@ namespace SelsaRen.Refactor.Controls
     {     
       try
       {
-        foreach (object c in (sender as LayoutControl).Controls)
+        foreach (object c in (sender == null ? (Control)this : sender as LayoutControl).Controls)
         {
           CheckEdit checkEdit = c as CheckEdit;
           if (checkEdit != null)
