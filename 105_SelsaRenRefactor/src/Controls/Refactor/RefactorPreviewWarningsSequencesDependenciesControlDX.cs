@@ -43,6 +43,10 @@ namespace SelsaRen.Refactor.Controls.Refactor
         /// </summary>
         private ReadOnlyCollection<Warning> m_listOfWarnings = null;
         private string m_signature = null;
+        /// <summary>
+        /// requested visibility of checkbox include summary, independent of the parent's visibility
+        /// </summary>
+        private bool m_showCheckBoxIncludeSummary = true;
         #endregion
         /// <summary>
         /// default constructor
@@ -95,10 +99,11 @@ namespace SelsaRen.Refactor.Controls.Refactor
         {
             get
             {
-                return chkIncludeSummary.Visible;
+                return m_showCheckBoxIncludeSummary;
             }
             set
             {
+                m_showCheckBoxIncludeSummary = value;
                 chkIncludeSummary.Visible = value;
                 if (!value)
                 {
