@@ -84,6 +84,7 @@ namespace SelsaRen.Refactor
                 Add(new DataTypeInfo("xml", NativeTypeId.Xml));
                 Add(new DataTypeInfo("uniqueidentifier", NativeTypeId.UniqueIdentifier));
             }
+            int systemTypeCount = Count;
 
             // User Define Types that may not be defined yet
             foreach (SqlDataType udt in ParameterValidation.Instance.UserDefinedDataTypes)
@@ -95,7 +96,7 @@ namespace SelsaRen.Refactor
             // Make a plain dictionary of the system types only so we can do case
             //  insensitive lookups on system types when the client enters the
             //  type name manually
-            foreach (DataTypeInfo type in this)
+            foreach (DataTypeInfo type in this.Take(systemTypeCount))
             {
                 AddSystemType(type);
             }
