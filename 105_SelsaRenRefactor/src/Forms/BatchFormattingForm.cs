@@ -98,7 +98,7 @@ namespace SelsaRen.Refactor.Forms
                 m_processedFiles++;
                 //do the actual file replace of the text
 
-                using (StreamReader streamReader = new StreamReader(path))
+                using (StreamReader streamReader = new StreamReader(path, Encoding.Default, true))
                 {
                     string text = streamReader.ReadToEnd();
                     //save file encoding
@@ -211,7 +211,7 @@ namespace SelsaRen.Refactor.Forms
             // A path of length three is a drive root such as "C:\", which would format every
             // script directly under it, so the user confirms first. Substring(0, 2) shows just the
             // drive letter and colon.
-            if ((tvSource.SelectedNodesPaths[0].Length == 3) &&
+            if ((tvSource.SelectedNodesPaths.Count > 0) && (tvSource.SelectedNodesPaths[0].Length == 3) &&
                 (AddinMessage.Instance.Question(string.Format("Format all SQL scripts under drive {0}?",
                  tvSource.SelectedNodesPaths[0].Substring(0, 2)), System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No))
             {
