@@ -1485,6 +1485,7 @@ namespace SelsaRen.Refactor.Forms.Options
             // m_formattingOptions now refers to the collection entry itself, so later edits write
             // straight into Collection.
             m_formattingOptions = (FormattingOptions)selectedItem;
+            m_isProfileChanged = false;
 
             btnSetAsActive.IsSelected =
                 string.Equals(ApplicationOptions.Instance.Public.ActiveProfile, m_formattingOptions.Name)
