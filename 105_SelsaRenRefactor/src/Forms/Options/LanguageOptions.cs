@@ -43,13 +43,13 @@ namespace SelsaRen.Refactor.Forms.Options
             // Create a new collection of languages as working copy
             m_languages = ApplicationOptions.Instance.Public.LanguageColl;
 
-            // The working collection holds the same LanguageSettings instances as the stored
-            // options. Only Save replaces the stored list, and it does so with new
+            // The working collection holds copies of the stored LanguageSettings instances.
+            // Only Save replaces the stored list, and it does so with new
             // LanguageSettings copies.
             m_workingLanguages = new LanguageSettingsCollection();
             foreach (var lang in m_languages)
             {
-                m_workingLanguages.Add(lang);
+                m_workingLanguages.Add(new LanguageSettings(lang));
             }
 
             m_selectedLanguage = null;
@@ -387,8 +387,7 @@ namespace SelsaRen.Refactor.Forms.Options
         /// <param name="e">Arguments</param>
         private void BtnOkClick(object sender, EventArgs e)
         {
-            // First clear old entries
-            m_languages.Clear();
+            var checkedLanguages = new List<LanguageSettings>();
             // The stored list is rebuilt from the working list in order. The first name that
             // matches an earlier one, ignoring case, stops the loop and blocks closing.
             m_canCloseOnOk = true;
@@ -396,7 +395,7 @@ namespace SelsaRen.Refactor.Forms.Options
             foreach (var lang in m_workingLanguages)
             {
                 // check for uniqe name
-                foreach (var temp in m_languages)
+                foreach (var temp in checkedLanguages)
                 {
                     if (StringUtility.Compare(temp.Name, lang.Name, true) != 0) 
                         continue;
@@ -408,11 +407,17 @@ namespace SelsaRen.Refactor.Forms.Options
                 if (!m_canCloseOnOk)
                     break;
 
-                m_languages.Add(new LanguageSettings(lang));
+                checkedLanguages.Add(new LanguageSettings(lang));
             }
 
             if (!m_canCloseOnOk)
                 AddinMessage.Instance.Message(Properties.GuiStrings.guiLanguageOptionsDuplicateName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else
+            {
+                m_languages.Clear();
+                foreach (var lang in checkedLanguages)
+                    m_languages.Add(lang);
+            }
         }
 
         private void CmbLanguageTemplatesTextChanged(object sender, EventArgs e)
@@ -435,14 +440,13 @@ namespace SelsaRen.Refactor.Forms.Options
         {
             try
             {
-                // With no selection, item is null and the next line throws. The catch below logs
-                // that exception.
+                // With no selection, item is null and the selected template is cleared.
                 var item = (LanguageComboItem)cmbLanguageTemplates.SelectedItem?.DataRow;
-                m_selectedLanguage = item.Language;
+                m_selectedLanguage = item?.Language;
                 UpdateLangPropertiesInGui(m_selectedLanguage);
                 
                 // Keeps the set-as-default toggle in step with the newly selected template.
-                if(item.Language.Name == ApplicationOptions.Instance.Public.DefaultLanguage)
+                if(item != null && item.Language.Name == ApplicationOptions.Instance.Public.DefaultLanguage)
                 {
                     btnSetAsDefault.IsSelected = true;
                 }
