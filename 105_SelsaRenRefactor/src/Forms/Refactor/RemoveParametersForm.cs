@@ -923,6 +923,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                         && !newValue.StartsWith("@", StringComparison.Ordinal))
                     {
                         newValue = newValue.Insert(0, "@");
+                        e.Value = newValue;
                     }
 
                     string logMessage = StringUtility.Format("Parameter oldName = {0}, newName = {1}, dataType = {2}, defaultValue = {3}", oldValue, newValue, pw.ParameterType, pw.DefaultValue);
