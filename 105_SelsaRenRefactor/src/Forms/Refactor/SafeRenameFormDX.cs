@@ -386,6 +386,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     errorTip1.SetTooltip(null, GuiStrings.smartRenameParameterNameInvalidWithSpaces);
                     errorTip1.Visibility = true;
                     SetButtonTags(GuiStrings.smartRenameParameterNameInvalidWithSpaces);
+                    return;
                 }
                 else
                 {
@@ -402,8 +403,6 @@ namespace SelsaRen.Refactor.Forms.Refactor
                 }
             }
 
-            // This line is reached after the inline-hint branch too, so the dialog closes even
-            // when a hint was just shown.
             Close();
         }
         #endregion btnOpenScript_Click
