@@ -682,7 +682,10 @@ namespace SelsaRen.Refactor.Forms.Refactor
 
                 try
                 {
-                    CheckconditionAndPrepareScriptEditName(false);
+                    if (!CheckconditionAndPrepareScriptEditName(false))
+                    {
+                        return;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -702,6 +705,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     if(Helper.CallerId == 0)
                     {
                         DialogResult = DialogResult.Cancel;
+                        return;
                     }
                     else
                     {
