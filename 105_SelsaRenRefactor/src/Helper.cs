@@ -214,7 +214,7 @@ namespace SelsaRen.Refactor
         /// <returns>Changed text.</returns>
         public static string CorrectLineEndings(string text)
         {
-            if (!text.Contains("\r\n"))
+            if (!text.Contains("\n"))
             {
                 //String is already in correct format
                 return text;
