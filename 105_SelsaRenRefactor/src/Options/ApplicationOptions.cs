@@ -178,8 +178,7 @@ namespace SelsaRen.Refactor.Options
                     File.Copy(Helper.SettingsFolderCurrent + "2014" + @"\Layouts.xml",
                         Helper.SettingsFolderCurrent + @"\Layouts.xml");
                 }
-
-                if (File.Exists(Helper.SettingsFolderOld + @"\Layouts.xml"))
+                else if (File.Exists(Helper.SettingsFolderOld + @"\Layouts.xml"))
                 {
                     RefactorLogger.Instance.Info("Migrating layouts from older version");
 
@@ -193,9 +192,10 @@ namespace SelsaRen.Refactor.Options
 
                     File.Copy(Helper.SettingsFolderCurrent + "2014" + @"\Options.xml",
                         Helper.SettingsFolderCurrent + @"\Options.xml");
-                }
 
-                if (File.Exists(Helper.SettingsFolderOld + @"\Options.xml"))
+                    Load();
+                }
+                else if (File.Exists(Helper.SettingsFolderOld + @"\Options.xml"))
                 {
                     RefactorLogger.Instance.Info("Migrating settings from old version");
 
@@ -448,19 +448,19 @@ namespace SelsaRen.Refactor.Options
                     profilePublic = ProfileHelper.Deserialize<PublicOptions>(xml);
                     break;
 
-                // This is a full options file, so only its first child is deserialized as
-                // PublicOptions. That child must be the PublicOptions element.
+                // This is a full options file, so only its PublicOptions child element is
+                // deserialized as PublicOptions.
                 case "SelsaRenRefactor":
                     XmlDocument xd = new XmlDocument();
                     xd.LoadXml(xml);
-                    XmlElement xRootPublic = xd.DocumentElement;
+                    XmlElement xRootPublic = xd.DocumentElement["PublicOptions"];
 
                     if (xRootPublic == null)
                         break;
 
                     var streamPublic = new MemoryStream();
                     var writerPublic = new StreamWriter(streamPublic);
-                    writerPublic.Write(xRootPublic.FirstChild.OuterXml);
+                    writerPublic.Write(xRootPublic.OuterXml);
                     writerPublic.Flush();
                     // The stream is rewound so the deserializer reads from the start of what was
                     // just written.
