@@ -140,7 +140,8 @@ namespace SelsaRen.Refactor
 
         public override int GetHashCode()
        {
-         return base.GetHashCode();
+         return unchecked(StringComparer.InvariantCultureIgnoreCase.GetHashCode(Name ?? "") * 31
+             ^ StringComparer.InvariantCultureIgnoreCase.GetHashCode(ParameterType ?? ""));
         }
 
         public override bool Equals(object obj)
