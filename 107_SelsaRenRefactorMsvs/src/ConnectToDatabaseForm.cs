@@ -114,19 +114,23 @@ namespace SelsaRen.Refactor.Msvs
             string result = string.Empty;
             try
             {               
-                string connectionString = StringUtility.Format("Data Source={0};", this.m_settings.ServerName);
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
+                builder.DataSource = this.m_settings.ServerName;
+                builder.InitialCatalog = this.m_settings.Database ?? string.Empty;
                 if (this.m_settings.AuthenticationType == AuthenticationType.Windows)
                 {
-                    connectionString += StringUtility.Format("Integrated Security=SSPI;Initial Catalog=\"{0}\"", this.m_settings.Database);
+                    builder.IntegratedSecurity = true;
                 }
                 else
                 {
-                    connectionString += StringUtility.Format("Initial Catalog=\"{0}\";User Id={1};Password={2};", this.m_settings.Database, this.m_settings.Login, this.m_settings.Password);
+                    builder.UserID = this.m_settings.Login ?? string.Empty;
+                    builder.Password = this.m_settings.Password ?? string.Empty;
                 }
+                string connectionString = builder.ConnectionString;
 
                 // Timeout is added only when it is positive. Otherwise the SqlClient default
                 // applies. Example: server "srv", Windows login, 15 gives Data
-                // Source=srv;Integrated Security=SSPI;Initial Catalog="";Timeout=15.
+                // Source=srv;Initial Catalog=;Integrated Security=True;Timeout=15.
                 if (this.m_settings.ConnectionTimeout > 0)
                 {
                     connectionString += StringUtility.Format(";Timeout={0}", this.m_settings.ConnectionTimeout.ToString(CultureInfo.InvariantCulture));
@@ -197,16 +201,21 @@ namespace SelsaRen.Refactor.Msvs
             if (string.IsNullOrEmpty(this.m_settings.ServerName))
                 return;
 
-            connectionString = StringUtility.Format("Data Source={0};",this.m_settings.ServerName);   
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
+            builder.DataSource = this.m_settings.ServerName;
+            builder.InitialCatalog = "master";
 
             if (this.m_settings.AuthenticationType == AuthenticationType.Windows)
             {
-                connectionString += "Integrated Security=SSPI;Database=master";
+                builder.IntegratedSecurity = true;
             }
             else
             {
-                connectionString += StringUtility.Format("Initial Catalog=\"{0}\";User Id={1};Password={2};","master", this.m_settings.Login, this.m_settings.Password);
+                builder.UserID = this.m_settings.Login ?? string.Empty;
+                builder.Password = this.m_settings.Password ?? string.Empty;
             }
+
+            connectionString = builder.ConnectionString;
 
             if (this.m_settings.ConnectionTimeout > 0)
             {
