@@ -131,10 +131,9 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 			{
 				cmd.AddCommand(pluginCmdBar);
 				progIdCmd = "{0}.{1}".Format(m_addIn.ProgID, cmd.ShortName);
-				// Existing keys are kept, so registered entries from an earlier rebuild are not
+				// Existing keys are overwritten, so registered entries from an earlier rebuild are
 				// replaced.
-				if (!menus.ContainsKey(progIdCmd))
-					menus.Add(progIdCmd, cmd);
+				menus[progIdCmd] = cmd;
 			}
 		}
 	}
