@@ -139,10 +139,9 @@ namespace SelsaRen.Refactor.Msvs.MenuItems
 			{
 				cmd.AddCommand(pluginCmdBar);
 				progIdCmd = "{0}.{1}".Format(progId, cmd.ShortName);
-				// Keys already in the map are kept, so an entry from an earlier rebuild is not
+				// Keys already in the map are overwritten, so an entry from an earlier rebuild is
 				// replaced by the new command object.
-				if (!menus.ContainsKey(progIdCmd))
-					menus.Add(progIdCmd, cmd);
+				menus[progIdCmd] = cmd;
 			}
 		}
     }
