@@ -950,14 +950,21 @@ namespace SelsaRen.Refactor.Msvs
 				{
 					// The text from "password=" up to ";initial catalog" is masked. For example,
 					// "...;password=abc;initial catalog=db" becomes "...;password=****;initial
-					// catalog=db". Both markers are matched case-sensitively. If the cut cannot be
-					// made, the empty catch leaves the message as it was.
+					// catalog=db". Both markers are matched case-sensitively.
 					if (msg.Contains("password="))
 					{
 						//removing password
 						int indexPassword = msg.IndexOf("password=");
 						int indexInitialCat = msg.IndexOf(";initial catalog");
-						msg = msg.Replace(msg.Substring(indexPassword, (indexInitialCat - indexPassword)), "password=****;initial catalog");
+						if (indexInitialCat < indexPassword)
+						{
+							// Without the catalog marker, the text up to the next ';' is masked.
+							int indexEnd = msg.IndexOf(';', indexPassword);
+							if (indexEnd < 0) indexEnd = msg.Length;
+							msg = msg.Substring(0, indexPassword) + "password=****" + msg.Substring(indexEnd);
+						}
+						else
+							msg = msg.Replace(msg.Substring(indexPassword, (indexInitialCat - indexPassword)), "password=****;initial catalog");
 					}
 				}
 				catch
@@ -1008,7 +1015,15 @@ namespace SelsaRen.Refactor.Msvs
 						//removing password
 						int indexPassword = msg.IndexOf("password=");
 						int indexInitialCat = msg.IndexOf(";initial catalog");
-						msg = msg.Replace(msg.Substring(indexPassword, (indexInitialCat - indexPassword)), "password=****;initial catalog");
+						if (indexInitialCat < indexPassword)
+						{
+							// Without the catalog marker, the text up to the next ';' is masked.
+							int indexEnd = msg.IndexOf(';', indexPassword);
+							if (indexEnd < 0) indexEnd = msg.Length;
+							msg = msg.Substring(0, indexPassword) + "password=****" + msg.Substring(indexEnd);
+						}
+						else
+							msg = msg.Replace(msg.Substring(indexPassword, (indexInitialCat - indexPassword)), "password=****;initial catalog");
 					}
 				}
 				catch
