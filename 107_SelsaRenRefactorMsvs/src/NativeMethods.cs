@@ -23,10 +23,7 @@ namespace SelsaRen.Refactor.Msvs
         public IntPtr hIcon;
         public int iIcon;
         public int dwAttributes;
-        /// <summary>
-        /// This array is 256 characters long, while the native field is 260.
-        /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 260)]
         public char[] szDisplayName;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 80)]
         public char[] szTypeName;
