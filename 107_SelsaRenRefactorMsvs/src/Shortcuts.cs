@@ -71,10 +71,10 @@ namespace SelsaRen.Refactor.Msvs
             {
                 for (int i = 0; i < ar.Count; i++)
                 {
-                    // Only a match at the end of the entry counts, so a binding that comes last in
-                    // the list, or a command whose last binding is exactly comm, is found. The
-                    // Contains check adds nothing to EndsWith.
-                    if (ar[i].ToString().Contains(comm) && (ar[i].ToString().EndsWith(comm)))
+                    // A match counts at the end of the entry or just before a separator, so any
+                    // binding of the command that ends with comm is found. The first Contains
+                    // check adds nothing to the others.
+                    if (ar[i].ToString().Contains(comm) && (ar[i].ToString().EndsWith(comm) || ar[i].ToString().Contains(comm + " --OR-- ")))
                     {
                         // This returns the command name before the first backslash, for the first
                         // entry that matches.
