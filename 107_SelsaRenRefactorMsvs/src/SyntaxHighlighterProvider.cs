@@ -161,13 +161,8 @@ namespace SelsaRen.Refactor.Msvs
             {
                 IVsTextLineMarker[] markers = new IVsTextLineMarker[1];
 
-                // Reload is called with 0 on the buffer before each marker. Nonzero HRESULTs here
-                // and below are only logged, never thrown.
-                int returnResult = documentData.Lines.Reload(0);
-                if (returnResult != 0)
-                    LogHelper.LogWarning(string.Format("GetMarkerForUnusedVariableOrParameter, Reload returns = {0}", returnResult));
-
-                returnResult = documentData.Lines.LockBuffer();
+                // Nonzero HRESULTs here and below are only logged, never thrown.
+                int returnResult = documentData.Lines.LockBuffer();
                 if (returnResult != 0)
                     LogHelper.LogWarning(string.Format("GetMarkerForUnusedVariableOrParameter, Lock returns = {0}", returnResult));
 
