@@ -94,6 +94,7 @@ namespace SelsaRen.Refactor.Ssms.MenuItems
             foreach (DynamicCommand menuItemBase in childrenCommands)
             {
                 menuItemBase.DeleteCommand();
+                menus.Remove(StringUtility.Format("{0}.{1}", progId, menuItemBase.ShortName));
             }
 
             childrenCommands.Clear();
@@ -128,9 +129,8 @@ namespace SelsaRen.Refactor.Ssms.MenuItems
                 menuItem.AddCommand(pluginCmdBar, 1);
                 string path = StringUtility.Format("{0}.{1}", progId, menuItem.ShortName);
 
-                // Existing keys are kept so repeated updates do not throw on Dictionary.Add.
-                if(!menus.ContainsKey(path))
-                    menus.Add(path, menuItem);
+                // Existing keys are overwritten so repeated updates do not throw on Dictionary.Add.
+                menus[path] = menuItem;
             }
 
 
