@@ -192,12 +192,11 @@ namespace SelsaRen.Refactor.Ssms
                 }
 
                 // The database from the path overrides the one from the connection options for any
-                // node below the server.
-                if (m_nodeType != "Server" && !string.IsNullOrEmpty(m_nodeType))
+                // node below the server whose path has a database segment.
+                if (m_nodeType != "Server" && !string.IsNullOrEmpty(m_nodeType) && GetContextString().Contains("]/Database[@Name='"))
                 {
-                    // Takes everything after the database marker; if it is missing, IndexOf gives
-                    // -1 and the substring starts at the marker's length minus one, yielding a
-                    // wrong value rather than an exception.
+                    // Takes everything after the database marker, which the condition above
+                    // guarantees is present.
                     m_database = GetContextString().Substring(GetContextString().IndexOf("]/Database[@Name='") + "]/Database[@Name='".Length);
                     if (m_nodeType != "Database")
                     {
@@ -214,6 +213,10 @@ namespace SelsaRen.Refactor.Ssms
                         m_schema = m_schema.Substring(0, StringUtility.IndexOf(m_schema, "'"));
 
                         m_name = ExtractItemName(m_nodeShortType);
+                    }
+                    else
+                    {
+                        m_database = m_database.Substring(0, StringUtility.IndexOf(m_database, "'"));
                     }
                 }
                 return true;
@@ -420,9 +423,8 @@ namespace SelsaRen.Refactor.Ssms
         public string ExtractStoredProcedureOrFunction()
         {
             string regexForElement = string.Empty;
-            // Checks only the string given to the constructor, not a live node's context; anything
-            // without "/StoredProcedure" is treated as a function.
-            if (m_contextString.Contains("/StoredProcedure"))
+            // Anything without "/StoredProcedure" is treated as a function.
+            if (GetContextString().Contains("/StoredProcedure"))
             {
                 regexForElement = REGEX_STORED_PROCEDURE;
             }
