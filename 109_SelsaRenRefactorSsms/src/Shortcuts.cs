@@ -33,9 +33,9 @@ namespace SelsaRen.Refactor.Ssms
                     // match, the name kept depends on timing.
                     Parallel.ForEach(commadsList, po, (comd) =>
                     {
-                        // EndsWith makes the Contains test redundant; only bindings listed last in
-                        // an entry are matched.
-                        if (comd.ToString(System.Globalization.CultureInfo.InvariantCulture).Contains(comm) && comd.ToString(System.Globalization.CultureInfo.InvariantCulture).EndsWith(comm))
+                        // A binding matches when it is last in the entry or is followed by a
+                        // further binding.
+                        if (comd.ToString(System.Globalization.CultureInfo.InvariantCulture).Contains(comm + " --OR-- ") || comd.ToString(System.Globalization.CultureInfo.InvariantCulture).EndsWith(comm))
                         {
                             // Keeps the text before the first backslash, the command name.
                             commandName = comd.ToString(System.Globalization.CultureInfo.InvariantCulture).Substring(0, comd.ToString(System.Globalization.CultureInfo.InvariantCulture).IndexOf("\\", StringComparison.Ordinal));
