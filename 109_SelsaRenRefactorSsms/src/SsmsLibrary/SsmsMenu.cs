@@ -117,7 +117,7 @@ namespace SelsaRen.Refactor.Ssms.SsmsLibrary
         public void AddMenuItem(string name, SsmsMenuItem menuItem)
         {
             // The item copies this menu's current Parent and node type, so items added before
-            // Parent is set get a null parent and do nothing when clicked.
+            // Parent is set get a null parent until the menu is shown.
             menuItem.Parent = this.Parent;
             menuItem.NodeType = this.nodeType;
 
@@ -182,6 +182,7 @@ namespace SelsaRen.Refactor.Ssms.SsmsLibrary
 
         private static void AttachClickEvent(SsmsMenuItem menuItem)
         {
+            menuItem.OnClick -= SsmsManager.MenuItemClicked;
             menuItem.OnClick += SsmsManager.MenuItemClicked;
         }
 
@@ -191,15 +192,15 @@ namespace SelsaRen.Refactor.Ssms.SsmsLibrary
 
         public override object Clone()
         {
-            // The copy shares the same SsmsMenuItem instances. AddMenuItem then overwrites their
-            // Parent with the new menu's Parent, which is still null on the first pass.
+            // The copy shares the same SsmsMenuItem instances. AddMenuItem then sets their
+            // Parent to the new menu's Parent, which already matches this menu's Parent.
             SsmsMenu newSsmsMenu = new SsmsMenu(this.name, this.text, this.nodeType, this.breakBefore, this.img, this.shortcut);
+            newSsmsMenu.Parent = this.Parent;
+            newSsmsMenu.Parents = this.Parents;
 
             foreach (KeyValuePair<string, SsmsMenuItem> itm in this.menuItems)
             {
                 newSsmsMenu.AddMenuItem(itm.Key, itm.Value);
-                newSsmsMenu.Parent = this.Parent;
-                newSsmsMenu.Parents = this.Parents;
             }
 
             return newSsmsMenu;
@@ -263,8 +264,6 @@ namespace SelsaRen.Refactor.Ssms.SsmsLibrary
                 this.rootMenuItem.Parent = this.Parent;
                 
                 AttachClickEvent(this.rootMenuItem);
-
-                this.AddChild(name, this.rootMenuItem);
             }
 
             var rootWinFormsMenuItem = CreateWinformsMenuItem(this.name, this.rootMenuItem);
@@ -273,6 +272,8 @@ namespace SelsaRen.Refactor.Ssms.SsmsLibrary
             {
                 string menuItemName = pair.Key;
                 SsmsMenuItem menuItem = pair.Value;
+                if (this.Parent != null)
+                    menuItem.Parent = this.Parent;
 
                 // Hidden items are left out of the drop-down but stay registered.
                 if (menuItem.Visible == false)
