@@ -170,10 +170,16 @@ namespace SelsaRen.Refactor.Ssms
 
                 // The reload result is only logged, so marker creation still goes ahead on
                 // failure.
-                var reloadResult = data.Lines.Reload(0);
-                if (reloadResult != VSConstants.S_OK)
+                // The buffer is reloaded only when it has no unsaved edits.
+                int isDirty;
+                var persistDocData = data.Lines as IVsPersistDocData;
+                if (persistDocData != null && persistDocData.IsDocDataDirty(out isDirty) == VSConstants.S_OK && isDirty == 0)
                 {
-                    LogHelper.LogWarning(string.Format("GetMarkerForUnusedVariableOrParameter, Reload returns = {0}", reloadResult));
+                    var reloadResult = data.Lines.Reload(0);
+                    if (reloadResult != VSConstants.S_OK)
+                    {
+                        LogHelper.LogWarning(string.Format("GetMarkerForUnusedVariableOrParameter, Reload returns = {0}", reloadResult));
+                    }
                 }
 
                 // The lock is paired with the UnlockBuffer below. An exception from
