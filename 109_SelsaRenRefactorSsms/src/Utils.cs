@@ -34,6 +34,7 @@ namespace SelsaRen.Refactor.Ssms
 			catch(Exception ex1)
 			{
 				LogHelper.LogException("Error obtaining server collation information for exception reporter; ", ex1);
+				enviromentInfo = string.Empty;
 			}
             // The version line is always present; collation text is appended after a blank line
             // only when it was obtained.
