@@ -236,16 +236,15 @@ namespace SelsaRen.Search
             {
                 // The column is read from the fourth ':'-separated part, up to the first ']', with
                 // '[' removed. For example, "a:b:c:[Col] rest" gives "Col". A message with fewer
-                // than three colons throws IndexOutOfRangeException here, outside the caller's
-                // try.
-                if (ex.Message.Contains("column name is missing or empty"))
+                // than three colons is handled like any other error below.
+                if (ex.Message.Contains("column name is missing or empty") && ex.Message.Split(':').Length > 3)
                 {
                     string wrongColumn = ex.Message.Split(':')[3].Split(']')[0].Replace("[", "");
 
                     AddinMessage.Instance.Warning(wrongColumn, MessageBoxButtons.OK);
                     return;
                 }
-                else if (ex.Message.ToLower().Contains("cannot recognize token"))
+                else if (ex.Message.ToLower().Contains("cannot recognize token") && ex.Message.Split(':').Length > 3)
                 {
                     string wrongColumn = ex.Message.Split(':')[3].Split(']')[0].Replace("[", "");
 
