@@ -915,7 +915,8 @@ namespace SelsaRen.Search.Controls
             this.layoutControlGroup1.EnableIndentsWithoutBorders = DevExpress.Utils.DefaultBoolean.True;
             this.layoutControlGroup1.GroupBordersVisible = false;
             this.layoutControlGroup1.Items.AddRange(new DevExpress.XtraLayout.BaseLayoutItem[] {
-            this.layoutControlItem11});
+            this.layoutControlItem11,
+            this.pnlSearchLCI});
             this.layoutControlGroup1.LayoutMode = DevExpress.XtraLayout.Utils.LayoutMode.Table;
             this.layoutControlGroup1.Name = "Root";
             columnDefinition1.SizeType = System.Windows.Forms.SizeType.AutoSize;
@@ -946,7 +947,7 @@ namespace SelsaRen.Search.Controls
             this.pnlSearchLCI.Control = this.pnlSearch;
             this.pnlSearchLCI.Location = new System.Drawing.Point(0, 0);
             this.pnlSearchLCI.Name = "pnlSearchLCI";
-            this.pnlSearchLCI.Size = new System.Drawing.Size(611, 250);
+            this.pnlSearchLCI.Size = new System.Drawing.Size(694, 200);
             this.pnlSearchLCI.TextSize = new System.Drawing.Size(0, 0);
             this.pnlSearchLCI.TextVisible = false;
             // 
