@@ -491,7 +491,7 @@ namespace SelsaRen.Search.Controls
                     return true;
                 case Keys.Control | Keys.C:
                     //The copy functionality is left to the grid to support multiple selected cells
-                    return true;
+                    return false;
                 default:
                     return base.ProcessCmdKey(ref msg, keyData);
             }
@@ -598,14 +598,14 @@ namespace SelsaRen.Search.Controls
                         else
                         {
                             bool match = false;
-                            // Each history type is looked up among the combo items. Because found
-                            // is overwritten on every pass, the result depends on the last history
-                            // type checked.
+                            // Each history type is looked up among the checked combo items; the
+                            // first one not found ends the comparison.
                             for (int i = 0; i < history.ObjectTypes.Count; i++)
                             {
-                                for (int j = 0; j < arrObjects.Length; j++)
+                                for (int j = 0; j < cmbObjects.Properties.Items.Count; j++)
                                 {
-                                    if (history.ObjectTypes[i].ToString() == ((ObjectTypeFilterItem)cmbObjects.Properties.Items[j].Value).ObjectType)
+                                    if (cmbObjects.Properties.Items[j].CheckState == CheckState.Checked &&
+                                        history.ObjectTypes[i].ToString() == ((ObjectTypeFilterItem)cmbObjects.Properties.Items[j].Value).ObjectType)
                                     {
                                         match = true;
                                         break;
@@ -615,6 +615,10 @@ namespace SelsaRen.Search.Controls
                                 }
 
                                 found = match;
+                                if (!match)
+                                {
+                                    break;
+                                }
                             }
 
                             found = match;
@@ -748,6 +752,9 @@ namespace SelsaRen.Search.Controls
                 {
                     return;
                 }
+            }
+            if (cbe.Properties.Items.Count > 0)
+            {
                 e.DisplayText = GuiStrings.ALL_DATABASES;
             }
         }
