@@ -170,7 +170,7 @@ namespace SelsaRen.Search.Controls
                                 strSelect.Append(" , ");
                             }
 
-                            string strColItem = lstSearchCol[i].StartsWith("$$DATE$$") || lstSearchCol[i].StartsWith("$$TIME$$") ? lstSearchCol[i].Substring(8) : lstSearchCol[i].StartsWith("$$MONEY$$") ? lstSearchCol[i].Substring(9) : lstSearchCol[i];
+                            string strColItem = lstSearchCol[i].StartsWith("$$DATE$$") || lstSearchCol[i].StartsWith("$$TIME$$") ? lstSearchCol[i].Substring(8) : lstSearchCol[i].StartsWith("$$MONEY$$") ? lstSearchCol[i].Substring(9) : lstSearchCol[i].StartsWith("$$XML$$") ? lstSearchCol[i].Substring(7) : lstSearchCol[i];
                             bool bIsDate = lstSearchCol[i].StartsWith("$$DATE$$");
                             bool bIsTime = lstSearchCol[i].StartsWith("$$TIME$$");
                             bool bIsXml = lstSearchCol[i].StartsWith("$$XML$$");
@@ -198,9 +198,9 @@ namespace SelsaRen.Search.Controls
                                     strColItem, searchString.Replace("'", "''").Replace("[", "[[]"), exactMatch ? 
                                     string.Empty : "%", GetTimeFormatFromComboBox()));
 
-                                // The time branch has no comma between the raw column and the
-                                // converted value, and its alias does not carry "$$MODIFIED$$".
-                                strSelect.Append(StringUtility.Format(" [{0}] convert(varchar, [{0}], {1}) \"{0}\" ",
+                                // The time branch returns the raw column and the converted value
+                                // under the "$$MODIFIED$$" alias, like the date branch.
+                                strSelect.Append(StringUtility.Format(" [{0}], convert(varchar, [{0}], {1}) \"{0}$$MODIFIED$$\" ",
                                     strColItem, GetTimeFormatFromComboBox()));
                             }
                             else if (bIsXml && !searchNullFields && !searchEmptyFields)
@@ -282,7 +282,7 @@ namespace SelsaRen.Search.Controls
                                         colValues.Add(col);
                                         // Each sort column is stored as a name and value pair, for
                                         // example ["Id", 42, "Code", "X1"].
-                                        colValues.Add(dr[col]);
+                                        colValues.Add(dr[col.StartsWith("$$DATE$$") || col.StartsWith("$$TIME$$") ? col.Substring(8) : (col.StartsWith("$$MONEY$$") ? col.Substring(9) : col)]);
                                     }
                                 }
 
@@ -299,20 +299,20 @@ namespace SelsaRen.Search.Controls
                                         // Date and time columns are also matched against their
                                         // formatted text, which is read from the "$$MODIFIED$$"
                                         // alias in the select list.
-                                        strSearchItemComplexType = dr[useColItem + "$$MODIFIED$$"].ToString();
+                                        strSearchItemComplexType = searchEmptyFields || searchNullFields ? string.Empty : dr[useColItem + "$$MODIFIED$$"].ToString();
                                     }
                                     else if (StringUtility.StartsWith(sItem, "$$TIME$$"))
                                     {
                                         useColItem = sItem.Substring(8);
-                                        strSearchItemComplexType = dr[useColItem + "$$MODIFIED$$"].ToString();
+                                        strSearchItemComplexType = searchEmptyFields || searchNullFields ? string.Empty : dr[useColItem + "$$MODIFIED$$"].ToString();
                                     }
                                     else if (StringUtility.StartsWith(sItem, "$$XML$$"))
                                         useColItem = sItem.Substring(7);
                                     else if (StringUtility.StartsWith(sItem, "$$MONEY$$"))
                                         useColItem = sItem.Substring(9);
 
-                                    if (dr[useColItem] != null &&
-                                        dr[useColItem] != DBNull.Value)
+                                    if (searchNullFields ? dr[useColItem] == DBNull.Value :
+                                        (dr[useColItem] != null && dr[useColItem] != DBNull.Value))
                                     {
                                         rawvalue = dr[useColItem].ToString();
 
