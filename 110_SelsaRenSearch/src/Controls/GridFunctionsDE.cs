@@ -316,10 +316,10 @@ namespace SelsaRen.Search.Controls
         {
             try
             {
-                // Html and Text both carry the same markup, so plain-text targets receive the raw
-                // HTML.
+                // Html carries the markup with the clipboard header and Text carries the raw markup,
+                // so plain-text targets receive the raw HTML.
                 DataObject data = new DataObject();
-                data.SetData(DataFormats.Html, html);
+                data.SetData(DataFormats.Html, GetHtmlClipboardFormat(html));
                 data.SetData(DataFormats.Text, html);
 
                 // true keeps the data on the clipboard after the application exits.
@@ -330,6 +330,43 @@ namespace SelsaRen.Search.Controls
                 SearchLogger.Instance.Error("Error saving data as html");
                 SearchLogger.Instance.Exception(ex);
             }
+        }
+
+        /// <summary>
+        /// Wrap html in the clipboard HTML format header with byte offsets
+        /// </summary>
+        /// <param name="html"></param>
+        /// <returns></returns>
+        private static string GetHtmlClipboardFormat(string html)
+        {
+            const string header = "Version:0.9\r\nStartHTML:{0:0000000000}\r\nEndHTML:{1:0000000000}\r\nStartFragment:{2:0000000000}\r\nEndFragment:{3:0000000000}\r\n";
+            const string startMarker = "<!--StartFragment-->";
+            const string endMarker = "<!--EndFragment-->";
+
+            int bodyStart = html.IndexOf("<body", StringComparison.OrdinalIgnoreCase);
+            int bodyOpenEnd = bodyStart < 0 ? -1 : html.IndexOf('>', bodyStart);
+            int bodyEnd = html.LastIndexOf("</body>", StringComparison.OrdinalIgnoreCase);
+
+            string before, fragment, after;
+            if (bodyOpenEnd < 0 || bodyEnd < bodyOpenEnd)
+            {
+                before = "<html><body>" + startMarker;
+                fragment = html;
+                after = endMarker + "</body></html>";
+            }
+            else
+            {
+                before = html.Substring(0, bodyOpenEnd + 1) + startMarker;
+                fragment = html.Substring(bodyOpenEnd + 1, bodyEnd - bodyOpenEnd - 1);
+                after = endMarker + html.Substring(bodyEnd);
+            }
+
+            int headerLength = string.Format(header, 0, 0, 0, 0).Length;
+            int startFragment = headerLength + Encoding.UTF8.GetByteCount(before);
+            int endFragment = startFragment + Encoding.UTF8.GetByteCount(fragment);
+            int endHtml = endFragment + Encoding.UTF8.GetByteCount(after);
+
+            return string.Format(header, headerLength, endHtml, startFragment, endFragment) + before + fragment + after;
         }
 
         /// <summary>
@@ -506,8 +543,11 @@ namespace SelsaRen.Search.Controls
             {
                 // WriteSchema embeds the XSD, so the XML can be read back with its column types.
                 set.WriteXml(m, XmlWriteMode.WriteSchema);
-                byte[] a = m.ToArray();
-                return Encoding.Default.GetString(a);
+                m.Position = 0;
+                using (StreamReader reader = new StreamReader(m, Encoding.UTF8))
+                {
+                    return reader.ReadToEnd();
+                }
             }
         }
     }
