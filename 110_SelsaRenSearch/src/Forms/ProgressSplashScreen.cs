@@ -144,6 +144,11 @@ namespace SelsaRen.Search.Forms
 			// Progress then advances only through ProgressBarTick.
 			if (manualProgressTicks)
 			{
+				if (SplashForm.pbSplashProgress.InvokeRequired)
+				{
+					SplashForm.pbSplashProgress.Invoke((MethodInvoker) delegate { SetStatus(status, manualProgressTicks, progressMaxValue); });
+					return;
+				}
 				SplashForm.tmrProgress.Stop();
 				SplashForm.pbSplashProgress.Properties.Minimum = MIN_PROGRESS_VALUE;
 				SplashForm.pbSplashProgress.Properties.Maximum = progressMaxValue;
@@ -184,8 +189,9 @@ namespace SelsaRen.Search.Forms
 			s_status = string.IsNullOrEmpty(status) ? "Loading database objects" : status;
 			s_useManualProgressBarTicker = manualProgressTicks;
 			s_maxProgressValueManualTicker = progressMaxValue;
-			// If an earlier splash has not finished closing, only the status is stored, since
-			// SetStatus returns while no form is registered.
+			// If an earlier splash has not finished closing, this waits for it to close before
+			// a new form is created.
+			while (!s_closedSplash) Thread.Sleep(TIMER_INTERVAL);
 			if (s_closedSplash)
 			{
 				s_closedSplash = false;
@@ -295,7 +301,7 @@ namespace SelsaRen.Search.Forms
             
             // Runs before the loop starts, on the form's own thread, so no Invoke is needed.
             // Application.Run blocks until the form closes.
-            SetStatus(s_status, s_useManualProgressBarTicker, MAX_PROGRESS_VALUE_TIMER_TICKER);
+            SetStatus(s_status, s_useManualProgressBarTicker, s_maxProgressValueManualTicker);
             Application.Run(s_frmSplash);
         }
 
@@ -303,7 +309,7 @@ namespace SelsaRen.Search.Forms
 		{
 
 			s_frmSplash = new ProgressSplashScreen();
-			SetStatus(s_status, s_useManualProgressBarTicker, MAX_PROGRESS_VALUE_TIMER_TICKER);
+			SetStatus(s_status, s_useManualProgressBarTicker, s_maxProgressValueManualTicker);
 			Application.Run(s_frmSplash);
 		}
 
