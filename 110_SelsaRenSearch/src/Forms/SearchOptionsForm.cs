@@ -48,6 +48,7 @@ namespace SelsaRen.Search.Forms
         private bool m_tmpChkSmartRename;
         private bool m_tmpChkTextSearch;
         private bool m_tmpChkVisualDep;
+        private bool m_tmpTelemetryOn;
 
         /// <summary>
         /// Temp textbox values
@@ -615,7 +616,7 @@ namespace SelsaRen.Search.Forms
         private void CompleteOptionsForm_Load(object sender, EventArgs e)
         {
             UpdateControlsBasedOnAppSettings();
-            AssignCommonEvents(null);
+            AssignCommonEvents(tlpMain);
             SaveShortcutsToTemp();
             m_load = true;
             HookCheckboxesEvent();
@@ -716,6 +717,8 @@ namespace SelsaRen.Search.Forms
             
             ApplicationOptions.Instance.Public.ShortcutOptionsPublic.EditExtendedLetter = m_tmpTxtExtended;
             ApplicationOptions.Instance.Public.ShortcutOptionsPublic.EditExtendedCheck = m_tmpChkExtended;
+
+            ApplicationOptions.Instance.TelemetryOn = m_tmpTelemetryOn;
         }
 
         /// <summary>
@@ -809,6 +812,9 @@ namespace SelsaRen.Search.Forms
             //Edit Extendend properties
             m_tmpTxtExtended = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.EditExtendedLetter;
             m_tmpChkExtended = ApplicationOptions.Instance.Public.ShortcutOptionsPublic.EditExtendedCheck;
+
+            //Telemetry
+            m_tmpTelemetryOn = ApplicationOptions.Instance.TelemetryOn;
         }
 
         private void SearchOptionsForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -816,21 +822,19 @@ namespace SelsaRen.Search.Forms
             // Detaches the handlers attached in Load. Because Instance keeps reusing the same
             // form, showing it again re-runs Load and attaches them once more, and this step keeps
             // them from piling up.
-            DeassignCommonEvents(null);
+            DeassignCommonEvents(tlpMain);
         }
 
         private void SearchOptionsForm_HelpButtonClicked(object sender, CancelEventArgs e)
         {
             try
             {
-                // The exception is shown to the user and then rethrown to the caller of the help
-                // event.
+                // The exception is shown to the user.
                 System.Diagnostics.Process.Start(HelpLinks.HELP_OPTIONS_FORM);
             }
             catch (Exception exc)
             {
                 MetroMessage.Exception(this, exc);
-                throw;
             }
         }
 
@@ -1486,6 +1490,7 @@ namespace SelsaRen.Search.Forms
             Text = "Options";
             HelpButtonClicked += SearchOptionsForm_HelpButtonClicked;
             Load += CompleteOptionsForm_Load;
+            FormClosing += SearchOptionsForm_FormClosing;
             ((ISupportInitialize)tlpMain).EndInit();
             tlpMain.ResumeLayout(false);
             ((ISupportInitialize)chkTextSearch.Properties).EndInit();
