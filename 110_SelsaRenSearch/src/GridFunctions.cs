@@ -614,7 +614,7 @@ namespace SelsaRen.Search
             if (table != null)
             {
                 dataset = new DataSet();
-                dataset.Tables.Add(table);
+                dataset.Tables.Add(table.Copy());
             }
             else
             {
@@ -724,7 +724,7 @@ namespace SelsaRen.Search
 
             try
             {
-                using (writer = new StreamWriter(dlg.FileName, false))
+                using (writer = new StreamWriter(dlg.FileName, false, Encoding.Default))
                 {
                     GetHtmlTable(grid, writer, query);
 
