@@ -227,7 +227,7 @@ namespace SelsaRen.Search
                 LabelVisibility.LabelVisibleDelegate(showLabel);
             }
 
-            SetStatus(m_status, m_useManualProgressBarTicker, m_maxProgressValueTimerTicker);
+            SetStatus(m_status, m_useManualProgressBarTicker, m_maxProgressValueManualTicker);
             
             // This runs the message loop on the splash thread and returns when the form closes.
             Application.Run(m_frmSplash);
@@ -290,6 +290,12 @@ namespace SelsaRen.Search
             if (m_frmSplash == null)  
                 return;
 
+            if (m_frmSplash.InvokeRequired)
+            {
+                m_frmSplash.Invoke((MethodInvoker)(() => SetStatus(status, manualProgressTicks, progressMaxValue)));
+                return;
+            }
+
             //Set progress bar
             if (manualProgressTicks == true)
             {
@@ -329,7 +335,7 @@ namespace SelsaRen.Search
         private static void ShowForm()
         {
             m_frmSplash = new ProgressSplashScreen();
-            SetStatus(m_status, m_useManualProgressBarTicker, m_maxProgressValueTimerTicker);
+            SetStatus(m_status, m_useManualProgressBarTicker, m_maxProgressValueManualTicker);
             Application.Run(m_frmSplash);
         }
 
