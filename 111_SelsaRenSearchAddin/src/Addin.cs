@@ -304,16 +304,9 @@ namespace SelsaRen.Search.Addin
 			// instead of reusing one.
 			AddinWindow window = NewAddinWindow(GuiStrings.MIT_DATABASE_OBJECT_SEARCH, Guid.NewGuid().ToString("B"), objectSearchForm);
 
-			// With no Object Explorer selection, the window is still created and subscribed, but
-			// it starts hidden.
-			if (GetActiveNode() == null)
-			{
-				window.Hide();
-			}
-			else
-			{
-				window.Show(true);
-			}
+			// With no Object Explorer selection, the window is still created, subscribed and
+			// shown.
+			window.Show(true);
 		}
 
 		private void MifDatabaseTextSerch(Item item)
@@ -323,14 +316,7 @@ namespace SelsaRen.Search.Addin
 
 			AddinWindow window = NewAddinWindow(GuiStrings.MIT_DATABASE_TEXT_SEARCH, Guid.NewGuid().ToString("B"), textSearchForm);
 
-			if (GetActiveNode() == null)
-			{
-				window.Hide();
-			}
-			else
-			{
-				window.Show(true);
-			}
+			window.Show(true);
 		}
 
 		private void AssignObjectSearchEvents(DatabaseObjectSearchForm databaseObjectSearch)
