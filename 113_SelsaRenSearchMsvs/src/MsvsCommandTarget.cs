@@ -276,7 +276,8 @@ namespace SelsaRen.Search.Msvs
                     {
                         currentlyResolvingAssembly = assemblyName;
 
-                        Assembly loadedAssembly = Assembly.Load(assemblyName);
+                        string candidatePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), new AssemblyName(assemblyName).Name + ".dll");
+                        Assembly loadedAssembly = File.Exists(candidatePath) ? Assembly.LoadFrom(candidatePath) : Assembly.Load(assemblyName);
 
                         if (loadedAssembly != null)
                         {
