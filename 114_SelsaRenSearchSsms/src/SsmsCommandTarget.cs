@@ -1612,8 +1612,10 @@ namespace SelsaRen.Search.Ssms
         /// <summary>Updae automatic renaming feature</summary>
         private void UpdateAutomaticRenaming()
         {
-            // Re-enabling below builds a new delegate and re-arms the same timer id, so the old
+            // The timer is stopped first and re-enabling below builds a new delegate, so the old
             // delegate is no longer needed once it runs.
+            if (m_proc != null)
+                KillTimer(new IntPtr((int)m_dte.MainWindow.HWnd), new IntPtr(13333));
             m_proc = null;
             if (ApplicationOptions.Instance.Public.SearchOptionsPublic.AutomaticRenameEnabled)
                 EnableAutomaticRenaming();
@@ -2228,6 +2230,15 @@ namespace SelsaRen.Search.Ssms
             IntPtr nIDEvent,
             uint uElapse,
             TimerProc lpTimerFunc);
+
+        /// <summary>Destroy the specified timer</summary>
+        /// <param name="hWnd">Handle to the window associated with the timer</param>
+        /// <param name="uIDEvent">Identifier of the timer to be destroyed</param>
+        /// <returns>True if successful; otherwise, false</returns>
+        [DllImport("user32.dll", EntryPoint = "KillTimer", ExactSpelling = true)]
+        private static extern bool KillTimer(
+            IntPtr hWnd,
+            IntPtr uIDEvent);
         #endregion Unmanaged Methods
     }
 }
