@@ -181,10 +181,9 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
         {
             if (this.menuCommands.Contains(menuCommand))
             {
-                // If the command is not an IMenuItem, the cast gives null and the next line
-                // throws.
                 IMenuItem searchMenu = menuCommand as IMenuItem;
-                searchMenu.UpdateMenuCommandStatus(menuCommand);
+                if (searchMenu != null)
+                    searchMenu.UpdateMenuCommandStatus(menuCommand);
             }
         }
 
@@ -205,6 +204,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
         #region OnClick event
         private static void AttachClickEvent(SsmsMenuItem menuItem)
         {
+            menuItem.OnClick -= SsmsManager.MenuItemClicked;
             menuItem.OnClick += SsmsManager.MenuItemClicked;
         }
         #endregion
@@ -217,7 +217,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
         public override object Clone()
         {
             // Each item is re-added by reference, so the clone and the original share the same
-            // item objects, and every item gets one more click handler.
+            // item objects, each with a single click handler.
             SsmsMenu ssmsMenu = new SsmsMenu(this.name, this.text, this.nodeType, this.breakBefore, this.img, this.shortcut);
             foreach (KeyValuePair<string, SsmsMenuItem> item in this.menuItems)
             {
@@ -254,14 +254,15 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
 
         ToolStripItem[] IWinformsMenuHandler.GetMenuItems()
         {
-            // Registers the root item again when it has no id or parent, for example before any
-            // node has been selected. Each time this runs, it adds one more click handler.
+            // Gives the root item its parent when it has no id or parent, for example before any
+            // node has been selected; only a root item with an id is registered again.
             if (this.rootMenuItem.ItemId == 0 || this.rootMenuItem.Parent == null)
             {
                 this.rootMenuItem.NodeType = this.nodeType;
                 this.rootMenuItem.Parent = this.Parent;
                 AttachClickEvent(this.rootMenuItem);
-                this.AddChild(this.name, this.rootMenuItem);
+                if (this.rootMenuItem.ItemId != 0)
+                    this.AddChild(this.name, this.rootMenuItem);
             }
 
             ToolStripMenuItem view = CreateWinformsMenuItem(this.name, this.rootMenuItem);
