@@ -56,6 +56,7 @@ namespace SelsaRen.Search.Ssms
             catch (System.Exception exEnv)
             {
                 LogHelper.LogException("Error obtaining server collation information for exception reporter; ", exEnv);
+                sVersion = string.Empty;
             }
             // The report always names the studio version from the host process; collation follows
             // after a blank line only when it was obtained.
