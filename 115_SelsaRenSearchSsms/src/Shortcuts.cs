@@ -45,9 +45,18 @@ namespace SelsaRen.Search.Ssms
             {
                 for (int i = 0; i < myArrayList.Count; i++)
                 {
-                    // Matches only when the binding text ends with comm, so "Ctrl+F" also matches
-                    // an entry ending "Shift+Ctrl+F".
-                    if (myArrayList[i].ToString().Contains(comm) && myArrayList[i].ToString().EndsWith(comm))
+                    // Matches when any one of the bindings equals comm, with or without its scope prefix.
+                    string entry = myArrayList[i].ToString();
+                    bool matched = false;
+                    foreach (string binding in entry.Substring(entry.IndexOf(@"\") + 1).Split(new string[] { "--OR-- " }, StringSplitOptions.None))
+                    {
+                        string b = binding.Trim();
+                        if (b.Equals(comm) || b.EndsWith("::" + comm))
+                        {
+                            matched = true;
+                        }
+                    }
+                    if (matched)
                     {
                         // The name is the text before the first backslash; a command name that
                         // itself holds a backslash is cut short.
