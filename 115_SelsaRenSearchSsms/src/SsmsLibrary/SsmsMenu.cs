@@ -29,6 +29,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
         private INodeInformation[] parents;
         private SsmsMenuItem rootMenuItem;
         private int nextCommandId = 0;
+        private bool rootCommandAdded = false;
 
         /// <summary>
         /// Constructor for menu item on selected nodetype in Object Explorer
@@ -57,7 +58,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
             this.shortcut = shortcut;
 
             // The root item is built and registered here so it gets a command id at construction;
-            // GetMenuItems repeats this when the id is still 0 or no parent was set.
+            // GetMenuItems repeats this once when the id is still 0 or no parent was set.
             rootMenuItem = new SsmsMenuItem(text, BreakBefore, img, shortcut);
             rootMenuItem.NodeType = nodeType;
             AttachClickEvent(rootMenuItem);
@@ -214,6 +215,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
 
         private void AttachClickEvent(SsmsMenuItem menuItem)
         {
+            menuItem.OnClick -= SsmsManager.MenuItemClicked;
             menuItem.OnClick += SsmsManager.MenuItemClicked;
         }
 
@@ -310,12 +312,12 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
             // The clone shares the same SsmsMenuItem instances with the source, so changes to an
             // item show in both menus.
             SsmsMenu ClonedMenu = new SsmsMenu(name, text, nodeType, breakBefore, img, shortcut);
+            ClonedMenu.Parent = Parent;
+            ClonedMenu.Parents = Parents;
 
             foreach (KeyValuePair<string, SsmsMenuItem> menuItem in menuItems)
             {
                 ClonedMenu.AddMenuItem(menuItem.Key, menuItem.Value);
-                ClonedMenu.Parent = Parent;
-                ClonedMenu.Parents = Parents;
             }
 
             return ClonedMenu;
@@ -365,7 +367,11 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
                 rootMenuItem.NodeType = nodeType;
                 rootMenuItem.Parent = Parent;
                 AttachClickEvent(rootMenuItem);
-                AddChild(name, rootMenuItem);
+                if (!rootCommandAdded)
+                {
+                    AddChild(name, rootMenuItem);
+                    rootCommandAdded = true;
+                }
             }
 
             System.Windows.Forms.MenuItem WinformsMenuItem = CreateWinformsMenuItemOld(name, rootMenuItem);
