@@ -54,7 +54,7 @@ namespace SNMPCore
             if (Variable == null)
                 return null;
             string val = Variable.Data == null ? string.Empty : Variable.Data.ToString();
-            return new SNMPVariable(Variable.Id.ToString(), val);
+            return new SNMPVariable("." + Variable.Id.ToString(), val);
         }
 
         internal static List<SNMPVariable> Transform(List<Variable> Variables)
