@@ -291,7 +291,7 @@ namespace SelsaRen.SourceControl.Domain.DatabaseLayer
             }
             else
                 Excluded.Remove(sqlObject);
-            m_sqlObjectInfos[sqlObject].Exclude(state);
+            this[sqlObject].Exclude(state);
         }
     }
 
