@@ -73,12 +73,12 @@ namespace SelsaRen.SourceControl.Domain.NodeIcons
             // ObjectType must not be null here.
             foreach (var c in ObjectType)
             {
-                hash += c;
+                hash = unchecked(hash * 31 + c);
             }
 
-            // A sum of chars XOR status XOR index collides easily; for example, swapping bits
-            // between status and index gives equal hashes.
-            hash = hash ^ (int) LinkedStatus ^ BaseNodeIndex;
+            // Each part is scaled before the next is added, so type, index and status keep
+            // separate weights in the hash.
+            hash = unchecked((hash * 397 + BaseNodeIndex) * 397 + (int) LinkedStatus);
 
             return hash;
         }
