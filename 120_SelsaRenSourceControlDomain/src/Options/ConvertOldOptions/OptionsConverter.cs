@@ -43,7 +43,7 @@ namespace SelsaRen.SourceControl.Domain.Options.ConvertOldOptions
                     string sourcePath = linkInfo.SourceControlConnectionInfo.LocalProjectPath;
                     string destinationPath = linkInfo.DatabaseInfo.LocalPath;
 
-                    if (Directory.Exists(destinationPath)) break;
+                    if (Directory.Exists(destinationPath)) continue;
 
                     SourceControlDriver.Driver(linkInfo.SourceControlConnectionInfo).InvokeSafe(sc =>
                     {
