@@ -374,7 +374,10 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 
 					foreach (var script in syncScriptsPost.Values)
 					{
-						LinkDatabaseInfo.DatabaseInfo.CurrentSession.ExecuteScript(script, true, false);
+						if (!LinkDatabaseInfo.DatabaseInfo.CurrentSession.ExecuteScript(script, true, false))
+						{
+							return false;
+						}
 					}
 
 					return true;
