@@ -168,9 +168,9 @@ namespace SelsaRen.SourceControl.Presentation.Branches
 
         private void GetScriptsPaths(string relativePath, out string targetScriptPath, out string sourceScriptPath)
         {
-            // remove leading '\' if exists
+            // remove leading '\' or '/' if exists
 
-            if (relativePath.StartsWith(@"\"))
+            if (relativePath.StartsWith(@"\") || relativePath.StartsWith("/"))
                 relativePath = relativePath.Remove(0, 1);
 
             // Forward slashes are turned into backslashes so the path joins cleanly with the local
