@@ -122,8 +122,7 @@ namespace SelsaRen.SourceControl.Presentation.CreateLabel
         /// <param name="e">The EventArgs</param>
         private void CreateLabelOnExec(object sender, EventArgs e)
         {
-            // Every return path below is expected to stop this indicator; the failed fetch returns
-            // without stopping it.
+            // Every return path below is expected to stop this indicator.
             Initializer.Start(GUIStrings.CREATING_LABEL + "\t\t");
             try
             {
@@ -143,6 +142,7 @@ namespace SelsaRen.SourceControl.Presentation.CreateLabel
                 // both see the current remote state.
                 if (!ssdtConnection.InvokeSafe(sc => sc.GetLatest(true)))
                 {
+                    Initializer.Stop();
                     return;
                 }
 
