@@ -575,8 +575,8 @@ namespace SelsaRen.SourceControl.Presentation.Database
                         return;
                 }
 
-                // If this call throws, SQLFrameworkNeedsToUpgrade returns false. The database is
-                // then marked as upgraded, which ends future checks for it.
+                // If this call throws, SQLFrameworkNeedsToUpgrade rethrows, and the catch below
+                // reports the failure without marking the database as upgraded.
                 if (!SQLFrameworkNeedsToUpgrade(linkDatabaseInfo))
                 {
                     frameworkSensor.Status = true;
@@ -816,10 +816,9 @@ namespace SelsaRen.SourceControl.Presentation.Database
                 sourceControlConnectionInfo.Driver().InvokeSafe(sc => sc.RemoveMapping());
                 sourceControlConnectionInfo.Driver().InvokeSafe(sc => sc.UnmapRepository());
             });
-            // DeleteDatabaseFolder deletes the parent of the path it receives. Passing the
-            // directory of LocalPath therefore removes two levels above the scripts path, plus the
-            // next level if it is left empty.
-            Utils.SafeExecute(() => DeleteDatabaseFolder(Path.GetDirectoryName(linkDatabaseInfo.DatabaseInfo.LocalPath)));
+            // DeleteDatabaseFolder deletes the parent of the path it receives. LocalPath is passed
+            // as in Unlink, so the same folder is removed, plus the next level if it is left empty.
+            Utils.SafeExecute(() => DeleteDatabaseFolder(linkDatabaseInfo.DatabaseInfo.LocalPath));
             Utils.SafeExecute(() => NewApplicationOptions.Instance.LinksCollection.RemoveLink(currentSession));
             Utils.SafeExecute(() => NewApplicationOptions.Instance.Save());
         }
@@ -1214,9 +1213,9 @@ namespace SelsaRen.SourceControl.Presentation.Database
             {
                 AddinLogger.Instance.Exception(ex);
                 // Called only for the permission messages it shows; its result is ignored, and
-                // false is returned so the caller stops the upgrade attempt.
+                // the exception is rethrown so the caller stops the upgrade attempt.
                 UserHasPermissionsToUpgrade(linkDatabaseInfo, linkDatabaseInfo.DatabaseInfo.CurrentSession);
-                return false;
+                throw;
             }
         }
 
@@ -1257,7 +1256,7 @@ namespace SelsaRen.SourceControl.Presentation.Database
                 && MetroMessage.Question(MainWindow, GUIStrings.WORK_OFFLINE_COMMIT_MESSAGE,
                     MessageBoxButtons.YesNo) == DialogResult.No)
             {
-                return false;
+                return true;
             }
 
             // CheckIfMigrationScriptAttached returns true when the object has no info entry, or
@@ -1266,7 +1265,7 @@ namespace SelsaRen.SourceControl.Presentation.Database
             if (CheckIfMigrationScriptAttached(sqlObject, linkDatabaseInfo))
             {
                 MetroMessage.Info(MainWindow, string.Format(GUIStrings.COMMIT_NOT_ALLOWED_WHILE_MIG_EXISTS_FOR_THAT_OBJ));
-                return false;
+                return true;
             }
 
 
