@@ -368,10 +368,16 @@ namespace SelsaRen.SourceControl.Presentation.History
                         MsSQLConnection.SplitScriptByGo(staticDataScript)
                             .Select(o => o.Statement.Trim()).Where(a => !string.IsNullOrEmpty(a)));
 
-                    // The result of this call is not checked, so success is reported even when
-                    // this step returns false.
-                    DatabaseLinkInfo.DatabaseInfo.CurrentSession.ExecuteScript(staticDataScript, true, false);
+                    var staticDataApplied =
+                        DatabaseLinkInfo.DatabaseInfo.CurrentSession.ExecuteScript(staticDataScript, true, false);
                     Initializer.Stop();
+
+                    if (!staticDataApplied)
+                    {
+                        MetroMessage.Info(this, GUIStrings.APPLY_DIDNT_SUCCEED);
+
+                        return false;
+                    }
                 }
 
                 MetroMessage.Info(this, GUIStrings.APPLY_SUCCEEDED);
@@ -570,7 +576,8 @@ namespace SelsaRen.SourceControl.Presentation.History
 
             // Single-object get sends the temp copy made by the last diff refresh, not a fresh
             // download of the focused row.
-            var getSucceeded = ApplyToDatabase(new[] { m_tmpScriptPath }, scriptsFolder);
+            var getSucceeded = ApplyToDatabase(
+                string.IsNullOrEmpty(m_tmpScriptPath) ? new string[0] : new[] { m_tmpScriptPath }, scriptsFolder);
 
             if (getSucceeded)
             {
@@ -920,6 +927,7 @@ namespace SelsaRen.SourceControl.Presentation.History
         {
             try
             {
+                m_tmpScriptPath = null;
                 var getObjectSensor = new FeatureSensor("Repository", "GetObjectScript");
                 var repoVersion = GetSelectedVersion();
 
@@ -943,11 +951,12 @@ namespace SelsaRen.SourceControl.Presentation.History
                 : SourceControlDriver.Driver(ConnectionInfo)
                     .InvokeSafe(sc => sc.GetObjectScript(databaseItem.Version, databaseItem.Path));
 
-                // With an empty left script, the diff is shown without headers. The sensor and the
-                // temp copy are skipped, so m_tmpScriptPath keeps its earlier value.
+                // With an empty left script, the diff is shown without headers. The sensor is
+                // skipped, and the temp copy is made from the repository script.
                 if (string.IsNullOrEmpty(dbScriptFile))
                 {
                     ShowDifferencesInDiffTool(dbScriptFile, repoScriptFile, string.Empty, string.Empty);
+                    m_tmpScriptPath = PrepareScript(repoPath, repoScriptFile);
 
                     return;
                 }
