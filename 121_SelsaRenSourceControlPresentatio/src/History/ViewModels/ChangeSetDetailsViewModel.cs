@@ -79,9 +79,11 @@ namespace SelsaRen.SourceControl.Presentation.History.ViewModels
                 Initializer.Stop();
                 return changesetDetail;
             }
-            catch
+            catch (Exception ex)
             {
                 Initializer.Stop();
+                if (!string.IsNullOrEmpty(version))
+                    MessageBox.Show(ex.Message, "Getting changeset details", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return new List<ChangesetDetails>();
             }
         }
