@@ -58,7 +58,6 @@ namespace SelsaRen.SourceControl.Presentation.MigrationScripts
         {
             var ac = sender as ActionCenter.View.ActionCenter;
             string sqlScript;
-            m_isEdit = false;
             var oldObjectName = string.Empty;
             var insertSql = false;
             var oldEventName = string.Empty;
@@ -73,12 +72,15 @@ namespace SelsaRen.SourceControl.Presentation.MigrationScripts
             // when no other entry carries the GUID.
             var objectType = eventArgs.ActionCenterObject.Type != SqlObjClass.Unknown ? eventArgs.ActionCenterObject
                 : GetMigrationScriptParent(eventArgs.ActionCenterObject.MigrationScriptGuid.ToString(), ac);
+            if (objectType == null)
+                return;
 
             var migrationScriptName = "Migration script - " + CurrentSession.DatabaseName + "." + objectType.Schema + "." + objectType.Name;
             // Only one migration script window can be open at a time; opening another is refused
             // with a message.
             if (CheckIfMigScriptWindowIsOpened(migrationScriptName))
                 return;
+            m_isEdit = false;
 
             // An empty GUID means the object has no script yet, so a new one is drafted; otherwise
             // the stored JSON is loaded for editing.
@@ -136,6 +138,7 @@ namespace SelsaRen.SourceControl.Presentation.MigrationScripts
                         deploymentOrder = migrationScript.DeploymentOrder;
                         oldEventObjectName = migrationScript.ObjectName;
                         oldEventSchemaName = migrationScript.Schema;
+                        oldObjectName = migrationScript.OldFullyQualifiedName?.Split('.').LastOrDefault() ?? string.Empty;
                         break;
                     }
                 }
@@ -196,15 +199,16 @@ namespace SelsaRen.SourceControl.Presentation.MigrationScripts
 
         public void EditMigrationScript(MigrationScriptContent migrationScript)
         {
-            m_isEdit = true;
             var migrationScriptName = "Migration script - " + CurrentSession.DatabaseName + "." + migrationScript.Schema + "." + migrationScript.ObjectName;
 
             if (CheckIfMigScriptWindowIsOpened(migrationScriptName))
                 return;
+            m_isEdit = true;
 
             AddMigrationScriptInControl(true, migrationScript.Name, migrationScript.Description, migrationScript.DeploymentOrder, migrationScript.Script,
                 migrationScript.ObjectName,
-                migrationScript.Schema, migrationScript.SqlObjType, migrationScript.UniqueId);
+                migrationScript.Schema, migrationScript.SqlObjType, migrationScript.UniqueId,
+                migrationScript.OldFullyQualifiedName?.Split('.').LastOrDefault() ?? string.Empty);
         }
 
         #endregion
