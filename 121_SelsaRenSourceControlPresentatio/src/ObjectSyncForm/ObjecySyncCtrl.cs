@@ -88,12 +88,15 @@ namespace SelsaRen.SourceControl.Presentation.ObjectSyncForm
 
             if (m_parsingErrors.Length > 0)
             {
-                // A critical update warning outranks parsing errors. In that case the tab keeps no
-                // icon from this branch, because the else branch that would set the critical icon
-                // is skipped.
+                // A critical update warning outranks parsing errors. In that case the tab shows the
+                // critical icon instead of the parsing icon.
                 if (maxPriorityWarning == null || maxPriorityWarning.Priority != WarningPriority.Critical)
                 {
                     tpWarnings.Image = (SelsaRen.Common.UI.Icons.Warning_Parsing_16x16_32bit).Small(BackColorType.White);
+                }
+                else
+                {
+                    tpWarnings.Image = UIHelper.Instance.GetWarningImage(maxPriorityWarning.Priority);
                 }
             }
             else
