@@ -99,20 +99,32 @@ namespace SelsaRen.SourceControl.Presentation.Options
                 try
                 {
                     // A database counts as present if any connected server that has a framework
-                    // database or is a cloud server lists it by name. If listing throws for any
-                    // server, the whole item is dropped by the empty catch below, even if another
-                    // server would have matched.
+                    // database or is a cloud server lists it by name. If listing throws for a
+                    // server, the error is logged and that server is skipped, so another server
+                    // can still match.
                     if (CurrentSessionHelper.Instance.ConnectedSqlServers
                         .Where(con =>
                             con.HasFrameworkDatabase() || con.IsCloudServer())
-                        .Select(c => GetDatabases(c, item.DatabaseInfo.ServerAndDb.Database))
+                        .Select(c =>
+                        {
+                            try
+                            {
+                                return GetDatabases(c, item.DatabaseInfo.ServerAndDb.Database);
+                            }
+                            catch (Exception e)
+                            {
+                                AddinLogger.Instance.Exception(e);
+                                return Enumerable.Empty<string>();
+                            }
+                        })
                         .Any(databases => databases.Contains(item.DatabaseInfo.ServerAndDb.Database)))
                     {
                         existingOnServerOnly.Add(item);
                     }
                 }
-                catch
+                catch (Exception e)
                 {
+                    AddinLogger.Instance.Exception(e);
                 }
             }
 
