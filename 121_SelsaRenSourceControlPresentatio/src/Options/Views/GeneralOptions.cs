@@ -142,6 +142,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
 
         public void UpdateWorkingCopyOfRepository(string oldWorkingCopyLocation, string newWorkingCopyLocation)
         {
+            bool pathsUpdated = false;
             try
             {
                 SelsaRen.Common.SourceControl.UI.NewImplementation.Forms.Initializer.Initializer.Start(
@@ -174,6 +175,8 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
                     MetroMessage.Info(PresentationLayer.MainWindow, GUIStrings.CHANGING_WORKING_COPY_NOT_DONE);
                     return;
                 }
+                pathsUpdated = true;
+                WorkingCopy = newWorkingCopyLocation;
                 // The old directories are deleted only after both the copy and the path update
                 // succeeded, so no step can leave the repository without a working copy.
                 WorkingCopyOfRepository.DeleteOldWorkingDirectories(oldWorkingCopyLocation);
@@ -197,6 +200,13 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
             {
                 AddinLogger.Instance.Exception(ex);
                 Initializer.Stop();
+                if (!pathsUpdated)
+                {
+                    if (Directory.Exists(newWorkingCopyLocation))
+                        IOHelper.CleanDirectory(newWorkingCopyLocation, true);
+                    txtWorkingRepo.Text = oldWorkingCopyLocation;
+                    MetroMessage.Info(PresentationLayer.MainWindow, GUIStrings.CHANGING_WORKING_COPY_NOT_DONE);
+                }
             }
         }
 
