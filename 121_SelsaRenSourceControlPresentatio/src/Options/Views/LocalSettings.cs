@@ -91,11 +91,13 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
 
         public void ClearModels()
         {
-            // Editors in m_controls are kept, so reselecting a database reuses its editor while
-            // its model is rebuilt by nothing; the panel is emptied so no stale editor stays
+            // Editors in m_controls are dropped with their models, so reselecting a database
+            // builds a new editor and model; the panel is emptied so no stale editor stays
             // visible.
             m_models.Clear();
             panelControl1.Controls.Clear();
+            m_controls.Values.ForEach(c => c.Dispose());
+            m_controls.Clear();
         }
 
         private void ServerAndDatabaseControl1_DatabaseChanged(object sender, EventArgs e)
