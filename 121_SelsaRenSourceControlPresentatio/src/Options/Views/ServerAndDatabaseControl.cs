@@ -70,6 +70,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
             ServerChanged?.Invoke(sender, e);
 
             cmbDatabase.Properties.Items.Clear();
+            cmbDatabase.Tag = null;
             var databasesLinks = LinksByServer[cmbServers.Text];
             List<string> databaseNames;
             // ShowOnlyShared takes precedence: when both flags are set, the TFS filter is never
