@@ -168,22 +168,19 @@ namespace SelsaRen.SourceControl.Presentation
         }
 
         /// <summary>
-        /// Restores the old paths first. Then the folder at the restored LocalProjectPath is
-        /// deleted and refilled from the same path with the new prefix substituted.
+        /// Restores the old paths first. Then the folder at the restored LocalProjectPath with the
+        /// new prefix substituted is deleted, and the folder at the old location is kept.
         /// </summary>
         private static void RevertOptionsAndWorkspace(string oldWorkingCopyLocation, string newWorkingCopyLocation, LinkDatabaseInfo linkDatabaseInfo)
         {
             RevertUpdatedPathsFromOptions(oldWorkingCopyLocation, newWorkingCopyLocation, linkDatabaseInfo);
 
-            IOHelper.DeleteDirectory(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath);
+            IOHelper.DeleteDirectory(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath.Replace(oldWorkingCopyLocation, newWorkingCopyLocation));
 
             SourceControlDriver.Driver(linkDatabaseInfo.SourceControlConnectionInfo).InvokeSafe(sc =>
             {
                 sc.Login();
             });
-
-            IOHelper.CopyDirectory(linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath.Replace(oldWorkingCopyLocation, newWorkingCopyLocation),
-                linkDatabaseInfo.SourceControlConnectionInfo.LocalProjectPath);
         }
 
         /// <summary>
