@@ -622,7 +622,8 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 
                     // The comment is required only when something is committed; a pure apply needs
                     // none.
-                    if (changesForSC.Count > 0 && SelsaRen.SourceControlTool.Options.ApplicationOptions.Instance.Public.SourceControlPublic.RequireComment)
+                    if (changesForSC.Count > 0 && !SsmsCommandTarget.IsWorkingFolderAsRepository(dmi.ScConnectionInfo.ScConnectionInfo.SourceControlType) &&
+                        SelsaRen.SourceControlTool.Options.ApplicationOptions.Instance.Public.SourceControlPublic.RequireComment)
                     {
                         if (comment == null || comment.Trim() == string.Empty)
                         {
