@@ -27,6 +27,8 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
         private static readonly System.Threading.ManualResetEventSlim s_resetEvent =
             new System.Threading.ManualResetEventSlim(false);
 
+        private static object s_handlersAttachedTo;
+
         public abstract void AttachEvents(object dte);
 
         /// <summary>
@@ -65,34 +67,39 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             // Reset before any work so waiters block until every refreshed node has its status and
             // icon updated. The matching Set is at the end of this method.
             s_resetEvent.Reset();
-            // The linked databases must be reconciled first so the mapping lookups below see
-            // databases linked or unlinked since the last refresh.
-            CheckForNewLinkedOrUnlinkedDatabases();
-            OnNeedUpdateMetadata(nodes);
-
-            foreach (INodeInformation node in nodes)
+            try
             {
-                SsmsNodeContext context = new SsmsNodeContext(node);
-                var dmi = WrapperContainer.GetDatabaseMapping(context.Server, context.Database);
-                if (dmi == null) continue;
+                // The linked databases must be reconciled first so the mapping lookups below see
+                // databases linked or unlinked since the last refresh.
+                CheckForNewLinkedOrUnlinkedDatabases();
+                OnNeedUpdateMetadata(nodes);
 
-                RefreshObjStatus(dmi);
-
-                switch (context.NodeType)
+                foreach (INodeInformation node in nodes)
                 {
-                    // A database node refreshes the icon of the mapping as a whole. Other nodes
-                    // refresh an object icon only when their object type is recognised.
-                    case "Database":
-                        dmi.UpdateNodeImage();
-                        break;
-                    default:
-                        if (context.ObjectType != SqlObjClass.Unknown)
-                            UpdateObjectImage(context);
-                        break;
+                    SsmsNodeContext context = new SsmsNodeContext(node);
+                    var dmi = WrapperContainer.GetDatabaseMapping(context.Server, context.Database);
+                    if (dmi == null) continue;
+
+                    RefreshObjStatus(dmi);
+
+                    switch (context.NodeType)
+                    {
+                        // A database node refreshes the icon of the mapping as a whole. Other nodes
+                        // refresh an object icon only when their object type is recognised.
+                        case "Database":
+                            dmi.UpdateNodeImage();
+                            break;
+                        default:
+                            if (context.ObjectType != SqlObjClass.Unknown)
+                                UpdateObjectImage(context);
+                            break;
+                    }
                 }
             }
-
-            s_resetEvent.Set();
+            finally
+            {
+                s_resetEvent.Set();
+            }
         }
 
         /// <summary>
@@ -115,23 +122,28 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             ApplicationOptions.Instance.Load();
             SourceControlExtHelper.ScConnections = ApplicationOptions.Instance.ScConnections;
 
-            // These handlers are attached to the options instance on every call of this method.
-            ApplicationOptions.Instance.Internal.SourceControlInternal.GetServersEventHandler += (sender, args) =>
-                {
-                    ServersWrapper servers = new ServersWrapper();
-                    servers.GetListOfServers();
-                };
+            // These handlers are attached once to each options instance.
+            var scInternal = ApplicationOptions.Instance.Internal.SourceControlInternal;
+            if (!ReferenceEquals(s_handlersAttachedTo, scInternal))
+            {
+                s_handlersAttachedTo = scInternal;
+                scInternal.GetServersEventHandler += (sender, args) =>
+                    {
+                        ServersWrapper servers = new ServersWrapper();
+                        servers.GetListOfServers();
+                    };
 
-            ApplicationOptions.Instance.Internal.SourceControlInternal.OnExcludedSupportedTypesChanged += (sender, args) =>
-                {
-                    Utility.SetDbMapItemWithNewValues(args, sender);
-                };
-            ApplicationOptions.Instance.Internal.SourceControlInternal.OnNeedsReloadMetadata += (sender, args) =>
-                {
-                    // This runs on a thread-pool task so the icon update after a filtering change
-                    // does not block the handler.
-                    Task.Factory.StartNew(() => SsmsCommandTarget.MonitorObjects.UpdateIconsOnFilteringChanged(sender));
-                };
+                scInternal.OnExcludedSupportedTypesChanged += (sender, args) =>
+                    {
+                        Utility.SetDbMapItemWithNewValues(args, sender);
+                    };
+                scInternal.OnNeedsReloadMetadata += (sender, args) =>
+                    {
+                        // This runs on a thread-pool task so the icon update after a filtering change
+                        // does not block the handler.
+                        Task.Factory.StartNew(() => SsmsCommandTarget.MonitorObjects.UpdateIconsOnFilteringChanged(sender));
+                    };
+            }
 
             List<DatabaseMappingInfo> updatedDatabases = new List<DatabaseMappingInfo>();
             // ToList iterates over a snapshot of the reloaded connections.
@@ -163,29 +175,22 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                 updatedDatabases.Add(dmi);
             }
 
-            // Mappings are only added when fewer are held than configured, and only removed when
-            // more are held. If the counts are equal, nothing is added or removed, even if the two
-            // sets differ.
-            if (WrapperContainer.MappedDatabases.Count < SourceControlExtHelper.ScConnections.Count)
+            // Configured mappings not yet held are added, then held mappings that are no longer
+            // configured are removed.
+            foreach (var dmi in updatedDatabases)
             {
-                foreach (var dmi in updatedDatabases)
+                if (!WrapperContainer.MappedDatabases.ContainsValue(dmi))
                 {
-                    if (!WrapperContainer.MappedDatabases.ContainsValue(dmi))
-                    {
-                        WrapperContainer.AddDatabaseMappingInfo(dmi);
-                    }
+                    WrapperContainer.AddDatabaseMappingInfo(dmi);
                 }
             }
-            else if (WrapperContainer.MappedDatabases.Count > updatedDatabases.Count)
+            // ToList copies the values so RemoveDatabaseMappingInfo can change MappedDatabases
+            // while this loop runs.
+            foreach (var dmi in WrapperContainer.MappedDatabases.Values.ToList())
             {
-                // ToList copies the values so RemoveDatabaseMappingInfo can change MappedDatabases
-                // while this loop runs.
-                foreach (var dmi in WrapperContainer.MappedDatabases.Values.ToList())
+                if (!updatedDatabases.Contains(dmi))
                 {
-                    if (!updatedDatabases.Contains(dmi))
-                    {
-                        WrapperContainer.RemoveDatabaseMappingInfo(dmi.DatabaseInfo.ServerName, dmi.DatabaseInfo.DatabaseName);
-                    }
+                    WrapperContainer.RemoveDatabaseMappingInfo(dmi.DatabaseInfo.ServerName, dmi.DatabaseInfo.DatabaseName);
                 }
             }
         }
