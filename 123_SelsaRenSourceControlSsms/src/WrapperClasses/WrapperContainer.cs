@@ -50,8 +50,8 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         /// <summary>
         /// Seeds the map from the connections known at type load. The list is copied before
         /// iterating. Entries with an empty server or database produce a null key and are skipped.
-        /// Add throws if two connections give the same key, for example names that differ only by
-        /// case.
+        /// If two connections give the same key, for example names that differ only by case, the
+        /// first is kept.
         /// </summary>
         static WrapperContainer()
         {
@@ -61,7 +61,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             foreach (var info in connections)
             {
                 string dbKey = GetDatabaseMappingKey(info.Server, info.Database);
-                if (!string.IsNullOrEmpty(dbKey))
+                if (!string.IsNullOrEmpty(dbKey) && !MappedDatabases.ContainsKey(dbKey))
                 {
                     var dmi = new DatabaseMappingInfo(info.Server, info.Database, info.SCInfo);
                     MappedDatabases.Add(dbKey, dmi);
