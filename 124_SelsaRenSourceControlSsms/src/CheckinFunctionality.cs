@@ -492,7 +492,7 @@ namespace SelsaRen.SourceControl.Ssms
 						//restore expansion state
 						SelsaRen.SourceControl.Ssms.SsmsLibrary.TreeViewExtensions.SetExpansionState(treeView.Nodes, savedExpansionState);
 
-						var iServiceProvider = node[0] as IServiceProvider;
+						var iServiceProvider = node.Count > 0 ? node[0] as IServiceProvider : null;
 						if (iServiceProvider != null)
 						{
 							var i = iServiceProvider.GetService(typeof(INodeInformation)) as INodeInformation;
