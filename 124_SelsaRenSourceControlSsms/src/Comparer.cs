@@ -74,7 +74,7 @@ namespace SelsaRen.SourceControl.Ssms
                     }
                     counter += 1000;
 
-                    if (counter >= firstFileCount || counter >= secondFileCount)
+                    if (counter >= firstFileCount && counter >= secondFileCount)
                     {
                         break;
                     }
