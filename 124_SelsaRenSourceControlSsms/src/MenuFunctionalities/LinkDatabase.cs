@@ -147,15 +147,14 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 {
                     if (isLinked == 1)
                     {
-                        GetExtendedPropertyFromExistingTrigger();
+                        return GetExtendedPropertyFromExistingTrigger();
                     }
                 }
 
                 // Shared
                 if (IsSqlAzure)
                 {
-                    // Azure databases are always treated as shared, whatever the trigger check
-                    // found.
+                    // Azure databases without the monitor trigger are treated as shared.
                     return new KeyValuePair<string, DatabaseModel>(string.Empty, DatabaseModel.None);
                 }
 
@@ -405,7 +404,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
 
                     // Dedicated permissions are checked before shared ones, so a user lacking both
                     // sees only the dedicated list.
-                    if (!string.IsNullOrEmpty(m_permissions.PermissionsDedicated))
+                    if (!string.IsNullOrEmpty(m_permissions.PermissionsDedicated) && !string.IsNullOrEmpty(m_permissions.PermissionsShared))
                     {
                         ShowMessageAndStopProgress(
                             $"The user {m_session.Login}, does not have the following permissions to link the database:" +
