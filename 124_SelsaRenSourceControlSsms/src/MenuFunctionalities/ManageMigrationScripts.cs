@@ -38,6 +38,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
     private const string TEXT_DOCUMENT = "TextDocument";
     public const string MIGRATION_SCRIPTS = "MigrationScripts";
     private bool m_isEdit;
+    private readonly HashSet<MigrationScripts> m_editWindows = new HashSet<MigrationScripts>();
     private readonly ActionCenter m_actionCenter;
     /// <summary>
     /// Manage migration scripts constructor
@@ -147,8 +148,8 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
     internal void ActionCenterOpenNewQueryWindow(object sender, ObjectEventArgs eventArgs)
     {
       SelsaRen.SourceControlUI.UI.Controls.ActionCenter actionCenter = sender as SelsaRen.SourceControlUI.UI.Controls.ActionCenter;
-      // m_isEdit is one field shared by all open script windows. On close it holds the value set
-      // by the most recent open or edit.
+      // m_isEdit tells AddMigrationScriptInControl whether the window it opens edits a saved
+      // script.
       m_isEdit = false;
       DTE2 dteObj = Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache.ExtensibilityModel.DTE as DTE2;
       DatabaseMappingInfo databaseMapping = WrapperContainer.GetDatabaseMapping(actionCenter.ActiveServer, actionCenter.ActiveDatabase);
@@ -166,6 +167,10 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
       {
         Guid guid = eventArgs.CommitPageObject.MigrationScriptGuid; //get parent object guid
         obj = GetMigrationScriptParent(guid.ToString(), actionCenter);
+        if (obj == null)
+        {
+          return;
+        }
       }
       else
       {
@@ -300,6 +305,10 @@ END",
           };
 
           ms.OnCloseQueryWindow += OnCloseQueryWindow;
+          if (m_isEdit)
+          {
+            m_editWindows.Add(ms);
+          }
 
           // The blank query window is saved under the SSMS Queries folder so its caption becomes
           // the docCaption looked up in ActionCenterOpenNewQueryWindow.
@@ -392,7 +401,7 @@ END",
       string migDir = Path.GetDirectoryName(migScriptName);
       // A new script never overwrites an existing file of the same name. An edit overwrites its
       // own file.
-      if (!m_isEdit)
+      if (!m_editWindows.Contains(ms))
       {
         if (File.Exists(migScriptName))
         {
@@ -412,6 +421,7 @@ END",
       }
 
       File.WriteAllText(migScriptName, text);
+      m_editWindows.Remove(ms);
 
       if (m_actionCenter != null && m_actionCenter.Visible)
       {
