@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Reflection;
 using SelsaRen.Common.SourceControl.Helpers;
@@ -279,10 +280,11 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                             // Abort closes the merge dialog without counting as a successful
                             // merge.
                             mergeForm.DialogResult = DialogResult.Abort;
-                            // The resolve form is shown from a separate task so this handler can
-                            // return and the merge form can close with Abort before conflict
-                            // resolution starts.
-                            Task.Factory.StartNew(() => ShowResolveConflicts(conflicFiles));
+                            // The resolve form is shown from a task queued to the UI thread so this
+                            // handler can return and the merge form can close with Abort before
+                            // conflict resolution starts.
+                            Task.Factory.StartNew(() => ShowResolveConflicts(conflicFiles), CancellationToken.None,
+                                                  TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
                         }
                         break;
 
