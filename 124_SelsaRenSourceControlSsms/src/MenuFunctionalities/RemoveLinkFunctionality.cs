@@ -97,10 +97,10 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 //get data folder to be removed
                 string dataFolder = dmi.DatabaseSCConnectionInfo.SourceControlFolder;
 
-                // Cuts the path just after the first occurrence of the database name, e.g.
+                // Cuts the path just after the last occurrence of the database name, e.g.
                 // C:\SC\Sales\Tables becomes C:\SC\Sales, so the whole database folder is deleted.
                 // Matching is ordinal, so a differently cased name leaves the path unchanged.
-                int i = dataFolder.IndexOf(dmi.DatabaseInfo.DatabaseName, StringComparison.Ordinal);
+                int i = dataFolder.LastIndexOf(dmi.DatabaseInfo.DatabaseName, StringComparison.Ordinal);
                 if (i > -1)
                     dataFolder = dataFolder.Substring(0, i + dmi.DatabaseInfo.DatabaseName.Length);
 
