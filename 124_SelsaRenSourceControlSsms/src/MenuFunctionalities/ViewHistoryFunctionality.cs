@@ -125,6 +125,10 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         //in VS, and SSMS
                         frm.SetApplyVersionCallback(OnApplyVersionFromHistory);
 
+                        //stop progress bar
+                        if (Initializer.Started)
+                            Initializer.Stop();
+
                         //set dialog owner
                         frm.ShowDialog(ServiceCache.MainShellWindow);
                     }
