@@ -136,7 +136,18 @@ namespace SelsaRen.SourceControl.Ssms.Model
             {
                 // Dropped on success and on failure, so the temporary copy never outlives this
                 // call.
-                tempDb.Drop();
+                builder.InitialCatalog = string.Empty;
+                var dropCn = new Microsoft.Data.SqlClient.SqlConnection(builder.ConnectionString);
+                try
+                {
+                    new Server(new ServerConnection(dropCn)).Databases[tempDb.Name].Drop();
+                }
+                finally
+                {
+                    dropCn.Close();
+                    Microsoft.Data.SqlClient.SqlConnection.ClearPool(dropCn);
+                    dropCn.Dispose();
+                }
             }
         }
 
