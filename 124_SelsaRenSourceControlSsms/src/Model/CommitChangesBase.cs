@@ -108,12 +108,12 @@ namespace SelsaRen.SourceControl.Ssms.Model
         {
             var response = AddChangeForCommit(nsc, paths, changeType, cpo.ResolutionType);
 
-            // A null, error or warning response clears the success flag and throws, so the change
+            // A null or error response clears the success flag and is returned, so the change
             // is never recorded as committed.
-            if (response == null || response.IsError || response.IsWarning)
+            if (response == null || response.IsError)
             {
                 successfulCopyToLocalRepo = false;
-                throw new InvalidOperationException("Source control error response");
+                return response;
             }
 
             // Only changes that succeeded are added here; RemoveCommittedObjects works from this

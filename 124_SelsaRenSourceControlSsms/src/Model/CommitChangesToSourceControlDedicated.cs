@@ -159,6 +159,8 @@ namespace SelsaRen.SourceControl.Ssms.Model
                         var paths = new List<string> { objMapInfo.LastChangesPath, objMapInfo.SourceControlPath };
                         scr = AddChangeForCommit(nsc, paths, cpo, CommitChangeType.Delete, ref successfulCopyToLocalRepo);
                     }
+                    if (!successfulCopyToLocalRepo)
+                        break;
                     progress++;
                     set.SetStepProgress(progress);
                 }

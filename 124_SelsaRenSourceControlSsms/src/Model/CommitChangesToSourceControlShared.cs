@@ -95,6 +95,8 @@ namespace SelsaRen.SourceControl.Ssms.Model
                             scr = PrepareForCommit(omiForFile, nsc, cpo, CommitChangeType.Delete, ref successfulCopyToLocalRepo);
                             break;
                     }
+                    if (!successfulCopyToLocalRepo)
+                        break;
                     progress++;
                     set.SetStepProgress(progress);
                 }
