@@ -160,15 +160,23 @@ namespace SelsaRen.SourceControl.Ssms.Model
                         scr = AddChangeForCommit(nsc, paths, cpo, CommitChangeType.Delete, ref successfulCopyToLocalRepo);
                     }
                     if (!successfulCopyToLocalRepo)
+                    {
+                        nsc.RevertChanges(RepoConnectionAvailable);
+                        nsc.ResetChangeset();
                         break;
+                    }
                     progress++;
                     set.SetStepProgress(progress);
                 }
             }
             catch (InvalidOperationException)
             {
+                nsc.RevertChanges(RepoConnectionAvailable);
+                nsc.ResetChangeset();
+                UndoSourceControlFolderOnCancel();
+                UndoLastChangesFolderOnFailedCommit();
                 DeleteTemporaryBackups();
-                return scr;
+                throw;
             }
 
             // Commit decides between committing and rolling back from successfulCopyToLocalRepo,
