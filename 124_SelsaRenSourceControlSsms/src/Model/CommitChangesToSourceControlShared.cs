@@ -101,10 +101,6 @@ namespace SelsaRen.SourceControl.Ssms.Model
                     set.SetStepProgress(progress);
                 }
             }
-            catch(InvalidOperationException)
-            {
-                return scr;
-            }
             catch (CanceledByUserException)
             {
                 throw;
