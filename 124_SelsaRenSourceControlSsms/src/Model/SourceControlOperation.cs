@@ -170,6 +170,8 @@ namespace SelsaRen.SourceControl.Ssms.Model
                 {
                     LogHelper.LogException("Error in method WriteScript", ex);
                 }
+
+                throw;
             }
         }
 
