@@ -43,6 +43,7 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
         private int m_updateInterval;
         private volatile bool m_isAlive;
         private ISqlDataContext m_sqlDataContext;
+        private string m_sqlDataContextConnectionString;
 
         /// <summary>
         /// Keys are the exception message, joined with the inner message when there is one. A
@@ -333,7 +334,7 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                     // Spins, pumping UI messages, until the database metadata reload task
                     // completes, because the object list read later comes from that reload. A stop
                     // request breaks the wait.
-                    while (dmi.InvalidateDatabase.TaskReloadMetadataResult.Status != TaskStatus.RanToCompletion)
+                    while (!dmi.InvalidateDatabase.TaskReloadMetadataResult.IsCompleted)
                     {
                         if (m_needStop)
                         {
@@ -343,6 +344,8 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
 
                         Application.DoEvents();
                     }
+
+                    if (dmi.InvalidateDatabase.TaskReloadMetadataResult.Status != TaskStatus.RanToCompletion) continue;
 
                     CreateSqlDataContext(dmi);
 
@@ -358,16 +361,17 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
 
         private void CreateSqlDataContext(IDatabaseMappingInfo dmi)
         {
-            // The data context is created once from the first database handled and then reused for
-            // every later database.
-            if (m_sqlDataContext != null) return;
-
+            // The data context is reused for later databases while the connection stays the same.
             var scs = new SqlConnectionStringBuilder(dmi.CurrentSession.ConnectionString);
             // The session connection is redirected to the database that holds the shared objects
             // table.
             scs.InitialCatalog = dmi.DatabaseForSystemObjectsWithoutSquareBrackets;
 
+            if (m_sqlDataContext != null && scs.ConnectionString == m_sqlDataContextConnectionString) return;
+
+            (m_sqlDataContext as IDisposable)?.Dispose();
             m_sqlDataContext = new SqlDataContext(scs.ConnectionString);
+            m_sqlDataContextConnectionString = scs.ConnectionString;
         }
 
         private bool GetDataFromTable(DatabaseMappingInfo dmi, String cmdText, List<MonitoredObjectWrapped> monitoredObjsList)
@@ -477,9 +481,8 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
                                                          connection.Database), ex);
                 }
 
-                // Non-SQL read errors return false, so the caller goes on with whatever rows were
-                // collected.
-                return false;
+                // Read errors return true, so the caller skips this database on this tick.
+                return true;
             }
         }
 
@@ -713,7 +716,10 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
 
         private void UpdateImageObjectCaller(IObjectMappingInfo omi, TreeView treeView)
         {
-            UpdateImageObject(omi, treeView);
+            if (treeView.InvokeRequired)
+                treeView.Invoke(new Action(() => UpdateImageObject(omi, treeView)));
+            else
+                UpdateImageObject(omi, treeView);
         }
 
         private void UpdateImageObject(IObjectMappingInfo omi, TreeView treeView)
