@@ -49,11 +49,12 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
         }
 
         /// <summary>
-        /// Calling this again replaces the thread without disposing the previous one, whose timer
-        /// keeps running.
+        /// Calling this again disposes the previous thread, stopping its timer, before replacing it.
         /// </summary>
         internal void InitializeCacheThread(SetDbChanges setdbChanges, MonitoredTableCollection monitoredTableCollection)
         {
+            if (m_cachethread != null)
+                m_cachethread.Dispose();
             m_cachethread = new CacheThread(setdbChanges, monitoredTableCollection);
             m_cachethread.StartCacheThread();
         }
