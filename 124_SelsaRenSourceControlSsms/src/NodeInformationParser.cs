@@ -194,6 +194,10 @@ namespace SelsaRen.SourceControl.Ssms
                         m_schema = m_schema.Substring(0, SelsaRen.SourceControl.SC.Utility.StringUtility.IndexOf(m_schema,"'"));
                         m_name = ExtractItemName(m_nodeShortType);
                     }
+                    else
+                    {
+                        m_database = m_database.Substring(0, SelsaRen.SourceControl.SC.Utility.StringUtility.IndexOf(m_database,"'"));
+                    }
                 }
                 
                 return true;
