@@ -57,10 +57,9 @@ namespace SelsaRen.SourceControl.Ssms
             {
                 for (int i = 0; i < availableCommands.Count; i++)
                 {
-                    // A command matches when its entry ends with comm, so only its last binding is
-                    // compared. The first match wins, and the name returned is the text before the
-                    // first backslash.
-                    if (availableCommands[i].ToString().Contains(comm) && availableCommands[i].ToString().EndsWith(comm))
+                    // A command matches when any of its bindings ends with comm. The first match
+                    // wins, and the name returned is the text before the first backslash.
+                    if (availableCommands[i].ToString().EndsWith(comm) || availableCommands[i].ToString().Contains(comm + " --OR-- "))
                         return availableCommands[i].ToString().Substring(0, availableCommands[i].ToString().IndexOf("\\", StringComparison.Ordinal));
                 }
             }
