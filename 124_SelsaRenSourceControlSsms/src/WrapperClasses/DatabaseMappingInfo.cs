@@ -159,7 +159,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                 // Reopens when nothing is cached or when the cached local repository root does not
                 // contain the mapped folder. For example, a root of "C:\Repos\A" is reopened for
                 // folder "C:\Repos\B".
-                if (m_sourceControlSystemForDb == null || !localRepositoryPath.Contains(DatabaseSCConnectionInfo.SourceControlFolder))
+                if (m_sourceControlSystemForDb == null || !DatabaseSCConnectionInfo.SourceControlFolder.Contains(localRepositoryPath))
                 {
                     var natSCSystem = new SelsaRen.SourceControl.SC.Interfaces.NativeSCControl(DatabaseSCConnectionInfo.SourceControlType);
                     natSCSystem.OnLoginFailedEventHandler += Utility.OnLoginFailedEventHandler;
@@ -416,8 +416,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                             throw;
                         }
                         // For a native repository, an invalid-password or authorization error
-                        // disconnects, reopens and calls this getter again. The recursion stops
-                        // once fetching the item succeeds or the reopen throws.
+                        // disconnects, reopens and fetches the item once more.
                         if (ex.Message.ToLower(CultureInfo.InvariantCulture) == "invalid password" ||
                             ex.Message.ToLowerInvariant().Contains("authorization failed"))
                         {
@@ -428,7 +427,10 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                                     var nativeSCControl = SourceControlSystemForDB as SelsaRen.SourceControl.SC.Interfaces.NativeSCControl;
                                     nativeSCControl.Disconnect(DatabaseSCConnectionInfo);
                                     nativeSCControl.Open(DatabaseSCConnectionInfo);
-                                    return SourceControlItem; // retry
+                                    m_sourceControlItem = nativeSCControl.GetItem(RepositoryPath); // retry
+                                    if (m_sourceControlItem != null && string.IsNullOrEmpty(m_sourceControlItem.Location))
+                                        m_sourceControlItem.Location = SourceControlPath;
+                                    return m_sourceControlItem;
                                 }
                                 catch (Exception exInter)
                                 {
