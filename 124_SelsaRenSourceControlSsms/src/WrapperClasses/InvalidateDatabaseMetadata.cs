@@ -69,8 +69,8 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         public ConcurrentDictionary<QualifiedKey, IObjectMappingInfo> Objects { get; private set; }
 
         /// <summary>
-        /// Cancels the pending or running reload; the source is renewed only once
-        /// ReloadMetadataInThread's finally block has run.
+        /// Cancels the pending or running reload; the source is renewed once the reload
+        /// observes the cancellation or ReloadMetadataInThread's finally block has run.
         /// </summary>
         public void CancelReloadMetadata()
         {
@@ -171,6 +171,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             catch (OperationCanceledException)
             {
                 // Don't log. It's as designed
+                m_tokenSource = new CancellationTokenSource();
             }
             catch (Exception ex)
             {
