@@ -38,7 +38,7 @@ namespace SelsaRen.SourceControl.WorkingFolder
             {
                 // Runs in finally so the refresh happens even after a failure, with the outcome
                 // passed in.
-                RefreshAfterCheckOutFile(true, comment, !response.IsError);
+                RefreshAfterCheckOutFile(setLock, comment, !response.IsError);
             }
 
             return response;
