@@ -49,6 +49,39 @@ namespace Monitor.Tests
             Assert.Empty(MonitorMaintenancePeriod.PopulateDaysOfWeekList(DaysOfWeek.None));
         }
 
+        // A period with an end date is active only up to its daily end time, not until the end date's time.
+        [Fact]
+        public void MaintenancePeriodWithAnEndDateEndsAtItsDailyEndTime()
+        {
+            var period = new MonitorMaintenancePeriod { EndTime = new DateTimeOffset(2024, 6, 30, 12, 0, 0, TimeSpan.Zero) };
+            var start = new DateTimeOffset(2024, 6, 10, 11, 0, 0, TimeSpan.Zero);
+
+            Assert.True(period.IsCurrentlyActive(start.AddMinutes(30), start));
+            Assert.False(period.IsCurrentlyActive(start.AddHours(2), start));
+        }
+
+        // 1 June 2024 is a Saturday: the first Saturday of the month is the 1st itself.
+        [Fact]
+        public void FirstWeekdayOfTheMonthCanBeTheFirst()
+        {
+            var period = new MonitorMaintenancePeriod { WeekOfMonth = 1, DayOfWeekOfMonth = 6 };
+
+            Assert.Equal(0, period.CalculateDaysToAdd(new DateTimeOffset(2024, 6, 1, 0, 0, 0, TimeSpan.Zero)));
+        }
+
+        // Day 31 falls on the last day of a shorter target month.
+        [Fact]
+        public void MonthlyPeriodOnThe31stRunsOnTheLastDayOfAShorterMonth()
+        {
+            int interval = 1;
+            while (DateTime.DaysInMonth(DateTimeOffset.Now.AddMonths(interval).Year, DateTimeOffset.Now.AddMonths(interval).Month) == 31)
+                interval++;
+            var target = DateTimeOffset.Now.AddMonths(interval);
+            var period = new MonitorMaintenancePeriod { ScheduleType = ScheduleType.MultipleTime, FrequencyType = FrequencyType.Monthly, FrequencyInterval = interval, DayOfMonth = 31 };
+
+            Assert.Equal(DateTime.DaysInMonth(target.Year, target.Month), period.CalculateNextMaintenancePeriodTime(out bool active).Day);
+        }
+
         [Fact]
         public void DelayedAlertMailWaitsTheGivenMinutesAfterTheLastOne()
         {
