@@ -21,6 +21,14 @@ namespace Monitor.Tests
             protected override ResultBase TakeMeasurment() => null;
 
             public double? Sample(double value, DateTimeOffset at) => (CalculateResult(CreateResult(value, at)) as SimpleResult)?.Value;
+
+            public string Period(DateTimeOffset previous, DateTimeOffset at)
+            {
+                PreviousResult = CreateResult(0, previous);
+                MeasuredAt = at;
+                Desc.Tag = "SELECT 3 / %Period%";
+                return ReplacePeriodTag();
+            }
         }
 
         private static readonly DateTimeOffset T0 = new DateTimeOffset(2024, 5, 1, 10, 0, 0, TimeSpan.Zero);
@@ -52,6 +60,22 @@ namespace Monitor.Tests
             m.Sample(10, T0);
 
             Assert.Equal(25.0, m.Sample(35, T0.AddSeconds(60)));
+        }
+
+        // The period goes into the measurement's SQL, so it is written with a dot whatever the service's culture.
+        [Fact]
+        public void PeriodIsWrittenWithADotUnderACommaCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("SELECT 3 / 1.5", new GivenSamples(MeasurementSettings.Simple).Period(T0, T0.AddSeconds(1.5)));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
