@@ -242,12 +242,12 @@ namespace SelsaRen.Monitor.Crd.Api
                         .Query<MonitorMeasuredValue>(
                             @"WITH mv AS
                           (
-                              SELECT TOP 1 [Id], [SourceId], [MeasurementId], [WaitTypeId], CAST([Value] AS nvarchar(MAX)) AS [Values], [MeasuredAt], '0' AS [Periods]
+                              SELECT * FROM (SELECT TOP 1 [Id], [SourceId], [MeasurementId], [WaitTypeId], CAST([Value] AS nvarchar(MAX)) AS [Values], [MeasuredAt], '0' AS [Periods]
                               FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK) 
-                              WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt] DESC
+                              WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt] DESC) a
                               UNION ALL
-                              SELECT TOP 1 * FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK)
-                              WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt] DESC
+                              SELECT * FROM (SELECT TOP 1 * FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK)
+                              WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt] DESC) b
                           )
                           SELECT TOP 1 mv.[Id], 
                                        mv.[SourceId],
@@ -296,11 +296,11 @@ namespace SelsaRen.Monitor.Crd.Api
                     .Query<DateTimeOffset>(
                         @"WITH mv AS
                       (
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK) 
-                          WHERE [SourceId] = @SourceId ORDER BY [MeasuredAt]
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK) 
+                          WHERE [SourceId] = @SourceId ORDER BY [MeasuredAt]) a
                           UNION ALL
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK) 
-                          WHERE [SourceId] = @SourceId ORDER BY [MeasuredAt]
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK) 
+                          WHERE [SourceId] = @SourceId ORDER BY [MeasuredAt]) b
                       )
                       SELECT TOP 1 [MeasuredAt] FROM mv ORDER BY [MeasuredAt]",
                         new { SourceId = serverId }).FirstOrDefault();
@@ -311,11 +311,11 @@ namespace SelsaRen.Monitor.Crd.Api
                     .Query<DateTimeOffset>(
                         @"WITH mv AS
                       (
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK)
-                          WHERE [SourceId] = @SourceId ORDER BY [MeasuredAt] DESC
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK)
+                          WHERE [SourceId] = @SourceId ORDER BY [MeasuredAt] DESC) a
                           UNION ALL
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK)
-                          WHERE [SourceId] = @SourceId ORDER BY [MeasuredAt] DESC
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK)
+                          WHERE [SourceId] = @SourceId ORDER BY [MeasuredAt] DESC) b
                       )
                       SELECT TOP 1 [MeasuredAt] FROM mv ORDER BY [MeasuredAt] DESC",
                         new { SourceId = serverId }).FirstOrDefault();
@@ -336,11 +336,11 @@ namespace SelsaRen.Monitor.Crd.Api
                     .Query<DateTimeOffset>(
                         @"WITH mv AS
                       (
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK)
-                          WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt]
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK)
+                          WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt]) a
                           UNION ALL
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK)
-                          WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt]
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK)
+                          WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt]) b
                       )
                       SELECT TOP 1 * FROM mv ORDER BY [MeasuredAt]",
                         new { SourceId = serverId, MeasurementId = MeasurementGuid.SqlWaitStats}).FirstOrDefault();
@@ -349,11 +349,11 @@ namespace SelsaRen.Monitor.Crd.Api
                     .Query<DateTimeOffset>(
                         @"WITH mv AS
                       (
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK)
-                          WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt] DESC
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValues] WITH (NOLOCK)
+                          WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt] DESC) a
                           UNION ALL
-                          SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK)
-                          WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt] DESC
+                          SELECT * FROM (SELECT TOP 1 [MeasuredAt] FROM [SelsaRen].[MonitorMeasuredValuesArchive] WITH (NOLOCK)
+                          WHERE [SourceId] = @SourceId AND [MeasurementId] = @MeasurementId ORDER BY [MeasuredAt] DESC) b
                       )
                       SELECT TOP 1 [MeasuredAt] FROM mv ORDER BY [MeasuredAt] DESC",
                         new { SourceId = serverId, MeasurementId = MeasurementGuid.SqlWaitStats }).FirstOrDefault();
