@@ -69,7 +69,7 @@ namespace SelsaRen.Monitor.Core.Sql
                         ServerName, 
                         DatabaseName,
                         Username,
-                        Password,
+                        QuoteConnectionStringValue(Password),
                         DEFAULT_CONNECTION_TIMEOUT) ;
                     break;
                 case ServerAuthenticationType.AzureADWithPassword:
@@ -78,7 +78,7 @@ namespace SelsaRen.Monitor.Core.Sql
                         ServerName,
                         DatabaseName,
                         Username,
-                        Password,
+                        QuoteConnectionStringValue(Password),
                         DEFAULT_CONNECTION_TIMEOUT);
                     break;
                 case ServerAuthenticationType.AzureADIntegrated:
@@ -114,7 +114,7 @@ namespace SelsaRen.Monitor.Core.Sql
                         ServerName,
                         DatabaseName,
                         Username,
-                        Password,
+                        QuoteConnectionStringValue(Password),
                         timeout);
                 case ServerAuthenticationType.AzureADWithPassword:
                     return string.Format(
@@ -122,7 +122,7 @@ namespace SelsaRen.Monitor.Core.Sql
                         ServerName,
                         DatabaseName,
                         Username,
-                        Password,
+                        QuoteConnectionStringValue(Password),
                         timeout);
                 case ServerAuthenticationType.AzureADIntegrated:
                     return string.Format(
@@ -138,6 +138,11 @@ namespace SelsaRen.Monitor.Core.Sql
                         DatabaseName,
                         timeout);
             }
+        }
+
+        private static string QuoteConnectionStringValue(string value)
+        {
+            return value == null ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }
