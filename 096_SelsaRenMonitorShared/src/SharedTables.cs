@@ -463,7 +463,8 @@ namespace SelsaRen.Monitor.Shared {
             DateTimeOffset _startTime = DateTimeOffset.Now;
 
             int _nowDay = StringDayOfWeekToInt(_now.DayOfWeek.ToString());
-            int _startDay = StringDayOfWeekToInt(_daysOfWeekList.First());
+            List<int> _scheduledDays = _daysOfWeekList.Select(d => StringDayOfWeekToInt(d)).ToList();
+            int _startDay = _scheduledDays.Any(d => d >= _nowDay) ? _scheduledDays.Where(d => d >= _nowDay).Min() : _scheduledDays.Min();
             int _daysToAdd = 0;
 
             if(_nowDay < _startDay) {
