@@ -88,7 +88,9 @@ namespace SelsaRen.Monitor.Reporting.Model.HtmlModels.Chart
                     var cpName = chartPoint.FirstOrDefault().TemplateSerie.ToString();
                     var nonTemplateName = chartPoint.FirstOrDefault().NonTemplateSerie.ToString();
                     var metricName = chartPoint.FirstOrDefault().MetricName;
-                    var metricProps = Metrics.FirstOrDefault(m => m.Name == metricName).JsonClone();
+                    var metricProps = Metrics.FirstOrDefault(m => m.Name == metricName)?.JsonClone();
+                    if (metricProps == null)
+                        continue;
 
                     CheckLogarithmicValues(metricProps, chartPoint.ToList());
 
