@@ -148,7 +148,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel.Layout.LayoutProviders
                             cnt++;
                         }
                     }
-                    node.TempY = val / cnt;
+                    node.TempY = cnt > 0 ? val / cnt : y;
                 }
                 else
                 {
