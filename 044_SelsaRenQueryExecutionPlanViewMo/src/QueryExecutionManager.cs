@@ -957,7 +957,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
             // surrounded by whitespace and matches the split.
             query = "\r\n" + query + "\r\n";
 
-            batches.AddRange(Regex.Split(query, @"\sGO\s", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace)
+            batches.AddRange(Regex.Split(query, @"^\s*GO\s*$", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace)
                                   .Where(x => !string.IsNullOrWhiteSpace(x))
                                   .Select(x => x.Trim(' ', '\r', '\n'))
                                   .Where(b => !string.Equals(b, "GO", StringComparison.OrdinalIgnoreCase)));
@@ -1641,15 +1641,16 @@ WHERE qp.session_id = @session_id',N'@session_id smallint'" + ",@session_id={0}"
                             if (stmtCurrent == null || stmtCurrent.NestLevel < e.Arg.NestLevel)
                                 return;
 
-                            OnStatementCompleted(stmtCurrent);
-
                             // Statements deeper than the completing event's level are popped
                             // first. The Pop after the result match then removes the statement
                             // that completes at this level.
                             while (stmtCurrent.NestLevel > e.Arg.NestLevel)
                             {
-                                stmtCurrent = _stmtTree.Pop();
+                                _stmtTree.Pop();
+                                stmtCurrent = _stmtTree.Peek();
                             }
+
+                            OnStatementCompleted(stmtCurrent);
 
                             // Result tables are queued in order and matched to statements only by
                             // row count. A table whose row count differs from the statement's
@@ -1964,12 +1965,12 @@ exec sp_trace_setstatus @TraceID, 2
             }
 
             /// <summary>
-            /// This is async void, so callers cannot await it. Only plans are marked complete here;
-            /// the statement queue is left open.
+            /// This is async void, so callers cannot await it. Both queues are marked complete here.
             /// </summary>
             public async void Complete()
             {
                 _plans.CompleteAdding();
+                _statements.CompleteAdding();
                 try
                 {
                     await _task;
@@ -2000,8 +2001,8 @@ exec sp_trace_setstatus @TraceID, 2
                             do
                             {
                                 // This blocks until a statement is added. If plans outnumber the
-                                // statements that were added, the loop can only end through the
-                                // cancellation token.
+                                // statements that were added, the loop ends when Complete closes
+                                // the statement queue.
                                 var stmt = _statements.Take(cancellationToken);
 
                                 // A trace statement matches a plan only when the first statement
