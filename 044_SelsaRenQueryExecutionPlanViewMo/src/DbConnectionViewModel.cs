@@ -759,14 +759,16 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
 
         public override async void OK(object obj)
         {
+            // The password is read from the view's "passwordField" box, so obj must be the dialog
+            // element that contains it.
+            PasswordBox passwordBox = (obj as FrameworkElement).FindName("passwordField") as PasswordBox;
+            Password = passwordBox.Password;
+
             if (!ValidateData())
             {
                 return;
             }
 
-            // The password is read from the view's "passwordField" box, so obj must be the dialog
-            // element that contains it.
-            PasswordBox passwordBox = (obj as FrameworkElement).FindName("passwordField") as PasswordBox;
             // The dialog closes only if the connection test returns no error message.
             string errorMessage = await CheckConnection(passwordBox.Password);
             if (string.IsNullOrEmpty(errorMessage))
