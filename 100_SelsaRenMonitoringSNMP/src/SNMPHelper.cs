@@ -118,8 +118,8 @@ namespace SelsaRen.Monitoring.SNMP
         }
 
         /// <summary>
-        /// Both the OID and the data are kept only as their ToString text, whatever SNMP type the
-        /// data had.
+        /// The OID is kept as dotted text with the leading dot of the OID_ constants, and the data
+        /// only as its ToString text, whatever SNMP type the data had.
         /// </summary>
         internal static SNMPVariable Transform(Variable Variable)
         {
@@ -128,7 +128,7 @@ namespace SelsaRen.Monitoring.SNMP
                 return null;
             }
 
-            return new SNMPVariable(Variable.Id.ToString(), Variable.Data.ToString());
+            return new SNMPVariable("." + Variable.Id.ToString(), Variable.Data.ToString());
         }
 
         /// <summary>

@@ -127,8 +127,8 @@ namespace Lextm.SharpSnmpLib
             return text.Trim().TrimStart('.').Split('.').Select(uint.Parse).ToArray();
         }
 
-        /// <summary>Dotted form with the leading dot, e.g. ".1.3.6.1".</summary>
-        public override string ToString() => "." + string.Join(".", m_ids);
+        /// <summary>Dotted form without a leading dot, e.g. "1.3.6.1".</summary>
+        public override string ToString() => string.Join(".", m_ids);
 
         public override bool Equals(object obj) => obj is ObjectIdentifier other && m_ids.SequenceEqual(other.m_ids);
 
