@@ -21,7 +21,7 @@ namespace SelsaRen.QueryExecutionPlan.ViewModel
             DB_NAME(CAST(qp.value as int)) as database_name,
             qt.text as query_sql_text,
             qs.execution_count,
-            qs.total_worker_time / qs.execution_count as avg_execution_time,
+            qs.total_elapsed_time / qs.execution_count / 1000 as avg_execution_time,
             1 as avg_cpu_time,
             1 as avg_io_time,
             total_physical_reads / qs.execution_count as avg_phisical_reads,
