@@ -104,6 +104,18 @@ namespace Monitor.Tests
             }
         }
 
+        // A reader may neither rename nor exclude a query of the query waits.
+        [Fact]
+        public void ReaderMayNotRenameOrExcludeQueries()
+        {
+            using (var client = Client("localhost", "reader", "secret"))
+            {
+                var rename = new StringContent("{\"QueryTextId\":\"" + Guid.NewGuid() + "\",\"LocalId\":\"q1\"}", Encoding.UTF8, "application/json");
+                Assert.Contains("administrator rights", client.PostAsync("api/servers/renameQuery", rename).Result.Content.ReadAsStringAsync().Result);
+                Assert.Contains("administrator rights", client.GetAsync("api/servers/excludeQuery/" + Guid.NewGuid()).Result.Content.ReadAsStringAsync().Result);
+            }
+        }
+
         // api/servers lists the monitored servers the service holds (read into its cache from the repository) to a
         // signed-in user.
         [Fact]
