@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using SelsaRen.Monitor.Reporting.InputOutput;
 using SelsaRen.Monitor.Reporting.Model.ReportParams;
 using SelsaRen.Monitor.Shared;
+using SelsaRen.Monitor.Shared.CRD.Types;
+using SelsaRen.Monitor.Web.Model.PresentationModel.Reports;
 using Xunit;
 
 namespace Monitor.Tests
@@ -104,6 +107,17 @@ namespace Monitor.Tests
             var page = File.ReadAllText(Path.Combine(FileSystem.MonitorHtmlReportsTempFolder, "Disk_Usage_2026.03.02_2026.03.09.html"));
             Assert.Contains("report-title-big'>Disk usage<", page);
             Assert.DoesNotContain("{reportHtml}", page);
+        }
+
+        // A weekly report schedule on Wednesday and Friday is next sent, seen from a Thursday, on that Friday, not the Wednesday after.
+        [Fact]
+        public void WeeklyScheduleIsNextSentOnTheComingSelectedDay()
+        {
+            var schedule = new ScheduleReportsModel { FrequencyType = FrequencyType.Weekly, FrequencyInterval = 1, WeekDays = DaysOfWeek.Wednesday | DaysOfWeek.Friday };
+            var thursday = new DateTimeOffset(2026, 12, 17, 9, 0, 0, TimeSpan.Zero);
+
+            var next = (DateTimeOffset)typeof(ScheduleReportsModel).GetMethod("CalculateNextWeeklyOccurence", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(schedule, new object[] { thursday });
+            Assert.Equal(new DateTime(2026, 12, 18), next.Date);
         }
 
         [Fact]
