@@ -1753,7 +1753,7 @@ MessageBoxButtons.OK);
                     schemaList.Add(item.Name);
                 }
             }
-            else if (this.m_scripting.Description.ServerVersion >= -120)
+            else if (this.m_scripting.Description.ServerVersion < 0 && this.m_scripting.Description.ServerVersion >= -120)
             {
                 foreach (Sql2008Schema item in this.m_scripting.Schemas)
                 {
