@@ -42,6 +42,7 @@ namespace SelsaRen.Refactor.Controls.Refactor
         /// signature was stored before.
         /// </summary>
         private string m_signature;      
+        private bool m_showCheckBoxIncludeSummary = true;
 
         #region BindingSources
         /// <summary>
@@ -82,10 +83,11 @@ namespace SelsaRen.Refactor.Controls.Refactor
         {
             get
             {
-                return chkIncludeSummary.Visible;
+                return m_showCheckBoxIncludeSummary;
             }
             set
             {
+                m_showCheckBoxIncludeSummary = value;
                 chkIncludeSummary.Visible = value;
 
                 // This part is used only in SmartRenameWindow - show/hide chkIncludeSummary
