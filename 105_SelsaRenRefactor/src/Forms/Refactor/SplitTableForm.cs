@@ -615,6 +615,7 @@ namespace SelsaRen.Refactor.Forms.Refactor
                     edtNewName.Focus();
                     errProvider.SetError(edtNewName, Properties.GuiStrings.splitTableParameterNameInvalidWithSpaces);
                     SetButtonTags(errProvider.GetError(edtNewName));
+                    return;
                 }
                 else if (Helper.CallerId == 0)
                 {
