@@ -71,5 +71,22 @@ namespace Refactor.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void TheFullOptionsFileAsSavedImportsItsProfiles()
+        {
+            Assert.Equal("for import", AddinDomain.Run(ImportTheSavedOptionsFile));
+        }
+
+        private static string ImportTheSavedOptionsFile()
+        {
+            var profile = new FormattingOptions();
+            profile.Name = "Saved";
+            profile.Description = "for import";
+            ApplicationOptions.Instance.Public.FormatColl.Add(profile);
+            ApplicationOptions.Instance.Save();
+
+            return PublicOptions.Import(ApplicationOptions.OptionsFilePath).FormatColl.GetProfileByName("Saved").Description;
+        }
     }
 }
