@@ -78,6 +78,12 @@ namespace Refactor.Tests
             Assert.Equal("for import", AddinDomain.Run(ImportTheSavedOptionsFile));
         }
 
+        [Fact]
+        public void AFirstStartTakesThe2014SettingsBesideAnOlderVersionsOnes()
+        {
+            Assert.Equal(7, AddinDomain.Run(StartBesideThe2014AndAnOlderVersionsSettings));
+        }
+
         private static string ImportTheSavedOptionsFile()
         {
             var profile = new FormattingOptions();
@@ -87,6 +93,28 @@ namespace Refactor.Tests
             ApplicationOptions.Instance.Save();
 
             return PublicOptions.Import(ApplicationOptions.OptionsFilePath).FormatColl.GetProfileByName("Saved").Description;
+        }
+
+        private static int StartBesideThe2014AndAnOlderVersionsSettings()
+        {
+            // the 2014 version's folder and the older version's folder both hold options (tab size 7 and 3) and layouts
+            var options = ApplicationOptions.Instance;
+            string folder2014 = Helper.SettingsFolderCurrent + "2014";
+            Directory.CreateDirectory(folder2014);
+            Directory.CreateDirectory(Helper.SettingsFolderOld);
+            options.GeneralSpaceCountInTab = 3;
+            options.Save();
+            File.Move(ApplicationOptions.OptionsFilePath, Path.Combine(Helper.SettingsFolderOld, "Options.xml"));
+            options.GeneralSpaceCountInTab = 7;
+            options.Save();
+            File.Move(ApplicationOptions.OptionsFilePath, Path.Combine(folder2014, "Options.xml"));
+            File.WriteAllText(Path.Combine(folder2014, "Layouts.xml"), "<Layouts />");
+            File.WriteAllText(Path.Combine(Helper.SettingsFolderOld, "Layouts.xml"), "<Layouts />");
+            options.GeneralSpaceCountInTab = 4;
+
+            // the first start of this version finds no options file of its own
+            options.Load();
+            return ApplicationOptions.Instance.GeneralSpaceCountInTab;
         }
     }
 }
