@@ -114,7 +114,7 @@ namespace SelsaRen.Refactor.Cli.Console
 
                     string formatSql;
                     Encoding encoding;
-                    using (StreamReader sr = new StreamReader(path))
+                    using (StreamReader sr = new StreamReader(path, Encoding.Default, true))
                     {
                         string text = sr.ReadToEnd();
                         // CurrentEncoding is read after ReadToEnd because the reader only settles
@@ -203,7 +203,7 @@ namespace SelsaRen.Refactor.Cli.Console
                             string formatSql;
                             Encoding encoding;
 
-                            using (StreamReader sr = new StreamReader(file))
+                            using (StreamReader sr = new StreamReader(file, Encoding.Default, true))
                             {
                                 var text = sr.ReadToEnd();
                                 encoding = sr.CurrentEncoding;
