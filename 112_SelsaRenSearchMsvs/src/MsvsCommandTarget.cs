@@ -878,9 +878,19 @@ namespace SelsaRen.Search.Msvs
                     {
                         int passwordStart = message.IndexOf("password=");
                         int passwordEnd = message.IndexOf(";initial catalog");
-                        // Replace swaps every occurrence of the cut substring, not only the first
-                        // one.
-                        message = message.Replace(message.Substring(passwordStart, (passwordEnd - passwordStart)), "password=****;initial catalog");
+                        if (passwordEnd < passwordStart)
+                        {
+                            // Without the catalog marker, the text up to the next ';' is masked.
+                            passwordEnd = message.IndexOf(';', passwordStart);
+                            if (passwordEnd < 0) passwordEnd = message.Length;
+                            message = message.Substring(0, passwordStart) + "password=****" + message.Substring(passwordEnd);
+                        }
+                        else
+                        {
+                            // Replace swaps every occurrence of the cut substring, not only the
+                            // first one.
+                            message = message.Replace(message.Substring(passwordStart, (passwordEnd - passwordStart)), "password=****;initial catalog");
+                        }
                     }
                 }
                 catch
@@ -929,7 +939,15 @@ namespace SelsaRen.Search.Msvs
                     {
                         int passwordStart = message.IndexOf("password=");
                         int passwordEnd = message.IndexOf(";initial catalog");
-                        message = message.Replace(message.Substring(passwordStart, (passwordEnd - passwordStart)), "password=****;initial catalog");
+                        if (passwordEnd < passwordStart)
+                        {
+                            // Without the catalog marker, the text up to the next ';' is masked.
+                            passwordEnd = message.IndexOf(';', passwordStart);
+                            if (passwordEnd < 0) passwordEnd = message.Length;
+                            message = message.Substring(0, passwordStart) + "password=****" + message.Substring(passwordEnd);
+                        }
+                        else
+                            message = message.Replace(message.Substring(passwordStart, (passwordEnd - passwordStart)), "password=****;initial catalog");
                     }
                 }
                 catch
