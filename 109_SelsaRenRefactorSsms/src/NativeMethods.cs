@@ -14,7 +14,7 @@ namespace SelsaRen.Refactor.Ssms
     }
 
     /// <summary>
-    /// Field order and fixed array sizes must match the native layout: 256 chars for the display
+    /// Field order and fixed array sizes must match the native layout: 260 chars for the display
     /// name, 80 for the type name.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
@@ -23,7 +23,7 @@ namespace SelsaRen.Refactor.Ssms
         public IntPtr hIcon;   
         public int iIcon;  
         public int dwAttributes;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 260)]
         public char[] szDisplayName; 
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 80)]
         public char[] szTypeName; 
