@@ -20,7 +20,7 @@ namespace SelsaRen.Search.Ssms
         public int dwAttributes;
 
         /// <summary>Display name of the file.</summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 260)]
         public char[] szDisplayName;
 
         /// <summary>Type name of the file.</summary>
