@@ -44,8 +44,8 @@ namespace SelsaRen.Search.Ssms
         }
 
         /// <summary>
-        /// Returns the name of the first command whose binding text ends with comm, or an empty
-        /// string when nothing matches or no command has a binding.
+        /// Returns the name of the first command with a binding equal to comm, or an empty string
+        /// when nothing matches or no command has a binding.
         /// </summary>
         public string CheckCommands(string comm, DTE2 application)
         {
@@ -55,9 +55,19 @@ namespace SelsaRen.Search.Ssms
             {
                 for (int i = 0; i < arlstResult.Count; i++)
                 {
-                    // EndsWith already implies Contains; the match checks only the last binding in
-                    // the joined text, so an earlier binding of the same command is not found.
-                    if (arlstResult[i].ToString().Contains(comm) && arlstResult[i].ToString().EndsWith(comm))
+                    // Matches when any one of the bindings equals comm, with or without its scope
+                    // prefix.
+                    string entry = arlstResult[i].ToString();
+                    bool matched = false;
+                    foreach (string binding in entry.Substring(entry.IndexOf("\\") + 1).Split(new string[] { "--OR-- " }, StringSplitOptions.None))
+                    {
+                        string b = binding.Trim();
+                        if (b.Equals(comm) || b.EndsWith("::" + comm))
+                        {
+                            matched = true;
+                        }
+                    }
+                    if (matched)
                     {
                         // The name is everything before the first backslash, so a command name
                         // that holds a backslash comes back cut short.
