@@ -76,9 +76,9 @@ namespace SelsaRen.UnitTest.Ssms
                 {
                     Parallel.ForEach(ifCommandExists, options, t =>
                     {
-                        // The Contains test is implied by EndsWith, so in effect an entry matches
-                        // only when its last binding ends with comm.
-                        if (t.ToString(CultureInfo.InvariantCulture).Contains(comm) && t.ToString(CultureInfo.InvariantCulture).EndsWith(comm))
+                        // A binding matches when it is last in the entry or is followed by a
+                        // further binding.
+                        if (t.ToString(CultureInfo.InvariantCulture).Contains(comm + " --OR-- ") || t.ToString(CultureInfo.InvariantCulture).EndsWith(comm))
                         {
                             // Entries are built as name + "\" + bindings, so this keeps only the
                             // text before the first backslash: the command name. A command whose
