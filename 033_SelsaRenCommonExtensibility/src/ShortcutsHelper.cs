@@ -122,8 +122,9 @@ namespace SelsaRen.Common.Extensibility
             {
                 for (int i = 0; i < _arr_comm_.Count; i++)
                 {
-                    // The first entry ending with comm wins. An empty comm matches every entry.
-                    if (_arr_comm_[i].ToString().Contains(comm) && _arr_comm_[i].ToString().EndsWith(comm))
+                    // The first entry with a binding ending with comm wins. An empty comm matches
+                    // every entry.
+                    if (_arr_comm_[i].ToString().Contains(comm + " --OR-- ") || _arr_comm_[i].ToString().EndsWith(comm))
                     {
                         // Returns the text before the first backslash, i.e. the command name or
                         // MenuId.
