@@ -110,9 +110,8 @@ namespace SelsaRen.Refactor.Ssms.MenuItems
                 menuItem.AddCommand(pluginCmdBar, 1);
                 string path = StringUtility.Format("{0}.{1}", progId, menuItem.ShortName);
 
-                // Keeps the first registration for a path so repeated updates do not throw.
-                if (!menus.ContainsKey(path))
-                    menus.Add(path, menuItem);
+                // Overwrites an earlier registration for a path so repeated updates do not throw.
+                menus[path] = menuItem;
             }
         }
     }
