@@ -373,9 +373,9 @@ namespace SelsaRen.Search.Ssms
         public String ExtractStoredProcedureOrFunction()
         {
             string regex = string.Empty;
-            // Only the string given to the constructor is checked here, not the node context; for
-            // a node-based parser it is empty, so this always falls back to the function pattern.
-            if (m_contextString.Contains(@"/StoredProcedure"))
+            // Checks the live node's context or the stored string; anything without
+            // "/StoredProcedure" is treated as a function.
+            if (GetContextString().Contains(@"/StoredProcedure"))
             {
                 regex = REGEX_STORED_PROCEDURE; 
             }
