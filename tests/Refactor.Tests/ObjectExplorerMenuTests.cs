@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo.RegSvrEnum;
 using Microsoft.SqlServer.Management.UI.VSIntegration;
+using Microsoft.SqlServer.Management.UI.VSIntegration.Editors;
 using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using SelsaRen.Refactor.Ssms.SsmsLibrary;
 using Xunit;
@@ -57,6 +58,32 @@ namespace Refactor.Tests
             public void NewConnection() { }
             public INodeInformation FindNode(string context) => null;
             public void SynchronizeTree(INodeInformation node) { }
+        }
+
+        private sealed class ScriptFactory : IScriptFactory
+        {
+            public CurrentlyActiveWndConnectionInfo CurrentlyActiveWndConnectionInfo { get; set; }
+            public object CreateNewBlankScript(ScriptType scriptType) => null;
+            public void CreateNewBlankScript(ScriptType scriptType, UIConnectionInfo connectionInfo, object connection) { }
+        }
+
+        [Fact]
+        public void ADatabaseNodeGivesItsNameAndAServerFolderKeepsTheWindowsDatabase()
+        {
+            var connection = new UIConnectionInfo { ServerName = "srv" };
+            connection.AdvancedOptions["DATABASE"] = "master";
+            ServiceCache.ScriptFactory = new ScriptFactory { CurrentlyActiveWndConnectionInfo = new CurrentlyActiveWndConnectionInfo(connection) };
+
+            Assert.Equal("Sales", ParsedDatabase("Server[@Name='srv']/Database[@Name='Sales']"));
+            Assert.Equal("master", ParsedDatabase("Server[@Name='srv']/Folder[@Type='Security']"));
+        }
+
+        private static string ParsedDatabase(string context)
+        {
+            Type parserType = typeof(SsmsManager).Assembly.GetType("SelsaRen.Refactor.Ssms.NodeInformationParser");
+            object parser = Activator.CreateInstance(parserType, new object[] { context });
+            Assert.True((bool)parserType.GetMethod("ExtractBasicNodeData").Invoke(parser, null));
+            return (string)parserType.GetProperty("Database").GetValue(parser);
         }
 
         [Fact]
