@@ -349,15 +349,15 @@ public static class AddinWrapper
         }
         else
         {
-            if (ex.Message.Contains("column name is missing or empty"))
+            if (ex.Message.Contains("column name is missing or empty") && ex.Message.Split(':').Length > 3)
             {
                 // Takes the fourth colon-separated part of the message up to the first "]" with
-                // "[" removed; a message with fewer than four parts throws
-                // IndexOutOfRangeException from here.
+                // "[" removed; a message with fewer than four parts is handled like any other
+                // error below.
                 var columnName = ex.Message.Split(":".ToCharArray())[3].Split("]".ToCharArray())[0].Replace("[", "");
                 MetroMessage.Warning(owner, columnName);
             }
-            else if (ex.Message.ToLower().Contains("cannot recognize token"))
+            else if (ex.Message.ToLower().Contains("cannot recognize token") && ex.Message.Split(':').Length > 3)
             {
                 var columnName = ex.Message.Split(":".ToCharArray())[3].Split("]".ToCharArray())[0].Replace("[", "");
                 MetroMessage.Warning(owner, columnName + ".");
