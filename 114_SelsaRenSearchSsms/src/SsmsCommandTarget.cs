@@ -847,7 +847,7 @@ namespace SelsaRen.Search.Ssms
             {
                 Messages.ShowException(ex, "");
             }
-            if (ex.Message.Contains("column name is missing or empty"))
+            if (ex.Message.Contains("column name is missing or empty") && ex.Message.Split(':').Length > 3)
             {
                 string error = ex.Message;
                 // Takes the fourth ':' segment of the message and the text before its first ']',
@@ -858,7 +858,7 @@ namespace SelsaRen.Search.Ssms
                 string str = temp3[0].Replace("[", "");
                 Messages.ShowWarning(str);
             }
-            else if (ex.Message.ToLower().Contains("cannot recognize token"))
+            else if (ex.Message.ToLower().Contains("cannot recognize token") && ex.Message.Split(':').Length > 3)
             {
                 string error = ex.Message;
                 string[] temp = error.Split(":".ToCharArray());
