@@ -219,12 +219,12 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
             // Each item is re-added by reference, so the clone and the original share the same
             // item objects, each with a single click handler.
             SsmsMenu ssmsMenu = new SsmsMenu(this.name, this.text, this.nodeType, this.breakBefore, this.img, this.shortcut);
+            ssmsMenu.Parent = this.Parent;
+            // Parents is set after Parent, so the whole array replaces the single parent.
+            ssmsMenu.Parents = this.Parents;
             foreach (KeyValuePair<string, SsmsMenuItem> item in this.menuItems)
             {
                 ssmsMenu.AddMenuItem(item.Key, item.Value);
-                ssmsMenu.Parent = this.Parent;
-                // Parents is set after Parent, so the whole array replaces the single parent.
-                ssmsMenu.Parents = this.Parents;
             }
 
             return ssmsMenu;
