@@ -191,7 +191,7 @@ namespace SelsaRen.Search.Ssms.SsmsLibrary
         /// <param name="menuCommand">Menu command to update</param>
         public void UpdateMenuCommandsStatus(MenuCommand menuCommand)
         {
-            if (menuCommands.Contains(menuCommand))
+            if (menuCommands.Contains(menuCommand) && menuCommand is IMenuItem)
                 (menuCommand as IMenuItem).UpdateMenuCommandStatus(menuCommand);
         }
 
