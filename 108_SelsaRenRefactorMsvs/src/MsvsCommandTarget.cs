@@ -413,7 +413,8 @@ namespace SelsaRen.Refactor.Msvs
                         currentlyResolvingAssembly = assemblyName;
                         // A null result is returned without caching, so a later request for the
                         // same name tries again.
-                        Assembly asm = Assembly.Load(assemblyName);
+                        string candidatePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), new AssemblyName(assemblyName).Name + ".dll");
+                        Assembly asm = File.Exists(candidatePath) ? Assembly.LoadFrom(candidatePath) : Assembly.Load(assemblyName);
 
                         if (asm != null)
                         {
