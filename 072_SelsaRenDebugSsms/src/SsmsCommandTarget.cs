@@ -262,7 +262,8 @@ namespace SelsaRen.Debug.Ssms
                     }
 
                     currentlyResolvingAssembly = args.Name;
-                    Assembly asm = Assembly.Load(args.Name);
+                    string candidatePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), new AssemblyName(args.Name).Name + ".dll");
+                    Assembly asm = File.Exists(candidatePath) ? Assembly.LoadFrom(candidatePath) : Assembly.Load(args.Name);
 
                     if (asm != null)
                     {
