@@ -139,6 +139,21 @@ namespace Search.Tests
             ApplicationOptions.Instance.Save();
         }
 
+        [Fact]
+        public void AShortcutTypedOnTheOptionsScreenIsCheckedAgainstTheHostsCommands()
+        {
+            ApplicationOptions.Instance.Public.ShortcutOptionsPublic.ObjectSearchLetter = string.Empty;
+            ApplicationOptions.Instance.Public.ShortcutOptionsPublic.ObjectSearchCheck = true;
+            var checkedKeys = new List<string>();
+            using (var form = new SearchOptionsForm { SCCallback = key => { checkedKeys.Add(key); return string.Empty; } })
+            {
+                form.Show();
+                ((TextBox)form.Controls.Find("txtObjectSearch", true)[0]).Text = "Ctrl+Shift+K";
+                form.ValidateChildren();
+            }
+            Assert.Equal(new[] { "Ctrl+Shift+K" }, checkedKeys);
+        }
+
         private static void Pump(Func<bool> done)
         {
             var watch = Stopwatch.StartNew();
