@@ -35,7 +35,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             foreach (ScInfoWrapper wrp in SourceControlExtHelper.ScConnections)
             {
                 string key = GetDatabaseMappingKey(wrp.Server, wrp.Database);
-                if (!string.IsNullOrEmpty(key))
+                if (!string.IsNullOrEmpty(key) && !s_mappedDatabases.ContainsKey(key))
                     s_mappedDatabases.Add(key, new DatabaseMappingInfo(wrp.Server, wrp.Database, wrp.SCInfo));
             }
         }
