@@ -21,6 +21,8 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
     /// </summary>
     abstract class NodeTrackerBase
     {
+        private static object s_handlersAttachedTo;
+
         /// <summary>
         /// Update database and objects metadata when node is changed or refreshed, etc.
         /// </summary>
@@ -104,30 +106,35 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
         {
             ApplicationOptions.Instance.Load();
 
-            // Event handlers are added on every call, after Load.
-            ApplicationOptions.Instance.Internal.SourceControlInternal.GetServersEventHandler +=
-                                new EventHandler<EventArgs>((sender, args) =>
-                                                                {
-                                                                    ServersWrapper servers = new ServersWrapper();
-                                                                    servers.GetListOfServers();
-                                                                });
+            // Event handlers are added once to each options instance, after Load.
+            SourceControlOptionsInternal scInternal = ApplicationOptions.Instance.Internal.SourceControlInternal;
+            if (!ReferenceEquals(s_handlersAttachedTo, scInternal))
+            {
+                s_handlersAttachedTo = scInternal;
+                scInternal.GetServersEventHandler +=
+                                    new EventHandler<EventArgs>((sender, args) =>
+                                                                    {
+                                                                        ServersWrapper servers = new ServersWrapper();
+                                                                        servers.GetListOfServers();
+                                                                    });
 
-            ApplicationOptions.Instance.Internal.SourceControlInternal.OnExcludedSupportedTypesChanged +=
-                            new EventHandler<SourceControlOptionsInternal.DmiEventArgs>((sender, args) =>
-                                                                                            {
-                                                                                                Utility.SetDbMapItemWithNewValus(args, sender);
-                                                                                            });
-            ApplicationOptions.Instance.Internal.SourceControlInternal.OnNeedsReloadMetadata +=
-                            new SourceControlOptionsInternal.NeedsReloadMetadataHandler(
-                                (sender, args) =>
-                                {
-                                    // Update will be done in the background because it can take some time
-                                    Task.Factory.StartNew(() =>
+                scInternal.OnExcludedSupportedTypesChanged +=
+                                new EventHandler<SourceControlOptionsInternal.DmiEventArgs>((sender, args) =>
+                                                                                                {
+                                                                                                    Utility.SetDbMapItemWithNewValus(args, sender);
+                                                                                                });
+                scInternal.OnNeedsReloadMetadata +=
+                                new SourceControlOptionsInternal.NeedsReloadMetadataHandler(
+                                    (sender, args) =>
                                     {
-                                        SsmsCommandTarget.MonitorObjects.UpdateIconsOnFilteringChanged(sender);
-                                    });
+                                        // Update will be done in the background because it can take some time
+                                        Task.Factory.StartNew(() =>
+                                        {
+                                            SsmsCommandTarget.MonitorObjects.UpdateIconsOnFilteringChanged(sender);
+                                        });
 
-                                });
+                                    });
+            }
 
             // The connections reloaded by Load become the current list.
             SourceControlExtHelper.ScConnections = new List<ScInfoWrapper>(ApplicationOptions.Instance.ScConnections);
@@ -148,23 +155,17 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                 currentSettingsList.Add(dmi);
             }
 
-            // Comparing the counts adds mappings for newly linked databases, or removes mappings
-            // for databases no longer in the settings. A same-count swap is not detected.
-            if (WrapperContainer.MappedDatabases.Count < SourceControlExtHelper.ScConnections.Count)
+            // Mappings of newly linked databases are added, then mappings of databases no longer
+            // in the settings are removed.
+            foreach (DatabaseMappingInfo dmi in currentSettingsList)
             {
-                foreach (DatabaseMappingInfo dmi in currentSettingsList)
-                {
-                    if (WrapperContainer.MappedDatabases.ContainsValue(dmi)) continue;
-                    WrapperContainer.AddDatabaseMappingInfo(dmi);
-                }
+                if (WrapperContainer.MappedDatabases.ContainsValue(dmi)) continue;
+                WrapperContainer.AddDatabaseMappingInfo(dmi);
             }
-            else if (WrapperContainer.MappedDatabases.Count > currentSettingsList.Count)
+            foreach (DatabaseMappingInfo dmi in WrapperContainer.MappedDatabases.Values.ToList())
             {
-                foreach (DatabaseMappingInfo dmi in WrapperContainer.MappedDatabases.Values.ToList())
-                {
-                    if (currentSettingsList.Contains(dmi)) continue;
-                    WrapperContainer.RemoveDatabaseMappingInfo(dmi);
-                }
+                if (currentSettingsList.Contains(dmi)) continue;
+                WrapperContainer.RemoveDatabaseMappingInfo(dmi);
             }
         }
 
