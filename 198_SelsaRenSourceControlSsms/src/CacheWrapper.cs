@@ -40,11 +40,12 @@ namespace SelsaRen.SourceControl.Ssms
         }
 
         /// <summary>
-        /// Replaces any existing thread without disposing it. The old timer would keep firing into
-        /// the same cache.
+        /// Disposes any existing thread, stopping its timer, before replacing it.
         /// </summary>
         internal void InitializeCacheThread()
         {
+            if (m_cachethread != null)
+                m_cachethread.Dispose();
             m_cachethread = new CacheThread();
             m_cachethread.StartCacheThread();
         }
