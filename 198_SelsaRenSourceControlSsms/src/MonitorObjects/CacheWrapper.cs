@@ -77,6 +77,8 @@ namespace SelsaRen.SourceControl.Ssms.MonitorObjects
 		/// </summary>
 		internal void InitializeCacheThread()
 		{
+			if (m_cachethread != null)
+				m_cachethread.Dispose();
 			m_cachethread = new CacheThread();
 			m_cachethread.StartCacheThread();
 		}
