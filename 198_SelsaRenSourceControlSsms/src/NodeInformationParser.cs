@@ -159,6 +159,10 @@ namespace SelsaRen.SourceControl.Ssms
                         // returns an empty string for types that have no pattern.
                         m_name = ExtractItemName(m_nodeShortType);
                     }                  
+                    else
+                    {
+                        m_database = m_database.Substring(0, StringUtility.IndexOf(m_database, "'"));
+                    }
                 }
 
                 // Returns true even when parts stay unset, such as a Server node with no database
