@@ -199,7 +199,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 
                 // The cached system is reused only when its local root folder contains this
                 // mapping's source control folder; otherwise a new one is opened.
-                if (m_sourceControlSystemForDb == null || !sRootMappedFolder.Contains(DatabaseSCConnectionInfo.SourceControlFolder))
+                if (m_sourceControlSystemForDb == null || !DatabaseSCConnectionInfo.SourceControlFolder.Contains(sRootMappedFolder))
                 {
                     NativeSCControl nativeSCControl1 = new NativeSCControl(DatabaseSCConnectionInfo.SourceControlType);
                     nativeSCControl1.OnLoginFailedEventHandler += Utility.OnLoginFailedEventHandler;
@@ -487,9 +487,8 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                             throw;
                         }
 
-                        // On an auth failure the native connection is reopened and the property is
-                        // read again. This recursion is unbounded if the failure repeats inside
-                        // the retry.
+                        // On an auth failure the native connection is reopened and the item is
+                        // fetched once more.
                         if (ex.Message.ToLower(CultureInfo.InvariantCulture) == "invalid password" ||
                             ex.Message.ToLowerInvariant().Contains("authorization failed"))
                         {
@@ -500,7 +499,10 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                                     NativeSCControl nativeSCControl = SourceControlSystemForDB as NativeSCControl;
                                     nativeSCControl.Disconnect(DatabaseSCConnectionInfo);
                                     nativeSCControl.Open(DatabaseSCConnectionInfo);
-                                    return SourceControlItem;
+                                    m_sourceControlItem = nativeSCControl.GetItem(RepositoryPath);
+                                    if (m_sourceControlItem != null && string.IsNullOrEmpty(m_sourceControlItem.Location))
+                                        m_sourceControlItem.Location = SourceControlPath;
+                                    return m_sourceControlItem;
 
                                 }
                                 catch (Exception e)
