@@ -179,7 +179,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 				// The cached system is reused only if its local repository root contains the
 				// configured source control folder. Otherwise a new one is built and opened.
 				if (m_sourceControlSystemForDb == null ||
-					!localPath.Contains(DatabaseSCConnectionInfo.SourceControlFolder))
+					!DatabaseSCConnectionInfo.SourceControlFolder.Contains(localPath))
 				{
 					NativeSCControl scSystem = new NativeSCControl(DatabaseSCConnectionInfo.SourceControlType,
 																   "SelsaRen Source Control");
@@ -414,7 +414,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 						}
 
 						// A changed password is handled by disconnecting and reopening, then
-						// reading the property again. If the reopen throws, the exception is
+						// fetching the item once more. If the reopen throws, the exception is
 						// logged and the code falls through to the warning and the null return.
 						if (ex.Message.ToLower(CultureInfo.InvariantCulture) == "invalid password" ||
 							ex.Message.ToLowerInvariant().Contains("authorization failed"))
@@ -428,7 +428,10 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 									//remove cache listener
 									(SourceControlSystemForDB as NativeSCControl).Disconnect(DatabaseSCConnectionInfo);
 									(SourceControlSystemForDB as NativeSCControl).Open(DatabaseSCConnectionInfo);
-									return SourceControlItem;
+									m_sourceControlItem = SourceControlSystemForDB.GetItem(RepositoryPath);
+									if (m_sourceControlItem != null && string.IsNullOrEmpty(m_sourceControlItem.Location))
+										m_sourceControlItem.Location = SourceControlPath;
+									return m_sourceControlItem;
 								}
 								catch (Exception sex)
 								{
