@@ -87,7 +87,7 @@ namespace SelsaRen.SourceControl.Subversion
             {
                 // Runs even on failure so cached state always reflects the attempt; success is
                 // passed as a flag.
-                RefreshAfterCheckOutFile(true, comment, !response.IsError);
+                RefreshAfterCheckOutFile(setLock, comment, !response.IsError);
             }
 
             return response;
