@@ -101,6 +101,7 @@ namespace SelsaRen.SourceControl.Ssms
         private readonly IChangesListener m_changesListener;
         private bool m_onExitPendingChangesShown;
         private string m_databaseName;
+        private string m_serverName;
         private bool m_cbActionCenter;
         private bool m_cbHistory;
         private bool m_cbObjectStatus;
@@ -459,9 +460,10 @@ namespace SelsaRen.SourceControl.Ssms
             // the node selection handler enables it again.
             ManageActionCenterToolbar(false);
 
-            // The condition reduces to "same database as last time AND the Action Center is
-            // visible". In that case the existing window is brought forward without reloading.
-            if (dmi.DatabaseInfo.DatabaseName.Equals(m_databaseName) &&
+            // The condition reduces to "same database and server as last time AND the Action
+            // Center is visible". In that case the existing window is brought forward without
+            // reloading.
+            if (dmi.DatabaseInfo.DatabaseName.Equals(m_databaseName) && dmi.DatabaseInfo.ServerName.Equals(m_serverName) &&
                 !(dmi.DatabaseInfo.DatabaseName.Equals(m_databaseName) &&
                   !Utility.IsAcVisible(CommitPageWindow)))
             {
@@ -473,8 +475,10 @@ namespace SelsaRen.SourceControl.Ssms
             SourceControlUI.UI.Forms.Utility.Initializer.Text = Properties.GuiStrings.INITIALIZING;
             SourceControlUI.UI.Forms.Utility.Initializer.Start();
             m_commitPageFunctionality.PrepareAndShowCommitPage(dmi, false, false, false);
-            // Remembering the database lets the next open for the same database skip the reload.
+            // Remembering the database and its server lets the next open for the same database
+            // skip the reload.
             m_databaseName = dmi.DatabaseInfo.DatabaseName;
+            m_serverName = dmi.DatabaseInfo.ServerName;
 
             return false;
         }
@@ -1020,9 +1024,8 @@ namespace SelsaRen.SourceControl.Ssms
                 return;
             }
             // The UI thread is pumped until the metadata reload finishes, so creating the
-            // framework cannot start on incomplete metadata. If the task faults or is cancelled,
-            // this loop never ends.
-            while (dmi.InvalidateDatabase.TaskReloadMetadataResult.Status != TaskStatus.RanToCompletion)
+            // framework does not start while it runs.
+            while (!dmi.InvalidateDatabase.TaskReloadMetadataResult.IsCompleted)
             {
                 Application.DoEvents();
             }
@@ -1038,11 +1041,17 @@ namespace SelsaRen.SourceControl.Ssms
             // those DDL changes are not recorded as user modifications. It is switched back on
             // afterwards.
             SetTriggerStateForCurrentDatabase(false, dmi);
-            List<IFrameworkObject> objects = new FrameworkObjectsFactory(fsi, cx).CreateInstance().ToList();
-            functionality.CreateFramework(fo, objects, dmi.ScConnectionInfo.DbTypeToFileNameMap.FilteredObjectsCollection);
+            try
+            {
+                List<IFrameworkObject> objects = new FrameworkObjectsFactory(fsi, cx).CreateInstance().ToList();
+                functionality.CreateFramework(fo, objects, dmi.ScConnectionInfo.DbTypeToFileNameMap.FilteredObjectsCollection);
 
-            functionality.CreateDatabaseSettingsInfo(dmi);
-            SetTriggerStateForCurrentDatabase(true, dmi);
+                functionality.CreateDatabaseSettingsInfo(dmi);
+            }
+            finally
+            {
+                SetTriggerStateForCurrentDatabase(true, dmi);
+            }
 
             if (string.IsNullOrEmpty(SsmsManager.InitialConnection))
                 SsmsManager.InitialConnection = session.ConnectionString;
@@ -1091,9 +1100,8 @@ namespace SelsaRen.SourceControl.Ssms
                     string query = string.Format("IF OBJECT_ID('tempdb..##{0}') IS NOT NULL SELECT dbName, userName FROM ##{0}", "SelsaRen_SC_DBforFrameworkObj");
                     string dropTable = string.Format("IF OBJECT_ID('tempdb..##{0}') IS NOT NULL DROP TABLE ##{0}", "SelsaRen_SC_DBforFrameworkObj");
                     cmd.CommandText = query;
-                    // A SELECT run through ExecuteNonQuery returns -1. When that happens, the
-                    // whole global table is dropped.
-                    if (cmd.ExecuteNonQuery() == -1)
+                    // The global table is dropped only when no user has rows left in it.
+                    if (cmd.ExecuteScalar() == null)
                     {
                         cmd.CommandText = dropTable;
                         cmd.ExecuteNonQuery();
