@@ -174,12 +174,11 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
                 s_objectExplorerTreeView.AfterExpand += treeView_AfterExpand;
                 s_objectExplorerTreeView.ContextMenuStripChanged += ObjectExplorerTreeView_ContextMenuStripChanged;
                 s_objectExplorerTreeView.ShowNodeToolTips = true;
+                s_synchronousEventAdded = true;
 
                 // Nodes[0] is the first top-level node of the tree. Its connection seeds the
                 // initial connection and can start the framework upgrade check.
                 SetInitialConnection(Utility.FormatSrvName(Utility.GetService<INodeInformation>(s_objectExplorerTreeView.Nodes[0])).ConnectionString);
-
-                s_synchronousEventAdded = true;
             }
 
             catch (Exception ex)
@@ -508,8 +507,14 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             // not recorded as user changes. The options are saved afterwards so the new versions
             // persist.
             changesListener.SetChangesListenerState(false);
-            UpgradeFramework(connectionString, session, linkedDatabases);
-            changesListener.SetChangesListenerState(true);
+            try
+            {
+                UpgradeFramework(connectionString, session, linkedDatabases);
+            }
+            finally
+            {
+                changesListener.SetChangesListenerState(true);
+            }
 
             ApplicationOptions.Instance.Save();
         }
@@ -718,6 +723,7 @@ namespace SelsaRen.SourceControl.Ssms.SsmsLibrary
             string menuType;
 
             DatabaseMappingInfo databaseInfo = WrapperContainer.GetDatabaseMapping(context.Server, context.Database);
+            s_menuList.Clear();
             // This is cleared on every menu load. ObjectExplorerTreeView_ContextMenuStripChanged
             // sets it again when the strip changes.
             LoadObjectStatus = false;
