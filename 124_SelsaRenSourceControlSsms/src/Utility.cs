@@ -1982,10 +1982,11 @@ namespace SelsaRen.SourceControl.Ssms
             DatabaseMappingInfo dmi)
         {
             var cancelableTask = dmi.InvalidateDatabase.InvalidateMetadata();
-            // Only a status of RanToCompletion ends this polling loop. The cancellation token is
-            // the only other way out, and it also cancels the metadata reload before throwing. The
-            // loop polls without sleeping, so it keeps a thread busy until the reload finishes.
-            while (cancelableTask.Status != TaskStatus.RanToCompletion)
+            // Any completed status ends this polling loop, and a faulted or cancelled reload then
+            // throws. The cancellation token is the only other way out, and it also cancels the
+            // metadata reload before throwing. The loop polls without sleeping, so it keeps a
+            // thread busy until the reload finishes.
+            while (!cancelableTask.IsCompleted)
             {
                 if (ct.IsCancellationRequested)
                 {
@@ -1993,6 +1994,7 @@ namespace SelsaRen.SourceControl.Ssms
                     ct.ThrowIfCancellationRequested();
                 }
             }
+            cancelableTask.Wait();
 
             ClearComparisonResults(dmi);
             if (ct.IsCancellationRequested)
@@ -2471,7 +2473,7 @@ namespace SelsaRen.SourceControl.Ssms
                 }
 
                 LogHelper.LogInformation("Loading scripts files.");
-                var customScriptPath = customScriptsPath.Length + 1;
+                var customScriptPath = (customScriptsPath?.Length ?? 0) + 1;
 
                 List<string> allCustomScriptFilePaths;
                 if (!string.IsNullOrEmpty(customScriptsPath))
@@ -3055,6 +3057,8 @@ namespace SelsaRen.SourceControl.Ssms
             {
                 CommitPageObject cpo = CreateCommitPageObject(item, changeType, markAsChecked, dmi.DatabaseSCConnectionInfo.DatabaseModel,
                     dmi.SourceControlPath);
+                if (cpo == null)
+                    continue;
                 // A role file may hold an application role. In that case the entry is rebuilt from
                 // the script with the application role's class, owner and name, as an unchecked
                 // Delete.
