@@ -158,5 +158,22 @@ namespace SourceControl.Tests
             Assert.ThrowsAny<Exception>(() => WrapperContainer.CreateXmlFileForStaticData("dbo", "Orders", file, dmi));
             Assert.False(File.Exists(file));
         }
+
+        /// <summary>
+        /// A script of a thousand lines and the same script with one more line are not the same file.
+        /// </summary>
+        [Fact]
+        public void AScriptWithALineAddedAfterAThousandLinesDiffers()
+        {
+            string first = Path.Combine(m_root, "first.sql"), second = Path.Combine(m_root, "second.sql");
+            var lines = new List<string>();
+            for (int i = 0; i < 1000; i++)
+                lines.Add("PRINT " + i);
+            File.WriteAllLines(first, lines);
+            lines.Add("PRINT 'added'");
+            File.WriteAllLines(second, lines);
+
+            Assert.False(Comparer.CheckEqualFileArrayByte(new FileInfo(first), new FileInfo(second)));
+        }
     }
 }
