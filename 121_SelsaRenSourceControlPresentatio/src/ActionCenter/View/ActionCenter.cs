@@ -368,9 +368,14 @@ namespace SelsaRen.SourceControl.Presentation.ActionCenter.View
 					var applyStaticDataTelemetry =
 						new FeatureSensor("Forms.ActionCenter.ApplyToDatabase", "Applying_static_data");
 
-					LinkDatabaseInfo.DatabaseInfo.CurrentSession.ExecuteScript(staticSyncScript, true, false);
+					var staticDataApplied = LinkDatabaseInfo.DatabaseInfo.CurrentSession.ExecuteScript(staticSyncScript, true, false);
 
 					applyStaticDataTelemetry.Dispose();
+
+					if (!staticDataApplied)
+					{
+						return false;
+					}
 
 					foreach (var script in syncScriptsPost.Values)
 					{
