@@ -199,6 +199,7 @@ namespace SelsaRen.SourceControl.Presentation.Branches
             // When getting latest fails, the method returns before the merge form opens.
             if (!Implementor.InvokeSafe(sc => sc.GetLatest(true)))
             {
+                Initializer.Stop();
                 return;
             }
 
