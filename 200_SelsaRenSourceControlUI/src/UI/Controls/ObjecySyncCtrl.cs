@@ -88,6 +88,10 @@ namespace SelsaRen.SourceControlUI.UI.Controls
                 {
                     tpWarnings.Image = Properties.Resource.SEVERITY_YELLOW;
                 }
+                else
+                {
+                    tpWarnings.Image = UIHelper.Instance.GetWarningImage(warningWithHighestSeverity.Priority);
+                }
             }
             else if (warningWithHighestSeverity != null)
             {
