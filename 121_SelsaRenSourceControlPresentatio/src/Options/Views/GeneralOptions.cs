@@ -228,8 +228,7 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
 
         private void OnDatabaseChanged(object sender, EventArgs e)
         {
-            // Assumes DatabaseChanged fires only with a database selected, since LinkDatabaseInfo
-            // is not null-checked here.
+            if (serverAndDatabaseControl1.LinkDatabaseInfo == null) return;
             checkEditApplyPolicy.Checked = serverAndDatabaseControl1.LinkDatabaseInfo.SourceControlConnectionInfo.CheckInPolicy;
         }
 
