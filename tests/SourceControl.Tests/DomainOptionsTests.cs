@@ -24,6 +24,18 @@ namespace SourceControl.Tests
         }
 
         [Fact]
+        public void ExcludingAnObjectNotYetInTheCollectionAddsItExcluded()
+        {
+            var collection = new SqlObjectInfoCollection();
+            var table = new SQLObject(SqlObjClass.Table, "dbo", "Orders");
+
+            collection.Exclude(table, true);
+
+            Assert.True(collection[table].IsExcluded);
+            Assert.Single(collection.Excluded);
+        }
+
+        [Fact]
         public void ScriptPathsKeepObjectNamesThatFileNamesCannotHold()
         {
             var path = IO.GetObjectFilePath2(m_root, SqlObjClass.Procedure, "sales/eu", "Get:Orders?%");
