@@ -83,5 +83,20 @@ namespace SourceControl.Tests
             Assert.Null(cache[table]);
             Assert.NotNull(cache[other]);
         }
+
+        [Fact]
+        public void ClearingADatabaseEntryKeepsTheSameDatabaseOnAnotherServer()
+        {
+            var cache = new CacheIO(new Hashtable());
+            var table = new NamedObject("srv", "db1", SqlObjClass.Table, "dbo", "t1");
+            var elsewhere = new NamedObject("srv2", "db1", SqlObjClass.Table, "dbo", "t1");
+            cache[table] = new ObjectStatus();
+            cache[elsewhere] = new ObjectStatus();
+
+            cache[new NamedObject("SRV", "DB1")] = null;
+
+            Assert.Null(cache[table]);
+            Assert.NotNull(cache[elsewhere]);
+        }
     }
 }
