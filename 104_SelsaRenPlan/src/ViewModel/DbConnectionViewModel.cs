@@ -253,9 +253,9 @@ namespace SelsaRen.Plan.ViewModel
 
         private static string QuoteConnectionStringValue(string value)
         {
-            // Values with no ';', quote or surrounding spaces go in unchanged; others are wrapped
+            // Values with no ';', '=', quote or surrounding spaces go in unchanged; others are wrapped
             // in double quotes with inner double quotes doubled, e.g. a"b;c becomes "a""b;c".
-            if (string.IsNullOrEmpty(value) || (value.IndexOfAny(new[] { ';', '\'', '"' }) < 0 && value.Trim() == value))
+            if (string.IsNullOrEmpty(value) || (value.IndexOfAny(new[] { ';', '=', '\'', '"' }) < 0 && value.Trim() == value))
             {
                 return value;
             }
