@@ -160,7 +160,7 @@ namespace SelsaRen.Refactor.Ssms.SsmsLibrary
 
         public void UpdateMenuCommandsStatus(MenuCommand menuCommand)
         {
-            if (menuCommands.Contains(menuCommand))
+            if (menuCommands.Contains(menuCommand) && menuCommand is IMenuItem)
             {
                 (menuCommand as IMenuItem).UpdateMenuCommandStatus(menuCommand);
             }
