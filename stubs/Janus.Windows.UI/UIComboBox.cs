@@ -31,7 +31,16 @@ namespace Janus.Windows.EditControls
 
 		public int ImageIndex { get; set; } = -1;
 
-		public string Text { get; set; }
+		private string m_text;
+
+		/// <summary>The given text; an item added from an object shows its combo's display member</summary>
+		public string Text
+		{
+			get { return m_text ?? (DataRow != null ? Owner?.GetItemText(DataRow) : null); }
+			set { m_text = value; }
+		}
+
+		internal UIComboBox Owner { get; set; }
 
 		public object Value { get; set; }
 
@@ -52,10 +61,12 @@ namespace Janus.Windows.EditControls
 	public class UIComboBoxItemCollection : Collection<UIComboBoxItem>
 	{
 		private readonly ComboBox.ObjectCollection m_shown;
+		private readonly UIComboBox m_owner;
 
-		internal UIComboBoxItemCollection(ComboBox.ObjectCollection shown)
+		internal UIComboBoxItemCollection(ComboBox.ObjectCollection shown, UIComboBox owner)
 		{
 			m_shown = shown;
+			m_owner = owner;
 		}
 
 		public void Add(string text, object value)
@@ -83,12 +94,14 @@ namespace Janus.Windows.EditControls
 
 		protected override void InsertItem(int index, UIComboBoxItem item)
 		{
+			item.Owner = m_owner;
 			base.InsertItem(index, item);
 			m_shown.Insert(index, item);
 		}
 
 		protected override void SetItem(int index, UIComboBoxItem item)
 		{
+			item.Owner = m_owner;
 			base.SetItem(index, item);
 			m_shown[index] = item;
 		}
@@ -153,7 +166,7 @@ namespace Janus.Windows.EditControls
 
 		public UIComboBox()
 		{
-			Items = new UIComboBoxItemCollection(base.Items);
+			Items = new UIComboBoxItemCollection(base.Items, this);
 		}
 
 		public new UIComboBoxItemCollection Items { get; }
