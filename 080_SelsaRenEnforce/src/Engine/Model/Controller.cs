@@ -1873,10 +1873,6 @@ namespace SelsaRen.Enforce.Engine.Model
 			Exception resultException = null;
 			RunResultScope result = RunResultScope.Pass;
 			CurrentExceptionRule = aRule;
-			// The handlers read m_curRule, m_curObject and m_curItemDatabase. These are all
-			// assigned below, before the script executes.
-			aRule.OnPass+=new EventHandler<string>(OnPass);
-			aRule.OnViolation+=new EventHandler<ViolateEventArgs>(OnViolate);
 			m_curRule = aRule;
 			m_curObject = anObject;
 			// Holds the items raised by this object's events. It is cleared per object so earlier
@@ -1890,8 +1886,6 @@ namespace SelsaRen.Enforce.Engine.Model
 			// loops in RunRulesOnServer keep iterating.
 			if (State == EngineState.Idle)
 			{
-				aRule.OnPass -= new EventHandler<string>(OnPass);
-				aRule.OnViolation -= new EventHandler<ViolateEventArgs>(OnViolate);
 				return result;
 			} // if
 
@@ -1906,13 +1900,16 @@ namespace SelsaRen.Enforce.Engine.Model
 				{
 					if (CurrentResultset.RunInfoNamed[dbName].Suspended)
 					{
-						aRule.OnPass -= new EventHandler<string>(OnPass);
-						aRule.OnViolation -= new EventHandler<ViolateEventArgs>(OnViolate);
 						return RunResultScope.Ignore;
 					} // if
 				} // if
 			} // if
 
+			// The handlers read m_curRule, m_curObject and m_curItemDatabase. These are all
+			// assigned before the script executes. Subscribing here, after the early returns,
+			// leaves nothing to undo on them.
+			aRule.OnPass+=new EventHandler<string>(OnPass);
+			aRule.OnViolation+=new EventHandler<ViolateEventArgs>(OnViolate);
 			ulong firstCounter, lastCounter;
 			DateTime dt = DateTime.Now;
 			firstCounter = (ulong)dt.Ticks;
