@@ -30,8 +30,6 @@ namespace SelsaRen.Discover.UI
 
         private const string PASSPHRASE = "PASSPHRASE_PLACEHOLDER";
 
-        private bool m_lastSaveSucceeded;
-
         private static Lazy<Settings>
             m_instance = new Lazy<Settings>(() => new Settings().Load());
 
@@ -121,8 +119,7 @@ namespace SelsaRen.Discover.UI
 
                     // The migrated values are written encrypted before the old file is deleted, so
                     // a failed save keeps the legacy file for the next start.
-                    Save(true);
-                    if (m_lastSaveSucceeded)
+                    if (Save(true))
                         File.Delete(FilePathOld);
                 }
 
@@ -151,7 +148,7 @@ namespace SelsaRen.Discover.UI
         
         public event Action TelemetryOptionsChanged;
 
-        public void Save(bool invokeOnChanged = true)
+        public bool Save(bool invokeOnChanged = true)
         {
             try
             {
@@ -167,18 +164,18 @@ namespace SelsaRen.Discover.UI
 
                     var encrypted = StringCipher.Encrypt(sb.ToString(), PASSPHRASE);
                     File.WriteAllBytes(FilePath, encrypted);
-                    m_lastSaveSucceeded = true;
                     // Raised on every successful write, whether or not invokeOnChanged is set.
                     TelemetryOptionsChanged?.Invoke();
                 }
 
                 if (invokeOnChanged)
                     OnChanged();
+                return true;
             }
             catch (Exception ex)
             {
-                m_lastSaveSucceeded = false;
                 Logger.Error(SelsaRen.Discover.UI.Properties.Resources.CannotSaveSettingsExceptionMessage, ex);
+                return false;
             }
         }
 
