@@ -15,8 +15,7 @@ namespace SelsaRen.Discover.UI.Helpers
         /// <param name="subMenu">The SubMenu</param>
         public static void CopyPopupMenuToSubMenu(PopupMenu menu, BarSubItem subMenu)
         {
-            var barItemLinks = menu.ItemLinks;
-            foreach (BarItemLink barItem in barItemLinks)
+            foreach (BarItemLink barItem in menu.ItemLinks)
                 subMenu.AddItem(barItem.Item);
         }
 
@@ -27,8 +26,7 @@ namespace SelsaRen.Discover.UI.Helpers
         /// <param name="subMenuTo">The menu to copy to</param>
         public static void CopyPopupMenuToSubMenu(BarSubItem subMenuFrom, BarSubItem subMenuTo)
         {
-            var barItemLinks = subMenuFrom.ItemLinks;
-            foreach (BarItemLink barItem in barItemLinks)
+            foreach (BarItemLink barItem in subMenuFrom.ItemLinks)
                 subMenuTo.AddItem(barItem.Item);
         }
 
