@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using SelsaRen.Common.Logging;
 using SelsaRen.Manage.Shared.Info;
+using SelsaRen.Manage.Shared.Scripter;
 
 namespace SelsaRen.Manage.Shared.Classes
 {
@@ -26,9 +27,9 @@ namespace SelsaRen.Manage.Shared.Classes
             {
                 return false;
             }
-            string query = "use " + QuoteName(database) + " " + "ALTER TABLE" + " " +
-                           string.Join(".", Array.ConvertAll((table ?? "").Split('.'), QuoteName)) + " " + "ALTER COLUMN" + " " +
-                           QuoteName(column) + " " + type;
+            string query = "use " + LoginScripts.QuoteIdentifier(database) + " " + "ALTER TABLE" + " " +
+                           string.Join(".", Array.ConvertAll((table ?? "").Split('.'), LoginScripts.QuoteIdentifier)) + " " + "ALTER COLUMN" + " " +
+                           LoginScripts.QuoteIdentifier(column) + " " + type;
             using (DatabaseConnection connection = new DatabaseConnection(sqlConnectionInfo))
             {
                 connection.Connect();
@@ -43,11 +44,6 @@ namespace SelsaRen.Manage.Shared.Classes
                     return false;
                 }
             }
-        }
-
-        private static string QuoteName(string name)
-        {
-            return "[" + (name ?? "").Replace("]", "]]") + "]";
         }
 
         /// <summary>

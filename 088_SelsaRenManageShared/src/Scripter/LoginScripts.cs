@@ -9,7 +9,7 @@ namespace SelsaRen.Manage.Shared.Scripter
         /// Wraps a name in brackets and doubles any closing bracket so it stays one identifier,
         /// e.g. a]b becomes [a]]b].
         /// </summary>
-        private static string QuoteIdentifier(string name)
+        internal static string QuoteIdentifier(string name)
         {
             return "[" + name?.Replace("]", "]]") + "]";
         }
