@@ -410,8 +410,9 @@ namespace SelsaRen.Monitor.Shared {
         private DateTimeOffset CalculateNextMonthlyOccurrence(DateTimeOffset startDateTime, ref bool currentlyActive) {
             DateTimeOffset _now = DateTimeOffset.Now;
             DateTimeOffset _startTime = DateTimeOffset.Now;
-            _startTime = new DateTimeOffset(_startTime.AddMonths(FrequencyInterval).Year, _startTime.AddMonths(FrequencyInterval).Month,
-                                                                        Math.Min(DayOfMonth, DateTime.DaysInMonth(_startTime.AddMonths(FrequencyInterval).Year, _startTime.AddMonths(FrequencyInterval).Month)),
+            DateTimeOffset _month = _startTime.AddMonths(FrequencyInterval);
+            _startTime = new DateTimeOffset(_month.Year, _month.Month,
+                                                                        Math.Min(DayOfMonth, DateTime.DaysInMonth(_month.Year, _month.Month)),
                                                                         StartTime.Hour, StartTime.Minute, StartTime.Second, StartTime.Offset);
            
             if(StartTime.Date <= _now.Date) {
