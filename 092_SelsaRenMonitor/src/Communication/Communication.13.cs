@@ -332,20 +332,20 @@ namespace SelsaRen.Monitor.Communication
                 UpdateConfigValues(configChangedValues, oldChildConfig);
                 allChildConfigs.Add(oldChildConfig);
 
-                allChildConfigs.AddRange(UpdateChildConfigs(config, configs, configChangedValues, allChildConfigs, userId));
+                UpdateChildConfigs(config, configs, configChangedValues, allChildConfigs, userId);
             }
 
             return allChildConfigs;
         }
 
 
-        private IEnumerable<MonitorMeasurementConfig> UpdateChildConfigs(MonitorMeasurementConfig config, IEnumerable<MonitorMeasurementConfig> updatedConfigsInUi, List<Tuple<string, object>> configChangedValues, List<MonitorMeasurementConfig> allUpdatedConfigs, Guid userId)
+        private void UpdateChildConfigs(MonitorMeasurementConfig config, IEnumerable<MonitorMeasurementConfig> updatedConfigsInUi, List<Tuple<string, object>> configChangedValues, List<MonitorMeasurementConfig> allUpdatedConfigs, Guid userId)
         {
             List<MonitorMeasurementConfig> childConfigsList = new List<MonitorMeasurementConfig>();
 
             if (config.Config == false)
             {
-                return new List<MonitorMeasurementConfig>();
+                return;
             }
 
             var userPermissions = Invoke.GetUserById(userId).Permissions<List<Guid>>();
@@ -369,7 +369,7 @@ namespace SelsaRen.Monitor.Communication
 
             if (!childConfigsList.Any())
             {
-                return new List<MonitorMeasurementConfig>();
+                return;
             }
 
             foreach (var oldConfig in childConfigsList)
@@ -381,8 +381,6 @@ namespace SelsaRen.Monitor.Communication
                     allUpdatedConfigs.Add(oldConfig);
                 }
             }
-
-            return new List<MonitorMeasurementConfig>();
         }
 
         private void UpdateConfigValues(List<Tuple<string, object>> parentChangedValues, MonitorMeasurementConfig config)
