@@ -140,7 +140,7 @@ namespace SelsaRen.Monitor.Core.Sql
             }
         }
 
-        private static string QuoteConnectionStringValue(string value)
+        public static string QuoteConnectionStringValue(string value)
         {
             return value == null ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
         }

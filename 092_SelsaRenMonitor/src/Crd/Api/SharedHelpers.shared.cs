@@ -9,6 +9,7 @@ using System.Management;
 using System.Security.Principal;
 using System.Text;
 using SelsaRen.Common.Logging;
+using SelsaRen.Monitor.Core.Sql;
 using SelsaRen.Monitor.Shared;
 using SelsaRen.Monitor.Shared.Classes;
 using SelsaRen.Monitor.Shared.CRD.Types;
@@ -859,19 +860,14 @@ WHERE
                 case ServerAuthenticationType.NtAuth:
                     return string.Format(CONNECTION_STRING_DATABASE_FORMAT, serverName, dbName, timeout, server.Encrypted);
                 case ServerAuthenticationType.SqlAuth:
-                    return string.Format(CONNECTION_STRING_SQL_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName, server.Username, QuoteConnectionStringValue(server.Password.DecryptPassword()), timeout, server.Encrypted);
+                    return string.Format(CONNECTION_STRING_SQL_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName, server.Username, SqlConnectionParams.QuoteConnectionStringValue(server.Password.DecryptPassword()), timeout, server.Encrypted);
                 case ServerAuthenticationType.AzureADWithPassword:
-                    return string.Format(CONNECTION_STRING_AZURE_AD_PASS_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName, server.Username, QuoteConnectionStringValue(server.Password.DecryptPassword()), timeout, server.Encrypted);
+                    return string.Format(CONNECTION_STRING_AZURE_AD_PASS_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName, server.Username, SqlConnectionParams.QuoteConnectionStringValue(server.Password.DecryptPassword()), timeout, server.Encrypted);
                 case ServerAuthenticationType.AzureADIntegrated:
                     return string.Format(CONNECTION_STRING_AZURE_AD_INTEGRATED_AUTHENTICATION_DATABASE_FORMAT, serverName, dbName , timeout, server.Encrypted);
                 default:
                     throw new InvalidOperationException();
             }
-        }
-
-        private static string QuoteConnectionStringValue(string value)
-        {
-            return value == null ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }
