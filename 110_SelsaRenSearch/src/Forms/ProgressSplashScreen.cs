@@ -153,18 +153,7 @@ namespace SelsaRen.Search.Forms
 				SplashForm.pbSplashProgress.Properties.Minimum = MIN_PROGRESS_VALUE;
 				SplashForm.pbSplashProgress.Properties.Maximum = progressMaxValue;
 
-				if (SplashForm.pbSplashProgress.InvokeRequired)
-				{
-					SplashForm.pbSplashProgress.Invoke((MethodInvoker) delegate
-					                                                   	{
-					                                                   		SplashForm.pbSplashProgress.Position =
-					                                                   			SplashForm.pbSplashProgress.Properties.Minimum;
-					                                                   	});
-				}
-				else
-				{
-					SplashForm.pbSplashProgress.Position = SplashForm.pbSplashProgress.Properties.Minimum;
-				}
+				SplashForm.pbSplashProgress.Position = SplashForm.pbSplashProgress.Properties.Minimum;
 
 				return;
 			}
