@@ -305,14 +305,7 @@ namespace SelsaRen.Search
                 ProgressSplashScreen.SplashForm.pbSplashProgress.Minimum = m_minProgressValue;
                 ProgressSplashScreen.SplashForm.pbSplashProgress.Maximum = progressMaxValue;
 
-                if (ProgressSplashScreen.SplashForm.pbSplashProgress.InvokeRequired)
-                {
-                    ProgressSplashScreen.SplashForm.pbSplashProgress.Invoke((MethodInvoker)(() => ProgressSplashScreen.SplashForm.pbSplashProgress.Value = ProgressSplashScreen.SplashForm.pbSplashProgress.Minimum));
-                }
-                else
-                {
-                    ProgressSplashScreen.SplashForm.pbSplashProgress.Value = ProgressSplashScreen.SplashForm.pbSplashProgress.Minimum;
-                }
+                ProgressSplashScreen.SplashForm.pbSplashProgress.Value = ProgressSplashScreen.SplashForm.pbSplashProgress.Minimum;
             }
             else
             {
