@@ -84,21 +84,20 @@ namespace SelsaRen.Refactor
                 Add(new DataTypeInfo("xml", NativeTypeId.Xml));
                 Add(new DataTypeInfo("uniqueidentifier", NativeTypeId.UniqueIdentifier));
             }
-            int systemTypeCount = Count;
+
+            // Make a plain dictionary of the system types only so we can do case
+            //  insensitive lookups on system types when the client enters the
+            //  type name manually
+            foreach (DataTypeInfo type in this)
+            {
+                AddSystemType(type);
+            }
 
             // User Define Types that may not be defined yet
             foreach (SqlDataType udt in ParameterValidation.Instance.UserDefinedDataTypes)
             {
                 string name = udt.QualifiedName;
                 Add(new DataTypeInfo(name, NativeTypeId.ReturnIdForNativeTypeName(udt.NativeType)));
-            }
-
-            // Make a plain dictionary of the system types only so we can do case
-            //  insensitive lookups on system types when the client enters the
-            //  type name manually
-            foreach (DataTypeInfo type in this.Take(systemTypeCount))
-            {
-                AddSystemType(type);
             }
         }
 
