@@ -107,9 +107,7 @@ namespace SelsaRen.SourceControl.SC.Cache
                 try
                 {
                     // Remove all objects with same database
-                    var all = m_internalCache.Keys.Cast<NamedObject>().Where(namedObj => StringUtility.Compare(namedObject.Server, namedObj.Server, true) == 0 && StringUtility.Compare(namedObject.Database, namedObj.Database, true) == 0).ToList();
-                    foreach (var pair in all)
-                        m_internalCache.Remove(pair);
+                    ClearInternalCacheInternal(namedObject.Server, namedObject.Database);
 
                     // ...and then the object itself.
                     m_internalCache.Remove(namedObject);
