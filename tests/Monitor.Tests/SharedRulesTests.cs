@@ -74,9 +74,9 @@ namespace Monitor.Tests
         public void MonthlyPeriodOnThe31stRunsOnTheLastDayOfAShorterMonth()
         {
             int interval = 1;
-            while (DateTime.DaysInMonth(DateTimeOffset.Now.AddMonths(interval).Year, DateTimeOffset.Now.AddMonths(interval).Month) == 31)
-                interval++;
             var target = DateTimeOffset.Now.AddMonths(interval);
+            while (DateTime.DaysInMonth(target.Year, target.Month) == 31)
+                target = DateTimeOffset.Now.AddMonths(++interval);
             var period = new MonitorMaintenancePeriod { ScheduleType = ScheduleType.MultipleTime, FrequencyType = FrequencyType.Monthly, FrequencyInterval = interval, DayOfMonth = 31 };
 
             Assert.Equal(DateTime.DaysInMonth(target.Year, target.Month), period.CalculateNextMaintenancePeriodTime(out bool active).Day);
