@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
@@ -166,12 +167,9 @@ namespace SourceControl.Tests
         public void AScriptWithALineAddedAfterAThousandLinesDiffers()
         {
             string first = Path.Combine(m_root, "first.sql"), second = Path.Combine(m_root, "second.sql");
-            var lines = new List<string>();
-            for (int i = 0; i < 1000; i++)
-                lines.Add("PRINT " + i);
+            string[] lines = Enumerable.Range(0, 1000).Select(i => "PRINT " + i).ToArray();
             File.WriteAllLines(first, lines);
-            lines.Add("PRINT 'added'");
-            File.WriteAllLines(second, lines);
+            File.WriteAllLines(second, lines.Concat(new[] { "PRINT 'added'" }));
 
             Assert.False(Comparer.CheckEqualFileArrayByte(new FileInfo(first), new FileInfo(second)));
         }
