@@ -253,11 +253,13 @@ namespace SelsaRen.SourceControl.WorkingFolder
 		{
 			Logger.Trace(string.Format(Properties.Resources.WFLOGGERADDFOLDERCALL, localPath, RepositoryPath, comment));
 			var response = new SourceControlResponse();
+			string addedPath = Path.Combine(LocalPath, GetNameForPath(localPath));
 			try
 			{
 				ValidAddFolder(localPath);
-				// Copies the given folder recursively into this folder's working copy.
-				CopyPath(localPath, LocalPath, true);
+				// Copies the given folder recursively into a subfolder of the same name in this
+				// folder's working copy.
+				CopyPath(localPath, addedPath, true);
 			}
 			catch (Exception ex)
 			{
@@ -265,10 +267,10 @@ namespace SelsaRen.SourceControl.WorkingFolder
 			}
 			finally
 			{
-				// The refresh runs on failure too, with the added path recorded as both source and
-				// target.
+				// The refresh runs on failure too, with the copied path in the working copy
+				// recorded as both source and target.
 				var updated = new UpdatedFolderInfo(this);
-				updated.AddItem(localPath, localPath);
+				updated.AddItem(addedPath, addedPath);
 				RefreshAfterAddItems(new[] { updated }, !response.IsError);
 			}
 
