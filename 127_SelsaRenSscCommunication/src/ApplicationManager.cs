@@ -214,6 +214,7 @@ namespace SelsaRen.Ssc.Communication
             // reflects the incoming password.
             configuration.CheckGmsa(configuration.Password);
 
+            lock (s_lock)
             if (m_configurations.ContainsKey(key))
             {
                 //update configuration limitations and rights
@@ -949,7 +950,10 @@ namespace SelsaRen.Ssc.Communication
             }
             // The configuration is removed even if stopping failed; the return value reports only
             // the stop result.
-            m_configurations.Remove(serviceId);
+            lock (s_lock)
+            {
+                m_configurations.Remove(serviceId);
+            }
 
             //remove firewall inbound connection
             RemoveWindowsFirewallException(serviceId);
@@ -988,21 +992,20 @@ namespace SelsaRen.Ssc.Communication
 
                 // The handler is attached after the process has started; if it has already exited,
                 // Exited still fires once events are enabled.
-                prc.EnableRaisingEvents = true;
+                m_signal = new ManualResetEvent(false);
                 prc.Exited -= TestProcess_Exited;
                 prc.Exited += TestProcess_Exited;
+                prc.EnableRaisingEvents = true;
                 if (!prc.HasExited)
                 {
-                    m_signal = new ManualResetEvent(false);
                     if (!prc.WaitForExit(timeout))
                     {
                         return -10002;
                     }
                 }
 
-                // Unless the process had already exited, the wait handle is created here, and
-                // WaitOne returns after Exited has set it. If the process had already exited,
-                // m_signal still refers to the previous run's handle or is null.
+                // The wait handle is created before events are enabled, and WaitOne returns after
+                // Exited has set it, whether or not the process had already exited.
                 m_signal.WaitOne();
                 return m_exitCode;
             }
@@ -1034,7 +1037,10 @@ namespace SelsaRen.Ssc.Communication
             process.Exited += serviceProcess_Exited;
             // Dictionary.Add throws if the key is already monitored; StartService and
             // RegisterRunningService catch that and report failure.
-            m_services.Add(key, process);
+            lock (s_lock)
+            {
+                m_services.Add(key, process);
+            }
 
             Logger.Info("Attached to {0} service", key);
         }
@@ -1055,6 +1061,7 @@ namespace SelsaRen.Ssc.Communication
                     // process after it leaves the monitoring list.
                     process.EnableRaisingEvents = false;
                     process.Exited -= serviceProcess_Exited;
+                    lock (s_lock)
                     if (m_services.Remove(key))
                     {
                         Logger.Info("Detached from " + key + " service");
@@ -1203,9 +1210,9 @@ namespace SelsaRen.Ssc.Communication
                 
                 string name = GetAccount(configuration.Domain, configuration.Username);
 
-                // Arguments are joined with single spaces and no quoting, so a path, account or
-                // argument containing spaces splits into several arguments.
-                Process p = ProcessStarter.StartProcess(host, hostInstall + " " + name + " " + fullPath + " " + configuration.ServiceArgs, configuration.Username, configuration.Domain, null);
+                // Arguments are joined with single spaces; only the service path is quoted, so an
+                // account or argument containing spaces splits into several arguments.
+                Process p = ProcessStarter.StartProcess(host, hostInstall + " " + name + " \"" + fullPath + "\" " + configuration.ServiceArgs, configuration.Username, configuration.Domain, null);
                 
                 return GetChildProcess(p, fullPath);
             }
@@ -1331,9 +1338,12 @@ namespace SelsaRen.Ssc.Communication
                 {
                     Thread.Sleep(RETRY_START_SERVICES_WAIT);
                     Logger.Info("There are services that failed to start, try to start again...");
-                    // This runs on a pool thread and walks m_configurations and m_services without
-                    // a lock while other calls may change them.
-                    RegisterOrStartServices();
+                    // This runs on a pool thread and walks m_configurations and m_services under
+                    // s_lock, which the calls that change them also take.
+                    lock (s_lock)
+                    {
+                        RegisterOrStartServices();
+                    }
                 });
             }
         }
@@ -1438,6 +1448,7 @@ namespace SelsaRen.Ssc.Communication
                 return;
             }
 
+            lock (s_lock)
             try
             {
                 IEnumerable<KeyValuePair<string, Process>> services = m_services.Where(c => c.Value == service);
