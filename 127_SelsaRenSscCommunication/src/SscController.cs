@@ -544,10 +544,14 @@ namespace SelsaRen.Ssc.Communication
             // is captured through the closure.
             Execute(client => { serviceVersion = client.ServiceVersion(); return true; });
 
-            // This is an ordinal string comparison of "Major.Minor.Build", not a numeric version
-            // comparison. For example, "10.0.0" sorts before "9.0.0", so that pair reports no
-            // update. If the service call throws, the exception reaches the caller. If it returns
-            // null, CompareTo gives a positive result and an update is reported as needed.
+            // Both versions are compared numerically part by part when they parse, so "10.0.0"
+            // sorts after "9.0.0". If the service call throws, the exception reaches the caller.
+            // If the service version cannot be parsed, an ordinal string comparison is used, and
+            // for null CompareTo gives a positive result and an update is reported as needed.
+            if (Version.TryParse(LocalVersion(), out Version local) && Version.TryParse(serviceVersion, out Version service))
+            {
+                return local.CompareTo(service) > 0;
+            }
             return LocalVersion().CompareTo(serviceVersion) > 0;
         }
 
