@@ -37,11 +37,11 @@ namespace SelsaRen.Trigger.Core
 			while (enumer.MoveNext())
 			{
 				string data = enumer.Current as string;
-				// Strings in both lists are marked once; a second copy in coll2 only bumps the
-				// count again if it still reads as in coll1, so duplicates in coll2 can overcount.
+				// Strings in both lists are marked and counted once; a second copy in coll2 does
+				// not bump the count again.
 				if (Result.TryGetValue(data, out tempRslt))
 				{
-					if (tempRslt.ExistInColl1)
+					if (tempRslt.ExistInColl1 && !tempRslt.ExistInColl2)
 					{
 						tempRslt.SetExistInColl2();
 						result++;
