@@ -167,13 +167,13 @@ namespace SelsaRen.Trigger.Core
         [Intellisence]
         public Table ActiveTable
         {
-            get { return tablesCollection.ActiveTable; }
+            get { return TablesCollection.ActiveTable; }
         }
 
         [Intellisence]
         public int AuditedTableCount
         {
-            get { return tablesCollection.AuditedTableCount; }
+            get { return TablesCollection.AuditedTableCount; }
         }
 
         [Intellisence]
