@@ -321,7 +321,7 @@ namespace SelsaRen.Trigger.Core
                 
                 // A server change forces the database reload even if the database name stayed the
                 // same.
-                RefreshDatabase(isServerChange);
+                RefreshDatabase(isServerChange || scripting == null);
 
                 if (isServerChange)
                 {
