@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Trigger.Utility;
@@ -353,11 +354,11 @@ namespace SelsaRen.Trigger.Core
                     var errorProperty = ctlInstance.GetType().GetProperty("Error");
                     if (errorProperty.GetValue(ctlInstance, null) != null)
                     {
-                        var errorObj = ctlInstance.GetType().GetProperty("Error");
+                        var errorObj = errorProperty.GetValue(ctlInstance, null);
                         resultScript = string.Format("{2} at line {0}, position {1}",
-                        errorObj.GetType().GetProperty("Line").GetValue(errorObj, null),
-                        ((int)errorObj.GetType().GetProperty("Column").GetValue(errorObj, null) + 1),
-                        errorObj.GetType().GetProperty("Description").GetValue(errorObj, null));
+                        errorObj.GetType().InvokeMember("Line", BindingFlags.GetProperty, null, errorObj, null),
+                        ((int)errorObj.GetType().InvokeMember("Column", BindingFlags.GetProperty, null, errorObj, null) + 1),
+                        errorObj.GetType().InvokeMember("Description", BindingFlags.GetProperty, null, errorObj, null));
                     }
                     else
                     {
