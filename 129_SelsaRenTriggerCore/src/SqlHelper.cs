@@ -84,6 +84,13 @@ namespace SelsaRen.Trigger.Core
             catch
             {
             }
+            finally
+            {
+                if (db != null)
+                {
+                    db.CloseConnection();
+                }
+            }
             //bad choice, but is only happen when something is very wrong
             return SqlVersion.Sql2000;
         }
