@@ -839,6 +839,7 @@ namespace SelsaRen.Trigger.Core
 					// earlier still point at the old one.
 					lookups = new Lookups(TriggerInfo.Audit.Database.TablesCollection,this);
 					lookups.FromXml(lookupsNode);
+					lookups.DirtyChanged += OnChildDirtyChange;
 				}
 
 				XmlNode watchesNode = node.SelectSingleNode("Watches");
@@ -1237,6 +1238,7 @@ namespace SelsaRen.Trigger.Core
 								if (uniqueNameIndex != i)
 								{
 									uniqueNameIndex = i;
+									uniqueColumnNames = null;
 									IsDirty = true;
 								}
 								break;
