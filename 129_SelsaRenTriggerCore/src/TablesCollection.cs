@@ -568,7 +568,7 @@ namespace SelsaRen.Trigger.Core
 				return false;
 			}
 
-            AATemplate.WriteFileUnicodeString(filePath, ToXml2());
+            AATemplate.WriteFileUnicodeString(filePath, ToXml());
 			IsDirty = false;
 			m_profile = filePath;
 
@@ -580,7 +580,7 @@ namespace SelsaRen.Trigger.Core
                 // Disposing the writer closes the caller's stream. The text is written as UTF-16.
                 using (StreamWriter sw = new StreamWriter(stream, Encoding.Unicode))
                 {
-                    sw.Write(ToXml2());
+                    sw.Write(ToXml());
                 }
                 IsDirty = false;
                 return true;
@@ -609,7 +609,7 @@ namespace SelsaRen.Trigger.Core
 
 		/// <summary>
 		/// ToXml wraps the tables and DeltaLog in an ApexAudit root. ToXml2 writes them without a
-		/// root element, which is the form the profile save methods use.
+		/// root element, which is the form the project file's Tables node uses.
 		/// </summary>
 		public string ToXml()
 		{
