@@ -188,12 +188,12 @@ namespace SelsaRen.Trigger.Core
                     //Get error description
                     if (ctlInstance.GetType().GetProperty("Error").GetValue(ctlInstance, null) != null)
                     {
-                        var errorObj = ctlInstance.GetType().GetProperty("Error");
+                        var errorObj = ctlInstance.GetType().GetProperty("Error").GetValue(ctlInstance, null);
                         error = string.Format(Properties.strings.TemplateErrorPosition,
-                            errorObj.GetType().GetProperty("Line").GetValue(errorObj, null),
-                            ((int)errorObj.GetType().GetProperty("Column").GetValue(errorObj, null) + 1),
-                            errorObj.GetType().GetProperty("Description").GetValue(errorObj, null),
-                            errorObj.GetType().GetProperty("Number").GetValue(errorObj, null));
+                            errorObj.GetType().InvokeMember("Line", BindingFlags.GetProperty, null, errorObj, null),
+                            ((int)errorObj.GetType().InvokeMember("Column", BindingFlags.GetProperty, null, errorObj, null) + 1),
+                            errorObj.GetType().InvokeMember("Description", BindingFlags.GetProperty, null, errorObj, null),
+                            errorObj.GetType().InvokeMember("Number", BindingFlags.GetProperty, null, errorObj, null));
                     }
                     else
                     {
