@@ -284,6 +284,7 @@ namespace SelsaRen.Trigger.Core
 			modifiedBy.Clear();
 			hostName.Clear();
 			appName.Clear();
+			action.Clear();
 		}
 
 		/// <summary>
