@@ -1029,14 +1029,13 @@ namespace SelsaRen.Trigger.Core
 
             xmlDocument.Load(filePath);
 
-            // Every session password in the project is overwritten with the current root session
-            // password encrypted, not with its own value.
+            // Every session password in the project is replaced with its own value encrypted.
             foreach (XmlNode node in xmlDocument.SelectNodes("/TriggerProject/Session/Password"))
             {
                 string encryptedPassword = string.Empty;
 
                 //We encrypt the password by default
-                encryptedPassword = Crypto.Encrypt(RootOptions.LastUsedSession.Password);
+                encryptedPassword = Crypto.Encrypt(node.InnerText);
 
                 //We store the encrypted password
                 node.InnerText = encryptedPassword;
