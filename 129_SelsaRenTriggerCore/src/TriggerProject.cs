@@ -402,6 +402,8 @@ namespace SelsaRen.Trigger.Core
 
                 this.IsNew = false;
                 this.IsDirty = false;
+                this.IsExists = true;
+                return true;
             }
             catch (System.IO.IOException ex)
             {
