@@ -360,8 +360,8 @@ namespace SelsaRen.Trigger.Core
             paramSQL = SetParameter(paramSQL, "@Analyze", SqlDbType.Bit, ParameterDirection.Output, null, 1);
             arch.Parameters.Add(paramSQL);
 
-            // Output parameter values are read only after the reader is done; they are read below
-            // and the reader is closed in finally.
+            // Output parameter values are read only after the reader is done, so the reader is
+            // closed before they are read below.
             SqlDataReader resultRow = DataLayer.ExecuteQueryWithErrors(arch, 0);
             if (DataLayer.FactError)
             {
@@ -370,6 +370,9 @@ namespace SelsaRen.Trigger.Core
 
                 return false;
             }
+
+            if (resultRow != null)
+                resultRow.Close();
 
             try
             {
