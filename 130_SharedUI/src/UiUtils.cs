@@ -76,15 +76,15 @@ namespace SharedUI
             string script = "EXEC [dbo].[AUDIT_prc_DeleteArchitecture] 0" + Environment.NewLine + "GO" + Environment.NewLine;
             string reportedScript = "Delete Architecture";
             bool scriptWarning;
-            // The first script's result is replaced by the drop script's result unless the drop
-            // throws, so only one set of lines is shown and returned.
-            ICollection<string> rslt = Scripts.ProcessScript(script, reportedScript, true, out scriptWarning, IsRepository);
+            // The drop script's result lines are added after the first script's result unless the
+            // drop throws, so both sets of lines are shown and returned.
+            List<string> rslt = new List<string>(Scripts.ProcessScript(script, reportedScript, true, out scriptWarning, IsRepository));
 
             script = "DROP PROCEDURE [dbo].[AUDIT_prc_DeleteArchitecture]" + Environment.NewLine + "GO";
             reportedScript = "Deleting Procedure AUDIT_prc_DeleteArchitecture";
             try
             {
-                rslt = Scripts.ProcessScript(script, reportedScript, false, out scriptWarning, IsRepository);
+                rslt.AddRange(Scripts.ProcessScript(script, reportedScript, false, out scriptWarning, IsRepository));
             }
             catch { }
 
