@@ -234,7 +234,7 @@ namespace SelsaRen.Trigger.TriggerReports
 				string pattern = String.Format(@"\/\*filter:{0}:(.*\[\w+\])\*/", deps.Name);
 				Match match = Regex.Match(filter.SqlTemplate, pattern);
 				//a little hack for men who can't write from sql: AddColumnsToAudit.sql (exceptional case)
-				if (match != null && !filter.SqlTemplate.Contains("from AUDIT_LOG_DDL"))
+				if (match.Success && !filter.SqlTemplate.Contains("from AUDIT_LOG_DDL"))
 				{
 					string matched = match.Groups[1].Value;
 					// Aliases f0, f1, … keep each joined copy of #Filter distinct.
