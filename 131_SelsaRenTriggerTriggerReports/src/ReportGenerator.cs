@@ -137,7 +137,7 @@ namespace SelsaRen.Trigger.TriggerReports
 				// Fields are named by position, so details cells can refer to Field{i} whatever
 				// the captions contain.
 				xml.WriteAttributeString("Name", "Field" + fieldNum.ToString());
-				xml.WriteElementString("DataField", col.Caption);
+				xml.WriteElementString("DataField", col.ColumnName);
 				xml.WriteEndElement();
 				fieldNum++;
 			}
