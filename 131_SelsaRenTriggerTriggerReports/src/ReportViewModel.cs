@@ -683,7 +683,12 @@ namespace SelsaRen.Trigger.TriggerReports
             {
                 // This replaces FilteredData, so the grid's table and the exported one become the
                 // same larger result afterwards.
-                Filter(true);
+                string error = Filter(true);
+                if (!String.IsNullOrEmpty(error))
+                {
+                    MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 Export.ToCsv(FilteredDataWithoutHiddenColumns, ReportType);
             }
             else
@@ -705,7 +710,12 @@ namespace SelsaRen.Trigger.TriggerReports
             }
             if (RowCountInt > MAX_ROW_NUMBER)
             {
-                Filter(true);
+                string error = Filter(true);
+                if (!String.IsNullOrEmpty(error))
+                {
+                    MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 Export.ToDocument(FilteredDataWithoutHiddenColumns, ReportType, "xls", "EXCEL");
             }
             else
@@ -728,7 +738,12 @@ namespace SelsaRen.Trigger.TriggerReports
 
             if (RowCountInt > MAX_ROW_NUMBER)
             {
-                Filter(true);
+                string error = Filter(true);
+                if (!String.IsNullOrEmpty(error))
+                {
+                    MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 Export.ToDocument(FilteredDataWithoutHiddenColumns, ReportType, "pdf", "PDF");
             }
             else
@@ -751,7 +766,12 @@ namespace SelsaRen.Trigger.TriggerReports
 
             if (RowCountInt > MAX_ROW_NUMBER)
             {
-                Filter(true);
+                string error = Filter(true);
+                if (!String.IsNullOrEmpty(error))
+                {
+                    MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 Export.ToTextWindowed(FilteredDataWithoutHiddenColumns, ReportType);
             }
             else
@@ -773,7 +793,12 @@ namespace SelsaRen.Trigger.TriggerReports
             }
             if (RowCountInt > MAX_ROW_NUMBER)
             {
-                Filter(true);
+                string error = Filter(true);
+                if (!String.IsNullOrEmpty(error))
+                {
+                    MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 Export.ToDocument(FilteredDataWithoutHiddenColumns, ReportType, "doc", "WORD");
             }
             else
