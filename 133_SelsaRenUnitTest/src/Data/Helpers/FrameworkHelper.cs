@@ -25,8 +25,8 @@ namespace SelsaRen.UnitTest.Data.Helpers
         private const string RES_PUBS_DEMO_KIT = "Scripts.PubsDemoKit.sql";
 
         /// <summary>
-        /// Matched as a substring of the server message; when it appears, GetInstalledVersion sets
-        /// TRUSTWORTHY ON and queries again.
+        /// Matched as a substring of the server message; when it appears and TRUSTWORTHY is off,
+        /// GetInstalledVersion sets TRUSTWORTHY ON and queries again.
         /// </summary>
         private const string ERROR = "The server may be running out of resources, or the assembly may not be trusted with PERMISSION_SET = EXTERNAL_ACCESS or UNSAFE. Run the query again, or check documentation to see how to solve the assembly trust issues. For more information about this error";
 
@@ -335,7 +335,7 @@ namespace SelsaRen.UnitTest.Data.Helpers
                 // identifier.
                 SqlHelper.ExecNonQuery(connection, "ALTER DATABASE [" + (dbName ?? string.Empty).Replace("]", "]]") + "] SET TRUSTWORTHY ON;");
                 // Queries the version again after changing the trust setting; a second trust
-                // failure there calls AlterDatabase again.
+                // failure there yields DBNull because TRUSTWORTHY is already on.
                 return GetInstalledVersion(connection);//requery
             }
             catch (SqlException)
@@ -484,7 +484,7 @@ namespace SelsaRen.UnitTest.Data.Helpers
             catch (SqlException ex)
             {
                 // Other SQL errors fall through to DBNull.Value, which reads as not installed.
-                if (ex.Message.Contains(ERROR))
+                if (ex.Message.Contains(ERROR) && !IsTrustworthyOn(connection, connection.Database))
                 {
                     return AlterDatabase(connection, connection.Database);
                 }
