@@ -523,13 +523,13 @@ namespace SelsaRen.UnitTest.Data.Providers
                 // fetched.
                 string spBody = GetTestContent(connection, databaseName, className, oldName);
 
-                // Drop then create: the new procedure is built from the saved body with only the
+                // Create then drop: the new procedure is built from the saved body with only the
                 // name in its header changed.
-                string query = DropProcedureIfExists(className, oldName);
-                SqlHelper.ExecNonQuery(connection, query);
-
                 string modifiedSpBody = ModifyProcedureName(spBody, className, oldName, newName);
                 SqlHelper.ExecNonQuery(connection, modifiedSpBody);
+
+                string query = DropProcedureIfExists(className, oldName);
+                SqlHelper.ExecNonQuery(connection, query);
             }
 
             error = null;
@@ -807,14 +807,24 @@ else
             }
 
             string spBody = sb.ToString();
-            // The definition must contain ".[" followed by the test name; otherwise IndexOf
-            // returns -1 and Substring throws.
-            string spCreate = spBody.Substring(0, spBody.IndexOf(".[" + name));
+            // The header may use any keyword case and bracketed or plain names after the dot.
+            int createIndex = spBody.IndexOf("CREATE PROC", StringComparison.OrdinalIgnoreCase);
+            int nameIndex = spBody.IndexOf(".[" + name, createIndex, StringComparison.OrdinalIgnoreCase);
+            int nameEnd = nameIndex + 2 + name.Length;
+            if (nameIndex < 0)
+            {
+                nameIndex = spBody.IndexOf("." + name, createIndex, StringComparison.OrdinalIgnoreCase);
+                nameEnd = nameIndex + 1 + name.Length;
+            }
+            if (nameEnd < spBody.Length && spBody[nameEnd] == ']')
+            {
+                nameEnd++;
+            }
 
             // Keeps everything before CREATE PROCEDURE and rewrites the header, so "CREATE
             // PROCEDURE [c].[testA]" becomes "ALTER PROCEDURE [c].[testA]".
-            string spBodyAlter = spCreate.Substring(0, spCreate.IndexOf("CREATE PROCEDURE")) + "ALTER PROCEDURE [" + className + "]";
-            spBody = spBodyAlter + spBody.Substring(spBody.IndexOf(".[" + name));
+            spBody = spBody.Substring(0, createIndex) + "ALTER PROCEDURE [" + className + "].[" + name + "]" +
+                     spBody.Substring(nameEnd);
 
             return spBody;
         }
