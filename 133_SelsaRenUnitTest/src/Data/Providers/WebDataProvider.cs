@@ -227,6 +227,8 @@ namespace SelsaRen.UnitTest.Data.Providers
 				return null;
 
 			var info = m_info.Where(i => i.Version.Equals(version)).FirstOrDefault();
+			if(info == null)
+				return null;
 			if(IsInitialized(info))
 				return info;
 
