@@ -250,6 +250,10 @@ GO";
                         testsWithErrors += int.Parse(xTestsSuite.Attribute("errors").Value);
                     }
                 }
+                else
+                {
+                    testsWithErrors++;
+                }
 
                 if (mergedXmlDoc == null)
                 {
@@ -285,7 +289,7 @@ GO";
 
         public static double CalculatePercentageOfSuccessfulTests(int failures, int errors, int totalNumberOfTests)
         {
-            return 100 - ((failures + errors) * 100 / totalNumberOfTests);
+            return 100 - ((failures + errors) * 100.0 / totalNumberOfTests);
         }
 
         public DatabaseObjectWithVersion[] GetAllTestableDatabases(ServerObject server)
@@ -548,27 +552,30 @@ GO";
                                     new XElement("server", test.Parent.Parent.Parent.Name),
                                     new XElement("database", test.Parent.Parent.Name)));
 
-            using (StringReader stringReader = new StringReader(xmlTestResult.Data))
+            if (TestsOutputProcessor.IsXml(xmlTestResult.Data))
             {
-                XElement xTestsSuites = XDocument.Load(stringReader).Element("testsuites");
-                xTestsSuites.SetAttributeValue("threshold", Threshold);
+                using (StringReader stringReader = new StringReader(xmlTestResult.Data))
+                {
+                    XElement xTestsSuites = XDocument.Load(stringReader).Element("testsuites");
+                    xTestsSuites.SetAttributeValue("threshold", Threshold);
 
-                XElement xTestsSuite = xTestsSuites.Element("testsuite");
-                if (int.Parse(xTestsSuite.Attribute("errors").Value) == 1)
-                {
-                    xTestsSuite.Element("testcase").SetAttributeValue("result", "errors");
-                }
-                else if (int.Parse(xTestsSuite.Attribute("failures").Value) == 0)
-                {
-                    xTestsSuite.Element("testcase").SetAttributeValue("result", "passed");
-                }
-                else
-                {
-                    xTestsSuite.Element("testcase").SetAttributeValue("result", "failed");
-                }
-                xmlDocRoot.Root.Add(xTestsSuites);
+                    XElement xTestsSuite = xTestsSuites.Element("testsuite");
+                    if (int.Parse(xTestsSuite.Attribute("errors").Value) == 1)
+                    {
+                        xTestsSuite.Element("testcase").SetAttributeValue("result", "errors");
+                    }
+                    else if (int.Parse(xTestsSuite.Attribute("failures").Value) == 0)
+                    {
+                        xTestsSuite.Element("testcase").SetAttributeValue("result", "passed");
+                    }
+                    else
+                    {
+                        xTestsSuite.Element("testcase").SetAttributeValue("result", "failed");
+                    }
+                    xmlDocRoot.Root.Add(xTestsSuites);
 
-                xmlResult = xmlDocRoot.ToString();
+                    xmlResult = xmlDocRoot.ToString();
+                }
             }
             if (TestsOutputProcessor.IsXml(xmlResult))
             {
@@ -576,7 +583,10 @@ GO";
             }
             else
             {
-                return TestsOutputProcessor.CreateXmlDoc(test, xmlTestResult.State, xmlResult);
+                XElement xTestsSuites = TestsOutputProcessor.CreateXmlDoc(test, xmlTestResult.State, xmlResult).Root;
+                xTestsSuites.SetAttributeValue("threshold", Threshold);
+                xmlDocRoot.Root.Add(xTestsSuites);
+                return xmlDocRoot;
             }
         }
 

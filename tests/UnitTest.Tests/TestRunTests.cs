@@ -47,7 +47,7 @@ namespace SelsaRen.UnitTest.Tests
             XElement suites = XDocument.Parse(result.Data).Root.Element("testsuites");
             Assert.Equal("4", suites.Attribute("tests").Value);
             Assert.Equal("1", suites.Attribute("failures").Value);
-            Assert.Equal("failed", suites.Attribute("result").Value);
+            Assert.Equal("error", suites.Attribute("result").Value);
             Assert.Equal(3, suites.Elements("testsuite").Count());
 
             TestsSetExecResult parsed = TestsOutputProcessor.ParseXml(result.Data);
