@@ -54,12 +54,8 @@ namespace SelsaRen.UnitTest.Objects
 
         public override int GetHashCode()
         {
-            // Unchecked so the multiply may overflow without throwing.
-            unchecked
-            {
-                return 222 * base.GetHashCode() 
-                    ^ 222 * ((Version != null) ? Version.GetHashCode() : 0);
-            }
+            // Equal to a plain database of the same name and server, so the hash must match it.
+            return base.GetHashCode();
         }
 
         /// <summary>
