@@ -97,12 +97,8 @@ namespace SelsaRen.UnitTest.Objects
 
         public override int GetHashCode()
         {
-            unchecked
-            {
-                // Hash mixes in the connection string, so equal servers with different connection
-                // strings can hash differently.
-                return ((Name != null) ? Name.GetHashCode() : 0) * 397 ^ ((ConnectionString != null) ? ConnectionString.GetHashCode() : 0);
-            }
+            // Hash uses the name alone, matching Equals.
+            return (Name != null) ? Name.GetHashCode() : 0;
         }
 
         protected override BaseObject CreateInstance(string newName)
