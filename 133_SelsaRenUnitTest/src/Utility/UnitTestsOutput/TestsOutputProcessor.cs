@@ -201,8 +201,8 @@ namespace SelsaRen.UnitTest.Utility.UnitTestsOutput
 
         /// <summary>
         /// Reads result rows back from the text table produced by ConvertToText. The first match is
-        /// the header row and is skipped. Only a fourth column exactly equal to Success counts as
-        /// passed, so the lowercase passed written by ConvertToText reads as not passed.
+        /// the header row and is skipped. A fourth column of passed, as written by ConvertToText, or
+        /// Success counts as passed; padding is ignored.
         /// </summary>
         internal static List<SqlResult> ParseText(string execInfo)
         {
@@ -214,7 +214,7 @@ namespace SelsaRen.UnitTest.Utility.UnitTestsOutput
             // pipes, so it does not match.
             for (int i = 1; i < matches.Count; i++)
             {
-               SqlResult result = new SqlResult(matches[i].Groups[4].Value.Equals("Success"),null);
+               SqlResult result = new SqlResult(matches[i].Groups[4].Value.Trim().Equals("passed") || matches[i].Groups[4].Value.Trim().Equals("Success"),null);
 
                 results.Add(result);
             }
@@ -324,9 +324,8 @@ namespace SelsaRen.UnitTest.Utility.UnitTestsOutput
         }
 
         /// <summary>
-        /// Appends one test result to a document whose root is testsuites. Unlike AppendXmlResult,
-        /// an existing suite only gains the testcase; its tests, failures and errors counters are
-        /// left unchanged.
+        /// Appends one test result to a document whose root is testsuites. An existing suite gains
+        /// the testcase, and its tests, failures and errors counters are raised to match.
         /// </summary>
         public static bool AppendToXml(xDocument xmlDoc, TestObject test, ExecResultState state, string message)
         {
@@ -354,6 +353,9 @@ namespace SelsaRen.UnitTest.Utility.UnitTestsOutput
             bool isFailure = state == ExecResultState.Success && message.Contains("Fail");
             bool isError = !isFailure && state == ExecResultState.Error;
 
+            xmlTestSuite.Attribute(ATTRIBUTE_TOTAL_TESTS).Value = (Convert.ToInt32(xmlTestSuite.Attribute(ATTRIBUTE_TOTAL_TESTS).Value) + 1).ToString();
+            xmlTestSuite.Attribute(ATTRIBUTE_TOTAL_FAILURES).Value = (GetClassFailures(xmlTestSuite) + (isFailure ? 1 : 0)).ToString();
+            xmlTestSuite.Attribute(ATTRIBUTE_TOTAL_ERRORS).Value = (GetClassErrors(xmlTestSuite) + (isError ? 1 : 0)).ToString();
             xmlTestSuite.Add(CreateTest(test, message, isFailure, isError));
 
             return true;
