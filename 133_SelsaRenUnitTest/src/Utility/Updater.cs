@@ -49,9 +49,8 @@ namespace SelsaRen.UnitTest.Utility
                 return null;
             }
 
-            // Sorts as strings, so "1.10" orders before "1.9"; First is the newest only while the
-            // version parts compare correctly as text.
-            frameworkVersions = frameworkVersions.OrderByDescending(v => v).ToArray();
+            // Sorts by parsed version, so "1.10" orders before "1.9"; unparsable versions sort last.
+            frameworkVersions = frameworkVersions.OrderByDescending(v => Version.TryParse(v, out var parsed) ? parsed : null).ThenByDescending(v => v).ToArray();
             var updatableDatabases = SelectUpdatableDatabases(databases, frameworkVersions.First());
             if (!updatableDatabases.Any())
             {
