@@ -551,7 +551,7 @@ namespace SelsaRen.UnitTest.UI.Controls.Presenters
         public void StartInstalltSQLt(IObject obj)
         {
             DatabaseObject database = GetOwnerDatabase(obj);
-            if (obj == null)
+            if (database == null)
             {
                 return;
             }
@@ -723,7 +723,7 @@ namespace SelsaRen.UnitTest.UI.Controls.Presenters
 
         public void HandleMessage(IObject source, string message)
         {
-            IObject matching = GetMatchingObject(source);
+            IObject matching = ReferenceEquals(source, m_generalLogObject) ? m_generalLogObject : GetMatchingObject(source);
             if (matching == null)
             {
                 return;
