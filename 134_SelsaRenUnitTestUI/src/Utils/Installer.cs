@@ -114,19 +114,22 @@ namespace SelsaRen.UnitTest.UI.Utils
 
                 // The installed flag is cached even on failure (as false), and the database cache
                 // is cleared so that later reads pick up the new state.
-                CachedProperties.UpsertFrameworkInstalled(database.Server, database.Database, result);
-                CachedProperties.CleanDatabaseCache(database.Server, database.Database);
+                if (!breakFlow)
+                {
+                    CachedProperties.UpsertFrameworkInstalled(database.Server, database.Database, result);
+                    CachedProperties.CleanDatabaseCache(database.Server, database.Database);
 
-                // SQL Cop state is updated only when the chosen provider bundles the SQL Cop
-                // script.
-                if (execResult.Data is SQLCopFrameworkProvider)
-                    CachedProperties.UpsertSqlCopInstalled(database.Server, database.Database, result);
+                    // SQL Cop state is updated only when the chosen provider bundles the SQL Cop
+                    // script.
+                    if (execResult.Data is SQLCopFrameworkProvider)
+                        CachedProperties.UpsertSqlCopInstalled(database.Server, database.Database, result);
+                }
 
                 parameters.Add(result);
                 parameters.Add(error);
 
                 // When the user declines TRUSTWORTHY, the empty list signals "cancelled" just like
-                // an aborted dialog, even though result is still true and was cached.
+                // an aborted dialog, and nothing is cached.
                 if (breakFlow)
                     parameters = new List<object>(2);
 
