@@ -125,24 +125,18 @@ namespace SelsaRen.Generate.Addin
                     return;
                 }
 
-                if (!string.IsNullOrEmpty(node.Server))
+                args += QuoteArgument(node.Server ?? string.Empty) + " ";
+                args += QuoteArgument(node.Database ?? string.Empty) + " ";
+                // The password is only passed after a login slot, so a password never takes the
+                // login's place. An object name that follows keeps both slots, empty if need be.
+                if (!string.IsNullOrEmpty(node.UserName) || node.SqlObjectClass == SelsaRen.Common.Scripting.SqlObjClass.User)
                 {
-                    args += QuoteArgument(node.Server) + " ";
-                }
-                if (!string.IsNullOrEmpty(node.Database))
-                {
-                    args += QuoteArgument(node.Database) + " ";
-                }
-                // The password is only passed when a login is present, so a password never appears
-                // without its login.
-                if (!string.IsNullOrEmpty(node.UserName))
-                {
-                    args += QuoteArgument(node.UserName) + " ";
-                    // When a login is given with no password, the generator receives only the
-                    // login.
-                    if (!string.IsNullOrEmpty(node.Password))
+                    args += QuoteArgument(node.UserName ?? string.Empty) + " ";
+                    // When a login is given with no password and no object name follows, the
+                    // generator receives only the login.
+                    if (!string.IsNullOrEmpty(node.Password) || node.SqlObjectClass == SelsaRen.Common.Scripting.SqlObjClass.User)
                     {
-                        args += QuoteArgument(node.Password) + " ";
+                        args += QuoteArgument(node.Password ?? string.Empty) + " ";
                     }
                 }
                 // The object name is appended only for the User class and may be an empty
