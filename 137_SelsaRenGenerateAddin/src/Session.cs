@@ -11,8 +11,7 @@ namespace SelsaRen.Generate.Addin
     {
         /// <summary>
         /// Excluded from binary serialization, so it is null after deserializing. The
-        /// CurrentSession getter rebuilds it lazily, but the property setters dereference it and
-        /// would throw.
+        /// CurrentSession getter rebuilds it lazily.
         /// </summary>
         [NonSerialized]
         private CurrentSession m_currentSession;
@@ -150,6 +149,7 @@ namespace SelsaRen.Generate.Addin
 
                     Login = value.Login;
                     Password = value.Password;
+                    CurrentSession.TrustedConnection = string.IsNullOrEmpty(Login);
                 }
             }
         }
@@ -260,7 +260,7 @@ namespace SelsaRen.Generate.Addin
             set
             {
                 m_serverName = value;
-                m_currentSession.ServerName = value;
+                CurrentSession.ServerName = value;
             }
         }
 
@@ -274,7 +274,7 @@ namespace SelsaRen.Generate.Addin
             set
             {
                 m_databaseName = value;
-                m_currentSession.DatabaseName = value;
+                CurrentSession.DatabaseName = value;
             }
         }
 
@@ -288,7 +288,7 @@ namespace SelsaRen.Generate.Addin
             set
             {
                 m_login = value;
-                m_currentSession.Login = value;
+                CurrentSession.Login = value;
                 // An empty login switches the cached session to trusted and stores null. An empty
                 // password is stored as null too.
                 if (string.IsNullOrEmpty(value))
@@ -309,7 +309,7 @@ namespace SelsaRen.Generate.Addin
             set
             {
                 m_password = value;
-                m_currentSession.Password = value;
+                CurrentSession.Password = value;
                 if (string.IsNullOrEmpty(value))
                 {
                     m_password = null;
@@ -321,7 +321,7 @@ namespace SelsaRen.Generate.Addin
         {
             get
             {
-                return m_currentSession.TrustedConnection;
+                return CurrentSession.TrustedConnection;
             }
         }
 
