@@ -176,18 +176,15 @@ namespace SelsaRen.Generate.Addin
             {
                 SchemaName = ((Sql2005SchemaScopedObject)parent).SchemaName;
             }
-            else
+            else if (parent != null)
             {
-                // This line dereferences parent before the null check below, so a null parent
-                // throws here.
                 SchemaName = parent.Owner;
             }
             if (parent != null)
             {
                 // Both branches set the same parent name and type and differ only in where the
-                // parent schema comes from. The test is on the sub-object's type, not the
-                // parent's.
-                if (sqlObject is Sql2005SchemaScopedObject)
+                // parent schema comes from.
+                if (parent is Sql2005SchemaScopedObject)
                 {
                     ParentName = parent.Name;
                     ParentSchemaName = ((Sql2005SchemaScopedObject)parent).SchemaName;
