@@ -105,9 +105,10 @@ namespace SelsaRen.SourceControl.Mercurial
 				// send.
 				repo.Commit(commitCommand);
 
-	            // The push runs even when commitRemotely is false, so every successful call
-	            // publishes the new branch.
-	            repo.Execute(m_implementor.AuthenticateCommand(mercurialCreateBranchCommitCommand.WithDestination(m_implementor.RemoteUrl)));
+	            // The push runs only when commitRemotely is true, so the new branch is published
+	            // only on request.
+	            if (commitRemotely)
+	                repo.Execute(m_implementor.AuthenticateCommand(mercurialCreateBranchCommitCommand.WithDestination(m_implementor.RemoteUrl)));
                 
                 sourceControlResponse.AddSuccess(Resources.BRANCH_WAS_CREATED);
             }
