@@ -229,9 +229,9 @@ namespace SelsaRen.SourceControl.Mercurial
 
                 if (changesets.Any())
                 {
-                    // Strips from the last outgoing changeset, taken as the earliest unpushed one,
+                    // Strips from the first outgoing changeset, the earliest unpushed one,
                     // which also removes its descendants.
-                    repo.Execute(new MercurialStripCommand(changesets.Last().Hash, true).WithTimeout(300));
+                    repo.Execute(new MercurialStripCommand(changesets.First().Hash, true).WithTimeout(300));
 
                     // Remaining children of the working parent are stripped one by one to drop
                     // unpushed heads the first strip missed.
