@@ -168,9 +168,14 @@ namespace SelsaRen.SourceControl.Mercurial
         /// <returns>SourceControlResponse that holds status of the response and any error messages/warnings if occur.</returns>
         public ISourceControlResponse GetByLabel(string labelName, string localPath, bool overwrite)
         {
-            // Label lookup ignores case; an unknown label makes First throw instead of returning
-            // an error response.
-            var tag = MercurialImplementor.CreateRepository().Tags().First(t => t.Name.Equals(labelName, StringComparison.OrdinalIgnoreCase));
+            // Label lookup ignores case; an unknown label returns an error response.
+            var tag = MercurialImplementor.CreateRepository().Tags().FirstOrDefault(t => t.Name.Equals(labelName, StringComparison.OrdinalIgnoreCase));
+            if (tag == null)
+            {
+                var labelResponse = new SourceControlResponse();
+                labelResponse.AddError(Resources.GET_FAILED);
+                return labelResponse;
+            }
 
             // Tags are turned into a local revision number, formatted invariantly so the digits
             // are never localized.
