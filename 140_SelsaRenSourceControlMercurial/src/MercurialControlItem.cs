@@ -732,7 +732,7 @@ namespace SelsaRen.SourceControl.Mercurial
             // Get to be modified items
             var statuses = state == ActionType.AddRemove ? repository.Status(new StatusCommand()
                    .WithAdditionalArgument($"\"{LocalPath}\""))
-                   .Where(f => f.State == FileState.Untracked || f.State == FileState.Missing)
+                   .Where(f => f.State == FileState.Untracked || f.State == FileState.Missing || f.State == FileState.Added || f.State == FileState.Removed)
                    .ToList() : repository.Status(new StatusCommand()
                        .WithAdditionalArgument($"\"{LocalPath}\""))
                        .Where(f => (int)f.State == (int)state)
