@@ -123,18 +123,18 @@ namespace SelsaRen.SourceControl.Mercurial
 			//commit changes
 			List<CommitObject> collection = new List<CommitObject>
 			{
-				new CommitObject { CommitChangeType = CommitChangeType.Add, RelativePath = projectNode.RelativePath + newProjectName },
+				new CommitObject { CommitChangeType = CommitChangeType.Add, RelativePath = Path.Combine(projectNode.RelativePath, newProjectName) },
 			};
 
 			// CommitChanges reads RelativeProjectPath, so it is cleared first; the CommitObject
 			// paths here are relative to the repository root.
 			m_connectionInfo.RelativeProjectPath = string.Empty;
-			// On a failed commit the folder is deleted, but the node for it is still returned
-			// below.
+			// On a failed commit the folder is deleted and an exception is thrown.
 			if (!m_mercurialImplementor.CommitChanges(collection, comment))
 			{
 				//remove projPath folder in case that commit fails
 				IOHelper.DeleteDirectory(projPath);
+				throw new Exception("Commit of folder " + newProjectName + " failed.");
 			}
 
 			return new MercurialProjectNode(projPath);
