@@ -49,13 +49,13 @@ namespace SelsaRen.SourceControl.Mercurial.Utils.Extensions
         }
 
         /// <summary>
-        /// An empty pathFilter is left out. The filter is appended unquoted, so paths containing
-        /// spaces split into separate arguments.
+        /// An empty pathFilter is left out. The filter is appended in quotes, so paths containing
+        /// spaces stay a single argument.
         /// </summary>
         internal static DiffCommand WithCustomRevisions(this DiffCommand command, string hash1, string hash2, string pathFilter = "")
         {
             if (!string.IsNullOrEmpty(pathFilter))
-                return command.WithAdditionalArgument($"-r {hash1}:{hash2} {pathFilter}");
+                return command.WithAdditionalArgument($"-r {hash1}:{hash2} \"{pathFilter}\"");
 
             return command.WithAdditionalArgument($"-r {hash1}:{hash2}");
         }
