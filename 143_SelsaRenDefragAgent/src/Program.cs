@@ -98,8 +98,19 @@ namespace SelsaRen.Defrag.Agent
             list.Add("/LogToConsole=false");
             list.Add(Assembly.GetExecutingAssembly().Location);
 
-            //install helper
-            ManagedInstallerClass.InstallHelper(list.ToArray());
+            try
+            {
+                //install helper
+                ManagedInstallerClass.InstallHelper(list.ToArray());
+            }
+            catch (Exception ex)//if problem on service installing
+            {
+                //set log
+                Logger.Exception(ex);
+
+                //return not success
+                return -1;
+            }
 
             Logger.Info("{0} installed succesfully", FullAppName);
 
