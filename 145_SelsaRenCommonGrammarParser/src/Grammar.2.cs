@@ -477,7 +477,7 @@ namespace SelsaRen.Common.GrammarParser
                         {
                             count = inputStream.Read(data, 0, data.Length);
                             memoryStream.Write(data, 0, count);
-                        } while (count >= data.Length);
+                        } while (count > 0);
                     }
                 }
                 finally
