@@ -69,9 +69,9 @@ namespace SelsaRen.Common.GrammarParser.Helpers
 			// Reflect escape characters
 			foreach (char c in text)
 			{
-				// Every character up to the space is escaped, but only eight of them are mapped;
-				// any other control character makes GetPrintableCharacter throw.
-				if (c <= ' ')
+				// Only the eight mapped characters are escaped; any other character is kept as it is.
+				if (c == '\a' || c == '\b' || c == '\f' || c == '\v' ||
+					c == '\t' || c == '\n' || c == '\r' || c == ' ')
 				{
 					sb.Append(GetPrintableCharacter(c));
 				}
