@@ -739,7 +739,7 @@ namespace SelsaRen.Common.GrammarParser.Helpers
 						return previousTerminalToken;
 					}
 					NonterminalToken previousNonterminalToken = previous as NonterminalToken;
-					if (previousNonterminalToken != null && previousNonterminalToken.RightmostTerminal != null)
+					if (previousNonterminalToken != null && temp.Previous != null && previousNonterminalToken.RightmostTerminal != null)
 					{
 						return previousNonterminalToken.RightmostTerminal;
 					}
@@ -785,7 +785,7 @@ namespace SelsaRen.Common.GrammarParser.Helpers
 						return nextTerminalToken;
 					}
 					NonterminalToken nextNonterminalToken = next as NonterminalToken;
-					if (nextNonterminalToken != null && nextNonterminalToken.LeftmostTerminal != null)
+					if (nextNonterminalToken != null && temp.Next != null && nextNonterminalToken.LeftmostTerminal != null)
 					{
 						return nextNonterminalToken.LeftmostTerminal;
 					}
