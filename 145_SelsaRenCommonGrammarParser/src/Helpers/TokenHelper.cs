@@ -387,7 +387,7 @@ namespace SelsaRen.Common.GrammarParser.Helpers
 						{
 							return null;
 						}
-						else
+						else if (rightToken != parentToken.Parent)
 						{
 							var terminal = rightToken as TerminalToken;
 							if (terminal != null)
@@ -444,7 +444,7 @@ namespace SelsaRen.Common.GrammarParser.Helpers
 						{
 							return null;
 						}
-						else
+						else if (leftToken != parentToken.Parent)
 						{
 							var terminal = leftToken as TerminalToken;
 							if (terminal != null)
