@@ -634,8 +634,8 @@ namespace SelsaRen.Common.GrammarParser
                     s_keywords.Add(1603);
                     s_keywords.Add(40);
                     s_keywords.Sort();
+                    return s_keywords;
                 }
-                return s_keywords;
             }
         }
 
@@ -711,9 +711,8 @@ namespace SelsaRen.Common.GrammarParser
                     s_recoverySymbols.Add(588);
                     s_recoverySymbols.Add(1341);
                     s_recoverySymbols.Sort();
-
+                    return s_recoverySymbols;
                 }
-                return s_recoverySymbols;
             }
         }
 
@@ -735,8 +734,8 @@ namespace SelsaRen.Common.GrammarParser
                     s_allowedReplaceOnIdentifier.Add(789);//Option
                     s_allowedReplaceOnIdentifier.Add(1013);//Schema
                     s_allowedReplaceOnIdentifier.Sort();
+                    return s_allowedReplaceOnIdentifier;
                 }
-                return s_allowedReplaceOnIdentifier;
             }
         }
 
@@ -1354,7 +1353,6 @@ namespace SelsaRen.Common.GrammarParser
                     if (m_statementAction != null)
                     {
                         m_statementAction(ParserState.Statement, psm.Location, psm.Root, psm.ErrorStatement);
-                        m_atRestoreState = null;
                         if (m_progressInfo != null)
                         {
                             m_progressInfo.SetTo((int) m_tokenizer.ProcessedPercentage);
@@ -2591,6 +2589,7 @@ namespace SelsaRen.Common.GrammarParser
             if (IsInState(OptionStates.ParseInBackground))
             {
                 EnqueueParsedStatement(statementLocation, statement, null);
+                m_atRestoreState = null;
             }
             else
             {
@@ -2615,6 +2614,7 @@ namespace SelsaRen.Common.GrammarParser
             if (IsInState(OptionStates.ParseInBackground))
             {
                 EnqueueParsedStatement(statementLocation, null, text);
+                m_atRestoreState = null;
             }
             else
             {
@@ -2786,7 +2786,7 @@ namespace SelsaRen.Common.GrammarParser
 
                         if (IsInState(OptionStates.SplitByStatement) && m_tokenizer.Grammar.GrammarType == GrammarType.MsSql)
                         {
-                            if (nonterminalToken.Symbol.Index == 2478 || nonterminalToken.Symbol.Index == 2271) //SqlSchema or SqlScript
+                            if (nonterminalToken != null && (nonterminalToken.Symbol.Index == 2478 || nonterminalToken.Symbol.Index == 2271)) //SqlSchema or SqlScript
                             {
                                 TokenHelper.Bind(nonterminalToken, null, null);
                                 TerminalToken rightTerminalToken = nonterminalToken.RightmostTerminal;
@@ -3103,7 +3103,7 @@ namespace SelsaRen.Common.GrammarParser
 
         private bool ResolveAtAsIdentifier()
         {
-            if (m_tokenizer.PreviousToken.Symbol.Index == 162) //@
+            if (m_tokenizer.PreviousToken.Symbol != null && m_tokenizer.PreviousToken.Symbol.Index == 162) //@
             {
                 return false;
             }
@@ -3340,7 +3340,7 @@ namespace SelsaRen.Common.GrammarParser
             BuildTextFromLRStack(index, errorStatementText, out firstTokenLocation);
 
             bool isSemanticError = false;
-            LexicalErrorRecoveryResult errorRecoveryResult = new LexicalErrorRecoveryResult();
+            LexicalErrorRecoveryResult errorRecoveryResult = TryReduceStackByEndOfFile();
             if (errorRecoveryResult.IsRecovered)
             {
                 errorStatementText = new StringBuilder();
