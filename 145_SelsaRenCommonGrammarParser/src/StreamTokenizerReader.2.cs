@@ -79,6 +79,7 @@ namespace SelsaRen.Common.GrammarParser
 			if (m_buffer.Length > 0)
 			{
 				m_isRollbackCharsUsed = true;
+				m_buffer.Add(m_rollbackChars);
 				m_rollbackChars.QuickClear();
 				// Unaccepted characters from the previous attempt become the next input to replay.
 				m_rollbackChars.Add(m_buffer);
