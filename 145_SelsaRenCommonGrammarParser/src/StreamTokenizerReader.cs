@@ -128,6 +128,7 @@ namespace SelsaRen.Common.GrammarParser
             if (m_buffer.Length > 0)
             {
                 m_isRollbackCharsUsed = true;
+                m_buffer.Add(m_rollbackChars);
                 m_rollbackChars.QuickClear();
                 m_rollbackChars.Add(m_buffer);
             }
