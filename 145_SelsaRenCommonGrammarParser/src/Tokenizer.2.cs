@@ -357,6 +357,10 @@ namespace SelsaRen.Common.GrammarParser
 		}
 		public void Close()
 		{
+			if (m_tokenizerReader != null)
+			{
+				m_tokenizerReader.Dispose();
+			}
 			m_tokenizerReader = null;
 		}
 		internal void SetCommentsProcessed(bool value)
