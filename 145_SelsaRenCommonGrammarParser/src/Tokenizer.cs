@@ -103,6 +103,11 @@ namespace SelsaRen.Common.GrammarParser
 
         public void Close()
         {
+            if (m_tokenizerReader != null)
+            {
+                m_tokenizerReader.Dispose();
+            }
+
             m_tokenizerReader = null;
         }
 
