@@ -203,9 +203,9 @@ namespace SelsaRen.Common.GrammarParser.Tokens
         {
             get
             {
-                // A comment token yields an empty string here. For terminals, garbage is left out
-                // even though the name says otherwise.
-                return (IsTerminal && !IsComment ? Text : string.Empty);
+                // A comment token yields an empty string here. For terminals, the text is returned
+                // together with its garbage.
+                return (IsTerminal && !IsComment ? TextWithGarbage : string.Empty);
             }
         }
 
