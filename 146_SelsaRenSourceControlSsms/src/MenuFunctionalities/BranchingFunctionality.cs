@@ -187,6 +187,9 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             try
             {
                 var branchFrm = sender as BranchCreateForm;
+                var target = branchFrm.Target;
+                var selectedVersion = branchFrm.SelectedVersion;
+                var targetText = branchFrm.tbTarget.Text;
                 var createBranchTask = new Task<MessagesWrapper>
                 (
                     () =>
@@ -194,16 +197,12 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         var messages = new MessagesWrapper();
                         try
                         {
-                            // Runs on a pool thread, but reads the form's values and may stop the
-                            // UI progress indicator from here.
+                            // Runs on a pool thread, using the form's values read beforehand on
+                            // the UI thread.
                             var response = m_nativeSCControl.CreateBranch(
-                                branchFrm.Target,
-                                branchFrm.SelectedVersion, 
+                                target,
+                                selectedVersion, 
                                 m_dmi.RepoConnectionChecker.RepositoryConnectionAvailable);
-                            if (Utility.Initializer.Started)
-                            {
-                                Utility.Initializer.Stop();
-                            }
                             // The busy flag is cleared before the cancel check, so a cancelled run
                             // still allows a retry.
                             Interlocked.Exchange(ref m_isProgressing, 0);
@@ -221,7 +220,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                                 // Cleared so that the closing handler does not cancel or dispose
                                 // the token for a run that succeeded.
                                 m_cancelToken = null;
-                                var createdMsg = string.Format(ResourceHelper.BranchCreated, branchFrm.tbTarget.Text);
+                                var createdMsg = string.Format(ResourceHelper.BranchCreated, targetText);
                                 // Closes the form on its own UI thread through BeginInvoke rather
                                 // than from the task thread.
                                 branchFrm.BeginInvoke(new Action(branchFrm.Close));
@@ -231,10 +230,6 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         }
                         catch (Exception exc)
                         {
-                            if (Utility.Initializer.Started)
-                            {
-                                Utility.Initializer.Stop();
-                            }
                             // This exception is reported as info, not as an error.
                             if (exc.Message.Contains("Branch name  is not allowed"))
                             {
@@ -254,6 +249,10 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 createBranchTask.Start();
                 // Blocks the calling thread until the create finishes.
                 Task.WaitAll(createBranchTask);
+                if (Utility.Initializer.Started)
+                {
+                    Utility.Initializer.Stop();
+                }
 
                 // Only one message is shown, chosen in this order: warning, then exception, then
                 // info.
