@@ -9,8 +9,7 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 	public class MonitoredTableCollection
 	{
 		/// <summary>
-		/// Keyed by the name passed to the setter, but the getter matches on each table's DataSet
-		/// name instead.
+		/// Keyed by the name passed to the setter; the getter matches on that same key.
 		/// </summary>
 		readonly Dictionary<string, DataTable> m_monitoredDataTables = new Dictionary<string, DataTable>();
 
@@ -20,9 +19,8 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 			{
 				foreach (KeyValuePair<string, DataTable> dataTable in m_monitoredDataTables)
 				{
-					// Tables without a DataSet throw here; the first match found while enumerating
-					// is returned.
-					if (dataTable.Value.DataSet.DataSetName.Equals(databaseName))
+					// The table stored under the matching key is returned.
+					if (dataTable.Key.Equals(databaseName))
 					{
 						return dataTable.Value;
 					}
