@@ -53,7 +53,9 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
                         // The proxy and cache are bypassed so that a cached or proxied response
                         // cannot report a connection that is not there.
                         wClient.Proxy = null;
-                        wClient.OpenRead("https://mail.google.com");
+                        using (wClient.OpenRead("https://mail.google.com"))
+                        {
+                        }
                         return true;
                     }
                 }
