@@ -35,18 +35,18 @@ namespace SelsaRen.Common.ServerLoader
 
         public IEnumerator<BrokerService> GetEnumerator()
         {
-            // A snapshot reader takes priority: its items are yielded first, and the live
-            // collection is read after them whenever it is also set.
+            // A snapshot reader takes priority: when it is set only its items are yielded, and
+            // the live collection is not read.
             if (this.InternalLoad(this.m_reader, SnapOptions.OptionsTemplateLazyLoad))
             {
                 foreach (var item in this.m_snapCollection)
                     yield return item;
-
+                yield break;
             }
             if (this.OriginalCollection != null)
             {
-                // Count goes back through InternalLoad, so with both sources set it is the
-                // snapshot count that can end enumeration early.
+                // Count goes back through InternalLoad, which has no reader here, so it is the
+                // live count that can end enumeration early.
                 if (this.Count == 0)
                     yield break;
                 foreach (var item in this.OriginalCollection)
