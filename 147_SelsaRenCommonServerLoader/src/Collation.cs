@@ -28,12 +28,10 @@ public class Collation : SqlObjectBase, ISqlObject
 			{
 				m_PropertiesValues = new Dictionary<string, SqlProperty>();
 				m_PropertiesValues.Add("Name", new SqlProperty(new SqlPropertyValuesHolder("Name", Name), this));
-				// Every holder here is given Name as its value, so the collection reports the name
-				// under each key rather than the matching property.
-				m_PropertiesValues.Add("Description", new SqlProperty(new SqlPropertyValuesHolder("Description", Name), this));
-				m_PropertiesValues.Add("CodePage", new SqlProperty(new SqlPropertyValuesHolder("CodePage", Name), this));
-				m_PropertiesValues.Add("LocaleID", new SqlProperty(new SqlPropertyValuesHolder("LocaleID", Name), this));
-				m_PropertiesValues.Add("ComparisonStyle", new SqlProperty(new SqlPropertyValuesHolder("ComparisonStyle", Name), this));
+				m_PropertiesValues.Add("Description", new SqlProperty(new SqlPropertyValuesHolder("Description", Description), this));
+				m_PropertiesValues.Add("CodePage", new SqlProperty(new SqlPropertyValuesHolder("CodePage", CodePage), this));
+				m_PropertiesValues.Add("LocaleID", new SqlProperty(new SqlPropertyValuesHolder("LocaleID", LocaleID), this));
+				m_PropertiesValues.Add("ComparisonStyle", new SqlProperty(new SqlPropertyValuesHolder("ComparisonStyle", ComparisonStyle), this));
 			}
 			return new SqlPropertyCollection(m_PropertiesValues, this);
 		}
