@@ -118,15 +118,14 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
 
-            // A failure partway through enumeration ends the item list silently.
             try
             {
                 foreach (var item in this)
                     item?.ToXml(w, UniqId, options);
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
-                // Ignore and continue
+                ExceptionHandler.Handle(e, this);
             }
         }
 
