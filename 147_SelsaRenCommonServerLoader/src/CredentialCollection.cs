@@ -41,12 +41,15 @@ namespace SelsaRen.Common.ServerLoader
         public new IEnumerator<Credential> GetEnumerator()
         {
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
                 foreach (var item in m_snapCollection)
                     yield return item;
+                yield break;
+            }
 
-            // Count gives precedence to the list and to the snapshot. When the list is set or a
-            // snapshot is loaded, SMO items are enumerated according to those counts, and the list
-            // is used only if SMO yields nothing.
+            // Count gives precedence to the list and to the snapshot. When the list is set, SMO
+            // items are enumerated according to its count, and the list is used only if SMO
+            // yields nothing.
             if (OriginalCollection is not null && Count > 0)
                 foreach (var item in OriginalCollection)
                     yield return GetDestinationObject(item as Microsoft.SqlServer.Management.Smo.Credential);
