@@ -164,15 +164,13 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
 
-            try
+            //serializes all databases including system
+            //so iterate collection and serialize those which are not filtered out
+            foreach (Database item in this)
             {
-                //serializes all databases including system
-                //so iterate collection and serialize those which are not filtered out
-                foreach (Database item in this)
+                try
                 {
-                    // Reading the name before the null check means a null item throws, and the
-                    // catch below then ends the whole loop.
-                    var dbName = item.Name;
+                    var dbName = item?.Name;
 
                     // Ignored names are matched exactly as IgnoredDatabases.Contains compares
                     // them; skipped databases are left out of the output entirely.
@@ -181,9 +179,9 @@ namespace SelsaRen.Common.ServerLoader
                         item?.ToXml(w, UniqId, options);
                     }
                 }
+                //probably was dropped meanwhile during streaming
+                catch (System.Exception e) { ExceptionHandler.Handle(e, this); }
             }
-            //probably was dropped meanwhile during streaming
-            catch (System.Exception ) { }
         }
 
         //internal loading routine
