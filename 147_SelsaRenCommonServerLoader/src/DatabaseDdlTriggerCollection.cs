@@ -34,22 +34,23 @@ namespace SelsaRen.Common.ServerLoader
         }
 
         /// <summary>
-        /// Snapshot items are yielded first, then live items, so a collection that has both a
-        /// reader and a live collection yields both sets.
+        /// Snapshot items are yielded when a reader is set; otherwise live items are yielded, so a
+        /// collection that has both a reader and a live collection yields only the snapshot set.
         /// </summary>
         public IEnumerator<DatabaseDdlTrigger> GetEnumerator()
         {
             //Return the enumerable collection from the snapped data
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
                 foreach (DatabaseDdlTrigger dobj in m_snapCollection)
                     yield return dobj;
+                yield break;
+            }
 
             //Return the enumerable collection from the live data if available
             if (OriginalCollection == null)
                 yield break;
 
-            // Count answers from the snapshot whenever a reader is set, so with a reader whose
-            // snapshot is empty the live items are skipped too.
             if (this.Count == 0)
                 yield break;
 
