@@ -207,8 +207,6 @@ namespace SelsaRen.Common.ServerLoader
 
             #region Handle the collection
 
-            // Any exception while items are written is swallowed, so the output may end after part
-            // of the items without any sign.
             try
             {
                 foreach (DatabaseRole itm in this)
@@ -217,8 +215,9 @@ namespace SelsaRen.Common.ServerLoader
                     itm?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
 
             #endregion
