@@ -52,22 +52,23 @@ namespace SelsaRen.Common.ServerLoader
         }
 
         /// <summary>
-        /// Snapshot items are yielded first, then live items, so a collection that has both a
-        /// reader and a live collection yields both sets.
+        /// Snapshot items are yielded when a reader is set; otherwise live items are yielded, so a
+        /// collection that has both a reader and a live collection yields only the snapshot set.
         /// </summary>
         public IEnumerator<Default> GetEnumerator()
         {
             //Return the enumerable collection from the snapped data
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
                 foreach (Default dobj in m_snapCollection)
                     yield return dobj;
+                yield break;
+            }
 
             //Return the enumerable collection from the live data if available
             if (OriginalCollection == null)
                 yield break;
 
-            // Count answers from the snapshot whenever a reader is set, so with a reader whose
-            // snapshot is empty the live items are skipped too.
             if (this.Count == 0)
                 yield break;
 
@@ -237,8 +238,6 @@ namespace SelsaRen.Common.ServerLoader
 
             #region Handle the collection
 
-            // Any exception while items are written is swallowed, so the output may end after part
-            // of the items without any sign.
             try
             {
                 foreach (Default itm in this)
@@ -247,8 +246,9 @@ namespace SelsaRen.Common.ServerLoader
                     itm?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
 
             #endregion
