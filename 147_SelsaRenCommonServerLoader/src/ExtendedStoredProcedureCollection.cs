@@ -69,8 +69,11 @@ namespace SelsaRen.Common.ServerLoader
             get
             {
 
-                // This name-and-schema lookup never consults the snapshot, so on a collection
-                // loaded from XML it goes straight to the live or filtered source.
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                {
+                    return m_snapCollection.FirstOrDefault(x => x.Name == Name && x.Schema == Schema);
+                }
+
                 Microsoft.SqlServer.Management.Smo.ExtendedStoredProcedure destinationObject = null;
                 if (ExecludeSystemObjects)
                 {
@@ -246,7 +249,11 @@ namespace SelsaRen.Common.ServerLoader
 
         public new bool Contains(string Name, string Schema)
         {
-            // Unlike Contains(Name), this never checks the snapshot.
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
+                return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
+            }
+
             if (ExecludeSystemObjects)
             {
                 return m_FilteredList.Where(x => x.Name == Name && x.Schema == Schema).Any();
