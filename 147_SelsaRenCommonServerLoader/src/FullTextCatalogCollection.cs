@@ -38,7 +38,7 @@ namespace SelsaRen.Common.ServerLoader
 
 		/// <summary>
 		/// The non-generic enumerator forwards to the typed one, so both walk the same
-		/// snapshot-then-live sequence.
+		/// sequence.
 		/// </summary>
 		IEnumerator IEnumerable.GetEnumerator()
 		{
@@ -47,12 +47,15 @@ namespace SelsaRen.Common.ServerLoader
 
 		public new IEnumerator<FullTextCatalog> GetEnumerator()
 		{
-			// A non-null reader means snapshot mode. Snapshot items are yielded first.
+			// A non-null reader means snapshot mode. Only snapshot items are yielded then.
 			if (this.InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+			{
 				foreach (FullTextCatalog item in m_snapCollection)
 				{
 					yield return item;
 				}
+				yield break;
+			}
 
 			// With no live SMO collection there is nothing more to yield, which covers objects
 			// built only from XML.
