@@ -32,12 +32,12 @@ namespace SelsaRen.Common.ServerLoader
 
     public new IEnumerator<IndexedXmlPathNamespace> GetEnumerator()
     {
-      // Yields snapshot items first and then live items, so both sources appear if both are
-      // present.
+      // Yields snapshot items when a reader is set; otherwise yields live items.
       if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
       {
         foreach (var o in m_snapCollection)
           yield return (IndexedXmlPathNamespace)o;
+        yield break;
       }
       if (OriginalCollection != null)
       {
