@@ -140,13 +140,12 @@ namespace SelsaRen.Common.ServerLoader
 
             try
             {
-                // An exception during enumeration is swallowed and leaves a partial item list in
-                // the XML.
                 foreach (var item in this)
                     item?.ToXml(w, UniqId, options);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
