@@ -32,15 +32,14 @@ namespace SelsaRen.Common.ServerLoader
 
         public new IEnumerator<JobStep> GetEnumerator()
         {
-            // Snapshot steps come first, followed by live SMO steps when OriginalCollection is
-            // set; both are yielded if both exist.
+            // Snapshot steps are yielded when a reader is present; otherwise live SMO steps
+            // are yielded when OriginalCollection is set.
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
             {
                 foreach (JobStep item in m_snapCollection)
                     yield return item;
             }
-
-            if (OriginalCollection != null)
+            else if (OriginalCollection != null)
             {
                 foreach (object item in OriginalCollection)
                     yield return GetDestinationObject(item as Microsoft.SqlServer.Management.Smo.Agent.JobStep);
