@@ -228,8 +228,8 @@ namespace SelsaRen.Common.ServerLoader
             // lookup.
             if ((((SqlObjectBase)this).GetTopLevelParent() as Loader).Languages.Count == 0)
                 return null;
-            // ItemById looks up the language by LCID.
-            return ParentServer.Languages.ItemById(LCID);
+            // Looks up the language whose locale id matches the LCID.
+            return ParentServer.Languages.Cast<Microsoft.SqlServer.Management.Smo.Language>().FirstOrDefault((l) => l.LocaleID == LCID);
         }
     }
 }
