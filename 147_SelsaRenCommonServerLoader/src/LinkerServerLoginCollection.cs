@@ -134,7 +134,6 @@ namespace SelsaRen.Common.ServerLoader
             WriteEndElement(w);
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // Failures during item output are ignored, so the items written can be incomplete.
             try
             {
                 foreach (LinkedServerLogin item in this)
@@ -142,8 +141,9 @@ namespace SelsaRen.Common.ServerLoader
                     item?.ToXml(w, UniqId, options);
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
