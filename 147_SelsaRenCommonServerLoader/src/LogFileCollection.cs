@@ -29,14 +29,16 @@ namespace SelsaRen.Common.ServerLoader
 
         public IEnumerator<LogFile> GetEnumerator()
         {
-            // Snapshot items are yielded first; when no reader is set this branch is skipped and
-            // the live collection is used instead.
+            // Only snapshot items are yielded when a reader is set; otherwise this branch is skipped
+            // and the live collection is used instead.
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
             {
                 foreach (LogFile v in m_snapCollection)
                 {
                     yield return v;
                 }
+
+                yield break;
             }
 
             if (OriginalCollection == null)
@@ -44,8 +46,6 @@ namespace SelsaRen.Common.ServerLoader
                 yield break;
             }
 
-            // Count itself prefers the snapshot, so with a reader set this check reads the
-            // snapshot count rather than the live one.
             if (Count == 0)
             {
                 yield break;
