@@ -44,11 +44,12 @@ namespace SelsaRen.Common.ServerLoader
         public IEnumerator<MailAccount> GetEnumerator()
         {
             // With no reader, InternalLoad returns false and only the live collection is used;
-            // when both are set, snapshot items come first and are then followed by the live ones.
+            // when both are set, only the snapshot items are returned.
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
             {
                 foreach (MailAccount mailAccount in m_snapCollection)
                     yield return mailAccount;
+                yield break;
             }
 
             if (OriginalCollection != null)
