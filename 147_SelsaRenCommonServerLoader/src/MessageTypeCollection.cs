@@ -49,18 +49,20 @@ namespace SelsaRen.Common.ServerLoader
         /// <returns>An IEnumerator that can be used to iterate through the collection.</returns>
         public new IEnumerator<SelsaRen.Common.ServerLoader.MessageType> GetEnumerator()
         {
-            // When a snapshot reader is set, the saved items are yielded first; the live SMO
-            // branch below still runs afterwards if an original collection is also present.
+            // When a snapshot reader is set, only the saved items are yielded; the live SMO
+            // branch below is skipped.
             if (this.InternalLoad(m_reader, ServerLoader.SnapOptions.OptionsTemplateLazyLoad))
             {
                 foreach (SelsaRen.Common.ServerLoader.MessageType item in m_snapCollection)
                 {
                     yield return item;
                 }
+
+                yield break;
             }
 
-            // Count is checked before walking the SMO collection; it goes back to the snapshot
-            // whenever a reader exists.
+            // Count is checked before walking the SMO collection; it reads the live collection
+            // here since no reader exists.
             if (this.OriginalCollection != null)
             {
                 if (this.Count > 0)
