@@ -61,10 +61,11 @@ namespace SelsaRen.Common.ServerLoader
             //If internal collection is loaded and has data, return from it
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
             {
-                // Snapshot items come first. The live collection is still enumerated afterwards if
-                // it is not null, so both sets can appear together.
+                // Snapshot items only. The live collection is not enumerated when a snapshot is
+                // present.
                 foreach (Operator Item in m_snapCollection)
                     yield return Item;
+                yield break;
             }
 
             //Enumerate the original collection of data, if any, converted to destination objects
