@@ -49,20 +49,20 @@ namespace SelsaRen.Common.ServerLoader
         /// <returns>An IEnumerator that can be used to iterate through the collection.</returns>
         public new IEnumerator<SelsaRen.Common.ServerLoader.RemoteServiceBinding> GetEnumerator()
         {
-            // A reader makes the saved bindings come first; the live branch may still add more
-            // afterwards.
+            // A reader makes the saved bindings the only ones yielded; the live branch is then
+            // skipped.
             if (this.InternalLoad(m_reader, ServerLoader.SnapOptions.OptionsTemplateLazyLoad))
             {
                 foreach (SelsaRen.Common.ServerLoader.RemoteServiceBinding item in m_snapCollection)
                 {
                     yield return item;
                 }
+
+                yield break;
             }
 
             if (this.OriginalCollection != null)
             {
-                // Count prefers the snapshot, so with a reader this guard checks snapshot data,
-                // not the server.
                 if (this.Count > 0)
                 {
                     foreach (object item in this.OriginalCollection)
