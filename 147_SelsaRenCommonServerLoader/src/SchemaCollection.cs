@@ -198,9 +198,9 @@ namespace SelsaRen.Common.ServerLoader
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // do nothing
+                ExceptionHandler.Handle(e, this);
             }
         }
 
