@@ -46,19 +46,23 @@ namespace SelsaRen.Common.ServerLoader
         }
 
         /// <summary>
-        /// Snapshot items are yielded first; both sources are walked, so a collection that has a
-        /// reader and a wrapped collection yields both sets.
+        /// Snapshot items are yielded when a reader is set; otherwise items come from the wrapped
+        /// collection.
         /// </summary>
         public new IEnumerator<Sequence> GetEnumerator()
         {
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
                 foreach (var X in m_snapCollection)
                     yield return X;
 
+                yield break;
+            }
+
             if (OriginalCollection != null)
             {
-                // Count reads the snapshot first when a reader is set, so this early exit can
-                // depend on the snapshot rather than the live collection.
+                // This path runs only without a snapshot, so Count here reflects the live
+                // collection.
                 if (Count == 0)
                     yield break;
 
@@ -179,8 +183,8 @@ namespace SelsaRen.Common.ServerLoader
 
             this.Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // A failure while enumerating items is swallowed, so the snapshot can end with only
-            // the items written before it.
+            // A failure while enumerating items ends the item list and is reported through
+            // ExceptionHandler.
             try
             {
                 foreach (var Item in this)
@@ -188,8 +192,9 @@ namespace SelsaRen.Common.ServerLoader
                     Item?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
