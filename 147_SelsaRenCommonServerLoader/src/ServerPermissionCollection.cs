@@ -45,11 +45,14 @@ namespace SelsaRen.Common.ServerLoader
 
         public IEnumerator<ServerPermission> GetEnumerator()
         {
-            // When a snapshot reader is set, the snapshot items are yielded and enumeration still
-            // goes on to the live query. Parent must then be set, or LoadPermissions fails.
+            // When a snapshot reader is set, only the snapshot items are yielded and the live
+            // query is skipped.
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
                 foreach (var item in m_snapCollection)
                     yield return item;
+                yield break;
+            }
 
             // The live list is loaded once and reused. Only Refresh replaces it.
             if (m_AllPermissions == null)
@@ -229,7 +232,7 @@ namespace SelsaRen.Common.ServerLoader
                 if (Parent.IsFixedRole)
                 {
                     var databases = Dapper.SqlMapper.Query<FixedRolePermissionInfo>(connection, m_QueryFixedRole,
-                     new { RoleName = Parent.Name }, null, true, null, CommandType.StoredProcedure);
+                     new { srvrolename = Parent.Name }, null, true, null, CommandType.StoredProcedure);
 
                     foreach (var item in databases)
                         m_AllPermissions.Add(new ServerPermission
