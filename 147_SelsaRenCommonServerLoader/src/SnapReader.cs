@@ -111,7 +111,7 @@ namespace SelsaRen.Common.ServerLoader
 					allPos.Add(new Tuple<long, string>(offset, child));
 			allPos.Sort((el1, el2) => el1.Item1.CompareTo(el2.Item1));
 
-		    using (var fs = new FileStream(m_fileName, FileMode.Open))
+		    using (var fs = new FileStream(m_fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
 		    using (var reader = new StreamReader(fs))
 			    foreach (var item in allPos)
 			    {
@@ -133,7 +133,7 @@ namespace SelsaRen.Common.ServerLoader
 
         private void readStruct()
         {
-            using (var fs = new FileStream(m_fileName, FileMode.Open))
+            using (var fs = new FileStream(m_fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
             using (var bufStream = new BufferedStream(fs, 5242880))
             using (var reader = new StreamReader(bufStream))
             {
