@@ -157,8 +157,8 @@ namespace SelsaRen.Common.ServerLoader
 
             this.Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // A failure while enumerating items is swallowed, so the snapshot can end with only
-            // the items written before it.
+            // A failure while enumerating items ends the item list and is reported through
+            // ExceptionHandler.
             try
             {
                 foreach (var Item in this)
@@ -166,8 +166,9 @@ namespace SelsaRen.Common.ServerLoader
                     Item?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
