@@ -179,7 +179,7 @@ namespace SelsaRen.Common.ServerLoader
 					// Snapshot DateTime values are reparsed with a fixed invariant format. For
 					// example "03/15/2021 14:05:09.1234" becomes a DateTime. A stored string in
 					// any other format makes ParseExact throw.
-					if (Type == typeof(DateTime))
+					if (value != null && Type == typeof(DateTime))
 					{
 						//SMO fix
 						return DateTime.ParseExact((string)value.ToString(), "MM/dd/yyyy HH:mm:ss.ffff", DateTimeFormatInfo.InvariantInfo);
@@ -329,6 +329,8 @@ namespace SelsaRen.Common.ServerLoader
 		/// </summary>
 		private Type _getType(string tname)
 		{
+			if (tname == null)
+				return null;
 
 			// The lock guards the cache against concurrent getters on the same instance. The cache
 			// belongs to each instance, not shared across instances.
@@ -349,7 +351,6 @@ namespace SelsaRen.Common.ServerLoader
 						}
 					}
 
-					// A null tname would make the dictionary throw here.
 					m_typesCache.Add(tname, result);
 				}
 
