@@ -58,8 +58,8 @@ namespace SelsaRen.Common.ServerLoader
                     if (item != null)
                         return new SqlProperty(item, Parent);
                 }
-                else
-                    return m_CustomValues[Name];
+                else if (m_CustomValues != null && m_CustomValues.TryGetValue(Name, out var custom))
+                    return custom;
 
                 return null;
             }
