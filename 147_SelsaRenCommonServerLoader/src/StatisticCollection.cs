@@ -119,8 +119,9 @@ namespace SelsaRen.Common.ServerLoader
             if (Properties != null)
                 Properties.ToXml(w, UniqId, options);
 
-            // An exception during enumeration ends the item loop silently. Items already written
-            // stay in the output, and the remaining items are not written.
+            // An exception during enumeration ends the item loop and is reported through
+            // ExceptionHandler.
+            // Items already written stay in the output, and the remaining items are not written.
             try
             {
 
@@ -130,8 +131,9 @@ namespace SelsaRen.Common.ServerLoader
                         x.ToXml(w, UniqId, options);
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
