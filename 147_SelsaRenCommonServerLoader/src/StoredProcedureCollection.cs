@@ -51,13 +51,17 @@ namespace SelsaRen.Common.ServerLoader
         }
 
         /// <summary>
-        /// Lookup by name and schema never consults the snapshot, so on a collection loaded from
-        /// XML it goes straight to the SMO collection.
+        /// Lookup by name and schema consults the snapshot first, so on a collection loaded from
+        /// XML it does not depend on the SMO collection.
         /// </summary>
         public new SelsaRen.Common.ServerLoader.StoredProcedure this[string Name, string Schema]
         {
             get
             {
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                {
+                    return m_snapCollection.Where(x => x.Name == Name && x.Schema == Schema).FirstOrDefault();
+                }
                 Microsoft.SqlServer.Management.Smo.StoredProcedure prop = null;
                 if (ExecludeSystemObjects)
                 {
@@ -286,8 +290,12 @@ namespace SelsaRen.Common.ServerLoader
         /// </summary>
         public bool Contains(String Name, String Schema)
         {
-            // Unlike the other lookups this skips the snapshot, so it depends on the SMO
-            // collection even after loading from XML.
+            // Like the other lookups this consults the snapshot first, so it does not depend on
+            // the SMO collection after loading from XML.
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
+                return m_snapCollection.Where(x => x.Name == Name && x.Schema == Schema).Any();
+            }
             if (ExecludeSystemObjects)
             {
                 return m_FilteredList.Where(x => x.Name == Name && x.Schema == Schema).Any();
