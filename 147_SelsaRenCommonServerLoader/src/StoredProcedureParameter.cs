@@ -140,7 +140,7 @@ namespace SelsaRen.Common.ServerLoader
                 XmlSerializationHelper.GetPropertyCached<bool>(reader, this, options, "IsReadOnly", true);
                 // DataType is cached here with the same key the DataType getter later asks for, so
                 // that getter finds a value already loaded.
-                XmlSerializationHelper.GetPropertyCached<DataType>(reader, this, options, "DataType", true);
+                XmlSerializationHelper.GetPropertyObjectCached<DataType>(reader, this, options, "DataType", null);
                 XmlSerializationHelper.GetPropertyCached<SQLState>(reader, this, options, "State", true);
                 XmlSerializationHelper.GetPropertyCached<object>(reader, this, options, "UserData", true);
                 // Urn has no factory, so when the snapshot holds no Urn it stays null and ToXml
