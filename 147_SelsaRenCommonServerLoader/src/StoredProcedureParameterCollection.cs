@@ -38,18 +38,18 @@ namespace SelsaRen.Common.ServerLoader
 
         public System.Collections.Generic.IEnumerator<StoredProcedureParameter> GetEnumerator()
         {
-            // Snapshot items are yielded first, then the server parameters when a server
-            // collection is attached.
+            // Snapshot items are yielded when a reader is set; otherwise the server parameters
+            // are yielded when a server collection is attached.
             if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
             {
                 foreach (var j in m_snapCollection)
                 {
                     yield return j;
                 }
+                yield break;
             }
 
-            // Unlike the broker collections, there is no Count check here, so server items are
-            // enumerated even when the snapshot is empty.
+            // Server items are enumerated only when no snapshot reader is set.
             if (OriginalCollection != null)
             {
                 foreach (var i in OriginalCollection)
