@@ -29,13 +29,17 @@ namespace SelsaRen.Common.ServerLoader
         #endregion
 
         /// <summary>
-        /// Always queries the live collection, even in snapshot mode; with no live collection this
-        /// depends on how GetProperty handles that case.
+        /// Looks the synonym up in the snapshot when one is loaded, otherwise in the live collection.
         /// </summary>
         public new Synonym this[string Name, string Schema]
         {
             get
             {
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                {
+                    return m_snapCollection.FirstOrDefault(x => x.Name == Name && x.Schema == Schema);
+                }
+
                 MsSynonym OriginalSynonym = GetProperty(x => x[Name, Schema]);
                 if (OriginalSynonym != null)
                 {
@@ -156,10 +160,15 @@ namespace SelsaRen.Common.ServerLoader
         }
 
         /// <summary>
-        /// Has no snapshot branch and always asks the live collection.
+        /// Checks the snapshot when one is loaded, otherwise asks the live collection.
         /// </summary>
         public bool Contains(string Name, string Schema)
         {
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
+                return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
+            }
+
             return GetProperty(x => x.Contains(Name, Schema));
         }
 
