@@ -11,10 +11,11 @@ namespace SelsaRen.Common.ServerLoader
     {
         
         /// <summary>
-        /// This constructor does not chain to a base constructor, so the original SMO object and
-        /// parent passed here are not stored by it.
+        /// This constructor chains to the base constructor, so the original SMO object and
+        /// parent passed here are stored by it.
         /// </summary>
         internal SystemMessage(Microsoft.SqlServer.Management.Smo.SystemMessage OriginalObject, SqlObjectBase Parent)
+            : base(OriginalObject, Parent)
         {
         }
         
