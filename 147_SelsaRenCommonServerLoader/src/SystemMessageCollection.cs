@@ -22,9 +22,10 @@ namespace SelsaRen.Common.ServerLoader
 		{
 			get
 			{
-				// Always reads the live collection, even when a snapshot is attached, and wraps
-				// the result without a null check.
-				return new SystemMessage(GetProperty(x => x[ID, Language]), Parent);
+				// Reads the snapshot when one is attached; otherwise wraps the live result, or returns null.
+				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad)) return m_snapCollection.FirstOrDefault(x => x.ID == ID && x.Language == Language);
+				var OriginalObject = GetProperty(x => x[ID, Language]);
+				return OriginalObject != null ? new SystemMessage(OriginalObject, Parent) : null;
 			}
 		}
 
