@@ -23,8 +23,12 @@ namespace SelsaRen.Common.ServerLoader
         {
             get
             {
-                // Lookup by name and schema always uses the SMO collection, even once a snapshot
-                // has been loaded.
+                // Lookup by name and schema uses the snapshot once it has been loaded, else the
+                // SMO collection.
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                {
+                    return m_snapCollection.Where(x => x.Name == Name && x.Schema == Schema).FirstOrDefault();
+                }
                 Microsoft.SqlServer.Management.Smo.Table prop = GetProperty(x => x[Name, Schema]);
                 if (prop != null)
                 {
@@ -185,7 +189,10 @@ namespace SelsaRen.Common.ServerLoader
         /// </summary>
         public bool Contains(String Name, String Schema)
         {
-            // This lookup ignores the snapshot and throws on the cast if the SMO call yields null.
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
+                return m_snapCollection.Where(X => X.Name == Name && X.Schema == Schema).Any();
+            }
             return (bool)GetProperty(X => X.Contains(Name, Schema));
         }
 
