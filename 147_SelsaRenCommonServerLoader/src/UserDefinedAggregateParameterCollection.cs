@@ -38,6 +38,7 @@ namespace SelsaRen.Common.ServerLoader
 				{
 					yield return item;
 				}
+				yield break;
 			}
 
 	        // This collection skips the Count check the sibling collections make, so it walks the
