@@ -62,6 +62,7 @@ namespace SelsaRen.Common.ServerLoader
 				{
 					yield return item;
 				}
+				yield break;
 			}
 
 	        if (OriginalCollection == null)
