@@ -39,18 +39,18 @@ public class UserDefinedTableTypeCollection : SqlObjectsCollection<Microsoft.Sql
 
 	public new System.Collections.Generic.IEnumerator<UserDefinedTableType> GetEnumerator()
 	{
-        // A collection with a snapshot reader yields the snapshot items and then also the live
-        // items whenever OriginalCollection is set.
+        // A collection with a snapshot reader yields only the snapshot items; otherwise the live
+        // items are yielded when OriginalCollection is set.
         if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
         {
             foreach (var obj in m_snapCollection)
             {
                 yield return obj;
             }
+            yield break;
         }
         if (OriginalCollection != null)
         {
-            // Count prefers the snapshot, so a non-empty snapshot does not stop the live loop.
             if (Count == 0) yield break;
             foreach (var obj in OriginalCollection)
             {
