@@ -58,6 +58,13 @@ namespace SelsaRen.Common.ServerLoader
         {
             get
             {
+                //First check using snap objects
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                {
+                    //we have snap objects
+                    return m_snapCollection.Where(x => x.Name == Name && x.Schema == Schema).FirstOrDefault();
+                }
+
                 Smo.View SmoObject = null;
 
                 if (ExecludeSystemObjects)
@@ -92,8 +99,8 @@ namespace SelsaRen.Common.ServerLoader
         }
 
         /// <summary>
-        /// If a snapshot is loaded, its items are yielded first. After that, the live or filtered
-        /// views are yielded whenever a live collection is also attached.
+        /// If a snapshot is loaded, only its items are yielded. Otherwise the live or filtered
+        /// views are yielded whenever a live collection is attached.
         /// </summary>
         public IEnumerator<View> GetEnumerator()
         {
@@ -105,6 +112,7 @@ namespace SelsaRen.Common.ServerLoader
                 {
                     yield return SnapObject;
                 }
+                yield break;
             }
 
             //if no snap objects then check the destination object
@@ -278,6 +286,13 @@ namespace SelsaRen.Common.ServerLoader
 
         public bool Contains(string Name, string Schema)
         {
+            //First check using snap objects
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
+                //we have snap objects
+                return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
+            }
+
             if (ExecludeSystemObjects)
             {
                 return m_FilteredList.Where(x => x.Name == Name && x.Schema == Schema).Any();
