@@ -48,9 +48,7 @@ public class XmlSchemaCollectionCollection : SqlObjectsCollection<Microsoft.SqlS
                 yield return obj;
             }
         }
-        // Unlike the other two collections, the live loop here has no OriginalCollection check, so
-        // a snapshot-only collection reaches it after yielding the snapshot items.
-        if (Count == 0) yield break;
+        if (OriginalCollection == null || Count == 0) yield break;
         foreach (var obj in OriginalCollection)
         {
             var obj2 = obj as Microsoft.SqlServer.Management.Smo.XmlSchemaCollection;
