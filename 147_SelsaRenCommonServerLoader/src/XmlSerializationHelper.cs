@@ -152,7 +152,7 @@ namespace SelsaRen.Common.ServerLoader
 				}
 				if (objectType == typeof(byte[]))
 				{
-					return value.ToCharArray();
+					return Convert.FromBase64String(value);
 				}
 				if (objectType == typeof(Guid))
 				{
@@ -503,7 +503,7 @@ namespace SelsaRen.Common.ServerLoader
 				return resultCollection;
 			}
 			var nodes = collection.SelectNodes(collectionElemName);
-			XmlElement collNode = null;
+			XmlElement collNode = nodes.Count == 0 && collection.GetAttribute("Name") == itemName ? collection : null;
 			foreach (XmlElement node in nodes)
 			{
 				var name = node.GetAttribute("Name");
@@ -527,7 +527,8 @@ namespace SelsaRen.Common.ServerLoader
 			{
 				return resultCollection;
 			}
-			foreach (object childNode in itemNode.SelectNodes(languageInfo.XmlElementName))
+			var childNodes = itemNode.Name.Equals(languageInfo.XmlElementName) ? new List<object> { itemNode } : itemNode.SelectNodes(languageInfo.XmlElementName).Cast<object>().ToList();
+			foreach (object childNode in childNodes)
 			{
 				var xmlNode = childNode as XmlElement;
 				if (xmlNode != null)
@@ -545,13 +546,13 @@ namespace SelsaRen.Common.ServerLoader
 		{
 			var resultCollection = new List<object>();
 			var collectionElemName = "ObjectCollection";
-			var collection = reader.GetElement(collectionElemName, parentId, obj);
+			var collection = reader.GetElement(collectionElemName, parentId, 0);
 			if (collection == null)
 			{
 				return resultCollection.ToArray();
 			}
 			var nodes = collection.SelectNodes(collectionElemName);
-			XmlElement collNode = null;
+			XmlElement collNode = nodes.Count == 0 && collection.GetAttribute("Name") == itemName ? collection : null;
 			foreach (XmlElement node in nodes)
 			{
 				var name = node.GetAttribute("Name");
@@ -567,15 +568,14 @@ namespace SelsaRen.Common.ServerLoader
 				return resultCollection.ToArray();
 			}
 			var uniId = int.Parse(collNode.GetAttribute("UniqId"));
-			var count = int.Parse(collNode.GetAttribute("Count"));
 			//load item properties from xml
-			var dummyItem = new LanguageInfo();
-			var itemNode = reader.GetElement(dummyItem.XmlElementName, uniId, obj);
+			var itemNode = reader.GetElement("ObjItem", uniId, 0);
 			if (itemNode == null)
 			{
 				return resultCollection.ToArray();
 			}
-			foreach (object childNode in itemNode.SelectNodes(dummyItem.XmlElementName))
+			var childNodes = itemNode.Name.Equals("ObjItem") ? new List<object> { itemNode } : itemNode.SelectNodes("ObjItem").Cast<object>().ToList();
+			foreach (object childNode in childNodes)
 			{
 				var xmlNode = childNode as XmlElement;
 				if (xmlNode != null)
