@@ -397,7 +397,7 @@ namespace FastColoredTextBoxNS.Controls
 
 				if (selectionWindow != null)
 				{
-					lineNumber = lineNumber - m_editor.ActiveWindow.LineNumberStartValue - selectionWindow.LineNumberStartValue;
+					lineNumber = lineNumber - m_editor.ActiveWindow.LineNumberStartValue + selectionWindow.LineNumberStartValue;
 					line = (int)(selectionWindow.LineNumberStartValue - 1 + m_enhancedTextBox.Selection.Start.iLine);
 				}
 
@@ -607,6 +607,7 @@ namespace FastColoredTextBoxNS.Controls
 					// limit, so up to limit+1 ranges are returned.
 					if (manualResetEvent.WaitOne(1))
 					{
+						((EnhancedFileTextSource)m_enhancedTextBox.TextSource).IsFindMode = false;
 						return null;
 					}
 
