@@ -276,7 +276,7 @@ namespace FastColoredTextBoxNS.Reader
             {
                 using (StreamWriter swFirstPart = new StreamWriter(memFirstPart, enc))
                 {
-                    using (StreamReader sr = new StreamReader(GetDataStream()))
+                    using (StreamReader sr = new StreamReader(GetDataStream(), enc))
                     {
                         int i = 0;
                         while ((line = sr.ReadLine()) != null)
@@ -284,10 +284,11 @@ namespace FastColoredTextBoxNS.Reader
                             if (i > endIndex.iLine && endIndex.iLine != -1)
                                 break;
 
-                            // Lines after startPlace are copied whole, and the start line is
+                            // Lines after startPlace are copied whole, except the end line, which
+                            // is cut at its iChar, and the start line is
                             // copied from iChar. With endIndex.iLine of -1, reading runs to the
                             // end and the line count is copied from this block.
-                            if (i > startPlace.iLine)
+                            if (i > startPlace.iLine && i != endIndex.iLine)
                                 swFirstPart.WriteLine(line);
                             else if (i == startPlace.iLine)
                                 swFirstPart.WriteLine(line.Substring(startPlace.iChar));
@@ -333,7 +334,7 @@ namespace FastColoredTextBoxNS.Reader
                     {
                         using (StreamWriter swSecondPart = new StreamWriter(memSecondPart, enc))
                         {
-                            using (StreamReader sr = new StreamReader(GetDataStream()))
+                            using (StreamReader sr = new StreamReader(GetDataStream(), enc))
                             {
                                 int i = 0;
                                 while ((line = sr.ReadLine()) != null)
@@ -380,7 +381,8 @@ namespace FastColoredTextBoxNS.Reader
                         this.IsDerty = true;
                         this.m_dataBlcok = memFirstPart.ToArray();
                         this.m_size = this.m_dataBlcok.Length;
-                        this.m_linesCount = startPlace.iLine;
+                        if (startPlace.iLine != -1)
+                            this.m_linesCount = startPlace.iLine;
                     }
                     return secondPart;
                 }
@@ -421,6 +423,7 @@ namespace FastColoredTextBoxNS.Reader
                     // of Fp2 become one line, so the line count is reduced by one. For example, 3
                     // lines plus 2 lines give 4. The result is never below 1.
                     byte[] combinedArray = new byte[this.m_size + Fp2.m_size];
+                    GetDataStream();
                     Array.Copy(this.m_dataBlcok, combinedArray, this.m_size);
                     StreamReader streamPart2 = new StreamReader(Fp2.GetDataStream());
 
@@ -428,6 +431,7 @@ namespace FastColoredTextBoxNS.Reader
 
                     Array.Copy(Fp2.m_dataBlcok, 0, combinedArray, this.m_size, Fp2.m_size);
                     this.m_dataBlcok = combinedArray;
+                    this.m_size = combinedArray.Length;
                     this.IsDerty = true;
                     this.m_linesCount = this.m_linesCount + Fp2.m_linesCount - 1;
                     if (this.m_linesCount <= 0)
@@ -596,6 +600,7 @@ namespace FastColoredTextBoxNS.Reader
 
                     byte[] combinedArray = new byte[this.m_size + fw.m_size];
                     StreamReader streamPart2 = new StreamReader(fw.GetDataStream());
+                    GetDataStream();
                     // dir 1 appends fw. Otherwise fw is prepended, and this block takes fw's start
                     // position and first line number.
                     if (dir == 1)
