@@ -398,7 +398,7 @@ namespace FastColoredTextBoxNS.Reader
             // window's count matches its current lines.
             if (e.ClipboardWindow1.CachedTextSource != null)
             {
-                e.ClipboardWindow1.LinesCount = e.ClipboardWindow1.CachedTextSource.Count;
+                e.ClipboardWindow1.LinesCount = e.ClipboardWindow1.CachedTextSource.Count - 1;
             }
 
             List<FileWindow> clipboardContents = new List<FileWindow>();
