@@ -79,6 +79,7 @@ namespace RunScript
             
             m_connection = m_database.Connection;
             m_commandTimeout = m_database.DatabaseInfo.ExecutionTimeout;            
+            m_endExecution = false;
             m_inProgress = true;
             ThreadPool.QueueUserWorkItem((RunScript));
         }
