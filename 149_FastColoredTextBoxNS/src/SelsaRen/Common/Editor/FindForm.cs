@@ -423,10 +423,20 @@ namespace SelsaRen.Common.Editor
                 Thread oThread = new Thread(() =>
                 {
                     Thread.Sleep(500);
-                    btnFindNext.BeginInvoke(new Action(() =>
+                    if (!btnFindNext.IsDisposed)
                     {
-                        btnFindNext_Click(this,e);
-                    }));
+                        try
+                        {
+                            btnFindNext.BeginInvoke(new Action(() =>
+                            {
+                                btnFindNext_Click(this,e);
+                            }));
+                        }
+                        catch (Exception Ex)
+                        {
+                            Logging.Logger.Exception(Ex);
+                        }
+                    }
                 });
 
                 oThread.Start();
