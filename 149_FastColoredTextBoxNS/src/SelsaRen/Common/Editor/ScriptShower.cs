@@ -667,9 +667,9 @@ namespace SelsaRen.Common.Editor
             try
             {
                 CurrentSession cs = new CurrentSession();
-                // The logon form is loaded by reflection from an assembly in the current working
+                // The logon form is loaded by reflection from an assembly in the application
                 // directory. It fills the session it is given.
-                Assembly logonAssemblyEx = Assembly.LoadFrom(Path.Combine(Environment.CurrentDirectory, "SelsaRen.Common.CommonLib2.dll"));
+                Assembly logonAssemblyEx = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelsaRen.Common.CommonLib2.dll"));
                 Type formLogonEx = logonAssemblyEx.GetType("SelsaRen.Common.UI.Forms.FormLogonEx");
                 Form logonForm = Activator.CreateInstance(formLogonEx, cs) as Form;
 
@@ -792,7 +792,7 @@ namespace SelsaRen.Common.Editor
                 }
             }
 
-            if ((e.KeyData & Keys.Control) == Keys.Control && (e.KeyData & Keys.Home) == Keys.Home)
+            if ((e.KeyData & Keys.Control) == Keys.Control && e.KeyCode == Keys.Home)
             {
                 // Selection lines are relative to the active window. Adding the window's start
                 // value minus one gives the absolute line. With a start value of 5001 and iLine 9,
@@ -821,7 +821,7 @@ namespace SelsaRen.Common.Editor
                 }
             }
 
-            if ((e.KeyData & Keys.Control) == Keys.Control && (e.KeyData & Keys.End) == Keys.End)
+            if ((e.KeyData & Keys.Control) == Keys.Control && e.KeyCode == Keys.End)
             {
                 long ln = sqlEditor.Document.Selection.Start.iLine + sqlEditor.DiskEditor.ActiveWindow.LineNumberStartValue - 1;
                 // Shift+Ctrl+End selects to the end of the file. TotalLinesCount - ln is the
@@ -947,9 +947,18 @@ namespace SelsaRen.Common.Editor
                     switch (dr)
                     {
                         case DialogResult.Yes:
-                            // Closing is cancelled only when HandleSave returns false. A queued
-                            // save still lets the form close.
-                            e.Cancel = !HandleSave(false);
+                            // The file is saved before the form closes. A failed save keeps the
+                            // dialog open.
+                            try
+                            {
+                                sqlEditor.SaveFile(m_fileName, false);
+                            }
+                            catch (Exception ex)
+                            {
+                                Logger.Exception(ex);
+                                MetroMessage.Exception(ex);
+                                e.Cancel = true;
+                            }
                             return;
 
                         case DialogResult.No:
