@@ -45,6 +45,7 @@ namespace SelsaRen.SourceControl.TFS.Internals
             {
                 // Saved before the root is remapped, because the recursive SetLocalPath below
                 // changes the subfolders' LocalPath values.
+                m_subFoldersLocalPaths.Clear();
                 GetSubFoldersLocalPaths(folder);
             }
 
@@ -85,8 +86,8 @@ namespace SelsaRen.SourceControl.TFS.Internals
 
                 if (subFolder != null)
                 {
-                    // Add throws on a repeated RepositoryPath, and the dictionary is never
-                    // cleared, so a second non-simple SetLocalPath on the same folders fails.
+                    // Add throws on a repeated RepositoryPath; the dictionary is cleared at the
+                    // start of each non-simple SetLocalPath.
                     m_subFoldersLocalPaths.Add(subFolder.RepositoryPath, subFolder.LocalPath);
                     GetSubFoldersLocalPaths(subFolder);
                 }
