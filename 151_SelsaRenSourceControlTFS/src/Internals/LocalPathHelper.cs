@@ -47,7 +47,7 @@ namespace SelsaRen.SourceControl.TFS.Internals
         internal void SetLocalPath(Item item, string newPath, bool recursive)
         {
             // An empty path deletes every mapping whose server item equals this one, ignoring
-            // case.
+            // case, and when recursive also every mapping below it.
             if (string.IsNullOrEmpty(newPath))
             {
                 // Matches are collected first, so the Folders collection is not walked while
@@ -55,7 +55,8 @@ namespace SelsaRen.SourceControl.TFS.Internals
                 List<WorkingFolder> folders = new List<WorkingFolder>();
                 foreach (WorkingFolder cur in m_implementor.Workspace.Folders)
                 {
-                    if (StringHelper.CompareIgnoreCase(cur.ServerItem, item.ServerItem))
+                    if (StringHelper.CompareIgnoreCase(cur.ServerItem, item.ServerItem) ||
+                        (recursive && StringHelper.StartWithIgnoreCase(cur.ServerItem, item.ServerItem.TrimEnd('/') + "/")))
                     {
                         folders.Add(cur);
                     }
