@@ -49,10 +49,10 @@ namespace SelsaRen.SourceControl.TFS
 
                     // in case the source control target in the following format: /dbName/dbVersion
                     // try to create the parent folder of the target (or /dbName)
-                    var response2 = (m_implementor.Root as TFSControlFolder).AddProject(target.Replace("$/", ""), "Create a new project", "Scrum");
+                    var response2 = (m_implementor.Root as TFSControlFolder).AddProject(target.Replace("$/", "").Split('/')[0], "Create a new project", "Scrum");
 
-                    // The project name is the target with "$/" removed. If creating it fails, that
-                    // response is returned and no second branch attempt is made.
+                    // The project name is the first segment of the target after "$/". If creating
+                    // it fails, that response is returned and no second branch attempt is made.
                     if (response2.IsError)
                     {
                         return response2;
