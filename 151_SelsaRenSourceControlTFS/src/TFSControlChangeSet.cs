@@ -102,7 +102,7 @@ namespace SelsaRen.SourceControl.TFS
                     }
 
                     // evaluate the checkin for current changeset with its comment and workitems
-                    var result = this.Implementor.Workspace.EvaluateCheckin2(CheckinEvaluationOptions.Notes, pendingChanges, comment, null, workitems.ToArray());
+                    var result = this.Implementor.Workspace.EvaluateCheckin2(CheckinEvaluationOptions.Notes | CheckinEvaluationOptions.Policies, pendingChanges, comment, null, workitems.ToArray());
 
                     if (result.PolicyEvaluationException != null)
                     {
