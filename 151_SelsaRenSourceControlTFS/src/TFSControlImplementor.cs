@@ -383,8 +383,8 @@ namespace SelsaRen.SourceControl.TFS
 
         /// <summary>
         /// Signs in a new instance with the same url, login and password but with the branch as its
-        /// project path, mapped to localPath. It sets m_workspaceUrl on this instance, not on the
-        /// new one.
+        /// project path, mapped to localPath. It sets m_workspaceUrl on the new instance to the
+        /// branch.
         /// </summary>
         internal TFSControlImplementor CreateInstance(string localPath, string branch)
         {
@@ -398,16 +398,16 @@ namespace SelsaRen.SourceControl.TFS
             var instance = new TFSControlImplementor();
             instance.Login(connectionParameters, localPath, true);
 
-            m_workspaceUrl = branch;
+            instance.m_workspaceUrl = branch;
 
             return instance;
         }
 
         /// <summary>
-        /// Removes the first working folder whose local path starts with localPath, searching the
-        /// current workspace first and then this user's workspaces on this machine. A workspace
-        /// left with no mappings is deleted. Returns true even when nothing matched, and false only
-        /// when an exception is logged.
+        /// Removes the first working folder whose local path is localPath or lies under it,
+        /// searching the current workspace first and then this user's workspaces on this machine.
+        /// A workspace left with no mappings is deleted. Returns true even when nothing matched,
+        /// and false only when an exception is logged.
         /// </summary>
         public override bool RemoveMapping(string localPath)
         {
@@ -418,9 +418,9 @@ namespace SelsaRen.SourceControl.TFS
 
                 foreach (var workingFolder in Workspace.Folders)
                 {
-                    // StartsWith is case-sensitive and culture-sensitive, and a prefix also
-                    // matches sibling folders, e.g. "C:\Repo" matches "C:\Repo2".
-                    if (workingFolder.LocalItem.StartsWith(localPath))
+                    // StartsWith is case-sensitive and culture-sensitive; the prefix must end at
+                    // a folder boundary, so "C:\Repo" does not match "C:\Repo2".
+                    if (IsUnderLocalPath(workingFolder.LocalItem, localPath))
                     {
                         currentWorkspace = Workspace;
                         currentWorkingFolder = workingFolder;
@@ -437,7 +437,7 @@ namespace SelsaRen.SourceControl.TFS
                         {
                             // There is no break in this inner loop, so the last matching folder in
                             // the workspace is the one removed.
-                            if (workingFolder.LocalItem.StartsWith(localPath))
+                            if (IsUnderLocalPath(workingFolder.LocalItem, localPath))
                             {
                                 currentWorkspace = workspace;
                                 currentWorkingFolder = workingFolder;
@@ -470,6 +470,13 @@ namespace SelsaRen.SourceControl.TFS
                 Logger.Exception(ex);
                 return false;
             }
+        }
+
+        private static bool IsUnderLocalPath(string item, string path)
+        {
+            return item.StartsWith(path)
+                && (item.Length == path.Length || path.EndsWith("\\") || path.EndsWith("/")
+                    || item[path.Length] == '\\' || item[path.Length] == '/');
         }
 
         /// <summary>

@@ -323,12 +323,12 @@ namespace SelsaRen.SourceControl.TFS
         /// <summary>
         /// Gets the source root folder
         /// </summary>
-        public override ISourceControlFolder SourceRoot => SourceImplementor.Root.Find(m_sourceRepoPath) as ISourceControlFolder;
+        public override ISourceControlFolder SourceRoot => SourceImplementor.Root;
         
         /// <summary>
         /// Gets the target root folder
         /// </summary>
-        public override ISourceControlFolder TargetRoot => TargetImplementor.Root.Find(m_targetRepoPath) as ISourceControlFolder;
+        public override ISourceControlFolder TargetRoot => TargetImplementor.Root;
 
         /// <summary>
         /// Gets the source implementator
