@@ -251,6 +251,8 @@ namespace SelsaRen.SourceControl.TFS
                     throw new OperationException(Properties.Resources.COULDNTRENAMEROOT);
                 }
 
+                string[] undoneItems = null;
+                string droppedLocalPath = null;
                 try
                 {
                     string oldLocalPath = GetLocalPath();
@@ -282,6 +284,7 @@ namespace SelsaRen.SourceControl.TFS
                             // pended on a clean item. The same paths are pended for edit again
                             // under the new name after the rename succeeds.
                             TFSImplementor.Workspace.Undo(checkedOutItems.ToArray(), RecursionType.None, false); //pending set cleared
+                            undoneItems = checkedOutItems.ToArray();
                         }
                     }
 
@@ -306,6 +309,7 @@ namespace SelsaRen.SourceControl.TFS
                     // Drop the local mapping of the old item before PendRename, so the workspace
                     // does not keep a link to the old name.
                     TFSImplementor.LocalPathHelper.SetLocalPath(m_item, String.Empty, true);
+                    droppedLocalPath = oldLocalPath;
 
                     // PendRename returns the number of changes it pended. Zero means nothing was
                     // renamed, and that is reported as an error below.
@@ -326,6 +330,7 @@ namespace SelsaRen.SourceControl.TFS
                         {
                             TFSImplementor.Workspace.PendEdit(checkedOutItems.ToArray());
                         }
+                        undoneItems = null;
                     }
                     else
                     {
@@ -361,6 +366,22 @@ namespace SelsaRen.SourceControl.TFS
                 catch (Exception e)
                 {
                     response.AddError(Properties.Resources.RENAMEFAILED, ExceptionHelper.GetExceptionInfo(e));
+                    if (undoneItems != null)
+                    {
+                        // The rename was not pended, so the user's edits go back on the old paths.
+                        try
+                        {
+                            if (droppedLocalPath != null)
+                            {
+                                TFSImplementor.LocalPathHelper.SetLocalPath(m_item, droppedLocalPath, true);
+                            }
+                            TFSImplementor.Workspace.PendEdit(undoneItems);
+                        }
+                        catch (Exception ex)
+                        {
+                            response.AddError(Properties.Resources.RENAMEFAILED, ExceptionHelper.GetExceptionInfo(ex));
+                        }
+                    }
                 }
                 finally
                 {
