@@ -45,7 +45,7 @@ namespace SelsaRen.SourceControl.TFS
         /// <summary>
         /// Gets the user login
         /// </summary>
-        public string UserLogin => m_label.VersionControlServer == null ? m_label.OwnerName : m_label.VersionControlServer.AuthorizedUser;
+        public string UserLogin => m_label.OwnerName;
 
         /// <summary>
         /// Gets the comment
