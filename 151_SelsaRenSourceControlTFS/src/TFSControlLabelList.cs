@@ -45,7 +45,7 @@ namespace SelsaRen.SourceControl.TFS
                 int itemId = tfsItem.TFSImplementor.VersionControl.GetItem(tfsItem.FullRepositoryPath, VersionSpec.Latest).ItemId;
                 foreach (VersionControlLabel label in QueryLabels(tfsItem))
                 {
-                    if (CheckLabel(label, itemId, ref version))
+                    if (CheckLabel(label, itemId, tfsItem is TFSControlFolder, ref version))
                     {
                         Add(new TFSControlLabel(label, version));
                     }
@@ -120,25 +120,25 @@ namespace SelsaRen.SourceControl.TFS
         /// </summary>
         /// <param name="label">TFS label</param>
         /// <param name="itemId">TFS item ID</param>
+        /// <param name="isFolder">True for a folder item</param>
         /// <param name="version">Item version</param>
-        private static bool CheckLabel(VersionControlLabel label, int itemId, ref long version)
+        private static bool CheckLabel(VersionControlLabel label, int itemId, bool isFolder, ref long version)
         {
             bool result = false;
             long labelVersion = -1;
 
             foreach (Item item in label.Items)
             {
-                // The loop does not stop at a match, because it must still scan every item to find
-                // the highest changeset.
+                // The loop does not stop at a match, because a folder's version is the highest
+                // changeset among the label's items; a file takes its own changeset.
                 result |= item.ItemId == itemId;
-                if (item.ChangesetId > labelVersion)
+                if ((isFolder || item.ItemId == itemId) && item.ChangesetId > labelVersion)
                 {
                     labelVersion = item.ChangesetId;
                 }
             }
 
-            // The label version is the highest changeset id among all of the label's items, not
-            // only the matching item's; it is applied only on a match.
+            // The label version is applied only on a match.
             if (result && (labelVersion != -1))
             {
                 version = labelVersion;
