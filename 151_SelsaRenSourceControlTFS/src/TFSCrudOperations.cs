@@ -201,8 +201,11 @@ namespace SelsaRen.SourceControl.TFS
                 MapAndGet(currentTFSNode.RelativePath, localFolderPath);
 
                 // Removes the parent directory of the local root from disk before the delete is
-                // pended.
-                SelsaRen.Common.SourceControl.Helpers.IOHelper.DeleteDirectory(System.IO.Path.GetDirectoryName(localFolderPath), true);
+                // pended, but only when this call created the workspace.
+                if (m_tfsImplementor.WorkspaceCreated)
+                {
+                    SelsaRen.Common.SourceControl.Helpers.IOHelper.DeleteDirectory(System.IO.Path.GetDirectoryName(localFolderPath), true);
+                }
 
                 // The project or folder will be cleared up after the changes are checked in
                 m_tfsImplementor.Workspace.PendDelete(localFolderPath);
