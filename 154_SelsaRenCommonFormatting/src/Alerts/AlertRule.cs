@@ -450,7 +450,7 @@ namespace SelsaRen.Common.Formatting.Alerts
                 foreach (string connectionPart in RuleConnectionPart)
                 {
                     // Split without trimming, so "srv, db" compares " db" and fails. An entry with
-                    // a server but no comma throws IndexOutOfRange when its server matches.
+                    // a server but no comma matches no connection.
                     string[] cParts = connectionPart.ToLower().Split(',');
                     if (cParts[0] == "*")
                     {
@@ -460,7 +460,7 @@ namespace SelsaRen.Common.Formatting.Alerts
 
                     // session.ServerName must not be null here unless every entry before it was
                     // "*".
-                    if (cParts[0].CompareTo(session.ServerName.ToLower()) == 0)
+                    if (cParts.Length > 1 && cParts[0].CompareTo(session.ServerName.ToLower()) == 0)
                     {
                         if (cParts[1] == "*")
                         {
