@@ -116,8 +116,12 @@ namespace SelsaRen.Common.Formatting.Alerts
 		/// <param name="oldName">Old rule name</param>
 		public void EditAlert(Rule rule, string oldName, bool withSave = false)
 		{
-			// Remove then add means an edit fails silently when the new name belongs to another
-			// rule; the old file is deleted only when withSave is set.
+			// An edit whose new name belongs to another rule leaves the old rule in place; the old
+			// file is deleted only when withSave is set.
+			if (rule.Name != oldName && m_rules.ContainsKey(rule.Name))
+			{
+				return;
+			}
 			RemoveAlert(rule, oldName, withSave);
 			AddAlert(rule, withSave);
 		}
