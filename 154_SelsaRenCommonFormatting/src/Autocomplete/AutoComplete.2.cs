@@ -479,7 +479,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
             // Only acts when the cursor is on index 234 or on an END keyword; any other token
             // returns false before the parse runs.
-            if (result.CurrentTerminal.Symbol.Index != 234 &&
+            if (result.CurrentTerminal == null ||
+                result.CurrentTerminal.Symbol.Index != 234 &&
                 result.CurrentTerminal.Symbol.Index != TerminalIndex.TOKEN_Keyend)
             {
                 return false;
