@@ -208,7 +208,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                             // This adds keywords with filters on and no ignored tokens, then
                             // returns. The snippet filter at the end of the method is not added on
                             // this path.
-                            result.AddDataSource(GetKeywordsDataSource(stack, definitions, true, null, scriptObjectHintsDataSource.Metadata.ServerVersion));
+                            result.AddDataSource(GetKeywordsDataSource(stack, definitions, true, null, scriptObjectHintsDataSource?.Metadata.ServerVersion ?? Refactoring.Enums.ServerVersion.Unknown));
 
                             AutoCompleteHelper.InitializeDefaultSubHintTypes(result);
                             // The filter keeps only Keyword hints, so the object, variable and
@@ -771,11 +771,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                                                     Token realAlias = alias.AsNonterminal.FindToken(156);
                                                     if (realAlias != null)
                                                     {
-                                                        // With "as", the alias is stored as the keyword
-                                                        // text, a space and the rightmost terminal, for
-                                                        // example "AS t". The end location stays at the end
+                                                        // With "as", the alias is stored as the rightmost
+                                                        // terminal only, without the keyword, for
+                                                        // example "t". The end location stays at the end
                                                         // of the name.
-                                                        name.Alias = realAlias.Text + " " + alias.AsNonterminal.RightmostTerminalNonComment;
+                                                        name.Alias = alias.AsNonterminal.RightmostTerminalNonComment.Text;
                                                     }
                                                     else
                                                     {
@@ -2040,18 +2040,18 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                             break;
                         case ParserContext.CreateTableAfterColumnTypeAllowIdentity:
                             List<string> keywordsIdentity = new List<string> { "tinyint", "smallint", "int", "bigint", "decimal", "numeric" };
-                            // When any terminal has the exact text of one of these type names,
-                            // normal keywords are kept. The comparison is case-sensitive, so only
-                            // these lowercase spellings match. Otherwise the allowed keywords are
+                            // When any terminal has the text of one of these type names, normal
+                            // keywords are kept. The comparison ignores case, so any spelling
+                            // matches. Otherwise the allowed keywords are
                             // listed without IDENTITY.
-                            if (!terminals.All(token => token.AsTerminal == null || !keywordsIdentity.Contains(token.Text)))
+                            if (!terminals.All(token => token.AsTerminal == null || !keywordsIdentity.Contains(token.Text, StringComparer.OrdinalIgnoreCase)))
                             {
                                 break;
                             }
                             addKeywords = false;
                             // Keywords are fetched in upper case, so the literal "IDENTITY"
                             // matches the entry to remove.
-                            List<string> identity = GrammarParserHelper.GetAllowedKeywords(stack, false, CaseType.Upper, null, scriptObjectHintsDataSource.Metadata.ServerVersion);
+                            List<string> identity = GrammarParserHelper.GetAllowedKeywords(stack, false, CaseType.Upper, null, scriptObjectHintsDataSource?.Metadata.ServerVersion ?? Refactoring.Enums.ServerVersion.Unknown);
                             identity.Remove("IDENTITY");
                             CustomHintDataSource identityDs = new CustomHintDataSource();
                             foreach (var vm in identity)
@@ -2375,7 +2375,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                 // are already filtered.
                 bool addFilters = !result.Filter.IsFilteredTypes(HintType.SystemAggregate, HintType.ScalarFunction);
                 result.AddDataSource(GetKeywordsDataSource(stack, definitions, addFilters, ignoredTokens, 
-                    scriptObjectHintsDataSource.Metadata.ServerVersion));
+                    scriptObjectHintsDataSource?.Metadata.ServerVersion ?? Refactoring.Enums.ServerVersion.Unknown));
             }
 
             if (needsCustomHints)
