@@ -203,13 +203,13 @@ namespace SelsaRen.Common.Formatting.Autocomplete
         }
 
         /// <summary>
-        /// A use declaration from the script also sets the default flag to true, so these objects
-        /// are also rebound when the connection changes.
+        /// A use declaration from the script clears the default flag, so these objects keep their
+        /// declared database when the connection changes.
         /// </summary>
         protected override void ProcessUseDatabaseDeclaration(string useDatabase)
         {
             m_currentDatabase = useDatabase;
-            m_currentDatabaseIsDefaultTabDatabase = true;
+            m_currentDatabaseIsDefaultTabDatabase = false;
         }
 
         /// <summary>
