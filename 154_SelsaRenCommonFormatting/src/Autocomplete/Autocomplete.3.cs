@@ -58,7 +58,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 			string useDatabase = tab.GetUseDatabase(inLocation);
 
 			Location textLocation;
-			string text = GetText(tabKey, inLocation, out textLocation).Trim();
+			string text = GetText(tabKey, inLocation, out textLocation);
 
 			Location location = inLocation.Clone();
 			SplitByGoResult splitByGoResult =
@@ -66,7 +66,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
 			// A variable or parameter under the cursor is resolved first. The parameters of the
 			// procedure being called take priority over local variables with the same name.
-			string variableName = GetCurrentVariableName(splitByGoResult.CurrentTerminal, location);
+			string variableName = splitByGoResult.CurrentTerminal == null ? null : GetCurrentVariableName(splitByGoResult.CurrentTerminal, location);
 			if (!string.IsNullOrEmpty(variableName))
 			{
 				DbDescription dbDescription = DatabaseConnectionManager.GetDatabaseDescription(connectionString, useDatabase);
@@ -365,6 +365,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 				SplitByStatementHelper.GetTerminalTokensForGoBlock(text, location, textLocation);
 
 			TerminalToken currentTerminal = splitByGoResult.CurrentTerminal;
+			if (currentTerminal == null)
+			{
+				return TokenType.Other;
+			}
+
 			// Block comments, line comments and string literals are recognized by their opening
 			// characters. An unterminated literal still counts because only its start is checked.
 			if (currentTerminal.Text.StartsWith("/*", StringComparison.Ordinal) ||
