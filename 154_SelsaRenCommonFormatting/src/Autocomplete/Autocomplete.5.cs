@@ -140,9 +140,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 				hintDataSource = currentTab.GetScriptObjectHintDataSource(result.HintLocation);
 			}
 
-			// hintDataSource stays null when the tab is unknown, so the server version read here
-			// depends on the tab being found.
-			result.AddDataSource(GetKeywordsDataSource(parserContextStack, parserContextDefinition, true, null, hintDataSource.Metadata.ServerVersion));
+			// hintDataSource stays null when the tab is unknown, so the server version is then
+			// unknown.
+			result.AddDataSource(GetKeywordsDataSource(parserContextStack, parserContextDefinition, true, null, hintDataSource?.Metadata.ServerVersion ?? Refactoring.Enums.ServerVersion.Unknown));
 
 			AutoCompleteHelper.InitializeDefaultSubHintTypes(result);
 			result.Filter.Add(new FilterCondition(null, new[] { HintType.Keyword }));
