@@ -83,8 +83,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                     sqlText = deleteStatement.FromClause.GenerateSqlString(deleteStatement.FromClause.GetEndLocation());
 
                     // Unlike the SELECT path this is not retried on a shorter text, so a null
-                    // result goes straight into TableNameInFromClause.
+                    // result means no table is found.
                     NonterminalToken tempRoot = GrammarParserHelper.ParseWholeText(sqlText);
+                    if(tempRoot == null)
+                    {
+                        return null;
+                    }
 
                     return TableNameInFromClause(tempRoot, 2674);
                 }
@@ -106,6 +110,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                     sqlText = updateStatement.FromClause.GenerateSqlString(updateStatement.FromClause.GetEndLocation());
 
                     NonterminalToken tempRoot = GrammarParserHelper.ParseWholeText(sqlText);
+                    if(tempRoot == null)
+                    {
+                        return null;
+                    }
 
                     return TableNameInFromClause(tempRoot, 2674);
                 }
