@@ -556,11 +556,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                     {
                         if (linkedServer.IntegratedSecurity)
                         {
-                            lsConnectionstringBuilder = new SqlConnectionStringBuilder("Data Source=" + serverName + ";" + @"Integrated Security=True");
+                            lsConnectionstringBuilder = new SqlConnectionStringBuilder { DataSource = serverName, IntegratedSecurity = true };
                         }
                         else
                         {
-                            lsConnectionstringBuilder = new SqlConnectionStringBuilder(string.Format("Data Source=" + serverName + ";" + "User ID={0};Password={1}", linkedServer.UserName, linkedServer.Password));
+                            lsConnectionstringBuilder = new SqlConnectionStringBuilder { DataSource = serverName, UserID = linkedServer.UserName ?? string.Empty, Password = linkedServer.Password ?? string.Empty };
                             lsConnectionstringBuilder.IntegratedSecurity = false;
                         }
                         lServerObject = linkedServer;
@@ -604,18 +604,18 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                             // test call below then throws.
                             foreach (var kvp in newUserNameAndPassowrd)
                             {
-                                lsConnectionstringBuilder = new SqlConnectionStringBuilder(string.Format("Data Source=" + serverName + ";" + "User ID={0};Password={1}", kvp.Key, kvp.Value));
+                                lsConnectionstringBuilder = new SqlConnectionStringBuilder { DataSource = serverName, UserID = kvp.Key, Password = kvp.Value ?? string.Empty };
                             }
                             ClearCredentialsForLinkedServer();
                         }
                         else
                         {
-                            lsConnectionstringBuilder = new SqlConnectionStringBuilder("Data Source=" + serverName + ";" + @"Integrated Security=True");
+                            lsConnectionstringBuilder = new SqlConnectionStringBuilder { DataSource = serverName, IntegratedSecurity = true };
                         }
                     }
                     else
                     {
-                        lsConnectionstringBuilder = new SqlConnectionStringBuilder("Data Source=" + serverName + ";" + @"Integrated Security=True");
+                        lsConnectionstringBuilder = new SqlConnectionStringBuilder { DataSource = serverName, IntegratedSecurity = true };
                     }
 
                     // Only a connection that opens is added to LinkedServers. So the list holds
