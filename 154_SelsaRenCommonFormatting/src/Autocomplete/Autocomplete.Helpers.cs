@@ -409,20 +409,21 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                 var objectName = new ObjectName();
 
                 // The stack top is the leftmost part, so parts are popped from left to right, with
-                // MoveLeft called before each one.
+                // MoveLeft called before each name part.
                 while (nameParts.Count > 0)
                 {
-                    objectName.MoveLeft();
                     var part = nameParts.Pop();
 
-                    // A DATABASE or USE keyword is kept in DatabaseToken; it also passes through
-                    // Name like any other part.
+                    // A DATABASE or USE keyword is kept in DatabaseToken only; it is not a name
+                    // part.
                     if (String.Equals(part, "DATABASE", StringComparison.OrdinalIgnoreCase)
                         || String.Equals(part, "USE", StringComparison.OrdinalIgnoreCase))
                     {
                         objectName.DatabaseToken = part;
+                        continue;
                     }
 
+                    objectName.MoveLeft();
                     StringHelper.QuoteType quoteTypePart = ObjectName.UnquoteString(ref part);
 
                     objectName.Name = part;
@@ -606,8 +607,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
                 if (!string.IsNullOrEmpty(tempText))
                 {
-                    // Offset, relative to the script text, where the partial name begins.
-                    int absoluteBeginPosition = splitByGoResult.ActualLocation.Position - baseLocation.Position - tempText.Length;
+                    // Absolute position where the partial name begins.
+                    int absoluteBeginPosition = splitByGoResult.ActualLocation.Position - tempText.Length;
 
                     TerminalToken toknern = null;
                     // Picks the last terminal whose span contains that offset, end included.
