@@ -158,6 +158,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
             AlertsMaxSize = aco.AlertsMaxSize;
             UseAlertsMaxSize = aco.UseAlertsMaxSize;
             MaxWaitTime = aco.MaxWaitTime;
+            CheckForUpdatesAtStartup = aco.CheckForUpdatesAtStartup;
+            ShowPatches = aco.ShowPatches;
 
             InsertOwnerObjectName = aco.InsertOwnerObjectName;
             InsertColumnOwnerName = aco.InsertColumnOwnerName;
