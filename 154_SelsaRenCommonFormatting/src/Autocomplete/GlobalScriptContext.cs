@@ -94,8 +94,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
         /// <summary>
         /// Counts how many new actions match the cached list, comparing new action n against cached
-        /// entry i with CompareTo. A mismatch leaves i unchanged, so later new actions are still
-        /// compared with that same cached entry.
+        /// entry i with CompareTo. Counting stops at the first mismatch, so only the leading run of
+        /// matching actions is counted.
         /// </summary>
         protected int GetNewActionIndex(List<ScriptAction> newActions)
         {
@@ -107,6 +107,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                     if (LastLoadedActions[i].CompareTo(action) == 0)
                     {
                         i++;
+                    }
+                    else
+                    {
+                        break;
                     }
                 }
             }
