@@ -80,7 +80,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
             if (useFirstLettersForAlias)
             {
-                baseAlias = GetFirstLettersAlias(hint.DisplayName, useUpperCaseAlias);
+                baseAlias = GetFirstLettersAlias(hint.DisplayName.Replace("[", "").Replace("]", ""), useUpperCaseAlias);
             }
             else
             {
@@ -221,13 +221,13 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                 }
             }
 
-            // If the object is already a data source, the alias is returned without a suffix so
-            // both references share it.
+            // If the object is already a data source, that source's alias is returned so both
+            // references share it.
             foreach (var currentObjectName in usedNames)
             {
                 if (ObjectNameHelper.AreEqualFullObjectNameOrPartial(new ObjectName(currentObjectName.Key), objectName))
                 {
-                    return alias;
+                    return currentObjectName.Value;
                 }
             }
             return MakeAliasUnique(alias, usedNames.Values);
