@@ -1451,8 +1451,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         }
 
         /// <summary>
-        /// The extra level appended after the list is built becomes the innermost level. The
-        /// sub-object alignment therefore targets that added level, not the one passed before it.
+        /// The function bit shares the object level, so the sub-object alignment targets the
+        /// column level as the innermost level.
         /// </summary>
         internal static void ProcessOutputDmlSelectList(HintCollection result, ObjectName name, string serverName, string currentDatabase, string defaultSchema, SyntaxHighlighting.Location currentObjectNameBeginLocation, string currentObjectNameText)
         {
@@ -1462,10 +1462,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                                          new BitSet(new[] {10}),
                                          new BitSet(new[] {9}),
                                          new BitSet(new[] {1}),
-                                         new BitSet(new[] {33}),
+                                         new BitSet(new[] {33, 6}),
                                          new BitSet(new[] {17})
                                      };
-            types.Add(new BitSet(new[] { 6 }));
             result.Filter.AddRange(AddFilterConditionForSubObject(name, types, serverName, currentDatabase, defaultSchema));
             result.Filter.Add(new FilterCondition(name, new[] { HintType.TableVariable }));
             types = new List<BitSet>
