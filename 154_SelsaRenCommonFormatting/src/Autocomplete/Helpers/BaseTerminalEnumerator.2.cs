@@ -181,6 +181,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 				{
 					var nextRecoveryPoint = m_recoveryPoints.Peek();
 
+					// The first terminal of the inner point is already recorded in the enclosing point.
+					if (recoveryPoint.First != null) recoveryPoint.RemoveFirst();
+
 					foreach (var terminal in recoveryPoint)
 					{
 						nextRecoveryPoint.AddLast(terminal);
