@@ -173,6 +173,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                 if (m_recoveryPoints.Count > 0)
                 {
                     var currRecoveryPoint = m_recoveryPoints.Peek();
+                    // The first entry is the terminal that was current when the nested point was added,
+                    // which the enclosing point has already logged.
+                    if (lastRecoveryPoint.First != null)
+                        lastRecoveryPoint.RemoveFirst();
                     foreach (var terminal in lastRecoveryPoint)
                         currRecoveryPoint.AddLast(terminal);
                 }
