@@ -58,7 +58,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
                 }
 
                 // get columns
-                metadataProvider.LoadObjectMetadata(objectItem.Obj, objectItem.Scripting);
+                metadataProvider?.LoadObjectMetadata(objectItem.Obj, objectItem.Scripting);
 
                 IHint objHint = parent ?? (objectItem.Obj == null
                                 ? null
@@ -177,7 +177,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
                 }
             }
 
-            metadataProvider.LoadObjectMetadata(objectItem.Obj, objectItem.Scripting);
+            metadataProvider?.LoadObjectMetadata(objectItem.Obj, objectItem.Scripting);
 
             foreach (ColumnItem col in objectItem.Columns)
             {
