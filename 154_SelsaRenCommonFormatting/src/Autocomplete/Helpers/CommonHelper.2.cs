@@ -48,8 +48,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         }
 
         /// <summary>
-        /// Picks one match from the metadata lookup. Any match with a non-empty schema wins, and
-        /// the first one found is used.
+        /// Picks one match from the metadata lookup. When a schema is given, the first match with a
+        /// non-empty schema wins; otherwise sys, then dbo, then the first match is used.
         /// </summary>
         private static ObjectItem FindObject(ObjectName objectName, SqlTypes types, MetadataHelper metadata)
         {
@@ -63,7 +63,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
             foreach (var currentObjectItem in list)
             {
-                if (string.IsNullOrEmpty(currentObjectItem.Schema) == false)
+                if (searchedObjectNameContainsSchema && string.IsNullOrEmpty(currentObjectItem.Schema) == false)
                 {
                     return currentObjectItem;
                 }
@@ -75,8 +75,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                 return null;
             }
 
-            // With no schema given, sys is tried before dbo. These loops only see matches with an
-            // empty schema, because any non-empty schema already returned above.
+            // With no schema given, sys is tried before dbo, then the first match is used.
             foreach (var currentObjectItem in list)
             {
                 if (StringHelper.CaseInsensitiveEqualsString(currentObjectItem.Schema, "sys"))
@@ -91,7 +90,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                     return currentObjectItem;
                 }
             }
-            return null;
+            return list[0];
         }
 
         internal static bool HasLength(string value)
