@@ -140,7 +140,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
             foreach (var objectItem in objects)
             {
                 //if schema is found then return the object immediately
-                if (!string.IsNullOrEmpty(objectItem.Schema))
+                if (!schemaNotFound && AreEqualStrings(objectItem.Schema, objectName.SchemaName, metadata.Description))
                     return objectItem;
             }
 
@@ -162,7 +162,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                 if (StringHelper.CaseInsensitiveEqualsString(objectItem.Schema, "dbo"))
                     return objectItem;
             }
-            return null;
+            return objects.Find(objectItem => !string.IsNullOrEmpty(objectItem.Schema));
         }
 
         #endregion
