@@ -264,22 +264,25 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 		}
 
 		/// <summary>
-		/// Only an exact match of 90, 100 or 110 selects a list, and only that version's own list,
-		/// without the earlier versions' methods. Any other version gets an empty set.
+		/// Versions are cumulative, so each version also gets the earlier versions' lists. Any
+		/// version below 90 gets an empty set.
 		/// </summary>
 		private static IEnumerable<DataTypeMethodsContext> GetMethodsByVersion(DbDescription dbDescription)
 		{
-			switch (dbDescription.ServerVersion)
+			var result = new List<DataTypeMethodsContext>();
+			if (dbDescription.ServerVersion >= SERVER_VERSION_2005)
 			{
-				case SERVER_VERSION_2005:
-					return s_methods2005;
-				case SERVER_VERSION_2008:
-					return s_methods2008;
-				case SERVER_VERSION_2012:
-					return s_methods2012;
-				default:
-					return new DataTypeMethodsContext[0];
+				result.AddRange(s_methods2005);
 			}
+			if (dbDescription.ServerVersion >= SERVER_VERSION_2008)
+			{
+				result.AddRange(s_methods2008);
+			}
+			if (dbDescription.ServerVersion >= SERVER_VERSION_2012)
+			{
+				result.AddRange(s_methods2012);
+			}
+			return result;
 		}
 
 		#endregion
