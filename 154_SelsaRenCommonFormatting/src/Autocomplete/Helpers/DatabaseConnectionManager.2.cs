@@ -487,6 +487,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 				foreach (var keyValuePair in m_servers)
 				{
 					if (keyValuePair.Value.ServerObjectsHintDataSource != null &&
+						keyValuePair.Value.DataSource.Databases.Count > 0 &&
 						CheckForName(server, keyValuePair.Value.DataSource.Databases[0].ServerName))
 					{
 						var sc = keyValuePair.Value.ServerObjectsHintDataSource.Scripting;
@@ -1277,10 +1278,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 				catch (Exception ex)
 				{
 					FormattingLogger.Instance.Info("Reload lite object list exception ::" + ex);
+					// When the light reload also fails, the caller gets null.
+					scripting = null;
 				}
-				// Whatever the light reload managed to load is dropped. The caller gets null
-				// unless the error path below sets something else.
-				scripting = null;
 				// An aborted thread gets null back without being reported as an autocomplete
 				// error. The runtime re-raises the abort at the end of this catch block anyway.
 				if (exc is ThreadAbortException)
