@@ -654,7 +654,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                         continue;
                     }
 
-                    if (!CheckForName(server, kvp.Value.DataSource.Databases[0].ServerName))
+                    if (kvp.Value.DataSource.Databases.Count == 0 ||
+                        !CheckForName(server, kvp.Value.DataSource.Databases[0].ServerName))
                     {
                         continue;
                     }
@@ -871,6 +872,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         private ServerManagerItem InternalStartServerScriptingLoading(string connectionString)
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(connectionString);
+            builder.Remove(INITIAL_CATALOG);
 
             ServerManagerItem item;
             lock (m_servers)
@@ -1114,10 +1116,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
             {
                 m_autoComplete.ProcessAutoCompleteError(ex);
             }
-
-            // This is set after the try block, so a failed load still releases every waiter. Their
-            // data sources then stay in their empty initial state.
-            item.Value.WaitEvent.Set();
+            finally
+            {
+                // This is set in the finally block, so a failed or aborted load still releases every
+                // waiter. Their data sources then stay in their empty initial state.
+                item.Value.WaitEvent.Set();
+            }
 
             FormattingLogger.Instance.Info("Load server metadata for {0} finished", secureConnString);
         }
@@ -1188,7 +1192,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                     FormattingLogger.Instance.Info("Load lite database objects list started");
                     watch.Start();
                     // When the full load fails, a light object list load is tried. Its result is
-                    // still discarded, because scripting is set to null below.
+                    // kept when it succeeds.
                     scripting.ReloadObjectsListLight();
                     watch.Stop();
                     TimeSpan timeSpan = watch.Elapsed;
@@ -1203,9 +1207,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                 catch (System.Exception ex2)
                 {
                     FormattingLogger.Instance.Info("Reload lite object list exception ::" + ex2);
+                    scripting = null;
                 }
-
-                scripting = null;
 
                 // An abort from StopLoading is not reported as an error. The caller just receives
                 // null.
