@@ -1,6 +1,6 @@
 namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Metadata
 {
-    using SelsaRen.Common.Formatting.Metadata.BaseScriptObject;
+    using static SelsaRen.Common.Formatting.Metadata.BaseScriptObject;
     using SelsaRen.Common.Formatting.Refactoring.Helpers;
     using SelsaRen.Common.Formatting.Refactoring.Types;
     using SelsaRen.Common.Scripting;
