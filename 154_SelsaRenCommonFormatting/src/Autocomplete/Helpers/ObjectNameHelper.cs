@@ -185,6 +185,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 								}
 								index--;
 							}
+							if (index < 0)
+							{
+								names.Add(text.Substring(0, end + 1));
+								point = true;
+							}
 							continue;
 						}
 
@@ -273,7 +278,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 						objectName.DatabaseName = string.Empty;
 
 						CommonHelper.IsCaseInsensitiveDb(hintCollection.CurrentDbDescription);
-						var sqlMetadataScripting = new SelsaRen.Common.Scripting.SqlMetadataSource(
+						var sqlMetadataScripting = hintCollection.CurrentDbDescription == null ? null : new SelsaRen.Common.Scripting.SqlMetadataSource(
 							hintCollection.Autocomplete.ConnectionStringManager.GetConnectionString(
 								hintCollection.CurrentDbDescription.ServerName,
 								hintCollection.CurrentDbDescription.Name));
