@@ -31,11 +31,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
 
             foreach (string method in methods)
             {
-                // The list is cleared once per method, not once per script, so each group added
-                // later in the loop also receives every template built earlier for that method.
-                definitions.Clear();
                 foreach (string script in scripts)
                 {
+                    definitions.Clear();
                     // The plain source script with no sub context comes first in each script's run
                     // of templates, so the analyzer has a baseline next to the function templates.
                     definitions.Add(new TemplateDefinition(GetSourceScript(script), parserContext, new TailStackAnalyzer(ParserSubContext.None)));
@@ -98,9 +96,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
 
                             break;
                     }
-                    // Each group is built from the list as it stands at this point and receives
-                    // the same list instance, so the Clear at the start of the next method reaches
-                    // groups already added.
+                    // Each group copies the list as it stands at this point.
                     result.Add(new ContextGroupDefinition(definitions, ContextGroupDefinition.HeadType.Common, ContextGroupDefinition.TailType.WithoutHead));
                 }
             }
