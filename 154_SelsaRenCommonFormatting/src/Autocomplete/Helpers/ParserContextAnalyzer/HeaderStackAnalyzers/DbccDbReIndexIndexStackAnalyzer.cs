@@ -73,7 +73,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
 						// removed and doubled quotes are unescaped, so 'a''b' becomes a'b.
 						if (text[0] == '\'')
 						{
-							text = text.Substring(1, text.Length - 2);
+							text = text.Length > 1 && text[text.Length - 1] == '\'' ? text.Substring(1, text.Length - 2) : text.Substring(1);
 
 							text = text.Replace("''", "'");
 
