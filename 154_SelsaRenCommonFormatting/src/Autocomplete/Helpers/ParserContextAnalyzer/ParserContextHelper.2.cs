@@ -26,7 +26,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 				AddTemplate(Invariant($"{ctx} {"MERGE TOP (1) "}"), null, new SimpleStackAnalyzer(ParserContext.MergeTargetObject));
 				// The output clause templates hang off a complete MERGE with a WHEN MATCHED THEN
 				// DELETE action, so OUTPUT is checked where the statement could legally end.
-				GenerateOutputClause($"{ctx}{"MERGE a USING a ON a = a WHEN MATCHED THEN DELETE "}");
+				GenerateOutputClause($"{ctx} {"MERGE a USING a ON a = a WHEN MATCHED THEN DELETE "}");
 			}
 		}
 
