@@ -201,8 +201,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
                             break;
                         case 830: // TK_Identity
                             // Marks the most recently read column. If the last definition added no
-                            // column, lastAddedColumn is empty, Find returns null and this throws.
-                            tableVariable.Columns.Find(x => x.Name == lastAddedColumn).IsIdentity = true;
+                            // column, lastAddedColumn is empty, Find returns null and nothing is marked.
+                            var identityColumn = tableVariable.Columns.Find(x => x.Name == lastAddedColumn);
+                            if (identityColumn != null)
+                            {
+                                identityColumn.IsIdentity = true;
+                            }
                             break;
                         case 20: // TK_COMMA
                             // Only a comma at the outer bracket level separates column
