@@ -52,9 +52,8 @@ namespace SelsaRen.Common.GrammarParser.Helpers
 
 			foreach (char symbol in text)
 			{
-				// Every control character up to space goes to GetPrintableCharacter, which throws
-				// for any character it does not list, such as NUL.
-				if (symbol <= ' ')
+				if (symbol == '\a' || symbol == '\b' || symbol == '\f' || symbol == '\v' ||
+					symbol == '\t' || symbol == '\n' || symbol == '\r' || symbol == ' ')
 				{
 					sb.Append(GetPrintableCharacter(symbol));
 				}
