@@ -196,13 +196,11 @@ namespace SelsaRen.Common.GrammarParser.Tokens
     /// </summary>
     public override string TextWithGarbageNonComment
     {
-      // Despite the name this returns the bare text without any garbage, the same as
-      // TextNonGarbageNonComment.
       get
       {
         if (IsTerminal && !IsComment)
         {
-          return Text;
+          return TextWithGarbage;
         }
 
         return string.Empty;
