@@ -120,6 +120,19 @@ namespace GrammarParser.Tests
         }
 
         [Fact]
+        public void ReplaceTokens_FillingTheEmptyLastChild_LinksAfterTheLastTerminal()
+        {
+            var u = Terminal(829, "u", " ", 29);
+            var tokens = new SimpleArray<Token>();
+            tokens.Add(u);
+            m_empty.ReplaceTokens(tokens);
+
+            Assert.Same(m_t, u.PreviousTerminal);
+            Assert.Null(u.NextTerminal);
+            Assert.Null(m_select.PreviousTerminal);
+        }
+
+        [Fact]
         public void Garbage_RunsOfWhitespaceOnly()
         {
             var garbage = new GarbageContainer("\r\n\t  ");
