@@ -158,9 +158,9 @@ namespace SelsaRen.Common.ServerLoader
                 foreach (var item in this)
                     item?.ToXml(w, UniqId, options);
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
-                // Ignore and continue
+                ExceptionHandler.Handle(e, this);
             }
         }
         #region Private members
