@@ -210,8 +210,6 @@ namespace SelsaRen.Common.ServerLoader
 
             #region Handle the collection
 
-            // Any exception while items are written is swallowed, so the output may end after part
-            // of the items without any sign.
             try
             {
                 foreach (DatabaseDdlTrigger itm in this)
@@ -220,8 +218,9 @@ namespace SelsaRen.Common.ServerLoader
                     itm?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
 
             #endregion
