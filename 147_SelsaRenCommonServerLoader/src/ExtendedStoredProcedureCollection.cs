@@ -295,8 +295,6 @@ namespace SelsaRen.Common.ServerLoader
 
             Properties?.ToXml(w, UniqId, options);
 
-            // Any failure while enumerating or writing items is swallowed, so the output can hold
-            // only some of the items.
             try
             {
                 foreach (ServerLoader.ExtendedStoredProcedure v in this)
@@ -304,9 +302,9 @@ namespace SelsaRen.Common.ServerLoader
                     v?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                ExceptionHandler.Handle(e, this);
             }
 
         }
