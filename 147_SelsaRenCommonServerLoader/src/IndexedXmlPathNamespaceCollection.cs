@@ -190,16 +190,15 @@ namespace SelsaRen.Common.ServerLoader
 
       Properties?.ToXml(w, this.UniqId, options);
 
-      // Exceptions from enumeration are swallowed, leaving whatever items were already written.
       try
       {
         foreach (IndexedXmlPathNamespace i in this)
           i?.ToXml(w, this.UniqId, options);
 
       }
-      catch(Exception)
+      catch(Exception e)
       {
-        
+        ExceptionHandler.Handle(e, this);
       }
     }
 
