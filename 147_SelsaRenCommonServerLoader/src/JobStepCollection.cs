@@ -141,13 +141,12 @@ namespace SelsaRen.Common.ServerLoader
 
             try
             {
-                // Exceptions during item output are swallowed, so the XML may hold only part of
-                // the steps.
                 foreach (var item in this)
                     item?.ToXml(w, UniqId, options);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
