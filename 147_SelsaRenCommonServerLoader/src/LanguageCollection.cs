@@ -194,8 +194,9 @@ namespace SelsaRen.Common.ServerLoader
                     item?.ToXml(w, UniqId, options);
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
