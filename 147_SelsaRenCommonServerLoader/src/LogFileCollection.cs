@@ -177,8 +177,6 @@ namespace SelsaRen.Common.ServerLoader
                 Properties.ToXml(w, UniqId, options);
             }
 
-            // A failure while enumerating stops item output silently, leaving the items written so
-            // far in the snapshot.
             try
             {
                 foreach (LogFile v in this)
@@ -189,8 +187,9 @@ namespace SelsaRen.Common.ServerLoader
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
