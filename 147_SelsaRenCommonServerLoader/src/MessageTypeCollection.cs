@@ -215,8 +215,6 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
             
-            // Any exception while enumerating or writing items is swallowed, so the output may
-            // hold only part of the items.
             try
             {
                 foreach (SelsaRen.Common.ServerLoader.MessageType obj in this)
@@ -224,8 +222,8 @@ namespace SelsaRen.Common.ServerLoader
                     obj?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception e)
+            { ExceptionHandler.Handle(e, this); }
         }
 
         /// <summary>
