@@ -238,12 +238,10 @@ namespace SelsaRen.Common.ServerLoader
             //Serialize all collection objects
             try
             {
-                // May trigger the snapshot load. An exception stops the remaining items from being
-                // written, and the items already written stay in the output.
                 foreach (Operator opCollection in this)
                     opCollection?.ToXml(w, UniqId, options);
             }
-            catch (Exception) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
 
         }
         #endregion
