@@ -208,7 +208,6 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
             
-            // Exceptions from the enumeration are discarded, which can cut the item list short.
             try
             {
                 foreach (SelsaRen.Common.ServerLoader.RemoteServiceBinding obj in this)
@@ -216,8 +215,8 @@ namespace SelsaRen.Common.ServerLoader
                     obj?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception e)
+            { ExceptionHandler.Handle(e, this); }
         }
 
         /// <summary>
