@@ -118,5 +118,22 @@ namespace ServerLoader.Tests
             Assert.Equal(new[] { "CREATE DATABASE [Sales]", "ALTER DATABASE [Sales] SET RECOVERY FULL" }, loader.Databases["Sales"].Script().Cast<string>().ToArray());
             Assert.Equal(new[] { "CREATE DATABASE [HR]" }, loader.Databases["HR"].Script().Cast<string>().ToArray());
         }
+
+        [Fact]
+        public void ExtendedProceduresAreFoundByNameAndSchemaInSnapshot()
+        {
+            var file = WriteSnapshot(
+                "<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV1") + "\" />",
+                "<DatabaseCollection UniqId=\"2\" ParentId=\"1\" />",
+                "<Database UniqId=\"3\" ParentId=\"2\" Name=\"" + B("master") + "\" />",
+                "<ExtendedStoredProcedureCollection UniqId=\"4\" ParentId=\"3\" />",
+                "<ExtendedStoredProcedure UniqId=\"5\" ParentId=\"4\" Name=\"" + B("xp_audit") + "\" Schema=\"" + B("dbo") + "\" />");
+
+            var procedures = new Loader(file, SnapOptions.OptionsTemplateLazyLoad).Databases["master"].ExtendedStoredProcedures;
+
+            Assert.True(procedures.Contains("xp_audit", "dbo"));
+            Assert.False(procedures.Contains("xp_audit", "sys"));
+            Assert.Equal("xp_audit", procedures["xp_audit", "dbo"].Name);
+        }
     }
 }
