@@ -34,8 +34,9 @@ namespace SelsaRen.Common.ServerLoader
         {
             get
             {
-                // This name-and-schema lookup always goes to the live collection and never
-                // consults the snapshot.
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                    return m_snapCollection.FirstOrDefault(X => X.Name == Name && X.Schema == Schema);
+
                 Microsoft.SqlServer.Management.Smo.Default obj = GetProperty(x => x[Name, Schema]);
                 if (obj != null)
                     return new Default(obj, Parent);
@@ -181,8 +182,9 @@ namespace SelsaRen.Common.ServerLoader
         /// <param name="schema">The schema name to look for</param>
         public bool Contains(string Name, string Schema)
         {
-            // Unlike Contains by name alone, this check always uses the live collection, even when
-            // a reader is set.
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
+
             return GetProperty<bool>(X => X.Contains(Name, Schema));
         }
 
