@@ -29,13 +29,15 @@ namespace SelsaRen.Common.ServerLoader
         }
 
         /// <summary>
-        /// Lookup by name and schema always queries the server collection. Returns null when
-        /// nothing matches.
+        /// Returns null when nothing matches.
         /// </summary>
         public Rule this[string Name, string Schema] 
         {
             get 
             {
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                    return m_snapCollection.FirstOrDefault(X => X.Name == Name && X.Schema == Schema);
+
                 Microsoft.SqlServer.Management.Smo.Rule o = GetProperty(x => x[Name, Schema]);    
         
                 if(null != o)
@@ -221,11 +223,10 @@ namespace SelsaRen.Common.ServerLoader
             }
         }
 
-        /// <summary>
-        /// Always answered by the server collection, checking name and schema together.
-        /// </summary>
         public bool Contains(string Name, string Schema)
         {
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
             return GetProperty(X => X.Contains(Name, Schema));
         }
 
