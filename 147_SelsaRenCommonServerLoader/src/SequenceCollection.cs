@@ -24,13 +24,15 @@ namespace SelsaRen.Common.ServerLoader
         }
 
         /// <summary>
-        /// Schema-qualified lookup always goes to the live collection, even when a snapshot reader
-        /// is set.
+        /// Schema-qualified lookup uses the snapshot when a reader is set, else the live collection.
         /// </summary>
         public Sequence this[string Name, string Schema]
         {
             get
             {
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                    return m_snapCollection.FirstOrDefault(x => x.Name == Name && x.Schema == Schema);
+
                 var X = GetProperty(x => x[Name, Schema]);
 
                 if (X != null)
@@ -148,11 +150,11 @@ namespace SelsaRen.Common.ServerLoader
             }
         }
 
-        /// <summary>
-        /// Never consults the snapshot, unlike Contains(string).
-        /// </summary>
         public bool Contains(string Name, string Schema)
         {
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
+
             return GetProperty(X => X.Contains(Name, Schema));
         }
 
