@@ -8,8 +8,7 @@ using System.Xml;
 namespace SelsaRen.Common.ServerLoader
 {
     /// <summary>
-    /// Types can be looked up by name alone or by name plus schema; the schema-qualified members
-    /// always query the live SMO collection.
+    /// Types can be looked up by name alone or by name plus schema.
     /// </summary>
     public class UserDefinedDataTypeCollection : SqlObjectsCollection<Microsoft.SqlServer.Management.Smo.UserDefinedDataTypeCollection, Microsoft.SqlServer.Management.Smo.UserDefinedDataType, UserDefinedDataType>
         , ISqlObjectCollection, ISqlObjectCollection<UserDefinedDataType>, IEnumerable<UserDefinedDataType>
@@ -26,13 +25,12 @@ namespace SelsaRen.Common.ServerLoader
         #endregion
 
 		#region Public properties
-		/// <summary>
-		/// This member ignores any attached snapshot and needs a live collection.
-		/// </summary>
 		public UserDefinedDataType this[string Name, string Schema]
 		{
 			get
 			{
+				if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+					return m_snapCollection.FirstOrDefault(x => x.Name == Name && x.Schema == Schema);
 				// Returns null when no type with that name and schema exists.
 				Microsoft.SqlServer.Management.Smo.UserDefinedDataType obj = GetProperty<Microsoft.SqlServer.Management.Smo.UserDefinedDataType>(X => X[Name, Schema]);
 				if (obj != null)
@@ -172,11 +170,10 @@ namespace SelsaRen.Common.ServerLoader
 
 		}
 
-		/// <summary>
-		/// Unlike the single-name overload, this never consults the snapshot.
-		/// </summary>
 		public bool Contains(string Name, string Schema)
 		{
+			if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+				return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
 			return GetProperty<bool>(X => X.Contains(Name, Schema));
 		}
 		#endregion
