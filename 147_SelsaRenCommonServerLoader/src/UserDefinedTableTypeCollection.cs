@@ -17,13 +17,13 @@ public class UserDefinedTableTypeCollection : SqlObjectsCollection<Microsoft.Sql
 
 	 }
 
-	/// <summary>
-	/// This lookup never checks a snapshot and always asks the live collection.
-	/// </summary>
 	public new UserDefinedTableType this[string Name, string Schema]
 	{
 		get
 		{
+			if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+				return m_snapCollection.FirstOrDefault(x => x.Name == Name && x.Schema == Schema);
+
 			var result = GetProperty(x=>x[Name, Schema]);
 
 			if (result != null)
@@ -121,11 +121,10 @@ public class UserDefinedTableTypeCollection : SqlObjectsCollection<Microsoft.Sql
 		}
 	}
 
-	/// <summary>
-	/// Only the live collection is searched, unlike Contains(string).
-	/// </summary>
 	public bool Contains(string Name, string Schema)
 	{
+		if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+			return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
 		return GetProperty(X => X.Contains(Name, Schema));
 	}
 
