@@ -21,8 +21,8 @@ public class XmlSchemaCollectionCollection : SqlObjectsCollection<Microsoft.SqlS
 	{
 		get
 		{
-			// A collection made by the parameterless constructor has no server collection, so the
-			// lookup returns null.
+			if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+				return m_snapCollection.FirstOrDefault(x => x.Name == Name && x.Schema == Schema);
 			if (OriginalCollection != null)
 			{
 			var result = GetProperty(x=>x[Name, Schema]);
@@ -119,6 +119,8 @@ public class XmlSchemaCollectionCollection : SqlObjectsCollection<Microsoft.SqlS
 
 	public bool Contains(string Name, string Schema)
 	{
+		if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+			return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
 		return OriginalCollection != null && GetProperty(X => X.Contains(Name, Schema));
 	}
 
