@@ -35,9 +35,9 @@ public class UserDefinedFunctionCollection : SqlObjectsCollection<Microsoft.SqlS
 	public new UserDefinedFunction this[string Name, string Schema]
 	{
             get {
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                    return m_snapCollection.FirstOrDefault(x => x.Name == Name && x.Schema == Schema);
                 Microsoft.SqlServer.Management.Smo.UserDefinedFunction result = null;
-                // The name and schema lookup never checks a snapshot, so a snapshot-only
-                // collection uses m_FilteredList or the live collection here.
                 if (ExecludeSystemObjects)
                     result = m_FilteredList.Where(x => x.Name == Name && x.Schema == Schema).FirstOrDefault();
                 else
@@ -168,7 +168,8 @@ public class UserDefinedFunctionCollection : SqlObjectsCollection<Microsoft.SqlS
 
 	public bool Contains(string Name, string Schema)
 	{
-            // There is no snapshot branch here either, unlike Contains(string).
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
             if (ExecludeSystemObjects)
                 return m_FilteredList.Where(x => x.Name == Name && x.Schema == Schema).Any();
             return GetProperty(X => X.Contains(Name, Schema));
