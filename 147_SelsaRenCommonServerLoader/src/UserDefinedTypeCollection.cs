@@ -28,14 +28,15 @@ namespace SelsaRen.Common.ServerLoader
       
         #endregion
 
-        /// <summary>
-        /// Always queries the live collection, even in snapshot mode, so a snapshot-only instance
-        /// cannot be searched by schema here.
-        /// </summary>
         public new UserDefinedType this[string Name, string Schema]
         {
             get
             {
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                {
+                    return m_snapCollection.FirstOrDefault(x => x.Name == Name && x.Schema == Schema);
+                }
+
                 MsUserDefinedType OriginalUserDefinedType = GetProperty(x => x[Name, Schema]);
                 if (OriginalUserDefinedType != null)
                 {
@@ -155,11 +156,13 @@ namespace SelsaRen.Common.ServerLoader
             }
         }
 
-        /// <summary>
-        /// Has no snapshot branch and always asks the live collection.
-        /// </summary>
         public bool Contains(string Name, string Schema)
         {
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
+                return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
+            }
+
             return GetProperty(X => X.Contains(Name, Schema));
         }
 
