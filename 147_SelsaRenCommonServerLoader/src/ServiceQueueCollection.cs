@@ -11,8 +11,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace SelsaRen.Common.ServerLoader
 {
     /// <summary>
-    /// Wraps the SMO service queues; unlike the other members, the name-and-schema lookups below
-    /// always query the server collection and ignore any snapshot.
+    /// Wraps the SMO service queues.
     /// </summary>
     [CollectionBuilder("{{namespace}}.ServiceQueue", "ServiceQueue", "ServiceQueue")]
     [Serializable]
@@ -31,14 +30,14 @@ namespace SelsaRen.Common.ServerLoader
         #endregion
 
         #region Indexers
-        /// <summary>
-        /// Always reads the live collection, so it does not find snapshot-only queues when the
-        /// collection was loaded from XML.
-        /// </summary>
         public ServiceQueue this[string Name, string Schema]
         {
             get
             {
+                if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+                {
+                    return m_snapCollection.FirstOrDefault(x => x.Name == Name && x.Schema == Schema);
+                }
                 Microsoft.SqlServer.Management.Smo.Broker.ServiceQueue Result = GetProperty((x) => x[Name, Schema]);
                 if (Result != null)
                 {
@@ -95,11 +94,12 @@ namespace SelsaRen.Common.ServerLoader
             }
         }
 
-        /// <summary>
-        /// No snapshot branch: this overload reflects the server collection only.
-        /// </summary>
         public bool Contains(string Name, string Schema)
         {
+            if (InternalLoad(m_reader, SnapOptions.OptionsTemplateLazyLoad))
+            {
+                return m_snapCollection.Any(X => X.Name == Name && X.Schema == Schema);
+            }
             return GetProperty((X) => X.Contains(Name, Schema));
         }
         #endregion
