@@ -31,8 +31,7 @@ namespace SelsaRen.Common.ServerLoader
         }
 
         /// <summary>
-        /// Snapshot items, then the cached live list; the live list is built even when the snapshot
-        /// branch ran.
+        /// Snapshot items when a reader is set, otherwise the cached live list.
         /// </summary>
         public new IEnumerator<AvailabilityGroup> GetEnumerator()
         {
@@ -42,6 +41,7 @@ namespace SelsaRen.Common.ServerLoader
                 {
                     yield return Item;
                 }
+                yield break;
             }
             // After the first call the cached list is reused, so groups added or removed on the
             // server are not seen by later enumerations.
