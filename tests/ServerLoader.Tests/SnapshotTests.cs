@@ -93,6 +93,49 @@ namespace ServerLoader.Tests
         }
 
         [Fact]
+        public void TablesAreFoundByNameAndSchemaInSnapshot()
+        {
+            var tables = new Loader(WriteServerSnapshot(), SnapOptions.OptionsTemplateLazyLoad).Databases["Sales"].Tables;
+
+            Assert.Equal("Orders", tables["Orders", "dbo"].Name);
+            Assert.True(tables.Contains("Orders", "dbo"));
+            Assert.False(tables.Contains("Orders", "sales"));
+        }
+
+        [Fact]
+        public void SnapshotIsReadWhileAnotherReaderHoldsTheFile()
+        {
+            var file = WriteServerSnapshot();
+            using (File.OpenRead(file))
+            {
+                var loader = new Loader(file, SnapOptions.OptionsTemplateLazyLoad);
+                Assert.Equal(new[] { "Sales", "HR" }, loader.Databases.Select(d => d.Name).ToArray());
+            }
+        }
+
+        [Fact]
+        public void PartitionRangeValuesAreReadBack()
+        {
+            var file = WriteSnapshot(
+                "<Loader UniqId=\"1\" ParentId=\"-1\" Name=\"" + B("SRV1") + "\" />",
+                "<DatabaseCollection UniqId=\"2\" ParentId=\"1\" />",
+                "<Database UniqId=\"3\" ParentId=\"2\" Name=\"" + B("Sales") + "\" />",
+                "<PartitionFunctionCollection UniqId=\"4\" ParentId=\"3\" />",
+                "<PartitionFunction UniqId=\"5\" ParentId=\"4\" Name=\"" + B("pfYear") + "\" />",
+                "<ObjectCollection UniqId=\"6\" ParentId=\"5\" Name=\"RangeValues\" />",
+                "<ObjItem UniqId=\"7\" ParentId=\"6\" Value=\"" + B("2020") + "\" />",
+                "<ObjItem UniqId=\"8\" ParentId=\"6\" Value=\"" + B("2021") + "\" />",
+                "<PartitionFunction UniqId=\"9\" ParentId=\"4\" Name=\"" + B("pfId") + "\" />",
+                "<ObjectCollection UniqId=\"10\" ParentId=\"9\" Name=\"RangeValues\" />",
+                "<ObjItem UniqId=\"11\" ParentId=\"10\" Value=\"" + B("100") + "\" />");
+
+            var functions = new Loader(file, SnapOptions.OptionsTemplateLazyLoad).Databases["Sales"].PartitionFunctions.ToList();
+
+            Assert.Equal(new object[] { "2020", "2021" }, functions[0].RangeValues);
+            Assert.Equal(new object[] { "100" }, functions[1].RangeValues);
+        }
+
+        [Fact]
         public void ServerObjectsAreGivenByNameWhateverTheCase()
         {
             var loader = new Loader(WriteServerSnapshot(), SnapOptions.OptionsTemplateLazyLoad);
