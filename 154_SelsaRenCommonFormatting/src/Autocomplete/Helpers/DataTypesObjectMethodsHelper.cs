@@ -19,9 +19,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         private static readonly List<DataTypeMethodsContext> s_methods2012 = CreateMethods2012();
 
         /// <summary>
-        /// Returns a sorted list with no duplicates, built from only the group whose version equals
-        /// the server version exactly. Earlier groups are not included, so a version 110 server
-        /// gets only the 2012 additions. Any version other than 90, 100 or 110 gives an empty list.
+        /// Returns a sorted list with no duplicates, built from every group whose version is at or
+        /// below the server version. Any version below 90 gives an empty list.
         /// </summary>
         public static List<string> GetAllMethods(
                  DbDescription dbDescription)
@@ -41,7 +40,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
         }
 
         /// <summary>
-        /// Unlike GetAllMethods, this adds every group whose version is at or below the server
+        /// Like GetAllMethods, this adds every group whose version is at or below the server
         /// version. A version 110 server gets the 2005, 2008 and 2012 methods for the type. Below
         /// 90 it returns an empty list.
         /// </summary>
@@ -272,24 +271,23 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
             return context.Methods;
         }
 
-        /// <summary>
-        /// Matches the exact version only. A higher version such as 120 falls to default and gives
-        /// nothing, unlike the &gt;= checks in GetMethodsByType.
-        /// </summary>
         private static IEnumerable<DataTypeMethodsContext> GetMethodsByVersion(
                         DbDescription dbDescription)
         {
-            switch (dbDescription.ServerVersion)
+            var result = new List<DataTypeMethodsContext>();
+            if (dbDescription.ServerVersion >= SERVER_VERSION_2005)
             {
-                case SERVER_VERSION_2005:
-                    return s_methods2005;
-                case SERVER_VERSION_2008:
-                    return s_methods2008;
-                case SERVER_VERSION_2012:
-                    return s_methods2012;
-                default:
-                    return new DataTypeMethodsContext[0];
+                result.AddRange(s_methods2005);
             }
+            if (dbDescription.ServerVersion >= SERVER_VERSION_2008)
+            {
+                result.AddRange(s_methods2008);
+            }
+            if (dbDescription.ServerVersion >= SERVER_VERSION_2012)
+            {
+                result.AddRange(s_methods2012);
+            }
+            return result;
         }
 
         /// <summary>
