@@ -65,7 +65,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.
 					// doubled quotes collapse, giving a'b.
 					if (tableName[0] == '\'')
 					{
-						tableName = tableName.Substring(1, tableName.Length - 2);
+						tableName = tableName.Length > 1 && tableName[tableName.Length - 1] == '\'' ? tableName.Substring(1, tableName.Length - 2) : tableName.Substring(1);
 						tableName = tableName.Replace("''", "'");
 						// A later match overwrites an earlier one, so the last quoted token in the
 						// reversed list wins.
