@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Serialization;
 using SelsaRen.Common.Formatting.Formatting;
+using SelsaRen.Common.GrammarParser;
+using SelsaRen.Common.GrammarParser.Garbages;
+using SelsaRen.Common.GrammarParser.Tokens;
 using SelsaRen.Common.Scripting;
 using Xunit;
 
@@ -28,6 +32,37 @@ namespace Formatting.Tests
             Assert.Contains("Query", methods);
             Assert.Contains("STArea", methods);
             Assert.Contains("STCurveN", methods);
+        }
+
+        [Fact]
+        public void NestedRecoveryPointCommittedThenOuterRolledBack_ReplaysEachTerminalOnce()
+        {
+            // the enumerator replays A, B, C, D from its buffer (the tokenizer behind it is not reached)
+            var type = typeof(FormattingOptions).Assembly.GetType("SelsaRen.Common.Formatting.Autocomplete.Helpers.TerminalEnumerator", true);
+            object enumerator = FormatterServices.GetUninitializedObject(type);
+            var buffer = new LinkedList<TerminalToken>();
+            foreach (string text in new[] { "A", "B", "C", "D" })
+                buffer.AddLast(new TerminalToken(new Symbol(1, text, SymbolType.Terminal), text, new Location(0, 0, 0), new GarbageContainer()));
+            type.BaseType.GetField("m_buffer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(enumerator, buffer);
+            type.BaseType.GetField("m_recoveryPoints", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(enumerator, new Stack<LinkedList<TerminalToken>>());
+            var e = (IEnumerator<TerminalToken>)enumerator;
+            System.Action<string> call = name => type.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(enumerator, null);
+
+            e.MoveNext();
+            call("AddRecoveryPoint");
+            e.MoveNext();
+            call("AddRecoveryPoint");
+            e.MoveNext();
+            call("CommitToRecoveryPoint");
+            call("RollbackToRecoveryPoint");
+
+            var read = new List<string> { e.Current.Text };
+            for (int i = 0; i < 3; i++)
+            {
+                e.MoveNext();
+                read.Add(e.Current.Text);
+            }
+            Assert.Equal(new[] { "A", "B", "C", "D" }, read);
         }
     }
 }
