@@ -31,6 +31,17 @@ namespace Trigger.Tests
             Assert.Equal("210mm", report.Root.Element(Rdl + "PageWidth").Value);
         }
 
+        // the exports hand over the report's table with its captions recapitalized (the column [USER] shows as "User")
+        [Fact]
+        public void FieldsBindToTheColumnNamesNotTheCaptions()
+        {
+            var table = new DataTable();
+            table.Columns.Add("USER").Caption = "User";
+            table.Rows.Add("sa");
+            using (var stream = ReportGenerator.CreateReport(table, "h"))
+                Assert.Equal("USER", XDocument.Load(stream).Descendants(Rdl + "DataField").Single().Value);
+        }
+
         [Fact]
         public void WideTablesTurnThePageToLandscape()
         {
