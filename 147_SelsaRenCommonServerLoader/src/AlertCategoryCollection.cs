@@ -166,8 +166,6 @@ namespace SelsaRen.Common.ServerLoader
             WriteEndElement(w);
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // Errors while listing items are swallowed, so a snapshot may end up with only some of
-            // its items.
             try{
             foreach (var Obj in this)
             {
@@ -175,7 +173,7 @@ namespace SelsaRen.Common.ServerLoader
                     Obj.ToXml(w, UniqId, options);
             }
             } 
-            catch (System.Exception) { }
+            catch (System.Exception e) { ExceptionHandler.Handle(e, this); }
         }
 
         /// <summary>
