@@ -160,8 +160,6 @@ namespace SelsaRen.Common.ServerLoader
             WriteEndElement(w);
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // Any exception during enumeration ends item output silently, and whatever was written
-            // so far stays.
             try{
             foreach (var Obj in this)
             {
@@ -169,7 +167,7 @@ namespace SelsaRen.Common.ServerLoader
                     Obj.ToXml(w, UniqId, options);
             }
             } 
-            catch (System.Exception) { }
+            catch (System.Exception e) { ExceptionHandler.Handle(e, this); }
         }
 
         /// <summary>
