@@ -205,7 +205,6 @@ namespace SelsaRen.Common.ServerLoader
             Properties?.ToXml(w, UniqId, options);
 
 
-            // Enumeration errors are swallowed, which can leave the saved item list incomplete.
             try
             {
                 foreach (SelsaRen.Common.ServerLoader. AsymmetricKey Item in this)
@@ -213,8 +212,8 @@ namespace SelsaRen.Common.ServerLoader
                     Item?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
-            {}
+            catch (Exception e)
+            { ExceptionHandler.Handle(e, this); }
         }
 
 
