@@ -124,7 +124,7 @@ namespace SelsaRen.Common.ServerLoader
                     }
                 }
             }
-            catch (Exception e) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
         }
         /// <summary>
         /// Returns false only without a reader. The load body runs at most once per instance.
