@@ -116,7 +116,7 @@ namespace SelsaRen.Common.ServerLoader
                     }
                 }
             }
-            catch (Exception e) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
         }
         /// <summary>
         /// Returns false only when no reader has been given, which callers treat as live mode.
