@@ -125,7 +125,7 @@ namespace SelsaRen.Common.ServerLoader
                     }
                 }
             }
-            catch (Exception e) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
         }
         /// <summary>
         /// Every later member call passes the lazy template options, but only the first call's
