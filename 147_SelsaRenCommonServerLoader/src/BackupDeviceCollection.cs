@@ -207,8 +207,6 @@ namespace SelsaRen.Common.ServerLoader
             Properties?.ToXml(w, UniqId, options);
 
 
-            // Any failure while enumerating ends the item list silently, so a snapshot can hold
-            // fewer items than the server.
             try
             {
                 foreach (SelsaRen.Common.ServerLoader. BackupDevice Item in this)
@@ -216,8 +214,8 @@ namespace SelsaRen.Common.ServerLoader
                     Item?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
-            {}
+            catch (Exception e)
+            { ExceptionHandler.Handle(e, this); }
         }
 
 
