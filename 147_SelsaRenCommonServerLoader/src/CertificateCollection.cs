@@ -179,15 +179,14 @@ namespace SelsaRen.Common.ServerLoader
 
 			try
 			{
-				// Any exception while enumerating or writing items is swallowed, so the file can
-				// end with only part of the items written.
 				foreach (var item in this)
 				{
 					item?.ToXml(w, UniqId, options);
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				ExceptionHandler.Handle(e, this);
 			}
 		}
 
