@@ -176,14 +176,14 @@ namespace SelsaRen.Common.ServerLoader
 
 			try
 			{
-				// Item failures are swallowed, possibly leaving a partly written item list.
 				foreach (var item in this)
 				{
 					item?.ToXml(w, UniqId, options);
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				ExceptionHandler.Handle(e, this);
 			}
 		}
 
