@@ -296,8 +296,9 @@ namespace SelsaRen.Common.ServerLoader
                     Item?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, Parent);
             }
         }
 
