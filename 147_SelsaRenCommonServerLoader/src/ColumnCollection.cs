@@ -170,15 +170,14 @@ namespace SelsaRen.Common.ServerLoader
 
 			try
 			{
-				// Exceptions during item output are swallowed, so columns after a failure are
-				// silently missing from the file.
 				foreach (var item in this)
 				{
 					item?.ToXml(w, UniqId, options);
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				ExceptionHandler.Handle(e, this);
 			}
 		}
 
