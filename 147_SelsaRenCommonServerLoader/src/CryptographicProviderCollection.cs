@@ -117,16 +117,14 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
 
-            // An exception while enumerating ends item output silently and leaves the earlier
-            // items in place.
             try
             {
                 foreach (var item in this)
                     item?.ToXml(w, UniqId, options);
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
-                // Ignore and continue
+                ExceptionHandler.Handle(e, this);
             }
         }
         #region Private members
