@@ -174,15 +174,14 @@ namespace SelsaRen.Common.ServerLoader
 
 			try
 			{
-				// Errors while writing items are swallowed, leaving the item list possibly
-				// incomplete with no signal to the caller.
 				foreach (var item in this)
 				{
 					item?.ToXml(w, UniqId, options);
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				ExceptionHandler.Handle(e, this);
 			}
 		}
 
