@@ -118,7 +118,7 @@ namespace SelsaRen.Common.ServerLoader
                     }
                 }
             }
-            catch (Exception e) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
         }
         /// <summary>
         /// A null reader means live mode and gives false. Any non-null reader gives true from then
