@@ -134,8 +134,6 @@ namespace SelsaRen.Common.ServerLoader
             WriteEndElement(w);
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // Any failure while listing or writing items is swallowed, so the output can end after
-            // a partial item list.
             try
             {
                 foreach (ServerDdlTrigger item in this)
@@ -143,8 +141,9 @@ namespace SelsaRen.Common.ServerLoader
                     item?.ToXml(w, UniqId, options);
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
