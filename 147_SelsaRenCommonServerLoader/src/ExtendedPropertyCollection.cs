@@ -205,8 +205,6 @@ namespace SelsaRen.Common.ServerLoader
 
             #region Handle the collection
 
-            // Any exception while items are written is swallowed, so the output may end after part
-            // of the items without any sign.
             try
             {
                 foreach (ExtendedProperty itm in this)
@@ -215,8 +213,9 @@ namespace SelsaRen.Common.ServerLoader
                     itm?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
 
             #endregion
