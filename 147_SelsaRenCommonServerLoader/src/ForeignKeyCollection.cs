@@ -162,8 +162,6 @@ namespace SelsaRen.Common.ServerLoader
 
             Properties?.ToXml(w, UniqId, options);
 
-            // Enumeration or write errors are swallowed, which can leave a partial item list in
-            // the output.
             try
             {
                 foreach (ServerLoader.ForeignKey v in this)
@@ -171,9 +169,9 @@ namespace SelsaRen.Common.ServerLoader
                     v?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                ExceptionHandler.Handle(e, this);
             }
 
         }
