@@ -161,7 +161,6 @@ namespace SelsaRen.Common.ServerLoader
 
             Properties?.ToXml(w, UniqId, options);
 
-            // Any failure while enumerating or writing is swallowed, so the output can be partial.
             try
             {
                 foreach (ServerLoader.ForeignKeyColumn v in this)
@@ -169,9 +168,9 @@ namespace SelsaRen.Common.ServerLoader
                     v?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                ExceptionHandler.Handle(e, this);
             }
 
         }
