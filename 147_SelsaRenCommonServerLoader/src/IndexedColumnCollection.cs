@@ -150,8 +150,6 @@ namespace SelsaRen.Common.ServerLoader
             WriteEndElement(w);
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // An exception during enumeration silently ends the item list, leaving a partial
-            // snapshot.
             try
             {
                 foreach (var item in this)
@@ -159,7 +157,7 @@ namespace SelsaRen.Common.ServerLoader
                     item?.ToXml(w, UniqId, options);
                 }
             }
-            catch(Exception){}
+            catch(Exception e){ ExceptionHandler.Handle(e, this); }
         }
 
         /// <summary>
