@@ -190,17 +190,15 @@ namespace SelsaRen.Common.ServerLoader
 
       Properties?.ToXml(w, this.UniqId, options);
 
-      // Any failure while enumerating items is swallowed, so a snapshot can be written with only
-      // part of the items.
       try
       {
         foreach (IndexedXmlPath i in this)
           i?.ToXml(w, this.UniqId, options);
 
       }
-      catch(Exception)
+      catch(Exception e)
       {
-        
+        ExceptionHandler.Handle(e, this);
       }
     }
 
