@@ -142,13 +142,12 @@ namespace SelsaRen.Common.ServerLoader
 
             try
             {
-                // A failure while enumerating items ends the item list silently; the elements
-                // already written stay in the output.
                 foreach (var item in this)
                     item?.ToXml(w, UniqId, options);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
