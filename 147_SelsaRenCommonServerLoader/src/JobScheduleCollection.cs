@@ -142,13 +142,12 @@ namespace SelsaRen.Common.ServerLoader
 
             try
             {
-                // Any exception while writing items stops the list without error, keeping those
-                // already written.
                 foreach (var item in this)
                     item?.ToXml(w, UniqId, options);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
