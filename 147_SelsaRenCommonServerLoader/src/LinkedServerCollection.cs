@@ -130,8 +130,6 @@ namespace SelsaRen.Common.ServerLoader
             WriteEndElement(w);
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // Errors while writing items are swallowed, so a partial item list can be written
-            // without any signal.
             try
             {
                 foreach (LinkedServer item in this)
@@ -139,8 +137,9 @@ namespace SelsaRen.Common.ServerLoader
                     item?.ToXml(w, UniqId, options);
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
