@@ -209,8 +209,6 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
             
-            // Failures in enumeration or item writing are swallowed, possibly leaving a partial
-            // list in the output.
             try
             {
                 foreach (SelsaRen.Common.ServerLoader.MessageTypeMapping obj in this)
@@ -218,8 +216,8 @@ namespace SelsaRen.Common.ServerLoader
                     obj?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception e)
+            { ExceptionHandler.Handle(e, this); }
         }
 
         /// <summary>
