@@ -128,14 +128,12 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
 
-            // Enumeration errors are swallowed so a partly readable collection still leaves the
-            // writer usable; items already written stay in the output.
             try
             {
                 foreach (var x in this)
                     x?.ToXml(w, UniqId, options);
             }
-            catch (Exception) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
         }
 
         protected override bool InternalLoad(SnapReader reader, SnapOptions options)
