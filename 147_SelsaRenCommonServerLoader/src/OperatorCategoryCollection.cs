@@ -244,12 +244,11 @@ namespace SelsaRen.Common.ServerLoader
             try
             {
                 // Enumerating this collection may trigger the snapshot load and yields both
-                // snapshot and live items. Any exception stops writing the remaining items, and
-                // the partial output is kept.
+                // snapshot and live items.
                 foreach (OperatorCategory catCollection in this)
                     catCollection?.ToXml(w, UniqId, options);
             }
-            catch (Exception) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
 
         }
         #endregion
