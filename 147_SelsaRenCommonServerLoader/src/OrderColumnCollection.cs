@@ -184,16 +184,15 @@ namespace SelsaRen.Common.ServerLoader
 
       Properties?.ToXml(w, this.UniqId, options);
 
-      // Errors while writing items are ignored, so the output may hold only some of them.
       try
       {
         foreach (OrderColumn i in this)
           i?.ToXml(w, this.UniqId, options);
 
       }
-      catch(Exception)
+      catch(Exception e)
       {
-        
+        ExceptionHandler.Handle(e, this);
       }
     }
 
