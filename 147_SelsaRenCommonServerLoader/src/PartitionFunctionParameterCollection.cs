@@ -205,8 +205,6 @@ namespace SelsaRen.Common.ServerLoader
 
 			this.Properties?.ToXml(w, this.UniqId, options);
 
-			// An exception during enumeration ends the item list silently. Items already written
-			// stay in the output.
 			try
 			{
 				foreach (PartitionFunctionParameter i in this)
@@ -214,8 +212,8 @@ namespace SelsaRen.Common.ServerLoader
 					i?.ToXml(w, this.UniqId, options);
 				}
 			}
-			catch (Exception)
-			{ }
+			catch (Exception e)
+			{ ExceptionHandler.Handle(e, this); }
 		} //ToXml
 
 		/// <summary>
