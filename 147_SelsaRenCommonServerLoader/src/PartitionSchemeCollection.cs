@@ -203,9 +203,9 @@ namespace SelsaRen.Common.ServerLoader
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // do nothing
+                ExceptionHandler.Handle(e, this);
             }
         }
 
