@@ -185,17 +185,15 @@ namespace SelsaRen.Common.ServerLoader
 
       Properties?.ToXml(w, this.UniqId, options);
 
-      // Enumeration failures are caught and dropped, so later items may be missing from the
-      // snapshot.
       try
       {
         foreach (PartitionSchemeParameter i in this)
           i?.ToXml(w, this.UniqId, options);
 
       }
-      catch(Exception)
+      catch(Exception e)
       {
-        
+        ExceptionHandler.Handle(e, this);
       }
     }
 
