@@ -233,12 +233,11 @@ namespace SelsaRen.Common.ServerLoader
             //Serialize all collection objects
             try
             {
-                // May trigger the snapshot load. On an exception the remaining items are skipped
-                // silently and the partial output stays.
+                // May trigger the snapshot load.
                 foreach (ProxyAccount prxCollection in this)
                     prxCollection?.ToXml(w, UniqId, options);
             }
-            catch (Exception) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
 
         }
         #endregion
