@@ -212,8 +212,6 @@ namespace SelsaRen.Common.ServerLoader
             this.Properties?.ToXml(w, this.UniqId, options);
 
 
-            // Any exception raised while enumerating or writing items is swallowed, so the
-            // snapshot may hold only some of the items.
             try
             {
                 foreach (var item in this)
@@ -221,8 +219,9 @@ namespace SelsaRen.Common.ServerLoader
                     item?.ToXml(w, this.UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
