@@ -118,14 +118,12 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
 
-            // Any exception while enumerating is swallowed, so the output may hold only some items
-            // or none.
             try
             {
                 foreach (var x in this)
                     x?.ToXml(w, UniqId, options);
             }
-            catch (Exception) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
         }
 
         protected override bool InternalLoad(SnapReader reader, SnapOptions options)
