@@ -203,7 +203,7 @@ namespace SelsaRen.Common.ServerLoader
                 foreach (var x in this)
                     x?.ToXml(w, UniqId, options);
             }
-            catch (Exception) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
         }
 
         /// <summary>
