@@ -205,7 +205,6 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
             
-            // Errors during item output are ignored, so the item list may be incomplete.
             try
             {
                 foreach (SelsaRen.Common.ServerLoader.ServiceContract obj in this)
@@ -213,8 +212,8 @@ namespace SelsaRen.Common.ServerLoader
                     obj?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception e)
+            { ExceptionHandler.Handle(e, this); }
         }
 
         /// <summary>
