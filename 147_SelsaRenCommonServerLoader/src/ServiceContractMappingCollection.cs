@@ -164,8 +164,6 @@ namespace SelsaRen.Common.ServerLoader
             // them back to this node.
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // Any exception while enumerating ends the item list silently; items written before
-            // the failure stay in the output.
             try
             {
                 foreach (ServiceContractMapping obj in this)
@@ -173,9 +171,9 @@ namespace SelsaRen.Common.ServerLoader
                     obj?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                //Don't do anything.
+                ExceptionHandler.Handle(e, this);
             }
         }
 
