@@ -186,8 +186,6 @@ namespace SelsaRen.Common.ServerLoader
             WriteEndElement(w);
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // Enumeration failures are swallowed, so the item list may be partial while the header
-            // and properties are complete.
             try
             {
                 foreach (ServiceQueue obj in this)
@@ -195,9 +193,9 @@ namespace SelsaRen.Common.ServerLoader
                     obj?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                //Don't do anything.
+                ExceptionHandler.Handle(e, this);
             }
         }
 
