@@ -157,7 +157,6 @@ namespace SelsaRen.Common.ServerLoader
             WriteEndElement(w);
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // Errors while writing items are ignored, leaving a possibly partial item list.
             try
             {
                 foreach (ServiceRoute obj in this)
@@ -165,9 +164,9 @@ namespace SelsaRen.Common.ServerLoader
                     obj?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                //Don't do anything.
+                ExceptionHandler.Handle(e, this);
             }
         }
 
