@@ -172,8 +172,6 @@ namespace SelsaRen.Common.ServerLoader
                 Properties.ToXml(w, UniqId, options);
             }
 
-            // A failure while enumerating stops item output silently, leaving the items written so
-            // far in the snapshot.
             try
             {
                 foreach (SoapPayloadMethod v in this)
@@ -184,8 +182,9 @@ namespace SelsaRen.Common.ServerLoader
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
