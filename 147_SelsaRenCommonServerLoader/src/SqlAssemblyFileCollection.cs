@@ -150,8 +150,6 @@ namespace SelsaRen.Common.ServerLoader
 
             this.Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // A failure while enumerating items is swallowed, so the snapshot can end with only
-            // the items written before it.
             try
             {
                 foreach (var Item in this)
@@ -159,8 +157,9 @@ namespace SelsaRen.Common.ServerLoader
                     Item?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
