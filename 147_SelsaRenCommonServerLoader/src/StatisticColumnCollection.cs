@@ -167,16 +167,15 @@ namespace SelsaRen.Common.ServerLoader
             Properties?.ToXml(w, UniqId, options);
             try
             {
-                // Enumerating here may trigger a snapshot load or a server query; any failure
-                // stops writing items silently, leaving the items written so far.
+                // Enumerating here may trigger a snapshot load or a server query.
                 foreach (var obj in this)
                 {
                     obj?.ToXml(w, UniqId, options);
                 }
             }
-            catch
+            catch (System.Exception e)
             {
-                // ignored
+                ExceptionHandler.Handle(e, this);
             }
         }
 
