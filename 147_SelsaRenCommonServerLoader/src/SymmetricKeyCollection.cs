@@ -179,14 +179,12 @@ namespace SelsaRen.Common.ServerLoader
 			Urn?.ToXml(w, UniqId, options);
 			Properties?.ToXml(w, UniqId, options);
 
-			// Any exception while walking the items ends item output silently, leaving the items
-			// already written in place.
 			try{
 				foreach (SymmetricKey val in this)
 				{
 					val?.ToXml(w, UniqId, options);
 				}
-			}catch(Exception){}
+			}catch(Exception e){ ExceptionHandler.Handle(e, this); }
 		}
 
 		protected override bool InternalLoad(SnapReader reader, SnapOptions options)
