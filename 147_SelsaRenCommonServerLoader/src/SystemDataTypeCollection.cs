@@ -101,8 +101,6 @@ namespace SelsaRen.Common.ServerLoader
 			WriteEndElement(w);
 			Urn?.ToXml(w, UniqId, options);
 			Properties?.ToXml(w, UniqId, options);
-			// Any failure while enumerating items ends item output silently, leaving whatever
-			// items were already written.
 			try
 			{
 				foreach (var Item in this)
@@ -110,7 +108,7 @@ namespace SelsaRen.Common.ServerLoader
 			}
 			catch (Exception ex)
 			{
-				// Just skip
+				ExceptionHandler.Handle(ex, this);
 			}
 		}
 
