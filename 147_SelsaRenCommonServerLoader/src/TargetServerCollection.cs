@@ -232,12 +232,11 @@ namespace SelsaRen.Common.ServerLoader
             //Serialize all collection objects
             try
             {
-                // Enumeration may load the snapshot, and any exception silently truncates the list
-                // of items written.
+                // Enumeration may load the snapshot.
                 foreach (TargetServer trgServCollection in this)
                     trgServCollection?.ToXml(w, UniqId, options);
             }
-            catch (Exception) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
 
         }
         #endregion
