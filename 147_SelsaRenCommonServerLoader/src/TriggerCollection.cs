@@ -187,8 +187,6 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
 
-            // Errors while enumerating or writing items are swallowed, which leaves partial
-            // output.
             try
             {
                 // serialize collection elements
@@ -197,8 +195,9 @@ namespace SelsaRen.Common.ServerLoader
                     e?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ExceptionHandler.Handle(ex, this);
             }
         }
 
