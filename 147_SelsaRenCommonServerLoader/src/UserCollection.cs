@@ -176,14 +176,12 @@ namespace SelsaRen.Common.ServerLoader
 			Urn?.ToXml(w, UniqId, options);
 			Properties?.ToXml(w, UniqId, options);
 
-			// Exceptions during item output are swallowed, so the written element may hold only
-			// part of the users.
 			try{
 				foreach (User val in this)
 				{
 					val?.ToXml(w, UniqId, options);
 				}
-			}catch(Exception){}
+			}catch(Exception e){ ExceptionHandler.Handle(e, this); }
 		}
 
 		protected override bool InternalLoad(SnapReader reader, SnapOptions options)
