@@ -210,6 +210,7 @@ public class UserDefinedFunctionCollection : SqlObjectsCollection<Microsoft.SqlS
         }
         catch (Exception ex)
         {
+            ExceptionHandler.Handle(ex, this);
         }
     }
 
