@@ -109,7 +109,6 @@ namespace SelsaRen.Common.ServerLoader
 			WriteEndElement(w);
 			Urn?.ToXml(w, UniqId, options);
 			Properties?.ToXml(w, UniqId, options);
-			// Enumeration failures end item output silently, keeping items already written.
 			try
 			{
 				foreach (var Item in this)
@@ -117,7 +116,7 @@ namespace SelsaRen.Common.ServerLoader
 			}
 			catch (Exception ex)
 			{
-				// Just skip
+				ExceptionHandler.Handle(ex, this);
 			}
 		}
 
