@@ -62,6 +62,22 @@ namespace SelsaRen.UnitTest.Tests
         }
 
         [Fact]
+        public void ExecuteTests_reports_an_error_when_the_first_test_gives_no_xml()
+        {
+            var provider = new FakeTestsDataProvider();
+            provider.XmlOutputs["Orders.test tax"] = Suite("Orders", "test tax", null);
+            var orders = NewClass("Orders");
+            var manager = new DatabaseTestsManager(provider);
+
+            SqlResult result = manager.ExecuteTests(new[] { new TestObject(orders, "test totals"), new TestObject(orders, "test tax") });
+
+            Assert.True(result.Success, result.Data);
+            XElement suites = XDocument.Parse(result.Data).Root.Element("testsuites");
+            Assert.Equal("1", suites.Attribute("errors").Value);
+            Assert.Equal("error", suites.Attribute("result").Value);
+        }
+
+        [Fact]
         public void ExecuteTests_refuses_an_empty_list_and_tests_of_two_databases()
         {
             var manager = new DatabaseTestsManager(new FakeTestsDataProvider());
