@@ -78,6 +78,12 @@ namespace SelsaRen.UnitTest.Tests
         }
 
         [Fact]
+        public void One_failure_in_three_tests_falls_below_a_threshold_of_67()
+        {
+            Assert.True(DatabaseTestsManager.CalculatePercentageOfSuccessfulTests(1, 0, 3) < 67);
+        }
+
+        [Fact]
         public void ExecuteTests_refuses_an_empty_list_and_tests_of_two_databases()
         {
             var manager = new DatabaseTestsManager(new FakeTestsDataProvider());
