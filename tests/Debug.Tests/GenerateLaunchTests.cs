@@ -49,5 +49,43 @@ namespace Debug.Tests
                 File.Delete(written);
             }
         }
+
+        [Fact]
+        public void LaunchApp_keeps_empty_login_slots_before_a_users_name_under_integrated_security()
+        {
+            string folder = Path.GetDirectoryName(new Uri(typeof(AddinMethods).Assembly.CodeBase).LocalPath);
+            string generator = Path.Combine(folder, "SelsaRenGenerate.exe");
+            string written = Path.Combine(Path.GetTempPath(), "generate-args-" + Guid.NewGuid().ToString("N"));
+            File.WriteAllText(generator, "#!/bin/sh\nfor a in \"$@\"; do echo \"$a\"; done > '" + written + "'\n");
+            Process.Start("chmod", "+x \"" + generator + "\"").WaitForExit();
+            try
+            {
+                var node = new SqlNode("", "", "", "", "User", "", new Session("Data Source=SALES;Initial Catalog=Shop;Integrated Security=true"))
+                {
+                    ObjectName = "reader", SqlObjectClass = SelsaRen.Common.Scripting.SqlObjClass.User
+                };
+
+                string current = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = "/";
+                try
+                {
+                    new AddinMethods(null).LaunchApp(node);
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = current;
+                }
+
+                for (int i = 0; i < 100 && !File.Exists(written); i++)
+                    Thread.Sleep(100);
+                Thread.Sleep(200);
+                Assert.Equal(new[] { "addin", "SALES", "Shop", "", "", "reader" }, File.ReadAllLines(written));
+            }
+            finally
+            {
+                File.Delete(generator);
+                File.Delete(written);
+            }
+        }
     }
 }
