@@ -211,6 +211,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                     this.Login = value.Login;
                     this.Password = value.Password;
                     this.Authentication = value.AuthenticationMethod;
+                    CurrentSession.TrustedConnection = string.IsNullOrEmpty(Login);
                 }
             }
         }
@@ -224,9 +225,8 @@ namespace SelsaRen.Common.Formatting.Helpers
             set
             {
                 m_databaseName = value;
-                // Every setter writes through to m_currentSession, so a null m_currentSession
-                // makes these setters throw.
-                m_currentSession.DatabaseName = value;
+                // Every setter writes through to CurrentSession, which is rebuilt when null.
+                CurrentSession.DatabaseName = value;
             }
         }
 
@@ -239,7 +239,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             set
             {
                 m_login = value;
-                m_currentSession.Login = value;
+                CurrentSession.Login = value;
 
                 // An empty login is stored as null and forces the trusted mode on, but a non-empty
                 // login never clears it here.
@@ -260,7 +260,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             set
             {
                 m_password = value;
-                m_currentSession.Password = value;
+                CurrentSession.Password = value;
 
                 // An empty password is stored as null, while the connection info keeps the value
                 // that was passed in.
@@ -278,7 +278,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             set
             {
                 m_serverName = value;
-                m_currentSession.ServerName = value;
+                CurrentSession.ServerName = value;
             }
         }
 
@@ -312,7 +312,7 @@ namespace SelsaRen.Common.Formatting.Helpers
         public bool TrustedConnection
         {
             // Read from the connection info; the field itself holds no such flag.
-            get { return m_currentSession.TrustedConnection; }
+            get { return CurrentSession.TrustedConnection; }
         }
 
         /// <summary>
