@@ -298,15 +298,14 @@ namespace SelsaRen.Common.Formatting.Helpers
             {
                 SchemaName = ((Sql2005SchemaScopedObject)parent).SchemaName;
             }
-            else
+            else if (parent != null)
             {
-                // Called before the null check below, so a sub-object with no parent throws here.
                 SchemaName = parent.Owner;
             }
 
             if (parent != null)
             {
-                if (sqlObject is Sql2005SchemaScopedObject)
+                if (parent is Sql2005SchemaScopedObject)
                 {
                     ParentName = parent.Name;
                     ParentSchemaName = ((Sql2005SchemaScopedObject)parent).SchemaName;

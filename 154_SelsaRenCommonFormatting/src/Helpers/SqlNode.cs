@@ -236,8 +236,7 @@ namespace SelsaRen.Common.Formatting.Helpers
         }
 
         /// <summary>
-        /// The parent is read for the schema before any null check, so a sub-object without a
-        /// parent throws there.
+        /// A sub-object without a parent leaves the schema and parent fields empty.
         /// </summary>
         private void Init(ISqlSubObject sqlObject, Session session, IScripting scripter = null)
         {
@@ -253,14 +252,14 @@ namespace SelsaRen.Common.Formatting.Helpers
             {
                 SchemaName = (parent as Sql2005SchemaScopedObject).SchemaName;
             }
-            else
+            else if (parent != null)
             {
                 SchemaName = parent.Owner;
             }
 
             if (parent != null)
             {
-                if (sqlObject is Sql2005SchemaScopedObject)
+                if (parent is Sql2005SchemaScopedObject)
                 {
                     ParentName = parent.Name;
                     ParentSchemaName = (parent as Sql2005SchemaScopedObject).SchemaName;
