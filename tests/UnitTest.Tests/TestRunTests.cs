@@ -78,6 +78,20 @@ namespace SelsaRen.UnitTest.Tests
         }
 
         [Fact]
+        public void ExecuteTests_counts_a_test_without_xml_in_the_suite_of_its_class()
+        {
+            var provider = new FakeTestsDataProvider();
+            provider.XmlOutputs["Orders.test totals"] = Suite("Orders", "test totals", null);
+            var orders = NewClass("Orders");
+
+            SqlResult result = new DatabaseTestsManager(provider).ExecuteTests(new[] { new TestObject(orders, "test totals"), new TestObject(orders, "test tax") });
+
+            TestsSetExecResult parsed = TestsOutputProcessor.ParseXml(result.Data);
+            Assert.Equal(2, parsed.Total);
+            Assert.Equal(1, parsed.ErroredCount);
+        }
+
+        [Fact]
         public void One_failure_in_three_tests_falls_below_a_threshold_of_67()
         {
             Assert.True(DatabaseTestsManager.CalculatePercentageOfSuccessfulTests(1, 0, 3) < 67);
