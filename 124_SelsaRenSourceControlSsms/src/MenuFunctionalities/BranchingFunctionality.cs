@@ -192,6 +192,9 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
             try
             {
                 var branchFrm = sender as BranchCreateForm;
+                var target = branchFrm.Target;
+                var selectedVersion = branchFrm.SelectedVersion;
+                var targetText = branchFrm.tbTarget.Text;
                 Task<MessagesWrapper> createBranchTask = new Task<MessagesWrapper>(
                     () =>
                     {
@@ -199,13 +202,8 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         try
                         {
                             ISourceControlResponse response = m_nativeSCControl
-                                .CreateBranch(branchFrm.Target, branchFrm.SelectedVersion,
+                                .CreateBranch(target, selectedVersion,
                                 m_dmi.RepoConnectionChecker.RepositoryConnectionAvailable);
-
-                            if (Initializer.Started)
-                            {
-                                Initializer.Stop();
-                            }
 
                             Interlocked.Exchange(ref m_isProgressing, 0);
                             // After cancellation, the task returns an empty result without
@@ -223,7 +221,7 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                                 // Cleared before Close so the closing handler does not cancel or
                                 // dispose the source of a creation that has already succeeded.
                                 m_cancelToken = null;
-                                var info = string.Format(ResourceHelper.BranchCreated, branchFrm.tbTarget.Text);
+                                var info = string.Format(ResourceHelper.BranchCreated, targetText);
                                 // Close must run on the UI thread. BeginInvoke only posts it, so
                                 // it runs after the UI thread leaves WaitAll instead of waiting on
                                 // it.
@@ -234,10 +232,6 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                         }
                         catch (Exception exc)
                         {
-                            if (Initializer.Started)
-                            {
-                                Initializer.Stop();
-                            }
                             // Only this exact text, including the double space, is reported as
                             // information. Every other failure is reported as a warning.
                             if (exc.Message.Contains("Branch name  is not allowed"))
@@ -255,6 +249,10 @@ namespace SelsaRen.SourceControl.Ssms.MenuFunctionalities
                 createBranchTask.Start();
                 // The UI thread blocks here until the creation finishes.
                 Task.WaitAll(createBranchTask);
+                if (Initializer.Started)
+                {
+                    Initializer.Stop();
+                }
 
                 // Only one message is shown: a warning first, then an exception, then the success
                 // text.
