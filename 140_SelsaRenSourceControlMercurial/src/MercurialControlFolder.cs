@@ -259,9 +259,10 @@ namespace SelsaRen.SourceControl.Mercurial
                 }
             }
 
-            // Returns null, not an error response, when the repository has no tags or no tag
-            // matches.
-            return null;
+            // An error response is returned when the repository has no tags or no tag matches.
+            var response = new SourceControlResponse();
+            response.AddError(Resources.GET_FAILED);
+            return response;
         }
 
         /// <summary>
