@@ -593,15 +593,31 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
         public Icon GetNodeImageAsIcon()
         {
             // GetNodeImage returns null when the object is not cached, and so does this. The
-            // HICON from GetHicon is not destroyed here.
+            // HICON from GetHicon is destroyed after the icon is copied.
             Image image = GetNodeImage();
             if (image == null)
             {
                 return null;
             }
-            Bitmap b = new Bitmap(image);
-            return Icon.FromHandle(b.GetHicon());
+            using (Bitmap b = new Bitmap(image))
+            {
+                IntPtr hIcon = b.GetHicon();
+                try
+                {
+                    using (Icon icon = Icon.FromHandle(hIcon))
+                    {
+                        return (Icon)icon.Clone();
+                    }
+                }
+                finally
+                {
+                    DestroyIcon(hIcon);
+                }
+            }
         }
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         public override bool Equals(object obj)
         {
