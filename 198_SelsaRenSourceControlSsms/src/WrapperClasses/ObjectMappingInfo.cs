@@ -527,11 +527,24 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
             var image = GetNodeImage();
             if (image == null)
                 return null;
-            var bitmap = new Bitmap(image);
-            // The icon wraps an HICON from GetHicon; the handle and the bitmap are not released
-            // here.
-            return Icon.FromHandle(bitmap.GetHicon());
+            using (var bitmap = new Bitmap(image))
+            {
+                // The icon is copied from the HICON from GetHicon, which is then destroyed.
+                IntPtr hIcon = bitmap.GetHicon();
+                try
+                {
+                    using (var icon = Icon.FromHandle(hIcon))
+                        return (Icon)icon.Clone();
+                }
+                finally
+                {
+                    DestroyIcon(hIcon);
+                }
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         #region overrides
         /// <summary>
