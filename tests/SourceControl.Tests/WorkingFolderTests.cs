@@ -56,6 +56,19 @@ namespace SourceControl.Tests
         }
 
         [Fact]
+        public void AddFolderCopiesTheFolderUnderItsOwnName()
+        {
+            var folder = Path.Combine(m_root, "new", "Views");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "View1.sql"), "CREATE VIEW v1 AS SELECT 1 AS a");
+
+            var response = m_implementor.Root.AddFolder(folder, "add views");
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.True(File.Exists(Path.Combine(m_local, "Views", "View1.sql")));
+        }
+
+        [Fact]
         public void LoginWithoutARepositoryFolderIsRefused()
         {
             var implementor = new WorkingFolderControlImplementorDescriptor().ImplementorInstance();
