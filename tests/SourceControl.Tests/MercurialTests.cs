@@ -166,6 +166,55 @@ namespace SourceControl.Tests
         }
 
         [Fact]
+        public void RenamingACommittedFilePushesTheRename()
+        {
+            Assert.False(Add("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            m_implementor.Root.Refresh(true);
+
+            var response = m_implementor.Root.Items.Single(i => i.Name == "Table1.sql").Rename("Table2.sql", "rename t1");
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.Equal("CREATE TABLE t1 (a int)", RunHg(m_remote, "cat", "-r", "tip", "Table2.sql"));
+        }
+
+        [Fact]
+        public void GettingAFileByAnUnknownLabelAnswersWithAnError()
+        {
+            Assert.False(Add("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            m_implementor.Root.Refresh(true);
+            var file = (ISourceControlFile)m_implementor.Root.Items.Single(i => i.Name == "Table1.sql");
+
+            Assert.True(file.GetByLabel("release-9", m_local, true).IsError);
+        }
+
+        [Fact]
+        public void RevertingDropsEveryUnpushedChangeset()
+        {
+            Assert.False(Add("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            File.WriteAllText(Path.Combine(m_local, "Table1.sql"), "CREATE TABLE t1 (a int, b int)");
+            RunHg(m_local, "commit", "-m", "add b");
+            File.WriteAllText(Path.Combine(m_local, "Table1.sql"), "CREATE TABLE t1 (a int, b int, c int)");
+            RunHg(m_local, "commit", "-m", "add c");
+
+            m_implementor.ChangeSet.RevertChanges(true);
+
+            Assert.Equal("0", RunHg(m_local, "log", "-r", "tip", "--template", "{rev}"));
+            Assert.Equal("CREATE TABLE t1 (a int)", File.ReadAllText(Path.Combine(m_local, "Table1.sql")));
+        }
+
+        [Fact]
+        public void ABranchCreatedWithoutCommittingRemotelyStaysLocal()
+        {
+            Assert.False(Add("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+
+            var response = m_implementor.Branch.CreateBranch("$/feature", -1, "branch feature", false);
+
+            Assert.False(response.IsError, response.ToString());
+            Assert.Contains("feature", RunHg(m_local, "branches"));
+            Assert.DoesNotContain("feature", RunHg(m_remote, "branches"));
+        }
+
+        [Fact]
         public void LoginRefusesAWorkingFolderClonedFromAnotherRemote()
         {
             var otherRemote = Path.Combine(m_root, "other-remote");
