@@ -212,7 +212,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                             "Fast",
                             "Force Order",
                             "Maxdop",
-                            "RobustT Plan",
+                            "Robust Plan",
                             "Keep Plan",
                             "KeepFixed Plan",
                             "Expand Views",
