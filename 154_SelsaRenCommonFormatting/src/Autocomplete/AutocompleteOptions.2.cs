@@ -871,6 +871,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
             AlertsMaxSize = other.AlertsMaxSize;
             UseAlertsMaxSize = other.UseAlertsMaxSize;
             MaxWaitTime = other.MaxWaitTime;
+            CheckForUpdatesAtStartup = other.CheckForUpdatesAtStartup;
+            ShowPatches = other.ShowPatches;
             InsertOwnerObjectName = other.InsertOwnerObjectName;
             InsertColumnOwnerName = other.InsertColumnOwnerName;
             InsertProcedureParametersAutomatically = other.InsertProcedureParametersAutomatically;
