@@ -124,8 +124,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete
 
         /// <summary>
         /// Walks the new actions in order and advances while they match the previous load at the
-        /// same position. An action that does not match is passed over, and later matches can still
-        /// advance the count. With old A,B and new A,X,B the result is 2.
+        /// same position, and stops at the first action that does not match. With old A,B and new
+        /// A,X,B the result is 1.
         /// </summary>
         protected int GetNewActionIndex(List<ScriptAction> newActions)
         {
@@ -137,6 +137,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                     && m_lastLoadedActions[lastLoaded].CompareTo(newAction) == 0)
                 {
                     lastLoaded++;
+                }
+                else
+                {
+                    break;
                 }
             }
 
