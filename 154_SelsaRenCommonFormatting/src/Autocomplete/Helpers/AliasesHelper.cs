@@ -62,7 +62,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 
 			string alias;
 			if (useFirstLettersForAlias)
-				alias = GetFirstLettersAlias(hint.DisplayName, useUpperCaseAlias);
+				alias = GetFirstLettersAlias(hint.DisplayName.Replace("[", "").Replace("]", ""), useUpperCaseAlias);
 			else
 				alias = GetDefaultAlias(hint.DisplayName, useUpperCaseAlias);
 			
@@ -188,12 +188,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 					alias = GetDefaultAlias(objectName.Name, useUpperCaseAlias);
 			}
 
-			// If the same object is already among the used names, its alias is reused without a
-			// numeric suffix.
+			// If the same object is already among the used names, that data source's alias is
+			// reused.
 			foreach (var d in usedNames)
 			{
 				if (ObjectNameHelper.AreEqualFullObjectNameOrPartial(new ObjectName(d.Key), objectName))
-					return alias;
+					return d.Value;
 			}
 			// The alias is made unique only against the aliases themselves, which are the
 			// dictionary values.
