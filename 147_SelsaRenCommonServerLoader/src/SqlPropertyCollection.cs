@@ -192,14 +192,12 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
 
-            // Failures while writing items are swallowed, so the header and urn are kept even when
-            // items cannot be read.
             try
             {
                 foreach (var x in this)
                     x?.ToXml(w, UniqId, options);
             }
-            catch (Exception) { }
+            catch (Exception e) { ExceptionHandler.Handle(e, this); }
         }
     }
 }
