@@ -339,8 +339,6 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
 
-            // Enumeration errors are swallowed, so a failure midway leaves a partial list of items
-            // that still follows the closed element.
             try
             {
                 // serialize collection elements
@@ -349,8 +347,9 @@ namespace SelsaRen.Common.ServerLoader
                     e?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ExceptionHandler.Handle(ex, this);
             }
         }
 
