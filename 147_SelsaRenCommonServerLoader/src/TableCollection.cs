@@ -225,8 +225,6 @@ namespace SelsaRen.Common.ServerLoader
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
 
-            // Exceptions during item serialization are discarded, so the output can be missing
-            // items.
             try
             {
                 // serialize collection elements
@@ -235,8 +233,9 @@ namespace SelsaRen.Common.ServerLoader
                     e?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ExceptionHandler.Handle(ex, this);
             }
         }
 
