@@ -173,14 +173,12 @@ namespace SelsaRen.Common.ServerLoader
 			Urn?.ToXml(w, UniqId, options);
 			Properties?.ToXml(w, UniqId, options);
 
-			// Any exception while writing parameters is swallowed, so the output may stop after
-			// the parameters already written.
 			try{
 				foreach (UserDefinedAggregateParameter val in this)
 				{
 					val?.ToXml(w, UniqId, options);
 				}
-			}catch(Exception){}
+			}catch(Exception e){ ExceptionHandler.Handle(e, this); }
 		}
 
 		/// <summary>
