@@ -205,14 +205,12 @@ namespace SelsaRen.Common.ServerLoader
 			Urn?.ToXml(w, UniqId, options);
 			Properties?.ToXml(w, UniqId, options);
 
-			// Exceptions while writing types are swallowed, which can leave the output with only
-			// some of the types.
 			try{
 				foreach (UserDefinedDataType val in this)
 				{
 					val?.ToXml(w, UniqId, options);
 				}
-			}catch(Exception){}
+			}catch(Exception e){ ExceptionHandler.Handle(e, this); }
 		}
 
 		protected override bool InternalLoad(SnapReader reader, SnapOptions options)
