@@ -147,8 +147,6 @@ public class UserDefinedTableTypeCollection : SqlObjectsCollection<Microsoft.Sql
         Urn?.ToXml(w, UniqId, options);
         Properties?.ToXml(w, UniqId, options);
 
-        // An error during enumeration or writing ends the item list early without surfacing; the
-        // header is already written.
         try
         {
         foreach(var item in this)
@@ -159,6 +157,7 @@ public class UserDefinedTableTypeCollection : SqlObjectsCollection<Microsoft.Sql
         }
         catch (Exception ex)
         {
+            ExceptionHandler.Handle(ex, this);
         }
 	}
 
