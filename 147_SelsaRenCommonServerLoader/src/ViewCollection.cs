@@ -347,8 +347,9 @@ namespace SelsaRen.Common.ServerLoader
                     el?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ExceptionHandler.Handle(e, this);
             }
         }
 
