@@ -143,7 +143,6 @@ public class XmlSchemaCollectionCollection : SqlObjectsCollection<Microsoft.SqlS
         Urn?.ToXml(w, UniqId, options);
         Properties?.ToXml(w, UniqId, options);
 
-        // An error during enumeration or writing ends the item list early without surfacing.
         try
         {
         foreach(var item in this)
@@ -154,6 +153,7 @@ public class XmlSchemaCollectionCollection : SqlObjectsCollection<Microsoft.SqlS
         }
         catch (Exception ex)
         {
+            ExceptionHandler.Handle(ex, this);
         }
 	}
 
