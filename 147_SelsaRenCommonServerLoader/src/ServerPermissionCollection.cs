@@ -165,14 +165,12 @@ namespace SelsaRen.Common.ServerLoader
 
             try
             {
-                // Any failure while enumerating stops the remaining items silently. The items
-                // already written stay in the output.
                 foreach (var item in this)
                     item?.ToXml(w, UniqId, options);
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // Ignore and continue
+                ExceptionHandler.Handle(e, Parent);
             }
         }
 
