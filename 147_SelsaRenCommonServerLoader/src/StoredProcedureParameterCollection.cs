@@ -159,8 +159,6 @@ namespace SelsaRen.Common.ServerLoader
             WriteEndElement(w);
             Urn?.ToXml(w, UniqId, options);
             Properties?.ToXml(w, UniqId, options);
-            // Exceptions while writing parameters are swallowed, so output may hold only some of
-            // them.
             try
             {
                 foreach (StoredProcedureParameter obj in this)
@@ -168,9 +166,9 @@ namespace SelsaRen.Common.ServerLoader
                     obj?.ToXml(w, UniqId, options);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                //Don't do anything.
+                ExceptionHandler.Handle(e, this);
             }
         }
 
