@@ -201,16 +201,15 @@ namespace SelsaRen.Common.ServerLoader
             Properties?.ToXml(w, UniqId, options);
             try
             {
-                // Enumerating may trigger a snapshot load or a server query; any failure stops
-                // writing items silently.
+                // Enumerating may trigger a snapshot load or a server query.
                 foreach (var obj in this)
                 {
                     obj?.ToXml(w, UniqId, options);
                 }
             }
-            catch
+            catch (System.Exception e)
             {
-                // ignored
+                ExceptionHandler.Handle(e, this);
             }
         }
 
