@@ -102,8 +102,6 @@ namespace SelsaRen.Common.ServerLoader
 			WriteEndElement(w);
 			Urn?.ToXml(w, UniqId, options);
 			Properties?.ToXml(w, UniqId, options);
-			// An exception while enumerating stops item output silently; elements already written
-			// stay in the XML.
 			try
 			{
 				foreach (var Item in this)
@@ -111,7 +109,7 @@ namespace SelsaRen.Common.ServerLoader
 			}
 			catch (Exception ex)
 			{
-				// Just skip
+				ExceptionHandler.Handle(ex, this);
 			}
 		}
 
