@@ -79,35 +79,18 @@ namespace TestApp.Helpers
                     else
                     {
                         indexOfSpace = 0;
-                        for (int i = 51; i <= description.Length - 1; i++)
+                        for (int i = 51; i <= 60 && i <= description.Length - 1; i++)
                         {
                             if (description[i].Equals(' '))
                             {
-                                // The first space beyond 60 falls back to searching backward from
-                                // 50, so lines stay near 50 wide.
-                                if (i <= 60)
-                                {
-                                    line = description.Substring(0, i);
-                                    indexOfSpace = i;
-                                    break;
-                                }
-                                else
-                                {
-                                    for (int j = 50; 0 < j; j--)
-                                    {
-                                        if (description[j].Equals(' '))
-                                        {
-                                            line = description.Substring(0, j);
-                                            indexOfSpace = j;
-                                            break;
-                                        }
-                                    }
-
-                                }
+                                line = description.Substring(0, i);
+                                indexOfSpace = i;
+                                break;
                             }
                         }
 
-                        // No space from 51 on: take the last space before 50, else cut at 50.
+                        // No space from 51 to 60: take the last space before 50, so lines stay
+                        // near 50 wide, else cut at 50.
                         for (int j = 50; indexOfSpace == 0 && 0 < j; j--)
                         {
                             if (description[j].Equals(' '))
