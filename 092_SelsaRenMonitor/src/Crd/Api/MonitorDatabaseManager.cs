@@ -400,18 +400,6 @@ namespace SelsaRen.Monitor.Crd.Api
                     return;
                 }
 
-                // With no results, only the alerts that were already swapped out are written, and
-                // the pass returns here. Purging and hourly logging are also skipped on this pass.
-                if (results.IsNullOrEmpty())
-                {
-                    using (var crdConnection = SharedHelpers.GetOpenSelsaRenMonitorConnection())
-                    {
-                        MassInsertData(crdConnection, MonitorAlert.TABLE_NAME, alerts);
-                    }
-                    m_dbstats.Alerts += alerts.Count;
-                    return;
-                }
-
                 using (var crdConnection = SharedHelpers.GetOpenSelsaRenMonitorConnection())
                 {
                     try
@@ -479,6 +467,13 @@ namespace SelsaRen.Monitor.Crd.Api
                     {
                         Logger.Exception(ex);
                     }
+                }
+
+                // With no results, only the alerts that were already swapped out are written, and
+                // the pass returns here. Purging and hourly logging are also skipped on this pass.
+                if (results.IsNullOrEmpty())
+                {
+                    return;
                 }
 
                 ProcessAutomaticDataPurging();
