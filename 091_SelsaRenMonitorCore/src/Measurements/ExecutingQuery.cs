@@ -208,12 +208,11 @@ namespace SelsaRen.Monitor.Core.Measurements
                         cpuTimeDone = thread.CPUTime;
 
                         // This rewrites the stored entries, so it is meant to run once per query.
-                        thread.WaitTime = currentWaitTime;
+                        // Wait times are clamped at zero.
+                        thread.WaitTime = Math.Max(0, currentWaitTime);
                     }
 
-                    // Wait times are clamped at zero, then the entries are summed
-                    // per wait type.
-                    wait.Value.Foreach((x) => x.WaitTime = Math.Max(0, x.WaitTime));
+                    // The entries are summed per wait type.
                     result = wait.Value.
                         GroupBy(x => x.WaitTypeName).
                         Select(g => new MonitorQuerySingle { WaitTypeName = g.Key, WaitTime = g.Sum(x => x.WaitTime) }).
