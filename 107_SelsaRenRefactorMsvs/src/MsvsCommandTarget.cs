@@ -945,32 +945,7 @@ namespace SelsaRen.Refactor.Msvs
 		{
 			if (Helper.IsServerDisabled(ex.Message) || Helper.IsInsufficientPermission(ex.Message))
 			{
-				string msg = ex.Message;
-				try
-				{
-					// The text from "password=" up to ";initial catalog" is masked. For example,
-					// "...;password=abc;initial catalog=db" becomes "...;password=****;initial
-					// catalog=db". Both markers are matched case-sensitively.
-					if (msg.Contains("password="))
-					{
-						//removing password
-						int indexPassword = msg.IndexOf("password=");
-						int indexInitialCat = msg.IndexOf(";initial catalog");
-						if (indexInitialCat < indexPassword)
-						{
-							// Without the catalog marker, the text up to the next ';' is masked.
-							int indexEnd = msg.IndexOf(';', indexPassword);
-							if (indexEnd < 0) indexEnd = msg.Length;
-							msg = msg.Substring(0, indexPassword) + "password=****" + msg.Substring(indexEnd);
-						}
-						else
-							msg = msg.Replace(msg.Substring(indexPassword, (indexInitialCat - indexPassword)), "password=****;initial catalog");
-					}
-				}
-				catch
-				{
-				}
-				Messages.ShowException(new Exception(msg));
+				Messages.ShowException(new Exception(MaskPassword(ex.Message)));
 			}
 			else if (Helper.AreInputParameterIncorrect(ex.Message))
 			{
@@ -1007,35 +982,40 @@ namespace SelsaRen.Refactor.Msvs
 		{
 			if (Helper.IsInsufficientPermission(ex.Message))
 			{
-				string msg = ex.Message;
-				try
-				{
-					if (msg.Contains("password="))
-					{
-						//removing password
-						int indexPassword = msg.IndexOf("password=");
-						int indexInitialCat = msg.IndexOf(";initial catalog");
-						if (indexInitialCat < indexPassword)
-						{
-							// Without the catalog marker, the text up to the next ';' is masked.
-							int indexEnd = msg.IndexOf(';', indexPassword);
-							if (indexEnd < 0) indexEnd = msg.Length;
-							msg = msg.Substring(0, indexPassword) + "password=****" + msg.Substring(indexEnd);
-						}
-						else
-							msg = msg.Replace(msg.Substring(indexPassword, (indexInitialCat - indexPassword)), "password=****;initial catalog");
-					}
-				}
-				catch
-				{
-				}
-				Messages.ShowException(new Exception(msg));
+				Messages.ShowException(new Exception(MaskPassword(ex.Message)));
 				Utils.CheckConnectionForSelectedNode(true, obj);
 			}
 			else
 			{
 				HandleExceptionForRefactors(ex);
 			}
+		}
+		private static string MaskPassword(string msg)
+		{
+			try
+			{
+				// The text from "password=" up to ";initial catalog" is masked. For example,
+				// "...;password=abc;initial catalog=db" becomes "...;password=****;initial
+				// catalog=db". Both markers are matched case-sensitively.
+				if (msg.Contains("password="))
+				{
+					//removing password
+					int indexPassword = msg.IndexOf("password=");
+					int indexInitialCat = msg.IndexOf(";initial catalog");
+					if (indexInitialCat < indexPassword)
+					{
+						// Without the catalog marker, the text up to the next ';' is masked.
+						int indexEnd = msg.IndexOf(';', indexPassword);
+						if (indexEnd < 0) indexEnd = msg.Length;
+						return msg.Substring(0, indexPassword) + "password=****" + msg.Substring(indexEnd);
+					}
+					return msg.Replace(msg.Substring(indexPassword, (indexInitialCat - indexPassword)), "password=****;initial catalog");
+				}
+			}
+			catch
+			{
+			}
+			return msg;
 		}
 		#endregion
 		#region UI Helpers
