@@ -79,7 +79,7 @@ namespace SelsaRen.Monitor.Web.Model.PresentationModel.Reports
                 DayOfMonth = DayOfMonth > DateTime.DaysInMonth(targetMonth.Year, targetMonth.Month) ? DateTime.DaysInMonth(targetMonth.Year, targetMonth.Month) : DayOfMonth;
                 // Uses SendTime's offset rather than the current offset, so the instant matches
                 // the configured send time.
-                return new DateTimeOffset(current.AddMonths(FrequencyInterval).Year, current.AddMonths(FrequencyInterval).Month, DayOfMonth,
+                return new DateTimeOffset(targetMonth.Year, targetMonth.Month, DayOfMonth,
                                            SendTime.Hour, SendTime.Minute, SendTime.Second, SendTime.Offset); 
                 
             }
