@@ -47,7 +47,6 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
         private void ServerAndDatabaseControl1_DatabaseChanged(object sender, EventArgs e)
         {
             LinkDatabaseInfo info = serverAndDatabaseControl1.LinkDatabaseInfo;
-            if (info == null) return;
 
             // A DatabaseId of -1 means the id is not yet known, so it is fetched from the session
             // once and stored on the info.

@@ -228,7 +228,6 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
 
         private void OnDatabaseChanged(object sender, EventArgs e)
         {
-            if (serverAndDatabaseControl1.LinkDatabaseInfo == null) return;
             checkEditApplyPolicy.Checked = serverAndDatabaseControl1.LinkDatabaseInfo.SourceControlConnectionInfo.CheckInPolicy;
         }
 

@@ -103,7 +103,6 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
         private void ServerAndDatabaseControl1_DatabaseChanged(object sender, EventArgs e)
         {
             LinkDatabaseInfo databaseInfo = serverAndDatabaseControl1.LinkDatabaseInfo;
-            if (databaseInfo == null) return;
             // A missing key leaves objectFilter null, which is what triggers creating a new
             // editor.
             m_controls.TryGetValue(databaseInfo, out ObjectFilter objectFilter);

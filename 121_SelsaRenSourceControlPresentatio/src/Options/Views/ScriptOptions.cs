@@ -103,7 +103,6 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
 		private void ServerAndDatabaseControl1_DatabaseChanged(object sender, EventArgs e)
 		{
 			LinkDatabaseInfo databaseInfo = serverAndDatabaseControl1.LinkDatabaseInfo;
-			if (databaseInfo == null) return;
 			m_controls.TryGetValue(databaseInfo, out ScriptOption scriptOption);
 			if (scriptOption == null)
 			{

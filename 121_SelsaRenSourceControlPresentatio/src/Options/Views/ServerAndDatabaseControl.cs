@@ -54,13 +54,17 @@ namespace SelsaRen.SourceControl.Presentation.Options.Views
         {
             // Throws KeyNotFoundException if the server text is not a key of LinksByServer. The
             // Tag is left unchanged when no link matches, so LinkDatabaseInfo can still return the
-            // previous database, or null before any match.
+            // previous database, or null before any match; DatabaseChanged is raised only while it
+            // is not null.
             var databaseLink = LinksByServer[cmbServers.Text].FirstOrDefault(x => x.DatabaseInfo.ServerAndDb.Database == cmbDatabase.Text);
             if (databaseLink != null)
             {
                 cmbDatabase.Tag = databaseLink;
             }
-            DatabaseChanged?.Invoke(sender, e);
+            if (cmbDatabase.Tag != null)
+            {
+                DatabaseChanged?.Invoke(sender, e);
+            }
         }
 
         private void CmbServers_SelectedValueChanged(object sender, EventArgs e)
