@@ -17,13 +17,11 @@ namespace SelsaRen.SourceControl.Ssms.WrapperClasses
 		{
 			get
 			{
-				foreach (KeyValuePair<string, DataTable> dataTable in m_monitoredDataTables)
+				// The table stored under the matching key is returned.
+				DataTable dataTable;
+				if (databaseName != null && m_monitoredDataTables.TryGetValue(databaseName, out dataTable))
 				{
-					// The table stored under the matching key is returned.
-					if (dataTable.Key.Equals(databaseName))
-					{
-						return dataTable.Value;
-					}
+					return dataTable;
 				}
 				return null;
 			}
