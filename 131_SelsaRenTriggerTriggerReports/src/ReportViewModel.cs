@@ -666,6 +666,21 @@ namespace SelsaRen.Trigger.TriggerReports
         }
 
         /// <summary>
+        /// runs the filter again for export and shows its error, if any
+        /// </summary>
+        /// <returns>false when the filter failed</returns>
+        private bool FilterForExport()
+        {
+            string error = Filter(true);
+            if (!String.IsNullOrEmpty(error))
+            {
+                MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Exports data to CSV format
         /// </summary>
         public void OutputToCsv()
@@ -683,10 +698,8 @@ namespace SelsaRen.Trigger.TriggerReports
             {
                 // This replaces FilteredData, so the grid's table and the exported one become the
                 // same larger result afterwards.
-                string error = Filter(true);
-                if (!String.IsNullOrEmpty(error))
+                if (!FilterForExport())
                 {
-                    MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 Export.ToCsv(FilteredDataWithoutHiddenColumns, ReportType);
@@ -710,10 +723,8 @@ namespace SelsaRen.Trigger.TriggerReports
             }
             if (RowCountInt > MAX_ROW_NUMBER)
             {
-                string error = Filter(true);
-                if (!String.IsNullOrEmpty(error))
+                if (!FilterForExport())
                 {
-                    MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 Export.ToDocument(FilteredDataWithoutHiddenColumns, ReportType, "xls", "EXCEL");
@@ -738,10 +749,8 @@ namespace SelsaRen.Trigger.TriggerReports
 
             if (RowCountInt > MAX_ROW_NUMBER)
             {
-                string error = Filter(true);
-                if (!String.IsNullOrEmpty(error))
+                if (!FilterForExport())
                 {
-                    MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 Export.ToDocument(FilteredDataWithoutHiddenColumns, ReportType, "pdf", "PDF");
@@ -766,10 +775,8 @@ namespace SelsaRen.Trigger.TriggerReports
 
             if (RowCountInt > MAX_ROW_NUMBER)
             {
-                string error = Filter(true);
-                if (!String.IsNullOrEmpty(error))
+                if (!FilterForExport())
                 {
-                    MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 Export.ToTextWindowed(FilteredDataWithoutHiddenColumns, ReportType);
@@ -793,10 +800,8 @@ namespace SelsaRen.Trigger.TriggerReports
             }
             if (RowCountInt > MAX_ROW_NUMBER)
             {
-                string error = Filter(true);
-                if (!String.IsNullOrEmpty(error))
+                if (!FilterForExport())
                 {
-                    MetroMessage.Message(null, error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 Export.ToDocument(FilteredDataWithoutHiddenColumns, ReportType, "doc", "WORD");
