@@ -363,16 +363,13 @@ namespace SelsaRen.Trigger.Core
             // Output parameter values are read only after the reader is done, so the reader is
             // closed before they are read below.
             SqlDataReader resultRow = DataLayer.ExecuteQueryWithErrors(arch, 0);
-            if (DataLayer.FactError)
-            {
-                if (resultRow != null)
-                    resultRow.Close();
-
-                return false;
-            }
-
             if (resultRow != null)
                 resultRow.Close();
+
+            if (DataLayer.FactError)
+            {
+                return false;
+            }
 
             try
             {
@@ -391,11 +388,6 @@ namespace SelsaRen.Trigger.Core
             catch
             {
                 return false;
-            }
-            finally
-            {
-                if (resultRow != null)
-                    resultRow.Close();
             }
             return true;
         }
