@@ -77,7 +77,6 @@ namespace SelsaRen.Trigger.Core
                     case 7:
                         return SqlVersion.Sql7;
                     default:
-                        db.CloseConnection();
                         break;
                 }
             }
