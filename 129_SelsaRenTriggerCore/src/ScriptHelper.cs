@@ -351,10 +351,9 @@ namespace SelsaRen.Trigger.Core
                 catch (COMException ex)
                 {
                     //Get error description
-                    var errorProperty = ctlInstance.GetType().GetProperty("Error");
-                    if (errorProperty.GetValue(ctlInstance, null) != null)
+                    var errorObj = ctlInstance.GetType().GetProperty("Error").GetValue(ctlInstance, null);
+                    if (errorObj != null)
                     {
-                        var errorObj = errorProperty.GetValue(ctlInstance, null);
                         resultScript = string.Format("{2} at line {0}, position {1}",
                         errorObj.GetType().InvokeMember("Line", BindingFlags.GetProperty, null, errorObj, null),
                         ((int)errorObj.GetType().InvokeMember("Column", BindingFlags.GetProperty, null, errorObj, null) + 1),
