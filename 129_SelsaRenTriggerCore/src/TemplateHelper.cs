@@ -186,9 +186,9 @@ namespace SelsaRen.Trigger.Core
                 catch (System.Runtime.InteropServices.COMException ex)
                 {
                     //Get error description
-                    if (ctlInstance.GetType().GetProperty("Error").GetValue(ctlInstance, null) != null)
+                    var errorObj = ctlInstance.GetType().GetProperty("Error").GetValue(ctlInstance, null);
+                    if (errorObj != null)
                     {
-                        var errorObj = ctlInstance.GetType().GetProperty("Error").GetValue(ctlInstance, null);
                         error = string.Format(Properties.strings.TemplateErrorPosition,
                             errorObj.GetType().InvokeMember("Line", BindingFlags.GetProperty, null, errorObj, null),
                             ((int)errorObj.GetType().InvokeMember("Column", BindingFlags.GetProperty, null, errorObj, null) + 1),
