@@ -539,7 +539,6 @@ GO";
 
         internal virtual XDocument CreateXmlDoc(TestObject test, SqlResult xmlTestResult)
         {
-            string xmlResult = xmlTestResult.Data;
             XDocument xmlDocRoot;
 
             xmlDocRoot =
@@ -574,16 +573,12 @@ GO";
                     }
                     xmlDocRoot.Root.Add(xTestsSuites);
 
-                    xmlResult = xmlDocRoot.ToString();
+                    return TestsOutputProcessor.CreateXmlDoc(xmlDocRoot.ToString());
                 }
-            }
-            if (TestsOutputProcessor.IsXml(xmlResult))
-            {
-                return TestsOutputProcessor.CreateXmlDoc(xmlResult);
             }
             else
             {
-                XElement xTestsSuites = TestsOutputProcessor.CreateXmlDoc(test, xmlTestResult.State, xmlResult).Root;
+                XElement xTestsSuites = TestsOutputProcessor.CreateXmlDoc(test, xmlTestResult.State, xmlTestResult.Data).Root;
                 xTestsSuites.SetAttributeValue("threshold", Threshold);
                 xmlDocRoot.Root.Add(xTestsSuites);
                 return xmlDocRoot;
