@@ -49,8 +49,7 @@ namespace SelsaRen.UnitTest.Utility
                 return null;
             }
 
-            // Sorts by parsed version, so "1.10" orders before "1.9"; unparsable versions sort last.
-            frameworkVersions = frameworkVersions.OrderByDescending(v => Version.TryParse(v, out var parsed) ? parsed : null).ThenByDescending(v => v).ToArray();
+            // The versions come newest first.
             var updatableDatabases = SelectUpdatableDatabases(databases, frameworkVersions.First());
             if (!updatableDatabases.Any())
             {

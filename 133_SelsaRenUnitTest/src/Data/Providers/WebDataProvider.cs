@@ -33,7 +33,9 @@ namespace SelsaRen.UnitTest.Data.Providers
 		{
 			if(!InitVersionsInfoIfRequired())
 				return null;
-			return m_info.Select(i => i.Version).ToArray();
+			// Newest first by parsed version, so "1.0.10" ranks above "1.0.9"; unparsable versions
+			// sort last.
+			return m_info.Select(i => i.Version).OrderByDescending(v => Version.TryParse(v, out var parsed) ? parsed : null).ThenByDescending(v => v).ToArray();
 		}
 
 		///<inheritdoc cref="IWebDataProvider.GetVersionDetails"/>

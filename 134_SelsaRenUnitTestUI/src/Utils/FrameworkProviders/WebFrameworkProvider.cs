@@ -51,9 +51,7 @@ namespace SelsaRen.UnitTest.UI.Utils.FrameworkProviders
             if (m_frameworkVersions == null || !m_frameworkVersions.Any())
                 return new ExecResult(false, Resources.Unable_to_get_versions_info);
 
-            // Sorting compares numeric components as numbers, so "1.0.10" ranks above "1.0.9"; the
-            // first entry becomes the default selection.
-            m_frameworkVersions = m_frameworkVersions.OrderByDescending(v => Version.TryParse(v, out var parsed) ? parsed : null).ThenByDescending(v => v).ToArray();
+            // The versions come newest first; the first entry becomes the default selection.
             UpdateVersions();
             return ExecResult.TRUE;
         }
