@@ -114,6 +114,8 @@ namespace SelsaRen.UnitTest.UI.Utils
 
                 // The installed flag is cached even on failure (as false), and the database cache
                 // is cleared so that later reads pick up the new state.
+                // When the user declines TRUSTWORTHY, the empty list signals "cancelled" just like
+                // an aborted dialog, and nothing is cached.
                 if (!breakFlow)
                 {
                     CachedProperties.UpsertFrameworkInstalled(database.Server, database.Database, result);
@@ -123,15 +125,10 @@ namespace SelsaRen.UnitTest.UI.Utils
                     // script.
                     if (execResult.Data is SQLCopFrameworkProvider)
                         CachedProperties.UpsertSqlCopInstalled(database.Server, database.Database, result);
+
+                    parameters.Add(result);
+                    parameters.Add(error);
                 }
-
-                parameters.Add(result);
-                parameters.Add(error);
-
-                // When the user declines TRUSTWORTHY, the empty list signals "cancelled" just like
-                // an aborted dialog, and nothing is cached.
-                if (breakFlow)
-                    parameters = new List<object>(2);
 
                 handleInstallationComplete?.Invoke(parameters);
             });
