@@ -172,30 +172,21 @@ namespace SelsaRen.Generate.Addin
             ParentSchemaName = string.Empty;
             Type = sqlObject.ObjectClassName;
             ISqlObject parent = sqlObject.Parent;
+            // Both branches set the same parent name and type and differ only in where the
+            // parent schema comes from.
             if (parent is Sql2005SchemaScopedObject)
             {
                 SchemaName = ((Sql2005SchemaScopedObject)parent).SchemaName;
+                ParentName = parent.Name;
+                ParentSchemaName = ((Sql2005SchemaScopedObject)parent).SchemaName;
+                ParentType = parent.ObjectClass.ToString();
             }
             else if (parent != null)
             {
                 SchemaName = parent.Owner;
-            }
-            if (parent != null)
-            {
-                // Both branches set the same parent name and type and differ only in where the
-                // parent schema comes from.
-                if (parent is Sql2005SchemaScopedObject)
-                {
-                    ParentName = parent.Name;
-                    ParentSchemaName = ((Sql2005SchemaScopedObject)parent).SchemaName;
-                    ParentType = parent.ObjectClass.ToString();
-                }
-                else
-                {
-                    ParentName = parent.Name;
-                    ParentSchemaName = parent.Owner;
-                    ParentType = parent.ObjectClass.ToString();
-                }
+                ParentName = parent.Name;
+                ParentSchemaName = parent.Owner;
+                ParentType = parent.ObjectClass.ToString();
             }
 
             m_session = session;
