@@ -166,29 +166,19 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 							}
 
 							end = index;
-							while (index >= 0)
+							while (index >= 0 &&
+								(char.IsLetterOrDigit(text[index]) || text[index] == '@'))
 							{
-								if (char.IsLetterOrDigit(text[index]) == false &&
-									(ch = text[index]).Equals('@') == false)
-								{
-									names.Add(text.Substring(index + 1, end - index));
-									point = true;
-
-									// For the first part, a stopping '[' or '"' is stepped over so
-									// the next iteration does not treat it as a delimiter.
-									if (names.Count == 1 && (text[index] == '[' || text[index] == '"'))
-									{
-										index--;
-									}
-
-									break;
-								}
 								index--;
 							}
-							if (index < 0)
+							names.Add(text.Substring(index + 1, end - index));
+							point = true;
+
+							// For the first part, a stopping '[' or '"' is stepped over so
+							// the next iteration does not treat it as a delimiter.
+							if (index >= 0 && names.Count == 1 && (text[index] == '[' || text[index] == '"'))
 							{
-								names.Add(text.Substring(0, end + 1));
-								point = true;
+								index--;
 							}
 							continue;
 						}
