@@ -137,17 +137,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
             // True when the caller gave no schema, even though the name reads the other way.
             bool schemaNotFound = string.IsNullOrEmpty(objectName.SchemaName);
 
-            foreach (var objectItem in objects)
-            {
-                //if schema is found then return the object immediately
-                if (!schemaNotFound && AreEqualStrings(objectItem.Schema, objectName.SchemaName, metadata.Description))
-                    return objectItem;
-            }
-
+            //if schema is found then return the object immediately
             // With a schema given and no schema-qualified match, the lookup gives up instead of
             // falling back.
             if (!schemaNotFound)
-                return null;
+                return objects.Find(objectItem => AreEqualStrings(objectItem.Schema, objectName.SchemaName, metadata.Description));
             
             //look for sys schema
             foreach (var objectItem in objects)
