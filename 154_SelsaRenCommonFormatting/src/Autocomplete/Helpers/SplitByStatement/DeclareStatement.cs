@@ -52,7 +52,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
         /// </summary>
         protected override void InternalInitializeChilds()
         {
-            // meet is a state: 0 waits for DECLARE or '=', 1 waits for FOR, 2 looks for SELECT,
+            // meet is a state: 0 waits for DECLARE or '=', 1 waits for FOR or '=', 2 looks for SELECT,
             // and 3 copies the remaining tokens into the select.
             int meet = 0;
 
@@ -69,8 +69,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                             meet++;
                         }
 
-                        // '=' jumps straight to state 2, for SET @c = CURSOR FOR ... style input
-                        // and for DECLARE @v = (SELECT ...).
+                        // '=' jumps straight to state 2, for SET @c = CURSOR FOR ... style input.
                         if ((int)Terminals[i].Symbol.Index == (int)SelsaRenMssqlTSqlConstants.Symbols.Equality)
                         {
                             meet = meet + 2;
@@ -79,7 +78,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                         continue;
                     case 1:
 
-                        if ((int)Terminals[i].Symbol.Index == (int)SelsaRenMssqlTSqlConstants.Symbols.For)
+                        if (((int)Terminals[i].Symbol.Index == (int)SelsaRenMssqlTSqlConstants.Symbols.For) ||
+                            ((int)Terminals[i].Symbol.Index == (int)SelsaRenMssqlTSqlConstants.Symbols.Equality))
                         {
                             meet++;
                         }
