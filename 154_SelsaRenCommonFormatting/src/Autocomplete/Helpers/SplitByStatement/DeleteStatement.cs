@@ -196,6 +196,16 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 
                             break;
                         }
+                    case (int)SelsaRenMssqlTSqlConstants.Symbols.Select:
+                        {
+                            if (processClauseParameters.ExistSelect.Count > 0)
+                            {
+                                processClauseParameters.ExistSelect.Pop();
+                            }
+
+                            processClauseParameters.ExistSelect.Push(true);
+                            break;
+                        }
                     case (int)SelsaRenMssqlTSqlConstants.Symbols.Output:
                         {
                             processClauseParameters.TargetClause = OUTPUT_CLAUSE;
