@@ -50,6 +50,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
             // to this IF.
             int stack = 0;
             int case_when = 0;
+            // Depth before each open CASE or BEGIN block, restored when its END is reached.
+            Stack<int> blocks = new Stack<int>();
 
             Statement currentChild = null;
             int count = Terminals.Count;
@@ -110,19 +112,21 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 
                         break;
                     case (int)SelsaRenMssqlTSqlConstants.Symbols.Case:
+                        blocks.Push(stack);
                         stack++;
                         case_when++;
                         break;
                     case (int)SelsaRenMssqlTSqlConstants.Symbols.Begin:
                         if (BeginEndStatement.IsBeginOfBeginStatement(Terminals, i) > 0)
                         {
+                            blocks.Push(stack);
                             stack++;
                         }
                         break;
                     case (int)SelsaRenMssqlTSqlConstants.Symbols.End:
                         if (BeginEndStatement.IsEndOfBeginStatement(Terminals, i) > 0)
                         {
-                            stack--;
+                            stack = blocks.Count > 0 ? blocks.Pop() : stack - 1;
 
                             // An END that closes a block also closes a pending CASE.
                             if (case_when > 0)
