@@ -136,9 +136,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                             ProcessClause(processClauseParameters);
                             break;
                         case Keywords.DEFAULT:
+                            var wasValuesClause = processClauseParameters.CurrentClause == VALUES;
                             processClauseParameters.TargetClause = VALUES;
                             ProcessClause(processClauseParameters);
-                            if (processClauseParameters.CurrentClause == VALUES)
+                            if (!wasValuesClause && processClauseParameters.CurrentClause == VALUES)
                             {
                                 // The DEFAULT clause is replaced by an empty statement with no
                                 // template, so only the tokens added after this point are kept in
@@ -150,7 +151,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                         case Keywords.SELECT:
                             // Only the first top-level SELECT starts the values clause; later
                             // SELECT tokens, such as those in a UNION, are appended to it.
-                            if (!isSeletAdded)
+                            if (!isSeletAdded && processClauseParameters.CurrentClause != VALUES)
                             {
                                 // Opening parentheses at the end of the destination belong to
                                 // "(SELECT ...", so they are moved into the select clause. For "t
