@@ -139,15 +139,16 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                 if (token != null
                     && countOpenBrackets == 0)
                 {
-                    // The last target token is treated as an alias unless it follows "..", so in
-                    // "db..t" the token t stays part of the table name.
+                    // The last target token is treated as an alias unless it follows "." or "..", so
+                    // in "s.t" or "db..t" the token t stays part of the table name.
                     if (TargetTableClause?.Terminals.Count > 1)
                     {
                         var terminalTokens = TargetTableClause.Terminals;
                         var underLyingTable = terminalTokens[terminalTokens.Count - 1];
 
-                        if (terminalTokens[terminalTokens.IndexOf(underLyingTable) - 1].Symbol.Index
-                            != Symbols.DoubleDot)
+                        var previousSymbolIndex = terminalTokens[terminalTokens.IndexOf(underLyingTable) - 1].Symbol.Index;
+                        if (previousSymbolIndex != Symbols.DoubleDot
+                            && previousSymbolIndex != Misc.GrammarSymbolsIndexes.DOT)
                         {
                             clauseType = ClauseType.TableAlias;
                             if (m_clauses[(int)clauseType] == null)
