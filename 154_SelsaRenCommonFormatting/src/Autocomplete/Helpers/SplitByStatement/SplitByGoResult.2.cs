@@ -120,11 +120,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                         }
                         else
                         {
-                            // Advances at most one statement per terminal. For example, with
-                            // statements at 0, 10 and 12 and a terminal at 15, that terminal goes
-                            // to the statement at 10, and the one at 12 takes only later
-                            // terminals.
-                            if (terminalToken.Location.Position >= nextStatement.BeginLocation.Position)
+                            // Advances past every statement whose begin the terminal has reached.
+                            // For example, with statements at 0, 10 and 12 and a terminal at 15,
+                            // that terminal goes to the statement at 12.
+                            while (nextStatement != null && terminalToken.Location.Position >= nextStatement.BeginLocation.Position)
                             {
                                 index++;
                                 currentStatement = nextStatement;
