@@ -72,9 +72,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 						}
 						else
 						{
-							// Advances at most one statement per terminal, so a statement with no
-							// terminals of its own is stepped over only by a later terminal.
-							if (terminal.Location.Position >= nextStatement.BeginLocation.Position)
+							// Advances past every statement that began at or before this terminal,
+							// so a statement with no terminals of its own is stepped over.
+							while (nextStatement != null && terminal.Location.Position >= nextStatement.BeginLocation.Position)
 							{
 								++currentStatementIndex;
 								currentStatement = nextStatement;
