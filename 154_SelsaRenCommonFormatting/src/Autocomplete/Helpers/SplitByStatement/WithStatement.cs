@@ -67,8 +67,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
                         case ((int)SymbolType.INSERT):
                         case ((int)SymbolType.UPDATE):
                             // Keywords inside brackets belong to a CTE body; a later depth-zero
-                            // keyword replaces the operator with a new one.
-                            if (level == 0)
+                            // keyword stays part of the operator already started.
+                            if (level == 0 && WithOperator == null)
                             {
                                 WithOperator = new Statement(SplitByGoResult, terminalsIterator.Current.Location, "{0}");
                                 currentClause = WithOperator;
