@@ -136,7 +136,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers
 				{
 					Scripting.Scripting instance = GetScripting(objectName, dbDescription, autocomplete);
 
-					// GetScripting may return null, which would throw here.
+					// GetScripting may return null when the connection cannot be resolved.
+					if (instance == null)
+						return null;
+
 					items.Add("Schemas", instance.Schemas.Cast<SqlObject>().Where(obj => !obj.IsSystemObject).ToArray().Length);
 					items.Add("Tables", instance.Tables.Cast<SqlObject>().Where(obj => !obj.IsSystemObject).ToArray().Length);
 					items.Add("Views", instance.Views.Cast<SqlObject>().Where(obj => !obj.IsSystemObject).ToArray().Length);
