@@ -28,8 +28,9 @@ using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
 
         /// <summary>
         /// Returns counts of non-system schemas, tables, views, procedures and functions for the
-        /// database named in objectName, or null when an argument is null or no database in
-        /// scripting matches that name. The name match is ordinal and case-sensitive.
+        /// database named in objectName, or null when an argument is null, no database in
+        /// scripting matches that name or its metadata cannot be obtained. The name match is
+        /// ordinal and case-sensitive.
         /// </summary>
         internal static Dictionary<string, int> FindDatabaseObject(ObjectName objectName, Scripting scripting,
             Autocomplete autocomplete)
@@ -48,6 +49,10 @@ using ObjectName = SelsaRen.Common.Formatting.Autocomplete.Types.ObjectName;
                 // Metadata for counting comes from the connection-specific scripting for this
                 // database, not from the scripting passed in.
                 Scripting objScripting = GetScripting(objectName, database, autocomplete);
+                if (objScripting == null)
+                {
+                    return null;
+                }
                 // Keys are fixed, so a second matching database would throw on Add; the method
                 // returns after the first match to avoid that.
                 results.Add("Schemas", (objScripting.Schemas.Cast<SqlObject>().Where(obj => !obj.IsSystemObject).ToArray()).Length);
