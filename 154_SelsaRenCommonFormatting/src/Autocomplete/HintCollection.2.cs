@@ -734,9 +734,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete
         {
             lock (m_visibleHints)
             {
-                // The wrapper reflects later changes to m_visibleHints, so enumerating it can race
-                // with the background thread; the lock covers only creating it.
-                return m_visibleHints.AsReadOnly();
+                // The wrapper is built over a copy, so later changes to m_visibleHints by the
+                // background thread do not affect callers enumerating it.
+                return new List<IHint>(m_visibleHints).AsReadOnly();
             }
         }
 
@@ -1427,8 +1427,14 @@ namespace SelsaRen.Common.Formatting.Autocomplete
                     }
                 }
             }
-            catch
+            catch (Exception exception)
             {
+                // Release waiters on the current database load. An abort comes from Dispose, which
+                // holds m_lockThis while it aborts this thread and closes the event afterwards.
+                if (!(exception is ThreadAbortException) && !m_disposed)
+                {
+                    m_loadedCurrentDatabaseEvent.Set();
+                }
             }
         }
 
