@@ -1208,9 +1208,17 @@ public sealed class HintCollection :  IDisposable
                 }
             }
         }
-        catch
+        catch(Exception exception)
         {
+            FormattingLogger.Instance.Info("Loading current database failed: {0}", exception.Message);
 
+            // Marks loading as finished so waits on the collection are not blocked by this thread.
+            // An abort comes from Dispose, which holds m_lockThis while it aborts this thread and
+            // closes the event afterwards.
+            if(!(exception is ThreadAbortException) && m_disposed == false)
+            {
+                m_loadedCurrentDatabaseEvent.Set();
+            }
         }
     }
 
@@ -1287,7 +1295,17 @@ public sealed class HintCollection :  IDisposable
     private void ProcessGenerateHints()
     {
         //Remove unprocessed tasks for update remove
-        m_backgroundProcessor.Remove(HintCollectionActionDeletePredicate);
+        List<HintCollectionAction> removedActions = new List<HintCollectionAction>();
+        m_backgroundProcessor.Remove(action =>
+        {
+            if(HintCollectionActionDeletePredicate(action))
+            {
+                removedActions.Add(action);
+                return true;
+            }
+
+            return false;
+        });
 
         List<IHint> newVisibleHints = new List<IHint>();
 
@@ -1313,6 +1331,12 @@ public sealed class HintCollection :  IDisposable
         // hint as added, so the editor rebuilds its whole list.
         OnUpdated(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Deleted, deleteds));
         OnUpdated(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Added, newVisibleHints));
+
+        // The removed tasks are covered by this rebuild, so their waiters are released now.
+        foreach(HintCollectionAction removedAction in removedActions)
+        {
+            removedAction.ManualResetEvent?.Set();
+        }
     }
 
     private void ProcessRemoveDataSource(HintCollectionActionDataSource hintCollectionActionDataSource)
