@@ -375,6 +375,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
             var oldDatasources = new List<IHint>(m_datasourcesHints);
 
             m_datasourcesHints.Clear();
+            m_datasourcesForColumns.Clear();
+            m_withAliasesDatasources.Clear();
+            m_triggerAliasesDataSources.Clear();
+            m_aliases.Clear();
 
             // With no database, the data source hints are cleared. When column lists are on, a
             // task is still queued with an empty data source list, so the worker replaces the old
@@ -865,10 +869,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         /// <param name="generateColumns">if set to <c>true</c> [generate columns].</param>
         private void AddHint(IHint hint, bool generateColumns = true)
         {
-            // HintComparer(true) is used for the duplicate check. BinarySearch gives a correct
-            // answer only when the list is sorted by that comparer, and Add here does not keep the
-            // list sorted.
-            if (m_datasourcesHints.BinarySearch(hint, new HintComparer(true)) < 0)
+            // HintComparer(true) is used for the duplicate check. The lists are not kept sorted,
+            // so each entry is compared in turn.
+            IComparer<IHint> hintComparer = new HintComparer(true);
+
+            if (!m_datasourcesHints.Any(item => hintComparer.Compare(item, hint) == 0))
             {
                 AliasDatasourceHint aliasHint = hint as AliasDatasourceHint;
                 bool wasAdded = false;
@@ -901,7 +906,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
             // Hints are still collected for column loading even when they are not shown as data
             // sources themselves.
-            if (m_datasourcesForColumns.BinarySearch(hint, new HintComparer(true)) < 0)
+            if (!m_datasourcesForColumns.Any(item => hintComparer.Compare(item, hint) == 0))
             {
                 m_datasourcesForColumns.Add(hint);
             }
@@ -1033,6 +1038,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
             catch (Exception ex)
             {
                 FormattingLogger.Instance.Exception(ex);
+                m_columnsEvent.Set();
                 throw;
             }
         }
@@ -1569,24 +1575,31 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         /// <param name="aliasDataSource">The alias data source.</param>
         private void LoadHintFromTriggerAlias(DataSource dataSource, DataSource aliasDataSource)
         {
-            if (dataSource.Childs != null)
+            if (!ReferenceEquals(dataSource, aliasDataSource))
             {
-                dataSource.Childs.Clear();
-            }
-            else
-            {
-                dataSource.Childs = new List<DataSource>();
-            }
+                if (dataSource.Childs != null)
+                {
+                    dataSource.Childs.Clear();
+                }
+                else
+                {
+                    dataSource.Childs = new List<DataSource>();
+                }
 
-            if (aliasDataSource.Childs != null)
-            {
-                dataSource.Childs.AddRange(aliasDataSource.Childs);
+                if (aliasDataSource.Childs != null)
+                {
+                    dataSource.Childs.AddRange(aliasDataSource.Childs);
+                }
             }
 
             if (aliasDataSource.Columns != null)
             {
                 dataSource.IsAliasSource = true;
-                dataSource.Columns.AddRange(aliasDataSource.Columns);
+
+                if (!ReferenceEquals(dataSource, aliasDataSource))
+                {
+                    dataSource.Columns.AddRange(aliasDataSource.Columns);
+                }
             }
 
             // Adds one hint for each trigger alias, INSERTED and DELETED, for every trigger
