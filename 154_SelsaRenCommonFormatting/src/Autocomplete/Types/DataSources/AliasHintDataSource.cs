@@ -153,6 +153,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
             List<IHint> oldHints = new List<IHint>(m_datasourcesHints);
 
             m_datasourcesHints.Clear();
+            m_datasourcesForColumns.Clear();
+            m_aliases.Clear();
+            m_withAliasesDatasources.Clear();
+            m_triggerAliasesDataSources.Clear();
 
             if (DbDescription == null)
             {
@@ -303,10 +307,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
         private void AddHint(IHint hint, bool generateColumns = true)
         {
-            // BinarySearch runs on a list filled with Add, not sorted inserts, so the duplicate
-            // check is reliable only while the list stays ordered by HintComparer. The cast below
-            // assumes every hint passed in is an AliasDatasourceHint.
-            if (m_datasourcesHints.BinarySearch(hint, new HintComparer(true)) < 0)
+            // The lists are filled with Add, not sorted inserts, so the duplicate check scans
+            // them with HintComparer. The cast below assumes every hint passed in is an
+            // AliasDatasourceHint.
+            HintComparer hintComparer = new HintComparer(true);
+            if (m_datasourcesHints.FindIndex(item => hintComparer.Compare(item, hint) == 0) < 0)
             {
                 AliasDatasourceHint aliasDatasource = hint as AliasDatasourceHint;
                 var added = false;
@@ -339,7 +344,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
             // Column generation uses its own list, so hints that are not shown as aliases still
             // contribute their columns.
-            if (m_datasourcesForColumns.BinarySearch(hint, new HintComparer(true)) < 0)
+            if (m_datasourcesForColumns.FindIndex(item => hintComparer.Compare(item, hint) == 0) < 0)
             {
                 m_datasourcesForColumns.Add(hint);
             }
@@ -1064,24 +1069,30 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
         private void LoadHintFromTriggerAlias(DataSource dataSource, DataSource aliasDataSource)
         {
-            if (dataSource.Childs != null)
+            if (!ReferenceEquals(dataSource, aliasDataSource))
             {
-                dataSource.Childs.Clear();
-            }
-            else
-            {
-                dataSource.Childs = new List<DataSource>();
-            }
+                if (dataSource.Childs != null)
+                {
+                    dataSource.Childs.Clear();
+                }
+                else
+                {
+                    dataSource.Childs = new List<DataSource>();
+                }
 
-            if (aliasDataSource.Childs != null)
-            {
-                dataSource.Childs.AddRange(aliasDataSource.Childs);
+                if (aliasDataSource.Childs != null)
+                {
+                    dataSource.Childs.AddRange(aliasDataSource.Childs);
+                }
             }
 
             if (aliasDataSource.Columns != null)
             {
                 dataSource.IsAliasSource = true;
-                dataSource.Columns.AddRange(aliasDataSource.Columns);
+                if (!ReferenceEquals(dataSource, aliasDataSource))
+                {
+                    dataSource.Columns.AddRange(aliasDataSource.Columns);
+                }
             }
 
             foreach (var triggerAliasesDataSource in m_triggerAliasesDataSources)
