@@ -49,7 +49,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         {
             // A null object name is passed so the scripting is chosen only from the description
             // and the autocomplete state.
-            Scripting scripting = SqlObjectHelper.GetScripting(null, m_dbDescription, m_autoComplete);
+            global::SelsaRen.Common.Scripting.Scripting scripting = SqlObjectHelper.GetScripting(null, m_dbDescription, m_autoComplete);
             if (null == scripting)
                 return;
 
