@@ -122,11 +122,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
         private void Update(DbDescription dbDescription, ObjectItem table, bool fromScript)
         {
-            // The snapshot is taken before the mutex is acquired.
-            List<IHint> oldHints = new List<IHint>(Hints);
+            // The snapshot is taken once the mutex is acquired.
+            List<IHint> oldHints;
             try
             {
                 m_hintsMutex.WaitOne();
+                oldHints = new List<IHint>(Hints);
                 bool parentIsScriptObject;
                 List<IHint> columnHints = FindColumnsFromSameTable(m_tableName, out parentIsScriptObject);
                 if (columnHints.Count > 0)
