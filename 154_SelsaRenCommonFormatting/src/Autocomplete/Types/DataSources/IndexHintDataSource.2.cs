@@ -27,13 +27,14 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         public override WaitHandle ChangeDbDescription(DbDescription dbDescription)
         {
             m_dbDescription = dbDescription;
-            Hints.Clear();
 
             // When there is no description, the hints are cleared and an event is always raised.
-            // Both lists passed to it are empty at this point.
+            // The old hints are captured before clearing and passed to it.
             if (null == m_dbDescription)
             {
-                GenerateUpdateEvents(new List<IHint>(), new List<IHint>(Hints), new List<IHint>(Hints));
+                List<IHint> oldHints = new List<IHint>(Hints);
+                Hints.Clear();
+                GenerateUpdateEvents(new List<IHint>(), oldHints, new List<IHint>(Hints));
                 return null;
             }
 
@@ -43,9 +44,10 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
         private void Update()
         {
-            // Hints were already cleared by the caller, so this snapshot is always empty and the
-            // event only reports additions.
+            // The snapshot is taken before the hints are cleared, so the event reports both
+            // removals and additions.
             List<IHint> oldHints = new List<IHint>(Hints);
+            Hints.Clear();
             AddNewHints();
 
             if (oldHints.Count > 0 || Hints.Count > 0)
@@ -59,7 +61,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
                 return;
             }
 
-            Scripting scripting = SqlObjectHelper.GetScripting(m_tableName, m_dbDescription, m_autoComplete);
+            Scripting.Scripting scripting = SqlObjectHelper.GetScripting(m_tableName, m_dbDescription, m_autoComplete);
             if (null == scripting)
                 return;
 
