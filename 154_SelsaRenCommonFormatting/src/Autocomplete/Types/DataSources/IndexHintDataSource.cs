@@ -34,14 +34,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         public override WaitHandle ChangeDbDescription(DbDescription dbDescription)
         {
             m_dbDescription = dbDescription;
-            // Cleared before Update copies the old hints, so the earlier indexes are never
-            // reported as deleted.
-            Hints.Clear();
 
             if (m_dbDescription == null)
             {
-                // Both lists are empty at this point, so no event is raised.
-                GenerateUpdateEvents(new List<IHint>(), new List<IHint>(Hints), new List<IHint>(Hints));
+                var oldHints = new List<IHint>(Hints);
+                Hints.Clear();
+                GenerateUpdateEvents(new List<IHint>(), oldHints, new List<IHint>(Hints));
                 return null;
             }
 
@@ -86,6 +84,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         void Update()
         {
             var oldHints = new List<IHint>(Hints);
+            Hints.Clear();
             AddNewHints();
 
             if (oldHints.Count > 0 || Hints.Count > 0)
