@@ -12,6 +12,7 @@ using SelsaRen.Common.Scripting;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 {
+    using SelsaRen.Common.Scripting;
     /// <summary>
     /// Suggests join conditions between the last table reference and each earlier one. The
     /// conditions come from foreign keys in either direction and from column names found in both
