@@ -49,7 +49,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
             // A null scripting is not checked here; the lookup result is relied on to be null in
             // that case.
-            Scripting scripting = SqlObjectHelper.GetScripting(m_moduleName, m_dbDescription, m_autoComplete);
+            SelsaRen.Common.Scripting.Scripting scripting = SqlObjectHelper.GetScripting(m_moduleName, m_dbDescription, m_autoComplete);
             SqlCommentedObject commentedObject =
                 SqlObjectHelper.FindSqlObject(m_moduleName, scripting,
                                               SqlTypes.FunctionObject | SqlTypes.Procedure | SqlTypes.Aggregate) as
