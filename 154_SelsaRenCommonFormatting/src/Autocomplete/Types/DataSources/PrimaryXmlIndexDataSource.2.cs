@@ -47,7 +47,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
         private void AddNewHints()
         {
-            Scripting scripting = SqlObjectHelper.GetScripting(m_tableName, m_dbDescription, m_autoComplete);
+            global::SelsaRen.Common.Scripting.Scripting scripting = SqlObjectHelper.GetScripting(m_tableName, m_dbDescription, m_autoComplete);
             if (null == scripting)
                 return;
 
