@@ -714,8 +714,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
                             return false;
                         }
                     }
+                    return true;
                 }
-                return true;
+                return false;
 
             }
 
@@ -784,14 +785,18 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
                                 if (columnsCollection.Count > 0)
                                 {
                                     // Tabs, line breaks, brackets and quotes are removed, and the
-                                    // list is split on commas; for example "[Id] int,\n[Name]
-                                    // varchar" becomes "Id int" and "Name varchar".
-                                    string[] columns = Regex.Replace(Regex.Replace(columnsCollection.ColList, "\\t|\\n|\\r", ""), "[\\[\\]']+", "").Split(Convert.ToChar(","));
+                                    // list is split on commas outside parentheses; for example
+                                    // "[Id] int,\n[Name] varchar" becomes "Id int" and "Name varchar".
+                                    string[] columns = Regex.Split(Regex.Replace(Regex.Replace(columnsCollection.ColList, "\\t|\\n|\\r", ""), "[\\[\\]']+", ""), ",(?![^(]*\\))");
                                     foreach(string column in columns)
                                     {
                                         // The first word is taken as the column name and the
                                         // second as its type.
                                         string[] columnAttributes = column.Trim().Split(Convert.ToChar(" "));
+                                        if (columnAttributes.Length < 2)
+                                        {
+                                            continue;
+                                        }
                                         // Columns read from the script are never marked as
                                         // identity.
                                         bool isIdentity = false;
