@@ -23,12 +23,17 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 
         public override WaitHandle ChangeDbDescription(DbDescription dbDescription)
         {
-            // Unlike StaticMethodHintDataSource, this never sets m_allowed back to true, so once a
-            // lower version is seen the types stay hidden for the life of this instance.
+            // Like StaticMethodHintDataSource, this sets m_allowed back to true when a server at or
+            // above m_version is seen, so the types are hidden only while a lower version is in use.
             if (dbDescription != null && dbDescription.ServerVersion < m_version)
             {
                 m_allowed = false;
                 Update(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Deleted, m_dataSource.Hints));
+            }
+            else if (dbDescription != null && !m_allowed)
+            {
+                m_allowed = true;
+                Update(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Added, m_dataSource.Hints));
             }
 
             return null;
