@@ -203,15 +203,18 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
                             if (columnsCollection != null && columnsCollection.Count > 0)
                             {
                                 // Tabs, line breaks, brackets and quotes are removed, then the
-                                // list is split on commas. For example, "[Id] int,\r\n[Name]
-                                // nvarchar(50)" gives "Id int" and "Name nvarchar(50)".
-                                string[] colTableTypeArray = System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(columnsCollection.ColList, @"\t|\n|\r", ""), @"[\[\]']+", "").Split(Convert.ToChar(","));
+                                // list is split on commas outside parentheses. For example,
+                                // "[Id] int,\r\n[Name] nvarchar(50)" gives "Id int" and "Name
+                                // nvarchar(50)".
+                                string[] colTableTypeArray = System.Text.RegularExpressions.Regex.Split(System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(columnsCollection.ColList, @"\t|\n|\r", ""), @"[\[\]']+", ""), @",(?![^(]*\))");
                                 foreach (var column in colTableTypeArray)
                                 {
                                     // Each entry needs at least a name and a type separated by a
-                                    // space, because col[1] is read. Identity is not known here,
-                                    // so it is always false.
+                                    // space, because col[1] is read; other entries are skipped.
+                                    // Identity is not known here, so it is always false.
                                     string[] col = column.Trim().Split(Convert.ToChar(" "));
+                                    if (col.Length < 2)
+                                        continue;
                                     tableVariableHint.AddColumn(new ColumnVariableHint(col[0], col[1], false, tableVariableHint, this));
                                 }
                             }
