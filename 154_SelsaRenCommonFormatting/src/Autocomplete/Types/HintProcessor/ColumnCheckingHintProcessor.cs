@@ -318,9 +318,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
                 {
                     if (nextNextItem != null)
                     {
-                        endDelItem = nextNextItem;
+                        endDelItem = nextItem;
                     }
-                    else if (prevItem != null)
+                    if (prevItem != null)
                     {
                         // has prev item - prefix
                         beginDelItem = prevItem;
