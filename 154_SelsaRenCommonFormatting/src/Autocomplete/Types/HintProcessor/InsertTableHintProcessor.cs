@@ -80,6 +80,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 
             BaseHint baseHint = hint.Parent as BaseHint;
 
+            if (baseHint == null)
+            {
+                return ProcessHintResult.NotProcessed;
+            }
+
             //INVALIDATE PARTIAL NAME LABELS, WITH SELECT COMMAND "<" "label" ">"
             DeletePartialName();
 
