@@ -375,7 +375,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
             // After a same-line insert the FROM start recorded then is the base, because
             // select-list text before it has since moved.
             if (m_fromBeginLocation != null && m_isSameLine)
-                startLocation = m_fromBeginLocation;
+                startLocation = m_fromBeginLocation.Clone();
 
             // Advances over the text of every item before endNode to reach the offset where
             // deletion starts.
@@ -611,9 +611,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
                 foreach (IHint hint in HintCollection.AliasHints.DataSourcesForColumns)
                 {
                     // Aliases from the query text only count when at least one alias exists. A
-                    // second data source with the same description makes Add throw.
+                    // second data source with the same description keeps the first alias.
                     if (hint.Description != null && !string.IsNullOrEmpty(hint.DisplayName) &&
-                        HintCollection.AliasHints.Aliases.Count > 0)
+                        HintCollection.AliasHints.Aliases.Count > 0 && !aliases.ContainsKey(hint.Description))
                         aliases.Add(hint.Description, hint.DisplayName);
                 }
             }
@@ -812,12 +812,13 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
             if (!m_needGenerateFrom)
             {
                 var tableAlias = AliasesHelper.GetUniqueAlias(hint, HintCollection.Autocomplete.GlobalAliases,
-                    new string[] {}, HintCollection.Autocomplete.Options.UseAutomaticAliasing &&
+                    GetUsedAliases(), HintCollection.Autocomplete.Options.UseAutomaticAliasing &&
                                       HintCollection.Autocomplete.Options.UseFirstLettersAlias,
                     HintCollection.Autocomplete.Options.UseAutomaticAliasing &&
                     HintCollection.Autocomplete.Options.UseUpperCaseAlias);
                 AddColumnWildcard(tableAlias);
                 AddDataSource(baseHint, tableAlias);
+                m_assignedAliases[hint.DisplayName] = tableAlias;
                 return true;
             }
 
