@@ -210,9 +210,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
 
                         // The comma is prepended to every entry after the first, so the list never
                         // ends with a trailing comma.
-                        string str = string.Format(CultureInfo.InvariantCulture, "{3}\r\n{2}    {1}{0} = ",
-                            GetNameOfColumnHint(colHint), colOwnerStr, Indent, comma);
-                        value = string.Format(CultureInfo.InvariantCulture, "{0}{1}", value, str);
+                        string str = string.Format(CultureInfo.InvariantCulture, "\r\n{2}    {1}{0} = ",
+                            GetNameOfColumnHint(colHint), colOwnerStr, Indent);
+                        value = string.Format(CultureInfo.InvariantCulture, "{0}{1}{2}", value, comma, str);
+                        if (comma.Length > 0)
+                            CheckedHints.AddLast(new HintItem(comma, null, COMMA));
                         CheckedHints.AddLast(new HintItem(str, colHint, COLUMN));
                         comma = ",";
                     }
