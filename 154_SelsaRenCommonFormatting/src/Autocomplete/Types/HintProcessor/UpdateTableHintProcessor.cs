@@ -56,7 +56,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
             bool deletePartialName = false;
             var columnWildcardHint = hint as ColumnWildcardHint;
             // A wildcard adds the prefix and every ColumnHint child of its table, with the comma
-            // written at the start of each entry after the first.
+            // stored as its own item before each entry after the first.
             if (columnWildcardHint != null)
             {
                 parentHint = hint.Parent;
@@ -72,9 +72,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
                     if (childHint is ColumnHint)
                     {
                         string owner = HintCollection.Autocomplete.Options.InsertColumnOwnerName ? GenerateObjectName(parentHint as BaseHint) + "." : string.Empty;
-                        string text = string.Format(CultureInfo.InvariantCulture, "{3}\r\n{2}    {1}{0} = ", GetNameOfColumnHint(childHint),
-                    owner, Indent, comma);
-                        insertText = string.Format(CultureInfo.InvariantCulture, "{0}{1}", insertText, text);
+                        if (comma.Length > 0)
+                            CheckedHints.AddLast(new HintItem(comma, null, COMMA));
+                        string text = string.Format(CultureInfo.InvariantCulture, "\r\n{2}    {1}{0} = ", GetNameOfColumnHint(childHint),
+                    owner, Indent);
+                        insertText = string.Format(CultureInfo.InvariantCulture, "{0}{1}{2}", insertText, comma, text);
                         CheckedHints.AddLast(new HintItem(text, childHint, COLUMN));
                         comma = ",";
                     }
