@@ -306,7 +306,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
 
             // Script metadata from the data source is used only if none was assigned through
             // ScriptMetaData.
-            if ((m_scriptMetaData == null) && (AliasHintDataSource.MetadataScriptingHintDataSource != null))
+            if ((m_scriptMetaData == null) && (AliasHintDataSource?.MetadataScriptingHintDataSource != null))
             {
                 m_scriptMetaData = AliasHintDataSource.MetadataScriptingHintDataSource.Metadata;
             }
