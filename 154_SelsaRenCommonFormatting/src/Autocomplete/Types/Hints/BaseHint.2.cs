@@ -83,6 +83,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
         private HintStyle m_hintStyle;
         private List<IHint> m_childs;
         private bool m_childsAreLoaded;
+        private bool m_childsLoading;
+        private readonly object m_lockChilds = new object();
+        private readonly object m_lockLoading = new object();
         private object m_tag;
 
         public abstract string DisplayName { get; }
@@ -247,7 +250,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
                 return m_childs;
             }
 
-            var result = new List<IHint>(m_childs);
+            List<IHint> result;
+            lock (m_lockChilds)
+            {
+                result = new List<IHint>(m_childs);
+            }
             result.RemoveAll(new DeleteSubHintsPredicate(hintCollection).DeleteSubHint);
 
             var comparer = GetComparerForChild(hintCollection);
@@ -259,14 +266,17 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
             return result;
         }
         /// <summary>
-        /// Starts a new thread on every call until loading has finished, so two calls made before
-        /// the flag is set each load the children. OnFinishChildsLoading is raised on that worker
-        /// thread, not on the caller's thread.
+        /// Starts a new thread unless loading has finished or is already running on another
+        /// thread. OnFinishChildsLoading is raised on that worker thread, not on the caller's thread.
         /// </summary>
         public void BeginChildsLoading()
         {
-            if (m_childsAreLoaded)
-                return;
+            lock (m_lockLoading)
+            {
+                if (m_childsAreLoaded || m_childsLoading)
+                    return;
+                m_childsLoading = true;
+            }
 
             var thread = new Thread(InternalLoadSubItemsInThread);
             thread.Start();
@@ -541,8 +551,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
         /// </summary>
         internal void InternalLoadSubItems()
         {
-            m_childs = new List<IHint>();
-            LoadSubItems();
+            lock (m_lockChilds)
+            {
+                m_childs = new List<IHint>();
+                LoadSubItems();
+            }
 
             m_childsAreLoaded = true;
         }
@@ -626,14 +639,21 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
 
         /// <summary>
         /// Runs on the worker thread. The list is reassigned before LoadSubItems fills it, so
-        /// readers on other threads can briefly see a partial list.
+        /// readers of the live list on other threads can briefly see a partial list.
         /// </summary>
         private void InternalLoadSubItemsInThread()
         {
-            m_childs = new List<IHint>();
-            LoadSubItems();
+            lock (m_lockChilds)
+            {
+                m_childs = new List<IHint>();
+                LoadSubItems();
+            }
 
-            m_childsAreLoaded = true;
+            lock (m_lockLoading)
+            {
+                m_childsAreLoaded = true;
+                m_childsLoading = false;
+            }
 
             FinishChildsLoading();
         }
