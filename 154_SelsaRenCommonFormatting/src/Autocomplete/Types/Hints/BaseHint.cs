@@ -30,6 +30,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
         /// </summary>
         private static readonly object m_lockNextId = new object();
 
+        /// <summary>
+        /// Guards Childs while it is replaced, filled or copied.
+        /// </summary>
+        private readonly object m_lockChilds = new object();
+
         #endregion//Fields
 
         #region Constructor
@@ -82,13 +87,16 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
             // A new empty list is assigned before loading begins. LoadSubItems therefore appends
             // to a fresh list, and a second call drops any earlier children instead of duplicating
             // them.
-            Childs = new List<IHint>();
+            lock (m_lockChilds)
+            {
+                Childs = new List<IHint>();
 
-            LoadSubItems();
+                LoadSubItems();
 
-            // The flag is set only after LoadSubItems returns. If loading throws, the flag stays
-            // false and a later BeginChildsLoading will try again.
-            ChildsAreLoaded = true;
+                // The flag is set only after LoadSubItems returns. If loading throws, the flag stays
+                // false and a later BeginChildsLoading will try again.
+                ChildsAreLoaded = true;
+            }
         }
 
         /// <summary>
@@ -97,8 +105,22 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
         private void InternalLoadSubItemsInThread()
         {
             // Runs on the worker thread. The notification comes after ChildsAreLoaded is set, so
-            // handlers see the loaded state.
-            InternalLoadSubItems();
+            // handlers see the loaded state; after a failed load it comes with the flag false.
+            try
+            {
+                lock (m_lockChilds)
+                {
+                    if (ChildsAreLoaded)
+                    {
+                        return;
+                    }
+
+                    InternalLoadSubItems();
+                }
+            }
+            catch (Exception)
+            {
+            }
 
             FinishChildsLoading();
         }
@@ -302,8 +324,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
                 return;
             }
 
-            // A separate thread is started on every call made before loading finishes. Two quick
-            // calls can therefore load the children twice.
+            // A separate thread is started on every call made before loading finishes. Loading is
+            // serialized, so a later thread finds the children loaded and does nothing.
             Thread thread = new Thread(InternalLoadSubItemsInThread);
 
             thread.Start();
@@ -345,7 +367,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
             if (hintCollection != null)
             {
                 // A copy is made so that removing and sorting never change the cached Childs list.
-                var childColumsInHint = new List<IHint>(Childs);
+                List<IHint> childColumsInHint;
+                lock (m_lockChilds)
+                {
+                    childColumsInHint = new List<IHint>(Childs);
+                }
                 childColumsInHint.RemoveAll(new DeleteSubHintsPredicate(hintCollection).DeleteSubHint);
 
                 IComparer<IHint> hintComparer = GetComparerForChild(hintCollection);
