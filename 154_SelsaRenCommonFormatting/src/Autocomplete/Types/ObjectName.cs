@@ -749,6 +749,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types
                 splittedNames.Add(part);
             }
 
+            if (quoteType != StringHelper.QuoteType.None)
+            {
+                splittedNames.Add(tmpName);
+            }
+
             return splittedNames;
         }
 
