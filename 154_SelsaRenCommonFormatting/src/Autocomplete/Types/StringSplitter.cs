@@ -32,8 +32,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types
 
             if (index < 0)
             {
-                this.index = this.text.Length;
-                return this.index;
+                this.index = this.text.Length + 1;
+                return this.text.Length;
             }
 
             // A CR LF pair is consumed as a single break, as is a lone CR or a lone LF.
