@@ -161,12 +161,16 @@ namespace SelsaRen.Common.Formatting.CRUD
             }
             catch(Exception ex)
             {
-                // After a failure the scripter is null, and the later table loop depends on a
-                // scripter being there.
+                // After a failure the scripter is null and the error goes on to the caller, since
+                // the later table loop depends on a scripter being there.
                 FormattingLogger.Instance.Exception(ex);
-                m_scripter.Free();
+                if (m_scripter != null)
+                {
+                    m_scripter.Free();
+                }
                 m_scripter = null;
                 GC.Collect();
+                throw;
             }
         }
 
@@ -261,9 +265,11 @@ namespace SelsaRen.Common.Formatting.CRUD
                     // procedure can return a single row or all of them.
                     crudTableData.WhereClause = string.Format("({0} = @{1} OR @{1} IS NULL)", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name));
                 }
-                // The insert procedure reads its new row back with SCOPE_IDENTITY(), which only
-                // finds it when the key is an identity column.
-                crudTableData.InsertWhereClause = string.Format("({0} = SCOPE_IDENTITY())", primaryKeyColumn.Name);
+                // The insert procedure reads an identity key back with SCOPE_IDENTITY(), and any
+                // other key by its parameter.
+                crudTableData.InsertWhereClause = primaryKeyColumn.IsIdentity
+                    ? string.Format("({0} = SCOPE_IDENTITY())", primaryKeyColumn.Name)
+                    : string.Format("({0} = @{1})", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name));
                 columnList.Append(primaryKeyColumn.Name);
                 preparePropertyList.Append(string.Format("@{0} {1},{2}", RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name), primaryKeyColumn.TypeStatement, "\r\n\t\t"));
                 
@@ -321,6 +327,16 @@ namespace SelsaRen.Common.Formatting.CRUD
             // key Id int and column Name nvarchar(50) that is "@Id int," then "@Name
             // nvarchar(50)".
             preparePropertyList.Append(prepareCheckAdd);
+
+            // A key that is not an identity must be given on insert.
+            if (primaryKeyColumn != null && !primaryKeyColumn.IsIdentity)
+            {
+                string keyParameter = RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name);
+                string separator = columnItems.Count > 0 ? ",\r\n\t\t" : string.Empty;
+                colList.Insert(0, primaryKeyColumn.Name + (columnItems.Count > 0 ? ", " : string.Empty));
+                prepareCheckAdd.Insert(0, string.Format("@{0} {1}{2}", keyParameter, primaryKeyColumn.TypeStatement, separator));
+                columnListForTest.Insert(0, string.Format("@{0}{1}", keyParameter, separator));
+            }
 
             crudTableData.ColumnList = columnList.ToString();
             crudTableData.ColumnListInsert = colList.ToString();
@@ -517,8 +533,8 @@ namespace SelsaRen.Common.Formatting.CRUD
             string replacement = "([";
             Regex standardRegexReplacement = new Regex(pattern);
 
-            // Insert takes only the non-key parameters and reads its row back by SCOPE_IDENTITY();
-            // the other three take the key and its filter.
+            // Insert takes the non-key parameters, plus a key that is not an identity, and reads its
+            // row back by its insert where clause; the other three take the key and its filter.
             if (procedureType == ProcedureType.Insert)
             {
                 generatedCrud = generatedCrud.Replace(INPUT_PARAMETERS_VARIABLE, data.InsertInputParameters);
