@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Formatting.CRUD
 				returnResult = returnResult.Replace(INSERT_COLUMN_VALUES_VARIABLE, data.InsertColumnList);
 			}
 
-			string patternCloseBracket = @"\(";
+			string patternCloseBracket = @"\((?!\))";
 			string replacementCloseBracket = "([";
 			Regex rgxCloseBracket = new Regex(patternCloseBracket);
 
@@ -145,9 +145,9 @@ namespace SelsaRen.Common.Formatting.CRUD
 				if (this.SquareBracketsEnabled(procedureType))
 				{
 					string replaceInsertWhereClause = Regex.Replace(data.InsertWhereClause, " =", "] =");
-					// Only the first "(" becomes "([" so that "(Id] = @Id)" turns into "([Id] =
-					// @Id)"; later parentheses such as SCOPE_IDENTITY() must stay as they are.
-					string result = rgxCloseBracket.Replace(replaceInsertWhereClause, replacementCloseBracket, 1);
+					// Each "(" that opens a condition becomes "([" so that "(Id] = @Id)" turns into "([Id] =
+					// @Id)"; the empty parentheses of SCOPE_IDENTITY() stay as they are.
+					string result = rgxCloseBracket.Replace(replaceInsertWhereClause, replacementCloseBracket);
 					returnResult = returnResult.Replace(WHERE_CLAUSE_VARIABLE, result);
 				}
 				else
@@ -162,7 +162,7 @@ namespace SelsaRen.Common.Formatting.CRUD
 				if (this.SquareBracketsEnabled(procedureType))
 				{
 					string replaceWhereUpdate = Regex.Replace(data.WhereClause, " =", "] =");
-					string result = rgxCloseBracket.Replace(replaceWhereUpdate, replacementCloseBracket, 1);
+					string result = rgxCloseBracket.Replace(replaceWhereUpdate, replacementCloseBracket);
 					returnResult = returnResult.Replace(WHERE_CLAUSE_VARIABLE, result);
 				}
 				else
@@ -347,15 +347,14 @@ namespace SelsaRen.Common.Formatting.CRUD
 			int iteration = 0;
 			bool isLast = false;
 
-			SqlColumn primaryKey = null;
+			List<SqlColumn> primaryKeys = new List<SqlColumn>();
 			List<SqlColumn> nonPrimaryKeys = new List<SqlColumn>();
 			foreach (SqlColumn column in table.Columns)
 			{
-				// With a composite key only the last key column is kept; the others are treated as
-				// neither key nor data columns.
+				// Key columns and data columns are collected separately.
 				if (column.InPrimaryKey)
 				{
-					primaryKey = column;
+					primaryKeys.Add(column);
 				}
 				else
 				{
@@ -363,27 +362,58 @@ namespace SelsaRen.Common.Formatting.CRUD
 				}
 			}
 
-			if (primaryKey != null)
+			List<string> inputParameters = new List<string>();
+			List<string> whereClauses = new List<string>();
+			List<string> insertWhereClauses = new List<string>();
+			StringBuilder insertKeyInputList = new StringBuilder();
+			foreach (SqlColumn primaryKey in primaryKeys)
 			{
-				crudData.InputParameter = $"{primaryKey.Name} {primaryKey.TypeStatement}";
-				crudData.WhereClause = $"({primaryKey.Name} = @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)})";
+				inputParameters.Add($"{primaryKey.Name} {primaryKey.TypeStatement}");
+				string keyWhereClause = $"({primaryKey.Name} = @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)})";
 				if (this.Options.SelectReturnResult)
 				{
 					// With this option a null parameter selects every row.
-					crudData.WhereClause = $"({primaryKey.Name} = @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)} OR @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)} IS NULL)";
+					keyWhereClause = $"({primaryKey.Name} = @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)} OR @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)} IS NULL)";
 				}
-				// The insert procedure reads back the new row through SCOPE_IDENTITY(), which only
-				// finds it when the key is an identity column.
-				crudData.InsertWhereClause = $"({primaryKey.Name} = SCOPE_IDENTITY())";
+
+				whereClauses.Add(keyWhereClause);
+
+				if (columnList.Length > 0)
+				{
+					columnList.Append(", ");
+				}
 
 				columnList.Append(primaryKey.Name);
 				corProcInputList.Append($"@{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)} {primaryKey.TypeStatement},{"\r\n\t\t"}");
-				// An identity key cannot be assigned, so it is left out of the update list.
+				// An identity key cannot be assigned, so it is left out of the update and insert
+				// lists and read back through SCOPE_IDENTITY(); other keys use their parameters.
 				if (primaryKey.IsIdentity == false)
 				{
+					if (updateList.Length > 0)
+					{
+						updateList.Append(" ");
+					}
+
 					updateList.Append($"{primaryKey.Name} = @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)},");
+					if (columnListInsert.Length > 0)
+					{
+						columnListInsert.Append(", ");
+					}
+
+					columnListInsert.Append(primaryKey.Name);
+					insertColumnValues.Append($"@{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)},{"\r\n\t\t"}");
+					insertKeyInputList.Append($"@{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)} {primaryKey.TypeStatement},{"\r\n\t\t"}");
+					insertWhereClauses.Add($"({primaryKey.Name} = @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)})");
+				}
+				else
+				{
+					insertWhereClauses.Add($"({primaryKey.Name} = SCOPE_IDENTITY())");
 				}
 			}
+
+			crudData.InputParameter = string.Join(",\r\n\t\t@", inputParameters);
+			crudData.WhereClause = string.Join(" AND ", whereClauses);
+			crudData.InsertWhereClause = string.Join(" AND ", insertWhereClauses);
 
 			foreach (SqlColumn column in nonPrimaryKeys)
 			{
@@ -425,7 +455,7 @@ namespace SelsaRen.Common.Formatting.CRUD
 			crudData.ColumnList = columnList.ToString();
 			crudData.ColumnListInsert = columnListInsert.ToString();
 			crudData.UpdateInputParameters = corProcInputList.ToString();
-			crudData.InsertInputParameters = corCmdInputList.ToString();
+			crudData.InsertInputParameters = insertKeyInputList.ToString() + corCmdInputList.ToString();
 			crudData.InsertColumnList = insertColumnValues.ToString();
 			crudData.UpdateColumnList = updateList.ToString();
 
@@ -544,12 +574,12 @@ namespace SelsaRen.Common.Formatting.CRUD
 			catch (Exception ex)
 			{
 				FormattingLogger.Instance.Exception(ex);
-				// If construction threw, m_scripter may still be null here, and GenerateCRUDData
-				// would then fail on a null scripter.
-				this.m_scripter.Free();
+				// If construction threw, m_scripter may still be null here.
+				this.m_scripter?.Free();
 				this.m_scripter = null;
 
 				GC.Collect();
+				throw;
 			}
 		}
 
