@@ -193,9 +193,9 @@ namespace SelsaRen.Common.Formatting.CodeStructureView
 
             StringBuilder sbString = new StringBuilder(inputString);
 
-            // The hex check always takes four characters, so the string must stay at least four
-            // long while trimming.
-            while (EmptyChar(sbString[0]) || EmptyCharHex(sbString.ToString().Substring(0, 4)))
+            // The hex check always takes four characters, so it is only made while the string is
+            // at least four long.
+            while (EmptyChar(sbString[0]) || (sbString.Length >= 4 && EmptyCharHex(sbString.ToString().Substring(0, 4))))
             {
                 if (EmptyChar(sbString[0]))
                 {
@@ -207,7 +207,7 @@ namespace SelsaRen.Common.Formatting.CodeStructureView
                 }
             }
 
-            while (EmptyChar(sbString[sbString.Length - 1]) || EmptyCharHex(sbString.ToString().Substring(sbString.Length - 4, 4)))
+            while (EmptyChar(sbString[sbString.Length - 1]) || (sbString.Length >= 4 && EmptyCharHex(sbString.ToString().Substring(sbString.Length - 4, 4))))
             {
                 if (EmptyChar(sbString[sbString.Length - 1]))
                 {
@@ -371,6 +371,7 @@ namespace SelsaRen.Common.Formatting.CodeStructureView
         /// </summary>
         private void PostProcessAfterRunCheck()
         {
+            m_statements.AddWithSorting(m_generatedStatements);
             m_flattenStatements.AddWithSorting(FlattenList(m_generatedStatements));
             m_generatedStatements = null;
         }
