@@ -239,6 +239,7 @@ namespace SelsaRen.Common.Formatting.CodeStructureView
         /// </summary>
         private void PostProcessAfterRunCheck()
         {
+            m_statements.AddWithSorting(m_generatedStatements);
             m_flattenStatements.AddWithSorting(FlattenList(m_generatedStatements));
             m_generatedStatements = null;
         }
