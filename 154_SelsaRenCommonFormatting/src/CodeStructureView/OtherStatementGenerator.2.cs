@@ -250,7 +250,7 @@ namespace SelsaRen.Common.Formatting.CodeStructureView
                 {
                     StatementBuilder statementBuilder = new StatementBuilder(token);
                     // fromToken is passed as wholeToken and is dereferenced there. A null
-                    // fromToken throws unless the search for the 2674 expression finds nothing.
+                    // fromToken gives an empty label.
                     context.Statement = statementBuilder.BuildOther(ReturnTextBeforeTokenForSelectStatement(fromToken, exists, list).ToString());
                     return true;
                 }
@@ -388,8 +388,8 @@ namespace SelsaRen.Common.Formatting.CodeStructureView
                     tokens.Add(t);
             }
 
-            //if the select list is appearing after the FROM clause
-            if (expression == null)
+            //if the select list is appearing after the FROM clause, or there is no FROM clause
+            if (expression == null || wholeToken == null)
                 return stringToken;
 
             //if it's not a nested query return the '... LIST FROM <table_name> ...', 
