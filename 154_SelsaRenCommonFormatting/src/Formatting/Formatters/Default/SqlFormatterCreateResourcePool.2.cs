@@ -28,10 +28,12 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Default
             if (withKeyword != null)
             {
                 withKeyword.ShiftTokenOnNewLine();
-                // createKeyword can be null, as in ALTER forms; the tag is still created with that
-                // anchor.
-                withKeyword.SetIndentTag(new RelativeIndentTag(createKeyword, options.GeneralIndentSpacesCount, options, IndentApplyType.Before));
-                withKeyword.SetIndentTag(new DecrementIndentTag(IndentApplyType.After));
+                // createKeyword can be null, as in ALTER forms; the indent tags are skipped then.
+                if (createKeyword != null)
+                {
+                    withKeyword.SetIndentTag(new RelativeIndentTag(createKeyword, options.GeneralIndentSpacesCount, options, IndentApplyType.Before));
+                    withKeyword.SetIndentTag(new DecrementIndentTag(IndentApplyType.After));
+                }
             }
 
             var openingParenthesis = nonterminal.FindTokenNonRecursive((int)SqlSymbols.LEFTPAREN);
