@@ -423,7 +423,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Default
 			TerminalToken previousTerminal = currentTerminal;
 			currentTerminal = currentTerminal.NextTerminal;
 
-			while (currentTerminal != null)
+			while (currentTerminal != null && previousTerminal != endLeftmostTerm)
 			{
 				if (currentTerminal.IsComment)
 				{
