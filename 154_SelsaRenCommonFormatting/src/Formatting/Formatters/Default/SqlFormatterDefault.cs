@@ -537,7 +537,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Default
 			// to the enclosing token.
 			TerminalToken prevTerminal = leftmostTerminal;
 			leftmostTerminal = leftmostTerminal.NextTerminal;
-			while (leftmostTerminal != null)
+			while (leftmostTerminal != null && prevTerminal != rightmostTerminal)
 			{
 				// A comment's gap is cleared only when it follows a bracket listed in
 				// clearTerminals; otherwise the text around comments is kept as it is.
