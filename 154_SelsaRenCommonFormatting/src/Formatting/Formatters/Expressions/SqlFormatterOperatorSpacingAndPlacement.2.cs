@@ -112,7 +112,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Expressions
                     {
                         // No space is added before the operator right after a comment, or when it
                         // is the first token of the string.
-                        if (token.Previous.Symbol.SymbolType != SymbolType.Comment && !startToken.IsFirstInString)
+                        if ((token.Previous == null || token.Previous.Symbol.SymbolType != SymbolType.Comment) && !startToken.IsFirstInString)
                         {
                             startToken.PrecedingGarbage.Initialize(" ");
                         }
@@ -176,7 +176,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Expressions
                 // the operator is moved in front of the first non comment token.
                 if (IsNewLineAfterOperator(isFormatEnabled) &&
                     !IsNewLineBeforeOperator(isFormatEnabled) &&
-                    token.Previous.IsComment)
+                    token.Previous != null && token.Previous.IsComment)
                 {
                     node.RemoveToken(token, false);
                     node.InsertToken(node.FirstTokenNonComment, token, true);                   
