@@ -487,9 +487,9 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
         }
 
         /// <summary>
-        /// The loop stops when it reaches the rightmost terminal, so the rightmost terminal is
-        /// never added. A single-terminal nonterminal would make the loop start past the end, since
-        /// the exit check only comes after the first step.
+        /// The loop stops after it adds the rightmost terminal, so the rightmost terminal is
+        /// included. A single-terminal nonterminal gives just that terminal, since the exit check
+        /// comes right after each add.
         /// </summary>
         internal static List<Token> GetAllNonTerminalTokens(Token token)
         {
@@ -507,16 +507,20 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
                 do
                 {
                     tokens.Add(terminal);
+                    if (terminal == last)
+                    {
+                        break;
+                    }
                     terminal = terminal.NextTerminal;
                 }
-                while (terminal != last);
+                while (terminal != null);
             }
 
             return tokens;
         }
 
         /// <summary>
-        /// A token also counts as on a new line when it follows a multi-line comment. A single-line
+        /// A token also counts as on a new line when it follows a single-line comment. A single-line
         /// comment ends with its own line break, so the token after it starts a new line.
         /// </summary>
         internal static bool IsTerminalOnNewLine(TerminalToken token)
@@ -528,7 +532,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Helpers
 
             var previous = token.PreviousTerminal;
             return previous != null && previous.IsComment &&
-                    (!previous.AsComment.IsSingleline);
+                    previous.AsComment.IsSingleline;
         }
 
         /// <summary>
