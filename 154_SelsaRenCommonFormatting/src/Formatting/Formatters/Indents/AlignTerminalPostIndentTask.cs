@@ -80,7 +80,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
                 list.Sort(new TerminalComparerByPosition());
                 TerminalToken terminal = list[0].NextTerminal;
                 Boolean wasOneInDifferentLine = true;
-                list.Remove(terminal);
+                list.RemoveAt(0);
                 while (terminal != null && list.Count > 0)
                 {
                     if (SqlFormatterHelper.IsTerminalOnNewLine(terminal))
