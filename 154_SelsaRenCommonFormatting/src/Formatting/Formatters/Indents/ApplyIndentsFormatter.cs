@@ -422,7 +422,8 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
                     TerminalToken selectErr = selectSegError.AsNonterminal.LeftmostTerminalNonComment;
                     // A SELECT right after a statement terminator already starts its statement, so
                     // it is not wrapped.
-                    if (selectErr.AsTerminal.PreviousTerminalNonComment.Symbol.Index == 16)
+                    if (selectErr.AsTerminal.PreviousTerminalNonComment == null
+                        || selectErr.AsTerminal.PreviousTerminalNonComment.Symbol.Index == 16)
                     {
                         return false;
                     }
@@ -458,13 +459,13 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
                     // indent, so the wrapped token lines up with it.
                     String indents = prevToken.PrecedingGarbage.Text.Substring(prevToken.PrecedingGarbage.Text.LastIndexOf(Environment.NewLine));
                     token.PrecedingGarbage.Initialize(indents);
-                    m_lastCalculatedPosition = token.PrecedingGarbage.Length;
+                    m_lastCalculatedPosition = IncreasePositionByText(token.PrecedingGarbage.Text, 0, m_options.GeneralSpaceCountInTab);
                 }
                 else
                 {
                     String indents = terminalPart.PrecedingGarbage.Text.Substring(terminalPart.PrecedingGarbage.Text.LastIndexOf(Environment.NewLine));
                     token.PrecedingGarbage.Initialize(indents);
-                    m_lastCalculatedPosition = token.PrecedingGarbage.Length;
+                    m_lastCalculatedPosition = IncreasePositionByText(token.PrecedingGarbage.Text, 0, m_options.GeneralSpaceCountInTab);
                 }
 
                 return true;
