@@ -77,8 +77,13 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Joins
                 // join operators sit on both sides of it.
                 bool isPreviousCrossApply = SqlFormatterHelper.JoinTypes.GetBit(((Token)joinTable.AsNonterminal.LeftmostTerminalNonComment
                     .PreviousTerminalNonComment).Symbol.Index);
-                var isAfterCrossApply = SqlFormatterHelper.JoinTypes.GetBit(((Token)joinTable.AsNonterminal.RightmostTerminalNonComment
-                    .NextTerminalNonComment).Symbol.Index);
+                var nextTerminal = joinTable.AsNonterminal.RightmostTerminalNonComment.NextTerminalNonComment;
+                if (nextTerminal == null)
+                {
+                    // The table ends the statement, so no join operator can follow it.
+                    return;
+                }
+                var isAfterCrossApply = SqlFormatterHelper.JoinTypes.GetBit(((Token)nextTerminal).Symbol.Index);
 
                 //HAPPENS IF WE HAVE ONLY CROSS APPLY FUNCTION NO ON CLAUSE
                 if (!isAfterCrossApply)
