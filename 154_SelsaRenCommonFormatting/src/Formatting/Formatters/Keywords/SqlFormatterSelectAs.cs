@@ -55,9 +55,9 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Keywords
                     continue;
                 }
 
-                // An object reference that already contains a naked identifier is skipped, so no
+                // An object reference that contains no naked identifier is skipped, so no
                 // AS is added there.
-                if (!(tokenObjectReference.AsNonterminal.FindTokenNonRecursive(Enums.TerminalId.NAKED_IDENTIFIER) is null))
+                if (tokenObjectReference.AsNonterminal.FindTokenNonRecursive(Enums.TerminalId.NAKED_IDENTIFIER) is null)
                 {
                     continue;
                 }
@@ -80,9 +80,9 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Keywords
             {
                 return;
             }
-            // A select expression that already contains a naked identifier is skipped, so no AS is
+            // A select expression that contains no naked identifier is skipped, so no AS is
             // added there.
-            if (!(tokenSelectExpression.AsNonterminal.FindTokenNonRecursive(Enums.TerminalId.NAKED_IDENTIFIER) is null))
+            if (tokenSelectExpression.AsNonterminal.FindTokenNonRecursive(Enums.TerminalId.NAKED_IDENTIFIER) is null)
             {
                 return;
             }
