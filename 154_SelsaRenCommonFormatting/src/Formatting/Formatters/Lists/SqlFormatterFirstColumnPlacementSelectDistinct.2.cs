@@ -20,8 +20,8 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Lists
 
         public override void Format(Token token, FormattingContext formattingContext)
         {
-            // A null token also enters this branch and would throw on AsNonterminal.
-            if (token == null || token.IsNonterminal)
+            // Only nonterminal tokens are handled here; a null token is ignored.
+            if (token != null && token.IsNonterminal)
             {
                 var prev = token.AsNonterminal.LeftmostTerminalNonComment.PreviousTerminalNonComment;
                 if (prev != null && prev.Symbol.Index == SelsaRenToken.DISTINCT)
