@@ -105,6 +105,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
                 // An empty element leaves the list unchanged; existing entries are not cleared.
                 if (reader.IsEmptyElement)
                 {
+                    reader.Read();
                     return;
                 }
 
