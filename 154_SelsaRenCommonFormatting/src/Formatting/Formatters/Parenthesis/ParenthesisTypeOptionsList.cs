@@ -58,6 +58,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
                 {
                     // An empty wrapper element means no stored entries; the current dictionary is
                     // left as is.
+                    reader.Read();
                     return;
                 }
 
