@@ -68,7 +68,8 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
 							{
 								// For a subselect the space goes into this token's own trailing
 								// garbage instead of the next token's leading garbage.
-								if (token.Parent.Symbol.Index == TSqlSymbols.subselect_expression)
+								if ((token.Parent != null) &&
+								    (token.Parent.Symbol.Index == TSqlSymbols.subselect_expression))
 								{
 									token.FollowingGarbage.Initialize(SqlFormatterHelper.SpaceString);
 								}
