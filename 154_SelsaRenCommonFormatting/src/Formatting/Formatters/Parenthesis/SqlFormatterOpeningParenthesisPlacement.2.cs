@@ -129,9 +129,9 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
 
             // When the lookup returned an opening parenthesis and the inner code is also moved,
             // the lookup runs again starting from that parenthesis, so the indent follows the line
-            // where the inner code begins. This dereferences parentStatementForParenthesis, so the
-            // first lookup must not return null on this path.
+            // where the inner code begins. A null result from the first lookup skips this step.
             if (parenthesisOptions.CodeBetweenParenthesisMoveToNewLineOnOff &&
+                parentStatementForParenthesis != null &&
                 parentStatementForParenthesis.Symbol.Index == (int)SqlTerminalSymbols.OpeningParenthesis)
             {
                 // if code between is on look up the parent it starts from -> the code between and not the parenthesis
