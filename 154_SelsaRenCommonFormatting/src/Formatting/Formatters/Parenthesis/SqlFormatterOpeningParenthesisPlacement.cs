@@ -94,7 +94,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
 							// the search goes one level further out, so ( is aligned against the
 							// enclosing construct instead of another bracket.
 							if ((parenthesisOptions.CodeBetweenParenthesisMoveToNewLineOnOff) && 
-								(parent.Symbol.Index == TSqlSymbols.LPAREN))
+								(parent != null) && (parent.Symbol.Index == TSqlSymbols.LPAREN))
 							{
 								parent = ParenthesisHelper.ParentTokenForParenthesis(token, parent,
 									parenthesisType, parenthesisOptions.OpeningParenthesisMoveToNewLineOnOff);
