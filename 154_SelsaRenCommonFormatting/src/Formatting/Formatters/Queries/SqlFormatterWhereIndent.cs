@@ -131,7 +131,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Queries
                     {
                         token = selectToken;
                         // One column past the keyword, e.g. "SELECT" (6 chars) gives 7.
-                        shiftIndex = selectToken.Text.Length + 1;
+                        shiftIndex = selectToken == null ? 0 : selectToken.Text.Length + 1;
                         break;
                     }
                 // With no FROM found the anchor is null and the method returns null, leaving WHERE
