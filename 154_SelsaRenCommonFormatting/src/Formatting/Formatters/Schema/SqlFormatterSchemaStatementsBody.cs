@@ -89,6 +89,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Schema
                 SqlFormatterHelper.SetIndentTag(bodyToken, new RelativeIndentTag(token,
                     m_options.KeywordsIndentBeginEnd ? m_options.KeywordsIndentBeginEndSpaceCount : 0, m_options,
                     IndentApplyType.Before));
+                SqlFormatterHelper.SetIndentTag(bodyToken, new DecrementIndentTag(IndentApplyType.After));
             }
 
             int totalIndentLevelAdjust = (m_options.DefinitionsPlaceBodyOnNewLineIndent == true ? m_options.DefinitionsPlaceBodyOnNewLineIndentSize : 0);
