@@ -355,6 +355,24 @@ namespace SelsaRen.Common.Formatting.Formatting
 
                         splitNameValue[0] = splitNameValue[0].Trim();
 
+                        // A prefix such as "ListOptions[ListType.Columns]." selects the nested
+                        // entry the setting belongs to; the prefix up to ']' is then dropped.
+                        object target = tmpFormatOptions;
+                        if (splitNameValue[0].StartsWith("ListOptions[") || splitNameValue[0].StartsWith("ParenthesisOptions["))
+                        {
+                            string key = splitNameValue[0].Substring(0, splitNameValue[0].IndexOf(']'));
+                            key = key.Remove(0, key.LastIndexOf('.') + 1);
+                            if (splitNameValue[0].StartsWith("ListOptions["))
+                            {
+                                target = tmpFormatOptions.ListOptions[(ListType)Enum.Parse(typeof(ListType), key)];
+                            }
+                            else
+                            {
+                                target = tmpFormatOptions.ParenthesisOptions[(ParenthesisTypes)Enum.Parse(typeof(ParenthesisTypes), key)];
+                            }
+                            splitNameValue[0] = splitNameValue[0].Remove(0, splitNameValue[0].IndexOf(']') + 1);
+                        }
+
                         // Everything up to and including the first '.' is dropped from the name,
                         // so "x.GeneralWrapText" becomes "GeneralWrapText".
                         if (splitNameValue[0].Contains("."))
@@ -364,9 +382,10 @@ namespace SelsaRen.Common.Formatting.Formatting
 
                         splitNameValue[1] = splitNameValue[1].Trim();
 
-                        // Everything up to the last '.' is dropped from the value, which turns an
-                        // enum form such as "IndentType.Spaces" into "Spaces" for the converter.
-                        if (splitNameValue[1].Contains("."))
+                        // Everything up to the last '.' is dropped from an unquoted value, which
+                        // turns an enum form such as "IndentType.Spaces" into "Spaces" for the
+                        // converter. Quoted string values are kept whole.
+                        if (splitNameValue[1].Contains(".") && false == splitNameValue[1].StartsWith("\""))
                         {
                             splitNameValue[1] = splitNameValue[1].Remove(0, splitNameValue[1].LastIndexOf('.') + 1);
                         }
@@ -379,7 +398,7 @@ namespace SelsaRen.Common.Formatting.Formatting
                         // The lookup is by exact, case-sensitive public instance property name.
                         // Unknown names and read-only properties such as GeneralIndentSpacesCount
                         // are skipped silently.
-                        System.Reflection.PropertyInfo propInfo = tmpFormatOptions.GetType().GetProperty(splitNameValue[0], BindingFlags.Public | BindingFlags.Instance);
+                        System.Reflection.PropertyInfo propInfo = target.GetType().GetProperty(splitNameValue[0], BindingFlags.Public | BindingFlags.Instance);
 
                         if (null != propInfo && propInfo.CanWrite)
                         {
@@ -389,7 +408,7 @@ namespace SelsaRen.Common.Formatting.Formatting
                             object value = System.ComponentModel.TypeDescriptor.GetConverter(propInfo.PropertyType).ConvertFrom(splitNameValue[1]);
                             // Properties are assigned through their setters, so the range checks
                             // on the *ProperOffset properties also apply to loaded text.
-                            propInfo.SetValue(tmpFormatOptions, value, null);
+                            propInfo.SetValue(target, value, null);
                         }
                     }
                 }
