@@ -3187,25 +3187,44 @@ namespace SelsaRen.Common.Formatting.Formatting
                         // Everything up to and including the first dot is removed from the left
                         // side. For example, "format.GeneralSpaceCountInTab" becomes
                         // "GeneralSpaceCountInTab".
-                        if (options[0].Contains("."))
+                        // A list or parenthesis entry such as "ListOptions[ListType.Columns].FormatList"
+                        // is set on the entry named inside the brackets.
+                        object target = format;
+                        if (options[0].Contains("["))
+                        {
+                            int openIndex = options[0].IndexOf('[');
+                            string keyName = options[0].Substring(openIndex + 1, options[0].IndexOf(']') - openIndex - 1);
+                            keyName = keyName.Substring(keyName.IndexOf('.') + 1);
+                            if (options[0].Contains("ListOptions["))
+                                target = format.ListOptions.Get((ListType)Enum.Parse(typeof(ListType), keyName));
+                            else
+                                target = format.ParenthesisOptions.Get((ParenthesisTypes)Enum.Parse(typeof(ParenthesisTypes), keyName));
+                            options[0] = options[0].Remove(0, options[0].LastIndexOf('.') + 1);
+                        }
+                        else if (options[0].Contains("."))
                             options[0] = options[0].Remove(0, options[0].IndexOf('.') + 1);
 
                         //Right side of "=" sign
                         options[1] = options[1].Trim();
                         // Everything up to and including the last dot is removed from the right
                         // side, which turns "CaseType.Upper" into "Upper" for the enum converter.
-                        // Any value that contains a dot keeps only its last segment; for example,
-                        // "a.b" becomes "b".
-                        if (options[1].Contains("."))
-                            options[1] = options[1].Remove(0, options[1].LastIndexOf('.') + 1);
+                        // Any unquoted value that contains a dot keeps only its last segment; for
+                        // example, a.b becomes "b". A value in double quotes keeps its text as is.
+                        if (options[1].Length > 1 && options[1].StartsWith("\"") && options[1].EndsWith("\""))
+                            options[1] = options[1].Substring(1, options[1].Length - 2);
+                        else
+                        {
+                            if (options[1].Contains("."))
+                                options[1] = options[1].Remove(0, options[1].LastIndexOf('.') + 1);
 
-                        // Quotes are stripped so that string and char values written as "x" or 'x'
-                        // reach the converter as bare text.
-                        options[1] = options[1].Replace("'", "");
-                        options[1] = options[1].Replace("\"", "");
+                            // Quotes are stripped so that string and char values written as "x" or 'x'
+                            // reach the converter as bare text.
+                            options[1] = options[1].Replace("'", "");
+                            options[1] = options[1].Replace("\"", "");
+                        }
 
                         //Create options from the existing values
-                        PropertyInfo property = format.GetType().GetProperty(options[0], BindingFlags.Instance | BindingFlags.Public);
+                        PropertyInfo property = target.GetType().GetProperty(options[0], BindingFlags.Instance | BindingFlags.Public);
                         if (property != null && property.CanWrite)
                         {
                             // The type's TypeDescriptor converter parses the text: "true" for
@@ -3214,7 +3233,7 @@ namespace SelsaRen.Common.Formatting.Formatting
                             object value = TypeDescriptor.GetConverter(property.PropertyType).ConvertFrom(options[1]);
                             // Assigning through the property runs its setter checks. For example,
                             // a negative ProperOffset throws ArgumentOutOfRangeException here.
-                            property.SetValue(format, value, null);
+                            property.SetValue(target, value, null);
                         }
                     }
                 }
