@@ -241,12 +241,12 @@ namespace SelsaRen.Common.Formatting.Formatting
                 Add(mssqlBol);
             }
 
-            // "SelsaRen default" is renamed to "Default" only when no "SelsaRen" profile is
+            // "SelsaRen default" is renamed to "SelsaRen" only when no "SelsaRen" profile is
             // present. If several profiles share the old name, only the last one met in the loop
             // is renamed.
             if (defaultProfileExcists && !newDefaultProfileExcists)
             {
-                defaultProfile.Name = "Default";
+                defaultProfile.Name = "SelsaRen";
             }
 
             // Returns true when the list was changed and may need saving: a built-in profile was
