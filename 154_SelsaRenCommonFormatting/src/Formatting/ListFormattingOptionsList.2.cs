@@ -76,8 +76,8 @@ public class ListFormattingOptionsList : Dictionary<ListType, ListFormattingOpti
         try
         {
             XmlSerializer serializer = new XmlSerializer(typeof(ListFormattingOptions));
-            // An empty element such as <x/> has no children and no end tag, so nothing is read and
-            // no ReadEndElement is called.
+            // An empty element such as <x/> has no children and no end tag, so it is only read past
+            // and no ReadEndElement is called.
             if (!reader.IsEmptyElement)
             {
                 reader.Read();
@@ -99,6 +99,10 @@ public class ListFormattingOptionsList : Dictionary<ListType, ListFormattingOpti
                     reader.MoveToContent();
                 }
                 reader.ReadEndElement();
+            }
+            else
+            {
+                reader.Read();
             }
         }
         catch (Exception ex)
