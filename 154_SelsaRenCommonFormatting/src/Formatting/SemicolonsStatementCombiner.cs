@@ -44,15 +44,15 @@ namespace SelsaRen.Common.Formatting.Formatting
             // Checked before combining, because CombineStatements changes the token tree of the
             // earlier statement.
             bool hasNewTerminator = IsStatementTerminator(statement);
-            currentStatement = CombineStatements(currentStatement, statement);
+            if (hasNewTerminator)
+                currentStatement = CombineStatements(currentStatement, statement);
 
             // A real statement becomes the pending previous statement; a lone terminator stays in
             // currentStatement and waits for a merge.
             if (!hasNewTerminator)
             {
-                ProcessPreviousStatement();
-                previousStatement = currentStatement;
-                currentStatement = null;
+                ProcessCurrentStatement();
+                previousStatement = statement;
             }
         }
 
