@@ -46,9 +46,9 @@ namespace SelsaRen.Common.Formatting.Helpers
         /// <returns>Stream</returns>
         public static Stream StringToStream(string str)
         {
-            // Encodes the text as UTF-16 little-endian without a byte order mark. The position is
+            // Encodes the text as UTF-16 little-endian with a byte order mark. The position is
             // 0, so the stream can be read immediately.
-            Stream outStream = new MemoryStream(Encoding.Unicode.GetBytes(str));
+            Stream outStream = new MemoryStream(Encoding.Unicode.GetPreamble().Concat(Encoding.Unicode.GetBytes(str)).ToArray());
             outStream.Flush();
             return outStream;
         }
@@ -110,9 +110,8 @@ namespace SelsaRen.Common.Formatting.Helpers
 
             //Create new node for adding
             XmlElement newNode = xmlDoc.CreateElement(tag);
-            // A single element is created here. AppendChild moves it if it has already been
-            // appended, so with several matching parents only the last one keeps the new option,
-            // yet the count is still increased for each.
+            // A single template element is created here. Each parent that lacks the option
+            // receives its own copy, and the count is increased for each.
             newNode.InnerText = value;
 
             //for all specified path
@@ -131,7 +130,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                 }
                 else
                 {
-                    parent.AppendChild(newNode);
+                    parent.AppendChild(newNode.CloneNode(true));
                     numberOfNodes++;                   
                 }
             }
