@@ -61,9 +61,8 @@ namespace SelsaRen.Common.Formatting.Helpers
 
         /// <summary>
         /// Creates missing path elements, then under every element at the end of the path sets the
-        /// first existing tag's text or appends one. The same new element object is appended each
-        /// time, and appending a node moves it, so with several matching parents only the last
-        /// keeps it while the count still rises for each.
+        /// first existing tag's text or appends one. Each matching parent gets its own copy of the
+        /// new element, and the count rises for each.
         /// </summary>
         public static int AddOption(ref XmlDocument xmlDoc, List<AxXmlNode> path, string tag, string value)
         {
@@ -83,7 +82,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                 }
                 else
                 {
-                    descendant.AppendChild(newTagElement);
+                    descendant.AppendChild(newTagElement.CloneNode(true));
                     numOfAddedNodes++;
                 }
             }
@@ -220,9 +219,9 @@ namespace SelsaRen.Common.Formatting.Helpers
         public static List<XmlElement> GetChildren(XmlNode parent, AxXmlNode patternNode)
         {
             List<XmlElement> children = new List<XmlElement>();
-            // Casting every child to XmlElement throws if the parent holds text, comments or other
-            // non-element nodes.
-            foreach (XmlElement child in parent.ChildNodes)
+            // Only element children are visited; text, comments and other non-element nodes are
+            // skipped.
+            foreach (XmlElement child in parent.SelectNodes("*"))
             {
                 if (StringUtility.Compare(child.Name, patternNode.Name, true) == 0)
                 {
@@ -330,9 +329,9 @@ namespace SelsaRen.Common.Formatting.Helpers
 
         public static Stream StringToStream(string str)
         {
-            // Encodes as UTF-16 to match StreamReader's detection of the BOM-less bytes? No BOM is
-            // written, so readers must expect UTF-16.
-            MemoryStream resultStream = new MemoryStream(Encoding.Unicode.GetBytes(str));
+            // Encodes as UTF-16 with a leading byte order mark, so StreamReader detects the
+            // encoding.
+            MemoryStream resultStream = new MemoryStream(Encoding.Unicode.GetBytes("\uFEFF" + str));
             resultStream.Flush();
             return resultStream;
         }
