@@ -85,7 +85,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                     XmlSerializer serializer = new XmlSerializer(typeof(T));
 
                     //dispose of file streams
-                    using (FileStream fileStream = new FileStream(fullFileName, FileMode.Open))
+                    using (FileStream fileStream = new FileStream(fullFileName, FileMode.Open, FileAccess.Read))
                     {
                         //dispose of xml readers
                         using (XmlReader xmlReader = XmlReader.Create(fileStream))
@@ -162,7 +162,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             try
             {
                 //create file stream for the specified path
-                fileStream = new FileStream(path, FileMode.Open);
+                fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
             }
             catch
             {
