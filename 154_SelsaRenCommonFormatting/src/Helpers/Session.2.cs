@@ -48,7 +48,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             {
                 // Builds a fresh CurrentSession on each read; only the trusted-connection flag
                 // comes from the cached session, everything else from the fields here.
-                return new CurrentSession(m_serverName, m_databaseName, m_currentSession.TrustedConnection,
+                return new CurrentSession(m_serverName, m_databaseName, CurrentSession.TrustedConnection,
                     m_login, m_password, m_authntication, m_useProviderMfa).ConnectionString;
                 
             }
@@ -141,7 +141,7 @@ namespace SelsaRen.Common.Formatting.Helpers
         {
             // Read from the cached session, so the value reflects the last Login assignment rather
             // than a stored field.
-            get { return m_currentSession.TrustedConnection; }
+            get { return CurrentSession.TrustedConnection; }
         }
 
         /// <summary>
@@ -312,6 +312,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                 {
                     ServerName = value.ServerName;
                     DatabaseName = value.DatabaseName;
+                    m_currentSession.TrustedConnection = false;
                     Login = value.Login;
                     Password = value.Password;
                     Authentication = value.AuthenticationMethod;
