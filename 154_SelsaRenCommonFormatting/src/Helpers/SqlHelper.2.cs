@@ -49,12 +49,16 @@ namespace SelsaRen.Common.Formatting.Helpers
                     throw new ArgumentException("password should also be null when integrated authentication is desired");
                 }
 
-                // Azure AD Integrated with no user adds no credential keywords and, since the
-                // switch is in the other branch, no Authentication keyword either.
+                // Azure AD Integrated with no user adds no credential keywords, only the
+                // Authentication keyword.
                 if (auth != SqlAuthenticationMethod.ActiveDirectoryIntegrated)
                 {
                     //integrated authentication - Windows
                     result.Append("integrated security=SSPI");
+                }
+                else
+                {
+                    result.Append("Authentication=Active Directory Integrated");
                 }
             }
             else
@@ -189,6 +193,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                                              "Connection string: {1}", ex.Message, maskedConnection.ConnectionString));
                 return false;
             }
+            con.Dispose();
             return true;
         }
 
@@ -199,11 +204,11 @@ namespace SelsaRen.Common.Formatting.Helpers
             {
                 // Parser positions are 1-based; this takes the distance from the error column to
                 // the next space on that line so the error spans one token.
-                int diff = code
-                            .Split(new[] { Environment.NewLine }, StringSplitOptions.None)[error.Line - 1]
-                            .IndexOf(' ', error.Column - 1) - error.Column;
-                // If no space follows, IndexOf returns -1 and the end location lands before the
-                // start column.
+                string line = code
+                            .Split(new[] { Environment.NewLine }, StringSplitOptions.None)[error.Line - 1];
+                int end = line.IndexOf(' ', error.Column - 1);
+                int diff = (end < 0 ? line.Length : end) - error.Column;
+                // If no space follows, the end location is the end of the line.
                 ret.Add(new SyntaxError(error.Message, new Location(error.Line - 1, error.Column - 1), new Location(error.Line - 1, error.Column + diff)));            
             }
 
