@@ -161,6 +161,10 @@ namespace SelsaRen.Common.Formatting.Helpers
                     // ';', so the string still parses.
                     connectionStringBuilder.Append("integrated security=SSPI");
                 }
+                else
+                {
+                    connectionStringBuilder.Append("Authentication=Active Directory Integrated");
+                }
             }
             else
             {
@@ -486,9 +490,11 @@ namespace SelsaRen.Common.Formatting.Helpers
             foreach (ParserError error in errors)
             {
                 // Parser positions are 1-based and Location is 0-based. If no space follows the
-                // column, IndexOf returns -1 and the end falls before the start; e.g. a space at
+                // column, the end of the line is used instead; e.g. a space at
                 // index 9 with column 5 gives 4, so the end is column 9 (0-based).
-                int nBadEndPosition = code.Split(new string[] { Environment.NewLine }, StringSplitOptions.None)[error.Line - 1].IndexOf(' ', error.Column - 1) - error.Column;
+                string errorLine = code.Split(new string[] { Environment.NewLine }, StringSplitOptions.None)[error.Line - 1];
+                int nSpaceIndex = errorLine.IndexOf(' ', error.Column - 1);
+                int nBadEndPosition = (nSpaceIndex < 0 ? errorLine.Length : nSpaceIndex) - error.Column;
                 returnValue.Add(
                     new SyntaxError(error.Message,
                                     new Location(error.Line - 1, error.Column - 1),
@@ -508,8 +514,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             //init sql connection
             SqlConnection connection = new SqlConnection(connectionString);
 
-            // The connection is never closed or disposed on success, so it stays open after the
-            // test.
+            // The connection is disposed once the test completes.
             try
             {
                 //try to connect to server
@@ -529,6 +534,10 @@ namespace SelsaRen.Common.Formatting.Helpers
 
                 //connection test failed
                 return false;
+            }
+            finally
+            {
+                connection.Dispose();
             }
 
             //connection test successfull
