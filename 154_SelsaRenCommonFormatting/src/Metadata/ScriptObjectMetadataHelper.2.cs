@@ -169,7 +169,13 @@ namespace SelsaRen.Common.Formatting.Metadata
 						continue;
 					}
 
-					if (Objects != null && Objects.FindItem(item, new ObjectItemEqualityComparer()) != null)
+					bool isInCurrentList;
+					lock (m_lockObjects)
+					{
+						isInCurrentList = Objects != null && Objects.FindItem(item, new ObjectItemEqualityComparer()) != null;
+					}
+
+					if (isInCurrentList)
 					{
 						// Everything is ok, object is in current list
 						i++;
