@@ -35,8 +35,8 @@ namespace SelsaRen.Common.Formatting.Metadata
             }
 
             // Filtering runs outside the lock: base.FindObjects hands back its own list, so
-            // dropped or foreign-database items can be removed from it without holding
-            // m_lockObjects.
+            // dropped or foreign-database items can be removed from it while only the lookups
+            // into Objects take m_lockObjects.
             RemoveNotCurrentDatabaseObjects(result, objectName.DatabaseName);
             return result;
         }
@@ -211,7 +211,13 @@ namespace SelsaRen.Common.Formatting.Metadata
 
                     // Items found in this helper's own collection are kept whatever database they
                     // report.
-                    if (Objects != null && Objects.FindItem(item, new ObjectItemEqualityComparer()) != null)
+                    bool isOwnItem;
+                    lock (m_lockObjects)
+                    {
+                        isOwnItem = Objects != null && Objects.FindItem(item, new ObjectItemEqualityComparer()) != null;
+                    }
+
+                    if (isOwnItem)
                     {
                         i++;
                         continue;
