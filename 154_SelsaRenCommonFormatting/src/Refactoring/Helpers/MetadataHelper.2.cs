@@ -552,30 +552,32 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 				{
 					// The catalog is switched to tempdb so that its tables, including temp tables,
 					// are loaded. The connection is opened only when a data source is given.
-					SqlConnection connection = new SqlConnection(new SqlConnectionStringBuilder(m_connectionString) { InitialCatalog = "tempdb" }.ConnectionString);
-					Scripting.Scripting scripting = new Scripting.Scripting();
-					if(!string.IsNullOrEmpty(connection.DataSource))
+					using (SqlConnection connection = new SqlConnection(new SqlConnectionStringBuilder(m_connectionString) { InitialCatalog = "tempdb" }.ConnectionString))
 					{
-						connection.Open();
-						scripting.Init(connection);
-						scripting.ReloadObjectsList(SqlObjClass.Table);
-					}
-
-					foreach (SqlTable o in scripting.Tables)
-					{
-						ObjectItem objToAdd = new ObjectItem(o, scripting);
-						try
+						Scripting.Scripting scripting = new Scripting.Scripting();
+						if(!string.IsNullOrEmpty(connection.DataSource))
 						{
-							this.m_objects.Add(objToAdd);
-							// Ids from tempdb tables also raise the maximum, so NextObjectId stays
-							// above them too.
-							SetMaxObjectId(o.Id);
+							connection.Open();
+							scripting.Init(connection);
+							scripting.ReloadObjectsList(SqlObjClass.Table);
 						}
-						catch (Exception ex)
+
+						foreach (SqlTable o in scripting.Tables)
 						{
-							FormattingLogger.Instance.Exception(ex);
-							FormattingLogger.Instance.Error($"Error: Item: {objToAdd.Name} , Type: {objToAdd.ObjectType} at line 541");
-							m_objects = new SortedCollection<ObjectItem>();	//Something goes wrong, return empty collection, format() will return unformatted text
+							ObjectItem objToAdd = new ObjectItem(o, scripting);
+							try
+							{
+								this.m_objects.Add(objToAdd);
+								// Ids from tempdb tables also raise the maximum, so NextObjectId stays
+								// above them too.
+								SetMaxObjectId(o.Id);
+							}
+							catch (Exception ex)
+							{
+								FormattingLogger.Instance.Exception(ex);
+								FormattingLogger.Instance.Error($"Error: Item: {objToAdd.Name} , Type: {objToAdd.ObjectType} at line 541");
+								m_objects = new SortedCollection<ObjectItem>();	//Something goes wrong, return empty collection, format() will return unformatted text
+							}
 						}
 					}
 				}
