@@ -319,10 +319,8 @@ public class MetadataHelper : IComparer<string>, IEqualityComparer<string>, IEqu
                     FormattingLogger.Instance.Exception(e);
                     FormattingLogger.Instance.Error(
                         "Error: Item: " + objItem.Name + " , Type: " + objItem.ObjectType + " at line 511");
-                    // A failed add replaces the whole collection with an empty one, dropping
-                    // everything loaded so far, and the loop then carries on with the next item.
-                    // The same happens in each loading loop below.
-                    Objects = new SortedCollection<ObjectItem>();
+                    // A failed add is logged and skipped, and the loop then carries on with the
+                    // next item. The same happens in each loading loop below.
                 }
             }
 
@@ -359,9 +357,10 @@ public class MetadataHelper : IComparer<string>, IEqualityComparer<string>, IEqu
                         FormattingLogger.Instance.Exception(e);
                         FormattingLogger.Instance.Error(
                             "Error: Item: " + objItem.Name + " , Type: " + objItem.ObjectType + " at line 541");
-                        Objects = new SortedCollection<ObjectItem>();
                     }
                 }
+
+                cnn.Dispose();
             }
 
             // added for work with filegroup too
@@ -379,7 +378,6 @@ public class MetadataHelper : IComparer<string>, IEqualityComparer<string>, IEqu
                     FormattingLogger.Instance.Exception(e);
                     FormattingLogger.Instance.Error(
                         "Error: Item: " + objItem.Name + " , Type: " + objItem.ObjectType + " at line 557");
-                    Objects = new SortedCollection<ObjectItem>();
                 }
             }
 
@@ -408,7 +406,6 @@ public class MetadataHelper : IComparer<string>, IEqualityComparer<string>, IEqu
                         FormattingLogger.Instance.Exception(e);
                         FormattingLogger.Instance.Error(
                             "Error: Item: " + objItem.Name + " , Type: " + objItem.ObjectType + " at line 511");
-                        Objects = new SortedCollection<ObjectItem>();
                     }
                 }
             }
