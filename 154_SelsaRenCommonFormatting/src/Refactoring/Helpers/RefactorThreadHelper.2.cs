@@ -179,32 +179,42 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
         {
             var threadID = (int)stateInfo;
 
-            while (true)
+            try
             {
-                // The cancel flag is only read between objects, so an object already being
-                // processed always runs to completion before the worker exits.
-                if (m_isCancel) break;
-                SqlCommentedObject currentObject;
-                // The queue is shared by all workers, so the count check and the dequeue must
-                // happen under one lock; otherwise two threads can race for the last item.
-                lock (m_textObjects)
+                while (true)
                 {
-                    if (m_textObjects.Count == 0) break;
-                    currentObject = m_textObjects.Dequeue();
-                }
-                var parser = m_parsers[threadID];
-                // A parser set to null by the stopper ends this worker instead of letting it run
-                // with a released parser.
-                if (parser == null || currentObject == null) break;
-                if (m_processingEvent != null)
-                {
-                    var refactorList = m_refactorsLists[threadID];
-                    m_processingEvent(currentObject, parser, refactorList);
+                    // The cancel flag is only read between objects, so an object already being
+                    // processed always runs to completion before the worker exits.
+                    if (m_isCancel) break;
+                    SqlCommentedObject currentObject;
+                    // The queue is shared by all workers, so the count check and the dequeue must
+                    // happen under one lock; otherwise two threads can race for the last item.
+                    lock (m_textObjects)
+                    {
+                        if (m_textObjects.Count == 0) break;
+                        currentObject = m_textObjects.Dequeue();
+                    }
+                    var parser = m_parsers[threadID];
+                    // A parser set to null by the stopper ends this worker instead of letting it run
+                    // with a released parser.
+                    if (parser == null || currentObject == null) break;
+                    if (m_processingEvent != null)
+                    {
+                        var refactorList = m_refactorsLists[threadID];
+                        m_processingEvent(currentObject, parser, refactorList);
+                    }
                 }
             }
-            // Signalled on every exit path of the loop, including cancel, empty queue and a null
-            // parser; if it is skipped, WaitAll in RefactoringThreadStopper blocks for good.
-            m_threadBusyEvets[threadID].Set();
+            catch (Exception e)
+            {
+                if (m_logger.IsEnabled) m_logger.TraceAlways("Error in refactoring thread [{0}]. Error {1}", threadID, e);
+            }
+            finally
+            {
+                // Signalled on every exit path of the loop, including cancel, empty queue and a null
+                // parser; if it is skipped, WaitAll in RefactoringThreadStopper blocks for good.
+                m_threadBusyEvets[threadID].Set();
+            }
         }
 
         private static Parser CreateParser(IProgressInfo progressInfo)
