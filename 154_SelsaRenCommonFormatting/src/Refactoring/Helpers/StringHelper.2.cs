@@ -84,7 +84,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
             // 'abc'; a lone "N" is kept as it is.
             if (s.StartsWith("N", StringComparison.Ordinal) || s.StartsWith("n", StringComparison.Ordinal))
             {
-                if (s.Length > 1)
+                if (s.Length > 1 && (s[1] == '\'' || s[1] == '"'))
                     s = s.Remove(0, 1);
             }
             if (s.StartsWith("'", StringComparison.Ordinal))
