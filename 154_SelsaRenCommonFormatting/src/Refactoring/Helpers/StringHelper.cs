@@ -100,9 +100,9 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
         }
 
         /// <summary>
-        /// Removes one N or n prefix and one level of single or double quotes, collapsing doubled
-        /// quotes, e.g. N'it''s' becomes it's. Doubled quotes are only collapsed when the closing
-        /// quote is present.
+        /// Removes one N or n prefix that precedes a quote and one level of single or double quotes,
+        /// collapsing doubled quotes, e.g. N'it''s' becomes it's. Doubled quotes are only collapsed
+        /// when the closing quote is present.
         /// </summary>
         internal static string ExtractQuoteString(this string s)
         {
@@ -110,7 +110,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
                 s.StartsWith("n", StringComparison.Ordinal))
             {
                 // A lone "N" is kept so an identifier named N is not reduced to an empty string.
-                if (s.Length > 1)
+                if (s.Length > 1 && (s[1] == '\'' || s[1] == '"'))
                     s = s.Remove(0, 1);
             }
 
@@ -230,8 +230,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
                             ++index; // combine nested quote in one
                         }
                     }
-                    if (index == text.Length)
-                        return true;
                     break;
                 case '[':
                     ++index;
@@ -252,8 +250,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
                             ++index; // skip second ]
                         }
                     }
-                    if (index == text.Length)
-                        return true;
                     break;
                 default:
                     index = 0;
