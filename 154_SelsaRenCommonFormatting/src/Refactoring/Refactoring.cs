@@ -2833,8 +2833,8 @@ namespace SelsaRen.Common.Formatting.Refactoring
 
             if (sql2005Table != null)
             {
-                // A copied XML index column reports an error but does not return false, so
-                // validation goes on. A moved one only adds a warning.
+                // A copied XML index column reports an error and stops validation. A moved one
+                // only adds a warning.
                 foreach (Sql2005XmlIndex index in sql2005Table.XmlIndexes)
                 {
                     SplitColumnItem indexColumn = secondaryTable.FindColumnByName(index.ColumnName,
@@ -2848,6 +2848,8 @@ namespace SelsaRen.Common.Formatting.Refactoring
                         {
                             InternalProcessError(SplitTableMessages.ERROR_XML_INDEX_COLUMN_COPY,
                                 columnName);
+
+                            return false;
                         }
                         else
                         {
