@@ -932,12 +932,12 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             // update script
             string escapeMainTableName = StringHelper.EscapeStringIfNeed(String.Format(CultureInfo.InvariantCulture,
                 "tmp_alias_{0}", Math.Abs(fkTable.QualifiedName.GetHashCode())));
-            // When the FK table is the main table, the WHERE clause must compare the aliased copy
-            // with the updated table itself.
-            string mainTableAlias = MetadataHelper.EqualsString(fkTable.QualifiedName, MainTable.QualifiedName) ? escapeMainTableName : fkTable.QualifiedName;
+            // When the FK table is the main table, the join must compare the aliased copy with the
+            // updated table itself, so the updated table is named in FROM without an alias.
+            string mainTableAlias = fkTable.QualifiedName;
 
             string updateScript = string.Format(CultureInfo.InvariantCulture,
-                "UPDATE {0}\r\nSET {2} = {4}.{5}\r\nFROM {1} AS {4}\r\nWHERE {3};",
+                "UPDATE {0}\r\nSET {2} = {4}.{5}\r\nFROM {1} AS {4}\r\nINNER JOIN {0} ON {3};",
                 fkTable.QualifiedName, MainTable.QualifiedName, StringHelper.EscapeStringIfNeed(addedColumnName),
                 GenerateFilterExpression(escapeMainTableName, mainTableAlias, relinkedNaturalColumns), escapeMainTableName,
                 m_escapeSurrogateColumnName);
@@ -965,13 +965,14 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
                 }
             }
 
+            // The table is registered before its subtree is processed, so a later visit reuses its
+            // surrogate column.
+            m_processedTables.Add(fkTableName, fkTable);
+
             foreach (SqlReference nextLevelReference in nextLevelCandidates)
             {
                 RefactorTableRecursive(nextLevelReference, referenceCustomNaturalColumns, addedColumnName, relinkedNaturalColumns);
             }
-
-            // The table is registered only after its whole subtree has been processed.
-            m_processedTables.Add(fkTableName, fkTable);
         }
 
         /// <summary>
