@@ -436,7 +436,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
                 pkColumnNames.Add(column.Name);
             }
             List<string> columnFkNames = new List<string>();
-            foreach (SqlColumn column in m_foreignKeyPrimaryColumns)
+            foreach (SqlColumn column in m_newForeigKeyColumns)
             {
                 columnFkNames.Add(column.Name);
             }
