@@ -370,7 +370,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
                 foreignKeyPrimaryColumns.Add(column.Name);
             }
             List<string> escapeColumnNames = new List<string>();
-            foreach (SqlColumn column in m_foreignKeyPrimaryColumns)
+            foreach (SqlColumn column in m_newForeigKeyColumns)
             {
                 escapeColumnNames.Add(column.Name);
             }
