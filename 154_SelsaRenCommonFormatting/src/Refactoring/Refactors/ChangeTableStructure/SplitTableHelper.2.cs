@@ -1290,6 +1290,7 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 						if (!existsColumn)
 						{
 							deletedDmlTriggers.Add(trigger);
+							break;
 						}
 					}
 				}
