@@ -477,9 +477,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             }
 
             Summary tableSummary = new Summary(SecondaryTable.Formater.GetSummaryForObject(ScriptActionType.crt, SecondaryTable), ScriptActionType.crt, SecondaryTable);
-            // table2005 is assumed non-null here; the table body is scripted before its
-            // sub-objects.
-            string tableScript = table2005.ScriptTableBody();
+            // The table body is scripted before its sub-objects.
+            string tableScript = SecondaryTable.ScriptTableBody();
             DataManipulationItemsToStart.Add(new ScriptItem(tableScript, tableSummary));
 
             foreach (SqlPrimaryKey pk in SecondaryTable.PrimaryKeys)
