@@ -103,9 +103,21 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
 
         private bool IsObjectNameUnique(string name)
         {
-            // With a multicast delegate only the last handler's result is returned, so an earlier
-            // false can be overridden by a later true.
-            return checkIfNameIsUnique == null || checkIfNameIsUnique(name);
+            // Handlers are asked in turn, and the first false result rejects the name.
+            if (checkIfNameIsUnique == null)
+            {
+                return true;
+            }
+
+            foreach (CheckIfNameIsUniqueDelegate handler in checkIfNameIsUnique.GetInvocationList())
+            {
+                if (!handler(name))
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
     }
 }
