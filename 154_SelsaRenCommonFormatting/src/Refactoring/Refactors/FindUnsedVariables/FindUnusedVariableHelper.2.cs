@@ -54,7 +54,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                 FindUnusedVariableTaskResult taskResult = result as FindUnusedVariableTaskResult;
                 if (taskResult != null)
                 {
-                    Queue<SelsaRen.Common.Formatting.SyntaxHighlighting.Location> queue = new Queue<SelsaRen.Common.Formatting.SyntaxHighlighting.Location>();
+                    List<SelsaRen.Common.Formatting.SyntaxHighlighting.Location> queue = new List<SelsaRen.Common.Formatting.SyntaxHighlighting.Location>();
                     List<BaseVariableUsage> variables = taskResult.Variables;
                     // Markers are collected in tree-walk order, so they are sorted by location
                     // before the stack and queue are replayed.
@@ -72,7 +72,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                                 // start.
                                 if (queue.Count > 0)
                                 {
-                                    variableUsage.Location = queue.Peek();
+                                    variableUsage.Location = queue[0];
                                 }
                                 stackStatementUsages.Peek().AddUsage(variableUsage);
                                 break;
@@ -98,15 +98,15 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                                 stackStatementUsages.Peek().AddUsage(variableUsage);
                                 break;
                             case VariableUsageType.BeginComplexStatement:
-                                // A FIFO queue means Peek always gives the first, outermost, open
+                                // The first element is always the first, outermost, open
                                 // complex statement.
-                                queue.Enqueue(variableUsage.Location);
+                                queue.Add(variableUsage.Location);
                                 break;
                             case VariableUsageType.EndComplexStatement:
                                 // An unmatched end is ignored, so too many ends never throw.
                                 if (queue.Count > 0)
                                 {
-                                    queue.Dequeue();
+                                    queue.RemoveAt(queue.Count - 1);
                                 }
                                 break;
                         }
