@@ -180,10 +180,11 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                     }
                     break;
                 default:
-                    // Variables inside CASE WHEN return with no usage at all, which also skips the
+                    // Variables inside CASE WHEN return a single get at once, which also skips the
                     // fallback get.
                     if (token.FindParent((int)BnfTerm.IdBnfTerm.CaseWhenClause) != null)
                     {
+                        result.Add(new VariableUsage(token, VariableUsageType.Get));
                         return result;
                     }
 
