@@ -95,7 +95,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ObjectFound
                 AddObjectFound(m_statement, token, SqlTypes.Function);
             }
             else
-                AddColumnFound(m_statement, token, SqlTypes.View | SqlTypes.Table, CurrentContext.ProcessedObjectName.SchemaName);
+                AddColumnFound(m_statement, token, SqlTypes.View | SqlTypes.Table, CurrentContext.ProcessedObjectName?.SchemaName);
         }
 
         /// <summary>
