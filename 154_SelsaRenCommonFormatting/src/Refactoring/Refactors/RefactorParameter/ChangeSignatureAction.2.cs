@@ -149,6 +149,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
             parameterListToken.Tokens.Clear();
             parameterListToken.Tokens.Initialize(parameterTokens);
             CreateDeclareParameterList(statement, parameterListToken, isQualifiedFunction);
+            CorrectGarbagesForInsertedToken(parameterListToken);
 
             return true;
         }
