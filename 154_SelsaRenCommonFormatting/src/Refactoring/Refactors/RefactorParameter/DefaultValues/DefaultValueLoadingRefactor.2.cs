@@ -66,9 +66,9 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.Def
         }
 
         /// <summary>
-        /// Joins the text of every non-comment token after the default token, up to the first right
-        /// parenthesis or the end of the chain, then trims it. The value is null when there is no
-        /// default token.
+        /// Joins the text of every non-comment token after the default token, up to the first comma or
+        /// unmatched right parenthesis or the end of the chain, then trims it. The value is null when
+        /// there is no default token.
         /// </summary>
         private static void ProcessFunctionParameter(NonterminalToken token, DefaultValueGlobalContext context)
         {
@@ -84,10 +84,20 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.Def
             if (defaultToken != null)
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
+                int depth = 0;
                 for (Token defVal = defaultToken.NextNonComment();
-                    defVal != null && defVal.Symbol.Index != RightParenthesesSymbol;
+                    defVal != null && (depth > 0 || (defVal.Symbol.Index != RightParenthesesSymbol && defVal.Text != ","));
                     defVal = defVal.NextNonComment())
                 {
+                    if (defVal.Text == "(")
+                    {
+                        depth++;
+                    }
+                    else if (defVal.Symbol.Index == RightParenthesesSymbol)
+                    {
+                        depth--;
+                    }
+
                     sb.Append(defVal.TextWithGarbageNonComment);
                 }
                 parameterValue = sb.ToString().Trim();
