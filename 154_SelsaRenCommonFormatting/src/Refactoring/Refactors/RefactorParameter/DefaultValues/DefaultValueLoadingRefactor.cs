@@ -68,11 +68,20 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.Def
             if (defaultDeclaration != null)
             {
                 StringBuilder builder = new StringBuilder();
+                int depth = 0;
 
                 for (Token t = defaultDeclaration.NextNonComment();
-                     t != null && t.Symbol.Index != COMMA;
+                     t != null && (depth > 0 || (t.Symbol.Index != COMMA && t.Text != ")"));
                      t = t.NextNonComment())
                 {
+                    if (t.Text == "(")
+                    {
+                        depth++;
+                    }
+                    else if (t.Text == ")")
+                    {
+                        depth--;
+                    }
                     builder.Append(t.TextWithGarbageNonComment);
                 }
                 defaultValue = builder.ToString().Trim();
