@@ -150,9 +150,9 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 
 		/// <summary>
 		/// Names are looked up through the metadata helper's comparer, so name matching follows its
-		/// rules, for example its case handling. Names are counted only among named arguments, so
-		/// in a mixed list an index from the dictionary may not match the argument's place in
-		/// m_parameters. A name appearing twice throws from SortedDictionary.Add.
+		/// rules, for example its case handling. Each name maps to its argument's place in
+		/// m_parameters, with positional arguments counted too. A name appearing twice throws
+		/// from SortedDictionary.Add.
 		/// </summary>
 		internal ExecutedParameters(IEnumerable<Token> parameters, MetadataHelper helper)
 		{
@@ -166,9 +166,10 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 				if (pTokenName != null)
 				{
 					string name = pTokenName.Text;
-					m_parametersByName.Add(name, counter++);
+					m_parametersByName.Add(name, counter);
 					m_isNamedParameters = true;
 				}
+				counter++;
 			}
 
 			// With no named argument the dictionary is dropped; every name lookup checks
