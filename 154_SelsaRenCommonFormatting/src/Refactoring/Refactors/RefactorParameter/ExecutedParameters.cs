@@ -65,11 +65,12 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
                 if (parameterToken != null)
                 {
                     string name = parameterToken.Text;
-                    // The index counts only named arguments, so it matches the position in the
-                    // argument list only when every argument is named.
-                    m_parametersByName.Add(name, parameterIndex++);
+                    // The index counts every argument, so it matches the position in the
+                    // argument list even when positional arguments come first.
+                    m_parametersByName.Add(name, parameterIndex);
                     IsNamedParameters = true;
                 }
+                parameterIndex++;
             }
 
             // Dropping the map makes every name lookup fail fast with -1 or null for positional
