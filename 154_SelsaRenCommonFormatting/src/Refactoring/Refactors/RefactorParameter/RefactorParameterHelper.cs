@@ -113,9 +113,9 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
                         if (buf.Length > 0)
                             buf.Append(", ");
 
-                        // The expression is passed as a format string, so braces inside it are
-                        // read as format items.
-                        buf.AppendFormat(CultureInfo.InvariantCulture, usedExpression);
+                        // The expression is appended as plain text, so braces inside it are kept
+                        // as they are.
+                        buf.Append(usedExpression);
                     }
 
                     if (buf.Length > 0)
