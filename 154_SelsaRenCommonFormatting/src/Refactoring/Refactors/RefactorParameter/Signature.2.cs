@@ -648,6 +648,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
                         {
                             if (parameter.IsOutput)
                             {
+                                tokens.Add(token);
                                 break;
                             }
 
