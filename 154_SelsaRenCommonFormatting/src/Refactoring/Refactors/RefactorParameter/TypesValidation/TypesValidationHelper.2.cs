@@ -172,7 +172,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.Typ
                     isTableType = true;
                 }
 
-                type = userDataType.NativeType;
+                type = (userDataType.NativeType ?? string.Empty).ToUpperInvariant();
             }
 
             // This runs after the user-type branch, so a name that is both a user type and a
