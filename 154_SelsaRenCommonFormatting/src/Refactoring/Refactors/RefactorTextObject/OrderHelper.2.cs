@@ -99,13 +99,15 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 		internal List<ISqlObject> GetOriginallyModifiedObjects()
 		{
 			List<ISqlObject> list = new List<ISqlObject>();
-			// Reads the dictionary without taking the lock.
-			foreach (KeyValuePair<ObjectName, OrderInfo> valuePair in m_items)
+			lock(m_items)
 			{
-				OrderInfo objectInfo = valuePair.Value;
-				if (objectInfo.IsOriginallyModified)
+				foreach (KeyValuePair<ObjectName, OrderInfo> valuePair in m_items)
 				{
-					list.Add(objectInfo.SqlObject);
+					OrderInfo objectInfo = valuePair.Value;
+					if (objectInfo.IsOriginallyModified)
+					{
+						list.Add(objectInfo.SqlObject);
+					}
 				}
 			}
 			return list;
@@ -141,26 +143,29 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 	
 		private SortedCollection<OrderItem> Sort()
 		{
-			// Levels are cleared so every call recomputes the order from scratch.
-			foreach (KeyValuePair<ObjectName, OrderInfo> valuePair in m_items)
+			lock(m_items)
 			{
-				OrderInfo orderInfo = valuePair.Value;
-				orderInfo.OrderLevel = -1;
-			}
-
-			SortedCollection<OrderItem> orderedItems = new SortedCollection<OrderItem>();
-			foreach (KeyValuePair<ObjectName, OrderInfo> valuePair in m_items)
-			{
-				RecursiveSort(valuePair.Value);
-				// Unmodified objects are still visited for their levels but are left out of the
-				// result.
-				if (valuePair.Value.IsModified)
+				// Levels are cleared so every call recomputes the order from scratch.
+				foreach (KeyValuePair<ObjectName, OrderInfo> valuePair in m_items)
 				{
-					orderedItems.AddWithSort(new OrderItem(valuePair.Value,
-                        valuePair.Value.OrderLevel));
+					OrderInfo orderInfo = valuePair.Value;
+					orderInfo.OrderLevel = -1;
 				}
+
+				SortedCollection<OrderItem> orderedItems = new SortedCollection<OrderItem>();
+				foreach (KeyValuePair<ObjectName, OrderInfo> valuePair in m_items)
+				{
+					RecursiveSort(valuePair.Value);
+					// Unmodified objects are still visited for their levels but are left out of the
+					// result.
+					if (valuePair.Value.IsModified)
+					{
+						orderedItems.AddWithSort(new OrderItem(valuePair.Value,
+                        valuePair.Value.OrderLevel));
+					}
+				}
+				return orderedItems;
 			}
-			return orderedItems;
 		}
 
 		/// <summary>
