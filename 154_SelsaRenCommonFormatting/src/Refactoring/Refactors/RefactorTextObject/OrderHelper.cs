@@ -30,6 +30,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
             // The name is initialized before lookup so it matches keys stored by AddParent; an
             // unknown parent is ignored.
             RefactorHelper.InitializeObjectName(parent, m_metadataHelper);
+            parent.ResetHash();
             lock (m_items)
             {
                 OrderInfo orderInfo;
@@ -129,6 +130,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
         internal void SetModified(ObjectName name, bool isModified)
         {
             RefactorHelper.InitializeObjectName(name, m_metadataHelper);
+            name.ResetHash();
             lock (m_items)
             {
                 OrderInfo orderInfo;
