@@ -103,7 +103,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
 
         /// <summary>
         /// Every level is added to the flat list in opening order. A level opened while another is
-        /// current becomes its child, so m_levelCollector[0] is the root.
+        /// current becomes its child; any other level is a new root.
         /// </summary>
         internal void ProcessAddDsLevel(int levelNumber)
         {
@@ -243,7 +243,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
             if (main == null)
                 return;
 
-            RecursiveProcessLevels(main);
+            foreach (LevelNode root in m_levelCollector.Where(n => !m_levelCollector.Any(p => p.Childs.Contains(n))).ToList())
+                RecursiveProcessLevels(root);
 
             // Resets the shared context flag so later statements do not inherit old-name aliasing.
             NeedGenerateAliasOldName = false;
