@@ -152,7 +152,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 
 
             TerminalToken token = GetAliasFromSelectSource(body.AsNonterminal);
-            if (m_metadataHelper.EqualsString(GetAliasFromTerminalToken(token), m_context.OldName))
+            if (token != null && m_metadataHelper.EqualsString(GetAliasFromTerminalToken(token), m_context.OldName))
             {
                 TerminalToken newTerminalToken = new TerminalToken(token.Symbol, GetNewAliasTokenText(m_context.NewName, token), new Location(), token.PrecedingGarbage);
                 TerminalToken prev = token.Parent.LeftmostTerminal.PreviousTerminal;
