@@ -218,16 +218,18 @@ namespace SelsaRen.Common.Formatting.Refactoring
         /// </summary>
         private void PostProcessGoBlock()
         {
-            // You want to remove all the objects within a block
-            // so the script object collection doesn't get cluttered.
-            m_globalScriptContext.Cursors.RemoveFromRange(m_scriptContext.Block.BeginLocation, m_scriptContext.Block.EndLocation);
-            // Entries inside the block's range are removed before the block is added again.
-            // Without this, each call from USE or DECLARE would leave duplicate entries behind.
-            m_globalScriptContext.Variables.RemoveFromRange(m_scriptContext.Block.BeginLocation, m_scriptContext.Block.EndLocation);
-            m_globalScriptContext.Databases.RemoveFromRange(m_scriptContext.Block.BeginLocation, m_scriptContext.Block.EndLocation);
-            // Callers must already hold the needed state, because this method itself takes no lock
-            // on the global context.
-            m_globalScriptContext.AddNew(m_scriptContext);
+            lock (m_globalScriptContext)
+            {
+                // You want to remove all the objects within a block
+                // so the script object collection doesn't get cluttered.
+                m_globalScriptContext.Cursors.RemoveFromRange(m_scriptContext.Block.BeginLocation, m_scriptContext.Block.EndLocation);
+                // Entries inside the block's range are removed before the block is added again.
+                // Without this, each call from USE or DECLARE would leave duplicate entries behind.
+                m_globalScriptContext.Variables.RemoveFromRange(m_scriptContext.Block.BeginLocation, m_scriptContext.Block.EndLocation);
+                m_globalScriptContext.Databases.RemoveFromRange(m_scriptContext.Block.BeginLocation, m_scriptContext.Block.EndLocation);
+                // This method takes the global context lock itself, so callers need not hold it.
+                m_globalScriptContext.AddNew(m_scriptContext);
+            }
         }
         #endregion
     }
