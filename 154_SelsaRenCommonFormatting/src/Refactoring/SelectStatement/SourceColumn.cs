@@ -81,6 +81,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.SelectStatement
         /// </summary>
         private SourceColumnComparer m_source;
         private int? m_hashCode;
+        private bool m_hashCaseInsensitive;
 
         /// <summary>
         /// Gets or sets column name of SourceColumn object
@@ -127,10 +128,11 @@ namespace SelsaRen.Common.Formatting.Refactoring.SelectStatement
         /// <returns></returns>
         public override int GetHashCode()
         {
-            // The hash is cached on first use and never recomputed, so changing ColumnName or the
-            // comparer's case rule afterwards leaves a stale hash.
-            if (!m_hashCode.HasValue)
+            // The hash is cached and recomputed when the comparer's case rule changes; changing
+            // ColumnName afterwards leaves a stale hash.
+            if (!m_hashCode.HasValue || m_hashCaseInsensitive != m_source.IsCaseInsensitive)
             {
+                m_hashCaseInsensitive = m_source.IsCaseInsensitive;
                 m_hashCode = m_source.GetHashCode(this);
             }
 
