@@ -23,13 +23,13 @@ namespace SelsaRen.Common.Formatting.Refactoring.Types
         }
 
         /// <summary>
-        /// The hash comes from Variable's own GetHashCode, not from m_comparer on Name. Names that
-        /// the comparer calls equal can therefore hash differently.
+        /// The hash comes from m_comparer on Name, so names that the comparer calls equal
+        /// hash the same.
         /// </summary>
         public int GetHashCode(Variable obj)
         {
             if (obj == null) throw new ArgumentNullException(nameof(obj));
-            return obj.GetHashCode();
+            return m_comparer.GetHashCode(obj.Name);
         }
     }
 }
