@@ -584,7 +584,7 @@ namespace SelsaRen.Common.Refactoring.Helpers
             {
                 if (onlyCheck)
                 {
-                    ValidAddColumn(allowedDataSourceByObject[0], column);
+                    return ValidAddColumn(allowedDataSourceByObject[0], column);
                 }
                 return AddColumn(allowedDataSourceByObject[0], column);
             }
@@ -595,7 +595,7 @@ namespace SelsaRen.Common.Refactoring.Helpers
                 {
                     if (onlyCheck)
                     {
-                        ValidAddColumn(allowedDataSourceByObjectWithoutDependencyChecking[0], column);
+                        return ValidAddColumn(allowedDataSourceByObjectWithoutDependencyChecking[0], column);
                     }
                     return AddColumn(allowedDataSourceByObjectWithoutDependencyChecking[0], column);
                 }
@@ -626,7 +626,7 @@ namespace SelsaRen.Common.Refactoring.Helpers
                     {
                         if (onlyCheck)
                         {
-                            ValidAddColumn(dependency, column);
+                            return ValidAddColumn(dependency, column);
                         }
                         return AddColumn(dependency, column);
                     }
