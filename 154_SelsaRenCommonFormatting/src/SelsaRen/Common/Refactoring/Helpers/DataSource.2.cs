@@ -156,8 +156,16 @@ namespace SelsaRen.Common.Refactoring.Helpers
         internal DataSource Clone()
         {
             // Children are copied into a new list but the child objects themselves are shared with
-            // the original; columns are not copied and reload lazily.
+            // the original; columns of an alias source are copied, others reload lazily.
             DataSource obj = new DataSource(base.Clone(), m_source);
+            obj.m_isAliasSource = m_isAliasSource;
+            if (m_isAliasSource)
+            {
+                foreach (SourceColumn column in m_columns.Data)
+                {
+                    obj.AddColumn(column.ColumnName);
+                }
+            }
             obj.Aliases.AddRange(Aliases);
             if (Childs != null)
             {
@@ -289,7 +297,10 @@ namespace SelsaRen.Common.Refactoring.Helpers
 
                 // Reading Columns here may trigger each child's metadata load; duplicate names
                 // across children are kept once.
-                m_columns.AddRange(source.Columns.Data);
+                foreach (SourceColumn column in source.Columns.Data)
+                {
+                    AddColumn(column.ColumnName);
+                }
                 if (source.Aliases.Count > 0)
                 {
                     m_aliases.AddRange(source.Aliases);
