@@ -156,7 +156,7 @@ namespace SelsaRen.Common.Refactoring.Helpers
         {
             // A column qualified with a different source name is rejected before any lookup
             // against this source's columns.
-            if (column.Parent != null && !string.IsNullOrEmpty(column.ParentName.Name) &&
+            if (column.Parent != null && !string.IsNullOrEmpty(column.ParentName?.Name) &&
                 !column.ParentName.Equals((object)this))
             {
                 return false;
@@ -187,6 +187,13 @@ namespace SelsaRen.Common.Refactoring.Helpers
 
             src.Level = Level;
             src.StatementNumber = StatementNumber;
+            src.IsAliasSource = IsAliasSource;
+            if (IsAliasSource)
+            {
+                src.m_columns.AddRange(m_columns.Data.Select(c => new SourceColumn(c.ColumnName, null)));
+                src.m_hasRowGuidColumn = m_hasRowGuidColumn;
+            }
+
             return src;
         }
 
@@ -203,7 +210,8 @@ namespace SelsaRen.Common.Refactoring.Helpers
             foreach (DataSource source in dataSources)
             {
                 name = string.Format(CultureInfo.InvariantCulture, "{0}_{1}", name, source.Name);
-                m_columns.AddRange(source.Columns.Data);
+                m_columns.AddRange(source.Columns.Data.Select(c => new SourceColumn(c.ColumnName, null)));
+                m_hasRowGuidColumn |= source.HasRowGuidColumn;
                 if (source.Aliases.Count > 0)
                 {
                     Aliases.AddRange(source.Aliases);
