@@ -476,14 +476,14 @@ namespace SelsaRen.Common.Refactoring.Refactors.FindUnsedVariables
 
 		private static bool FindNextGet(List<BaseVariableUsage> list, PreviousNext oldPn, Dictionary<BaseVariableUsage, PreviousNext> dict)
 		{
-			// Each step follows the first next usage. list records visited usages, so the cycles
-			// added at EndWhile end the search with false.
+			// Each step follows every next usage. list records visited usages, so the cycles
+			// added at EndWhile are not walked again.
 			foreach (BaseVariableUsage usage in oldPn.nextUsage)
 			{
 				//Prevent endless loop in case
 				//part of code insde WHILE statment 
 				if (list.Contains(usage))
-					return false;
+					continue;
 
 				if (usage.UsageType == VariableUsageType.Get || usage.UsageType == VariableUsageType.GetSetOrGet)
 					return true;
@@ -491,7 +491,8 @@ namespace SelsaRen.Common.Refactoring.Refactors.FindUnsedVariables
 				list.Add(usage);
 
 				PreviousNext pn;
-				return dict.TryGetValue(usage, out pn) && FindNextGet(list, pn, dict);
+				if (dict.TryGetValue(usage, out pn) && FindNextGet(list, pn, dict))
+					return true;
 			}
 
 			return false;
