@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Xml;
 
@@ -52,7 +53,7 @@ namespace SelsaRen.Common.Formatting.Snippets
 			get
 			{
 				// The path is computed once and cached; later changes to m_storeFolderPath do not
-				// affect it after first use.
+				// affect it until the cache is reset, as LoadSnippetsFromOptionFile does.
 				if (m_filePath == null)
 				{
 					// With no store folder, the path is just the bare file name and resolves
@@ -238,6 +239,7 @@ namespace SelsaRen.Common.Formatting.Snippets
 		{
 			ClearSnippets();
 			m_storeFolderPath = folderPath;
+			m_filePath = null;
 			DoLoad(OptionsFilePath);
 		}
 
@@ -426,7 +428,7 @@ namespace SelsaRen.Common.Formatting.Snippets
 				XmlNodeList settingsNodes = node.SelectNodes(SNIPPETS);
 				if (settingsNodes != null)
 				{
-					System.Collections.IEnumerator enumerator = settingsNodes.GetEnumerator();
+					System.Collections.IEnumerator enumerator = settingsNodes.Cast<XmlNode>().ToList().GetEnumerator();
 
 					if (enumerator != null)
 					{
