@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
@@ -54,8 +55,8 @@ namespace SelsaRen.Common.Formatting.Snippets
             {
                 if (m_filePath == null)
                 {
-                    // The path is cached on first use. Later changes to m_storeFolderPath, such as
-                    // in LoadSnippetsFromOptionFile, do not update it once it is set.
+                    // The path is cached on first use. Later changes to m_storeFolderPath do not
+                    // update it until the cache is reset, as LoadSnippetsFromOptionFile does.
                     string folder = !string.IsNullOrEmpty(m_storeFolderPath) ? m_storeFolderPath : string.Empty;
                     m_filePath = Path.Combine(folder, FILE_NAME);
                 }
@@ -245,6 +246,7 @@ namespace SelsaRen.Common.Formatting.Snippets
         {
             ClearSnippets();
             m_storeFolderPath = folderPath;
+            m_filePath = null;
             // This reads Options.xml, not the per-snippet XML files.
             DoLoad(OptionsFilePath);
         }
@@ -469,7 +471,7 @@ namespace SelsaRen.Common.Formatting.Snippets
                 var nodes = keywordsopt.SelectNodes(SNIPPETS);
                 if (nodes != null)
                 {
-                    var nodesEnumerator = nodes.GetEnumerator();
+                    var nodesEnumerator = nodes.Cast<XmlNode>().ToList().GetEnumerator();
                     while (nodesEnumerator.MoveNext())
                     {
                         var keyword = new Snippet();
@@ -498,7 +500,7 @@ namespace SelsaRen.Common.Formatting.Snippets
                         // which then fails as a dictionary key.
                         keywords.Add(keyword);
                         // Removing the current node during the loop is allowed, because
-                        // SelectNodes results are not changed by this.
+                        // the loop walks a copy of the SelectNodes results.
                         node.ParentNode.RemoveChild(node);
                     }
                 }
