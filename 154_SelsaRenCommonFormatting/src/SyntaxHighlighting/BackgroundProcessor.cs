@@ -132,7 +132,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
         /// </summary>
         public void Pause()
         {
-            m_pausedWorkEvent.Reset();
+            lock (Tasks)
+            {
+                m_pausedWorkEvent.Reset();
+            }
             m_processWorkEvent.WaitOne();
         }
 
@@ -204,6 +207,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                     T task;
                     lock (Tasks)
                     {
+                        if (!m_pausedWorkEvent.WaitOne(0))
+                        {
+                            continue;
+                        }
                         // The empty check and the Reset run under the same lock as Enqueue plus
                         // Set in AddTask. A task added concurrently therefore cannot be left
                         // queued with the event reset.
@@ -220,9 +227,9 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                             break;
                         }
                         task = Tasks.Dequeue();
+                        // Unsignalled only while ProcessWork runs. This is what Pause waits on.
+                        m_processWorkEvent.Reset();
                     }
-                    // Unsignalled only while ProcessWork runs. This is what Pause waits on.
-                    m_processWorkEvent.Reset();
                     ProcessWork(task);
                     m_processWorkEvent.Set();
                 }
