@@ -150,7 +150,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.AllExpression
                             Token element =
                                 fnElementToken.AsNonterminal.FindToken(2476).AsNonterminal
                                     .FindToken(2398);
-                            if (s_existingFunctions.Contains(element.Text))
+                            if (s_existingFunctions.Exists(f => string.Equals(f, element.Text, StringComparison.OrdinalIgnoreCase)))
                             {
                                 continue;
                             }
