@@ -34,22 +34,15 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.InsertStatement
         }
         private static void CheckSelectOnAssignColumns(Token selectStatement, CheckerContext context)
         {
-            // The search stops at nested select statements, so their ORDER BY clauses are handled
-            // separately.
-            var orderByClauses = selectStatement.AsNonterminal.FindTokens(new[] {(int)SymbolType.OrderByClause}, new[] {(int)SymbolType.SelectStatement, (int)SymbolType.SelectStatementStandalone}, null);
-            foreach (var orderByClause in orderByClauses)
+            var selectExpressionSimpleAssigns = selectStatement.AsNonterminal.FindTokens((int)SymbolType.SelectExpressionSimpleAssign);
+            foreach (var selectExpressionSimpleAssign in selectExpressionSimpleAssigns)
             {
-
-                var selectExpressionSimpleAssigns = orderByClause.AsNonterminal.FindTokens(new[] {(int)SymbolType.SelectExpressionSimpleAssign}, new[] {(int)SymbolType.SelectExpressionAssign, (int)SymbolType.OrderColumn}, null);
-                foreach (var selectExpressionSimpleAssign in selectExpressionSimpleAssigns)
-                {
-                    var expressionTokens = selectExpressionSimpleAssign.AsNonterminal.FindTokensNonRecursive((int)SymbolType.Expression);
-                    // Only an assignment whose left side is exactly one variable is reported. A
-                    // single expression has no assignment.
-                    if (expressionTokens.Count <= 1 || !IsVariable(expressionTokens[0].AsNonterminal))
-                        continue;
-                    context.Highlighter.AddError(new SyntaxError(Resource.ERRORINSERTWITHASSIGNMENTSELECT, expressionTokens[0]));
-                }
+                var expressionTokens = selectExpressionSimpleAssign.AsNonterminal.FindTokensNonRecursive((int)SymbolType.Expression);
+                // Only an assignment whose left side is exactly one variable is reported. A
+                // single expression has no assignment.
+                if (expressionTokens.Count <= 1 || !IsVariable(expressionTokens[0].AsNonterminal))
+                    continue;
+                context.Highlighter.AddError(new SyntaxError(Resource.ERRORINSERTWITHASSIGNMENTSELECT, expressionTokens[0]));
             }
         }
         private static bool IsVariable(NonterminalToken expression)
