@@ -168,6 +168,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Metadata
                     GoBlockChangesTracker.IsInRange(m_items[index].EndLocation, beginUpdate, endUpdate))
                 {
                     RemoveItem(index);
+
+                    res = true;
                 }
                 else
                 {
