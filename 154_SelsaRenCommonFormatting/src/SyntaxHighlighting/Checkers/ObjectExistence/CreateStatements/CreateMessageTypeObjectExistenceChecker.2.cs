@@ -49,11 +49,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.ObjectExistence
 
       //validate VALIDATION schema collection name
       Token validationToken = ParsedTreeHelper.FindToken(token.AsNonterminal, (int) TokenId.VALIDATION);
-      // VALIDATION may also be followed by a keyword rather than a collection name; the shown code
-      // queues the check for whatever token follows.
-      if(validationToken != null)
+      // VALIDATION may also be followed by a keyword rather than a collection name; the check is
+      // queued only for the name that follows COLLECTION.
+      Token collectionKeywordToken = ParsedTreeHelper.FindToken(token.AsNonterminal, (int) TokenId.COLLECTION);
+      if(validationToken != null && collectionKeywordToken != null)
       {
-        Token collectionNameToken = validationToken.NextNonComment();
+        Token collectionNameToken = collectionKeywordToken.NextNonComment();
         ObjectName collectionName = ObjectName.GetObjectName(collectionNameToken);
 
         context.Highlighter.AddMetadataCheck(
