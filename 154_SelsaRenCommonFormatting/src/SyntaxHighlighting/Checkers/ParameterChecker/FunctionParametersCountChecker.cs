@@ -267,9 +267,9 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.ParameterChecke
                     s_systemFunctions.Add("FLOOR", new FunctionParametersCountChecker.FunctionSignature(1));
                     s_systemFunctions.Add("SIGN", new FunctionParametersCountChecker.FunctionSignature(1));
                     s_systemFunctions.Add("ATAN", new FunctionParametersCountChecker.FunctionSignature(1));
-                    s_systemFunctions.Add("LOG", new FunctionParametersCountChecker.FunctionSignature(1));
+                    s_systemFunctions.Add("LOG", new FunctionParametersCountChecker.FunctionSignature(1, 2));
                     s_systemFunctions.Add("SIN", new FunctionParametersCountChecker.FunctionSignature(1));
-                    s_systemFunctions.Add("ATN2", new FunctionParametersCountChecker.FunctionSignature(1));
+                    s_systemFunctions.Add("ATN2", new FunctionParametersCountChecker.FunctionSignature(2));
                     s_systemFunctions.Add("LOG10", new FunctionParametersCountChecker.FunctionSignature(1));
                     s_systemFunctions.Add("SQUARE", new FunctionParametersCountChecker.FunctionSignature(1));
                     s_systemFunctions.Add("CEILING", new FunctionParametersCountChecker.FunctionSignature(1));
