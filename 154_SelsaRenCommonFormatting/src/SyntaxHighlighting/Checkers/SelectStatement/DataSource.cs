@@ -208,8 +208,9 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 
         public DataSource Clone()
         {
-            // The clone copies the alias list but not the columns or cached lookups; it keeps the
-            // same token and metadata source, so columns are loaded again on demand.
+            // The clone copies the alias list, and the columns of an alias source, but not cached
+            // lookups; it keeps the same token and metadata source, so other columns are loaded
+            // again on demand.
             DataSource clone = new DataSource(this as ObjectName, this.m_source)
             {
                 m_objectName = this.m_objectName,
@@ -217,6 +218,15 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
                 m_level = this.m_level,
                 m_isAliasSource = this.m_isAliasSource
             };
+
+            if (this.m_isAliasSource)
+            {
+                clone.m_columns.IsCaseInsensitiveColumns = this.m_columns.IsCaseInsensitiveColumns;
+                foreach (SourceColumn column in this.m_columns.Data)
+                {
+                    clone.AddColumn(column.ColumnName);
+                }
+            }
 
             return clone;
         }
