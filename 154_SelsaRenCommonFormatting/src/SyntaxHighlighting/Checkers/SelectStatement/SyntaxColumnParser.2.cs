@@ -3872,7 +3872,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
                                     expression, true, ref tempColumns1, currentLevel, aliasDs);
                             result.AddRange(queryExpressions);
                             RemoveLevel();
-                            --currentLevel;
+                            currentLevel = --m_selectLevel;
 
                             // A CTE defined with a star takes every column of the sources its body
                             // referenced.
