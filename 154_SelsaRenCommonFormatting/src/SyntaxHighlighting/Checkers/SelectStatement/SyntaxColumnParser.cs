@@ -1228,7 +1228,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
                             var withdataSources = FindDependencyInLeveledQueryExpression(query, true, ref tempColumns, callLevel, withDependency);
                             dataSources.AddRange(withdataSources);
                             RemoveLevel();
-                            callLevel--;
+                            callLevel = --m_selectLevel;
 
                             // A CTE that declares a star gets every column that the just-parsed
                             // body sources expose.
@@ -2174,7 +2174,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
                                 const string actionColumn = "action";
                                 if (!actionColumn.Equals(column.ColumnName, StringComparison.OrdinalIgnoreCase))
                                 {
-                                    ArrangeColumns(tempCols);
+                                    ArrangeColumn(column);
                                 }
                             }
 
