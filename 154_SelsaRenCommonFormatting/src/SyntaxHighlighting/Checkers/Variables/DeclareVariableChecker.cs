@@ -140,10 +140,11 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Variables
 
         private static bool IsFunctionReturnDefinitionVariable(Token variable)
         {
-            // Counts only when AS directly follows, which separates RETURNS @t AS TABLE from other
-            // variables in the return type.
+            // Counts only when AS or TABLE directly follows, which separates RETURNS @t [AS] TABLE
+            // from other variables in the return type.
             if (variable.FindParent(2270/*<function_return_type>*/) != null &&
-                       variable.NextNonComment().Symbol.Index == 1470/*as: 'AS'*/)
+                       (variable.NextNonComment().Symbol.Index == 1470/*as: 'AS'*/ ||
+                        string.Equals(variable.NextNonComment().Text, "TABLE", StringComparison.OrdinalIgnoreCase)))
             {
                 return true;
             }
