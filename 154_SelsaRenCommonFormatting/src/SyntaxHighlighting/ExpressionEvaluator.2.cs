@@ -64,9 +64,15 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 						currentOperator = temp;
 						continue;
 					case (int)BaseGrammarSymbol.NonterminalType.unary_expression:
-						if (!ProcessUnaryOperator(temp.AsNonterminal, ref result))
+						double unaryResult = UNKNOWN_VALUE;
+						if (!ProcessUnaryOperator(temp.AsNonterminal, ref unaryResult))
 						{
 							result = UNKNOWN_VALUE;
+							return false;
+						}
+						result = ExecuteBinaryOperator(result, unaryResult, currentOperator);
+						if (result == UNKNOWN_VALUE)
+						{
 							return false;
 						}
 						continue;
@@ -130,8 +136,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 						result = result/tempResult;
 						break;
 					case (int) TerminalOperator.ModuloOperatorTok:
-						// A long modulo by zero throws DivideByZeroException, which this catch
-						// does not handle.
+						// A long modulo by zero throws DivideByZeroException, which is caught
+						// below and read as unknown.
 						result = (long) result%(long) tempResult;
 						break;
 					default:
@@ -141,6 +147,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 				return result;
 			}
 			catch (OverflowException)
+			{
+				return UNKNOWN_VALUE;
+			}
+			catch (DivideByZeroException)
 			{
 				return UNKNOWN_VALUE;
 			}
