@@ -295,9 +295,15 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                         break;
                     case SymbolType.UnaryOperatorExpression:
                         {
-                            if (!ProcessUnaryOperator(childToken.AsNonterminal, ref result))
+                            var unaryResult = ExpressionEvaluator.UNKNOWN_VALUE;
+                            if (!ProcessUnaryOperator(childToken.AsNonterminal, ref unaryResult))
                             {
                                 result = ExpressionEvaluator.UNKNOWN_VALUE;
+                                return false;
+                            }
+                            result = ExecuteBinaryOperator(result, unaryResult, currentOperator);
+                            if (result == ExpressionEvaluator.UNKNOWN_VALUE)
+                            {
                                 return false;
                             }
                             break;
@@ -392,7 +398,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                         result = tempResult;
                         return ExecuteUnaryOperators(ref result, unaryOperators);
                     case SymbolType.BinaryOperatorExpression:
-                        return ProcessBinaryOperator(childToken.AsNonterminal, ref result);
+                        if (!ProcessBinaryOperator(childToken.AsNonterminal, ref result))
+                        {
+                            result = ExpressionEvaluator.UNKNOWN_VALUE;
+                            return false;
+                        }
+                        return ExecuteUnaryOperators(ref result, unaryOperators);
                     // Subqueries, function calls, aggregates and scalar expressions have no
                     // constant value here, so evaluation stops as unknown.
                     case SymbolType.SingleSelectExpression:
