@@ -1014,9 +1014,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
         internal virtual void PostProcessAfterRunCheck()
         {
-            if (null != m_scriptContext)
+            lock (m_globalScriptContext)
             {
-                PostProcessGoBlock();
+                if (null != m_scriptContext)
+                {
+                    PostProcessGoBlock();
+                }
             }
         }
 
