@@ -779,7 +779,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
         {
             // Without a current ScriptContext, there is nothing to merge.
             if (ScriptContext != null)
-                PostProcessGoBlock();
+            {
+                lock (GlobalScriptContext)
+                {
+                    PostProcessGoBlock();
+                }
+            }
         }
 
         internal virtual void UpdateDataAfterProcessScriptChange(
