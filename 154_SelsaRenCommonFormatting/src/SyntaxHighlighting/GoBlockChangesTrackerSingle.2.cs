@@ -732,7 +732,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
         private void InternalPostProcessAfterRunCheck()
         {
-            if (m_scriptContext != null) PostProcessGoBlock();
+            if (m_scriptContext != null)
+            {
+                lock (m_globalScriptContext) PostProcessGoBlock();
+            }
             
             if (OnPostProcessAfterRunCheck != null) OnPostProcessAfterRunCheck();
         }
