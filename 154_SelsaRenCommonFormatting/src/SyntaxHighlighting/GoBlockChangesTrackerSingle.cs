@@ -1026,7 +1026,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
         {
             if (ScriptContext != null)
             {
-                PostProcessGoBlock();
+                lock(GlobalScriptContext)
+                {
+                    PostProcessGoBlock();
+                }
             }
 
             OnPostProcessAfterRunCheck?.Invoke();
