@@ -195,6 +195,14 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                 return base.Equals(obj);
             }
 
+            // Locations with no common comparison type are not equal.
+            var mask = LocationType & thatLocation.LocationType;
+            if ((mask & LocationType.LineColumn) != LocationType.LineColumn
+                && (mask & LocationType.Position) != LocationType.Position)
+            {
+                return false;
+            }
+
             return Equal(thatLocation);
         }
 
