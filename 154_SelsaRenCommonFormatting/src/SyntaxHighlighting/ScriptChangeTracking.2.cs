@@ -36,8 +36,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
             LineCollection baseTextLineCollection = new LineCollection();
             LineCollection newTextLineCollection = new LineCollection();
-            ProcessText(baseText, baseTextLineCollection);
-            ProcessText(newText, newTextLineCollection);
+            ProcessText(baseText ?? string.Empty, baseTextLineCollection);
+            ProcessText(newText ?? string.Empty, newTextLineCollection);
 
             // Everything in the new text is inserted. For example, with a new text of 5 characters
             // on one line the inserted span runs from position 0 to position 4.
@@ -48,7 +48,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                 LineItem newTextLine =
                     newTextLineCollection.Collection[newTextLineCollection.Collection.Count - 1];
                 insertedEndLocation = new Location(newText.Length - 1, newTextLine.Line,
-                    newTextLine.PositionEnd - newTextLine.PositionStart);
+                    newTextLine.PositionEnd - newTextLine.PositionStart - 1);
                 return false;
             }
 
@@ -60,7 +60,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                 LineItem baseTextLine =
                     baseTextLineCollection.Collection[baseTextLineCollection.Collection.Count - 1];
                 deletedEndLocation = new Location(baseText.Length - 1, baseTextLine.Line,
-                    baseTextLine.PositionEnd - baseTextLine.PositionStart);
+                    baseTextLine.PositionEnd - baseTextLine.PositionStart - 1);
                 return false;
             }
 
