@@ -39,8 +39,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
             var baseTextLineCollection = new LineCollection();
             var newTextLineCollection = new LineCollection();
 
-            ProcessText(baseText, baseTextLineCollection);
-            ProcessText(newText, newTextLineCollection);
+            ProcessText(baseText ?? string.Empty, baseTextLineCollection);
+            ProcessText(newText ?? string.Empty, newTextLineCollection);
 
             if (string.IsNullOrEmpty(baseText))
             {
