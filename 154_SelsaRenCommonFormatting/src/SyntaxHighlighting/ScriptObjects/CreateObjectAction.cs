@@ -36,7 +36,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects
 
             foreach (var scriptColumn in m_columns)
             {
-                scriptObject.AddColumn(scriptColumn.Name, scriptColumn.ColumnType);
+                scriptObject.AddColumn(scriptColumn.Name, scriptColumn.ColumnType,
+                    scriptColumn.IsIdentity, scriptColumn.IsPrimaryKey, scriptColumn.IsRowGuidCol);
             }
 
             foreach (var scriptColumn in m_parameters)
