@@ -68,7 +68,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects
 		private bool m_isDeleted = true;
 		private Location m_currentLocation;
 		private SqlTypes m_objectType;
-		private int m_parameterCount;
+		private int m_parameterCount = -1;
 		#endregion
 
 		#region Construction
