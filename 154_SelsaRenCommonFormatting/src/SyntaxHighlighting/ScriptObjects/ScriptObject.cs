@@ -17,7 +17,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects
         private readonly IMetadataProvider m_metadataProvider;
         private readonly MetadataHelper m_scriptMetadata;
         private Location m_currentLocation;
-        private int m_parameterCount;
+        private int m_parameterCount = -1;
 
         private readonly History<Version> m_history = new History<Version>();
         /// <summary>
