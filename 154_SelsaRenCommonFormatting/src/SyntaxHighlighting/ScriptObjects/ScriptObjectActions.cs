@@ -59,21 +59,27 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects
 
             filter.AddIncludeRegion(new Location(0, 0, 0), location);
 
-            foreach (var region in m_regions)
+            lock (m_regions)
             {
-                if (location.CompareTo(region.BeginLocation) >= 0 &&
-                    !GoBlockChangesTracker.IsInRange(location, region.BeginLocation, region.EndLocation))
+                foreach (var region in m_regions)
                 {
-                    filter.AddExcludeRegion(region.BeginLocation, region.EndLocation);
+                    if (location.CompareTo(region.BeginLocation) >= 0 &&
+                        !GoBlockChangesTracker.IsInRange(location, region.BeginLocation, region.EndLocation))
+                    {
+                        filter.AddExcludeRegion(region.BeginLocation, region.EndLocation);
+                    }
                 }
             }
 
             var result = new List<ScriptAction>();
-            foreach (var action in m_actions)
+            lock (m_actions)
             {
-                if (filter.CheckCondition(action.Location))
+                foreach (var action in m_actions)
                 {
-                    result.Add(action);
+                    if (filter.CheckCondition(action.Location))
+                    {
+                        result.Add(action);
+                    }
                 }
             }
 
