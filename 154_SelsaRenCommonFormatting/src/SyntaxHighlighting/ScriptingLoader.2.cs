@@ -125,12 +125,15 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                 }
             }
 
-            // Another caller can add the same key between the two locks, in which case the Add
-            // throws.
+            // Another caller can add the same key between the two locks, so the key is checked
+            // again before adding.
             lock (m_loadedScripters)
             {
-                scriptingItem = LoadScripting(connectionString);
-                m_loadedScripters.Add(connectionString, scriptingItem);
+                if (!m_loadedScripters.TryGetValue(connectionString, out scriptingItem))
+                {
+                    scriptingItem = LoadScripting(connectionString);
+                    m_loadedScripters.Add(connectionString, scriptingItem);
+                }
             }
 
             // The wait happens outside the lock, so other lookups are not blocked while metadata
@@ -376,8 +379,11 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
             lock (m_loadedScripters)
             {
-                scriptingItem = LoadScripting(connectionString);
-                m_loadedScripters.Add(connectionString, scriptingItem);
+                if (!m_loadedScripters.TryGetValue(connectionString, out scriptingItem))
+                {
+                    scriptingItem = LoadScripting(connectionString);
+                    m_loadedScripters.Add(connectionString, scriptingItem);
+                }
             }
 
             scriptingItem.Wait();
@@ -400,8 +406,14 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
                     lock (m_addedScripters)
                     {
-                        // Add throws if an item with this description's key is already present.
-                        this.m_addedScripters.Add(new ScriptingKey(scripting), scriptingItem);
+                        // If an item with this description's key is already present, it is kept
+                        // and returned.
+                        ScriptingKey key = new ScriptingKey(scripting);
+                        if (this.m_addedScripters.TryGetValue(key, out ScriptingItem existing))
+                        {
+                            return existing;
+                        }
+                        this.m_addedScripters.Add(key, scriptingItem);
                     }
 
                     return scriptingItem;
@@ -587,7 +599,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                         m_event = null;
                     }
 
-                    m_scripting.Free();
+                    if (m_scripting != null)
+                    {
+                        m_scripting.Free();
+                    }
                     m_scripting = null;
 
                     m_disposed = true;
