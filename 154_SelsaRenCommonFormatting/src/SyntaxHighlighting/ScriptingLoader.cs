@@ -194,10 +194,16 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                 }
             }
 
-            // The lock is released between the lookup and the load, so two threads missing the
-            // same string can both load, and the second Add throws on the duplicate key.
+            // The lookup is repeated under the lock before loading, so two threads missing the
+            // same string load it only once.
             lock (m_loadedScripters)
             {
+                if (m_loadedScripters.TryGetValue(connectionString, out value))
+                {
+                    value.Wait();
+                    return value.Scripting;
+                }
+
                 value = LoadScripting(connectionString);
                 m_loadedScripters.Add(connectionString, value);
             }
@@ -346,6 +352,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
             lock (m_loadedScripters)
             {
+                if (m_loadedScripters.TryGetValue(connectionString, out result))
+                {
+                    result.Wait();
+                    return result;
+                }
+
                 result = LoadScripting(connectionString);
                 m_loadedScripters.Add(connectionString, result);
             }
@@ -362,10 +374,15 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
             if (scripting != null)
             {
                 ScriptingItem item = new ScriptingItem(scripting);
-                // Add throws if the description of the returned reader maps to a key already
-                // present, for example when it differs from the requested names.
+                // When the description of the returned reader maps to a key already present, for
+                // example when it differs from the requested names, the stored item is returned.
+                ScriptKey key = new ScriptKey(scripting);
                 lock (m_addedScripters)
-                    m_addedScripters.Add(new ScriptKey(scripting), item);
+                {
+                    if (m_addedScripters.TryGetValue(key, out ScriptingItem existing))
+                        return existing;
+                    m_addedScripters.Add(key, item);
+                }
                 return item;
             }
 
@@ -526,13 +543,14 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
                 if (m_event != null)
                 {
+                    m_event.WaitOne();
                     m_event.Close();
                     m_event = null;
                 }
 
-                // Throws when Scripting is null, such as when the item was built from an
+                // Skipped when Scripting is null, such as when the item was built from an
                 // IScripting of another type.
-                Scripting.Free();
+                Scripting?.Free();
                 Scripting = null;
                 m_disposed = true;
             }
