@@ -92,7 +92,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 		{
 			// Blocks the caller until the running task, if any, ends; the worker then waits before
 			// its next dequeue. Called from ProcessWork, it would wait on its own thread.
-			m_pausedWorkEvent.Reset();
+			lock (Tasks)
+			{
+				m_pausedWorkEvent.Reset();
+			}
 			m_processWorkEvent.WaitOne();
 		}
 
@@ -218,6 +221,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 					T currentTask;
 					lock (Tasks)
 					{
+						if (!m_pausedWorkEvent.WaitOne(0, false))
+							continue;
 						if (Tasks.IsEmpty)
 						{
 							BeforeSleepAction();
@@ -228,8 +233,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 							break;
 						}
 						currentTask = Tasks.Dequeue();
+						m_processWorkEvent.Reset();
 					}
-					m_processWorkEvent.Reset();
 					ProcessWork(currentTask);
 					m_processWorkEvent.Set();
 				}
