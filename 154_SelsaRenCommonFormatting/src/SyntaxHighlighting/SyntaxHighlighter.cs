@@ -183,9 +183,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
             m_checkers.Add(new CheckerEntry(GrammarParserTokens.Nonterminal.create_ddl_trigger_statement, ddlTriggerChecker));
             m_checkers.Add(new CheckerEntry(GrammarParserTokens.Nonterminal.create_logon_trigger_statement, ddlTriggerChecker));
             m_checkers.Add(new CheckerEntry(GrammarParserTokens.Nonterminal.alter_ddl_trigger_statement, ddlTriggerChecker));
-            // The same token and checker are registered twice here, so this checker runs twice on
-            // alter_ddl_trigger_statement.
-            m_checkers.Add(new CheckerEntry(GrammarParserTokens.Nonterminal.alter_ddl_trigger_statement, ddlTriggerChecker));
+            // The alter logon trigger statement is routed to the same checker.
+            m_checkers.Add(new CheckerEntry(GrammarParserTokens.Nonterminal.alter_logon_trigger_statement, ddlTriggerChecker));
             Checker ddlTriggerEventChecker = new DdlTriggerEventChecker();
             m_checkers.Add(new CheckerEntry(GrammarParserTokens.Nonterminal.create_ddl_trigger_statement, ddlTriggerEventChecker));
             m_checkers.Add(new CheckerEntry(GrammarParserTokens.Nonterminal.alter_ddl_trigger_statement, ddlTriggerEventChecker));
@@ -1215,7 +1214,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                                     {
                                         lock (m_visibleErrors)
                                         {
-                                            m_visibleErrors.AddRange(errors);
+                                            foreach (SyntaxError error in errors)
+                                            {
+                                                AddErrorInList(m_visibleErrors, error);
+                                            }
                                         }
 
                                         try
