@@ -18,8 +18,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
         private SyntaxHighlighter m_highlighter;
 
         /// <summary>
-        /// Connection string the current highlighter was built for; empty means a default scripting
-        /// object with no server, so metadata refresh skips the tab.
+        /// Connection string the current highlighter was built for; empty means no connection string
+        /// (a default or directly supplied scripting object), so metadata refresh skips the tab.
         /// </summary>
         private string m_originalConnection = string.Empty;
 
@@ -160,6 +160,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                         HighlighterTabChangeConnectionAction connectionAction = task as HighlighterTabChangeConnectionAction;
                         if (connectionAction != null)
                         {
+                            m_originalConnection = string.Empty;
+
                             FreeTabResources();
 
                             m_tabsManager.AddScripting(connectionAction.Scripting);
