@@ -78,6 +78,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                         // Old highlighter is freed before the new scripting is registered and a
                         // new highlighter created, so two highlighters never run for one tab.
                         FreeTabResources();
+                        m_originalConnection = string.Empty;
                         m_tabsManager.AddScripting(connection.Scripting);
                         CreateHighlighter(connection.Scripting);
                         DoFullReparse();
