@@ -61,9 +61,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 
         internal bool IsEmpty
         {
-            // Counts as empty when the queue is empty or when no changed flag is pending, even if
-            // the queue holds ranges.
-            get { return (m_data.IsEmpty || !m_haveTextChanges); }
+            // Counts as empty only when the queue is empty and no changed flag is pending.
+            get { return (m_data.IsEmpty && !m_haveTextChanges); }
         }
 
         #endregion
