@@ -27,9 +27,12 @@ namespace SelsaRen.Common.Dependency
 		{
 			if (expressionNode is CanonicalFunctionNode compareNode)
 			{
-				// The loop indexes the other node by this node's count, so a node with fewer
-				// children than this one would throw.
-				Debug.Assert(compareNode.Childs.Count == Childs.Count);
+				// The loop indexes the other node by this node's count, so nodes with differing
+				// child counts are reported unequal first.
+				if (compareNode.Childs.Count != Childs.Count)
+				{
+					return false;
+				}
 				bool isEqual = true;
 				for (int i = 0; i < Childs.Count; i++)
 				{
