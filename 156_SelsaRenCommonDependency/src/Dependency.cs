@@ -416,6 +416,10 @@ namespace SelsaRen.Common.Dependency
                 {
                     info = this.m_dbInfo.ServerParser.ConnectedDatabases.GetDatabaseByName(base.ServerName, this.DatabaseName);
                 }
+                if (info == null)
+                {
+                    return foundObject;
+                }
                 // The base name is parsed with this reference's database defaults. The database it
                 // names is then looked up, so a synonym may point into another database.
                 ObjectRef objRef = info.CreateObjectRefWithDefault(synonymObj.BaseObjectName);
