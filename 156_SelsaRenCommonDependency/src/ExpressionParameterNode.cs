@@ -10,7 +10,7 @@ namespace SelsaRen.Common.Dependency
 	{
 		internal ExpressionParameterNode(string text, ExpressionNode expression)
 			:
-				base(text, new ExpressionNode[] { expression })
+				base(text, expression == null ? new ExpressionNode[0] : new ExpressionNode[] { expression })
 		{
 		}
 
