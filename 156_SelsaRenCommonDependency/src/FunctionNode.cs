@@ -76,11 +76,10 @@ namespace SelsaRen.Common.Dependency
 			if (expressionNode is FunctionNode compareNode && base.Equals(expressionNode))
 			{
 				FunctionNode dateFunctionNode = compareNode;
-				bool isEqual = true;
-				// The loop indexes the other node by this node's count, so a node with fewer
-				// parameters than this one would throw, and extra parameters on the other node are
-				// ignored.
-				for (int i = 0; i < Childs.Count; i++)
+				bool isEqual = Childs.Count == dateFunctionNode.Childs.Count;
+				// Both nodes must have the same parameter count before their parameters are
+				// compared one by one.
+				for (int i = 0; isEqual && i < Childs.Count; i++)
 				{
 					if (!Childs[i].Equals(dateFunctionNode.Childs[i]))
 					{
