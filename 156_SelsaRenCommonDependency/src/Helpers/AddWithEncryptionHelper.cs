@@ -62,6 +62,19 @@ namespace SelsaRen.Common.Dependency.Helpers
                 // does.
                 while(true)
                 {
+                    if (nextToken == null)
+                    {
+                        stringBuilder.Append(text);
+                        stringBuilder.Append("\r\n");
+                        return;
+                    }
+
+                    if (nextToken is TerminalToken)
+                    {
+                        terminalToken = nextToken.AsTerminal;
+                        break;
+                    }
+
                     terminalToken = nextToken.AsNonterminal.LeftmostTerminal;
 
                     if (terminalToken != null)
