@@ -306,10 +306,9 @@ namespace SelsaRen.Common.Dependency.Helpers
             }
 
             String result = typeName.ToString();
-            // On a case-insensitive database the text is upper-cased, so "char varying" also maps
-            // to varchar. On a case-sensitive database only the exact upper-case spelling is
-            // mapped.
-            switch (dbInfo.IsCaseSensitive ? result : result.ToUpperInvariant())
+            // The text is upper-cased before matching, since type keywords are not case-sensitive,
+            // so "char varying" also maps to varchar.
+            switch (result.ToUpperInvariant())
             {
                 case "BINARY VARYING":
                     result = "varbinary";
