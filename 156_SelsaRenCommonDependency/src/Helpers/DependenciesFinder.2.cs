@@ -999,7 +999,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                             // skipped.
                             if(((NonterminalToken) dropToken).Tokens[0].Symbol.Name == "COLUMN")
                             {
-                                Token delColumnName = ParsedTreeHelper.FindToken((NonterminalToken) currToken, 2398,
+                                Token delColumnName = ParsedTreeHelper.FindToken((NonterminalToken) dropToken, 2398,
                                                                                  false);
                                 if(delColumnName != null)
                                 {
