@@ -517,8 +517,6 @@ namespace SelsaRen.Common.Dependency.Helpers
                         1707
                     )
                 );
-                deps.Add(result);
-
                 List<int> queueOptions = new List<int>() { 1977, 1976, 1709, 1708, 2493 };
                 // Only option nodes not nested under the listed queue symbols are returned. In
                 // each one, a dotted name is the activation procedure and a string literal is
