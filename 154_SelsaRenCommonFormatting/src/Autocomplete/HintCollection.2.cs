@@ -2022,7 +2022,17 @@ namespace SelsaRen.Common.Formatting.Autocomplete
         private void ProcessGenerateHints()
         {
             // Remove generate and update partial name hints from collection.
-            m_backgroundProcessor.Remove(HintCollectionActionDeletePredicate);
+            var removedTasks = new List<HintCollectionAction>();
+            m_backgroundProcessor.Remove(task =>
+            {
+                if (HintCollectionActionDeletePredicate(task))
+                {
+                    removedTasks.Add(task);
+                    return true;
+                }
+
+                return false;
+            });
 
             // Get current hints and filtered hints.
             var newHints = new List<IHint>();
@@ -2045,6 +2055,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete
             // present in both.
             OnUpdated(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Deleted, currentVisibleHints));
             OnUpdated(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Added, newHints));
+
+            // The removed tasks are covered by this rebuild, so their waiters are released now.
+            foreach (var removedTask in removedTasks)
+            {
+                removedTask.ManualResetEvent?.Set();
+            }
         }
 
         /// <summary>
