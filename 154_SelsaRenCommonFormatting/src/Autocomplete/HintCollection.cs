@@ -353,14 +353,14 @@ public sealed class HintCollection :  IDisposable
     }
 
     /// <summary>
-    /// The wrapper reads the live list, so later changes made by the worker show through it. The
-    /// lock guards only the wrap itself.
+    /// The wrapper is built over a copy, so later changes made by the worker do not show through
+    /// it.
     /// </summary>
     public ReadOnlyCollection<IHint> GetHintsReadonly()
     {
         lock(m_visibleHints)
         {
-            return m_visibleHints.AsReadOnly();
+            return new List<IHint>(m_visibleHints).AsReadOnly();
         }
     }
 
