@@ -64,5 +64,26 @@ namespace Formatting.Tests
             }
             Assert.Equal(new[] { "A", "B", "C", "D" }, read);
         }
+
+        [Fact]
+        public void TerminalAfterTwoStatementBegins_GoesToTheLaterStatement()
+        {
+            // statements begin at 0, 10 and 12; the terminal at 15 belongs to the one at 12
+            var asm = typeof(FormattingOptions).Assembly;
+            var statementType = asm.GetType("SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement.Statement", true);
+            var goType = asm.GetType("SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement.SplitByGoResult", true);
+            var create = statementType.GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { goType, typeof(Location) }, null);
+            var statements = (System.Collections.IList)System.Activator.CreateInstance(typeof(List<>).MakeGenericType(statementType));
+            foreach (int position in new[] { 0, 10, 12 })
+                statements.Add(create.Invoke(new object[] { null, new Location(position, 0, position) }));
+            var terminals = new List<TerminalToken>();
+            foreach (int position in new[] { 0, 15 })
+                terminals.Add(new TerminalToken(new Symbol(1, "x", SymbolType.Terminal), "x", new Location(position, 0, position), new GarbageContainer()));
+
+            goType.GetMethod("ProcessStatements", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { statements, terminals });
+
+            var last = (List<TerminalToken>)statementType.GetProperty("Terminals").GetValue(statements[2], null);
+            Assert.Equal(new[] { terminals[1] }, last);
+        }
     }
 }
