@@ -85,5 +85,18 @@ namespace Formatting.Tests
             var last = (List<TerminalToken>)statementType.GetProperty("Terminals").GetValue(statements[2], null);
             Assert.Equal(new[] { terminals[1] }, last);
         }
+
+        [Fact]
+        public void LinesReadPastTheEnd_GiveMinusOne()
+        {
+            var type = typeof(FormattingOptions).Assembly.GetType("SelsaRen.Common.Formatting.Autocomplete.Types.StringSplitter", true);
+            object splitter = System.Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { "a\nb" }, null);
+            var readLine = type.GetMethod("ReadLine", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            var read = new List<int>();
+            for (int i = 0; i < 3; i++)
+                read.Add((int)readLine.Invoke(splitter, null));
+            Assert.Equal(new[] { 2, 3, -1 }, read);
+        }
     }
 }
