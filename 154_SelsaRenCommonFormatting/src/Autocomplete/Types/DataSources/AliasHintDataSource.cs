@@ -808,7 +808,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
             {
                 FormattingLogger.Instance.Exception(exp);
                 // The exception is logged and then rethrown, so the background processor still
-                // sees the failure. The column event is not set on this path.
+                // sees the failure. The column event is set first, so waiters are released.
+                m_columnsEvent.Set();
                 throw;
             }
         }
