@@ -225,11 +225,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         /// </summary>
         void Update(DbDescription dbDescription, ObjectItem table, bool fromScript)
         {
-            var oldHints = new List<IHint>(Hints);
+            List<IHint> oldHints;
 
             try
             {
                 m_hintsMutex.WaitOne();
+                oldHints = new List<IHint>(Hints);
                 bool oldFromScript;
                 List<IHint> tableHints = FindColumnsFromSameTable(m_tableName, out oldFromScript);
 
