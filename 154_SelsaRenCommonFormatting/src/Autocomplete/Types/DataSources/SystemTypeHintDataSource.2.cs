@@ -11,8 +11,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         private readonly int m_version;
         private readonly CustomHintDataSource m_dataSource;
         /// <summary>
-        /// Starts as true and is only ever set to false here. Once a lower server version has been
-        /// seen, the hints stay hidden for the life of this instance.
+        /// Starts as true and is false only while a server below m_version is in use.
         /// </summary>
         private bool m_allowed = true;
 
@@ -40,6 +39,12 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
                 // The deletion event is raised every time a lower version arrives, even if the
                 // hints are already hidden.
                 Update(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Deleted,
+                    m_dataSource.Hints));
+            }
+            else if (dbDescription != null && !m_allowed)
+            {
+                m_allowed = true;
+                Update(new HintCollectionUpdateEventArgs(HintCollectionUpdateType.Added,
                     m_dataSource.Hints));
             }
 
