@@ -371,11 +371,11 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.HintProcessor
                     // Column1, Column2 (the last column has been deleted)
                     if (postNextItem != null)
                     {
-                        // For the first column of several, the deletion extends two nodes forward:
-                        // past the next node and the one after it.
-                        endItem = postNextItem; // CHECK: Column1 = 5, Column2 = 10 -> Column1 = 5
+                        // For the first column of several, the deletion extends to the comma after
+                        // it; the next column keeps its prefix.
+                        endItem = nextItem;
                     }
-                    else if (previousItem != null)
+                    if (previousItem != null)
                     {
                         startItem = previousItem; // CHECK: Column1, Column2 -> Column1
                     }
