@@ -198,7 +198,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
 			}
 			if (m_scriptMetaData == null)
 			{
-				m_scriptMetaData = ((AliasHintDataSource.MetadataScriptingHintDataSource != null) ? AliasHintDataSource.MetadataScriptingHintDataSource.Metadata : null);
+				m_scriptMetaData = ((AliasHintDataSource?.MetadataScriptingHintDataSource != null) ? AliasHintDataSource.MetadataScriptingHintDataSource.Metadata : null);
 			}
 			if (m_currentBaseMetaData == null)
 			{
