@@ -643,10 +643,22 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
         /// </summary>
         private void InternalLoadSubItemsInThread()
         {
-            lock (m_lockChilds)
+            try
             {
-                m_childs = new List<IHint>();
-                LoadSubItems();
+                lock (m_lockChilds)
+                {
+                    m_childs = new List<IHint>();
+                    LoadSubItems();
+                }
+            }
+            catch (Exception)
+            {
+                lock (m_lockLoading)
+                {
+                    m_childsLoading = false;
+                }
+                FinishChildsLoading();
+                return;
             }
 
             lock (m_lockLoading)
