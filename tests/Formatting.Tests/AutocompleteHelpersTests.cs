@@ -98,5 +98,22 @@ namespace Formatting.Tests
                 read.Add((int)readLine.Invoke(splitter, null));
             Assert.Equal(new[] { 2, 3, -1 }, read);
         }
+
+        [Fact]
+        public void SystemTypesHiddenForAnOlderServer_ShowAgainForANewerOne()
+        {
+            var assembly = typeof(FormattingOptions).Assembly;
+            object types = System.Activator.CreateInstance(assembly.GetType("SelsaRen.Common.Formatting.Autocomplete.Types.DataSources.CustomHintDataSource", true), true);
+            var hints = (System.Collections.IList)types.GetType().GetProperty("Hints", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(types, null);
+            hints.Add(System.Activator.CreateInstance(assembly.GetType("SelsaRen.Common.Formatting.Autocomplete.Types.Hints.SystemTypeHint", true), "xml", types));
+            object source = System.Activator.CreateInstance(assembly.GetType("SelsaRen.Common.Formatting.Autocomplete.Types.DataSources.SystemTypeHintDataSource", true),
+                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { 90, types }, null);
+            var change = source.GetType().GetMethod("ChangeDbDescription");
+
+            change.Invoke(source, new object[] { new DbDescription { ServerVersion = 80 } });
+            change.Invoke(source, new object[] { new DbDescription { ServerVersion = 100 } });
+
+            Assert.Single((IEnumerable<object>)source.GetType().GetMethod("GetHints").Invoke(source, null));
+        }
     }
 }
