@@ -27,12 +27,16 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Default
             if (optionsList != null)
             {
                 SqlFormatterHelper.ShiftTokenOnNewLine(optionsList);
-                // If no token with KeywordSymbol is found, the anchor passed here is null.
-                SqlFormatterHelper.SetIndentTag(optionsList, new RelativeIndentTag(
-                    optionsKeyword, m_options.GeneralIndentSpacesCount, m_options, IndentApplyType.Before));
+                // If no token with KeywordSymbol is found, as in ALTER forms, the indent tags are
+                // skipped.
+                if (optionsKeyword != null)
+                {
+                    SqlFormatterHelper.SetIndentTag(optionsList, new RelativeIndentTag(
+                        optionsKeyword, m_options.GeneralIndentSpacesCount, m_options, IndentApplyType.Before));
 
-                SqlFormatterHelper.SetIndentTag(optionsList,
-                        new DecrementIndentTag(IndentApplyType.After));
+                    SqlFormatterHelper.SetIndentTag(optionsList,
+                            new DecrementIndentTag(IndentApplyType.After));
+                }
             }
 
             var leftParen = tokenNonTerminal.FindTokenNonRecursive(SqlSymbol.LPAREN);
