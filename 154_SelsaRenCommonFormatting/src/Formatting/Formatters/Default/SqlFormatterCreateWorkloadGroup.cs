@@ -29,11 +29,14 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Default
             if (optionsList != null)
             {
                 SqlFormatterHelper.ShiftTokenOnNewLine(optionsList);
-                SqlFormatterHelper.SetIndentTag(optionsList, new RelativeIndentTag(
-                    optionsKeyword, m_options.GeneralIndentSpacesCount, m_options, IndentApplyType.Before));
+                if (optionsKeyword != null)
+                {
+                    SqlFormatterHelper.SetIndentTag(optionsList, new RelativeIndentTag(
+                        optionsKeyword, m_options.GeneralIndentSpacesCount, m_options, IndentApplyType.Before));
 
-                SqlFormatterHelper.SetIndentTag(optionsList,
-                        new DecrementIndentTag(IndentApplyType.After));
+                    SqlFormatterHelper.SetIndentTag(optionsList,
+                            new DecrementIndentTag(IndentApplyType.After));
+                }
             }
             var leftParen = tokenNonTerminal.FindTokenNonRecursive(SqlSymbol.LPAREN);
             var rightParen = tokenNonTerminal.FindTokenNonRecursive(SqlSymbol.RPAREN);
