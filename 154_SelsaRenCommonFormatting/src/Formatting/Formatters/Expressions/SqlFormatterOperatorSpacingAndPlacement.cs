@@ -88,7 +88,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Expressions
 					// line, does not follow a comment, and does not start the line.
 					if (!isConvert || !m_options.SqlTypesFormatting ||
 					    m_options.SqlTypeAlign != SqlTypesAlign.Left)
-						if (token.Previous.Symbol.SymbolType != SymbolType.CommentLine && token.Previous.Symbol.SymbolType != SymbolType.CommentBlock && !firstTerminalNonComment.IsFirstInString)
+						if ((token.Previous == null || (token.Previous.Symbol.SymbolType != SymbolType.CommentLine && token.Previous.Symbol.SymbolType != SymbolType.CommentBlock)) && !firstTerminalNonComment.IsFirstInString)
 							firstTerminalNonComment.PrecedingGarbage.Initialize(" ");
 				}
 
@@ -140,7 +140,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Expressions
                 // operator moves to the front of the operation. Otherwise the comment would end up
                 // between operand and operator after line breaks.
                 if (IsNewLineAfterOperator(isFormatOperationEnabled) &&
-					!IsNewLineBeforeOperator(isFormatOperationEnabled) && token.Previous.IsComment)
+					!IsNewLineBeforeOperator(isFormatOperationEnabled) && token.Previous != null && token.Previous.IsComment)
                 {
                     parentToken.RemoveToken(token, false);
                     parentToken.InsertToken(parentToken.FirstTokenNonComment, token, true);
