@@ -74,7 +74,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
                     bool onNewLine = true;
 
                     //Because of terminalPrev is a next from first letters in sorted list.
-                    terminalTokens.Remove(terminalPrev);
+                    terminalTokens.RemoveAt(0);
 
                     for(; null != terminalPrev && terminalTokens.Count > 0; terminalPrev = terminalPrev.NextTerminal)
                     {
