@@ -137,7 +137,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
                     bool onNewLine = true;
 
                     //Because of terminalPrev is a next from first letters in sorted list.
-                    terminalTokensForCheck.Remove(terminalPrev);
+                    terminalTokensForCheck.RemoveAt(0);
 
                     for(; null != terminalPrev && terminalTokensForCheck.Count > 0; terminalPrev = terminalPrev.NextTerminal)
                     {
