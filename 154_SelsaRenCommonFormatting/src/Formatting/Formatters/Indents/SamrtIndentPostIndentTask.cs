@@ -95,7 +95,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
                 // line and is never checked.
                 TerminalToken curr = terminalCopy[0].NextTerminal;
                 bool notOnNewLine = true;
-                terminalCopy.Remove(curr);
+                terminalCopy.RemoveAt(0);
                 // Every later listed terminal needs a line break somewhere between it and the
                 // previous listed one; one gap without a break fails the whole list.
                 while (curr != null && terminalCopy.Count > 0)
