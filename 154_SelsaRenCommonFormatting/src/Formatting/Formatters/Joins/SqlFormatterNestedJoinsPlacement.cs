@@ -41,10 +41,14 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Joins
                     SqlFormatterHelper.JoinTypes.GetBit(
                         tokenJoinTableRef.AsNonterminal.LeftmostTerminalNonComment.PreviousTerminalNonComment.Symbol
                             .Index);
+                var nextTerminal = tokenJoinTableRef.AsNonterminal.RightmostTerminalNonComment.NextTerminalNonComment;
+                if (nextTerminal == null)
+                {
+                    // The table ends the statement, so no join operator can follow it.
+                    return;
+                }
                 var isNextOperatorWithNestedJoin =
-                    SqlFormatterHelper.JoinTypes.GetBit(
-                        tokenJoinTableRef.AsNonterminal.RightmostTerminalNonComment.NextTerminalNonComment.Symbol
-                            .Index);
+                    SqlFormatterHelper.JoinTypes.GetBit(nextTerminal.Symbol.Index);
 
                 // When no join operator directly follows, look past an "AS alias" pair or a single
                 // alias for one.
