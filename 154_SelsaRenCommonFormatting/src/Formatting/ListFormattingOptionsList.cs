@@ -41,10 +41,11 @@ namespace SelsaRen.Common.Formatting.Formatting
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(ListFormattingOptions));
 
-                // An empty wrapper element has no children and no separate end tag, so nothing
-                // more is read.
+                // An empty wrapper element has no children and no separate end tag, so it is only
+                // read past.
                 if (reader.IsEmptyElement)
                 {
+                    reader.Read();
                     return;
                 }
 
