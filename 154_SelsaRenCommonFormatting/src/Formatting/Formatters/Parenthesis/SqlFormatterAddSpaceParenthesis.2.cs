@@ -55,9 +55,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
                         }
                         if (options.FormatParenthesisOnOff && options.AddSpaceInsideParenthesis)
                         {
-                            // This cast assumes the token has a parent; a null parent reaching
-                            // this point would throw.
-                            if (((Token)token.Parent).Symbol.Index == SelsaRenNonterminal.ValForAtTimeZoneExpr)
+                            if (token.Parent != null && ((Token)token.Parent).Symbol.Index == SelsaRenNonterminal.ValForAtTimeZoneExpr)
                             {
                                 //Exception for formatting code Meta_* values for AT TIME ZONE (INTERVAL ... YEAR TO MONTH) expression as
                                 //the beginning square bracket need no space between parenthesis and next term in new line
