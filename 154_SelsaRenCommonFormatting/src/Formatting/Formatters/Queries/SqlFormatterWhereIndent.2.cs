@@ -101,10 +101,8 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Queries
             int indent;
             switch (options.QueriesPlaceWhereIndentType)
             {
-                // This case reads selectToken.Text without a null check. The null test below only
-                // covers the token chosen for the indent. Example: "SELECT" gives 6 + 1 = 7
-                // columns.
-                case WhereIndentType.AlignWithKeyword: token = selectToken; indent = selectToken.Text.Length + 1; break;
+                // Example: "SELECT" gives 6 + 1 = 7 columns.
+                case WhereIndentType.AlignWithKeyword: token = selectToken; indent = selectToken == null ? 0 : selectToken.Text.Length + 1; break;
                 // Width 0 relative to FROM puts the clause keyword in FROM's column. If FROM is
                 // missing, the method returns null.
                 case WhereIndentType.AlignWithFrom: token = fromToken; indent = 0; break;
