@@ -248,13 +248,13 @@ namespace SelsaRen.Common.Formatting.Formatting
             }
 
 
-            // "SelsaRen default" becomes "Default" only when no "SelsaRen" profile exists
+            // "SelsaRen default" becomes "SelsaRen" only when no "SelsaRen" profile exists
             // alongside it.
             if (newDefaultProfileFound && !selsaRenFound)
             {
                 if (newDefaultProfile != null)
                 {
-                    newDefaultProfile.Name = "Default";
+                    newDefaultProfile.Name = "SelsaRen";
                 }
             }
 
