@@ -100,14 +100,14 @@ internal class SemicolonsStatementCombiner : StatementCombiner
     {
         bool isTerminator = IsStatementTerminator(statement);
 
-        // Joins the new statement onto any terminators still pending in currentStatement.
-        currentStatement = CombineStatements(currentStatement, statement);
+        // A terminator joins any terminators still pending in currentStatement.
+        if (isTerminator)
+            currentStatement = CombineStatements(currentStatement, statement);
 
         if (!isTerminator)
         {
-            ProcessPreviousStatement();
-            previousStatement = currentStatement;
-            currentStatement = null;
+            ProcessCurrentStatement();
+            previousStatement = statement;
         }
     }
 
