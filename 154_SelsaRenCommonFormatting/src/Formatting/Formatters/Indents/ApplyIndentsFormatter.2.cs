@@ -329,7 +329,8 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
             if (parentNode != null)
             {
                 var firstToken = parentNode.AsNonterminal.LeftmostTerminalNonComment;
-                if (firstToken.AsTerminal.PreviousTerminalNonComment.Symbol.Index == 16)
+                if (firstToken.AsTerminal.PreviousTerminalNonComment == null
+                    || firstToken.AsTerminal.PreviousTerminalNonComment.Symbol.Index == 16)
                 {
                     return false;
                 }
@@ -378,9 +379,9 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Indents
                     token.PrecedingGarbage.Initialize(textBefore);
                 }
 
-                // The new column is the garbage length after the break; tabs are counted as one
-                // character here.
-                m_lastCalculatedPosition = token.PrecedingGarbage.Length;
+                // The new column is measured over the garbage after the break, each tab to its
+                // tab stop.
+                m_lastCalculatedPosition = IncreasePositionByText(token.PrecedingGarbage.Text, 0, options.GeneralSpaceCountInTab);
             }
             return true;
         }
