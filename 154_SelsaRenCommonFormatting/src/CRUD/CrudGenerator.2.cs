@@ -238,48 +238,55 @@ namespace SelsaRen.Common.Formatting.CRUD
             StringBuilder columnListForTest = new StringBuilder();
             int columnCounter = 0;
             bool allColumns = false;
-            // If the key has more than one column, only the last one read is kept; the rest are
-            // left out of every list.
-            SqlColumn primaryKeyColumn = null;
+            // Every key column is kept; a key of several columns gives one condition for each.
+            List<SqlColumn> primaryKeyColumns = new List<SqlColumn>();
             List<SqlColumn> columnItems = new List<SqlColumn>();
             //sort primary keys and other columns
             foreach (SqlColumn column in table.Columns)
             {
                 if (column.InPrimaryKey)
                 {
-                    primaryKeyColumn = column;
+                    primaryKeyColumns.Add(column);
                     continue;
                 }
                 columnItems.Add(column);                    
             }
 
-            if (primaryKeyColumn!=null)
+            List<string> inputParameters = new List<string>();
+            List<string> whereClauses = new List<string>();
+            List<string> insertWhereClauses = new List<string>();
+            foreach (SqlColumn primaryKeyColumn in primaryKeyColumns)
             {
-                crudTableData.InputParameter = string.Format("{0} {1}", primaryKeyColumn.Name, primaryKeyColumn.TypeStatement);
+                inputParameters.Add(string.Format("{0} {1}", primaryKeyColumn.Name, primaryKeyColumn.TypeStatement));
                 // A space in a column name becomes an underscore in the parameter name, but the
                 // column keeps its written name; "Order Id" gives "(Order Id = @Order_Id)".
-                crudTableData.WhereClause = string.Format("({0} = @{1})", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name));
+                string whereClause = string.Format("({0} = @{1})", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name));
                 if (Options.SelectReturnResult)
                 {
                     // With a null parameter this where clause matches every row, so one select
                     // procedure can return a single row or all of them.
-                    crudTableData.WhereClause = string.Format("({0} = @{1} OR @{1} IS NULL)", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name));
+                    whereClause = string.Format("({0} = @{1} OR @{1} IS NULL)", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name));
                 }
+                whereClauses.Add(whereClause);
                 // The insert procedure reads an identity key back with SCOPE_IDENTITY(), and any
                 // other key by its parameter.
-                crudTableData.InsertWhereClause = primaryKeyColumn.IsIdentity
+                insertWhereClauses.Add(primaryKeyColumn.IsIdentity
                     ? string.Format("({0} = SCOPE_IDENTITY())", primaryKeyColumn.Name)
-                    : string.Format("({0} = @{1})", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name));
-                columnList.Append(primaryKeyColumn.Name);
+                    : string.Format("({0} = @{1})", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name)));
+                columnList.Append((columnList.Length > 0 ? ", " : string.Empty) + primaryKeyColumn.Name);
                 preparePropertyList.Append(string.Format("@{0} {1},{2}", RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name), primaryKeyColumn.TypeStatement, "\r\n\t\t"));
                 
                 // An identity key cannot be assigned, so it is kept out of the update's SET list.
                 if (!primaryKeyColumn.IsIdentity)
                 {
                     preparePropertyAssignment.Append(
-                        string.Format("{0} = @{1},", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name)));
+                        string.Format("{0}{1} = @{2},", preparePropertyAssignment.Length > 0 ? " " : string.Empty, primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name)));
                 }
             }
+
+            crudTableData.InputParameter = string.Join(",\r\n\t\t@", inputParameters);
+            crudTableData.WhereClause = string.Join(" AND ", whereClauses);
+            crudTableData.InsertWhereClause = string.Join(" AND ", insertWhereClauses);
 
             //crud data for other columns (without primary keys)
             foreach (SqlColumn column in columnItems)
@@ -328,12 +335,18 @@ namespace SelsaRen.Common.Formatting.CRUD
             // nvarchar(50)".
             preparePropertyList.Append(prepareCheckAdd);
 
-            // A key that is not an identity must be given on insert.
-            if (primaryKeyColumn != null && !primaryKeyColumn.IsIdentity)
+            // A key that is not an identity must be given on insert; the keys are put in front in
+            // reverse so that they keep their order.
+            for (int i = primaryKeyColumns.Count - 1; i >= 0; i--)
             {
+                SqlColumn primaryKeyColumn = primaryKeyColumns[i];
+                if (primaryKeyColumn.IsIdentity)
+                {
+                    continue;
+                }
                 string keyParameter = RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name);
-                string separator = columnItems.Count > 0 ? ",\r\n\t\t" : string.Empty;
-                colList.Insert(0, primaryKeyColumn.Name + (columnItems.Count > 0 ? ", " : string.Empty));
+                string separator = colList.Length > 0 ? ",\r\n\t\t" : string.Empty;
+                colList.Insert(0, primaryKeyColumn.Name + (colList.Length > 0 ? ", " : string.Empty));
                 prepareCheckAdd.Insert(0, string.Format("@{0} {1}{2}", keyParameter, primaryKeyColumn.TypeStatement, separator));
                 columnListForTest.Insert(0, string.Format("@{0}{1}", keyParameter, separator));
             }
@@ -528,8 +541,9 @@ namespace SelsaRen.Common.Formatting.CRUD
                 generatedCrud = generatedCrud.Replace(INSERT_COLUMN_VALUES_VARIABLE, data.InsertColumnList);
             }
 
-            // Only the first opening bracket is changed, so "(Id] = @Id)" becomes "([Id] = @Id)".
-            string pattern = @"\(";
+            // Each opening bracket of a condition is changed, so "(Id] = @Id)" becomes "([Id] = @Id)";
+            // the empty brackets of SCOPE_IDENTITY() stay as they are.
+            string pattern = @"\((?!\))";
             string replacement = "([";
             Regex standardRegexReplacement = new Regex(pattern);
 
@@ -543,7 +557,7 @@ namespace SelsaRen.Common.Formatting.CRUD
                     
                     string insertWhereClauseTemp = Regex.Replace(data.InsertWhereClause, " =", "] =");
 
-                    string sqrtBrInsertWhereClauseTemp = standardRegexReplacement.Replace(insertWhereClauseTemp, replacement, 1);
+                    string sqrtBrInsertWhereClauseTemp = standardRegexReplacement.Replace(insertWhereClauseTemp, replacement);
 
                     generatedCrud = generatedCrud.Replace(WHERE_CLAUSE_VARIABLE, sqrtBrInsertWhereClauseTemp);
                 }
@@ -559,7 +573,7 @@ namespace SelsaRen.Common.Formatting.CRUD
                 {
                     string whereClauseTemp = Regex.Replace(data.WhereClause, " =", "] =");
 
-                    string sqrtBrWhereClauseTemp = standardRegexReplacement.Replace(whereClauseTemp, replacement, 1);
+                    string sqrtBrWhereClauseTemp = standardRegexReplacement.Replace(whereClauseTemp, replacement);
 
                     generatedCrud = generatedCrud.Replace(WHERE_CLAUSE_VARIABLE, sqrtBrWhereClauseTemp);
                 }
