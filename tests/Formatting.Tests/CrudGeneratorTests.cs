@@ -66,5 +66,17 @@ namespace Formatting.Tests
             options.InsertReturnResult = false;
             Assert.DoesNotContain("@@ROWCOUNT", new CrudGenerator(options).GenerateCrudProcedure(ProcedureType.Insert, OrdersData()));
         }
+
+        [Fact]
+        public void DeleteProcedure_BracketsEveryKeyColumnOfACompositeKey()
+        {
+            var data = OrdersData();
+            data.WhereClause = "(OrderId = @OrderId) AND (LineId = @LineId)";
+            var generator = new CrudGenerator(new AutocompleteOptions { IncludeDeleteProcedureSquareBrackets = true });
+
+            string sql = generator.GenerateCrudProcedure(ProcedureType.Delete, data);
+
+            Assert.Contains("([OrderId] = @OrderId) AND ([LineId] = @LineId)", sql);
+        }
     }
 }
