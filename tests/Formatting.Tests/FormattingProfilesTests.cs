@@ -21,5 +21,15 @@ namespace Formatting.Tests
             Assert.Equal(formatColumns, loaded.ListOptions[ListType.Columns].FormatList);
         }
 
+        [Fact]
+        public void OldDefaultProfile_IsRenamedToTheBuiltInDefault()
+        {
+            var profiles = new FormattingOptionsCollection();
+            profiles.Add(new FormattingOptions { Name = "SelsaRen default" });
+
+            profiles.AddAdditionalProfilesIfNotExcists();
+
+            Assert.Contains(profiles, p => p.Name == "SelsaRen");
+        }
     }
 }
