@@ -25,7 +25,7 @@ namespace SelsaRen.Common.Formatting.Helpers
             FileStream stream;
             try
             {
-                stream = new FileStream(path, FileMode.Open);
+                stream = new FileStream(path, FileMode.Open, FileAccess.Read);
             }
             catch (Exception)
             {
@@ -211,7 +211,7 @@ namespace SelsaRen.Common.Formatting.Helpers
                 if (File.Exists(fullFileName))
                 {
                     var xmlSerializer = new XmlSerializer(typeof(T));
-                    using (var fileStream = new FileStream(fullFileName, FileMode.Open))
+                    using (var fileStream = new FileStream(fullFileName, FileMode.Open, FileAccess.Read))
                     {
                         using (var xmlReader = XmlReader.Create(fileStream))
                         {
