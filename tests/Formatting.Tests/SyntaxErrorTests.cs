@@ -24,5 +24,16 @@ namespace Formatting.Tests
             Assert.Equal(1, error.EndLocation.Line);
             Assert.Equal(4, error.EndLocation.Column);
         }
+
+        [Fact]
+        public void ParserError_OnTheLastWordOfALine_EndsAtTheLineEnd()
+        {
+            var errors = new List<ParserError> { new ParserError("Incorrect syntax near WHER", new SelsaRen.Common.GrammarParser.Location(0, 0, 20)) };
+
+            SyntaxError error = Assert.Single(SqlHelper.ParseToSyntaxErrors(errors, "SELECT * FROM dbo.T WHER"));
+
+            Assert.Equal(20, error.BeginLocation.Column);
+            Assert.Equal(24, error.EndLocation.Column);
+        }
     }
 }
