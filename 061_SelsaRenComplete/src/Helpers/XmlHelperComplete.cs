@@ -393,7 +393,7 @@ namespace SelsaRen.Complete.Helpers
                 if (File.Exists(fullFileName))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(T));
-                    using (FileStream fileStream = new FileStream(fullFileName, FileMode.Open))
+                    using (FileStream fileStream = new FileStream(fullFileName, FileMode.Open, FileAccess.Read))
                     {
                         using (XmlReader reader = XmlReader.Create((Stream) fileStream))
                         {
