@@ -431,8 +431,8 @@ namespace SelsaRen.Common.Refactoring.Refactors.FindUnsedVariables
         }
 
         /// <summary>
-        /// The walk follows only the first successor at each step and stops on a cycle. The visited
-        /// list prevents endless recursion through loop back edges.
+        /// The walk follows every successor at each step. The visited list prevents endless
+        /// recursion through loop back edges.
         /// </summary>
         private static bool FindNextGet(BaseVariableUsage usage, Dictionary<BaseVariableUsage, PreviousNext> dict)
         {
@@ -447,7 +447,7 @@ namespace SelsaRen.Common.Refactoring.Refactors.FindUnsedVariables
             {
                 if (list.Contains(next))
                 {
-                    return false;
+                    continue;
                 }
 
                 if (next.UsageType == VariableUsageType.Get ||
@@ -457,7 +457,10 @@ namespace SelsaRen.Common.Refactoring.Refactors.FindUnsedVariables
                 }
 
                 list.Add(next);
-                return dict.TryGetValue(next, out var next2) ? FindNextGet(list, next2, dict) : false;
+                if (dict.TryGetValue(next, out var next2) && FindNextGet(list, next2, dict))
+                {
+                    return true;
+                }
             }
 
             return false;
