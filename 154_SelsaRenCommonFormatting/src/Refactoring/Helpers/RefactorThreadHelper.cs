@@ -136,37 +136,48 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
             // The worker index passed to Thread.Start selects this thread's parser, refactor list
             // and busy event.
             int number = (int)stateInfo;
-            while (true)
+            try
             {
-                if (m_isCancel)  // check the interrup flag
-                    break;
-
-                SqlCommentedObject textObject;
-                // The queue is shared by all workers, so the emptiness check and Dequeue must stay
-                // in one lock to avoid two threads taking the last item.
-                lock (m_textObjects)
+                while (true)
                 {
-                    if (m_textObjects.Count == 0)
+                    if (m_isCancel)  // check the interrup flag
                         break;
 
-                    textObject = m_textObjects.Dequeue();
-                }
+                    SqlCommentedObject textObject;
+                    // The queue is shared by all workers, so the emptiness check and Dequeue must stay
+                    // in one lock to avoid two threads taking the last item.
+                    lock (m_textObjects)
+                    {
+                        if (m_textObjects.Count == 0)
+                            break;
 
-                Parser parser = m_parsers[number];
-                // A null parser means the arrays were cleared by a stop; the worker exits instead
-                // of touching released state.
-                if (parser == null || textObject == null)
-                    break;
+                        textObject = m_textObjects.Dequeue();
+                    }
 
-                if (m_processingEvent != null)
-                {
-                    var refactors = m_refactorsLists[number];
-                    m_processingEvent(textObject, parser, refactors);
+                    Parser parser = m_parsers[number];
+                    // A null parser means the arrays were cleared by a stop; the worker exits instead
+                    // of touching released state.
+                    if (parser == null || textObject == null)
+                        break;
+
+                    if (m_processingEvent != null)
+                    {
+                        var refactors = m_refactorsLists[number];
+                        m_processingEvent(textObject, parser, refactors);
+                    }
                 }
             }
-            // Always signalled on exit, whatever the reason, so the stopper's WaitAll can
-            // complete.
-            m_threadBusyEvets[number].Set();
+            catch (Exception e)
+            {
+                if (m_logger.IsEnabled)
+                    m_logger.TraceAlways("Error in refactoring thread [{0}]. Error {1}", number, e);
+            }
+            finally
+            {
+                // Always signalled on exit, whatever the reason, so the stopper's WaitAll can
+                // complete.
+                m_threadBusyEvets[number].Set();
+            }
         }
 
         /// <summary>
