@@ -204,8 +204,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
                                 i++;
                         }
                     }
-                    if (i == text.Length)
-                        return true;
                     break;
                 case '[':
                     i++;
@@ -225,8 +223,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
                                 i++;
                         }
                     }
-                    if (i == text.Length)
-                        return true;
                     break;
                 default:
                     // A regular identifier starts with a letter, '_' or '#' and then continues
