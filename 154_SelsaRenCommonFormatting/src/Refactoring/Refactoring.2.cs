@@ -2088,9 +2088,10 @@ namespace SelsaRen.Common.Formatting.Refactoring
                         string columnName = StringHelper.QuoteString(item.ColumnName, StringHelper.QuoteType.SquareBracket);
                         if (splitColumnItem.IsCopy)
                         {
-                            // An XML index on a copied column is reported as an error, but the
-                            // check still continues and can return true.
+                            // An XML index on a copied column is reported as an error and stops
+                            // the check.
                             InternalProcessError(SplitTableMessages.ERROR_XML_INDEX_COLUMN_COPY, columnName);
+                            return false;
                         }
                         else
                         {
