@@ -404,14 +404,14 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             updateDataScriptStorage.AddSavedColumns(table, savedColumns);
 
             // The alias name is derived from the hash of the qualified name. When the table is the
-            // main table itself, the alias stands in on both sides of the filter, because UPDATE
-            // and FROM name the same table.
+            // main table itself, the join compares the aliased copy with the updated table, which
+            // FROM names without an alias.
             string tableAliasName = StringHelper.EscapeStringIfNeed(string.Format(CultureInfo.InvariantCulture, "tmp_alias_{0}", Math.Abs(table.QualifiedName.GetHashCode())));
-            string updateParentTableName = MetadataHelper.EqualsString(table.QualifiedName, m_mainTable.QualifiedName) ? tableAliasName : table.QualifiedName;
+            string updateParentTableName = table.QualifiedName;
 
-            //add script: UPDATE [Table] SET [Id] = [t].[Id] FROM [UpTable] AS [t] WHERE [Table_UpTable_1_1].[pk 1] = [t].[pk 1]
+            //add script: UPDATE [Table] SET [Id] = [t].[Id] FROM [UpTable] AS [t] INNER JOIN [Table] ON [t].[pk 1] = [Table].[fk 1]
             string updateScript = string.Format(CultureInfo.InvariantCulture,
-                    "UPDATE {0}\r\nSET {2} = {4}.{5}\r\nFROM {1} AS {4}\r\nWHERE {3};",
+                    "UPDATE {0}\r\nSET {2} = {4}.{5}\r\nFROM {1} AS {4}\r\nINNER JOIN {0} ON {3};",
                     table.QualifiedName,
                     m_mainTable.QualifiedName,
                     StringHelper.EscapeStringIfNeed(newColumnName),
@@ -439,14 +439,14 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
                 }
             }
 
+            // The table is registered before its subtree is processed, so a later visit reuses its
+            // surrogate column.
+            m_processedTables.Add(name, table);
+
             foreach (SqlReference scheme in recursiveReferences)
             {
                 RefactorTableRecursive(scheme, outCustomNaturalColumns, newColumnName, correctLinkedNaturalColumns);
             }
-
-            // A table is registered only after its recursion finishes, so the check at the top of
-            // the method sees only fully processed tables.
-            m_processedTables.Add(name, table);
         }
 
         private bool AreNullableNaturalColumns(SqlTable table, IEnumerable<string> customNaturalColumns)
