@@ -56,7 +56,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             this.metadataHelper = metadataHelper;
 
             // Subscribed by default; extra handlers added through CheckIfNameIsUnique run too, and
-            // only the last handler's result counts.
+            // any handler's false rejects the name.
             checkIfNameIsUnique = this.DefaultIsObjectNameUnique;
         }
 
@@ -95,7 +95,20 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
         private bool IsObjectNameUnique(string name)
         {
             // With no handler subscribed every name counts as unique.
-            return this.checkIfNameIsUnique?.Invoke(name) ?? true;
+            if (this.checkIfNameIsUnique == null)
+            {
+                return true;
+            }
+
+            foreach (CheckIfNameIsUniqueDelegate handler in this.checkIfNameIsUnique.GetInvocationList())
+            {
+                if (!handler(name))
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         #endregion
