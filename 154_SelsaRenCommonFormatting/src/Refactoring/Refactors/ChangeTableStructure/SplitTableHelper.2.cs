@@ -1719,7 +1719,7 @@ using Summary = SelsaRen.Diff.Engine.Comments.Summary;
 				m_secondaryTable.Formater.GetSummaryForObject(ScriptActionType.Create, m_secondaryTable), ScriptActionType.Create, m_secondaryTable);
 			// The table body is scripted first, ahead of all its keys, constraints, indexes,
 			// permissions and properties.
-			var tableScript = secondaryTable2005.ScriptTableBody();
+			var tableScript = m_secondaryTable.ScriptTableBody();
 			m_dataManipulationItemsToStart.Add(new ScriptItem(tableScript, tableSummary));
 
 			foreach (SqlSubObject subObject in m_secondaryTable.PrimaryKeys)
