@@ -91,7 +91,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
             {
                 if(statementResult is FindUnusedVariableTaskResult taskResult)
                 {
-                    Queue<SelsaRen.Common.Formatting.SyntaxHighlighting.Location> locations = new Queue<SelsaRen.Common.Formatting.SyntaxHighlighting.Location>();
+                    List<SelsaRen.Common.Formatting.SyntaxHighlighting.Location> locations = new List<SelsaRen.Common.Formatting.SyntaxHighlighting.Location>();
                     List<BaseVariableUsage> currentUsages = taskResult.Variables;
                     // Sorting by location interleaves markers from nested refactors with the
                     // usages. Without it, a usage could land in the wrong block.
@@ -108,7 +108,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                                 // oldest open complex statement, so errors are reported there.
                                 if(locations.Count > 0)
                                 {
-                                    current.Location = locations.Peek();
+                                    current.Location = locations[0];
                                 }
                                 usageStack.Peek().AddUsage(current);
                                 break;
@@ -131,13 +131,13 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                                 usageStack.Peek().AddUsage(current);
                                 break;
                             case VariableUsageType.BeginComplexStatement:
-                                locations.Enqueue(current.Location);
+                                locations.Add(current.Location);
                                 break;
                             // Extra end markers are ignored, so an unbalanced pair cannot throw.
                             case VariableUsageType.EndComplexStatement:
                                 if(locations.Count > 0)
                                 {
-                                    locations.Dequeue();
+                                    locations.RemoveAt(locations.Count - 1);
                                 }
                                 break;
                         }
