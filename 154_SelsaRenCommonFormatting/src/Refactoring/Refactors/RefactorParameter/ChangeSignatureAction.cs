@@ -68,6 +68,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
                 // A newly created list is spliced in rather than replaced, because it is not yet
                 // in the tree.
                 CreateDeclareParameterList(statement, parameterListToken, isQualifiedFunction);
+                CorrectGarbagesForInsertedToken(parameterListToken);
             }
 
             return true;
@@ -101,8 +102,8 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
                 parameterListToken.Tokens.Clear();
                 parameterListToken.Tokens.Initialize(newParameters);
                 CreateExecParameterList(statement, parameterListToken, isQualifiedFunction);
-                // Unlike the declaration path, whitespace is fixed after splicing too, since the
-                // new list has no neighbours until it is inserted.
+                // Whitespace is fixed after splicing, since the new list has no neighbours until
+                // it is inserted.
                 CorrectGarbagesForInsertedToken(parameterListToken);
             }
 
