@@ -160,7 +160,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
 						if (builder.Length > 0)
 							builder.Append(", ");
 
-						builder.AppendFormat(CultureInfo.InvariantCulture, str);
+						builder.Append(str);
 					}
 
 					if (builder.Length > 0)
