@@ -116,7 +116,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.Typ
                     isTableTypeParameter = true;
                 }
 
-                nativeType = userType.NativeType;
+                nativeType = (userType.NativeType ?? string.Empty).ToUpperInvariant();
             }
 
             // A system name overrides the user type's native type and is upper-cased so that it
@@ -128,8 +128,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter.Typ
 
             if (!isTableTypeParameter)
             {
-                // This is an ordinal switch against upper-case names, so a user native type
-                // matches only if it is already upper case.
                 switch (nativeType)
                 {
                     case IMAGE:
