@@ -114,13 +114,16 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
         internal List<ISqlObject> GetOriginallyModifiedObjects()
         {
             List<ISqlObject> rVal = new List<ISqlObject>();
-            var enumerator = m_items.GetEnumerator();
-            while (enumerator.MoveNext())
+            lock (m_items)
             {
-                OrderInfo item = enumerator.Current.Value;
-                if (item.IsOriginallyModified)
+                var enumerator = m_items.GetEnumerator();
+                while (enumerator.MoveNext())
                 {
-                    rVal.Add(item.SqlObject);
+                    OrderInfo item = enumerator.Current.Value;
+                    if (item.IsOriginallyModified)
+                    {
+                        rVal.Add(item.SqlObject);
+                    }
                 }
             }
 
@@ -187,24 +190,27 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 
         private SortedCollection<OrderItem> Sort()
         {
-            // Every level is reset first so each sort starts fresh.
-            foreach (KeyValuePair<ObjectName, OrderInfo> kvp in m_items)
+            lock (m_items)
             {
-                kvp.Value.OrderLevel = -1;
-            }
-
-            SortedCollection<OrderItem> itemsLevel = new SortedCollection<OrderItem>();
-            foreach (KeyValuePair<ObjectName, OrderInfo> kvp in m_items)
-            {
-                RecursiveSort(kvp.Value);
-                // Only objects flagged as modified are kept in the result.
-                if (kvp.Value.IsModified)
+                // Every level is reset first so each sort starts fresh.
+                foreach (KeyValuePair<ObjectName, OrderInfo> kvp in m_items)
                 {
-                    itemsLevel.AddWithSort(new OrderItem(kvp.Value, kvp.Value.OrderLevel));
+                    kvp.Value.OrderLevel = -1;
                 }
-            }
 
-            return itemsLevel;
+                SortedCollection<OrderItem> itemsLevel = new SortedCollection<OrderItem>();
+                foreach (KeyValuePair<ObjectName, OrderInfo> kvp in m_items)
+                {
+                    RecursiveSort(kvp.Value);
+                    // Only objects flagged as modified are kept in the result.
+                    if (kvp.Value.IsModified)
+                    {
+                        itemsLevel.AddWithSort(new OrderItem(kvp.Value, kvp.Value.OrderLevel));
+                    }
+                }
+
+                return itemsLevel;
+            }
         }
     }
 }
