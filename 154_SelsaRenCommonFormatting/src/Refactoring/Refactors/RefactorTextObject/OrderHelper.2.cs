@@ -59,6 +59,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 		internal void AddDependency(ObjectName parent, ObjectName dependency)
 		{
 			RefactorHelper.InitializeObjectName(parent, m_metadataHelper);
+			parent.ResetHash();
 			lock(m_items)
 			{
 				OrderInfo objectInfo;
@@ -72,6 +73,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorTextObject
 		internal void SetModified(ObjectName name, bool isModified)
 		{
 			RefactorHelper.InitializeObjectName(name, m_metadataHelper);
+			name.ResetHash();
 			lock(m_items)
 			{
 				OrderInfo objectInfo;
