@@ -8,6 +8,7 @@ using SelsaRen.Common.Refactoring.Enums;
 using SelsaRen.Common.Refactoring.Refactors;
 using SelsaRen.Common.Scripting;
 using System.Collections.Generic;
+using System.Linq;
 using DataSource = SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement.DataSource;
 using SelectAST = SelsaRen.Common.Formatting.Refactoring.Refactors.ObjectFound.SelectObjectRefactor;
 using ObjectName = SelsaRen.Common.Formatting.Refactoring.Types.ObjectName;
@@ -100,7 +101,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
 
         /// <summary>
         /// Every level stays in m_levelCollector, and a new level becomes a child of the current
-        /// one, so the first level added is the root of the tree.
+        /// one; with no current level it is a new root.
         /// </summary>
         internal void ProcessAddDsLevel(int levelNumber)
         {
@@ -226,9 +227,10 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
                 return;
             }
 
-            // Only the tree under the first level is walked; levels added after returning to -1
-            // are not reached from the root.
-            rootNode.HasNewNameAlias = RecursiveProcessLevels(rootNode);
+            foreach (LevelNode root in m_levelCollector.Where(n => !m_levelCollector.Any(p => p.Childs.Contains(n))).ToList())
+            {
+                root.HasNewNameAlias = RecursiveProcessLevels(root);
+            }
             // Reset after the walk so the flag does not carry into later processing.
             NeedGenerateAliasOldName = false;
         }
