@@ -353,9 +353,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRenameColumn
 
             TerminalToken aliasTerminal = GetAliasFromSelectSource(aliasSource.AsNonterminal);
 
-            // If the alias is not a quoted or extended string, aliasTerminal is null, so
-            // dereferencing it here would throw.
-            if (m_metadataHelper.EqualsString(GetAliasFromTerminalToken(aliasTerminal), m_context.OldName))
+            if (aliasTerminal != null && m_metadataHelper.EqualsString(GetAliasFromTerminalToken(aliasTerminal), m_context.OldName))
             {
                 TerminalToken newAliasTerminalToken = new TerminalToken(aliasTerminal.Symbol,
                     GetNewAliasTokenText(m_context.NewName, aliasTerminal),
