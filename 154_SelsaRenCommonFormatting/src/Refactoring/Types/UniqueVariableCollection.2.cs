@@ -57,10 +57,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Types
             if (obj == null)
                 throw new ArgumentNullException("obj");
 
-            // The hash comes from Variable, which hashes the name case-sensitively. With a
-            // case-insensitive string comparer, equal names in different case can hash
-            // differently, so set or dictionary lookups by this comparer are not reliable.
-            return obj.GetHashCode();
+            return m_comparer.GetHashCode(obj.Name);
         }
     }
 
