@@ -17,7 +17,7 @@ namespace SelsaRen.Common.Dependency
         /// <param name="text">Parameter text</param>
         /// <param name="expression">Expression after text or NULL</param>
         internal ExpressionParameterNode(string text, ExpressionNode expression)
-			:base(text, new ExpressionNode[] {expression})
+			:base(text, expression == null ? new ExpressionNode[0] : new ExpressionNode[] {expression})
         {
         }
 
