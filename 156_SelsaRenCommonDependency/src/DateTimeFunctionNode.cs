@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Text;
 
 namespace SelsaRen.Common.Dependency
@@ -26,12 +25,9 @@ namespace SelsaRen.Common.Dependency
 		{
 			if (expressionNode is DateTimeFunctionNode compareNode && Text == compareNode.Text)
 			{
-				// The text is already upper-cased, so a DATEDIFF node equals another DATEDIFF
-				// node. Unlike the base class, this does not check that both have the same number
-				// of children.
-				Debug.Assert(compareNode.Childs.Count == Childs.Count);
-				bool isEqual = true;
-				for (int i = 0; i < Childs.Count; i++)
+				// The text is already upper-cased, so a DATEDIFF node equals another DATEDIFF node.
+				bool isEqual = Childs.Count == compareNode.Childs.Count;
+				for (int i = 0; isEqual && i < Childs.Count; i++)
 				{
 					if (!Childs[i].Equals(compareNode.Childs[i]))
 					{
