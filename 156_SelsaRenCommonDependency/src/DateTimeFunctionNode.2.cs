@@ -71,8 +71,8 @@ namespace SelsaRen.Common.Dependency
                 // here.
                 if (Text == dateTimeFunctionNode.Text)
                 {
-                    bool returnValue = true;
-                    for (int i = 0; i < Childs.Count; i++)
+                    bool returnValue = Childs.Count == dateTimeFunctionNode.Childs.Count;
+                    for (int i = 0; returnValue && i < Childs.Count; i++)
                     {
                         if (!(Childs[i].Equals(dateTimeFunctionNode.Childs[i])))
                         {
