@@ -19,6 +19,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
 		/// should be set before the column is hashed.
 		/// </summary>
 		private int? m_hashCode;
+		private bool m_hashCaseInsensitive;
 		private SourceColumnComparer m_source;
 
 		#endregion
@@ -55,8 +56,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
 
 		public override int GetHashCode()
 		{
-			if (!m_hashCode.HasValue)
+			if (!m_hashCode.HasValue || m_hashCaseInsensitive != m_source.IsCaseInsensitive)
 			{
+				m_hashCaseInsensitive = m_source.IsCaseInsensitive;
 				m_hashCode = m_source.GetHashCode(this);
 			}
 			return m_hashCode.Value;
@@ -222,6 +224,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
 
 		internal bool IsCaseInsensitive
 		{
+			get { return m_isCaseInsensitive; }
 			set { m_isCaseInsensitive = value; }
 		}
 
