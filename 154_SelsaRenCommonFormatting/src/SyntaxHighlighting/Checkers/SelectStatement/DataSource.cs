@@ -578,10 +578,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
         private string m_columnName;
         private SourceColumnComparer m_source;
         /// <summary>
-        /// The hash is cached on first use; if the comparer's case rule changes later, the cached
-        /// hash no longer matches the new rule.
+        /// The hash is cached on first use and recomputed when the comparer's case rule changes.
         /// </summary>
         private int? m_hashCode;
+        private bool m_hashCaseInsensitive;
 
         #region Construct
 
@@ -626,8 +626,9 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 
         public override int GetHashCode()
         {
-            if (!m_hashCode.HasValue)
+            if (!m_hashCode.HasValue || m_hashCaseInsensitive != m_source.IsCaseInsensitive)
             {
+                m_hashCaseInsensitive = m_source.IsCaseInsensitive;
                 m_hashCode = m_source.GetHashCode(this);
             }
 
