@@ -493,10 +493,11 @@ namespace SelsaRen.Common.Refactoring.Helpers
         private string m_columnName;
         private SourceColumnComparer m_source;
         /// <summary>
-        /// The hash is cached on first use; changing ColumnName or the comparer afterwards does not
-        /// refresh it.
+        /// The hash is cached on first use and recomputed when the comparer's case rule changes;
+        /// changing ColumnName afterwards does not refresh it.
         /// </summary>
         private int? m_hashCode;
+        private bool m_hashCaseInsensitive;
 
         internal SourceColumn(SourceColumnComparer source)
         {
@@ -529,8 +530,9 @@ namespace SelsaRen.Common.Refactoring.Helpers
 
         public override int GetHashCode()
         {
-            if (m_hashCode == null)
+            if (m_hashCode == null || m_hashCaseInsensitive != m_source.IsCaseInsensitive)
             {
+                m_hashCaseInsensitive = m_source.IsCaseInsensitive;
                 m_hashCode = m_source.GetHashCode(this);
             }
 
@@ -607,9 +609,6 @@ namespace SelsaRen.Common.Refactoring.Helpers
 
         internal int Count { get { return m_columns.Count; } }
 
-        /// <summary>
-        /// Changing this after columns were hashed leaves their cached hashes under the old rule.
-        /// </summary>
         internal bool IsCaseInsensitiveColumns { set { m_source.IsCaseInsensitive = value; } }
 
         #region SourceColumnEqualityComparer class
