@@ -417,10 +417,11 @@ namespace SelsaRen.Common.Refactoring.Helpers
         internal string ColumnName { get; set; }
 
         /// <summary>
-        /// The hash is cached on first use. A later change to ColumnName or to the comparer's case
-        /// mode does not update it.
+        /// The hash is cached on first use and recomputed when the comparer's case mode changes. A
+        /// later change to ColumnName does not update it.
         /// </summary>
         private int? m_hashCode;
+        private bool m_hashCaseInsensitive;
         private SourceColumnComparer m_source;
 
         public override bool Equals(object obj)
@@ -433,8 +434,9 @@ namespace SelsaRen.Common.Refactoring.Helpers
 
         public override int GetHashCode()
         {
-            if (!m_hashCode.HasValue)
+            if (!m_hashCode.HasValue || m_hashCaseInsensitive != m_source.IsCaseInsensitive)
             {
+                m_hashCaseInsensitive = m_source.IsCaseInsensitive;
                 m_hashCode = m_source.GetHashCode(this);
             }
 
