@@ -50,6 +50,15 @@ namespace Parser.Tests
             Assert.Equal("Orders Archive", synonym.ObjectName);
         }
 
+        [Fact]
+        public void FunctionCallsWithMoreParameters_AreNotEqual()
+        {
+            var one = new FunctionNode("dbo.f", new[] { new ConstantNode("1", ExpressionConstantType.Integer) }, null);
+            var two = new FunctionNode("dbo.f", new[] { new ConstantNode("1", ExpressionConstantType.Integer), new ConstantNode("2", ExpressionConstantType.Integer) }, null);
+
+            Assert.False(one.Equals(two));
+        }
+
         static NonterminalToken CreateSynonym(string schema, string name, string target, int line)
         {
             NonterminalToken statement = Nonterminal(2271, Nonterminal(2478,
