@@ -191,7 +191,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 					    return ExecuteUnaryOperators(ref result, operators);
                     // A parenthesised additive expression is evaluated as a whole binary chain.
                     case (int)BaseGrammarSymbol.NonterminalType.additive_expression:
-                        return ProcessBinaryOperator(temp.AsNonterminal, ref result);
+                        return ProcessBinaryOperator(temp.AsNonterminal, ref result) && ExecuteUnaryOperators(ref result, operators);
                     // Conditions, ranges, CASE and VALUES forms never give a numeric constant.
                     case (int)BaseGrammarSymbol.NonterminalType.range_value_expression:
                     case (int)BaseGrammarSymbol.NonterminalType.predicate:
