@@ -299,6 +299,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                 return base.Equals(obj);
             }
 
+            // Locations with no common comparison type are not equal.
+            if ((LocationType & location.LocationType) == 0)
+            {
+                return false;
+            }
+
             return Equal(location);
         }
 
