@@ -47,7 +47,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                 insertedBeginLocation = new Location(0, 0, 0);
                 // The last line item gives the line and end column of the whole new text.
                 var item = newTextLineCollection.Collection[newTextLineCollection.Collection.Count - 1];
-                insertedEndLocation = new Location(newText.Length - 1, item.Line, item.PositionEnd - item.PositionStart);
+                insertedEndLocation = new Location(newText.Length - 1, item.Line, item.PositionEnd - item.PositionStart - 1);
 
                 return false;
             }
@@ -55,7 +55,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
             {
                 deletedBeginLocation = new Location(0, 0, 0);
                 var item = baseTextLineCollection.Collection[baseTextLineCollection.Collection.Count - 1];
-                deletedEndLocation = new Location(baseText.Length - 1, item.Line, item.PositionEnd - item.PositionStart);
+                deletedEndLocation = new Location(baseText.Length - 1, item.Line, item.PositionEnd - item.PositionStart - 1);
                 return false;
             }
 
