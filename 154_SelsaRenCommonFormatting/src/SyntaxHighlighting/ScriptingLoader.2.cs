@@ -595,6 +595,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                 {
                     if (m_event != null)
                     {
+                        m_event.WaitOne();
                         m_event.Close();
                         m_event = null;
                     }
