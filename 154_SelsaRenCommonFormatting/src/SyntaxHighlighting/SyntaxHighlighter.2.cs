@@ -219,7 +219,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
 			m_checkers.Add(new CheckerEntry((int)CommonVars.Create_ddl_trigger, ddlLogonTriggerChecker));
 			m_checkers.Add(new CheckerEntry((int)CommonVars.Create_logon_trigger, ddlLogonTriggerChecker));
 			m_checkers.Add(new CheckerEntry((int)CommonVars.Alter_ddl_trigger, ddlLogonTriggerChecker));
-			m_checkers.Add(new CheckerEntry((int)CommonVars.Alter_ddl_trigger, ddlLogonTriggerChecker));
+			m_checkers.Add(new CheckerEntry((int)CommonVars.Alter_logon_trigger, ddlLogonTriggerChecker));
 
 			Checker ddlTriggerEventChecker = new DdlTriggerEventChecker();
 
@@ -1627,7 +1627,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                                     {
                                         lock(m_visibleErrors)
                                         {
-                                            m_visibleErrors.AddRange(errors);
+                                            foreach (SyntaxError error in errors)
+                                            {
+                                                AddErrorInList(m_visibleErrors, error);
+                                            }
                                         }
 
 										try
