@@ -130,9 +130,8 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.AllExpression
                                 .FindToken(new [] { 2476 }).AsNonterminal
                                 .FindToken(new[] { 2398 });
                             // Names listed in s_existingFunctions (DATEADD) take unit-style
-                            // arguments, so no error is raised inside them. The lookup is
-                            // case-sensitive.
-                            if (s_existingFunctions.Contains(functionName.Text))
+                            // arguments, so no error is raised inside them.
+                            if (s_existingFunctions.Exists(f => string.Equals(f, functionName.Text, StringComparison.OrdinalIgnoreCase)))
                             {
                                 break;
                             }
