@@ -166,6 +166,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Metadata
                     GoBlockChangesTracker.IsInRange(m_items[i].EndLocation, beginUpdate, endUpdate))
                 {
                     RemoveItem(i);
+                    needUpdate = true;
                 }
                 else
                 {
