@@ -785,7 +785,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.Metadata
 
         private static bool IsSystemFunction(string columnName)
         {
-            return s_systemFunctions.Any(systemFunction => (columnName == systemFunction));
+            return s_systemFunctions.Any(systemFunction => string.Equals(columnName, systemFunction, StringComparison.OrdinalIgnoreCase));
         }
 
         private void ProcessAddedColumns(NonterminalToken statementToken, ParsedColumn column, DataSource ds)
