@@ -1624,13 +1624,10 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
                         {
                             foreach (var col in tempWhererColumns)
                             {
-                                // ArrangeColumns is called once for each column not named
-                                // "action". A column bound by an earlier call is skipped by
-                                // ArrangeColumn, so later calls only retry columns that failed to
-                                // bind.
+                                // Columns named "action" are not arranged.
                                 if (!String.Equals(col.ColumnName, "action", StringComparison.OrdinalIgnoreCase))
                                 {
-                                    ArrangeColumns(tempWhererColumns);
+                                    ArrangeColumn(col);
                                 }
                             }
                         }
