@@ -143,21 +143,23 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects
 		{
 			ActionFilter filter = new ActionFilter();
 			filter.AddIncludeRegion(new Location(0, 0, 0), location);
-			foreach (Region region in m_regions)
-			{
-				// A region that starts at or before the location but doesn't hold it is a finished
-				// ignored area, and its actions are filtered out; a region holding the location
-				// still counts.
-				if (location.CompareTo(region.BeginLocation) >= 0 &&
-					!GoBlockChangesTracker.IsInRange(location, region.BeginLocation, region.EndLocation))
-					filter.AddExcludeRegion(region.BeginLocation, region.EndLocation);
-			}
+			lock (m_regions)
+				foreach (Region region in m_regions)
+				{
+					// A region that starts at or before the location but doesn't hold it is a finished
+					// ignored area, and its actions are filtered out; a region holding the location
+					// still counts.
+					if (location.CompareTo(region.BeginLocation) >= 0 &&
+						!GoBlockChangesTracker.IsInRange(location, region.BeginLocation, region.EndLocation))
+						filter.AddExcludeRegion(region.BeginLocation, region.EndLocation);
+				}
 			List<ScriptAction> validActions = new List<ScriptAction>();
-			foreach (ScriptAction action in m_actions)
-			{
-				if (filter.CheckCondition(action.Location))
-					validActions.Add(action);
-			}
+			lock (m_actions)
+				foreach (ScriptAction action in m_actions)
+				{
+					if (filter.CheckCondition(action.Location))
+						validActions.Add(action);
+				}
 			return validActions;
 		}
 
