@@ -210,7 +210,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.ScriptObjects
             scriptObject.InternalParameters.Clear();
 
             foreach (ScriptColumn column in m_columns)
-                scriptObject.AddColumn(column.Name, column.ColumnType);
+                scriptObject.AddColumn(column.Name, column.ColumnType, column.IsIdentity, column.IsPrimaryKey, column.IsRowGuidCol);
             foreach (ScriptColumn parameter in m_parameters)
                 scriptObject.AddParameter(parameter.Name, parameter.ColumnType);
             // Only a count set through SetParameterCount is copied; otherwise the object's
