@@ -114,25 +114,18 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 
                     foreach (TerminalToken terminalToken in terminals)
                     {
-                        if (nextStatement == null)
+                        // Advances past every statement whose begin the terminal has reached.
+                        // For example, with statements at 0, 10 and 12 and a terminal at 15,
+                        // that terminal goes to the statement at 12.
+                        while (nextStatement != null && terminalToken.Location.Position >= nextStatement.BeginLocation.Position)
                         {
-                            currentStatement.Terminals.Add(terminalToken);
+                            index++;
+                            currentStatement = nextStatement;
+                            // After the last statement the next statement is null, so every
+                            // remaining terminal goes to the last statement.
+                            nextStatement = index < statements.Count ? statements[index] : null;
                         }
-                        else
-                        {
-                            // Advances past every statement whose begin the terminal has reached.
-                            // For example, with statements at 0, 10 and 12 and a terminal at 15,
-                            // that terminal goes to the statement at 12.
-                            while (nextStatement != null && terminalToken.Location.Position >= nextStatement.BeginLocation.Position)
-                            {
-                                index++;
-                                currentStatement = nextStatement;
-                                // After the last statement the next statement is null, so every
-                                // remaining terminal goes to the last statement.
-                                nextStatement = index < statements.Count ? statements[index] : null;
-                            }
-                            currentStatement.Terminals.Add(terminalToken);
-                        }
+                        currentStatement.Terminals.Add(terminalToken);
                     }
                 }
             }
