@@ -66,23 +66,16 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.SplitByStatement
 					var nextStatement = statements[1];
 					foreach (var terminal in terminals)
 					{
-						if (nextStatement == null)
+						// Advances past every statement that began at or before this terminal,
+						// so a statement with no terminals of its own is stepped over.
+						while (nextStatement != null && terminal.Location.Position >= nextStatement.BeginLocation.Position)
 						{
-							currentStatement.Terminals.Add(terminal);
+							++currentStatementIndex;
+							currentStatement = nextStatement;
+							nextStatement = currentStatementIndex < statements.Count ? statements[currentStatementIndex] : null;
 						}
-						else
-						{
-							// Advances past every statement that began at or before this terminal,
-							// so a statement with no terminals of its own is stepped over.
-							while (nextStatement != null && terminal.Location.Position >= nextStatement.BeginLocation.Position)
-							{
-								++currentStatementIndex;
-								currentStatement = nextStatement;
-								nextStatement = currentStatementIndex < statements.Count ? statements[currentStatementIndex] : null;
-							}
 
-							currentStatement.Terminals.Add(terminal);
-						}
+						currentStatement.Terminals.Add(terminal);
 					}
 				}
 			}
