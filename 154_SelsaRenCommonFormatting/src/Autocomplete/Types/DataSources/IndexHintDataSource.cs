@@ -34,15 +34,6 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         public override WaitHandle ChangeDbDescription(DbDescription dbDescription)
         {
             m_dbDescription = dbDescription;
-
-            if (m_dbDescription == null)
-            {
-                var oldHints = new List<IHint>(Hints);
-                Hints.Clear();
-                GenerateUpdateEvents(new List<IHint>(), oldHints, new List<IHint>(Hints));
-                return null;
-            }
-
             Update();
             return null;
         }
