@@ -27,17 +27,6 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
         public override WaitHandle ChangeDbDescription(DbDescription dbDescription)
         {
             m_dbDescription = dbDescription;
-
-            // When there is no description, the hints are cleared and an event is always raised.
-            // The old hints are captured before clearing and passed to it.
-            if (null == m_dbDescription)
-            {
-                List<IHint> oldHints = new List<IHint>(Hints);
-                Hints.Clear();
-                GenerateUpdateEvents(new List<IHint>(), oldHints, new List<IHint>(Hints));
-                return null;
-            }
-
             Update();
             return null;
         }
