@@ -8,7 +8,6 @@ using SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer.Cont
 using SelsaRen.Common.Formatting.Autocomplete.Types.Hints;
 using SelsaRen.Common.Formatting.Refactoring.Helpers;
 using SelsaRen.Common.Refactoring.Enums;
-using SelsaRen.Common.Scripting;
 
 namespace SelsaRen.Common.Formatting.Autocomplete.Types.DataSources
 {
