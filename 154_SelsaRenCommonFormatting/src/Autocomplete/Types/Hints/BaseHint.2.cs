@@ -645,25 +645,14 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Types.Hints
         {
             try
             {
-                lock (m_lockChilds)
-                {
-                    m_childs = new List<IHint>();
-                    LoadSubItems();
-                }
+                InternalLoadSubItems();
             }
             catch (Exception)
             {
-                lock (m_lockLoading)
-                {
-                    m_childsLoading = false;
-                }
-                FinishChildsLoading();
-                return;
             }
 
             lock (m_lockLoading)
             {
-                m_childsAreLoaded = true;
                 m_childsLoading = false;
             }
 
