@@ -496,13 +496,6 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Default
 						GarbageManager.SetPrecedingGarbage(
 							currentTerminal, " ", new DefaultChangeGarbageDescription());
 					}
-					
-					// Stops at the last terminal of the token even if NextTerminal continues past
-					// it.
-					if (currentTerminal == endLeftmostTerm)
-					{
-						break;
-					}
 				}
 
 				previousTerminal = currentTerminal;
