@@ -618,12 +618,6 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Default
 					{
 						GarbageManager.SetPrecedingGarbage(leftmostTerminal, " ", new DefaultChangeGarbageDescription());
 					}
-
-					// Stopping at the rightmost terminal keeps the walk inside this token's range.
-					if (leftmostTerminal == rightmostTerminal)
-					{
-						break;
-					}
 				}
 
 				// evaluates all parent of binder
