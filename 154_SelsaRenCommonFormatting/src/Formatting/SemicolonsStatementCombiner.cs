@@ -41,15 +41,11 @@ namespace SelsaRen.Common.Formatting.Formatting
 
         private void AppendToCurrentStatement(NonterminalToken statement)
         {
-            // Checked before combining, because CombineStatements changes the token tree of the
-            // earlier statement.
-            bool hasNewTerminator = IsStatementTerminator(statement);
-            if (hasNewTerminator)
-                currentStatement = CombineStatements(currentStatement, statement);
-
             // A real statement becomes the pending previous statement; a lone terminator stays in
             // currentStatement and waits for a merge.
-            if (!hasNewTerminator)
+            if (IsStatementTerminator(statement))
+                currentStatement = CombineStatements(currentStatement, statement);
+            else
             {
                 ProcessCurrentStatement();
                 previousStatement = statement;
