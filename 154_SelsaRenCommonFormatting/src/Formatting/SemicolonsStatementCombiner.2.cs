@@ -98,13 +98,10 @@ internal class SemicolonsStatementCombiner : StatementCombiner
     /// </summary>
     void AppendToCurrentStatement(NonterminalToken statement)
     {
-        bool isTerminator = IsStatementTerminator(statement);
-
         // A terminator joins any terminators still pending in currentStatement.
-        if (isTerminator)
+        if (IsStatementTerminator(statement))
             currentStatement = CombineStatements(currentStatement, statement);
-
-        if (!isTerminator)
+        else
         {
             ProcessCurrentStatement();
             previousStatement = statement;
