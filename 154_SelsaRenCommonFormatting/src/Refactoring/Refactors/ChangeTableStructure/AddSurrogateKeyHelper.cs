@@ -934,12 +934,10 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
                 "tmp_alias_{0}", Math.Abs(fkTable.QualifiedName.GetHashCode())));
             // When the FK table is the main table, the join must compare the aliased copy with the
             // updated table itself, so the updated table is named in FROM without an alias.
-            string mainTableAlias = fkTable.QualifiedName;
-
             string updateScript = string.Format(CultureInfo.InvariantCulture,
                 "UPDATE {0}\r\nSET {2} = {4}.{5}\r\nFROM {1} AS {4}\r\nINNER JOIN {0} ON {3};",
                 fkTable.QualifiedName, MainTable.QualifiedName, StringHelper.EscapeStringIfNeed(addedColumnName),
-                GenerateFilterExpression(escapeMainTableName, mainTableAlias, relinkedNaturalColumns), escapeMainTableName,
+                GenerateFilterExpression(escapeMainTableName, fkTable.QualifiedName, relinkedNaturalColumns), escapeMainTableName,
                 m_escapeSurrogateColumnName);
 
             string updateScriptSummary = string.Format(CultureInfo.InvariantCulture, SelsaRen.Common.Formatting.Properties.Resource.SUMMARY_SET_DATA_FOR_COLUMN,
