@@ -407,7 +407,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
             // main table itself, the join compares the aliased copy with the updated table, which
             // FROM names without an alias.
             string tableAliasName = StringHelper.EscapeStringIfNeed(string.Format(CultureInfo.InvariantCulture, "tmp_alias_{0}", Math.Abs(table.QualifiedName.GetHashCode())));
-            string updateParentTableName = table.QualifiedName;
 
             //add script: UPDATE [Table] SET [Id] = [t].[Id] FROM [UpTable] AS [t] INNER JOIN [Table] ON [t].[pk 1] = [Table].[fk 1]
             string updateScript = string.Format(CultureInfo.InvariantCulture,
@@ -415,7 +414,7 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.ChangeTableStructure
                     table.QualifiedName,
                     m_mainTable.QualifiedName,
                     StringHelper.EscapeStringIfNeed(newColumnName),
-                    GenerateFilterExpression(tableAliasName, updateParentTableName, correctLinkedNaturalColumns),
+                    GenerateFilterExpression(tableAliasName, table.QualifiedName, correctLinkedNaturalColumns),
                     tableAliasName,
                     m_escapeSurrogateColumnName);
             string summaryScrirt = string.Format(CultureInfo.InvariantCulture,
