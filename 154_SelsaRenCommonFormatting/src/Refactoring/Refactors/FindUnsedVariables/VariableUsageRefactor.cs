@@ -180,12 +180,11 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.FindUnsedVariables
                     }
                     break;
                 default:
-                    // Variables inside CASE WHEN return a single get at once, which also skips the
-                    // fallback get.
+                    // Variables inside CASE WHEN skip the rest of this case and get the fallback
+                    // get.
                     if (token.FindParent((int)BnfTerm.IdBnfTerm.CaseWhenClause) != null)
                     {
-                        result.Add(new VariableUsage(token, VariableUsageType.Get));
-                        return result;
+                        break;
                     }
 
                     List<int> idTokens = new List<int>
