@@ -36,7 +36,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.AllExpression
         /// An identifier that names one of these functions is taken as the function's own argument,
         /// so it is not reported as a bad unit.
         /// </summary>
-        private static readonly List<string> s_existingFunctions = new List<string> { "DATEADD" };
+        private static readonly HashSet<string> s_existingFunctions = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "DATEADD" };
         
         /// <summary>
         /// Checks the specified token.
@@ -150,7 +150,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.AllExpression
                             Token element =
                                 fnElementToken.AsNonterminal.FindToken(2476).AsNonterminal
                                     .FindToken(2398);
-                            if (s_existingFunctions.Exists(f => string.Equals(f, element.Text, StringComparison.OrdinalIgnoreCase)))
+                            if (s_existingFunctions.Contains(element.Text))
                             {
                                 continue;
                             }
