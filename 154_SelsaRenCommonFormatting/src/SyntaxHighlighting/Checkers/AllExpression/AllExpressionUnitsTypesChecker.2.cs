@@ -131,7 +131,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.AllExpression
                                 .FindToken(new[] { 2398 });
                             // Names listed in s_existingFunctions (DATEADD) take unit-style
                             // arguments, so no error is raised inside them.
-                            if (s_existingFunctions.Exists(f => string.Equals(f, functionName.Text, StringComparison.OrdinalIgnoreCase)))
+                            if (s_existingFunctions.Contains(functionName.Text))
                             {
                                 break;
                             }
@@ -197,7 +197,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.AllExpression
                 2333
             };
 
-        private static readonly List<string> s_existingFunctions = new List<string>
+        private static readonly HashSet<string> s_existingFunctions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "DATEADD"
         };
