@@ -196,9 +196,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
             }
 
             // Locations with no common comparison type are not equal.
-            var mask = LocationType & thatLocation.LocationType;
-            if ((mask & LocationType.LineColumn) != LocationType.LineColumn
-                && (mask & LocationType.Position) != LocationType.Position)
+            if ((LocationType & thatLocation.LocationType) == 0)
             {
                 return false;
             }
