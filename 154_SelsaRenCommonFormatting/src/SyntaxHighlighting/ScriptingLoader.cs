@@ -192,17 +192,6 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                     value.Wait();
                     return value.Scripting;
                 }
-            }
-
-            // The lookup is repeated under the lock before loading, so two threads missing the
-            // same string load it only once.
-            lock (m_loadedScripters)
-            {
-                if (m_loadedScripters.TryGetValue(connectionString, out value))
-                {
-                    value.Wait();
-                    return value.Scripting;
-                }
 
                 value = LoadScripting(connectionString);
                 m_loadedScripters.Add(connectionString, value);
@@ -341,15 +330,6 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
         private ScriptingItem GetScriptingItem(string connectionString)
         {
             ScriptingItem result;
-            lock (m_loadedScripters)
-            {
-                if (m_loadedScripters.TryGetValue(connectionString, out result))
-                {
-                    result.Wait();
-                    return result;
-                }
-            }
-
             lock (m_loadedScripters)
             {
                 if (m_loadedScripters.TryGetValue(connectionString, out result))
