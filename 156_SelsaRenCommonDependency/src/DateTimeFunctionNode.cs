@@ -23,34 +23,7 @@ namespace SelsaRen.Common.Dependency
 		/// <returns>true if objects are equal; otherwise, false.</returns>
 		public override bool Equals(ExpressionNode expressionNode)
 		{
-			if (expressionNode is DateTimeFunctionNode compareNode && Text == compareNode.Text)
-			{
-				// The text is already upper-cased, so a DATEDIFF node equals another DATEDIFF node.
-				bool isEqual = Childs.Count == compareNode.Childs.Count;
-				for (int i = 0; isEqual && i < Childs.Count; i++)
-				{
-					if (!Childs[i].Equals(compareNode.Childs[i]))
-					{
-						isEqual = false;
-						break;
-					}
-				}
-
-				if (OverClause != null)
-				{
-					if (!OverClause.Equals(compareNode.OverClause))
-					{
-						return false;
-					}
-				}
-				else if (compareNode.OverClause != null)
-				{
-					return false;
-				}
-
-				return isEqual;
-			}
-			return false;
+			return expressionNode is DateTimeFunctionNode && base.Equals(expressionNode);
 		}
 
 		/// <summary>
