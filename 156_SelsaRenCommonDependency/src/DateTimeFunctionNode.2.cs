@@ -64,35 +64,7 @@ namespace SelsaRen.Common.Dependency
         /// <returns>Value specifying whether specified node is equal to this</returns>
         public override bool Equals(ExpressionNode expressionNode)
         {
-            DateTimeFunctionNode dateTimeFunctionNode = expressionNode as DateTimeFunctionNode;
-            if (dateTimeFunctionNode != null)
-            {
-                // Function names are upper-cased at construction, so an ordinal compare is enough
-                // here.
-                if (Text == dateTimeFunctionNode.Text)
-                {
-                    bool returnValue = Childs.Count == dateTimeFunctionNode.Childs.Count;
-                    for (int i = 0; returnValue && i < Childs.Count; i++)
-                    {
-                        if (!(Childs[i].Equals(dateTimeFunctionNode.Childs[i])))
-                        {
-                            returnValue = false;
-                            break;
-                        }
-                    }
-
-                    // The OVER clause must be present on both or absent on both. When present, the
-                    // two clauses must be equal.
-                    if (OverClause != null)
-                    {
-                        if (!(OverClause.Equals(dateTimeFunctionNode.OverClause))) return false;
-                    }
-                    else if (dateTimeFunctionNode.OverClause != null) return false;
-
-                    return returnValue;
-                }
-            }
-            return false;
+            return expressionNode is DateTimeFunctionNode && base.Equals(expressionNode);
         }
 
         #endregion
