@@ -52,37 +52,30 @@ namespace SelsaRen.Common.Dependency.Helpers
             TerminalToken terminalToken;
             TerminalToken lastToken = nextToken.Parent.RightmostTerminal;
 
-            if (nextToken is TerminalToken)
+            // A nonterminal may have no terminals, so following siblings are tried until one
+            // does.
+            while(true)
             {
-                terminalToken = nextToken.AsTerminal;
-            }
-            else
-            {
-                // A nonterminal may have no terminals, so following siblings are tried until one
-                // does.
-                while(true)
+                if (nextToken == null)
                 {
-                    if (nextToken == null)
-                    {
-                        stringBuilder.Append(text);
-                        stringBuilder.Append("\r\n");
-                        return;
-                    }
+                    stringBuilder.Append(text);
+                    stringBuilder.Append("\r\n");
+                    return;
+                }
 
-                    if (nextToken is TerminalToken)
-                    {
-                        terminalToken = nextToken.AsTerminal;
-                        break;
-                    }
+                if (nextToken is TerminalToken)
+                {
+                    terminalToken = nextToken.AsTerminal;
+                    break;
+                }
 
-                    terminalToken = nextToken.AsNonterminal.LeftmostTerminal;
+                terminalToken = nextToken.AsNonterminal.LeftmostTerminal;
 
-                    if (terminalToken != null)
-                        break;
+                if (terminalToken != null)
+                    break;
 
-                    nextToken = nextToken.Next;
-                }   
-            }
+                nextToken = nextToken.Next;
+            }   
 
             bool addingText = true;
 
