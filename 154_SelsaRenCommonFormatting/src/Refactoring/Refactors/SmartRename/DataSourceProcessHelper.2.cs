@@ -239,10 +239,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
                 return;
             }
 
-            LevelNode main = m_levelCollector[0];
-            if (main == null)
-                return;
-
             foreach (LevelNode root in m_levelCollector.Where(n => !m_levelCollector.Any(p => p.Childs.Contains(n))).ToList())
                 RecursiveProcessLevels(root);
 

@@ -221,12 +221,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.SmartRename
                 return;
             }
 
-            var rootNode = m_levelCollector[0];
-            if (rootNode == null)
-            {
-                return;
-            }
-
             foreach (LevelNode root in m_levelCollector.Where(n => !m_levelCollector.Any(p => p.Childs.Contains(n))).ToList())
             {
                 root.HasNewNameAlias = RecursiveProcessLevels(root);
