@@ -180,9 +180,6 @@ namespace SelsaRen.Common.Dependency.Helpers
 						parsedObject.Dependencies.Add(CreateDependency(tCertificateName.Text, DependencyType.createStatement, ItemClass.Certificate));
 					}
 				}
-				// The same object is added a second time after the one above, so callers see it
-				// twice in the result.
-				dependencyArray.Add(parsedObject);
 			}
 			return dependencyArray;
 		}
