@@ -42,10 +42,10 @@ namespace SelsaRen.Common.Dependency.Helpers
         private static List<ItemClass> DetermineObjectClassByObjectName(ref string id)
         {
             var itemClasses = new List<ItemClass>();
-            // A name with no "::" gives one part, which matches no prefix, so id stays as it is
-            // and the list comes back empty.
+            // A name with no "::" gives one part, which is not read as a prefix, so id stays as it
+            // is and the list comes back empty.
             var parts = id.Split(new[] {"::"}, StringSplitOptions.None);
-            if (parts.Length > 0)
+            if (parts.Length > 1)
             {
                 var changeName = false;
 
