@@ -128,7 +128,7 @@ namespace SelsaRen.Common.Dependency.Helpers
             if (token != null)
             {
                 // The table named in the WITH part of OPENXML is recorded as a table dependency.
-                result.Add(CreateDependency(token.Text, DependencyType.update, ItemClass.Table));
+                result.Add(CreateDependency(token.Text, DependencyType.createStatement, ItemClass.Table));
             }
 
             /* 3. use the schema types to find column type */
