@@ -905,10 +905,10 @@ namespace SelsaRen.Common.Dependency.Helpers
             whenValues.Reverse();
             thenValues.Reverse();
 
-            // Only the simple CASE form with an input expression and no ELSE pops a case value
-            // here. The simple form with ELSE leaves caseValue null and its input expression stays
-            // on the stack.
-            if (indexRule == RuleIds.case_function__CASE__all_expression__case_when_then_clause_list__END)
+            // Only the simple CASE forms with an input expression pop a case value here. The
+            // searched forms leave caseValue null.
+            if (indexRule == RuleIds.case_function__CASE__all_expression__case_when_then_clause_list__END
+                || indexRule == RuleIds.case_function__CASE__all_expression__case_when_then_clause_list__ELSE__all_expression__END)
             {
                 caseValue = s_stack.Pop();
             }
