@@ -248,8 +248,9 @@ namespace SelsaRen.Common.Dependency.Helpers
             {
                 if (tmp.tokenType == TokenType.identifier)
                 {
-                    // With excludeSchema set, the schema slot and its dot are written as garbage
-                    // only, so the dropped schema leaves no text behind.
+                    // With excludeSchema set, the schema slot is written as garbage only. Its dot
+                    // goes too when the schema is the first part; after a database part both dots
+                    // stay, so db.schema.obj gives db..obj.
                     if (nameIndex != SchemaNameIndex || !excludeSchema)
                     {
                         //add full or shorted object name
@@ -266,7 +267,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                 }
                 else
                 {
-                    if (tmp.tokenType == TokenType.dot && excludeSchema)
+                    if (tmp.tokenType == TokenType.dot && excludeSchema && nameIndex == SchemaNameIndex && identifiersCount == 2)
                     {
                         //skip delimiter if exclude schema
                         newNameList.Add(tmp.Garbage);
