@@ -155,7 +155,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                             break;
                         }
                     }
-                    if (i > text.Length)
+                    if (i >= text.Length)
                     {
                         return false;
                     }
@@ -181,7 +181,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                             break;
                         }
                     }
-                    if (i > text.Length)
+                    if (i >= text.Length)
                     {
                         return false;
                     }
