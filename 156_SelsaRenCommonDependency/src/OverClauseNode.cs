@@ -42,9 +42,8 @@ namespace SelsaRen.Common.Dependency
 			OverClauseNode overClause = expressionNode as OverClauseNode;
 			if (overClause != null)
 			{
-				// Each part is checked only when this node has it. A part that is missing here and
-				// present in the other node still counts as equal, so the comparison is not
-				// symmetric.
+				// Each part must be missing from both nodes, or present in both and equal, so the
+				// comparison is symmetric.
 				if (m_orderByNode != null)
 				{
 					if (overClause.m_orderByNode == null)
@@ -55,6 +54,10 @@ namespace SelsaRen.Common.Dependency
 					{
 						return false;
 					}
+				}
+				else if (overClause.m_orderByNode != null)
+				{
+					return false;
 				}
 				if (m_partitionNode != null)
 				{
@@ -67,6 +70,10 @@ namespace SelsaRen.Common.Dependency
 						return false;
 					}
 				}
+				else if (overClause.m_partitionNode != null)
+				{
+					return false;
+				}
 				if (m_rowsOrRangeNode != null)
 				{
 					if (overClause.m_rowsOrRangeNode == null)
@@ -77,6 +84,10 @@ namespace SelsaRen.Common.Dependency
 					{
 						return false;
 					}
+				}
+				else if (overClause.m_rowsOrRangeNode != null)
+				{
+					return false;
 				}
 				return true;
 			}
