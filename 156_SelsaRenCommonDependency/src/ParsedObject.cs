@@ -92,9 +92,10 @@ namespace SelsaRen.Common.Dependency
             {
                 // A create statement wins over other uses; between two creates the earliest one by
                 // script index, then order number, is kept. Example: script 2 object 5 against
-                // script 1 object 9 keeps script 1. ParsedObjectUses itself does not change here.
+                // script 1 object 9 keeps script 1. ParsedObjectUses becomes create once a create is joined.
                 if (parsedObjectUses != ParsedObjectUseType.create || CompareScriptIndex(ScriptIndex, other.ScriptIndex, ObjectOrderNumber, other.ObjectOrderNumber) > 0)
                 {
+                    parsedObjectUses = ParsedObjectUseType.create;
                     ScriptIndex = other.ScriptIndex;
                     ObjectOrderNumber = other.ObjectOrderNumber;
                 }
