@@ -130,12 +130,15 @@ namespace SelsaRen.Common.Dependency
         }
 
         /// <summary>
-        /// Only the dictionary drops the item; the sorted keys keep it, so a later Add of the same
-        /// object joins the removed instance.
+        /// Drops the item from the dictionary and the sorted keys, so a later Add of the same
+        /// object stores it again.
         /// </summary>
         public bool Remove(ParsedObject item)
         {
-            return data.Remove(item);
+            bool removed = data.Remove(item);
+            if (removed)
+                keys.Remove(item);
+            return removed;
         }
 
         /// <summary>
