@@ -400,9 +400,25 @@ namespace SelsaRen.Common.Dependency
 
             if (result.EncryptionTextType != EncryptionTextType.None)
             {
-                // Only the encryption position is still absolute here; the name positions were
+                // The encryption position is still absolute here; the name positions were
                 // already made relative in ParseObjectName.
                 result.EncryptionPosition -= baseLocation;
+            }
+
+            if (result.ExecuteAsBeginPosition >= 0 && result.ExecuteAsEndPosition >= 0)
+            {
+                result.ExecuteAsBeginPosition -= baseLocation;
+                result.ExecuteAsEndPosition -= baseLocation;
+                if (result.OnlyExecuteAsOptionExist)
+                {
+                    result.ExecuteAsGarbageBeginPosition -= baseLocation;
+                }
+
+                if (result.ExecuteAsUserBeginPosition >= 0 && result.ExecuteAsUserEndPosition >= 0)
+                {
+                    result.ExecuteAsUserBeginPosition -= baseLocation;
+                    result.ExecuteAsUserEndPosition -= baseLocation;
+                }
             }
 
             if (obj != null)
@@ -633,7 +649,7 @@ namespace SelsaRen.Common.Dependency
                     || StringHelper.CompareString(objectRef.InternalSchemaName, "sys", ignoreCase) == 0)
                 {
                     string internalObjectName = objectRef.ObjectName;
-                    if (ignoreCase)
+                    if (!ignoreCase)
                     {
                         internalObjectName = internalObjectName.ToUpperInvariant();
                     }
