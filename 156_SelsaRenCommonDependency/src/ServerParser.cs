@@ -353,6 +353,7 @@ namespace SelsaRen.Common.Dependency
           list.Add(new StreamReader(path));
         }
         ProcessOperators(list, ref item);
+        needRebuild = true;
         foreach (TextReader textReader in list)
         {
           textReader.Close();
