@@ -65,8 +65,8 @@ namespace SelsaRen.Common.Dependency
 			}
 
 			result.Append(this.ObjectReference.ToInternalString());
-			// With two children, ordinary types write "(p, s)". XML types write the two parts with
-			// no separator, for example "(CONTENT" followed by the schema collection identifier.
+			// With two children, ordinary types write "(p, s)". XML types write the two parts separated
+			// by a space, for example "(CONTENT" followed by the schema collection identifier.
 			if (this.Childs.Count > 0)
 			{
 				result.Append('(');
@@ -76,6 +76,10 @@ namespace SelsaRen.Common.Dependency
 					if (!this.isXMLtype)
 					{
 						result.Append(", ");
+					}
+					else
+					{
+						result.Append(' ');
 					}
 					this.Childs[1].GetExpression(false, result);
 				}
