@@ -2747,6 +2747,10 @@ namespace SelsaRen.UnitTest.Ssms
 
         private void ShowNewTestWithEditor(IUITestsManager testsManager, IObject parent)
         {
+            if (IsBusy())
+            {
+                return;
+            }
             m_testsController.UiTestsManager = testsManager;
             TestObject newTest = m_testsController.ShowNewTest(this, parent);
             // The busy flag is cleared after the new-test dialog, before the editor opens.
