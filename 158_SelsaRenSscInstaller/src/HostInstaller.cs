@@ -170,6 +170,7 @@ namespace SelsaRen.Ssc.Installer
 			catch (Exception ex)
 			{
 				Logger.Exception(ex);
+				return ex.HResult;
 			}
 
 			return 0;
@@ -318,6 +319,7 @@ namespace SelsaRen.Ssc.Installer
 			catch (Exception ex)
 			{
 				Logger.Exception(ex);
+				return ex.HResult;
 			}
 			return 0;
 		}
