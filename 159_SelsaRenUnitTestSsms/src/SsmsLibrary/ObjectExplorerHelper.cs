@@ -40,10 +40,10 @@ namespace SelsaRen.UnitTest.Ssms.SsmsLibrary
             if (objectExplorer != null)
                 tree = objectExplorer.GetType().GetField("tree", BindingFlags.NonPublic | BindingFlags.Instance);
 
-            if (tree == null)
+            if (tree == null && objectExplorer != null)
                 tree = objectExplorer.GetType().GetField("objectExplorerTree", BindingFlags.NonPublic | BindingFlags.Instance);
 
-            TreeView view = tree.GetValue(objectExplorer) as TreeView;
+            TreeView view = tree == null ? null : tree.GetValue(objectExplorer) as TreeView;
 
             if (view == null || view.Nodes.Count <= 0)
                 return null;
