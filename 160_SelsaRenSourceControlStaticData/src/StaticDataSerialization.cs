@@ -140,7 +140,7 @@ namespace SelsaRen.SourceControl.StaticData
 
             try
             {
-                using (var reader = new BinaryReader(File.Open(m_fileNamePath, FileMode.Open)))
+                using (var reader = new BinaryReader(File.Open(m_fileNamePath, FileMode.Open, FileAccess.Read)))
                 {
                     var lenght = (int)reader.BaseStream.Length;
 
