@@ -410,7 +410,7 @@ namespace SelsaRen.SourceControl.StaticData
             {
                 var rowsFromXml = serialization.Deserialize();
 
-                if (m_dataTableSqlAdapter.OriginalTable.Columns.Count != rowsFromXml[0].Keys.Count)
+                if (rowsFromXml.Count > 0 && m_dataTableSqlAdapter.OriginalTable.Columns.Count != rowsFromXml[0].Keys.Count)
                 {
                     throw new StaticDataException("Apply DDL changes from the appropriate changeset before applying the static data");
                 }
@@ -471,6 +471,7 @@ namespace SelsaRen.SourceControl.StaticData
             catch (Exception ex)
             {
                 Logging?.Invoke("Loading rows failed. ", ex);
+                throw;
             }
             finally
             {
