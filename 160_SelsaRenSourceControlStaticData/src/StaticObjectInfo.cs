@@ -62,6 +62,12 @@ namespace SelsaRen.SourceControl.StaticData
                 xmlPath = file.Substring(RepoPath.Length + 1).Replace("sql", "xml");
                 break;
             }
+
+            if (xmlPath == null)
+            {
+                return;
+            }
+
             var formattedXmlPath = FormatXmlPath(xmlPath);
             XmlPath = formattedXmlPath;
         }
