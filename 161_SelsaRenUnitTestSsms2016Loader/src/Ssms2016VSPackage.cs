@@ -57,7 +57,7 @@ namespace SelsaRen.UnitTest.Ssms2016Loader
         private const string SSMS_COMMAND_TARGET_NAMESPACE = "SelsaRen.UnitTest.Ssms.SsmsCommandTarget";
         private const int TOOLBAR_ITEM_19_CMD_ID = 19;
         private readonly Lazy<DTE2> m_dte;
-        private readonly OleMenuCommandService m_oleMenuCmdService;
+        private OleMenuCommandService m_oleMenuCmdService;
         private SsmsCommandTarget m_ssmsCommandTarget;
         private OleMenuCommand m_addinToolbar;
         #endregion
@@ -99,7 +99,8 @@ namespace SelsaRen.UnitTest.Ssms2016Loader
                 try
                 {
                     // check if the IDE is fully loaded, before initializing the addin
-                    if (m_dte.Value.MainWindow != null)
+                    var dte = ServiceProvider.GlobalProvider.GetService(typeof(DTE)) as DTE2;
+                    if (dte != null && dte.MainWindow != null)
                     {
                         t.Stop();
                         // The add-in must be created and given the DTE before its startup-complete
@@ -676,6 +677,7 @@ namespace SelsaRen.UnitTest.Ssms2016Loader
             // other package services are only available after the package is sited.
             base.Initialize();
             AddSkipLoadingReg();
+            m_oleMenuCmdService = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
             // Add our command handlers for menu (commands must exist in the .vsct file)
             ImplementMenuCommands();
             LogHelper.LogInformation("Initialize finished");
