@@ -591,10 +591,6 @@ namespace SelsaRen.Comply.Gui.Wizard
 				return false;
 			}
 			
-			// ChangingStep fires here and again once the new step is shown, so handlers run twice
-			// per successful switch.
-			OnChangingStep(nextStep, previousStep);
-
 			// This should be -> if (jokerPressed && m_currentStep.ShowFinish) but we need to give a chance of last 
 			// validation to the current step, thus it should keep the currentControl information instead of nextControl
 			if (jokerPressed  && currentControl.Info.ShowFinish)
