@@ -89,7 +89,10 @@ namespace SelsaRen.Common.MergeDiff.Commands
             if (m_StartPos < 0)
                 return false;
 
-            // Length is not checked here, so zero or negative lengths pass through to execute.
+            // Length must be positive, so zero or negative lengths never reach execute.
+            if (m_Length <= 0)
+                return false;
+
             return true;
            }
 
