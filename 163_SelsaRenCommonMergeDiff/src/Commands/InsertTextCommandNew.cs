@@ -194,13 +194,13 @@ namespace SelsaRen.Common.MergeDiff.Commands
 
             // Change handling is off while the lines are restored, because Restore removes lines
             // from all three viewers itself.
-            Elements.LeftTextViewerUI.HandleInputLineCollectionChange = false;
+            if (Elements.LeftTextViewerUI != null) { Elements.LeftTextViewerUI.HandleInputLineCollectionChange = false; }
             Elements.MergedTextViewerUI.HandleInputLineCollectionChange = false;
-            Elements.RightTextViewerUI.HandleInputLineCollectionChange = false;
+            if (Elements.RightTextViewerUI != null) { Elements.RightTextViewerUI.HandleInputLineCollectionChange = false; }
             m_previousLines.Restore();
-            Elements.LeftTextViewerUI.HandleInputLineCollectionChange = true;
+            if (Elements.LeftTextViewerUI != null) { Elements.LeftTextViewerUI.HandleInputLineCollectionChange = true; }
             Elements.MergedTextViewerUI.HandleInputLineCollectionChange = true;
-            Elements.RightTextViewerUI.HandleInputLineCollectionChange = true;
+            if (Elements.RightTextViewerUI != null) { Elements.RightTextViewerUI.HandleInputLineCollectionChange = true; }
 
             Elements.MergedTextViewerUI.ScintillaCtrl.GotoPosition(m_initialCaretPosition);
         }
