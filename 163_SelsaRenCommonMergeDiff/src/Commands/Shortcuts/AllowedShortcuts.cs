@@ -72,7 +72,7 @@ namespace SelsaRen.Common.MergeDiff.Commands.Shortcuts
         public static Keys GetKeyFromString(string value)
         {
             // Modifiers must appear in the order Ctrl, Alt, Shift. The pattern always matches, so
-            // an unknown key name adds 0 and leaves only the modifiers.
+            // an unknown key name gives Keys.None.
             Match match = Regex.Match(value, @"(Ctrl\+)?(Alt\+)?(Shift\+)?(.*)?");
             Keys key = Keys.None;
             if (match.Success)
@@ -93,6 +93,10 @@ namespace SelsaRen.Common.MergeDiff.Commands.Shortcuts
                 {
                     key |= (Keys)availableShortcuts.FirstOrDefault((p) => { return p.Value.Equals(match.Groups[4].Value); }).Key;
                 }
+            }
+            if (!IsAvailable((int)(key & ~Keys.Control & ~Keys.Alt & ~Keys.Shift)))
+            {
+                return Keys.None;
             }
             return key;
         }
