@@ -125,9 +125,9 @@ namespace SelsaRen.Common.MergeDiff.Commands.Shortcuts
         /// <returns></returns>
         public ShortcutItem GetShortcutItem(string id, string focusedView)
         {
-            // Equals is called on the item's FocusedViewType, so every item needs one set. The
-            // indexer calls it on the argument instead.
-            return Items.FirstOrDefault(itm => itm.Id.Equals(id) && itm.FocusedViewType.Equals(focusedView));
+            // The view comparison tolerates items without a FocusedViewType. The indexer calls
+            // Equals on the argument instead.
+            return Items.FirstOrDefault(itm => itm.Id.Equals(id) && string.Equals(itm.FocusedViewType, focusedView));
         }
 
         ///<summary>
