@@ -121,9 +121,9 @@ namespace SelsaRen.Common.MergeDiff.Commands
         {
             base.undo();
             int i = 0;
-            // Picks the block that received the new panel side. With three parts it is the middle
-            // one (index 1); with one or two it is taken as the last.
-            int itemIndex = m_mergedBlocks.Count > 2 ? m_mergedBlocks.Count - 2 : m_mergedBlocks.Count - 1;
+            // Picks the block that received the new panel side: the one whose first line lies
+            // between the arrow line and the selection end.
+            int itemIndex = m_mergedBlocks.FindIndex(b => b.Lines[0].Index >= m_smallArrowButtLine && b.Lines[0].Index <= m_selectionEndLine);
 
             // Removes exactly the blocks execute inserted, starting at the same index.
             MergedTextUI.MergeBlocks.RemoveRange(m_overlappingBlocks[0].index, m_mergedBlocks.Count);
