@@ -92,8 +92,8 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
         /// <summary>
         /// A section runs from the first changed or null line up to the line before the next
         /// unchanged line. For example, with lines 3, 4 and 5 changed and line 6 unchanged, the
-        /// section is StartLine 3, EndLine 5. A block still open at the end of the list is never
-        /// added.
+        /// section is StartLine 3, EndLine 5. A block still open at the end of the list ends at
+        /// the last line.
         /// </summary>
         private List<DiffSection> CreateSectionFromDiffList(List<ILineWrapper> diffList)
         {
@@ -108,10 +108,9 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
                 {
                     var emptyLine = false;
                     // An empty line that sits between two changed lines is treated as changed, so
-                    // the block does not split there. At i == 0 or at the last index, the
-                    // neighbour lookup throws, the catch below handles it, and that line is
-                    // skipped without changing count.
-                    emptyLine = string.IsNullOrEmpty(diffList[i].Text) && diffList[i - 1].Differences != null && diffList[i - 1].Differences.Count > 0 && diffList[i + 1].Differences != null && diffList[i + 1].Differences.Count > 0 ? true : false;
+                    // the block does not split there. At i == 0 or at the last index there is no
+                    // neighbour on one side, so the line is not treated as bridging.
+                    emptyLine = i > 0 && i < diffList.Count - 1 && string.IsNullOrEmpty(diffList[i].Text) && diffList[i - 1].Differences != null && diffList[i - 1].Differences.Count > 0 && diffList[i + 1].Differences != null && diffList[i + 1].Differences.Count > 0 ? true : false;
                     // A line ends the open block only if it is not a null line, its Differences
                     // list is non-null and empty, and it is not an empty line bridging changes.
                     if (((!diffList[i].IsNullLine && diffList[i].Differences != null && diffList[i].Differences.Count == 0) && diffBlockFound == true && !emptyLine))
@@ -120,7 +119,7 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
                         diffBlockFound = false;
                         count = 0;
                     }
-                    else if ((diffList[i].IsNullLine || (diffList[i].Differences.Count > 0)) || emptyLine)
+                    else if ((diffList[i].IsNullLine || (diffList[i].Differences != null && diffList[i].Differences.Count > 0)) || emptyLine || (diffBlockFound && diffList[i].Differences == null))
                     {
                         diffBlockFound = true;
                         count++;
@@ -133,6 +132,10 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
                     Logger.Fatal("Exception thrown : {0} ", exception.ToString());
                     i++;
                 }
+            }
+            if (diffBlockFound)
+            {
+                sections.Add(new DiffSection() { StartLine = diffList.Count - count, EndLine = diffList.Count - 1 });
             }
             return sections;
         }
