@@ -118,6 +118,11 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
                     // The left side must be read before the right, because GetReaderPos and the
                     // delta fields are shared between the two reads.
                     m_RawLeftLines = ReadLines(textReader1, out m_Text1Length, m_leftPos, m_leftLen);
+                    m_oldPos = -1;
+                    m_oldLen = -1;
+                    m_oldDelta = 0;
+                    m_deltaPos = 0;
+                    m_deltaPosCurrentLine = 0;
                     m_RawRightLines = ReadLines(textReader2, out m_Text2Length, m_rightPos, m_rightLen);
                 }
             }
@@ -335,8 +340,10 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
                 diffInOut.m_rightFile = (string)bin.Deserialize(stream);
                 // These readers let each LineWrapper fetch its text lazily from TextPos and
                 // TextLen, because the text itself is not serialized.
-                diffInOut.m_leftReader = new BufferedFileReader(diffInOut.m_leftFile, Encoding.UTF8);
-                diffInOut.m_rightReader = new BufferedFileReader(diffInOut.m_rightFile, Encoding.UTF8);
+                var blankLeft = String.IsNullOrWhiteSpace(diffInOut.m_leftFile);
+                var blankRight = String.IsNullOrWhiteSpace(diffInOut.m_rightFile);
+                diffInOut.m_leftReader = blankLeft ? null : new BufferedFileReader(diffInOut.m_leftFile, Encoding.UTF8);
+                diffInOut.m_rightReader = blankRight ? null : new BufferedFileReader(diffInOut.m_rightFile, Encoding.UTF8);
 
                 foreach (var line in diffInOut.LeftLineList)
                 {
@@ -355,9 +362,9 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
                 // The source files are re-read so that lines whose stored offset and length still
                 // match get their text cached in memory. Matched lines have their file reader
                 // dropped.
-                using (StreamReader textReader1 = new StreamReader(diffInOut.m_leftFile, Encoding.UTF8))
+                using (TextReader textReader1 = blankLeft ? TextReader.Null : new StreamReader(diffInOut.m_leftFile, Encoding.UTF8))
                 {
-                    using (StreamReader textReader2 = new StreamReader(diffInOut.m_rightFile, Encoding.UTF8))
+                    using (TextReader textReader2 = blankRight ? TextReader.Null : new StreamReader(diffInOut.m_rightFile, Encoding.UTF8))
                     {
                         ReadLinesEx(diffInOut.LeftLineList, textReader1, diffInOut.m_leftPos, diffInOut.m_leftLen);
                         ReadLinesEx(diffInOut.RightLineList, textReader2, diffInOut.m_rightPos, diffInOut.m_rightLen);
@@ -372,7 +379,7 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
         /// <summary>
         /// This clears the raw line arrays and every LineWrapper's text, so the object can no
         /// longer supply text from memory after saving. The offset tables must have been filled by
-        /// the file constructor, because RawIndex indexes into them.
+        /// the file constructor or LoadFromFile, because RawIndex indexes into them.
         /// </summary>
         public void WriteToFile(string fname)
         {
@@ -500,7 +507,7 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
                 {
                     currentLine++;
                 }
-                if (lines[currentLine] is LineWrapper)
+                if (currentLine < lines.Count && lines[currentLine] is LineWrapper)
                 {
                     var ll = (LineWrapper)lines[currentLine];
                     var realPos = GetReaderPos(textReader);
@@ -512,6 +519,8 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
                         m_deltaPosCurrentLine += delta;
                     }
                     var tmpPos = realPos + m_deltaPosCurrentLine;
+                    pos.Add(prevLine);
+                    len.Add(bytes.Length);
                     // Text is cached only when both the byte length and the start offset match
                     // what was saved. This guards against the file having changed since the save.
                     if (ll != null && ll.TextLen == bytes.Length && prevLine == ll.TextPos)
