@@ -123,6 +123,7 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
 					if (arewespaces)
 					{
 						m_diffIO.MergedBlocks.RemoveAt(i);
+						i--;
 					}
 				}
 
@@ -280,7 +281,8 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
 				catch (OutOfMemoryException ex)
 				{
 					Logger.Error("Exception has been thrown (2): " + ex, new object[] {});
-					throw;
+					s_isOom = true;
+					return string.Empty;
 				}
 			}
 			catch (OutOfMemoryException ex)
