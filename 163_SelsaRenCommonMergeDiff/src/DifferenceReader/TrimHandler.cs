@@ -43,10 +43,8 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
 					if (!m_diffIO.LeftLineList[i].IsNullLine)
 					{
 						int index = m_diffIO.LeftLineList[i].RawIndex;
-						if (m_diffIO.RawLeftLines[index].Equals(m_diffIO.LeftLineList[i].Text))
-							continue;
-
-						m_diffIO.LeftLineList[i].Text = Handle(m_diffIO.RawLeftLines[index], m_diffIO.LeftLineList[i].Differences);
+						if (!m_diffIO.RawLeftLines[index].Equals(m_diffIO.LeftLineList[i].Text))
+							m_diffIO.LeftLineList[i].Text = Handle(m_diffIO.RawLeftLines[index], m_diffIO.LeftLineList[i].Differences);
 					}
 
 					if (!m_diffIO.RightLineList[i].IsNullLine)
