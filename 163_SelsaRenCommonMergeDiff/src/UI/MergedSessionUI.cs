@@ -116,6 +116,7 @@ namespace SelsaRen.Common.MergeDiff.UI
         private DelegateCommand m_startGotoLineCommand;
         private string m_tmpCompareFile;
         private CompareCacheKey m_tmpCompareKey;
+        private bool m_isSettingMergePanelSize;
 
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraBars.Docking.CustomHeaderButtonImageOptions customHeaderButtonImageOptions1;
@@ -444,6 +445,8 @@ namespace SelsaRen.Common.MergeDiff.UI
                     // The tool writes its result to this temp file. The Exited handler hands the
                     // same path to ConsoleToolExit.
                     m_tmpCompareFile = Path.GetTempFileName();
+                    var resFile = m_tmpCompareFile;
+                    var resKey = m_tmpCompareKey;
                     Process process = new Process();
 
                     // The tool is started by bare name, so it has to be found through the working
@@ -457,7 +460,7 @@ namespace SelsaRen.Common.MergeDiff.UI
                     // Without EnableRaisingEvents the Exited handler is never called, and the
                     // preview is never replaced.
                     process.EnableRaisingEvents = true;
-                    process.Exited += new EventHandler((s, e) => ConsoleToolExit(s, e, m_tmpCompareFile, useLineHighlighting, Configuration.Configuration.INSTANCE.IgnoreEmptySpaces));
+                    process.Exited += new EventHandler((s, e) => ConsoleToolExit(s, e, resFile, resKey, useLineHighlighting, Configuration.Configuration.INSTANCE.IgnoreEmptySpaces));
                     process.Start();
                 }
                 catch (Exception e)
@@ -1154,7 +1157,7 @@ namespace SelsaRen.Common.MergeDiff.UI
                 SetupCache();
             }
         }
-        private void ConsoleToolExit(object sender, EventArgs e, string resFile, bool useLineHighlighting, bool ignoreEmptySpaces)
+        private void ConsoleToolExit(object sender, EventArgs e, string resFile, CompareCacheKey resKey, bool useLineHighlighting, bool ignoreEmptySpaces)
         {
             if(ConfigInstance.CacheResults)
             {
@@ -1176,15 +1179,15 @@ namespace SelsaRen.Common.MergeDiff.UI
 
                         string flname = Path.Combine(ConfigInstance.CacheFolder, nowtickID + ".bin");
                         File.Copy(resFile, flname);
-                        // m_tmpCompareKey is read when the tool exits, not when it started. It
-                        // therefore holds the key of whichever comparison last missed the cache.
-                        if(m_compareCache.ContainsKey(m_tmpCompareKey))
+                        // resKey is the key taken when this tool started, so the result is stored
+                        // under the comparison that produced it.
+                        if(m_compareCache.ContainsKey(resKey))
                         {
-                            m_compareCache[m_tmpCompareKey] = flname;
+                            m_compareCache[resKey] = flname;
                         }
                         else
                         {
-                            m_compareCache.Add(m_tmpCompareKey, flname);
+                            m_compareCache.Add(resKey, flname);
                         }
 
                         // The whole dictionary is written again after each addition, so the next
@@ -1287,11 +1290,19 @@ namespace SelsaRen.Common.MergeDiff.UI
 
         private void DockPanel2SizeChanged(object sender, EventArgs e)
         {
-            if (this.SetMergePanelSize)
+            if (this.SetMergePanelSize && !m_isSettingMergePanelSize)
             {
-                // While SetMergePanelSize is set, every size change puts the panel back to half
-                // the merged view's height.
-                dockPanel2.Size = new Size(dockPanel2.Width, this.MergedTextUI.Height / 2);
+                // While SetMergePanelSize is set, every outside size change puts the panel back to
+                // half the merged view's height.
+                m_isSettingMergePanelSize = true;
+                try
+                {
+                    dockPanel2.Size = new Size(dockPanel2.Width, this.MergedTextUI.Height / 2);
+                }
+                finally
+                {
+                    m_isSettingMergePanelSize = false;
+                }
             }
         }
 
@@ -1320,9 +1331,9 @@ namespace SelsaRen.Common.MergeDiff.UI
             var useMergeTool = Configuration.Configuration.INSTANCE.DefaultConflictResolutionTool;
             ProcessStartInfo process = new ProcessStartInfo();
             var mtPath = MergeToolHelper.ResolveMergeToolPath(useMergeTool);
-            // The branch below runs only when a tool path was resolved. When the path is empty,
-            // FileName stays empty and no tool is launched.
-            var wasMergeToolSelected = string.IsNullOrEmpty(mtPath);
+            // The branch below runs only when no tool path was resolved, and asks the user for one.
+            // When the path is still empty, FileName stays empty and no tool is launched.
+            var wasMergeToolSelected = !string.IsNullOrEmpty(mtPath);
             var stopMerge = false;
             if(!wasMergeToolSelected)
             {
