@@ -38,7 +38,7 @@ namespace SelsaRen.Common.MergeDiff.Utils
             isMergeScript = false;
 
             // Only these three tools get a default file name; for any other value it stays null,
-            // no selection can match, and the call ends as a merge script returning null.
+            // no selection can match, and the call ends as a merge script returning the selected path.
             if (tool == MergeTool.BeyComp) defaultFileName = "BComp.exe";
             else if (tool == MergeTool.ExamDiff) defaultFileName = "ExamDiff.exe";
             else if (tool == MergeTool.KDiff) defaultFileName = "kdiff3.exe";
@@ -70,10 +70,10 @@ namespace SelsaRen.Common.MergeDiff.Utils
             }
             else
             {
-                // In this branch the chosen path is neither stored nor returned; the caller gets
-                // only the default file name.
+                // In this branch the chosen path is not stored; it is returned to the caller as
+                // the merge script path.
                 isMergeScript = true;
-                return defaultFileName;
+                return dialog.FileName;
             }
 
             return str;
