@@ -81,6 +81,7 @@ namespace SelsaRen.Common.TableauLoader.AppLogic
         /// </summary>
         public void ReloadAllMetadata()
         {
+            var originalContentUrl = TableauLoaderSignIn.CONTENTURL;
             ReloadSubTree();
 
             // Each site needs its own sign-in under its content URL before its subtree is loaded.
@@ -95,6 +96,7 @@ namespace SelsaRen.Common.TableauLoader.AppLogic
                 site.ReloadAllMetadata();
             }
 
+            TableauLoaderSignIn.CONTENTURL = originalContentUrl;
         }
 
         /// <summary>
@@ -142,6 +144,7 @@ namespace SelsaRen.Common.TableauLoader.AppLogic
         /// </summary>
         private void ReloadAllSites(TableauServerUrls url, TableauServerSignIn signIn)
         {
+            var originalContentUrl = TableauLoaderSignIn.CONTENTURL;
             DownloadSitesInfo temp = new DownloadSitesInfo(url, signIn);
             temp.ExecuteRequest();
 
@@ -149,7 +152,7 @@ namespace SelsaRen.Common.TableauLoader.AppLogic
             foreach (var apiSite in temp.SiteInfoSiteList)
             {
                 // Signs in per site because site details are read under that site's session;
-                // afterwards CONTENTURL holds the last site's value.
+                // afterwards CONTENTURL is set back to its value before the loop.
                 TableauLoaderSignIn.CONTENTURL = apiSite.ContentUrl;
                 TableauLoaderSignIn.SignIn();
 
@@ -177,6 +180,8 @@ namespace SelsaRen.Common.TableauLoader.AppLogic
                 Sites.Add(site);
                 Logger.Info("Site loaded: " + site.Name); 
             }
+
+            TableauLoaderSignIn.CONTENTURL = originalContentUrl;
         }
 
         /// <summary>
