@@ -27,15 +27,13 @@ namespace SelsaRen.Common.TableauLoader.DataModels
             get { return m_createdAt; }
             set
             {
-                // Assigning the thread culture alters formatting for any later code on the same
-                // thread.
+                // Parsing and formatting use the US culture without changing the thread culture.
                 CultureInfo ci = new CultureInfo("en-US");
-                System.Threading.Thread.CurrentThread.CurrentCulture = ci;
 
                 // Throws on null or on any string not exactly in this layout; "Z" is matched
                 // literally, so no time zone conversion happens.
-                DateTime date = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.CurrentCulture);
-                this.m_createdAt = date.ToString("MMM dd, yyyy, h:mm tt");
+                DateTime date = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", ci);
+                this.m_createdAt = date.ToString("MMM dd, yyyy, h:mm tt", ci);
             }
         }
 
@@ -62,13 +60,16 @@ namespace SelsaRen.Common.TableauLoader.DataModels
             get { return m_nextRunAt; }
             set
             {
-                // Same parse as CreatedAt; a schedule with no next run date would throw here
-                // rather than store null.
+                // Same parse as CreatedAt; a schedule with no next run date stores null.
+                if (string.IsNullOrEmpty(value))
+                {
+                    this.m_nextRunAt = null;
+                    return;
+                }
                 CultureInfo ci = new CultureInfo("en-US");
-                System.Threading.Thread.CurrentThread.CurrentCulture = ci;
 
-                DateTime date = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.CurrentCulture);
-                this.m_nextRunAt = date.ToString("MMM dd, yyyy, h:mm tt");
+                DateTime date = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", ci);
+                this.m_nextRunAt = date.ToString("MMM dd, yyyy, h:mm tt", ci);
             }
         }
 
@@ -123,12 +124,11 @@ namespace SelsaRen.Common.TableauLoader.DataModels
             get { return m_updatedAt; }
             set
             {
-                // The culture set here stays on the thread after the setter returns.
+                // The US culture is used here without changing the thread culture.
                 CultureInfo ci = new CultureInfo("en-US");
-                System.Threading.Thread.CurrentThread.CurrentCulture = ci;
 
-                DateTime date = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.CurrentCulture);
-                this.m_updatedAt = date.ToString("MMM dd, yyyy, h:mm tt");
+                DateTime date = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", ci);
+                this.m_updatedAt = date.ToString("MMM dd, yyyy, h:mm tt", ci);
             }
         }
 
