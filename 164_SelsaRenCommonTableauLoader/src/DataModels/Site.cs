@@ -312,8 +312,8 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                 Logger.Info("Datasource loaded: " + serverDS.DatasourceName);
             }
 
-            // The loaded-object flag is toggled, not set, so every second load flips it back.
-            TableauLoadedObjects.DataSources = !TableauLoadedObjects.DataSources;
+            // The loaded-object flag is set once the list is loaded.
+            TableauLoadedObjects.DataSources = true;
         }
 
         private void ReloadGroupsList(TableauServerUrls url, TableauServerSignIn signIn)
@@ -338,7 +338,7 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                 Logger.Info("Group loaded: " + newGroup.Name);
             }
 
-            TableauLoadedObjects.Groups = !TableauLoadedObjects.Groups;
+            TableauLoadedObjects.Groups = true;
         }
 
         private void ReloadProjectsList(TableauServerUrls url, TableauServerSignIn signIn)
@@ -359,7 +359,7 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                 Logger.Info("Project loaded: " + newProject.Name);
             }
 
-            TableauLoadedObjects.Projects = !TableauLoadedObjects.Projects;
+            TableauLoadedObjects.Projects = true;
         }
 
         private void ReloadScheduleList(TableauServerUrls url, TableauServerSignIn signIn)
@@ -368,7 +368,7 @@ namespace SelsaRen.Common.TableauLoader.DataModels
             downloadScheduleList.ExecuteRequest();
 
             Schedules = new List<Schedule>();
-            // A null schedule list leaves an empty list, and the loaded flag is not toggled.
+            // A null schedule list leaves an empty list, and the loaded flag is not set.
             if (downloadScheduleList.Schedules != null)
             {
                 foreach (SiteSchedule serverSchedule in downloadScheduleList.Schedules)
@@ -388,7 +388,7 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                     Schedules.Add(newSchedule);
                     Logger.Info("Schedule loaded: " + newSchedule.Name);
                 }
-                TableauLoadedObjects.Schedules = !TableauLoadedObjects.Schedules;
+                TableauLoadedObjects.Schedules = true;
             }
         }
 
@@ -444,6 +444,7 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                             }
                         }
                     }
+                    TableauLoadedObjects.Subscriptions = true;
                 }
             }
             else
@@ -484,7 +485,7 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                             }
                         }
                     }
-                    TableauLoadedObjects.Subscriptions = !TableauLoadedObjects.Subscriptions;
+                    TableauLoadedObjects.Subscriptions = true;
                 }
             }
             // Both names then refer to the same list, so the list assigned in the first branch is
@@ -522,7 +523,7 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                 StaticUsers.Add(serverUser);
             }
 
-            TableauLoadedObjects.Users = !TableauLoadedObjects.Users;
+            TableauLoadedObjects.Users = true;
         }
 
         private void ReloadWorkbookList(TableauServerUrls url, TableauServerSignIn signIn)
@@ -538,7 +539,7 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                 Logger.Info("Workbook loaded: " + serverWorkbook.Name);
             }
 
-            TableauLoadedObjects.Workbooks = !TableauLoadedObjects.Workbooks;
+            TableauLoadedObjects.Workbooks = true;
         }
         #endregion Loading Methods
     }
