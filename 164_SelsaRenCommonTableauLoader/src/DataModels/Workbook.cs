@@ -170,9 +170,10 @@ namespace SelsaRen.Common.TableauLoader.DataModels
             if (TableauMetadataFilters.VIEWS)
             {
                 ReloadViews(TableauLoaderSignIn.URL, TableauLoaderSignIn.SIGNIN);
-                // Takes the first view unconditionally, so a workbook that returns no views throws
-                // ArgumentOutOfRangeException here.
-                ReloadPreviewImage(Views[0]);
+                // Takes the first view when one exists; a workbook that returns no views gets no
+                // preview image here.
+                if (Views.Count > 0)
+                    ReloadPreviewImage(Views[0]);
                 ViewCount = Views.Count.ToString();
             }
             else
