@@ -37,15 +37,14 @@ namespace SelsaRen.Common.TableauLoader.DataModels
             }
             set
             {
-                // Setting the thread culture here is a side effect that changes number and date
-                // formatting for all later code on this thread.
+                // The US culture is passed to parsing and formatting directly, so the
+                // thread culture stays as it is.
                 CultureInfo ci = new CultureInfo("en-US");
-                System.Threading.Thread.CurrentThread.CurrentCulture = ci;
                 // Throws FormatException on input that does not match exactly, and
                 // ArgumentNullException on null; "Z" is literal, so the time is not converted.
-                DateTime date = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.CurrentCulture);
+                DateTime date = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", ci);
                 // Example: "2019-03-05T14:07:00Z" becomes "Mar 05, 2019, 2:07 PM".
-                this.m_publishedAt = date.ToString("MMM dd, yyyy, h:mm tt");
+                this.m_publishedAt = date.ToString("MMM dd, yyyy, h:mm tt", ci);
             }
         }
 
