@@ -84,7 +84,16 @@ namespace SelsaRen.SourceControl.Git
 
                     // Push uses the checked out branch, so the checkout above must come first or
                     // the new branch would not be pushed.
-                    m_implementator.Client.Push().Call();
+                    try
+                    {
+                        m_implementator.Client.Push().Call();
+                    }
+                    finally
+                    {
+                        m_implementator.Client.Checkout()
+                        .SetName(m_implementator.Activebranch)
+                        .Call();
+                    }
                 }
                 else
                 {
