@@ -69,7 +69,7 @@ namespace SelsaRen.SourceControl.Git
                                  status.GetChanged().Count > 0 ||
                                  status.GetModified().Count > 0 ||
                                  status.GetRemoved().Count > 0 ||
-                                 commitRemotely && refr != origin;
+                                 commitRemotely && !refr.GetObjectId().Equals(origin.GetObjectId());
                 }
 
                 if (hasChanges)
