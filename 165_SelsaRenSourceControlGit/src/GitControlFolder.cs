@@ -452,6 +452,11 @@ namespace SelsaRen.SourceControl.Git
                 return response;
             }
 
+            if (string.IsNullOrEmpty(labelName))
+            {
+                return GetLatestVersion(localPath, recursive, overwrite);
+            }
+
             // Names are compared exactly and case-sensitively. A label that is not a
             // GitControlLabel has no commit to resolve and is reported as a failure.
             ISourceControlLabel label = Labels.FirstOrDefault(l => l.Name.Equals(labelName));
@@ -835,6 +840,7 @@ namespace SelsaRen.SourceControl.Git
             // commit.
             var revisions = GitImplementor.Client.Log().Call().ToList();
             bool isFolderItem = false;
+            string requestedItemName = itemName;
 
             string parentName = string.Empty;
             if (Parent != null)
@@ -860,6 +866,8 @@ namespace SelsaRen.SourceControl.Git
                         {
                             bool isStaticData = false;
                             string fullItemName = string.Empty;
+                            isFolderItem = false;
+                            itemName = requestedItemName;
 
                             switch (entry.GetChangeType())
                             {
@@ -870,9 +878,8 @@ namespace SelsaRen.SourceControl.Git
 
                                 case DiffEntry.ChangeType.DELETE:
                                     fullItemName = entry.GetOldPath();
-                                    // This flag is never cleared, so once a DELETE entry has been
-                                    // seen, every later match in this commit is treated as deleted
-                                    // too.
+                                    // This flag is cleared at the start of each entry, so only a
+                                    // DELETE entry is treated as deleted.
                                     isFolderItem = true;
                                     break;
                             }
@@ -880,7 +887,7 @@ namespace SelsaRen.SourceControl.Git
                             string simpleFullName = fullItemName;
 
                             // Static-data files are compared from "Tables" onward. The "Tables\"
-                            // prefix is added to itemName again on every matching entry.
+                            // prefix is added to the requested name for each matching entry.
                             if (fullItemName.Contains(@"Tables/StaticData"))
                             {
                                 isStaticData = true;
@@ -973,7 +980,8 @@ namespace SelsaRen.SourceControl.Git
                                         // keeps the last path it checked, so without a pair, the
                                         // last entry in the diff is used.
                                         int pos = zipEntryName.LastIndexOf(".", StringComparison.Ordinal);
-                                        if (zipEntryName.Substring(0, pos) == fullItemName.Substring(0, pos))
+                                        if (pos <= fullItemName.Length
+                                            && zipEntryName.Substring(0, pos) == fullItemName.Substring(0, pos))
                                         {
                                             break;
                                         }
