@@ -44,6 +44,8 @@ namespace SelsaRen.SourceControl.Git
     private static Credential m_vsoCredentials;
     private string m_login = string.Empty;
     private string m_pswd = string.Empty;
+    private string m_passphrase = string.Empty;
+    private string m_keyPairPath = string.Empty;
     private string m_server = string.Empty;
     private string m_url = string.Empty;
     private string m_repository = string.Empty;
@@ -129,6 +131,8 @@ namespace SelsaRen.SourceControl.Git
           if (!string.IsNullOrEmpty(this.m_repository))
             this.m_url = PathHelper.Combine(this.m_url, this.m_repository, PathNormalizeType.RemoteDelimiter);
           this.m_sessionMode = GitControlImplementor.ConnectionMode.SSH;
+          this.m_passphrase = connectionParameters.GetValue("passphrase");
+          this.m_keyPairPath = connectionParameters.GetValue("keypairpath");
           try
           {
             // SshSessionFactory holds a single process-wide instance. Every login path replaces
@@ -274,10 +278,12 @@ namespace SelsaRen.SourceControl.Git
         { "password", this.m_pswd },
         { "url", this.m_server },
         { "repository", this.m_repository },
-        { "branch", branch }
+        { "branch", branch },
+        { "passphrase", this.m_passphrase },
+        { "keypairpath", this.m_keyPairPath }
       };
       GitControlImplementor implementor = new GitControlImplementor(new TempStorageManager(localpath));
-      implementor.Login(connectionParameters, localpath, true, 10, false, false, false);
+      implementor.Login(connectionParameters, localpath, true, 10, false, false, this.m_sessionMode == GitControlImplementor.ConnectionMode.SSH);
       return implementor;
     }
 
@@ -366,9 +372,9 @@ namespace SelsaRen.SourceControl.Git
       try
       {
         Logger.Info("SetClientLocalPath method started");
-        // If the current repository directory path contains the requested path, the open client is
-        // reused. This is a substring test, not an equality test.
-        if (this.m_client != null && this.m_client.GetRepository().Directory.ToString().Contains(localRepositoryPath))
+        // If the current repository directory is the requested path or its .git folder, the open
+        // client is reused.
+        if (this.m_client != null && IsSameRepository(this.m_client.GetRepository().Directory.ToString(), localRepositoryPath))
           return true;
         ConnectionParameters connectionParameters = new ConnectionParameters(connectionString);
         // Credentials are replaced before the repository is opened, so later remote calls use the
@@ -390,6 +396,13 @@ namespace SelsaRen.SourceControl.Git
         Logger.Exception(ex);
         return false;
       }
+    }
+
+    private static bool IsSameRepository(string repositoryDirectory, string path)
+    {
+      string dir = Path.GetFullPath(repositoryDirectory).TrimEnd('\\', '/');
+      string requested = Path.GetFullPath(path).TrimEnd('\\', '/');
+      return dir.Equals(requested, StringComparison.Ordinal) || dir.Equals(Path.Combine(requested, ".git"), StringComparison.Ordinal);
     }
 
     protected override ISourceControlFolder CreateRoot()
