@@ -210,13 +210,22 @@ namespace SelsaRen.SourceControl.Git
             SourceControlResponse response = new SourceControlResponse();
             try
             {
-                // The version must be a GitControlVersion, since the tag points at its commit. The
+                // A GitControlVersion gives the commit the tag points at; any other version, such as
+                // the latest marker, leaves it unset so HEAD is tagged. The
                 // tags are then pushed so the label reaches the remote.
-                GitImplementor.Client.Tag().SetObjectId(((GitControlVersion) version).Commit).
+                GitImplementor.Client.Tag().SetObjectId((version as GitControlVersion)?.Commit).
                     SetTagger(new PersonIdent(GitImplementor.LoginName, string.Empty)).
                     SetMessage(comment).SetName(labelName).Call();
 
-                GitImplementor.Client.Push().SetPushTags().Call();
+                try
+                {
+                    GitImplementor.Client.Push().SetPushTags().Call();
+                }
+                catch (Exception ex)
+                {
+                    Logger.Exception(ex);
+                    response.AddWarning(Resources.NOT_AUTHORIZED_GITHUB, ExceptionHelper.GetExceptionInfo(ex));
+                }
 
                 RefreshLabels(string.Empty, DateTime.UtcNow, comment);
             }
