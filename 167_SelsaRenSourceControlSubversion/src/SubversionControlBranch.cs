@@ -156,47 +156,51 @@ namespace SelsaRen.SourceControl.Subversion
                 // A fresh instance on a throwaway temp folder is used so the folder add does not
                 // touch the active working copy.
                 var subvirsionImplementor = m_implementor.CreateInstance(tempPath, string.Empty);
-
-                //gets a path to the parent folder that needs to be checked is it exists
-                var rootFolder = subvirsionImplementor.Root;
-
-                //checks if it exists
-                if (rootFolder.Find("$/" + path.First()) != null)
-                {
-                    // Only the first path element is checked; deeper levels are left to the remote
-                    // copy.
-                    return response;
-                }
-
-                // For "/a/b" the folder checked and created is "a" under the temp root; for a
-                // single element like "/a" nothing is created.
-                var checkPath = Path.Combine(rootFolder.LocalPath, path.First());
-
-                //if it does not
-                if (!Directory.Exists(checkPath))
-                {
-                    //creates local directory
-                    Directory.CreateDirectory(checkPath);
-                    // The new local folder is added through the temp instance with a fixed
-                    // comment; its result joins the caller's response.
-                    ISourceControlResponse addResponse = rootFolder.AddFolder(checkPath, Resources.BRANCH_CREATE_FOLDER);
-                    response.Join(addResponse);                   
-                }
-
-                // This early return on an existing folder skips the logout and temp cleanup that
-                // follow.
-                subvirsionImplementor.Logout();
-
-                //cleanup temporary directory
                 try
                 {
-                    // Cleanup failures are only logged so they cannot turn a successful folder
-                    // creation into an error.
-                    IOHelper.CleanDirectory(tempPath, true);
+                    //gets a path to the parent folder that needs to be checked is it exists
+                    var rootFolder = subvirsionImplementor.Root;
+
+                    //checks if it exists
+                    if (rootFolder.Find("$/" + path.First()) != null)
+                    {
+                        // Only the first path element is checked; deeper levels are left to the remote
+                        // copy.
+                        return response;
+                    }
+
+                    // For "/a/b" the folder checked and created is "a" under the temp root; for a
+                    // single element like "/a" nothing is created.
+                    var checkPath = Path.Combine(rootFolder.LocalPath, path.First());
+
+                    //if it does not
+                    if (!Directory.Exists(checkPath))
+                    {
+                        //creates local directory
+                        Directory.CreateDirectory(checkPath);
+                        // The new local folder is added through the temp instance with a fixed
+                        // comment; its result joins the caller's response.
+                        ISourceControlResponse addResponse = rootFolder.AddFolder(checkPath, Resources.BRANCH_CREATE_FOLDER);
+                        response.Join(addResponse);                   
+                    }
                 }
-                catch (Exception ex)
+                finally
                 {
-                    Logger.Exception(ex);
+                    // The logout and temp cleanup below also run on the early return for an
+                    // existing folder.
+                    subvirsionImplementor.Logout();
+
+                    //cleanup temporary directory
+                    try
+                    {
+                        // Cleanup failures are only logged so they cannot turn a successful folder
+                        // creation into an error.
+                        IOHelper.CleanDirectory(tempPath, true);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Exception(ex);
+                    }
                 }
             }
 
