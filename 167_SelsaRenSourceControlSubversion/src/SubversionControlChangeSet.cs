@@ -68,7 +68,7 @@ namespace SelsaRen.SourceControl.Subversion
             }
             catch (SvnIllegalTargetException ex)
             {
-                response.AddError(Resources.SVNCHECKINFILENOTWORKINGCOPY, repositoryPath, ex.InnerException.Message);
+                response.AddError(Resources.SVNCHECKINFILENOTWORKINGCOPY, repositoryPath, ex.InnerException?.Message ?? ex.Message);
                 // Every failure path reverts all queued changes, including local file deletes for
                 // added items.
                 RevertChanges(true);
@@ -273,17 +273,37 @@ namespace SelsaRen.SourceControl.Subversion
             if (changeType == CommitChangeType.Add)
             {
                 // Revert only unversions an added item, so the local copy is deleted here as well.
-                File.Delete(filePath);
+                if (Directory.Exists(filePath))
+                {
+                    Directory.Delete(filePath, true);
+                }
+                else
+                {
+                    File.Delete(filePath);
+                }
 
                 //Subversion creates parent folders - checks is it empty and deletes it
                 string folderToDelete = System.IO.Path.GetDirectoryName(filePath);
 
-                // Only the immediate parent is removed, and only when it holds no files;
-                // subfolders are not counted.
-                if (!string.IsNullOrEmpty(folderToDelete) && Directory.GetFiles(folderToDelete).Length == 0)
+                // Only the immediate parent is removed, and only when it is empty and was not
+                // versioned before the add.
+                if (!string.IsNullOrEmpty(folderToDelete) && Directory.GetFileSystemEntries(folderToDelete).Length == 0 && !IsVersionedFolder(folderToDelete))
                 {
                     Directory.Delete(folderToDelete);
                 }
+            }
+        }
+
+        private bool IsVersionedFolder(string folderPath)
+        {
+            try
+            {
+                m_subversionImplementator.SvnClient.GetInfo(folderPath, out var info);
+                return info != null && info.Schedule == SvnSchedule.Normal;
+            }
+            catch
+            {
+                return false;
             }
         }
 
