@@ -171,7 +171,7 @@ namespace SelsaRen.SourceControl.Subversion
             }
             catch (SvnIllegalTargetException ex)
             {
-                response.AddError(Resources.SVNCHECKINFILENOTWORKINGCOPY, LocalPath, ex.InnerException.Message);
+                response.AddError(Resources.SVNCHECKINFILENOTWORKINGCOPY, LocalPath, (ex.InnerException ?? ex).Message);
             }
             catch (SvnFileSystemOutOfDateException)
             {
