@@ -667,8 +667,8 @@ namespace SelsaRen.SourceControl.Subversion
 
         public void SetLocalPath(string localPath, bool recursive)
         {
-            // The stored path is upper-cased and has no trailing backslash, which the Contains
-            // checks in InnerAddFiles and CopyPath compare against as is.
+            // The stored path is upper-cased and has no trailing backslash; InnerAddFiles compares
+            // against it without regard to case, and the Contains check in CopyPath as is.
             var normalizedLocalPath = PathHelper.Normalize(localPath
                 , PathNormalizeType.LocalDelimiter
                 | PathNormalizeType.RightTrim
@@ -800,7 +800,7 @@ namespace SelsaRen.SourceControl.Subversion
                     }
                     catch { }
                     // copy local file first if it is not located in working copy folder.
-                    if (!localPath.Contains(LocalPath))
+                    if (localPath.IndexOf(LocalPath, StringComparison.OrdinalIgnoreCase) < 0)
                     {
                         CopyPath(localPath, LocalPath, false);
                         filesToCommitPaths.Add(Path.Combine(LocalPath, GetNameForPath(localPath)));
