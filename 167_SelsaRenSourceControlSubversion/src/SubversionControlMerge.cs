@@ -125,7 +125,7 @@ namespace SelsaRen.SourceControl.Subversion
                 //Commit when there wasnt any conflicts
                 if (ConflictFiles.Count == 0)
                 {
-                    Commit(comment);
+                    response = Commit(comment);
                 }
                 else
                 {
@@ -252,6 +252,7 @@ namespace SelsaRen.SourceControl.Subversion
             }
             catch (Exception ex)
             {
+                response.AddError(Resources.MERGE_BRANCH_FAILED, ex.Message);
                 Logger.Exception(ex);
             }
 
