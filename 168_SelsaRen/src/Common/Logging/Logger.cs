@@ -39,7 +39,7 @@ namespace SelsaRen.Common.Logging
         // log file name
         private static string s_logFileName = "application.log";
         // log folder
-        private static string s_logFolder = Assembly.GetExecutingAssembly().Location;
+        private static string s_logFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
         // minimal logging level for log file
         private static LoggingLevel s_loggingLevel = LoggingLevel.NoLogging;
