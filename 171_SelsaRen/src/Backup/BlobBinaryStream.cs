@@ -254,6 +254,10 @@ namespace SelsaRen.Backup
 
             public readonly BinaryData m_data;
 
+            // Number of back-end objects sharing m_data; the last one to be disposed disposes it.
+            private int[] m_refCount = new int[] { 1 };
+            private bool m_disposed = false;
+
             #endregion Variables
 
             #region Interface Member Functions
@@ -263,7 +267,10 @@ namespace SelsaRen.Backup
             /// </summary>
             public virtual IBlobStreamImplementation Clone()
             {
-                return new BinaryStreamFromBinaryData(m_data);
+                BinaryStreamFromBinaryData clone = new BinaryStreamFromBinaryData(m_data);
+                Interlocked.Increment(ref m_refCount[0]);
+                clone.m_refCount = m_refCount;
+                return clone;
             }
 
             #endregion Interface Member Functions
@@ -282,7 +289,14 @@ namespace SelsaRen.Backup
                     }
                     finally
                     {
-                        m_data.Dispose();
+                        if (!m_disposed)
+                        {
+                            m_disposed = true;
+                            if (Interlocked.Decrement(ref m_refCount[0]) == 0)
+                            {
+                                m_data.Dispose();
+                            }
+                        }
                     }
                 }
             }
