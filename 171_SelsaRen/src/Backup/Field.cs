@@ -214,6 +214,16 @@ namespace SelsaRen.Backup
                 return ReferenceComparisonHelper.ConvertResultToEqualsResult(referenceComparisonResult);
             }
 
+            if (Type != other.Type)
+            {
+                return false;
+            }
+
+            if (IsValid && other.IsValid && !IsNull && !other.IsNull && !IsBlob && !other.IsBlob && GetType() != other.GetType())
+            {
+                return false;
+            }
+
             return ContentCompareTo(other) == 0;
         }
 
@@ -381,15 +391,24 @@ namespace SelsaRen.Backup
                     return 1;
                 }
 
-                // If either side is a blob, the two streams are compared. Both are disposed in
-                // finally, which is harmless for the internal clones each caller owns.
+                // If either side is a blob, the two streams are compared. Only the internal clones
+                // each caller owns are disposed in finally; an externally set stream is kept.
                 if (IsBlob || other.IsBlob)
                 {
-                    thisBinaryStream = GetBinaryStream();
+                    BinaryStream thisStream = GetBinaryStream();
+                    if (!object.ReferenceEquals(thisStream, m_externallySetBinaryStream))
+                    {
+                        thisBinaryStream = thisStream;
+                    }
 
-                    thatBinaryStream = other.GetBinaryStream();
+                    BinaryStream thatStream = other.GetBinaryStream();
+                    Field otherField = other as Field;
+                    if (otherField == null || !object.ReferenceEquals(thatStream, otherField.m_externallySetBinaryStream))
+                    {
+                        thatBinaryStream = thatStream;
+                    }
 
-                    return thisBinaryStream.CompareTo(thatBinaryStream);
+                    return thisStream.CompareTo(thatStream);
                 }
                 else
                 {
