@@ -212,10 +212,11 @@ namespace SelsaRen.Common
                 }
                 else if (m_producerContainer.Count >= m_limit)
                 {
-                    // The producer waits at the limit until the consumer swaps or takes the queue.
+                    // The producer waits at the limit until the consumer swaps the queues.
                     // The consumer can hold a full batch meanwhile, so a limit of 5000 can keep up
                     // to 10000 items in memory.
-                    monitorLock.Wait();
+                    while (m_producerContainer.Count >= m_limit)
+                        monitorLock.Wait();
                 }
             }
         }
