@@ -60,7 +60,7 @@ namespace SelsaRen.Common
 			{
 				lock (_lock)
 				{
-					Interlocked.Exchange(ref _waiting_producer._queue, consumer._queue); // update local queue reference to point to main queue
+					consumer._queue = Interlocked.Exchange(ref _waiting_producer._queue, consumer._queue); // update local queue reference to point to main queue
 					_waiting_producer = null;             // reset warm-up state
 					Monitor.PulseAll(_lock);              // wake up all threads
 				}
@@ -73,7 +73,7 @@ namespace SelsaRen.Common
 					prod = _waiting_producer;              // copy locked reference
 					if (prod != null)
 					{
-						Interlocked.Exchange(ref prod._queue, consumer._queue); // update local queue reference to point to main queue
+						consumer._queue = Interlocked.Exchange(ref prod._queue, consumer._queue); // update local queue reference to point to main queue
 						_waiting_producer = null;          // reset warm-up state
 						Monitor.PulseAll(_lock);           // wake up all threads
 					}
@@ -101,7 +101,7 @@ namespace SelsaRen.Common
 			{
 				lock (_lock)
 				{
-					Interlocked.Exchange(ref _waiting_consumer._queue, producer._queue); // update local queue reference to point to main queue
+					producer._queue = Interlocked.Exchange(ref _waiting_consumer._queue, producer._queue); // update local queue reference to point to main queue
 					_waiting_consumer = null;          // reset warm-up state
 					Monitor.PulseAll(_lock);           // wake up all threads
 				}
@@ -114,7 +114,7 @@ namespace SelsaRen.Common
 					cons = _waiting_consumer;          // copy locked reference
 					if (cons != null)
 					{
-						Interlocked.Exchange(ref cons._queue, producer._queue); // update local queue reference to point to main queue
+						producer._queue = Interlocked.Exchange(ref cons._queue, producer._queue); // update local queue reference to point to main queue
 						_waiting_consumer = null;      // reset warm-up state
 						Monitor.PulseAll(_lock);       // wake up all threads
 					}
@@ -141,7 +141,7 @@ namespace SelsaRen.Common
 			{
 				lock (_lock)
 				{
-					Interlocked.Exchange(ref _waiting_consumer._queue, producer._queue); // update local queue reference to point to main queue
+					producer._queue = Interlocked.Exchange(ref _waiting_consumer._queue, producer._queue); // update local queue reference to point to main queue
 					_waiting_consumer = null;          // reset warm-up state
 					Monitor.PulseAll(_lock);           // wake up all threads
 				}
