@@ -98,7 +98,7 @@ internal unsafe partial class Module1
     {
         System.DateTimeOffset dateTimeOffset;
         var offset = System.TimeSpan.FromMinutes(*(short*)(((sbyte*)value)+26));
-        dateTimeOffset = new System.DateTimeOffset(ewf((tu*)(((sbyte*)value)+16)), offset);
+        dateTimeOffset = new System.DateTimeOffset(ewf((tu*)(((sbyte*)value)+16)), System.TimeSpan.Zero).ToOffset(offset);
         a((SelsaRen.Backup.FieldFactoryVisitor*)((sbyte*)visitor-36), dateTimeOffset);
     }
     internal static unsafe void Visit(SelsaRen.Backup.FieldFactoryVisitor* visitor, jp* value)
