@@ -92,35 +92,56 @@ namespace SelsaRen.Updater.Controllers
         //runs separate file to overwrite everything
         private static async void SelfUpdate(AvailableVersion downloadItem)
         {
-            while (DownloadController.Instance.IsBusy)
+            bool deploymentStopped = false;
+            try
             {
-                // Waiting for async loading to finish
-                await Task.Delay(1000);
+                while (DownloadController.Instance.IsBusy)
+                {
+                    // Waiting for async loading to finish
+                    await Task.Delay(1000);
+                }
+
+                DownloadController.Instance.Stop();
+                //new version downloaded
+                if (!DownloadController.Instance.DownloadUpdate(downloadItem))
+                {
+                    DownloadController.Instance.Start();
+                    return;
+                }
+
+                while (DeploymentController.Instance.IsBusy)
+                {
+                    // Waiting for async loading to finish
+                    await Task.Delay(1000);
+                }
+                DeploymentController.Instance.Stop();
+                deploymentStopped = true;
+                
+                var updaterDownloaded = Directory.EnumerateFiles(UpdaterConfiguration.BaseFolder, "*.exe").ToList()
+                    .FirstOrDefault(x => FileVersionInfo.GetVersionInfo(x).ProductName.Contains("SelsaRen Updater"));
+                if (updaterDownloaded == null)
+                {
+                    DownloadController.Instance.Start();
+                    DeploymentController.Instance.Start();
+                    return;
+                }
+
+                //start installing it
+                Logger.Info("Starting self-update");
+                
+                //run the already downloaded updater executable which contains the update
+                if (DeploymentController.UpdateApplication(updaterDownloaded)) return;
+                //reset all that were stopped to update
+                DownloadController.Instance.Start();
+                DeploymentController.Instance.Start();
             }
-
-            DownloadController.Instance.Stop();
-            //new version downloaded
-            if (!DownloadController.Instance.DownloadUpdate(downloadItem)) return;
-
-            while (DeploymentController.Instance.IsBusy)
+            catch (Exception e)
             {
-                // Waiting for async loading to finish
-                await Task.Delay(1000);
+                Logger.Exception(e);
+                //reset all that were stopped to update
+                DownloadController.Instance.Start();
+                if (deploymentStopped) DeploymentController.Instance.Start();
             }
-            DeploymentController.Instance.Stop();
-            
-            var updaterDownloaded = Directory.EnumerateFiles(UpdaterConfiguration.BaseFolder, "*.exe").ToList()
-                .FirstOrDefault(x => FileVersionInfo.GetVersionInfo(x).ProductName.Contains("SelsaRen Updater"));
-            if (updaterDownloaded == null) return;
-
-            //start installing it
-            Logger.Info("Starting self-update");
-            
-            //run the already downloaded updater executable which contains the update
-            if (DeploymentController.UpdateApplication(updaterDownloaded)) return;
-            //reset all that were stopped to update
-            DownloadController.Instance.Start();
-            DeploymentController.Instance.Start();
         }
     }
 }
