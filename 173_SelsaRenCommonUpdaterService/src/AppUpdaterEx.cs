@@ -70,6 +70,7 @@ namespace SelsaRen.Common.UpdaterService
 		public bool CheckForUpdates(string manifestPath, string installedVersion)
 		{
 			m_attempts = 0;
+			m_downloadCancelled = false;
 
 			if (manifestPath == null)
 			{
@@ -121,6 +122,7 @@ namespace SelsaRen.Common.UpdaterService
 
 		public string DownloadInstaller(string fileName)
 		{
+			m_downloadCancelled = false;
 			if (File.Exists(fileName))
 			{
 				throw new ApplicationException(String.Format("File '{0}' already exists.", fileName));
