@@ -96,9 +96,10 @@ namespace SelsaRen.SourceControl.Perforce
             try
             {
                 var depotName = GetFirstSegment(target);
-                // The check is a case-insensitive prefix match, so an existing "$/AbcDef" also
-                // satisfies a target under "$/Abc" and no depot is created.
-                if (this.GetAllBranches().Any(s => s.StartsWith("$/" + depotName, StringComparison.OrdinalIgnoreCase)))
+                // The check is case-insensitive and matches the whole first segment, so an
+                // existing "$/AbcDef" does not satisfy a target under "$/Abc".
+                if (this.GetAllBranches().Any(s => s.Equals("$/" + depotName, StringComparison.OrdinalIgnoreCase)
+                    || s.StartsWith("$/" + depotName + "/", StringComparison.OrdinalIgnoreCase)))
                     return result;
                 var depot = new Depot
                 {
