@@ -152,6 +152,8 @@ namespace SelsaRen.SourceControl.Perforce
 			}
 			catch (Exception ex)
 			{
+				PerforceImplementor.Workspace.RevertFiles(new RevertCmdOptions(RevertFilesCmdFlags.None, moveChangelist.Id),
+														new FileSpec[] {new LocalPath(LocalPath)});
 				PerforceImplementor.ServerRepository.DeleteChangelist(moveChangelist, new ChangeCmdOptions(ChangeCmdFlags.Unknown));
 				response.AddError(string.Format(Properties.Resources.RENAME_ERROR, Name, newName) + " " + ex.Message);
 				return response;
