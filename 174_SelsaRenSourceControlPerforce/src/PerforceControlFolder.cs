@@ -171,10 +171,9 @@ namespace SelsaRen.SourceControl.Perforce
 
             if (!result.IsError)
             {
-                // This builds a path relative to the workspace root so that Find from this folder
-                // can resolve it. Find skips the first segment when there is more than one, so the
-                // path is expected to start with this folder's own name.
-                addedFile = (ISourceControlFile)Find($"{LocalPath.Replace(PerforceImplementor.LocalPath, string.Empty)}\\{Path.GetFileName(localPath)}");
+                // Only the file name is passed, so Find resolves it as a direct child of this
+                // folder.
+                addedFile = (ISourceControlFile)Find(Path.GetFileName(localPath));
             }
 
             return result;
@@ -516,9 +515,12 @@ namespace SelsaRen.SourceControl.Perforce
             catch (Exception exception)
             {
                 PerforceImplementor.ServerRepository.DeleteChangelist(changelist, new ChangeCmdOptions(ChangeCmdFlags.Delete));
-                // The copied folder is deleted when adding fails. If the source path was already
-                // the target, this removes the caller's original folder.
-                Directory.Delete(newFolderPath, true);
+                // The copied folder is deleted when adding fails. A folder that was already in
+                // place is kept.
+                if (!newFolderPath.Equals(localpath))
+                {
+                    Directory.Delete(newFolderPath, true);
+                }
                 response.AddError(Resources.ADD_FILES_ERROR, exception.Message);
                 return response;
             }
@@ -527,7 +529,10 @@ namespace SelsaRen.SourceControl.Perforce
 
             if (response.IsError)
             {
-                Directory.Delete(newFolderPath, true);
+                if (!newFolderPath.Equals(localpath))
+                {
+                    Directory.Delete(newFolderPath, true);
+                }
                 return response;
             }
 
@@ -547,6 +552,7 @@ namespace SelsaRen.SourceControl.Perforce
             }
 
             List<string> addedFilesPaths = new List<string>();
+            List<string> copiedFilesPaths = new List<string>();
 
             // The depot files are fetched once, before the loop, so that each name is checked
             // against what the depot holds in this folder.
@@ -591,6 +597,7 @@ namespace SelsaRen.SourceControl.Perforce
                         break;
                     }
                     addedFilesPaths.Add(newFilePath);
+                    copiedFilesPaths.Add(newFilePath);
                 }
             }
 
@@ -598,7 +605,7 @@ namespace SelsaRen.SourceControl.Perforce
             {
                 // Only files that the workspace does not already track are deleted, so
                 // pre-existing tracked files survive the cleanup.
-                RemoveUntrackedFiles(addedFilesPaths);
+                RemoveUntrackedFiles(copiedFilesPaths);
                 return response;
             }
 
@@ -612,7 +619,7 @@ namespace SelsaRen.SourceControl.Perforce
             {
 
                 PerforceImplementor.ServerRepository.DeleteChangelist(changelist, new ChangeCmdOptions(ChangeCmdFlags.Delete));
-                RemoveUntrackedFiles(addedFilesPaths);
+                RemoveUntrackedFiles(copiedFilesPaths);
 
                 // When no file was collected the failure is only a warning, since an empty folder
                 // has nothing to add.
@@ -631,7 +638,7 @@ namespace SelsaRen.SourceControl.Perforce
 
             if (response.IsError)
             {
-                RemoveUntrackedFiles(addedFilesPaths);
+                RemoveUntrackedFiles(copiedFilesPaths);
                 return response;
             }
 
