@@ -28,7 +28,7 @@ namespace SelsaRen.SourceControl.Perforce
             foreach (P4.Label label in labels)
             {
                 var file = item.PerforceImplementor.ServerRepository
-                    .GetFiles(null, new P4.LocalPath(string.Format("@{0}", label.Id))).First();
+                    .GetFiles(null, new P4.LocalPath(string.Format("{0}@{1}", item.GetContentPath(true), label.Id))).First();
 
                 Add(new PerforceControlLabel(label, file.ChangeId));
             }
