@@ -219,7 +219,7 @@ namespace SelsaRen.SourceControl.Perforce
 
         /// <summary>
         /// Requires a prior Merge that left m_mergeChangeList open; otherwise the null reference is
-        /// caught and only logged, and an empty response is returned.
+        /// caught, logged and returned as an error in the response.
         /// </summary>
         public override ISourceControlResponse Commit(string message = null, bool commitRemotely = false)
         {
@@ -241,6 +241,7 @@ namespace SelsaRen.SourceControl.Perforce
             catch (Exception e)
             {
                 Logger.Exception(e);
+                response.AddError("Commit failed: {0}", e.Message);
             }
             // Runs on both success and failure so the temporary clients are always removed.
             Logout();
