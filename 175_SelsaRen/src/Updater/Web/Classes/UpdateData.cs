@@ -14,7 +14,7 @@ namespace SelsaRen.Updater.Web.Classes
 
         private static readonly Lazy<UpdateData> s_instance = new Lazy<UpdateData>(() => new UpdateData());
         private object m_lock = new object();
-        private Dictionary<string, UpdateInfo> m_updateInfos = new Dictionary<string, UpdateInfo>();
+        private volatile Dictionary<string, UpdateInfo> m_updateInfos = new Dictionary<string, UpdateInfo>();
         private bool m_reloadConfiguration = false;
         private FileSystemWatcher m_watcher;
 
@@ -53,14 +53,14 @@ namespace SelsaRen.Updater.Web.Classes
         {
             ReloadConfiguration();
 
-            if (!m_updateInfos.ContainsKey(key))
+            UpdateInfo info;
+            if (!m_updateInfos.TryGetValue(key, out info))
             {
                 return false;
             }
 
             try
             {
-                UpdateInfo info = m_updateInfos[key];
                 string filename = info.Release.DownloadURL.Substring(info.Release.DownloadURL.LastIndexOf('/')+ 1);
                 string baseUrl = info.Release.DownloadURL.Substring(0, info.Release.DownloadURL.Length - filename.Length);
 
@@ -92,9 +92,9 @@ namespace SelsaRen.Updater.Web.Classes
             // well-formed answer with both left empty.
             UpdateInfo info = new UpdateInfo(productName);
 
-            if (m_updateInfos.ContainsKey(info.Key))
+            UpdateInfo baseInfo;
+            if (m_updateInfos.TryGetValue(info.Key, out baseInfo))
             {
-                UpdateInfo baseInfo = m_updateInfos[info.Key];
 
                 if (UpdateApplicable(baseInfo.Release, appVersion))
                 {
@@ -148,9 +148,9 @@ namespace SelsaRen.Updater.Web.Classes
 
             try
             {
-                // Cleared before parsing, so a failed parse leaves the table empty until a later
-                // load succeeds.
-                m_updateInfos.Clear();
+                // Built apart and swapped in after parsing, so readers never see it half filled. A
+                // failed parse leaves the table empty until a later load succeeds.
+                Dictionary<string, UpdateInfo> updateInfos = new Dictionary<string, UpdateInfo>();
                 using (FileStream stream = new FileStream(UpdateFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(List<UpdateInfo>));
@@ -161,14 +161,16 @@ namespace SelsaRen.Updater.Web.Classes
                     foreach(var info in list)
                     {
                         // Later entries with the same key replace earlier ones.
-                        m_updateInfos[info.Key] = info;
+                        updateInfos[info.Key] = info;
                     }
                 }
 
+                m_updateInfos = updateInfos;
                 return true;
             }
             catch (Exception ex)
             {
+                m_updateInfos = new Dictionary<string, UpdateInfo>();
                 Logger.Exception(ex);
                 return false;
             }
@@ -186,8 +188,8 @@ namespace SelsaRen.Updater.Web.Classes
                     return;
                 }
 
-                // Readers outside the lock may see the dictionary while it is being cleared and
-                // refilled.
+                // Readers outside the lock keep using the previous table until the new one is
+                // swapped in.
                 m_reloadConfiguration = !LoadData();
             }
         }
