@@ -38,8 +38,10 @@ namespace SSRSLoader.Agents
             return new CatalogItemSet(ret.Where((Interfaces.CatalogItems.Base.ICatalogItem i) =>
             {
                 // This is a suffix match against folder + name + extension, so the folder path is
-                // relative. The trailing separator added before it stops "q1" from matching "aq1".
-                return i.Path.ToLower().EndsWith(path + i.Name.ToLower() + i.FileExtension);
+                // relative. The suffix must start the item path or follow a separator, so "q1" does not match "aq1".
+                var itemPath = i.Path.ToLower();
+                var suffix = path + i.Name.ToLower() + i.FileExtension;
+                return itemPath.EndsWith(suffix) && (path == '\\'.ToString() || itemPath.Length == suffix.Length || itemPath[itemPath.Length - suffix.Length - 1] == '\\');
             }));
         }
     }
