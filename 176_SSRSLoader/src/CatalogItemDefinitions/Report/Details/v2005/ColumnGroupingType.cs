@@ -39,12 +39,12 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2005
 
 
         /// <summary>
-        /// The child read is DynamicColumnsRows, not DynamicColumns, so renaming this string
+        /// The child read is DynamicColumns, so renaming this string
         /// changes which element is found.
         /// </summary>
         private DynamicColumnsRowsType GetDynamicColumns()
         {
-            var element = Definition.ElementSafe(DefinitionNamespace + "DynamicColumnsRows");
+            var element = Definition.ElementSafe(DefinitionNamespace + "DynamicColumns");
 
             return new DynamicColumnsRowsType(Context, Host, element);
         }
