@@ -43,21 +43,21 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2005
 
 
         /// <summary>
-        /// Reads the singular DataColumnGrouping element even though the property name is plural.
+        /// Reads the plural DataColumnGroupings element, matching the property name.
         /// </summary>
         private DataColumnGroupingType GetDataColumnGroupings()
         {
-            var element = Definition.ElementSafe(DefinitionNamespace + "DataColumnGrouping");
+            var element = Definition.ElementSafe(DefinitionNamespace + "DataColumnGroupings");
 
             return new DataColumnGroupingType(Context, Host, element);
         }
 
         /// <summary>
-        /// Reads the singular DataRowGrouping element, matching the column case.
+        /// Reads the plural DataRowGroupings element, matching the column case.
         /// </summary>
         private DataRowGroupingType GetDataRowGroupings()
         {
-            var element = Definition.ElementSafe(DefinitionNamespace + "DataRowGrouping");
+            var element = Definition.ElementSafe(DefinitionNamespace + "DataRowGroupings");
 
             return new DataRowGroupingType(Context, Host, element);
         }
