@@ -45,7 +45,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2005
         {
             // The child element may be absent, so the model is still built and its own members
             // supply their fallbacks.
-            var dynamicRows = Definition.ElementSafe($"{DefinitionNamespace}DynamicColumnsRows");
+            var dynamicRows = Definition.ElementSafe(DefinitionNamespace + nameof(DynamicRows));
             return new DynamicColumnsRowsType(Context, Host, dynamicRows);
         }
         private IEnumerable<StaticRowType> GetStaticRows()
