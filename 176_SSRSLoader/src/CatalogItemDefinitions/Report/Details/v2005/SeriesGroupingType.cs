@@ -37,7 +37,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2005
         {
             // The container and child names are passed exactly as they stand and must match the
             // element names in the definition.
-            return Definition.ElementModelsSafe($"{DefinitionNamespace}StaticSeries", $"{DefinitionNamespace}StaticSery", 
+            return Definition.ElementModelsSafe(DefinitionNamespace + "StaticSeries", DefinitionNamespace + "StaticMember", 
                 x => new StaticMemberType(Context, Host, x));
         }
     }
