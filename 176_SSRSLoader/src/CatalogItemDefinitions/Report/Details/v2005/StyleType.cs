@@ -39,7 +39,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2005
         /// The element name here is written out literally and does not come from the property name.
         /// </summary>
         public string BackgroundGradientType => 
-            Definition.ElementValueRawSafe($"{DefinitionNamespace}BackgroundGradient");
+            Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundGradientType");
 
         /// <summary>
         /// The background image model is built once, on first access.
@@ -128,17 +128,17 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2005
         private BorderColorStyleWidthType GetBorderColor()
         {
             // The element name is a literal string, not taken from nameof.
-            var borderStyle = Definition.ElementSafe($"{DefinitionNamespace}BorderColorStyleWidth");
+            var borderStyle = Definition.ElementSafe(DefinitionNamespace + "BorderColor");
             return new BorderColorStyleWidthType(Context, Host, borderStyle);
         }
         private BorderColorStyleWidthType GetBorderStyle()
         {
-            var borderStyle = Definition.ElementSafe($"{DefinitionNamespace}BorderColorStyleWidth");
+            var borderStyle = Definition.ElementSafe(DefinitionNamespace + "BorderStyle");
             return new BorderColorStyleWidthType(Context, Host, borderStyle);
         }
         private BorderColorStyleWidthType GetBorderWidth()
         {
-            var borderStyle = Definition.ElementSafe($"{DefinitionNamespace}BorderColorStyleWidth");
+            var borderStyle = Definition.ElementSafe(DefinitionNamespace + "BorderWidth");
             return new BorderColorStyleWidthType(Context, Host, borderStyle);
         }
     }
