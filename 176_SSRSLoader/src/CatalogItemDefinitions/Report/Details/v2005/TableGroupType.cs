@@ -65,9 +65,8 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2005
         }
         private IEnumerable<SortByType> GetSorting()
         {
-            // Both the container and the child name are built from nameof(Sorting), so they read
-            // the same element name.
-            return Definition.ElementModelsSafe($"{DefinitionNamespace}{nameof(Sorting)}", $"{DefinitionNamespace}{nameof(Sorting)}",
+            // The container name is built from nameof(Sorting); each child is a SortBy element.
+            return Definition.ElementModelsSafe(DefinitionNamespace + nameof(Sorting), DefinitionNamespace + "SortBy",
                 x => new SortByType(Context, Host, x));    
         }
         private VisibilityType GetVisibility()
