@@ -7,7 +7,7 @@ using SSRSLoader.Interfaces.CatalogItems.Base;
 namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
 {
     /// <summary>
-    /// Wraps one FilterValue element and exposes the typed strings inside it.
+    /// Wraps one FilterValue element and exposes it as a typed string.
     /// </summary>
     public class FilterValuesType : XmlDefinitionBase
     {
@@ -32,9 +32,8 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
 
         private IEnumerable<StringWithDataTypeAttribute> GetFilterValue()
         {
-            // Reads StringWithDataTypeAttribute children of a FilterValue child element, not of
-            // this element itself.
-            return Definition.ElementModelsSafe(DefinitionNamespace + "FilterValue", DefinitionNamespace + "StringWithDataTypeAttribute", x => new StringWithDataTypeAttribute(Context, Host, x));
+            // The FilterValue element this instance wraps is itself the typed string.
+            return new List<StringWithDataTypeAttribute> { new StringWithDataTypeAttribute(Context, Host, Definition) };
         }
 
         #endregion
