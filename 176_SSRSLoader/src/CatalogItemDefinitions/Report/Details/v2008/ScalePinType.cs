@@ -127,15 +127,15 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
         }
 
         /// <summary>
-        /// The property is named TickMarkImage, but its backing factory reads the TopImage element.
+        /// The property is named TickMarkImage, and its backing factory reads the TickMarkImage element.
         /// </summary>
         private readonly Lazy<TopImageType> m_tickMarkImage;
 
         private TopImageType GetTickMarkImage()
         {
-            // The element name here is TopImage, not TickMarkImage. Renaming it to match the
-            // property would change which XML node is read.
-            var x = Definition.ElementSafe(DefinitionNamespace + "TopImage");
+            // The element name here is TickMarkImage, matching the property; its type is
+            // TopImageType.
+            var x = Definition.ElementSafe(DefinitionNamespace + "TickMarkImage");
             return new TopImageType(Context, Host, x);
         }
 
