@@ -37,14 +37,14 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
         }
 
         /// <summary>
-        /// The property name ends in Type, but it reads the BackgroundGradient element. The element
+        /// The property reads the BackgroundGradientType element. The element
         /// name must stay as it is to match the XML.
         /// </summary>
         public string BackgroundGradientType
         {
             get
             {
-                return Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundGradient", default(string));
+                return Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundGradientType", default(string));
             }
         }
 
