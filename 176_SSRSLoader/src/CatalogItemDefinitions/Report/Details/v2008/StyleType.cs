@@ -48,21 +48,21 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
         }
 
         /// <summary>
-        /// The property name differs from the element it reads: it uses BackgroundGradient, with no
+        /// The property name matches the element it reads: BackgroundGradientType, with the
         /// Type suffix.
         /// </summary>
         public string BackgroundGradientType
         {
-            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundGradient"); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundGradientType"); }
         }
 
         /// <summary>
-        /// The property name differs from the element it reads: it uses BackgroundHatch, with no
+        /// The property name matches the element it reads: BackgroundHatchType, with the
         /// Type suffix.
         /// </summary>
         public string BackgroundHatchType
         {
-            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundHatch"); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundHatchType"); }
         }
 
         public BackgroundImageType BackgroundImage
