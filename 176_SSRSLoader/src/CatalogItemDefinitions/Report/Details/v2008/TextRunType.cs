@@ -41,12 +41,11 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
         }
 
         /// <summary>
-        /// The property name differs from the element it reads: the XML element is Markup, not
-        /// MarkupType.
+        /// The property name matches the element it reads: the XML element is MarkupType.
         /// </summary>
         public string MarkupType
         {
-            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "Markup"); }
+            get { return Definition.ElementValueRawSafe(DefinitionNamespace + "MarkupType"); }
         }
 
         public StyleType Style
