@@ -75,8 +75,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
         }
 
         /// <summary>
-        /// The property name differs from the element it reads: it is backed by the TopImage
-        /// element.
+        /// Backed by the TickMarkImage element.
         /// </summary>
         public TopImageType TickMarkImage
         {
@@ -114,12 +113,11 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
         }
 
         /// <summary>
-        /// Reads TopImage, not TickMarkImage; renaming the element here would break every document
-        /// already read this way.
+        /// Reads the TickMarkImage element.
         /// </summary>
         private TopImageType GetTickMarkImage()
         {
-            var element = Definition.ElementSafe(DefinitionNamespace + "TopImage");
+            var element = Definition.ElementSafe(DefinitionNamespace + "TickMarkImage");
             return new TopImageType(Context, Host, element);
         }
 
