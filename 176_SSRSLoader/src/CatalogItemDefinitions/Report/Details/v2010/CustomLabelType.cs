@@ -84,10 +84,10 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         public string Hidden => Definition.ElementValueRawSafe(DefinitionNamespace +nameof(Hidden));
 
         /// <summary>
-        /// Name is taken from an attribute with no null check; none of the labels in the examples
-        /// has one, so reading it there throws.
+        /// Name is taken from an attribute; none of the labels in the examples
+        /// has one, so reading it there gives null.
         /// </summary>
-        public string Name => Definition.Attribute(nameof(Name)).Value;
+        public string Name => Definition.Attribute(nameof(Name))?.Value;
 
         public string Placement => Definition.ElementValueRawSafe(DefinitionNamespace +nameof(Placement));
 
