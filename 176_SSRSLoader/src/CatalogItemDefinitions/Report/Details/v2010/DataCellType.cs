@@ -1,6 +1,7 @@
 #region
 
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 using SSRSLoader.CatalogItemDefinitions.Base;
 using SSRSLoader.Extensions;
@@ -24,11 +25,9 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
 
         private IEnumerable<DataValueType> GetDataValue()
         {
-            // The same name is given as both container and item, so this reads DataValue children
-            // that sit inside a DataValue element, not DataValue elements placed directly in the
-            // cell.
-            IEnumerable<DataValueType> result = Definition.ElementModelsSafe(DefinitionNamespace + "DataValue",
-                DefinitionNamespace + "DataValue", x => new DataValueType(Context, Host, x));
+            // Reads the DataValue elements placed directly in the cell.
+            IEnumerable<DataValueType> result = Definition.ElementsSafe(DefinitionNamespace + "DataValue")
+                .Select(x => new DataValueType(Context, Host, x)).ToList();
 
             return result;
         }
