@@ -113,7 +113,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         }
 
         /// <summary>
-        /// Backed by the TopImage child element, not by one named TickMarkImage.
+        /// Backed by the TickMarkImage child element.
         /// </summary>
         public TopImageType TickMarkImage
         {
@@ -136,12 +136,12 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         }
 
         /// <summary>
-        /// Always returns a TopImageType, built from whatever ElementSafe returns for TopImage,
+        /// Always returns a TopImageType, built from whatever ElementSafe returns for TickMarkImage,
         /// present or not.
         /// </summary>
         private TopImageType GetTickMarkImage()
         {
-            var tickMarkImageXml = Definition.ElementSafe(DefinitionNamespace + "TopImage");
+            var tickMarkImageXml = Definition.ElementSafe(DefinitionNamespace + "TickMarkImage");
             return new TopImageType(Context, Host, tickMarkImageXml);
         }
     }
