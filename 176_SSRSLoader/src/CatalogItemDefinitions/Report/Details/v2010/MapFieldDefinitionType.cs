@@ -15,10 +15,10 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         }
 
         /// <summary>
-        /// DataType is read from an element named with the literal "Data", not from an element
-        /// matching the property name.
+        /// DataType is read from an element named with the literal "DataType", matching
+        /// the property name.
         /// </summary>
-        public string DataType => Definition.ElementValueRawSafe(DefinitionNamespace + "Data");
+        public string DataType => Definition.ElementValueRawSafe(DefinitionNamespace + "DataType");
         public string Name => Definition.ElementValueRawSafe(DefinitionNamespace + Constants.DefinitionProperties.NAME);
     }
 }
