@@ -39,10 +39,10 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
 		public string DataValue => Definition.ElementValueRawSafe(DefinitionNamespace + "DataValue");
 
 		/// <summary>
-		/// The property name differs from the element it reads ("Distribution"). Keep the element
+		/// The property reads the element of the same name ("DistributionType"). Keep the element
 		/// name when renaming.
 		/// </summary>
-		public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "Distribution");
+		public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "DistributionType");
 
 		public string EndValue => Definition.ElementValueRawSafe(DefinitionNamespace + "EndValue");
 
