@@ -44,7 +44,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
             m_mapPolygonTemplate = new Lazy<MapPolygonTemplateType>(GetMapPolygonTemplate);
             m_mapPolygonRules = new Lazy<MapPolygonRulesType>(GetMapPolygonRules);
             m_mapMarkerTemplate = new Lazy<MapMarkerTemplateType>(GetMapMarkerTemplate);
-            // The center point rules are read from the MapPointRules child element, not an element
+            // The center point rules are read from the MapCenterPointRules child element, which is
             // named after the property, so renaming either side breaks the link.
             m_mapCenterPointRules = new Lazy<MapPointRulesType>(GetMapCenterPointRules);
             m_mapBindingFieldPairs = new Lazy<IEnumerable<MapBindingFieldPairType>>(GetMapBindingFieldPairs);
@@ -110,14 +110,14 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
                     x));
 
         /// <summary>
-        /// Reads MapPointRules to back MapCenterPointRules; the Safe lookup passes whatever it
+        /// Reads MapCenterPointRules to back MapCenterPointRules; the Safe lookup passes whatever it
         /// finds, possibly nothing, to the nested model.
         /// </summary>
         private MapPointRulesType GetMapCenterPointRules() =>
             new MapPointRulesType(
                 Context,
                 Host,
-                Definition.ElementSafe(DefinitionNamespace + "MapPointRules"));
+                Definition.ElementSafe(DefinitionNamespace + "MapCenterPointRules"));
 
         private IEnumerable<MapFieldDefinitionType> GetMapFieldDefinitions() =>
             Definition.ElementModelsSafe(
