@@ -36,10 +36,10 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         public string DataValue => Definition.ElementValueRawSafe(DefinitionNamespace + "DataValue");
 
         /// <summary>
-        /// The property is named DistributionType, but it reads the Distribution element; keep both
+        /// The property is named DistributionType and reads the DistributionType element; keep both
         /// names in mind when renaming.
         /// </summary>
-        public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "Distribution");
+        public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "DistributionType");
 
         public string EndSize => Definition.ElementValueRawSafe(DefinitionNamespace + "EndSize");
 
