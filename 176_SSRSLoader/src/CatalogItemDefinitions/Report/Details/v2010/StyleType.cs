@@ -41,15 +41,15 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
             Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundGradientEndColor");
 
         /// <summary>
-        /// This reads the BackgroundGradient element, while the property name ends in Type.
+        /// This reads the BackgroundGradientType element, named the same as the property.
         /// </summary>
         public string BackgroundGradientType =>
-            Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundGradient");
+            Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundGradientType");
 
         /// <summary>
-        /// This reads the BackgroundHatch element, which is not named the same as the property.
+        /// This reads the BackgroundHatchType element, which is named the same as the property.
         /// </summary>
-        public string BackgroundHatchType => Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundHatch");
+        public string BackgroundHatchType => Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundHatchType");
 
         public BackgroundImageType BackgroundImage => m_backgroundImage.Value;
 
