@@ -31,9 +31,9 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         public string Label => Definition.ElementValueRawSafe(DefinitionNamespace + "Label");
 
         /// <summary>
-        /// This reads the Markup element, even though the property is named MarkupType.
+        /// This reads the MarkupType element.
         /// </summary>
-        public string MarkupType => Definition.ElementValueRawSafe(DefinitionNamespace + "Markup");
+        public string MarkupType => Definition.ElementValueRawSafe(DefinitionNamespace + "MarkupType");
 
         public StyleType Style => m_style.Value;
 
