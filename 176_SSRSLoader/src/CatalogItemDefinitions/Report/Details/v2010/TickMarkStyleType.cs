@@ -53,11 +53,11 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         }
 
         /// <summary>
-        /// The image is read from the TopImage child element and wrapped in TopImageType.
+        /// The image is read from the TickMarkImage child element and wrapped in TopImageType.
         /// </summary>
         private TopImageType GetTickMarkImage()
         {
-            var element = Definition.ElementSafe(DefinitionNamespace + "TopImage");
+            var element = Definition.ElementSafe(DefinitionNamespace + "TickMarkImage");
 
             return new TopImageType(Context, Host, element);
         }
