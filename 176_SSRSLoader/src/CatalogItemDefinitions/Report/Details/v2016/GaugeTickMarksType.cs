@@ -22,7 +22,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
             // get a model. Each Lazy caches its result, so repeated reads return the same
             // instance.
             this.m_style = new System.Lazy<StyleType>(this.GetStyle);
-            // The backing element is named TopImage, not TickMarkImage; see GetTickMarkImage.
+            // The backing element is named TickMarkImage; see GetTickMarkImage.
             this.m_tickMarkImage = new System.Lazy<TopImageType>(this.GetTickMarkImage);
         }
 
@@ -146,12 +146,12 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         }
 
         /// <summary>
-        /// The tick mark image is read from the TopImage child element. A missing element gives a
+        /// The tick mark image is read from the TickMarkImage child element. A missing element gives a
         /// TopImageType over a null definition rather than a null property.
         /// </summary>
         private TopImageType GetTickMarkImage()
         {
-            var imageElement = Definition.Element(this.DefinitionNamespace + "TopImage");
+            var imageElement = Definition.Element(this.DefinitionNamespace + "TickMarkImage");
             return new TopImageType(Context, this.Host, imageElement);
         }
     }
