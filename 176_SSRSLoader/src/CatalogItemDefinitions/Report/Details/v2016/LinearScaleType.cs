@@ -236,13 +236,13 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 
 		private GaugeTickMarksType GetGaugeMajorTickMarks()
 		{
-			var xml = Definition.Element(DefinitionNamespace + "GaugeTickMarks");
+			var xml = Definition.Element(DefinitionNamespace + "GaugeMajorTickMarks");
 			return new GaugeTickMarksType(Context, Host, xml);
 		}
 
 		private GaugeTickMarksType GetGaugeMinorTickMarks()
 		{
-			var xml = Definition.Element(DefinitionNamespace + "GaugeTickMarks");
+			var xml = Definition.Element(DefinitionNamespace + "GaugeMinorTickMarks");
 			return new GaugeTickMarksType(Context, Host, xml);
 		}
 
@@ -260,25 +260,25 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 
 		private ScalePinType GetMaximumPin()
 		{
-			var xml = Definition.Element(DefinitionNamespace + "ScalePin");
+			var xml = Definition.Element(DefinitionNamespace + "MaximumPin");
 			return new ScalePinType(Context, Host, xml);
 		}
 
 		private GaugeInputValueType GetMaximumValue()
 		{
-			var xml = Definition.Element(DefinitionNamespace + "GaugeInputValue");
+			var xml = Definition.Element(DefinitionNamespace + "MaximumValue");
 			return new GaugeInputValueType(Context, Host, xml);
 		}
 
 		private ScalePinType GetMinimumPin()
 		{
-			var xml = Definition.Element(DefinitionNamespace + "ScalePin");
+			var xml = Definition.Element(DefinitionNamespace + "MinimumPin");
 			return new ScalePinType(Context, Host, xml);
 		}
 
 		private GaugeInputValueType GetMinimumValue()
 		{
-			var xml = Definition.Element(DefinitionNamespace + "GaugeInputValue");
+			var xml = Definition.Element(DefinitionNamespace + "MinimumValue");
 			return new GaugeInputValueType(Context, Host, xml);
 		}
 
