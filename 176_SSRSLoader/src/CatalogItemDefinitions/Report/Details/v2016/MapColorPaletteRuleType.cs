@@ -67,7 +67,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 		/// <summary>
 		/// Indicates the map color palette rule bucket distribution type.
 		/// </summary>
-		public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "Distribution", null);
+		public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "DistributionType", null);
 
 		/// <summary>
 		/// Indicates the palette rule ending point.
@@ -111,7 +111,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 		/// <summary>
 		/// Only MapBucket elements nested in a MapBuckets container are mapped, each as a
 		/// MapBucketType sharing this rule's context and host. The DistributionType property above
-		/// reads the element named Distribution, not DistributionType.
+		/// reads the element named DistributionType.
 		/// </summary>
 		private IEnumerable<MapBucketType> GetMapBuckets()
 		{
