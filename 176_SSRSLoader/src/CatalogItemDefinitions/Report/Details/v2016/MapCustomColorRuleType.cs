@@ -70,7 +70,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 		/// <summary>
 		/// Color bucket distribution type.
 		/// </summary>
-		public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "Distribution", null);
+		public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "DistributionType", null);
 
 		/// <summary>
 		/// The ending point of the range for the rule.
@@ -125,7 +125,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 		/// <summary>
 		/// Custom colors are returned as raw strings from the MapCustomColor children of
 		/// MapCustomColors, with no conversion. DistributionType likewise reads the element
-		/// Distribution.
+		/// DistributionType.
 		/// </summary>
 		private IEnumerable<string> GetMapCustomColors()
 		{
