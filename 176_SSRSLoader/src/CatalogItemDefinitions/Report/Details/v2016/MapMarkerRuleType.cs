@@ -37,10 +37,10 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         public string DataValue => Definition.ElementValueRawSafe(DefinitionNamespace + "DataValue");
 
         /// <summary>
-        /// The property is named DistributionType, but it reads the element named "Distribution".
+        /// The property is named DistributionType and reads the element named "DistributionType".
         /// Renaming either side alone breaks the lookup.
         /// </summary>
-        public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "Distribution");
+        public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "DistributionType");
 
         public string EndValue => Definition.ElementValueRawSafe(DefinitionNamespace + "EndValue");
 
