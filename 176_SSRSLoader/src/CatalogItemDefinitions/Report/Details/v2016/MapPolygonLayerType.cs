@@ -38,8 +38,8 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         public IEnumerable<MapBindingFieldPairType> MapBindingFieldPairs => m_mapBindingFieldPairs.Value;
 
         /// <summary>
-        /// The center point rules are read from the MapPointRules element, since the property name
-        /// and the element name differ.
+        /// The center point rules are read from the MapCenterPointRules element, which matches the
+        /// property name.
         /// </summary>
         public MapPointRulesType MapCenterPointRules => m_mapCenterPointRules.Value;
 
@@ -97,8 +97,8 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 
         private MapPointRulesType GetMapCenterPointRules()
         {
-            // The element searched for is MapPointRules, not MapCenterPointRules.
-            var definition = Definition.Element(DefinitionNamespace + "MapPointRules");
+            // The element searched for is MapCenterPointRules.
+            var definition = Definition.Element(DefinitionNamespace + "MapCenterPointRules");
             return new MapPointRulesType(Context, Host, definition);
         }
 
