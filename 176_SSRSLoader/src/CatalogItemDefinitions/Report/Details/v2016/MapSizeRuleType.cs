@@ -33,9 +33,9 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         public string DataValue => Definition.ElementValueRawSafe(DefinitionNamespace + "DataValue");
 
         /// <summary>
-        /// The property is named DistributionType, but the element it reads is Distribution.
+        /// The property is named DistributionType, and the element it reads is DistributionType.
         /// </summary>
-        public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "Distribution");
+        public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "DistributionType");
 
         public string EndSize => Definition.ElementValueRawSafe(DefinitionNamespace + "EndSize");
 
