@@ -90,21 +90,20 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         }
 
         /// <summary>
-        /// Looks up the first GaugeInputValue child, the same element GetStartValue reads, so
-        /// EndValue and StartValue wrap the same XML.
+        /// Looks up the EndValue child element.
         /// </summary>
         private GaugeInputValueType GetEndValue()
         {
-            var xmlElement = Definition.Element(DefinitionNamespace + "GaugeInputValue");
+            var xmlElement = Definition.Element(DefinitionNamespace + nameof(EndValue));
             return new GaugeInputValueType(Context, Host, xmlElement);
         }
 
         /// <summary>
-        /// Same lookup as GetEndValue, so both properties see identical content.
+        /// Looks up the StartValue child element.
         /// </summary>
         private GaugeInputValueType GetStartValue()
         {
-            var xmlElement = Definition.Element(DefinitionNamespace + "GaugeInputValue");
+            var xmlElement = Definition.Element(DefinitionNamespace + nameof(StartValue));
             return new GaugeInputValueType(Context, Host, xmlElement);
         }
 
