@@ -96,10 +96,10 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         public string TransformationScope => Definition.ElementValueRawSafe(DefinitionNamespace + "TransformationScope");
 
         /// <summary>
-        /// The element read here is Transformation, not TransformationType, so the string must stay
-        /// as is if the property is renamed.
+        /// The element read here is TransformationType, so the string must stay as is if the
+        /// property is renamed.
         /// </summary>
-        public string TransformationType => Definition.ElementValueRawSafe(DefinitionNamespace + "Transformation");
+        public string TransformationType => Definition.ElementValueRawSafe(DefinitionNamespace + "TransformationType");
 
         public string Width => Definition.ElementValueRawSafe(DefinitionNamespace + "Width");
 
@@ -138,22 +138,20 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         }
 
         /// <summary>
-        /// Looks up the GaugeInputValue element by nameof, not a maximum element, so MaximumValue
-        /// wraps the same XML as GaugeInputValue.
+        /// Looks up the MaximumValue element by nameof.
         /// </summary>
         private GaugeInputValueType GetMaximumValue()
         {
-            var xmlElement = Definition.Element(DefinitionNamespace + nameof(GaugeInputValue));
+            var xmlElement = Definition.Element(DefinitionNamespace + nameof(MaximumValue));
             return new GaugeInputValueType(Context, Host, xmlElement);
         }
 
         /// <summary>
-        /// Same lookup as GetMaximumValue and GetGaugeInputValue, so MinimumValue sees the same
-        /// element too.
+        /// Looks up the MinimumValue element by nameof.
         /// </summary>
         private GaugeInputValueType GetMinimumValue()
         {
-            var xmlElement = Definition.Element(DefinitionNamespace + nameof(GaugeInputValue));
+            var xmlElement = Definition.Element(DefinitionNamespace + nameof(MinimumValue));
             return new GaugeInputValueType(Context, Host, xmlElement);
         }
 
