@@ -36,10 +36,10 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         public string Label => Definition.ElementValueRawSafe(DefinitionNamespace + nameof(Label));
 
         /// <summary>
-        /// The element read here is Markup, not MarkupType, so the string must stay as is if the
+        /// The element read here is MarkupType, so the string must stay as is if the
         /// property is renamed.
         /// </summary>
-        public string MarkupType => Definition.ElementValueRawSafe(DefinitionNamespace + "Markup");
+        public string MarkupType => Definition.ElementValueRawSafe(DefinitionNamespace + "MarkupType");
 
         public StyleType Style => m_style.Value;
 
