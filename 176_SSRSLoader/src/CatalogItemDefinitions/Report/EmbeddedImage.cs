@@ -79,10 +79,9 @@ namespace SSRSLoader.CatalogItemDefinitions.Report
                 return null;
             }
 
-            using (var ms = new MemoryStream(imageData))
-            {
-                return Image.FromStream(ms);
-            }
+            // The stream stays open for the life of the Image, as Image.FromStream requires.
+            var ms = new MemoryStream(imageData);
+            return Image.FromStream(ms);
         }
 
         private readonly System.Lazy<string> m_bodyAsBase64;
