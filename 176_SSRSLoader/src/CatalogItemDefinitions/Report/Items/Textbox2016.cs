@@ -80,14 +80,14 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Items
         {
             // Element returns null when the element is absent, so the model is built around a null
             // definition in that case; GetUserSort does the same.
-            var definition = Definition.Element(DefinitionNamespace + "ToggleImageType");
+            var definition = Definition.Element(DefinitionNamespace + "ToggleImage");
 
             return new Details.v2016.ToggleImageType(Context, Host, definition);
         }
 
         private Details.v2016.UserSortType GetUserSort()
         {
-            var definition = Definition.Element(DefinitionNamespace + "UserSortType");
+            var definition = Definition.Element(DefinitionNamespace + "UserSort");
 
             return new Details.v2016.UserSortType(Context, Host, definition);
         }
