@@ -61,9 +61,8 @@ namespace SSRSLoader.CatalogItemDefinitions.Report
                 if (Kernel != null)
                     return Kernel.DefaultValues;
 
-                // Descendants matches Value elements at any depth under the parameter, not only
-                // those inside the default value block.
-                return Definition.Descendants(DefinitionNamespace + "Value").Select(i => i.Value);
+                // Only Value elements inside the default value block are taken.
+                return Definition.Elements(DefinitionNamespace + "DefaultValue").Descendants(DefinitionNamespace + "Value").Select(i => i.Value);
             }
         }
 
