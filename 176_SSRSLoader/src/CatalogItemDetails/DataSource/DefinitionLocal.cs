@@ -28,7 +28,7 @@ namespace SSRSLoader.CatalogItemDetails.DataSource
 				// missing this throws.
 				if (name.IsNullOrWhiteSpace())
 				{
-					name = Definition.Attribute(DefinitionNamespace + "Name").Value;
+					name = Definition.Attribute("Name").Value;
 				}
 
 				return name;
