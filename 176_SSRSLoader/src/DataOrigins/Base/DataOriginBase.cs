@@ -101,7 +101,8 @@ namespace SSRSLoader.DataOrigins.Base
             // included as well as the ones just fetched.
             m_catalogItemsCache.AddRange(children);
             return m_catalogItemsCache
-                .Where(i => IsDirectChildOf(i, parent));
+                .Where(i => IsDirectChildOf(i, parent))
+                .ToList();
         }
 
         /// <inheritdoc />
@@ -161,7 +162,7 @@ namespace SSRSLoader.DataOrigins.Base
             // Either flag means every root item is already cached, so roots are picked out of the
             // cache without a service call.
             if (m_allCatalogItemsAreCached || m_allRootCatalogItemsAreCached)
-                return m_catalogItemsCache.Where(IsRootItem);
+                return m_catalogItemsCache.Where(IsRootItem).ToList();
 
             IEnumerable<CatalogItemBase> rootItems =
                 ReadRootCatalogItems()
@@ -171,7 +172,7 @@ namespace SSRSLoader.DataOrigins.Base
             m_catalogItemsCache.AddRange(rootItems);
             // Only the root flag is set here, because the deeper levels have not been read.
             m_allRootCatalogItemsAreCached = true;
-            return m_catalogItemsCache.Where(IsRootItem);
+            return m_catalogItemsCache.Where(IsRootItem).ToList();
         }
 
         /// <inheritdoc />
