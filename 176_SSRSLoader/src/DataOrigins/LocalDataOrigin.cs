@@ -69,9 +69,10 @@ return ret;
 
 public override bool IsRootItem(ICatalogItem item)
 {
-// Compares the parent's full path to RootPath by exact string. A relative root or a trailing
-// separator on RootPath makes this false even for top-level items.
-var ret = Directory.GetParent(item.Path).FullName == RootPath;
+// Compares the parent's full path to the full form of RootPath by exact string, ignoring trailing
+// separators on both.
+var ret = Directory.GetParent(item.Path).FullName.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar)
+== Path.GetFullPath(RootPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 return ret;
 }
 
