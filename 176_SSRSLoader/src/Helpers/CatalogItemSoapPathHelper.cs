@@ -18,7 +18,9 @@ namespace SSRSLoader.Helpers
         public static bool AreDirectParentAndChild(
             string parentPath, string childPath)
         {
-            string relativePath = childPath.Replace(parentPath + '/', string.Empty);
+            string relativePath = IsRootPath(parentPath)
+                ? childPath.Substring(1)
+                : childPath.Replace(parentPath + '/', string.Empty);
 
             if (relativePath.Contains(SEPARATOR.ToString()))
                 return false;
