@@ -38,9 +38,10 @@ namespace SelsaRen.Common.HtmlToMarkdownConverter.Elements
                 }
                 if (Helper.IsTableCell(m_nodes[i]))
                 {
-                    // Advances i past every bare cell up to the next tr; the loop's ++i then steps
-                    // past that tr, so a tr right after a run of bare cells is not converted.
+                    // Advances i past every bare cell up to the next tr; i is stepped back so the
+                    // loop's ++i lands on that tr and it is converted too.
                     rows += GetRow(ref i);
+                    --i;
                     continue;
                 }
             }
