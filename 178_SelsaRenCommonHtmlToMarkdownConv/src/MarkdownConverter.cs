@@ -53,10 +53,27 @@ namespace SelsaRen.Common.HtmlToMarkdownConverter
                             m_converted.Add(path, new Document(path, directory, navigation).ToString());
                         }
 
-                        // Each thread writes whichever entry comes first, not necessarily the one
-                        // just added; one thread per added entry keeps the counts equal.
-                        Thread thread = new Thread(Write);
+                        // Each thread is joined before the next page is converted, so it writes the
+                        // entry just added and a failed write ends the run with false.
+                        Exception writeError = null;
+                        Thread thread = new Thread(() =>
+                        {
+                            try
+                            {
+                                Write();
+                            }
+                            catch (Exception ex)
+                            {
+                                writeError = ex;
+                            }
+                        });
                         thread.Start();
+                        thread.Join();
+
+                        if (writeError != null)
+                        {
+                            throw writeError;
+                        }
                     }
 
                     // delete only files after writing has been scheduled
