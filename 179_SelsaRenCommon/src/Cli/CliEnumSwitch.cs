@@ -45,9 +45,10 @@ namespace SelsaRen.Common.Cli
 			if (!propertyInfo.PropertyType.IsEnum)
 				throw new ArgumentException(String.Format("Type {0} is not Enum type", propertyInfo.PropertyType));
 
-			// This constructor sets no default and fills no alias table, so aliases are not
-			// recognised for switches created this way.
+			// This constructor sets no default.
 			r_enumType = propertyInfo.PropertyType;
+
+			FillAliasesTable();
 		}
 
 		/// <summary>
