@@ -407,10 +407,9 @@ namespace SelsaRen.Common.Cli
             // nowhere.
             if (r_affectedInstance != null)
             {
-                // DeclaredOnly means the property must be declared on the runtime type of the
-                // bound instance itself; a property inherited from a base class is not found by
-                // this lookup.
-                r_affectedInstance.GetType().InvokeMember(r_propertyInfo.Name,
+                // DeclaredOnly limits the lookup to the type that declares the bound property,
+                // so a property inherited from a base class is found on that base class.
+                r_propertyInfo.DeclaringType.InvokeMember(r_propertyInfo.Name,
                     BindingFlags.SetProperty | BindingFlags.Public | BindingFlags.NonPublic
                     | BindingFlags.Instance | BindingFlags.DeclaredOnly,
                     null, r_affectedInstance, new object[] { Value });
