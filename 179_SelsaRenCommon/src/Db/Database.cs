@@ -937,13 +937,19 @@ namespace SelsaRen.Common.Db
 
 			messageStrings.Add("Running '" + scriptName + "' script...");
 			bool scriptStatus = false;
+			bool autoClose = false;
 			if (scriptText.Length > 0)
 			{
+				autoClose = !Connected;
+				if (autoClose)
+				{
+					Connect();
+				}
 				if (errorHandling)
 				{
 					// The transaction has to start before ExecuteScript so Command attaches it.
-					// The connection must already be open, or BeginTransaction fails and false is
-					// ignored.
+					// The connection is opened above when needed, so BeginTransaction has an open
+					// connection.
 					StartTransaction(false);
 				}
 				ExecuteScript(scriptText, false);
@@ -980,6 +986,10 @@ namespace SelsaRen.Common.Db
 					EndTransaction(true);
 				}
 				messageStrings.Add("Script operation completed");
+			}
+			if (autoClose)
+			{
+				CloseConnection();
 			}
 			return messageStrings;
 		}
