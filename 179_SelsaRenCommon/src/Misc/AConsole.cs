@@ -431,7 +431,7 @@ namespace SelsaRen.Common.Misc
         /// <summary>
         /// True if SafeMode is on;
         /// </summary>
-        private static bool safeMode = true;
+        private static bool safeMode = false;
 
         /// <summary>
         /// Cleaning buffer
