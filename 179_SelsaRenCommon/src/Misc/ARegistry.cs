@@ -166,7 +166,7 @@ namespace SelsaRen.Common.Misc
             /** Registry key holding logon info. */
             private static RegistryKey LogonKey2
             {
-                get { return RootKey.CreateSubKey(knLogon); }
+                get { return RootKey.CreateSubKey(knLogon2); }
             }
 
             #region Product specific methods
