@@ -33,8 +33,8 @@ namespace SelsaRen.Common.UI.Controls
 			if( editorService != null )
 			{
 				editorService.DropDownControl( listbox );
-				// Returns null if the drop-down closes with nothing selected.
-				return listbox.SelectedItem;
+				// Keeps the existing value if the drop-down closes with nothing selected.
+				return listbox.SelectedItem ?? value;
 			}
 
 			return( value );
