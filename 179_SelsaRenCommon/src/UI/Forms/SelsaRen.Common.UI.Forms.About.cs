@@ -537,7 +537,7 @@ namespace SelsaRen.Common.UI.Forms
         private void AdjustWindowSize()
         {
             // Evaluate scaling ratio
-            var ratio = (double)(originalSize.Width / AutoScaleDimensions.Width);
+            var ratio = (double)(AutoScaleDimensions.Width / originalSize.Width);
 
             // How much should we adjust width basing on font dimensions
             var incrFontAvailWidth = ClientSize.Width - (int)((double)ratio * DisplayWidth);
