@@ -226,6 +226,12 @@ namespace SelsaRen.Common.UI
                                               BITMAPINFO_FLAT bmi, uint Usage, out IntPtr bits,
                                               IntPtr hSection, uint dwOffset);
 
+        /// <summary>
+        /// Deletes a GDI object such as a bitmap handle, freeing its system resources.
+        /// </summary>
+        [DllImport("gdi32.dll")]
+        static extern bool DeleteObject(IntPtr hObject);
+
         #endregion Interop calls
 
         #region Constructors
@@ -1441,6 +1447,9 @@ namespace SelsaRen.Common.UI
                     // Call to a native Windows ImageList function to add the image.
                     // It handles this loading the MS specific to the platform
                     ImageList_Add(imageList.Handle, nativeBitmap, IntPtr.Zero);
+
+                    // The list keeps its own copy, so the section bitmap can be deleted
+                    DeleteObject(nativeBitmap);
                 }
             }
             catch
