@@ -612,7 +612,7 @@ namespace SelsaRen.Common.UpdaterService.UI
 
 					// ExtractCompleted may occure after cancel (or even close) is pressed.
 					// In this case the form is already disposed.
-					if(!Disposing && currentPageType == AutoUpdatePageType.PackageSelection)
+					if(!Disposing && !IsDisposed && currentPageType == AutoUpdatePageType.PackageSelection)
 					{
 						ExtractUpdatePackage(strUpdateManifestFilePath);
 					}
