@@ -32,7 +32,7 @@ namespace SelsaRen.Common.Util
 
         void m_backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            FinishMethod.Invoke((T)e.Result);
+            FinishMethod.Invoke(e.Error == null ? (T)e.Result : default(T));
         }
     }
 }
