@@ -329,7 +329,7 @@ namespace DependencyExplorer.Controller
             double imageWidht = HighDpi.GetSize(22, 22).Width;
             // For other object classes the icon allowance is widened before the style override
             // below.
-            if (nodeStyle.Object.ObjectClass != ItemClass.Table || !(nodeStyle.Object.ObjectClass == ItemClass.View))
+            if (nodeStyle.Object.ObjectClass != ItemClass.Table && nodeStyle.Object.ObjectClass != ItemClass.View)
                 imageWidht = HighDpi.GetSize(100, 100).Width;
             // Style 1 uses its own icon size and overrides both values chosen above.
             if (AppSettings.Instance.SelectedStyle == 1)
@@ -1592,7 +1592,7 @@ namespace DependencyExplorer.Controller
                                 {
                                     foreach (SqlForeignKey fk in foreignKeys)
                                     {
-                                        if (fk.FKColumns.NamesList.Equals(column.Name))
+                                        if (fk.FKColumns.Contains(column.Name))
                                             columnModel.IsForeignKey = true;
                                     }
                                 }
@@ -3849,8 +3849,15 @@ namespace DependencyExplorer.Controller
             XmlReader reader = null;
             reader = XmlReader.Create(fileName);
 
-            AnalyzeProject tempProject = deserialize.Deserialize(reader) as AnalyzeProject;
-            reader.Close();
+            AnalyzeProject tempProject;
+            try
+            {
+                tempProject = deserialize.Deserialize(reader) as AnalyzeProject;
+            }
+            finally
+            {
+                reader.Close();
+            }
 
             m_model.CurrentProject = tempProject;
             GraphMLIOHandler ioHandler = new GraphMLIOHandler();
