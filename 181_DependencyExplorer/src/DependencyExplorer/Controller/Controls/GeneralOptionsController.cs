@@ -43,14 +43,13 @@ namespace DependencyExplorer.Controller.Controls
         }
 
         /// <summary>
-        /// The view is written into DefaultOptionSettings, while LoadValues reads from
-        /// OptionsSettings.
+        /// The view is written into OptionsSettings, which is where LoadValues reads from.
         /// </summary>
         public void SetValues()
         {
-            m_model.DefaultOptionSettings.IncludeSystemObjects = m_view.IncludeSystemObjects;
-            m_model.DefaultOptionSettings.SelectedTheme = m_view.ThemeOptions;
-            m_model.DefaultOptionSettings.DependencyDepth = m_view.DependencyDepth;
+            m_model.OptionsSettings.IncludeSystemObjects = m_view.IncludeSystemObjects;
+            m_model.OptionsSettings.SelectedTheme = m_view.ThemeOptions;
+            m_model.OptionsSettings.DependencyDepth = m_view.DependencyDepth;
         }
     }
 }
