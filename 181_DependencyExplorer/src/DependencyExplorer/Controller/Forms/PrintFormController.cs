@@ -250,7 +250,7 @@ namespace DependencyExplorer.Controller.Forms
             {
                 // Index 1 selects A4 and every other index A3. If the printer lists neither, First
                 // throws, the user gets a warning and the previous paper size stays.
-                if (m_model.CurrentPrint.PageSizeSelectedIndex == 1)
+                if (settings.PageSizeSelectedIndex == 1)
                 {
                     printDoc.DefaultPageSettings.PaperSize = printDoc.PrinterSettings.PaperSizes.Cast<PaperSize>().First(size => size.Kind == PaperKind.A4);
                 }
