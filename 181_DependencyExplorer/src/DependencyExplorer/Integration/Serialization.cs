@@ -48,7 +48,7 @@ namespace DependencyExplorer.Integration
         /// </summary>
         public static T FromFileLockWait<T>(string path) where T : class
         {
-            while (IsFileLocked(path))
+            while (System.IO.File.Exists(path) && IsFileLocked(path))
             {
                 System.Threading.Thread.Sleep(200);
             }
