@@ -83,7 +83,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
                     for (int i = 0; i < primaryCount; i++)
                     {
                         // The index is recorded before each move. Earlier moves only shift keys
-                        // that were further down, so restoring in the same order puts every key
+                        // that were further down, so restoring in reverse order puts every key
                         // back. For example, keys at 2 and 4 record 2 and 4 and end at 0 and 1.
                         lineIndex.Add(columns.ToList().FindIndex(key => key.Name.Equals(primaryKeyList[i].Name)));
                         columns.Remove(primaryKeyList[i]);
@@ -340,10 +340,10 @@ namespace DependencyExplorer.View.Styles.NodeStyle
                 imagePosition.Y = imagePosition.Y + Classes.HighDpi.GetSize(20, 20).Width;
             }
             // This undoes the reordering so the caller's list keeps its original order. Primary
-            // keys are restored in the order they were recorded.
+            // keys are restored in the reverse of the order they were recorded.
             if (lineIndex.Count > 0)
             {
-                for (int i = 0; i < lineIndex.Count; i++)
+                for (int i = lineIndex.Count - 1; i >= 0; i--)
                 {
                     columns.Remove(primaryKeyList[i]);
                     columns.Insert(lineIndex[i], primaryKeyList[i]);
