@@ -214,8 +214,8 @@ namespace DependencyExplorer.View.Styles.NodeStyle
         /// <summary>
         /// The parameter is the inverse flag. false means show the columns. Only Table and
         /// ExternalTable get the column drawers. Every other class, and tables with columns hidden,
-        /// fall back to a rounded rectangle (style 0) or the icon drawer. This replaces any
-        /// class-specific shape picked by CreateNodeStyleWithoutIcons.
+        /// fall back to the class-specific shape from CreateNodeStyleWithoutIcons (style 0) or the
+        /// icon drawer.
         /// </summary>
         public void ChangeShowColumns(bool isNotShowColumnsTable)
         {
@@ -230,7 +230,7 @@ namespace DependencyExplorer.View.Styles.NodeStyle
             else
             {
                 if (AppSettings.Instance.SelectedStyle == 0)
-                    m_drawNode = new DrawRoundedRect();
+                    CreateNodeStyleWithoutIcons();
                 else
                     m_drawNode = new DrawNodeStyleWithIcons();
             }
