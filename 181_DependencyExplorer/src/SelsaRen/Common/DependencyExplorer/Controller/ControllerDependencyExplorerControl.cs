@@ -1259,7 +1259,7 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 							if (objectSqlforeignkeys != null && objectSqlforeignkeys.Count > 0)
 							{
 								foreach (SqlForeignKey key in objectSqlforeignkeys)
-									if (key.FKColumns.NamesList.Equals(objSqlcol.Name))
+									if (key.FKColumns.Contains(objSqlcol.Name))
 										column.IsForeignKey = true;
 							}
 
