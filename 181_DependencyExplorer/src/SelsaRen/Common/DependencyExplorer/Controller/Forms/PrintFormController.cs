@@ -280,7 +280,7 @@ namespace SelsaRen.Common.DependencyExplorer.Controller.Forms
             {
                 // Index 1 is A4 and every other index is A3. First throws if the printer does not
                 // list that size; the user is then warned and the paper size stays unchanged.
-                if (m_model.CurrentPrint.PageSizeSelectedIndex == 1)
+                if (settings.PageSizeSelectedIndex == 1)
                     doc.DefaultPageSettings.PaperSize = doc.PrinterSettings.PaperSizes.Cast<PaperSize>().First(size => size.Kind == PaperKind.A4);
                 else
                     doc.DefaultPageSettings.PaperSize = doc.PrinterSettings.PaperSizes.Cast<PaperSize>().First(size => size.Kind == PaperKind.A3);
