@@ -81,6 +81,7 @@ namespace SelsaRen.Common.DependencyExplorer.Export
 			if (format == "image/emf")
 			{
 				var exporter = new EmfImageExporter(config);
+				bool failed = false;
 				try
 				{
 					exporter.Export(m_view, fs);
@@ -88,12 +89,17 @@ namespace SelsaRen.Common.DependencyExplorer.Export
 				catch (IOException ex)
 				{
 					Logger.Exception(ex);
+					MetroMessage.Message(m_view, GuiStrings.ExportAsImageErrorMessage, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+					failed = true;
 				}
 				finally
 				{
 					fs.Flush();
 					fs.Close();
 				}
+				// The incomplete file is removed, so the caller does not report it as exported.
+				if (failed)
+					File.Delete(fileName);
 			}
 
 			else
