@@ -37,10 +37,14 @@ namespace SelsaRen.Common.DependencyExplorer.Integration
             if (File.Exists(FileSystem.CreateImageFile)) File.Delete(FileSystem.CreateImageFile);
 
             Serialization.ToFile(image, FileSystem.CreateImageFile);
-            m_event.Reset();
             // Waits up to 80 seconds for the renderer to delete the request file; a timeout is not
             // reported separately.
-            m_event.WaitOne(80000);
+            Stopwatch sw = Stopwatch.StartNew();
+            while (File.Exists(FileSystem.CreateImageFile) && sw.ElapsedMilliseconds < 80000)
+            {
+                m_event.Reset();
+                m_event.WaitOne(200);
+            }
             // Success is judged only by whether the output file is still locked.
             return !Serialization.IsFileLocked(Path.Combine(tempFileName, referNoUrl + "_temp.htm"));
         }
@@ -58,8 +62,12 @@ namespace SelsaRen.Common.DependencyExplorer.Integration
             if (File.Exists(FileSystem.CreateImageFile)) File.Delete(FileSystem.CreateImageFile);
 
             Serialization.ToFile(image, FileSystem.CreateImageFile);
-            m_event.Reset();
-            m_event.WaitOne(80000);
+            Stopwatch sw = Stopwatch.StartNew();
+            while (File.Exists(FileSystem.CreateImageFile) && sw.ElapsedMilliseconds < 80000)
+            {
+                m_event.Reset();
+                m_event.WaitOne(200);
+            }
             return !Serialization.IsFileLocked(tempFileName);
         }
 
@@ -116,6 +124,8 @@ namespace SelsaRen.Common.DependencyExplorer.Integration
                     i.FileName = FileSystem.DependencyExplorerConsoleFileName;
                     i.WindowStyle = ProcessWindowStyle.Hidden;
 
+                    if (File.Exists(FileSystem.FinishFile)) File.Delete(FileSystem.FinishFile);
+                    m_event.Reset();
                     s_process = Process.Start(i);
 
                     // Blocks without a timeout until the renderer creates the finish file.
