@@ -30,7 +30,7 @@ namespace SelsaRen.Common.DependencyExplorer.Integration
         {
             // Waits without a timeout: if another process keeps the file open, or the file is held
             // for any other IOException reason, this never returns.
-            while (IsFileLocked(path))
+            while (File.Exists(path) && IsFileLocked(path))
                 System.Threading.Thread.Sleep(200);
 
             // The lock can be taken again between the check and this read.
