@@ -18,10 +18,10 @@ namespace SelsaRen.Common.DependencyExplorer.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string SettingsName {
             get {
-                return ((string)(this["Settings"]));
+                return ((string)(this["SettingsName"]));
             }
             set {
-                this["Settings"] = value;
+                this["SettingsName"] = value;
             }
         }
     }
