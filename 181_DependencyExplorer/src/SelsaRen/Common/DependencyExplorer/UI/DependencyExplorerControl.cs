@@ -681,13 +681,13 @@ namespace SelsaRen.Common.DependencyExplorer.UI
             else
             {
                 // When no project path exists yet, falls through to the Save As flow. IsDirty is
-                // still cleared below even if the user cancels that dialog and nothing is written.
+                // left set below if the user cancels that dialog and nothing is written.
                 btnSaveAs_ItemClick(null, null);
             }
 
-            // Runs on both branches, including a cancelled Save As, so the dirty flag does not
-            // prove the project reached disk.
-            IsDirty = false;
+            // Cleared only once the project has a path, so a cancelled Save As keeps the project
+            // dirty.
+            if (Path != null) IsDirty = false;
         }
 
         public void SaveAs()
