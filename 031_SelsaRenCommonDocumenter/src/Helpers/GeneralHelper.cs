@@ -2201,9 +2201,14 @@ namespace SelsaRen.Common.Documenter.Helpers
                             index++;
                         }
 
-                        // Reaching the end of the text inside an unclosed quoted run falls out of
-                        // both loops and returns true. Example: "[abc" gives true.
+                        // Reaching the end of the text inside an unclosed quoted run gives false
+                        // below. Example: "[abc" gives false.
                         index++;
+                    }
+
+                    if (index >= text.Length)
+                    {
+                        return false;
                     }
                 }
                 else
