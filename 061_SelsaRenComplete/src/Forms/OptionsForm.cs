@@ -704,7 +704,7 @@ namespace SelsaRen.Complete.Forms
                     if (text[i + 1] != closing) return false;
                     i++;
                 }
-                return true;
+                return false;
             }
 
             foreach (char ch in text)
