@@ -99,7 +99,7 @@ namespace SelsaRen.Complete
                     // quote was never found.
                     if (i == text.Length)
                     {
-                        return true;
+                        return false;
                     }
                     break;
                 // Bracket names follow the same rules, with ']]' as the escaped closing bracket.
@@ -127,7 +127,7 @@ namespace SelsaRen.Complete
                     }
                     if (i == text.Length)
                     {
-                        return true;
+                        return false;
                     }
                     break;
 
