@@ -38,5 +38,19 @@ namespace Parser.Tests
             deps.Add(new ParsedObject(db.CreateObjectRefWithDefault("sales.Orders"), ItemClass.Table, null) { ParsedObjectUses = ParsedObjectUseType.create });
             Assert.Equal(3, deps.Count);
         }
+
+        [Fact]
+        public void ParsedObjectCollection_RemovedObjectAddedAgain_IsBackInTheCollection()
+        {
+            var db = new DatabaseInfo("srv", "db1", "dbo", false);
+            var list = new ParsedObjectCollection(new IdComparer(true), false);
+            var orders = new ParsedObject(db.CreateObjectRefWithDefault("sales.Orders"), ItemClass.Table, null);
+
+            list.Add(orders);
+            list.Remove(orders);
+            list.Add(new ParsedObject(db.CreateObjectRefWithDefault("sales.Orders"), ItemClass.Table, null));
+
+            Assert.Equal(1, list.Count);
+        }
     }
 }
