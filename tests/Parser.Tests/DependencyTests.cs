@@ -59,6 +59,12 @@ namespace Parser.Tests
             Assert.False(one.Equals(two));
         }
 
+        [Fact]
+        public void XmlTypeWithSchemaCollection_WritesTheKeywordAndTheCollectionApart()
+        {
+            Assert.Equal("[XML](CONTENT [dbo].[Orders])", SqlTypeNode.CreateXMLSqlTypeNode("content", "dbo.Orders").Expression);
+        }
+
         static NonterminalToken CreateSynonym(string schema, string name, string target, int line)
         {
             NonterminalToken statement = Nonterminal(2271, Nonterminal(2478,
