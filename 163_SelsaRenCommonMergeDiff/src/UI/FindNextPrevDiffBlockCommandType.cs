@@ -109,12 +109,13 @@ namespace SelsaRen.Common.MergeDiff.UI
                 return;
             }
 
-            // Uses the selected viewer, which must be the same side the visitor was taken from so
+            // Uses the viewer on the same side the visitor was taken from so
             // the line numbers match.
-            m_textDifferencesUI.SelectedTextViewer.ShowLines(diffBlock.StartLine, diffBlock.EndLine);
+            bool left = m_textDifferencesUI.SelectedScintilla == m_textDifferencesUI.LeftScintilla;
+            (left ? m_textDifferencesUI.LeftTextViewer : m_textDifferencesUI.RightTextViewer).ShowLines(diffBlock.StartLine, diffBlock.EndLine);
             if (MarkSection)
             {
-                m_lastMarkedRange = Classes.Indicators.MarkDiffSection(diffBlock, m_textDifferencesUI.SelectedScintilla, m_lastMarkedRange);
+                m_lastMarkedRange = Classes.Indicators.MarkDiffSection(diffBlock, left ? LeftScintilla : RightScintilla, m_lastMarkedRange);
             }
         }
 
