@@ -90,9 +90,8 @@ namespace SelsaRen.Common.TableauLoader.AppLogic
                 TableauLoaderSignIn.CONTENTURL = site.ContentUrl;
                 TableauLoaderSignIn.SignIn();
 
-                // Toggles rather than sets the flag, so its value alternates with each site
-                // loaded.
-                TableauLoadedObjects.Sites = !TableauLoadedObjects.Sites;
+                // The loaded-object flag is set once a site is loaded.
+                TableauLoadedObjects.Sites = true;
                 site.ReloadAllMetadata();
             }
 
