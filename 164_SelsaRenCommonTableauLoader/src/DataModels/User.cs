@@ -76,16 +76,15 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                 }
                 else
                 {
-                    // Changes the culture of the whole calling thread, not just this parse, and
-                    // the change persists after the setter returns.
+                    // The US culture is passed to parsing and formatting directly, so the
+                    // thread culture stays as it is.
                     var newCulture = new CultureInfo("en-US");
-                    Thread.CurrentThread.CurrentCulture = newCulture;
 
                     // Expects exactly the UTC form, e.g. "2020-03-05T14:07:09Z"; any other shape
                     // throws FormatException. Result example: "Mar 05, 2020, 2:07 PM".
-                    var parsedDate = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.CurrentCulture);
+                    var parsedDate = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", newCulture);
 
-                    m_lastLogin = parsedDate.ToString("MMM dd, yyyy, h:mm tt");
+                    m_lastLogin = parsedDate.ToString("MMM dd, yyyy, h:mm tt", newCulture);
                 }
             }
         }
