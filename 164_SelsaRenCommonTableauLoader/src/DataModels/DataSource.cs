@@ -34,12 +34,11 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                 if (!string.IsNullOrEmpty(value))
                 {
                     var culture = new CultureInfo("en-US");
-                    // Changes the culture of the calling thread as a side effect of assigning this
-                    // property.
-                    Thread.CurrentThread.CurrentCulture = culture;
+                    // The US culture is passed to parsing and formatting directly, so the
+                    // thread culture stays as it is.
                     var parsedTime =
-                        DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.CurrentCulture);
-                    m_createdAt = parsedTime.ToString("MMM dd, yyyy, h:mm tt");
+                        DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", culture);
+                    m_createdAt = parsedTime.ToString("MMM dd, yyyy, h:mm tt", culture);
                 }
                 else
                 {
@@ -90,10 +89,9 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                 if (!string.IsNullOrEmpty(value))
                 {
                     var culture = new CultureInfo("en-US");
-                    Thread.CurrentThread.CurrentCulture = culture;
                     var parsedTime =
-                        DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.CurrentCulture);
-                    m_updatedAt = parsedTime.ToString("MMM dd, yyyy, h:mm tt");
+                        DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", culture);
+                    m_updatedAt = parsedTime.ToString("MMM dd, yyyy, h:mm tt", culture);
                 }
                 else
                 {
