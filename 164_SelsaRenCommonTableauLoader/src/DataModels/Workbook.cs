@@ -42,14 +42,13 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                 if (value != null && value != "")
                 {
                     var culture = new CultureInfo("en-US");
-                    // Setting this changes the culture for every later operation on the calling
-                    // thread, not just this parse.
-                    Thread.CurrentThread.CurrentCulture = culture;
+                    // The US culture is passed to parsing and formatting directly, so the
+                    // thread culture stays as it is.
                     // ParseExact throws FormatException for any text not in exactly this shape,
                     // such as fractional seconds or an offset instead of Z.
                     var parsedTime =
-                        DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.CurrentCulture);
-                    m_createdAt = parsedTime.ToString("MMM dd, yyyy, h:mm tt");
+                        DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", culture);
+                    m_createdAt = parsedTime.ToString("MMM dd, yyyy, h:mm tt", culture);
                 }
                 else
                 {
@@ -119,10 +118,9 @@ namespace SelsaRen.Common.TableauLoader.DataModels
                 if (!string.IsNullOrEmpty(value))
                 {
                     var culture = new CultureInfo("en-US");
-                    Thread.CurrentThread.CurrentCulture = culture;
                     var parsedTime =
-                        DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.CurrentCulture);
-                    m_updatedAt = parsedTime.ToString("MMM dd, yyyy, h:mm tt");
+                        DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", culture);
+                    m_updatedAt = parsedTime.ToString("MMM dd, yyyy, h:mm tt", culture);
                 }
                 else
                 {
