@@ -134,6 +134,19 @@ namespace MergeDiff.Tests
         }
 
         [Fact]
+        public void TrimHandler_RightLineKeepsItsIndentWhenTheLeftHasNone()
+        {
+            var left = Lines("begin", "x = 1", "end");
+            var right = Lines("begin", "    x = 1", "end");
+            var io = new DifferenceInputOutput(left, right, true);
+
+            var result = Compare(left, right, io);
+
+            Assert.Equal("x = 1", result.DiffsLeft[1].Text);
+            Assert.Equal("    x = 1", result.DiffsRight[1].Text);
+        }
+
+        [Fact]
         public void OlderStringReader_MarksTheChangedLine()
         {
             var left = Lines("x = 1", "y = 2");
