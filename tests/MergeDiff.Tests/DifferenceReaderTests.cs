@@ -147,6 +147,19 @@ namespace MergeDiff.Tests
         }
 
         [Fact]
+        public void DiffVisitor_ChangedLastLineIsASection()
+        {
+            var left = Lines("1", "2", "3");
+            var right = Lines("1", "2", "three");
+            var io = new DifferenceInputOutput(left, right, true);
+            var result = Compare(left, right, io);
+
+            var visitor = new DiffVisitor(result.DiffsLeft.ToList());
+
+            Assert.Equal(2, visitor.GetNextDiffBlock(0).StartLine);
+        }
+
+        [Fact]
         public void OlderStringReader_MarksTheChangedLine()
         {
             var left = Lines("x = 1", "y = 2");
