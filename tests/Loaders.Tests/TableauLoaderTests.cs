@@ -171,6 +171,37 @@ namespace Loaders.Tests
             }
         }
 
+        [Fact]
+        public void AScheduleWithNoNextRunIsLoaded()
+        {
+            int port;
+            var listener = Serve(r => r.Url.AbsolutePath.EndsWith("/schedules")
+                ? "<tsResponse " + Ns + "><schedules><schedule id=\"s2\" name=\"Paused\" state=\"Suspended\" createdAt=\"2023-12-01T00:00:00Z\" updatedAt=\"2024-01-01T00:00:00Z\" /></schedules></tsResponse>"
+                : EnterpriseAnswer(r), out port);
+            try
+            {
+                TableauMetadataFilters.SITES = TableauMetadataFilters.PROJECTS = TableauMetadataFilters.SCHEDULES = TableauMetadataFilters.SUBSCRIPTIONS = true;
+                TableauMetadataFilters.USERS = TableauMetadataFilters.GROUPS = TableauMetadataFilters.DATASOURCES = TableauMetadataFilters.WORKBOOKS = false;
+                TableauMetadataFilters.FilterCheck();
+                TableauLoaderSignIn.CONTENTURL = string.Empty;
+                TableauLoaderSignIn.VERSION = ServerVersion.Enterprise;
+
+                var loader = new TableauMetadataLoader("admin", "secret", "http://localhost:" + port);
+                loader.ReloadAllMetadata();
+
+                var schedule = Assert.Single(Assert.Single(loader.Sites).Schedules);
+                Assert.Equal("Disabled", schedule.State);
+                Assert.Null(schedule.NextRunAt);
+            }
+            finally
+            {
+                TableauLoaderSignIn.VERSION = ServerVersion.V9;
+                TableauMetadataFilters.USERS = TableauMetadataFilters.GROUPS = TableauMetadataFilters.DATASOURCES = TableauMetadataFilters.TABLES = true;
+                TableauMetadataFilters.COLUMNS = TableauMetadataFilters.WORKBOOKS = TableauMetadataFilters.VIEWS = TableauMetadataFilters.PERMISSIONS = true;
+                listener.Stop();
+            }
+        }
+
         private static EndPoint StartAndStop()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
