@@ -177,7 +177,7 @@ namespace SelsaRen.SourceControl.Subversion
             catch (SvnIllegalTargetException illegalTargetEx)
             {
                 cr.AddError(Resources.SVNCHECKINFOLDERNOTWORKINGCOPY
-                    , LocalPath, illegalTargetEx.InnerException.Message);
+                    , LocalPath, (illegalTargetEx.InnerException ?? illegalTargetEx).Message);
             }
             catch (SvnFileSystemOutOfDateException)
             {
