@@ -667,8 +667,8 @@ namespace SelsaRen.SourceControl.Subversion
 
         public void SetLocalPath(string localPath, bool recursive)
         {
-            // The stored path is upper-cased and has no trailing backslash; InnerAddFiles compares
-            // against it without regard to case, and the Contains check in CopyPath as is.
+            // The stored path is upper-cased and has no trailing backslash; InnerAddFiles and
+            // CopyPath compare against it without regard to case.
             var normalizedLocalPath = PathHelper.Normalize(localPath
                 , PathNormalizeType.LocalDelimiter
                 | PathNormalizeType.RightTrim
@@ -898,7 +898,7 @@ namespace SelsaRen.SourceControl.Subversion
 
             // A source already inside the destination is not copied, which avoids copying a
             // working-copy item onto itself.
-            if (sourcePath.Contains(destinationPath))
+            if (sourcePath.IndexOf(destinationPath, StringComparison.OrdinalIgnoreCase) >= 0)
                 return;
 
             if (Directory.Exists(sourcePath))
