@@ -471,9 +471,9 @@ namespace SelsaRen.SourceControl.Mercurial
 
             if (!result.IsError)
             {
-                // The repository-relative folder path is built by stripping the repository root
-                // from LocalPath. The file is then looked up by its name under that folder.
-                addedFile = (ISourceControlFile)Find(string.Format("{0}\\{1}", LocalPath.Replace(MercurialImplementor.LocalPath, string.Empty), Path.GetFileName(localPath)));
+                // Only the file name is passed, so Find resolves it as a direct child of this
+                // folder.
+                addedFile = (ISourceControlFile)Find(Path.GetFileName(localPath));
             }
             
             return result;
