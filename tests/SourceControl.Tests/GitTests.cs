@@ -134,6 +134,17 @@ namespace SourceControl.Tests
         }
 
         [Fact]
+        public void CommitChangesWithNothingChangedPushesNoCommit()
+        {
+            Assert.False(AddAndCheckIn("Table1.sql", "CREATE TABLE t1 (a int)", "add t1").IsError);
+            var before = RunGit(m_root, "--git-dir=" + m_remote, "rev-parse", "master");
+
+            m_implementor.ChangeSet.CommitChanges(m_local, "nothing", true);
+
+            Assert.Equal(before, RunGit(m_root, "--git-dir=" + m_remote, "rev-parse", "master"));
+        }
+
+        [Fact]
         public void ALocalLinkIsOpenedAgainOnItsWorkingFolder()
         {
             var again = new GitControlImplementorDescriptor().ImplementorInstance();
