@@ -145,6 +145,29 @@ namespace SourceControl.Tests
         }
 
         [Fact]
+        public void SelectedItemOfACommitThatAlsoDeletesAFileIsTakenFromThatCommit()
+        {
+            var other = Path.Combine(m_root, "other");
+            RunGit(m_root, "clone", m_remote, other);
+            File.WriteAllText(Path.Combine(other, "Table1.sql"), "CREATE TABLE t1 (a int)");
+            File.WriteAllText(Path.Combine(other, "Table2.sql"), "CREATE TABLE t2 (a int)");
+            RunGit(other, "add", ".");
+            RunGit(other, "commit", "-m", "add t1 t2");
+            RunGit(other, "rm", "Table1.sql");
+            File.WriteAllText(Path.Combine(other, "Table2.sql"), "CREATE TABLE t2 (b int)");
+            RunGit(other, "commit", "-am", "drop t1, change t2");
+            RunGit(other, "push", "origin", "master");
+            Assert.False(m_implementor.Root.CheckOut(false, true, string.Empty, true).IsError);
+            m_implementor.Root.Refresh(true);
+            var target = Path.Combine(m_root, "selected");
+            Directory.CreateDirectory(target);
+
+            m_implementor.Root.GetSelectedItemForRevision(m_implementor.Root.Versions.First().VersionNumber, "Table2.sql", target);
+
+            Assert.Equal("CREATE TABLE t2 (b int)", File.ReadAllText(Directory.GetFiles(target, "Table2.sql", SearchOption.AllDirectories).Single()));
+        }
+
+        [Fact]
         public void ALocalLinkIsOpenedAgainOnItsWorkingFolder()
         {
             var again = new GitControlImplementorDescriptor().ImplementorInstance();
