@@ -344,7 +344,10 @@ namespace SelsaRen.Common
 			else if (m_producerQueue.Count >= m_bufferSize)
 			{
 				m_producerWaiting = true;
-				@lock.Wait();
+				while (m_producerQueue.Count >= m_bufferSize)
+				{
+					@lock.Wait();
+				}
 				m_producerWaiting = false;
 			}
 		}
