@@ -262,7 +262,7 @@ namespace SelsaRen.Backup
                 return ReferenceComparisonHelper.ConvertResultToEqualsResult(referenceComparisonResult);
             }
 
-			return first.ContentCompareTo(second) == 0;
+			return first.Equals(second);
 		}
 
 		static public Boolean operator != (Field first, Field second)
