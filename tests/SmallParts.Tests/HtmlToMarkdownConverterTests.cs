@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using HtmlAgilityPack;
 using SelsaRen.Common.HtmlToMarkdownConverter;
+using SelsaRen.Common.HtmlToMarkdownConverter.Elements;
 using Xunit;
 
 namespace SmallParts.Tests
@@ -78,6 +79,17 @@ namespace SmallParts.Tests
                 "~~~SQL\nCREATE TABLE t (id int)  \n~~~\n" + NL +
                 "&nbsp;&nbsp;&nbsp;&nbsp;See [My Table](tables/My%20Table.md)" + NL + NL,
                 markdown);
+        }
+
+        [Fact]
+        public void Table_KeepsTheRowAfterBareCells()
+        {
+            var document = new HtmlDocument();
+            document.LoadHtml("<table><td>a</td><td>b</td><tr><td>c</td><td>d</td></tr></table>");
+
+            string markdown = new Table(document.DocumentNode.SelectSingleNode("//table").ChildNodes).ToString();
+
+            Assert.Equal("|a|b|" + NL + "|c|d|" + NL + "|-|-|" + NL + NL, markdown);
         }
 
         private static void WaitFor(string path)
