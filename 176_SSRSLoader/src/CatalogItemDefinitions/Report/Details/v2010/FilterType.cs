@@ -48,8 +48,8 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         }
 
         /// <summary>
-        /// Each FilterValue element becomes a FilterValuesType, which itself reads typed strings
-        /// below it.
+        /// Each FilterValue element becomes a FilterValuesType, which holds that element as its typed
+        /// string.
         /// </summary>
         private IEnumerable<FilterValuesType> GetFilterValues()
         {

@@ -8,7 +8,7 @@ using SSRSLoader.Interfaces.CatalogItems.Base;
 namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
 {
     /// <summary>
-    /// Holds the typed strings found under one FilterValue element.
+    /// Holds one FilterValue element as a typed string.
     /// </summary>
     public class FilterValuesType : XmlDefinitionBase
     {
@@ -26,16 +26,11 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         }
 
         /// <summary>
-        /// Looks for StringWithDataTypeAttribute children inside a FilterValue element; the element
-        /// names passed here decide what is found.
+        /// The FilterValue element this instance wraps is itself the typed string.
         /// </summary>
         private IEnumerable<StringWithDataTypeAttribute> GetFilterValue()
         {
-            return Definition
-                .ElementModelsSafe<StringWithDataTypeAttribute>(
-                    DefinitionNamespace + "FilterValue",
-                    DefinitionNamespace + "StringWithDataTypeAttribute",
-                    x => new StringWithDataTypeAttribute(Context, Host, x));
+            return new List<StringWithDataTypeAttribute> { new StringWithDataTypeAttribute(Context, Host, Definition) };
         }
     }
 }
