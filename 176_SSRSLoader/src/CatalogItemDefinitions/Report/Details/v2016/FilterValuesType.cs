@@ -28,11 +28,8 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 
         private IEnumerable<StringWithDataTypeAttribute> GetFilterValue()
         {
-            // The container name passed here is FilterValue, which is the element this instance
-            // was built from. Its items are looked up by the name of StringWithDataTypeAttribute.
-            return Definition.ElementModelsSafe(DefinitionNamespace + "FilterValue",
-                DefinitionNamespace + nameof(StringWithDataTypeAttribute),
-                x => new StringWithDataTypeAttribute(Context, Host, x));
+            // The FilterValue element this instance was built from is itself the typed string.
+            return new List<StringWithDataTypeAttribute> { new StringWithDataTypeAttribute(Context, Host, Definition) };
         }
     }
 }
