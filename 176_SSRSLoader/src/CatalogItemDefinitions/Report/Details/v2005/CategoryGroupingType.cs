@@ -41,13 +41,13 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2005
         }
 
         /// <summary>
-        /// Reads StaticCategory items under the StaticCategories container, so an item placed
+        /// Reads StaticMember items under the StaticCategories container, so an item placed
         /// directly under this element is not picked up.
         /// </summary>
         private IEnumerable<StaticMemberType> GetStaticCategories()
         {
             return Definition.ElementModelsSafe(DefinitionNamespace + "StaticCategories",
-                DefinitionNamespace + "StaticCategory", x => new StaticMemberType(Context, Host, x));
+                DefinitionNamespace + "StaticMember", x => new StaticMemberType(Context, Host, x));
         }
     }
 }
