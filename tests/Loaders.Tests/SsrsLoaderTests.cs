@@ -130,6 +130,14 @@ namespace Loaders.Tests
         }
 
         [Fact]
+        public void AFolderGivenWithATrailingSeparatorListsItsTopLevelItems()
+        {
+            var agent = AgentFactory.Construct(new AgentConfiguration { Uri = m_root + Path.DirectorySeparatorChar });
+
+            Assert.Equal("Sales", agent.RootCatalogItems.Single().Name);
+        }
+
+        [Fact]
         public void TheConfigurationChoosesTheAgent()
         {
             Assert.IsType<LocalAgent>(AgentFactory.Construct(new AgentConfiguration { Uri = m_root }));
