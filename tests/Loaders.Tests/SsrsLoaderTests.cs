@@ -138,6 +138,19 @@ namespace Loaders.Tests
         }
 
         [Fact]
+        public void ValidValuesAreNotTakenForDefaultValues()
+        {
+            File.WriteAllText(Path.Combine(m_root, "Sales", "Orders.rdl"), Report("2010/01",
+                "<ReportParameters><ReportParameter Name=\"Year\"><DataType>Integer</DataType>" +
+                "<ValidValues><ParameterValues><ParameterValue><Value>2024</Value></ParameterValue></ParameterValues></ValidValues>" +
+                "</ReportParameter></ReportParameters>"));
+
+            var report = AgentFactory.Construct(new AgentConfiguration { Uri = m_root }).AllCatalogItems.OfType<IReport>().Single();
+
+            Assert.False(report.Definition.Parameters.Single().HasDefaultValue);
+        }
+
+        [Fact]
         public void TheConfigurationChoosesTheAgent()
         {
             Assert.IsType<LocalAgent>(AgentFactory.Construct(new AgentConfiguration { Uri = m_root }));
