@@ -151,6 +151,20 @@ namespace Loaders.Tests
         }
 
         [Fact]
+        public void AFilterKeepsItsValue()
+        {
+            File.WriteAllText(Path.Combine(m_root, "Sales", "Orders.rdl"), Report("2008/01",
+                "<Body><ReportItems><Tablix Name=\"Grid\"><Filters><Filter><FilterExpression>=Fields!Year.Value</FilterExpression>" +
+                "<Operator>Equal</Operator><FilterValues><FilterValue>2024</FilterValue></FilterValues></Filter></Filters></Tablix>" +
+                "</ReportItems><Height>1in</Height></Body><Width>5in</Width>"));
+
+            var report = AgentFactory.Construct(new AgentConfiguration { Uri = m_root }).AllCatalogItems.OfType<IReport>().Single();
+
+            var tablix = Assert.IsAssignableFrom<Tablix2008>(report.Definition.PageBody.Items.Single());
+            Assert.Equal("2024", tablix.Filters.Single().FilterValues.Single().FilterValue.Single().Xml.Value);
+        }
+
+        [Fact]
         public void TheConfigurationChoosesTheAgent()
         {
             Assert.IsType<LocalAgent>(AgentFactory.Construct(new AgentConfiguration { Uri = m_root }));
