@@ -13,7 +13,7 @@ namespace SSRSLoader.Helpers
         public static bool AreDirectParentAndChild(
             string parentPath, string childPath)
         {
-            return Directory.GetParent(childPath).FullName == parentPath;
+            return Directory.GetParent(childPath).FullName == Path.GetFullPath(parentPath);
         }
 
         public static bool DirectoryExists(string path)
