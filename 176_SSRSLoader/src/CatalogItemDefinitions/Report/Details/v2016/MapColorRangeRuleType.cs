@@ -68,7 +68,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 		/// <summary>
 		/// Indicates the map color palette rule bucket distribution type.
 		/// </summary>
-		public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "Distribution", null);
+		public string DistributionType => Definition.ElementValueRawSafe(DefinitionNamespace + "DistributionType", null);
 
 		/// <summary>
 		/// Ending gradient color.
@@ -121,7 +121,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 
 		/// <summary>
 		/// MapBucket children of MapBuckets are wrapped in document order. As with the other rule
-		/// types, DistributionType maps to the XML element Distribution.
+		/// types, DistributionType maps to the XML element DistributionType.
 		/// </summary>
 		private IEnumerable<MapBucketType> GetMapBuckets()
 		{
