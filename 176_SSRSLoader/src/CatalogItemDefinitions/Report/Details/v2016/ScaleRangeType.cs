@@ -41,10 +41,10 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         public ActionInfoType ActionInfo => m_actionInfo.Value;
 
         /// <summary>
-        /// The element read here is BackgroundGradient, not BackgroundGradientType, so renaming
-        /// this property must not change the string.
+        /// The element read here is BackgroundGradientType, so renaming this property must not
+        /// change the string.
         /// </summary>
-        public string BackgroundGradientType => Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundGradient");
+        public string BackgroundGradientType => Definition.ElementValueRawSafe(DefinitionNamespace + "BackgroundGradientType");
 
         public string DistanceFromScale => Definition.ElementValueRawSafe(DefinitionNamespace + "DistanceFromScale");
 
