@@ -32,10 +32,9 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
         public string Hidden => Definition.ElementValueRawSafe(DefinitionNamespace + "Hidden");
 
         /// <summary>
-        /// Read from an attribute without a null guard, so a label lacking Name throws here while
-        /// other values stay empty.
+        /// Read from an attribute, so a label lacking Name gives null here, as other values do.
         /// </summary>
-        public string Name => Definition.Attribute("Name").Value;
+        public string Name => Definition.Attribute("Name")?.Value;
 
         public string Placement => Definition.ElementValueRawSafe(DefinitionNamespace + "Placement");
 
