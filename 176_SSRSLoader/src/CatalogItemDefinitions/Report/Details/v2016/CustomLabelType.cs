@@ -23,10 +23,9 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
     public string FontAngle => Definition.ElementValueRawSafe(DefinitionNamespace + "FontAngle");
     public string Hidden => Definition.ElementValueRawSafe(DefinitionNamespace + "Hidden");
     /// <summary>
-    /// Throws when the Name attribute is missing, because Attribute returns null and Value is then
-    /// read from it.
+    /// Gives null when the Name attribute is missing, because Attribute returns null.
     /// </summary>
-    public string Name => Definition.Attribute("Name").Value;
+    public string Name => Definition.Attribute("Name")?.Value;
     public string Placement => Definition.ElementValueRawSafe(DefinitionNamespace + "Placement");
     public string RotateLabel => Definition.ElementValueRawSafe(DefinitionNamespace + "RotateLabel");
     private StyleType GetStyle()
