@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 using SSRSLoader.CatalogItemDefinitions.Base;
 using SSRSLoader.Extensions;
@@ -25,13 +26,12 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2005
         public IEnumerable<DataValueType> DataValue => m_dataValue.Value;
 
         /// <summary>
-        /// The container and item names are both DataValue, so items are matched as DataValue
-        /// children of a DataValue element.
+        /// Items are the DataValue elements placed directly in the cell.
         /// </summary>
         private IEnumerable<DataValueType> GetDataValue()
         {
-            return Definition.ElementModelsSafe(DefinitionNamespace + "DataValue", DefinitionNamespace + "DataValue",
-                x => new DataValueType(Context, Host, x));
+            return Definition.ElementsSafe(DefinitionNamespace + "DataValue")
+                .Select(x => new DataValueType(Context, Host, x)).ToList();
         }
     }
 }
