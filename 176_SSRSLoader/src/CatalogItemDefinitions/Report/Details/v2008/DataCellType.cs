@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SSRSLoader.CatalogItemDefinitions.Base;
 using SSRSLoader.Extensions;
 using SSRSLoader.Interfaces.CatalogItems.Base;
@@ -31,9 +32,8 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
 
         private IEnumerable<DataValueType> GetDataValue()
         {
-            // Container and item names are the same, so items are DataValue elements nested in a
-            // DataValue element.
-            return Definition.ElementModelsSafe(DefinitionNamespace + "DataValue", DefinitionNamespace + "DataValue", x => new DataValueType(Context, Host, x));
+            // Items are the DataValue elements placed directly in the cell.
+            return Definition.ElementsSafe(DefinitionNamespace + "DataValue").Select(x => new DataValueType(Context, Host, x)).ToList();
         }
 
         #endregion
