@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 using SSRSLoader.CatalogItemDefinitions.Base;
 using SSRSLoader.Extensions;
@@ -19,8 +20,8 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 
     private IEnumerable<DataValueType> GetDataValue()
       {
-      // The same element name is passed as both the container and the item name.
-      return Definition.ElementModelsSafe(DefinitionNamespace + "DataValue", DefinitionNamespace + "DataValue", (x) => new DataValueType(Context, Host, x));
+      // Items are the DataValue elements placed directly in the cell.
+      return Definition.ElementsSafe(DefinitionNamespace + "DataValue").Select((x) => new DataValueType(Context, Host, x)).ToList();
       }
 
 
