@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 using SSRSLoader.CatalogItemDefinitions.Base;
 using SSRSLoader.Extensions;
@@ -42,11 +43,10 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2005
 
     private IEnumerable<DataCellType> GetDataCell()
     {
-      // The container and item names are both DataCell here, unlike the Sorting/SortBy pairs
-      // elsewhere; changing either name changes which elements are matched.
-      return Definition.ElementModelsSafe(DefinitionNamespace + "DataCell",
-        DefinitionNamespace + "DataCell",
-        x => new DataCellType(Context, Host, x));
+      // The cells are the DataCell elements placed directly in the row, with no container
+      // element, unlike the Sorting/SortBy pairs elsewhere.
+      return Definition.ElementsSafe(DefinitionNamespace + "DataCell")
+        .Select(x => new DataCellType(Context, Host, x)).ToList();
     }
 
     #endregion
