@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SSRSLoader.CatalogItemDefinitions.Base;
 using SSRSLoader.Extensions;
 using SSRSLoader.Interfaces.CatalogItems.Base;
@@ -31,9 +32,8 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2008
 
         private IEnumerable<DataCellType> GetDataCell()
         {
-            // Container and item share the name DataCell, so cells are read as DataCell elements
-            // inside a DataCell element.
-            return Definition.ElementModelsSafe(DefinitionNamespace + "DataCell", DefinitionNamespace + "DataCell", x => new DataCellType(Context, Host, x));
+            // The cells are the DataCell elements placed directly in the row.
+            return Definition.ElementsSafe(DefinitionNamespace + "DataCell").Select(x => new DataCellType(Context, Host, x)).ToList();
         }
 
         #endregion
