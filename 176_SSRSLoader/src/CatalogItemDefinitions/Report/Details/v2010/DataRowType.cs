@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 using SSRSLoader.CatalogItemDefinitions.Base;
 using SSRSLoader.Extensions;
@@ -26,16 +27,14 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2010
         }
 
         /// <summary>
-        /// Wrapper and item names are both DataCell here, so cells are sought as DataCell children
-        /// of a DataCell element, unlike the other collections, which use a plural wrapper.
+        /// The cells are the DataCell elements placed directly in the row, with no wrapper,
+        /// unlike the other collections, which use a plural wrapper.
         /// </summary>
         private IEnumerable<DataCellType> GetDataCell()
         {
             return Definition
-                .ElementModelsSafe<DataCellType>(
-                    DefinitionNamespace + "DataCell",
-                    DefinitionNamespace + "DataCell",
-                    x => new DataCellType(Context, Host, x));
+                .ElementsSafe(DefinitionNamespace + "DataCell")
+                .Select(x => new DataCellType(Context, Host, x)).ToList();
         }
     }
 }
