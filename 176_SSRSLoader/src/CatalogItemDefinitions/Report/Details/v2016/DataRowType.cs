@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 using SSRSLoader.CatalogItemDefinitions.Base;
 using SSRSLoader.Extensions;
@@ -27,11 +28,9 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
 
         private IEnumerable<DataCellType> GetDataCell()
         {
-            // The same name is used for the container element and for the item element. Any change
-            // to either argument must keep that pairing in mind.
-            return Definition.ElementModelsSafe(DefinitionNamespace + nameof(DataCell),
-                DefinitionNamespace + nameof(DataCell),
-                x => new DataCellType(Context, Host, x));
+            // The cells are the DataCell elements placed directly in the row.
+            return Definition.ElementsSafe(DefinitionNamespace + nameof(DataCell))
+                .Select(x => new DataCellType(Context, Host, x)).ToList();
         }
     }
 }
