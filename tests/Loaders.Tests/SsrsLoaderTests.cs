@@ -129,6 +129,49 @@ namespace Loaders.Tests
             Assert.Throws<UnexpectedReportDefinitionException>(() => reports["Odd"].Definition);
         }
 
+        private object ReadItem(string ns, string item)
+        {
+            string folder = Path.Combine(m_root, "Items");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "R.rdl"), Report(ns, "<ReportSections><ReportSection><Body><ReportItems>" + item +
+                "</ReportItems><Height>1in</Height></Body><Width>5in</Width><Page /></ReportSection></ReportSections>"));
+            var report = AgentFactory.Construct(new AgentConfiguration { Uri = folder }).AllCatalogItems.OfType<IReport>().Single();
+            return report.Definition.PageBody.Items.Single();
+        }
+
+        [Fact]
+        public void A2010StyleAndTextRunReadTheirTypeElements()
+        {
+            var box = Assert.IsType<Textbox2010>(ReadItem("2010/01", "<Textbox Name=\"T\"><Paragraphs><Paragraph><TextRuns><TextRun><Value>x</Value>" +
+                "<MarkupType>HTML</MarkupType></TextRun></TextRuns></Paragraph></Paragraphs>" +
+                "<Style><BackgroundGradientType>LeftRight</BackgroundGradientType><BackgroundHatchType>Cross</BackgroundHatchType></Style></Textbox>"));
+
+            Assert.Equal("LeftRight", box.Style.BackgroundGradientType);
+            Assert.Equal("Cross", box.Style.BackgroundHatchType);
+            Assert.Equal("HTML", box.Paragraphs.Single().TextRuns.Single().MarkupType);
+        }
+
+        [Fact]
+        public void ACustomItemsCellsAndValuesAreReadFromTheirRow()
+        {
+            var item = Assert.IsType<CustomReportItem2010>(ReadItem("2010/01", "<CustomReportItem Name=\"C\"><Type>Custom</Type><CustomData><DataRows><DataRow>" +
+                "<DataCell><DataValue><Name>a</Name><Value>1</Value></DataValue><DataValue><Name>b</Name><Value>2</Value></DataValue></DataCell>" +
+                "</DataRow></DataRows></CustomData></CustomReportItem>"));
+
+            Assert.Equal(new[] { "1", "2" }, item.CustomData.DataRows.Single().DataCell.Single().DataValue.Select(v => v.Value).ToArray());
+        }
+
+        [Fact]
+        public void A2016LinearScaleReadsItsOwnMinimumAndMaximum()
+        {
+            var gauge = Assert.IsType<Gauge2016>(ReadItem("2016/01", "<GaugePanel Name=\"G\"><LinearGauges><LinearGauge Name=\"L\"><GaugeScales><LinearScale Name=\"S\">" +
+                "<MinimumValue><Value>0</Value></MinimumValue><MaximumValue><Value>100</Value></MaximumValue></LinearScale></GaugeScales></LinearGauge></LinearGauges></GaugePanel>"));
+
+            var scale = gauge.LinearGauges.Single().GaugeScales.Single();
+            Assert.Equal("0", scale.MinimumValue.Value);
+            Assert.Equal("100", scale.MaximumValue.Value);
+        }
+
         [Fact]
         public void AFolderGivenWithATrailingSeparatorListsItsTopLevelItems()
         {
