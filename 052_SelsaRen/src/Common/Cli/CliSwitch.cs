@@ -676,10 +676,10 @@ namespace SelsaRen.Common.Cli
             IsApplied = true;
             if (r_affectedInstance != null)
             {
-                // The value is written only when an instance was bound. DeclaredOnly means the
-                // property must be declared on the instance's own runtime type. A property
-                // inherited from a base class is not found by this call.
-                r_affectedInstance.GetType().InvokeMember(
+                // The value is written only when an instance was bound. DeclaredOnly limits the
+                // lookup to the type that declares the bound property, so a property inherited
+                // from a base class is found on that base class.
+                r_propertyInfo.DeclaringType.InvokeMember(
                     r_propertyInfo.Name,
                     BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.SetProperty,
                     null,
