@@ -115,6 +115,7 @@ namespace SelsaRen.Common.Misc
 		{
 			FileName = DefaultFileName;
 			IsNew = true;
+			IsDirty = false;
 			IsExists = false;
 		}
 
