@@ -137,6 +137,7 @@ namespace SelsaRen.Common.Misc
         {
             FileName = DefaultFileName;
             IsNew = true;
+            IsDirty = false;
             IsExists = false;
         }
 
