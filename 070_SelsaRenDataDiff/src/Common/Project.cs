@@ -355,6 +355,7 @@ namespace SelsaRen.DataDiff.Common
         {
             FileName = DefaultFileName;
             IsNew = true;
+            IsDirty = false;
             IsExists = false;
         }
 
