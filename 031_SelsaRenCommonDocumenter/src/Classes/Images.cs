@@ -149,6 +149,9 @@ namespace SelsaRen.Common.Documenter.Classes
         [DllImport("kernel32.dll", EntryPoint = "RtlMoveMemory")]
         private static extern bool RtlMoveMemory(nint dest, nint source, int dwcount);
 
+        [DllImport("gdi32.dll", EntryPoint = "DeleteObject")]
+        private static extern bool DeleteObject(nint hObject);
+
         /// <summary>
         /// Returns a new image, with the overlay drawn at its own size from the top-left corner of
         /// a copy of the source. Parts of a larger overlay are clipped.
@@ -280,6 +283,7 @@ namespace SelsaRen.Common.Documenter.Classes
                     // Reading Handle creates the native list if needed. The call's result is
                     // ignored, and success is judged by the count check below.
                     ImageList_Add(il.Handle, iBitmap, new IntPtr(0));
+                    DeleteObject(iBitmap);
                 }
             }
             catch
