@@ -42,6 +42,31 @@ namespace Common.Tests
             }
         }
 
+        public enum Format
+        {
+            Html,
+            [CliAlias("x")]
+            Xml
+        }
+
+        public class FormatOptions
+        {
+            [CliSwitch("format", "fmt")]
+            public Format Format { get; set; }
+        }
+
+        private class FormatTool : Tool
+        {
+            public readonly FormatOptions Options = new FormatOptions();
+
+            protected override CliSwitchCollection CreateSwitches()
+            {
+                var switches = base.CreateSwitches();
+                switches.AddSwitchesFromObject(Options);
+                return switches;
+            }
+        }
+
         static CliTests()
         {
             // A free product: the command line runs without the activation check.
@@ -161,6 +186,14 @@ namespace Common.Tests
             Assert.True((bool)bare.Switches.IpScan.Value);
 
             Assert.Equal(ErrorCodes.InvalidSwitch, Run(new Tool(), new StringWriter(), "/ipse:maybe"));
+        }
+
+        [Fact]
+        public void EnumSwitchFromAProperty_TakesTheValuesAlias()
+        {
+            var tool = new FormatTool();
+            Assert.Equal(0, Run(tool, new StringWriter(), "/fmt:x"));
+            Assert.Equal(Format.Xml, tool.Options.Format);
         }
 
         [Fact]
