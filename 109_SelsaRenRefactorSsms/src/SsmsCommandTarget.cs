@@ -456,7 +456,7 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
             };
             worker.RunWorkerCompleted += (s, e) =>
             {
-                bool success = (bool)e.Result;
+                bool success = e.Error == null && (bool)e.Result;
                 LogHelper.LogInformation(StringUtility.Format("Test: Command {0} {1}", cmdName, success?"handled":"not handled"));
             };
             // logged is set so that finally does not write a second line. The worker logs the
@@ -699,7 +699,7 @@ public void Exec(string cmdName, vsCommandExecOption executeOption, ref object v
             };
             worker.RunWorkerCompleted += (s, e) =>
             {
-                bool success = (bool)e.Result;
+                bool success = e.Error == null && (bool)e.Result;
                 LogHelper.LogInformation(StringUtility.Format("Test: Command {0} {1}", cmdName, success?"handled":"not handled"));
             };
             logged = true;
