@@ -121,8 +121,8 @@ namespace SelsaRen.Comply.Reports.Exporting {
             worker.DoWork += delegate(object s, DoWorkEventArgs e) {
                 var arguments = (object[]) e.Argument;
 
-                // The callback travels through e.Result so RunWorkerCompleted can read it; it is
-                // set before rendering so it is still there if ExportReport throws.
+                // The callback travels through e.Result so RunWorkerCompleted can read it; if
+                // ExportReport throws, e.Result cannot be read and completedCallback is used.
                 e.Result = arguments[2];
                 ExportReport((ExportedReportEntity)arguments[0],(ReportBase<T>)arguments[1]);
             };
@@ -133,7 +133,7 @@ namespace SelsaRen.Comply.Reports.Exporting {
                     LogHelper.Log(e.Error, "Error exporting report.");
                 }
 
-                var callback = (Action)e.Result;
+                var callback = e.Error == null ? (Action)e.Result : completedCallback;
 				if (callback != null) {
 					callback();
 				}
