@@ -205,7 +205,7 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 			var width = HighDpi.GetSize(50, 50).Width;
 			var iconWidth = HighDpi.GetSize(22, 22).Width;
 			if (nodeStyle.Object.ObjectClass != ItemClass.TableView
-							|| nodeStyle.Object.ObjectClass != ItemClass.Table)
+							&& nodeStyle.Object.ObjectClass != ItemClass.Table)
 						iconWidth = HighDpi.GetSize(100, 100).Width;
 
 			// Style 1 uses a narrower box and a fixed 36-pixel icon slot, and this replaces
