@@ -3302,8 +3302,15 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 			XmlSerializer projectSerialized = new XmlSerializer(typeof(AnalyzeProject));
 			XmlReader reader = null;
 			reader = XmlReader.Create(fileName);
-			AnalyzeProject project = projectSerialized.Deserialize(reader) as AnalyzeProject;
-			reader.Close();
+			AnalyzeProject project;
+			try
+			{
+				project = projectSerialized.Deserialize(reader) as AnalyzeProject;
+			}
+			finally
+			{
+				reader.Close();
+			}
 			m_model.CurrentProject = project;
 
 			GraphMLIOHandler graphmlHandlerSec = new GraphMLIOHandler();
