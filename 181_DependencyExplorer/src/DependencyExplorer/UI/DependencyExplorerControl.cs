@@ -731,12 +731,12 @@ namespace DependencyExplorer.UI
          }
          else
          {
-            // With no file path yet, saving falls through to the Save As handler. IsDirty is still
-            // cleared below, even if that dialog is cancelled and nothing is written.
+            // With no file path yet, saving falls through to the Save As handler. IsDirty is left
+            // set below if that dialog is cancelled and nothing is written.
             btnSaveAs_ItemClick(null, null);
          }
-         // Runs on both branches, so the diagram counts as clean after any call to Save.
-         IsDirty = false;
+         // Cleared only once the diagram has a path, so a cancelled Save As keeps it dirty.
+         if (Path != null) IsDirty = false;
       }
 
       public void SaveAs()
