@@ -63,6 +63,7 @@ namespace DependencyExplorer.Export
                 IImageExporter exporter =
                     new EmfImageExporter(config)
                     {FillBackground = true};
+                bool failed = false;
                 try
                 {
                     exporter.Export(m_view, outputStream);
@@ -70,12 +71,18 @@ namespace DependencyExplorer.Export
                 catch (IOException e)
                 {
                     Logger.Exception(e);    
+                    SelsaRen.Common.UI.Forms.MetroMessage.Message(m_view, GuiStrings.ExportAsImageErrorMessage,
+                        System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                    failed = true;
                 }
                 finally
                 {
                     outputStream.Flush();
                     outputStream.Close();   
                 }
+                // The incomplete file is removed, so the caller does not report it as exported.
+                if (failed)
+                    System.IO.File.Delete(fileName);
                 return;
             }
 
