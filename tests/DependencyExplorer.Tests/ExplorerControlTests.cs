@@ -133,5 +133,25 @@ namespace DependencyExplorer.Tests
                 Assert.Equal("Sales", DeContext.Instance.CurrentProject.Database);
             });
         }
+
+        /// <summary>
+        /// With the key separator option (on by default) a table's primary keys are drawn first; drawing leaves the
+        /// table's own column list in its order.
+        /// </summary>
+        [Fact]
+        public void DrawingColumnsWithTheKeysFirstKeepsTheTablesColumnOrder()
+        {
+            var table = (TableViewModel) Table("OrderLines");
+            table.Columns = new[] { "Note", "Price", "OrderId", "Quantity", "LineNo" }
+                .Select(n => new ColumnModel { Name = n, NativeTypeName = "int", IsPrimaryKey = n == "OrderId" || n == "LineNo" }).ToList();
+            var style = new global::DependencyExplorer.View.Styles.NodeStyle.NodeStyle(table);
+            var node = new yWorks.Graph.DefaultGraph().CreateNode(new yWorks.Geometry.RectD(0, 0, 200, 160), style);
+            using (var bitmap = new Bitmap(220, 180))
+            using (var graphics = Graphics.FromImage(bitmap))
+                global::DependencyExplorer.View.Styles.NodeStyle.DrawShowColumnsTable.DrawColumns(node, graphics, style, table.Columns,
+                    new Point(10, 60), 80, 10, new StringFormat());
+
+            Assert.Equal(new[] { "Note", "Price", "OrderId", "Quantity", "LineNo" }, table.Columns.Select(c => c.Name));
+        }
     }
 }
