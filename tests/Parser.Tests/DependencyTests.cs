@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.Dependency.Helpers;
 using SelsaRen.Common.GrammarParser;
@@ -63,6 +64,22 @@ namespace Parser.Tests
         public void XmlTypeWithSchemaCollection_WritesTheKeywordAndTheCollectionApart()
         {
             Assert.Equal("[XML](CONTENT [dbo].[Orders])", SqlTypeNode.CreateXMLSqlTypeNode("content", "dbo.Orders").Expression);
+        }
+
+        [Fact]
+        public void ExcludedSchema_OfADatabaseQualifiedCreatedTable_LeavesTwoDots()
+        {
+            var create = new NonterminalToken(new Symbol(2000, "create_table", SymbolType.Nonterminal));
+            create.Tokens.Add(new Token[] { Terminal(1, "CREATE", 0), Terminal(2, "TABLE", 7),
+                Nonterminal(2398, Terminal(829, "db1", 13), Terminal(21, ".", 16, ""), Terminal(829, "sales", 17, ""), Terminal(21, ".", 22, ""), Terminal(829, "Orders", 23, "")) });
+            NonterminalToken script = Nonterminal(2271, create);
+            TokenHelper.Bind(script, null, null);
+            var result = new StringBuilder();
+            bool allowProcess = true;
+
+            HandlingObjectNameHelper.ProcessQuery(ref result, script, new ObjectNameHandlingParameters { Including = IncludingType.Exclude }, ref allowProcess);
+
+            Assert.Equal("CREATE TABLE db1..Orders", result.ToString());
         }
 
         static NonterminalToken CreateSynonym(string schema, string name, string target, int line)
