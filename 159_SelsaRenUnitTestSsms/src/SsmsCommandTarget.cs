@@ -2818,6 +2818,10 @@ namespace SelsaRen.UnitTest.Ssms
         /// </summary>
         private void ShowNewTestWithEditor(IUITestsManager testsManager, IObject parent)
         {
+            if (IsBusy())
+            {
+                return;
+            }
             m_testsController.UiTestsManager = testsManager;
             TestObject testObject = m_testsController.ShowNewTest(this, parent);
             // Clears the busy flag even when the dialog was cancelled and testObject is null.
