@@ -47,7 +47,7 @@ namespace SelsaRen.SourceControl.VSPackagesLoader
         /// </summary>
         const string SSMS_COMMAND_TARGET_NAMESPACE = "SelsaRen.SourceControl.Ssms.SsmsCommandTarget";
         readonly Lazy<DTE2> m_dte;
-        readonly OleMenuCommandService m_oleMenuCmdService;
+        OleMenuCommandService m_oleMenuCmdService;
         /// <summary>
         /// Maps each command ID to its DTE command name. Every handler looks names up here by ID,
         /// so an ID with no entry makes the indexer throw.
@@ -79,7 +79,7 @@ namespace SelsaRen.SourceControl.VSPackagesLoader
 
             InitVsPackage();
             // Lazy because the DTE may not be available while the shell is still building the
-            // package; it is first read inside the timer tick.
+            // package; it is first read once the timer tick has found the main window.
             m_dte = new Lazy<DTE2>(() =>
             {
                 return ServiceProvider.GlobalProvider.GetService(typeof(DTE)) as DTE2;
@@ -94,7 +94,8 @@ namespace SelsaRen.SourceControl.VSPackagesLoader
                 try
                 {
                     ////wait until SSMS completes init and kick-via DTEStartupSC();
-                    if (m_dte.Value.MainWindow != null)
+                    var dte = ServiceProvider.GlobalProvider.GetService(typeof(DTE)) as DTE2;
+                    if (dte != null && dte.MainWindow != null)
                     {
                         t.Stop();
                         DTEStartupSC();
@@ -550,6 +551,7 @@ namespace SelsaRen.SourceControl.VSPackagesLoader
             // ImplementMenuCommands.
             base.Initialize();
             AddSkipLoadingReg();
+            m_oleMenuCmdService = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
             ImplementMenuCommands();
             LogHelper.LogInformation("Initialize finished");
         }
