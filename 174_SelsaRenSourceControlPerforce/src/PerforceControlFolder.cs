@@ -386,6 +386,8 @@ namespace SelsaRen.SourceControl.Perforce
             {
                 // A failed edit or move discards the empty changelist so that no pending change is
                 // left behind.
+                PerforceImplementor.Workspace.RevertFiles(
+                   new RevertCmdOptions(RevertFilesCmdFlags.None, changelist.Id), new LocalPath(GetContentPath(true)));
                 PerforceImplementor.ServerRepository.DeleteChangelist(changelist, new ChangeCmdOptions(ChangeCmdFlags.Delete));
                 response.AddError(string.Format(Resources.RENAME_ERROR, Name, newName) + " " + exception.Message);
                 return response;
