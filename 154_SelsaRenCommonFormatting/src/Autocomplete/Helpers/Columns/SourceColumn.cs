@@ -15,8 +15,8 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.Columns
 		#region Private fields
 
 		/// <summary>
-		/// The hash is cached at first use and not reset by SetColumnComparer, so the comparer
-		/// should be set before the column is hashed.
+		/// The hash is cached at first use and recomputed when the comparer's case mode changes;
+		/// SetColumnComparer does not reset it otherwise.
 		/// </summary>
 		private int? m_hashCode;
 		private bool m_hashCaseInsensitive;
