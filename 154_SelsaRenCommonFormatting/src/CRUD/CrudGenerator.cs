@@ -368,12 +368,13 @@ namespace SelsaRen.Common.Formatting.CRUD
 			StringBuilder insertKeyInputList = new StringBuilder();
 			foreach (SqlColumn primaryKey in primaryKeys)
 			{
+				string keyParameter = RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name);
 				inputParameters.Add($"{primaryKey.Name} {primaryKey.TypeStatement}");
-				string keyWhereClause = $"({primaryKey.Name} = @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)})";
+				string keyWhereClause = $"({primaryKey.Name} = @{keyParameter})";
 				if (this.Options.SelectReturnResult)
 				{
 					// With this option a null parameter selects every row.
-					keyWhereClause = $"({primaryKey.Name} = @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)} OR @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)} IS NULL)";
+					keyWhereClause = $"({primaryKey.Name} = @{keyParameter} OR @{keyParameter} IS NULL)";
 				}
 
 				whereClauses.Add(keyWhereClause);
@@ -384,7 +385,7 @@ namespace SelsaRen.Common.Formatting.CRUD
 				}
 
 				columnList.Append(primaryKey.Name);
-				corProcInputList.Append($"@{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)} {primaryKey.TypeStatement},{"\r\n\t\t"}");
+				corProcInputList.Append($"@{keyParameter} {primaryKey.TypeStatement},{"\r\n\t\t"}");
 				// An identity key cannot be assigned, so it is left out of the update and insert
 				// lists and read back through SCOPE_IDENTITY(); other keys use their parameters.
 				if (primaryKey.IsIdentity == false)
@@ -394,16 +395,16 @@ namespace SelsaRen.Common.Formatting.CRUD
 						updateList.Append(" ");
 					}
 
-					updateList.Append($"{primaryKey.Name} = @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)},");
+					updateList.Append($"{primaryKey.Name} = @{keyParameter},");
 					if (columnListInsert.Length > 0)
 					{
 						columnListInsert.Append(", ");
 					}
 
 					columnListInsert.Append(primaryKey.Name);
-					insertColumnValues.Append($"@{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)},{"\r\n\t\t"}");
-					insertKeyInputList.Append($"@{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)} {primaryKey.TypeStatement},{"\r\n\t\t"}");
-					insertWhereClauses.Add($"({primaryKey.Name} = @{RemoveSpacesFromUpdateAndInsertParameters(primaryKey.Name)})");
+					insertColumnValues.Append($"@{keyParameter},{"\r\n\t\t"}");
+					insertKeyInputList.Append($"@{keyParameter} {primaryKey.TypeStatement},{"\r\n\t\t"}");
+					insertWhereClauses.Add($"({primaryKey.Name} = @{keyParameter})");
 				}
 				else
 				{
