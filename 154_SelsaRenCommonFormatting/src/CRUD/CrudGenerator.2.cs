@@ -257,30 +257,31 @@ namespace SelsaRen.Common.Formatting.CRUD
             List<string> insertWhereClauses = new List<string>();
             foreach (SqlColumn primaryKeyColumn in primaryKeyColumns)
             {
+                string keyParameter = RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name);
                 inputParameters.Add(string.Format("{0} {1}", primaryKeyColumn.Name, primaryKeyColumn.TypeStatement));
                 // A space in a column name becomes an underscore in the parameter name, but the
                 // column keeps its written name; "Order Id" gives "(Order Id = @Order_Id)".
-                string whereClause = string.Format("({0} = @{1})", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name));
+                string whereClause = string.Format("({0} = @{1})", primaryKeyColumn.Name, keyParameter);
                 if (Options.SelectReturnResult)
                 {
                     // With a null parameter this where clause matches every row, so one select
                     // procedure can return a single row or all of them.
-                    whereClause = string.Format("({0} = @{1} OR @{1} IS NULL)", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name));
+                    whereClause = string.Format("({0} = @{1} OR @{1} IS NULL)", primaryKeyColumn.Name, keyParameter);
                 }
                 whereClauses.Add(whereClause);
                 // The insert procedure reads an identity key back with SCOPE_IDENTITY(), and any
                 // other key by its parameter.
                 insertWhereClauses.Add(primaryKeyColumn.IsIdentity
                     ? string.Format("({0} = SCOPE_IDENTITY())", primaryKeyColumn.Name)
-                    : string.Format("({0} = @{1})", primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name)));
+                    : string.Format("({0} = @{1})", primaryKeyColumn.Name, keyParameter));
                 columnList.Append((columnList.Length > 0 ? ", " : string.Empty) + primaryKeyColumn.Name);
-                preparePropertyList.Append(string.Format("@{0} {1},{2}", RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name), primaryKeyColumn.TypeStatement, "\r\n\t\t"));
+                preparePropertyList.Append(string.Format("@{0} {1},{2}", keyParameter, primaryKeyColumn.TypeStatement, "\r\n\t\t"));
                 
                 // An identity key cannot be assigned, so it is kept out of the update's SET list.
                 if (!primaryKeyColumn.IsIdentity)
                 {
                     preparePropertyAssignment.Append(
-                        string.Format("{0}{1} = @{2},", preparePropertyAssignment.Length > 0 ? " " : string.Empty, primaryKeyColumn.Name, RemoveSpacesFromUpdateAndInsertParameters(primaryKeyColumn.Name)));
+                        string.Format("{0}{1} = @{2},", preparePropertyAssignment.Length > 0 ? " " : string.Empty, primaryKeyColumn.Name, keyParameter));
                 }
             }
 
