@@ -197,7 +197,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
                             // the second one.
                             if (text[i + 1] != '\"')
                             {
-                                i++;
                                 break;
                             }
                             else
@@ -216,7 +215,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 
                             if (text[i + 1] != ']')
                             {
-                                i++;
                                 break;
                             }
                             else

@@ -223,7 +223,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
                             // trailing characters and is rejected.
                             if (text[index + 1] != '"')
                             {
-                                ++index;
                                 break;
                             }
 
@@ -243,7 +242,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Helpers
 
                             if (text[index + 1] != ']')
                             {
-                                ++index;
                                 break;
                             }
 
