@@ -649,7 +649,6 @@ namespace SelsaRen.Common.Formatting.Refactoring.Refactors.RefactorParameter
                             if (parameter.IsOutput)
                             {
                                 tokens.Add(token);
-                                break;
                             }
 
                             break;
