@@ -123,17 +123,9 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                     scriptingItem.Wait();
                     return scriptingItem.Scripting;
                 }
-            }
 
-            // Another caller can add the same key between the two locks, so the key is checked
-            // again before adding.
-            lock (m_loadedScripters)
-            {
-                if (!m_loadedScripters.TryGetValue(connectionString, out scriptingItem))
-                {
-                    scriptingItem = LoadScripting(connectionString);
-                    m_loadedScripters.Add(connectionString, scriptingItem);
-                }
+                scriptingItem = LoadScripting(connectionString);
+                m_loadedScripters.Add(connectionString, scriptingItem);
             }
 
             // The wait happens outside the lock, so other lookups are not blocked while metadata
@@ -375,15 +367,9 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                     scriptingItem.Wait();
                     return scriptingItem;
                 }
-            }
 
-            lock (m_loadedScripters)
-            {
-                if (!m_loadedScripters.TryGetValue(connectionString, out scriptingItem))
-                {
-                    scriptingItem = LoadScripting(connectionString);
-                    m_loadedScripters.Add(connectionString, scriptingItem);
-                }
+                scriptingItem = LoadScripting(connectionString);
+                m_loadedScripters.Add(connectionString, scriptingItem);
             }
 
             scriptingItem.Wait();
