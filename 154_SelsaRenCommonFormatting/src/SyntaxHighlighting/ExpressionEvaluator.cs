@@ -398,12 +398,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting
                         result = tempResult;
                         return ExecuteUnaryOperators(ref result, unaryOperators);
                     case SymbolType.BinaryOperatorExpression:
-                        if (!ProcessBinaryOperator(childToken.AsNonterminal, ref result))
-                        {
-                            result = ExpressionEvaluator.UNKNOWN_VALUE;
-                            return false;
-                        }
-                        return ExecuteUnaryOperators(ref result, unaryOperators);
+                        return ProcessBinaryOperator(childToken.AsNonterminal, ref result) && ExecuteUnaryOperators(ref result, unaryOperators);
                     // Subqueries, function calls, aggregates and scalar expressions have no
                     // constant value here, so evaluation stops as unknown.
                     case SymbolType.SingleSelectExpression:
