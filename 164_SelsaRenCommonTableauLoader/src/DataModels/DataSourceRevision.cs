@@ -37,23 +37,14 @@ namespace SelsaRen.Common.TableauLoader.DataModels
             // original server string.
             set
             {
+                // The US culture is passed to parsing and formatting directly, so the
+                // thread culture stays as it is.
                 System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("en-US");
-                System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
-                // This changes the calling thread's culture only for this parse and format; the
-                // previous culture is restored afterwards.
-                System.Threading.Thread.CurrentThread.CurrentCulture = ci;
-                try
-                {
-                    // The format must match exactly; null or other layouts throw, and the trailing "Z"
-                    // is matched literally with no UTC conversion.
-                    DateTime date = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", System.Globalization.CultureInfo.CurrentCulture);
-                    // Example: "2020-11-30T00:15:00Z" is stored as "Nov 30, 2020, 12:15 AM".
-                    this.m_publishedAt = date.ToString("MMM dd, yyyy, h:mm tt");
-                }
-                finally
-                {
-                    System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
-                }
+                // The format must match exactly; null or other layouts throw, and the trailing "Z"
+                // is matched literally with no UTC conversion.
+                DateTime date = DateTime.ParseExact(value, "yyyy-MM-ddTHH:mm:ssZ", ci);
+                // Example: "2020-11-30T00:15:00Z" is stored as "Nov 30, 2020, 12:15 AM".
+                this.m_publishedAt = date.ToString("MMM dd, yyyy, h:mm tt", ci);
             }
         }
 
