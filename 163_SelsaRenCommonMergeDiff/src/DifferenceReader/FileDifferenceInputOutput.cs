@@ -118,11 +118,6 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
                     // The left side must be read before the right, because GetReaderPos and the
                     // delta fields are shared between the two reads.
                     m_RawLeftLines = ReadLines(textReader1, out m_Text1Length, m_leftPos, m_leftLen);
-                    m_oldPos = -1;
-                    m_oldLen = -1;
-                    m_oldDelta = 0;
-                    m_deltaPos = 0;
-                    m_deltaPosCurrentLine = 0;
                     m_RawRightLines = ReadLines(textReader2, out m_Text2Length, m_rightPos, m_rightLen);
                 }
             }
@@ -462,6 +457,11 @@ namespace SelsaRen.Common.MergeDiff.DifferenceReader
             var rv = new List<string>();
             string line;
             long prevLine = 0;
+            m_oldPos = -1;
+            m_oldLen = -1;
+            m_oldDelta = 0;
+            m_deltaPos = 0;
+            m_deltaPosCurrentLine = 0;
             while ((line = textReader.ReadLine()) != null)
             {
                 rv.Add(line);
