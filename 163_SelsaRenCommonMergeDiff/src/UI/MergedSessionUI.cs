@@ -114,7 +114,6 @@ namespace SelsaRen.Common.MergeDiff.UI
         private GotoLineForm m_goToLineDialog = new GotoLineForm();
         private DelegateCommand m_startColorsCommand;
         private DelegateCommand m_startGotoLineCommand;
-        private string m_tmpCompareFile;
         private CompareCacheKey m_tmpCompareKey;
         private bool m_isSettingMergePanelSize;
 
@@ -444,8 +443,7 @@ namespace SelsaRen.Common.MergeDiff.UI
                 {
                     // The tool writes its result to this temp file. The Exited handler hands the
                     // same path to ConsoleToolExit.
-                    m_tmpCompareFile = Path.GetTempFileName();
-                    var resFile = m_tmpCompareFile;
+                    var resFile = Path.GetTempFileName();
                     var resKey = m_tmpCompareKey;
                     Process process = new Process();
 
@@ -454,7 +452,7 @@ namespace SelsaRen.Common.MergeDiff.UI
                     process.StartInfo.FileName = "axMergeDiff.exe";
 
                     process.StartInfo.Arguments = string.Format("\"{0}\" \"{1}\" \"{2}\" {3} {4}", filePathLeft,
-                        filePathRight, m_tmpCompareFile, useLineHighlighting, Configuration.Configuration.INSTANCE.IgnoreEmptySpaces);
+                        filePathRight, resFile, useLineHighlighting, Configuration.Configuration.INSTANCE.IgnoreEmptySpaces);
 
                     process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     // Without EnableRaisingEvents the Exited handler is never called, and the
