@@ -839,7 +839,6 @@ namespace SelsaRen.SourceControl.Git
             // This log is not limited to a path, so the whole history is searched for the chosen
             // commit.
             var revisions = GitImplementor.Client.Log().Call().ToList();
-            bool isFolderItem = false;
             string requestedItemName = itemName;
 
             string parentName = string.Empty;
@@ -866,7 +865,7 @@ namespace SelsaRen.SourceControl.Git
                         {
                             bool isStaticData = false;
                             string fullItemName = string.Empty;
-                            isFolderItem = false;
+                            bool isFolderItem = false;
                             itemName = requestedItemName;
 
                             switch (entry.GetChangeType())
@@ -878,8 +877,8 @@ namespace SelsaRen.SourceControl.Git
 
                                 case DiffEntry.ChangeType.DELETE:
                                     fullItemName = entry.GetOldPath();
-                                    // This flag is cleared at the start of each entry, so only a
-                                    // DELETE entry is treated as deleted.
+                                    // This flag is declared for each entry, so only a DELETE
+                                    // entry is treated as deleted.
                                     isFolderItem = true;
                                     break;
                             }
