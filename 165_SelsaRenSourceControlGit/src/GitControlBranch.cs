@@ -88,11 +88,14 @@ namespace SelsaRen.SourceControl.Git
                     {
                         m_implementator.Client.Push().Call();
                     }
-                    finally
+                    catch
                     {
+                        // A failed push returns to the active branch here; on success the
+                        // checkout below does it.
                         m_implementator.Client.Checkout()
                         .SetName(m_implementator.Activebranch)
                         .Call();
+                        throw;
                     }
                 }
                 else
