@@ -84,7 +84,6 @@ namespace SelsaRen.SourceControl.VSPackagesLoader
             {
                 return ServiceProvider.GlobalProvider.GetService(typeof(DTE)) as DTE2;
             });
-            m_oleMenuCmdService = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
             // Polls once a second until SSMS has a main window, then stops and starts the add-in.
             // The timer is stopped before DTEStartupSC, so an exception there is shown once and
             // the add-in is not started again.
