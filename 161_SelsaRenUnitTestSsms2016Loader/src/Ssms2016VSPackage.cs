@@ -89,7 +89,6 @@ namespace SelsaRen.UnitTest.Ssms2016Loader
             // The DTE object is fetched lazily from the global provider. At construction time the
             // IDE may not be able to return it yet.
             m_dte = new Lazy<DTE2>(() => ServiceProvider.GlobalProvider.GetService(typeof(DTE)) as DTE2);
-            m_oleMenuCmdService = GetService(typeof(IMenuCommandService)) as OleMenuCommandService;
             // This is a Windows Forms timer, so its ticks run on the UI thread that created it. It
             // polls once a second until the main window exists. The timer is stopped before the
             // add-in is started, so the add-in starts only once.
