@@ -913,10 +913,6 @@ namespace SelsaRen.UnitTest.Ssms
 
         public void ShowNewTest(IUITestsManager testsManager, IObject parent)
         {
-            if (IsBusy())
-            {
-                return;
-            }
             ShowNewTestWithEditor(testsManager, parent);
         }
 
