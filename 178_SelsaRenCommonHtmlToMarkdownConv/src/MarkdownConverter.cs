@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 
 namespace SelsaRen.Common.HtmlToMarkdownConverter
 {
@@ -46,34 +45,15 @@ namespace SelsaRen.Common.HtmlToMarkdownConverter
                     }
                     else
                     {
-                        // The dictionary is shared with writer threads, so additions and removals
-                        // both take the lock.
+                        // Additions and removals both take the lock.
                         lock (m_converted)
                         {
                             m_converted.Add(path, new Document(path, directory, navigation).ToString());
                         }
 
-                        // Each thread is joined before the next page is converted, so it writes the
-                        // entry just added and a failed write ends the run with false.
-                        Exception writeError = null;
-                        Thread thread = new Thread(() =>
-                        {
-                            try
-                            {
-                                Write();
-                            }
-                            catch (Exception ex)
-                            {
-                                writeError = ex;
-                            }
-                        });
-                        thread.Start();
-                        thread.Join();
-
-                        if (writeError != null)
-                        {
-                            throw writeError;
-                        }
+                        // Written before the next page is converted, so the entry just added is the
+                        // one written and a failed write ends the run with false.
+                        Write();
                     }
 
                     // delete only files after writing has been scheduled
@@ -89,8 +69,8 @@ namespace SelsaRen.Common.HtmlToMarkdownConverter
         }
 
         /// <summary>
-        /// The count is read outside the lock; with one thread started per entry it is expected to
-        /// be positive.
+        /// The count is read outside the lock; with one call per added entry it is expected to be
+        /// positive.
         /// </summary>
         private static void Write()
         {
