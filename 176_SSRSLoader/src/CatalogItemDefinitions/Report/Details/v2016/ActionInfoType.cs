@@ -29,7 +29,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         /// </summary>
         private ActionsType GetActions()
         {
-            var actionsNode = Definition?.Element(DefinitionNamespace + "Actions");
+            var actionsNode = Definition.ElementSafe(DefinitionNamespace + "Actions");
             return new ActionsType(Context, Host, actionsNode);
         }
     }

@@ -34,7 +34,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         /// </summary>
         private DrillthroughType GetDrillthrough()
         {
-            var drillthroughNode = Definition?.Element(DefinitionNamespace + "Drillthrough");
+            var drillthroughNode = Definition.ElementSafe(DefinitionNamespace + "Drillthrough");
             return new DrillthroughType(Context, Host, drillthroughNode);
         }
     }

@@ -29,7 +29,7 @@ namespace SSRSLoader.CatalogItemDefinitions.Report.Details.v2016
         /// </summary>
         private ActionType GetAction()
         {
-            var actionNode = Definition?.Element(DefinitionNamespace + "Action");
+            var actionNode = Definition.ElementSafe(DefinitionNamespace + "Action");
             return new ActionType(Context, Host, actionNode);
         }
     }
