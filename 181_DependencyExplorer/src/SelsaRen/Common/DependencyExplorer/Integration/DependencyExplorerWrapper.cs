@@ -37,14 +37,7 @@ namespace SelsaRen.Common.DependencyExplorer.Integration
             if (File.Exists(FileSystem.CreateImageFile)) File.Delete(FileSystem.CreateImageFile);
 
             Serialization.ToFile(image, FileSystem.CreateImageFile);
-            // Waits up to 80 seconds for the renderer to delete the request file; a timeout is not
-            // reported separately.
-            Stopwatch sw = Stopwatch.StartNew();
-            while (File.Exists(FileSystem.CreateImageFile) && sw.ElapsedMilliseconds < 80000)
-            {
-                m_event.Reset();
-                m_event.WaitOne(200);
-            }
+            WaitForImageRequestTaken();
             // Success is judged only by whether the output file is still locked.
             return !Serialization.IsFileLocked(Path.Combine(tempFileName, referNoUrl + "_temp.htm"));
         }
@@ -62,13 +55,20 @@ namespace SelsaRen.Common.DependencyExplorer.Integration
             if (File.Exists(FileSystem.CreateImageFile)) File.Delete(FileSystem.CreateImageFile);
 
             Serialization.ToFile(image, FileSystem.CreateImageFile);
+            WaitForImageRequestTaken();
+            return !Serialization.IsFileLocked(tempFileName);
+        }
+
+        // Waits up to 80 seconds for the renderer to delete the request file; a timeout is not
+        // reported separately.
+        static void WaitForImageRequestTaken()
+        {
             Stopwatch sw = Stopwatch.StartNew();
             while (File.Exists(FileSystem.CreateImageFile) && sw.ElapsedMilliseconds < 80000)
             {
                 m_event.Reset();
                 m_event.WaitOne(200);
             }
-            return !Serialization.IsFileLocked(tempFileName);
         }
 
         //start and wait
