@@ -3300,16 +3300,10 @@ namespace SelsaRen.Common.DependencyExplorer.Controller
 		{
 			Logger.Info("Loading second version started");
 			XmlSerializer projectSerialized = new XmlSerializer(typeof(AnalyzeProject));
-			XmlReader reader = null;
-			reader = XmlReader.Create(fileName);
 			AnalyzeProject project;
-			try
+			using (XmlReader reader = XmlReader.Create(fileName))
 			{
 				project = projectSerialized.Deserialize(reader) as AnalyzeProject;
-			}
-			finally
-			{
-				reader.Close();
 			}
 			m_model.CurrentProject = project;
 
