@@ -3846,17 +3846,11 @@ namespace DependencyExplorer.Controller
         {
             Logger.Info($"Loading second version started");
             XmlSerializer deserialize = new XmlSerializer(typeof(AnalyzeProject));
-            XmlReader reader = null;
-            reader = XmlReader.Create(fileName);
 
             AnalyzeProject tempProject;
-            try
+            using (XmlReader reader = XmlReader.Create(fileName))
             {
                 tempProject = deserialize.Deserialize(reader) as AnalyzeProject;
-            }
-            finally
-            {
-                reader.Close();
             }
 
             m_model.CurrentProject = tempProject;
