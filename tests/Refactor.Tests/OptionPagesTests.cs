@@ -23,7 +23,7 @@ namespace Refactor.Tests
             Assert.Contains("Format keywords", tooltips);
         }
 
-        // Needs 034's AxControl.GetDPI off Windows (issue 51 item 4): every list and parenthesis control sizes its spinners by it.
+        // Needs 034's AxControl.GetDPI off Windows: every list and parenthesis control sizes its spinners by it.
         [Fact]
         public void EachListAndParenthesisPageIsBuiltFromItsResourcesAndCarriesTheProfileItShows()
         {
