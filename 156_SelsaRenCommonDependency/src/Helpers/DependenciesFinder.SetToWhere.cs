@@ -558,7 +558,7 @@ namespace SelsaRen.Common.Dependency.Helpers
                     dependencies.AddRange(pivotedTableDependency);
                     break;
                 default:
-                    //Bug fix for: Bug fix "Common dependency: Select with text() throws exception #376"
+                    //Fix for "Common dependency: Select with text() throws exception"
                     NonterminalToken functionToken = (NonterminalToken)tableSource.FindToken((int)SQLParser.Symbol.Function);
                     if (functionToken != null)
                     {
@@ -619,7 +619,7 @@ namespace SelsaRen.Common.Dependency.Helpers
             if (triggersNamesList != null)
             {
                 ItemClass itemClass = isDdlTrigger ? ItemClass.DDLTrigger : ItemClass.Trigger;
-                // Bug 229: PERF: SPEED: Common Dependency Explorer takes 2 minutes to analyze a database
+                // PERF: SPEED: Common Dependency Explorer takes 2 minutes to analyze a database
                 foreach (Token token in triggersNamesList.AsNonterminal.FindTokens(
                     new int[] { (int)SQLParser.Symbol.ObjectName },
                     new int[] { (int)SQLParser.Symbol.ParenthesizedNameList },
