@@ -198,7 +198,6 @@ namespace SelsaRen.Common.Formatting.Metadata
 			// Exclude table variables from database checking.
 			// This situation is occurred when an error found in declaration,
 			// so there is no valid data for table definition.
-			// See issue #134466.
 			// *************************************
 			if (!string.IsNullOrEmpty(specifiedDatabase) && ((item.ObjectType & SqlTypes.TableVariable) == 0))
 			{

@@ -48,7 +48,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
                         // starts a line, or when it is the first non-comment terminal.
                         if (options.FormatParenthesisOnOff && options.AddSpaceOutsideParenthesis
                             && !SqlFormatterHelper.IsTokenOnNewLine(token.AsTerminal, true)
-                            // issue#10962 should not apply formatting for functions in WITHIN GROUP
+                            // should not apply formatting for functions in WITHIN GROUP
                             && token.AsTerminal.PreviousTerminalNonComment != null)
                         {
                             token.PrecedingGarbage.Initialize(" ");
@@ -71,7 +71,7 @@ namespace SelsaRen.Common.Formatting.Formatting.Formatters.Parenthesis
                             if (code == null)
                                 break;
 
-                            // issue#7347  no space between first comment line and parenthesis when following garbage contains comment
+                            // no space between first comment line and parenthesis when following garbage contains comment
                             var secondTerminalOnNewLineInFollowingGarbageStart = code.PreviousTerminal;
                             // A single-line comment right before the next token ends at a line
                             // break; replacing that garbage would risk joining the code onto the
