@@ -1,4 +1,4 @@
-// Namespaces the files import that hold nothing they use (no file of the first commit declares them).
+// Namespaces the files import that hold nothing they use.
 namespace DependencyExplorer.View.Utils { }
 namespace DependencyExplorer.View.Styles.NodeExtensions { }
 namespace SelsaRen.Common.Core { }

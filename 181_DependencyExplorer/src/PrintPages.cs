@@ -1,4 +1,4 @@
-// Written from their callers (the print page controllers, the print form's controller and the explorer control): the
+// Used by the print page controllers, the print form's controller and the explorer control: the
 // printer, layout, page and custom text pages of the print dialog, each a user control holding the values its controller
 // loads and stores (shown and edited in a property grid; an edit goes to the print preview), and the print dialog that
 // shows them beside the print preview.

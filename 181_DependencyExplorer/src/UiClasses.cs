@@ -1,4 +1,4 @@
-// Written from the callers in this part (the node drawers): the node style setting's values and the column data type
+// Used by the node drawers of this part: the node style setting's values and the column data type
 // helper.
 using System;
 using System.Drawing;

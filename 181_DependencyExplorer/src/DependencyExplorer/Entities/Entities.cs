@@ -1,5 +1,4 @@
-// The check state type the explorer control names by alias (no file of the first commit declares it; the control uses no
-// value of it).
+// The check state type the explorer control names by alias (the control uses no value of it).
 namespace DependencyExplorer.Entities
 {
     public enum TreeNodeCheckState

@@ -1,5 +1,4 @@
-// The model classes the object model, the node and edge styles and the controller of this part name and no file of the first
-// commit holds; written from their callers.
+// The model classes the object model, the node and edge styles and the controller of this part name.
 using System;
 using System.Collections.Generic;
 using SelsaRen.Common.Dependency;

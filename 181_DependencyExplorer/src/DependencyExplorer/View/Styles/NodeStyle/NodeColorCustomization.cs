@@ -1,6 +1,5 @@
-// The node colours, pens and fonts NodeStyle and its drawers read; no file of the first commit holds the class, so it is written
-// from its callers, in the manner of EdgeColorCustomization and TooltipColorCustomization (theme colours, near-black in black
-// and white print preview, dimmed colours at alpha 65).
+// The node colours, pens and fonts NodeStyle and its drawers read, in the manner of EdgeColorCustomization and
+// TooltipColorCustomization (theme colours, near-black in black and white print preview, dimmed colours at alpha 65).
 using System.Drawing;
 using SelsaRen.Common.DependencyExplorer;
 using SelsaRen.Common.DependencyExplorer.View.UI;

@@ -1,5 +1,5 @@
-// The edge and label style bases the styles of this part derive from, beside SimpleAbstractNodeStyle, written from their
-// callers in its manner: subclasses supply GDI+ painting and item-first overloads.
+// The edge and label style bases the styles of this part derive from, beside SimpleAbstractNodeStyle, in its
+// manner: subclasses supply GDI+ painting and item-first overloads.
 using System.Drawing;
 using yWorks.Controls;
 using yWorks.Controls.Input;

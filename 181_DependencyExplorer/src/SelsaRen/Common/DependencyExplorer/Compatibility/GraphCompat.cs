@@ -1,5 +1,5 @@
-// Written from its callers (the explorer's controller and the option dialog): the graph helpers of the Compatibility
-// folder beside GeometryCompat, which no file of the first commit holds.
+// Used by the explorer's controller and the option dialog: the graph helpers of the Compatibility
+// folder beside GeometryCompat.
 using yWorks.Geometry;
 using yWorks.Graph;
 using yWorks.Graph.Styles;

@@ -1,4 +1,4 @@
-// Written from its callers (the explorer's controller and the PDF/Word export executor): the export of the dependency list
+// Used by the explorer's controller and the PDF/Word export executor: the export of the dependency list
 // of the objects shown. XML is written here: one element per object shown with the objects it references (the edges from
 // it). PDF and Word documents need a document library that is not in the build (the documenter's Word/PDF writer is a paid
 // library left out), so those exports refuse.

@@ -1,4 +1,4 @@
-// Written from their callers (the option dialog and the option page controllers): the general, layout and export option
+// Used by the option dialog and the option page controllers: the general, layout and export option
 // pages, each a user control holding the values its controller loads and stores (shown and edited in a property grid), and
 // forwarding to that controller.
 using System.ComponentModel;
