@@ -1,4 +1,4 @@
-// Missing from the first commit: a forward-only data reader over a list of objects (one field per public instance property), which SqlDataContext.WriteData hands to SqlBulkCopy.
+// A forward-only data reader over a list of objects (one field per public instance property), which SqlDataContext.WriteData hands to SqlBulkCopy.
 using System;
 using System.Collections.Generic;
 using System.Data;

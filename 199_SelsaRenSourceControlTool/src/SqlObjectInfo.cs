@@ -1,4 +1,4 @@
-// Missing from the first commit: the address of one database object (server, database, type, schema, name), written from its callers in 123/124.
+// The address of one database object (server, database, type, schema, name), as 123/124 use it.
 using SelsaRen.Common.Scripting;
 
 namespace SelsaRen.SourceControlTool

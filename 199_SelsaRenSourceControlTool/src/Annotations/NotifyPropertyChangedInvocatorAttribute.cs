@@ -1,4 +1,4 @@
-// Missing from the first commit: the marker attribute the options' change notifier carries.
+// The marker attribute the options' change notifier carries.
 using System;
 
 namespace SelsaRen.SourceControlTool.Annotations

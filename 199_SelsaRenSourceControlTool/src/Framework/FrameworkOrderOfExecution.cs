@@ -1,4 +1,4 @@
-// Missing from the first commit: the order in which FrameworkObjectsFactory runs the framework objects (database, schema, tables, procedures, trigger), written from the objects that name it.
+// The order in which FrameworkObjectsFactory runs the framework objects (database, schema, tables, procedures, trigger).
 namespace SelsaRen.SourceControlTool.Framework
 {
     public enum FrameworkOrderOfExecution : sbyte

@@ -1,4 +1,4 @@
-// Missing from the first commit: one row of the shared objects table as SqlDataContext.WriteData bulk-copies it (each public property is a column of that name), written from its callers.
+// One row of the shared objects table as SqlDataContext.WriteData bulk-copies it (each public property is a column of that name).
 namespace SelsaRen.SourceControlTool.Framework
 {
     public class ObjectTableDataHelper

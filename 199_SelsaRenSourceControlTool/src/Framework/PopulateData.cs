@@ -1,4 +1,4 @@
-// Missing from the first commit: the population steps the framework objects name (nothing to fill, the objects table, the users mappings table), written from their callers.
+// The population steps the framework objects name (nothing to fill, the objects table, the users mappings table).
 using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Common.SC;

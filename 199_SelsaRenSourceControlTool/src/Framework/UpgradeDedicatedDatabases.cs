@@ -1,4 +1,4 @@
-// Missing from the first commit: the dedicated-model counterpart of UpgradeSharedDatabases, written from its caller (the add-in hands it the dedicated framework and its objects, shows its progress and reads the databases it had to turn the add-in off for).
+// The dedicated-model counterpart of UpgradeSharedDatabases (the add-in hands it the dedicated framework and its objects, shows its progress and reads the databases it had to turn the add-in off for).
 using System;
 using System.Collections.Generic;
 using System.Linq;

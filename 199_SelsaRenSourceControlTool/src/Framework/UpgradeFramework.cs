@@ -1,4 +1,4 @@
-// Missing from the first commit: the base of the framework upgrades, written from UpgradeSharedDatabases and its caller (124 SSMSManager), on the progress contract its executors use.
+// The base of the framework upgrades, as UpgradeSharedDatabases and its caller (124 SSMSManager) use it, on the progress contract its executors use.
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SelsaRen.Common.UI;

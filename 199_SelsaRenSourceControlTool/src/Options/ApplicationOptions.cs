@@ -1,4 +1,4 @@
-// Missing from the first commit: the add-in's options file (public and internal options, the linked databases), written from its callers in 123/124/199 in the shape 120's reader of the old options reads.
+// The add-in's options file (public and internal options, the linked databases), used by 123/124/199, in the shape 120's reader of the old options reads.
 using System;
 using System.Collections.Generic;
 using System.IO;

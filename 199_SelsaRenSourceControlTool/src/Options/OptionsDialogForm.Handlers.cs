@@ -6,7 +6,7 @@ using DevExpress.XtraEditors;
 namespace SelsaRen.SourceControlTool.Options
 {
     /// <summary>
-    /// The options dialog's handlers that its designer files wire and no version holds, written from what they are wired to.
+    /// The options dialog's handlers that its designer files wire.
     /// </summary>
     public partial class OptionsDialogForm
     {

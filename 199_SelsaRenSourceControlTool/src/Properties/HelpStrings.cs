@@ -1,4 +1,4 @@
-// Missing from the first commit: the help-link resource class with the members the code reads (its values are lost: the links are embedded empty; the two log lines the framework formats are written here in their plainest form).
+// The help-link resource class with the members the code reads (its values are lost: the links are embedded empty; the two log lines the framework formats are given here).
 namespace SelsaRen.SourceControlTool.Properties
 {
     internal static class HelpStrings

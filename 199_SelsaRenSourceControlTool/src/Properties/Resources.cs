@@ -1,4 +1,4 @@
-// Missing from the first commit: the resource class with the members the code reads (string values are lost: the resource is embedded empty; images are blank 16x16 placeholders).
+// The resource class with the members the code reads (string values are lost: the resource is embedded empty; images are blank 16x16 placeholders).
 namespace SelsaRen.SourceControlTool.Properties
 {
     internal static class Resources

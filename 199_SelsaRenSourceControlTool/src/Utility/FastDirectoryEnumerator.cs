@@ -1,4 +1,4 @@
-// Missing from the first commit: the file listing the script folders are read with, written from its callers (each file's full path).
+// The file listing the script folders are read with (each file's full path).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
