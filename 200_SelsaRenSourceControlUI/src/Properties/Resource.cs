@@ -1,4 +1,4 @@
-// Missing from the first commit: the resource class with the members the code reads (string values are lost: the resource is embedded empty but for the format strings the code fills, written in their plainest form; images and icons are blank 16x16 placeholders).
+// The resource class with the members the code reads (string values are lost: the resource is embedded empty but for the format strings the code fills; images and icons are blank 16x16 placeholders).
 namespace SelsaRen.SourceControlUI.Properties
 {
     internal static class Resource

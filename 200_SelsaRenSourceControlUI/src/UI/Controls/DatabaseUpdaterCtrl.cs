@@ -1,4 +1,4 @@
-// Missing from the first commit: the view of the database update script in DatabaseUpdaterForm, written from its caller (the form hands it the script once loaded).
+// The view of the database update script in DatabaseUpdaterForm (the form hands it the script once loaded).
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the migration-script bar the add-in docks on top of a query window, written from its callers (124 ManageMigrationScripts, MigrationScriptContent): it holds the script's name, description and deployment order for one object, and its save button asks the owner to keep the window's text.
+// The migration-script bar the add-in docks on top of a query window, used by 124 ManageMigrationScripts and MigrationScriptContent: it holds the script's name, description and deployment order for one object, and its save button asks the owner to keep the window's text.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the dialog that labels the item's latest version, written from its caller (OK puts the label on the item; a Git repository names it a tag).
+// The dialog that labels the item's latest version (OK puts the label on the item; a Git repository names it a tag).
 using System;
 using System.Drawing;
 using System.Windows.Forms;

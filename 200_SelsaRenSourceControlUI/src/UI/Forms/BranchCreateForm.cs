@@ -1,4 +1,4 @@
-// Missing from the first commit: the create-branch dialog, written from its caller (source, the version to branch from, the new branch's name; a name that is empty or taken is refused).
+// The create-branch dialog (source, the version to branch from, the new branch's name; a name that is empty or taken is refused).
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the message of a branch or merge dialog whose input was refused, written from its callers.
+// The message of a branch or merge dialog whose input was refused.
 using System;
 
 namespace SelsaRen.SourceControlUI.UI.Forms

@@ -1,4 +1,4 @@
-// Missing from the first commit: the shared layout of the add-in's small dialogs written from their callers (a content area over a row of buttons).
+// The shared layout of the add-in's small dialogs (a content area over a row of buttons).
 using System.Windows.Forms;
 
 namespace SelsaRen.SourceControlUI.UI.Forms

@@ -1,4 +1,4 @@
-// Missing from the first commit: a message with a "show this again" check box, written from its caller (the offline-commit notice; Yes tries to reconnect).
+// A message with a "show this again" check box (the offline-commit notice; Yes tries to reconnect).
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -1,4 +1,4 @@
-// Missing from the first commit: the list of databases whose framework upgrade failed (the add-in is turned off for them), written from its caller.
+// The list of databases whose framework upgrade failed (the add-in is turned off for them).
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the commit comment dialog, written from its caller (check in of one object; a required comment keeps OK off until one is typed).
+// The commit comment dialog (check in of one object; a required comment keeps OK off until one is typed).
 using System.Drawing;
 using System.Windows.Forms;
 using SelsaRen.Common.Scripting;

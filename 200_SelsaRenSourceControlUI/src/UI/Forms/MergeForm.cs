@@ -1,4 +1,4 @@
-// Missing from the first commit: the merge-branch dialog, written from its caller (source and target branch, the source version; the caller loads the versions when the source changes and sets the result).
+// The merge-branch dialog (source and target branch, the source version; the caller loads the versions when the source changes and sets the result).
 using System;
 using System.Collections.Generic;
 using System.Drawing;

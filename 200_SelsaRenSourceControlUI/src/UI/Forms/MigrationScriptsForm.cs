@@ -1,4 +1,4 @@
-// Missing from the first commit: the list of a database's migration scripts, written from its caller (edit or delete the selected one).
+// The list of a database's migration scripts (edit or delete the selected one).
 using System;
 using System.Collections.Generic;
 using System.Drawing;

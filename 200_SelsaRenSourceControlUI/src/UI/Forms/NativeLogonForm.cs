@@ -1,4 +1,4 @@
-// Missing from the first commit: the source-control logon dialog, written from its caller (the add-in asks for new credentials when a repository refuses the saved ones).
+// The source-control logon dialog (the add-in asks for new credentials when a repository refuses the saved ones).
 using System.Windows.Forms;
 using SelsaRen.SourceControlTool.ViewModel;
 

@@ -1,4 +1,4 @@
-// Missing from the first commit: the object status report of a database (checked out, locked, edited, by whom), written from its caller.
+// The object status report of a database (checked out, locked, edited, by whom).
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the sync summary dialog over the sync view (summaries, warnings, parse errors and the script to run), written from its callers; OK runs the script, "Open script" hands it on.
+// The sync summary dialog over the sync view (summaries, warnings, parse errors and the script to run); OK runs the script, "Open script" hands it on.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

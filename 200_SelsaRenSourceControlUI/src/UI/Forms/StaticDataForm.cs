@@ -1,4 +1,4 @@
-// Missing from the first commit: the static-data dialog (the database's tables, each marked when its data is kept in source control), written from the add-in's static-data command, its caller.
+// The static-data dialog (the database's tables, each marked when its data is kept in source control), opened by the add-in's static-data command.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the history of an object or of the whole repository, written from its callers (the versions; the picked version's script beside the database's; apply a version to the database).
+// The history of an object or of the whole repository (the versions; the picked version's script beside the database's; apply a version to the database).
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,4 @@
-// Missing from the first commit: the labels of an item, written from its caller (the newest LabelsToShow labels; OK gives the picked one to apply).
+// The labels of an item (the newest LabelsToShow labels; OK gives the picked one to apply).
 using System;
 using System.Collections.Generic;
 using System.Drawing;

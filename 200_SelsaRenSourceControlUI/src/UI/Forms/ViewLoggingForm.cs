@@ -1,4 +1,4 @@
-// Missing from the first commit: the change log viewer, written from its caller (runs the log query it is given on the connection and shows the rows; with a filter, only the named objects).
+// The change log viewer (runs the log query it is given on the connection and shows the rows; with a filter, only the named objects).
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;

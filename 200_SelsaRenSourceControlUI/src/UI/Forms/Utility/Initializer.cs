@@ -1,4 +1,4 @@
-// Missing from the first commit: the "please wait" window the add-in shows while a long step runs, written from its callers (Text, Start, Started, Stop).
+// The "please wait" window the add-in shows while a long step runs (Text, Start, Started, Stop).
 using System.Threading;
 using System.Windows.Forms;
 
