@@ -93,12 +93,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.AllExpression
         /// <param name="context">The context.</param>
         private static void ProcessExpression(Token token, CheckerContext context)
         {
-            SimpleArray<Token> array = token.AsNonterminal.Tokens;
-            for (int i = 0; i < array.Length; i++)
+            SimpleArray<Token> children = token.AsNonterminal.Tokens;
+            for (int i = 0; i < children.Length; i++)
             {
-                Token t = array[i];
-                int num = t.Symbol.Index;
-                if (num == 1650)
+                Token t = children[i];
+                int symbolIndex = t.Symbol.Index;
+                if (symbolIndex == 1650)
                 {
                     // A nested 1650 node restarts the whole walk, so deeper ALL expressions are
                     // checked with the same rules.
@@ -106,14 +106,14 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.AllExpression
                 }
                 else
                 {
-                    if (num == 1747)
+                    if (symbolIndex == 1747)
                     {
                         foreach (Token node in t.AsNonterminal.FindTokens(new[] { 2209 }, null, new[] { 1650 }))
                         {
                             ProcessExpressionParameter(node, context);
                         }
                     }
-                    else if (num == 2398)
+                    else if (symbolIndex == 2398)
                     {
                         // Before reporting an identifier, look for a matching column name in the
                         // additional parameter of the enclosing 2370 node.
@@ -180,12 +180,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.AllExpression
             for (int i = 0; i < token.AsNonterminal.Tokens.Length; i++)
             {
                 Token child = token.AsNonterminal.Tokens[i];
-                int num = child.Symbol.Index;
-                if (num == 1650)
+                int symbolIndex = child.Symbol.Index;
+                if (symbolIndex == 1650)
                 {
                     ProcessAllExpression(child, context);
                 }
-                else if (num == 2323)
+                else if (symbolIndex == 2323)
                 {
                     ProcessIndexList(child, context);
                 }

@@ -42,29 +42,29 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 				int[] tokenIndexes = new int[1] { 2567 };
 				// Items are collected without descending into nested 2567 nodes.
 				List<Token> tokenList = token3.AsNonterminal.FindTokens(tokenIndexes, new int[2] { 2566, 2565 }, tokenIndexes);
-				bool flag = false;
-				bool flag2 = false;
+				bool hasAssignment = false;
+				bool hasOtherItem = false;
 				foreach (NonterminalToken item in tokenList)
 				{
 					if (IsAssignmentOperation(item) && HasAssignVariable(item))
 					{
-						flag = true;
+						hasAssignment = true;
 						if (!IsEmptyInto(tokenNonRecursive))
 						{
 							context.Highlighter.AddError(new SyntaxError(Resource.ERRORASSIGNVARIABLEWITHINTO, token4));
 							// Clearing the flag and leaving the loop keep the mixing error from
 							// being added on top of the INTO error.
-							flag = false;
+							hasAssignment = false;
 							break;
 						}
 					}
 					else
 					{
-						flag2 = true;
+						hasOtherItem = true;
 					}
 				}
 				// One error per list, however many items of each kind it has.
-				if (flag && flag2)
+				if (hasAssignment && hasOtherItem)
 				{
 					context.Highlighter.AddError(new SyntaxError(Resource.ERRORSELECTLISTOPERATIONS, token4));
 				}
