@@ -53,13 +53,13 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 				AddTemplate(Invariant($@"{ctx} t PIVOT (MAX(a) FOR "), new ObjectNameContextExtender(KeywordsType.Template), new SimpleStackAnalyzer(ParserContext.PivotColumn));
 				// These join forms take no join keyword in front. Each pairs a with b before the
 				// join forms below are chained onto it.
-				string[] array = new string[3]
+				string[] crossJoinTypes = new string[3]
 				{
 					"CROSS JOIN",
 					"CROSS APPLY",
 					"OUTER APPLY"
 				};
-				foreach (string joinType in array)
+				foreach (string joinType in crossJoinTypes)
 				{
 					// The stack analyzer is created with useOnCondition set to true for these
 					// forms and false for the chained joins below.
@@ -67,7 +67,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 					AddTemplate(Invariant($"{ctx} a {joinType} "), new RowsetFunctionsContextExtender(), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: true));
 					// The empty entry stands for a bare JOIN. It leaves a double space in the
 					// fragment, as in "x a CROSS JOIN b  JOIN ".
-					string[] array2 = new string[8]
+					string[] prefixes = new string[8]
 					{
 						string.Empty,
 						"INNER",
@@ -81,9 +81,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 					// Eight prefixes times five join keywords give 40 combinations per join type.
 					// With three templates each, that is 120 templates per join type and 360 for
 					// the three types.
-					foreach (string joinKeyword in array2)
+					foreach (string joinKeyword in prefixes)
 					{
-						string[] array3 = new string[5]
+						string[] keywords = new string[5]
 						{
 							"JOIN",
 							"LOOP JOIN",
@@ -91,7 +91,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 							"MERGE JOIN",
 							"REMOTE JOIN"
 						};
-						foreach (string keyword in array3)
+						foreach (string keyword in keywords)
 						{
 							AddTemplate(Invariant($"{ctx} a {joinType} b {joinKeyword} {keyword} "), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: false));
 							AddTemplate(Invariant($"{ctx} a {joinType} b {joinKeyword} {keyword} "), new RowsetFunctionsContextExtender(), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: false));
@@ -106,7 +106,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 				}
 				// The same 40 combinations, this time with a single leading source and no cross
 				// join or apply in between.
-				string[] array4 = new string[8]
+				string[] joinPrefixes = new string[8]
 				{
 					string.Empty,
 					"INNER",
@@ -117,9 +117,9 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 					"RIGHT OUTER",
 					"FULL OUTER"
 				};
-				foreach (string joinKeyword2 in array4)
+				foreach (string joinKeyword2 in joinPrefixes)
 				{
-					string[] array5 = new string[5]
+					string[] joinKeywords = new string[5]
 					{
 						"JOIN",
 						"LOOP JOIN",
@@ -127,7 +127,7 @@ namespace SelsaRen.Common.Formatting.Autocomplete.Helpers.ParserContextAnalyzer
 						"MERGE JOIN",
 						"REMOTE JOIN"
 					};
-					foreach (string keyword2 in array5)
+					foreach (string keyword2 in joinKeywords)
 					{
 						AddTemplate(Invariant($@"{ctx} a {joinKeyword2} {keyword2} "), new AllExpressionContextExtender(new ObjectNameContextExtender(KeywordsType.Template)), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: false));
 						AddTemplate(Invariant($@"{ctx} a {joinKeyword2} {keyword2} "), new RowsetFunctionsContextExtender(), new JoinDataSourceStackAnalyzer(ParserContext.JoinDataSource, crossJoin: false));
