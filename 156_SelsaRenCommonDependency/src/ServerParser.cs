@@ -633,7 +633,7 @@ namespace SelsaRen.Common.Dependency
       dbInfo.Clear();
       dbInfo.LoadHideObjectsIntoTemp();
       DependenciesFinder dependenciesFinder = new DependenciesFinder(dbInfo, ForceTableDependOnTrigger, skipScanningDropNonessentialClasses);
-      int num = 1;
+      int scriptIndex = 1;
       string text = "";
       foreach (TextReader textReader in readers)
       {
@@ -642,26 +642,26 @@ namespace SelsaRen.Common.Dependency
         try
         {
           // Script indices start at 1, and object order numbers restart at 1 for each script.
-          dependenciesFinder.CurrentScriptIndex = num++;
+          dependenciesFinder.CurrentScriptIndex = scriptIndex++;
           text = textReader.ReadToEnd();
-          using (IEnumerator<ParserError> enumerator2 = ParserList.Instance.ParseWithComments (text, dependenciesFinder).Errors.GetEnumerator())
+          using (IEnumerator<ParserError> errors = ParserList.Instance.ParseWithComments (text, dependenciesFinder).Errors.GetEnumerator())
           {
-            while (enumerator2.MoveNext())
+            while (errors.MoveNext())
             {
-              ParserError current = enumerator2.Current;
-              int num2 = 0;
-              int num3 = text.Length;
+              ParserError current = errors.Current;
+              int excerptStart = 0;
+              int excerptEnd = text.Length;
               // The error excerpt covers up to 2048 characters before the error position and 128
               // after: an error at 5000 in a 10000-character text quotes characters 2952 to 5127.
               if (current.Position > 2048)
               {
-                num2 = current.Position - 2048;
+                excerptStart = current.Position - 2048;
               }
               if (text.Length > current.Position + 128)
               {
-                num3 = current.Position + 128;
+                excerptEnd = current.Position + 128;
               }
-              string objectLoaded = text.Substring(num2, num3 - num2);
+              string objectLoaded = text.Substring(excerptStart, excerptEnd - excerptStart);
               onParseError(new ParsingException(current?.ToString() + " in query [" + objectLoaded + "]", text));
             }
           }
