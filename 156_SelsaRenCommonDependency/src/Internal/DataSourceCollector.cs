@@ -351,11 +351,11 @@ namespace SelsaRen.Common.Dependency.Internal
         /// </summary>
         internal bool IsTypeWithStatMethod( string name )
         {
-            var num = name.IndexOf( "::", StringComparison.Ordinal );
-            if( num >= 0 )
+            var separatorIndex = name.IndexOf( "::", StringComparison.Ordinal );
+            if( separatorIndex >= 0 )
             {
-                var item = name.Substring( 0, num );
-                if( this.typesStaticMethods.BinarySearch( item, this.dbInfo.IdComparator ) >= 0 )
+                var typeName = name.Substring( 0, separatorIndex );
+                if( this.typesStaticMethods.BinarySearch( typeName, this.dbInfo.IdComparator ) >= 0 )
                 {
                     return true;
                 }
@@ -378,27 +378,27 @@ namespace SelsaRen.Common.Dependency.Internal
         /// </summary>
         internal void RemoveDataSources( DependencyArray dependencies )
         {
-            var maxLevel = this.MaxLevel;
-            var num = 0;
+            var lowestLevel = this.MaxLevel;
+            var highestLevel = 0;
             foreach( var dependency in dependencies )
             {
-                if( maxLevel > dependency.Level )
+                if( lowestLevel > dependency.Level )
                 {
-                    maxLevel = (int)dependency.Level;
+                    lowestLevel = (int)dependency.Level;
                 }
-                if( num < dependency.Level )
+                if( highestLevel < dependency.Level )
                 {
-                    num = (int)dependency.Level;
+                    highestLevel = (int)dependency.Level;
                 }
                 this.RemoveDataSource( dependency, (int)dependency.Level );
             }
-            if( maxLevel < 1 )
+            if( lowestLevel < 1 )
             {
-                maxLevel = 1;
+                lowestLevel = 1;
             }
-            if( num == this.MaxLevel )
+            if( highestLevel == this.MaxLevel )
             {
-                for( var j = maxLevel; j <= num; j++ )
+                for( var j = lowestLevel; j <= highestLevel; j++ )
                 {
                     if( this.collector[this.collector.Count - 1].Value.Count == 0 )
                     {
@@ -663,27 +663,27 @@ namespace SelsaRen.Common.Dependency.Internal
                 else if( list.Count > 1 )
                 {
                     var dependency = list[ 0 ];
-                    var num = 0;
+                    var sameLevelCount = 0;
                     i = 1;
                     for( ;; i++ )
                     {
                         if( i >= list.Count )
                         {
-                            if( num == 0 && !this.IsFailColumn( dependency, column.ColumnName ) )
+                            if( sameLevelCount == 0 && !this.IsFailColumn( dependency, column.ColumnName ) )
                             {
                                 this.AddColumn( dependency, column );
                             }
                             break;
                         }
-                        var dependency2 = list[ i ];
-                        if( dependency.Level < dependency2.Level )
+                        var candidate = list[ i ];
+                        if( dependency.Level < candidate.Level )
                         {
-                            dependency = dependency2;
-                            num = 0;
+                            dependency = candidate;
+                            sameLevelCount = 0;
                         }
-                        else if( dependency.Level == dependency2.Level )
+                        else if( dependency.Level == candidate.Level )
                         {
-                            num++;
+                            sameLevelCount++;
                         }
                     }
                 }
