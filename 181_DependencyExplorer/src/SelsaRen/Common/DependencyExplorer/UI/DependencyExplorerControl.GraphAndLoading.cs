@@ -274,37 +274,37 @@ namespace SelsaRen.Common.DependencyExplorer.UI
 			// parsing.
 			if (!string.IsNullOrEmpty(CbZoom.Text) && !CbZoom.Text[0].Equals('%'))
 			{
-				string num = CbZoom.Text;
+				string zoomText = CbZoom.Text;
 
-				if (num[num.Length - 1].Equals('%'))
-					num = new string(num.Take(CbZoom.Text.Length - 1).ToArray());
+				if (zoomText[zoomText.Length - 1].Equals('%'))
+					zoomText = new string(zoomText.Take(CbZoom.Text.Length - 1).ToArray());
 
 				// Four-character input has its last character turned into '%'. For example "1234"
 				// becomes "123%", the conversion below then fails, and the catch path sets the
 				// zoom to 123 and the text to "123%".
-				if ((num.Length == 4) && (!num[num.Length - 1].Equals("%")))
+				if ((zoomText.Length == 4) && (!zoomText[zoomText.Length - 1].Equals("%")))
 				{
-					StringBuilder sb = new StringBuilder(num);
+					StringBuilder sb = new StringBuilder(zoomText);
 					sb[3] = '%';
-					num = sb.ToString();
+					zoomText = sb.ToString();
 				}
 
 				try
 				{
-					TrackBarZoom.Value = Convert.ToInt32(num);
+					TrackBarZoom.Value = Convert.ToInt32(zoomText);
 				}
 				catch (FormatException)
 				{
 					// Keeps only the digits in front of '%' and writes the text back with a single
 					// '%' suffix.
-					int idx = num.IndexOf("%");
+					int idx = zoomText.IndexOf("%");
 
 					if (idx > 0)
-						num = num.Substring(0, idx);
+						zoomText = zoomText.Substring(0, idx);
 
-					TrackBarZoom.Value = Convert.ToInt32(num);
+					TrackBarZoom.Value = Convert.ToInt32(zoomText);
 
-					CbZoom.Text = num + "%";
+					CbZoom.Text = zoomText + "%";
 				}
 			}
 		}
