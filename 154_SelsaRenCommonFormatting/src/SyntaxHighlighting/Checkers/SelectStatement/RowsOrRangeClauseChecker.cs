@@ -35,17 +35,17 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 		/// </summary>
 		private static void CheckBounded(NonterminalToken precedingBound, NonterminalToken followingBound, Token windowFrameExtent, CheckerContext context)
 		{
-			bool flag = HasChilds(precedingBound, 863, 753);
-			bool flag2 = HasChilds(followingBound, 863, 1161);
-			if (flag && flag2)
+			bool startIsFollowing = HasChilds(precedingBound, 863, 753);
+			bool endIsPreceding = HasChilds(followingBound, 863, 1161);
+			if (startIsFollowing && endIsPreceding)
 			{
 				context.Highlighter.AddError(new SyntaxError(Resource.ERROR_BETWEEN_FOLLOWING_AND_PRECEDING_IS_NOT_VALID, windowFrameExtent));
 			}
-			if (flag && (followingBound == null || IsCurrentRow(followingBound)))
+			if (startIsFollowing && (followingBound == null || IsCurrentRow(followingBound)))
 			{
 				context.Highlighter.AddError(new SyntaxError(Resource.ERROR_BETWEEN_FOLLOWING_AND_CURRENT_ROW_IS_NOT_VALID, windowFrameExtent));
 			}
-			if (IsCurrentRow(precedingBound) && flag2)
+			if (IsCurrentRow(precedingBound) && endIsPreceding)
 			{
 				context.Highlighter.AddError(new SyntaxError(Resource.ERROR_BETWEEN_CURRENT_ROW_AND_PRECEDING_IS_NOT_VALID, windowFrameExtent));
 			}
