@@ -133,29 +133,29 @@ namespace SelsaRen.Common.DependencyExplorer.UI
 			// The first panel and the dependency panel get three spaces and the other panels one;
 			// for example "Objects" becomes "   Objects" in fullscreen and goes back to "Objects"
 			// on exit.
-			string text = "   ";
-			string text2 = " ";
+			string widePanelPadding = "   ";
+			string panelPadding = " ";
 			int count = panelContainer1.Count;
 			if (count > 0)
 			{
 				if (isFullscreen)
-					panelContainer1[0].Text = $"{text}{panelContainer1[0].Text}";
+					panelContainer1[0].Text = $"{widePanelPadding}{panelContainer1[0].Text}";
 				else
-					panelContainer1[0].Text = panelContainer1[0].Text.Remove(0, text.Length);
+					panelContainer1[0].Text = panelContainer1[0].Text.Remove(0, widePanelPadding.Length);
 			}
 			for (int i = 1; i < count; i++)
 				if (isFullscreen)
 				{
-					panelContainer1[i].Text = $"{text2}{panelContainer1[i].Text}";
+					panelContainer1[i].Text = $"{panelPadding}{panelContainer1[i].Text}";
 				}
 				else
 				{
-					panelContainer1[i].Text = panelContainer1[i].Text.Remove(0, text2.Length);
+					panelContainer1[i].Text = panelContainer1[i].Text.Remove(0, panelPadding.Length);
 				}
 			if (isFullscreen)
-				dockPanelDependencies.Text = $"{text}{dockPanelDependencies.Text}";
+				dockPanelDependencies.Text = $"{widePanelPadding}{dockPanelDependencies.Text}";
 			else
-				dockPanelDependencies.Text = dockPanelDependencies.Text.Remove(0, text.Length);
+				dockPanelDependencies.Text = dockPanelDependencies.Text.Remove(0, widePanelPadding.Length);
 		}
 	}
 }
