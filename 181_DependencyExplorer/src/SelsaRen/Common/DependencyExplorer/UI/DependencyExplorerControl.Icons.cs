@@ -36,42 +36,42 @@ namespace SelsaRen.Common.DependencyExplorer.UI
         private void SetIcons()
         {
             //Buttons
-            NewButton.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.document_16xLG);
-            btnOpen.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.open_16xLG);
-            btnEdit.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.OfflineEdit_16x);
-            btnSave.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.Save_16x);
-            btnSaveAs.ImageOptions.Image = (Image)IconsExtensions.Ribbon(Icons.SaveAs_16xLG);
-            btnRefresh.ImageOptions.Image = (Image)IconsExtensions.Ribbon(Icons.refresh_16xLG);
-            ExportButton.ImageOptions.LargeImage = (Image) IconsExtensions.Ribbon(Icons.Export_16x);
-            btnExportPart.ImageOptions.Image = (Image)IconsExtensions.Ribbon(Icons.ExportData_16x);
-            ExportButtonPdf.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.PDFFile_16x);
+            NewButton.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.document_16xLG);
+            btnOpen.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.open_16xLG);
+            btnEdit.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.OfflineEdit_16x);
+            btnSave.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.Save_16x);
+            btnSaveAs.ImageOptions.Image = IconsExtensions.Ribbon(Icons.SaveAs_16xLG);
+            btnRefresh.ImageOptions.Image = IconsExtensions.Ribbon(Icons.refresh_16xLG);
+            ExportButton.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.Export_16x);
+            btnExportPart.ImageOptions.Image = IconsExtensions.Ribbon(Icons.ExportData_16x);
+            ExportButtonPdf.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.PDFFile_16x);
             // The Word export button is built with IconsExtensions.Large rather than Ribbon, so an
             // export overlay can be drawn at the bottom right. The Ribbon back color keeps it
             // matching the other ribbon icons.
-            btnExportDocx.ImageOptions.LargeImage = (Image)IconsExtensions.Large(Icons.Word_16x, Overlays.DocuemntExportHorizontal, OverlayDock.BottomRight, OverlaySize.Default, BackColorType.Ribbon);
-            btnExportXml.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.XMLFile_16x);
-            btnBack.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.back_16xLG);
-            btnForward.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.forward_16xLG);
-            btnHideUnreferenced.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.Filter_16x);
-            btnShowHidden.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.ShowUnreferencedObjects);
-            ShowColumns.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.ColumnFilter_16x);
+            btnExportDocx.ImageOptions.LargeImage = IconsExtensions.Large(Icons.Word_16x, Overlays.DocuemntExportHorizontal, OverlayDock.BottomRight, OverlaySize.Default, BackColorType.Ribbon);
+            btnExportXml.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.XMLFile_16x);
+            btnBack.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.back_16xLG);
+            btnForward.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.forward_16xLG);
+            btnHideUnreferenced.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.Filter_16x);
+            btnShowHidden.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.ShowUnreferencedObjects);
+            ShowColumns.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.ColumnFilter_16x);
             // The column dependencies icon stacks a large overlay on the column picture. The
             // Ribbon back color keeps it consistent with the plain Ribbon icons around it.
-            ColumnDependencies.ImageOptions.LargeImage = (Image)IconsExtensions.Large(Icons.Column_16x, Overlays.FindReferencies, OverlayDock.BottomRight, OverlaySize.Large, BackColorType.Ribbon);
-            btnShowConstraints.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.CheckConstraint_16x);
-            ShowLabels.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.LabelFilter_16x);
-            btnObjectFilter.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.ObjectFilters_16x);
-            btnGraphPreview.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.DependencyExplorer_16x_32bit);
-            btnDependencies.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.dependency_16xLG);
-            btnOptions.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.Options_16x);
-            PrintButton.ImageOptions.LargeImage = (Image)IconsExtensions.Ribbon(Icons.PrintFileReport_16x);
+            ColumnDependencies.ImageOptions.LargeImage = IconsExtensions.Large(Icons.Column_16x, Overlays.FindReferencies, OverlayDock.BottomRight, OverlaySize.Large, BackColorType.Ribbon);
+            btnShowConstraints.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.CheckConstraint_16x);
+            ShowLabels.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.LabelFilter_16x);
+            btnObjectFilter.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.ObjectFilters_16x);
+            btnGraphPreview.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.DependencyExplorer_16x_32bit);
+            btnDependencies.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.dependency_16xLG);
+            btnOptions.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.Options_16x);
+            PrintButton.ImageOptions.LargeImage = IconsExtensions.Ribbon(Icons.PrintFileReport_16x);
 
             // The tree and graph action buttons use IconsExtensions.Button instead of Ribbon, so
             // these images are prepared for ordinary buttons rather than the ribbon.
-            btnExpand.ImageOptions.Image = (Image)IconsExtensions.Button(Icons.ExpandAll_16x);
-            btnCollapse.ImageOptions.Image = (Image)IconsExtensions.Button(Icons.collapse_16x);
-            btnFitToWindow.ImageOptions.Image = (Image)IconsExtensions.Button(Icons.fittowindow_16x);
-            btnFullScreen.ImageOptions.Image = (Image)IconsExtensions.Button(Icons.fullScreen_16x);
+            btnExpand.ImageOptions.Image = IconsExtensions.Button(Icons.ExpandAll_16x);
+            btnCollapse.ImageOptions.Image = IconsExtensions.Button(Icons.collapse_16x);
+            btnFitToWindow.ImageOptions.Image = IconsExtensions.Button(Icons.fittowindow_16x);
+            btnFullScreen.ImageOptions.Image = IconsExtensions.Button(Icons.fullScreen_16x);
 
             // The object filter images are added at fixed indexes 0 to 50, and each call is
             // followed by SetKeyName on the same index. Code that looks images up by index or by
@@ -193,14 +193,14 @@ namespace SelsaRen.Common.DependencyExplorer.UI
 
 
             //Status labels
-            DatabaseLabel.ImageOptions.Image = (Image)IconsExtensions.Status(Icons.Database_16x);
-            LabelServer.ImageOptions.Image = (Image)IconsExtensions.Status(Icons.ServerMinimized);
-            LabelObjectNumber.ImageOptions.Image = (Image)IconsExtensions.Status(Icons.Group_byDepth);
-            barSubItem1.ImageOptions.Image = (Image)IconsExtensions.Button(Icons.ArrowDown);
-            barSubItem3.ImageOptions.Image = (Image)IconsExtensions.Button(Icons.add_16xLG);
+            DatabaseLabel.ImageOptions.Image = IconsExtensions.Status(Icons.Database_16x);
+            LabelServer.ImageOptions.Image = IconsExtensions.Status(Icons.ServerMinimized);
+            LabelObjectNumber.ImageOptions.Image = IconsExtensions.Status(Icons.Group_byDepth);
+            barSubItem1.ImageOptions.Image = IconsExtensions.Button(Icons.ArrowDown);
+            barSubItem3.ImageOptions.Image = IconsExtensions.Button(Icons.add_16xLG);
             //Object buttons
-            btnHideObject.ImageOptions.Image = (Image)IconsExtensions.Button(Icons.Hide_16x);
-            btnShowScript.ImageOptions.Image = (Image)IconsExtensions.Button(Icons.ShowScript_16x);
+            btnHideObject.ImageOptions.Image = IconsExtensions.Button(Icons.Hide_16x);
+            btnShowScript.ImageOptions.Image = IconsExtensions.Button(Icons.ShowScript_16x);
 
             //Layout images
             icLayout.InsertImage((Image)IconsExtensions.Grid(Icons.FlowDiagram_16x), "Organic", typeof(Icons), 0);
