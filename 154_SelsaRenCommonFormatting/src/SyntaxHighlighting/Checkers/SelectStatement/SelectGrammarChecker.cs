@@ -21,27 +21,27 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 			{
 				throw new ArgumentNullException("context");
 			}
-			Token token2 = token.AsNonterminal.FindToken(2486);
-			if (token2 != null)
+			Token query = token.AsNonterminal.FindToken(2486);
+			if (query != null)
 			{
-				Token token3 = token2.AsNonterminal.FindTokenNonRecursive(2566);
-				Token tokenNonRecursive = token2.AsNonterminal.FindTokenNonRecursive(2338);
-				Token token4 = token2.AsNonterminal.FindTokenNonRecursive(1341);
+				Token selectList = query.AsNonterminal.FindTokenNonRecursive(2566);
+				Token intoClause = query.AsNonterminal.FindTokenNonRecursive(2338);
+				Token errorToken = query.AsNonterminal.FindTokenNonRecursive(1341);
 				// Errors are placed at 1341 when present, otherwise at the first terminal of the
 				// query.
-				if (token4 == null)
+				if (errorToken == null)
 				{
-					token4 = token2.AsNonterminal.LeftmostTerminalNonComment;
+					errorToken = query.AsNonterminal.LeftmostTerminalNonComment;
 				}
 				// The result of 2566 is dereferenced without a test, so every 2486 must contain
 				// one.
-				if (token3.AsNonterminal.FindToken(2309) != null && IsEmptyInto(tokenNonRecursive))
+				if (selectList.AsNonterminal.FindToken(2309) != null && IsEmptyInto(intoClause))
 				{
-					context.Highlighter.AddError(new SyntaxError(Resource.ERRORIDENTITYINSELECT, token4));
+					context.Highlighter.AddError(new SyntaxError(Resource.ERRORIDENTITYINSELECT, errorToken));
 				}
 				int[] tokenIndexes = new int[1] { 2567 };
 				// Items are collected without descending into nested 2567 nodes.
-				List<Token> tokenList = token3.AsNonterminal.FindTokens(tokenIndexes, new int[2] { 2566, 2565 }, tokenIndexes);
+				List<Token> tokenList = selectList.AsNonterminal.FindTokens(tokenIndexes, new int[2] { 2566, 2565 }, tokenIndexes);
 				bool hasAssignment = false;
 				bool hasOtherItem = false;
 				foreach (NonterminalToken item in tokenList)
@@ -49,9 +49,9 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 					if (IsAssignmentOperation(item) && HasAssignVariable(item))
 					{
 						hasAssignment = true;
-						if (!IsEmptyInto(tokenNonRecursive))
+						if (!IsEmptyInto(intoClause))
 						{
-							context.Highlighter.AddError(new SyntaxError(Resource.ERRORASSIGNVARIABLEWITHINTO, token4));
+							context.Highlighter.AddError(new SyntaxError(Resource.ERRORASSIGNVARIABLEWITHINTO, errorToken));
 							// Clearing the flag and leaving the loop keep the mixing error from
 							// being added on top of the INTO error.
 							hasAssignment = false;
@@ -66,21 +66,21 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 				// One error per list, however many items of each kind it has.
 				if (hasAssignment && hasOtherItem)
 				{
-					context.Highlighter.AddError(new SyntaxError(Resource.ERRORSELECTLISTOPERATIONS, token4));
+					context.Highlighter.AddError(new SyntaxError(Resource.ERRORSELECTLISTOPERATIONS, errorToken));
 				}
-				Token token5 = token2.AsNonterminal.FindTokenNonRecursive(2253);
-				foreach (NonterminalToken item2 in tokenList)
+				Token fromClause = query.AsNonterminal.FindTokenNonRecursive(2253);
+				foreach (NonterminalToken selectItem in tokenList)
 				{
 					// Reported once per qualifying item, so three bare columns without FROM give
 					// three errors.
-					if (!IsAssignmentOperation(item2) && !HasAssignVariable(item2) && !IsAnExpression(item2) && IsEmptyFrom(token5) && token.AsNonterminal.FindToken(2211) == null)
+					if (!IsAssignmentOperation(selectItem) && !HasAssignVariable(selectItem) && !IsAnExpression(selectItem) && IsEmptyFrom(fromClause) && token.AsNonterminal.FindToken(2211) == null)
 					{
 						Token token6 = token.AsNonterminal.FindToken(829);
 						// Skipped when 829 is the very last token or when 2387 appears anywhere in
 						// the statement.
 						if ((token6 == null || !token6.AsTerminal.IsLastToken) && token.AsNonterminal.FindToken(2387) == null)
 						{
-							context.Highlighter.AddError(new SyntaxError(Resource.ERRORMUSTSPECIFYTABLE, token2));
+							context.Highlighter.AddError(new SyntaxError(Resource.ERRORMUSTSPECIFYTABLE, query));
 						}
 					}
 				}
