@@ -18,33 +18,33 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 			{
 				throw new ArgumentNullException("context");
 			}
-			List<Token> list = new List<Token>();
+			List<Token> names = new List<Token>();
 			switch (token.Symbol.Index)
 			{
 			case 1739:
 			case 2002:
 			{
-				Token token3 = token.AsNonterminal.FindTokenNonRecursive(2398);
-				if (token3 != null)
+				Token objectName = token.AsNonterminal.FindTokenNonRecursive(2398);
+				if (objectName != null)
 				{
-					list.Add(token3);
+					names.Add(objectName);
 				}
 				break;
 			}
 			case 2568:
 			{
 				List<Token> tokenList = token.AsNonterminal.FindTokens(new int[1] { 2486 });
-				foreach (Token item in tokenList)
+				foreach (Token query in tokenList)
 				{
-					Token token5 = item.AsNonterminal.FindTokenNonRecursive(2566);
-					if (token5 != null)
+					Token selectList = query.AsNonterminal.FindTokenNonRecursive(2566);
+					if (selectList != null)
 					{
-						foreach (Token item3 in token5.AsNonterminal.FindTokens(new int[1] { 2565 }))
+						foreach (Token column in selectList.AsNonterminal.FindTokens(new int[1] { 2565 }))
 						{
-							Token token4 = item3.AsNonterminal.FindTokenNonRecursive(1855)?.AsNonterminal.FindTokenNonRecursive(new int[2] { 2398, 40 });
-							if (token4 != null)
+							Token aliasName = column.AsNonterminal.FindTokenNonRecursive(1855)?.AsNonterminal.FindTokenNonRecursive(new int[2] { 2398, 40 });
+							if (aliasName != null)
 							{
-								list.Add(token4);
+								names.Add(aliasName);
 							}
 						}
 					}
@@ -52,12 +52,12 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 				break;
 			}
 			}
-			foreach (Token item2 in list)
+			foreach (Token name in names)
 			{
-				string text = item2.Text;
+				string text = name.Text;
 				if (text.Equals("[]") || text.Equals("\"\"") || text.Equals("''"))
 				{
-					context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTCOLUMNNAMEEMPTY, item2));
+					context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTCOLUMNNAMEEMPTY, name));
 				}
 			}
 		}
