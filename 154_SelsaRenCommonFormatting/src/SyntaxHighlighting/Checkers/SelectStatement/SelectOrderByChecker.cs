@@ -16,13 +16,13 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 			{
 				throw new ArgumentNullException("context");
 			}
-			Token token2 = token.AsNonterminal.FindTokenNonRecursive(2431);
-			if (token2 != null && !token2.AsNonterminal.Empty)
+			Token orderByClause = token.AsNonterminal.FindTokenNonRecursive(2431);
+			if (orderByClause != null && !orderByClause.AsNonterminal.Empty)
 			{
 				// The union-left-part case takes precedence over the other two.
 				if (IsInSelectStatementUnionLeftPart(token))
 				{
-					context.Highlighter.AddError(new SyntaxError(Resource.ERRORORDERBYNOTLASTINUNION, token2));
+					context.Highlighter.AddError(new SyntaxError(Resource.ERRORORDERBYNOTLASTINUNION, orderByClause));
 				}
 				else if (token.FindParent(2674) != null)
 				{
@@ -30,23 +30,23 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.SelectStatement
 					// empty.
 					if (token.AsNonterminal.FindToken(2489, 2249).AsNonterminal.Empty)
 					{
-						context.Highlighter.AddError(new SyntaxError(Resource.ERRORORDERBYUSING, token2));
+						context.Highlighter.AddError(new SyntaxError(Resource.ERRORORDERBYUSING, orderByClause));
 					}
 				}
 				else if ((token.AsNonterminal.FindTokenNonRecursive(2242) as NonterminalToken)?.FindTokenNonRecursive(1610) == null && token.FindParent(2595) == null)
 				{
 					// Walks up only through 2568 and 2569 nodes and stops at the first other node.
 					// At most one error is added.
-					for (Token token3 = token; token3 != null; token3 = token3.Parent)
+					for (Token ancestor = token; ancestor != null; ancestor = ancestor.Parent)
 					{
-						if (token3.Symbol.Index != 2568 && token3.Symbol.Index != 2569)
+						if (ancestor.Symbol.Index != 2568 && ancestor.Symbol.Index != 2569)
 						{
 							break;
 						}
-						if (token3.Symbol.Index == 2568 && token3.PreviousNonComment() != null && token3.PreviousNonComment().Symbol.Index == 16)
+						if (ancestor.Symbol.Index == 2568 && ancestor.PreviousNonComment() != null && ancestor.PreviousNonComment().Symbol.Index == 16)
 						{
-							Token token4 = token2.AsNonterminal.LeftmostTerminalNonComment;
-							context.Highlighter.AddError(new SyntaxError(Resource.ERRORSYNTAXKEYWORD, token4.Symbol.Name, token4));
+							Token firstTerminal = orderByClause.AsNonterminal.LeftmostTerminalNonComment;
+							context.Highlighter.AddError(new SyntaxError(Resource.ERRORSYNTAXKEYWORD, firstTerminal.Symbol.Name, firstTerminal));
 							break;
 						}
 					}
