@@ -28,56 +28,56 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DeclareStatemen
         throw new ArgumentNullException(nameof (token));
       if (context == null)
         throw new ArgumentNullException(nameof (context));
-      Token nonRecursive = token.AsNonterminal.FindTokenNonRecursive(2013);
+      Token cursorOptions = token.AsNonterminal.FindTokenNonRecursive(2013);
       // The search doesn't descend into the two given nonterminals, so a FOR clause nested in
       // those subtrees isn't picked up.
-      Token token1 = token.AsNonterminal.FindToken(new int[1]
+      Token query = token.AsNonterminal.FindToken(new int[1]
       {
         2568
       }, new int[2]{ 2741, 2740 }, (int[]) null);
-      if (token1 == null)
+      if (query == null)
         return;
-      Token token2 = token1.AsNonterminal.FindTokenNonRecursive(2242);
-      if (nonRecursive == null || token2 == null)
+      Token forClause = query.AsNonterminal.FindTokenNonRecursive(2242);
+      if (cursorOptions == null || forClause == null)
         return;
       // In the READ ONLY branch, only the first conflicting option is reported, and the method
       // returns right after it. The check for the second option group runs only when the first
       // group found nothing.
-      if (token2.AsNonterminal.FindTokenNonRecursive(1213) != null)
+      if (forClause.AsNonterminal.FindTokenNonRecursive(1213) != null)
       {
-        List<Token> tokens = nonRecursive.AsNonterminal.FindTokens(DeclareCursorChecker.optionsForNotReadOnly, new int[1]
+        List<Token> tokens = cursorOptions.AsNonterminal.FindTokens(DeclareCursorChecker.optionsForNotReadOnly, new int[1]
         {
           2013
         }, new int[0]);
         if (tokens.Count > 0)
         {
-          context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTION, (object) tokens[0].Symbol.Name, (object) "FOR READ ONLY", token2));
+          context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTION, (object) tokens[0].Symbol.Name, (object) "FOR READ ONLY", forClause));
           return;
         }
-        Token token3 = nonRecursive.AsNonterminal.FindToken(new int[1]
+        Token conflictingOption = cursorOptions.AsNonterminal.FindToken(new int[1]
         {
           1215
         }, new int[1]{ 2013 }, new int[0]);
-        if (token3 != null)
+        if (conflictingOption != null)
         {
           // This error is placed on the option itself, while the others are placed on the FOR
           // clause.
-          context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTIONREADONLY, (object) token3.Symbol.Name, (object) "FOR READ ONLY", token3));
+          context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTIONREADONLY, (object) conflictingOption.Symbol.Name, (object) "FOR READ ONLY", conflictingOption));
           return;
         }
       }
       else
       {
         // When the clause is neither READ ONLY nor UPDATE, there is nothing to check.
-        if (token2.AsNonterminal.FindTokenNonRecursive(1543) == null)
+        if (forClause.AsNonterminal.FindTokenNonRecursive(1543) == null)
           return;
-        List<Token> tokens = nonRecursive.AsNonterminal.FindTokens(DeclareCursorChecker.optionsForNotUpdate, new int[1]
+        List<Token> tokens = cursorOptions.AsNonterminal.FindTokens(DeclareCursorChecker.optionsForNotUpdate, new int[1]
         {
           2013
         }, new int[0]);
         if (tokens.Count <= 0)
           return;
-        context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTION, (object) tokens[0].Symbol.Name, (object) "FOR UPDATE", token2));
+        context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTION, (object) tokens[0].Symbol.Name, (object) "FOR UPDATE", forClause));
       }
     }
   }
