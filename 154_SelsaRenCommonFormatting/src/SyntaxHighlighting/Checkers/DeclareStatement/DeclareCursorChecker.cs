@@ -51,7 +51,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DeclareStatemen
         }, new int[0]);
         if (tokens.Count > 0)
         {
-          context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTION, (object) tokens[0].Symbol.Name, (object) "FOR READ ONLY", forClause));
+          context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTION, tokens[0].Symbol.Name, "FOR READ ONLY", forClause));
           return;
         }
         Token conflictingOption = cursorOptions.AsNonterminal.FindToken(new int[1]
@@ -62,7 +62,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DeclareStatemen
         {
           // This error is placed on the option itself, while the others are placed on the FOR
           // clause.
-          context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTIONREADONLY, (object) conflictingOption.Symbol.Name, (object) "FOR READ ONLY", conflictingOption));
+          context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTIONREADONLY, conflictingOption.Symbol.Name, "FOR READ ONLY", conflictingOption));
           return;
         }
       }
@@ -77,7 +77,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DeclareStatemen
         }, new int[0]);
         if (tokens.Count <= 0)
           return;
-        context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTION, (object) tokens[0].Symbol.Name, (object) "FOR UPDATE", forClause));
+        context.Highlighter.AddError(new SyntaxError(Resource.ERRORCURSOROPTION, tokens[0].Symbol.Name, "FOR UPDATE", forClause));
       }
     }
   }
