@@ -27,7 +27,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.CreateAlterStat
       Token token1 = propertyToken?.FindToken(1181);
       if (token1 == null)
         return;
-      context.Highlighter.AddError(new SyntaxError(Resource.INCORRECT_SYNTAX_SEARCH_PROPERT_LIST, (object) propertyToken.FirstTokenNonComment.Text, token1));
+      context.Highlighter.AddError(new SyntaxError(Resource.INCORRECT_SYNTAX_SEARCH_PROPERT_LIST, propertyToken.FirstTokenNonComment.Text, token1));
     }
   }
 }

@@ -87,7 +87,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DateAddFunction
       string name = ObjectName.GetObjectName(argument).Name;
       if (DateAddFunctionChecker.IsValidDatePartValue(name, context.MetadataHelper))
         return;
-      context.Highlighter.AddError(new SyntaxError(Resource.ERRORFUNCTIONARGUMENTFORMAT, (object) name, (object) "DATEADD", argument));
+      context.Highlighter.AddError(new SyntaxError(Resource.ERRORFUNCTIONARGUMENTFORMAT, name, "DATEADD", argument));
     }
 
     private static bool FindString(string itemToFind, IEnumerable<string> items, MetadataHelper metadataHelper)

@@ -38,7 +38,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
           // Four parts means "db.schema.table.index"; the database prefix is rejected here with a
           // separate message.
           if (partCount == 4)
-            context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, (object) "DROP INDEX", tokensNonRecursive[0]));
+            context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, "DROP INDEX", tokensNonRecursive[0]));
           if (partCount >= 5)
             context.Highlighter.AddError(new SyntaxError(Resource.ERROROBJECTNAMECONTAINTMOREPART, ParsedTreeHelper.GetLongObjectName(tokensNonRecursive[0]), 3, tokensNonRecursive[0]));
         }
@@ -53,7 +53,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
         // The existence check always uses the first name token, in either form.
         ObjectName objectName = ObjectName.GetObjectName(tokensNonRecursive[0]);
         if (objectName != null)
-          context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, (object) SqlTypesHelper.ToString(SqlTypes.Index), (object) objectName.ToString(), (Token) tokensNonRecursive[0]), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Index));
+          context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, SqlTypesHelper.ToString(SqlTypes.Index), objectName.ToString(), (Token) tokensNonRecursive[0]), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Index));
       }
     }
   }

@@ -134,7 +134,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
       if (token2 == null)
         return;
       ObjectName objectName = ObjectName.GetObjectName(token2);
-      context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, (object) SqlTypesHelper.ToString(SqlTypes.Object), (object) objectName.ToString(), token2), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Object));
+      context.Highlighter.AddMetadataCheck(new ObjectNotExistCheck(new SyntaxError(Resource.ERROR_OBJECT_DOESNT_EXIST, SqlTypesHelper.ToString(SqlTypes.Object), objectName.ToString(), token2), context.Highlighter.ChangesTracker.BaseLocation, objectName, SqlTypes.Object));
     }
 
     /// <summary>
@@ -156,7 +156,7 @@ namespace SelsaRen.Common.Formatting.SyntaxHighlighting.Checkers.DropStatement
       }, new int[1]{ 2402 }, (int[]) null))
       {
         if (ParsedTreeHelper.GetObjectNamePartCount(token1) == maxCount)
-          context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, (object) string.Format((IFormatProvider) CultureInfo.InvariantCulture, "DROP {0}", (object) ObjectName.GetObjectName(token).Name), token1));
+          context.Highlighter.AddError(new SyntaxError(Resource.ERRORNOTALLOWDATABASENAME, string.Format((IFormatProvider) CultureInfo.InvariantCulture, "DROP {0}", ObjectName.GetObjectName(token).Name), token1));
       }
     }
 
